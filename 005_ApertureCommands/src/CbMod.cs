@@ -1,0 +1,792 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+using Priteza.Datamodel;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Measuring;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.Murals.TypologicalModels;
+using Priteza.Datamodel.Architect.Tiling;
+using Priteza.Datamodel.Catalogs;
+using Priteza.Datamodel.Catalogs.Model;
+using Priteza.Datamodel.Common;
+using Priteza.Datamodel.Document;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Viewpoints;
+using Priteza.Framework;
+using Priteza.Framework.Arc;
+using Priteza.Framework.Document;
+using Priteza.Framework.Drawing2D;
+using Priteza.Framework.Geom2D;
+using Priteza.Framework.HiddenElements;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.Operations;
+using Priteza.Framework.UI;
+using Priteza.Geom.KW;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
+using Priteza.Sdl.ArcManager;
+using Priteza.UI.Controls;
+
+namespace ApertureCommands
+{
+	public class ViewpointManager : Priteza.Framework.Document.IViewpointManager
+	{
+		private static ViewpointManager instance;
+
+		private ViewpointManager()
+		{
+		}
+
+		/// <summary>
+		/// Lazy singleton without locking; intended for access from the UI thread.
+		/// </summary>
+		public static ViewpointManager Instance => instance ?? (instance = new ViewpointManager());
+
+		public ViewpointCollection Viewpoints => Priteza.Framework.Get.Document.Viewpoints;
+
+		public ViewpointCollection RecreateAutoViewpoints()
+		{
+			foreach (AutoViewpointEx item in Viewpoints.OfType<AutoViewpointEx>())
+			{
+				item.Recreate(Priteza.Framework.Get.CurRoom);
+			}
+			return Viewpoints;
+		}
+
+		/// <summary>
+		/// Index b is applied after removal, so moving from 0 to 2 in [A,B,C,D] gives [B,C,A,D].
+		/// </summary>
+		public void MoveViewpoint(int a, int b)
+		{
+			Viewpoint item = Viewpoints[a];
+			Viewpoints.RemoveAt(a);
+			Viewpoints.Insert(b, item);
+			Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
+		}
+
+		/// <summary>
+		/// Moves the viewpoint past any hidden entries to the next visible slot; nothing happens
+		/// when it is already the last visible one.
+		/// </summary>
+		public void MoveViewpointDown(Viewpoint a)
+		{
+			int num = Viewpoints.IndexOf(a);
+			int num2 = FindNextIndex(num);
+			if (num2 != -1)
+			{
+				Viewpoints.RemoveAt(num);
+				Viewpoints.Insert(num2, a);
+				Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
+			}
+		}
+
+		public void MoveViewpointUp(Viewpoint a)
+		{
+			int num = Viewpoints.IndexOf(a);
+			int num2 = FindPreviousIndex(num);
+			if (num2 != -1)
+			{
+				Viewpoints.RemoveAt(num);
+				Viewpoints.Insert(num2, a);
+				Priteza.Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
+			}
+		}
+
+		private int FindPreviousIndex(int a)
+		{
+			// Searches backward for the nearest slot that is neither an empty placeholder nor an
+			// auto viewpoint disabled for the current room; -1 if none.
+			for (int num = a - 1; num >= 0; num--)
+			{
+				AutoViewpointEx autoViewpointEx = Viewpoints[num] as AutoViewpointEx;
+				if ((autoViewpointEx == null || autoViewpointEx.IsEnabled(Priteza.Framework.Get.CurRoom)) && !(Viewpoints[num] is EmptyViewpoint))
+				{
+					return num;
+				}
+			}
+			return -1;
+		}
+
+		private int FindNextIndex(int a)
+		{
+			for (int i = a + 1; i < Viewpoints.Count; i++)
+			{
+				AutoViewpointEx autoViewpointEx = Viewpoints[i] as AutoViewpointEx;
+				if ((autoViewpointEx == null || autoViewpointEx.IsEnabled(Priteza.Framework.Get.CurRoom)) && !(Viewpoints[i] is EmptyViewpoint))
+				{
+					return i;
+				}
+			}
+			return -1;
+		}
+
+		/// <summary>
+		/// The camera is assigned after saving invisible objects, so the viewpoint holds both the
+		/// current hiding state and camera pose.
+		/// </summary>
+		public Viewpoint CaptureViewpoint()
+		{
+			Viewpoint viewpoint = new Viewpoint(string.Empty);
+			if (Priteza.Framework.Get.Document.CurrentLevel != null)
+			{
+				viewpoint.SaveInvisibleObjects(Priteza.Framework.Get.Document.CurrentLevel);
+			}
+			viewpoint.Assign(Priteza.Framework.Get.Camera);
+			return viewpoint;
+		}
+
+		/// <summary>
+		/// Size order: the user's global picture size when curtains are shown and it is set, then
+		/// the 3D view panel, then the main form, then the primary screen.
+		/// </summary>
+		public static Size GetViewpointPictureSize()
+		{
+			Size result = Size.Empty;
+			if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ShowView3DCurtains)
+			{
+				result = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.GlobalPictureSize;
+				if (result != Size.Empty)
+				{
+					return result;
+				}
+			}
+			ViewPanel control = Priteza.Framework.Get.ViewPanelManager.GetViewPanel("MAINVIEW/3DVIEW") ?? Priteza.Framework.Get.ViewPanelManager.GetCurrentViewPanel();
+			Size? size;
+			if (control == null)
+			{
+				size = null;
+			}
+			else
+			{
+				Control innerView = control.GetInnerView();
+				size = ((innerView == null) ? control.Size : innerView.Size);
+			}
+			result = size ?? Size.Empty;
+			Control parent = control?.Parent;
+			if (parent != null)
+			{
+				Size size2 = parent.Size;
+				if (size2.Width < result.Width)
+				{
+					result.Width = size2.Width;
+				}
+				// Height snaps to the parent's height whenever they differ by more than 10 pixels,
+				// in either direction; width is only ever reduced to the parent's.
+				if (Math.Abs(size2.Height - result.Height) > 10)
+				{
+					result.Height = size2.Height;
+				}
+			}
+			if (result == Size.Empty)
+			{
+				result = ((Priteza.Framework.Get.OperationManager.Execute("Form GetMainFormInstance()") is Form form) ? form.Size : Screen.PrimaryScreen.Bounds.Size);
+			}
+			return result;
+		}
+
+		public void ActivateViewpoint(Viewpoint viewpoint, Room room)
+		{
+			if (room == null || viewpoint == null)
+			{
+				return;
+			}
+			bool flag = viewpoint is AutoViewpoint;
+			if (flag)
+			{
+				Size controlSize = GetViewpointPictureSize();
+				AutoViewpoint autoViewpoint = (AutoViewpoint)viewpoint;
+				autoViewpoint.FitToMax = Priteza.Framework.Get.PritezaSettings.FitViewpointToMaxView;
+				autoViewpoint.Recreate(room, controlSize);
+				// A fitted auto viewpoint with its own hiding settings turns on the user's global
+				// auto-hide setting permanently; it is not restored afterwards.
+				if (Priteza.Framework.Get.PritezaSettings.FitViewpointToMaxView && !autoViewpoint.UseGlobalHidingObjectsSettings)
+				{
+					Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.AutoHideWallsAndCeil = true;
+				}
+			}
+			Level level = room.Level;
+			bool hideMuralsWithWall = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedMuralsIn3DView;
+			bool hideObjectsWithWall = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedObjectsIn3DView;
+			if (viewpoint.EnableAutoHidingObjects)
+			{
+				HideWallsFacingCamera(viewpoint, level);
+			}
+			else
+			{
+				if (!viewpoint.UseGlobalHidingObjectsSettings)
+				{
+					Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedMuralsIn3DView = viewpoint.HideMuralsWithWall;
+					Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedObjectsIn3DView = viewpoint.HideObjectsWithWall;
+				}
+				ArrayList invisibleObjects = viewpoint.GetInvisibleObjects(room);
+				// Only plain viewpoints reset and reapply hidden objects and murals; auto
+				// viewpoints change only wall and ceiling visibility.
+				if (!flag)
+				{
+					foreach (RoomObject roomObject in room.RoomObjects)
+					{
+						// Objects flagged as skipped by the hidden-elements manager keep their
+						// hidden state.
+						if (((RoomElement)roomObject).Hidden && !HiddenElementsManager.IsSkipedHiddenObject(roomObject))
+						{
+							((RoomElement)roomObject).Hidden = false;
+							ChangeManager.Invalidate(roomObject, ChangeAspect.Import);
+						}
+					}
+					foreach (Mural mural in room.Murals)
+					{
+						if (((RoomElement)mural).Hidden)
+						{
+							((RoomElement)mural).Hidden = false;
+							InvalidateSlaveConstructions(mural);
+							ChangeManager.Invalidate(mural, ChangeAspect.Import);
+						}
+					}
+				}
+				foreach (Wall allWall in level.Walls)
+				{
+					// Every wall is set explicitly, shown unless it is in the saved invisible list
+					// and hiding walls is allowed, so walls hidden by a previous viewpoint
+					// reappear.
+					HideShowWallCommand.SetWallVisibility(allWall, (!viewpoint.ForbidHideWalls && invisibleObjects.Contains(allWall)) ? false : true, null, false, null);
+				}
+				if (!flag)
+				{
+					foreach (object item in invisibleObjects)
+					{
+						if (item is RoomObject roomObject2)
+						{
+							((RoomElement)roomObject2).Hidden = true;
+							ChangeManager.Invalidate(roomObject2, ChangeAspect.Import);
+						}
+						else if (item is Mural mural2)
+						{
+							((RoomElement)mural2).Hidden = true;
+							EdgeCommander2.ApplyRoomElement(mural2, false);
+							InvalidateSlaveConstructions(mural2);
+							ChangeManager.Invalidate(mural2, ChangeAspect.Import);
+						}
+					}
+				}
+			}
+			// The ceiling, ceiling-mounted items and roof bevels follow whether the level's
+			// ceiling was saved as invisible.
+			SetLevelVisibility(level, !viewpoint.GetInvisibleObjects(room).Contains(level.Ceil));
+			Priteza.Framework.Get.Camera.Initialized = true;
+			viewpoint.Apply(Priteza.Framework.Get.Camera);
+			Updator.Invalidate(Priteza.Framework.Get.Camera);
+			Updator.FireUpdate();
+			// ChangeManager.PerformUpdate may mark the document modified; switching views is not
+			// an edit, so the earlier flag is restored.
+			bool isModified = Priteza.Framework.Get.DocumentManager.IsModified;
+			ChangeManager.PerformUpdate();
+			Priteza.Framework.Get.DocumentManager.IsModified = isModified;
+			// The per-viewpoint mural/object hiding flags were only swapped in for this
+			// activation; restore the user's own values captured before they were overwritten.
+			if (!viewpoint.UseGlobalHidingObjectsSettings)
+			{
+				Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedMuralsIn3DView = hideMuralsWithWall;
+				Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedObjectsIn3DView = hideObjectsWithWall;
+			}
+		}
+
+		private void InvalidateSlaveConstructions(Mural a)
+		{
+			foreach (Construction slaveConstruction in a.GetSlaveConstructions())
+			{
+				ChangeManager.Invalidate(slaveConstruction, ChangeAspect.Import);
+			}
+		}
+
+		public void ActivateViewpoint(Viewpoint startViewpoint, Viewpoint endViewpoint, Room room, bool forceAnimateCameraDuringViewpoints = false)
+		{
+			// Animation runs only in full 3D or walk-inside mode; other views switch instantly
+			// even when forced.
+			if ((Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange | forceAnimateCameraDuringViewpoints) && ((Priteza.Framework.Get.UIManager.ViewMode == ViewMode.MODE_FULL_3D) || (Priteza.Framework.Get.UIManager.ViewMode == ViewMode.MODE_WALK_INSIDE)))
+			{
+				MoveToViewpoint(startViewpoint, endViewpoint, room, forceAnimateCameraDuringViewpoints);
+			}
+			else
+			{
+				ActivateViewpoint(endViewpoint, room);
+			}
+		}
+
+		public void MoveToViewpoint(Viewpoint startViewpoint, Viewpoint endViewpoint, Room room, bool forceAnimateCameraDuringViewpoints = false)
+		{
+			if (room == null)
+			{
+				return;
+			}
+			if (endViewpoint is AutoViewpoint)
+			{
+				AutoViewpoint autoViewpoint = (AutoViewpoint)endViewpoint;
+				autoViewpoint.FitToMax = Priteza.Framework.Get.PritezaSettings.FitViewpointToMaxView;
+				autoViewpoint.Recreate(room, GetViewpointPictureSize());
+			}
+			Level level = room.Level;
+			if (endViewpoint.EnableAutoHidingObjects)
+			{
+				HideWallsFacingCamera(endViewpoint, level, fitToMax: true);
+			}
+			else
+			{
+				// Before the move, walls are only hidden, never shown, so the old view stays
+				// intact until the new wall set is applied below.
+				foreach (Wall allWall in level.Walls)
+				{
+					if (endViewpoint.GetInvisibleObjects(room).Contains(allWall))
+					{
+						HideShowWallCommand.SetWallVisibility(allWall, false, null, false, null);
+					}
+				}
+			}
+			// With animation on, the animation operation is left to finish the switch; the later
+			// steps run only on the non-animated path.
+			if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange | forceAnimateCameraDuringViewpoints)
+			{
+				Priteza.Framework.Get.OperationManager.Execute("void MoveCameraToViewpoint(Viewpoint startViewpoint, Viewpoint endViewpoint)", startViewpoint, endViewpoint);
+				return;
+			}
+			// A ceiling that must disappear is hidden before the camera moves, but one that must
+			// appear is shown only after the move.
+			bool flag = !endViewpoint.GetInvisibleObjects(room).Contains(level.Ceil);
+			if (!flag)
+			{
+				SetLevelVisibility(level, flag);
+			}
+			Updator.FireUpdate();
+			Priteza.Framework.Get.OperationManager.Execute("void MoveCameraToViewpoint(Viewpoint startViewpoint, Viewpoint endViewpoint)", startViewpoint, endViewpoint);
+			if (endViewpoint.EnableAutoHidingObjects)
+			{
+				HideWallsFacingCamera(endViewpoint, level);
+			}
+			else
+			{
+				foreach (Wall allWall2 in level.Walls)
+				{
+					HideShowWallCommand.SetWallVisibility(allWall2, !endViewpoint.GetInvisibleObjects(room).Contains(allWall2), null, false, null);
+				}
+			}
+			SetLevelVisibility(level, flag);
+			Priteza.Framework.Get.Camera.Initialized = true;
+			endViewpoint.Apply(Priteza.Framework.Get.Camera);
+			Updator.Invalidate(Priteza.Framework.Get.Camera);
+		}
+
+		public static void SetLevelVisibility(Level a, bool b)
+		{
+			((AbstractChild)a.Ceil).Visible = b;
+			foreach (Room room in a.Rooms)
+			{
+				((AbstractChild)room.Ceil).Visible = b;
+				// Murals mounted higher than the level height minus the ceiling hiding distance
+				// count as ceiling-mounted and follow ceiling visibility; murals hidden by the
+				// user are left alone.
+				double num = a.Height - LightCommands.CeilingHidingDistance;
+				foreach (RoomObject roomObject in room.RoomObjects)
+				{
+					if (MuralSizing.adk(roomObject))
+					{
+						((AbstractChild)roomObject).Visible = b;
+					}
+				}
+				foreach (Mural mural in room.Murals)
+				{
+					if (!((RoomElement)mural).Hidden && ((RoomElement)mural).GlobalMountingHeight > num)
+					{
+						((AbstractChild)mural).Visible = b;
+					}
+				}
+			}
+			HideShowCeilCommand.SetRoofCornerMuralVisibility(a, b);
+			foreach (Wall allWall in a.Walls)
+			{
+				((AbstractChild)allWall.RoofBevel).Visible = b && ((AbstractChild)allWall).Visible;
+			}
+		}
+
+		private static void HideWallsFacingCamera(Viewpoint a, Level b)
+		{
+			HideWallsFacingCamera(a, b, fitToMax: false);
+		}
+
+		private static void HideWallsFacingCamera(Viewpoint a, Level b, bool fitToMax)
+		{
+			Room currentRoom = b.CurrentRoom;
+			// Without a current room there are no wall faces to test, and visibility is left
+			// untouched.
+			if (currentRoom == null)
+			{
+				return;
+			}
+			// The camera direction is taken from the camera's X/Y towards the centre of the
+			// floor's bounding rectangle, so only the plan position matters, not height or look
+			// direction.
+			Rectangle2D bounds = ((Priteza.Datamodel.Regions.Region)((Surface)currentRoom.Floor.Surface).MainRegion).Area.GetBounds();
+			Point2D a2 = new Point2D(((RectangularShape)bounds).CenterX, ((RectangularShape)bounds).CenterY);
+			Point2D a3 = new Point2D(a.X, a.Y);
+			Vector2D vector2D = new Vector2D(a3, a2);
+			vector2D.Normalize();
+			foreach (WallFace wallFace in currentRoom.WallFaces)
+			{
+				double angle = vector2D.GetAngle(((ConstructionFace)wallFace).Normal);
+				// A wall is hidden when its face normal points within about 89.94 degrees of the
+				// camera-to-room-centre direction, i.e. the face turns its inner side away from
+				// the viewer. The constant is pi/2 minus 0.001 rad, so faces exactly perpendicular
+				// to the view stay visible.
+				if (Math.PI - Math.Abs(angle) < 1.5697963267948967)
+				{
+					HideShowWallCommand.SetWallVisibility(wallFace.Wall, false, null, false, null);
+				}
+				else if (!fitToMax)
+				{
+					HideShowWallCommand.SetWallVisibility(wallFace.Wall, true, null, false, null);
+				}
+			}
+		}
+	}
+	public abstract partial class MenuCommand : IToolItem, IDisposable
+	{
+		private string title;
+
+		private Icon icon;
+
+		private System.Windows.Forms.Keys shortcutKeys;
+
+		private System.Windows.Forms.Shortcut shortcut;
+
+		public PritezaView View { get; private set; }
+
+		public Point2D CursorPosition { get; private set; }
+
+		public abstract bool IsAvailable
+		{
+			get;
+		}
+
+		public string Title
+		{
+			get
+			{
+				return title;
+			}
+			protected set
+			{
+				title = value;
+			}
+		}
+
+		public Icon Icon3
+		{
+			get
+			{
+				return icon;
+			}
+			protected set
+			{
+				icon = value;
+			}
+		}
+
+		public Bitmap Bitmap
+		{
+			get;
+		}
+
+		public virtual bool IsChecked2 => false;
+
+		public virtual bool IsEnabled => true;
+
+		public System.Windows.Forms.Keys ShortcutKeys
+		{
+			get
+			{
+				return shortcutKeys;
+			}
+			protected set
+			{
+				shortcutKeys = value;
+			}
+		}
+
+		public System.Windows.Forms.Shortcut Shortcut
+		{
+			get
+			{
+				return shortcut;
+			}
+			protected set
+			{
+				shortcut = value;
+			}
+		}
+
+		protected MenuCommand()
+		{
+			CursorPosition = Point2D.NaN;
+		}
+
+		public virtual void OnMouseDown(PritezaView a, Point2D b, object c)
+		{
+			View = a;
+			CursorPosition = b;
+			OnExecute(c);
+		}
+
+		protected virtual void OnExecute(object a)
+		{
+		}
+
+		public void Dispose()
+		{
+			Reset();
+		}
+
+		protected abstract void OnInitialize();
+	}
+	public static partial class MenuBuilder
+	{
+		public static MenuItem[] BuildMenuItems(PritezaView a, Point2D b)
+		{
+			return BuildMenuItemsWithContext(a, b, null);
+		}
+
+		public static MenuItem[] BuildMenuItemsWithContext(PritezaView a, Point2D b, object c)
+		{
+			List<MenuItem> list = new List<MenuItem>();
+			EntryGroup fC = MenuProviderFactory.CreateMenuProvider().__n6b86b273ff34fce19d6b804e();
+			if (fC == null || fC.Count == 0)
+			{
+				return null;
+			}
+			fC.OnMouseDown(a, b, c);
+			AddGroupItems(fC, list, false);
+			return list.ToArray();
+		}
+
+		private static MenuItem[] BuildGroupMenuItems(EntryGroup a, PritezaView b, Point2D c, object d)
+		{
+			if (a == null || a.Count == 0)
+			{
+				return null;
+			}
+			a.OnMouseDown(b, c, d);
+			List<MenuItem> list = new List<MenuItem>();
+			AddGroupItems(a, list, false);
+			// The group is emptied after its items are built, so each provider group yields menu
+			// items once.
+			a.Clear();
+			return list.ToArray();
+		}
+
+		public static MenuItem[] BuildBasketMenuItems(PritezaView a, Point2D b)
+		{
+			return BuildGroupMenuItems(MenuProviderFactory.CreateMenuProvider().ahb(), a, b, null);
+		}
+
+		private static void AddGroupItems(EntryGroup a, List<MenuItem> b, bool c)
+		{
+			if (a.IsSingle)
+			{
+				b.Add(dqb(a));
+				return;
+			}
+			if (c)
+			{
+				b.Add(new AdvancedMenuItem("-")
+				{
+					Name = "separatorMenuItem"
+				});
+			}
+			b.AddRange(CollectGroupItems(a));
+		}
+
+		private static List<MenuItem> CollectGroupItems(EntryGroup a)
+		{
+			List<MenuItem> list = new List<MenuItem>();
+			bool flag = false;
+			for (int i = 0; i < a.Count; i++)
+			{
+				if (a[i] is MenuCommand)
+				{
+					list.Add(dqb((MenuCommand)a[i]));
+					if (!flag)
+					{
+						flag = a[i].IsEnabledItem;
+					}
+					continue;
+				}
+				if (a[i] is EntryGroup)
+				{
+					EntryGroup fC = (EntryGroup)a[i];
+					bool hasSeparators = fC.HasSeparators;
+					// A separator goes before a subgroup only if the subgroup asks for one, it is
+					// not first, and an earlier item was enabled or had separators.
+					AddGroupItems(fC, list, hasSeparators && i > 0 && flag);
+					if (!flag)
+					{
+						flag = hasSeparators;
+					}
+				}
+			}
+			a.Clear();
+			return list;
+		}
+
+		public static void DisposeMenuItems(Menu.MenuItemCollection a)
+		{
+			// Always takes item 0 because disposing removes it from the collection; Clear
+			// afterwards drops any item that stayed in place.
+			for (int num = a.Count - 1; num >= 0; num--)
+			{
+				DisposeMenuItems(a[0].MenuItems);
+				if (a[0].Tag == null)
+				{
+					a[0].Dispose();
+					continue;
+				}
+				dqb(a[0]);
+				a[0].Dispose();
+			}
+			a.Clear();
+		}
+	}
+	internal class MenuIcons
+	{
+		private MenuIcons()
+		{
+		}
+
+		public static Icon GetIcon(string a)
+		{
+			// Icons are requested at 32 pixels from the current skin by id path.
+			return Priteza.Framework.Get.SkinManager.GetIconById(a, 32);
+		}
+
+		public static Icon CopyIcon()
+		{
+			return GetIcon("\\Menu\\copy.ico");
+		}
+
+		public static Icon PasteIcon()
+		{
+			return GetIcon("\\Menu\\paste.ico");
+		}
+
+		public static Icon DeleteIcon()
+		{
+			return GetIcon("\\Menu\\delete_small.ico");
+		}
+
+		public static Icon DeleteAllIcon()
+		{
+			return GetIcon("\\Menu\\deleteAll.ico");
+		}
+
+		public static Icon ExportIcon()
+		{
+			return GetIcon("\\Menu\\Export.ico");
+		}
+
+		public static Icon ImportIcon()
+		{
+			return GetIcon("\\Menu\\Import.ico");
+		}
+
+		public static Icon EditIcon()
+		{
+			return GetIcon("\\Menu\\edit_small.ico");
+		}
+
+		public static Icon WallboardAssistantIcon()
+		{
+			return GetIcon("\\Tiling\\WBAssistant.ico");
+		}
+
+		public static Icon EditWallboardIcon()
+		{
+			return GetIcon("\\Tiling\\EditWallboard.ico");
+		}
+
+		public static Icon PropertiesIcon()
+		{
+			return GetIcon("\\Menu\\properties.ico");
+		}
+
+		public static Icon SendToBackIcon()
+		{
+			return GetIcon("\\Menu\\SendToBack.ico");
+		}
+
+		public static Icon BringToFrontIcon()
+		{
+			return GetIcon("\\Menu\\BringToFront.ico");
+		}
+
+		public static Icon AddToBasketIcon()
+		{
+			return GetIcon("\\Menu\\AddToBasket.ico");
+		}
+
+		public static Icon GroupIcon()
+		{
+			return GetIcon("\\Menu\\Group.ico");
+		}
+
+		public static Icon UngroupIcon()
+		{
+			return GetIcon("\\Menu\\Ungroup.ico");
+		}
+
+		public static Icon ToFreeMuralIcon()
+		{
+			return GetIcon("\\Menu\\ToFreeMural.ico");
+		}
+
+		public static Icon SaveIcon()
+		{
+			return GetIcon("\\Menu\\Save.ico");
+		}
+
+		public static Icon AlignCenter2Icon()
+		{
+			return GetIcon("\\Menu\\AlignCenter2.ico");
+		}
+
+		public static Icon AlignCenterIcon()
+		{
+			return GetIcon("\\Menu\\AlignCenter.ico");
+		}
+
+		public static Icon CenterBy2PointsIcon()
+		{
+			return GetIcon("\\Menu\\CenterBy2Points.ico");
+		}
+
+		public static Icon DivideIntoPartsIcon()
+		{
+			return GetIcon("\\Menu\\DivideIntoParts.ico");
+		}
+
+		public static Icon AddPageIcon()
+		{
+			return GetIcon("\\Menu\\AddPage.ico");
+		}
+
+		public static Icon AddPictureIcon()
+		{
+			return GetIcon("\\Menu\\AddPicture.ico");
+		}
+
+		public static Icon SetDistanceIcon()
+		{
+			return GetIcon("\\Menu\\SetDistance.ico");
+		}
+	}
+}

@@ -1,0 +1,43 @@
+using Priteza.Framework.Clipboard;
+using Priteza.Framework.UI.Auxiliary;
+
+namespace ApertureCommands {
+    public class ClipboardFallback {
+        private readonly CreateRegionType regionType;
+
+        public ClipboardFallback(CreateRegionType regionType) {
+            this.regionType = regionType;
+        }
+        
+        public CreateRegionType RegionType => regionType;
+
+        /// <summary>
+        /// Returns null for every type except Paste, and for Paste when the clipboard is empty.
+        /// </summary>
+        public RegionList ResolvePayload() {
+            RegionList result;
+
+            switch (RegionType) {
+                case CreateRegionType.Paste:
+                    result = GetClipboardRegions();
+                    break;
+                default:
+                    result = null;
+                    break;
+            }
+
+            return result;
+        }
+        
+        private static RegionList GetClipboardRegions() {
+            IClipboardData clipboardData = Clipboard.GetData();
+            if (clipboardData == null) {
+                return null;
+            }
+            // The as-cast yields null when the clipboard holds some other object type, so callers
+            // get null rather than an exception.
+            return (clipboardData.Object as RegionList);
+        }
+    
+    }
+}

@@ -1,0 +1,716 @@
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Datamodel.Sanitary.Sets;
+
+namespace ApertureCommands
+{
+	internal class DoubleWashbasinAccessoryCommand : WashbasinAccessory
+	{
+		
+		private readonly double upperClearance = 200.0;
+
+		public DoubleWashbasinAccessoryCommand(AccessorySet accessorySet, List<RoomObject> washbasins, ConstructionFace washbasinFace)
+			: base(accessorySet, washbasins[0], washbasinFace, "Apply accessories for double washbasin")
+		{
+			Washbasins = washbasins;
+		}
+
+		private List<RoomObject> Washbasins { get; }
+
+		protected override Command DoCommand()
+		{
+			this.ChangedObjects.Clear();
+			this.PlacedObjects.Clear();
+			return PlaceAccessoriesForWashbasins();
+		}
+
+		
+		private CumulativeCommand PlaceAccessoriesForWashbasins()
+		{
+			CumulativeCommand commands = new UndoCumulativeCommand(this);
+			RoomObject roomObject = Washbasin;
+			// With a single washbasin, the same object serves as both the left and the right end
+			// of the run.
+			RoomObject roomObject2 = ((Washbasins.Count == 1) ? roomObject : Washbasins[1]);
+			List<SanitarySubCategoryTypes> placedTypes;
+			Command command = base.PlaceAccessories(Washbasins, out placedTypes, null);
+			if (command != null && command != Command.DoNothing)
+			{
+				commands.Insert(command);
+			}
+			// Reach from a basin edge toward its centre. It is half the basin width when there is
+			// only one basin, and the full width of the first basin otherwise.
+			double num = ((roomObject == roomObject2) ? (roomObject.Width / 2.0) : roomObject.Width);
+			if (!placedTypes.Contains(SanitarySubCategoryTypes.TowelRingWithDispenserAndShelf))
+			{
+				PlaceTowelHolders(roomObject, roomObject2, commands);
+			}
+			// From here on, flag3 and flag4 mean "still missing" after the accessory-set
+			// placement. If both are already placed, there is nothing left to do.
+			bool flag3 = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDispenser) && !placedTypes.Contains(SanitarySubCategoryTypes.SoapHolder);
+			bool flag4 = !placedTypes.Contains(SanitarySubCategoryTypes.SoapDish);
+			if (!flag4 && !flag3)
+			{
+				return commands;
+			}
+			double globalMountingHeight = this.WashbasinFace.Construction.GlobalMountingHeight;
+			double num2 = globalMountingHeight + this.WashbasinFace.Construction.Height;
+			double globalMountingHeight2 = this.Washbasin.GlobalMountingHeight;
+			double height = globalMountingHeight2 + this.Washbasin.Height;
+			// The wall band searched runs from the basin's mounting height up to 400 above the
+			// basin top. It never goes above the top of the construction.
+			this.GetFaceExtent(this.WashbasinFace, globalMountingHeight2, Math.Min(height + 400.0, num2), out Point2D p, out Point2D q);
+			Segment2D segment2D = new Segment2D(p, q);
+			Point2D washbasinStart = roomObject.GlobalConnector.Location.ToPointXY();
+			Vector2D vector2D = AccessoryPlacementBase.GetRotationDirection(roomObject2);
+			// The end point is the far edge of the second basin, measured from its connector along
+			// its rotation direction.
+			Point2D washbasinEnd = roomObject2.GlobalConnector.Location.ToPointXY() + roomObject2.Width * vector2D;
+			Point2D point2D = segment2D.Project(washbasinStart);
+			Point2D point2D2 = segment2D.Project(washbasinEnd);
+			ISanitary sanitary = flag3 ? FindSoapHolder() : null;
+			ISanitary sanitary2 = (flag4 ? AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.SoapDish) : null);
+			
+			if (sanitary == null && sanitary2 == null)
+			{
+				return commands;
+			}
+			// Past this point the flags mean "available and still needed". A type that is needed
+			// but absent from the set is dropped.
+			flag3 = sanitary != null;
+			flag4 = sanitary2 != null;
+			double yFull = 0.0;
+			if (flag3)
+			{
+				// Keeps at least three quarters of the object's height below the construction top.
+				// For example, with the top at 2400 and an object 200 high, the height is capped
+				// at 2250.
+				yFull = this.ClampMountingHeight(sanitary, height - sanitary.Height, 1050.0) + (double)ExtraHeight();
+				if (yFull + sanitary.Height * 0.75 > num2)
+				{
+					yFull = num2 - sanitary.Height * 0.75;
+				}
+			}
+			double yFull2 = 0.0;
+			if (flag4)
+			{
+				yFull2 = this.ClampMountingHeight(sanitary2, height - sanitary2.Height, 1250.0) + (double)ExtraHeight();
+				if (yFull2 + sanitary2.Height * 0.75 > num2)
+				{
+					yFull2 = num2 - sanitary2.Height * 0.75;
+				}
+			}
+			Vector2D globalDirection = this.WashbasinFace.GlobalDirection;
+			// Signed free distance from each face end to the projected basin edge. It is negative
+			// when the basin reaches past that end of the face.
+			double val = Math.Sign(new Vector2D(segment2D.P1, point2D) * globalDirection) * segment2D.P1.Distance(point2D);
+			double val2 = Math.Sign(new Vector2D(point2D2, segment2D.P2) * globalDirection) * segment2D.P2.Distance(point2D2);
+			double val3 = Math.Min(val, val2);
+			// Inward reach under the basin edge, keeping 150 clear of the centre. For example, a
+			// reach of 600 gives 150. The value never drops below zero.
+			double num3 = Math.Max(num / 2.0 - 150.0, 0.0);
+			if (flag4)
+			{
+				// Limits the outward reach so that the dish centre stays within 500 of the basin
+				// edge zone. For example, a reach of 600 and a dish width of 100 give 500 - 350 =
+				// 150.
+				val3 = Math.Min(val3, 500.0 - (num + sanitary2.Width) / 2.0);
+				bool flag5 = false;
+				// A side is usable only if the combined inward and outward window is wider than
+				// the dish.
+				if (num3 + val3 > sanitary2.Width)
+				{
+					GetSideSegments(point2D, point2D2, val3, num3, yFull2, sanitary2.Height, sanitary2.Width, out List<Segment2D> source, out List<Segment2D> source2);
+					if (source.Count > 0 && source2.Count > 0)
+					{
+						// Leaves only the positions that are free on both sides as mirror images,
+						// so the two dishes end up symmetric around the basins.
+						IntersectMirroredSegments(source, point2D, source2, point2D2, sanitary2.Width);
+						Point2D point2D3 = PlaceSymmetricPair(sanitary2, source, source2, yFull2, commands);
+						if (point2D3.IsNaN())
+						{
+							// Fallback height of 150 above the basin top. It is tried only when it
+							// is lower than the first height.
+							double num4 = this.Washbasin.GlobalMountingHeight + this.Washbasin.Height + 150.0;
+							if (yFull2 > num4)
+							{
+								point2D3 = PlaceSymmetricPair(sanitary2, source, source2, num4, commands);
+							}
+							if (point2D3.IsNaN())
+							{
+								flag5 = true;
+							}
+						}
+						if (!flag5 && !flag3)
+						{
+							return commands;
+						}
+						if (flag3 && !flag5)
+						{
+							// When more than 200 is left between the top of the dispenser and the
+							// bottom of the dish, the dispenser can share the dish's horizontal
+							// slots below it.
+							if (yFull2 - yFull - sanitary.Height > 200.0)
+							{
+								PlaceSymmetricPair(sanitary, source, source2, yFull, commands);
+								return commands;
+							}
+							// Otherwise the dispenser has to sit beside the dish: past its width
+							// plus a 20 gap.
+							Vector2D vector2D2 = globalDirection * (sanitary2.Width + 20.0);
+							point2D3 = segment2D.Project(point2D3);
+							ShiftSegmentsPast(source, source2, point2D3, vector2D2, sanitary.Width);
+							if (PlaceSymmetricPair(sanitary, source, source2, yFull, commands).IsNaN())
+							{
+								PlaceBetweenWashbasins(sanitary, point2D, point2D2, yFull, commands);
+							}
+							return commands;
+						}
+					}
+					if (flag3)
+					{
+						// The middle zone starts 150 beyond the reach from each basin edge. Both
+						// objects are placed at the average of their two heights.
+						double val4 = num / 2.0 + 150.0;
+						Segment2D sg = new Segment2D(point2D + globalDirection * val4, point2D2 - globalDirection * val4);
+						double yFull3 = (yFull + yFull2) / 2.0;
+						PlacePairAroundMiddle(sanitary2, sanitary, sg, yFull3, commands);
+						return commands;
+					}
+				}
+				// Reached when the side windows are too narrow or the mirrored placement failed.
+				// The dish then goes between the basins.
+				PlaceBetweenWashbasins(sanitary2, point2D, point2D2, yFull2, commands);
+			}
+			else if (flag3)
+			{
+				val3 = Math.Min(val3, 500.0 - (num + sanitary.Width) / 2.0);
+				if (num3 + val3 <= sanitary.Width)
+				{
+					return commands;
+				}
+				PlaceBesideWashbasins(sanitary, point2D, point2D2, val3, num3, yFull, commands);
+			}
+			return commands;
+		}
+		
+		private void PlaceBesideWashbasins(ISanitary oObject, Point2D p1, Point2D p2, double dTol, double dExtTol, double yFull, CumulativeCommand commands)
+		{
+			double val = Washbasin.Width;
+			if (Washbasins.Count == 1)
+			{
+				val /= 2.0;
+			}
+			// Same outward limit as in the caller, recomputed here from this object's width.
+			dTol = Math.Min(dTol, 500.0 - (val + oObject.Width) / 2.0);
+			if (dExtTol + dTol <= oObject.Width)
+			{
+				return;
+			}
+			GetSideSegments(p1, p2, dTol, dExtTol, yFull, oObject.Height, oObject.Width, out List<Segment2D> list, out List<Segment2D> list2);
+			if (list.Count > 0 && list2.Count > 0)
+			{
+				IntersectMirroredSegments(list, p1, list2, p2, oObject.Width);
+				if (!PlaceSymmetricPair(oObject, list, list2, yFull, commands).IsNaN())
+				{
+					return;
+				}
+			}
+			PlaceBetweenWashbasins(oObject, p1, p2, yFull, commands);
+		}
+		
+		private void GetSideSegments(Point2D p1, Point2D p2, double dTol, double dExtTol, double yFull, double height, double width, out List<Segment2D> leftSegments, out List<Segment2D> rightSegments)
+		{
+			rightSegments = new List<Segment2D>();
+			Vector2D globalDirection = WashbasinFace.GlobalDirection;
+			Vector2D v = -globalDirection.Normal();
+			double val = yFull + height - 1.0;
+			val += upperClearance;
+			double val2 = yFull - 50.0;
+			Segment2D line = new Segment2D(p1 - globalDirection * dTol, p1 + globalDirection * dExtTol);
+			// Strip as deep as the basin in front of the face. It is used to exclude overlap with
+			// the basin itself.
+			Area overlapArea = CreateStripArea(line, v * Washbasin.Thickness);
+			leftSegments = GetFreeSegments(line, WashbasinFace, width, val2, val, overlapArea);
+			
+			// With no free left side there is no point searching the right. The right list then
+			// stays empty, which callers check.
+			if (leftSegments.Count == 0)
+			{
+				return;
+			}
+			line = new Segment2D(p2 - globalDirection * dExtTol, p2 + globalDirection * dTol);
+			overlapArea = CreateStripArea(line, v * Washbasin.Thickness);
+			rightSegments = GetFreeSegments(line, WashbasinFace, width, yFull, val, overlapArea);
+		}
+		
+		private void PlaceBetweenWashbasins(ISanitary co, Point2D p1, Point2D p2, double yFull, CumulativeCommand cmds)
+		{
+			Vector2D globalDirection = WashbasinFace.GlobalDirection;
+			Vector2D v = -globalDirection.Normal();
+			double val = Washbasin.Width;
+			if (Washbasins.Count > 1)
+			{
+				val /= 2.0;
+			}
+			double val2 = val / 2.0 + 150.0;
+			Segment2D segment2D = new Segment2D(p1 + globalDirection * val2, p2 - globalDirection * val2);
+			PlaceInSegment(co, segment2D, CreateStripArea(segment2D, v * Washbasin.Thickness), yFull, cmds);
+		}
+
+		private void PlacePairAroundMiddle(ISanitary first, ISanitary second, Segment2D segment, double yFull, CumulativeCommand commands)
+		{
+			if (segment.Length < first.Width)
+			{
+				return;
+			}
+			// Vertical clearance band: 50 below the object and 200 above its top.
+			double top = yFull + first.Height - 1.0;
+			top += 200.0;
+			double bottom = yFull - 50.0;
+			Vector2D direction = new Vector2D(segment.P1, segment.P2);
+			direction.Normalize();
+			Vector2D normal = -direction.Normal();
+			List<Segment2D> freeSegments = GetFreeSegments(segment, WashbasinFace, first.Width, bottom, top, CreateStripArea(segment, normal));
+			if (freeSegments.Count == 0)
+			{
+				return;
+			}
+			Point2D middlePoint = Point2D.GetMiddlePoint(segment.P1, segment.P2);
+			List<Segment2D> leftSegments = new List<Segment2D>();
+			List<Segment2D> rightSegments = new List<Segment2D>();
+			SplitSegmentsAt(freeSegments, middlePoint, leftSegments, rightSegments);
+			// Only the segments adjacent to the middle matter for the pair. If they touch at the
+			// middle, they are joined so one centred placement can be tried.
+			Segment2D lastLeft = leftSegments.Count > 0 ? leftSegments[leftSegments.Count - 1] : null;
+			Segment2D firstRight = rightSegments.Count > 0 ? rightSegments[0] : null;
+			Segment2D joined = null;
+			if (lastLeft != null && firstRight != null && lastLeft.P2.Distance(firstRight.P1) < 1.0)
+			{
+				joined = new Segment2D(lastLeft.P1, firstRight.P2);
+			}
+			// Pulls 10 back from the middle so the left object and the right object cannot touch.
+			if (lastLeft != null && lastLeft.P2.Distance(middlePoint) < 1.0)
+			{
+				lastLeft.P2 -= direction * 10.0;
+			}
+			if (leftSegments.Count > 0)
+			{
+				Command command = base.PlaceOnFaceSegments(first, WashbasinFace, leftSegments, null, HorizontalAlignment.Right, yFull);
+				if (command != Command.DoNothing)
+				{
+					commands.Insert(command);
+					if (firstRight != null && firstRight.P1.Distance(middlePoint) < 1.0)
+					{
+						firstRight.P1 += direction * 10.0;
+					}
+					if (rightSegments.Count <= 0)
+					{
+						return;
+					}
+					command = base.PlaceOnFaceSegments(second, WashbasinFace, rightSegments, null, HorizontalAlignment.Left, yFull);
+					if (command != Command.DoNothing)
+					{
+						commands.Insert(command);
+					}
+					return;
+				}
+			}
+			// Fallback when nothing fits on the left: a single object over the joined middle span.
+			// It is aligned toward whichever end is less than half its width from the middle, and
+			// centred otherwise.
+			if (joined != null && joined.Length > first.Width)
+			{
+				double distanceToStart = middlePoint.Distance(joined.P1);
+				double distanceToEnd = middlePoint.Distance(joined.P2);
+				if (distanceToStart + distanceToEnd > first.Width)
+				{
+					HorizontalAlignment alignment = HorizontalAlignment.Center;
+					if (distanceToStart < first.Width / 2.0)
+					{
+						alignment = HorizontalAlignment.Left;
+					}
+					else if (distanceToEnd < first.Width / 2.0)
+					{
+						alignment = HorizontalAlignment.Right;
+					}
+					else
+					{
+						joined = new Segment2D(middlePoint - direction * (first.Width / 2.0), middlePoint + direction * (first.Width / 2.0));
+					}
+					Command command = base.PlaceOnFaceSegments(first, WashbasinFace, new List<Segment2D> { joined }, null, alignment, yFull);
+					if (command != null)
+					{
+						commands.Insert(command);
+						return;
+					}
+				}
+			}
+			// Last resort: the right side only, extended back to the start of the joined span when
+			// there is one.
+			if (rightSegments.Count == 0)
+			{
+				return;
+			}
+			if (joined != null)
+			{
+				firstRight.P1 = joined.P1;
+			}
+			Command rightCommand = base.PlaceOnFaceSegments(first, WashbasinFace, rightSegments, null, HorizontalAlignment.Left, yFull);
+			if (rightCommand != null)
+			{
+				commands.Insert(rightCommand);
+			}
+		}
+
+		/// <summary>
+		/// Finds the left segment that starts at or contains the point and moves its start past the
+		/// point plus the offset. The right segment with the same index is mirrored. This relies on
+		/// both lists being index-aligned as mirrors. Segments left shorter than minLength are
+		/// dropped from both lists.
+		/// </summary>
+		private void ShiftSegmentsPast(List<Segment2D> leftSegments, List<Segment2D> rightSegments, Point2D point, Vector2D offset, double minLength)
+		{
+			for (int i = leftSegments.Count - 1; i >= 0; i--)
+			{
+				// A dot product of 0.001 or less means the point lies between the segment ends.
+				if (leftSegments[i].P1.Distance(point) < 1.0 || new Vector2D(leftSegments[i].P1, point) * new Vector2D(leftSegments[i].P2, point) <= 0.001)
+				{
+					Vector2D shift = new Vector2D(leftSegments[i].P1, point) + offset;
+					leftSegments[i].P1 += shift;
+					rightSegments[i].P2 -= shift;
+					if (leftSegments[i].P1.Distance(leftSegments[i].P2) < minLength)
+					{
+						leftSegments.RemoveAt(i);
+						rightSegments.RemoveAt(i);
+					}
+					return;
+				}
+			}
+		}
+		
+		private void PlaceInSegment(ISanitary oObject, Segment2D segment, Area area, double yFull, CumulativeCommand commands)
+		{
+			if (area == null)
+			{
+				return;
+			}
+			double num = oObject.Width;
+			if (segment.P1.Distance(segment.P2) < num)
+			{
+				return;
+			}
+			Point2D middlePoint = Point2D.GetMiddlePoint(segment.P1, segment.P2);
+			double val = yFull + oObject.Height - 1.0;
+			val += 200.0;
+			double val2 = yFull - 50.0;
+			List<Segment2D> list = GetFreeSegments(segment, WashbasinFace, num, val2, val, area);
+			Vector2D vector2D = new Vector2D(segment.P1, segment.P2);
+			
+			List<Segment2D> source;
+			List<Segment2D> list2;
+			for (int i = 0; i < list.Count; i++)
+			{
+				Segment2D segment2D = list[i];
+				// The free segment contains the middle point. The shorter distance to its ends
+				// gives the widest span centred on the middle.
+				if (new Vector2D(segment2D.P1, middlePoint) * new Vector2D(segment2D.P2, middlePoint) <= 0.0)
+				{
+					double val3 = Math.Min(segment2D.P1.Distance(middlePoint), segment2D.P2.Distance(middlePoint));
+					if (val3 >= num / 2.0)
+					{
+						commands.Insert(base.PlaceOnFaceSegments(oObject, WashbasinFace, new List<Segment2D>
+						{
+							new Segment2D(middlePoint - vector2D * val3, middlePoint + vector2D * val3)
+						}, null, HorizontalAlignment.Center, yFull));
+						return;
+					}
+				}
+			}
+			source = new List<Segment2D>();
+			list2 = new List<Segment2D>();
+			SplitSegmentsAt(list, middlePoint, source, list2);
+			if (source.Count > 0 && list2.Count > 0)
+			{
+				// Without a centred slot, two copies are tried mirrored around the middle.
+				IntersectMirroredSegments(source, middlePoint, list2, middlePoint, num);
+				PlaceSymmetricPair(oObject, list2, source, yFull, commands);
+			}
+		}
+
+		
+		/// <summary>
+		/// Assumes the segments are ordered along the direction of the first one. Segments ending
+		/// before the split point go left, and one that straddles it is cut in two. If no segment
+		/// ends past the split point, both lists stay empty.
+		/// </summary>
+		private void SplitSegmentsAt(List<Segment2D> segments, Point2D splitPoint, List<Segment2D> leftSegments, List<Segment2D> rightSegments)
+		{
+			if (segments.Count == 0)
+			{
+				return;
+			}
+			Vector2D vector2D = new Vector2D(segments[0].P1, segments[0].P2);
+			for (int i = 0; i < segments.Count; i++)
+			{
+				Segment2D segment2D = segments[i];
+				if (new Vector2D(segment2D.P2, splitPoint) * vector2D < 0.0)
+				{
+					for (int j = 0; j < i; j++)
+					{
+						leftSegments.Add(segments[j]);
+					}
+					if (new Vector2D(segment2D.P1, splitPoint) * vector2D > 0.0)
+					{
+						leftSegments.Add(new Segment2D(segment2D.P1, splitPoint));
+						rightSegments.Add(new Segment2D(splitPoint, segment2D.P2));
+					}
+					else
+					{
+						rightSegments.Add(segment2D);
+					}
+					for (int k = i + 1; k < segments.Count; k++)
+					{
+						rightSegments.Add(segments[k]);
+					}
+					break;
+				}
+			}
+		}
+		
+		private void PlaceTowelHolders(RoomObject firstWashbasin, RoomObject secondWashbasin, CumulativeCommand commands)
+		{
+			Command val = new TowelHolderPlacement(AccessorySet, firstWashbasin, WashbasinFace, AccessorySide.Left).PerformInRoom(EffectiveRoom);
+			if (val != Command.DoNothing)
+			{
+				commands.Insert(val);
+			}
+			val = new TowelHolderPlacement(AccessorySet, secondWashbasin, WashbasinFace, AccessorySide.Right).PerformInRoom(EffectiveRoom);
+			if (val != Command.DoNothing)
+			{
+				commands.Insert(val);
+			}
+		}
+		
+		/// <summary>
+		/// Places the object on the left side, then its mirror on the right. Returns the first
+		/// object's connector location, or NaN if nothing could be placed on the left.
+		/// </summary>
+		private Point2D PlaceSymmetricPair(ISanitary oObject, List<Segment2D> leftSegments, List<Segment2D> rightSegments, double yFull, CumulativeCommand commands)
+		{
+			if (leftSegments.Count == 0)
+			{
+				return Point2D.NaN;
+			}
+			Command val = base.PlaceOnFaceSegments(oObject, WashbasinFace, leftSegments, null, HorizontalAlignment.Left, yFull);
+			if (val == Command.DoNothing)
+			{
+				return Point2D.NaN;
+			}
+			commands.Insert(val);
+			// Read right after the left placement, while the room's current object is the one just
+			// placed.
+			Point2D point2D = EffectiveRoom.CurrentRoomObject.GlobalConnector.Location.ToPointXY();
+			commands.Insert(base.PlaceOnFaceSegments(oObject, WashbasinFace, rightSegments, null, HorizontalAlignment.Right, yFull));
+			return point2D;
+		}
+		
+		/// <summary>
+		/// Quadrilateral between the segment and the segment shifted by the offset. Returns null
+		/// when the path is empty, and callers then skip placement.
+		/// </summary>
+		private Area CreateStripArea(Segment2D segment, Vector2D offset)
+		{
+			GeneralPath generalPath = new GeneralPath();
+			generalPath.MoveTo(segment.P2);
+			generalPath.LineTo(segment.P1);
+			generalPath.LineTo(segment.P1 + offset);
+			generalPath.LineTo(segment.P2 + offset);
+			generalPath.ClosePath();
+			if (!generalPath.IsEmpty())
+			{
+				return new Area(generalPath);
+			}
+			return null;
+		}
+		
+		/// <summary>
+		/// Left segments are moved relative to leftOrigin. Right segments are reflected about
+		/// rightOrigin, so the overlap of the two gives offsets usable on both sides at once.
+		/// Afterwards the right list is rebuilt as the exact mirror of the left, index by index.
+		/// Segments shorter than dMinLength are dropped.
+		/// </summary>
+		private void IntersectMirroredSegments(List<Segment2D> leftSegments, Point2D leftOrigin, List<Segment2D> rightSegments, Point2D rightOrigin, double dMinLength)
+		{
+			if (leftSegments.Count == 0 || rightSegments.Count == 0)
+			{
+				leftSegments.Clear();
+				rightSegments.Clear();
+				return;
+			}
+			// Already symmetric: a single segment on each side with equal lengths and equal
+			// distances from the origins, all within 1.
+			if (leftSegments.Count == 1 && rightSegments.Count == 1 && Math.Abs(leftSegments[0].Length - rightSegments[0].Length) < 1.0 && Math.Abs(leftOrigin.Distance(leftSegments[0].P1) - rightOrigin.Distance(rightSegments[0].P2)) < 1.0)
+			{
+				return;
+			}
+			Vector2D vector2D = new Vector2D(leftOrigin.X, leftOrigin.Y);
+			Vector2D globalDirection = new Vector2D(leftSegments[0].P1, leftSegments[0].P2);
+			foreach (Segment2D item in leftSegments)
+			{
+				item.P1 -= vector2D;
+				item.P2 -= vector2D;
+			}
+			foreach (Segment2D item2 in rightSegments)
+			{
+				Point2D p = rightOrigin - new Vector2D(item2.P1.X, item2.P1.Y);
+				item2.P1 = rightOrigin - new Vector2D(item2.P2.X, item2.P2.Y);
+				item2.P2 = p;
+			}
+			if (leftSegments.Count == 1 && rightSegments.Count == 1)
+			{
+				IntersectSingleSegments(leftSegments, rightSegments);
+			}
+			else
+			{
+				for (int num = leftSegments.Count - 1; num >= 0; num--)
+				{
+					Segment2D segment2D = leftSegments[num];
+					bool flag = false;
+					
+					for (int num2 = rightSegments.Count - 1; num2 >= 0; num2--)
+					{
+						Segment2D seg = rightSegments[num2];
+						// The right segment lies wholly beyond this left segment, so it cannot
+						// overlap this segment or any earlier one.
+						if (new Vector2D(segment2D.P2, seg.P1) * globalDirection >= 0.0)
+						{
+							rightSegments.RemoveAt(num2);
+							continue;
+						}
+						if (new Vector2D(segment2D.P1, seg.P2) * globalDirection < 0.0)
+						{
+							break;
+						}
+						if (new Vector2D(segment2D.P2, seg.P2) * globalDirection >= 0.0)
+						{
+							if (new Vector2D(segment2D.P1, seg.P1) * globalDirection > 0.0)
+							{
+								if (seg.P1.Distance(segment2D.P2) > 1.0)
+								{
+									// The uncovered part of the left segment is kept as a separate
+									// entry, and the index is bumped so it is revisited against
+									// the remaining right segments.
+									leftSegments.Insert(num + 1, new Segment2D(seg.P1, segment2D.P2));
+									num++;
+								}
+								segment2D.P2 = seg.P1;
+							}
+							else
+							{
+								seg.P2 = segment2D.P1;
+							}
+							flag = true;
+							break;
+						}
+						if (new Vector2D(segment2D.P2, seg.P2) * globalDirection < 0.0)
+						{
+							segment2D.P2 = seg.P2;
+							if (new Vector2D(segment2D.P1, seg.P1) * globalDirection > 0.0)
+							{
+								if (segment2D.P1.Distance(seg.P1) > 1.0)
+								{
+									leftSegments.Insert(num + 1, new Segment2D(segment2D.P1, seg.P1));
+									num++;
+								}
+								segment2D.P1 = seg.P1;
+							}
+							else
+							{
+								seg.P2 = segment2D.P1;
+							}
+							flag = true;
+							break;
+						}
+					}
+					if (!flag)
+					{
+						leftSegments.RemoveAt(num);
+					}
+				}
+			}
+			rightSegments.Clear();
+			for (int num3 = leftSegments.Count - 1; num3 >= 0; num3--)
+			{
+				if (leftSegments[num3].P1.Distance(leftSegments[num3].P2) < dMinLength)
+				{
+					leftSegments.RemoveAt(num3);
+				}
+				else
+				{
+					rightSegments.Insert(0, new Segment2D(rightOrigin - new Vector2D(leftSegments[num3].P2.X, leftSegments[num3].P2.Y), rightOrigin - new Vector2D(leftSegments[num3].P1.X, leftSegments[num3].P1.Y)));
+					leftSegments[num3].P1 += vector2D;
+					leftSegments[num3].P2 += vector2D;
+				}
+			}
+		}
+		
+		private void IntersectSingleSegments(List<Segment2D> leftSegments, List<Segment2D> rightSegments)
+		{
+			Vector2D globalDirection = new Vector2D(leftSegments[0].P1, leftSegments[0].P2);
+			if (leftSegments.Count != 1 || rightSegments.Count != 1)
+			{
+				return;
+			}
+			if (new Vector2D(leftSegments[0].P1, rightSegments[0].P2) * globalDirection < 0.0)
+			{
+				leftSegments.Clear();
+				return;
+			}
+			if (new Vector2D(leftSegments[0].P2, rightSegments[0].P1) * globalDirection > 0.0)
+			{
+				leftSegments.Clear();
+				return;
+			}
+			if (new Vector2D(leftSegments[0].P1, rightSegments[0].P1) * globalDirection > 0.0)
+			{
+				leftSegments[0].P1 = rightSegments[0].P1;
+			}
+			if (new Vector2D(leftSegments[0].P2, rightSegments[0].P2) * globalDirection < 0.0)
+			{
+				leftSegments[0].P2 = rightSegments[0].P2;
+			}
+		}
+		
+		private ISanitary FindSoapHolder()
+		{
+			List<ISanitary> objectsOfType = AccessorySet.GetObjectsOfType(SanitarySubCategoryTypes.SoapDispenser);
+			objectsOfType.AddRange(AccessorySet.GetObjectsOfType(SanitarySubCategoryTypes.SoapHolder));
+			foreach (ISanitary item in objectsOfType)
+			{
+				// Objects without a usable default mounting height are skipped.
+				if (item.GetDefaultMountingHeight(item.Height) < 1.0)
+				{
+					continue;
+				}
+				string description = item.GetObjectType().Description;
+				if (description == FrameworkStrings.SOAP_HOLDER || description == FrameworkStrings.SOAP_DISPENCER)
+				{
+					return item;
+				}
+				if (description == FrameworkStrings.SOAP_DISH_FOR_SOFT_SOAP)
+				{
+					return item;
+				}
+			}
+			return null;
+		}
+	}
+}

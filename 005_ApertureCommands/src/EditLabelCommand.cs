@@ -1,0 +1,55 @@
+using System;
+using DralaVan;
+using Priteza.Datamodel;
+using Priteza.Datamodel.DraftElements.Labels;
+using Priteza.Framework.Command;
+using Priteza.Datamodel.Document;
+using Priteza.Framework.DraftElements.DraftElementCommands;
+using Priteza.Framework.DraftElements.DrafteElementToolManagers;
+using Priteza.Framework.ModuleCommunications;
+
+namespace ApertureCommands
+{
+    /// <summary>
+    /// Holds a label edit. It stores only the text and bounds that differ from the label's current
+    /// values.
+    /// </summary>
+    public class EditLabelCommand : DocumentCommand
+    {
+        private Priteza.Geom2D.Shapes.Rectangle2D textBounds;
+        private string text;
+        private Label label;
+
+        public EditLabelCommand(Label label, string text, Priteza.Geom2D.Shapes.Rectangle2D textBounds)
+        {
+            if (label == null)
+            {
+                throw new ArgumentNullException("label");
+            }
+
+            this.label = label;
+            // A null text means the text is unchanged. For example, passing the label's current
+            // text stores null.
+            this.text = label.Text == text ? null : text;
+            // A null textBounds likewise means the bounds are unchanged.
+            this.textBounds = label.TextBounds.Equals(textBounds) ? null : textBounds;
+            Description = CommandsStrings.EDIT_LABEL;
+        }
+
+        private Label Label
+        {
+            get { return this.label; }
+        }
+
+        private string Text
+        {
+            get { return this.text; }
+        }
+
+        private Priteza.Geom2D.Shapes.Rectangle2D TextBounds
+        {
+            get { return this.textBounds; }
+        }
+
+    } // end of command
+}

@@ -1,0 +1,9 @@
+namespace ApertureCommands
+{
+    /// <summary>
+    /// Shared base type for the light menu commands.
+    /// </summary>
+    public abstract class LightCommandBase2 : MenuCommand
+    {
+    }
+}

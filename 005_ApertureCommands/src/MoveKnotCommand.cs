@@ -1,0 +1,159 @@
+using System;
+using System.Collections;
+using System.Collections.Generic;
+using System.Linq;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Common;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI.Tools;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
+using Rectangle2D = Priteza.Geom2D.Shapes.Rectangle2D;
+
+namespace ApertureCommands;
+
+public class MoveKnotCommand : LevelEditCommand
+{
+    private bool noMoveAdjacentBounds;
+
+    private readonly bool includeOpenings;
+
+    private readonly Vector2D offset;
+
+    protected bool IsForward => includeOpenings;
+
+    protected Vector2D Offset => offset;
+
+    public MoveKnotCommand(Vector2D move, bool includeOpenings, bool noMoveAdjacentBounds = false)
+        : base(string.Empty)
+    {
+        offset = move;
+        this.includeOpenings = includeOpenings;
+        this.noMoveAdjacentBounds = noMoveAdjacentBounds;
+    }
+
+    /// <summary>
+    /// Moves one knot by the offset, refusing the move when it would land within 0.1 of another
+    /// knot or at a NaN distance; then it sets SnapConflict and does nothing.
+    /// </summary>
+    protected Command MoveKnot(Level cur, WallKnot knot, Vector2D move)
+    {
+        Point2D point = knot.Point;
+        Point2D point2 = point + move;
+        foreach (WallKnot knot2 in cur.Knots)
+        {
+            if (knot != knot2)
+            {
+                double num = point2.Distance(knot2.Point);
+                if (double.IsNaN(num) || num < 0.1)
+                {
+                    SnapConflict = true;
+                    return Command.DoNothing;
+                }
+            }
+        }
+        knot.Point += move;
+
+        // Elements now at the knot's new spot are put behind it so they do not hide it.
+        foreach (object item in CollectElementsAt(cur, knot.Point))
+        {
+            if (item != knot)
+            {
+                ToolManager.BackObjects.Add(item);
+            }
+        }
+        if (cur == Get.CurLevel)
+        {
+            ChangeManager.Invalidate(knot, ChangeAspect.Connexion);
+        }
+        // The returned command holds the old point so the move can be undone.
+        return new MoveWallKnotCommand(null, knot, point);
+    }
+
+    /// <summary>
+    /// Moves a wall's knots; each knot slides along its other wall, or along this wall's normal
+    /// when it has none, keeping neighbouring walls on their lines.
+    /// </summary>
+    private Command MoveWall(Level cur, Wall wall, Vector2D move, bool isTranslate)
+    {
+        UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
+        Vector2D normal = wall.Normal;
+        ICollection knots = wall.Knots;
+        ArrayList arrayList = new ArrayList();
+        List<Wall> list = new List<Wall>();
+        List<Tuple<Region, Rectangle2D, double>> list2 = new List<Tuple<Region, Rectangle2D, double>>();
+        List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>> list3 = new List<Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>>();
+        Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>> dictionary = new Dictionary<Wall, List<(RoomElement, Point3D, double, double, double)>>();
+        List<Tuple<RoomElement, HalfAperture, Point3D>> alreadyStoredObjs = new List<Tuple<RoomElement, HalfAperture, Point3D>>();
+        foreach (object item in (IEnumerable)knots)
+        {
+            WallKnot wallKnot = item as WallKnot;
+            Wall wall2 = null;
+            foreach (Wall wall3 in (List<Wall>)wallKnot.Walls)
+            {
+                if (wall3 != wall)
+                {
+                    wall2 = wall3;
+                    break;
+                }
+            }
+            Vector2D vector2D = normal;
+            if (wall2 != null)
+            {
+                vector2D = wall2.Direction;
+            }
+            // Projects the move onto that direction, e.g. move (3,4) on direction (1,0) gives
+            // (3,0).
+            Vector2D vector2D2 = move * vector2D * vector2D;
+            arrayList.Add(vector2D2);
+            if (isTranslate)
+            {
+                dictionary.Clear();
+                foreach (Wall wall4 in (List<Wall>)wallKnot.Walls)
+                {
+                    // A wall shared by both knots is collected once, so its openings and regions
+                    // are not shifted twice.
+                    if (!list.Contains(wall4))
+                    {
+                        dictionary.Add(wall4, new List<(RoomElement, Point3D, double, double, double)>());
+                        CollectMovedElements(Get.CurRoom, wall4, vector2D2, dictionary[wall4]);
+                        list.Add(wall4);
+                        list2.AddRange(CollectCosmeticRegions(new List<Wall> { wall4 }, Get.CurRoom));
+                        alreadyStoredObjs.AddRange(ConnectorUtil.GetApertureConnectedObjects(Get.CurRoom, wall4));
+                    }
+                }
+            }
+            // The knot's old point is kept so the actual shift, after any refused move, is used
+            // for its room elements.
+            Point2D item2 = wallKnot.Point;
+            undoCumulativeCommand.Insert(MoveKnot(cur, wallKnot, vector2D2));
+            if (!isTranslate)
+            {
+                continue;
+            }
+            foreach (var item3 in dictionary)
+            {
+                list3.Add(new Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>>(new Vector2D(item2, wallKnot.Point), item3.Value));
+            }
+            ShiftConnectedApertures((List<Wall>)wallKnot.Walls, undoCumulativeCommand);
+        }
+        // Room elements, regions and connected openings are shifted only after all knots have
+        // moved, so they follow the final wall positions.
+        if (isTranslate)
+        {
+            foreach (Tuple<Vector2D, List<(RoomElement, Point3D, double, double, double)>> item4 in list3)
+            {
+                ShiftRoomElements(item4.Item2, undoCumulativeCommand, item4.Item1);
+            }
+            ShiftConnectedApertures(list2, undoCumulativeCommand);
+            ShiftConnectedApertures(alreadyStoredObjs, undoCumulativeCommand);
+        }
+        return undoCumulativeCommand;
+    }
+}

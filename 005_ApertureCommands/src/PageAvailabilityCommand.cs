@@ -1,0 +1,16 @@
+using Priteza.Datamodel.Output;
+using Priteza.Datamodel.Output.CustomPageElements;
+using Priteza.Framework.UI;
+
+namespace ApertureCommands
+{
+
+    public class PageAvailabilityCommand : PageCommandBase2
+    {
+        /// <summary>
+        /// Always hidden.
+        /// </summary>
+        public override bool IsAvailable { get; } = false;
+    }
+    
+}

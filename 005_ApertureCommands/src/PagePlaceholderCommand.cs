@@ -1,0 +1,16 @@
+using Priteza.Framework.UI;
+using Priteza.Datamodel.Output.CustomPageElements;
+
+namespace ApertureCommands
+{
+
+    public class PagePlaceholderCommand : PageCommandBase2
+    {
+        /// <summary>
+        /// Always hidden.
+        /// </summary>
+        public override bool IsAvailable { get; } = false;
+
+    }
+
+}

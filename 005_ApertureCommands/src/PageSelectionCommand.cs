@@ -1,0 +1,15 @@
+using Priteza.Framework.UI;
+using Priteza.Datamodel.Output.CustomPageElements;
+
+namespace ApertureCommands
+{
+
+    public class PageSelectionCommand : PageCommandBase2
+    {
+        /// <summary>
+        /// Always hidden.
+        /// </summary>
+        public override bool IsAvailable { get; } = false;
+
+    }
+}

@@ -1,0 +1,16 @@
+using Priteza.Datamodel.Output.CustomPageElements;
+using Priteza.Framework.UI;
+
+namespace ApertureCommands
+{
+
+    public class PageVisibilityCommand : PageCommandBase2
+    { 
+        /// <summary>
+        /// Always disabled.
+        /// </summary>
+        public override bool IsEnabled { get; } = false;
+        
+    }
+
+}

@@ -1,0 +1,29 @@
+using Priteza.Framework.Command;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+
+namespace ApertureCommands
+{
+    public class PreviousLayoutCommand : RoomLayoutCommandBase
+    {
+        public PreviousLayoutCommand(string name)
+            : base(name)
+        {
+        }
+
+        /// <summary>
+        /// Steps to the previous layout variant and places it at once.
+        /// </summary>
+        public override Command ExecuteOnRoom(Room room)
+        {
+            if (room == null) return DoNothing;
+
+            // Without current parameters or any possible variant there is nothing to step through.
+            if (Get.SaniSelector.LayoutManager.CurrentParameters == null || Get.SaniSelector.LayoutManager.PossibleLayoutParameters.Count == 0) return DoNothing;
+            Get.SaniSelector.LayoutManager.Prev();
+            // Passing true makes the new command update the layout manager for this room before
+            // placing.
+            return new AutoPlaceSanitaryWareCommand(true).ExecuteOnRoom(room);
+        }
+    }
+}

@@ -1,0 +1,9 @@
+namespace ApertureCommands
+{
+    /// <summary>
+    /// Shared base type for the room menu commands.
+    /// </summary>
+    public abstract class RoomCommandBase2 : MenuCommand
+    {
+    }
+}

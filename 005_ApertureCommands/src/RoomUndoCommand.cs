@@ -1,0 +1,24 @@
+using Priteza.Framework.Command;
+using Priteza.Datamodel.Architect;
+namespace ApertureCommands;
+/// <summary>
+/// Undoable counterpart of RoomCommand; it also does nothing when there is no current room.
+/// </summary>
+public abstract class RoomUndoCommand : UndoCommand
+{
+  /// <summary>
+  /// Must override to use this command in the history.
+  /// </summary>
+  protected abstract Command BuildCommand(Room room);
+
+  protected RoomUndoCommand(Command command)
+    : base(command)
+  {
+  }
+
+  protected sealed override Command DoCommand()
+  {
+    Room curRoom = Priteza.Framework.Get.CurRoom;
+    return curRoom == null ? Command.DoNothing : this.BuildCommand(curRoom);
+  }
+}

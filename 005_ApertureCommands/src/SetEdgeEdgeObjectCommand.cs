@@ -1,0 +1,89 @@
+using System;
+
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Edges;
+using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
+using DralaVan;
+
+namespace ApertureCommands
+{
+    /// <summary>
+    /// Команда задания либы для грани.
+    /// </summary>
+    internal class SetEdgeObjectCommand : RoomCommand
+    {
+        private readonly EdgeObject edgeObject;
+
+        /// <summary>
+        /// Создает новый экземпляр класса, используя заданный объект описывающий грань.
+        /// </summary>
+        /// <param name="edgeObject">Сбственно, объект описывающий грань.</param>
+        public SetEdgeObjectCommand(Priteza.Datamodel.Architect.Edges.EdgeObject edgeObject)
+        {
+            // A null profile object is rejected when the command is built, not when it runs.
+            if (edgeObject == null)
+            {
+                throw new ArgumentNullException("edgeObject");
+            }
+
+            Description = CommandsStrings.SET_EDGE_EDGEOBJECT;
+            this.edgeObject = edgeObject;
+        }
+
+        #region Основная функциональность
+
+        /// <summary>
+        /// Получает объект описывающий грань.
+        /// </summary>
+        private EdgeObject EdgeObject
+        {
+            get { return edgeObject; }
+        }
+
+        #endregion
+    }
+
+    /// <summary>
+    /// Base for commands that set one numeric value on an edge; subclasses read it through Amount
+    /// and return the inverse command from BuildCommand.
+    /// </summary>
+    internal abstract class EdgeDistanceCommand : RoomCommand
+    {
+        private readonly double newValue;
+        /// <summary>
+        /// May stay null when the constructor without an edge is used.
+        /// </summary>
+        private Edge edge;
+
+        /// <summary>
+        /// Создает новый экземпляр класса, используя заданное новое значение длины грани.
+        /// </summary>
+        /// <param name="newValue">Новое значение длины грани.</param>
+        protected EdgeDistanceCommand(double newValue)
+            : this(null, newValue)
+        {
+        }
+
+        /// <summary>
+        /// Создает новый экземпляр класса, используя заданную грань и новое значение длины грани.
+        /// </summary>
+        /// <param name="edge">Грань, длину которой надо задать.</param>
+        /// <param name="newValue">Новое значение длины грани.</param>
+        protected EdgeDistanceCommand(Edge edge, double newValue)
+        {
+            this.newValue = newValue;
+            this.edge = edge;
+        }
+
+        /// <summary>
+        /// Must apply Amount to the edge and return a command that restores the previous value.
+        /// </summary>
+        protected abstract Command BuildCommand(Edge edge);
+
+        protected double Amount
+        {
+            get { return newValue; }
+        } 
+    }
+}

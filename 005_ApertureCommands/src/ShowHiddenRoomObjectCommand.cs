@@ -1,0 +1,15 @@
+using Priteza.Datamodel.Architect;
+
+namespace ApertureCommands
+{
+    public partial class ShowHiddenRoomObjectCommand : ShowHiddenElementCommand
+    {
+        /// <summary>
+        /// Menu entry for one hidden element, always offered.
+        /// </summary>
+        private RoomObject roomObject;
+
+        /// <inheritdoc />
+        public override bool IsAvailable => true;
+    }
+}

@@ -1,0 +1,11 @@
+namespace ApertureCommands
+{
+    /// <summary>
+    /// Two states, inactive first.
+    /// </summary>
+    public enum StateKind
+    {
+        Inactive,
+        Active,
+    }
+}

@@ -1,0 +1,12 @@
+namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
+{
+    /// <summary>
+    /// Filter over which objects a pass draws.
+    /// </summary>
+    public enum RenderObjectTypes
+    {
+        All,
+        PlaneReflectionObjects,
+        SkipPlaneReflectionObjects,
+    }
+}

@@ -1,0 +1,961 @@
+using System;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
+using Priteza.Datamodel.Priteza.Datamodel.IDM._Connectors;
+using Priteza.Framework.Sanitary.IDM;
+using Priteza.Framework.Sanitary.IDM.Helpers;
+using Priteza.Framework.Sanitary.IDM.Schemas.Connectors;
+using Priteza.Framework.Sanitary.IDM.Variation;
+using Priteza.Framework.Util;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
+using System.IO;
+using System.Collections.Generic;
+using System.Runtime.CompilerServices;
+using System.Linq;
+using Priteza.Datamodel.Drametro.Geo;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+
+namespace Priteza.Framework.DB.IDM
+{
+    public class IDMDatabaseBuilder : IIDMDbBuilder, Priteza.Datamodel.ExternalManagment.IExternalManager
+    {
+        public static readonly string DARK_THEME_KEY = "Dark";
+        private static IDMDatabaseBuilder _instance = (IDMDatabaseBuilder)null;
+
+        public double DefaultBaseCabinetMounting { get; set; } = 100;
+
+        public IDMWorktopConnectionTypes WorktopConnectionType { get; set; } = IDMWorktopConnectionTypes.Simple;
+
+        public bool CanGenerateRecessElement { get; set; } = true;
+
+        public bool CanGenerateCeilingFiller { get; set; } = true;
+
+        protected IDMDatabaseBuilder()
+        {
+        }
+
+        /// <summary>
+        /// Lazily created on first access, with no locking, so it is meant for single-threaded use.
+        /// </summary>
+        public static IDMDatabaseBuilder Instance
+        {
+            get
+            {
+                if (IDMDatabaseBuilder._instance == null)
+                    IDMDatabaseBuilder._instance = new IDMDatabaseBuilder();
+                return IDMDatabaseBuilder._instance;
+            }
+        }
+
+        public string GetBrandLogoFileName(IDMDatabaseInfo dbInfo)
+        {
+            // The logo is always named Logo.jpg in the brand's database folder.
+            return Path.Combine(Get.PritezaSettings.SaniDatabasePath, dbInfo.ID) + "\\Logo.jpg";
+        }
+
+        public IIDMDatabaseManager GetIDMDatabaseManager(IDMDatabaseInfo dbInfo)
+        {
+            return (IIDMDatabaseManager)IDMDbManager.Instance.GetManufacturerDBManager(dbInfo);
+        }
+
+        public IIDMDatabaseManager GetIDMDatabaseManager(string brandID)
+        {
+            return (IIDMDatabaseManager)IDMDbManager.Instance.GetManufacturerDBManager(brandID);
+        }
+
+        /// <summary>
+        /// Returns null geometry with null parts when the object's manufacturer database is not
+        /// loaded. Order matters here: variations are filled before any build, so the builders see
+        /// defaults.
+        /// </summary>
+        public Object3D BuildGeometry(IDMObject idmObject, out List<TransformableObject3DPart> transformableParts)
+        {
+            IDMManufacturerDBManager manufacturerDbManager = IDMDbManager.Instance.GetManufacturerDBManager(idmObject.DatabaseInfo);
+            if (manufacturerDbManager == null)
+            {
+                transformableParts = (List<TransformableObject3DPart>)null;
+                return (Object3D)null;
+            }
+            // An object unknown to its database, and not an equipment proxy, continues only if it
+            // still has a basic profile.
+            if (manufacturerDbManager?.GetIDMObject(idmObject.ID) == null && !(idmObject is IDMEquipmentProxy))
+            {
+                transformableParts = (List<TransformableObject3DPart>)null;
+                if (idmObject.BasicProfile == null)
+                    return (Object3D)null;
+            }
+            IDMVariationPropertiesLayer variationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new IDMSanitaryDatabase(idmObject.DatabaseInfo), idmObject.BaseType);
+            // When the base type has no default variation layer, the carcase layer is used
+            // instead. It is applied only when the object has no variation properties yet, so
+            // existing selections are kept.
+            if (variationPropertiesLayer == null && idmObject.BaseType != IDMTypeKeys.Carcase)
+                variationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new IDMSanitaryDatabase(idmObject.DatabaseInfo), IDMTypeKeys.Carcase);
+            if (idmObject.IsVariarionPropertiesEpmty() && variationPropertiesLayer != null)
+                idmObject.SetVariarionProperties(variationPropertiesLayer.Variations);
+            if (idmObject is IDMPlinthObject)
+            {
+                IDMPlinthObject source = idmObject as IDMPlinthObject;
+                transformableParts = (List<TransformableObject3DPart>)null;
+                return IDMGeometryBuilder.Instance.BuildObjectPlinthBlind(source);
+            }
+            if (idmObject is IDMWorktopObject)
+            {
+                IDMWorktopObject source = idmObject as IDMWorktopObject;
+                transformableParts = (List<TransformableObject3DPart>)null;
+                return IDMGeometryBuilder.Instance.BuildObjectWorktop(source);
+            }
+            if (idmObject is IDMRecessElementObject)
+            {
+                IDMRecessElementObject source = idmObject as IDMRecessElementObject;
+                transformableParts = (List<TransformableObject3DPart>)null;
+                return IDMGeometryBuilder.Instance.BuildRecessElement(source);
+            }
+            if (idmObject is IDMCeilingFiller)
+            {
+                IDMCeilingFiller source = idmObject as IDMCeilingFiller;
+                transformableParts = (List<TransformableObject3DPart>)null;
+                return IDMGeometryBuilder.Instance.BuildCeilingFiller(source);
+            }
+            // Sinks, armatures and the listed appliances first try a ready-made model file. The
+            // shape parameters b, h and t are then overwritten from the model's bounding-box
+            // maxima on X, Z and Y. When no file loads, they fall through to the parametric
+            // builder.
+            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Armature)
+            {
+                transformableParts = (List<TransformableObject3DPart>)null;
+                Object3D database3Dobject = this.LoadDatabase3DObject(idmObject);
+                if (database3Dobject != null)
+                {
+                    idmObject.SetGeometry(database3Dobject);
+                    BoundingBox boundingBox = database3Dobject.CalculateBoundingBox();
+                    idmObject.BasicProfile.SetShapeParameters("b", boundingBox.MaxX, false);
+                    idmObject.BasicProfile.SetShapeParameters("h", boundingBox.MaxZ, false);
+                    idmObject.BasicProfile.SetShapeParameters("t", boundingBox.MaxY, false);
+                    return database3Dobject;
+                }
+            }
+            else if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+      {
+        IDMEquipmentTypes.Hob60,
+        IDMEquipmentTypes.Hob90,
+        IDMEquipmentTypes.OvenFull,
+        IDMEquipmentTypes.PastaCooker,
+        IDMEquipmentTypes.Fridge,
+        IDMEquipmentTypes.FridgeFreezer,
+        IDMEquipmentTypes.HobAndHood,
+        IDMEquipmentTypes.IntegratedHood,
+        IDMEquipmentTypes.MicroWaveFull,
+        IDMEquipmentTypes.IntegratedMicrowave
+      }))
+            {
+                transformableParts = (List<TransformableObject3DPart>)null;
+                Object3D database3Dobject = this.LoadDatabase3DObject(idmObject);
+                if (database3Dobject != null)
+                {
+                    idmObject.SetGeometry(database3Dobject);
+                    BoundingBox boundingBox = database3Dobject.CalculateBoundingBox();
+                    idmObject.BasicProfile.SetShapeParameters("b", boundingBox.MaxX, false);
+                    idmObject.BasicProfile.SetShapeParameters("h", boundingBox.MaxZ, false);
+                    idmObject.BasicProfile.SetShapeParameters("t", boundingBox.MaxY, false);
+                    return database3Dobject;
+                }
+            }
+            return IDMGeometryBuilder.Instance.BuildObject(idmObject, out transformableParts);
+        }
+
+        /// <summary>
+        /// Model path is &lt;database&gt;/Objects/&lt;category&gt;/&lt;OrderNumber&gt;.VeltaZa,
+        /// chosen by the first matching equipment check. Other types return an empty string, which
+        /// File.Exists rejects.
+        /// </summary>
+        public string GetPathToGeometry(IDMObject idmObject)
+        {
+            string path1 = string.Empty;
+            string str = ".VeltaZa";
+            string path2 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.ProductGroup.Series.DatabaseInfo.ID);
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+      {
+        IDMEquipmentTypes.HobAndHood,
+        IDMEquipmentTypes.IntegratedHood
+      }))
+            {
+                path1 = idmObject.OrderNumber + str;
+                path1 = Path.Combine(path2, "Objects", "ExtractorHood", path1);
+                return path1;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+      {
+        IDMEquipmentTypes.Hob60,
+        IDMEquipmentTypes.Hob90
+      }))
+            {
+                path1 = idmObject.OrderNumber + str;
+                path1 = Path.Combine(path2, "Objects", "Hob", path1);
+                return path1;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull) || idmObject.HasEquipment(IDMEquipmentTypes.PastaCooker)))
+            {
+                path1 = idmObject.OrderNumber + str;
+                path1 = Path.Combine(path2, "Objects", "Oven", path1);
+                return path1;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull) || idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave)))
+            {
+                path1 = idmObject.OrderNumber + str;
+                path1 = Path.Combine(path2, "Objects", "Microwave", path1);
+                return path1;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.Fridge) || idmObject.HasEquipment(IDMEquipmentTypes.FridgeFreezer)))
+            {
+                path1 = idmObject.OrderNumber + str;
+                path1 = Path.Combine(path2, "Objects", "Fridges", path1);
+                return path1;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Armature)
+            {
+                path1 = idmObject.OrderNumber + str;
+                // A proxy uses its original object's order number. When there is no original, the
+                // name is just the extension.
+                if (idmObject is IDMEquipmentProxy)
+                    path1 = (idmObject as IDMEquipmentProxy).OriginalIDMObject?.OrderNumber + str;
+                if (idmObject.BaseType == IDMTypeKeys.Armature)
+                    path1 = Path.Combine(path2, "Objects", "Armature", path1);
+                else if (idmObject.BaseType == IDMTypeKeys.Sink)
+                    path1 = Path.Combine(path2, "Objects", "Sink", path1);
+            }
+            return path1;
+        }
+
+        /// <summary>
+        /// Returns null when the file is missing or loading throws. As a side effect it copies
+        /// sockets onto sink objects and the pin onto armature objects.
+        /// </summary>
+        public Object3D LoadDatabase3DObject(IDMObject idmObject)
+        {
+            string path = GetPathToGeometry(idmObject);
+            if (!File.Exists(path))
+                return (Object3D)null;
+            try
+            {
+                ISanitary sanitary = GroupObjectUtil.LoadVeltaZaFile(path, false)?.RoomObjects?.FirstOrDefault<RoomObject>()?.SanitaryObject;
+                if (idmObject.BaseType == IDMTypeKeys.Sink && sanitary.Sockets.Any<Socket>() && idmObject is IDMSinkObject)
+                    (idmObject as IDMSinkObject).Sockets = sanitary.Sockets;
+                if (idmObject.BaseType == IDMTypeKeys.Armature && idmObject is IDMArmatureObject)
+                    (idmObject as IDMArmatureObject).Pin = sanitary.Pin;
+                return sanitary?.GetCachedSataticGeometry();
+            }
+            catch (Exception ex)
+            {
+                return (Object3D)null;
+            }
+        }
+
+        /// <summary>
+        /// Same as LoadDatabase3DObject, but reads a generic kitchen model chosen by objectType.
+        /// </summary>
+        public Object3D LoadDefault3DObject(IDMObject idmObject, string objectType)
+        {
+            string path = this.GetPathToGeneralObject(objectType);
+            if (!File.Exists(path))
+                return (Object3D)null;
+            try
+            {
+                ISanitary sanitary = GroupObjectUtil.LoadVeltaZaFile(path, false)?.RoomObjects?.FirstOrDefault<RoomObject>()?.SanitaryObject;
+                if (idmObject.BaseType == IDMTypeKeys.Sink && sanitary.Sockets.Any<Socket>() && idmObject is IDMSinkObject)
+                    (idmObject as IDMSinkObject).Sockets = sanitary.Sockets;
+                if (idmObject.BaseType == IDMTypeKeys.Armature && idmObject is IDMArmatureObject)
+                    (idmObject as IDMArmatureObject).Pin = sanitary.Pin;
+                return sanitary?.GetCachedSataticGeometry();
+            }
+            catch (Exception ex)
+            {
+                return (Object3D)null;
+            }
+        }
+
+        /// <summary>
+        /// Unknown non-empty types fall back to the kitchen sink model. An empty type gives an
+        /// empty path.
+        /// </summary>
+        private string GetPathToGeneralObject(string objectType)
+        {
+            if (string.IsNullOrEmpty(objectType))
+                return string.Empty;
+            string path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\KitchenSink.VeltaZa";
+            if (objectType == "smallSink")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\smallSink.VeltaZa";
+            if (objectType == "Sink43")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Sink43.VeltaZa";
+            if (objectType == "Sink60")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Sink60.VeltaZa";
+            else if (objectType == "Hob")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Hob.VeltaZa";
+            else if (objectType == "ExtractorHood100")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\ExtractorHood100.VeltaZa";
+            else if (objectType == "ExtractorHood60")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\ExtractorHood60.VeltaZa";
+            else if (objectType == "ExtractorHood80")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\ExtractorHood80.VeltaZa";
+            else if (objectType == "ExtractorHood90")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\ExtractorHood90.VeltaZa";
+            else if (objectType == "Armature")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Armature.VeltaZa";
+            else if (objectType == "Oven")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Oven.VeltaZa";
+            else if (objectType == "Microwave")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Microwave.VeltaZa";
+            else if (objectType == "Microwave45")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Microwave45.VeltaZa";
+            else if (objectType == "Fridge")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Fridge.VeltaZa";
+            else if (objectType == "FridgeFreestanding")
+                path = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\FridgeFreestanding.VeltaZa";
+            return path;
+        }
+
+        /// <summary>
+        /// The default preview is passed in so an empty carcase box still shows the type's system
+        /// image.
+        /// </summary>
+        public Object3D BuildSystemBox(int w, int t, int h, IDMObject iDMObject)
+        {
+            string overridenPreview = IDMDatabaseBuilder.Instance.GetDefaultSystemIDMObjectPreview(iDMObject, false);
+            return IDMCarcaseBasicShape.BuildEmptyObject(w, t, h, overridenPreview);
+        }
+
+        /// <summary>
+        /// Preview order: the integrated appliance image, then the default system image, then
+        /// Previews/&lt;ID&gt; in the database folder. That last one prefers .png and otherwise
+        /// assumes .jpg without checking it exists.
+        /// </summary>
+        public string GetThumbnailFileName(IDMObject idmObject)
+        {
+            if (idmObject.ProductGroup.Series.DatabaseInfo == null)
+                return string.Empty;
+            string integratedIdmObjectPreview = this.GetIntegratedIDMObjectPreview(idmObject);
+            if (!string.IsNullOrEmpty(integratedIdmObjectPreview))
+                return integratedIdmObjectPreview;
+            string systemIdmObjectPreview = this.GetDefaultSystemIDMObjectPreview(idmObject, false);
+            if (!string.IsNullOrEmpty(systemIdmObjectPreview))
+                return systemIdmObjectPreview;
+            string path = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.ProductGroup.Series.DatabaseInfo.ID, "Previews\\") + idmObject.ID;
+            if (File.Exists(path + ".png"))
+                path += ".png";
+            else
+                path += ".jpg";
+            return path;
+        }
+
+        /// <summary>
+        /// Returns a .png next to the object's model only if the file exists, otherwise null. Types
+        /// not listed also give null.
+        /// </summary>
+        public string GetIntegratedIDMObjectPreview(IDMObject idmObject)
+        {
+            if (idmObject == null)
+                return (string)null;
+            string path1 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.DatabaseInfo.ID);
+            string path2 = (string)null;
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+      {
+        IDMEquipmentTypes.HobAndHood,
+        IDMEquipmentTypes.IntegratedHood
+      }))
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "ExtractorHood", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+                return path2;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.Hob60) || idmObject.HasEquipment(IDMEquipmentTypes.Hob90)))
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Hob", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+                return path2;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull) || idmObject.HasEquipment(IDMEquipmentTypes.PastaCooker)))
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Oven", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+                return path2;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull) || idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave)))
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Microwave", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+                return path2;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+      {
+        IDMEquipmentTypes.Fridge,
+        IDMEquipmentTypes.FridgeFreezer
+      }))
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Fridges", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+                return path2;
+            }
+            if (idmObject.BaseType == IDMTypeKeys.Sink)
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Sink", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+            }
+            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+            {
+                path2 = idmObject.OrderNumber + ".png";
+                path2 = Path.Combine(path1, "Objects", "Armature", path2);
+                if (!File.Exists(path2))
+                    return (string)null;
+            }
+            return path2;
+        }
+
+        /// <summary>
+        /// Picks a built-in preview image by base type. For cabinet-like types it does so only when
+        /// force is set, the basic profile is missing or the carcase shape number is "0". Otherwise
+        /// it returns an empty string. Fillers ignore force. The dark skin switches to the Dark
+        /// folder.
+        /// </summary>
+        public string GetDefaultSystemIDMObjectPreview(IDMObject idmObject, bool force = false)
+        {
+            string path = string.Empty;
+            string str = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Preview\\default\\";
+            if (Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == IDMDatabaseBuilder.DARK_THEME_KEY)
+                str = Path.Combine(Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark");
+            if (idmObject.BaseType == IDMTypeKeys.GeneralObject)
+                path = Path.Combine(str, "GeneralAccesories.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Miscellaneous && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "Miscellaneous.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Opening && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "Miscellaneous.png");
+            else if (idmObject.BaseType == IDMTypeKeys.OpeningElement)
+                path = Path.Combine(str, "Chimney.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Sink)
+                path = Path.Combine(str, "Sink.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+                path = Path.Combine(str, "Fitting.png");
+            else if (idmObject.BaseType == IDMTypeKeys.BaseCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "BaseCabinet.png");
+            else if (idmObject.BaseType == IDMTypeKeys.TopCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "WallCabinet.png");
+            else if (idmObject.BaseType == IDMTypeKeys.LightTopCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "WallCabinet.png");
+            else if (idmObject.BaseType == IDMTypeKeys.TallCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "TallCabinet.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Filler && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "FrontElement.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Worktop && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "worktop.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Plinth && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "plinth.png");
+            else if (idmObject.BaseType == IDMTypeKeys.RecessElement && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "RecessElements.png");
+            else if (idmObject.BaseType == IDMTypeKeys.WorktopUpstandProfile && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "WorktopUpstandProfile.png");
+            else if (idmObject.BaseType == IDMTypeKeys.GalleryShelf && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "GalleryShelf.png");
+            else if (idmObject.BaseType == IDMTypeKeys.GalleryIntegratedUnit && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "GalleryShelf.png");
+            else if (idmObject.BaseType == IDMTypeKeys.Appliances)
+            {
+                // The checks run in this order, so an appliance with several equipments gets the
+                // first match. For example, a fridge-freezer that also reports Fridge shows
+                // Fridge.png.
+                if (idmObject.HasEquipment(IDMEquipmentTypes.HobAndHood))
+                    path = Path.Combine(str, "Electric", "extractor_hood.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.IntegratedHood))
+                    path = Path.Combine(str, "Electric", "extractor_hood.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Freezer))
+                    path = Path.Combine(str, "Electric", "freezer.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Fridge))
+                    path = Path.Combine(str, "Electric", "Fridge.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.FridgeFreezer))
+                    path = Path.Combine(str, "Electric", "Fridge_Freezer.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Hob60))
+                    path = Path.Combine(str, "Electric", "Hob.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Hob90))
+                    path = Path.Combine(str, "Electric", "Hob.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.OvenHalf))
+                    path = Path.Combine(str, "Electric", "oven.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull))
+                    path = Path.Combine(str, "Electric", "oven.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull))
+                    path = Path.Combine(str, "Electric", "Microwave.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave))
+                    path = Path.Combine(str, "Electric", "oven-microwave.png");
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.DishWasher))
+                    path = Path.Combine(str, "Electric", "Dishwasher.png");
+                else
+                    path = Path.Combine(str, "ElectricalAppliance.png");
+            }
+            else if (idmObject.BaseType == IDMTypeKeys.Lighting)
+                path = Path.Combine(str, "Lighting.png");
+            else if (idmObject.BaseType == IDMTypeKeys.LightPelmet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "LightPelmet.png");
+            else if (idmObject.BaseType == IDMTypeKeys.CeilingFiller && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "CeilingFiller.png");
+            else if (idmObject.BaseType == IDMTypeKeys.CorniceProfile && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+                path = Path.Combine(str, "CorniceProfile.png");
+            return path;
+        }
+
+        public string GetTypeKeyName(uint typeKeyid)
+        {
+            return IDMStringHelper.GetTypeKeyName(typeKeyid);
+        }
+
+        /// <summary>
+        /// Default height above the floor for a new object, by base type. Types not listed, and
+        /// appliances other than hoods and hobs, get 0. The wall and appliance defaults read the
+        /// current room each time.
+        /// </summary>
+        public double GetMountingHeight(IDMObject idmObject)
+        {
+            double num = 0.0;
+            if (idmObject.BaseType == IDMTypeKeys.BaseCabinet)
+                num = this.DefaultBaseCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.TallCabinet)
+                num = this.DefaultBaseCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.WorkingTable)
+                num = this.DefaultBaseCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.TopCabinet)
+                num = this.DefaultWallCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.LightTopCabinet)
+                num = this.GetDefaultAppliancesMounting();
+            else if (idmObject.BaseType == IDMTypeKeys.Filler)
+                num = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.VeneerList ? 0.0 : this.DefaultBaseCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.CeilingFiller)
+                num = this.DefaultWallCabinetMounting + this.GetWallCabinetHeightInRoom();
+            else if (idmObject.BaseType == IDMTypeKeys.OpeningElement)
+                num = this.DefaultWallCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.Worktop)
+                num = 800.0;
+            else if (idmObject.BaseType == IDMTypeKeys.RecessElement)
+                num = this.GetDefaultAppliancesMounting();
+            else if (idmObject.BaseType == IDMTypeKeys.WorktopUpstandProfile)
+                num = this.GetDefaultAppliancesMounting();
+            else if (idmObject.BaseType == IDMTypeKeys.LightPelmet)
+                num = this.DefaultWallCabinetMounting;
+            else if (idmObject.BaseType == IDMTypeKeys.WallPanel)
+                num = this.DefaultWallCabinetMounting - 279.5;
+            else if (idmObject.BaseType == IDMTypeKeys.CorniceProfile)
+                num = this.DefaultWallCabinetMounting + 559.0;
+            else if (idmObject.BaseType == IDMTypeKeys.Appliances)
+            {
+                if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+        {
+          IDMEquipmentTypes.HobAndHood,
+          IDMEquipmentTypes.IntegratedHood
+        }))
+                    num = this.DefaultWallCabinetMounting;
+                else if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+        {
+          IDMEquipmentTypes.Hob60,
+          IDMEquipmentTypes.Hob90
+        }))
+                    num = this.DefaultWallCabinetMounting - 559.0 - idmObject.Height / 4.0;
+            }
+            else if (idmObject.BaseType == IDMTypeKeys.Sink)
+            {
+                // A sink hangs below the worktop level by its own height, then is raised by its
+                // armature correction. Non-sink objects use 15. For example, 896 - 200 + 15 gives
+                // 711.
+                num = this.GetDefaultAppliancesMounting() - idmObject.Height;
+                if (idmObject is IDMSinkObject)
+                    num += (idmObject as IDMSinkObject).PositionCorectionForArmature;
+                else
+                    num += 15.0;
+            }
+            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+                num = this.GetDefaultAppliancesMounting() - 2.0;
+            return num;
+        }
+
+        /// <summary>
+        /// Reads the plinth height from the parent brand's carcase variation under key "402" when
+        /// it parses as an integer. Otherwise it falls back to DefaultBaseCabinetMounting. A
+        /// missing parent, database info or selected variations also lead to the fallback.
+        /// </summary>
+        public double GetHeightOfPlinth(IDMObject idmObject)
+        {
+            if (idmObject?.Parent?.SelectedVariationIDs != null && idmObject.Parent.DatabaseInfo != null)
+            {
+                IDMBrandVariationPropertiesLayers propertiesLayers = IDMVariationManager.GetBrandVariationPropertiesLayers(idmObject.Parent.DatabaseInfo.ID);
+                if (propertiesLayers != null && propertiesLayers.ContainsKey(IDMTypeKeys.Carcase) && propertiesLayers[IDMTypeKeys.Carcase].Variations != null)
+                {
+                    IDMVariationProperties variations = propertiesLayers[IDMTypeKeys.Carcase].Variations;
+                    int result;
+                    if (variations.ContainsKey(402.ToString()) && int.TryParse(variations[402.ToString()], out result))
+                        return (double)result;
+                }
+            }
+            return this.DefaultBaseCabinetMounting;
+        }
+
+        /// <summary>
+        /// A base cabinet or filler with children uses its main worktop child. A worktop object
+        /// uses itself. Anything else passes null to GetWorktopHeight.
+        /// </summary>
+        public double GetHeightOfWorktop(IDMObject idmObject)
+        {
+            IDMWorktopObject source = (IDMWorktopObject)null;
+            if (idmObject.Children.Count > 0 && (idmObject.BaseType == IDMTypeKeys.BaseCabinet || idmObject.BaseType == IDMTypeKeys.Filler))
+                source = IDMDatabaseBuilder.GetWorktop(idmObject, IDMWorktopObject.WorktopTypes.MainWorktop);
+            else if (idmObject is IDMWorktopObject)
+                source = idmObject as IDMWorktopObject;
+            return IDMCarcaseBasicShape.GetWorktopHeight(source);
+        }
+
+        /// <summary>
+        /// Returns the first child worktop of the requested type, or null. When several match, the
+        /// earlier child wins.
+        /// </summary>
+        public static IDMWorktopObject GetWorktop(IDMObject parent, IDMWorktopObject.WorktopTypes worktopType = IDMWorktopObject.WorktopTypes.MainWorktop)
+        {
+            if (parent == null)
+                return (IDMWorktopObject)null;
+            foreach (IDMObject child in parent.Children)
+            {
+                if (child is IDMWorktopObject && ((IDMWorktopObject)child).WorktopType == worktopType)
+                    return (IDMWorktopObject)child;
+            }
+            return (IDMWorktopObject)null;
+        }
+
+        /// <summary>
+        /// With worktop connection disabled, both sides use the main worktop. Otherwise a
+        /// right-shaped carcase has the main worktop on the left and the corner worktop on the
+        /// right, and other shapes the reverse.
+        /// </summary>
+        public static IDMWorktopObject GetWorktop(IDMObject parent, bool left)
+        {
+            if (!IDMWorktopObject.EnabledWorktopConnection(parent))
+                return IDMDatabaseBuilder.GetWorktop(parent);
+            bool flag = IDMCarcaseBasicShape.IsRightShape(parent.CONSTRUCTION_ID);
+            return left ? (flag ? IDMDatabaseBuilder.GetWorktop(parent) : IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.Corner)) : (flag ? IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.Corner) : IDMDatabaseBuilder.GetWorktop(parent));
+        }
+
+        public Priteza.Datamodel.Architect.Connectors.AbstractConnector GetConnector(IDMObject idmObject)
+        {
+            if (idmObject is IDMPlinthObject)
+                return (Priteza.Datamodel.Architect.Connectors.AbstractConnector)IDMGeometryBuilder.Instance.GetPlinthConnector(idmObject as IDMPlinthObject);
+            return (Priteza.Datamodel.Architect.Connectors.AbstractConnector)null;
+        }
+
+        /// <summary>
+        /// Derived from the first base cabinet in the current room, despite the property name. Its
+        /// own mounting height plus its height plus 39 plus 559. For example, 100 + 720 + 39 + 559
+        /// gives 1418. Without a room or a base cabinet it falls back to 1494.
+        /// </summary>
+        public double DefaultWallCabinetMounting
+        {
+            get
+            {
+                IDMObjectData validForAlgorithms = this.getValidWallCabinetForAlgorithms();
+                return validForAlgorithms != null ? validForAlgorithms.GetDefaultMountingHeight(validForAlgorithms.Height) + validForAlgorithms.Height + 39.0 + 559.0 : 1494.0;
+            }
+        }
+
+        /// <summary>
+        /// Returns the first IDM base cabinet in the current room, in room-object order. Returns
+        /// null when there is no room or no such cabinet. Both mounting defaults depend on this
+        /// choice.
+        /// </summary>
+        private IDMObjectData getValidWallCabinetForAlgorithms()
+        {
+            if (Get.CurRoom == null || Get.CurRoom.RoomObjects == null)
+                return (IDMObjectData)null;
+            foreach (RoomObject roomObject1 in Get.CurRoom.RoomObjects)
+            {
+                if (roomObject1.SanitaryObject != null && roomObject1.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
+                {
+                    IDMObjectData idmObjectData = roomObject1.SanitaryObject?.GetIDMObjectData();
+                    if (idmObjectData != null && idmObjectData.IDMObject.BaseType == IDMTypeKeys.BaseCabinet)
+                        return idmObjectData;
+                }
+            }
+            return (IDMObjectData)null;
+        }
+
+        /// <summary>
+        /// Worktop-top level taken from the first base cabinet: mounting height plus height plus
+        /// its worktop height. For example, 100 + 720 + 40 gives 860. Falls back to 896 without a
+        /// cabinet.
+        /// </summary>
+        private double GetDefaultAppliancesMounting()
+        {
+            IDMObjectData validForAlgorithms = this.getValidWallCabinetForAlgorithms();
+            return validForAlgorithms != null ? validForAlgorithms.GetDefaultMountingHeight(validForAlgorithms.Height) + validForAlgorithms.Height + this.GetHeightOfWorktop(validForAlgorithms.IDMObject) : 896.0;
+        }
+
+        public double GetWallCabinetHeightInRoom()
+        {
+            return IDMUtils.GetWallCabinetsHeight(new List<RoomObject>((IEnumerable<RoomObject>)Get.CurRoom.RoomObjects));
+        }
+
+        public (double leftPosition, double mountingHeight) GetOvenMountingInfo(IDMObject idmObject)
+        {
+            return this.GetIntegratedPositionInfo(idmObject, "Oven");
+        }
+
+        public (double leftPosition, double mountingHeight) GetMicrowaveMountingInfo(IDMObject idmObject)
+        {
+            return this.GetIntegratedPositionInfo(idmObject, "Microwave");
+        }
+
+        /// <summary>
+        /// Places a fridge in the longest inside cell of the parent's first front division. On a
+        /// tie the first such cell is kept. The offset is the sum of the division lengths before
+        /// that cell, plus 16. For example, divisions of 200 and then the fridge cell give 216.
+        /// </summary>
+        public (double leftPosition, double mountingHeight) GetFridgeMountingInfo(IDMObject idmObject)
+        {
+            double num1 = 0.0;
+            double num2 = 0.0;
+            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (idmFrontCell != null)
+            {
+                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                // Unlike the oven and microwave path, divisions are not filtered for a null cell
+                // number here.
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                string Key1 = string.Empty;
+                if (list.Count > 0)
+                {
+                    Key1 = list[0].FRONT_CELL_NO.ToString();
+                    double length = lookUpCellDivision[Key1].Length;
+                    foreach (IDMFrontCell idmFrontCell1 in list)
+                    {
+                        string Key2 = idmFrontCell1.FRONT_CELL_NO.ToString();
+                        double num3 = lookUpCellDivision[idmFrontCell1.FRONT_CELL_NO.ToString()].Length;
+                        if (num3 > length)
+                        {
+                            Key1 = Key2;
+                            length = num3;
+                        }
+                    }
+                    num2 = length;
+                }
+                if (!string.IsNullOrEmpty(Key1))
+                {
+                    foreach (IdmDivision idmDivision in source)
+                    {
+                        if (idmDivision.CellNumber == Key1)
+                            break;
+                        num1 += idmDivision.Length;
+                    }
+                }
+                // The 16 is added whenever a front division exists, even when no inside cell was
+                // found. In that case the result is (16, 0).
+                num1 += 16.0;
+            }
+            return (num1, num2);
+        }
+
+        /// <summary>
+        /// Places an integrated oven or microwave within the parent cabinet's first front division.
+        /// Returns the offset from the bottom of the front to the chosen inside cell, and that
+        /// cell's length as the mounting height. Both stay 0 when the parent has no front division.
+        /// </summary>
+        private (double leftPosition, double mountingHeight) GetIntegratedPositionInfo(
+          IDMObject idmObject,
+          string type)
+        {
+            double num1 = 0.0;
+            double num2 = 0.0;
+            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (idmFrontCell != null)
+            {
+                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                // Divisions without a cell number are left out of the lookup, since a null key
+                // would make ToDictionary throw. They still count toward the offset in the loop
+                // below.
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.Where<IdmDivision>((Func<IdmDivision, bool>)(a => a.CellNumber != null)).ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                string Key1 = string.Empty;
+                // A single inside cell is used whatever the type. With several, an oven takes the
+                // longest cell and a microwave the shortest. On a tie the earlier cell in
+                // FRONT_CELL order is kept, because only a strictly longer or shorter length
+                // replaces it.
+                if (list.Count == 1)
+                {
+                    Key1 = list[0].FRONT_CELL_NO.ToString();
+                    // Every inside cell must have a matching division, or the indexer throws
+                    // KeyNotFoundException.
+                    num2 = lookUpCellDivision[Key1].Length;
+                }
+                else if (list.Count > 1)
+                {
+                    Key1 = list[0].FRONT_CELL_NO.ToString();
+                    double num3 = lookUpCellDivision[Key1].Length;
+                    foreach (IDMFrontCell idmFrontCell1 in list)
+                    {
+                        string Key2 = idmFrontCell1.FRONT_CELL_NO.ToString();
+                        double length = lookUpCellDivision[idmFrontCell1.FRONT_CELL_NO.ToString()].Length;
+                        if (type == "Oven" && length > num3)
+                        {
+                            Key1 = Key2;
+                            num3 = length;
+                        }
+                        else if (type == "Microwave" && length < num3)
+                        {
+                            Key1 = Key2;
+                            num3 = length;
+                        }
+                    }
+                    num2 = num3;
+                }
+                if (!string.IsNullOrEmpty(Key1))
+                {
+                    // The offset is the sum of the lengths of all divisions listed before the
+                    // chosen cell, in parsed order. For example, divisions of 150, 300 and 600
+                    // with the chosen cell third give 450.
+                    foreach (IdmDivision idmDivision in source)
+                    {
+                        if (idmDivision.CellNumber == Key1)
+                            break;
+                        num1 += idmDivision.Length;
+                        // For the manufacturer database this check matches, each preceding cell
+                        // also adds its type's top and bottom margins. Cell "1" adds only its
+                        // bottom margin. This lookup needs every preceding division's cell number
+                        // to be a FRONT_CELL key.
+                        if (idmObject.ProductGroup.Series.DatabaseInfo.Is_BURGER_ManufacturerDB())
+                        {
+                            IDMFrontCell cell = dictionary[idmDivision.CellNumber];
+                            (double Top, double Bottom) cellMarginsTopBottomByType = IDMCarcaseBasicShape.GetCellMarginsTopBottomByType(1.0, 1.0, cell.FrontCellType);
+                            num1 = !(idmDivision.CellNumber == "1") ? num1 + cellMarginsTopBottomByType.Bottom + cellMarginsTopBottomByType.Top : num1 + cellMarginsTopBottomByType.Bottom;
+                        }
+                    }
+                }
+                // When the chosen cell is not cell "1", an oven is raised by a further 4 and a
+                // microwave by 6. For example, the 450 above becomes 454 for an oven.
+                if (Key1 != "1")
+                {
+                    if (type == "Oven")
+                        num1 += 4.0;
+                    else if (type == "Microwave")
+                        num1 += 6.0;
+                }
+            }
+            return (num1, num2);
+        }
+
+        /// <summary>
+        /// Places a dishwasher in the first inside cell, not the longest. The offset is the sum of
+        /// the preceding division lengths plus 16, and the height is that cell's length.
+        /// </summary>
+        public (double leftPosition, double mountingHeight) GetDishwasherMountingInfo(
+          IDMObject idmObject)
+        {
+            double num1 = 0.0;
+            double num2 = 0.0;
+            IDMFrontDivision idmFrontCell = IDMCarcaseBasicShape.GetObjectFrontDivisions(idmObject.Parent)?.FRONT_GROUP?.FirstOrDefault<IDMFrontGroup>()?.FRONT_DIVISION?.FirstOrDefault<IDMFrontDivision>();
+            if (idmFrontCell != null)
+            {
+                Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
+                List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
+                Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                string Key = string.Empty;
+                if (list.Count > 0)
+                {
+                    Key = list[0].FRONT_CELL_NO.ToString();
+                    num2 = lookUpCellDivision[Key].Length;
+                }
+                if (!string.IsNullOrEmpty(Key))
+                {
+                    foreach (IdmDivision idmDivision in source)
+                    {
+                        if (idmDivision.CellNumber == Key)
+                            break;
+                        num1 += idmDivision.Length;
+                    }
+                }
+                // The 16 is added even with no inside cell, giving (16, 0).
+                num1 += 16.0;
+            }
+            return (num1, num2);
+        }
+
+        public Priteza.Geom3D.Objects3d.BoundingBox GetBoundingBoxOfLeftOrRightSide(
+          Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject idmObject,
+          Matrix4D transform,
+          bool right)
+        {
+            return IDMGeometryBuilder.Instance.GetBoundingBoxOfLeftOrRightSide(idmObject, transform, right);
+        }
+
+        public double CalcutarePrice(IDMObject idmObject)
+        {
+            IDMPriceBuilder idmPriceBuilder = new IDMPriceBuilder();
+            return idmPriceBuilder.CalculatePrice(idmObject);
+        }
+
+        public double GetCarcaseWidth(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseWidth(idmObject);
+        }
+
+        public double GetCarcaseThickness(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseThickness(idmObject);
+        }
+
+        public double GetCarcaseHeight(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseHeight(idmObject);
+        }
+
+        public IDMProfileShapeParameter GetCarcaseThicknessRange(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseThicknessRange(idmObject);
+        }
+
+        public IDMProfileShapeParameter GetCarcaseHeightRange(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseHeightRange(idmObject);
+        }
+
+        public IDMProfileShapeParameter GetCarcaseWidthRange(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseWidthRange(idmObject);
+        }
+
+        public double GetCarcaseThicknessLeft(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseThicknessLeft(idmObject);
+        }
+
+        public double GetCarcaseThicknessRight(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetCarcaseThicknessRight(idmObject);
+        }
+
+        public IDMBasicProfile GetWorktopBasicProfile(IDMObject idmObject)
+        {
+            return IDMGeometryBuilder.Instance.GetWorktopBasicProfile(idmObject);
+        }
+    }
+}

@@ -1,0 +1,151 @@
+using System;
+using System.Collections;
+using System.Data.OleDb;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using System.Xml.Serialization;
+using Priteza.Datamodel.Document;
+using Priteza.Datamodel.Tiles;
+using Priteza.Framework.Document.Selectors;
+using Priteza.Framework.Localization;
+
+namespace Priteza.Framework.DB.Tile.Tools
+{
+	using Tile = Priteza.Datamodel.Tiles.Tile;
+
+	public class TileSetDataManager
+	{
+		private static ArrayList errors = new ArrayList();
+
+		private static Brand mainBrand;
+
+		public static ArrayList Errors
+		{
+			get
+			{
+				return errors;
+			}
+			set
+			{
+				errors = value;
+			}
+		}
+
+		public static Brand MainBrand
+		{
+			get
+			{
+				return mainBrand;
+			}
+			set
+			{
+				mainBrand = value;
+			}
+		}
+
+		public static void Export(TileSetCollection tilesets, string pathToFile)
+		{
+			SaveToFile(tilesets, pathToFile);
+		}
+
+		public static void Import(string pathToFile)
+		{
+			Errors.Clear();
+			MainBrand = null;
+			TileSetCollection tileSets = LoadFromFile(pathToFile);
+			RemoveInvalidTileSets(tileSets);
+			SaveTileSets(tileSets);
+		}
+
+		private static void SaveToFile(TileSetCollection tileSets, string pathToFile)
+		{
+			FileStream fileStream = new FileStream(pathToFile, FileMode.Create);
+			if (fileStream != null)
+			{
+				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Serialize(fileStream, tileSets);
+				fileStream.Close();
+			}
+		}
+
+		private static TileSetCollection LoadFromFile(string pathToFile)
+		{
+			FileStream fileStream = new FileStream(pathToFile, FileMode.Open);
+			TileSetCollection result = null;
+			if (fileStream != null)
+			{
+				BinaryFormatter binaryFormatter = new BinaryFormatter();
+				binaryFormatter.Binder = new DocumentSerializationBinder();
+				result = (TileSetCollection)binaryFormatter.Deserialize(fileStream);
+				fileStream.Close();
+			}
+			return result;
+		}
+
+		private static void SaveTileSets(TileSetCollection tileSets)
+		{
+			foreach (TileSet item in tileSets)
+			{
+				item.FileName = "";
+			}
+			foreach (TileSet item2 in tileSets)
+			{
+				TilesetManager.Instance.SaveTileset(item2, "");
+			}
+		}
+
+		private static void RemoveInvalidTileSets(TileSetCollection tileSets)
+		{
+			TileSetCollection tileSetCollection = new TileSetCollection();
+			tileSetCollection.AddRange(tileSets);
+			foreach (TileSet item in tileSetCollection)
+			{
+				foreach (Tile tile in item.Tiles.Tiles)
+				{
+					if (Get.TileDBManager.GetTileByID(tile.TileID) == null)
+					{
+						string text = FrameworkStrings.TILE_DATABASE_HAS_NO_TILE + tile.OrderNumber + ". " + FrameworkStrings.TILESET + " " + item.Name + " " + FrameworkStrings.CANNOT_BE_IMPORTED;
+						Errors.Add(text);
+						tileSets.Remove(item);
+						break;
+					}
+				}
+			}
+			if (tileSets.Count == 0)
+			{
+				return;
+			}
+			Brand brand = (MainBrand = tileSets[0].MainSeries.Brand);
+			TileSetCollection existingTileSets = TilesetManager.Instance.GetTileSets(brand, true);
+			tileSetCollection.Clear();
+			tileSetCollection.AddRange(tileSets);
+			foreach (TileSet item2 in tileSetCollection)
+			{
+				foreach (TileSet item3 in existingTileSets)
+				{
+					if (item2.MainSeries.SeriesID != item3.MainSeries.SeriesID || item2.Tiles.Count != item3.Tiles.Count)
+					{
+						continue;
+					}
+					bool flag = false;
+					foreach (Tile item4 in item2.Tiles.Tiles)
+					{
+						if (!item3.Tiles.Contains(item4))
+						{
+							flag = false;
+							break;
+						}
+						flag = true;
+					}
+					if (flag)
+					{
+						string text2 = FrameworkStrings.TILESET + " " + item2.Name + " " + FrameworkStrings.ALREADY_EXIST;
+						Errors.Add(text2);
+						tileSets.Remove(item2);
+						break;
+					}
+				}
+			}
+		}
+	}
+}

@@ -1,0 +1,9 @@
+namespace Priteza.Framework.Materials
+{
+    /// <summary>
+    /// Has no members.
+    /// </summary>
+    public class MaterialGroupEditor
+    {
+    }
+}

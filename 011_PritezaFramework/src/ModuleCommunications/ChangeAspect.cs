@@ -1,0 +1,19 @@
+namespace Priteza.Framework.ModuleCommunications
+{
+	/// <summary>
+	/// The values run in sequence from 1 to 9 and are not bits. Visible (3) equals
+	/// Animation|Select, so aspects must not be OR-ed together.
+	/// </summary>
+	public enum ChangeAspect
+	{
+		Animation           = 0x00000001,
+		Select                 = 0x00000002,
+		Visible                = 0x00000003,
+		Refresh                 = 0x00000004,
+		Translate=   0x5, 
+		Rotate=     0x6,
+		Resize=     0x7,
+		Create =    0x8,
+        Remove = 0x9,
+	}
+}

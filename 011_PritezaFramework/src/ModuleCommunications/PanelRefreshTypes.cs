@@ -1,0 +1,11 @@
+namespace Priteza.Framework.ModuleCommunications
+{
+	/// <summary>
+	/// Update uses 0x4, the same number as ViewRefreshTypes.Repaint.
+	/// </summary>
+	public enum PanelRefreshTypes
+	{
+		none=0x0,
+		Update=0x4
+	}
+}

@@ -1,0 +1,106 @@
+using System;
+
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Edges;
+using Priteza.Datamodel.Architect.Lights;
+using Priteza.Datamodel.Document;
+
+using Priteza.Framework.ModuleCommunications;
+
+namespace Priteza.Framework.ObjectShells;
+
+/// <summary>
+/// Change-manager wrapper for a light. It invalidates the light on every change, and portal lights
+/// are also rebuilt for aspects ordered before Move.
+/// </summary>
+public class LightShell : ObjectShell
+{
+    private Light _light;
+
+    public Light Light => _light;
+
+    public override Document? Document => Light.Document;
+
+    public LightShell(Light? light)
+    {
+        if (light == null)
+        {
+            throw new ArgumentNullException(nameof(light));
+        }
+        _light = light;
+    }
+
+    public override void Update(ChangeAspect aspect)
+    {
+        Light.Invalidate();
+        if (Light is PortalLight portalLight)
+        {
+            UpdatePortalLight(portalLight, aspect);
+        }
+    }
+
+    internal static void UpdatePortalLight(PortalLight? portalLight, ChangeAspect aspect)
+    {
+        if (portalLight == null)
+        {
+            throw new ArgumentNullException(nameof(portalLight));
+        }
+        // Relies on the enum order: only aspects below Move rebuild the portal light's geometry.
+        if (aspect < ChangeAspect.Move)
+        {
+            portalLight.Update();
+        }
+    }
+
+    internal override ChangeBatch __n52de7c56961e2e5ccf7496d9(ChangeAspect a)
+    {
+        return null;
+    }
+
+    internal override RoomCollection __n6b7ba5017973feb92b1c6d3b(ChangeAspect a)
+    {
+        return null;
+    }
+
+    public override int GetUpdatePriority()
+    {
+        // Priority 5 is the highest value among these shells, so lights get the last update turn
+        // if larger values run later.
+        return 5;
+    }
+
+    public override string GetName()
+    {
+        // -999 marks a light with no document. A light missing from the document's list gets 0,
+        // since IndexOf returns -1.
+        int num = -999;
+        if (Document != null)
+        {
+            // The number is the one-based position in the document's light list, so it changes
+            // when earlier lights are removed.
+            num = Document.Lights.IndexOf(Light) + 1;
+        }
+        if (Light is SpotLight)
+        {
+            return FrameworkStrings.SPOT_LIGHT + " " + num;
+        }
+        if (Light is PortalLight)
+        {
+            return FrameworkStrings.PORTAL_LIGHT + " " + num;
+        }
+        if (Light is RoomObjectLight)
+        {
+            return FrameworkStrings.OBJECT_LIGHT + " " + num;
+        }
+        if (Light is EdgeProfileLightContainer)
+        {
+            return FrameworkStrings.EDGE_PROFILE_LIGHT + " " + num;
+        }
+        return FrameworkStrings.POINT_LIGHT + " " + num;
+    }
+
+    public override EdgeCollection GetDependEdges(ChangeAspect aspect)
+    {
+        return new EdgeCollection();
+    }
+}

@@ -1,0 +1,23 @@
+using Priteza.Geom3D.Objects3d;
+
+namespace Priteza.Framework.Rendering
+{
+    /// <summary>
+    /// None marks that no renderer is chosen.
+    /// </summary>
+    public enum RendererType
+    {
+        None,
+        MentalRay,
+        Iray
+    }
+
+    /// <summary>
+    /// VRay is 0 and therefore the default.
+    /// </summary>
+    public enum PhotoTuningRendererTypes
+    {
+        VRay,
+        MentalRay
+    }
+}

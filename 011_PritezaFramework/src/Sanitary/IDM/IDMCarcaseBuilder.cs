@@ -1,0 +1,3 @@
+namespace Priteza.Framework.Sanitary.IDM
+{
+}

@@ -1,0 +1,12 @@
+namespace Priteza.Framework.Settings
+{
+    /// <summary>
+    /// How a selected object is highlighted in the view.
+    /// </summary>
+    public enum HighlightSelectionStyles
+    {
+        Lines,
+        OuterGlow,
+        BoundingBoxAndSkeleton
+    }
+}

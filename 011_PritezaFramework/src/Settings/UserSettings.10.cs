@@ -1,0 +1,1103 @@
+using System;
+using System.Drawing;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Edges;
+using Priteza.Datamodel.Architect.Scanning;
+using Priteza.Datamodel.DraftElements.Lines;
+using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
+using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
+using Priteza.Datamodel.Priteza.Datamodel.Sigils;
+using Priteza.Framework.Archive;
+using Priteza.Framework.Settings;
+namespace Priteza.Framework.Settings
+{
+    public partial class UserSettings
+    {
+        #region Murals Project Settings
+        private const string DefaultMuralSolidColor = "76, 169, 169, 169";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color MuralBuildingMaterialSolidColor
+        {
+            get
+            {
+                try
+                {
+                    string value = fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value;
+                    string[] rgba = value.Split(',');
+                    int a; int r; int g; int b;
+
+                    // A stored value with fewer than four parts is read as red, green, blue. Alpha
+                    // is then taken from the first field of the default, and the entry is
+                    // rewritten in four-part form so later reads take the else branch. For
+                    // example, "169, 169, 169" becomes "76, 169, 169, 169".
+                    if (rgba.Length < 4)
+                    {
+                        r = Convert.ToInt32(rgba[0]);
+                        g = Convert.ToInt32(rgba[1]);
+                        b = Convert.ToInt32(rgba[2]);
+                        // Convert.ToByte limits alpha to 0–255 and throws outside that range.
+                        a = (int)Convert.ToByte(DefaultMuralSolidColor.Split(',')[0]);
+                        value = string.Format("{0}, {1}, {2}, {3}", a, r, g, b);
+                        fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = value;
+                    }
+                    else
+                    {
+                        // Four-part values are stored alpha first, the same order the setter
+                        // writes.
+                        a = Convert.ToInt32(rgba[0]);
+                        r = Convert.ToInt32(rgba[1]);
+                        g = Convert.ToInt32(rgba[2]);
+                        b = Convert.ToInt32(rgba[3]);
+                    }
+                    // Only ArchiveFormatException is caught below. A malformed number throws
+                    // FormatException, and an out-of-range channel throws ArgumentException from
+                    // Color.FromArgb; both reach the caller.
+                    return Color.FromArgb(a, r, g, b);
+                }
+                catch (ArchiveFormatException)
+                {
+                    // A missing entry is first created with the default and then read back, so the
+                    // archive holds the entry from now on.
+                    CreateSettingNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
+                    string[] parts = fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value.Split(',');
+                    int a = Convert.ToInt32(parts[0]);
+                    int r = Convert.ToInt32(parts[1]);
+                    int g = Convert.ToInt32(parts[2]); int b = Convert.ToInt32(parts[3]);
+                    return Color.FromArgb(a, r, g, b);
+                }
+            }
+            set
+            {
+                try
+                {
+                    // Always written as four parts in A, R, G, B order. The getter's four-part
+                    // branch depends on this order.
+                    string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
+                }
+                catch (ArchiveFormatException)
+                {
+                    // The entry must exist before it can be assigned, so it is created with the
+                    // default and then overwritten.
+                    CreateSettingNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
+                    string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
+                }
+            }
+        }
+
+        private const string DefaultHatchedLineBackColor = "255, 255, 255";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color MuralBuildingMaterialHatchedLineBackColor
+        {
+            get
+            {
+                try
+                {
+                    // Only three channels are stored, so any alpha on the value passed in is
+                    // dropped and reads always return an opaque colour.
+                    string[] rgb = fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    string[] rgb = fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+            }
+            set
+            {
+                try
+                {
+                    // The alpha of the assigned colour is not saved.
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
+                }
+            }
+        }
+
+        private const string DefaultCoveringLayerLineColor = "255, 0, 0";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color MuralCoveringLayerLineColor { get { return GetColorSetting(nameof(MuralCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { SetColorSetting(value, nameof(MuralCoveringLayerLineColor)); } }
+        
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public OutputLineStyle MuralCoveringLayerLineStyle
+        {
+            get
+            {
+                try
+                {
+                    // The enum is stored as its integer value, not its name. Renumbering
+                    // OutputLineStyle would change the meaning of saved settings.
+                    return (OutputLineStyle)int.Parse(fgr.SubNodes[SmprjSmprj].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(SmprjSmprj, "2");
+                    // The default is returned directly instead of being read back from the entry
+                    // just created.
+                    return (OutputLineStyle)int.Parse("2");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[SmprjSmprj].Value = ((int)value).ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(SmprjSmprj, "2");
+                    fgr.SubNodes[SmprjSmprj].Value = ((int)value).ToString();
+                }
+            }
+        }
+        
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double MuralCoveringLayerThickness
+        {
+            get
+            {
+                try
+                {
+                    // double.Parse and ToString both use the current culture, so a value saved
+                    // under one decimal separator may not parse under another.
+                    return double.Parse(fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(MuralCoveringLayerThickness), "0");
+                    return double.Parse(fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(MuralCoveringLayerThickness), "0");
+                    fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
+                }
+            }
+        }
+        
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool EnabledCoveringLayerForMurals { get { return GetBoolSetting(nameof(EnabledCoveringLayerForMurals), "false"); } set { SetBoolSetting(value, nameof(EnabledCoveringLayerForMurals), "false"); } }
+
+        #endregion
+
+        #region Walls Project Settings
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public uint WallBuildingMaterialId
+        {
+            get
+            {
+                try
+                {
+                    // The value must be a non-negative integer; uint.Parse throws on a negative or
+                    // non-numeric value.
+                    return uint.Parse(fgr.SubNodes[ANnCSANnCS].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(ANnCSANnCS, "3");
+                    return uint.Parse(fgr.SubNodes[ANnCSANnCS].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[ANnCSANnCS].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(ANnCSANnCS, "3");
+                    fgr.SubNodes[ANnCSANnCS].Value = value.ToString();
+                }
+            }
+        }
+
+
+        private const string DefaultWallHatchedLineColor = "64, 64, 64";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallBuildingMaterialHatchedLineColor
+        {
+            get
+            {
+                try
+                {
+                    // The archive key here is a constant, not the property name, so renaming the
+                    // property leaves saved data readable.
+                    string[] rgb = fgr.SubNodes[AHsirAHsir].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(AHsirAHsir, DefaultWallHatchedLineColor);
+                    string[] rgb = fgr.SubNodes[AHsirAHsir].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+            }
+            set
+            {
+                try
+                {
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[AHsirAHsir].Value = val;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(AHsirAHsir, DefaultWallHatchedLineColor);
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[AHsirAHsir].Value = val;
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallBuildingMaterialHatchedLineBackColor
+        {
+            get
+            {
+                try
+                {
+                    var rgb = fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    var rgb = fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    int r = Convert.ToInt32(rgb[0]);
+                    int g = Convert.ToInt32(rgb[1]);
+                    int b = Convert.ToInt32(rgb[2]);
+                    return Color.FromArgb(r, g, b);
+                }
+            }
+            set
+            {
+                try
+                {
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
+                    fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallBuildingMaterialSolidColor
+        {
+            get
+            {
+                try
+                {
+                    string value = fgr.SubNodes[GbRPRGbRPR].Value;
+                    string[] rgba = value.Split(',');
+                    int a; int r; int g; int b;
+
+                    // Same upgrade as the mural solid colour: a three-part value gets alpha from
+                    // the first field of the default and is rewritten in four-part form.
+                    if (rgba.Length < 4)
+                    {
+                        r = Convert.ToInt32(rgba[0]);
+                        g = Convert.ToInt32(rgba[1]);
+                        b = Convert.ToInt32(rgba[2]);
+                        a = (int)Convert.ToByte(SRCBJSRCBJ.Split(',')[0]);
+                        value = string.Format("{0}, {1}, {2}, {3}", a, r, g, b);
+                        fgr.SubNodes[GbRPRGbRPR].Value = value;
+                    }
+                    else
+                    {
+                        a = Convert.ToInt32(rgba[0]);
+                        r = Convert.ToInt32(rgba[1]);
+                        g = Convert.ToInt32(rgba[2]);
+                        b = Convert.ToInt32(rgba[3]);
+                    }
+                    return Color.FromArgb(a, r, g, b);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(GbRPRGbRPR, SRCBJSRCBJ);
+                    string[] parts = fgr.SubNodes[GbRPRGbRPR].Value.Split(',');
+                    int a = Convert.ToInt32(parts[0]);
+                    int r = Convert.ToInt32(parts[1]);
+                    int g = Convert.ToInt32(parts[2]);
+                    int b = Convert.ToInt32(parts[3]);
+                    return Color.FromArgb(a, r, g, b);
+                }
+            }
+            set
+            {
+                try
+                {
+                    // Stored alpha first, matching the four-part read branch.
+                    string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
+                    fgr.SubNodes[GbRPRGbRPR].Value = val;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(GbRPRGbRPR, SRCBJSRCBJ);
+                    string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
+                    fgr.SubNodes[GbRPRGbRPR].Value = val;
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public LineThickness WallContourLineType
+        {
+            get
+            {
+                try
+                {
+                    // Stored as the enum name, not a number. The comparison is exact and
+                    // case-sensitive.
+                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Slim.ToString())
+                    {
+                        return LineThickness.Slim;
+                    }
+                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Medium.ToString())
+                    {
+                        return LineThickness.Medium;
+                    }
+                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Strong.ToString())
+                    {
+                        return LineThickness.Strong;
+                    }
+                    else
+                    {
+                        // Any unrecognised text falls back to Slim without rewriting the entry.
+                        return LineThickness.Slim;
+                    }
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallContourLineType), CPifYZCPifYZ);
+                    // Slim is returned here whatever default the new entry was given.
+                    return LineThickness.Slim;
+                }
+            }
+            set
+            {
+                try
+                {
+                    // The name written by ToString is what the getter compares against, so enum
+                    // names must not change.
+                    fgr.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallContourLineType), CPifYZCPifYZ);
+                    fgr.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public string WallSurfaceMaterialId
+        {
+            get
+            {
+                try
+                {
+                    // Returned as stored, with no validation of the identifier format.
+                    return fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
+                    return fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value;
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
+                    fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallCoveringLayerLineColor { get { return GetColorSetting(nameof(WallCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { SetColorSetting(value, nameof(WallCoveringLayerLineColor)); } }
+        
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public OutputLineStyle WallCoveringLayerLineStyle
+        {
+            get
+            {
+                try
+                {
+                    // The integer is cast to the enum without a range check, so an unknown number
+                    // gives an undefined member.
+                    return (OutputLineStyle)int.Parse(fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallCoveringLayerLineStyle), "2");
+                    return (OutputLineStyle)int.Parse("2");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(WallCoveringLayerLineStyle), "2");
+                    fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
+                }
+            }
+        }
+
+        private const string DefaultWallCoveringLayerThickness = "15";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double WallCoveringLayerThickness
+        {
+            get
+            {
+                double retVal;
+                // Imperial and metric thicknesses are kept under separate keys with separate
+                // defaults. Changing units does not convert a value; it selects the other stored
+                // entry.
+                if (UsesImperialUnits())
+                {
+                    try
+                    {
+                        retVal = double.Parse(fgr.SubNodes[GvGy1ZGvGy1Z].Value);
+                    }
+                    catch (ArchiveFormatException)
+                    {
+                        CreateSettingNode(GvGy1ZGvGy1Z, fyf);
+                        retVal = double.Parse(fgr.SubNodes[GvGy1ZGvGy1Z].Value);
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        retVal = double.Parse(fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value);
+                    }
+                    catch (ArchiveFormatException)
+                    {
+                        CreateSettingNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
+                        retVal = double.Parse(fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value);
+                    }
+                }
+                // The value is returned as stored, in whichever unit system is active.
+                return retVal;
+            }
+            set
+            {
+                // A write goes only to the entry for the current unit system; the other entry is
+                // left unchanged.
+                if (UsesImperialUnits())
+                {
+                    try
+                    {
+                        fgr.SubNodes[GvGy1ZGvGy1Z].Value = value.ToString();
+                    }
+                    catch (ArchiveFormatException)
+                    {
+                        CreateSettingNode(GvGy1ZGvGy1Z, fyf);
+                        fgr.SubNodes[GvGy1ZGvGy1Z].Value = value.ToString();
+                    }
+                }
+                else
+                {
+                    try
+                    {
+                        fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
+                    }
+                    catch (ArchiveFormatException)
+                    {
+                        CreateSettingNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
+                        fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
+                    }
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool EnabledCoveringLayerForWalls { get { return GetBoolSetting(nameof(EnabledCoveringLayerForWalls), "false"); } set { SetBoolSetting(value, nameof(EnabledCoveringLayerForWalls), "false"); } }
+
+        #endregion
+
+        #region Room Objects Project Settings
+
+        [SettingsType(PriteZaSettingsType.Internal)]
+        public double RoomObjectsWallProjectionDistance
+        {
+            get
+            {
+                try
+                {
+                    // This is an internal setting, with the same create-on-missing pattern as the
+                    // user-facing ones.
+                    return double.Parse(fgr.SubNodes[okXkUZokXkUZ].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(okXkUZokXkUZ, agRjFagRjF);
+                    return double.Parse(fgr.SubNodes[okXkUZokXkUZ].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[okXkUZokXkUZ].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(okXkUZokXkUZ, agRjFagRjF);
+                    fgr.SubNodes[okXkUZokXkUZ].Value = value.ToString();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Floor Settings
+
+        private const string DefaultMuralSurfaceMaterialId = "BASE MATERIALS:13254";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public string MuralSurfaceMaterialId
+        {
+            get
+            {
+                try
+                {
+                    // The key is a constant, while the default is shared in text with the wall
+                    // surface material.
+                    return fgr.SubNodes[aHiTUZaHiTUZ].Value;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(aHiTUZaHiTUZ, DefaultMuralSurfaceMaterialId);
+                    return fgr.SubNodes[aHiTUZaHiTUZ].Value;
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[aHiTUZaHiTUZ].Value = value;
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(aHiTUZaHiTUZ, DefaultMuralSurfaceMaterialId);
+                    fgr.SubNodes[aHiTUZaHiTUZ].Value = value;
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool UseHatchConstructionFilling
+        {
+            get
+            {
+                try
+                {
+                    // bool.Parse ignores case, so the "True" or "False" written by ToString reads
+                    // back correctly. Any other text throws FormatException.
+                    return bool.Parse(fgr.SubNodes[XM8zZXM8zZ].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(XM8zZXM8zZ, "false");
+                    return bool.Parse(fgr.SubNodes[XM8zZXM8zZ].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[XM8zZXM8zZ].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(XM8zZXM8zZ, "false");
+                    fgr.SubNodes[XM8zZXM8zZ].Value = value.ToString();
+                }
+            }
+        }
+
+        #endregion
+
+        #region Rooms Project Settings
+        
+        private const string DefaultAutoHideWallsAndCeil = "true";
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool AutoHideWallsAndCeil
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes["AutoHideWallsAndCeil"].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
+                    return bool.Parse(fgr.SubNodes["AutoHideWallsAndCeil"].Value);
+                }
+            }
+            set
+            {
+                // The old value is read before writing, which may itself create the entry with its
+                // default. The comparison below then works against a real stored value.
+                bool oldValue = AutoHideWallsAndCeil;
+                try
+                {
+                    fgr.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
+                    fgr.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
+                }
+
+                // The change event fires only when the value actually differs, so assigning the
+                // same value again notifies nobody.
+                if (oldValue != value)
+                {
+                    // This is raised after the archive has been updated, so handlers reading the
+                    // setting see the new value.
+                    Get.PritezaSettings.InvokeSettingChanged("AutoHideWallsAndCeil", oldValue, value);
+                }
+            }
+        }
+
+        private const string DefaultDistanceToCeilingForHidingObjects = "401";
+        [SettingsType(PriteZaSettingsType.Internal)]
+        public double DistanceToCeilingForHidingObjects
+        {
+            get
+            {
+                try
+                {
+                    // double.Parse uses the current culture, as the setter's ToString does.
+                    return double.Parse(fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
+                    return double.Parse(fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
+                    fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
+                }
+            }
+        }
+
+        /// <summary>
+        /// This is a plain auto-property and is not read from or written to the archive in this
+        /// class.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Internal)]
+        public Size MaxRenderResolution { get; set; }
+
+        /// <summary>
+        /// This is not persisted through the archive here either.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Internal)]
+        public int OnlineVersionLicenseTypeID { get; set; }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool PlaceFocusLightsAlongWall
+        {
+            get
+            {
+                try
+                {
+                    // The archive key differs from the property name. Renaming the key would
+                    // orphan saved values and fall back to the default.
+                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("PlaceFocusLightsAlongForWall", "true");
+                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("PlaceFocusLightsAlongForWall", "true");
+                    fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool PlaceFocusLightsInsideHollows
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("PlaceFocusLightsInsideHollows", "true");
+                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode("PlaceFocusLightsInsideHollows", "true");
+                    fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
+                }
+            }
+        }
+        #endregion
+
+        #region Edges
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool AutocreateEdges
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes[P0Q8bP0Q8b].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(P0Q8bP0Q8b, "true");
+                    return bool.Parse(fgr.SubNodes[P0Q8bP0Q8b].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[P0Q8bP0Q8b].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(P0Q8bP0Q8b, "true");
+                    fgr.SubNodes[P0Q8bP0Q8b].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public EdgeTypes DefaultEdgeType
+        {
+            get
+            {
+                try
+                {
+                    // Stored as an integer; the cast does not check that the number is a defined
+                    // EdgeTypes member.
+                    return (EdgeTypes)int.Parse(fgr.SubNodes[nameof(DefaultEdgeType)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(DefaultEdgeType), "0");
+                    // The default is returned directly rather than read back from the new entry.
+                    return (EdgeTypes)int.Parse("0");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(DefaultEdgeType), "0");
+                    fgr.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public uint EdgeProfileId
+        {
+            get
+            {
+                try
+                {
+                    // This is an unsigned identifier, and uint.Parse throws on negative or
+                    // non-numeric text.
+                    return uint.Parse(fgr.SubNodes[pU9bCZpU9bCZ].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(pU9bCZpU9bCZ, "4329");
+                    return uint.Parse(fgr.SubNodes[pU9bCZpU9bCZ].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[pU9bCZpU9bCZ].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(pU9bCZpU9bCZ, "4329");
+                    fgr.SubNodes[pU9bCZpU9bCZ].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public uint LedProfileId
+        {
+            get
+            {
+                try
+                {
+                    return uint.Parse(fgr.SubNodes[wzyjRZwzyjRZ].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(wzyjRZwzyjRZ, FvDiFZFvDiFZ);
+                    return uint.Parse(fgr.SubNodes[wzyjRZwzyjRZ].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[wzyjRZwzyjRZ].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(wzyjRZwzyjRZ, FvDiFZFvDiFZ);
+                    fgr.SubNodes[wzyjRZwzyjRZ].Value = value.ToString();
+                }
+            }
+        }
+        #endregion
+
+        #region Glue Settings
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double GlueConsumptionFixed
+        {
+            get
+            {
+                try
+                {
+                    // The default text comes from a constant, so it must parse as a double under
+                    // the current culture or this fallback throws.
+                    return double.Parse(fgr.SubNodes[nameof(GlueConsumptionFixed)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(GlueConsumptionFixed), OiE5oOiE5o);
+                    return double.Parse(fgr.SubNodes[nameof(GlueConsumptionFixed)].Value);
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(GlueConsumptionFixed), OiE5oOiE5o);
+                    fgr.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
+                }
+            }
+        }
+
+        #endregion
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public RoomElementSortingTypes DefaultRoomElementSortingType
+        {
+            get
+            {
+                try
+                {
+                    // The sorting type is stored as an integer, so renumbering the enum changes
+                    // the meaning of saved data.
+                    return (RoomElementSortingTypes)int.Parse(fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(DefaultRoomElementSortingType), "1");
+                    return (RoomElementSortingTypes)int.Parse("1");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(DefaultRoomElementSortingType), "1");
+                    fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool GroupObjectsInSideExplorer
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes[xEKG6xEKG6].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(xEKG6xEKG6, "false");
+                    // The default is returned directly; it matches the value just written to the
+                    // new entry.
+                    return bool.Parse("false");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[xEKG6xEKG6].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(xEKG6xEKG6, "false");
+                    fgr.SubNodes[xEKG6xEKG6].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool GroupObjectsInSideExplorerKitchen
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
+                    // Unlike the other grouping options, this one defaults to true.
+                    return bool.Parse("true");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
+                    fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
+                }
+            }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool GroupLightInSideExplorer
+        {
+            get
+            {
+                try
+                {
+                    return bool.Parse(fgr.SubNodes[BEwzZBEwzZ].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(BEwzZBEwzZ, "false");
+                    return bool.Parse("false");
+                }
+            }
+            set
+            {
+                try
+                {
+                    fgr.SubNodes[BEwzZBEwzZ].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateSettingNode(BEwzZBEwzZ, "false");
+                    fgr.SubNodes[BEwzZBEwzZ].Value = value.ToString();
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,58 @@
+namespace Priteza.Framework.Skin.Controls
+{
+	partial class AdvancedMenuItemControl
+	{
+		private System.ComponentModel.IContainer components = null;
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && (components != null))
+			{
+				components.Dispose();
+			}
+			base.Dispose(disposing);
+		}
+
+		private void InitializeComponent()
+		{
+			this.m_label = new System.Windows.Forms.Label();
+			this.m_panelIcon = new System.Windows.Forms.Panel();
+			this.SuspendLayout();
+
+			this.m_label.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Left | System.Windows.Forms.AnchorStyles.Right;
+			this.m_label.Location = new System.Drawing.Point(60, 4);
+			this.m_label.Margin = new System.Windows.Forms.Padding(0);
+			this.m_label.Name = "m_label";
+			this.m_label.Size = new System.Drawing.Size(121, 32);
+			this.m_label.TabIndex = 2;
+			this.m_label.Text = "Text";
+			this.m_label.TextAlign = System.Drawing.ContentAlignment.MiddleLeft;
+			this.m_label.Click += new System.EventHandler(this.MenuItemControl_Click);
+			this.m_label.MouseEnter += new System.EventHandler(this.MenuItemControl_MouseEnter);
+			this.m_label.MouseLeave += new System.EventHandler(this.MenuItemControl_MouseLeave);
+
+			this.m_panelIcon.Location = new System.Drawing.Point(22, 5);
+			this.m_panelIcon.Margin = new System.Windows.Forms.Padding(0);
+			this.m_panelIcon.Name = "m_panelIcon";
+			this.m_panelIcon.Size = new System.Drawing.Size(32, 31);
+			this.m_panelIcon.TabIndex = 3;
+			this.m_panelIcon.Click += new System.EventHandler(this.MenuItemControl_Click);
+			this.m_panelIcon.Paint += new System.Windows.Forms.PaintEventHandler(this.m_panelIcon_Paint);
+			this.m_panelIcon.MouseEnter += new System.EventHandler(this.MenuItemControl_MouseEnter);
+			this.m_panelIcon.MouseLeave += new System.EventHandler(this.MenuItemControl_MouseLeave);
+
+			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
+			this.Controls.Add(this.m_panelIcon);
+			this.Controls.Add(this.m_label);
+			this.Name = "AdvancedMenuItemControl";
+			this.Size = new System.Drawing.Size(200, 40);
+			this.MouseEnter += new System.EventHandler(this.MenuItemControl_MouseEnter);
+			this.MouseLeave += new System.EventHandler(this.MenuItemControl_MouseLeave);
+			this.ResumeLayout(false);
+			this.PerformLayout();
+		}
+
+		private System.Windows.Forms.Panel m_panelIcon;
+		private System.Windows.Forms.Label m_label;
+	}
+}

@@ -1,0 +1,12 @@
+namespace Priteza.Framework.Skin.Controls
+{
+    /// <summary>
+    /// Starts at 1, so the default 0 names no mode.
+    /// </summary>
+    public enum ImageListViewMode
+    {
+        LargeIcon = 1,
+        Both = 2,
+        Details = 3,
+    }
+}

@@ -1,0 +1,28 @@
+namespace Priteza.Framework.UI
+{
+    /// <summary>
+    /// State of explorer mode.
+    /// </summary>
+    public enum ExplorerModeStates
+    {
+        /// <summary>
+        /// Standing.
+        /// </summary>
+        Off,
+
+        /// <summary>
+        /// Flying.
+        /// </summary>
+        On,
+
+        /// <summary>
+        /// Mode is being switched  off
+        /// </summary>
+        SwitchedOff,
+
+        /// <summary>
+        /// Mode is being switched on
+        /// </summary>
+        SwitchedOn
+    }
+}

@@ -1,0 +1,12 @@
+namespace Priteza.Framework.UI.Graphics
+{
+    /// <summary>
+    /// Default is 0. The other two trade speed against quality.
+    /// </summary>
+    public enum GraphicQuality
+    {
+        Default,
+        HighSpeed,
+        HighQuality
+    }
+}

@@ -1,0 +1,15 @@
+using System.Windows.Forms;
+using Priteza.Framework.UI.Tools;
+using Priteza.Framework.UI.ViewInterfaces;
+using Priteza.ObjectModel.GraphicsSupport.Cursors;
+
+namespace Priteza.Framework.UI
+{
+    /// <summary>
+    /// A view exposes its tool manager, which gives access to the active tool.
+    /// </summary>
+    public interface IView
+    {
+        IToolManager GetToolManager();
+    }
+}

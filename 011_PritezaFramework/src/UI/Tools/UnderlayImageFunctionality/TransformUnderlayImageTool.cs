@@ -1,0 +1,104 @@
+using Priteza.Datamodel.Additional;
+using Priteza.Framework.UI.Auxiliary;
+using Priteza.Framework.UI.Tools.Common;
+using Priteza.Framework.UI.Tools.Transform;
+using Priteza.Framework.UI.Tools.UnderlayImageFunctionality;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using System;
+using System.Drawing;
+
+namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
+{
+	/// <summary>
+	/// Move, rotate and uniformly scale the visible image underlay, using a bitmap copy of the
+	/// image as the preview.
+	/// </summary>
+	public class TransformUnderlayImageTool : TransformUnderlayTool
+	{
+		public TransformUnderlayImageTool(PritezaToolManager manager) : base(manager)
+		{
+		}
+
+		protected override void OnActivate()
+		{
+			UnderlayImage underlayImage = UnderlayImageManager.GetVisibleUnderlayImage() as UnderlayImage;
+			TransformedImage = underlayImage;
+			TransformedImage.Visible = false;
+			Transformed2DObject t = new Transformed2DObject(new Area(underlayImage.Shape));
+			t.Angle = TransformedImage.Angle;
+			t.Location = TransformedImage.Location;
+			EirQlEirQl = LightConstruction.From(t);
+			EirQlEirQl.AlwaysUseBitmap = true;
+			// The preview gets its own clone of the image, so it does not share the underlay's
+			// bitmap.
+			EirQlEirQl.Bitmap = (Image) TransformedImage.Image.Clone();
+			EirQlEirQl.BitmapTransparency = TransformedImage.Transparency;
+			base.OnActivate();
+			// Only corner handles stay active, so the image keeps its proportions.
+			DisableSideHotPoints();
+			CUzNwZCUzNwZ = false;
+		}
+
+		private void DisableSideHotPoints()
+		{
+			foreach (HotPoint hp in kMnSkMnS.HotPoints)
+			{
+				switch (hp.Type)
+				{
+					case HotPointTypes.Left:
+					case HotPointTypes.Top:
+					case HotPointTypes.Right:
+					case HotPointTypes.Bottom:
+						hp.Enabled = false;
+						break;
+				}
+			}
+		}
+
+		protected UnderlayImage TransformedImage
+		{
+			get { return OriginalObject as UnderlayImage; }
+			set { OriginalObject = value; }
+		}
+
+		protected override bool EnableProportionalResizing
+		{
+			get { return true; }
+		}
+
+		protected override void OnDeactivate()
+		{
+			base.OnDeactivate();
+			TransformedImage.Visible = true;
+		}
+
+		protected override void OnAccept()
+		{
+			base.OnAccept();
+			TransformedImage.Location = EirQlEirQl.Location;
+			TransformedImage.Angle = EirQlEirQl.Angle;
+			EirQlEirQl.AlwaysUseBitmap = false;
+			// A width change under 0.001 counts as none, so plain moves and rotations do not
+			// rescale and drift.
+			if (Math.Abs(TransformedImage.Width - EirQlEirQl.Width) > 0.001)
+			{
+				// The ratio is current width over new width, so SetScale receives the inverse of
+				// the visible growth.
+				TransformedImage.SetScale(TransformedImage.Width / EirQlEirQl.Width);
+			}
+
+			this.View.Refresh(ModuleCommunications.ViewRefreshTypes.Resize);
+		}
+
+		public override bool CanActivate
+		{
+			get { return UnderlayImageManager.GetVisibleUnderlayImage() != null; }
+		}
+
+		protected override bool EnableDrawDistances
+		{
+			get { return false; }
+		}
+	}
+}

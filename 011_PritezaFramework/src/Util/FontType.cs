@@ -1,0 +1,17 @@
+using Priteza.Framework.Skin.Helpers;
+
+namespace Priteza.Framework.Util
+{
+    /// <summary>
+    /// Kind of font file.
+    /// </summary>
+    public enum FontType
+    {
+        OpenType,
+
+        PostScript,
+
+        TrueType
+    }
+
+}

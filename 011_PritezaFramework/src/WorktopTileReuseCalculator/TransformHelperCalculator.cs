@@ -1,0 +1,1581 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Drawing.Imaging;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Materials.Textures;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Tiles;
+using Priteza.Framework.DB.Tile;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.Util;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom2D.Shapes.Tools;
+using Priteza.Geom3D;
+using Get = Priteza.Datamodel.Get;
+using Region = Priteza.Datamodel.Regions.Region;
+using Line2D = Priteza.Geom2D.Shapes.Line2D;
+using Point = System.Drawing.Point;
+
+namespace Priteza.Framework.WorktopTileReuseCalculator
+{
+	using Math = System.Math;
+
+	/// <summary>
+	/// Computes the transforms that carry one tile or stone pattern across adjoining wall panels
+	/// and worktops, giving each neighbour a grid angle and starting point (or a rotated countertop
+	/// texture) so the pattern continues without a visible jump.
+	/// </summary>
+	public class TransformHelperCalculator
+	{
+		/// <summary>
+		/// Builds the transform from a region's surface coordinates into a frame whose bounding box
+		/// starts at the origin with Y pointing down. A null region gets the identity transform.
+		/// </summary>
+		internal static AffineTransform CreateRegionTransform(Region region, double rotationAngle)
+		{
+			bool flag = region == null;
+			AffineTransform result;
+			if (flag)
+			{
+				result = new AffineTransform();
+			}
+			else
+			{
+				Rectangle2D bounds = region.Area.GetBounds();
+				// An angle under 0.001 rad counts as zero, so the cheaper flip-and-shift path runs
+				// instead of the rotation path.
+				bool flag2 = Math.Abs(rotationAngle) < 0.001;
+				if (flag2)
+				{
+					// Flips Y and then moves the box back to the origin. For bounds X=10, Y=20,
+					// H=30, the point (10,50) maps to (0,0) and (10,20) maps to (0,30).
+					AffineTransform t = AffineTransform.GetScaleInstance(1.0, -1.0);
+					t.PreConcatenate(AffineTransform.GetTranslateInstance(-bounds.X, bounds.Y + bounds.Height));
+					// On vertical faces X is also mirrored and shifted by the width. This keeps
+					// the frame starting at the left edge as seen from inside the room.
+					bool flag3 = region.Surface.Face.Type == FaceType.InnerVertical || region.Surface.Face.Type == FaceType.Vertical;
+					if (flag3)
+					{
+						t.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
+						t.PreConcatenate(AffineTransform.GetTranslateInstance(bounds.Width, 0.0));
+						region.Area.CreateTransformedArea(t);
+					}
+
+					result = t;
+				}
+				else
+				{
+					// Steps are applied in order: move to origin, optional mirror, rotate, flip Y,
+					// and finally move the rotated bounds back to the origin. Each PreConcatenate
+					// appends a step after the ones before it, so reordering them changes the
+					// result.
+					AffineTransform translate = AffineTransform.GetTranslateInstance(-bounds.X, -bounds.Y);
+					AffineTransform finalTransform = translate;
+					Area area = region.Area.CreateTransformedArea(translate);
+					// The mirror is applied only to vertical faces of a VerticalFreeMural. Other
+					// constructions are only rotated and flipped.
+					bool flag4 = region.Surface.Construction is VerticalFreeMural;
+					if (flag4)
+					{
+						bool flag5 = region.Surface.Face.Type == FaceType.InnerVertical || region.Surface.Face.Type == FaceType.Vertical;
+						if (flag5)
+						{
+							finalTransform.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
+							finalTransform.PreConcatenate(AffineTransform.GetTranslateInstance(bounds.Width, 0.0));
+							area = region.Area.CreateTransformedArea(finalTransform);
+						}
+					}
+
+					AffineTransform rotate = AffineTransform.GetRotateInstance(rotationAngle);
+					area = area.CreateTransformedArea(rotate);
+					finalTransform.PreConcatenate(rotate);
+					AffineTransform flip = AffineTransform.GetScaleInstance(1.0, -1.0);
+					Area transformed = area.CreateTransformedArea(flip);
+					finalTransform.PreConcatenate(flip);
+					// The bounds are measured again after rotation, because rotating moves the box
+					// away from the origin.
+					bounds = transformed.GetBounds();
+					AffineTransform translate2 = AffineTransform.GetTranslateInstance(-bounds.X, -bounds.Y);
+					transformed.CreateTransformedArea(translate2);
+					finalTransform.PreConcatenate(translate2);
+					result = finalTransform;
+				}
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Builds a transform that rotates the area so the given line lies along the X axis, then
+		/// moves the rotated bounds to the origin. inverseAngle measures the angle from -X instead
+		/// of +X, which turns the result by half a turn.
+		/// </summary>
+		internal static AffineTransform CreateLineAlignedTransform(Line2D line, Area area, bool keepTranslation = false, bool inverseAngle = false)
+		{
+			double rotationAngle = ((double)(inverseAngle ? 1 : (-1)) * Vector2D.OrtX).GetAngle(line.GetVector(false));
+			Rectangle2D bounds = area.GetBounds();
+			AffineTransform translate = AffineTransform.GetTranslateInstance(-bounds.X, -bounds.Y);
+			AffineTransform finalTransform = translate;
+			Area area2 = area.CreateTransformedArea(translate);
+			// With keepTranslation set, the area is also flipped in Y inside its own height before
+			// rotating. This matches surfaces whose coordinates are reversed.
+			bool flag = keepTranslation;
+			if (flag)
+			{
+				finalTransform.PreConcatenate(AffineTransform.GetScaleInstance(1.0, -1.0));
+				finalTransform.PreConcatenate(AffineTransform.GetTranslateInstance(0.0, bounds.Height));
+			}
+
+			AffineTransform rotate = AffineTransform.GetRotateInstance(rotationAngle);
+			Area transformed = area2.CreateTransformedArea(rotate);
+			finalTransform.PreConcatenate(rotate);
+			bounds = transformed.GetBounds();
+			AffineTransform translate2 = AffineTransform.GetTranslateInstance(-bounds.X, -bounds.Y);
+			transformed.CreateTransformedArea(translate2);
+			finalTransform.PreConcatenate(translate2);
+			area.CreateTransformedArea(finalTransform);
+			return finalTransform;
+		}
+
+		/// <summary>
+		/// Searches mural surfaces lying below the given height for a vertical plane facing the
+		/// line's outward normal (dot product within 0.001 of 1). It then looks for a tiled edge at
+		/// the line's height that lies inside the line's extent. The worktop region it builds is
+		/// local and is not handed back to the caller.
+		/// </summary>
+		internal static void FindAlignedWorktopRegion(StreightLine3D line, bool isRegular)
+		{
+			Segment2D reglinetmp = new Segment2D(line.P1.ToPointXY(), line.P2.ToPointXY());
+			Vector2D tile = reglinetmp.GetNormalizedVector();
+			var normalVectorX = -tile.Normal();
+			var tmv = new Vector3D(normalVectorX, 0);
+			double lineHeight = line.P1.Z;
+			using (List<Mural>.Enumerator enumerator = Get.CurRoom.Murals.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					Mural mural = enumerator.Current;
+					// Murals mounted at or above the line height cannot touch it and are skipped.
+					bool flag = mural.GlobalMountingHeight >= lineHeight;
+					if (!flag)
+					{
+						using (IEnumerator<Surface> enumerator2 = mural.AllSurfaces.GetEnumerator())
+						{
+							while (enumerator2.MoveNext())
+							{
+								Surface surface = enumerator2.Current;
+								PlaneSurface plane = surface as PlaneSurface;
+								bool plm = plane != null && plane.Type == SurfaceType.Vertical && Math.Abs(plane.GlobalPlane.Normal * tmv - 1.0) < 0.001;
+								if (plm)
+								{
+									// If a matching plane's main region is not a master container,
+									// the loop over that mural's surfaces stops and the next mural
+									// is checked.
+									bool masterRegion = !plane.MainRegion.IsMaster;
+									if (masterRegion)
+									{
+										break;
+									}
+
+									foreach (Region region in ((ContainerRegion)plane.MainRegion).RegionsInHiererhy)
+									{
+										TiledRegion tiledRegion = region as TiledRegion;
+										if (tiledRegion != null)
+										{
+											AreaTools.RemoveSmallSegments(tiledRegion.Area, 2);
+											var tiledLines = ShapeTools.CreateLinesFromShape(tiledRegion.Area, new AffineTransform(), 3.0);
+											List<StreightLine3D> lines = ConvertLinesTo3D(tiledLines, plane);
+											for (int i = 0; i < lines.Count; i++)
+											{
+												StreightLine3D line3 = lines[i];
+												// Both ends of an edge must lie within 0.1 of the
+												// line height, so only horizontal edges at that
+												// height are used.
+												bool height = Math.Abs(line3.P1.Z - lineHeight) > 0.1;
+												if (!height)
+												{
+													bool height2 = Math.Abs(line3.P2.Z - lineHeight) > 0.1;
+													if (!height2)
+													{
+														Segment2D lineSegment = new Segment2D(line3.P1.ToPointXY(), line3.P2.ToPointXY());
+														Point2D l2tebot = reglinetmp.Project(lineSegment.P1);
+														// Both ends must project onto the reference line
+														// within 1 unit. This means the edge runs along the
+														// line and is not just parallel to it.
+														bool prjh = l2tebot.Distance(lineSegment.P1) > 1.0;
+														if (!prjh)
+														{
+															Point2D l2toph = reglinetmp.Project(lineSegment.P2);
+															bool prjh2 = l2toph.Distance(lineSegment.P2) > 1.0;
+															if (!prjh2)
+															{
+																// Swaps the projected ends so they run in the same
+																// direction as the reference line. The containment
+																// tests below rely on that order.
+																bool flag3 = new Vector2D(l2tebot, l2toph) * tile < 0.0;
+																if (flag3)
+																{
+																	Point2D tmpPoint = l2tebot;
+																	l2tebot = l2toph;
+																	l2toph = tmpPoint;
+																}
+
+																// Rejects an edge that ends before the line's start
+																// or begins after the line's end.
+																bool flag2 = tile * new Vector2D(reglinetmp.P1, l2toph) < 0.0;
+																if (!flag2)
+																{
+																	bool flag4 = tile * new Vector2D(reglinetmp.P2, l2tebot) > 0.0;
+																	if (!flag4)
+																	{
+																		Vector2D ortX = Vector2D.OrtX;
+																		// tiledLines and lines share index i because the 3D
+																		// list is converted one-to-one from the 2D edges.
+																		double baseAngle = ortX.GetAngle(((List<Priteza.Geom2D.Shapes.Line2D>)tiledLines)[i].GetVector(false));
+																		AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion, baseAngle);
+																		Priteza.Geom2D.Shapes.Area temporaryArea = (Priteza.Geom2D.Shapes.Area)tiledRegion.Area.Copy();
+																		temporaryArea.Transform(finalTransform);
+																		BaseWorktopRegion newRegion = new BaseWorktopRegion(tiledRegion, temporaryArea, lines, null);
+																		newRegion.Transform = finalTransform;
+																		newRegion.OriginTransform = new AffineTransform(finalTransform);
+																		Line2D lineBase = new Line2D(l2tebot, l2toph);
+																		return;
+																	}
+																}
+															}
+														}
+													}
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Finds the first tiled region, on another vertical master surface of a mural overlapping
+		/// the line's height range, that has a vertical edge starting within 1 unit (in plan) of
+		/// line.P1. That region is added to usedRegions so later searches do not return it again.
+		/// Returns nulls and zeros when the line is null or nothing matches.
+		/// </summary>
+		internal static (BaseWorktopRegion, double, double, StreightLine3D) GetConnectedWorktopRegion(StreightLine3D line, PlaneSurface surface, double rotationAngle, List<TiledRegion> usedRegions)
+		{
+			bool flag = line == null;
+			BaseWorktopRegion newRegion;
+			double minHeight;
+			double maxHeight;
+			StreightLine3D resultLine;
+			if (flag)
+			{
+				newRegion = null;
+				minHeight = 0.0;
+				maxHeight = 0.0;
+				resultLine = null;
+				return (newRegion, minHeight, maxHeight, resultLine);
+			}
+
+			Segment2D reglinetmp = new Segment2D(surface.Project(line.P1), surface.Project(line.P2));
+			var tile = new Vector3D(-reglinetmp.GetNormalizedVector().Normal(), 0);
+			double lineMinHeight = Math.Min(line.P1.Z, line.P2.Z);
+			double lineMaxHeight = Math.Max(line.P1.Z, line.P2.Z);
+			Point3D point = line.P1;
+			Point2D point2D = point.ToPointXY();
+			using (List<Mural>.Enumerator enumerator = Get.CurRoom.Murals.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					Mural mural = enumerator.Current;
+					// Only murals whose height span overlaps [lineMinHeight, lineMaxHeight] are
+					// examined.
+					bool flag2 = mural.GlobalMountingHeight >= lineMaxHeight;
+					if (!flag2)
+					{
+						bool flag3 = mural.GlobalMountingHeight + mural.Height < lineMinHeight;
+						if (!flag3)
+						{
+							using (IEnumerator<Surface> enumerator2 = mural.AllSurfaces.GetEnumerator())
+							{
+								while (enumerator2.MoveNext())
+								{
+									Surface plane = enumerator2.Current;
+									bool flag4 = plane == surface;
+									if (!flag4)
+									{
+										PlaneSurface item = plane as PlaneSurface;
+										bool flag5 = item != null && item.Type == SurfaceType.Vertical && item.MainRegion.IsMaster;
+										if (flag5)
+										{
+											foreach (Region region in ((ContainerRegion)item.MainRegion).RegionsInHiererhy)
+											{
+												TiledRegion tiledRegion = region as TiledRegion;
+												bool flag6 = tiledRegion != null;
+												if (flag6)
+												{
+													bool flag7 = usedRegions.Contains(tiledRegion);
+													if (!flag7)
+													{
+														List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion.Area, 2), new AffineTransform(), 3.0), item);
+														for (int i = 0; i < lines.Count; i++)
+														{
+															StreightLine3D line2 = lines[i];
+															// Horizontal edges (end heights within 0.1) are
+															// skipped; only vertical joints can connect side by
+															// side.
+															bool flag8 = Math.Abs(line2.P1.Z - line2.P2.Z) < 0.1;
+															if (!flag8)
+															{
+																bool flag9 = point2D.Distance(line2.P1.ToPointXY()) <= 1.0;
+																if (flag9)
+																{
+																	usedRegions.Add(tiledRegion);
+																	AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion, rotationAngle);
+																	Priteza.Geom2D.Shapes.Area temporaryArea = (Priteza.Geom2D.Shapes.Area)tiledRegion.Area.Copy();
+																	temporaryArea.Transform(finalTransform);
+																	BaseWorktopRegion neRegion = new BaseWorktopRegion(tiledRegion, temporaryArea, lines, null);
+																	neRegion.Transform = finalTransform;
+																	neRegion.OriginTransform = new AffineTransform(finalTransform);
+																	double minH = Math.Min(line2.P1.Z, line2.P2.Z);
+																	double maxH = Math.Max(line2.P1.Z, line2.P2.Z);
+																	return (neRegion, minH, maxH, line2);
+																}
+															}
+														}
+													}
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+
+			newRegion = null;
+			minHeight = 0.0;
+			maxHeight = 0.0;
+			resultLine = null;
+			return (newRegion, minHeight, maxHeight, resultLine);
+		}
+
+		internal static Line2DCollection CreateOrderedLines(Area area, bool isBottom)
+		{
+			List<Area> separateAreas = AreaTools.SeparateArea(area);
+			Point2DCollection points = ShapeTools.CreatePointsFromShape(AreaTools.RemoveSmallSegments((separateAreas == null || separateAreas.Count == 0) ? area : separateAreas[separateAreas.Count - 1], 0.5), true);
+			Line2DCollection line2DCollection = new Line2DCollection();
+			for (int j = 1; j < points.Count; j++)
+			{
+				Line2D baseline = (isBottom ? new Line2D(points[j], points[j - 1]) : new Line2D(points[j - 1], points[j]));
+				bool flag = isBottom;
+				if (flag)
+				{
+					((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Insert(0, baseline);
+				}
+				else
+				{
+					((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Add(baseline);
+				}
+			}
+
+			Line2D lineFirstLast = (isBottom ? new Line2D(points[0], points[points.Count - 1]) : new Line2D(points[points.Count - 1], points[0]));
+			bool flag2 = isBottom;
+			if (flag2)
+			{
+				line2DCollection.Insert(0, lineFirstLast);
+				lineFirstLast = line2DCollection[((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Count - 1];
+				((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).RemoveAt(((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Count - 1);
+				((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Insert(0, lineFirstLast);
+			}
+			else
+			{
+				((List<Priteza.Geom2D.Shapes.Line2D>)line2DCollection).Add(lineFirstLast);
+			}
+
+			return line2DCollection;
+		}
+
+		internal static List<StreightLine3D> ConvertLinesTo3D(Line2DCollection resultLines, Surface plane)
+		{
+			List<StreightLine3D> lines = new List<StreightLine3D>();
+			foreach (Priteza.Geom2D.Shapes.Line2D line2 in resultLines)
+			{
+				Point2D point = line2.GetP1();
+				Point2D point2 = line2.GetP2();
+				Point3D t = plane.TransformTo3D(point);
+				Point3D t2 = plane.TransformTo3D(point2);
+				StreightLine3D line = new StreightLine3D(t, t2);
+				lines.Add(line);
+			}
+
+			return lines;
+		}
+
+		/// <summary>
+		/// Walks outward from the region on both sides, collecting adjoining tiled regions that use
+		/// the same main tile. It then gives each one a grid angle and starting point so the tile
+		/// grid continues across the joints.
+		/// </summary>
+		public static void FollowTilePictureHorizontally(TiledRegion tiledRegion)
+		{
+			bool flag = tiledRegion == null;
+			if (!flag)
+			{
+				List<TiledRegion> usedRegions = new List<TiledRegion>();
+				List<(TiledRegion, double, double, double, AffineTransform)> connectedLeft = new List<(TiledRegion, double, double, double, AffineTransform)>();
+				List<(TiledRegion, double, double, double, AffineTransform)> connectedRigth = new List<(TiledRegion, double, double, double, AffineTransform)>();
+				List<double> allH = new List<double>();
+				List<double> allMaxH = new List<double>();
+				Rectangle2D bounds = tiledRegion.Area.GetBounds();
+				double angle = tiledRegion.TileGridAngle;
+				// The MaxX side edge seeds the leftward walk and the MinX side seeds the rightward
+				// walk. Each step then uses the same side of the region just found.
+				var t2 = new Point2D(bounds.MaxX, bounds.MaxY);
+				var t3 = new Point2D(bounds.MaxX, bounds.MinY);
+				Point3D leftPoint = tiledRegion.Surface.TransformTo3D(t3);
+				Point3D rightPoint = tiledRegion.Surface.TransformTo3D(t2);
+				double minHeight = Math.Min(leftPoint.Z, rightPoint.Z);
+				double maxHeight = Math.Max(leftPoint.Z, rightPoint.Z);
+				// The source region is marked used first, so the walk never finds it again as its
+				// own neighbour.
+				usedRegions.Add(tiledRegion);
+				AffineTransform iniTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion, 0.0);
+				allH.Add(minHeight);
+				allMaxH.Add(maxHeight);
+				StreightLine3D line = new StreightLine3D(leftPoint, rightPoint);
+				TiledRegion cur = tiledRegion;
+				Tile tile = tiledRegion.TilingSchema.MainTile;
+				// Each step moves to the next neighbour. The walk stops when none is left, and
+				// usedRegions keeps it from going round in a circle.
+				while (cur != null)
+				{
+					var conn = TransformHelperCalculator.GetConnectedVerticalRegions(tile, line, cur.Surface, 0.0, usedRegions);
+					cur = conn.Item1;
+					bool flag2 = conn.Item1 == null;
+					if (flag2)
+					{
+						break;
+					}
+
+					var bounds2 = cur.Area.GetBounds();
+					var ut1 = new Point2D(bounds2.MaxX, bounds2.MaxY);
+					var ut2_ = new Point2D(bounds2.MaxX, bounds2.MinY);
+					Point3D fp2 = cur.Surface.TransformTo3D(ut1);
+					Point3D fp3 = cur.Surface.TransformTo3D(ut2_);
+					line = new StreightLine3D(fp2, fp3);
+					allH.Add(conn.Item2);
+					allMaxH.Add(conn.Item3);
+					connectedLeft.Add(conn);
+				}
+
+				cur = tiledRegion;
+				Point2D top3 = new Point2D(bounds.MinX, bounds.MaxY);
+				Point2D bottom3 = new Point2D(bounds.MinX, bounds.MinY);
+				leftPoint = tiledRegion.Surface.TransformTo3D(bottom3);
+				rightPoint = tiledRegion.Surface.TransformTo3D(top3);
+				line = new StreightLine3D(rightPoint, leftPoint);
+				while (cur != null)
+				{
+					var conn = TransformHelperCalculator.GetConnectedVerticalRegions(tile, line, cur.Surface, 0.0, usedRegions);
+					cur = conn.Item1;
+					bool flag3 = conn.Item1 == null;
+					if (flag3)
+					{
+						break;
+					}
+
+					var bounds3 = cur.Area.GetBounds();
+					var top_start = new Point2D(bounds3.MinX, bounds3.MaxY);
+					var bottom_start = new Point2D(bounds3.MinX, bounds3.MinY);
+					Point3D topPoint = cur.Surface.TransformTo3D(top_start);
+					line = new StreightLine3D(cur.Surface.TransformTo3D(bottom_start), topPoint);
+					allH.Add(conn.Item2);
+					allMaxH.Add(conn.Item3);
+					connectedRigth.Add(conn);
+				}
+
+				allH.Sort();
+				// Offsets are measured from the tile centre, so the starting point is shifted by
+				// half the tile size. For a 300x600 tile that shift is (150,300).
+				var third = new Point2D(tile.Width / 2f, tile.Height / 2f);
+				Point2D poss = iniTransform.Transform(tiledRegion.StartingPoint);
+				double x = poss.X - third.X;
+				double y = poss.Y - third.Y;
+				var positionVector = new Vector2D(x, y);
+				double width = bounds.Width;
+				// width adds up the widths of the regions already placed, so each neighbour is
+				// offset by the combined width of everything between it and the source. The
+				// vertical offset lines up its top with the first entry in allMaxH, which is the
+				// source's maximum height.
+				foreach ((TiledRegion, double, double, double, AffineTransform) item in connectedLeft)
+				{
+					TiledRegion fc = item.Item1;
+					var transl = AffineTransform.GetTranslateInstance(width, allMaxH[0] - item.Item3);
+					item.Item5.PreConcatenate(transl);
+					width += item.Item4;
+					// The inverse carries the shared pattern origin back into the neighbour's own
+					// surface coordinates.
+					var concatenate = item.Item5.Inverse;
+					var pres = concatenate.Transform(third) + concatenate.Transform(positionVector);
+					var angle1 = item.Item5.Transform(Vector2D.OrtX);
+					var baseAngle = Vector2D.OrtX.GetAngle(angle1);
+					// The neighbour's frame rotation is subtracted from the source grid angle, so
+					// that after its own transform the grid shows at the source's angle.
+					baseAngle = -baseAngle;
+					fc.TileGridAngle = baseAngle + angle;
+					fc.StartingPoint = pres;
+					ChangeManager.Invalidate(fc.Surface, ChangeAspect.Refresh);
+				}
+
+				width = 0.0;
+				// On the right side the neighbour's width is subtracted before it is placed,
+				// because these regions lie at negative X from the source's left edge.
+				foreach ((TiledRegion, double, double, double, AffineTransform) item2 in connectedRigth)
+				{
+					width -= item2.Item4;
+					TiledRegion fc2 = item2.Item1;
+					var translate = AffineTransform.GetTranslateInstance(width, allMaxH[0] - item2.Item3);
+					item2.Item5.PreConcatenate(translate);
+					var concatenate2 = item2.Item5.Inverse;
+					var pres2 = concatenate2.Transform(third) + concatenate2.Transform(positionVector);
+					var angle2 = item2.Item5.Transform(Vector2D.OrtX);
+					var baseAngle2 = Vector2D.OrtX.GetAngle(angle2);
+					baseAngle2 = -baseAngle2;
+					fc2.TileGridAngle = baseAngle2 + angle;
+					fc2.StartingPoint = pres2;
+					ChangeManager.Invalidate(fc2.Surface, ChangeAspect.Refresh);
+				}
+
+				// All invalidations are collected first and applied together in one update.
+				ChangeManager.PerformUpdate();
+			}
+		}
+
+		/// <summary>
+		/// Returns the first unused tiled region with the same TileID, on a room wall face or on a
+		/// vertical master mural surface overlapping the height range, that has a vertical edge
+		/// starting close to line3D.P1. The return value holds the region, its edge height range,
+		/// its bounds width and its transform. The found region is added to usedRegions.
+		/// </summary>
+		public static (TiledRegion, double, double, double, AffineTransform) GetConnectedVerticalRegions(Priteza.Datamodel.Tiles.Tile tile, StreightLine3D line3D, Surface surface, double angl, List<TiledRegion> usedRegions)
+		{
+			bool flag = line3D == null;
+			TiledRegion tiledRegion;
+			double minHeight;
+			double maxHeight;
+			double width;
+			AffineTransform transform;
+			if (flag)
+			{
+				tiledRegion = null;
+				minHeight = 0.0;
+				maxHeight = 0.0;
+				width = 0.0;
+				transform = null;
+				return (tiledRegion, minHeight, maxHeight, width, transform);
+			}
+
+			double min = Math.Min(line3D.P1.Z, line3D.P2.Z);
+			double max = Math.Max(line3D.P1.Z, line3D.P2.Z);
+			List<ConstructionFace> faces = new List<ConstructionFace>();
+			faces.AddRange(Get.CurRoom.WallFaces);
+			foreach (Mural mural in Get.CurRoom.Murals)
+			{
+				bool flag2 = mural.GlobalMountingHeight >= max;
+				if (!flag2)
+				{
+					bool flag3 = mural.GlobalMountingHeight + mural.Height < min;
+					if (!flag3)
+					{
+						foreach (Surface surface2 in mural.AllSurfaces)
+						{
+							bool flag4 = surface2 == surface;
+							if (!flag4)
+							{
+								bool flag5 = surface2.Type == SurfaceType.Vertical && surface2.MainRegion.IsMaster;
+								if (flag5)
+								{
+									faces.Add(surface2.Face);
+								}
+							}
+						}
+					}
+				}
+			}
+
+			Point3D point = line3D.P1;
+			Point2D point2D = point.ToPointXY();
+			foreach (ConstructionFace face in faces)
+			{
+				foreach (Region region in ((ContainerRegion)face.Surface.MainRegion).RegionsInHiererhy)
+				{
+					TiledRegion tiledRegion2 = region as TiledRegion;
+					bool flag6 = tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema.MainTile.TileID == tile.TileID;
+					if (flag6)
+					{
+						List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion2.Area, 2), new AffineTransform(), 3.0), face.Surface);
+						for (int i = 0; i < lines.Count; i++)
+						{
+							StreightLine3D line = lines[i];
+							bool flag7 = Math.Abs(line.P1.Z - line.P2.Z) < 0.1;
+							if (!flag7)
+							{
+								// The reach is the tile thickness times 1.42 (about √2) plus 1.
+								// This allows for the diagonal gap where two tiled faces meet at a
+								// corner. For a thickness of 10 the reach is 15.2.
+								bool flag8 = point2D.Distance(line.P1.ToPointXY()) <= tile.Thickness * 1.42 + 1.0;
+								if (flag8)
+								{
+									usedRegions.Add(tiledRegion2);
+									AffineTransform finalTransform = TransformHelperCalculator.CreateRegionTransform(tiledRegion2, angl);
+									((Priteza.Geom2D.Shapes.Area)tiledRegion2.Area.Copy()).Transform(finalTransform);
+									double lineMinHeight = Math.Min(line.P1.Z, line.P2.Z);
+									double lineMaxHeight = Math.Max(line.P1.Z, line.P2.Z);
+									return (tiledRegion2, lineMinHeight, lineMaxHeight, tiledRegion2.Area.GetBounds().Width, finalTransform);
+								}
+							}
+						}
+					}
+				}
+			}
+
+			tiledRegion = null;
+			minHeight = 0.0;
+			maxHeight = 0.0;
+			width = 0.0;
+			transform = null;
+			return (tiledRegion, minHeight, maxHeight, width, transform);
+		}
+
+		/// <summary>
+		/// Walks up and down from the region through adjoining same-tile regions and countertops,
+		/// then aligns each one's grid or texture to the source region. Back walls (Vertical2) are
+		/// measured from the opposite side, so their angle is taken as π minus the grid angle.
+		/// </summary>
+		public static void FollowTilePictureVertically(TiledRegion tiledRegion)
+		{
+			bool flag = tiledRegion == null;
+			if (!flag)
+			{
+				List<VisibleRegion> usedRegions = new List<VisibleRegion>();
+				List<(VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT)> connectedTop = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
+				List<(VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT)> connectedBottom = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
+				Rectangle2D bounds = tiledRegion.Area.GetBounds();
+				bool isBackWall = tiledRegion.Surface.Type == SurfaceType.Vertical2;
+				double angle = (isBackWall ? (Math.PI - tiledRegion.TileGridAngle) : tiledRegion.TileGridAngle);
+				var top4 = new Point2D(bounds.MaxX, bounds.MaxY);
+				var bottom4 = new Point2D(bounds.MaxX, bounds.MinY);
+				var top5 = new Point2D(bounds.MinX, bounds.MaxY);
+				var bottom5 = new Point2D(bounds.MinX, bounds.MinY);
+				Point3D topLeftPoint = tiledRegion.Surface.TransformTo3D(bottom4);
+				Point3D topRightPoint = tiledRegion.Surface.TransformTo3D(top4);
+				Point3D bottomLeftnPoint = tiledRegion.Surface.TransformTo3D(bottom5);
+				Point3D bottomRightPoint = tiledRegion.Surface.TransformTo3D(top5);
+				usedRegions.Add(tiledRegion);
+				AffineTransform iniTransform = (isBackWall ? TransformHelperCalculator.CreateLineAlignedTransform(new Line2D(top4, top5), tiledRegion.Area, tiledRegion.Surface.Reversed) : TransformHelperCalculator.CreateRegionTransform(tiledRegion, 0.0));
+				Tile tile = tiledRegion.TilingSchema.MainTile;
+				// Treats the grid as turned when the angle is within 1° of 90° (mod 180). In that
+				// case the tile's width and height are swapped for the offset.
+				bool isTurned = Math.Abs(Math.Abs(angle * 180.0 / Math.PI % 180.0) - 90.0) < 1.0;
+				double tileWidth = (isTurned ? ((double)tile.Width) : ((double)tile.Height));
+				double tileHeight = (isTurned ? ((double)tile.Height) : ((double)tile.Width));
+				var third2 = new Point2D(tileHeight / 2.0, tileWidth / 2.0);
+				Point2D poss2 = iniTransform.Transform(tiledRegion.StartingPoint);
+				double x2 = -(poss2.X - third2.X);
+				double y2 = -(poss2.Y - third2.Y);
+				StreightLine3D line = (isBackWall ? new StreightLine3D(bottomRightPoint, topRightPoint) : new StreightLine3D(bottomLeftnPoint, topLeftPoint));
+				VisibleRegion cur = tiledRegion;
+				double xBottom = 0.0;
+				var vterem = new Vector2D(line.P1.ToPointXY(), line.P2.ToPointXY());
+				// xBottom carries the running offset along the seam from one step to the next. A
+				// neighbour with no opposite edge ends the walk after being added.
+				while (cur != null)
+				{
+					var conn = TransformHelperCalculator.GetConnectedRegionsVertically(tile, xBottom, line, cur.Surface, vterem, usedRegions, true);
+					cur = conn.Item1;
+					bool flag2 = conn.Item1 == null;
+					if (flag2)
+					{
+						break;
+					}
+
+					line = conn.Item5;
+					connectedTop.Add(conn);
+					bool flag3 = line == null;
+					if (flag3)
+					{
+						cur = null;
+					}
+
+					xBottom = conn.Item3 + conn.Item4;
+				}
+
+				cur = tiledRegion;
+				line = (isBackWall ? new StreightLine3D(bottomLeftnPoint, topLeftPoint) : new StreightLine3D(topRightPoint, bottomRightPoint));
+				xBottom = 0.0;
+				while (cur != null)
+				{
+					var conn2 = TransformHelperCalculator.GetConnectedRegionsVertically(tile, xBottom, line, cur.Surface, vterem, usedRegions, false);
+					cur = conn2.Item1;
+					bool flag4 = conn2.Item1 == null;
+					if (flag4)
+					{
+						break;
+					}
+
+					line = conn2.Item5;
+					connectedBottom.Add(conn2);
+					bool flag5 = line == null;
+					if (flag5)
+					{
+						cur = null;
+					}
+
+					xBottom = conn2.Item3;
+				}
+
+				var positionVector = new Vector2D(x2, y2);
+				// Regions above stack upward from the source's top, each one raised by the width
+				// of the one before it.
+				double topHeight = bounds.Height + y2;
+				foreach (var item in connectedTop)
+				{
+					VisibleRegion curRegion = item.region;
+					var transl = AffineTransform.GetTranslateInstance(item.minH + x2, topHeight);
+					item.affineT.PreConcatenate(transl);
+					topHeight += item.width;
+					var concateT = item.affineT.Inverse;
+					var pres = concateT.Transform(third2);
+					double baseAngle = TransformHelperCalculator.CalculateTileAngle(item.region, concateT, angle, false);
+					if (curRegion is TiledRegion)
+					{
+						TiledRegion fc = (TiledRegion)curRegion;
+						fc.TileGridAngle = baseAngle;
+						fc.StartingPoint = pres;
+					}
+					else
+					{
+						if (curRegion is TexturedRegion)
+						{
+							// A countertop texture is positioned by the map offset of the pattern
+							// origin. It does not use a grid starting point.
+							Point2D p = concateT.Transform(Point2D.Zero);
+							AdvancedCounterTopMural countertop = curRegion.Surface.Construction as AdvancedCounterTopMural;
+							// Countertops are turned the opposite way because their texture
+							// rotates against the grid angle.
+							TransformHelperCalculator.RotateMaterial(countertop, -baseAngle, tile);
+							countertop.MapTranslationX = p.X;
+							countertop.MapTranslationY = p.Y;
+							ChangeManager.Invalidate(countertop, ChangeAspect.Resize);
+						}
+					}
+
+					ChangeManager.Invalidate(curRegion.Surface, ChangeAspect.Refresh);
+				}
+
+				topHeight = y2;
+				foreach (var item2 in connectedBottom)
+				{
+					// Regions below are moved down by their own width before they are placed.
+					topHeight -= item2.width;
+					VisibleRegion curRegion2 = item2.region;
+					var translate = AffineTransform.GetTranslateInstance(item2.minH + x2, topHeight);
+					item2.affineT.PreConcatenate(translate);
+					var concateT2 = item2.affineT.Inverse;
+					var pres2 = concateT2.Transform(third2);
+					double baseAngle2 = TransformHelperCalculator.CalculateTileAngle(item2.region, concateT2, angle, false);
+					if (curRegion2 is TiledRegion)
+					{
+						TiledRegion fc2 = (TiledRegion)curRegion2;
+						fc2.TileGridAngle = baseAngle2;
+						fc2.StartingPoint = pres2;
+					}
+					else
+					{
+						if (curRegion2 is TexturedRegion)
+						{
+							Point2D p2 = concateT2.Transform(Point2D.Zero);
+							AdvancedCounterTopMural countertop2 = curRegion2.Surface.Construction as AdvancedCounterTopMural;
+							TransformHelperCalculator.RotateMaterial(countertop2, -baseAngle2, tile);
+							countertop2.MapTranslationX = p2.X;
+							countertop2.MapTranslationY = p2.Y;
+							ChangeManager.Invalidate(countertop2, ChangeAspect.Resize);
+						}
+					}
+
+					ChangeManager.Invalidate(curRegion2.Surface, ChangeAspect.Refresh);
+				}
+
+				ChangeManager.PerformUpdate();
+			}
+		}
+
+		/// <summary>
+		/// Finds the region that continues the seam line3D onto another face: a same-tile
+		/// TiledRegion on a wall or mural, or a matching TexturedRegion on a horizontal countertop
+		/// top. It returns the seam offset (minH), the measurement across the joint (maxH), the
+		/// opposite edge, the region width and a transform. range (3 units) and tile thickness are
+		/// the tolerances.
+		/// </summary>
+		public static (VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT) GetConnectedRegionsVertically(Priteza.Datamodel.Tiles.Tile tile, double dx0, StreightLine3D line3D, Surface surface, Vector2D direction, List<VisibleRegion> usedRegions, bool isBottom)
+		{
+			bool flag = line3D == null;
+			VisibleRegion visibleRegion;
+			Line2D regionLine;
+			double minHeight;
+			double maxHeight;
+			StreightLine3D line3D2;
+			double width;
+			AffineTransform affineTransform;
+			if (flag)
+			{
+				visibleRegion = null;
+				regionLine = null;
+				minHeight = 0.0;
+				maxHeight = 0.0;
+				line3D2 = null;
+				width = 0.0;
+				affineTransform = null;
+				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+			}
+
+			double range = 3.0;
+			double min = Math.Min(line3D.P1.Z, line3D.P2.Z);
+			double max = Math.Max(line3D.P1.Z, line3D.P2.Z);
+			bool isCounterTop = surface.Construction is AdvancedCounterTopMural;
+			List<ConstructionFace> faces = new List<ConstructionFace>();
+			faces.AddRange(Get.CurRoom.WallFaces);
+			PlaneSurface basePlane = surface as PlaneSurface;
+			bool flag2 = basePlane == null;
+			VisibleRegion visibleRegion2;
+			Line2D line2;
+			double minHeight2;
+			double maxHeight2;
+			StreightLine3D line3D3;
+			double width2;
+			AffineTransform affineTransform2;
+			if (flag2)
+			{
+				visibleRegion2 = null;
+				line2 = null;
+				minHeight2 = 0.0;
+				maxHeight2 = 0.0;
+				line3D3 = null;
+				width2 = 0.0;
+				affineTransform2 = null;
+				visibleRegion = visibleRegion2;
+				regionLine = line2;
+				minHeight = minHeight2;
+				maxHeight = maxHeight2;
+				line3D2 = line3D3;
+				width = width2;
+				affineTransform = affineTransform2;
+				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+			}
+
+			Vector3D baseNormal = basePlane.GlobalPlane.Normal;
+			foreach (Mural mural in Get.CurRoom.Murals)
+			{
+				// Mural height limits are widened by the tile thickness plus range, because a
+				// tile's thickness can bridge the gap at the joint.
+				bool flag3 = mural.GlobalMountingHeight > max + tile.Thickness + range;
+				if (!flag3)
+				{
+					bool flag4 = mural.GlobalMountingHeight + mural.Height + tile.Thickness < min - range;
+					if (!flag4)
+					{
+						foreach (Surface surface2 in mural.AllSurfaces)
+						{
+							bool flag5 = surface2 == surface;
+							if (!flag5)
+							{
+								bool type = surface2.Type == SurfaceType.Vertical || surface2.Type == SurfaceType.Vertical2;
+								if (type)
+								{
+									bool flag6 = mural is AdvancedCounterTopMural;
+									if (flag6)
+									{
+										// Two countertops are never joined to each other, and of a
+										// countertop only its upward-facing (+Z) surface is used.
+										bool flag7 = isCounterTop;
+										if (flag7)
+										{
+											continue;
+										}
+
+										PlaneSurface checkedPlane = surface2 as PlaneSurface;
+										bool flag8 = checkedPlane == null;
+										if (flag8)
+										{
+											continue;
+										}
+
+										Vector3D checkedNormal = checkedPlane.GlobalPlane.Normal;
+										bool flag9 = !checkedNormal.Equals(Vector3D.OrtZ, 0.001);
+										if (flag9)
+										{
+											continue;
+										}
+									}
+
+									bool flag10 = surface2.MainRegion.IsMaster && surface2 is PlaneSurface;
+									if (flag10)
+									{
+										bool both = Math.Abs(baseNormal * basePlane.GlobalPlane.Normal + 1.0) < 0.001;
+										if (!both)
+										{
+											faces.Add(surface2.Face);
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+
+			Point3D point = line3D.P1;
+			Point2D point2D = point.ToPointXY();
+			point = line3D.P2;
+			Point2D point2D2 = point.ToPointXY();
+			Vector2D vector2D = new Vector2D(point2D, point2D2);
+			vector2D.Normalize();
+			List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)> allConnected = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
+			foreach (ConstructionFace face in faces)
+			{
+				AdvancedCounterTopMural countertop = face.Construction as AdvancedCounterTopMural;
+				foreach (Region region in ((ContainerRegion)face.Surface.MainRegion).RegionsInHiererhy)
+				{
+					Priteza.Geom2D.Shapes.Area regionArea = null;
+					TiledRegion simpleTiled = null;
+					TexturedRegion advancedTextured = null;
+					bool flag11 = countertop != null;
+					List<StreightLine3D> lines;
+					if (flag11)
+					{
+						advancedTextured = region as TexturedRegion;
+						bool flag12 = advancedTextured == null || advancedTextured.Area == null || usedRegions.Contains(advancedTextured);
+						if (flag12)
+						{
+							continue;
+						}
+
+						// Countertop patches with an area under 10 are ignored.
+						bool flag13 = advancedTextured.Area.CalculateArea() < 10.0;
+						if (flag13)
+						{
+							continue;
+						}
+
+						uint? textureTileID = countertop.TextureTileID;
+						if (textureTileID.HasValue)
+						{
+							TileDBManager.Instance.GetTileByID(countertop.TextureTileID.Value);
+						}
+
+						textureTileID = countertop.TextureTileID;
+						if (!textureTileID.HasValue)
+						{
+							continue;
+						}
+
+						textureTileID = countertop.TextureTileID;
+						uint? tileID = tile.TileID;
+						// A countertop matches only if its texture tile ID is set and equals the
+						// tile's ID.
+						if (!((textureTileID.GetValueOrDefault() == tileID.GetValueOrDefault()) & textureTileID.HasValue))
+						{
+							continue;
+						}
+
+						regionArea = advancedTextured.Area;
+					}
+					else
+					{
+						simpleTiled = region as TiledRegion;
+						bool flag13 = simpleTiled == null || usedRegions.Contains(simpleTiled) || simpleTiled.TilingSchema.MainTile.TileID != tile.TileID;
+						if (flag13)
+						{
+							continue;
+						}
+
+						Priteza.Geom2D.Shapes.Area temparea = simpleTiled.Area;
+						regionArea = AreaTools.RemoveSmallSegments(temparea, 2.0);
+					}
+
+					if (regionArea != null)
+					{
+						lines = TransformHelperCalculator.ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(regionArea, new AffineTransform(), 3.0), face.Surface);
+						for (int i = 0; i < lines.Count; i++)
+						{
+							StreightLine3D line = lines[i];
+							bool flag14 = Math.Abs(line.P1.Z - line.P2.Z) > range;
+							if (!flag14)
+							{
+								point = line3D.P1;
+								double h1 = point.Z;
+								point = line.P1;
+								double h2_ = point.Z;
+								bool flag15 = Math.Abs(h1 - h2_) > tile.Thickness + range;
+								if (!flag15)
+								{
+									point = line.P1;
+									Point2D pp1 = point.ToPointXY();
+									point = line.P2;
+									Point2D pp2 = point.ToPointXY();
+									Vector2D vector3 = new Vector2D(pp1, pp2);
+									vector3.Normalize();
+									double sc = vector2D * vector3;
+									// A candidate edge must be parallel or antiparallel to the
+									// seam, with |cos| within 0.01 of 1.
+									bool flag16 = Math.Abs(Math.Abs(sc) - 1.0) > 0.01;
+									if (!flag16)
+									{
+										bool flag17 = sc < 0.0;
+										// For an antiparallel edge, the edge's far end must not go
+										// past the seam's end and its start must not go before the
+										// seam's start.
+										bool flag18 = !flag17 || !(vector2D * new Vector2D(point2D2, pp2) > 0.0);
+										bool side = flag17;
+										if (flag18)
+										{
+											bool flag19 = side || !(vector2D * new Vector2D(pp2, point2D) > 0.0);
+											if (flag19)
+											{
+												Point2D projected = (new Line2D(point2D, point2D2)).GetProjection(pp1);
+												// The edge must lie within the tile thickness plus 1
+												// of the seam line.
+												bool flag20 = projected.Distance(pp1) > tile.Thickness + 1f;
+												if (!flag20)
+												{
+													if (simpleTiled != null)
+													{
+														usedRegions.Add(simpleTiled);
+													}
+
+													if (advancedTextured != null)
+													{
+														usedRegions.Add(advancedTextured);
+													}
+
+													Line2D vLine = new Line2D(face.Surface.Project(line.P1), face.Surface.Project(line.P2));
+													AffineTransform finalTransform = new AffineTransform();
+													bool flag21 = face.Surface.Type == SurfaceType.Vertical2;
+													if (flag21)
+													{
+														finalTransform = TransformHelperCalculator.CreateLineAlignedTransform(vLine, regionArea, face.Surface.Reversed, !isBottom);
+													}
+													else if (simpleTiled != null)
+													{
+														finalTransform = TransformHelperCalculator.CreateRegionTransform(simpleTiled, 0.0);
+													}
+													else if (advancedTextured != null)
+													{
+														finalTransform = TransformHelperCalculator.CreateRegionTransform(advancedTextured, 0.0);
+													}
+
+													((Priteza.Geom2D.Shapes.Area)regionArea.Copy()).Transform(finalTransform);
+													Point2D curPoint = (side ? pp2 : pp1);
+													// Signed distances along the seam from its start and
+													// its end to the edge's ends. These become the
+													// offset of this region along the joint.
+													double min_topH = Math.Sign(vector2D * new Vector2D(point2D, curPoint)) * point2D.Distance(curPoint);
+													double jwidth = 0.0;
+													Point2D minusPoint = (side ? pp1 : pp2);
+													double max_hihgH = Math.Sign(vector2D * new Vector2D(point2D2, minusPoint)) * point2D2.Distance(minusPoint);
+													// If the seam runs against the walk direction, the
+													// range is reversed and negated so the offsets keep
+													// a single direction.
+													bool flag22 = vector2D * direction < 0.0;
+													if (flag22)
+													{
+														double tmpD = min_topH;
+														min_topH = -max_hihgH;
+														max_hihgH = tmpD;
+													}
+
+													max_hihgH += dx0;
+													min_topH += dx0;
+													StreightLine3D opLine = null;
+													// The opposite edge is the horizontal edge that runs
+													// in the other direction. It sets the region's width
+													// across the joint and becomes the seam for the next
+													// step.
+													for (int j = 0; j < lines.Count; j++)
+													{
+														bool flag23 = j == i;
+														if (!flag23)
+														{
+															point = lines[j].P1;
+															double h5_ = point.Z;
+															point = lines[j].P2;
+															bool flag24 = Math.Abs(h5_ - point.Z) <= 0.1;
+															if (flag24)
+															{
+																point = lines[j].P1;
+																Point2D pp6 = point.ToPointXY();
+																point = lines[j].P2;
+																Point2D dif_ = pp6;
+																bool flag25 = Math.Abs(new Line2D(dif_, point.ToPointXY()).GetVector(true) * vector3 + 1.0) < 0.01;
+																if (flag25)
+																{
+																	opLine = lines[j];
+																	break;
+																}
+															}
+														}
+													}
+
+													(double point_2, double point_3) tmpSide = TransformHelperCalculator.CalculateRegionWidths(regionArea, opLine, line.P1, vector2D, curPoint, minusPoint, isBottom);
+													var point_ = tmpSide.Item1;
+													if (!isBottom)
+													{
+														min_topH -= tmpSide.point_3;
+													}
+													else
+													{
+														jwidth = tmpSide.point_3;
+													}
+
+													// A TiledRegion is returned at once. Countertop
+													// patches are collected so the best one can be
+													// chosen below.
+													if (simpleTiled != null)
+													{
+														return (simpleTiled, vLine, min_topH, jwidth, opLine, point_, finalTransform);
+													}
+
+													allConnected.Add((advancedTextured, vLine, min_topH, jwidth, opLine, point_, finalTransform));
+												}
+											}
+										}
+									}
+								}
+							}
+						}
+					}
+				}
+			}
+
+			bool noConnected = allConnected.Count == 0;
+			if (noConnected)
+			{
+				visibleRegion = null;
+				regionLine = null;
+				minHeight = 0.0;
+				maxHeight = 0.0;
+				line3D2 = null;
+				width = 0.0;
+				affineTransform = null;
+				return (visibleRegion, regionLine, minHeight, maxHeight, line3D2, width, affineTransform);
+			}
+
+			bool singleConnected = allConnected.Count == 1;
+			if (singleConnected)
+			{
+				return allConnected[0];
+			}
+
+			// Among several countertop candidates, the one with the longest seam is kept. The
+			// others are removed and taken out of usedRegions again, so later searches can still
+			// find them.
+			VisibleRegion parallelVisibleRegion = null;
+			double maxDiagonaDis = 0.0;
+			using (List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>.Enumerator enumerator5 = allConnected.GetEnumerator())
+			{
+				while (enumerator5.MoveNext())
+				{
+					var parallelRegionToKeep = enumerator5.Current;
+					double parallelLineLegth = parallelRegionToKeep.Item2.GetP1().Distance(parallelRegionToKeep.Item2.GetP2());
+					bool flag26 = parallelLineLegth > maxDiagonaDis;
+					if (flag26)
+					{
+						parallelVisibleRegion = parallelRegionToKeep.Item1;
+						maxDiagonaDis = parallelLineLegth;
+					}
+				}
+			}
+
+			bool loha = parallelVisibleRegion != null;
+			if (loha)
+			{
+				for (int tmp = allConnected.Count - 1; tmp >= 0; tmp--)
+				{
+					bool flag27 = allConnected[tmp].Item1 != parallelVisibleRegion;
+					if (flag27)
+					{
+						bool value = usedRegions.Contains(allConnected[tmp].Item1);
+						if (value)
+						{
+							usedRegions.Remove(allConnected[tmp].Item1);
+						}
+
+						allConnected.RemoveAt(tmp);
+					}
+				}
+			}
+
+			return allConnected[0];
+		}
+
+		/// <summary>
+		/// Returns the region's depth across the joint and the offset of the opposite edge along
+		/// the joint. If there is no opposite edge, the depth is the height of the area's bounds
+		/// and the offset is 0.
+		/// </summary>
+		private static (double, double) CalculateRegionWidths(Priteza.Geom2D.Shapes.Area area, StreightLine3D line3D, Point3D pointToFindHeight, Vector2D dirVector, Point2D curPoint, Point2D minusPoint, bool isBottom)
+		{
+			double width = ((Priteza.Geom2D.Shapes.RectangularShape)area.GetBounds()).Height;
+			double jwidth = 0.0;
+			bool flag = line3D != null;
+			if (flag)
+			{
+				// When the seam point is an end of the opposite edge, the depth is the height
+				// difference. Otherwise it is the 3D distance from the point to that edge.
+				bool height = line3D.P1.ToPointXY().Equals(pointToFindHeight.ToPointXY(), 0.01);
+				if (height)
+				{
+					width = Math.Abs(line3D.P1.Z - pointToFindHeight.Z);
+				}
+				else
+				{
+					bool height2 = line3D.P2.ToPointXY().Equals(pointToFindHeight.ToPointXY(), 0.01);
+					if (height2)
+					{
+						width = Math.Abs(line3D.P2.Z - pointToFindHeight.Z);
+					}
+					else
+					{
+						width = line3D.Distance(pointToFindHeight);
+					}
+				}
+
+				var vector2D = new Line2D(curPoint, minusPoint);
+				bool flag2 = dirVector * new Vector2D(curPoint, minusPoint) < 0.0;
+				if (flag2)
+				{
+					vector2D = new Line2D(minusPoint, curPoint);
+				}
+
+				var line3DPoint = new Line2D(line3D.P1.ToPointXY(), line3D.P2.ToPointXY());
+				bool flag3 = line3DPoint.GetVector(false) * vector2D.GetVector(false) < 0.0;
+				if (flag3)
+				{
+					line3DPoint = new Line2D(line3DPoint.GetP2(), line3DPoint.GetP1());
+				}
+
+				Point2D p1 = vector2D.GetProjection(line3DPoint.GetP1());
+				Point2D p2 = vector2D.GetProjection(line3DPoint.GetP2());
+				double cw = vector2D.GetP1().Distance(p1) * (double)Math.Sign(dirVector * new Vector2D(vector2D.GetP1(), p1));
+				double jw = minusPoint.Distance(p2) * (double)Math.Sign(dirVector * new Vector2D(minusPoint, p2));
+				jwidth = (isBottom ? cw : jw);
+			}
+
+			return (width, jwidth);
+		}
+
+		/// <summary>
+		/// A horizontal (+Z) surface gets an angle from its countertop frame, plus π when forBottom
+		/// is set. Other planes subtract their frame rotation from the source angle. A null region
+		/// returns the angle unchanged; a non-plane surface returns 0.
+		/// </summary>
+		internal static double CalculateTileAngle(VisibleRegion region, AffineTransform finalT, double angle, bool forBottom)
+		{
+			double final = 0.0;
+			bool flag = region == null;
+			double result;
+			if (flag)
+			{
+				result = angle;
+			}
+			else
+			{
+				PlaneSurface plane = region.Surface as PlaneSurface;
+				bool flag2 = plane == null;
+				if (flag2)
+				{
+					result = final;
+				}
+				else
+				{
+					bool flag3 = plane.GlobalPlane.Normal.Equals(Vector3D.OrtZ, 0.001);
+					if (flag3)
+					{
+						final = TransformHelperCalculator.CalculateHorizontalTileAngle(region, finalT, plane, angle);
+						bool flag4 = forBottom;
+						if (flag4)
+						{
+							final += Math.PI;
+						}
+					}
+					else
+					{
+						var angle2 = finalT.Transform(Vector2D.OrtX);
+						var ortX = Vector2D.OrtX;
+						double baseAngle = ortX.GetAngle(angle2);
+						baseAngle = -baseAngle;
+						final = baseAngle + angle;
+					}
+
+					result = final;
+				}
+			}
+
+			return result;
+		}
+
+		private static double CalculateHorizontalTileAngle(VisibleRegion table, AffineTransform finalTransform, PlaneSurface plane, double toKeepAngle)
+		{
+			bool flag = table == null;
+			double result;
+			if (flag)
+			{
+				result = 0.0;
+			}
+			else
+			{
+				bool flag2 = table.ConstructionShape != null && table != ((FilledRegion)plane.MainRegion).FillRegion;
+				if (flag2)
+				{
+					Rectangle2D bounds = table.GetConstructionShapeBounds();
+					Rectangle2D bounds2 = (table.FullArea ?? table.Area).GetBounds();
+					bool flag3 = Math.Abs(bounds2.Width - bounds.Width) > 1.0 || Math.Abs(bounds2.Height - bounds.Height) > 1.0;
+					if (flag3)
+					{
+						((RoomElement)plane.Construction).GetMatrix2D().Transform(Vector2D.OrtX);
+					}
+				}
+
+				var vtr = finalTransform.Transform(Vector2D.OrtX);
+				var ortX = Vector2D.OrtX;
+				double baseAngle = -ortX.GetAngle(vtr);
+				// Countertop surfaces use a base of 0; other horizontal surfaces are turned by
+				// 180°.
+				double angle = ((!(table.Surface.Construction is AdvancedCounterTopMural)) ? 180.0 : 0.0) * Math.PI / 180.0;
+				double innerAngle = angle - toKeepAngle;
+				result = baseAngle + innerAngle;
+			}
+
+			return result;
+		}
+
+		/// <summary>
+		/// Sets the countertop's texture angle and a rotated copy of its tile material. mainTile is
+		/// used when the stored TextureTileID finds no tile, and it is stored when no ID was set.
+		/// angle is given in radians and stored in degrees.
+		/// </summary>
+		public static void RotateMaterial(AdvancedCounterTopMural countertop, double angle, Priteza.Datamodel.Tiles.Tile mainTile = null)
+		{
+			Priteza.Datamodel.Tiles.Tile tile = null;
+			bool flag = countertop.TextureTileID != null;
+			if (flag)
+			{
+				tile = Get.TileDBManager.GetTileByID(countertop.TextureTileID.Value);
+			}
+
+			bool applyInside = false;
+			bool flag2 = tile == null;
+			if (flag2)
+			{
+				tile = mainTile;
+				bool flag3 = countertop.TextureTileID == null;
+				if (flag3)
+				{
+					countertop.TextureTileID = ((tile != null) ? new uint?(tile.TileID) : null);
+				}
+
+				applyInside = true;
+			}
+			else
+			{
+				bool flag4 = countertop.TextureTileID != null;
+				if (flag4)
+				{
+					applyInside = true;
+				}
+			}
+
+			bool flag5 = tile == null;
+			if (!flag5)
+			{
+				angle = angle / Math.PI * 180.0;
+				Priteza.Datamodel.Materials.Material material = null;
+				bool flag6 = tile.AdvancedMaterial == null;
+				if (flag6)
+				{
+					material = Get.MaterialsManager.CreateDefaultMaterialForTile(tile);
+				}
+				else
+				{
+					material = tile.AdvancedMaterial.Copy();
+				}
+
+				bool flag7 = material != null;
+				if (flag7)
+				{
+					countertop.TextureTileAngle = angle;
+					TransformHelperCalculator.RotateDiffuseMap(material, -angle);
+					double mapWidth = material.TextureSize.Width;
+					double mapHeight = material.TextureSize.Height;
+					bool flag8 = applyInside;
+					if (flag8)
+					{
+						// When applyInside is set, the map size follows the tile size, with width
+						// and height swapped near 90°. Otherwise the rotated texture's own size is
+						// kept.
+						bool flag9 = Math.Abs(Math.Abs(angle % 180.0) - 90.0) < 1.0;
+						mapHeight = (flag9 ? ((double)tile.Width) : ((double)tile.Height));
+						mapWidth = (flag9 ? ((double)tile.Height) : ((double)tile.Width));
+					}
+
+					countertop.MapHeight = mapHeight;
+					countertop.MapWidth = mapWidth;
+					countertop.Material = material;
+				}
+			}
+		}
+
+		/// <summary>
+		/// Replaces the diffuse map with a JPEG re-encoding of the image turned by baseAngle
+		/// degrees. If anything goes wrong, the material is left unchanged.
+		/// </summary>
+		private static void RotateDiffuseMap(Priteza.Datamodel.Materials.Material material, double baseAngle = 90.0)
+		{
+			try
+			{
+				ITextureSource rotatedMap;
+				SizeF rotatedSize;
+				using (Image image = ImageUtil.GetImageFromEncodedStream(material.DiffuseMap.GetStream()))
+				{
+					Bitmap rotatedImage = TransformHelperCalculator.RotateImage(image, baseAngle);
+					rotatedMap = new MemoryTextureSource(ImageUtil.GetMemoryStreamFromImage(rotatedImage, ImageFormat.Jpeg));
+					rotatedSize = new SizeF(rotatedImage.Width, rotatedImage.Height);
+				}
+
+				material.DiffuseMap = rotatedMap;
+				material.TextureSize = rotatedSize;
+			}
+			catch
+			{
+			}
+		}
+
+		/// <summary>
+		/// Draws the image rotated by angle_ degrees onto a white canvas just large enough to hold
+		/// it. A 100x50 image at 90° gives a 50x100 canvas.
+		/// </summary>
+		private static Bitmap RotateImage(Image image, double angle_)
+		{
+			bool flag = image == null;
+			if (flag)
+			{
+				throw new ArgumentNullException("image");
+			}
+
+			double owner = image.Width;
+			double width = (double)image.Height;
+			double num = angle_ * Math.PI / 180.0;
+			// The angle is brought to a non-negative value, so the quadrant checks below can
+			// assume num ≥ 0.
+			while (num < 0.0)
+			{
+				num += 6.2831853071795862;
+			}
+
+			// The quadrant decides which product of image side and cos or sin gives each corner
+			// offset.
+			bool flag2 = (num >= 0.0 && num < 1.5707963267948966) || (num >= Math.PI && num < 4.7123889803846897);
+			double num4;
+			double num5;
+			double num6;
+			double num7;
+			if (flag2)
+			{
+				num4 = Math.Abs(Math.Cos(num)) * owner;
+				num5 = Math.Abs(Math.Sin(num)) * owner;
+				num6 = Math.Abs(Math.Cos(num)) * width;
+				num7 = 0.0 + Math.Abs(Math.Sin(num)) * width;
+			}
+			else
+			{
+				num4 = Math.Abs(Math.Sin(num)) * width;
+				num5 = Math.Abs(Math.Cos(num)) * width;
+				num6 = Math.Abs(Math.Sin(num)) * owner;
+				num7 = Math.Abs(Math.Cos(num)) * owner;
+			}
+
+			double num8 = num4 + num7;
+			double height = num6 + num5;
+			int okna = (int)Math.Ceiling(num8);
+			int win = (int)Math.Ceiling(height);
+			Bitmap result = new Bitmap(okna, win);
+			using (Graphics graphics = Graphics.FromImage(result))
+			{
+				Point[] dp;
+				// DrawImage maps the image's top-left, top-right and bottom-left corners to these
+				// three points. The quadrant decides which canvas edge each corner sits on.
+				if (num >= 0.0 && num < 1.5707963267948966)
+				{
+					dp = new Point[]
+					{
+						new Point((int)num7, 0),
+						new Point(okna, (int)num5),
+						new Point(0, (int)num6)
+					};
+				}
+				else
+				{
+					if (num >= 1.5707963267948966 && num < Math.PI)
+					{
+						dp = new Point[]
+						{
+							new Point(okna, (int)num5),
+							new Point((int)num4, win),
+							new Point((int)num7, 0)
+						};
+					}
+					else
+					{
+						if (num >= Math.PI && num < 4.7123889803846897)
+						{
+							dp = new Point[]
+							{
+								new Point((int)num4, win),
+								new Point(0, (int)num6),
+								new Point(okna, (int)num5)
+							};
+						}
+						else
+						{
+							dp = new Point[]
+							{
+								new Point(0, (int)num6),
+								new Point((int)num7, 0),
+								new Point((int)num4, win)
+							};
+						}
+					}
+				}
+
+				Brush brush = new SolidBrush(System.Drawing.Color.White);
+				Rectangle imageBounds = new Rectangle(0, 0, okna, win);
+				graphics.FillRectangle(brush, imageBounds);
+				graphics.DrawImage(image, dp);
+				brush.Dispose();
+				graphics.Dispose();
+			}
+
+			return result;
+		}
+	}
+}

@@ -1,0 +1,617 @@
+using Priteza.Datamodel;
+using System;
+using System.Collections.Generic;
+
+namespace aj
+{
+    internal partial class cvOWd
+    {
+        /// <summary>
+        /// Picks a front layout from the ending of an article code and returns null when no ending
+        /// matches. The suffix tests run in order, and the first match wins. No tested ending is a
+        /// suffix of another, so the order only matters if a new ending overlaps an existing one.
+        /// In that case the longer or more specific ending must come first, or the shorter one
+        /// would capture it.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions GetFrontDivisionsPrimary(string code)
+		{
+			// Calling EndsWith on a null code throws a NullReferenceException, so callers must
+			// pass a non-null code. The single-argument EndsWith(string) overload compares using
+			// the current culture. Every ending here is digits and a hyphen.
+			if (code.EndsWith("104-02"))
+			{
+				// The builders return a new layout object, and every branch below then edits its
+				// first division in place. That indexing assumes each builder fills
+				// FRONT_GROUP[0].FRONT_DIVISION[0]. A builder that produced no group or no
+				// division would make the indexing throw.
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = giv(new System.Collections.Generic.List<int>
+				{
+					287,
+					cvOWd.gXMScgXMSc
+				});
+				// The height passed here is a literal minus a shared constant. Changing that
+				// constant shifts every branch that subtracts it, not just this one.
+				cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - cvOWd.dT54SdT54S, 42);
+				return divisions;
+			}
+            // This branch and the "200-01", "214-01", "229-101", "229-105", "179-01", "207-01" and
+            // "221-01" branches all start from gjj with the same last two arguments (1, 1). The
+            // step that follows is what tells those layouts apart.
+            if (code.EndsWith("143-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - cvOWd.gii, cvOWd.gXMScgXMSc);
+                return divisions;
+            }
+            if (code.EndsWith("143-51"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.iKLcbZ(576, new System.Collections.Generic.List<int>
+				{
+					cvOWd.gXMScgXMSc,
+					cvOWd.gXMScgXMSc
+				}, 1);
+                cvOWd.gmf(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                return divisions;
+            }
+            if (code.EndsWith("143-53"))
+            {
+                // This is the same gjj call as "143-01" except for the first argument and the
+                // third argument (2 instead of 1). The "200-17" and "214-17" branches repeat this
+                // exact call.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
+                cvOWd.gmf(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                return divisions;
+            }
+            if (code.EndsWith("172-06"))
+            {
+                // The "172-06" and "172-07" pairs use the same second step and differ only in the
+                // first call. One builds with gjf and a single count, the other with gjg and an
+                // explicit list of two 287 widths. The same pattern repeats for 200-06/07,
+                // 214-19/20, 229-06/07, 236-06/07, 236-19/20, 179-06/07, 207-06/07 and 221-19/20.
+                // Keep each pair's second-step arguments in step when editing one of them.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 466, 1);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, cvOWd.gik);
+                return divisions;
+            }
+            if (code.EndsWith("172-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					287
+				}, 466);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, cvOWd.gik);
+                return divisions;
+            }
+            if (code.EndsWith("172-13"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giy(cvOWd.X8Wa6ZX8Wa6Z, 1, 3);
+                cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - cvOWd.gik, 82);
+                return divisions;
+            }
+            if (code.EndsWith("172-25"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+				{
+					287, 
+					287
+				});
+                // UtjcAZ is built here with a size, a cell type and two trailing ints (-1, 0).
+                // Elsewhere it is built with three ints, such as (576, 1, -1). Both constructor
+                // forms are in use, so check which overload a new call binds to.
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - cvOWd.gik, new cvOWd.UtjcAZ(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
+                return divisions;
+            }
+            if (code.EndsWith("172-51"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					cvOWd.gXMScgXMSc
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, cvOWd.gik);
+                return divisions;
+            }
+            if (code.EndsWith("200-06"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("200-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("200-11"))
+            {
+                // This branch returns the gjh result directly, with no further edits to a
+                // division. Any extra step added here means storing the result first, as the other
+                // branches do.
+                return cvOWd.gjh(964, 461 - cvOWd.gil, cvOWd.KpQQ6ZKpQQ6Z, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+            }
+            if (code.EndsWith("200-13"))
+            {
+                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 457 - cvOWd.gil, 26, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+            }
+            if (code.EndsWith("200-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                // Arguments follow the order used at every tQQaq call: division, a height, a size,
+                // a width, a shared constant, then a trailing small int (0, 1 or 2).
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, cvOWd.gXMScgXMSc, 576, cvOWd.gil, 1);
+                return divisions;
+            }
+            if (code.EndsWith("200-17"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.gil, 576, 1);
+                return divisions;
+            }
+            if (code.EndsWith("200-51"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					cvOWd.gXMScgXMSc
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.gil);
+                return divisions;
+            }
+            if (code.EndsWith("214-11"))
+            {
+                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 41, new cvOWd.UtjcAZ(576, 1, -1), 3);
+            }
+            if (code.EndsWith("214-13"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 464 - cvOWd.u8N3ZZu8N3ZZ, 3);
+                // Two identical TrimR entries of 258 are passed as a list, so the division
+                // receives both in the order given.
+                cvOWd.gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<cvOWd.UtjcAZ>
+				{
+					new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 
+					new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0)
+				});
+                return divisions;
+            }
+            if (code.EndsWith("214-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, cvOWd.gXMScgXMSc, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("214-17"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, cvOWd.KpQraZKpQraZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("214-08"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, cvOWd.Es8tYEs8tY, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("214-19"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("214-20"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287, 
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("214-52"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					287
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("229-06"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
+                // This branch passes 106 as the third argument, while the sibling "229-07" branch
+                // passes 105. The two branches of this pair are not identical.
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new cvOWd.UtjcAZ(576, 1, -1),
+                    cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("229-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287, 
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(576, 1, -1), 
+                    cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("229-11"))
+            {
+                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 43, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 2);
+            }
+            if (code.EndsWith("229-13"))
+            {
+                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 462 - cvOWd.u8N3ZZu8N3ZZ, 89, new cvOWd.UtjcAZ(576, 1, -1), 3);
+            }
+            if (code.EndsWith("229-101"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, cvOWd.u8N3ZZu8N3ZZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("229-117"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 2, 1);
+                // The first division is kept in a local because two steps edit it in turn. gmd
+                // runs before gmi, and the second call works on the division as the first one left
+                // it.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                cvOWd.gmd(division, 605 - cvOWd.u8N3ZZu8N3ZZ, 576, 1); 
+                cvOWd.gmi(division, 287,
+                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, 12, 0);
+                return divisions;
+            }
+            if (code.EndsWith("229-15"))
+            {
+                return cvOWd.gjh(cvOWd.KpQraZKpQraZ, 460 - cvOWd.u8N3ZZu8N3ZZ, 73, new cvOWd.UtjcAZ(936, 3, -1), 2);
+            }
+            if (code.EndsWith("229-105"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                cvOWd.gmf(division, cvOWd.Es8tYEs8tY);
+                cvOWd.gmc(division, 16, 456, 49, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("229-112"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.KpQraZKpQraZ, cvOWd.Es8tYEs8tY, 2);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new cvOWd.UtjcAZ(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("236-06"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 464, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                // This gmc overload takes a size and a cell type directly instead of a UtjcAZ. It
+                // is followed by a gmi call with the same 354 FrontModule pair, so the two calls
+                // must change together.
+                cvOWd.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, cvOWd.u8N3ZZu8N3ZZ);
+                cvOWd.gmi(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                return divisions;
+            }
+            if (code.EndsWith("236-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287,
+					287
+				}, 464);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                cvOWd.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, cvOWd.u8N3ZZu8N3ZZ);
+                cvOWd.gmi(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                return divisions;
+            }
+            if (code.EndsWith("236-11"))
+            {
+                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 113, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 3);
+            }
+            if (code.EndsWith("236-13"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 478 - cvOWd.u8N3ZZu8N3ZZ, 3);
+                // This gmi overload takes a size and a count, unlike the five-argument form used
+                // elsewhere.
+                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("236-19"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("236-20"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287, 
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("236-101"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.iKLcbZ(576, new System.Collections.Generic.List<int>
+				{
+					cvOWd.gXMScgXMSc,
+					cvOWd.gXMScgXMSc
+				}, 1);
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, 936, 2);
+                return divisions;
+            }
+            if (code.EndsWith("236-105"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, cvOWd.Es8tYEs8tY, 1);
+                // This gmc overload ends with a width, a shared constant and a small int rather
+                // than a UtjcAZ.
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, cvOWd.u8N3ZZu8N3ZZ, 1);
+                return divisions;
+            }
+            if (code.EndsWith("236-152"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					354
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                return divisions;
+            }
+            // Two endings share one layout. Both must stay in the same condition so that neither
+            // falls through to a later branch or to null.
+            if (code.EndsWith("179-14") || code.EndsWith("179-04"))
+            {
+                // This branch and the similar 179-* and 207-* branches start from 359 wide parts
+                // where the 143-*, 172-*, 200-*, 214-*, 229-* and 236-* branches use 287 or 576.
+                return cvOWd.gjh(cvOWd.Es8TXEs8TX, 465 - cvOWd.u8N3ZZu8N3ZZ, 70,
+                    new cvOWd.UtjcAZ(359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0), 2);
+            }
+            if (code.EndsWith("179-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, cvOWd.u8N3ZZu8N3ZZ, 0);
+                return divisions;
+            }
+            if (code.EndsWith("179-02"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+				{
+					359,
+					287,
+					cvOWd.gXMScgXMSc
+				});
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, cvOWd.u8N3ZZu8N3ZZ, 0);
+                return divisions;
+            }
+            if (code.EndsWith("179-06"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 461, 1);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("179-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359,
+					287
+				}, 461);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("179-13"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 465 - cvOWd.u8N3ZZu8N3ZZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+                // This appends a fixed segment to the division definition string.
+                // string.Format("Z{0}[{1}]", "161", 3) gives "Z161[3]". If FRONT_DIVISION_DEF is
+                // null, C# concatenation treats it as empty, so the result is just "Z161[3]".
+                division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", (object)"161", (object)3);
+                // The cell is added right after the definition is extended, which keeps the
+                // definition text and the FRONT_CELL list describing the same segment. Adding one
+                // without the other would leave them out of step. The 3u matches the [3] written
+                // into the definition.
+                division.FRONT_CELL.Add(f6eRRZ(3u));
+                return divisions;
+            }
+            if (code.EndsWith("179-51"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359,
+					cvOWd.gXMScgXMSc
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("207-15") || code.EndsWith("207-04"))
+            {
+                // This is the same pattern as the "179-14"/"179-04" pair: two endings map to one
+                // layout.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.Es8TXEs8TX, 460 - cvOWd.u8N3ZZu8N3ZZ, 2);
+                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("207-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, cvOWd.KpQraZKpQraZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("207-02"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359,
+					287,
+					cvOWd.gXMScgXMSc
+				}, 460 - cvOWd.u8N3ZZu8N3ZZ);
+                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("207-13"))
+            {
+                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 465 - cvOWd.u8N3ZZu8N3ZZ, 85, new cvOWd.UtjcAZ(359,
+                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+            }
+            if (code.EndsWith("207-05"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, cvOWd.Es8tYEs8tY, 1);
+                // This gma call subtracts the shared constant from 456 in place. The "207-09"
+                // branch uses the same expression, so the two stay equal only while both are
+                // written the same way.
+                cvOWd.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - cvOWd.u8N3ZZu8N3ZZ, 258, 
+                    Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+                return divisions;
+            }
+            if (code.EndsWith("207-06"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 462, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("207-07"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359, 
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("207-09"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359,
+					287
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - cvOWd.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+                return divisions;
+            }
+            if (code.EndsWith("221-14") || code.EndsWith("221-04"))
+            {
+                return cvOWd.gjh(cvOWd.Es8TXEs8TX, 465 - cvOWd.u8N3ZZu8N3ZZ, 138, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 2); 
+            }
+            if (code.EndsWith("221-01"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("221-02"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+				{
+					359,
+					287,
+					cvOWd.gXMScgXMSc
+				});
+                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                return divisions;
+            }
+            if (code.EndsWith("221-13"))
+            {
+                // The gjh result is stored here because a gmi call follows. The gmi call then adds
+                // a 287 TrimR on top of the 258 TrimR passed to gjh.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 464 - cvOWd.u8N3ZZu8N3ZZ, 42,
+                    new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0);
+                return divisions;
+            }
+            if (code.EndsWith("221-08"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, cvOWd.Es8tYEs8tY, 1);
+                // This gmc overload takes the size and cell type directly. The "221-52" branch
+                // repeats these exact arguments.
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("221-52"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359, 
+					287
+				}, cvOWd.Es8tYEs8tY);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("221-19"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 462, 1);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            if (code.EndsWith("221-20"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					359, 
+					287
+				}, 462);
+                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                return divisions;
+            }
+            // Unknown endings return null, so callers must handle a missing layout.
+            return null;
+        }
+        
+		/// <summary>
+		/// A second lookup that works the same way as the primary one: suffix tests in order, first
+		/// match wins, and null when nothing matches. Its endings do not repeat any ending tested
+		/// in the primary lookup.
+		/// </summary>
+		private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions GetFrontDivisionsSecondary(string code)
+		{
+			if (code.EndsWith("143-02"))
+			{
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					287
+				}, cvOWd.Es8tYEs8tY);
+				cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, cvOWd.gii);
+				return divisions;
+			}
+			if (code.EndsWith("143-03"))
+			{
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				{
+					258
+				}, cvOWd.Es8tYEs8tY);
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+				// The definition gains "Z16[3]" here, since {0} is filled with 16 and the [3] is
+				// literal. As with the "179-13" branch, the YAxCT(3u) cell added next must stay
+				// paired with this segment.
+				division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + string.Format("Z{0}[3]", (object)16);
+				division.FRONT_CELL.Add(YAxCT(3u));
+				return divisions;
+			}
+            if (code.EndsWith("172-02"))
+            {
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+				{
+					287,
+					287,
+					cvOWd.gXMScgXMSc
+				});
+                // The height is a literal minus the shared constant, and the size 287 matches the
+                // first two widths passed to giv.
+                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - cvOWd.u8N3ZZu8N3ZZ, 287, 0);
+                return divisions;
+            }
+            // A null return means neither this lookup nor its callers' other paths produced a
+            // layout for the code.
+            return null; 
+        }
+	}
+}

@@ -1,0 +1,791 @@
+using System.Collections.Generic;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+
+namespace aj
+{
+	internal partial class cvOWd
+	{
+		/// <summary>
+		/// Maps an article number to its front layout by series prefix (StartsWith) and then
+		/// variant suffix (EndsWith); returns null when either the series or the variant is not
+		/// listed. articleNumber must not be null, since StartsWith is called on it directly.
+		/// </summary>
+		private static IDMFrontDivisions glb(IDMObject idmObject, string articleNumber)
+		{
+			// Series are told apart only by prefix; a prefix that extends another listed prefix
+			// would be caught by whichever branch comes first.
+			if (articleNumber.StartsWith("GB59104"))
+			{
+				// Heights are written as a nominal value minus a series-specific field
+				// (dT54SdT54S, gii, gik, gil, gij, u8N3ZZu8N3ZZ), e.g. 601 - dT54SdT54S here; some
+				// branches pass a literal such as 604 or 611 without the subtraction.
+				if (articleNumber.EndsWith("-01"))
+				{
+					IDMFrontDivisions divisions = gjf(287, 601 - dT54SdT54S, 0);
+					// Every cell helper works on FRONT_GROUP[0].FRONT_DIVISION[0], so each builder
+					// used here must return at least one group with one division or this index
+					// throws.
+					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287
+					}, 601 - dT54SdT54S);
+					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59143"))
+			{
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287
+					}, 610 - gii);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					return divisions;
+				}
+				// Shared by the -01 to -31 variants below; -22 returns earlier with its own
+				// 610-based height.
+				int height = 609 - gii;
+				if (articleNumber.EndsWith("-01"))
+				{
+					return gjf(KpQraZKpQraZ, height, 2);
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, IDMFrontCellTypes.LB_BROWN);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					return gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, height);
+				}
+				// Same width and height as -01; only the last gjf argument differs (0 instead of
+				// 2).
+				if (articleNumber.EndsWith("-09"))
+				{
+					return gjf(KpQraZKpQraZ, height, 0);
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					}, height);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 310, IDMFrontCellTypes.ORANGE, -1, 0);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59172"))
+			{
+				if (articleNumber.EndsWith("-01"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 611, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-08"))
+				{
+					IDMFrontDivisions divisions = gjf(576, Es8tYEs8tY, 1);
+					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, gik);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-07"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, Es8tYEs8tY);
+					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, gik);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-09"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 611, 0);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					}, 609 - gik);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 600, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, 611 - gik);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						gXMScgXMSc
+					}, 611 - gik);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-11"))
+				{
+					IDMFrontDivisions divisions = gjf(964, 613 - gik, 2);
+					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 42, IDMFrontCellTypes.YELLOW);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59200"))
+			{
+				// Used by most variants of this series; -09 passes a literal 604 and -31 uses 602
+				// - gil instead.
+				int height = 604 - gil;
+				if (articleNumber.EndsWith("-01"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					// gjj only lays out the widths, so the height is applied afterwards through
+					// gmd together with the cell.
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, height);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-09"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 604, 0);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					}, 602 - gil);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 889, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-21"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, height);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-26"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						gXMScgXMSc
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59214"))
+			{
+				// -09 uses a literal 604 and -26/-31 use 603/602 minus the same field instead of
+				// this value.
+				int height = 604 - u8N3ZZu8N3ZZ;
+				if (articleNumber.EndsWith("-01"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					// giv takes no height, so unlike the gjg branches the height is supplied later
+					// through gmd.
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-09"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 604, 0);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-21"))
+				{
+					IDMFrontDivisions divisions = gjj(KpQraZKpQraZ, gXMScgXMSc, 2, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, height);
+					// gmj fills cells in list order; the list holds a typed green-stripe cell
+					// followed by one built from a numeric argument.
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(431, 1, -1)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc,
+						gXMScgXMSc
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-26"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, 603 - u8N3ZZu8N3ZZ);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-28"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 602 - u8N3ZZu8N3ZZ, tvcuhtvcuh, 2);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59229"))
+			{
+				if (articleNumber.EndsWith("-07"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 599, 0);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 871, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-09"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 605, 0);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, 1, -1),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				// Suffix tests are plain EndsWith matches, so "-101" cannot also match "-01" here
+				// (its last three characters are "101", not "-01"); order between these branches
+				// does not matter for them.
+				if (articleNumber.EndsWith("-101"))
+				{
+					// gjh builds and returns the full layout in one call, so no cell is added
+					// afterwards.
+					return gjh(KpQraZKpQraZ, 607 - u8N3ZZu8N3ZZ, gXMScgXMSc, new cvOWd.UtjcAZ(KpQraZKpQraZ, 2, -1), 2);
+				}
+				if (articleNumber.EndsWith("-102"))
+				{
+					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					// tQQaq receives the nominal 607 and u8N3ZZu8N3ZZ as separate arguments rather
+					// than their difference.
+					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, gXMScgXMSc, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-103"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					});
+					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, gXMScgXMSc, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-109"))
+				{
+					// Same shape as -101 but with a 597-based height, 152 in place of gXMScgXMSc
+					// and last argument 0.
+					return gjh(KpQraZKpQraZ, 597 - u8N3ZZu8N3ZZ, 152, new cvOWd.UtjcAZ(KpQraZKpQraZ, 2, -1), 0);
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					}, 603 - u8N3ZZu8N3ZZ);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, 3);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-28"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, 606 - u8N3ZZu8N3ZZ);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(431, 1, -1)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, 605 - u8N3ZZu8N3ZZ);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(576, 1, -1)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-21"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 605 - u8N3ZZu8N3ZZ, 2);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, 605 - u8N3ZZu8N3ZZ);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59236"))
+			{
+				// Only -101 to -109 use this; the other variants pass their own 608- or 602-based
+				// heights.
+				int height = 604 - u8N3ZZu8N3ZZ;
+				if (articleNumber.EndsWith("-09"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 608, 0);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, 1, -1),
+						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-101"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-102"))
+				{
+					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 936, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-103"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, height);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-109"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 0);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-31"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						KpQQ6ZKpQQ6Z
+					}, 602 - u8N3ZZu8N3ZZ);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1249, 3);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287
+					}, 608 - u8N3ZZu8N3ZZ);
+					// The cell list is built step by step here but goes to the same gmj call as
+					// the list initialisers in other branches; three cells are added in this
+					// order.
+					IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+					List<cvOWd.UtjcAZ> cells = new List<cvOWd.UtjcAZ>();
+					cells.Add(new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0));
+					cells.Add(new cvOWd.UtjcAZ(287, IDMFrontCellTypes.ORANGE, -1, 0));
+					cells.Add(new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0));
+					gmj(division, cells);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-21"))
+				{
+					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 608 - u8N3ZZu8N3ZZ, 2);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						287,
+						287,
+						gXMScgXMSc
+					}, 608 - u8N3ZZu8N3ZZ);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+					});
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59179"))
+			{
+				// This series alone also changes the object itself: any existing equipment is
+				// cleared and TrainingWheels is added before the variant is checked, so an unknown
+				// GB59179 suffix still returns null with the equipment already replaced.
+				int height = 608 - gij;
+				// The null-conditional check skips Clear when TypeKey or its equipment list is
+				// missing; gip is still called in that case.
+				if (idmObject.TypeKey?.TK_EQUIPMENTS != null)
+				{
+					idmObject.TypeKey.TK_EQUIPMENTS.Clear();
+				}
+				// Must come after the Clear above, or the added equipment would be removed again.
+				gip(idmObject, IDMEquipmentTypes.TrainingWheels);
+				// -01 and -04 share one layout and differ only in the variant argument passed to
+				// gjf (2 for -01, 0 for -04).
+				if (articleNumber.EndsWith("-01") || articleNumber.EndsWith("-04"))
+				{
+					// variant defaults to 0 for the -04 suffix.
+					int variant = 0;
+					if (articleNumber.EndsWith("-01"))
+					{
+						variant = 2;
+					}
+					// This series and the two that follow use Es8TXEs8TX and gXMSMgXMSM as widths
+					// instead of KpQraZKpQraZ and 576.
+					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					// The first width is 359 here instead of the 287 used by the earlier series.
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						359,
+						287,
+						gXMScgXMSc
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						359,
+						287
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 431, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-25"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						359,
+						gXMScgXMSc
+					});
+					// Unlike the sibling green-stripe calls, the last argument is 1 rather than 0.
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-11"))
+				{
+					// Uses 604 rather than 608 as the nominal height.
+					IDMFrontDivisions divisions = gjf(964, 604 - gij, 2);
+					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQQ6ZKpQQ6Z, IDMFrontCellTypes.YELLOW);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59207"))
+			{
+				int height = 604 - u8N3ZZu8N3ZZ;
+				if (articleNumber.EndsWith("-01") || articleNumber.EndsWith("-04"))
+				{
+					int variant = 0;
+					if (articleNumber.EndsWith("-01"))
+					{
+						variant = 2;
+					}
+					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						359,
+						287,
+						gXMScgXMSc
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						359,
+						287
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-26"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						359,
+						gXMScgXMSc
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-05"))
+				{
+					// Nominal height 623 is higher than the 604 used by the other variants of this
+					// series.
+					IDMFrontDivisions divisions = gjf(X8Wa6ZX8Wa6Z, 623 - u8N3ZZu8N3ZZ, 2);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.GREEN_PANSY, -1, 0);
+					return divisions;
+				}
+			}
+			else if (articleNumber.StartsWith("GB59221"))
+			{
+				int height = 604 - u8N3ZZu8N3ZZ;
+				if (articleNumber.EndsWith("-01") || articleNumber.EndsWith("-04"))
+				{
+					int variant = 0;
+					if (articleNumber.EndsWith("-01"))
+					{
+						variant = 2;
+					}
+					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
+					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-02"))
+				{
+					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-03"))
+				{
+					IDMFrontDivisions divisions = giv(new List<int>
+					{
+						359,
+						287,
+						gXMScgXMSc
+					});
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-22"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						359,
+						287
+					}, height);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
+						new cvOWd.UtjcAZ(431, 1, -1)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-27"))
+				{
+					IDMFrontDivisions divisions = gjg(new List<int>
+					{
+						359,
+						gXMScgXMSc
+					}, height);
+					// The green-stripe cell here takes 1 as its last argument, where the other
+					// green-stripe cells pass 0.
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					{
+						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 1),
+						new cvOWd.UtjcAZ(431, 1, -1)
+					});
+					return divisions;
+				}
+				if (articleNumber.EndsWith("-05"))
+				{
+					return gjh(X8Wa6ZX8Wa6Z, 600 - u8N3ZZu8N3ZZ, 23, new cvOWd.UtjcAZ(431, 1, -1), 2);
+				}
+			}
+			// Reached for any unknown series or unknown variant suffix; callers must handle null.
+			return null;
+		}
+	}
+}

@@ -1,0 +1,565 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+
+namespace aj
+{
+    internal partial class cvOWd
+    {
+        #region Instance Methods
+        /// <summary>
+        /// The equipment type is added at most once, checked through obj.EquipmentTypes. The new
+        /// entry is numbered one past the current TK_EQUIPMENTS count, so the first one gets 1.
+        /// </summary>
+        private static void AddEquipmentType(IDMObject obj, IDMEquipmentTypes equipmentType)
+        {
+            // already in the collection
+            if (obj.EquipmentTypes.Contains(equipmentType)) { return; }
+            uint sequence_no = (uint)obj.TypeKey.TK_EQUIPMENTS.Count + 1;
+            obj.TypeKey.TK_EQUIPMENTS.Add(new IDMTkEquipment
+            {
+                TK_EQUIPMENT_NO = (uint)equipmentType,
+                SEQUENCE_NO = sequence_no
+            });
+        }
+
+        /// <summary>
+        /// Returns the stored sizes for the requested widths in list order and skips widths with no
+        /// entry. A width listed twice makes Dictionary.Add throw.
+        /// </summary>
+        private static Dictionary<string, ValueTuple<int, int>> GetStandardWidths(List<string> standardWidthList)
+        {
+            Dictionary<string, ValueTuple<int, int>> passList = new Dictionary<string, ValueTuple<int, int>>();
+            foreach (var standardWidth in standardWidthList) {
+                if (StandardWidths.ContainsKey(standardWidth)) {
+                    passList.Add(standardWidth, StandardWidths[standardWidth]);
+                }
+            }
+            return passList;
+        }
+
+        /// <summary>
+        /// Built on first read and reused by every later call.
+        /// </summary>
+        private static Dictionary<string, ValueTuple<int, int>> StandardWidths
+        {
+            get
+            {
+                if (gio != null) { return gio; }
+                gio = new Dictionary<string, ValueTuple<int, int>>();
+
+                gio.Add("29", new ValueTuple<int, int>(287, 0));
+                gio.Add("36", new ValueTuple<int, int>(354, 0));
+                gio.Add("58", new ValueTuple<int, int>(576, 1));
+                gio.Add("72", new ValueTuple<int, int>(KpQraZKpQraZ, 2));
+                gio.Add("94", new ValueTuple<int, int>(936, 3));
+                return gio;
+            }
+        }
+
+        /// <summary>
+        /// Makes the smallest layout: group 0, one division, and the given cell numbered 1 in the
+        /// definition.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateSingleCell(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
+        {
+            // Minimum for all IDMFrontDivisions
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", height);
+            m2.FRONT_CELL.Add(cell);
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCell(List<int> xList, cvOWd.UtjcAZ cell)
+        {
+            return CreateWithExtraCells(xList, new List<cvOWd.UtjcAZ> { cell });
+        }
+
+        /// <summary>
+        /// Extra cells go into the first division of group 0, which CreateStandardCells always
+        /// creates.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<cvOWd.UtjcAZ> cells)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = CreateStandardCells(xList);
+            gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cells);
+            return divisions;
+        }
+
+        /// <summary>
+        /// Each height becomes a cell numbered from 1, for example [300,200] gives
+        /// "Z300[1]Z200[2]". An empty list gives an empty definition with no cells rather than
+        /// null.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardCells(List<int> list)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            var fzdef = string.Empty;
+            for (var i = 1; i <= list.Count; i++) {
+                fzdef += string.Format("Z{0}[{1}]", list[i - 1], i);
+                m2.FRONT_CELL.Add(gjn((uint)i, list[i - 1], 2, 0, 1));
+            }
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// HeightGap serves as the 1-based index of the cell that gets the lip angle, and by
+        /// default also as the index that gets overSTD_E. An empty list gives null.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateLippedCells(List<int> list, int HeightGap, int lipangle = 1, int lipstraght = 1, int overSTD_E = 0,
+                                                                              int overSTD_D = 0)
+        {
+            if (list.Count == 0) { return null; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            var fzdef = string.Empty;
+            // A zero overSTD_D falls back to HeightGap. For example, HeightGap 2 with overSTD_E 5
+            // puts angle and over both on cell 2.
+            int OverSTD_D = overSTD_D == 0 ? HeightGap : overSTD_D;
+            for (var i = 1; i <= list.Count; i++) {
+                fzdef += string.Format("Z{0}[{1}]", list[i - 1], i);
+                int angle;
+                int orientation;
+                if (i == HeightGap) { angle = lipangle; } else { angle = 0; }
+                // Orientation is only set on the lip cell when its angle is positive, so lipangle
+                // 0 also clears the orientation.
+                if (i == HeightGap && angle > 0) { orientation = lipstraght; } else { orientation = 0; }
+                int over;
+                // The over value is applied only when overSTD_E is positive; every other cell gets
+                // 0.
+                if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
+                cvOWd.UtjcAZ cz = new cvOWd.UtjcAZ(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
+                cz.HandleOrientation = orientation;
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cz);
+                m2.FRONT_CELL.Add(m3);
+            }
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// The web cell gets 12 when lip is set and the flange cell gets 12 when overSTD is set;
+        /// otherwise both get 0. The flange cell also carries ttype.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebFlange(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
+            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes webType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)302,
+            Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)303)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            var fzdef = string.Empty;
+            fzdef += string.Format("Z{0}[1]Z{1}[2]", web, flange);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, new cvOWd.UtjcAZ(web, webType, lip ? 12 : 0, 0));
+            m2.FRONT_CELL.Add(m3);
+            m3 = gjm(2, new cvOWd.UtjcAZ(flange, flangeType, overSTD ? 12 : 0, ttype));
+            m2.FRONT_CELL.Add(m3);
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWeb(int web, int kind = 1, int brace = 0)
+        {
+            return (CreateWeb(web, (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, kind, brace, -1));
+        }
+
+        /// <summary>
+        /// HandleOrientation is left unset unless offsetheigh is positive, so the default -1 leaves
+        /// it alone.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWeb(int web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes ft,
+                                                                               int kind, int jhe = 0, int offsetheigh = -1)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
+            var m4 = new cvOWd.UtjcAZ(web, ft, kind, jhe);
+            if (offsetheigh > 0) { m4.HandleOrientation = offsetheigh; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, m4);
+            m2.FRONT_CELL.Add(m3);
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// Reads a numeric product code starting at start: the flange width first, then a
+        /// two-character web part. For example, "45" gives flange 45 with the web part at start+2;
+        /// a leading "1x" means a three-digit flange, so "125" gives 125 with the web part at
+        /// start+3.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFromCode(string code, int start, bool LeftToRight = true)
+        {
+            int WebSideIndex = 2;
+            int LipIndex = 2;
+            // This throws if fewer than two characters follow start or if they are not digits;
+            // nothing here guards against that.
+            int FlangeWidth = Convert.ToInt32(code.Substring(start, WebSideIndex));
+            // Integer division means any two-digit value from 10 to 19 triggers the three-digit
+            // read.
+            if (FlangeWidth / 10 == 1) {
+                WebSideIndex = 3;
+                FlangeWidth = Convert.ToInt32(code.Substring(start, WebSideIndex));
+            }
+            // The two web characters sit right after the flange digits, so WebSideIndex must be
+            // final before this line.
+            int WebHeight = gju(code.Substring(start + WebSideIndex, 2));
+            // Web heights below 600 take lip index 1, others keep 2.
+            if (WebHeight < 600) { LipIndex = 1; }
+
+            IDMFrontCellTypes ty = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)99;
+
+            // Codes ending in "Q" or "QT34" use cell type 55; all others use 99.
+            if (code.EndsWith("Q") || code.EndsWith("QT34")) {
+                ty = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)55;
+            }
+
+            // Flanges wider than 60 become a braced pair, with the flange turned into the S size
+            // by times ten then half. For example, flange 125 gives 125 * 10 / 2 = 625.
+            // Multiplying first keeps the odd half: 45 would give 225, not 220.
+            if (FlangeWidth > 60) { return CreateBraced(ty, WebHeight, FlangeWidth * 10 / 2, LipIndex, LeftToRight); }
+
+            // Narrow flanges give one web cell, with kind 11 for left to right and 1 otherwise.
+            return CreateWeb(WebHeight, ty, LeftToRight ? 11 : 1, LipIndex, -1);
+        }
+
+        /// <summary>
+        /// Both cells share the same web height and type and differ only in kind: 13 and 11 left to
+        /// right, 3 and 1 otherwise.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateBraced(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes cType, int web, int ttype,
+                                                                                  int lip1Index, bool LtoR = true)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            string str1 = "Z" + web;
+            // The definition nests two equal S parts under one Z, for example web 300 and ttype
+            // 625 give "Z300(S625[1]S625[2])".
+            string str2 = "(S" + ttype + "[1]S" + ttype + "[2])";
+            string str = str1 + str2;
+
+            m2.FRONT_DIVISION_DEF = str;
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, cType, LtoR ? 13 : 3, lip1Index)));
+            m2.FRONT_CELL.Add(gjm(2, new cvOWd.UtjcAZ(web, cType, LtoR ? 11 : 1, lip1Index)));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// Cell numbers follow list order from 1 and the definition uses each cell's own Height. An
+        /// empty list gives null.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFromCells(List<cvOWd.UtjcAZ> denlist)
+        {
+            if (denlist.Count == 0) { return null; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            string fzdef = string.Empty;
+
+            for (int i = 1; i <= denlist.Count; i++) {
+                cvOWd.UtjcAZ cell = denlist[i - 1];
+                fzdef += string.Format("Z{0}[{1}]", cell.Height, i);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cell);
+                m2.FRONT_CELL.Add(m3);
+            }
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTwoFlanges(int web, int flange1, int flange2, int jhe = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+
+            var webCell = new cvOWd.UtjcAZ(web, jhe, 0);
+            // The definition lists flange1 as cell 2 and flange2 as cell 3.
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
+            m2.FRONT_CELL.Add(gjm(1, webCell));
+            m2.FRONT_CELL.Add(gjp(2));
+            m2.FRONT_CELL.Add(gjn(3, flange2, 0, 0, 1));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateThreeFlanges(int fl1, int fl2, int fl3, int jhe = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(gjp(2));
+            m2.FRONT_CELL.Add(f6eRRZ(3));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateLipWeb(int lip, int web, int jhe = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(lip, jhe, 0)));
+            m2.FRONT_CELL.Add(gjq(2));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFlangeWebFlange(int fl1, int web, int fl2, int jhe = 0, int fl22 = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            // The definition holds fl1, web and fl2 in that order.
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(gjp(2));
+            m2.FRONT_CELL.Add(gjm(3, new cvOWd.UtjcAZ(fl1, fl22, 0)));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// Puts a trw-sized cell after the first entry and, for three or four entries, before the
+        /// last one, renumbering cells as it goes. For example, [a,b,c] gives a[1] t[2] b[3] t[4]
+        /// c[5], and [a,b] gives a[1] t[2] b[3]. Lists shorter than 2 or longer than 4 give null.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithSeparators(List<int> denlist, int trw)
+        {
+            if (denlist.Count < 2 || denlist.Count > 4) { return null; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            string fzdef = string.Empty;
+            uint fccount = 0;
+            for (int i = 0; i < denlist.Count; i++) {
+                // This check runs before the entry is added so the separator lands in front of the
+                // last entry. With only two entries it is skipped, so the single separator from
+                // the first entry is not doubled.
+                if (i == denlist.Count - 1 && denlist.Count > 2) {
+                    fccount += 1;
+                    fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
+                    m2.FRONT_CELL.Add(gjp(fccount));
+                }
+
+                fccount += 1;
+                fzdef += string.Format("Z{0}[{1}]", denlist[i], fccount);
+                m2.FRONT_CELL.Add(gjn(fccount, denlist[i], 0, 0, 1));
+
+                // Runs after the entry is added so the separator follows the first entry.
+                if (i == 0) {
+                    fccount += 1;
+                    fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
+                    m2.FRONT_CELL.Add(gjp(fccount));
+                }
+            }
+
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// Lays out one to three heights, then a siden cell after the first one, a sesto cell when
+        /// there is more than one, and the hat cell last. For example, [a,b] gives a[1] siden[2]
+        /// b[3] sesto[4] trw[5], and [a] gives a[1] siden[2] trw[3]. Other counts give null.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateHat(List<int> xlist, int trw, int siden, int sesto, int hatset, int overSTD = 0)
+        {
+            if (xlist.Count < 1 || xlist.Count > 3) { return null; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+
+            string fzdef = string.Empty;
+            uint fccount = 0;
+
+            for (int i = 0; i < xlist.Count; i++) {
+                fccount += 1;
+                fzdef += string.Format("Z{0}[{1}]", xlist[i], fccount);
+                m2.FRONT_CELL.Add(gjn(fccount, xlist[i], 0, 0, 1));
+                if (i == 0) {
+                    fccount += 1;
+                    fzdef += string.Format("Z{0}[{1}]", siden, fccount.ToString());
+                    m2.FRONT_CELL.Add(gjp(fccount));
+                }
+            }
+            if (xlist.Count > 1) {
+                fccount += 1;
+                fzdef += string.Format("Z{0}[{1}]", sesto, fccount.ToString());
+                m2.FRONT_CELL.Add(gjp(fccount));
+            }
+
+            fccount += 1;
+            fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
+            // The closing hat cell is built directly with hatset as its front type; PARAMETER_1 is
+            // set only for a positive overSTD.
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell { FRONT_CELL_NO = fccount, FRONT_TYPE = hatset };
+            if (overSTD > 0) { fc.PARAMETER_1 = overSTD; }
+            m2.FRONT_CELL.Add(fc);
+
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// Each height becomes a cell, with a fixed 40 cell after the first and a lipHeight cell
+        /// after the last. For example, [a,b,c] gives a[1] 40[2] b[3] c[4] lip[5]. With a single
+        /// height only the lip cell follows, because the last-item branch is tested first.
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateTiers(List<int> HeightList, int lipHeight = 38)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            var fzdef = string.Empty;
+
+            int fccount = 0;
+
+            for (var i = 1; i <= HeightList.Count; i++)
+            {
+                fccount += 1;
+                fzdef += string.Format("Z{0}[{1}]", HeightList[i - 1], fccount);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjn((uint)fccount, HeightList[i - 1], 0, 0, 1);
+                m2.FRONT_CELL.Add(fc);
+
+                if (i == HeightList.Count) {
+                    fccount += 1;
+                    fzdef += string.Format("Z{0}[{1}]", lipHeight, fccount);
+                    m2.FRONT_CELL.Add(gjq((uint)fccount));
+                }
+                else if (i == 1) {
+                    fccount += 1;
+                    fzdef += string.Format("Z{0}[{1}]", 40, fccount);
+                    m2.FRONT_CELL.Add(gjp((uint)fccount));
+                }
+            }
+
+            m2.FRONT_DIVISION_DEF = fzdef;
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTopBottomLip(int web, int lip1Height, int lip1Web = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, lip1Web, 1)));
+            m2.FRONT_CELL.Add(gjo(2));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFormedWebLip(int web, int fl2)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl2);
+            m2.FRONT_CELL.Add(gjn(1, web, 2, 0, 1));
+            m2.FRONT_CELL.Add(gjo(2));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        /// <summary>
+        /// The lip cell is appended after the standard cells and numbered one past them. For
+        /// example, two heights plus lip 38 add "Z38[3]".
+        /// </summary>
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardWithLip(List<int> hList, int lipheight)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = CreateStandardCells(hList);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+            uint fcount = (uint)m2.FRONT_CELL.Count + 1;
+            m2.FRONT_DIVISION_DEF = m2.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", lipheight, fcount);
+            m2.FRONT_CELL.Add(gjo(fcount));
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, cvOWd.UtjcAZ jhe1, int jhe2 = 0)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            // The fourth Z takes its size from jhe1.Height, and jhe1 itself becomes cell 4.
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, jhe1.Height);
+
+            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, jhe2, 1)));
+            m2.FRONT_CELL.Add(gjo(2));
+            m2.FRONT_CELL.Add(f6eRRZ(3));
+            m2.FRONT_CELL.Add(gjm(4, jhe1));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithFlange(int web, int fl, int ttype = 0, int lipindex = 1)
+
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new cvOWd.UtjcAZ(web, ttype, lipindex));
+            m2.FRONT_CELL.Add(fc);
+            m2.FRONT_CELL.Add(f6eRRZ(2));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithFormedFlange(int web, int fl, int ttype = 0, int lipindex = 1)
+        {
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new cvOWd.UtjcAZ(web, ttype, lipindex));
+            m2.FRONT_CELL.Add(fc);
+            m2.FRONT_CELL.Add(gjn(2, fl, 2, 0, 1));
+            m1.FRONT_DIVISION.Add(m2);
+            oFrontDivisions.FRONT_GROUP.Add(m1);
+            return oFrontDivisions;
+        }
+
+        #endregion
+
+    }
+
+
+}

@@ -1,0 +1,19 @@
+namespace GalmeRel
+{
+  /// <summary>
+  /// 6 planes of frustum
+  /// </summary>
+  public enum FrustumPlane
+  {
+    /// <summary>
+    /// The numeric values give each plane's index, and the declaration order does not match that
+    /// order.
+    /// </summary>
+    Near = 4,
+    Far = 5,
+    Left = 1,
+    Right = 0,
+    Top = 3,
+    Bottom = 2,
+  }
+}

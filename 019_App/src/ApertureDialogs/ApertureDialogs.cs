@@ -1,0 +1,21 @@
+namespace ApertureDialogs
+{
+	/// <summary>
+	/// Horizontal is 0 and is the default value.
+	/// </summary>
+	public enum Orientation2
+	{
+		Horizontal = 0,
+		Vertical = 1,
+		Diagonal = 2
+	}
+
+	/// <summary>
+	/// Leading is 0 and is the default value.
+	/// </summary>
+	public enum Alignment
+	{
+		Leading = 0,
+		Trailing = 1
+	}
+}

@@ -1,0 +1,216 @@
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.DraftElements.Dimensions;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using Priteza.Framework;
+using Priteza.Framework.DraftElements.AssociatedModeShells;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.UI;
+using Priteza.Framework.UI.Auxiliary;
+using Priteza.Framework.UI.Tools;
+using Priteza.Geom2D;
+using Priteza.Geom3D;
+using Priteza.LevelEditor.Commands;
+using Priteza.LevelEditor.Tools;
+using System;
+using System.Collections.Generic;
+using System.Windows.Forms;
+
+namespace ApertureTools
+{
+	public class ApertureSelectTool : SimpleSelectObjectTool
+	{
+		public ApertureSelectTool(PritezaToolManager e) : base(e)
+		{
+		}
+		public BaseFaceView CurrentFaceView
+		{
+			get
+			{
+				return base.View as BaseFaceView;
+			}
+		}
+		/// <summary>
+		/// Alt cycles through overlapping openings at the cursor. Otherwise a dimension being
+		/// edited takes priority over selecting an opening; Control passes to the command.
+		/// </summary>
+		protected override void OnEndOperation()
+		{
+			if (base.GetInputState().Alt)
+			{
+				ApertureEditor2.SelectAperture(ApertureSelectTool.FindApertureAt(base.GetInputState().OriginalCursorPosition), false);
+			}
+			else if (base.EditingDimension != null)
+			{
+                base.BeginEditDimension(base.EditingDimension);
+			}
+			else
+			{
+				object backgroundObject = this.GetBackgroundObject(base.GetInputState().OriginalCursorPosition);
+				if (backgroundObject is ApertureOnFace)
+				{
+                    new ApertureSelectCommand("!", ((ApertureOnFace)backgroundObject).Aperture, base.GetInputState().Control).Invoke(true);
+				}
+			}
+			base.OnEndOperation();
+		}
+		public override bool IsReadyForStartEdit(Point2D p)
+		{
+			ApertureOnFace currentApertureOnFace = this.CurrentFaceView.CurrentApertureOnFace;
+			if (currentApertureOnFace == null)
+			{
+				return false;
+			}
+			return currentApertureOnFace.ShapeOnPlane.Contains(p);
+		}
+		/// <summary>
+		/// When an opening is already current, the search continues after it in list order, so
+		/// repeated Alt-clicks step through stacked openings. When none remains past it, the search
+		/// wraps to the first hit from the start.
+		/// </summary>
+		private static Aperture FindApertureAt(Point2D point)
+		{
+			ConstructionFace curFace = Priteza.Framework.Get.CurRoom.CurrentVisibleFace;
+			Aperture curAperture = Priteza.Framework.Get.CurAperture;
+			var item = ApertureOnFace.GetAperturesOnFace(curFace, true, (ConstructionFace)null);
+			if (curAperture != null)
+			{
+				using (IEnumerator<ApertureOnFace> enumerator = item.GetEnumerator())
+				{
+					while (enumerator.MoveNext())
+					{
+						ApertureOnFace current = enumerator.Current;
+						if (current.Aperture == curAperture)
+						{
+							int num = item.IndexOf(current) + 1;
+							while (num < item.Count)
+							{
+								if (item[num].ShapeOnPlane.Contains(point))
+								{
+									return item[num].Aperture;
+								}
+								num++;
+							}
+						}
+					}
+				}
+			}
+			using (IEnumerator<ApertureOnFace> enumerator = item.GetEnumerator())
+			{
+				while (enumerator.MoveNext())
+				{
+					ApertureOnFace current2 = enumerator.Current;
+					if (current2.ShapeOnPlane.Contains(point))
+					{
+						return current2.Aperture;
+					}
+				}
+			}
+			return null;
+		}
+		public override bool IsSelectedObjectInPoint(Point2D p)
+		{
+			ApertureOnFace currentApertureOnFace = this.CurrentFaceView.CurrentApertureOnFace;
+			if (currentApertureOnFace == null)
+			{
+				return false;
+			}
+			return currentApertureOnFace.ShapeOnPlane.Contains(p);
+		}
+		/// <summary>
+		/// Lookup order is: dimensions of the current opening, then openings, then window sills,
+		/// then the base lookup. Dimensions are built lazily the first time they are needed.
+		/// </summary>
+		protected override object GetBackgroundObject(Point2D p)
+		{
+			base.SetCursor(Cursors.Default);
+			ApertureOnFace currentApertureOnFace = this.CurrentFaceView.CurrentApertureOnFace;
+			if (currentApertureOnFace != null)
+			{
+				if (currentApertureOnFace.Aperture.Dimensions == null)
+				{
+                    Priteza.Framework.DraftElements.AssociatedModeShells.DimensionsBuilder.UpdateDistanceDimensionsOnFace(currentApertureOnFace, this.CurrentFaceView.Face, this.CurrentFaceView.RoomObjectsOnFace, this.CurrentFaceView.MuralsOnFace, this.CurrentFaceView.AperturesOnFace);
+				}
+				SimpleDimension simpleDimension = base.FindDimensionAt(currentApertureOnFace.Aperture.Dimensions, p);
+				if (simpleDimension != null)
+				{
+					return simpleDimension;
+				}
+			}
+			foreach (ApertureOnFace current in this.CurrentFaceView.AperturesOnFace)
+			{
+				if (current.ShapeOnPlane.Contains(p))
+				{
+					return current;
+				}
+			}
+			foreach (MuralOnFace current2 in this.CurrentFaceView.MuralsOnFace)
+			{
+				// A hit on a sill resolves to the opening that owns it, so clicking a sill selects
+				// its window.
+				WindowSillMural windowSillMural = current2.Mural as WindowSillMural;
+				if (windowSillMural != null && current2.ShapeOnPlane.Contains(p))
+				{
+					using (IEnumerator<ApertureOnFace> enumerator2 = this.CurrentFaceView.AperturesOnFace.GetEnumerator())
+					{
+						while (enumerator2.MoveNext())
+						{
+							ApertureOnFace current3 = enumerator2.Current;
+							if (ApertureEditor2.IsSillOfAperture(windowSillMural, current3.Aperture))
+							{
+								return current3;
+							}
+						}
+					}
+				}
+			}
+			return base.GetBackgroundObject(p);
+		}
+		protected override void SetNewDistanceFromTextBox(Vector3D shift)
+		{
+			if (Vector3D.IsNaN(shift))
+			{
+				return;
+			}
+			Vector2D vector2D = new Vector2D(shift.X, shift.Y);
+			ApertureOnFace currentApertureOnFace = this.CurrentFaceView.CurrentApertureOnFace;
+			// When the opening's X axis points against the face plane's X axis, the horizontal
+			// shift is mirrored so the move follows the visible direction on screen.
+			if (currentApertureOnFace.Aperture.BasePlane.OrtX * ((PlaneSurface)this.CurrentFaceView.Face.Surface).GlobalPlane.OrtX < 0.0)
+			{
+				vector2D = new Vector2D(-shift.X, shift.Y);
+			}
+			ApertureEditor2.MoveAperture(currentApertureOnFace.Aperture, vector2D.X, vector2D.Y);
+		}
+
+        protected override void SetObjectSizeFromTextBox(double size, SimpleDimension.MeasurementTypes sizeType)
+        {
+            ApertureOnFace currentApertureOnFace = this.CurrentFaceView.CurrentApertureOnFace;
+            if (currentApertureOnFace == null)
+            {
+                return;
+            }
+
+            // Only width is handled here, and it is clamped to the constructor's limits; for
+            // example, with a minimum of 600, an input of 400 becomes 600. Other size types are
+            // ignored.
+            if (sizeType == SimpleDimension.MeasurementTypes.Width)
+            {
+                double minWidth = (double)ApertureConstructor.GetMinWidth(currentApertureOnFace.Aperture);
+                if (size < minWidth)
+                {
+                    size = minWidth;
+                }
+                else
+                {
+                    double maxWidth = (double)ApertureConstructor.GetMaxWidth(currentApertureOnFace.Aperture);
+                    if (size > maxWidth)
+                    {
+                        size = maxWidth;
+                    }
+                }
+                ApertureEditor2.SetApertureWidth(size);
+            }
+        }
+    }
+}

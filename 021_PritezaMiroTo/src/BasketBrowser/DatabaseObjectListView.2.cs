@@ -1,0 +1,870 @@
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using System.Linq;
+using System.Windows.Forms;
+using System.Drawing;
+using System.Globalization;
+using Priteza.Datamodel.Tiles;
+using Priteza.Framework.Document;
+using Priteza.Framework.Sanitary;
+using Priteza.Framework.Skin;
+using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.Util;
+using Priteza.MiroTo.OnlineServices.Updates.TileUpdate;
+using ImageListView = Priteza.Framework.Skin.Controls.ImageListView;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Framework;
+using System.Diagnostics;
+using Priteza.Framework.DB;
+using Priteza.MiroTo.ProjectBrowser;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Framework.DB.Managers;
+
+namespace Priteza.MiroTo.BasketBrowser
+{
+    public partial class DatabaseObjectListView : UserControl
+    {
+        /// <summary>
+        /// Loads the objects of a series into the view. When the series is already the one shown,
+        /// it only resumes loading images and keeps the current list, filters and page.
+        /// </summary>
+        public void Fill(
+          IDatabaseSeries databaseSeries,
+          bool loadFilters = true,
+          bool applyIDMObjectFilter = false)
+        {
+            // Filter loading is stopped first, so a load still running for the previous series
+            // does not finish after the switch.
+            gsf.StopFiltersLoading();
+            if (CurrentDatabaseSeries == databaseSeries)
+            {
+                gsj.ResumeLoadListViewImages();
+                return;
+            }
+
+            // Clear runs before CurrentDatabaseSeries is assigned, because the equality check
+            // above depends on the old value.
+            Clear("");
+
+            this.CurrentDatabaseSeries = databaseSeries;
+
+            // The image list database type has to be set before the view-mode and item-size steps
+            // below, because those read it through GetCurrentImgListDatabaseType.
+            SetImageListDatabaseType(CurrentDatabaseSeries?.DatabaseType ?? DatabaseTypes.Unknown);
+
+            if (gsg != null)
+            {
+                if (databaseSeries is KitchenDatabaseSeries kitchenDbSeries)
+                {
+                    if (kitchenDbSeries.Series is IDMSanitaryTypeKeySeries idmSeries)
+                    {
+                        gsf.UpdateSideBrowserHelperControlStates(idmSeries);
+                    }
+                }
+
+                // The previous CurrentDatabaseFilters is passed in and replaced by the result.
+                // When gsg is null the old filters stay in place and are applied to the new
+                // series.
+                CurrentDatabaseFilters = gsg.GetSelectedFilters(
+                    null,
+                    databaseSeries,
+                    CurrentDatabaseFilters,
+                    applyIDMObjectFilter);
+            }
+
+            SetBackColorListView(databaseSeries.DatabaseType);
+
+            // With no filters, every object of the series is loaded. Otherwise the filters alone
+            // decide the set.
+            DatabaseObjects = CurrentDatabaseFilters == null
+                ? CommonDatabaseManager.Instance.GetDatabaseObjects(databaseSeries)
+                : CommonDatabaseManager.Instance.GetDatabaseObjects(CurrentDatabaseFilters);
+            // ObjectsToShow is a separate copy, so search results can replace it while
+            // DatabaseObjects keeps the full set.
+            ObjectsToShow = [.. DatabaseObjects];
+
+            if (loadFilters)
+            {
+                LoadFilters();
+            }
+
+            // Per-type settings, image size and view mode are applied before the first page is
+            // built, because items take their image size from the list when they are created.
+            ApplyDatabaseTypeSettings(CurrentDatabaseSeries?.DatabaseType ?? DatabaseTypes.Unknown);
+            gsj.SetLargeImageSize(GetListViewItemSize());
+            UpdateViewMode();
+            RefreshListViewItems(true, 0);
+        }
+
+        /// <summary>
+        /// Returns true only when the brand, or failing that the series' brand, belongs to an
+        /// idmSanitary database. When neither resolves to a database, the result is false.
+        /// </summary>
+        private bool IsBrandOrSeriesIDMObject(IDatabaseBrand dbBrand, IDatabaseSeries dbSeries)
+        {
+            var brand = dbBrand as KitchenDatabaseBrand;
+            var series = dbSeries as KitchenDatabaseSeries;
+
+            ISanitaryDatabase db = null;
+            if (brand != null)
+            {
+                db = brand.Database;
+            }
+            else if (series != null && series.Brand != null)
+            {
+                if (series.Brand is KitchenDatabaseBrand dbKitchenBrand)
+                {
+                    db = dbKitchenBrand.Database;
+                }
+            }
+            if (db == null)
+                return false;
+            return db.DatabaseType == SanitaryDatabaseTypes.idmSanitary;
+        }
+
+        private bool IsItemDetailPanelAvailable()
+        {
+            var databaseType = GetCurrentImgListDatabaseType();
+
+            return
+                databaseType == DatabaseTypes.Sanitary ||
+                databaseType == DatabaseTypes.Faucet ||
+                databaseType == DatabaseTypes.BasketAndTileFaucetKit ||
+                databaseType == DatabaseTypes.YouTube;
+        }
+
+        /// <summary>
+        /// A type with no stored entry counts as big preview. The entry only changes through the
+        /// toolbar toggle.
+        /// </summary>
+        private bool IsBigPreview()
+        {
+            DatabaseTypes databaseType = GetCurrentImgListDatabaseType();
+            return (!grb.ContainsKey(databaseType) ||
+                grb[databaseType]);
+        }
+
+        /// <summary>
+        /// Pane mode is used only for types that have a detail panel while big preview is off. A
+        /// pending SetBothViewMode request overrides that choice once.
+        /// </summary>
+        private void UpdateViewMode()
+        {
+            bool isDetailPanelAvailable = IsItemDetailPanelAvailable();
+            if (isDetailPanelAvailable && !IsBigPreview())
+            {
+                gsj.ViewMode = ImageListViewMode.Pane;
+            }
+            else
+            {
+                gsj.ViewMode = ImageListViewMode.Thumbnails;
+            }
+
+            if (grc)
+            {
+                gsj.ViewMode = ImageListViewMode.Pane;
+                // The flag is cleared here, so the request applies to the next UpdateViewMode call
+                // only.
+                grc = false;
+            }
+
+            gsj.BackColor = ColorSchema.ListViewBackColor;
+        }
+
+        /// <summary>
+        /// Requests pane mode for the next UpdateViewMode call only.
+        /// </summary>
+        public void SetBothViewMode()
+        {
+            grc = true;
+        }
+
+        /// <summary>
+        /// Rebuilds the items of one page. When resetSelection is true, the pager is also
+        /// recalculated. The page index starts at 0.
+        /// </summary>
+        private void RefreshListViewItems(bool resetSelection, int currentPage, bool resetScroll = true)
+        {
+            // gsi is visible exactly when there is nothing to show.
+            gsi.Visible = ObjectsToShow == null || ObjectsToShow.Count == 0;
+            if (ObjectsToShow == null ||
+                ObjectsToShow.Count == 0)
+            {
+                gsj.Clear();
+                gsj.Refresh();
+                gsq.Visible = false;
+                return;
+            }
+            gsj.BeginUpdate();
+            gsj.Clear();
+            gsj.SetIconSpacing(GetListViewItemSizeWithSpacing().Width, GetListViewItemSizeWithSpacing().Height);
+            int countObjectsToShowPerPage = GetCountObjectToShowPerPage();
+            if (resetSelection)
+            {
+                // Ceiling division. For example, 25 objects at 10 per page gives (25 + 9) / 10 = 3
+                // pages.
+                var totalPages = (ObjectsToShow.Count + countObjectsToShowPerPage - 1) / countObjectsToShowPerPage;
+                if (totalPages == 1)
+                {
+                    gsq.Visible = false;
+                }
+                else
+                {
+                    gsq.Visible = true;
+                    gsq.Init(ObjectsToShow.Count, countObjectsToShowPerPage, currentPage);
+                }
+            }
+            // Page 2 at 10 per page starts at index 20. The loop stops at the list end, so a short
+            // last page is allowed.
+            var from = currentPage * countObjectsToShowPerPage;
+
+            for (var i = from; i < from + countObjectsToShowPerPage; i++)
+            {
+                if (i > ObjectsToShow.Count - 1) break;
+
+                var obj = ObjectsToShow[i];
+                ImageListViewItemDatabase item = new ImageListViewItemDatabase(obj, IsBigPreview(), gsj.LargeImgList.ImageSize);
+                item.ToolTipText = obj.GetToolTipText();
+                // An item is marked selected when its ID matches one of the filter's selected
+                // objects. Matching is by ID, not by reference.
+                if (CurrentDatabaseFilters != null && CurrentDatabaseFilters.SelectedObjects != null)
+                {
+                    foreach (IDatabaseObject selectedObject in CurrentDatabaseFilters.SelectedObjects)
+                    {
+                        if (selectedObject.ID == obj.ID)
+                        {
+                            item.Selected = true;
+                            break;
+                        }
+                    }
+                }
+
+                // Sub-items are only needed outside Thumbnails mode.
+                if (gsj.ViewMode != ImageListViewMode.Thumbnails)
+                {
+                    SetItemSubItems(item, obj);
+                }
+
+                gsj.Items.Add(item);
+            }
+
+            gsj.EndUpdate();
+            
+            // The first object's type stands for the whole page. The empty case has already
+            // returned above, so index 0 exists.
+            DatabaseTypes databaseType = ObjectsToShow[0].DatabaseType;
+
+            if (databaseType == DatabaseTypes.Art ||
+                databaseType == DatabaseTypes.Decor ||
+                databaseType == DatabaseTypes.Western ||
+                databaseType == DatabaseTypes.Eastern)
+            {
+                gsj.RefreshInMainThread();
+            }
+            else
+            {
+                gsj.Refresh();
+            }
+
+            if (resetScroll)
+            {
+                gsj.ScrollToTop();
+            }
+
+            // Tile maps are refreshed only after the items exist, because the downloader is handed
+            // the list view.
+            if (databaseType == DatabaseTypes.Maps)
+            {
+                UpdateTileMaps();
+            }
+
+            gsp.SetHint(FrameworkStrings.SEARCH);
+            // The cached recent-project list is dropped, so the next search in
+            // GetRecentParentProjectsList reloads it.
+            grd = null;
+        }
+
+        private void SetItemSubItems(ImageListViewItemDatabase item, IDatabaseObject dataObject)
+        {
+            if (dataObject == null)
+            {
+                return;
+            }
+
+            item.SubItems.Clear();
+            item.Tag = dataObject;
+            ListViewItem.ListViewSubItem subItem = new ListViewItem.ListViewSubItem();
+            subItem.Tag = (dataObject as ISanitaryDatabaseObject)?.SanitaryObject;
+            item.SubItems.Add(subItem);
+        }
+
+        /// <summary>
+        /// Any previous downloader is stopped and unsubscribed first. Without this, an old download
+        /// could still raise refreshes for items that are no longer shown.
+        /// </summary>
+        private void UpdateTileMaps()
+        {
+            if (CurrentTileMapsListViewDownloader != null)
+            {
+                CurrentTileMapsListViewDownloader.Stop();
+                CurrentTileMapsListViewDownloader.MapsDownloaded -= UpdateTileMapsProcess;
+            }
+
+            CurrentTileMapsListViewDownloader = new TileMapsListViewDownloader();
+            CurrentTileMapsListViewDownloader.MapsDownloaded += UpdateTileMapsProcess;
+            CurrentTileMapsListViewDownloader.StartDownloadAsync(gsj);
+        }
+
+        private TileMapsListViewDownloader CurrentTileMapsListViewDownloader
+        {
+            get;
+            set;
+        }
+
+        /// <summary>
+        /// A tile counts as missing while the current downloader holds it without having loaded it,
+        /// or when TileMapsChecker reports that its files need an update.
+        /// </summary>
+        public bool IsTileMapsExists(Tile tile)
+        {
+            if (CurrentTileMapsListViewDownloader != null)
+            {
+                if (CurrentTileMapsListViewDownloader.ContainsTile(tile))
+                {
+                    if (!CurrentTileMapsListViewDownloader.IsLoadedTileMaps(tile))
+                    {
+                        return false;
+                    }
+                }
+            }
+
+            if (TileMapsChecker.Instance.NeedUpdateMapFiles(tile))
+            {
+                return false;
+            }
+
+            return true;
+        }
+
+        /// <summary>
+        /// Objects that are not tiles always report false.
+        /// </summary>
+        public bool IsTileMapsExists(IDatabaseObject dataObject)
+        {
+            TileDatabaseObject tileDataObject = dataObject as TileDatabaseObject;
+            if (tileDataObject == null) return false;
+
+            return IsTileMapsExists(tileDataObject.Tile);
+        }
+
+        /// <summary>
+        /// The download event can arrive off the UI thread, so the work is marshalled with
+        /// BeginInvoke before any control is touched.
+        /// </summary>
+        private void UpdateTileMapsProcess(Tile tile)
+        {
+            BeginInvoke(new Action(() =>
+            {
+                var databaseType = GetCurrentImgListDatabaseType();
+                // Tiles that finish after the view has left Maps, or after the downloader was
+                // cleared, are ignored.
+                if (CurrentTileMapsListViewDownloader == null ||
+                databaseType != DatabaseTypes.Maps ||
+                gsj.SelectedItems == null ||
+                tile == null)
+                {
+                    return;
+                }
+
+                CurrentTileMapsListViewDownloader.CompletedTilesQueue.Enqueue(tile);
+
+                var resetScroll = false;
+                foreach (ImageListViewItemDatabase imv in gsj.SelectedItems)
+                {
+                    if (imv.Tag == null ||
+                        Equals(imv.Tag as TileDatabaseObject, tile))
+                    {
+                        // Scroll is reset only when an affected selected item had its text bound
+                        // set. In every other case, the refresh keeps the current scroll position.
+                        if (gsj.GetTextBoundIsSet(imv.Index))
+                        {
+                            gsj.SetTextBoundReset();
+                            resetScroll = true;
+                            Debug.WriteLine($"画面拖动{resetScroll}");
+                        }
+                    }
+                }
+
+                Debug.WriteLine($"画面拖动{tile.ToJSONString()}");
+                // Redraws the current page without resetting the pager, so the user stays on the
+                // same page.
+                RefreshListViewItems(false, gsq.CurrentPage,resetScroll);
+            }));
+        }
+
+        /// <summary>
+        /// Opens the page that holds the first requested object. Any further entries in the list
+        /// are not used for paging.
+        /// </summary>
+        public void SelectObjects(List<IDatabaseObject> selectedObjects)
+        {
+            if (selectedObjects == null ||
+                selectedObjects.Count == 0)
+            {
+                return;
+            }
+
+            int index = 0;
+            foreach (IDatabaseObject dataobj in ObjectsToShow)
+            {
+                if (dataobj.ID == selectedObjects[0].ID)
+                {
+                    // For example, index 37 at 10 per page opens page 3.
+                    int page = index / GetCountObjectToShowPerPage();
+                    RefreshListViewItems(true, page);
+
+                    break;
+                }
+                index++;
+            }
+
+            gsj.EnsureVisibleSelected();
+        }
+
+        /// <summary>
+        /// Updates only the first selected item. The break leaves any other selected items
+        /// unchanged.
+        /// </summary>
+        public void ReloadPreviewOfSelectedItem(Image previewImage)
+        {
+            foreach (ImageListViewItemDatabase item in gsj.SelectedItems)
+            {
+                item.SetImage(previewImage);
+                item.RefreshDescription();
+                gsj.RefreshItem(item);
+                break;
+            }
+            gsj.Invalidate();
+        }
+
+        public void RefreshItem(int index)
+        {
+            if (gsj.Items.Count > index)
+            {
+                gsj.RefreshItem(gsj.Items[index]);
+                gsj.Invalidate();
+            }
+        }
+
+        /// <summary>
+        /// Pressing Enter in the search box selects the first item and moves focus to the list.
+        /// </summary>
+        private void SearchObjectsInListView(object sender, KeyEventArgs e)
+        {
+            if (e.KeyCode == Keys.Enter)
+            {
+                if (gsj.Items.Count > 0)
+                {
+                    gsj.SetSelectedItem(gsj.Items[0]);
+                    gsj.Focus();
+                }
+            }
+        }
+
+        private void SearchObjects(object sender, EventArgs e)
+        {
+            if (CurrentDatabaseBrand != null && CurrentDatabaseBrand.DatabaseType == DatabaseTypes.Maps)
+            {
+                // The Maps all-brands view searches through the database filters rather than the
+                // loaded list. An empty search text shows nothing instead of every tile.
+                if (CurrentDatabaseBrand.ID == TileDatabaseManager.AllBrandsId.ToString())
+                {
+                    var oldFilter = gsf.GetSelectedFilters(
+                    DatabaseTypes.Maps,
+                    CurrentDatabaseBrand,
+                    CurrentDatabaseSeries,
+                    CurrentDatabaseFilters) as TileDatabaseFilters;
+                    oldFilter.SearchText = gsp.Text;
+                    CurrentDatabaseFilters = oldFilter;
+
+                    if (string.IsNullOrEmpty(gsp.Text))
+                    {
+                        DatabaseObjects = [];
+                        ObjectsToShow = [.. DatabaseObjects];
+                    }
+                    else
+                    {
+                        DatabaseObjects = CommonDatabaseManager.Instance.GetDatabaseObjects(oldFilter);
+                        ObjectsToShow = [.. DatabaseObjects];
+                        gsj.SetLargeImageSize(GetListViewItemSize());
+                    }
+                    RefreshListViewItems(true, 0);
+
+                    return;
+                }
+            }
+
+            if (IsBrandOrSeriesIDMObject(CurrentDatabaseBrand, CurrentDatabaseSeries))
+            {
+                RefreshItems();
+                return;
+            }
+
+            // Local searching needs a loaded list. Without one, the search does nothing.
+            if (DatabaseObjects == null ||
+                DatabaseObjects.Count == 0)
+            {
+                return;
+            }
+
+            List<IDatabaseObject> newObjects = [];
+
+            // An empty search reloads through the filters, when there are any, so the full
+            // filtered set comes back.
+            if (string.IsNullOrEmpty(gsp.Text))
+            {
+                if (CurrentDatabaseFilters != null)
+                    DatabaseObjects = CommonDatabaseManager.Instance.GetDatabaseObjects(CurrentDatabaseFilters);
+                   
+                ObjectsToShow = [.. DatabaseObjects];
+            }
+            else if (CurrentDatabaseBrand != null && CurrentDatabaseBrand.DatabaseType == DatabaseTypes.Project)
+            {
+                // Project search runs over the project cache and builds new objects, so it does
+                // not depend on DatabaseObjects.
+                var searchTextLower = gsp.Text.ToLowerInvariant();
+                var fileRecords = ProjectSearchProcessor.SearchProjects(searchTextLower, ProjectCacheManager.GetProjectsInfo());
+                if (CurrentDatabaseBrand is ProjectDatabaseBrand)
+                {
+                    //排序
+                    ProjectSearchProcessor.SortFoundProjects(fileRecords, ((ProjectDatabaseBrand)CurrentDatabaseBrand).FolderPath);
+                }
+
+                foreach (var project in fileRecords)
+                {
+                    var dataObject = new ProjectDatabaseObject(project.Name, project.ProjectFileName, project.ThumbnailFilename);
+                    newObjects.Add(dataObject);
+                }
+                ObjectsToShow = newObjects;
+            }
+            else
+            {
+                var searchText = gsp.Text
+                .ToLower(CultureInfo.InvariantCulture).Trim();
+                newObjects.AddRange(SearchInsideDbObjectsList(searchText, DatabaseObjects));
+
+                // For project types, projects from subfolders are searched as well. The result is
+                // appended after the matches from the main list.
+                var recentProjects = GetRecentParentProjectsList(DatabaseObjects[0].DatabaseType);
+                if (recentProjects != null)
+                {
+                    newObjects.AddRange(SearchInsideDbObjectsList(searchText, recentProjects));
+                }
+
+                ObjectsToShow = newObjects;
+            }
+
+            RefreshListViewItems(true, 0);
+        }
+
+        /// <summary>
+        /// Returns strong matches first, such as equal or similar order numbers and text matches,
+        /// followed by weaker sanitary matches: a partial order number, an EAN code or a
+        /// description hit. An empty search returns a copy of the whole list.
+        /// </summary>
+        private List<IDatabaseObject> SearchInsideDbObjectsList(string searchText, List<IDatabaseObject> objects)
+        {
+            List<IDatabaseObject> objectsToShow = [];
+
+            if (string.IsNullOrEmpty(searchText))
+            {
+                return [.. objects];
+            }
+
+            List<IDatabaseObject> objects2 = [];
+
+            var hasSanitaryItems = false;
+
+            foreach (var dataobj in objects)
+            {
+                if (dataobj.DatabaseType == DatabaseTypes.Sanitary)
+                {
+                    hasSanitaryItems = true;
+
+                    var sanitaryDBobj = dataobj as ISanitaryDatabaseObject;
+                    var sanitary = sanitaryDBobj.SanitaryObject;
+                    if (sanitary == null) continue;
+
+                    if (SanitaryUtil.ObjectHasEqualOrSimilarOrderNumber(sanitary, searchText))
+                    {
+                        objectsToShow.Add(dataobj);
+                        continue;
+                    }
+
+                    if (SanitaryUtil.ObjectContainsPartOfOrderNumber(sanitary, searchText))
+                    {
+                        objects2.Add(dataobj);
+                        continue;
+                    }
+
+                    var searchTextEan = sanitary.EANCode?.Trim().ToLowerInvariant();
+                    if (searchTextEan == searchText)
+                    {
+                        objects2.Add(dataobj);
+                        continue;
+                    }
+
+                    // DescriptionExtended is assumed to be non-null for sanitary objects that
+                    // reach this point.
+                    if (sanitary.DescriptionExtended.ToLowerInvariant().IndexOf(searchText) >= 0)
+                    {
+                        objects2.Add(dataobj);
+                        continue;
+                    }
+                }
+
+                // Sanitary objects that matched none of the checks above still reach the text
+                // match here, because the first block only uses continue when it finds a match.
+                if (dataobj as TileDatabaseObject != null)
+                {
+                    var tile = dataobj as TileDatabaseObject;
+
+                    var description = dataobj.OrderNumber + " " + dataobj.Description;
+                    if (!string.IsNullOrEmpty(tile.Tile?.Description))
+                    {
+                        description += " " + tile.Tile?.Description;
+                    }
+
+                    if (description.ToLowerInvariant().Contains(searchText.ToLower()))
+                        objectsToShow.Add(dataobj);
+                }
+                else
+                {
+                    var description = dataobj.OrderNumber + " " + dataobj.Description;
+                    if (description.ToLowerInvariant().Contains(searchText))
+                        objectsToShow.Add(dataobj);
+                }
+            }
+
+            if (hasSanitaryItems)
+            {
+                DoSmartSearching(searchText, objectsToShow);
+            }
+            objectsToShow.AddRange(objects2);
+            return objectsToShow;
+        }
+
+        /// <summary>
+        /// The result is cached in grd until the next page rebuild. The recent-projects brand gets
+        /// no subfolder search.
+        /// </summary>
+        private List<IDatabaseObject> GetRecentParentProjectsList(DatabaseTypes databaseType)
+        {
+            if (grd == null && databaseType == DatabaseTypes.Project)
+            {
+                if (CurrentDatabaseBrand.ID == ProjectDatabaseManager.RecentProjectsBrandId)
+                {
+                    return grd;
+                }
+
+                var projectBrand = CurrentDatabaseBrand as ProjectDatabaseBrand;
+
+                grd = ProjectDatabaseManager.GetProjectsInSubfolders(projectBrand?.FolderPath);
+            }
+
+            return grd;
+        }
+
+        public void UpdateListViewItems()
+        {
+            if (CurrentDatabaseBrand == null)
+                return;
+            Fill(CurrentDatabaseBrand, true, true, false);
+        }
+
+        /// <summary>
+        /// When a sanitary search finds nothing, variation order numbers in the database of the
+        /// first object are tried. When exactly one object is found, its variations are matched to
+        /// the search text.
+        /// </summary>
+        private void DoSmartSearching(string searchText, List<IDatabaseObject> objects)
+        {
+            if (!string.IsNullOrEmpty(searchText) &&
+                objects.Count == 0 &&
+                DatabaseObjects[0].DatabaseType == DatabaseTypes.Sanitary)
+            {
+                ISanitaryDatabaseObject dataobj = DatabaseObjects[0] as ISanitaryDatabaseObject;
+
+                if (dataobj?.SanitaryObject != null)
+                {
+                    var objsIds = SanitaryDatabaseManager.Instance
+                        .FindObjectIDsInVariationOrderNumbes(dataobj.SanitaryObject.Series.Database, searchText);
+
+                    foreach (var item in DatabaseObjects)
+                    {
+                        var sanitaryItem = item as ISanitaryDatabaseObject;
+                        if (sanitaryItem != null && objsIds.Contains(sanitaryItem.SanitaryObject.ObjectID))
+                        {
+                            objects.Add(item);
+                        }
+                    }
+                }
+            }
+
+            if (objects.Count == 1 && objects[0].DatabaseType == DatabaseTypes.Sanitary)
+            {
+                ISanitaryDatabaseObject dataobj = objects[0] as ISanitaryDatabaseObject;
+
+                dataobj?.SanitaryObject?.TryApplyVariationsByOrderNamber(searchText);
+            }
+        }
+
+        #region Toolbar Actions
+
+        private void IncreaseIconSizeButtonClick(object sender, EventArgs e)
+        {
+            IncreaseIconSize();
+        }
+
+        private void IncreaseIconSize()
+        {
+            using (new WaitCursor())
+            {
+                // Measured before zooming, so the page is rebuilt only when the size can actually
+                // change. The new size is saved even when it stays the same.
+                bool isChangingNeeded = gsj.LargeImgList.ImageSize != gsj.MaxImageSize;
+                gsj.ZoomIn();
+
+                gso.Enabled = gsj.EnabledZoomIn;
+                gsl.Enabled = true;
+
+                // CountPages is 0 when the pager was never initialised, and page 0 is used in that
+                // case.
+                var currentPage = gsq.CountPages == 0 ? 0 : gsq.CurrentPage;
+                if (isChangingNeeded)
+                {
+                    RefreshListViewItems(true, currentPage, false);
+                }
+                SaveListItemSizeForSpecificDatabase(gsj.LargeImgList.ImageSize);
+            }
+        }
+
+        private void DecreaseIconSizeButtonClick(object sender, EventArgs e)
+        {
+            DecreaseIconSize();
+        }
+
+        private void DecreaseIconSize()
+        {
+            using (new WaitCursor())
+            {
+                bool isChangingNeeded = gsj.LargeImgList.ImageSize != gsj.MinImageSize;
+                gsj.ZoomOut();
+
+                gsl.Enabled = gsj.EnabledZoomOut;
+                gso.Enabled = true;
+
+                var currentPage = gsq.CountPages == 0 ? 0 : gsq.CurrentPage;
+                if (isChangingNeeded)
+                {
+                    RefreshListViewItems(true, currentPage, false);
+                }
+                SaveListItemSizeForSpecificDatabase(gsj.LargeImgList.ImageSize);
+            }
+        }
+
+        private void ResetIconSizeButtonClick(object sender, EventArgs e)
+        {
+            using (new WaitCursor())
+            {
+                // The reset takes the type from the brand only, while saving and reading prefer
+                // the series type. The two can differ.
+                DatabaseTypes databaseType = CurrentDatabaseBrand?.DatabaseType ?? DatabaseTypes.Unknown;
+                var size = BasketBrowserSettings.GetListViewItemSize(databaseType);
+
+                gsj.SetLargeImageSize(size);
+                SaveListItemSizeForSpecificDatabase(size);
+                RefreshListViewItems(true, gsq.CurrentPage);
+                gsl.Enabled = gsj.EnabledZoomOut;
+                gso.Enabled = gsj.EnabledZoomIn;
+            }
+        }
+
+        private void SaveListItemSizeForSpecificDatabase(Size size)
+        {
+            // Maps is the fallback type. A series type wins over the brand type.
+            DatabaseTypes databaseType = DatabaseTypes.Maps;
+            if (CurrentDatabaseBrand != null)
+            {
+                databaseType = CurrentDatabaseBrand.DatabaseType;
+            }
+            if (CurrentDatabaseSeries != null)
+            {
+                databaseType = CurrentDatabaseSeries.DatabaseType;
+            }
+
+            if (!MapDatabaseTypeToListViewSize.ContainsKey(databaseType))
+            {
+                MapDatabaseTypeToListViewSize.Add(databaseType, size);
+            }
+            else
+            {
+                MapDatabaseTypeToListViewSize[databaseType] = size;
+            }
+
+            OnListItemSizeChanged();
+        }
+
+        private void OnListItemSizeChanged()
+        {
+            ListItemSizeChanged?.Invoke(this, new EventArgs());
+        }
+
+        /// <summary>
+        /// A type with no stored entry starts as true, so the first click turns big preview off.
+        /// </summary>
+        private void TileSizeChangedToolbarItemClick(object sender, EventArgs e)
+        {
+            var databaseType = GetCurrentImgListDatabaseType();
+            if (!grb.ContainsKey(databaseType))
+            {
+                grb.Add(databaseType, true);
+            }
+
+            grb[databaseType] = !grb[databaseType];
+            UpdateViewMode();
+            RefreshListViewItems(true, gsq.CurrentPage);
+        }
+
+        /// <summary>
+        /// A missing entry or an empty stored size falls back to 100×100, scaled for the current
+        /// DPI.
+        /// </summary>
+        private Size GetListViewItemSize()
+        {
+            DatabaseTypes databaseType = DatabaseTypes.Maps;
+            if (CurrentDatabaseBrand != null)
+            {
+                databaseType = CurrentDatabaseBrand.DatabaseType;
+            }
+            if (CurrentDatabaseSeries != null)
+            {
+                databaseType = CurrentDatabaseSeries.DatabaseType;
+            }
+
+            if (!MapDatabaseTypeToListViewSize.ContainsKey(databaseType))
+            {
+                return DpiCompensateHelper.CompensateDpi(new Size(100, 100));
+            }
+
+            Size size = MapDatabaseTypeToListViewSize[databaseType];
+            if (size != Size.Empty)
+            {
+                return size;
+            }
+            return DpiCompensateHelper.CompensateDpi(new Size(100, 100));
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,36 @@
+namespace Priteza.MiroTo.OnlineServices
+{
+    /// <summary>
+    /// Wraps a room type so list controls, which display items via ToString, show a localized name
+    /// instead of the enum identifier.
+    /// </summary>
+    class RoomTypeWrapper
+    {
+        public RoomTypeWrapper(Datamodel.Architect.RoomTypes roomType) { RoomType = roomType; }
+        public Datamodel.Architect.RoomTypes RoomType { get; private set; }
+
+        public override string ToString()
+        {
+            switch (RoomType)
+            {
+                case Datamodel.Architect.RoomTypes.Bathroom:
+                    return s.BATHROOM;
+                case Datamodel.Architect.RoomTypes.LivingRoom:
+                    return s.LIVINGROOM;
+                case Datamodel.Architect.RoomTypes.Kitchen:
+                    return s.KITCHEN;
+                case Datamodel.Architect.RoomTypes.Pool:
+                    return s.POOL;
+                case Datamodel.Architect.RoomTypes.PublicArea:
+                    return s.PUBLIC_AREA;
+                case Datamodel.Architect.RoomTypes.OutDoor:
+                    // OutDoor is shown under the EXTERIOR string.
+                    return s.EXTERIOR;
+
+            }
+            // Any value not matched above, including types added to the enum later, shows its enum
+            // identifier untranslated.
+            return RoomType.ToString();
+        }
+    }
+}

@@ -1,0 +1,598 @@
+using System;
+using System.Collections.Generic;
+using System.Windows;
+using System.Windows.Forms;
+using System.Windows.Media;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Framework;
+using Priteza.Framework.DB;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.Get;
+using Priteza.Framework.UI.Graphics;
+using Priteza.Framework.Util;
+using GalmeRel;
+using Priteza.View3D;
+using Priteza.MiroTo.BasketBrowser;
+using Priteza.MiroTo.FurnishingBasket;
+using Control = System.Windows.Forms.Control;
+using DrawingImage = System.Drawing.Image;
+using Image = System.Windows.Controls.Image;
+using DrawingSize = System.Drawing.Size;
+using DrawingColor = System.Drawing.Color;
+using WpfSize = System.Windows.Size;
+using WpfPoint = System.Windows.Point;
+using WpfAlignment = System.Windows.HorizontalAlignment;
+using Priteza.Framework.UI;
+using SizeF =System.Drawing.SizeF;
+
+namespace Priteza.MiroTo.Preferences;
+
+public partial class PreferencesForm : PritezaDialog
+{
+    /// <summary>
+    /// Copies the saved user settings into every control. When updateFormPropertiesDialog is true
+    /// it also records the proxy and update-server values as the baseline that
+    /// IsChangedNetworkSettings later compares against.
+    /// </summary>
+    private void UpdateFormProperties(bool updateFormPropertiesDialog = true)
+    {
+        UIManager.SetDefaultToolType();
+
+        this.languageBox.SelectedItem = PritezaSettings.CurrentUserSettings.CurrentLanguage;
+
+        measurementSystem = PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem;
+        unit = PritezaSettings.CurrentUserSettings.CurrentUnit;
+
+        // Metric shows millimetres or centimetres, and imperial shows inches or feet and inches.
+        // Any other measurement system falls back to the metric centimetre entry.
+        if (measurementSystem == Unit.MeasurementSystem.Metric)
+        {
+            if (unit == Unit.mm)
+            {
+                this.measurementSystemBox.SelectedItem = FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_MM + ")";
+            }
+            else
+            {
+                this.measurementSystemBox.SelectedItem = FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")";
+            }
+        }
+        else if (measurementSystem == Unit.MeasurementSystem.Imperial)
+        {
+            if (unit == Unit.inch)
+            {
+                this.measurementSystemBox.SelectedItem = FrameworkStrings.INCHES;
+            }
+            else
+            {
+                this.measurementSystemBox.SelectedItem = FrameworkStrings.FEET_INCHES;
+            }
+        }
+        else
+        {
+            this.measurementSystemBox.SelectedItem = FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")";
+        }
+
+        this.currencyBox.SelectedItem = PritezaSettings.CurrentUserSettings.CurrentCurrency;
+
+        var graphicQuality = PritezaSettings.CurrentUserSettings.VisualizationQuality;
+        if (graphicQuality == GraphicQuality.VisualizationDefault)
+        {
+            this.visualizationModeBox.SelectedItem = FrameworkStrings.GRAPHIC_QUALITY_DEFAULT;
+        }
+        else if (graphicQuality == GraphicQuality.HighQuality)
+        {
+            this.visualizationModeBox.SelectedItem = FrameworkStrings.GRAPHIC_QUALITY_HIGH_QUALITY;
+        }
+        else if (graphicQuality == GraphicQuality.HighSpeed)
+        {
+            this.visualizationModeBox.SelectedItem = FrameworkStrings.GRAPHIC_QUALITY_HIGH_SPEED;
+        }
+
+        // Only the three known theme keys select an entry; any other skin URL leaves the theme box
+        // unchanged. IndexOf returns -1 when the name is absent, which clears the selection.
+        if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DEFAULT_THEME_KEY)
+        {
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.DEFAULT_THEME_NAME);
+        }
+        else if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
+        {
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.DARK_THEME_NAME);
+        }
+        else if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == GRAY_THEME_KEY)
+        {
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.GRAY_THEME_NAME);
+        }
+
+        ModuleProperties.Instance.WatermarkFilename = PritezaSettings.CurrentUserSettings.PhotoTuningWatermarkFilename;
+        ModuleProperties.Instance.WatermarkPosition = PritezaSettings.CurrentUserSettings.PhotoTuningWatermarkPosition;
+
+        this.checkboxRecoverInfo.Checked = PritezaSettings.CurrentUserSettings.RecoverInfo;
+        this.checkboxSaveTilePictures.Checked = PritezaSettings.CurrentUserSettings.SaveTilePicturesWithProject;
+        this.checkboxSaveObjectGeometry.Checked = PritezaSettings.CurrentUserSettings.SaveGeometryWithProject;
+
+        this.recoverTimeMinutesBox.Value = PritezaSettings.CurrentUserSettings.RecoverTime;
+        this.proportionsBox.Value = PritezaSettings.CurrentUserSettings.CountLastRecoverProjects;
+        this.recoveryPeriodRadioButton.Checked = PritezaSettings.CurrentUserSettings.UseTimePeriodForAutoRecovery;
+        this.fullRecoveryRadioButton.Checked = !PritezaSettings.CurrentUserSettings.UseTimePeriodForAutoRecovery;
+
+        var count = PritezaSettings.CurrentUserSettings.CountDaysRecoverProjects;
+        switch (count)
+        {
+            case 7:
+                {
+                    this.periodBox.SelectedIndex = 0;
+                    break;
+                }
+            case 14:
+                {
+                    this.periodBox.SelectedIndex = 0;
+                    break;
+                }
+            case 21:
+                {
+                    this.periodBox.SelectedIndex = 0;
+                    break;
+                }
+            case 28:
+                {
+                    this.periodBox.SelectedIndex = 0;
+                    break;
+                }
+            default:
+                {
+                    this.periodBox.SelectedIndex = 0;
+                    break;
+                }
+        }
+        this.cbShowTooltips.Checked = PritezaSettings.CurrentUserSettings.ShowTooltips;
+        this.doorOpeningDirectionList.SelectedIndex = PritezaSettings.CurrentUserSettings.DoorOpeningDirection ? 1 : 0;
+        // Runs the update-parameters handler directly, with null sender and arguments, so
+        // dependent controls are refreshed without a click.
+        this.btnUpdateParameters_Click(null, null);
+        this.cbDoorTop.Checked = PritezaSettings.CurrentUserSettings.DoorTopWindow;
+        this.cbDoorSill.Checked = PritezaSettings.CurrentUserSettings.DoorSill;
+        this.cbWindowSill.Checked = PritezaSettings.CurrentUserSettings.WindowSillEnabled;
+        // The sill value is editable only while the window-sill checkbox is ticked.
+        this.nudWindowSill.Enabled = this.cbWindowSill.Checked;
+        this.UpdateCountSillInWindowAperture();
+
+        DocumentManager.LogosManager.SelectLogoByName(PritezaSettings.CurrentUserSettings.CurrentLogo);
+        if (DocumentManager.LogosManager.SelectedLogo != null)
+        {
+            this.logoPicutreBox.Image = ImageUtil.FitImageToScale(DocumentManager.LogosManager.SelectedLogo.Image,
+                this.logoPicutreBox.Size);
+        }
+
+        this.nameBox.Text = PritezaSettings.CurrentUserSettings.CurrentName;
+        this.adressBox.Text = PritezaSettings.CurrentUserSettings.CurrentAddress;
+        this.companyBox.Text = PritezaSettings.CurrentUserSettings.CurrentCompany;
+        this.customerIDBox.Text = PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+        this.emailAdressBox.Text = PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+
+        this.showStartupScreenBox.Checked = PritezaSettings.CurrentUserSettings.ShowStartupScreen;
+
+        this.nudWallTileViewProjectionLineHeight.SetValue(PritezaSettings.CurrentUserSettings.WallTileViewProjectionLineHeight);
+
+        nudDefaultCenterViewpointHeight.SetValue(PritezaSettings.CurrentUserSettings.DefaultCenterViewpointHeight);
+        nudDefaultCameraViewAngle.SetValue(PritezaSettings.CurrentUserSettings.DefaultCameraViewAngle);
+
+        this.RoofBevelDepth2MProjectionLineEnabledCheckBox.Checked = PritezaSettings.CurrentUserSettings.RoofBevelDepth2MProjectionLineEnabled;
+        this.WallTileViewProjectionLineEnabledCheckBox.Checked = PritezaSettings.CurrentUserSettings.WallTileViewProjectionLineEnable;
+        this.nudWallTileViewProjectionLineHeight.Enabled = this.WallTileViewProjectionLineEnabledCheckBox.Checked;
+        this.lblWallTileViewProjectionLineHeight.Enabled = this.WallTileViewProjectionLineEnabledCheckBox.Checked;
+
+        this.cbHideWallsDuringAnimation.Checked = PritezaSettings.CurrentUserSettings.HideWallsDuringAnimation;
+        this.cbShowBasePlane.Checked = PritezaSettings.CurrentUserSettings.ShowView3DLandGrid;
+
+        m_numericOpenVRInitialRotation.SetValue(PritezaSettings.CurrentUserSettings.OpenVRRoomRotationAngle);
+
+        this.chk3DTiles.Checked = PritezaSettings.Use3DTiles;
+        this.chkUseBumpedBorders.Checked = PritezaSettings.UseBumpedBorders;
+        this.chkFitViewpointToMaxView.Checked = PritezaSettings.FitViewpointToMaxView;
+
+        this.chkAddCheckedViewpointsToNavigationPanel.Checked = PritezaSettings.AddCheckedViewpointsToNavigationPanel;
+        this.cbUseRandomViewpointOrder.Checked = PritezaSettings.CurrentUserSettings.UseRandomViewpointOrder;
+        this.cbAnimateCameraDuringViewpointsChange.Checked = PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange;
+        this.cbEnableSplineAnimation.Checked = ModuleProperties.Instance.EnableSplineAnimation;
+
+        this.cbUseCustomProxy.Checked = PritezaSettings.UseCustomProxy;
+        this.txtProxyAddress.Text = PritezaSettings.ProxyHost;
+        this.nudProxyPort.Value = PritezaSettings.ProxyPort;
+        this.txtProxyUserName.Text = PritezaSettings.ProxyUserName;
+        this.txtProxyPassword.Text = PritezaSettings.ProxyPassword;
+        // Enables or disables the proxy fields to match the checkbox; this is called explicitly
+        // because the checkbox value was assigned above.
+        ProxySettingsEnableChanged(PritezaSettings.UseCustomProxy);
+        ChangeProfile();
+
+        this.downloadTileMapsOnDemandCheckBox.Checked = ModuleProperties.Instance.DownloadTileMapsOnDemand;
+
+        this.cbUseNetworkServer.Checked = PritezaSettings.EnableUseNetworkUpdateServer;
+        this.txtNetworkServerAddress.Text = PritezaSettings.NetworkServerAddress;
+        this.nudNetworkServerPort.Value = PritezaSettings.NetworkServerPort;
+
+        this.cb3DCatalogSynchronizationTilePrices.Checked = PritezaSettings.NetworkSynchronizationTilePrices;
+        this.cb3DCatalogSynchronizationSaniPrices.Checked = PritezaSettings.NetworkSynchronizationSaniPrices;
+
+
+        this.cbNetworkServerProtocol.Items.Clear();
+        this.cbNetworkServerProtocol.Items.Add("tcp");
+        this.cbNetworkServerProtocol.Items.Add("http");
+        // SelectedItem only takes effect when the stored protocol is exactly "tcp" or "http"; any
+        // other value leaves the box without a selection.
+        this.cbNetworkServerProtocol.SelectedItem = PritezaSettings.NetworkServerProtocol;
+
+        this.cbNetworkCheckUpdates.Checked = PritezaSettings.NetworkCheckUpdates;
+        this.cbNetworkServerEnableSSPI.Checked = PritezaSettings.NetworkServerEnableSSPI;
+        this.txtNetworkServerSSPIWindowsUserLogin.Text = PritezaSettings.NetworkServerSSPIWindowsUserLogin;
+        this.txtNetworkServerSSPIWindowsUserPassword.Text = PritezaSettings.NetworkServerSSPIWindowsUserPassword;
+
+        // Under this product name tile-map download on demand and the network update server are
+        // switched off and locked, regardless of the saved settings.
+        if (System.Windows.Forms.Application.ProductName == "PriteZa Server")
+        {
+            this.downloadTileMapsOnDemandCheckBox.Enabled = false;
+            this.cbUseNetworkServer.Enabled = false;
+            this.cbUseNetworkServer.Checked = false;
+            ChangeServerEnable(false);
+        }
+        else
+        {
+            ChangeServerEnable(this.cbUseNetworkServer.Checked);
+        }
+
+        // The local database path applies only when the network update server is not in use.
+        this.gbLocalSourceDBPath.Enabled = !PritezaSettings.EnableUseNetworkUpdateServer;
+
+        this.cbMailNotification.Checked = PritezaSettings.NotifyAboutIncomingPritezaMessages;
+
+        // Limits come from ApertureConstructor so the defaults entered here stay within what
+        // apertures accept.
+        this.nudDoorWidth.Maximum = ApertureConstructor.MaximumDoorWidth;
+        this.nudDoorHeight.Maximum = ApertureConstructor.MaximumDoorHeight;
+        this.nudDoorMountingHeight.Maximum = ApertureConstructor.MaximumDoorMountingHeight;
+        this.nudDoorWidth.Minimum = ApertureConstructor.MinimumDoorWidth;
+        this.nudDoorHeight.Minimum = ApertureConstructor.MinimumDoorHeight;
+        this.nudDoorMountingHeight.Minimum = ApertureConstructor.MinimumDoorMountingHeight;
+
+        this.nudWindowWidth.Maximum = ApertureConstructor.MaximumWindowWidth;
+        this.nudWindowWidth.Minimum = ApertureConstructor.MinimumWindowWidth;
+        this.nudWindowHeight.Maximum = ApertureConstructor.MaximumWindowHeight;
+        this.nudWindowHeight.Minimum = ApertureConstructor.MinimumWindowHeight;
+        this.nudWindowMountingHeight.Maximum = ApertureConstructor.MaximumWindowMountingHeight;
+        this.nudWindowMountingHeight.Minimum = ApertureConstructor.MinimumWindowMountingHeight;
+        this.nudHollowWidth.Minimum = ApertureConstructor.MinimumHollowWidth;
+        this.nudHollowHeight.Minimum = ApertureConstructor.MinimumHollowHeight;
+
+        this.textBoxProjectsPath.Text = PritezaSettings.ProjectsPath;
+
+        // The loading flag is raised around the checkbox assignment so its change handler can tell
+        // a programmatic fill from a user click.
+        isPreferencesFormLoading = true;
+        this.checkBoxCustomOutputPictureFolder.Checked = PritezaSettings.UseCustomOutputPictureFolder;
+        // The folder text box and browse button are shown only while a custom output folder is in
+        // use.
+        this.textBoxCustomOutputPictureFolder.Visible = this.buttonBrouseCustomOutputPictureFolder.Visible = this.checkBoxCustomOutputPictureFolder.Checked;
+        textBoxCustomOutputPictureFolder.Text = PritezaSettings.CustomOutputPictureFolder;
+        isPreferencesFormLoading = false;
+
+        var phototuningAntialiazingType = GetCurrentPhototuningAntialiazing();
+        // The combo box has two states: None maps to index 0, subsampling and FXAA both map to
+        // index 1, and any other type falls back to 0.
+        if (phototuningAntialiazingType == FrameworkEnum.AntialiasingType.None)
+        {
+            this.comboBoxAntialiazing.SelectedIndex = 0;
+        }
+        else if (phototuningAntialiazingType == FrameworkEnum.AntialiasingType.Subsampling ||
+                 phototuningAntialiazingType == FrameworkEnum.AntialiasingType.FXAA)
+        {
+            this.comboBoxAntialiazing.SelectedIndex = 1;
+        }
+        else
+        {
+            this.comboBoxAntialiazing.SelectedIndex = 0;
+        }
+
+        var renderingMode = PritezaSettings.CurrentUserSettings.RenderingMode;
+
+        switch (renderingMode)
+        {
+            // In ddr mode fast camera navigation is forced off and locked; in raytracing mode the
+            // saved value is shown. Any other mode leaves the checkbox untouched.
+            case RenderingModeEnum.ddr:
+                {
+                    this.checkBoxCameraFastNavigation.Checked = false;
+                    this.checkBoxCameraFastNavigation.Enabled = false;
+                    break;
+                }
+            case RenderingModeEnum.raytracing:
+                {
+                    this.checkBoxCameraFastNavigation.Checked = PritezaSettings.CurrentUserSettings.Is3DCameraNavigationFastRenderingModeEnabled;
+                    break;
+                }
+        }
+
+        this.cbImageQuality.SelectedIndex = PritezaSettings.CurrentUserSettings.ImageQuality;
+
+        this.comboBoxSkies.SelectedItem = SkyManager.GetUIName(PritezaSettings.DefaultSkyName);
+
+        this.checkBoxBathIsImmured.Checked = PritezaSettings.ImmureBathtubs;
+
+        if (PritezaSettings.ImmureBathtubsAngularShape)
+        {
+            this.radioButtonShapeTypeAngular.Checked = true;
+        }
+        else
+        {
+            this.radioButtonShapeTypeRound.Checked = true;
+        }
+
+        // The segment length applies only to the round immured shape.
+        this.numericBathtubImmureSegmentLength.Enabled =
+            this.radioButtonShapeTypeRound.Checked && this.radioButtonShapeTypeRound.Enabled;
+        this.numericBathtubImmureEnlargeSize.Value = new decimal(PritezaSettings.ImmureBathtubsEnlargeSize);
+        this.numericBathtubImmureSegmentLength.Value = new decimal(PritezaSettings.ImmureBathtubsSegmentLength);
+
+        this.nudBathtubFootSpaceHeight.Value = (decimal)PritezaSettings.CurrentUserSettings.BathtubFootSpaceHeight;
+        this.nudBathtubFootSpaceDepth.Value = (decimal)PritezaSettings.CurrentUserSettings.BathtubFootSpaceDepth;
+        this.CreateFootSpaceForBathCheckBox.Checked = PritezaSettings.CurrentUserSettings.CreateFootSpaceForBath;
+        this.ExtendSanitaryMuralCheckBox.Checked = PritezaSettings.CurrentUserSettings.ExtendSanitaryMural;
+        this.CreateLedLightForBathCheckBox.Checked = PritezaSettings.CurrentUserSettings.CreateLedLightForBath;
+        this.nudMaxSaniMuralAdjoiningDistance.Value = (decimal)PritezaSettings.CurrentUserSettings.MaxSaniMuralAdjoiningDistance;
+        this.nudWashbasinMountingHeightCorrection.Value = new decimal(PritezaSettings.WashbasinMountingHeightCorrectionValue);
+        this.cbMirrorSanitaryGeometryWhileRoomFlip.Checked = PritezaSettings.CurrentUserSettings.MirrorSanitaryGeometryWhileRoomFlip;
+
+        InitSideBrowser();
+
+        this.Navigation_trackBar.Value = PritezaSettings.CurrentUserSettings.AnimationSpeed;
+        // Called directly so labels tied to the track bar reflect the value just loaded.
+        OnNavigationTrackBarValueChanged(null, null);
+
+        UpdateEnvironmentShadowControls();
+        UpdatePanoramaViewShadowControls();
+
+        this.userClusteringMatrixControl1.Init();
+        this.infoRegisterSettingsControl1.InitPage();
+
+        this.analyticsControl1.AddGaebToProjectArchive = PritezaSettings.CurrentUserSettings.AddGaebToProjectArchive;
+        this.analyticsControl1.AllowCollectStatistics = PritezaSettings.AnalysisEnabled == Analyser.CollectStatisticsFlags.AllowCollectStatistics;
+        this.analyticsControl1.EnabledPriteZaLite = PritezaSettings.LiteMode;
+
+        // The statistics and lite-mode checkboxes are shown only in developers mode.
+        this.analyticsControl1.VisibleCollectStatisticsCheckBox = PritezaSettings.CurrentUserSettings.DevelopersMode;
+        this.analyticsControl1.VisibleEnabledPriteZaLiteCheckBox = PritezaSettings.CurrentUserSettings.DevelopersMode;
+
+        this.sideBrowserILSControl.InitControl();
+
+        // Move panelSideBrowserProfilesSettings
+        var pageTabRect = this.tabControl1.GetTabRect(0);
+        // The profile panel is docked along the bottom of the client area, starting 4 pixels right
+        // of the first tab header. Its height is 76 pixels scaled for DPI; for example, at 150
+        // percent scaling it would be 114 pixels.
+        var deltaX = pageTabRect.Width + 4;
+        this.panelSideBrowserProfilesSettings.Location = new System.Drawing.Point(deltaX, this.ClientRectangle.Height - DpiCompensateHelper.CompensateDpi(76));
+        this.panelSideBrowserProfilesSettings.Size = new System.Drawing.Size(this.ClientRectangle.Width - deltaX, DpiCompensateHelper.CompensateDpi(76));
+
+        // Select Default Viewtype
+        foreach (var item in this.cbDefaultViewType.Items)
+        {
+            // The default view type is matched by the full type name of each item against the
+            // stored class name; if none matches, the selection is left as it was.
+            if (item.GetType().ToString() == PritezaSettings.DefaultViewpointClassName)
+            {
+                this.cbDefaultViewType.SelectedItem = item;
+                break;
+            }
+        }
+
+        UpdateTreePositioningMode();
+
+        if (updateFormPropertiesDialog)
+        {
+            UpdateInitialData();
+        }
+    }
+
+    /// <summary>
+    /// Snapshot taken after the controls are filled, so it reflects the settings as they were when
+    /// the dialog opened.
+    /// </summary>
+    private void UpdateInitialData()
+    {
+        this.initialUseCustomProxy = PritezaSettings.UseCustomProxy;
+        this.initialProxyHost = PritezaSettings.ProxyHost;
+        this.initialProxyPort = PritezaSettings.ProxyPort;
+        this.initialProxyUserName = PritezaSettings.ProxyUserName;
+        this.initialProxyPassword = PritezaSettings.ProxyPassword;
+
+        this.initialUseNetworkUpdateServer = PritezaSettings.EnableUseNetworkUpdateServer;
+        this.initialNetworkServerAddress = PritezaSettings.NetworkServerAddress;
+        this.initialNetworkServerPort = PritezaSettings.NetworkServerPort;
+    }
+
+    /// <summary>
+    /// Only the proxy values are compared; the update-server values stored in UpdateInitialData are
+    /// not checked here. Returns true on the first difference.
+    /// </summary>
+    private bool IsChangedNetworkSettings()
+    {
+        if (this.initialUseCustomProxy != PritezaSettings.UseCustomProxy)
+        {
+            return true;
+        }
+
+        if (this.initialProxyHost != PritezaSettings.ProxyHost)
+        {
+            return true;
+        }
+
+        if (this.initialProxyPort != PritezaSettings.ProxyPort)
+        {
+            return true;
+        }
+
+        if (this.initialProxyUserName != PritezaSettings.ProxyUserName)
+        {
+            return true;
+        }
+
+        if (this.initialProxyPassword != PritezaSettings.ProxyPassword)
+        {
+            return true;
+        }
+
+        return false;
+    }
+
+    private void InitSideBrowser()
+    {
+        this.numericCountObjectToShowPerPage.Value = ModuleProperties.Instance.CountObjectToShowPerPageInSideBrowser;
+
+        // The flag is false while the profile list is refilled, so the selection-changed handler
+        // returns early and does not refill the grid for each intermediate selection; it is set
+        // back to true once the list and selection are in place.
+        isSideBrowserSettingsProfileInitializing = false;
+        this.cbSideBrowserProfiles.Items.Clear();
+
+        // Profile resolution falls through three lookups: the stored profile ID, then a profile
+        // whose item settings match the current side-browser settings, then a default profile
+        // built from those settings.
+        var currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.Find(ModuleProperties.Instance.SelectedSideBrowserSettingsID);
+        var sideBrowserItemsSettings = SideBrowserSettings.Instance.GetItemsSettings();
+        if (currentSideBrowserSettingsProfile == null)
+        {
+            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.FindBySideBrowserItemsSettings(sideBrowserItemsSettings);
+        }
+        if (currentSideBrowserSettingsProfile == null)
+        {
+            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.GetDefaultSideBrowserProfile(sideBrowserItemsSettings);
+        }
+        foreach (var sideBrowserProfileItem in SideBrowserSettingsManager.Instance.SideBrowserSettingsItems)
+        {
+            this.cbSideBrowserProfiles.Items.Add(sideBrowserProfileItem);
+        }
+        // The resolved profile must already be among the added items for the combo box to show it
+        // as selected; otherwise SelectedItem stays unset and GetUserSideBrowserItemsSettings
+        // falls back to the live settings.
+        this.cbSideBrowserProfiles.SelectedItem = currentSideBrowserSettingsProfile;
+
+        isSideBrowserSettingsProfileInitializing = true;
+
+        var color = this.sideBrowserGrid.Parent.BackColor;
+
+        this.sideBrowserGrid.BackgroundColor = color;
+        this.sideBrowserGrid.RowHeadersDefaultCellStyle.BackColor = color;
+        this.sideBrowserGrid.RowHeadersDefaultCellStyle.SelectionBackColor = color;
+        this.sideBrowserGrid.ColumnHeadersDefaultCellStyle.SelectionBackColor = color;
+        this.sideBrowserGrid.RowsDefaultCellStyle.BackColor = color;
+
+        this.columnName.HeaderText = FrameworkStrings.NAME;
+        this.columnShortcut.HeaderText = FrameworkStrings.SHORTCUT;
+        this.columnVisibleInPriteza.HeaderText = s.VISIBLE_IN_SIDE_BROWSER;
+        // The header names Ctrl+F11 as the key combination for consultation mode.
+        this.columnVisibleInConsultationMode.HeaderText = s.VISIBLE_IN_CONSULTATION_MODE + " (Ctrl+F11)";
+
+        FillSideBrowserGrid(GetUserSideBrowserItemsSettings());
+    }
+
+    /// <summary>
+    /// Rebuilds the shortcut grid from scratch, one row per item, in list order. Columns are by
+    /// position: 0 name, 1 shortcut combo box, 2 visible in the side browser, 3 visible in
+    /// consultation mode.
+    /// </summary>
+    private void FillSideBrowserGrid(System.Collections.Generic.List<Priteza.MiroTo.BasketBrowser.SideBrowserItemSettings> userSideBrowserProfileItem)
+    {
+        this.sideBrowserGrid.Rows.Clear();
+
+        // Shortcut choices are an empty entry (no shortcut) followed by A to Z and 0 to 9, 37
+        // entries in all.
+        var shortNameCollection = new List<string>();
+        shortNameCollection.Add(string.Empty);
+
+        for (var asciiCode = 'A'; asciiCode <= 'Z'; asciiCode++)
+        {
+            shortNameCollection.Add(asciiCode.ToString());
+        }
+
+        for (var asciiCode = '0'; asciiCode <= '9'; asciiCode++)
+        {
+            shortNameCollection.Add(asciiCode.ToString());
+        }
+
+        // Adds all rows in one call so the loop below can address them by index.
+        this.sideBrowserGrid.Rows.Add(userSideBrowserProfileItem.Count);
+
+
+        // userSideBrowserShortcuts maps each database type to its shortcut text; it is cleared
+        // first so a profile switch does not leave entries from the previous profile. Adding a
+        // database type twice would throw, so each type may occur once per list.
+        this.userSideBrowserShortcuts.Clear();
+        for (var index = 0; index < userSideBrowserProfileItem.Count; index++)
+        {
+            // The row keeps its database type in Tag so edits can be mapped back to the item.
+            this.sideBrowserGrid.Rows[index].Tag = userSideBrowserProfileItem[index].DatabaseType;
+
+            // The basket is not looked up in the database managers; it gets a fixed label instead.
+            if (userSideBrowserProfileItem[index].DatabaseType == DBTypeEnum.BASKET)
+            {
+                this.sideBrowserGrid.Rows[index].Cells[0].Value = "QR " + FrameworkStrings.BASKET;
+            }
+            else
+            {
+                // Every non-basket type must have an entry in DBManagers, or the indexer fails
+                // here.
+                this.sideBrowserGrid.Rows[index].Cells[0].Value =
+                    CommonDatabaseManager.Instance.DBManagers[userSideBrowserProfileItem[index].DatabaseType].
+                        DatabaseInfo.Name;
+            }
+
+            var dataGridViewComboBoxCell = (DataGridViewComboBoxCell)this.sideBrowserGrid.Rows[index].Cells[1];
+            // Each cell gets its own copy of the choice list rather than sharing one instance
+            // across rows.
+            var datasource = new List<string>();
+            datasource.AddRange(shortNameCollection);
+            dataGridViewComboBoxCell.DataSource = datasource;
+
+            // The value type is set before the value so the stored shortcut text matches the
+            // string entries of the data source.
+            dataGridViewComboBoxCell.ValueType = typeof(string);
+            dataGridViewComboBoxCell.Value = userSideBrowserProfileItem[index].ShortCutText;
+            this.sideBrowserGrid.Rows[index].Cells[2].Value = userSideBrowserProfileItem[index].VisibleInPriteza;
+            this.sideBrowserGrid.Rows[index].Cells[3].Value = userSideBrowserProfileItem[index].VisibleInConsultationMode;
+
+            this.userSideBrowserShortcuts.Add(userSideBrowserProfileItem[index].DatabaseType, userSideBrowserProfileItem[index].ShortCutText);
+        }
+    }
+
+    /// <summary>
+    /// Uses the items of the profile selected in the combo box; when nothing or an item of another
+    /// type is selected, the current side-browser settings are used instead.
+    /// </summary>
+    private List<SideBrowserItemSettings> GetUserSideBrowserItemsSettings()
+    {
+        if (cbSideBrowserProfiles.SelectedItem is SideBrowserProfileItem userSideBrowserProfileItem)
+        {
+            return userSideBrowserProfileItem.ItemSettings;
+        }
+        else
+        {
+            return SideBrowserSettings.Instance.GetItemsSettings();
+        }
+    }
+
+    #region Private event handlers
+    /// <summary>
+    /// Ignores selection changes while InitSideBrowser is repopulating the profile combo box (flag
+    /// false); afterwards each new selection rebuilds the grid from that profile's item settings.
+    /// </summary>
+    private void OnCbSideBrowserProfilesSelectedChanged(object sender, EventArgs e)
+    {
+        if (!isSideBrowserSettingsProfileInitializing)
+        {
+            return;
+        }
+
+        FillSideBrowserGrid(GetUserSideBrowserItemsSettings());
+    }
+    #endregion
+}

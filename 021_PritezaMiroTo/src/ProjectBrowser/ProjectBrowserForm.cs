@@ -1,0 +1,730 @@
+#region
+
+#region using directives
+
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Drawing;
+using System.IO;
+using System.Windows.Forms;
+using System.Windows.Forms.Integration;
+
+using Priteza.Datamodel.Document;
+
+using Priteza.Framework;
+using Priteza.Framework.Document;
+using Priteza.Framework.Get;
+using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.UI;
+using Priteza.Framework.Util;
+
+using Priteza.MiroTo.BasketBrowser;
+using Priteza.MiroTo.OnlineServices;
+
+using ContextMenuRenderer = Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer;
+
+#endregion
+
+#endregion using directives
+
+#region ProjectBrowserForm
+
+namespace Priteza.MiroTo.ProjectBrowser
+{
+	public partial class ProjectBrowserForm : PritezaDialog
+	{
+		#region Fields
+		private string _currentProjectFile;
+		private Image _projectPreviewImage;
+		private CustomerInfo _customerInfo;
+		private VideoView _videoView;
+		private ImageListViewProjectMedia imageListViewProjectPictures;
+		private ImageListViewProjectMedia imageListViewProjectVideo;
+		private bool _projectOpened;
+		private bool _mediaChanged;
+		private Form _callerForm;
+		private bool _isLoading;
+		private bool _foldersChanged;
+		private List<FileInfo> _filesToBeDeleted;
+		private List<ProjectRecord> _xprojectsToBeDeleted;
+		private string _selectedFolder;
+		private ElementHost elementHost1;
+		private ElementHost elementHost2;
+		private IContainer components;
+		private Panel panelLeft;
+		private Panel panelRight;
+		private AdvancedTabControl tabControl1;
+		private AdvancedTabControl tabControlLeftPanel;
+		private Splitter splitter1;
+		private TabPage tabPageProjectFolders;
+		private TabPage tabPageCurrentUser;
+		private ImageListView imageListViewProjects;
+		private AdvancedButton buttonOpenProject;
+		private Panel panelProjects;
+		private ProjectFoldersTree _projectFolderTree1;
+		private AdvancedButton buttonCancel;
+		private AdvancedButton buttonProjectInformation;
+		private AdvancedButton buttonViewMode;
+		internal ContextMenuStrip contextMenuStripViewMode;
+		private ToolStripMenuItem sichtbarkeitAlsNamensangabeToolStripMenuItem;
+		private ToolStripMenuItem sichtbarkeitAlsMiniaturbildToolStripMenuItem;
+		private ToolStripMenuItem sichtbarkeitBeidesToolStripMenuItem;
+		internal ContextMenuStrip contextMenuStripProjects;
+		private ToolStripMenuItem deleteToolStripMenuItem;
+		private ToolStripMenuItem projektinformationenToolStripMenuItem;
+		private ToolStripSeparator toolStripSeparator1;
+		private TabPage tabPageMedia;
+		private Splitter splitter2;
+		private AdvancedButton buttonDeleteProject;
+		private AdvancedButton buttonPrintPicture;
+		private TabPage tabPageVideo;
+		private PictureBox pictureBoxPreview;
+		private ImageListViewProjectMedia imageListViewObjects;
+		private Panel panelPreview;
+		private Splitter splitter3;
+		private AdvancedButton buttonSortProjects;
+		private ContextMenuStrip contextMenuStripSortProjects;
+		private ToolStripMenuItem namenToolStripMenuItem;
+		private ToolStripMenuItem datumToolStripMenuItem;
+		private AdvancedButton buttonSaveAs;
+		private ToolStripMenuItem importiereProjektAusArchivToolStripMenuItem;
+		private ToolStripMenuItem exportiereProjektAlsArchivToolStripMenuItem;
+		private ToolStripMenuItem exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem;
+		internal ContextMenuStrip contextMenuStripMedia;
+		private ToolStripMenuItem sendByEmailToolStripMenuItem;
+		private AdvancedButton buttonSendByEmail;
+		private ToolStripMenuItem toolStripSaveAs;
+		private ToolStripMenuItem toolStripPrintPicture;
+		private ToolStripMenuItem toolStripDeletePictureMedia;
+		private AdvancedButton buttonAddWaterMark;
+		private AdvancedButton buttonPublishToVisoPolis;
+		private ToolStripMenuItem addWatermarkToolStripMenuItem;
+		private Panel panelCustomerLogo;
+		private PictureBox pictureBoxCustomerLogo;
+		private AdvancedPanel panelCustomerInfo;
+		private Label label1;
+		private Label label2;
+		private Label label3;
+		private Label label4;
+		private Label label5;
+		private LinkLabel linkLabel1;
+		private Label label6;
+		private Label label7;
+		private Label label8;
+		private PictureBox pictureBox1;
+		private Label label9;
+		private Label label10;
+		private Label label11;
+		private Label label12;
+		private AdvancedPanel panelCustomerDetails;
+		private SeparatedGroupBox groupBoxProjects;
+		private Splitter splitter5;
+		private SeparatedGroupBox groupBoxMedia;
+		private AdvancedButton buttonPublishToBrivaliaPriteza360;
+		private AdvancedButton buttonPublishToYouTube;
+		private ToolStripMenuItem shareOnlineToolStripMenuItem;
+		private AdvancedButton buttonSortMedia;
+		private ContextMenuStrip contextMenuStripSortMedia;
+		private ToolStripMenuItem namenMediaToolStripMenuItem;
+		private ToolStripMenuItem datumMediaToolStripMenuItem;
+		private ToolStripMenuItem toolStripCopyMedia;
+		private ToolStripMenuItem toolStripPasteMedia;
+		private ToolStripSeparator toolStripSeparator2;
+		private ToolStripMenuItem renameToolStripMenuItem;
+		private ToolStripSeparator toolStripSeparator3;
+		private ToolStripMenuItem createArchitectLayoutToolStripMenuItem;
+		private Splitter splitter6;
+		private SeparatedGroupBox groupBoxOnlineMedia;
+		private ImageListViewProjectMedia imageListViewOnlineMedia;
+		private ToolStripSeparator toolStripSeparator4;
+		private ToolStripMenuItem downloadToolStripMenuItem;
+		private ToolStripMenuItem toolStripPublishToBrivaliaPriteza;
+		private ToolStripMenuItem toolStripPublishToYoutube;
+		private ToolStripSeparator toolStripSeparator5;
+		private ToolStripSeparator toolStripSeparator6;
+		private TabPage tabPageBrivaliaPriteza360;
+		private Priteza360ChromiumBrowser onlineProjectBrowser1;
+		private ToolStripMenuItem publishProjectsToBrivaliaVisoToolStripMenuItem;
+		private ToolStripMenuItem menuShowLocationInBasket;
+		private Splitter splitter4;
+		private ToolStripSeparator toolStripSeparator7;
+		private ToolStripMenuItem toolStripShowFileLocation;
+		private AdvancedButton buttonSearch;
+		private AdvancedPanel panelSearch;
+		private ToolStripMenuItem markAsReadonlyToolStripMenuItem;
+		private SearchObjectTextBoxControl projectSearchObjectTextBoxControl;
+		private WPFControls.Controls.LoadingSpinner loadingSpinner;
+		private ElementHost elementHostLoadingSpinner;
+		private Label labelLoading;
+		private AdvancedPanel panelOnlineMedia;
+		private AdvancedButton buttonShowPreviousOnlineMedia;
+		private AdvancedButton buttonShowNextOnlineMedia;
+		private Panel panelSort;
+		private AdvancedTabControl allSortTabControl1;
+		#endregion
+
+		#region Properties
+		/// <summary>
+		/// Backing path of the project file currently chosen in the browser; the accessor adds no
+		/// checks, so null passes straight through.
+		/// </summary>
+		private string CurrentProjectFile
+		{
+			get { return _currentProjectFile; }
+			set { _currentProjectFile = value; }
+		}
+
+		/// <summary>
+		/// Display name of the current projects folder: the last path segment after the final
+		/// backslash. For example, "D:\Projects\Kitchen" yields "Kitchen", and a path without a
+		/// backslash is returned whole.
+		/// </summary>
+		public string CurrentProjectsFolderName
+		{
+			get
+			{
+				string folderName = DocumentManager.CurrentFolderOfProjects;
+				int separatorIndex = folderName.LastIndexOf('\\');
+				if (separatorIndex >= 0)
+					folderName = folderName.Substring(separatorIndex + 1);
+
+				// An empty segment means the path ended in a backslash or was empty. A label is
+				// substituted, "network projects" when the full path counts as a network project
+				// and "root" otherwise, so the caption is never blank.
+				if (folderName == "")
+				{
+					folderName = NetworkProjectOperation.IsNetworkProject(DocumentManager.CurrentFolderOfProjects)
+						? FrameworkStrings.NETWORK_PROJECTS
+						: FrameworkStrings.ROOT;
+				}
+				return folderName;
+			}
+		}
+
+		/// <summary>
+		/// Mode the dialog was opened in; it is set from outside and is not read by the code here.
+		/// </summary>
+		internal ProjectBrowserModes BrowserMode { get; set; }
+
+		private Form CallerForm
+		{
+			get { return _callerForm; }
+			set { _callerForm = value; }
+		}
+
+		/// <summary>
+		/// Static shortcut to the shared cache singleton, so every instance of this form works on
+		/// the same project cache.
+		/// </summary>
+		public static ProjectCacheManager ProjectCacheManager
+		{
+			get { return ProjectCacheManager.Instance; }
+		}
+		#endregion
+
+		#region ProjectBrowserForm
+		/// <summary>
+		/// The lists are created before InitializeComponent, so designer-triggered handlers never
+		/// see null collections.
+		/// </summary>
+		public ProjectBrowserForm()
+		{
+			_customerInfo = new CustomerInfo();
+
+			_filesToBeDeleted = new List<FileInfo>();
+
+			_xprojectsToBeDeleted = new List<ProjectRecord>();
+
+			InitializeComponent();
+
+			// The form starts fully transparent so it is not drawn while the lists and layout are
+			// still being built. ChangeOpacityOnHide lets the base dialog handle opacity when the
+			// form is hidden and shown again.
+			this.OverrideFullScreenMode = true;
+
+			//Video
+			_videoView = new VideoView();
+			// The video view is created in code, not by the designer, and fills the whole video
+			// tab.
+			_videoView.Dock = DockStyle.Fill;
+			tabPageVideo.Controls.Add(_videoView);
+
+			_projectFolderTree1.ShowOnlineProjects = true;
+			_projectFolderTree1.ShowButtonSetRootFolder = true;
+
+			// The cache is initialised before any list is filled, because later project loading
+			// reads from it.
+			ProjectCacheManager.Initialize();
+			ContextMenuRenderer.SetContextMenuStyle(this.contextMenuStripProjects);
+			ContextMenuRenderer.SetContextMenuStyle(this.contextMenuStripMedia);
+			ContextMenuRenderer.SetContextMenuStyle(this.contextMenuStripViewMode);
+			ContextMenuRenderer.SetContextMenuStyle(this.contextMenuStripSortProjects);
+			ContextMenuRenderer.SetContextMenuStyle(this.contextMenuStripSortMedia);
+
+			this.Opacity = 0;
+			this.ChangeOpacityOnHide = true;
+		}
+		#endregion
+
+		#region OnLoad
+		/// <summary>
+		/// Runs after InitForm has already set this button visible. The final visibility is decided
+		/// here: the button is hidden for the Braverex/Welrirel customer group.
+		/// </summary>
+		protected override void OnLoad(EventArgs e)
+		{
+			base.OnLoad(e);
+			this.Icon = SkinManager.GetIconById("MainApp.ico", 32);
+
+			buttonPublishToBrivaliaPriteza360.Visible = !PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel();
+		}
+		#endregion
+
+		#region InitForm
+		/// <summary>
+		/// Builds every list, menu and layout setting from the stored module properties. Several
+		/// steps depend on their order, as noted below.
+		/// </summary>
+		protected override void InitForm()
+		{
+			base.InitForm();
+
+			imageListViewObjects.InitStandardImages();
+			imageListViewObjects.ShowAdvancedScrollbar = true;
+
+			// Sizes are given in 96-DPI pixels and scaled to the monitor. For example, 160x112
+			// becomes 320x224 at 192 DPI.
+			imageListViewObjects.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(160, 112));
+			imageListViewObjects.MediaTypes = MediaTypes.AllMedia;
+			// The combined media list loads its items in pages of 50 instead of all at once.
+			imageListViewObjects.CountObjectToShowPerPage = 50;
+
+			imageListViewProjectPictures.InitStandardImages();
+			imageListViewProjectPictures.ShowAdvancedScrollbar = true;
+			imageListViewProjectPictures.MediaTypes = MediaTypes.Picture;
+			imageListViewProjectPictures.ShowTabs = false;
+			imageListViewProjectPictures.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(135, 90));
+
+
+			imageListViewProjectVideo.InitStandardImages();
+			imageListViewProjectVideo.ShowAdvancedScrollbar = true;
+			imageListViewProjectVideo.MediaTypes = MediaTypes.Video;
+			imageListViewProjectVideo.ShowTabs = false;
+			imageListViewProjectVideo.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(135, 90));
+
+			imageListViewOnlineMedia.InitStandardImages();
+			imageListViewOnlineMedia.ShowAdvancedScrollbar = true;
+			imageListViewOnlineMedia.MediaTypes = MediaTypes.Panorama;
+			imageListViewOnlineMedia.ShowTabs = false;
+			imageListViewOnlineMedia.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(135, 90));
+
+			imageListViewProjects.ViewMode = ImageListViewMode.Thumbnails;
+			imageListViewProjects.ShowAdvancedScrollbar = true;
+			imageListViewProjects.AutoScroll = false;
+
+			Size s = ModuleProperties.Instance.ProjectThumbnailSize;
+
+			// Stored thumbnail sizes larger than 256 (DPI-scaled) on either side are replaced with
+			// a fixed 150x150. This keeps the image list small enough to handle, since very large
+			// entries use a lot of memory. Any stored size within the limit is used as it is.
+			if (s.Width > DpiCompensateHelper.CompensateDpi(256) || s.Height > DpiCompensateHelper.CompensateDpi(256))
+			{
+				imageListViewProjects.LargeImgList = new ImageList() { ImageSize = DpiCompensateHelper.CompensateDpi(new Size(150, 150)) };
+			}
+			else
+			{
+				imageListViewProjects.LargeImgList = new ImageList { ImageSize = s };
+			}
+			imageListViewProjects.LargeImgList.ColorDepth = ColorDepth.Depth24Bit;
+
+			imageListViewProjects.SmallImgList = new ImageList() { ImageSize = DpiCompensateHelper.CompensateDpi(new Size(20, 20)) };
+
+			// Runs after both image lists are assigned, so the standard images are created at the
+			// final sizes.
+			imageListViewProjects.InitStandardImages();
+
+			imageListViewProjects.AllowColumnReorder = false;
+			imageListViewProjects.EditMode = true;
+			imageListViewProjects.FullRowSelect = true;
+			imageListViewProjects.ShowProgressBar = true;
+
+			// The columns are built while ViewMode is still Thumbnails, which was set above. This
+			// gives the project-name column its 120 width; the 200 width applies only in Both
+			// mode. The stored view mode is applied afterwards.
+			InitDataGridViewColumns();
+			imageListViewProjects.SetGridlinesVisibility(false);
+			imageListViewProjects.SetRowHeadersVisibility(false);
+
+			imageListViewProjects.ViewMode = ModuleProperties.Instance.ViewMode;
+
+			imageListViewProjects.OverrideZoomingOnMouseWheel = true;
+			// Must follow the ViewMode assignment so the button caption matches the mode that was
+			// restored.
+			UpdateViewModeButton();
+
+			imageListViewProjects.BringToFront();
+
+			ApplyProjectsSortOrder(ModuleProperties.Instance.ProjectsSortMode);
+			ApplyMediaSortOrder(ModuleProperties.Instance.MediaSortMode);
+
+			buttonSortProjects.Visible = true;
+			buttonSortMedia.Visible = false;
+			buttonViewMode.Visible = true;
+			UpdatePriteZaButtonsContent();
+			UpdatePriteZaDalvazaButtonsContent();
+			// Checks the context-menu entry for the restored view mode; any mode other than
+			// Thumbnails or Both maps to Details.
+			if (imageListViewProjects.ViewMode == ImageListViewMode.Thumbnails)
+			{
+				ChangeSelection(contextMenuStripViewMode, sichtbarkeitAlsMiniaturbildToolStripMenuItem);
+			}
+			else if (imageListViewProjects.ViewMode == ImageListViewMode.Both)
+			{
+				ChangeSelection(contextMenuStripViewMode, sichtbarkeitBeidesToolStripMenuItem);
+			}
+			else
+			{
+				ChangeSelection(contextMenuStripViewMode, sichtbarkeitAlsNamensangabeToolStripMenuItem);
+			}
+			// No project is selected yet, so the actions that act on a project start disabled.
+			buttonProjectInformation.Enabled = false;
+			buttonDeleteProject.Enabled = false;
+
+			buttonPrintPicture.Visible = false;
+			buttonSaveAs.Visible = false;
+
+			buttonAddWaterMark.Visible = false;
+			buttonPublishToVisoPolis.Visible = false;
+			buttonPublishToBrivaliaPriteza360.Visible = true;
+
+			AcceptButton = buttonOpenProject;
+			CancelButton = buttonCancel;
+
+			// With no usable saved geometry, the stale setting is cleared and the form is fitted
+			// to the screen using a margin value of 20.
+			if (!FormPositionSettings.ContainsSettings(ModuleProperties.Instance.OpenProjectFormGeometrySettings))
+			{
+				ModuleProperties.Instance.OpenProjectFormGeometrySettings = string.Empty;
+				UIManager.ResizeFormToScreen(this, 20);
+			}
+
+			// In the server product the form nearly fills the working area of its screen, leaving
+			// 40 pixels in each dimension.
+			if (Application.ProductName == "PriteZa Server")
+			{
+				Rectangle area = Screen.GetWorkingArea(this);
+				this.Size = new Size(area.Width - 40, area.Height - 40);
+			}
+
+			// Splitter positions are restored after the form size is final, so they are not
+			// clamped against an interim size.
+			splitter1.SplitPosition = ModuleProperties.Instance.SplitterLeftRightPosition;
+			splitter2.SplitPosition = ModuleProperties.Instance.SplitterProjectFoldersPosition;
+			splitter4.SplitPosition = ModuleProperties.Instance.SplitterProjectsRightPosition;
+			UpdateLabelCustomerInfo();
+
+			// These customers get no 360/YouTube publishing: the tab is removed rather than
+			// hidden, and every related entry point is hidden.
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
+			{
+				tabControlLeftPanel.TabPages.Remove(tabPageBrivaliaPriteza360);
+				publishProjectsToBrivaliaVisoToolStripMenuItem.Visible = false;
+				toolStripPublishToBrivaliaPriteza.Visible = false;
+				buttonPublishToBrivaliaPriteza360.Visible = false;
+				buttonPublishToYouTube.Visible = false;
+			}
+
+			// The basket-location menu is hidden by default and shown only for the Dalvaza customer.
+			// Its status is refreshed at that point.
+			menuShowLocationInBasket.Visible = false;
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
+			{
+				menuShowLocationInBasket.Visible = true;
+				UpdateDalvazaBasketLocationStatus();
+			}
+
+			// Only non-96-DPI displays get rescaled tab and panel sizes; at 96 DPI the designer
+			// values are already correct. When two panelLeft assignments appear in sequence, the
+			// second one determines the result.
+			if (DeviceDpi != 96)
+			{
+				tabControlLeftPanel.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(144, 40));
+				panelCustomerInfo.MinimumSize = DpiCompensateHelper.CompensateDpi(new Size(244, 244));
+				panelCustomerInfo.Size = DpiCompensateHelper.CompensateDpi(new Size(244, 244));
+				tabControl1.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(300, 32));
+				panelLeft.Size = DpiCompensateHelper.CompensateDpi(new Size(252, 687));
+				panelLeft.Size = DpiCompensateHelper.CompensateDpi(new Size(296, 687));
+				allSortTabControl1.Size = new Size(806, DpiCompensateHelper.CompensateDpi(24));
+				allSortTabControl1.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(70, 25));
+			}
+			// Subscribes to skin changes so icons reload when the theme changes; the handler
+			// reloads icons only, not texts.
+			SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+			projectSearchObjectTextBoxControl.SetHint(Priteza.MiroTo.s.SEARCH_PROJECTS);
+
+			onlineProjectBrowser1.DefaultHomePage = "OnlineProjects";
+			// For the Brivalia and Pelvabex customers, the media actions are hidden. This
+			// overrides the visibility set earlier in this method.
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() ||
+			   PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
+			{
+				buttonAddWaterMark.Visible = false;
+				buttonSendByEmail.Visible = false;
+				buttonSaveAs.Visible = false;
+				buttonPublishToYouTube.Visible = false;
+				buttonSortMedia.Visible = false;
+			}
+		}
+
+		/// <summary>
+		/// Caption is two lines, "View:" followed by the current mode name. Modes other than
+		/// Thumbnails and Both are shown as Details.
+		/// </summary>
+		private void UpdateViewModeButton()
+		{
+			string typeString;
+
+			if (imageListViewProjects.ViewMode == ImageListViewMode.Thumbnails)
+				typeString = Priteza.MiroTo.s.THUMBNAILS;
+			else if (imageListViewProjects.ViewMode == ImageListViewMode.Both)
+				typeString = Priteza.MiroTo.s.BOTH;
+			else
+				typeString = Priteza.MiroTo.s.DETAILS;
+
+			buttonViewMode.Text = Priteza.MiroTo.s.VIEW + ":\n" + typeString;
+		}
+		/// <summary>
+		/// Sets all localized texts. The publish labels carry the customer's brand: Brivalia,
+		/// Pelvabex, or the generic name otherwise.
+		/// </summary>
+		private void UpdatePriteZaDalvazaButtonsContent()
+		{
+			buttonDeleteProject.Text = Priteza.MiroTo.s.DELETE_PROJECT;
+			buttonPublishToYouTube.Text = FrameworkStrings.PUBLISH_TO_YOUTUBE;
+
+			sichtbarkeitAlsMiniaturbildToolStripMenuItem.Text = Priteza.MiroTo.s.THUMBNAILS;
+			sichtbarkeitAlsNamensangabeToolStripMenuItem.Text = Priteza.MiroTo.s.DETAILS;
+			sichtbarkeitBeidesToolStripMenuItem.Text = Priteza.MiroTo.s.BOTH;
+
+			namenToolStripMenuItem.Text = Priteza.MiroTo.s.NAME;
+			datumToolStripMenuItem.Text = Priteza.MiroTo.s.DATE;
+
+			namenMediaToolStripMenuItem.Text = Priteza.MiroTo.s.NAME;
+			datumMediaToolStripMenuItem.Text = Priteza.MiroTo.s.DATE;
+
+			toolStripDeletePictureMedia.Text = Priteza.MiroTo.s.DELETE_MEDIA;
+
+			toolStripSaveAs.Text = FrameworkStrings.SAVE_AS;
+
+			toolStripPrintPicture.Text = FrameworkStrings.PRINT_PICTURE;
+
+			toolStripPublishToYoutube.Text = FrameworkStrings.PUBLISH_TO_YOUTUBE;
+
+			sendByEmailToolStripMenuItem.Text = FrameworkStrings.SEND_BY_MAIL;
+
+			addWatermarkToolStripMenuItem.Text = FrameworkStrings.ADD_WATERMARK;
+			toolStripShowFileLocation.Text = FrameworkStrings.OPEN_CONTAINING_FOLDER;
+			// This overrides the DELETE_MEDIA text assigned a few lines earlier, so the media
+			// delete item shows the generic "Delete".
+			toolStripDeletePictureMedia.Text = FrameworkStrings.DELETE;
+
+			toolStripCopyMedia.Text = FrameworkStrings.COPY;
+			toolStripPasteMedia.Text = FrameworkStrings.PASTE;
+
+			projektinformationenToolStripMenuItem.Text = FrameworkStrings.PROJECT_INFORMATION + "...";
+			importiereProjektAusArchivToolStripMenuItem.Text = FrameworkStrings.IMPORT_FROM_ARCHIVE + "...";
+			exportiereProjektAlsArchivToolStripMenuItem.Text = FrameworkStrings.EXPORT_TO_ARCHIVE + "...";
+			exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem.Text =
+			   FrameworkStrings.EXPORT_TO_ARCHIVE_AND_SEND_BY_MAIL + "...";
+
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
+			{
+				publishProjectsToBrivaliaVisoToolStripMenuItem.Text = FrameworkStrings.PUBLISH_TO_BRIVALIA_PRITEZA360;
+				toolStripPublishToBrivaliaPriteza.Text = FrameworkStrings.PUBLISH_TO_BRIVALIA_PRITEZA360;
+				buttonPublishToBrivaliaPriteza360.Text =
+				   FrameworkStrings.PUBLISH_TO_BRIVALIA_PRITEZA360;
+				tabPageBrivaliaPriteza360.Text = "Brivalia 360";
+			}
+			else if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
+			{
+				publishProjectsToBrivaliaVisoToolStripMenuItem.Text = FrameworkStrings.PUBLISH_TO_PELVABEX_PRITEZA360;
+				toolStripPublishToBrivaliaPriteza.Text = FrameworkStrings.PUBLISH_TO_PELVABEX_PRITEZA360;
+				buttonPublishToBrivaliaPriteza360.Text =
+				   FrameworkStrings.PUBLISH_TO_PELVABEX_PRITEZA360;
+				tabPageBrivaliaPriteza360.Text = "Pelvabex 360";
+			}
+			else
+			{
+				publishProjectsToBrivaliaVisoToolStripMenuItem.Text = FrameworkStrings.PUBLISH_TO_PRITEZA360;
+				toolStripPublishToBrivaliaPriteza.Text = FrameworkStrings.PUBLISH_TO_PRITEZA360;
+				buttonPublishToBrivaliaPriteza360.Text =
+				   FrameworkStrings.PUBLISH_TO_PRITEZA360;
+			}
+
+			shareOnlineToolStripMenuItem.Text = FrameworkStrings.SHARE;
+			downloadToolStripMenuItem.Text = FrameworkStrings.DOWNLOAD_PROJECT;
+			markAsReadonlyToolStripMenuItem.Text = FrameworkStrings.MARK_AS_READONLY;
+			renameToolStripMenuItem.Text = FrameworkStrings.RENAME;
+			deleteToolStripMenuItem.Text = FrameworkStrings.DELETE;
+			createArchitectLayoutToolStripMenuItem.Text = FrameworkStrings.CREATE_SANITARY_LAYOUTS;
+		}
+
+		private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
+		{
+			UpdatePriteZaButtonsContent();
+		}
+
+		/// <summary>
+		/// Reloads every icon from the active skin. It is called at init and on every theme change,
+		/// so it must only assign and never add controls or handlers.
+		/// </summary>
+		private void UpdatePriteZaButtonsContent()
+		{
+			this.Icon = SkinManager.GetIconById(@"Main\openDocument.ico", 24);
+			buttonOpenProject.Icon = SkinManager.GetOkIcon();
+			buttonCancel.Icon = SkinManager.GetCancelIcon();
+			buttonProjectInformation.Icon = SkinManager.GetIconById(@"Main\ProjectInfo.ico", 32);
+			buttonDeleteProject.Icon = SkinManager.GetIconById(@"Main\delete.ico", 32);
+			buttonPrintPicture.Icon = SkinManager.GetIconById(@"Main\printDocument_32.ico", 32);
+			buttonSaveAs.Icon = SkinManager.GetIconById(@"Main\savedocument.ico", 32);
+			buttonSendByEmail.Icon = SkinManager.GetIconById(@"Main\email.ico", 32);
+			buttonAddWaterMark.Icon = SkinManager.GetIconById(@"Main\watermark.ico", 32);
+			buttonPublishToBrivaliaPriteza360.Icon =
+			   SkinManager.GetIconById(@"Main\PriteZa360_s.ico", 32);
+			buttonPublishToYouTube.Icon =
+			   SkinManager.GetIconById(@"Main\YouTube.ico", 32);
+
+			buttonSearch.Icon = SkinManager.GetIconById(@"Main\Find.ico", 32);
+
+			buttonShowNextOnlineMedia.Icon = SkinManager.GetIconById(@"\Main\ZoomIn.ico", 32);
+			buttonShowPreviousOnlineMedia.Icon = SkinManager.GetIconById(@"\Main\ZoomOut.ico", 32);
+
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
+			{
+				// The partner icon is loaded only for Dalvaza; for other customers this button keeps
+				// whatever icon it had before.
+				buttonPublishToVisoPolis.Icon = SkinManager.GetIconById(@"Partners\beratungscenter-logo.ico", 32);
+			}
+
+			buttonViewMode.Icon = SkinManager.GetIconById(@"Main\viewMode_arrow.ico", 32);
+			buttonSortProjects.Icon = SkinManager.GetIconById(@"\Main\sort_arrow.ico", 32);
+			buttonSortMedia.Icon = SkinManager.GetIconById(@"Main\sort_arrow.ico", 32);
+
+			toolStripPasteMedia.Image =
+			   SkinManager.GetIconById($@"\Menu\paste.ico", 32).ToBitmap();
+			toolStripCopyMedia.Image =
+			   SkinManager.GetIconById($@"\Menu\copy.ico", 32).ToBitmap();
+			deleteToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\delete_small.ico", 32).ToBitmap();
+			publishProjectsToBrivaliaVisoToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\PriteZa360.ico", 32).ToBitmap();
+			exportiereProjektAlsArchivToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\Export.ico", 32).ToBitmap();
+			importiereProjektAusArchivToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\Import.ico", 32).ToBitmap();
+			toolStripDeletePictureMedia.Image =
+			   SkinManager.GetIconById($@"\Menu\delete_small.ico", 32).ToBitmap();
+			toolStripSaveAs.Image =
+			   SkinManager.GetIconById($@"\Menu\save.ico", 32).ToBitmap();
+			toolStripPublishToBrivaliaPriteza.Image =
+			   SkinManager.GetIconById($@"\Menu\PriteZa360.ico", 32).ToBitmap();
+			toolStripPublishToYoutube.Image =
+			   SkinManager.GetIconById($@"\Main\YouTube.ico", 32).ToBitmap();
+			// These lookups use null-conditional access, so an icon missing from the skin leaves
+			// the item without an image. The unconditional ToBitmap calls above assume their icons
+			// exist.
+			projektinformationenToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\Info.ico", 32)?.ToBitmap();
+			renameToolStripMenuItem.Image =
+			   SkinManager.GetIconById($@"\Menu\rename.ico", 32)?.ToBitmap();
+			toolStripPrintPicture.Image =
+			   SkinManager.GetIconById($@"\Menu\Print.ico", 32)?.ToBitmap();
+			toolStripShowFileLocation.Image =
+			   SkinManager.GetIconById($@"\Menu\openDocument.ico", 32)?.ToBitmap();
+			addWatermarkToolStripMenuItem.Image = SkinManager.GetIconById(@"\Main\watermark.ico", 16)?.ToBitmap();
+			markAsReadonlyToolStripMenuItem.Image = SkinManager.GetIconById("Main\\locked.ico", 16)?.ToBitmap();
+		}
+
+		#endregion InitForm
+
+		#region OnClosing
+		/// <summary>
+		/// Background loaders in all four media lists are stopped when closing begins, before the
+		/// view mode and layout are persisted. This runs whether or not the close is later
+		/// cancelled.
+		/// </summary>
+		protected override void OnClosing(CancelEventArgs e)
+		{
+			base.OnClosing(e);
+
+			imageListViewObjects.StopThread();
+			imageListViewProjectPictures.StopThread();
+			imageListViewProjectVideo.StopThread();
+			imageListViewOnlineMedia.StopThread();
+
+			ModuleProperties.Instance.ViewMode = imageListViewProjects.ViewMode;
+			SaveLayoutSettings();
+		}
+		#endregion
+
+		#region ShowProjects
+		/// <summary>
+		/// Fills the project list under a wait cursor. The current-user tab is refreshed too, but
+		/// only while it is the selected tab.
+		/// </summary>
+		private void ShowProjects(List<ProjectRecord> projects, bool resetSelection = true, bool keepScrollPosition = false)
+		{
+			using (new WaitCursor())
+			{
+				FillProjectsList(projects, resetSelection, keepScrollPosition);
+
+				if (tabControlLeftPanel.SelectedTab == tabPageCurrentUser)
+				{
+					UpdateCurrentUserProjects();
+				}
+			}
+		}
+		#endregion
+
+		#region InitDataGridViewColumns
+		/// <summary>
+		/// Defines the six read-only detail columns. Each column's Tag repeats its Name so it can
+		/// be found by key; widths are in 96-DPI pixels.
+		/// </summary>
+		private void InitDataGridViewColumns()
+		{
+			DataGridViewColumn CreateColumn(string headerText, string name, int width)
+			{
+				DataGridViewColumn column = new DataGridViewColumn
+				{
+					HeaderText = headerText,
+					Name = name,
+					Tag = name,
+					Width = width,
+					ReadOnly = true
+				};
+				column.DefaultCellStyle.Alignment = DataGridViewContentAlignment.MiddleLeft;
+				return column;
+			}
+
+			int projectNameWidth = imageListViewProjects.ViewMode == ImageListViewMode.Both
+				? DpiCompensateHelper.CompensateDpi(200)
+				: DpiCompensateHelper.CompensateDpi(120);
+
+			List<DataGridViewColumn> columns = new List<DataGridViewColumn>
+			{
+				CreateColumn(Priteza.MiroTo.s.PROJECT_NAME, "ProjectName", projectNameWidth),
+				CreateColumn(Priteza.MiroTo.s.CUSTOMER_NAME, "CustomerName", DpiCompensateHelper.CompensateDpi(120)),
+				CreateColumn(Priteza.MiroTo.s.ADDRESS, "Address", DpiCompensateHelper.CompensateDpi(160)),
+				CreateColumn(Priteza.MiroTo.s.PHONE, "Phone", DpiCompensateHelper.CompensateDpi(100)),
+				CreateColumn(Priteza.MiroTo.s.COMMENT, "Comment", DpiCompensateHelper.CompensateDpi(120)),
+				CreateColumn(Priteza.MiroTo.s.DATE, "Date", DpiCompensateHelper.CompensateDpi(120))
+			};
+
+			imageListViewProjects.SetDataGridViewColumns(columns, false);
+		}
+		#endregion
+	}
+}
+#endregion ProjectBrowserForm

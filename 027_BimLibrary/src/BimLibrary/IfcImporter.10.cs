@@ -1,0 +1,8 @@
+using System;
+
+namespace BimLibrary
+{
+    public partial class IfcImporter : IDisposable
+    {
+    }
+}

@@ -1,0 +1,7 @@
+namespace Priteza.CylaRex
+{
+    enum ErrorType
+    {
+        Fine, IOExeption, No3DGraphic, Other,
+    }
+}

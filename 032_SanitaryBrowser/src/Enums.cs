@@ -1,0 +1,63 @@
+namespace SanitaryBrowser
+{
+    /// <summary>
+    /// The values start at 1, so default(ValueKind) is 0 and matches no named member.
+    /// </summary>
+    public enum ValueKind
+    {
+        Option1 = 1,
+        Option2 = 2,
+        Option3 = 3,
+        Option4 = 4,
+        Option5 = 5,
+        Option6 = 6,
+        Option7 = 7,
+        Option8 = 8,
+        Option9 = 9,
+        Option10 = 10,
+        Option11 = 11,
+        Option12 = 12,
+        Option13 = 13,
+        Option14 = 14,
+        Option15 = 15,
+        Option16 = 16,
+        Option17 = 17,
+        Option18 = 18,
+        Option19 = 19,
+        Option20 = 20,
+    }
+
+    public enum ToggleState
+    {
+        Off = 0,
+        On = 1,
+    }
+
+    /// <summary>
+    /// The values start at 1, so a zero value is not a valid axis.
+    /// </summary>
+    public enum Axis
+    {
+        X = 1,
+        Y = 2,
+        Z = 3,
+    }
+
+    public enum Phase
+    {
+        Start = 0,
+        Middle = 1,
+        Late = 2,
+        End = 3,
+    }
+
+    /// <summary>
+    /// The values start at 1, so a zero value is not a valid alignment.
+    /// </summary>
+    public enum Alignment
+    {
+        Left = 1,
+        Center = 2,
+        Right = 3,
+    }
+}

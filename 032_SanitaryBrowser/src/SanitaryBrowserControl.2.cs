@@ -1,0 +1,807 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+using Priteza.ElneNo;
+using Priteza.Framework.Skin.Controls;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Framework.Sanitary;
+using Priteza.Framework.Sanitary.IDM.Variation;
+using Priteza.Framework.Get;
+using Priteza.Framework.DB.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Additional.SaniBrowser;
+
+namespace SanitaryBrowser
+{
+    /// <summary>
+    /// Sanitary tab root dialog
+    /// </summary>
+    public partial class SanitaryBrowserControl : UserControl
+    {
+        /// <summary>
+        /// Clears every tab page with showPrices held false so handlers fired by the removal skip
+        /// price work; the finally block restores it to true even if clearing throws.
+        /// </summary>
+        public void ClearTabPages()
+        {
+            try
+            {
+                showPrices = false;
+                mainTabs.TabPages.Clear();
+            }
+            finally
+            {
+                showPrices = true;
+            }
+        }
+
+        /// <summary>
+        /// Select user setting sizes
+        /// </summary>
+        private void SelectCurrentItems()
+        {
+            if (selectedSubCategory != null)
+            {
+                LoadSubCategory(selectedSubCategory, true);
+
+                if (!objectTypeComboBox.Items.Contains(selectedSubCategory))
+                {
+                    objectTypeComboBox.Text = selectedSubCategory.ToString();
+                }
+                else
+                {
+                    objectTypeComboBox.SelectedItem = selectedSubCategory;
+                }
+            }
+            if (selectedObjectType != null)
+            {
+                LoadObjectType(selectedSubCategory, selectedObjectType, true);
+
+                if (!objectTypeCombo.Items.Contains(selectedObjectType))
+                {
+                    objectTypeCombo.Text = selectedObjectType.ToString();
+                }
+                else
+                {
+                    objectTypeCombo.SelectedItem = selectedObjectType;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Sets height (c), width (e), depth (f) and catalogue option (g) selections in one pass.
+        /// isInitialized stays false throughout so the selection-change handlers do not refilter
+        /// once per combo box.
+        /// </summary>
+        private void SetSizeFilterSelections(SanitaryObjectSizeRange c, SanitaryObjectSizeRange e, SanitaryObjectSizeRange f, FilterItem g)
+        {
+            try
+            {
+                isInitialized = false;
+
+                // A value that is not yet among the items is added first, so the SelectedItem
+                // assignment below has something to match. A null argument clears that selection.
+                if (c != null && !firstSizeComboBox.Items.Contains(c))
+                {
+                    firstSizeComboBox.Items.Add(c);
+                }
+
+                firstSizeComboBox.SelectedItem = c;
+
+                if (e != null && !filteredRangeComboBox.Items.Contains(e))
+                {
+                    filteredRangeComboBox.Items.Add(e);
+                }
+
+                filteredRangeComboBox.SelectedItem = e;
+
+                if (f != null && !heightRangeComboBox.Items.Contains(f))
+                {
+                    heightRangeComboBox.Items.Add(f);
+                }
+
+                heightRangeComboBox.SelectedItem = f;
+
+                if (g != null && !filterComboBox.Items.Contains(g))
+                {
+                    filterComboBox.Items.Add(g);
+                }
+
+                filterComboBox.SelectedItem = g;
+            }
+            finally
+            {
+                isInitialized = true;
+            }
+        }
+
+        /// <summary>
+        /// Button visibility is updated on every call, but the sort combo box is rebuilt only when
+        /// the collapsed state actually changes.
+        /// </summary>
+        public void SetFilterPanelCollapsed(bool c)
+        {
+            collectionsButton.Visible = !c;
+            backButton.Visible = !c;
+
+            if (c == collapsedState)
+            {
+                return;
+            }
+            try
+            {
+                // Filtering is suspended while the sort combo box is rebuilt, so the selection
+                // change it causes does not re-run the filter with a half-built list. The finally
+                // block turns filtering back on.
+                allowFiltering = false;
+                collapsedState = c;
+
+                // Collapsed state uses the kitchen sort choices, expanded state the general ones.
+                if (c)
+                {
+                    InitKitchenSortComboBox();
+                }
+                else
+                {
+                    InitSortComboBox();
+                }
+            }
+            finally
+            {
+                allowFiltering = true;
+            }
+        }
+
+        /// <summary>
+        /// Narrows the current SanitaryObjectsToShow in place. Filters apply in the order height,
+        /// width, depth, option, and each null argument skips its filter. FilteredSanitaryObjects
+        /// becomes a separate copy of the result, so later edits to SanitaryObjectsToShow do not
+        /// change it.
+        /// </summary>
+        private void FilterSanitaryObjects(SanitaryObjectSizeRange c, SanitaryObjectSizeRange e, SanitaryObjectSizeRange f, FilterItem g)
+        {
+            // The copy is taken before Clear, because clearing SanitaryObjectsToShow first would
+            // filter an empty list.
+            var h = new List<ISanitary>(SanitaryObjectsToShow);
+            SanitaryObjectsToShow.Clear();
+            if (c != null)
+            {
+                h = SanitaryObjectSizeRange.FilterBySize(h, c, SanitarySizeTypes.Heights);
+            }
+
+            if (e != null)
+            {
+                h = SanitaryObjectSizeRange.FilterBySize(h, e, SanitarySizeTypes.Widths);
+            }
+
+            if (f != null)
+            {
+                h = SanitaryObjectSizeRange.FilterBySize(h, f, SanitarySizeTypes.Depths);
+            }
+
+            if (g != null)
+            {
+                h = FilterByIdmOption(h, g);
+            }
+
+            SanitaryObjectsToShow.AddRange(h);
+            FilteredSanitaryObjects = new List<ISanitary>(SanitaryObjectsToShow);
+        }
+
+        internal void UpdateDeveloperColumn()
+        {
+            developerColumn.Visible = PritezaSettings.CurrentUserSettings.DevelopersMode;
+        }
+
+        internal void SetActionButtonEnabled(bool c)
+        {
+            actionButton.Enabled = c;
+        }
+
+        /// <summary>
+        /// IDM databases sort by one of two catalogue price modes; every other database uses the
+        /// user's sanitary sort mode. In IDM mode with any other KitchenSortedMode, the list is
+        /// left unsorted.
+        /// </summary>
+        private void SortObjectsForMode()
+        {
+            if (IsIdmDatabaseActive())
+            {
+                //IDM sorting types 
+                if (PritezaSettings.KitchenSortedMode == SortedModes.IDMPrice)
+                {
+                    // cabinets
+                    if (CurrentSeries is IDMSanitaryTypeKeySeries series)
+                    {
+                        // Cabinet sorting applies only when the current series is an IDM type-key
+                        // series. The object filter type stays null when no IDM object filter is
+                        // set.
+                        var group = (IDMTypeKeys)series.TypeKey;
+                        IDMFilterTypes? filter = null;
+
+                        if (CurrentIDMObjectFilter != null)
+                        {
+                            filter = CurrentIDMObjectFilter.IDMFilterType;
+                        }
+
+                        var sorting = new IDMObjectsSorting();
+                        SanitaryObjectsToShow = sorting.SortAllCabinets(SanitaryObjectsToShow, group, filter);
+                    }
+                }
+                else if (PritezaSettings.KitchenSortedMode == SortedModes.IDMVariationPrice)
+                {
+                    // reimports
+                    IDMVariationProperties properties = null;
+                    // Price by variation uses the option chosen in the option filter as a single
+                    // feature/option pair, for example FeatureID "F" with OptionKey "K" gives one
+                    // dictionary entry F -> K.
+                    var selectedreimportedOption = filterComboBox.SelectedItem as FilterItem;
+                    if (selectedreimportedOption != null)
+                    {
+                        var option = selectedreimportedOption?.FilterObject as IDMOption;
+                        if (option != null)
+                        {
+                            properties = new IDMVariationProperties(new Dictionary<string, string> { { option.FeatureID, option.OptionKey } }
+                            );
+                        }
+                    }
+
+                    // The database falls back to the one owned by the current type-key series when
+                    // CurrentDatabase is not an IDM database.
+                    var database = CurrentDatabase as IDMSanitaryDatabase;
+
+                    if (database == null)
+                    {
+                        if (CurrentSeries is IDMSanitaryTypeKeySeries typeKeySeries)
+                        {
+                            database = typeKeySeries.Database as IDMSanitaryDatabase;
+                        }
+                    }
+
+                    // With no option chosen, the kitchen default variation layer supplies the
+                    // properties. If neither source gives properties, the list keeps its order.
+                    if (properties == null && database != null)
+                    {
+                        properties = IDMVariationManager.GetDefaultVariationPropertiesLayer(database, IDMTypeKeys.Kitchen)
+                                ?.Variations;
+                    }
+
+                    if (properties != null)
+                    {
+                        var sorting = new IDMObjectsSorting();
+                        SanitaryObjectsToShow = sorting.SortByPrice(SanitaryObjectsToShow, properties);
+                    }
+                }
+            }
+            else
+            {
+                SanitaryUtil.SortSanitaryObjects(SanitaryObjectsToShow, PritezaSettings.SanitarySortedMode);
+            }
+        }
+
+        /// <summary>
+        /// A null selection, which includes an entry that is not a SanitarySubCategory, shows all
+        /// objects.
+        /// </summary>
+        public void ShowSelectedSubCategory()
+        {
+            if (this.objectTypeComboBox.SelectedItem == null)
+            {
+                LoadSubCategory(null, true);
+                return;
+            }
+            var c = this.objectTypeComboBox.SelectedItem as SanitarySubCategory;
+            LoadSubCategory(c, true);
+        }
+
+        /// <summary>
+        /// Check if subcategory should be changed.
+        /// if show all (subcategory is null) - fit subcategories to filter
+        /// </summary>
+        /// <param name="c">Subcategory</param>
+        /// <param name="e">Refresh sizes</param>
+        private void LoadSubCategory(SanitarySubCategory c, bool e = true)
+        {
+            if (this.SanitaryObjects == null)
+            {
+                return;
+            }
+
+            this.SanitaryObjectsToShow.Clear();
+            FilteredSanitaryObjects = null;
+            ClearSearchText();
+
+            #region Show all
+            // Show all always refreshes the object types, size ranges and view, whatever e says.
+            if (c == null)
+            {
+                this.SanitaryObjectsToShow.AddRange(this.SanitaryObjects);
+                var d = GetObjectTypes(this.SanitaryObjectsToShow);
+                this.SetObjectTypes(d);
+                this.LoadFirstSizeRanges(null, null, null);
+                LoadSecondSizeRanges(null, null, null);
+                UpdateSizeRangeChoices(null, null, null);
+                this.RefreshObjectView(true, 0, true);
+                return;
+            }
+            #endregion
+
+            foreach (ISanitary d in this.SanitaryObjects)
+            {
+                // Objects match on subcategory Type, not on reference, so equal types from
+                // different instances still match.
+                if (d.GetObjectType().SubCategory.Type == c.Type)
+                {
+                    this.SanitaryObjectsToShow.Add(d);
+                }
+                   
+            }
+            if (e)
+            {
+                // Keeps only distinct object types, in first-seen order.
+                var types = new List<SanitaryObjectType>();
+                foreach (ISanitary ioi in this.SanitaryObjectsToShow)
+                {
+                    if (!types.Contains(ioi.GetObjectType()))
+                    {
+                        types.Add(ioi.GetObjectType());
+                    }
+                }
+                this.SetObjectTypes(types);
+                LoadFirstSizeRanges(c, null, null);
+                LoadSecondSizeRanges(c, null, null);
+                UpdateSizeRangeChoices(c, null, null);
+            }
+
+            FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
+
+
+            if (e)
+            {
+                RefreshObjectView(true, 0, true);
+            }
+        }
+
+        /// <summary>
+        /// Change sanitary view and sorting.
+        /// if show all(subcategory combobox is null) - change filter
+        /// </summary>
+        /// <param name="c">Subcategory</param>
+        /// <param name="e">Sanitary</param>
+        /// <param name="f">refresh</param>
+        private void LoadObjectType(SanitarySubCategory c, SanitaryObjectType e, bool f = true)
+        {
+            SanitaryObjectsToShow.Clear();
+            ClearSearchText();
+
+            if (c != null && e == null)
+            {
+                foreach (var ioi in this.SanitaryObjects)
+                {
+                    if (ioi.GetObjectType().SubCategory.Type == c.Type)
+                    {
+                        SanitaryObjectsToShow.Add(ioi);
+                    }
+                }
+
+                this.FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
+
+                this.RefreshObjectView(true, 0, true);
+
+                return;
+            }
+
+            if (e != null)
+            {
+                foreach (var ioi in this.SanitaryObjects)
+                {
+                    if (ioi.GetObjectType().ObjectTypeID == e.ObjectTypeID)
+                    {
+                        SanitaryObjectsToShow.Add(ioi);
+                    }
+                }
+            }
+            if (e == null)
+            {
+                this.SanitaryObjectsToShow.AddRange(this.SanitaryObjects);
+            }
+
+            if (f)
+            {
+                LoadFirstSizeRanges(c, null, null);
+                LoadSecondSizeRanges(c, null, null);
+                UpdateSizeRangeChoices(c, null, null); 
+            }
+
+            FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
+
+            this.RefreshObjectView(true, 0, true);
+        }
+
+        /// <summary>
+        /// Filter sanitary objects by type and sizes
+        /// </summary>
+        /// <param name="c">Sanitary family</param>
+        /// <param name="e">Object type</param>
+        /// <param name="f">Height filter</param>
+        /// <param name="g">Width filter</param>
+        /// <param name="h">Depth filter</param>
+        private void LoadSizeFilteredObjects(SanitarySubCategory c, SanitaryObjectType e, SanitaryObjectSizeRange f, SanitaryObjectSizeRange g, SanitaryObjectSizeRange h)
+        {
+            ClearSearchText();
+            if (c != null)
+            {
+                this.LoadSubCategory(c, false);
+            }
+            if ((c != null) && (e != null))
+            {
+                // The object type is applied only when a subcategory is given as well.
+                this.LoadObjectType(c, e, false);
+            }
+
+            // Size filtering starts from baseSanitaryObjects, not from the lists just built above,
+            // so the subcategory and type steps change the combo state but not the resulting set.
+            var filteredAll = new List<ISanitary>(this.baseSanitaryObjects);
+            this.SanitaryObjectsToShow.Clear();
+
+            if (f != null)
+            {
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, f, SanitarySizeTypes.Heights);
+            }
+
+            if (g != null)
+            {
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, g, SanitarySizeTypes.Widths);
+            }
+
+            if (h != null)
+            {
+                filteredAll = SanitaryObjectSizeRange.FilterBySize(filteredAll, h, SanitarySizeTypes.Depths);
+            }
+
+
+            SanitaryObjectsToShow.AddRange(filteredAll);
+
+            FilteredSanitaryObjects = new List<ISanitary>(SanitaryObjectsToShow);
+
+            this.RefreshObjectView(true, 0, true);
+        }
+
+        /// <summary>
+        /// Reset sanitary
+        /// </summary>
+        private void RefreshSubCategories()
+        {
+            FilteredSanitaryObjects = null;
+
+            if (!this.contentPanel.Visible)
+            {
+                return;
+            }
+            if (this.SanitaryObjects == null)
+            {
+                return;
+            }
+
+            // The category combo is emptied. The stored subcategory list is used to refill it on
+            // the next dropdown.
+            this.objectTypeComboBox.Text = "";
+
+            var c = new List<SanitarySubCategory>();
+            foreach (ISanitary ioi in this.SanitaryObjects)
+            {
+                if (!c.Contains(ioi.GetObjectType().SubCategory))
+                {
+                    c.Add(ioi.GetObjectType().SubCategory);
+                }
+            }
+
+            this.subCategories = c;
+            this.objectTypeComboBox.Items.Clear();
+            // Object types come from SanitaryObjectsToShow, not from all objects, so they follow
+            // the current filter.
+            var e = GetObjectTypes(this.SanitaryObjectsToShow);
+
+            this.SetObjectTypes(e);
+            this.LoadFirstSizeRanges(null, null, null);
+            LoadSecondSizeRanges(null, null, null);
+            UpdateSizeRangeChoices(null, null, null);
+            
+            this.UpdateIdmControlVisibility();
+        }
+
+        /// <summary>
+        /// Get all sanitary object kinds.
+        /// </summary>
+        /// <param name="c">Sanitary objects</param>
+        /// <returns>Sanitary object kinds</returns>
+        private List<SanitaryObjectType> GetObjectTypes(List<ISanitary> c)
+        {
+            var e = new List<SanitaryObjectType>();
+            foreach (ISanitary ioi in c)
+            {
+                if (!e.Contains(ioi.GetObjectType()))
+                {
+                    e.Add(ioi.GetObjectType());
+                }
+            }
+            return e;
+        }
+
+        private void SetObjectTypes(List<SanitaryObjectType> c)
+        {
+            this.objectTypes = c;
+            this.objectTypeCombo.Text = "";
+            this.objectTypeCombo.Items.Clear();
+        }
+
+        /// <summary>
+        /// Returns true only when the items were replaced. Before the handle exists, or when the
+        /// box is null or hidden, nothing happens. Items count as equal when the counts match and
+        /// every new element is already present, whatever the order.
+        /// </summary>
+        private bool RefillComboBox(ComboBoxEx c, List<object> e)
+        {
+            if (!IsHandleCreated)
+            {
+                return false;
+            }
+            if ((c == null) || (!c.Visible))
+            {
+                return false;
+            }
+
+            var refresh = true;
+
+            if (c.Items.Count == e.Count)
+            {
+                refresh = false;
+                for (int f = 0; f < c.Items.Count; f++)
+                {
+                    if (!c.Items.Contains(e[f]))
+                    {
+                        refresh = true;
+                        break;
+                    }
+                }
+            }
+
+            if (!refresh)
+            {
+                return false;
+            }
+
+
+            // The previous text is matched by ToString against the new items, so a size-range
+            // selection survives the refill.
+            string g = c.SelectedText;
+            c.BeginUpdate();
+            c.Items.Clear();
+            c.Items.AddRange(e.ToArray());
+            foreach (object result in c.Items)
+            {
+                if (result.ToString() == g)
+                {
+                    var sanitaryObjectSizeRange = result as SanitaryObjectSizeRange;
+                    if (sanitaryObjectSizeRange != null)
+                    {
+                        SelectMatchingSizeRange(c, sanitaryObjectSizeRange, false);
+                        break;
+                    }
+                }
+            }
+
+            // Re-enables the box, which a caller may have disabled during the refill.
+            c.Enabled= true;
+            c.EndUpdate();
+            return true;
+        }
+
+        /// <summary>
+        /// Fully reload if needed
+        /// </summary>
+        /// <param name="c">NO USE</param>
+        /// <param name="e">Event handler</param>
+        private void OnSubCategoryDropDown(object c, HandledEventArgs e)
+        {
+            if (objectTypes == null)
+            {
+                return;
+            }
+
+            // The box is disabled during the refill and enabled again afterwards, whatever the
+            // result.
+            objectTypeComboBox.Enabled = false;
+            List<object> f = subCategories.Cast<object>().ToList();
+            f.Add(DrametroResourceStrings.ALL_TYPES);
+            if (RefillComboBox(this.objectTypeComboBox, f))
+            {
+                e.Handled = true;
+                this.objectTypeComboBox.DropDownCombobox();
+            }
+            objectTypeComboBox.Enabled = true;
+        }
+
+        /// <summary>
+        /// Check if filter section should be updated
+        /// </summary>
+        /// <param name="c">NO USE</param>
+        /// <param name="e">HandledEventArgs</param>
+        private void OnObjectTypeDropDown(object c, HandledEventArgs e)
+        {
+            if (this.objectTypes == null)
+            {
+                return;
+            }
+            List<object> f = this.objectTypes.Cast<object>().ToList();
+            f.Add(DrametroResourceStrings.ALL_TYPES);
+            if (RefillComboBox(this.objectTypeCombo, f))
+            {
+                e.Handled = true;
+                this.objectTypeCombo.DropDownCombobox();
+            }
+        }
+
+        /// <summary>
+        /// Check if filter section should be changed
+        /// </summary>
+        /// <param name="c">NO USE</param>
+        /// <param name="e">HandledEventArgs</param>
+        private void OnThirdSizeDropDown(object c, HandledEventArgs e)
+        {
+            if (this.heightSizeRanges == null)
+            {
+                return;
+            }
+            if (RefillComboBox(this.heightRangeComboBox, this.heightSizeRanges.Cast<object>().ToList()))
+            {
+                e.Handled = true;
+                this.heightRangeComboBox.DropDownCombobox();
+            }
+        }
+
+        /// <summary>
+        /// Check if filter section should be changed
+        /// </summary>
+        /// <param name="c">NO USE</param>
+        /// <param name="e">HandledEventArgs</param>
+        private void OnSecondSizeDropDown(object c, HandledEventArgs e)
+        {
+            if (this.filteredSizeRanges == null)
+            {
+                return;
+            }
+            if (RefillComboBox(this.filteredRangeComboBox, this.filteredSizeRanges.Cast<object>().ToList()))
+            {
+                e.Handled = true;
+                this.filteredRangeComboBox.DropDownCombobox();
+            }
+        }
+
+        /// <summary>
+        /// Check if filter section should be changed
+        /// </summary>
+        /// <param name="c">NO USE</param>
+        /// <param name="e">HandledEventArgs</param>
+        private void OnFirstSizeDropDown(object c, HandledEventArgs e)
+        {
+            if (this.firstSizeRanges == null)
+            {
+                return;
+            }
+            if (RefillComboBox(this.firstSizeComboBox, this.firstSizeRanges.Cast<object>().ToList()))
+            {
+                e.Handled = true;
+                this.firstSizeComboBox.DropDownCombobox();
+            }
+        }
+
+        /// <summary>
+        /// Do Initial filtering settings
+        /// </summary>
+        /// <param name="c">Filters</param>
+        public void SelectSubCategoryType(SanitarySubCategoryTypes c)
+        {
+            if (this.objectTypeComboBox.Items.Count == 0)
+            {
+                var sub = SanitaryObjectTypeManager.Instance.GetSubcategory(c);
+
+                this.selectedSubCategory = sub;
+                this.LoadSubCategory(sub, true);
+                this.baseSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
+                this.objectTypeComboBox.Text = this.selectedSubCategory.ToString();
+                return;
+            }
+            foreach (object obj in this.objectTypeComboBox.Items)
+            {
+                var sanitarySubCategory = obj as SanitarySubCategory;
+                if ((sanitarySubCategory != null) && (sanitarySubCategory.Type == c))
+                {
+                    this.objectTypeComboBox.SelectedItem = obj;
+                    break;
+                }
+            }
+        }
+
+        /// <summary>
+        /// Get all possible application filters for sanitary and update them.
+        /// </summary>
+        /// <param name="c">Sanitary Subcategory type.</param>
+        /// <param name="e">Filtered Height</param>
+        /// <param name="f">Sanitary objects.</param>
+        private void LoadFirstSizeRanges(SanitarySubCategory c, SanitaryObjectSizeRange e = null, List<ISanitary> f = null)
+        {
+            this.firstSizeComboBox.Text = string.Empty;
+            this.firstSizeComboBox.Items.Clear();
+            var sanitaryObjectSizeRange = (this.filteredRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
+            var sanitaryObjectSizeRange2 = (this.heightRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
+            List<ISanitary> list = new List<ISanitary>(f ?? this.SanitaryObjectsToShow);
+            if (list.Count == 0)
+            {
+                return;
+            }
+
+            if (sanitaryObjectSizeRange != null)
+            {
+                list = SanitaryObjectSizeRange.FilterBySize(list, sanitaryObjectSizeRange, SanitarySizeTypes.Widths);
+            }
+
+            if (sanitaryObjectSizeRange2 != null)
+            {
+                list = SanitaryObjectSizeRange.FilterBySize(list, sanitaryObjectSizeRange2, SanitarySizeTypes.Depths);
+            }
+
+            this.firstSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Heights, e));
+            // The given range is added as the only item so it can be selected before the dropdown
+            // refills the full list.
+            if (e != null)
+            {
+                this.firstSizeComboBox.Items.Add(e);
+                this.SelectMatchingSizeRange(this.firstSizeComboBox, e, false);
+            }
+        }
+
+        /// <summary>
+        /// Get all possible application filters for sanitary and update them.
+        /// </summary>
+        /// <param name="c">Sanitary Subcategory type.</param>
+        /// <param name="e">Filtered Width</param>
+        /// <param name="f">Sanitary objects.</param>
+        private void LoadSecondSizeRanges(SanitarySubCategory c, SanitaryObjectSizeRange e = null, List<ISanitary> f = null)
+        {   
+            this.filteredRangeComboBox.Text = string.Empty;
+            this.filteredRangeComboBox.Items.Clear();
+            var sanitaryObjectSizeRange = (this.firstSizeComboBox.SelectedItem as SanitaryObjectSizeRange);
+            var sanitaryObjectSizeRange2 = (this.heightRangeComboBox.SelectedItem as SanitaryObjectSizeRange);
+            List<ISanitary> list = new List<ISanitary>(f ?? this.SanitaryObjectsToShow);
+            if (list.Count == 0)
+            {
+                return;
+            }
+
+            if (sanitaryObjectSizeRange != null)
+            {
+                list = SanitaryObjectSizeRange.FilterBySize(list, sanitaryObjectSizeRange, SanitarySizeTypes.Heights);
+            }
+
+            if (sanitaryObjectSizeRange2 != null)
+            {
+                list = SanitaryObjectSizeRange.FilterBySize(list, sanitaryObjectSizeRange2, SanitarySizeTypes.Depths);
+            }
+
+            filteredRangeComboBox.Visible= true;
+
+            this.filteredSizeRanges = (SanitarySizeHelper.Instance.GetSizeRanges(list, SanitarySizeTypes.Widths, e));
+            if (e != null)
+            {
+                this.filteredRangeComboBox.Items.Add(e);
+                this.SelectMatchingSizeRange(this.filteredRangeComboBox, e, false);
+            }
+        }
+    }
+}

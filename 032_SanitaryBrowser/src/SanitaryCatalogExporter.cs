@@ -1,0 +1,258 @@
+namespace SanitaryBrowser
+{
+    using global::System;
+    using global::System.Collections.Generic;
+    using global::System.IO;
+    using global::Priteza.Datamodel.Architect.SanitaryObjects;
+    using global::Priteza.Framework;
+    using global::Priteza.Framework.Sanitary;
+    using global::Priteza.Framework.Util.FileUtils;
+
+    internal partial class SanitaryCatalogExporter
+    {
+        /// <summary>
+        /// The output folder is the target file path without its extension. For example,
+        /// C:\out\cat.html writes into C:\out\cat.
+        /// </summary>
+        public static void ExportDatabase(ISanitaryDatabase a, ISanitarySeries c, string d)
+        {
+            string directory = Path.GetDirectoryName(d) + "\\" + Path.GetFileNameWithoutExtension(d);
+            List<ISanitary> objects = null;
+            List<ISanitarySeries> seriesList = null;
+            // With no series given, the whole database is exported and every series gets its own
+            // page. With a series given, the series list stays null, so only index.html is
+            // written.
+            if (c == null)
+            {
+                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(a);
+                seriesList = a.GetSeries(true);
+            }
+            else
+            {
+                objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(c);
+            }
+
+            ExportObjects(objects, seriesList, directory);
+        }
+
+        /// <summary>
+        /// The finally clears s_cache even when writing fails, so nothing carries over into the
+        /// next export.
+        /// </summary>
+        public static void ExportObjects(List<ISanitary> a, List<ISanitarySeries> c, string d)
+        {
+            try
+            {
+                WriteSite(a, c, d);
+            }
+            finally
+            {
+                s_cache.Clear();
+            }
+        }
+
+        public static void WriteSite(List<ISanitary> a, List<ISanitarySeries> c, string d)
+        {
+            if (!Directory.Exists(d))
+            {
+                Directory.CreateDirectory(d);
+            }
+
+            string text = Path.Combine(d, "Objects");
+            if (!Directory.Exists(text))
+            {
+                Directory.CreateDirectory(text);
+            }
+
+            // A missing or already existing logo is ignored, because File.Copy does not overwrite
+            // and the IOException is swallowed. The export goes on without it.
+            try
+            {
+                File.Copy(global::Priteza.Framework.Get.PritezaSettings.PritezaDataPath + "Images\\MessageCenter\\logo.png", d + "\\logo.png");
+            }
+            catch (IOException)
+            {
+            }
+
+            // CSS copy failures are swallowed in the same way, and the pages then link to
+            // stylesheets that may be absent.
+            try
+            {
+                string source = global::Priteza.Framework.Get.PritezaSettings.PritezaDataPath + "Sani\\CSS";
+                string text2 = Path.Combine(d, "css");
+                if (!Directory.Exists(text2))
+                {
+                    Directory.CreateDirectory(text2);
+                }
+
+                new CopyDirectoryOperation(source, text2).Run();
+            }
+            catch (IOException)
+            {
+            }
+
+            string text4 = string.Empty;
+            if (c != null)
+            {
+                // Each series page loads its own objects from the database manager instead of
+                // filtering the list passed in.
+                foreach (ISanitarySeries current in c)
+                {
+                    List<ISanitary> sanitaryObjects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(current);
+                    text4 = BuildHeader("Objects Library");
+                    text4 += BuildBody(sanitaryObjects, c, current, text);
+                    text4 += BuildFooter();
+                    // Pages are named series{SeriesID}.html. BuildBody builds its links with the
+                    // same pattern, so the two must stay in step.
+                    StreamWriter streamWriter = new StreamWriter(d + "\\series" + current.SeriesID + ".html");
+                    streamWriter.Write(text4);
+                    streamWriter.Close();
+                }
+            }
+
+            // index.html is always written last and lists every object passed in.
+            text4 = BuildHeader("Objects Library");
+            text4 += BuildBody(a, c, null, text);
+            text4 += BuildFooter();
+            StreamWriter streamWriter2 = new StreamWriter(d + "\\index.html");
+            streamWriter2.Write(text4);
+            streamWriter2.Close();
+        }
+
+        private static string BuildHeader(string title)
+        {
+            string text = string.Empty;
+            // The title parameter is not used, so the title element is always empty.
+            text = text + "<!DOCTYPE html> " + "<html > ";
+            return string.Concat(new string[]
+            {
+                text,
+                "<head> ",
+                "<meta http-equiv=\"Content-Type\" content=\"text/html; charset=UTF-8\">",
+                "  <title></title>",
+                "  <meta charset=\"utf-8\">",
+                "  <link rel=\"stylesheet\" href=\"css/base.css\">",
+                "  <link rel=\"stylesheet\" href=\"css/media.css\">",
+                "  <link rel=\"stylesheet\" href=\"css/grid.css\">",
+                "  <link rel=\"stylesheet\" href=\"css/core.css\">",
+                " </head>  "
+            });
+        }
+
+        private static string BuildFooter()
+        {
+            string text = string.Empty;
+            return text + " <footer>" + " <div class=\"container\">" + " <div class=\"row\">" + " <div class=\"sub-footer-sep span12\">&nbsp;</div> " + "  <div id=\"sub-footer\">" + "    <div class=\"span4\">© 2013 PriteZa GmBH</div> " + "    <div class=\"span8\">" + "      </div>" + "    </div>" + "  </div>" + " </div>" + " </footer>" + "<BR>" + "<BR>" + "</body> " + "</html> ";
+        }
+
+        /// <summary>
+        /// The third argument is the series whose page is being built, or null for the index page.
+        /// That series is shown in bold and all others as links. The fourth argument is passed
+        /// through to BuildObjectCell.
+        /// </summary>
+        private static string BuildBody(List<ISanitary> a, List<ISanitarySeries> c, ISanitarySeries d, string e)
+        {
+            string text = string.Empty;
+            text = " <body> ";
+            text += "     <div >";
+            text += "          <div  >";
+            text += "      <header class=\"cont-full\">";
+            text += "       <div class=\"container\">";
+            text += "        <div class=\"row\">";
+            text += "       <div class=\"logo span4\">";
+            text += "         <img src=\"logo.png\" alt=\"\">";
+            text += "       </div>   ";
+            text += "       <nav class=\"span8 menu-header\">";
+            text += "         </nav> ";
+            text += "         </div><!-- class:row -->  ";
+            text += "     </div></header><!-- /header -->";
+            text += " <div id=\"gallery\" class=\"container\">";
+            text += "    <div class=\"row\">";
+            text += "<BR>";
+            text += "<table align=\"center\" cellpadding = \"2\" width=\"1024\"  style=\"font-family: Arial; font-size: 14px\"  > ";
+            text += " <tr> ";
+            text += "  ";
+            text += "<td >";
+            text += "</td>";
+            text += "<td  align=\"Center\" > ";
+            if (d == null)
+            {
+                text += "<b> All Objects </b> &nbsp;  &nbsp;";
+            }
+            else
+            {
+                text += " <a href=\"index.html\" > All Objects </a>   &nbsp;  &nbsp;";
+            }
+
+            if (c != null)
+            {
+                foreach (ISanitarySeries current in c)
+                {
+                    // The series are compared by reference, so the current series must be the same
+                    // instance that appears in the list.
+                    if (d != current)
+                    {
+                        text = text + " <a href=\"series" + current.SeriesID + ".html\" > " + current.Name + "</a>  &nbsp;  &nbsp;";
+                    }
+                    else
+                    {
+                        text = text + "<b>" + current.Name + "</b>  &nbsp;  &nbsp;";
+                    }
+                }
+            }
+
+            text += "</td>";
+            text += " </tr> ";
+            text += " <tr> ";
+            text += "<td   align=\"left\">";
+            text += "    ";
+            text += "</td>";
+            text += "  <td>";
+            text += "<table align=\"center\" cellpadding = \"2\"  CELLSPACING = \"10\" width=\"1024\"  style=\"font-family: Arial; font-size: 9px\"  > ";
+            // num counts the cells in the open row. A row is closed after its sixth cell, so there
+            // are six objects per row.
+            int num = 0;
+            foreach (ISanitary current2 in a)
+            {
+                if (num == 0)
+                {
+                    text += "<tr>";
+                }
+
+                text = text + "<td width =\"150\" align=\"center\"> " + BuildObjectCell(current2, e) + "</td>";
+                if (num >= 5)
+                {
+                    text += "</tr>";
+                    num = 0;
+                }
+                else
+                {
+                    num++;
+                }
+            }
+
+            // A partial last row is padded with empty cells up to six. For example, 14 objects
+            // give two full rows plus 2 objects and 4 blank cells.
+            if (num > 0 && num < 6)
+            {
+                for (int i = 0; i < 6 - num; i++)
+                {
+                    text += "<td width =\"150\" align=\"center\"> </td>";
+                }
+
+                text += "</tr>";
+            }
+
+            text += "</td> </tr>";
+            text += " </table>";
+            text += "</td> </tr>";
+            text += " </table>";
+            text += "   </div>    ";
+            text += " </div>";
+            text += "</div><!-- id:main -->";
+            return text + "</div><!-- id:wrap -->";
+        }
+
+        private static Dictionary<string, string> s_cache = new Dictionary<string, string>();
+    }
+}

@@ -1,0 +1,328 @@
+using System.Runtime.ExceptionServices;
+using Priteza.Framework.Forms;
+
+namespace SanitaryBrowser
+{
+    /// <summary>
+    /// One shared set of dialogs for the module, reached through Instance; most are built eagerly
+    /// when this hub is first constructed, so each keeps its state between uses instead of being
+    /// recreated per call.
+    /// </summary>
+    public class ServiceHub
+    {
+        /// <summary>
+        /// Internal and never assigned here, so Session stays null unless code inside the assembly
+        /// sets this field.
+        /// </summary>
+        internal ObjectPropertiesForm context;
+
+        public static ServiceHub Instance
+        {
+            get { return instance; }
+        }
+
+        public ObjectPropertiesForm Session
+        {
+            get { return context; }
+        }
+
+        public SanitaryPropertiesForm Catalog
+        {
+            get { return catalog; }
+        }
+
+        public PictureGeneratorForm Geometry
+        {
+            get { return geometry; }
+        }
+
+
+        public FindObjectForm Materials
+        {
+            get { return materials; }
+        }
+
+
+        public ViewSettingsDialog Dimensions
+        {
+            get { return dimensions; }
+        }
+
+
+        public BrandPropertiesForm Drawings
+        {
+            get { return drawings; }
+        }
+
+
+        public IU Exporters
+        {
+            get { return exporters; }
+        }
+
+        public PriceBrandSelectForm Importers
+        {
+            get { return importers; }
+        }
+
+
+        public jO Rooms
+        {
+            get { return rooms; }
+        }
+
+
+        public AddSaniObjectForm Walls
+        {
+            get { return walls; }
+        }
+
+
+        public SaniObjectPropertiesForm Registry
+        {
+            get { return registry; }
+        }
+
+
+        /// <summary>
+        /// Created on first access rather than with the hub, so this form costs nothing until it is
+        /// needed; the check is not synchronized and assumes access from the UI thread.
+        /// </summary>
+        public ObjectPropertiesForm2 Ledger
+        {
+            get
+            {
+                if (ledger == null)
+                {
+                    ledger = new ObjectPropertiesForm2();
+                }
+                return ledger;
+            }
+        }
+
+        public ObjectWithoutDbPropertiesDialog Rendering
+        {
+            get { return rendering; }
+        }
+
+
+        /// <summary>
+        /// Lazily created on first access like Ledger; later calls return the same dialog instance.
+        /// </summary>
+        public MaterialEditorDialog Pricing
+        {
+            get
+            {
+                if (pricing == null)
+                {
+                    pricing = new MaterialEditorDialog();
+                }
+                return pricing;
+            }
+        }
+
+        /// <summary>
+        /// Lazily created on first access; the same browser form is returned on every later call.
+        /// </summary>
+        public SanitaryBrowserForm Layouts
+        {
+            get
+            {
+                if (layouts == null)
+                {
+                    layouts = new SanitaryBrowserForm();
+                }
+                return layouts;
+            }
+        }
+
+        public JB Plumbing
+        {
+            get { return plumbing; }
+        }
+
+
+        public RecentSanitaryForm Electrical
+        {
+            get { return electrical; }
+        }
+
+        public DeepLinkSettingsDialog Ventilation
+        {
+            get { return ventilation; }
+        }
+
+        /// <summary>
+        /// Lazily created on first access; the same dialog is then reused.
+        /// </summary>
+        public ConnectionPointDialog Fixtures
+        {
+            get
+            {
+                if (fixtures == null)
+                {
+                    fixtures = new ConnectionPointDialog();
+                }
+                return fixtures;
+            }
+        }
+
+        public SanitaryObjectDetailsExporterForm Labels
+        {
+            get { return labels; }
+        }
+
+
+        public ObjectSideBrowserForm Tags
+        {
+            get { return tags; }
+        }
+
+
+        public KitchenOptionDialog Annotations
+        {
+            get { return annotations; }
+        }
+
+
+        public KitchenAttachmentDialog Schedules
+        {
+            get { return schedules; }
+        }
+
+
+        public KitchenStylingDialog Reports
+        {
+            get { return reports; }
+        }
+
+
+        public jZ Exports
+        {
+            get { return exports; }
+        }
+
+        public k0 Settings
+        {
+            get { return settings; }
+        }
+
+        public FrontDivisionEditorForm Imports
+        {
+            get { return imports; }
+        }
+
+        public SaveStyleDialog Validation
+        {
+            get { return validation; }
+        }
+
+        public DatabaseSetupForm Measurements
+        {
+            get { return measurements; }
+        }
+
+        public BlockVerrechnungForm Units
+        {
+            get { return units; }
+        }
+
+        public ObjectBuilderForm Clipboard
+        {
+            get { return clipboard; }
+        }
+
+
+        /// <summary>
+        /// Eagerly created fields are constructed in declaration order when the static instance is
+        /// first built, so a form constructor that fails here makes the whole hub unavailable.
+        /// </summary>
+        internal SanitaryPropertiesForm catalog = new SanitaryPropertiesForm();
+
+        internal PictureGeneratorForm geometry = new PictureGeneratorForm();
+
+
+        internal FindObjectForm materials = new FindObjectForm();
+
+
+        internal ViewSettingsDialog dimensions = new ViewSettingsDialog();
+
+
+        internal BrandPropertiesForm drawings = new BrandPropertiesForm();
+
+
+        internal IU exporters = new IU();
+
+        internal PriceBrandSelectForm importers = new PriceBrandSelectForm();
+
+
+        private jO rooms = new jO();
+
+
+        private AddSaniObjectForm walls = new AddSaniObjectForm();
+
+
+        /// <summary>
+        /// Never assigned in this class, so Registry returns null unless set elsewhere through
+        /// reflection or a partial part.
+        /// </summary>
+        private SaniObjectPropertiesForm registry;
+
+
+        private ObjectPropertiesForm2 ledger;
+
+
+        private ObjectWithoutDbPropertiesDialog rendering = new ObjectWithoutDbPropertiesDialog();
+
+
+        private MaterialEditorDialog pricing;
+
+        private SanitaryBrowserForm layouts;
+
+
+        private JB plumbing = new JB();
+
+
+        private RecentSanitaryForm electrical = new RecentSanitaryForm();
+
+        private DeepLinkSettingsDialog ventilation = new DeepLinkSettingsDialog();
+
+        private ConnectionPointDialog fixtures;
+
+
+        internal SanitaryObjectDetailsExporterForm labels = new SanitaryObjectDetailsExporterForm();
+
+
+        internal ObjectSideBrowserForm tags = new ObjectSideBrowserForm();
+
+
+        internal KitchenOptionDialog annotations = new KitchenOptionDialog();
+
+
+        internal KitchenAttachmentDialog schedules = new KitchenAttachmentDialog();
+
+
+        internal KitchenStylingDialog reports = new KitchenStylingDialog();
+
+
+        internal jZ exports = new jZ();
+
+        private readonly k0 settings = new k0();
+
+        private FrontDivisionEditorForm imports = new FrontDivisionEditorForm();
+
+        private SaveStyleDialog validation = new SaveStyleDialog();
+
+        private DatabaseSetupForm measurements = new DatabaseSetupForm();
+
+        private BlockVerrechnungForm units = new BlockVerrechnungForm();
+
+        private ObjectBuilderForm clipboard = new ObjectBuilderForm();
+
+        /// <summary>
+        /// Declared last but static, so it is initialized before any instance field is read through
+        /// Instance; creating it runs every eager field initializer above.
+        /// </summary>
+        private static readonly ServiceHub instance = new ServiceHub();
+    }
+}

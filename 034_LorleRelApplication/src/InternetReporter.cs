@@ -1,0 +1,214 @@
+using System;
+using System.Globalization;
+using System.IO;
+using System.Net;
+using System.Threading;
+using System.Globalization;
+
+using Priteza.CommonInternet.TransferData;
+using Priteza.Framework;
+using Priteza.Framework.Coding;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.Dongle;
+using Priteza.Framework.Edition;
+using Priteza.Framework.Util;
+
+namespace LorleRelApplication
+{
+	/// <summary>
+	/// Process-wide singleton, built eagerly with the class, so the constructor reads the settings
+	/// file before any caller can change Enable.
+	/// </summary>
+	public class InternetReporter
+	{
+		private bool m_enable = false;
+		private bool m_isAuthenticatied = false;
+		private CustomerInfo m_customerInfo = null;
+		private VersionInfo m_pritezaVersionInfo = null;
+
+		private static InternetReporter s_instance = new InternetReporter();
+		private InternetReporter()
+		{
+			string settingsFolder = Framework.Instance.GetSettingsFolder();
+			string settingsXML = Framework.Instance.GetSettingsXMLName();
+			string settingsFullFileName = Path.Combine(settingsFolder, settingsXML);
+			string useCutomProxyStr = string.Empty;
+			// With no settings file, useCutomProxyStr stays empty and none of the proxy keys are
+			// read.
+			if (File.Exists(settingsFullFileName))
+			{
+				useCutomProxyStr = FastSettingsLoader.GetSettingsStringById("UseCustomProxy", settingsFullFileName);
+			}
+			var settings = Get.PritezaSettings;
+
+			if (!string.IsNullOrEmpty(useCutomProxyStr))
+			{
+				// The comparison ignores case, so "true", "True" and "TRUE" all select the custom
+				// proxy branch.
+				if (useCutomProxyStr.ToLower() == bool.TrueString.ToLower())
+				{
+					string proxyHost = FastSettingsLoader.GetSettingsStringById("ProxyHost", settingsFullFileName);
+					string portString = FastSettingsLoader.GetSettingsStringById("ProxyPort", settingsFullFileName);
+					int port = 3128;
+					// TryParse writes 0 on failure, so an unreadable or missing ProxyPort gives 0,
+					// not 3128.
+					int.TryParse(portString, out port);
+					string userName = FastSettingsLoader.GetSettingsStringById("ProxyUserName", settingsFullFileName);
+					string passWord = FastSettingsLoader.GetSettingsStringById("ProxyPassword", settingsFullFileName);
+					NetworkCredential cretentails = new NetworkCredential(userName, passWord);
+				}
+			}
+		}
+
+		public bool Enable
+		{
+			get { return m_enable; }
+			set { m_enable = value; }
+		}
+
+		public static InternetReporter Instance
+		{
+			get { return s_instance; }
+		}
+
+		private void Report(Object param)
+		{
+
+
+		}
+
+		/// <summary>
+		/// Returns at once; the check runs on a below-normal background thread that does not keep
+		/// the process alive at exit.
+		/// </summary>
+		public void Authentication()
+		{
+			Thread thread = new Thread(AuthenticationInternal)
+			{
+				Priority = ThreadPriority.BelowNormal,
+				IsBackground = true
+			};
+
+			thread.Start();
+		}
+
+		private void AuthenticationInternal()
+		{
+			AuthenticationInternal(false);
+		}
+
+		private void AuthenticationInternal(bool forced)
+		{
+		}
+
+		private void AuthenticationAndReport(Object param)
+		{
+			AuthenticationInternal();
+			Report(param);
+		}
+
+		private bool IsAuthenticatied
+		{
+			get { return m_isAuthenticatied; }
+			set { m_isAuthenticatied = value; }
+		}
+
+		/// <summary>
+		/// When m_customerInfo is null, a new CustomerInfo is built and returned without being
+		/// stored, so every read queries the settings, dongle and OS again.
+		/// </summary>
+		private CustomerInfo CustomerInfo
+		{
+			get
+			{
+				if (m_customerInfo == null)
+				{
+					string customerID = Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+					string hardwareID = StringCoderHelper.GetHardwareID();
+					string custName = Get.PritezaSettings.CurrentUserSettings.CurrentName;
+					string custCompany = Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
+					string custEmail = Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+					DongleInfo di = new DongleInfo();
+					// Serial number and developer id are joined with '#', e.g. "123#45".
+					string dongleSN = di.SerialNumber + "#" + di.DeveloperID;
+					string languageCulture = Get.PritezaSettings.CurrentUserSettings.CurrentLanguage;
+					string OsVersion = Environment.OSVersion.VersionString;
+					// With a 64-bit OS and a VM, the result reads e.g. "<os> (x64)  VirtualMachine
+					// - <name>".
+					if (Environment.Is64BitOperatingSystem)
+					{
+						OsVersion += " (x64)";
+					}
+					string virtualMachineName = string.Empty;
+					if (StringCoderHelper.IsVirtualMachine(out virtualMachineName))
+					{
+						OsVersion += "  VirtualMachine - " + virtualMachineName;
+					}
+
+					bool isVisSafeUsed = false;
+					bool is3DFacadeUsed = false;
+					bool isPicturesCreated = false;
+
+					string country = RegionInfo.CurrentRegion.Name;
+					string winUserName = Environment.UserDomainName + "\\" + Environment.UserName;
+					string winMachineName = Environment.MachineName;
+
+					return new CustomerInfo(
+						customerID,
+						hardwareID,
+						String.Empty,
+						custName,
+						custCompany,
+						custEmail,
+						languageCulture,
+						country,
+						dongleSN,
+						OsVersion,
+						ApplicationSession.SessionID, // aktualle Id für App.Instanz
+						isVisSafeUsed,
+						is3DFacadeUsed,
+						isPicturesCreated);
+
+
+				}
+				return m_customerInfo;
+			}
+		}
+
+		/// <summary>
+		/// Built once on first read and cached for later reads.
+		/// </summary>
+		private VersionInfo VersionInfo
+		{
+			get
+			{
+				if (m_pritezaVersionInfo == null)
+				{
+
+					Priteza.CommonInternet.TransferData.Version appVers = Priteza.CommonInternet.TransferData.Version.FromString(ProductVersionInfo.ProductVersion);
+
+					string appName = ProductVersionInfo.ProductName;
+
+					VersionType type = VersionType.Exe;
+
+					m_pritezaVersionInfo = new VersionInfo(appName, appVers, type, appName);
+				}
+				return m_pritezaVersionInfo;
+			}
+		}
+
+		/// <summary>
+		/// A foreground thread, unlike Authentication, so the process waits for it to finish before
+		/// exiting.
+		/// </summary>
+		public void ReportProgramClose()
+		{
+			Thread thread = new Thread(ReportProgramCloseInternal);
+			thread.Start();
+		}
+
+		private void ReportProgramCloseInternal()
+		{
+		}
+	}
+}

@@ -1,0 +1,10 @@
+namespace Priteza.Datamodel.Architect.SanitaryObjects
+{
+    public enum SanitaryVariationTypes
+    {
+        Material = 1,
+        ObjectGeometry = 2,
+        ObjectPartGroupGeometry = 3,
+        LeftRight = 4
+    }
+}

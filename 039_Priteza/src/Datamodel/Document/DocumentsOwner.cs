@@ -1,0 +1,44 @@
+using System;
+using System.Collections.Generic;
+
+using Priteza.Datamodel.Details.Common;
+
+using Priteza.Datamodel.Common;
+
+namespace Priteza.Datamodel.Document;
+
+/// <summary>
+/// Single owner of the open documents, reached through Instance.
+/// </summary>
+public class DocumentsOwner : AbstractChild
+{
+	public static DocumentsOwner Instance
+	{
+		get { return s_instance; }
+	}
+
+	private DocumentsOwner()
+	{
+		m_documents = new DocumentCollection(this);
+	}
+
+	public DocumentCollection Documents
+	{
+		get { return m_documents; }
+	}
+	
+	/// <summary>
+	/// Deep cloning is not supported for the owner; any call throws.
+	/// </summary>
+	protected override DeepCloneable DeepCloneHelper(IDictionary<DeepCloneable, DeepCloneable> mapDict)
+	{
+		throw new NotImplementedException();
+	}
+	
+	/// <summary>
+	/// Created once during type initialization, so Instance is never null.
+	/// </summary>
+	private static DocumentsOwner s_instance = new DocumentsOwner();
+	
+	private DocumentCollection m_documents;
+}

@@ -1,0 +1,12 @@
+using System;
+using System.Diagnostics.Contracts;
+using Priteza.Datamodel.Graphic;
+
+
+namespace Priteza.Datamodel.Document
+{
+    [Serializable]
+    public sealed class SerializableTextureStorage
+    {
+    }
+}

@@ -1,0 +1,12 @@
+namespace Priteza.Datamodel
+{
+  /// <summary>
+  /// Process bitness; 0 means not determined.
+  /// </summary>
+  public enum Platform
+  {
+    Unknown = 0,
+    X86 = 1,
+    X64 = 2
+  }
+}

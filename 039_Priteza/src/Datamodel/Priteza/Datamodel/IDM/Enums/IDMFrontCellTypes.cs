@@ -1,0 +1,107 @@
+namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
+{
+    /// <summary>
+    /// Members named with a double underscore close a band of values; each band runs from the value
+    /// after one marker up to the next marker, such as doors from 1 to 100.
+    /// </summary>
+    public enum IDMFrontCellTypes
+    {
+        None = 0,
+
+        Doors = 1,
+
+        /// <summary>
+        /// Glass door variants lie just below the __Doors marker at 100, so a range check up to 100
+        /// counts them as doors.
+        /// </summary>
+        Glass_Doors2 = 51,
+
+
+        Glass_Doors3 = 54,
+
+        Glass_Doors_Horizontal = 55,
+
+        Glass_Doors = 99,
+
+        __Doors = 100,
+
+        Drawers = 101,
+
+        __Drawers = 200,
+
+        Pull_Outs = 201,
+
+        Pull_out2 = 202,
+
+        __Pull_Outs = 300,
+
+        Flap_Doors = 301,
+
+        Folding_Door = 302,
+
+        Folding_Door2 = 303,
+
+        LiftDoor = 304,
+
+        Lid_flap_door = 305,
+
+        Lid_Flap_with_glass_panel_door = 351,
+
+        Folding_Door_With_Glass = 352,
+
+        Folding_Door2_With_Glass = 353,
+
+        __Flap_Doors = 400,
+
+        Recess_With_Blind = 401,
+
+        __Recess_With_Blind = 450,
+
+        Recess_Without_Blind = 451,
+
+        InsideHandleHorizontalShape = 470,
+
+        InsideHandleHorizontalShape1 = 471,
+
+        InsideHandleHorizontalShape2 = 472,
+
+        InsideHandleHorizontalShape3 = 473,
+
+        InsideHandleHorizontalShape4 = 474,
+
+        __Recess_Without_Blind = 500,
+
+        //Without door
+        Open_Compartment__Compartment_recess = 501,
+
+        __Open_Compartment__Compartment_recess = 550,
+
+        Shelves = 551,
+        Shelves_Custom = 552,
+
+        __Shelves = 600,
+
+        Fixed_Blinds = 601,
+
+        __Fixed_Blinds = 650,
+
+        Control_panel_blinds = 651,
+
+        __Control_panel_blinds = 700,
+
+        Shutters = 701,
+
+        __Shutters = 750,
+
+        Roller_shutter_fronts = 751,
+
+        Roller_shutter_front_with_glass_shelves = 752,
+
+        __Roller_shutter_fronts = 800,
+
+        Miscellaneous = 801,
+        Miscellaneous2 = 802,
+
+        __Miscellaneous = 900,
+    }
+}

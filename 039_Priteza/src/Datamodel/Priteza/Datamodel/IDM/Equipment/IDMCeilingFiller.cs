@@ -1,0 +1,114 @@
+using System;
+using System.Collections.Generic;
+using System.Runtime.Serialization;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using Priteza.Datamodel.Util;
+using Priteza.Geom3D.Objects3d;
+
+namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
+{
+    /// <summary>
+    /// A placeholder filler that takes the parent's profile; LocationType says which side of the
+    /// parent it covers.
+    /// </summary>
+    [Serializable]
+    public class IDMCeilingFiller : IDMEquipmentProxy
+    {
+        public enum CeilingFillerSideTypes
+        {
+            Front,
+            FrontLeft,
+            FrontRight,
+            Right,
+            Left
+        }
+
+        public IDMCeilingFiller(IDMObject parentIDMObject, CeilingFillerSideTypes locationType) : base(parentIDMObject)
+        {
+            this.BasicProfile = parentIDMObject.BasicProfile;
+            this.ID = "PriteZaCeilingFiller";
+            string name = "Priteza Ceiling Fillert";
+            this.OrderNumber = "Priteza Ceiling Filler";
+            this.ItemText = new IDMItemText(name, name);
+            this.TypeKey = new IDMTypeKey() { TK_TYPE = 13 };
+            this.LocationType = locationType;
+        }
+
+        /// <summary>
+        /// Uses the original object's thickness when there is one and it is positive; otherwise it
+        /// falls back to 16.
+        /// </summary>
+        public override double Thickness
+        {
+            get
+            {
+                if (this.OriginalIDMObject != null && this.OriginalIDMObject.Thickness > 0)
+                {
+                    return this.OriginalIDMObject.Thickness;
+                }
+
+                return 16;
+            }
+        }
+
+        public CeilingFillerSideTypes LocationType { get; private set; }
+
+        public AbstractConnector GetConnector()
+        {
+            return IDMDbBuilder.GetConnector(this);
+        }
+
+        /// <summary>
+        /// Returns the geometry of the object
+        /// </summary>
+        /// <returns></returns>
+        public override Object3D BuildGeometry(bool withTransformableParts = false)
+        {
+            List<TransformableObject3DPart> partList;
+            //build the inital object
+            Object3D returnObject = IDMDbBuilder.BuildGeometry(this, out partList);
+
+            // When building fails, the last cached geometry is returned, which may be null.
+            if (returnObject == null)
+            {
+                if (CachedGeometry != null)
+                {
+                    return CachedGeometry;
+                }
+                else
+                {
+                    return null;
+                }
+            }
+
+            //set the whole part
+            this.SetGeometry(returnObject);
+
+            return CachedGeometry;
+        }
+
+        public override string ToString()
+        {
+            return OrderNumber;
+        }
+
+        #region Serialization
+
+        //Serialization
+        protected IDMCeilingFiller(SerializationInfo info, StreamingContext context) : base(info, context)
+        {
+            SerializationInfoEx myInfo = new SerializationInfoEx(info);
+            //Fields
+            this.LocationType = myInfo.GetValue<CeilingFillerSideTypes>("LocationType", CeilingFillerSideTypes.Front);
+        }
+
+        public override void GetObjectData(SerializationInfo info, StreamingContext context)
+        {
+            base.GetObjectData(info, context);
+            info.AddValue("LocationType", this.LocationType);
+        }
+
+        #endregion Serialization
+    }
+}

@@ -1,0 +1,14 @@
+namespace Priteza.Datamodel.Priteza.Datamodel.Sanitary
+{
+    /// <summary>
+    /// Values 1–5 are contiguous; 0 is undefined.
+    /// </summary>
+    public enum RoomElementSortingTypes
+    {
+        Type = 1,
+        Name = 2,
+        Size = 3,
+        Polygon = 4,
+        Date = 5
+    }
+}

@@ -1,0 +1,9 @@
+namespace Priteza.Geom2D
+{
+	/// <summary>
+	/// PDF page.
+	/// </summary>
+	public class PdfPage
+	{
+	}
+}

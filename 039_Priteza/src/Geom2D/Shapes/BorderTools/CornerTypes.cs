@@ -1,0 +1,14 @@
+namespace Priteza.Geom2D.Shapes.BorderTools
+{
+    public enum CornerTypes
+    {
+        /// <summary>
+        /// Länge der Linien durch Überdeckung gleich Dicke des Einfassungsmaterials.
+        /// </summary>
+        Ort,
+        /// <summary>
+        /// Länge der Linien ergibt das Volle maß der Einfassungsmaterials. Zwei überlappende Kanten.
+        /// </summary>
+        Non
+    }
+}
