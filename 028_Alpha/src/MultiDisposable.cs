@@ -49,7 +49,7 @@ namespace Alpha
             }
             if (exceptions.Any())
             {
-                throw new AggregateExceptionCompat(exceptions);
+                throw new AggregateException(exceptions);
             }
         }
     }

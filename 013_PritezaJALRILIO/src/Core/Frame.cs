@@ -1,11 +1,7 @@
 using Priteza.JALRILIO.Assets;
 using Priteza.JALRILIO.Glyph;
-using Priteza.JALRILIO.Mathematics;
-using Priteza.JALRILIO.Mesh;
 using Priteza.JALRILIO.Profiling;
 using Priteza.JALRILIO.Scene;
-using Priteza.JALRILIO.Video;
-using Priteza.JALRILIO.ViewPipeline.LightingPipelineStage;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
 
@@ -58,12 +54,12 @@ namespace Priteza.JALRILIO.Core
 			EditID = editID;
 			this.CancellationToken = cancellationToken;
 
-			MasterRenderItems = new ThreadIsolatedCollection<IRenderItem>(IsolationThreads.FrameBuilder, enableRecycling: false);
+			MasterRenderItems = new ThreadIsolatedCollection<IRenderItem>(IsolationThreads.FrameBuilder);
 			SlavesRenderItems = new ThreadIsolatedCollection<IRenderItem>[0];
 
 			// Result tasks belong to the render master thread, unlike the render items filled by
 			// the frame builder.
-			this.ResultMasterTasks = new ThreadIsolatedCollection<IFrameTaskInterface>(IsolationThreads.FrameRenderMaster, enableRecycling: false);
+			this.ResultMasterTasks = new ThreadIsolatedCollection<IFrameTaskInterface>(IsolationThreads.FrameRenderMaster);
 			this.ResultSlavesTasks = new ThreadIsolatedCollection<IFrameTaskInterface>[0];
 		}
 	}

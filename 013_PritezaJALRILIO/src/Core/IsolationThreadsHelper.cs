@@ -67,7 +67,7 @@ namespace Priteza.JALRILIO.Core
             }
             else
             {
-                for (Int32 i = 0; i < Evdanor.NUMBER_SLAVE_FRAME_RENDER_THREADS; ++i)
+                for (Int32 i = 0; i < ThreadsSynchronizationController.MAX_SLAVE_THREADS; ++i)
                 {
                     if (Evdanor.Instance.ThreadsSynchronizer.IsFrameRenderSlaveThread(currentThread, i))
                     {

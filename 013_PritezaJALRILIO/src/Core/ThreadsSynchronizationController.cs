@@ -4,7 +4,7 @@ using System.Threading;
 using GalmeRel;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
@@ -575,7 +575,7 @@ namespace Priteza.JALRILIO.Core
 			EnsureApplicationThread();
 			EnsureRenderViewIsNotDisposed(renderView);
 
-			using(new ThreadsSuspendResumeSession(haltSynchronously: true)) {
+			using(new ThreadsSuspendResumeSession(isEnabled: true)) {
 				//1) Removing all pending build items of the specified render view from the queue.
 				lock(m_buildItemsQueueLocker) {
 					// The queue is drained into a buffer and refilled with the other views' items,

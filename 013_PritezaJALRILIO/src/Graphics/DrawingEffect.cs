@@ -6,7 +6,7 @@ using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Profiling;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 
 namespace Priteza.JALRILIO.Graphics
 {    

@@ -1,0 +1,4 @@
+namespace Priteza.Geom2D.Shapes
+{
+    public class Rectangle2D : RectangularShape {}
+}

@@ -1,0 +1,4 @@
+namespace Priteza.Geom2D.Shapes
+{
+    public abstract class RectangularShape : Priteza.Datamodel.Details.Common.DeepCloneable, Shape {}
+}

@@ -1,0 +1,4 @@
+namespace Priteza.Geom3D
+{
+    public struct Vector3D { }
+}
