@@ -29,7 +29,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
             this.m_graphicsDeviceManager = graphicsDeviceManager;
         }
 
-        protected override IDisposable AllocateFontInternal(Glyph.Glyph glyph)
+        protected override IDisposable AllocateFontInternal(Glyph glyph)
         {
             var device = this.m_graphicsDeviceManager.ResourceManager.Device;
             var context = this.m_graphicsDeviceManager.ResourceManager.Context;

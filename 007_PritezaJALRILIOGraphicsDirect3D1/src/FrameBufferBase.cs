@@ -6,7 +6,6 @@ using System.Text;
 using SharpDX;
 using SharpDX.Direct3D11;
 using SharpDX.DXGI;
-using Priteza.JALRILIO.Common;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11

@@ -329,7 +329,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 		/// <param name="profileString"></param>
 		/// <param name="defines"></param>
 		/// <returns></returns>
-		public ShaderBytecode CompileShaderBytecode(string srcFile, string functionName, string profileString, SharpDX.Direct3D.ShaderMacro[] defines)
+		public ShaderBytecode CompileShaderBytecode(string srcFile, string functionName, string profileString, SharpDX.Direct3D.ShaderMacro[] defines = null)
 		{
 			ShaderBytecode bytecode = null;
 			Stopwatch stopwatch = new Stopwatch();

@@ -4,6 +4,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 	using System.Runtime.InteropServices;
 	using SharpDX;
 	using SharpDX.Direct3D11;
+	using Buffer = SharpDX.Direct3D11.Buffer;
 
 
 	/// <summary>

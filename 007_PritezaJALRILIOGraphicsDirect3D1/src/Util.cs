@@ -9,7 +9,6 @@ using MVector2 = GalmeRel.Float2;
 using MMatrix = GalmeRel.Float4x4;
 using System.Drawing;
 using GalmeRel;
-using Evdanor;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.IO;
@@ -286,7 +285,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
         /// </summary>
         /// <param name="format">The format.</param>
         /// <returns><see cref="DXGI.Format"/>.</returns>
-        public static DXGI.Format ToSRgbFormat(DXGI.Format format)
+        public static DXGI.Format ToSRgbFormat(this DXGI.Format format)
         {
             // Formats without an sRGB twin, including formats that are already sRGB, come back
             // unchanged.
@@ -309,6 +308,19 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 default:
                     // No equivalent sRgb format
                     return format;
+            }
+        }
+
+        /// <summary>
+        /// Reads the whole stream, from its beginning, into an array.
+        /// </summary>
+        public static byte[] ToByteArray(this Stream stream)
+        {
+            stream.Seek(0, SeekOrigin.Begin);
+            using (var memory = new MemoryStream())
+            {
+                stream.CopyTo(memory);
+                return memory.ToArray();
             }
         }
 

@@ -53,24 +53,24 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     // Any change in the viewports reports a size change, so the caller can
                     // reallocate instead of reusing a stale buffer.
                     if (!Tools.CameraUtil.AreViewportsEqual(info.Viewports, castedFrameBuffer.Viewports))
-                        return RenderViewResourceRelativityState.SizeOfRenderViewResourceChanged;
+                        return RenderViewResourceRelativityState.ReallocationRequired;
 
-                    return RenderViewResourceRelativityState.InfoRelativeToFrameBuffer;
+                    return RenderViewResourceRelativityState.NoChangesRequired;
                 }
                 else
                 {
-                    return RenderViewResourceRelativityState.InfoIncompatibleWithFrameBufferType;
+                    return RenderViewResourceRelativityState.AllocationRequired;
                 }
             }
             else
             {
                 if (castedFrameBuffer == null)
                 {
-                    return RenderViewResourceRelativityState.InfoRelativeToFrameBuffer;
+                    return RenderViewResourceRelativityState.NoChangesRequired;
                 }
                 else
                 {
-                    return RenderViewResourceRelativityState.FrameBufferIncompatibleWithInfoType;
+                    return RenderViewResourceRelativityState.DisposingRequired;
                 }
             }
         }

@@ -9,8 +9,8 @@ namespace GalmeRel
     /// The numeric values give each plane's index, and the declaration order does not match that
     /// order.
     /// </summary>
-    Near = 4,
-    Far = 5,
+    Near = 5,
+    Far = 4,
     Left = 1,
     Right = 0,
     Top = 3,

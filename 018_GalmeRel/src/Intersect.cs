@@ -30,7 +30,7 @@ namespace GalmeRel
         /// <param name="ray">The ray.</param>
         /// <param name="box">The BoundingBoxN.</param>
         /// <returns>Whether the two instances intersect.</returns>
-        public static bool Intersects<TVector>(Ray<TVector> ray, BoundingBoxN<TVector> box) where TVector : IVector<TVector>
+        public static bool Intersects<TVector>(this Ray<TVector> ray, BoundingBoxN<TVector> box) where TVector : IVector<TVector>
         {
             // Slab test: each axis narrows the entry and exit parameters tmin and tmax along the
             // ray.

@@ -26,6 +26,11 @@ namespace GalmeRel
         public const float TWO_PI = 2 * PI;
         public const float PI_OVER_TWO = PI / 2;
         public const float PI_OVER_FOUR = PI / 4;
+        // The same constants under the names other callers use.
+        public const float Pi = PI;
+        public const float TwoPi = TWO_PI;
+        public const float HalfPi = PI_OVER_TWO;
+        public const float Pi_Over_2 = PI_OVER_TWO;
 
         /// <summary>
         /// Returns the angle whose cosine is the given value.
@@ -408,7 +413,7 @@ namespace GalmeRel
         /// <param name="amount">How far to interpolate between the two values.</param>
         /// <returns>The interpolated value.</returns>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public static float Lerp(float from, float to, float amount) =>
+        public static float Lerp(this float from, float to, float amount) =>
             ((1 - amount) * from) + (amount * to);
 
         /// <summary>

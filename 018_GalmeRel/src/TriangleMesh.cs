@@ -58,9 +58,9 @@ namespace GalmeRel
             this.boundingSphere = BoundingSphere.FromBox(boundingBox);
         }
 
-        [Pure]
+        [System.Diagnostics.Contracts.Pure]
         public bool HasNormals { get { return Normals != null; } }
-        [Pure]
+        [System.Diagnostics.Contracts.Pure]
         public bool HasTextureCoordinates { get { return TextureCoordinates != null; } }
 
         [Pure]
@@ -180,10 +180,11 @@ namespace GalmeRel
                         float u, v;
                         if (Intersect.Intersects(transformRay, v0, v1, v2, out distance, out u, out v))
                         {
-                            // The hit point is rebuilt from barycentric weights (1 - u - v, u, v)
-                            // in object space, then moved to world space. The unindexed branch
+                            // The hit point is rebuilt from barycentric weights (1 - u - v, v, u),
+                            // since Intersect's U weights the third vertex and V the second, in
+                            // object space, then moved to world space. The unindexed branch
                             // leaves Point at its default.
-                            Float3 location = Float3.TransformCoordinate((1.0f - u - v) * v0 + u * v1 + v * v2, transform);
+                            Float3 location = Float3.TransformCoordinate((1.0f - u - v) * v0 + v * v1 + u * v2, transform);
 
                             var intersectInfo = new IntersectInformation()
                             {

@@ -18,6 +18,8 @@ namespace GalmeRel
     /// <summary>
     /// The values are single bits, so vertices and sides can be combined into one mask.
     /// </summary>
+    None = 0,
+
     Vertex1 = 1,
     Vertex2 = 2,
     Vertex3 = 4,

@@ -8,7 +8,6 @@ using Priteza.JALRILIO.Graphics;
 using Priteza.JALRILIO.Graphics.Direct3D11;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting;
-using Priteza.JALRILIO.Initialization;
 using Priteza.JALRILIO.Profiling;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Tools;
@@ -423,7 +422,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
         void ComposeIndirectDiffuseAndSpecularMaps(SharpDX.Viewport viewport, ShaderResourceView indirectDiffuseSRV, ShaderResourceView indirectSpecularSRV, ShaderResourceView albedoSRV, RenderTargetView refIDiffRTV, bool diffuseTracingIsEnabled, bool specularTracingIsEnabled, int stencilRef)
         {
             Float4 levelRenderColor = GetLevelRenderColor(m_level);
-            m_profilingSession.BeginBlock("Compose Indirect Diffuse and Specular..", BlockSeverity.Information, levelRenderColor);
+            m_profilingSession.BeginBlock("Compose Indirect Diffuse and Specular..", BlockSeverity.Low, levelRenderColor);
 
             RawColor4 blendFactorColor;
             DeviceContext refContext = m_stageResources.DeviceContext;

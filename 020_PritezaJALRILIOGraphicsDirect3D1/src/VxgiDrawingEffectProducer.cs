@@ -3,8 +3,6 @@ using Priteza.JALRILIO.Graphics.Direct3D11;
 using SharpDX.D3DCompiler;
 using Priteza.JALRILIO.Views;
 using Priteza.JALRILIO.Scene;
-using Priteza.JALRILIO.Graphics.Direct3D11.Resources;
-using Priteza.JALRILIO.Graphics.Direct3D11.Shaders;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting;
 

@@ -1,7 +1,6 @@
 using System;
 using Priteza.JALRILIO.Graphics.Direct3D11;
 using Priteza.JALRILIO.Views;
-using Priteza.JALRILIO.Graphics.Direct3D11.Resources;
 using SharpDX.Direct3D11;
 namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
 {

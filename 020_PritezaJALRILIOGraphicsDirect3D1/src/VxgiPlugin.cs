@@ -4,8 +4,6 @@ using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics;
 using Priteza.JALRILIO.Graphics.Direct3D11;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting;
-using Priteza.JALRILIO.Graphics.Direct3D11.Resources;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.RenderEffectsExecuting;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Environment;
 

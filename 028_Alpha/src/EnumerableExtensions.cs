@@ -124,7 +124,7 @@ namespace Alpha
       yield return with;
     }
     [Pure]
-    public static T[] Concat<T>(T[] first, T[] second)
+    public static T[] Concat<T>(this T[] first, T[] second)
     {
       var newArray = new T[first.Length + second.Length];
       System.Array.Copy(first, newArray, first.Length);
@@ -135,7 +135,7 @@ namespace Alpha
     {
       return items.Any() == false;
     }
-    public static IEnumerable<T> Enumerate<T>(params T[] args)
+    public static IEnumerable<T> Enumerate<T>(this T[] args)
     {
       return args;
     }

@@ -125,12 +125,6 @@ namespace Assimp
         {
             public MetaDataType DataType;
             public object Data;
-
-            public Entry(MetaDataType dataType, object data)
-            {
-                DataType = dataType;
-                Data = data;
-            }
         }
     }
 }

@@ -3,6 +3,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Runtime.InteropServices;
 
 namespace SlimDX
 {
@@ -129,6 +130,9 @@ namespace SlimDX
 
         public bool Disposed { get; private set; }
 
+        /// <summary>Any object the caller attaches.</summary>
+        public object Tag { get; set; }
+
         public virtual void Dispose()
         {
             if (!this.Disposed)
@@ -203,6 +207,50 @@ namespace SlimDX
         }
 
         public override void Write(byte[] buffer, int offset, int count) => this.m_stream.Write(buffer, offset, count);
+
+        /// <summary>Reads count elements of T from the current position.</summary>
+        public T[] ReadRange<T>(int count) where T : struct
+        {
+            var result = new T[count];
+            this.ReadRange(result, 0, count);
+            return result;
+        }
+
+        /// <summary>Reads count elements of T into buffer from index offset on; returns the number read.</summary>
+        public int ReadRange<T>(T[] buffer, int offset, int count) where T : struct
+        {
+            int size = Marshal.SizeOf(typeof(T));
+            var bytes = new byte[count * size];
+            int read = this.m_stream.Read(bytes, 0, bytes.Length);
+            int elements = read / size;
+            var handle = GCHandle.Alloc(buffer, GCHandleType.Pinned);
+            try
+            {
+                Marshal.Copy(bytes, 0, handle.AddrOfPinnedObject() + offset * size, elements * size);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            return elements;
+        }
+
+        /// <summary>Writes all elements of data at the current position.</summary>
+        public void WriteRange<T>(T[] data) where T : struct
+        {
+            int size = Marshal.SizeOf(typeof(T));
+            var bytes = new byte[data.Length * size];
+            var handle = GCHandle.Alloc(data, GCHandleType.Pinned);
+            try
+            {
+                Marshal.Copy(handle.AddrOfPinnedObject(), bytes, 0, bytes.Length);
+            }
+            finally
+            {
+                handle.Free();
+            }
+            this.m_stream.Write(bytes, 0, bytes.Length);
+        }
 
         protected override void Dispose(bool disposing)
         {

@@ -162,3 +162,15 @@ namespace SlimDX
         public int Denominator { get; }
     }
 }
+
+namespace SlimDX.Color
+{
+    /// <summary>
+    /// 017's Util.cs names SlimDX.Color only in an alias it never uses (using DxColor = SlimDX.Color),
+    /// in files that also take Color from System.Drawing: a namespace satisfies the alias where a
+    /// type would make every plain Color there ambiguous.
+    /// </summary>
+    internal static class NamespaceMarker
+    {
+    }
+}

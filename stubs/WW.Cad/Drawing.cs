@@ -1,10 +1,9 @@
 // Stand-in for CadLib's wireframe drawing pipeline (namespaces WW.Cad.Drawing,
-// WW.Cad.Drawing.DrawContext, WW.Cad.Base): what 036_DxfConvert calls to draw a model into its
+// WW.Cad.Base): what 036_DxfConvert calls to draw a model into its
 // collectors, to measure it and to place it on paper.
 using System;
 using System.Collections.Generic;
 using System.Drawing.Printing;
-using WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 using WW.Drawing;
@@ -48,7 +47,7 @@ namespace WW.Cad.Drawing
     /// </summary>
     public abstract class BaseWireframeGraphicsFactory
     {
-        public virtual void BeginEntity(DxfEntity entity, Wireframe drawContext)
+        public virtual void BeginEntity(DxfEntity entity, DrawContext.Wireframe drawContext)
         {
         }
 
@@ -56,24 +55,55 @@ namespace WW.Cad.Drawing
         {
         }
 
-        public virtual void CreateLine(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
+        public virtual void CreateLine(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
         {
         }
 
-        public virtual void CreatePath(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
+        public virtual void CreatePath(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
         {
         }
 
-        public virtual void CreatePathAsOne(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
+        public virtual void CreatePathAsOne(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
         {
         }
 
-        public virtual void CreateShape(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IShape4D shape)
+        public virtual void CreateShape(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, IShape4D shape)
         {
         }
 
-        public virtual void CreateXLine(DxfEntity entity, Wireframe drawContext, ArgbColor color, Vector4D? startPoint, Segment4D segment)
+        public virtual void CreateXLine(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, Vector4D? startPoint, Segment4D segment)
         {
+        }
+    }
+
+    /// <summary>What a drawing draws: model, settings and the transform applied to it.</summary>
+    public abstract class DrawContext
+    {
+        private protected DrawContext(DxfModel model, GraphicsConfig config, Matrix4D transform)
+        {
+            Model = model ?? throw new ArgumentNullException(nameof(model));
+            Config = config ?? new GraphicsConfig();
+            Transform = transform;
+        }
+
+        internal DxfModel Model { get; }
+        internal GraphicsConfig Config { get; }
+        internal Matrix4D Transform { get; }
+
+        /// <summary>Drawing as lines (wireframe).</summary>
+        public abstract class Wireframe : DrawContext
+        {
+            private protected Wireframe(DxfModel model, GraphicsConfig config, Matrix4D transform) : base(model, config, transform)
+            {
+            }
+
+            /// <summary>Wireframe drawing of the model space.</summary>
+            public sealed class ModelSpace : Wireframe
+            {
+                public ModelSpace(DxfModel model, GraphicsConfig config, Matrix4D transform) : base(model, config, transform)
+                {
+                }
+            }
         }
     }
 
@@ -85,7 +115,7 @@ namespace WW.Cad.Drawing
         public void GetBounds(DxfModel model)
         {
             Bounds = new Bounds3D();
-            model.Draw(new Wireframe.ModelSpace(model, new GraphicsConfig(), Matrix4D.Identity), new BoundsFactory(Bounds));
+            model.Draw(new DrawContext.Wireframe.ModelSpace(model, new GraphicsConfig(), Matrix4D.Identity), new BoundsFactory(Bounds));
         }
 
         private sealed class BoundsFactory : BaseWireframeGraphicsFactory
@@ -97,43 +127,17 @@ namespace WW.Cad.Drawing
                 this.bounds = bounds;
             }
 
-            public override void CreateLine(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
+            public override void CreateLine(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
             {
                 bounds.Update(start.X, start.Y, start.Z);
                 bounds.Update(end.X, end.Y, end.Z);
             }
 
-            public override void CreatePath(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
+            public override void CreatePath(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
             {
                 foreach (Polyline4D polyline in polylines)
                     foreach (Vector4D p in polyline)
                         bounds.Update(p.X, p.Y, p.Z);
-            }
-        }
-    }
-}
-
-namespace WW.Cad.Drawing.DrawContext
-{
-    /// <summary>What a wireframe drawing draws: model, settings and the transform applied to it.</summary>
-    public abstract class Wireframe
-    {
-        protected Wireframe(DxfModel model, GraphicsConfig config, Matrix4D transform)
-        {
-            Model = model ?? throw new ArgumentNullException(nameof(model));
-            Config = config ?? new GraphicsConfig();
-            Transform = transform;
-        }
-
-        internal DxfModel Model { get; }
-        internal GraphicsConfig Config { get; }
-        internal Matrix4D Transform { get; }
-
-        /// <summary>Drawing of the model space.</summary>
-        public sealed class ModelSpace : Wireframe
-        {
-            public ModelSpace(DxfModel model, GraphicsConfig config, Matrix4D transform) : base(model, config, transform)
-            {
             }
         }
     }

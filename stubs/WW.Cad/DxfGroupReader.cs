@@ -130,7 +130,7 @@ namespace DxfStandIn
             }
         }
 
-        private static string DecodeUnicode(string s)
+        public static string DecodeUnicode(string s)
         {
             int index = s.IndexOf("\\U+", StringComparison.OrdinalIgnoreCase);
             if (index < 0)

@@ -4,7 +4,6 @@
 using System;
 using System.Collections.Generic;
 using WW.Cad.Drawing;
-using WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model.Objects;
 using WW.Cad.Model.Tables;
 using WW.Drawing;
@@ -21,24 +20,24 @@ namespace WW.Cad.Model.Entities
         /// <summary>Extrusion direction of planar entities (their object coordinate system).</summary>
         internal Vector3D Normal { get; set; } = new Vector3D(0, 0, 1);
 
-        internal virtual void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal virtual void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
         }
 
-        internal static void DrawEntity(DxfEntity entity, Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal static void DrawEntity(DxfEntity entity, DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             factory.BeginEntity(entity, context);
             entity.Draw(context, transform, factory);
         }
 
-        internal ArgbColor GetColor(Wireframe context)
+        internal ArgbColor GetColor(DrawContext.Wireframe context)
         {
             short index = Color.IsByLayer ? (Layer?.ColorIndex ?? (short)7) : Color.Index;
             return context.Config.ToArgb(index);
         }
 
         /// <summary>Hands one polyline (points in entity coordinates) to the factory.</summary>
-        internal void DrawPolyline(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory, IEnumerable<Point3D> points, bool closed)
+        internal void DrawPolyline(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory, IEnumerable<Point3D> points, bool closed)
         {
             var polyline = new Polyline4D(closed);
             foreach (Point3D p in points)
@@ -73,7 +72,7 @@ namespace WW.Cad.Model.Entities
         internal Point3D Start { get; set; }
         internal Point3D End { get; set; }
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             factory.CreateLine(this, context, GetColor(context), false,
                 transform.Transform(Start.X, Start.Y, Start.Z), transform.Transform(End.X, End.Y, End.Z));
@@ -88,7 +87,7 @@ namespace WW.Cad.Model.Entities
         public double StartAngle { get; set; }
         public double EndAngle { get; set; }
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             double sweep = EndAngle - StartAngle;
             while (sweep <= 0)
@@ -121,7 +120,7 @@ namespace WW.Cad.Model.Entities
         internal List<Point2D> Vertices { get; } = new List<Point2D>();
         internal double Elevation { get; set; }
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             var points = new List<Point3D>();
             foreach (Point2D v in Vertices)
@@ -171,7 +170,7 @@ namespace WW.Cad.Model.Entities
         public List<DxfVertex3D> Vertices { get; } = new List<DxfVertex3D>();
         public List<DxfMeshFace> Faces { get; } = new List<DxfMeshFace>();
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             foreach (DxfMeshFace face in Faces)
             {
@@ -192,7 +191,7 @@ namespace WW.Cad.Model.Entities
 
         public Point3D[] Points { get; } = new Point3D[4];
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             var points = new List<Point3D>(Points);
             if (points[3].X == points[2].X && points[3].Y == points[2].Y && points[3].Z == points[2].Z)
@@ -251,7 +250,7 @@ namespace WW.Cad.Model.Entities
                 * Matrix4D.Translation(-basePoint.X, -basePoint.Y, -basePoint.Z);
         }
 
-        internal override void Draw(Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
+        internal override void Draw(DrawContext.Wireframe context, Matrix4D transform, BaseWireframeGraphicsFactory factory)
         {
             if (Block == null)
                 return;

@@ -9,7 +9,6 @@ using System.IO;
 using System.Text;
 using DxfStandIn;
 using WW.Cad.Drawing;
-using WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 using WW.Cad.Model.Objects;
@@ -82,7 +81,7 @@ namespace WW.Cad.IO
                     if (reader.Code == 2)
                         name = reader.Text;
                     else if (reader.Code == 62)
-                        color = (short)Math.Abs(reader.Int);
+                        color = (short)System.Math.Abs(reader.Int);
                 }
                 reader.PushBack();
                 if (name != null && !model.Layers.Contains(name))
@@ -168,8 +167,8 @@ namespace WW.Cad.IO
                     {
                         Center = Point(groups, 10),
                         Radius = Number(groups, 40, 0),
-                        StartAngle = type == "ARC" ? Number(groups, 50, 0) * Math.PI / 180 : 0,
-                        EndAngle = type == "ARC" ? Number(groups, 51, 0) * Math.PI / 180 : 2 * Math.PI,
+                        StartAngle = type == "ARC" ? Number(groups, 50, 0) * System.Math.PI / 180 : 0,
+                        EndAngle = type == "ARC" ? Number(groups, 51, 0) * System.Math.PI / 180 : 2 * System.Math.PI,
                     };
                     break;
                 case "LWPOLYLINE":
@@ -193,7 +192,7 @@ namespace WW.Cad.IO
                     {
                         InsertionPoint = Point(groups, 10),
                         ScaleFactor = new Vector3D(Number(groups, 41, 1), Number(groups, 42, 1), Number(groups, 43, 1)),
-                        Rotation = Number(groups, 50, 0) * Math.PI / 180,
+                        Rotation = Number(groups, 50, 0) * System.Math.PI / 180,
                     };
                     inserts.Add(new KeyValuePair<DxfInsert, string>(insert, DxfText(groups, 2)));
                     if ((int)Number(groups, 66, 0) == 1)
@@ -262,7 +261,7 @@ namespace WW.Cad.IO
                     var corners = new List<DxfVertex3D>();
                     foreach (int index in indices)
                     {
-                        int i = Math.Abs(index) - 1;
+                        int i = System.Math.Abs(index) - 1;
                         if (index != 0 && i < mesh.Vertices.Count)
                             corners.Add(mesh.Vertices[i]);
                     }
@@ -308,31 +307,8 @@ namespace WW.Cad.IO
         {
             foreach (KeyValuePair<int, string> group in groups)
                 if (group.Key == code)
-                {
-                    var single = new List<KeyValuePair<int, string>> { group };
-                    return TextOf(group.Value);
-                }
+                    return DxfGroupReader.DecodeUnicode(group.Value.Trim());
             return null;
-        }
-
-        private static string TextOf(string value)
-        {
-            var sb = new StringBuilder();
-            string s = value.Trim();
-            for (int i = 0; i < s.Length; i++)
-            {
-                if (i + 7 <= s.Length && s[i] == '\\' && (s[i + 1] == 'U' || s[i + 1] == 'u') && s[i + 2] == '+'
-                    && int.TryParse(s.Substring(i + 3, 4), NumberStyles.HexNumber, CultureInfo.InvariantCulture, out int ch))
-                {
-                    sb.Append((char)ch);
-                    i += 6;
-                }
-                else
-                {
-                    sb.Append(s[i]);
-                }
-            }
-            return sb.ToString();
         }
 
         private static Point3D Point(List<KeyValuePair<int, string>> groups, int xCode)
@@ -606,7 +582,7 @@ namespace WW.Cad.IO
         public void DrawPage(DxfModel model, GraphicsConfig config, Matrix4D to2DTransform, PaperSize paperSize)
         {
             var collector = new PdfPathCollector();
-            model.Draw(new Wireframe.ModelSpace(model, config, to2DTransform), collector);
+            model.Draw(new DrawContext.Wireframe.ModelSpace(model, config, to2DTransform), collector);
             pages.Add(new KeyValuePair<PaperSize, string>(paperSize, collector.Content.ToString()));
         }
 
@@ -663,14 +639,14 @@ namespace WW.Cad.IO
                 return value.ToString("0.###", CultureInfo.InvariantCulture);
             }
 
-            public override void CreateLine(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
+            public override void CreateLine(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, Vector4D start, Vector4D end)
             {
                 Color(color);
                 Content.Append(Num(start.X)).Append(' ').Append(Num(start.Y)).Append(" m ")
                        .Append(Num(end.X)).Append(' ').Append(Num(end.Y)).Append(" l S\n");
             }
 
-            public override void CreatePath(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
+            public override void CreatePath(DxfEntity entity, DrawContext.Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)
             {
                 Color(color);
                 foreach (Polyline4D polyline in polylines)

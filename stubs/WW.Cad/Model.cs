@@ -4,7 +4,6 @@ using System;
 using System.Collections;
 using System.Collections.Generic;
 using WW.Cad.Drawing;
-using WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model.Entities;
 using WW.Cad.Model.Objects;
 using WW.Cad.Model.Tables;
@@ -23,7 +22,7 @@ namespace WW.Cad.Model
         /// drawn geometry as polylines through CreatePath, inserts with their block's entities
         /// placed by the insert.
         /// </summary>
-        public void Draw(Wireframe context, BaseWireframeGraphicsFactory graphicsFactory)
+        public void Draw(DrawContext.Wireframe context, BaseWireframeGraphicsFactory graphicsFactory)
         {
             if (context == null)
                 throw new ArgumentNullException(nameof(context));

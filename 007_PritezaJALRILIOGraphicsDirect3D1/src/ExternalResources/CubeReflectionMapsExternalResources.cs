@@ -142,12 +142,12 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 
             switch (LastCubeReflectionMaps[cubeReflectionMapIndex].Quality)
             {
-                case CubeReflectionMapQuality.LQ:
+                case CubeReflectionMapQuality.Low:
                     // Brings the mips up to date before the cube SRV is handed out, so mip
                     // sampling sees current content.
                     UpdateMipsOfLqColorMaps();
                     return LqColorMaps.GetSRVElement(qualityOffset);
-                case CubeReflectionMapQuality.HQ:
+                case CubeReflectionMapQuality.High:
                     UpdateMipsOfHqColorMaps();
                     return HqColorMaps.GetSRVElement(qualityOffset);
                 default:

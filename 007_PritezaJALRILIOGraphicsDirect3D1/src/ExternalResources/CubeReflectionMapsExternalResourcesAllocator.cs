@@ -35,7 +35,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 if (numberHqMaps > 0 || numberLqMaps > 0)
                 {
                     bool createNormalsBuffer = (flags).HasCubeMapNormalBufferFlag();
-                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
 
                     externalResources = new CubeReflectionMapsExternalResources(m_resourceManager, numberHqMaps, numberLqMaps,
                         createNormalsBuffer, info.Quality, isSimultaneousViewportsPass);
@@ -114,9 +114,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
             // be reused.
             if (existingResources.NumberHqMaps != numberHqMaps || existingResources.NumberLqMaps != numberLqMaps ||
                 existingResources.HasNormalsBuffer != ((RenderViewFlags)info.Flags).HasCubeMapNormalBufferFlag() || existingResources.Quality != info.Quality)
-                return RenderViewResourceRelativityState.NotRelative;
+                return RenderViewResourceRelativityState.ReallocationRequired;
 
-            return RenderViewResourceRelativityState.NoChange;
+            return RenderViewResourceRelativityState.NoChangesRequired;
         }
     }
 }

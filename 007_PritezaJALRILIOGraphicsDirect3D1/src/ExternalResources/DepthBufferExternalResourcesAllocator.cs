@@ -36,7 +36,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                     msaaSampleDescription = new SampleDescription(1, 0);
                 }
 
-                bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+                bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                 externalResources = new DepthBufferExternalResources(m_graphicsDeviceManager.ResourceManager, info.Viewports,
                     isSimultaneousViewportsPass, msaaSampleDescription.Count, msaaSampleDescription.Quality);
                 return true;

@@ -39,7 +39,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         {
             // Only single-viewport mode is accepted; the allocator checks the same condition
             // before construction.
-            if (info.MultiViewportMode != MultiViewportMode.None)
+            if (info.MultiViewportMode != MultiViewportMode.Monoscopic)
                 throw new ArgumentException("Monoscopic mode is only supported!", "info");
 
             m_buffersMapsTokens = new Dictionary<RenderViewFlags, ICachedResourceToken[]>();

@@ -36,7 +36,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         protected override bool AreResourcesAvailable(IRenderViewInfo info)
         {
             return ((RenderViewFlags)info.Flags).HasAnyDiagnosticsBufferFlag()
-                && info.MultiViewportMode == MultiViewportMode.None;
+                && info.MultiViewportMode == MultiViewportMode.Monoscopic;
         }
 
         protected override bool AreResourcesAllocatedByMyself(IRenderViewExternalResources resources)
@@ -47,7 +47,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         protected override RenderViewResourceRelativityState GetRelativityStateForResoucesAllocatedByMyself(IRenderViewInfo info, IRenderViewExternalResources resources)
         {
             // Reported as relative to the viewports, so buffers depend on the viewport dimensions.
-            return RenderViewResourceRelativityState.SameDimensionsRelativeToViewports;
+            return RenderViewResourceRelativityState.NoChangesRequired;
         }
     }
 }

@@ -1,11 +1,9 @@
 using System;
 using System.Runtime.InteropServices;
-using Priteza.JALRILIO.Graphics.Direct3D11.Chains.LdrRenderChain;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
 using SharpDX.Direct3D11;
 using GalmeRel;
-using Priteza.JALRILIO.Graphics.Direct3D11.Caches;
 
 using Buffer = SharpDX.Direct3D11.Buffer;
 using SharpShaderMacro = SharpDX.Direct3D.ShaderMacro;

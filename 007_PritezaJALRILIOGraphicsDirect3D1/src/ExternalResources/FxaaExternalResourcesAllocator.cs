@@ -56,7 +56,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         /// </summary>
         protected override RenderViewResourceRelativityState GetRelativityStateForResoucesAllocatedByMyself(IRenderViewInfo info, IRenderViewExternalResources resources)
         {
-            return RenderViewResourceRelativityState.NONE;
+            return RenderViewResourceRelativityState.NoChangesRequired;
         }
     }
 }

@@ -20,7 +20,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 // The G-buffer exists only for views with the advanced rendering flag.
                 if (AreResourcesAvailable(info))
                 {
-                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                     externalResources = new GBufferExternalResources(m_resourceManager, info.Viewports, isSimultaneousViewportsPass);
                     return true;
                 }

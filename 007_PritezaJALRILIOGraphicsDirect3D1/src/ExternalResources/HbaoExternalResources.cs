@@ -176,7 +176,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
             {
                 if (AreResourcesAvailable(info))
                 {
-                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.SIMULTANEOUS_VIEWPORTS;
+                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                                         
                     // Always passes false, so views allocated here never have the HBAO-owned
                     // linear depth buffers.

@@ -1,6 +1,5 @@
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Output.PostProcess.AntiAliasing;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
 using SharpDX.Direct3D11;
@@ -81,7 +80,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
             {
                 if (AreResourcesAvailable(info))
                 {
-                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.SIMULTANEOUS_VIEWPORTS;
+                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
 
                     externalResources = new HdrRenderChainExternalResources(m_resourceManager, info.Viewports, isSimultaneousViewportsPass);
                     return true;

@@ -76,7 +76,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
             {
                 if (AreResourcesAvailable(info))
                 {
-                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.SIMULTANEOUS_VIEWPORTS;
+                    bool isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
 
                     externalResources = new LinearDepthExternalResources(m_resourceManager, info.Viewports, isSimultaneousViewportsPass);
                     return true;

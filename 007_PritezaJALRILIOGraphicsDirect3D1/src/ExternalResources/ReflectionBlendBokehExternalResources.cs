@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using SharpDX.D3DCompiler;
+using SharpDX.Direct3D;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
@@ -221,7 +222,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 			{
 				if (AreResourcesAvailable(info))
 				{
-					bool isSimultaneousViewportsPass = (info.ViewportsPassMode == ViewportsPassMode.SimultaneousPass);
+					bool isSimultaneousViewportsPass = (info.ViewportsPassMode == ViewportsPassMode.Parallel);
 					externalResources = new ReflectionBlendBokehExternalResources(m_resourceManager, info.Viewports,
 						isSimultaneousViewportsPass);
 					return true;

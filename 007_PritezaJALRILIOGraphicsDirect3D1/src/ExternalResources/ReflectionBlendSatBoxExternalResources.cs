@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using SharpDX.D3DCompiler;
+using SharpDX.Direct3D;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
@@ -157,7 +158,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 				{
 					int numBoxFilterPasses = CalculateNumBoxFilterPasses(info);
 
-					bool isSimultaneousViewportsPass = (info.ViewportsPassMode == ViewportsPassMode.SimultaneousPass);
+					bool isSimultaneousViewportsPass = (info.ViewportsPassMode == ViewportsPassMode.Parallel);
 					externalResources = new ReflectionBlendSatBoxExternalResources(m_resourceManager, info.Viewports,
 						isSimultaneousViewportsPass, numBoxFilterPasses);
 					return true;
@@ -208,10 +209,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 
 			// Resources built at another quality are marked conflicting, so they are not reused
 			// after the quality flag changes.
-			if (relativityState == RenderViewResourceRelativityState.Relative &&
+			if (relativityState == RenderViewResourceRelativityState.NoChangesRequired &&
 				((ReflectionBlendSatBoxExternalResources)resources).NumberBoxFilterPasses != CalculateNumBoxFilterPasses(info))
 			{
-				relativityState = RenderViewResourceRelativityState.Conflicting;
+				relativityState = RenderViewResourceRelativityState.ReallocationRequired;
 			}
 
 			return relativityState;

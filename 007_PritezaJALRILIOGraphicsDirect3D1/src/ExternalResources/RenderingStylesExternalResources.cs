@@ -3,7 +3,6 @@ using System;
 using SharpDX;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.RenderingStyle;
 using Priteza.JALRILIO.Views;
-using Priteza.JALRILIO.Graphics.Direct3D11.Caches;
 
 using Buffer = SharpDX.Direct3D11.Buffer;
 

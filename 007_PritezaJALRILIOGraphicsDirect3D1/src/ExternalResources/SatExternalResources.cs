@@ -7,7 +7,6 @@ using System;
 using Rectangle = GalmeRel.Rectangle;
 using BindFlags = SharpDX.Direct3D11.BindFlags;
 using Format = SharpDX.DXGI.Format;
-using MathUtility = GalmeRel.MathUtility;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 {

@@ -155,22 +155,22 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 		}
 
 		/// <summary>
-		/// Sizes are capped by quality level; Medium and High both use the full base sizes.
+		/// Sizes are capped by quality level; High and Ultra both use the full base sizes.
 		/// </summary>
 		private static void CalculateTextureSize(ResourceQuality quality, out int sizeLQ, out int sizeHQ)
 		{
 			switch (quality)
 			{
-				case ResourceQuality.V_Low:
+				case ResourceQuality.Low:
 					sizeLQ = Math.Min(TEXTURE_SIZE_LQ, 512);
 					sizeHQ = Math.Min(TEXTURE_SIZE_HQ, 512);
 					break;
-				case ResourceQuality.Low:
+				case ResourceQuality.Medium:
 					sizeLQ = Math.Min(TEXTURE_SIZE_LQ, 512);
 					sizeHQ = Math.Min(TEXTURE_SIZE_HQ, TEXTURE_SIZE_LQ);
 					break;
-				case ResourceQuality.Medium:
 				case ResourceQuality.High:
+				case ResourceQuality.Ultra:
 					sizeLQ = Math.Min(TEXTURE_SIZE_LQ, TEXTURE_SIZE_LQ);
 					sizeHQ = Math.Min(TEXTURE_SIZE_HQ, TEXTURE_SIZE_HQ);
 					break;
@@ -230,10 +230,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 			if (specificResources.HighQuality != ((RenderViewFlags)info.Flags).HasShadowMapHqFlag() ||
 				specificResources.Quality != info.Quality)
 			{
-				return RenderViewResourceRelativityState.Conflicting;
+				return RenderViewResourceRelativityState.ReallocationRequired;
 			}
 
-			return RenderViewResourceRelativityState.Relative;
+			return RenderViewResourceRelativityState.NoChangesRequired;
 		}
 	}
 }

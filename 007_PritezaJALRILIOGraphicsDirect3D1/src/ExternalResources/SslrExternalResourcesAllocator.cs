@@ -28,7 +28,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 {
                     // Simple viewports pass mode is passed on as the flag the resources
                     // constructor takes for a simultaneous viewports pass.
-                    var hasSimple = info.ViewportsPassMode == ViewportsPassMode.Simple;
+                    var hasSimple = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                     externalResources = new SslrExternalResources(m_resourceManager, info.Viewports, hasSimple);
                     return true;
                 }

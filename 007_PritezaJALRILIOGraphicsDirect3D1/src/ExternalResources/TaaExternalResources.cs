@@ -5,7 +5,6 @@ using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Antialiazi
 using System.Runtime.InteropServices;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
-using Priteza.JALRILIO.Graphics.Direct3D11.Caches;
 
 using Buffer = SharpDX.Direct3D11.Buffer;
 using SharpShaderMacro = SharpDX.Direct3D.ShaderMacro;

@@ -29,7 +29,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 {
                     // Simultaneous pass mode decides how previous-frame targets are split among
                     // viewports.
-                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                     externalResources = new TaaExternalResources(m_resourceManager, info.Viewports, 
                         info.ViewID, isSimultaneousViewportsPass);
                     return true;

@@ -156,7 +156,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
         /// </summary>
         public void SetupTonemapperConstants(TonemapperConstants constants)
         {
-            var mappedConstants = m_resourceManager.Context.MapSubresource(TmBloomConstants, 0, MapMode.WriteDiscard, MapFlags.None);
+            var mappedConstants = m_resourceManager.Context.MapSubresource(TmBloomConstants, 0, MapMode.WriteDiscard, SharpDX.Direct3D11.MapFlags.None);
             System.Runtime.InteropServices.Marshal.StructureToPtr(constants, mappedConstants.DataPointer, false);
             m_resourceManager.Context.UnmapSubresource(TmBloomConstants, 0);
 
@@ -176,7 +176,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 mipLevel1 = (uint)mipLevel1
             };
             // The mapping must be unmapped before the buffer is bound and used by the GPU.
-            var mappedConstants = m_resourceManager.Context.MapSubresource(TmCSConstants, 0, MapMode.WriteDiscard, MapFlags.None);
+            var mappedConstants = m_resourceManager.Context.MapSubresource(TmCSConstants, 0, MapMode.WriteDiscard, SharpDX.Direct3D11.MapFlags.None);
             System.Runtime.InteropServices.Marshal.StructureToPtr(tmCSConstants, mappedConstants.DataPointer, false);
             m_resourceManager.Context.UnmapSubresource(TmCSConstants, 0);
 

@@ -27,7 +27,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 {
                     // Simple viewports pass mode maps to the simultaneous viewports flag of the
                     // tonemapper resources.
-                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simple;
+                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                     externalResources = new TonemapperExternalResources(m_resourceManager, info.Viewports, isSimultaneousViewportsPass);
                     return true;
                 }

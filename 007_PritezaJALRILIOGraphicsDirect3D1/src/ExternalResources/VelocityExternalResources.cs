@@ -1,8 +1,6 @@
 using SharpDX.DXGI;
 using GalmeRel;
 using System.Collections.Generic;
-using Priteza.JALRILIO.Graphics.Direct3D11.Chains.LdrRenderChain;
-using Priteza.JALRILIO.Graphics.Direct3D11.Caches;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 {

@@ -29,7 +29,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
                 if (AreResourcesAvailable(info))
                 {
                     // Simultaneous mode makes the velocity targets share buffers among viewports.
-                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+                    var isSimultaneousViewportsPass = info.ViewportsPassMode == ViewportsPassMode.Parallel;
                     externalResources = new VelocityExternalResources(m_resourceManager, info.Viewports, isSimultaneousViewportsPass);
                     return true;
                 }

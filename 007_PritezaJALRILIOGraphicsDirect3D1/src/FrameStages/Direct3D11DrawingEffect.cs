@@ -1,6 +1,6 @@
 using GalmeRel;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
-using static Priteza.JALRILIO.Graphics.Util;
+using static Priteza.JALRILIO.Graphics.Direct3D11.Util;
 using Viewport = SharpDX.Viewport;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages

@@ -5,7 +5,6 @@ using System.Xml;
 using System.Collections;
 
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Extensions;
 using System.Collections.Generic;
 
 namespace Priteza.Framework.Archive
@@ -270,6 +269,14 @@ namespace Priteza.Framework.Archive
 				{
 					ReadXML(tr);
 				}
+		}
+		/// <summary>
+		/// Reads the archive from XML text instead of the file.
+		/// </summary>
+		public void LoadDataFromXMLString(string xml)
+		{
+			xmlDoc = new XmlDocument();
+			ReadXML(new XmlTextReader(new StringReader(xml)));
 		}
 		private void ReadXML(XmlTextReader tr)
 		{

@@ -4,7 +4,6 @@ using System.Data.SqlClient;
 
 using Priteza.Framework;
 using Priteza.Framework.Exceptions;
-using Priteza.Utils;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Diagnostics;
 

@@ -9,7 +9,6 @@ using System.Runtime;
 
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Exceptions;
-using Priteza.Utils;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Resource;
 using Priteza.Framework.Skin;

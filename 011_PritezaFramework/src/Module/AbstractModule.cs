@@ -5,9 +5,7 @@ using Priteza.Framework.Descriptor;
 using Priteza.Designer;
 using Priteza.Framework.Module.Resource;
 using Priteza.Framework.Skin;
-using Priteza.Datamodel.Core;
 using Priteza.Datamodel;
-using Priteza.Utils.General;
 
 
 namespace Priteza.Framework.Module

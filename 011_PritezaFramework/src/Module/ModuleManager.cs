@@ -3,7 +3,6 @@ using System.Reflection;
 using Priteza.Framework;
 using System.Collections;
 using Priteza.Framework.Descriptor;
-using Priteza.Framework.Property;
 using System.Linq;
 
 
@@ -62,7 +61,7 @@ namespace Priteza.Framework.Module
                 try
                 {
                     Priteza.Framework.Diagnostics.TimeProfiler.Start("LoadModule " + descriptor.URL);
-                    module = LoadModuleFromAssemble(System.Reflection.Assembly.LoadFrom(PathOfModule + @"\" + descriptor.URL));
+                    module = LoadModuleFromAssemble(System.Reflection.Assembly.LoadFrom(System.IO.Path.Combine(PathOfModule, descriptor.URL)));
                     Priteza.Framework.Diagnostics.TimeProfiler.End();
                     if (module == null)
                     {

@@ -2,11 +2,9 @@ using System;
 using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Architect.Scanning;
 using Priteza.Datamodel.DraftElements.Lines;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.Priteza.Datamodel.Sigils;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Settings;
 namespace Priteza.Framework.Settings
@@ -23,7 +21,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    string value = fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value;
+                    string value = userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value;
                     string[] rgba = value.Split(',');
                     int a; int r; int g; int b;
 
@@ -39,7 +37,7 @@ namespace Priteza.Framework.Settings
                         // Convert.ToByte limits alpha to 0–255 and throws outside that range.
                         a = (int)Convert.ToByte(DefaultMuralSolidColor.Split(',')[0]);
                         value = string.Format("{0}, {1}, {2}, {3}", a, r, g, b);
-                        fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = value;
+                        userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = value;
                     }
                     else
                     {
@@ -59,8 +57,8 @@ namespace Priteza.Framework.Settings
                 {
                     // A missing entry is first created with the default and then read back, so the
                     // archive holds the entry from now on.
-                    CreateSettingNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
-                    string[] parts = fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value.Split(',');
+                    CreateDefaultNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
+                    string[] parts = userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value.Split(',');
                     int a = Convert.ToInt32(parts[0]);
                     int r = Convert.ToInt32(parts[1]);
                     int g = Convert.ToInt32(parts[2]); int b = Convert.ToInt32(parts[3]);
@@ -74,15 +72,15 @@ namespace Priteza.Framework.Settings
                     // Always written as four parts in A, R, G, B order. The getter's four-part
                     // branch depends on this order.
                     string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
                 }
                 catch (ArchiveFormatException)
                 {
                     // The entry must exist before it can be assigned, so it is created with the
                     // default and then overwritten.
-                    CreateSettingNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
+                    CreateDefaultNode(nameof(MuralBuildingMaterialSolidColor), DefaultMuralSolidColor);
                     string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialSolidColor)].Value = val;
                 }
             }
         }
@@ -98,7 +96,7 @@ namespace Priteza.Framework.Settings
                 {
                     // Only three channels are stored, so any alpha on the value passed in is
                     // dropped and reads always return an opaque colour.
-                    string[] rgb = fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    string[] rgb = userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -106,8 +104,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
-                    string[] rgb = fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    CreateDefaultNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    string[] rgb = userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -120,13 +118,13 @@ namespace Priteza.Framework.Settings
                 {
                     // The alpha of the assigned colour is not saved.
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    CreateDefaultNode(nameof(MuralBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(MuralBuildingMaterialHatchedLineBackColor)].Value = val;
                 }
             }
         }
@@ -145,11 +143,11 @@ namespace Priteza.Framework.Settings
                 {
                     // The enum is stored as its integer value, not its name. Renumbering
                     // OutputLineStyle would change the meaning of saved settings.
-                    return (OutputLineStyle)int.Parse(fgr.SubNodes[SmprjSmprj].Value);
+                    return (OutputLineStyle)int.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_LINE_STYLE_FOR_MURAL].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(SmprjSmprj, "2");
+                    CreateDefaultNode(KEY_CFG_POVERING_LAYER_LINE_STYLE_FOR_MURAL, "2");
                     // The default is returned directly instead of being read back from the entry
                     // just created.
                     return (OutputLineStyle)int.Parse("2");
@@ -159,12 +157,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[SmprjSmprj].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_LINE_STYLE_FOR_MURAL].Value = ((int)value).ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(SmprjSmprj, "2");
-                    fgr.SubNodes[SmprjSmprj].Value = ((int)value).ToString();
+                    CreateDefaultNode(KEY_CFG_POVERING_LAYER_LINE_STYLE_FOR_MURAL, "2");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_LINE_STYLE_FOR_MURAL].Value = ((int)value).ToString();
                 }
             }
         }
@@ -178,24 +176,24 @@ namespace Priteza.Framework.Settings
                 {
                     // double.Parse and ToString both use the current culture, so a value saved
                     // under one decimal separator may not parse under another.
-                    return double.Parse(fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
+                    return double.Parse(userConfigurationRootNode.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(MuralCoveringLayerThickness), "0");
-                    return double.Parse(fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
+                    CreateDefaultNode(nameof(MuralCoveringLayerThickness), "0");
+                    return double.Parse(userConfigurationRootNode.SubNodes[nameof(MuralCoveringLayerThickness)].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(MuralCoveringLayerThickness), "0");
-                    fgr.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
+                    CreateDefaultNode(nameof(MuralCoveringLayerThickness), "0");
+                    userConfigurationRootNode.SubNodes[nameof(MuralCoveringLayerThickness)].Value = value.ToString();
                 }
             }
         }
@@ -215,24 +213,24 @@ namespace Priteza.Framework.Settings
                 {
                     // The value must be a non-negative integer; uint.Parse throws on a negative or
                     // non-numeric value.
-                    return uint.Parse(fgr.SubNodes[ANnCSANnCS].Value);
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(ANnCSANnCS, "3");
-                    return uint.Parse(fgr.SubNodes[ANnCSANnCS].Value);
+                    CreateDefaultNode(KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT, "3");
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[ANnCSANnCS].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(ANnCSANnCS, "3");
-                    fgr.SubNodes[ANnCSANnCS].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT, "3");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MATERIAL_FOR_WALL_CONSTRUCT].Value = value.ToString();
                 }
             }
         }
@@ -249,7 +247,7 @@ namespace Priteza.Framework.Settings
                 {
                     // The archive key here is a constant, not the property name, so renaming the
                     // property leaves saved data readable.
-                    string[] rgb = fgr.SubNodes[AHsirAHsir].Value.Split(',');
+                    string[] rgb = userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -257,8 +255,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(AHsirAHsir, DefaultWallHatchedLineColor);
-                    string[] rgb = fgr.SubNodes[AHsirAHsir].Value.Split(',');
+                    CreateDefaultNode(WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY, DefaultWallHatchedLineColor);
+                    string[] rgb = userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -270,13 +268,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[AHsirAHsir].Value = val;
+                    userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY].Value = val;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(AHsirAHsir, DefaultWallHatchedLineColor);
+                    CreateDefaultNode(WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY, DefaultWallHatchedLineColor);
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[AHsirAHsir].Value = val;
+                    userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_HATCHED_LINE_COLOR_KEY].Value = val;
                 }
             }
         }
@@ -288,7 +286,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var rgb = fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    var rgb = userConfigurationRootNode.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -296,8 +294,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
-                    var rgb = fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
+                    CreateDefaultNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    var rgb = userConfigurationRootNode.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value.Split(',');
                     int r = Convert.ToInt32(rgb[0]);
                     int g = Convert.ToInt32(rgb[1]);
                     int b = Convert.ToInt32(rgb[2]);
@@ -309,13 +307,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
+                    CreateDefaultNode(nameof(WallBuildingMaterialHatchedLineBackColor), DefaultHatchedLineBackColor);
                     string val = string.Format("{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
+                    userConfigurationRootNode.SubNodes[nameof(WallBuildingMaterialHatchedLineBackColor)].Value = val;
                 }
             }
         }
@@ -327,7 +325,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    string value = fgr.SubNodes[GbRPRGbRPR].Value;
+                    string value = userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY].Value;
                     string[] rgba = value.Split(',');
                     int a; int r; int g; int b;
 
@@ -338,9 +336,9 @@ namespace Priteza.Framework.Settings
                         r = Convert.ToInt32(rgba[0]);
                         g = Convert.ToInt32(rgba[1]);
                         b = Convert.ToInt32(rgba[2]);
-                        a = (int)Convert.ToByte(SRCBJSRCBJ.Split(',')[0]);
+                        a = (int)Convert.ToByte(WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_DEFAULT_VALUE.Split(',')[0]);
                         value = string.Format("{0}, {1}, {2}, {3}", a, r, g, b);
-                        fgr.SubNodes[GbRPRGbRPR].Value = value;
+                        userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY].Value = value;
                     }
                     else
                     {
@@ -353,8 +351,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(GbRPRGbRPR, SRCBJSRCBJ);
-                    string[] parts = fgr.SubNodes[GbRPRGbRPR].Value.Split(',');
+                    CreateDefaultNode(WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY, WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_DEFAULT_VALUE);
+                    string[] parts = userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY].Value.Split(',');
                     int a = Convert.ToInt32(parts[0]);
                     int r = Convert.ToInt32(parts[1]);
                     int g = Convert.ToInt32(parts[2]);
@@ -368,13 +366,13 @@ namespace Priteza.Framework.Settings
                 {
                     // Stored alpha first, matching the four-part read branch.
                     string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[GbRPRGbRPR].Value = val;
+                    userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY].Value = val;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(GbRPRGbRPR, SRCBJSRCBJ);
+                    CreateDefaultNode(WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY, WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_DEFAULT_VALUE);
                     string val = string.Format("{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[GbRPRGbRPR].Value = val;
+                    userConfigurationRootNode.SubNodes[WALL_CONSTRUCT_MATERIAL_SOLID_COLOR_KEY].Value = val;
                 }
             }
         }
@@ -388,15 +386,15 @@ namespace Priteza.Framework.Settings
                 {
                     // Stored as the enum name, not a number. The comparison is exact and
                     // case-sensitive.
-                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Slim.ToString())
+                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Slim.ToString())
                     {
                         return LineThickness.Slim;
                     }
-                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Medium.ToString())
+                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Medium.ToString())
                     {
                         return LineThickness.Medium;
                     }
-                    if (fgr.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Strong.ToString())
+                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Strong.ToString())
                     {
                         return LineThickness.Strong;
                     }
@@ -408,7 +406,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallContourLineType), CPifYZCPifYZ);
+                    CreateDefaultNode(nameof(WallContourLineType), defaultStrongLineThickness);
                     // Slim is returned here whatever default the new entry was given.
                     return LineThickness.Slim;
                 }
@@ -419,12 +417,12 @@ namespace Priteza.Framework.Settings
                 {
                     // The name written by ToString is what the getter compares against, so enum
                     // names must not change.
-                    fgr.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallContourLineType), CPifYZCPifYZ);
-                    fgr.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
+                    CreateDefaultNode(nameof(WallContourLineType), defaultStrongLineThickness);
+                    userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value = value.ToString();
                 }
             }
         }
@@ -437,24 +435,24 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Returned as stored, with no validation of the identifier format.
-                    return fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value;
+                    return userConfigurationRootNode.SubNodes[nameof(WallSurfaceMaterialId)].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
-                    return fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value;
+                    CreateDefaultNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
+                    return userConfigurationRootNode.SubNodes[nameof(WallSurfaceMaterialId)].Value;
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
+                    userConfigurationRootNode.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
-                    fgr.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
+                    CreateDefaultNode(nameof(WallSurfaceMaterialId), "BASE MATERIALS:13254");
+                    userConfigurationRootNode.SubNodes[nameof(WallSurfaceMaterialId)].Value = value;
                 }
             }
         }
@@ -471,11 +469,11 @@ namespace Priteza.Framework.Settings
                 {
                     // The integer is cast to the enum without a range check, so an unknown number
                     // gives an undefined member.
-                    return (OutputLineStyle)int.Parse(fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value);
+                    return (OutputLineStyle)int.Parse(userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerLineStyle)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallCoveringLayerLineStyle), "2");
+                    CreateDefaultNode(nameof(WallCoveringLayerLineStyle), "2");
                     return (OutputLineStyle)int.Parse("2");
                 }
             }
@@ -483,12 +481,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(WallCoveringLayerLineStyle), "2");
-                    fgr.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
+                    CreateDefaultNode(nameof(WallCoveringLayerLineStyle), "2");
+                    userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerLineStyle)].Value = ((int)value).ToString();
                 }
             }
         }
@@ -504,28 +502,28 @@ namespace Priteza.Framework.Settings
                 // Imperial and metric thicknesses are kept under separate keys with separate
                 // defaults. Changing units does not convert a value; it selects the other stored
                 // entry.
-                if (UsesImperialUnits())
+                if (IsImperialMeasurementSystem())
                 {
                     try
                     {
-                        retVal = double.Parse(fgr.SubNodes[GvGy1ZGvGy1Z].Value);
+                        retVal = double.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateSettingNode(GvGy1ZGvGy1Z, fyf);
-                        retVal = double.Parse(fgr.SubNodes[GvGy1ZGvGy1Z].Value);
+                        CreateDefaultNode(KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL, default12B);
+                        retVal = double.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL].Value);
                     }
                 }
                 else
                 {
                     try
                     {
-                        retVal = double.Parse(fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value);
+                        retVal = double.Parse(userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerThickness)].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateSettingNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
-                        retVal = double.Parse(fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value);
+                        CreateDefaultNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
+                        retVal = double.Parse(userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerThickness)].Value);
                     }
                 }
                 // The value is returned as stored, in whichever unit system is active.
@@ -535,28 +533,28 @@ namespace Priteza.Framework.Settings
             {
                 // A write goes only to the entry for the current unit system; the other entry is
                 // left unchanged.
-                if (UsesImperialUnits())
+                if (IsImperialMeasurementSystem())
                 {
                     try
                     {
-                        fgr.SubNodes[GvGy1ZGvGy1Z].Value = value.ToString();
+                        userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL].Value = value.ToString();
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateSettingNode(GvGy1ZGvGy1Z, fyf);
-                        fgr.SubNodes[GvGy1ZGvGy1Z].Value = value.ToString();
+                        CreateDefaultNode(KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL, default12B);
+                        userConfigurationRootNode.SubNodes[KEY_CFG_POVERING_LAYER_THICKNESS_FOR_WALL_IMPERIAL].Value = value.ToString();
                     }
                 }
                 else
                 {
                     try
                     {
-                        fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
+                        userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateSettingNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
-                        fgr.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
+                        CreateDefaultNode(nameof(WallCoveringLayerThickness), DefaultWallCoveringLayerThickness);
+                        userConfigurationRootNode.SubNodes[nameof(WallCoveringLayerThickness)].Value = value.ToString();
                     }
                 }
             }
@@ -578,24 +576,24 @@ namespace Priteza.Framework.Settings
                 {
                     // This is an internal setting, with the same create-on-missing pattern as the
                     // user-facing ones.
-                    return double.Parse(fgr.SubNodes[okXkUZokXkUZ].Value);
+                    return double.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(okXkUZokXkUZ, agRjFagRjF);
-                    return double.Parse(fgr.SubNodes[okXkUZokXkUZ].Value);
+                    CreateDefaultNode(KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL, KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL_DEFAULT_VALUE);
+                    return double.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[okXkUZokXkUZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(okXkUZokXkUZ, agRjFagRjF);
-                    fgr.SubNodes[okXkUZokXkUZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL, KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL_DEFAULT_VALUE);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_MAX_DISTANCE_ROOM_OBJECTS_FROM_WALL].Value = value.ToString();
                 }
             }
         }
@@ -615,24 +613,24 @@ namespace Priteza.Framework.Settings
                 {
                     // The key is a constant, while the default is shared in text with the wall
                     // surface material.
-                    return fgr.SubNodes[aHiTUZaHiTUZ].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(aHiTUZaHiTUZ, DefaultMuralSurfaceMaterialId);
-                    return fgr.SubNodes[aHiTUZaHiTUZ].Value;
+                    CreateDefaultNode(KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL, DefaultMuralSurfaceMaterialId);
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL].Value;
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[aHiTUZaHiTUZ].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(aHiTUZaHiTUZ, DefaultMuralSurfaceMaterialId);
-                    fgr.SubNodes[aHiTUZaHiTUZ].Value = value;
+                    CreateDefaultNode(KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL, DefaultMuralSurfaceMaterialId);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SELECTED_MURAL_MATERIAL_FOR_SURFACE_INTERNAL].Value = value;
                 }
             }
         }
@@ -646,24 +644,24 @@ namespace Priteza.Framework.Settings
                 {
                     // bool.Parse ignores case, so the "True" or "False" written by ToString reads
                     // back correctly. Any other text throws FormatException.
-                    return bool.Parse(fgr.SubNodes[XM8zZXM8zZ].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CONSTRUCTION_FILL].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(XM8zZXM8zZ, "false");
-                    return bool.Parse(fgr.SubNodes[XM8zZXM8zZ].Value);
+                    CreateDefaultNode(KEY_CFG_KEY_CONSTRUCTION_FILL, "false");
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CONSTRUCTION_FILL].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[XM8zZXM8zZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CONSTRUCTION_FILL].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(XM8zZXM8zZ, "false");
-                    fgr.SubNodes[XM8zZXM8zZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_KEY_CONSTRUCTION_FILL, "false");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CONSTRUCTION_FILL].Value = value.ToString();
                 }
             }
         }
@@ -681,12 +679,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes["AutoHideWallsAndCeil"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["AutoHideWallsAndCeil"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
-                    return bool.Parse(fgr.SubNodes["AutoHideWallsAndCeil"].Value);
+                    CreateDefaultNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["AutoHideWallsAndCeil"].Value);
                 }
             }
             set
@@ -696,12 +694,12 @@ namespace Priteza.Framework.Settings
                 bool oldValue = AutoHideWallsAndCeil;
                 try
                 {
-                    fgr.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
-                    fgr.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
+                    CreateDefaultNode("AutoHideWallsAndCeil", DefaultAutoHideWallsAndCeil);
+                    userConfigurationRootNode.SubNodes["AutoHideWallsAndCeil"].Value = value.ToString();
                 }
 
                 // The change event fires only when the value actually differs, so assigning the
@@ -724,24 +722,24 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // double.Parse uses the current culture, as the setter's ToString does.
-                    return double.Parse(fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value);
+                    return double.Parse(userConfigurationRootNode.SubNodes["DistanceToCeilingForHidingObjects"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
-                    return double.Parse(fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value);
+                    CreateDefaultNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
+                    return double.Parse(userConfigurationRootNode.SubNodes["DistanceToCeilingForHidingObjects"].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
-                    fgr.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
+                    CreateDefaultNode("DistanceToCeilingForHidingObjects", DefaultDistanceToCeilingForHidingObjects);
+                    userConfigurationRootNode.SubNodes["DistanceToCeilingForHidingObjects"].Value = value.ToString();
                 }
             }
         }
@@ -768,24 +766,24 @@ namespace Priteza.Framework.Settings
                 {
                     // The archive key differs from the property name. Renaming the key would
                     // orphan saved values and fall back to the default.
-                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["PlaceFocusLightsAlongForWall"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("PlaceFocusLightsAlongForWall", "true");
-                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value);
+                    CreateDefaultNode("PlaceFocusLightsAlongForWall", "true");
+                    return bool.Parse(userConfigurationRootNode.SubNodes["PlaceFocusLightsAlongForWall"].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("PlaceFocusLightsAlongForWall", "true");
-                    fgr.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
+                    CreateDefaultNode("PlaceFocusLightsAlongForWall", "true");
+                    userConfigurationRootNode.SubNodes["PlaceFocusLightsAlongForWall"].Value = value.ToString();
                 }
             }
         }
@@ -797,24 +795,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["PlaceFocusLightsInsideHollows"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("PlaceFocusLightsInsideHollows", "true");
-                    return bool.Parse(fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value);
+                    CreateDefaultNode("PlaceFocusLightsInsideHollows", "true");
+                    return bool.Parse(userConfigurationRootNode.SubNodes["PlaceFocusLightsInsideHollows"].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode("PlaceFocusLightsInsideHollows", "true");
-                    fgr.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
+                    CreateDefaultNode("PlaceFocusLightsInsideHollows", "true");
+                    userConfigurationRootNode.SubNodes["PlaceFocusLightsInsideHollows"].Value = value.ToString();
                 }
             }
         }
@@ -829,24 +827,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes[P0Q8bP0Q8b].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CREATE_EDGE].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(P0Q8bP0Q8b, "true");
-                    return bool.Parse(fgr.SubNodes[P0Q8bP0Q8b].Value);
+                    CreateDefaultNode(KEY_CFG_KEY_CREATE_EDGE, "true");
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CREATE_EDGE].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[P0Q8bP0Q8b].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CREATE_EDGE].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(P0Q8bP0Q8b, "true");
-                    fgr.SubNodes[P0Q8bP0Q8b].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_KEY_CREATE_EDGE, "true");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CREATE_EDGE].Value = value.ToString();
                 }
             }
         }
@@ -860,11 +858,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Stored as an integer; the cast does not check that the number is a defined
                     // EdgeTypes member.
-                    return (EdgeTypes)int.Parse(fgr.SubNodes[nameof(DefaultEdgeType)].Value);
+                    return (EdgeTypes)int.Parse(userConfigurationRootNode.SubNodes[nameof(DefaultEdgeType)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(DefaultEdgeType), "0");
+                    CreateDefaultNode(nameof(DefaultEdgeType), "0");
                     // The default is returned directly rather than read back from the new entry.
                     return (EdgeTypes)int.Parse("0");
                 }
@@ -873,12 +871,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(DefaultEdgeType), "0");
-                    fgr.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
+                    CreateDefaultNode(nameof(DefaultEdgeType), "0");
+                    userConfigurationRootNode.SubNodes[nameof(DefaultEdgeType)].Value = ((int)value).ToString();
                 }
             }
         }
@@ -892,24 +890,24 @@ namespace Priteza.Framework.Settings
                 {
                     // This is an unsigned identifier, and uint.Parse throws on negative or
                     // non-numeric text.
-                    return uint.Parse(fgr.SubNodes[pU9bCZpU9bCZ].Value);
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_EDGE_PROFILE_ID].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(pU9bCZpU9bCZ, "4329");
-                    return uint.Parse(fgr.SubNodes[pU9bCZpU9bCZ].Value);
+                    CreateDefaultNode(KEY_CFG_KEY_EDGE_PROFILE_ID, "4329");
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_EDGE_PROFILE_ID].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[pU9bCZpU9bCZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_EDGE_PROFILE_ID].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(pU9bCZpU9bCZ, "4329");
-                    fgr.SubNodes[pU9bCZpU9bCZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_KEY_EDGE_PROFILE_ID, "4329");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_EDGE_PROFILE_ID].Value = value.ToString();
                 }
             }
         }
@@ -921,24 +919,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return uint.Parse(fgr.SubNodes[wzyjRZwzyjRZ].Value);
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_LED_PROFILE_ID].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(wzyjRZwzyjRZ, FvDiFZFvDiFZ);
-                    return uint.Parse(fgr.SubNodes[wzyjRZwzyjRZ].Value);
+                    CreateDefaultNode(KEY_CFG_KEY_LED_PROFILE_ID, KEY_CFG_KEY_LED_PROFILE_ID_DEFAULT_VALUE);
+                    return uint.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_LED_PROFILE_ID].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[wzyjRZwzyjRZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_LED_PROFILE_ID].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(wzyjRZwzyjRZ, FvDiFZFvDiFZ);
-                    fgr.SubNodes[wzyjRZwzyjRZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_KEY_LED_PROFILE_ID, KEY_CFG_KEY_LED_PROFILE_ID_DEFAULT_VALUE);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_LED_PROFILE_ID].Value = value.ToString();
                 }
             }
         }
@@ -955,24 +953,24 @@ namespace Priteza.Framework.Settings
                 {
                     // The default text comes from a constant, so it must parse as a double under
                     // the current culture or this fallback throws.
-                    return double.Parse(fgr.SubNodes[nameof(GlueConsumptionFixed)].Value);
+                    return double.Parse(userConfigurationRootNode.SubNodes[nameof(GlueConsumptionFixed)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(GlueConsumptionFixed), OiE5oOiE5o);
-                    return double.Parse(fgr.SubNodes[nameof(GlueConsumptionFixed)].Value);
+                    CreateDefaultNode(nameof(GlueConsumptionFixed), default2_5);
+                    return double.Parse(userConfigurationRootNode.SubNodes[nameof(GlueConsumptionFixed)].Value);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(GlueConsumptionFixed), OiE5oOiE5o);
-                    fgr.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
+                    CreateDefaultNode(nameof(GlueConsumptionFixed), default2_5);
+                    userConfigurationRootNode.SubNodes[nameof(GlueConsumptionFixed)].Value = value.ToString();
                 }
             }
         }
@@ -988,11 +986,11 @@ namespace Priteza.Framework.Settings
                 {
                     // The sorting type is stored as an integer, so renumbering the enum changes
                     // the meaning of saved data.
-                    return (RoomElementSortingTypes)int.Parse(fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value);
+                    return (RoomElementSortingTypes)int.Parse(userConfigurationRootNode.SubNodes[nameof(DefaultRoomElementSortingType)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(DefaultRoomElementSortingType), "1");
+                    CreateDefaultNode(nameof(DefaultRoomElementSortingType), "1");
                     return (RoomElementSortingTypes)int.Parse("1");
                 }
             }
@@ -1000,12 +998,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(DefaultRoomElementSortingType), "1");
-                    fgr.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
+                    CreateDefaultNode(nameof(DefaultRoomElementSortingType), "1");
+                    userConfigurationRootNode.SubNodes[nameof(DefaultRoomElementSortingType)].Value = ((int)value).ToString();
                 }
             }
         }
@@ -1017,11 +1015,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes[xEKG6xEKG6].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_IN_SIDEEXPLORER].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(xEKG6xEKG6, "false");
+                    CreateDefaultNode(KEY_CFG_GROUPED_IN_SIDEEXPLORER, "false");
                     // The default is returned directly; it matches the value just written to the
                     // new entry.
                     return bool.Parse("false");
@@ -1031,12 +1029,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[xEKG6xEKG6].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_IN_SIDEEXPLORER].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(xEKG6xEKG6, "false");
-                    fgr.SubNodes[xEKG6xEKG6].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_GROUPED_IN_SIDEEXPLORER, "false");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_IN_SIDEEXPLORER].Value = value.ToString();
                 }
             }
         }
@@ -1048,11 +1046,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
+                    CreateDefaultNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
                     // Unlike the other grouping options, this one defaults to true.
                     return bool.Parse("true");
                 }
@@ -1061,12 +1059,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
-                    fgr.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
+                    CreateDefaultNode(nameof(GroupObjectsInSideExplorerKitchen), "true");
+                    userConfigurationRootNode.SubNodes[nameof(GroupObjectsInSideExplorerKitchen)].Value = value.ToString();
                 }
             }
         }
@@ -1078,11 +1076,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes[BEwzZBEwzZ].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_LIGHTS].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(BEwzZBEwzZ, "false");
+                    CreateDefaultNode(KEY_CFG_GROUPED_LIGHTS, "false");
                     return bool.Parse("false");
                 }
             }
@@ -1090,12 +1088,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[BEwzZBEwzZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_LIGHTS].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateSettingNode(BEwzZBEwzZ, "false");
-                    fgr.SubNodes[BEwzZBEwzZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_GROUPED_LIGHTS, "false");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_GROUPED_LIGHTS].Value = value.ToString();
                 }
             }
         }

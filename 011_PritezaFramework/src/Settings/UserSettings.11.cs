@@ -19,13 +19,13 @@ namespace Priteza.Framework.Settings
 				// archive reaches the caller.
 				try
 				{
-					return this.fgr.SubNodes["OrderGroupsInSideExplorer"].Value;
+					return this.userConfigurationRootNode.SubNodes["OrderGroupsInSideExplorer"].Value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The groups are kept as one semicolon-separated string in this fixed order;
 					// the default and the returned literal must stay identical.
-					this.SetDefault("OrderGroupsInSideExplorer", "Sanitary;Armature;Furniture;Accessory;Decoration;Electrical;Heating;Storage;Undefined");
+					this.CreateDefaultNode("OrderGroupsInSideExplorer", "Sanitary;Armature;Furniture;Accessory;Decoration;Electrical;Heating;Storage;Undefined");
 					return "Sanitary;Armature;Furniture;Accessory;Decoration;Electrical;Heating;Storage;Undefined";
 				}
 			}
@@ -33,14 +33,14 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["OrderGroupsInSideExplorer"].Value = value;
+					this.userConfigurationRootNode.SubNodes["OrderGroupsInSideExplorer"].Value = value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The entry is created with the default first, so the indexer can find the
 					// node on the second write.
-					this.SetDefault("OrderGroupsInSideExplorer", "Sanitary;Armature;Furniture;Accessory;Decoration;Electrical;Heating;Storage;Undefined");
-					this.fgr.SubNodes["OrderGroupsInSideExplorer"].Value = value;
+					this.CreateDefaultNode("OrderGroupsInSideExplorer", "Sanitary;Armature;Furniture;Accessory;Decoration;Electrical;Heating;Storage;Undefined");
+					this.userConfigurationRootNode.SubNodes["OrderGroupsInSideExplorer"].Value = value;
 				}
 			}
 		}
@@ -56,13 +56,13 @@ namespace Priteza.Framework.Settings
 					// integer throws FormatException to the caller. Int32.Parse does not check the
 					// number against the enum, so an out-of-range value casts to an unnamed
 					// member.
-					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.TileSortingTypes) System.Int32.Parse(this.fgr.SubNodes["DefaultTileSortingType"].Value);
+					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.TileSortingTypes) System.Int32.Parse(this.userConfigurationRootNode.SubNodes["DefaultTileSortingType"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The default is written as the text "1" so that it takes the same Int32.Parse
 					// path as a stored value.
-					this.SetDefault("DefaultTileSortingType", "1");
+					this.CreateDefaultNode("DefaultTileSortingType", "1");
 					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.TileSortingTypes) System.Int32.Parse("1");
 				}
 			}
@@ -72,12 +72,12 @@ namespace Priteza.Framework.Settings
 				{
 					// The enum is stored as its integer text, e.g. member 2 as "2", not as its
 					// name, so the getter can parse it back.
-					this.fgr.SubNodes["DefaultTileSortingType"].Value = ((System.Int32) value).ToString();
+					this.userConfigurationRootNode.SubNodes["DefaultTileSortingType"].Value = ((System.Int32) value).ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("DefaultTileSortingType", "1");
-					this.fgr.SubNodes["DefaultTileSortingType"].Value = ((System.Int32) value).ToString();
+					this.CreateDefaultNode("DefaultTileSortingType", "1");
+					this.userConfigurationRootNode.SubNodes["DefaultTileSortingType"].Value = ((System.Int32) value).ToString();
 				}
 			}
 		}
@@ -89,12 +89,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return (Priteza.Datamodel.Priteza.Datamodel.Materials.MaterialSortingTypes) System.Int32.Parse(this.fgr.SubNodes["DefaultMaterialSortingType"].Value);
+					return (Priteza.Datamodel.Priteza.Datamodel.Materials.MaterialSortingTypes) System.Int32.Parse(this.userConfigurationRootNode.SubNodes["DefaultMaterialSortingType"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The default "2" is stored as integer text, the same form the setter writes.
-					this.SetDefault("DefaultMaterialSortingType", "2");
+					this.CreateDefaultNode("DefaultMaterialSortingType", "2");
 					return (Priteza.Datamodel.Priteza.Datamodel.Materials.MaterialSortingTypes) System.Int32.Parse("2");
 				}
 			}
@@ -102,12 +102,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["DefaultMaterialSortingType"].Value = ((System.Int32) value).ToString();
+					this.userConfigurationRootNode.SubNodes["DefaultMaterialSortingType"].Value = ((System.Int32) value).ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("DefaultMaterialSortingType", "2");
-					this.fgr.SubNodes["DefaultMaterialSortingType"].Value = ((System.Int32) value).ToString();
+					this.CreateDefaultNode("DefaultMaterialSortingType", "2");
+					this.userConfigurationRootNode.SubNodes["DefaultMaterialSortingType"].Value = ((System.Int32) value).ToString();
 				}
 			}
 		}
@@ -119,12 +119,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.EdgeSortingTypes) System.Int32.Parse(this.fgr.SubNodes["DefaultEdgeSortingType"].Value);
+					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.EdgeSortingTypes) System.Int32.Parse(this.userConfigurationRootNode.SubNodes["DefaultEdgeSortingType"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The default "2" is stored as integer text, the same form the setter writes.
-					this.SetDefault("DefaultEdgeSortingType", "2");
+					this.CreateDefaultNode("DefaultEdgeSortingType", "2");
 					return (Priteza.Datamodel.Priteza.Datamodel.Tiles.EdgeSortingTypes) System.Int32.Parse("2");
 				}
 			}
@@ -132,12 +132,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["DefaultEdgeSortingType"].Value = ((System.Int32) value).ToString();
+					this.userConfigurationRootNode.SubNodes["DefaultEdgeSortingType"].Value = ((System.Int32) value).ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("DefaultEdgeSortingType", "2");
-					this.fgr.SubNodes["DefaultEdgeSortingType"].Value = ((System.Int32) value).ToString();
+					this.CreateDefaultNode("DefaultEdgeSortingType", "2");
+					this.userConfigurationRootNode.SubNodes["DefaultEdgeSortingType"].Value = ((System.Int32) value).ToString();
 				}
 			}
 		}
@@ -157,26 +157,26 @@ namespace Priteza.Framework.Settings
 					// Double.Parse and Double.ToString both use the current culture, so a value
 					// written under one culture, e.g. "100,5", may fail to parse under another and
 					// throw FormatException.
-					return System.Double.Parse(this.fgr.SubNodes["MaxDistanceToFitTileGrid"].Value);
+					return System.Double.Parse(this.userConfigurationRootNode.SubNodes["MaxDistanceToFitTileGrid"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("MaxDistanceToFitTileGrid", "100");
+					this.CreateDefaultNode("MaxDistanceToFitTileGrid", "100");
 					// After the default has been written, the value is read back from the archive
 					// rather than returned as a literal.
-					return System.Double.Parse(this.fgr.SubNodes["MaxDistanceToFitTileGrid"].Value);
+					return System.Double.Parse(this.userConfigurationRootNode.SubNodes["MaxDistanceToFitTileGrid"].Value);
 				}
 			}
 			set
 			{
 				try
 				{
-					this.fgr.SubNodes["MaxDistanceToFitTileGrid"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["MaxDistanceToFitTileGrid"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("MaxDistanceToFitTileGrid", "100");
-					this.fgr.SubNodes["MaxDistanceToFitTileGrid"].Value = value.ToString();
+					this.CreateDefaultNode("MaxDistanceToFitTileGrid", "100");
+					this.userConfigurationRootNode.SubNodes["MaxDistanceToFitTileGrid"].Value = value.ToString();
 				}
 			}
 		}
@@ -190,7 +190,7 @@ namespace Priteza.Framework.Settings
 				{
 					// A folder without a trailing "\" or "/" gets "\" appended, so callers can
 					// join a file name by plain concatenation, e.g. "D:\Out" becomes "D:\Out\".
-					System.String folder = this.fgr.SubNodes["OutputConfigurationsFolder"].Value;
+					System.String folder = this.userConfigurationRootNode.SubNodes["OutputConfigurationsFolder"].Value;
 
 					if (!folder.EndsWith("\\") && !folder.EndsWith("/"))
 					{
@@ -203,21 +203,21 @@ namespace Priteza.Framework.Settings
 				{
 					// The fallback returns the stored default as it is, so the trailing-separator
 					// step above is applied only when the entry already existed.
-					this.SetDefault("OutputConfigurationsFolder", this.DefaultOutputConfigurationsPath);
-					return this.fgr.SubNodes["OutputConfigurationsFolder"].Value;
+					this.CreateDefaultNode("OutputConfigurationsFolder", this.DefaultOutputConfigurationsPath);
+					return this.userConfigurationRootNode.SubNodes["OutputConfigurationsFolder"].Value;
 				}
 			}
 			set
 			{
 				try
 				{
-					this.fgr.SubNodes["OutputConfigurationsFolder"].Value = value;
+					this.userConfigurationRootNode.SubNodes["OutputConfigurationsFolder"].Value = value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// When the entry is missing, the new value itself is stored as the default, so
 					// no second write is needed here.
-					this.SetDefault("OutputConfigurationsFolder", value);
+					this.CreateDefaultNode("OutputConfigurationsFolder", value);
 				}
 			}
 		}
@@ -239,13 +239,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return this.fgr.SubNodes["StandardOutputScales"].Value;
+					return this.userConfigurationRootNode.SubNodes["StandardOutputScales"].Value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The scales are kept as one semicolon-separated string; the getter does not
 					// split or check them.
-					this.SetDefault("StandardOutputScales", "2;4;5;10;20;25;30;35;40;50;100");
+					this.CreateDefaultNode("StandardOutputScales", "2;4;5;10;20;25;30;35;40;50;100");
 					return "2;4;5;10;20;25;30;35;40;50;100";
 				}
 			}
@@ -253,12 +253,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["StandardOutputScales"].Value = value;
+					this.userConfigurationRootNode.SubNodes["StandardOutputScales"].Value = value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("StandardOutputScales", "2;4;5;10;20;25;30;35;40;50;100");
-					this.fgr.SubNodes["StandardOutputScales"].Value = value;
+					this.CreateDefaultNode("StandardOutputScales", "2;4;5;10;20;25;30;35;40;50;100");
+					this.userConfigurationRootNode.SubNodes["StandardOutputScales"].Value = value;
 				}
 			}
 		}
@@ -273,11 +273,11 @@ namespace Priteza.Framework.Settings
 					// Boolean.Parse ignores case, so both "false" and the "False" written by
 					// bool.ToString are accepted. Other text throws FormatException, which is not
 					// caught here.
-					return System.Boolean.Parse(this.fgr.SubNodes[IDt5rIDt5r].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault(IDt5rIDt5r, "false");
+					this.CreateDefaultNode(KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT, "false");
 					return System.Boolean.Parse("false");
 				}
 			}
@@ -285,12 +285,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes[IDt5rIDt5r].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes[KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault(IDt5rIDt5r, "false");
-					this.fgr.SubNodes[IDt5rIDt5r].Value = value.ToString();
+					this.CreateDefaultNode(KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT, "false");
+					this.userConfigurationRootNode.SubNodes[KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT].Value = value.ToString();
 				}
 			}
 		}
@@ -302,11 +302,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes["PlaceGroupsFromActiveBasket"].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes["PlaceGroupsFromActiveBasket"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("PlaceGroupsFromActiveBasket", "false");
+					this.CreateDefaultNode("PlaceGroupsFromActiveBasket", "false");
 					return false;
 				}
 			}
@@ -314,12 +314,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["PlaceGroupsFromActiveBasket"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["PlaceGroupsFromActiveBasket"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("PlaceGroupsFromActiveBasket", "false");
-					this.fgr.SubNodes["PlaceGroupsFromActiveBasket"].Value = value.ToString();
+					this.CreateDefaultNode("PlaceGroupsFromActiveBasket", "false");
+					this.userConfigurationRootNode.SubNodes["PlaceGroupsFromActiveBasket"].Value = value.ToString();
 				}
 			}
 		}
@@ -331,12 +331,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return this.fgr.SubNodes["SortedIDMCombinationObjectFilters"].Value;
+					return this.userConfigurationRootNode.SubNodes["SortedIDMCombinationObjectFilters"].Value;
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// An empty string means no filters are stored.
-					this.SetDefault("SortedIDMCombinationObjectFilters", "");
+					this.CreateDefaultNode("SortedIDMCombinationObjectFilters", "");
 					return "";
 				}
 			}
@@ -344,12 +344,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["SortedIDMCombinationObjectFilters"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["SortedIDMCombinationObjectFilters"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("SortedIDMCombinationObjectFilters", "");
-					this.fgr.SubNodes["SortedIDMCombinationObjectFilters"].Value = value.ToString();
+					this.CreateDefaultNode("SortedIDMCombinationObjectFilters", "");
+					this.userConfigurationRootNode.SubNodes["SortedIDMCombinationObjectFilters"].Value = value.ToString();
 				}
 			}
 		}
@@ -361,13 +361,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes[QjNsvQjNsv].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_USE_CACHE_FOR_PROJECT_FOLDER_TREE].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// false.ToString() writes "False"; Boolean.Parse reads it back the same way as
 					// "false".
-					this.SetDefault(QjNsvQjNsv, false.ToString());
+					this.CreateDefaultNode(KEY_CFG_USE_CACHE_FOR_PROJECT_FOLDER_TREE, false.ToString());
 					return false;
 				}
 			}
@@ -375,13 +375,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes[QjNsvQjNsv].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes[KEY_CFG_USE_CACHE_FOR_PROJECT_FOLDER_TREE].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// When the entry is missing, the requested value itself is stored as the
 					// default, not false, so the caller's choice is kept.
-					this.SetDefault(QjNsvQjNsv, value.ToString());
+					this.CreateDefaultNode(KEY_CFG_USE_CACHE_FOR_PROJECT_FOLDER_TREE, value.ToString());
 				}
 			}
 		}
@@ -393,11 +393,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes["AutoDetectJointColor"].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes["AutoDetectJointColor"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("AutoDetectJointColor", false.ToString());
+					this.CreateDefaultNode("AutoDetectJointColor", false.ToString());
 					return false;
 				}
 			}
@@ -405,13 +405,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["AutoDetectJointColor"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["AutoDetectJointColor"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The requested value becomes the initial entry; a later read returns it
 					// rather than false.
-					this.SetDefault("AutoDetectJointColor", value.ToString());
+					this.CreateDefaultNode("AutoDetectJointColor", value.ToString());
 				}
 			}
 		}
@@ -423,11 +423,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return System.Boolean.Parse(this.fgr.SubNodes[QLFpgQLFpg].Value);
+                    return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_SHOW_PRICE_BUTTON].Value);
                 }
                 catch (Priteza.Framework.Archive.ArchiveFormatException)
                 {
-                    this.SetDefault(QLFpgQLFpg, false.ToString());
+                    this.CreateDefaultNode(KEY_CFG_KEY_SHOW_PRICE_BUTTON, false.ToString());
                     return false;
                 }
             }
@@ -435,13 +435,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    this.fgr.SubNodes[QLFpgQLFpg].Value = value.ToString();
+                    this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_SHOW_PRICE_BUTTON].Value = value.ToString();
                 }
                 catch (Priteza.Framework.Archive.ArchiveFormatException)
                 {
                     // The requested value becomes the initial entry; a later read returns it
                     // rather than false.
-                    this.SetDefault(QLFpgQLFpg, value.ToString());
+                    this.CreateDefaultNode(KEY_CFG_KEY_SHOW_PRICE_BUTTON, value.ToString());
                 }
             }
         }
@@ -453,11 +453,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes["MaskPriceButton"].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes["MaskPriceButton"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("MaskPriceButton", false.ToString());
+					this.CreateDefaultNode("MaskPriceButton", false.ToString());
 					return false;
 				}
 			}
@@ -465,13 +465,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["MaskPriceButton"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["MaskPriceButton"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The requested value becomes the initial entry; a later read returns it
 					// rather than false.
-					this.SetDefault("MaskPriceButton", value.ToString());
+					this.CreateDefaultNode("MaskPriceButton", value.ToString());
 				}
 			}
 		}
@@ -483,11 +483,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes["write_debug_log"].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes["write_debug_log"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("write_debug_log", false.ToString());
+					this.CreateDefaultNode("write_debug_log", false.ToString());
 					return false;
 				}
 			}
@@ -495,13 +495,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["write_debug_log"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["write_debug_log"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The requested value becomes the initial entry; a later read returns it
 					// rather than false.
-					this.SetDefault("write_debug_log", value.ToString());
+					this.CreateDefaultNode("write_debug_log", value.ToString());
 				}
 			}
 		}
@@ -513,11 +513,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return System.Boolean.Parse(this.fgr.SubNodes["AddGaebToProjectArchive"].Value);
+					return System.Boolean.Parse(this.userConfigurationRootNode.SubNodes["AddGaebToProjectArchive"].Value);
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
-					this.SetDefault("AddGaebToProjectArchive", false.ToString());
+					this.CreateDefaultNode("AddGaebToProjectArchive", false.ToString());
 					return false;
 				}
 			}
@@ -525,13 +525,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					this.fgr.SubNodes["AddGaebToProjectArchive"].Value = value.ToString();
+					this.userConfigurationRootNode.SubNodes["AddGaebToProjectArchive"].Value = value.ToString();
 				}
 				catch (Priteza.Framework.Archive.ArchiveFormatException)
 				{
 					// The requested value becomes the initial entry; a later read returns it
 					// rather than false.
-					this.SetDefault("AddGaebToProjectArchive", value.ToString());
+					this.CreateDefaultNode("AddGaebToProjectArchive", value.ToString());
 				}
 			}
 		}

@@ -23,7 +23,7 @@ namespace Priteza.Framework.Settings
     {
         public ArchiveNode CurrentUserNode
         {
-            get { return this.fgr; }
+            get { return this.userConfigurationRootNode; }
         }
 
         [SettingsType(PriteZaSettingsType.Internal)]
@@ -36,14 +36,14 @@ namespace Priteza.Framework.Settings
         internal void InitUserSettings(string userId, ArchiveNode userSettingsRootNode,
             ActivationCodes activationCodes)
         {
-            this.fgs = activationCodes;
+            this.activationCodes = activationCodes;
             foreach (ArchiveNode n in userSettingsRootNode.SubNodes)
             {
                 if (n.Name == USER_NODE_NAME)
                 {
                     if (n.Attributes[KEY_USER_ID] == userId)
                     {
-                        this.fgr = n;
+                        this.userConfigurationRootNode = n;
                         IsUserSettingsInit = true;
                         return;
                     }
@@ -62,17 +62,17 @@ namespace Priteza.Framework.Settings
         {
             try
             {
-                fgr.SubNodes[keyNode].Value = keyValue;
+                userConfigurationRootNode.SubNodes[keyNode].Value = keyValue;
             }
             catch (ArchiveFormatException)
             {
-                fgr.SubNodes.Add(keyNode, keyValue);
+                userConfigurationRootNode.SubNodes.Add(keyNode, keyValue);
             }
         }
 
         public string UserID
         {
-            get { return fgr.Attributes[KEY_USER_ID]; }
+            get { return userConfigurationRootNode.Attributes[KEY_USER_ID]; }
         }
 
 
@@ -85,11 +85,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes[ESnuqZESnuqZ].Value;
+                    return userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_FOLDER_PATH].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(ESnuqZESnuqZ, Get.PritezaSettings.ProjectsPath);
+                    CreateDefaultNode(PROPERTY_CFG_CURRENT_FOLDER_PATH, Get.PritezaSettings.ProjectsPath);
                     return Get.PritezaSettings.ProjectsPath;
                 }
             }
@@ -97,12 +97,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[ESnuqZESnuqZ].Value = value;
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_FOLDER_PATH].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(ESnuqZESnuqZ, Get.PritezaSettings.ProjectsPath);
-                    fgr.SubNodes[ESnuqZESnuqZ].Value = value;
+                    CreateDefaultNode(PROPERTY_CFG_CURRENT_FOLDER_PATH, Get.PritezaSettings.ProjectsPath);
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_FOLDER_PATH].Value = value;
                 }
             }
         }
@@ -114,14 +114,14 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    if (fgr == null)
+                    if (userConfigurationRootNode == null)
                     {
                         return null;
                     }
 
                     // A null user node yields null rather than a default, so callers can tell that
                     // settings are not bound yet.
-                    return fgr.SubNodes[aaD3daaD3d].Value;
+                    return userConfigurationRootNode.SubNodes[PROPERTY_CFG_LANGUAGE].Value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -133,7 +133,7 @@ namespace Priteza.Framework.Settings
                         language = "English";
                     }
 
-                    RbFcV(aaD3daaD3d, language);
+                    CreateDefaultNode(PROPERTY_CFG_LANGUAGE, language);
                     return "English";
                 }
             }
@@ -141,7 +141,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[aaD3daaD3d].Value = value;
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_LANGUAGE].Value = value;
                     // The language is also written to the registry. If access is denied, the node
                     // keeps the new value and the registry write is skipped.
                     try
@@ -159,8 +159,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(aaD3daaD3d, "English");
-                    fgr.SubNodes[aaD3daaD3d].Value = value;
+                    CreateDefaultNode(PROPERTY_CFG_LANGUAGE, "English");
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_LANGUAGE].Value = value;
                 }
             }
         }
@@ -174,9 +174,9 @@ namespace Priteza.Framework.Settings
                 {
                     // Before the user node is bound, the path comes straight from Windows without
                     // being stored.
-                    if (fgr != null)
+                    if (userConfigurationRootNode != null)
                     {
-                        return fgr.SubNodes["userdata-folder"].Value;
+                        return userConfigurationRootNode.SubNodes["userdata-folder"].Value;
                     }
                     else
                     {
@@ -186,7 +186,7 @@ namespace Priteza.Framework.Settings
                 catch (ArchiveFormatException)
                 {
                     string userDataPath = GetWindowsUserDataPath();
-                    RbFcV("userdata-folder", userDataPath);
+                    CreateDefaultNode("userdata-folder", userDataPath);
                     return userDataPath;
                 }
             }
@@ -194,13 +194,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["userdata-folder"].Value = value;
+                    userConfigurationRootNode.SubNodes["userdata-folder"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     string userDataPath = GetWindowsUserDataPath();
-                    RbFcV("userdata-folder", userDataPath);
-                    fgr.SubNodes["userdata-folder"].Value = value;
+                    CreateDefaultNode("userdata-folder", userDataPath);
+                    userConfigurationRootNode.SubNodes["userdata-folder"].Value = value;
                 }
             }
         }
@@ -225,6 +225,15 @@ namespace Priteza.Framework.Settings
             return userDataPath;
         }
 
+        /// <summary>
+        /// True when lengths are entered and stored in the imperial system, so the "_I" entries
+        /// are used.
+        /// </summary>
+        public bool IsImperialMeasurementSystem()
+        {
+            return CurrentMeasurementSystem == Unit.MeasurementSystem.Imperial;
+        }
+
         [SettingsType(PriteZaSettingsType.Internal)]
         public Unit.MeasurementSystem CurrentMeasurementSystem
         {
@@ -235,18 +244,18 @@ namespace Priteza.Framework.Settings
                 {
                     // Metric is returned when no user node is bound and whenever the stored text
                     // is neither Metric nor Imperial.
-                    if (fgr == null)
+                    if (userConfigurationRootNode == null)
                     {
                         return Unit.MeasurementSystem.Metric;
                     }
 
-                    if (fgr.SubNodes["current-measurement-system"].Value ==
+                    if (userConfigurationRootNode.SubNodes["current-measurement-system"].Value ==
                         Unit.MeasurementSystem.Metric.ToString())
                     {
                         return Unit.MeasurementSystem.Metric;
                     }
 
-                    if (fgr.SubNodes["current-measurement-system"].Value ==
+                    if (userConfigurationRootNode.SubNodes["current-measurement-system"].Value ==
                         Unit.MeasurementSystem.Imperial.ToString())
                     {
                         return Unit.MeasurementSystem.Imperial;
@@ -256,7 +265,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-measurement-system", hZP4bZhZP4bZ);
+                    CreateDefaultNode("current-measurement-system", defaultMeasurementSystem);
                     return Unit.MeasurementSystem.Metric;
                 }
             }
@@ -265,12 +274,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-measurement-system"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["current-measurement-system"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-measurement-system", hZP4bZhZP4bZ);
-                    fgr.SubNodes["current-measurement-system"].Value = value.ToString();
+                    CreateDefaultNode("current-measurement-system", defaultMeasurementSystem);
+                    userConfigurationRootNode.SubNodes["current-measurement-system"].Value = value.ToString();
                 }
             }
         }
@@ -286,32 +295,32 @@ namespace Priteza.Framework.Settings
                     // the unit IDs.
                     Unit result = Unit.cm;
 
-                    if (fgr != null)
+                    if (userConfigurationRootNode != null)
                     {
-                        if (fgr.SubNodes["current-Unit"].Value ==
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value ==
                             Unit.UnitID.mm.ToString())
                         {
                             result = Unit.mm;
                         }
-                        if (fgr.SubNodes["current-Unit"].Value ==
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value ==
                             Unit.UnitID.cm.ToString())
                         {
                             result = Unit.cm;
                         }
-                        if (fgr.SubNodes["current-Unit"].Value ==
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value ==
                             Unit.UnitID.inch.ToString())
                         {
                             result = Unit.inch;
                         }
-                        if (fgr.SubNodes["current-Unit"].Value == Unit.UnitID.m.ToString())
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value == Unit.UnitID.m.ToString())
                         {
                             result = Unit.m;
                         }
-                        if (fgr.SubNodes["current-Unit"].Value == Unit.UnitID.foot.ToString())
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value == Unit.UnitID.foot.ToString())
                         {
                             result = Unit.foot;
                         }
-                        if (fgr.SubNodes["current-Unit"].Value == Unit.UnitID.yard.ToString())
+                        if (userConfigurationRootNode.SubNodes["current-Unit"].Value == Unit.UnitID.yard.ToString())
                         {
                             result = Unit.yard;
                         }
@@ -349,7 +358,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-Unit", ddax6Zddax6Z);
+                    CreateDefaultNode("current-Unit", defaultLengthUnit);
                     return Unit.cm;
                 }
             }
@@ -359,12 +368,12 @@ namespace Priteza.Framework.Settings
                 {
                     // The setter stores the unit ID's text, which is what the getter compares
                     // against.
-                    fgr.SubNodes["current-Unit"].Value = value.ID.ToString();
+                    userConfigurationRootNode.SubNodes["current-Unit"].Value = value.ID.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-Unit", ddax6Zddax6Z);
-                    fgr.SubNodes["current-Unit"].Value = value.ToString();
+                    CreateDefaultNode("current-Unit", defaultLengthUnit);
+                    userConfigurationRootNode.SubNodes["current-Unit"].Value = value.ToString();
                 }
             }
         }
@@ -379,11 +388,11 @@ namespace Priteza.Framework.Settings
                     // Boolean.Parse accepts "True" and "False" in any case, and value.ToString()
                     // writes "True" or "False". Only a missing entry is caught here, so unparsable
                     // text still throws.
-                    return Boolean.Parse(fgr.SubNodes["key-display-imperial-foot-zeroes"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["key-display-imperial-foot-zeroes"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("key-display-imperial-foot-zeroes", "false");
+                    CreateDefaultNode("key-display-imperial-foot-zeroes", "false");
                     return false;
                 }
             }
@@ -392,12 +401,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["key-display-imperial-foot-zeroes"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["key-display-imperial-foot-zeroes"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("key-display-imperial-foot-zeroes", "false");
-                    fgr.SubNodes["key-display-imperial-foot-zeroes"].Value = value.ToString();
+                    CreateDefaultNode("key-display-imperial-foot-zeroes", "false");
+                    userConfigurationRootNode.SubNodes["key-display-imperial-foot-zeroes"].Value = value.ToString();
                 }
             }
         }
@@ -409,11 +418,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["key-display-imperial-inch-zeroes"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["key-display-imperial-inch-zeroes"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("key-display-imperial-inch-zeroes", "false");
+                    CreateDefaultNode("key-display-imperial-inch-zeroes", "false");
                     return false;
                 }
             }
@@ -422,12 +431,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["key-display-imperial-inch-zeroes"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["key-display-imperial-inch-zeroes"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("key-display-imperial-inch-zeroes", "false");
-                    fgr.SubNodes["key-display-imperial-inch-zeroes"].Value = value.ToString();
+                    CreateDefaultNode("key-display-imperial-inch-zeroes", "false");
+                    userConfigurationRootNode.SubNodes["key-display-imperial-inch-zeroes"].Value = value.ToString();
                 }
             }
         }
@@ -441,11 +450,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Only a missing entry falls back to Currency.Default; an unknown code goes to
                     // Currency.FromCode unchecked.
-                    return Currency.FromCode(fgr.SubNodes["current-currency"].Value);
+                    return Currency.FromCode(userConfigurationRootNode.SubNodes["current-currency"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-currency", ARxTKZARxTKZ);
+                    CreateDefaultNode("current-currency", defaultCurrencyCode);
                     return Currency.Default;
                 }
             }
@@ -454,12 +463,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-currency"].Value = value.Code;
+                    userConfigurationRootNode.SubNodes["current-currency"].Value = value.Code;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-currency", ARxTKZARxTKZ);
-                    fgr.SubNodes["current-currency"].Value = value.Code;
+                    CreateDefaultNode("current-currency", defaultCurrencyCode);
+                    userConfigurationRootNode.SubNodes["current-currency"].Value = value.Code;
                 }
             }
         }
@@ -471,11 +480,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes[A6WoHA6WoH].Value;
+                    return userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_USER_LOGO].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(A6WoHA6WoH, "NoLogo");
+                    CreateDefaultNode(PROPERTY_CFG_CURRENT_USER_LOGO, "NoLogo");
                     return "NoLogo";
                 }
             }
@@ -484,12 +493,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[A6WoHA6WoH].Value = value;
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_USER_LOGO].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(A6WoHA6WoH, "NoLogo");
-                    fgr.SubNodes[A6WoHA6WoH].Value = value;
+                    CreateDefaultNode(PROPERTY_CFG_CURRENT_USER_LOGO, "NoLogo");
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_CURRENT_USER_LOGO].Value = value;
                 }
             }
         }
@@ -501,12 +510,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["picture-on-livingwall-from-tilebrowser"].Value;
+                    return userConfigurationRootNode.SubNodes["picture-on-livingwall-from-tilebrowser"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("picture-on-livingwall-from-tilebrowser", YbdPbYbdPb);
-                    return YbdPbYbdPb;
+                    CreateDefaultNode("picture-on-livingwall-from-tilebrowser", PROPERTY_CFG_LIVINGWALL_PICTURE_DEFAULT_VALUE);
+                    return PROPERTY_CFG_LIVINGWALL_PICTURE_DEFAULT_VALUE;
                 }
             }
 
@@ -514,12 +523,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["picture-on-livingwall-from-tilebrowser"].Value = value;
+                    userConfigurationRootNode.SubNodes["picture-on-livingwall-from-tilebrowser"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("picture-on-livingwall-from-tilebrowser", YbdPbYbdPb);
-                    fgr.SubNodes["picture-on-livingwall-from-tilebrowser"].Value = value;
+                    CreateDefaultNode("picture-on-livingwall-from-tilebrowser", PROPERTY_CFG_LIVINGWALL_PICTURE_DEFAULT_VALUE);
+                    userConfigurationRootNode.SubNodes["picture-on-livingwall-from-tilebrowser"].Value = value;
                 }
             }
         }
@@ -531,11 +540,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["current-address"].Value;
+                    return userConfigurationRootNode.SubNodes["current-address"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-address", "");
+                    CreateDefaultNode("current-address", "");
                     return "";
                 }
             }
@@ -544,12 +553,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-address"].Value = value;
+                    userConfigurationRootNode.SubNodes["current-address"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-address", "");
-                    fgr.SubNodes["current-address"].Value = value;
+                    CreateDefaultNode("current-address", "");
+                    userConfigurationRootNode.SubNodes["current-address"].Value = value;
                 }
             }
         }
@@ -561,11 +570,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes[snMjLsnMjL].Value;
+                    return userConfigurationRootNode.SubNodes[CURRENT_USER_NAME_CFG_KEY].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(snMjLsnMjL, "");
+                    CreateDefaultNode(CURRENT_USER_NAME_CFG_KEY, "");
                     return "";
                 }
             }
@@ -574,18 +583,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[snMjLsnMjL].Value = value;
+                    userConfigurationRootNode.SubNodes[CURRENT_USER_NAME_CFG_KEY].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(snMjLsnMjL, "");
-                    fgr.SubNodes[snMjLsnMjL].Value = value;
+                    CreateDefaultNode(CURRENT_USER_NAME_CFG_KEY, "");
+                    userConfigurationRootNode.SubNodes[CURRENT_USER_NAME_CFG_KEY].Value = value;
                 }
 
                 // sync with metadata
-                if (fgs != null)
+                if (activationCodes != null)
                 {
-                    fgs.CurrentUserName = value;
+                    activationCodes.CurrentUserName = value;
                 }
             }
         }
@@ -597,11 +606,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["current-company"].Value;
+                    return userConfigurationRootNode.SubNodes["current-company"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-company", "");
+                    CreateDefaultNode("current-company", "");
                     return "";
                 }
             }
@@ -610,18 +619,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-company"].Value = value;
+                    userConfigurationRootNode.SubNodes["current-company"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-company", "");
-                    fgr.SubNodes["current-company"].Value = value;
+                    CreateDefaultNode("current-company", "");
+                    userConfigurationRootNode.SubNodes["current-company"].Value = value;
                 }
 
                 // sync with metadata
-                if (fgs != null)
+                if (activationCodes != null)
                 {
-                    fgs.CurrentCompany = value;
+                    activationCodes.CurrentCompany = value;
                 }
             }
         }
@@ -633,11 +642,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["user-avatar-url"].Value;
+                    return userConfigurationRootNode.SubNodes["user-avatar-url"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("user-avatar-url", "");
+                    CreateDefaultNode("user-avatar-url", "");
                     return "";
                 }
             }
@@ -646,12 +655,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["user-avatar-url"].Value = value;
+                    userConfigurationRootNode.SubNodes["user-avatar-url"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("user-avatar-url", "");
-                    fgr.SubNodes["user-avatar-url"].Value = value;
+                    CreateDefaultNode("user-avatar-url", "");
+                    userConfigurationRootNode.SubNodes["user-avatar-url"].Value = value;
                 }
             }
         }
@@ -663,11 +672,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["user-profile-url"].Value;
+                    return userConfigurationRootNode.SubNodes["user-profile-url"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("user-profile-url", "");
+                    CreateDefaultNode("user-profile-url", "");
                     return "";
                 }
             }
@@ -676,12 +685,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["user-profile-url"].Value = value;
+                    userConfigurationRootNode.SubNodes["user-profile-url"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("user-profile-url", "");
-                    fgr.SubNodes["user-profile-url"].Value = value;
+                    CreateDefaultNode("user-profile-url", "");
+                    userConfigurationRootNode.SubNodes["user-profile-url"].Value = value;
                 }
             }
         }
@@ -693,11 +702,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["current-user-email"].Value;
+                    return userConfigurationRootNode.SubNodes["current-user-email"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-user-email", "");
+                    CreateDefaultNode("current-user-email", "");
                     return "";
                 }
             }
@@ -706,18 +715,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-user-email"].Value = value;
+                    userConfigurationRootNode.SubNodes["current-user-email"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-user-email", "");
-                    fgr.SubNodes["current-user-email"].Value = value;
+                    CreateDefaultNode("current-user-email", "");
+                    userConfigurationRootNode.SubNodes["current-user-email"].Value = value;
                 }
 
                 // sync with metadata
-                if (fgs != null)
+                if (activationCodes != null)
                 {
-                    fgs.CurrentUserEmail = value;
+                    activationCodes.CurrentUserEmail = value;
                 }
             }
         }
@@ -729,22 +738,22 @@ namespace Priteza.Framework.Settings
             {
                 // A null user node returns null, which the customer checks below treat as no
                 // match.
-                if (fgr == null)
+                if (userConfigurationRootNode == null)
                 {
                     return null;
                 }
 
                 try
                 {
-                    return fgr.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    // A missing id is seeded from fho, the default company set through
+                    // A missing id is seeded from defaultEmptyText, the default company set through
                     // SetDefaultCompany, so SetDefaultCompany has to run before the first read to
                     // take effect.
-                    RbFcV(KEY_CURRENT_CUSTOMER_ID, fho);
-                    return fho;
+                    CreateDefaultNode(KEY_CURRENT_CUSTOMER_ID, defaultEmptyText);
+                    return defaultEmptyText;
                 }
             }
 
@@ -752,18 +761,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(KEY_CURRENT_CUSTOMER_ID, fho);
-                    fgr.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value = value;
+                    CreateDefaultNode(KEY_CURRENT_CUSTOMER_ID, defaultEmptyText);
+                    userConfigurationRootNode.SubNodes[KEY_CURRENT_CUSTOMER_ID].Value = value;
                 }
 
                 // sync with metadata
-                if (fgs != null)
+                if (activationCodes != null)
                 {
-                    fgs.CurrentCustomerID = value;
+                    activationCodes.CurrentCustomerID = value;
                 }
             }
         }
@@ -774,7 +783,7 @@ namespace Priteza.Framework.Settings
         /// </summary>
         internal void SetDefaultCompany(string v)
         {
-            fho = v;
+            defaultEmptyText = v;
         }
 
 
@@ -972,16 +981,16 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // With no user node, this returns null rather than the default skin.
-                    if (fgr == null)
+                    if (userConfigurationRootNode == null)
                     {
                         return null;
                     }
 
-                    return new SkinDescriptor(fgr.SubNodes["current-skin"].Value);
+                    return new SkinDescriptor(userConfigurationRootNode.SubNodes["current-skin"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-skin", LSWxQLSWxQ);
+                    CreateDefaultNode("current-skin", defaultSkin);
                     return new SkinDescriptor(new Version("0.1"), "Default");
                 }
             }
@@ -990,14 +999,14 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["current-skin"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["current-skin"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     // Unlike the other setters, this seeds a missing entry with the new value's
                     // URL, and then overwrites it with its ToString form.
-                    RbFcV("current-skin", value.URL);
-                    fgr.SubNodes["current-skin"].Value = value.ToString();
+                    CreateDefaultNode("current-skin", value.URL);
+                    userConfigurationRootNode.SubNodes["current-skin"].Value = value.ToString();
                 }
             }
         }
@@ -1012,12 +1021,12 @@ namespace Priteza.Framework.Settings
                     // The stored text is split on ';' with no trimming, so "a;b;" gives three
                     // items, the last one empty.
                     return new List<string>(
-                        fgr.SubNodes["MenuButtonsOrder"].Value.Split(new char[] { ';' }));
+                        userConfigurationRootNode.SubNodes["MenuButtonsOrder"].Value.Split(new char[] { ';' }));
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("MenuButtonsOrder", bUiFgZbUiFgZ);
-                    return new List<string>(bUiFgZbUiFgZ.Split(new char[] { ';' }));
+                    CreateDefaultNode("MenuButtonsOrder", MENU_BUTTONS_ORDER_AND_VISIBILITY_DEFAULT_VALUE);
+                    return new List<string>(MENU_BUTTONS_ORDER_AND_VISIBILITY_DEFAULT_VALUE.Split(new char[] { ';' }));
                 }
             }
 
@@ -1026,13 +1035,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var valString = Util.BuildStringOfList(value, ';');
-                    fgr.SubNodes["MenuButtonsOrder"].Value = valString;
+                    userConfigurationRootNode.SubNodes["MenuButtonsOrder"].Value = valString;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("MenuButtonsOrder", bUiFgZbUiFgZ);
+                    CreateDefaultNode("MenuButtonsOrder", MENU_BUTTONS_ORDER_AND_VISIBILITY_DEFAULT_VALUE);
                     var valString = Util.BuildStringOfList(value, ';');
-                    fgr.SubNodes["MenuButtonsOrder"].Value = valString;
+                    userConfigurationRootNode.SubNodes["MenuButtonsOrder"].Value = valString;
                 }
             }
         }
@@ -1054,7 +1063,7 @@ namespace Priteza.Framework.Settings
                     // ignores the space after each comma, for example "0, 89, 181" gives 0, 89 and
                     // 181. Fewer than three parts or a part outside 0 to 255 throws, and only a
                     // missing entry is caught.
-                    string[] items = fgr.SubNodes["ActiveColor"].Value.Split(new char[] { ',' });
+                    string[] items = userConfigurationRootNode.SubNodes["ActiveColor"].Value.Split(new char[] { ',' });
 
                     int r = Convert.ToInt32(items[0]);
                     int g = Convert.ToInt32(items[1]);
@@ -1066,10 +1075,10 @@ namespace Priteza.Framework.Settings
 
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("ActiveColor", TkpNcZTkpNcZ);
+                    CreateDefaultNode("ActiveColor", KEY_CFG_LOOK_AND_FEEL_ACTIVE_COLOR_DEFAULT_VALUE);
                     // The entry is reread after seeding, so the default colour string has to be in
                     // the same comma format.
-                    string[] items = fgr.SubNodes["ActiveColor"].Value.Split(new char[] { ',' });
+                    string[] items = userConfigurationRootNode.SubNodes["ActiveColor"].Value.Split(new char[] { ',' });
 
                     int r = Convert.ToInt32(items[0]);
                     int g = Convert.ToInt32(items[1]);
@@ -1084,13 +1093,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     string valString = value.R + ", " + value.G + ", " + value.B;
-                    fgr.SubNodes["ActiveColor"].Value = valString;
+                    userConfigurationRootNode.SubNodes["ActiveColor"].Value = valString;
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("ActiveColor", TkpNcZTkpNcZ);
+                    CreateDefaultNode("ActiveColor", KEY_CFG_LOOK_AND_FEEL_ACTIVE_COLOR_DEFAULT_VALUE);
                     string valString = value.R + ", " + value.G + ", " + value.B;
-                    fgr.SubNodes["ActiveColor"].Value = valString;
+                    userConfigurationRootNode.SubNodes["ActiveColor"].Value = valString;
                 }
             }
         }
@@ -1098,7 +1107,7 @@ namespace Priteza.Framework.Settings
         /// <summary>
         /// The edition comes from an override string when one is set through
         /// OverrideEditionDescriptor; otherwise it is read from the user node, and a missing entry
-        /// is created from fhu.
+        /// is created from defaultEdition.
         /// </summary>
         public EditionDescriptor CurrentEdition
         {
@@ -1107,20 +1116,20 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     string xmlEditionString;
-                    if (fht != null)
+                    if (currentEdition != null)
                     {
-                        xmlEditionString = fht; // For internal purposes only
+                        xmlEditionString = currentEdition; // For internal purposes only
                     }
                     else
                     {
-                        xmlEditionString = fgr.SubNodes["current-edition"].Value;
+                        xmlEditionString = userConfigurationRootNode.SubNodes["current-edition"].Value;
                     }
 
                     return new EditionDescriptor(xmlEditionString);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("current-edition", fhu);
+                    CreateDefaultNode("current-edition", defaultEdition);
                     return new EditionDescriptor(new Version("0.0"), "edition.xml");
                 }
             }
@@ -1128,7 +1137,7 @@ namespace Priteza.Framework.Settings
 
         public void OverrideEditionDescriptor(string value)
         {
-            fht = value;
+            currentEdition = value;
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
@@ -1139,13 +1148,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Text other than HighQuality or HighSpeed is read as Default.
-                    string val = fgr.SubNodes[LxOc5ZLxOc5Z].Value;
+                    string val = userConfigurationRootNode.SubNodes[PROPERTY_CFG_QUALITY].Value;
 
                     if (val == GraphicQuality.HighQuality.ToString())
                     {
                         return GraphicQuality.HighQuality;
                     }
-                    else if (fgr.SubNodes[LxOc5ZLxOc5Z].Value ==
+                    else if (userConfigurationRootNode.SubNodes[PROPERTY_CFG_QUALITY].Value ==
                              GraphicQuality.HighSpeed.ToString())
                     {
                         return GraphicQuality.HighSpeed;
@@ -1157,7 +1166,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(LxOc5ZLxOc5Z, fhw);
+                    CreateDefaultNode(PROPERTY_CFG_QUALITY, defaultGraphicQuality);
                     return GraphicQuality.Default;
                 }
             }
@@ -1172,12 +1181,12 @@ namespace Priteza.Framework.Settings
                         return;
                     }
 
-                    fgr.SubNodes[LxOc5ZLxOc5Z].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_QUALITY].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(LxOc5ZLxOc5Z, fhw);
-                    fgr.SubNodes[LxOc5ZLxOc5Z].Value = value.ToString();
+                    CreateDefaultNode(PROPERTY_CFG_QUALITY, defaultGraphicQuality);
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_QUALITY].Value = value.ToString();
                 }
 
                 // This runs after either branch succeeds, so the colour schema follows the stored
@@ -1204,13 +1213,13 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes["save-geometry-with-project"].Value);
+                            userConfigurationRootNode.SubNodes["save-geometry-with-project"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // The entry is seeded with "true" but this first read returns false. Later
                     // reads return true.
-                    RbFcV("save-geometry-with-project", "true");
+                    CreateDefaultNode("save-geometry-with-project", "true");
                     return false;
                 }
             }
@@ -1218,12 +1227,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["save-geometry-with-project"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["save-geometry-with-project"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("save-geometry-with-project", "true");
-                    fgr.SubNodes["save-geometry-with-project"].Value = value.ToString();
+                    CreateDefaultNode("save-geometry-with-project", "true");
+                    userConfigurationRootNode.SubNodes["save-geometry-with-project"].Value = value.ToString();
                 }
             }
         }
@@ -1237,13 +1246,13 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes[eeHomeeHom].Value);
+                            userConfigurationRootNode.SubNodes[PROPERTY_CFG_PROJECT_SAVE_TILE_TEXTURES_WITH_PROJECT].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // Tile and environment pictures share this one entry;
                     // SaveEnvironmentPicturesWithProject just forwards to it.
-                    RbFcV(eeHomeeHom, "true");
+                    CreateDefaultNode(PROPERTY_CFG_PROJECT_SAVE_TILE_TEXTURES_WITH_PROJECT, "true");
                     return true;
                 }
             }
@@ -1252,13 +1261,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[eeHomeeHom].Value =
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_PROJECT_SAVE_TILE_TEXTURES_WITH_PROJECT].Value =
                         value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(eeHomeeHom, "true");
-                    fgr.SubNodes[eeHomeeHom].Value =
+                    CreateDefaultNode(PROPERTY_CFG_PROJECT_SAVE_TILE_TEXTURES_WITH_PROJECT, "true");
+                    userConfigurationRootNode.SubNodes[PROPERTY_CFG_PROJECT_SAVE_TILE_TEXTURES_WITH_PROJECT].Value =
                         value.ToString();
                 }
             }
@@ -1290,11 +1299,11 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes["save-media-with-project"].Value);
+                            userConfigurationRootNode.SubNodes["save-media-with-project"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("save-media-with-project", "false");
+                    CreateDefaultNode("save-media-with-project", "false");
                     return false;
                 }
             }
@@ -1303,12 +1312,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["save-media-with-project"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["save-media-with-project"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("save-media-with-project", "false");
-                    fgr.SubNodes["save-media-with-project"].Value = value.ToString();
+                    CreateDefaultNode("save-media-with-project", "false");
+                    userConfigurationRootNode.SubNodes["save-media-with-project"].Value = value.ToString();
                 }
             }
         }
@@ -1322,13 +1331,13 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes[G3kDZG3kDZ].Value);
+                            userConfigurationRootNode.SubNodes[KEY_CFG_PROJECT_SAVE_VARIATIONS_WITH_PROJECT].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // The entry is seeded with "true" while this first read returns false, the
                     // same pattern as for geometry.
-                    RbFcV(G3kDZG3kDZ, "true");
+                    CreateDefaultNode(KEY_CFG_PROJECT_SAVE_VARIATIONS_WITH_PROJECT, "true");
                     return false;
                 }
             }
@@ -1337,13 +1346,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[G3kDZG3kDZ].Value =
+                    userConfigurationRootNode.SubNodes[KEY_CFG_PROJECT_SAVE_VARIATIONS_WITH_PROJECT].Value =
                         value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(G3kDZG3kDZ, "true");
-                    fgr.SubNodes[G3kDZG3kDZ].Value =
+                    CreateDefaultNode(KEY_CFG_PROJECT_SAVE_VARIATIONS_WITH_PROJECT, "true");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_PROJECT_SAVE_VARIATIONS_WITH_PROJECT].Value =
                         value.ToString();
                 }
             }
@@ -1358,11 +1367,11 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes["show-welcome-screen"].Value);
+                            userConfigurationRootNode.SubNodes["show-welcome-screen"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("show-welcome-screen", "true");
+                    CreateDefaultNode("show-welcome-screen", "true");
                     return true;
                 }
             }
@@ -1371,12 +1380,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["show-welcome-screen"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["show-welcome-screen"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("show-welcome-screen", "true");
-                    fgr.SubNodes["show-welcome-screen"].Value = value.ToString();
+                    CreateDefaultNode("show-welcome-screen", "true");
+                    userConfigurationRootNode.SubNodes["show-welcome-screen"].Value = value.ToString();
                 }
             }
         }
@@ -1390,11 +1399,11 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes["hide-walls-during-animation"].Value);
+                            userConfigurationRootNode.SubNodes["hide-walls-during-animation"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("hide-walls-during-animation", "false");
+                    CreateDefaultNode("hide-walls-during-animation", "false");
                     return false;
                 }
             }
@@ -1403,12 +1412,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["hide-walls-during-animation"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["hide-walls-during-animation"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV("hide-walls-during-animation", "false");
-                    fgr.SubNodes["hide-walls-during-animation"].Value = value.ToString();
+                    CreateDefaultNode("hide-walls-during-animation", "false");
+                    userConfigurationRootNode.SubNodes["hide-walls-during-animation"].Value = value.ToString();
                 }
             }
         }
@@ -1422,11 +1431,11 @@ namespace Priteza.Framework.Settings
                 {
                     return
                         Boolean.Parse(
-                            fgr.SubNodes[DgkVQZDgkVQZ].Value);
+                            userConfigurationRootNode.SubNodes[KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(DgkVQZDgkVQZ, "false");
+                    CreateDefaultNode(KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D, "false");
                     return false;
                 }
             }
@@ -1435,12 +1444,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[DgkVQZDgkVQZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    RbFcV(DgkVQZDgkVQZ, "false");
-                    fgr.SubNodes[DgkVQZDgkVQZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D, "false");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D].Value = value.ToString();
                 }
             }
         }

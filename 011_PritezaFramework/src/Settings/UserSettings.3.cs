@@ -3,16 +3,10 @@ using System.Collections.Generic;
 using System.Reflection;
 using Priteza.Framework;
 using Priteza.Framework.Archive;
-using Priteza.Framework.Data;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Drawing;
 using Priteza.Framework.Edition;
-using Priteza.Framework.Geometry;
-using Priteza.Framework.Lang;
 using Priteza.Framework.Module;
-using Priteza.Framework.Module.Event;
 using Priteza.Framework.Module.Resource;
-using Priteza.Framework.Utility;
 using GalmeRel;
 
 namespace Priteza.Framework.Settings
@@ -32,19 +26,19 @@ namespace Priteza.Framework.Settings
                 // Boolean.Parse only accepts "True" or "False" in any letter case, with
                 // surrounding whitespace allowed; any other text throws FormatException, which
                 // this catch does not handle.
-                try { return Boolean.Parse(fgr.SubNodes["recover-info"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("recover-info", "true"); return false; }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["recover-info"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("recover-info", "true"); return false; }
 
             }
             set
             {
                 // The setter creates the node with a default first, then writes the real value
                 // over it, so the retry cannot fail for a missing node.
-                try { fgr.SubNodes["recover-info"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["recover-info"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue("recover-info", "true");
-                    fgr.SubNodes["recover-info"].Value = value.ToString();
+                    CreateDefaultNode("recover-info", "true");
+                    userConfigurationRootNode.SubNodes["recover-info"].Value = value.ToString();
                 }
             }
         }
@@ -56,20 +50,20 @@ namespace Priteza.Framework.Settings
             {
                 // Int32.Parse throws FormatException or OverflowException on bad text, and neither
                 // is caught here; only a missing node falls back to the default.
-                try { return Int32.Parse(fgr.SubNodes["recover-time"].Value); }
+                try { return Int32.Parse(userConfigurationRootNode.SubNodes["recover-time"].Value); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("recover-time", "5");
+                    CreateDefaultNode("recover-time", "5");
                     return Int32.Parse("5");
                 }
             }
             set
             {
-                try { fgr.SubNodes["recover-time"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["recover-time"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("recover-time", "5");
-                    fgr.SubNodes["recover-time"].Value = value.ToString();
+                    CreateDefaultNode("recover-time", "5");
+                    userConfigurationRootNode.SubNodes["recover-time"].Value = value.ToString();
                 }
             }
         }
@@ -79,20 +73,20 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Int32.Parse(fgr.SubNodes[qjUwpZqjUwpZ].Value); }
+                try { return Int32.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_COUNT_LAST_RECOVER_PROJECTS].Value); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue(qjUwpZqjUwpZ, "10");
+                    CreateDefaultNode(KEY_CFG_COUNT_LAST_RECOVER_PROJECTS, "10");
                     return Int32.Parse("10");
                 }
             }
             set
             {
-                try { fgr.SubNodes[qjUwpZqjUwpZ].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes[KEY_CFG_COUNT_LAST_RECOVER_PROJECTS].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue(qjUwpZqjUwpZ, "10");
-                    fgr.SubNodes[qjUwpZqjUwpZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_COUNT_LAST_RECOVER_PROJECTS, "10");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_COUNT_LAST_RECOVER_PROJECTS].Value = value.ToString();
                 }
             }
         }
@@ -102,20 +96,20 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Int32.Parse(fgr.SubNodes["CountDaysRecoverProjects"].Value); }
+                try { return Int32.Parse(userConfigurationRootNode.SubNodes["CountDaysRecoverProjects"].Value); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("CountDaysRecoverProjects", "7");
+                    CreateDefaultNode("CountDaysRecoverProjects", "7");
                     return Int32.Parse("7");
                 }
             }
             set
             {
-                try { fgr.SubNodes["CountDaysRecoverProjects"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["CountDaysRecoverProjects"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("CountDaysRecoverProjects", "7");
-                    fgr.SubNodes["CountDaysRecoverProjects"].Value = value.ToString();
+                    CreateDefaultNode("CountDaysRecoverProjects", "7");
+                    userConfigurationRootNode.SubNodes["CountDaysRecoverProjects"].Value = value.ToString();
                 }
             }
         }
@@ -128,11 +122,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["UseTimePeriodForAutoRecovery"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["UseTimePeriodForAutoRecovery"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("UseTimePeriodForAutoRecovery", false.ToString());
+                    CreateDefaultNode("UseTimePeriodForAutoRecovery", false.ToString());
                     return false;
                 }
             }
@@ -140,10 +134,10 @@ namespace Priteza.Framework.Settings
             {
                 // Here the fallback writes the new value directly through SetConfigValue instead
                 // of writing a default and retrying.
-                try { fgr.SubNodes["UseTimePeriodForAutoRecovery"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["UseTimePeriodForAutoRecovery"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    SetConfigValue("UseTimePeriodForAutoRecovery", value.ToString());
+                    CreateDefaultNode("UseTimePeriodForAutoRecovery", value.ToString());
                 }
             }
         }
@@ -156,15 +150,15 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["show-tooltips"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("show-tooltips", true.ToString()); return true; }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["show-tooltips"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("show-tooltips", true.ToString()); return true; }
             }
 
             set
             {
                 // The fallback stores the value itself, so no second write is needed.
-                try { fgr.SubNodes["show-tooltips"].Value = value.ToString(); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("show-tooltips", value.ToString()); }
+                try { userConfigurationRootNode.SubNodes["show-tooltips"].Value = value.ToString(); }
+                catch (ArchiveFormatException) { CreateDefaultNode("show-tooltips", value.ToString()); }
 
             }
         }
@@ -175,20 +169,20 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["hide-wall-with-associate-objects"].Value); }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["hide-wall-with-associate-objects"].Value); }
                 catch (ArchiveFormatException)
                 {
                     // The default depends on the current customer id, so two installs may create
                     // this node with different values.
                     var defValue = CurrentCustomerIdIsBraverexOrWelrirel();
-                    UserSettings.SetConfigValue("hide-wall-with-associate-objects", defValue.ToString());
+                    CreateDefaultNode("hide-wall-with-associate-objects", defValue.ToString());
                     return defValue;
                 }
             }
             set
             {
-                try { fgr.SubNodes["hide-wall-with-associate-objects"].Value = value.ToString(); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("hide-wall-with-associate-objects", value.ToString()); }
+                try { userConfigurationRootNode.SubNodes["hide-wall-with-associate-objects"].Value = value.ToString(); }
+                catch (ArchiveFormatException) { CreateDefaultNode("hide-wall-with-associate-objects", value.ToString()); }
 
             }
         }
@@ -198,13 +192,13 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["hide-wall-with-associate-murals"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("hide-wall-with-associate-murals", true.ToString()); return true; }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["hide-wall-with-associate-murals"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("hide-wall-with-associate-murals", true.ToString()); return true; }
             }
             set
             {
-                try { fgr.SubNodes["hide-wall-with-associate-murals"].Value = value.ToString(); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("hide-wall-with-associate-murals", value.ToString()); }
+                try { userConfigurationRootNode.SubNodes["hide-wall-with-associate-murals"].Value = value.ToString(); }
+                catch (ArchiveFormatException) { CreateDefaultNode("hide-wall-with-associate-murals", value.ToString()); }
 
             }
         }
@@ -214,13 +208,13 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["zoom-to-selected-object-without-change-angle"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("zoom-to-selected-object-without-change-angle", true.ToString()); return true; }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["zoom-to-selected-object-without-change-angle"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("zoom-to-selected-object-without-change-angle", true.ToString()); return true; }
             }
             set
             {
-                try { fgr.SubNodes["zoom-to-selected-object-without-change-angle"].Value = value.ToString(); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("zoom-to-selected-object-without-change-angle", value.ToString()); }
+                try { userConfigurationRootNode.SubNodes["zoom-to-selected-object-without-change-angle"].Value = value.ToString(); }
+                catch (ArchiveFormatException) { CreateDefaultNode("zoom-to-selected-object-without-change-angle", value.ToString()); }
 
             }
         }
@@ -232,13 +226,13 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["zoom-part-of-region"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("zoom-part-of-region", false.ToString()); return false; }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["zoom-part-of-region"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("zoom-part-of-region", false.ToString()); return false; }
             }
             set
             {
-                try { fgr.SubNodes["zoom-part-of-region"].Value = value.ToString(); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("zoom-part-of-region", value.ToString()); }
+                try { userConfigurationRootNode.SubNodes["zoom-part-of-region"].Value = value.ToString(); }
+                catch (ArchiveFormatException) { CreateDefaultNode("zoom-part-of-region", value.ToString()); }
 
             }
         }
@@ -548,18 +542,20 @@ namespace Priteza.Framework.Settings
         {
         }
 
+        private bool settingChangedSuspended;
+
         /// <summary>
         /// The flag set here and cleared in ResumeSettingChanged is a plain bool, so calls do not
         /// nest: one Resume cancels any number of Suspends.
         /// </summary>
         public void SuspendSettingChanged()
         {
-            LHjVLHjV = true;
+            settingChangedSuspended = true;
         }
 
         public void ResumeSettingChanged()
         {
-            LHjVLHjV = false;
+            settingChangedSuspended = false;
         }
 
         public event EventHandler GlobalPictureSizeChanged;
@@ -586,26 +582,26 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        result = Convert.ToDouble(fgr.SubNodes["wallHeight_I"].Value);
+                        result = Convert.ToDouble(userConfigurationRootNode.SubNodes["wallHeight_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
                         // The same default string is stored and then parsed, so the returned value
                         // always equals what later reads will find.
-                        UserSettings.SetConfigValue("wallHeight_I", fix);
-                        result = Convert.ToDouble(fix);
+                        CreateDefaultNode("wallHeight_I", default2438A);
+                        result = Convert.ToDouble(default2438A);
                     }
                 }
                 else
                 {
                     try
                     {
-                        result = Convert.ToDouble(fgr.SubNodes["wallHeight"].Value);
+                        result = Convert.ToDouble(userConfigurationRootNode.SubNodes["wallHeight"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallHeight", fiv);
-                        result = Convert.ToDouble(fiv);
+                        CreateDefaultNode("wallHeight", default2500);
+                        result = Convert.ToDouble(default2500);
                     }
                 }
                 return result;
@@ -614,22 +610,22 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["wallHeight_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["wallHeight_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallHeight_I", fix);
+                        CreateDefaultNode("wallHeight_I", default2438A);
                         // After the default is created the real value is written over it, so the
                         // default only lasts if this second write fails.
-                        fgr.SubNodes["wallHeight_I"].Value = value.ToString();
+                        userConfigurationRootNode.SubNodes["wallHeight_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["wallHeight"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["wallHeight"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallHeight", fiv);
-                        fgr.SubNodes["wallHeight"].Value = value.ToString();
+                        CreateDefaultNode("wallHeight", default2500);
+                        userConfigurationRootNode.SubNodes["wallHeight"].Value = value.ToString();
                     }
                 }
             }
@@ -645,24 +641,24 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        result = Convert.ToDouble(fgr.SubNodes["wallThickness_I"].Value);
+                        result = Convert.ToDouble(userConfigurationRootNode.SubNodes["wallThickness_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallThickness_I", fja);
-                        result = Convert.ToDouble(fja);
+                        CreateDefaultNode("wallThickness_I", default152);
+                        result = Convert.ToDouble(default152);
                     }
                 }
                 else
                 {
                     try
                     {
-                        result = Convert.ToDouble(fgr.SubNodes["wallThickness"].Value);
+                        result = Convert.ToDouble(userConfigurationRootNode.SubNodes["wallThickness"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallThickness", i8Gvvi8Gvv);
-                        result = Convert.ToDouble(i8Gvvi8Gvv);
+                        CreateDefaultNode("wallThickness", default150);
+                        result = Convert.ToDouble(default150);
                     }
                 }
                 return result;
@@ -671,20 +667,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["wallThickness_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["wallThickness_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallThickness_I", fja);
-                        fgr.SubNodes["wallThickness_I"].Value = value.ToString();
+                        CreateDefaultNode("wallThickness_I", default152);
+                        userConfigurationRootNode.SubNodes["wallThickness_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["wallThickness"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["wallThickness"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("wallThickness", i8Gvvi8Gvv);
-                        fgr.SubNodes["wallThickness"].Value = value.ToString();
+                        CreateDefaultNode("wallThickness", default150);
+                        userConfigurationRootNode.SubNodes["wallThickness"].Value = value.ToString();
                     }
                 }
             }
@@ -695,24 +691,24 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["doorSillEnabled"].Value); }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["doorSillEnabled"].Value); }
                 catch (ArchiveFormatException)
                 {
                     // The fallback depends on the customer id, and the getter and setter compute
                     // it the same way.
-                    string defValue = (CurrentCustomerIdIsBraverexOrWelrirel()) ? "true" : fjc;
-                    UserSettings.SetConfigValue("doorSillEnabled", defValue);
+                    string defValue = (CurrentCustomerIdIsBraverexOrWelrirel()) ? "true" : defaultFalseText;
+                    CreateDefaultNode("doorSillEnabled", defValue);
                     return Boolean.Parse(defValue);
                 }
             }
             set
             {
-                try { fgr.SubNodes["doorSillEnabled"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["doorSillEnabled"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    string defValue = (CurrentCustomerIdIsBraverexOrWelrirel()) ? "true" : fjc;
-                    UserSettings.SetConfigValue("doorSillEnabled", defValue);
-                    fgr.SubNodes["doorSillEnabled"].Value = value.ToString();
+                    string defValue = (CurrentCustomerIdIsBraverexOrWelrirel()) ? "true" : defaultFalseText;
+                    CreateDefaultNode("doorSillEnabled", defValue);
+                    userConfigurationRootNode.SubNodes["doorSillEnabled"].Value = value.ToString();
                 }
             }
         }
@@ -723,16 +719,16 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                try { return Boolean.Parse(fgr.SubNodes["doorTopWindowEnabled"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("doorTopWindowEnabled", "false"); return Boolean.Parse("false"); }
+                try { return Boolean.Parse(userConfigurationRootNode.SubNodes["doorTopWindowEnabled"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("doorTopWindowEnabled", "false"); return Boolean.Parse("false"); }
             }
             set
             {
-                try { fgr.SubNodes["doorTopWindowEnabled"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["doorTopWindowEnabled"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue("doorTopWindowEnabled", "false");
-                    fgr.SubNodes["doorTopWindowEnabled"].Value = value.ToString();
+                    CreateDefaultNode("doorTopWindowEnabled", "false");
+                    userConfigurationRootNode.SubNodes["doorTopWindowEnabled"].Value = value.ToString();
                 }
             }
         }
@@ -745,20 +741,20 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorHeight_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorHeight_I"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorHeight_I", kK29EZkK29EZ);
-                        result = Convert.ToDouble(kK29EZkK29EZ);
+                        CreateDefaultNode("doorHeight_I", default2032);
+                        result = Convert.ToDouble(default2032);
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorHeight"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorHeight"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorHeight", Q3VIHZQ3VIHZ);
-                        result = Convert.ToDouble(Q3VIHZQ3VIHZ);
+                        CreateDefaultNode("doorHeight", default2000);
+                        result = Convert.ToDouble(default2000);
                     }
                 }
                 return result;
@@ -767,20 +763,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["doorHeight_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorHeight_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorHeight_I", kK29EZkK29EZ);
-                        fgr.SubNodes["doorHeight_I"].Value = value.ToString();
+                        CreateDefaultNode("doorHeight_I", default2032);
+                        userConfigurationRootNode.SubNodes["doorHeight_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["doorHeight"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorHeight"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorHeight", Q3VIHZQ3VIHZ);
-                        fgr.SubNodes["doorHeight"].Value = value.ToString();
+                        CreateDefaultNode("doorHeight", default2000);
+                        userConfigurationRootNode.SubNodes["doorHeight"].Value = value.ToString();
                     }
                 }
             }
@@ -794,20 +790,20 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorWidth_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorWidth_I"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorWidth_I", fjg);
-                        result = Convert.ToDouble(fjg);
+                        CreateDefaultNode("doorWidth_I", default914);
+                        result = Convert.ToDouble(default914);
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorWidth"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorWidth"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorWidth", fje);
-                        result = Convert.ToDouble(fje);
+                        CreateDefaultNode("doorWidth", default800);
+                        result = Convert.ToDouble(default800);
                     }
                 }
                 return result;
@@ -816,20 +812,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["doorWidth_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorWidth_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorWidth_I", fjg);
-                        fgr.SubNodes["doorWidth_I"].Value = value.ToString();
+                        CreateDefaultNode("doorWidth_I", default914);
+                        userConfigurationRootNode.SubNodes["doorWidth_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["doorWidth"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorWidth"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorWidth", fje);
-                        fgr.SubNodes["doorWidth"].Value = value.ToString();
+                        CreateDefaultNode("doorWidth", default800);
+                        userConfigurationRootNode.SubNodes["doorWidth"].Value = value.ToString();
                     }
                 }
             }
@@ -843,21 +839,21 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorMountingHeight_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorMountingHeight_I"].Value); }
                     catch (ArchiveFormatException)
                     {
                         // Both unit systems default to zero, so a missing mounting height never
                         // needs conversion.
-                        UserSettings.SetConfigValue("doorMountingHeight_I", "0");
+                        CreateDefaultNode("doorMountingHeight_I", "0");
                         result = Convert.ToDouble("0");
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["doorMountingHeight"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["doorMountingHeight"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorMountingHeight", "0");
+                        CreateDefaultNode("doorMountingHeight", "0");
                         result = Convert.ToDouble("0");
                     }
                 }
@@ -867,20 +863,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["doorMountingHeight_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorMountingHeight_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorMountingHeight_I", "0");
-                        fgr.SubNodes["doorMountingHeight_I"].Value = value.ToString();
+                        CreateDefaultNode("doorMountingHeight_I", "0");
+                        userConfigurationRootNode.SubNodes["doorMountingHeight_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["doorMountingHeight"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["doorMountingHeight"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("doorMountingHeight", "0");
-                        fgr.SubNodes["doorMountingHeight"].Value = value.ToString();
+                        CreateDefaultNode("doorMountingHeight", "0");
+                        userConfigurationRootNode.SubNodes["doorMountingHeight"].Value = value.ToString();
                     }
                 }
             }
@@ -893,16 +889,16 @@ namespace Priteza.Framework.Settings
             {
                 // Convert.ToBoolean accepts the same text as Boolean.Parse but returns false for a
                 // null value instead of throwing.
-                try { return Convert.ToBoolean(fgr.SubNodes["doorOpeningDirection"].Value); }
-                catch (ArchiveFormatException) { UserSettings.SetConfigValue("doorOpeningDirection", "false"); return Convert.ToBoolean("false"); }
+                try { return Convert.ToBoolean(userConfigurationRootNode.SubNodes["doorOpeningDirection"].Value); }
+                catch (ArchiveFormatException) { CreateDefaultNode("doorOpeningDirection", "false"); return Convert.ToBoolean("false"); }
             }
             set
             {
-                try { fgr.SubNodes["doorOpeningDirection"].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes["doorOpeningDirection"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue("doorOpeningDirection", "false");
-                    fgr.SubNodes["doorOpeningDirection"].Value = value.ToString();
+                    CreateDefaultNode("doorOpeningDirection", "false");
+                    userConfigurationRootNode.SubNodes["doorOpeningDirection"].Value = value.ToString();
                 }
             }
         }
@@ -916,21 +912,21 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowHeight_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowHeight_I"].Value); }
                     catch (ArchiveFormatException)
                     {
                         // The imperial and metric nodes have separate defaults here. Each is
                         // stored under its own key and never converted from the other.
-                        UserSettings.SetConfigValue("windowHeight_I", "1016");
+                        CreateDefaultNode("windowHeight_I", "1016");
                         result = Convert.ToDouble("1016");
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowHeight"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowHeight"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowHeight", "1000");
+                        CreateDefaultNode("windowHeight", "1000");
                         result = Convert.ToDouble("1000");
                     }
                 }
@@ -940,20 +936,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["windowHeight_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowHeight_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowHeight_I", "1016");
-                        fgr.SubNodes["windowHeight_I"].Value = value.ToString();
+                        CreateDefaultNode("windowHeight_I", "1016");
+                        userConfigurationRootNode.SubNodes["windowHeight_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["windowHeight"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowHeight"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowHeight", "1000");
-                        fgr.SubNodes["windowHeight"].Value = value.ToString();
+                        CreateDefaultNode("windowHeight", "1000");
+                        userConfigurationRootNode.SubNodes["windowHeight"].Value = value.ToString();
                     }
                 }
             }
@@ -967,19 +963,19 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowMountingHeight_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowMountingHeight_I"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowMountingHeight_I", "1016");
+                        CreateDefaultNode("windowMountingHeight_I", "1016");
                         result = Convert.ToDouble("1016");
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowMountingHeight"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowMountingHeight"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowMountingHeight", "1000");
+                        CreateDefaultNode("windowMountingHeight", "1000");
                         result = Convert.ToDouble("1000");
                     }
                 }
@@ -989,20 +985,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["windowMountingHeight_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowMountingHeight_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowMountingHeight_I", "1016");
-                        fgr.SubNodes["windowMountingHeight_I"].Value = value.ToString();
+                        CreateDefaultNode("windowMountingHeight_I", "1016");
+                        userConfigurationRootNode.SubNodes["windowMountingHeight_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["windowMountingHeight"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowMountingHeight"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowMountingHeight", "1000");
-                        fgr.SubNodes["windowMountingHeight"].Value = value.ToString();
+                        CreateDefaultNode("windowMountingHeight", "1000");
+                        userConfigurationRootNode.SubNodes["windowMountingHeight"].Value = value.ToString();
                     }
                 }
             }
@@ -1016,20 +1012,20 @@ namespace Priteza.Framework.Settings
                 double result;
                 if (SohuldInchesBeUsed())
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowWidth_I"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowWidth_I"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowWidth_I", fju);
-                        result = Convert.ToDouble(fju);
+                        CreateDefaultNode("windowWidth_I", default812);
+                        result = Convert.ToDouble(default812);
                     }
                 }
                 else
                 {
-                    try { result = Convert.ToDouble(fgr.SubNodes["windowWidth"].Value); }
+                    try { result = Convert.ToDouble(userConfigurationRootNode.SubNodes["windowWidth"].Value); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowWidth", znT7zZznT7zZ);
-                        result = Convert.ToDouble(znT7zZznT7zZ);
+                        CreateDefaultNode("windowWidth", PROPERTY_CFG_WINDOW_WIDTH_DEFAULT);
+                        result = Convert.ToDouble(PROPERTY_CFG_WINDOW_WIDTH_DEFAULT);
                     }
                 }
                 return result;
@@ -1038,20 +1034,20 @@ namespace Priteza.Framework.Settings
             {
                 if (SohuldInchesBeUsed())
                 {
-                    try { fgr.SubNodes["windowWidth_I"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowWidth_I"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowWidth_I", fju);
-                        fgr.SubNodes["windowWidth_I"].Value = value.ToString();
+                        CreateDefaultNode("windowWidth_I", default812);
+                        userConfigurationRootNode.SubNodes["windowWidth_I"].Value = value.ToString();
                     }
                 }
                 else
                 {
-                    try { fgr.SubNodes["windowWidth"].Value = value.ToString(); }
+                    try { userConfigurationRootNode.SubNodes["windowWidth"].Value = value.ToString(); }
                     catch (ArchiveFormatException)
                     {
-                        UserSettings.SetConfigValue("windowWidth", znT7zZznT7zZ);
-                        fgr.SubNodes["windowWidth"].Value = value.ToString();
+                        CreateDefaultNode("windowWidth", PROPERTY_CFG_WINDOW_WIDTH_DEFAULT);
+                        userConfigurationRootNode.SubNodes["windowWidth"].Value = value.ToString();
                     }
                 }
             }
@@ -1065,13 +1061,13 @@ namespace Priteza.Framework.Settings
                 // The unit system is checked once, so the key and default always belong to the
                 // same system within one call.
                 bool useInches = SohuldInchesBeUsed();
-                string xmlTag = (useInches) ? X1ryzZX1ryzZ : "WindowDepth";
-                string defValue = (useInches) ? fjx : "80";
+                string xmlTag = (useInches) ? KEY_CFG_WINDOW_DEPTH_IMPERIAL : "WindowDepth";
+                string defValue = (useInches) ? default76 : "80";
 
-                try { return Convert.ToDouble(fgr.SubNodes[xmlTag].Value); }
+                try { return Convert.ToDouble(userConfigurationRootNode.SubNodes[xmlTag].Value); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue(xmlTag, defValue);
+                    CreateDefaultNode(xmlTag, defValue);
                     return Convert.ToDouble(defValue);
                 }
             }
@@ -1080,14 +1076,14 @@ namespace Priteza.Framework.Settings
                 // The key is worked out again on every set, so a unit switch between a get and a
                 // set writes to the other system's node.
                 bool useInches = SohuldInchesBeUsed();
-                string xmlTag = (useInches) ? X1ryzZX1ryzZ : "WindowDepth";
-                string defValue = (useInches) ? fjx : "80";
+                string xmlTag = (useInches) ? KEY_CFG_WINDOW_DEPTH_IMPERIAL : "WindowDepth";
+                string defValue = (useInches) ? default76 : "80";
 
-                try { fgr.SubNodes[xmlTag].Value = value.ToString(); }
+                try { userConfigurationRootNode.SubNodes[xmlTag].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue(xmlTag, defValue);
-                    fgr.SubNodes[xmlTag].Value = value.ToString();
+                    CreateDefaultNode(xmlTag, defValue);
+                    userConfigurationRootNode.SubNodes[xmlTag].Value = value.ToString();
                 }
             }
         }
@@ -1101,12 +1097,12 @@ namespace Priteza.Framework.Settings
                 // within a single unit system.
                 bool useInches = SohuldInchesBeUsed();
                 string xmlTag = (useInches) ? "WindowSillLedge_I" : "WindowSillLedge";
-                string defValue = (useInches) ? fkb : I9XQjZI9XQjZ;
+                string defValue = (useInches) ? default50A : PROPERTY_CFG_WINDOW_SILL_LEDGE_DEFAULT;
 
-                try { return Convert.ToDouble(fgr.SubNodes[xmlTag].Value); }
+                try { return Convert.ToDouble(userConfigurationRootNode.SubNodes[xmlTag].Value); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue(xmlTag, defValue);
+                    CreateDefaultNode(xmlTag, defValue);
                     return Convert.ToDouble(defValue);
                 }
             }
@@ -1114,12 +1110,12 @@ namespace Priteza.Framework.Settings
             {
                 bool useInches = SohuldInchesBeUsed();
                 string xmlTag = (useInches) ? "WindowSillLedge_I" : "WindowSillLedge";
-                string defValue = (useInches) ? fkb : I9XQjZI9XQjZ;
-                try { fgr.SubNodes[xmlTag].Value = value.ToString(); }
+                string defValue = (useInches) ? default50A : PROPERTY_CFG_WINDOW_SILL_LEDGE_DEFAULT;
+                try { userConfigurationRootNode.SubNodes[xmlTag].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    UserSettings.SetConfigValue(xmlTag, defValue);
-                    fgr.SubNodes[xmlTag].Value = value.ToString();
+                    CreateDefaultNode(xmlTag, defValue);
+                    userConfigurationRootNode.SubNodes[xmlTag].Value = value.ToString();
                 }
             }
         }

@@ -1,14 +1,10 @@
 namespace Priteza.Framework.Settings
 {
-    using Priteza.Datamodel.Apertures;
     using Priteza.Datamodel.Architect.Apertures;
-    using Priteza.Datamodel.Logging;
     using Priteza.Datamodel.Materials;
     using Priteza.Datamodel.Regions;
     using Priteza.Datamodel.XmlSerialization;
     using Priteza.Framework.Archive;
-    using Priteza.Framework.Settings.Enumerations;
-    using Priteza.Framework.Settings.Panes;
     using System;
     using System.Globalization;
 
@@ -27,22 +23,22 @@ namespace Priteza.Framework.Settings
                 // Imperial units use their own key with an "_I" suffix. Switching the unit system
                 // therefore keeps a separate value for each system rather than converting one
                 // value.
-                bool imperial = SystemIsImperial;
+                bool imperial = IsImperialMeasurementSystem();
                 string key = imperial ? "WindowSillLengthCutIntoWall_I" : "WindowSillLengthCutIntoWall";
                 // The imperial default is the metric one converted: 50 mm / 25.4 = 1.97 in.
                 string def = imperial ? "1.97" : "50"; // 1,97 in = 50 mm
-                try { return Convert.ToDouble(this.UserSettingsNode.SubNodes[key].Value); }
-                catch (ArchiveFormatException) { this.Repair(key, def); return Convert.ToDouble(def); }
+                try { return Convert.ToDouble(this.userConfigurationRootNode.SubNodes[key].Value); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(key, def); return Convert.ToDouble(def); }
             }
             set
             {
-                bool imperial = SystemIsImperial;
+                bool imperial = IsImperialMeasurementSystem();
                 string key = imperial ? "WindowSillLengthCutIntoWall_I" : "WindowSillLengthCutIntoWall";
                 string def = imperial ? "1.97" : "50"; // 1,97 in = 50 mm
                 // A missing entry is first recreated with its default, and then the requested
                 // value is written over it.
-                try { this.UserSettingsNode.SubNodes[key].Value = value.ToString(); }
-                catch (ArchiveFormatException) { this.Repair(key, def); this.UserSettingsNode.SubNodes[key].Value = value.ToString(); }
+                try { this.userConfigurationRootNode.SubNodes[key].Value = value.ToString(); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(key, def); this.userConfigurationRootNode.SubNodes[key].Value = value.ToString(); }
             }
         }
 
@@ -54,20 +50,20 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                bool imperial = SystemIsImperial;
+                bool imperial = IsImperialMeasurementSystem();
                 string key = imperial ? "WindowSillThickness_I" : "WindowSillThickness";
                 // The imperial default is 30 mm / 25.4 = 1.18 in.
                 string def = imperial ? "1.18" : "30"; // 1,18 in = 30 mm
-                try { return Convert.ToDouble(this.UserSettingsNode.SubNodes[key].Value); }
-                catch (ArchiveFormatException) { this.Repair(key, def); return Convert.ToDouble(def); }
+                try { return Convert.ToDouble(this.userConfigurationRootNode.SubNodes[key].Value); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(key, def); return Convert.ToDouble(def); }
             }
             set
             {
-                bool imperial = SystemIsImperial;
+                bool imperial = IsImperialMeasurementSystem();
                 string key = imperial ? "WindowSillThickness_I" : "WindowSillThickness";
                 string def = imperial ? "1.18" : "30"; // 1,18 in = 30 mm
-                try { this.UserSettingsNode.SubNodes[key].Value = value.ToString(); }
-                catch (ArchiveFormatException) { this.Repair(key, def); this.UserSettingsNode.SubNodes[key].Value = value.ToString(); }
+                try { this.userConfigurationRootNode.SubNodes[key].Value = value.ToString(); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(key, def); this.userConfigurationRootNode.SubNodes[key].Value = value.ToString(); }
             }
         }
 
@@ -78,10 +74,10 @@ namespace Priteza.Framework.Settings
         public bool WindowSillEnabled
         {
             // When the entry is missing, it is recreated as "True" and true is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["WindowSillEnabled"].Value); } catch (ArchiveFormatException) { this.Repair("WindowSillEnabled", true.ToString()); return true; } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["WindowSillEnabled"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("WindowSillEnabled", true.ToString()); return true; } }
             // When the entry is missing, the repair writes the requested value directly, so one
             // call both recreates the entry and stores it.
-            set { try { this.UserSettingsNode.SubNodes["WindowSillEnabled"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("WindowSillEnabled", value.ToString()); } }
+            set { try { this.userConfigurationRootNode.SubNodes["WindowSillEnabled"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("WindowSillEnabled", value.ToString()); } }
         }
 
         /// <summary>
@@ -92,7 +88,7 @@ namespace Priteza.Framework.Settings
         {
             get 
             { 
-                try { return this.UserSettingsNode.SubNodes["WindowSillMaterial"].Value; }
+                try { return this.userConfigurationRootNode.SubNodes["WindowSillMaterial"].Value; }
                 catch (ArchiveFormatException) 
                 {
                     // The default is the material associated with window sills in the materials
@@ -100,13 +96,13 @@ namespace Priteza.Framework.Settings
                     // "material" element.
                     var standartMaterial = Get.MaterialsManager.GetAssociativeMaterial(MaterialAssociation.RegionWindowSill);
                     string xmlDefault = XmlSerializer.SerializeToString("material", new RegionMaterial(standartMaterial));
-                    this.Repair("WindowSillMaterial", xmlDefault);
+                    this.CreateDefaultNode("WindowSillMaterial", xmlDefault);
                     // The node is read back after the repair, so the caller receives exactly the
                     // text that was stored.
-                    return this.UserSettingsNode.SubNodes["WindowSillMaterial"].Value;
+                    return this.userConfigurationRootNode.SubNodes["WindowSillMaterial"].Value;
                 }
             }
-            set { try { this.UserSettingsNode.SubNodes["WindowSillMaterial"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("WindowSillMaterial", value.ToString()); } }
+            set { try { this.userConfigurationRootNode.SubNodes["WindowSillMaterial"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("WindowSillMaterial", value.ToString()); } }
         }
         /// <summary>
         /// Gets or sets the profile of the bevel window sill.
@@ -114,10 +110,10 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.Settings)]
         public string WindowSillBevelProfile
         {
-            get { try { return this.UserSettingsNode.SubNodes["WindowSillBevelProfile"].Value; } catch (ArchiveFormatException) { this.Repair("WindowSillBevelProfile", "Round"); return "Round"; } }
+            get { try { return this.userConfigurationRootNode.SubNodes["WindowSillBevelProfile"].Value; } catch (ArchiveFormatException) { this.CreateDefaultNode("WindowSillBevelProfile", "Round"); return "Round"; } }
             // When the entry is missing, the repair stores the requested profile name as the
             // entry's value.
-            set { try { this.UserSettingsNode.SubNodes["WindowSillBevelProfile"].Value = value; } catch (ArchiveFormatException) { this.Repair("WindowSillBevelProfile", value); } }
+            set { try { this.userConfigurationRootNode.SubNodes["WindowSillBevelProfile"].Value = value; } catch (ArchiveFormatException) { this.CreateDefaultNode("WindowSillBevelProfile", value); } }
         }
         /// <summary>
         /// Gets or sets the hight of the profile of the bevel window sill.
@@ -127,22 +123,22 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                bool isImperial = SystemIsImperial;
+                bool isImperial = IsImperialMeasurementSystem();
                 string nodename = isImperial ? "WindowSillBevelProfileHeight_I" : "WindowSillBevelProfileHeight";
                 // The imperial default is 4 mm / 25.4 ≈ 0.157 in, rounded to 0.16.
                 string defaultValue = isImperial ? "0.16" : "4"; // metric: 4 | imperial: 0.16
-                try { return Convert.ToDouble(this.UserSettingsNode.SubNodes[nodename].Value); }
-                catch (ArchiveFormatException) { this.Repair(nodename, defaultValue); return Convert.ToDouble(defaultValue); }
+                try { return Convert.ToDouble(this.userConfigurationRootNode.SubNodes[nodename].Value); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(nodename, defaultValue); return Convert.ToDouble(defaultValue); }
             }
             set
             {
-                bool isImperial = SystemIsImperial;
+                bool isImperial = IsImperialMeasurementSystem();
                 string nodename = isImperial ? "WindowSillBevelProfileHeight_I" : "WindowSillBevelProfileHeight";
                 string defaultValue = isImperial ? "0.16" : "4"; // metric: 4 | imperial: 0.16
                 // A missing entry is first recreated with its default before the new value is
                 // written.
-                try { this.UserSettingsNode.SubNodes[nodename].Value = value.ToString(); }
-                catch (ArchiveFormatException) { this.Repair(nodename, defaultValue); this.UserSettingsNode.SubNodes[nodename].Value = value.ToString(); }
+                try { this.userConfigurationRootNode.SubNodes[nodename].Value = value.ToString(); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(nodename, defaultValue); this.userConfigurationRootNode.SubNodes[nodename].Value = value.ToString(); }
             }
         }
         #endregion Region
@@ -155,10 +151,10 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.CurrentSelection)]
         public ApertureTypes DoorType
         {
-            get { try { return (ApertureTypes)Enum.Parse(typeof(ApertureTypes), this.UserSettingsNode.SubNodes["doorType"].Value); } catch (ArchiveFormatException) { this.Repair("doorType", ApertureTypes.StandardDoor.ToString()); return (ApertureTypes)Enum.Parse(typeof(ApertureTypes), ApertureTypes.StandardDoor.ToString()); } }
+            get { try { return (ApertureTypes)Enum.Parse(typeof(ApertureTypes), this.userConfigurationRootNode.SubNodes["doorType"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("doorType", ApertureTypes.StandardDoor.ToString()); return (ApertureTypes)Enum.Parse(typeof(ApertureTypes), ApertureTypes.StandardDoor.ToString()); } }
             // When the entry is missing, it is first recreated with StandardDoor, and then the
             // requested type is written over it.
-            set { try { this.UserSettingsNode.SubNodes["doorType"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("doorType", ApertureTypes.StandardDoor.ToString()); this.UserSettingsNode.SubNodes["doorType"].Value = value.ToString(); } }
+            set { try { this.userConfigurationRootNode.SubNodes["doorType"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("doorType", ApertureTypes.StandardDoor.ToString()); this.userConfigurationRootNode.SubNodes["doorType"].Value = value.ToString(); } }
         }
 
         /// <summary>
@@ -168,8 +164,8 @@ namespace Priteza.Framework.Settings
         public string ConstructiveDoorPath
         {
             // A missing path entry is recreated empty, and an empty string is returned.
-            get { try { return this.UserSettingsNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value; } catch (ArchiveFormatException) { this.Repair(CONTRUCTIVEDOORPATHKEY, String.Empty); return String.Empty; } }
-            set { try { this.UserSettingsNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } catch (ArchiveFormatException) { this.Repair(CONTRUCTIVEDOORPATHKEY, String.Empty); this.UserSettingsNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } }
+            get { try { return this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value; } catch (ArchiveFormatException) { this.CreateDefaultNode(CONTRUCTIVEDOORPATHKEY, String.Empty); return String.Empty; } }
+            set { try { this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } catch (ArchiveFormatException) { this.CreateDefaultNode(CONTRUCTIVEDOORPATHKEY, String.Empty); this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } }
         }
 
         /// <summary>
@@ -178,9 +174,9 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.Pathes)]
         public string ConstructiveWindowPath
         {
-            get { try { return this.UserSettingsNode.SubNodes["constructiveWindowPath"].Value; } catch (ArchiveFormatException) { this.Repair("constructiveWindowPath", String.Empty); return String.Empty; } }
+            get { try { return this.userConfigurationRootNode.SubNodes["constructiveWindowPath"].Value; } catch (ArchiveFormatException) { this.CreateDefaultNode("constructiveWindowPath", String.Empty); return String.Empty; } }
             // When the entry is missing, it is recreated empty before the path is written.
-            set { try { this.UserSettingsNode.SubNodes["constructiveWindowPath"].Value = value; } catch (ArchiveFormatException) { this.Repair("constructiveWindowPath", String.Empty); this.UserSettingsNode.SubNodes["constructiveWindowPath"].Value = value; } }
+            set { try { this.userConfigurationRootNode.SubNodes["constructiveWindowPath"].Value = value; } catch (ArchiveFormatException) { this.CreateDefaultNode("constructiveWindowPath", String.Empty); this.userConfigurationRootNode.SubNodes["constructiveWindowPath"].Value = value; } }
         }
 
         /// <summary>
@@ -196,13 +192,13 @@ namespace Priteza.Framework.Settings
                     ApertureTypes type;
 
                     // Versuchen, den Wert zu parsen, ohne eine Ausnahme auszulösen
-                    if (Enum.TryParse(this.UserSettingsNode.SubNodes["windowType"].Value, out type))
+                    if (Enum.TryParse(this.userConfigurationRootNode.SubNodes["windowType"].Value, out type))
                     {
                         return type;
                     }
                     else
                     {
-                        this.UserSettingsNode.SubNodes["windowType"].Value = ApertureTypes.StandardWindow.ToString();
+                        this.userConfigurationRootNode.SubNodes["windowType"].Value = ApertureTypes.StandardWindow.ToString();
                         return ApertureTypes.StandardWindow;
                     }
                 }
@@ -210,11 +206,11 @@ namespace Priteza.Framework.Settings
                 {
                     // When the entry is missing, it is recreated with StandardWindow, which is
                     // also the value returned.
-                    this.Repair("windowType", ApertureTypes.StandardWindow.ToString());
+                    this.CreateDefaultNode("windowType", ApertureTypes.StandardWindow.ToString());
                     return (ApertureTypes)Enum.Parse(typeof(ApertureTypes), ApertureTypes.StandardWindow.ToString());
                 }
             }
-            set { try { this.UserSettingsNode.SubNodes["windowType"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("windowType", ApertureTypes.StandardWindow.ToString()); this.UserSettingsNode.SubNodes["windowType"].Value = value.ToString(); } }
+            set { try { this.userConfigurationRootNode.SubNodes["windowType"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("windowType", ApertureTypes.StandardWindow.ToString()); this.userConfigurationRootNode.SubNodes["windowType"].Value = value.ToString(); } }
         }
 
         #endregion Doors /Windows
@@ -233,17 +229,17 @@ namespace Priteza.Framework.Settings
                 {
                     // The unit system is queried on every access, so the key follows the current
                     // setting.
-                    return this.SystemIsImperial ?
-                        Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowHeight_I"].Value) :
-                        Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowHeight"].Value);
+                    return this.IsImperialMeasurementSystem() ?
+                        Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowHeight_I"].Value) :
+                        Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowHeight"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowHeight_I" : "hollowHeight";
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowHeight_I" : "hollowHeight";
                     // The imperial default is 305 mm / 25.4 = 12.01 in.
-                    string defaultValue = this.SystemIsImperial ? "12.01" : "305";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "12.01" : "305";
 
-                    this.Repair(keyName, defaultValue);
+                    this.CreateDefaultNode(keyName, defaultValue);
                     return Convert.ToDouble(defaultValue);
                 }
             }
@@ -251,23 +247,23 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowHeight_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowHeight_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowHeight"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowHeight"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowHeight_I" : "hollowHeight";
-                    string defaultValue = this.SystemIsImperial ? "12.01" : "305";
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowHeight_I" : "hollowHeight";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "12.01" : "305";
                     // The entry is recreated under the key for the current unit system, then
                     // written under that same key.
-                    this.Repair(keyName, defaultValue);
+                    this.CreateDefaultNode(keyName, defaultValue);
 
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowHeight_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowHeight_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowHeight"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowHeight"].Value = value.ToString();
                 }
             }
         }
@@ -282,17 +278,17 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.SystemIsImperial
-                        ? Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowDepth_I"].Value)
-                        : Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowDepth"].Value);
+                    return this.IsImperialMeasurementSystem()
+                        ? Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowDepth_I"].Value)
+                        : Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowDepth"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowDepth_I" : "hollowDepth";
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowDepth_I" : "hollowDepth";
                     // The imperial default is 100 mm / 25.4 = 3.94 in.
-                    string defaultValue = this.SystemIsImperial ? "3.94" : "100";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "3.94" : "100";
 
-                    this.Repair(keyName, defaultValue);
+                    this.CreateDefaultNode(keyName, defaultValue);
                     return Convert.ToDouble(defaultValue);
                 }
             }
@@ -300,21 +296,21 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowDepth_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowDepth_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowDepth"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowDepth"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowDepth_I" : "hollowDepth";
-                    string defaultValue = this.SystemIsImperial ? "3.94" : "100";
-                    this.Repair(keyName, defaultValue);
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowDepth_I" : "hollowDepth";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "3.94" : "100";
+                    this.CreateDefaultNode(keyName, defaultValue);
 
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowDepth_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowDepth_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowDepth"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowDepth"].Value = value.ToString();
                 }
             }
         }
@@ -329,17 +325,17 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.SystemIsImperial
-                        ? Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowMountingHeight_I"].Value)
-                        : Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowMountingHeight"].Value);
+                    return this.IsImperialMeasurementSystem()
+                        ? Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowMountingHeight_I"].Value)
+                        : Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowMountingHeight"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowMountingHeight_I" : "hollowMountingHeight";
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowMountingHeight_I" : "hollowMountingHeight";
                     // The imperial default is 1600 mm / 25.4 = 62.99 in.
-                    string defaultValue = this.SystemIsImperial ? "62.99" : "1600";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "62.99" : "1600";
 
-                    this.Repair(keyName, defaultValue);
+                    this.CreateDefaultNode(keyName, defaultValue);
                     return Convert.ToDouble(defaultValue);
                 }
             }
@@ -347,21 +343,21 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowMountingHeight_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowMountingHeight_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowMountingHeight"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowMountingHeight"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowMountingHeight_I" : "hollowMountingHeight";
-                    string defaultValue = this.SystemIsImperial ? "62.99" : "1600";
-                    this.Repair(keyName, defaultValue);
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowMountingHeight_I" : "hollowMountingHeight";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "62.99" : "1600";
+                    this.CreateDefaultNode(keyName, defaultValue);
 
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowMountingHeight_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowMountingHeight_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowMountingHeight"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowMountingHeight"].Value = value.ToString();
                 }
             }
         }
@@ -376,17 +372,17 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.SystemIsImperial
-                        ? Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowWidth_I"].Value)
-                        : Convert.ToDouble(this.UserSettingsNode.SubNodes["hollowWidth"].Value);
+                    return this.IsImperialMeasurementSystem()
+                        ? Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowWidth_I"].Value)
+                        : Convert.ToDouble(this.userConfigurationRootNode.SubNodes["hollowWidth"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowWidth_I" : "hollowWidth";
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowWidth_I" : "hollowWidth";
                     // The imperial default is 200 mm / 25.4 = 7.87 in.
-                    string defaultValue = this.SystemIsImperial ? "7.87" : "200";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "7.87" : "200";
 
-                    this.Repair(keyName, defaultValue);
+                    this.CreateDefaultNode(keyName, defaultValue);
                     return Convert.ToDouble(defaultValue);
                 }
             }
@@ -394,21 +390,21 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowWidth_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowWidth_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowWidth"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowWidth"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    string keyName = this.SystemIsImperial ? "hollowWidth_I" : "hollowWidth";
-                    string defaultValue = this.SystemIsImperial ? "7.87" : "200";
-                    this.Repair(keyName, defaultValue);
+                    string keyName = this.IsImperialMeasurementSystem() ? "hollowWidth_I" : "hollowWidth";
+                    string defaultValue = this.IsImperialMeasurementSystem() ? "7.87" : "200";
+                    this.CreateDefaultNode(keyName, defaultValue);
 
-                    if (this.SystemIsImperial)
-                        this.UserSettingsNode.SubNodes["hollowWidth_I"].Value = value.ToString();
+                    if (this.IsImperialMeasurementSystem())
+                        this.userConfigurationRootNode.SubNodes["hollowWidth_I"].Value = value.ToString();
                     else
-                        this.UserSettingsNode.SubNodes["hollowWidth"].Value = value.ToString();
+                        this.userConfigurationRootNode.SubNodes["hollowWidth"].Value = value.ToString();
                 }
             }
         }
@@ -420,8 +416,8 @@ namespace Priteza.Framework.Settings
         {
             // When the entry is missing, it is recreated with DEFAULT_TILING_OPTI_CONFIG, and that
             // text parsed as an integer is returned.
-            get { try { return int.Parse(this.UserSettingsNode.SubNodes["tilingOptiConfig"].Value); } catch (ArchiveFormatException) { this.Repair("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); return int.Parse(DEFAULT_TILING_OPTI_CONFIG); } }
-            set { try { this.UserSettingsNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); this.UserSettingsNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); return int.Parse(DEFAULT_TILING_OPTI_CONFIG); } }
+            set { try { this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } }
         }
 
         #region Shower
@@ -432,8 +428,8 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.Settings)]
         public bool OptimizeFloorToShower
         {
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["OptimizeFloorToShower"].Value); } catch (ArchiveFormatException) { this.Repair("OptimizeFloorToShower", "false"); return true; } }
-            set { try { this.UserSettingsNode.SubNodes["OptimizeFloorToShower"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("OptimizeFloorToShower", "false"); this.UserSettingsNode.SubNodes["OptimizeFloorToShower"].Value = value.ToString(); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["OptimizeFloorToShower"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("OptimizeFloorToShower", "false"); return true; } }
+            set { try { this.userConfigurationRootNode.SubNodes["OptimizeFloorToShower"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("OptimizeFloorToShower", "false"); this.userConfigurationRootNode.SubNodes["OptimizeFloorToShower"].Value = value.ToString(); } }
         }
 
         [SettingsType(PriteZaSettingsType.CurrentSelection)]
@@ -448,7 +444,7 @@ namespace Priteza.Framework.Settings
                     // is left unchanged.
                     return
                         Enum.TryParse(
-                            this.UserSettingsNode.SubNodes[SHOWERSTARTINGPOINTPOSITIONKEY].Value,
+                            this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_TILING_SHOWER_START_POINT].Value,
                             true,
                             out startingPointPosition
                         )
@@ -457,15 +453,15 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair(SHOWERSTARTINGPOINTPOSITIONKEY, TiledRegion.StartingPointPosition.Default.ToString());
+                    this.CreateDefaultNode(KEY_CFG_KEY_TILING_SHOWER_START_POINT, TiledRegion.StartingPointPosition.Default.ToString());
                     return TiledRegion.StartingPointPosition.Default;
                 }
             }
             set
             {
                 // When the entry is missing, the repair writes the requested position directly.
-                try { this.UserSettingsNode.SubNodes[SHOWERSTARTINGPOINTPOSITIONKEY].Value = value.ToString(); }
-                catch (ArchiveFormatException) { this.Repair(SHOWERSTARTINGPOINTPOSITIONKEY, value.ToString()); }
+                try { this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_TILING_SHOWER_START_POINT].Value = value.ToString(); }
+                catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_KEY_TILING_SHOWER_START_POINT, value.ToString()); }
             }
         }
 
@@ -480,8 +476,8 @@ namespace Priteza.Framework.Settings
         public bool AutoOptimizeTiling
         {
             // A missing entry is recreated as "true", and true is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes[AUTOOPTIMIZETILINGKEY].Value); } catch (ArchiveFormatException) { this.Repair(AUTOOPTIMIZETILINGKEY, "true"); return true; } }
-            set { try { this.UserSettingsNode.SubNodes[AUTOOPTIMIZETILINGKEY].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair(AUTOOPTIMIZETILINGKEY, "true"); this.UserSettingsNode.SubNodes[AUTOOPTIMIZETILINGKEY].Value = value.ToString(); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON, "true"); return true; } }
+            set { try { this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON, "true"); this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON].Value = value.ToString(); } }
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
@@ -495,19 +491,19 @@ namespace Priteza.Framework.Settings
                     // as its name. The getter compares that text against each known number. Any
                     // text that matches none of the four numbers yields AmountToOrder without the
                     // node being rewritten.
-                    if (this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.RedTilesAmount).ToString(CultureInfo.InvariantCulture))
+                    if (this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.RedTilesAmount).ToString(CultureInfo.InvariantCulture))
                         return TileStartingPointsSortingCriterion.RedTilesAmount;
-                    else if (this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.CutTilesArea).ToString(CultureInfo.InvariantCulture))
+                    else if (this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.CutTilesArea).ToString(CultureInfo.InvariantCulture))
                         return TileStartingPointsSortingCriterion.CutTilesArea;
-                    else if (this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.MiddleMiddle).ToString(CultureInfo.InvariantCulture))
+                    else if (this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.MiddleMiddle).ToString(CultureInfo.InvariantCulture))
                         return TileStartingPointsSortingCriterion.MiddleMiddle;
-                    else if (this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.ShowerJointCenter).ToString(CultureInfo.InvariantCulture))
+                    else if (this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value == ((int)TileStartingPointsSortingCriterion.ShowerJointCenter).ToString(CultureInfo.InvariantCulture))
                         return TileStartingPointsSortingCriterion.ShowerJointCenter;
                     return TileStartingPointsSortingCriterion.AmountToOrder;
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("tile-starting-point-sorting-criteria", TileStartingPointsSortingCriterion.AmountToOrder.ToString());
+                    this.CreateDefaultNode("tile-starting-point-sorting-criteria", TileStartingPointsSortingCriterion.AmountToOrder.ToString());
                     return TileStartingPointsSortingCriterion.AmountToOrder;
                 }
             }
@@ -515,11 +511,11 @@ namespace Priteza.Framework.Settings
             {
                 // This writes the numeric value in invariant-culture text so it matches the string
                 // comparisons in the getter.
-                try { this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value = ((int)value).ToString(CultureInfo.InvariantCulture); }
+                try { this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value = ((int)value).ToString(CultureInfo.InvariantCulture); }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("tile-starting-point-sorting-criteria", TileStartingPointsSortingCriterion.AmountToOrder.ToString());
-                    this.UserSettingsNode.SubNodes["tile-starting-point-sorting-criteria"].Value = ((int)value).ToString(CultureInfo.InvariantCulture);
+                    this.CreateDefaultNode("tile-starting-point-sorting-criteria", TileStartingPointsSortingCriterion.AmountToOrder.ToString());
+                    this.userConfigurationRootNode.SubNodes["tile-starting-point-sorting-criteria"].Value = ((int)value).ToString(CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -531,8 +527,8 @@ namespace Priteza.Framework.Settings
         public bool CalculateStartingPointRateBeforeTiling
         {
             // A missing entry is recreated as "true", and true is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes[CALCULATESTARTINGPOINTRATEBEFORETILING].Value); } catch (ArchiveFormatException) { this.Repair(CALCULATESTARTINGPOINTRATEBEFORETILING, "true"); return true; } }
-            set { try { this.UserSettingsNode.SubNodes[CALCULATESTARTINGPOINTRATEBEFORETILING].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair(CALCULATESTARTINGPOINTRATEBEFORETILING, "true"); this.UserSettingsNode.SubNodes[CALCULATESTARTINGPOINTRATEBEFORETILING].Value = value.ToString(); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CALCULATE_STARTING_POINT_RATE_BEFORE_TILING].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_KEY_CALCULATE_STARTING_POINT_RATE_BEFORE_TILING, "true"); return true; } }
+            set { try { this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CALCULATE_STARTING_POINT_RATE_BEFORE_TILING].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_KEY_CALCULATE_STARTING_POINT_RATE_BEFORE_TILING, "true"); this.userConfigurationRootNode.SubNodes[KEY_CFG_KEY_CALCULATE_STARTING_POINT_RATE_BEFORE_TILING].Value = value.ToString(); } }
         }
 
         /// <summary>
@@ -542,8 +538,8 @@ namespace Priteza.Framework.Settings
         public double TileKernWidth
         {
             // A missing entry is recreated with 3, formatted in the current culture.
-            get { try { return double.Parse(this.UserSettingsNode.SubNodes["TileKernWidth"].Value); } catch (ArchiveFormatException) { var defaultValue = 3D; this.Repair("TileKernWidth", defaultValue.ToString()); return defaultValue; } }
-            set { try { this.UserSettingsNode.SubNodes["TileKernWidth"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("TileKernWidth", value.ToString()); } }
+            get { try { return double.Parse(this.userConfigurationRootNode.SubNodes["TileKernWidth"].Value); } catch (ArchiveFormatException) { var defaultValue = 3D; this.CreateDefaultNode("TileKernWidth", defaultValue.ToString()); return defaultValue; } }
+            set { try { this.userConfigurationRootNode.SubNodes["TileKernWidth"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("TileKernWidth", value.ToString()); } }
         }
         #endregion Tiling
 
@@ -553,16 +549,16 @@ namespace Priteza.Framework.Settings
         public int DefaultWallTileset
         {
             // A missing entry is recreated as -1, and -1 is returned.
-            get { try { return int.Parse(this.UserSettingsNode.SubNodes["default_wallTilesetID"].Value); } catch (ArchiveFormatException) { this.Repair("default_wallTilesetID", "-1"); return -1; } }
-            set { try { this.UserSettingsNode.SubNodes["default_wallTilesetID"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("default_wallTilesetID", "-1"); this.UserSettingsNode.SubNodes["default_wallTilesetID"].Value = value.ToString(); } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["default_wallTilesetID"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("default_wallTilesetID", "-1"); return -1; } }
+            set { try { this.userConfigurationRootNode.SubNodes["default_wallTilesetID"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("default_wallTilesetID", "-1"); this.userConfigurationRootNode.SubNodes["default_wallTilesetID"].Value = value.ToString(); } }
         }
 
         [SettingsType(PriteZaSettingsType.CurrentSelection)]
         public int DefaultFloorTileset
         {
             // A missing entry is recreated as -1, and -1 is returned.
-            get { try { return int.Parse(this.UserSettingsNode.SubNodes["default_floorTilesetID"].Value); } catch (ArchiveFormatException) { this.Repair("default_floorTilesetID", "-1"); return -1; } }
-            set { try { this.UserSettingsNode.SubNodes["default_floorTilesetID"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("default_floorTilesetID", "-1"); this.UserSettingsNode.SubNodes["default_floorTilesetID"].Value = value.ToString(); } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["default_floorTilesetID"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("default_floorTilesetID", "-1"); return -1; } }
+            set { try { this.userConfigurationRootNode.SubNodes["default_floorTilesetID"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("default_floorTilesetID", "-1"); this.userConfigurationRootNode.SubNodes["default_floorTilesetID"].Value = value.ToString(); } }
         }
 
         /// <summary>Gibt an ob die Einstellung aktiv ist, dass gekürzte Platten zur Wiederverwertung empfohlen werden.</summary>
@@ -570,40 +566,40 @@ namespace Priteza.Framework.Settings
         public bool AutoCalculateTileOffcutsReuse
         {
             // A missing entry is recreated as true, and true is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["AutoCalculateTileOffcutsReuse"].Value); } catch (ArchiveFormatException) { bool defaultValue = true; this.Repair("AutoCalculateTileOffcutsReuse", defaultValue.ToString()); return defaultValue; } }
-            set { try { this.UserSettingsNode.SubNodes["AutoCalculateTileOffcutsReuse"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("AutoCalculateTileOffcutsReuse", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["AutoCalculateTileOffcutsReuse"].Value); } catch (ArchiveFormatException) { bool defaultValue = true; this.CreateDefaultNode("AutoCalculateTileOffcutsReuse", defaultValue.ToString()); return defaultValue; } }
+            set { try { this.userConfigurationRootNode.SubNodes["AutoCalculateTileOffcutsReuse"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("AutoCalculateTileOffcutsReuse", value.ToString()); } }
         }
 
         [SettingsType(PriteZaSettingsType.Internal)]
         public bool AutoCreateSanitaryRegions
         {
             // A missing entry is recreated as false, and false is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["AutoCreateSanitaryRegions"].Value); } catch (ArchiveFormatException) { var defaultValue = false; this.Repair("AutoCreateSanitaryRegions", defaultValue.ToString()); return defaultValue; } }
-            set { try { this.UserSettingsNode.SubNodes["AutoCreateSanitaryRegions"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("AutoCreateSanitaryRegions", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["AutoCreateSanitaryRegions"].Value); } catch (ArchiveFormatException) { var defaultValue = false; this.CreateDefaultNode("AutoCreateSanitaryRegions", defaultValue.ToString()); return defaultValue; } }
+            set { try { this.userConfigurationRootNode.SubNodes["AutoCreateSanitaryRegions"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("AutoCreateSanitaryRegions", value.ToString()); } }
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
         public bool ShowManufacturersGroups
         {
             // A missing entry is recreated as false, and false is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["show-manufacturers-groups"].Value); } catch (ArchiveFormatException) { this.Repair("show-manufacturers-groups", false.ToString()); return false; } }
-            set { try { this.UserSettingsNode.SubNodes["show-manufacturers-groups"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("show-manufacturers-groups", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["show-manufacturers-groups"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("show-manufacturers-groups", false.ToString()); return false; } }
+            set { try { this.userConfigurationRootNode.SubNodes["show-manufacturers-groups"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("show-manufacturers-groups", value.ToString()); } }
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
         public bool SortManufacturerSeriesTree
         {
             // A missing entry is recreated as true, and true is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["sort-manufacturer-series-tree"].Value); } catch (ArchiveFormatException) { this.Repair("sort-manufacturer-series-tree", true.ToString()); return true; } }
-            set { try { this.UserSettingsNode.SubNodes["sort-manufacturer-series-tree"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("sort-manufacturer-series-tree", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["sort-manufacturer-series-tree"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("sort-manufacturer-series-tree", true.ToString()); return true; } }
+            set { try { this.userConfigurationRootNode.SubNodes["sort-manufacturer-series-tree"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("sort-manufacturer-series-tree", value.ToString()); } }
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
         public bool MoveEntireSurfaceStartingPoint
         {
             // A missing entry is recreated as false, and false is returned.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["MoveEntireSurfaceStartingPoint"].Value); } catch (ArchiveFormatException) { this.Repair("MoveEntireSurfaceStartingPoint", false.ToString()); return false; } }
-            set { try { this.UserSettingsNode.SubNodes["MoveEntireSurfaceStartingPoint"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("MoveEntireSurfaceStartingPoint", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["MoveEntireSurfaceStartingPoint"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("MoveEntireSurfaceStartingPoint", false.ToString()); return false; } }
+            set { try { this.userConfigurationRootNode.SubNodes["MoveEntireSurfaceStartingPoint"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("MoveEntireSurfaceStartingPoint", value.ToString()); } }
         }
         /// <summary>
         /// Gets or sets the TileRange to show
@@ -617,13 +613,13 @@ namespace Priteza.Framework.Settings
                 {
                     TileRange value;
 
-                    var node = this.UserSettingsNode.SubNodes["tile-range-to-show"].Value;
+                    var node = this.userConfigurationRootNode.SubNodes["tile-range-to-show"].Value;
 
                     // Only the exact names All and New are recognised. Any other text, including a
                     // different letter case, maps to Actual.
                     if (node == TileRange.All.ToString())
                         value = TileRange.All;
-                    else if (this.UserSettingsNode.SubNodes["tile-range-to-show"].Value == TileRange.New.ToString())
+                    else if (this.userConfigurationRootNode.SubNodes["tile-range-to-show"].Value == TileRange.New.ToString())
                         value = TileRange.New;
                     else
                         value = TileRange.Actual;
@@ -632,17 +628,17 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("tile-range-to-show", TileRange.Actual.ToString());
+                    this.CreateDefaultNode("tile-range-to-show", TileRange.Actual.ToString());
                     return TileRange.Actual;
                 }
             }
             set
             {
-                try { this.UserSettingsNode.SubNodes["tile-range-to-show"].Value = value.ToString(); }
+                try { this.userConfigurationRootNode.SubNodes["tile-range-to-show"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("tile-range-to-show", TileRange.Actual.ToString());
-                    this.UserSettingsNode.SubNodes["tile-range-to-show"].Value = value.ToString();
+                    this.CreateDefaultNode("tile-range-to-show", TileRange.Actual.ToString());
+                    this.userConfigurationRootNode.SubNodes["tile-range-to-show"].Value = value.ToString();
                 }
             }
         }
@@ -661,14 +657,14 @@ namespace Priteza.Framework.Settings
                     // setter below. MinValue has zero ticks, so the result equals a DateTime built
                     // from those ticks. For example, "864000000000" reads back as one day after
                     // MinValue.
-                    long interval = long.Parse(this.UserSettingsNode.SubNodes["noveltyStartDate"].Value);
+                    long interval = long.Parse(this.userConfigurationRootNode.SubNodes["noveltyStartDate"].Value);
                     var value = DateTime.MinValue;
                     value = value.Add(TimeSpan.FromTicks(interval));
                     return value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
+                    this.CreateDefaultNode("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
 
                     return DateTime.Today.AddYears(-2);
                 }
@@ -679,11 +675,11 @@ namespace Priteza.Framework.Settings
                 {
                     // This writes the tick count as a decimal string, the form the getter parses.
                     // For example, one day after MinValue is stored as "864000000000".
-                    this.UserSettingsNode.SubNodes["noveltyStartDate"].Value = value.Subtract(DateTime.MinValue).Ticks.ToString();
+                    this.userConfigurationRootNode.SubNodes["noveltyStartDate"].Value = value.Subtract(DateTime.MinValue).Ticks.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
+                    this.CreateDefaultNode("noveltyStartDate", DateTime.Today.AddYears(-2).ToString());
                 }
             }
         }
@@ -694,8 +690,8 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.Settings)]
         public bool ShowUsableTilesOnly
         {
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["show-usable-tiles-only"].Value); } catch (ArchiveFormatException) { this.Repair("show-usable-tiles-only", false.ToString()); return false; } }
-            set { try { this.UserSettingsNode.SubNodes["show-usable-tiles-only"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("show-usable-tiles-only", value.ToString()); } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["show-usable-tiles-only"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("show-usable-tiles-only", false.ToString()); return false; } }
+            set { try { this.userConfigurationRootNode.SubNodes["show-usable-tiles-only"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("show-usable-tiles-only", value.ToString()); } }
         }
 
         /// <summary>Maximale Anzahl angezeigter Fliesen in der Liste.</summary>
@@ -703,10 +699,10 @@ namespace Priteza.Framework.Settings
         public int CountTilesInList
         {
             // A missing entry is recreated as 200, and 200 is returned.
-            get { try { return int.Parse(this.UserSettingsNode.SubNodes["count-tiles-in-list"].Value); } catch (ArchiveFormatException) { this.Repair("count-tiles-in-list", "200"); return 200; } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["count-tiles-in-list"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("count-tiles-in-list", "200"); return 200; } }
             // When the entry is missing, it is recreated with 200 before the requested count is
             // written.
-            set { try { this.UserSettingsNode.SubNodes["count-tiles-in-list"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("count-tiles-in-list", "200"); this.UserSettingsNode.SubNodes["count-tiles-in-list"].Value = value.ToString(); } }
+            set { try { this.userConfigurationRootNode.SubNodes["count-tiles-in-list"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("count-tiles-in-list", "200"); this.userConfigurationRootNode.SubNodes["count-tiles-in-list"].Value = value.ToString(); } }
         }
 
         /// <summary>
@@ -720,13 +716,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     ListViewMode mode;
-                    var node = this.UserSettingsNode.SubNodes["TileListViewMode"].Value;
+                    var node = this.userConfigurationRootNode.SubNodes["TileListViewMode"].Value;
 
                     // Only the exact names Details and Both are recognised. Any other text maps to
                     // Thumbnails.
                     if (node == ListViewMode.Details.ToString())
                         mode = ListViewMode.Details;
-                    else if (this.UserSettingsNode.SubNodes["TileListViewMode"].Value == ListViewMode.Both.ToString())
+                    else if (this.userConfigurationRootNode.SubNodes["TileListViewMode"].Value == ListViewMode.Both.ToString())
                         mode = ListViewMode.Both;
                     else
                         mode = ListViewMode.Thumbnails;
@@ -735,17 +731,17 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("TileListViewMode", ListViewMode.Thumbnails.ToString());
+                    this.CreateDefaultNode("TileListViewMode", ListViewMode.Thumbnails.ToString());
                     return ListViewMode.Thumbnails;
                 }
             }
             set
             {
-                try { this.UserSettingsNode.SubNodes["TileListViewMode"].Value = value.ToString(); }
+                try { this.userConfigurationRootNode.SubNodes["TileListViewMode"].Value = value.ToString(); }
                 catch (ArchiveFormatException)
                 {
-                    this.Repair("TileListViewMode", ListViewMode.Thumbnails.ToString());
-                    this.UserSettingsNode.SubNodes["TileListViewMode"].Value = value.ToString();
+                    this.CreateDefaultNode("TileListViewMode", ListViewMode.Thumbnails.ToString());
+                    this.userConfigurationRootNode.SubNodes["TileListViewMode"].Value = value.ToString();
                 }
             }
         }
@@ -758,10 +754,10 @@ namespace Priteza.Framework.Settings
         {
             // This catches every exception, not only a missing entry. Text that is not a valid
             // boolean therefore also resets the entry to DEFAULT_DRAWSANIINDECIES.
-            get { try { return bool.Parse(this.UserSettingsNode.SubNodes["draw-sani-indecies"].Value); } catch (Exception) { this.Repair("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); return DEFAULT_DRAWSANIINDECIES; } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value); } catch (Exception) { this.CreateDefaultNode("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); return DEFAULT_DRAWSANIINDECIES; } }
             // When the entry is missing, it is recreated with DEFAULT_DRAWSANIINDECIES before the
             // requested value is written.
-            set { try { this.UserSettingsNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); this.UserSettingsNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } }
+            set { try { this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } }
         }
 
         /// <summary>
@@ -770,8 +766,8 @@ namespace Priteza.Framework.Settings
         [SettingsType(PriteZaSettingsType.Internal)]
         public int TileWidthForProportional
         {
-            get { try { return int.Parse(this.UserSettingsNode.SubNodes[TILEWIDTHFORPROPORTIONALKEY].Value); } catch (ArchiveFormatException) { this.Repair(TILEWIDTHFORPROPORTIONALKEY, "400"); return -1; } }
-            set { try { this.UserSettingsNode.SubNodes[TILEWIDTHFORPROPORTIONALKEY].Value = value.ToString(); } catch (ArchiveFormatException) { this.Repair(TILEWIDTHFORPROPORTIONALKEY, "400"); this.UserSettingsNode.SubNodes[TILEWIDTHFORPROPORTIONALKEY].Value = value.ToString(); } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes[KEY_CFG_TILE_PROPORTIONAL_SIZE].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_TILE_PROPORTIONAL_SIZE, "400"); return -1; } }
+            set { try { this.userConfigurationRootNode.SubNodes[KEY_CFG_TILE_PROPORTIONAL_SIZE].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode(KEY_CFG_TILE_PROPORTIONAL_SIZE, "400"); this.userConfigurationRootNode.SubNodes[KEY_CFG_TILE_PROPORTIONAL_SIZE].Value = value.ToString(); } }
         }
 
         #endregion Fliesen

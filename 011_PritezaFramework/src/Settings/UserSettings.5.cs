@@ -4,12 +4,9 @@ namespace Priteza.Framework.Settings
 	using System.Collections.Generic;
 	using Newtonsoft.Json;
 	using System.Globalization;
-	using Priteza.Datamodel.Mat;
-	using Priteza.Datamodel.Product3DWALL3;
 	using Priteza.Datamodel.Sanitary;
 	using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 	using Priteza.Framework.Archive;
-	using Priteza.Framework.PasswordManager;
 	using Priteza.Framework.Util;
 
 	/// <summary>
@@ -29,13 +26,13 @@ namespace Priteza.Framework.Settings
 					// Only a missing node (ArchiveFormatException) is handled. Text that
 					// bool.Parse rejects throws FormatException to the caller and is left
 					// unchanged.
-					return bool.Parse (fgr.SubNodes ["show-proportional-tile-thumbnails"].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes ["show-proportional-tile-thumbnails"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node is created with its default at read time, so later writes
 					// find it.
-					CreateNode ("show-proportional-tile-thumbnails", false.ToString ());
+					CreateDefaultNode ("show-proportional-tile-thumbnails", false.ToString ());
 					return false;
 				}
 			}
@@ -44,13 +41,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["show-proportional-tile-thumbnails"].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes ["show-proportional-tile-thumbnails"].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
 					// The catch path creates the node with the assigned value directly, so no
 					// separate write is needed.
-					CreateNode ("show-proportional-tile-thumbnails", value.ToString ());
+					CreateDefaultNode ("show-proportional-tile-thumbnails", value.ToString ());
 				}
 			}
 		}
@@ -62,12 +59,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes ["show-tile-info-symbols"].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes ["show-tile-info-symbols"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// Tile info symbols default to shown.
-					CreateNode ("show-tile-info-symbols", true.ToString ());
+					CreateDefaultNode ("show-tile-info-symbols", true.ToString ());
 					return true;
 				}
 			}
@@ -76,11 +73,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["show-tile-info-symbols"].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes ["show-tile-info-symbols"].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("show-tile-info-symbols", value.ToString ());
+					CreateDefaultNode ("show-tile-info-symbols", value.ToString ());
 				}
 			}
 		}
@@ -92,12 +89,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes ["sort-tiles-in-list"].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes ["sort-tiles-in-list"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// Sorting defaults to off.
-					CreateNode ("sort-tiles-in-list", false.ToString ());
+					CreateDefaultNode ("sort-tiles-in-list", false.ToString ());
 
 					return false;
 				}
@@ -107,11 +104,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["sort-tiles-in-list"].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes ["sort-tiles-in-list"].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("sort-tiles-in-list", value.ToString ());
+					CreateDefaultNode ("sort-tiles-in-list", value.ToString ());
 				}
 			}
 		}
@@ -132,27 +129,27 @@ namespace Priteza.Framework.Settings
 					// Each flag is found by a substring search in the stored text, which holds the
 					// flag enum's ToString form, such as "ArticleNumber, Catalog". Stored text
 					// naming none of the five flags yields 0, not an exception.
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.ArticleNumber).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.ArticleNumber).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.ArticleNumber;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Catalog).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Catalog).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Catalog;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Description).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Description).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Description;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Brand).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Brand).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Brand;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Series).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Series).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Series;
 					}
@@ -162,41 +159,41 @@ namespace Priteza.Framework.Settings
 				catch (ArchiveFormatException)
 				{
 					// The default written for a missing node depends on the current customer:
-					// either Description alone or the text in fmc.
+					// either Description alone or the text in defaultSanitaryDescriptionItems.
 					if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel ())
 					{
-						CreateNode (nR942nR942, (SanitaryDescriptionItem.Description).ToString ());
+						CreateDefaultNode (SANI_PRINT_SETTINGS_KEY, (SanitaryDescriptionItem.Description).ToString ());
 					}
 					else
 					{
-						CreateNode (nR942nR942, fmc);
+						CreateDefaultNode (SANI_PRINT_SETTINGS_KEY, defaultSanitaryDescriptionItems);
 					}
 
 					// This repeats the try-block parse on the node just created, so a first read
 					// already reflects the default written for this customer.
 					SanitaryDescriptionItem retval = 0;
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.ArticleNumber).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.ArticleNumber).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.ArticleNumber;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Catalog).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Catalog).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Catalog;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Description).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Description).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Description;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Brand).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Brand).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Brand;
 					}
 
-					if (fgr.SubNodes [nR942nR942].Value.Contains ((SanitaryDescriptionItem.Series).ToString ()))
+					if (userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value.Contains ((SanitaryDescriptionItem.Series).ToString ()))
 					{
 						retval |= SanitaryDescriptionItem.Series;
 					}
@@ -209,7 +206,7 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [nR942nR942].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
@@ -217,14 +214,14 @@ namespace Priteza.Framework.Settings
 					// getter, then overwritten at once with the requested value.
 					if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel ())
 					{
-						CreateNode (nR942nR942, (SanitaryDescriptionItem.Description).ToString ());
+						CreateDefaultNode (SANI_PRINT_SETTINGS_KEY, (SanitaryDescriptionItem.Description).ToString ());
 					}
 					else
 					{
-						CreateNode (nR942nR942, fmc);
+						CreateDefaultNode (SANI_PRINT_SETTINGS_KEY, defaultSanitaryDescriptionItems);
 					}
 
-					fgr.SubNodes [nR942nR942].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes [SANI_PRINT_SETTINGS_KEY].Value = value.ToString ();
 				}
 			}
 		}
@@ -240,12 +237,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes ["useLogo1"].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes ["useLogo1"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// The first logo is the only one on by default.
-					CreateNode ("useLogo1", "true");
+					CreateDefaultNode ("useLogo1", "true");
 					return true;
 				}
 			}
@@ -254,14 +251,14 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["useLogo1"].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes ["useLogo1"].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
 					// The node is created with the default and then overwritten, so the assigned
 					// value always ends up stored.
-					CreateNode ("useLogo1", "true");
-					fgr.SubNodes ["useLogo1"].Value = value.ToString ();
+					CreateDefaultNode ("useLogo1", "true");
+					userConfigurationRootNode.SubNodes ["useLogo1"].Value = value.ToString ();
 				}
 			}
 		}
@@ -273,12 +270,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes [rY95grY95g].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_2].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// The second logo defaults to off.
-					CreateNode (rY95grY95g, "false");
+					CreateDefaultNode (KEY_CFG_USE_LOGO_2, "false");
 					return false;
 				}
 			}
@@ -287,12 +284,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [rY95grY95g].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_2].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (rY95grY95g, "false");
-					fgr.SubNodes [rY95grY95g].Value = value.ToString ();
+					CreateDefaultNode (KEY_CFG_USE_LOGO_2, "false");
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_2].Value = value.ToString ();
 				}
 			}
 		}
@@ -304,12 +301,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes [Z1zW3ZZ1zW3Z].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_3].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// The third logo defaults to off.
-					CreateNode (Z1zW3ZZ1zW3Z, "false");
+					CreateDefaultNode (KEY_CFG_USE_LOGO_3, "false");
 					return false;
 				}
 			}
@@ -318,12 +315,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [Z1zW3ZZ1zW3Z].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_3].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (Z1zW3ZZ1zW3Z, "false");
-					fgr.SubNodes [Z1zW3ZZ1zW3Z].Value = value.ToString ();
+					CreateDefaultNode (KEY_CFG_USE_LOGO_3, "false");
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_LOGO_3].Value = value.ToString ();
 				}
 			}
 		}
@@ -339,12 +336,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes ["useOnlineServiceToGetPhototuningLicense"].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes ["useOnlineServiceToGetPhototuningLicense"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node is created as true.
-					CreateNode ("useOnlineServiceToGetPhototuningLicense", (true).ToString ());
+					CreateDefaultNode ("useOnlineServiceToGetPhototuningLicense", (true).ToString ());
 					return true;
 				}
 			}
@@ -353,11 +350,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["useOnlineServiceToGetPhototuningLicense"].Value = (true).ToString ();
+					userConfigurationRootNode.SubNodes ["useOnlineServiceToGetPhototuningLicense"].Value = (true).ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("useOnlineServiceToGetPhototuningLicense", (true).ToString ());
+					CreateDefaultNode ("useOnlineServiceToGetPhototuningLicense", (true).ToString ());
 				}
 			}
 		}
@@ -369,12 +366,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes [i8Efgi8Efg].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes [KEY_CFG_USE_PROXY_OVERRIDE_VALUE_IS_USED_FOR_PHOTOTUNING_ON_OFF].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node is created as false.
-					CreateNode (i8Efgi8Efg, (false).ToString ());
+					CreateDefaultNode (KEY_CFG_USE_PROXY_OVERRIDE_VALUE_IS_USED_FOR_PHOTOTUNING_ON_OFF, (false).ToString ());
 					return false;
 				}
 			}
@@ -383,11 +380,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [i8Efgi8Efg].Value = (false).ToString ();
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_PROXY_OVERRIDE_VALUE_IS_USED_FOR_PHOTOTUNING_ON_OFF].Value = (false).ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (i8Efgi8Efg, (false).ToString ());
+					CreateDefaultNode (KEY_CFG_USE_PROXY_OVERRIDE_VALUE_IS_USED_FOR_PHOTOTUNING_ON_OFF, (false).ToString ());
 				}
 			}
 		}
@@ -399,11 +396,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return bool.Parse (fgr.SubNodes [yTq9GZyTq9GZ].Value);
+					return bool.Parse (userConfigurationRootNode.SubNodes [KEY_CFG_USE_PROXY_FOR_PHOTOTUNING_LICENSE_OVERRIDE_VALUE].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (yTq9GZyTq9GZ, (false).ToString ());
+					CreateDefaultNode (KEY_CFG_USE_PROXY_FOR_PHOTOTUNING_LICENSE_OVERRIDE_VALUE, (false).ToString ());
 					return false;
 				}
 			}
@@ -412,11 +409,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [yTq9GZyTq9GZ].Value = (false).ToString ();
+					userConfigurationRootNode.SubNodes [KEY_CFG_USE_PROXY_FOR_PHOTOTUNING_LICENSE_OVERRIDE_VALUE].Value = (false).ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (yTq9GZyTq9GZ, (false).ToString ());
+					CreateDefaultNode (KEY_CFG_USE_PROXY_FOR_PHOTOTUNING_LICENSE_OVERRIDE_VALUE, (false).ToString ());
 				}
 			}
 		}
@@ -428,13 +425,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return fgr.SubNodes ["phototuningLicenseHost"].Value;
+					return userConfigurationRootNode.SubNodes ["phototuningLicenseHost"].Value;
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing string setting defaults to the empty string, both stored and
 					// returned.
-					CreateNode ("phototuningLicenseHost", "");
+					CreateDefaultNode ("phototuningLicenseHost", "");
 					return "";
 				}
 			}
@@ -443,12 +440,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["phototuningLicenseHost"].Value = value;
+					userConfigurationRootNode.SubNodes ["phototuningLicenseHost"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("phototuningLicenseHost", "");
-					fgr.SubNodes ["phototuningLicenseHost"].Value = value;
+					CreateDefaultNode ("phototuningLicenseHost", "");
+					userConfigurationRootNode.SubNodes ["phototuningLicenseHost"].Value = value;
 				}
 			}
 		}
@@ -460,11 +457,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return fgr.SubNodes ["phototuningLicenseUsername"].Value;
+					return userConfigurationRootNode.SubNodes ["phototuningLicenseUsername"].Value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("phototuningLicenseUsername", "");
+					CreateDefaultNode ("phototuningLicenseUsername", "");
 					return "";
 				}
 			}
@@ -473,12 +470,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["phototuningLicenseUsername"].Value = value;
+					userConfigurationRootNode.SubNodes ["phototuningLicenseUsername"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("phototuningLicenseUsername", "");
-					fgr.SubNodes ["phototuningLicenseUsername"].Value = value;
+					CreateDefaultNode ("phototuningLicenseUsername", "");
+					userConfigurationRootNode.SubNodes ["phototuningLicenseUsername"].Value = value;
 				}
 			}
 		}
@@ -490,11 +487,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return fgr.SubNodes ["phototuningLicensePassword"].Value;
+					return userConfigurationRootNode.SubNodes ["phototuningLicensePassword"].Value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("phototuningLicensePassword", "");
+					CreateDefaultNode ("phototuningLicensePassword", "");
 					return "";
 				}
 			}
@@ -503,12 +500,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["phototuningLicensePassword"].Value = value;
+					userConfigurationRootNode.SubNodes ["phototuningLicensePassword"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("phototuningLicensePassword", "");
-					fgr.SubNodes ["phototuningLicensePassword"].Value = value;
+					CreateDefaultNode ("phototuningLicensePassword", "");
+					userConfigurationRootNode.SubNodes ["phototuningLicensePassword"].Value = value;
 				}
 			}
 		}
@@ -527,11 +524,11 @@ namespace Priteza.Framework.Settings
 					// A fresh NumberFormatInfo uses invariant formatting, which matches the
 					// InvariantCulture text the setter writes. Non-numeric text throws
 					// FormatException, which is not caught here.
-					return Convert.ToInt32 (fgr.SubNodes [vrayPoductionRenderModeKey].Value, new NumberFormatInfo ());
+					return Convert.ToInt32 (userConfigurationRootNode.SubNodes [vrayPoductionRenderModeKey].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VRayPoductionRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode ("VRayPoductionRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
 					return -1;
 				}
 			}
@@ -543,7 +540,7 @@ namespace Priteza.Framework.Settings
 					// The getter creates a missing node with -1, so the write below succeeds and
 					// the change event fires for any value other than -1.
 					int oldMode = VRayPoductionRenderMode;
-					fgr.SubNodes [vrayPoductionRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vrayPoductionRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
 
 					if (oldMode != value)
 					{
@@ -556,9 +553,9 @@ namespace Priteza.Framework.Settings
 				{
 					// This path is reached only if the node goes missing after the old value was
 					// read. No change event is raised here.
-					CreateNode ("VRayPoductionRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode ("VRayPoductionRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [vrayPoductionRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vrayPoductionRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -574,11 +571,11 @@ namespace Priteza.Framework.Settings
 				{
 					// An empty stored value splits into a list holding one empty string, not an
 					// empty list. Callers must allow for a "" device entry.
-					return new List<string> (fgr.SubNodes [vrayDevicesForRenderingKey].Value.Split (';'));
+					return new List<string> (userConfigurationRootNode.SubNodes [vrayDevicesForRenderingKey].Value.Split (';'));
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (vrayDevicesForRenderingKey, "");
+					CreateDefaultNode (vrayDevicesForRenderingKey, "");
 					// This gives the same one-element list of "" as reading an empty stored node,
 					// so both paths agree.
 					return new List<string> ("".Split (';'));
@@ -592,13 +589,13 @@ namespace Priteza.Framework.Settings
 					// Devices are stored as one ';'-joined string, so device names must not
 					// contain ';' or they split apart on the next read.
 					var s = Util.BuildStringOfList (value, ';');
-					fgr.SubNodes [vrayDevicesForRenderingKey].Value = s;
+					userConfigurationRootNode.SubNodes [vrayDevicesForRenderingKey].Value = s;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (vrayDevicesForRenderingKey, "");
+					CreateDefaultNode (vrayDevicesForRenderingKey, "");
 					var s = Util.BuildStringOfList (value, ';');
-					fgr.SubNodes [vrayDevicesForRenderingKey].Value = s;
+					userConfigurationRootNode.SubNodes [vrayDevicesForRenderingKey].Value = s;
 				}
 			}
 		}
@@ -612,11 +609,11 @@ namespace Priteza.Framework.Settings
 				{
 					// The device list is kept as raw text and is not split, unlike
 					// VrayDevicesForRendering.
-					return fgr.SubNodes ["VrayGPURTXDevicesForRendering"].Value;
+					return userConfigurationRootNode.SubNodes ["VrayGPURTXDevicesForRendering"].Value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VrayGPURTXDevicesForRendering", "");
+					CreateDefaultNode ("VrayGPURTXDevicesForRendering", "");
 					return "";
 				}
 			}
@@ -625,13 +622,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["VrayGPURTXDevicesForRendering"].Value = value;
+					userConfigurationRootNode.SubNodes ["VrayGPURTXDevicesForRendering"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VrayGPURTXDevicesForRendering", "");
+					CreateDefaultNode ("VrayGPURTXDevicesForRendering", "");
 
-					fgr.SubNodes ["VrayGPURTXDevicesForRendering"].Value = value;
+					userConfigurationRootNode.SubNodes ["VrayGPURTXDevicesForRendering"].Value = value;
 				}
 			}
 		}
@@ -644,11 +641,11 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Raw text, stored and returned unchanged. A missing node gives "".
-					return fgr.SubNodes ["VrayGPUCudaDevicesForRendering"].Value;
+					return userConfigurationRootNode.SubNodes ["VrayGPUCudaDevicesForRendering"].Value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VrayGPUCudaDevicesForRendering", "");
+					CreateDefaultNode ("VrayGPUCudaDevicesForRendering", "");
 					return "";
 				}
 			}
@@ -657,13 +654,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes ["VrayGPUCudaDevicesForRendering"].Value = value;
+					userConfigurationRootNode.SubNodes ["VrayGPUCudaDevicesForRendering"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VrayGPUCudaDevicesForRendering", "");
+					CreateDefaultNode ("VrayGPUCudaDevicesForRendering", "");
 
-					fgr.SubNodes ["VrayGPUCudaDevicesForRendering"].Value = value;
+					userConfigurationRootNode.SubNodes ["VrayGPUCudaDevicesForRendering"].Value = value;
 				}
 			}
 		}
@@ -679,11 +676,11 @@ namespace Priteza.Framework.Settings
 				{
 					// Parsed with invariant formatting, matching the InvariantCulture text the
 					// setter writes.
-					return Convert.ToInt32 (fgr.SubNodes [vrayPreviewRenderModeKey].Value, new NumberFormatInfo ());
+					return Convert.ToInt32 (userConfigurationRootNode.SubNodes [vrayPreviewRenderModeKey].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode ("VRayPreviewRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode ("VRayPreviewRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
 					return -1;
 				}
 			}
@@ -695,7 +692,7 @@ namespace Priteza.Framework.Settings
 					// Reading first creates a missing node with -1, which the write below then
 					// overwrites.
 					int oldMode = VRayPreviewRenderMode;
-					fgr.SubNodes [vrayPreviewRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vrayPreviewRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
 
 					if (oldMode != value)
 					{
@@ -706,9 +703,9 @@ namespace Priteza.Framework.Settings
 				{
 					// Reached only if the node vanished after the old value was read. No event is
 					// raised on this path.
-					CreateNode ("VRayPreviewRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode ("VRayPreviewRenderMode", (-1).ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [vrayPreviewRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vrayPreviewRenderModeKey].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -721,14 +718,14 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToSingle (fgr.SubNodes [vRayNoiseLimitKey].Value, new NumberFormatInfo ());
+					return Convert.ToSingle (userConfigurationRootNode.SubNodes [vRayNoiseLimitKey].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
-					// The default written for a missing node comes from exDUCZexDUCZ, and the same
+					// The default written for a missing node comes from KEY_CFG_VRAY_NOISE_LIMIT_DEFAULT_VALUE, and the same
 					// value is returned so the stored text and the result agree.
-					CreateNode (vRayNoiseLimitKey, exDUCZexDUCZ.ToString (CultureInfo.InvariantCulture));
-					return exDUCZexDUCZ;
+					CreateDefaultNode (vRayNoiseLimitKey, KEY_CFG_VRAY_NOISE_LIMIT_DEFAULT_VALUE.ToString (CultureInfo.InvariantCulture));
+					return KEY_CFG_VRAY_NOISE_LIMIT_DEFAULT_VALUE;
 				}
 			}
 
@@ -739,7 +736,7 @@ namespace Priteza.Framework.Settings
 					// Floats are compared exactly here. Unlike the saturation setting, any
 					// difference at all raises the event.
 					float oldLimit = VRayNoiseLimit;
-					fgr.SubNodes [vRayNoiseLimitKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vRayNoiseLimitKey].Value = value.ToString (CultureInfo.InvariantCulture);
 
 					if (oldLimit != value)
 					{
@@ -748,9 +745,9 @@ namespace Priteza.Framework.Settings
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (vRayNoiseLimitKey, exDUCZexDUCZ.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (vRayNoiseLimitKey, KEY_CFG_VRAY_NOISE_LIMIT_DEFAULT_VALUE.ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [vRayNoiseLimitKey].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [vRayNoiseLimitKey].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -767,11 +764,11 @@ namespace Priteza.Framework.Settings
 					// ToUInt16 throws OverflowException for negative values or values above 65535.
 					// That exception is not caught, so such stored text fails on read even though
 					// the setter accepts any int.
-					return Convert.ToUInt16 (fgr.SubNodes [vRayRenderingQualityKey].Value);
+					return Convert.ToUInt16 (userConfigurationRootNode.SubNodes [vRayRenderingQualityKey].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (vRayRenderingQualityKey, 2.ToString ());
+					CreateDefaultNode (vRayRenderingQualityKey, 2.ToString ());
 					// The default quality is 2, both stored and returned.
 					return Convert.ToInt16 (2);
 				}
@@ -781,12 +778,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [vRayRenderingQualityKey].Value = value.ToString ();
+					userConfigurationRootNode.SubNodes [vRayRenderingQualityKey].Value = value.ToString ();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (vRayRenderingQualityKey, 2.ToString ());
-					fgr.SubNodes [vRayRenderingQualityKey].Value = value.ToString ();
+					CreateDefaultNode (vRayRenderingQualityKey, 2.ToString ());
+					userConfigurationRootNode.SubNodes [vRayRenderingQualityKey].Value = value.ToString ();
 				}
 			}
 		}
@@ -800,12 +797,12 @@ namespace Priteza.Framework.Settings
 				{
 					// Text that is present but is not a boolean gives false without rewriting the
 					// node. Only a missing node is created.
-					return bool.TryParse (fgr.SubNodes [ZfVSfZZfVSfZ].Value, out var isEnabled) ? isEnabled : false;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [KEY_CFG_VRAY_ENABLE_BUCKET_SAMPLER].Value, out var isEnabled) ? isEnabled : false;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (ZfVSfZZfVSfZ, false.ToString ());
+					CreateDefaultNode (KEY_CFG_VRAY_ENABLE_BUCKET_SAMPLER, false.ToString ());
 					return false;
 				}
 			}
@@ -816,11 +813,11 @@ namespace Priteza.Framework.Settings
 				// lines would let a missing node throw.
 				var originalValue = VRayEnableBucketSampler;
 
-				fgr.SubNodes [ZfVSfZZfVSfZ].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [KEY_CFG_VRAY_ENABLE_BUCKET_SAMPLER].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
-					Get.PritezaSettings.InvokeSettingChanged (ZfVSfZZfVSfZ, originalValue, value);
+					Get.PritezaSettings.InvokeSettingChanged (KEY_CFG_VRAY_ENABLE_BUCKET_SAMPLER, originalValue, value);
 				}
 			}
 		}
@@ -834,12 +831,12 @@ namespace Priteza.Framework.Settings
 				{
 					// An unparsable stored value falls back to true, matching the default written
 					// for a missing node.
-					return bool.TryParse (fgr.SubNodes [UWW2dUWW2d].Value, out var isEnabled) ? isEnabled : true;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [KEY_IS_DENOISER_ENABLED_FOR_PHOTOTUNING].Value, out var isEnabled) ? isEnabled : true;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (UWW2dUWW2d, true.ToString ());
+					CreateDefaultNode (KEY_IS_DENOISER_ENABLED_FOR_PHOTOTUNING, true.ToString ());
 					return true;
 				}
 			}
@@ -849,11 +846,11 @@ namespace Priteza.Framework.Settings
 				// indexer write relies on.
 				var originalValue = IsDenoiserEnabledForPhotoTuning;
 
-				fgr.SubNodes [UWW2dUWW2d].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [KEY_IS_DENOISER_ENABLED_FOR_PHOTOTUNING].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
-					Get.PritezaSettings.InvokeSettingChanged (UWW2dUWW2d, originalValue, value);
+					Get.PritezaSettings.InvokeSettingChanged (KEY_IS_DENOISER_ENABLED_FOR_PHOTOTUNING, originalValue, value);
 				}
 			}
 		}
@@ -868,12 +865,12 @@ namespace Priteza.Framework.Settings
 				{
 					// Unparsable stored text gives false, the same as the default for a missing
 					// node.
-					return bool.TryParse (fgr.SubNodes [AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME].Value, out var isEnabled) ? isEnabled : false;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME].Value, out var isEnabled) ? isEnabled : false;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME, false.ToString ());
+					CreateDefaultNode (AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME, false.ToString ());
 					return false;
 				}
 			}
@@ -881,7 +878,7 @@ namespace Priteza.Framework.Settings
 			{
 				var originalValue = IsAiEnabledForVRayPreviewDenoising;
 
-				fgr.SubNodes [AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [AI_ENABLED_FOR_VRAY_PREVIEW_SETTING_NAME].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
@@ -899,12 +896,12 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Unparsable text gives false, without rewriting the node.
-					return bool.TryParse (fgr.SubNodes [ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED].Value, out var isEnabled) ? isEnabled : false;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED].Value, out var isEnabled) ? isEnabled : false;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED, false.ToString ());
+					CreateDefaultNode (ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED, false.ToString ());
 					return false;
 				}
 			}
@@ -913,7 +910,7 @@ namespace Priteza.Framework.Settings
 				// Reading first ensures the node exists before the indexer write.
 				var originalValue = IsPhotoTuningShadowDetailEnhancementEnabled;
 
-				fgr.SubNodes [ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [ISPHOTOTUNING_IS_SHADOW_DETAIL_ENHANCEMENT_ENABLED].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
@@ -931,12 +928,12 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Unparsable text gives true, matching the default for a missing node.
-					return bool.TryParse (fgr.SubNodes [CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME].Value, out var isEnabled) ? isEnabled : true;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME].Value, out var isEnabled) ? isEnabled : true;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME, true.ToString ());
+					CreateDefaultNode (CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME, true.ToString ());
 					return true;
 				}
 			}
@@ -944,7 +941,7 @@ namespace Priteza.Framework.Settings
 			{
 				var originalValue = IsChamferEffectEnabled;
 
-				fgr.SubNodes [CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [CHAMFER_EFFECT_ENABLED_PHOTOTUNING_SETTING_NAME].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
@@ -962,12 +959,12 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Unparsable text gives true. The frame buffer is on by default.
-					return bool.TryParse (fgr.SubNodes [USE_VRAY_FRAME_BUFFER_FOR_RENDERING].Value, out var isEnabled) ? isEnabled : true;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [USE_VRAY_FRAME_BUFFER_FOR_RENDERING].Value, out var isEnabled) ? isEnabled : true;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (USE_VRAY_FRAME_BUFFER_FOR_RENDERING, true.ToString ());
+					CreateDefaultNode (USE_VRAY_FRAME_BUFFER_FOR_RENDERING, true.ToString ());
 					return true;
 				}
 			}
@@ -975,7 +972,7 @@ namespace Priteza.Framework.Settings
 			{
 				var originalValue = IsVRayFrameBufferUsedForRendering;
 
-				fgr.SubNodes [USE_VRAY_FRAME_BUFFER_FOR_RENDERING].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [USE_VRAY_FRAME_BUFFER_FOR_RENDERING].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
@@ -992,12 +989,12 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Unparsable text gives true. Glare is on by default.
-					return bool.TryParse (fgr.SubNodes [CB2OwCB2Ow].Value, out var isEnabled) ? isEnabled : true;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [KEY_CFG_IS_GLARE_EFFECT_ENABLED].Value, out var isEnabled) ? isEnabled : true;
 				}
 				catch (ArchiveFormatException)
 				{
 
-					CreateNode (CB2OwCB2Ow, true.ToString ());
+					CreateDefaultNode (KEY_CFG_IS_GLARE_EFFECT_ENABLED, true.ToString ());
 					return true;
 				}
 			}
@@ -1005,11 +1002,11 @@ namespace Priteza.Framework.Settings
 			{
 				var originalValue = IsGlareEffectEnabled;
 
-				fgr.SubNodes [CB2OwCB2Ow].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [KEY_CFG_IS_GLARE_EFFECT_ENABLED].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
-					Get.PritezaSettings.InvokeSettingChanged (CB2OwCB2Ow, originalValue, value);
+					Get.PritezaSettings.InvokeSettingChanged (KEY_CFG_IS_GLARE_EFFECT_ENABLED, originalValue, value);
 				}
 			}
 		}
@@ -1024,11 +1021,11 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					// Unparsable text gives true. Auto exposure is on by default.
-					return bool.TryParse (fgr.SubNodes [PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled].Value, out var isEnabled) ? isEnabled : true;
+					return bool.TryParse (userConfigurationRootNode.SubNodes [PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled].Value, out var isEnabled) ? isEnabled : true;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled, true.ToString ());
+					CreateDefaultNode (PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled, true.ToString ());
 					return true;
 				}
 			}
@@ -1036,7 +1033,7 @@ namespace Priteza.Framework.Settings
 			{
 				var originalValue = IsAutoExposureEnabled;
 
-				fgr.SubNodes [PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled].Value = value.ToString ();
+				userConfigurationRootNode.SubNodes [PHOTOTUNING_SETTING_NAME_IsAutoExposureEnabled].Value = value.ToString ();
 
 				if (originalValue != value)
 				{
@@ -1054,11 +1051,11 @@ namespace Priteza.Framework.Settings
 				{
 					// Values are parsed with invariant formatting to match the InvariantCulture
 					// text written below. No change event is raised for this setting.
-					return Convert.ToSingle (fgr.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value, new NumberFormatInfo ());
+					return Convert.ToSingle (userConfigurationRootNode.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION, 0.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION, 0.0f.ToString (CultureInfo.InvariantCulture));
 					return 0.0f;
 				}
 			}
@@ -1067,13 +1064,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION, 0.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION, 0.0f.ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [KEY_PHOTOTUNING_AUTO_EXPOSURE_COMPENSATION].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -1088,11 +1085,11 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Unparsable text gives true. Auto white balance is on by default.
-                    return bool.TryParse(fgr.SubNodes[PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled].Value, out var isEnabled) ? isEnabled : true;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes[PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled].Value, out var isEnabled) ? isEnabled : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateNode(PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled, true.ToString());
+                    CreateDefaultNode(PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled, true.ToString());
                     return true;
                 }
             }
@@ -1102,7 +1099,7 @@ namespace Priteza.Framework.Settings
                 // missing entry.
                 var originalValue = IsAutoWhiteBalanceEnabled;
 
-                fgr.SubNodes[PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled].Value = value.ToString();
+                userConfigurationRootNode.SubNodes[PHOTOTUNING_SETTING_NAME_IsAutoWhiteBalanceEnabled].Value = value.ToString();
 
                 if (originalValue != value)
                 {
@@ -1118,12 +1115,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToSingle (fgr.SubNodes [w2uDGw2uDG].Value, new NumberFormatInfo ());
+					return Convert.ToSingle (userConfigurationRootNode.SubNodes [KEY_CFG_GL_SATURATION_IN_PHOTOTUNING].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing saturation node defaults to 1.0.
-					CreateNode (w2uDGw2uDG, 1.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (KEY_CFG_GL_SATURATION_IN_PHOTOTUNING, 1.0f.ToString (CultureInfo.InvariantCulture));
 					return 1.0f;
 				}
 			}
@@ -1135,20 +1132,20 @@ namespace Priteza.Framework.Settings
 					// The old value is widened to double for the tolerance check and is passed to
 					// listeners as a double.
 					double oldSaturation = GISaturationInPhotoTuning;
-					fgr.SubNodes [w2uDGw2uDG].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [KEY_CFG_GL_SATURATION_IN_PHOTOTUNING].Value = value.ToString (CultureInfo.InvariantCulture);
 
-					// The event is suppressed while LHjVLHjV is set. Changes of 0.001 or less are
+					// The event is suppressed while settingChangedSuspended is set. Changes of 0.001 or less are
 					// ignored: 1.0 to 1.0005 raises nothing, 1.0 to 1.002 raises an event.
-					if (!LHjVLHjV && (Math.Abs (oldSaturation - value) > 0.001))
+					if (!settingChangedSuspended && (Math.Abs (oldSaturation - value) > 0.001))
 					{
-						Get.PritezaSettings.InvokeSettingChanged (w2uDGw2uDG, oldSaturation, value);
+						Get.PritezaSettings.InvokeSettingChanged (KEY_CFG_GL_SATURATION_IN_PHOTOTUNING, oldSaturation, value);
 					}
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (w2uDGw2uDG, 1.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (KEY_CFG_GL_SATURATION_IN_PHOTOTUNING, 1.0f.ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [w2uDGw2uDG].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [KEY_CFG_GL_SATURATION_IN_PHOTOTUNING].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}
@@ -1163,12 +1160,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToSingle (fgr.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value, new NumberFormatInfo ());
+					return Convert.ToSingle (userConfigurationRootNode.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value, new NumberFormatInfo ());
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing chamber size node defaults to 3.0.
-					CreateNode (GI_SETTING_NAME_CHAMFER_EFFECT_SIZE, 3.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (GI_SETTING_NAME_CHAMFER_EFFECT_SIZE, 3.0f.ToString (CultureInfo.InvariantCulture));
 					return 3.0f;
 				}
 			}
@@ -1180,20 +1177,20 @@ namespace Priteza.Framework.Settings
 					// Reading first creates a missing node with the default 3.0.
 					double oldSaturation = ChamferEffectSizeInPhotoTuning;
 
-					fgr.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value = value.ToString (CultureInfo.InvariantCulture);
 
-					// Same rule as saturation: the event fires only if LHjVLHjV is false and the
+					// Same rule as saturation: the event fires only if settingChangedSuspended is false and the
 					// size moves by more than 0.001.
-					if (!LHjVLHjV && (Math.Abs (oldSaturation - value) > 0.001))
+					if (!settingChangedSuspended && (Math.Abs (oldSaturation - value) > 0.001))
 					{
 						Get.PritezaSettings.InvokeSettingChanged (GI_SETTING_NAME_CHAMFER_EFFECT_SIZE, oldSaturation, value);
 					}
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateNode (GI_SETTING_NAME_CHAMFER_EFFECT_SIZE, 3.0f.ToString (CultureInfo.InvariantCulture));
+					CreateDefaultNode (GI_SETTING_NAME_CHAMFER_EFFECT_SIZE, 3.0f.ToString (CultureInfo.InvariantCulture));
 
-					fgr.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value = value.ToString (CultureInfo.InvariantCulture);
+					userConfigurationRootNode.SubNodes [GI_SETTING_NAME_CHAMFER_EFFECT_SIZE].Value = value.ToString (CultureInfo.InvariantCulture);
 				}
 			}
 		}

@@ -3,18 +3,11 @@ using System.Windows.Forms;
 using System.Collections.Specialized;
 using System.Collections.Generic;
 using System.Reflection;
-using Priteza.Datamodel.Unit;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Module;
-using Priteza.Datamodel.Catalog;
-using Priteza.Datamodel.Catalog.Manufacturer;
-using Priteza.Datamodel.Room;
-using Priteza.Datamodel.Item;
-using Priteza.Datamodel.Calculation;
 using Priteza.Datamodel.Output;
 using Microsoft.Win32;
-using Priteza.VectorGraphics.ControlElements;
 using System.Drawing.Printing;
 
 namespace Priteza.Framework.Settings
@@ -29,7 +22,7 @@ namespace Priteza.Framework.Settings
         /// </summary>
         private void CreateDefaultNode(string name, string value)
         {
-            userSettingsRoot.SubNodes.Add(name, value);
+            userConfigurationRootNode.SubNodes.Add(name, value);
         }
 
         /// <summary>
@@ -41,10 +34,10 @@ namespace Priteza.Framework.Settings
             defaultRoot.Name = USER_NODE_NAME;
             defaultRoot.Attributes.Add(KEY_USER_ID, KEY_DEFAULT_USER_ID);
             defaultRoot.SubNodes.Add(KEY_PROJECT_FOLDER, Framework.Instance.PritezaSettings.ProjectsPath);
-            defaultRoot.SubNodes.Add("current-edition", KEY_DEFAULT_PRODUCT_EDITION);
-            defaultRoot.SubNodes.Add("current-skin", KEY_DEFAULT_PRODUCT_SKIN);
-            defaultRoot.SubNodes.Add("ActiveColor", KEY_DEFAULT_ACTIVE_COLOR);
-            defaultRoot.SubNodes.Add("MenuButtonsOrder", KEY_DEFAULT_MENU_BUTTONS_ORDER);
+            defaultRoot.SubNodes.Add("current-edition", defaultEdition);
+            defaultRoot.SubNodes.Add("current-skin", defaultSkin);
+            defaultRoot.SubNodes.Add("ActiveColor", KEY_CFG_LOOK_AND_FEEL_ACTIVE_COLOR_DEFAULT_VALUE);
+            defaultRoot.SubNodes.Add("MenuButtonsOrder", MENU_BUTTONS_ORDER_AND_VISIBILITY_DEFAULT_VALUE);
 
             //init selected image language
             try
@@ -72,9 +65,9 @@ namespace Priteza.Framework.Settings
                 ;
             }
 
-            defaultRoot.SubNodes.Add("current-measurement-system", KEY_DEFAULT_MEASUREMENT_SYSTEM);
-            defaultRoot.SubNodes.Add("current-currency", KEY_DEFAULT_CURRENCY);
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_QUALITY_LEVEL, KEY_DEFAULT_DEFAULT_QUALITY_LEVEL);
+            defaultRoot.SubNodes.Add("current-measurement-system", defaultMeasurementSystem);
+            defaultRoot.SubNodes.Add("current-currency", defaultCurrencyCode);
+            defaultRoot.SubNodes.Add(defaultGraphicQuality, KEY_DEFAULT_DEFAULT_QUALITY_LEVEL);
             defaultRoot.SubNodes.Add("show-welcome-screen", "true");
             defaultRoot.SubNodes.Add("recover-info", "true");
             defaultRoot.SubNodes.Add("recover-time", "5");
@@ -86,30 +79,30 @@ namespace Priteza.Framework.Settings
             defaultRoot.SubNodes.Add(KEY_HOME_COUNTRY, "true");
             defaultRoot.SubNodes.Add(KEY_CURRENT_WEB_LINK, "");
             defaultRoot.SubNodes.Add("current-company", "");
-            defaultRoot.SubNodes.Add(KEY_CURRENT_CUSTOMER_ID, KEY_DEFAULT_CURRENT_CUSTOMER_ID);
+            defaultRoot.SubNodes.Add(KEY_CURRENT_CUSTOMER_ID, defaultEmptyText);
             defaultRoot.SubNodes.Add("current-address", "");
-            defaultRoot.SubNodes.Add("wallHeight", KEY_DEFAULT_DEFAULT_WALL_HEIGHT);
-            defaultRoot.SubNodes.Add("wallThickness", KEY_DEFAULT_DEFAULT_WALL_THICKNESS);
+            defaultRoot.SubNodes.Add("wallHeight", default2500);
+            defaultRoot.SubNodes.Add("wallThickness", default150);
             defaultRoot.SubNodes.Add("doorTopWindowEnabled", "false");
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_DOOR_WIDTH, KEY_DEFAULT_DEFAULT_DOOR_WIDTH);
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_DOOR_HEIGHT, KEY_DEFAULT_DEFAULT_DOOR_HEIGHT);
+            defaultRoot.SubNodes.Add(PROPERTY_CFG_DOOR_WIDTH, default800);
+            defaultRoot.SubNodes.Add(PROPERTY_CFG_DOOR_HEIGHT, default2000);
             defaultRoot.SubNodes.Add("doorOpeningDirection", "false");
             defaultRoot.SubNodes.Add("doorMountingHeight", "0");
             defaultRoot.SubNodes.Add(KEY_DEFAULT_DOORTOPWINDOW_HEIGHT, "1000");
-            defaultRoot.SubNodes.Add("windowWidth", KEY_DEFAULT_DEFAULT_WINDOW_WIDTH);
+            defaultRoot.SubNodes.Add("windowWidth", PROPERTY_CFG_WINDOW_WIDTH_DEFAULT);
             defaultRoot.SubNodes.Add("windowMountingHeight", "1000");
             defaultRoot.SubNodes.Add("DividerWidth", "200");
             defaultRoot.SubNodes.Add("DividerThickness", "1000");
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_DIVIDER_HEIGHT, KEY_DEFAULT_DEFAULT_DIVIDER_HEIGHT);
+            defaultRoot.SubNodes.Add(KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT, KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT);
             defaultRoot.SubNodes.Add("BlockWidth", "1000");
             defaultRoot.SubNodes.Add("BlockThickness", "200");
-            defaultRoot.SubNodes.Add("BlockHeight", KEY_DEFAULT_DEFAULT_BLOCK_HEIGHT);
+            defaultRoot.SubNodes.Add("BlockHeight", KEY_CFG_USER_SETTINGS_BAD_BLOCK_HEIGHT_DFAULT);
             defaultRoot.SubNodes.Add("CornerWidth", "450");
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_CORNER_THICKNESS, "450");
-            defaultRoot.SubNodes.Add("CornerHeight", KEY_DEFAULT_DEFAULT_BLOCK_HEIGHT);
+            defaultRoot.SubNodes.Add(KEY_CFG_USER_SETTINGS_BAD_CORNER_THICKNESS, "450");
+            defaultRoot.SubNodes.Add("CornerHeight", KEY_CFG_USER_SETTINGS_BAD_BLOCK_HEIGHT_DFAULT);
             defaultRoot.SubNodes.Add("ColumnWidth", "250");
-            defaultRoot.SubNodes.Add(KEY_DEFAULT_COLUMN_THICKNESS, "250");
-            defaultRoot.SubNodes.Add("ColumnHeight", KEY_DEFAULT_DEFAULT_COLUMN_HEIGHT);
+            defaultRoot.SubNodes.Add(KEY_CFG_USER_SETTINGS_BAD_COLUMN_THICKNESS, "250");
+            defaultRoot.SubNodes.Add("ColumnHeight", KEY_CFG_USER_SETTINGS_BAD_COLUMN_HEIGHT_DFAULT);
             defaultRoot.SubNodes.Add("FreeMuralHeight", "200");
             defaultRoot.SubNodes.Add("ContiniousLoop", "true");
             defaultRoot.SubNodes.Add(KEY_NUM_REFRESHMENTS_3D, "3");
@@ -118,7 +111,7 @@ namespace Priteza.Framework.Settings
             defaultRoot.SubNodes.Add("ShowView3DLandGrid", "false");
             defaultRoot.SubNodes.Add("show-manufacturers-groups", false.ToString());
             defaultRoot.SubNodes.Add("sort-manufacturer-series-tree", true.ToString());
-            defaultRoot.SubNodes.Add("tile-range-to-show", KEY_DEFAULT_TILE_RANGE_TO_SHOW);
+            defaultRoot.SubNodes.Add("tile-range-to-show", defaultTileRange);
             defaultRoot.SubNodes.Add(KEY_TILE_SURFACE_TYPE_TO_SHOW, KEY_DEFAULT_TILE_SURFACE_TYPE_TO_SHOW);
             defaultRoot.SubNodes.Add("count-tiles-in-list", "200");
             defaultRoot.SubNodes.Add("show-usable-tiles-only", false.ToString());
@@ -126,14 +119,14 @@ namespace Priteza.Framework.Settings
             defaultRoot.SubNodes.Add(KEY_TILE_SIZE_IN_TILELIST, "400");
             defaultRoot.SubNodes.Add("show-tile-info-symbols", true.ToString());
             defaultRoot.SubNodes.Add("sort-tiles-in-list", false.ToString());
-            defaultRoot.SubNodes.Add("SnapMode", KEY_DEFAULT_SNAP_MODE);
+            defaultRoot.SubNodes.Add("SnapMode", KEY_CFG_KEY_SNAPMODE_DEFAULTVALUE);
             defaultRoot.SubNodes.Add(KEY_LOGO_DRAWING_MODE, "NoLogo");
             defaultRoot.SubNodes.Add("useLogo1", "true");
             defaultRoot.SubNodes.Add(KEY_DRAW_LOGO_BOTTOM, "false");
             defaultRoot.SubNodes.Add(KEY_DRAW_LOGO_ROWS, "false");
-            defaultRoot.SubNodes.Add(KEY_LOGO1_FILENAME, "");
-            defaultRoot.SubNodes.Add(KEY_LOGO2_FILENAME, "");
-            defaultRoot.SubNodes.Add(KEY_LOGO3_FILENAME, "");
+            defaultRoot.SubNodes.Add(KEY_CFG_LOGO1_FILENAME, "");
+            defaultRoot.SubNodes.Add(KEY_CFG_LOGO2_FILENAME, "");
+            defaultRoot.SubNodes.Add(KEY_CFG_LOGO3_FILENAME, "");
             defaultRoot.SubNodes.Add("Show-landing-page-in-tilebrowser", "true");
             defaultRoot.SubNodes.Add(KEY_SANIBROWSER_LANDING, "true");
             defaultRoot.SubNodes.Add("Show-landing-page-in-materialbrowser", "true");
@@ -168,7 +161,7 @@ namespace Priteza.Framework.Settings
                             // As elsewhere in this class, a missing key shows up as
                             // ArchiveFormatException. Such a setting is skipped rather than
                             // written with a default.
-                            string value = userSettingsRoot.SubNodes[propertyValueStoringKey].Value;
+                            string value = userConfigurationRootNode.SubNodes[propertyValueStoringKey].Value;
                             userRoot.SubNodes.Add(propertyValueStoringKey, value);
                         }
                         catch (ArchiveFormatException)
@@ -247,7 +240,7 @@ namespace Priteza.Framework.Settings
                 {
                     // TryParse is used, so a malformed stored value reads as false and the node is
                     // not rewritten.
-                    return Boolean.TryParse(userSettingsRoot.SubNodes["IsTextureResizeEnabledForGltfExport"].Value, out bool result) ? result : false;
+                    return Boolean.TryParse(userConfigurationRootNode.SubNodes["IsTextureResizeEnabledForGltfExport"].Value, out bool result) ? result : false;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -260,7 +253,7 @@ namespace Priteza.Framework.Settings
                 // The old value is read through the getter first. That creates the node if it is
                 // missing, so the indexer below finds it.
                 bool oldValue = IsTextureResizeEnabledForGltfExport;
-                userSettingsRoot.SubNodes["IsTextureResizeEnabledForGltfExport"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["IsTextureResizeEnabledForGltfExport"].Value = value.ToString();
                 // The change event fires only when the value actually changes. Writing the same
                 // value again stays silent.
                 if (oldValue != value)
@@ -280,7 +273,7 @@ namespace Priteza.Framework.Settings
                     // The stored text is parsed as an unsigned 16-bit number, so only 0 to 65535
                     // read back. A negative, larger or non-numeric value throws an exception that
                     // is not caught here.
-                    return Convert.ToUInt16(userSettingsRoot.SubNodes["ResizeSizeForGltfExport"].Value);
+                    return Convert.ToUInt16(userConfigurationRootNode.SubNodes["ResizeSizeForGltfExport"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -293,12 +286,12 @@ namespace Priteza.Framework.Settings
                 int oldValue = ResizeSizeForGltfExport;
                 try
                 {
-                    userSettingsRoot.SubNodes["ResizeSizeForGltfExport"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["ResizeSizeForGltfExport"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode("ResizeSizeForGltfExport", "256");
-                    userSettingsRoot.SubNodes["256"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["256"].Value = value.ToString();
                 }
                 if (oldValue != value)
                 {
@@ -316,11 +309,11 @@ namespace Priteza.Framework.Settings
                 {
                     // The stored text is parsed as an unsigned 16-bit number, so only 0 to 65535
                     // read back. Other values throw an exception that is not caught here.
-                    return Convert.ToUInt16(userSettingsRoot.SubNodes[KEY_GLTF_EXPORT_TYPE].Value);
+                    return Convert.ToUInt16(userConfigurationRootNode.SubNodes[KEY_CFG_GLTF_EXPORT_TYPE].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_GLTF_EXPORT_TYPE, "0");
+                    CreateDefaultNode(KEY_CFG_GLTF_EXPORT_TYPE, "0");
                     return Convert.ToInt16("0");
                 }
             }
@@ -329,16 +322,16 @@ namespace Priteza.Framework.Settings
                 int oldValue = GltfExportType;
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_GLTF_EXPORT_TYPE].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_GLTF_EXPORT_TYPE].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_GLTF_EXPORT_TYPE, "0");
-                    userSettingsRoot.SubNodes["0"].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_GLTF_EXPORT_TYPE, "0");
+                    userConfigurationRootNode.SubNodes["0"].Value = value.ToString();
                 }
                 if (oldValue != value)
                 {
-                    Get.PritezaSettings.InvokeSettingChanged(KEY_GLTF_EXPORT_TYPE, oldValue, value);
+                    Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_GLTF_EXPORT_TYPE, oldValue, value);
                 }
             }
         }
@@ -353,11 +346,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToString(userSettingsRoot.SubNodes[KEY_LOGO1_FILENAME].Value);
+                    return Convert.ToString(userConfigurationRootNode.SubNodes[KEY_CFG_LOGO1_FILENAME].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO1_FILENAME, "");
+                    CreateDefaultNode(KEY_CFG_LOGO1_FILENAME, "");
                     return Convert.ToString("");
                 }
             }
@@ -367,12 +360,12 @@ namespace Priteza.Framework.Settings
                 {
                     // If the key is missing, the setter creates it with an empty default and then
                     // assigns, so the node always ends up holding the new value.
-                    userSettingsRoot.SubNodes[KEY_LOGO1_FILENAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO1_FILENAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO1_FILENAME, "");
-                    userSettingsRoot.SubNodes[KEY_LOGO1_FILENAME].Value = value;
+                    CreateDefaultNode(KEY_CFG_LOGO1_FILENAME, "");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO1_FILENAME].Value = value;
                 }
             }
         }
@@ -384,11 +377,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToString(userSettingsRoot.SubNodes[KEY_LOGO2_FILENAME].Value);
+                    return Convert.ToString(userConfigurationRootNode.SubNodes[KEY_CFG_LOGO2_FILENAME].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO2_FILENAME, "");
+                    CreateDefaultNode(KEY_CFG_LOGO2_FILENAME, "");
                     return Convert.ToString("");
                 }
             }
@@ -396,12 +389,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_LOGO2_FILENAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO2_FILENAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO2_FILENAME, "");
-                    userSettingsRoot.SubNodes[KEY_LOGO2_FILENAME].Value = value;
+                    CreateDefaultNode(KEY_CFG_LOGO2_FILENAME, "");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO2_FILENAME].Value = value;
                 }
             }
         }
@@ -413,11 +406,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToString(userSettingsRoot.SubNodes[KEY_LOGO3_FILENAME].Value);
+                    return Convert.ToString(userConfigurationRootNode.SubNodes[KEY_CFG_LOGO3_FILENAME].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO3_FILENAME, "");
+                    CreateDefaultNode(KEY_CFG_LOGO3_FILENAME, "");
                     return Convert.ToString("");
                 }
             }
@@ -425,12 +418,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_LOGO3_FILENAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO3_FILENAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_LOGO3_FILENAME, "");
-                    userSettingsRoot.SubNodes[KEY_LOGO3_FILENAME].Value = value;
+                    CreateDefaultNode(KEY_CFG_LOGO3_FILENAME, "");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LOGO3_FILENAME].Value = value;
                 }
             }
         }
@@ -444,7 +437,7 @@ namespace Priteza.Framework.Settings
                 {
                     // Boolean.Parse throws FormatException on text other than true or false. Only
                     // a missing node is caught here.
-                    return Boolean.Parse(userSettingsRoot.SubNodes["DrawLogoAtBottom"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["DrawLogoAtBottom"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -456,12 +449,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["DrawLogoAtBottom"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["DrawLogoAtBottom"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode("DrawLogoAtBottom", "true");
-                    userSettingsRoot.SubNodes["DrawLogoAtBottom"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["DrawLogoAtBottom"].Value = value.ToString();
                 }
             }
         }
@@ -482,7 +475,7 @@ namespace Priteza.Framework.Settings
                 var keyName = keyBase + counter.ToString();
                 try
                 {
-                    var node = userSettingsRoot.SubNodes.GetFirstNode(keyName);
+                    var node = userConfigurationRootNode.SubNodes.GetFirstNode(keyName);
                     if (node != null)
                     {
                         result.Add(node.Value);
@@ -517,7 +510,7 @@ namespace Priteza.Framework.Settings
                 var keyName = keyBase + counter;
                 try
                 {
-                    userSettingsRoot.SubNodes[keyName].Value = text;
+                    userConfigurationRootNode.SubNodes[keyName].Value = text;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -544,8 +537,8 @@ namespace Priteza.Framework.Settings
                 var keyName = keyBase + counter;
                 try
                 {
-                    var node = userSettingsRoot.SubNodes[keyName];
-                    userSettingsRoot.SubNodes.Remove(node);
+                    var node = userConfigurationRootNode.SubNodes[keyName];
+                    userConfigurationRootNode.SubNodes.Remove(node);
                 }
                 catch
                 {
@@ -576,11 +569,11 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                return multiStringStringCollection(KEY_OUTPUT_BOTTOM_STRING);
+                return multiStringStringCollection(KEY_CFG_KEY_OUTPUT_BOTTOM_STRING);
             }
             set
             {
-                setMultiStringStringCollection(value, KEY_OUTPUT_BOTTOM_STRING, 10);
+                setMultiStringStringCollection(value, KEY_CFG_KEY_OUTPUT_BOTTOM_STRING, 10);
             }
         }
 
@@ -607,20 +600,20 @@ namespace Priteza.Framework.Settings
                     // The stored form is "Left, Right, Top, Bottom", matching the argument order
                     // of the Margins constructor. Convert.ToInt32 accepts the spaces around each
                     // number, so "10, 20, 30, 40" gives Margins(10, 20, 30, 40).
-                    string[] v = userSettingsRoot.SubNodes["OutputInnerMargins"].Value.Split(',');
+                    string[] v = userConfigurationRootNode.SubNodes["OutputInnerMargins"].Value.Split(',');
                     // Fewer than four parts falls back to the default margins. Parts beyond the
                     // fourth are ignored.
                     if (v.Length < 4)
                     {
-                        v = KEY_DEFAULT_OUTPUT_INNER_MARGINS.Split(',');
+                        v = KEY_CFG_OUTPUT_INNER_MARGINS_DEFAULT.Split(',');
                     }
                     // A non-numeric part throws FormatException, which is not caught here.
                     return new Margins(Convert.ToInt32(v[0]), Convert.ToInt32(v[1]), Convert.ToInt32(v[2]), Convert.ToInt32(v[3]));
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode("OutputInnerMargins", KEY_DEFAULT_OUTPUT_INNER_MARGINS);
-                    string[] v = KEY_DEFAULT_OUTPUT_INNER_MARGINS.Split(',');
+                    CreateDefaultNode("OutputInnerMargins", KEY_CFG_OUTPUT_INNER_MARGINS_DEFAULT);
+                    string[] v = KEY_CFG_OUTPUT_INNER_MARGINS_DEFAULT.Split(',');
                     return new Margins(Convert.ToInt32(v[0]), Convert.ToInt32(v[1]), Convert.ToInt32(v[2]), Convert.ToInt32(v[3]));
                 }
             }
@@ -631,7 +624,7 @@ namespace Priteza.Framework.Settings
                     // Written with a comma and space between the values, the same layout the
                     // getter splits on.
                     var newString = string.Format("{0}, {1}, {2}, {3}", value.Left, value.Right, value.Top, value.Bottom);
-                    userSettingsRoot.SubNodes["OutputInnerMargins"].Value = newString;
+                    userConfigurationRootNode.SubNodes["OutputInnerMargins"].Value = newString;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -649,7 +642,7 @@ namespace Priteza.Framework.Settings
                 {
                     // The enum is stored as its integer value. Any integer is cast as it is, even
                     // one that names no member.
-                    return (ItemAligningTypes)Int32.Parse(userSettingsRoot.SubNodes["PlanAligningType"].Value);
+                    return (ItemAligningTypes)Int32.Parse(userConfigurationRootNode.SubNodes["PlanAligningType"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -662,12 +655,12 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Stored as the integer value, which the getter parses back.
-                    userSettingsRoot.SubNodes["PlanAligningType"].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes["PlanAligningType"].Value = ((int)value).ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode("PlanAligningType", ((int)ItemAligningTypes.HorizontalUp).ToString());
-                    userSettingsRoot.SubNodes["PlanAligningType"].Value = ((int)value).ToString();
+                    userConfigurationRootNode.SubNodes["PlanAligningType"].Value = ((int)value).ToString();
                 }
             }
         }
@@ -679,25 +672,25 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes[KEY_DEFAULT_SANITARY_SET_BRAND_NAME].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_SANITARY_SET_BRAND_NAME].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_SANITARY_SET_BRAND_NAME, KEY_DEFAULT_DEFAULT_SET_BRAND_NAME);
-                    return KEY_DEFAULT_DEFAULT_SET_BRAND_NAME;
+                    CreateDefaultNode(KEY_CFG_DEFAULT_SANITARY_SET_BRAND_NAME, DEFAULT_SANIBRAND);
+                    return DEFAULT_SANIBRAND;
                 }
             }
             set
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_DEFAULT_SANITARY_SET_BRAND_NAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_SANITARY_SET_BRAND_NAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     // In these string setters the missing node is created holding the new value
                     // directly, so no second assignment is needed.
-                    CreateDefaultNode(KEY_DEFAULT_SANITARY_SET_BRAND_NAME, value);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_SANITARY_SET_BRAND_NAME, value);
                 }
             }
         }
@@ -709,11 +702,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes[KEY_DEFAULT_SANITARY_SET_NAME].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_SANITARY_SET_NAME].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_SANITARY_SET_NAME, "Sani Set 1");
+                    CreateDefaultNode(KEY_CFG_DEFAULT_SANITARY_SET_NAME, "Sani Set 1");
                     return "Sani Set 1";
                 }
             }
@@ -721,11 +714,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_DEFAULT_SANITARY_SET_NAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_SANITARY_SET_NAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_SANITARY_SET_NAME, value);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_SANITARY_SET_NAME, value);
                 }
             }
         }
@@ -737,23 +730,23 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes[KEY_DEFAULT_ARMATURE_SET_BRAND_NAME].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ARMATURE_SET_BRAND_NAME].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ARMATURE_SET_BRAND_NAME, KEY_DEFAULT_DEFAULT_SET_BRAND_NAME);
-                    return KEY_DEFAULT_DEFAULT_SET_BRAND_NAME;
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ARMATURE_SET_BRAND_NAME, DEFAULT_SANIBRAND);
+                    return DEFAULT_SANIBRAND;
                 }
             }
             set
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_DEFAULT_ARMATURE_SET_BRAND_NAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ARMATURE_SET_BRAND_NAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ARMATURE_SET_BRAND_NAME, value);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ARMATURE_SET_BRAND_NAME, value);
                 }
             }
         }
@@ -765,11 +758,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes[KEY_DEFAULT_ARMATURE_SET_NAME].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ARMATURE_SET_NAME].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ARMATURE_SET_NAME, "Armature Set 1");
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ARMATURE_SET_NAME, "Armature Set 1");
                     return "Armature Set 1";
                 }
             }
@@ -777,11 +770,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_DEFAULT_ARMATURE_SET_NAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ARMATURE_SET_NAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ARMATURE_SET_NAME, value);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ARMATURE_SET_NAME, value);
                 }
             }
         }
@@ -793,19 +786,19 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes["default-accessory-set-brand-name"].Value;
+                    return userConfigurationRootNode.SubNodes["default-accessory-set-brand-name"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode("default-accessory-set-brand-name", KEY_DEFAULT_DEFAULT_SET_BRAND_NAME);
-                    return KEY_DEFAULT_DEFAULT_SET_BRAND_NAME;
+                    CreateDefaultNode("default-accessory-set-brand-name", DEFAULT_SANIBRAND);
+                    return DEFAULT_SANIBRAND;
                 }
             }
             set
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["default-accessory-set-brand-name"].Value = value;
+                    userConfigurationRootNode.SubNodes["default-accessory-set-brand-name"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -821,11 +814,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return userSettingsRoot.SubNodes[KEY_DEFAULT_ACCESSORY_SET_NAME].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ACCESSORY_SET_NAME].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ACCESSORY_SET_NAME, KEY_DEFAULT_DEFAULT_ACCESSORY_SET_NAME);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ACCESSORY_SET_NAME, KEY_DEFAULT_DEFAULT_ACCESSORY_SET_NAME);
                     return KEY_DEFAULT_DEFAULT_ACCESSORY_SET_NAME;
                 }
             }
@@ -833,11 +826,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_DEFAULT_ACCESSORY_SET_NAME].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_DEFAULT_ACCESSORY_SET_NAME].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_ACCESSORY_SET_NAME, value);
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ACCESSORY_SET_NAME, value);
                 }
             }
         }
@@ -849,7 +842,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userSettingsRoot.SubNodes["mirror-sanitary-geometry-while-room-flip"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["mirror-sanitary-geometry-while-room-flip"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -861,7 +854,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["mirror-sanitary-geometry-while-room-flip"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["mirror-sanitary-geometry-while-room-flip"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
@@ -878,7 +871,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userSettingsRoot.SubNodes["Show-landing-page-in-tilebrowser"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["Show-landing-page-in-tilebrowser"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -890,7 +883,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["Show-landing-page-in-tilebrowser"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["Show-landing-page-in-tilebrowser"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
@@ -906,7 +899,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userSettingsRoot.SubNodes[KEY_SANIBROWSER_LANDING].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes[KEY_SANIBROWSER_LANDING].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -918,7 +911,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes[KEY_SANIBROWSER_LANDING].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_SANIBROWSER_LANDING].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
@@ -934,7 +927,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userSettingsRoot.SubNodes["Show-landing-page-in-materialbrowser"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["Show-landing-page-in-materialbrowser"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -946,7 +939,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["Show-landing-page-in-materialbrowser"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["Show-landing-page-in-materialbrowser"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
@@ -962,7 +955,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userSettingsRoot.SubNodes["CreateWaterInObjectForShowerArmature"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["CreateWaterInObjectForShowerArmature"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -974,7 +967,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userSettingsRoot.SubNodes["CreateWaterInObjectForShowerArmature"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["CreateWaterInObjectForShowerArmature"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
@@ -997,7 +990,7 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        return Convert.ToDouble(userSettingsRoot.SubNodes["DividerWidth_I"].Value);
+                        return Convert.ToDouble(userConfigurationRootNode.SubNodes["DividerWidth_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
@@ -1008,7 +1001,7 @@ namespace Priteza.Framework.Settings
 
                 try
                 {
-                    return Convert.ToDouble(userSettingsRoot.SubNodes["DividerWidth"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["DividerWidth"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -1024,14 +1017,14 @@ namespace Priteza.Framework.Settings
                 var defaultValue = IsImperialMeasurementSystem() ? KEY_DEFAULT_DIVIDER_WIDTH_IMPERIAL : "200";
                 try
                 {
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode(keyName, defaultValue);
                     // CreateDefaultNode writes the default first, so the new value has to be
                     // assigned afterwards.
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
             }
         }
@@ -1045,7 +1038,7 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        return Convert.ToDouble(userSettingsRoot.SubNodes[KEY_DIVIDER_THICKNESS_IMPERIAL].Value);
+                        return Convert.ToDouble(userConfigurationRootNode.SubNodes[KEY_DIVIDER_THICKNESS_IMPERIAL].Value);
                     }
                     catch (ArchiveFormatException)
                     {
@@ -1056,7 +1049,7 @@ namespace Priteza.Framework.Settings
 
                 try
                 {
-                    return Convert.ToDouble(userSettingsRoot.SubNodes["DividerThickness"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["DividerThickness"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -1072,12 +1065,12 @@ namespace Priteza.Framework.Settings
                 var defaultValue = IsImperialMeasurementSystem() ? "1016" : "1000";
                 try
                 {
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode(keyName, defaultValue);
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
             }
         }
@@ -1091,7 +1084,7 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        return Convert.ToDouble(userSettingsRoot.SubNodes["DividerHeight_I"].Value);
+                        return Convert.ToDouble(userConfigurationRootNode.SubNodes["DividerHeight_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
@@ -1102,28 +1095,28 @@ namespace Priteza.Framework.Settings
 
                 try
                 {
-                    return Convert.ToDouble(userSettingsRoot.SubNodes[KEY_DEFAULT_DIVIDER_HEIGHT].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes[KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_DEFAULT_DIVIDER_HEIGHT, KEY_DEFAULT_DEFAULT_DIVIDER_HEIGHT);
-                    return Convert.ToDouble(KEY_DEFAULT_DEFAULT_DIVIDER_HEIGHT);
+                    CreateDefaultNode(KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT, KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT);
+                    return Convert.ToDouble(KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT);
                 }
             }
             set
             {
-                // The metric key here is KEY_DEFAULT_DIVIDER_HEIGHT, the same key that
+                // The metric key here is KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT, the same key that
                 // GenerateDefaultNode fills for a new profile.
-                var keyName = IsImperialMeasurementSystem() ? "DividerHeight_I" : KEY_DEFAULT_DIVIDER_HEIGHT;
-                var defaultValue = IsImperialMeasurementSystem() ? KEY_DEFAULT_DIVIDER_HEIGHT_IMPERIAL : KEY_DEFAULT_DEFAULT_DIVIDER_HEIGHT;
+                var keyName = IsImperialMeasurementSystem() ? "DividerHeight_I" : KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT;
+                var defaultValue = IsImperialMeasurementSystem() ? KEY_DEFAULT_DIVIDER_HEIGHT_IMPERIAL : KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT;
                 try
                 {
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode(keyName, defaultValue);
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
             }
         }
@@ -1137,7 +1130,7 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        return Convert.ToDouble(userSettingsRoot.SubNodes["BlockWidth_I"].Value);
+                        return Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockWidth_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
@@ -1148,7 +1141,7 @@ namespace Priteza.Framework.Settings
 
                 try
                 {
-                    return Convert.ToDouble(userSettingsRoot.SubNodes["BlockWidth"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockWidth"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
@@ -1164,12 +1157,12 @@ namespace Priteza.Framework.Settings
                 var defaultValue = IsImperialMeasurementSystem() ? "1016" : "1000";
                 try
                 {
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode(keyName, defaultValue);
-                    userSettingsRoot.SubNodes[keyName].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
                 }
             }
         }

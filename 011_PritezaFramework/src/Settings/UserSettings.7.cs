@@ -1,13 +1,8 @@
-using Gma.System.MouseKeyHook;
 using System;
 using System.CodeDom.Compiler;
 using System.Drawing.Design;
 using System.Runtime.CompilerServices;
 using Priteza.Framework.Archive;
-using Priteza.Framework.Utilities.MathC;
-using Priteza.Geometry.Points;
-using Priteza.Utilities.Logging;
-using Priteza.Utilities.Messaging;
 
 namespace Priteza.Framework.Settings
 {
@@ -15,7 +10,7 @@ namespace Priteza.Framework.Settings
 	{
 		/// <summary>
 		/// Every size property keeps two independent nodes: a metric key and an "_I" key used when
-		/// IsHistorycalUnitsUsed() is true. Switching units never overwrites the other system's
+		/// IsImperialMeasurementSystem() is true. Switching units never overwrites the other system's
 		/// stored value.
 		/// </summary>
 		[SettingsType(PriteZaSettingsType.Settings)]
@@ -29,30 +24,30 @@ namespace Priteza.Framework.Settings
 				double result;
 				// The historical branch returns early. The metric node is neither read nor created
 				// while historical units are on.
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["BlockThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("BlockThickness_I", fpb);
-						result = Convert.ToDouble(fpb);
+						CreateDefaultNode("BlockThickness_I", default203B);
+						result = Convert.ToDouble(default203B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["BlockThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 200. It is written as text and then parsed back, so
 					// the stored form and the returned value match.
-					CreateSettingsTree("BlockThickness", "200");
+					CreateDefaultNode("BlockThickness", "200");
 					result = Convert.ToDouble("200");
 					return result;
 				}
@@ -61,30 +56,30 @@ namespace Priteza.Framework.Settings
 			// default and then overwritten with the given value.
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
 						// The return keeps the historical write from falling through to the metric
 						// key.
-						fgr.SubNodes["BlockThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["BlockThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("BlockThickness_I", fpb);
-						fgr.SubNodes["BlockThickness_I"].Value = value.ToString();
+						CreateDefaultNode("BlockThickness_I", default203B);
+						userConfigurationRootNode.SubNodes["BlockThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["BlockThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["BlockThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("BlockThickness", "200");
-					fgr.SubNodes["BlockThickness"].Value = value.ToString();
+					CreateDefaultNode("BlockThickness", "200");
+					userConfigurationRootNode.SubNodes["BlockThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -95,57 +90,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["BlockHeight_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockHeight_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("BlockHeight_I", fpe);
-						result = Convert.ToDouble(fpe);
+						CreateDefaultNode("BlockHeight_I", default1219A);
+						result = Convert.ToDouble(default1219A);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["BlockHeight"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockHeight"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default height is 1200.
-					CreateSettingsTree("BlockHeight", "1200");
+					CreateDefaultNode("BlockHeight", "1200");
 					result = Convert.ToDouble("1200");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["BlockHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["BlockHeight_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("BlockHeight_I", fpe);
-						fgr.SubNodes["BlockHeight_I"].Value = value.ToString();
+						CreateDefaultNode("BlockHeight_I", default1219A);
+						userConfigurationRootNode.SubNodes["BlockHeight_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["BlockHeight"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["BlockHeight"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("BlockHeight", "1200");
-					fgr.SubNodes["BlockHeight"].Value = value.ToString();
+					CreateDefaultNode("BlockHeight", "1200");
+					userConfigurationRootNode.SubNodes["BlockHeight"].Value = value.ToString();
 				}
 			}
 		}
@@ -156,57 +151,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["CornerWidth_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerWidth_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerWidth_I", fph);
-						result = Convert.ToDouble(fph);
+						CreateDefaultNode("CornerWidth_I", default406A);
+						result = Convert.ToDouble(default406A);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CornerWidth"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerWidth"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default width is 450.
-					CreateSettingsTree("CornerWidth", "450");
+					CreateDefaultNode("CornerWidth", "450");
 					result = Convert.ToDouble("450");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CornerWidth_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CornerWidth_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerWidth_I", fph);
-						fgr.SubNodes["CornerWidth_I"].Value = value.ToString();
+						CreateDefaultNode("CornerWidth_I", default406A);
+						userConfigurationRootNode.SubNodes["CornerWidth_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CornerWidth"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CornerWidth"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CornerWidth", "450");
-					fgr.SubNodes["CornerWidth"].Value = value.ToString();
+					CreateDefaultNode("CornerWidth", "450");
+					userConfigurationRootNode.SubNodes["CornerWidth"].Value = value.ToString();
 				}
 			}
 		}
@@ -217,57 +212,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["CornerThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerThickness_I", fpj);
-						result = Convert.ToDouble(fpj);
+						CreateDefaultNode("CornerThickness_I", default406B);
+						result = Convert.ToDouble(default406B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CornerThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default thickness is 450, the same as CornerWidth.
-					CreateSettingsTree("CornerThickness", "450");
+					CreateDefaultNode("CornerThickness", "450");
 					result = Convert.ToDouble("450");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CornerThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CornerThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerThickness_I", fpj);
-						fgr.SubNodes["CornerThickness_I"].Value = value.ToString();
+						CreateDefaultNode("CornerThickness_I", default406B);
+						userConfigurationRootNode.SubNodes["CornerThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CornerThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CornerThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CornerThickness", "450");
-					fgr.SubNodes["CornerThickness"].Value = value.ToString();
+					CreateDefaultNode("CornerThickness", "450");
+					userConfigurationRootNode.SubNodes["CornerThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -278,57 +273,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["CornerHeight_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerHeight_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerHeight_I", fpn);
-						result = Convert.ToDouble(fpn);
+						CreateDefaultNode("CornerHeight_I", default1219B);
+						result = Convert.ToDouble(default1219B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CornerHeight"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CornerHeight"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default height is 1200.
-					CreateSettingsTree("CornerHeight", "1200");
+					CreateDefaultNode("CornerHeight", "1200");
 					result = Convert.ToDouble("1200");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CornerHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CornerHeight_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CornerHeight_I", fpn);
-						fgr.SubNodes["CornerHeight_I"].Value = value.ToString();
+						CreateDefaultNode("CornerHeight_I", default1219B);
+						userConfigurationRootNode.SubNodes["CornerHeight_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CornerHeight"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CornerHeight"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CornerHeight", "1200");
-					fgr.SubNodes["CornerHeight"].Value = value.ToString();
+					CreateDefaultNode("CornerHeight", "1200");
+					userConfigurationRootNode.SubNodes["CornerHeight"].Value = value.ToString();
 				}
 			}
 		}
@@ -339,57 +334,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["ColumnWidth_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnWidth_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnWidth_I", fpr);
-						result = Convert.ToDouble(fpr);
+						CreateDefaultNode("ColumnWidth_I", default304A);
+						result = Convert.ToDouble(default304A);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["ColumnWidth"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnWidth"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 250.
-					CreateSettingsTree("ColumnWidth", "250");
+					CreateDefaultNode("ColumnWidth", "250");
 					result = Convert.ToDouble("250");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["ColumnWidth_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["ColumnWidth_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnWidth_I", fpr);
-						fgr.SubNodes["ColumnWidth_I"].Value = value.ToString();
+						CreateDefaultNode("ColumnWidth_I", default304A);
+						userConfigurationRootNode.SubNodes["ColumnWidth_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["ColumnWidth"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["ColumnWidth"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("ColumnWidth", "250");
-					fgr.SubNodes["ColumnWidth"].Value = value.ToString();
+					CreateDefaultNode("ColumnWidth", "250");
+					userConfigurationRootNode.SubNodes["ColumnWidth"].Value = value.ToString();
 				}
 			}
 		}
@@ -400,57 +395,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["ColumnThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnThickness_I", fpu);
-						result = Convert.ToDouble(fpu);
+						CreateDefaultNode("ColumnThickness_I", default304B);
+						result = Convert.ToDouble(default304B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["ColumnThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 250.
-					CreateSettingsTree("ColumnThickness", "250");
+					CreateDefaultNode("ColumnThickness", "250");
 					result = Convert.ToDouble("250");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["ColumnThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["ColumnThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnThickness_I", fpu);
-						fgr.SubNodes["ColumnThickness_I"].Value = value.ToString();
+						CreateDefaultNode("ColumnThickness_I", default304B);
+						userConfigurationRootNode.SubNodes["ColumnThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["ColumnThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["ColumnThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("ColumnThickness", "250");
-					fgr.SubNodes["ColumnThickness"].Value = value.ToString();
+					CreateDefaultNode("ColumnThickness", "250");
+					userConfigurationRootNode.SubNodes["ColumnThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -461,57 +456,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["ColumnHeight_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnHeight_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnHeight_I", RhtZ5RhtZ5);
-						result = Convert.ToDouble(RhtZ5RhtZ5);
+						CreateDefaultNode("ColumnHeight_I", default2438B);
+						result = Convert.ToDouble(default2438B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["ColumnHeight"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["ColumnHeight"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 2500.
-					CreateSettingsTree("ColumnHeight", "2500");
+					CreateDefaultNode("ColumnHeight", "2500");
 					result = Convert.ToDouble("2500");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["ColumnHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["ColumnHeight_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("ColumnHeight_I", RhtZ5RhtZ5);
-						fgr.SubNodes["ColumnHeight_I"].Value = value.ToString();
+						CreateDefaultNode("ColumnHeight_I", default2438B);
+						userConfigurationRootNode.SubNodes["ColumnHeight_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["ColumnHeight"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["ColumnHeight"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("ColumnHeight", "2500");
-					fgr.SubNodes["ColumnHeight"].Value = value.ToString();
+					CreateDefaultNode("ColumnHeight", "2500");
+					userConfigurationRootNode.SubNodes["ColumnHeight"].Value = value.ToString();
 				}
 			}
 		}
@@ -522,61 +517,61 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
 						// In historical units this property reads and writes the node
 						// "BlockWidth_I", not a "PipeShaftWidth_I" node. Values already saved
 						// under that key depend on the name staying as it is.
-						result = Convert.ToDouble(fgr.SubNodes["BlockWidth_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["BlockWidth_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
 						// The historical default is 508 and the metric default is 500, so the two
 						// unit systems start from different numbers.
-						CreateSettingsTree("BlockWidth_I", "508");
+						CreateDefaultNode("BlockWidth_I", "508");
 						result = Convert.ToDouble("508");
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["PipeShaftWidth"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["PipeShaftWidth"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("PipeShaftWidth", "500");
+					CreateDefaultNode("PipeShaftWidth", "500");
 					result = Convert.ToDouble("500");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["BlockWidth_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["BlockWidth_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("BlockWidth_I", "508");
-						fgr.SubNodes["BlockWidth_I"].Value = value.ToString();
+						CreateDefaultNode("BlockWidth_I", "508");
+						userConfigurationRootNode.SubNodes["BlockWidth_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["PipeShaftWidth"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["PipeShaftWidth"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("PipeShaftWidth", "500");
-					fgr.SubNodes["PipeShaftWidth"].Value = value.ToString();
+					CreateDefaultNode("PipeShaftWidth", "500");
+					userConfigurationRootNode.SubNodes["PipeShaftWidth"].Value = value.ToString();
 				}
 			}
 		}
@@ -587,57 +582,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["PipeShaftThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["PipeShaftThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("PipeShaftThickness_I", HdfljZHdfljZ);
-						result = Convert.ToDouble(HdfljZHdfljZ);
+						CreateDefaultNode("PipeShaftThickness_I", default304C);
+						result = Convert.ToDouble(default304C);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["PipeShaftThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["PipeShaftThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 300.
-					CreateSettingsTree("PipeShaftThickness", "300");
+					CreateDefaultNode("PipeShaftThickness", "300");
 					result = Convert.ToDouble("300");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["PipeShaftThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["PipeShaftThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("PipeShaftThickness_I", HdfljZHdfljZ);
-						fgr.SubNodes["PipeShaftThickness_I"].Value = value.ToString();
+						CreateDefaultNode("PipeShaftThickness_I", default304C);
+						userConfigurationRootNode.SubNodes["PipeShaftThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["PipeShaftThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["PipeShaftThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("PipeShaftThickness", "300");
-					fgr.SubNodes["PipeShaftThickness"].Value = value.ToString();
+					CreateDefaultNode("PipeShaftThickness", "300");
+					userConfigurationRootNode.SubNodes["PipeShaftThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -648,57 +643,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["PipeShaftSideThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["PipeShaftSideThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("PipeShaftSideThickness_I", ETshpZETshpZ);
-						result = Convert.ToDouble(ETshpZETshpZ);
+						CreateDefaultNode("PipeShaftSideThickness_I", default101B);
+						result = Convert.ToDouble(default101B);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["PipeShaftSideThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["PipeShaftSideThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 100.
-					CreateSettingsTree("PipeShaftSideThickness", "100");
+					CreateDefaultNode("PipeShaftSideThickness", "100");
 					result = Convert.ToDouble("100");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["PipeShaftSideThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["PipeShaftSideThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("PipeShaftSideThickness_I", ETshpZETshpZ);
-						fgr.SubNodes["PipeShaftSideThickness_I"].Value = value.ToString();
+						CreateDefaultNode("PipeShaftSideThickness_I", default101B);
+						userConfigurationRootNode.SubNodes["PipeShaftSideThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["PipeShaftSideThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["PipeShaftSideThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("PipeShaftSideThickness", "100");
-					fgr.SubNodes["PipeShaftSideThickness"].Value = value.ToString();
+					CreateDefaultNode("PipeShaftSideThickness", "100");
+					userConfigurationRootNode.SubNodes["PipeShaftSideThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -709,57 +704,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["FreeMuralHeight_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["FreeMuralHeight_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("FreeMuralHeight_I", EKdF8EKdF8);
-						result = Convert.ToDouble(EKdF8EKdF8);
+						CreateDefaultNode("FreeMuralHeight_I", default203D);
+						result = Convert.ToDouble(default203D);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["FreeMuralHeight"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["FreeMuralHeight"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 200.
-					CreateSettingsTree("FreeMuralHeight", "200");
+					CreateDefaultNode("FreeMuralHeight", "200");
 					result = Convert.ToDouble("200");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["FreeMuralHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["FreeMuralHeight_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("FreeMuralHeight_I", EKdF8EKdF8);
-						fgr.SubNodes["FreeMuralHeight_I"].Value = value.ToString();
+						CreateDefaultNode("FreeMuralHeight_I", default203D);
+						userConfigurationRootNode.SubNodes["FreeMuralHeight_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["FreeMuralHeight"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["FreeMuralHeight"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("FreeMuralHeight", "200");
-					fgr.SubNodes["FreeMuralHeight"].Value = value.ToString();
+					CreateDefaultNode("FreeMuralHeight", "200");
+					userConfigurationRootNode.SubNodes["FreeMuralHeight"].Value = value.ToString();
 				}
 			}
 		}
@@ -770,60 +765,60 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
 						// The historical-units key is spelled "CounertopWidth_I", and the setter
 						// uses the same spelling. Changing it in only one place would split reads
 						// from writes.
-						result = Convert.ToDouble(fgr.SubNodes["CounertopWidth_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CounertopWidth_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
 						// The historical default is 1016 and the metric default is 1000.
-						CreateSettingsTree("CounertopWidth_I", "1016");
+						CreateDefaultNode("CounertopWidth_I", "1016");
 						result = Convert.ToDouble("1016");
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CountertopWidth"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CountertopWidth"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CountertopWidth", "1000");
+					CreateDefaultNode("CountertopWidth", "1000");
 					result = Convert.ToDouble("1000");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CounertopWidth_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CounertopWidth_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CounertopWidth_I", "1016");
-						fgr.SubNodes["CounertopWidth_I"].Value = value.ToString();
+						CreateDefaultNode("CounertopWidth_I", "1016");
+						userConfigurationRootNode.SubNodes["CounertopWidth_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CountertopWidth"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CountertopWidth"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CountertopWidth", "1000");
-					fgr.SubNodes["CountertopWidth"].Value = value.ToString();
+					CreateDefaultNode("CountertopWidth", "1000");
+					userConfigurationRootNode.SubNodes["CountertopWidth"].Value = value.ToString();
 				}
 			}
 		}
@@ -834,57 +829,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["CountertopThickness_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CountertopThickness_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CountertopThickness_I", izpOIZizpOIZ);
-						result = Convert.ToDouble(izpOIZizpOIZ);
+						CreateDefaultNode("CountertopThickness_I", default609);
+						result = Convert.ToDouble(default609);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CountertopThickness"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CountertopThickness"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 600.
-					CreateSettingsTree("CountertopThickness", "600");
+					CreateDefaultNode("CountertopThickness", "600");
 					result = Convert.ToDouble("600");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CountertopThickness_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CountertopThickness_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CountertopThickness_I", izpOIZizpOIZ);
-						fgr.SubNodes["CountertopThickness_I"].Value = value.ToString();
+						CreateDefaultNode("CountertopThickness_I", default609);
+						userConfigurationRootNode.SubNodes["CountertopThickness_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CountertopThickness"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CountertopThickness"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CountertopThickness", "600");
-					fgr.SubNodes["CountertopThickness"].Value = value.ToString();
+					CreateDefaultNode("CountertopThickness", "600");
+					userConfigurationRootNode.SubNodes["CountertopThickness"].Value = value.ToString();
 				}
 			}
 		}
@@ -895,57 +890,57 @@ namespace Priteza.Framework.Settings
 			get
 			{
 				double result;
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Convert.ToDouble(fgr.SubNodes["CountertopHeight_I"].Value);
+						result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CountertopHeight_I"].Value);
 						return result;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CountertopHeight_I", fqm);
-						result = Convert.ToDouble(fqm);
+						CreateDefaultNode("CountertopHeight_I", default15);
+						result = Convert.ToDouble(default15);
 						return result;
 					}
 				}
 				try
 				{
-					result = Convert.ToDouble(fgr.SubNodes["CountertopHeight"].Value);
+					result = Convert.ToDouble(userConfigurationRootNode.SubNodes["CountertopHeight"].Value);
 					return result;
 				}
 				catch (ArchiveFormatException)
 				{
 					// The metric default is 15.
-					CreateSettingsTree("CountertopHeight", "15");
+					CreateDefaultNode("CountertopHeight", "15");
 					result = Convert.ToDouble("15");
 					return result;
 				}
 			}
 			set
 			{
-				if (IsHistorycalUnitsUsed())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						fgr.SubNodes["CountertopHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["CountertopHeight_I"].Value = value.ToString();
 						return;
 					}
 					catch (ArchiveFormatException)
 					{
-						CreateSettingsTree("CountertopHeight_I", fqm);
-						fgr.SubNodes["CountertopHeight_I"].Value = value.ToString();
+						CreateDefaultNode("CountertopHeight_I", default15);
+						userConfigurationRootNode.SubNodes["CountertopHeight_I"].Value = value.ToString();
 						return;
 					}
 				}
 				try
 				{
-					fgr.SubNodes["CountertopHeight"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["CountertopHeight"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("CountertopHeight", "15");
-					fgr.SubNodes["CountertopHeight"].Value = value.ToString();
+					CreateDefaultNode("CountertopHeight", "15");
+					userConfigurationRootNode.SubNodes["CountertopHeight"].Value = value.ToString();
 				}
 			}
 		}
@@ -959,12 +954,12 @@ namespace Priteza.Framework.Settings
 				{
 					// Convert.ToBoolean accepts "True" or "False" in any case. Other text raises
 					// FormatException, which is not caught here.
-					return Convert.ToBoolean(fgr.SubNodes["IsFreeDividerMode"].Value);
+					return Convert.ToBoolean(userConfigurationRootNode.SubNodes["IsFreeDividerMode"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node defaults to true.
-					CreateSettingsTree("IsFreeDividerMode", true.ToString());
+					CreateDefaultNode("IsFreeDividerMode", true.ToString());
 					return true;
 				}
 			}
@@ -972,12 +967,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["IsFreeDividerMode"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["IsFreeDividerMode"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("IsFreeDividerMode", true.ToString());
-					fgr.SubNodes["IsFreeDividerMode"].Value = value.ToString();
+					CreateDefaultNode("IsFreeDividerMode", true.ToString());
+					userConfigurationRootNode.SubNodes["IsFreeDividerMode"].Value = value.ToString();
 				}
 			}
 		}
@@ -988,13 +983,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToBoolean(fgr.SubNodes["ContiniousLoop"].Value);
+					return Convert.ToBoolean(userConfigurationRootNode.SubNodes["ContiniousLoop"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node defaults to true, so the animation loops until it is switched
 					// off.
-					CreateSettingsTree("ContiniousLoop", "true");
+					CreateDefaultNode("ContiniousLoop", "true");
 					return Convert.ToBoolean("true");
 				}
 			}
@@ -1002,12 +997,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["ContiniousLoop"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["ContiniousLoop"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("ContiniousLoop", "true");
-					fgr.SubNodes["ContiniousLoop"].Value = value.ToString();
+					CreateDefaultNode("ContiniousLoop", "true");
+					userConfigurationRootNode.SubNodes["ContiniousLoop"].Value = value.ToString();
 				}
 			}
 		}
@@ -1021,11 +1016,11 @@ namespace Priteza.Framework.Settings
 					// Values are parsed as UInt16, so stored text outside 0..65535 raises
 					// OverflowException, and a negative number fails too. Neither error is caught
 					// here.
-					return Convert.ToUInt16(fgr.SubNodes["AnimationSpeed"].Value);
+					return Convert.ToUInt16(userConfigurationRootNode.SubNodes["AnimationSpeed"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("AnimationSpeed", "3");
+					CreateDefaultNode("AnimationSpeed", "3");
 					return Convert.ToInt16("3");
 				}
 			}
@@ -1036,12 +1031,12 @@ namespace Priteza.Framework.Settings
 				int value2 = AnimationSpeed;
 				try
 				{
-					fgr.SubNodes["AnimationSpeed"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["AnimationSpeed"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("AnimationSpeed", "3");
-					fgr.SubNodes["AnimationSpeed"].Value = value.ToString();
+					CreateDefaultNode("AnimationSpeed", "3");
+					userConfigurationRootNode.SubNodes["AnimationSpeed"].Value = value.ToString();
 				}
 				// The change event fires only when the value actually differs, so assigning the
 				// current speed again stays silent.
@@ -1060,12 +1055,12 @@ namespace Priteza.Framework.Settings
 				{
 					// Any text that is not a whole number raises FormatException, which is not
 					// caught here. Only a missing node falls back to the default of 250.
-					return Convert.ToInt32(fgr.SubNodes["Teselation3D"].Value);
+					return Convert.ToInt32(userConfigurationRootNode.SubNodes["Teselation3D"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// A missing node defaults to 250.
-					CreateSettingsTree("Teselation3D", "250");
+					CreateDefaultNode("Teselation3D", "250");
 					return Convert.ToInt16("250");
 				}
 			}
@@ -1075,12 +1070,12 @@ namespace Priteza.Framework.Settings
 				// already saved under that name stay readable.
 				try
 				{
-					fgr.SubNodes["Teselation3D"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["Teselation3D"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("Teselation3D", "250");
-					fgr.SubNodes["Teselation3D"].Value = value.ToString();
+					CreateDefaultNode("Teselation3D", "250");
+					userConfigurationRootNode.SubNodes["Teselation3D"].Value = value.ToString();
 				}
 			}
 		}
@@ -1094,11 +1089,11 @@ namespace Priteza.Framework.Settings
 					HighlightSelectionStyles result;
 					// Parsing ignores case, and an unrecognised name falls back to Lines. In that
 					// case the stored text is left unchanged.
-					return (HighlightSelectionStyles)(Enum.TryParse<HighlightSelectionStyles>(fgr.SubNodes["highlight-selection-style"].Value, true, out result) ? result : HighlightSelectionStyles.Lines);
+					return (HighlightSelectionStyles)(Enum.TryParse<HighlightSelectionStyles>(userConfigurationRootNode.SubNodes["highlight-selection-style"].Value, true, out result) ? result : HighlightSelectionStyles.Lines);
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("highlight-selection-style", HighlightSelectionStyles.Lines.ToString());
+					CreateDefaultNode("highlight-selection-style", HighlightSelectionStyles.Lines.ToString());
 					return HighlightSelectionStyles.Lines;
 				}
 			}
@@ -1106,13 +1101,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["highlight-selection-style"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["highlight-selection-style"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
 					// When the node is missing, it is created directly with the new value, so no
 					// second write is needed.
-					CreateSettingsTree("highlight-selection-style", value.ToString());
+					CreateDefaultNode("highlight-selection-style", value.ToString());
 				}
 			}
 		}
@@ -1128,11 +1123,11 @@ namespace Priteza.Framework.Settings
 					// The value is parsed with the current culture but written with
 					// InvariantCulture. Any text that fails to parse yields mode 1 without
 					// rewriting the node.
-					return int.TryParse(fgr.SubNodes["RenderingMode"].Value, out result) ? result : 1;
+					return int.TryParse(userConfigurationRootNode.SubNodes["RenderingMode"].Value, out result) ? result : 1;
 				}
 				catch (ArchiveFormatException)
 				{
-					CreateSettingsTree("RenderingMode", 1.ToString(System.Globalization.CultureInfo.InvariantCulture));
+					CreateDefaultNode("RenderingMode", 1.ToString(System.Globalization.CultureInfo.InvariantCulture));
 					return 1;
 				}
 			}
@@ -1141,7 +1136,7 @@ namespace Priteza.Framework.Settings
 				// Reading the getter first also ensures the node exists, because the getter
 				// creates it when it is missing. The direct indexer write below relies on that.
 				int value2 = RenderingMode;
-				fgr.SubNodes["RenderingMode"].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+				userConfigurationRootNode.SubNodes["RenderingMode"].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 				if (value2 != value)
 				{
 					Get.PritezaSettings.InvokeSettingChanged("RenderingMode", value2, value);
@@ -1159,12 +1154,12 @@ namespace Priteza.Framework.Settings
 	                int result;
 	                // -1 is returned both when the node is missing and when its text is not an
 	                // integer.
-	                return int.TryParse(fgr.SubNodes["NextRenderingMode"].Value, out result) ? result : -1;
+	                return int.TryParse(userConfigurationRootNode.SubNodes["NextRenderingMode"].Value, out result) ? result : -1;
 	            }
 	            catch (ArchiveFormatException)
 	            {
 	                var defValue = -1;
-	                CreateSettingsTree("NextRenderingMode", defValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode("NextRenderingMode", defValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	                return defValue;
 	            }
 	        }
@@ -1172,12 +1167,12 @@ namespace Priteza.Framework.Settings
 	        {
 	            try
 	            {
-	                fgr.SubNodes["NextRenderingMode"].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	                userConfigurationRootNode.SubNodes["NextRenderingMode"].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 	            }
 	            catch (ArchiveFormatException)
 	            {
 	                var defValue = -1;
-	                CreateSettingsTree("NextRenderingMode", defValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode("NextRenderingMode", defValue.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	            }
 	        }
 	    }
@@ -1194,13 +1189,13 @@ namespace Priteza.Framework.Settings
 	            try
 	            {
 	                bool result;
-	                return bool.TryParse(fgr.SubNodes[KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE].Value, out result)
+	                return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE].Value, out result)
 	                    ? result
 	                    : true;
 	            }
 	            catch (ArchiveFormatException)
 	            {
-	                CreateSettingsTree(KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE, true.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode(KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE, true.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	                return true;
 	            }
 	        }
@@ -1208,12 +1203,12 @@ namespace Priteza.Framework.Settings
 	        {
 	            try
 	            {
-	                fgr.SubNodes[KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	                userConfigurationRootNode.SubNodes[KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 	            }
 	            catch (ArchiveFormatException)
 	            {
-	                CreateSettingsTree(KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode(KEY_SHOW_MESSAGE_ABOUT_LOW_DISK_SPACE, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	            }
 	        }
 	    }
@@ -1227,13 +1222,13 @@ namespace Priteza.Framework.Settings
 	            try
 	            {
 	                bool result;
-	                return bool.TryParse(fgr.SubNodes[KEY_PT_PREVIEW_STATE].Value, out result)
+	                return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_PT_PREVIEW_STATE].Value, out result)
 	                    ? result
 	                    : false;
 	            }
 	            catch (ArchiveFormatException)
 	            {
-	                CreateSettingsTree(KEY_PT_PREVIEW_STATE, false.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode(KEY_PT_PREVIEW_STATE, false.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	                return false;
 	            }
 	        }
@@ -1241,12 +1236,12 @@ namespace Priteza.Framework.Settings
 	        {
 	            try
 	            {
-	                fgr.SubNodes[KEY_PT_PREVIEW_STATE].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+	                userConfigurationRootNode.SubNodes[KEY_PT_PREVIEW_STATE].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 	            }
 	            catch (ArchiveFormatException)
 	            {
-	                CreateSettingsTree(KEY_PT_PREVIEW_STATE, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+	                CreateDefaultNode(KEY_PT_PREVIEW_STATE, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 	            }
 	        }
         }
@@ -1261,13 +1256,13 @@ namespace Priteza.Framework.Settings
 			    try
 			    {
 				    bool result;
-				    return bool.TryParse(fgr.SubNodes[KEY_PT_FUR_RENDERING].Value, out result)
+				    return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_PT_FUR_RENDERING].Value, out result)
 					    ? result
 					    : false;
 			    }
 			    catch (ArchiveFormatException)
 			    {
-				    CreateSettingsTree(KEY_PT_FUR_RENDERING, false.ToString(System.Globalization.CultureInfo.InvariantCulture));
+				    CreateDefaultNode(KEY_PT_FUR_RENDERING, false.ToString(System.Globalization.CultureInfo.InvariantCulture));
 				    return false;
 			    }
 		    }
@@ -1277,12 +1272,12 @@ namespace Priteza.Framework.Settings
 			    {
 				    // The value is written with InvariantCulture, and bool.TryParse reads it back
 				    // regardless of the UI culture.
-				    fgr.SubNodes[KEY_PT_FUR_RENDERING].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+				    userConfigurationRootNode.SubNodes[KEY_PT_FUR_RENDERING].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
 
 			    }
 			    catch (ArchiveFormatException)
 			    {
-				    CreateSettingsTree(KEY_PT_FUR_RENDERING, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
+				    CreateDefaultNode(KEY_PT_FUR_RENDERING, value.ToString(System.Globalization.CultureInfo.InvariantCulture));
 			    }
 		    }
 	    }

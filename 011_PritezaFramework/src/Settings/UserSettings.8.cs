@@ -21,11 +21,11 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     float edgeLength;
-                    return float.TryParse(fgr.SubNodes[KEY_PT_FUR_EDGE_LENGTH].Value, out edgeLength) ? edgeLength : 4f;
+                    return float.TryParse(userConfigurationRootNode.SubNodes[KEY_PT_FUR_EDGE_LENGTH].Value, out edgeLength) ? edgeLength : 4f;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(KEY_PT_FUR_EDGE_LENGTH, 4f.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_PT_FUR_EDGE_LENGTH, 4f.ToString(CultureInfo.InvariantCulture));
                     return 4f;
                 }
 
@@ -36,11 +36,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Written with the invariant culture. Photo tuning setters never raise a
                     // change notification.
-                    fgr.SubNodes[KEY_PT_FUR_EDGE_LENGTH].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_PT_FUR_EDGE_LENGTH].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(KEY_PT_FUR_EDGE_LENGTH, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_PT_FUR_EDGE_LENGTH, value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -58,7 +58,7 @@ namespace Priteza.Framework.Settings
                     // defaultCount is only the TryParse output. Unparseable text leaves count at
                     // 0, which selects the automatic value below.
                     int count, defaultCount = 0;
-                    count = int.TryParse(fgr.SubNodes[KEY_PHOTOTUNING_SELECTED_THREADS_COUNT].Value, out defaultCount) ? defaultCount : 0;
+                    count = int.TryParse(userConfigurationRootNode.SubNodes[KEY_PHOTOTUNING_SELECTED_THREADS_COUNT].Value, out defaultCount) ? defaultCount : 0;
                     // Any nonzero stored value below the processor count is returned as stored.
                     // For example, with 8 logical processors a stored 3 returns 3.
                     if ((count < HardwareInfo.GetNumberOfLogicalProcessors()) && (count != 0))
@@ -82,7 +82,7 @@ namespace Priteza.Framework.Settings
                 {
                     // The stored and returned 0 here is the same value that means "automatic" in
                     // the try branch, so the next read gives processors - 1.
-                    StoreValueWithoutNotification(KEY_PHOTOTUNING_SELECTED_THREADS_COUNT, 0.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_PHOTOTUNING_SELECTED_THREADS_COUNT, 0.ToString(CultureInfo.InvariantCulture));
                     return 0;
                 }
             }
@@ -90,11 +90,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[KEY_PHOTOTUNING_SELECTED_THREADS_COUNT].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_PHOTOTUNING_SELECTED_THREADS_COUNT].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(KEY_PHOTOTUNING_SELECTED_THREADS_COUNT, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_PHOTOTUNING_SELECTED_THREADS_COUNT, value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -109,11 +109,11 @@ namespace Priteza.Framework.Settings
                     bool isDefaultWaterMarkEnabled;
                     // Unparseable or missing text counts as false. && is used instead of a ternary
                     // because the default is false.
-                    return bool.TryParse(fgr.SubNodes["IsDefaultWaterMarkEnabled"].Value, out isDefaultWaterMarkEnabled) && isDefaultWaterMarkEnabled;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["IsDefaultWaterMarkEnabled"].Value, out isDefaultWaterMarkEnabled) && isDefaultWaterMarkEnabled;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("IsDefaultWaterMarkEnabled", false.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("IsDefaultWaterMarkEnabled", false.ToString(CultureInfo.InvariantCulture));
                     return false;
                 }
             }
@@ -121,11 +121,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["IsDefaultWaterMarkEnabled"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes["IsDefaultWaterMarkEnabled"].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("IsDefaultWaterMarkEnabled", value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("IsDefaultWaterMarkEnabled", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -140,11 +140,11 @@ namespace Priteza.Framework.Settings
                     bool isRenderClusterEnabled;
                     // Same pattern as IsDefaultWaterMarkEnabled: the value is true only if the
                     // text parses as true.
-                    return bool.TryParse(fgr.SubNodes[MWAmEZMWAmEZ].Value, out isRenderClusterEnabled) && isRenderClusterEnabled;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_IS_RENDERCLUSTER_ENABLED].Value, out isRenderClusterEnabled) && isRenderClusterEnabled;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(MWAmEZMWAmEZ, false.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_IS_RENDERCLUSTER_ENABLED, false.ToString(CultureInfo.InvariantCulture));
                     return false;
                 }
             }
@@ -152,11 +152,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[MWAmEZMWAmEZ].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_IS_RENDERCLUSTER_ENABLED].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(MWAmEZMWAmEZ, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_IS_RENDERCLUSTER_ENABLED, value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -170,14 +170,14 @@ namespace Priteza.Framework.Settings
                 {
                     // Returned as stored, with no check that the file exists. The default path is
                     // built only when the node cannot be read.
-                    return fgr.SubNodes["PhotoTuningWatermarkFilename"].Value;
+                    return userConfigurationRootNode.SubNodes["PhotoTuningWatermarkFilename"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     // The default is resolved under the modules folder at read time, so it follows
                     // the current ModulesFolderPath.
                     var defaultFilename = Path.Combine(Get.PritezaSettings.ModulesFolderPath, "VRay", "Watermark", "VIS-Logo_2019_1024x1024_orange.png");
-                    StoreValueWithoutNotification("PhotoTuningWatermarkFilename", defaultFilename.ToString());
+                    CreateDefaultNode("PhotoTuningWatermarkFilename", defaultFilename.ToString());
                     return defaultFilename;
                 }
             }
@@ -185,11 +185,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["PhotoTuningWatermarkFilename"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["PhotoTuningWatermarkFilename"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkFilename", value.ToString());
+                    CreateDefaultNode("PhotoTuningWatermarkFilename", value.ToString());
                 }
             }
         }
@@ -204,13 +204,13 @@ namespace Priteza.Framework.Settings
                     WatermarkPositions watermarkPosition;
                     // Enum.TryParse is case-sensitive here, and it accepts numeric text as well as
                     // names. Text that does not parse gives BottomRight.
-                    return Enum.TryParse(fgr.SubNodes["PhotoTuningWatermarkPosition"].Value, out watermarkPosition)
+                    return Enum.TryParse(userConfigurationRootNode.SubNodes["PhotoTuningWatermarkPosition"].Value, out watermarkPosition)
                         ? watermarkPosition
                         : WatermarkPositions.BottomRight;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkPosition", WatermarkPositions.BottomRight.ToString());
+                    CreateDefaultNode("PhotoTuningWatermarkPosition", WatermarkPositions.BottomRight.ToString());
                     return WatermarkPositions.BottomRight;
                 }
             }
@@ -219,11 +219,11 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Stored by enum name, which round-trips through Enum.TryParse above.
-                    fgr.SubNodes["PhotoTuningWatermarkPosition"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["PhotoTuningWatermarkPosition"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkPosition", value.ToString());
+                    CreateDefaultNode("PhotoTuningWatermarkPosition", value.ToString());
                 }
             }
         }
@@ -238,13 +238,13 @@ namespace Priteza.Framework.Settings
                     int watermarkOffsetX;
                     // Offsets default to 0, meaning the watermark sits exactly at the corner
                     // chosen by PhotoTuningWatermarkPosition.
-                    return int.TryParse(fgr.SubNodes["PhotoTuningWatermarkOffsetX"].Value, out watermarkOffsetX)
+                    return int.TryParse(userConfigurationRootNode.SubNodes["PhotoTuningWatermarkOffsetX"].Value, out watermarkOffsetX)
                         ? watermarkOffsetX
                         : 0;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkOffsetX", 0.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("PhotoTuningWatermarkOffsetX", 0.ToString(CultureInfo.InvariantCulture));
                     return 0;
                 }
             }
@@ -252,11 +252,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["PhotoTuningWatermarkOffsetX"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes["PhotoTuningWatermarkOffsetX"].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkOffsetX", value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("PhotoTuningWatermarkOffsetX", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -269,13 +269,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     int watermarkOffsetY;
-                    return int.TryParse(fgr.SubNodes[Gev8hGev8h].Value, out watermarkOffsetY)
+                    return int.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_WATERMARK_OFFSETY].Value, out watermarkOffsetY)
                         ? watermarkOffsetY
                         : 0;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(Gev8hGev8h, 0.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_WATERMARK_OFFSETY, 0.ToString(CultureInfo.InvariantCulture));
                     return 0;
                 }
             }
@@ -283,11 +283,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[Gev8hGev8h].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_WATERMARK_OFFSETY].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(Gev8hGev8h, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_WATERMARK_OFFSETY, value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -301,13 +301,13 @@ namespace Priteza.Framework.Settings
                 {
                     float watermarkTransparency;
                     // Defaults to 0 when unparseable or unreadable.
-                    return float.TryParse(fgr.SubNodes[gyHgXZgyHgXZ].Value, out watermarkTransparency)
+                    return float.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_WATERMARK_TRANSPARENCY].Value, out watermarkTransparency)
                         ? watermarkTransparency
                         : 0f;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(gyHgXZgyHgXZ, 0f.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_WATERMARK_TRANSPARENCY, 0f.ToString(CultureInfo.InvariantCulture));
                     return 0f;
                 }
             }
@@ -315,11 +315,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[gyHgXZgyHgXZ].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_WATERMARK_TRANSPARENCY].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(gyHgXZgyHgXZ, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_WATERMARK_TRANSPARENCY, value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -333,13 +333,13 @@ namespace Priteza.Framework.Settings
                 {
                     float watermarkScale;
                     // Defaults to 40 when the text does not parse.
-                    return float.TryParse(fgr.SubNodes["PhotoTuningWatermarkScale"].Value, out watermarkScale)
+                    return float.TryParse(userConfigurationRootNode.SubNodes["PhotoTuningWatermarkScale"].Value, out watermarkScale)
                         ? watermarkScale
                         : 40f;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkScale", 40f.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("PhotoTuningWatermarkScale", 40f.ToString(CultureInfo.InvariantCulture));
                     return 40f;
                 }
             }
@@ -347,11 +347,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["PhotoTuningWatermarkScale"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes["PhotoTuningWatermarkScale"].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("PhotoTuningWatermarkScale", value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("PhotoTuningWatermarkScale", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -366,13 +366,13 @@ namespace Priteza.Framework.Settings
                     bool isProportionalScaleEnabled;
                     // Proportional scaling defaults to on. A ternary is needed here because the
                     // fallback is true, not false.
-                    return bool.TryParse(fgr.SubNodes["IsPhotoTuningWatermarkProportionalScaleEnabled"].Value, out isProportionalScaleEnabled)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["IsPhotoTuningWatermarkProportionalScaleEnabled"].Value, out isProportionalScaleEnabled)
                         ? isProportionalScaleEnabled
                         : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("IsPhotoTuningWatermarkProportionalScaleEnabled", true.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("IsPhotoTuningWatermarkProportionalScaleEnabled", true.ToString(CultureInfo.InvariantCulture));
                     return true;
                 }
             }
@@ -380,11 +380,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["IsPhotoTuningWatermarkProportionalScaleEnabled"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes["IsPhotoTuningWatermarkProportionalScaleEnabled"].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("IsPhotoTuningWatermarkProportionalScaleEnabled", value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("IsPhotoTuningWatermarkProportionalScaleEnabled", value.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -400,14 +400,14 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     int amountFailedRun;
-                    return int.TryParse(fgr.SubNodes[KEY_AMOUNT_FAILED_RUN_DIRECTX11].Value, out amountFailedRun)
+                    return int.TryParse(userConfigurationRootNode.SubNodes[KEY_AMOUNT_FAILED_RUN_DIRECTX11].Value, out amountFailedRun)
                         ? amountFailedRun
                         : 0;
                 }
                 catch (ArchiveFormatException)
                 {
                     var value = 0;
-                    StoreValueWithoutNotification(KEY_AMOUNT_FAILED_RUN_DIRECTX11, value.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_AMOUNT_FAILED_RUN_DIRECTX11, value.ToString(CultureInfo.InvariantCulture));
                     return value;
                 }
             }
@@ -415,13 +415,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[KEY_AMOUNT_FAILED_RUN_DIRECTX11].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_AMOUNT_FAILED_RUN_DIRECTX11].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch (ArchiveFormatException)
                 {
                     // This branch writes 0, not the incoming value.
                     var defaultValue = 0;
-                    StoreValueWithoutNotification(KEY_AMOUNT_FAILED_RUN_DIRECTX11, defaultValue.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_AMOUNT_FAILED_RUN_DIRECTX11, defaultValue.ToString(CultureInfo.InvariantCulture));
                 }
             }
         }
@@ -436,11 +436,11 @@ namespace Priteza.Framework.Settings
                     int imageQuality;
                     // Defaults to 1. The value is written with the current culture (no culture
                     // argument), which makes no difference for integers.
-                    return int.TryParse(fgr.SubNodes["ImageQuality"].Value, out imageQuality) ? imageQuality : 1;
+                    return int.TryParse(userConfigurationRootNode.SubNodes["ImageQuality"].Value, out imageQuality) ? imageQuality : 1;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("ImageQuality", 1.ToString());
+                    CreateDefaultNode("ImageQuality", 1.ToString());
                     return 1;
                 }
             }
@@ -449,7 +449,7 @@ namespace Priteza.Framework.Settings
                 // The old value is read through the getter first. If the node is unreadable, that
                 // read also stores the default without a notification.
                 var oldValue = ImageQuality;
-                fgr.SubNodes["ImageQuality"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["ImageQuality"].Value = value.ToString();
                 // Notifies only on an actual change, so writing the same quality again is silent.
                 if (oldValue != value)
                 {
@@ -467,18 +467,18 @@ namespace Priteza.Framework.Settings
                 {
                     // Stored as plain text, with no parsing. An unreadable node yields and stores
                     // an empty string.
-                    return fgr.SubNodes["VideoController"].Value;
+                    return userConfigurationRootNode.SubNodes["VideoController"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("VideoController", string.Empty);
+                    CreateDefaultNode("VideoController", string.Empty);
                     return string.Empty;
                 }
             }
             set
             {
                 var oldValue = VideoController;
-                fgr.SubNodes["VideoController"].Value = value;
+                userConfigurationRootNode.SubNodes["VideoController"].Value = value;
                 // String comparison by value, so re-reporting the same controller name does not
                 // notify.
                 if (oldValue != value)
@@ -495,18 +495,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["VideoDriverVersion"].Value;
+                    return userConfigurationRootNode.SubNodes["VideoDriverVersion"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("VideoDriverVersion", string.Empty);
+                    CreateDefaultNode("VideoDriverVersion", string.Empty);
                     return string.Empty;
                 }
             }
             set
             {
                 string oldValue = VideoDriverVersion;
-                fgr.SubNodes["VideoDriverVersion"].Value = value;
+                userConfigurationRootNode.SubNodes["VideoDriverVersion"].Value = value;
                 // Notifies listeners only when the driver version text differs from what was
                 // stored.
                 if (oldValue != value)
@@ -525,11 +525,11 @@ namespace Priteza.Framework.Settings
                 {
                     bool hasDevelopersMode;
                     // Off unless the stored text parses as true.
-                    return bool.TryParse(fgr.SubNodes["DevelopersMode"].Value, out hasDevelopersMode) && hasDevelopersMode;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["DevelopersMode"].Value, out hasDevelopersMode) && hasDevelopersMode;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("DevelopersMode", false.ToString());
+                    CreateDefaultNode("DevelopersMode", false.ToString());
                     return false;
                 }
             }
@@ -540,7 +540,7 @@ namespace Priteza.Framework.Settings
                     // In the try branch the old value is taken, and a notification is raised after
                     // writing. The catch branch stores the value without any notification.
                     var oldValue = DevelopersMode;
-                    fgr.SubNodes["DevelopersMode"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["DevelopersMode"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("DevelopersMode", oldValue, value);
@@ -548,7 +548,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("DevelopersMode", value.ToString());
+                    CreateDefaultNode("DevelopersMode", value.ToString());
                 }
             }
         }
@@ -562,18 +562,18 @@ namespace Priteza.Framework.Settings
                 {
                     // bool.Parse throws on missing or malformed text, and the bare catch turns any
                     // such failure into false and stores it.
-                    return bool.Parse(fgr.SubNodes["ShowAdditionalInfoInSaniBrowser"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["ShowAdditionalInfoInSaniBrowser"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("ShowAdditionalInfoInSaniBrowser", false.ToString());
+                    CreateDefaultNode("ShowAdditionalInfoInSaniBrowser", false.ToString());
                     return false;
                 }
             }
             set
             {
                 var oldValue = ShowAdditionalInfoInSaniBrowser;
-                fgr.SubNodes["ShowAdditionalInfoInSaniBrowser"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["ShowAdditionalInfoInSaniBrowser"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("ShowAdditionalInfoInSaniBrowser", oldValue, value);
@@ -590,18 +590,18 @@ namespace Priteza.Framework.Settings
                 {
                     // As with ShowAdditionalInfoInSaniBrowser, any exception, including a parse
                     // failure, resets the stored value to true.
-                    return bool.Parse(fgr.SubNodes["EnableVisualizationEffects"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["EnableVisualizationEffects"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("EnableVisualizationEffects", true.ToString());
+                    CreateDefaultNode("EnableVisualizationEffects", true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = EnableVisualizationEffects;
-                fgr.SubNodes["EnableVisualizationEffects"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["EnableVisualizationEffects"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("EnableVisualizationEffects", oldValue, value);
@@ -619,18 +619,18 @@ namespace Priteza.Framework.Settings
                     bool isReflectionEnabled;
                     // Defaults to true for unparseable text. The default is stored only on
                     // ArchiveFormatException.
-                    return bool.TryParse(fgr.SubNodes["is-reflection-enabled"].Value, out isReflectionEnabled) ? isReflectionEnabled : true;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["is-reflection-enabled"].Value, out isReflectionEnabled) ? isReflectionEnabled : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("is-reflection-enabled", true.ToString());
+                    CreateDefaultNode("is-reflection-enabled", true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsReflectionEnabled;
-                fgr.SubNodes["is-reflection-enabled"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["is-reflection-enabled"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("is-reflection-enabled", oldValue, value);
@@ -648,20 +648,20 @@ namespace Priteza.Framework.Settings
                     bool isMirrorTileReflectionAvailable;
                     // Availability flags default to true, so a reflection kind counts as available
                     // until set otherwise.
-                    return bool.TryParse(fgr.SubNodes["is-mirror-tile-refl-available"].Value, out isMirrorTileReflectionAvailable)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["is-mirror-tile-refl-available"].Value, out isMirrorTileReflectionAvailable)
                         ? isMirrorTileReflectionAvailable
                         : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("is-mirror-tile-refl-available", true.ToString());
+                    CreateDefaultNode("is-mirror-tile-refl-available", true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsMirrorTileReflectionAvailable;
-                fgr.SubNodes["is-mirror-tile-refl-available"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["is-mirror-tile-refl-available"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("is-mirror-tile-refl-available", oldValue, value);
@@ -677,23 +677,23 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     bool isChromeReflectionAvailable;
-                    return bool.TryParse(fgr.SubNodes[yrmJpyrmJp].Value, out isChromeReflectionAvailable)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_IS_CHROME_EFFECT_REFLECTION_AVAILABLE].Value, out isChromeReflectionAvailable)
                         ? isChromeReflectionAvailable
                         : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(yrmJpyrmJp, true.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_IS_CHROME_EFFECT_REFLECTION_AVAILABLE, true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsChromeReflectionAvailable;
-                fgr.SubNodes[yrmJpyrmJp].Value = value.ToString();
+                userConfigurationRootNode.SubNodes[KEY_CFG_KEY_IS_CHROME_EFFECT_REFLECTION_AVAILABLE].Value = value.ToString();
                 if (oldValue != value)
                 {
-                    Get.PritezaSettings.InvokeSettingChanged(yrmJpyrmJp, oldValue, value);
+                    Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_KEY_IS_CHROME_EFFECT_REFLECTION_AVAILABLE, oldValue, value);
                 }
             }
         }
@@ -706,20 +706,20 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     bool isCeramicsReflectionAvailable;
-                    return bool.TryParse(fgr.SubNodes["is-ceramics-refl-available"].Value, out isCeramicsReflectionAvailable)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["is-ceramics-refl-available"].Value, out isCeramicsReflectionAvailable)
                         ? isCeramicsReflectionAvailable
                         : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("is-ceramics-refl-available", true.ToString());
+                    CreateDefaultNode("is-ceramics-refl-available", true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsCeramicsReflectionAvailable;
-                fgr.SubNodes["is-ceramics-refl-available"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["is-ceramics-refl-available"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("is-ceramics-refl-available", oldValue, value);
@@ -735,23 +735,23 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     bool isMatteReflectionAvailable;
-                    return bool.TryParse(fgr.SubNodes[ZHFGUZHFGU].Value, out isMatteReflectionAvailable)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_IS_MATTE_EFFECT_REFLECTION_AVAILABLE].Value, out isMatteReflectionAvailable)
                         ? isMatteReflectionAvailable
                         : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(ZHFGUZHFGU, true.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_IS_MATTE_EFFECT_REFLECTION_AVAILABLE, true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsMatteReflectionAvailable;
-                fgr.SubNodes[ZHFGUZHFGU].Value = value.ToString();
+                userConfigurationRootNode.SubNodes[KEY_CFG_KEY_IS_MATTE_EFFECT_REFLECTION_AVAILABLE].Value = value.ToString();
                 if (oldValue != value)
                 {
-                    Get.PritezaSettings.InvokeSettingChanged(ZHFGUZHFGU, oldValue, value);
+                    Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_KEY_IS_MATTE_EFFECT_REFLECTION_AVAILABLE, oldValue, value);
                 }
             }
         }
@@ -765,18 +765,18 @@ namespace Priteza.Framework.Settings
                 {
                     bool isShadowEnabled;
                     // Shadows default to on.
-                    return bool.TryParse(fgr.SubNodes["is-shadow-enabled"].Value, out isShadowEnabled) ? isShadowEnabled : true;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["is-shadow-enabled"].Value, out isShadowEnabled) ? isShadowEnabled : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("is-shadow-enabled", true.ToString());
+                    CreateDefaultNode("is-shadow-enabled", true.ToString());
                     return true;
                 }
             }
             set
             {
                 var oldValue = IsShadowEnabled;
-                fgr.SubNodes["is-shadow-enabled"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["is-shadow-enabled"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("is-shadow-enabled", oldValue, value);
@@ -804,11 +804,11 @@ namespace Priteza.Framework.Settings
                 {
                     bool isShadowEnabled;
                     // Defaults to on when the text does not parse.
-                    return bool.TryParse(fgr.SubNodes[ufuI5ZufuI5Z].Value, out isShadowEnabled) ? isShadowEnabled : true;
+                    return bool.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED].Value, out isShadowEnabled) ? isShadowEnabled : true;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(ufuI5ZufuI5Z, true.ToString());
+                    CreateDefaultNode(KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED, true.ToString());
                     return true;
                 }
             }
@@ -817,7 +817,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = IsGlobalIlluminationEnabled;
-                    fgr.SubNodes[ufuI5ZufuI5Z].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("is-shadow-enabled", oldValue, value);
@@ -827,9 +827,9 @@ namespace Priteza.Framework.Settings
                 {
                     // Stores true first so that the getter below can read the node, then writes
                     // the requested value over it.
-                    StoreValueWithoutNotification(ufuI5ZufuI5Z, true.ToString());
+                    CreateDefaultNode(KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED, true.ToString());
                     var oldValue = IsGlobalIlluminationEnabled;
-                    fgr.SubNodes[ufuI5ZufuI5Z].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG3_KEY_IS_GLOBAL_ILLUMINATION_ENABLED].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("is-shadow-enabled", oldValue, value);
@@ -846,20 +846,20 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     bool isEnabled;
-                    return bool.TryParse(fgr.SubNodes["is_3d_camera_fast_rendering_mode_enabled"].Value, out isEnabled)
+                    return bool.TryParse(userConfigurationRootNode.SubNodes["is_3d_camera_fast_rendering_mode_enabled"].Value, out isEnabled)
                         ? isEnabled
                         : false;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("is_3d_camera_fast_rendering_mode_enabled", false.ToString());
+                    CreateDefaultNode("is_3d_camera_fast_rendering_mode_enabled", false.ToString());
                     return false;
                 }
             }
             set
             {
                 var oldValue = Is3DCameraNavigationFastRenderingModeEnabled;
-                fgr.SubNodes["is_3d_camera_fast_rendering_mode_enabled"].Value = value.ToString();
+                userConfigurationRootNode.SubNodes["is_3d_camera_fast_rendering_mode_enabled"].Value = value.ToString();
                 if (oldValue != value)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("is_3d_camera_fast_rendering_mode_enabled", oldValue, value);
@@ -877,7 +877,7 @@ namespace Priteza.Framework.Settings
                     double shadowDensity;
                     // Parsed with the current culture, which matches the culture ToString uses in
                     // the setter.
-                    if (double.TryParse(fgr.SubNodes[n1riin1rii].Value, out shadowDensity))
+                    if (double.TryParse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_SHADOW_DENSITY].Value, out shadowDensity))
                     {
                         return shadowDensity;
                     }
@@ -887,20 +887,20 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(n1riin1rii, 0.65.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_SHADOW_DENSITY, 0.65.ToString());
                     return 0.65;
                 }
             }
             set
             {
                 var oldValue = ShadowDensity;
-                fgr.SubNodes[n1riin1rii].Value = value.ToString();
+                userConfigurationRootNode.SubNodes[KEY_CFG_KEY_SHADOW_DENSITY].Value = value.ToString();
                 // Changes of 0.001 or less are treated as no change. For example, 0.65 to 0.6505
-                // is stored but not announced. While LHjVLHjV is set, every change is stored
+                // is stored but not announced. While settingChangedSuspended is set, every change is stored
                 // silently.
-                if (!LHjVLHjV && Math.Abs(oldValue - value) > 0.001)
+                if (!settingChangedSuspended && Math.Abs(oldValue - value) > 0.001)
                 {
-                    Get.PritezaSettings.InvokeSettingChanged(n1riin1rii, oldValue, value);
+                    Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_KEY_SHADOW_DENSITY, oldValue, value);
                 }
             }
         }
@@ -913,26 +913,26 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     double intensity;
-                    if (double.TryParse(fgr.SubNodes["GI-intensity"].Value, out intensity))
+                    if (double.TryParse(userConfigurationRootNode.SubNodes["GI-intensity"].Value, out intensity))
                     {
                         return intensity;
                     }
-                    // The default comes from mbR0gmbR0g for both unparseable and unreadable
+                    // The default comes from KEY_CFG_KEY_GI_INTENSITY_DEFAULT for both unparseable and unreadable
                     // values.
-                    return mbR0gmbR0g;
+                    return KEY_CFG_KEY_GI_INTENSITY_DEFAULT;
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("GI-intensity", mbR0gmbR0g.ToString());
-                    return mbR0gmbR0g;
+                    CreateDefaultNode("GI-intensity", KEY_CFG_KEY_GI_INTENSITY_DEFAULT.ToString());
+                    return KEY_CFG_KEY_GI_INTENSITY_DEFAULT;
                 }
             }
             set
             {
                 var oldValue = GIIntensity;
-                fgr.SubNodes["GI-intensity"].Value = value.ToString();
-                // Same 0.001 tolerance and LHjVLHjV suppression as ShadowDensity.
-                if (!LHjVLHjV && Math.Abs(oldValue - value) > 0.001)
+                userConfigurationRootNode.SubNodes["GI-intensity"].Value = value.ToString();
+                // Same 0.001 tolerance and settingChangedSuspended suppression as ShadowDensity.
+                if (!settingChangedSuspended && Math.Abs(oldValue - value) > 0.001)
                 {
                     Get.PritezaSettings.InvokeSettingChanged("GI-intensity", oldValue, value);
                 }
@@ -950,11 +950,11 @@ namespace Priteza.Framework.Settings
                     // invariant-culture text the setter writes. For example, "0.5" reads as 0.5 in
                     // any UI culture. Unparseable text throws FormatException, which is not caught
                     // here.
-                    return Convert.ToSingle(fgr.SubNodes["exposure-correction"].Value, new NumberFormatInfo());
+                    return Convert.ToSingle(userConfigurationRootNode.SubNodes["exposure-correction"].Value, new NumberFormatInfo());
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("exposure-correction", 0f.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode("exposure-correction", 0f.ToString(CultureInfo.InvariantCulture));
                     return 0f;
                 }
             }
@@ -965,8 +965,8 @@ namespace Priteza.Framework.Settings
                     // Widened to double so the tolerance check matches the other lighting values.
                     // For example, -0.3 to -0.3005 is not announced.
                     double oldValue = ExposureCorrection;
-                    fgr.SubNodes["exposure-correction"].Value = value.ToString(CultureInfo.InvariantCulture);
-                    if (!LHjVLHjV && Math.Abs(oldValue - value) > 0.001)
+                    userConfigurationRootNode.SubNodes["exposure-correction"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    if (!settingChangedSuspended && Math.Abs(oldValue - value) > 0.001)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("exposure-correction", oldValue, value);
                     }
@@ -975,8 +975,8 @@ namespace Priteza.Framework.Settings
                 {
                     // Stores 0 to get a readable node, then overwrites it with the requested
                     // value, without a notification.
-                    StoreValueWithoutNotification("exposure-correction", 0f.ToString(CultureInfo.InvariantCulture));
-                    fgr.SubNodes["exposure-correction"].Value = value.ToString(CultureInfo.InvariantCulture);
+                    CreateDefaultNode("exposure-correction", 0f.ToString(CultureInfo.InvariantCulture));
+                    userConfigurationRootNode.SubNodes["exposure-correction"].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -990,11 +990,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Parsed with the current culture. A FormatException from bad text is not
                     // caught. Only ArchiveFormatException falls back to 18.
-                    return float.Parse(fgr.SubNodes["stereo-depth-amount"].Value);
+                    return float.Parse(userConfigurationRootNode.SubNodes["stereo-depth-amount"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("stereo-depth-amount", "18");
+                    CreateDefaultNode("stereo-depth-amount", "18");
                     return 18f;
                 }
             }
@@ -1005,8 +1005,8 @@ namespace Priteza.Framework.Settings
                     float result;
                     // Reads the old value directly instead of through the getter. Unparseable text
                     // leaves result at 0, so setting 0 then raises no notification.
-                    float.TryParse(fgr.SubNodes["stereo-depth-amount"].Value, out result);
-                    fgr.SubNodes["stereo-depth-amount"].Value = value.ToString();
+                    float.TryParse(userConfigurationRootNode.SubNodes["stereo-depth-amount"].Value, out result);
+                    userConfigurationRootNode.SubNodes["stereo-depth-amount"].Value = value.ToString();
                     // Exact float comparison, with no tolerance, unlike the lighting values above.
                     if (result != value)
                     {
@@ -1015,7 +1015,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("stereo-depth-amount", value.ToString());
+                    CreateDefaultNode("stereo-depth-amount", value.ToString());
                 }
             }
         }
@@ -1029,11 +1029,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Any exception, including bad text, resets the value to true. The setter
                     // reads through this getter, so it may store true silently before writing.
-                    return bool.Parse(fgr.SubNodes["HighlightSelection"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["HighlightSelection"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("HighlightSelection", true.ToString());
+                    CreateDefaultNode("HighlightSelection", true.ToString());
                     return true;
                 }
             }
@@ -1042,7 +1042,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightSelection;
-                    fgr.SubNodes["HighlightSelection"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["HighlightSelection"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("HighlightSelection", oldValue, value);
@@ -1050,7 +1050,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("HighlightSelection", value.ToString());
+                    CreateDefaultNode("HighlightSelection", value.ToString());
                 }
             }
         }
@@ -1065,11 +1065,11 @@ namespace Priteza.Framework.Settings
                     // The overlay highlight flags below all follow HighlightSelection: they
                     // default to true, a bare catch resets to true, and a notification is raised
                     // only on change.
-                    return bool.Parse(fgr.SubNodes[iobwbZiobwbZ].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_HIGHLIGHT_TILE_GRID].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification(iobwbZiobwbZ, true.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_HIGHLIGHT_TILE_GRID, true.ToString());
                     return true;
                 }
             }
@@ -1078,15 +1078,15 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightTileGrid;
-                    fgr.SubNodes[iobwbZiobwbZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_HIGHLIGHT_TILE_GRID].Value = value.ToString();
                     if (oldValue != value)
                     {
-                        Get.PritezaSettings.InvokeSettingChanged(iobwbZiobwbZ, oldValue, value);
+                        Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_KEY_HIGHLIGHT_TILE_GRID, oldValue, value);
                     }
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(iobwbZiobwbZ, value.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_HIGHLIGHT_TILE_GRID, value.ToString());
                 }
             }
         }
@@ -1099,11 +1099,11 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     // Any read failure stores and returns true.
-                    return bool.Parse(fgr.SubNodes["HighlightRegionsOutline"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["HighlightRegionsOutline"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("HighlightRegionsOutline", true.ToString());
+                    CreateDefaultNode("HighlightRegionsOutline", true.ToString());
                     return true;
                 }
             }
@@ -1112,7 +1112,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightRegionsOutline;
-                    fgr.SubNodes["HighlightRegionsOutline"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["HighlightRegionsOutline"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("HighlightRegionsOutline", oldValue, value);
@@ -1120,7 +1120,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("HighlightRegionsOutline", value.ToString());
+                    CreateDefaultNode("HighlightRegionsOutline", value.ToString());
                 }
             }
         }
@@ -1132,11 +1132,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes[XX01uZXX01uZ].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_KEY_HIGHLIGHT_STAYRING_POINTS_OF_REGIONS].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification(XX01uZXX01uZ, true.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_HIGHLIGHT_STAYRING_POINTS_OF_REGIONS, true.ToString());
                     return true;
                 }
             }
@@ -1145,16 +1145,16 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightStartingPointsOfAllTileRegions;
-                    fgr.SubNodes[XX01uZXX01uZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_KEY_HIGHLIGHT_STAYRING_POINTS_OF_REGIONS].Value = value.ToString();
                     if (oldValue != value)
                     {
-                        Get.PritezaSettings.InvokeSettingChanged(XX01uZXX01uZ, oldValue, value);
+                        Get.PritezaSettings.InvokeSettingChanged(KEY_CFG_KEY_HIGHLIGHT_STAYRING_POINTS_OF_REGIONS, oldValue, value);
                     }
 
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification(XX01uZXX01uZ, value.ToString());
+                    CreateDefaultNode(KEY_CFG_KEY_HIGHLIGHT_STAYRING_POINTS_OF_REGIONS, value.ToString());
                 }
             }
         }
@@ -1166,11 +1166,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes["HighlightTileCuts"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["HighlightTileCuts"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("HighlightTileCuts", true.ToString());
+                    CreateDefaultNode("HighlightTileCuts", true.ToString());
                     return true;
                 }
             }
@@ -1179,7 +1179,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightTileCuts;
-                    fgr.SubNodes["HighlightTileCuts"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["HighlightTileCuts"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("HighlightTileCuts", oldValue, value);
@@ -1188,7 +1188,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("HighlightTileCuts", value.ToString());
+                    CreateDefaultNode("HighlightTileCuts", value.ToString());
                 }
             }
         }
@@ -1200,11 +1200,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes["HighlightTileCutsOutline"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["HighlightTileCutsOutline"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("HighlightTileCutsOutline", true.ToString());
+                    CreateDefaultNode("HighlightTileCutsOutline", true.ToString());
                     return true;
                 }
             }
@@ -1213,7 +1213,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightTileCutsOutline;
-                    fgr.SubNodes["HighlightTileCutsOutline"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["HighlightTileCutsOutline"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("HighlightTileCutsOutline", oldValue, value);
@@ -1222,7 +1222,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("HighlightTileCutsOutline", value.ToString());
+                    CreateDefaultNode("HighlightTileCutsOutline", value.ToString());
                 }
             }
         }
@@ -1236,11 +1236,11 @@ namespace Priteza.Framework.Settings
                 {
                     // Any read failure stores and returns true, as with the other highlight
                     // overlays.
-                    return bool.Parse(fgr.SubNodes["HighlightSanitaryAccessibleArea"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["HighlightSanitaryAccessibleArea"].Value);
                 }
                 catch
                 {
-                    StoreValueWithoutNotification("HighlightSanitaryAccessibleArea", true.ToString());
+                    CreateDefaultNode("HighlightSanitaryAccessibleArea", true.ToString());
                     return true;
                 }
             }
@@ -1249,7 +1249,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var oldValue = HighlightSanitaryAccessibleArea;
-                    fgr.SubNodes["HighlightSanitaryAccessibleArea"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["HighlightSanitaryAccessibleArea"].Value = value.ToString();
                     if (oldValue != value)
                     {
                         Get.PritezaSettings.InvokeSettingChanged("HighlightSanitaryAccessibleArea", oldValue, value);
@@ -1258,7 +1258,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    StoreValueWithoutNotification("HighlightSanitaryAccessibleArea", value.ToString());
+                    CreateDefaultNode("HighlightSanitaryAccessibleArea", value.ToString());
                 }
             }
         }

@@ -1,25 +1,13 @@
 using System;
 using System.Globalization;
-using Priteza.Datamodel.RenderEngine;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Jobs;
-using Priteza.Datamodel.Marble;
-using Priteza.Datamodel.Marble.DatabaseEntries;
-using Priteza.Datamodel.RenderEngine.SlabCutters;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Datamodel.Workgroups;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.Archive;
-using Priteza.Utils.Math;
-using Priteza.Utils;
 using System.Net.Configuration;
-using Priteza.Datamodel.CNC.Machines;
-using Priteza.Utils.GL;
-using Priteza.Datamodel.Tiling.SpacingMachines;
 using Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.TexturedObjects;
 using System.Windows;
 
 namespace Priteza.Framework.Settings
@@ -47,11 +35,11 @@ namespace Priteza.Framework.Settings
 					// Any failure, including a missing node or text that is not "True"/"False",
 					// falls back to false and rewrites the node. The other settings here catch
 					// only ArchiveFormatException.
-					return Boolean.Parse(fgr.SubNodes["is-rendering-style-enabled"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["is-rendering-style-enabled"].Value);
 				}
 				catch
 				{
-					createAndSetValue("is-rendering-style-enabled", false.ToString());
+					CreateDefaultNode("is-rendering-style-enabled", false.ToString());
 					return false;
 				}
 			}
@@ -63,7 +51,7 @@ namespace Priteza.Framework.Settings
 					// the node is missing, this read creates it with false, so the assignment
 					// below then finds it.
 					var oldValue = IsRenderingStyleEnabled;
-					fgr.SubNodes["is-rendering-style-enabled"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["is-rendering-style-enabled"].Value = value.ToString();
 					// The change event fires only on a real change. Writing the same value again
 					// raises nothing.
 					if (oldValue != value)
@@ -75,7 +63,7 @@ namespace Priteza.Framework.Settings
 				{
 					// This path only runs if the node is still missing after the read above. The
 					// event is not raised here.
-					this.createAndSetValue("is-rendering-style-enabled", value.ToString());
+					this.CreateDefaultNode("is-rendering-style-enabled", value.ToString());
 				}
 			}
 		}
@@ -87,11 +75,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return fgr.SubNodes["rendering-style"].Value;
+					return userConfigurationRootNode.SubNodes["rendering-style"].Value;
 				}
 				catch
 				{
-					createAndSetValue("rendering-style", "");
+					CreateDefaultNode("rendering-style", "");
 					return "";
 				}
 			}
@@ -100,7 +88,7 @@ namespace Priteza.Framework.Settings
 				try
 				{
 					var oldValue = RenderingStyle;
-					fgr.SubNodes["rendering-style"].Value = value;
+					userConfigurationRootNode.SubNodes["rendering-style"].Value = value;
 					if (oldValue != value)
 					{
 						Get.PritezaSettings.InvokeSettingChanged("rendering-style", oldValue, value);
@@ -108,7 +96,7 @@ namespace Priteza.Framework.Settings
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("rendering-style", value.ToString());
+					this.CreateDefaultNode("rendering-style", value.ToString());
 				}
 			}
 		}
@@ -122,11 +110,11 @@ namespace Priteza.Framework.Settings
 				{
 					// Only a missing node falls back to the default. Text that is not a valid byte
 					// throws out of the getter.
-					return Byte.Parse(fgr.SubNodes["SnapMode"].Value);
+					return Byte.Parse(userConfigurationRootNode.SubNodes["SnapMode"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("SnapMode", SNAP_MODE);
+					this.CreateDefaultNode("SnapMode", SNAP_MODE);
 					return Convert.ToByte(SNAP_MODE);
 				}
 			}
@@ -134,15 +122,15 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["SnapMode"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["SnapMode"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
 					// The node has to exist before the indexer can assign to it. So it is first
 					// created with the default, then overwritten with the requested value. The
 					// other setters with two steps follow the same order.
-					this.createAndSetValue("SnapMode", SNAP_MODE);
-					fgr.SubNodes["SnapMode"].Value = value.ToString();
+					this.CreateDefaultNode("SnapMode", SNAP_MODE);
+					userConfigurationRootNode.SubNodes["SnapMode"].Value = value.ToString();
 				}
 			}
 		}
@@ -154,11 +142,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToDouble(fgr.SubNodes["SegmentationLength"].Value);
+					return Convert.ToDouble(userConfigurationRootNode.SubNodes["SegmentationLength"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("SegmentationLength", "200");
+					this.CreateDefaultNode("SegmentationLength", "200");
 					return Convert.ToDouble("200");
 				}
 			}
@@ -166,12 +154,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["SegmentationLength"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["SegmentationLength"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("SegmentationLength", "200");
-					fgr.SubNodes["SegmentationLength"].Value = value.ToString();
+					this.CreateDefaultNode("SegmentationLength", "200");
+					userConfigurationRootNode.SubNodes["SegmentationLength"].Value = value.ToString();
 				}
 			}
 		}
@@ -183,11 +171,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToDouble(fgr.SubNodes["SegmentationNumber"].Value);
+					return Convert.ToDouble(userConfigurationRootNode.SubNodes["SegmentationNumber"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("SegmentationNumber", "5");
+					this.CreateDefaultNode("SegmentationNumber", "5");
 					return Convert.ToDouble("5");
 				}
 			}
@@ -196,12 +184,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["SegmentationNumber"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["SegmentationNumber"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("SegmentationNumber", "5");
-					fgr.SubNodes["SegmentationNumber"].Value = value.ToString();
+					this.CreateDefaultNode("SegmentationNumber", "5");
+					userConfigurationRootNode.SubNodes["SegmentationNumber"].Value = value.ToString();
 				}
 			}
 		}
@@ -213,11 +201,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["ApplySegmentationLength"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["ApplySegmentationLength"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("ApplySegmentationLength", "true");
+					this.CreateDefaultNode("ApplySegmentationLength", "true");
 					return Convert.ToBoolean("true");
 				}
 			}
@@ -225,12 +213,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["ApplySegmentationLength"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["ApplySegmentationLength"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("ApplySegmentationLength", "true");
-					fgr.SubNodes["ApplySegmentationLength"].Value = value.ToString();
+					this.CreateDefaultNode("ApplySegmentationLength", "true");
+					userConfigurationRootNode.SubNodes["ApplySegmentationLength"].Value = value.ToString();
 				}
 			}
 		}
@@ -254,13 +242,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToString(fgr.SubNodes["selected-material-db-ID"].Value);
+					return Convert.ToString(userConfigurationRootNode.SubNodes["selected-material-db-ID"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// Text is written to the node and returned as is. Any non-null string is
 					// accepted by the setter.
-					this.createAndSetValue("selected-material-db-ID", "BASE MATERIAL");
+					this.CreateDefaultNode("selected-material-db-ID", "BASE MATERIAL");
 					return Convert.ToString("BASE MATERIAL");
 				}
 			}
@@ -268,12 +256,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["selected-material-db-ID"].Value = value;
+					userConfigurationRootNode.SubNodes["selected-material-db-ID"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("selected-material-db-ID", "BASE MATERIAL");
-					fgr.SubNodes["selected-material-db-ID"].Value = value;
+					this.CreateDefaultNode("selected-material-db-ID", "BASE MATERIAL");
+					userConfigurationRootNode.SubNodes["selected-material-db-ID"].Value = value;
 				}
 			}
 		}
@@ -286,11 +274,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Convert.ToString(fgr.SubNodes["selected-material-object-ID"].Value);
+					return Convert.ToString(userConfigurationRootNode.SubNodes["selected-material-object-ID"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("selected-material-object-ID", "");
+					this.CreateDefaultNode("selected-material-object-ID", "");
 					return "";
 				}
 			}
@@ -298,12 +286,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["selected-material-object-ID"].Value = value;
+					userConfigurationRootNode.SubNodes["selected-material-object-ID"].Value = value;
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("selected-material-object-ID", "");
-					fgr.SubNodes["selected-material-object-ID"].Value = value;
+					this.CreateDefaultNode("selected-material-object-ID", "");
+					userConfigurationRootNode.SubNodes["selected-material-object-ID"].Value = value;
 				}
 			}
 		}
@@ -315,13 +303,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["tileCustomMuralsWithBoards"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["tileCustomMuralsWithBoards"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // Only a missing node falls back to false. Text other than "True" or "False"
                     // throws out of the getter.
-                    this.createAndSetValue("tileCustomMuralsWithBoards", false.ToString());
+                    this.CreateDefaultNode("tileCustomMuralsWithBoards", false.ToString());
                     return false;
                 }
             }
@@ -329,11 +317,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["tileCustomMuralsWithBoards"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["tileCustomMuralsWithBoards"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("tileCustomMuralsWithBoards", value.ToString());
+                    this.CreateDefaultNode("tileCustomMuralsWithBoards", value.ToString());
                 }
             }
         }
@@ -345,11 +333,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["tileRoofDormersWithBoards"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["tileRoofDormersWithBoards"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("tileRoofDormersWithBoards", false.ToString());
+                    this.CreateDefaultNode("tileRoofDormersWithBoards", false.ToString());
                     return false;
                 }
             }
@@ -357,11 +345,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["tileRoofDormersWithBoards"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["tileRoofDormersWithBoards"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("tileRoofDormersWithBoards", value.ToString());
+                    this.CreateDefaultNode("tileRoofDormersWithBoards", value.ToString());
                 }
             }
         }
@@ -373,11 +361,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["placeBordersOnHollowsAndApertures"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["placeBordersOnHollowsAndApertures"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("placeBordersOnHollowsAndApertures", false.ToString());
+                    this.CreateDefaultNode("placeBordersOnHollowsAndApertures", false.ToString());
                     return false;
                 }
             }
@@ -385,11 +373,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["placeBordersOnHollowsAndApertures"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["placeBordersOnHollowsAndApertures"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("placeBordersOnHollowsAndApertures", value.ToString());
+                    this.CreateDefaultNode("placeBordersOnHollowsAndApertures", value.ToString());
                 }
             }
         }
@@ -401,13 +389,13 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-                    return Boolean.Parse(fgr.SubNodes["TileHollowAfterCreation"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["TileHollowAfterCreation"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
 					// The default here is true, unlike the neighbouring board and border flags,
 					// which default to false.
-					this.createAndSetValue("TileHollowAfterCreation", true.ToString());
+					this.CreateDefaultNode("TileHollowAfterCreation", true.ToString());
 					return true;
 				}
 			}
@@ -415,11 +403,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["TileHollowAfterCreation"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["TileHollowAfterCreation"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("TileHollowAfterCreation", value.ToString());
+					this.CreateDefaultNode("TileHollowAfterCreation", value.ToString());
 				}
 			}
 		}
@@ -435,11 +423,11 @@ namespace Priteza.Framework.Settings
 
 					// Parsing ignores case. Unknown text returns BasketBrowser but leaves the
 					// stored text unchanged, so the fallback repeats on every read.
-					return Enum.TryParse<SidePanelWorkModes>(fgr.SubNodes["side-panel-work-mode"].Value, true, out workMode) ? workMode : SidePanelWorkModes.BasketBrowser;
+					return Enum.TryParse<SidePanelWorkModes>(userConfigurationRootNode.SubNodes["side-panel-work-mode"].Value, true, out workMode) ? workMode : SidePanelWorkModes.BasketBrowser;
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("side-panel-work-mode", SidePanelWorkModes.BasketBrowser.ToString());
+					this.CreateDefaultNode("side-panel-work-mode", SidePanelWorkModes.BasketBrowser.ToString());
 					return SidePanelWorkModes.BasketBrowser;
 				}
 			}
@@ -447,11 +435,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["side-panel-work-mode"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["side-panel-work-mode"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("side-panel-work-mode", value.ToString());
+					this.CreateDefaultNode("side-panel-work-mode", value.ToString());
 				}
 			}
 		}
@@ -463,11 +451,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["Override-Material-Work-Mode"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["Override-Material-Work-Mode"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("Override-Material-Work-Mode", true.ToString());
+					this.CreateDefaultNode("Override-Material-Work-Mode", true.ToString());
 					// This defaults to true, so the override is active on a profile that has never
 					// stored it.
 					return true;
@@ -477,11 +465,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["Override-Material-Work-Mode"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["Override-Material-Work-Mode"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("Override-Material-Work-Mode", value.ToString());
+					this.CreateDefaultNode("Override-Material-Work-Mode", value.ToString());
 				}
 			}
 		}
@@ -493,11 +481,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["disableSanitaryPreviewInDynamic"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["disableSanitaryPreviewInDynamic"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("disableSanitaryPreviewInDynamic", false.ToString());
+					this.CreateDefaultNode("disableSanitaryPreviewInDynamic", false.ToString());
 					return false;
 				}
 			}
@@ -505,11 +493,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["disableSanitaryPreviewInDynamic"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["disableSanitaryPreviewInDynamic"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("disableSanitaryPreviewInDynamic", value.ToString());
+					this.CreateDefaultNode("disableSanitaryPreviewInDynamic", value.ToString());
 				}
 			}
 		}
@@ -521,11 +509,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["UseRandomOrientationForMultitiles"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["UseRandomOrientationForMultitiles"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("UseRandomOrientationForMultitiles", true.ToString());
+					this.CreateDefaultNode("UseRandomOrientationForMultitiles", true.ToString());
 					return true;
 				}
 			}
@@ -533,11 +521,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["UseRandomOrientationForMultitiles"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["UseRandomOrientationForMultitiles"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("UseRandomOrientationForMultitiles", value.ToString());
+					this.CreateDefaultNode("UseRandomOrientationForMultitiles", value.ToString());
 				}
 			}
 		}
@@ -551,22 +539,22 @@ namespace Priteza.Framework.Settings
 				// The imperial and metric values live under separate keys, suffixed "_I" for
 				// imperial. Switching units keeps each one and never converts between them. The
 				// unit check runs on every get and set, so the key used can change between calls.
-				if (UsesImperialUnits())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
-						result = Double.Parse(fgr.SubNodes["WallTileViewProjectionLineHeight_I"].Value);
+						result = Double.Parse(userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight_I"].Value);
 					}
 					catch (ArchiveFormatException)
 					{
 						// 2032 is 80 × 25.4, that is 80 inches expressed in the same unit as the
 						// metric default of 2000.
-						this.createAndSetValue("WallTileViewProjectionLineHeight_I", "2032");
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight_I", "2032");
 						result = Int32.Parse("2032");
 					}
 					catch (FormatException)
 					{
-						this.createAndSetValue("WallTileViewProjectionLineHeight_I", "2032");
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight_I", "2032");
 						result = Double.Parse("2032");
 					}
 				}
@@ -574,16 +562,16 @@ namespace Priteza.Framework.Settings
 				{
 					try
 					{
-						result = Double.Parse(fgr.SubNodes["WallTileViewProjectionLineHeight"].Value);
+						result = Double.Parse(userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight"].Value);
 					}
 					catch (ArchiveFormatException)
 					{
-						this.createAndSetValue("WallTileViewProjectionLineHeight", "2000");
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight", "2000");
 						result = Int32.Parse("2000");
 					}
 					catch (FormatException)
 					{
-						this.createAndSetValue("WallTileViewProjectionLineHeight", "2000");
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight", "2000");
 						result = Double.Parse("2000");
 					}
 				}
@@ -591,30 +579,30 @@ namespace Priteza.Framework.Settings
 			}
 			set
 			{
-				if (UsesImperialUnits())
+				if (IsImperialMeasurementSystem())
 				{
 					try
 					{
 						// Only the key for the current unit system is written. The other system's
 						// value is left untouched.
-						fgr.SubNodes["WallTileViewProjectionLineHeight_I"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight_I"].Value = value.ToString();
 					}
 					catch (ArchiveFormatException)
 					{
-						this.createAndSetValue("WallTileViewProjectionLineHeight_I", "2032");
-						fgr.SubNodes["WallTileViewProjectionLineHeight_I"].Value = value.ToString();
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight_I", "2032");
+						userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight_I"].Value = value.ToString();
 					}
 				}
 				else
 				{
 					try
 					{
-						fgr.SubNodes["WallTileViewProjectionLineHeight"].Value = value.ToString();
+						userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight"].Value = value.ToString();
 					}
 					catch (ArchiveFormatException)
 					{
-						this.createAndSetValue("WallTileViewProjectionLineHeight", "2000");
-						fgr.SubNodes["WallTileViewProjectionLineHeight"].Value = value.ToString();
+						this.CreateDefaultNode("WallTileViewProjectionLineHeight", "2000");
+						userConfigurationRootNode.SubNodes["WallTileViewProjectionLineHeight"].Value = value.ToString();
 					}
 				}
 			}
@@ -627,18 +615,18 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // "True" is parsed back to keep the stored text and the returned value
                     // identical. The same reset applies to unparsable text.
-                    this.createAndSetValue("RoofBevelDepth2MProjectionLineEnable", "True");
+                    this.CreateDefaultNode("RoofBevelDepth2MProjectionLineEnable", "True");
                     return Boolean.Parse("True");
                 }
                 catch (FormatException)
                 {
-                    this.createAndSetValue("RoofBevelDepth2MProjectionLineEnable", "True");
+                    this.CreateDefaultNode("RoofBevelDepth2MProjectionLineEnable", "True");
                     return Boolean.Parse("True");
                 }
             }
@@ -646,12 +634,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.createAndSetValue("RoofBevelDepth2MProjectionLineEnable", "True");
-                    fgr.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value = value.ToString();
+                    this.CreateDefaultNode("RoofBevelDepth2MProjectionLineEnable", "True");
+                    userConfigurationRootNode.SubNodes["RoofBevelDepth2MProjectionLineEnable"].Value = value.ToString();
                 }
             }
         }
@@ -663,16 +651,16 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["WallTileViewProjectionLineEnable"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["WallTileViewProjectionLineEnable"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("WallTileViewProjectionLineEnable", "True");
+					this.CreateDefaultNode("WallTileViewProjectionLineEnable", "True");
 					return Boolean.Parse("True");
 				}
 				catch (FormatException)
 				{
-					this.createAndSetValue("WallTileViewProjectionLineEnable", "True");
+					this.CreateDefaultNode("WallTileViewProjectionLineEnable", "True");
 					return Boolean.Parse("True");
 				}
 			}
@@ -680,12 +668,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["WallTileViewProjectionLineEnable"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["WallTileViewProjectionLineEnable"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					this.createAndSetValue("WallTileViewProjectionLineEnable", "True");
-					fgr.SubNodes["WallTileViewProjectionLineEnable"].Value = value.ToString();
+					this.CreateDefaultNode("WallTileViewProjectionLineEnable", "True");
+					userConfigurationRootNode.SubNodes["WallTileViewProjectionLineEnable"].Value = value.ToString();
 				}
 			}
 		}
@@ -699,16 +687,16 @@ namespace Priteza.Framework.Settings
 				{
 					// This value is stored under the key "videoFrameRate". Renaming the key would
 					// drop values already saved in existing profiles.
-					return Int32.Parse(fgr.SubNodes["videoFrameRate"].Value);
+					return Int32.Parse(userConfigurationRootNode.SubNodes["videoFrameRate"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("videoFrameRate", "1600");
+					CreateDefaultNode("videoFrameRate", "1600");
 					return Int32.Parse("1600");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("videoFrameRate", "1600");
+					CreateDefaultNode("videoFrameRate", "1600");
 					return Int32.Parse("1600");
 				}
 			}
@@ -716,12 +704,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["videoFrameRate"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["videoFrameRate"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("videoFrameRate", "1600");
-					fgr.SubNodes["videoFrameRate"].Value = value.ToString();
+					CreateDefaultNode("videoFrameRate", "1600");
+					userConfigurationRootNode.SubNodes["videoFrameRate"].Value = value.ToString();
 				}
 
 				// The static default on Viewpoint is updated only by this setter, after the
@@ -738,16 +726,16 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Int32.Parse(fgr.SubNodes["defaultCameraViewAngle"].Value);
+					return Int32.Parse(userConfigurationRootNode.SubNodes["defaultCameraViewAngle"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("defaultCameraViewAngle", "45");
+					CreateDefaultNode("defaultCameraViewAngle", "45");
 					return Int32.Parse("45");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("defaultCameraViewAngle", "45");
+					CreateDefaultNode("defaultCameraViewAngle", "45");
 					return Int32.Parse("45");
 				}
 			}
@@ -755,12 +743,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["defaultCameraViewAngle"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["defaultCameraViewAngle"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("defaultCameraViewAngle", "45");
-					fgr.SubNodes["defaultCameraViewAngle"].Value = value.ToString();
+					CreateDefaultNode("defaultCameraViewAngle", "45");
+					userConfigurationRootNode.SubNodes["defaultCameraViewAngle"].Value = value.ToString();
 				}
 
 				// The setting is stored in degrees and converted to radians here. For example, 45
@@ -780,16 +768,16 @@ namespace Priteza.Framework.Settings
 					// Stored as the enum's integer value. The cast does not check range, so a
 					// number outside the enum's defined members comes back as an undefined
 					// TilesOrientationPattern.
-					return (TilesOrientationPattern)Int32.Parse(fgr.SubNodes["DefaultTilesOrientation"].Value);
+					return (TilesOrientationPattern)Int32.Parse(userConfigurationRootNode.SubNodes["DefaultTilesOrientation"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("DefaultTilesOrientation", "0");
+					CreateDefaultNode("DefaultTilesOrientation", "0");
 					return (TilesOrientationPattern)Int32.Parse("0");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("DefaultTilesOrientation", "0");
+					CreateDefaultNode("DefaultTilesOrientation", "0");
 					return (TilesOrientationPattern)Int32.Parse("0");
 				}
 			}
@@ -799,12 +787,12 @@ namespace Priteza.Framework.Settings
 				{
 					// The enum is written as its integer, not its name. Renumbering the enum
 					// members would change how stored values are read.
-					fgr.SubNodes["DefaultTilesOrientation"].Value = ((Int32)value).ToString();
+					userConfigurationRootNode.SubNodes["DefaultTilesOrientation"].Value = ((Int32)value).ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("DefaultTilesOrientation", "0");
-					fgr.SubNodes["DefaultTilesOrientation"].Value = ((Int32)value).ToString();
+					CreateDefaultNode("DefaultTilesOrientation", "0");
+					userConfigurationRootNode.SubNodes["DefaultTilesOrientation"].Value = ((Int32)value).ToString();
 				}
 			}
 		}
@@ -816,17 +804,17 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Double.Parse(fgr.SubNodes["WallBoardBottomOffset"].Value);
+					return Double.Parse(userConfigurationRootNode.SubNodes["WallBoardBottomOffset"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("WallBoardBottomOffset", "100");
+					CreateDefaultNode("WallBoardBottomOffset", "100");
 					// The default is stored as the text "100" and returned as 100.0.
 					return Int32.Parse("100");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("WallBoardBottomOffset", "100");
+					CreateDefaultNode("WallBoardBottomOffset", "100");
 					return Double.Parse("100");
 				}
 			}
@@ -834,12 +822,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["WallBoardBottomOffset"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["WallBoardBottomOffset"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("WallBoardBottomOffset", "100");
-					fgr.SubNodes["WallBoardBottomOffset"].Value = value.ToString();
+					CreateDefaultNode("WallBoardBottomOffset", "100");
+					userConfigurationRootNode.SubNodes["WallBoardBottomOffset"].Value = value.ToString();
 				}
 			}
 		}
@@ -851,11 +839,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["key-wallboard-use-fixed-size"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["key-wallboard-use-fixed-size"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-use-fixed-size", "false");
+					CreateDefaultNode("key-wallboard-use-fixed-size", "false");
 					return false;
 				}
 			}
@@ -863,12 +851,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["key-wallboard-use-fixed-size"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["key-wallboard-use-fixed-size"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-use-fixed-size", "false");
-					fgr.SubNodes["key-wallboard-use-fixed-size"].Value = value.ToString();
+					CreateDefaultNode("key-wallboard-use-fixed-size", "false");
+					userConfigurationRootNode.SubNodes["key-wallboard-use-fixed-size"].Value = value.ToString();
 				}
 			}
 		}
@@ -880,18 +868,18 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Double.Parse(fgr.SubNodes["key-wallboard-fixed-width"].Value);
+					return Double.Parse(userConfigurationRootNode.SubNodes["key-wallboard-fixed-width"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-width", "1000");
+					CreateDefaultNode("key-wallboard-fixed-width", "1000");
 					// The default fixed width and height are both 1000. Each is stored
 					// independently, and nothing links them to the use-fixed-size flag.
 					return Double.Parse("1000");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-width", "1000");
+					CreateDefaultNode("key-wallboard-fixed-width", "1000");
 					return Double.Parse("1000");
 				}
 			}
@@ -899,12 +887,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["key-wallboard-fixed-width"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["key-wallboard-fixed-width"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-width", "1000");
-					fgr.SubNodes["key-wallboard-fixed-width"].Value = value.ToString();
+					CreateDefaultNode("key-wallboard-fixed-width", "1000");
+					userConfigurationRootNode.SubNodes["key-wallboard-fixed-width"].Value = value.ToString();
 				}
 			}
 		}
@@ -916,16 +904,16 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Double.Parse(fgr.SubNodes["key-wallboard-fixed-height"].Value);
+					return Double.Parse(userConfigurationRootNode.SubNodes["key-wallboard-fixed-height"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-height", "1000");
+					CreateDefaultNode("key-wallboard-fixed-height", "1000");
 					return Double.Parse("1000");
 				}
 				catch (FormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-height", "1000");
+					CreateDefaultNode("key-wallboard-fixed-height", "1000");
 					return Double.Parse("1000");
 				}
 			}
@@ -933,12 +921,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["key-wallboard-fixed-height"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["key-wallboard-fixed-height"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("key-wallboard-fixed-height", "1000");
-					fgr.SubNodes["key-wallboard-fixed-height"].Value = value.ToString();
+					CreateDefaultNode("key-wallboard-fixed-height", "1000");
+					userConfigurationRootNode.SubNodes["key-wallboard-fixed-height"].Value = value.ToString();
 				}
 			}
 		}
@@ -950,11 +938,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["use-random-viewpoint-order"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["use-random-viewpoint-order"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("use-random-viewpoint-order", "false");
+					CreateDefaultNode("use-random-viewpoint-order", "false");
 					return false;
 				}
 			}
@@ -962,12 +950,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["use-random-viewpoint-order"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["use-random-viewpoint-order"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("use-random-viewpoint-order", "false");
-					fgr.SubNodes["use-random-viewpoint-order"].Value = value.ToString();
+					CreateDefaultNode("use-random-viewpoint-order", "false");
+					userConfigurationRootNode.SubNodes["use-random-viewpoint-order"].Value = value.ToString();
 				}
 			}
 		}
@@ -979,11 +967,11 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					return Boolean.Parse(fgr.SubNodes["animate-camera-during-viewpoints-change"].Value);
+					return Boolean.Parse(userConfigurationRootNode.SubNodes["animate-camera-during-viewpoints-change"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("animate-camera-during-viewpoints-change", "false");
+					CreateDefaultNode("animate-camera-during-viewpoints-change", "false");
 					return false;
 				}
 			}
@@ -991,12 +979,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["animate-camera-during-viewpoints-change"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["animate-camera-during-viewpoints-change"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("animate-camera-during-viewpoints-change", "false");
-					fgr.SubNodes["animate-camera-during-viewpoints-change"].Value = value.ToString();
+					CreateDefaultNode("animate-camera-during-viewpoints-change", "false");
+					userConfigurationRootNode.SubNodes["animate-camera-during-viewpoints-change"].Value = value.ToString();
 				}
 			}
 		}
@@ -1010,11 +998,11 @@ namespace Priteza.Framework.Settings
 				{
 					// Only a missing node is replaced with 20. A non-integer value throws to the
 					// caller.
-					return Int32.Parse(fgr.SubNodes["quantity-of-layouts-to-generate"].Value);
+					return Int32.Parse(userConfigurationRootNode.SubNodes["quantity-of-layouts-to-generate"].Value);
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("quantity-of-layouts-to-generate", 20.ToString());
+					CreateDefaultNode("quantity-of-layouts-to-generate", 20.ToString());
 					return 20;
 				}
 			}
@@ -1022,12 +1010,12 @@ namespace Priteza.Framework.Settings
 			{
 				try
 				{
-					fgr.SubNodes["quantity-of-layouts-to-generate"].Value = value.ToString();
+					userConfigurationRootNode.SubNodes["quantity-of-layouts-to-generate"].Value = value.ToString();
 				}
 				catch (ArchiveFormatException)
 				{
-					createAndSetValue("quantity-of-layouts-to-generate", 20.ToString());
-					fgr.SubNodes["quantity-of-layouts-to-generate"].Value = value.ToString();
+					CreateDefaultNode("quantity-of-layouts-to-generate", 20.ToString());
+					userConfigurationRootNode.SubNodes["quantity-of-layouts-to-generate"].Value = value.ToString();
 				}
 			}
 		}
@@ -1039,12 +1027,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["allow-drop-sanitary-objects"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["allow-drop-sanitary-objects"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // This defaults to true on first read, like snapping to the tile grid below.
-                    createAndSetValue("allow-drop-sanitary-objects", true.ToString());
+                    CreateDefaultNode("allow-drop-sanitary-objects", true.ToString());
                     return true;
                 }
             }
@@ -1052,12 +1040,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["allow-drop-sanitary-objects"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["allow-drop-sanitary-objects"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("allow-drop-sanitary-objects", true.ToString());
-                    fgr.SubNodes["allow-drop-sanitary-objects"].Value = value.ToString();
+                    CreateDefaultNode("allow-drop-sanitary-objects", true.ToString());
+                    userConfigurationRootNode.SubNodes["allow-drop-sanitary-objects"].Value = value.ToString();
                 }
             }
         }
@@ -1069,11 +1057,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["snap-sanitary-objects-to-tile-grid"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["snap-sanitary-objects-to-tile-grid"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("snap-sanitary-objects-to-tile-grid", true.ToString());
+                    CreateDefaultNode("snap-sanitary-objects-to-tile-grid", true.ToString());
                     return true;
                 }
             }
@@ -1081,12 +1069,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["snap-sanitary-objects-to-tile-grid"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["snap-sanitary-objects-to-tile-grid"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("snap-sanitary-objects-to-tile-grid", true.ToString());
-                    fgr.SubNodes["snap-sanitary-objects-to-tile-grid"].Value = value.ToString();
+                    CreateDefaultNode("snap-sanitary-objects-to-tile-grid", true.ToString());
+                    userConfigurationRootNode.SubNodes["snap-sanitary-objects-to-tile-grid"].Value = value.ToString();
                 }
             }
         }
@@ -1098,13 +1086,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Double.Parse(fgr.SubNodes["distance-between-wc-bidet"].Value);
+                    return Double.Parse(userConfigurationRootNode.SubNodes["distance-between-wc-bidet"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // The -1 default is written through the current culture's formatting. It is
                     // read back with Double.Parse under the same culture.
-                    createAndSetValue("distance-between-wc-bidet", Convert.ToDouble(-1).ToString());
+                    CreateDefaultNode("distance-between-wc-bidet", Convert.ToDouble(-1).ToString());
                     return Convert.ToDouble(-1);
                 }
             }
@@ -1112,12 +1100,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["distance-between-wc-bidet"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["distance-between-wc-bidet"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("distance-between-wc-bidet", Convert.ToDouble(-1).ToString());
-                    fgr.SubNodes["distance-between-wc-bidet"].Value = value.ToString();
+                    CreateDefaultNode("distance-between-wc-bidet", Convert.ToDouble(-1).ToString());
+                    userConfigurationRootNode.SubNodes["distance-between-wc-bidet"].Value = value.ToString();
                 }
             }
         }
@@ -1129,11 +1117,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Double.Parse(fgr.SubNodes["width-mural-wc-bidet"].Value);
+                    return Double.Parse(userConfigurationRootNode.SubNodes["width-mural-wc-bidet"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("width-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    CreateDefaultNode("width-mural-wc-bidet", Convert.ToDouble(-1).ToString());
                     return Convert.ToDouble(-1);
                 }
             }
@@ -1141,12 +1129,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["width-mural-wc-bidet"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["width-mural-wc-bidet"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("width-mural-wc-bidet", Convert.ToDouble(-1).ToString());
-                    fgr.SubNodes["width-mural-wc-bidet"].Value = value.ToString();
+                    CreateDefaultNode("width-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    userConfigurationRootNode.SubNodes["width-mural-wc-bidet"].Value = value.ToString();
                 }
             }
         }
@@ -1158,11 +1146,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Double.Parse(fgr.SubNodes["height-mural-wc-bidet"].Value);
+                    return Double.Parse(userConfigurationRootNode.SubNodes["height-mural-wc-bidet"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("height-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    CreateDefaultNode("height-mural-wc-bidet", Convert.ToDouble(-1).ToString());
                     return Convert.ToDouble(-1);
                 }
             }
@@ -1170,12 +1158,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["height-mural-wc-bidet"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["height-mural-wc-bidet"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("height-mural-wc-bidet", Convert.ToDouble(-1).ToString());
-                    fgr.SubNodes["height-mural-wc-bidet"].Value = value.ToString();
+                    CreateDefaultNode("height-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    userConfigurationRootNode.SubNodes["height-mural-wc-bidet"].Value = value.ToString();
                 }
             }
         }
@@ -1187,11 +1175,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Double.Parse(fgr.SubNodes["thickness-mural-wc-bidet"].Value);
+                    return Double.Parse(userConfigurationRootNode.SubNodes["thickness-mural-wc-bidet"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("thickness-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    CreateDefaultNode("thickness-mural-wc-bidet", Convert.ToDouble(-1).ToString());
                     return Convert.ToDouble(-1);
                 }
             }
@@ -1199,12 +1187,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["thickness-mural-wc-bidet"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["thickness-mural-wc-bidet"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("thickness-mural-wc-bidet", Convert.ToDouble(-1).ToString());
-                    fgr.SubNodes["thickness-mural-wc-bidet"].Value = value.ToString();
+                    CreateDefaultNode("thickness-mural-wc-bidet", Convert.ToDouble(-1).ToString());
+                    userConfigurationRootNode.SubNodes["thickness-mural-wc-bidet"].Value = value.ToString();
                 }
             }
         }
@@ -1216,14 +1204,14 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["CreateLedLightForBath"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["CreateLedLightForBath"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     // The default is kept in a local so that the stored text and the returned
                     // value cannot differ.
                     Boolean value = false;
-                    createAndSetValue("CreateLedLightForBath", value.ToString());
+                    CreateDefaultNode("CreateLedLightForBath", value.ToString());
                     return value;
                 }
             }
@@ -1231,13 +1219,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["CreateLedLightForBath"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["CreateLedLightForBath"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
                     // When the node is missing, it is created directly with the requested value
                     // rather than with the default first.
-                    createAndSetValue("CreateLedLightForBath", value.ToString());
+                    CreateDefaultNode("CreateLedLightForBath", value.ToString());
                 }
             }
         }
@@ -1249,12 +1237,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(fgr.SubNodes["CreateFootSpaceForBath"].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes["CreateFootSpaceForBath"].Value);
                 }
                 catch (ArchiveFormatException)
                 {
                     Boolean value = false;
-                    createAndSetValue("CreateFootSpaceForBath", value.ToString());
+                    CreateDefaultNode("CreateFootSpaceForBath", value.ToString());
                     return value;
                 }
             }
@@ -1262,11 +1250,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["CreateFootSpaceForBath"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["CreateFootSpaceForBath"].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    createAndSetValue("CreateFootSpaceForBath", value.ToString());
+                    CreateDefaultNode("CreateFootSpaceForBath", value.ToString());
                 }
             }
         }
@@ -1277,23 +1265,23 @@ namespace Priteza.Framework.Settings
             get
             {
                 double result;
-                if (UsesImperialUnits())
+                if (IsImperialMeasurementSystem())
                 {
                     // 101.6 is 4 × 25.4, the imperial default expressed in the same unit as the
                     // metric default of 100.
                     double defaultTubFootSpaceDepth = 101.6;
                     try
                     {
-                        result = Double.Parse(fgr.SubNodes["BathtubFootSpaceDepth_I"].Value);
+                        result = Double.Parse(userConfigurationRootNode.SubNodes["BathtubFootSpaceDepth_I"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        createAndSetValue("BathtubFootSpaceDepth_I", defaultTubFootSpaceDepth.ToString());
+                        CreateDefaultNode("BathtubFootSpaceDepth_I", defaultTubFootSpaceDepth.ToString());
                         result = defaultTubFootSpaceDepth;
                     }
                     catch (FormatException)
                     {
-                        createAndSetValue("BathtubFootSpaceDepth_I", defaultTubFootSpaceDepth.ToString());
+                        CreateDefaultNode("BathtubFootSpaceDepth_I", defaultTubFootSpaceDepth.ToString());
                         result = defaultTubFootSpaceDepth;
 
                     }
@@ -1304,11 +1292,11 @@ namespace Priteza.Framework.Settings
                     {
                         // The metric key falls back only when the node is missing. Unparsable text
                         // throws, while the imperial branch above resets it.
-                        result = Double.Parse(fgr.SubNodes["BathtubFootSpaceDepth"].Value);
+                        result = Double.Parse(userConfigurationRootNode.SubNodes["BathtubFootSpaceDepth"].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        createAndSetValue("BathtubFootSpaceDepth", "100");
+                        CreateDefaultNode("BathtubFootSpaceDepth", "100");
                         result = Double.Parse("100");
                     }
                 }
@@ -1316,19 +1304,19 @@ namespace Priteza.Framework.Settings
             }
             set
             {
-                if (UsesImperialUnits())
+                if (IsImperialMeasurementSystem())
                 {
                     try
                     {
                         // The current culture is passed explicitly, which matches how Double.Parse
                         // reads the value back in the getter.
-                        fgr.SubNodes["BathtubFootSpaceDepth_I"].Value = value.ToString(CultureInfo.CurrentCulture);
+                        userConfigurationRootNode.SubNodes["BathtubFootSpaceDepth_I"].Value = value.ToString(CultureInfo.CurrentCulture);
                     }
                     catch (ArchiveFormatException)
                     {
                         // A missing node is created holding the requested value itself. No
                         // separate default is written first.
-                        createAndSetValue("BathtubFootSpaceDepth_I", value.ToString(CultureInfo.CurrentCulture));
+                        CreateDefaultNode("BathtubFootSpaceDepth_I", value.ToString(CultureInfo.CurrentCulture));
                     }
                 }
                 else
@@ -1336,11 +1324,11 @@ namespace Priteza.Framework.Settings
                     try
                     {
                         // This writes only the metric key. The imperial value stays as it was.
-                        fgr.SubNodes["BathtubFootSpaceDepth"].Value = value.ToString(CultureInfo.CurrentCulture);
+                        userConfigurationRootNode.SubNodes["BathtubFootSpaceDepth"].Value = value.ToString(CultureInfo.CurrentCulture);
                     }
                     catch (ArchiveFormatException)
                     {
-                        createAndSetValue("BathtubFootSpaceDepth", value.ToString(CultureInfo.CurrentCulture));
+                        CreateDefaultNode("BathtubFootSpaceDepth", value.ToString(CultureInfo.CurrentCulture));
                     }
                 }
             }

@@ -25,12 +25,12 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                return ReadColorSetting(WI5hLWI5hL, BDrRUBDrRU);
+                return ReadColorSetting(KEY_CFG_HEATING_DIMENSIONS_COLOR, KEY_CFG_HEATING_DIMENSIONS_COLOR_DEFAULT);
 
             }
             set
             {
-                WriteColorSetting(value, WI5hLWI5hL);
+                WriteColorSetting(value, KEY_CFG_HEATING_DIMENSIONS_COLOR);
             }
         }
 
@@ -64,12 +64,12 @@ namespace Priteza.Framework.Settings
         {
             get
             {
-                return ReadColorSetting(Ctx70ZCtx70Z, "0, 0, 0");
+                return ReadColorSetting(KEY_CFG_OTHER_SANITARY_OBJECTS_DIMENSIONS_COLOR, "0, 0, 0");
 
             }
             set
             {
-                WriteColorSetting(value, Ctx70ZCtx70Z);
+                WriteColorSetting(value, KEY_CFG_OTHER_SANITARY_OBJECTS_DIMENSIONS_COLOR);
             }
         }
 #pragma warning restore CA1303, CA1307
@@ -85,14 +85,14 @@ namespace Priteza.Framework.Settings
             // On récupère les propriétés en format String
             try
             {
-                string stringValue = fgr.SubNodes[key].Value;
+                string stringValue = userConfigurationRootNode.SubNodes[key].Value;
                 return ReadColorFromString(stringValue); 
             }
             catch (Archive.ArchiveFormatException)
             {
-                SetDefaultValue(key, defaultColorString);
+                CreateDefaultNode(key, defaultColorString);
 
-                string stringValue = fgr.SubNodes[key].Value;
+                string stringValue = userConfigurationRootNode.SubNodes[key].Value;
                 return ReadColorFromString(stringValue); 
             }
         }
@@ -107,11 +107,11 @@ namespace Priteza.Framework.Settings
             try
             {
                 var newStringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", newValue.R, newValue.G, newValue.B);
-                fgr.SubNodes[key].Value = newStringValue;
+                userConfigurationRootNode.SubNodes[key].Value = newStringValue;
             }
             catch(Archive.ArchiveFormatException)
             {
-                SetDefaultValue(key, String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", newValue.R, newValue.G, newValue.B));
+                CreateDefaultNode(key, String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", newValue.R, newValue.G, newValue.B));
             }
 
         }
@@ -126,11 +126,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToSingle(fgr.SubNodes[lo9JCZlo9JCZ].Value, new NumberFormatInfo());
+                    return Convert.ToSingle(userConfigurationRootNode.SubNodes[KEY_CFG_OUTPUT_LINE_WIDTH].Value, new NumberFormatInfo());
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(lo9JCZlo9JCZ, 0.25f.ToString(CultureInfo.InvariantCulture));
+                    CreateDefaultNode(KEY_CFG_OUTPUT_LINE_WIDTH, 0.25f.ToString(CultureInfo.InvariantCulture));
                     return 0.25f;
                 }
             }
@@ -138,12 +138,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[lo9JCZlo9JCZ].Value = value.ToString(CultureInfo.InvariantCulture);
+                    userConfigurationRootNode.SubNodes[KEY_CFG_OUTPUT_LINE_WIDTH].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(lo9JCZlo9JCZ, 0.25f.ToString(CultureInfo.InvariantCulture));
-                    fgr.SubNodes[lo9JCZlo9JCZ].Value = value.ToString(CultureInfo.InvariantCulture);
+                    CreateDefaultNode(KEY_CFG_OUTPUT_LINE_WIDTH, 0.25f.ToString(CultureInfo.InvariantCulture));
+                    userConfigurationRootNode.SubNodes[KEY_CFG_OUTPUT_LINE_WIDTH].Value = value.ToString(CultureInfo.InvariantCulture);
                 }
             }
         }
@@ -158,13 +158,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["OutputLineColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["OutputLineColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputLineColor", "0, 0, 0");
-                    var stringValue = fgr.SubNodes["OutputLineColor"].Value;
+                    CreateDefaultNode("OutputLineColor", "0, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes["OutputLineColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
             }
@@ -173,13 +173,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes["OutputLineColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["OutputLineColor"].Value = stringValue;
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputLineColor", "0, 0, 0");
+                    CreateDefaultNode("OutputLineColor", "0, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes["OutputLineColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["OutputLineColor"].Value = stringValue;
                 }
             }
         }
@@ -226,11 +226,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes[Af3EjAf3Ej].Value;
+                    return userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_NAME].Value;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(Af3EjAf3Ej, "Arial");
+                    CreateDefaultNode(KEY_CFG_LABEL_FONT_NAME, "Arial");
                     return "Arial";
                 }
 
@@ -239,12 +239,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[Af3EjAf3Ej].Value = value;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_NAME].Value = value;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(Af3EjAf3Ej, "Arial");
-                    fgr.SubNodes[Af3EjAf3Ej].Value = value;
+                    CreateDefaultNode(KEY_CFG_LABEL_FONT_NAME, "Arial");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_NAME].Value = value;
                 }
             }
         }
@@ -259,11 +259,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToDouble(fgr.SubNodes[SgLByZSgLByZ].Value); 
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_SIZE].Value); 
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(SgLByZSgLByZ, "8");
+                    CreateDefaultNode(KEY_CFG_LABEL_FONT_SIZE, "8");
                     return Convert.ToDouble("8"); 
                 }
 
@@ -272,12 +272,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes[SgLByZSgLByZ].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_SIZE].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(SgLByZSgLByZ, "8");
-                    fgr.SubNodes[SgLByZSgLByZ].Value = value.ToString();
+                    CreateDefaultNode(KEY_CFG_LABEL_FONT_SIZE, "8");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_FONT_SIZE].Value = value.ToString();
                 }
 
             }
@@ -293,13 +293,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["LabelFontColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelFontColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelFontColor", "255, 0, 0, 0");
-                    var stringValue = fgr.SubNodes["LabelFontColor"].Value;
+                    CreateDefaultNode("LabelFontColor", "255, 0, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelFontColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
             }
@@ -308,13 +308,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelFontColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelFontColor"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelFontColor", "255, 0, 0, 0");
+                    CreateDefaultNode("LabelFontColor", "255, 0, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelFontColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelFontColor"].Value = stringValue;
                 }
                 
             }
@@ -330,13 +330,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["LabelBackgroundColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelBackgroundColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundColor", "0, 255, 255, 255");
-                    var stringValue = fgr.SubNodes["LabelBackgroundColor"].Value;
+                    CreateDefaultNode("LabelBackgroundColor", "0, 255, 255, 255");
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelBackgroundColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
 
@@ -346,13 +346,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelBackgroundColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelBackgroundColor"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundColor", "0, 255, 255, 255");
+                    CreateDefaultNode("LabelBackgroundColor", "0, 255, 255, 255");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelBackgroundColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelBackgroundColor"].Value = stringValue;
                 }
 
             }
@@ -368,13 +368,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["LabelFrameColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelFrameColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelFrameColor", "0, 0, 0, 0");
-                    var stringValue = fgr.SubNodes["LabelFrameColor"].Value;
+                    CreateDefaultNode("LabelFrameColor", "0, 0, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelFrameColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
 
@@ -384,13 +384,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelFrameColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelFrameColor"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelFrameColor", "0, 0, 0, 0");
+                    CreateDefaultNode("LabelFrameColor", "0, 0, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["LabelFrameColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["LabelFrameColor"].Value = stringValue;
                 }
 
             }
@@ -406,7 +406,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["LabelBackgroundHatchStyle"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["LabelBackgroundHatchStyle"].Value;
                     Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches hatches = Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch;
 
                     Enum.TryParse(stringValue, out hatches);
@@ -415,7 +415,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
+                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
                     return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch;
                 }
             }
@@ -423,12 +423,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["LabelBackgroundHatchStyle"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchStyle"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
-                    fgr.SubNodes["LabelBackgroundHatchStyle"].Value = value.ToString();
+                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchStyle"].Value = value.ToString();
                 }
             }
         }
@@ -443,13 +443,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes[d7AT7d7AT7].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_HATCHCOLOR].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(d7AT7d7AT7, "255, 0, 0, 0");
-                    var stringValue = fgr.SubNodes[d7AT7d7AT7].Value;
+                    CreateDefaultNode(KEY_CFG_LABEL_HATCHCOLOR, "255, 0, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_HATCHCOLOR].Value;
                     return ReadColorFromString(stringValue);
                 }
             }
@@ -458,13 +458,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[d7AT7d7AT7].Value = stringValue;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_HATCHCOLOR].Value = stringValue;
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue(d7AT7d7AT7, "255, 0, 0, 0");
+                    CreateDefaultNode(KEY_CFG_LABEL_HATCHCOLOR, "255, 0, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes[d7AT7d7AT7].Value = stringValue;
+                    userConfigurationRootNode.SubNodes[KEY_CFG_LABEL_HATCHCOLOR].Value = stringValue;
                 }
                 
             }
@@ -480,11 +480,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToDouble(fgr.SubNodes["LabelBackgroundHatchLineStep"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["LabelBackgroundHatchLineStep"].Value);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchLineStep", "1");
+                    CreateDefaultNode("LabelBackgroundHatchLineStep", "1");
                     return Convert.ToDouble("1"); 
                 }
             }
@@ -492,12 +492,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["LabelBackgroundHatchLineStep"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchLineStep"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchLineStep", "1");
-                    fgr.SubNodes["LabelBackgroundHatchLineStep"].Value = value.ToString();
+                    CreateDefaultNode("LabelBackgroundHatchLineStep", "1");
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchLineStep"].Value = value.ToString();
                 }
             }
         }
@@ -512,11 +512,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToDouble(fgr.SubNodes["LabelBackgroundHatchAngle"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["LabelBackgroundHatchAngle"].Value);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchAngle", "135");
+                    CreateDefaultNode("LabelBackgroundHatchAngle", "135");
                     return Convert.ToDouble("135"); 
                 }
             }
@@ -524,12 +524,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["LabelBackgroundHatchAngle"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchAngle"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("LabelBackgroundHatchAngle", "135");
-                    fgr.SubNodes["LabelBackgroundHatchAngle"].Value = value.ToString();
+                    CreateDefaultNode("LabelBackgroundHatchAngle", "135");
+                    userConfigurationRootNode.SubNodes["LabelBackgroundHatchAngle"].Value = value.ToString();
                 }
             }
         }
@@ -545,13 +545,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["OutputSymbolsColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["OutputSymbolsColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputSymbolsColor", "0, 0, 0");
-                    var stringValue = fgr.SubNodes["OutputSymbolsColor"].Value;
+                    CreateDefaultNode("OutputSymbolsColor", "0, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes["OutputSymbolsColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
 
@@ -561,13 +561,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["OutputSymbolsColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["OutputSymbolsColor"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputSymbolsColor", "0, 0, 0");
+                    CreateDefaultNode("OutputSymbolsColor", "0, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["OutputSymbolsColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["OutputSymbolsColor"].Value = stringValue;
                 }
             }
         }
@@ -582,13 +582,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var stringValue = fgr.SubNodes["ElectricalSymbolsColor"].Value;
+                    var stringValue = userConfigurationRootNode.SubNodes["ElectricalSymbolsColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("ElectricalSymbolsColor", "255, 255, 0, 0");
-                    var stringValue = fgr.SubNodes["ElectricalSymbolsColor"].Value;
+                    CreateDefaultNode("ElectricalSymbolsColor", "255, 255, 0, 0");
+                    var stringValue = userConfigurationRootNode.SubNodes["ElectricalSymbolsColor"].Value;
                     return ReadColorFromString(stringValue);
                 }
 
@@ -598,13 +598,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["ElectricalSymbolsColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["ElectricalSymbolsColor"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("ElectricalSymbolsColor", "255, 255, 0, 0");
+                    CreateDefaultNode("ElectricalSymbolsColor", "255, 255, 0, 0");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}, {3}", value.A, value.R, value.G, value.B);
-                    fgr.SubNodes["ElectricalSymbolsColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["ElectricalSymbolsColor"].Value = stringValue;
                 }
 
             }
@@ -620,11 +620,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return fgr.SubNodes["OutputIndexFontName"].Value;
+                    return userConfigurationRootNode.SubNodes["OutputIndexFontName"].Value;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputIndexFontName", "Arial");
+                    CreateDefaultNode("OutputIndexFontName", "Arial");
                     return "Arial";
                 }
             }
@@ -632,12 +632,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["OutputIndexFontName"].Value = value;
+                    userConfigurationRootNode.SubNodes["OutputIndexFontName"].Value = value;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputIndexFontName", "Arial");
-                    fgr.SubNodes["OutputIndexFontName"].Value = value;
+                    CreateDefaultNode("OutputIndexFontName", "Arial");
+                    userConfigurationRootNode.SubNodes["OutputIndexFontName"].Value = value;
                 }
             }
         }
@@ -652,11 +652,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Convert.ToDouble(fgr.SubNodes["OutputIndexFontSize"].Value);
+                    return Convert.ToDouble(userConfigurationRootNode.SubNodes["OutputIndexFontSize"].Value);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputIndexFontSize", "8");
+                    CreateDefaultNode("OutputIndexFontSize", "8");
                     return Convert.ToDouble("8");
                 }
             }
@@ -664,12 +664,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["OutputIndexFontSize"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["OutputIndexFontSize"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("OutputIndexFontSize", "8");
-                    fgr.SubNodes["OutputIndexFontSize"].Value = value.ToString();
+                    CreateDefaultNode("OutputIndexFontSize", "8");
+                    userConfigurationRootNode.SubNodes["OutputIndexFontSize"].Value = value.ToString();
                 }
             }
         }
@@ -705,12 +705,12 @@ namespace Priteza.Framework.Settings
             // On récupère les propriétés en format String
             try
             {
-                string stringValue = fgr.SubNodes[key].Value;
+                string stringValue = userConfigurationRootNode.SubNodes[key].Value;
                 return bool.Parse(stringValue);
             }
             catch(Archive.ArchiveFormatException)
             {
-                SetDefaultValue(key, defaultValueString);
+                CreateDefaultNode(key, defaultValueString);
                 bool defaultValue;
                 return bool.TryParse(defaultValueString, out defaultValue) && defaultValue;
             }
@@ -727,12 +727,12 @@ namespace Priteza.Framework.Settings
             try
             {
                 var newStringValue = newValue.ToString();
-                fgr.SubNodes[key].Value = newStringValue;
+                userConfigurationRootNode.SubNodes[key].Value = newStringValue;
             }
             catch(Archive.ArchiveFormatException)
             {
-                SetDefaultValue(key, defaultValueString);
-                fgr.SubNodes[key].Value = newValue.ToString();
+                CreateDefaultNode(key, defaultValueString);
+                userConfigurationRootNode.SubNodes[key].Value = newValue.ToString();
             }
         }
 
@@ -770,11 +770,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return bool.Parse(fgr.SubNodes["SaveOnlyFavoritesViewpoints"].Value);
+                    return bool.Parse(userConfigurationRootNode.SubNodes["SaveOnlyFavoritesViewpoints"].Value);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("SaveOnlyFavoritesViewpoints", bool.FalseString.ToLowerInvariant());
+                    CreateDefaultNode("SaveOnlyFavoritesViewpoints", bool.FalseString.ToLowerInvariant());
                     return false;
                 }
             }
@@ -782,12 +782,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["SaveOnlyFavoritesViewpoints"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["SaveOnlyFavoritesViewpoints"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("SaveOnlyFavoritesViewpoints", bool.FalseString.ToLowerInvariant());
-                    fgr.SubNodes["SaveOnlyFavoritesViewpoints"].Value = value.ToString();
+                    CreateDefaultNode("SaveOnlyFavoritesViewpoints", bool.FalseString.ToLowerInvariant());
+                    userConfigurationRootNode.SubNodes["SaveOnlyFavoritesViewpoints"].Value = value.ToString();
                 }
             }
         }
@@ -802,11 +802,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return new List<string>(fgr.SubNodes["DefaultFavoriteViewpointsNames"].Value.Split(','));
+                    return new List<string>(userConfigurationRootNode.SubNodes["DefaultFavoriteViewpointsNames"].Value.Split(','));
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("DefaultFavoriteViewpointsNames", "");
+                    CreateDefaultNode("DefaultFavoriteViewpointsNames", "");
                     var listOfDefaultFavoriteViewpointsNames = new List<string>()
                     {
                         //Froms the door
@@ -824,7 +824,7 @@ namespace Priteza.Framework.Settings
                         new Priteza.Datamodel.Viewpoints.SideViewOfBidetArmatureViewpoint().InnerName
                     };
                     string generatedString = Util.BuildStringOfList(listOfDefaultFavoriteViewpointsNames, ',');
-                    fgr.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
+                    userConfigurationRootNode.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
                     return listOfDefaultFavoriteViewpointsNames;
                 }
             }
@@ -833,13 +833,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     string generatedString = Util.BuildStringOfList(value, ',');
-                    fgr.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
+                    userConfigurationRootNode.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("DefaultFavoriteViewpointsNames", "");
+                    CreateDefaultNode("DefaultFavoriteViewpointsNames", "");
                     string generatedString = Util.BuildStringOfList(value, ',');
-                    fgr.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
+                    userConfigurationRootNode.SubNodes["DefaultFavoriteViewpointsNames"].Value = generatedString;
                 }
             }
         }
@@ -855,7 +855,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var value = new List<string>(fgr.SubNodes["ViewpointsOrder"].Value.Split(','));
+                    var value = new List<string>(userConfigurationRootNode.SubNodes["ViewpointsOrder"].Value.Split(','));
 
                     //On ajoute SideViewOfBathViewpoint et SideViewOfShowerViewpoint s'il n'est pas déjà présent juste avant SideViewOfWashBasin
                     //Lorsque le lock est déjà activé, cette vue peut être absente
@@ -909,7 +909,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("ViewpointsOrder", "FromDoorViewpoint1,SideViewOfWashBasin1,SideViewOfWashbasinArmatureViewpoint1,SideViewOfBathViewpoint1,SideViewOfBathArmatureViewpoint1,SideViewOfShowerViewpoint1,SideViewOfShowerArmatureViewpoint1,SideViewOfToiletViewpoint1,SideViewOfFlushViewpoint1,SideViewOfBidetViewpoint1,SideViewOfBidetArmatureViewpoint1,TopViewpoint,ToDoorViewpoint1,CatViewFromDoorViewpoint1,WashbasinTopViewpoint1,BathTopViewpoint1,ToiletTopViewpoint1,SittingInBathViewpoint1,SittingOnToiletViewpoint1,CenterViewpoint,LeftViewpoint,RightViewpoint,BackViewpoint,FrontViewpoint");
+                    CreateDefaultNode("ViewpointsOrder", "FromDoorViewpoint1,SideViewOfWashBasin1,SideViewOfWashbasinArmatureViewpoint1,SideViewOfBathViewpoint1,SideViewOfBathArmatureViewpoint1,SideViewOfShowerViewpoint1,SideViewOfShowerArmatureViewpoint1,SideViewOfToiletViewpoint1,SideViewOfFlushViewpoint1,SideViewOfBidetViewpoint1,SideViewOfBidetArmatureViewpoint1,TopViewpoint,ToDoorViewpoint1,CatViewFromDoorViewpoint1,WashbasinTopViewpoint1,BathTopViewpoint1,ToiletTopViewpoint1,SittingInBathViewpoint1,SittingOnToiletViewpoint1,CenterViewpoint,LeftViewpoint,RightViewpoint,BackViewpoint,FrontViewpoint");
                     return new List<string>();
                 }
             }
@@ -918,13 +918,13 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = Util.BuildStringOfList(value , ',');
-                    fgr.SubNodes["ViewpointsOrder"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["ViewpointsOrder"].Value = stringValue;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("ViewpointsOrder", "FromDoorViewpoint1,SideViewOfWashBasin1,SideViewOfWashbasinArmatureViewpoint1,SideViewOfBathViewpoint1,SideViewOfBathArmatureViewpoint1,SideViewOfShowerViewpoint1,SideViewOfShowerArmatureViewpoint1,SideViewOfToiletViewpoint1,SideViewOfFlushViewpoint1,SideViewOfBidetViewpoint1,SideViewOfBidetArmatureViewpoint1,TopViewpoint,ToDoorViewpoint1,CatViewFromDoorViewpoint1,WashbasinTopViewpoint1,BathTopViewpoint1,ToiletTopViewpoint1,SittingInBathViewpoint1,SittingOnToiletViewpoint1,CenterViewpoint,LeftViewpoint,RightViewpoint,BackViewpoint,FrontViewpoint");
+                    CreateDefaultNode("ViewpointsOrder", "FromDoorViewpoint1,SideViewOfWashBasin1,SideViewOfWashbasinArmatureViewpoint1,SideViewOfBathViewpoint1,SideViewOfBathArmatureViewpoint1,SideViewOfShowerViewpoint1,SideViewOfShowerArmatureViewpoint1,SideViewOfToiletViewpoint1,SideViewOfFlushViewpoint1,SideViewOfBidetViewpoint1,SideViewOfBidetArmatureViewpoint1,TopViewpoint,ToDoorViewpoint1,CatViewFromDoorViewpoint1,WashbasinTopViewpoint1,BathTopViewpoint1,ToiletTopViewpoint1,SittingInBathViewpoint1,SittingOnToiletViewpoint1,CenterViewpoint,LeftViewpoint,RightViewpoint,BackViewpoint,FrontViewpoint");
                     var stringValue = Util.BuildStringOfList(value , ',');
-                    fgr.SubNodes["ViewpointsOrder"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["ViewpointsOrder"].Value = stringValue;
                 }
             }
         }
@@ -939,24 +939,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return uint.Parse(fgr.SubNodes["MuralBuildingMaterialId"].Value, CultureInfo.InvariantCulture);
+                    return uint.Parse(userConfigurationRootNode.SubNodes["MuralBuildingMaterialId"].Value, CultureInfo.InvariantCulture);
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("MuralBuildingMaterialId", "3");
-                    return uint.Parse(fgr.SubNodes["MuralBuildingMaterialId"].Value, CultureInfo.InvariantCulture);
+                    CreateDefaultNode("MuralBuildingMaterialId", "3");
+                    return uint.Parse(userConfigurationRootNode.SubNodes["MuralBuildingMaterialId"].Value, CultureInfo.InvariantCulture);
                 }
             }
             set
             {
                 try
                 {
-                    fgr.SubNodes["MuralBuildingMaterialId"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["MuralBuildingMaterialId"].Value = value.ToString();
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("MuralBuildingMaterialId", "3");
-                    fgr.SubNodes["MuralBuildingMaterialId"].Value = value.ToString();
+                    CreateDefaultNode("MuralBuildingMaterialId", "3");
+                    userConfigurationRootNode.SubNodes["MuralBuildingMaterialId"].Value = value.ToString();
                 }
             }
         }
@@ -971,7 +971,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    string[] values = fgr.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value.Split(',');
+                    string[] values = userConfigurationRootNode.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value.Split(',');
                     int red = Convert.ToInt32(values[0],CultureInfo.InvariantCulture),
                         green = Convert.ToInt32(values[1], CultureInfo.InvariantCulture),
                         blue = Convert.ToInt32(values[2], CultureInfo.InvariantCulture);
@@ -979,8 +979,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("MuralBuildingMaterialHatchedLineColor", "64, 64, 64");
-                    string[] values = fgr.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value.Split(',');
+                    CreateDefaultNode("MuralBuildingMaterialHatchedLineColor", "64, 64, 64");
+                    string[] values = userConfigurationRootNode.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value.Split(',');
                     int red = Convert.ToInt32(values[0], CultureInfo.InvariantCulture),
                         green = Convert.ToInt32(values[1], CultureInfo.InvariantCulture),
                         blue = Convert.ToInt32(values[2], CultureInfo.InvariantCulture);
@@ -992,14 +992,14 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value = stringValue;
                 }
                 catch (Archive.ArchiveFormatException)
                 {
 
-                    SetDefaultValue("MuralBuildingMaterialHatchedLineColor", "64, 64, 64");
+                    CreateDefaultNode("MuralBuildingMaterialHatchedLineColor", "64, 64, 64");
                     var stringValue = String.Format(CultureInfo.InvariantCulture, "{0}, {1}, {2}", value.R, value.G, value.B);
-                    fgr.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value = stringValue;
+                    userConfigurationRootNode.SubNodes["MuralBuildingMaterialHatchedLineColor"].Value = stringValue;
                 }
 
             }
@@ -1016,17 +1016,17 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     return
-                        fgr.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Fine.ToString() ?
+                        userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Fine.ToString() ?
                         Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Fine :
-                        fgr.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal.ToString() ? 
+                        userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal.ToString() ? 
                         Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal : 
-                        fgr.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick.ToString() ? 
+                        userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick.ToString() ? 
                         Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick : 
                         Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal;
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("MuralContourLineType", fxi);
+                    CreateDefaultNode("MuralContourLineType", defaultLineThickness);
                     return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal;
                 }
             }
@@ -1034,12 +1034,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    fgr.SubNodes["MuralContourLineType"].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes["MuralContourLineType"].Value = value.ToString();
                 }
                 catch (Archive.ArchiveFormatException)
                 {
-                    SetDefaultValue("MuralContourLineType", fxi);
-                    fgr.SubNodes["MuralContourLineType"].Value = value.ToString();
+                    CreateDefaultNode("MuralContourLineType", defaultLineThickness);
+                    userConfigurationRootNode.SubNodes["MuralContourLineType"].Value = value.ToString();
                 }
 
             }

@@ -2,13 +2,11 @@ using System;
 using System.Linq;
 using Priteza.Framework;
 using Priteza.Framework.Archive;
-using Priteza.Framework.Persistence;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Datamodel.UserSetting;
 
 namespace Priteza.Framework.Settings
 {

@@ -626,7 +626,7 @@ namespace Priteza.JALRILIO.Portals
             Float4x4.PerspectiveFovLH(angleOfView, 1f, nearDist, farDist, out calcProjMatrix);
 
             // 3. Create portal tree node
-            PortalTreeNodeKind aKind = parent == null ? PortalTreeNodeKind.DirectionalLightSourceFace : PortalTreeNodeKind.OmnidirectionalLightSourceFace;
+            PortalTreeNodeKind aKind = parent == null ? PortalTreeNodeKind.DirectionalLightSource : PortalTreeNodeKind.OmnidirectionalLightSourceFace;
             // The node's Parent is left null even for omnidirectional faces; the link exists only
             // through the parent's Children list.
             PortalTreeNode treeNode = new PortalTreeNode(aKind, null, 1f, ref localMatrix,

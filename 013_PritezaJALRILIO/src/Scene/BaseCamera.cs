@@ -50,6 +50,23 @@ namespace Priteza.JALRILIO.Scene
         public abstract string GetViewProjectionMatrixString(int viewportIndex, BoundingSphere sceneBounds);
 
         /// <summary>
+        /// Formats a view-projection matrix row by row in the form of <see cref="GetViewProjectionMatrixString"/>.
+        /// </summary>
+        /// <param name="viewProjection">The view-projection matrix.</param>
+        /// <returns>The matrix as text, one element a line.</returns>
+        protected static string FormatViewProjectionMatrix(Float4x4 viewProjection)
+        {
+            var elements = new[]
+            {
+                viewProjection.M11, viewProjection.M12, viewProjection.M13, viewProjection.M14,
+                viewProjection.M21, viewProjection.M22, viewProjection.M23, viewProjection.M24,
+                viewProjection.M31, viewProjection.M32, viewProjection.M33, viewProjection.M34,
+                viewProjection.M41, viewProjection.M42, viewProjection.M43, viewProjection.M44
+            };
+            return "---- CalculateViewMatrixBEGIN ----\n " + string.Join(",\n ", System.Array.ConvertAll(elements, e => e.ToString().Replace(",", "."))) + "\n ---- CalculateViewMatrixEND----";
+        }
+
+        /// <summary>
         /// Gets the render view to which the camera instance is associated with.
         /// </summary>
         public Views.RenderView RenderView { get; }

@@ -22,7 +22,7 @@ namespace Priteza.JALRILIO.Scene
             float dist;
             var sphere = m_boundingSphere;
             // A hit always reports primitive 0 with U and V set to 0, since there is no mesh data.
-            if (Intersect.s(ray, sphere, out dist))
+            if (Intersect.Intersects(ray, sphere, out dist))
             {
                 IntersectInformation info = new IntersectInformation();
                 info.Distance = dist;

@@ -64,7 +64,7 @@ namespace Priteza.JALRILIO.Scene
             float t;
             // The whole set is rejected cheaply when the ray misses the enclosing sphere; hits is
             // then null, not an empty array.
-            if (!Intersect.s(objSpaceRay, m_boundingSphere, out t))
+            if (!Intersect.Intersects(objSpaceRay, m_boundingSphere, out t))
             {
                 hits = null;
                 return false;

@@ -58,5 +58,15 @@ namespace Priteza.JALRILIO.Scene
             if (IsReversed) Float4x4.OrthoLH(OrthogonalWidth, OrthogonalHeight, zNear, zFar, out projectMatrix);
             else Float4x4.OrthoRH(OrthogonalWidth, OrthogonalHeight, zNear, zFar, out projectMatrix);
         }
+
+        /// <summary>
+        /// Formats view * projection of the viewport as <see cref="BaseCamera.FormatViewProjectionMatrix"/> does.
+        /// </summary>
+        public override string GetViewProjectionMatrixString(int viewportIndex, BoundingSphere sceneBounds)
+        {
+            CalculateViewMatrix(viewportIndex, out Float4x4 view);
+            CalculateProjectionMatrixNearFarPlanes(viewportIndex, sceneBounds, out Float4x4 proj, out _, out _);
+            return FormatViewProjectionMatrix(view * proj);
+        }
     }
 }

@@ -75,6 +75,16 @@ namespace Priteza.JALRILIO.Scene
             Float4x4.PerspectiveFovLH(AngleOfView, aspectRatio, zNear, zFar, out proj);
             // The same vertical lens shift as PerspectiveCamera, applied to both eyes.
             proj.M32 = -Offset * 2f * MinNearDistance * MathF.Tan(AngleOfView / 2f);
-        } 
+        }
+
+        /// <summary>
+        /// Formats view * projection of the viewport as <see cref="BaseCamera.FormatViewProjectionMatrix"/> does.
+        /// </summary>
+        public override string GetViewProjectionMatrixString(int viewportIndex, BoundingSphere sceneBounds)
+        {
+            CalculateViewMatrix(viewportIndex, out Float4x4 view);
+            CalculateProjectionMatrixNearFarPlanes(viewportIndex, sceneBounds, out Float4x4 proj, out _, out _);
+            return FormatViewProjectionMatrix(view * proj);
+        }
     }
 }

@@ -160,7 +160,7 @@ namespace Priteza.JALRILIO.Views
             }
         }
 
-        internal void OnFrameBuildBegin( Scene.Scene scene, out ulong frameIndex, out FrameCancellationToken cancellationToken )
+        internal void OnFrameBuildBegin( Scene scene, out ulong frameIndex, out FrameCancellationToken cancellationToken )
         {
             Evdanor.Instance.ThreadsSynchronizer.EnsureFrameBuilderThread();
 
@@ -235,7 +235,7 @@ namespace Priteza.JALRILIO.Views
         }
         /// <summary>Updates the time.</summary>
         /// <param name="scene">Scene.</param>
-        private void UpdateTime( Scene.Scene scene )
+        private void UpdateTime( Scene scene )
         {
             this.m_lastUpdateFrame++;
             // Frame rate is sampled about once a second as the number of frames since the last

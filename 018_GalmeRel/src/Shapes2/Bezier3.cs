@@ -7,7 +7,7 @@ namespace GalmeRel.Shapes2
     public class Bezier3<TVector> : IBezier<TVector> where TVector : IVector<TVector> {
         private readonly TVector start, control1, control2, end;
 
-        public Bezier3(TVector start,TVector end,TVector control1, TVector control2) {
+        public Bezier3(TVector start, TVector control1, TVector control2, TVector end) {
             this.start = start;
             this.end = end;
             this.control1 = control1;

@@ -18,10 +18,10 @@ namespace Evdanor.OpenVirtualReality
         public override string ViewID => string.Empty;
 
         public OpenVRRenderViewInfo(int width, int height, uint flags, ResourceQuality quality)
-          : base(width, height, flags, quality, MultiViewportMode.Stereo, ViewportsPassMode.OnePass)
+          : base(width, height, flags, quality, MultiViewportMode.StereoscopicSideBySide, ViewportsPassMode.OnePass)
         {
             // Viewports are computed once here, so a size change needs a new info object.
-            _viewports = CalculateViewports(width, height, MultiViewportMode.Stereo);
+            _viewports = CalculateViewports(width, height, MultiViewportMode.StereoscopicSideBySide);
         }
 
         #region Fields

@@ -3,7 +3,7 @@ using SharpDX.Direct3D11;
 using SharpDX.DXGI;
 using SharpDX.Mathematics.Interop;
 using System;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
 using Buffer = SharpDX.Direct3D11.Buffer;

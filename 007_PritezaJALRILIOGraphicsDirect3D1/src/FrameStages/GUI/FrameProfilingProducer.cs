@@ -140,7 +140,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
 
                 // With the const true this removes Useless children; their whole subtrees are
                 // skipped too.
-                IEnumerable<Block> children = block.Children.Where(child => (!SKIP_LOW_INTERVALS || child.Severity != BlockSeverity.Useless));
+                IEnumerable<Block> children = block.Children.Where(child => (!SKIP_LOW_INTERVALS || child.Severity != BlockSeverity.Low));
 
                 foreach (Block child in children)
                 {
@@ -207,7 +207,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
             y += textHeight;
             stb.Clear();
 
-            IEnumerable<Block> children = block.Children.Where(child => (!SKIP_LOW_INTERVALS || child.Severity != BlockSeverity.Useless));
+            IEnumerable<Block> children = block.Children.Where(child => (!SKIP_LOW_INTERVALS || child.Severity != BlockSeverity.Low));
 
             foreach (Block child in children)
             {

@@ -15,7 +15,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
         #region -> Overridden fields/properties <-
 
         protected override Float4 ProfileColor => Util.Violet;
-        protected override BlockSeverity ProfileBlockSeverity => BlockSeverity.Useless;
+        protected override BlockSeverity ProfileBlockSeverity => BlockSeverity.Low;
 
         #endregion -> Overridden fields/properties <-
 

@@ -17,16 +17,16 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
         /// Inserts the effect after the trailing GUI run position with a lower sort key; equal keys
         /// keep insertion order, so the newest goes after older ones.
         /// </summary>
-        protected static void InsertInRegardsToGuiProperties(GuiDrawingEffect guiDrawingEffect, Frame frame, IsolationThreads isolationThread, int frameRenderSlaveIndex = -1)
+        protected static void InsertInRegardsToGuiProperties(GuiDrawingEffect guiDrawingEffect, Frame frame, IsolationThreads isolationThread = IsolationThreads.FrameRenderMaster, int frameRenderSlaveIndex = -1)
         {
             ThreadIsolatedCollection<IRenderItem> effectsList;
 
             switch (isolationThread)
             {
-                case IsolationThreads.Master:
+                case IsolationThreads.FrameRenderMaster:
                     effectsList = frame.MasterRenderItems;
                     break;
-                case IsolationThreads.Slave:
+                case IsolationThreads.FrameRenderSlave:
                     // frameRenderSlaveIndex must be a valid slave index for the Slave case; the
                     // default of -1 fails there.
                     effectsList = frame.SlavesRenderItems[frameRenderSlaveIndex];

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Text;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Effects.SpatialEffects;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Views;
@@ -28,7 +27,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
 			int y = 20;
 
 			// check for 4-views
-			if (frame.RenderView.Info is StandardRenderViewInfo info && info.MultiViewportMode == MultiViewportMode.Complex4Views)
+			if (frame.RenderView.Info is StandardRenderViewInfo info && info.Viewports.Length == 4)
 			{
 				x = renderRect.X + renderRect.Width / 2;
 				y = renderRect.Y + renderRect.Height / 2;

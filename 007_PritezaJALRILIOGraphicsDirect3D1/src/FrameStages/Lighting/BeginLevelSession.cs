@@ -100,7 +100,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
         void RenderDepthStencil(LightingLevel level, DepthStencilState dsState, bool skipInvisible)
         {            
             m_profilingSession.BeginBlock(
-                "Pre-Depth/Stencil @ " + level, Priteza.JALRILIO.Profiling.BlockSeverity.Small, LightingDrawingEffect.GetLevelRenderColor(m_level));
+                "Pre-Depth/Stencil @ " + level, Priteza.JALRILIO.Profiling.BlockSeverity.Low, LightingDrawingEffect.GetLevelRenderColor(m_level));
 
             DeviceContext deviceContext = m_stageResources.DeviceContext;
 

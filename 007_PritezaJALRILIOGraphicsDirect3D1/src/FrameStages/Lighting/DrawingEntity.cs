@@ -1,5 +1,4 @@
 using System.Diagnostics;
-using Priteza.JALRILIO.Graphics.Direct3D11.PhysXOceanSystem;
 using GalmeRel;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting

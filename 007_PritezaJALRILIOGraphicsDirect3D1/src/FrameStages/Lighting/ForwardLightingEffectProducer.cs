@@ -34,7 +34,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             // requests it.
             bool outputCmNormalMap = (m_level == LightingLevel.GenerateLqCubeMaps || m_level == LightingLevel.GenerateHqCubeMaps) && frame.RenderView.Info.Flags.HasCubeMapNormalBufferFlag();
 
-            bool isSimultaneousViewportsPass = frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.Simultaneous;
+            bool isSimultaneousViewportsPass = frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.Parallel;
             frame.MasterRenderItems.Add(new ForwardLightingEffect(resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, m_level, isSimultaneousViewportsPass, outputCmNormalMap, m_renderObjectType));
         }
 
@@ -42,7 +42,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
         {
             // In simultaneous mode one effect serves every viewport, so only viewport 0 produces
             // it.
-            if ((frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.Simultaneous) && viewportIndex > 0)
+            if ((frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.Parallel) && viewportIndex > 0)
             {
                 return false;
             }

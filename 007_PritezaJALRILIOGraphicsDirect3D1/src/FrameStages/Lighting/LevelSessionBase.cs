@@ -4,7 +4,7 @@ using SharpDX.Direct3D11;
 using SharpDX.Mathematics.Interop;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
 
@@ -22,7 +22,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
         /// </summary>
         protected void ClearZByPlanarReflectionStencil()
         {
-            m_profilingSession.BeginBlock("Clear Z by non 0 stencil", BlockSeverity.Info, GetLevelRenderColor(m_level));
+            m_profilingSession.BeginBlock("Clear Z by non 0 stencil", BlockSeverity.Low, GetLevelRenderColor(m_level));
             var     dc         = m_stageResources.DeviceContext;
             dc.InputAssembler.PrimitiveTopology = PrimitiveTopology.TriangleList;
             dc.InputAssembler.InputLayout       = null;

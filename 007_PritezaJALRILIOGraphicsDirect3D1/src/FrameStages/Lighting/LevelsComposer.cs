@@ -7,7 +7,6 @@ using SharpDX.Mathematics.Interop;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.LevelsBlending;
-using Priteza.JALRILIO.PlatformSpecific;
 using Priteza.JALRILIO.Profiling;
 using Buffer = SharpDX.Direct3D11.Buffer;
 
@@ -165,7 +164,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 		/// </summary>
 		private void BlendBokeh()
 		{
-			m_profilingSession.BeginBlock("Bokeh", BlockSeverity.Development, GetLevelRenderColor(m_level));
+			m_profilingSession.BeginBlock("Bokeh", BlockSeverity.Low, GetLevelRenderColor(m_level));
 			var resources = m_commonData.ReflectionBlendBokehExternalResources;
 
 			RenderCoCMap();
@@ -179,7 +178,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
 		private void RenderCoCMap()
 		{
-			m_profilingSession.BeginBlock("CoC", BlockSeverity.Development, GetLevelRenderColor(m_level));
+			m_profilingSession.BeginBlock("CoC", BlockSeverity.Low, GetLevelRenderColor(m_level));
 
 			var context = m_stageResources.DeviceContext;
 			Viewport screenViewport = GetScreenBufferViewport();
@@ -222,7 +221,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 		/// </summary>
 		private void RenderBokehIteration(Int32 iterationIndex)
 		{
-			m_profilingSession.BeginBlock("Iteration#" + iterationIndex, BlockSeverity.Development, GetLevelRenderColor(m_level));
+			m_profilingSession.BeginBlock("Iteration#" + iterationIndex, BlockSeverity.Low, GetLevelRenderColor(m_level));
 
 			var context = m_stageResources.DeviceContext;
 			Viewport screenViewport = GetScreenBufferViewport();
@@ -321,7 +320,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 			RenderTexture2D work1 = satExternalResources.GetSatWork1Texture(m_viewportIndex);
 			RenderTexture2D work2 = satExternalResources.GetSatWork2Texture(m_viewportIndex);
 
-			m_profilingSession.BeginBlock("Generate SAT", BlockSeverity.Development, GetLevelRenderColor(m_level));
+			m_profilingSession.BeginBlock("Generate SAT", BlockSeverity.Low, GetLevelRenderColor(m_level));
 
 			DeviceContext context = m_stageResources.DeviceContext;
 			Viewport screenViewport = GetScreenBufferViewport();
@@ -356,7 +355,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 		/// </summary>
 		private void Blend(PixelShader ps, Buffer cBuffer1, ShaderResourceView texture3SRV)
 		{
-			m_profilingSession.BeginBlock("Blend", BlockSeverity.Development, GetLevelRenderColor(m_level));
+			m_profilingSession.BeginBlock("Blend", BlockSeverity.Low, GetLevelRenderColor(m_level));
 
 			var context = m_stageResources.DeviceContext;
 			Viewport screenViewport = GetScreenBufferViewport();

@@ -1,5 +1,4 @@
 using GalmeRel;
-using GalmeRel.Utilities;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Rendering;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Views;
 using Viewport = SharpDX.Viewport;
@@ -63,7 +62,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
         /// <param name="entity">Сущность сцены.</param>
         public void RenderEntity(DrawingEntity entity)
         {
-            m_profilingSession.BeginBlock($"Render entity #{entity.Index}", BlockSeverity.TopLevel, Util.Yellow);
+            m_profilingSession.BeginBlock($"Render entity #{entity.Index}", BlockSeverity.High, Util.Yellow);
 
             // The whole index buffer is drawn from index 0 with base vertex 0. Meshes that share a
             // buffer at an offset are not supported by this call.
@@ -87,7 +86,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             // draws have the same profiler label as RenderEntity.
             if (numberInstances > 1) profileString += $"*{numberInstances}";
 
-            m_profilingSession.BeginBlock(profileString, BlockSeverity.TopLevel, Util.Yellow);
+            m_profilingSession.BeginBlock(profileString, BlockSeverity.High, Util.Yellow);
 
             D3D11Tools.DrawIndexedInstancedAndReportToProfiler(m_stageResources.DeviceContext,
                 entity.Mesh.IndexCount, numberInstances,  0, 0, startInstanceLocation, m_profilingSession);

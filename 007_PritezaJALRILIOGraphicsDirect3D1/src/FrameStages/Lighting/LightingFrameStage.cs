@@ -13,8 +13,6 @@ using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.PostTonemapper;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Shadows;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Sslr;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Shared;
-using Priteza.JALRILIO.Graphics.Direct3D11.Resources;
 using Priteza.JALRILIO.Parameters;
 using Priteza.JALRILIO.Portals;
 using Priteza.JALRILIO.Scene;
@@ -180,7 +178,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             switch (useLightingTechnique)
             {
                 case "D":
-                    if ((cameraInfoProvider.RenderView.Info.Flags & CameraInfoState.Allow_Deferred) != CameraInfoState.Off && commonData.HdrRenderChainExternalResources != null && commonData.GBufferExternalResources != null && commonData.TonemapperExternalResources != null)
+                    if (((RenderViewFlags)cameraInfoProvider.RenderView.Info.Flags).HasAdvancedRenderingFlag() && commonData.HdrRenderChainExternalResources != null && commonData.GBufferExternalResources != null && commonData.TonemapperExternalResources != null)
                     {
                         commonData.LightingTechnique = LightingTechnique.Deferred;
                     }
@@ -190,7 +188,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     }
                     break;
                 case "D+":
-                    if ((cameraInfoProvider.RenderView.Info.Flags & CameraInfoState.Allow_Deferred) != CameraInfoState.Off && commonData.HdrRenderChainExternalResources != null && commonData.GBufferExternalResources != null && commonData.TonemapperExternalResources != null)
+                    if (((RenderViewFlags)cameraInfoProvider.RenderView.Info.Flags).HasAdvancedRenderingFlag() && commonData.HdrRenderChainExternalResources != null && commonData.GBufferExternalResources != null && commonData.TonemapperExternalResources != null)
                     {
                         commonData.LightingTechnique = LightingTechnique.DeferredPlus;
                     }
@@ -485,8 +483,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                 var lightSourceInfos = new List<LightSourceInfo>();
 
                                 // A point light fills six maps, one per cube face.
-                                var pointLightNodes = lightPortalTree.Where(s => s.Kind == PortalTreeNodeKind.PointLight).ToList(); //6 lights in one cube texture
-                                var restLightNodes = lightPortalTree.Where(s => s.Kind != PortalTreeNodeKind.PointLight).ToList();
+                                var pointLightNodes = lightPortalTree.Where(s => s.Kind == PortalTreeNodeKind.OmnidirectionalLightSource).ToList(); //6 lights in one cube texture
+                                var restLightNodes = lightPortalTree.Where(s => s.Kind != PortalTreeNodeKind.OmnidirectionalLightSource).ToList();
                                 // After the Reverse below, the larger radius comes first, so the
                                 // lights that reach furthest get shadow maps first.
                                 pointLightNodes.Sort((left, right) => (int) (shadowSources[(int) left.Reference].Radius - shadowSources[(int) right.Reference].Radius));
@@ -870,10 +868,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 switch (quality)
                 {
                     case "CM_LQ":
-                        cubeReflectionMapQuality = CubeReflectionMapQuality.LowQuality;
+                        cubeReflectionMapQuality = CubeReflectionMapQuality.Low;
                         break;
                     case "CM_HQ":
-                        cubeReflectionMapQuality = CubeReflectionMapQuality.HighQuality;
+                        cubeReflectionMapQuality = CubeReflectionMapQuality.High;
                         break;
                     default:
                         // Any quality other than "CM_LQ" or "CM_HQ" throws and aborts the whole
@@ -1605,7 +1603,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                 {
                                     // The point light radius comes from bounds.W, which was set
                                     // from "Radius" above.
-                                    LightSourceInfo cubeLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.PointLight, shaderStructIndex, shadowSourceIndex, position, shaderStruct.bounds.W, Float3.Zero, -1f, castShywow);
+                                    LightSourceInfo cubeLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.Omnidirectional, shaderStructIndex, shadowSourceIndex, position, shaderStruct.bounds.W, Float3.Zero, -1f, castShywow);
                                     if (isShadowCaster && commonData.ShadowMapsExternalResources != null)
                                     {
                                         shadowMapSources.Add(cubeLight);
@@ -1620,7 +1618,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                             case LightEmitterType.SphereAreaLight:
                             case LightEmitterType.SpotLight:
                                 {
-                                    LightSourceInfo spotLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.SpotLight, shaderStructIndex, shadowSourceIndex, position, radius, direction, outerConeAngle, castShywow);
+                                    LightSourceInfo spotLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.Directional, shaderStructIndex, shadowSourceIndex, position, radius, direction, outerConeAngle, castShywow);
                                     if (isShadowCaster && commonData.ShadowMapsExternalResources != null)
                                     {
                                         shadowMapSources.Add(spotLight);
@@ -1639,7 +1637,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                     // non-point lights.
                                     float sunCoverAngle = MathF.Pi / 12.0f;
                                     Float3 finalPosition = RenderingTools.CalculateDirectionalLightPosition(sceneBounds, shaderStruct.direction, sunCoverAngle);
-                                    LightSourceInfo sunLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.DirectionalLight, shaderStructIndex, shadowSourceIndex, finalPosition, float.MaxValue, direction, sunCoverAngle, castShywow);
+                                    LightSourceInfo sunLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.SunDirectional, shaderStructIndex, shadowSourceIndex, finalPosition, float.MaxValue, direction, sunCoverAngle, castShywow);
                                     if (isShadowCaster && commonData.ShadowMapsExternalResources != null)
                                     {
                                         shadowMapSources.Add(sunLight);
@@ -1678,7 +1676,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                         direction = new Float3(0, -1, 0);
                                     }
 
-                                    LightSourceInfo spotLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.SpotLight, shaderStructIndex, shadowSourceIndex, position, sourceRadius, direction, outerConeAngle, castShywow);
+                                    LightSourceInfo spotLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.Directional, shaderStructIndex, shadowSourceIndex, position, sourceRadius, direction, outerConeAngle, castShywow);
                                     if (isShadowCaster && commonData.ShadowMapsExternalResources != null)
                                     {
                                         shadowMapSources.Add(spotLight);
@@ -1693,7 +1691,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                             case LightEmitterType.PointLightIES:
                                 {
                                     float sourceRadius = shaderStruct.bounds.W;
-                                    LightSourceInfo pointLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.PointLight, shaderStructIndex, shadowSourceIndex, position, sourceRadius, Float3.Zero, -1.0f, castShywow);
+                                    LightSourceInfo pointLight = new LightSourceInfo(LightSourceInfo.LightSourceKind.Omnidirectional, shaderStructIndex, shadowSourceIndex, position, sourceRadius, Float3.Zero, -1.0f, castShywow);
                                     if (isShadowCaster && commonData.ShadowMapsExternalResources != null)
                                     {
                                         shadowMapSources.Add(pointLight);
@@ -1763,11 +1761,11 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             {
                 switch (lightSourceInfo[lightSourceInfoIndex].Kind)
                 {
-                    case LightSourceInfo.LightSourceKind.SpotLight:
-                    case LightSourceInfo.LightSourceKind.DirectionalLight:
+                    case LightSourceInfo.LightSourceKind.Directional:
+                    case LightSourceInfo.LightSourceKind.SunDirectional:
                         lastWrittenIndex++;
                         break;
-                    case LightSourceInfo.LightSourceKind.PointLight:
+                    case LightSourceInfo.LightSourceKind.Omnidirectional:
                         lastWrittenIndex += 6;
                         break;
                     default:

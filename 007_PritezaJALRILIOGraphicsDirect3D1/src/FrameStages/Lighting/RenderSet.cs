@@ -214,7 +214,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             // count is bounded here.
             const int maxReflectionSurfacesLevel1 = 126;
             var mirrorSets =
-                portalTree.Children.Where(ms => ms.Kind == PortalTreeNodeKind.MirrorSet).ToList();
+                portalTree.Children.Where(ms => ms.Kind == PortalTreeNodeKind.PlaneReflectionLevel1).ToList();
             if (mirrorSets.Count > maxReflectionSurfacesLevel1)
             {
                 // Sorts ascending by PassIntensity before trimming the surplus.
@@ -289,7 +289,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 .Take(7)
                 .ToArray()
                 .SelectMany(l1Ms => l1Ms.Children)
-                .Where(l2Ms => l2Ms.Kind == PortalTreeNodeKind.MirrorSetLevel2)
+                .Where(l2Ms => l2Ms.Kind == PortalTreeNodeKind.PlaneReflectionLevel2)
                 .ToArray();
             // Add all semitransparent, that have plane reflections, to opacues
             // Should be already processed in level1 render set
@@ -375,7 +375,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     CubeReflectionMapQuality quality = (CubeReflectionMapQuality)crmtn.Tag;
                     switch (quality)
                     {
-                        case CubeReflectionMapQuality.Normal:
+                        case CubeReflectionMapQuality.Low:
                             if (highQuality)
                             {
                                 continue;
@@ -476,7 +476,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 var light = lightSourceTreeNodes[i];
                 switch (light.Kind)
                 {
-                    case PortalTreeNodeKind.SpotLightSource:
+                    case PortalTreeNodeKind.DirectionalLightSource:
                         portals.Add(light);
                         viewProjMatrices.Add(light.TransformViewProjection);
                         viewMatrices.Add(light.TransformView);
@@ -490,7 +490,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                         znear.Add(light.ZNear);
                         zfar.Add(light.ZFar);
                         break;
-                    case PortalTreeNodeKind.PointLightSource:
+                    case PortalTreeNodeKind.OmnidirectionalLightSource:
                         // Six portals
                         for (int j = 0; j < 6; j++)
                         {

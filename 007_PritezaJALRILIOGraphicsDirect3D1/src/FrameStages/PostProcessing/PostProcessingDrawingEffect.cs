@@ -1,7 +1,7 @@
 using GalmeRel;
 using Priteza.JALRILIO.Graphics;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
-using static Priteza.JALRILIO.Graphics.Util;
+using static Priteza.JALRILIO.Graphics.Direct3D11.Util;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Windows.Forms;
 using Priteza.Designer;
 using Priteza.Framework.Archive;
-using Priteza.Framework.Designer.Resource;
 using Priteza.Framework.Descriptor;
 
 namespace Priteza.Framework.Module.Resource

@@ -15,7 +15,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.BuildingMaterials;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.Runtime.Serialization;
 
 namespace Priteza.Datamodel.Architect
@@ -183,8 +183,8 @@ namespace Priteza.Datamodel.Architect
 		protected virtual void AddSideSurfaces()
 		{
 			double[] resArr = new double[6];
-			Priteza.Geom2D.Point2D firstPoint = Priteza.Geom2D.Point2D.NaN;
-			Priteza.Geom2D.Point2D currPoint = Priteza.Geom2D.Point2D.NaN;
+			global::Priteza.Geom2D.Point2D firstPoint = global::Priteza.Geom2D.Point2D.NaN;
+			global::Priteza.Geom2D.Point2D currPoint = global::Priteza.Geom2D.Point2D.NaN;
 			PathIterator path = BasePlaneArea.GetPathIterator(null);
 
 			// The coordinate buffer holds up to three points, which is what a cubic segment needs.
@@ -194,19 +194,19 @@ namespace Priteza.Datamodel.Architect
 				switch (type)
 				{
 					case PathIteratorSeg.MoveTo:
-						firstPoint = new Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
+						firstPoint = new global::Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
 						currPoint = firstPoint;
 						break;
 					case PathIteratorSeg.LineTo:
-						Priteza.Geom2D.Point2D newPoint = new Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
+						global::Priteza.Geom2D.Point2D newPoint = new global::Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
 						Line2D newLine = new Line2D(currPoint, newPoint);
 						AddExtrudedSide((newLine));
 						currPoint = newPoint;
 						break;
 					case PathIteratorSeg.QuadTo:
 						{
-							Priteza.Geom2D.Point2D cp = new Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
-							Priteza.Geom2D.Point2D p2 = new Priteza.Geom2D.Point2D(resArr[2], resArr[3]);
+							global::Priteza.Geom2D.Point2D cp = new global::Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
+							global::Priteza.Geom2D.Point2D p2 = new global::Priteza.Geom2D.Point2D(resArr[2], resArr[3]);
 							QuadCurve2D newQuad = new QuadCurve2D();
 							newQuad.SetCurve(currPoint, cp, p2);
 							AddExtrudedSide((newQuad));
@@ -215,9 +215,9 @@ namespace Priteza.Datamodel.Architect
 						}
 					case PathIteratorSeg.CubicTo:
 						{
-							Priteza.Geom2D.Point2D cp1 = new Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
-							Priteza.Geom2D.Point2D cp2 = new Priteza.Geom2D.Point2D(resArr[2], resArr[3]);
-							Priteza.Geom2D.Point2D p2 = new Priteza.Geom2D.Point2D(resArr[4], resArr[5]);
+							global::Priteza.Geom2D.Point2D cp1 = new global::Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
+							global::Priteza.Geom2D.Point2D cp2 = new global::Priteza.Geom2D.Point2D(resArr[2], resArr[3]);
+							global::Priteza.Geom2D.Point2D p2 = new global::Priteza.Geom2D.Point2D(resArr[4], resArr[5]);
 							CubicCurve2D newCurve = new CubicCurve2D();
 							newCurve.SetCurve(currPoint, cp1, cp2, p2);
 							AddExtrudedSide((newCurve));
@@ -268,7 +268,7 @@ namespace Priteza.Datamodel.Architect
 
 		internal void ProjectFullArea(Surface dstSurface, LightPlane cutPlane)
 		{
-			Plane plane = dstSurface.GetPlaneAt(Priteza.Geom2D.Point2D.Zero);
+			Plane plane = dstSurface.GetPlaneAt(global::Priteza.Geom2D.Point2D.Zero);
 			Vector3D normalDst = plane.Normal;
 			Vector3D normalSrc = BasePlane.Normal;
 
@@ -626,7 +626,7 @@ namespace Priteza.Datamodel.Architect
 			}
 		}
 
-		private double HeightAtPoint(Priteza.Geom2D.Point2D p, Plane plane)
+		private double HeightAtPoint(global::Priteza.Geom2D.Point2D p, Plane plane)
 		{
 			Point3D pos3D = BasePlane.TransformTo3D(p);
 			Vector3D bnorm = BasePlane.Normal;
@@ -666,7 +666,7 @@ namespace Priteza.Datamodel.Architect
 			// the same at every point of the outline, so a single sample at the origin is enough.
 			// This also avoids walking the path.
 			if(1 - Math.Abs(coef) < 0.00001 && 1 - Math.Abs(coef1) < 0.00001)
-				return (HeightAtPoint(Priteza.Geom2D.Point2D.Zero, plane));
+				return (HeightAtPoint(global::Priteza.Geom2D.Point2D.Zero, plane));
 
 			// The accumulator starts at the opposite extreme, so the first vertex always replaces
 			// it. An outline with no vertices returns double.MinValue or double.MaxValue
@@ -683,7 +683,7 @@ namespace Priteza.Datamodel.Architect
 				{
 					case PathIteratorSeg.MoveTo:
 					case PathIteratorSeg.LineTo:
-						Priteza.Geom2D.Point2D tmpPoint = new Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
+						global::Priteza.Geom2D.Point2D tmpPoint = new global::Priteza.Geom2D.Point2D(resArr[0], resArr[1]);
 						double z = HeightAtPoint(tmpPoint, plane);
 						if (useValue == MinMax.Min)
 						{

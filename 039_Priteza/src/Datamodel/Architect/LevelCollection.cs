@@ -1,7 +1,7 @@
 using System;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 using System.Runtime.Serialization;
 
 namespace Priteza.Datamodel.Architect {

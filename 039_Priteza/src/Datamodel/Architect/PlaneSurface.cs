@@ -4,8 +4,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Geom2D.Shapes;
-using Priteza.Datamodel.Details.Regions;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

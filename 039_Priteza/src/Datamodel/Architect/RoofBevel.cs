@@ -4,14 +4,11 @@ using System.Runtime.Serialization;
 using System.Security.Permissions;
 
 
-using Priteza.Datamodel.Scene3D;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Common.Abstract;
-using Priteza.Datamodel.Advanced;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Architect.Apertures;
 using System;

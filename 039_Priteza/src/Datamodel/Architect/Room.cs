@@ -11,10 +11,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Common.Enums;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.ParametricDefinitions;
-using Priteza.Datamodel.ParametricDefinitions.Governing;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
@@ -556,7 +553,7 @@ namespace Priteza.Datamodel.Architect
             }
         }
 
-        public Priteza.Datamodel.Regions.Region CurrentRegion
+        public global::Priteza.Datamodel.Regions.Region CurrentRegion
         {
             get
             {

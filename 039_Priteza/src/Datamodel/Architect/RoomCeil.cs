@@ -1,12 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Advanced.Materials;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Tools;
 using Priteza.Datamodel.Document;
 using Vector=Priteza.Geom3D.Vector3D;
 using Area = Priteza.Geom2D.Shapes.Area;
@@ -16,7 +14,6 @@ using AreaTools = Priteza.Geom2D.Shapes.Tools.AreaTools;
 using TexturedRegion = Priteza.Datamodel.Regions.TexturedRegion;
 using LightPlane = Priteza.Geom3D.LightPlane;
 using Plane = Priteza.Geom3D.Plane;
-using Priteza.Datamodel.Architect.Constraints;
 namespace Priteza.Datamodel.Architect
 {
     [Serializable()]

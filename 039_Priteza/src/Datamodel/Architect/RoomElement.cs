@@ -5,12 +5,10 @@ using System.Text;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Document.SettingsItems;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Common;
 
-using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Geom2D.Shapes;

@@ -8,12 +8,10 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Memento;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Util;
@@ -29,11 +27,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.drametro.Geo;
-using Priteza.Datamodel.Priteza.Datamodel.Details.Common.Pin;
-using Priteza.Datamodel.Priteza.Datamodel.Details.Common.Output;
-using Priteza.Datamodel.Priteza.Datamodel.Details.Common.Material;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Priteza.Datamodel.Details.Common.Structs.Object3D;
 
 
 

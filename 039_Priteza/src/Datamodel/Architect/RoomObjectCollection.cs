@@ -4,8 +4,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Document.Detail;
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Contact;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;

@@ -9,7 +9,6 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Topology;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

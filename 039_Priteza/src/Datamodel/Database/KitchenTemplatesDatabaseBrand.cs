@@ -1,4 +1,3 @@
-using PritezaAPIs.GalmeRel;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Layouts;
 using Priteza.Datamodel.Architect.SanitaryObjects;

@@ -1,8 +1,5 @@
-using PritezaAPIs.GalmeRel;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Lights.Templates;
-using Priteza.Datamodel.Architect.Templates;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 

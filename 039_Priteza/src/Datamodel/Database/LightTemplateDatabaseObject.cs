@@ -1,5 +1,4 @@
 using System.Drawing;
-using PritezaAPIs.GalmeRel;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Priteza.Datamodel.Database;

@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using PritezaAPIs.GalmeRel;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Priteza.Datamodel.Database;

@@ -5,29 +5,16 @@ using System.Drawing;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Security.Cryptography.X509Certificates;
-using PritezaAPIs.GalmeRel;
-using PritezaAPIs.XMLSerialization;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Layouts;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.Combinations;
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Diagnostics;
-using Priteza.Datamodel.Events;
-using Priteza.Datamodel.GlobalVariables;
-using Priteza.Datamodel.Interfaces;
-using Priteza.Datamodel.Modelling.PlacementLogic;
-using Priteza.Datamodel.Plan;
-using Priteza.Datamodel.SanitaryLayout.SaniLayout;
-using Priteza.Datamodel.ShowerDrains;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Utils;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Device;
-using Priteza.Datamodel.Priteza.Datamodel.Events;
 
 namespace Priteza.Datamodel.Database
 {

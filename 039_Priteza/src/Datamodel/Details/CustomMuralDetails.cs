@@ -137,7 +137,7 @@ namespace Priteza.Datamodel.Details
         {
             // SerializationInfoEx supplies the given default for a key that is missing, so streams
             // written before a field existed still load.
-            Priteza.Datamodel.Util.SerializationInfoEx infoEx = new Priteza.Datamodel.Util.SerializationInfoEx(info);
+            global::Priteza.Datamodel.Util.SerializationInfoEx infoEx = new global::Priteza.Datamodel.Util.SerializationInfoEx(info);
 
             m_thumbnailFileName = infoEx.GetValue<string>("m_thumbnailFileName", String.Empty);
             m_showWholeGroupDimensions = infoEx.GetValue<bool>("m_showWholeGroupDimensions", true);

@@ -204,7 +204,7 @@ namespace Priteza.Datamodel.Details
             this.m_size = (SizeF) info.GetValue("m_size", typeof (SizeF));
             this.m_reflection = (int) info.GetValue("m_reflection", typeof (int));
 
-            Priteza.Datamodel.Util.SerializationInfoEx infoAdv = new Priteza.Datamodel.Util.SerializationInfoEx(info);
+            global::Priteza.Datamodel.Util.SerializationInfoEx infoAdv = new global::Priteza.Datamodel.Util.SerializationInfoEx(info);
             this.ThumbnailFileName = infoAdv.GetValue<string>("ThumbnailFileName", String.Empty);
             this.BrandID = infoAdv.GetValue<string>("BrandID", String.Empty);
             this.GlobalUniqueID = infoAdv.GetValue<string>("GlobalUniqueID", String.Empty);

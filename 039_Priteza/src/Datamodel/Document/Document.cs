@@ -13,7 +13,7 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Document.PartList;
 using Priteza.Datamodel.DraftElements.OutputSymbols;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Datamodel.Priteza.Datamodel.Document;

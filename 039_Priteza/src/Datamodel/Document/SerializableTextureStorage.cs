@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.Contracts;
-using Priteza.Datamodel.Graphic;
 
 
 namespace Priteza.Datamodel.Document

@@ -72,6 +72,7 @@ namespace Priteza.Datamodel.Document
             new System.Collections.Generic.HashSet<string>(StringComparer.OrdinalIgnoreCase)
             {
                 "DataModel",
+                "Priteza",
                 "CommonClasses",
                 "mscorlib",
                 "System",

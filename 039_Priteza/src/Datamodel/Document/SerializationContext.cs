@@ -1,5 +1,5 @@
 using System;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Datamodel.Document;
 

@@ -1,7 +1,7 @@
 using Priteza.Datamodel.Common;
 using System.Runtime.Serialization;
 using System;
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 
 namespace Priteza.Datamodel.DraftElements
 {

@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.Architect.ConceptObjects;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Materials

@@ -8,7 +8,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using System.Text;
 using Priteza.Datamodel.Diagnostics;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.XmlSerialization;
 using Priteza.Datamodel.Materials.Textures;

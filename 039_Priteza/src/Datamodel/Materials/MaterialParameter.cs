@@ -1,6 +1,6 @@
 using System;
 using System.Diagnostics;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Datamodel.Materials

@@ -32,7 +32,7 @@ namespace Priteza.Datamodel.Materials
         /// </summary>
         static MaterialParametersList()
         {
-            s_descriptorLibrary = Priteza.Datamodel.ExternalManagment.ExternalManagers.MaterialManager.DescriptorLibrary;
+            s_descriptorLibrary = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.MaterialManager.DescriptorLibrary;
         }
 
         /// <summary>

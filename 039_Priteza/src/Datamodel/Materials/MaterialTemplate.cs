@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.RunConfiguration;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.XmlSerialization;
 

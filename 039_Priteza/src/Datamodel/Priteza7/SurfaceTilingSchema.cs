@@ -50,7 +50,7 @@ namespace Priteza.Datamodel.Priteza7
         #region !! DoTileRegions !!
         protected override void DoTileRegion(Regions.TiledRegion region, Architect.Surface surface)
         {
-            Priteza.Geom2D.Shapes.GeneralPath gp = null;
+            global::Priteza.Geom2D.Shapes.GeneralPath gp = null;
             // A region with no tile list yields no tile regions at all.
             ArrayList points = m_region.fl;
             if (points == null)
@@ -83,9 +83,9 @@ namespace Priteza.Datamodel.Priteza7
                 // The surface argument is replaced, so projection always uses the container
                 // region's surface.
                 surface = m_containerReg.Surface;
-                Geom3D.Point3D p1 = new Priteza.Geom3D.Point3D(((P3D)oldPoints[0]).X, ((P3D)oldPoints[0]).Y, ((P3D)oldPoints[0]).Z);
-                Geom3D.Point3D p2 = new Priteza.Geom3D.Point3D(((P3D)oldPoints[1]).X, ((P3D)oldPoints[1]).Y, ((P3D)oldPoints[1]).Z);
-                Geom3D.Point3D p3 = new Priteza.Geom3D.Point3D(((P3D)oldPoints[2]).X, ((P3D)oldPoints[2]).Y, ((P3D)oldPoints[2]).Z);
+                Geom3D.Point3D p1 = new global::Priteza.Geom3D.Point3D(((P3D)oldPoints[0]).X, ((P3D)oldPoints[0]).Y, ((P3D)oldPoints[0]).Z);
+                Geom3D.Point3D p2 = new global::Priteza.Geom3D.Point3D(((P3D)oldPoints[1]).X, ((P3D)oldPoints[1]).Y, ((P3D)oldPoints[1]).Z);
+                Geom3D.Point3D p3 = new global::Priteza.Geom3D.Point3D(((P3D)oldPoints[2]).X, ((P3D)oldPoints[2]).Y, ((P3D)oldPoints[2]).Z);
                 Geom2D.Point2D point1 = surface.Project(p1);
                 Geom2D.Point2D point2 = surface.Project(p2);
                 Geom2D.Point2D point3 = surface.Project(p3);
@@ -95,17 +95,17 @@ namespace Priteza.Datamodel.Priteza7
                 // stay multiplied by 10.
                 if (at != null)
                 {
-                    gp = new Priteza.Geom2D.Shapes.GeneralPath();
+                    gp = new global::Priteza.Geom2D.Shapes.GeneralPath();
 
                     P3D first = (P3D)oldPoints[0];
-                    Geom3D.Point3D frist3D = new Priteza.Geom3D.Point3D(first.X, first.Y, first.Z);
+                    Geom3D.Point3D frist3D = new global::Priteza.Geom3D.Point3D(first.X, first.Y, first.Z);
                     Geom2D.Point2D para2d = surface.Project(frist3D);
 
                     gp.MoveTo(para2d.X, para2d.Y);
                     for (int i = 1; i < oldPoints.Count; i++)
                     {
                         P3D p = (P3D)oldPoints[i];
-                        Geom2D.Point2D npoint = surface.Project(new Priteza.Geom3D.Point3D(p.X, p.Y, p.Z));
+                        Geom2D.Point2D npoint = surface.Project(new global::Priteza.Geom3D.Point3D(p.X, p.Y, p.Z));
                         gp.LineTo(npoint.X, npoint.Y);
                     }
 
@@ -113,7 +113,7 @@ namespace Priteza.Datamodel.Priteza7
                     TileRegion tReg = new TileRegion(tile, at);
                     if (gp != null)
                     {
-                        tReg.SetArea(new Priteza.Geom2D.Shapes.Area(gp));
+                        tReg.SetArea(new global::Priteza.Geom2D.Shapes.Area(gp));
                     }
 
                     region.TileRegions.Add(tReg);

@@ -2,10 +2,8 @@ using System;
 using MIConvexHull;
 using Priteza.Datamodel.Tiles.Tiling.ConceptBoards;
 using Priteza.Datamodel.Tiling;
-using Priteza.Datamodel.Tiling.Extensions;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Math3D;
 using Area = Priteza.Geom2D.Shapes.Area;
 using Point2D = Priteza.Geom2D.Point2D;
 using Priteza.Datamodel.Details.Common;
@@ -18,7 +16,7 @@ namespace Priteza.Datamodel.Regions
     /// is given a parent.
     /// </summary>
     public abstract class BoardRegion<T>: FilledRegion
-        where T: Priteza.Datamodel.Tiling.Boards.TilingBoard
+        where T: global::Priteza.Datamodel.Tiling.Boards.TilingBoard
     {
         readonly T m_board;
 
@@ -55,18 +53,18 @@ namespace Priteza.Datamodel.Regions
             }
         }
 
-        protected Priteza.Geom2D.Shapes.Area GetRegionArea(ConceptBoardOrientation orientation)
+        protected global::Priteza.Geom2D.Shapes.Area GetRegionArea(ConceptBoardOrientation orientation)
         {
             // FullArea is preferred over Area. If both are null, the result is Area.Empty.
             var innerArea = FullArea ?? Area;
             if (innerArea == null)
-                return Priteza.Geom2D.Shapes.Area.Empty;
+                return global::Priteza.Geom2D.Shapes.Area.Empty;
             var curveBounds = innerArea.GetBounds();
             // FromCenter gives a 0.02 by 0.02 square around the centre of the bounds. For a centre
             // of (1, 2) it spans (0.99, 1.99) to (1.01, 2.01).
             if (orientation == ConceptBoardOrientation.FromCenter)
             {
-                return new Priteza.Geom2D.Shapes.Area(curveBounds.CenterX-0.01, curveBounds.CenterY-0.01, 0.02, 0.02);
+                return new global::Priteza.Geom2D.Shapes.Area(curveBounds.CenterX-0.01, curveBounds.CenterY-0.01, 0.02, 0.02);
             }
             else
             {

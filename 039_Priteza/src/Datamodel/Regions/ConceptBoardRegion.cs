@@ -1,7 +1,6 @@
 using System;
 using System.Linq;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Regions.Tiling;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling.ConceptBoards;
 using Priteza.Datamodel.Tiling;

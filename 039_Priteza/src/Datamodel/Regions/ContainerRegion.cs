@@ -23,7 +23,7 @@ namespace Priteza.Datamodel.Regions
             m_regionCollection = new RegionCollection(this);
         }
 
-		public override void GetMaterials(HashSet<Priteza.Datamodel.Materials.Material> result)
+		public override void GetMaterials(HashSet<global::Priteza.Datamodel.Materials.Material> result)
 		{
 			base.GetMaterials(result);
 			// RegionsInHiererhy contains this region first, so it is skipped here;

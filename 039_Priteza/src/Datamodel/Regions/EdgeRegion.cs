@@ -8,14 +8,14 @@ namespace Priteza.Datamodel.Regions
     [Serializable]
 	public class EdgeRegion : VisibleRegion
 	{
-        private Priteza.Datamodel.Architect.Edges.Edge m_edge;
+        private global::Priteza.Datamodel.Architect.Edges.Edge m_edge;
 
-		public EdgeRegion(Priteza.Datamodel.Architect.Edges.Edge edge)
+		public EdgeRegion(global::Priteza.Datamodel.Architect.Edges.Edge edge)
 		{
             m_edge = edge;
 		}
 
-        public Priteza.Datamodel.Architect.Edges.Edge Edge
+        public global::Priteza.Datamodel.Architect.Edges.Edge Edge
         {
             get { return m_edge; }
         }
@@ -34,7 +34,7 @@ namespace Priteza.Datamodel.Regions
         protected EdgeRegion(SerializationInfo info, StreamingContext context)
             : base(info, context)
         {
-            m_edge = (Priteza.Datamodel.Architect.Edges.Edge)info.GetValue("m_edge", typeof(Priteza.Datamodel.Architect.Edges.Edge));
+            m_edge = (global::Priteza.Datamodel.Architect.Edges.Edge)info.GetValue("m_edge", typeof(global::Priteza.Datamodel.Architect.Edges.Edge));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -54,7 +54,7 @@ namespace Priteza.Datamodel.Regions
         protected EdgeRegion(EdgeRegion srcObj, System.Collections.Generic.IDictionary<DeepCloneable, DeepCloneable> mapDict)
             : base(srcObj, mapDict)
         {
-            this.m_edge = (Priteza.Datamodel.Architect.Edges.Edge)srcObj.Edge.DeepClone(mapDict);
+            this.m_edge = (global::Priteza.Datamodel.Architect.Edges.Edge)srcObj.Edge.DeepClone(mapDict);
         }
 		#endregion		
 	}

@@ -1,16 +1,16 @@
 namespace Priteza.Datamodel.Regions
 {
-    using Priteza.Datamodel.Details.Common;
-    using Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.Regions.Borders;
-    using Priteza.Datamodel.Tiling;
-    using Priteza.Datamodel.Tiling.Boards;
-    using Priteza.Datamodel.Tiles;
-    using Priteza.Geom2D;
-    using Priteza.Geom2D.Shapes;
-    using Priteza.Geom2D.Shapes.BorderTools;
-    using Priteza.Geom2D.Shapes.Tools;
-    using Priteza.Geom2D.Triangulation;
+    using global::Priteza.Datamodel.Details.Common;
+    using global::Priteza.Datamodel.Materials;
+    using global::Priteza.Datamodel.Regions.Borders;
+    using global::Priteza.Datamodel.Tiling;
+    using global::Priteza.Datamodel.Tiling.Boards;
+    using global::Priteza.Datamodel.Tiles;
+    using global::Priteza.Geom2D;
+    using global::Priteza.Geom2D.Shapes;
+    using global::Priteza.Geom2D.Shapes.BorderTools;
+    using global::Priteza.Geom2D.Shapes.Tools;
+    using global::Priteza.Geom2D.Triangulation;
     using System;
     using System.Collections;
     using System.Collections.Generic;

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 using GalmeRel.Geometry.Lines;
 using Priteza.Geom3D;
 using System.Linq;
@@ -17,7 +17,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiles.Tiling;
-using Priteza.Datamodel.Tiling.Schemas;
 
 namespace Priteza.Datamodel.Regions
 {

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Decoration;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Update;
 
 namespace Priteza.Datamodel.Regions
 {

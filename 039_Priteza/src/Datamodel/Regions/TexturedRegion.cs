@@ -7,11 +7,8 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.ExternalManagment;
 using System;
 using Priteza.Geom2D.Shapes;
-using Priteza.Datamodel.Render;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.Materials.Parameters;
-using Priteza.Datamodel.Materials.MaterialNodes;
 
 namespace Priteza.Datamodel.Regions
 {

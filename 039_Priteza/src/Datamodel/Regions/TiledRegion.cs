@@ -20,7 +20,7 @@ namespace Priteza.Datamodel.Regions
 		/// </summary>
 		private double m_tileGridAngle;
 
-		private Priteza.Datamodel.Tiling.TilingSchema m_tilingSchema;
+		private global::Priteza.Datamodel.Tiling.TilingSchema m_tilingSchema;
 
 		/// <summary>
 		/// Not serialized. After loading or cloning it is null, and the first read of TileRegions
@@ -29,25 +29,25 @@ namespace Priteza.Datamodel.Regions
 		[NonSerialized]
 		private TileRegionCollection m_tileRegions;
 
-		private Priteza.Datamodel.Tiling.JointSettings m_jointSettings;
+		private global::Priteza.Datamodel.Tiling.JointSettings m_jointSettings;
 
 		[NonSerialized]
 		private bool m_tileRegionsValid;
 
 		private Point2D m_startingPoint = Point2D.Zero;
 
-		private Priteza.Datamodel.Tiling.Decoration.DecorationMap m_decorationMap =
-			new Priteza.Datamodel.Tiling.Decoration.DecorationMap();
+		private global::Priteza.Datamodel.Tiling.Decoration.DecorationMap m_decorationMap =
+			new global::Priteza.Datamodel.Tiling.Decoration.DecorationMap();
 
 		private TiledRegionGrid m_grid;
 
-		private Priteza.Geom2D.Shapes.Area m_jointArea;
+		private global::Priteza.Geom2D.Shapes.Area m_jointArea;
 
 		/// <summary>
 		/// The grid gets a back reference to this region, so every grid value is read live from
 		/// this region's state.
 		/// </summary>
-		public TiledRegion(Priteza.Datamodel.Tiling.TilingSchema schema, Priteza.Datamodel.Tiling.JointSettings jointSettings)
+		public TiledRegion(global::Priteza.Datamodel.Tiling.TilingSchema schema, global::Priteza.Datamodel.Tiling.JointSettings jointSettings)
 		{
 			this.m_tilingSchema = schema;
 			this.m_jointSettings = jointSettings;
@@ -181,7 +181,7 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// Задает или возвращает схемы облицовки
 		/// </summary>
-		public Priteza.Datamodel.Tiling.TilingSchema TilingSchema
+		public global::Priteza.Datamodel.Tiling.TilingSchema TilingSchema
 		{
 			get { return this.m_tilingSchema; }
 			set
@@ -191,7 +191,7 @@ namespace Priteza.Datamodel.Regions
 			}
 		}
 
-		public Priteza.Datamodel.Tiling.Decoration.DecorationMap DecorationMap
+		public global::Priteza.Datamodel.Tiling.Decoration.DecorationMap DecorationMap
 		{
 			get { return this.m_decorationMap; }
 		}
@@ -211,7 +211,7 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// Задает или возвращает настройки швов.
 		/// </summary>
-		public Priteza.Datamodel.Tiling.JointSettings JointSettings
+		public global::Priteza.Datamodel.Tiling.JointSettings JointSettings
 		{
 			get { return this.m_jointSettings; }
 		}
@@ -293,7 +293,7 @@ namespace Priteza.Datamodel.Regions
 			}
 		}
 
-		public void MoveStartingPoint(StartingPointPosition pos, Priteza.Geom2D.Shapes.Area area)
+		public void MoveStartingPoint(StartingPointPosition pos, global::Priteza.Geom2D.Shapes.Area area)
 		{
 			MoveStartingPoint(pos, area, /*cutExtraJoints*/false);
 		}
@@ -302,7 +302,7 @@ namespace Priteza.Datamodel.Regions
 		/// cutExtraJoints is passed straight to CalculateRegionTilesArea. The two-argument overload
 		/// uses false; the position-only overload uses true.
 		/// </summary>
-		public void MoveStartingPoint(StartingPointPosition pos, Priteza.Geom2D.Shapes.Area area, bool cutExtraJoints)
+		public void MoveStartingPoint(StartingPointPosition pos, global::Priteza.Geom2D.Shapes.Area area, bool cutExtraJoints)
 		{
 			if (this.TilingSchema == null)
 			{
@@ -435,7 +435,7 @@ namespace Priteza.Datamodel.Regions
 				// Goes through TileRegions, which returns at once because the flag is already set.
 				this.TileRegions.Clear();
 			}
-			Priteza.Datamodel.Architect.Surface surface = this.Surface;
+			global::Priteza.Datamodel.Architect.Surface surface = this.Surface;
 			if (surface != null)
 			{
 				// Surface thickness is recalculated after every rebuild, since tile thickness
@@ -517,7 +517,7 @@ namespace Priteza.Datamodel.Regions
 			TiledRegion result = (TiledRegion)base.Clone();
 			result.m_tileRegionsValid = false;
 			result.m_tileRegions = null;
-			result.m_decorationMap = new Priteza.Datamodel.Tiling.Decoration.DecorationMap();
+			result.m_decorationMap = new global::Priteza.Datamodel.Tiling.Decoration.DecorationMap();
 			foreach (var src in this.DecorationMap)
 			{
 				var newDecoTile = src.Clone();
@@ -533,7 +533,7 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// Without a schema the plain region area is returned.
 		/// </summary>
-		public Priteza.Geom2D.Shapes.Area CalculateTilesArea()
+		public global::Priteza.Geom2D.Shapes.Area CalculateTilesArea()
 		{
 			if (TilingSchema != null)
 			{
@@ -564,7 +564,7 @@ namespace Priteza.Datamodel.Regions
 				return;
 			}
 			//Вычиатем из заполнения область шва по основному региону.
-			Priteza.Geom2D.Shapes.Area toSubtract = new Geom2D.Shapes.Area();
+			global::Priteza.Geom2D.Shapes.Area toSubtract = new Geom2D.Shapes.Area();
 			foreach (ExtraArea ea in surface.MainRegion.ExtraAreas)
 			{
 				toSubtract.Add(ea.Area);
@@ -592,7 +592,7 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// Computed on first read after InvalidateJointArea.
 		/// </summary>
-		public Priteza.Geom2D.Shapes.Area JointArea
+		public global::Priteza.Geom2D.Shapes.Area JointArea
 		{
 			get
 			{
@@ -637,12 +637,12 @@ namespace Priteza.Datamodel.Regions
 			: base(info, context)
 		{
 			// Получаем дополнительные объекты.
-			this.m_decorationMap = (Priteza.Datamodel.Tiling.Decoration.DecorationMap)info.GetValue("m_decorationMap", typeof(Priteza.Datamodel.Tiling.Decoration.DecorationMap));
+			this.m_decorationMap = (global::Priteza.Datamodel.Tiling.Decoration.DecorationMap)info.GetValue("m_decorationMap", typeof(global::Priteza.Datamodel.Tiling.Decoration.DecorationMap));
 			this.m_grid = (TiledRegionGrid)info.GetValue("m_grid", typeof(TiledRegionGrid));
-			this.m_jointSettings = (Priteza.Datamodel.Tiling.JointSettings)info.GetValue("m_jointSettings", typeof(Priteza.Datamodel.Tiling.JointSettings));
+			this.m_jointSettings = (global::Priteza.Datamodel.Tiling.JointSettings)info.GetValue("m_jointSettings", typeof(global::Priteza.Datamodel.Tiling.JointSettings));
 			this.m_startingPoint = (Point2D)info.GetValue("m_startingPoint", typeof(Point2D));
 			this.m_tileGridAngle = info.GetDouble("m_tileGridAngle");
-			this.m_tilingSchema = (Priteza.Datamodel.Tiling.TilingSchema)info.GetValue("m_tilingSchema", typeof(Priteza.Datamodel.Tiling.TilingSchema));
+			this.m_tilingSchema = (global::Priteza.Datamodel.Tiling.TilingSchema)info.GetValue("m_tilingSchema", typeof(global::Priteza.Datamodel.Tiling.TilingSchema));
 		}
 
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)
@@ -656,7 +656,7 @@ namespace Priteza.Datamodel.Regions
 			info.AddValue("m_tilingSchema", this.m_tilingSchema);
 		}
 
-		protected override Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable, Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
 		{
 			return new TiledRegion(this, mapDict);
 		}
@@ -665,7 +665,7 @@ namespace Priteza.Datamodel.Regions
 		/// The grid is deep-cloned through the same mapDict as this region. Joint settings,
 		/// decoration map and schema are copied with Clone.
 		/// </summary>
-		protected TiledRegion(TiledRegion srcObj, IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable, Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
+		protected TiledRegion(TiledRegion srcObj, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
 		  : base(srcObj, mapDict)
 		{
 			this.m_decorationMap = srcObj.m_decorationMap.Clone();

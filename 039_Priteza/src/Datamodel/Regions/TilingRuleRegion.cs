@@ -1,16 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.LandArea;
-using Priteza.Datamodel.Architect.Misc;
+using static Priteza.Datamodel.Architect.LandArea;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
-using Priteza.Datamodel.Tiles.Tiling.LandArea;
 using Priteza.Datamodel.Tiles.Tiling.Rules;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
-using Priteza.Datamodel.Tiling.Extensions;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

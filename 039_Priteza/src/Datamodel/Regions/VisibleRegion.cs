@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.Converters;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;

@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Sani.Databinding;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using System;
@@ -517,12 +516,12 @@ namespace Priteza.Datamodel.Sani
             if (keepProportions)
             {
                 //pieskalojam pēc visām asīm vienādi
-                scaleVector = new Priteza.Geom3D.Vector3D(scale, scale, scale);
+                scaleVector = new global::Priteza.Geom3D.Vector3D(scale, scale, scale);
             }
             else
             {
                 //pieskalojam objektu pēc noteiktas ass
-                scaleVector = (new Priteza.Geom3D.Vector3D(1, 1, 1) - direction) + direction* scale;
+                scaleVector = (new global::Priteza.Geom3D.Vector3D(1, 1, 1) - direction) + direction* scale;
             }
             
             //pieskalojam visus object3d un sakumlaku objektu parametrus

@@ -38,7 +38,7 @@ namespace Priteza.Datamodel.Sani
          FilesInDbFolder = 10
       }
 
-      public Priteza.Geom3D.ITransform3D Tarnsform
+      public global::Priteza.Geom3D.ITransform3D Tarnsform
       {
          get { return m_tarnsform; }
          set { m_tarnsform = value; }
@@ -63,6 +63,6 @@ namespace Priteza.Datamodel.Sani
 
 		private uint m_geometryID;
 		private IndexedFaceSet m_geometry;
-		private Priteza.Geom3D.ITransform3D m_tarnsform = IdentityTransform.Instance;
+		private global::Priteza.Geom3D.ITransform3D m_tarnsform = IdentityTransform.Instance;
    }
 }

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Util;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Math3d;
 
 namespace Priteza.Datamodel.Sani
 {

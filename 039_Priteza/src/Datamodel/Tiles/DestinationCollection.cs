@@ -1,6 +1,5 @@
 using System;
 using System.Collections;
-using Priteza.Datamodel.General;
 
 namespace Priteza.Datamodel.Tiles
 {

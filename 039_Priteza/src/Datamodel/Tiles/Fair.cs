@@ -1,5 +1,4 @@
 using System;
-using Priteza.Datamodel.General;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Util;
 

@@ -7,11 +7,9 @@ using System.Drawing;
 using System.Text;
 using System.Drawing.Drawing2D;
 
-using Priteza.Common.ColorConversion;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Vipso.Math.Decomposition;
 
 #endregion // end Using directives
 

@@ -5,13 +5,10 @@ using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Regions.Other;
-using Priteza.Datamodel.Regions.CosmeticDetails;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Geom3D;
 using Priteza.Geom2D;
-using Priteza.Geom3D.ContainerBased;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Tiles

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Exceptions;
 
 
 namespace Priteza.Datamodel.Tiles

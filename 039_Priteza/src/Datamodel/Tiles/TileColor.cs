@@ -4,8 +4,8 @@ namespace Priteza.Datamodel.Tiles
 	using System.Collections;
 	using System.Drawing;
 	using System.Runtime.Serialization;
-	using Priteza.Datamodel.Util;
-	using Priteza.Datamodel.Details.Common;
+	using global::Priteza.Datamodel.Util;
+	using global::Priteza.Datamodel.Details.Common;
 
 	#region TileColor
 	/// <summary>
@@ -113,7 +113,7 @@ namespace Priteza.Datamodel.Tiles
 
 		#region deepcopy
 
-		protected override Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper( System.Collections.Generic.IDictionary<DeepCloneable, DeepCloneable> mapDict )
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper( System.Collections.Generic.IDictionary<DeepCloneable, DeepCloneable> mapDict )
 		{
 			return new TileColor( this , mapDict );
 		}

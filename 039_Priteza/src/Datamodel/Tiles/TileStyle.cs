@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Resources;
 using System.Runtime.Serialization;
 
 namespace Priteza.Datamodel.Tiles

@@ -1,7 +1,5 @@
 using System;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.CustomElements;
-using Priteza.Datamodel.Details.Tiling;
 using Priteza.Datamodel.Details;
 using System.Runtime.Serialization;
 

@@ -1,7 +1,6 @@
 using System;
 using Priteza.Datamodel.Common;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Details.CustomElements;
 using System.Linq;
 
 namespace Priteza.Datamodel.Tiles

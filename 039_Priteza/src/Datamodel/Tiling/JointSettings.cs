@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Document;

@@ -5,12 +5,12 @@ namespace Priteza.Datamodel.Viewpoints
     using System.Collections.Generic;
     using System.Drawing;
     using System.Runtime.Serialization;
-    using Priteza.Datamodel.Architect;
-    using Priteza.Datamodel.Architect.Murals;
-    using Priteza.Datamodel.Regions;
-    using Priteza.Geom2D;
-    using Priteza.Geom2D.Shapes;
-    using Priteza.Geom3D;
+    using global::Priteza.Datamodel.Architect;
+    using global::Priteza.Datamodel.Architect.Murals;
+    using global::Priteza.Datamodel.Regions;
+    using global::Priteza.Geom2D;
+    using global::Priteza.Geom2D.Shapes;
+    using global::Priteza.Geom3D;
 
 
     /// <summary>

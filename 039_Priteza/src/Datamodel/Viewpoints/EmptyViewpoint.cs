@@ -1,9 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.PreviewCameras;
-using Priteza.Datamodel.Architect.PreviewCameras.Clips;
-using Priteza.Datamodel.Architect.PreviewCameras.PropertiesContainers;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

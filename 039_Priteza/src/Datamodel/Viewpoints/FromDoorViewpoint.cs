@@ -5,17 +5,11 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Datamodel.Architect.Mesh;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Shapes;
-using Priteza.Util;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.MI.ConvexHull;
 using PV = Priteza.Datamodel.Architect.PreviewCameras.PreviewCameraManager.PropertiesViewpoint;
-using Priteza.MeshLib3D;
-using Priteza.Util.Preferences;
 using Priteza.Datamodel.Architect.Connectors;
 
 namespace Priteza.Datamodel.Viewpoints

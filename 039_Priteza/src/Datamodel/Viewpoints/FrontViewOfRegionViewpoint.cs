@@ -20,14 +20,14 @@ namespace Priteza.Datamodel.Viewpoints
         public enum ConstructionTypes { Unknown, RoomFloor, Wall, RoofBevel, Mural, RoomCeil, RoofDormer, HalfAperture }
 
         public static string DEFAULT_NAME = string.Empty;
-        private readonly Priteza.Geom3D.Camera m_camera;
+        private readonly global::Priteza.Geom3D.Camera m_camera;
         private readonly Region m_region;
         private readonly Area m_area;
         private readonly Surface m_surface;
         private ConstructionTypes m_typeOfConstruction;
 
 
-        public FrontViewOfRegionViewpoint(Priteza.Geom3D.Camera camera, Region region)
+        public FrontViewOfRegionViewpoint(global::Priteza.Geom3D.Camera camera, Region region)
             : base(DEFAULT_NAME)
         {
             this.m_camera = camera;
@@ -38,7 +38,7 @@ namespace Priteza.Datamodel.Viewpoints
         /// An explicit area and surface take priority over the region in GetRectangle and
         /// GetSurface.
         /// </summary>
-        public FrontViewOfRegionViewpoint(Priteza.Geom3D.Camera camera, Area area, Surface surface)
+        public FrontViewOfRegionViewpoint(global::Priteza.Geom3D.Camera camera, Area area, Surface surface)
             : base(DEFAULT_NAME)
         {
             this.m_camera = camera;

@@ -1,11 +1,9 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Drawing;
 using System;
 using System.Drawing;
 using Priteza.Geom2D.Shapes;
 using System.Runtime.Serialization;
 using Priteza.Geom3D;
-using Priteza.Util;
 
 namespace Priteza.Datamodel.Viewpoints
 {

@@ -4,7 +4,6 @@ using System.Drawing;
 using Priteza.Geom2D.Shapes;
 using System.Runtime.Serialization;
 using Priteza.Geom3D;
-using Priteza.Util;
 
 namespace Priteza.Datamodel.Viewpoints
 {

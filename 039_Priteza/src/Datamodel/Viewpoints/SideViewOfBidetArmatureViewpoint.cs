@@ -1,16 +1,10 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Mesh;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Shapes;
-using Priteza.MeshLib3D;
-using Priteza.MI.ConvexHull;
-using Priteza.Util;
-using Priteza.Util.Preferences;
 using PV = Priteza.Datamodel.Architect.PreviewCameras.PreviewCameraManager.PropertiesViewpoint;
 using System;
 using System.Collections.Generic;

@@ -2,20 +2,10 @@ using System;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Doc3d.MaterialNS;
-using Priteza.Datamodel.Architect.Doc3d.Shapes;
-using Priteza.Datamodel.Architect.Doc3d.Textures;
-using Priteza.Datamodel.Architect.FloorMaterials;
-using Priteza.Datamodel.Architect.Header;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.WallMaterials;
-using Priteza.Datamodel.Events;
 using Priteza.Geom2D;
-using Priteza.Geom2D.ConvexHull;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Globals.Messages;
-using Priteza.Util;
 
 namespace Priteza.Datamodel.Viewpoints
 {

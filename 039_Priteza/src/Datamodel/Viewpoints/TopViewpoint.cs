@@ -3,11 +3,9 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using System.Collections;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Events;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Globals.Messages;
 
 namespace Priteza.Datamodel.Viewpoints
 {

@@ -18,9 +18,7 @@ using Priteza.Datamodel.Document;
 using GalmeRel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Settings;
-using Priteza.Datamodel.CAD.Geo;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Datamodel.Drametro {
     /// <summary>

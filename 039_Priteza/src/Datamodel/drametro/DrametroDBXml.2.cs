@@ -5,8 +5,6 @@ using System.Xml;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
-using Priteza.Datamodel.Windows.Renderable;
-using Priteza.Datamodel.Windows.Renderable.Model;
 using GalmeRel;
 
 namespace Priteza.Datamodel.Drametro

@@ -2,12 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Data.SqlClient;
-using Priteza.Datamodel.Geometry;
-using Priteza.Datamodel.Geometry.Grid;
 using System.Xml;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.Drametro.Sys;
 using Priteza.Datamodel.Drametro.Var;
 using System.Linq.Expressions;
 
@@ -18,7 +15,7 @@ namespace Priteza.Datamodel.Drametro
     public partial class DrametroDBXml : IDrametroDB
     {
         #region Punktgruppe
-        public void AddPunktgruppe(Priteza.Datamodel.Drametro.Geo.Punktgruppe punktgruppe)
+        public void AddPunktgruppe(global::Priteza.Datamodel.Drametro.Geo.Punktgruppe punktgruppe)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -54,7 +51,7 @@ namespace Priteza.Datamodel.Drametro
             // Only the first point of the group is written here, into the point element created
             // above. With no points the empty skeleton is saved and the group is not added to the
             // in-memory map.
-            Priteza.Datamodel.Drametro.Geo.Punkt punkt = punktgruppe.Punkts.FirstOrDefault();
+            global::Priteza.Datamodel.Drametro.Geo.Punkt punkt = punktgruppe.Punkts.FirstOrDefault();
 
             if (punkt == null)
             {
@@ -120,7 +117,7 @@ namespace Priteza.Datamodel.Drametro
             return null;
         }
 
-        public void UpdatePunktgruppe(Priteza.Datamodel.Drametro.Geo.Punktgruppe punktgruppe)
+        public void UpdatePunktgruppe(global::Priteza.Datamodel.Drametro.Geo.Punktgruppe punktgruppe)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -210,7 +207,7 @@ namespace Priteza.Datamodel.Drametro
 
         #region Punkttyp
 
-        public void AddPunktTyp(Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
+        public void AddPunktTyp(global::Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -253,7 +250,7 @@ namespace Priteza.Datamodel.Drametro
         /// Point types live under the same Punktgruppen parent as the point groups and are told
         /// apart by element name.
         /// </summary>
-        public XmlNode GetPunktTypXmlNode(Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
+        public XmlNode GetPunktTypXmlNode(global::Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -281,7 +278,7 @@ namespace Priteza.Datamodel.Drametro
             return null;
         }
 
-        public void UpdatePunktTyp(Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
+        public void UpdatePunktTyp(global::Priteza.Datamodel.Drametro.Geo.PunktTyp punktTyp)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -338,7 +335,7 @@ namespace Priteza.Datamodel.Drametro
         public uint GetNextBaugruppeID()
         {
             uint id = 0;
-            foreach (Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe in this.Baugruppes.Values)
+            foreach (global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe in this.Baugruppes.Values)
             {
                 if (id < baugruppe.BaugruppeID)
                 {
@@ -350,7 +347,7 @@ namespace Priteza.Datamodel.Drametro
             return id;
         }
 
-        public void AddBaugruppe(Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
+        public void AddBaugruppe(global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -413,7 +410,7 @@ namespace Priteza.Datamodel.Drametro
         /// then point groups. Each kind becomes its own child element of the given REFS node,
         /// carrying only the referenced ID plus any transform.
         /// </summary>
-        private void AddBaugruppeReffItems(Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe, XmlNode node_Baugruppe_REFSS)
+        private void AddBaugruppeReffItems(global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe, XmlNode node_Baugruppe_REFSS)
         {
             foreach (HatGeometrie hatGeo in baugruppe.Geometries)
             {
@@ -456,7 +453,7 @@ namespace Priteza.Datamodel.Drametro
                 this.CreateTranslationRotationSkalierungNodes(node_Baugruppe_REF, baugruppe_refed.Translation, baugruppe_refed.Rotation, baugruppe_refed.Skalierung);
             }
 
-            foreach (Priteza.Datamodel.drametro.Geo.GeoVariation var in baugruppe.Variations)
+            foreach (global::Priteza.Datamodel.drametro.Geo.GeoVariation var in baugruppe.Variations)
             {
                 XmlElement node_Variation_REF = this.Geo.XmlDocument.CreateElement("Variation_REF");
                 node_Baugruppe_REFSS.AppendChild(node_Variation_REF);
@@ -466,7 +463,7 @@ namespace Priteza.Datamodel.Drametro
                 node_Variation_REF.Attributes.Append(att_Variation_ID);
             }
 
-            foreach (Priteza.Datamodel.Drametro.Geo.Punktgruppe pg in baugruppe.Punktgruppes)
+            foreach (global::Priteza.Datamodel.Drametro.Geo.Punktgruppe pg in baugruppe.Punktgruppes)
             {
                 XmlElement node_pg_REF = this.Geo.XmlDocument.CreateElement("Punktgruppe_REF");
                 node_Baugruppe_REFSS.AppendChild(node_pg_REF);
@@ -483,7 +480,7 @@ namespace Priteza.Datamodel.Drametro
         /// </summary>
         /// <param name="baugruppe">Baugruppe, die zu suchen ist.</param>
         /// <returns>null-Wert oder XML-Knoten.</returns>
-        public XmlNode GetBaugruppeXmlNode(Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
+        public XmlNode GetBaugruppeXmlNode(global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -512,7 +509,7 @@ namespace Priteza.Datamodel.Drametro
         }
 
 
-        public void UpdateBaugruppe(Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
+        public void UpdateBaugruppe(global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -564,7 +561,7 @@ namespace Priteza.Datamodel.Drametro
         /// With saveToFile set to false the node is only removed in memory, so a caller deleting
         /// several assemblies can save once at the end.
         /// </summary>
-        public void DeleteBaugruppe(Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe, bool saveToFile = true)
+        public void DeleteBaugruppe(global::Priteza.Datamodel.Drametro.Geo.Baugruppe baugruppe, bool saveToFile = true)
         {
             if (!this.Geo.IsLoaded)
             {
@@ -777,7 +774,7 @@ namespace Priteza.Datamodel.Drametro
         public uint GetNextMaterialDefinitionID()
         {
             uint id = 0;
-            foreach (Priteza.Datamodel.Drametro.Geo.Materialdefinition materialDefinition in this.Materialdefinitions.Values)
+            foreach (global::Priteza.Datamodel.Drametro.Geo.Materialdefinition materialDefinition in this.Materialdefinitions.Values)
             {
                 if (id < materialDefinition.MaterialDefID)
                 {

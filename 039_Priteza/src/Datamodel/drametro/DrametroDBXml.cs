@@ -11,7 +11,6 @@ using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Drametro.Geo;
 using System.Globalization;
-using Priteza.Datamodel.Drametro.Commons;
 
 namespace Priteza.Datamodel.Drametro
 {

@@ -3,7 +3,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.Drametro.Info;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sani;

@@ -56,7 +56,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
                 line.Height = lineHeight;
                 line.TextMargin = new Float4(0, 0, 0, 0);
                 line.FontResource = resources.ConsoleFont;
-                InsertInRegardsToGuiProperties(line, frame, IsolationThreads.DedicatedThread);
+                InsertInRegardsToGuiProperties(line, frame, IsolationThreads.FrameRenderMaster);
             }
             
         }

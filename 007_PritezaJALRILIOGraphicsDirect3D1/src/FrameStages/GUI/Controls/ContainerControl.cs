@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using SharpDX;
 using Priteza.JALRILIO.Core;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls

@@ -5,7 +5,7 @@ using SharpDX.DXGI;
 using SharpDX.Mathematics.Interop;
 using Priteza.JALRILIO.Glyph;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Views;
 using GalmeRel;

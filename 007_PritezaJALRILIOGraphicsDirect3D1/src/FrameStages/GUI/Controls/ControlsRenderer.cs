@@ -5,7 +5,7 @@ using SharpDX.Mathematics.Interop;
 using System;
 using System.Runtime.InteropServices;
 using Priteza.JALRILIO.Glyph;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
 using Format = SharpDX.DXGI.Format;
@@ -131,7 +131,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls {
 
 			//Setup constants
 			var mappedResource = deviceContext.MapSubresource(stageResources.GuiConstants, 0,
-				MapMode.WriteDiscard, MapFlags.None);
+				MapMode.WriteDiscard, SharpDX.Direct3D11.MapFlags.None);
 			Marshal.StructureToPtr(color, mappedResource.DataPointer, false);
 			deviceContext.UnmapSubresource(stageResources.GuiConstants, 0);
 

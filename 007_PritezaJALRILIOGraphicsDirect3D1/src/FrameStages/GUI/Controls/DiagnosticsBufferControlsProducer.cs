@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using GalmeRel;
 using SharpDX.Direct3D9;
 using Priteza.JALRILIO.Core;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
@@ -120,7 +120,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
                 };
                 panel.Controls.AddRange(dbControls);
 
-                InsertInRegardsToGuiProperties(panel, frame, IsolationThreads.DedicatedThread);
+                InsertInRegardsToGuiProperties(panel, frame, IsolationThreads.FrameRenderMaster);
             }
         }
 

@@ -34,7 +34,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls
                         Text = textBoxSE.Text
                     };
 
-                InsertInRegardsToGuiProperties(textBox, frame, IsolationThreads.DedicatedThread);
+                InsertInRegardsToGuiProperties(textBox, frame, IsolationThreads.FrameRenderMaster);
             }
         }
     }

@@ -1,6 +1,6 @@
 using GalmeRel;
 using Priteza.JALRILIO.Glyph;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Controls {

@@ -1,6 +1,6 @@
 using SharpDX.Direct3D11;
 using SharpDX.Mathematics.Interop;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using DeviceContext = SharpDX.Direct3D11.DeviceContext;
 

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Priteza.JALRILIO.Core;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Effects.SpatialEffects;
 using Priteza.JALRILIO.Scene;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial

@@ -40,19 +40,19 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial
 
                     case "GUI_BILLBOARD":
                         if (TryCreateBillboardEffect(sceneEntity, resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, out var billboardEffect))
-                            InsertInRegardsToGuiProperties(billboardEffect, frame, IsolationThreads.DedicatedThread);
+                            InsertInRegardsToGuiProperties(billboardEffect, frame, IsolationThreads.FrameRenderMaster);
                         break;
                     case "GUI_COLOREDMESH":
                         if (TryCreateColoredMeshEffect(sceneEntity, resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, out var coloredMeshEffect))
-                            InsertInRegardsToGuiProperties(coloredMeshEffect, frame, IsolationThreads.DedicatedThread);
+                            InsertInRegardsToGuiProperties(coloredMeshEffect, frame, IsolationThreads.FrameRenderMaster);
                         break;
                     case "GUI_LINES3D":
                         if (TryCreateLines3DEffect(sceneEntity, resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, out var lines3DEffect))
-                            InsertInRegardsToGuiProperties(lines3DEffect, frame, IsolationThreads.DedicatedThread);
+                            InsertInRegardsToGuiProperties(lines3DEffect, frame, IsolationThreads.FrameRenderMaster);
                         break;
                     case "GUI_RECTANGLE2D":
                         if (TryCreateRectangle2DEffect(sceneEntity, resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, out var rect2DEffect))
-                            InsertInRegardsToGuiProperties(rect2DEffect, frame, IsolationThreads.DedicatedThread);
+                            InsertInRegardsToGuiProperties(rect2DEffect, frame, IsolationThreads.FrameRenderMaster);
                         break;
                 }
             }
@@ -67,7 +67,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial
         {
             var renderViewInfo = camera.RenderView.Info;
 
-            return (renderViewInfo.ViewportsPassMode == ViewportsPassMode.AtOnce
+            return (renderViewInfo.ViewportsPassMode == ViewportsPassMode.Parallel
                    || viewportIndex <= 0) 
                    && renderViewInfo.Flags.HasAdvancedRenderingFlag()
                    && commonData.LdrRenderChainExternalResources != null;

@@ -4,7 +4,7 @@ using SharpDX.Direct3D11;
 using SharpDX.Mathematics.Interop;
 using GalmeRel;
 using Priteza.JALRILIO.Portals;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using System.Collections.Generic;
 

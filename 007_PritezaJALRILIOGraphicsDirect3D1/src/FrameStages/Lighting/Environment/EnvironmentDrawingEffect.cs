@@ -99,7 +99,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Environment
                     depthState = m_stageResources.DepthLessEqualState;
                     // Simplified lighting draws into the LDR chain. All other techniques draw into
                     // the HDR chain.
-                    if (m_commonData.LightingTechnique == LightingTechnique.SimplifiedLighting)
+                    if (m_commonData.LightingTechnique == LightingTechnique.Forward)
                     {
                         targetRenderView = m_commonData.LdrRenderChainExternalResources.GetRenderChain(m_viewportIndex).GetTargetRTV();
                         depthView = m_commonData.DepthBufferExternalResources.GetBuffer(m_viewportIndex).GetDSV();

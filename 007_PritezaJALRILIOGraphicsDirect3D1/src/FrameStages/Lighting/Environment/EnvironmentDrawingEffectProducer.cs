@@ -48,7 +48,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Environment
 
 				// The stereo mode is computed once per frame and handed to every effect, so all
 				// environments of one frame agree on it.
-				bool isSinglePassStereo = frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.SinglePassStereo;
+				bool isSinglePassStereo = frame.RenderView.Info.ViewportsPassMode == ViewportsPassMode.Parallel;
 				// One effect is queued per environment in order; an empty environment collection
 				// queues nothing.
 				foreach (Environment environment in commonData.Environments)

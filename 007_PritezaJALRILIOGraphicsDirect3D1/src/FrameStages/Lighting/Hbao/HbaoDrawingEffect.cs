@@ -4,7 +4,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 	using global::SharpDX.Direct3D;
 	using global::SharpDX.Direct3D11;
 	using Profiling;
-	using Profiling.FrameProfiler;
+	using GalmeRel;
+	using static Profiling.FrameProfiler;
 	using Views;
 	using Buffer = global::SharpDX.Direct3D11.Buffer;
 
@@ -102,7 +103,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 		/// <param name="gBufferAlbedo">The G-Bufer albedo.</param>
 		private void ProcessAlbedoWithGlobalAmbient(RenderTexture2D gBufferAlbedo)
 		{
-			this.m_profilingSession.BeginBlock("Process Albedo With Global Ambient", BlockSeverity.Normal, ProfileColor);
+			this.m_profilingSession.BeginBlock("Process Albedo With Global Ambient", BlockSeverity.Medium, ProfileColor);
 			this.m_stageResources.SetupCommonFloat4Constants(this.m_commonData.GlobalAmbient, 0, 0, 0);
 
 			DeviceContext deviceContext = this.m_stageResources.DeviceContext;
@@ -190,20 +191,20 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 
 			if (pNonLinearDepthSRV != null)
 			{
-				profilingSession.BeginBlock("[HBAO] STEP 1: Linearize depth", BlockSeverity.Normal, Util.Brown);
+				profilingSession.BeginBlock("[HBAO] STEP 1: Linearize depth", BlockSeverity.Medium, Util.Brown);
 				RenderLinearDepthPS(pDeviceContext, fullVeiwport, pNonLinearDepthSRV, renderTargets, resources, parameters, profilingSession);
 				profilingSession.EndBlock();
 			}
 
-			profilingSession.BeginBlock("[HBAO] STEP 2: HBAO", BlockSeverity.Normal, Util.Brown);
+			profilingSession.BeginBlock("[HBAO] STEP 2: HBAO", BlockSeverity.Medium, Util.Brown);
 			RenderHBAOCS(pDeviceContext, resources, parameters, renderTargets, profilingSession);
 			profilingSession.EndBlock();
 
-			profilingSession.BeginBlock("[HBAO] STEP 3: Horizontal Blur", BlockSeverity.Normal, Util.Brown);
+			profilingSession.BeginBlock("[HBAO] STEP 3: Horizontal Blur", BlockSeverity.Medium, Util.Brown);
 			RenderBlurXCS(pDeviceContext, fullVeiwport, resources, parameters, renderTargets, profilingSession);
 			profilingSession.EndBlock();
 
-			profilingSession.BeginBlock("[HBAO] STEP 4: Vertical Blur", BlockSeverity.Normal, Util.Brown);
+			profilingSession.BeginBlock("[HBAO] STEP 4: Vertical Blur", BlockSeverity.Medium, Util.Brown);
 			RenderBlurYCS(pDeviceContext, fullVeiwport, resources, renderTargets, profilingSession);
 			// The UAVs and SRVs are unbound so that the composite pixel shader can read AOZBuffer2
 			// without it still being bound for writing.
@@ -213,7 +214,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 			// With no output target the AO result stays in AOZBuffer2 and nothing is composited.
 			if (pOutputColorRTV != null)
 			{
-				profilingSession.BeginBlock("[HBAO] STEP 5: Compositing", BlockSeverity.Normal, Util.Brown);
+				profilingSession.BeginBlock("[HBAO] STEP 5: Compositing", BlockSeverity.Medium, Util.Brown);
 				RenderCompositePS(pDeviceContext, pOutputColorRTV, fullVeiwport, resources, parameters, renderTargets, profilingSession);
 				profilingSession.EndBlock();
 			}

@@ -4,7 +4,7 @@ using SharpDX.Direct3D11;
 using SharpDX.Mathematics.Interop;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 using GalmeRel;
 

@@ -5,7 +5,7 @@ using SharpDX.Mathematics.Interop;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper;
 using Priteza.JALRILIO.Portals;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Tools;
 using Priteza.JALRILIO.Views;
 

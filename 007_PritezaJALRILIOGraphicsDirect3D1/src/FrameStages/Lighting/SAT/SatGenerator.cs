@@ -31,7 +31,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
             SetupConstants(ctx, resources, maxValueCatOff);
 
 #if TRANSLATE_PASS
-            profilingSession.BeginBlock("DoF > SAT > Translate", BlockSeverity.Normal, Util.Pink);
+            profilingSession.BeginBlock("DoF > SAT > Translate", BlockSeverity.Medium, Util.Pink);
 
             //setup resources
             ctx.ComputeShader.SetConstantBuffer(0, resources.ConstantsBuffer);
@@ -54,7 +54,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
 #endif
 
 #if SUM_PASS
-            profilingSession.BeginBlock("DoF > SAT > Sum", BlockSeverity.Normal, Util.Pink);
+            profilingSession.BeginBlock("DoF > SAT > Sum", BlockSeverity.Medium, Util.Pink);
 
             //setup resources
             ctx.ComputeShader.SetShaderResource(0, resources.SAT.GetSRV());
@@ -74,7 +74,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
 #endif
 
 #if OFFSET_PASS
-            profilingSession.BeginBlock("DoF > SAT > Offset", BlockSeverity.Normal, Util.Pink);
+            profilingSession.BeginBlock("DoF > SAT > Offset", BlockSeverity.Medium, Util.Pink);
 
             //setup resources
             ctx.ComputeShader.SetShaderResource(0, resources.Work1.GetSRV());
@@ -94,7 +94,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
 #endif
 
 #if SUM_PASS
-            profilingSession.BeginBlock("DoF > SAT > Sum", BlockSeverity.Normal, Util.Pink);
+            profilingSession.BeginBlock("DoF > SAT > Sum", BlockSeverity.Medium, Util.Pink);
 
             //setup resources
             ctx.ComputeShader.SetShaderResource(0, resources.Work2.GetSRV());
@@ -114,7 +114,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
 #endif
 
 #if OFFSET_PASS
-            profilingSession.BeginBlock("DoF > SAT > Offset", BlockSeverity.Normal, Util.Pink);
+            profilingSession.BeginBlock("DoF > SAT > Offset", BlockSeverity.Medium, Util.Pink);
 
             //setup resources
             ctx.ComputeShader.SetShaderResource(0, resources.Work1.GetSRV());

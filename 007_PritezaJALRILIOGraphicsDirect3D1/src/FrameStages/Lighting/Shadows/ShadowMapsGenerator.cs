@@ -2,8 +2,7 @@ using SharpDX;
 using SharpDX.Direct3D;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Core;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.BlindComposite;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Shadows
@@ -25,7 +24,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Shadows
 
         public ShadowMapsGenerator(LightingFrameStageResources stageResources,
                                 Direct3D11FrameStagesCommonData commonData,
-                                FrameProfiler.FrameProfilingSession profilingSession,
+                                FrameProfilingSession profilingSession,
                                 FrameCancellationToken cancellationToken,
                                 RenderSet renderSet) :
             base(stageResources,

@@ -100,7 +100,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Sslr
             RenderTargetView   rtv,
             DepthStencilView    dsv)
         {
-            m_profilingSession.BeginBlock("SSLR: 1 SSLR", BlockSeverity.Fastest, ProfileColor);
+            m_profilingSession.BeginBlock("SSLR: 1 SSLR", BlockSeverity.Low, ProfileColor);
 
             // Near and far come from this viewport's render set. The view and projection matrices
             // are the first entries of the camera render set.
@@ -151,7 +151,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Sslr
             ShaderResourceView sceneSRV,
             RenderTargetView rtv)
         {
-            m_profilingSession.BeginBlock("SSLR: 2 Blur H", BlockSeverity.Fastest, ProfileColor);
+            m_profilingSession.BeginBlock("SSLR: 2 Blur H", BlockSeverity.Low, ProfileColor);
 
             var deviceContext = m_stageResources.DeviceContext;
             var viewport = GetScreenBufferViewport();
@@ -188,7 +188,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Sslr
             ShaderResourceView sceneSRV,
             RenderTargetView rtv)
         {
-            m_profilingSession.BeginBlock("SSLR: 3 Blur + Blend", BlockSeverity.Fastest, ProfileColor);
+            m_profilingSession.BeginBlock("SSLR: 3 Blur + Blend", BlockSeverity.Low, ProfileColor);
 
             var deviceContext = m_stageResources.DeviceContext;
             var viewport = GetScreenBufferViewport();

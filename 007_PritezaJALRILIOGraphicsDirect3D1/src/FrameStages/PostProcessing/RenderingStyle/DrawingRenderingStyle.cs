@@ -2,7 +2,7 @@ using SharpDX;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.RenderingStyle
@@ -87,7 +87,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             // State set in this first pass (vertex shader, rasterizer, samplers, constant buffer,
             // depth state) stays bound, and the later passes only swap the SRVs, pixel shader,
             // blend state and targets.
-            m_profilingSession.BeginBlock("Kuwahara1", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("Kuwahara1", BlockSeverity.Low, ProfileColor);
             {
                 deviceContext.InputAssembler.InputLayout = null;
                 // The full-screen triangle is generated in the vertex shader, so no input layout
@@ -121,7 +121,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             m_profilingSession.EndBlock();
             #endregion
             #region Kuwahara(2)
-            m_profilingSession.BeginBlock("Kuwahara2", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("Kuwahara2", BlockSeverity.Low, ProfileColor);
             {
                 renderChain.Flip();
                 deviceContext.PixelShader.SetShaderResource(0,renderChain.GetSourceSRV());
@@ -133,7 +133,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             m_profilingSession.EndBlock();
             #endregion
             #region Bright
-            m_profilingSession.BeginBlock("Bright", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("Bright", BlockSeverity.Low, ProfileColor);
             {
                 renderChain.Flip();
                 deviceContext.PixelShader.SetShaderResource(0, renderChain.GetSourceSRV());
@@ -147,7 +147,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             #endregion
 
             #region  Detect Outlines
-            m_profilingSession.BeginBlock("EdgeDetect", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("EdgeDetect", BlockSeverity.Low, ProfileColor);
             {
                 renderChain.Flip();
                 // Edge detection reads the colour result plus the depth buffer (slot 1) and
@@ -171,7 +171,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
 
             #endregion
             #region  Distort
-            m_profilingSession.BeginBlock("Distort", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("Distort", BlockSeverity.Low, ProfileColor);
             {
                 renderChain.Flip();
                 // Slots 1 and 2 are nulled so the depth and G-buffer SRVs from edge detection are

@@ -1,7 +1,7 @@
 using SharpDX;
 using SharpDX.Direct3D;
 using SharpDX.Direct3D11;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.RenderingStyle

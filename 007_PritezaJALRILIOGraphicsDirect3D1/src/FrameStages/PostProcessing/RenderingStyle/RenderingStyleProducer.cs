@@ -1,12 +1,8 @@
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.JALRILIO.Colors;
 using Priteza.JALRILIO.Core;
-using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Glow;
-using Priteza.JALRILIO.Graphics.Direct3D11.ResourceMgt;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.Console;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Views;
 

@@ -2,7 +2,7 @@ using SharpDX;
 using SharpDX.Direct3D11;
 using GalmeRel;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.RenderingStyle

@@ -2,7 +2,7 @@ using SharpDX;
 using SharpDX.Direct3D11;
 using Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources;
 using Priteza.JALRILIO.Profiling;
-using Priteza.JALRILIO.Profiling.FrameProfiler;
+using static Priteza.JALRILIO.Profiling.FrameProfiler;
 using Priteza.JALRILIO.Views;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.RenderingStyle
@@ -72,7 +72,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             // instead of the previous frame's contents.
             deviceContext.ClearRenderTargetView(renderChain.GetTargetRTV(), Color4.White);
 
-            m_profilingSession.BeginBlock("EdgeDetect", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("EdgeDetect", BlockSeverity.Low, ProfileColor);
             {
                 deviceContext.OutputMerger.SetTargets(renderChain.GetTargetRTV());
                 deviceContext.OutputMerger.BlendState = m_stageResources.AlphaBlendState;
@@ -89,7 +89,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             #endregion
 
             #region Distort
-            m_profilingSession.BeginBlock("Distort", BlockSeverity.Information, ProfileColor);
+            m_profilingSession.BeginBlock("Distort", BlockSeverity.Low, ProfileColor);
             {
                 renderChain.Flip();
                 // Only the final pass uses the real screen viewport with its offset.

@@ -2,8 +2,7 @@ using System;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Document.Updator;
-using Priteza.Datamodel.Architect.Builder;
+using static Priteza.Datamodel.Document.Updator;
 using Priteza.Datamodel.Architect;
 
 namespace Priteza.Datamodel.Architect.Apertures {

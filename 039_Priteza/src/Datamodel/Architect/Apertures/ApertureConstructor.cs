@@ -2,12 +2,11 @@ using System;
 using Priteza.Datamodel.Architect.Apertures.DinDoors;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Architect.Apertures.Util;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Utils;
 
 namespace Priteza.Datamodel.Architect.Apertures {
 	/// <summary>
@@ -46,9 +45,9 @@ namespace Priteza.Datamodel.Architect.Apertures {
 		public static Shape PlatbandProfileShape;
 		public static string PlatbandProfileFileName = "roundedPlatband.platband";
 
-		public static Priteza.Datamodel.Materials.Material DefaultFrameMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material DefaultFrameMaterial { get; set; }
 
-		public static Priteza.Datamodel.Materials.Material HingesMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material HingesMaterial { get; set; }
 
 		public static DoorFramePosition DoorFramePosition = DoorFramePosition.Inner;
 
@@ -83,16 +82,16 @@ namespace Priteza.Datamodel.Architect.Apertures {
 
 		public static double DefaultDoorThickness = 150;
 
-        public static Priteza.Datamodel.Materials.Material DoorFrameMaterial { get; set; }
-        public static Priteza.Datamodel.Materials.Material DoorleafMaterial { get; set; }
-		public static Priteza.Datamodel.Materials.Material DoorHandlesMaterial { get; set; }
-		public static Priteza.Datamodel.Materials.Material DoorWindowMaterial { get; set; }
-		public static Priteza.Datamodel.Materials.Material DoorWindowProfileMaterial { get; set; }
+        public static global::Priteza.Datamodel.Materials.Material DoorFrameMaterial { get; set; }
+        public static global::Priteza.Datamodel.Materials.Material DoorleafMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material DoorHandlesMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material DoorWindowMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material DoorWindowProfileMaterial { get; set; }
 
-        public static Priteza.Datamodel.Materials.Material DoorPlatbandMaterial { get; set; }
-		public static Priteza.Datamodel.Materials.Material DoorSillMaterial { get; set; }
+        public static global::Priteza.Datamodel.Materials.Material DoorPlatbandMaterial { get; set; }
+		public static global::Priteza.Datamodel.Materials.Material DoorSillMaterial { get; set; }
 
-		public static Priteza.Geom2D.Shapes.Area DefaultDoorWindowShape { get; set; }
+		public static global::Priteza.Geom2D.Shapes.Area DefaultDoorWindowShape { get; set; }
 		static Object3D m_doorHandle = null;
 		/// <summary>
 		/// Loaded once on first access; stays null and is retried on each access while
@@ -123,8 +122,8 @@ namespace Priteza.Datamodel.Architect.Apertures {
 		public static string WindowOuterFrameTextureName = DefaultOldTextureName;
 		public static string WindowFillingTextureName = "Farb\\Blau Pastel.jpg";
 
-        public static Priteza.Datamodel.Materials.Material WindowGlassMaterial { get; set; }
-        public static Priteza.Datamodel.Materials.Material RubberSealantMaterial { get; set; }
+        public static global::Priteza.Datamodel.Materials.Material WindowGlassMaterial { get; set; }
+        public static global::Priteza.Datamodel.Materials.Material RubberSealantMaterial { get; set; }
 
 		static Object3D m_windowHandle = null;
 		/// <summary>

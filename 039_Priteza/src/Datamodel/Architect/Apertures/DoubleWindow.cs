@@ -2,14 +2,14 @@ namespace Priteza.Datamodel.Architect.Apertures;
 
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.Apertures.Elements;
-using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Details.Common;
-using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Datamodel.Materials;
-using Priteza.Geom3D;
-using Priteza.Geom3D.Objects3d;
+using global::Priteza.Datamodel.Architect.Apertures.Elements;
+using global::Priteza.Datamodel.Common;
+using global::Priteza.Datamodel.Details.Common;
+using global::Priteza.Geom2D.Shapes;
+using global::Priteza.Geom2D.Shapes.Tools;
+using global::Priteza.Datamodel.Materials;
+using global::Priteza.Geom3D;
+using global::Priteza.Geom3D.Objects3d;
 using System;
 
 
@@ -92,7 +92,7 @@ public class DoubleWindow : WindowAperture, IWindow
         {
             // If connectors were skipped above, Connectors may hold a list from an earlier call,
             // or be null, leaving the point as NaN.
-            var connectorPoint = Priteza.Geom3D.Point3D.NaN;
+            var connectorPoint = global::Priteza.Geom3D.Point3D.NaN;
             if (Connectors != null && Connectors.Count > 0)
             {
                 connectorPoint = Connectors[0].GetBasePoint();
@@ -175,7 +175,7 @@ public class DoubleWindow : WindowAperture, IWindow
         return res;
     }
 
-    protected override List<TransformableGeometry> GetTransformableParts(Priteza.Geom3D.Point3D connectorPoint,
+    protected override List<TransformableGeometry> GetTransformableParts(global::Priteza.Geom3D.Point3D connectorPoint,
             List<double> previousAngles)
     {
         if (BasePlane == null)
@@ -252,10 +252,10 @@ public class DoubleWindow : WindowAperture, IWindow
         var rightFinishAngle = OpeningDirection == OpeningDirections.Outside ? 100 : 0;
 
 
-        Priteza.Geom3D.Point3D connectorPoint1;
-        Priteza.Geom3D.Point3D connectorPoint2;
-        Priteza.Geom3D.Vector3D rotateVector1;
-        Priteza.Geom3D.Vector3D rotateVector2;
+        global::Priteza.Geom3D.Point3D connectorPoint1;
+        global::Priteza.Geom3D.Point3D connectorPoint2;
+        global::Priteza.Geom3D.Vector3D rotateVector1;
+        global::Priteza.Geom3D.Vector3D rotateVector2;
         // This rebuilds Connectors as a side effect, replacing any list built in
         // ConstructGeometry.
         GetConnectorsValues(out connectorPoint1, out connectorPoint2, out rotateVector1, out rotateVector2);
@@ -288,8 +288,8 @@ public class DoubleWindow : WindowAperture, IWindow
     private void GetConnectorsValues(out Point3D connectorPoint1, out Point3D connectorPoint2, out Vector3D rotateVector1,
         out Vector3D rotateVector2)
     {
-        rotateVector1 = Priteza.Geom3D.Vector3D.NaN;
-        rotateVector2 = Priteza.Geom3D.Vector3D.NaN;
+        rotateVector1 = global::Priteza.Geom3D.Vector3D.NaN;
+        rotateVector2 = global::Priteza.Geom3D.Vector3D.NaN;
 
         ConstructConnectors();
 

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom2D.Shapes;

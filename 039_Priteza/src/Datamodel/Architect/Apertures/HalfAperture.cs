@@ -198,7 +198,7 @@ namespace Priteza.Datamodel.Architect.Apertures
             if (locationHeight - wall.Height < 1)
                 return;  
 
-            Vector2D vectorWall = new Priteza.Geom2D.Vector2D(wall.StartPoint, wall.EndPoint);
+            Vector2D vectorWall = new global::Priteza.Geom2D.Vector2D(wall.StartPoint, wall.EndPoint);
             vectorWall.Normalize();
             Vector2D normal = vectorWall.Normal();
             List<PlaneSurface> planedSurfaces = new List<PlaneSurface>();
@@ -221,7 +221,7 @@ namespace Priteza.Datamodel.Architect.Apertures
                         PlaneSurface planedSurface = s as PlaneSurface;
                         if (planedSurface != null)
                         {
-                            Vector3D roofWallPlaneAreaNormal = new Priteza.Geom3D.Vector3D(normal, 0);
+                            Vector3D roofWallPlaneAreaNormal = new global::Priteza.Geom3D.Vector3D(normal, 0);
                             // Only dormer planes parallel to the wall are taken, whichever way
                             // their normal points; tolerance is 0.01.
                             if (roofWallPlaneAreaNormal.Equals(planedSurface.GlobalPlane.Normal, EPS) ||

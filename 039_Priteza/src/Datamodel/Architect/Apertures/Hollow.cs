@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.Apertures.Versions;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;

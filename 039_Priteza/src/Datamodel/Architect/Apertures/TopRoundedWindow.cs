@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.ProjectManagement;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Architect.Apertures
@@ -161,7 +160,7 @@ namespace Priteza.Datamodel.Architect.Apertures
             {
                 return;
             }
-            var plane = new Priteza.Geom3D.Plane(BasePlane.BasePoint, BasePlane.OrtY);
+            var plane = new global::Priteza.Geom3D.Plane(BasePlane.BasePoint, BasePlane.OrtY);
             var dy = OuterFrameThickness / 2 + 5.0;
             if(OpeningDirection == OpeningDirections.Inside) { dy = -dy; }
             plane.BasePoint += BasePlane.Normal * dy;

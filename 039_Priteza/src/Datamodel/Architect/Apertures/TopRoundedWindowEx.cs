@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.ProjectManagement;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Math3d;
 using Priteza.Geom3D.Objects3d;
 using Texture = Priteza.Datamodel.Materials.Textures.Texture;
 
@@ -82,7 +79,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 
             if (CrossBeamsEnable)
             {
-                CrossBeams s = new CrossBeams(frameShapeBottom, new Priteza.Geom3D.Plane(), Geom3D.Point3D.Zero, 0.0);
+                CrossBeams s = new CrossBeams(frameShapeBottom, new global::Priteza.Geom3D.Plane(), Geom3D.Point3D.Zero, 0.0);
                 s.TextureName = InnerFrameTextureName;
                 s.HorizontalBeamCount = HorizontalBeamCount;
                 s.HorizontalBeamThickness = HorizontalBeamThickness;
@@ -350,7 +347,7 @@ namespace Priteza.Datamodel.Architect.Apertures
             {
                 return;
             }
-            var plane = new Priteza.Geom3D.Plane(BasePlane.BasePoint, BasePlane.OrtY);
+            var plane = new global::Priteza.Geom3D.Plane(BasePlane.BasePoint, BasePlane.OrtY);
             var dy = OuterFrameThickness / 2 + 5.0;
             if (OpeningDirection == OpeningDirections.Inside) { dy = -dy; }
             plane.BasePoint += BasePlane.Normal*dy;

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Data.XML;
-using Priteza.Datamodel.Details.Utility;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D.Objects3d;

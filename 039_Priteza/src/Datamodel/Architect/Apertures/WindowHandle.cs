@@ -10,7 +10,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.TriangularInfo;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {
@@ -116,7 +115,7 @@ namespace Priteza.Datamodel.Architect.Apertures
             throw new NotImplementedException();
         }
 
-        public override Priteza.Geom2D.Shapes.RectangularShape GetChildBBox(ApertureElement element)
+        public override global::Priteza.Geom2D.Shapes.RectangularShape GetChildBBox(ApertureElement element)
         {
             throw new NotImplementedException();
         }

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Edge.Dxf;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;

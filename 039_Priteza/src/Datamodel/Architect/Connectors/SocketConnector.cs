@@ -4,7 +4,6 @@ using System.Security.Permissions;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Tools;
 
 namespace Priteza.Datamodel.Architect.Connectors
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Edge.Dxf;
 using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Connectors

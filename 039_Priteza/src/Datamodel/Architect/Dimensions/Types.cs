@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Architect.Blocks;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Geom2D;
 

@@ -5,14 +5,12 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.ResourceManagement;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Util.Logging;
 using Priteza.Datamodel.Document;
 using Logger = Priteza.Datamodel.Util.Logging.Logger;
 

@@ -5,7 +5,6 @@ using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Details.Architect;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Document;

@@ -2,7 +2,7 @@ namespace Priteza.Datamodel.Architect.Edges
 {
   using System;
   using System.Collections.Generic;
-  using Priteza.Datamodel.Details.Common;
+  using global::Priteza.Datamodel.Details.Common;
 
   /// <summary>
   /// Class represents series in which e-shape occur. There are some class series e-shapes are sorts in, 

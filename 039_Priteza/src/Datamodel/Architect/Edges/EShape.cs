@@ -3,7 +3,7 @@ namespace Priteza.Datamodel.Architect.Edges
   using System;
   using System.Collections.Generic;
 
-  using Priteza.Datamodel.Details.Common;
+  using global::Priteza.Datamodel.Details.Common;
 
   /// <summary>
   /// Class represents e-shape that describe profile - the shape of the edge, and shown in this form in  

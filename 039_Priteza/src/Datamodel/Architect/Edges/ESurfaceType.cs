@@ -1,7 +1,7 @@
 namespace Priteza.Datamodel.Architect.Edges
 {
-  using Priteza.Datamodel.Details;
-  using Priteza.Datamodel.Details.Common;
+  using global::Priteza.Datamodel.Details;
+  using global::Priteza.Datamodel.Details.Common;
   using System;
   using System.Collections.Generic;
   using System.Drawing;

@@ -5,15 +5,11 @@ using System.Collections;
 using System.Linq;
 using System.Runtime.Serialization;
 using System.Windows.Forms;
-using Priteza.Datamodel.Architect.Browser;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Settings;
-using Priteza.Datamodel.Settings.Driver;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.Geometry;
 using Math=System.Math;
 
 #endregion

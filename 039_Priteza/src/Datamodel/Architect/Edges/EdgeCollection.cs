@@ -1,10 +1,8 @@
 using System;
 using System.Linq;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.Landscape;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Grid;
 
 namespace Priteza.Datamodel.Architect.Edges
 {

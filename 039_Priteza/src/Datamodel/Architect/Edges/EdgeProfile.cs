@@ -2,13 +2,12 @@ namespace Priteza.Datamodel.Architect.Edges
 {
   using System;
   using System.Collections.Generic;
-  using Priteza.Datamodel.Details.Common;
-  using Priteza.Geom2D;
-  using Priteza.Geom2D.Shapes;
-  using Priteza.Geom2D.Shapes.Tools;
-  using Priteza.Geom3D;
-  using Priteza.Geom3D.Objects3d;
-  using Priteza.Geom3D.Polyline;
+  using global::Priteza.Datamodel.Details.Common;
+  using global::Priteza.Geom2D;
+  using global::Priteza.Geom2D.Shapes;
+  using global::Priteza.Geom2D.Shapes.Tools;
+  using global::Priteza.Geom3D;
+  using global::Priteza.Geom3D.Objects3d;
 
   /// <summary>
   /// Defines profile of edge between two plates.

@@ -1,6 +1,6 @@
 namespace Priteza.Datamodel.Architect.Edges
 {
-  using Priteza.Datamodel.Details.Common;
+  using global::Priteza.Datamodel.Details.Common;
 	using System.Collections.Generic;
 
   /// <summary>

@@ -2,7 +2,7 @@ namespace Priteza.Datamodel.Architect.Edges
 {
 	using System.Collections.Generic;
 
-  using Priteza.Datamodel.Details.Common;
+  using global::Priteza.Datamodel.Details.Common;
 
 	/// <summary>
 	/// Typed collection of <see cref="EShape"/> types.

@@ -2,13 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
 
-using Priteza.Datamodel.Architect.CornerConnection;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Regions.RegionOperation;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.BinaryOperations;
 using Priteza.Geom3D;
 
 namespace Priteza.Datamodel.Architect.Edges

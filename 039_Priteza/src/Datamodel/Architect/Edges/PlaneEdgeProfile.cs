@@ -7,19 +7,14 @@ using System.Runtime.Serialization;
 
 
 using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
-using Priteza.Datamodel.Architect.CornerConnection;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Lighting;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
-using Priteza.Datamodel.Regions.RegionOperation;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.Util.Visitors;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Miscellaneous;
 using Priteza.Geom3D.Objects3d;
 using GalmeRel.Algebra;
 

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Details.Tools;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes.Tools;

@@ -1,11 +1,4 @@
-using Priteza.Datamodel.Architect.Constructs;
-using Priteza.Datamodel.Architect.Constructs.Wallopdelingen;
-using Priteza.Datamodel.Architect.Groups.Layout;
 using Priteza.Datamodel.Architect.Layouts;
-using Priteza.Datamodel.Architect.Objects;
-using Priteza.Datamodel.Architect.Objects.Speedplan;
-using Priteza.Datamodel.Architect.Tools.Products.Settings;
-using Priteza.Datamodel.ChangeUnits;
 using Priteza.Geom2D;
 using GalmeRel.Visimath;
 using Point2D = Priteza.Geom2D.Point2D;

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
@@ -16,10 +16,8 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Geom3D;
 using System.Linq;
 using SanitarySubCategoryTypes = Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes;
-using Priteza.Datamodel.Details.QEvents;
 using Priteza.Datamodel.ExternalManagment;
 using System.Collections;
-using Priteza.Datamodel.Architect.Undo.Dto;
 using Priteza.Datamodel.Regions;
 
 namespace Priteza.Datamodel.Architect.GroupObjects

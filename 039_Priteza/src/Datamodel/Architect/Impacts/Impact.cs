@@ -1,7 +1,6 @@
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Purchases;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
@@ -11,7 +10,6 @@ using System.Collections;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.Serialization;
-using Priteza.Geom3D.Objects3d.Amorph;
 
 namespace Priteza.Datamodel.Architect.Impacts
 {

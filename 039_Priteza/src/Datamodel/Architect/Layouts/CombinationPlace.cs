@@ -2,7 +2,6 @@ using System;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Primitives;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Architect.Layouts

@@ -2,13 +2,8 @@ using MIConvexHull;
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Datamodel.Architect.BrowseSegments;
-using Priteza.Datamodel.Architect.Details;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.GroupObjects.ExtentionMethods;
 using Priteza.Datamodel.Architect.Impacts;
-using Priteza.Datamodel.Architect.Layouts.LayoutHelpers;
-using Priteza.Datamodel.Architect.MuralParts;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

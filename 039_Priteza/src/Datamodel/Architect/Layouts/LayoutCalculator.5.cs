@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using MIConvexHull;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Element3D;
 using Priteza.Geom2D;
 using GalmeRel.VisML.Geometry.BaseElements.Numeric;
 using GalmeRel.VisML.Geometry.BaseElements.Numeric.Points;

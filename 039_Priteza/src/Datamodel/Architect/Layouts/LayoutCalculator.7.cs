@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.DataStructs;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Impacts;

@@ -3,17 +3,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Core;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Fields;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.Objects;
-using Priteza.Datamodel.Architect.Priorities;
-using Priteza.Datamodel.Architect.Sketch;
-using Priteza.Datamodel.Architect.Sketch.Connector;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Utils;
 using GalmeRel;
 
 #endregion

@@ -112,9 +112,9 @@ namespace Priteza.Datamodel.Architect.Layouts
         // A null mural area gives empty mural bounds. The mural area is still passed on as null to
         // the combination's area calculations.
         this.MuralBounds = muralArea == null ? new Rectangle2D() : muralArea.GetBounds();
-        Priteza.Geom2D.Shapes.Area objArea = combination.GetObjectArea(muralArea);
+        global::Priteza.Geom2D.Shapes.Area objArea = combination.GetObjectArea(muralArea);
         this.ObjectBounds = objArea.GetBounds();
-        Priteza.Geom2D.Shapes.Area walkArea = combination.GetObjectWalkArea(muralArea);
+        global::Priteza.Geom2D.Shapes.Area walkArea = combination.GetObjectWalkArea(muralArea);
         this.WalkAreaBounds = walkArea.GetBounds();
         MountingHeight = mountingHeight;
       }
@@ -223,7 +223,7 @@ namespace Priteza.Datamodel.Architect.Layouts
     /// <summary>
     /// Пересекает ли область двига проемы
     /// </summary>
-    private bool IsIntersectAperture(Priteza.Geom2D.Shapes.Area objectArea, double saniMountingHeight, double saniHeight, SaniObjectType objectType)
+    private bool IsIntersectAperture(global::Priteza.Geom2D.Shapes.Area objectArea, double saniMountingHeight, double saniHeight, SaniObjectType objectType)
     {
       // A shower blocks the whole wall height from the floor up, so any aperture it overlaps on
       // the floor counts.
@@ -249,7 +249,7 @@ namespace Priteza.Datamodel.Architect.Layouts
         if (aperturePos.OpeningType == OpeningType.Hollow)
           if (!sood)
             continue;
-        Priteza.Geom2D.Shapes.Area apertureArea = objectArea.Clone();
+        global::Priteza.Geom2D.Shapes.Area apertureArea = objectArea.Clone();
         // For a bathtub, doors are tested against their exact floor area. All other cases use the
         // general floor area.
         if ((objectType == SaniObjectType.BathTub) && (aperturePos.OpeningType == OpeningType.Door))
@@ -286,7 +286,7 @@ namespace Priteza.Datamodel.Architect.Layouts
     /// sides along the segment direction. If the list does not hold the segment or objectArea is
     /// null, nothing changes.
     /// </summary>
-    private void SeparateSegments(Segment2D segment, Priteza.Geom2D.Shapes.Area objectArea, List<Segment2D> mainSegments = null, double dx = 0)
+    private void SeparateSegments(Segment2D segment, global::Priteza.Geom2D.Shapes.Area objectArea, List<Segment2D> mainSegments = null, double dx = 0)
     {
       if (mainSegments == null)
       {
@@ -314,7 +314,7 @@ namespace Priteza.Datamodel.Architect.Layouts
         if (index == -1)
           return;
       }
-      Priteza.Geom2D.Point2DCollection points = ShapeTools.CreatePointsFromShape(AreaTools.CleanShape(objectArea), null, double.NaN);
+      global::Priteza.Geom2D.Point2DCollection points = ShapeTools.CreatePointsFromShape(AreaTools.CleanShape(objectArea), null, double.NaN);
       Point2D p1 = segment.P1;
       Point2D p2 = segment.P2;
       Point2D p1p = segment.P2;
@@ -424,9 +424,9 @@ namespace Priteza.Datamodel.Architect.Layouts
         // This gathers pipe shaft faces attached to this wall, either directly or through the
         // opposite surface's slaves. connectionFaces is shared across all walls, so each shaft
         // face is taken once.
-        foreach (Priteza.Datamodel.Regions.Region connection in item.Surface.MainRegion.Connections)
+        foreach (global::Priteza.Datamodel.Regions.Region connection in item.Surface.MainRegion.Connections)
         {
-          if (connection is Priteza.Datamodel.Regions.ConnectionRegion connectionRegion) // Если это подключение по поверхности
+          if (connection is global::Priteza.Datamodel.Regions.ConnectionRegion connectionRegion) // Если это подключение по поверхности
           {
             if (connectionRegion.Opposite.Surface.Construction is PipeShaftMural)
             {
@@ -434,9 +434,9 @@ namespace Priteza.Datamodel.Architect.Layouts
               items.Add((face, face.GlobalEndPoint));
               connectionFaces.Add(face);
             }
-            foreach (Priteza.Datamodel.Regions.Region region in connectionRegion.Opposite.Surface.MainRegion.Connections)
+            foreach (global::Priteza.Datamodel.Regions.Region region in connectionRegion.Opposite.Surface.MainRegion.Connections)
             {
-              foreach (Priteza.Datamodel.Regions.MainRegion region1 in region.Surface.MainRegion.Slaves)
+              foreach (global::Priteza.Datamodel.Regions.MainRegion region1 in region.Surface.MainRegion.Slaves)
               {
                 if (region1.Surface.Construction is PipeShaftMural)
                 {
@@ -490,7 +490,7 @@ namespace Priteza.Datamodel.Architect.Layouts
               bool pipshaftOnMural = false;
               if (prevFace.Surface.MainRegion.Connections.Count > 0)
               {
-                foreach (Priteza.Datamodel.Regions.Region connection in prevFace.Surface.MainRegion.Connections)
+                foreach (global::Priteza.Datamodel.Regions.Region connection in prevFace.Surface.MainRegion.Connections)
                 {
                   if (connection is ConnectionRegion connectionRegion)
                     if (connectionRegion.Opposite.Surface.Construction is Wall)
@@ -612,8 +612,8 @@ namespace Priteza.Datamodel.Architect.Layouts
               hingesDirection = dirProps.Item2;
             }
           }
-          Priteza.Geom2D.Shapes.Area aperAreaOnFloor = null;
-          Priteza.Geom2D.Shapes.Area exactAperAreaOnFloor = null;
+          global::Priteza.Geom2D.Shapes.Area aperAreaOnFloor = null;
+          global::Priteza.Geom2D.Shapes.Area exactAperAreaOnFloor = null;
           Util.CalculateApertureAreaOnFloor(aperture,
                 this.FloorSegments,
                 isDoor,

@@ -156,7 +156,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                             aperturePosition.OpeningDirection = standardApp.OpeningDirection;
                             aperturePosition.HingesDirection = standardApp.HingesDirection;
                         }
-                        else if(halfAperture.Aperture is Priteza.Datamodel.Architect.Apertures.Constructive.ConstructiveAperture constructionApp)
+                        else if(halfAperture.Aperture is global::Priteza.Datamodel.Architect.Apertures.Constructive.ConstructiveAperture constructionApp)
                         {
                             aperturePosition.HingesDirection = constructionApp.HingesDirection;
                             if(constructionApp.OpeningType == OpeningType.Window)

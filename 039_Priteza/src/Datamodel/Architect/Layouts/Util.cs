@@ -1,14 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Datamodel.CeramicTiles;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Types;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.GroupObjects;

@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Document.Document2D;
 using Priteza.Datamodel.Util;
 using Priteza.Geom3D.Objects3d;
 

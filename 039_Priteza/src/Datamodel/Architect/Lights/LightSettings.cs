@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Core;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Util;

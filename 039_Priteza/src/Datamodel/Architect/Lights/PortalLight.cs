@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Lighting;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;

@@ -5,9 +5,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Space;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Fields;
 using Priteza.Datamodel.Util;
 
 namespace Priteza.Datamodel.Architect.Lights

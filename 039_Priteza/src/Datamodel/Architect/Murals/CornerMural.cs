@@ -7,7 +7,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Files;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 

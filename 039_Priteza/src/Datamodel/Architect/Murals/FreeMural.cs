@@ -4,7 +4,6 @@ using System.Linq;
 using System.Runtime.Serialization;
 
 using Priteza.Geom2D;
-using Priteza.Geom2D.Curves;
 using Priteza.Geom2D.Shapes;
 
 using Priteza.Datamodel.Architect;
@@ -52,7 +51,7 @@ namespace Priteza.Datamodel.Architect.Murals
             get
             {
                 // Requires a connector, because Connector is dereferenced with no null check.
-                Priteza.Geom3D.Point3D point3D = Connector.Origin;
+                global::Priteza.Geom3D.Point3D point3D = Connector.Origin;
                 return new Point2D(point3D.X, point3D.Y);
             }
         }
@@ -64,7 +63,7 @@ namespace Priteza.Datamodel.Architect.Murals
         {
             get
             {
-                Priteza.Geom3D.Vector3D ortX3D = Connector.OrtX;
+                global::Priteza.Geom3D.Vector3D ortX3D = Connector.OrtX;
                 Vector2D ortX = new Vector2D(ortX3D.X, ortX3D.Y);
                 // The Z component is dropped before normalizing, so the result has unit length in
                 // the plane even when the connector's axis is tilted.

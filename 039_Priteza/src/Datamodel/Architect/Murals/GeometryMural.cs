@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Utility;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

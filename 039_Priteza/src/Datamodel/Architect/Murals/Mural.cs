@@ -9,18 +9,14 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Defaults;
-using Priteza.Datamodel.Details.Groups;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.MeasurementUnits;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Dimensions;
 
 namespace Priteza.Datamodel.Architect.Murals
 {
@@ -83,7 +79,7 @@ namespace Priteza.Datamodel.Architect.Murals
 		}
 
         protected Mural(bool createCaps)
-            : base(new Priteza.Geom3D.Plane(Priteza.Geom3D.Point3D.Zero, Priteza.Geom3D.Vector3D.OrtX, Priteza.Geom3D.Vector3D.OrtY), createCaps)
+            : base(new global::Priteza.Geom3D.Plane(global::Priteza.Geom3D.Point3D.Zero, global::Priteza.Geom3D.Vector3D.OrtX, global::Priteza.Geom3D.Vector3D.OrtY), createCaps)
         {
             BuildingMaterial = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.ConstructionMaterialManager.GetDefaultMuralBuildingMaterial();
         }

@@ -4,15 +4,15 @@ namespace Priteza.Datamodel.Architect.Murals
 
 	using Geom2D;
 	using System.Collections.Generic;
-	using Priteza.Geom2D.Shapes;
-	using Priteza.Datamodel.Architect.Connectors;
-	using Priteza.Datamodel.Architect.Apertures;
+	using global::Priteza.Geom2D.Shapes;
+	using global::Priteza.Datamodel.Architect.Connectors;
+	using global::Priteza.Datamodel.Architect.Apertures;
 
-    using Point3D = Priteza.Geom3D.Point3D;
+    using Point3D = global::Priteza.Geom3D.Point3D;
     using SerializationInfo = System.Runtime.Serialization.SerializationInfo;
     using StreamingContext = System.Runtime.Serialization.StreamingContext;
-    using Priteza.Geom3D;
-    using Priteza.Datamodel.Util;
+    using global::Priteza.Geom3D;
+    using global::Priteza.Datamodel.Util;
 
 	/// <summary>
 	/// Wall-mounted pipe shaft block: a solid body with a PipeShaftHole opening, whose side walls

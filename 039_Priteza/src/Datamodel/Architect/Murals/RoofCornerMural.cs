@@ -2,20 +2,20 @@ namespace Priteza.Datamodel.Architect.Murals
 {
     using System;
 
-    using Priteza.Geom2D;
-    using Priteza.Geom2D.Shapes;
+    using global::Priteza.Geom2D;
+    using global::Priteza.Geom2D.Shapes;
 
-    using Priteza.Geom3D;
+    using global::Priteza.Geom3D;
 
-    using PlaneSurface = Priteza.Datamodel.Architect.Surfaces.PlaneSurface;
-    using Point3D = Priteza.Geom3D.Point3D;
+    using PlaneSurface = global::Priteza.Datamodel.Architect.Surfaces.PlaneSurface;
+    using Point3D = global::Priteza.Geom3D.Point3D;
 
     using SerialInfo = System.Runtime.Serialization.SerializationInfo;
     using StreamingContext = System.Runtime.Serialization.StreamingContext;
-    using Priteza.Datamodel.Architect.Connectors;
+    using global::Priteza.Datamodel.Architect.Connectors;
     using System.Runtime.Serialization;
     using System.Collections.Generic;
-    using Priteza.Datamodel.Util;
+    using global::Priteza.Datamodel.Util;
 
     /// <summary>
     /// Roof corner block: a square (Standard) or triangular footprint extruded up to the room top,

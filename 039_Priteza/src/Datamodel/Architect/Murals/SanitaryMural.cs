@@ -9,7 +9,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Files;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Util;

@@ -12,7 +12,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.Amorph;
 using Area = Priteza.Geom2D.Shapes.Area;
 
 namespace Priteza.Datamodel.Architect.RoofDormers
@@ -316,9 +315,9 @@ namespace Priteza.Datamodel.Architect.RoofDormers
 
         protected override System.Collections.Generic.List<Apertures.Aperture> GetSameVisibleApertures()
         {
-            System.Collections.Generic.List<Apertures.Aperture> list = new System.Collections.Generic.List<Priteza.Datamodel.Architect.Apertures.Aperture>();
+            System.Collections.Generic.List<Apertures.Aperture> list = new System.Collections.Generic.List<global::Priteza.Datamodel.Architect.Apertures.Aperture>();
 
-            foreach (Priteza.Datamodel.Architect.Apertures.Aperture ap in Apertures)
+            foreach (global::Priteza.Datamodel.Architect.Apertures.Aperture ap in Apertures)
             {
                 // Apertures whose face region has a master owned by another construction are left
                 // out.

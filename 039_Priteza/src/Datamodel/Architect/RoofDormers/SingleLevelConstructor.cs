@@ -2,7 +2,6 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Objects3d.Amorph;
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;

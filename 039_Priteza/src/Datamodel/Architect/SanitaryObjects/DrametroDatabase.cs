@@ -4,7 +4,7 @@ using System.IO;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects {
     /// <summary>

@@ -10,18 +10,13 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Priteza.Analysis.EnergyLabel;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.External;
-using Priteza.Datamodel.Priteza.Datamodel.LoadingSavings;
-using Priteza.Datamodel.Priteza.Datamodel.Measuring;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.Special_Objects;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Sani.StorageLayer;
 
 namespace Priteza.Datamodel.Architect.SanitaryObjects
 {

@@ -5,13 +5,9 @@ using Priteza.Datamodel.Details;
 using System.Drawing;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Work;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Interior.Additional;
-using Priteza.Datamodel.Architect.Coverings;
 using DataInfo = System.Collections.Generic.SortedList<double, object>;
-using Priteza.Datamodel.Document.Pricing;
 
 namespace Priteza.Datamodel.Document.PartList
 {

@@ -3,11 +3,9 @@ using System.Text;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Architect.Coverings;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Architect.Rooms;
 using Priteza.Datamodel.Details.Common;
 
 namespace Priteza.Datamodel.Document.PartList

@@ -3,20 +3,13 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using System.Linq;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Interior.Items;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Document.PartList;
-using Priteza.Datamodel.Interior.Additional;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Coverings;
 using DataInfo = System.Collections.Generic.SortedList<double, object>;
-using Priteza.Datamodel.Architect.Rooms;
 using System.Linq.Expressions;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.OrderPacket;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.Interior.AbstractClasses;
-using Priteza.Datamodel.Details.CalcOption;
 
 namespace Priteza.Datamodel.Document.PartList
 {

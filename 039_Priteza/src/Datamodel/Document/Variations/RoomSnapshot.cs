@@ -5,7 +5,7 @@ using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.Document.Variations;
 
@@ -40,17 +40,17 @@ namespace Priteza.Datamodel.Document.Variations
 			this.Environment = new EnvironmentSnapshot(document, map);
 			this.Info = new SnapshotInfo(name, thumbnailImage);
 
-			this.TilePartListData = (Priteza.Datamodel.Document.PartList.TilePartListData)document.TilePartListData.DeepClone();
+			this.TilePartListData = (global::Priteza.Datamodel.Document.PartList.TilePartListData)document.TilePartListData.DeepClone();
 
-			MaterialPackets = new Priteza.Datamodel.Document.PartList.MaterialPacketCollection();
-			foreach (Priteza.Datamodel.Document.PartList.MaterialPacket mat in document.MaterialPackets)
+			MaterialPackets = new global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection();
+			foreach (global::Priteza.Datamodel.Document.PartList.MaterialPacket mat in document.MaterialPackets)
 			{
-				MaterialPackets.Add((Priteza.Datamodel.Document.PartList.MaterialPacket)mat.DeepClone());
+				MaterialPackets.Add((global::Priteza.Datamodel.Document.PartList.MaterialPacket)mat.DeepClone());
 			}
-			CustomMaterialPackets = new Priteza.Datamodel.Document.PartList.MaterialPacketCollection();
-			foreach (Priteza.Datamodel.Document.PartList.MaterialPacket mat in document.CustomMaterialPackets)
+			CustomMaterialPackets = new global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection();
+			foreach (global::Priteza.Datamodel.Document.PartList.MaterialPacket mat in document.CustomMaterialPackets)
 			{
-				CustomMaterialPackets.Add((Priteza.Datamodel.Document.PartList.MaterialPacket)mat.DeepClone());
+				CustomMaterialPackets.Add((global::Priteza.Datamodel.Document.PartList.MaterialPacket)mat.DeepClone());
 			}
 			// An incessant snapshot keeps a strong reference, so its room clone is never
 			// collected; otherwise only the weak reference holds it.
@@ -136,19 +136,19 @@ namespace Priteza.Datamodel.Document.Variations
 		/// <summary>
 		/// Gets or sets Tile PartList data.
 		/// </summary>
-		public Priteza.Datamodel.Document.PartList.TilePartListData TilePartListData
+		public global::Priteza.Datamodel.Document.PartList.TilePartListData TilePartListData
 		{
 			get;
 			set;
 		}
 
-		public Priteza.Datamodel.Document.PartList.MaterialPacketCollection CustomMaterialPackets
+		public global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection CustomMaterialPackets
 		{
 			get;
 			set;
 		}
 
-		public Priteza.Datamodel.Document.PartList.MaterialPacketCollection MaterialPackets
+		public global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection MaterialPackets
 		{
 			get;
 			set;
@@ -291,10 +291,10 @@ namespace Priteza.Datamodel.Document.Variations
 			SerializationInfoEx infoEx = new SerializationInfoEx(info);
 
 			// Files without these entries leave the part lists null.
-			this.TilePartListData = infoEx.ContainsEntry("TilePartListData") ? infoEx.GetValue<Priteza.Datamodel.Document.PartList.TilePartListData>("TilePartListData") : null;
+			this.TilePartListData = infoEx.ContainsEntry("TilePartListData") ? infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.TilePartListData>("TilePartListData") : null;
 
-			this.MaterialPackets = infoEx.GetValue<Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("MaterialPackets", null);
-			this.CustomMaterialPackets = infoEx.GetValue<Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("CustomMaterialPackets", null);
+			this.MaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("MaterialPackets", null);
+			this.CustomMaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("CustomMaterialPackets", null);
 		}
 
 		public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)

@@ -1,10 +1,7 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Aperatures;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.RoomElements;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Stairs;
 
 namespace Priteza.Datamodel.ExternalManagment.SerializingManager
 {

@@ -1,5 +1,5 @@
 using System;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Datamodel.Materials.Textures

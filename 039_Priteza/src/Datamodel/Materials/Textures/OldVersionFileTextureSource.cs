@@ -1,4 +1,4 @@
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Datamodel.Materials.Textures

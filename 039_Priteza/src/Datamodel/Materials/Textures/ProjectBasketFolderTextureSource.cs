@@ -1,8 +1,7 @@
 using System;
 using System.IO;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
-using Priteza.Types;
 
 namespace Priteza.Datamodel.Materials.Textures
 {

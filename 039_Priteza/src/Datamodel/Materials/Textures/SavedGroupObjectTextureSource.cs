@@ -1,6 +1,5 @@
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
-using Priteza.Types;
 
 namespace Priteza.Datamodel.Materials.Textures
 {

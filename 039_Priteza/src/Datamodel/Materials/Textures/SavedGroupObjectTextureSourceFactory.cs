@@ -1,4 +1,3 @@
-using Priteza.Types;
 
 namespace Priteza.Datamodel.Materials.Textures
 {

@@ -1,6 +1,6 @@
 using System;
 using System.IO;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.XmlSerialization;
 using Priteza.Framework.Util.FileUtils;
 

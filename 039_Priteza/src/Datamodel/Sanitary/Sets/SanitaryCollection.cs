@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Priteza.Datamodel.Architect.RoomObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Datamodel.Sanitary.Sets

@@ -158,7 +158,7 @@ namespace Priteza.Datamodel.Tiling.Boards
             m_jointSettings = (JointSettings)info.GetValue("m_jointSettings", typeof(JointSettings));
             m_minimalMargin = info.GetDouble("m_minimalMargin");
             m_region = (Region)info.GetValue("m_region", typeof(Region));
-            m_texture = (Priteza.Datamodel.Materials.Material)info.GetValue("m_texture", typeof(Priteza.Datamodel.Materials.Material));
+            m_texture = (global::Priteza.Datamodel.Materials.Material)info.GetValue("m_texture", typeof(global::Priteza.Datamodel.Materials.Material));
             m_tileGridAngle = info.GetDouble("m_tileGridAngle");
             m_tilingSchema = (TilingSchema)info.GetValue("m_tilingSchema", typeof(TilingSchema));
             m_type = (FBSectionType)info.GetValue("m_type", typeof(FBSectionType));

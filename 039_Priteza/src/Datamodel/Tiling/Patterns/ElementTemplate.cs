@@ -10,7 +10,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 	/// Inside patterns uses for constructing cache array
 	/// </summary>
 	[Serializable]
-	public class ElementTemplate : Priteza.Datamodel.Details.Common.DeepCloneable, System.Runtime.Serialization.ISerializable
+	public class ElementTemplate : global::Priteza.Datamodel.Details.Common.DeepCloneable, System.Runtime.Serialization.ISerializable
 	{
 		private int m_number = -1;
 		private Color m_color = new Color();
@@ -96,11 +96,11 @@ namespace Priteza.Datamodel.Tiling.Patterns
 		}
 		#endregion
 
-		protected override Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable,Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) 
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable,global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) 
 		{
 			return new ElementTemplate(this, mapDict);
 		}
-		private ElementTemplate(ElementTemplate s, IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable,Priteza.Datamodel.Details.Common.DeepCloneable> mapDict):base((Priteza.Datamodel.Details.Common.DeepCloneable) s, mapDict)
+		private ElementTemplate(ElementTemplate s, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable,global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict):base((global::Priteza.Datamodel.Details.Common.DeepCloneable) s, mapDict)
 		{
 			m_color = s.m_color;
 			m_height = s.m_height;

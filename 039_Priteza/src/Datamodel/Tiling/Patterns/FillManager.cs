@@ -11,7 +11,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 	/// Общие контролы, которые управляют аппаратом заполнения паттерновой схемы
 	/// </summary>
 	[Serializable]
-	public class FillManager : Priteza.Datamodel.Details.Common.DeepCloneable, System.Runtime.Serialization.ISerializable
+	public class FillManager : global::Priteza.Datamodel.Details.Common.DeepCloneable, System.Runtime.Serialization.ISerializable
 	{
 		private PatternGroup m_mainGroup;
 		private PatternGroup m_mainGroupOrigin;
@@ -400,11 +400,11 @@ namespace Priteza.Datamodel.Tiling.Patterns
 		}
 		#endregion
 
-		protected override Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable,Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) 
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable,global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) 
 		{
 			return new FillManager(this, mapDict);
 		}
-		private FillManager(FillManager s, IDictionary<Priteza.Datamodel.Details.Common.DeepCloneable,Priteza.Datamodel.Details.Common.DeepCloneable> mapDict):base((Priteza.Datamodel.Details.Common.DeepCloneable) s, mapDict)
+		private FillManager(FillManager s, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable,global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict):base((global::Priteza.Datamodel.Details.Common.DeepCloneable) s, mapDict)
 		{
 			m_mainGroup = (s.m_mainGroup == null) ? null : s.m_mainGroup.Clone() as PatternGroup;
 			m_mainGroupOrigin = (s.m_mainGroupOrigin == null) ? null : s.m_mainGroupOrigin.Clone() as PatternGroup;

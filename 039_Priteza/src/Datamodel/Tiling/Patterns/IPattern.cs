@@ -96,6 +96,15 @@ namespace Priteza.Datamodel.Tiling.Patterns
         public PointF shift2;
     }
 
+    /// <summary>
+    /// How a group is fitted to a rectangle. AdaptRectStrict leaves the group where it is and
+    /// only tells whether it overlaps the rectangle.
+    /// </summary>
+    public enum MagnetAdaptation
+    {
+        AdaptRectStrict
+    }
+
     public enum ExtraRotation
     {
         None,

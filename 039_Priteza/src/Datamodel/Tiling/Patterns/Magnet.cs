@@ -100,7 +100,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 		{
 			m_location = (PointF)info.GetValue("m_location", typeof(System.Drawing.PointF));
 			m_number = info.GetInt32("m_number");
-			m_parent = (PatternElement)info.GetValue("m_parent", typeof(Priteza.Datamodel.Tiling.Patterns.PatternElement));
+			m_parent = (PatternElement)info.GetValue("m_parent", typeof(global::Priteza.Datamodel.Tiling.Patterns.PatternElement));
 			m_weight = info.GetDouble("m_weight");
 			return ;
 		}

@@ -600,7 +600,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 
 			// The magnets hold absolute positions and must move with the box, or later snapping
 			// would use stale points.
-			foreach (var magnet in m_magnets)
+			foreach (Magnet magnet in m_magnets)
 			{
 				magnet.Location = new PointF(magnet.Location.X + shift.X, magnet.Location.Y + shift.Y);
 			}
@@ -629,7 +629,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 			m_location.X += shift.X;
 			m_location.Y += shift.Y;
 
-			foreach (var magnet in m_magnets)
+			foreach (Magnet magnet in m_magnets)
 			{
 				magnet.Location = new PointF(magnet.Location.X + shift.X, magnet.Location.Y + shift.Y);
 			}
@@ -764,7 +764,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 			if (param2 && this.m_selected)
 			{
 
-				foreach (var magnet in this.m_magnets)
+				foreach (Magnet magnet in this.m_magnets)
 				{
 					e.DrawEllipse(new Pen(Color.White), magnet.Location.X - Magnet.RADIUS, magnet.Location.Y - Magnet.RADIUS, Magnet.RADIUS * 2, Magnet.RADIUS * 2);
 				}

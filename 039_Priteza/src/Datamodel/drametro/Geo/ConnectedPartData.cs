@@ -15,7 +15,7 @@ namespace Priteza.Datamodel.drametro.Geo
 
 		private Punkt m_pin;
 
-		public Priteza.Geom3D.Objects3d.Object3D m_object3D = null;
+		public global::Priteza.Geom3D.Objects3d.Object3D m_object3D = null;
 
 		public string VariationPropertyDescription = "";
 

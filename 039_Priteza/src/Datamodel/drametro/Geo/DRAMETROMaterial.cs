@@ -1,11 +1,9 @@
 namespace Priteza.Datamodel.Drametro.Geo
 {
     using System;
-    using Priteza.Datamodel.Architect.RoomObjects2;
-    using Priteza.Datamodel.Architect.SanitaryObjects;
-    using Priteza.Datamodel.ExternalManagment.ExternalManagers;
-    using Priteza.Datamodel.Materials;
-    using Priteza.Util.PropertyDict;
+    using global::Priteza.Datamodel.Architect.SanitaryObjects;
+    using static global::Priteza.Datamodel.ExternalManagment.ExternalManagers;
+    using global::Priteza.Datamodel.Materials;
 
     //
     // Summary:
@@ -166,9 +164,9 @@ namespace Priteza.Datamodel.Drametro.Geo
         //
         // Returns:
         //     Das Material als Material-Objekt
-        public Priteza.Datamodel.Materials.Material ToDatamodelMaterial(BuildData buildData)
+        public global::Priteza.Datamodel.Materials.Material ToDatamodelMaterial(BuildData buildData)
         {
-            Priteza.Datamodel.Materials.Material outMat;
+            global::Priteza.Datamodel.Materials.Material outMat;
 
             // The lookup order decides the result. An object-specific template wins over a
             // material template, which wins over auto-detection by definition name and maker.
@@ -318,7 +316,7 @@ namespace Priteza.Datamodel.Drametro.Geo
             // had.
             if (!string.IsNullOrWhiteSpace(Texture))
             {
-                outMat.DiffuseMap = new Priteza.Datamodel.Materials.Textures.DrametroTextureSource(Texture);
+                outMat.DiffuseMap = new global::Priteza.Datamodel.Materials.Textures.DrametroTextureSource(Texture);
             }
 
             // Every transparent result is marked thin_walled, whichever path produced it.

@@ -2,8 +2,8 @@ namespace Priteza.Datamodel.Drametro.Geo
 {
     using System;
     using System.Runtime.Serialization;
-    using Priteza.Datamodel.Details.Common;
-    using Priteza.Geom3D;
+    using global::Priteza.Datamodel.Details.Common;
+    using global::Priteza.Geom3D;
     //
     // Summary:
     //     Repräsentiert ein Datensatz eines Pins
@@ -283,7 +283,7 @@ namespace Priteza.Datamodel.Drametro.Geo
 
         Vector3D m_ortX;
 
-        private Priteza.Datamodel.Architect.RoomObject m_roomObject;
+        private global::Priteza.Datamodel.Architect.RoomObject m_roomObject;
 
         //
         // Summary:
@@ -726,7 +726,7 @@ namespace Priteza.Datamodel.Drametro.Geo
             }
         }
 
-        public Priteza.Datamodel.Architect.RoomObject RoomObject
+        public global::Priteza.Datamodel.Architect.RoomObject RoomObject
         {
             get
             {
@@ -734,7 +734,7 @@ namespace Priteza.Datamodel.Drametro.Geo
             }
         }
 
-        internal void SetRoomObject(Priteza.Datamodel.Architect.RoomObject roomObject)
+        internal void SetRoomObject(global::Priteza.Datamodel.Architect.RoomObject roomObject)
         {
             this.m_roomObject = roomObject;
         }
@@ -748,9 +748,9 @@ namespace Priteza.Datamodel.Drametro.Geo
             this.m_location = (Point3D)info.GetValue("m_location", typeof(Point3D));
             this.m_ortX = (Vector3D)info.GetValue("m_ortX", typeof(Vector3D));
             this.m_ortZ = (Vector3D)info.GetValue("m_ortZ", typeof(Vector3D));
-            this.m_roomObject = (Priteza.Datamodel.Architect.RoomObject)info.GetValue("m_roomObject", typeof(Priteza.Datamodel.Architect.RoomObject));
+            this.m_roomObject = (global::Priteza.Datamodel.Architect.RoomObject)info.GetValue("m_roomObject", typeof(global::Priteza.Datamodel.Architect.RoomObject));
 
-            Priteza.Datamodel.Util.SerializationInfoEx infoEx = new Priteza.Datamodel.Util.SerializationInfoEx(info);
+            global::Priteza.Datamodel.Util.SerializationInfoEx infoEx = new global::Priteza.Datamodel.Util.SerializationInfoEx(info);
             this.Readonly = infoEx.GetValue<bool>("Readonly", false);
             this.PunktTypID = infoEx.GetValue<uint>("PunktTypID", 0u);
             this.INFOTEXT = infoEx.GetValue<string>("INFOTEXT", String.Empty);

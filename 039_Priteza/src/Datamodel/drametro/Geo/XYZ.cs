@@ -1,6 +1,5 @@
 using System;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.Extensions;
 
 namespace Priteza.Datamodel.Drametro.Geo
 {

@@ -4,17 +4,13 @@ using System.IO;
 using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.drametro.Geo;
-using Priteza.Datamodel.drametro.Var;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.Drametro.Shapelib;
-using Priteza.Datamodel.Drametro.ValueDefinitions;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using GalmeRel;
-using Priteza.SKB.UntilityF;
 
 namespace Priteza.Datamodel.Drametro.Var
 {

@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Util;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Utilities;
 using Priteza.Geom3D.Objects3d;
 using System.Runtime.Serialization;
 using System.Security;
@@ -15,7 +14,6 @@ using System.ComponentModel;
 using Priteza.Datamodel.Util;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Geom.Util;
 using Priteza.Datamodel.Diagnostics;
 
 

@@ -1,12 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.Wares;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Datamodel.Architect.Apertures.Constructive;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

@@ -5,10 +5,8 @@ using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;
-using Priteza.MathTools;
 using Vector2D = Priteza.Geom2D.Vector2D;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
-using Priteza.Datamodel.Utilities;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Datamodel.Architect.Apertures.Constructive
 {

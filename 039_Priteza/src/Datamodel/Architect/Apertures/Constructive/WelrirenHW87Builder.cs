@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;

@@ -4,14 +4,13 @@ namespace Priteza.Datamodel.Architect.Apertures.DinDoors
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.Serialization;
-    using Priteza.Datamodel.Architect.Apertures.Elements;
-    using Priteza.Datamodel.Common;
-    using Priteza.Datamodel.Details.Common;
-    using Priteza.Datamodel.Util;
-    using Priteza.Geom2D.Primitives;
-    using Priteza.Geom2D.Shapes;
-    using Priteza.Geom3D;
-    using Priteza.Geom3D.Objects3d;
+    using global::Priteza.Datamodel.Architect.Apertures.Elements;
+    using global::Priteza.Datamodel.Common;
+    using global::Priteza.Datamodel.Details.Common;
+    using global::Priteza.Datamodel.Util;
+    using global::Priteza.Geom2D.Shapes;
+    using global::Priteza.Geom3D;
+    using global::Priteza.Geom3D.Objects3d;
 
     [Serializable]
     public class DinDoor : DoorAperture, IDoor

@@ -2,8 +2,8 @@ namespace Priteza.Datamodel.Architect.Apertures.DinDoors
 {
     using System;
     using System.Runtime.Serialization;
-    using Priteza.Datamodel.Details.Common;
-    using Priteza.Datamodel.Util;
+    using global::Priteza.Datamodel.Details.Common;
+    using global::Priteza.Datamodel.Util;
 
     [Serializable]
     public class DoorDinTable : DeepCloneable

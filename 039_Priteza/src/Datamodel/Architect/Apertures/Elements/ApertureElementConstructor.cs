@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect.Apertures.Util;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.SupportingFunctions;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Apertures.Util;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Geom3D;
 using Priteza.Geom2D;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Architect.Building;
+using static Priteza.Datamodel.Architect.Building;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D;

@@ -13,7 +13,6 @@ using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.ExternalManagment;
 using System.Runtime.Serialization;
-using Priteza.Geom3D.Volume;
 using Priteza.Datamodel;
 using System.Collections;
 using Priteza.Datamodel.Priteza.Geom3D;

@@ -8,7 +8,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using GalmeRel.Vector;
-using Priteza.Geom3D.Operations;
 using Priteza.Datamodel.ExternalManagment;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Util;

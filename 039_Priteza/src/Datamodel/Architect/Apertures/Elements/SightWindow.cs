@@ -7,9 +7,7 @@ using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Operations;
 using GalmeRel.Vector;
-using Priteza.Slib;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using System.Runtime.Serialization;
 

@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Priteza.Geom3D;
-using Priteza.Datamodel.Priteza.Geom3D.Importing;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;

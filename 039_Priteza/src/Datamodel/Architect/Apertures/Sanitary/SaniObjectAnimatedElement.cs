@@ -4,16 +4,15 @@ namespace Priteza.Datamodel.Architect.Apertures.Sanitary
     using System.Collections.Generic;
     using System.Linq;
     using System.Runtime.Serialization;
-    using Priteza.Datamodel.Architect.Apertures.Constructive;
-    using Priteza.Datamodel.Details.Common;
-    using Priteza.Datamodel.ExternalManagment.ExternalManagers;
-    using Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.Sani;
-    using Priteza.Geom2D;
-    using Priteza.Geom2D.Primitives;
-    using Priteza.Geom2D.Shapes;
-    using Priteza.Geom3D;
-    using Priteza.Geom3D.Objects3d;
+    using global::Priteza.Datamodel.Architect.Apertures.Constructive;
+    using global::Priteza.Datamodel.Details.Common;
+    using static global::Priteza.Datamodel.ExternalManagment.ExternalManagers;
+    using global::Priteza.Datamodel.Materials;
+    using global::Priteza.Datamodel.Sani;
+    using global::Priteza.Geom2D;
+    using global::Priteza.Geom2D.Shapes;
+    using global::Priteza.Geom3D;
+    using global::Priteza.Geom3D.Objects3d;
 
     /// <summary>
     /// Constructive element that places a product database object into a sanitary aperture, keeping

@@ -1,13 +1,11 @@
 using System;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.SupportingFunctions;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.TriangularInfo;
 using System.Drawing;
 
 namespace Priteza.Datamodel.Architect.Apertures.Util

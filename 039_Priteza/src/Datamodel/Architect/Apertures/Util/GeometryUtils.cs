@@ -1,7 +1,6 @@
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.TriangularInfo;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Materials.Textures;
 

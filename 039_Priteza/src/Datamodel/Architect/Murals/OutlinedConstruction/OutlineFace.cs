@@ -1,19 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Priteza.Datamodel.Architect.Model2D;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Document.Data2D;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.Clipping;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.View._3D;
-using Priteza.Datamodel.View._3D.Edit;
-using Priteza.Datamodel.View._3D.Settings;
-using Priteza.Datamodel.Util.Graphical;
-using Priteza.GalmeRel;
 
 namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 {

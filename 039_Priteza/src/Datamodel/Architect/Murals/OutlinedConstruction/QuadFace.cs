@@ -2,7 +2,6 @@ using System;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.GalmeRel;
 
 namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 {

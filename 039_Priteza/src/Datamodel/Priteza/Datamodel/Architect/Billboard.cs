@@ -5,8 +5,6 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Drametro.Collections;
-using Priteza.Datamodel.Drametro.Serialize;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
@@ -14,7 +12,6 @@ using Priteza.Geom3D.Objects3d;
 using TransformHelper = Priteza.Geom3D.TransformHelper;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Util;
-using Priteza.Datamodel.Entities;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 

@@ -1,8 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Sanitary.Symbolics;
-using Priteza.GalmeRel;
-using Priteza.Datamodel.Architect.Labels;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {
@@ -11,7 +8,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
     /// </summary>
     public class ArmatureDatabaseObject : ISanitaryDatabaseObject
     {
-        public ArmatureDatabaseObject(Architect.SanitaryObjects.ISanitary sanitaryObject)
+        public ArmatureDatabaseObject(global::Priteza.Datamodel.Architect.SanitaryObjects.ISanitary sanitaryObject)
         {
             SanitaryObject = sanitaryObject;
             
@@ -22,7 +19,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
 
         #region ISanitaryDatabaseObject - Methods
 
-        public Architect.SanitaryObjects.ISanitary SanitaryObject { get; }
+        public global::Priteza.Datamodel.Architect.SanitaryObjects.ISanitary SanitaryObject { get; }
 
         #endregion ISanitaryDatabaseObject - Methods
 

@@ -1,6 +1,4 @@
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Sanitary.Symbolics;
-using Priteza.Datamodel.Architect.Data;
 using Priteza.Datamodel.Architect;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database

@@ -1,8 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Sanitary.Symbolics;
-using Priteza.GalmeRel;
-using Priteza.Datamodel.Architect.Labels;
 using Priteza.Datamodel.Sanitary.Sets;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database

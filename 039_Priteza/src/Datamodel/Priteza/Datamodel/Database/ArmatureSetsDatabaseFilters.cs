@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Labels;
 using Priteza.Datamodel.Sanitary.Sets;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database

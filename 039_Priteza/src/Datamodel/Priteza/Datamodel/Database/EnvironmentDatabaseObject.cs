@@ -1,5 +1,4 @@
 using System;
-using Priteza.Datamodel.Architect.Groups;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {

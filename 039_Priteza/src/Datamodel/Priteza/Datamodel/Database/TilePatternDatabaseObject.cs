@@ -1,5 +1,5 @@
 using System;
-using Priteza.Datamodel.Tiling.TilingSchemaConfiguration;
+using static Priteza.Datamodel.Tiling.TilingSchemaConfiguration;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {

@@ -1,4 +1,4 @@
-using Priteza.Datamodel.Tiling.TilingSchemaConfiguration;
+using static Priteza.Datamodel.Tiling.TilingSchemaConfiguration;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database
 {

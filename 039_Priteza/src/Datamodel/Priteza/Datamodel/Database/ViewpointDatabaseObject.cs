@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Architect.Labels;
 using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database

@@ -1,20 +1,14 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Forms;
-using Priteza.Datamodel.Architect.Rooms;
-using Priteza.Datamodel.Architect.Rooms.WindowForms;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Sani.Util;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Csg;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Math3D;
 using Priteza.Datamodel.Architect.Murals;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.ExternalManagment

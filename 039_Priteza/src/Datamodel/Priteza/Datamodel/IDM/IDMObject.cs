@@ -662,12 +662,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             return IDMDbBuilder.GetMountingHeight(this);
         }
 
-        public BoundingBox GetBoundingBoxOfLeftSide(Geom3D.Matrix4D transform)
+        public BoundingBox GetBoundingBoxOfLeftSide(global::Priteza.Geom3D.Matrix4D transform)
         {
             return IDMDbBuilder.GetBoundingBoxOfLeftOrRightSide(this, transform, false);
         }
 
-        public BoundingBox GetBoundingBoxOfRightSide(Geom3D.Matrix4D transform)
+        public BoundingBox GetBoundingBoxOfRightSide(global::Priteza.Geom3D.Matrix4D transform)
         {
             return IDMDbBuilder.GetBoundingBoxOfLeftOrRightSide(this, transform, true);
         }

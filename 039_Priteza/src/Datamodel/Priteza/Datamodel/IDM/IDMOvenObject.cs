@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.Primitives3D;
 
 
 namespace Priteza.Datamodel.Priteza.Datamodel.IDM
@@ -65,12 +64,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             var y = Parent.Thickness - (boundingBox.SizeY - ovenModelHeight);
             y += 8d;
             var mountoingInfo = IDMDbBuilder.GetOvenMountingInfo(this);
-            Location = new Geom3D.Point3D(x, y, mountoingInfo.Item1);
+            Location = new global::Priteza.Geom3D.Point3D(x, y, mountoingInfo.Item1);
 
 
             // A non-zero location from an earlier oven overrides the computed position;
             // OriginalIDMObjectChanged resets it to zero so it is recomputed.
-            if (idmOvenObject != null && idmOvenObject.Location != Geom3D.Point3D.Zero)
+            if (idmOvenObject != null && idmOvenObject.Location != global::Priteza.Geom3D.Point3D.Zero)
             {
                 this.Location = idmOvenObject.Location;
             }
@@ -100,7 +99,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 
 
             this.GeometrNotValid = true;
-            this.Location = Geom3D.Point3D.Zero;
+            this.Location = global::Priteza.Geom3D.Point3D.Zero;
         }
 
         /// <summary>

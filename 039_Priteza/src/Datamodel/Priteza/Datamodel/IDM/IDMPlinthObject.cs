@@ -6,7 +6,7 @@ using System.Runtime.Serialization;
 
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Geom3D;
@@ -92,10 +92,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             return IDMDbBuilder.GetConnector(this);
         }
 
-		public override Geom3D.Objects3d.Object3D BuildGeometry(bool withTransformableParts = false)
+		public override global::Priteza.Geom3D.Objects3d.Object3D BuildGeometry(bool withTransformableParts = false)
 		{
-		    List<Geom3D.Objects3d.TransformableObject3DPart> parts;
-            Geom3D.Objects3d.Object3D obj = IDMDbBuilder.BuildGeometry(this, out parts);
+		    List<global::Priteza.Geom3D.Objects3d.TransformableObject3DPart> parts;
+            global::Priteza.Geom3D.Objects3d.Object3D obj = IDMDbBuilder.BuildGeometry(this, out parts);
 		    // When the builder returns nothing, the last cached geometry is kept; null only if
 		    // nothing was ever built.
 		    if (obj == null)

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
@@ -105,9 +105,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 	        {
                 // Socket points are mirrored the same way and shifted by the same translation to
                 // stay on the model.
-                s.Location = new Geom3D.Point3D(-s.Location.X, s.Location.Y, s.Location.Z);
+                s.Location = new global::Priteza.Geom3D.Point3D(-s.Location.X, s.Location.Y, s.Location.Z);
 	            s.Location = m_object3D.Transform.Transform(s.Location);
-	            s.OrtX = new Geom3D.Vector3D(s.OrtX.X, -s.OrtX.Y, s.OrtX.Z);
+	            s.OrtX = new global::Priteza.Geom3D.Vector3D(s.OrtX.X, -s.OrtX.Y, s.OrtX.Z);
             }
 
 	        m_object3D.CompileTransform();

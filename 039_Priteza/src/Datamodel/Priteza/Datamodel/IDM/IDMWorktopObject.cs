@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics.Contracts;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
@@ -230,10 +230,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 			}
 		}
       		
-		public override Geom3D.Objects3d.Object3D BuildGeometry(bool withTransformableParts = false)
+		public override global::Priteza.Geom3D.Objects3d.Object3D BuildGeometry(bool withTransformableParts = false)
 		{
             List<TransformableObject3DPart> parts;
-            Geom3D.Objects3d.Object3D obj = IDMDbBuilder.BuildGeometry(this, out parts);
+            global::Priteza.Geom3D.Objects3d.Object3D obj = IDMDbBuilder.BuildGeometry(this, out parts);
             if (obj == null)
             {
                 if (CachedGeometry != null)

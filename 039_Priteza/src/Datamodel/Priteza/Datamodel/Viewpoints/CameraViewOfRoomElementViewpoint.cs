@@ -6,7 +6,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Datamodel.Cameras;
 using Priteza.Datamodel.Architect.Connectors;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Viewpoints

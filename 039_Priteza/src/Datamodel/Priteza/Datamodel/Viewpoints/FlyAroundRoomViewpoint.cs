@@ -3,8 +3,6 @@ using System.Drawing;
 using System.Runtime.Serialization;
 
 using GalmeRel;
-using Priteza.Geom2D.Shapes.Delaunay.Triangulation;
-using Priteza.Datamodel.Cameras;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Geom3D;

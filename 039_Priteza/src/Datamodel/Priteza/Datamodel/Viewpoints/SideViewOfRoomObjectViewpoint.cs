@@ -4,11 +4,9 @@ using System.Linq;
 
 using GalmeRel;
 using Priteza.Geom3D;
-using Priteza.Datamodel.Cameras;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.NET.Helpers;
 using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Viewpoints

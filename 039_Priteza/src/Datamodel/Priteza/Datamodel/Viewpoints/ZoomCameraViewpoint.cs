@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
-using Priteza.Datamodel.Cameras;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Viewpoints
 {

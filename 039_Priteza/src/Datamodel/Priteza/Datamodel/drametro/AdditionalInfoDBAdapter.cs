@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Data.OleDb;
 using System.IO;
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.Drametro.DrametroCommon;
+using static Priteza.Datamodel.Drametro.DrametroCommon;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;
 using Priteza.Datamodel.Sani;

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.MaterialApplication;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;
@@ -1036,15 +1035,15 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
             return res;
         }
 
-        public List<string> GetObjectsIdWithConnection(Sani.ConnectionPointTypes connectionType)
+        public List<string> GetObjectsIdWithConnection(global::Priteza.Datamodel.Sani.ConnectionPointTypes connectionType)
         {
             List<string> res = new List<string>();
             // Socket and Pin are mapped by name; every other value is cast straight across, so the
             // two enums must share the same numbers for all other members.
             ConnectionType conType = connectionType switch
             {
-                Sani.ConnectionPointTypes.Socket => ConnectionType.Socket,
-                Sani.ConnectionPointTypes.Pin => ConnectionType.Pin,
+                global::Priteza.Datamodel.Sani.ConnectionPointTypes.Socket => ConnectionType.Socket,
+                global::Priteza.Datamodel.Sani.ConnectionPointTypes.Pin => ConnectionType.Pin,
                 _ => (ConnectionType)connectionType,
             };
             var iAttr = (int)conType;

@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Priteza.Vscript;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 {

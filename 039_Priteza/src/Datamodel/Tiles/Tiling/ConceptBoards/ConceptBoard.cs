@@ -2,21 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Checking;
-using Priteza.Datamodel.CNC;
-using Priteza.Datamodel.Communication;
-using Priteza.Datamodel.CriticalValues;
-using Priteza.Datamodel.ExchangeFormat;
-using Priteza.Datamodel.Locators;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Objects;
-using Priteza.Datamodel.Optimization;
-using Priteza.Datamodel.OverSizing;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling.Boards;
-using Priteza.Datamodel.Tiling.Joints;
-using Priteza.Datamodel.Tiling.TileOffcuts;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

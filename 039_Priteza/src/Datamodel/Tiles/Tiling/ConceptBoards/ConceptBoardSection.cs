@@ -1,7 +1,6 @@
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling.Boards;
-using Priteza.Datamodel.Tiling.TileOffcuts;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using System;

@@ -2,7 +2,6 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
-using Priteza.Datamodel.Tiling.Joints;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;

@@ -2,7 +2,6 @@ using System;
 using System.Runtime.Serialization;
 using System.Collections.Generic;
 
-using Priteza.Datamodel.Geometry;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D;
 
@@ -110,7 +109,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
     /// Collection of magnets
     /// </summary>
 	[Serializable]
-	public sealed class MagnetCollection : Priteza.Datamodel.Common.CollectionBaseEx<Magnet>
+	public sealed class MagnetCollection : global::Priteza.Datamodel.Common.CollectionBaseEx<Magnet>
 	{
 
         /// <summary>

@@ -4,9 +4,7 @@ using System.Runtime.Serialization;
 using System.Collections.Generic;
 
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Geometry;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Shapes;
 
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
@@ -509,7 +507,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
     /// ModuleElement collection
     /// </summary>
    [Serializable]
-    public sealed class ModuleElementCollection : Priteza.Datamodel.Common.CollectionBaseEx<ModuleElement>
+    public sealed class ModuleElementCollection : global::Priteza.Datamodel.Common.CollectionBaseEx<ModuleElement>
     {
         public ModuleElementCollection() { }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 
 using System.Linq;
 
-using Priteza.Datamodel.Tiling.TileOffcuts;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts

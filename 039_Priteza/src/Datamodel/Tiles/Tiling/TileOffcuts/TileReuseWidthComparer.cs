@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.Tiling.TileOffcuts;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts

@@ -57,7 +57,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
 
         public Material Material { get; set; }
 
-        protected override Priteza.Geom3D.Objects3d.Object3D Construct()
+        protected override global::Priteza.Geom3D.Objects3d.Object3D Construct()
         {
             // A null Material is replaced lazily with a copy of the shared window glass material,
             // so later edits to this pane do not alter the shared one.

@@ -89,7 +89,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             return image;
         }
 
-        protected override Priteza.Geom3D.Objects3d.Object3D Construct()
+        protected override global::Priteza.Geom3D.Objects3d.Object3D Construct()
         {
             var sobj = SaniObject as SaniObjectData;
             // Without object data there is nothing to place, so an empty group is returned rather
@@ -113,7 +113,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             {
                 // Aligns the handle pin to the socket; without a pin the handle stays at the
                 // origin-normalized position.
-                var trans = Priteza.Datamodel.Drametro.Geo.Punkt.BuildTransform(handlePin, socket);
+                var trans = global::Priteza.Datamodel.Drametro.Geo.Punkt.BuildTransform(handlePin, socket);
                 obj.Transform = trans;
                 obj.CompileTransform();
             }
@@ -136,7 +136,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
         {
             var plane = GetPlane();
             var elementBboxGlobal = GetBBox();
-            var typ = new SocketTyp() { Verknuepfung = new Priteza.Datamodel.Drametro.Geo.PinTyp() };
+            var typ = new SocketTyp() { Verknuepfung = new global::Priteza.Datamodel.Drametro.Geo.PinTyp() };
             // The socket sits at the right edge and vertical centre of the element bounds,
             // oriented by the plane X axis and normal.
             var pt = plane.TransformTo3D(new Point2D(elementBboxGlobal.MaxX, elementBboxGlobal.CenterY));

@@ -53,7 +53,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             get { return ConstructiveElementType.HorizontalProfile; }
         }
 
-        protected override Priteza.Geom3D.Objects3d.Object3D Construct()
+        protected override global::Priteza.Geom3D.Objects3d.Object3D Construct()
         {
             return new MaterialObejct3D(Material, CreateFrame());
         }

@@ -39,7 +39,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             get { return ConstructiveElementType.RubberSealant; }
         }
 
-        protected override Priteza.Geom3D.Objects3d.Object3D Construct()
+        protected override global::Priteza.Geom3D.Objects3d.Object3D Construct()
         {
             // Geometry depends on the current plane and bounds, so the seal follows any resize of
             // the element.

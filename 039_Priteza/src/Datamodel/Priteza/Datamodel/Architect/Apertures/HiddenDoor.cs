@@ -6,7 +6,6 @@ using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.GeometryModel;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;

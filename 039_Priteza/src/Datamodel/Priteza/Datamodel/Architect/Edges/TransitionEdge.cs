@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;
-using Priteza.MathToolbox;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Edges
 {

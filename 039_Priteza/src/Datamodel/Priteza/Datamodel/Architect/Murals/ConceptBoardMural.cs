@@ -5,7 +5,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;

@@ -1,7 +1,7 @@
 using System;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Geom2D;

@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 

@@ -22,19 +22,19 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
             // 80, 900 to 999 the 90, and 1000 or more the 100.
             if (Parent.Width < 800)
             {
-                m_object3D = ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood60");
+                m_object3D = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood60");
             }
             else if (Parent.Width < 900)
             {
-                m_object3D = ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood80");
+                m_object3D = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood80");
             }
             else if (Parent.Width < 1000)
             {
-                m_object3D = ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood90");
+                m_object3D = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood90");
             }
             else
             {
-                m_object3D = ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood100");
+                m_object3D = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.IDMDbBuilder.LoadDefault3DObject(this, "ExtractorHood100");
             }
 
             var b = m_object3D.CalculateBoundingBox();

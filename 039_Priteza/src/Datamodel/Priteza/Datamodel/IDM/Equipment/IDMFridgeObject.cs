@@ -1,6 +1,6 @@
 using System;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Geom3D;
@@ -30,7 +30,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			// deep, placed at height 0 instead of the mounting offset.
 			if (iDMObject.Height <= 890)
 			{
-				m_object3D = ExternalManagment.ExternalManagers.IDMDbBuilder.BuildSystemBox((int)Parent.Width-4, 500, (int)Parent.Height - 4, this); //We only make it 500 deep.
+				m_object3D = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.IDMDbBuilder.BuildSystemBox((int)Parent.Width-4, 500, (int)Parent.Height - 4, this); //We only make it 500 deep.
 				zOffset = 0;
 			}
 			else

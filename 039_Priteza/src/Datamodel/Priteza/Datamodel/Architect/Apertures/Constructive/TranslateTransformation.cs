@@ -1,6 +1,4 @@
-using Priteza.Datamodel.Args;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Datamodel.Exceptions.Architect.Apertures;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -65,7 +63,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive {
 			info.AddValue("MaxShiftAbsolute", MaxShiftAbsolute);
 		}
 
-		protected override Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict) {
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) {
 			return new TranslateTransformation(this, mapDict);
 		}
 
@@ -73,7 +71,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive {
 		/// <summary>
 		/// Deep-clone constructor; the vector and limits are values, so plain assignment is enough.
 		/// </summary>
-		private TranslateTransformation(TranslateTransformation s, IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+		private TranslateTransformation(TranslateTransformation s, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
 			: base(s, mapDict) {
 
 			ShiftVector = s.ShiftVector;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Priteza.Datamodel.Architect.Infrastructure;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Lights.Environment
 {

@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Infrastructure;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Details.Architect;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Standards;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
-using Priteza.MathToolbox;
 
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction

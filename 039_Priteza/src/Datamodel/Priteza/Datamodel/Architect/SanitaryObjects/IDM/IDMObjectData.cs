@@ -9,7 +9,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.IDM;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.Geometry;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 

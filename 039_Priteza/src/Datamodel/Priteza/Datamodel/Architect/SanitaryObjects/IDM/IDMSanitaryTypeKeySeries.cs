@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM

@@ -1,13 +1,11 @@
 using System;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Datamodel.Architect.Apertures.Constructive.Generator;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Architect.Apertures.Elements;
-using Priteza.Datamodel.Exceptions.Architect.Apertures;
 using Area = Priteza.Geom2D.Shapes.Area;
 using Priteza.Geom2D.Shapes.BorderTools;
 using System.Collections.Generic;
@@ -175,11 +173,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive.E
 		}
 
 		///<inheritdoc/>
-		protected override Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict) {
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) {
 			return new DoubleSideFrameElement(this, mapDict);
 		}
 
-		private DoubleSideFrameElement(DoubleSideFrameElement s, IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+		private DoubleSideFrameElement(DoubleSideFrameElement s, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
 			: base(s, mapDict) {
 
 			// Materials and profile are copied instead of mapped through mapDict, so the clone

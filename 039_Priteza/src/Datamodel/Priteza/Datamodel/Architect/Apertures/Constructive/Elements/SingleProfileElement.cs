@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Datamodel.Architect.Apertures.Constructive.Generator;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;
@@ -11,8 +10,6 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Shape = Priteza.Geom2D.Shapes.Shape;
 using Priteza.Datamodel.Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Apertures.Constructive.Constructors;
-using Priteza.Datamodel.Exceptions.Architect.Apertures;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive.Elements {
 	/// <summary>
@@ -210,12 +207,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive.E
 		}
 
 		///<inheritdoc/>
-		protected override Details.Common.DeepCloneable DeepCloneHelper(IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict) {
+		protected override global::Priteza.Datamodel.Details.Common.DeepCloneable DeepCloneHelper(IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict) {
 			return new SingleProfileElement(this, mapDict);
 		}
 
 
-		private SingleProfileElement(SingleProfileElement s, IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+		private SingleProfileElement(SingleProfileElement s, IDictionary<global::Priteza.Datamodel.Details.Common.DeepCloneable, global::Priteza.Datamodel.Details.Common.DeepCloneable> mapDict)
 			: base(s, mapDict) {
 
 			Profile = s.Profile.Copy();

@@ -1,4 +1,0 @@
-namespace Priteza.Geom2D.Shapes
-{
-    public class Dimension2D {}
-}

@@ -1,4 +1,0 @@
-namespace Priteza.Geom3D
-{
-    public struct Vector3D { }
-}
