@@ -49,8 +49,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 
             // The out keys are the only handles for releasing these textures, so they must be kept
             // until Dispose.
-            Distor_tga = m_direct3D11AssetManager.AllocateTexture2D("Distor.jpg", out m_distorTgaKey);
-            Noise2D_std_dds = m_direct3D11AssetManager.AllocateTexture2D("Noise2D_std.dds", out m_noise2D_stdDdsKey);
+            Distor_tga = (Texture2DResource)m_direct3D11AssetManager.AllocateTexture2D("Distor.jpg", out m_distorTgaKey);
+            Noise2D_std_dds = (Texture2DResource)m_direct3D11AssetManager.AllocateTexture2D("Noise2D_std.dds", out m_noise2D_stdDdsKey);
 
             // 80 bytes is five 16-byte registers and must be at least the marshalled size of
             // RenderingStylesConstants.

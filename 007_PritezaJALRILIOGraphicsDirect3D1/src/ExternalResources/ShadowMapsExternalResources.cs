@@ -84,7 +84,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 			RenderBuffer2DDescription desc = GetMapDesc(numberMaps,Quality, highQuality);
 			// This priority is near int.MaxValue so the cache ranks it well above the Bokeh
 			// textures.
-			m_shadowMapsBufferToken = m_resourceManager.RenderDepthBufferCache.Allocate(desc, priority: int.MaxValue - 36, name: "ShadowMaps");
+			m_shadowMapsBufferToken = m_resourceManager.RenderDepthBufferCache.Allocate(desc, uniqueIndex: int.MaxValue - 36, debugName: "ShadowMaps");
 
 			NumberMaps = numberMaps;
 			HighQuality = highQuality;

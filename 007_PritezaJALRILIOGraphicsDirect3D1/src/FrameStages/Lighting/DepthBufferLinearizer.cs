@@ -47,7 +47,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             dc.OutputMerger.DepthStencilState = m_stageResources.DepthDisabledState;
             dc.OutputMerger.SetTargets(linearDepthRTV);
             dc.OutputMerger.BlendState = m_stageResources.BlendState;
-            dc.OutputMerger.BlendFactor = SharpDX.Color4.Transparent;
+            dc.OutputMerger.BlendFactor = new SharpDX.Color4(0.0f);
             dc.OutputMerger.BlendSampleMask = int.MaxValue;
             // Three vertices form one triangle that covers the whole viewport.
             dc.DrawAndReportToProfiler(3, 0, m_profilingSession);

@@ -165,7 +165,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting {
 				if ((basicRenderItem.Index < entitiesBB.Length))
 				{
 					var bb                 = entitiesBB[basicRenderItem.Index];
-					var cacheEntry = new PlanesToCameraData() {BoundingBox                    = bb, DistanceSqrToBoundingBoxCeneter = camPos.DistanceToSquared(bb.GetCenter())};
+					var cacheEntry = new PlanesToCameraData() {BoundingBox                    = bb, DistanceSqrToBoundingBoxCeneter = Float3.DistanceSquared(camPos, bb.GetCenter())};
 
 					if (!basicRenderItem.IsOpaque)
 					{

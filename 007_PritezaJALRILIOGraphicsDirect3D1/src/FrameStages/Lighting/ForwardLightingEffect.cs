@@ -317,7 +317,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             // The normal buffer is null except in cube-map capture with the normal output feature.
             dc.OutputMerger.SetTargets(depthBuffer, renderTarget, normalBuffer);
             dc.OutputMerger.DepthStencilState = depthStencilState;
-            dc.OutputMerger.BlendFactor = SharpDX.Color4.Transparent;
+            dc.OutputMerger.BlendFactor = new SharpDX.Color4(0.0f);
             dc.OutputMerger.BlendSampleMask = int.MaxValue;
             SetPerDrawConstantsToShaiders();
 
