@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.CommonInternet;
 using Priteza.Datamodel.Document;
 using Priteza.ItemProcessor;

@@ -52,7 +52,7 @@ namespace Priteza.InternetUpdate
         {
             try
             {
-                PritezaUpdateProtocol.Instance.ReportUserActions(ActionType.DOWNLOAD, item.ID);
+                PritezaUpdateProtocol.Instance.ReportUserActions(ActionType.BeginDownload, item.ID);
             }
             catch(Exception e)
             {
@@ -64,7 +64,7 @@ namespace Priteza.InternetUpdate
         {
             try
             {
-                PritezaUpdateProtocol.Instance.ReportUserActions(ActionType.END_DOWNLOAD, item.ID);
+                PritezaUpdateProtocol.Instance.ReportUserActions(ActionType.EndDownload, item.ID);
             }
             catch(Exception e)
             {

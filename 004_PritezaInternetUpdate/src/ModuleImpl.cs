@@ -4,7 +4,7 @@ using Priteza.Framework;
 
 using Priteza.Framework.Module;
 
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Collections.Generic;
 using Priteza.Framework.Module.Operations;
 using Priteza.CommonInternet;
@@ -18,7 +18,7 @@ namespace Priteza.InternetUpdate
         #region constructor
 
 		public ModuleImpl()
-			: base(new Guid("{5D6467A4-23CC-11DC-8314-0800200C9A66}"), new Version(1, 0), typeof(ModuleImpl).Assembly.Location.ToLower(System.Globalization.CultureInfo.InvariantCulture))
+			: base(new Guid("{5D6467A4-23CC-11DC-8314-0800200C9A66}"), new System.Version(1, 0), typeof(ModuleImpl).Assembly.Location.ToLower(System.Globalization.CultureInfo.InvariantCulture))
 		{
             this.DisplayName = "Internet update";
 		}

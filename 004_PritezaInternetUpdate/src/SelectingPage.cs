@@ -277,7 +277,7 @@ namespace Priteza.InternetUpdate
 
 			foreach (LocalUpdateItem item in items)
 			{
-				if (((UpdateItem)item).Type == VersionType.None)
+				if (((UpdateItem)item).Type == VersionType.Unknown)
 				{
 					continue;
 				}
@@ -308,15 +308,15 @@ namespace Priteza.InternetUpdate
 					}
 				}
 				// Additional check for sanitary additional data.
-				if (((UpdateItem)item).Type == VersionType.SanitaryAdditionalData)
+				if (((UpdateItem)item).Type == VersionType.SaniAdditionalInfo)
 				{
 					// Compare the version info of sanitary databases, because the Sanitary database installation is facultative.
 					// If the sanitary databases is not installed it doesn't make any sense to add the additinal data.
 					// The additional data can be updated only with the presence of the sanitary databases.
-					if (!ExistsItem(VersionType.SanitarySearchDatabases, ((UpdateItem)item).Name, versionInfoSanitaryDatabases))
+					if (!ExistsItem(VersionType.Sani, ((UpdateItem)item).Name, versionInfoSanitaryDatabases))
 					{
 						// Search in all other items displayed.
-						if (!ExistsItem(VersionType.SanitarySearchDatabases, ((UpdateItem)item).Name, versionInfo))
+						if (!ExistsItem(VersionType.Sani, ((UpdateItem)item).Name, versionInfo))
 						{
 							continue;
 						}
@@ -369,7 +369,7 @@ namespace Priteza.InternetUpdate
 			}
 
 			// if there is only one item than check it and click next
-			if (m_listViewUpdates.Items.Count == 1 && IgnoreTypes.Contains(VersionType.TilesDatabase) && IgnoreTypes.Contains(VersionType.SanitarySearchDatabases) )
+			if (m_listViewUpdates.Items.Count == 1 && IgnoreTypes.Contains(VersionType.Tile) && IgnoreTypes.Contains(VersionType.Sani) )
 			{
 				m_listViewUpdates.Items[0].Checked = true;
 				OnListViewUpdates_ItemsChanged();
@@ -389,15 +389,15 @@ namespace Priteza.InternetUpdate
 		{
 			switch (((UpdateItem)item).Type)
 			{
-				case VersionType.Product:
+				case VersionType.Application:
 					return m_listViewUpdates.Groups["Applications"];
-				case VersionType.TilesDatabase:
+				case VersionType.Tile:
 					return m_listViewUpdates.Groups["Tiles"];
-				case VersionType.SanitarySearchDatabases:
+				case VersionType.Sani:
 					return m_listViewUpdates.Groups["Sanitary"];
-				case VersionType.SanitaryAdditionalData:
+				case VersionType.SaniAdditionalInfo:
 					return m_listViewUpdates.Groups["SanitaryAdditonalData"];
-				case VersionType.MaterialDatabases: 
+				case VersionType.Material: 
 					return m_listViewUpdates.Groups["Materials"];
 				default:
 					return m_listViewUpdates.Groups["Others"];
@@ -538,7 +538,7 @@ namespace Priteza.InternetUpdate
 
 			switch (error.Type)
 			{
-				case AuthenticationErrorType.ProductVersionNotSupported:
+				case AuthenticationErrorType.AuthenticationFailed:
 					msg += IUResourceManager.Instance.GetString("AuthenticationFailedM1") + "\n";
 					msg += IUResourceManager.Instance.GetString("AuthenticationFailedM2") + "\n";
 					msg += IUResourceManager.Instance.GetString("AuthenticationFailedM3") + "\n";
@@ -635,13 +635,13 @@ namespace Priteza.InternetUpdate
 			{
 				e.NewValue = CheckState.Unchecked;
 			}
-			if (locaItem != null && !string.IsNullOrEmpty(((UpdateItem)locaItem).Name) && ((UpdateItem)locaItem).Type == VersionType.SanitarySearchDatabases)
+			if (locaItem != null && !string.IsNullOrEmpty(((UpdateItem)locaItem).Name) && ((UpdateItem)locaItem).Type == VersionType.Sani)
 			{
 				//Check the SanitaryAdditionalData automatically if SanitaryDabases is checked.
 				bool isChecked = !m_listViewUpdates.Items[e.Index].Checked;
 				// Only the first additional-data row with the same name, compared
 				// case-insensitively, follows the database check.
-				CheckListItem(VersionType.SanitaryAdditionalData, ((UpdateItem)locaItem).Name, isChecked);
+				CheckListItem(VersionType.SaniAdditionalInfo, ((UpdateItem)locaItem).Name, isChecked);
 			}
 		}
 
@@ -700,7 +700,7 @@ namespace Priteza.InternetUpdate
 				return false;
 			}
 
-			if (((UpdateItem)item).Type == VersionType.TilesDatabase || ((UpdateItem)item).Type == VersionType.SanitarySearchDatabases)
+			if (((UpdateItem)item).Type == VersionType.Tile || ((UpdateItem)item).Type == VersionType.Sani)
 			{
 				return true;
 			}
@@ -740,14 +740,14 @@ namespace Priteza.InternetUpdate
 
 		private void OnButtonSelectOnlyTiles_Click(object sender, EventArgs e)
 		{
-			CheckListItems(VersionType.TilesDatabase);
+			CheckListItems(VersionType.Tile);
 		}
 
 		private void OnButtonOnlySelectSanitary_Click(object sender, EventArgs e)
 		{
 			List<VersionType> list = new List<VersionType>();
-			list.Add(VersionType.SanitarySearchDatabases);
-			list.Add(VersionType.SanitaryAdditionalData);
+			list.Add(VersionType.Sani);
+			list.Add(VersionType.SaniAdditionalInfo);
 			CheckListItems(list);
 		}
 

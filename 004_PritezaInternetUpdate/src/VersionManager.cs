@@ -121,7 +121,7 @@ namespace Priteza.InternetUpdate
                     vInfo.Version = new Priteza.CommonInternet.TransferData.Version(brand.LastUpdate.Year, brand.LastUpdate.Month, brand.LastUpdate.Day, brand.LastUpdate.Hour);
 
             vInfo.Name = brand.ShortName;
-            vInfo.Type = VersionType.BRAND;
+            vInfo.Type = VersionType.Tile;
             vInfo.ID = brand.BrandID.ToString();
 
             return vInfo;
@@ -230,7 +230,7 @@ namespace Priteza.InternetUpdate
 
             info.Version = new global::Priteza.CommonInternet.TransferData.Version(year, month);
             info.Name = argedb.HerstellerName;
-            info.Type = VersionType.ARGEDB;
+            info.Type = VersionType.Sani;
             info.ID = argedb.ShortName;
 
             return info;
@@ -255,7 +255,7 @@ namespace Priteza.InternetUpdate
                 Version = new global::Priteza.CommonInternet.TransferData.Version(dbInfo.Updated),
                 Name = dbInfo.NativeBrandName,
                 TranslatedName = dbInfo.BrandName,
-                Type = VersionType.ARGEDB,
+                Type = VersionType.Sani,
                 ID = dbInfo.BrandID
             };
 
@@ -296,7 +296,7 @@ namespace Priteza.InternetUpdate
                     }
 
                     info.Name = argedb.HerstellerName;
-                    info.Type = VersionType.DRAMETRO_ADDITIONAL;
+                    info.Type = VersionType.SaniAdditionalInfo;
                     info.ID = argedb.ShortName;
 
                     versionInfos.Add(info);
@@ -348,7 +348,7 @@ namespace Priteza.InternetUpdate
             {
                 Version = new global::Priteza.CommonInternet.TransferData.Version(materialDatabase.Updated),
                 Name = materialDatabase.NativeName,
-                Type = VersionType.MATERIALLIBRAY,
+                Type = VersionType.Material,
                 ID = materialDatabase.BrandID
             };
             return versionInfo;
@@ -360,7 +360,7 @@ namespace Priteza.InternetUpdate
             Priteza.CommonInternet.TransferData.Version version = Priteza.CommonInternet.TransferData.Version.FromString(ProductVersionInfo.ProductVersion);
             string product = ProductVersionInfo.ProductName;
 
-            return new VersionInfo(product, version, VersionType.PRITEZA, product);
+            return new VersionInfo(product, version, VersionType.Application, product);
         }
 
         public static VersionInfo GetHelpVersion()
@@ -455,7 +455,7 @@ namespace Priteza.InternetUpdate
             // Name and ID are built as "<language> Help", for example "German Help".
             string product = PritezaSettings.CurrentUserSettings.CurrentLanguage + " Help";
 
-            VersionInfo versionInfo = new VersionInfo(product, version, VersionType.HELP_DB, product);
+            VersionInfo versionInfo = new VersionInfo(product, version, VersionType.PritezaHelp, product);
 
            
             return versionInfo;

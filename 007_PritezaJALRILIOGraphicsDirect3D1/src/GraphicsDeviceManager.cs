@@ -127,7 +127,15 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
         {
             try
             {
-                return new Device(DriverType.Hardware, flags, FeatureLevel.Level_11_1, FeatureLevel.Level_11_0);
+                try
+                {
+                    return new Device(DriverType.Hardware, flags, FeatureLevel.Level_11_1, FeatureLevel.Level_11_0);
+                }
+                catch (SharpDXException)
+                {
+                    // Runtimes without Direct3D 11.1 refuse a list that names feature level 11.1.
+                    return new Device(DriverType.Hardware, flags, FeatureLevel.Level_11_0);
+                }
             }
             catch (Exception exception) when (exception is SharpDXException || exception is DllNotFoundException || exception is EntryPointNotFoundException || exception is TypeInitializationException)
             {

@@ -312,6 +312,15 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
         }
 
         /// <summary>
+        /// Rounds the value up to the next multiple of the alignment, a power of two; 20 aligned
+        /// to 16 gives 32.
+        /// </summary>
+        public static int AlignUp(int value, int alignment)
+        {
+            return (value + alignment - 1) & ~(alignment - 1);
+        }
+
+        /// <summary>
         /// Reads the whole stream, from its beginning, into an array.
         /// </summary>
         public static byte[] ToByteArray(this Stream stream)

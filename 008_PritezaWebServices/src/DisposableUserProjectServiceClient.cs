@@ -3,7 +3,6 @@ using System.ServiceModel;
 using System.ServiceModel.Description;
 using Priteza.Web.Services.Model.Media;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Media;
 using Priteza.Datamodel.Document;
 using Priteza.Web.Services.Model;
 

@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel;
 using System.ServiceModel.Description;
-using Priteza.Datamodel.Media;
 using Priteza.Web.Services.Model;
 using Priteza.Web.Services.Model.Media;
 

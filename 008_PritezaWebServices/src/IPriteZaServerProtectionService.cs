@@ -4,7 +4,6 @@ using System.ServiceModel;
 using System.ServiceModel.Channels;
 
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Document.Materials;
 using Priteza.Datamodel.Tiling;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;

@@ -8,10 +8,7 @@ using System.Xml;
 
 using Priteza.Framework;
 using Priteza.Framework.Coding;
-using Priteza.ApplicationPropertyNames;
 using Priteza.Web.Services.Helper;
-using Priteza.LightField.Services;
-using Priteza.Model;
 
 namespace Priteza.Web.Services
 {

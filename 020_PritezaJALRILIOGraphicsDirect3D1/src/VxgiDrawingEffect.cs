@@ -18,7 +18,7 @@ using Rectangle = GalmeRel.Rectangle;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
 {
-    public class VxgiDrawingEffect : LightingDrawingEffect, IDisposable
+    public partial class VxgiDrawingEffect : LightingDrawingEffect, IDisposable
     {
         unsafe VxgiSystem* m_pVxgiSystem;
         VxgiResources m_refVxgiResources;
@@ -70,7 +70,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
         /// Otherwise, the level picks which views are traced: HQ cube faces, LQ cube faces, the
         /// main camera, or level-1 or level-2 plane mirrors.
         /// </summary>
-        unsafe public override void PerformDrawing()
+        unsafe protected override void PerformDrawing()
         {
             if (!m_DiffuseTracingIsEnabled && !m_SpecularTracingIsEnabled)
                 return;
@@ -80,7 +80,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
 
             switch (m_level)
             {
-                case LightingLevel.Full:
+                case LightingLevel.GenerateHqCubeMaps:
                     {
                         // Without an HQ cube-map render set there is nothing to trace, but the
                         // pipeline cleanup after the switch still runs.
@@ -140,7 +140,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
                         m_commonData.CubeReflectionMapsExternalResources.InvalidateMipsOfHqColorMaps();
                     }
                     break;
-                case LightingLevel.Medium:
+                case LightingLevel.GenerateLqCubeMaps:
                     {
                         // Without an LQ cube-map render set there is nothing to trace, but the
                         // cleanup after the switch still runs.
@@ -190,7 +190,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
                         m_commonData.CubeReflectionMapsExternalResources.InvalidateMipsOfLqColorMaps();
                     }
                     break;
-                case LightingLevel.Lo:
+                case LightingLevel.Camera:
                     {
                         SharpDX.Viewport vp = new SharpDX.Viewport(m_ViewportRect.X, m_ViewportRect.Y, m_ViewportRect.Width, m_ViewportRect.Height);
                         RenderSet renderSet = m_commonData.CameraRenderSet[m_viewportIndex];
@@ -206,7 +206,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
                         PerformGI(vp, renderSet, gbuffer0SRV, depthBufferTexture, albedoTexture, m_ViewportRect, m_f3CamPos, m_f3CamDir, pCameraTracer, outputRTV, m_DiffuseTracingIsEnabled, m_SpecularTracingIsEnabled, true);
                     }
                     break;
-                case LightingLevel.Xo:
+                case LightingLevel.PlaneReflectionLevel1:
                     {
                         RenderSet renderSetPME1 = CppCliGenericsCompatibilityWapper.GetCommonDataPlaneReflectionsLevel1RenderSetAt(m_commonData, m_viewportIndex);
                         for (int pi = 0; pi < renderSetPME1.Portals.Length; ++pi)
@@ -223,7 +223,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
                             Texture2D depthBufferTexture = m_commonData.DepthBufferExternalResources.GetBuffer(m_viewportIndex).Texture;
                             Texture2D albedoTexture = m_commonData.GBufferExternalResources.GetBuffer2(m_viewportIndex).Texture;
 
-                            Portal currentPortal = renderSetPME1.Portals[pi];
+                            Priteza.JALRILIO.Portals.PortalTreeNode currentPortal = renderSetPME1.Portals[pi];
                             // The portal reference is used as the mirror index that selects the
                             // per-mirror level-1 tracer.
                             int mirrorIndex = (int)currentPortal.Reference;
@@ -241,7 +241,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
                         }
                     }
                     break;
-                case LightingLevel.Io:
+                case LightingLevel.PlaneReflectionLevel2:
                     {
                         RenderSet renderSetPME2 = CppCliGenericsCompatibilityWapper.GetCommonDataPlaneReflectionsLevel2RenderSetAt(m_commonData, m_viewportIndex);
                         for (int pi = 0; pi < renderSetPME2.Portals.Length; ++pi)
@@ -286,7 +286,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
             D3D11Tools.Cleanup(refContext, m_stageResources, cleanupTargets);
         }
 
-        public override string ProfileText
+        protected override string ProfileText
         {
             get
             {
@@ -432,8 +432,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
             bool isStenclEnabled = false;
             switch (m_level)
             {
-                case LightingLevel.Io:
-                case LightingLevel.Xo:
+                case LightingLevel.PlaneReflectionLevel2:
+                case LightingLevel.PlaneReflectionLevel1:
                     isStenclEnabled = true;
                     break;
             }
@@ -522,7 +522,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
         /// <summary>
         /// Suppresses finalization because the native memory was already released above.
         /// </summary>
-        public sealed override void Dispose()
+        public void Dispose()
         {
             Dispose(true);
             GC.SuppressFinalize(this);

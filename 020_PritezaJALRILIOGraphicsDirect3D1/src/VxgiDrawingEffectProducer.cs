@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics.Direct3D11;
 using SharpDX.D3DCompiler;
 using Priteza.JALRILIO.Views;
@@ -47,6 +49,58 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
       {
         throw new NullReferenceException( "refVxgiResources" );
       }
+    }
+
+    /// <summary>
+    /// Adds a VXGI effect for the level when the scene has an enabled VXGI entity and the view has
+    /// the VXGI resources the level traces with. Cube map levels are traced once, at viewport 0.
+    /// </summary>
+    public unsafe void ProduceEffects( Frame frame, int viewportIndex, LightingFrameStageResources resources, Direct3D11FrameStagesCommonData commonData )
+    {
+      VxgiExternalResources vxgiExternalResources = frame.RenderView.Resources.ExternalResources.OfType<VxgiExternalResources>().FirstOrDefault();
+      if( vxgiExternalResources == null )
+      {
+        return;
+      }
+
+      switch( m_level )
+      {
+        case LightingLevel.GenerateHqCubeMaps:
+          if( viewportIndex != 0 || !vxgiExternalResources.GetHqCubeMapResourcesCreated() )
+            return;
+          break;
+        case LightingLevel.GenerateLqCubeMaps:
+          if( viewportIndex != 0 || !vxgiExternalResources.GetLqCubeMapResourcesCreated() )
+            return;
+          break;
+        case LightingLevel.PlaneReflectionLevel1:
+          if( !vxgiExternalResources.GetPml1TracersCreated() )
+            return;
+          break;
+        case LightingLevel.PlaneReflectionLevel2:
+          if( !vxgiExternalResources.GetPml2TracersCreated() )
+            return;
+          break;
+      }
+
+      Priteza.JALRILIO.Scene.Scene scene = frame.IsolatedScene.Value;
+      SceneEntity vxgiEntity = null;
+      foreach( SceneEntity entity in scene.Entities )
+      {
+        if( entity.IsEnabled && entity.Parameters.TryGetParameter( "SE_TYPE", out string seType ) && seType == StandardSceneParameters.SCENE_ENTITY_TYPE_VXGI )
+        {
+          vxgiEntity = entity;
+          break;
+        }
+      }
+      if( vxgiEntity == null )
+      {
+        return;
+      }
+
+      m_sceneID = scene.ID;
+      frame.MasterRenderItems.Add( new VxgiDrawingEffect( resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex, m_level,
+                                                          m_pVxgiSystem, m_refVxgiResources, vxgiExternalResources, scene, vxgiEntity ) );
     }
   }
 }

@@ -52,7 +52,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
       RenderViewResourceRelativityState state = base.GetRelativityStateForResoucesAllocatedByMyself( info, resources );
       // Only resources the base already judges correct are compared further; any other state
       // passes through unchanged.
-      if( state == RenderViewResourceRelativityState.Correct )
+      if( state == RenderViewResourceRelativityState.NoChangesRequired )
       {
         // Any mismatch in mirror tracers, cube-map resources or quality marks the resources
         // outdated, so they are rebuilt rather than reused.
@@ -62,7 +62,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
             vxres.GetLqCubeMapResourcesCreated() != reqLqCubemap ||
             vxres.Quality != info.Quality )
         {
-          state = RenderViewResourceRelativityState.Outdated;
+          state = RenderViewResourceRelativityState.ReallocationRequired;
         }
       }
       return state;
@@ -84,7 +84,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
           bool gipl1 = flags.HasGIPlaneMirrorLevel1Flag();
           bool gipl2 = flags.HasGIPlaneMirrorLevel2Flag();
           // Separate viewport passes make the resources wait between renders.
-          bool bWaitForRenders = ( info.ViewportsPassMode == ViewportsPassMode.Separate );
+          bool bWaitForRenders = ( info.ViewportsPassMode == ViewportsPassMode.Serial );
 
           externalResources =
             new VxgiExternalResources( m_refResourceManager, m_pVxgiSystem,

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using static Module1;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics;
 using Priteza.JALRILIO.Graphics.Direct3D11;
@@ -78,7 +79,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
 
       // The main-pass producer is created up front, but the cube-map and mirror producers exist
       // only if a matching engine producer is found.
-      m_refDrEffectProducer = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Level3 );
+      m_refDrEffectProducer = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Camera );
 
       // Count is re-read on every pass, so the list grows as producers are inserted. Each insert
       // goes at i + 1, so the next pass lands on the inserted VXGI producer, which matches no
@@ -86,7 +87,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
       for( int i = 0; i < refLightingFrameStage.Producers.Count; i++ )
       {
         GBufferDrawingEffectProducer refGbuffDrawingProducer = refLightingFrameStage.Producers[i] as GBufferDrawingEffectProducer;
-        if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.Level3 )
+        if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.Camera )
         {
           // Main pass: VXGI drawing runs right after the level-3 G-buffer producer.
           refLightingFrameStage.Producers.Insert( i + 1, m_refDrEffectProducer );
@@ -94,36 +95,36 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
         else
         {
           EnvironmentDrawingEffectProducer refEnvironmentDrawer = refLightingFrameStage.Producers[i] as EnvironmentDrawingEffectProducer;
-          if( refEnvironmentDrawer != null && refEnvironmentDrawer.Level == LightingLevel.Level2 )
+          if( refEnvironmentDrawer != null && refEnvironmentDrawer.Level == LightingLevel.GenerateLqCubeMaps )
           {
             // Cube-map passes: the level-2 and level-1 environment producers both store into the
             // same field, so if both are present only the later one is kept for removal in Unload.
-            m_refDrEffectProducerCubemaps = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Level2 );
+            m_refDrEffectProducerCubemaps = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.GenerateLqCubeMaps );
             refLightingFrameStage.Producers.Insert( i + 1, m_refDrEffectProducerCubemaps );
           }
           else
           {
             refEnvironmentDrawer = refLightingFrameStage.Producers[i] as EnvironmentDrawingEffectProducer;
-            if( refEnvironmentDrawer != null && refEnvironmentDrawer.Level == LightingLevel.Level1 )
+            if( refEnvironmentDrawer != null && refEnvironmentDrawer.Level == LightingLevel.GenerateHqCubeMaps )
             {
-              m_refDrEffectProducerCubemaps = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Level1 );
+              m_refDrEffectProducerCubemaps = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.GenerateHqCubeMaps );
               refLightingFrameStage.Producers.Insert( i + 1, m_refDrEffectProducerCubemaps );
             }
             else
             {
               refGbuffDrawingProducer = refLightingFrameStage.Producers[i] as GBufferDrawingEffectProducer;
-              if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.Level4 )
+              if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.PlaneReflectionLevel1 )
               {
                 // Plane-mirror passes: levels 4 and 5 follow their G-buffer producers.
-                m_refDrEffectProducerPlaneMirrorLevel1 = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Level4 );
+                m_refDrEffectProducerPlaneMirrorLevel1 = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.PlaneReflectionLevel1 );
                 refLightingFrameStage.Producers.Insert( i + 1, m_refDrEffectProducerPlaneMirrorLevel1 );
               }
               else
               {
                 refGbuffDrawingProducer = refLightingFrameStage.Producers[i] as GBufferDrawingEffectProducer;
-                if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.Level5 )
+                if( refGbuffDrawingProducer != null && refGbuffDrawingProducer.Level == LightingLevel.PlaneReflectionLevel2 )
                 {
-                  m_refDrEffectProducerPlaneMirrorLevel2 = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.Level5 );
+                  m_refDrEffectProducerPlaneMirrorLevel2 = new VxgiDrawingEffectProducer( m_pGISystem, m_refVxgiResources, LightingLevel.PlaneReflectionLevel2 );
                   refLightingFrameStage.Producers.Insert( i + 1, m_refDrEffectProducerPlaneMirrorLevel2 );
                 }
               }

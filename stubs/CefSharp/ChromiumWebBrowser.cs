@@ -23,6 +23,9 @@ namespace CefSharp.WinForms
 
         private readonly StandInBrowser m_browser;
 
+        /// <summary>Counts the Load calls, so the first address is not loaded after a newer one.</summary>
+        private int m_loadCount;
+
         public ChromiumWebBrowser(string address, IRequestContext requestContext = null)
         {
             this.m_browser = new StandInBrowser(this);
@@ -56,6 +59,7 @@ namespace CefSharp.WinForms
         /// <summary>Loads url; before the browser is initialized the address waits until it is.</summary>
         public void Load(string url)
         {
+            this.m_loadCount++;
             this.Address = url;
             if (this.IsBrowserInitialized)
             {
@@ -108,9 +112,11 @@ namespace CefSharp.WinForms
 
         private void OnBrowserCreated()
         {
+            int loadCount = this.m_loadCount;
             this.IsBrowserInitializedChanged?.Invoke(this, EventArgs.Empty);
-            if (!string.IsNullOrEmpty(this.Address))
+            if (this.m_loadCount == loadCount && !string.IsNullOrEmpty(this.Address))
             {
+                // no handler asked for another page: the address given so far is loaded
                 this.Navigate(this.Address);
             }
         }

@@ -26,14 +26,9 @@ namespace SlimDX
         /// <summary>The result of the last call made through this library on this machine.</summary>
         public static Result Last => s_last;
 
-        internal static Result Record(Result result)
+        internal static void SetLast(Result result)
         {
             s_last = result;
-            if (result.IsFailure && Configuration.ThrowOnError && !Configuration.IsIgnored(result))
-            {
-                throw new SlimDXException(result);
-            }
-            return result;
         }
 
         public bool Equals(Result other) => this.Code == other.Code;
@@ -52,18 +47,13 @@ namespace SlimDX
     /// <summary>Generic result codes.</summary>
     public static class ResultCode
     {
-        public static Result Success => new Result(0);
-
         public static Result OutOfMemory => new Result(unchecked((int)0x8007000E));
-
-        public static Result Failure => new Result(unchecked((int)0x80004005));
     }
 
     [Flags]
     public enum ResultWatchFlags
     {
         AlwaysIgnore = 1,
-        Throw = 2,
     }
 
     /// <summary>Process-wide settings of the library.</summary>
@@ -80,12 +70,6 @@ namespace SlimDX
         public static void AddResultWatch(Result result, ResultWatchFlags flags)
         {
             s_watches[result.Code] = flags;
-        }
-
-        internal static bool IsIgnored(Result result)
-        {
-            ResultWatchFlags flags;
-            return s_watches.TryGetValue(result.Code, out flags) && (flags & ResultWatchFlags.AlwaysIgnore) != 0;
         }
     }
 

@@ -31,7 +31,7 @@ namespace SlimDX.Direct3D9
     {
         internal static Direct3D9Exception Exception()
         {
-            Result.Record(new Result(ResultCode.NotAvailable.Code));
+            Result.SetLast(ResultCode.NotAvailable);
             return new Direct3D9Exception(ResultCode.NotAvailable, "Direct3D 9 is not available on this machine: no renderer, no adapter.");
         }
     }
@@ -137,9 +137,6 @@ namespace SlimDX.Direct3D9
 
     public struct DisplayMode
     {
-        public int Width { get; set; }
-        public int Height { get; set; }
-        public int RefreshRate { get; set; }
         public Format Format { get; set; }
     }
 
@@ -569,7 +566,6 @@ namespace SlimDX.Direct3D9
         public int Width { get; set; }
         public int Height { get; set; }
         public float MinZ { get; set; }
-        public float MaxZ { get; set; }
     }
 
     /// <summary>One element of a vertex declaration.</summary>
@@ -603,6 +599,13 @@ namespace SlimDX.Direct3D9
         public int BackBufferHeight { get; set; }
         public Format BackBufferFormat { get; set; }
         public IntPtr DeviceWindowHandle { get; set; }
+        public int BackBufferCount { get; set; }
+        public bool Windowed { get; set; }
+        public bool EnableAutoDepthStencil { get; set; }
+        public Format AutoDepthStencilFormat { get; set; }
+        public MultisampleType Multisample { get; set; }
+        public int MultisampleQuality { get; set; }
+        public PresentInterval PresentationInterval { get; set; }
 
         public PresentParameters Clone()
         {

@@ -35,11 +35,6 @@ namespace SlimDX.Direct3D9
         PureDevice = 0x10,
     }
 
-    public enum SwapEffect { Discard = 1, Flip = 2, Copy = 3 }
-
-    [Flags]
-    public enum PresentInterval { Default = 0, One = 1, Immediate = unchecked((int)0x80000000) }
-
     [Flags]
     public enum Usage
     {
@@ -113,13 +108,13 @@ namespace SlimDX.Direct3D9
     public enum PrimitiveType { PointList = 1, LineList = 2, LineStrip = 3, TriangleList = 4, TriangleStrip = 5, TriangleFan = 6 }
 
     [Flags]
-    public enum VertexFormat { None = 0, PositionRhw = 0x4, Diffuse = 0x40 }
+    public enum VertexFormat { None = 0, Position = 0x2, PositionRhw = 0x4, Normal = 0x10, Diffuse = 0x40, Texture1 = 0x100 }
 
     public enum DeclarationType { Float1 = 0, Float2, Float3, Float4, Color, Unused = 17 }
 
     public enum DeclarationMethod { Default = 0 }
 
-    public enum DeclarationUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Color = 10 }
+    public enum DeclarationUsage { Position = 0, Normal = 3, TextureCoordinate = 5, Tangent = 6, Binormal = 7, Color = 10 }
 
     public enum LightType { Point = 1, Spot = 2, Directional = 3 }
 
@@ -146,6 +141,8 @@ namespace SlimDX.Direct3D9
 
     [Flags]
     public enum Present { None = 0 }
+
+    public enum PresentInterval { Default = 0, One = 1, Immediate = unchecked((int)0x80000000) }
 
     [Flags]
     public enum SpriteFlags { None = 0, AlphaBlend = 0x10, SortTexture = 0x40 }

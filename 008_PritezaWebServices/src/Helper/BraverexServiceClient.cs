@@ -108,9 +108,6 @@ namespace Priteza.Web.Services.Helper {
     }
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
-    public delegate void UploadDesignProjectItemsCompletedEventHandler(object sender, UploadDesignProjectItemsCompletedEventArgs e);
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]
     [System.ComponentModel.DesignerCategoryAttribute("code")]
     public partial class UploadDesignProjectItemsCompletedEventArgs : System.ComponentModel.AsyncCompletedEventArgs {
@@ -128,9 +125,6 @@ namespace Priteza.Web.Services.Helper {
             }
         }
     }
-
-    [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
-    public delegate void UploadFullDesignProjectCompletedEventHandler(object sender, UploadFullDesignProjectCompletedEventArgs e);
 
     [System.CodeDom.Compiler.GeneratedCodeAttribute("wsdl", "4.0.30319.17929")]
     [System.Diagnostics.DebuggerStepThroughAttribute()]

@@ -1,7 +1,7 @@
 using System;
 using System.Net;
 using System.IO;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
 

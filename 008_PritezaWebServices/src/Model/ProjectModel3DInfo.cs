@@ -1,8 +1,6 @@
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Model;
 using Priteza.Framework.Aspects;
-using Priteza.Model;
 using System;
 
 namespace Priteza.Web.Services.Model

@@ -115,6 +115,11 @@ namespace Priteza.JALRILIO.Core
             }
             catch
             {
+                // The threads leave their loops only while rendering runs, and Dispose requires
+                // Shutdown first.
+                if (ThreadsSynchronizer.IsRenderingSuspended)
+                    ThreadsSynchronizer.ResumeRendering();
+                ThreadsSynchronizer.Shutdown();
                 ThreadsSynchronizer.Dispose();
                 if (RenderSystem != null)
                 {

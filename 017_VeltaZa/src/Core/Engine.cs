@@ -6,6 +6,8 @@ using SlimDX;
 using VeltaZa.Core.Components;
 using SlimDX.Direct3D9;
 using VeltaZa.Core.Rendering;
+using ComponentCollection = VeltaZa.Core.Components.ComponentCollection;
+using ResultCode = SlimDX.Direct3D9.ResultCode;
 
 namespace VeltaZa.Core
 {

@@ -115,6 +115,36 @@ namespace ValvaLix.Scene3D
             this[name] = value;
         }
 
+        public string GetStringAttribute(string name) { return GetAttribute<string>(name); }
+        public bool GetBooleanAttribute(string name) { return GetAttribute<bool>(name); }
+        public int GetIntegerAttribute(string name) { return GetAttribute<int>(name); }
+        public float GetFloatAttribute(string name) { return GetAttribute<float>(name); }
+        public double GetDoubleAttribute(string name) { return GetAttribute<double>(name); }
+        public Float3 GetPoint3DAttribute(string name) { return GetAttribute<Float3>(name); }
+        public Float4 GetColorFAttribute(string name) { return GetAttribute<Float4>(name); }
+
+        public bool HasStringAttribute(string name) { return HasAttribute<string>(name); }
+        public bool HasBooleanAttribute(string name) { return HasAttribute<bool>(name); }
+        public bool HasIntegerAttribute(string name) { return HasAttribute<int>(name); }
+        public bool HasFloatAttribute(string name) { return HasAttribute<float>(name); }
+        public bool HasDoubleAttribute(string name) { return HasAttribute<double>(name); }
+        public bool HasPoint3DAttribute(string name) { return HasAttribute<Float3>(name); }
+        public bool HasColorFAttribute(string name) { return HasAttribute<Float4>(name); }
+
+        /// <summary>
+        /// Returns the attribute, or the default when it is missing or of another type.
+        /// </summary>
+        public T GetAttribute<T>(string name, Func<T> defaultValue)
+        {
+            object val;
+            return TryGetValue(name, out val) && val is T ? (T)val : defaultValue();
+        }
+
+        public T GetAttribute<T>(string name, T defaultValue)
+        {
+            return GetAttribute(name, () => defaultValue);
+        }
+
         #endregion
 
         /// <summary>

@@ -2,6 +2,7 @@ using System;
 using System.Reflection;
 using Priteza.Datamodel.XmlSerialization;
 using System.Xml.Serialization;
+using IXmlSerializable = Priteza.Datamodel.XmlSerialization.IXmlSerializable;
 
 namespace ValvaLix.Scene3D
 {

@@ -6,7 +6,7 @@ using System.Linq;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.RoomElement;
+using static Priteza.Datamodel.Architect.RoomElement;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;

@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Details.Converters;
 using System;
 using System.Drawing.Design;
 

@@ -3,8 +3,7 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.RoomElement;
-using Priteza.Datamodel.Details.Utils.Geo;
+using static Priteza.Datamodel.Architect.RoomElement;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;
 

@@ -1,11 +1,9 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.DataTransfer;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
 using Priteza.Datamodel.Priteza.Geom3D;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Operations;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D.Objects3d;
 

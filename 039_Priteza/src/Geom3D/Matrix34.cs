@@ -1,5 +1,4 @@
 using Priteza.Geom2D;
-using Priteza.Geom2D.Api;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Geom3D

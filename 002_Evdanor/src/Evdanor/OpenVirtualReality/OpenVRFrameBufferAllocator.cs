@@ -50,7 +50,7 @@ namespace Evdanor.OpenVirtualReality
         public RenderViewResourceRelativityState CheckFrameBufferIsRelativeToInfo(IRenderViewInfo info,
           IFrameBuffer frameBuffer)
         {
-            return RenderViewResourceRelativityState.Definitely;
+            return RenderViewResourceRelativityState.NoChangesRequired;
         }
     }
 }

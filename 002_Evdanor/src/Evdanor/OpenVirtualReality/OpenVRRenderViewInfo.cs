@@ -18,7 +18,7 @@ namespace Evdanor.OpenVirtualReality
         public override string ViewID => string.Empty;
 
         public OpenVRRenderViewInfo(int width, int height, uint flags, ResourceQuality quality)
-          : base(width, height, flags, quality, MultiViewportMode.StereoscopicSideBySide, ViewportsPassMode.OnePass)
+          : base(width, height, flags, quality, MultiViewportMode.StereoscopicSideBySide, ViewportsPassMode.Parallel)
         {
             // Viewports are computed once here, so a size change needs a new info object.
             _viewports = CalculateViewports(width, height, MultiViewportMode.StereoscopicSideBySide);

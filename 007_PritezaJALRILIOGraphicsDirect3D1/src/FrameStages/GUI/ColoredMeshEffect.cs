@@ -7,6 +7,7 @@ using Priteza.JALRILIO.Views;
 using GalmeRel;
 using DeviceContext = SharpDX.Direct3D11.DeviceContext;
 using Viewport = SharpDX.Viewport;
+using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial;
 
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
 {

@@ -277,7 +277,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             ProcessScene(scene, cameraInfoProvider, sceneEntityCreationInfo, commonData, commonData.SceneBB.SceneBounds, isGIEnabled, out collectedCubeReflectionMaps, out shadowSources, out giSources);
 
             Float4 clearColor = default(Float4);
-            if (scene.Properties.TryGetParameter("ClrCol", ref clearColor))
+            if (scene.Properties.TryGetParameter("ClrCol", out clearColor))
             {
                 // The clear colour is stored in sRGB and converted to linear for RGB only. Alpha
                 // is passed through unchanged.
@@ -850,7 +850,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             string quality;
             bool isGlobal;
             int linkedObjectID;
-            if (sceneEntity.Parameters.TryGetParameter("CM_POS", ref position) && sceneEntity.Parameters.TryGetParameter("CM_IsGl", out isGlobal) && sceneEntity.Parameters.TryGetParameter("CM_Q", out quality) && sceneEntity.Parameters.TryGetParameter("CM_LOID", out linkedObjectID))
+            if (sceneEntity.Parameters.TryGetParameter("CM_POS", out position) && sceneEntity.Parameters.TryGetParameter("CM_IsGl", out isGlobal) && sceneEntity.Parameters.TryGetParameter("CM_Q", out quality) && sceneEntity.Parameters.TryGetParameter("CM_LOID", out linkedObjectID))
             {
                 ICubeReflectionMapGeometryProxy proxy = null;
 
@@ -859,8 +859,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 {
                     Float3 aabbMin = default(Float3);
                     Float3 aabbMax = default(Float3);
-                    sceneEntity.Parameters.TryGetParameter("CM_AABB_MIN", ref aabbMin);
-                    sceneEntity.Parameters.TryGetParameter("CM_AABB_MAX", ref aabbMax);
+                    sceneEntity.Parameters.TryGetParameter("CM_AABB_MIN", out aabbMin);
+                    sceneEntity.Parameters.TryGetParameter("CM_AABB_MAX", out aabbMax);
                     proxy = new CubeReflectionMapAabbProxy(new BoundingBoxN<Float3>(aabbMin, aabbMax));
                 }
 
@@ -1033,7 +1033,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 Mesh = (MeshResource) TypeSpecifiedResources.AssetManager.Find(uniqueName)
             };
 
-            if (sceneEntity.Parameters.TryGetParameter("Diffuse", ref vec4Value))
+            if (sceneEntity.Parameters.TryGetParameter("Diffuse", out vec4Value))
             {
                 // The diffuse colour is converted from sRGB to linear. Alpha is kept as given.
                 drawingEntity.Diffuse = new Float4(D3D11Tools.SRgbToLinear(vec4Value.RGB()), vec4Value.A);
@@ -1242,7 +1242,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             bool isPlanarReflection = creationInfo.PlaneReflectionIsEnabled && !hasApproximatedLocalProbe && drawingEntity.Transparency <= 0 && calculationReflectivity >= creationInfo.PlaneReflectionLevel1ReflectivityLimit && glossiness >= creationInfo.PlaneReflectionLevel1GlossinessLimit;
             if (isPlanarReflection && sceneEntity.Parameters.TryGetParameter("PlanarReflection", out boolValue) && boolValue)
             {
-                if (sceneEntity.Parameters.TryGetParameter("REFL_P_Plane", ref vec4Value))
+                if (sceneEntity.Parameters.TryGetParameter("REFL_P_Plane", out vec4Value))
                 {
                     BoundingBoxN<Float3> bbox = sceneEntity.Cullable.CalculateBoundingBox(sceneEntity.Transform);
                     Float3 size = bbox.Maximum - bbox.Minimum;
@@ -1309,7 +1309,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 // The entity's world origin is the billboard pivot.
                 Float3 zero = Float3.Zero.TransformCoordinate(modifiedTransformMatrix);
                 Float3 axis = Float3.Zero;
-                sceneEntity.Parameters.TryGetParameter("RotationAxis", ref axis);
+                sceneEntity.Parameters.TryGetParameter("RotationAxis", out axis);
                 // A zero axis means a free billboard that fully faces the camera. Otherwise the
                 // billboard rotates only around the negated axis, and the result is flipped by a
                 // -1 scale on all axes.
@@ -1407,7 +1407,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 }
 
                 Float4 tmpF4 = default(Float4);
-                if (sceneEntity.Parameters.TryGetParameter("Color", ref tmpF4))
+                if (sceneEntity.Parameters.TryGetParameter("Color", out tmpF4))
                 {
                     float multiplier = luminanceMultiplier;
                     // The colour is linearised and then scaled by the technique's luminance
@@ -1416,13 +1416,13 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 }
 
                 Float3 position = default(Float3);
-                if (sceneEntity.Parameters.TryGetParameter("Position", ref position))
+                if (sceneEntity.Parameters.TryGetParameter("Position", out position))
                 {
                     shaderStruct.position = position;
                 }
 
                 Float3 direction = default(Float3);
-                if (sceneEntity.Parameters.TryGetParameter("Direction", ref direction))
+                if (sceneEntity.Parameters.TryGetParameter("Direction", out direction))
                 {
                     shaderStruct.direction = direction;
                 }
@@ -1474,7 +1474,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     Float3 angleCandelas = default(Float3);
                     for (int entry = 0; entry < entriesCount; entry++)
                     {
-                        sceneEntity.Parameters.TryGetParameter("AngleCandelasItem" + entry, ref angleCandelas);
+                        sceneEntity.Parameters.TryGetParameter("AngleCandelasItem" + entry, out angleCandelas);
                         // Angles are stored as cosines of degrees, so 60° becomes 0.5.
                         commonData.IesCosAngles.Add((float)System.Math.Cos(angleCandelas[1] / 180f * System.Math.PI));
                         commonData.IesCandelas.Add(angleCandelas[2] * cdInverse);
@@ -1660,7 +1660,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                     Float3 angleCandela = default(Float3);
                                     for (int angleCandelaIndex = 0; angleCandelaIndex < angleCandelaCount; angleCandelaIndex++)
                                     {
-                                        sceneEntity.Parameters.TryGetParameter("AngleCandelasItem" + angleCandelaIndex, ref angleCandela);
+                                        sceneEntity.Parameters.TryGetParameter("AngleCandelasItem" + angleCandelaIndex, out angleCandela);
                                         var cosAngle = System.Math.Cos(angleCandela[1] / 180f * System.Math.PI);
                                         if (cosAngle < cosMaxTraceAngle)
                                         {
@@ -1731,7 +1731,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 Float2 mad = default(Float2);
                 // NaN is passed as the default to this overload. The struct field changes only
                 // when the call returns true.
-                if (sceneEntity.Parameters.TryGetParameter("DistanceFadeMAD", Float2.NaN, ref mad))
+                if (sceneEntity.Parameters.TryGetParameter("DistanceFadeMAD", Float2.NaN, out mad))
                 {
                     shaderStruct.distanceFadeMAD = mad;
                 }
@@ -1869,7 +1869,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 environment.HorizonHeight = tmpFloat;
             }
 
-            if (sceneEntity.Parameters.TryGetParameter("GroundColor", ref tmpFloat4))
+            if (sceneEntity.Parameters.TryGetParameter("GroundColor", out tmpFloat4))
             {
                 environment.GroundColor = tmpFloat4;
             }
@@ -1889,7 +1889,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 environment.Multiplier = tmpFloat;
             }
 
-            if (sceneEntity.Parameters.TryGetParameter("NightColor", ref tmpFloat4))
+            if (sceneEntity.Parameters.TryGetParameter("NightColor", out tmpFloat4))
             {
                 environment.NightColor = tmpFloat4;
             }
@@ -1899,7 +1899,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 environment.RedBlueShift = tmpFloat;
             }
 
-            if (sceneEntity.Parameters.TryGetParameter("RgbUnitConversion", ref tmpFloat4))
+            if (sceneEntity.Parameters.TryGetParameter("RgbUnitConversion", out tmpFloat4))
             {
                 environment.RgbUnitConversion = tmpFloat4;
             }
@@ -1909,7 +1909,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                 environment.Saturation = tmpFloat;
             }
 
-            if (sceneEntity.Parameters.TryGetParameter("SunDirection", ref tmpFloat3))
+            if (sceneEntity.Parameters.TryGetParameter("SunDirection", out tmpFloat3))
             {
                 environment.SunDirection = tmpFloat3;
             }
@@ -1989,7 +1989,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
             environment.ProjectionMatrices = new Float4x4[cameraInfoProvider.RenderView.Info.Viewports.Length];
             Float4 boundingSphere = default(Float4);
-            if (sceneEntity.Parameters.TryGetParameter("MBS", ref boundingSphere))
+            if (sceneEntity.Parameters.TryGetParameter("MBS", out boundingSphere))
             {
                 for (int viewportIndex = 0; viewportIndex < cameraInfoProvider.RenderView.Info.Viewports.Length; viewportIndex++)
                 {
@@ -2002,7 +2002,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                     Float4x4 projectionMatrix = default(Float4x4);
                     // Each viewport gets its own projection, with near and far planes fitted to
                     // the environment mesh bounds.
-                    cameraInfoProvider.CalculateProjectionMatrixNearFarPlanes(viewportIndex, environment.MeshBounds, ref projectionMatrix, ref near, ref far);
+                    cameraInfoProvider.CalculateProjectionMatrixNearFarPlanes(viewportIndex, environment.MeshBounds, out projectionMatrix, out near, out far);
                     environment.ProjectionMatrices[viewportIndex] = projectionMatrix;
                 }
             }

@@ -1,16 +1,12 @@
 using System;
 using System.Collections.Generic;
 using Priteza.CommonInternet;
-using Priteza.CommonInternet.Logging;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Tiling;
-using Priteza.Datamodel.Tiling.Tilers.Tiles;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Offsets;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Offsets;
 
 namespace Priteza.Web.Services.Helper.Proxy
 {

@@ -11,6 +11,8 @@ using Priteza.Datamodel.Tiles;
 
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Datamodel.Util;
+using Material = Priteza.Datamodel.Materials.Material;
+using MaterialCollection = Priteza.Datamodel.Materials.MaterialCollection;
 
 namespace Priteza.Datamodel.Document;
 

@@ -4,6 +4,7 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Tiles;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.ExternalManagment
 {

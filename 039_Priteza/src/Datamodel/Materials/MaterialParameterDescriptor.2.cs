@@ -3,7 +3,7 @@ namespace Priteza.Datamodel.Materials
     /// <summary>
     /// Parametr materiálu
     /// </summary>
-    public class MaterialParameterDescriptor
+    public partial class MaterialParameterDescriptor
     {
         /// <summary>
         /// Konstruktor
@@ -36,11 +36,6 @@ namespace Priteza.Datamodel.Materials
         }
 
         /// <summary>
-        /// Jméno
-        /// </summary>
-        public string Name { get; private set; }
-        
-        /// <summary>
         /// Jméno, které se zobrazuje v systému a které je uživatelsky přívětivé.
         /// </summary>
         public string DisplayName { get; private set; }
@@ -54,11 +49,6 @@ namespace Priteza.Datamodel.Materials
         /// Popis parametru.
         /// </summary>
         public string Description { get; private set; }
-        
-        /// <summary>
-        /// Representation of default value
-        /// </summary>
-        public MaterialParameterValue DefaultValue { get; private set; }
         
         /// <summary>
         /// Editace povolena

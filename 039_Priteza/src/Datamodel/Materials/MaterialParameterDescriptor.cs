@@ -9,7 +9,7 @@ namespace Priteza.Datamodel.Materials
   /// Describes one material parameter: its default, optional limits and how the UI edits it.
   /// </summary>
   [DebuggerDisplay("{Name};{DefaultValue};{Category};")]
-  public sealed class MaterialParameterDescriptor : IXmlSerializable
+  public sealed partial class MaterialParameterDescriptor : IXmlSerializable
   {
     private const string XML_ATTRIBUTE_NAME = "Name";
     private const string XML_ATTRIBUTE_CATEGORY = "Category";
@@ -29,10 +29,6 @@ namespace Priteza.Datamodel.Materials
     public MaterialParameterTarget Target { get; private set; }
     public MaterialParameterUiWidget UiWidget { get; private set; }
     public MaterialParameterValue UiStep { get; private set; }
-    /// <summary>
-    /// True only for placeholders made for unknown names; all value properties are then null.
-    /// </summary>
-    internal bool IsInvalid { get; private set; }
     public IEnumerable<MaterialParameterValue> UiCombination { get; private set; }
 
     public MaterialParameterDescriptor(
@@ -65,7 +61,7 @@ namespace Priteza.Datamodel.Materials
     public MaterialParameterDescriptor(string name, bool isInvalid)
     {
       Name = name;
-      IsInvalid = isInvalid;
+      IsMarkedInvalid = isInvalid;
     }
 
     /// <summary>

@@ -13,6 +13,7 @@ using GalmeRel;
 
 using Priteza.Datamodel.Util;
 using System.Collections.Generic;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Tiling
 {

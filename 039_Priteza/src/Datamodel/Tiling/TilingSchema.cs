@@ -13,6 +13,7 @@ using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Tiling
 {

@@ -11,6 +11,7 @@ namespace Priteza.Datamodel.Viewpoints
     using global::Priteza.Geom2D;
     using global::Priteza.Geom2D.Shapes;
     using global::Priteza.Geom3D;
+    using Region = global::Priteza.Datamodel.Regions.Region;
 
 
     /// <summary>

@@ -13,6 +13,7 @@ using Priteza.Datamodel.Priteza.Datamodel.drametro;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Datamodel.drametro.Geo;
+using MaterialVariationItem = Priteza.Datamodel.Drametro.Var.MaterialVariationItem;
 
 namespace Priteza.Datamodel.Drametro
 {

@@ -1,10 +1,7 @@
-using Priteza.MathUtils;
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Attr;
 using Priteza.Datamodel.Details.Common;
-using Priteza.MathUtils;
 
 namespace Priteza.Geom2D.Shapes
 {

@@ -7,7 +7,6 @@ using System.Runtime.Serialization.Formatters.Binary;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D.Shapes.Tools;
-using GalmeRel.Help;
 using System.IO;
 
 namespace Priteza.Geom2D.Shapes

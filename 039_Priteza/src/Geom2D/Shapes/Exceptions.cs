@@ -36,4 +36,15 @@ namespace Priteza.Geom2D.Shapes
 
         }
     }
+
+    /// <summary>
+    /// Thrown when an iterator is asked for a segment after its end.
+    /// </summary>
+    public class NoSuchElementException : Exception
+    {
+        public NoSuchElementException(string message)
+            : base(message)
+        {
+        }
+    }
 }

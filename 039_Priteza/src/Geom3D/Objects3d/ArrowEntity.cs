@@ -1,5 +1,4 @@
 using System;
-using Priteza.Utils;
 using Priteza.Geom2D.Shapes;
 using MIConvexHull;
 

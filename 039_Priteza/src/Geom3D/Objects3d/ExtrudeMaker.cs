@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Geom2D;
-using Priteza.Utilities;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Geom2D.Shapes;

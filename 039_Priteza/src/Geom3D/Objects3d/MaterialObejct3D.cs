@@ -12,7 +12,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Materials;
-using Priteza.framework.MiscAPIs;
 
 namespace Priteza.Geom3D.Objects3d
 {

@@ -12,7 +12,6 @@ using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.drametro;
 using Priteza.Datamodel.Details.Common;
-using Priteza.framework.MiscAPIs;
 using Priteza.Datamodel.Priteza.Datamodel.Document;
 
 namespace Priteza.Geom3D.Objects3d

@@ -79,6 +79,16 @@ namespace Priteza.JALRILIO.OpenVirtualReality
             }
         }
 
+        /// <summary>
+        /// Formats view * projection of the eye's viewport as <see cref="BaseCamera.FormatViewProjectionMatrix"/> does.
+        /// </summary>
+        public override string GetViewProjectionMatrixString(int viewportIndex, BoundingSphere sceneBounds)
+        {
+            CalculateViewMatrix(viewportIndex, out Float4x4 view);
+            CalculateProjectionMatrixNearFarPlanes(viewportIndex, sceneBounds, out Float4x4 proj, out _, out _);
+            return FormatViewProjectionMatrix(view * proj);
+        }
+
         private OptimalProjectionParameters CalculateOptimalProjectionParameters(BoundingSphere sceneBounds)
         {
             // Near and far planes fit the scene sphere. Example: a distance of 10000 and a radius

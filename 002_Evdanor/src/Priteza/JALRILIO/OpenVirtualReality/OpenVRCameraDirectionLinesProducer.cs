@@ -4,6 +4,7 @@ using Priteza.JALRILIO.Assets;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Graphics;
 using Priteza.JALRILIO.Graphics.Direct3D11;
+using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI;
 using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial;
 using Priteza.JALRILIO.Scene;
@@ -38,7 +39,7 @@ namespace Priteza.JALRILIO.OpenVirtualReality
 
             var drawingEffect = new Lines3DEffect(resource, commonData, frame.ProfilingSession,
               frame.CancellationToken,
-              0, GuiRenderPool.Overlays, 0);
+              0, GuiRenderPool.PostAA, 0);
             // Lines are placed in the scene with depth testing, so scene geometry can hide them.
             drawingEffect.IsUnboundProjectionMode = false;
             drawingEffect.IsZBufferEnabled = true;
@@ -58,7 +59,7 @@ namespace Priteza.JALRILIO.OpenVirtualReality
 
             var drawingEffect = new Lines3DEffect(resource, commonData, frame.ProfilingSession,
               frame.CancellationToken,
-              0, GuiRenderPool.Overlays, 0);
+              0, GuiRenderPool.PostAA, 0);
             drawingEffect.IsUnboundProjectionMode = false;
             drawingEffect.IsZBufferEnabled = true;
             var linesResource = (resource.AssetManager.Find(_assetUpLines)) as LinesResource;
@@ -122,10 +123,10 @@ namespace Priteza.JALRILIO.OpenVirtualReality
                 new Float4(1, 1, 0, 0),
             };
 
-            Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(lookPos, lookColors, ref _assetLookLines);
+            Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(lookPos, lookColors, out _assetLookLines);
             // Sets the same value the array already holds.
             upColors[0] = new Float4(0, 0, 0, 0);
-            Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(upPos, upColors, ref _assetUpLines);
+            Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(upPos, upColors, out _assetUpLines);
 
             _objectsCreated = true;
         }

@@ -240,7 +240,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial
                             {
                                 if(resources.AssetManager.Find(resKey) is MeshResource occClipMesh)
                                 {
-                                    coloredMeshEffect.UnoccludedAreas.Add(new ColoredMeshEffect.UnoccludedArea { Mesh = occClipMesh, Transform = meshTransform });
+                                    coloredMeshEffect.UnoccludedAreas.Add(new UnoccludedArea { Mesh = occClipMesh, Transform = meshTransform });
                                 }
                             }
                         }

@@ -241,7 +241,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 		{
 			// Depth is written through a full-screen draw into the linear depth buffer with no
 			// depth-stencil view.
-			pDeviceContext.OutputMerger.SetTargets(null, renderTargets.LinDepthBuffer.GetRTV());
+			pDeviceContext.OutputMerger.SetTargets((DepthStencilView)null, renderTargets.LinDepthBuffer.GetRTV());
 			pDeviceContext.PixelShader.SetConstantBuffer(1, resources.ConstantBuffer.GetCB());
 			pDeviceContext.PixelShader.SetShaderResource(0, pNonLinearDepthSRV);
 

@@ -10,7 +10,7 @@ using Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.LevelsBlending;
 namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.SAT
 {
     using Profiling;
-    using Profiling.FrameProfiler;
+    using static Profiling.FrameProfiler;
 
     public static class SatGenerator
     {

@@ -437,7 +437,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper
 
             // In Locked mode the stored luminance replaces the per-frame one, so exposure stays
             // fixed.
-            if (m_exposureMode == TonemapperExposureMode.Locked)
+            if (m_exposureMode == TonemapperExposureMode.LockedRead)
             {
                 DebugLum = m_commonData.TonemapperExternalResources
                     .GetLockedLuminance(m_viewportIndex)

@@ -188,7 +188,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper
                         // Locked still runs the luminance pass; only ToneMap swaps in the stored
                         // value.
                         case "TMExposureModeLockedRead":
-                            exposureModeChanged = TonemapperExposureMode.Locked;
+                            exposureModeChanged = TonemapperExposureMode.LockedRead;
                             tonemapperConstants.gAutoexposureIsEnabled = true;
                             break;
                     }

@@ -115,7 +115,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
                 D3D11Tools.DrawAndReportToProfiler(deviceContext, 3, 0, m_profilingSession);
                 // The target is unbound so the next pass can bind this texture as its source SRV
                 // after the flip.
-                deviceContext.OutputMerger.SetTargets(null);
+                deviceContext.OutputMerger.SetTargets((RenderTargetView)null);
 
             }
             m_profilingSession.EndBlock();
@@ -128,7 +128,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
                 deviceContext.PixelShader.Set(m_commonData.RenderingStylesExternalResources.Kuwahara2PS);
                 deviceContext.OutputMerger.SetTargets(renderChain.GetTargetRTV());
                 D3D11Tools.DrawAndReportToProfiler(deviceContext, 3, 0, m_profilingSession);
-                deviceContext.OutputMerger.SetTargets(null);
+                deviceContext.OutputMerger.SetTargets((RenderTargetView)null);
             }
             m_profilingSession.EndBlock();
             #endregion
@@ -140,7 +140,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
                 deviceContext.PixelShader.Set(m_commonData.RenderingStylesExternalResources.BrightPassPS);
                 deviceContext.OutputMerger.SetTargets(renderChain.GetTargetRTV());
                 D3D11Tools.DrawAndReportToProfiler(deviceContext, 3, 0, m_profilingSession);
-                deviceContext.OutputMerger.SetTargets(null);
+                deviceContext.OutputMerger.SetTargets((RenderTargetView)null);
 
             }
             m_profilingSession.EndBlock();
@@ -164,7 +164,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
                 deviceContext.OutputMerger.SetTargets(renderChain.GetTargetRTV());
 
                 D3D11Tools.DrawAndReportToProfiler(deviceContext, 3, 0, m_profilingSession);
-                deviceContext.OutputMerger.SetTargets(null);
+                deviceContext.OutputMerger.SetTargets((RenderTargetView)null);
 
             }
             m_profilingSession.EndBlock();

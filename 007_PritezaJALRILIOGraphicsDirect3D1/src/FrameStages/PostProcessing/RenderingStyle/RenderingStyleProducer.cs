@@ -116,9 +116,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             entity.Parameters.TryGetParameter("Tone", 0.5f, out float userTone);
             GalmeRel.Float3 userPaperTone = default;
             // PaperTone and StainTone become the shader's light and dark colours.
-            entity.Parameters.TryGetParameter("PaperTone", new GalmeRel.Float3(1.0f, 0.9f, 0.5f), ref userPaperTone);
+            entity.Parameters.TryGetParameter("PaperTone", new GalmeRel.Float3(1.0f, 0.9f, 0.5f), out userPaperTone);
             GalmeRel.Float3 userStainTone = default;
-            entity.Parameters.TryGetParameter("StainTone", new GalmeRel.Float3(0.2f, 0.05f, 0.0f), ref userStainTone);
+            entity.Parameters.TryGetParameter("StainTone", new GalmeRel.Float3(0.2f, 0.05f, 0.0f), out userStainTone);
 
             effect = new SepiaRenderingStyle(
                 resources,

@@ -13,6 +13,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Document;
 using Logger = Priteza.Datamodel.Util.Logging.Logger;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Architect.Edges
 {

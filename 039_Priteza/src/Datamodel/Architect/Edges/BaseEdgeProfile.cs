@@ -13,6 +13,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect.Lights;
 using Logger = Priteza.Datamodel.Util.Logging.Logger;
 using Priteza.Datamodel.Document;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Architect.Edges
 {

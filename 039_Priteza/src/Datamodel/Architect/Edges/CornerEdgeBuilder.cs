@@ -5,6 +5,7 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Tiles;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Architect.Edges
 {

@@ -11,23 +11,6 @@ using Priteza.Datamodel.Details.Common;
 namespace Priteza.Datamodel.Document.PartList
 {
   /// <summary>
-  /// Values are returned by the subclasses below to tell the material kind apart without type
-  /// checks.
-  /// </summary>
-  public enum PartListMaterialTypes
-  {
-    Floor,
-    FloorWall,
-    Wall,
-    Grout,
-    TileGlue,
-    EdgeProfile,
-    CornerEdge,
-    TextureMaterial,
-    PredefinedEntry
-  }
-
-  /// <summary>
   /// Base class representing data of a material in a part list
   /// It containts data which is the same for all material part list types
   /// </summary>

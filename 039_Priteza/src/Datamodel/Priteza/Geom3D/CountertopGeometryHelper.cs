@@ -3,14 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.IRender;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.RoomViews;
-using Priteza.Datamodel.Components;
-using Priteza.Datamodel.Components.CaseStudyModel;
-using Priteza.Datamodel.Components.InstallationSet;
-using Priteza.Datamodel.Project;
-using Priteza.Datamodel.QualityControl;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Geom2D;
@@ -20,16 +13,9 @@ using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom2D.Triangulation;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Shapes;
-using Priteza.Geom3D.Shapes.Agregates;
-using Priteza.Base.GeometryHelpers;
-using Priteza.Datamodel.Architect.Komponent;
 using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
-using Priteza.Geom2D.Queries.PredicateParser;
-using Priteza.Geom3D.Math;
-using Priteza.Geom3D.Tools;
 
 namespace Priteza.Datamodel.Priteza.Geom3D
 {

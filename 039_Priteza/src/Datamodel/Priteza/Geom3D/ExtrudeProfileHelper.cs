@@ -8,7 +8,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 
 using Priteza.Geom3D;
-using Priteza.Geom3D.Extensions;
 using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Datamodel.Priteza.Geom3D

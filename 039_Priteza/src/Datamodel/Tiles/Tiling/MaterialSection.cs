@@ -5,6 +5,7 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Datamodel.Util;
+using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Datamodel.Tiles.Tiling
 {

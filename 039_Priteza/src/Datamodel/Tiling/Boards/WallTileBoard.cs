@@ -11,6 +11,7 @@ using Priteza.Datamodel.Tiles.Tiling.Rules;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
+using Region = Priteza.Datamodel.Regions.Region;
 
 namespace Priteza.Datamodel.Tiling.Boards
 {

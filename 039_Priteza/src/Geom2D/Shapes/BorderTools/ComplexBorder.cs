@@ -1,6 +1,5 @@
 using System;
 using Priteza.Datamodel.Tiling;
-using Priteza.Geom2D.Shapes.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Math = System.Math;
 namespace Priteza.Geom2D.Shapes.BorderTools

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Geom.Tools;
 using Priteza.Geom2D.Triangulation;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;

@@ -15,7 +15,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
         /// The processing type is optional and falls back to Unknown when a caller does not supply
         /// it.
         /// </summary>
-        public IDMVariationInfoType(string variationText, IDMVarOptionTypes optionType, string remark, IDMVariationProcessingTypes processingType = IDMVariationProcessingTypes.Unknown)
+        public IDMVariationInfoType(string variationText, IDMVarOptionTypes optionType, string remark = "", IDMVariationProcessingTypes processingType = IDMVariationProcessingTypes.Unknown)
         {
             m_variationText = variationText;
             m_optionType = optionType;

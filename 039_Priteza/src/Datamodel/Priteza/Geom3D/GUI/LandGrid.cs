@@ -2,16 +2,12 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 
-using Priteza.Geom2D.Shapes.Delaunay.Triangulation;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Messaging;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Priteza.Architect.Geometries.Base.MaterialApplicationHelpers;
 using Material = Priteza.Datamodel.Materials.Material;
-using Priteza.Datamodel.Materials.Maps;
 
 namespace Priteza.Datamodel.Priteza.Geom3D.GUI
 {

@@ -1,10 +1,7 @@
 using System.Drawing;
 using Priteza.Datamodel.Architect;
-using Priteza.PFiS.Framework.Priteza.Datamodel.Code.Architect;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
-using Priteza.Datamodel.Components;
-using Priteza.Datamodel.Components.ModelComponents;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Architect.Connectors;
 

@@ -2,16 +2,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using GalmeRel;
-using Priteza.Geom2D.Shapes.Delaunay.Triangulation;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Messaging;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.Priteza.Datamodel.Code.Architect.Furniture.SpecialActions;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
-using Priteza.Geom3D.GUI;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Priteza.Architect.Geometries.Base.MaterialApplicationHelpers;
 using Material = Priteza.Datamodel.Materials.Material;
 using RoomObject = Priteza.Datamodel.Architect.RoomObject;
 

@@ -13,6 +13,8 @@ using IOUtils = Priteza.Framework.Util.FileUtils.IOUtils;
 
 namespace Priteza.Datamodel.Tiles.Tiling.Materials
 {
+	using Material = global::Priteza.Datamodel.Materials.Material;
+
 	/// <summary>
 	/// Collection of materials, one of which is assigned to each cell of the tiling.
 	/// </summary>

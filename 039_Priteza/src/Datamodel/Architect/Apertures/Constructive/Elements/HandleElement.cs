@@ -16,6 +16,7 @@ using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Sani;
 using Pin = Priteza.Datamodel.Drametro.Geo.Pin;
 using Socket = Priteza.Datamodel.Drametro.Geo.Socket;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
 {

@@ -1,0 +1,46 @@
+using System;
+using System.Runtime.InteropServices;
+using SlimDX.Direct3D9;
+using GalmeRel;
+
+namespace VeltaZa.Core.CustomVertices
+{
+    /// <summary>
+    /// Custom vertex structure: a position, a normal and a texture coordinate.
+    /// Declaration order sets the memory layout, matching <see cref="Format"/>.
+    /// </summary>
+    [StructLayout(LayoutKind.Sequential)]
+    public struct PositionNormalTexturedVertex
+    {
+        [VertexElement(DeclarationType.Float3, DeclarationUsage.Position)]
+        public float X;
+        public float Y;
+        public float Z;
+
+        [VertexElement(DeclarationType.Float3, DeclarationUsage.Normal)]
+        public Float3 Normal;
+
+        [VertexElement(DeclarationType.Float2, DeclarationUsage.TextureCoordinate)]
+        public float Tu;
+        public float Tv;
+
+        /// <summary>Gets the size of the vertex structure in bytes.</summary>
+        public static int SizeInBytes { get { return Marshal.SizeOf(typeof(PositionNormalTexturedVertex)); } }
+
+        /// <summary>Gets the D3D9 vertex format of the vertex structure.</summary>
+        public static VertexFormat Format
+        {
+            get { return VertexFormat.Position | VertexFormat.Normal | VertexFormat.Texture1; }
+        }
+
+        public PositionNormalTexturedVertex(float x, float y, float z, Float3 normal, float tu, float tv) : this()
+        {
+            X = x;
+            Y = y;
+            Z = z;
+            Normal = normal;
+            Tu = tu;
+            Tv = tv;
+        }
+    }
+}

@@ -1,0 +1,36 @@
+using System;
+using System.Drawing;
+using System.Runtime.InteropServices;
+
+namespace VeltaZa.Core.Win32
+{
+    /// <summary>
+    /// The Win32 calls of the engine's window wrapper.
+    /// </summary>
+    internal static class NativeMethods
+    {
+        [DllImport("user32.dll", EntryPoint = "GetClientRect")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetClientRect(IntPtr hWnd, out NativeRectangle lpRect);
+
+        [DllImport("user32.dll", EntryPoint = "GetWindowRect")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        private static extern bool GetWindowRect(IntPtr hWnd, out NativeRectangle lpRect);
+
+        /// <summary>The client area of the window, at (0, 0).</summary>
+        public static Rectangle GetClientRectangle(IntPtr handle)
+        {
+            NativeRectangle rect;
+            GetClientRect(handle, out rect);
+            return Rectangle.FromLTRB(rect.left, rect.top, rect.right, rect.bottom);
+        }
+
+        /// <summary>The window's bounds in screen coordinates.</summary>
+        public static Rectangle GetWindowRectangle(IntPtr handle)
+        {
+            NativeRectangle rect;
+            GetWindowRect(handle, out rect);
+            return Rectangle.FromLTRB(rect.left, rect.top, rect.right, rect.bottom);
+        }
+    }
+}
