@@ -1,4 +1,4 @@
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using HDFormatReading;
 using System;

@@ -192,6 +192,12 @@ namespace SlimDX
 
         public override void Write(byte[] buffer, int offset, int count) => this.m_stream.Write(buffer, offset, count);
 
+        /// <summary>Reads one element of T from the current position.</summary>
+        public T Read<T>() where T : struct
+        {
+            return this.ReadRange<T>(1)[0];
+        }
+
         /// <summary>Reads count elements of T from the current position.</summary>
         public T[] ReadRange<T>(int count) where T : struct
         {

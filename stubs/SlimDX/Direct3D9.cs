@@ -22,6 +22,7 @@ namespace SlimDX.Direct3D9
     {
         public static Result NotAvailable => new Result(unchecked((int)0x8876086A));
         public static Result DeviceLost => new Result(unchecked((int)0x88760868));
+        public static Result DeviceNotReset => new Result(unchecked((int)0x88760869));
         public static Result OutOfVideoMemory => new Result(unchecked((int)0x8876017C));
         public static Result WasStillDrawing => new Result(unchecked((int)0x8876021C));
     }
@@ -107,6 +108,7 @@ namespace SlimDX.Direct3D9
         public Surface GetBackBuffer(int swapChain, int backBuffer) => throw NoRenderer.Exception();
         public SwapChain GetSwapChain(int swapChain) => throw NoRenderer.Exception();
         public Result StretchRectangle(Surface source, Surface destination, TextureFilter filter) => throw NoRenderer.Exception();
+        public Result StretchRectangle(Surface source, System.Drawing.Rectangle sourceRectangle, Surface destination, System.Drawing.Rectangle destinationRectangle, TextureFilter filter) => throw NoRenderer.Exception();
         public Result ColorFill(Surface surface, Color4 color) => throw NoRenderer.Exception();
         public Result Clear(ClearFlags clearFlags, Color4 color, float zdepth, int stencil) => throw NoRenderer.Exception();
         public Result Clear(ClearFlags clearFlags, int color, float zdepth, int stencil) => throw NoRenderer.Exception();
@@ -116,6 +118,7 @@ namespace SlimDX.Direct3D9
         public Result BeginScene() => throw NoRenderer.Exception();
         public Result EndScene() => throw NoRenderer.Exception();
         public Result Reset(params PresentParameters[] presentParameters) => throw NoRenderer.Exception();
+        public Result TestCooperativeLevel() => throw NoRenderer.Exception();
         public Result EvictManagedResources() => throw NoRenderer.Exception();
     }
 
@@ -456,6 +459,7 @@ namespace SlimDX.Direct3D9
         }
 
         public int DrawString(Sprite sprite, string text, System.Drawing.Rectangle rectangle, DrawTextFormat format, Color4 color) => throw NoRenderer.Exception();
+        public int DrawString(Sprite sprite, string text, int x, int y, Color4 color) => throw NoRenderer.Exception();
         public Result OnLostDevice() => throw NoRenderer.Exception();
         public Result OnResetDevice() => throw NoRenderer.Exception();
     }

@@ -4,7 +4,6 @@ using VeltaZa.Core.Rendering;
 using VeltaZa.Scene;
 using GalmeRel;
 using Material=VeltaZa.Scene.Material;
-using Resource=VeltaZa.Core.Components.Resource;
 
 namespace VeltaZa.Rendering
 {

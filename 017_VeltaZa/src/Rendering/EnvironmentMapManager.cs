@@ -8,6 +8,7 @@ namespace VeltaZa.Rendering
     using VeltaZa.Rendering.DrawingEffects;
     using VeltaZa.Scene;
     using VeltaZa.Tools;
+    using Settings = VeltaZa.Scene.Settings;
 
     using GalmeRel;
 

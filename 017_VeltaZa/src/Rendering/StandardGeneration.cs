@@ -5,6 +5,7 @@ namespace VeltaZa.Rendering
     using VeltaZa.Rendering.DrawingEffects;
     using VeltaZa.Scene;
     using VeltaZa.Scene.UpdateManagment;
+    using Settings = VeltaZa.Scene.Settings;
 
     /// <summary>
     /// This class implements logic for scene maintanance using <see cref="StandardWrapper"/>.

@@ -8,6 +8,7 @@ using System.IO;
 using SlimDX;
 using SlimDX.Direct3D9;
 using VeltaZa.Core.CustomVertices;
+using IntersectInformation = SlimDX.Direct3D9.IntersectInformation;
 using VeltaZa.Tools;
 
 using GalmeRel;

@@ -1,5 +1,6 @@
 using System.Drawing;
 using SlimDX.Direct3D9;
+using Font = SlimDX.Direct3D9.Font;
 using VeltaZa.Core.Components;
 using VeltaZa.Core.Rendering;
 

@@ -7,22 +7,17 @@ using SlimDX.Direct3D10;
 using SlimDX.DXGI;
 using Format = SlimDX.Direct3D9.Format;
 using System.Runtime.InteropServices;
-using VeltaZa.Viewer.Shading.Drawing;
 using DxColor = SlimDX.Color;
 using System.Windows.Forms;
 using System.Drawing;
 using SlimDX;
 using VeltaZa.Scene;
 using UpdateKind = VeltaZa.Scene.UpdateManagment.ChangeKind;
-using VeltaZa.Viewer.Images.MeshLoading;
-using VeltaZa.Scene.Lights;
 using System.Collections.Generic;
-using VeltaZa.Viewer.Utils;
 using System.Collections;
 using System.Threading;
 using GalmeRel.Shapes2;
 using System.Drawing.Imaging;
-using GalmeRel.Enums;
 using System.Linq;
 
 namespace VeltaZa.Tools
@@ -652,7 +647,7 @@ namespace VeltaZa.Tools
             return System.Drawing.Color.FromArgb(a, r, g, b);
         }
 
-        public static List<T> TheadSafeCopy<T>(IEnumerable<T> collection)
+        public static List<T> TheadSafeCopy<T>(this IEnumerable<T> collection)
         {
             var done = false;
             var list = new List<T>();
@@ -692,7 +687,7 @@ namespace VeltaZa.Tools
             return diffuse.A * ((diffuse.R + diffuse.G + diffuse.B) / 3);
         }
 
-        public static Cull GetInverseCull(Cull cull)
+        public static Cull GetInverseCull(this Cull cull)
         {
             // Clockwise becomes Counterclockwise; every other mode, including None, becomes
             // Clockwise.
@@ -849,7 +844,7 @@ namespace VeltaZa.Tools
         /// </summary>
         public static int StencilMirrorMaxIndex => (int)Math.Pow(2, GetStencilRefMattShiftBits());
 
-        public static int GetStencilReflectionMatAmount(DrawingObject drawingObject)
+        public static int GetStencilReflectionMatAmount(this DrawingObject drawingObject)
         {
             // Maps glossiness to a matt level from 0 to 3. Glossiness 1 gives 0, and 0 gives 3.
             // Values between them are truncated, so 0.5 gives (int)1.5 = 1. Glossiness outside

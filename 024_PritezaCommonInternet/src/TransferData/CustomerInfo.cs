@@ -60,5 +60,14 @@ namespace Priteza.CommonInternet.TransferData
 		public bool Is3DFacadeUsed { get; set; }
 
 		public bool IsPicturesCreated { get; set; }
+
+		/// <summary>
+		/// Whether this info stands for a version file rather than for a customer: a version file
+		/// carries neither a customer ID nor a hardware ID.
+		/// </summary>
+		public bool IsVersionFile()
+		{
+			return string.IsNullOrEmpty(CustomerID) && string.IsNullOrEmpty(HardwareID);
+		}
 	}
 }

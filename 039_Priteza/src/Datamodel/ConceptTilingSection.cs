@@ -34,14 +34,14 @@ namespace Priteza.Datamodel
             {
                 // Vertical boards base the thickness on half the given area's width; other
                 // orientations use half the full region's width.
-                double width = Board.Orientation == ConceptBoardOrientation.Vertical ? area.GetBounds().Width / 2 : regionFullArea.GetBounds().Width/2;
+                double width = Board.Orientation == ConceptBoardOrientation.FromCenter ? area.GetBounds().Width / 2 : regionFullArea.GetBounds().Width/2;
                 double horizontalThickness = GetThickness(true, Schema, JointSettings, width);
                 double verticalThickness = GetThickness(false, Schema, JointSettings, width);
 
                 Rectangle2D remainingAreaBounds = area.GetBounds().Clone();
                 Area resultArea;
 
-                if (Board.Orientation == ConceptBoardOrientation.Vertical)
+                if (Board.Orientation == ConceptBoardOrientation.FromCenter)
                 {
                     // Vertical: a frame inset from the area by the thicknesses on every side; the
                     // inner rectangle is what remains.

@@ -3,13 +3,13 @@ using System;
 
 namespace Priteza.Geom2D
 {
-	public class DirectionCalculator
+	public static class DirectionCalculator
 	{
 		/// <summary>
 		/// Shoelace sum over edges from the previous point to the current one, with wrap-around.
 		/// Fewer than 3 points, or zero signed area such as collinear points, give Unknown.
 		/// </summary>
-		public static Directions GetRingBypassDirection(Point2DCollection points)
+		public static Directions GetRingBypassDirection(this Point2DCollection points)
 		{
 			var nPoints = points.Count;
 			if (nPoints < 3)

@@ -52,7 +52,7 @@ namespace Priteza.Geom3D {
 		/// <param name="basePoint">Точка в начале координат плоскости</param>
 		/// <param name="ortX">Базисный вектор оси X</param>
 		/// <param name="ortY">Базисный вектор оси Y</param>
-		public Plane( Point3D basePoint, Vector3D ortX, Vector3D ortY, Boolean reversed ) {
+		public Plane( Point3D basePoint, Vector3D ortX, Vector3D ortY, Boolean reverse ) {
 			BasePoint = basePoint;
 			if( !ortX.Normalize() )
 				throw new ArgumentException( "ortX must be not zero" );
@@ -66,7 +66,7 @@ namespace Priteza.Geom3D {
 			}
 			OrtX = ortX;
 			OrtY = ortY;
-			m_reversed = reversed;
+			m_reversed = reverse;
 		}
 
 		/// <summary>
@@ -338,8 +338,9 @@ namespace Priteza.Geom3D {
 		#endregion
 
 
-		public void Shift( Double shift ) {
+		public Plane Shift( Double shift ) {
 			this.BasePoint += this.Normal * shift;
+			return this;
 		}
 
 

@@ -122,6 +122,14 @@ namespace Priteza.Geom3D
 
 
         /// <summary>
+        /// Creates a point from double coordinates, narrowed to floats.
+        /// </summary>
+        public Point3DF(double x, double y, double z)
+            : this((float)x, (float)y, (float)z)
+        {
+        }
+
+        /// <summary>
         /// Creates a copy of point
         /// </summary>
         public Point3DF(Point3DF p)

@@ -16,9 +16,7 @@ namespace VeltaZa.Core.Rendering
     using VeltaZa.Core.CustomVertices;
     using VeltaZa.Mediate;
 
-    using Color = GalmeRel.Color;
     using Point = System.Drawing.Point;
-    using Vector4 = GalmeRel.Vector4;
 
     #endregion
 

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Forms;
+using SlimDX;
 using SlimDX.Direct3D9;
 using Settings = VeltaZa.Core.DeviceSettings.DeviceSettings;
 
@@ -35,6 +36,57 @@ namespace VeltaZa.Core.Rendering
         /// The settings the current device was made with, with open sizes and formats filled in.
         /// </summary>
         public Settings CurrentSettings { get; private set; }
+
+        /// <summary>
+        /// The adapter, device type and creation flags of the current device, for display.
+        /// </summary>
+        public string DeviceInformation
+        {
+            get
+            {
+                if (CurrentSettings == null)
+                    return "no device";
+
+                return string.Format("adapter {0}, {1}, {2}", CurrentSettings.AdapterOrdinal, CurrentSettings.DeviceType, CurrentSettings.Direct3D9.CreationFlags);
+            }
+        }
+
+        /// <summary>
+        /// The back buffer and depth buffer of the current device, for display.
+        /// </summary>
+        public string DeviceStatistics
+        {
+            get
+            {
+                if (CurrentSettings == null)
+                    return "no device";
+
+                return string.Format("{0}x{1} {2}, depth {3}, {4}", CurrentSettings.BackBufferWidth, CurrentSettings.BackBufferHeight,
+                    CurrentSettings.BackBufferFormat, CurrentSettings.DepthStencilFormat, CurrentSettings.MultisampleType);
+            }
+        }
+
+        /// <summary>
+        /// Whether the device can present now: it exists and is not lost. A lost device that can
+        /// be reset again is reset with the current settings.
+        /// </summary>
+        public bool CheckDevice()
+        {
+            if (Direct3D9 == null || Direct3D9.Device == null)
+                return false;
+
+            Result result = Direct3D9.Device.TestCooperativeLevel();
+            if (result.IsSuccess)
+                return true;
+
+            if (result == SlimDX.Direct3D9.ResultCode.DeviceNotReset)
+            {
+                ChangeDevice(CurrentSettings);
+                return true;
+            }
+
+            return false;
+        }
 
         /// <summary>
         /// Resets the current device when the new settings keep its adapter, device type and

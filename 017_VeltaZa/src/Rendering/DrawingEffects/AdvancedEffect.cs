@@ -14,7 +14,6 @@ namespace VeltaZa.Rendering.DrawingEffects
     using Tools;
     using GalmeRel;
     using Cull = SlimDX.Direct3D9.Cull;
-    using Mesh = Scene.Mesh;
     using Material = Scene.Material;
 
     #endregion

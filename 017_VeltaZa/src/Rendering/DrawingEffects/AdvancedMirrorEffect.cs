@@ -13,6 +13,7 @@ using VeltaZa.Rendering.ScreenSpace;
 using VeltaZa.Scene;
 using VeltaZa.Scene.Culling;
 using VeltaZa.Scene.UpdateManagment;
+using Settings = VeltaZa.Scene.Settings;
 using VeltaZa.Tools;
 using GalmeRel;
 

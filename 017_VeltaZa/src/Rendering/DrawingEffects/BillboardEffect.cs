@@ -179,7 +179,7 @@ namespace VeltaZa.Rendering.DrawingEffects
             KeepTextRightOrder = true;
             IsAlignedToCenter = true;
             IsQuadAutoRotationEnabled = true;
-            Kind = isGui ? DrawingEffectKind.Gui : DrawingEffectKind.World;
+            Kind = isGui ? DrawingEffectKind.Gui : DrawingEffectKind.Dynamic;
         }
 
         #region Implementation of IDrawingOrderableResource
@@ -324,7 +324,7 @@ namespace VeltaZa.Rendering.DrawingEffects
             device.SetStreamSource(0, m_quadGeometry, 0, PositionColoredTexturedVertex.SizeInBytes);
             device.VertexFormat = PositionColoredTexturedVertex.Format;
             // The material diffuse is set to BackgroundColor alongside the per-vertex colour.
-            device.Material = new Material { Diffuse = BackgroundColor.ToSlimDXColor4() };
+            device.Material = new SlimDX.Direct3D9.Material { Diffuse = BackgroundColor.ToSlimDXColor4() };
 
             device.SetTexture(0, stagedTexture);
             device.SetTexture(1, textTexture);
@@ -598,11 +598,11 @@ namespace VeltaZa.Rendering.DrawingEffects
             CalculateTransfomationAndVertices(out t, out corners);
             float d, u, v;
 
-            if (GalmeRel.Intersect.s(ray, corners[0], corners[1], corners[2], out d, out u, out v))
+            if (GalmeRel.Intersect.Intersects(ray, corners[0], corners[1], corners[2], out d, out u, out v))
             {
                 hits = new[] { new IntersectHit(this, -1, 0, u, v, d) };
             }
-            else if (GalmeRel.Intersect.s(ray, corners[2], corners[1], corners[3], out d, out u, out v))
+            else if (GalmeRel.Intersect.Intersects(ray, corners[2], corners[1], corners[3], out d, out u, out v))
             {
                 hits = new[] { new IntersectHit(this, -1, 1, u, v, d) };
             }

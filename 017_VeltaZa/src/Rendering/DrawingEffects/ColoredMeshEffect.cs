@@ -10,6 +10,7 @@ using VeltaZa.Core.Rendering;
 using VeltaZa.Core.CustomVertices;
 using VeltaZa.Core.Components;
 using VeltaZa.Tools;
+using IntersectInformation = SlimDX.Direct3D9.IntersectInformation;
 
 namespace VeltaZa.Rendering.DrawingEffects
 {
@@ -471,7 +472,7 @@ namespace VeltaZa.Rendering.DrawingEffects
                     }
                 }
             }
-            catch (SlimDXException){}
+            catch (SlimDX.SlimDXException){}
         }
 
         /// <summary>

@@ -323,7 +323,7 @@ namespace VeltaZa.Rendering.DrawingEffects {
                 float maxY = MathF.Max(l.StartPoint.Y + pickRadius, l.EndPoint.Y + pickRadius);
                 float maxZ = MathF.Max(l.StartPoint.Z + pickRadius, l.EndPoint.Z + pickRadius);
                 var boundingBox = new BoundingBoxN<Float3>(new Float3(minX, minY, minZ), new Float3(maxX, maxY, maxZ));
-                if (GalmeRel.Intersect.RayVSBox(new GalmeRel.Shapes2.Ray<Float3>(rayOrigin, rayDirection), boundingBox)) {
+                if (GalmeRel.Intersect.Intersects(new GalmeRel.Shapes2.Ray<Float3>(rayOrigin, rayDirection), boundingBox)) {
                     foundBoxIntersection = true;
                     break;
                 }

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Drawing;
+using Rectangle = System.Drawing.Rectangle;
 using VeltaZa.Core.CustomVertices;
 using VeltaZa.Core.Rendering;
 using SlimDX.Direct3D9;

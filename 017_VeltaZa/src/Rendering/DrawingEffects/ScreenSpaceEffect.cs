@@ -39,7 +39,7 @@ namespace VeltaZa.Rendering.DrawingEffects {
         /// <summary>
         /// Gets the type of the this effect
         /// </summary>
-        public DrawingEffectKind Kind => m_screenSpaceEffectType == ScreenSpaceEffectType.PostProcess ? DrawingEffectKind.Post : DrawingEffectKind.Pre;
+        public DrawingEffectKind Kind => m_screenSpaceEffectType == ScreenSpaceEffectType.Post ? DrawingEffectKind.Post : DrawingEffectKind.Pre;
         /// <summary>
         /// Gets or sets a value indicating whether the drawing effect allows the picking
         /// </summary>

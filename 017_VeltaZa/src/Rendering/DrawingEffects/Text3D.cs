@@ -6,6 +6,7 @@ namespace VeltaZa.Rendering.DrawingEffects
     using Scene;
     using System;
     using System.Drawing;
+    using Rectangle = System.Drawing.Rectangle;
     using SlimDX.Direct3D9;
     using Tools;
     using GalmeRel;

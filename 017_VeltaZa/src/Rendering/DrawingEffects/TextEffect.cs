@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using Rectangle = System.Drawing.Rectangle;
 using SlimDX.Direct3D9;
 using GalmeRel;
 using VeltaZa.Core.Components;
@@ -245,13 +246,5 @@ namespace VeltaZa.Rendering.DrawingEffects
                     throw new NotImplementedException("Text position is not supported: " + TextPosition);
             }
         }
-    }
-
-    public enum TextPosition
-    {
-        TopLeft,
-        TopRight,
-        BottomLeft,
-        BottomRight
     }
 }

@@ -4,7 +4,6 @@ using System.Drawing;
 using System.Linq;
 using SlimDX.Direct3D9;
 using VeltaZa.Core.Components;
-using VeltaZa.Core.DebugInformation;
 using VeltaZa.Core.Rendering;
 using VeltaZa.Mediate;
 using VeltaZa.Rendering.Sas.Parameters;

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.ObjectModel;
 
-using VeltaZa.Core.DebugInformation;
 using VeltaZa.Core.Rendering;
 using VeltaZa.Rendering.Sas.Commands;
 using VeltaZa.Rendering.Sas.Parameters;

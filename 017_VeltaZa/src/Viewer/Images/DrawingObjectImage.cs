@@ -3,8 +3,6 @@ using System.IO;
 using System.Runtime.Serialization;
 using VeltaZa.Viewer.Serialization;
 using VeltaZa.Scene;
-using VeltaZa.Scene.Materials;
-using VeltaZa.Scene.Objects.Drawing;
 using GalmeRel;
 
 namespace VeltaZa.Viewer.Images

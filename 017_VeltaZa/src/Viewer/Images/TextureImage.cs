@@ -77,7 +77,7 @@ namespace VeltaZa.Viewer.Images
             else
             {
                 byte[] compressedData;
-                if ((compressedData = infoEx.GetValue<byte[]>("m_data", null)) != null)
+                if ((compressedData = infoEx.GetValue<byte[]>("m_data")) != null)
                 {
                     // Old serialized version of textures
                     try

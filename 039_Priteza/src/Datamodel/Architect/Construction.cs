@@ -1079,7 +1079,7 @@ namespace Priteza.Datamodel.Architect
 			// replaced with the default wall material.
 			if (
 				BuildingMaterial == null ||
-				BuildingMaterial.Hatch == ConstructionBuildingMaterial.HatchTypes.Unknown ||
+				BuildingMaterial.Hatch == global::Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.Undefined ||
 				BuildingMaterial.Id == 0 ||
 				BuildingMaterial.Name == null ||
 				BuildingMaterial.Name.Length == 0

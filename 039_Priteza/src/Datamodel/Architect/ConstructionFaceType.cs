@@ -8,6 +8,7 @@ namespace Priteza.Datamodel.Architect
   [Flags]
   public enum ConstructionFaceType
   {
+    None = 0,
     Additional = 512,
     Top = 256,
     Bottom = 128,

@@ -37,7 +37,8 @@ namespace Priteza.Datamodel.Architect
             TopRight = 4,
             BottomLeft = 8,
             BottomRight  = 16,
-            Custom = 32
+            Custom = 32,
+            BottomCenter = 64
 
         };
 

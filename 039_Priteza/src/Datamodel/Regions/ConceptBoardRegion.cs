@@ -6,7 +6,6 @@ using Priteza.Datamodel.Tiles.Tiling.ConceptBoards;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Geom2D.Shapes;
-using Cultures = Priteza.Datamodel.Architect.Localization.Cultures;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.ConceptBoards;
 

@@ -289,7 +289,7 @@ namespace Priteza.Datamodel.Regions
             {
                 Vector2D vect = sb.Vector;
 
-                TilingSchema ts = sb.Type == SingleBorderType.Main ? this.BorderTS : this.CornerTS;
+                TilingSchema ts = sb.Type == SingleBorderType.Line ? this.BorderTS : this.CornerTS;
 
                 TiledRegion tiRegion;
 
@@ -307,7 +307,7 @@ namespace Priteza.Datamodel.Regions
                     CosmeticRegions.Insert(num, new TiledRegion(ts, js.Clone()));
                     tiRegion = (TiledRegion)CosmeticRegions[num];
 
-                    if (sb.Type == SingleBorderType.Main)
+                    if (sb.Type == SingleBorderType.Line)
                     {
                         if (this.BorderTS != null)
                         {
@@ -335,7 +335,7 @@ namespace Priteza.Datamodel.Regions
                 // The grid is aligned with the piece direction. For example, a run pointing
                 // straight up gets the angle between that vector and the X axis.
                 tiRegion.TileGridAngle = vect.GetAngle(Vector2D.OrtX);
-                if (ReverseTilingAngle && sb.Type == SingleBorderType.Main)
+                if (ReverseTilingAngle && sb.Type == SingleBorderType.Line)
                 {
                     // Straight runs are turned by half a turn, and corners are not. Subclasses can
                     // turn this off through ReverseTilingAngle.

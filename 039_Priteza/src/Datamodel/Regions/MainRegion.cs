@@ -9,7 +9,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using static Priteza.Datamodel.Document.Updator;
-using GalmeRel.Geometry.Lines;
 using Priteza.Geom3D;
 using System.Linq;
 using Priteza.Datamodel.Architect.GroupObjects;

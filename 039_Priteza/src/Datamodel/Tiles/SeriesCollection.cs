@@ -15,6 +15,16 @@ namespace Priteza.Datamodel.Tiles
     [System.Serializable]
     public class SeriesCollection : DictionaryBase
     {
+        /// <summary>
+        /// The tileRange values of GetSubset; the framework's TileRange (All, Actual, New) casts to them.
+        /// </summary>
+        private enum TileRange
+        {
+            AllSeries = 0,
+            ActualSeries = 1,
+            NewSeriesFromDate = 2
+        }
+
         private readonly Dictionary<uint, SeriesCollection> m_mapSeriesToBrand = new Dictionary<uint, SeriesCollection>();
 
         public SeriesCollection()

@@ -695,7 +695,7 @@ namespace Priteza.Datamodel.Tiles
 
 		public TileCollection GetSubset(Tile.MaterialTemplateTypes surface)
 		{
-			if (surface == Tile.MaterialTemplateTypes.NotDefined)
+			if (surface == Tile.MaterialTemplateTypes.None)
 				return this;
 
 			TileCollection subset = new TileCollection();

@@ -37,7 +37,9 @@ namespace Priteza.Datamodel.Tiles
 		/// <summary/>
 		Edge = 6,
 		/// <summary/>
-		Ceiling = 7
+		Ceiling = 7,
+		/// <summary>Suits every destination.</summary>
+		All = 8
 	}
 
 	/// <summary>

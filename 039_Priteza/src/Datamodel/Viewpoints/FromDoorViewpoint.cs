@@ -9,7 +9,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.Apertures;
-using PV = Priteza.Datamodel.Architect.PreviewCameras.PreviewCameraManager.PropertiesViewpoint;
 using Priteza.Datamodel.Architect.Connectors;
 
 namespace Priteza.Datamodel.Viewpoints

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using PV = Priteza.Datamodel.Architect.PreviewCameras.PreviewCameraManager.PropertiesViewpoint;
 using System;
 using System.Collections.Generic;
 using System.Linq;

@@ -8,7 +8,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using PV = Priteza.Datamodel.Architect.PreviewCameras.PreviewCameraManager.PropertiesViewpoint;
 using Priteza.Datamodel.Architect.Connectors;
 
 namespace Priteza.Datamodel.Viewpoints

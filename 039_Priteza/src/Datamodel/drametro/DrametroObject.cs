@@ -12,7 +12,6 @@ using Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Datamodel.Priteza.Datamodel.Document;
-using GalmeRel.Math3d;
 using Priteza.Geom3D.Objects3d; // BoundingBox, Object3D, Object3DGroup, TransformableObject3DPart
 
 namespace Priteza.Datamodel.Drametro

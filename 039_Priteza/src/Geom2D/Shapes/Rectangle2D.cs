@@ -30,6 +30,14 @@ namespace Priteza.Geom2D.Shapes
         }
 
         /// <summary>
+        /// Rectangle of the given size at the origin.
+        /// </summary>
+        public Rectangle2D(double w, double h)
+            : base(0, 0, w, h)
+        {
+        }
+
+        /// <summary>
         /// The smallest rectangle holding both points.
         /// </summary>
         public Rectangle2D(Point2D p1, Point2D p2)
@@ -60,6 +68,14 @@ namespace Priteza.Geom2D.Shapes
         public void SetRect(Rectangle2D r)
         {
             SetFrame(r.X, r.Y, r.Width, r.Height);
+        }
+
+        /// <summary>
+        /// Width times height.
+        /// </summary>
+        public double Area
+        {
+            get { return Width * Height; }
         }
 
         public override bool IsEmpty()

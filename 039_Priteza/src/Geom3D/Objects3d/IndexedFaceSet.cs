@@ -522,7 +522,7 @@ namespace Priteza.Geom3D.Objects3d
 				AddShape(shape, plane, reversed, null);
 		}
 
-		public void AddShape(Priteza.Geom2D.Shapes.Shape shape, Plane plane, bool reversed, AffineTransform uvTransform)
+		public void AddShape(Priteza.Geom2D.Shapes.Shape shape, Plane plane, bool reversed, AffineTransform uvTransform = null)
 		{
 			// A texture transform is required whenever this mesh stores texture coordinates.
 			if (uvTransform == null && TexCoords != null)

@@ -10,6 +10,7 @@ using System.Xml.Linq;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Common;
+using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Materials;
 

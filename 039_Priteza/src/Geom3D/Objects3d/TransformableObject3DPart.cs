@@ -376,7 +376,7 @@ namespace Priteza.Geom3D.Objects3d
     /// </summary>    
     /// <param name="transform">Transformation matrix</param>
     /// <param name="sign">if sign less zero, invert this object.</param>            
-    public void CompileTransform(Matrix4D transform, int sign)
+    public void CompileTransform(Matrix4D transform, int sign = 1)
     {
       // The pivot is first brought into world space by the object's own transform, then through
       // the new transform, before Object3D is compiled.

@@ -41,6 +41,15 @@ namespace Priteza.Geom3D.Objects3d
 		}
 
 		/// <summary>
+		/// Copying the parameters is not supported for this geometry: its shift lives in the
+		/// transformable part.
+		/// </summary>
+		public override void CopyParametersTo(TransformableGeometry geom)
+		{
+			throw new NotSupportedException();
+		}
+
+		/// <summary>
 		/// Copy constructor used by DeepCloneHelper; mapDict is passed to the base so shared parts
 		/// map to one clone.
 		/// </summary>

@@ -9,7 +9,6 @@ using Priteza.Geom3D;
 using Priteza.Geom2D;
 using RectangleF = System.Drawing.RectangleF;
 using Area = Priteza.Geom2D.Shapes.Area;
-using Graphics = Priteza.Utils.VG.Graphics;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Geom2D.Shapes.Tools;

@@ -9,7 +9,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Texture = Priteza.Datamodel.Materials.Textures.Texture;
 
 namespace Priteza.Datamodel.Architect.Apertures
 {

@@ -60,7 +60,10 @@ namespace Priteza.Datamodel.Architect.Apertures
     Hole,
     Hollow,
     Door,
-    Window
+    Window,
+    Cabinet,
+    Custom,
+    NoOpening
   }
   #endregion OpeningType
 

@@ -12,7 +12,6 @@ using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Document;
-using Logger = Priteza.Datamodel.Util.Logging.Logger;
 using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Datamodel.Architect.Edges

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Util;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect.Lights;
-using Logger = Priteza.Datamodel.Util.Logging.Logger;
 using Priteza.Datamodel.Document;
 using Material = Priteza.Datamodel.Materials.Material;
 

@@ -74,7 +74,7 @@ namespace Priteza.Datamodel.Architect.Edges
         /// <summary>
         /// Unknown is the value used while no unit has been assigned.
         /// </summary>
-        private PriceUnits m_priceUnit = PriceUnits.Unknown;
+        private PriceUnits m_priceUnit = PriceUnits.Undefined;
 
         public PriceUnits PriceUnit
         {

@@ -16,7 +16,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using GalmeRel.Algebra;
 
 namespace Priteza.Datamodel.Architect.Edges
 {

@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect.Layouts;
 using Priteza.Geom2D;
-using GalmeRel.Visimath;
 using Point2D = Priteza.Geom2D.Point2D;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.GroupObjects;

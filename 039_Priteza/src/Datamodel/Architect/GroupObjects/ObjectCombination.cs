@@ -22,6 +22,8 @@ using Priteza.Datamodel.Regions;
 
 namespace Priteza.Datamodel.Architect.GroupObjects
 {
+    using Util = global::Priteza.Datamodel.Architect.Layouts.Util;
+
     /// <summary>
     /// Компоновка правильно расставленных санитарных объектов
     /// </summary>
@@ -312,7 +314,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
                 case SaniObjectType.Shower:
                     // A drain shower looks up its own subcategory; any other shower uses the tray
                     // widget.
-                    var shCategory = ShowerType == ShowerTypes.Drain ? (SanitarySubCategoryTypes)702000 : SanitarySubCategoryTypes.ShowerTrayWidget;
+                    var shCategory = ShowerType == ShowerTypes.Drain ? (SanitarySubCategoryTypes)702000 : SanitarySubCategoryTypes.ShowerTray;
                     if (SaniSet.GetObjectOfType(shCategory) is ISanitary shower)
                         MainObjects.Add(new RoomObject(shower, true));
 

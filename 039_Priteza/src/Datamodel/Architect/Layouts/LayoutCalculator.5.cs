@@ -4,8 +4,6 @@ using System.Linq;
 using MIConvexHull;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Geom2D;
-using GalmeRel.VisML.Geometry.BaseElements.Numeric;
-using GalmeRel.VisML.Geometry.BaseElements.Numeric.Points;
 
 namespace Priteza.Datamodel.Architect.Layouts
 {

@@ -8,7 +8,6 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Geom2D;
 using GalmeRel;
-using GalmeRel.Numerics;
 
 namespace Priteza.Datamodel.Architect.Layouts
 {

@@ -98,7 +98,7 @@ namespace Priteza.Datamodel.Architect.Layouts
             {
                 case SaniMuralTypes.BackSide:
                     {
-                        if( combination.SaniType == SaniObjectType.Wc ||
+                        if( combination.SaniType == SaniObjectType.WC ||
                             combination.SaniType == SaniObjectType.Bidet )
                         {
                             var distanceWCBidet = GetDistanceWCBidet( room );
@@ -108,7 +108,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                                 // A WC always takes this branch. A bidet takes it only when its
                                 // flank walk fits into half the WC–bidet distance. Example: object
                                 // 400, flank 200, distance 300 gives 400 + max(400, 300) = 800.
-                                if( combination.SaniType == SaniObjectType.Wc || LayoutParams.FlankWalkWCBidet <= distanceWCBidet / 2 )
+                                if( combination.SaniType == SaniObjectType.WC || LayoutParams.FlankWalkWCBidet <= distanceWCBidet / 2 )
                                 {
                                     muralWidth = objectWidth + Math.Max( 2 * LayoutParams.FlankWalkWCBidet, distanceWCBidet );
                                 }
@@ -242,7 +242,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                                     combination.ShowerDrainProperties.Thickness : 
                                     objectThickness;
 
-                            if( applyConnector && combination.ShowerType == ShowerTypes.Standard && 
+                            if( applyConnector && combination.ShowerType == ShowerTypes.Tray && 
                                 muralHeight > 1 && 
                                 combination.MainObjects.Count == 1)
                             {
@@ -374,7 +374,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                         // Every other case falls through to the computed height, because 0.0 is
                         // below 0.1.
                         if(combination.SaniType == SaniObjectType.Shower && 
-                            combination.ShowerType == ShowerTypes.Standard && 
+                            combination.ShowerType == ShowerTypes.Tray && 
                             combination.SizeData.ObjectsMinZ < 0.01)
                         {
                             height = 0.5;

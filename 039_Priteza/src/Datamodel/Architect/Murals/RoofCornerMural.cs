@@ -7,7 +7,7 @@ namespace Priteza.Datamodel.Architect.Murals
 
     using global::Priteza.Geom3D;
 
-    using PlaneSurface = global::Priteza.Datamodel.Architect.Surfaces.PlaneSurface;
+    using PlaneSurface = global::Priteza.Datamodel.Architect.PlaneSurface;
     using Point3D = global::Priteza.Geom3D.Point3D;
 
     using SerialInfo = System.Runtime.Serialization.SerializationInfo;

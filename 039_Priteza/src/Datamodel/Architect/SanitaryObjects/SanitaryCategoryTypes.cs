@@ -16,5 +16,6 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         Electrical = 8,
         Lights = 9,
         Kitchen=10,
+        Construction = 11,
     }
 }

@@ -228,7 +228,7 @@ namespace Priteza.Datamodel.Document.Variations
 
 			// The reload replaces environment and part lists with the loaded ones, discarding any
 			// in memory.
-			RoomSnapshot roomSnapshot = VariationsManager.LoadSnapshot(Name);
+			RoomSnapshot roomSnapshot = global::Priteza.Datamodel.ExternalManagment.ExternalManagers.VariationsManager.LoadSnapshot(Name);
 			
 			if (roomSnapshot == null)
 			{

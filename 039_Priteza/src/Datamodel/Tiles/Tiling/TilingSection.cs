@@ -52,7 +52,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
 
             switch (type)
             {
-                case WBSectionType.Filling:
+                case WBSectionType.Uni:
                 case WBSectionType.Border:
                 case WBSectionType.Sokel:
                     break;

@@ -9,6 +9,10 @@ namespace Priteza.Geom2D.Shapes.BorderTools
         /// <summary>
         /// Länge der Linien ergibt das Volle maß der Einfassungsmaterials. Zwei überlappende Kanten.
         /// </summary>
-        Non
+        Non,
+        /// <summary>
+        /// Corners are filled by pieces along the lines between the corner points.
+        /// </summary>
+        Line
     }
 }

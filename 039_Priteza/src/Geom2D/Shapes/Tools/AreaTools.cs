@@ -178,15 +178,12 @@ namespace Priteza.Geom2D.Shapes.Tools
 
     }
 
-    public class AreaTools
+    public static class AreaTools
     {
         private const double MIN_SEGMENT_LENGTH_SQR = 0.1;
         private const double MIN_POINT_ON_LINE_CHECK = 1.0;
         private const double MIN_ALLOWABLE_RING_AREA = 1.0;
 
-        private AreaTools()
-		{			
-		}
 
         /// <summary>
         /// Flattens curves into line segments with the given flatness. Negative or NaN input is
@@ -212,7 +209,7 @@ namespace Priteza.Geom2D.Shapes.Tools
             return new Area(path);
         }
 
-        public static List<Area> SeparateArea(Area area)
+        public static List<Area> SeparateArea(this Area area)
         {
             if (area == null)
                 throw new ArgumentNullException("area");
@@ -265,7 +262,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// collinear points and rings smaller than 1. Input with fewer than two curves gives an
         /// empty area.
         /// </summary>
-        public static Area CleanShape(Area area)
+        public static Area CleanShape(this Area area)
         {
             if (area.curves.Count < 2)
                 return new Area();

@@ -5,7 +5,7 @@ using Priteza.Geom2D.Triangulation;
 
 namespace Priteza.Geom2D.Shapes.Tools;
 
-public class RingTools
+public static class RingTools
 {
     public const double DEFAULT_EPS = 1e-1;
 
@@ -952,7 +952,7 @@ public class RingTools
         RemoveRepeatingPoints(ring.Points, checkLastPoint, 5.0);
     }
 
-    public static void RemoveRepeatingPoints(Point2DCollection points, bool checkLastPoint)
+    public static void RemoveRepeatingPoints(this Point2DCollection points, bool checkLastPoint)
     {
         RemoveRepeatingPoints(points, checkLastPoint, 5.0);
     }
@@ -995,7 +995,7 @@ public class RingTools
         }
     }
 
-    public static Area RingToArea(Ring ring)
+    public static Area RingToArea(this Ring ring)
     {
         return new Area(RingToGeneralPath(ring));
     }
@@ -1091,7 +1091,7 @@ public class RingTools
         return resultRing;
     }
     
-    public static RingCollection GetOutterRings(Segment2DCollection segments)
+    public static RingCollection GetOutterRings(this Segment2DCollection segments)
     {
         RingCollection outterRings = new RingCollection();
         

@@ -400,7 +400,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// If flatness is NaN control points of curves will be added also.
         /// </param>
         /// <returns>The 2D points collection</returns>
-        public static Point2DCollection CreatePointsFromShape(Shape shape, AffineTransform matrix, double flatness)
+        public static Point2DCollection CreatePointsFromShape(Shape shape, AffineTransform matrix = null, double flatness = 1.0)
         {
             Point2DCollection points = new Point2DCollection();
             PathIterator iter;
@@ -488,7 +488,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// If flatness is NaN curves are not flattened and produce no lines.
         /// </param>
         /// <returns>The 2D lines collection</returns>
-        public static Line2DCollection CreateLinesFromShape(Shape shape, AffineTransform matrix, double flatness)
+        public static Line2DCollection CreateLinesFromShape(Shape shape, AffineTransform matrix = null, double flatness = 1.0)
         {
             Line2DCollection result = new Line2DCollection();
             PathIterator iter;
@@ -557,7 +557,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// <param name="matrix">The affine transformation.</param>
         /// <param name="flatness">Flatness parameter.</param>
         /// <returns>shape segments</returns>
-        public static Segment2DCollection CreateSegmentsFromShape(Shape shape, AffineTransform matrix, double flatness)
+        public static Segment2DCollection CreateSegmentsFromShape(Shape shape, AffineTransform matrix = null, double flatness = 1.0)
         {
             return ShapeTools.CreateSegmentsFromShape(shape, matrix, flatness, false);
         }
@@ -1042,7 +1042,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// Splits a flattened shape into one GeneralPath for each subpath. A subpath that is left
         /// open is kept only when another MoveTo follows it, so an open final subpath is dropped.
         /// </summary>
-        internal static List<GeneralPath> SeparateShape(Shape shape, double flatness)
+        internal static List<GeneralPath> SeparateShape(Shape shape, double flatness = 1.0)
         {
             PathIterator iter = shape.GetPathIterator(null, flatness);
             GeneralPath path = new GeneralPath();

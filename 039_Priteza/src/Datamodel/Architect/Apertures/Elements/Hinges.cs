@@ -8,7 +8,6 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using GalmeRel.Vector;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.ExternalManagment;

@@ -7,7 +7,6 @@ using Priteza.Datamodel.Materials;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using GalmeRel.Vector;
 using Priteza.Datamodel.ExternalManagment;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Util;

@@ -21,7 +21,8 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
     DoorHandle,
     WindowHandle,
     Crossbeams,
-    TransformationSchematic
+    TransformationSchematic,
+    DoorLock
   }
 
   #endregion ElementType

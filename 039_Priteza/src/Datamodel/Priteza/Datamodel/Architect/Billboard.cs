@@ -9,7 +9,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using TransformHelper = Priteza.Geom3D.TransformHelper;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Architect;

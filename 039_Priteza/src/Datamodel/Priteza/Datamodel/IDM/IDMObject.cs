@@ -16,7 +16,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
     {
         #region membership
 
-        private IDMLeftRightHandingTypes m_leftRightHandingType = IDMLeftRightHandingTypes.Undefyned;
+        private IDMLeftRightHandingTypes m_leftRightHandingType = IDMLeftRightHandingTypes.None;
 
 
         /// <summary>
@@ -552,7 +552,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
         {
             get
             {
-                if (m_leftRightHandingType == IDMLeftRightHandingTypes.Undefyned)
+                if (m_leftRightHandingType == IDMLeftRightHandingTypes.None)
                 {
                     if (ChangeCarcaseShapeWithHanding())
                     {
@@ -1188,7 +1188,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
                 return;
 
             if(this.TypeKeyClass == IDMTypeKeyClass.Filler || 
-				(this.FrontAppearanceType != IDMFrontAppearanceTypes.Standard && this.BaseType == IDMTypeKeys.FrontElement) ||                
+				(this.FrontAppearanceType != IDMFrontAppearanceTypes.Door && this.BaseType == IDMTypeKeys.FrontElement) ||                
                 this.TypeKeyClass == IDMTypeKeyClass.Decorative_facing ||
                 this.BaseType == IDMTypeKeys.CeilingFiller)
             {

@@ -46,7 +46,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 			OrderNumber = "PriteZa Plinth";
 			ItemText = new IDMItemText(itemText, itemText);
 
-			TypeKey = new IDMTypeKey() { TK_TYPE = (uint)IDMTypeKeys.Plinth };
+			TypeKey = new IDMTypeKey() { TK_TYPE = (uint)IDMTypeKeys.PlinthBoard };
 		}
 
 		public override double Width

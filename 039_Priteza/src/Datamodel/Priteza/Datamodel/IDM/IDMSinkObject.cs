@@ -43,7 +43,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 				TK_EQUIPMENTS = new System.Collections.Generic.List<IDMTkEquipment>() {
 					new IDMTkEquipment()
 					{
-						TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.SinkCutout, // Ausschnitt für Einbauspüle
+						TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.Sink, // Ausschnitt für Einbauspüle
 					}
 				}
 			};

@@ -45,7 +45,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.GUI
         /// Chooses which axis is cropped by comparing the view ratio with the print ratio; a zero
         /// print or view height gives an infinite or NaN ratio.
         /// </summary>
-        public void CalculateGrid(System.Drawing.Size size, int width, int height, Rectangle printCurtainsTopLeftBounds)
+        public void CalculateGrid(System.Drawing.Size size, int width, int height, GalmeRel.Rectangle printCurtainsTopLeftBounds)
         {
             int printWidth = size.Width;
             int printHeight = size.Height;

@@ -17,6 +17,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Murals
         BottomBevel_1_3,
         BottomBevel_1_4,
         BottomBevel_1_5,
-        DoubleBullnose
+        DoubleBullnose,
+        TripleBullnose,
+        QuarterBullnose,
+        HalfBullnose,
+        ThreeQuountersBullnose,
+        Full
     }
 }

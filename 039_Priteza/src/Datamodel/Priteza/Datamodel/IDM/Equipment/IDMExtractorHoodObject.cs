@@ -15,7 +15,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
             ID = "PriteZaExtractorHood";
             OrderNumber = "PriteZa ExtractorHood ";
             ItemText = new IDMItemText("PriteZa ExtractorHood", "PriteZa ExtractorHood");
-            TypeKey = new IDMTypeKey() {TK_TYPE = 26, TK_EQUIPMENTS = new List<IDMTkEquipment>() {new IDMTkEquipment() {TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.ExtractorHood}}};
+            TypeKey = new IDMTypeKey() {TK_TYPE = 26, TK_EQUIPMENTS = new List<IDMTkEquipment>() {new IDMTkEquipment() {TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.Extractor_hood}}};
             ZPositionCorection = 40;
 
             // Picks the hood shape by parent width: below 800 uses the 60 model, 800 to 899 the

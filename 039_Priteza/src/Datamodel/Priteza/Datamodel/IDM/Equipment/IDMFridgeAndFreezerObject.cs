@@ -19,7 +19,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			{
 				TK_TYPE = 26
 				,TK_EQUIPMENTS = new System.Collections.Generic.List<IDMTkEquipment>()
-					{ new IDMTkEquipment() { TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.FridgeFreezer }}
+					{ new IDMTkEquipment() { TK_EQUIPMENT_NO = (uint)IDMEquipmentTypes.Fridge__freezer_combination }}
 			};
 
 			// Only Item1 of the mounting info is used, as the vertical offset.

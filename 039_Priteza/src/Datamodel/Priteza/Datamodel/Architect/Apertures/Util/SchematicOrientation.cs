@@ -18,6 +18,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Util
         /// <summary>
         /// Defines the Wall
         /// </summary>
-        Wall
+        Wall,
+
+        /// <summary>
+        /// A cut through the aperture
+        /// </summary>
+        Section
     }
 }
