@@ -346,7 +346,7 @@ namespace VeltaZa.Exporter
 
             // SharpDX applies the view properties before the style. The other engine applies the
             // style first. Keep the order when editing either branch.
-            if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.SharpDX)
+            if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.EvdaNor)
             {
                 Exporter.UpdateState(Properties);
                 UpdateSorting();
@@ -758,8 +758,8 @@ namespace VeltaZa.Exporter
         {
             // A physical sky is only used while effects are on. Other skies are always used, and
             // SharpDX always uses the sky.
-            bool useSky = (Properties.EffectsQuality != VisualizationEffectsQuality.Off || !(sky is PhysicalSky));
-            if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.SharpDX)
+            bool useSky = (Properties.EffectsQuality != VisualizationEffectsQuality.Low || !(sky is PhysicalSky));
+            if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.EvdaNor)
                 useSky = true;
             int skyHash = (sky == null || !useSky) ? 0 : sky.GetHashCode();
             // The hash combines the sky and the current sun, so a sun change re-applies the sky
@@ -1201,7 +1201,7 @@ namespace VeltaZa.Exporter
 
         public bool IsOffscreenRenderMode { get { return Exporter.IsOffscreenRenderMode; } }
 
-        public void EnterOffscreenRenderMode(int viewWidth, int viewHeight, VisualizationEffectsQuality effectsQuality, OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.Progressive)
+        public void EnterOffscreenRenderMode(int viewWidth, int viewHeight, VisualizationEffectsQuality effectsQuality, OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.RefineEachFrame)
         {
             Exporter.EnterOffscreenRenderMode(viewWidth, viewHeight, frameRefiningMode);
 
@@ -1400,10 +1400,10 @@ namespace VeltaZa.Exporter
             if (renderQuality != null)
                 switch (renderQuality)
                 {
-                    case RenderQuality.GooglePanorama: effectsQuality = VisualizationEffectsQuality.Off; break;
-                    case RenderQuality.Quick: effectsQuality = VisualizationEffectsQuality.Low; break;
-                    case RenderQuality.Normal: effectsQuality = VisualizationEffectsQuality.Standard; break;
-                    case RenderQuality.Good: effectsQuality = VisualizationEffectsQuality.Premium; break;
+                    case RenderQuality.Low: effectsQuality = VisualizationEffectsQuality.Low; break;
+                    case RenderQuality.Medium: effectsQuality = VisualizationEffectsQuality.Low; break;
+                    case RenderQuality.High: effectsQuality = VisualizationEffectsQuality.Medium; break;
+                    case RenderQuality.Ultra: effectsQuality = VisualizationEffectsQuality.High; break;
                     default: throw new NotImplementedException("unknown render quality");
                 }
 
@@ -1472,7 +1472,7 @@ namespace VeltaZa.Exporter
             Exporter.SampleAndLockExposure();
 
             var oldFrameRefiningMode = Exporter.OffscreenFrameRefiningMode;
-            Exporter.OffscreenFrameRefiningMode = OffscreenFrameRefiningMode.Static;
+            Exporter.OffscreenFrameRefiningMode = OffscreenFrameRefiningMode.DoNotRefine;
             // The offscreen target is twice the requested size in each direction, matching the 2x2
             // supersampling passed to GetBitmap.
             StartImageGeneration(width * 2, height * 2, renderQuality);
@@ -1481,11 +1481,11 @@ namespace VeltaZa.Exporter
             {
                 // For SharpDX, effects are switched off through Properties while the image
                 // renders, and restored in finally.
-                if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.SharpDX)
+                if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.EvdaNor)
                 {
                     oldEffectsQuality = Properties.EffectsQuality;
                     var properties = Properties;
-                    properties.EffectsQuality = VisualizationEffectsQuality.Off;
+                    properties.EffectsQuality = VisualizationEffectsQuality.Low;
                     Properties = properties;
                 }
 
@@ -1583,7 +1583,7 @@ namespace VeltaZa.Exporter
             }
 
             var oldFrameRefiningMode = Exporter.OffscreenFrameRefiningMode;
-            Exporter.OffscreenFrameRefiningMode = OffscreenFrameRefiningMode.Static;
+            Exporter.OffscreenFrameRefiningMode = OffscreenFrameRefiningMode.DoNotRefine;
             StartImageGeneration(width * 2, height * 2, renderQuality);
 
             try
@@ -1591,11 +1591,11 @@ namespace VeltaZa.Exporter
                 // Field-of-view compensation is turned off so each face keeps exactly 90 degrees
                 // and the faces meet seamlessly. It is turned back on in finally.
                 Exporter.CompensateAovForFillBitmap = false;
-                if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.SharpDX)
+                if (RealTime3DExportersFactory.Instance.EngineType == RealTime3DEngines.EvdaNor)
                 {
                     oldEffectsQuality = Properties.EffectsQuality;
                     var properties = Properties;
-                    properties.EffectsQuality = VisualizationEffectsQuality.Off;
+                    properties.EffectsQuality = VisualizationEffectsQuality.Low;
                     Properties = properties;
                 }
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Documents;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Document.Thumbnails;
 using Priteza.Geom3D;

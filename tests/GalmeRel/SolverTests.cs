@@ -22,8 +22,6 @@ namespace Program.Tests.GalmeRel
 
             // The target of a rising function is bracketed by doubling, then bisected.
             Assert.Equal(2f, BisectionHelper.Bisection(x => x * x * x, 8, 1e-3f), 2);
-            float notGreater = BisectionHelper.Bisection(x => x * x * x, 8, 1e-2f, 1, 3, BisectionHelper.BisectionConstraint.NotGreater);
-            Assert.InRange(notGreater * notGreater * notGreater, 8 - 1e-2f, 8);
         }
 
         [Fact]

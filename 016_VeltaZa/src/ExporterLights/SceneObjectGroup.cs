@@ -410,7 +410,7 @@ namespace ExporterLights
 
                                             bumpStream = preferedStream;
                                         }
-                                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateBumpMap(streamKey, bumpStream, rsBumpFactor, out resourceKey, preferedStream != null, Array.Empty<string>());
+                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(streamKey, bumpStream, rsBumpFactor, out resourceKey, preferedStream != null, Array.Empty<string>());
 
                                         ApplyRoomDrawingParameters(material);
                                         parameters.SetParameter("BumpFactor", rsBumpFactor);
@@ -434,7 +434,7 @@ namespace ExporterLights
                                         MaterialFloat boundsParameter =
                                             material.Parameters["intr_tile_chamfer_value"] as MaterialFloat;
 
-                                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateBumpMap(
+                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(
                                             streamKey,
                                             bumpStream,
                                             rsBumpFactor,
@@ -447,15 +447,15 @@ namespace ExporterLights
                                         break;
                                     
                                     case "ReflectionMap":
-                                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateReflectionMap(streamKey, textureStream, out resourceKey);
+                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateReflectionMap(streamKey, textureStream, out resourceKey);
                                         break;
 
                                     case "GlossinessMap":
-                                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateGlossinessMap(streamKey, textureStream, out resourceKey);
+                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateGlossinessMap(streamKey, textureStream, out resourceKey);
                                         break;
 
                                     default:
-                                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(streamKey, textureStream, out resourceKey);
+                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(streamKey, textureStream, out resourceKey);
                                         break;
                                 }
 
@@ -469,7 +469,7 @@ namespace ExporterLights
                             {
                                 case "EnvironmentMap":
                                     if (string.IsNullOrWhiteSpace(s)) break;
-                                    EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(s, out string textureKey);
+                                    Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(s, out string textureKey);
                                     // The resource key is the map string itself, not the key that
                                     // the allocation returns.
                                     parameters.SetParameterResourceKey("StaticCubemapKey", s);
@@ -496,7 +496,7 @@ namespace ExporterLights
                     if (hasMorePointsThatUShortCount)
                     {
                         // With indices above 65535 the mesh keeps 32-bit indices.
-                        Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(
+                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(
                                 indices,
                                 points,
                                 normals,
@@ -513,7 +513,7 @@ namespace ExporterLights
                             indicesUShort[i] = (ushort)indices[i];
                         }
 
-                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(
+                        Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(
                                 indicesUShort,
                                 points,
                                 normals,

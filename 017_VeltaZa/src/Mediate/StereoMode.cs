@@ -30,6 +30,14 @@ namespace VeltaZa.Mediate
         // Summary:
         //     Two videoports (frames) top and bottom
         [Obsolete]
-        TopAndBottom = 2
+        TopAndBottom = 2,
+
+        /// <summary>
+        /// Modes the exporters can ask for but this engine does not render: drawing a frame in
+        /// them stops with NotImplementedException.
+        /// </summary>
+        Anaglyphic = 4,
+
+        Shutter = 5
     }
 }

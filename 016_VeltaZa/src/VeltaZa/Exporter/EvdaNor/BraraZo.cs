@@ -27,7 +27,6 @@ namespace VeltaZa.Exporter.EvdaNor
    using Priteza.JALRILIO.Scene;
    using Priteza.JALRILIO.Tools;
    using Priteza.JALRILIO.Views;
-   using Priteza.JALRILIO.Graphics.Direct3D11.CommonShaders;
    using Priteza.JALRILIO.Core.Win32;
    using Priteza.Wrapper3D;
    using VeltaZa.Exporter;
@@ -37,7 +36,6 @@ namespace VeltaZa.Exporter.EvdaNor
    using VeltaZa.Exporter.EvdaNor.RenderingStyles;
    using GalmeRel;
    using GalmeRel.Shapes2;
-   using Priteza.JALRILIO.Scene.Cameras;
    using global::EvdaNor.OpenVirtualReality;
    using Priteza.Framework;
 
@@ -110,7 +108,7 @@ namespace VeltaZa.Exporter.EvdaNor
       #endregion Fields
       
       #region Autoimplemented properties and events
-      public OffscreenFrameRefiningMode OffscreenFrameRefiningMode { get; set; } = OffscreenFrameRefiningMode.UntilRefiningIsNotNeeded;
+      public OffscreenFrameRefiningMode OffscreenFrameRefiningMode { get; set; } = OffscreenFrameRefiningMode.RefineEachFrame;
 
       public bool IsOffscreenRenderMode { get; private set; }
 
@@ -157,12 +155,12 @@ namespace VeltaZa.Exporter.EvdaNor
 
       public int MaxTextureWidth
       {
-         get { return EvdaNor.Instance.RenderSystem.Capabilities.MaxTextureWidth; }
+         get { return Evdanor.Instance.RenderSystem.Capabilities.MaxTextureWidth; }
       }
 
       public int MaxTextureHeight
       {
-         get { return EvdaNor.Instance.RenderSystem.Capabilities.MaxTextureWidth; }
+         get { return Evdanor.Instance.RenderSystem.Capabilities.MaxTextureWidth; }
       }
 
       /// <summary>
@@ -180,10 +178,10 @@ namespace VeltaZa.Exporter.EvdaNor
          get
          {
             // The probe count is the lower of the GPU cube-map limit and the configured maximum.
-            int value = Math.Min(EvdaNor.Instance.RenderSystem.Capabilities.MaxCubeReflectionMaps, this.Settings.Reflection.CubeMapMaxQuantity);
+            int value = Math.Min(Evdanor.Instance.RenderSystem.Capabilities.MaxCubeReflectionMaps, this.Settings.Reflection.CubeMapMaxQuantity);
             // Intel video controllers are limited to two reflection probes, whatever the other
             // limits are.
-            if (HardwareInfo.Is_Intel_VideoController(((Direct3D11RenderSystem)EvdaNor.Instance.RenderSystem).DeviceInformation))
+            if (HardwareInfo.Is_Intel_VideoController(((Direct3D11RenderSystem)Evdanor.Instance.RenderSystem).DeviceInformation))
             {
                value = 2;
             }
@@ -259,7 +257,7 @@ namespace VeltaZa.Exporter.EvdaNor
       /// <exception cref="InvalidOperationException">PriteZa Engine 2 is not initialized!</exception>
       public BraraZo(CreationInfo creationInfo)
       {
-         if (!EvdaNor.IsInitialized)
+         if (!Evdanor.IsInitialized)
          {
             throw new InvalidOperationException("PriteZa Engine 2 is not initialized!");
          }
@@ -405,7 +403,7 @@ namespace VeltaZa.Exporter.EvdaNor
                var info = (OffscreenRenderViewInfo)this._offscreenRenderView.Info;
                uint flags = (uint)this.GetRenderViewFlags();
                var newInfo = new OffscreenRenderViewInfo(info.Width, info.Height, flags, quality, info.MultiViewportMode, info.ViewportsPassMode, info.TileX, info.TileY, info.TileWidth, info.TileHeight);
-               EvdaNor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, newInfo);
+               Evdanor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, newInfo);
             }
          }
          else if (this._renderViewProvider.IsValueCreated)
@@ -417,7 +415,7 @@ namespace VeltaZa.Exporter.EvdaNor
             if (flags != info.Flags)
             {
                var newInfo = new WindowRenderViewInfo(info.Width, info.Height, info.Handle, flags, quality, info.MultiViewportMode, ViewportsPassMode.Normal);
-               EvdaNor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
+               Evdanor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
             }
          }
 
@@ -448,7 +446,7 @@ namespace VeltaZa.Exporter.EvdaNor
             {
                VE2Logger.WriteLine("Exporter:UpdateViewportSize(): W:" + newWidth + " H:" + newHeight + " (Old: W:" + info.Width + " H:" + info.Height + ")");
                var newInfo = new WindowRenderViewInfo(newWidth, newHeight, info.Handle, info.Flags, quality, info.MultiViewportMode, ViewportsPassMode.Normal);
-               EvdaNor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
+               Evdanor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
             }
 
             this._logCommand.UpdateViewportSize(newWidth, newHeight);
@@ -471,7 +469,7 @@ namespace VeltaZa.Exporter.EvdaNor
          var windowRenderViewInfo = new WindowRenderViewInfo(width, height, this.CreationInfo.ControlHandle,
             flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal);
          
-         RenderView res = EvdaNor.Instance.RenderViewManager.RegisterRenderView(windowRenderViewInfo);
+         RenderView res = Evdanor.Instance.RenderViewManager.RegisterRenderView(windowRenderViewInfo);
          this._logCommand.UpdateViewportSize(width, height);
          
          return res;
@@ -603,10 +601,10 @@ namespace VeltaZa.Exporter.EvdaNor
       {
          // Drawing is skipped once the engine is shutting down, so late paint requests after
          // shutdown are harmless.
-         if (EvdaNor.IsInitialized && !EvdaNor.Instance.IsShuttingDown)
+         if (Evdanor.IsInitialized && !Evdanor.Instance.IsShuttingDown)
          {
             this.FrameBegin?.Invoke(this, EventArgs.Empty);
-            EvdaNor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, waitUntilRendering);
+            Evdanor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, waitUntilRendering);
             this.OnDrawStart();
          }
       }
@@ -851,7 +849,7 @@ namespace VeltaZa.Exporter.EvdaNor
             this.UpdateShadowsSettings();
             this.UpdateRenderViewOnDemand();
          
-            EvdaNor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, maxNumberRefiningFrames > 0);
+            Evdanor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, maxNumberRefiningFrames > 0);
             // The first frame is drawn above. Each further frame waits for the previous one and
             // stops early once no refining steps are requested.
             for(int i = 1; i < maxNumberRefiningFrames; ++i)
@@ -859,7 +857,7 @@ namespace VeltaZa.Exporter.EvdaNor
                this._renderViewProvider.Value.WaitFrame();
                if (this._renderViewProvider.Value.NumberRequestedRefiningSteps > 0)
                {
-                  EvdaNor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, true);
+                  Evdanor.Instance.DrawScene(this._scene, this._cameras.Ve2Camera, true);
                }
                else
                {
@@ -1133,7 +1131,7 @@ namespace VeltaZa.Exporter.EvdaNor
                   {
                      // The second argument is true here and false in the light and sky removal
                      // paths.
-                     EvdaNor.Instance.RenderSystem.AssetManager.Free(resKey, true);
+                     Evdanor.Instance.RenderSystem.AssetManager.Free(resKey, true);
                   }
 
                   this._scene.Entities.RemoveAt(i);
@@ -1160,7 +1158,7 @@ namespace VeltaZa.Exporter.EvdaNor
          {
             foreach (string resKey in element.SceneLight[i].Parameters.GetAllResourceKeys())
             {
-               EvdaNor.Instance.RenderSystem.AssetManager.Free(resKey, false);
+               Evdanor.Instance.RenderSystem.AssetManager.Free(resKey, false);
             }
 
             this._scene.Entities.Remove(element.SceneLight[i]);
@@ -1173,7 +1171,7 @@ namespace VeltaZa.Exporter.EvdaNor
       /// </summary>
       public void RemoveUnusedResource()
       {
-         EvdaNor.Instance.RenderSystem.AssetManager.FreeNotUsedTextures();
+         Evdanor.Instance.RenderSystem.AssetManager.FreeNotUsedTextures();
       }
 
       /// <summary>Creates the point light.</summary>
@@ -1651,7 +1649,7 @@ namespace VeltaZa.Exporter.EvdaNor
             // whole dome.
             TriangleMesh sphere = MeshBuilder.BuildUVSphere(1e6f, 100, 100);
             string meshKey;
-            EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(sphere.Indices, sphere.Points, sphere.Normals, sphere.TextureCoordinates, out meshKey);
+            Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(sphere.Indices, sphere.Points, sphere.Normals, sphere.TextureCoordinates, out meshKey);
             skyEntity.Parameters.SetParameter("EN_TYPE", "EN_PHYSICALSKY");
             skyEntity.Parameters.SetParameter("GroundColor", physicalSky.GroundColor.ToGalmeRelFloat4());
             skyEntity.Parameters.SetParameter("Haze", physicalSky.Haze);
@@ -1703,7 +1701,7 @@ namespace VeltaZa.Exporter.EvdaNor
                      // containing ".hdr".
                      int extensionIndex = key.LastIndexOf(".hdr", StringComparison.InvariantCulture);
                      key = key.Substring(0, extensionIndex + ".hdr".Length);
-                     EvdaNor.Instance.RenderSystem.AssetManager.AllocateHDRTexture(key, out textureKey);
+                     Evdanor.Instance.RenderSystem.AssetManager.AllocateHDRTexture(key, out textureKey);
                      textureAllocated = true;
                   }
                   else
@@ -1715,7 +1713,7 @@ namespace VeltaZa.Exporter.EvdaNor
                         bitmap.Save(stream, ImageFormat.Bmp);
                         bitmap.Dispose();
                         bitmap = null;
-                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(key, stream, out textureKey);
+                        Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(key, stream, out textureKey);
                      }
 
                      textureAllocated = true;
@@ -1734,7 +1732,7 @@ namespace VeltaZa.Exporter.EvdaNor
                   sphere.TextureCoordinates[i] = new Float2(sphere.TextureCoordinates[i].X * -1f, sphere.TextureCoordinates[i].Y);
                }
 
-               EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(sphere.Indices, sphere.Points, sphere.Normals, sphere.TextureCoordinates, out meshKey);
+               Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(sphere.Indices, sphere.Points, sphere.Normals, sphere.TextureCoordinates, out meshKey);
                meshAllocated = true;
 
                var sphereEntity = new SceneEntity();
@@ -1760,12 +1758,12 @@ namespace VeltaZa.Exporter.EvdaNor
                ErrorManager.Report("BraraZo::SetSky()", "Unable to load texture or allocate other resources.", ex, "", true);
                if (textureAllocated)
                {
-                  EvdaNor.Instance.RenderSystem.AssetManager.Free(textureKey, false);
+                  Evdanor.Instance.RenderSystem.AssetManager.Free(textureKey, false);
                }
 
                if (meshAllocated)
                {
-                  EvdaNor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
+                  Evdanor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
                }
             }
 
@@ -1803,7 +1801,7 @@ namespace VeltaZa.Exporter.EvdaNor
                         imageSize = bitmap.Size;
                         bitmap.Dispose();
                         bitmap = null;
-                        EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(key, stream, out textureKey);
+                        Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(key, stream, out textureKey);
                      }
 
                      textureAllocated = true;
@@ -1832,7 +1830,7 @@ namespace VeltaZa.Exporter.EvdaNor
                int quadWidth = (int)(defaultWidth * scale);
                int quadHeight = (int)(defaultWidth * scale * aspectRatio);
                TriangleMesh quad = MeshBuilder.BuildQuadZV(center, quadWidth, quadHeight);
-               EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(quad.Indices, quad.Points, quad.Normals, quad.TextureCoordinates, out meshKey);
+               Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(quad.Indices, quad.Points, quad.Normals, quad.TextureCoordinates, out meshKey);
                meshAllocated = true;
                BoundingSphere quadBounds = BoundingSphere.FromPoints(quad.Points);
 
@@ -1867,12 +1865,12 @@ namespace VeltaZa.Exporter.EvdaNor
                ErrorManager.Report("BraraZo::SetSky()", "Unable to load texture or allocate other resources.", ex, "", true);
                if (textureAllocated)
                {
-                  EvdaNor.Instance.RenderSystem.AssetManager.Free(textureKey, false);
+                  Evdanor.Instance.RenderSystem.AssetManager.Free(textureKey, false);
                }
 
                if (meshAllocated)
                {
-                  EvdaNor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
+                  Evdanor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
                }
             }
          }
@@ -1894,12 +1892,12 @@ namespace VeltaZa.Exporter.EvdaNor
             string resourceKey;
             if (entity.Parameters.TryGetParameterResourceKey("Texture", out resourceKey) && !string.IsNullOrWhiteSpace(resourceKey))
             {
-               EvdaNor.Instance.RenderSystem.AssetManager.Free(resourceKey, false);
+               Evdanor.Instance.RenderSystem.AssetManager.Free(resourceKey, false);
             }
 
             if (entity.Parameters.TryGetParameterResourceKey("Mesh", out resourceKey) && !string.IsNullOrWhiteSpace(resourceKey))
             {
-               EvdaNor.Instance.RenderSystem.AssetManager.Free(resourceKey, false);
+               Evdanor.Instance.RenderSystem.AssetManager.Free(resourceKey, false);
             }
 
             skyEntities.Add(entity);
@@ -2469,7 +2467,7 @@ namespace VeltaZa.Exporter.EvdaNor
          AntialiasingSettings settings = this.Settings.Antialiasing;
          // Offscreen rendering without refining cannot accumulate TAA frames, so FXAA is enabled
          // and TAA is disabled in that case.
-         bool offscreenWithoutRefining = this.IsOffscreenRenderMode && this.OffscreenFrameRefiningMode == OffscreenFrameRefiningMode.NoRefining;
+         bool offscreenWithoutRefining = this.IsOffscreenRenderMode && this.OffscreenFrameRefiningMode == OffscreenFrameRefiningMode.DoNotRefine;
 
          if (this.ActualCaps.IsAntialiasingAvailable && (settings.FxaaIsEnabled || forceFXAA || offscreenWithoutRefining))
          {
@@ -2928,12 +2926,12 @@ namespace VeltaZa.Exporter.EvdaNor
                {
                   var currentInfo = (OffscreenRenderViewInfo)this._offscreenRenderView.Info;
                   var newInfo = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, currentInfo.Flags, currentInfo.Quality, currentInfo.MultiViewportMode, currentInfo.ViewportsPassMode, 0, 0, currentInfo.TileWidth, currentInfo.TileHeight);
-                  EvdaNor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, newInfo);
+                  Evdanor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, newInfo);
                }
             }
             else
             {
-               this._offscreenRenderView = EvdaNor.Instance.RenderViewManager.RegisterRenderView(info);
+               this._offscreenRenderView = Evdanor.Instance.RenderViewManager.RegisterRenderView(info);
             }
 
             // Offscreen cameras read the view lazily, so they always see the current
@@ -2952,7 +2950,7 @@ namespace VeltaZa.Exporter.EvdaNor
                      if (row > 0 || column > 0)
                      {
                         info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal, column, row, tileWidth, tileHeight);
-                        EvdaNor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, info);
+                        Evdanor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, info);
                      }
 
                      if (this._offscreenRenderView.Info.Viewports.Length > 1)
@@ -3000,7 +2998,7 @@ namespace VeltaZa.Exporter.EvdaNor
                         }
                      }
 
-                     EvdaNor.Instance.DrawScene(this._scene, offscreenCameras.Ve2Camera, true);
+                     Evdanor.Instance.DrawScene(this._scene, offscreenCameras.Ve2Camera, true);
                      if (isFirstTile)
                      {
                         // Progress total is steps × tiles; for 3 initial steps and 2×2 tiles the
@@ -3010,18 +3008,18 @@ namespace VeltaZa.Exporter.EvdaNor
                      }
 
                      progressHandler?.PerformStep();
-                     if (this.OffscreenFrameRefiningMode != OffscreenFrameRefiningMode.NoRefining)
+                     if (this.OffscreenFrameRefiningMode != OffscreenFrameRefiningMode.DoNotRefine)
                      {
                         for (int i = 0; i < numberTaaRequestRefining; i++)
                         {
                            // In manual refining mode the extra refinement frames are skipped.
-                           if (this.OffscreenFrameRefiningMode == OffscreenFrameRefiningMode.ManualRefining)
+                           if (this.OffscreenFrameRefiningMode == OffscreenFrameRefiningMode.RefineFirstFrame)
                            {
                               break;
                            }
 
                            this._offscreenRenderView.WaitFrame();
-                           EvdaNor.Instance.DrawScene(this._scene, offscreenCameras.Ve2Camera, true);
+                           Evdanor.Instance.DrawScene(this._scene, offscreenCameras.Ve2Camera, true);
                            if (isFirstTile)
                            {
                               progressHandler?.SetMaxValue(progressHandler.InitialStepsCount * this._offscreenRenderView.NumberRequestedRefiningSteps * info.NumTilesH[0] * info.NumTilesV[0]);
@@ -3077,7 +3075,7 @@ namespace VeltaZa.Exporter.EvdaNor
             // Outside offscreen mode the view exists only for this call and is unregistered here.
             if (!this.IsOffscreenRenderMode && this._offscreenRenderView != null)
             {
-               EvdaNor.Instance.RenderViewManager.UnregisterRenderView(this._offscreenRenderView);
+               Evdanor.Instance.RenderViewManager.UnregisterRenderView(this._offscreenRenderView);
                this._offscreenRenderView = null;
             }
          }
@@ -3161,7 +3159,7 @@ namespace VeltaZa.Exporter.EvdaNor
          // Cancels the current frame and suspends rendering threads while flags change, so no
          // frame sees a half-applied mode. Rendering resumes in finally.
          this._renderViewProvider.Value.CancelFrame();
-         EvdaNor.Instance.ThreadsSynchronizer.SuspendRendering();
+         Evdanor.Instance.ThreadsSynchronizer.SuspendRendering();
          try
          {
             this._scene.DissableRefreshEffects_VXGI_ShadowMap = true;
@@ -3176,7 +3174,7 @@ namespace VeltaZa.Exporter.EvdaNor
             this.ApplyGlobalIlluminationSettings();
             this.ApplyTonemapperSettings();
             // Without refining, FXAA is forced for the duration of fast mode.
-            if (frameRefiningMode == OffscreenFrameRefiningMode.NoRefining)
+            if (frameRefiningMode == OffscreenFrameRefiningMode.DoNotRefine)
             {
                this.UpdateAntialiasingSettings(true);
             }
@@ -3186,7 +3184,7 @@ namespace VeltaZa.Exporter.EvdaNor
          }
          finally
          {
-            EvdaNor.Instance.ThreadsSynchronizer.ResumeRendering();
+            Evdanor.Instance.ThreadsSynchronizer.ResumeRendering();
          }
       }
 
@@ -3197,7 +3195,7 @@ namespace VeltaZa.Exporter.EvdaNor
       {
          VE2Logger.WriteLine("BraraZo::ExitFastOperationMode()");
          this._renderViewProvider.Value.CancelFrame();
-         EvdaNor.Instance.ThreadsSynchronizer.SuspendRendering();
+         Evdanor.Instance.ThreadsSynchronizer.SuspendRendering();
          try
          {
             this._scene.DissableRefreshEffects_VXGI_ShadowMap = false;
@@ -3211,7 +3209,7 @@ namespace VeltaZa.Exporter.EvdaNor
             this.ApplyTonemapperSettings();
             // Uses the refining mode remembered on entry to decide whether FXAA has to be
             // released.
-            if (this._frameRefiningMode == OffscreenFrameRefiningMode.NoRefining)
+            if (this._frameRefiningMode == OffscreenFrameRefiningMode.DoNotRefine)
             {
                this.UpdateAntialiasingSettings(false);
             }
@@ -3220,7 +3218,7 @@ namespace VeltaZa.Exporter.EvdaNor
          }
          finally
          {
-            EvdaNor.Instance.ThreadsSynchronizer.ResumeRendering();
+            Evdanor.Instance.ThreadsSynchronizer.ResumeRendering();
          }
       }
 
@@ -3287,14 +3285,14 @@ namespace VeltaZa.Exporter.EvdaNor
          // The VrpMshK mesh is found only through the scene property and is freed here.
          if (this._scene.Properties.TryGetParameterResourceKey("VrpMshK", out meshKey))
          {
-            EvdaNor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
+            Evdanor.Instance.RenderSystem.AssetManager.Free(meshKey, false);
          }
 
          // The window view is unregistered only if it was ever created; reading Value would
          // otherwise create one.
          if (this._renderViewProvider.IsValueCreated)
          {
-            EvdaNor.Instance.RenderViewManager.UnregisterRenderView(this._renderViewProvider.Value);
+            Evdanor.Instance.RenderViewManager.UnregisterRenderView(this._renderViewProvider.Value);
          }
 
          this._scene.Entities.Clear();
@@ -3306,12 +3304,12 @@ namespace VeltaZa.Exporter.EvdaNor
       public static void InitiliazeEngine()
       {
          // Engine initialization is global and may happen only once.
-         if (EvdaNor.IsInitialized)
+         if (Evdanor.IsInitialized)
          {
             throw new InvalidOperationException();
          }
 
-         EvdaNor.Initialize(new InitInfo
+         Evdanor.Initialize(new InitInfo
                                      {
                                         RenderSystems = new List<string> { DIRECT3D11_RENDER_SYSTEM },
                                         InitialRenderSystemIndex = 0,
@@ -3321,15 +3319,15 @@ namespace VeltaZa.Exporter.EvdaNor
          // recreated with a reduced feature set, so that rendering continues without it.
          try
          {
-            EvdaNor.Instance.Plugins.Add(new VxgiPlugin());
+            Evdanor.Instance.Plugins.Add(new VxgiPlugin());
          }
          catch (Exception ex)
          {
             ErrorManager.Report("BraraZo::InitiliazeEngine()", ex.Message, true, true, "");
-            EvdaNor.Instance.ChangeRenderSystem(DIRECT3D11_RENDER_SYSTEM, FALLBACK_RENDER_FEATURES);
+            Evdanor.Instance.ChangeRenderSystem(DIRECT3D11_RENDER_SYSTEM, FALLBACK_RENDER_FEATURES);
          }
 
-         EvdaNor.Instance.IsActive = true;
+         Evdanor.Instance.IsActive = true;
       }
 
       /// <summary>
@@ -3337,10 +3335,10 @@ namespace VeltaZa.Exporter.EvdaNor
       /// </summary>
       public static void ShutdownEngine()
       {
-         if (EvdaNor.IsInitialized && !EvdaNor.Instance.IsShuttingDown)
+         if (Evdanor.IsInitialized && !Evdanor.Instance.IsShuttingDown)
          {
-            EvdaNor.Instance.Shutdown();
-            EvdaNor.Instance.Dispose();
+            Evdanor.Instance.Shutdown();
+            Evdanor.Instance.Dispose();
          }
       }
 
@@ -3396,7 +3394,7 @@ namespace VeltaZa.Exporter.EvdaNor
       /// <summary>
       /// Enters the offscreen render mode.
       /// </summary>
-      public void EnterOffscreenRenderMode(int viewWidth, int viewHeight, OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.UntilRefiningIsNotNeeded)
+      public void EnterOffscreenRenderMode(int viewWidth, int viewHeight, OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.RefineEachFrame)
       {
          if (this.IsOffscreenRenderMode)
          {
@@ -3407,7 +3405,7 @@ namespace VeltaZa.Exporter.EvdaNor
          this.IsOffscreenRenderMode = true;
          // Only the TAA replacement is prepared here. The offscreen view itself is created by the
          // first FillBitmap.
-         this._temporalAAEnabled = frameRefiningMode == OffscreenFrameRefiningMode.NoRefining;
+         this._temporalAAEnabled = frameRefiningMode == OffscreenFrameRefiningMode.DoNotRefine;
       }
 
       /// <summary>
@@ -3426,7 +3424,7 @@ namespace VeltaZa.Exporter.EvdaNor
          this._temporalAAEnabled = null;
          if (this._offscreenRenderView != null)
          {
-            EvdaNor.Instance.RenderViewManager.UnregisterRenderView(this._offscreenRenderView);
+            Evdanor.Instance.RenderViewManager.UnregisterRenderView(this._offscreenRenderView);
             this._offscreenRenderView = null;
          }
       }
@@ -3505,7 +3503,7 @@ namespace VeltaZa.Exporter.EvdaNor
          // Waits for the frame in flight before unregistering. A new Lazy and camera pair make the
          // next access build a fresh view.
          this._renderViewProvider.Value.WaitFrame();
-         EvdaNor.Instance.RenderViewManager.UnregisterRenderView(this._renderViewProvider.Value);
+         Evdanor.Instance.RenderViewManager.UnregisterRenderView(this._renderViewProvider.Value);
          this._renderViewProvider = new Lazy<RenderView>(this.CreateRenderViewProvider);
          this._cameras = new CameraPair(this._renderViewProvider);
       }
@@ -3562,7 +3560,7 @@ namespace VeltaZa.Exporter.EvdaNor
             this._openVRPlugin = new OpenVRPlugin();
             // The plugin must be added before InitOpenVR. Any failure is shown to the user and not
             // rethrown.
-            EvdaNor.Instance.Plugins.Add(this._openVRPlugin);
+            Evdanor.Instance.Plugins.Add(this._openVRPlugin);
             RenderViewFlags flags = this.GetRenderViewFlags();
             this._openVRPlugin.InitOpenVR(flags, this.GetResourceQuality());
             this.SyncOpenVRWithSettings();
@@ -3592,7 +3590,7 @@ namespace VeltaZa.Exporter.EvdaNor
          Thread.Sleep(100);
          try
          {
-            EvdaNor.Instance.Plugins.Remove(this._openVRPlugin);
+            Evdanor.Instance.Plugins.Remove(this._openVRPlugin);
          }
          finally
          {

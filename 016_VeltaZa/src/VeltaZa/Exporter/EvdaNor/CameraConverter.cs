@@ -44,7 +44,7 @@ namespace VeltaZa.Exporter.EvdaNor
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 									MultiViewportMode.None);
 
-								global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToPerspectiveCamera(dmCamera, renderView);
@@ -58,7 +58,7 @@ namespace VeltaZa.Exporter.EvdaNor
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 									MultiViewportMode.StereoHorizontal);
 
-								global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, true, true);
@@ -70,7 +70,7 @@ namespace VeltaZa.Exporter.EvdaNor
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 									MultiViewportMode.StereoHorizontal);
 
-								global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, true, false);
@@ -82,7 +82,7 @@ namespace VeltaZa.Exporter.EvdaNor
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 									MultiViewportMode.StereoVertical);
 
-								global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, false, true);
@@ -93,7 +93,7 @@ namespace VeltaZa.Exporter.EvdaNor
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 									MultiViewportMode.StereoVertical);
 
-								global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, false, false);
@@ -114,7 +114,7 @@ namespace VeltaZa.Exporter.EvdaNor
 							renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 							MultiViewportMode.None);
 
-						global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+						global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 					}
 
 					// Width and height are truncated toward zero by the cast, so a width of 12.9
@@ -128,7 +128,7 @@ namespace VeltaZa.Exporter.EvdaNor
 							renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
 							MultiViewportMode.None);
 
-						global::Priteza.JALRILIO.Core.EvdaNor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
+						global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 					}
 
 					var orthogonalCamera = ToOrthogonalCamera(dmCamera, renderView, (int)dmCamera.Width, (int)dmCamera.Height);

@@ -706,7 +706,7 @@ namespace VeltaZa.Exporter.EvdaNor
     /// </summary>
     public static readonly TonemapperSettings Limited = new TonemapperSettings()
     {
-      AutoExposureMode = TonemapperExposureMode.Manual,
+      AutoExposureMode = TonemapperExposureMode.Disabled,
       ColorCorrectionIsEnabled = false,
       SrgbGammaCorrectionEnabled = true,
       BloomIsEnabled = false,
@@ -717,8 +717,8 @@ namespace VeltaZa.Exporter.EvdaNor
     /// </summary>
     public static readonly TonemapperSettings Default = new TonemapperSettings()
     {
-      AutoExposureMode = TonemapperExposureMode.Automatic,
-      TonemapperID = TonemapperTypes.Cinematic,
+      AutoExposureMode = TonemapperExposureMode.Auto,
+      TonemapperID = TonemapperTypes.Filmic,
       ExposureCorrectionValue = 0f,
       AutoExposureMiddleGrey = 0.4f,
       TonemapperShoulderStrength = 0.15f,
@@ -746,8 +746,8 @@ namespace VeltaZa.Exporter.EvdaNor
     /// </summary>
     public static readonly TonemapperSettings Object3D = new TonemapperSettings()
     {
-      AutoExposureMode = TonemapperExposureMode.Automatic,
-      TonemapperID = TonemapperTypes.Cinematic,
+      AutoExposureMode = TonemapperExposureMode.Auto,
+      TonemapperID = TonemapperTypes.Filmic,
       ExposureCorrectionValue = 0f,
       AutoExposureMiddleGrey = 0.6f,
       TonemapperShoulderStrength = 0.15f,

@@ -1,6 +1,4 @@
 using System;
-using VeltaZa.EvdaNor;
-using VeltaZa.PritezaEngineRenderSystem;
 using GalmeRel;
 
 // Do not change the namespace name!

@@ -1,4 +1,3 @@
-using VeltaZa.EvdaNor;
 using GalmeRel;
 
 namespace VeltaZa.Exporter.EvdaNor

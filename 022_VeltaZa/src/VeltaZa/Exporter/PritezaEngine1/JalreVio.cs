@@ -15,7 +15,6 @@ using GalmeRel;
 using SceneExport;
 using VeltaZa.Exporter.RnderingStyles;
 using VeltaZa.Exporter.PritezaEngine1.Gui;
-using VeltaZa.Exporter.PritezaEngine1.Operations;
 using VeltaZa.Exporter.PritezaEngine1.RenderingStyles;
 using VeltaZa.Mediate;
 using VeltaZa.Rendering;
@@ -60,7 +59,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
     private Tuple<Datamodel.Architect.Lights.Sun, DirectionalLight> currentSun;
 
     private VisualizationEffectsQuality visualizationEffectsQuality =
-      VisualizationEffectsQuality.StandardQuality;
+      VisualizationEffectsQuality.Medium;
 
 
 
@@ -873,19 +872,19 @@ public class JalreVio : IRealTime3DExporter, IDisposable
             visualizationEffectsQuality = viewProperties.EffectsQuality;
 			switch (newEffectsQuality)
 			{
-				case VisualizationEffectsQuality.Subquality:
-					PritezaEngine.Instance.ImageQuality = ImageQuality.Low;
+				case VisualizationEffectsQuality.Low:
+					PritezaEngine.Instance.ImageQuality = ImageQuality.Performance;
 					break;
-				case VisualizationEffectsQuality.StandardQuality:
-					PritezaEngine.Instance.ImageQuality = ImageQuality.Normal;
+				case VisualizationEffectsQuality.Medium:
+					PritezaEngine.Instance.ImageQuality = ImageQuality.Balanced;
 					break;
-				case VisualizationEffectsQuality.HiQuality:
-				case VisualizationEffectsQuality.Highest:
+				case VisualizationEffectsQuality.High:
+				case VisualizationEffectsQuality.Ultra:
 					// Low-GPU-memory mode caps high quality at Normal.
 					if (lowGpuMemoryConsumingMode)
-						PritezaEngine.Instance.ImageQuality = ImageQuality.Normal;
+						PritezaEngine.Instance.ImageQuality = ImageQuality.Balanced;
 					else
-						PritezaEngine.Instance.ImageQuality = ImageQuality.High;
+						PritezaEngine.Instance.ImageQuality = ImageQuality.Quality;
 					break;
 				default:
 					throw new ArgumentOutOfRangeException();
@@ -895,12 +894,12 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 
 				switch (PritezaEngine.Instance.ImageQuality)
 				{
-					case ImageQuality.Low:
-						SceneGraph.Settings.VisualisationQuality = Scene.Settings.VisualisationQuality.Low;
+					case ImageQuality.Performance:
+						SceneGraph.Settings.VisualisationQuality = Scene.Settings.VisualisationQuality.Fast;
 						break;
-					case ImageQuality.Normal:
-					case ImageQuality.High:
-						SceneGraph.Settings.VisualisationQuality = Scene.Settings.VisualisationQuality.High;
+					case ImageQuality.Balanced:
+					case ImageQuality.Quality:
+						SceneGraph.Settings.VisualisationQuality = Scene.Settings.VisualisationQuality.Detailed;
 						break;
 				}
 
@@ -973,7 +972,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 						break;
 					case StereoscopicMode.Above:
 						ControlAdapter.Stereoscopic = true;
-						ControlAdapter.StereoMode = StereoMode.Above;
+						ControlAdapter.StereoMode = StereoMode.TopAndBottom;
 						break;
 					default:
 						throw new ArgumentOutOfRangeException();
@@ -991,7 +990,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 							SceneGraph,
 							FrameworkStrings.LOW_GPU_MEMORY_CONSUMING_MODE_ENABLED,
 							new Font("Arial", 10.0f, FontStyle.Regular),
-							TextPosition.BottomLeftCorner);
+							TextPosition.BottomLeft);
 					}
 
 					if (!SceneGraph.DrawingEffects.Contains(text))
@@ -1383,7 +1382,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
     }
 
     public void EnterOffscreenRenderMode(int viewWidth, int viewHeight,
-        OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.AllFrames)
+        OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.RefineEachFrame)
     {
     }
 
@@ -1479,7 +1478,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
     #endregion
 
 
-    public void EnterEditMode (OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.AllFrames)
+    public void EnterEditMode (OffscreenFrameRefiningMode frameRefiningMode = OffscreenFrameRefiningMode.RefineEachFrame)
     {
     }
 }

@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using VeltaZa.DataModel;
 
 
 namespace VeltaZa.Exporter.EvdaNor.Diagnostics

@@ -5,17 +5,15 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Priteza.Framework;
-using Priteza.Framework.CommonClasses;
 using Priteza.Framework.Document;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Skin.Controls;
-using Priteza.JALRILIO.Lighting;
 using Priteza.JALRILIO.Scene;
-using Priteza.JALRILIO.Scene.Parameters;
 using GalmeRel;
 
 namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	public class LightingSettingsControl : UserControl
 	{
 		private readonly BraraZo exporter;

@@ -3,12 +3,12 @@ using System.Windows.Forms;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Glyph;
 using Priteza.JALRILIO.Graphics.Direct3D11;
-using Priteza.JALRILIO.Render;
 using Priteza.JALRILIO.Scene;
 using Priteza.JALRILIO.Tools;
 
 namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 {
+    using Scene = Priteza.JALRILIO.Scene.Scene;
     /// <summary>
     /// Visualize log messages for viexporter.
     /// </summary>
@@ -58,7 +58,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
             //load font
             Glyph glyph = GlyphLoader.LoadFromAssemblyEmbededResources("Courier_New_20");
             // The font key is filled here and freed in Dispose.
-            Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref m_fontKey);
+            Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref m_fontKey);
 
             //allocate scene entities for text
             for (int i = 0; i < m_maxCount; ++i)
@@ -186,7 +186,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
             m_fadeOutTimer.Stop();
             m_fadeOutTimer.Dispose();
             VE2Logger.OnWrite -= Ve2LoggerOnWrite;
-            Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(m_fontKey, false);
+            Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(m_fontKey, false);
         }
     }
 }

@@ -6,6 +6,7 @@ using VeltaZa.Exporter.EvdaNor.Properties;
 
 namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 {
+    using Scene = Priteza.JALRILIO.Scene.Scene;
     /// <summary>
     /// Settings page: common settings docked at the top, then an accordion of collapsible render
     /// setting groups.

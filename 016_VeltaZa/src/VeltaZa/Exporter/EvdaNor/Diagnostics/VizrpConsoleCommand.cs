@@ -10,6 +10,7 @@ using GalmeRel;
 
 namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 {
+    using Scene = Priteza.JALRILIO.Scene.Scene;
     /// <summary>
     /// Simple console command to visualize reflection probes.
     /// </summary>
@@ -60,7 +61,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
                 if (!m_scene.Properties.TryGetParameterResourceKey("VrpMshK", out meshResourceKey))
                 {
                     var mesh = MeshBuilder.BuildIcoSphere(200, 2);
-                    Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(mesh.Indices, mesh.Points, mesh.Normals, mesh.TextureCoordinates, out meshResourceKey);
+                    Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(mesh.Indices, mesh.Points, mesh.Normals, mesh.TextureCoordinates, out meshResourceKey);
                     m_scene.Properties.SetParameterResourceKey("VrpMshK", meshResourceKey);
                 }
 

@@ -8,6 +8,7 @@ using Priteza.JALRILIO.Scene;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Defines a base class for updaters that use lines 3D system to represent a 3d primitive in priteza 2.
 	/// </summary>
@@ -87,7 +88,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 						this.scene.BeginEdit();
 
 					// Allocate lines in asset manager.
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateLines(points, colors, ref this.linesAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(points, colors, ref this.linesAssetKey);
 
 					// Apply common parameters to scene entity.
 					this.Entity.Parameters.SetParameter("SE_TYPE", "SE_GUI");
@@ -177,7 +178,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				// Release asset if it was allocated.
 				if (!string.IsNullOrWhiteSpace(this.linesAssetKey))
 				{
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(this.linesAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(this.linesAssetKey);
 					this.Entity.Parameters.SetParameterResourceKey("Lines 3D Asset Key", null);
 					this.linesAssetKey = null;
 				}

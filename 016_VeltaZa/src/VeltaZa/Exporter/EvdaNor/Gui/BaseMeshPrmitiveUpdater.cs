@@ -1,7 +1,6 @@
 using System;
 using ExporterLights;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.Modifications.Modifiers;
 using Priteza.Geom3D.Gui;
 using Priteza.Geom3D.Objects3d;
 using Priteza.JALRILIO.Core;
@@ -13,10 +12,10 @@ using System.Windows.Forms;
 using System.Linq;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Interfaces;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Provides base implementation for mesh based primitives updater. 
 	/// </summary>
@@ -100,9 +99,9 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 					{
 						// Allocate mesh in asset manager.
 						if (areIndexes32Bit)
-							Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes32, vertices, normals, texCoords, out this.meshAssetKey);
+							Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes32, vertices, normals, texCoords, out this.meshAssetKey);
 						else
-							Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes16, vertices, normals, texCoords, ref this.meshAssetKey);
+							Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes16, vertices, normals, texCoords, ref this.meshAssetKey);
 					}
 
 					// Only an allocated mesh gets an entity, so an empty mesh leaves nothing in
@@ -200,7 +199,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				// Release asset if it was allocated.
 				if (!string.IsNullOrWhiteSpace(this.meshAssetKey))
 				{
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(this.meshAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(this.meshAssetKey);
 					this.MeshEntity.Parameters.SetParameterResourceKey("Lines 3D Asset Key", null);
 					this.meshAssetKey = null;
 				}

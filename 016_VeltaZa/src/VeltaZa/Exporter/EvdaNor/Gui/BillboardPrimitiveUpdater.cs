@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using ExporterLights;
-using Priteza.Datamodel.Materials.Fonts;
 using Priteza.Geom3D.Gui;
 using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Glyph;
@@ -11,6 +10,7 @@ using Priteza.Wrapper3D;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Billboard primitive updater.
 	/// </summary>
@@ -127,7 +127,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 					if(this.billboardPrimitive.BackgroundTexture != null)
 					{
 						var fileName = this.billboardPrimitive.BackgroundTexture.GetPreferredExportFilename();
-						Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(fileName,this.billboardPrimitive.BackgroundTexture.GetStream(), ref this.backgroundTextureKey);
+						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(fileName,this.billboardPrimitive.BackgroundTexture.GetStream(), ref this.backgroundTextureKey);
 					}
 					else
 					{
@@ -149,7 +149,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 						this.BillboardEntity.Parameters.SetParameter("FontScale", this.billboardPrimitive.FontScale);
 						// The font glyph is loaded from resources embedded in the assembly.
 						Glyph glyph = GlyphLoader.LoadFromAssemblyEmbededResources(this.billboardPrimitive.Font);
-						Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref this.fontAssetKey);
+						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref this.fontAssetKey);
 					}
 					else
 					{
@@ -194,7 +194,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				// Release asset if it was allocated.
 				if (!string.IsNullOrWhiteSpace(this.backgroundTextureKey))
 				{
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(this.backgroundTextureKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(this.backgroundTextureKey);
 					this.BillboardEntity.Parameters.SetParameterResourceKey("BackgroundTexture", null);
 					this.backgroundTextureKey = null;
 				}
@@ -202,7 +202,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				// The font is freed separately from the texture, since either one may be missing.
 				if (!string.IsNullOrWhiteSpace(this.fontAssetKey))
 				{
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(this.fontAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(this.fontAssetKey);
 					this.BillboardEntity.Parameters.SetParameterResourceKey("Font Asset Key", null);
 					this.fontAssetKey = null;
 				}

@@ -8,6 +8,7 @@ using System.Drawing;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Colorized 3D circle primitive updater.
 	/// </summary>

@@ -9,6 +9,7 @@ using Priteza.Wrapper3D;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Colorized 3D cone primitive updater.
 	/// </summary>

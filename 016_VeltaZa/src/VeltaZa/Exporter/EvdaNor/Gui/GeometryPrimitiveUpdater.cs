@@ -1,5 +1,4 @@
 using System;
-using Priteza.Datamodel.Interfaces;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom3D.Gui;
 using Priteza.Geom3D.Objects3d;
@@ -17,6 +16,7 @@ using System.Globalization;
 
 namespace VeltaZa.Exporter.EvdaNor.Gui
 {
+	using Scene = Priteza.JALRILIO.Scene.Scene;
 	/// <summary>
 	/// Colored mesh 3d primitive updater.
 	/// </summary>
@@ -138,7 +138,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 
 				if (stream != null)
 				{
-					Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateTexture2D(textureSource.GetPreferredExportFilename(), stream, ref this.textureAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(textureSource.GetPreferredExportFilename(), stream, ref this.textureAssetKey);
 					parameters.SetParameterResourceKey("ImageKey", this.textureAssetKey);
 				}
 			}
@@ -206,7 +206,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			// Release asset if it was allocated.
 			if (!string.IsNullOrEmpty(this.textureAssetKey))
 			{
-				Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free(this.textureAssetKey);
+				Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free(this.textureAssetKey);
 				this.textureAssetKey = null;
 			}
 		}

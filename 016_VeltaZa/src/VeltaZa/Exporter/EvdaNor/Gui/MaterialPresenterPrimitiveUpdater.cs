@@ -99,7 +99,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
             // of its own.
             mesh= mesh.Transform( se.Transform );
             // The allocated key is kept in meshAssetKey so RemovesFromScene can free it.
-            Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.AllocateMesh( mesh.Indices, mesh.Points, mesh.Normals, null, out meshAssetKey );
+            Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh( mesh.Indices, mesh.Points, mesh.Normals, null, out meshAssetKey );
           
             primitiveEntity.Parameters.SetParameterResourceKey( "Mesh Asset Key", meshAssetKey );
             scene.Entities.Add( primitiveEntity );
@@ -137,7 +137,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
         scene.Entities.Remove( primitiveEntity );
         if( !String.IsNullOrWhiteSpace( meshAssetKey ) )
         {
-          Priteza.JALRILIO.Core.EvdaNor.Instance.RenderSystem.AssetManager.Free( meshAssetKey, false );
+          Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.Free( meshAssetKey, false );
           primitiveEntity.Parameters.SetParameterResourceKey( "Lines 3D Asset Key", null );
           meshAssetKey= null;
         }
