@@ -410,7 +410,7 @@ namespace ExporterLights
 
                                             bumpStream = preferedStream;
                                         }
-                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(streamKey, bumpStream, rsBumpFactor, out resourceKey, preferedStream != null, Array.Empty<string>());
+                                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(streamKey, bumpStream, rsBumpFactor, out resourceKey, preferedStream != null, Array.Empty<string>());
 
                                         ApplyRoomDrawingParameters(material);
                                         parameters.SetParameter("BumpFactor", rsBumpFactor);
@@ -434,7 +434,7 @@ namespace ExporterLights
                                         MaterialFloat boundsParameter =
                                             material.Parameters["intr_tile_chamfer_value"] as MaterialFloat;
 
-                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(
+                                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateBumpMap(
                                             streamKey,
                                             bumpStream,
                                             rsBumpFactor,
@@ -447,15 +447,15 @@ namespace ExporterLights
                                         break;
                                     
                                     case "ReflectionMap":
-                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateReflectionMap(streamKey, textureStream, out resourceKey);
+                                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateReflectionMap(streamKey, textureStream, out resourceKey);
                                         break;
 
                                     case "GlossinessMap":
-                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateGlossinessMap(streamKey, textureStream, out resourceKey);
+                                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateGlossinessMap(streamKey, textureStream, out resourceKey);
                                         break;
 
                                     default:
-                                        Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(streamKey, textureStream, out resourceKey);
+                                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(streamKey, textureStream, out resourceKey);
                                         break;
                                 }
 
@@ -469,7 +469,7 @@ namespace ExporterLights
                             {
                                 case "EnvironmentMap":
                                     if (string.IsNullOrWhiteSpace(s)) break;
-                                    Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(s, out string textureKey);
+                                    Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(s, out string textureKey);
                                     // The resource key is the map string itself, not the key that
                                     // the allocation returns.
                                     parameters.SetParameterResourceKey("StaticCubemapKey", s);
@@ -513,7 +513,7 @@ namespace ExporterLights
                             indicesUShort[i] = (ushort)indices[i];
                         }
 
-                        Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(
+                        Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(
                                 indicesUShort,
                                 points,
                                 normals,

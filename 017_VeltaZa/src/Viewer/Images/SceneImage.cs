@@ -69,6 +69,7 @@ namespace VeltaZa.Viewer.Images
         {
             m_isComperssing = true;
             String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetFileName(System.IO.Path.GetTempFileName()));
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             FileStream fs = null;
             try
             {
@@ -115,6 +116,7 @@ namespace VeltaZa.Viewer.Images
         private void Decompress()
         {
             String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetFileName(System.IO.Path.GetTempFileName()));
+            Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             FileStream fs = null;
             try
             {

@@ -9,6 +9,7 @@ using Priteza.Geom3D;
 
 using System;
 using System.Linq;
+using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Architect
 {
@@ -179,6 +180,32 @@ namespace Priteza.Datamodel.Architect
             info.AddValue("m_height", m_height);
             info.AddValue("m_surface", m_surface);
             info.AddValue("m_width", m_width);
+        }
+        #endregion
+
+        #region DeepClone
+        protected override DeepCloneable DeepCloneHelper(IDictionary<DeepCloneable, DeepCloneable> mapDict)
+        {
+            return new LandArea(this, mapDict);
+        }
+
+        /// <summary>
+        /// The buildings are children of the area, so the base has cloned them already; they are
+        /// taken from mapDict in their order. The environment holds no state of its own.
+        /// </summary>
+        private LandArea(LandArea s, IDictionary<DeepCloneable, DeepCloneable> mapDict)
+            : base(s, mapDict)
+        {
+            m_width = s.m_width;
+            m_height = s.m_height;
+            m_currentBuildingIndex = s.m_currentBuildingIndex;
+            m_environment = new Environment();
+            m_surface = (PlaneSurface)s.m_surface.DeepClone(mapDict);
+            m_buildings = new BuildingCollection(this);
+            foreach (Building building in s.m_buildings)
+            {
+                m_buildings.Add((Building)building.DeepClone(mapDict));
+            }
         }
         #endregion
     }

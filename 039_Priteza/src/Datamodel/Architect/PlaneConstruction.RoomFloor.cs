@@ -17,6 +17,15 @@ namespace Priteza.Datamodel.Architect
 	public class RoomFloor
 		: PlaneConstruction, IAperturable
 	{
+		/// <summary>
+		/// Like the ceiling: the aperture goes from the top face to the bottom face.
+		/// </summary>
+		public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		{
+			frontFace = TopFace;
+			backFace = BottomFace;
+		}
+
 		internal RoomFloor(Room room)
 		{
 			this.SetParent(room);

@@ -129,8 +129,7 @@ namespace Priteza.Datamodel.Architect {
 				if ( Construction != null ) {
 					m = m * Construction.GlobalMatrix.Inverse;
 				}
-				m = m * Plane.ProjectionMatrix;
-				result = m.CreateTransformedArea( area );
+				result = ( m * Plane.ProjectionMatrix ).CreateTransformedArea( area );
 			}
 			return result;
 		}

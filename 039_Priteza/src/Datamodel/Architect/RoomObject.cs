@@ -1491,24 +1491,24 @@ namespace Priteza.Datamodel.Architect {
 
 			var infoEx = new SerializationInfoEx(info);
 
-			m_type = infoEx.GetValue<RoomObjectType?>("m_type", null);
+			m_type = infoEx.GetValue<RoomObjectType?>("m_type", default(RoomObjectType?));
 			m_hasUniqueMaterial = infoEx.GetValue<bool>("m_hasUniqueMaterial", false);
 			m_transformableGeometries = infoEx.GetValue<TransformableGeometryList>("m_transformableGeometries", new TransformableGeometryList());
-			m_sanitaryObject = infoEx.GetValue<ISanitary>("m_sanitaryObject", null);
+			m_sanitaryObject = infoEx.GetValue<ISanitary>("m_sanitaryObject", default(ISanitary));
 
 			// Older files saved an Drametro object directly. It is wrapped as the sanitary object,
 			// takes over the stored model, and the separate model field is then cleared.
-			var drametroObject = infoEx.GetValue<DrametroObject>("m_drametroObject", null);
+			var drametroObject = infoEx.GetValue<DrametroObject>("m_drametroObject", default(DrametroObject));
 			if (drametroObject != null) {
 				m_sanitaryObject = new DrametroObjectData(drametroObject, m_vrmlObject3D, new List<TransformableObject3DPart>(), m_orderNumber);
 				m_vrmlObject3D = null;
 			}
 
 			m_objectOrigin = infoEx.GetValue<ObjectOrigins>("m_objectOrigin", ObjectOrigins.FromDatabase);
-			this.RotateFlipSteps = infoEx.GetValue<List<RotateFlipStep>>("RotateFlipSteps", null);
+			this.RotateFlipSteps = infoEx.GetValue<List<RotateFlipStep>>("RotateFlipSteps", default(List<RotateFlipStep>));
 
 			m_priceDependentSanitaryVariationIds = infoEx.GetValue<string>("m_priceDependentSanitaryVariationIds", "");
-			m_priceValue = infoEx.GetValue<decimal?>("m_priceValue", null);
+			m_priceValue = infoEx.GetValue<decimal?>("m_priceValue", default(decimal?));
 			// Older files stored only "m_price". It is used only when no nullable value was saved
 			// and the old price is above zero.
 			var oldPrice = infoEx.GetValue<decimal>("m_price", 0.00M);

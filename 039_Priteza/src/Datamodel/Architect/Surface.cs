@@ -946,7 +946,7 @@ namespace Priteza.Datamodel.Architect
 
 		public abstract Plane GetPlaneAt(Point2D p);
 
-		public abstract void Cut(LightPlane cutPlane, bool cutPlaneReversed, Directions cutDirection);
+		public abstract void Cut(LightPlane cutPlane, bool cutPlaneReversed, Directions cutDirection = Directions.Clockwise);
 
 		public abstract double GetThickness(Point2D p, bool getFillRegionByDefault = false);
 

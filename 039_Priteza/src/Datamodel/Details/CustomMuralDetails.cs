@@ -143,8 +143,8 @@ namespace Priteza.Datamodel.Details
             m_showWholeGroupDimensions = infoEx.GetValue<bool>("m_showWholeGroupDimensions", true);
             m_showDimensionsInOutput = infoEx.GetValue<bool>("m_showDimensionsInOutput", true);
             m_skipTilingPlans = infoEx.GetValue<bool>("m_skipTilingPlans", false);
-            m_objectID = infoEx.GetValue<string>("m_objectID", null);
-            m_brandID = infoEx.GetValue<string>("m_brandID", null);
+            m_objectID = infoEx.GetValue<string>("m_objectID", default(string));
+            m_brandID = infoEx.GetValue<string>("m_brandID", default(string));
         }
 
         /// <summary>

@@ -829,10 +829,10 @@ namespace Priteza.Datamodel.Document
 
             // The sun read here may be null for older files; OnDeserializedMethod then builds one
             // from the lights. Assigning through the property reparents it to this document.
-            Sun = infoEx.GetValue<Sun>("m_sun", null);
-            m_lights = infoEx.GetValue<LightCollection>("m_lights", null);
+            Sun = infoEx.GetValue<Sun>("m_sun", default(Sun));
+            m_lights = infoEx.GetValue<LightCollection>("m_lights", default(LightCollection));
 
-            m_selectionBasketData = infoEx.GetValue<SelectionBasketData>("m_selectionBasketData", null);
+            m_selectionBasketData = infoEx.GetValue<SelectionBasketData>("m_selectionBasketData", default(SelectionBasketData));
             m_projectSelectionBasketItems = infoEx.GetValue<SelectionBasketItems>("m_projectSelectionBasketItems", new SelectionBasketItems(SelectionBasket.ProjectBasketName, string.Empty, true));
             m_draftElements = infoEx.GetValue<DraftElementCollection>("m_draftElements", new DraftElementCollection(this));
             
@@ -853,7 +853,7 @@ namespace Priteza.Datamodel.Document
                 m_additionalSettings = XmlSerializer.Deserialize<AdditionalDocumentSettings>(additionalSettings, "AdditionalSettings");
 
             //Old settings
-            var oldSettings = infoEx.GetValue<object>("m_mentalraySettings", null) as string;
+            var oldSettings = infoEx.GetValue<object>("m_mentalraySettings", default(object)) as string;
             if (oldSettings != null)
                 m_additionalSettings["mentalraySettings"] = oldSettings;
 
@@ -882,7 +882,7 @@ namespace Priteza.Datamodel.Document
 
             ProjectInfo = infoEx.GetValue("ProjectInfo", new ProjectInfo());
 
-            MapIDMBrandVariationPropertiesLayers = infoEx.GetValue<Dictionary<string, IDMBrandVariationPropertiesLayers>>("MapIDMBrandVariationPropertiesLayers", null);
+            MapIDMBrandVariationPropertiesLayers = infoEx.GetValue<Dictionary<string, IDMBrandVariationPropertiesLayers>>("MapIDMBrandVariationPropertiesLayers", default(Dictionary<string, IDMBrandVariationPropertiesLayers>));
 
             // Files saved before this entry existed load with false, while new documents default
             // to true.

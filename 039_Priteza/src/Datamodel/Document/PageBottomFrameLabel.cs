@@ -14,6 +14,13 @@ namespace Priteza.Datamodel.Document
             m_getValue = getValue;
         }
 
+        /// <summary>
+        /// A label known by its id only, as after loading; it has no name and no value yet.
+        /// </summary>
+        public PageBottomFrameLabel(int id) : this(id, null, null)
+        {
+        }
+
         private readonly int m_id;
 
         public int Id { get { return m_id; } }

@@ -109,7 +109,7 @@ namespace Priteza.Datamodel.Document
             m_hasCustomPaperSettings = infoEx.GetValue("m_hasCustomPaperSettings", false);
             m_autoClippingDistance = infoEx.GetValue("m_autoClippingDistance", true);
             m_clippingDistance = infoEx.GetValue("m_clippingDistance", Double.NaN);
-            this.HiddenRoomElements = infoEx.GetValue<List<RoomElement>>("HiddenRoomElements", null);
+            this.HiddenRoomElements = infoEx.GetValue<List<RoomElement>>("HiddenRoomElements", default(List<RoomElement>));
         }
 
         #endregion

@@ -3,6 +3,8 @@ using Priteza.Datamodel.Common;
 using System.Runtime.Serialization;
 using System;
 using Priteza.Datamodel.Output;
+using System.Collections.Generic;
+using Priteza.Datamodel.Details.Common;
 
 namespace Priteza.Datamodel.DraftElements
 {
@@ -72,6 +74,17 @@ namespace Priteza.Datamodel.DraftElements
 		}
 
 		public abstract DraftElement Copy();
+
+		/// <summary>
+		/// A deep clone is the element's own copy, with the same mode and visibility; it is
+		/// registered so that further references to this element share it.
+		/// </summary>
+		protected override DeepCloneable DeepCloneHelper(IDictionary<DeepCloneable, DeepCloneable> mapDict)
+		{
+			DraftElement copy = Copy(AssociatedMode);
+			mapDict[this] = copy;
+			return copy;
+		}
 
 		/// <summary>
 		/// Copy gives the copy the source's mode; it is then replaced, and Visible is copied, which

@@ -1038,7 +1038,7 @@ namespace Priteza.Datamodel.Materials
             string additionalParameters = is1.GetValue<string>("m_additionalParameters", string.Empty);
             SetParameter("AdditionalParameters", additionalParameters);
 
-            string filename = is1.GetValue<string>("m_textureFileName", null);
+            string filename = is1.GetValue<string>("m_textureFileName", default(string));
             if (!string.IsNullOrEmpty(filename))
             {
                 DiffuseMap = new OldVersionFileTextureSource(filename);

@@ -547,7 +547,7 @@ namespace Priteza.Datamodel.Sani
 			// SetEAN marks the EAN as initialized even when it is empty, so deserialized objects
 			// do not query the database for an EAN.
 			SetEAN(EAN);
-			this.PriceUnit = infoEx.GetValue<PriceUnit>("PriceUnit", null);
+			this.PriceUnit = infoEx.GetValue<PriceUnit>("PriceUnit", default(PriceUnit));
 		}
 
 		/// <summary>

@@ -81,7 +81,7 @@ namespace Priteza.Datamodel.Sani
 			var infoEx = new SerializationInfoEx(info);
 			// SeriesGroup is optional in the stream and defaults to null, so older serialized
 			// series still load.
-			this.SeriesGroup = infoEx.GetValue<SaniSeriesGroup>("SeriesGroup", null);
+			this.SeriesGroup = infoEx.GetValue<SaniSeriesGroup>("SeriesGroup", default(SaniSeriesGroup));
 		}
 
 		public void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -36,17 +36,17 @@ namespace Priteza.Datamodel.Sanitary
     public static Area GetMuralArea(
       RoomObject roomObj,
       Plane floorPlane,
-      double muralSize,
-      double cutHeight,
-      bool cutCorners,
-      double segmentLength,
-      RoomFloor roomFloor = null,
-      double maxAdjoiningDistance = 300.0)
+      double muralSize = 0.0,
+      double containerHeight = 0.0,
+      bool cutCorners = false,
+      double step = 40.0,
+      RoomFloor containerFloor = null,
+      double maxMuralLengthAddition = 300.0)
     {
-      if (Math.Abs(cutHeight - 0.0) < 1E-05)
-        cutHeight = roomObj.Height - 30.0;
+      if (Math.Abs(containerHeight - 0.0) < 1E-05)
+        containerHeight = roomObj.Height - 30.0;
       Plane cutPlane = floorPlane.Clone();
-      cutPlane.Shift(cutHeight);
+      cutPlane.Shift(containerHeight);
       // The plane is raised 3 above the cut height first; if that misses the object it drops 4,
       // ending 1 below the cut height. This catches objects whose top lies between the two
       // heights.
@@ -100,16 +100,16 @@ namespace Priteza.Datamodel.Sanitary
       // into their neighbours. Otherwise only points within 1 are merged.
       double distTolerance = cutCorners ? 1000.0 : 1.0;
       area = AreaTools.RemoveRepeatingPoints(area, distTolerance);
-      area = ShapeCleaner.Clean((Shape) area, segmentLength, cutCorners, segmentLength);
+      area = ShapeCleaner.Clean((Shape) area, step, cutCorners, step);
       // Cleaning can split the outline into pieces; only the largest piece is kept.
       if (!area.IsSingular())
         area = SanitaryUtils.GetBiggestSingularArea(area);
       area = AreaTools.RemoveRepeatingPoints(area, distTolerance);
-      if (roomFloor != null)
+      if (containerFloor != null)
       {
         Area floorArea = (Area) null;
         SanitaryMural mural = (SanitaryMural) null;
-        foreach (SanitaryMural sanitaryMural in roomFloor.Room.Murals.OfType<SanitaryMural>())
+        foreach (SanitaryMural sanitaryMural in containerFloor.Room.Murals.OfType<SanitaryMural>())
         {
           if (sanitaryMural.SanitaryImmurementParent == roomObj || sanitaryMural.SanitaryImmurementParent == null && sanitaryMural.Group != null && sanitaryMural.Group.Children.Contains((AbstractChild) roomObj))
           {
@@ -146,11 +146,11 @@ namespace Priteza.Datamodel.Sanitary
           mural.BottomFace.Surface.CanJoin = false;
           mural.BottomFace.Surface.DisconnectAll(true);
         }
-        // Because roomFloor is already known to be non-null here, this condition is always true
+        // Because containerFloor is already known to be non-null here, this condition is always true
         // and the fill-region branch always runs.
-        if (roomObj.Connector == null || roomFloor != null ? true : roomObj.Connector.Origin.Z < 1.0)
+        if (roomObj.Connector == null || containerFloor != null ? true : roomObj.Connector.Origin.Z < 1.0)
         {
-          floorArea = roomFloor.Surface?.MainRegion?.FillRegion?.Area?.Clone();
+          floorArea = containerFloor.Surface?.MainRegion?.FillRegion?.Area?.Clone();
           if (floorArea != null)
           {
             if (mural != null && mural.EnabledFootSpace && !joint)
@@ -167,7 +167,7 @@ namespace Priteza.Datamodel.Sanitary
           }
         }
         if (floorArea == null)
-          floorArea = roomFloor.Area.Clone();
+          floorArea = containerFloor.Area.Clone();
         // The area is moved into the object's local frame for squaring and extension, then moved
         // back with the inverse matrix. Both steps must use the same matrix.
         XYTransformable xyTransformable = new XYTransformable((IConnectable) roomObj, area);
@@ -183,8 +183,8 @@ namespace Priteza.Datamodel.Sanitary
           area.Intersect(floorArea);
           // The extension reach is the adjoining distance minus the mural size, plus 4 and clamped
           // at zero. For example, 300 - 50 + 4 gives 254.
-          double distance = maxAdjoiningDistance - Math.Max(muralSize, 0.0);
-          if (roomFloor != null)
+          double distance = maxMuralLengthAddition - Math.Max(muralSize, 0.0);
+          if (containerFloor != null)
             area = SanitaryUtils.ExtendMuralToNearestFaces(area, floorArea, Math.Max(distance + 4.0, 0.0));
         }
         area.Transform(xyTransformable.Matrix.Inverse);
@@ -200,7 +200,7 @@ namespace Priteza.Datamodel.Sanitary
             mural.BottomFace.Surface.CanJoin = true;
             masterSurface.Join(mural.BottomFace.Surface);
           }
-          mural.BottomFace.Surface.Connect((Surface) roomFloor.Surface, false);
+          mural.BottomFace.Surface.Connect((Surface) containerFloor.Surface, false);
         }
       }
       else

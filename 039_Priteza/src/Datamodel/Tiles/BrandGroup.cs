@@ -128,7 +128,7 @@ namespace Priteza.Datamodel.Tiles
             // Info is read through SerializationInfoEx with null as its default argument. The
             // other keys use plain getters, which throw SerializationException when a key is
             // missing.
-            m_info = stored.GetValue<Info>("m_info", null );
+            m_info = stored.GetValue<Info>("m_info", default(Info));
 
         }
 

@@ -223,8 +223,8 @@ namespace Priteza.Datamodel.Tiles
             // Info and SeriesGroup are read with a fallback of null, so data written without those
             // keys still loads.
             var serInfo = new SerializationInfoEx(info);
-            m_info = serInfo.GetValue<Info>("m_info", null);
-            m_seriesGroup = serInfo.GetValue<SeriesGroup>("m_seriesGroup", null);
+            m_info = serInfo.GetValue<Info>("m_info", default(Info));
+            m_seriesGroup = serInfo.GetValue<SeriesGroup>("m_seriesGroup", default(SeriesGroup));
         }
 
         /// <summary>

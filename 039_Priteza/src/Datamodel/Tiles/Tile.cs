@@ -1345,16 +1345,16 @@ namespace Priteza.Datamodel.Tiles
             //newer entries are read with default values, so older serialized tiles can still be loaded
             SerializationInfoEx infoEx = new SerializationInfoEx(info);
             Location = infoEx.GetValue<TileLocation>("m_location", TileLocation.Database);
-            BasketImageFilename = infoEx.GetValue<string>("m_basketImageFilename", null);
-            m_advancedMaterial = infoEx.GetValue<Materials.Material>("m_advancedMaterial", null);
-            TileStyle = infoEx.GetValue<TileStyle>("TileStyle", null);
+            BasketImageFilename = infoEx.GetValue<string>("m_basketImageFilename", default(string));
+            m_advancedMaterial = infoEx.GetValue<Materials.Material>("m_advancedMaterial", default(Materials.Material));
+            TileStyle = infoEx.GetValue<TileStyle>("TileStyle", default(TileStyle));
             ChamferEdgeSegments = infoEx.GetValue<int>("ChamferEdgeSegments", 0);
             ChamferAmount = infoEx.GetValue<double>("ChamferAmount", 0.0);
             // This assigns the field directly, so MIN_THICKNESS_2 is not enforced on loaded data,
             // m_profile3DArea stays null and m_temporaryThickness2 stays empty until first read.
             m_thickness2 = infoEx.GetValue<double>("Thickness2", MIN_THICKNESS_2);
             HasGeometry = infoEx.GetValue<bool>("HasGeometry", false);
-            VariationMaterials = infoEx.GetValue<List<Materials.Material>>("VariationMaterials", null);
+            VariationMaterials = infoEx.GetValue<List<Materials.Material>>("VariationMaterials", default(List<Materials.Material>));
 
             // The default template is derived from the stored reflection byte before the stored
             // template is read; a reflection of 0 maps to Matt, and a value matching no

@@ -357,7 +357,7 @@ namespace Priteza.Datamodel.Tiling
             // thickness becomes 0 and the grout becomes null.
             SerializationInfoEx info2 = new SerializationInfoEx(info);
             this.m_ConnectionLayerThickness = info2.GetValue<double>("m_ConnectionLayerThickness", 0);
-            this.m_grout = info2.GetValue<Grout>("m_grout", null);
+            this.m_grout = info2.GetValue<Grout>("m_grout", default(Grout));
 
             var c = context.Context as SerializationContext;
             // Materials from data older than version 2012.1 get their specular zeroed. This

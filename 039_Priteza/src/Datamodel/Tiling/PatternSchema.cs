@@ -424,6 +424,18 @@ namespace Priteza.Datamodel.Tiling
             }
             return;
         }
+        /// <summary>
+        /// The tiles of the pattern's templates: DoTileRegion lays template i with Tiles[i].
+        /// </summary>
+        public override TileCollection GetUsedTiles()
+        {
+            TileCollection used = new TileCollection();
+            int count = Math.Min(Manager.TemplateList.Count, Tiles.Count);
+            for (int i = 0; i < count; i++)
+                used.Add(Tiles[i]);
+            return used;
+        }
+
         #region Seed
         public int Seed
         {

@@ -52,7 +52,6 @@ namespace Priteza.Datamodel.Util
             m_serializationInfo = info;
         }
 
-        [System.Runtime.CompilerServices.OverloadResolutionPriority(1)]
         public T GetValue<T>(string name, T defaultVal)
         {
             foreach (SerializationEntry e in m_serializationInfo)

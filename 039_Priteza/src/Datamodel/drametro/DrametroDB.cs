@@ -4459,7 +4459,7 @@ namespace Priteza.Datamodel.Drametro
             List<string> seriesName = new List<string>();
             // Reads m_PGMap directly without triggering ReadMainTree, so before the tree is loaded
             // it lists the PGs found at construction.
-            foreach (var varObject in m_PGMap.Values)
+            foreach (VarObject varObject in m_PGMap.Values)
             {
                 seriesName.Add(varObject.Description);
             }

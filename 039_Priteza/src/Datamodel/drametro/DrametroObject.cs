@@ -231,7 +231,7 @@ namespace Priteza.Datamodel.Drametro
 				this.m_height= myInfo.GetValue("m_height", 0d);
 				this.m_thickness= myInfo.GetValue("m_thickness", 0d);
 				this.m_geoObjectID = myInfo.GetValue("m_geoObjectID", default(uint?));
-				this.m_dbModelVersion = myInfo.GetValue<string>("m_dbModelVersion", null);
+				this.m_dbModelVersion = myInfo.GetValue<string>("m_dbModelVersion", default(string));
 				this.m_eanCode = myInfo.GetValue<string>("m_eanCode", "");
 			}
 
@@ -258,7 +258,7 @@ namespace Priteza.Datamodel.Drametro
 				this.m_height = myInfo.GetValue("m_height", 0d);
 				this.m_thickness = myInfo.GetValue("m_thickness", 0d);
 				this.m_geoObjectID = myInfo.GetValue("m_geoObjectID", default(uint?));
-				this.m_dbModelVersion  = myInfo.GetValue<string>("m_dbModelVersion", null);
+				this.m_dbModelVersion  = myInfo.GetValue<string>("m_dbModelVersion", default(string));
 				this.m_eanCode  = myInfo.GetValue<string>("m_eanCode", "");
 			}
 
@@ -345,15 +345,15 @@ namespace Priteza.Datamodel.Drametro
 			m_orderNumber = myInfo.GetValue<string>("m_orderNumber", "[not calculated]");
 			m_saveData = myInfo.GetValue<SaveData>("m_saveData", BuildSaveData);
 			m_autoLoadSceneObject = myInfo.GetValue<bool>("m_autoLoadSceneObject", true);
-			m_cachedStaticGeometry = myInfo.GetValue<Object3D>("m_cachedStaticGeometry", null);
+			m_cachedStaticGeometry = myInfo.GetValue<Object3D>("m_cachedStaticGeometry", default(Object3D));
 			m_cachedTransformableParts = myInfo.GetValue<List<TransformableObject3DPart>>("m_cachedTransformableParts", new List<TransformableObject3DPart>());
-			m_cachedObjectTypeID = myInfo.GetValue<uint?>("m_cachedObjectTypeID", null);
-			m_cachedConnectionPoints = myInfo.GetValue<PunktCollection>("m_cachedConnectionPoints", null);
-			this.CachedOverridedSaniObjectTypeID = myInfo.GetValue<uint?>("CachedOverridedSaniObjectTypeID", null);
-			this.CachedOverridedMountingHeight =  myInfo.GetValue<double?>("CachedOverridedMountingHeight", null);
-			this.CachedOverridedMountingPivot =  myInfo.GetValue<double?>("CachedOverridedMountingPivot", null); 
-			this.CachedOverridedWallDistance =  myInfo.GetValue<double?>("CachedOverridedWallDistance", null);
-			this.CachedOverridedLayingHeight =  myInfo.GetValue<double?>("CachedOverridedLayingHeight", null);
+			m_cachedObjectTypeID = myInfo.GetValue<uint?>("m_cachedObjectTypeID", default(uint?));
+			m_cachedConnectionPoints = myInfo.GetValue<PunktCollection>("m_cachedConnectionPoints", default(PunktCollection));
+			this.CachedOverridedSaniObjectTypeID = myInfo.GetValue<uint?>("CachedOverridedSaniObjectTypeID", default(uint?));
+			this.CachedOverridedMountingHeight =  myInfo.GetValue<double?>("CachedOverridedMountingHeight", default(double?));
+			this.CachedOverridedMountingPivot =  myInfo.GetValue<double?>("CachedOverridedMountingPivot", default(double?)); 
+			this.CachedOverridedWallDistance =  myInfo.GetValue<double?>("CachedOverridedWallDistance", default(double?));
+			this.CachedOverridedLayingHeight =  myInfo.GetValue<double?>("CachedOverridedLayingHeight", default(double?));
 		}
 
 		private SaveData BuildSaveData(SerializationInfo info) 

@@ -174,7 +174,7 @@ namespace Priteza.Datamodel.Drametro
                         {
                             // A parse with no result becomes an empty double-sided face set
                             // instead of failing.
-                            ifs = new IndexedFaceSet(useSolidOpt: false, allowDoubleSide: true);
+                            ifs = new IndexedFaceSet { AllowDoubleSide = true };
                         }
                         else 
                         { 
@@ -208,12 +208,12 @@ namespace Priteza.Datamodel.Drametro
                             if (vrmlIFS.CCW)
                                 ifs.FlipFaces();
 
-                            ifs.FlipTexCoords(flipU: false, flipV: true);
+                            ifs.FlipTexCoords(false, true);
                         }
                     }
                     catch (ParserException)
                     {
-                        ifs = new IndexedFaceSet(useSolidOpt: false, allowDoubleSide: false);
+                        ifs = new IndexedFaceSet { AllowDoubleSide = false };
                     }
                     // no geometry: yields an empty indexedfaceset
 

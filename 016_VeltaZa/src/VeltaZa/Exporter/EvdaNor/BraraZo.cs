@@ -36,7 +36,7 @@ namespace VeltaZa.Exporter.EvdaNor
    using VeltaZa.Exporter.EvdaNor.RenderingStyles;
    using GalmeRel;
    using GalmeRel.Shapes2;
-   using global::EvdaNor.OpenVirtualReality;
+   using global::Evdanor.OpenVirtualReality;
    using Priteza.Framework;
 
    /// <summary>

@@ -2275,7 +2275,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			m_width = info.GetDouble("m_width");
 			m_workPlane = (Plane)info.GetValue("m_workPlane", typeof(Plane));
 
-			m_name = isi.GetValue<String>("m_name", null);
+			m_name = isi.GetValue<String>("m_name", default(String));
 			m_enabledLeftCorner = isi.GetValue<bool>("m_enabledLeftCorner", false);
 			m_enabledRightCorner = isi.GetValue<bool>("m_enabledRightCorner", false);
 

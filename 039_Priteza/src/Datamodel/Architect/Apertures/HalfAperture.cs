@@ -379,7 +379,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 
         internal override void OnAddFace(ConstructionFace face)
         {
-            Room.Room room = null;
+            Room room = null;
             // A face added later takes the room of the linked face, if there is one.
             if (Face != null)
             {
@@ -391,7 +391,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 
         internal override void OnRemoveFace(ConstructionFace face)
         {
-            Room.Room room = null;
+            Room room = null;
             if (Face != null)
             {
                 room = Face.Room;
@@ -432,7 +432,7 @@ namespace Priteza.Datamodel.Architect.Apertures
                 }
             }
         }
-        public void ReconnectFaces(Room.Room room)
+        public void ReconnectFaces(Room room)
         {
             foreach (var face in this.AllFaces)
             {

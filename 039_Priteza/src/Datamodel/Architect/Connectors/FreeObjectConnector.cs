@@ -95,7 +95,7 @@ namespace Priteza.Datamodel.Architect.Connectors
 
             SerializationInfoEx infoEx = new SerializationInfoEx(info);
             // Defaults to null if the entry is missing.
-            m_parentObject = infoEx.GetValue<RoomElement>("m_parentObject", null);
+            m_parentObject = infoEx.GetValue<RoomElement>("m_parentObject", default(RoomElement));
          
         }
 

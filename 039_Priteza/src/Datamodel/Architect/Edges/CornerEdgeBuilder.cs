@@ -282,7 +282,7 @@ namespace Priteza.Datamodel.Architect.Edges
 			return resObject;
 		}
 
-		public static Area GetEdgeArea(EdgeObject edgeObject, EdgeOverlapType? overlapType)
+		public static Area GetEdgeArea(EdgeObject edgeObject, EdgeOverlapType? overlapType = null)
 		{
 			//	null check
 			if (edgeObject == null)

@@ -307,10 +307,10 @@ namespace Priteza.Datamodel.Architect.Edges
             SerializationInfoEx info2 = new SerializationInfoEx(info);
             // These four fields are read with a null default so data saved without them still
             // loads.
-            m_area1 = info2.GetValue<ExtraArea>("m_area1", null);
-            m_surface1 = info2.GetValue<PlaneSurface>("m_surface1", null);
-            m_area2 = info2.GetValue<ExtraArea>("m_area2", null);
-            m_surface2 = info2.GetValue<PlaneSurface>("m_surface2", null);
+            m_area1 = info2.GetValue<ExtraArea>("m_area1", default(ExtraArea));
+            m_surface1 = info2.GetValue<PlaneSurface>("m_surface1", default(PlaneSurface));
+            m_area2 = info2.GetValue<ExtraArea>("m_area2", default(ExtraArea));
+            m_surface2 = info2.GetValue<PlaneSurface>("m_surface2", default(PlaneSurface));
         }
 
         /// <summary>

@@ -151,12 +151,12 @@ namespace Priteza.Datamodel.Architect.Edges
 		public override bool IsValid()
 		{
 			// Check if the attached surfaces are full connected, in this case return false
-			Region left = Edge.Left.MainRegion.MasterRegion != null ? Edge.Left.MainRegion.MasterRegion : Edge.Left.MainRegion;
+			MainRegion left = Edge.Left.MainRegion.MasterRegion != null ? Edge.Left.MainRegion.MasterRegion : Edge.Left.MainRegion;
 			if (left.IsFullConnected())
 			{
 				return false;
 			}
-			Region right = Edge.Right.MainRegion.MasterRegion != null ? Edge.Right.MainRegion.MasterRegion : Edge.Right.MainRegion;
+			MainRegion right = Edge.Right.MainRegion.MasterRegion != null ? Edge.Right.MainRegion.MasterRegion : Edge.Right.MainRegion;
 			if (right.IsFullConnected())
 			{
 				return false;

@@ -85,7 +85,7 @@ namespace Priteza.Datamodel.Architect.Edges
 			{
 				return false;// zdarza sie przy cofaniu
 			}
-			RegionBase r3 = Edge.Left.MainRegion.MasterRegion ?? Edge.Left.MainRegion;
+			MainRegion r3 = Edge.Left.MainRegion.MasterRegion ?? Edge.Left.MainRegion;
 			// pod warunkiem ze nie jest regionem uberconnected
 			return !r3.IsFullConnected();
 		}

@@ -83,7 +83,7 @@ namespace Priteza.Datamodel.Architect.Layouts
         /// other.
         /// </summary>
         private List<Tuple<ObjectCombination, List<RoomSegmentProperties>, Area, Area>> 
-                    SearchObjectConnectorForStaticObjects(List<RoomSegmentProperties> properties, Area floorArea, Area walkingArea, Room room, ObjectCombination combination, bool applyConnector)
+                    SearchObjectConnectorForStaticObjects(List<RoomSegmentProperties> properties, Area floorArea, Area walkingArea, Room room, ObjectCombination combination, bool applyConnector = false)
         {
             List<Tuple<ObjectCombination, List<RoomSegmentProperties>, Area, Area>> result = new List<Tuple<ObjectCombination, List<RoomSegmentProperties>, Area, Area>>();
 

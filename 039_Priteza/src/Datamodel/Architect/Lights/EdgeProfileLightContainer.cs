@@ -564,7 +564,7 @@ namespace Priteza.Datamodel.Architect.Lights
                 m_edgeProfile.AssignEdgeObjectLightContainer(this);
             }
 
-            Container = sinfo.GetValue<LightContainers.LightContainer>("Container", null);
+            Container = sinfo.GetValue<LightContainers.LightContainer>("Container", default(LightContainers.LightContainer));
         }
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)

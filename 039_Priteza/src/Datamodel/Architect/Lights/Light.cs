@@ -473,7 +473,7 @@ namespace Priteza.Datamodel.Architect.Lights
 			m_samples = infoEx.GetValue("m_samples", DEFAULT_SAMPLES_AMOUNT);
 			m_isVisibleToRender = infoEx.GetValue("m_isVisibleToRender", false);
 			m_shadowsQuality = infoEx.GetValue("m_shadowsQuality", DEFAULT_SHADOWS_QUALITY);
-			IesMap = infoEx.GetValue<IesLightMap>("IesMap", null);
+			IesMap = infoEx.GetValue<IesLightMap>("IesMap", default(IesLightMap));
 			IsGiSource = infoEx.GetValue("IsGiSource", true);
 			UseTemperature = infoEx.GetValue<bool>("UseTemperature", false);
 			Temperature = infoEx.GetValue<double>("Temperature", DEFAULT_TEMPERATURE);
@@ -510,7 +510,7 @@ namespace Priteza.Datamodel.Architect.Lights
 			IsVisibleSpecularHighlights = infoEx.GetValue("IsVisibleSpecularHighlights", true);
 
 			//area light
-			Container = infoEx.GetValue<LightContainer>("Container", null);
+			Container = infoEx.GetValue<LightContainer>("Container", default(LightContainer));
 		}
 
 		private bool GetVisibleAsIsEnabled(SerializationInfo info)

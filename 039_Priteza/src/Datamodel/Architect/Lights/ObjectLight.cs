@@ -242,7 +242,7 @@ namespace Priteza.Datamodel.Architect.Lights
                 IntensityLumen = Light.ConvertToLumenFromIncandescentLightBulbWatts(watts) / 3;
             }
 
-            IesMap = infoEx.GetValue<IesLightMap>("IesMap", null);
+            IesMap = infoEx.GetValue<IesLightMap>("IesMap", default(IesLightMap));
             UseTemperature = infoEx.GetValue("UseTemperature", false);
             Temperature = infoEx.GetValue("Temperature", Light.DEFAULT_TEMPERATURE);
             SourceLength = infoEx.GetValue("SourceLength", Light.DEFAULT_SOURCE_LENGTH);

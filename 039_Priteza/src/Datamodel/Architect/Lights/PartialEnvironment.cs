@@ -48,7 +48,7 @@ namespace Priteza.Datamodel.Architect.Lights
 			// layout when that entry is absent.
 			var infoEx = new SerializationInfoEx( info );
 
-			m_currentProperties = infoEx.GetValue<PartialEnvironmentProperties>("m_currentProperties", null);
+			m_currentProperties = infoEx.GetValue<PartialEnvironmentProperties>("m_currentProperties", default(PartialEnvironmentProperties));
 			if (m_currentProperties == null)
 			{
 				// The next properties are obsolete. Because of backward compatibility changed object

@@ -445,7 +445,7 @@ namespace Priteza.Datamodel.Architect.Lights
             AutoCreated = infoEx.GetValue("m_autoCreated", false);
             m_lightSettings = infoEx.GetValue("m_lightSettings", new LightSettingsList());
             m_roomObject?.AssignRoomObjectLight(this);
-            Container = infoEx.GetValue<LightContainer>("Container", null);
+            Container = infoEx.GetValue<LightContainer>("Container", default(LightContainer));
         }
 
         /// <summary>

@@ -279,7 +279,7 @@ namespace Priteza.Datamodel.Architect.Lights
 			m_settings = sie.GetValue<List<SunSettings>>("m_settings");
 			m_shadowSoftness = sie.GetValue<double>("m_shadowSoftness", DEFAULT_SUN_SHADOW_SOFTNESS);
 			m_shadowsQuality = sie.GetValue<int>("m_shadowsQuality", 20);
-			m_activeLightingModes = sie.GetValue<List<LightingModeTypes>>("m_activeLightingModes", null);
+			m_activeLightingModes = sie.GetValue<List<LightingModeTypes>>("m_activeLightingModes", default(List<LightingModeTypes>));
 		}
 
 		[OnDeserialized]

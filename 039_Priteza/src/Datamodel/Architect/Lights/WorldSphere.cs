@@ -38,7 +38,7 @@ namespace Priteza.Datamodel.Architect.Lights
             SerializationInfoEx serializationInfoEx = new SerializationInfoEx(info);
             // Newer files store the whole properties object. A null result marks an older flat
             // layout, handled below.
-            this.m_currentProperties = serializationInfoEx.GetValue<WorldSphereProperties>(nameof(m_currentProperties), null);
+            this.m_currentProperties = serializationInfoEx.GetValue<WorldSphereProperties>(nameof(m_currentProperties), default(WorldSphereProperties));
             // The old per-lighting-mode list, which is read only so OnDeserializedMethod can
             // spread it across modes.
             this.m_oldSettings = serializationInfoEx.GetValue<List<WorldSphereSettings>>("m_settings", (List<WorldSphereSettings>)null);

@@ -33,6 +33,16 @@ namespace Priteza.Datamodel.Architect.Murals
 	public class Mural : Construction
 	{
 		#region Fields
+		/// <summary>
+		/// Tolerance of the size and height checks, in mm.
+		/// </summary>
+		protected const double PrecisionError = 0.001;
+
+		/// <summary>
+		/// Angle of a mural that is not turned.
+		/// </summary>
+		protected const double RotationNull = 0;
+
 
 		/// <summary>
 		/// Excluded from tiling plans when set; saved and copied with the mural.

@@ -96,9 +96,9 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects {
         /// An object that is both under "PGs" and of type PG is added twice.
         /// </summary>
         internal static VarObject FillSeies(VarObject varObject, List<VarObject> series) {
-            foreach (var child in varObject.Children) {
+            foreach (VarObject child in varObject.Children) {
                 if (child.Description == "PGs") {
-                    foreach (var child2 in child.Children) {
+                    foreach (VarObject child2 in child.Children) {
                         series.Add(FillSeies(child2, series));
                     }
                 }
@@ -113,9 +113,9 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects {
         /// Works the same way as FillSeies, but for the "PLs" container and PL objects.
         /// </summary>
         private VarObject FillProductLines(VarObject varObject, List<VarObject> productLines) {
-            foreach (var child in varObject.Children) {
+            foreach (VarObject child in varObject.Children) {
                 if (child.Description == "PLs") {
-                    foreach (var child2 in child.Children) {
+                    foreach (VarObject child2 in child.Children) {
                         productLines.Add(FillProductLines(child2, productLines));
                     }
                 }
@@ -130,9 +130,9 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects {
         /// Works the same way as FillSeies, but for the "WGs" container and WG objects.
         /// </summary>
         internal static VarObject FillProductGroups(VarObject varObject, List<VarObject> productLines) {
-            foreach (var child in varObject.Children) {
+            foreach (VarObject child in varObject.Children) {
                 if (child.Description == "WGs") {
-                    foreach (var child2 in child.Children) {
+                    foreach (VarObject child2 in child.Children) {
                         productLines.Add(FillProductGroups(child2, productLines));
                     }
                 }
@@ -212,7 +212,7 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects {
         public int GetCountSeries() {
             int count = 0;
 
-            foreach (var obj in DrametroDb.Root.Children) {
+            foreach (VarObject obj in DrametroDb.Root.Children) {
                 if (obj.Description == "PGs") {
                     count = obj.Children.Count;                    
                 }

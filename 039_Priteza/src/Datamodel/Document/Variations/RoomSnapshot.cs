@@ -293,8 +293,8 @@ namespace Priteza.Datamodel.Document.Variations
 			// Files without these entries leave the part lists null.
 			this.TilePartListData = infoEx.ContainsEntry("TilePartListData") ? infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.TilePartListData>("TilePartListData") : null;
 
-			this.MaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("MaterialPackets", null);
-			this.CustomMaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("CustomMaterialPackets", null);
+			this.MaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("MaterialPackets", default(global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection));
+			this.CustomMaterialPackets = infoEx.GetValue<global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection>("CustomMaterialPackets", default(global::Priteza.Datamodel.Document.PartList.MaterialPacketCollection));
 		}
 
 		public void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)

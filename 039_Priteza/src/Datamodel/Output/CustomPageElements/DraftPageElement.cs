@@ -57,6 +57,16 @@ namespace Priteza.Datamodel.Output.CustomPageElements
       }
     }
 
+    /// <summary>
+    /// The clone shows a clone of the draft element, at the same place, size and angle.
+    /// </summary>
+    protected override Details.Common.DeepCloneable DeepCloneHelper(System.Collections.Generic.IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+    {
+      var copy = new DraftPageElement((DraftElement)this.DraftElement.DeepClone(mapDict), this.Location, this.OriginalBounds, this.ScaleX) { Location = this.Location, Angle = this.Angle };
+      mapDict[this] = copy;
+      return copy;
+    }
+
     #region Serialization
     public override void GetObjectData(SerializationInfo info, StreamingContext context)
     {

@@ -81,6 +81,16 @@ namespace Priteza.Datamodel.Output.CustomPageElements
       this.m_bitmap = null;
     }
 
+    /// <summary>
+    /// The clone shows the same picture file, at the same place, size and angle.
+    /// </summary>
+    protected override Details.Common.DeepCloneable DeepCloneHelper(System.Collections.Generic.IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+    {
+      var copy = new PicturePageElement(this.Bitmap, this.ImagePath, this.Location, this.OriginalBounds, this.ScaleX) { Location = this.Location, Angle = this.Angle };
+      mapDict[this] = copy;
+      return copy;
+    }
+
     #region Serialization
 
     public override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -248,7 +248,7 @@ namespace Priteza.Datamodel.Regions.Borders
 
             // Older data without profiles leaves the list null, which the null checks below allow
             // for.
-            m_profiles = infoEx.GetValue<List<PlaneEdgeProfile>>("m_profiles", null);
+            m_profiles = infoEx.GetValue<List<PlaneEdgeProfile>>("m_profiles", default(List<PlaneEdgeProfile>));
             Autocreated = infoEx.GetValue<bool>("Autocreated", false);
         }
 

@@ -5,6 +5,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Geom2D.Shapes;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace Priteza.Datamodel.Tiles.Tiling
 {

@@ -700,7 +700,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
             }
 
             // These entries may be absent, so the defaults below are used instead.
-            CornerSchema = infoEx.GetValue<TilingSchema>("CornerSchema", null);
+            CornerSchema = infoEx.GetValue<TilingSchema>("CornerSchema", default(TilingSchema));
             CornerType = infoEx.GetValue<CornerTypes>("CornerType", CornerTypes.Ort);
             TileGridAngle = infoEx.GetValue<double>("TileGridAngle", 0.0);
         }

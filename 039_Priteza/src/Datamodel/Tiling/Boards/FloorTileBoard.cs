@@ -164,6 +164,26 @@ namespace Priteza.Datamodel.Tiling.Boards
         {
             return new List<RegionMaterial>();
         }
+
+        /// <summary>
+        /// Like the wall board: NaN when a section fills the remaining space (the fill section),
+        /// because the board then has no fixed size; otherwise the outer sections, which run
+        /// round the board, counted on both sides.
+        /// </summary>
+        public override double Measure()
+        {
+            if (FillSection != null)
+                return Double.NaN;
+
+            double measure = 0;
+            foreach (FloorTileBoardSection section in OuterSections)
+            {
+                if (section.HeightType == FBSectionHeightType.Fill)
+                    return Double.NaN;
+                measure += section.Height;
+            }
+            return 2 * measure;
+        }
         #endregion Public: Operations
 
         #region Serialization

@@ -58,7 +58,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
             //load font
             Glyph glyph = GlyphLoader.LoadFromAssemblyEmbededResources("Courier_New_20");
             // The font key is filled here and freed in Dispose.
-            Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref m_fontKey);
+            Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, out m_fontKey);
 
             //allocate scene entities for text
             for (int i = 0; i < m_maxCount; ++i)

@@ -15,6 +15,7 @@ using Priteza.Datamodel.Util;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Diagnostics;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
 
 
 namespace Priteza.Datamodel.Architect.Apertures.Constructive

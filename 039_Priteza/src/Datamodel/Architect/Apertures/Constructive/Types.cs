@@ -42,7 +42,8 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive
     Rubber,
     Handle,
     Profile,
-    SanitaryObject
+    SanitaryObject,
+    Standalone
   }
   #endregion MaterialDestnation
 }

@@ -94,7 +94,7 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 		private FreeOutlinedMural(SerializationInfo info, StreamingContext context) : base(info, context)
 		{
 			SerializationInfoEx siex = new SerializationInfoEx(info);
-			this.m_outlinedConstruction = siex.GetValue<OutlinedConstruction>("m_outlinedConstruction", null);
+			this.m_outlinedConstruction = siex.GetValue<OutlinedConstruction>("m_outlinedConstruction", default(OutlinedConstruction));
 			// Streams without a stored construction rebuild one from the wall faces, taking the
 			// left direction.
 			if (this.m_outlinedConstruction == null)
@@ -254,6 +254,16 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 		{
 			base.GetObjectData(info, context);
 			info.AddValue("m_outlinedConstruction", this.m_outlinedConstruction);
+		}
+
+		/// <summary>
+		/// The first face and the face across the wall from it (null when there is none).
+		/// </summary>
+		public void GetApertureFaces_(out ConstructionFace frontFace, out ConstructionFace backFace)
+		{
+			frontFace = this.Faces.Count > 0 ? this.Faces[0] : null;
+			int opposite = this.GetOppositeFace(0);
+			backFace = opposite >= 0 ? this.Faces[opposite] : null;
 		}
 
 		/// <summary>

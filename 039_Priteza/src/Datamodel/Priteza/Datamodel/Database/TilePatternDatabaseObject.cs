@@ -1,4 +1,5 @@
 using System;
+using Priteza.Datamodel.Tiling;
 using static Priteza.Datamodel.Tiling.TilingSchemaConfiguration;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Database

@@ -51,15 +51,15 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
             this.PlanningId = sInfo.GetValue("PlanningId", "");
             // A missing key leaves the list null, not empty, so readers must check for null before
             // iterating.
-            this.SelectedViewpointsRenders = sInfo.GetValue<List<string>>("SelectedViewpointsRenders", null);
+            this.SelectedViewpointsRenders = sInfo.GetValue<List<string>>("SelectedViewpointsRenders", default(List<string>));
             this.SelectedOutputConfiguration = sInfo.GetValue<string>("SelectedOutputConfiguration", "");
             // The output flags are nullable so that "never set" (null) stays distinct from an
             // explicit false after a round trip.
-            this.SelectedOutputTiles = sInfo.GetValue<bool?>("SelectedOutputTiles", null);
-            this.SelectedOutputSanitary = sInfo.GetValue<bool?>("SelectedOutputSanitary", null);
-            this.SelectedOutputMaterials = sInfo.GetValue<bool?>("SelectedOutputMaterials", null);
-            this.AR_Link = sInfo.GetValue<bool?>("AR_Link", null);
-            this.Panorama_Link = sInfo.GetValue<bool?>("Panorama_Link", null);
+            this.SelectedOutputTiles = sInfo.GetValue<bool?>("SelectedOutputTiles", default(bool?));
+            this.SelectedOutputSanitary = sInfo.GetValue<bool?>("SelectedOutputSanitary", default(bool?));
+            this.SelectedOutputMaterials = sInfo.GetValue<bool?>("SelectedOutputMaterials", default(bool?));
+            this.AR_Link = sInfo.GetValue<bool?>("AR_Link", default(bool?));
+            this.Panorama_Link = sInfo.GetValue<bool?>("Panorama_Link", default(bool?));
         }
 
         #region ISerializable Implementation

@@ -453,11 +453,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
             this.Author = sInfo.GetValue<string>("Author", "");
             this.Comment = sInfo.GetValue<string>("Comment", String.Empty);
             // A missing key leaves CustomerAdditionalInfo null; callers must check for null.
-            this.CustomerAdditionalInfo = sInfo.GetValue<CustomerAdditionalProjectInfo>("CustomerAdditionalInfo", null);
+            this.CustomerAdditionalInfo = sInfo.GetValue<CustomerAdditionalProjectInfo>("CustomerAdditionalInfo", default(CustomerAdditionalProjectInfo));
             // A file without a Guid gets a new random one on every load, so its identity is not
             // stable between loads.
             this.Guid = sInfo.GetValue<Guid>("Guid", Guid.NewGuid());
-            this.BriraLixsCenterInfo = sInfo.GetValue<BriraLixsCenterInfo>("BriraLixsCenterInfo", null);
+            this.BriraLixsCenterInfo = sInfo.GetValue<BriraLixsCenterInfo>("BriraLixsCenterInfo", default(BriraLixsCenterInfo));
         }
 
         #endregion

@@ -15,7 +15,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
         /// <typeparam name="T">Type</typeparam>
         /// <param name="o">Object</param>
         /// <returns>Cloned object</returns>
-        public static T SerializationClone<T>(T o)
+        public static T SerializationClone<T>(this T o)
         {
             // Deep copy by a full binary round trip; every reachable object must be serializable
             // or Serialize throws.

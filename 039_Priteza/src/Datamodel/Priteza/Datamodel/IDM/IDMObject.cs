@@ -1482,7 +1482,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             GenerateRecessElements = infoEx.GetValue<bool>("GenerateRecessElements", true);
             GenerateCeilingFiller = infoEx.GetValue<bool>("GenerateCeilingFiller", true);
 
-            ECO_MOBILIER = infoEx.GetValue<string>("ECO_MOBILIER", null);
+            ECO_MOBILIER = infoEx.GetValue<string>("ECO_MOBILIER", default(string));
         }
 
 

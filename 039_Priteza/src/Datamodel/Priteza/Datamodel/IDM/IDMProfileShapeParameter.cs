@@ -129,9 +129,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             var info2 = new SerializationInfoEx(info);
             Name = info2.GetValue("Name", Name);
             Value = info2.GetValue("Value", Value);
-            m_from = info2.GetValue<double?>("From", null);
-            m_to = info2.GetValue<double?>("To", null);
-            StepSize = info2.GetValue<double?>("StepSize",null);
+            m_from = info2.GetValue<double?>("From", default(double?));
+            m_to = info2.GetValue<double?>("To", default(double?));
+            StepSize = info2.GetValue<double?>("StepSize", default(double?));
             DefaultValue = info2.GetValue("DefaultValue", DefaultValue);
             IsCustomModified = info2.GetValue("IsCustomModified",false);
         }

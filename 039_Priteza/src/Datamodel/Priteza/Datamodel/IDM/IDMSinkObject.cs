@@ -194,7 +194,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 		{
 		    PositionCorectionForArmature = info.GetDouble("PositionCorectionForArmature");
 			var siInfo = new SerializationInfoEx(info);
-			Sockets = siInfo.GetValue<SocketCollection>("Sockets", null);
+			Sockets = siInfo.GetValue<SocketCollection>("Sockets", default(SocketCollection));
 			Object3DLeftRightHandingType = siInfo.GetValue("Object3DLeftRightHandingType", IDMLeftRightHandingTypes.None);
 		}
 		

@@ -5,7 +5,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 
-namespace Priteza.Datamodel.Tiles.Tiling.Snapping
+namespace Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.Snapping
 {
     /// <summary>
     /// Computes snap points and lines from each tile's outline, with joints, bound lines and

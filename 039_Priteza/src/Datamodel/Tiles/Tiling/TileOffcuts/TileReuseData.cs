@@ -193,6 +193,14 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
             }
         }
 
+        /// <summary>
+        /// Deep cloning goes through Copy, which the shaped subclasses override.
+        /// </summary>
+        protected override DeepCloneable DeepCloneHelper(IDictionary<DeepCloneable, DeepCloneable> mapDict)
+        {
+            return Copy();
+        }
+
         public static void SetFreeLocation(List<TileReuseData> list)
         {
             foreach (TileReuseData o in list)

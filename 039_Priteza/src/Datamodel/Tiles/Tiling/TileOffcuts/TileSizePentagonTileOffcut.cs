@@ -51,5 +51,13 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
         public double CutWidth { get; }
         public double CutHeight { get; }
         public Point2D CutCorner { get; }
+
+        /// <summary>
+        /// The pentagon spans the whole tile, so its bounds give the tile size.
+        /// </summary>
+        public override TileOffcut Copy()
+        {
+            return new TileSizePentagonTileOffcut(Location, CutWidth, CutHeight, Bounds.Width, Bounds.Height);
+        }
     }
 }

@@ -87,5 +87,13 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
 
         public Segment2D TopLeftSegment { get; }
         public Segment2D BottomRightSegment { get; }
+
+        /// <summary>
+        /// The copy gets its own segments, since SetAcceptorRegion moves their end points.
+        /// </summary>
+        public override TileOffcut Copy()
+        {
+            return new TrapezoidTileOffcut(TopLeftSegment.Clone(), BottomRightSegment.Clone(), Location);
+        }
     }
 }

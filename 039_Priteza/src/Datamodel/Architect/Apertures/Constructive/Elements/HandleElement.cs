@@ -215,7 +215,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             // used as stored.
             if (info1.ContainsEntry("HandleID"))
                 HandleID = info.GetUInt32("HandleID");
-            CustomMaterial = info1.GetValue<RegionMaterial>("CustomMaterial", null);
+            CustomMaterial = info1.GetValue<RegionMaterial>("CustomMaterial", default(RegionMaterial));
         }
   
         [System.Security.Permissions.SecurityPermission(System.Security.Permissions.SecurityAction.LinkDemand,

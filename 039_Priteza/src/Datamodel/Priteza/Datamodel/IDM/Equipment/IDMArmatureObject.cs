@@ -99,7 +99,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			// Read without a fallback, so files lacking this entry fail to load.
 			PositionCorectionForSink = info.GetDouble("PositionCorectionForSink");
 			SerializationInfoEx ex = new SerializationInfoEx(info);
-			Pin = ex.GetValue<global::Priteza.Datamodel.Drametro.Geo.Pin>("Pin", null);
+			Pin = ex.GetValue<global::Priteza.Datamodel.Drametro.Geo.Pin>("Pin", default(global::Priteza.Datamodel.Drametro.Geo.Pin));
 		}
 		
 		public override void GetObjectData(SerializationInfo info, StreamingContext context)

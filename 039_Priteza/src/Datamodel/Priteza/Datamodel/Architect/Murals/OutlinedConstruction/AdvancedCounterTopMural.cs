@@ -381,10 +381,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruct
 			SplashProfileMapTranslationY = info2.GetValue("SplashProfileMapTranslationY", 0d);
 			BottomProfileMapTranslationX = info2.GetValue("BottomProfileMapTranslationX", 0d);
 			BottomProfileMapTranslationY = info2.GetValue("BottomProfileMapTranslationY", 0d);
-			TextureTileID = info2.GetValue<uint?>("TextureTileID", null); 
+			TextureTileID = info2.GetValue<uint?>("TextureTileID", default(uint?)); 
 			TextureTileAngle = info2.GetValue("TextureTileAngle", 0d); 
-			FrontShapeType = info2.GetValue<FrontShapeTypes?>("FrontShapeType", null);
-			FaceIndexes = info2.GetValue<Dictionary<int, bool>>("FaceIndexes", null);
+			FrontShapeType = info2.GetValue<FrontShapeTypes?>("FrontShapeType", default(FrontShapeTypes?));
+			FaceIndexes = info2.GetValue<Dictionary<int, bool>>("FaceIndexes", default(Dictionary<int, bool>));
 
 			LeftMuralID = info2.GetValue("LeftMuralID", string.Empty);
 			RightMuralID = info2.GetValue("RightMuralID", string.Empty);
