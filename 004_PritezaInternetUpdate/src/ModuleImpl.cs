@@ -11,6 +11,8 @@ using Priteza.CommonInternet;
 using Priteza.CommonInternet.TransferData;
 using Priteza.ItemProcessor;
 
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.InternetUpdate.ModuleImpl))]
+
 namespace Priteza.InternetUpdate
 {	
 	public class ModuleImpl : AbstractModule

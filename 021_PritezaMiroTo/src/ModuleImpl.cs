@@ -1,3 +1,5 @@
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
+
 namespace Priteza.MiroTo
 {
     using DralaVan;

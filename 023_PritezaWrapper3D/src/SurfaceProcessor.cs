@@ -9,7 +9,7 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.RoofDormers;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Regions;
@@ -25,6 +25,7 @@ using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Region = Priteza.Datamodel.Regions.Region;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Wrapper3D
 {

@@ -24,6 +24,7 @@ namespace Priteza.Wrapper3D
     using GalmeRel;
 
     using Math = System.Math;
+    using Plane = Geom3D.Plane;
 
     using Wrapper3D.Tesselation;
 

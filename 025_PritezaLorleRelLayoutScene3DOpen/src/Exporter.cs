@@ -242,7 +242,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                     vExport.Properties.Items.Add(new Record("Projection", viewpoint.Projection.ToString()));
 
                     // exlude invisible objects
-                    ViewpointsManager.Instance.ActivateViewpoint(viewpoint, room);
+                    Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(viewpoint, room);
                     // GetInvisibleObjects is called only after the viewpoint has been activated.
                     foreach (AbstractChild c in viewpoint.GetInvisibleObjects(room).OfType<AbstractChild>())
                     {
@@ -254,7 +254,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
             }
             finally
             {
-                ViewpointsManager.Instance.ActivateViewpoint(activeViewpoint, Framework.Get.CurRoom);
+                Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(activeViewpoint, Framework.Get.CurRoom);
             }
         }
 

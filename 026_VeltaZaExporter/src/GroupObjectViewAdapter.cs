@@ -1,8 +1,5 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Doors;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Openings;
-using Priteza.Datamodel.Architect.Walls;
 using Priteza.Datamodel.Common;
 using Priteza.Geom2D;
 using Priteza.Geom3D;

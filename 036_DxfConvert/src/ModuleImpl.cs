@@ -31,6 +31,8 @@ using DxfConvert.CADNet;
 
 
 
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::DxfConvert.ModuleImpl))]
+
 namespace DxfConvert
 {
     /// <summary>

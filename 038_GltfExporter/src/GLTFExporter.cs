@@ -15,7 +15,7 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Architect;

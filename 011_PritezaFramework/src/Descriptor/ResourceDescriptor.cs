@@ -16,6 +16,11 @@ namespace Priteza.Framework.Descriptor
 			this.resourceID = resourceID;
 		}
 
+		public ResourceDescriptor(int resourceID)
+			: this(resourceID.ToString())
+		{
+		}
+
 		public string ResourceID
 		{
 			get { return resourceID; }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Priteza.Framework.Secure;
 using Priteza.Framework.Exceptions;
 using Priteza.Framework.Archive;
 
@@ -22,28 +21,28 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["activation-code"].Value;
+                    return this.RootNode.SubNodes["activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     // Adds the node if it is absent, so a file without this entry still reads as
                     // "".
                     this.SetNode("activation-code", "");
-                    return this.root.SubNodes["activation-code"].Value;
+                    return this.RootNode.SubNodes["activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["activation-code"].Value = value;
+                    this.RootNode.SubNodes["activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     // The node is made first, and only then given the value, so the setter works
                     // on files that lack the entry.
                     this.SetNode("activation-code", "");
-                    this.root.SubNodes["activation-code"].Value = value;
+                    this.RootNode.SubNodes["activation-code"].Value = value;
                 }
             }
         }
@@ -58,24 +57,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["living-wall-activation-code"].Value;
+                    return this.RootNode.SubNodes["living-wall-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("living-wall-activation-code", "");
-                    return this.root.SubNodes["living-wall-activation-code"].Value;
+                    return this.RootNode.SubNodes["living-wall-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["living-wall-activation-code"].Value = value;
+                    this.RootNode.SubNodes["living-wall-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("living-wall-activation-code", "");
-                    this.root.SubNodes["living-wall-activation-code"].Value = value;
+                    this.RootNode.SubNodes["living-wall-activation-code"].Value = value;
                 }
             }
         }
@@ -86,24 +85,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["photo-tuning-activation-code"].Value;
+                    return this.RootNode.SubNodes["photo-tuning-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("photo-tuning-activation-code", "");
-                    return this.root.SubNodes["photo-tuning-activation-code"].Value;
+                    return this.RootNode.SubNodes["photo-tuning-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["photo-tuning-activation-code"].Value = value;
+                    this.RootNode.SubNodes["photo-tuning-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("photo-tuning-activation-code", "");
-                    this.root.SubNodes["photo-tuning-activation-code"].Value = value;
+                    this.RootNode.SubNodes["photo-tuning-activation-code"].Value = value;
                 }
             }
         }
@@ -118,24 +117,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["room-configurator-activation-code"].Value;
+                    return this.RootNode.SubNodes["room-configurator-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("room-configurator-activation-code", "");
-                    return this.root.SubNodes["room-configurator-activation-code"].Value;
+                    return this.RootNode.SubNodes["room-configurator-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["room-configurator-activation-code"].Value = value;
+                    this.RootNode.SubNodes["room-configurator-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("room-configurator-activation-code", "");
-                    this.root.SubNodes["room-configurator-activation-code"].Value = value;
+                    this.RootNode.SubNodes["room-configurator-activation-code"].Value = value;
                 }
             }
         }
@@ -149,24 +148,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["kitchen-activation-code"].Value;
+                    return this.RootNode.SubNodes["kitchen-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("kitchen-activation-code", "");
-                    return this.root.SubNodes["kitchen-activation-code"].Value;
+                    return this.RootNode.SubNodes["kitchen-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["kitchen-activation-code"].Value = value;
+                    this.RootNode.SubNodes["kitchen-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("kitchen-activation-code", "");
-                    this.root.SubNodes["kitchen-activation-code"].Value = value;
+                    this.RootNode.SubNodes["kitchen-activation-code"].Value = value;
                 }
             }
         }
@@ -180,24 +179,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["vimotion-activation-code"].Value;
+                    return this.RootNode.SubNodes["vimotion-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("vimotion-activation-code", "");
-                    return this.root.SubNodes["vimotion-activation-code"].Value;
+                    return this.RootNode.SubNodes["vimotion-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["vimotion-activation-code"].Value = value;
+                    this.RootNode.SubNodes["vimotion-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("vimotion-activation-code", "");
-                    this.root.SubNodes["vimotion-activation-code"].Value = value;
+                    this.RootNode.SubNodes["vimotion-activation-code"].Value = value;
                 }
             }
         }
@@ -208,24 +207,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["spectrum-activation-code"].Value;
+                    return this.RootNode.SubNodes["spectrum-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("spectrum-activation-code", "");
-                    return this.root.SubNodes["spectrum-activation-code"].Value;
+                    return this.RootNode.SubNodes["spectrum-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["spectrum-activation-code"].Value = value;
+                    this.RootNode.SubNodes["spectrum-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("spectrum-activation-code", "");
-                    this.root.SubNodes["spectrum-activation-code"].Value = value;
+                    this.RootNode.SubNodes["spectrum-activation-code"].Value = value;
                 }
             }
         }
@@ -239,24 +238,24 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["server-activation-code"].Value;
+                    return this.RootNode.SubNodes["server-activation-code"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("server-activation-code", "");
-                    return this.root.SubNodes["server-activation-code"].Value;
+                    return this.RootNode.SubNodes["server-activation-code"].Value;
                 }
             }
             set
             {
                 try
                 {
-                    this.root.SubNodes["server-activation-code"].Value = value;
+                    this.RootNode.SubNodes["server-activation-code"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("server-activation-code", "");
-                    this.root.SubNodes["server-activation-code"].Value = value;
+                    this.RootNode.SubNodes["server-activation-code"].Value = value;
                 }
             }
         }
@@ -271,7 +270,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["current-user-name"].Value;
+                    return this.RootNode.SubNodes["current-user-name"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -283,12 +282,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    this.root.SubNodes["current-user-name"].Value = value;
+                    this.RootNode.SubNodes["current-user-name"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("current-user-name", "");
-                    this.root.SubNodes["current-user-name"].Value = value;
+                    this.RootNode.SubNodes["current-user-name"].Value = value;
                 }
             }
         }
@@ -299,7 +298,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["current-company"].Value;
+                    return this.RootNode.SubNodes["current-company"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -311,12 +310,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    this.root.SubNodes["current-company"].Value = value;
+                    this.RootNode.SubNodes["current-company"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("current-company", "");
-                    this.root.SubNodes["current-company"].Value = value;
+                    this.RootNode.SubNodes["current-company"].Value = value;
                 }
             }
         }
@@ -327,7 +326,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["current-user-email"].Value;
+                    return this.RootNode.SubNodes["current-user-email"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -339,12 +338,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    this.root.SubNodes["current-user-email"].Value = value;
+                    this.RootNode.SubNodes["current-user-email"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("current-user-email", "");
-                    this.root.SubNodes["current-user-email"].Value = value;
+                    this.RootNode.SubNodes["current-user-email"].Value = value;
                 }
             }
         }
@@ -355,7 +354,7 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return this.root.SubNodes["current-customerID"].Value;
+                    return this.RootNode.SubNodes["current-customerID"].Value;
                 }
                 catch (ArchiveFormatException)
                 {
@@ -369,12 +368,12 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    this.root.SubNodes["current-customerID"].Value = value;
+                    this.RootNode.SubNodes["current-customerID"].Value = value;
                 }
                 catch (ArchiveFormatException)
                 {
                     this.SetNode("current-customerID", this.customerID);
-                    this.root.SubNodes["current-customerID"].Value = value;
+                    this.RootNode.SubNodes["current-customerID"].Value = value;
                 }
             }
         }
@@ -409,13 +408,13 @@ namespace Priteza.Framework.Settings
         /// </summary>
         private void SetNode(string node, string defaultValue)
         {
-            if (this.root.SubNodes.GetNodes(node).Count == 0)
+            if (this.RootNode.SubNodes.GetNodes(node).Count == 0)
             {
-                this.root.SubNodes.Add(node, defaultValue);
+                this.RootNode.SubNodes.Add(node, defaultValue);
             }
             else
             {
-                this.root.SubNodes[node].Value = defaultValue;
+                this.RootNode.SubNodes[node].Value = defaultValue;
             }
         }
 
@@ -458,13 +457,13 @@ namespace Priteza.Framework.Settings
 
                 // The root is renamed in both branches, so a loaded file with another root name is
                 // saved back under rootNodeName.
-                this.root.Name = rootNodeName;
+                this.RootNode.Name = rootNodeName;
             }
             else
             {
-                this.LoadArchive(filePath);
+                this.LoadFile(filePath);
 
-                this.root.Name = rootNodeName;
+                this.RootNode.Name = rootNodeName;
             }
         }
 
@@ -477,7 +476,7 @@ namespace Priteza.Framework.Settings
             {
                 // Save errors are reported and not thrown, so CreateDefaultFile also succeeds when
                 // the file cannot be written.
-                this.SaveArchive();
+                this.SaveFile();
             }
             catch (Exception ex)
             {
@@ -487,24 +486,24 @@ namespace Priteza.Framework.Settings
 
         private void CreateDefaultFile(string filePath)
         {
-            this.archive.FilePath = filePath;
+            this.Archive.FilePath = filePath;
 
-            if (this.archive == null)
+            if (this.Archive == null)
             {
                 throw new NullReferenceException("Cannot generate default settings file.");
             }
 
             // The default file holds only these five code nodes. The remaining codes and user
             // details appear on first access.
-            this.root.SubNodes.Clear();
+            this.RootNode.SubNodes.Clear();
 
-            this.root.Name = rootNodeName;
-            this.root.SubNodes.Add(codeNodeName, "");
+            this.RootNode.Name = rootNodeName;
+            this.RootNode.SubNodes.Add(codeNodeName, "");
 
-            this.root.SubNodes.Add(livingWallCodeNodeName, "");
-            this.root.SubNodes.Add(photoTuningCodeNodeName, "");
-            this.root.SubNodes.Add(spectrumCodeNodeName, "");
-            this.root.SubNodes.Add(roomconfiguratorCodeNodeName, "");
+            this.RootNode.SubNodes.Add(livingWallCodeNodeName, "");
+            this.RootNode.SubNodes.Add(photoTuningCodeNodeName, "");
+            this.RootNode.SubNodes.Add(spectrumCodeNodeName, "");
+            this.RootNode.SubNodes.Add(roomconfiguratorCodeNodeName, "");
 
             this.SaveSettings();
         }

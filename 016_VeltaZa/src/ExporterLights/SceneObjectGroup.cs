@@ -5,7 +5,7 @@ using Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;

@@ -14,7 +14,6 @@ using VeltaZa.Rendering.DrawingEffects;
 using VeltaZa.Scene;
 using GalmeRel;
 using Light=VeltaZa.Scene.Light;
-using LightType=VeltaZa.Scene.LightType;
 using Material=VeltaZa.Scene.Material;
 using VeltaZa.Exporter;
 

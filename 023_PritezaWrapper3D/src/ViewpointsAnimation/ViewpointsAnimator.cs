@@ -4,7 +4,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 namespace Priteza.Wrapper3D.ViewpointsAnimation

@@ -12,6 +12,8 @@ using System;
 using System.Windows;
 using System.Windows.Forms;
 
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::MelneNix.ModuleImpl))]
+
 namespace MelneNix
 {
     /// <summary>

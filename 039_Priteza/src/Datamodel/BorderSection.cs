@@ -5,6 +5,7 @@ using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Geom2D.Shapes;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace Priteza.Datamodel
 {

@@ -76,7 +76,7 @@ namespace Priteza.Datamodel
                 // the grid.
                 foreach (TileRegion tileRegion in TiledRegion.TileRegions)
                 {
-                    if (tileRegion.GetCutPart() == CutPart.Inner)
+                    if (tileRegion.GetCutPart() == TileCutPart.Green)
                     {
                         startingPointY = tileRegion.TileCenter + vectorY;
                         startingPointY_2 = tileRegion.TileCenter + vectorX;

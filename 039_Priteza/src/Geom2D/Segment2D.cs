@@ -47,13 +47,13 @@ namespace Priteza.Geom2D
 			get { return Vector.Length(); }
 		}
 
-		public bool CrossedWith(Segment2D l, bool bIncludeEndingPoints)
+		public bool CrossedWith(Segment2D l, bool bIncludeEndingPoints = true)
 		{
 			Point2D p;
 			return this.CrossedWith(l, out p, bIncludeEndingPoints);
 		}
 
-		public bool CrossedWith(Segment2D l, out Point2D crossPoint, bool bIncludeEndingPoints)
+		public bool CrossedWith(Segment2D l, out Point2D crossPoint, bool bIncludeEndingPoints = true)
 		{
 			return this.CrossedWith(l, out crossPoint, bIncludeEndingPoints, 0.001);
 		}

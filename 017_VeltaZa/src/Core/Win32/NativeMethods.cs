@@ -17,6 +17,11 @@ namespace VeltaZa.Core.Win32
         [return: MarshalAs(UnmanagedType.Bool)]
         private static extern bool GetWindowRect(IntPtr hWnd, out NativeRectangle lpRect);
 
+        /// <summary>Whether a message is waiting in the thread's queue; flags 0 leaves it there.</summary>
+        [DllImport("user32.dll", EntryPoint = "PeekMessage")]
+        [return: MarshalAs(UnmanagedType.Bool)]
+        public static extern bool PeekMessage(out NativeMessage message, IntPtr hWnd, uint messageFilterMin, uint messageFilterMax, uint flags);
+
         /// <summary>The client area of the window, at (0, 0).</summary>
         public static Rectangle GetClientRectangle(IntPtr handle)
         {

@@ -34,6 +34,8 @@ using Priteza.LevelEditor.ApertureConstructor.XMLDescriptor;
 using Priteza.LevelEditor.TabsControl;
 using Priteza.LevelEditor.View;
 
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::App.Apertures.LevelEditorModule))]
+
 namespace App.Apertures
 {
     public partial class LevelEditorModule : AbstractModule

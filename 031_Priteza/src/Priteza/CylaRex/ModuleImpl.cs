@@ -18,6 +18,8 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.CylaRex.Export;
 using Priteza.CylaRex.Import;
 
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.CylaRex.ModuleImpl))]
+
 namespace Priteza.CylaRex
 {
     public class ModuleImpl : AbstractModule

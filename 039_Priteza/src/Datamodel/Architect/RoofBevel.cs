@@ -50,8 +50,8 @@ namespace Priteza.Datamodel.Architect
 		[NonSerialized]
 		private RoofDormerCollection m_roofDormers;
 
-		internal RoofBevel(Wall wall) : base(enableBottom:true, enableTop:true, 
-		                		             enableSides:true)
+		internal RoofBevel(Wall wall) : base(true, true, 
+		                		             true)
 		{
 			m_wall = wall;
 			m_roofDormers = new RoofDormerCollection(this);

@@ -28,6 +28,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Details.Common;
+using Priteza.Geom2D;
 
 
 

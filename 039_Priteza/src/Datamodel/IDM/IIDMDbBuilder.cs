@@ -100,7 +100,7 @@ namespace Priteza.Datamodel.IDM
 		/// <returns>
 		/// Returns the specified mounting and fitting data with type: <c>(double Width, double Height)</c>.
 		/// </returns>
-		(double Width, double Height) GetDishwasherMountingInfo(IDMObject idmObject);
+		(double LocationZ, double Height) GetDishwasherMountingInfo(IDMObject idmObject);
 
 		/// <summary>
 		/// Gets the the bounding box of left or right side.

@@ -47,6 +47,20 @@ namespace Priteza.Datamodel.Priteza7
         }
         #endregion
 
+        /// <summary>
+        /// The tiles the imported records refer to, each once.
+        /// </summary>
+        public override TileCollection GetUsedTiles()
+        {
+            TileCollection tiles = new TileCollection();
+            foreach (Tile tile in ((IDictionary)m_tilesCollection).Values)
+            {
+                if (tile != null)
+                    tiles.AddUnique(tile);
+            }
+            return tiles;
+        }
+
         #region !! DoTileRegions !!
         protected override void DoTileRegion(Regions.TiledRegion region, Architect.Surface surface)
         {

@@ -55,7 +55,7 @@ namespace Priteza.Datamodel.Viewpoints
             }
 
             #region Подсчетаем координаты унитаза
-            const double height = Viewpoint.DefaultCenterViewpointHeight;
+            double height = Viewpoint.DefaultCenterViewpointHeight;
             RoomObject mainToilet = GetMainToilet(room);
             if (mainToilet == null)
                 return;
@@ -117,7 +117,7 @@ namespace Priteza.Datamodel.Viewpoints
             var camera = new Camera();
 
             #region Подсчитывается максимальное положение камеры
-            const double height = Viewpoint.DefaultCenterViewpointHeight;
+            double height = Viewpoint.DefaultCenterViewpointHeight;
             RoomObject mainToilet = GetMainToilet(room);
             if (mainToilet == null)
                 return;

@@ -48,7 +48,7 @@ namespace Priteza.Datamodel.Viewpoints
         public override void Recreate(Room room)
         {
             #region Подсчитаем координаты ванны и точку взгляда камеры
-            const double height = Viewpoint.DefaultCenterViewpointHeight;
+            double height = Viewpoint.DefaultCenterViewpointHeight;
             RoomObject mainBath = GetMainBath(room);
 			if (mainBath == null)
                 return;

@@ -39,7 +39,7 @@ namespace Priteza.Datamodel.Viewpoints
         public override void Recreate(Room room)
         {
             #region Подсчитаем координаты унитаза
-            const double height = Viewpoint.DefaultCenterViewpointHeight;
+            double height = Viewpoint.DefaultCenterViewpointHeight;
             RoomObject mainToilet = GetMainToilet(room);
 			if (mainToilet == null)
                 return;

@@ -43,7 +43,7 @@ namespace Priteza.Datamodel.Viewpoints
         public override void Recreate(Room room)
         {
             #region Подсчитаем координаты двери
-            const double height = Viewpoint.DefaultCenterViewpointHeight;
+            double height = Viewpoint.DefaultCenterViewpointHeight;
             Aperture door = GetMainDoor(room);
 			if (door == null || door.BasePlane == null)
                 return;

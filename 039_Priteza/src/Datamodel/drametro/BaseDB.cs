@@ -29,7 +29,7 @@ namespace Priteza.Datamodel.Drametro
         protected void CreateConnection(string DBFullName, bool useOldDriver)
         {
             // An empty file name leaves the connection string empty; no provider prefix is added.
-            string prov = DBFullName == "" ? "" : ApplicationPlatform.GetDatabaseProvider(withPassword: false) + "Data Source=" + DBFullName + "; ";
+            string prov = DBFullName == "" ? "" : ApplicationPlatform.GetDatabaseProvider() + "Data Source=" + DBFullName + "; ";
 
             if (useOldDriver)
             {

@@ -3,7 +3,7 @@ namespace Priteza.Geom2D.Shapes
     /// <summary>
     /// A single boundary segment with end points, direction vectors and control points.
     /// </summary>
-    public interface ShapePart
+    public interface ShapePart : Shape
     {
         Point2D GetP1();
         void SetP1(Point2D p);

@@ -258,7 +258,7 @@ namespace Priteza.Geom3D.Objects3d
         /// Extrudes between two fixed heights along the plane normal. The side walls are made per
         /// split piece, but the caps use the whole unsplit area.
         /// </summary>
-        public static IndexedFaceSet ExtrudeWithCaps(Plane plane, Area area, double startHeight, double endHeight, bool startCap, bool endCap)
+        public static IndexedFaceSet ExtrudeWithCaps(Plane plane, Area area, double startHeight, double endHeight, bool startCap = true, bool endCap = true)
         {
             ExtrudeMaker maker = new ExtrudeMaker(plane, startHeight, endHeight);
             IndexedFaceSet set = new IndexedFaceSet(false);

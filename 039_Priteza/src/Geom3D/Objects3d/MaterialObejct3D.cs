@@ -315,7 +315,7 @@ namespace Priteza.Geom3D.Objects3d
             // so it needs m_geometry, which is loaded above.
             CastShadow = serialInfoEx.GetValue<Boolean>("CastShadow", true);
             ReceiveShadow = serialInfoEx.GetValue<Boolean>("ReceiveShadow", true);
-            GeomEffect = serialInfoEx.GetValue<IGeomEffect>("GeomEffect", null);
+            GeomEffect = serialInfoEx.GetValue<IGeomEffect>("GeomEffect", (IGeomEffect)null);
         }
         #endregion Serialization
         internal override bool IsValid()

@@ -281,7 +281,7 @@ namespace Priteza.Geom3D.Objects3d
 
             SerializationInfoEx serialInfoEx = new SerializationInfoEx(info);
             // Uses a null default so data saved without m_tag2 still loads.
-            m_tag2 = serialInfoEx.GetValue<Object>("m_tag2", null);
+            m_tag2 = serialInfoEx.GetValue<Object>("m_tag2", (Object)null);
         }
         #endregion Serialization
 

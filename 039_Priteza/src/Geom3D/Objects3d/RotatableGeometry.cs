@@ -427,7 +427,7 @@ namespace Priteza.Geom3D.Objects3d
                 m_hinges = serializationInfoEx.GetValue<HingesDirections>("m_hinges");
             }
             // A missing ApertureElement entry becomes null, so older data still loads.
-            ApertureElement = serializationInfoEx.GetValue<ApertureElement>(nameof(ApertureElement), null);
+            ApertureElement = serializationInfoEx.GetValue<ApertureElement>(nameof(ApertureElement), (ApertureElement)null);
         }        
 
         public override void GetObjectData(SerializationInfo info, StreamingContext context)

@@ -96,7 +96,7 @@ namespace Priteza.Geom3D.Objects3d
       var serializationInfoEx = new SerializationInfoEx(info);
       // m_geometry is marked NonSerialized, yet it is read here by name; a missing entry gives
       // null, and the Geometry getter then asks the parent to update.
-      m_geometry = serializationInfoEx.GetValue<Object3DGroup>("m_geometry", null);
+      m_geometry = serializationInfoEx.GetValue<Object3DGroup>("m_geometry", (Object3DGroup)null);
     }
 
     /// <summary>

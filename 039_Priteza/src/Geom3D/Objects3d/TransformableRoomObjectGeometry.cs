@@ -134,7 +134,7 @@ namespace Priteza.Geom3D.Objects3d
       : base(info, context)
     {
       var serializationInfoEx = new SerializationInfoEx(info);      
-      m_transformableObject3DPart = serializationInfoEx.GetValue<TransformableObject3DPart>("m_transformableObject3DPart", null);
+      m_transformableObject3DPart = serializationInfoEx.GetValue<TransformableObject3DPart>("m_transformableObject3DPart", (TransformableObject3DPart)null);
       if (m_transformableObject3DPart != null)
       {
         // The back-link is not serialized, so it is rebuilt here.

@@ -28,6 +28,7 @@ namespace VeltaZa.Exporter.EvdaNor
    using Priteza.JALRILIO.Tools;
    using Priteza.JALRILIO.Views;
    using Priteza.JALRILIO.Core.Win32;
+   using VeltaZa.Core.Win32;
    using Priteza.Wrapper3D;
    using VeltaZa.Exporter;
    using VeltaZa.Exporter.RnderingStyles;

@@ -18,7 +18,6 @@ using Priteza.Wrapper3D;
 using VeltaZa.Scene;
 using GalmeRel;
 using Light=VeltaZa.Scene.Light;
-using LightType=VeltaZa.Scene.LightType;
 using Material=VeltaZa.Scene.Material;
 using VeltaZa.Exporter;
 

@@ -7,7 +7,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 {
     public sealed class ApertureSchematicPresentation
     {
-        public ApertureSchematicPresentation(ElementType elementType, Shape shape, Material material, bool stretchedTexture)
+        public ApertureSchematicPresentation(ElementType elementType, Shape shape, Material material = null, bool stretchedTexture = false)
         {
             ElementType = elementType;
             Shape = shape;

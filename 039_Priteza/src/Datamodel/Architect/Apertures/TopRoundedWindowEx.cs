@@ -319,7 +319,7 @@ namespace Priteza.Datamodel.Architect.Apertures
             {
                 toRect.Height -= OuterFrameWidth;
             }
-            CrossBeams cb = new CrossBeams(new Area(toRect), BasePlane.Clone(), Location);
+            CrossBeams cb = new CrossBeams(new Area(toRect), BasePlane.Clone(), Location, 0.0);
             cb.BasePlane.BasePoint += cb.BasePlane.Normal*(OpeningDirection == OpeningDirections.Inside ? -OuterFrameThickness / 2 : OuterFrameThickness / 2);
             cb.HorizontalBeamCount = HorizontalBeamCount;
             cb.HorizontalBeamThickness = HorizontalBeamThickness;

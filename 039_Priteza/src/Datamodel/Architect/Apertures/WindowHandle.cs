@@ -16,7 +16,7 @@ namespace Priteza.Datamodel.Architect.Apertures
     public class WindowHandle : ApertureElement
     {
         public WindowHandle()
-            : base(null, null)
+            : base((StandardAperture)null, null)
         {
         }
 

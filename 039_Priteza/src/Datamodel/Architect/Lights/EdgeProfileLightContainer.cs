@@ -324,7 +324,7 @@ namespace Priteza.Datamodel.Architect.Lights
             if (lights.Count == 1)
                 return lights[0];
 
-            var preferredLights = lights.Where(l => l.ObjectLight.PrimitiveType == PrimitiveType.Point || l.ObjectLight.PrimitiveType == PrimitiveType.Spot).ToList();
+            var preferredLights = lights.Where(l => l.ObjectLight.PrimitiveType == PrimitiveType.Sphere || l.ObjectLight.PrimitiveType == PrimitiveType.Spot).ToList();
             if (preferredLights.Count > 0)
                 lights = preferredLights;
 

@@ -544,6 +544,14 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
             set { DrametroObject.AutoLoadSceneObject = value; }
         }
 
+        /// <summary>
+        /// Pins and sockets are read on demand (Sockets, Pins) from the cached connection points or
+        /// the loader, so there is nothing to build beforehand.
+        /// </summary>
+        public void BuildPinSockets()
+        {
+        }
+
         public SocketCollection Sockets
         {
             get

@@ -40,6 +40,24 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
             get { return SanitaryDatabaseTypes.Drametro; }
         }
 
+        /// <summary>
+        /// Same series and the same item selected for every property (compared by reference).
+        /// </summary>
+        public bool EqualsVariation(ISanitaryVariationProperties variationProperties)
+        {
+            var other = variationProperties as DrametroVariationProperties;
+            if (other == null || other.SelectedPG != SelectedPG)
+                return false;
+            if (SelectedProperties.Count != other.SelectedProperties.Count)
+                return false;
+            foreach (DictionaryEntry item in SelectedProperties)
+            {
+                if (!other.SelectedProperties.ContainsKey(item.Key) || !Equals(other.SelectedProperties[item.Key], item.Value))
+                    return false;
+            }
+            return true;
+        }
+
         #endregion
     }
 }

@@ -35,6 +35,25 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         {
             get { return SanitaryDatabaseTypes.Sani; }
         }
+
+        /// <summary>
+        /// Same database type and the same variation selected for every variation, in any order.
+        /// </summary>
+        public bool EqualsVariation(ISanitaryVariationProperties variationProperties)
+        {
+            var other = variationProperties as SaniVariationProperties;
+            if (other == null || other.DatabaseType != DatabaseType)
+                return false;
+            if (m_selectedVariationIDs.Count != other.SelectedVariationIDs.Count)
+                return false;
+            foreach (var item in m_selectedVariationIDs)
+            {
+                uint value;
+                if (!other.SelectedVariationIDs.TryGetValue(item.Key, out value) || value != item.Value)
+                    return false;
+            }
+            return true;
+        }
         #endregion
     }
 }

@@ -27,14 +27,14 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
 		/// Starts with one element, which shares EndKnot, so a chain always has at least one
 		/// element and the last one always ends at EndKnot.
 		/// </summary>
-		public ChainDimension(Dimension.AssociatedMode associatedMode, Point2D p1, Point2D p2, double shift, int order)
+		public ChainDimension(AssociatedMode associatedMode, Point2D p1, Point2D p2, double shift, int order)
 			: base(associatedMode, p1, p2, shift)
 		{
 		    Order = order;
 			Elements.Add(new ChainDimensionElement((SimpleKnot)EndKnot));
 		}
 
-        public ChainDimension(Dimension.AssociatedMode associatedMode, Point2D p1, Point2D p2)
+        public ChainDimension(AssociatedMode associatedMode, Point2D p1, Point2D p2)
             : this(associatedMode, p1, p2, 50, 0)
         {
         }

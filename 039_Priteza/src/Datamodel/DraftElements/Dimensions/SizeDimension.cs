@@ -12,7 +12,7 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
     [Serializable]
     public class SizeDimension : Dimension
     {
-        public SizeDimension(Dimension.AssociatedMode associatedMode, Point2D p1, Point2D p2)
+        public SizeDimension(AssociatedMode associatedMode, Point2D p1, Point2D p2)
             : base(associatedMode)
         {
             StartKnot = new SimpleKnot(p1);

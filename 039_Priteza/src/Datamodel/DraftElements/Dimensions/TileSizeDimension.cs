@@ -14,7 +14,7 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
         /// <summary>
         /// Same behavior as SizeDimension. It is a separate type so tile sizes can be told apart.
         /// </summary>
-        public TileSizeDimension(Dimension.AssociatedMode associatedMode, Point2D p1, Point2D p2)
+        public TileSizeDimension(AssociatedMode associatedMode, Point2D p1, Point2D p2)
             : base(associatedMode, p1, p2)
         {
         }

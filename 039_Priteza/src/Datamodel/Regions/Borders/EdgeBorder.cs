@@ -138,7 +138,7 @@ namespace Priteza.Datamodel.Regions.Borders
                 // Normal of the first path segment, negated and flipped again for right-oriented
                 // borders; NaN if the path has no lines.
                 result = -lines[0].GetNormal(true);
-                if (Orientation == BorderOrientations.Right)
+                if (Orientation == CreatingTypes.Right)
                 {
                     result *= -1;
                 }

@@ -1,5 +1,6 @@
 using Priteza.Datamodel.Tiling;
 using Priteza.Geom2D.Shapes;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace Priteza.Datamodel.Regions.Borders
 {

@@ -8,6 +8,7 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Util;
+using Priteza.Datamodel.Architect.GroupObjects;
 
 namespace Priteza.Datamodel.Sanitary.Sets
 {

@@ -15,6 +15,7 @@ using System.Runtime.Serialization;
 using Priteza.Datamodel;
 using System.Collections;
 using Priteza.Datamodel.Priteza.Geom3D;
+using Priteza.Geom2D;
 
 namespace Priteza.Datamodel.Architect.Apertures.Elements
 {

@@ -159,7 +159,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Viewpoints
             List<Float3> testPoints = GroupOfRoomObjectsBoundingBox.CornerPoints.Select(s => new Float3((float)s.X, (float)s.Y, (float)s.Z)).ToList();
             foreach (var point in testPoints)
             {
-                if (!frustum.IsPointInside(point, ref distances))
+                if (!frustum.IsPointInside(point, out distances))
                 {
                     return false;
                 }

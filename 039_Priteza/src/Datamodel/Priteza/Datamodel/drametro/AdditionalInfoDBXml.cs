@@ -946,7 +946,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
                     // Replaces the whole list: existing points are removed before the new ones are
                     // added, so passing an empty collection clears all points for the object.
                     xmlConnectionPoints.RemoveAll();
-                    foreach (var item in listPunkts)
+                    foreach (Punkt item in listPunkts)
                     {
                         var node = CreateNodeFromConnectionPoint(item);
                         xmlConnectionPoints.AppendChild(node);

@@ -8,6 +8,7 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
+using ConceptTilingSection = Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.ConceptBoards.ConceptTilingSection;
 
 namespace Priteza.Datamodel.Tiles.Tiling.ConceptBoards
 {
@@ -64,6 +65,51 @@ namespace Priteza.Datamodel.Tiles.Tiling.ConceptBoards
         /// change without any event.
         /// </summary>
         public List<ConceptBoardSection> Sections { get; private set; }
+
+        /// <summary>
+        /// Like a wall board: NaN when a section fills the rest, otherwise the horizontal
+        /// thicknesses counted on both sides, since the sections run round the region.
+        /// </summary>
+        public override double Measure()
+        {
+            double measure = 0;
+            foreach (ConceptBoardSection section in Sections)
+            {
+                if (section.ThicknessTypeHorizontal == WBSectionHeightType.Fill)
+                    return double.NaN;
+                measure += section.ThicknessHorizontal;
+            }
+            return 2 * measure;
+        }
+
+        /// <summary>
+        /// The tiles of the tiling sections and of the border and corner schemas of the border
+        /// sections.
+        /// </summary>
+        public override TileCollection GetUsedTiles()
+        {
+            TileCollection result = new TileCollection();
+            foreach (ConceptBoardSection section in Sections)
+            {
+                var tilingSection = section as ConceptTilingSection;
+                if (tilingSection?.Schema != null)
+                    result.AddRange(tilingSection.Schema.GetUsedTiles());
+                var borderSection = section as ConceptBorderSection;
+                if (borderSection?.BorderSchema != null)
+                    result.AddRange(borderSection.BorderSchema.GetUsedTiles());
+                if (borderSection?.CornerSchema != null)
+                    result.AddRange(borderSection.CornerSchema.GetUsedTiles());
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Material sections of a concept board carry no material of their own.
+        /// </summary>
+        public override List<RegionMaterial> GetUsedMaterials()
+        {
+            return new List<RegionMaterial>();
+        }
 
         #region Serialization
 

@@ -95,7 +95,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures
             Rectangle2D innerBbox = doorFrame.GetInnerBoundingBox();
             // Leaf width is the frame ledge width less 2.0, so the leaf stays inside the ledge.
             double width = ApertureConstructor.HiddenDoorFrameLedgeWidth - 2.0;
-            var doorLeaf = new Doorleaf(this, innerBbox, doorFramePlane, 15, 15, width, -15);
+            var doorLeaf = new Doorleaf(this, innerBbox, doorFramePlane, 15, 15, width, -15, false, true, true);
             var innerHandle = new DoorHandle(this, doorLeaf, HandlePositions.Inner, 15, 15);
             var outerHandle = new DoorHandle(this, doorLeaf, HandlePositions.Outer, 15, 15);
             doorLeaf.AddChildElement(innerHandle);

@@ -1,6 +1,7 @@
 using System;
 using System.Drawing;
 using System.Runtime.Serialization;
+using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Datamodel.Priteza.Datamodel.Document.Variations
 {
