@@ -79,7 +79,7 @@ namespace Priteza.Framework
             ConstructionMaterialManager = new ConstructionMaterialManager();
             SkyManager = new SkyManager();
             ExternalManagers.AddManager(new VersionInfo());
-            ExternalManagers.AddManager((IExternalManager)new vp9PsZ.OyMwa());
+            ExternalManagers.AddManager((IExternalManager)new vp9PsZ.SerializingManager());
         }
 
         public DocumentManager DocumentManager
@@ -186,7 +186,7 @@ namespace Priteza.Framework
                 ColorSchema.GraphicQuality = Get.PritezaSettings.CurrentUserSettings.VisualizationQuality;
                 ColorSchema.ActiveControlColor = Get.PritezaSettings.CurrentUserSettings.ActiveColor;
                 SkinManager.InitSkin(null, null);
-                PritezaMessageBox.cfs();
+                PritezaMessageBox.ProcessSkin();
             }
             TimeProfiler.End();
             if (synchronizeSettingsWithRegistry)
@@ -300,7 +300,7 @@ namespace Priteza.Framework
             {
                 SanitaryRecentObjectManager.LoadRecentSanitaryList();
                 List<string> brandIds = SanitaryRecentObjectManager.GetTopDRAMETROBrandIds(Get.PritezaSettings.PreloadDrametroDatabasesMaxValue);
-                foreach (string brandId in RecentObjectSetManager.Instance.NHOOC())
+                foreach (string brandId in RecentObjectSetManager.Instance.GetOutdatedSetBrands())
                 {
                     if (!brandIds.Contains(brandId))
                     {
@@ -387,7 +387,7 @@ namespace Priteza.Framework
         {
             // Write access is probed only when the public data folder already has subdirectories.
             // A missing or empty folder passes without a test.
-            string publicDataPath = AllUsersDataPaths.ffp(settings.AllUsersDataPath);
+            string publicDataPath = AllUsersDataPaths.ChangeUserDataToPublicUserData(settings.AllUsersDataPath);
             try
             {
                 if (HasSubdirectories(publicDataPath))
@@ -484,7 +484,7 @@ namespace Priteza.Framework
                 {
                     // Only paths under CommonApplicationData are created automatically. Other
                     // locations are never created here, only waited for.
-                    if (FileUtils.IOUtils.FixPathSlashes(pritezaSettings.ProjectsPath).StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)))
+                    if (Util.FileUtils.IOUtils.FixPathSlashes(pritezaSettings.ProjectsPath).StartsWith(Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData)))
                     {
                         string commonDataFolder = Environment.GetFolderPath(Environment.SpecialFolder.CommonApplicationData) + "\\PriteZa\\";
                         if (!Directory.Exists(commonDataFolder))

@@ -1,5 +1,5 @@
 using System;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 
 namespace Bi4Ns

@@ -25,7 +25,7 @@ using Priteza.Framework.Document.Base;
 using Priteza.Framework.DB.Architect.Connectors;
 using Priteza.Datamodel.Drametro;
 using System.Threading;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Priteza.Framework.Localization;
 using Priteza.Framework.Util;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;
 

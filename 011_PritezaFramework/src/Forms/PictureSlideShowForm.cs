@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.IO;
 using System.ComponentModel;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Localization;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;

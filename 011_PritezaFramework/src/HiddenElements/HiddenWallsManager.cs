@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 using Priteza.Framework.Document;
 using System;
 using System.Collections.Generic;

@@ -15,7 +15,7 @@ using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.MathStuff.General.Algorithms;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Framework.Architect.Edges;
 using Priteza.Framework.DB.MaterialLibrary;

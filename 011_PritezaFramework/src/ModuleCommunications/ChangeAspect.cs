@@ -15,5 +15,17 @@ namespace Priteza.Framework.ModuleCommunications
 		Resize=     0x7,
 		Create =    0x8,
         Remove = 0x9,
+		// Names the views and the data model updator use: Update stands for Refresh and
+		// ChangeInCollections for the first collection change, Create, so the ordered comparisons
+		// on them keep the creation and removal of objects above them.
+		Update = Refresh,
+		ChangeInCollections = Create,
+		Modify = 0xA,
+		Shuffle = 0xB,
+		State = 0xC,
+		AdjustmentEnabled = 0xD,
+		Topology = 0xE,
+		Height = 0xF,
+		Preselect = 0x10,
 	}
 }

@@ -298,7 +298,7 @@ namespace Priteza.Framework.ModuleCommunications
         private static void AddChangedObject(ChangedObject obj)
         {
             // A Document change replaces the whole queue and marks a full update.
-            if (obj.Object is Document) {
+            if (obj.Object is Priteza.Datamodel.Document.Document) {
                 NeedUpdateAll = true;
                 changedObjects.Clear();
                 changedObjects.Add(obj);

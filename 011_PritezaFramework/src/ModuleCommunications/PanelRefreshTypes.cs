@@ -6,6 +6,7 @@ namespace Priteza.Framework.ModuleCommunications
 	public enum PanelRefreshTypes
 	{
 		none=0x0,
+		None=none,
 		Update=0x4
 	}
 }

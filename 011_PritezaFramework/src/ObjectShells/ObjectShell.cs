@@ -41,6 +41,15 @@ namespace Priteza.Framework.ObjectShells
         public abstract int GetUpdatePriority();
 
         /// <summary>
+        /// The changes that a change of the object in the given aspect causes in other objects,
+        /// which ChangeManager queues with it. An object that nothing depends on causes none.
+        /// </summary>
+        public virtual ChangedObjectList CalculateChanges(ChangeAspect aspect)
+        {
+            return new ChangedObjectList();
+        }
+
+        /// <summary>
         /// Get a human readble name of the object in this dependency network
         /// </summary>
         /// <returns>Human readable name, capitalized</returns>

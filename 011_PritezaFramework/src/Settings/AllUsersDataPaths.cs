@@ -11,14 +11,9 @@ using System.Web;
 using System.Windows.Forms;
 using System.Xaml;
 using System.Xml.Serialization;
-using Priteza.Data.ModelData;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Move3d.Zoom;
-using Priteza.Framework.Renderer;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Resource;
-using Priteza.Framework.Geometry2D;
-using Priteza.Framework.Files;
 using Microsoft.Win32.SafeHandles;
 
 namespace Priteza.Framework.Settings

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.Graphics.Drawer2D;
-using Priteza.Framework.UI.Graphics.Drawer3D;
 
 namespace Priteza.Framework.Settings
 {

@@ -1,4 +1,3 @@
-using WinFormsPritezaSkinControl.Properties;
 using Priteza.Framework.Skin;
 
 namespace Priteza.Framework.Settings

@@ -651,6 +651,11 @@ namespace Priteza.Framework.Settings
             set { SetValue(KEY_MAIN_FORM_START_SCREEN_INDEX, value.ToString(CultureInfo.InvariantCulture)); }
         }
 
+        /// <summary>
+        /// The number of the project saved last, for customers whose projects are numbered.
+        /// </summary>
+        public int ProjectNumber { get { return GetInt("ProjectNumber", 0); } set { SetValue("ProjectNumber", value.ToString(CultureInfo.InvariantCulture)); } }
+
         public bool MainFormFullScreenMode { get { return GetBool("MainFormFullScreenMode", false); } set { SetValue("MainFormFullScreenMode", value.ToString()); } }
         public string MainFormGeometrySettings { get { return GetValue("MainFormGeometrySettings", string.Empty); } set { SetValue("MainFormGeometrySettings", value); } }
         public bool ShowMessageWriteAccessToPublicUsersData { get { return GetBool("ShowMessageWriteAccessToPublicUsersData", true); } set { SetValue("ShowMessageWriteAccessToPublicUsersData", value.ToString()); } }

@@ -1,7 +1,6 @@
 using System;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Util;
-using Priteza.Framework.Common;
 
 namespace Priteza.Framework.Settings
 {

@@ -132,7 +132,7 @@ namespace Priteza.Framework.Settings
         private const string DefaultCoveringLayerLineColor = "255, 0, 0";
 
         [SettingsType(PriteZaSettingsType.Settings)]
-        public Color MuralCoveringLayerLineColor { get { return GetColorSetting(nameof(MuralCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { SetColorSetting(value, nameof(MuralCoveringLayerLineColor)); } }
+        public Color MuralCoveringLayerLineColor { get { return ReadColorSetting(nameof(MuralCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { WriteColorSetting(value, nameof(MuralCoveringLayerLineColor)); } }
         
         [SettingsType(PriteZaSettingsType.Settings)]
         public OutputLineStyle MuralCoveringLayerLineStyle
@@ -199,7 +199,7 @@ namespace Priteza.Framework.Settings
         }
         
         [SettingsType(PriteZaSettingsType.Settings)]
-        public bool EnabledCoveringLayerForMurals { get { return GetBoolSetting(nameof(EnabledCoveringLayerForMurals), "false"); } set { SetBoolSetting(value, nameof(EnabledCoveringLayerForMurals), "false"); } }
+        public bool EnabledCoveringLayerForMurals { get { return ReadBoolSetting(nameof(EnabledCoveringLayerForMurals), "false"); } set { WriteBoolSetting(value, nameof(EnabledCoveringLayerForMurals), "false"); } }
 
         #endregion
 
@@ -458,7 +458,7 @@ namespace Priteza.Framework.Settings
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
-        public Color WallCoveringLayerLineColor { get { return GetColorSetting(nameof(WallCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { SetColorSetting(value, nameof(WallCoveringLayerLineColor)); } }
+        public Color WallCoveringLayerLineColor { get { return ReadColorSetting(nameof(WallCoveringLayerLineColor), DefaultCoveringLayerLineColor); } set { WriteColorSetting(value, nameof(WallCoveringLayerLineColor)); } }
         
         [SettingsType(PriteZaSettingsType.Settings)]
         public OutputLineStyle WallCoveringLayerLineStyle
@@ -561,7 +561,7 @@ namespace Priteza.Framework.Settings
         }
 
         [SettingsType(PriteZaSettingsType.Settings)]
-        public bool EnabledCoveringLayerForWalls { get { return GetBoolSetting(nameof(EnabledCoveringLayerForWalls), "false"); } set { SetBoolSetting(value, nameof(EnabledCoveringLayerForWalls), "false"); } }
+        public bool EnabledCoveringLayerForWalls { get { return ReadBoolSetting(nameof(EnabledCoveringLayerForWalls), "false"); } set { WriteBoolSetting(value, nameof(EnabledCoveringLayerForWalls), "false"); } }
 
         #endregion
 

@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Diagnostics.CodeAnalysis;
-using jdZNw;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Archive;
@@ -879,6 +878,15 @@ namespace Priteza.Framework.Settings
             return false;
         }
 
+        /// <summary>
+        /// Like the Solvenix franchise check, no customer id is known for it here, so no customer
+        /// is taken for a Braverex TalvoRio one.
+        /// </summary>
+        public bool CurrentCustomerIdIsBraverexTalvoRio()
+        {
+            return false;
+        }
+
         public bool CurrentCustomerIdIsSolvenixChina()
         {
             if (string.IsNullOrEmpty(CurrentCustomerID))
@@ -1034,13 +1042,13 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    var valString = Util.BuildStringOfList(value, ';');
+                    var valString = Priteza.Framework.Util.Util.BuildStringOfList(value, ';');
                     userConfigurationRootNode.SubNodes["MenuButtonsOrder"].Value = valString;
                 }
                 catch (ArchiveFormatException)
                 {
                     CreateDefaultNode("MenuButtonsOrder", MENU_BUTTONS_ORDER_AND_VISIBILITY_DEFAULT_VALUE);
-                    var valString = Util.BuildStringOfList(value, ';');
+                    var valString = Priteza.Framework.Util.Util.BuildStringOfList(value, ';');
                     userConfigurationRootNode.SubNodes["MenuButtonsOrder"].Value = valString;
                 }
             }

@@ -164,8 +164,8 @@ namespace Priteza.Framework.Settings
         public string ConstructiveDoorPath
         {
             // A missing path entry is recreated empty, and an empty string is returned.
-            get { try { return this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value; } catch (ArchiveFormatException) { this.CreateDefaultNode(CONTRUCTIVEDOORPATHKEY, String.Empty); return String.Empty; } }
-            set { try { this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } catch (ArchiveFormatException) { this.CreateDefaultNode(CONTRUCTIVEDOORPATHKEY, String.Empty); this.userConfigurationRootNode.SubNodes[CONTRUCTIVEDOORPATHKEY].Value = value; } }
+            get { try { return this.userConfigurationRootNode.SubNodes[USER_PROPERTY_CONSTRUCTIVE_DOOR_PATH].Value; } catch (ArchiveFormatException) { this.CreateDefaultNode(USER_PROPERTY_CONSTRUCTIVE_DOOR_PATH, String.Empty); return String.Empty; } }
+            set { try { this.userConfigurationRootNode.SubNodes[USER_PROPERTY_CONSTRUCTIVE_DOOR_PATH].Value = value; } catch (ArchiveFormatException) { this.CreateDefaultNode(USER_PROPERTY_CONSTRUCTIVE_DOOR_PATH, String.Empty); this.userConfigurationRootNode.SubNodes[USER_PROPERTY_CONSTRUCTIVE_DOOR_PATH].Value = value; } }
         }
 
         /// <summary>
@@ -416,8 +416,8 @@ namespace Priteza.Framework.Settings
         {
             // When the entry is missing, it is recreated with DEFAULT_TILING_OPTI_CONFIG, and that
             // text parsed as an integer is returned.
-            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); return int.Parse(DEFAULT_TILING_OPTI_CONFIG); } }
-            set { try { this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", DEFAULT_TILING_OPTI_CONFIG); this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } }
+            get { try { return int.Parse(this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", default5); return int.Parse(default5); } }
+            set { try { this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("tilingOptiConfig", default5); this.userConfigurationRootNode.SubNodes["tilingOptiConfig"].Value = value.ToString(); } }
         }
 
         #region Shower
@@ -754,10 +754,10 @@ namespace Priteza.Framework.Settings
         {
             // This catches every exception, not only a missing entry. Text that is not a valid
             // boolean therefore also resets the entry to DEFAULT_DRAWSANIINDECIES.
-            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value); } catch (Exception) { this.CreateDefaultNode("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); return DEFAULT_DRAWSANIINDECIES; } }
+            get { try { return bool.Parse(this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value); } catch (Exception) { this.CreateDefaultNode("draw-sani-indecies", defaultEnabled.ToString()); return defaultEnabled; } }
             // When the entry is missing, it is recreated with DEFAULT_DRAWSANIINDECIES before the
             // requested value is written.
-            set { try { this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("draw-sani-indecies", DEFAULT_DRAWSANIINDECIES.ToString()); this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } }
+            set { try { this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } catch (ArchiveFormatException) { this.CreateDefaultNode("draw-sani-indecies", defaultEnabled.ToString()); this.userConfigurationRootNode.SubNodes["draw-sani-indecies"].Value = value.ToString(); } }
         }
 
         /// <summary>

@@ -33,7 +33,7 @@ namespace Priteza.Framework.Settings
         {
             defaultRoot.Name = USER_NODE_NAME;
             defaultRoot.Attributes.Add(KEY_USER_ID, KEY_DEFAULT_USER_ID);
-            defaultRoot.SubNodes.Add(KEY_PROJECT_FOLDER, Framework.Instance.PritezaSettings.ProjectsPath);
+            defaultRoot.SubNodes.Add(PROPERTY_CFG_CURRENT_FOLDER_PATH, Framework.Instance.PritezaSettings.ProjectsPath);
             defaultRoot.SubNodes.Add("current-edition", defaultEdition);
             defaultRoot.SubNodes.Add("current-skin", defaultSkin);
             defaultRoot.SubNodes.Add("ActiveColor", KEY_CFG_LOOK_AND_FEEL_ACTIVE_COLOR_DEFAULT_VALUE);
@@ -67,7 +67,7 @@ namespace Priteza.Framework.Settings
 
             defaultRoot.SubNodes.Add("current-measurement-system", defaultMeasurementSystem);
             defaultRoot.SubNodes.Add("current-currency", defaultCurrencyCode);
-            defaultRoot.SubNodes.Add(defaultGraphicQuality, KEY_DEFAULT_DEFAULT_QUALITY_LEVEL);
+            defaultRoot.SubNodes.Add(PROPERTY_CFG_QUALITY, defaultGraphicQuality);
             defaultRoot.SubNodes.Add("show-welcome-screen", "true");
             defaultRoot.SubNodes.Add("recover-info", "true");
             defaultRoot.SubNodes.Add("recover-time", "5");
@@ -122,13 +122,13 @@ namespace Priteza.Framework.Settings
             defaultRoot.SubNodes.Add("SnapMode", KEY_CFG_KEY_SNAPMODE_DEFAULTVALUE);
             defaultRoot.SubNodes.Add(KEY_LOGO_DRAWING_MODE, "NoLogo");
             defaultRoot.SubNodes.Add("useLogo1", "true");
-            defaultRoot.SubNodes.Add(KEY_DRAW_LOGO_BOTTOM, "false");
+            defaultRoot.SubNodes.Add(KEY_CFG_KEY_DRAW_LOGO_AT_BOTTOM, "false");
             defaultRoot.SubNodes.Add(KEY_DRAW_LOGO_ROWS, "false");
             defaultRoot.SubNodes.Add(KEY_CFG_LOGO1_FILENAME, "");
             defaultRoot.SubNodes.Add(KEY_CFG_LOGO2_FILENAME, "");
             defaultRoot.SubNodes.Add(KEY_CFG_LOGO3_FILENAME, "");
             defaultRoot.SubNodes.Add("Show-landing-page-in-tilebrowser", "true");
-            defaultRoot.SubNodes.Add(KEY_SANIBROWSER_LANDING, "true");
+            defaultRoot.SubNodes.Add(KEY_CFG_SHOW_LANDING_PAGE_IN_SANI_BROWSER, "true");
             defaultRoot.SubNodes.Add("Show-landing-page-in-materialbrowser", "true");
         }
 
@@ -182,7 +182,7 @@ namespace Priteza.Framework.Settings
                     ArchiveNode node = new ArchiveNode(KEY_MODULE_TAG);
                     node.Attributes[KEY_MODULE_DESCRIPTOR] = module.Descriptor.ToString();
 
-                    foreach (Framework.Module.Resource.PropertiesResource propres in module.PropertiesResources)
+                    foreach (Priteza.Framework.Module.Resource.PropertiesResource propres in module.PropertiesResources)
                     {
                         if (!propres.ModulePrivate)
                         {
@@ -818,8 +818,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_CFG_DEFAULT_ACCESSORY_SET_NAME, KEY_DEFAULT_DEFAULT_ACCESSORY_SET_NAME);
-                    return KEY_DEFAULT_DEFAULT_ACCESSORY_SET_NAME;
+                    CreateDefaultNode(KEY_CFG_DEFAULT_ACCESSORY_SET_NAME, DEFAULT_ACCESSORY_SET);
+                    return DEFAULT_ACCESSORY_SET;
                 }
             }
             set
@@ -899,11 +899,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    return Boolean.Parse(userConfigurationRootNode.SubNodes[KEY_SANIBROWSER_LANDING].Value);
+                    return Boolean.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_SHOW_LANDING_PAGE_IN_SANI_BROWSER].Value);
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_SANIBROWSER_LANDING, false.ToString());
+                    CreateDefaultNode(KEY_CFG_SHOW_LANDING_PAGE_IN_SANI_BROWSER, false.ToString());
                     return false;
                 }
             }
@@ -911,11 +911,11 @@ namespace Priteza.Framework.Settings
             {
                 try
                 {
-                    userConfigurationRootNode.SubNodes[KEY_SANIBROWSER_LANDING].Value = value.ToString();
+                    userConfigurationRootNode.SubNodes[KEY_CFG_SHOW_LANDING_PAGE_IN_SANI_BROWSER].Value = value.ToString();
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode(KEY_SANIBROWSER_LANDING, value.ToString());
+                    CreateDefaultNode(KEY_CFG_SHOW_LANDING_PAGE_IN_SANI_BROWSER, value.ToString());
                 }
             }
         }
@@ -994,8 +994,8 @@ namespace Priteza.Framework.Settings
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateDefaultNode("DividerWidth_I", KEY_DEFAULT_DIVIDER_WIDTH_IMPERIAL);
-                        return Convert.ToDouble(KEY_DEFAULT_DIVIDER_WIDTH_IMPERIAL);
+                        CreateDefaultNode("DividerWidth_I", default203A);
+                        return Convert.ToDouble(default203A);
                     }
                 }
 
@@ -1014,7 +1014,7 @@ namespace Priteza.Framework.Settings
                 // The key is chosen by the measurement system active at the time of the write. A
                 // value set under imperial leaves the metric value unchanged.
                 var keyName = IsImperialMeasurementSystem() ? "DividerWidth_I" : "DividerWidth";
-                var defaultValue = IsImperialMeasurementSystem() ? KEY_DEFAULT_DIVIDER_WIDTH_IMPERIAL : "200";
+                var defaultValue = IsImperialMeasurementSystem() ? default203A : "200";
                 try
                 {
                     userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();
@@ -1038,11 +1038,11 @@ namespace Priteza.Framework.Settings
                 {
                     try
                     {
-                        return Convert.ToDouble(userConfigurationRootNode.SubNodes[KEY_DIVIDER_THICKNESS_IMPERIAL].Value);
+                        return Convert.ToDouble(userConfigurationRootNode.SubNodes[KEY_CFG_USER_SETTINGS_BAD_DIVIDER_THICKNESS_IMPERIAL].Value);
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateDefaultNode(KEY_DIVIDER_THICKNESS_IMPERIAL, "1016");
+                        CreateDefaultNode(KEY_CFG_USER_SETTINGS_BAD_DIVIDER_THICKNESS_IMPERIAL, "1016");
                         return Convert.ToDouble("1016");
                     }
                 }
@@ -1061,7 +1061,7 @@ namespace Priteza.Framework.Settings
             {
                 // The key is picked by the current measurement system, as in the getter. Imperial
                 // keeps its own default of 1016, metric 1000.
-                var keyName = IsImperialMeasurementSystem() ? KEY_DIVIDER_THICKNESS_IMPERIAL : "DividerThickness";
+                var keyName = IsImperialMeasurementSystem() ? KEY_CFG_USER_SETTINGS_BAD_DIVIDER_THICKNESS_IMPERIAL : "DividerThickness";
                 var defaultValue = IsImperialMeasurementSystem() ? "1016" : "1000";
                 try
                 {
@@ -1088,8 +1088,8 @@ namespace Priteza.Framework.Settings
                     }
                     catch (ArchiveFormatException)
                     {
-                        CreateDefaultNode("DividerHeight_I", KEY_DEFAULT_DIVIDER_HEIGHT_IMPERIAL);
-                        return Convert.ToDouble(KEY_DEFAULT_DIVIDER_HEIGHT_IMPERIAL);
+                        CreateDefaultNode("DividerHeight_I", KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_IMPERIAL_DFAULT);
+                        return Convert.ToDouble(KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_IMPERIAL_DFAULT);
                     }
                 }
 
@@ -1108,7 +1108,7 @@ namespace Priteza.Framework.Settings
                 // The metric key here is KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT, the same key that
                 // GenerateDefaultNode fills for a new profile.
                 var keyName = IsImperialMeasurementSystem() ? "DividerHeight_I" : KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT;
-                var defaultValue = IsImperialMeasurementSystem() ? KEY_DEFAULT_DIVIDER_HEIGHT_IMPERIAL : KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT;
+                var defaultValue = IsImperialMeasurementSystem() ? KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_IMPERIAL_DFAULT : KEY_CFG_USER_SETTINGS_BAD_DIVIDER_HEIGHT_DFAULT;
                 try
                 {
                     userConfigurationRootNode.SubNodes[keyName].Value = value.ToString();

@@ -216,6 +216,24 @@ namespace Priteza.Framework.Settings
         private const string PROPERTY_CFG_HIDE_WALL_WITH_ASSOCIATE_OBJECTS = "hide-wall-with-associate-objects";
         private const string PROPERTY_CFG_HIDE_WALL_WITH_ASSOCIATE_MURALS = "hide-wall-with-associate-murals";
 
+        // Keys written only into the defaults of a new profile (GenerateDefaultNode).
+        private const string KEY_CURRENT_IMAGE_LANGUAGE = "current-image-language";
+        private const string KEY_CURRENT_SEARCH_ENGINE = "current-search-engine";
+        private const string KEY_DEFAULT_CURRENT_SEARCH_ENGINE = "";
+        private const string KEY_SEARCH_ENGINE_NATURAL_SIZES = "search-engine-natural-sizes";
+        private const string KEY_HOME_COUNTRY = "home-country";
+        private const string KEY_CURRENT_WEB_LINK = "current-web-link";
+        private const string KEY_DEFAULT_DOORTOPWINDOW_HEIGHT = "doorTopWindowHeight";
+        private const string KEY_NUM_REFRESHMENTS_3D = "num-refreshments-3d";
+        private const string KEY_RENDER_REALTIME_SHADOWS = "render-realtime-shadows";
+        private const string KEY_TILE_SURFACE_TYPE_TO_SHOW = "tile-surface-type-to-show";
+        private const string KEY_DEFAULT_TILE_SURFACE_TYPE_TO_SHOW = "";
+        private const string KEY_FLAG_SELECTED_TILES = "flag-selected-tiles";
+        private const string KEY_DEFAULT_FLAG_SELECTED_TILES = "false";
+        private const string KEY_TILE_SIZE_IN_TILELIST = "tile-size-in-tilelist";
+        private const string KEY_LOGO_DRAWING_MODE = "logo-drawing-mode";
+        private const string KEY_DRAW_LOGO_ROWS = "DrawLogoRows";
+
         public const string KEY_PROPERTY_TAG = "id";
         public const string KEY_MODULE_TAG = "module";
         public const String KEY_MODULE_DESCRIPTOR = "descriptor";

@@ -1,6 +1,5 @@
 using System;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Graphics.Drawer3D;
 
 namespace Priteza.Framework.Settings
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Output;
-using Priteza.Datamodel.Settings;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;

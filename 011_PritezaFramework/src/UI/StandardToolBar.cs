@@ -10,7 +10,7 @@ using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Operation;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Forms;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;

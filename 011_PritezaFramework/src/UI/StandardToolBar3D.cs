@@ -14,7 +14,7 @@ using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Datamodel.Priteza.Datamodel.Viewpoints;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.HiddenElements;
 using Priteza.Framework.Rendering;
 using Priteza.Framework.Settings;

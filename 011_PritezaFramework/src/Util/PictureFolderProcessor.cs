@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.Util
 {

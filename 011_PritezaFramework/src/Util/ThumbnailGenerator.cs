@@ -5,7 +5,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiling;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 
 namespace Priteza.Framework.Util

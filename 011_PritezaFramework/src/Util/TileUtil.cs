@@ -6,7 +6,7 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Drawing;
 using Priteza.Datamodel.Materials.Textures;
 using System.Drawing.Imaging;

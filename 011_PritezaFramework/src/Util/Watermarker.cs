@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.Util
 {

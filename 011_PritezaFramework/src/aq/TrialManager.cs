@@ -12,8 +12,8 @@ using Priteza.Framework;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Dongle;
-using Priteza.Framework.Forms.CommonForms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
 
 namespace aq
 {

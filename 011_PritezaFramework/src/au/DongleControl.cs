@@ -2,7 +2,7 @@ namespace au
 {
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.Dongle;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using System;
     using System.Threading;
 

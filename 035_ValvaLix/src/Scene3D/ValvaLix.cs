@@ -56,7 +56,7 @@ namespace ValvaLix.Scene3D
             _lights = new System.Collections.Generic.List<Instance>();
             _instances = new System.Collections.Generic.List<Instance>();
             _idToItem = new System.Collections.Generic.Dictionary<int, SceneItem>();
-            _itemCounter = new System.Collections.Generic.Dictionary<SceneItem, int>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            _itemCounter = new System.Collections.Generic.Dictionary<SceneItem, int>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
 
             AttributeSet = new AttributeSet();
 
@@ -68,7 +68,7 @@ namespace ValvaLix.Scene3D
             _lights = new System.Collections.Generic.List<Instance>();
             _instances = new System.Collections.Generic.List<Instance>();
             _idToItem = new System.Collections.Generic.Dictionary<int, SceneItem>();
-            _itemCounter = new System.Collections.Generic.Dictionary<SceneItem, int>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            _itemCounter = new System.Collections.Generic.Dictionary<SceneItem, int>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
 
             AttributeSet = new AttributeSet();
 
@@ -121,7 +121,7 @@ namespace ValvaLix.Scene3D
 
         public System.Collections.Generic.List<T> GetItemsOfType<T>(bool includeSubTypes = true) where T : SceneItem
         {
-            var set = new System.Collections.Generic.HashSet<SceneItem>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            var set = new System.Collections.Generic.HashSet<SceneItem>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
             foreach (var instance in _instances)
             {
                 set.Add(instance);
@@ -172,7 +172,7 @@ namespace ValvaLix.Scene3D
             if (_itemCounter.ContainsKey(instance))
                 throw new System.ArgumentException("Instance already added.");
 
-            var set = new System.Collections.Generic.HashSet<SceneItem>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            var set = new System.Collections.Generic.HashSet<SceneItem>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
             AddDependencies(set, instance);
             AddReferencedItem(instance);
             foreach (var item in set)
@@ -187,7 +187,7 @@ namespace ValvaLix.Scene3D
             if (!_itemCounter.ContainsKey(instance))
                 throw new System.ArgumentException("Instance was not added.");
 
-            var set = new System.Collections.Generic.HashSet<SceneItem>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            var set = new System.Collections.Generic.HashSet<SceneItem>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
             AddDependencies(set, instance);
             RemoveReferencedItem(instance);
             foreach (var item in set)
@@ -264,7 +264,7 @@ namespace ValvaLix.Scene3D
         private System.Collections.Generic.List<SceneItem> SortInDepedencyOrder(System.Collections.Generic.List<SceneItem> items)
         { 
             // Add dependencies
-            var set = new System.Collections.Generic.HashSet<SceneItem>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            var set = new System.Collections.Generic.HashSet<SceneItem>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
             foreach (var instance in items)
                 AddDependencies(set, instance);
 
@@ -276,7 +276,7 @@ namespace ValvaLix.Scene3D
 
             // Add dependencies to top level items.
             items = new System.Collections.Generic.List<SceneItem>();
-            var ignoredDependencies = new System.Collections.Generic.HashSet<SceneItem>(Alpha.ReferenceEqualityComparer<SceneItem>.Instance);
+            var ignoredDependencies = new System.Collections.Generic.HashSet<SceneItem>(Priteza.Framework.Util.ReferenceEqualityComparer<SceneItem>.Instance);
             var fakeRoot = new Fake(rootsToAdd);
             AddWithDependencies(fakeRoot, ignoredDependencies, items);
             return items;

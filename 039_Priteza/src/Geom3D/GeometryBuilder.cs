@@ -271,8 +271,9 @@ namespace Priteza.Geom3D
         /// the bottom of the left side. Profile X runs along the plane's normal, profile Y across
         /// the side, from the box edge towards its inside. Sides meet in mitres from each outer
         /// corner to the inner corner width inside it; without a bottom (or top) side the other
-        /// sides end square and closed there. Texture coordinates are projected onto texturePlane,
-        /// or else onto the frame plane with U along each side; rotateTexture turns them a quarter.
+        /// sides end square and closed there. On a reversed plane the faces point inwards. Texture
+        /// coordinates are projected onto texturePlane, or else onto the frame plane with U along
+        /// each side; rotateTexture turns them a quarter.
         /// </summary>
         public static IndexedFaceSet ConstructFrameExtrusion(Shape profile, RectangularShape bbox, double width, Plane plane,
             bool rotateTexture, Plane texturePlane, bool bottomFrame, bool topFrame)
@@ -305,9 +306,9 @@ namespace Priteza.Geom3D
                 Point2D end = corners[next];
                 Vector3D across = plane.TransformTo3D(inward[side]);
 
-                // The profile plane's normal points along the side in the frame's own axes; a
-                // reversed frame plane mirrors the profile depth only.
-                Plane profilePlane = new Plane(plane.TransformTo3D(start), plane.Normal, across, plane.Reversed);
+                // Profile X runs along the frame normal, so a reversed frame plane mirrors the
+                // profile and the faces come out turned inside.
+                Plane profilePlane = new Plane(plane.TransformTo3D(start), plane.Normal, across, false);
 
                 Plane startCut = present[previous]
                     ? BuildMitrePlane(plane, start, inward[previous], inward[side], width)

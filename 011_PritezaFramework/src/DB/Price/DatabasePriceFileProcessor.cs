@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Net;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Details;
 using Priteza.Framework.Util.ZipCompression.Zip;
 using Priteza.Framework.Coding;

@@ -6,7 +6,7 @@ using System.Xml.Serialization;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Enviroment;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.DB.Price
 {

@@ -10,7 +10,7 @@ using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.DB.Price
 {

@@ -14,7 +14,7 @@ using Priteza.Datamodel.MathHelper.Colors;
 using Priteza.Framework.Utilities;
 using System.Collections.Concurrent;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace Priteza.Framework.DB.Sani
 {

@@ -1,4 +1,4 @@
-using Priteza.Datamodel.Document.Updator;
+using static Priteza.Datamodel.Document.Updator;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;

@@ -85,7 +85,7 @@ namespace Priteza.Framework.Module.Resource
 		public override void UpdateStringList()
 		{
 			// Replaces the whole list, so keys follow the current control names and nesting.
-			StringList = new ControlStringList(m_Control);
+			SetStrings(new ControlStringList(m_Control));
 		}
 		/// <summary>
 		/// Возвращает конкретный элемент управления формы,который играет роль заголовка

@@ -75,7 +75,7 @@ namespace Priteza.Framework.Module.Resource
 		public override void UpdateStringList()
 		{
 			// Replaces the whole list so keys follow the current control names.
-			StringList = new ControlStringList(m_Form);
+			SetStrings(new ControlStringList(m_Form));
 		}
 		/// <summary>
 		/// Возвращает форму

@@ -86,7 +86,7 @@ namespace Priteza.Framework.Module.Resource
 		public override void UpdateStringList()
 		{
 			// Replaces the whole list so keys follow the current item texts.
-			StringList = new MenuStringList(m_Menu);
+			SetStrings(new MenuStringList(m_Menu));
 		}
 
 		/// <summary>

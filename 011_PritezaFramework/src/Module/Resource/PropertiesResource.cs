@@ -32,7 +32,7 @@ namespace Priteza.Framework.Module.Resource
             m_Properties = properties;
             m_ModulePrivate = modulePrivate;
             // The list stays empty; settings contribute no localized strings.
-            base.StringList = new StringList();
+            SetStrings(new StringList());
 		}
 
         /// <summary>

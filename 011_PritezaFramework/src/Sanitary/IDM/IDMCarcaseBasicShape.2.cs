@@ -5,7 +5,7 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Generic.Projection;
 using Priteza.Datamodel.IDM;
 using Priteza.Datamodel.IDM.Compounds;

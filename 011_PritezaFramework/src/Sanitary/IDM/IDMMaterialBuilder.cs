@@ -6,7 +6,7 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Sanitary.IDM.Variation;
 

@@ -8,7 +8,7 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 

@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Additional.CALMEFEN;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.Util.CALMEFENLink
 {

@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util.FileUtils;

@@ -2252,6 +2252,17 @@ namespace Priteza.Datamodel.Drametro
         /// </summary>
         private VariationProperty GetVariation(string merkmalsID, string version)
         {
+            return GetOrCreateVariation(Variations, OptionalBaugruppeVariations, merkmalsID, version, Log);
+        }
+
+        /// <summary>
+        /// Shared by the Access and the XML database: looks the variation up in the given maps and
+        /// creates it on first use.
+        /// </summary>
+        internal static VariationProperty GetOrCreateVariation(VariationPropertyMap Variations,
+            OptionalBaugruppeVariationMap OptionalBaugruppeVariations, string merkmalsID, string version,
+            Action<string> Log)
+        {
             var pVariation = Variations[merkmalsID, version];
 
             if (pVariation == null)

@@ -114,7 +114,7 @@ namespace Priteza.Datamodel.Drametro
 
             // Children default to LP rather than PA, so a type not listed below writes LP for its
             // children.
-            foreach (var obj in varObject.Children)
+            foreach (VarObject obj in varObject.Children)
             {
                 var xmlRefNode = Var.XmlDocument.CreateElement("Zuordnung_REF");
                 nodeRefs.AppendChild(xmlRefNode);
@@ -158,7 +158,7 @@ namespace Priteza.Datamodel.Drametro
             }
 
             // update variation
-            foreach (var variation in varObject.Variations)
+            foreach (HatVariation variation in varObject.Variations)
             {
                 // Variation references share Objekt_REFS with the assignments and are written
                 // after them.
@@ -320,7 +320,7 @@ namespace Priteza.Datamodel.Drametro
 
                 var artikelsExists = false;
                 // second add to artikels category
-                foreach (var child in Root.Children)
+                foreach (VarObject child in Root.Children)
                 {
                     // The category is matched by its description text "Artikels"; only the first
                     // match is used.
@@ -481,7 +481,7 @@ namespace Priteza.Datamodel.Drametro
             nodeObjekt_REFS.AppendChild(nodeObjektTyp);
 
 
-            foreach (var baugruppe in geoObject.Baugruppes)
+            foreach (HatBaugruppe baugruppe in geoObject.Baugruppes)
             {
                 var nodeBaugruppe = Geo.XmlDocument.CreateElement("Baugruppe_REF");
                 nodeObjekt_REFS.AppendChild(nodeBaugruppe);
@@ -497,7 +497,7 @@ namespace Priteza.Datamodel.Drametro
             // With no children, no Objekt_REF nodes are written.
             if (geoObject.Children.Count > 0)
             {
-                foreach (var hat in geoObject.Children)
+                foreach (HatGeoObject hat in geoObject.Children)
                 {
                     var nodeObjekt_REF = Geo.XmlDocument.CreateElement("Objekt_REF");
                     nodeObjekt_REFS.AppendChild(nodeObjekt_REF);

@@ -9,7 +9,7 @@ namespace Priteza.Framework.UI.Tools.Transform
     using System.Windows.Forms;
     using Datamodel.Architect.Connectors;
     using Datamodel.Architect.GroupObjects;
-    using Datamodel.Architect.RoomElement;
+    using static Datamodel.Architect.RoomElement;
     using Datamodel.DraftElements;
     using Datamodel.DraftElements.Dimensions;
     using Datamodel.DraftElements.Lines;
