@@ -6,6 +6,7 @@ using Priteza.Datamodel.Document;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
+using Priteza.Framework.Document;
 
 namespace Priteza.Framework
 {

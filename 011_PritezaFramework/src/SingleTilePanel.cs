@@ -15,6 +15,7 @@ using Priteza.Framework.DB.Tile;
 using Unit;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Document;
+using Priteza.Framework;
 
 namespace Priteza.Framework
 {

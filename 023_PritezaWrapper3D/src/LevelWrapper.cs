@@ -21,6 +21,10 @@ using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom2D.Triangulation;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Datamodel.Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using RoofDormers = Priteza.Datamodel.Architect.RoofDormers;
 
 namespace Priteza.Wrapper3D
 {
@@ -593,6 +597,16 @@ namespace Priteza.Wrapper3D
             return false;
         }
 
+        /// <summary>
+        /// The level's floor and ceiling bounds are cut by the room outlines, so a changed room
+        /// surface removes them to be rebuilt with the new holes.
+        /// </summary>
+        private bool RemoveSurface(Level level)
+        {
+            bool result = RemoveLevelBounds(level.Floor);
+            return RemoveLevelBounds(level.Ceil) | result;
+        }
+
         private bool RemoveLevel(Level level)
         {
             if (level == null)
@@ -846,7 +860,7 @@ namespace Priteza.Wrapper3D
                 Area apertureShape = aperture.ShapeOnGround;
                 // This maps the aperture's ground footprint from the XY plane onto the cap plane
                 // before subtracting it.
-                Matrix4D matrix = new Geom3D.Plane( Point3D.Zero, Vector3D.OrtX, Vector3D.OrtY ).InversedProjectionMatrix * plane.ProjectionMatrix;
+                AffineTransform matrix = new Geom3D.Plane( Point3D.Zero, Vector3D.OrtX, Vector3D.OrtY ).InversedProjectionMatrix * plane.ProjectionMatrix;
                 Area transformedShape = matrix.CreateTransformedArea( apertureShape );
                 shape.Subtract( transformedShape );
             }

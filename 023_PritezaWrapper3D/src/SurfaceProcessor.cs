@@ -384,7 +384,7 @@ namespace Priteza.Wrapper3D
             Material material;
             // The key is the tile ID followed by the hash code of the joint material. The same
             // tile on a different joint material is therefore baked separately within one call.
-            string key = tileRegion.Tile.TileID + tileRegion.TiledRegion.JointSettings.Material.GetHashCode();
+            string key = tileRegion.Tile.TileID.ToString() + tileRegion.TiledRegion.JointSettings.Material.GetHashCode();
             if (backedMaterials.ContainsKey(key))
                 material = backedMaterials[key];
             else
@@ -884,7 +884,7 @@ namespace Priteza.Wrapper3D
                 }
             }
 
-            Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet = WrapperObject.BuildExtrudedArea(thickness, plane, tileArea, tileRegion.UVTransform, tileRegion.Surface.Reversed, repeatingProfiles, excludeArea);
+            Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet = WrapperObject.BuildIndexedFaceSet(thickness, plane, tileArea, tileRegion.UVTransform, tileRegion.Surface.Reversed, repeatingProfiles, excludeArea);
 
             // Texture coordinates are recomputed per vertex, replacing any from the extrusion.
             AddTexCoords(indexedFaceSet, plane, tileRegion.UVTransform);
@@ -1141,7 +1141,7 @@ namespace Priteza.Wrapper3D
                 }
 
                 Point2D nearest = default(Point2D);
-                ShapeTools.FindNearestShape(floorArea, luPoint, null, ref nearest);
+                ShapeTools.FindNearestShape(floorArea, luPoint, null, out nearest);
                 double thick = (tileRegion.Surface.Room.Floor.Surface as Surface).GetThickness(nearest, false);
 
                 tileBasePlane.BasePoint += tileBasePlane.OrtX * thick;
@@ -1543,7 +1543,7 @@ namespace Priteza.Wrapper3D
             AreaTools.RemoveSmallSegments(topArea, 1);
             AreaTools.RemoveRepeatingPoints(topArea);
 
-            IndexedFaceSet topIndexedFaceSet = WrapperObject.BuildExtrudedArea(tRegion, topArea, plane, tRegion.UVTransform, tRegion.Surface.Reversed, excludeArea, upperLoc);
+            IndexedFaceSet topIndexedFaceSet = WrapperObject.BuildIndexedFaceSet(tRegion, topArea, plane, tRegion.UVTransform, tRegion.Surface.Reversed, excludeArea, upperLoc);
             AddTexCoords(topIndexedFaceSet, plane, tRegion.UVTransform);
 
             if (tRegion.Surface.Reversed)

@@ -426,14 +426,14 @@ namespace Priteza.Wrapper3D
             AffineTransform affineTransform,
             Plane plane,
             Surface surface,
-            bool reversed,
-            double extrude)
+            bool reversed = false,
+            double extrude = 0)
         {
             // An extrusion of almost zero is treated as a flat triangulated area rather than a
             // solid.
             if (Math.Abs(extrude - 0) < 1e-5)
             {
-                var triangles = area.ShapeToRings(BaseTool3D.DefaultFlatness).Triangulate();
+                var triangles = Triangulation.Triangulate(RingTools.ShapeToRings(area, BaseTool3D.DefaultFlatness));
 
                 return BuildTriangles(triangles, plane, surface, affineTransform);
             }

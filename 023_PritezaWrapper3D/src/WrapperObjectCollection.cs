@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Framework.Util;
-using Priteza.Datamodel.Primitives;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom2D;
 using GalmeRel;

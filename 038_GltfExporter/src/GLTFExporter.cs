@@ -26,7 +26,6 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Diagnostics;
-using Priteza.Geom3D.Space;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Material = Priteza.Datamodel.Materials.Material;
 
@@ -888,7 +887,7 @@ namespace GltfExporter
                 }
                 Bitmap outputMap;
                 {
-                    byte[,] metallnessArray = new byte[reflectionMapSize.Height, reflectionMapSize.Width];
+                    byte[,] metallnessArray = new byte[reflectionMapSize.Width, reflectionMapSize.Height];
                     ImageUtil.TraverseBitmap(reflectionImage, (int x, int y, Color color) =>
                     {
                         // Metalness is the green channel scaled by reflectivity. For example, a
@@ -896,7 +895,7 @@ namespace GltfExporter
                         metallnessArray[x, y] = (byte)(priteZaMaterial.Reflectivity * color.G); // channel G is for metallness
                     });
 
-                    byte[,] roughnessArray = new byte[glossinessMapSize.Height, glossinessMapSize.Width];
+                    byte[,] roughnessArray = new byte[glossinessMapSize.Width, glossinessMapSize.Height];
                     ImageUtil.TraverseBitmap(glossinessImage, (int x, int y, Color color) =>
                     {
                         // Glossiness is inverted into roughness. For example, B = 200 gives a
@@ -918,7 +917,7 @@ namespace GltfExporter
             {
                 Bitmap reflectionImage = priteZaMaterial.ReflectionMap.GetImage();
                 Size reflectionMapSize = reflectionImage.Size;
-                byte[,] metallnessArray = new byte[reflectionMapSize.Height, reflectionMapSize.Width];
+                byte[,] metallnessArray = new byte[reflectionMapSize.Width, reflectionMapSize.Height];
                 ImageUtil.TraverseBitmap(reflectionImage, (int x, int y, Color color) =>
                 {
                     metallnessArray[x, y] = (byte)(priteZaMaterial.Reflectivity * color.G); // channel G is for metallness
@@ -938,7 +937,7 @@ namespace GltfExporter
             {
                 Bitmap glossinessImage = priteZaMaterial.GlossinessMap.GetImage();
                 Size glossinessMapSize = glossinessImage.Size;
-                byte[,] roughnessArray = new byte[glossinessMapSize.Height, glossinessMapSize.Width];
+                byte[,] roughnessArray = new byte[glossinessMapSize.Width, glossinessMapSize.Height];
                 ImageUtil.TraverseBitmap(glossinessImage, (int x, int y, Color color) =>
                 {
                     byte roughness = (byte)(255 - color.B); // channel B is for roughness

@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Shadows;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Datamodel.Priteza.Datamodel.Document.ProjectModel3D;
 using Priteza.Framework;

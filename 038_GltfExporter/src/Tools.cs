@@ -4,6 +4,8 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
+using Priteza.Datamodel.ExternalManagment;
+using Priteza.Datamodel.Materials.Textures;
 
 namespace GltfExporter
 {
@@ -123,6 +125,31 @@ namespace GltfExporter
             encoderParameters.Param[0] = new EncoderParameter(qualityEncoder, 90L);//in range from 0 to 100
             ImageCodecInfo jpegCodec = ImageCodecInfo.GetImageEncoders().FirstOrDefault(ci => ci.FormatID == imageFormat);
             bitmap.Save(outputStream, jpegCodec, encoderParameters);
+        }
+
+        /// <summary>
+        /// Infinite texture coordinates become 0; NaN is left to the caller.
+        /// </summary>
+        public static float MakeZeroIfInfinity(this float value)
+        {
+            return float.IsInfinity(value) ? 0.0f : value;
+        }
+
+        /// <summary>
+        /// The texture's image as loaded (and cached) by the texture loader.
+        /// </summary>
+        public static Bitmap GetImage(this ITextureSource textureSource)
+        {
+            Image image = ExternalManagers.TextureImageLoader.GetTextureImage(textureSource, false, true);
+            return image as Bitmap ?? new Bitmap(image);
+        }
+
+        /// <summary>
+        /// A new bitmap of the texture, which the caller disposes.
+        /// </summary>
+        public static Bitmap CreateBitmap(this ITextureSource textureSource)
+        {
+            return new Bitmap(ExternalManagers.TextureImageLoader.GetTextureImage(textureSource, false, true));
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Drawing;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Architect.GroupObjects;
 
 namespace Priteza.Framework.Document
 {

@@ -6,6 +6,7 @@ using Priteza.Datamodel.Architect.Layouts.SanitaryLayouts;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.Util;
+using Priteza.Framework.Document.Thumbnails;
 
 namespace Priteza.Framework.Document
 {

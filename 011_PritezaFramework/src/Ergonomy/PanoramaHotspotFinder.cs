@@ -5,6 +5,7 @@ using Priteza.Framework.Panorama;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom2D.Triangulation;
+using ContourHelpers;
 
 namespace Priteza.Framework.Ergonomy
 {

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Coding;
 using Priteza.Framework.Coding;
 using Priteza.Framework.AddOn;
+using aq;
 
 namespace Priteza.Framework.Forms
 {

@@ -1,4 +1,5 @@
 using Priteza.Framework.AddOn;
+using Priteza.Datamodel.Architect.GroupObjects;
 
 namespace Priteza.Framework.Forms
 {

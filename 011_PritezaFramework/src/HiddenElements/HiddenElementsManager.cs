@@ -6,6 +6,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace Priteza.Framework.HiddenElements
 {

@@ -5,6 +5,7 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.ModuleCommunications;
+using Priteza.Datamodel.Architect.Murals;
 
 namespace Priteza.Framework.ObjectShells
 {

@@ -12,6 +12,7 @@ using Priteza.Framework.Util;
 
 using Image = System.Drawing.Image;
 using Graphics = System.Drawing.Graphics;
+using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.Panorama
 {

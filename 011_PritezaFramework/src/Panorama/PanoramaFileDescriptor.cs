@@ -4,6 +4,7 @@ using Priteza.Serialization.Xml;
 
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Panorama.Rendering;
+using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.Panorama
 {

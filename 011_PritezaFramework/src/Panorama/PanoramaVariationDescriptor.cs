@@ -5,6 +5,7 @@ using System.Xml.Serialization;
 using System.Globalization;
 using Priteza.Serialization.Xml;
 using PritezaUtils;
+using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.Panorama
 {

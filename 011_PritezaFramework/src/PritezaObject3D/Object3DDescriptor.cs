@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
 using Priteza.Serialization.Xml;
+using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.PritezaObject3D
 {

@@ -11,6 +11,7 @@ using System.Collections.Generic;
 using System.Linq.Expressions;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.ApplicationCommon.TechData;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 
 
 namespace Priteza.Framework.Sanitary {

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Framework.Sanitary
 {

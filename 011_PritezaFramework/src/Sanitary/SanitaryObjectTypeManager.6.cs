@@ -4,6 +4,7 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Framework.Sanitary
 {

@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Priteza.Framework.Settings.Users;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
+using Priteza.Framework.Settings;
 
 namespace Priteza.Framework.UI {
     /// <summary>

@@ -30,6 +30,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Color = System.Drawing.Color;
 using WallFace = Priteza.Datamodel.Architect.WallFace;
+using Priteza.Framework;
 
 namespace Priteza.Framework.UI
 {

@@ -19,6 +19,7 @@ using Priteza.Framework.UI.Management;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
+using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 
 namespace Priteza.Framework.UI
 {

@@ -2,6 +2,7 @@ using System.IO;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Framework.UI.Tools;
+using Priteza.Datamodel.Architect.Lights;
 
 namespace Priteza.Framework.Util
 {

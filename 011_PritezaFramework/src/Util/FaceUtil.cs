@@ -16,6 +16,7 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.Sanitary;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Geom2D;
 
 namespace Priteza.Framework.Util
 {

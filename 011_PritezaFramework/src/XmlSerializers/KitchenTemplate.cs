@@ -13,6 +13,8 @@ using Priteza.Geom2D;
 using Priteza.IO.DXF;
 using System.Xml.XPath;
 using Priteza.PropertyGrids;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.XmlSerializers
 {

@@ -1,3 +1,5 @@
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 namespace aj
 {
     using System;

@@ -9,6 +9,7 @@ using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Resources;
+using Priteza.Datamodel.Sani;
 
 
 namespace aj

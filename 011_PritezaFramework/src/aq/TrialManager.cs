@@ -14,6 +14,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Dongle;
 using static Priteza.Framework.Forms.CommonForms;
 using static Priteza.Framework.Get;
+using Priteza.Framework.Forms;
 
 namespace aq
 {

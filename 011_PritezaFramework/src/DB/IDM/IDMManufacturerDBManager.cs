@@ -23,6 +23,9 @@ using Priteza.DB.Burger.BurgerObjectsTypeKeys;
 using System.IO.Compression;
 using System.Text.RegularExpressions;
 using Priteza.Datamodel.IDM.Platform;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Price;
 
 namespace Priteza.Framework.DB.IDM
 {

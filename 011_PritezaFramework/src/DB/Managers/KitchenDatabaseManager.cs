@@ -10,6 +10,10 @@ using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Managers.Favorites;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Variation;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace Priteza.Framework.DB.Managers
 {

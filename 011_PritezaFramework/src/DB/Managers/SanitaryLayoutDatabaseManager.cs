@@ -3,6 +3,7 @@ using System.Drawing;
 using Priteza.Datamodel.Architect.Layouts;
 using Priteza.Datamodel.Database;
 using Priteza.GuiFramework;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace Priteza.Framework.DB.Managers
 {

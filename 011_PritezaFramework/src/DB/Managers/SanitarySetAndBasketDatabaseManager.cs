@@ -5,6 +5,7 @@ using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Sanitary.Objects.Sanitary;
 using Priteza.Framework.Document;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace Priteza.Framework.DB.Managers
 {

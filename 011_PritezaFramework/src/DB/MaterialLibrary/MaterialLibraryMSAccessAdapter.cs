@@ -1,3 +1,4 @@
+using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 namespace Priteza.Framework.DB.MaterialLibrary
 {
     using System;

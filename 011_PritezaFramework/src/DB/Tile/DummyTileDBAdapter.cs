@@ -16,6 +16,7 @@ using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Brochure.Template;
 using Priteza.Datamodel.Entities.Products;
 using Priteza.Framework.Settings;
+using Priteza.Datamodel.Architect.GroupObjects;
 
 namespace Priteza.Framework.DB.Tile
 {

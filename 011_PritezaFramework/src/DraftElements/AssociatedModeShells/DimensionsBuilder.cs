@@ -1,3 +1,4 @@
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {
     using System;

@@ -1,3 +1,9 @@
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.Sanitary;
+using Priteza.Framework.Settings;
+using Priteza.Framework.UI.Auxiliary;
+using Priteza.Framework.UI.Tools.Snaping;
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {
    using Framework.ModuleCommunications;

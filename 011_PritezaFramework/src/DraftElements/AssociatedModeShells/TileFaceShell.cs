@@ -7,6 +7,7 @@ using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
+using Priteza.Framework.UI;
 
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {

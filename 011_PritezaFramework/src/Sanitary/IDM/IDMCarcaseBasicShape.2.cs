@@ -19,6 +19,10 @@ using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
+using Priteza.Geom2D;
 
 
 namespace Priteza.Framework.Sanitary.IDM

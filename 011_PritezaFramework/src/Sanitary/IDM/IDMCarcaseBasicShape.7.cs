@@ -8,6 +8,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Datamodel.Sani;
 
 
 

@@ -16,6 +16,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Framework.UI.Tools.Util;
 using Priteza.Geom3D.Utils;
+using Priteza.Geom2D;
 
 namespace Priteza.Framework.Sanitary.IDM
 {

@@ -9,6 +9,7 @@ using Priteza.Geom2D.Shapes;
 using System.Collections;
 using System.Collections.Generic;
 using System.Linq;
+using Priteza.Datamodel.Regions;
 
 namespace Priteza.Framework.UI.Auxiliary
 {

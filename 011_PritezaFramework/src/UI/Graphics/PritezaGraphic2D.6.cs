@@ -19,6 +19,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using I2D = Priteza.Datamodel.Architect.IAperturable;
+using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 
 namespace Priteza.Framework.UI.Graphics
 {

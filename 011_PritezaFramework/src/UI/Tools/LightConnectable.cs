@@ -1,3 +1,5 @@
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Geom3D;
 namespace Priteza.Framework.UI.Tools;
 
 /// <summary>

@@ -3,6 +3,7 @@ using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Datamodel.DraftElements.Lines;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.UI.Tools.Snaping;
+using Priteza.Geom2D;
 
 namespace Priteza.Framework.UI.Tools;
 

@@ -1,3 +1,4 @@
+using Priteza.Geom2D;
 namespace Priteza.Framework.UI.Tools;
 
 /// <summary>

@@ -6,6 +6,9 @@ using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.UI.Graphics;
 using Point = System.Drawing.Point;
+using Priteza.Framework.Util;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.UI.Tools;
 

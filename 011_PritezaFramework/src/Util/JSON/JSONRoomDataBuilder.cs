@@ -19,6 +19,7 @@ using System.IO;
 using Priteza.Framework.DB.IDM;
 using Newtonsoft.Json.Linq;
 using Newtonsoft.Json;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 
 namespace Priteza.Framework.Util.JSON
 {

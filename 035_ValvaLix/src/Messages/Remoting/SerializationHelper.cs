@@ -9,6 +9,9 @@ using System.Reflection.Emit;
 using System.Reflection;
 using ValvaLix.Messages;
 
+// The interface proxies are emitted into the dynamic assembly "ProxyModule" and call the internal invokers.
+[assembly: System.Runtime.CompilerServices.InternalsVisibleTo( "ProxyModule" )]
+
 namespace ValvaLix.Messages.Remoting
 {
   internal class InvokerAttribute : Attribute

@@ -425,12 +425,15 @@ namespace Priteza.Datamodel.Tiling
             return;
         }
         /// <summary>
-        /// The tiles of the pattern's templates: DoTileRegion lays template i with Tiles[i].
+        /// The tiles the pattern lays: DoTileRegion lays the element with index i of the main group
+        /// with Tiles[i].
         /// </summary>
         public override TileCollection GetUsedTiles()
         {
             TileCollection used = new TileCollection();
-            int count = Math.Min(Manager.TemplateList.Count, Tiles.Count);
+            if (Manager.MainGroup == null)
+                return used;
+            int count = Math.Min(Manager.MainGroup.Count, Tiles.Count);
             for (int i = 0; i < count; i++)
                 used.Add(Tiles[i]);
             return used;

@@ -9,6 +9,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework;
+using Priteza.Framework.Skin;
 
 namespace Priteza.Framework.UI.Tools.Create
 {

@@ -1,3 +1,5 @@
+using Priteza.Framework.Forms;
+using Priteza.Framework.Skin.Controls;
 namespace Priteza.Framework.UI.Tools.Transform
 {
     using System;

@@ -9,6 +9,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 
 namespace Priteza.Framework.UI.Tools.Util
 {

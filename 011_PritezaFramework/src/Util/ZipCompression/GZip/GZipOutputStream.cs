@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using Priteza.Framework;
 
 namespace Priteza.Framework.Util.ZipCompression.GZip {
     using Priteza.Framework.Util.ZipCompression.Checksums;

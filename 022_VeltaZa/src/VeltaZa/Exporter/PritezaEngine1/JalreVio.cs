@@ -7,7 +7,6 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Thumbnails;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.Util;
-using RealTime3DExporter.Model;
 using System.Diagnostics;
 using System.Linq;
 using System.Threading;

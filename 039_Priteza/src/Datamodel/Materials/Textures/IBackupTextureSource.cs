@@ -9,6 +9,11 @@ namespace Priteza.Datamodel.Materials.Textures
 	public interface IBackupTextureSource : ITextureSource, IXmlSerializable
 	{
 		/// <summary>
+		/// Gets the file name of the saved copy.
+		/// </summary>
+		string Filename { get; }
+
+		/// <summary>
 		/// Gets the original source.
 		/// </summary>
 		/// <value>The original source.</value>

@@ -6,16 +6,6 @@ using Priteza.Datamodel.XmlSerialization;
 namespace Priteza.Datamodel.Materials.Textures
 {
     /// <summary>
-    /// A source that points at a saved copy of a texture and may keep the source it was copied
-    /// from.
-    /// </summary>
-    public interface IBackupTextureSource : ITextureSource, IXmlSerializable
-    {
-        string Filename { get; }
-        FileTextureSource OriginalSource { get; }
-    }
-
-    /// <summary>
     /// Texture copied into the project folder, which remembers the original it was copied from.
     /// </summary>
     public sealed class ProjectFolderCopyTextureSource : FileTextureSource, IBackupTextureSource

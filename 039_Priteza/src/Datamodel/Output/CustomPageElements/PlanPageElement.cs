@@ -39,6 +39,12 @@ namespace Priteza.Datamodel.Output.CustomPageElements
     /// </summary>
     private DrawingLayers m_activeDrawingLayers;
 
+    /// <summary>
+    /// View mode of the elevations (Priteza.Framework.UI.ViewModes.SideElevation; the framework
+    /// enum is not visible from the data model).
+    /// </summary>
+    private const int ElevationsViewMode = 0x2000;
+
     public PlanPageElement(AssociatedMode associatedMode, DrawingLayers layers, Point2D location, Rectangle2D bounds, double scale)
       : base(location, bounds, scale)
     {
@@ -59,7 +65,7 @@ namespace Priteza.Datamodel.Output.CustomPageElements
         base.ScaleX = value;
 
         // we are not setting scale from elevations mode
-        if (this.AssociatedMode.ViewMode != ViewModes.Elevations && this.Page != null)
+        if (this.AssociatedMode.ViewMode != ElevationsViewMode && this.Page != null)
         {
           this.Page.DefaultElementsScale = value;
         }
@@ -209,6 +215,13 @@ namespace Priteza.Datamodel.Output.CustomPageElements
       {
         this.m_activeDrawingLayers = value;
       }
+    }
+
+    protected override Details.Common.DeepCloneable DeepCloneHelper(System.Collections.Generic.IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+    {
+      var copy = new PlanPageElement(this.AssociatedMode, this.ActiveDrawingLayers?.Clone(), this.Location, this.OriginalBounds, this.ScaleX) { Location = this.Location, Angle = this.Angle };
+      mapDict[this] = copy;
+      return copy;
     }
 
     #region Serialization

@@ -30,6 +30,16 @@ namespace Priteza.Datamodel.Output.CustomPageElements
       // template.
       this.ActiveDrawingLayers = planPageElement.ActiveDrawingLayers.Clone();
     }
+    private TemplatePlanPageElement(TemplatePlanPageElement other)
+      : base(other.Location, other.OriginalBounds, other.ScaleX)
+    {
+      this.Angle = other.Angle;
+      this.ParentId = other.ParentId;
+      this.ObjectId = other.ObjectId;
+      this.ViewMode = other.ViewMode;
+      this.WorkModeCategory = other.WorkModeCategory;
+      this.ActiveDrawingLayers = other.ActiveDrawingLayers?.Clone();
+    }
     public int ParentId { get; set; }
     public int ObjectId { get; set; }
     public int ViewMode { get; set; }
@@ -49,6 +59,13 @@ namespace Priteza.Datamodel.Output.CustomPageElements
       set
       {
       }
+    }
+
+    protected override Details.Common.DeepCloneable DeepCloneHelper(System.Collections.Generic.IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
+    {
+      var copy = new TemplatePlanPageElement(this);
+      mapDict[this] = copy;
+      return copy;
     }
 
     #region Serialization

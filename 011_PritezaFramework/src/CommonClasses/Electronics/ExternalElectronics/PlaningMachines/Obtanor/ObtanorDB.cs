@@ -11,6 +11,8 @@ using GalmeRel;
 using Priteza.Utils;
 using Priteza.Utils.XMLUtility;
 using System.Data.SQLite;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
 {
