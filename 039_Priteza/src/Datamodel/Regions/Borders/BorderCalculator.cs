@@ -1,4 +1,6 @@
 using Priteza.Datamodel.Tiling;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Datamodel.Regions.Borders
 {
@@ -24,6 +26,23 @@ namespace Priteza.Datamodel.Regions.Borders
                 return schema.TileSize(jointSettings).Height;
             }
             return schema.GetSizeOfRotatedTileWithoutJoints(schema.TileAngle).Height + jointSettings.CalculateInnerJoint(schema.MainTile);
+        }
+
+        /// <summary>
+        /// Normal of the border line toward the side the border is laid on, as long as the border
+        /// is thick: the shift that moves a tiling origin across the border.
+        /// </summary>
+        public static Vector2D CalculateBorderNormal(StraightBorder border)
+        {
+            return border.GetNormal() * border.Thickness;
+        }
+
+        /// <summary>
+        /// The line the border is laid along.
+        /// </summary>
+        public static Line2D GetBorderLine(StraightBorder border)
+        {
+            return border.GetLine();
         }
     }
 }
