@@ -96,7 +96,7 @@ namespace ApertureCommands
 			// Ray from P1 along the face normal, 300 units long; if it does not hit the extended
 			// face the object cannot be placed.
 			var sg3 = new Segment2D(aData.P1, aData.Face.GlobalDirection.Normal() * 300);
-			if (sg2.CrossedWith(sg3, ref ptm, true) == false)
+			if (sg2.CrossedWith(sg3, out ptm, true) == false)
 			{
 				return Command.DoNothing;
 			}
@@ -726,7 +726,7 @@ namespace ApertureCommands
 		internal static double GetCrossingDistance(Segment2D aSegment1, Segment2D aSegment2, Point2D aPoint)
 		{
 			var cross = default(Point2D);
-			if (aSegment1.CrossedWith(aSegment2, ref cross, true) == false)
+			if (aSegment1.CrossedWith(aSegment2, out cross, true) == false)
 			{
 				return double.NaN;
 			}
@@ -820,10 +820,10 @@ namespace ApertureCommands
 			GetFaceExtent(aFace, lowerZ, upperZ, out var ptWP1, out var ptWP2);
 			var seg = new Segment2D(ptWP1, ptWP2);
 			var cross = default(Point2D);
-			new Segment2D(p, -vx).CrossedWith(seg, ref cross, true);
+			new Segment2D(p, -vx).CrossedWith(seg, out cross, true);
 
 			var cross2 = default(Point2D);
-			new Segment2D(p2, -vx).CrossedWith(seg, ref cross2, true);
+			new Segment2D(p2, -vx).CrossedWith(seg, out cross2, true);
 
 			var vf = aFace.GlobalDirection;
 			vf = new Vector2D(Math.Round(vf.X, 3), Math.Round(vf.Y, 3));
@@ -879,7 +879,7 @@ namespace ApertureCommands
 				var cross3 = default(Point2D);
 				// A face bounds the right side only if it crosses seg1, faces the right way and
 				// extends into the room side of the face; the nearest to the crossing point wins.
-				if (seg1 != null && n2 * vf >= 0 && seg1.CrossedWith(seg3, ref cross3, true) && !cross3.IsNaN() && (v2 * new Vector2D(cross3, seg3.P1) > 0 || v2 * new Vector2D(cross3, seg3.P2) > 0))
+				if (seg1 != null && n2 * vf >= 0 && seg1.CrossedWith(seg3, out cross3, true) && !cross3.IsNaN() && (v2 * new Vector2D(cross3, seg3.P1) > 0 || v2 * new Vector2D(cross3, seg3.P2) > 0))
 				{
 					var d1 = cross3.Distance(cross);
 					if (d1 < minRight)
@@ -890,7 +890,7 @@ namespace ApertureCommands
 				}
 
 				var cross4 = default(Point2D);
-				if (seg2 != null && n2 * vf <= 0 && seg2.CrossedWith(seg3, ref cross4, true) && !cross4.IsNaN() && (v2 * new Vector2D(cross4, seg3.P1) > 0 || v2 * new Vector2D(cross4, seg3.P2) > 0))
+				if (seg2 != null && n2 * vf <= 0 && seg2.CrossedWith(seg3, out cross4, true) && !cross4.IsNaN() && (v2 * new Vector2D(cross4, seg3.P1) > 0 || v2 * new Vector2D(cross4, seg3.P2) > 0))
 				{
 					var d2 = cross4.Distance(cross2);
 					if (d2 < minLeft)

@@ -1,14 +1,9 @@
-using Priteza.Datamodel.DrametroStock;
-using Priteza.Datamodel.DrametroStock.Components;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Common.PropertyTypes;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Patterns.Hardware;
-using Priteza.Datamodel.Patterns.Furnishing;
 using Priteza.Framework.UI;
 
 namespace ApertureCommands

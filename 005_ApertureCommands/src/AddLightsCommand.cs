@@ -7,8 +7,6 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Configuration;
-using Priteza.Datamodel.Design;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling;
 using Priteza.Framework;

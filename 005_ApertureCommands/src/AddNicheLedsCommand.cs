@@ -9,6 +9,7 @@ using Priteza.Framework.Command;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace ApertureCommands
 {

@@ -1,10 +1,8 @@
 using System;
 
 using DralaVan;
-using DralaVan.Undo;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Transforms;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom2D;

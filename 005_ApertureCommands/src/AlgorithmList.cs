@@ -3,15 +3,11 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Items;
-using Priteza.Datamodel.Architect.TilingSchemas;
 using Priteza.Datamodel.Architect.Murals;
 
 namespace ApertureCommands
@@ -29,6 +25,23 @@ namespace ApertureCommands
                 // When two entries share a type, the first in list order wins, and list order is
                 // the run order set by ApplySettings.
                 if (algorithm.GetType() == type)
+                {
+                    return algorithm;
+                }
+            }
+
+            return null;
+        }
+
+        /// <summary>
+        /// The algorithm whose priority is the given digit of the TilingOptiConfig setting;
+        /// null when none has it.
+        /// </summary>
+        public IFaceFilter FindByDigit(int digit)
+        {
+            foreach (IFaceFilter algorithm in this)
+            {
+                if (algorithm.Priority == digit)
                 {
                     return algorithm;
                 }

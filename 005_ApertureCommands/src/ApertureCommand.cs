@@ -11,7 +11,7 @@ using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.Document;
 using Priteza.Framework.Materials;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Geom2D.Shapes;
 

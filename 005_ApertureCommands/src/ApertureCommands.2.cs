@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.CommonClasses.Utils;
-using Priteza.CommonClasses.Utils.Differences;
 using DralaVan;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
@@ -13,10 +11,8 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.GraphicData;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Areas;
 using Priteza.Geom2D.Shapes.Tools;
 namespace ApertureCommands
 {
@@ -146,7 +142,7 @@ namespace ApertureCommands
                         continue;
                     case SurfaceType.PLINTH_OPENING:
                         continue;
-                    case SurfaceType.WALL:
+                    case SurfaceType.Wall:
                         // The first wall is kept even when floorBoardOnly skips its tiling,
                         // because the second pass only runs when some wall exists.
                         if (firstHorizontalSurface == null)
@@ -207,7 +203,7 @@ namespace ApertureCommands
 
                     switch (otherSurface.Type)
                     {
-                        case SurfaceType.CEIL:
+                        case SurfaceType.Ceil:
                             // The height is the surface origin's Z in 3D; values between 0 and 340
                             // exclusive count as the top of a low wall, ledge or niche rather than
                             // the room ceiling.
@@ -335,7 +331,7 @@ namespace ApertureCommands
                             // Ceiling-type surfaces such as ledges get a square-cut copy of the
                             // pattern where CreateCutSchema can build one; otherwise they use the
                             // pattern unchanged.
-                            if (otherSurface.Type == SurfaceType.CEIL)
+                            if (otherSurface.Type == SurfaceType.Ceil)
                             {
                                 Priteza.Datamodel.Tiling.SimpleSchema simpleSchema =
                                     this.CreateCutSchema(tiledRegion.TilingSchema);
@@ -633,7 +629,7 @@ namespace ApertureCommands
                 undoCumulativeCommand.Insert(new ApplyRoomTilingCommand(string.Empty).InvokeWithUndo(true));
                 foreach (Priteza.Datamodel.Architect.Surface surface in document.CurrentRoom.AllSurfaces)
                 {
-                    if (surface.Type != SurfaceType.WALL
+                    if (surface.Type != SurfaceType.Wall
                         && surface.Type != SurfaceType.SLOPED_WALL
                         && surface.Type != SurfaceType.PLAFOND)
                     {
@@ -663,13 +659,13 @@ namespace ApertureCommands
                                     }
                                 }
 
-                                if (surface.Type != SurfaceType.FLOOR || this.includeFloor)
+                                if (surface.Type != SurfaceType.Floor || this.includeFloor)
                                 {
                                     Point2D point2D = Point2D.NaN;
                                     // When the optimizer is unavailable, the floor keeps its
                                     // existing starting point where the new tile fits the old
                                     // grid, so the joints do not shift.
-                                    if (surface.Type == SurfaceType.FLOOR && !TileOptimizer.Instance.ava())
+                                    if (surface.Type == SurfaceType.Floor && !TileOptimizer.Instance.ava())
                                     {
                                         point2D = this.GetMatchingStartingPoint(surface);
                                     }

@@ -825,7 +825,7 @@ namespace ApertureCommands
 			}
 		}
 
-		public bool UseLargeTiles
+		public bool Enabled
 		{
 			get
 			{
@@ -842,7 +842,7 @@ namespace ApertureCommands
 			return CommandsStrings.BIGGER_TILES_ALGORITHM;
 		}
 
-		public int Priority2
+		public int Priority
 		{
 			get
 			{
@@ -858,7 +858,7 @@ namespace ApertureCommands
 			}
 		}
 
-		public bool IsOptional
+		public bool IsActive
 		{
 			get
 			{

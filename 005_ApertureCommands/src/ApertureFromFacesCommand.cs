@@ -17,7 +17,7 @@ namespace ApertureCommands
     using Priteza.Datamodel.Architect.Murals;
     using Priteza.Datamodel.Regions;
     using Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+    using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 	/// <summary>
 	/// Creates an aperture on a construction, shaped from selected light faces or from a ready

@@ -25,7 +25,7 @@ namespace ApertureCommands
 
             // None doubles as "not supported". An aperture whose old hinge value is None also does
             // nothing, although the new value was already written.
-            if (oldValue == HingesDirections.None)
+            if (oldValue == HingesDirections.none)
             {
                 return DoNothing;
             }
@@ -50,7 +50,7 @@ namespace ApertureCommands
                 haaperture_.HingesDirection = HingesDirection;
                 return oldValue;
             }
-            return HingesDirections.None;
+            return HingesDirections.none;
         }
     }
 }

@@ -4,7 +4,7 @@ using System.Drawing;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Framework.Command;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands

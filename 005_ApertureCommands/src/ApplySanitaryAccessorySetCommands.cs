@@ -805,7 +805,7 @@ namespace ApertureCommands
         {
           continue;
         }
-        if (SanitaryCategoryResolver.GetElementType(obj) != SanitarySubCategoryTypes.Washbasin)
+        if (SanitaryCategoryResolver.GetElementType(obj) != SanitarySubCategoryTypes.WashBasin)
         {
           continue;
         }

@@ -1875,7 +1875,7 @@ namespace ApertureCommands
             List<ISanitary> sameWidth = null;
             SanitarySubCategoryTypes subCategory = objectType.SubCategory.Type;
 
-            double gapBelow = subCategory == SanitarySubCategoryTypes.Washbasin || subCategory == SanitarySubCategoryTypes.Toilet
+            double gapBelow = subCategory == SanitarySubCategoryTypes.WashBasin || subCategory == SanitarySubCategoryTypes.Toilet
                 ? props.Height - props.Location.Z
                 : double.NaN;
             double heightTolerance = subCategory == SanitarySubCategoryTypes.MirrorCabinet ? 200 : double.NaN;
@@ -1933,7 +1933,7 @@ namespace ApertureCommands
 
             if (sameWidth != null && sameWidth.Count > 1)
             {
-                if (subCategory == SanitarySubCategoryTypes.Washbasin || subCategory == SanitarySubCategoryTypes.Toilet)
+                if (subCategory == SanitarySubCategoryTypes.WashBasin || subCategory == SanitarySubCategoryTypes.Toilet)
                 {
                     double bestDiff = best.Thickness;
                     foreach (ISanitary candidate in sameWidth)
@@ -1967,7 +1967,7 @@ namespace ApertureCommands
 
             double heightOffset = 0;
             if (subCategory == SanitarySubCategoryTypes.WashbasinCabinet ||
-                subCategory == SanitarySubCategoryTypes.Washbasin ||
+                subCategory == SanitarySubCategoryTypes.WashBasin ||
                 subCategory == SanitarySubCategoryTypes.HandWashbasin ||
                 subCategory == SanitarySubCategoryTypes.DoubleWashbasin ||
                 objectType.Description == FrameworkStrings.WASHBASIN_CABINET_SET ||
@@ -1988,7 +1988,7 @@ namespace ApertureCommands
         {
             private List<SanitarySubCategoryTypes> preferredSubCategories = new List<SanitarySubCategoryTypes>
             {
-                SanitarySubCategoryTypes.Washbasin,
+                SanitarySubCategoryTypes.WashBasin,
                 SanitarySubCategoryTypes.Toilet,
                 SanitarySubCategoryTypes.FlushPlate,
                 SanitarySubCategoryTypes.ToiletAccessory,

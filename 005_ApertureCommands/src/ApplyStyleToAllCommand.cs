@@ -8,10 +8,7 @@ namespace ApertureCommands
 	using Priteza.Datamodel.Architect.Apertures.Constructive;
 	using Priteza.Framework;
 	using Priteza.Framework.Command;
-    using Priteza.Framework.Modules;
     using Priteza.Framework.ModuleCommunications;
-    using Priteza.Framework.Geometry;
-    using Priteza.Geom2D.Geometries;
     using Priteza.Datamodel.Details;
     using Priteza.Datamodel.Details.Common;
     using Priteza.Datamodel.Architect.Apertures.Elements;

@@ -824,7 +824,7 @@ namespace ApertureCommands
         private static SaniObjectType GetSanitaryType(SanitarySubCategoryTypes type)
         {
             var setType = SaniObjectType.None;
-            if (type == SanitarySubCategoryTypes.Wc)
+            if (type == SanitarySubCategoryTypes.WC)
             {
                 setType = SaniObjectType.Toilet;
             }
@@ -1116,12 +1116,12 @@ namespace ApertureCommands
         {
             var type = SanitaryCategoryResolver.GetSubCategory(parent);
             var setType = GetSanitaryType(type);
-            if (setType != SaniObjectType.ShowerMixerBath && setType != SaniObjectType.Basin && type != SanitarySubCategoryTypes.Wc
+            if (setType != SaniObjectType.ShowerMixerBath && setType != SaniObjectType.Basin && type != SanitarySubCategoryTypes.WC
                 && type != SanitarySubCategoryTypes.ShowerTray)
             {
                 return false;
             }
-            if (type == SanitarySubCategoryTypes.Wc && parent.Height > 550)
+            if (type == SanitarySubCategoryTypes.WC && parent.Height > 550)
             {
                 return false;
             }
@@ -1220,7 +1220,7 @@ namespace ApertureCommands
             object1.Connector = newConnector;
             // A rotated WC centres the plate across the WC's width. Example: WC 600, plate 250
             // gives 175 along the WC's orientation.
-            if (type == SanitarySubCategoryTypes.Wc && Math.Abs(parent.Angle) > 1)
+            if (type == SanitarySubCategoryTypes.WC && Math.Abs(parent.Angle) > 1)
             {
                 var rotZ = parent.GlobalConnector.RotationZ;
                 object1.GlobalConnector.RotationZ = rotZ;

@@ -6,8 +6,6 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.DraftElements.ElevationMarks;
 using Priteza.Datamodel.DraftElements.Dimensions;
-using Priteza.Datamodel.DraftElements.Texts;
-using Priteza.Datamodel.Application;
 using Priteza.Framework.DraftElements.AssociatedModeShells;
 using Priteza.Framework;
 using Priteza.Datamodel.Details.Common;

@@ -4,17 +4,13 @@ using System.Linq;
 
 using System.Windows.Forms;
 
-using Priteza.Debug;
 using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryElements;
-using Priteza.Datamodel.Architect.Constructions;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Sanitary.Sets;
-using Priteza.Datamodel.Architect.Constructions.Openings;
 
 namespace ApertureCommands
 {
@@ -103,7 +99,7 @@ namespace ApertureCommands
                 }
                 Segment2D gLineOfShelfAtpoint = new Segment2D(gFaceOfShelfAtPoint.GlobalStartPoint, gFaceOfShelfAtPoint.GlobalEndPoint);
                 Vector2D gdSasniya = gFaceOfShelfAtPoint.GlobalDirection;
-                if (gLineOfShelfAtpoint.CrossedWith(line, ref P, true))
+                if (gLineOfShelfAtpoint.CrossedWith(line, out P, true))
                 {
                     // Side probes only count when the wall crossing is at least 150 from the probe
                     // start. A wall hugging the long side of the bath would put the ring directly

@@ -2,11 +2,9 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Common.UndoRedo.Changes;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.Command;
 using Priteza.Geom2D;
-using Priteza.Geom3D.Algorithms;
 using DralaVan;
 
 namespace ApertureCommands

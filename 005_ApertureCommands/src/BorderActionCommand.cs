@@ -1,6 +1,7 @@
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Framework;
 using Priteza.Framework.UI;
+using Priteza.Framework.UI.Tools;
 
 namespace ApertureCommands
 {

@@ -13,7 +13,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.BorderTools;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace ApertureCommands
 {

@@ -10,24 +10,18 @@ using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.PritezaDatamodel.IDM;
-using Priteza.Framework.NLog.IDM;
-using Priteza.Datamodel.PritezaDatamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Framework.Sanitary.IDM.Variation;
-using Priteza.Framework.Variation;
-using Priteza.Datamodel.PritezaDatamodel.IDM.Equipment;
-using Priteza.Datamodel.PritezaDatamodel.IDM.Variation;
-using Priteza.Framework.Localization;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.PritezaDatamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.DB;
 using Priteza.Framework.UI.Tools;
 using Priteza.Datamodel.Database;
-using Priteza.Datamodel.PritezaDatamodel.IDM.Database;
-using Priteza.Datamodel.Architect.Collections;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.PritezaDatamodel;
-using Priteza.Datamodel.PritezaDatamodel.IDM.Equipment.RecessElements;
+using Priteza.Datamodel.Priteza.Datamodel;
 
 namespace ApertureCommands
 {

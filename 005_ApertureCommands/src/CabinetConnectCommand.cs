@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Framework.DB.Sanitary;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
@@ -678,7 +677,7 @@ namespace ApertureCommands
             foreach (Segment2D segment in segments)
             {
                 Point2D intersection = Point2D.NaN;
-                if (roomSegment.CrossedWith(segment, ref intersection, true))
+                if (roomSegment.CrossedWith(segment, out intersection, true))
                 {
                     points.Add(intersection);
                 }

@@ -185,7 +185,7 @@ namespace ApertureCommands
 				IDMObject iDMObject = item.SanitaryObject?.GetIDMObjectData()?.IDMObject;
 				// Only a standard-class worktop that is not an equipment proxy and has a sink
 				// installation type qualifies.
-				if ((object)iDMObject != null && iDMObject.BaseType == IDMTypeKeys.WORKTOP && !(iDMObject is IDMEquipmentProxy) && iDMObject.ContainsInstallationType(IDMInstallationInformationKey.Sink) && iDMObject.TypeKeyClass == IDMTypeKeyClass.Standard)
+				if ((object)iDMObject != null && iDMObject.BaseType == IDMTypeKeys.Worktop && !(iDMObject is IDMEquipmentProxy) && iDMObject.ContainsInstallationType(IDMInstallationInformationKey.Sink) && iDMObject.TypeKeyClass == IDMTypeKeyClass.Standard)
 				{
 					return item;
 				}
@@ -387,7 +387,7 @@ namespace ApertureCommands
 						// Worktops may match by order number instead of by reference. When either
 						// side is not an IDMWorktopObject, matching order numbers and base type
 						// are enough; otherwise the worktop types must be equal too.
-						if (iDMObjectData.IDMObject.OrderNumber == iDMObject.OrderNumber && iDMObject.BaseType == IDMTypeKeys.WORKTOP && iDMObjectData.IDMObject.BaseType == IDMTypeKeys.WORKTOP)
+						if (iDMObjectData.IDMObject.OrderNumber == iDMObject.OrderNumber && iDMObject.BaseType == IDMTypeKeys.Worktop && iDMObjectData.IDMObject.BaseType == IDMTypeKeys.Worktop)
 						{
 							IDMWorktopObject iDMWorktopObject = iDMObject as IDMWorktopObject;
 							IDMWorktopObject iDMWorktopObject2 = iDMObjectData.IDMObject as IDMWorktopObject;

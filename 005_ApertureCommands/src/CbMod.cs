@@ -6,31 +6,19 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Measuring;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Murals.TypologicalModels;
-using Priteza.Datamodel.Architect.Tiling;
-using Priteza.Datamodel.Catalogs;
-using Priteza.Datamodel.Catalogs.Model;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
-using Priteza.Framework.Arc;
 using Priteza.Framework.Document;
-using Priteza.Framework.Drawing2D;
-using Priteza.Framework.Geom2D;
 using Priteza.Framework.HiddenElements;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.Operations;
 using Priteza.Framework.UI;
-using Priteza.Geom.KW;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Sdl.ArcManager;
-using Priteza.UI.Controls;
 
 namespace ApertureCommands
 {
@@ -549,6 +537,32 @@ namespace ApertureCommands
 		}
 
 		protected abstract void OnInitialize();
+
+		public string Caption => Title;
+
+		public Icon Icon => Icon3;
+
+		public bool IsChecked => IsChecked2;
+
+		public bool IsEnabledItem => IsEnabled;
+
+		/// <summary>
+		/// Forgets the view and cursor position of the last click, so the command can be offered
+		/// in the next menu.
+		/// </summary>
+		public virtual void Reset()
+		{
+			View = null;
+			CursorPosition = Point2D.NaN;
+		}
+
+		/// <summary>
+		/// Click handler of the menu item built for this command: runs the command.
+		/// </summary>
+		public void d(object sender, EventArgs e)
+		{
+			OnInitialize();
+		}
 	}
 	public static partial class MenuBuilder
 	{
@@ -560,7 +574,7 @@ namespace ApertureCommands
 		public static MenuItem[] BuildMenuItemsWithContext(PritezaView a, Point2D b, object c)
 		{
 			List<MenuItem> list = new List<MenuItem>();
-			EntryGroup fC = MenuProviderFactory.CreateMenuProvider().__n6b86b273ff34fce19d6b804e();
+			EntryGroup fC = MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups();
 			if (fC == null || fC.Count == 0)
 			{
 				return null;
@@ -587,7 +601,7 @@ namespace ApertureCommands
 
 		public static MenuItem[] BuildBasketMenuItems(PritezaView a, Point2D b)
 		{
-			return BuildGroupMenuItems(MenuProviderFactory.CreateMenuProvider().ahb(), a, b, null);
+			return BuildGroupMenuItems(MenuProviderFactory.CreateMenuProvider().GetSecondaryGroups(), a, b, null);
 		}
 
 		private static void AddGroupItems(EntryGroup a, List<MenuItem> b, bool c)
@@ -655,6 +669,39 @@ namespace ApertureCommands
 				a[0].Dispose();
 			}
 			a.Clear();
+		}
+
+		/// <summary>
+		/// A named group becomes one menu item holding the group's entries as sub-items.
+		/// </summary>
+		private static MenuItem dqb(EntryGroup a)
+		{
+			return new AdvancedMenuItem(a.Caption, CollectGroupItems(a).ToArray());
+		}
+
+		/// <summary>
+		/// The item carries the command in its Tag, so disposing the menu can detach and reset it.
+		/// </summary>
+		private static MenuItem dqb(MenuCommand a)
+		{
+			MenuItem menuItem = new AdvancedMenuItem(a.Caption, a.d, a.Shortcut);
+			menuItem.Tag = a;
+			menuItem.Enabled = a.IsEnabledItem;
+			menuItem.Checked = a.IsChecked;
+			menuItem.Visible = a.IsAvailable;
+			return menuItem;
+		}
+
+		private static void dqb(MenuItem a)
+		{
+			MenuCommand menuCommand = a.Tag as MenuCommand;
+			a.Tag = null;
+			if (menuCommand == null)
+			{
+				return;
+			}
+			a.Click -= menuCommand.d;
+			menuCommand.Reset();
 		}
 	}
 	internal class MenuIcons

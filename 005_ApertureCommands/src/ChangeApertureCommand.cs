@@ -11,8 +11,6 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
-using Priteza.Datamodel.Tools;
-using Priteza.Datamodel.Document.Sanitary;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Framework;
 using Priteza.Framework.Command;
@@ -23,7 +21,6 @@ using Priteza.Framework.UI;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Transformation = Priteza.Geom3D.Transformation;
 
 namespace ApertureCommands
 {

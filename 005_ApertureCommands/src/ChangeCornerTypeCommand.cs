@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Framework.Command;
-using Priteza.Framework.Log;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Geom2D.Shapes.BorderTools;
 

@@ -79,11 +79,11 @@ namespace ApertureCommands
 			if(idm == null)
 				return;
 
-			if(idm.BaseType == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BASE_CABINET || idm.BaseType == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.SINK)
+			if(idm.BaseType == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BaseCabinet || idm.BaseType == Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.Sink)
 			{
-				var left = idm.GetConnectedCabinet(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BASE_CABINET, true);
+				var left = idm.GetConnectedCabinet(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BaseCabinet, true);
 
-				var right = idm.GetConnectedCabinet(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BASE_CABINET, false);
+				var right = idm.GetConnectedCabinet(Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.BaseCabinet, false);
 
 				// The right neighbour's texture is shifted only if there is one and either no left
 				// neighbour exists or the worktop connection is allowed.

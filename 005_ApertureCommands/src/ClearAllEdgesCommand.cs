@@ -2,7 +2,7 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework.Command;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace ApertureCommands
 {

@@ -1,5 +1,6 @@
 using Priteza.Framework.Clipboard;
 using Priteza.Framework.UI.Auxiliary;
+using Priteza.Framework;
 
 namespace ApertureCommands {
     public class ClipboardFallback {

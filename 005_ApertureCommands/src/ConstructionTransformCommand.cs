@@ -2,13 +2,13 @@ using System.Collections.Generic;
 using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Enumerators;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 
 
 namespace ApertureCommands

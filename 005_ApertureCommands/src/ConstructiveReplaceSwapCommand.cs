@@ -6,7 +6,6 @@ namespace ApertureCommands
 	using Priteza.Framework.Command;
 	using Priteza.Datamodel.Architect.Apertures;
     using Priteza.Datamodel.Architect.Apertures.Constructive;
-    using Priteza.Framework.Geometry;
     using Priteza.Datamodel.Details;
     using Priteza.Framework.ModuleCommunications;
 

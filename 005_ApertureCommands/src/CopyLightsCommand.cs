@@ -5,8 +5,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Lights.LightContainers;
-using Priteza.Datamodel.Configuration;
-using Priteza.Datamodel.Design;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Framework;
 using Priteza.Datamodel.Document.Variations;

@@ -167,12 +167,12 @@ namespace ApertureCommands {
                 var angle = (double?)mural.GetValue("angle");
                 
                 Priteza.Datamodel.Architect.Murals.Mural m = null;
-                if (type == JSONRoomDataBuilder.MuralTypes.COLUMN) {
+                if (type == JSONRoomDataBuilder.MuralTypes.Column) {
                     m = new ColumnMural();
-                } else if (type == JSONRoomDataBuilder.MuralTypes.CORNER) {
+                } else if (type == JSONRoomDataBuilder.MuralTypes.Corner) {
                     m = new CornerMural();
                 }
-                else if (type == JSONRoomDataBuilder.MuralTypes.FREE)
+                else if (type == JSONRoomDataBuilder.MuralTypes.Free)
                 {
                     var faces = mural.GetValue("faces") as JArray;
                     
@@ -198,7 +198,7 @@ namespace ApertureCommands {
                 if (mural_data.Height > 0)
                     m.Height = mural_data.Height;
                     
-                var isCorner = (type == JSONRoomDataBuilder.MuralTypes.CORNER);
+                var isCorner = (type == JSONRoomDataBuilder.MuralTypes.Corner);
                 // Corner murals are updated after sizing, before the connector location is set
                 // from them.
                 if (isCorner) m.Update();

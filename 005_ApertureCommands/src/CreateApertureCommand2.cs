@@ -12,10 +12,9 @@ namespace ApertureCommands
     using Priteza.Datamodel.Architect.Connectors;
     using Priteza.Datamodel.Architect.Murals;
     using Priteza.Datamodel.Common;
-    using Priteza.Datamodel.Enums;
     using Priteza.Framework;
     using Priteza.Framework.Command;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.ModuleCommunications;
     using Priteza.Framework.UI.Auxiliary;
     using Priteza.Framework.Util;

@@ -7,15 +7,12 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.Hardware.Connectors;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Library;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.MathExt;
 
 namespace ApertureCommands
 {

@@ -7,8 +7,6 @@ using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.DraftElements.DraftElementIndicator;
-using Priteza.Framework.Modes;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;

@@ -24,7 +24,7 @@ namespace ApertureCommands
             var position = new Point2D(centerPoint.X, centerPoint.Y);
             // Creation starts and ends at the same point, and the sizes are set afterwards through
             // MuralSizing on the current mural.
-            new MuralCreation(new MuralContext(CreateMuralType.CounterTop), position, position).Perform();
+            new MuralCreation(new MuralContext(CreateMuralType.Countertop), position, position).Perform();
             var mural = Get.CurMural;
             mural.Connector = new DefaultConnector();
             MuralSizing.SetHeight(30d);

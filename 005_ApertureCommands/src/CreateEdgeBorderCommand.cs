@@ -6,10 +6,6 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Details.Common.Constructions;
-using Priteza.Framework.UI.PlanEditor.LargeElements;
-using Priteza.Framework.UI.Architect.UserControls;
-using Priteza.Framework.UI.Architect;
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
@@ -20,6 +16,7 @@ using ChangeAspect = Priteza.Framework.ModuleCommunications.ChangeAspect;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Framework.UI.Tools.Util;
 using Priteza.Framework.UI.Auxiliary;
+using Priteza.Geom2D;
 
 namespace ApertureCommands
 {

@@ -15,10 +15,10 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Extensions;
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace ApertureCommands
 {

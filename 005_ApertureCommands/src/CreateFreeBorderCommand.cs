@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Framework.Command;
-using Priteza.Framework.Log;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools.Transform;

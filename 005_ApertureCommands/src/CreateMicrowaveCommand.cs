@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Command;
-using Priteza.Framework.Sanitary.BasicGeometries;
 using Command = Priteza.Framework.Command.Command;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;

@@ -1,13 +1,12 @@
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework.Command;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Interfaces;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using System;

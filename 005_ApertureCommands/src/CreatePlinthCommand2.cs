@@ -5,10 +5,10 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.IDM.Enums;
-using Priteza.Datamodel.IDM.Equipment;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework.Command;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Sanitary.IDM;
@@ -16,6 +16,7 @@ using Priteza.Framework.UI.Tools.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace ApertureCommands
 {

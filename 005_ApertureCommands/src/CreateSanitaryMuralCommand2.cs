@@ -19,7 +19,6 @@ using System.Linq;
 using Priteza.Datamodel.Common;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
-using DralaVan.Rooms;
 
 namespace ApertureCommands
 {

@@ -6,7 +6,6 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Geometric;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
@@ -112,7 +111,7 @@ namespace ApertureCommands
                 mural = this.FindMuralAt(EffectiveRoom, Point);
                 if (mural == null)
                 {
-                    if (UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
+                    if (Get.UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
                     {
                         this.EditCurrentWorkObject();
                     }
@@ -136,7 +135,7 @@ namespace ApertureCommands
                 EffectiveRoom.CurrentRoomObject = roomObject;
                 // Inside a group in explorer or worktop edit mode, the group's parent face becomes
                 // current instead of the object's own.
-                if (roomObject.Group != null && (UIManager.ExplorerActivated() || UIManager.IsIDMWorktopEditMode()))
+                if (roomObject.Group != null && (Get.UIManager.ExplorerActivated() || Get.UIManager.IsIDMWorktopEditMode()))
                 {
                     EffectiveRoom.SetParentFaceAsCurrent(roomObject.Group);
                 }
@@ -146,9 +145,9 @@ namespace ApertureCommands
                 }
                 RaiseRoomObjectSelected(roomObject);
             }
-            if (UIManager.WorkMode == WorkModes.SanitaryShapeWorkMode)
+            if (Get.UIManager.WorkMode == WorkModes.SanitaryShapeWorkMode)
             {
-                ViewPanelManager.ShowViewPanel("FUNCPANEL/SANI/SANI");
+                Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/SANI/SANI");
             }
             if (roomObject != null)
             {
@@ -187,7 +186,7 @@ namespace ApertureCommands
         {
             if (element == null)
             {
-                if (UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
+                if (Get.UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
                 {
                     this.EditCurrentWorkObject();
                 }

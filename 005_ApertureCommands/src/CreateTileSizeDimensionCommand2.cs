@@ -3,7 +3,7 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 using System.Collections.Generic;
@@ -36,9 +36,9 @@ namespace ApertureCommands
 
         private void ApplyDefaultFont(TileSizeDimension dimension)
         {
-            dimension.FontData.Name = PritezaSettings.CurrentUserSettings.DimensionFontName;
-            dimension.FontData.Size = PritezaSettings.CurrentUserSettings.DimensionFontSize;
-            dimension.FontData.Color = PritezaSettings.CurrentUserSettings.DimensionFontColor;
+            dimension.FontData.Name = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DimensionFontName;
+            dimension.FontData.Size = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DimensionFontSize;
+            dimension.FontData.Color = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DimensionFontColor;
         }
 
         /// <summary>

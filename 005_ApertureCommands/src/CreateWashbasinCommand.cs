@@ -1,12 +1,11 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Command;
-using Priteza.Framework.Sanitary.BasicGeometries;
 using Command = Priteza.Framework.Command.Command;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
@@ -85,7 +84,7 @@ namespace ApertureCommands
 
                 // Any of these four equipment types counts as present, so a sink entry is recorded
                 // only once and never next to a washing machine or boiler.
-                if (idmo.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>() { IDMEquipmentTypes.KitchenConnectorSink, IDMEquipmentTypes.Sink, IDMEquipmentTypes.WashingMachine, IDMEquipmentTypes.Boiler }) == false)
+                if (idmo.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes>() { IDMEquipmentTypes.KitchenConnectorSink, IDMEquipmentTypes.Sink, IDMEquipmentTypes.Washing_machine, IDMEquipmentTypes.Boiler }) == false)
                 {
                     var eq = new IDMTkEquipment()
                     {

@@ -1,14 +1,12 @@
-using Priteza.Framework.Sanitary.IDM.Accessories;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework.Command;
 using System;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Framework.Architect.Common.Utils;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

@@ -1,6 +1,4 @@
-using Priteza.Chronos.Services;
 using DralaVan;
-using DralaVan.View;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.Command;

@@ -5,7 +5,7 @@ using Priteza.Framework;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Common;
 using Priteza.Geom2D;

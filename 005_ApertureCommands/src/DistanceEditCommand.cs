@@ -1,6 +1,7 @@
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework;
+using Priteza.Framework.UI;
 
 namespace ApertureCommands
 {

@@ -487,12 +487,12 @@ namespace ApertureCommands
 		
 		private void PlaceTowelHolders(RoomObject firstWashbasin, RoomObject secondWashbasin, CumulativeCommand commands)
 		{
-			Command val = new TowelHolderPlacement(AccessorySet, firstWashbasin, WashbasinFace, AccessorySide.Left).PerformInRoom(EffectiveRoom);
+			Command val = new TowelHolderPlacement(AccessorySet, firstWashbasin, WashbasinFace, AccessorySide.Front).PerformInRoom(EffectiveRoom);
 			if (val != Command.DoNothing)
 			{
 				commands.Insert(val);
 			}
-			val = new TowelHolderPlacement(AccessorySet, secondWashbasin, WashbasinFace, AccessorySide.Right).PerformInRoom(EffectiveRoom);
+			val = new TowelHolderPlacement(AccessorySet, secondWashbasin, WashbasinFace, AccessorySide.Back).PerformInRoom(EffectiveRoom);
 			if (val != Command.DoNothing)
 			{
 				commands.Insert(val);

@@ -12,6 +12,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Framework.Materials;
+using Priteza.Datamodel.Architect;
 
 namespace ApertureCommands
 {

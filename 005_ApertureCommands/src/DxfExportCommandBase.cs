@@ -1,6 +1,4 @@
 using System.Windows.Forms;
-using Priteza.Datamodel.DrametroStock;
-using Priteza.Datamodel.DrametroStock.Components;
 using Priteza.Datamodel.Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
@@ -10,7 +8,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.UI;
 using System.Text;
 using System.Linq;
-using Priteza.Datamodel.Common.PropertyTypes;
 namespace ApertureCommands
 {
     /// <summary>

@@ -16,8 +16,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Regions.Fillers.TilingSchemas;
-using Priteza.Framework.Resources;
 
 namespace ApertureCommands
 {
@@ -539,8 +537,8 @@ namespace ApertureCommands
                         {
                             area = EdgeTools.GetMainRegionCompleteArea(ps2.MainRegion);
                         }
-						ShapeTools.FindNearestShape(area, proj1, null, ref nearest1);
-						ShapeTools.FindNearestShape(area, proj2, null, ref nearest2);
+						ShapeTools.FindNearestShape(area, proj1, null, out nearest1);
+						ShapeTools.FindNearestShape(area, proj2, null, out nearest2);
 
 
 						double dist1 = nearest1.DistanceSqr(proj1);

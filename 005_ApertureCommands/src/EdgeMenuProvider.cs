@@ -1,15 +1,11 @@
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Chronos.Services;
 using DralaVan;
 using System.Windows.Forms;
-using DralaVan.Architect.Editing;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
-using Priteza.Datamodel.Architect.Materials;
-using Priteza.Datamodel.Architect.Rooms;
+using static Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;

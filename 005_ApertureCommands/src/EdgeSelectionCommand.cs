@@ -7,7 +7,6 @@ using Priteza.Datamodel.Common;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.UIManagement.CADLayoutControl;
 
 namespace ApertureCommands
 {

@@ -4,8 +4,6 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Document;
-using Priteza.Framework.DraftElements.DraftElementCommands;
-using Priteza.Framework.DraftElements.DrafteElementToolManagers;
 using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands

@@ -10,12 +10,9 @@ using Priteza.Framework;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Cameras;
 using Priteza.Framework.UI;
-using Priteza.Framework.IO;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel;
-using Priteza.Framework.CommandLine;
 using Priteza.Framework.Skin;
 
 namespace ApertureCommands

@@ -1,6 +1,5 @@
 using System;
 using DralaVan;
-using DralaVan.Undo;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.Command;

@@ -1,4 +1,5 @@
 using System.Linq;
+using Priteza.Framework.UI;
 
 namespace ApertureCommands
 {

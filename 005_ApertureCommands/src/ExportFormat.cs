@@ -1,11 +1,11 @@
 namespace ApertureCommands
 {
     /// <summary>
-    /// Two export formats, in declared order.
+    /// The two directions in which a region can be moved in its parent's region order.
     /// </summary>
     public enum ExportFormat
     {
-        Format0,
-        Format1,
+        Fqj,
+        Fqh,
     }
 }

@@ -3,7 +3,7 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Sanitary;
 using Priteza.Framework;

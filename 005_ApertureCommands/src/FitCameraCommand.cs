@@ -98,7 +98,7 @@ namespace ApertureCommands
         Point2D hintCross = Point2D.NaN;
         Point2D globalStartPoint = wallFace.GlobalStartPoint;
         Point2D globalEndPoint = wallFace.GlobalEndPoint;
-        if (segment2D1.CrossedWith(new Segment2D(globalStartPoint, globalEndPoint), ref hintCross, true))
+        if (segment2D1.CrossedWith(new Segment2D(globalStartPoint, globalEndPoint), out hintCross, true))
         {
           Point2D point2D1 = ((StreightLine2D) segment2D1).Project(globalStartPoint);
           Point2D point2D2 = ((StreightLine2D) segment2D1).Project(globalEndPoint);

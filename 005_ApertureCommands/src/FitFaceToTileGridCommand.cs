@@ -8,7 +8,7 @@ namespace ApertureCommands
     using Priteza.Datamodel.Architect.Murals;
     using Priteza.Datamodel.Regions;
     using Priteza.Framework.Command;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.UI;
     using Priteza.Geom2D;
     using Priteza.Geom2D.Shapes;

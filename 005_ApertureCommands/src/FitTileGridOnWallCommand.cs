@@ -10,7 +10,6 @@ using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Algorithms;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 

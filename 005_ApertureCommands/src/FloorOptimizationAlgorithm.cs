@@ -14,6 +14,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Region = Priteza.Datamodel.Regions.Region;
+using Priteza.Framework;
 
 namespace ApertureCommands
 {
@@ -30,11 +31,11 @@ namespace ApertureCommands
 
         private bool isActive;
 
-        public int SortPriority => 1;
+        public int Priority => 1;
 
-        public bool IsSupported => true;
+        public bool IsActive => true;
 
-        public bool IsActive2 { get => isActive; set => isActive = value; }
+        public bool Enabled { get => isActive; set => isActive = value; }
 
         public static bool OptimizeFloorToShower { get => Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower; set => Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower = value; }
 

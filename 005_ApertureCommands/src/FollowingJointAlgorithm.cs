@@ -25,10 +25,10 @@ namespace ApertureCommands
     private List<ConstructionFace> editedFaces;
     private List<ConstructionFace> changedFaces = new List<ConstructionFace>();
     private readonly List<Region> referenceRegions = new List<Region>();
-    public bool AlignToWalls { get => alignToWalls; set => alignToWalls = value; }
+    public bool Enabled { get => alignToWalls; set => alignToWalls = value; }
     private bool alignToWalls;
-    public int Priority3 => 3;
-    public bool IsExperimental => false;
+    public int Priority => 3;
+    public bool IsActive => false;
 
     public List<ConstructionFace> FilterFaces(Room room, List<ConstructionFace> facesEdited, List<Region> refRegions = null)
     {
@@ -210,7 +210,7 @@ namespace ApertureCommands
           {
             crFace = editedFaces.Contains(ta.HollowFace) ? ta.HollowFace : creatorFace;
             otherFace = ta.HollowFace == crFace ? creatorFace : ta.HollowFace;
-            if (st == SurfaceType.WALL)
+            if (st == SurfaceType.Wall)
               AlignAdjacentFace(crFace, otherFace);
             else if (st == SurfaceType.FLOOR_CEILING)
               AlignAdjacentFaceRegions(crFace, otherFace);
@@ -289,16 +289,16 @@ namespace ApertureCommands
             bool flag2 = true;
             switch (pathIterator.CurrentSegment(array))
             {
-              case PathIteratorSeg.LINETO:
-              case PathIteratorSeg.MOVETO:
+              case PathIteratorSeg.LineTo:
+              case PathIteratorSeg.MoveTo:
                 point.X = array[0];
                 point.Y = array[1];
                 break;
-              case PathIteratorSeg.QUADTO:
+              case PathIteratorSeg.QuadTo:
                 point.X = array[2];
                 point.Y = array[3];
                 break;
-              case PathIteratorSeg.CUBICTO:
+              case PathIteratorSeg.CubicTo:
                 point.X = array[4];
                 point.Y = array[5];
                 break;
@@ -355,14 +355,14 @@ namespace ApertureCommands
             var current = item2 as TiledRegion;
             if (current != null && TiledRegionTools.TryGetTileSize(current, out double width, out double height))
             {
-              if (cf.Surface.GetOrientationType() == SurfaceOrientationType.HORIZONTAL)
+              if (cf.Surface.GetOrientationType() == SurfaceOrientationType.Horizontal)
               {
                 if (otherFace.Surface.Type == SurfaceType.FLOOR_CEILING)
                   TiledRegionTools.AlignStartingPoint(current, height, intersectionLine2D.P1.Y + height / 2, false, false);
               }
               else
               {
-                if (otherFace.Surface.Type == SurfaceType.WALL)
+                if (otherFace.Surface.Type == SurfaceType.Wall)
                   TiledRegionTools.AlignStartingPoint(current, height, intersectionLine2D.P1.Y + height / 2, false, true);
                 else if (otherFace.Surface.Type == SurfaceType.FLOOR_CEILING)
                   TiledRegionTools.AlignStartingPoint(current, width, intersectionLine2D.P1.X + width / 2, true, true);
@@ -492,7 +492,7 @@ namespace ApertureCommands
     {
       Point2D crossPoint = new Point2D();
       bool ok = false;
-      if (sl2.AbsoluteCross(sl, ref crossPoint))
+      if (sl2.AbsoluteCross(sl, out crossPoint))
       {
         // GetAngle returns degrees, and this converts them to radians for Math.Sin.
         double ang = sl2.GetAngle(sl) * Math.PI / 180;
@@ -509,7 +509,7 @@ namespace ApertureCommands
         if (fa is null) return false;
         double newStartingPoint = floorProjectPoint.X;
         if (!TiledRegionTools.TryGetTileSize(fa, out double width, out double height)) return false;
-        if (fa.Area != null && fa.Area.GetBounds().Width < width && fa.Surface.GetOrientationType() == SurfaceOrientationType.VERTICAL)
+        if (fa.Area != null && fa.Area.GetBounds().Width < width && fa.Surface.GetOrientationType() == SurfaceOrientationType.Vertical)
         {
           newStartingPoint = width / 2 + fa.Area.GetBounds().X;
           TiledRegionTools.AlignRegionsAndNeighbours(fa, l, newStartingPoint, true, false, referenceRegions);
@@ -530,7 +530,7 @@ namespace ApertureCommands
     private void AlignOtherFaceAtCross(StreightLine2D sl, StreightLine2D sl2, ConstructionFace slFace, ConstructionFace sl2Face, double currTileL)
     {
       Point2D crossPoint = new Point2D();
-      if (sl2.AbsoluteCross(sl, ref crossPoint))
+      if (sl2.AbsoluteCross(sl, out crossPoint))
       {
         double ang = sl2.GetAngle(sl) * Math.PI / 180;
         //For chamfer
@@ -567,7 +567,7 @@ namespace ApertureCommands
           // extra areas use the rotated tile size without joints.
           if (lenthWasEqual && bounds.Width < width)
           {
-            if (fa.Surface.GetOrientationType() == SurfaceOrientationType.VERTICAL || fa.Surface.Type == SurfaceType.MURAL && fa.Surface.MainRegion.ExtraAreas.Count > 0)
+            if (fa.Surface.GetOrientationType() == SurfaceOrientationType.Vertical || fa.Surface.Type == SurfaceType.MURAL && fa.Surface.MainRegion.ExtraAreas.Count > 0)
             {
               double tileWidth = width;
               if (fa.IsFillRegion && fa.Surface.MainRegion.ExtraAreas.Count > 0)
@@ -661,7 +661,7 @@ namespace ApertureCommands
     private void AlignRegionAtCross(StreightLine2D sl, StreightLine2D sl2, ConstructionFace slFace, ConstructionFace sl2Face, double currTileL, TiledRegion fa)
     {
       Point2D crossPoint = new Point2D();
-      if (sl2.AbsoluteCross(sl, ref crossPoint))
+      if (sl2.AbsoluteCross(sl, out crossPoint))
       {
         double ang = sl2.GetAngle(sl) * Math.PI / 180;
         //For chamfer
@@ -680,7 +680,7 @@ namespace ApertureCommands
         if (Point2D.IsNaN(sl4.AbsoluteCross(sl3)))
         {
           newStartingPoint = floorProjectPoint.X;
-          if (fa1.Area != null && fa1.Area.GetBounds().Width < width && fa1.Surface.GetOrientationType() == SurfaceOrientationType.VERTICAL)
+          if (fa1.Area != null && fa1.Area.GetBounds().Width < width && fa1.Surface.GetOrientationType() == SurfaceOrientationType.Vertical)
           {
             newStartingPoint = width / 2 + fa1.Area.GetBounds().X;
             TiledRegionTools.AlignRegionsAndNeighbours(fa1, l, newStartingPoint, true, false, referenceRegions);

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.Command;
-using Priteza.Framework.Log;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Tools.Util;
 using Priteza.Geom2D;

@@ -339,7 +339,7 @@ internal class TileDecorationCommand : Command
 	private static Point2D GetInteriorCrossPoint(Point2D point, Segment2D testEdge, Segment2D edge, Area area)
 	{
 		Point2D crossPoint = default;
-		if (testEdge.CrossedWith(edge, ref crossPoint, true))
+		if (testEdge.CrossedWith(edge, out crossPoint, true))
 		{
 			// The point halfway between the crossing and the start point is tested, not the
 			// crossing itself, which would sit on the boundary.

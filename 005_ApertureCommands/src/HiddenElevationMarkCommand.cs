@@ -1,5 +1,4 @@
 using Priteza.Datamodel.DraftElements;
-using Priteza.Datamodel.DraftElements.AxonometricMaps;
 using Priteza.Datamodel.DraftElements.ElevationMarks;
 using Priteza.Framework;
 using Priteza.Framework.DraftElements;

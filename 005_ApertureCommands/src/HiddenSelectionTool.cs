@@ -7,7 +7,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Menu;
 using Priteza.Geom2D;
 
 namespace ApertureCommands

@@ -7,7 +7,6 @@ namespace ApertureCommands
 	using Priteza.Framework.Command;
 	using Priteza.Framework.ModuleCommunications;
     using Priteza.Framework.UI.Tools.Transform;
-    using Priteza.Framework.Modules;
     using Priteza.Geom2D.Shapes;
     using Priteza.Framework.UI.Tools.Util;
     using System.Collections.Generic;

@@ -263,11 +263,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			}, insertedObj13.GlobalConnector, connector13.Location.Z + iDMFridgeObject2.Location.Z);
 			AddRoomObjectToCommand(cumulativeCommand, insertedObj13, connector13, iDMObjectData.IDMObject, list);
 		}
-		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.DishWasher }))
+		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))
 		{
 			IDMDishwasherObject iDMDishwasherObject = new IDMDishwasherObject(iDMObjectData.IDMObject);
 			RoomObject insertedObj11 = new RoomObject(new IDMObjectData(iDMDishwasherObject), true);
-			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.DishWasher).Item2;
+			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.Dishwasher).Item2;
 			insertedObj11.RefreshOrederNumber();
 			AbstractConnector connector11 = ownerConnector.Copy();
 			AlignConnector(connector11, new DefaultConnector
@@ -611,11 +611,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			cumulativeCommand.Insert(new AddRoomObjectCommand(insertedObj9, connector6).InvokeWithUndo(true));
 			AddRoomObjectToCommand(cumulativeCommand, insertedObj9, connector6, iDMObjectData.IDMObject, list);
 		}
-		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.DishWasher }))
+		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))
 		{
 			IDMDishwasherObject iDMDishwasherObject = new IDMDishwasherObject(iDMObjectData.IDMObject);
 			RoomObject insertedObj10 = new RoomObject(new IDMObjectData(iDMDishwasherObject), true);
-			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.DishWasher).Item2;
+			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.Dishwasher).Item2;
 			insertedObj10.RefreshOrederNumber();
 			AbstractConnector connector7 = ownerConnector.Copy();
 			AlignConnector(connector7, new DefaultConnector
@@ -682,11 +682,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				}
 			}
 		}
-		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.DishWasher }))
+		if (iDMObjectData.IDMObject.HasEquipmentsAny(new List<IDMEquipmentTypes> { IDMEquipmentTypes.Dishwasher }))
 		{
 			IDMDishwasherObject iDMDishwasherObject = new IDMDishwasherObject(iDMObjectData.IDMObject);
 			RoomObject insertedObj4 = new RoomObject(new IDMObjectData(iDMDishwasherObject), true);
-			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.DishWasher).Item2;
+			iDMDishwasherObject.OriginalIDMObject = FindEquipment(IDMEquipmentTypes.Dishwasher).Item2;
 			insertedObj4.RefreshOrederNumber();
 			AbstractConnector connector3 = ownerConnector.Copy();
 			AlignConnector(connector3, new DefaultConnector
@@ -792,7 +792,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		// A cooktop or class 7 unit gets a worktop only when it holds a dishwasher or a fridge;
 		// any other class 7 unit gets none.
-		if ((objectData.IDMObject.BaseType == IDMTypeKeys.Cooktop || objectData.IDM_TypeClassID == 7) && (objectData.IDMObject.HasEquipment(IDMEquipmentTypes.DishWasher) || objectData.IDMObject.HasEquipment(IDMEquipmentTypes.Refrigerator)))
+		if ((objectData.IDMObject.BaseType == IDMTypeKeys.Cooktop || objectData.IDM_TypeClassID == 7) && (objectData.IDMObject.HasEquipment(IDMEquipmentTypes.Dishwasher) || objectData.IDMObject.HasEquipment(IDMEquipmentTypes.Refrigerator)))
 		{
 			return true;
 		}

@@ -23,7 +23,7 @@ namespace ApertureCommands
 
                 // Import is enabled only while polygon regions are being added and the cursor
                 // position is known.
-                if (UIManager.WorkMode == WorkModes.AddRegionPolygons)
+                if (Priteza.Framework.Get.UIManager.WorkMode == WorkModes.AddRegionPolygons)
                 {
                     return !CursorPosition.IsNaN();
                 }

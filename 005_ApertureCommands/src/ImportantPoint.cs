@@ -1,13 +1,10 @@
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Items;
 
 namespace ApertureCommands
 {

@@ -12,7 +12,6 @@ using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Interface.Commands;
 using Priteza.Framework.UI.Tools.Transform;
 
 namespace ApertureCommands

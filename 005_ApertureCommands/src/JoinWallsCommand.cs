@@ -41,7 +41,7 @@ public class JoinWallsCommand : LevelEditCommand
             return Command.DoNothing;
         }
         Point2D crossPoint = default;
-        if (wall.Line.AbsoluteCross(wall2.Line, ref crossPoint))
+        if (wall.Line.AbsoluteCross(wall2.Line, out crossPoint))
         {
             return Command.DoNothing;
         }

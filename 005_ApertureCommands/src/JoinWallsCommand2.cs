@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Utils;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;

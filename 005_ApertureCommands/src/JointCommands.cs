@@ -194,7 +194,7 @@ namespace ApertureCommands
                 // modules that are not free-shaped.
                 if (tilingSchema.TileModule.IsFreeShaped() == false)
                 {
-                    TileModuleTools.SolveModule(tilingSchema.TileModule, ref vector1Temp, ref vector2Temp);
+                    TileModuleTools.SolveModule(tilingSchema.TileModule, out vector1Temp, out vector2Temp);
                     tilingSchema.TileModule.Vector1 = vector1Temp;
                     tilingSchema.TileModule.Vector2 = vector2Temp;
                 }

@@ -1,33 +1,24 @@
 using Priteza.Framework.Command;
 using System.Collections.Generic;
 using Priteza.Framework;
-using Priteza.Datamodel.Basic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Document;
-using Priteza.Framework.CommandHistory;
 using CommonClasses;
-using Priteza.Datamodel.Tools.Interaction;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.DataModel.Architect.TextContainers.MathematicalFormulas;
 using System.Windows;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.DataModel.Utils.Math;
-using Priteza.DataModel;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.ContextMenus;
 using Priteza.Framework.DraftElements;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Lights.LightContainers;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Output;
-using Priteza.Datamodel.Output.CustomOutputPages;
 using Priteza.Datamodel.Output.CustomPageElements;
-using Priteza.Datamodel.Utils;
 using Priteza_SD = System.Drawing;
 
 namespace ApertureCommands

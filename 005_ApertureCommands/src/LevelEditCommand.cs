@@ -651,7 +651,7 @@ namespace ApertureCommands
 				}
 				if (line2 == null)
 					line2 = new StreightLine2D(oppositeKnot.Point, wall.Normal);
-				line1.AbsoluteCross(line2, ref newOppositePoint);
+				line1.AbsoluteCross(line2, out newOppositePoint);
 				// NaN means the lines are parallel. If the translated wall is collinear with
 				// line2, by a cross product below 1e-3, the far knot stays where it is.
 				if (Point2D.IsNaN(newOppositePoint))

@@ -1,13 +1,13 @@
 namespace ApertureCommands
 {
     /// <summary>
-    /// Four levels, in declared order.
+    /// Which kind of object drives a surface style: a floor tile board, a material, a tiling schema or a wall tile board.
     /// </summary>
     public enum LevelKind
     {
-        Level0,
-        Level1,
-        Level2,
-        Level3,
+        FloorBoardDriven,
+        MaterialDriven,
+        TilingSchemaDriven,
+        TilingSchemaBoardDriven,
     }
 }

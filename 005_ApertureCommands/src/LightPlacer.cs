@@ -87,7 +87,7 @@ namespace ApertureCommands
                     }
                 }
             }
-            else if (templateProperties.ApertureLightType == LightTemplateProperties.ApertureLightTypes.Led)
+            else if (templateProperties.ApertureLightType == LightTemplateProperties.ApertureLightTypes.LED)
             {
                 // LEDs are only added when the profile id resolves to an edge object. An unknown
                 // id silently adds no niche LEDs.

@@ -52,12 +52,12 @@ namespace ApertureCommands
 
 		public static ToolStripItem[] BuildItems(PritezaView view, Point2D point, object tag)
 		{
-			return BuildFromGroup(MenuProviderFactory.CreateMenuProvider().__n6b86b273ff34fce19d6b804e(), view, point, tag);
+			return BuildFromGroup(MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups(), view, point, tag);
 		}
 
 		public static ToolStripItem[] BuildBottomItems(PritezaView view, Point2D point)
 		{
-			return BuildFromGroup(MenuProviderFactory.CreateMenuProvider().ahb(), view, point, null);
+			return BuildFromGroup(MenuProviderFactory.CreateMenuProvider().GetSecondaryGroups(), view, point, null);
 		}
 
 		static ToolStripItem[] BuildFromGroup(EntryGroup group, PritezaView view, Point2D point, object tag)
@@ -174,6 +174,29 @@ namespace ApertureCommands
 			menuItem.Click -= cmd.d;
 			cmd.Reset();
 		}
+
+		/// <summary>
+		/// A named group becomes one menu item whose drop-down holds the group's entries.
+		/// </summary>
+		static ToolStripItem CreateItem(EntryGroup group)
+		{
+			System.Drawing.Icon icon = group.Icon;
+			return new AdvancedToolStripMenuItem(group.Caption, icon == null ? null : icon.ToBitmap(), CollectItems(group).ToArray());
+		}
+
+		/// <summary>
+		/// The item carries the command in its Tag, so ReleaseMenuItem can detach and reset it.
+		/// </summary>
+		static ToolStripItem CreateItem(MenuCommand command)
+		{
+			System.Drawing.Icon icon = command.Icon;
+			ToolStripMenuItem menuItem = new AdvancedToolStripMenuItem(command.Caption, icon == null ? null : icon.ToBitmap(), command.d, command.ShortcutKeys);
+			menuItem.Tag = command;
+			menuItem.Enabled = command.IsEnabledItem;
+			menuItem.Checked = command.IsChecked;
+			menuItem.Available = command.IsAvailable;
+			return menuItem;
+		}
 	}
 	public abstract class BasketMenuBase : EntryGroup
 	{
@@ -215,6 +238,16 @@ namespace ApertureCommands
 
 		public EntryGroup(string name) : this(name, null)
 		{
+		}
+
+		/// <summary>
+		/// A named group is shown as one item, a submenu holding its entries.
+		/// </summary>
+		public EntryGroup(string name, System.Drawing.Icon icon)
+		{
+			Title = name;
+			Icon2 = icon;
+			IsSingle = true;
 		}
 
 		public string Title
@@ -262,6 +295,22 @@ namespace ApertureCommands
 		}
 
 		public bool IsSingle { get; }
+
+		public string Caption => Title;
+
+		public System.Drawing.Icon Icon => Icon2;
+
+		public bool IsChecked => false;
+
+		public bool IsEnabledItem => this.Any(item => item.IsEnabledItem);
+
+		public virtual void Reset()
+		{
+			foreach (IToolItem item in this)
+			{
+				item.Reset();
+			}
+		}
 
 		public void Dispose()
 		{
@@ -498,7 +547,7 @@ namespace ApertureCommands
 			Point2D intersectionPoint1 = default(Point2D), intersectionPoint2 = default(Point2D);
 			// One circle is centred on each wall's shared knot. No intersection means the walls
 			// cannot be joined, so nothing changes.
-			var count = Intersection.CircleAndCircle(sharedOne.Point, distanceSharedToFreeNodeOne, sharedTwo.Point, distanceSharedToFreeNodeTwo, ref intersectionPoint1, ref intersectionPoint2);
+			var count = Intersection.CircleAndCircle(sharedOne.Point, distanceSharedToFreeNodeOne, sharedTwo.Point, distanceSharedToFreeNodeTwo, out intersectionPoint1, out intersectionPoint2);
 			if (count == 0)
 			{
 				return;

@@ -1,17 +1,12 @@
-using Priteza.Chronos.Services;
 using DralaVan;
-using DralaVan.Architect.Editing;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Decorations;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
-using Priteza.Datamodel.Architect.Rooms;
+using static Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.ObjectShells;
-using Priteza.Framework.Tools.Architect;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools;

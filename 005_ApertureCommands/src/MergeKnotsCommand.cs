@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Layouts;
-using Priteza.Datamodel.Architect.Utils;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Framework;
 using Priteza.Framework.Command;

@@ -1,13 +1,13 @@
 namespace ApertureCommands
 {
     /// <summary>
-    /// Four modes, in declared order.
+    /// Where an important point of a tiling layout lies: on a mural, at a center, at a corner, or elsewhere.
     /// </summary>
     public enum ModeKind
     {
-        Mode0,
-        Mode1,
-        Mode2,
-        Mode3,
+        Mural,
+        Center,
+        Corner,
+        Other,
     }
 }

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.RoomObjects.SupportingComponents;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework;
 using Priteza.Framework.Command;

@@ -1,4 +1,3 @@
-using DralaVan.Rooms;
 using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
@@ -8,7 +7,6 @@ using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
-using Priteza.Framework.UIManager.ObjectFunctionPanel;
 
 namespace ApertureCommands
 {

@@ -4,26 +4,17 @@ using System.Linq;
 using DralaVan;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Signals;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Geom3D;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom3D.Shapes;
-using Priteza.Datamodel.Styles;
-using Priteza.Datamodel.Architect.PricedArticles;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Architect.Murals.Align;
-using Priteza.Framework.Controllers;
-using Priteza.Framework.Visualization;
 using Priteza.Datamodel;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Datamodel.FilterContainer;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.Algorithm.Globals;
 
 namespace ApertureCommands
 {
@@ -53,7 +44,7 @@ namespace ApertureCommands
 			return null;
 		}
 
-		public bool IsEnabled
+		public bool Enabled
 		{
 			get
 			{
@@ -70,7 +61,7 @@ namespace ApertureCommands
 			return CommandsStrings.MURAL_HEIGHT_OPTIMIZATION_ALGORITHM;
 		}
 
-		public int SortOrder
+		public int Priority
 		{
 			get
 			{
@@ -295,7 +286,7 @@ namespace ApertureCommands
 			return delta;
 		}
 
-		public bool ShouldApply
+		public bool IsActive
 		{
 			get
 			{

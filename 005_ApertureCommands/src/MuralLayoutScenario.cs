@@ -177,7 +177,7 @@ namespace ApertureCommands
             AutoEdgeCommand.aex(floorSchema);
             AutoEdgeCommand.afg(TilePlaceModes.AUTOMATIC);
             RegionCommands.SelectRegionAtPoint(new Point2D(2000.0, -100.0), ViewModes.DF_FLOOR, 0.0);
-            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.CENTER, false);
+            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.Center, false);
             AutoEdgeCommand.afk(TilePlaceModes.AUTOMATIC);
             ScenarioHelpers.ChangeViewMode2(ViewModes.DF_WALLS);
             ScenarioHelpers.ChangeUIMode(WorkModes.MURAL_MODE);
@@ -234,7 +234,7 @@ namespace ApertureCommands
             RegionCommands.SelectRegionAtPoint(new Point2D(1000.0, 1700.0), ViewModes.DF_MURAL, 0.0);
             AutoEdgeCommand.aex(TilePlaceModes.AUTOMATIC);
             AutoEdgeCommand.aex(new SimpleSchema(floorTile));
-            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.BOTTOM_LEFT, false);
+            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.BottomLeft, false);
             // Offset by half a tile plus 1.5 on both axes from the bottom-left start.
             AutoEdgeCommand.aex(new Vector2D(floorTile.Width / 2f + 1.5, floorTile.Width / 2f + 1.5), false);
             // Square area two tiles wide plus 6 for joints, starting at 1014, 1172, tiled with the
@@ -242,7 +242,7 @@ namespace ApertureCommands
             RegionCommands.CreateRegionFromArea(new Area(1014.0, 1172.0, floorTile.Width * 2f + 6f, floorTile.Width * 2f + 6f), ViewModes.DF_MURAL, 0.0, RegionTypes.NORMAL);
             AutoEdgeCommand.aex(TilePlaceModes.AUTOMATIC);
             AutoEdgeCommand.aex(new SimpleSchema(decorTile));
-            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.BOTTOM_LEFT, false);
+            AutoEdgeCommand.aex(TiledRegion.StartingPointPosition.BottomLeft, false);
             ScenarioHelpers.ChangeUIMode(WorkModes.SANITARY_MODE);
             InvokeCommand(new SceneObject2(sanitaryCommandName, ScenarioHelpers.LoadDrametroRoomObject("TK", "XWP0280"), new Point2D(1000.0, 1800.0), new Point2D(1000.0, 1800.0)));
             MuralSizing.ady(-90.0, false);

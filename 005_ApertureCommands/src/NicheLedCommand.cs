@@ -1,5 +1,5 @@
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
+using static Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
 using Priteza.Framework;
 
 namespace ApertureCommands

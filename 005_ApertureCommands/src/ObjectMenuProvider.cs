@@ -1,7 +1,5 @@
-using Priteza.Chronos.Services;
 using DralaVan;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Rooms;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
 using Priteza.Framework;

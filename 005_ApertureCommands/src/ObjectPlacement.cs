@@ -1,21 +1,12 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
-using Priteza.Framework.ModuleCommunications.Tools;
 using Priteza.Framework.Document;
 using Priteza.Framework.Command;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Framework.Visualization;
-using Priteza.Datamodel.Architect.Walls;
-using Priteza.Datamodel.Architect.TilingSchemas;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Architect.TileLabels;
-using Priteza.Framework.UserInteraction.DataEntry;
-using Priteza.Framework.Tools;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace ApertureCommands
 {

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using DralaVan.Auxiliary.Architect.UI.EditForms;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.DraftElements;

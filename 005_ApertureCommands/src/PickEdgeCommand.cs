@@ -70,7 +70,7 @@ internal partial class PickEdgeCommand : RoomCommand
       {
         if (!skipCurrent || edge != room.EdgeManager.CurrentEdge)
         {
-          GeneralPath edgePathOnSurface = EdgeTools.GetEdgePathOnSurface(regionInView.Region.Surface, edge, tolerance, regionInView.Matrix, ref edgeLine);
+          GeneralPath edgePathOnSurface = EdgeTools.GetEdgePathOnSurface(regionInView.Region.Surface, edge, tolerance, regionInView.Matrix, out edgeLine);
           if (edgePathOnSurface != null && edgePathOnSurface.Contains(point))
             return edge;
         }

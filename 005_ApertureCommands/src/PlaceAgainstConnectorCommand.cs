@@ -3,7 +3,7 @@ using Priteza.Framework.Command;
 using Command = Priteza.Framework.Command.Command;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;

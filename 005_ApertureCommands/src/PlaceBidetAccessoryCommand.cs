@@ -4,17 +4,13 @@ using System.Linq;
 
 using System.Windows.Forms;
 
-using Priteza.Debug;
 using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryElements;
-using Priteza.Datamodel.Architect.Constructions;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Sanitary.Sets;
-using Priteza.Datamodel.Architect.Constructions.Openings;
 
 namespace ApertureCommands
 {

@@ -16,6 +16,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework;
 using Priteza.Framework.Materials;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 
 namespace ApertureCommands {
     /// <summary>
@@ -58,7 +59,7 @@ namespace ApertureCommands {
             connector.Location = connector.Matrix.Inverse.Transform(new Point3D(targetPoint, 0d));
 
             if (combination.BaseGroup == null) {
-                if (combination.MuralObject != null && combination.SaniType == SaniObjectType.Bathtub) {
+                if (combination.MuralObject != null && combination.SaniType == SaniObjectType.BathTub) {
                     SideFaceConnector connector2 = connector as SideFaceConnector;
 
                     if (connector2 != null) {
@@ -261,7 +262,7 @@ namespace ApertureCommands {
             // murals use it as is; both are converted to degrees.
             if (combination.MuralType == SaniMuralTypes.BasinAndShelf && !double.IsNaN(combination.RotationAngle)) {
                 combination.Angle = -combination.RotationAngle * 180d / Math.PI;
-            } else if (combination.MuralType == SaniMuralTypes.Bathtub && combination.SaniType == SaniObjectType.Bathtub && !double.IsNaN(combination.RotationAngle)) {
+            } else if (combination.MuralType == SaniMuralTypes.Bathtub && combination.SaniType == SaniObjectType.BathTub && !double.IsNaN(combination.RotationAngle)) {
                 combination.Angle = combination.RotationAngle * 180d / Math.PI;
             }
 
@@ -272,7 +273,7 @@ namespace ApertureCommands {
 
             // The foot recess is created before the murals are registered and the lit edge is
             // built, so the edge follows the shortened mural.
-            if (isCurrentRoom && combination.SaniType == SaniObjectType.Bathtub && Get.PritezaSettings.CurrentUserSettings.CreateFootSpaceForBath) {
+            if (isCurrentRoom && combination.SaniType == SaniObjectType.BathTub && Get.PritezaSettings.CurrentUserSettings.CreateFootSpaceForBath) {
                 AddBathtubFootSpace(combination, room.Floor.Area);
             }
 
@@ -358,7 +359,7 @@ namespace ApertureCommands {
             UndoCumulativeCommand undoCumulativeCommand2 = new UndoCumulativeCommand(this);
 
             // The edge command is invoked blank, so it is not part of the undo chain.
-            if (combination.SaniType == SaniObjectType.Bathtub && combination.Murals.Count > 1 && Get.PritezaSettings.CurrentUserSettings.CreateLedLightForBath) {
+            if (combination.SaniType == SaniObjectType.BathTub && combination.Murals.Count > 1 && Get.PritezaSettings.CurrentUserSettings.CreateLedLightForBath) {
                 Command command = CreateBorderEdgeCommand(combination.Murals, room.Floor.Area);
                 if (command != null && command != Command.DoNothing) {
                     command.BlankInvoke();

@@ -966,7 +966,7 @@ namespace ApertureCommands
             RoomObject roomObject = element as RoomObject;
             if (roomObject != null)
             {
-                if (SanitaryCategoryResolver.GetSubCategory(roomObject) == SanitarySubCategoryTypes.Washbasin)
+                if (SanitaryCategoryResolver.GetSubCategory(roomObject) == SanitarySubCategoryTypes.WashBasin)
                 {
                     // Washbasins always get the configured offset, whatever the current height.
                     return Get.PritezaSettings.WashbasinMountingHeightCorrectionValue;

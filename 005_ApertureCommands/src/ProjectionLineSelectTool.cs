@@ -10,11 +10,9 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.InputHandling;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Intersections;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Output;
 

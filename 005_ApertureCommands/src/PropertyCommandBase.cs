@@ -4,16 +4,13 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Chronology;
 using Priteza.Datamodel.Common;
 using Priteza.Framework.Command;
-using Priteza.Framework.Command.Helpers;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.Lib.Extentions;
 
 namespace ApertureCommands
 {

@@ -5,7 +5,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;

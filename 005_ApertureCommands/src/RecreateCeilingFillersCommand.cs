@@ -1,11 +1,9 @@
 using DralaVan;
-using DralaVan.Classes;
-using DralaVan.Classes.Architect;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Priteza.Datamodel;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -13,42 +11,17 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework;
-using Priteza.Framework.Actions.Architect;
-using Priteza.Framework.BuildingStructureSupport;
 using Priteza.Framework.Command;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.ImportExport.Imp.IDM;
-using Priteza.Framework.Manager.AutoFillers;
-using Priteza.Framework.Manager.AutoFillers.IDM;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.NonVisuals.Module.Architect;
-using Priteza.Framework.Function.Architect.Group;
-using Priteza.Framework.Utils.Threads;
 using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.Framework.DB.IDM.Model;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Model;
-using Priteza.Datamodel.Common.Classes;
-using Priteza.Framework.Missing;
-using Priteza.Datamodel.Architect.Rooms;
-using Priteza.Framework.Language;
-using Priteza.NonVisuals.Architect.Misc;
-using Priteza.Datamodel.Housing.Data;
-using Priteza.Framework.Function.Sanitary;
-using Priteza.Framework.Log.IDM;
-using Priteza.Framework.Actions.Architect.Connectors.RebuildConnectors;
-using Priteza.NonVisuals.Architect.RoomElements.Connectors;
-using Priteza.NonVisuals.Architect.GroupObjects;
-using Priteza.Framework.FileSystems.Database;
-using Priteza.Geom3D.GeometryTypes;
-using Priteza.NonVisuals.Architect.RoomElements.Connectors.Hydrant;
-using DralaVan.NonVisuals.Architect.RoomObjects;
 using IDMMaterialData = Priteza.Framework.Sanitary.IDM.IDMMaterialData;
 using CeilingFillerSideTypes = Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMCeilingFiller.CeilingFillerSideTypes;
 
@@ -157,7 +130,7 @@ namespace ApertureCommands
                                     CreateCeilingFillerCommand.PlanFillerSwap(undoCommand
                                         , (current, aidmObjectData.IDMObject)
                                         , (roomObject_other, achild)
-                                        , CeilingFillerSideTypes.LEFT);
+                                        , CeilingFillerSideTypes.Left);
                                     continue;
                                 }
 
@@ -172,14 +145,14 @@ namespace ApertureCommands
 
                                 //add left ceiling filler if necessary
                                 (IDMCeilingFiller cf_lefta, RoomObject room_filtera) = CreateCeilingFillerCommand.FindCeilingFiller2(achild
-                                    , CeilingFillerSideTypes.RIGHT);
+                                    , CeilingFillerSideTypes.Right);
 
                                 // A null room object means the neighbour has no right ceiling
                                 // filler placed yet, so one is created instead of trimmed.
                                 if (room_filtera == null)
                                 {
                                     //missing right ceiling filler
-                                    undoCommand.Insert(new CreateCeilingFillerCommand(roomObject_other, CeilingFillerSideTypes.RIGHT)
+                                    undoCommand.Insert(new CreateCeilingFillerCommand(roomObject_other, CeilingFillerSideTypes.Right)
                                         .InvokeWithUndo(false));
                                 }
                                 else
@@ -188,7 +161,7 @@ namespace ApertureCommands
                                     // carcase right thickness minus filler thickness minus the
                                     // shape correction. For example, carcase 18, filler 20 and d 0
                                     // give -2.
-                                    double d = AdjustForShapeSide(achild, cf_lefta.LocationType == CeilingFillerSideTypes.LEFT
+                                    double d = AdjustForShapeSide(achild, cf_lefta.LocationType == CeilingFillerSideTypes.Left
                                         , room_filtera.Thickness);
                                     CreateCeilingFillerCommand.AddWidthAdjustment(undoCommand
                                     , roomObject_other
@@ -226,7 +199,7 @@ namespace ApertureCommands
                                     CreateCeilingFillerCommand.PlanFillerSwap(undoCommand
                                         , (current, aidmObjectData.IDMObject)
                                         , (roomObject_other, achild)
-                                        , CeilingFillerSideTypes.RIGHT);
+                                        , CeilingFillerSideTypes.Right);
                                     continue;
                                 }
 
@@ -241,12 +214,12 @@ namespace ApertureCommands
 
                                 //add right ceiling filler if necessary
                                 (IDMCeilingFiller cf_lefta, RoomObject room_filtera) = CreateCeilingFillerCommand.FindCeilingFiller2(achild
-                                    , CeilingFillerSideTypes.LEFT);
+                                    , CeilingFillerSideTypes.Left);
 
                                 if (room_filtera == null)
                                 {
                                     //missing left ceiling filler
-                                    undoCommand.Insert(new CreateCeilingFillerCommand(roomObject_other, CeilingFillerSideTypes.LEFT)
+                                    undoCommand.Insert(new CreateCeilingFillerCommand(roomObject_other, CeilingFillerSideTypes.Left)
                                         .InvokeWithUndo(false));
                                 }
                                 else
@@ -254,7 +227,7 @@ namespace ApertureCommands
                                     // On this side the adjustment is the carcase left thickness
                                     // minus the shape correction only. The filler thickness is not
                                     // subtracted here, unlike the left pass.
-                                    double d = AdjustForShapeSide(achild, cf_lefta.LocationType == CeilingFillerSideTypes.LEFT
+                                    double d = AdjustForShapeSide(achild, cf_lefta.LocationType == CeilingFillerSideTypes.Left
                                         , room_filtera.Thickness);
                                     CreateCeilingFillerCommand.AddWidthAdjustment(undoCommand
                                     , roomObject_other
@@ -281,7 +254,7 @@ namespace ApertureCommands
                         undoCommand.Insert(cmd);
                     }
                     //check left ceiling filler missing
-                    cmd = new CreateCeilingFillerCommand(current, CeilingFillerSideTypes.LEFT)
+                    cmd = new CreateCeilingFillerCommand(current, CeilingFillerSideTypes.Left)
                         .InvokeWithUndo(false);
                     // DoNothing means the left filler already existed or was not needed, so there
                     // is nothing to group.
@@ -296,7 +269,7 @@ namespace ApertureCommands
                             // and the cabinet has no group yet.
                             RoomObject right_roomObject = current.Room.CurrentRoomObject;
                             IDMCeilingFiller right_cf = right_roomObject.SanitaryObject?.GetIDMObjectData()?.IDMObject as IDMCeilingFiller;
-                            if (right_cf != null && right_cf.LocationType == CeilingFillerSideTypes.LEFT)
+                            if (right_cf != null && right_cf.LocationType == CeilingFillerSideTypes.Left)
                             {
                                 undoCommand.Insert(new CreateGroupCommand(new List<RoomElement> { current, right_roomObject }, aidmObjectData.Name)
                                     .InvokeWithUndo(true));
@@ -304,7 +277,7 @@ namespace ApertureCommands
                         }
                     }
                     //check right ceiling filler missing
-                    cmd = new CreateCeilingFillerCommand(current, CeilingFillerSideTypes.RIGHT)
+                    cmd = new CreateCeilingFillerCommand(current, CeilingFillerSideTypes.Right)
                         .InvokeWithUndo(false);
                     if (cmd != DoNothing)
                     {
@@ -316,7 +289,7 @@ namespace ApertureCommands
                             // current object is a right filler.
                             RoomObject right_roomObject = current.Room.CurrentRoomObject;
                             IDMCeilingFiller right_cf = right_roomObject.SanitaryObject?.GetIDMObjectData()?.IDMObject as IDMCeilingFiller;
-                            if (right_cf != null && right_cf.LocationType == CeilingFillerSideTypes.RIGHT)
+                            if (right_cf != null && right_cf.LocationType == CeilingFillerSideTypes.Right)
                             {
                                 undoCommand.Insert(new CreateGroupCommand(new List<RoomElement> { current, right_roomObject }, aidmObjectData.Name)
                                     .InvokeWithUndo(true));
@@ -338,7 +311,7 @@ namespace ApertureCommands
                     {
                         // Left and right were handled above; only upper variants that the cabinet
                         // supports and does not already have as a child are placed.
-                        if (acfs_ == CeilingFillerSideTypes.LEFT || acfs_ == CeilingFillerSideTypes.RIGHT || existingTypes.Contains(acfs_))
+                        if (acfs_ == CeilingFillerSideTypes.Left || acfs_ == CeilingFillerSideTypes.Right || existingTypes.Contains(acfs_))
                         {
                             continue;
                         }

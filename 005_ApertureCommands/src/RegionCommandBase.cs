@@ -1,5 +1,4 @@
 using DralaVan;
-using DralaVan.Undo;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.Command;

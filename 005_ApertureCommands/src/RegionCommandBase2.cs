@@ -25,7 +25,7 @@ namespace ApertureCommands
                 return null;
             }
 
-            return RegionHelpers.FindTileRegionInViews(RegionHelpers.GetRegionsInView(UIManager.ViewMode, UIManager.DistanceBetweenPlanes), point);
+            return RegionHelpers.FindTileRegionInViews(RegionHelpers.GetRegionsInView(Priteza.Framework.Get.UIManager.ViewMode, Priteza.Framework.Get.UIManager.DistanceBetweenPlanes), point);
         }
 
         protected TexturedRegion GetTexturedRegionUnderCursor()
@@ -39,7 +39,7 @@ namespace ApertureCommands
             {
                 return null;
             }
-            return RegionHelpers.FindTexturedRegion(RegionHelpers.GetRegionsInView(UIManager.ViewMode, UIManager.DistanceBetweenPlanes), point);
+            return RegionHelpers.FindTexturedRegion(RegionHelpers.GetRegionsInView(Priteza.Framework.Get.UIManager.ViewMode, Priteza.Framework.Get.UIManager.DistanceBetweenPlanes), point);
         }
 
         /// <summary>

@@ -25,7 +25,7 @@ using Priteza.Framework.UI.Tools;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Datamodel.Priteza.Datamodel.Viewpoints;
 using Priteza.Framework.WorktopTileReuseCalculator;
-using Priteza.Framework.Document.TileSelector;
+using static Priteza.Framework.Document.TileSelector;
 using Priteza.Framework.UI.Messages;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.Diagnostics;

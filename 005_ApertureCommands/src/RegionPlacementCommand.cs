@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using DralaVan;
-using DralaVan.Undo;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework;

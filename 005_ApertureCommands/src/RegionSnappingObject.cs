@@ -147,7 +147,7 @@ namespace ApertureCommands
         {
             get
             {
-                return ToolSnapModes.None;
+                return ToolSnapModes.none;
             }
         }
 

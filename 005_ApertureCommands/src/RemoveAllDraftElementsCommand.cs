@@ -6,7 +6,6 @@ using Priteza.Datamodel;
 using Priteza.Framework.DraftElements;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.DraftElements.ElevationMarks.RoomSide;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.DraftElements.OutputSymbols;
 

@@ -3,7 +3,6 @@ using System.Linq;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.Types;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;

@@ -2,12 +2,9 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework.Command;
 using Priteza.Framework;
 using System.Windows.Forms;
-using Priteza.Framework.Command.Interfaces;
-using Priteza.Framework.Architect.IDM.Selection;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Polylines;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect.GroupObjects;
 

@@ -220,7 +220,7 @@ namespace ApertureCommands
 
                 // Wall-hung WC and bidet combinations with a mural object are edited in place:
                 // only the main object is swapped, keeping connector, angle and user offsets.
-                if (tmpCombination.SaniType == SaniObjectType.Wc ||
+                if (tmpCombination.SaniType == SaniObjectType.WC ||
                     tmpCombination.SaniType == SaniObjectType.BidetWc)
                 {
                     if (tmpCombination.MuralObject != null)
@@ -237,7 +237,7 @@ namespace ApertureCommands
 
                         tmpCombination.MainObjects.Clear();
 
-                        var cmnType = (tmpCombination.SaniType == SaniObjectType.Wc)
+                        var cmnType = (tmpCombination.SaniType == SaniObjectType.WC)
                              ? SanitarySubCategoryTypes.WcType
                              : SanitarySubCategoryTypes.BidetWcType;
 
@@ -532,7 +532,7 @@ namespace ApertureCommands
 
             switch (combination.SaniType)
             {
-                case SaniObjectType.Wc:
+                case SaniObjectType.WC:
                     return combination.SaniSet.GetTypeGroup(SanitarySubCategoryTypes.WcType);
                 case SaniObjectType.BidetWc:
                     return combination.SaniSet.GetTypeGroup(SanitarySubCategoryTypes.BidetWcType);

@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Enumerators;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.Command;

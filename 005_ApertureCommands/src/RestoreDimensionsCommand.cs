@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Enumerators;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.Command;

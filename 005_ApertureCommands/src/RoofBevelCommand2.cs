@@ -2,7 +2,6 @@ namespace ApertureCommands
 {
 	using Priteza.Datamodel.Architect;
 	using Priteza.Framework.Command;
-	using Priteza.Framework.Modules;
 	using Priteza.Framework.ModuleCommunications;
 
 	/// <summary>

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
-using Priteza.Framework.FilteringOptions;
 using Priteza.Framework.UI;
 using System.Linq;
 using Priteza.Framework.UI.Auxiliary;

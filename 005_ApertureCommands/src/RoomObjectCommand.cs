@@ -1,7 +1,6 @@
 using Priteza.Framework;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.Patterns.Hardware;
 
 namespace ApertureCommands
 {

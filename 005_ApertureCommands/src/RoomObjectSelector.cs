@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.FilteringOptions;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 

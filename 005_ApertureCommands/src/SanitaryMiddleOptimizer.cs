@@ -4,7 +4,6 @@ using System.Linq;
 using DralaVan;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Signals;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Architect.Murals;
@@ -173,7 +172,7 @@ namespace ApertureCommands
 			}
 		}
 
-		public int SortOrder
+		public int Priority
 		{
 			get { return 4; }
 		}
@@ -191,7 +190,7 @@ namespace ApertureCommands
 			return CommandsStrings.SANITARY_MIDDLE_ALGORITHM;
 		}
 
-		public bool IsEnabled
+		public bool Enabled
 		{
 			get
 			{
@@ -209,7 +208,7 @@ namespace ApertureCommands
 			paramRegionsList?.Clear();
 		}
 
-		public bool IsExclusive
+		public bool IsActive
 		{
 			get { return false; }
 		}

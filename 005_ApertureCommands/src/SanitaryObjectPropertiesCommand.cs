@@ -1,9 +1,8 @@
 using System;
 using System.Collections.Generic;
 using DralaVan;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -12,7 +11,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Common;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
 using Priteza.Framework.ModuleCommunications;

@@ -1,12 +1,9 @@
 using System;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Common;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Sanitary.Variation;
-using Priteza.Framework.Common.Diagnostics;
 using Priteza.Datamodel.Architect;
 
 namespace ApertureCommands

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Resources;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Framework.CommandLine.Parameters;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Tools;
 

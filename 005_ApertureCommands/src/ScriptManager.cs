@@ -5,7 +5,6 @@ using System.Text;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.CommandLine.Commands;
 using Priteza.Framework.UI.Tools;
 
 namespace ApertureCommands

@@ -6,13 +6,11 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Impacts;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Enums;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.Views;
 using Priteza.Geom2D;
 
 namespace ApertureCommands

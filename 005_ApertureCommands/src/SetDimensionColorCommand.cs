@@ -4,10 +4,8 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Output;
-using Priteza.Datamodel.Priteza.Document;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Global;
 using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands

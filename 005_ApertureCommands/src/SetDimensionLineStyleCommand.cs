@@ -6,10 +6,8 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.DraftElements.Lines;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Priteza.Document;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Global;
 using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands

@@ -2,10 +2,8 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework.Command;
-using Priteza.Framework.Command.Helpers;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.Lib.Extentions;
 
 namespace ApertureCommands
 {

@@ -10,7 +10,6 @@ using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.Lib.Extentions;
 
 namespace ApertureCommands
 {

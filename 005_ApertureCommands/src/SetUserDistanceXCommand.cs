@@ -4,7 +4,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.Lib.Extentions;
 
 namespace ApertureCommands
 {

@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Framework.Command;
 using System;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Datamodel.Architect.Utils;
 using Priteza.Framework;
 using Geom2D = Priteza.Geom2D;
 

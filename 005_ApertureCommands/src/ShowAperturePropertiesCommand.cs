@@ -4,6 +4,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
+using Priteza.Framework.UI.Tools;
 
 namespace ApertureCommands
 {

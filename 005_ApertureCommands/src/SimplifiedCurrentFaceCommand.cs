@@ -549,22 +549,22 @@ namespace ApertureCommands
 
 				switch (wheretoApply)
 				{
-					case LevelKind.Wall:
+					case LevelKind.TilingSchemaBoardDriven:
 						// The style object must match its StyleKind; a mismatch throws
 						// InvalidCastException.
 						WallTileBoard wallBoard = (WallTileBoard)data;
 						cumulativeCommand.Insert(new WallBoardTilingCommand(surface, wallBoard).ExecuteTiling());
 						break;
-					case LevelKind.Floor:
+					case LevelKind.FloorBoardDriven:
 						FloorTileBoard floorBoard = (FloorTileBoard)data;
 						cumulativeCommand.Insert(new SurfaceFloorTileCommand(surface, floorBoard) { IsMuralTop = true }.Build());
 						break;
-					case LevelKind.Schema:
+					case LevelKind.TilingSchemaDriven:
 						TilingSchema schema = (TilingSchema)data;
 						cumulativeCommand.Insert(new SurfaceTilingBase(surface, schema).Execute());
 						((TiledRegion)surface.MainRegion.FillRegion).StartingPoint = ((TiledSurfaceStyle)conf).StartingPoint;
 						break;
-					case LevelKind.Material:
+					case LevelKind.MaterialDriven:
 						Region region = surface.MainRegion.FillRegion;
 						cumulativeCommand.Insert(new TextureRegionCommand((RegionMaterial)data, region).RunInternal());
 						break;

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
 using Priteza.Datamodel.Common;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Command.Helpers;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools.Transform;

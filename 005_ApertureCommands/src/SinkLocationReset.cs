@@ -2,6 +2,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.Command;
 using Priteza.Geom3D;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 
 namespace ApertureCommands
 {
@@ -24,7 +25,7 @@ namespace ApertureCommands
             CumulativeCommand cumulativeCommand = new CumulativeCommand(this.Description);
             foreach (IDMObject child in this.parentObject.Children)
             {
-                if (child.BaseType == IDMTypeKeys.sink && child is IDMSinkObject)
+                if (child.BaseType == IDMTypeKeys.Sink && child is IDMSinkObject)
                 {
                     // Sinks within 1.0 of the origin are left alone, so a sink already there adds
                     // no undo step.
@@ -32,10 +33,10 @@ namespace ApertureCommands
                     {
                         // One mover is queued per displaced sink, but each mover relocates only
                         // the first sink it finds among the children.
-                        cumulativeCommand.Add(new SinkLocationMover(this.parentObject, Point3D.Zero, IDMEquipmentTypes.SINK));
+                        cumulativeCommand.Add(new SinkLocationMover(this.parentObject, Point3D.Zero, IDMEquipmentTypes.Sink));
                     }
                 }
-                else if (child.BaseType == IDMTypeKeys.worktop && child is IDMWorktopObject)
+                else if (child.BaseType == IDMTypeKeys.Worktop && child is IDMWorktopObject)
                 {
                     IDMWorktopObject iDMWorktopObject = (IDMWorktopObject)child;
                     // Worktop resets are applied directly and are not added to the cumulative
@@ -77,7 +78,7 @@ namespace ApertureCommands
             {
                 foreach (IDMObject child in this.parentObject.Children)
                 {
-                    if (this.equipmentType != IDMEquipmentTypes.SINK || !(child is IDMSinkObject))
+                    if (this.equipmentType != IDMEquipmentTypes.Sink || !(child is IDMSinkObject))
                     {
                         continue;
                     }

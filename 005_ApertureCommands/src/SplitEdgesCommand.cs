@@ -1,4 +1,3 @@
-using DralaVan.Undo;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Regions;

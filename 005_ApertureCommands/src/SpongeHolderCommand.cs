@@ -2,11 +2,9 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Walls;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Preview;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using System;
@@ -48,7 +46,7 @@ namespace ApertureCommands
                 return Command.DoNothing;
             }
 
-            var sanitary = AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.SPONGE_HOLDER);
+            var sanitary = AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.SpongeHolder);
 
             if (sanitary == null)
             {

@@ -1,11 +1,11 @@
 namespace ApertureCommands
 {
     /// <summary>
-    /// Two states, inactive first.
+    /// What a tiled region snapper snaps: the tile grid or a sanitary object.
     /// </summary>
     public enum StateKind
     {
-        Inactive,
-        Active,
+        Tile,
+        Sanitary,
     }
 }

@@ -11,11 +11,13 @@ using Priteza.Datamodel.Tiling.Decoration;
 using Priteza.Framework.BorderSnapping;
 using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
+using Priteza.Geom2D.Shapes.BorderTools;
+using BorderTools = Priteza.Geom2D.Shapes.BorderTools;
 namespace ApertureCommands
 {
     /// <summary>
@@ -163,7 +165,7 @@ namespace ApertureCommands
                                         if (points.Count > 1)
                                         {
                                             Point2D p1 = new Point2D(), p2 = new Point2D();
-                                            ShapeTools.SearchMostDistantPoints(points, ref p1, ref p2);
+                                            ShapeTools.SearchMostDistantPoints(points, out p1, out p2);
                                             if (!p1.IsNaN() && !p2.IsNaN())
                                             {
                                                 var borderLine2 = new Line2D(p1, p2);

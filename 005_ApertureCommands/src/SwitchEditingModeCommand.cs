@@ -1,5 +1,6 @@
 using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
+using Priteza.Framework.UI.Tools;
 
 namespace ApertureCommands
 {
@@ -21,7 +22,7 @@ namespace ApertureCommands
 
                 // The add-window tool mode and wall tile boards make the command available before
                 // the current-region check.
-                if (UIManager.GetActiveToolMode().HasFlag(ToolModes.AddWindow))
+                if (Priteza.Framework.Get.UIManager.GetActiveToolMode().HasFlag(ToolModes.AddWindow))
                 {
                     return true;
                 }
@@ -44,7 +45,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            UIManager.StandardToolBar.WorkView.ToolManager.SwitchEditingMode();
+            Priteza.Framework.Get.UIManager.StandardToolBar.WorkView.ToolManager.SwitchEditingMode();
         }
     }
 }

@@ -1,7 +1,7 @@
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
 

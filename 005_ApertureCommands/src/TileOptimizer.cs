@@ -3,19 +3,15 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Items;
-using Priteza.Datamodel.Architect.TilingSchemas;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Regions;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace ApertureCommands
 {
@@ -197,6 +193,30 @@ namespace ApertureCommands
         }
 
         public AlgorithmList Algorithms { get; private set; }
+
+        /// <summary>
+        /// Runs the algorithm of the given type over the faces, skipping the excluded regions;
+        /// an algorithm that the settings left disabled does nothing.
+        /// </summary>
+        private void RunAlgorithm(Type algorithmType, Room room, List<ConstructionFace> constructionFaces, List<Region> excludedRegions = null)
+        {
+            IFaceFilter algorithm = this.Algorithms.FindByType(algorithmType);
+            if (algorithm == null || !algorithm.Enabled)
+            {
+                return;
+            }
+
+            algorithm.FilterFaces(room, constructionFaces, excludedRegions);
+        }
+
+        /// <summary>
+        /// Whether the floor optimization is switched on in the settings.
+        /// </summary>
+        public bool ava()
+        {
+            IFaceFilter algorithm = this.Algorithms.FindByType(typeof(FloorOptimizationAlgorithm));
+            return algorithm != null && algorithm.Enabled;
+        }
 
         private void CreateAlgorithms()
         {

@@ -30,7 +30,7 @@ namespace ApertureCommands
                 }
 
                 // A parquet tile can be picked only in parquet work mode.
-                if (tile is Priteza.Datamodel.Tiles.Parquet && (UIManager.WorkMode != WorkModes.AddParquetPolygons))
+                if (tile is Priteza.Datamodel.Tiles.Parquet && (Priteza.Framework.Get.UIManager.WorkMode != WorkModes.AddParquetPolygons))
                 {
                     return false;
                 }
@@ -44,7 +44,7 @@ namespace ApertureCommands
         protected override void OnInitialize()
         {
             // One-shot placement mode is set before the tile is selected.
-            UIManager.TilePlaceMode = TilePlaceModes.Oneshot;
+            Priteza.Framework.Get.UIManager.TilePlaceMode = TilePlaceModes.Oneshot;
             
             // Looks the tile up again under the cursor; this relies on IsEnabled having found one
             // there.

@@ -6,11 +6,9 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.WallCoverings;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Shapes;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
@@ -45,7 +43,7 @@ namespace ApertureCommands {
         public TileRegionCommand(string surfaceName, Region plane, TilingSchema schema, Point2D jointSizeOutput) : this(surfaceName, plane, schema, double.NaN,
                                                                                                           jointSizeOutput,
                                                                                                           TiledRegion.StartingPointPosition
-                                                                                                                     .BOTTOM_LEFT,
+                                                                                                                     .BottomLeft,
                                                                                                           null) { }
         #endregion
 
@@ -86,7 +84,7 @@ namespace ApertureCommands {
 
         public static void UpdateShowerSides(Surface surface) {
             // Shower sides are updated only for floor surfaces.
-            if (surface == null || surface.Type != SurfaceType.FLOOR) return;
+            if (surface == null || surface.Type != SurfaceType.Floor) return;
             GroupObjectShell.UpdateShowerGroupSides(surface?.Room);
         }
 
@@ -134,7 +132,7 @@ namespace ApertureCommands {
             EdgeTypes edgeType = Get.PritezaSettings.CurrentUserSettings.DefaultEdgeType;
             // A profile is looked up only for the PROFILE type with a non-negative id. If that id
             // finds no object, no edges are created at all; there is no fallback to a plain edge.
-            if (edgeType == EdgeTypes.PROFILE && Get.PritezaSettings.CurrentUserSettings.EdgeProfileId >= 0) {
+            if (edgeType == EdgeTypes.Profile && Get.PritezaSettings.CurrentUserSettings.EdgeProfileId >= 0) {
                 edgeProfileObject = Get.EdgeDBManager.GetEdgeObjectByID(Get.PritezaSettings.CurrentUserSettings.EdgeProfileId);
                 if (edgeProfileObject == null) return null;
             }
@@ -196,7 +194,7 @@ namespace ApertureCommands {
 
             bool isFloor = false;
             if (surface != null) {
-                if (surface.Type == SurfaceType.FLOOR) {
+                if (surface.Type == SurfaceType.Floor) {
                     isFloor = true;
                 } else if (surface.Construction.Group is ShowerDrainGroup && !(surface.Construction.Group.Connector is TopFaceConnector)) {
                     isFloor = true;
@@ -250,7 +248,7 @@ namespace ApertureCommands {
                     // wall-mounted drains attached to this surface's construction go on to the
                     // checks below.
                     if (freeObject.Group is ShowerDrainGroup) {
-                        if (surface.Type == SurfaceType.FLOOR || freeObject.SanitaryObject == null ||
+                        if (surface.Type == SurfaceType.Floor || freeObject.SanitaryObject == null ||
                             !ShowerDrainGroupProperties.IsWallMountedDrain(freeObject.SanitaryObject)
                             || freeObject.Connector?.Parent != surface.Construction) continue;
                     }
@@ -444,7 +442,7 @@ namespace ApertureCommands {
 
                             if (freeObject.Group != null) {
                                 IDMObject dataObject = freeObject.SanitaryObject?.GetIDMObjectData()?.IDMObject;
-                                if (dataObject != null && dataObject.BaseType == IDMTypeKeys.WORKTOP && dataObject.Parent != null) {
+                                if (dataObject != null && dataObject.BaseType == IDMTypeKeys.Worktop && dataObject.Parent != null) {
                                     IDMWorktopObject worktop = dataObject as IDMWorktopObject;
                                     if (worktop != null && worktop.SinkObject != null && freeObject.Room != null) {
                                         // A sink on a worktop moves by the same Y change as the

@@ -12,12 +12,10 @@ using Priteza.Datamodel.Architect.Connectors;
 using System.Threading;
 using Priteza.Geom2D.Shapes.Tools;
 using System.Threading.Tasks;
-using Priteza.Geom3D.Shapes.Base;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Geometry;
 
 namespace ApertureCommands
 {
@@ -473,7 +471,7 @@ namespace ApertureCommands
         {
             // No built-in snap modes are reported; snapping is done through Transform against the
             // rated points only.
-            get { return ToolSnapModes.None; }
+            get { return ToolSnapModes.none; }
         }
         public Point2DCollection GetSnapPoints()
         {

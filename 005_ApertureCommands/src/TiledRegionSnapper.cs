@@ -938,7 +938,7 @@ namespace ApertureCommands
 			}
 
 			// tile snapping
-			var tileSnapping = TileSnappingHelper.Instance.SnapTileSideToLine(p, _tiledRegion, _surface, _affTransform, _centerLines, ref retValue, ref retLine);
+			var tileSnapping = TileSnappingHelper.Instance.SnapTileSideToLine(p, _tiledRegion, _surface, _affTransform, _centerLines, out retValue, out retLine);
 			if (tileSnapping)
 			{
 				foreach (var line in _allLines)
@@ -965,7 +965,7 @@ namespace ApertureCommands
 			// tile snapping
 			Point2D value2 = default(Point2D);
 			Line2D snapLine2 = default(Line2D);
-			var value = TileSnappingHelper.Instance.SnapTileSideToLine(p, _tiledRegion, _surface, _affTransform, _tileBoundsLines, ref value2, ref snapLine2);
+			var value = TileSnappingHelper.Instance.SnapTileSideToLine(p, _tiledRegion, _surface, _affTransform, _tileBoundsLines, out value2, out snapLine2);
 			if (value)
 			{
 				return value2;
@@ -1307,7 +1307,7 @@ namespace ApertureCommands
 
 		public override ToolSnapModes SupportedSnapModes
 		{
-			get { return ToolSnapModes.None; }
+			get { return ToolSnapModes.none; }
 		}
 
 		public override Point2DCollection GetIntersectionPoints(Point2D snapPoint, Line2D line, double snapDistance)

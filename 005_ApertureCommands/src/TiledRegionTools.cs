@@ -2,14 +2,11 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Items;
 using Priteza.Datamodel.Architect.Connectors;
 
 using Priteza.Datamodel.Regions;
@@ -389,16 +386,16 @@ namespace ApertureCommands
                         var visitPoint = true;
                         switch (pi.CurrentSegment(coords))
                         {
-                            case PathIteratorSeg.Moveto:
-                            case PathIteratorSeg.Lineto:
+                            case PathIteratorSeg.MoveTo:
+                            case PathIteratorSeg.LineTo:
                                 point.X = coords[0];
                                 point.Y = coords[1];
                                 break;
-                            case PathIteratorSeg.Quadto:
+                            case PathIteratorSeg.QuadTo:
                                 point.X = coords[2];
                                 point.Y = coords[3];
                                 break;
-                            case PathIteratorSeg.Cubicto:
+                            case PathIteratorSeg.CubicTo:
                                 point.X = coords[4];
                                 point.Y = coords[5];
                                 break;

@@ -3,7 +3,6 @@ using System.Linq;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Styles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;

@@ -1,16 +1,11 @@
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Artefacts;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.XmlIO;
 using tiledReg = Priteza.Datamodel.Regions.TiledRegion;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.Document;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Items;
-using Priteza.Datamodel.Architect.TilingSchemas;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Architect.TileLabels;
 using Priteza.Framework.Command;
 using System.Drawing;
 using Priteza.Datamodel.Architect.Apertures;

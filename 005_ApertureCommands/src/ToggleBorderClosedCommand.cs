@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Details.Common.Constructions;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools.Util;
 using Priteza.Framework.UI.Tools.Transform;

@@ -1,11 +1,11 @@
 namespace ApertureCommands
 {
     /// <summary>
-    /// Off and on values, off first.
+    /// Which surfaces a grout is applied to: the walls, or the floors and ceilings.
     /// </summary>
     public enum ToggleKind
     {
-        Off,
-        On,
+        Walls,
+        FloorAndCeilings,
     }
 }

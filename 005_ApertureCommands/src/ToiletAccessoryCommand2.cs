@@ -1,13 +1,10 @@
 using Priteza;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.Corners;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.Walls;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Command;
-using Priteza.Framework.Preview;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

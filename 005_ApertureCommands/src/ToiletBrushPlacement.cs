@@ -21,7 +21,7 @@ namespace ApertureCommands
 
 		protected override Command DoCommand()
 		{
-			ISanitary sanitary = AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.TOILET_BRUSH);
+			ISanitary sanitary = AccessorySet.GetObjectOfType(SanitarySubCategoryTypes.ToiletBrush);
 			if (sanitary == null)
 			{
 				return Command.DoNothing;

@@ -91,14 +91,14 @@ namespace ApertureCommands
 				Vector2D vector2D = new Vector2D(segment2D2.P1, segment2D2.P2);
 				vector2D.Normalize();
 				Point2D cp = default(Point2D);
-				segment2D2.CrossedWith(new Segment2D(p2, -dir), ref cp, true);
+				segment2D2.CrossedWith(new Segment2D(p2, -dir), out cp, true);
 				double num = segment2D2.P1.Distance(cp);
 				// Keeps at most margin plus half the holder width of the face beyond the
 				// back-corner crossing, so the holder stays close to the toilet.
 				num = Math.Min(margin + a.Width / 2.0, num);
 				segment2D2.P1 = cp - vector2D * num;
 				Point2D cp2 = default(Point2D);
-				if (segment2D2.CrossedWith(new Segment2D(p1, -dir), ref cp2, true))
+				if (segment2D2.CrossedWith(new Segment2D(p1, -dir), out cp2, true))
 				{
 					segment2D2.P2 = cp2;
 				}
@@ -108,7 +108,7 @@ namespace ApertureCommands
 					// front-corner crossing.
 					if (otherface1 == otherface2)
 					{
-						segment2D2.CrossedWith(new Segment2D(p1, -dir), ref cp, true);
+						segment2D2.CrossedWith(new Segment2D(p1, -dir), out cp, true);
 						segment2D2.P2 = cp;
 					}
 					else
@@ -150,7 +150,7 @@ namespace ApertureCommands
 			Point2D cp3 = default(Point2D);
 			if (otherface1 != null && otherface1 != otherface2)
 			{
-				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p1, -dir).CrossedWith(segment2D, ref cp3, true))
+				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p1, -dir).CrossedWith(segment2D, out cp3, true))
 				{
 					segment2D.P2 = cp3;
 					if (segment2D.P1.Distance(segment2D.P2) < a.Width)
@@ -192,12 +192,12 @@ namespace ApertureCommands
 				Vector2D vector2D = new Vector2D(segment2D2.P1, segment2D2.P2);
 				vector2D.Normalize();
 				Point2D cp = default(Point2D);
-				if (segment2D2.CrossedWith(new Segment2D(p2, dir), ref cp, true))
+				if (segment2D2.CrossedWith(new Segment2D(p2, dir), out cp, true))
 				{
 					segment2D2.P1 = cp;
 				}
 				Point2D cp2 = default(Point2D);
-				segment2D2.CrossedWith(new Segment2D(p1, dir), ref cp2, true);
+				segment2D2.CrossedWith(new Segment2D(p1, dir), out cp2, true);
 				double num = segment2D2.P2.Distance(cp2);
 				num = Math.Min(margin + a.Width / 2.0, num);
 				// Keeps at most margin plus half the holder width beyond the front-corner
@@ -207,7 +207,7 @@ namespace ApertureCommands
 				{
 					if (otherface1 == otherface2)
 					{
-						segment2D2.CrossedWith(new Segment2D(p2, dir), ref cp2, true);
+						segment2D2.CrossedWith(new Segment2D(p2, dir), out cp2, true);
 						segment2D2.P1 = cp2;
 					}
 					else
@@ -248,7 +248,7 @@ namespace ApertureCommands
 			Point2D cp3 = default(Point2D);
 			if (otherface2 != null && otherface2 != otherface1)
 			{
-				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p2, dir).CrossedWith(segment2D, ref cp3, true))
+				if (segment2D.P1.Distance(segment2D.P2) >= a.Width && new Segment2D(p2, dir).CrossedWith(segment2D, out cp3, true))
 				{
 					segment2D.P1 = cp3;
 					if (segment2D.P1.Distance(segment2D.P2) < a.Width)

@@ -1,8 +1,6 @@
 using System;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Surfaces;
-using Priteza.Datamodel.LinearDesign;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Boards;

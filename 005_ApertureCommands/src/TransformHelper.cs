@@ -1,12 +1,10 @@
 using System;
 using DralaVan;
-using DralaVan.TransformCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
-using Priteza.Datamodel.Architect.Rooms;
+using static Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.Skin.Controls;

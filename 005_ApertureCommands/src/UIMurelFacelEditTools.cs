@@ -7,10 +7,8 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
-using Priteza.Datamodel.Cameras;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Framework.UI.RoomCommands;
 using Priteza.Datamodel.Architect.RoofDormers;
 
 namespace ApertureCommands

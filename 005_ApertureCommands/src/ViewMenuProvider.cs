@@ -1,8 +1,5 @@
-using Priteza.Chronos.Services;
 using DralaVan;
-using DralaVan.CustomObjectCommands;
-using Priteza.Datamodel.Architect.Decorations;
-using Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
+using static Priteza.Datamodel.Architect.Lights.LightTemplateProperties;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 

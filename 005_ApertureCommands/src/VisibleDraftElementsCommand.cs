@@ -31,7 +31,7 @@ namespace ApertureCommands
         {
             get
             {
-                if (Get.UIManager.WorkMode == WorkModes.None)
+                if (Get.UIManager.WorkMode == WorkModes.none)
                 {
                     return false;
                 }

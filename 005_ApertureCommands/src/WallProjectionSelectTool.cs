@@ -12,13 +12,10 @@ using Priteza.Framework.Skin.Controls;
 using System.Windows.Forms;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin;
-using Priteza.Datamodel.Architect.Events;
-using Priteza.Framework.UI.Services;
-using Priteza.Framework.UI.RoomCommands;
 using Priteza.Datamodel.Architect.Murals;
 using System.Drawing.Drawing2D;
-using Priteza.Framework.UI.Tools.SelectTools;
 using Priteza.Datamodel.Architect.RoofDormers;
+using Priteza.Framework.UI;
 
 namespace ApertureCommands
 {

@@ -5,7 +5,6 @@ using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
-using Priteza.Datamodel.Architect.Utils;
 
 namespace ApertureCommands
 {

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Device;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Command;
@@ -150,7 +149,7 @@ namespace ApertureCommands
 			{
 				// crossingDistance is how far the side face's line meets the main face from the
 				// projected washbasin edge.
-				new Segment2D(sideFace.GlobalStartPoint, sideFace.GlobalEndPoint).CrossedWith(faceSegment, ref crossing, true);
+				new Segment2D(sideFace.GlobalStartPoint, sideFace.GlobalEndPoint).CrossedWith(faceSegment, out crossing, true);
 				crossingDistance = projected.Distance(crossing);
 				if (sideFace is WallFace wallFace)
 				{

@@ -4,10 +4,8 @@ namespace ApertureCommands
 
 	using Priteza.Datamodel.Architect;
 	using Priteza.Framework.Command;
-    using Priteza.Framework.Modules;
 	using Priteza.Datamodel.Architect.Apertures;
     using Priteza.Datamodel.Architect.Apertures.Constructive;
-    using Priteza.Framework.Geometry;
     using Priteza.Datamodel.Details;
     using Priteza.Framework.ModuleCommunications;
 

@@ -1,10 +1,9 @@
 using Priteza.Framework.Command;
 using System.Collections.Generic;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Interfaces;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Architect.Connectors;

@@ -88,7 +88,7 @@ namespace ApertureCommands
             List<(IDMWorktopObject, Point2D)> list = new List<(IDMWorktopObject, Point2D)>();
             foreach (IDMObject child in iDMObject2.Children)
             {
-                if (child.BaseType == IDMTypeKeys.worktop && child is IDMWorktopObject iDMWorktopObject)
+                if (child.BaseType == IDMTypeKeys.Worktop && child is IDMWorktopObject iDMWorktopObject)
                 {
                     list.Add((iDMWorktopObject, iDMWorktopObject.Location.ToPointXY()));
                 }

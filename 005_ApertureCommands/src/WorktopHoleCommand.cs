@@ -1,9 +1,8 @@
 using Priteza.Framework.Command;
 using System.Collections.Generic;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Interfaces;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;

@@ -10,8 +10,6 @@ using Priteza.Framework.Command;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Algorithms;
-using Priteza.Resources;
 
 namespace ApertureCommands
 {

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect;
 using DralaVan;
 using Priteza.Geom3D;
 using Priteza.Geom2D;
-using Priteza.Datamodel.Architect.Lights.Effects;
 using Priteza.Framework.ModuleCommunications;
 using System.Drawing;
 using Priteza.Framework.Command;

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Architect.Lights;
-using Priteza.Datamodel.Architect.StairPieces;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.DraftElements;
 
@@ -621,7 +620,7 @@ namespace Priteza.Framework
 
                 if (CurrentCustomPage == null)
                     return CurDraftElement as Priteza.Datamodel.Output.IOutputableElement;
-                else if (Priteza.Framework.DraftElements.DraftElementManager.Mode == PritezaOutputableTypes.Custom)
+                else if (Priteza.Framework.DraftElements.DraftElementManager.Mode == Priteza.Framework.DraftElements.DraftElementsMode.Local)
                     return CurrentCustomPage.CurrentElement;
                 else
                     return CurDraftElement as Priteza.Datamodel.Output.IOutputableElement;

@@ -6,7 +6,6 @@ namespace Priteza.Framework
     using System.Drawing;
     using System.Linq;
     using Priteza.Datamodel.Architect.Lights;
-    using Priteza.PritezaBackend.PritezaDatabase;
 
     /// <summary>
     /// Definies the <see cref="IesLibraryManager" />.

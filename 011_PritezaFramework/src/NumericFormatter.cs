@@ -1,7 +1,5 @@
 using System;
 
-using PritezaUtils;
-using Priteza.Datamodel.Monetorings;
 
 namespace Priteza.Framework
 {

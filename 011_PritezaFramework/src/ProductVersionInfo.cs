@@ -49,7 +49,7 @@ namespace Priteza.Framework
             {
                 // The x64 platform adds an "(x64)" suffix, which the name checks below must allow
                 // for.
-                if (Priteza.Datamodel.ApplicationPlatform.GetPlatform() == Datamodel.Platform.x64)
+                if (Priteza.Datamodel.ApplicationPlatform.GetPlatform() == Datamodel.Platform.X64)
                     return "PriteZa Premium Viewer (x64)";
 
                 return "PriteZa Premium Viewer";

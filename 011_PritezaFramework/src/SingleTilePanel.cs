@@ -12,7 +12,6 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.DB.Tile;
-using Unit;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Document;
 using Priteza.Framework;

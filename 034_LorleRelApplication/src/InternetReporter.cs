@@ -189,7 +189,7 @@ namespace LorleRelApplication
 
 					string appName = ProductVersionInfo.ProductName;
 
-					VersionType type = VersionType.Exe;
+					VersionType type = VersionType.Application;
 
 					m_pritezaVersionInfo = new VersionInfo(appName, appVers, type, appName);
 				}

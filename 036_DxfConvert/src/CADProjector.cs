@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using WW.Cad.Drawing;
 using WW.Cad.Model;
 using WW.Math;
-using Priteza.Geom.Intersections;
+using DxfConvert.Collectors;
+using Matrix4D = WW.Math.Matrix4D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom2D.Beziers;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Additional;
-using Priteza.ICanvasGraphics.Geometry.Paths;
 
 namespace DxfConvert
 {
@@ -57,7 +56,7 @@ namespace DxfConvert
             // One segment per spline keeps the wireframe output coarse; the layers are an
             // underlay, not an exact outline.
             GraphicsConfig cfg = new GraphicsConfig() { NoOfSplineLineSegments = 1 };
-            DxfToCanvasGraphicsLayers adapater = new DxfToCanvasGraphicsLayers(ProjectionPlane);
+            DrawerCollector adapater = new DrawerCollector(ProjectionPlane);
 
             DrawContext.Wireframe.ModelSpace modelSpace = new DrawContext.Wireframe.ModelSpace(Model, cfg, Matrix4D.Identity);
             Model.Draw(modelSpace, adapater);
@@ -91,7 +90,7 @@ namespace DxfConvert
         /// 2000 units are enlarged to 2000, and drawings larger than the current room are shrunk to
         /// it.
         /// </summary>
-        private static void ScaleLayers(ref DxfToCanvasGraphicsLayers adapater)
+        private static void ScaleLayers(ref DrawerCollector adapater)
         {
             double maxSize = 0;
             foreach (UnderlayDxfLayer l in adapater.Layers)

@@ -5,10 +5,7 @@ using WW.Cad.IO;
 using WW.Cad.Model;
 using WW.Cad.Model.Entities;
 using WW.Cad.Model.Tables;
-using WW.Math;
-using Priteza.Geom.Intersections;
 using Priteza.Geom2D;
-using Priteza.Geom2D.Beziers;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -16,13 +13,10 @@ using System.Windows;
 using DxfConvert.Export;
 using DxfConvert.Import;
 using System.Runtime.CompilerServices;
-using Priteza.Datamodel.UI;
-using Priteza.Geom3D.Objects3d.Textures;
 using Priteza.Framework;
 using Priteza.Datamodel;
 using WW.Cad.Model.Objects;
 using Priteza.Datamodel.Additional;
-using Priteza.Geom3D.Exceptions;
 using Priteza.Framework.UI;
 
 namespace DxfConvert

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Database;
 using Priteza.Datamodel;
 using Priteza.Framework;
 using Priteza.Framework.Module;
@@ -9,20 +8,11 @@ using Priteza.Framework.Module.Operations;
 using Priteza.Framework.Module.Resource;
 using Priteza.Framework.UI;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Tools;
-using Priteza.CameraControl;
-using Priteza.Datamodel.DataAdapters;
-using Priteza.Datamodel.Entities;
-using Priteza.Datamodel.UI;
 using System.ComponentModel;
 using System.Globalization;
 
 using IModule = Priteza.Framework.Module.IModule;
-using Priteza.Framework.Localization;
 using System.Windows;
-using Priteza.Datamodel.SchemaDatamodel;
-using Priteza.Framework.Module.Helpers;
-using Priteza.Framework.Tools;
 using DxfConvert.Export;
 using DxfConvert.Import;
 using Priteza.Datamodel.Additional;
@@ -82,7 +72,7 @@ namespace DxfConvert
         {
             if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
             {
-                return ACadSharpImport.GetUnderlayShape(parameters);
+                return ACadSharpImport.ReadDxfLayerList(parameters);
             }
             else
             {
@@ -148,7 +138,7 @@ namespace DxfConvert
             }
             catch (Exception e)
             {
-                ExceptionHandling.LogException(e);
+                Priteza.Framework.Diagnostics.ErrorManager.Report("ModuleImpl::RegisterAvailableOperations", e);
             }
         }
 

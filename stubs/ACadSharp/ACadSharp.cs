@@ -102,6 +102,9 @@ namespace ACadSharp.Entities
 
         public List<Vertex> Vertices { get; } = new List<Vertex>();
 
+        /// <summary>The last vertex joins the first (flag 1 of group 70).</summary>
+        public bool IsClosed { get; internal set; }
+
         public class Vertex
         {
             internal Vertex(XY location)
@@ -130,6 +133,9 @@ namespace ACadSharp.Entities
         public override ObjectType ObjectType => ObjectType.POLYLINE;
 
         public SeqendCollection<Vertex> Vertices { get; } = new SeqendCollection<Vertex>();
+
+        /// <summary>The last vertex joins the first (flag 1 of group 70).</summary>
+        public bool IsClosed { get; internal set; }
     }
 }
 
@@ -187,6 +193,8 @@ namespace ACadSharp.IO
             {
                 if (reader.Code == 8)
                     layer = reader.Text;
+                else if (reader.Code == 70)
+                    polyline.IsClosed = (reader.Int & 1) != 0;
                 else if (reader.Code == 10)
                 {
                     x = reader.Double;
@@ -208,8 +216,12 @@ namespace ACadSharp.IO
             var polyline = new Polyline();
             string layer = "0";
             while (reader.Next() && reader.Code != 0)
+            {
                 if (reader.Code == 8)
                     layer = reader.Text;
+                else if (reader.Code == 70)
+                    polyline.IsClosed = (reader.Int & 1) != 0;
+            }
             reader.PushBack();
             while (reader.Next())
             {

@@ -3,11 +3,9 @@ using System.Linq;
 
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Floors;
 using Priteza.Datamodel.Tiling;
 using Get = Priteza.Framework.Get;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.Utils.Extensions;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom2D;

@@ -1,7 +1,6 @@
 using System;
 using System.Runtime.Serialization;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Datamodel.Interfaces.Commands;
 using System.Windows.Forms;
 
 namespace Priteza.Framework.Clipboard

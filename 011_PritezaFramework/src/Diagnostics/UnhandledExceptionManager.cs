@@ -19,7 +19,6 @@ using System.Threading;
 using System.Timers;
 using System.Threading.Tasks;
 using Priteza.Framework.UI;
-using Priteza.Framework.Model;
 using Priteza.Framework.Edition;
 
 namespace Priteza.Framework.Diagnostics

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.Document;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Core;
 using Priteza.Framework.Materials;
 using Priteza.Framework.UI;
 

@@ -3,7 +3,6 @@ using System.IO;
 using System.Linq;
 using System.Timers;
 using Priteza.Datamodel.Document;
-using Priteza.Framework.Core;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 

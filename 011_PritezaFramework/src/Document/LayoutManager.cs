@@ -21,19 +21,13 @@ using Priteza.Datamodel.Document;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Datamodel.Architect.Impacts;
 using Priteza.Datamodel.Regions;
-using Priteza.Framework.Document.Base;
-using Priteza.Framework.DB.Architect.Connectors;
 using Priteza.Datamodel.Drametro;
 using System.Threading;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Architect.Connectors.BaseStructure;
-using Priteza.Datamodel.Architect.Master;
 using Priteza.Framework.Document;
-using Priteza.Datamodel.Architect.SanitaryObjects.Slope;
-using Priteza.Datamodel.Architect.Structure;
 
 namespace Priteza.Framework.Document
 {

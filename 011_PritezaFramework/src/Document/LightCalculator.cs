@@ -9,7 +9,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Geom.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;

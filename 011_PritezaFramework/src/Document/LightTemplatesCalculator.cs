@@ -7,7 +7,6 @@ using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.DrametroObjects;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.Sanitary;
@@ -2773,7 +2772,7 @@ namespace Priteza.Framework.Document
 
                     return false;
 
-                case SanitarySubCategoryTypes.Washbasin:
+                case SanitarySubCategoryTypes.WashBasin:
                     if (type.ObjectTypeID == 507004)
                     {
                         return false;

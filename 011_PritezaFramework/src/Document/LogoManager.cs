@@ -13,7 +13,6 @@ using ImageUI = System.Drawing.Image;
 
 using Priteza.Framework.Util;
 using Priteza.Datamodel;
-using Priteza.Framework.ColourPicker;
 using System.Windows.Forms.VisualStyles;
 using Priteza.Framework.Document;
 

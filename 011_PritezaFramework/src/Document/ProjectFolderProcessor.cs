@@ -7,7 +7,6 @@ using System.Linq;
 using System.Collections.Concurrent;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Settings;
-using VrpCacheInfoProvider;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Datamodel;
 

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Layouts;
-using Priteza.Datamodel.Architect.Layouts.SanitaryLayouts;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.Util;

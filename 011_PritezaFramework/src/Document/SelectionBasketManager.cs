@@ -1,10 +1,7 @@
-using DataModel.Collections.Generic;
 using System;
 using System.IO;
 using System.Collections.Generic;
 using System.Drawing;
-using PritezaUtils;
-using DataModel;
 using System.Drawing.Imaging;
 using System.Globalization;
 using System.Runtime.Serialization;
@@ -18,9 +15,7 @@ using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Util;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Materials;
-using Priteza.Framework.UI.Desktop;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Framework.UI.UIElements.WinForms.Custom.Basket;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Architect.GroupObjects;
@@ -32,6 +27,7 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Util.Countertop;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using System.Security.Principal;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.Document
 {

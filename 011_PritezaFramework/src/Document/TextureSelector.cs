@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Housing;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;

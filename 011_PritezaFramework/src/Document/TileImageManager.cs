@@ -14,7 +14,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Framework.Diagnostics;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.DocumentManager;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.Document
 {

@@ -10,9 +10,7 @@ using Priteza.Geom2D;
 using System.Globalization;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
-using Priteza.Geom2D.Helpers;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.RemoteAccess.Util;
 using Priteza.Framework.UI.Tools.Snaping;
 using System.Collections.Generic;
 

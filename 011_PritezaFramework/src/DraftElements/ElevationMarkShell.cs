@@ -1,5 +1,4 @@
 using System;
-using Priteza.Datamodel.DraftElements.SectionBlocks;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

@@ -91,21 +91,21 @@ namespace Priteza.Framework.Forms
         }
         protected ProgramItem GetSoftwareItem()
         {
-            string name = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentName;
-            string company = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
-            string customerNumber = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
-            string email = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+            string name = Get.PritezaSettings.CurrentUserSettings.CurrentName;
+            string company = Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
+            string customerNumber = Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+            string email = Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
             string ver = GetVersion();
-            ProgramItem item = new ProgramItem(200604u, ver, Framework.Get.PritezaSettings.ActivationCode, name, company, customerNumber);
+            ProgramItem item = new ProgramItem(200604u, ver, Get.PritezaSettings.ActivationCode, name, company, customerNumber);
             return item;
         }
         protected List<ProgramItem> GetAddOnItems()
         {
             List<ProgramItem> items = new List<ProgramItem>();
-            string name = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentName;
-            string company = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
-            string customerNumber = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
-            string email = Framework.Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+            string name = Get.PritezaSettings.CurrentUserSettings.CurrentName;
+            string company = Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
+            string customerNumber = Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+            string email = Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
             var addons = AddOnsManager.AddOns.ToList();
             // Sorts add-ons by key, except that this key is always placed last.
             addons.Sort((a, b) =>
@@ -130,7 +130,7 @@ namespace Priteza.Framework.Forms
         }
         static protected string GetVersion()
         {
-            return Framework.Get.EditionManager.CurrentEdtion.Version;
+            return Get.EditionManager.CurrentEdtion.Version;
         }
 
     }

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Windows.Forms;
-using Priteza.Framework.Events;
 using Priteza.Framework.Skin.Controls;
 
 namespace Priteza.Framework.Forms

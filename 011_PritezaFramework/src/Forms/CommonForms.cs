@@ -1,10 +1,7 @@
 using System.Windows.Forms;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Drawing;
-using Priteza.Framework.Forms.AddonsSelector;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.DrawingLayers;
-using Priteza.Framework.Skin.Controls.DrawingLayers3D;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.ToolBars;
 using Priteza.Framework.UI.Tools.Create;

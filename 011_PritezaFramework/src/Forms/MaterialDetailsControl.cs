@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Priteza.Framework.Forms.Resources;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Utils;
 
 using Form = System.Windows.Forms.Form;
 using Control = System.Windows.Forms.Control;

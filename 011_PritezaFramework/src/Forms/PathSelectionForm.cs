@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
-using Priteza.Framework.Localization;
 using Priteza.Framework.Util;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;

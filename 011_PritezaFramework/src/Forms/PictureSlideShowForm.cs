@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.IO;
 using System.ComponentModel;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Localization;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.AddOn;

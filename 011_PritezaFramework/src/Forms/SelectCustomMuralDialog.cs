@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
-using Priteza.Framework.Document.Basket;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;

@@ -1,7 +1,6 @@
 using System.Windows.Forms;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Datamodel.Details.Common.SettingsForCommands;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;

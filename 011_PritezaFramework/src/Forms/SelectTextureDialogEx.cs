@@ -7,7 +7,6 @@ using System.ComponentModel;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Texture;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms.MaterialAssistant;
 namespace Priteza.Framework.Forms

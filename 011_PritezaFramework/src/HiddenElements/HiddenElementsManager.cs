@@ -27,7 +27,7 @@ namespace Priteza.Framework.HiddenElements
             Datamodel.Document.Updator.CurMural.Change += SelectedElements_ChangeMural;
             Datamodel.Document.Updator.CurRoomObject.Change += SelectedElements_ChangeSanitaryObject;
 
-            Framework.Get.DocumentManager.OnClosedMainDocument += ClosedMainDocument;
+            Get.DocumentManager.OnClosedMainDocument += ClosedMainDocument;
         }
 
         private void ClosedMainDocument()
@@ -53,7 +53,7 @@ namespace Priteza.Framework.HiddenElements
         {
             // With no current room, Refresh would dereference a null room, so the list is cleared
             // instead.
-            if (Framework.Get.CurRoom == null)
+            if (Get.CurRoom == null)
             {
                 HiddenElements.Clear();
                 return;
@@ -64,7 +64,7 @@ namespace Priteza.Framework.HiddenElements
 
         private void SelectedElements_ChangeMural()
         {
-            if (Framework.Get.CurRoom == null)
+            if (Get.CurRoom == null)
             {
                 HiddenElements.Clear();
                 return;
@@ -93,13 +93,13 @@ namespace Priteza.Framework.HiddenElements
                 if (!element.Hidden)
                     HiddenElements.Remove(element);
 
-                else if (element is Mural && !Framework.Get.CurRoom.Murals.Contains(element))
+                else if (element is Mural && !Get.CurRoom.Murals.Contains(element))
                     HiddenElements.Remove(element);
 
-                else if (element is RoomObject && !Framework.Get.CurRoom.RoomObjects.Contains(element))
+                else if (element is RoomObject && !Get.CurRoom.RoomObjects.Contains(element))
                     HiddenElements.Remove(element);
 
-                else if (element is GroupObject && !Framework.Get.CurRoom.GroupObjects.Contains(element))
+                else if (element is GroupObject && !Get.CurRoom.GroupObjects.Contains(element))
                     HiddenElements.Remove(element);
             }
         }
@@ -119,7 +119,7 @@ namespace Priteza.Framework.HiddenElements
         {
             int hidden = 0;
 
-            foreach (var level in Framework.Get.CurBuilding.Levels)
+            foreach (var level in Get.CurBuilding.Levels)
                 foreach (var room in level.Rooms)
                 {
                     hidden += room.RoomObjects.Count(a => a.Hidden && (useAll || !IsSkipedHiddenObject(a)));

@@ -1,7 +1,6 @@
 using System;
 using System.Drawing;
 using System.Drawing.Imaging;
-using Priteza.Datamodel.Model3D;
 using Priteza.Datamodel.Architect;
 using GalmeRel;
 

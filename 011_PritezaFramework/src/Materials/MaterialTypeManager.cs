@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 
 namespace Priteza.Framework.Materials

@@ -7,28 +7,23 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
-using Priteza.Datamodel.CodeUtils;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-using Priteza.Datamodel.Priteza.Datamodel.Priteza.Datamodel.Materials;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Datamodel.MathStuff.General.Algorithms;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Details;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.Materials;
-using Priteza.Framework.Architect.Edges;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
 using Priteza.Utils;
-using PritezaUtils;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.MathStuff.General;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Util.FileUtils;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.Materials
 {
@@ -847,7 +842,7 @@ namespace Priteza.Framework.Materials
                 case Tile.MaterialTemplateTypes.Parquet_SemiMatte:
                     material = GetAssociativeMaterial(MaterialAssociation.ParquetSemiMatte);
                     break;
-                case Tile.MaterialTemplateTypes.Parquet_Glossy:
+                case Tile.MaterialTemplateTypes.ParquetGlossy:
                     material = GetAssociativeMaterial(MaterialAssociation.ParquetGlossy);
                     break;
                 case Tile.MaterialTemplateTypes.Parquet:
@@ -894,7 +889,7 @@ namespace Priteza.Framework.Materials
                     return GetPredefinedMaterial("CERAMICS_BLACK");
                 case MaterialAssociation.CeramicsGlossy:
                     return GetPredefinedMaterial("CERAMICS_GLOSSY");
-                case MaterialAssociation.CeramicsSemiglossy:
+                case MaterialAssociation.CeramicsSemiGlossy:
                     return GetPredefinedMaterial("CERAMICS_SEMI_GLOSSY");
                 case MaterialAssociation.Chrome:
                     return GetPredefinedMaterial("CHROME");

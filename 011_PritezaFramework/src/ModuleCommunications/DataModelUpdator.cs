@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Families;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect.Murals;
@@ -123,10 +122,10 @@ namespace Priteza.Framework.ModuleCommunications
 
 			// Rooms are added without duplicates, so a room changed many times is rejoined once
 			// per Update.
-			RoomCollection rooms = shell.GetNeedUpdateRooms(aspect);
+			RoomCollection rooms = shell.GetSimilarRoomsCore(aspect);
 			if (rooms != null && rooms.Count > 0)
 			{
-				foreach (Room room in shell.GetNeedUpdateRooms(aspect))
+				foreach (Room room in shell.GetSimilarRoomsCore(aspect))
 				{
 					if (!Rooms.Contains(room))
 					{
@@ -391,8 +390,8 @@ namespace Priteza.Framework.ModuleCommunications
 		/// True for two different types among sill, floor and ceiling; for example, sill with floor
 		/// is true and floor with floor is false.
 		/// </summary>
-		private static bool CanJoinHorizontallyAperturedPlaneSurfaces(Surface x_s1, Surface x_s2) => (x_s1.Type == SurfaceType.Sill || x_s1.Type == SurfaceType.Floor || x_s1.Type == SurfaceType.Ceiling)
-		                                                                                              && (x_s2.Type == SurfaceType.Sill || x_s2.Type == SurfaceType.Floor || x_s2.Type == SurfaceType.Ceiling)
+		private static bool CanJoinHorizontallyAperturedPlaneSurfaces(Surface x_s1, Surface x_s2) => (x_s1.Type == SurfaceType.Sill || x_s1.Type == SurfaceType.Floor || x_s1.Type == SurfaceType.Ceil)
+		                                                                                              && (x_s2.Type == SurfaceType.Sill || x_s2.Type == SurfaceType.Floor || x_s2.Type == SurfaceType.Ceil)
 		                                                                                              && (x_s1.Type != x_s2.Type);
 
 		private static void DoConnectToWall(List<Surface> allSurfaces)

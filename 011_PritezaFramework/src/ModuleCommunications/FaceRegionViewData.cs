@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Auxiliary.Snap.Items;
 using Priteza.Geom2D;
 
 namespace Priteza.Framework.ModuleCommunications
@@ -58,7 +57,7 @@ namespace Priteza.Framework.ModuleCommunications
 
             // Textures are used only when both output mode and texturing are on; otherwise shapes
             // are drawn.
-            RoomObject.ViewModes viewMode = outputMode && enabledTexture ? RoomObject.ViewModes.TextureMode : RoomObject.ViewModes.ShapeMode;
+            RoomObject.ViewModes viewMode = outputMode && enabledTexture ? RoomObject.ViewModes.Bitmap : RoomObject.ViewModes.Segments;
             foreach (RegionInView item in regionsInView) {
             	ConstructionFace face = item.Region.Surface.Face;
                 if(face.Room == null) return;

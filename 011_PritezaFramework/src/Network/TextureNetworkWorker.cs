@@ -1,6 +1,5 @@
 using System;
 using System.Windows.Forms;
-using Priteza.PritezaUtils;
 
 namespace Priteza.Framework.Network
 {

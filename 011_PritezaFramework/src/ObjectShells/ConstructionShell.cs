@@ -10,7 +10,6 @@ using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.ExternalManagment.SerializingManager;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Undo;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Util;

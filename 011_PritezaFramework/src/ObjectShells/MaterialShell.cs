@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Core;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Output;

@@ -1,7 +1,6 @@
 using System;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Core;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Output;

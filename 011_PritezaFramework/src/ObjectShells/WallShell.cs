@@ -10,7 +10,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Graphics2D.Core;
 using Priteza.Framework.Document;
 using Priteza.Framework.UI;
 

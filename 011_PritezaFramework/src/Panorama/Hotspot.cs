@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Priteza.Serialization.Xml;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.Panorama

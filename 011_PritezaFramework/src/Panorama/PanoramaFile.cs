@@ -4,7 +4,6 @@ using System.IO;
 using System.Linq;
 using System.Xml;
 using System.Collections;
-using Priteza.Serialization.Xml;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Panorama;
 using Priteza.Framework.Panorama.Rendering;

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Serialization.Xml;
 
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.Panorama.Rendering;

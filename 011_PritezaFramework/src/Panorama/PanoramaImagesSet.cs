@@ -1,6 +1,4 @@
 using System;
-using Priteza.Framework.Cameras;
-using Priteza.Framework.Pano;
 using System.IO;
 using Priteza.Framework.Util;
 using System.Collections.Generic;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Globalization;
-using Priteza.Serialization.Xml;
-using PritezaUtils;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.Panorama

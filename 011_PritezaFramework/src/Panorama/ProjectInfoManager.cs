@@ -8,7 +8,6 @@ using System.Xml.Linq;
 using System.IO;
 using System.Drawing.Imaging;
 using System.Reflection;
-using PritezaUtils;
 using Priteza.Framework.Panorama.Rendering;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Globalization;
 using System.Linq;
-using Priteza.Serialization.Xml;
 using Priteza.Datamodel.XmlSerialization;
 
 namespace Priteza.Framework.PritezaObject3D

@@ -10,11 +10,9 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Details.Exceptions;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.V7;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Price;
 using Priteza.Framework.DB.Sani;

@@ -1,16 +1,11 @@
 using Priteza.Datamodel;
 
-using Priteza.ApplicationCommon;
-using Priteza.ApplicationCommonUI;
 using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.Sanitary.SanitaryObjects;
-using Priteza.Datamodel.ProductCatalog;
 using System;
 using System.Collections.Generic;
 using System.Linq.Expressions;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.ApplicationCommon.TechData;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 
 
@@ -23,7 +18,7 @@ namespace Priteza.Framework.Sanitary {
 			// list rather than copying it, so every sub-category added below still shows up in the
 			// category. This is why the category can exist before its children and each child can
 			// point back to it.
-			SanitaryCategory category = new SanitaryCategory(SanitaryCategoryTypes.KITCHEN, FrameworkStrings.KITCHEN, subCategories.AsReadOnly());
+			SanitaryCategory category = new SanitaryCategory(SanitaryCategoryTypes.Kitchen, FrameworkStrings.KITCHEN, subCategories.AsReadOnly());
 
 			// Object types are built through factories that take the parent, not passed in as
 			// ready objects. An object type needs its sub-category, and the sub-category does not
@@ -51,32 +46,32 @@ namespace Priteza.Framework.Sanitary {
 			// For example, 801001 is the first type of the first group here. Some group parts are
 			// skipped, such as 816 and 823, so the group part is not the position in this list.
 			// Type numbers are fixed values, so changing one changes the identity of that type.
-			AddSubCategory(SanitarySubCategoryTypes.BASE_CABINET, FrameworkStrings.BASE_CABINET, c => new SanitaryObjectType(801001, FrameworkStrings.BASE_CABINET, c, MountingTypes.STAND));
-			AddSubCategory(SanitarySubCategoryTypes.TALL_CABINET, FrameworkStrings.TALL_CABINET, c => new SanitaryObjectType(802001, FrameworkStrings.TALL_CABINET, c, MountingTypes.STAND));
-			AddSubCategory(SanitarySubCategoryTypes.WALL_CABINET, FrameworkStrings.WALL_CABINET, c => new SanitaryObjectType(803001, FrameworkStrings.WALL_CABINET, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.WORKTOP_TOP_CABINET, FrameworkStrings.WORKTOP_TOP_CABINET, c => new SanitaryObjectType(804001, FrameworkStrings.WORKTOP_TOP_CABINET, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.RECESS_ELEMENTS, FrameworkStrings.RECESS_ELEMENTS, c => new SanitaryObjectType(805001, FrameworkStrings.RECESS_ELEMENTS, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.HIGHBOARD, FrameworkStrings.HIGHBOARD, c => new SanitaryObjectType(806001, FrameworkStrings.HIGHBOARD, c, MountingTypes.BUILT));
-			AddSubCategory(SanitarySubCategoryTypes.RECESS_CABINET, FrameworkStrings.RECESS_CABINET, c => new SanitaryObjectType(807001, FrameworkStrings.RECESS_CABINET, c, MountingTypes.BUILT));
-			AddSubCategory(SanitarySubCategoryTypes.SOLITAIRE_FURNITURE, FrameworkStrings.SOLITAIRE_FURNITURE, c => new SanitaryObjectType(808001, FrameworkStrings.SOLITAIRE_FURNITURE, c, MountingTypes.BUILT));
-			AddSubCategory(SanitarySubCategoryTypes.FRONT_ELEMENT, FrameworkStrings.FRONT_ELEMENT, c => new SanitaryObjectType(809001, FrameworkStrings.FRONT_ELEMENT, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.MODULE_ELEMENT, FrameworkStrings.MODULE_ELEMENT, c => new SanitaryObjectType(810001, FrameworkStrings.MODULE_ELEMENT, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.CORNICE_PROFILE, FrameworkStrings.CORNICE_PROFILE, c => new SanitaryObjectType(811001, FrameworkStrings.CORNICE_PROFILE, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.LIGHT_PELMET, FrameworkStrings.LIGHT_PELMET, c => new SanitaryObjectType(812001, FrameworkStrings.LIGHT_PELMET, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.CEILING_FILLER, FrameworkStrings.CEILING_FILLER, c => new SanitaryObjectType(813001, FrameworkStrings.CEILING_FILLER, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.PLINTH_BLIND, FrameworkStrings.PLINTH_BLIND, c => new SanitaryObjectType(814001, FrameworkStrings.PLINTH_BLIND, c, MountingTypes.STAND));
-			AddSubCategory(SanitarySubCategoryTypes.PLINTH_BOARD, FrameworkStrings.PLINTH_BOARD, c => new SanitaryObjectType(815001, FrameworkStrings.PLINTH_BOARD, c, MountingTypes.STAND));
-			AddSubCategory(SanitarySubCategoryTypes.WORKTOP, FrameworkStrings.WORKTOP, c => new SanitaryObjectType(817001, FrameworkStrings.WORKTOP, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.WORKTOP_UPSTAND_PROFILE, FrameworkStrings.WORKTOP_UPSTAND_PROFILE, c => new SanitaryObjectType(818001, FrameworkStrings.WORKTOP_UPSTAND_PROFILE, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.COVER_SHELF, FrameworkStrings.COVER_SHELF, c => new SanitaryObjectType(819001, FrameworkStrings.COVER_SHELF, c, MountingTypes.HANGING));
-			AddSubCategory(SanitarySubCategoryTypes.GALLERY_SHELF_CANOPY, FrameworkStrings.GALLERY_SHELF_CANOPY, c => new SanitaryObjectType(820001, FrameworkStrings.GALLERY_SHELF_CANOPY, c, MountingTypes.FREESTANDING));
-			AddSubCategory(SanitarySubCategoryTypes.GALLERY_SHELF_OVERSHELF, FrameworkStrings.GALLERY_SHELF_OVERSHELF, c => new SanitaryObjectType(821001, FrameworkStrings.GALLERY_SHELF_OVERSHELF, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.CONSTRUCTION_SHELF, FrameworkStrings.CONSTRUCTION_SHELF, c => new SanitaryObjectType(822001, FrameworkStrings.CONSTRUCTION_SHELF, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.CHIMNEY, FrameworkStrings.CHIMNEY, c => new SanitaryObjectType(824001, FrameworkStrings.CHIMNEY, c, MountingTypes.BUILT));
+			AddSubCategory(SanitarySubCategoryTypes.BaseCabinet, FrameworkStrings.BASE_CABINET, c => new SanitaryObjectType(801001, FrameworkStrings.BASE_CABINET, c, MountingTypes.STAND));
+			AddSubCategory(SanitarySubCategoryTypes.TallCabinet, FrameworkStrings.TALL_CABINET, c => new SanitaryObjectType(802001, FrameworkStrings.TALL_CABINET, c, MountingTypes.STAND));
+			AddSubCategory(SanitarySubCategoryTypes.WallCabinet, FrameworkStrings.WALL_CABINET, c => new SanitaryObjectType(803001, FrameworkStrings.WALL_CABINET, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.WorktopTopCabinet, FrameworkStrings.WORKTOP_TOP_CABINET, c => new SanitaryObjectType(804001, FrameworkStrings.WORKTOP_TOP_CABINET, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.RecessElements, FrameworkStrings.RECESS_ELEMENTS, c => new SanitaryObjectType(805001, FrameworkStrings.RECESS_ELEMENTS, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.Highboard, FrameworkStrings.HIGHBOARD, c => new SanitaryObjectType(806001, FrameworkStrings.HIGHBOARD, c, MountingTypes.BUILT));
+			AddSubCategory(SanitarySubCategoryTypes.RecessCabinet, FrameworkStrings.RECESS_CABINET, c => new SanitaryObjectType(807001, FrameworkStrings.RECESS_CABINET, c, MountingTypes.BUILT));
+			AddSubCategory(SanitarySubCategoryTypes.SolitaireFurniture, FrameworkStrings.SOLITAIRE_FURNITURE, c => new SanitaryObjectType(808001, FrameworkStrings.SOLITAIRE_FURNITURE, c, MountingTypes.BUILT));
+			AddSubCategory(SanitarySubCategoryTypes.FrontElement, FrameworkStrings.FRONT_ELEMENT, c => new SanitaryObjectType(809001, FrameworkStrings.FRONT_ELEMENT, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.ModuleElement, FrameworkStrings.MODULE_ELEMENT, c => new SanitaryObjectType(810001, FrameworkStrings.MODULE_ELEMENT, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.CorniceProfile, FrameworkStrings.CORNICE_PROFILE, c => new SanitaryObjectType(811001, FrameworkStrings.CORNICE_PROFILE, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.LightPelmet, FrameworkStrings.LIGHT_PELMET, c => new SanitaryObjectType(812001, FrameworkStrings.LIGHT_PELMET, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.CeilingFiller, FrameworkStrings.CEILING_FILLER, c => new SanitaryObjectType(813001, FrameworkStrings.CEILING_FILLER, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.PlinthBlind, FrameworkStrings.PLINTH_BLIND, c => new SanitaryObjectType(814001, FrameworkStrings.PLINTH_BLIND, c, MountingTypes.STAND));
+			AddSubCategory(SanitarySubCategoryTypes.PlinthBoard, FrameworkStrings.PLINTH_BOARD, c => new SanitaryObjectType(815001, FrameworkStrings.PLINTH_BOARD, c, MountingTypes.STAND));
+			AddSubCategory(SanitarySubCategoryTypes.Worktop, FrameworkStrings.WORKTOP, c => new SanitaryObjectType(817001, FrameworkStrings.WORKTOP, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.WorktopUpstandProfile, FrameworkStrings.WORKTOP_UPSTAND_PROFILE, c => new SanitaryObjectType(818001, FrameworkStrings.WORKTOP_UPSTAND_PROFILE, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.CoverShelf, FrameworkStrings.COVER_SHELF, c => new SanitaryObjectType(819001, FrameworkStrings.COVER_SHELF, c, MountingTypes.HANGING));
+			AddSubCategory(SanitarySubCategoryTypes.GalleryShelfCanopy, FrameworkStrings.GALLERY_SHELF_CANOPY, c => new SanitaryObjectType(820001, FrameworkStrings.GALLERY_SHELF_CANOPY, c, MountingTypes.FREESTANDING));
+			AddSubCategory(SanitarySubCategoryTypes.GalleryShelfOverShelf, FrameworkStrings.GALLERY_SHELF_OVERSHELF, c => new SanitaryObjectType(821001, FrameworkStrings.GALLERY_SHELF_OVERSHELF, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.ConstructionShelf, FrameworkStrings.CONSTRUCTION_SHELF, c => new SanitaryObjectType(822001, FrameworkStrings.CONSTRUCTION_SHELF, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.Chimney, FrameworkStrings.CHIMNEY, c => new SanitaryObjectType(824001, FrameworkStrings.CHIMNEY, c, MountingTypes.BUILT));
 			// This is the only group here with more than one type. It runs 826001 to 826010, one
 			// number per appliance, with the general entry first. A new appliance takes the next
 			// free index in the group, which is 826011.
-			AddSubCategory(SanitarySubCategoryTypes.ELECTRICAL_APPLIANCE, FrameworkStrings.ELECTRICAL_APPLIANCE,
+			AddSubCategory(SanitarySubCategoryTypes.ElectricalAppliance, FrameworkStrings.ELECTRICAL_APPLIANCE,
 				c => new SanitaryObjectType(826001, FrameworkStrings.ELECTRICAL_APPLIANCE,c,MountingTypes.OWN),
 				c => new SanitaryObjectType(826002,FrameworkStrings.OVEN,c,MountingTypes.OWN),
 				c => new SanitaryObjectType(826003,FrameworkStrings.HOB,c,MountingTypes.OWN),
@@ -87,14 +82,14 @@ namespace Priteza.Framework.Sanitary {
 				c => new SanitaryObjectType(826008,FrameworkStrings.FREEZER,c,MountingTypes.OWN),
 				c => new SanitaryObjectType(826009,FrameworkStrings.FRIDGE_FREEZER_COMBINATION,c,MountingTypes.OWN),
 				c => new SanitaryObjectType(826010,FrameworkStrings.OVEN_MICROWAVE_COMBINATION,c,MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.GAS_APPLIANCE, FrameworkStrings.GAS_APPLIANCE, c => new SanitaryObjectType(827001, FrameworkStrings.GAS_APPLIANCE, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.SMALL_APPLIANCE, FrameworkStrings.SMALL_APPLIANCE, c => new SanitaryObjectType(828001, FrameworkStrings.SMALL_APPLIANCE,c,MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.SINK, FrameworkStrings.SINK, c => new SanitaryObjectType(829001, FrameworkStrings.SINK, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.FITTING, FrameworkStrings.FITTING, c => new SanitaryObjectType(830001, FrameworkStrings.FITTING, c, MountingTypes.OWN));
-			AddSubCategory(SanitarySubCategoryTypes.LIGHTING, FrameworkStrings.LIGHTING, c => new SanitaryObjectType(835001, FrameworkStrings.LIGHTING, c, MountingTypes.STAND));
+			AddSubCategory(SanitarySubCategoryTypes.GasAppliance, FrameworkStrings.GAS_APPLIANCE, c => new SanitaryObjectType(827001, FrameworkStrings.GAS_APPLIANCE, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.SmallAppliance, FrameworkStrings.SMALL_APPLIANCE, c => new SanitaryObjectType(828001, FrameworkStrings.SMALL_APPLIANCE,c,MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.Sink, FrameworkStrings.SINK, c => new SanitaryObjectType(829001, FrameworkStrings.SINK, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.Fitting, FrameworkStrings.FITTING, c => new SanitaryObjectType(830001, FrameworkStrings.FITTING, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.Lighting, FrameworkStrings.LIGHTING, c => new SanitaryObjectType(835001, FrameworkStrings.LIGHTING, c, MountingTypes.STAND));
 			AddSubCategory(SanitarySubCategoryTypes.GENERAL_ACCESSORIES, FrameworkStrings.GENERAL_ACCESSORIES, c => new SanitaryObjectType(837001, FrameworkStrings.GENERAL_ACCESSORIES, c, MountingTypes.OWN));
 			AddSubCategory(SanitarySubCategoryTypes.MISCELLANAEOUS, FrameworkStrings.MISCELLANAEOUS, c => new SanitaryObjectType(838001, FrameworkStrings.MISCELLANAEOUS, c, MountingTypes.FREESTANDING));
-			AddSubCategory(SanitarySubCategoryTypes.BLOCK, FrameworkStrings.BLOCK, c => new SanitaryObjectType(841001, FrameworkStrings.BLOCK, c, MountingTypes.OWN));
+			AddSubCategory(SanitarySubCategoryTypes.Block, FrameworkStrings.BLOCK, c => new SanitaryObjectType(841001, FrameworkStrings.BLOCK, c, MountingTypes.OWN));
 			AddSubCategory(SanitarySubCategoryTypes.ADDITIONA_EQUPMENT, FrameworkStrings.ADDITIONA_EQUPMENT, c => new SanitaryObjectType(842001, FrameworkStrings.ADDITIONA_EQUPMENT, c, MountingTypes.FREESTANDING));
 
 			// By this point every sub-category and object type is attached. The returned category

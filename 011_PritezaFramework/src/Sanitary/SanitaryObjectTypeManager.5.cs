@@ -67,7 +67,7 @@ namespace Priteza.Framework.Sanitary
             // The subcategory name and this type's display name are the same string, BLINDS.
             blindTypes.Add(new SanitaryObjectType(206001U, FrameworkStrings.BLINDS, subCategory, MountingTypes.Wall));
             List<SanitaryObjectType> fireplaceTypes = new List<SanitaryObjectType>();
-            subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Fireplaces, FrameworkStrings.FIREPLACES, category, fireplaceTypes.AsReadOnly(), SizeFormats.Unspecified));
+            subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.FirePlaces, FrameworkStrings.FIREPLACES, category, fireplaceTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
             fireplaceTypes.Add(new SanitaryObjectType(207001U, FrameworkStrings.FIRE_PLACE, subCategory, MountingTypes.Floor));
             List<SanitaryObjectType> pillowTypes = new List<SanitaryObjectType>();

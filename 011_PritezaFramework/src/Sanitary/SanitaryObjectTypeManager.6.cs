@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 
 using Priteza.Datamodel;
-using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
@@ -40,7 +39,7 @@ namespace Priteza.Framework.Sanitary
             // Each subcategory gets a read-only view of its type list before any type is added.
             // The types appended afterwards still appear through that view. The subcategory must
             // exist first because every type takes its parent subcategory in its constructor.
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.BATH, FrameworkStrings.BATH, sanitary, battypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Bath, FrameworkStrings.BATH, sanitary, battypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             // Takes the subcategory just added so the types below can point back to it. This must
             // be reassigned at the start of every group. If it is skipped, the new group's types
             // would be given the previous group's subcategory as their parent, while still being
@@ -71,7 +70,7 @@ namespace Priteza.Framework.Sanitary
 
             #region biden
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> bidetypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.BIDET, FrameworkStrings.BIDET, sanitary, bidetypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Bidet, FrameworkStrings.BIDET, sanitary, bidetypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             // The mounting kind is chosen per type and not per subcategory, so one group can mix
@@ -84,7 +83,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Смив
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> flushTypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.FLUSH, FrameworkStrings.FLUSH, sanitary, flushTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Flush, FrameworkStrings.FLUSH, sanitary, flushTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             // Flush devices share the generic WIDTH_DEPTH_HEIGHT size format with every other
@@ -105,7 +104,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Кади за измиване
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> showerTypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.SHOWER, FrameworkStrings.SHOWER, sanitary, showerTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Shower, FrameworkStrings.SHOWER, sanitary, showerTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
             // This type carries a 501 id, the bath range, but belongs to the shower subcategory.
             // The parent is decided only by which list it is added to and which subCategory is
@@ -125,7 +124,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Шахти за душ
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> showerDrainTypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.SHOWER_DRAIN, FrameworkStrings.SHOWER_DRAIN, sanitary, showerDrainTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ShowerDrain, FrameworkStrings.SHOWER_DRAIN, sanitary, showerDrainTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             // This type uses the same label as its subcategory. The drain ids continue the 504
@@ -142,7 +141,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Поддонка
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> showerpan = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.SHOWER_TRAY, FrameworkStrings.SHOWER_TRAY, sanitary, showerpan.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ShowerTray, FrameworkStrings.SHOWER_TRAY, sanitary, showerpan.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             showerpan.Add(new SanitaryObjectType(505001, FrameworkStrings.SHOWER_PAN_DEFAULT, subCategory, MountingTypes.FLOOR_MOUNTED));
@@ -157,7 +156,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Писоари
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> urinalsTypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.URINAL, FrameworkStrings.URINAL, sanitary, urinalsTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Urinal, FrameworkStrings.URINAL, sanitary, urinalsTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             urinalsTypes.Add(new SanitaryObjectType(506001, FrameworkStrings.URINAL_DEFAULT, subCategory, MountingTypes.DEFAULT));
@@ -168,7 +167,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Умивалници
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> washBasinsTypes = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.WASHBASIN, FrameworkStrings.WASHBASIN, sanitary, washBasinsTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.WashBasin, FrameworkStrings.WASHBASIN, sanitary, washBasinsTypes.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             washBasinsTypes.Add(new SanitaryObjectType(507001, FrameworkStrings.WASHBASIN_DEFAULT, subCategory, MountingTypes.DEFAULT));
@@ -205,7 +204,7 @@ namespace Priteza.Framework.Sanitary
 
             #region Врати за душ
             List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType> showerdoor = new List<Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType>();
-            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.SHOWER_DOOR, FrameworkStrings.SHOWER_DOOR, sanitary, showerdoor.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
+            subCategories.Add(new Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategory(Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ShowerDoor, FrameworkStrings.SHOWER_DOOR, sanitary, showerdoor.AsReadOnly(), SizeFormats.WIDTH_DEPTH_HEIGHT));
             subCategory = subCategories[subCategories.Count - 1];
 
             // This reuses the subcategory label SHOWER_DOOR. All three door types keep the DEFAULT

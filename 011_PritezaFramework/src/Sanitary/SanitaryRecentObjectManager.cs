@@ -303,7 +303,7 @@ namespace Priteza.Framework.Sanitary
             foreach (RecentlySelectedSanitaryObject recentObj in RecentlySelectedSanitaryObjects)
             {
                 ///Check the data type is DRAMETRO
-                if (recentObj.DatabaseType == SanitaryDatabaseTypes.DRAMETRO)
+                if (recentObj.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     //Check if brand id is already in the list
                     if (!list.Contains(recentObj.DatabaseID))

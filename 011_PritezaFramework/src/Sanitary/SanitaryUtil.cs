@@ -2,19 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
-using IDMParserXSD.IDM_3_1;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Additional.SaniBrowser;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.Drametro.Sce;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.SaniVisu;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.IO;
-using Priteza.Framework.SanitaryDataService;
-using Priteza.Framework.SearchRequest;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Sanitary
@@ -237,7 +231,7 @@ namespace Priteza.Framework.Sanitary
       String sanitaryOrderNumberLower = sanitary.OrderNumber.ToLowerInvariant(); // "FMDNesa2"
       String sanitaryObjectIDLower = sanitary.ObjectID.ToLowerInvariant(); // "OEM", "OE"
 
-      if (sanitary.DatabaseType == SanitaryDatabaseTypes.SANI)
+      if (sanitary.DatabaseType == SanitaryDatabaseTypes.Sani)
       {
         // SANI objects compare by Name instead of ObjectID. Name is not lower-cased here, so the
         // prefix tests against it are case-sensitive.
@@ -292,7 +286,7 @@ namespace Priteza.Framework.Sanitary
       }
 
       // Support manufacturer prefix
-      if (sanitary.DatabaseType == SanitaryDatabaseTypes.DRAMETRO)
+      if (sanitary.DatabaseType == SanitaryDatabaseTypes.Drametro)
       {
         DrametroObjectData drametroObjectData = sanitary as DrametroObjectData;
         // This branch assumes every DRAMETRO-typed object is DrametroObjectData with a scene object. It
@@ -381,7 +375,7 @@ namespace Priteza.Framework.Sanitary
       String sanitaryOrderNumberLower = sanitary.OrderNumber.ToLowerInvariant(); // "FMDNesa2"
       String sanitaryObjectIDLower = sanitary.ObjectID.ToLowerInvariant(); // "OEM", "OE"
 
-      if (sanitary.DatabaseType == SanitaryDatabaseTypes.SANI)
+      if (sanitary.DatabaseType == SanitaryDatabaseTypes.Sani)
       {
         sanitaryObjectIDLower = sanitary.Name; // "MK"
       }

@@ -1,9 +1,7 @@
 using System.Windows.Forms;
-using Priteza.Framework.AddOn.LivingWall;
 using Priteza.Framework.Module;
 // ReSharper disable InconsistentNaming
 // ReSharper disable EventNeverSubscribedTo.Global
-using Priteza.Images.Metadata.Adapters;
 
 namespace Priteza.Framework.ScreenSaver
 {

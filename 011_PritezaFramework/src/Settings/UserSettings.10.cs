@@ -390,13 +390,13 @@ namespace Priteza.Framework.Settings
                     {
                         return LineThickness.Slim;
                     }
-                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Medium.ToString())
+                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Normal.ToString())
                     {
-                        return LineThickness.Medium;
+                        return LineThickness.Normal;
                     }
-                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Strong.ToString())
+                    if (userConfigurationRootNode.SubNodes[nameof(WallContourLineType)].Value == LineThickness.Thick.ToString())
                     {
-                        return LineThickness.Strong;
+                        return LineThickness.Thick;
                     }
                     else
                     {

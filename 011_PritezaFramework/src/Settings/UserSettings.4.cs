@@ -449,12 +449,12 @@ namespace Priteza.Framework.Settings
                             out startingPointPosition
                         )
                         ? startingPointPosition
-                        : TiledRegion.StartingPointPosition.Default;
+                        : KEY_CFG_KEY_TILING_SHOWER_STARTING_POINT_DEFAULT;
                 }
                 catch (ArchiveFormatException)
                 {
-                    this.CreateDefaultNode(KEY_CFG_KEY_TILING_SHOWER_START_POINT, TiledRegion.StartingPointPosition.Default.ToString());
-                    return TiledRegion.StartingPointPosition.Default;
+                    this.CreateDefaultNode(KEY_CFG_KEY_TILING_SHOWER_START_POINT, KEY_CFG_KEY_TILING_SHOWER_STARTING_POINT_DEFAULT.ToString());
+                    return KEY_CFG_KEY_TILING_SHOWER_STARTING_POINT_DEFAULT;
                 }
             }
             set

@@ -407,7 +407,7 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     var stringValue = userConfigurationRootNode.SubNodes["LabelBackgroundHatchStyle"].Value;
-                    Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches hatches = Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch;
+                    Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches hatches = Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.None;
 
                     Enum.TryParse(stringValue, out hatches);
                     
@@ -415,8 +415,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
-                    return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch;
+                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.None.ToString());
+                    return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.None;
                 }
             }
             set
@@ -427,7 +427,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch(Archive.ArchiveFormatException)
                 {
-                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.NoHatch.ToString());
+                    CreateDefaultNode("LabelBackgroundHatchStyle", Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.None.ToString());
                     userConfigurationRootNode.SubNodes["LabelBackgroundHatchStyle"].Value = value.ToString();
                 }
             }
@@ -1016,8 +1016,8 @@ namespace Priteza.Framework.Settings
                 try
                 {
                     return
-                        userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Fine.ToString() ?
-                        Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Fine :
+                        userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thin.ToString() ?
+                        Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thin :
                         userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal.ToString() ? 
                         Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Normal : 
                         userConfigurationRootNode.SubNodes["MuralContourLineType"].Value == Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick.ToString() ? 

@@ -414,7 +414,7 @@ namespace Priteza.Framework.Settings
         /// <summary>
         /// This is an enum-typed default, declared before its key two lines down.
         /// </summary>
-        private const TiledRegion.StartingPointPosition KEY_CFG_KEY_TILING_SHOWER_STARTING_POINT_DEFAULT = TiledRegion.StartingPointPosition.LeftBottom;
+        private const TiledRegion.StartingPointPosition KEY_CFG_KEY_TILING_SHOWER_STARTING_POINT_DEFAULT = TiledRegion.StartingPointPosition.BottomLeft;
 
         private const string KEY_CFG_KEY_TILING_SHOWER_START_POINT = "ShowerStartingPointPosition";
         private const string KEY_CFG_KEY_TILING_AUTO_OPTIMIZE_ON_DEFAULT = "true";

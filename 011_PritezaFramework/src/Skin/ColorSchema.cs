@@ -25,7 +25,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 acRegister = value;
-                Priteza.Settings.Get.PritezaSettings.CurrentUserSettings.ActiveColor = value;
+                Get.PritezaSettings.CurrentUserSettings.ActiveColor = value;
                 ColorSchemaBrushes.ActiveControlBrush = value.ToBrush();
                 ColorSchemaBrushes.ActiveControlLightBrush = value.ToBrush();
             }
@@ -462,10 +462,10 @@ namespace Priteza.Framework.Skin
         /// </summary>
         public static Color GetTechnicalRegionColor(TechnicalRegionTypes regionType)
         {
-            if (regionType == TechnicalRegionTypes.SanitaryTechnicalRegion_1)
-                return Priteza.Settings.Get.PritezaSettings.CurrentUserSettings.SanitaryDimensionColor;
+            if (regionType == TechnicalRegionTypes.Plumbing)
+                return Get.PritezaSettings.CurrentUserSettings.SanitaryDimensionColor;
             else
-                return Priteza.Settings.Get.PritezaSettings.CurrentUserSettings.ElectricalDimensionColor;
+                return Get.PritezaSettings.CurrentUserSettings.ElectricalDimensionColor;
         }
 
         public static Color TransformObjectDimensionColor => CommonObjectSelectionColor;

@@ -1,25 +1,14 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Framework.MVVM.ViewModel;
-using Common.Constants;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Let;
-using Priteza.Datamodel.Vr;
-using Priteza.Datamodel.Object3D;
-using Priteza.Datamodel.Object3D.Tools;
 using System.Collections.ObjectModel;
-using Priteza.Framework.Common;
-using Priteza.Datamodel.Object3D.Constants;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Geom2D.Math;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Math;
-using Priteza.Geom2D.Shapes.Constants;
 
 namespace Priteza.Framework.TileSnapping
 {

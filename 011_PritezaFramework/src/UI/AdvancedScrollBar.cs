@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Priteza.Framework.Settings.Users;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 using Priteza.Framework.Settings;

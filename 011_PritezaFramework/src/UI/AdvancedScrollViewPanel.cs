@@ -196,11 +196,11 @@ namespace Priteza.Framework.UI
             // DisplayRectangle.Y is zero or negative once scrolled. Y = -120 means the content is
             // scrolled 120 pixels down, so the bar value is 120. Maximum is the full content
             // height.
-            m_verticalScrollBar.SetValueAsInteger(-bounds.Y);
+            m_verticalScrollBar.SetValue(-bounds.Y);
 
             int hsearch = bounds.Width;
             m_horizontalScrollBar.Maximum = hsearch;
-            m_horizontalScrollBar.SetValueAsInteger(-bounds.X);
+            m_horizontalScrollBar.SetValue(-bounds.X);
         }
 
         private void View_Scroll(object sender, ScrollEventArgs e)

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using Framework;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;

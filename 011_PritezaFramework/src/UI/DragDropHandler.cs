@@ -4,7 +4,6 @@ using System.Collections.Specialized;
 using System.IO;
 using System.Linq;
 using System.Windows.Input;
-using PritezaUtils;
 using Priteza.Framework.UI;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
@@ -51,6 +50,7 @@ using Priteza.Framework.XmlSerializers;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Materials;
 using Label = Priteza.Datamodel.DraftElements.Labels.Label;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.UI {
 	/// <summary> Summary description for DragDropHandler. </summary>

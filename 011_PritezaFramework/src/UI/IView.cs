@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.ViewInterfaces;
-using Priteza.ObjectModel.GraphicsSupport.Cursors;
 
 namespace Priteza.Framework.UI
 {

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
-using Priteza.Observer;
 using System.Windows.Forms;
 
 namespace Priteza.Framework.UI

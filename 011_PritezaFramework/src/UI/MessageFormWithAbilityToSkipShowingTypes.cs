@@ -1,6 +1,5 @@
 using System.ComponentModel;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Skin.Helpers;
 
 namespace Priteza.Framework.UI
 {

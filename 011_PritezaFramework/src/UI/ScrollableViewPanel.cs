@@ -67,7 +67,7 @@ namespace Priteza.Framework.UI
         private void OnTabPageUpdateScroll(int v)
         {
             MainLayout();
-            verticalScroll?.SetScroll(v);
+            verticalScroll?.SetValue(v);
             verticalScroll?.Invalidate();
         }
 
@@ -98,7 +98,7 @@ namespace Priteza.Framework.UI
 
         private void OnTabPageScrollPositionChanged(int value)
         {
-            verticalScroll.SetScroll(value);
+            verticalScroll.SetValue(value);
             verticalScroll.Invalidate();
         }
 
@@ -128,7 +128,7 @@ namespace Priteza.Framework.UI
                 UpdateMaximum();
                 if (!verticalScroll.Visible)
                 {
-                    verticalScroll.SetScroll(0);
+                    verticalScroll.SetValue(0);
                     verticalScroll.Invalidate();
                 }
             }

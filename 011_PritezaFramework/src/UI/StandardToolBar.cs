@@ -7,14 +7,12 @@ using System.Windows.Forms;
 
 using Priteza.Datamodel;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Operation;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Forms;
 using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
-using PritezaUtils;
 
 namespace Priteza.Framework.UI
 {

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Windows.Forms;
-using Gma.System.MouseKeyHook;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Lights;
@@ -75,29 +74,29 @@ namespace Priteza.Framework.UI
         private ToolStripMenuItem m_menuItemSwitchOnlyLight;
         private ToolStripMenuItem m_menuItemSwitchEnvironmentLight;
         private IContainer m_components;
-        private Framework.Skin.Controls.AdvancedButton panelVisSettings;
-        private Framework.Skin.Controls.AdvancedButton btnZoomApply;
-        private Framework.Skin.Controls.AdvancedButton btnZoomWindow;
+        private Skin.Controls.AdvancedButton panelVisSettings;
+        private Skin.Controls.AdvancedButton btnZoomApply;
+        private Skin.Controls.AdvancedButton btnZoomWindow;
         private TableLayoutPanel m_tableLayoutPanel;
-        private Framework.Skin.Controls.AdvancedButton btnCenterVp;
-        private Framework.Skin.Controls.VerticalSeparator verticalSeparator1;
-        private Framework.Skin.Controls.AdvancedButton btnTopVp;
-        private Framework.Skin.Controls.AdvancedButton btnSnapping;
-        private Framework.Skin.Controls.AdvancedButton btnAlignToCenter;
-        private Framework.Skin.Controls.AdvancedButton btnShowIn2D;
-        private Framework.Skin.Controls.VerticalSeparator verticalSeparator2;
-        private Framework.Skin.Controls.AdvancedButton btnHighlightSelection;
-        private Framework.Skin.Controls.AdvancedButton btnEdit;
-        private Framework.Skin.Controls.VerticalSeparator verticalSeparator3;
-        private Framework.Skin.Controls.AdvancedButton btnViewpoints;
-        private Framework.Skin.Controls.AdvancedButton btnFreePosition;
-        private Framework.Skin.Controls.AdvancedButton btnHideObject;
-        private Framework.Skin.Controls.AdvancedButton btnAnimate;
-        private Framework.Skin.Controls.AdvancedButton btnAutoHideWalls;
-        private Framework.Skin.Controls.AdvancedButton btnLayers;
-        private Framework.Skin.Controls.AdvancedButton btnFlyAroundRoom;
-        private Framework.Skin.Controls.AdvancedButton btnUltraFrame;
-        private Framework.Skin.Controls.AdvancedButton btnSwitchLight;
+        private Skin.Controls.AdvancedButton btnCenterVp;
+        private Skin.Controls.VerticalSeparator verticalSeparator1;
+        private Skin.Controls.AdvancedButton btnTopVp;
+        private Skin.Controls.AdvancedButton btnSnapping;
+        private Skin.Controls.AdvancedButton btnAlignToCenter;
+        private Skin.Controls.AdvancedButton btnShowIn2D;
+        private Skin.Controls.VerticalSeparator verticalSeparator2;
+        private Skin.Controls.AdvancedButton btnHighlightSelection;
+        private Skin.Controls.AdvancedButton btnEdit;
+        private Skin.Controls.VerticalSeparator verticalSeparator3;
+        private Skin.Controls.AdvancedButton btnViewpoints;
+        private Skin.Controls.AdvancedButton btnFreePosition;
+        private Skin.Controls.AdvancedButton btnHideObject;
+        private Skin.Controls.AdvancedButton btnAnimate;
+        private Skin.Controls.AdvancedButton btnAutoHideWalls;
+        private Skin.Controls.AdvancedButton btnLayers;
+        private Skin.Controls.AdvancedButton btnFlyAroundRoom;
+        private Skin.Controls.AdvancedButton btnUltraFrame;
+        private Skin.Controls.AdvancedButton btnSwitchLight;
 
 
         #endregion
@@ -422,7 +421,7 @@ namespace Priteza.Framework.UI
             IsSnappingEnabled = true;
             foreach (var control in m_tableLayoutPanel.Controls)
             {
-                var button = control as Framework.Skin.Controls.AdvancedButton;
+                var button = control as Skin.Controls.AdvancedButton;
                 if (button != null)
                 {
                     button.CanFocus = false;
@@ -941,28 +940,28 @@ namespace Priteza.Framework.UI
         private void InitializeComponent()
         {
             m_tableLayoutPanel = new System.Windows.Forms.TableLayoutPanel();
-            btnFlyAroundRoom = new Framework.Skin.Controls.AdvancedButton();
-            btnAutoHideWalls = new Framework.Skin.Controls.AdvancedButton();
-            btnZoomApply = new Framework.Skin.Controls.AdvancedButton();
-            btnZoomWindow = new Framework.Skin.Controls.AdvancedButton();
-            btnCenterVp = new Framework.Skin.Controls.AdvancedButton();
-            verticalSeparator1 = new Framework.Skin.Controls.VerticalSeparator();
-            btnTopVp = new Framework.Skin.Controls.AdvancedButton();
-            btnSnapping = new Framework.Skin.Controls.AdvancedButton();
-            btnAlignToCenter = new Framework.Skin.Controls.AdvancedButton();
-            btnShowIn2D = new Framework.Skin.Controls.AdvancedButton();
-            verticalSeparator2 = new Framework.Skin.Controls.VerticalSeparator();
-            btnHighlightSelection = new Framework.Skin.Controls.AdvancedButton();
-            panelVisSettings = new Framework.Skin.Controls.AdvancedButton();
-            btnEdit = new Framework.Skin.Controls.AdvancedButton();
-            verticalSeparator3 = new Framework.Skin.Controls.VerticalSeparator();
-            btnViewpoints = new Framework.Skin.Controls.AdvancedButton();
-            btnFreePosition = new Framework.Skin.Controls.AdvancedButton();
-            btnHideObject = new Framework.Skin.Controls.AdvancedButton();
-            btnAnimate = new Framework.Skin.Controls.AdvancedButton();
-            btnLayers = new Framework.Skin.Controls.AdvancedButton();
-            btnUltraFrame = new Framework.Skin.Controls.AdvancedButton();
-            btnSwitchLight = new Framework.Skin.Controls.AdvancedButton();
+            btnFlyAroundRoom = new Skin.Controls.AdvancedButton();
+            btnAutoHideWalls = new Skin.Controls.AdvancedButton();
+            btnZoomApply = new Skin.Controls.AdvancedButton();
+            btnZoomWindow = new Skin.Controls.AdvancedButton();
+            btnCenterVp = new Skin.Controls.AdvancedButton();
+            verticalSeparator1 = new Skin.Controls.VerticalSeparator();
+            btnTopVp = new Skin.Controls.AdvancedButton();
+            btnSnapping = new Skin.Controls.AdvancedButton();
+            btnAlignToCenter = new Skin.Controls.AdvancedButton();
+            btnShowIn2D = new Skin.Controls.AdvancedButton();
+            verticalSeparator2 = new Skin.Controls.VerticalSeparator();
+            btnHighlightSelection = new Skin.Controls.AdvancedButton();
+            panelVisSettings = new Skin.Controls.AdvancedButton();
+            btnEdit = new Skin.Controls.AdvancedButton();
+            verticalSeparator3 = new Skin.Controls.VerticalSeparator();
+            btnViewpoints = new Skin.Controls.AdvancedButton();
+            btnFreePosition = new Skin.Controls.AdvancedButton();
+            btnHideObject = new Skin.Controls.AdvancedButton();
+            btnAnimate = new Skin.Controls.AdvancedButton();
+            btnLayers = new Skin.Controls.AdvancedButton();
+            btnUltraFrame = new Skin.Controls.AdvancedButton();
+            btnSwitchLight = new Skin.Controls.AdvancedButton();
             m_tableLayoutPanel.SuspendLayout();
             SuspendLayout();
             // 
@@ -1040,8 +1039,8 @@ namespace Priteza.Framework.UI
             btnFlyAroundRoom.AutoCheck = false;
             btnFlyAroundRoom.BackColor = System.Drawing.Color.Transparent;
             btnFlyAroundRoom.BackColorGradient = System.Drawing.Color.White;
-            btnFlyAroundRoom.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnFlyAroundRoom.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnFlyAroundRoom.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnFlyAroundRoom.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnFlyAroundRoom.BottomColorGradient = System.Drawing.Color.Empty;
             btnFlyAroundRoom.Checked = false;
             btnFlyAroundRoom.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1061,7 +1060,7 @@ namespace Priteza.Framework.UI
             btnFlyAroundRoom.ShowDialogIndicator = false;
             btnFlyAroundRoom.ShowSettingsIndicator = false;
             btnFlyAroundRoom.Size = new System.Drawing.Size(40, 48);
-            btnFlyAroundRoom.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnFlyAroundRoom.Style = Skin.Controls.ButtonStyles.Standard;
             btnFlyAroundRoom.TabIndex = 32;
             btnFlyAroundRoom.TabStop = false;
             btnFlyAroundRoom.TextAntiAlias = false;
@@ -1075,8 +1074,8 @@ namespace Priteza.Framework.UI
             btnAutoHideWalls.AutoCheck = true;
             btnAutoHideWalls.BackColor = System.Drawing.Color.Transparent;
             btnAutoHideWalls.BackColorGradient = System.Drawing.Color.White;
-            btnAutoHideWalls.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnAutoHideWalls.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnAutoHideWalls.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnAutoHideWalls.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnAutoHideWalls.BottomColorGradient = System.Drawing.Color.Empty;
             btnAutoHideWalls.Checked = true;
             btnAutoHideWalls.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1096,7 +1095,7 @@ namespace Priteza.Framework.UI
             btnAutoHideWalls.ShowDialogIndicator = false;
             btnAutoHideWalls.ShowSettingsIndicator = true;
             btnAutoHideWalls.Size = new System.Drawing.Size(40, 48);
-            btnAutoHideWalls.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnAutoHideWalls.Style = Skin.Controls.ButtonStyles.Standard;
             btnAutoHideWalls.TabIndex = 30;
             btnAutoHideWalls.Text = "Hide Walls and Ceil";
             btnAutoHideWalls.TextAntiAlias = false;
@@ -1111,8 +1110,8 @@ namespace Priteza.Framework.UI
             btnZoomApply.AutoCheck = false;
             btnZoomApply.BackColor = System.Drawing.Color.Transparent;
             btnZoomApply.BackColorGradient = System.Drawing.Color.White;
-            btnZoomApply.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnZoomApply.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnZoomApply.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnZoomApply.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnZoomApply.BottomColorGradient = System.Drawing.Color.Empty;
             btnZoomApply.Checked = false;
             btnZoomApply.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1132,7 +1131,7 @@ namespace Priteza.Framework.UI
             btnZoomApply.ShowDialogIndicator = false;
             btnZoomApply.ShowSettingsIndicator = true;
             btnZoomApply.Size = new System.Drawing.Size(40, 48);
-            btnZoomApply.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnZoomApply.Style = Skin.Controls.ButtonStyles.Standard;
             btnZoomApply.TabIndex = 1;
             btnZoomApply.TabStop = false;
             btnZoomApply.Text = "Zoom";
@@ -1148,8 +1147,8 @@ namespace Priteza.Framework.UI
             btnZoomWindow.AutoCheck = false;
             btnZoomWindow.BackColor = System.Drawing.Color.Transparent;
             btnZoomWindow.BackColorGradient = System.Drawing.Color.White;
-            btnZoomWindow.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnZoomWindow.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnZoomWindow.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnZoomWindow.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnZoomWindow.BottomColorGradient = System.Drawing.Color.Empty;
             btnZoomWindow.Checked = false;
             btnZoomWindow.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1169,7 +1168,7 @@ namespace Priteza.Framework.UI
             btnZoomWindow.ShowDialogIndicator = false;
             btnZoomWindow.ShowSettingsIndicator = false;
             btnZoomWindow.Size = new System.Drawing.Size(40, 48);
-            btnZoomWindow.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnZoomWindow.Style = Skin.Controls.ButtonStyles.Standard;
             btnZoomWindow.TabIndex = 1;
             btnZoomWindow.TabStop = false;
             btnZoomWindow.TextAntiAlias = false;
@@ -1183,8 +1182,8 @@ namespace Priteza.Framework.UI
             btnCenterVp.AutoCheck = false;
             btnCenterVp.BackColor = System.Drawing.Color.Transparent;
             btnCenterVp.BackColorGradient = System.Drawing.Color.White;
-            btnCenterVp.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnCenterVp.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnCenterVp.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnCenterVp.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnCenterVp.BottomColorGradient = System.Drawing.Color.Empty;
             btnCenterVp.Checked = false;
             btnCenterVp.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1204,7 +1203,7 @@ namespace Priteza.Framework.UI
             btnCenterVp.ShowDialogIndicator = false;
             btnCenterVp.ShowSettingsIndicator = false;
             btnCenterVp.Size = new System.Drawing.Size(40, 48);
-            btnCenterVp.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnCenterVp.Style = Skin.Controls.ButtonStyles.Standard;
             btnCenterVp.TabIndex = 2;
             btnCenterVp.TabStop = false;
             btnCenterVp.TextAntiAlias = false;
@@ -1229,8 +1228,8 @@ namespace Priteza.Framework.UI
             btnTopVp.AutoCheck = false;
             btnTopVp.BackColor = System.Drawing.Color.Transparent;
             btnTopVp.BackColorGradient = System.Drawing.Color.White;
-            btnTopVp.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnTopVp.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnTopVp.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnTopVp.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnTopVp.BottomColorGradient = System.Drawing.Color.Empty;
             btnTopVp.Checked = false;
             btnTopVp.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1250,7 +1249,7 @@ namespace Priteza.Framework.UI
             btnTopVp.ShowDialogIndicator = false;
             btnTopVp.ShowSettingsIndicator = false;
             btnTopVp.Size = new System.Drawing.Size(40, 48);
-            btnTopVp.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnTopVp.Style = Skin.Controls.ButtonStyles.Standard;
             btnTopVp.TabIndex = 4;
             btnTopVp.TextAntiAlias = false;
             btnTopVp.TextOffset = 0;
@@ -1264,8 +1263,8 @@ namespace Priteza.Framework.UI
             btnSnapping.AutoCheck = false;
             btnSnapping.BackColor = System.Drawing.Color.Transparent;
             btnSnapping.BackColorGradient = System.Drawing.Color.White;
-            btnSnapping.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnSnapping.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnSnapping.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnSnapping.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnSnapping.BottomColorGradient = System.Drawing.Color.Empty;
             btnSnapping.Checked = false;
             btnSnapping.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1285,7 +1284,7 @@ namespace Priteza.Framework.UI
             btnSnapping.ShowDialogIndicator = false;
             btnSnapping.ShowSettingsIndicator = false;
             btnSnapping.Size = new System.Drawing.Size(40, 48);
-            btnSnapping.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnSnapping.Style = Skin.Controls.ButtonStyles.Standard;
             btnSnapping.TabIndex = 6;
             btnSnapping.Text = "Snap";
             btnSnapping.TextAntiAlias = false;
@@ -1299,8 +1298,8 @@ namespace Priteza.Framework.UI
             btnAlignToCenter.AutoCheck = false;
             btnAlignToCenter.BackColor = System.Drawing.Color.Transparent;
             btnAlignToCenter.BackColorGradient = System.Drawing.Color.White;
-            btnAlignToCenter.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnAlignToCenter.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnAlignToCenter.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnAlignToCenter.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnAlignToCenter.BottomColorGradient = System.Drawing.Color.Empty;
             btnAlignToCenter.Checked = false;
             btnAlignToCenter.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1320,7 +1319,7 @@ namespace Priteza.Framework.UI
             btnAlignToCenter.ShowDialogIndicator = false;
             btnAlignToCenter.ShowSettingsIndicator = false;
             btnAlignToCenter.Size = new System.Drawing.Size(40, 48);
-            btnAlignToCenter.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnAlignToCenter.Style = Skin.Controls.ButtonStyles.Standard;
             btnAlignToCenter.TabIndex = 9;
             btnAlignToCenter.Text = "AlignToCen";
             btnAlignToCenter.TextAntiAlias = false;
@@ -1334,8 +1333,8 @@ namespace Priteza.Framework.UI
             btnShowIn2D.AutoCheck = false;
             btnShowIn2D.BackColor = System.Drawing.Color.Transparent;
             btnShowIn2D.BackColorGradient = System.Drawing.Color.White;
-            btnShowIn2D.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnShowIn2D.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnShowIn2D.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnShowIn2D.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnShowIn2D.BottomColorGradient = System.Drawing.Color.Empty;
             btnShowIn2D.Checked = false;
             btnShowIn2D.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1355,7 +1354,7 @@ namespace Priteza.Framework.UI
             btnShowIn2D.ShowDialogIndicator = false;
             btnShowIn2D.ShowSettingsIndicator = false;
             btnShowIn2D.Size = new System.Drawing.Size(40, 48);
-            btnShowIn2D.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnShowIn2D.Style = Skin.Controls.ButtonStyles.Standard;
             btnShowIn2D.TabIndex = 10;
             btnShowIn2D.TabStop = false;
             btnShowIn2D.TextAntiAlias = false;
@@ -1379,8 +1378,8 @@ namespace Priteza.Framework.UI
             btnHighlightSelection.AutoCheck = true;
             btnHighlightSelection.BackColor = System.Drawing.Color.Transparent;
             btnHighlightSelection.BackColorGradient = System.Drawing.Color.White;
-            btnHighlightSelection.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnHighlightSelection.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnHighlightSelection.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnHighlightSelection.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnHighlightSelection.BottomColorGradient = System.Drawing.Color.Empty;
             btnHighlightSelection.Checked = false;
             btnHighlightSelection.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1400,7 +1399,7 @@ namespace Priteza.Framework.UI
             btnHighlightSelection.ShowDialogIndicator = false;
             btnHighlightSelection.ShowSettingsIndicator = false;
             btnHighlightSelection.Size = new System.Drawing.Size(40, 48);
-            btnHighlightSelection.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnHighlightSelection.Style = Skin.Controls.ButtonStyles.Standard;
             btnHighlightSelection.TabIndex = 17;
             btnHighlightSelection.TextAntiAlias = false;
             btnHighlightSelection.TextOffset = 0;
@@ -1413,8 +1412,8 @@ namespace Priteza.Framework.UI
             panelVisSettings.AutoCheck = true;
             panelVisSettings.BackColor = System.Drawing.Color.Transparent;
             panelVisSettings.BackColorGradient = System.Drawing.Color.White;
-            panelVisSettings.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            panelVisSettings.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            panelVisSettings.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            panelVisSettings.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             panelVisSettings.BottomColorGradient = System.Drawing.Color.Empty;
             panelVisSettings.Checked = false;
             panelVisSettings.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1435,7 +1434,7 @@ namespace Priteza.Framework.UI
             panelVisSettings.ShowMenuIndicator = true;
             panelVisSettings.ShowSettingsIndicator = false;
             panelVisSettings.Size = new System.Drawing.Size(40, 48);
-            panelVisSettings.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            panelVisSettings.Style = Skin.Controls.ButtonStyles.Standard;
             panelVisSettings.TabIndex = 0;
             panelVisSettings.Text = "Visual. Ef.";
             panelVisSettings.TextAntiAlias = false;
@@ -1450,8 +1449,8 @@ namespace Priteza.Framework.UI
             btnEdit.AutoCheck = false;
             btnEdit.BackColor = System.Drawing.Color.Transparent;
             btnEdit.BackColorGradient = System.Drawing.Color.White;
-            btnEdit.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnEdit.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnEdit.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnEdit.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnEdit.BottomColorGradient = System.Drawing.Color.Empty;
             btnEdit.Checked = false;
             btnEdit.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1471,7 +1470,7 @@ namespace Priteza.Framework.UI
             btnEdit.ShowDialogIndicator = false;
             btnEdit.ShowSettingsIndicator = false;
             btnEdit.Size = new System.Drawing.Size(40, 48);
-            btnEdit.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnEdit.Style = Skin.Controls.ButtonStyles.Standard;
             btnEdit.TabIndex = 20;
             btnEdit.Text = "Edit";
             btnEdit.TextAntiAlias = false;
@@ -1495,8 +1494,8 @@ namespace Priteza.Framework.UI
             btnViewpoints.AutoCheck = false;
             btnViewpoints.BackColor = System.Drawing.Color.Transparent;
             btnViewpoints.BackColorGradient = System.Drawing.Color.White;
-            btnViewpoints.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnViewpoints.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnViewpoints.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnViewpoints.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnViewpoints.BottomColorGradient = System.Drawing.Color.Empty;
             btnViewpoints.Checked = false;
             btnViewpoints.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1517,7 +1516,7 @@ namespace Priteza.Framework.UI
             btnViewpoints.ShowSettingsIndicator = false;
             btnViewpoints.ShowMenuIndicator = true;
             btnViewpoints.Size = new System.Drawing.Size(40, 48);
-            btnViewpoints.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnViewpoints.Style = Skin.Controls.ButtonStyles.Standard;
             btnViewpoints.TabIndex = 23;
             btnViewpoints.TextAntiAlias = false;
             btnViewpoints.TextOffset = 0;
@@ -1530,8 +1529,8 @@ namespace Priteza.Framework.UI
             btnFreePosition.AutoCheck = true;
             btnFreePosition.BackColor = System.Drawing.Color.Transparent;
             btnFreePosition.BackColorGradient = System.Drawing.Color.White;
-            btnFreePosition.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnFreePosition.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnFreePosition.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnFreePosition.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnFreePosition.BottomColorGradient = System.Drawing.Color.Empty;
             btnFreePosition.Checked = false;
             btnFreePosition.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1551,7 +1550,7 @@ namespace Priteza.Framework.UI
             btnFreePosition.ShowDialogIndicator = false;
             btnFreePosition.ShowSettingsIndicator = false;
             btnFreePosition.Size = new System.Drawing.Size(40, 48);
-            btnFreePosition.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnFreePosition.Style = Skin.Controls.ButtonStyles.Standard;
             btnFreePosition.TabIndex = 27;
             btnFreePosition.Text = "free";
             btnFreePosition.TextAntiAlias = false;
@@ -1565,8 +1564,8 @@ namespace Priteza.Framework.UI
             btnHideObject.AutoCheck = false;
             btnHideObject.BackColor = System.Drawing.Color.Transparent;
             btnHideObject.BackColorGradient = System.Drawing.Color.White;
-            btnHideObject.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnHideObject.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnHideObject.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnHideObject.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnHideObject.BottomColorGradient = System.Drawing.Color.Empty;
             btnHideObject.Checked = false;
             btnHideObject.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1586,7 +1585,7 @@ namespace Priteza.Framework.UI
             btnHideObject.ShowDialogIndicator = false;
             btnHideObject.ShowSettingsIndicator = false;
             btnHideObject.Size = new System.Drawing.Size(40, 48);
-            btnHideObject.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnHideObject.Style = Skin.Controls.ButtonStyles.Standard;
             btnHideObject.TabIndex = 28;
             btnHideObject.Text = "Hide";
             btnHideObject.TextAntiAlias = false;
@@ -1601,8 +1600,8 @@ namespace Priteza.Framework.UI
             btnAnimate.AutoCheck = false;
             btnAnimate.BackColor = System.Drawing.Color.Transparent;
             btnAnimate.BackColorGradient = System.Drawing.Color.White;
-            btnAnimate.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnAnimate.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnAnimate.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnAnimate.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnAnimate.BottomColorGradient = System.Drawing.Color.Empty;
             btnAnimate.Checked = false;
             btnAnimate.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1622,7 +1621,7 @@ namespace Priteza.Framework.UI
             btnAnimate.ShowDialogIndicator = false;
             btnAnimate.ShowSettingsIndicator = false;
             btnAnimate.Size = new System.Drawing.Size(40, 48);
-            btnAnimate.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnAnimate.Style = Skin.Controls.ButtonStyles.Standard;
             btnAnimate.TabIndex = 29;
             btnAnimate.TabStop = false;
             btnAnimate.TextAntiAlias = false;
@@ -1636,8 +1635,8 @@ namespace Priteza.Framework.UI
             btnLayers.AutoCheck = true;
             btnLayers.BackColor = System.Drawing.Color.Transparent;
             btnLayers.BackColorGradient = System.Drawing.Color.White;
-            btnLayers.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnLayers.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnLayers.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnLayers.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnLayers.BottomColorGradient = System.Drawing.Color.Empty;
             btnLayers.Checked = false;
             btnLayers.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1657,7 +1656,7 @@ namespace Priteza.Framework.UI
             btnLayers.ShowMenuIndicator = true;
             btnLayers.ShowSettingsIndicator = false;
             btnLayers.Size = new System.Drawing.Size(120, 48);
-            btnLayers.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnLayers.Style = Skin.Controls.ButtonStyles.Standard;
             btnLayers.TabIndex = 31;
             btnLayers.Text = "Drawing Layers";
             btnLayers.TextAntiAlias = false;
@@ -1671,8 +1670,8 @@ namespace Priteza.Framework.UI
             btnUltraFrame.AutoCheck = false;
             btnUltraFrame.BackColor = System.Drawing.Color.Transparent;
             btnUltraFrame.BackColorGradient = System.Drawing.Color.White;
-            btnUltraFrame.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnUltraFrame.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnUltraFrame.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnUltraFrame.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnUltraFrame.BottomColorGradient = System.Drawing.Color.Empty;
             btnUltraFrame.Checked = false;
             btnUltraFrame.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1693,7 +1692,7 @@ namespace Priteza.Framework.UI
             btnUltraFrame.ShowSettingsIndicator = false;
             btnUltraFrame.ShowMenuIndicator = true;
             btnUltraFrame.Size = new System.Drawing.Size(40, 48);
-            btnUltraFrame.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnUltraFrame.Style = Skin.Controls.ButtonStyles.Standard;
             btnUltraFrame.TabIndex = 33;
             btnUltraFrame.Text = "";
             btnUltraFrame.TextAntiAlias = false;
@@ -1707,8 +1706,8 @@ namespace Priteza.Framework.UI
             btnSwitchLight.AutoCheck = false;
             btnSwitchLight.BackColor = System.Drawing.Color.Transparent;
             btnSwitchLight.BackColorGradient = System.Drawing.Color.White;
-            btnSwitchLight.BorderStyleLeft = Framework.Skin.Controls.BorderStyles.Border;
-            btnSwitchLight.BorderStyleRight = Framework.Skin.Controls.BorderStyles.Border;
+            btnSwitchLight.BorderStyleLeft = Skin.Controls.BorderStyles.Border;
+            btnSwitchLight.BorderStyleRight = Skin.Controls.BorderStyles.Border;
             btnSwitchLight.BottomColorGradient = System.Drawing.Color.Empty;
             btnSwitchLight.Checked = false;
             btnSwitchLight.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
@@ -1729,7 +1728,7 @@ namespace Priteza.Framework.UI
             btnSwitchLight.ShowSettingsIndicator = false;
             btnSwitchLight.ShowMenuIndicator = true;
             btnSwitchLight.Size = new System.Drawing.Size(40, 48);
-            btnSwitchLight.Style = Framework.Skin.Controls.ButtonStyles.Standard;
+            btnSwitchLight.Style = Skin.Controls.ButtonStyles.Standard;
             btnSwitchLight.TabIndex = 33;
             btnSwitchLight.Text = "";
             btnSwitchLight.TextAntiAlias = false;

@@ -10,47 +10,24 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect;
 
-using Priteza.Datamodel.Statuses;
-using Priteza.Datamodel.Technology;
-using Priteza.Datamodel.Architect.Furnishing;
-using Priteza.Datamodel.Furniture;
 using Priteza.Datamodel.Output;
 using Priteza.Datamodel.Materials;
-using CommonClasses.Technology;
 using Priteza.Datamodel;
-using Priteza.Datamodel.FFE;
-using Priteza.Datamodel.FFE.Elements;
-using Priteza.Geom3D.Shapes;
 using System.Linq;
 
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.Views;
-using Priteza.Framework.UI.Controls;
-using Priteza.Framework.UI.Management;
 
 using Priteza.Framework.Document.Thumbnails;
 using Priteza.Framework.Document;
-using Priteza.Framework.Document.Rendering;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.Tables;
 
 using Priteza.Framework.DraftElements;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom3D.Shapes.Ex;
-using Priteza.Framework.SceneView.Ex;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Framework.Settings;
-using Priteza.Datamodel.Furniture.Storage;
-using Priteza.Datamodel.Furniture.Placer;
-using Priteza.Datamodel.TradeInfo;
-using Priteza.Datamodel.General.Label;
 using DraftElement = Priteza.Datamodel.DraftElements.DraftElement;
-using Priteza.Framework.UI.Printers;
-using Priteza.Datamodel.Room360;
-using Priteza.Datamodel.Architect.Openings;
 using System.Windows.Forms.Integration;
-using Priteza.Framework.Environment;
 
 namespace Priteza.Framework.UI
 {

@@ -9,7 +9,7 @@ using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.ToolBars;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
-using Get = Priteza.Framework.Util.Get;
+using Get = Priteza.Framework.Get;
 using Priteza.Framework.UI.Messages;
 using Priteza.Geom3D;
 

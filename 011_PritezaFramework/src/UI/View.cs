@@ -17,17 +17,10 @@ using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Create;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Framework.Util;
-using Priteza.Framework.UI.Tools.Interactive;
-using Priteza.Datamodel.Interfaces;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Region = Priteza.Datamodel.Regions.Region;
-using Priteza.Draft.Commands.Draw;
-using Priteza.Draft.Factory;
-using Priteza.Draft.ObjectHolders;
-using Priteza.Framework.Printing.PrintHeading;
-using Priteza.Framework.Annotations;
 
 namespace Priteza.Framework.UI
 {

@@ -1,5 +1,3 @@
-using Priteza.Framework.Skin.Helpers;
-
 namespace Priteza.Framework.UI
 {
     /// <summary>

@@ -3,19 +3,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 	using System.Collections.Generic;
 	using System.Linq;
 	using System.Security.Cryptography;
-	using Priteza.AppObjects;
-	using Priteza.AppObjects.Tilingg;
-	using Priteza.AppObjects.Tilingg.TileOffcuts;
-	using Priteza.Datamodel.Profiles.Geom2D;
 	using Priteza.Datamodel.Regions;
 	using Priteza.Datamodel.Tiles;
 	using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
-	using Priteza.Framework.ImportExportStrategy.FormPrinting.Types;
-	using Priteza.Framework.Tilingg;
 	using Priteza.Geom2D;
 	using Priteza.Geom2D.Shapes;
 	using Priteza.Geom3D;
-	using Priteza.Geom3D.Surfacing.Unfolding;
 
 	public partial class WorktopTileCalculator {
 

@@ -3,10 +3,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
     using System;
     using System.Collections.Generic;
     using System.Linq;
-    using Priteza.Datamodel.AreaComponents.Regions;
     using Priteza.Datamodel.Tiles;
     using Priteza.Datamodel.Tiles.Tiling;
-    using Priteza.Datamodel.Tiles.Tiling.PatternStarts;
     using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
     using Priteza.Framework;
     using Priteza.Geom2D;

@@ -1,13 +1,9 @@
 using System;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using Priteza.Datamodel.Tiles;
-using PritezaUtils;
-using Priteza.Datamodel.Collections;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Geom2D.Shapes;
-using Priteza.Mathematics.Vectors;
 using System.Collections.Generic;
-using Priteza.Kitchen.Datamodel;
 using Priteza.Geom2D;
 
 namespace Priteza.Framework.WorktopTileReuseCalculator

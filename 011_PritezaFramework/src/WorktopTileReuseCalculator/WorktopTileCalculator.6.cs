@@ -2,30 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Data.SqlClient;
-using Priteza.Datamodel.Unit;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using GalmeRel;
-using Priteza.Tools;
-using Priteza.Utilities;
-using Priteza.Datamodel.Pdf;
-using Priteza.Framework.Remoting;
 using GalmeRel;
-using Priteza.OfflineDatamodel.Packages;
-using Priteza.RemotableClasses.WS;
-using Priteza.Visual.Svg;
-using Priteza.RemotableClasses.UT;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Tiles.Tiling.Plane;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
-using Priteza.Datamodel.Architect.Drawing;
-using Priteza.Datamodel.Architect.Drawing.PritezaSymbols;
-using Priteza.Datamodel.Architect.Drawing.PritezaSymbols.PritezaDimensionLines;
 
 
 

@@ -4,15 +4,11 @@ using System.Collections.Generic;
 using Priteza.Datamodel;
 using System.Xml.Schema;
 using System.Windows.Forms;
-using Priteza.Framework.Common;
 using Priteza.Utils;
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
-using Priteza.IO.DXF;
 using System.Xml.XPath;
-using Priteza.PropertyGrids;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 

@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Architect;
-using Priteza.Framework.Serialization;
 using Priteza.Geom2D;
 using Priteza.Datamodel;
 

@@ -328,7 +328,7 @@ namespace aj
             AnimationProperties doorAnimation = new AnimationProperties(id,
                 loc.X, loc.Y, loc.Z,
                 dir.X, dir.Y, dir.Z,
-               AnimationTypes.ROTATION, angle, 0);
+               AnimationTypes.Rotation, angle, 0);
 
             return doorAnimation;
         }
@@ -367,7 +367,7 @@ namespace aj
             AnimationProperties doorAnimation = new AnimationProperties(id,
                 loc.X, loc.Y, loc.Z,
                 dir.X, dir.Y, dir.Z,
-               AnimationTypes.ROTATION, angle, 0);
+               AnimationTypes.Rotation, angle, 0);
 
             return doorAnimation;
         }

@@ -1,16 +1,12 @@
 using System;
 using System.Linq;
-using Priteza.DataModel.Base.Entities;
 using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Visuals2D;
 using Priteza.Datamodel;
-using Model = Priteza.Datamodel.Additional.Model;
-using Name = Priteza.Datamodel.Additional.Name;
-using Material = Priteza.Datamodel.Additional.Material;
 using Priteza.Datamodel.Additional;
+using DxfConvert.Collectors;
 
 namespace DxfConvert.ACadSharp
 {
@@ -20,7 +16,7 @@ namespace DxfConvert.ACadSharp
       /// Scales all layers uniformly so the largest extent is at least 2000 and no larger than the
       /// current room. Example: a 50000 extent in a 10000 room gives scale 0.2.
       /// </summary>
-      private static void FitImportedModelToRoom(ref UnderlayModel model)
+      private static void FitImportedModelToRoom(ref DrawerCollector model)
       {
          double maxLayerDim = 0;
          foreach (var layer in model.Layers)

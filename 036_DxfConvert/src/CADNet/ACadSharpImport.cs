@@ -9,10 +9,9 @@ using System.Windows.Forms;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Figures;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Additional;
-using Name = Priteza.Datamodel.Additional.Name;
+using Priteza.Datamodel.Materials;
 using Object3D = Priteza.Geom3D.Objects3d.Object3D;
 using Point2D = Priteza.Geom2D.Point2D;
 using WW.Math.Geometry;
@@ -127,18 +126,18 @@ namespace DxfConvert.CADNet
                     {
                         CadDocument cadDoc = cadreader.Read();
 
-                        var setLayerForm = new DxfConvert.Import.FormSelectLayer();
+                        var setLayerForm = new global::DxfConvert.Import.FormSelectLayer();
 
                         foreach ( Layer layer in cadDoc.Layers)
                         {
-                            setLayerForm.ParsedLayersList(layer.Name);
+                            setLayerForm.AddLayer(layer.Name);
                         }
 
                         if (setLayerForm.ShowDialog() == DialogResult.OK)
                         {
                             foreach (Layer layer in cadDoc.Layers)
                             {
-                                if (layer.Name == setLayerForm.ChosenLayer)
+                                if (layer.Name == setLayerForm.selected_layer)
                                 {
                                     foreach (var entity in cadDoc.Entities)
                                     {
@@ -248,7 +247,7 @@ namespace DxfConvert.CADNet
         /// are dropped, and the results are added to the indices and vertices collections passed
         /// in.
         /// </summary>
-        public static void Triangulate(SeqendCollection<ACadSharp.Entities.Vertex> points, ref Int32Collection indices, ref Point3DFCollection vertices)
+        public static void Triangulate(SeqendCollection<global::ACadSharp.Entities.Vertex> points, ref Int32Collection indices, ref Point3DFCollection vertices)
         {
             int npoints = points.Count;
             int ntriangles = 0;
@@ -444,8 +443,8 @@ namespace DxfConvert.CADNet
                     using (DwgReader cadreader = new DwgReader(fileName)) {
                         CadDocument cadDoc = cadreader.Read();
 
-                        var formSelestAndName = new DxfConvert.Import.FormSelectLayer();
-                           foreach (ACadSharp.Entities.Entity entity in cadDoc.Entities)
+                        var formSelestAndName = new global::DxfConvert.Import.FormSelectLayer();
+                           foreach (global::ACadSharp.Entities.Entity entity in cadDoc.Entities)
                            {
 
                            string layerName = entity.Layer.Name;
@@ -498,6 +497,57 @@ namespace DxfConvert.CADNet
             }
             return new List<UnderlayDxfLayer>(dict.Values);
         }
+
+      /// <summary>
+      /// A POLYLINE's vertices as a surface, triangulated in XY with Z as height. Other entities,
+      /// and polylines that give no triangle, give null.
+      /// </summary>
+      private static MaterialObejct3D Get3DEntity(Entity entity)
+      {
+         if (entity.ObjectType != ObjectType.POLYLINE)
+            return null;
+
+         var vertices = new Point3DFCollection();
+         var indices = new Int32Collection();
+         Triangulate(((Polyline)entity).Vertices, ref indices, ref vertices);
+         if (indices.Count == 0)
+            return null;
+
+         return new MaterialObejct3D(new Material(), new IndexedFaceSet(vertices, indices, new Vector3DFCollection(), null));
+      }
+
+      /// <summary>
+      /// The outline of a polyline entity, moved by (-minX, -minY) and projected onto the
+      /// underlay plane; null for other entities.
+      /// </summary>
+      private static GeneralPath GetEntityOutline(Entity entity, double minX, double minY)
+      {
+         var points = new List<Point3D>();
+         bool closed = false;
+         if (entity is LwPolyline lwPolyline)
+         {
+            foreach (var v in lwPolyline.Vertices)
+               points.Add(new Point3D(v.Location.X - minX, v.Location.Y - minY, 0));
+            closed = lwPolyline.IsClosed;
+         }
+         else if (entity is Polyline polyline)
+         {
+            foreach (var v in polyline.Vertices)
+               points.Add(new Point3D(v.Location.X - minX, v.Location.Y - minY, v.Location.Z));
+            closed = polyline.IsClosed;
+         }
+         if (points.Count == 0)
+            return null;
+
+         var path = new GeneralPath();
+         path.MoveTo(_projectPlane.Project(points[0]));
+         for (int i = 1; i < points.Count; i++)
+            path.LineTo(_projectPlane.Project(points[i]));
+         if (closed)
+            path.ClosePath();
+         return path;
+      }
+
         private static Plane _projectPlane = new Plane(Point3D.Zero, Vector3D.OrtX, -Vector3D.OrtY);
     }
 }

@@ -2,14 +2,14 @@ using System.Collections.Generic;
 using WW.Cad.Drawing;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using WW.Cad.Drawing.DrawContext;
+using static WW.Cad.Drawing.DrawContext;
 using WW.Cad.Model.Entities;
 using WW.Drawing;
 using WW.Math;
 using WW.Math.Geometry;
 using WW.Cad.Model.Tables;
 using WW.Cad.Model;
-using Priteza.Geom2D;
+using Point2D = Priteza.Geom2D.Point2D;
 
 namespace DxfConvert.Collectors
 {

@@ -175,7 +175,7 @@ namespace DxfConvert.Import
 
                 // Answering No to the prompt cancels the import and returns null.
                 if (objectGroup.GetCountPolygons() > maxPolygonNum &&
-                    PritezaMessageBox.Show(ModuleImpl.DxfStrings.A_LOT_OF_TIME_TO_PROCESS_OBJECT, PritezaMessageBoxTypes.QuestionYesNo, false, null) == DialogResult.No)
+                    PritezaMessageBox.Show(ModuleImpl.DxfStrings.A_LOT_OF_TIME_TO_PROCESS_OBJECT, PritezaMessageBoxTypes.Question, false, null) == DialogResult.No)
                     return null;
 
                 BoundingBox boundingBox = objectGroup.CalculateBoundingBox();

@@ -12,7 +12,7 @@ namespace DxfConvert.Utils
         /// Returns one point per line, built from that line's X1 and Y1 only. An empty collection
         /// gives an empty array.
         /// </summary>
-        public static Point2D[] LinesToDxf(Line2DCollection lines)
+        public static Point2D[] LinesToDxf(this Line2DCollection lines)
         {
             Point2D[] res = new Point2D[lines.Count];
 
@@ -24,7 +24,7 @@ namespace DxfConvert.Utils
             }
             return res;
         }
-        public static DxfLine LineToDxf(Line2D line)
+        public static DxfLine LineToDxf(this Line2D line)
         {
             return new DxfLine(new Point2D(line.X1, line.Y1), new Point2D(line.X2, line.Y2));
         }

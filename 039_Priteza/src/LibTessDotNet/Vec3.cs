@@ -10,13 +10,6 @@ namespace LibTessDotNet
 		public float Y;
 		public float Z;
 
-		public Vec3(float x, float y, float z)
-		{
-			X = x;
-			Y = y;
-			Z = z;
-		}
-
 		public override string ToString()
 		{
 			return string.Format("{0}, {1}, {2}", X, Y, Z);

@@ -7,7 +7,6 @@ using System.Security.Cryptography;
 
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Utils;
 using Get = Priteza.Framework.Get;
 using Priteza.Framework.Coding;
 using Newtonsoft.Json;

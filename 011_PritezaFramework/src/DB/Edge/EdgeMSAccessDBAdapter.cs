@@ -2547,7 +2547,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                 case 1:
                     return PriceUnits.m;
                 case 3:
-                    return PriceUnits.set;
+                    return PriceUnits.Set;
                 default:
                     return PriceUnits.None;
             }

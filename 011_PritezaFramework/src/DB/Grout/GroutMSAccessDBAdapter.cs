@@ -8,10 +8,7 @@ using System.IO;
 using System.Windows.Forms;
 using Priteza.Datamodel.Materials;
 using System.Drawing;
-using Priteza.Datamodel.DataWork;
-using Priteza.Datamodel.DataWork.Settings;
 using Priteza.Framework.Diagnostics;
-using Priteza.Datamodel.Users;
 
 namespace Priteza.Framework.DB.Grout
 {

@@ -8,10 +8,8 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
-using Priteza.Datamodel.Priteza.Datamodel.IDM._Connectors;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Helpers;
-using Priteza.Framework.Sanitary.IDM.Schemas.Connectors;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Util;
 using Priteza.Geom3D;
@@ -502,7 +500,7 @@ namespace Priteza.Framework.DB.IDM
                     path = Path.Combine(str, "Electric", "Microwave.png");
                 else if (idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave))
                     path = Path.Combine(str, "Electric", "oven-microwave.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.DishWasher))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Dishwasher))
                     path = Path.Combine(str, "Electric", "Dishwasher.png");
                 else
                     path = Path.Combine(str, "ElectricalAppliance.png");

@@ -4,18 +4,8 @@ using System.Collections.Generic;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Epplus;
 using Priteza.Framework.Exceptions;
-using Priteza.Framework.Messages;
-using Priteza.Datamodel.Glass;
-using Priteza.GalmeRel;
-using Priteza.Datamodel.Priteza.Datamodel.OfflineModels;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.JALNETIX;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX.Enums;
-using GalmeRel.Exeptions;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Database.Sanitary;
 using Priteza.Datamodel.Priteza.Datamodel;
 
 namespace Priteza.Framework.DB.JALNETIX

@@ -1,15 +1,10 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Datamodel.Architect.Patterns;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.ArchiJSON;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.Priteza.Datamodel.Sanitary.Sanitary2D;
-using Priteza.Datamodel.Priteza.Datamodel.Sanitary.Sanitary3D;
 using Priteza.Framework.Sanitary;
-using Priteza.Utils.Exceptions;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Sanitary.Sets;
 

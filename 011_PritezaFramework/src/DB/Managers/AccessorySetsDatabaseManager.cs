@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Sanitary.Sets.Properties;
-using Priteza.Datamodel.Sanitary.Special3D;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.Document.Selectors;

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.Sanitary;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.Armature;
 using Priteza.Datamodel.Sanitary.Sets;
 using System.Linq;
 

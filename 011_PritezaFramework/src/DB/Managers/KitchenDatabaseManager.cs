@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.IDM;
 using Priteza.Framework.DB.IDM;

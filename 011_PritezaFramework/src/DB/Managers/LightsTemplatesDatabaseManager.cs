@@ -24,7 +24,6 @@ using Priteza.Framework.Util;
 using Priteza.Framework.XmlSerializers;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.PritezaUtils;
 
 namespace Priteza.Framework.DB.Managers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Database;
 using Priteza.Framework.Document;
 
 namespace Priteza.Framework.DB.Managers

@@ -4,7 +4,6 @@ using System.IO;
 using System.IO.Packaging;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Database;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.DB.Managers

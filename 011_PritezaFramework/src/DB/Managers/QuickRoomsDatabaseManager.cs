@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.IO;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Database;
 
 namespace Priteza.Framework.DB.Managers
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Database;
 using Priteza.Framework.ObjectShells;
 
 namespace Priteza.Framework.DB.Managers

@@ -8,7 +8,6 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Managers.Favorites;
-using Priteza.Framework.DB.Managers.Grouped;
 using Priteza.Framework.Sanitary;
 
 namespace Priteza.Framework.DB.Managers

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Database;
 using Priteza.Framework.XmlSerializers.SanitaryLayout;
 using Priteza.Geom2D.Shapes;
-using Priteza.Math2D;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace Priteza.Framework.DB.Managers

@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Drawing;
 using Priteza.Datamodel.Architect.Layouts;
 using Priteza.Datamodel.Database;
-using Priteza.GuiFramework;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace Priteza.Framework.DB.Managers

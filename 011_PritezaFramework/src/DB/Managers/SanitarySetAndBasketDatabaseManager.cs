@@ -3,7 +3,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Database;
-using Priteza.Datamodel.Sanitary.Objects.Sanitary;
 using Priteza.Framework.Document;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 

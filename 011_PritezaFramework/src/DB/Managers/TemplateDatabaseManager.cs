@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using Priteza.Framework.Diagnostics;
 using Priteza.Datamodel.Database;
-using Priteza.Framework.SerializeObjects;
 using Priteza.Framework.UI;
 using System.Drawing.Drawing2D;
 using Priteza.Datamodel.Priteza.Datamodel.Database;

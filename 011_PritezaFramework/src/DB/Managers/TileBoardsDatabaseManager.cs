@@ -10,7 +10,6 @@ using Priteza.Framework.DB.Tile;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Util;
 using Priteza.Framework.DB;
-using Priteza.Framework.DB.TextureManager;
 namespace Priteza.Framework.DB.Managers
 {
     /// <summary>

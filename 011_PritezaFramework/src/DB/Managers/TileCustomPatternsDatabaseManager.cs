@@ -5,7 +5,6 @@ using Priteza.Framework.DB.Tile;
 using System.IO;
 using Priteza.Datamodel.Tiles;
 using System.Windows.Forms;
-using Priteza.Framework.DB.TextureManager;
 using Priteza.Framework.Util;
 using Priteza.Framework.DB;
 namespace Priteza.Framework.DB.Managers

@@ -1,15 +1,11 @@
 namespace Priteza.Framework.DB.Managers
 {
     using Priteza.Datamodel;
-    using Priteza.Datamodel.Pdf;
-    using Priteza.Datamodel.Settings;
     using Priteza.Datamodel.Tiles;
     using Priteza.Datamodel.Priteza.Datamodel.Database;
     using Priteza.Framework.DB.Tile;
     using Priteza.Framework.Document.Selectors;
-    using Priteza.Framework.Helpers;
     using Priteza.Framework.Settings;
-    using Priteza.Utilities.Extensions;
     using System;
     using System.Collections.Generic;
     using System.Linq;

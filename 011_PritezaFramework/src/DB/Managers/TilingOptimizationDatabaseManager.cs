@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using ViTools;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Priteza.Datamodel.Database;

@@ -7,18 +7,11 @@ using System.Globalization;
 using Priteza.Framework.Diagnostics;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using System.Drawing;
-using Priteza.Datamodel.Geometry2D;
-using Priteza.Datamodel.VM.Data;
-using Priteza.Datamodel.VC.Classes;
-using Priteza.Datamodel.VC.Utils;
 using System.Data.SQLite;
 using Priteza.Datamodel;
-using Priteza.Datamodel.VM.MaterialLibrary;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Materials.MaterialLibrary;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.VC;
-using Priteza.Framework.Files;
 
 using VCei = Priteza.Datamodel.VC.MaterialTextureVariationInfo.MaterialObjectInfluence;
 using VConnection = Priteza.Datamodel.VC.ConnectionInfo;

@@ -9,7 +9,6 @@ namespace Priteza.Framework.DB.MaterialLibrary
     using System.IO;
     using Priteza.Datamodel;
     using Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.Materials.MaterilaLibrary;
     using Priteza.Datamodel.Materials.Textures;
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.DB.Sani;

@@ -3,17 +3,10 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using Priteza.Datamodel.Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-using Priteza.Utils.Exceptions;
 using Priteza.Utils;
-using Priteza.Utils.Utilities;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Priteza.Datamodel.Sanitary.Sanitary2D;
-using Priteza.Datamodel.Architect.Patterns;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.ArchiJSON;
-using Priteza.Datamodel.Priteza.Datamodel.Sanitary.Sanitary3D;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
-using Priteza.Datamodel.Patterns;
 namespace Priteza.Framework.DB.MaterialLibrary
 {
     /// <summary>

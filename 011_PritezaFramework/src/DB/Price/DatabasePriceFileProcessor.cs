@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using System.Net;
 using static Priteza.Framework.Get;
 using Priteza.Datamodel.Details;
-using Priteza.Framework.Util.ZipCompression.Zip;
 using Priteza.Framework.Coding;
 
 namespace Priteza.Framework.DB.Price

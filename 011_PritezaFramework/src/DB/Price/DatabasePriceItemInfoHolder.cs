@@ -4,7 +4,6 @@ using System.Linq;
 using System.Xml;
 using System.Xml.Serialization;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Enviroment;
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
 

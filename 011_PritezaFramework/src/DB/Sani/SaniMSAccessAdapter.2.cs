@@ -8,7 +8,6 @@ using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 
 using Priteza.Framework.Properties;
-using LocalizationLibrary;
 using System.ComponentModel;
 using System.Data.Common;
 using System.Globalization;

@@ -8,11 +8,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Sani;
-using Priteza.Framework.SQLQuery;
-using Priteza.Framework.SQLQuery.OrderByPart;
-using Priteza.Framework.SQLQuery.WhereBody;
 using Priteza.Framework;
-using Priteza.Datamodel.Enums;
 
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;

@@ -4,17 +4,12 @@ using System.Data.OleDb;
 using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
-using Priteza.Framework.Database;
-using Priteza.Datamodel.GraphicGeometry;
-using Priteza.Datamodel.Geometry;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Datamodel.PresetsManagement;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Properties;
-using Priteza.Datamodel.Versions;
 
 
 namespace Priteza.Framework.DB.Sani

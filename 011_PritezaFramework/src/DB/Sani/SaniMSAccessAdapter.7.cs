@@ -3,17 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Sani;
 using System.Data.OleDb;
-using Priteza.Datamodel.Architect.Sani.Profiles;
 using System.IO;
-using Priteza.Datamodel.Html;
-using Priteza.Xml;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using System.Linq.Expressions;
-using Priteza.ClassExtesions;
 using System.Data.Common;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Architect.Sani;
 using System.Data;
 using Priteza.Geom3D;
 

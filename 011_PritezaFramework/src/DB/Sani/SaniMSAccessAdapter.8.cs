@@ -9,7 +9,6 @@ using System.Data.Common;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using System.Data.SQLite;
 using System.Linq;
-using Priteza.Framework.Drawing;
 
 namespace Priteza.Framework.DB.Sani
 {

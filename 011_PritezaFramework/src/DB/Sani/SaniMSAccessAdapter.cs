@@ -1,4 +1,3 @@
-using Microsoft.Office.Interop.Access.Dao;
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -14,12 +13,9 @@ using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Geometry;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Sani.Utilities;
 using Priteza.Framework.DB.Price;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.XML;
 using System.Data.Common;
 using Application = Priteza.Datamodel.Application;
 

@@ -4,24 +4,11 @@ using System.Data;
 using System.Data.SQLite;
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.AI.Flow2D.Service;
-using Priteza.AI.StatusController;
-using Priteza.Architect.Sani;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Projects;
-using Priteza.Datamodel.Project.Working;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Working;
-using Priteza.Datamodel.Working.MounterPlans;
-using Priteza.DB.Product;
-using Priteza.Framework.DB.Product;
-using Priteza.Framework.DB.Sani.Adapters;
-using Priteza.Framework.DB.Sani.SqLite;
 using Priteza.Geom3D;
-using Priteza.Math3D;
-using Priteza.Math3D.Topology;
 
 namespace Priteza.Framework.DB.Sani
 {

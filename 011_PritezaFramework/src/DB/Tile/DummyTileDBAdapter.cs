@@ -6,15 +6,10 @@ using System.Data.OleDb;
 using System.Data.Common;
 using Priteza.Datamodel.Tiles;
 using Gender = Priteza.Datamodel.Profiles.Gender;
-using Priteza.Datamodel.Brochure;
-using Priteza.Datamodel.Brochure.Group;
 using Department = Priteza.Datamodel.Tiles.Department;
 using Type = System.Type;
-using Priteza.Datamodel.Profiles;
 using SalesManagerDocumentTemplate = Priteza.Datamodel.Document.DocumentTemplate;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Brochure.Template;
-using Priteza.Datamodel.Entities.Products;
 using Priteza.Framework.Settings;
 using Priteza.Datamodel.Architect.GroupObjects;
 

@@ -1,4 +1,3 @@
-using Priteza.Datamodel.App;
 using Priteza.Datamodel.Tiles;
 
 using System.Data.OleDb;

@@ -138,11 +138,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "DELETE " + this.Table("TileDominantColors") + ".* FROM " +
                                       this.Table("TileDominantColors") + " WHERE " +
                                       this.TableDotField("TileDominantColors", "TileID") + " = " + tileID;
@@ -154,7 +154,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -172,11 +172,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 // exceptBrand flips the filter. False deletes the colours of this brand's tiles;
                 // true deletes those of every other brand. With true it does the same as
                 // DeleteTilesDominantColorsExceptBrand.
@@ -198,7 +198,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -214,11 +214,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 string str = "DELETE " + this.Table("TileDominantColors") + ".* FROM ((" + this.Table("Brand") +
                              " INNER JOIN " + this.Table("Series") + " ON " + this.TableDotField("Brand.BrandID") +
                              " = " + this.TableDotField("Series.BrandID") + ")  INNER JOIN " + this.Table("Tile") +
@@ -235,7 +235,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -258,11 +258,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return 0;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 try
                 {
                     command.CommandText = query;
@@ -282,7 +282,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return num;
         }
@@ -296,8 +296,8 @@ namespace Priteza.Framework.DB.Tile
             List<TileTranslation> list = new List<TileTranslation>();
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("Translation") + "]";
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -337,7 +337,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return list;
         }
@@ -351,8 +351,8 @@ namespace Priteza.Framework.DB.Tile
             List<TileObjectTranslation> list = new List<TileObjectTranslation>();
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("TileTranslation") + "] WHERE " +
                                       this.Field("TileTranslation", "BrandID") + " = " + brandID;
                 DbDataReader reader = command.ExecuteReader();
@@ -384,7 +384,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return list;
         }
@@ -397,8 +397,8 @@ namespace Priteza.Framework.DB.Tile
             TileObjectTranslation translation = null;
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("TileTranslation") + "] WHERE " +
                                       this.Field("TileTranslation", "BrandID") + " = " + brandID + " AND " +
                                       this.Field("TileTranslation", "TileID") + " = " + tileID + " AND " +
@@ -431,7 +431,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return translation;
         }
@@ -444,8 +444,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "UPDATE " + this.Table("TileTranslation") + " SET " +
                                       this.Field("TileTranslation", "DescriptionTranslated") + " = ? WHERE " +
                                       this.Field("TileTranslation", "ID") + "=" + translation.ID;
@@ -458,7 +458,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -470,11 +470,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 try
                 {
                     string str = "INSERT INTO " + this.Table("TileTranslation") + " (" + this.Field("TileTranslation", "BrandID") + "," +
@@ -496,7 +496,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -505,8 +505,8 @@ namespace Priteza.Framework.DB.Tile
             List<TileSeriesTranslation> list = new List<TileSeriesTranslation>();
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("SeriesTranslation") + "] WHERE " +
                                       this.Field("SeriesTranslation", "BrandID") + " = " + brandID;
                 DbDataReader reader = command.ExecuteReader();
@@ -538,7 +538,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return list;
         }
@@ -551,8 +551,8 @@ namespace Priteza.Framework.DB.Tile
             TileSeriesTranslation translation = null;
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("SeriesTranslation") + "] WHERE " +
                                       this.Field("SeriesTranslation", "BrandID") + " = " + brandID + " AND " +
                                       this.Field("SeriesTranslation", "SeriesID") + " = " + seriesID + " AND " +
@@ -585,7 +585,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return translation;
         }
@@ -594,8 +594,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "UPDATE " + this.Table("SeriesTranslation") + " SET " +
                                       this.Field("SeriesTranslation", "NameTranslated") + " = ? WHERE " +
                                       this.Field("SeriesTranslation", "ID") + "=" + translation.ID;
@@ -608,7 +608,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -620,8 +620,8 @@ namespace Priteza.Framework.DB.Tile
             TileTranslation translation = null;
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM [" + this.Table("translation") + "] WHERE " +
                                       this.Field("translation", "WordID") + " = " + wordID + " AND " +
                                       this.Field("translation", "LanguageID") + " = " + languageID;
@@ -650,7 +650,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return translation;
         }
@@ -662,8 +662,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "UPDATE [" + this.Table("translation") + "] SET " +
                                       this.Field("translation", "Translated") + " = ? WHERE " +
                                       this.Field("translation", "WordID") + "=" + translation.WortID +
@@ -677,7 +677,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -689,11 +689,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 string str = "INSERT INTO " + this.Table("SeriesTranslation") + " (" + this.Field("SeriesTranslation", "BrandID") + "," + this.Field("SeriesTranslation", "SeriesID") +
                              "," + this.Field("SeriesTranslation", "NameTranslated") + "," + this.Field("SeriesTranslation", "LanguageID") + ") VALUES (" +
                              translation.BrandID + ", " + translation.SeriesID + ", ?, " + translation.LanguageID + ")";
@@ -707,7 +707,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -732,11 +732,11 @@ namespace Priteza.Framework.DB.Tile
             List<string> list = new List<string>();
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return null;
                 }
-                DataRowCollection rows = this.jij.GetSchema("tables").Rows;
+                DataRowCollection rows = this.connection.GetSchema("tables").Rows;
                 foreach (DataRow row in rows)
                 {
                     if (this.UseCoding)
@@ -755,7 +755,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return list;
         }
@@ -794,11 +794,11 @@ namespace Priteza.Framework.DB.Tile
             List<string> columns = new List<string>();
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return null;
                 }
-                columns = this.GetTableColumns(table, this.jij);
+                columns = this.GetTableColumns(table, this.connection);
             }
             catch (OleDbException exception)
             {
@@ -806,7 +806,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return columns;
         }
@@ -860,8 +860,8 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + this.Table("DBInfo");
                 using (DbDataReader reader = command.ExecuteReader())
                 {
@@ -878,7 +878,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return version;
         }
@@ -896,8 +896,8 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                this.Open(true);
-                DbCommand command = this.jij.CreateCommand();
+                this.TryOpenConnection(true);
+                DbCommand command = this.connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + this.Table("DBInfo");
                 using (DbDataReader reader = command.ExecuteReader())
                 {
@@ -918,7 +918,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
             return dst;
         }
@@ -935,11 +935,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!this.Open(true))
+                if (!this.TryOpenConnection(true))
                 {
                     return;
                 }
-                DbCommand command = this.jij.CreateCommand();
+                DbCommand command = this.connection.CreateCommand();
                 try
                 {
                     OleDbParameter parameter = new OleDbParameter("@SystemData", OleDbType.VarBinary, bytes.Length);
@@ -959,7 +959,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                this.Close();
+                this.DecreaseLoadingCounter();
             }
         }
 
@@ -1012,14 +1012,6 @@ namespace Priteza.Framework.DB.Tile
             parameter.DbType = DbType.String;
             parameter.Value = value ?? string.Empty;
             command.Parameters.Add(parameter);
-        }
-
-        /// <summary>
-        /// Null stays null; each single quote is doubled.
-        /// </summary>
-        private static string EscapeSqlText(string value)
-        {
-            return value?.Replace("'", "''");
         }
     }
 }

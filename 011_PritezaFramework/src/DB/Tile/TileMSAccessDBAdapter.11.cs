@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.Data.Common;
 using System.Linq;
-using Priteza.Framework.Util.DB.OleDb;
 #endregion
 
 namespace Priteza.Framework.DB.Tile
@@ -141,11 +140,11 @@ namespace Priteza.Framework.DB.Tile
         // ******************************************************************
         private bool ConvertDBStructureToVersion_2_0()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // This step creates DBInfo. Later steps only UPDATE that table, so they expect
                 // this step to have run once and written the single version row below.
@@ -298,7 +297,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -312,11 +311,11 @@ namespace Priteza.Framework.DB.Tile
         // ******************************************************************
         private bool ConvertDBStructureToVersion_2_1()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // PaletteID is a plain INTEGER key, not AUTOINCREMENT, so palette rows must carry
                 // their own ids.
@@ -358,7 +357,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             //put settet Tiles into db and save Palette
@@ -378,11 +377,11 @@ namespace Priteza.Framework.DB.Tile
         // ******************************************************************
         private bool ConvertDBStructureToVersion_2_2()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
             //db inconsistent: old DBs already containing the attribute VariationMaterials in TableImport, so updating these would lead to the exception 'attribute already present'
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // Some older databases already have VariationMaterials in TileImport, so the
                 // column list is checked before the ALTER.
@@ -426,7 +425,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -440,11 +439,11 @@ namespace Priteza.Framework.DB.Tile
         // ******************************************************************
         private bool ConvertDBStructureToVersion_2_3()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // SystemData goes on DBInfo, not on Tile, so it is stored once for the whole
                 // database.
@@ -471,7 +470,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -488,11 +487,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_4()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // Each new column is added to both Tile and TileImport, so their layouts stay the
                 // same.
@@ -531,7 +530,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -547,11 +546,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_5()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // The chamfer height is a SINGLE. The older ChamferAmount column from 2.0 is a
                 // Double, and the two types are kept apart.
@@ -582,7 +581,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -597,11 +596,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_6()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 String szSql = "ALTER TABLE " + Table("Tile") + " ADD " + Field("Tile", "NormalMap") + " VarChar(255) ";
                 dbCommand.CommandText = szSql;
@@ -622,7 +621,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -637,11 +636,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_7()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // The new TileType row gets no TileTypeID from this statement, so the key is
                 // whatever the table assigns on its own.
@@ -660,7 +659,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -674,13 +673,13 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_8()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
-                List<String> tmpTableColumns = GetTableColumns("Tile", jij);
+                List<String> tmpTableColumns = GetTableColumns("Tile", connection);
                 String szSql = String.Empty;
 
                 // Only the Tile column list is read. Each Tile column decides whether the matching
@@ -751,7 +750,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -766,11 +765,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_2_9()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // PriceUnitID is fixed at 8. Running this insert again on a database that already
                 // has that row makes no new row.
@@ -789,7 +788,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -804,11 +803,11 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_3_0()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 String szSql = String.Empty;
 
@@ -874,7 +873,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -889,15 +888,15 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_3_2()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // This column list is read before the Destination insert, but the insert only adds
                 // a row, so the list is still current when TileShapeType is checked.
-                List<String> tmpTblColumns = GetTableColumns("Tile", jij);
+                List<String> tmpTblColumns = GetTableColumns("Tile", connection);
                 String szSql = String.Empty;
 
                 try
@@ -936,7 +935,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -950,15 +949,15 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_3_3()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
 
                 // Read once before any ALTER runs. Each column is checked on its own, so a
                 // database that has only one of the two columns gets just the missing one.
-                List<String> tmpTableColumns = GetTableColumns("Tile", jij);
+                List<String> tmpTableColumns = GetTableColumns("Tile", connection);
                 String szSql = String.Empty;
 
                 if (!tmpTableColumns.Contains(GetField("Tile", "QualityTypeID")))
@@ -1002,7 +1001,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -1016,14 +1015,14 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_3_4()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
                 // Checking for the column first lets this step run on a database that already has
                 // DeepLink without failing on a duplicate column.
-                List<String> tmpTableColumns = GetTableColumns("Tile", jij);
+                List<String> tmpTableColumns = GetTableColumns("Tile", connection);
                 String szSql = String.Empty;
 
                 if (!tmpTableColumns.Contains(GetField("Tile", "DeepLink")))
@@ -1048,7 +1047,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);
@@ -1062,14 +1061,14 @@ namespace Priteza.Framework.DB.Tile
         #endregion
         private bool ConvertDBStructureToVersion_3_5()
         {
-            L9n4AZ(true);
+            TryOpenConnection(true);
 
             try
             {
-                DbCommand dbCommand = jij.CreateCommand();
+                DbCommand dbCommand = connection.CreateCommand();
                 // Same guard as in the steps before: TileOrientation is added to Tile and
                 // TileImport only when Tile does not have it yet.
-                List<String> tmpTableColumns = GetTableColumns("Tile", jij);
+                List<String> tmpTableColumns = GetTableColumns("Tile", connection);
                 String szSql = String.Empty;
 
                 if (!tmpTableColumns.Contains(GetField("Tile", "TileOrientation")))
@@ -1096,7 +1095,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return (true);

@@ -20,7 +20,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         private bool ConvertDBStructureToVersion_3_6()
         {
-            OpenConnection(true);
+            TryOpenConnection(true);
             try
             {
                 DbCommand command = dbConnection.CreateCommand();
@@ -89,7 +89,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         private bool ConvertDBStructureToVersion_3_7()
         {
-            OpenConnection(true);
+            TryOpenConnection(true);
             try
             {
                 DbCommand command = dbConnection.CreateCommand();
@@ -128,7 +128,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public bool ConvertDBStructureToVersion_3_8(bool updateDatabaseVersion = true)
         {
-            OpenConnection(true);
+            TryOpenConnection(true);
             try
             {
                 DbCommand command = dbConnection.CreateCommand();
@@ -167,7 +167,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         private bool ConvertDBStructureToVersion_3_9()
         {
-            OpenConnection(true);
+            TryOpenConnection(true);
             try
             {
                 DbCommand command = dbConnection.CreateCommand();
@@ -208,7 +208,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         private bool ConvertDBStructureToVersion_4_0()
         {
-            OpenConnection(true);
+            TryOpenConnection(true);
             try
             {
                 DbCommand command = dbConnection.CreateCommand();

@@ -33,7 +33,7 @@ namespace Priteza.Framework.DB.Tile
 		public TileCollection GetTilesSimplisticByIDs(uint[] ids)
 		{
 			TileCollection col = new TileCollection();
-			this.GetTableColumns("Tile", jij);
+			this.GetTableColumns("Tile", connection);
 			// The ids are unsigned integers, so joining them with commas needs no quoting, e.g.
 			// {3, 17} gives "3,17".
 			string strIDs = String.Join(",", ids);
@@ -42,7 +42,7 @@ namespace Priteza.Framework.DB.Tile
 				// Paired with LeaveWait in the outer finally, so the wait state is left even when
 				// the query throws.
 				EnterWait(true);
-				DbCommand dbCmd = jij.CreateCommand();
+				DbCommand dbCmd = connection.CreateCommand();
 				dbCmd.CommandText = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TileID") + " IN (" + strIDs + ")";
 				DbDataReader reader = dbCmd.ExecuteReader();
 				try
@@ -372,8 +372,8 @@ namespace Priteza.Framework.DB.Tile
 			{
 				// With actual set, both the brand and the tile must be flagged actual. This
 				// replaces the plain query, so the flag changes both the joins and the filter.
-				query = "SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
-				query += " AND (" + Field("Tile", "IsActual") + "=" + jii + ")";
+				query = "SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
+				query += " AND (" + Field("Tile", "IsActual") + "=" + isTrue + ")";
 			}
 
 			if (usableOnly)
@@ -393,8 +393,8 @@ namespace Priteza.Framework.DB.Tile
 			string query = "SELECT TOP 5000 * FROM " + Table("Tile");
 			if (actual)
 			{
-				query = "SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
-				query += " AND (" + TableDotField("Tile.isActual") + "=" + jii + ")";
+				query = "SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
+				query += " AND (" + TableDotField("Tile.isActual") + "=" + isTrue + ")";
 			}
 
 			if (usableOnly)
@@ -432,7 +432,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				EnterWait(true);
-				DbCommand dbCmd = jij.CreateCommand();
+				DbCommand dbCmd = connection.CreateCommand();
 				// With no attribute filter, every id in the palette table is returned. In this
 				// case usableOnly, the tile range and favoriteTiles have no effect.
 				if ((brand == null) && (series == null) && (type == null) && (color == null) && (format == null) && (destination == null) && (material == null) && (usageArea == null) && (tileStyle == null))
@@ -465,7 +465,7 @@ namespace Priteza.Framework.DB.Tile
 						// palette id should appear once.
 						query = "SELECT DISTINCT " + TableDotField("TileDominantColors.PritezaPaletteID");
 						query += " FROM ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") INNER JOIN " + Table("TileDominantColors") + " ON " + TableDotField("Tile.TileID") + " = " + TableDotField("TileDominantColors.TileID");
-						query += " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
+						query += " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
 					}
 					else
 					{
@@ -516,8 +516,8 @@ namespace Priteza.Framework.DB.Tile
 					// actual, not only the brand.
 					if (m_tileRange == Priteza.Framework.Settings.TileRange.Actual)
 					{
-						query += " AND " + TableDotField("Series.IsActual") + "=" + jii;
-						query += " AND " + TableDotField("Tile.isActual") + " = " + jii;
+						query += " AND " + TableDotField("Series.IsActual") + "=" + isTrue;
+						query += " AND " + TableDotField("Tile.isActual") + " = " + isTrue;
 					}
 					if (usableOnly)
 					{
@@ -597,8 +597,8 @@ namespace Priteza.Framework.DB.Tile
 
 			string query = "SELECT TOP " + count + " " + Table("Tile") + ".*";
 			query += " FROM ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ")";
-			query += " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
-			query += " AND (" + TableDotField("Tile", "IsActual") + "=" + jii + ")";
+			query += " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
+			query += " AND (" + TableDotField("Tile", "IsActual") + "=" + isTrue + ")";
 
 			return GetTilesByQuery(query, false, 0);
 		}

@@ -83,7 +83,7 @@ namespace Priteza.Framework.DB.Tile
 				{
 					query = query + " INNER JOIN " + Table("TileDominantColors") + " ON " + TableDotField("Tile.TileID") + " = " + TableDotField("TileDominantColors.TileID");
 				}
-				query = query + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
+				query = query + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
             }
 			else
 			{
@@ -120,7 +120,7 @@ namespace Priteza.Framework.DB.Tile
 			// the current culture writes 1,5 for 1.5.
 			if(thickness != null)	query = query + " AND (" + Field("Tile", "Thickness") + "=" + ((double)thickness).ToString().Replace(",", ".") + ")";
 
-			if (tileRange == TileRange.Actual) query = query + " AND (" + TableDotField("Tile", "IsActual") + "=" + jii + ")";
+			if (tileRange == TileRange.Actual) query = query + " AND (" + TableDotField("Tile", "IsActual") + "=" + isTrue + ")";
 			// Dates are wrapped in # because that is the Access date literal syntax.
 			if (tileRange == TileRange.New) query = query + " AND (" + TableDotField("Tile", "Updated") + " >= #" + FormatDateTime(dateTimeStartNew) + "#)";
 
@@ -227,7 +227,7 @@ namespace Priteza.Framework.DB.Tile
 			query = query + "," + Table("TileDominantColors") + ".*" ;
 			query = query + " FROM ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ")";
 			query = query + " INNER JOIN " + Table("TileDominantColors") + " ON " + TableDotField("Tile.TileID") + " = " + TableDotField("TileDominantColors.TileID");
-			query = query + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii ;
+			query = query + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue ;
 			// A brandId of 0 means all brands.
 			if(brandId != 0)
 				query = query + " AND (" + Field("Brand", "BrandID") + "=" + brandId + ")";
@@ -235,7 +235,7 @@ namespace Priteza.Framework.DB.Tile
 					query = query + " AND (" + Field("Tile", "TileTypeID") + "=" + tileType.TyleTypeID + ")";
 			// Only usable and active tiles from active brands are returned.
 			query = query + " AND (" + Field("Tile", "Unusable") + "=" + kIRxTZkIRxTZ + ")";
-			query = query + " AND (" + Field("Tile", "isActual") + "=" + jii + ")";
+			query = query + " AND (" + Field("Tile", "isActual") + "=" + isTrue + ")";
 			query = query + " AND " + Field("TileDominantColors", "PritezaPaletteID") + " IN ("+ colorpalletids +")";
 			
 			// Results go through GetTilesById rather than GetTiles(query).
@@ -255,7 +255,7 @@ namespace Priteza.Framework.DB.Tile
 			// The price and brand filters below are still added.
 			if (extendedTextField < 1)
 			{
-				query = "SELECT TOP 25000 " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
+				query = "SELECT TOP 25000 " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
 
 			}
 			else
@@ -269,26 +269,26 @@ namespace Priteza.Framework.DB.Tile
 					// Only the first non-empty text is used, in the order order number,
 					// description, colour. Any others are ignored.
 					if (orderNumberText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + jii + ") AND UCase(" + TableDotField("Tile.OrderNumber") + ") Like '%" + EscapeSqlText(orderNumberText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%'";
+						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + isTrue + ") AND UCase(" + TableDotField("Tile.OrderNumber") + ") Like '%" + EscapeSqlText(orderNumberText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%'";
 
 					else if (descriptionText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + jii + ") AND UCase(" + TableDotField("Tile.Description") + ") Like '%" + EscapeSqlText(descriptionText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%'";
+						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + isTrue + ") AND UCase(" + TableDotField("Tile.Description") + ") Like '%" + EscapeSqlText(descriptionText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%'";
 
 					else if (colorText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("TileColor") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + ") ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE UCase(" + TableDotField("TileColor.Name") + ") Like '%" + EscapeSqlText(colorText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%' AND (" + TableDotField("Brand.IsActual") + "=" + jii + ")";
+						query = query + Table("Tile") + ".* FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("TileColor") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + ") ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE UCase(" + TableDotField("TileColor.Name") + ") Like '%" + EscapeSqlText(colorText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "%' AND (" + TableDotField("Brand.IsActual") + "=" + isTrue + ")";
 				}
 				else
 				{
 					// Without contains, the comparison is an exact match, ignoring case because
 					// both sides are upper-cased.
 					if (orderNumberText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + jii + ") AND UCase(" + TableDotField("Tile.OrderNumber") + ") ='" + EscapeSqlText(orderNumberText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "'";
+						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + isTrue + ") AND UCase(" + TableDotField("Tile.OrderNumber") + ") ='" + EscapeSqlText(orderNumberText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "'";
 
 					else if (descriptionText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + jii + ") AND UCase(" + TableDotField("Tile.Description") + ") ='" + EscapeSqlText(descriptionText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "'";
+						query = query + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Brand.IsActual") + "=" + isTrue + ") AND UCase(" + TableDotField("Tile.Description") + ") ='" + EscapeSqlText(descriptionText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "'";
 
 					else if (colorText.Trim().Length > 0)
-						query = query + Table("Tile") + ".* FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("TileColor") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + ") ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE UCase(" + TableDotField("TileColor.Name") + ") = '" + EscapeSqlText(colorText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "' AND (" + TableDotField("Brand.IsActual") + "=" + jii + ")";
+						query = query + Table("Tile") + ".* FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("TileColor") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + ") ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE UCase(" + TableDotField("TileColor.Name") + ") = '" + EscapeSqlText(colorText.Trim().ToUpper(CultureInfo.InvariantCulture)) + "' AND (" + TableDotField("Brand.IsActual") + "=" + isTrue + ")";
 				}
 			}
 
@@ -313,13 +313,6 @@ namespace Priteza.Framework.DB.Tile
 			ExecuteNonQuery("INSERT INTO " + Table("TileToTileRef") + "(" + Field("TileToTileRef", "TileID") + "," + Field("TileToTileRef", "TileRefID") + ") VALUES ( " + tile.TileID + "," + tileRef.TileID + ")");
 		}
 
-		private static string EscapeSqlText(string text)
-		{
-			// Doubling single quotes keeps the text inside its SQL string literal. A null input
-			// stays null.
-			return text == null ? null : text.Replace("'", "''");
-		}
-
 		#endregion
 		//##################################################################################################################
 		#region 스타일 관련 DataModel
@@ -333,7 +326,7 @@ namespace Priteza.Framework.DB.Tile
 					return;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					// Create Style
@@ -395,7 +388,7 @@ namespace Priteza.Framework.DB.Tile
 					styleId = GetNewID(style);
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					// Create Style
@@ -449,7 +442,7 @@ namespace Priteza.Framework.DB.Tile
 					languageId = GetNewID(language);
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					// Create Language
@@ -494,7 +487,7 @@ namespace Priteza.Framework.DB.Tile
 					return;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					oleDbCommand.CommandText = "DELETE FROM " + Table("Style") + " WHERE " + Field("Style", "StyleID") + "=" + style.StyleID;
@@ -524,7 +517,7 @@ namespace Priteza.Framework.DB.Tile
 					return;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				string stExec = "DELETE FROM " + Table("TileStyle") + " WHERE " +
 					Field("TileStyle", "TileStyleID") + "=" + style.StyleID;
 
@@ -565,7 +558,7 @@ namespace Priteza.Framework.DB.Tile
 					return ret;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				string stExec = "DELETE FROM " + Table("TileStyle");
 
 				oleDbCommand.CommandText = stExec;
@@ -594,7 +587,7 @@ namespace Priteza.Framework.DB.Tile
 					return;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					// Name, ImageFileName and Description must not be null. Replace is called on
@@ -640,7 +633,7 @@ namespace Priteza.Framework.DB.Tile
 					return;
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 					string stExec = "UPDATE " + Table("TileStyle") + " SET " + Field("TileStyle", "Name") + "='" + style.Name.Replace("'", "''") + "', ";
@@ -706,14 +699,14 @@ namespace Priteza.Framework.DB.Tile
 					numbersLists.Add(dataToAppend);
 
 				// Create Comand
-				System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+				System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
 				try
 				{
 
 					foreach (string numbers in numbersLists)
 					{
 						string stExec = "UPDATE " + Table("Tile") + " SET " +
-							Field("Tile", "UpdateMapsNeeded") + "=" + jii;
+							Field("Tile", "UpdateMapsNeeded") + "=" + isTrue;
 						
 						stExec = stExec + " WHERE " + Field("Tile", "TileID") + " in (" + numbers +")";
 						oleDbCommand.CommandText = stExec;
@@ -780,11 +773,11 @@ namespace Priteza.Framework.DB.Tile
 				// Open the connection
 				OpenConnectionOrMarkRunning(true);
                 // Create Comand
-                System.Data.Common.DbCommand oleDbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
                 oleDbCommand.CommandText = query;
 
                 // column list
-                List<string> columns = GetTableColumns("Tile", jij);
+                List<string> columns = GetTableColumns("Tile", connection);
 
                 // Execute query
                 DbDataReader reader = oleDbCommand.ExecuteReader();

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Collections;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Materials;
 using Priteza.Datamodel.Materials.Textures;
@@ -31,10 +30,10 @@ namespace Priteza.Framework.DB.Tile
             try
             {
                 
-                OpenConnection(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = SQLquery;
-                var tableColoumns =  GetTableColumns("Tile",jij);
+                var tableColoumns =  GetTableColumns("Tile",connection);
                 DbDataReader reader = command.ExecuteReader();
                 try
                 {
@@ -817,8 +816,8 @@ namespace Priteza.Framework.DB.Tile
             UInt32 packing = 0;
             try
             {
-                OpenConnection(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = SQLquery;
 
                 DbDataReader reader = command.ExecuteReader();
@@ -861,8 +860,8 @@ namespace Priteza.Framework.DB.Tile
 			object obj = System.DBNull.Value;
 			try
 			{
-				OpenConnection(true);
-				DbCommand command = jij.CreateCommand();
+				TryOpenConnection(true);
+				DbCommand command = connection.CreateCommand();
 				command.CommandText = SQLquery;
 
 				DbDataReader reader = command.ExecuteReader();
@@ -907,8 +906,8 @@ namespace Priteza.Framework.DB.Tile
             string SQLquery = "SELECT " + TableDotField("Tile.TileID") + ", " +TableDotField("Tile.OrderNumber") + ", " + TableDotField("Tile.PriceUnitID") + ", " + TableDotField("Tile.Price") + ", " + TableDotField("Tile.PriceGroupID") + " FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Brand.BrandID") + "=" + brandID;
             try
             {
-                OpenConnection(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = SQLquery;
 
                 DbDataReader reader = command.ExecuteReader();
@@ -983,8 +982,8 @@ namespace Priteza.Framework.DB.Tile
 
             try
             {
-                OpenConnection(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + Table("Style");
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -1032,8 +1031,8 @@ namespace Priteza.Framework.DB.Tile
 
             try
             {
-                OpenConnection(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + Table("TileStyle");
                 DbDataReader reader = command.ExecuteReader();
                 try

@@ -103,8 +103,8 @@ namespace Priteza.Framework.DB.Tile
                 Priteza.Datamodel.Tiles.Language language;
                 try
                 {
-                    L9n4AZ(true);
-                    System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                    TryOpenConnection(true);
+                    System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                     // Languages is cleared and read here first so setLanguage can be matched by
                     // Name before the full read.
                     Languages.Clear();
@@ -134,7 +134,7 @@ namespace Priteza.Framework.DB.Tile
                 {
                     // The connection is released before TranslateDB runs, and the parameterless
                     // read opens it again.
-                    jjb();
+                    DecreaseLoadingCounter();
                 }
                 language = null;
                 if (Languages != null && Languages.Count > 0)
@@ -170,8 +170,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                L9n4AZ(true);
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 Languages.Clear();
                 dbCommand.CommandText = "SELECT * FROM " + Table("Languages");
                 System.Data.Common.DbDataReader dbDataReader = dbCommand.ExecuteReader();
@@ -510,7 +510,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -548,11 +548,11 @@ namespace Priteza.Framework.DB.Tile
             {
                 // If the connection cannot be opened, this returns null instead of throwing, so
                 // callers must handle null.
-                if (!L9n4AZ(true))
+                if (!TryOpenConnection(true))
                 {
                     return null;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 // The bool is concatenated as "True" or "False" into the SQL text, so the filter
                 // relies on Access reading those literals as booleans.
                 dbCommand.CommandText = "SELECT * FROM " + Table("Brand") + " WHERE " + Field("Brand", "Single") + "=" + singleSetup;
@@ -621,7 +621,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return brandCollection;
         }
@@ -637,9 +637,9 @@ namespace Priteza.Framework.DB.Tile
             string text = "SELECT * FROM " + Table("Brand");
             if (actualOnly)
             {
-                // jii is concatenated as the value for a true boolean column. The same token is
+                // isTrue is concatenated as the value for a true boolean column. The same token is
                 // used for Tile.Modified below.
-                text = text + " WHERE " + TableDotField("Brand.IsActual") + "=" + jii;
+                text = text + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
             }
             // The results are ordered by Priority and then ShortName. A null Priority is sorted in
             // the database before it is read here as 3.
@@ -690,10 +690,10 @@ namespace Priteza.Framework.DB.Tile
             {
                 // DISTINCT stops a brand from repeating once for each modified tile it has across
                 // its series.
-                string text = "SELECT DISTINCT " + Table("Brand") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Tile.Modified") + "=" + jii + ")";
+                string text = "SELECT DISTINCT " + Table("Brand") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Tile.Modified") + "=" + isTrue + ")";
                 if (actual)
                 {
-                    text = text + " AND (" + TableDotField("Brand.IsActual") + "=" + jii + ")";
+                    text = text + " AND (" + TableDotField("Brand.IsActual") + "=" + isTrue + ")";
                 }
                 return QueryBrands(text);
             }
@@ -726,8 +726,8 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                L9n4AZ(true);
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 dbCommand.CommandText = "SELECT " + Field("PritezaPalette", "PaletteID") + ", " + Field("PritezaPalette", "ColorRgb") + " FROM " + Table("PritezaPalette") + " WHERE " + Field("PritezaPalette", "PaletteID") + " IN (" + text + ")";
                 System.Data.Common.DbDataReader dbDataReader = dbCommand.ExecuteReader();
                 try
@@ -756,7 +756,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return list;
         }
@@ -767,8 +767,8 @@ namespace Priteza.Framework.DB.Tile
             Priteza.Datamodel.Tiles.BrandGroupCollection brandGroupCollection = new Priteza.Datamodel.Tiles.BrandGroupCollection();
             try
             {
-                L9n4AZ(true);
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 // Brand groups are read first into a fresh local collection so each brand can link
                 // to its group object while its row is read.
                 dbCommand.CommandText = "SELECT * FROM " + Table("BrandGroup");
@@ -799,7 +799,7 @@ namespace Priteza.Framework.DB.Tile
                 dbDataReader = dbCommand.ExecuteReader();
                 // The Brand column list is fetched once per query, so HasImages is tested by
                 // presence rather than by catching an error per row.
-                tableColumns = GetTableColumns("Brand", jij);
+                tableColumns = GetTableColumns("Brand", connection);
                 try
                 {
                     while (dbDataReader.Read())
@@ -860,16 +860,16 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return brandCollection;
         }
 
         public void ReadSeries()
         {
-            // Only series whose brand has IsActual set to jii are loaded. ReadAllSeries takes
+            // Only series whose brand has IsActual set to isTrue are loaded. ReadAllSeries takes
             // every row in Series.
-            string qry = "SELECT " + Table("Series") + ".* FROM " + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + jii + "))";
+            string qry = "SELECT " + Table("Series") + ".* FROM " + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + isTrue + "))";
             ZzUtJ(qry);
         }
     }

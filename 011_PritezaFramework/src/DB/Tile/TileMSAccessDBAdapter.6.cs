@@ -5,11 +5,7 @@ using System.Data.OleDb;
 using System.Data;
 using System.Data.Common;
 using System.Text;
-using Priteza.Datamodel.Collections;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Management;
-using Priteza.DB.Generic;
-using Priteza.Framework.DB.Utils;
 using Priteza.Framework.Diagnostics;
 using TileDatamodel = Priteza.Datamodel.Tiles;
 using Priteza.Utils;
@@ -29,8 +25,8 @@ namespace Priteza.Framework.DB.Tile
             TileDatamodel.SeriesCollection seriesList = new TileDatamodel.SeriesCollection();
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -90,7 +86,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             // The loaded collection is published only after all rows have been read. On an early
             // return or an exception, the previously loaded collection stays in place.
@@ -104,8 +100,8 @@ namespace Priteza.Framework.DB.Tile
             TileDatamodel.SeriesGroupCollection seriesGroups = new TileDatamodel.SeriesGroupCollection();
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 
                     command.CommandText = "SELECT * FROM " + Table("SeriesGroup");
                 DbDataReader reader = command.ExecuteReader();
@@ -124,7 +120,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             LtGwWZLtGwWZ = seriesGroups;
         }
@@ -164,8 +160,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (L9n4AZ(true) == false) return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false) return;
+                DbCommand command = connection.CreateCommand();
                 // With exceptBrand set, every price group not used by a tile of this brand is
                 // deleted, including groups used by no tile at all. Without it, groups used by
                 // this brand's tiles are deleted even if other brands use them too.
@@ -188,7 +184,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
         
@@ -198,8 +194,8 @@ namespace Priteza.Framework.DB.Tile
             TileDatamodel.PriceGroupCollection priceGroups = new TileDatamodel.PriceGroupCollection();
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + Table("PriceGroup");
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -217,7 +213,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             ijMy9ZijMy9Z = priceGroups;
         }
@@ -245,8 +241,8 @@ namespace Priteza.Framework.DB.Tile
             PackingCollection packings = new PackingCollection();
             try
             {
-                if (L9n4AZ(true) == false) return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false) return;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + Table("Packing");
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -264,7 +260,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             Q42gqQ42gq = packings;
         }
@@ -305,9 +301,9 @@ namespace Priteza.Framework.DB.Tile
 
         public void ReadFormats()
         {
-            // Only formats used by at least one tile of a brand whose IsActual equals jii are
+            // Only formats used by at least one tile of a brand whose IsActual equals isTrue are
             // loaded. DISTINCT removes the repeats caused by the joins.
-            string query = "SELECT DISTINCT " + Table("Format") + ".* FROM " + Table("Format") + " INNER JOIN ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Format.FormatID") + "=" + TableDotField("Tile.FormatID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + jii + "))";
+            string query = "SELECT DISTINCT " + Table("Format") + ".* FROM " + Table("Format") + " INNER JOIN ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Format.FormatID") + "=" + TableDotField("Tile.FormatID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + isTrue + "))";
             Form(query);
         }
         public void ReadAllFormats()
@@ -322,8 +318,8 @@ namespace Priteza.Framework.DB.Tile
             TileDatamodel.FormatCollection formats = new TileDatamodel.FormatCollection();
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -349,7 +345,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             jio = formats;
         }
@@ -360,10 +356,10 @@ namespace Priteza.Framework.DB.Tile
 
             try
             {
-                if (L9n4AZ(true) == false) return new List<uint>();
+                if (TryOpenConnection(true) == false) return new List<uint>();
                 string sqlText = "SELECT DISTINCT " + TableDotField("Tile", "FormatID") + " FROM " + Table("Tile");
 
-                DbCommand command = jij.CreateCommand();
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = sqlText;
 
                 DbDataReader dataReader = command.ExecuteReader();
@@ -390,7 +386,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
             return formatIdList;
@@ -400,7 +396,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (L9n4AZ(true) == false) return;
+                if (TryOpenConnection(true) == false) return;
                 StringBuilder sIds = new StringBuilder();
                 // Builds a comma list with no trailing comma, for example 3,7,12 for ids {3, 7,
                 // 12}. An empty list produces "IN ()", which the database rejects.
@@ -414,13 +410,13 @@ namespace Priteza.Framework.DB.Tile
                         sIds.Append(id);
                 }
 
-                DbCommand command = jij.CreateCommand();
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "DELETE FROM " + Table("Format") + " WHERE " + TableDotField("Format","FormatID") + " IN (" + sIds + ")";
                 command.ExecuteNonQuery();
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
         }
@@ -429,8 +425,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (L9n4AZ(true) == false) return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false) return;
+                DbCommand command = connection.CreateCommand();
                 // Same IN / NOT IN rule as DeletePriceGroups: exceptBrand deletes every format not
                 // referenced by a tile of this brand, including unreferenced formats.
                 string inClause = exceptBrand ? " NOT IN " : " IN ";
@@ -453,7 +449,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
 
 
@@ -464,8 +460,8 @@ namespace Priteza.Framework.DB.Tile
             uint tileId = 0;
             try
             {
-                if (L9n4AZ(true) == false) return true;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false) return true;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT TOP 1 " + TableDotField("Tile", "TileID") + " FROM " + Table("Tile") +
                                   " WHERE " +
                                   TableDotField("Tile", "FormatID") + " = " + formatId;
@@ -489,7 +485,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             // A tile ID of 0 is treated as no tile, so the format counts as in use only if some
             // tile with a non-zero ID references it. If the connection cannot be opened, the
@@ -524,9 +520,9 @@ namespace Priteza.Framework.DB.Tile
             {
                 // The result of opening the connection is ignored here, unlike the other readers,
                 // so the command runs even when the open reports failure.
-                L9n4AZ(true);
+                TryOpenConnection(true);
 
-                DbCommand command = jij.CreateCommand();
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "SELECT * FROM " + Table("Managers");
                 DbDataReader reader = command.ExecuteReader();
 
@@ -558,7 +554,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return managers;
         }
@@ -635,8 +631,8 @@ namespace Priteza.Framework.DB.Tile
         public void ReadTileColors()
         {
             // Same filter as ReadFormats, applied to colours: only colours used by tiles of brands
-            // matching jii.
-            string query = "SELECT DISTINCT " + Table("TileColor") + ".* FROM " + Table("TileColor") + " INNER JOIN ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + jii + "))";
+            // matching isTrue.
+            string query = "SELECT DISTINCT " + Table("TileColor") + ".* FROM " + Table("TileColor") + " INNER JOIN ((" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("TileColor.TileColorID") + "=" + TableDotField("Tile.TileColorID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + isTrue + "))";
             LoadTileColors(query);
         }
 
@@ -653,8 +649,8 @@ namespace Priteza.Framework.DB.Tile
             TileDatamodel.TileColorCollection tileColors = new TileDatamodel.TileColorCollection();
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -684,7 +680,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             d0Ftd0Ft = tileColors;
         }
@@ -699,8 +695,8 @@ namespace Priteza.Framework.DB.Tile
             string valueName = null;
             try
             {
-                if (L9n4AZ(true) == false)  return valueName;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return valueName;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "Select * FROM " + Table("TileBarcode") + "  WHERE " + TableDotField("TileBarcode.TileID") + " = " + tileID;
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -727,7 +723,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return valueName;
 
@@ -738,8 +734,8 @@ namespace Priteza.Framework.DB.Tile
             Hashtable barcodes = new Hashtable();
             try
             {
-                if (L9n4AZ(true) == false)  return barcodes;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return barcodes;
+                DbCommand command = connection.CreateCommand();
                 command.CommandText = "Select * FROM " + Table("TileBarcode");
                 DbDataReader reader = command.ExecuteReader();
                 try
@@ -787,7 +783,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return barcodes;
 
@@ -799,8 +795,8 @@ namespace Priteza.Framework.DB.Tile
             Dictionary<uint, string> barcodes = new Dictionary<uint, string>();
             try
             {
-                if (L9n4AZ(true) == false)  return barcodes;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return barcodes;
+                DbCommand command = connection.CreateCommand();
                 string sql = "SELECT " + Table("TileBarcode") + ".* FROM ((" + Table("Brand") +
                 " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") +
                 ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") +
@@ -850,7 +846,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return barcodes;
 
@@ -860,8 +856,8 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (L9n4AZ(true) == false)  return;
-                DbCommand command = jij.CreateCommand();
+                if (TryOpenConnection(true) == false)  return;
+                DbCommand command = connection.CreateCommand();
                 try
                 {
                     string sql = "INSERT INTO " + Table("TileBarcode") + " (" + Field("TileBarcode", "TileID") + ","+
@@ -882,7 +878,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -890,9 +886,9 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (L9n4AZ(true) == false)  return;
+                if (TryOpenConnection(true) == false)  return;
 
-                DbCommand command = jij.CreateCommand();
+                DbCommand command = connection.CreateCommand();
                 try
                 {
                     string sql = "UPDATE " + Table("TileBarcode") + " SET " + Field("TileBarcode", "TypeBarcode") + " = " + typeBarcode.ToString()
@@ -915,7 +911,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
         public Priteza.Datamodel.Tiles.Tile GetTileByBarcode(string barcode)
@@ -965,8 +961,8 @@ namespace Priteza.Framework.DB.Tile
                 // match, the last one wins. Any error while reading rows returns null instead of
                 // throwing.
                 Priteza.Datamodel.Tiles.TileSet tileSet = new Priteza.Datamodel.Tiles.TileSet();
-                L9n4AZ(true);
-                DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                DbCommand command = connection.CreateCommand();
                 string sql = "SELECT * FROM " + Table("TileSet") + " WHERE " + Field("TileSet", "TileSetID")+"=" + TilesetID.ToString();
                 command.CommandText = sql;
                 DbDataReader reader = command.ExecuteReader();
@@ -1029,7 +1025,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 

@@ -109,10 +109,10 @@ namespace Priteza.Framework.DB.Tile {
             {
                 // If the connection cannot be opened, an empty collection is returned, so callers
                 // cannot tell a failure from no matches.
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return tilesetColl;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                 System.Data.Common.DbDataReader reader = command.ExecuteReader();
                 try
@@ -386,8 +386,8 @@ namespace Priteza.Framework.DB.Tile {
             {
                 // Today's date is used when no brand other than 333 has a LastUpdate value.
                 DateTime date = DateTime.Today;
-                OpenConnection(true);
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 // Brand 333 is excluded from the latest-update date.
                 command.CommandText = "SELECT MAX(" + TableDotField("Brand.LastUpdate") + ") AS DateValue FROM " + Table("Brand") +
                     " WHERE " + TableDotField("Brand.BrandID") + "<> 333";
@@ -433,10 +433,10 @@ namespace Priteza.Framework.DB.Tile {
                 uint id = 0;
                 // A failed open yields 0, which callers turn into ID 1 or a brand's first ID. It
                 // is not reported as an error.
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return id;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
 
                 System.Data.Common.DbDataReader reader = command.ExecuteReader();
@@ -509,14 +509,14 @@ namespace Priteza.Framework.DB.Tile {
             TSetTileContainerCollection tilesetTiles = new TSetTileContainerCollection();
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return tilesetTiles;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                 // Column names are read before the query so ExtractTileInternal can map only the
                 // columns that exist in this database's Tile table.
-                List<string> tileColumns = GetTableColumns("Tile", jij);
+                List<string> tileColumns = GetTableColumns("Tile", connection);
                 System.Data.Common.DbDataReader reader = command.ExecuteReader();
                 try
                 {
@@ -569,7 +569,7 @@ namespace Priteza.Framework.DB.Tile {
              List<TileSetToTiteRef> tilesetTileRefColl = new  List<TileSetToTiteRef>();
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return null;
 
                 // This uses the same brand join and TileSetID < 500001 filter as
@@ -581,7 +581,7 @@ namespace Priteza.Framework.DB.Tile {
                       Table("TileSetToTileRef") + " ON " + TableDotField("TileSet.TileSetID") + " = " +
                       TableDotField("TileSetToTileRef.TileSetID") + " WHERE " + TableDotField("Brand.BrandID") + "=" + brand.BrandID +
                       " AND " + TableDotField("TileSetToTileRef.TileSetID") + " < 500001";
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 command.CommandText = query;
                
                 System.Data.Common.DbDataReader reader = command.ExecuteReader();
@@ -665,8 +665,8 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                OpenConnection(true);
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                     command.CommandText = "UPDATE " + Table("Destination") + " INNER JOIN [" + Table("Translation") + "] ON " +
@@ -757,10 +757,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                     // Text values are quoted with doubled single quotes, so Name and Description
@@ -800,10 +800,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
 
@@ -835,10 +835,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                     uint brandGroupID;
@@ -892,10 +892,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                     // Name, Description and HomePage must be non-null, because each is escaped by
@@ -931,10 +931,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                     uint brandGroupID;
@@ -984,10 +984,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 try
                 {
                    
@@ -1019,10 +1019,10 @@ namespace Priteza.Framework.DB.Tile {
         {
             try
             {
-                if (!OpenConnection(true))
+                if (!TryOpenConnection(true))
                     return;
 
-                System.Data.Common.DbCommand command = jij.CreateCommand();
+                System.Data.Common.DbCommand command = connection.CreateCommand();
                 // Only the Brand row is removed. Series, tiles and tilesets linked to it are left
                 // to the database's own rules.
                 command.CommandText = "DELETE FROM " + Table("Brand") + " WHERE " + Field("Brand", "BrandID") + "=" + brand.BrandID;

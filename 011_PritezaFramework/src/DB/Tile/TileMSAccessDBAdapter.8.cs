@@ -1,4 +1,3 @@
-using Ini;
 using System;
 using System.Collections.Generic;
 using System.Data;
@@ -9,7 +8,6 @@ using System.Linq;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Data;
 using Priteza.Framework.Diagnostics;
 namespace Priteza.Framework.DB.Tile
 {
@@ -20,9 +18,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// The flag is written unquoted into the SQL for both columns, so it must
 					// already be a literal Access accepts (for example True or False). Returns the
 					// rows changed, or -1 after reporting a database error.
@@ -61,9 +59,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// Removes the dominant colour rows of every tile in the series through the two
 					// joins; the tiles and the series themselves stay.
 					dbCommand.CommandText = string.Concat(new object[]
@@ -106,9 +104,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						// A series without a group is stored with group ID 0.
@@ -195,9 +193,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// The new ID is taken before the insert and written back to the group only
 					// after ExecuteNonQuery returns, so a failed insert leaves the group's ID
 					// unchanged.
@@ -267,8 +265,8 @@ namespace Priteza.Framework.DB.Tile
 			{
 				// The result of OpenDb is ignored here, unlike most methods in this class;
 				// CreateCommand runs even if opening failed.
-				this.OpenDb(true);
-				DbCommand dbCommand = this.jij.CreateCommand();
+				this.TryOpenConnection(true);
+				DbCommand dbCommand = this.connection.CreateCommand();
 				try
 				{
 					// Missing texture text is stored as an empty string rather than NULL.
@@ -328,9 +326,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -380,9 +378,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new string[]
@@ -433,9 +431,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -477,8 +475,8 @@ namespace Priteza.Framework.DB.Tile
 			TileShape result = null;
 			try
 			{
-				this.OpenDb(true);
-				DbCommand dbCommand = this.jij.CreateCommand();
+				this.TryOpenConnection(true);
+				DbCommand dbCommand = this.connection.CreateCommand();
 				// Joins on the tile's shape ID; if several rows match, the last one read wins, and
 				// null is returned when none match.
 				dbCommand.CommandText = string.Concat(new object[]
@@ -538,8 +536,8 @@ namespace Priteza.Framework.DB.Tile
 			TileShape result = null;
 			try
 			{
-				this.OpenDb(true);
-				DbCommand dbCommand = this.jij.CreateCommand();
+				this.TryOpenConnection(true);
+				DbCommand dbCommand = this.connection.CreateCommand();
 				dbCommand.CommandText = string.Concat(new object[]
 				{
 					"SELECT ",
@@ -584,8 +582,8 @@ namespace Priteza.Framework.DB.Tile
 			List<TileShape> list = new List<TileShape>();
 			try
 			{
-				this.OpenDb(true);
-				DbCommand dbCommand = this.jij.CreateCommand();
+				this.TryOpenConnection(true);
+				DbCommand dbCommand = this.connection.CreateCommand();
 				dbCommand.CommandText = "SELECT " + this.Table("TileShape") + ".*  FROM " + this.Table("TileShape");
 				DbDataReader dataReader = dbCommand.ExecuteReader();
 				try
@@ -620,8 +618,8 @@ namespace Priteza.Framework.DB.Tile
 			List<Profile3D> list = new List<Profile3D>();
 			try
 			{
-				this.OpenDb(true);
-				DbCommand dbCommand = this.jij.CreateCommand();
+				this.TryOpenConnection(true);
+				DbCommand dbCommand = this.connection.CreateCommand();
 				dbCommand.CommandText = "SELECT * FROM " + this.Table("Profile3D");
 				DbDataReader dataReader = dbCommand.ExecuteReader();
 				try
@@ -671,9 +669,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						// An ID of 0 means "not yet assigned": the next ID is the current maximum
@@ -734,9 +732,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -779,9 +777,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -827,9 +825,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -874,9 +872,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						dbCommand.CommandText = string.Concat(new object[]
@@ -927,9 +925,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						string commandText = string.Concat(new object[]
@@ -975,9 +973,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"DELETE FROM ",
@@ -1003,9 +1001,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"DELETE FROM ",
@@ -1035,9 +1033,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"DELETE FROM ",
@@ -1064,9 +1062,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					try
 					{
 						// As in AppendSeries, the parameters are bound by position, so NewDate
@@ -1152,9 +1150,9 @@ namespace Priteza.Framework.DB.Tile
 			int result = 0;
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// A group without info is stored with InfoID 0.
 					uint value = (seriesGroup.Info != null) ? seriesGroup.Info.InfoID : 0u;
 					dbCommand.CommandText = string.Concat(new object[]
@@ -1211,9 +1209,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"DELETE FROM ",
@@ -1239,9 +1237,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// Tiles are found through their series, so this must run before
 					// DeleteSeries(Brand).
 					dbCommand.CommandText = string.Concat(new object[]
@@ -1277,9 +1275,9 @@ namespace Priteza.Framework.DB.Tile
 		{
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"DELETE FROM ",
@@ -1314,9 +1312,9 @@ namespace Priteza.Framework.DB.Tile
 			}
 			try
 			{
-				if (this.OpenDb(true))
+				if (this.TryOpenConnection(true))
 				{
-					DbCommand dbCommand = this.jij.CreateCommand();
+					DbCommand dbCommand = this.connection.CreateCommand();
 					// One command object is reused and each tile is deleted by its own statement;
 					// an error stops the loop with the earlier deletes already done.
 					foreach (Tile tile in tiles)
@@ -1355,11 +1353,11 @@ namespace Priteza.Framework.DB.Tile
 			int num = 1;
 			try
 			{
-				if (!this.OpenDb(true))
+				if (!this.TryOpenConnection(true))
 				{
 					return 0;
 				}
-				DbCommand dbCommand = this.jij.CreateCommand();
+				DbCommand dbCommand = this.connection.CreateCommand();
 				try
 				{
 					// The builder receives the command as well as the tile, so it may add

@@ -14,7 +14,7 @@ namespace Priteza.Framework.DB.Tile
             int num = 1;
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
@@ -24,7 +24,7 @@ namespace Priteza.Framework.DB.Tile
                 bool flag = VersionStructure >= new Version(2, 0) && tile.AdvancedMaterial != null;
                 try
                 {
-                    System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                    System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                     System.Data.OleDb.OleDbParameter oleDbParameter = null;
                     // Dates are bound as parameters rather than written into the SQL text. OleDb
                     // binds parameters by position, so Updated, NewDate, DeletedDate, MaterialData
@@ -374,7 +374,7 @@ namespace Priteza.Framework.DB.Tile
             finally
             {
                 // jjb runs on every path, including the early return when opening fails.
-                jjb();
+                DecreaseLoadingCounter();
             }
 
         }
@@ -388,11 +388,11 @@ namespace Priteza.Framework.DB.Tile
             int num = 0;
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     dbCommand.CommandText = "INSERT INTO " + Table("TileDominantColors") + "(" + Field("TileDominantColors", "TileID") + ", " + Field("TileDominantColors", "ColorRgb") + ", " + Field("TileDominantColors", "ColorWeight") + ", " + Field("TileDominantColors", "PritezaPaletteID") + ") VALUES ( " + color.TileId + ", " + color.ColorRgb + ", " + color.ColorWeight + ", " + color.PritezaPaletteID + ")";
@@ -410,7 +410,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -422,11 +422,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 int result;
                 try
                 {
@@ -445,7 +445,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -458,11 +458,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     string text = "UPDATE " + Table("TileSet") + " SET " + Field("TileSet", "Name") + "='" + tileset.Name.Replace("'", "''") + "', " + Field("TileSet", "BaseSize") + "=" + tileset.Size + ", " + Field("TileSet", "StyleID") + "=" + tileset.Style + ", " + Field("TileSet", "Description") + "='" + tileset.Description.Replace("'", "''") + "', " + Field("TileSet", "SeriesID") + "=" + tileset.MainSeries.SeriesID;
@@ -482,7 +482,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
         /// <summary>
@@ -497,11 +497,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     string commandText = "DELETE FROM " + Table("TileSet") + " WHERE " + Field("TileSet", "TileSetID") + "=" + tileset.TileSetID;
@@ -518,7 +518,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -533,11 +533,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     string commandText = "DELETE FROM " + Table("TileSet") + " WHERE " + Field("TileSet", "SeriesID") + "=" + series.SeriesID;
@@ -554,7 +554,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -574,11 +574,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 // Each insert has its own try, so one failing row does not stop the rest.
                 foreach (Datamodel.Tiles.TSetTileContainer tile in tileset.Tiles)
                 {
@@ -601,7 +601,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -613,11 +613,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 foreach (Datamodel.Tiles.TSetTileContainer tsTile in tsTiles)
                 {
                     try
@@ -637,7 +637,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -656,11 +656,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     string commandText = "DELETE FROM " + Table("TileSetToTileRef") + " WHERE " + Field("TileSetToTileRef", "TileSetID") + "=" + tileset.TileSetID;
@@ -677,7 +677,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -701,11 +701,11 @@ namespace Priteza.Framework.DB.Tile
             uint result = 0u;
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0u;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 dbCommand.CommandText = commandText;
                 System.Data.Common.DbDataReader dbDataReader = dbCommand.ExecuteReader();
                 try
@@ -726,7 +726,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -750,11 +750,11 @@ namespace Priteza.Framework.DB.Tile
             string commandText = "INSERT INTO " + Table("Packing") + " (" + Field("Packing", "PackingID") + "," + Field("Packing", "BoxPerPalette") + "," + Field("Packing", "PiecesPerBox") + "," + Field("Packing", "KgPerBox") + "," + Field("Packing", "M2PerBox") + ") VALUES (" + packing.PackingID + "," + packing.BoxPerPalette + "," + packing.PiecesPerBox + ",'" + packing.KgPerBox + "','" + packing.M2PerBox + "')";
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 dbCommand.CommandText = commandText;
                 num = dbCommand.ExecuteNonQuery();
             }
@@ -764,7 +764,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             if (num > 0)
             {
@@ -781,11 +781,11 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 string text = (exceptBrand ? " NOT IN " : " IN ");
                 // The subquery is nested Access-style joins: Brand to Series to Tile to Packing.
                 // DISTINCT keeps only the packing IDs.
@@ -799,7 +799,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
         }
 
@@ -820,11 +820,11 @@ namespace Priteza.Framework.DB.Tile
             int num = 0;
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     string commandText = "UPDATE " + Table("Packing") + " SET " + Field("Packing", "PiecesPerBox") + "=" + packing.PiecesPerBox + ", " + Field("Packing", "BoxPerPalette") + "=" + packing.BoxPerPalette + ", " + Field("Packing", "KgPerBox") + "='" + packing.KgPerBox + "', " + Field("Packing", "M2PerBox") + "='" + packing.M2PerBox + "' WHERE " + Field("Packing", "PackingID") + "=" + packing.PackingID;
@@ -841,7 +841,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return num;
         }
@@ -870,11 +870,11 @@ namespace Priteza.Framework.DB.Tile
             string commandText = "INSERT INTO " + Table("Material") + " (" + Field("Material", "MaterialID") + ", [" + Field("Material", "Name") + "], [" + Field("Material", "Description") + "], [" + Field("Material", "Image") + "], [" + Field("Material", "WordID") + "]) VALUES ( " + material.MaterialID + " ,'" + material.Name?.Replace("'", "''") + "' ,'" + material.Description?.Replace("'", "''") + "','" + material.ImageFileName.Replace("'", "''") + "', " + material.WordID + " );";
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return 0;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 dbCommand.CommandText = commandText;
                 result = dbCommand.ExecuteNonQuery();
             }
@@ -884,7 +884,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-                jjb();
+                DecreaseLoadingCounter();
             }
             return result;
         }
@@ -925,11 +925,11 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!L9n4AZ(create: true))
+                if (!TryOpenConnection(create: true))
                 {
                     return null;
                 }
-                System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+                System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
                     dbCommand.CommandText = query;
@@ -960,11 +960,11 @@ namespace Priteza.Framework.DB.Tile
             {
                 return result;
             }
-            if (!L9n4AZ(create: true))
+            if (!TryOpenConnection(create: true))
             {
                 return null;
             }
-            System.Data.Common.DbCommand dbCommand = jij.CreateCommand();
+            System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
             dbCommand.CommandText = query;
             result = dbCommand.ExecuteReader();
             return result;
@@ -979,8 +979,8 @@ namespace Priteza.Framework.DB.Tile
         public int SaveModifiedTilesToTileImport(Datamodel.Tiles.Brand brand)
         {
             // Copies whole tile rows with SELECT Tile.*, so TileImport must have the same columns
-            // in the same order as Tile. Only rows whose Modified field equals jii are copied.
-            string sQLCommandString = "INSERT INTO " + Table("TileImport") + " SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + " = " + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + " = " + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Tile.Modified") + "=" + jii + " AND " + TableDotField("Brand.BrandID") + "=" + brand.BrandID;
+            // in the same order as Tile. Only rows whose Modified field equals isTrue are copied.
+            string sQLCommandString = "INSERT INTO " + Table("TileImport") + " SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + " = " + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + " = " + TableDotField("Tile.SeriesID") + " WHERE " + TableDotField("Tile.Modified") + "=" + isTrue + " AND " + TableDotField("Brand.BrandID") + "=" + brand.BrandID;
             return ExecuteNonQuery(sQLCommandString);
         }
 

@@ -11,13 +11,8 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Framework.DB;
 using Priteza.Framework.Diagnostics;
 using System.Data;
-using Priteza.Framework.Utilities;
-using Priteza.Framework.Utilities.Files;
-using Priteza.Framework.Utilities.Text;
-using Priteza.Framework.Utilities.CSharp;
 using System.IO;
 using System.Reflection;
-using Microsoft.Office.Interop.Access.Dao;
 
 namespace Priteza.Framework.DB.Tile
 {
@@ -536,7 +531,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 // Reconnect failures are only reported; the caller of TryOpenConnection still gets
                 // true.
-                ErrorManager.Report($"{nameof(TileMSAccessAdapter)}::TryReconnect ", "", ex, AssemblyUtil.Inf.AppTitle);
+                ErrorManager.Report($"{nameof(TileMSAccessDBAdapter)}::TryReconnect ", "", ex, AssemblyUtil.Inf.AppTitle);
             }
         }
 
@@ -587,7 +582,7 @@ namespace Priteza.Framework.DB.Tile
             }
             catch (Exception ex)
             {
-                ErrorManager.Report($"{nameof(TileMSAccessAdapter)}::{nameof(CloseConnection)}() ", "", ex, AssemblyUtil.Inf.AppTitle);
+                ErrorManager.Report($"{nameof(TileMSAccessDBAdapter)}::{nameof(CloseConnection)}() ", "", ex, AssemblyUtil.Inf.AppTitle);
             }
             finally
             {

@@ -1,13 +1,9 @@
 using System;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Serializers;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.Collections;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.IO;
-using Priteza.PritezaUtils;
-using Priteza.GalmeRel;
 using Priteza.Framework.Diagnostics;
 
 

@@ -2,7 +2,6 @@ using System;
 using System.Data.Common;
 using System.Data.SqlClient;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Common;
 using System.Xml.Serialization;
 using System.Data.OleDb;
 

@@ -785,7 +785,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Apply_Tile_Composition, "TILE_COMPOSITION", "");
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.APPLY_TILE_COMPOSITION, "TILE_COMPOSITION", "");
         }
 
         public void RecordTileSetSelection(TileSet tileSet)

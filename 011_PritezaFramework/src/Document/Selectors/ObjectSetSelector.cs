@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
-using Priteza.Framework.Configuration;
 using Priteza.Framework.Sanitary;
-using Priteza.Utils.Collections;
 
 namespace Priteza.Framework.Document.Selectors
 {

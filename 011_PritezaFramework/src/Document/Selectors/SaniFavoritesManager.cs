@@ -1,9 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Runtime.Serialization;
-using Priteza.Datamodel.Drametro.BRO;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Architect.ProductCatalogue;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.DB.Managers.Favorites;

@@ -2,7 +2,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.Clipboard;
-using Priteza.Framework.Document.Shared;
 
 namespace Priteza.Framework.Document.Selectors
 {

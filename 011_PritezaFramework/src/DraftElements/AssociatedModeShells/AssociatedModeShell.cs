@@ -9,18 +9,11 @@ using Priteza.Framework.ModuleCommunications;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Architect;
 using System.Windows.Forms;
-using Priteza.Framework.Tools;
-using Priteza.Datamodel.DraftElements.Explodes;
 using Priteza.Geom2D;
 using GalmeRel;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Moulings.Mouldings.Moulds;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.BuildingBlocks;
-using Priteza.Datamodel.Architect.Moulings.Skirtings;
-using Priteza.Datamodel.Architect.Moulings.Cornices;
-using Priteza.Datamodel.Architect.Plinths;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Architect.Impacts;
 

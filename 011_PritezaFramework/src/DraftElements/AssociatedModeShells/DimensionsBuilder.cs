@@ -22,8 +22,6 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
     using Priteza.Geom3D;
     using Priteza.Framework.Sanitary;
     using Priteza.Datamodel.Architect.SanitaryObjects;
-    using Priteza.Datamodel.Architect.Murals.DHW;
-    using Priteza.Framework.WorkingMode;
 
     /// <summary>
     /// Построитель размерных линий.

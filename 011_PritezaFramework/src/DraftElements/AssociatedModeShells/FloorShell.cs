@@ -6,7 +6,6 @@ using System.Windows.Media.Media3D;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Architect.CustomMade;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
@@ -21,13 +20,11 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Output;
 using Priteza.Datamodel.Regions;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Common;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework.DraftElements.AssociatedModeShells;
-using Priteza.Framework.Extensions;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM;
@@ -36,7 +33,6 @@ using Priteza.Framework.UI;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.UI.Auxiliary;
-using DataModel.Geometry.Priteza.Datamodel.Geometry.Geometry3D;
 using Priteza.Geom3D;
 
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
@@ -2207,7 +2203,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             double radius = Math.Abs(face.Wall.Radius + thickness);
 
-            var shape = new Arc2D(faceShape.Center.X - radius, faceShape.Center.Y - radius, radius * 2, radius * 2, 0, 0, Arc2DType.OPEN);
+            var shape = new Arc2D(faceShape.Center.X - radius, faceShape.Center.Y - radius, radius * 2, radius * 2, 0, 0, Arc2DType.Open);
             shape.SetAngleStart(faceShape.GetAngleStart());
             shape.SetAngleExtent(faceShape.GetAngleExtent());
 
@@ -2224,7 +2220,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             int v = faceShape.Extent > 0 ? -1 : 1;
             double radius = Math.Abs(faceShape.Radius + v * thickness);
 
-            var shape = new Arc2D(faceShape.Center.X - radius, faceShape.Center.Y - radius, radius * 2, radius * 2, 0, 0, Arc2DType.OPEN);
+            var shape = new Arc2D(faceShape.Center.X - radius, faceShape.Center.Y - radius, radius * 2, radius * 2, 0, 0, Arc2DType.Open);
             shape.SetAngleStart(faceShape.GetAngleStart());
             shape.SetAngleExtent(faceShape.GetAngleExtent());
 

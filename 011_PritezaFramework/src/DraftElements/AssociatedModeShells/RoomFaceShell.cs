@@ -9,7 +9,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
-using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.Output;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.ModuleCommunications;
@@ -164,7 +163,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 dimensions.AddRange(BuildRoomObjectDimensions(roomObjectsOnFace));
             }
 
-            if (OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.MURALS))
+            if (OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.Murals))
             {
                 var currentDimensions = BuildMuralDimensions();
                 if (enableShiftDimensions)
@@ -177,7 +176,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 }
             }
 
-            if (OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.APERTURES))
+            if (OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.Apertures))
             {
                 var currentDimensions = BuildApertureDimensions();
                 if (enableShiftDimensions)
@@ -595,7 +594,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                             case SanitaryCategoryTypes.TUB:
                                 result[DimensionCategories.PIPING].Add(roomObject);
                                 break;
-                            case SanitaryCategoryTypes.FURNITURE:
+                            case SanitaryCategoryTypes.Furniture:
                                 if (objectType.Description == FrameworkStrings.BASE_CABINET)
                                 {
                                     result[DimensionCategories.BASE_CABINETS].Add(roomObject);
@@ -875,7 +874,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             }
             foreach (var pair in connectionPoints)
             {
-                if (pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WATER_OUT)
+                if (pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WaterOut)
                 {
                     points.Add((plane.Project(translationMatrix.Transform(pair.ConnectionPoint.Location)), pair.ExcludedHorizontal, pair.ExcludedVertical));
                 }
@@ -910,7 +909,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                             connectionPoints.Add(connectionPoint);
                         }
                         break;
-                    case ConnectionPointTypes.WATER_OUT:
+                    case ConnectionPointTypes.WaterOut:
                         if (exceptVertical == null || !exceptVertical.Contains(FrameworkStrings.WATER_OUT))
                         {
                             connectionPoints.Add(connectionPoint);
@@ -954,7 +953,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         bool excludedVertical2 = exceptVertical.Contains(FrameworkStrings.WATER_WARM);
                         connectionPoints.Add((connectionPoint, excludedHorizontal2, excludedVertical2));
                         break;
-                    case ConnectionPointTypes.WATER_OUT:
+                    case ConnectionPointTypes.WaterOut:
                         bool excludedHorizontal3 = exceptHorizontal.Contains(FrameworkStrings.WATER_OUT);
                         bool excludedVertical3 = exceptVertical.Contains(FrameworkStrings.WATER_OUT);
                         connectionPoints.Add((connectionPoint, excludedHorizontal3, excludedVertical3));

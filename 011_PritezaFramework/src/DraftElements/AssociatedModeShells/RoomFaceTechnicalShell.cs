@@ -18,14 +18,12 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
    using Datamodel.Architect;
    using Datamodel.Architect.Apertures;
    using Datamodel.Architect.Murals;
-   using Datamodel.Architect.OutputObjects;
    using Datamodel.Architect.SanitaryObjects;
    using Datamodel.DraftElements;
    using Datamodel.DraftElements.Dimensions;
    using Datamodel.DraftElements.OutputSymbols;
    using Geom2D;
    using Geom3D;
-   using Math;
 
    public class RoomFaceTechnicalShell : AssociatedFaceShell
    {

@@ -10,7 +10,6 @@ using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.Tools.Drawing;
 using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Geom2D;
 

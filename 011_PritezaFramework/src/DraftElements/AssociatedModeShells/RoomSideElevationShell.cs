@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.DraftElements.Dimensions;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

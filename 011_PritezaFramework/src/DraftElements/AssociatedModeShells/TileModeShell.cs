@@ -3,20 +3,15 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Regions;
-using Priteza.Datamodel.Architect.Roof;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools.Snaping;
-using Priteza.Framework.UI.Tools.Snaping.Points;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Cadastral;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Geom2D.SubGeom.UtilGeom;
 
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {

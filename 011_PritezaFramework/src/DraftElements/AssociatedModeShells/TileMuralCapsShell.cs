@@ -6,9 +6,7 @@ using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Cadastral;
 using Priteza.Geom2D.Shapes.Tools;
-using Priteza.Geom2D.SubGeom.UtilGeom;
 
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {

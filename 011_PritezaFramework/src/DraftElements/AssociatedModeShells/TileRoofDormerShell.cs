@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.Architect.Regions;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;

@@ -1,5 +1,4 @@
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Util.Collections;
 
 namespace Priteza.Framework.Materials.MaterialsInfo {
     /// <summary>

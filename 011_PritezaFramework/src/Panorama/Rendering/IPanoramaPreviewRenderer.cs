@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
-using Priteza.MentalRayExporter.Scheduling;
 
 namespace Priteza.Framework.Panorama.Rendering
 {

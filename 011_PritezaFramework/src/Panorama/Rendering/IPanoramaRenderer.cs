@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Drawing;
-using Priteza.Datamodel.Interior.Navigation;
 using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Framework.Panorama.Rendering

@@ -6,15 +6,8 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
-using Priteza.Datamodel.Generic.Projection;
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.IDM.Compounds;
-using Priteza.Datamodel.IDM.Enums;
-using Priteza.Datamodel.IDM.Equipment;
-using Priteza.Datamodel.IDM.Profiles;
-using Priteza.Datamodel.IDM.Variation;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Sanitary.IDM.Materials;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
@@ -106,9 +99,9 @@ namespace Priteza.Framework.Sanitary.IDM
         {
           var variationId = IDMVariationManager.GetBrandVariationPropertiesLayers(idmWorktop.Parent.DatabaseInfo.ID);
           if (variationId != null &&
-              variationId.ContainsKey(IDMTypeKeys.WorkTop) &&
-              variationId[IDMTypeKeys.WorkTop].Variations != null &&
-              variationId[IDMTypeKeys.WorkTop].Variations.ContainsKey("750"))
+              variationId.ContainsKey(IDMTypeKeys.Worktop) &&
+              variationId[IDMTypeKeys.Worktop].Variations != null &&
+              variationId[IDMTypeKeys.Worktop].Variations.ContainsKey("750"))
           {
             string wsTypeId = "39";
             string typeId = "750";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Drawing;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
-using Priteza.Datamodel.Priteza.Datamodel.Carcasa3D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Geom2D;
@@ -12,7 +11,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.Util;
 using System.IO;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Framework.Sanitary.Scene;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Materials;
 
@@ -270,7 +268,7 @@ namespace Priteza.Framework.Sanitary.IDM
             if (!locDBL)
                 return false;
 
-            if (obj.HasEquipment(IDMEquipmentTypes.FRIDGE))
+            if (obj.HasEquipment(IDMEquipmentTypes.Fridge))
                 return true;
 
             // Without a fridge, a double front is used only for positions in the half-open range

@@ -109,7 +109,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // The dishwasher is taken to be the last front division part. A panel is added only
             // when more than 80 units of height are left above it.
-            if (isThin && idmObject.HasEquipment(IDMEquipmentTypes.DISHWASHER) && tIDMFrontDivisionPart != null && tIDMFrontDivisionPart.Count > 0)
+            if (isThin && idmObject.HasEquipment(IDMEquipmentTypes.Dishwasher) && tIDMFrontDivisionPart != null && tIDMFrontDivisionPart.Count > 0)
             {
                 var last = tIDMFrontDivisionPart[tIDMFrontDivisionPart.Count - 1];
                 var dishwasher = last.Object3D;
@@ -168,24 +168,24 @@ namespace Priteza.Framework.Sanitary.IDM
 
             IDMMaterialData carcaseMaterial = IDMMaterialBuilder.Instance.GetPlinthMaterialData(currentPlinth);
 
-            if (currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.LEFT ||
-                currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RIGHT)
+            if (currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left ||
+                currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right)
             {
                 // The default side length leaves 48 units plus one panel free at the front.
                 double sideLength = totalDepth - 48 - thickness;
                 if (currentPlinth.Parent != null)
                 {
-                    var cabinet = currentPlinth.Parent.GetConnectedCabinet(IDMTypeKeys.CAB, currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RIGHT);
+                    var cabinet = currentPlinth.Parent.GetConnectedCabinet(IDMTypeKeys.CAB, currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right);
                     if (cabinet != null)
                     {
                         // If the cabinet next to this one accepts a plinth on the facing side, the
                         // side plinth is shortened so the two do not overlap.
-                        if (IDMGeometryBuilder.Instance.GetSupportedPlinthTypes(cabinet).Contains(currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RIGHT ?
-                               IDMPlinthObject.PlinthSideTypes.LEFT : IDMPlinthObject.PlinthSideTypes.RIGHT))
+                        if (IDMGeometryBuilder.Instance.GetSupportedPlinthTypes(cabinet).Contains(currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right ?
+                               IDMPlinthObject.PlinthSideTypes.Left : IDMPlinthObject.PlinthSideTypes.Right))
                         {
                             // The left thickness is read even for a right plinth.
                             sideLength = currentPlinth.Parent.GetCarcaseThicknessLeft();
-                            double plinthCarcaseThickness = currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.LEFT ?
+                            double plinthCarcaseThickness = currentPlinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left ?
                                                  cabinet.GetCarcaseThicknessLeft() : cabinet.GetCarcaseThicknessRight();
                             if (plinthCarcaseThickness < sideLength)
                                 sideLength -= plinthCarcaseThickness - thickness;
@@ -215,15 +215,15 @@ namespace Priteza.Framework.Sanitary.IDM
             if (!IsPlinthSupported(idmObject))
                 return plinths;
 
-            plinths.Add(IDMPlinthObject.PlinthSideTypes.FRONT); // Always allow front plinth
+            plinths.Add(IDMPlinthObject.PlinthSideTypes.Front); // Always allow front plinth
 
             // UN_CTR_GROUP_1 objects and DREBD objects get only a front plinth.
             if (idmObject.TypeKeyClass == IDMTypeKeyClass.UN_CTR_GROUP_1 ||
                 idmObject.BaseType == IDMTypeKeys.DREBD)
                 return plinths;
 
-            plinths.Add(IDMPlinthObject.PlinthSideTypes.RIGHT);
-            plinths.Add(IDMPlinthObject.PlinthSideTypes.LEFT);
+            plinths.Add(IDMPlinthObject.PlinthSideTypes.Right);
+            plinths.Add(IDMPlinthObject.PlinthSideTypes.Left);
 
             return plinths;
         }
@@ -376,9 +376,9 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             return new List<IDMCabinetSideTypes>()
             {
-                IDMCabinetSideTypes.LEFT,
-                IDMCabinetSideTypes.RIGHT,
-                IDMCabinetSideTypes.BACK,
+                IDMCabinetSideTypes.Left,
+                IDMCabinetSideTypes.Right,
+                IDMCabinetSideTypes.Back,
             };
         }
 
@@ -403,16 +403,16 @@ namespace Priteza.Framework.Sanitary.IDM
                     var location2 = affine.Transform(new Point2D(idmRoomObject.Width, 0));
                     ConstructionFace foundFace = null;
 
-                    if (cabinetSideType == IDMCabinetSideTypes.BACK)
+                    if (cabinetSideType == IDMCabinetSideTypes.Back)
                     {
                         foundFace = ConnectorsHelper.GetConnectedFace(new Segment2D(location, location2), idmRoomObject.GlobalMountingHeight, maxDepth, 10);
                     }
-                    else if (cabinetSideType == IDMCabinetSideTypes.LEFT)
+                    else if (cabinetSideType == IDMCabinetSideTypes.Left)
                     {
                         location2 = affine.Transform(new Point2D(0, idmRoomObject.Thickness));
                         foundFace = ConnectorsHelper.GetConnectedFace(new Segment2D(location, location2), idmRoomObject.GlobalMountingHeight, maxDepth, 10);
                     }
-                    else if (cabinetSideType == IDMCabinetSideTypes.RIGHT)
+                    else if (cabinetSideType == IDMCabinetSideTypes.Right)
                     {
                         location = affine.Transform(new Point2D(idmRoomObject.Width, 0));
                         location2 = affine.Transform(new Point2D(idmRoomObject.Width, idmRoomObject.Thickness));
@@ -428,7 +428,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
             }
 
-            if (cabinetSideType == IDMCabinetSideTypes.BACK)
+            if (cabinetSideType == IDMCabinetSideTypes.Back)
             {
                 // Without room data, the back counts as on the wall when the connector's Y is
                 // within 2 of zero.
@@ -442,9 +442,9 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             return new List<IDMCeilingFiller.CeilingFillerSideTypes>()
             {
-                IDMCeilingFiller.CeilingFillerSideTypes.RIGHT,
+                IDMCeilingFiller.CeilingFillerSideTypes.Right,
                 IDMCeilingFiller.CeilingFillerSideTypes.BACK,
-                IDMCeilingFiller.CeilingFillerSideTypes.LEFT,
+                IDMCeilingFiller.CeilingFillerSideTypes.Left,
             };
         }
 
@@ -471,8 +471,8 @@ namespace Priteza.Framework.Sanitary.IDM
                 if (idmObjectCeilingFiller.Parent != null)
                     SetCeilingFillerOffset(idmObjectCeilingFiller.Parent, carcaseMaterial, currentCeilingFiller, width);
             }
-            else if (currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT ||
-                     currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.LEFT)
+            else if (currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right ||
+                     currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
             {
                 double sideLength = totalDepth;
                 if (currentCeilingFiller.Parent != null)
@@ -480,10 +480,10 @@ namespace Priteza.Framework.Sanitary.IDM
                     // The left carcase thickness replaces the total depth for both sides; the
                     // total depth is used only when there is no parent.
                     sideLength = currentCeilingFiller.Parent.GetCarcaseThicknessLeft();
-                    var connectedObject = currentCeilingFiller.Parent.GetConnectedCabinet(IDMTypeKeys.BACKONLY, currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT);
+                    var connectedObject = currentCeilingFiller.Parent.GetConnectedCabinet(IDMTypeKeys.BACKONLY, currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right);
                     if (connectedObject != null)
                     {
-                        var carcaseThickness = currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT ?
+                        var carcaseThickness = currentCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right ?
                                                 connectedObject.GetCarcaseThicknessRight() : connectedObject.GetCarcaseThicknessLeft();
                         if (carcaseThickness < sideLength)
                             sideLength -= carcaseThickness - thickness;
@@ -507,13 +507,13 @@ namespace Priteza.Framework.Sanitary.IDM
 
         public override AbstractConnector GetCeilingFillerConnector(IDMCeilingFiller idmObject)
         {
-            if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT ||
-                idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.LEFT)
+            if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right ||
+                idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
             {
                 if (idmObject.Parent == null)
                     return new DefaultConnector();
 
-                var isRight = idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT;
+                var isRight = idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right;
 
                 var width = idmObject.Parent.GetCarcaseWidth();
                 var l = idmObject.Parent.GetCarcaseThicknessLeft();
@@ -527,7 +527,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 {
                     // The neighbour offset is applied only to right fillers, and only when the
                     // neighbour is thinner than this carcase.
-                    var connectedObject = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.BACKONLY, idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RIGHT);
+                    var connectedObject = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.BACKONLY, idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right);
                     if (connectedObject != null)
                     {
                         var carcaseThickness = connectedObject.GetCarcaseThicknessRight();

@@ -8,8 +8,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.ObjectExchange3d;
-using Priteza.Visual3D.WPF.Bodies;
 using Microsoft.Win32;
 using Priteza.Framework.DB.IDM;
 using Priteza.Geom2D;

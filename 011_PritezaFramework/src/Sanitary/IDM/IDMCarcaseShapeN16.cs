@@ -360,9 +360,9 @@ namespace Priteza.Framework.Sanitary.IDM
 			Object3DGroup object3DGroup = new Object3DGroup();
 			double worktopHeight = GetWorktopHeight(worktopObject);
 			IDMMaterialData worktopMaterialData = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktopObject);
-			IDMObject leftCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET);
+			IDMObject leftCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
 			IDMWorktopObject leftWorktop = ((leftCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(leftCabinet));
-			IDMObject rightCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET, fromLeftSide: false);
+			IDMObject rightCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
 			// Only the right neighbour's worktop lookup passes checkSink, so a sink on that side
 			// is found too.
 			IDMWorktopObject rightWorktop = ((rightCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(rightCabinet, checkSink: true));
@@ -476,7 +476,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				if (rightShape)
 				{
 					double length = depth - bevelDepth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET, fromLeftSide: false);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessLeft = connectedCabinet.GetCarcaseThicknessLeft();
@@ -497,7 +497,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				else
 				{
 					double length = depth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET, fromLeftSide: false);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessLeft = connectedCabinet.GetCarcaseThicknessLeft();
@@ -518,7 +518,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				if (rightShape)
 				{
 					double length = depth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessRight = connectedCabinet.GetCarcaseThicknessRight();
@@ -536,7 +536,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				else
 				{
 					double length = depth - bevelDepth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessRight = connectedCabinet.GetCarcaseThicknessRight();
@@ -603,7 +603,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				defaultConnector.Location = new Point3D(vSlptZvSlptZ, 0.0, 0.0);
 				defaultConnector.RotationZ = 90.0;
-				IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_BASE_CABINET, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_NAKLADKA_PRAWA);
+				IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_NAKLADKA_PRAWA);
 				if (connectedCabinet != null)
 				{
 					double carcaseThicknessRight = connectedCabinet.GetCarcaseThicknessRight();
@@ -671,13 +671,13 @@ namespace Priteza.Framework.Sanitary.IDM
 
 		public override List<IDMRecessElementObject.RecessElementTypes> GetSupportedRecessElementTypes(IDMObject idmObject)
 		{
-			return new List<IDMRecessElementObject.RecessElementTypes> { IDMRecessElementObject.RecessElementTypes.FRONT };
+			return new List<IDMRecessElementObject.RecessElementTypes> { IDMRecessElementObject.RecessElementTypes.Front };
 		}
 
 		public override Object3D BuildRecessElement(IDMObject idmObjectRecessElement)
 		{
 			// Only front recess elements are built; anything else gives null.
-			if (!(idmObjectRecessElement is IDMRecessElementObject { LocationType: IDMRecessElementObject.RecessElementTypes.FRONT } recessElement))
+			if (!(idmObjectRecessElement is IDMRecessElementObject { LocationType: IDMRecessElementObject.RecessElementTypes.Front } recessElement))
 			{
 				return null;
 			}
@@ -735,7 +735,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					double length = depth;
 					if (((IDMObject)ceilingFiller).Parent != null)
 					{
-						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_WALL_CABINET, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
+						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
 						if (connectedCabinet != null)
 						{
 							double cabinetThickness = ((ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA) ? connectedCabinet.GetCarcaseThicknessRight() : connectedCabinet.GetCarcaseThicknessLeft());
@@ -757,7 +757,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					double length = depth;
 					if (((IDMObject)ceilingFiller).Parent != null)
 					{
-						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_WALL_CABINET, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
+						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
 						if (connectedCabinet != null)
 						{
 							double cabinetThickness = ((ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA) ? connectedCabinet.GetCarcaseThicknessRight() : connectedCabinet.GetCarcaseThicknessLeft());
@@ -774,7 +774,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					double length = depth - bevelDepth;
 					if (((IDMObject)ceilingFiller).Parent != null)
 					{
-						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_WALL_CABINET, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
+						IDMObject connectedCabinet = ((IDMObject)ceilingFiller).Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
 						if (connectedCabinet != null)
 						{
 							double cabinetThickness = connectedCabinet.GetCarcaseThicknessRight();
@@ -833,7 +833,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				defaultConnector.Location = new Point3D(vSlptZvSlptZ, 0.0, 0.0);
 				if (((IDMObject)idmObject).Parent != null)
 				{
-					IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.IDM_WALL_CABINET, idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
+					IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
 					if (connectedCabinet != null)
 					{
 						double cabinetThickness = ((idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA) ? connectedCabinet.GetCarcaseThicknessRight() : connectedCabinet.GetCarcaseThicknessLeft());

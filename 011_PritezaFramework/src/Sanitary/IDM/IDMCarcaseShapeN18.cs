@@ -4,18 +4,14 @@ using System.Linq;
 using System.Xml.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Worktop;
-using Priteza.Datamodel.Priteza.VMath;
 using Priteza.Framework.DB.IDM;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Framework.UI.Tools.Util;
-using Priteza.Geom3D.Utils;
 using Priteza.Geom2D;
 
 namespace Priteza.Framework.Sanitary.IDM

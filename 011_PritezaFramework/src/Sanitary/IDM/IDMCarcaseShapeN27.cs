@@ -4,12 +4,9 @@ using System.Collections.Generic;
 
 using Priteza.Datamodel;
 
-using Priteza.Datamodel.Equipment;
-using Priteza.Framework.Sanitary.Architect;
 using System.Linq;
 
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.Architect.Equipment;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Priteza.Datamodel;
 using Priteza.Geom2D;
@@ -17,17 +14,11 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Datamodel.BIM.Profiles.Eloxal;
-using Priteza.Datamodel.Priteza.Datamodel.BIM.Profiles.Eloxal;
-using Priteza.Datamodel.Priteza.Datamodel.BIM.Profiles.IDM;
 using Priteza.Framework.DB.IDM;
-using Priteza.Geom3D.CSG;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using static Priteza.Datamodel.Priteza.Sanitary.BathroomComponenet.Base.BathroomElementDefaults;
-using Priteza.Datamodel.Priteza.Datamodel.SketchEquipment;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
-using Priteza.Datamodel.Priteza.SketchEquipment;
 
 namespace Priteza.Framework.Sanitary.IDM
 {
@@ -672,9 +663,9 @@ namespace Priteza.Framework.Sanitary.IDM
 
             IDMMaterialData material = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktop);
             double originTextureOffset = SetWorktopOffset(worktop, material, rightShape);
-            IDMObject hangingCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WALL_CABINET, true);
+            IDMObject hangingCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WallCabinet, true);
             var worktopHanging = hangingCabinet == null ? null : IDMDatabaseBuilder.GetWorktop(hangingCabinet, false);
-            IDMObject connectingWallCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WALL_CABINET, false);
+            IDMObject connectingWallCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WallCabinet, false);
             var worktopToHanging = connectingWallCabinet == null ? null : IDMDatabaseBuilder.GetWorktop(connectingWallCabinet, true);
             //
             if (worktop.SinkObject != null) //if has sink
@@ -1028,7 +1019,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(width, 0);
                     worktopPath.LineTo(edgePoint);
                     worktopPath.LineTo(arcStart);
-                    Arc2D arc = new Arc2D(new Rectangle2D(p1 - worktopHeight * Vector2D.OrtY, p1 + 2.0 * worktopHeight * Vector2D.OrtX + worktopHeight * Vector2D.OrtY), 90, 90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(p1 - worktopHeight * Vector2D.OrtY, p1 + 2.0 * worktopHeight * Vector2D.OrtX + worktopHeight * Vector2D.OrtY), 90, 90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.LineTo(0, p1.Y);
                     worktopPath.ClosePath();
@@ -1050,7 +1041,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(thickness - arcStart.Y, 0);
                     worktopPath.LineTo(thickness - arcStart.Y, width - p1.X);
                     worktopPath.LineTo(worktopHeight, width - p1.X);
-                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(0, width - p1.X - 2.0 * worktopHeight), new Point2D(2.0 * worktopHeight, width - p1.X)), 270, -90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(0, width - p1.X - 2.0 * worktopHeight), new Point2D(2.0 * worktopHeight, width - p1.X)), 270, -90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.ClosePath();
                     return worktopPath;
@@ -1072,7 +1063,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(new Point2D(width - edgePoint.X, 0));
                     worktopPath.LineTo(new Point2D(width - edgePoint.X, p1.Y));
                     worktopPath.LineTo(new Point2D(worktopHeight, p1.Y));
-                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(0, p1.Y - 2.0 * worktopHeight), new Point2D(2.0 * worktopHeight, p1.Y)), -90, -90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(0, p1.Y - 2.0 * worktopHeight), new Point2D(2.0 * worktopHeight, p1.Y)), -90, -90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.ClosePath();
                     return worktopPath;
@@ -1099,7 +1090,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     else
                     {
                         worktopPath.LineTo(new Point2D(thickness - arcStart.Y, arcStart.X));
-                        Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(thickness - p1.Y, p1.X - worktopHeight), new Point2D(thickness - p1.Y + 2.0 * worktopHeight, p1.X + worktopHeight)), 90, 90, Arc2DType.OPEN);
+                        Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(thickness - p1.Y, p1.X - worktopHeight), new Point2D(thickness - p1.Y + 2.0 * worktopHeight, p1.X + worktopHeight)), 90, 90, Arc2DType.Open);
                         worktopPath.Append(arc, true);
                         worktopPath.LineTo(0, p1.X);
                     }
@@ -1132,7 +1123,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.MoveTo(Point2D.Zero);
                     worktopPath.LineTo(edgePoint);
                     worktopPath.LineTo(arcStart);
-                    Arc2D arc = new Arc2D(new Rectangle2D(p1 - 2.0 * worktopHeight * Vector2D.OrtY - worktopHeight * Vector2D.OrtX, p1 + worktopHeight * Vector2D.OrtX), 0, -90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(p1 - 2.0 * worktopHeight * Vector2D.OrtY - worktopHeight * Vector2D.OrtX, p1 + worktopHeight * Vector2D.OrtX), 0, -90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.LineTo(new Point2D(0, p1.Y));
                     worktopPath.ClosePath();
@@ -1151,7 +1142,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(new Point2D(thickness, 0));
                     worktopPath.LineTo(new Point2D(thickness, bs1));
                     worktopPath.LineTo(new Point2D(p1.Y, bs1));
-                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(p1.Y - 2.0 * worktopHeight, arcY + worktopHeight), new Point2D(p1.Y, arcY - worktopHeight)), 0, 90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(p1.Y - 2.0 * worktopHeight, arcY + worktopHeight), new Point2D(p1.Y, arcY - worktopHeight)), 0, 90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.LineTo(new Point2D(0, bs1 - worktopHeight));
                     worktopPath.ClosePath();
@@ -1175,7 +1166,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(width, 0);
                     worktopPath.LineTo(width, p1.Y);
                     worktopPath.LineTo(p1);
-                    Arc2D arc = new Arc2D(new Rectangle2D(arcStart - worktopHeight * Vector2D.OrtX, p1 + worktopHeight * Vector2D.OrtY), 0, 90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(arcStart - worktopHeight * Vector2D.OrtX, p1 + worktopHeight * Vector2D.OrtY), 0, 90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.LineTo(endPoint);
                     worktopPath.ClosePath();
@@ -1193,7 +1184,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.MoveTo(Point2D.Zero);
                     worktopPath.LineTo(new Point2D(thickness - endPoint.Y, 0));
                     worktopPath.LineTo(new Point2D(thickness - arcStart.Y, arcStart.X));
-                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(thickness - p1.Y - worktopHeight, p1.X - 2.0 * worktopHeight), new Point2D(thickness - p1.Y + worktopHeight, p1.X)), 0, -90, Arc2DType.OPEN);
+                    Arc2D arc = new Arc2D(new Rectangle2D(new Point2D(thickness - p1.Y - worktopHeight, p1.X - 2.0 * worktopHeight), new Point2D(thickness - p1.Y + worktopHeight, p1.X)), 0, -90, Arc2DType.Open);
                     worktopPath.Append(arc, true);
                     worktopPath.LineTo(new Point2D(0, p1.X));
                     worktopPath.ClosePath();
@@ -1360,7 +1351,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     // Inside RightA this flag is always true, and Parent must be set. When the
                     // wall cabinet's right thickness is below this depth, the blind moves along y
                     // by that thickness − 48 − board.
-                    IDMObject parentCabinet = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.WALL_CABINET, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RightA);
+                    IDMObject parentCabinet = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RightA);
                     if (parentCabinet != null)
                     {
                         double thicknessRight = parentCabinet.GetCarcaseThicknessRight();
@@ -1374,7 +1365,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 {
                     defaultConnector.Location = new Point3D(0, heightTop + uunderOffset - CarcaseThickness, 0);
                     // Same shift as above, along x and compared with b1.
-                    IDMObject parentCabinet = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.WALL_CABINET, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RightA);
+                    IDMObject parentCabinet = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RightA);
                     if (parentCabinet != null)
                     {
                         double thicknessRight = parentCabinet.GetCarcaseThicknessRight();

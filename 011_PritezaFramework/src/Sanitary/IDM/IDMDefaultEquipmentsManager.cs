@@ -8,7 +8,6 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Utils;
 
 namespace Priteza.Framework.Sanitary.IDM
 {

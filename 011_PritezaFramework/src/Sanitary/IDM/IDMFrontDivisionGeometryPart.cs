@@ -3,7 +3,6 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Geom2D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Objects3d.ObjectExchange3d;
 
 namespace Priteza.Framework.Sanitary.IDM
 {

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Measurements.Values;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework.DB.IDM;
 using Priteza.Geom2D;
@@ -17,7 +16,6 @@ using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMCeilingFiller;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMSinkObject;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
-using Priteza.Framework.Sanitary.IDM.EquipmentIDMObjects;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMRecessElementObject;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 

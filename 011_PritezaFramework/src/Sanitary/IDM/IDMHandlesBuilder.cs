@@ -8,7 +8,6 @@ using Priteza.Framework.DB.IDM;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Framework.Util;
-using Priteza.Geom3D.Objects3d.DWG3d;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Geom2D;

@@ -425,7 +425,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     frontMaterial = mat;
                 }
             }
-            else if (idmObject.BaseType == IDMTypeKeys.ceilingFiller)
+            else if (idmObject.BaseType == IDMTypeKeys.CeilingFiller)
             {
                 // Ceiling filler (leveling filler) has its front material stored under MATERIAL_CONCEPT 507 (Dekorgruppe Oben Filler)
                 IDMMaterialData getData = Instance.GetVariationMaterial(idmObject, IDMVariationTypes.Dekorgruppe_ObenFiller);

@@ -1,14 +1,9 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Connectors;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX;
 using JALNETIXObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXObject;
 using JALNETIXPlinthObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXPlinthObject;
 using JALNETIXWorktopObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXWorktopObject;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX.Config;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX.Enums;
-using Priteza.Datamodel.Priteza.Datamodel.JALNETIX.Equipment;
-using Priteza.Datamodel.Priteza.Datamodel.Interfaces;
 using Priteza.Framework.DB.JALNETIX;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

@@ -168,7 +168,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			// Combine joins the database path and brand folder, and the file name is appended with
 			// a literal backslash. For example, a database path of D:\Sani and brand ID AB give
 			// D:\Sani\AB\Logo.jpg. Whether the file exists is not checked.
-			return System.IO.Path.Combine(Framework.Get.PritezaSettings.SaniDatabasePath, dbInfo.BrandID) + "\\Logo.jpg";
+			return System.IO.Path.Combine(Get.PritezaSettings.SaniDatabasePath, dbInfo.BrandID) + "\\Logo.jpg";
 		}
 
 		/// <summary>

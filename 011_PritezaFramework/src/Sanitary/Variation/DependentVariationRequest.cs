@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.Architect.SearchRequest;
 using Priteza.Datamodel.Sani;
 
 namespace Priteza.Framework.Sanitary.Variation

@@ -3,14 +3,11 @@ using System.Collections.Generic;
 using System.Drawing;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.Drametro.Hc;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Sanitary;
-using Priteza.Framework.SanitaryDataService;
-using Priteza.Framework.SanitaryDataService.DataObjects;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Sanitary.Variation

@@ -1,23 +1,15 @@
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Conflicts;
-using Priteza.Datamodel.DraftLayers;
-using Priteza.Datamodel.Export;
-using Priteza.Datamodel.Settings;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.Models.Visualize;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Controls;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Helpers.Math;
-using Priteza.Localization;
 
 namespace Priteza.Framework.Services.PageSocket
 {

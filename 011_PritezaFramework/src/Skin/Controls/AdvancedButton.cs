@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using System.Runtime.InteropServices;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Util;
-using Get = Priteza.Framework.Skin.View.Get;
 
 namespace Priteza.Framework.Skin.Controls
 {

@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Priteza.Framework.Common;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;

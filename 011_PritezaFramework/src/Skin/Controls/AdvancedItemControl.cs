@@ -46,7 +46,7 @@ namespace Priteza.Framework.Skin.Controls
 
         private void InitializeStyles()
         {
-            this.BackColor = Priteza.Framework.Skin.Controls.ColorSchema.PanelBackgroundColor;
+            this.BackColor = Priteza.Framework.Skin.ColorSchema.PanelBackgroundColor;
             // Stored so a later mouse-leave restores the theme colour, not a hover colour.
             m_oldBackColor = this.BackColor;
             m_panelIcon.BackColor = this.BackColor;

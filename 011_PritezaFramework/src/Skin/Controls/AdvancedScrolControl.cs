@@ -262,7 +262,7 @@ namespace Priteza.Framework.Skin.Controls
             GetScrollInfo(this.m_advancedScrollTreeView.Handle, SB_VERT, ref lpsi);
             // Vertical position is scaled to the bar's pixel range; see CalculatePosition.
             int position = this.CalculatePosition(lpsi);
-            this.m_advancedScrollBar.SetPosition(position);
+            this.m_advancedScrollBar.SetValue(position);
             this.m_advancedScrollBar.Invalidate();
 
             SCROLLINFO lpsiHorizontal = default(SCROLLINFO);
@@ -271,7 +271,7 @@ namespace Priteza.Framework.Skin.Controls
             GetScrollInfo(this.m_advancedScrollTreeView.Handle, SB_HORZ, ref lpsiHorizontal);
             // Horizontal position is passed unscaled, matching the unscaled Maximum set in
             // PutAdvancedScrollBarPosition.
-            this.m_horizontalScrollBar.SetPosition(lpsiHorizontal.nTrackPos);
+            this.m_horizontalScrollBar.SetValue(lpsiHorizontal.nTrackPos);
             this.m_horizontalScrollBar.Invalidate();
         }
 

@@ -142,9 +142,9 @@ namespace Priteza.Framework.Skin.Controls
                 return;
             }
 
-            this.m_advancedScrollBar.SetPosition(this.m_panel.VerticalScroll.Value);
+            this.m_advancedScrollBar.SetValue(this.m_panel.VerticalScroll.Value);
             this.m_advancedScrollBar.Invalidate();
-            this.m_horizontalScrollBar.SetPosition(this.m_panel.HorizontalScroll.Value);
+            this.m_horizontalScrollBar.SetValue(this.m_panel.HorizontalScroll.Value);
             this.m_horizontalScrollBar.Invalidate();
         }
 
@@ -228,8 +228,8 @@ namespace Priteza.Framework.Skin.Controls
             {
                 return;
             }
-            this.m_advancedScrollBar.SetPosition(this.m_panel.VerticalScroll.Value);
-            this.m_horizontalScrollBar.SetPosition(this.m_panel.HorizontalScroll.Value);
+            this.m_advancedScrollBar.SetValue(this.m_panel.VerticalScroll.Value);
+            this.m_horizontalScrollBar.SetValue(this.m_panel.HorizontalScroll.Value);
             this.m_advancedScrollBar.Invalidate();
             this.m_horizontalScrollBar.Invalidate();
         }

@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Priteza.Framework.Drawing.Imaging;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.Util;

@@ -54,7 +54,7 @@ namespace Priteza.Framework.Skin.Controls
 			base.OnClear ();
 			// The collection is already cleared by the base call here, so the loop below has no
 			// buttons left to unhook.
-			Owner.mcp.Controls.Clear();
+			Owner.ButtonsPanel.Controls.Clear();
             foreach (Object obj in this)
             {
                 ((AdvancedTabButton)obj).Click -= new System.EventHandler(button_Click);
@@ -76,18 +76,18 @@ namespace Priteza.Framework.Skin.Controls
 			base.OnInsert (index, value);
 			AdvancedTabButton button = (AdvancedTabButton) value;
 
-			Owner.mcp.SuspendLayout();
-			button.Parent = Owner.mcp;
+			Owner.ButtonsPanel.SuspendLayout();
+			button.Parent = Owner.ButtonsPanel;
 
 			// Docked controls lay out in reverse child order, so the index is mirrored to keep
 			// buttons left to right in collection order.
 			int ind = this.Count - index;
-			Owner.mcp.Controls.SetChildIndex(button, ind);
+			Owner.ButtonsPanel.Controls.SetChildIndex(button, ind);
 
 			button.Dock = DockStyle.Left;
 			// Each button is docked left with a fixed width of 64 px.
 			button.Width = 64;
-            Owner.mcp.ResumeLayout();
+            Owner.ButtonsPanel.ResumeLayout();
 
 			button.Click += new System.EventHandler(button_Click);
 		}

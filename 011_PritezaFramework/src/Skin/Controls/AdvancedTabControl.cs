@@ -434,7 +434,7 @@ namespace Priteza.Framework.Skin.Controls
 
             }
             // Only AdvancedTabPage pages carry an Icon or Image; a plain TabPage gets text only.
-            Skin.Controls.AdvancedTabPage tePage = GetControl(index) as Skin.Controls.AdvancedTabPage;
+            Priteza.Framework.Skin.Controls.AdvancedTabPage tePage = GetControl(index) as Priteza.Framework.Skin.Controls.AdvancedTabPage;
             Icon Icon = null;
 
             if (tePage != null)

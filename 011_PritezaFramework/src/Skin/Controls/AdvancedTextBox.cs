@@ -37,7 +37,7 @@ namespace Priteza.Framework.Skin.Controls
 
 			// The handler relabels the context menu once an edition is loaded; until then the menu
 			// shows the English texts set in InitializeComponent.
-			Get.EditionManager.EditionLoadedEvent += new Priteza.Framework.Edition.EditionLoadedDelegate(InitializeLanguageSupport);
+			Get.EditionManager.EditionLoadedEvent += InitializeLanguageSupport;
 		}
 
 		protected override void OnGotFocus(EventArgs e)

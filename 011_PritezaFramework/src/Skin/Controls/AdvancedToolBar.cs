@@ -51,6 +51,14 @@ namespace Priteza.Framework.Skin.Controls
 		{
 			get { return m_mcPanel; }
 		}
+
+		/// <summary>
+		/// Stops shared data changes from reaching this panel, e.g. once its frame is closed.
+		/// </summary>
+		public void UnregistrUpdates()
+		{
+			ChangeManager.UnRegister(m_mcPanel);
+		}
 		/// <summary> 
 		/// Clean up any resources being used.
 		/// </summary>

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Priteza.Framework.ProDevelopment;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Skin.Controls

@@ -172,7 +172,7 @@ namespace Priteza.Framework.Skin.Controls
                     // Text below the dimensions starts at 50; a price line pushes it down by 20,
                     // both DPI-scaled.
                     var textLocation = DpiCompensateHelper.CompensateDpi(50);
-                    if (idmObjectData.IDMObject.BaseType == IDMTypeKeys.SNITARY_EQUIPMENT)
+                    if (idmObjectData.IDMObject.BaseType == IDMTypeKeys.Sink)
                     {
                         graphics.DrawString($"{FrameworkStrings.PRICE_POINTS}: {idmObjectData.Price}", defaultFont, brush, new Point(cellBounds.X + DpiCompensateHelper.CompensateDpi(10), cellBounds.Y + textLocation));
                         textLocation += DpiCompensateHelper.CompensateDpi(20);

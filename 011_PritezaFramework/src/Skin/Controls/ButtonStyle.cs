@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Skin.Helpers;
 
 namespace Priteza.Framework.Skin.Controls
 {

@@ -104,18 +104,18 @@ namespace Priteza.Framework.Skin.Controls
 
                 // The custom colour palette is loaded from, and saved back to, the current user's
                 // settings only when both settings objects exist.
-                if (Priteza.Get.PritezaSettings != null && Priteza.Get.PritezaSettings.CurrentUserSettings != null)
+                if (Get.PritezaSettings != null && Get.PritezaSettings.CurrentUserSettings != null)
                 {
-                    colorDialog.CustomColors = Priteza.Get.PritezaSettings.CurrentUserSettings.CustomColors;
+                    colorDialog.CustomColors = Get.PritezaSettings.CurrentUserSettings.CustomColors;
                 }
 
                 if (colorDialog.ShowDialog() == DialogResult.OK)
                 {
                     Color = colorDialog.SelectedColor;
 
-                    if (Priteza.Get.PritezaSettings != null && Priteza.Get.PritezaSettings.CurrentUserSettings != null)
+                    if (Get.PritezaSettings != null && Get.PritezaSettings.CurrentUserSettings != null)
                     {
-                        Priteza.Get.PritezaSettings.CurrentUserSettings.CustomColors = colorDialog.CustomColors; 
+                        Get.PritezaSettings.CurrentUserSettings.CustomColors = colorDialog.CustomColors; 
                     }
                 }
                 else

@@ -439,7 +439,7 @@ namespace Priteza.Framework.Skin.Controls
                 return;
 
             m_view.ActiveDrawingLayers.PerformParallelProjectionSettingsChanged();
-            m_view.SetPicture3DProperties(m_parallelProjectionControl.Properties, m_itemParallelProjection.Checked, updateGeometry: true);
+            m_view.SetPicture3DProperties(m_parallelProjectionControl.Properties, m_itemParallelProjection.Checked, clearImage: true);
         }
 
         public void PerformProperties3DControlPropertiesChanged(object sender)
@@ -449,7 +449,7 @@ namespace Priteza.Framework.Skin.Controls
 
         private void ParallelProjectionControl_TransparencyChanged(object sender, EventArgs e)
         {
-            m_view.SetPicture3DProperties(m_parallelProjectionControl.Properties, m_itemParallelProjection.Checked, updateGeometry: false);
+            m_view.SetPicture3DProperties(m_parallelProjectionControl.Properties, m_itemParallelProjection.Checked, clearImage: false);
         }
 
         private void m_buttonMore_Click(object sender, EventArgs e)

@@ -22,7 +22,7 @@ namespace Priteza.Framework.Skin.Controls
         private void InitializeComponent()
         {
             this.m_buttonExpandCollapse = new Priteza.Framework.Skin.Controls.AdvancedButton();
-            this.m_panelContent = new Skin.Controls.AdvancedPanel();
+            this.m_panelContent = new Priteza.Framework.Skin.Controls.AdvancedPanel();
             this.m_panelMain = new Priteza.Framework.Skin.Controls.AdvancedPanel();
             this.m_panelHeaderContent = new System.Windows.Forms.Panel();
             this.m_panelMain.SuspendLayout();

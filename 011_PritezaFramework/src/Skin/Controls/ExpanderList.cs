@@ -191,7 +191,7 @@ namespace Priteza.Framework.Skin.Controls
             if (m_scrolling)
                 return;
 
-            m_advancedScrollBar.bol(m_panelLayout.VerticalScroll.Value);
+            m_advancedScrollBar.SetValue(m_panelLayout.VerticalScroll.Value);
             m_advancedScrollBar.Invalidate();
         }
 
@@ -217,7 +217,7 @@ namespace Priteza.Framework.Skin.Controls
             // The bar's range tracks the total stacked height of the expanders.
             m_advancedScrollBar.Maximum = height;
 
-            m_advancedScrollBar.bol(m_panelLayout.VerticalScroll.Value);
+            m_advancedScrollBar.SetValue(m_panelLayout.VerticalScroll.Value);
         }
     }
 }

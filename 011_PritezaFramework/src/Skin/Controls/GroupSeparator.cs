@@ -2,8 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Skin.Tools;
-using DataModel.UI;
 
 namespace Priteza.Framework.Skin.Controls
 {

@@ -10,7 +10,6 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.Web;
-using Priteza.Framework.Windows.Forms;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
@@ -220,10 +219,10 @@ namespace Priteza.Framework.Skin.Controls
             // Copy is offered only when a texture is set; paste is offered for a compatible
             // dropped file or for any bitmap on the clipboard.
             menuItemCopy.Visible = m_texture != null;
-            var droplist = Clipboard.GetFileDropList();
+            var droplist = System.Windows.Forms.Clipboard.GetFileDropList();
             menuItemPaste.Visible = DragDropHandler.HasCompatibleTextureFiles(droplist);
-            if (Clipboard.GetDataObject() != null &&
-                Clipboard.GetDataObject().GetDataPresent(DataFormats.Bitmap))
+            if (System.Windows.Forms.Clipboard.GetDataObject() != null &&
+                System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(DataFormats.Bitmap))
             {
                 menuItemPaste.Visible = true;
             }
@@ -314,7 +313,7 @@ namespace Priteza.Framework.Skin.Controls
             {
                 // A new Bitmap copy is placed on the clipboard, so the clipboard does not hold the
                 // image read from the texture source.
-                Clipboard.SetData(DataFormats.Bitmap, new Bitmap(image));
+                System.Windows.Forms.Clipboard.SetData(DataFormats.Bitmap, new Bitmap(image));
             }
         }
 
@@ -346,7 +345,7 @@ namespace Priteza.Framework.Skin.Controls
 
             // A file list on the clipboard wins over bitmap data, and only its first entry is
             // tried; an incompatible first file ends the paste with no change.
-            StringCollection droplist = Clipboard.GetFileDropList();
+            StringCollection droplist = System.Windows.Forms.Clipboard.GetFileDropList();
             if (droplist.Count > 0)
             {
                 if (!DragDropHandler.IsCompatibleTextureFile(droplist[0]))
@@ -356,10 +355,10 @@ namespace Priteza.Framework.Skin.Controls
                 return;
             }
 
-            if (Clipboard.GetDataObject().GetDataPresent(DataFormats.Bitmap))
+            if (System.Windows.Forms.Clipboard.GetDataObject().GetDataPresent(DataFormats.Bitmap))
             {
                 System.Drawing.Image clipboardImage =
-                    (System.Drawing.Bitmap)Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
+                    (System.Drawing.Bitmap)System.Windows.Forms.Clipboard.GetDataObject().GetData(DataFormats.Bitmap);
                 using (MemoryStream ms = new MemoryStream())
                 {
                     // The bitmap is stored as PNG in memory, then rewound to the start so the
@@ -432,7 +431,7 @@ namespace Priteza.Framework.Skin.Controls
         {
             if (!string.IsNullOrEmpty(m_labelImageName.Text))
             {
-                Clipboard.SetText(m_labelImageName.Text);
+                System.Windows.Forms.Clipboard.SetText(m_labelImageName.Text);
             }
 
             //Invalidate texture as it might have changed

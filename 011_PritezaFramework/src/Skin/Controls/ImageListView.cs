@@ -14,8 +14,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Size = System.Drawing.Size;
-using Priteza.Framework.Util.images;
-using Priteza.Framework.Skin.Interfaces;
+using View = System.Windows.Forms.View;
 using System.Windows.Forms.VisualStyles;
 
 namespace Priteza.Framework.Skin.Controls
@@ -219,9 +218,9 @@ namespace Priteza.Framework.Skin.Controls
         {
             if (ViewMode == ImageListViewMode.Both)
             {
-                m_advancedScrollBar.SetValueExternal(innerDataGridView.VerticalScrollingOffset);
+                m_advancedScrollBar.SetValue(innerDataGridView.VerticalScrollingOffset);
                 m_advancedScrollBar.Invalidate();
-                m_horizontalScrollBar.SetValueExternal(innerDataGridView.HorizontalScrollingOffset);
+                m_horizontalScrollBar.SetValue(innerDataGridView.HorizontalScrollingOffset);
                 m_horizontalScrollBar.Invalidate();
             }
             else
@@ -242,7 +241,7 @@ namespace Priteza.Framework.Skin.Controls
 
                     if (si.max > Height)
                     {
-                        m_advancedScrollBar.SetValueExternal(si.nTrackPos);
+                        m_advancedScrollBar.SetValue(si.nTrackPos);
                         m_advancedScrollBar.Invalidate();
                     }
                 }
@@ -263,7 +262,7 @@ namespace Priteza.Framework.Skin.Controls
 
                     if (si.max > Width)
                     {
-                        m_horizontalScrollBar.SetValueExternal(si.nTrackPos);
+                        m_horizontalScrollBar.SetValue(si.nTrackPos);
                         m_horizontalScrollBar.Invalidate();
                     }
                 }
@@ -3798,7 +3797,7 @@ namespace Priteza.Framework.Skin.Controls
                     e.IsInputKey = true;
                     var cellText = Convert.ToString(innerDataGridView.SelectedCells[0].Value);
                     if (!string.IsNullOrEmpty(cellText))
-                        Clipboard.SetText(cellText);
+                        System.Windows.Forms.Clipboard.SetText(cellText);
                 }
             }
 
@@ -3807,7 +3806,7 @@ namespace Priteza.Framework.Skin.Controls
                 if (innerDataGridView.SelectedCells != null && innerDataGridView.SelectedCells.Count == 1 && !innerDataGridView.SelectedCells[0].ReadOnly)
                 {
                     e.IsInputKey = true;
-                    var clipboardString = Clipboard.GetText();
+                    var clipboardString = System.Windows.Forms.Clipboard.GetText();
                     var comboboxCell = innerDataGridView.SelectedCells[0] as DataGridViewComboBoxCell;
                     if (comboboxCell != null)
                     {

@@ -253,6 +253,16 @@ namespace Priteza.Framework.Skin.Controls
         }
 
         #region Scroll
+		/// <summary>
+		/// Scrolls the list one line up or down, as the arrow of its vertical scroll bar does.
+		/// </summary>
+		public void SendLVScrollKeyEvent(bool up)
+		{
+			const int SB_LINEUP = 0;
+			const int SB_LINEDOWN = 1;
+			SendMessage((int)this.Handle, WM_VSCROLL, up ? SB_LINEUP : SB_LINEDOWN, IntPtr.Zero);
+		}
+
 		public event EventHandler Scroll;
 
         protected void RaiseScroll()

@@ -237,7 +237,7 @@ namespace Priteza.Framework.Skin.Controls
                 if (m_maximum < val)
                     m_maximum = val;
             }
-            if (m_accomodationMode == NumberSliderAccomodationMode.SnapToBounds)
+            if (m_accomodationMode == NumberSliderAccomodationMode.TruncateValue)
             {
                 if (m_minimum > val)
                     val = m_minimum;

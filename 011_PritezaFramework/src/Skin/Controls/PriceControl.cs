@@ -179,7 +179,7 @@ namespace Priteza.Framework.Skin.Controls
 			m_contextMenuCurrency= new System.Windows.Forms.ContextMenu();
 			foreach(Currency currency in Currency.GetCurrencies())
 			{
-				System.Windows.Forms.MenuItem item = new AdvancedMenuItem(currency.Symbol, new EventHandler(OnCarrencyClick));
+				AdvancedMenuItem item = new AdvancedMenuItem(currency.Symbol, new EventHandler(OnCarrencyClick));
 				item.AccessibleDescription = "PriceControl";
 				item.Name= "carrencyMenuItem_" + currency.Symbol;
 				m_contextMenuCurrency.MenuItems.Add(item);

@@ -3,7 +3,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using Priteza.Framework.Properties;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Skin.Controls
@@ -246,8 +245,8 @@ namespace Priteza.Framework.Skin.Controls
             this.m_textBoxName = new System.Windows.Forms.TextBox();
             this.m_buttonPrev = new Priteza.Framework.Skin.Controls.AdvancedButton();
             this.m_buttonNext = new Priteza.Framework.Skin.Controls.AdvancedButton();
-            this.m_textBoxButtonsSpacePanel = new al.da();
-            this.m_prevNextButtonsSpacePanel = new al.da();
+            this.m_textBoxButtonsSpacePanel = new Priteza.Framework.Skin.Controls.Panels.Default();
+            this.m_prevNextButtonsSpacePanel = new Priteza.Framework.Skin.Controls.Panels.Default();
             this.SuspendLayout();
             // 
             // m_textBoxName
@@ -374,8 +373,8 @@ namespace Priteza.Framework.Skin.Controls
         private System.Windows.Forms.TextBox m_textBoxName;
         private AdvancedButton m_buttonPrev;
         private AdvancedButton m_buttonNext;
-        private al.da m_textBoxButtonsSpacePanel;
-        private al.da m_prevNextButtonsSpacePanel;
+        private Priteza.Framework.Skin.Controls.Panels.Default m_textBoxButtonsSpacePanel;
+        private Priteza.Framework.Skin.Controls.Panels.Default m_prevNextButtonsSpacePanel;
         #endregion
     }
 }

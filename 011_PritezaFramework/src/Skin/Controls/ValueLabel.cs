@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using Priteza.Framework.Properties;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Skin.Controls

@@ -10,9 +10,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.UI;
-using Priteza.Framework.SkinUtilities;
 using Priteza.Geom3D;
-using Priteza.Framework.JsonShells;
 using Priteza.Framework.Util;
 using Priteza.Framework.ObjectShells;
 

@@ -4,7 +4,6 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.RoofDormers;
-using Priteza.Datamodel.Architect.RoofDormers.ApertureCutting;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D;

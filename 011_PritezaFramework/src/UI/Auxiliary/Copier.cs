@@ -8,7 +8,6 @@ namespace Priteza.Framework.UI.Auxiliary
     using Datamodel.Architect.Impacts;
     using Datamodel.Architect.Lights.LightContainers;
     using Datamodel.Architect.Murals;
-    using Datamodel.Architect.Platforms;
     using Datamodel.ExternalManagment.SerializingManager;
     using Datamodel.Regions;
     using Datamodel.Materials;

@@ -6,8 +6,6 @@ using System.Text;
 
 using Priteza.Framework;
 using Priteza.Framework.Util.DXF;
-using Priteza.Framework.Util.DXF.Exporter;
-using Priteza.Framework.Util.DXF.Interfaces;
 
 using Priteza.Geom2D.Shapes;
 

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using System.IO;
 
 using Priteza.Framework.Util.DXF;
-using Priteza.Framework.Util.GeomOper.Shapes;
 using Priteza.Framework.UI.Tools;
 
 namespace Priteza.Framework.UI.Auxiliary

@@ -1,5 +1,4 @@
 using System.Collections.Generic;
-using Priteza.Datamodel.Architect.Rooms;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D;

@@ -8,7 +8,6 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.RoomElements;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.DraftElements;

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.IO;
-using Priteza.DataModel;
 using Priteza.Datamodel.Additional;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Document;

@@ -6,7 +6,6 @@ namespace Priteza.Framework.UI.Auxiliary {
    using Datamodel.Document;
    using Datamodel.DraftElements;
    using DraftElements;
-   using Form;
    using UI.Tools;
    using AssociatedMode = Datamodel.DraftElements.AssociatedMode;
    using Document = Datamodel.Document.Document;

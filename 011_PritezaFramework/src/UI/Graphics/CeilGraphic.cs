@@ -1,9 +1,7 @@
 using System.Drawing;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Constructions;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Floors;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D.Shapes;

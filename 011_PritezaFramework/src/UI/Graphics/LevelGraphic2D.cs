@@ -900,7 +900,7 @@ namespace Priteza.Framework.UI.Graphics
                     DrawWallBackSideShape(subRegion.Area);
                 }
             }
-            if (surface.Type == SurfaceType.Ceiling)
+            if (surface.Type == SurfaceType.Ceil)
             {
                 foreach (var group in Get.CurRoom.GroupObjects)
                 {
@@ -2416,7 +2416,7 @@ namespace Priteza.Framework.UI.Graphics
             Bitmap bitmap = null;
             var rectangle2D = Rectangle2D.Empty;
             Matrix matrix = new();
-            var isCeiling = surface.Type == SurfaceType.Ceiling;
+            var isCeiling = surface.Type == SurfaceType.Ceil;
             // When clipping, regions are drawn into an offscreen bitmap sized to the main region's
             // bounds and then copied back. The Graphics property is swapped, so it must be
             // restored below or later drawing goes to the bitmap.

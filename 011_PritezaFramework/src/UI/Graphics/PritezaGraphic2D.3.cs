@@ -4,26 +4,20 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Text;
 
-using Geom2D.Shapes;
 
-using Priteza.Data;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Impacts;
-using Priteza.Framework.BLL;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Specifications;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Manipulators;
 using Priteza.Framework.UI.Tools;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Framework.Util;
 using Priteza.Framework.Settings;
-using Priteza.Framework.UI.Graphics.Abstract;
 
 namespace Priteza.Framework.UI.Graphics
 {

@@ -105,8 +105,8 @@ namespace Priteza.Framework.UI.Graphics
 
             // Nothing is drawn when there is no opening or hinge direction, or when the front face
             // is curved, because the arc geometry here assumes straight face lines.
-            if (a == null || a.OpeningDirection == OpeningDirections.None
-                || a.HingesDirection == HingesDirections.None || a.FrontAperturableFace.Surface is CurvedSurface )
+            if (a == null || a.OpeningDirection == OpeningDirections.none
+                || a.HingesDirection == HingesDirections.none || a.FrontAperturableFace.Surface is CurvedSurface )
                 return;
 
             bool segmentThickness = ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.SegmentThickness);

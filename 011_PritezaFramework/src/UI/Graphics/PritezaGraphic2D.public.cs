@@ -11,13 +11,10 @@ using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.DraftElements.ElevationMarks;
 using Priteza.Datamodel.DraftElements.OutputSymbols;
 using Priteza.Datamodel.DraftElements.Lines;
-using Priteza.Datamodel.Floors;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.UI.Elements;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
-using Priteza.Geom2D.Intersections;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D;
 

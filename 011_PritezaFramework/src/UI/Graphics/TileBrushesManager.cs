@@ -8,7 +8,6 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 
-using Priteza.Framework.UI.Paint;
 
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;

@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.UserInterface;
 
 namespace Priteza.Framework.UI.ToolBars {
 

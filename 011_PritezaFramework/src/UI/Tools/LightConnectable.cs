@@ -1,3 +1,4 @@
+using System;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Geom3D;
 namespace Priteza.Framework.UI.Tools;

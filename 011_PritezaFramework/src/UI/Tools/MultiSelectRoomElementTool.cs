@@ -12,13 +12,10 @@ using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.DraftElements.AssociatedModeShells;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.UI.Controls;
 using Priteza.Framework.Util;
 using Priteza.Geom2D;
-using Priteza.Geom2D.IntersectionsAndDistances;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Geom3D.IntersectionsAndDistances;
 
 namespace Priteza.Framework.UI.Tools
 {

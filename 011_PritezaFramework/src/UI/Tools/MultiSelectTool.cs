@@ -1,3 +1,5 @@
+using System.Collections;
+using System.Windows.Forms;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 namespace Priteza.Framework.UI.Tools;

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 namespace Priteza.Framework.UI.Tools;
 
 /// <summary>

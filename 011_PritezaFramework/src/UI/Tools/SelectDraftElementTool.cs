@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Datamodel.DraftElements.Lines;

@@ -1,3 +1,4 @@
+using System.Windows.Forms;
 using Priteza.Geom2D;
 namespace Priteza.Framework.UI.Tools;
 

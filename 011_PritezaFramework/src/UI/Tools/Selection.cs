@@ -1,3 +1,5 @@
+using System;
+using System.Collections;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 namespace Priteza.Framework.UI.Tools;

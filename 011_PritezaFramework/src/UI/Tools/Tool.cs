@@ -1,3 +1,5 @@
+using System;
+using System.Windows.Forms;
 using System.Drawing;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Framework.Diagnostics.Analyser;

@@ -1,4 +1,3 @@
-using ViTools;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 

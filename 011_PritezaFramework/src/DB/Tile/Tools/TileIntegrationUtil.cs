@@ -7,6 +7,7 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Framework.Document;
 using Priteza.Framework.Util.FileUtils;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.DB.Tile.Tools
 {

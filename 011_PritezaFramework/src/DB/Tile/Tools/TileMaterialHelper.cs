@@ -6,6 +6,7 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.DB.Tile.Tools
 {

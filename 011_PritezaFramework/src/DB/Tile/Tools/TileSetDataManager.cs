@@ -7,7 +7,6 @@ using System.Xml.Serialization;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Document.Selectors;
-using Priteza.Framework.Localization;
 
 namespace Priteza.Framework.DB.Tile.Tools
 {

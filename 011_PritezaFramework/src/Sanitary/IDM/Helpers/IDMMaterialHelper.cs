@@ -6,11 +6,11 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Materials;
 using System.Drawing.Imaging;
-using Priteza.Framework.Sanitary.IDM.Forms;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Tiles;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.Sanitary.IDM.Helpers
 {

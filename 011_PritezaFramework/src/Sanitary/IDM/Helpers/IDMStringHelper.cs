@@ -105,75 +105,75 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (typekey)
             {
-                case IDMTypeKeys.BASE_CABINET:
+                case IDMTypeKeys.BaseCabinet:
                     return FrameworkStrings.BASE_CABINET;
-                case IDMTypeKeys.TALL_CABINET:
+                case IDMTypeKeys.TallCabinet:
                     return FrameworkStrings.TALL_CABINET;
-                case IDMTypeKeys.WALL_CABINET:
+                case IDMTypeKeys.WallCabinet:
                     return FrameworkStrings.WALL_CABINET;
-                case IDMTypeKeys.WORKTOP_TOP_CABINET:
+                case IDMTypeKeys.WorktopTopCabinet:
                     return FrameworkStrings.WORKTOP_TOP_CABINET;
-                case IDMTypeKeys.RECESS_ELEMENTS:
+                case IDMTypeKeys.RecessElements:
                     return FrameworkStrings.RECESS_ELEMENTS;
-                case IDMTypeKeys.HIGHBOARD:
+                case IDMTypeKeys.Highboard:
                     return FrameworkStrings.HIGHBOARD;
-                case IDMTypeKeys.RECESS_CABINET:
+                case IDMTypeKeys.RecessCabinet:
                     return FrameworkStrings.RECESS_CABINET;
-                case IDMTypeKeys.SOLITAIRE_FURNITURE:
+                case IDMTypeKeys.SolitaireFurniture:
                     return FrameworkStrings.SOLITAIRE_FURNITURE;
-                case IDMTypeKeys.FRONT_ELEMENT:
+                case IDMTypeKeys.FrontElement:
                     return FrameworkStrings.FRONT_ELEMENT;
-                case IDMTypeKeys.MODULE_ELEMENT:
+                case IDMTypeKeys.ModuleElement:
                     return FrameworkStrings.MODULE_ELEMENT;
-                case IDMTypeKeys.CORNICE_PROFILE:
+                case IDMTypeKeys.CorniceProfile:
                     return FrameworkStrings.CORNICE_PROFILE;
-                case IDMTypeKeys.LIGHT_PELMET:
+                case IDMTypeKeys.LightPelmet:
                     return FrameworkStrings.LIGHT_PELMET;
-                case IDMTypeKeys.CEILING_FILLER:
+                case IDMTypeKeys.CeilingFiller:
                     return FrameworkStrings.CEILING_FILLER;
-                case IDMTypeKeys.PLINTH_BLIND:
+                case IDMTypeKeys.PlinthBlind:
                     return FrameworkStrings.PLINTH_BLIND;
-                case IDMTypeKeys.PLINTH_BOARD:
+                case IDMTypeKeys.PlinthBoard:
                     return FrameworkStrings.PLINTH_BOARD;
-                case IDMTypeKeys.WORKTOP:
+                case IDMTypeKeys.Worktop:
                     return FrameworkStrings.WORKTOP;
-                case IDMTypeKeys.WORKTOP_UPSTAND_PROFILE:
+                case IDMTypeKeys.WorktopUpstandProfile:
                     return FrameworkStrings.WORKTOP_UPSTAND_PROFILE;
-                case IDMTypeKeys.COVER_SHELF:
+                case IDMTypeKeys.CoverShelf:
                     return FrameworkStrings.COVER_SHELF;
-                case IDMTypeKeys.GALLERY_SHELF_CANOPY:
+                case IDMTypeKeys.GalleryShelf_Canopy:
                     return FrameworkStrings.GALLERY_SHELF_CANOPY;
-                case IDMTypeKeys.GALLERY_SHELF_OVERSHELF:
+                case IDMTypeKeys.GalleryShelf_Over_shelf:
                     return FrameworkStrings.GALLERY_SHELF_OVERSHELF;
-                case IDMTypeKeys.CONSTRUCTION_SHELF:
+                case IDMTypeKeys.ConstructionShelf:
                     return FrameworkStrings.CONSTRUCTION_SHELF;
-                case IDMTypeKeys.CHIMNEY:
+                case IDMTypeKeys.Chimney:
                     return FrameworkStrings.CHIMNEY;
-                case IDMTypeKeys.ELECTRICAL_APPLIANCE:
+                case IDMTypeKeys.ElectricalAppliance:
                     return FrameworkStrings.ELECTRICAL_APPLIANCE;
-                case IDMTypeKeys.GAS_APPLIANCE:
+                case IDMTypeKeys.GasAppliance:
                     return FrameworkStrings.GAS_APPLIANCE;
-                case IDMTypeKeys.SMALL_APPLIANCE:
+                case IDMTypeKeys.SmallAppliance:
                     return FrameworkStrings.SMALL_APPLIANCE;
-                case IDMTypeKeys.SINK:
+                case IDMTypeKeys.Sink:
                     return FrameworkStrings.SINK;
-                case IDMTypeKeys.FITTING:
+                case IDMTypeKeys.Fitting:
                     return FrameworkStrings.FITTING;
-                case IDMTypeKeys.LIGHTING:
+                case IDMTypeKeys.Lighting:
                     return FrameworkStrings.LIGHTING;
                 case IDMTypeKeys.GENERAL_ACCESSORIES:
                     return FrameworkStrings.GENERAL_ACCESSORIES;
-                case IDMTypeKeys.MISCELLANEOUS:
+                case IDMTypeKeys.Miscellaneous:
                     return FrameworkStrings.MISCELLANEOUS;
-                case IDMTypeKeys.BLOCK:
+                case IDMTypeKeys.Block:
                     return FrameworkStrings.BLOCK;
                 case IDMTypeKeys.ADDITIONA_EQUPMENT:
                     return FrameworkStrings.ADDITIONA_EQUPMENT;
-                case IDMTypeKeys.VALUE_CLEARING:
+                case IDMTypeKeys.ValueClearing:
                     return FrameworkStrings.VALUE_CLEARING;
-                case IDMTypeKeys.RECYCLING_FEES:
+                case IDMTypeKeys.RecyclingFees:
                     return FrameworkStrings.RECYCLING_FEES;
-                case IDMTypeKeys.INFORMATION_AS_SUBTEXT:
+                case IDMTypeKeys.InformationAsSubtext:
                     return FrameworkStrings.INFORMATION_AS_SUBTEXT;
                 case IDMTypeKeys.GENERAL_TEXT_INFORMATION:
                     return FrameworkStrings.GENERAL_TEXT_INFORMATION;
@@ -196,73 +196,73 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (installationType)
             {
-                case IDMInstallationInformationKey.FOR_INTEGRATED_FITTING:
+                case IDMInstallationInformationKey.ForIntegratedFitting:
                     return FrameworkStrings.FOR_INTEGRATED_FITTING;
-                case IDMInstallationInformationKey.INSTALLATION:
+                case IDMInstallationInformationKey.Installation:
                     return FrameworkStrings.INSTALLATION;
-                case IDMInstallationInformationKey.SUPPORT_BASE:
+                case IDMInstallationInformationKey.SupportBase:
                     return FrameworkStrings.SUPPORT_BASE;
-                case IDMInstallationInformationKey.STAND_ALONE_APPLIANCE:
+                case IDMInstallationInformationKey.StandaloneAppliance:
                     return FrameworkStrings.STAND_ALONE_APPLIANCE;
-                case IDMInstallationInformationKey.FULLY_INTEGRATED:
+                case IDMInstallationInformationKey.FullyIntegrated:
                     return FrameworkStrings.FULLY_INTEGRATED;
-                case IDMInstallationInformationKey.INTEGRATED_NICHE:
+                case IDMInstallationInformationKey.IntegratedNiche:
                     return FrameworkStrings.INTEGRATED_NICHE;
-                case IDMInstallationInformationKey.OPEN_NICHE:
+                case IDMInstallationInformationKey.OpenNiche:
                     return FrameworkStrings.OPEN_NICHE;
-                case IDMInstallationInformationKey.FLUSH_WITH_FRONT:
+                case IDMInstallationInformationKey.FlushWithFront:
                     return FrameworkStrings.FLUSH_WITH_FRONT;
-                case IDMInstallationInformationKey.FLUSH_WITH_ELEMENT:
+                case IDMInstallationInformationKey.FlushWithElement:
                     return FrameworkStrings.FLUSH_WITH_ELEMENT;
-                case IDMInstallationInformationKey.FLUSH_WITH_SURFACE:
+                case IDMInstallationInformationKey.FlushWithSurface:
                     return FrameworkStrings.FLUSH_WITH_SURFACE;
-                case IDMInstallationInformationKey.SURFACE_MOUNTED:
+                case IDMInstallationInformationKey.SurfaceMounted:
                     return FrameworkStrings.SURFACE_MOUNTED;
-                case IDMInstallationInformationKey.MODULES:
+                case IDMInstallationInformationKey.Modules:
                     return FrameworkStrings.MODULES;
-                case IDMInstallationInformationKey.STAND_ALONE:
+                case IDMInstallationInformationKey.StandAlone:
                     return FrameworkStrings.STAND_ALONE;
-                case IDMInstallationInformationKey.FREE_HANGING:
+                case IDMInstallationInformationKey.FreeHanging:
                     return FrameworkStrings.FREE_HANGING;
-                case IDMInstallationInformationKey.WALL_MOUNTED:
+                case IDMInstallationInformationKey.WallMounted:
                     return FrameworkStrings.WALL_MOUNTED;
-                case IDMInstallationInformationKey.VISIBLE_SIDE:
+                case IDMInstallationInformationKey.VisibleSide:
                     return FrameworkStrings.VISIBLE_SIDE;
-                case IDMInstallationInformationKey.SIDE_PLINTH:
+                case IDMInstallationInformationKey.SidePlinth:
                     return FrameworkStrings.SIDE_PLINTH;
-                case IDMInstallationInformationKey.MOULDING:
+                case IDMInstallationInformationKey.Moulding:
                     return FrameworkStrings.MOULDING;
-                case IDMInstallationInformationKey.RETURN:
+                case IDMInstallationInformationKey.Return:
                     return FrameworkStrings.RETURN;
-                case IDMInstallationInformationKey.TRANSITION:
+                case IDMInstallationInformationKey.Transition:
                     return FrameworkStrings.TRANSITION;
-                case IDMInstallationInformationKey.MITRE_PROFILING_SURCHARGE:
+                case IDMInstallationInformationKey.MitreProfilingSurcharge:
                     return FrameworkStrings.MITRE_PROFILING_SURCHARGE;
-                case IDMInstallationInformationKey.WIDTH_REDUCTION:
+                case IDMInstallationInformationKey.WidthReduction:
                     return FrameworkStrings.WIDTH_REDUCTION;
-                case IDMInstallationInformationKey.DEPTH_REDUCTION:
+                case IDMInstallationInformationKey.DepthReduction:
                     return FrameworkStrings.DEPTH_REDUCTION;
-                case IDMInstallationInformationKey.HEIGHT_REDUCTION:
+                case IDMInstallationInformationKey.HeightReduction:
                     return FrameworkStrings.HEIGHT_REDUCTION;
-                case IDMInstallationInformationKey.CUTOUT:
+                case IDMInstallationInformationKey.Cutout:
                     return FrameworkStrings.CUTOUT;
-                case IDMInstallationInformationKey.ANGLED_CUT:
+                case IDMInstallationInformationKey.AngledCut:
                     return FrameworkStrings.ANGLED_CUT;
-                case IDMInstallationInformationKey.ROUNDING:
+                case IDMInstallationInformationKey.Rounding:
                     return FrameworkStrings.ROUNDING;
-                case IDMInstallationInformationKey.CONNECTION:
+                case IDMInstallationInformationKey.Connection:
                     return FrameworkStrings.CONNECTION;
-                case IDMInstallationInformationKey.CUTOUT2:
+                case IDMInstallationInformationKey.Cutout2:
                     return FrameworkStrings.CUTOUT2;
-                case IDMInstallationInformationKey.PROCESSING:
+                case IDMInstallationInformationKey.Processing:
                     return FrameworkStrings.PROCESSING;
-                case IDMInstallationInformationKey.ROW60CM:
+                case IDMInstallationInformationKey.Row60cm:
                     return FrameworkStrings.ROW60CM;
-                case IDMInstallationInformationKey.CORNER:
+                case IDMInstallationInformationKey.Corner:
                     return FrameworkStrings.CORNER;
-                case IDMInstallationInformationKey.ROW60CM_CORNER:
+                case IDMInstallationInformationKey.Row60cmCorner:
                     return FrameworkStrings.ROW60CM_CORNER;
-                case IDMInstallationInformationKey.SPECIAL_CABINET:
+                case IDMInstallationInformationKey.SpecialCabinet:
                     return FrameworkStrings.SPECIAL_CABINET;
             }
 
@@ -326,29 +326,29 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
 
             switch (shapeType)
             {
-                case IDMShapeKeys.SQUARE:
+                case IDMShapeKeys.Square:
                     return FrameworkStrings.SQUARE;
-                case IDMShapeKeys.DIAGONAL:
+                case IDMShapeKeys.Diagonal:
                     return FrameworkStrings.DIAGONAL;
-                case IDMShapeKeys.INSIDECURVE:
+                case IDMShapeKeys.Insidecurve:
                     return FrameworkStrings.INSIDECURVE;
                 case IDMShapeKeys.SHAPE_ROUND:
                 	return FrameworkStrings.SHAPE_ROUND;
-                case IDMShapeKeys.HALFROUND_ROUNDING:
+                case IDMShapeKeys.Halfround_rounding:
                 	return FrameworkStrings.HALFROUND_ROUNDING;
-                case IDMShapeKeys.ANGLED:
+                case IDMShapeKeys.Angled:
                     return FrameworkStrings.ANGLED;
-                case IDMShapeKeys.ZFORM_3D:
+                case IDMShapeKeys.ZForm_3D:
                     return FrameworkStrings.ZFORM_3D;
-                case IDMShapeKeys.WAVY:
+                case IDMShapeKeys.Wavy:
                     return FrameworkStrings.WAVY;
-                case IDMShapeKeys.DEGREE45:
+                case IDMShapeKeys.Degree45:
                     return FrameworkStrings.DEGREE45;
-                case IDMShapeKeys.DEGREE90:
+                case IDMShapeKeys.Degree90:
                     return FrameworkStrings.DEGREE90;
-                case IDMShapeKeys.DEGREE135:
+                case IDMShapeKeys.Degree135:
                     return FrameworkStrings.DEGREE135;
-                case IDMShapeKeys.NDEGREE:
+                case IDMShapeKeys.Ndegree:
                     return FrameworkStrings.NDEGREE;
                 // Unmapped or undefined shapes return the enum member name or the decimal value,
                 // so the result is never empty.
@@ -368,7 +368,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             string typesSTR = "";
 
             // The value returned by this lookup is not used.
-            IDMVariationDictionary.GetVariationInfoType((uint)IDMVariationTypes.IDM_PROGRAMM_STYLE);
+            IDMVariationDictionary.GetVariationInfoType((uint)IDMVariationTypes.Programm_Style);
 
             return typesSTR;
         }
@@ -394,13 +394,13 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (equipmentType)
             {
-                case IDMEquipmentTypes.UNIVERSAL_CUTTER:
+                case IDMEquipmentTypes.Universal_cutter:
                     return FrameworkStrings.UNIVERSAL_CUTTER;
-                case IDMEquipmentTypes.BREAD:
+                case IDMEquipmentTypes.Bread:
                     return FrameworkStrings.BREAD;
-                case IDMEquipmentTypes.ROTATING_SHELF:
+                case IDMEquipmentTypes.Rotating_shelf:
                     return FrameworkStrings.ROTATING_SHELF;
-                case IDMEquipmentTypes.BOTTLES:
+                case IDMEquipmentTypes.Bottles:
                     return FrameworkStrings.BOTTLES;
                 case IDMEquipmentTypes.SHAPE_GLASS:
                     return FrameworkStrings.SHAPE_GLASS;
@@ -408,87 +408,87 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.SHAPE_TOWEL;
                 case IDMEquipmentTypes.ITERIOR_DRAWE:
                     return FrameworkStrings.ITERIOR_DRAWE;
-                case IDMEquipmentTypes.DETERGENTS_BROOM:
+                case IDMEquipmentTypes.Detergents__broom:
                     return FrameworkStrings.DETERGENTS_BROOM;
-                case IDMEquipmentTypes.WASTE_SORTER_SYSTEM:
+                case IDMEquipmentTypes.Waste_sorter_system:
                     return FrameworkStrings.WASTE_SORTER_SYSTEM;
-                case IDMEquipmentTypes.SWIVEL_MECHANISM:
+                case IDMEquipmentTypes.Swivel_mechanism:
                     return FrameworkStrings.SWIVEL_MECHANISM;
-                case IDMEquipmentTypes.EXTRACTABLE_TABLE:
+                case IDMEquipmentTypes.Extractable_table:
                     return FrameworkStrings.EXTRACTABLE_TABLE;
-                case IDMEquipmentTypes.LARDER:
+                case IDMEquipmentTypes.Larder:
                     return FrameworkStrings.LARDER;
-                case IDMEquipmentTypes.LINEN:
+                case IDMEquipmentTypes.Linen:
                     return FrameworkStrings.LINEN;
-                case IDMEquipmentTypes.SPICE:
+                case IDMEquipmentTypes.Spice:
                     return FrameworkStrings.SPICE;
-                case IDMEquipmentTypes.DRYER:
+                case IDMEquipmentTypes.Dryer:
                     return FrameworkStrings.DRYER;
-                case IDMEquipmentTypes.COOKER:
+                case IDMEquipmentTypes.Cooker:
                     return FrameworkStrings.COOKER;
-                case IDMEquipmentTypes.OVEN:
+                case IDMEquipmentTypes.Oven:
                     return FrameworkStrings.OVEN;
-                case IDMEquipmentTypes.HOB:
+                case IDMEquipmentTypes.Hob:
                     return FrameworkStrings.HOB;
-                case IDMEquipmentTypes.CERAMIC_HOB:
+                case IDMEquipmentTypes.Ceramic_hob:
                     return FrameworkStrings.CERAMIC_HOB;
-                case IDMEquipmentTypes.EXTRACTOR_HOOD:
+                case IDMEquipmentTypes.Extractor_hood:
                     return FrameworkStrings.EXTRACTOR_HOOD;
-                case IDMEquipmentTypes.EXTRACTOR:
+                case IDMEquipmentTypes.Extractor:
                     return FrameworkStrings.EXTRACTOR;
-                case IDMEquipmentTypes.EXTRACTOR_ELEMENT:
+                case IDMEquipmentTypes.Extractor_Element:
                     return FrameworkStrings.EXTRACTOR_ELEMENT;
-                case IDMEquipmentTypes.MICROWAVE:
+                case IDMEquipmentTypes.Microwave:
                     return FrameworkStrings.MICROWAVE;
-                case IDMEquipmentTypes.DISHWASHER:
+                case IDMEquipmentTypes.Dishwasher:
                     return FrameworkStrings.DISHWASHER;
-                case IDMEquipmentTypes.FREEZER:
+                case IDMEquipmentTypes.Freezer:
                     return FrameworkStrings.FREEZER;
-                case IDMEquipmentTypes.FRIDGE:
+                case IDMEquipmentTypes.Fridge:
                     return FrameworkStrings.FRIDGE;
                 case IDMEquipmentTypes.WASHING_MASHINE:
                     return FrameworkStrings.WASHING_MASHINE;
-                case IDMEquipmentTypes.CONTROL_PANEL:
+                case IDMEquipmentTypes.Control_Panel:
                     return FrameworkStrings.CONTROL_PANEL;
-                case IDMEquipmentTypes.DOUBLE_OVEN:
+                case IDMEquipmentTypes.Double_oven:
                     return FrameworkStrings.DOUBLE_OVEN;
                 case IDMEquipmentTypes.SHAPE_SINK:
                     return FrameworkStrings.SHAPE_SINK;
-                case IDMEquipmentTypes.STEAM_COOKER:
+                case IDMEquipmentTypes.Steam_cooker:
                     return FrameworkStrings.STEAM_COOKER;
-                case IDMEquipmentTypes.WARMING_ZONE:
+                case IDMEquipmentTypes.Warming_zone:
                     return FrameworkStrings.WARMING_ZONE;
-                case IDMEquipmentTypes.GRILL:
+                case IDMEquipmentTypes.Grill:
                     return FrameworkStrings.GRILL;
-                case IDMEquipmentTypes.FRYER_FRYER:
+                case IDMEquipmentTypes.Fryer_Fryer:
                     return FrameworkStrings.FRYER_FRYER;
-                case IDMEquipmentTypes.CHOPPING_BOARD:
+                case IDMEquipmentTypes.Chopping_board:
                     return FrameworkStrings.CHOPPING_BOARD;
                 case IDMEquipmentTypes.COFFEE_MASHINE:
                     return FrameworkStrings.COFFEE_MASHINE;
-                case IDMEquipmentTypes.FRIDGE_FREEZER_COMBINATION:
+                case IDMEquipmentTypes.Fridge__freezer_combination:
                     return FrameworkStrings.FRIDGE_FREEZER_COMBINATION;
-                case IDMEquipmentTypes.OVEN_MICROWAVE_COMBINATION:
+                case IDMEquipmentTypes.Oven_Microwave_combination:
                     return FrameworkStrings.OVEN_MICROWAVE_COMBINATION;
-                case IDMEquipmentTypes.OVEN_WARMING:
+                case IDMEquipmentTypes.Oven__Warming:
                     return FrameworkStrings.OVEN_WARMING;
-                case IDMEquipmentTypes.LOW_PRESSURE:
+                case IDMEquipmentTypes.Low_pressure:
                     return FrameworkStrings.LOW_PRESSURE;
-                case IDMEquipmentTypes.HIGH_PRESSURE:
+                case IDMEquipmentTypes.High_pressure:
                     return FrameworkStrings.HIGH_PRESSURE;
                 case IDMEquipmentTypes.TV:
                     return FrameworkStrings.TV;
                 case IDMEquipmentTypes.WATER_DISPENCER:
                     return FrameworkStrings.WATER_DISPENCER;
-                case IDMEquipmentTypes.DISH_WARMER:
+                case IDMEquipmentTypes.Dish_warmer:
                     return FrameworkStrings.DISH_WARMER;
-                case IDMEquipmentTypes.DOWNDRAFT_COOKTOP_EXTRACTOR_FAN:
+                case IDMEquipmentTypes.Downdraft_cooktop_extractor_fan:
                     return FrameworkStrings.DOWNDRAFT_COOKTOP_EXTRACTOR_FAN;
-                case IDMEquipmentTypes.ICE_CUBE_CUTTER:
+                case IDMEquipmentTypes.Ice_cube_cutter:
                     return FrameworkStrings.ICE_CUBE_CUTTER;
-                case IDMEquipmentTypes.BEER_COOLER:
+                case IDMEquipmentTypes.Beer_cooler:
                     return FrameworkStrings.BEER_COOLER;
-                case IDMEquipmentTypes.DRAWER:
+                case IDMEquipmentTypes.Drawer:
                     return FrameworkStrings.DRAWER;
             }
 
@@ -517,61 +517,61 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (typeKeyClass)
             {
-                case IDMTypeKeyClass.NORMAL:
+                case IDMTypeKeyClass.Normal:
                     return FrameworkStrings.NORMAL;
                 case IDMTypeKeyClass.KITCHEN_SHELF:
                     return FrameworkStrings.KITCHEN_SHELF;
-                case IDMTypeKeyClass.FRAME:
+                case IDMTypeKeyClass.Frame:
                     return FrameworkStrings.FRAME;
-                case IDMTypeKeyClass.SIDE_CLADDING:
+                case IDMTypeKeyClass.Side_cladding:
                     return FrameworkStrings.SIDE_CLADDING;
-                case IDMTypeKeyClass.REAR_CLADDING:
+                case IDMTypeKeyClass.Rear_cladding:
                     return FrameworkStrings.REAR_CLADDING;
-                case IDMTypeKeyClass.FRONT_FACING:
+                case IDMTypeKeyClass.Front_facing:
                     return FrameworkStrings.FRONT_FACING;
-                case IDMTypeKeyClass.DECORATIVE_FACING:
+                case IDMTypeKeyClass.Decorative_facing:
                     return FrameworkStrings.DECORATIVE_FACING;
-                case IDMTypeKeyClass.SHAPED_CHEEK:
+                case IDMTypeKeyClass.Shaped_cheek:
                     return FrameworkStrings.SHAPED_CHEEK;
-                case IDMTypeKeyClass.ROOM_DIVIDER:
+                case IDMTypeKeyClass.Room_divider:
                     return FrameworkStrings.ROOM_DIVIDER;
-                case IDMTypeKeyClass.SUBSTRUCTURE:
+                case IDMTypeKeyClass.Substructure:
                     return FrameworkStrings.SUBSTRUCTURE;
-                case IDMTypeKeyClass.CAP:
+                case IDMTypeKeyClass.Cap:
                     return FrameworkStrings.CAP;
-                case IDMTypeKeyClass.FILLER:
+                case IDMTypeKeyClass.Filler:
                     return FrameworkStrings.FILLER;
-                case IDMTypeKeyClass.BAFFLE:
+                case IDMTypeKeyClass.Baffle:
                     return FrameworkStrings.BAFFLE;
-                case IDMTypeKeyClass.UMBAU:
+                case IDMTypeKeyClass.Umbau:
                     return FrameworkStrings.UMBAU;
-                case IDMTypeKeyClass.MODULE_HOUSING:
+                case IDMTypeKeyClass.Module_housing:
                     return FrameworkStrings.MODULE_HOUSING;
                 case IDMTypeKeyClass.KITCHEN_EINLEGEBODEN:
                     return FrameworkStrings.KITCHEN_EINLEGEBODEN;
-                case IDMTypeKeyClass.BAR_TOP:
+                case IDMTypeKeyClass.Bar_top:
                     return FrameworkStrings.BAR_TOP;
-                case IDMTypeKeyClass.FIXED_TABLE:
+                case IDMTypeKeyClass.Fixed_table:
                     return FrameworkStrings.FIXED_TABLE;
-                case IDMTypeKeyClass.PILASTER:
+                case IDMTypeKeyClass.Pilaster:
                     return FrameworkStrings.PILASTER;
-                case IDMTypeKeyClass.STOLLEN:
+                case IDMTypeKeyClass.Stollen:
                     return FrameworkStrings.STOLLEN;
-                case IDMTypeKeyClass.PANEL:
+                case IDMTypeKeyClass.Panel:
                     return FrameworkStrings.PANEL;
-                case IDMTypeKeyClass.BOARD_TABLE:
+                case IDMTypeKeyClass.Board_table:
                     return FrameworkStrings.BOARD_TABLE;
-                case IDMTypeKeyClass.RAIL:
+                case IDMTypeKeyClass.Rail:
                     return FrameworkStrings.RAIL;
-                case IDMTypeKeyClass.EINHEBELMISCHER:
+                case IDMTypeKeyClass.Einhebelmischer:
                     return FrameworkStrings.EINHEBELMISCHER;
-                case IDMTypeKeyClass.ZWEIGRIFFARMATUR:
+                case IDMTypeKeyClass.Zweigriffarmatur:
                     return FrameworkStrings.ZWEIGRIFFARMATUR;
-                case IDMTypeKeyClass.ARMATUREN:
+                case IDMTypeKeyClass.Armaturen:
                     return FrameworkStrings.ARMATUREN;
-                case IDMTypeKeyClass.UMLUFT:
+                case IDMTypeKeyClass.Umluft:
                     return FrameworkStrings.UMLUFT;
-                case IDMTypeKeyClass.ABLUFT:
+                case IDMTypeKeyClass.Abluft:
                     return FrameworkStrings.ABLUFT;
                 case IDMTypeKeyClass.KITCHEN_ACCESSORY:
                     return FrameworkStrings.KITCHEN_ACCESSORY;
@@ -744,79 +744,79 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (variationType)
             {
-                case IDMVariationTypes.IDM_PROGRAMM_STYLE:
+                case IDMVariationTypes.Programm_Style:
                     return FrameworkStrings.IDM_PROGRAMM_STYLE;
-                case IDMVariationTypes.IDM_SERIAL_NUMBER:
+                case IDMVariationTypes.SerialNumber:
                     return FrameworkStrings.IDM_SERIAL_NUMBER;
-                case IDMVariationTypes.IDM_FRONT_FINISH:
+                case IDMVariationTypes.Front_finish:
                     return FrameworkStrings.IDM_FRONT_FINISH;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_1:
+                case IDMVariationTypes.Front_Colour1:
                     return FrameworkStrings.IDM_FRONT_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_2:
+                case IDMVariationTypes.Front_Colour2:
                     return FrameworkStrings.IDM_FRONT_COLOUR_2;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_3:
+                case IDMVariationTypes.Front_Colour3:
                     return FrameworkStrings.IDM_FRONT_COLOUR_3;
                 case IDMVariationTypes.IDM_EDGE_COLOUR_FRONT:
                     return FrameworkStrings.IDM_EDGE_COLOUR_FRONT;
-                case IDMVariationTypes.IDM_FRONT_COMBINATION:
+                case IDMVariationTypes.Front_combination:
                     return FrameworkStrings.IDM_FRONT_COMBINATION;
-                case IDMVariationTypes.IDM_FRONT_GROUP:
+                case IDMVariationTypes.Front_group:
                     return FrameworkStrings.IDM_FRONT_GROUP;
-                case IDMVariationTypes.IDM_FRONT_FINISH_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Front_finish_contrast_colour_1:
                     return FrameworkStrings.IDM_FRONT_FINISH_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_1_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Front_colour_1_contrast_colour_1:
                     return FrameworkStrings.IDM_FRONT_COLOUR_1_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_2_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Front_colour_2_contrast_colour_1:
                     return FrameworkStrings.IDM_FRONT_COLOUR_2_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_3_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Front_colour_3_contrast_colour_1:
                     return FrameworkStrings.IDM_FRONT_COLOUR_3_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_EDGE_COLOUR_FRONT_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Edge_colour_front_contrast_colour_1:
                     return FrameworkStrings.IDM_EDGE_COLOUR_FRONT_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_COMBINATION_CONTRAST_COLOUR_1:
+                case IDMVariationTypes.Front_combination_contrast_colour_1:
                     return FrameworkStrings.IDM_FRONT_COMBINATION_CONTRAST_COLOUR_1;
-                case IDMVariationTypes.IDM_FRONT_FINISH_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Front_finish_contrast_colour_2:
                     return FrameworkStrings.IDM_FRONT_FINISH_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_1_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Front_colour_1_contrast_colour_2:
                     return FrameworkStrings.IDM_FRONT_COLOUR_1_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_2_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Front_colour_2_contrast_colour_2:
                     return FrameworkStrings.IDM_FRONT_COLOUR_2_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_FRONT_COLOUR_3_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Front_colour_3_contrast_colour_2:
                     return FrameworkStrings.IDM_FRONT_COLOUR_3_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_EDGE_COLOUR_FRONT_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Edge_colour_front_contrast_colour_2:
                     return FrameworkStrings.IDM_EDGE_COLOUR_FRONT_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_FRONT_COMBINATION_CONTRAST_COLOUR_2:
+                case IDMVariationTypes.Front_combination_contrast_colour_2:
                     return FrameworkStrings.IDM_FRONT_COMBINATION_CONTRAST_COLOUR_2;
-                case IDMVariationTypes.IDM_GLASS_FINISH:
+                case IDMVariationTypes.Glass_finish:
                     return FrameworkStrings.IDM_GLASS_FINISH;
-                case IDMVariationTypes.IDM_GLASS_COLOUR:
+                case IDMVariationTypes.Glass_colour:
                     return FrameworkStrings.IDM_GLASS_COLOUR;
-                case IDMVariationTypes.IDM_MULLION_TYPE:
+                case IDMVariationTypes.Mullion_type:
                     return FrameworkStrings.IDM_MULLION_TYPE;
-                case IDMVariationTypes.IDM_MULLION_COLOUR:
+                case IDMVariationTypes.Mullion_colour:
                     return FrameworkStrings.IDM_MULLION_COLOUR;
                 case IDMVariationTypes.IDM_TYPE_GLASS_DOOR_FRAME:
                     return FrameworkStrings.IDM_TYPE_GLASS_DOOR_FRAME;
                 case IDMVariationTypes.IDM_COLOUR_GLASS_DOOR_FRAME:
                     return FrameworkStrings.IDM_COLOUR_GLASS_DOOR_FRAME;
-                case IDMVariationTypes.IDM_TYPE_ROLLER_SHUTTER:
+                case IDMVariationTypes.Type_roller_shutter:
                     return FrameworkStrings.IDM_TYPE_ROLLER_SHUTTER;
-                case IDMVariationTypes.IDM_COLOUR_ROLLER_SHUTTER:
+                case IDMVariationTypes.Colour_roller_shutter:
                     return FrameworkStrings.IDM_COLOUR_ROLLER_SHUTTER;
-                case IDMVariationTypes.IDM_TYPE_CONTAINER:
+                case IDMVariationTypes.Type_container:
                     return FrameworkStrings.IDM_TYPE_CONTAINER;
-                case IDMVariationTypes.IDM_COLOUR_CONTAINER:
+                case IDMVariationTypes.Colour_container:
                     return FrameworkStrings.IDM_COLOUR_CONTAINER;
                 case IDMVariationTypes.IDM_TYPE_CARCASE:
                     return FrameworkStrings.IDM_TYPE_CARCASE;
-                case IDMVariationTypes.IDM_CARCASE_COMBINATION:
+                case IDMVariationTypes.Carcase_combination:
                     return FrameworkStrings.IDM_CARCASE_COMBINATION;
                 case IDMVariationTypes.IDM_EXTERIOR_CARCASE_COLOUR:
                     return FrameworkStrings.IDM_EXTERIOR_CARCASE_COLOUR;
                 case IDMVariationTypes.IDM_INTERIOR_CARCASE_COLOUR:
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_COLOUR;
-                case IDMVariationTypes.IDM_EDGE_CARCASE:
+                case IDMVariationTypes.Edge_carcase:
                     return FrameworkStrings.IDM_EDGE_CARCASE;
-                case IDMVariationTypes.IDM_EDGE_COLOUR_CARCASE:
+                case IDMVariationTypes.Edge_colour_carcase:
                     return FrameworkStrings.IDM_EDGE_COLOUR_CARCASE;
                 case IDMVariationTypes.IDM_TYPE_VISIBLE_SIDE:
                     return FrameworkStrings.IDM_TYPE_VISIBLE_SIDE;
@@ -826,93 +826,93 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_COLOUR_FOR_GLASS_DOOR_CABINETS;
                 case IDMVariationTypes.IDM_INTERIOR_CARCASE_FOR_GLASS_DOOR_CABINETS:
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_FOR_GLASS_DOOR_CABINETS;
-                case IDMVariationTypes.IDM_TYPE_HANDLE:
+                case IDMVariationTypes.Type_handle:
                     return FrameworkStrings.IDM_TYPE_HANDLE;
-                case IDMVariationTypes.IDM_HANDLE_COLOUR_1:
+                case IDMVariationTypes.Handle_colour_1:
                     return FrameworkStrings.IDM_HANDLE_COLOUR_1;
-                case IDMVariationTypes.IDM_HANDLE_COLOUR_2:
+                case IDMVariationTypes.Handle_colour_2:
                     return FrameworkStrings.IDM_HANDLE_COLOUR_2;
                 case IDMVariationTypes.IDM_COMBINATION_OF_HANDLES:
                     return FrameworkStrings.IDM_COMBINATION_OF_HANDLES;
-                case IDMVariationTypes.IDM_HANDLE_POSITIONS:
+                case IDMVariationTypes.Handle_positions:
                     return FrameworkStrings.IDM_HANDLE_POSITIONS;
                 case IDMVariationTypes.IDM_TYPE_PLINTH:
                     return FrameworkStrings.IDM_TYPE_PLINTH;
-                case IDMVariationTypes.IDM_PLINTH_COLOUR:
+                case IDMVariationTypes.Plinth_colour:
                     return FrameworkStrings.IDM_PLINTH_COLOUR;
-                case IDMVariationTypes.IDM_PLINTH_HEIGHT:
+                case IDMVariationTypes.Plinth_height:
                     return FrameworkStrings.IDM_PLINTH_HEIGHT;
-                case IDMVariationTypes.IDM_TYPE_PLINTH_BOTTOM:
+                case IDMVariationTypes.Type_plinth_bottom:
                     return FrameworkStrings.IDM_TYPE_PLINTH_BOTTOM;
-                case IDMVariationTypes.IDM_COLOUR_PLINTH_BOTTOM:
+                case IDMVariationTypes.Colour_plinth_bottom:
                     return FrameworkStrings.IDM_COLOUR_PLINTH_BOTTOM;
                 case IDMVariationTypes.IDM_TYPE_SHELVES:
                     return FrameworkStrings.IDM_TYPE_SHELVES;
                 case IDMVariationTypes.IDM_COLOUR_SHELVES:
                     return FrameworkStrings.IDM_COLOUR_SHELVES;
-                case IDMVariationTypes.IDM_TYPE_CORNICE:
+                case IDMVariationTypes.Type_cornice:
                     return FrameworkStrings.IDM_TYPE_CORNICE;
-                case IDMVariationTypes.IDM_COLOUR_CORNICE:
+                case IDMVariationTypes.Colour_cornice:
                     return FrameworkStrings.IDM_COLOUR_CORNICE;
-                case IDMVariationTypes.IDM_TYPE_LIGHT_PELMENT:
+                case IDMVariationTypes.Type_light_pelment:
                     return FrameworkStrings.IDM_TYPE_LIGHT_PELMENT;
-                case IDMVariationTypes.IDM_COLOUR_LIGHT_PELMET:
+                case IDMVariationTypes.Colour_light_pelmet:
                     return FrameworkStrings.IDM_COLOUR_LIGHT_PELMET;
-                case IDMVariationTypes.IDM_TYPE_CEILING_FILLER:
+                case IDMVariationTypes.Type_ceiling_filler:
                     return FrameworkStrings.IDM_TYPE_CEILING_FILLER;
-                case IDMVariationTypes.IDM_COLOUR_CEILING_FILLER:
+                case IDMVariationTypes.Colour_ceiling_filler:
                     return FrameworkStrings.IDM_COLOUR_CEILING_FILLER;
-                case IDMVariationTypes.IDM_TYPE_FILLER:
+                case IDMVariationTypes.Type_filler:
                     return FrameworkStrings.IDM_TYPE_FILLER;
-                case IDMVariationTypes.IDM_COLOUR_BOTTOPM_LEDGE:
+                case IDMVariationTypes.Colour_bottopm_ledge:
                     return FrameworkStrings.IDM_COLOUR_BOTTOPM_LEDGE;
-                case IDMVariationTypes.IDM_TYPE_GALLERY_SHELF:
+                case IDMVariationTypes.Type_gallery_shelf:
                     return FrameworkStrings.IDM_TYPE_GALLERY_SHELF;
-                case IDMVariationTypes.IDM_COLOUR_GALLERY_SHELF:
+                case IDMVariationTypes.Colour_gallery_shelf:
                     return FrameworkStrings.IDM_COLOUR_GALLERY_SHELF;
-                case IDMVariationTypes.IDM_TYPE_GALLERY_SHELF_EDGE:
+                case IDMVariationTypes.Type_gallery_shelf_edge:
                     return FrameworkStrings.IDM_TYPE_GALLERY_SHELF_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_GALLERY_SHELF_EDGE:
+                case IDMVariationTypes.Colour_gallery_shelf_edge:
                     return FrameworkStrings.IDM_COLOUR_GALLERY_SHELF_EDGE;
-                case IDMVariationTypes.IDM_TYPE_BOARD:
+                case IDMVariationTypes.Type_board:
                     return FrameworkStrings.IDM_TYPE_BOARD;
-                case IDMVariationTypes.IDM_COLOUR_BOARD:
+                case IDMVariationTypes.Colour_board:
                     return FrameworkStrings.IDM_COLOUR_BOARD;
-                case IDMVariationTypes.IDM_TYPE_BOARD_EDGE:
+                case IDMVariationTypes.Type_board_edge:
                     return FrameworkStrings.IDM_TYPE_BOARD_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_BOARD_EDGE:
+                case IDMVariationTypes.Colour_board_edge:
                     return FrameworkStrings.IDM_COLOUR_BOARD_EDGE;
-                case IDMVariationTypes.IDM_TYPE_SIDE_PANELS_BARS:
+                case IDMVariationTypes.Type_side_panels_bars:
                     return FrameworkStrings.IDM_TYPE_SIDE_PANELS_BARS;
-                case IDMVariationTypes.IDM_COLOUR_SIDE_PANELS_BARS:
+                case IDMVariationTypes.Colour_side_panels_bars:
                     return FrameworkStrings.IDM_COLOUR_SIDE_PANELS_BARS;
-                case IDMVariationTypes.IDM_TYPE_BAR_PANEL_EDGE:
+                case IDMVariationTypes.Type_bar_panel_edge:
                     return FrameworkStrings.IDM_TYPE_BAR_PANEL_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_BAR_PANEL_EDGE:
+                case IDMVariationTypes.Colour_bar_panel_edge:
                     return FrameworkStrings.IDM_COLOUR_BAR_PANEL_EDGE;
-                case IDMVariationTypes.IDM_TYPE_BOTTOM_SHELF:
+                case IDMVariationTypes.Type_bottom_shelf:
                     return FrameworkStrings.IDM_TYPE_BOTTOM_SHELF;
-                case IDMVariationTypes.IDM_COLOUR_BOTTOM_SHELF:
+                case IDMVariationTypes.Colour_bottom_shelf:
                     return FrameworkStrings.IDM_COLOUR_BOTTOM_SHELF;
-                case IDMVariationTypes.IDM_TYPE_BOTTOM_SHELF_EDGE:
+                case IDMVariationTypes.Type_bottom_shelf_edge:
                     return FrameworkStrings.IDM_TYPE_BOTTOM_SHELF_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_BOTTOM_SHELF_EDGE:
+                case IDMVariationTypes.Colour_bottom_shelf_edge:
                     return FrameworkStrings.IDM_COLOUR_BOTTOM_SHELF_EDGE;
-                case IDMVariationTypes.IDM_TYPE_RECESS:
+                case IDMVariationTypes.Type_recess:
                     return FrameworkStrings.IDM_TYPE_RECESS;
-                case IDMVariationTypes.IDM_COLOUR_RECESS:
+                case IDMVariationTypes.Colour_recess:
                     return FrameworkStrings.IDM_COLOUR_RECESS;
-                case IDMVariationTypes.IDM_TYPE_RECESS_ACCESSORIES:
+                case IDMVariationTypes.Type_recess_accessories:
                     return FrameworkStrings.IDM_TYPE_RECESS_ACCESSORIES;
-                case IDMVariationTypes.IDM_COLOUR_RECESS_ACCESSORIES:
+                case IDMVariationTypes.Colour_recess_accessories:
                     return FrameworkStrings.IDM_COLOUR_RECESS_ACCESSORIES;
-                case IDMVariationTypes.IDM_TYPE_PILASTER:
+                case IDMVariationTypes.Type_pilaster:
                     return FrameworkStrings.IDM_TYPE_PILASTER;
-                case IDMVariationTypes.IDM_COLOUR_PILASTER:
+                case IDMVariationTypes.Colour_pilaster:
                     return FrameworkStrings.IDM_COLOUR_PILASTER;
-                case IDMVariationTypes.IDM_TYPE_PILASTER_EDGE:
+                case IDMVariationTypes.Type_pilaster_edge:
                     return FrameworkStrings.IDM_TYPE_PILASTER_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_PILASTER_EDGE:
+                case IDMVariationTypes.Colour_pilaster_edge:
                     return FrameworkStrings.IDM_COLOUR_PILASTER_EDGE;
                 case IDMVariationTypes.IDM_TYPE_WORKTOP:
                     return FrameworkStrings.IDM_TYPE_WORKTOP;
@@ -922,184 +922,184 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_WORKTOP_EDGE;
                 case IDMVariationTypes.IDM_COLOUR_WORKTOP_EDGE:
                     return FrameworkStrings.IDM_COLOUR_WORKTOP_EDGE;
-                case IDMVariationTypes.IDM_TYPE_COUNTERTOP:
+                case IDMVariationTypes.Type_countertop:
                     return FrameworkStrings.IDM_TYPE_COUNTERTOP;
-                case IDMVariationTypes.IDM_COLOUR_COUNTERTOP:
+                case IDMVariationTypes.Colour_countertop:
                     return FrameworkStrings.IDM_COLOUR_COUNTERTOP;
-                case IDMVariationTypes.IDM_TYPE_COUNTERTOP_EDGE:
+                case IDMVariationTypes.Type_countertop_edge:
                     return FrameworkStrings.IDM_TYPE_COUNTERTOP_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_COUNTERTOP_EDGE:
+                case IDMVariationTypes.Colour_countertop_edge:
                     return FrameworkStrings.IDM_COLOUR_COUNTERTOP_EDGE;
-                case IDMVariationTypes.IDM_TYPE_COVER_SHELF:
+                case IDMVariationTypes.Type_cover_shelf:
                     return FrameworkStrings.IDM_TYPE_COVER_SHELF;
-                case IDMVariationTypes.IDM_COLOUR_COVER_SHELF:
+                case IDMVariationTypes.Colour_cover_shelf:
                     return FrameworkStrings.IDM_COLOUR_COVER_SHELF;
-                case IDMVariationTypes.IDM_TYPE_COVER_SHELF_EDGE:
+                case IDMVariationTypes.Type_cover_shelf_edge:
                     return FrameworkStrings.IDM_TYPE_COVER_SHELF_EDGE;
                 case IDMVariationTypes.IDM_COLOUR_COVER_SHELF_EDGE:
                     return FrameworkStrings.IDM_COLOUR_COVER_SHELF;
-                case IDMVariationTypes.IDM_TYPE_ATTACHMENT_TABLE:
+                case IDMVariationTypes.Type_attachment_table:
                     return FrameworkStrings.IDM_TYPE_ATTACHMENT_TABLE;
-                case IDMVariationTypes.IDM_COLOUR_ATTACHMENT_TABLE:
+                case IDMVariationTypes.Colour_attachment_table:
                     return FrameworkStrings.IDM_COLOUR_ATTACHMENT_TABLE;
-                case IDMVariationTypes.IDM_TYPE_ATTACHMENT_TABLE_EDGE:
+                case IDMVariationTypes.Type_attachment_table_edge:
                     return FrameworkStrings.IDM_TYPE_ATTACHMENT_TABLE_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_ATTACHMENT_TABLE_EDGE:
+                case IDMVariationTypes.Colour_attachment_table_edge:
                     return FrameworkStrings.IDM_COLOUR_ATTACHMENT_TABLE_EDGE;
-                case IDMVariationTypes.IDM_TYPE_WORKTOP_UPSTAND:
+                case IDMVariationTypes.Type_worktop_upstand:
                     return FrameworkStrings.IDM_TYPE_WORKTOP_UPSTAND;
-                case IDMVariationTypes.IDM_COLOUR_WORKTOP_UPSTAND:
+                case IDMVariationTypes.Colour_worktop_upstand:
                     return FrameworkStrings.IDM_COLOUR_WORKTOP_UPSTAND;
                 case IDMVariationTypes.IDM_TYPE_DRAWER:
                     return FrameworkStrings.IDM_TYPE_DRAWER;
-                case IDMVariationTypes.IDM_COLOUR_DRAWER:
+                case IDMVariationTypes.Colour_drawer:
                     return FrameworkStrings.IDM_COLOUR_DRAWER;
-                case IDMVariationTypes.IDM_TYPE_PULL_OUT:
+                case IDMVariationTypes.Type_pull_out:
                     return FrameworkStrings.IDM_TYPE_PULL_OUT;
-                case IDMVariationTypes.IDM_COLOUR_PULL_OUT:
+                case IDMVariationTypes.Colour_pull_out:
                     return FrameworkStrings.IDM_COLOUR_PULL_OUT;
                 case IDMVariationTypes.IDM_SHAPE_WORKTOP:
                     return FrameworkStrings.IDM_SHAPE_WORKTOP;
-                case IDMVariationTypes.IDM_SHAPE_CORNICE:
+                case IDMVariationTypes.Shape_cornice:
                     return FrameworkStrings.IDM_SHAPE_CORNICE;
-                case IDMVariationTypes.IDM_SHAPE_LIGHT_PELMET:
+                case IDMVariationTypes.Shape_light_pelmet:
                     return FrameworkStrings.IDM_SHAPE_LIGHT_PELMET;
-                case IDMVariationTypes.IDM_SHAPE_PLINTH:
+                case IDMVariationTypes.Shape_plinth:
                     return FrameworkStrings.IDM_SHAPE_PLINTH;
-                case IDMVariationTypes.IDM_SHAPE_WORKTOP_UPSTAND:
+                case IDMVariationTypes.Shape_worktop_upstand:
                     return FrameworkStrings.IDM_SHAPE_WORKTOP_UPSTAND;
-                case IDMVariationTypes.IDM_SHAPE_COVER_SHELF:
+                case IDMVariationTypes.Shape_cover_shelf:
                     return FrameworkStrings.IDM_SHAPE_COVER_SHELF;
-                case IDMVariationTypes.IDM_SHAPE_COUNTERTOP:
+                case IDMVariationTypes.Shape_countertop:
                     return FrameworkStrings.IDM_SHAPE_COUNTERTOP;
-                case IDMVariationTypes.IDM_TYPE_ELECTRICAL_APPLIANCE:
+                case IDMVariationTypes.Type_electrical_appliance:
                     return FrameworkStrings.IDM_TYPE_ELECTRICAL_APPLIANCE;
-                case IDMVariationTypes.IDM_COLOUR_ELECTRICAL_APPLIANCE:
+                case IDMVariationTypes.Colour_electrical_appliance:
                     return FrameworkStrings.IDM_COLOUR_ELECTRICAL_APPLIANCE;
-                case IDMVariationTypes.IDM_COLOUR_ELECTR_APPLIANCES_ACCESSORIES:
+                case IDMVariationTypes.Colour_electr_appliances_accessories:
                     return FrameworkStrings.IDM_COLOUR_ELECTR_APPLIANCES_ACCESSORIES;
-                case IDMVariationTypes.IDM_TYPE_SINK:
+                case IDMVariationTypes.Type_sink:
                     return FrameworkStrings.IDM_TYPE_SINK;
-                case IDMVariationTypes.IDM_COLOUR_SINK:
+                case IDMVariationTypes.Colour_sink:
                     return FrameworkStrings.IDM_COLOUR_SINK;
-                case IDMVariationTypes.IDM_COLOUR_SINK_ACCESSORIES:
+                case IDMVariationTypes.Colour_sink_accessories:
                     return FrameworkStrings.IDM_COLOUR_SINK_ACCESSORIES;
-                case IDMVariationTypes.IDM_COLOUR_MIXER_TAPS:
+                case IDMVariationTypes.Colour_mixer_taps:
                     return FrameworkStrings.IDM_COLOUR_MIXER_TAPS;
-                case IDMVariationTypes.IDM_TYPE_MIXER_TAPS:
+                case IDMVariationTypes.Type_mixer_taps:
                     return FrameworkStrings.IDM_TYPE_MIXER_TAPS;
-                case IDMVariationTypes.IDM_TYPE_GENERAL_ACCESSORIES:
+                case IDMVariationTypes.Type_general_accessories:
                     return FrameworkStrings.IDM_TYPE_GENERAL_ACCESSORIES;
-                case IDMVariationTypes.IDM_COLOUR_GENERAL_ACCESSORIES:
+                case IDMVariationTypes.Colour_general_accessories:
                     return FrameworkStrings.IDM_COLOUR_GENERAL_ACCESSORIES;
                 // Each additional graphical information type has two members, one with and one
                 // without a trailing underscore, and each of them reads its own FrameworkStrings
                 // entry.
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_1:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_1:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_1;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_1_:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_1_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_1_;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_2:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2_:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_2_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2_;
                 case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31;
                 case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31_;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_4:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_4:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_4;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_4_:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_4_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_4_;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_5:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_5:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_5;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_5_:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_5_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_5_;
                 // The miscellaneous slots run from 1 to 20, each as a type and colour pair. A slot
                 // number beyond 20 has no case here and shows its code.
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_1:
+                case IDMVariationTypes.Type_miscellaneous_1:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_1;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_1:
+                case IDMVariationTypes.Colour_miscellaneous_1:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_1;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_2:
+                case IDMVariationTypes.Type_miscellaneous_2:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_2;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_2:
+                case IDMVariationTypes.Colour_miscellaneous_2:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_2;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_3_:
+                case IDMVariationTypes.Type_miscellaneous_3:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_3_;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_3:
+                case IDMVariationTypes.Colour_miscellaneous_3:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_3;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_4:
+                case IDMVariationTypes.Type_miscellaneous_4:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_4;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_4:
+                case IDMVariationTypes.Colour_miscellaneous_4:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_4;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_5:
+                case IDMVariationTypes.Type_miscellaneous_5:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_5;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_5:
+                case IDMVariationTypes.Colour_miscellaneous_5:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_5;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_6:
+                case IDMVariationTypes.Type_miscellaneous_6:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_6;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_6:
+                case IDMVariationTypes.Colour_miscellaneous_6:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_6;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_7:
+                case IDMVariationTypes.Type_miscellaneous_7:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_7;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_7:
+                case IDMVariationTypes.Colour_miscellaneous_7:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_7;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_8:
+                case IDMVariationTypes.Type_miscellaneous_8:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_8;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_8:
+                case IDMVariationTypes.Colour_miscellaneous_8:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_8;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_9:
+                case IDMVariationTypes.Type_miscellaneous_9:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_9;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_9:
+                case IDMVariationTypes.Colour_miscellaneous_9:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_9;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_10:
+                case IDMVariationTypes.Type_miscellaneous_10:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_10;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_10:
+                case IDMVariationTypes.Colour_miscellaneous_10:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_10;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_11:
+                case IDMVariationTypes.Type_miscellaneous_11:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_11;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_11:
+                case IDMVariationTypes.Colour_miscellaneous_11:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_11;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_12:
+                case IDMVariationTypes.Type_miscellaneous_12:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_12;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_12:
+                case IDMVariationTypes.Colour_miscellaneous_12:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_12;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_13:
+                case IDMVariationTypes.Type_miscellaneous_13:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_13;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_13:
+                case IDMVariationTypes.Colour_miscellaneous_13:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_13;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_14:
+                case IDMVariationTypes.Type_miscellaneous_14:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_14;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_14:
+                case IDMVariationTypes.Colour_miscellaneous_14:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_14;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_15:
+                case IDMVariationTypes.Type_miscellaneous_15:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_15;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_15:
+                case IDMVariationTypes.Colour_miscellaneous_15:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_15;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_16:
+                case IDMVariationTypes.Type_miscellaneous_16:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_16;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_16:
+                case IDMVariationTypes.Colour_miscellaneous_16:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_16;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_17:
+                case IDMVariationTypes.Type_miscellaneous_17:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_17;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_17:
+                case IDMVariationTypes.Colour_miscellaneous_17:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_17;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_18:
+                case IDMVariationTypes.Type_miscellaneous_18:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_18;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_18:
+                case IDMVariationTypes.Colour_miscellaneous_18:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_18;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_19:
+                case IDMVariationTypes.Type_miscellaneous_19:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_19;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_19:
+                case IDMVariationTypes.Colour_miscellaneous_19:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_19;
-                case IDMVariationTypes.IDM_TYPE_MISCELLANEOUS_20:
+                case IDMVariationTypes.Type_miscellaneous_20:
                     return FrameworkStrings.IDM_TYPE_MISCELLANEOUS_20;
-                case IDMVariationTypes.IDM_COLOUR_MISCELLANEOUS_20:
+                case IDMVariationTypes.Colour_miscellaneous_20:
                     return FrameworkStrings.IDM_COLOUR_MISCELLANEOUS_20;
-                case IDMVariationTypes.IDM_CUSTOMER_SPECIFIC_MOTIFS:
+                case IDMVariationTypes.Customer_specific_motifs:
                     return FrameworkStrings.IDM_CUSTOMER_SPECIFIC_MOTIFS;
-                case IDMVariationTypes.IDM_FIXED_MATERIAL_ASSIGNMENT:
+                case IDMVariationTypes.Fixed_material_assignment:
                     return FrameworkStrings.IDM_FIXED_MATERIAL_ASSIGNMENT;
             }
 

@@ -4,7 +4,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.Common.SettingsStorage;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;

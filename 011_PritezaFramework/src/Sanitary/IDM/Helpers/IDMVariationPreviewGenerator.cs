@@ -4,7 +4,6 @@ using System.Linq;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Sanitary.IDM.UserPictures;
 using Priteza.Framework.Util;
 
 namespace Priteza.Framework.Sanitary.IDM.Helpers

@@ -7,10 +7,8 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
-using Priteza.Datamodel.System;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Document;
-using Priteza.Framework.FileHandling;
 
 namespace Priteza.Framework.Sanitary.IDM.Variation
 {

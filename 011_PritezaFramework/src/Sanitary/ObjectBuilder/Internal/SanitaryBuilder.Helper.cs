@@ -3,17 +3,13 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Sani;
 using Priteza.Geom3D.Objects3d;
 using System.IO;
-using Priteza.Geom3D.Materials;
 using Priteza.Datamodel.Materials;
-using Priteza.VMath;
-using Priteza.Geom3D.Lights;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework.DB.Sani;
 using Priteza.Datamodel;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Geom3D.Geometry3d;
 using Priteza.Geom3D;
 
 namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal

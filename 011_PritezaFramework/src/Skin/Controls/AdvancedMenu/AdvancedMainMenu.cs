@@ -4,7 +4,6 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Utils;
 
 namespace Priteza.Framework.Skin.Controls.AdvancedMenu
 {
@@ -140,7 +139,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
           ContextMainMenu tmpContextMenu = mic.ContextMainMenu;
 
           if (this.m_ContextMainMenu != null && this.m_ContextMainMenu != tmpContextMenu && !this.m_ContextMainMenu.Visible)
-            this.m_ContextMainMenu.HideSubMenu();
+            this.m_ContextMainMenu.CloseMenu();
                     
           this.m_ContextMainMenu = tmpContextMenu;
 
@@ -153,7 +152,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
             }          
         }
       else if (this.m_ContextMainMenu != null)
-        this.m_ContextMainMenu.HideSubMenu();
+        this.m_ContextMainMenu.CloseMenu();
     }
 
     private ContextMainMenu m_ContextMainMenu
@@ -193,7 +192,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
                 MenuItemControl mic = (MenuItemControl)this.MenuItemControl[k];
 
                 if (this.m_MenuItemControl != null && this.m_MenuItemControl != mic)
-                  this.m_MenuItemControl.ContextMainMenu.HideSubMenu();
+                  this.m_MenuItemControl.ContextMainMenu.CloseMenu();
 
                 m_MenuItemControl = mic;
                 this.m_Rectangle = r;

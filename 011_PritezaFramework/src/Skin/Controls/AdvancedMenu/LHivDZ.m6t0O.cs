@@ -11,7 +11,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
     /// A top-level entry of the main menu bar. It draws its own caption and owns the popup built
     /// from the context menu it was given.
     /// </summary>
-    internal class MainMenuBarItem : MenuItem
+    internal class MenuItemControl : MenuItem
     {
         private ContextMainMenu contextMainMenu;
         /// <summary>
@@ -21,7 +21,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
         private int textTopOffset = DpiCompensateHelper.CompensateDpi(11);
         private int horizontalPadding = DpiCompensateHelper.CompensateDpi(15);
 
-        public MainMenuBarItem(string nameMenu, ContextMenu cMenu, AdvancedMainMenu amenu)
+        public MenuItemControl(string nameMenu, ContextMenu cMenu, AdvancedMainMenu amenu)
         {
             this.contextMainMenu = new ContextMainMenu(cMenu, amenu);
             this.Text = nameMenu;

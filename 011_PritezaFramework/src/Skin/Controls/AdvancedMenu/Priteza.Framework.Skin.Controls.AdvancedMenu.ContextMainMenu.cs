@@ -254,7 +254,7 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
         {
             if ((this.ParentContextMenu == null) && (this.MainMenu != null))
             {
-                this.MainMenu.GAUZp(closed);
+                this.MainMenu.ForceDisable(closed);
                 this.MainMenu.Focus();
                 this.OwnerForm.Focus();
             }

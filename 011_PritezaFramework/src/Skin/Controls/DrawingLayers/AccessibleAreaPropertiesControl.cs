@@ -5,8 +5,6 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
-using Priteza.Framework.Serialization;
-using LanguageResources_Framework;
 
 namespace Priteza.Framework.Skin.Controls.DrawingLayers
 {

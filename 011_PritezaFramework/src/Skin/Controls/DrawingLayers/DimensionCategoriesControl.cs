@@ -6,7 +6,6 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Output;
 using Priteza.Framework;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.Plugin;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 
@@ -65,9 +64,9 @@ namespace Priteza.Framework.Skin.Controls.DrawingLayers
         private void InitializeItems()
         {
             // Store the associated dimension type values in the Tag property.
-            m_itemSanitary.Tag = GeneralDimensionTypes.dbSani;
-            m_itemApertures.Tag = GeneralDimensionTypes.OpeningsDimensions;
-            m_itemGroups.Tag = GeneralDimensionTypes.Groups;
+            m_itemSanitary.Tag = GeneralDimensionTypes.RoomObjects;
+            m_itemApertures.Tag = GeneralDimensionTypes.Apertures;
+            m_itemGroups.Tag = GeneralDimensionTypes.RoomElementGroups;
             m_itemControlMurals.Tag = GeneralDimensionTypes.Murals;
             m_itemWalls.Tag = GeneralDimensionTypes.Walls;
 
@@ -177,7 +176,7 @@ namespace Priteza.Framework.Skin.Controls.DrawingLayers
         {
             if (m_nonEvent)
                 return;
-            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.dbSani, m_itemSanitary.Checked);
+            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.RoomObjects, m_itemSanitary.Checked);
             m_nonEvent = false;
         }
 
@@ -193,7 +192,7 @@ namespace Priteza.Framework.Skin.Controls.DrawingLayers
         {
             if (m_nonEvent)
                 return;
-            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.Groups, m_itemGroups.Checked);
+            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.RoomElementGroups, m_itemGroups.Checked);
             m_nonEvent = false;
         }
 
@@ -201,7 +200,7 @@ namespace Priteza.Framework.Skin.Controls.DrawingLayers
         {
             if (m_nonEvent)
                 return;
-            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.OpeningsDimensions, m_itemApertures.Checked);
+            this.ChangeActiveDimensionTypeItems(GeneralDimensionTypes.Apertures, m_itemApertures.Checked);
             m_nonEvent = false;
         }
 

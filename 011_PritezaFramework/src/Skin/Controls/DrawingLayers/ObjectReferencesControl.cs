@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.Plugin;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 
@@ -49,7 +48,7 @@ namespace Priteza.Framework.Skin.Controls.DrawingLayers
             var am = DraftElementManager.GetAssociatedMode();
             // Shown in tile mode, or in room view when the associated object is a Room.
             return (am != null) && (am.WorkModeCategory == (int)WorkModeCategory.Tile
-                                   || am.ViewMode == (short)ViewModes.RoomView && am.Object is Room);
+                                   || am.ViewMode == (short)ViewModes.Floor && am.Object is Room);
         }
 
         protected override void UpdateControls()

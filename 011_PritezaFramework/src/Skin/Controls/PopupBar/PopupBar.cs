@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using System.Drawing;
 using System.Collections.Generic;
-using Priteza.Framework.SkinUtilities;
 using Priteza.Framework.Skin;
 using Priteza.Geom2D;
 

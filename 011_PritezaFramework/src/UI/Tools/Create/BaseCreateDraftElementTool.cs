@@ -5,7 +5,6 @@ using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Datamodel.DraftElements.PipedElements;
 
 namespace Priteza.Framework.UI.Tools.Create
 {

@@ -4,7 +4,6 @@ using Drawing = System.Drawing;
 using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Labels;
-using Priteza.Datamodel.DraftElements.Labels.SpecialTextualLabels;
 using Priteza.Datamodel.Output;
 using Priteza.Framework.Clipboard;
 using Priteza.Framework.DraftElements;

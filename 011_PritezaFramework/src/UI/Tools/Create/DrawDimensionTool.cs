@@ -7,8 +7,6 @@ using Priteza.Datamodel.DraftElements.Lines;
 using Priteza.Datamodel.Output;
 using Priteza.Framework;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.Operations;
-using Priteza.Framework.UI.Editor.Views;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D;

@@ -35,7 +35,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			this.InitializeComponent();
 			// The handler is attached here and never detached in Dispose, so the edition manager
 			// keeps this toolbar alive after disposal.
-			Get.EditionManager.EditionLoadedEvent += new EditionLoadedDelegate(this.OnEditionLoaded);
+			Get.EditionManager.EditionLoadedEvent += OnEditionLoaded;
 			// Each direction button carries its OutlineDirection in Tag; OnOutlineDirectionChanged
 			// casts Tag back, so a button without a Tag would throw there.
 			m_buttonLeftDirection.Tag = OutlineDirection.Left;

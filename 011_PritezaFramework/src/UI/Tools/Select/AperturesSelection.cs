@@ -1,20 +1,16 @@
 using System.Collections;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Thresholds;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools.Snaping;
-using Priteza.Framework.UI.Tools.Visit;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Paths.Strokes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Model;
 
 namespace Priteza.Framework.UI.Tools.Select
 {

@@ -1,10 +1,8 @@
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools.Snaping;
-using Priteza.Framework.UI.Tools.Visit;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Model;
 
 namespace Priteza.Framework.UI.Tools.Select
 {

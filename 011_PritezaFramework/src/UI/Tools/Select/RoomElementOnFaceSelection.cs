@@ -6,13 +6,10 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
 using Priteza.Framework;
 using Priteza.Framework.UI.Tools.Snaping;
-using Priteza.Framework.UI.Tools.Visit;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Shapes.Paths.Strokes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Model;
 
 namespace Priteza.Framework.UI.Tools.Select
 {

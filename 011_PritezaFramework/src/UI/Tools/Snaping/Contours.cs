@@ -18,7 +18,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Lights.LightContainers;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.DraftElements.AssociatedModeShells;
-using Priteza.Framework.UI.Auxiliary.SanitaryObjects;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;

@@ -1,6 +1,5 @@
 using System;
 using System.Diagnostics.CodeAnalysis;
-using Priteza.Framework.OutputPageElements.PlotTemplates;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
-using Priteza.Framework.DataModel;
 
 namespace Priteza.Framework.UI.Tools.Snaping
 {

@@ -1,7 +1,6 @@
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom3D.SimpleShapes;
 
 namespace Priteza.Framework.UI.Tools.Snaping
 {

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Additional;
-using Priteza.Datamodel.LightManagement;
-using Priteza.Datamodel.Prims;
 using Priteza.Framework.Document;
 using Priteza.Framework.DraftElements;
 using Priteza.Framework.UI.Auxiliary;

@@ -31,7 +31,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
         new Tools.Snaping.SnappingObjectCollection();
 			// A contour is built only while snapping to objects is enabled; otherwise the
 			// collection stays empty.
-			if ((Framework.Get.UIManager.SnapMode & ToolSnapModes.ToObjects) == 
+			if ((Get.UIManager.SnapMode & ToolSnapModes.ToObjects) == 
         ToolSnapModes.ToObjects)
 			{
 				SetContour();

@@ -1,17 +1,13 @@
 using System.Windows.Forms;
-using Priteza.Framework.Drawing.SnapManagers;
 using Priteza.Framework.UI.Tools;
 using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Datamodel.Output.CustomPageElements;
 using Priteza.Framework;
 using Priteza.Framework.DraftElements;
-using Priteza.Framework.Drawables;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.OutputPageElements;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.ToolManagers;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect;

@@ -10,7 +10,6 @@ using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools.Create;
 using Priteza.Framework.DraftElements;
 using Priteza.Datamodel.Output.CustomPageElements;
-using Priteza.Framework.OutputPageElements;
 
 namespace Priteza.Framework.UI.Tools.Transform
 {

@@ -311,7 +311,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                 // first cubic segment's first control point is returned at once.
                 while(!it.IsDone())
                 {
-                    if(it.CurrentSegment(coord) == PathIteratorSeg.CUBICTO)
+                    if(it.CurrentSegment(coord) == PathIteratorSeg.CubicTo)
                     {
                         start = new Point2D(coord[2], coord[3]);
                         if(useP2)

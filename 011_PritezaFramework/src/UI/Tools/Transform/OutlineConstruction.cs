@@ -6,10 +6,8 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.BorderTools;
-using Priteza.Datamodel.Details.Placers;
 using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
-using Priteza.Framework.UI.Common;
 
 namespace Priteza.Framework.UI.Tools.Transform
 {

@@ -25,8 +25,7 @@ namespace Priteza.Framework.UI.Tools.Transform
     using Geom3D;
     using Graphics;
     using Skin;
-    using Controls;
-    using Framework.Skin.Controls;
+    using Skin.Controls;
     using Snaping;
     using Util;
     using static Framework.UI.Tools.Snaping.PritezaSnapping;

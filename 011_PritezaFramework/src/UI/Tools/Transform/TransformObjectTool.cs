@@ -9,7 +9,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Util;
 using System.Windows.Forms;
-using Priteza.Framework.UI.Common;
 
 namespace Priteza.Framework.UI.Tools.Transform
 {

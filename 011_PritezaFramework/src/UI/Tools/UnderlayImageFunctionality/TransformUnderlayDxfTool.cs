@@ -3,7 +3,6 @@ using System.Drawing;
 using Priteza.Datamodel.Additional;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.Tools.Common;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

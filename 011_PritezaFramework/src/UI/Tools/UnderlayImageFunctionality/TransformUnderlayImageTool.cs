@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Additional;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Tools.Common;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Framework.UI.Tools.UnderlayImageFunctionality;
 using Priteza.Geom2D;

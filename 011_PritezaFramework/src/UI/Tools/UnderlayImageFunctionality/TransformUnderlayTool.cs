@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Priteza.Framework.FrameworkLibrary.Serialization;
-using Priteza.Framework.UI.Tools.Common;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Framework.UI.Tools.UnderlayImageFunctionality;
 using Priteza.Framework.UI.Tools.Util;

@@ -8,7 +8,6 @@ using Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Regions.Borders;
-using Priteza.Framework.UI.Rendering.Common2D.Common;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
