@@ -444,7 +444,7 @@ namespace Priteza.Framework.Document
             {
                 Segment2D norm = new Segment2D(list[i].Point, list[i - 1].Point);
 
-                if (norm.CrossedWith(main, ref cross, true))
+                if (norm.CrossedWith(main, out cross, true))
                 {
                     return false;
                 }
@@ -841,7 +841,7 @@ namespace Priteza.Framework.Document
                 Segment2D segment1 = new Segment2D(p1, next.Point);
                 Point2D p22 = default(Point2D);
 
-                if (segment1.CrossedWith(segment, ref p22, true))
+                if (segment1.CrossedWith(segment, out p22, true))
                 {
                     var dist = knot.Point.DistanceSqr(p22);
                     if (dist < len)
@@ -1403,7 +1403,7 @@ namespace Priteza.Framework.Document
                     Knot second = startIndex == list.Count - 1 ? list[0] : list[startIndex + 1];
                     Segment2D segment = new Segment2D(list[startIndex].Point, second.Point);
 
-                    if (segment.CrossedWith(line, ref intersection, true))
+                    if (segment.CrossedWith(line, out intersection, true))
                     {
                         Knot k = new Knot(intersection);
                         result[i].Add(k);
@@ -1564,7 +1564,7 @@ namespace Priteza.Framework.Document
             do
             {
                 Segment2D segment = new Segment2D(pointStart.Point, pointEnd.Point);
-                if (normal.CrossedWith(segment, ref intersection, true))
+                if (normal.CrossedWith(segment, out intersection, true))
                 {
                     Knot knot = new Knot(intersection);
                     if (normPrev == null)

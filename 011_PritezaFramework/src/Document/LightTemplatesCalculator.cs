@@ -409,7 +409,7 @@ namespace Priteza.Framework.Document
             var ip = default(Point2D);
             for (int i = 0; i < segments.Count; i++)
             {
-                if (segments[i].CrossedWith(ray, ref ip, true))
+                if (segments[i].CrossedWith(ray, out ip, true))
                 {
                     double d = ray.P1.Distance(ip);
                     if (d < length)
@@ -1014,7 +1014,7 @@ namespace Priteza.Framework.Document
                     for (int i = 0; i < indexes.Count; i++)
                     {
                         var seg = segments[indexes[i]];
-                        if (sl.CrossedWith(seg, ref p, true))
+                        if (sl.CrossedWith(seg, out p, true))
                         {
                             l2 = p;
                             if (p.Distance(cur_segment.P2) < 750)
@@ -1064,7 +1064,7 @@ namespace Priteza.Framework.Document
                     for (int i = 0; i < indexes.Count; i++)
                     {
                         var seg = segments[indexes[i]];
-                        if (sl.CrossedWith(seg, ref p, true))
+                        if (sl.CrossedWith(seg, out p, true))
                         {
                             r2 = p;
                             if (p.Distance(cur_segment.P1) < 750)
@@ -2173,7 +2173,7 @@ namespace Priteza.Framework.Document
                     continue;
                 }
 
-                if (!ray.CrossedWith(segments[i], ref point, true))
+                if (!ray.CrossedWith(segments[i], out point, true))
                 {
                     continue;
                 }
@@ -2854,7 +2854,7 @@ namespace Priteza.Framework.Document
                 var sd = new Segment2D(face.GlobalStartPoint, face.GlobalEndPoint);
                 // A miss yields NaN. NaN never compares less than minDistance, so faces that are
                 // not hit are never chosen.
-                double distance = sd.CrossedWith(s, ref cPoint, true) ? cPoint.Distance(p2) : double.NaN;
+                double distance = sd.CrossedWith(s, out cPoint, true) ? cPoint.Distance(p2) : double.NaN;
                 if (distance < minDistance)
                 {
                     minDistance = distance;
@@ -2965,7 +2965,7 @@ namespace Priteza.Framework.Document
                     }
 
                     var s2 = new Segment2D(face.GlobalStartPoint, face.GlobalEndPoint);
-                    if (!segment.CrossedWith(s2, ref p, true))
+                    if (!segment.CrossedWith(s2, out p, true))
                     {
                         continue;
                     }

@@ -243,7 +243,7 @@ namespace Priteza.Framework.ObjectShells
 			return aptName + " " + Aperture.ID;
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return Aperture.Document; }
 		}

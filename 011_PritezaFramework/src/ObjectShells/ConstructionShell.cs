@@ -293,7 +293,7 @@ namespace Priteza.Framework.ObjectShells
             return "_Construction " + _construction.InternalID;
         }
 
-        public override Document Document
+        public override Priteza.Datamodel.Document.Document Document
         {
             get { return null; }
         }

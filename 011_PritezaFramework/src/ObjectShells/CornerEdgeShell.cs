@@ -63,7 +63,7 @@ namespace Priteza.Framework.ObjectShells
 		{
 			return "_CornerEdge";
 		}
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get{return Edge.Document;}
 		}

@@ -9,12 +9,12 @@ namespace Priteza.Framework.ObjectShells
 	/// </summary>
 	public class DocumentShell:ObjectShell
 	{
-		private Document myDocument;
+		private Priteza.Datamodel.Document.Document myDocument;
 		/// <summary>
 		/// Wraps a document for the update system; a null document is rejected, so GetName can read
 		/// its file name.
 		/// </summary>
-		public DocumentShell(Document document)
+		public DocumentShell(Priteza.Datamodel.Document.Document document)
 		{
 			if(document==null)throw new ArgumentNullException("document");
 			myDocument=document;
@@ -51,7 +51,7 @@ namespace Priteza.Framework.ObjectShells
 			return "_Document "+'"'+Document.FileName+'"';
 		}
 		#region IHasDocument Members
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get
 			{

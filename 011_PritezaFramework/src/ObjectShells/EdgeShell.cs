@@ -61,7 +61,7 @@ namespace Priteza.Framework.ObjectShells
 			string left=GetName(Edge.Left);
 			return right+" / "+left;
 		}
-        public override Document Document
+        public override Priteza.Datamodel.Document.Document Document
 		{
 			get{return Edge.Document;}
 		}

@@ -58,7 +58,7 @@ namespace Priteza.Framework.ObjectShells
 		}
 		#endregion
 		#region IHasDocument Members
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get
 			{

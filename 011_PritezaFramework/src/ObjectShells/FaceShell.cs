@@ -27,7 +27,7 @@ public class FaceShell : ObjectShell
 
     public ConstructionFace Face => _face;
 
-    public override Document? Document => Face.Document;
+    public override Priteza.Datamodel.Document.Document? Document => Face.Document;
 
     public FaceShell(ConstructionFace face)
     {

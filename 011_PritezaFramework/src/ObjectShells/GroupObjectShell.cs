@@ -25,7 +25,7 @@ public class GroupObjectShell : ObjectShell
 
     public GroupObject GroupObject => _groupObject;
 
-    public override Document? Document => GroupObject.Document;
+    public override Priteza.Datamodel.Document.Document? Document => GroupObject.Document;
 
     public GroupObjectShell(GroupObject? groupObject)
     {

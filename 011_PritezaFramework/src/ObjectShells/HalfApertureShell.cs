@@ -23,7 +23,7 @@ public class HalfApertureShell : ObjectShell
     /// <summary>
     /// This dereferences Aperture without a null check, unlike GetName.
     /// </summary>
-    public override Document? Document => HalfAperture.Aperture.Document;
+    public override Priteza.Datamodel.Document.Document? Document => HalfAperture.Aperture.Document;
 
     public HalfApertureShell(HalfAperture? halfAperture)
     {

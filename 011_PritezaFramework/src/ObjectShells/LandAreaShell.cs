@@ -66,7 +66,7 @@ namespace Priteza.Framework.ObjectShells
 			return 5;
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return _landArea.Document; }
 		}

@@ -19,7 +19,7 @@ public class LightShell : ObjectShell
 
     public Light Light => _light;
 
-    public override Document? Document => Light.Document;
+    public override Priteza.Datamodel.Document.Document? Document => Light.Document;
 
     public LightShell(Light? light)
     {

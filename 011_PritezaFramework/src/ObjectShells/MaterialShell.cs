@@ -53,7 +53,7 @@ namespace Priteza.Framework.ObjectShells
 			return _material.Name;
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return Get.Document; }
 		}

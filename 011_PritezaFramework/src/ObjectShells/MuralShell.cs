@@ -282,7 +282,7 @@ namespace Priteza.Framework.ObjectShells
         /// <summary>
         /// Access the document containing the object
         /// </summary>
-        public override Document Document => Mural.Document;
+        public override Priteza.Datamodel.Document.Document Document => Mural.Document;
 
         /// <summary>
         /// Get all edge connected to the object

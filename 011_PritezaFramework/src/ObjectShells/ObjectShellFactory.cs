@@ -41,9 +41,9 @@ namespace Priteza.Framework.ObjectShells
             {
                 return new StubShell(null);
             }
-            if (obj is Document)
+            if (obj is Priteza.Datamodel.Document.Document)
             {
-                return new DocumentShell((Document)obj);
+                return new DocumentShell((Priteza.Datamodel.Document.Document)obj);
             }
             if (obj is Wall)
             {

@@ -74,7 +74,7 @@ namespace Priteza.Framework.ObjectShells
 			return "_ElevationData " + _elevationData.ID;
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return Get.Document; }
 		}

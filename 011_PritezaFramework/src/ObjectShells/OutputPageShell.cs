@@ -71,7 +71,7 @@ namespace Priteza.Framework.ObjectShells
 		/// <summary>
 		/// Taken from the page itself, unlike page elements, which go through their page.
 		/// </summary>
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return _page.Document;	}
 		}

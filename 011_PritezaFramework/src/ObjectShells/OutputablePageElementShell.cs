@@ -71,7 +71,7 @@ namespace Priteza.Framework.ObjectShells
 		/// <summary>
 		/// Null when the element is not on a page, so callers must allow for a missing document.
 		/// </summary>
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return _pageElement.Page == null ? null : _pageElement.Page.Document;	}
 		}

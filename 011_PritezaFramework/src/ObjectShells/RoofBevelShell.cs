@@ -116,7 +116,7 @@ namespace Priteza.Framework.ObjectShells
         /// <summary>
         /// Access the document containing the object
         /// </summary>
-        public override Document Document => RoofBevel.Document;
+        public override Priteza.Datamodel.Document.Document Document => RoofBevel.Document;
 
         /// <summary>
         /// Get all edge connected to the object

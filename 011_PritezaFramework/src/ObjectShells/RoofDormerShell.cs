@@ -126,7 +126,7 @@ namespace Priteza.Framework.ObjectShells
         /// <summary>
         /// Access the document containing the object
         /// </summary>
-        public override Document Document => RoofDormer.Document;
+        public override Priteza.Datamodel.Document.Document Document => RoofDormer.Document;
 
         /// <summary>
         /// Get all edge connected to the object

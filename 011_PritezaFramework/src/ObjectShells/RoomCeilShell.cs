@@ -91,7 +91,7 @@ namespace Priteza.Framework.ObjectShells
         /// <summary>
         /// Access the document containing the object
         /// </summary>
-        public override Document Document => Ceil.Document;
+        public override Priteza.Datamodel.Document.Document Document => Ceil.Document;
 
         /// <summary>
         /// Get all edge connected to the object

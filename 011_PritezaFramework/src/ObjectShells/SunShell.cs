@@ -69,7 +69,7 @@ namespace Priteza.Framework.ObjectShells
 			return FrameworkStrings.SUN;
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return _sun.Document; }
 		}

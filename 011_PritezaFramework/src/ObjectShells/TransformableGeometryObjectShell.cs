@@ -76,7 +76,7 @@ namespace Priteza.Framework.ObjectShells
 			return _transformableGeometry.ID.ToString();
 		}
 
-		public override Document Document
+		public override Priteza.Datamodel.Document.Document Document
 		{
 			get { return Get.Document; }
 		}

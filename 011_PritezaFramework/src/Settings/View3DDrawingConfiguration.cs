@@ -188,7 +188,7 @@ namespace Priteza.Framework.Settings
 		{
 			// Undefined and Light work modes switch the per-mode layer sets off before the
 			// category is even looked at.
-			if (Get.UIManager.WorkMode == WorkModes.Undefined || Get.UIManager.WorkMode == WorkModes.Light)
+			if (Get.UIManager.WorkMode == WorkModes.none || Get.UIManager.WorkMode == WorkModes.Light)
 				return false;
 
 			WorkModeCategory currentWorkModeCategory = Get.UIManager.GetCurrentWorkModeCategory();

@@ -279,7 +279,7 @@ namespace Priteza.Framework.UI
         public BaseTileReuseInfoView()
         {
             InitializeComponent();
-            m_graphic = new PritezaGraphic2D();
+            m_graphic2D = new PritezaGraphic2D();
             IsInvertedCoordSystem = false;
             ToolManager = new DefaultToolManager(this, null, null);
         }
@@ -547,7 +547,7 @@ namespace Priteza.Framework.UI
         {
             // Reset before each back-layer pass so row placement starts again at the top.
             RowIndex = 0;
-            m_graphic.Graphics.Clear(ColorSchema.BackgroundColor);
+            m_graphic2D.Graphics.Clear(ColorSchema.BackgroundColor);
             base.DrawBackLayer();
             if (Tile == null)
             {
@@ -573,7 +573,7 @@ namespace Priteza.Framework.UI
         /// </summary>
         private Matrix CreateTextureTransformMatrix(Rectangle2D viewRegionArea, int textureWidth, int textureHeight)
         {
-            Matrix matrix = m_graphic.GetMatrix();
+            Matrix matrix = m_graphic2D.GetMatrix();
             PointF dstpoint = new PointF((float)viewRegionArea.X, (float)viewRegionArea.Y);
             matrix.Translate(dstpoint.X, dstpoint.Y);
             matrix.Scale((float)(viewRegionArea.Width / (double)textureWidth), (float)(viewRegionArea.Height / (double)textureHeight));
@@ -594,12 +594,12 @@ namespace Priteza.Framework.UI
                 {
                     Area area2 = new Area(viewRegionArea);
                     area2.Subtract(area);
-                    m_graphic.DrawShapeSmooth(area2, Pens.Black, brush);
-                    m_graphic.DrawShapeSmooth(area2, PenOffcutRegion, brush);
+                    m_graphic2D.DrawShapeSmooth(area2, Pens.Black, brush);
+                    m_graphic2D.DrawShapeSmooth(area2, PenOffcutRegion, brush);
                 }
                 else
                 {
-                    m_graphic.DrawShape(area, PenToTileBrushColor, BrushToTileBrushColor);
+                    m_graphic2D.DrawShape(area, PenToTileBrushColor, BrushToTileBrushColor);
                 }
             }
         }
@@ -611,12 +611,12 @@ namespace Priteza.Framework.UI
                 using (Matrix matrix = CreateTextureTransformMatrix(viewRegionArea, backTextureBrush.Image.Width, backTextureBrush.Image.Height))
                 {
                     backTextureBrush.Transform = matrix;
-                    m_graphic.DrawShape(viewRegionArea, null, backTextureBrush);
+                    m_graphic2D.DrawShape(viewRegionArea, null, backTextureBrush);
                 }
             }
             else if (backBrush != null)
             {
-                m_graphic.FillRectangle2D(backBrush, viewRegionArea.X, viewRegionArea.Y, viewRegionArea.Width, viewRegionArea.Height);
+                m_graphic2D.FillRectangle2D(backBrush, viewRegionArea.X, viewRegionArea.Y, viewRegionArea.Width, viewRegionArea.Height);
             }
         }
 
@@ -661,7 +661,7 @@ namespace Priteza.Framework.UI
                 // the decimal separator is always a dot.
                 double num6 = Math.Round(num4, 1);
                 string text = num6.ToString(CultureInfo.InvariantCulture);
-                m_graphic.DrawString(text, font, (num6 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num2, num3, InnerOffsetRounded, num5), stringFormat);
+                m_graphic2D.DrawString(text, font, (num6 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num2, num3, InnerOffsetRounded, num5), stringFormat);
             }
         }
 
@@ -699,7 +699,7 @@ namespace Priteza.Framework.UI
                 stringFormat.LineAlignment = ((num5 < num) ? StringAlignment.Far : StringAlignment.Near);
                 double num7 = Math.Round(num2, 1);
                 string text = num7.ToString(CultureInfo.InvariantCulture);
-                m_graphic.DrawString(text, font, (num7 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num4, num6, num3, InnerOffsetRoundedBottom), stringFormat);
+                m_graphic2D.DrawString(text, font, (num7 < (double)topBottomMargin) ? BrushToQuantitiyTextFailure : BrushToCutSize, new Rectangle2D(num4, num6, num3, InnerOffsetRoundedBottom), stringFormat);
             }
         }
 
@@ -791,7 +791,7 @@ namespace Priteza.Framework.UI
                 offcutArea.Transform(AffineTransform.GetTranslateInstance(0.0, TileHeight));
             }
             DrawTileReuseArea(null, offcutArea, rectangle2D);
-            m_graphic.DrawRectangle2D(Pens.Black, rectangle2D);
+            m_graphic2D.DrawRectangle2D(Pens.Black, rectangle2D);
         }
 
         /// <summary>

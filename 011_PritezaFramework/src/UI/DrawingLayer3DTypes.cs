@@ -55,6 +55,8 @@ namespace Priteza.Framework.UI
         Wireframe=0x100,
         Normals=0x200,
         UndoDoubleside=0x400,
-        TechnicalRegion = 0x800
+        TechnicalRegion = 0x800,
+        RulerRegions = 0x1000,
+        RegionsInnerSplit = 0x2000
     }
 }

@@ -618,7 +618,7 @@ namespace Priteza.Framework.UI
         {
             AssociatedMode associatedMode = PrintPreviewMode ? PrintPreviewAssociatedMode : DraftElementManager.GetAssociatedMode();
 
-            if (GraphicsInternal is PritezaGraphic2D viewGraphic2D)
+            if (m_graphic2D is PritezaGraphic2D viewGraphic2D)
             {
                 if (TempDraftElements == null)
                     viewGraphic2D.DrawDraftElements(document, associatedMode);
@@ -672,7 +672,7 @@ namespace Priteza.Framework.UI
         {
             // Captures title visibility and draft-element visibility, the latter inverted from
             // DoNotDrawDraftElements, so they can be restored through SetViewProperties.
-            return new PritezaViewProperties(base.GetViewPropeties(), EnableDrawTitle, !((PritezaGraphic2D) GraphicsInternal).DoNotDrawDraftElements);
+            return new PritezaViewProperties(base.GetViewPropeties(), EnableDrawTitle, !((PritezaGraphic2D) m_graphic2D).DoNotDrawDraftElements);
         }
         /// <summary>
         /// Установить свойства режима печати
@@ -683,7 +683,7 @@ namespace Priteza.Framework.UI
             base.SetViewProperties(properties);
             PritezaViewProperties viewProperties = (PritezaViewProperties)properties;
             EnableDrawTitle = viewProperties.EnableDrawTitle;
-            (GraphicsInternal as PritezaGraphic2D).DoNotDrawDraftElements = !viewProperties.EnableDrawDraftElements;
+            (m_graphic2D as PritezaGraphic2D).DoNotDrawDraftElements = !viewProperties.EnableDrawDraftElements;
         }
 
         protected override void BeforeDrawingPreview(ViewProperties viewProperties)
@@ -693,7 +693,7 @@ namespace Priteza.Framework.UI
 
             PritezaViewProperties vViewProperties = (PritezaViewProperties)viewProperties;
             EnableDrawTitle = vViewProperties.EnableDrawTitle;
-            (GraphicsInternal as PritezaGraphic2D).DoNotDrawDraftElements = !vViewProperties.EnableDrawDraftElements;
+            (m_graphic2D as PritezaGraphic2D).DoNotDrawDraftElements = !vViewProperties.EnableDrawDraftElements;
         }
 
         /// <summary>
@@ -731,7 +731,7 @@ namespace Priteza.Framework.UI
 
             if (!OutputMode || NavigationMode)
             {
-                GraphicsInternal.Graphics.Clear(ColorSchema.BackgroundColor);
+                m_graphic2D.Graphics.Clear(ColorSchema.BackgroundColor);
             }
             // Unit scale is recalculated only for screen drawing; output keeps the scale set for
             // printing.
@@ -763,7 +763,7 @@ namespace Priteza.Framework.UI
                 {
                     // The title starts at screen offset (40, 17) and gets a band twice that height
                     // across the rest of the width, vertically centred.
-                    Point2D titlePoint = GraphicsInternal.TransformCursorPosition(40, 17);
+                    Point2D titlePoint = m_graphic2D.TransformCursorPosition(40, 17);
                     Rectangle2D rectangle =
                         new Rectangle2D(titlePoint.X, 0.0, Width - titlePoint.X, (titlePoint.Y * 2.0));
                     using (Font font = Get.SkinManager.GetDefaultFont(10f, FontStyle.Bold))
@@ -777,7 +777,7 @@ namespace Priteza.Framework.UI
                         {
                             using (SolidBrush font2 = new SolidBrush(ColorSchema.ForeColor))
                             {
-                                GraphicsInternal.DrawString(imageTitle, font, font2, rectangle, f);
+                                m_graphic2D.DrawString(imageTitle, font, font2, rectangle, f);
                             }
                         }
                     }
@@ -798,12 +798,12 @@ namespace Priteza.Framework.UI
 
         protected void DrawCreateRoomFirstMessage(string text)
         {
-            Point2D pointFirst = GraphicsInternal.TransformCursorPosition(Width / 2f, Height / 2f);
+            Point2D pointFirst = m_graphic2D.TransformCursorPosition(Width / 2f, Height / 2f);
             using (Font font = Get.SkinManager.GetDefaultFont(20f, FontStyle.Regular))
             {
                 using (Brush basBrush = new SolidBrush(ColorSchema.TipTextColor))
                 {
-                    GraphicsInternal.DrawString(text,
+                    m_graphic2D.DrawString(text,
                         font, basBrush, pointFirst);
                 }
             }
@@ -839,11 +839,11 @@ namespace Priteza.Framework.UI
             string cursor = string.Format("OCP = ({0}; {1})", x, y);
             using (Font font = new Font("Arial", 10))
             {
-                this.GraphicsInternal.Graphics.DrawString(cursor, font, Brushes.Red, new Point(0, 0));
+                this.m_graphic2D.Graphics.DrawString(cursor, font, Brushes.Red, new Point(0, 0));
                 x = Math.Round(ToolManager.ToolEventArgs.CursorPosition.X);
                 y = Math.Round(ToolManager.ToolEventArgs.CursorPosition.Y);
                 cursor = string.Format("SCP = ({0}; {1})", x, y);
-                this.GraphicsInternal.Graphics.DrawString(cursor, font, Brushes.Red, new Point(0, 15));
+                this.m_graphic2D.Graphics.DrawString(cursor, font, Brushes.Red, new Point(0, 15));
             }
         }
 
@@ -865,7 +865,7 @@ namespace Priteza.Framework.UI
         private void Draw3DLayer()
         {
          
-            if (GraphicsInternal.Graphics == null)
+            if (m_graphic2D.Graphics == null)
             {
                 return;
             }
@@ -890,13 +890,13 @@ namespace Priteza.Framework.UI
                 if (projection.Item1 != null)
                 {
                     var area = projection.Item2.CreateTransformedArea(projection.Item3);
-                    var viewArea = GraphicsInternal.Transform(area.GetBounds());
+                    var viewArea = m_graphic2D.Transform(area.GetBounds());
 
                     float x = viewArea.X;
                     float y = viewArea.Y;
                     float width = viewArea.Width;
                     float height = viewArea.Height;
-                    if (GraphicsInternal.Graphics == null)
+                    if (m_graphic2D.Graphics == null)
                     {
                         return;
                     }
@@ -906,22 +906,22 @@ namespace Priteza.Framework.UI
                     // centre. The size is then rebuilt from the unrotated world bounds scaled by
                     // ScaleMatrix, because the transformed bounds of a rotated box are larger than
                     // the box itself.
-                    if (Math.Abs(GraphicsInternal.Angle - 0) > 0.1)
+                    if (Math.Abs(m_graphic2D.Angle - 0) > 0.1)
                     {
                         // The original transform is saved here and restored after drawing.
-                        mt = GraphicsInternal.Graphics.Transform;
-                        using (Matrix mt1 = GraphicsInternal.Graphics.Transform)
+                        mt = m_graphic2D.Graphics.Transform;
+                        using (Matrix mt1 = m_graphic2D.Graphics.Transform)
                         {
                             var rectangle = area.GetBounds();
 
                             // The rotation sign flips in an inverted coordinate system so the
                             // image turns the same visual way.
-                            double angle = IsInvertedCoordSystem ? -GraphicsInternal.Angle : GraphicsInternal.Angle;
+                            double angle = IsInvertedCoordSystem ? -m_graphic2D.Angle : m_graphic2D.Angle;
 
                             var point = new PointF(x + width / 2, y + height / 2);
 
                             mt1.RotateAt((float)angle, point, MatrixOrder.Prepend);
-                            GraphicsInternal.Graphics.Transform = mt1;
+                            m_graphic2D.Graphics.Transform = mt1;
 
                             var centerOffset = new Vector2D(rectangle.Width / 2, rectangle.Height / 2) * ScaleMatrix;
                             // Absolute values because ScaleMatrix may mirror an axis, which would
@@ -941,19 +941,19 @@ namespace Priteza.Framework.UI
                     {
                         using (projection.Item1)
                         {
-                            GraphicsInternal.Graphics?.DrawImage(projection.Item1,
+                            m_graphic2D.Graphics?.DrawImage(projection.Item1,
                                 new[] { new PointF(x, y), new PointF(x + width, y), new PointF(x, y + height) }, new RectangleF(0, 0, projection.Item1.Width, projection.Item1.Height), GraphicsUnit.Pixel, imageAttributes);
                         }
                     }
                     else
                     {
-                        GraphicsInternal.Graphics?.DrawImage(projection.Item1,
+                        m_graphic2D.Graphics?.DrawImage(projection.Item1,
                             new[] { new PointF(x, y), new PointF(x + width, y), new PointF(x, y + height) }, new RectangleF(0, 0, projection.Item1.Width, projection.Item1.Height), GraphicsUnit.Pixel, imageAttributes);
                     }
 
                     if (mt != null)
                     {
-                        GraphicsInternal.Graphics.Transform = mt;
+                        m_graphic2D.Graphics.Transform = mt;
                         mt.Dispose();
                     }
                 }
@@ -978,13 +978,13 @@ namespace Priteza.Framework.UI
             using (new WaitCursor())
             {
 
-                var angle = GraphicsInternal.Angle;
-                GraphicsInternal.Angle = 0;
+                var angle = m_graphic2D.Angle;
+                m_graphic2D.Angle = 0;
                 var initialized = Get.Camera != null && Get.Camera.Initialized;
 
                 _underlayProjections = CreateProjectionsFrom3DView();
 
-                GraphicsInternal.Angle = angle;
+                m_graphic2D.Angle = angle;
                 if (Get.Camera != null)
                 {
                     Get.Camera.Initialized = initialized;
@@ -1091,8 +1091,8 @@ namespace Priteza.Framework.UI
         public virtual DrawingLayers ActiveDrawingLayers
         {
             // Navigation mode always reports empty layers, so no 3D or layer content shows there.
-            get => NavigationMode ? DrawingLayers.Empty : GraphicsInternal.ActiveDrawingLayers;
-            set => GraphicsInternal.ActiveDrawingLayers = value;
+            get => NavigationMode ? DrawingLayers.Empty : m_graphic2D.ActiveDrawingLayers;
+            set => m_graphic2D.ActiveDrawingLayers = value;
         }
 
         /// <summary>
@@ -1355,7 +1355,7 @@ namespace Priteza.Framework.UI
         /// <summary>
         /// Режим навигации
         /// </summary>
-        public bool NavigationMode => ((PritezaGraphic2D)GraphicsInternal).NavigationMode;
+        public bool NavigationMode => ((PritezaGraphic2D)m_graphic2D).NavigationMode;
 
         protected virtual bool EnableUnderlayImageFunctionality => false;
         #endregion
@@ -1371,13 +1371,13 @@ namespace Priteza.Framework.UI
             if (image != null)
             {
                 SetUnderlayImageProperties(image);
-                ((PritezaGraphic2D) GraphicsInternal).DrawUnderlayImage(image);
+                ((PritezaGraphic2D) m_graphic2D).DrawUnderlayImage(image);
                 return;
             }
             UnderlayDxf dxf = underlayToDraw as UnderlayDxf;
             if (dxf != null)
             {
-                ((PritezaGraphic2D) GraphicsInternal).DrawUnderlayDxf(dxf);
+                ((PritezaGraphic2D) m_graphic2D).DrawUnderlayDxf(dxf);
                 return;
             }
         }
@@ -1388,7 +1388,7 @@ namespace Priteza.Framework.UI
 
         private void DrawImageScaleWarning()
         {
-            Point2D pointFirst = new Point2D(GraphicsInternal.TransformCursorPosition(Width / 2f, Height / 2f));
+            Point2D pointFirst = new Point2D(m_graphic2D.TransformCursorPosition(Width / 2f, Height / 2f));
             Unit currentUnit = Get.CurrentUnit;
             // Inches use the localized unit name; other units print the enum name.
             var swither = currentUnit != Unit.inch ? currentUnit.ToString() : FrameworkStrings.UNIT_NAME_INCH;
@@ -1400,7 +1400,7 @@ namespace Priteza.Framework.UI
             {
                 using (Brush brush = new SolidBrush(ColorSchema.TipTextColor))
                 {
-                    GraphicsInternal.DrawString(text, font, brush, pointFirst);
+                    m_graphic2D.DrawString(text, font, brush, pointFirst);
                 }
             }
         }

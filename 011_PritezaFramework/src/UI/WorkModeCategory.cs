@@ -11,7 +11,8 @@ namespace Priteza.Framework.UI
 		none		= 0x00,
         Level = 0x08,
         Room    = 0x010,
-		Tile		= 0x20,                    
+		Tile		= 0x20,
+        Ceiling = 0x80,                    
         ThreeDimensional    = 0x40,
 		Custom				= 0x10000,
 	}

@@ -95,7 +95,7 @@ namespace Priteza.Framework.DB.Price
         /// Leaves the tile untouched when its brand has no route config, no loaded price list, or
         /// no entry for the configured binding field.
         /// </summary>
-        public void SetPriceInfoIfContainsInPriceDB(Tile tile)
+        public void SetPriceInfoIfContainsInPriceDB(Priteza.Datamodel.Tiles.Tile tile)
         {
             // Both checks are needed: a brand can have a config from the service while its price
             // list has not been loaded yet.
@@ -139,7 +139,7 @@ namespace Priteza.Framework.DB.Price
 
         }
 
-        public static void SetPriceItemInfoToTile(Tile tile, PriceItemInfo priceItem)
+        public static void SetPriceItemInfoToTile(Priteza.Datamodel.Tiles.Tile tile, PriceItemInfo priceItem)
         {
             // Price is narrowed to float, so precision beyond float is lost.
             tile.Price = (float)priceItem.Price;
@@ -256,7 +256,7 @@ namespace Priteza.Framework.DB.Price
         /// Asks a web service live for a single tile price; the cached list is not consulted. Only
         /// RestWebService sources give a result, every other source type returns null.
         /// </summary>
-        public PriceItemInfo GetLatestTilePriceItem(Tile tile)
+        public PriceItemInfo GetLatestTilePriceItem(Priteza.Datamodel.Tiles.Tile tile)
         {
            
 

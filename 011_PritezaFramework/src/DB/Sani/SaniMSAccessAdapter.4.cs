@@ -207,7 +207,7 @@ namespace Priteza.Framework.DB.Sani
             {
                 try
                 {
-                    mat = Material.FromShortBinaryForm((byte[])serializationObj, ref materialBinaryFormVersion, null);
+                    mat = Material.FromShortBinaryForm((byte[])serializationObj, out materialBinaryFormVersion, null);
                 }
                 catch (Exception) { }
             }

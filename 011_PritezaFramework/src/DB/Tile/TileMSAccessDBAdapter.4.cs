@@ -506,7 +506,7 @@ namespace Priteza.Framework.DB.Tile
 
 					try
 					{
-						advmat = Material.FromShortBinaryForm((byte[])temp, ref version);
+						advmat = Material.FromShortBinaryForm((byte[])temp, out version);
 					}
 					catch (Exception)
 					{
@@ -594,7 +594,7 @@ namespace Priteza.Framework.DB.Tile
 								foreach (byte[] matdata in matdatas)
 								{
 									Version ver = new Version("1.0");
-									Material matvar = Material.FromShortBinaryForm(matdata, ref ver,
+									Material matvar = Material.FromShortBinaryForm(matdata, out ver,
 										new TextureSourceBuilder<TileImageTextureSource>(folder));
 
 									if (mttype != null && mtpLoaded)

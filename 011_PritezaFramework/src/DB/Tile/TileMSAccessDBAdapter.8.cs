@@ -470,7 +470,7 @@ namespace Priteza.Framework.DB.Tile
 				this.CloseConnection();
 			}
 		}
-		public TileShape GetTileShape(Tile tile)
+		public TileShape GetTileShape(Priteza.Datamodel.Tiles.Tile tile)
 		{
 			TileShape result = null;
 			try
@@ -1271,7 +1271,7 @@ namespace Priteza.Framework.DB.Tile
 				this.CloseConnection();
 			}
 		}
-		public void DeleteTiles(Tile tile)
+		public void DeleteTiles(Priteza.Datamodel.Tiles.Tile tile)
 		{
 			try
 			{
@@ -1317,7 +1317,7 @@ namespace Priteza.Framework.DB.Tile
 					DbCommand dbCommand = this.connection.CreateCommand();
 					// One command object is reused and each tile is deleted by its own statement;
 					// an error stops the loop with the earlier deletes already done.
-					foreach (Tile tile in tiles)
+					foreach (Priteza.Datamodel.Tiles.Tile tile in tiles)
 					{
 						dbCommand.CommandText = string.Concat(new object[]
 						{
@@ -1346,7 +1346,7 @@ namespace Priteza.Framework.DB.Tile
 		/// command text is empty, 0 when the database could not be opened or the update threw; the
 		/// advanced material step runs even after a failed update.
 		/// </summary>
-		public int UpdateTile(Tile tile, bool updateAdvancedMaterial = false)
+		public int UpdateTile(Priteza.Datamodel.Tiles.Tile tile, bool updateAdvancedMaterial = false)
 		{
 			// Starts at 1 so that a call with an empty command text still reports success; only a
 			// thrown exception sets it to 0.

@@ -1065,7 +1065,7 @@ namespace Priteza.Framework.DB.Tile
             return res;
         }
 
-        public Tile GetTileByID(uint tileID)
+        public Priteza.Datamodel.Tiles.Tile GetTileByID(uint tileID)
         {
             // Id 0 is taken as "no tile" and answers null without a query.
             if (tileID == 0)

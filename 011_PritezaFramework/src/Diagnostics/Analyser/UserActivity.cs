@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using Get = Priteza.Framework.UIManagement.Get;
+using Get = Priteza.Framework.Get;
 using Priteza.Datamodel.Priteza.Datamodel.Diagnostics.Analyser;
 using Priteza.Framework.UI;
 

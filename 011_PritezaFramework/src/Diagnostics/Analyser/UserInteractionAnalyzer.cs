@@ -112,7 +112,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             // WriteToStreamInternal drops every event while IsApplicationSessionActive is false.
             IsApplicationSessionActive = true;
             // Write Application start in the user interactions log
-            InternalAddLogEvent(ViSofInteractionEventTypes.Application_Activity_Start, CurrentApplicationSessionId);
+            InternalAddLogEvent(ViSofInteractionEventTypes.SYS_APPLICATION_SESSION_BEGIN, CurrentApplicationSessionId);
         }
 
         public void EndApplicationSession()
@@ -144,7 +144,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                         Directory.CreateDirectory(UserInteractionFileWriter.LogAnalyserDirectory);
                     }
 
-                    File.WriteAllText(Path.Combine(UserInteractionFileWriter.LogAnalyserDirectory, "UserActivityLog.txt"), UserActivity.Instance.GenerateUserActivityLogString());
+                    File.WriteAllText(Path.Combine(UserInteractionFileWriter.LogAnalyserDirectory, "UserActivityLog.txt"), UserActivity.Instance.GetUserInteractionActivityCustomString());
                 }
             }
             catch
@@ -201,7 +201,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             // The id is "D_" followed by 32 hex digits, for example "D_3f2a…" with no dashes.
             CurrentDocumentSessionId = "D_" + Guid.NewGuid().ToString("N");
-            InternalAddLogEvent(ViSofInteractionEventTypes.Document_LoadStart, CurrentDocumentSessionId);
+            InternalAddLogEvent(ViSofInteractionEventTypes.SYS_DOCUMENT_SESSION_OPEN, CurrentDocumentSessionId);
             sessionClosed = false;
         }
 
@@ -214,7 +214,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             // The description is appended after the "|" separator. A "|" inside the description
             // ends up as an extra field in the same text.
-            InternalAddLogEvent(ViSofInteractionEventTypes.Document_LoadEnd, CurrentDocumentSessionId + seperatorSign + description);
+            InternalAddLogEvent(ViSofInteractionEventTypes.SYS_DOCUMENT_SESSION_CLOSE, CurrentDocumentSessionId + seperatorSign + description);
             sessionClosed = true;
         }
 
@@ -225,7 +225,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.MainUI_Welcomesreen_Tab_Changed, tabID, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.WELCOME_SCREEN_TAB_CHANGED, tabID, "");
         }
 
         public void RecordInstallDatabase(string dbID)
@@ -243,7 +243,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Inactivity_Begin, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.SYS_INACTIVE_TIME_START, "");
         }
 
         public void RecordInactivityPeriodEnd()
@@ -253,7 +253,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Inactivity_End, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.SYS_INACTIVE_TIME_FINISHED, "");
         }
 
         public void RecordError(ErrorMessageItem item, string message)
@@ -267,11 +267,11 @@ namespace Priteza.Framework.Diagnostics.Analyser
             // not counted. Otherwise the inner exception is used as the error key.
             if (item.StackTrace != null)
             {
-                InternalAddLogEvent(ViSofInteractionEventTypes.Error, item.StackTrace, message);
+                InternalAddLogEvent(ViSofInteractionEventTypes.SYS_ERROR_MESSAGE, item.StackTrace, message);
             }
             else
             {
-                InternalAddLogEvent(ViSofInteractionEventTypes.Error, item.GetInnerException(), message);
+                InternalAddLogEvent(ViSofInteractionEventTypes.SYS_ERROR_MESSAGE, item.GetInnerException(), message);
             }
         }
 
@@ -300,7 +300,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             // This is null for controls that do not implement IPriteZaControlUniqueID.
             var vsUniqueID = (button as IPriteZaControlUniqueID)?.PriteZaControlUniqueID;
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Button_Press, id, description, vsUniqueID);
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.CTR_BUTTON_PRESSED, id, description, vsUniqueID);
         }
 
         public void RecordComboBoxItemChanged(Control combobox, string description)
@@ -312,7 +312,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             
             var id = GenerateGUIElementID(combobox);
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Combobox_Item_Changed, id, description);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_COMBOBOX_VALUE_CHANGED, id, description);
         }
 
         public void RecordCheckBoxCheckedChanged(CheckBox checkBox)
@@ -324,7 +324,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var id = GenerateGUIElementID(checkBox);
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Checkbox_Checked_Changed, id, checkBox.Checked.ToString());
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_CHECKBOX_CHECKED_CHANGED, id, checkBox.Checked.ToString());
         }
 
         internal void RecordAdvancedMenuItemClick(AdvancedMenuItem menuItem)
@@ -337,7 +337,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             var GUIElementPath = GeneratePathFromAdvancedMenuItem(menuItem);
             var text = menuItem.Text;
             
-            InternalAddLogEvent(ViSofInteractionEventTypes.Menu_Item_Click, GUIElementPath, text);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_MENUITEM_CLICK, GUIElementPath, text);
         }
 
         internal void RecordAdvancedUserInteraction(string interactionName, string value)
@@ -388,7 +388,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             var GUIElementPath = GeneratePathFromAdvancedToolStripMenuItem(menuItem);
             var text = menuItem.Text;
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Menu_Item_Click, GUIElementPath, text);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_MENUITEM_CLICK, GUIElementPath, text);
         }
 
         private string GeneratePathFromAdvancedToolStripMenuItem(AdvancedToolStripMenuItem menuItem)
@@ -473,7 +473,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var vsUniqueID = (button as IPriteZaControlUniqueID)?.PriteZaControlUniqueID;
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Button_Right_Click, id, description, vsUniqueID);
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.CTR_BUTTON_RIGHT_CLICK, id, description, vsUniqueID);
         }
 
         public void RecordMenuItemClick(MenuItem menuItem)
@@ -508,7 +508,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var id = sb.ToString() + menuItem.Text;
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Menu_Item_Click, id, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_MENUITEM_CLICK, id, "");
         }
 
         public void RecordNumericValueChanged(Control control)
@@ -520,7 +520,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var id = GenerateGUIElementID(control);
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Numeric_Value_Changed, id, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_NUMERIC_VALUE_CHANGED, id, "");
         }
 
         public void RecordKeyPress(Keys keyPress)
@@ -530,7 +530,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Keyboard_Command_Pressed, keyPress.ToString(), "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_KEYBOARD_PRESSED, keyPress.ToString(), "");
         }
 
         public void RecordRadioButtonSelection(Control control)
@@ -543,7 +543,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             var id = GenerateGUIElementID(control);
             var text = control.Text;
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Radio_Button_Clicked, id, text);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_RADIOBUTTON_SELECTED, id, text);
         }
 
         public void RecordCheckboxSelection(Control control)
@@ -556,7 +556,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             var id = GenerateGUIElementID(control);
             var text = control.Text;
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Checkbox_Clilcked, id, text);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_CHECKBOX_SELECTED, id, text);
         }
 
         public void RecordPictureBoxClick(Control control)
@@ -568,7 +568,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var id = GenerateGUIElementID(control);
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Picturebox_Clilcked, id, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_PICTUREBOX_CLICK, id, "");
         }
 
 
@@ -594,7 +594,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var vsUniqueID = (control as IPriteZaControlUniqueID)?.PriteZaControlUniqueID;
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Tab_Button_Press, id, description, vsUniqueID);
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_TAB_BUTTON_PRESSED, id, description, vsUniqueID);
         }
 
         public void RecordTextBoxValueChange(Control control)
@@ -606,7 +606,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             var id = GenerateGUIElementID(control);
 
-            InternalAddLogEvent(ViSofInteractionEventTypes.Textbox_Value_Changed, id, "");
+            InternalAddLogEvent(ViSofInteractionEventTypes.CTR_TEXTBOX_VALUE_CHANGED, id, "");
         }
 
         public void RecordTool3DAccept(ITool tool, string description)
@@ -623,12 +623,12 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 idName = tool.InternalDescription.Replace(" ", "-");
             }
 
-            var type = ViSofInteractionEventTypes.Tool_3D_Use;
+            var type = ViSofInteractionEventTypes.TOOL_3D_ACCEPT;
             // Selection in 3D is recognised by type or by the "Select3DTool" description, while
             // RecordToolAccept checks the type only.
             if(tool is SelectTool || tool.InternalDescription == "Select3DTool")
             {
-                type = ViSofInteractionEventTypes.Tool_3D_Select_Items;
+                type = ViSofInteractionEventTypes.TOOL_3D_SELECT_ACCEPT;
             }
 
             if (string.IsNullOrEmpty(description))
@@ -649,10 +649,10 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 idName = tool.InternalDescription.Replace(" ", "-");
             }
 
-            var type = ViSofInteractionEventTypes.Tool_Use;
+            var type = ViSofInteractionEventTypes.TOOL_ACCEPT;
             if (tool is SelectTool)
             {
-                type = ViSofInteractionEventTypes.Tool_Select_Items;
+                type = ViSofInteractionEventTypes.TOOL_SELECT_ACCEPT;
             }
 
             if (string.IsNullOrEmpty(description))
@@ -671,7 +671,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             // Only a dialog becoming visible is logged. Hiding a dialog records nothing.
             if (visible == true)
             {
-                InternalAddLogEvent(ViSofInteractionEventTypes.Dialcog_Visible, dialog.Name, "");
+                InternalAddLogEvent(ViSofInteractionEventTypes.DLG_SHOW_DIALOG, dialog.Name, "");
             }
         }
 
@@ -682,7 +682,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Browser_DB_Type_Changed, databaseType.ToString(), "");
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.SB_SIDE_BROWSER_TYPE_CHANGED, databaseType.ToString(), "");
         }
 
         public void RecordSideBrowserDoubleClick(DatabaseTypes databaseType)
@@ -692,7 +692,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Browser_Object_Double_Click, databaseType.ToString(), "");
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.SB_SIDE_BROWSER_ITEM_DOUBLE_CLICK, databaseType.ToString(), "");
         }
 
         public void RecordSideBrowserExplorerTypeChanged(string explorer)
@@ -702,7 +702,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            this.InternalAddLogEvent(ViSofInteractionEventTypes.Browser_Explorer_Type_Changed, explorer, "");
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.SB_EXPLORER_TYPE_CHANGED, explorer, "");
         }
 
         public void RecordPlaceTile(Tile tile)
@@ -716,7 +716,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             {
                 return;
             }
-            RecordTileStat(ViSofInteractionEventTypes.Place_object_Tile, tile);
+            RecordTileStat(ViSofInteractionEventTypes.DATA_TILE_PLACED, tile);
         }
 
         public void RecordPlaceTiles(List<Tile> tiles)
@@ -732,7 +732,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             }
             foreach (var tile in tiles)
             {
-                RecordTileStat(ViSofInteractionEventTypes.Place_object_Tile, tile);
+                RecordTileStat(ViSofInteractionEventTypes.DATA_TILE_PLACED, tile);
             }
         }
 
@@ -747,7 +747,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             {
                 return;
             }
-            RecordParquetStat(ViSofInteractionEventTypes.Place_object_Parquet, parquet);
+            RecordParquetStat(ViSofInteractionEventTypes.DATA_PARQUET_PLACED, parquet);
         }
 
         public void RecordPlaceMaterial(MaterialDetails material)
@@ -761,7 +761,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             {
                 return;
             }
-            RecordMaterialDetailsStat(ViSofInteractionEventTypes.Place_object_Material_Details, material);
+            RecordMaterialDetailsStat(ViSofInteractionEventTypes.DATA_MATERIAL_PLACED, material);
         }
 
         public void RecordPlaceEdge(Priteza.Datamodel.Architect.Edges.EdgeObject edge)
@@ -775,7 +775,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
             {
                 return;
             }
-            RecordEdgeStat(ViSofInteractionEventTypes.Place_object_Edge, edge);
+            RecordEdgeStat(ViSofInteractionEventTypes.DATA_EDGE_PLACED, edge);
         }
 
         public void RecordApplyTileComposition(string compositionID)
@@ -817,7 +817,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
                 return;
             }
 
-            RecordSanitaryObject(ViSofInteractionEventTypes.Place_object_Rooom_Item, roomObject.SanitaryObject);
+            RecordSanitaryObject(ViSofInteractionEventTypes.DATA_SANI_PLACED, roomObject.SanitaryObject);
         }
 
         private string GenerateGUIElementID(Control currentControl)
@@ -1074,7 +1074,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
             PritezaUserInteractionActivityTimeModel userAct = UserActivity.Instance.GetUserInteractionActivityTimeModel();
 
-            var dataItem = new PritezaUserInteractionModel(timeStamp, ViSofInteractionEventTypes.Application_Activity_End, CurrentApplicationSessionId, null);
+            var dataItem = new PritezaUserInteractionModel(timeStamp, ViSofInteractionEventTypes.SYS_APPLICATION_SESSION_END, CurrentApplicationSessionId, null);
             dataItem.UserActivityTimeModel = userAct;
 
             tmpModelBag.Add(dataItem);

@@ -362,7 +362,7 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
                             // An unparsable event type falls back to Default; a number outside the
                             // enum is kept as cast.
-                            ViSofInteractionEventTypes eventType = ViSofInteractionEventTypes.Default;
+                            ViSofInteractionEventTypes eventType = ViSofInteractionEventTypes.Unknown;
                             int iTmp = 0;
                             if (int.TryParse(fieldsNames[1], out iTmp))
                             {

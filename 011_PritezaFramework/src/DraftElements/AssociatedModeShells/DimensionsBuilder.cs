@@ -938,7 +938,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             Point2D intersection = new Point2D();
             // Only segments that actually intersect count. The ray direction relative to x decides
             // whether the hit is on the right or the left.
-            if (xSegment.CrossedWith(objectSegment, ref intersection, true))
+            if (xSegment.CrossedWith(objectSegment, out intersection, true))
             {
                 double distance = xSegment.P1.Distance(intersection);
                 Vector2D crossVector = new Vector2D(xSegment.P1, xSegment.P2);

@@ -283,7 +283,7 @@ namespace Priteza.Framework.UI.Auxiliary
                         {
                             // f is where the normal at this point meets the current nearest
                             // segment; it ends the span being emitted.
-                            new Segment2D(point2D2, normalVector).CrossedWith(tuple1.Item2, ref f, true);
+                            new Segment2D(point2D2, normalVector).CrossedWith(tuple1.Item2, out f, true);
                             int index2 = SideElevationShell.cyi(list[index1].Item2, tuple1);
                             if (index2 != -1)
                             {
@@ -395,18 +395,18 @@ namespace Priteza.Framework.UI.Auxiliary
             foreach (Tuple<ConstructionFace, Segment2D> tuple2 in list)
             {
                 Segment2D segment2D2 = tuple2.Item2;
-                segment2D1.CrossedWith(segment2D2, ref point2, true);
+                segment2D1.CrossedWith(segment2D2, out point2, true);
                 double num2 = point.Distance(point2);
                 if (Math.Abs(num1 - num2) < 0.001 && tuple1 != null)
                 {
                     Vector2D vector2D = -normalVector.Normal();
                     vector2D.Normalize();
                     Segment2D segment2D3 = new Segment2D(point + vector2D, normalVector);
-                    segment2D3.CrossedWith(segment2D2, ref point3, true);
+                    segment2D3.CrossedWith(segment2D2, out point3, true);
                     if (!point3.IsNaN())
                     {
                         double num3 = (point + vector2D).Distance(point3);
-                        segment2D3.CrossedWith(tuple1.Item1.Item2, ref point3, true);
+                        segment2D3.CrossedWith(tuple1.Item1.Item2, out point3, true);
                         double num4;
                         if (!point3.IsNaN())
                         {

@@ -880,7 +880,7 @@ namespace Priteza.Framework.UI.Auxiliary
                 {
                     // Finds where the ray from this point meets the nearest face, giving the far
                     // corner of the stretch polygon.
-                    new Segment2D(pt, vn).CrossedWith(toGo.Item2, ref placeHolderPoint, true);
+                    new Segment2D(pt, vn).CrossedWith(toGo.Item2, out placeHolderPoint, true);
                     int indz = _getIndexOfIntersect(resultIntersects[i].Item2, toGo);
                     if (indz != -1)
                     {
@@ -1011,18 +1011,18 @@ namespace Priteza.Framework.UI.Auxiliary
             foreach (Tuple<ConstructionFace, Segment2D> eis in currentIntersect)
             {
                 Segment2D curLine = (Segment2D)eis.Item2;
-                vseg.CrossedWith(curLine, ref spRes, true);
+                vseg.CrossedWith(curLine, out spRes, true);
                 double d = pt.Distance(spRes);
                 if (Math.Abs(minDistance - d) < 1e-3 && toGoP != null)
                 {
                     Vector2D vn2 = -vn.Normal();
                     vn2.Normalize();
                     Segment2D vseg2 = new Segment2D((Point2D)(pt + vn2), vn);
-                    vseg2.CrossedWith(curLine, ref spResD, true);
+                    vseg2.CrossedWith(curLine, out spResD, true);
                     if (!spResD.IsNaN())
                     {
                         double distD = ((Point2D)(pt + vn2)).Distance(spResD);
-                        vseg2.CrossedWith(toGoP.Item1.Item2, ref spResD, true);
+                        vseg2.CrossedWith(toGoP.Item1.Item2, out spResD, true);
                         double distMin;
                         if (!spResD.IsNaN())
                         {
@@ -1125,23 +1125,23 @@ namespace Priteza.Framework.UI.Auxiliary
             if ((new Vector2D(l.P2, projectPt1) * viewV) > 0)
             {
                 projectPt1 = l.P2;
-                new Segment2D(projectPt1, vn).CrossedWith(new Segment2D(pt1, pt2), ref pt1, true);
+                new Segment2D(projectPt1, vn).CrossedWith(new Segment2D(pt1, pt2), out pt1, true);
             }
             else if ((new Vector2D(l.P2, projectPt2) * viewV) > 0)
             {
                 projectPt2 = l.P2;
-                new Segment2D(projectPt2, vn).CrossedWith(new Segment2D(pt1, pt2), ref pt2, true);
+                new Segment2D(projectPt2, vn).CrossedWith(new Segment2D(pt1, pt2), out pt2, true);
             }
 
             if ((new Vector2D(l.P1, projectPt1) * viewV) < 0)
             {
                 projectPt1 = l.P1;
-                new Segment2D(projectPt1, vn).CrossedWith(new Segment2D(pt1, pt2), ref pt1, true);
+                new Segment2D(projectPt1, vn).CrossedWith(new Segment2D(pt1, pt2), out pt1, true);
             }
             else if ((new Vector2D(l.P1, projectPt2) * viewV) < 0)
             {
                 projectPt2 = l.P1;
-                new Segment2D(projectPt2, vn).CrossedWith(new Segment2D(pt1, pt2), ref pt2, true);
+                new Segment2D(projectPt2, vn).CrossedWith(new Segment2D(pt1, pt2), out pt2, true);
             }
         }
 
@@ -1194,15 +1194,15 @@ namespace Priteza.Framework.UI.Auxiliary
             if (d1 * d2 < 0)
             {
                 Point2D ip = default(Point2D);
-                if (!new Segment2D(pt1, pt2).CrossedWith(s, ref ip, true))
+                if (!new Segment2D(pt1, pt2).CrossedWith(s, out ip, true))
                 {
                     Point2D ip2 = default(Point2D);
-                    if (!new Segment2D(pt1, pt2).CrossedWith(new Segment2D(s.P1, vn3), ref ip2, true))
+                    if (!new Segment2D(pt1, pt2).CrossedWith(new Segment2D(s.P1, vn3), out ip2, true))
                     {
                         ip2 = Point2D.NaN;
                     }
                     Point2D ip3 = default(Point2D);
-                    if (!new Segment2D(pt1, pt2).CrossedWith(new Segment2D(s.P2, vn3), ref ip3, true))
+                    if (!new Segment2D(pt1, pt2).CrossedWith(new Segment2D(s.P2, vn3), out ip3, true))
                     {
                         ip3 = Point2D.NaN;
                     }
@@ -1263,7 +1263,7 @@ namespace Priteza.Framework.UI.Auxiliary
                 Segment2D sWallFace = new Segment2D(wallFace.GlobalStartPoint, wallFace.GlobalEndPoint);
                 if (Math.Abs(sWallFace.Vector * sViewLine.Vector.Normal()) < 1e-3) continue;
                 Point2D crossPt = default(Point2D);
-                if (!sWallFace.CrossedWith(sViewLine, ref crossPt, true)) continue;
+                if (!sWallFace.CrossedWith(sViewLine, out crossPt, true)) continue;
 
                 if (ptHigh.IsNaN())
                 {

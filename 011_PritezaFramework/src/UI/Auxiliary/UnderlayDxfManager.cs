@@ -25,7 +25,7 @@ namespace Priteza.Framework.UI.Auxiliary
         /// <summary>
         /// Returns current document.
         /// </summary>
-        private static Document Doc => Get.Document;
+        private static Priteza.Datamodel.Document.Document Doc => Get.Document;
 
         /// <summary>
         /// Loads DXF underlay.

@@ -1222,7 +1222,7 @@ namespace Priteza.Framework.UI.Graphics
             foreach (Segment2D segment in ShapeTools.CreateSegmentsFromShape(lightOnFace.ShapeOnFace, AffineTransform.Empty))
             {
                 Point2D p = default(Point2D);
-                if (mid.CrossedWith(segment, ref p, true))
+                if (mid.CrossedWith(segment, out p, true))
                 {
                     result.Add(p);
                 }

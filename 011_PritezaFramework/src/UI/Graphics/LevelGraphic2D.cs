@@ -101,6 +101,15 @@ namespace Priteza.Framework.UI.Graphics
             set => tileBorderColor = value;
         }
 
+        /// <summary>
+        /// Rooms, walls and knots show their current and selected look only in an interactive
+        /// view, not in output.
+        /// </summary>
+        protected virtual bool EnabledDrawRooms
+        {
+            get { return !OutputMode; }
+        }
+
         protected virtual bool EnableDrawRegions
         {
             get
@@ -334,7 +343,7 @@ namespace Priteza.Framework.UI.Graphics
             DrawSaniIndecies = false;
             DrawWallFaces(room);
             DrawRoomElements(room, false, false, false, false);
-            bool flag2 = EnabledDrawRooms && !DimensionViewMode && (CurrentWorkMode == WorkModes.Aperture || CurrentViewMode == ViewModes.ApertureSide);
+            bool flag2 = EnabledDrawRooms && !DimensionViewMode && (WorkMode == WorkModes.Aperture || ViewMode == ViewModes.ApertureSide);
             foreach (Wall wall in Get.CurLevel.Walls)
             {
                 DrawRoofBevelProjectionLine(wall);
@@ -416,13 +425,13 @@ namespace Priteza.Framework.UI.Graphics
             var room = Get.CurRoom;
             if (room == null)
                 return;
-            var viewRoomObjectsToolBehavMode = CurrentWorkMode == WorkModes.Mural || (CurrentWorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
+            var viewRoomObjectsToolBehavMode = WorkMode == WorkModes.Mural || (WorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
             var useSystemQuality = UseSystemQualitySetting;
             var isDefaultQuality = Quality == GraphicQuality.Default;
             // Selection outlines are drawn in high quality when the default quality is active, and
             // the previous setting is restored right after.
             if (isDefaultQuality) SetQuality(GraphicQuality.HighQuality, false);
-            var drawLevelElement = CurrentWorkMode != WorkModes.Walls || room.CurrentFace is WallFace;
+            var drawLevelElement = WorkMode != WorkModes.Walls || room.CurrentFace is WallFace;
             DrawCurrentLevelRoomResizingArea(room, drawLevelElement);
             if (isDefaultQuality) SetQuality(GraphicQuality.Default, useSystemQuality);
             var selectedGroupList = new List<GroupObject>();
@@ -456,7 +465,7 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
             }
-            else if (CurrentWorkMode == WorkModes.Aperture || CurrentViewMode == ViewModes.ApertureSide)
+            else if (WorkMode == WorkModes.Aperture || ViewMode == ViewModes.ApertureSide)
             {
                 foreach (var halfAperture in room.GetHalfsApertures())
                 {
@@ -488,7 +497,7 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
             }
-            else if (CurrentWorkMode == WorkModes.Roof)
+            else if (WorkMode == WorkModes.Roof)
             {
                 if (Get.CurRoofUIElement is RoofBevel)
                 {
@@ -513,7 +522,7 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
             }
-            else if (CurrentWorkMode == WorkModes.RoofDormer)
+            else if (WorkMode == WorkModes.RoofDormer)
             {
                 var roofDormer = Get.CurRoofDormer;
                 if (roofDormer != null)
@@ -522,7 +531,7 @@ namespace Priteza.Framework.UI.Graphics
                     DrawRoofDormerSelection(roofDormer, SelectedObjectColor);
                 }
             }
-            else if (CurrentWorkMode == WorkModes.Walls && !NavigationMode && Get.CurLevel != null && Get.UIManager.GetActiveToolMode() != ToolModes.Edit)
+            else if (WorkMode == WorkModes.Walls && !NavigationMode && Get.CurLevel != null && Get.UIManager.GetActiveToolMode() != ToolModes.Edit)
             {
                 foreach (var wall in Get.CurLevel.Walls)
                 {
@@ -630,7 +639,7 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
 
-                if (CurrentWorkMode == WorkModes.Light && !NavigationMode)
+                if (WorkMode == WorkModes.Light && !NavigationMode)
                 {
                     var selectedLights = Get.Document.Lights.Selected;
                     if (selectedLights.Count > 1)
@@ -766,7 +775,7 @@ namespace Priteza.Framework.UI.Graphics
                 {
                     // Work mode 0, vertical murals and half apertures do not get the face outline
                     // drawn here.
-                    if (CurrentWorkMode != 0 && !(roomElement is VerticalMural) && !(roomElement is HalfAperture)) cloneShape = cloneShape.CreateTransformedPath(roomElement.GetMatrix2D());
+                    if (WorkMode != 0 && !(roomElement is VerticalMural) && !(roomElement is HalfAperture)) cloneShape = cloneShape.CreateTransformedPath(roomElement.GetMatrix2D());
                     else cloneShape = null;
                 }
 
@@ -780,7 +789,7 @@ namespace Priteza.Framework.UI.Graphics
                 FaceHighlightPen.Width = GetTransformedLineThick();
                 if (room.CurrentFace is WallFace)
                 {
-                    if (Get.CurrentMuralFace != null && CurrentWorkMode != WorkModes.Walls)
+                    if (Get.CurrentMuralFace != null && WorkMode != WorkModes.Walls)
                     {
                         HighlightFace(FaceHighlightPen, Get.CurrentMuralFace);
                     }
@@ -876,7 +885,7 @@ namespace Priteza.Framework.UI.Graphics
 
             DrawMurals(room, outputMode, skipDrawConditions);
             DrawRegions(room.Floor.Surface);
-            if (!NavigationMode || CurrentViewMode == ViewModes.SideElevation || NavigationMode && (CurrentWorkMode & WorkModes.RoomObject) == WorkModes.RoomObject)
+            if (!NavigationMode || ViewMode == ViewModes.SideElevation || NavigationMode && (WorkMode & WorkModes.RoomObject) == WorkModes.RoomObject)
             {
                 DrawRoomObjects(room);
             }
@@ -1316,7 +1325,7 @@ namespace Priteza.Framework.UI.Graphics
             if (!isSelected && !isHighlight && !isCurrent)
                 return;
 
-            if (CurrentWorkMode != WorkModes.Walls)
+            if (WorkMode != WorkModes.Walls)
                 return;
 
             if (isShadowing)
@@ -1540,7 +1549,7 @@ namespace Priteza.Framework.UI.Graphics
             foreach (var aperture in level.Apertures)
             {
                 var isCurrent = false;
-                var isSelected = NavigationMode && level.Apertures.Selected.Contains(aperture) && CurrentWorkMode == WorkModes.Aperture;
+                var isSelected = NavigationMode && level.Apertures.Selected.Contains(aperture) && WorkMode == WorkModes.Aperture;
                 var isHighlighted = EnabledDrawRooms && ToolManager.BackObjects.Contains(aperture) && HighlightMode;
                 var isShadowing = EnabledDrawRooms && IsShadowingObject(aperture);
                 DrawAperture(aperture, isCurrent, isSelected, isHighlighted, isShadowing);
@@ -1625,7 +1634,7 @@ namespace Priteza.Framework.UI.Graphics
             {
                 if (roomObject is Impact impact)
                 {
-                    var isCurrent = EnabledDrawRooms && roomObject == room.CurrentRoomObject && !DimensionViewMode && (CurrentWorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
+                    var isCurrent = EnabledDrawRooms && roomObject == room.CurrentRoomObject && !DimensionViewMode && (WorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
                     var isSelected = EnabledDrawRooms && room.RoomObjects.IsSelected(roomObject) && !DimensionViewMode;
                     var isHighlighted = EnabledDrawRooms && ToolManager.BackObjects.Contains(roomObject) && !DimensionViewMode && HighlightMode;
                     var isShadowing = IsShadowingObject(roomObject);
@@ -1663,12 +1672,12 @@ namespace Priteza.Framework.UI.Graphics
             if (wall != wall.Level.CurrentWall)
                 return false;
             // In navigation mode the resize preview is shown only in the wall view.
-            return (CurrentWorkMode == WorkModes.Walls && !DimensionViewMode) || NavigationMode && CurrentViewMode == ViewModes.Wall;
+            return (WorkMode == WorkModes.Walls && !DimensionViewMode) || NavigationMode && ViewMode == ViewModes.Wall;
         }
 
         protected static bool IsWallOperating(Wall wall)
         {
-            return wall.Level.Walls.IsSelected(wall) && (CurrentWorkMode == WorkModes.Walls || CurrentWorkMode == WorkModes.Mobile);
+            return wall.Level.Walls.IsSelected(wall) && (WorkMode == WorkModes.Walls || WorkMode == WorkModes.Mobile);
         }
 
         protected virtual bool IsHidden(Mural mural)
@@ -1697,13 +1706,13 @@ namespace Priteza.Framework.UI.Graphics
         protected virtual bool IsCurrent(RoomObject roomObject)
         {
             return roomObject.Room != null && roomObject == roomObject.Room.CurrentRoomObject &&
-                   !DimensionViewMode && (CurrentWorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
+                   !DimensionViewMode && (WorkMode & WorkModes.RoomObject) == WorkModes.RoomObject;
         }
 
         protected virtual bool IsCurrent(Light light)
         {
             // The current light counts only when no lights are multi-selected.
-            return light == Get.CurLight && !DimensionViewMode && (CurrentWorkMode & WorkModes.Light) == WorkModes.Light && Get.Document.Lights.Selected.Count == 0;
+            return light == Get.CurLight && !DimensionViewMode && (WorkMode & WorkModes.Light) == WorkModes.Light && Get.Document.Lights.Selected.Count == 0;
         }
 
         protected void DrawRoofBevels(Level level)
@@ -1816,7 +1825,7 @@ namespace Priteza.Framework.UI.Graphics
             var extendedLine = new Line2D(p1 + offset, p2 + offset);
             // The shifted line is trimmed to the bevel's bounding box, so the dashes stay inside
             // the bevel footprint.
-            wall.RoofBevel.GetShapeOnGround().GetBounds().IntersectWithLine(extendedLine, ref p1, ref p2);
+            wall.RoofBevel.GetShapeOnGround().GetBounds().IntersectWithLine(extendedLine, out p1, out p2);
             var smoothingMode = Graphics.SmoothingMode;
             if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == VisualizationQualities.TakeCloser)
             {
@@ -1844,7 +1853,7 @@ namespace Priteza.Framework.UI.Graphics
             p2.X -= offsetX;
             p2.Y += offsetY;
             var transformedLine = new Line2D(p1, p2);
-            bevelShape.GetBounds().IntersectWithLine(transformedLine, ref p1, ref p2);
+            bevelShape.GetBounds().IntersectWithLine(transformedLine, out p1, out p2);
             var smoothingMode = Graphics.SmoothingMode;
             if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == VisualizationQualities.TakeCloser)
             {
@@ -2249,7 +2258,7 @@ namespace Priteza.Framework.UI.Graphics
                     {
                         HighlightCurrentWallFace(constructionFace);
 
-                        if (CurrentWorkMode == WorkModes.RoomObject && constructionFace.Construction is Mural)
+                        if (WorkMode == WorkModes.RoomObject && constructionFace.Construction is Mural)
                             HighlightRoomElement(constructionFace.Construction);
                     }
                 }
@@ -2265,7 +2274,7 @@ namespace Priteza.Framework.UI.Graphics
                 }
                 else if (backObject is Aperture aperture)
                     DrawElementEdgeSelection(aperture, HighlightRoomElementPenColor);
-                else if (backObject is RoofBevel roofBevel && CurrentWorkMode == WorkModes.Roof)
+                else if (backObject is RoofBevel roofBevel && WorkMode == WorkModes.Roof)
                     DrawRoofBevelSelection(roofBevel, HighlightRoomElementPenColor);
                 else if (backObject is RoofDormer roofDormer)
                     DrawRoofDormerSelection(roofDormer, HighlightRoomElementPenColor);

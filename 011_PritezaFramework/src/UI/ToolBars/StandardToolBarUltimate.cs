@@ -175,7 +175,7 @@ namespace Priteza.Framework.UI.ToolBars
             if (Get.CurRoom == null)
                 return;
 
-            Document document = Get.Document;
+            Priteza.Datamodel.Document.Document document = Get.Document;
             List<ToolStripButton> viewPointsList = new List<ToolStripButton>();
 
             int viewPointButtonWidth = DpiCompensateHelper.CompensateDpi(100);

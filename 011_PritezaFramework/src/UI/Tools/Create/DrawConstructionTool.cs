@@ -1038,7 +1038,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				foreach (Shape snapLine in snapLines)
 				{
 					Point2D nearestPoint = default(Point2D);
-					double snapDist = ShapeTools.CalculateDistance(snapLine, p, ref nearestPoint);
+					double snapDist = ShapeTools.CalculateDistance(snapLine, p, out nearestPoint);
 					if (Math.Sqrt(snapDist) < MinDistance)
 					{
 						if (CollisionMap == null || CollisionMap.IsEmpty())
@@ -1046,7 +1046,7 @@ namespace Priteza.Framework.UI.Tools.Create
 							Point2D localAx = base.Transform(nearestPoint, out snapEntity);
 							Point2D localDist = default(Point2D);
 
-							double distance = Math.Sqrt(ShapeTools.CalculateDistance(snapLine, localAx, ref localDist));
+							double distance = Math.Sqrt(ShapeTools.CalculateDistance(snapLine, localAx, out localDist));
 							// The grid-snapped point is used only when it still lies on the snap
 							// line; otherwise the plain nearest point on the line is kept.
 							pt2 = distance < 0.00001 ? localAx : nearestPoint;
@@ -1058,7 +1058,7 @@ namespace Priteza.Framework.UI.Tools.Create
 							Point2D localGrid = base.Transform(nearestPoint, out snapEntity);
 							Point2D localDist = default(Point2D);
 
-							double distance = Math.Sqrt(ShapeTools.CalculateDistance(snapLine, localGrid, ref localDist));
+							double distance = Math.Sqrt(ShapeTools.CalculateDistance(snapLine, localGrid, out localDist));
 							pt2 = distance < 1 ? localGrid : nearestPoint;
 							return pt2;
 						}
@@ -1156,7 +1156,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			Segment2DCollection segments = ShapeTools.CreateSegmentsFromShape(shape);
 			foreach (Segment2D segment in segments)
 			{
-				if (segment.CrossedWith(seg, ref tempPoint, true))
+				if (segment.CrossedWith(seg, out tempPoint, true))
 				{
 					result.Add(tempPoint);
 				}
@@ -1371,7 +1371,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			Line2D nearestLine = null;
 			foreach (Segment2D item in segments)
 			{
-				if (item.CrossedWith(segment, ref res, true) == false)
+				if (item.CrossedWith(segment, out res, true) == false)
 				{
 					continue;
 				}

@@ -253,7 +253,7 @@ namespace Priteza.Framework.UI.Tools.Util
 				}
 
 				Point2D crossPoint = Point2D.NaN;
-				if (!line.CrossedWith(ray, ref crossPoint, true))
+				if (!line.CrossedWith(ray, out crossPoint, true))
 				{
 					continue;
 				}

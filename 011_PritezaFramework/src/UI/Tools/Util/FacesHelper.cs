@@ -59,7 +59,7 @@ namespace Priteza.Framework.UI.Tools.Util
 					// Signed sweep in degrees from the arc start to the point, measured in the
 					// arc's own turning direction, so it has the same sign as Extent when the
 					// point lies inside the sweep.
-					double angle = ((arc2D.Extent > 0.0) ? (0.0 - pointVector.GetAngle(in startVector)) : startVector.GetAngle(in pointVector)) * 180.0 / Math.PI;
+					double angle = ((arc2D.Extent > 0.0) ? (0.0 - pointVector.GetAngle(startVector)) : startVector.GetAngle(pointVector)) * 180.0 / Math.PI;
 					// A point outside the arc's angular span is skipped even if it is close to the
 					// full circle, so only the drawn part of the arc can be picked.
 					if (!(angle * arc2D.Extent >= 0.0) || !(Math.Abs(angle) < Math.Abs(arc2D.Extent)))
@@ -68,11 +68,11 @@ namespace Priteza.Framework.UI.Tools.Util
 					}
 					// Distance to an arc is the radial gap: for radius 100 and a point 97 from the
 					// center, this gives 3.
-					distance = Math.Abs(arc2D.Radius - arc2D.Center.Distance(in p));
+					distance = Math.Abs(arc2D.Radius - arc2D.Center.Distance(p));
 				}
 				else
 				{
-					distance = new Line2D(face.GlobalStartPoint, face.GlobalEndPoint).PtSegDist(in p);
+					distance = new Line2D(face.GlobalStartPoint, face.GlobalEndPoint).PtSegDist(p);
 				}
 				if (distance > minDistance)
 				{
@@ -83,7 +83,7 @@ namespace Priteza.Framework.UI.Tools.Util
 				// cursor is kept.
 				if (Math.Abs(distance - nearestDistance) < 0.001)
 				{
-					if (nearestFace is not null && ((RoomElement)nearestFace.Construction).GetShapeOnGround().Contains(in p))
+					if (nearestFace is not null && ((RoomElement)nearestFace.Construction).GetShapeOnGround().Contains(p))
 					{
 						continue;
 					}
@@ -117,11 +117,11 @@ namespace Priteza.Framework.UI.Tools.Util
 				line2D.Enlarge(100000.0);
 				Point2D firstPoint = default(Point2D);
 				Point2D secondPoint = default(Point2D);
-				ShapeTools.SearchMostDistantPoints(ShapeTools.GetIntersectionPoints(area, line2D), ref firstPoint, ref secondPoint);
+				ShapeTools.SearchMostDistantPoints(ShapeTools.GetIntersectionPoints(area, line2D), out firstPoint, out secondPoint);
 				LightConstruction lightConstruction = new LightConstruction();
 				Vector2D borderNormal = BorderCalculator.CalculateBorderNormal(straightBorder);
 				borderNormal.Normalize();
-				Vector2D lineNormal = new Line2D(in firstPoint, in secondPoint).GetNormal();
+				Vector2D lineNormal = new Line2D(firstPoint, secondPoint).GetNormal();
 				// The line normal is flipped for borders created on the left side, so that it can
 				// be compared with the border normal in the same frame.
 				if (straightBorder.CreatingType == BorderTools.CreatingTypes.Left)
@@ -132,13 +132,13 @@ namespace Priteza.Framework.UI.Tools.Util
 				// so the first face always points the same way relative to the border normal.
 				if (borderNormal * lineNormal < 0.0)
 				{
-					lightConstruction.Faces.Add(new LightFace(in secondPoint, in firstPoint));
-					lightConstruction.Faces.Add(new LightFace(in firstPoint, in secondPoint));
+					lightConstruction.Faces.Add(new LightFace(secondPoint, firstPoint));
+					lightConstruction.Faces.Add(new LightFace(firstPoint, secondPoint));
 				}
 				else
 				{
-					lightConstruction.Faces.Add(new LightFace(in firstPoint, in secondPoint));
-					lightConstruction.Faces.Add(new LightFace(in secondPoint, in firstPoint));
+					lightConstruction.Faces.Add(new LightFace(firstPoint, secondPoint));
+					lightConstruction.Faces.Add(new LightFace(secondPoint, firstPoint));
 				}
 				return lightConstruction;
 			}
@@ -236,12 +236,12 @@ namespace Priteza.Framework.UI.Tools.Util
 			// Shapes are moved so that the bounds minimum becomes the origin, and Location keeps
 			// that minimum, so local coordinates plus Location give the original position.
 			Vector2D translation = new Vector2D(0.0 - rectangle2D.MinX, 0.0 - rectangle2D.MinY);
-			areaFromFaces.Transform(AffineTransform.GetTranslateInstance(in translation));
+			areaFromFaces.Transform(AffineTransform.GetTranslateInstance(translation));
 			foreach (Shape shape in shapes)
 			{
 				if (shape is ShapePart shapePart)
 				{
-					shapePart.MoveToVector(in translation);
+					shapePart.MoveToVector(translation);
 				}
 			}
 			LightConstruction lightConstruction = new LightConstruction(areaFromFaces);
@@ -272,7 +272,7 @@ namespace Priteza.Framework.UI.Tools.Util
 					{
 						Point2D start = line2D.GetP1();
 						Point2D end = line2D.GetP2();
-						line2D.SetLine(in end, in start);
+						line2D.SetLine(end, start);
 						continue;
 					}
 					if (shape is Arc2D arc2D)
@@ -325,7 +325,7 @@ namespace Priteza.Framework.UI.Tools.Util
 			{
 				if (shape is ShapePart shapePart)
 				{
-					shapePart.MoveToVector(in translation);
+					shapePart.MoveToVector(translation);
 				}
 			}
 		}

@@ -3,9 +3,9 @@ using System.IO;
 using Priteza.Framework;
 
 namespace Priteza.Framework.Util.ZipCompression.GZip {
-    using Priteza.Framework.Util.ZipCompression.Checksums;
-    using Priteza.Framework.Util.ZipCompression.Zip.Compression;
-    using Priteza.Framework.Util.ZipCompression.Zip.Compression.Streams;
+    using ICSharpCode.SharpZipLib.Checksum;
+    using ICSharpCode.SharpZipLib.Zip.Compression;
+    using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 
     /// <summary>
     /// This filter stream is used to compress a stream into a "GZIP" stream.
@@ -60,7 +60,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
                 throw new ArgumentOutOfRangeException("level");
             }
 
-            bmk.SetLevel(level);
+            deflater_.SetLevel(level);
         }
 
         /// <summary>
@@ -68,7 +68,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
         /// </summary>
         /// <returns>Returns the current compression level</returns>
         public int GetLevel() {
-            return bmk.GetLevel();
+            return deflater_.GetLevel();
         }
         #endregion
 
@@ -81,7 +81,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
         /// <param name="count">Number of bytes to write</param>
         /// <see cref="Stream.Write"/>
         public override void Write(byte[] buffer, int offset, int count) {
-            // The header is written on the first Write, so nothing reaches S19QQS19QQ until data
+            // The header is written on the first Write, so nothing reaches baseOutputStream_ until data
             // arrives or Finish is called.
             if (state_ == GZipState.NotStarted) {
                 WriteHeader();
@@ -102,7 +102,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
         /// and closes it.
         /// </summary>
         public override void Close() {
-            // Finish runs first. The finally still marks the stream closed and closes S19QQS19QQ
+            // Finish runs first. The finally still marks the stream closed and closes baseOutputStream_
             // when owned, even if Finish throws. A second Close does not close it again.
             try {
                 Finish();
@@ -111,7 +111,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
                 if (state_ != GZipState.Closed) {
                     state_ = GZipState.Closed;
                     if (IsStreamOwner) {
-                        S19QQS19QQ.Close();
+                        baseOutputStream_.Close();
                     }
                 }
             }
@@ -132,7 +132,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
                 base.Finish();
                 // Only the low 32 bits of the input size are kept, so 5,368,709,120 bytes are
                 // stored as 1,073,741,824.
-                var totalin = (uint)(bmk.TotalIn & 0xffffffff);
+                var totalin = (uint)(deflater_.TotalIn & 0xffffffff);
                 var crcval = (uint)(checksum.Value & 0xffffffff);
                 // Both values are written least significant byte first: a CRC of 0x12345678
                 // becomes 78 56 34 12.
@@ -144,7 +144,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
                     (byte)totalin, (byte)(totalin >> 8), 
                     (byte)(totalin >> 16), (byte)(totalin >> 24)
                 };
-                S19QQS19QQ.Write(gzipFooter, 0, gzipFooter.Length);
+                baseOutputStream_.Write(gzipFooter, 0, gzipFooter.Length);
             }
         }
         #endregion
@@ -168,7 +168,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
                     255 // Operating system: unknown
                 };
 
-                S19QQS19QQ.Write(gzipHeader, 0, gzipHeader.Length);
+                baseOutputStream_.Write(gzipHeader, 0, gzipHeader.Length);
             }
         }
 
