@@ -132,7 +132,7 @@ namespace Priteza.Framework
                         if (File.Exists(recoverPath))
                         {
                             File.Delete(recoverPath);
-                            DocumentRecoverItemsManager.Instance.DeleteRecoverItem(recoverPath);
+                            DocumentRecoverItemsManager.Instance.RemoveRecoverItem(recoverPath);
                         }
                     }
                 }
@@ -177,9 +177,9 @@ namespace Priteza.Framework
             // names files already written.
             Get.DocumentManager.SaveToFile(recoverPath, false);
             //записуємо інфо про файл і добавляємо його в список
-            DocumentRecoverItemsManager.Instance.MakeRecoverItem(recoverPath, Get.DocumentManager.MainDocument.FolderPath, false);
+            DocumentRecoverItemsManager.Instance.AddRecoverItem(recoverPath, Get.DocumentManager.MainDocument.FolderPath, false);
 
-            DocumentRecoverItemsManager.Instance.SaveRecoverToList();
+            DocumentRecoverItemsManager.Instance.SaveRecoverItems();
         }
 
         /// <summary>
@@ -189,7 +189,7 @@ namespace Priteza.Framework
         private static void CopyRecoverFiles(string path)
         {
             // Files without a recovery entry are not archived.
-            var recoverFile = DocumentRecoverItemsManager.Instance.GetRecoverItemByFileName(path);
+            var recoverFile = DocumentRecoverItemsManager.Instance.GetRecoverItem(path);
             if (recoverFile == null)
                 return;
 
@@ -198,16 +198,16 @@ namespace Priteza.Framework
                 Directory.CreateDirectory(mainPath);
 
             // якщо це звичайний файл то перезаписуємо його
-            if (DocumentRecoverItemsManager.Instance.IsNormalFile(recoverFile.PathToOriginalFile))
+            if (DocumentRecoverItemsManager.Instance.HasILA(recoverFile.PathToOriginalFile))
             {
-                string pathTo = DocumentRecoverItemsManager.Instance.GetNormalRecoverFilePath(recoverFile.PathToOriginalFile);
+                string pathTo = DocumentRecoverItemsManager.Instance.GetILA(recoverFile.PathToOriginalFile);
                 // The copy goes ahead only after the old target is gone, because File.Copy without
                 // overwrite throws if the target exists.
                 if (DeleteRecoverFile(pathTo))
                 {
-                    DocumentRecoverItemsManager.Instance.DeleteRecoverItem(pathTo);
+                    DocumentRecoverItemsManager.Instance.RemoveRecoverItem(pathTo);
                     File.Copy(path, pathTo);
-                    DocumentRecoverItemsManager.Instance.MakeRecoverItem(pathTo, recoverFile.PathToOriginalFile, true);
+                    DocumentRecoverItemsManager.Instance.AddRecoverItem(pathTo, recoverFile.PathToOriginalFile, true);
                 }
             }
             else // інакше відбувається копіювання файла і видалення старих файлів
@@ -222,7 +222,7 @@ namespace Priteza.Framework
 
                 string newPath = GetNewRecoverFileName(mainPath);
                 File.Copy(path, newPath);
-                DocumentRecoverItemsManager.Instance.MakeRecoverItem(newPath, recoverFile.PathToOriginalFile, true);
+                DocumentRecoverItemsManager.Instance.AddRecoverItem(newPath, recoverFile.PathToOriginalFile, true);
             }
         }
 
@@ -253,7 +253,7 @@ namespace Priteza.Framework
                 if (item.LastWriteTime < timeLimit)
                 {
                     if (DeleteRecoverFile(item.FullName))
-                        DocumentRecoverItemsManager.Instance.DeleteRecoverItem(item.FullName);
+                        DocumentRecoverItemsManager.Instance.RemoveRecoverItem(item.FullName);
                 }
             }
         }
@@ -270,7 +270,7 @@ namespace Priteza.Framework
             for (var i = count; i < fileList.Count; i++)
             {
                 if (DeleteRecoverFile(fileList[i].FullName))
-                    DocumentRecoverItemsManager.Instance.DeleteRecoverItem(fileList[i].FullName);
+                    DocumentRecoverItemsManager.Instance.RemoveRecoverItem(fileList[i].FullName);
             }
         }
 

@@ -662,7 +662,7 @@ namespace Priteza.Framework.Document
 			var originalAutopattern = Get.OperationManager.Execute("string TilingFunctionality::GetAutopatternPath(Tile tile)", tile) as string;
 
 			tile.BasketImageFilename = AddFilesFromMaterialToBasket(item, mat, basketItems);
-			tile.Location = basketItems.ProjectBasket ? Tile.TileLocation.Projekt : Tile.TileLocation.Basket;
+			tile.Location = basketItems.ProjectBasket ? Tile.TileLocation.ProjectBasket : Tile.TileLocation.Basket;
 
 			var basketPath = string.Empty;
 			if (tile.AdvancedMaterial != null)
@@ -738,7 +738,7 @@ namespace Priteza.Framework.Document
 		{
 			string basketPath = Path.GetDirectoryName(tile.BasketImageFilename);
 			string containingDir = GetCurrentWindowsUserBasketPath();
-			if(tile.Location == Tile.TileLocation.Projekt)
+			if(tile.Location == Tile.TileLocation.ProjectBasket)
 			{
 				containingDir = Path.Combine(Get.Document.FolderPath, "Data", "Basket");
 			}
@@ -795,7 +795,7 @@ namespace Priteza.Framework.Document
 					reflectionTexture = GetTileFileTexture(basketPath, reflectionTexture);
 					glossinessTexture = GetTileFileTexture(basketPath, glossinessTexture);
 					break;
-				case Tile.TileLocation.Projekt:
+				case Tile.TileLocation.ProjectBasket:
 					diffuseTexture = GetTileProjectFileTexture(basketPath, diffuseTexture);
 					bumpTexture = GetTileProjectFileTexture(basketPath, bumpTexture);
 					reflectionTexture = GetTileProjectFileTexture(basketPath, reflectionTexture);

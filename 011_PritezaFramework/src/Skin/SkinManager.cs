@@ -15,12 +15,10 @@ using Priteza.Framework.Descriptor;
 using System.Runtime.InteropServices;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.Controls;
 using Priteza.Framework.ModuleCommunications;
 using System.Linq;
 using Newtonsoft.Json;
 using Priteza.Framework.Util;
-using Priteza.Framework.Util.DataProviders;
 using Priteza.Framework.Util.FilesStorage;
 using Priteza.Framework.Util.FileUtils;
 

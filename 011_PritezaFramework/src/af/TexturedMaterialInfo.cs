@@ -9,7 +9,7 @@ namespace af
     /// <summary>
     /// Material info for a room object; the owner is always RoomObject.
     /// </summary>
-    internal class RoomObjectMaterialInfo : ey
+    internal class RoomObjectMaterialInfo : ModelMaterialObejctInfo
     {
         public RoomObjectMaterialInfo(Material material)
         {

@@ -474,7 +474,7 @@ namespace aq
             WriteTrialFile(mainApp);
             if (mainApp)
             {
-                fu.WriteData((ushort)MainAppInfo.DongleRemainDays, MainAppInfo.ExpiarationDay, MainAppInfo.DongleRunNumber);
+                SentinelDongleData.WriteData((ushort)MainAppInfo.DongleRemainDays, MainAppInfo.ExpiarationDay, MainAppInfo.DongleRunNumber);
             }
         }
 

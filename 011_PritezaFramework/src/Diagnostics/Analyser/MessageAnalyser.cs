@@ -552,10 +552,10 @@ namespace Priteza.Framework.Diagnostics.Analyser
 
                 File.Move(fileToZip, newFolder + "\\" + "Analyser.log");
 
-                Priteza.Framework.Util.ZipCompression.Zip.FastZip fz = new Priteza.Framework.Util.ZipCompression.Zip.FastZip();
+                ICSharpCode.SharpZipLib.Zip.FastZip fz = new ICSharpCode.SharpZipLib.Zip.FastZip();
                 // Zips the folder contents recursively with no file filter. A zip that already has
                 // this name is handled by FastZip.
-                fz.CreateZip(zipFileName, newFolder, true, "", null, false);
+                fz.CreateZip(zipFileName, newFolder, true, "", null);
 
                 Directory.Delete(newFolder, true);
             }

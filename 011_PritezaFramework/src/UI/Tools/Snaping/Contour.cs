@@ -451,7 +451,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
                     // the nearest line; otherwise the plain projection is kept.
                     if (IsGridInUse)
                     {
-                        Point2D gridPoint = Grid.GetGridPoint(nearestPoint, snapDistance, GridDensity, GridOrigin, 
+                        Point2D gridPoint = Grid.Transform(nearestPoint, snapDistance, GridDensity, GridOrigin, 
                             IsSnapToGridCenterSupported);
                         if (!gridPoint.IsNaN() && nearestLine.IsPointBelongToLine(gridPoint, 0.1))
                         {
@@ -526,13 +526,13 @@ namespace Priteza.Framework.UI.Tools.Snaping
                 // segments add none.
                 switch (pIt.CurrentSegment(p))
                 {
-                    case PathIteratorSeg.SEG_QUADTO:
+                    case PathIteratorSeg.QuadTo:
                     {
                         points.Add(p[2], p[3]);
                         break;
                     }
 
-                    case PathIteratorSeg.SEG_CUBICTO:
+                    case PathIteratorSeg.CubicTo:
                     {
                         points.Add(p[4], p[5]);
                         break;
@@ -563,7 +563,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
 
             List<System.Tuple<Line2D, Line2D>> snappedLines;
             // Snap candidates are the helper lines followed by the real contour lines.
-            Vector3D snapVector = CalculateNewLines(lines, combined, snapDistance, out snappedLines);         
+            Vector3D snapVector = SnapGeneralContour(combined, lines, snapDistance, out snappedLines);         
             snapEntity = null;
 
             if (snappedLines.Count > 0)

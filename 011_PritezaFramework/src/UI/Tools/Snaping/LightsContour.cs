@@ -29,7 +29,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
         {
             // The true flag is passed to the shared snap search; if nothing lies within
             // snapDistance, p comes back unchanged.
-            return GetSnapPoint(p, snapDistance, true, out snapEntity);
+            return Transform(p, snapDistance, true, out snapEntity);
         }
 
 	}

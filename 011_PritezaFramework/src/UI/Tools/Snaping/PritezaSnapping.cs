@@ -65,7 +65,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
         {
             get
             {
-                return (PritezaView)base.view;
+                return (PritezaView)base.View;
             }
         }
 
@@ -90,7 +90,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
         /// </summary>
         protected virtual void SetContour()
         {
-            SetContour(EnableSnappingContour ? DraftElementManager.GetContour(View.GridDensity, View.GridOrigin) : Framework.UI.Tools.Snaping.Contour.Empty);
+            SetContour(EnableSnappingContour ? DraftElementManager.GetContour(View.GridDensity, View.GridOrigin) : Contour.Empty);
         }
 
         /// <summary>
@@ -252,7 +252,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
         {
             // The constructor clones the contour, but the snapping objects and the DisableModes
             // list are passed as they are and stay shared with this instance.
-            return new PritezaSnapping(view, this.SnappingObjects, _enableSnapping, EnableSnappingContour, this.Contour, DisableModes);
+            return new PritezaSnapping(View, this.SnappingObjects, SnappingObjectsAreValid, EnableSnappingContour, this.Contour, DisableModes);
         }
 
 

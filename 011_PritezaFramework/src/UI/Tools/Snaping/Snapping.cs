@@ -143,7 +143,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
                     var d = pp.Distance(p);
                     // In EdgesContourNodes order the first object in the list that snaps within
                     // range wins straight away.
-                    if (SnappingOrder == SnappingOrder.EdgesContourNodes && d < snapDistance)
+                    if (SnappingOrder == SnappingOrder.First && d < snapDistance)
                     {
                         return pp;
                     }

@@ -86,7 +86,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
             // tile lines tried, so a corner match wins over an edge match.
             Vector3D shift = SnapLinesToLines(lines, snapDistance, out editedLines);
             if (shift.LengthSqr() < 1e-05 || Vector3D.IsNaN(shift))
-                shift = SnapLinesToLines(lines, allLines, snapDistance, out editedLines);
+                shift = SnapGeneralContour(allLines, lines, snapDistance, out editedLines);
 
             // editedLines holds the pairs from whichever pass ran last, so the shift and the
             // entity always come from the same pass.

@@ -36,7 +36,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
 			}
 
 			// An empty area with lines only means snapping goes to edges, with no filled region.
-			OIiSy(new Tools.Snaping.Contour(Geom2D.Shapes.Area.Empty, lineTemp));
+			SetContour(new Tools.Snaping.Contour(Geom2D.Shapes.Area.Empty, lineTemp));
 		}
 	}
 }

@@ -53,7 +53,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
 				new Geom2D.Shapes.Area(UnderlayImage.Shape));
 			underLayImage.Angle = UnderlayImage.Angle;
 			underLayImage.Location = UnderlayImage.Location;
-			OIiSy(new Tools.Snaping.Contour(underLayImage.ShapeOnPlane));
+			SetContour(new Tools.Snaping.Contour(underLayImage.ShapeOnPlane));
 		}
 	}
 }

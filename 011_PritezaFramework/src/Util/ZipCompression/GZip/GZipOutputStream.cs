@@ -93,7 +93,7 @@ namespace Priteza.Framework.Util.ZipCompression.GZip {
             }
             // The CRC covers the uncompressed bytes, so it is updated before they are handed on
             // for compression.
-            checksum.Update(buffer, offset, count);
+            checksum.Update(new ArraySegment<byte>(buffer, offset, count));
             base.Write(buffer, offset, count);
         }
 

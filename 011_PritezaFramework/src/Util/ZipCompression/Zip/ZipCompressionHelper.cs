@@ -1,0 +1,65 @@
+using System.Text.RegularExpressions;
+using ICSharpCode.SharpZipLib.Zip;
+
+namespace Priteza.Framework.Util.ZipCompression.Zip
+{
+    /// <summary>
+    /// Packs a folder into a zip file and unpacks a zip file into a folder (SharpZipLib's FastZip).
+    /// The filters are wildcards as the callers write them ("*.tile;*.xml"); an empty filter or "*"
+    /// takes every file or folder.
+    /// </summary>
+    public class ZipCompressionHelper
+    {
+        /// <summary>
+        /// Whether ExtractZip also creates the folders that hold no file.
+        /// </summary>
+        public bool CreateEmptyDirectories { get; set; }
+
+        /// <summary>
+        /// Zips the files of sourceDirectory (and of its subfolders with recurse) into zipFileName,
+        /// replacing that file. With createEmptyDirectories, folders without files get an entry too.
+        /// </summary>
+        public void CreateZip(string zipFileName, string sourceDirectory, bool recurse, string fileFilter, string directoryFilter, bool createEmptyDirectories)
+        {
+            FastZip fastZip = new FastZip();
+            fastZip.CreateEmptyDirectories = createEmptyDirectories;
+            fastZip.CreateZip(zipFileName, sourceDirectory, recurse, ToRegexFilter(fileFilter), ToRegexFilter(directoryFilter));
+        }
+
+        /// <summary>
+        /// Unpacks every entry of zipFileName into targetDirectory, overwriting files already there.
+        /// </summary>
+        public void ExtractZip(string zipFileName, string targetDirectory)
+        {
+            ExtractZip(zipFileName, targetDirectory, null, null);
+        }
+
+        /// <summary>
+        /// Unpacks the entries of zipFileName that pass the filters into targetDirectory.
+        /// </summary>
+        public void ExtractZip(string zipFileName, string targetDirectory, string fileFilter, string directoryFilter)
+        {
+            FastZip fastZip = new FastZip();
+            fastZip.CreateEmptyDirectories = CreateEmptyDirectories;
+            fastZip.ExtractZip(zipFileName, targetDirectory, FastZip.Overwrite.Always, null, ToRegexFilter(fileFilter), ToRegexFilter(directoryFilter), true);
+        }
+
+        /// <summary>
+        /// FastZip filters are regular expressions: "*.xml" becomes "^.*\.xml$", patterns stay
+        /// separated by ';', and an empty filter or "*" becomes null (no filter).
+        /// </summary>
+        private static string ToRegexFilter(string wildcards)
+        {
+            if (string.IsNullOrEmpty(wildcards) || wildcards == "*")
+            {
+                return null;
+            }
+            string[] patterns = wildcards.Split(';');
+            for (int i = 0; i < patterns.Length; i++)
+            {
+                patterns[i] = "^" + Regex.Escape(patterns[i].Trim()).Replace(@"\*", ".*").Replace(@"\?", ".") + "$";
+            }
+            return string.Join(";", patterns);
+        }
+    }
+}
