@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Reflection;
 using Priteza.Framework.Document;
-using Priteza.Framework.Core;
 
 namespace Priteza.Framework.Diagnostics
 {

@@ -191,7 +191,7 @@ namespace Priteza.Framework.Util
             {
                 allJoints = true;
             }
-            tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.BATH_TUB);
+            tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.Bathtub);
             if (tilingProps.TilingType == TilingTypes.Sanitary)
             {
                 images.Add(SkinManager

@@ -462,7 +462,7 @@ namespace Priteza.Framework.XmlSerializers
 
                             // The connection type is applied only to worktop entries and only when
                             // the attribute is present.
-                            if (idmObjectData.IDMObject.BaseType == IDMTypeKeys.WORK_TOP && !string.IsNullOrEmpty(worktopConnection))
+                            if (idmObjectData.IDMObject.BaseType == IDMTypeKeys.Worktop && !string.IsNullOrEmpty(worktopConnection))
                             {
                                 IDMWorktopConnectionTypes worktopConnectionType =
                                     (IDMWorktopConnectionTypes)int.Parse(worktopConnection, mem);
@@ -744,7 +744,7 @@ namespace Priteza.Framework.XmlSerializers
                     {
                         // Worktops are collected with the ID of the cabinet that owns them so they
                         // can be reattached on load.
-                        if (objectData.IdmObject.BaseType == IDMTypeKeys.WORK_TOP)
+                        if (objectData.IdmObject.BaseType == IDMTypeKeys.Worktop)
                         {
                             foreach (var child in objectData.IdmObject.Children)
                             {

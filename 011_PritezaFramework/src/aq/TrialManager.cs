@@ -654,7 +654,7 @@ namespace aq
                 ushort remainDays;
                 DateTime expirationDays;
                 ushort runNumber = 0;
-                int status = fu.ReadData(out remainDays, out expirationDays, out runNumber);
+                int status = SentinelDongleData.ReadData(out remainDays, out expirationDays, out runNumber);
                 MainAppInfo.DongleReadWriteStatus = status <= 0;
                 long days = (long)(expirationDays - DateTime.Now.Date).TotalDays;
 

@@ -133,13 +133,13 @@ namespace Priteza.Framework.DB.IDM
             baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_DishWasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.DishWasher},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                 IconName = "011_Base_4dishwasher.png"
             });
             baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_WashingMachine)
             {
                 Name = FrameworkStrings.FOR_WASHING_MACHINE,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.WashingMachine},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Washing_machine},
                 IconName = "012_Base_4washing machine.png"
             });
             baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_WasteSortedSystem)
@@ -304,7 +304,7 @@ namespace Priteza.Framework.DB.IDM
             wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_DishWasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.DishWasher},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                 IconName = "011_Base_4dishwasher.png"
             });
 
@@ -323,7 +323,7 @@ namespace Priteza.Framework.DB.IDM
             wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Fridge_Freezer)
             {
                 Name = FrameworkStrings.FOR_FRIDGE_FREEZER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.FridgeFreezerCombination},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination},
                 IconName = "tall_001_fridge.png"
             });
             wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Larder)
@@ -393,7 +393,7 @@ namespace Priteza.Framework.DB.IDM
                 Name = FrameworkStrings.WITH_FLAP_DOORS,
                 FrontAppearance = IDMFrontAppearanceTypes.FlapDoors,
                 TypeKeyClass = IDMTypeKeyClass.Base,
-                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.ExtractorHood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
+                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "002_flap doors.png"
             });
@@ -403,7 +403,7 @@ namespace Priteza.Framework.DB.IDM
                 Name = FrameworkStrings.WITH_FOLDING_DOORS,
                 FrontAppearance = IDMFrontAppearanceTypes.FoldingDoors,
                 TypeKeyClass = IDMTypeKeyClass.Base,
-                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.ExtractorHood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
+                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
                  NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "003_folding doors.png"
             });
@@ -436,7 +436,7 @@ namespace Priteza.Framework.DB.IDM
             tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_extractor)
             {
                 Name = FrameworkStrings.FOR_EXTRACTOR_HOOD,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.ExtractorHood},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Extractor_hood},
                 IconName = "007_extractor.png"
             });
 
@@ -495,7 +495,7 @@ namespace Priteza.Framework.DB.IDM
             housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_For_Fridge_Freezer)
             {
                 Name = FrameworkStrings.FOR_FRIDGE_FREEZER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.FridgeFreezerCombination },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination },
                 IconName = "Tall_05_Housing units for built-in appliances.png"
             });
             // The fridge, freezer and combination filters each take a single distinct equipment
@@ -535,7 +535,7 @@ namespace Priteza.Framework.DB.IDM
             housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_DishWasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.DishWasher },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher },
                 IconName = "011_Base_4dishwasher.png"
             });
             // Door-style filters come after the appliance filters in Housing, unlike in the other
@@ -649,7 +649,7 @@ namespace Priteza.Framework.DB.IDM
             applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_RollerShutterFront)
             {
                 Name = FrameworkStrings.WITH_ROLLERSHUTTER_FRONT,
-                FrontAppearance = IDMFrontAppearanceTypes.RollerShutterFront,
+                FrontAppearance = IDMFrontAppearanceTypes.RollershutterFront,
                 TypeKeyClass = IDMTypeKeyClass.Base,
                 IconName = "rollershutter 01.png"
             });
@@ -704,7 +704,7 @@ namespace Priteza.Framework.DB.IDM
             electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_DishWasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.DishWasher},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                 IconName = "001_dishwasher.png"
             });
 
@@ -752,14 +752,14 @@ namespace Priteza.Framework.DB.IDM
             });
 
             //ID=9007
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_All)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "007_front_all.png"
             });
 
             // TypeKey must equal ElectricalAppliance.
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_OTHER)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
@@ -816,7 +816,7 @@ namespace Priteza.Framework.DB.IDM
             // that the Tall flap and folding door filters exclude.
             electricalFilters.Add(
                 new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_ExtractorHood) { Name = FrameworkStrings.FOR_EXTRACTOR_HOOD, 
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.HobBuilInExtractorHoodCombination, IDMEquipmentTypes.ExtractorHood }, 
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.HobBuilInExtractorHoodCombination, IDMEquipmentTypes.Extractor_hood }, 
                     IconName = "extractor_hood.png" });
 
             electricalFilters.Add(
@@ -831,7 +831,7 @@ namespace Priteza.Framework.DB.IDM
                 new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Dishwasher)
                 {
                     Name = FrameworkStrings.DISHWASHER,
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.DishWasher},
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                     IconName = "dishwasher.png"
                 });
 
@@ -855,7 +855,7 @@ namespace Priteza.Framework.DB.IDM
                 new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Fridge_Freezer)
                 {
                     Name = FrameworkStrings.FRIDGE_FREEZER_COMBINATION,
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.FridgeFreezerCombination },
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination },
                     IconName = "Fridge_Freezer.png"
                 });
 

@@ -125,7 +125,7 @@ namespace Priteza.Framework.DB.Managers
                 // are dropped below.
                 var favoriteSets = (List<ObjectSet>)Get.OperationManager.Execute(
                     "List<ObjectSet> ElneNo::AddSetToFavorites(SanitaryCategoryTypes)",
-                    new object[] { SanitaryCategoryTypes.ARMATURE });
+                    new object[] { SanitaryCategoryTypes.Armature });
                 foreach (var someObjectSet in favoriteSets)
                 {
                     var armatureSet = someObjectSet as ArmatureSet;
@@ -142,7 +142,7 @@ namespace Priteza.Framework.DB.Managers
 
          
             var someArmatureSets = new List<ArmatureSet>();
-            someArmatureSets.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<ArmatureSet>(armaturesDatabaseBrand.ID, SanitaryCategoryTypes.ARMATURE, false));
+            someArmatureSets.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<ArmatureSet>(armaturesDatabaseBrand.ID, SanitaryCategoryTypes.Armature, false));
             return someArmatureSets.Select(someArmatureSet => new ArmatureSetDatabaseObject(someArmatureSet)).Cast<IDatabaseObject>()
                 .ToList();
         }
@@ -161,7 +161,7 @@ namespace Priteza.Framework.DB.Managers
             var someArmatureSets = new List<ArmatureSet>();
             // Sets are fetched for the series' whole brand, so every series of one brand gets the
             // same sets, each tagged with that series.
-            someArmatureSets.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<ArmatureSet>(series.Brand.ID, SanitaryCategoryTypes.ARMATURE, false));
+            someArmatureSets.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<ArmatureSet>(series.Brand.ID, SanitaryCategoryTypes.Armature, false));
             return someArmatureSets.Select(someArmatureSet => new ArmatureSetDatabaseObject(someArmatureSet, series, false)).Cast<IDatabaseObject>().ToList();
         }
         public override List<IDatabaseObject> GetDatabaseObjects(IDatabaseFilters databaseFilters)

@@ -19,7 +19,7 @@ namespace Priteza.Framework.DB.Managers
 		public TilingOptimizationDatabaseManager()
             : base()
         {
-			DatabaseInfo = new DatabaseInfo(DatabaseTypes.Tiling_Optimization, FrameworkStrings.TILING_OPTIMIZATION, false, false);
+			DatabaseInfo = new DatabaseInfo(DatabaseTypes.TilingOptimization, FrameworkStrings.TILING_OPTIMIZATION, false, false);
 		}
 
         protected override void ChangeLanguage()

@@ -245,7 +245,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     }
                     return img;
                 }
-                else if (option.FeatureID == ((uint)IDMVariationTypes.PlinthHeight).ToString())
+                else if (option.FeatureID == ((uint)IDMVariationTypes.Plinth_height).ToString())
                 {
                     thumbnail = Path.Combine(thumbnailPath, "plinth.png");
                 }
@@ -580,7 +580,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 thumbnail = Path.Combine(thumbnailPath, "Niches.png");
             }
             else if (
-                vType == IDMVariationTypes.PlinthHeight
+                vType == IDMVariationTypes.Plinth_height
                 || vType == IDMVariationTypes.PlinthType
                 || vType == IDMVariationTypes.PlinthPosition
             )

@@ -88,12 +88,12 @@ namespace Priteza.Framework.UI.Tools.Transform
                 PathIteratorSeg type = it.CurrentSegment(coord);
                 switch (type)
                 {
-                    case PathIteratorSeg.MOVETO:
+                    case PathIteratorSeg.MoveTo:
                         p1 = new Point2D(coord[0], coord[1]);
                         closePoint = p1;
                         break;
 
-                    case PathIteratorSeg.LINETO:
+                    case PathIteratorSeg.LineTo:
                         {
                             Point2D p2 = new Point2D(coord[0], coord[1]);
                             // Line segments no longer than EPS (1 unit) are dropped, but p1 still
@@ -105,7 +105,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                             break;
                         }
 
-                    case PathIteratorSeg.QUADTO:
+                    case PathIteratorSeg.QuadTo:
                         {
                             QuadCurve2D quad = new QuadCurve2D(p1.X, p1.Y, coord[0], coord[1], coord[2], coord[3]);
                             // Curves are always kept, however short, unlike straight segments.
@@ -115,7 +115,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                             break;
                         }
 
-                    case PathIteratorSeg.CUBICTO:
+                    case PathIteratorSeg.CubicTo:
                         {
                             CubicCurve2D cube = new CubicCurve2D(p1.X, p1.Y, coord[0], coord[1], coord[2], coord[3], coord[4], coord[5]);
                             tmp.Add(cube);
@@ -124,7 +124,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                             break;
                         }
 
-                    case PathIteratorSeg.CLOSE:
+                    case PathIteratorSeg.Close:
                         {
                             // A closing line is added only when the subpath does not already end
                             // within EPS of its start point.
