@@ -71,7 +71,7 @@ namespace Priteza.InternetUpdate
 
         static void RegisterOperations()
         {
-            OperationManager.Register(new Operation("List<LocalUpdateItem> InternetUpdate::LoadAvailableUpdates(void)", LoadAvailableUpdates, ""));
+            Get.OperationManager.Register(new Operation("List<LocalUpdateItem> InternetUpdate::LoadAvailableUpdates(void)", LoadAvailableUpdates, ""));
         }
 
         static object LoadAvailableUpdates(params object[] parameters)

@@ -15,6 +15,7 @@ using Priteza.Framework.Util;
 
 using Priteza.CommonInternet;
 using Priteza.CommonInternet.TransferData;
+using ErrorManager = Priteza.Framework.Diagnostics.ErrorManager;
 
 namespace Priteza.InternetUpdate
 {

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Framework;
-using Priteza.Framework.CheckValues;
 using Priteza.CommonInternet;
 using Priteza.CommonInternet.TransferData;
 using Priteza.Datamodel.Drametro;
@@ -15,9 +14,7 @@ using System.Globalization;
 using Priteza.Framework.Sanitary;
 using System.IO;
 using Priteza.Datamodel.Sani;
-using Priteza.Framework.DB.Sanitary;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Framework.DB.MaterialLibrary;
 
 namespace Priteza.InternetUpdate
@@ -136,11 +133,11 @@ namespace Priteza.InternetUpdate
                 try
                 {
                     VersionInfo info = null;
-                    if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_DATABASE)
+                    if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Drametro)
                     {
                         info = VersionManager.GetVersionInfoOfDrametroDB(sanitaryDatabase);
                     }
-                    else if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.SANI_DATABASE)
+                    else if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Sani)
                     {
                         info = VersionManager.GetVersionInfoOfSaniDB(sanitaryDatabase);
                     }
@@ -186,11 +183,11 @@ namespace Priteza.InternetUpdate
             VersionInfo info = null;
             try
             {
-                if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_DATABASE)
+                if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     info = VersionManager.GetVersionInfoOfDrametroDB(sanitaryDatabase);
                 }
-                else if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.SANI_DATABASE)
+                else if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Sani)
                 {
                     info = VersionManager.GetVersionInfoOfSaniDB(sanitaryDatabase);
                 }
@@ -270,7 +267,7 @@ namespace Priteza.InternetUpdate
             {
                 // Only Drametro databases produce additional-info entries. A cast or DrametroDb failure
                 // uses break, which ends the whole loop, so databases after it are not examined.
-                if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_DATABASE)
+                if (sanitaryDatabase.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     DrametroDatabase sanitaryDrametroDatabase = sanitaryDatabase as DrametroDatabase;
                     if (sanitaryDrametroDatabase == null)
