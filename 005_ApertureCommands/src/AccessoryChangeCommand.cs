@@ -68,7 +68,7 @@ namespace ApertureCommands
 				{
 					if (roomObject.SanitaryObject != null)
 					{
-						SanitarySubCategoryTypes type = roomObject.GetSubcategoryType();
+						SanitarySubCategoryTypes type = SanitaryCategoryResolver.GetSubCategory(roomObject);
 						if (supportedTypes.Contains(type))
 						{
 							roomObjects.Add(roomObject);
@@ -123,7 +123,7 @@ namespace ApertureCommands
 					// different kind and its Z movement is dropped.
 					if (
 						Math.Abs(height - curRoomObj.Height) > Math.Min(height, curRoomObj.Height) &&
-						AccessorySetCommand.GetSubCategoriesFor(SanitarySubCategoryTypes.Accessories).Contains(curRoomObj.GetSubcategoryType())
+						AccessorySetCommand.GetSubCategoriesFor(SanitarySubCategoryTypes.Accessories).Contains(SanitaryCategoryResolver.GetSubCategory(curRoomObj))
 						)
 					{
 						movement += new Vector3D(0, 0, -movement.Z); // Translate to floor
@@ -197,7 +197,7 @@ namespace ApertureCommands
 				return null;
 			}
 
-			SanitarySubCategoryTypes subCategory = roomObject.GetSubcategoryType();
+			SanitarySubCategoryTypes subCategory = SanitaryCategoryResolver.GetSubCategory(roomObject);
 
 			List<ISanitary> validObjs = m_SetObject.GetObjectsOfType(subCategory);
 			if (validObjs == null || validObjs.Count == 0)

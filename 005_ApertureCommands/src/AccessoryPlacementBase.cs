@@ -60,6 +60,14 @@ namespace ApertureCommands
 
 		#region Methods
 
+		/// <summary>
+		/// The object's default mounting height kept within this placement's lower and upper bound.
+		/// </summary>
+		protected double GetBaseMountingHeight(ISanitary aObject)
+		{
+			return ClampMountingHeight(aObject, LowerBoundHeight, UpperBoundHeight);
+		}
+
 		protected double ClampMountingHeight(ISanitary aObject, double aLowerLimit, double aUpperLimit)
 		{
 			var aHmin = aObject.GetDefaultMountingHeight(aObject.Height);
@@ -906,6 +914,15 @@ namespace ApertureCommands
 			aLeft = minLeft;
 		}
 
+		/// <summary>
+		/// The objects accessories are placed among when no list is given: the whole room, or less
+		/// for placements bound to a group.
+		/// </summary>
+		protected virtual List<RoomObject> GetCandidateRoomObjects()
+		{
+			return EffectiveRoom.RoomObjects;
+		}
+
 		protected Command PlaceAccessoryFor(RoomObject aRoomObject, out List<SanitarySubCategoryTypes> allCategories, List<RoomObject> aObjects = null)
 		{
 			return PlaceAccessories(new List<RoomObject> { aRoomObject }, out allCategories, aObjects);
@@ -917,7 +934,7 @@ namespace ApertureCommands
 
 			if (aObjects == null)
 			{
-				aObjects = EffectiveRoom.RoomObjects;
+				aObjects = GetCandidateRoomObjects();
 			}
 
 			var objects = SanitaryCategoryResolver.GetObjectsByType(aRoomObjects, aObjects);
@@ -927,7 +944,7 @@ namespace ApertureCommands
 			var categories = new List<SanitarySubCategoryTypes>();
 			foreach (var obj in objects)
 			{
-				var category = SanitaryCategoryResolver.GetObjectCategory(obj);
+				var category = SanitaryCategoryResolver.GetSubCategory(obj);
 				allCategories.Add(category);
 
 				// Objects already touched by this command, including by a nested call, are skipped

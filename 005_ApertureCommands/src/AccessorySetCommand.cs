@@ -129,7 +129,7 @@ namespace ApertureCommands
                 if (roomObject.SanitaryObject == null)
                     continue;
 
-                var sanitaryObjectTypeCode = SanitaryCategoryResolver.fqj(roomObject);
+                var sanitaryObjectTypeCode = SanitaryCategoryResolver.GetSubCategory(roomObject);
                 // An object of unknown type counts as the requested one when its object type
                 // covers that subcategory.
                 if (sanitaryObjectTypeCode == SanitarySubCategoryTypes.Unknown)

@@ -79,7 +79,7 @@ namespace ApertureCommands
                 {
                     Get.UIManager.SwitchWorkMode(WorkModes.RoomAndRoomObject);
                 }
-                SanitaryCategoryResolver.SelectRoomObject(group.RoomObjects[0]);
+                PlacementCommand.SetCurrentRoomObject(group.RoomObjects[0]);
             }
             else if (group.Murals.Any())
             {
@@ -87,7 +87,7 @@ namespace ApertureCommands
                 {
                     Get.UIManager.SwitchWorkMode(WorkModes.RoomAndMural);
                 }
-                SanitaryCategoryResolver.SelectMural(group.Murals[0]);
+                PlacementCommand.SetCurrentMural(group.Murals[0]);
             }
             else if (group.Children.OfType<GroupObject>().Any())
             {

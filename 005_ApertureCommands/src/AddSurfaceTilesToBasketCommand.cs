@@ -15,6 +15,12 @@ namespace ApertureCommands
     {
         private SelectionBasketItems basket;
 
+        /// <param name="basket">The basket to fill; null fills the active basket.</param>
+        public AddSurfaceTilesToBasketCommand(SelectionBasketItems basket)
+        {
+            this.basket = basket;
+        }
+
         /// <inheritdoc />
         public override bool IsEnabled
         {

@@ -14,6 +14,11 @@ public class AnimateElementCommand : MenuCommand
 {
     private readonly bool switchToAnimationView;
 
+    public AnimateElementCommand(bool switchToAnimationView)
+    {
+        this.switchToAnimationView = switchToAnimationView;
+    }
+
     public override bool IsAvailable
     {
         get

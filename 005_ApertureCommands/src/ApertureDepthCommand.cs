@@ -24,7 +24,7 @@ namespace ApertureCommands
 
             if (ApertureTypeHelper.IsWindow(aperture.Type))
             {
-                var wallSill = ApertureUtilities.FindWindowSill(aperture);
+                var wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(aperture);
 
                 // Delta against the old depth. For example, depth 0.2 to 0.3 adds 0.1 to the sill
                 // thickness.

@@ -94,7 +94,7 @@ namespace ApertureCommands
 
                 if (ApertureTypeHelper.IsWindow(aperture.Type))
                 {
-                    wallSill = ApertureUtilities.FindWindowSill(aperture);
+                    wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(aperture);
                 }
             }
             aperture.Distance = NewValue + roomBegin;

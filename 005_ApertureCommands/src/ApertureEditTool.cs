@@ -39,7 +39,7 @@ namespace ApertureCommands
             }
             else
             {
-                var backgroundObject = GetBackgroundObject(Args.OriginalCursorPosition);
+                var backgroundObject = GetBackgroundObject(ToolEventArgs.OriginalCursorPosition);
 
                 if (backgroundObject != null)
                 {
@@ -47,13 +47,13 @@ namespace ApertureCommands
                     {
                         // Alt picks the next aperture under the cursor after the current one, so
                         // overlapping openings can be reached in turn.
-                        if (Args.Alt)
+                        if (ToolEventArgs.Alt)
                         {
-                            new ApertureSelectCommand2(GetAperture(Args.OriginalCursorPosition)).Invoke(true);
+                            new ApertureSelectCommand2(GetAperture(ToolEventArgs.OriginalCursorPosition)).Invoke(true);
                         }
                         else
                         {
-                            new ApertureSelectCommand2((Aperture)backgroundObject, Args.Control).Invoke(true);
+                            new ApertureSelectCommand2((Aperture)backgroundObject, ToolEventArgs.Control).Invoke(true);
                         }
                     }
                     else if (backgroundObject is ConstructionFace)
@@ -218,14 +218,14 @@ namespace ApertureCommands
             // and the minimum is checked first.
             if (sizeType == SimpleDimension.MeasurementTypes.Width)
             {
-                double minWidth = ApertureConstructor.GetMinWidth(Get.CurAperture);
+                double minWidth = (double)ApertureConstructor.GetMinWidth(Get.CurAperture);
                 if (size < minWidth)
                 {
                     size = minWidth;
                 }
                 else
                 {
-                    double maxWidth = ApertureConstructor.GetMaxWidth(Get.CurAperture);
+                    double maxWidth = (double)ApertureConstructor.GetMaxWidth(Get.CurAperture);
                     if (size > maxWidth)
                     {
                         size = maxWidth;

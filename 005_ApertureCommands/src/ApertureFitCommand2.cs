@@ -104,9 +104,9 @@ namespace ApertureCommands
 
                 WindowSillMural windowSillMural = null;
 
-                if (fixedAperture.Type.IsWindow())
+                if (Priteza.Framework.Util.ApertureTypeHelper.IsWindow(fixedAperture.Type))
                 {
-                    windowSillMural = ApertureUtilities.GetWindowSillMural(fixedAperture);
+                    windowSillMural = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(fixedAperture);
 
                     if (windowSillMural != null)
                     {

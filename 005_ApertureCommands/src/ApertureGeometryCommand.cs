@@ -50,7 +50,7 @@ namespace ApertureCommands
             WindowSillMural wallSill = null;
             if (ApertureTypeHelper.IsWindow(_aperture.Type))
             {
-                wallSill = ApertureUtilities.FindWindowSill(_aperture);
+                wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(_aperture);
 
                 if (wallSill != null)
                 {
@@ -98,7 +98,7 @@ namespace ApertureCommands
             // for windows: set also the sill elevation
             if (ApertureTypeHelper.IsWindow(aperture.Type))
             {
-                wallSill = ApertureUtilities.FindWindowSill(aperture);
+                wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(aperture);
                 if (wallSill != null)
                 {
                     // Delta is computed against the old mounting height, before it is replaced

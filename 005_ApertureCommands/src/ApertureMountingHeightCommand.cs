@@ -28,7 +28,7 @@ namespace ApertureCommands
 
             if (ApertureTypeHelper.IsWindow(aperture.Type))
             {
-                var wallSill = ApertureUtilities.FindWindowSill(aperture);
+                var wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(aperture);
 
                 if (wallSill != null)
                 {

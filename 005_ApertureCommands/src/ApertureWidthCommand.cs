@@ -27,7 +27,7 @@ namespace ApertureCommands
             if (ApertureTypeHelper.IsWindow(aperture.Type))
             {
                 // The sill is looked up before the width changes.
-                wallSill = ApertureUtilities.FindWindowSill(aperture);
+                wallSill = Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(aperture);
             }
 
             // The new width is set before UpdatePosition, which reads the aperture's current

@@ -733,7 +733,7 @@ namespace ApertureCommands
       double maxDistance = 1000;
       foreach (RoomObject mirror in EffectiveRoom.RoomObjects)
       {
-        if (SanitaryCategoryResolver.GetElementType(mirror) != SanitarySubCategoryTypes.Mirror)
+        if (SanitaryCategoryResolver.GetSubCategory(mirror) != SanitarySubCategoryTypes.Mirror)
         {
           continue;
         }
@@ -805,7 +805,7 @@ namespace ApertureCommands
         {
           continue;
         }
-        if (SanitaryCategoryResolver.GetElementType(obj) != SanitarySubCategoryTypes.WashBasin)
+        if (SanitaryCategoryResolver.GetSubCategory(obj) != SanitarySubCategoryTypes.WashBasin)
         {
           continue;
         }

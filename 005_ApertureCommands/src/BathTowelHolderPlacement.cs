@@ -53,7 +53,7 @@ namespace ApertureCommands
                 return Command.DoNothing;
             }
 
-            double LowerBoundariesHeight = f_GetSuggestedMountingHeight(gSanitaryTowelRing);
+            double LowerBoundariesHeight = GetBaseMountingHeight(gSanitaryTowelRing);
             // The vertical band searched on the wall runs from the suggested mounting height up to
             // the top of the ring.
             double UpperBoundariesHeight = LowerBoundariesHeight + gSanitaryTowelRing.Height;

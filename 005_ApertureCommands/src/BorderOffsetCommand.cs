@@ -65,7 +65,7 @@ namespace ApertureCommands
 			// matching the scaled path.
 			if(border.ConstructionShape != null)
 			{
-				var construction = Util.FacesHelper.BuildConstructionFromShapes(ShapeTools.GetSeparatedShapes(border.BorderPath), null);
+				var construction = Priteza.Framework.UI.Tools.Util.FacesHelper.BuildConstructionFromShapes(ShapeTools.GetSeparatedShapes(border.BorderPath), null);
 				border.ConstructionShape = construction.GetConstruction();
 			}
 

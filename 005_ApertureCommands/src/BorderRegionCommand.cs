@@ -9,7 +9,7 @@ namespace ApertureCommands
         protected override void OnInitialize()
         {
             // Builds clipboard data from the current region and passes it on.
-            this.dqa(CopyRegionsCommand.BuildClipboardData());
+            Priteza.Framework.Clipboard.Clipboard.SetData(CopyRegionsCommand.BuildClipboardData());
         }
 
         public override bool IsAvailable

@@ -398,7 +398,7 @@ namespace ApertureCommands
                 // On a large height difference some subcategories use the new default mounting height.
                 if (Math.Abs(NewObject.Height - ObjectToChange.Height) > Math.Min(NewObject.Height, ObjectToChange.Height))
                 {
-                    SanitarySubCategoryTypes objType = SanitaryCategoryResolver.GetCategoryType(ObjectToChange);
+                    SanitarySubCategoryTypes objType = SanitaryCategoryResolver.GetSubCategory(ObjectToChange);
                     if (objType == SanitarySubCategoryTypes.SinkUnsupported || objType == SanitarySubCategoryTypes.Shower)
                     {
                         oldConnector.Location = new Point3D(oldConnector.Location.X, oldConnector.Location.Y, NewObject.GetDefaultMountingHeight() - oldConnector.Origin.Z);

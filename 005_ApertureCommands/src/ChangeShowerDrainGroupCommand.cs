@@ -170,7 +170,7 @@ namespace ApertureCommands
 
             // Run after the placement, so the new group ends up with the removed group's ID.
             NewGroup.SetID_(id);
-            GroupSelection.CurrentGroupObject = NewGroup;
+            EffectiveRoom.CurrentGroupObject = NewGroup;
             return undoCommand;
         }
 

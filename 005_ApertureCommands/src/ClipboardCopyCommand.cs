@@ -49,7 +49,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            Copy(GetCopyForClipboard());
+            Priteza.Framework.Clipboard.Clipboard.SetData(GetCopyForClipboard());
         }
 
         private IClipboardData GetCopyForClipboard()

@@ -120,7 +120,7 @@ namespace ApertureCommands
             }
 
             if (Get.UIManager.ViewMode == ViewModes.Surface)
-                GroupSelection.SetParentFaceAsCurrent(RoomElement);
+                EffectiveRoom.SetParentFaceAsCurrent(RoomElement);
 
             ChangeManager.Invalidate(RoomElement, ChangeAspect.Geometry);
 

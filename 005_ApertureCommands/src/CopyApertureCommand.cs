@@ -16,7 +16,7 @@ namespace ApertureCommands
     protected override void OnInitialize()
     {
       // Copies the aperture into clipboard data and passes it on.
-      this.dqa(this.CreateClipboardData());
+      Priteza.Framework.Clipboard.Clipboard.SetData(this.CreateClipboardData());
     }
 
     /// <summary>
@@ -26,6 +26,10 @@ namespace ApertureCommands
     {
       base.Reset();
       this.sourceAperture = (Aperture) null;
+    }
+
+    public CopyApertureCommand()
+    {
     }
 
     public CopyApertureCommand(Aperture aperture)

@@ -20,6 +20,10 @@ public partial class CopyElementCommand : MenuCommand
 {
     private RoomElement targetElement;
 
+    public CopyElementCommand()
+    {
+    }
+
     public CopyElementCommand(RoomElement roomElement) : this()
     {
 		targetElement = roomElement;
@@ -126,7 +130,7 @@ public partial class CopyElementCommand : MenuCommand
     {
 	    if (Get.UIManager.GetActiveToolMode() == ToolModes.CopyAttributes)
 	    {
-		    dqa(CreateClipboardData());
+		    Priteza.Framework.Clipboard.Clipboard.SetData(CreateClipboardData());
 	    }
     }
 

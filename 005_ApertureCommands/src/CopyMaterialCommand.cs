@@ -39,7 +39,7 @@ namespace ApertureCommands
             {
                 // Any other selection puts a copy of the material on the clipboard, so later edits
                 // to the source do not change what gets pasted.
-                this.SetClipboardData(this.CreateData(curSelection));
+                Priteza.Framework.Clipboard.Clipboard.SetData(this.CreateData(curSelection));
             }
         }
 

@@ -16,7 +16,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            dqa(BuildClipboardData());
+            Priteza.Framework.Clipboard.Clipboard.SetData(BuildClipboardData());
         }
 
         internal static Region GetCurrentRegion()

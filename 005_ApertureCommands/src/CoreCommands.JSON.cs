@@ -248,7 +248,7 @@ namespace ApertureCommands {
                 if (!no_angle)
                     m.Connector.RotationZ = m.Angle;
                 
-                var amcmd = new MuralCreation(m, conn);
+                var amcmd = new CreateMuralFromConnectorCommand(m, conn);
                 amcmd.Invoke(true);
             }
         }

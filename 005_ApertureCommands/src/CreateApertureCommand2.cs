@@ -375,14 +375,14 @@ namespace ApertureCommands
             // with the new one.
             cc.Insert(new DetachApertureCommand(null, ApertureCommand.CurrentLevel, aperture, app, true));
 
-            if (PritezaSettings.CurrentUserSettings.WindowSillEnabled && ApertureUtilities.fpu(aperture))
+            if (PritezaSettings.CurrentUserSettings.WindowSillEnabled && Priteza.Framework.ObjectShells.ConstructionShell.IsEnabledCreateWindowSill(aperture))
             {
                 double lengthCutIntoWall = PritezaSettings.CurrentUserSettings.WindowSillLengthCutIntoWall;
                 double thickness = PritezaSettings.CurrentUserSettings.WindowSillThickness;
                 
                 SideFaceConnector sc = ConnectorsHelper.GetConnectorForWindowSill(aperture, lengthCutIntoWall, thickness);
 
-                cc.Insert(new MuralCreation(ApertureUtilities.aav(aperture.Width, aperture.Depth), sc).Perform());
+                cc.Insert(new CreateMuralFromConnectorCommand(ApertureUtilities.aav(aperture.Width, aperture.Depth), sc).Perform());
             }
 
             // Lights default off for ceilings when the IAperturable constructor is used.

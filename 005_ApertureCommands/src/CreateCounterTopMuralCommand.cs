@@ -24,11 +24,11 @@ namespace ApertureCommands
             var position = new Point2D(centerPoint.X, centerPoint.Y);
             // Creation starts and ends at the same point, and the sizes are set afterwards through
             // MuralSizing on the current mural.
-            new MuralCreation(new MuralContext(CreateMuralType.Countertop), position, position).Perform();
+            new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Countertop), position).Perform();
             var mural = Get.CurMural;
             mural.Connector = new DefaultConnector();
-            MuralSizing.SetHeight(30d);
-            MuralSizing.SetWidth(2000d);
+            new SetHeightCommand("Set height", mural, 30d).Invoke(true);
+            new SetWidthCommand("Set width", mural, 2000d).Invoke(true);
             MuralSizing.SetBackHeight(800d);
             MuralSizing.SetCutOutDepth(780d, false);
             // The sized mural is replaced by a new one; the temporary mural is then removed with

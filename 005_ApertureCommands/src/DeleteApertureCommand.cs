@@ -31,6 +31,10 @@ namespace ApertureCommands
       this.apertureToDelete = (Aperture) null;
     }
 
+    public DeleteApertureCommand()
+    {
+    }
+
     public DeleteApertureCommand(Aperture aperture)
       : this()
     {

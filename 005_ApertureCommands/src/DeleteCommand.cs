@@ -13,6 +13,10 @@ namespace ApertureCommands
         #region Public members
         #endregion //Public members
         #region Constructors
+        public DeleteCommand()
+        {
+        }
+
         public DeleteCommand (Mural mural) : this()
         {
             _mural = mural;

@@ -89,7 +89,7 @@ namespace ApertureCommands
             EditingSegmentIndex = -1;
             SegmentsCopy = new List<Segment2D>();
 
-            Point2D cursor = Args.OriginalCursorPosition;
+            Point2D cursor = ToolEventArgs.OriginalCursorPosition;
 
             EditStartPoint = EditEndPoint = false;
 
@@ -201,7 +201,7 @@ namespace ApertureCommands
                 return baseResult;
             }
 
-            Point2D newPoint = Args.CursorPosition;
+            Point2D newPoint = ToolEventArgs.CursorPosition;
 
             if (newPoint.IsNaN())
             {
@@ -341,7 +341,7 @@ namespace ApertureCommands
             else
             {
                 //точный курсор нужен для того, чтобы можно было тянуть границы обходя магнит.
-                newPoint = Args.OriginalCursorPosition;
+                newPoint = ToolEventArgs.OriginalCursorPosition;
 
                 if (newPoint.IsNaN())
                 {

@@ -71,7 +71,7 @@ namespace ApertureCommands
             // The drag is armed only if the press lands inside the 5-pixel band around the
             // projection line. Otherwise temporarySegment stays an empty segment and the later
             // steps work on that.
-            Point2D originalCursorPosition = this.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition;
+            Point2D originalCursorPosition = this.ToolEventArgs.OriginalCursorPosition;
 
             // Both segments are captured at the start so that the distance written at the end is
             // measured against the wall as it was when the drag began.
@@ -157,7 +157,7 @@ namespace ApertureCommands
                 return res;
             }
 
-            Point2D p = this.__n307b3fc1afc229b07297a0b8().CursorPosition;
+            Point2D p = this.ToolEventArgs.CursorPosition;
             if (p.IsNaN())
             {
                 return res;
@@ -188,7 +188,7 @@ namespace ApertureCommands
 
             // The clamped cursor is replaced here, so the offset is computed from
             // OriginalCursorPosition and not from the live cursor.
-            p = this.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition;
+            p = this.ToolEventArgs.OriginalCursorPosition;
             if (p.IsNaN())
             {
                 return false;

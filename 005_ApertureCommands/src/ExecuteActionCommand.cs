@@ -21,7 +21,7 @@ namespace ApertureCommands
 
         protected override Command DoCommand()
         {
-            this.snapshot.gW();
+            this.snapshot.Restore();
             return base.DoCommand();
         }
     }

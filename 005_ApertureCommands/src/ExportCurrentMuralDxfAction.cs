@@ -9,6 +9,12 @@ using Priteza.Framework;
 /// </summary>
 public sealed class ExportCurrentMuralDxfAction : DxfExportCommandBase
 {
+    /// <param name="is2DGeometry">Exports 2D outlines instead of 3D geometry.</param>
+    public ExportCurrentMuralDxfAction(bool is2DGeometry)
+    {
+        Is2DGeometry = is2DGeometry;
+    }
+
     protected override void OnInitialize()
     {
         SaveFileDialog _fileDialog = new SaveFileDialog

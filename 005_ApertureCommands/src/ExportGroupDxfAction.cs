@@ -14,6 +14,12 @@ using Priteza.Framework.UI.Auxiliary;
 /// </summary>
 public sealed class ExportGroupDxfAction : DxfExportCommandBase
 {
+    /// <param name="is2DGeometry">Exports 2D outlines instead of 3D geometry.</param>
+    public ExportGroupDxfAction(bool is2DGeometry)
+    {
+        Is2DGeometry = is2DGeometry;
+    }
+
     protected override void OnInitialize()
     {
         SaveFileDialog _fileDialog = new SaveFileDialog

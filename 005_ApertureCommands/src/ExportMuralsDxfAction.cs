@@ -11,6 +11,12 @@ using Priteza.Framework.UI.Auxiliary;
 /// </summary>
 public sealed class ExportMuralsDxfAction : DxfExportCommandBase
 {
+    /// <param name="is2DGeometry">Exports 2D outlines instead of 3D geometry.</param>
+    public ExportMuralsDxfAction(bool is2DGeometry)
+    {
+        Is2DGeometry = is2DGeometry;
+    }
+
     protected override void OnInitialize()
     {
         SaveFileDialog _fileDialog = new SaveFileDialog

@@ -21,6 +21,10 @@ namespace ApertureCommands
         private GroupObject _groupObject;
         #endregion //Private members
 
+        public FaceMuralCommand()
+        {
+        }
+
         public FaceMuralCommand (GroupObject groupObject)
             : this()
         {

@@ -22,11 +22,11 @@ namespace ApertureCommands
         /// </summary>
         protected bool ProcessFaceSelection()
         {
-            if (Args.Control)
+            if (ToolEventArgs.Control)
             {
                 return false;
             }
-            var face = GetBackgroundObject(Args.OriginalCursorPosition) as ConstructionFace;
+            var face = GetBackgroundObject(ToolEventArgs.OriginalCursorPosition) as ConstructionFace;
             if (face == null)
             {
                 return false;

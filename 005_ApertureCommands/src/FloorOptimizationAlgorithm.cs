@@ -37,9 +37,9 @@ namespace ApertureCommands
 
         public bool Enabled { get => isActive; set => isActive = value; }
 
-        public static bool OptimizeFloorToShower { get => Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower; set => Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower = value; }
+        public static bool OptimizeFloorToShower { get => Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower; set => Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.OptimizeFloorToShower = value; }
 
-        public static TiledRegion.StartingPointPosition ShowerStartingPoint { get => Framework.Get.PritezaSettings.CurrentUserSettings.ShowerStartingPointPosition; set => Framework.Get.PritezaSettings.CurrentUserSettings.ShowerStartingPointPosition = value; }
+        public static TiledRegion.StartingPointPosition ShowerStartingPoint { get => Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ShowerStartingPointPosition; set => Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ShowerStartingPointPosition = value; }
 
         public override string ToString()
         {
@@ -411,7 +411,7 @@ namespace ApertureCommands
 
             // With the Center sorting criterion only the four centre points are kept, after
             // invalid ones are removed.
-            if (Framework.Get.PritezaSettings.CurrentUserSettings.TileStartingPointsSortingCriteria == Priteza.Framework.Settings.TileStartingPointsSortingCriterion.Center)
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.TileStartingPointsSortingCriteria == Priteza.Framework.Settings.TileStartingPointsSortingCriterion.Center)
             {
                 RemoveInvalidPoints(points, area, tilingSchema, gridAngle);
                 return points;
@@ -588,7 +588,7 @@ namespace ApertureCommands
             WallFace wallFace = wall.BackFace;
             List<Wall> neighborWalls = new List<Wall>();
 
-            foreach (var face in Framework.Get.CurRoom.WallFaces)
+            foreach (var face in Priteza.Framework.Get.CurRoom.WallFaces)
             {
                 Wall neighborWall = face.Construction as Wall;
                 // Walls are neighbours when the end of one face touches the start of the other.
@@ -653,7 +653,7 @@ namespace ApertureCommands
                 return optimizedFloorPoints;
             }
 
-            RoomFloor floor = Framework.Get.CurRoom.Floor;
+            RoomFloor floor = Priteza.Framework.Get.CurRoom.Floor;
 
             Line2D wallLine = new Line2D(region.Surface.Face.GlobalStartPoint, region.Surface.Face.GlobalEndPoint);
             SizeF mainTileSizef = tilingSchema.MainTile == null ? (SizeF)Size.Empty : new SizeF(tilingSchema.MainTile.Width, tilingSchema.MainTile.Height);

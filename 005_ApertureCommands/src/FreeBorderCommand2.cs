@@ -11,6 +11,13 @@ namespace ApertureCommands
     {
         private readonly Vector2D mirrorDirection;
 
+        /// <param name="title">The menu entry's title, the name of the mirror axis.</param>
+        public FreeBorderCommand2(string title, Vector2D mirrorDirection)
+        {
+            Title = title;
+            this.mirrorDirection = mirrorDirection;
+        }
+
 
         protected override void OnInitialize()
         {

@@ -78,7 +78,7 @@ internal class ApplyCurrentTextureCommand : Command
 	{
 		// The material is taken from the selector when the command is built, not when it runs.
 		// Later changes to the selection do not alter what this command applies.
-		regionMaterial = (RegionMaterial)((Material)Get.TextureSelector.CurrentTexture).Copy();
+		regionMaterial = (RegionMaterial)((Priteza.Datamodel.Materials.Material)Get.TextureSelector.CurrentTexture).Copy();
 	}
 
 	protected override Command DoCommand()

@@ -103,7 +103,7 @@ namespace ApertureCommands
                 : drainGroup.CutObject.GlobalConnector.Location;
             Vector3D shift = new Vector3D(currentLocation, newLocation);
             group.TranslateBy(shift);
-            GroupSelection.SetParentFaceAsCurrent(group);
+            EffectiveRoom.SetParentFaceAsCurrent(group);
             ChangeManager.Invalidate(group, ChangeAspect.Location);
 
             // A drain that leaves a top-face connector is removed from that face's construction

@@ -95,7 +95,7 @@ namespace ApertureCommands
                 }
                 else
                 {
-                    SanitaryCategoryResolver.DeselectElements();
+                    new SelectRoomElementsCommand(new List<RoomElement>()).Invoke(true);
                 }
             }
             else

@@ -22,6 +22,10 @@ namespace ApertureCommands
       this.FitToTileGrid(false);
     }
 
+    public HalfApertureCommandBase()
+    {
+    }
+
     public HalfApertureCommandBase(HalfAperture halfAperture)
       : this()
     {

@@ -10,6 +10,15 @@ namespace ApertureCommands
     {
         private RoomElement roomElement;
 
+        public HideRoomElementCommand()
+        {
+        }
+
+        public HideRoomElementCommand(RoomElement roomElement)
+        {
+            this.roomElement = roomElement;
+        }
+
         public override bool IsEnabled
         {
             get { return roomElement != null; }

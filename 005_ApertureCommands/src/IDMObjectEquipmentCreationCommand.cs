@@ -284,11 +284,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				// Side fillers come from a separate command that does not return the object, so
 				// the current selection is read before and after it; a changed selection with no
 				// group is taken to be the new filler and is collected for grouping.
-				RoomObject currentRoomObject4 = GroupSelection.CurrentRoomObject;
+				RoomObject currentRoomObject4 = EffectiveRoom.CurrentRoomObject;
 				if (ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.RightSide || ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
 				{
 					cumulativeCommand.Insert(new CreateCeilingFillerCommand(owner, ceilingFillerSideTypes).InvokeWithUndo(true));
-					RoomObject currentRoomObject5 = GroupSelection.CurrentRoomObject;
+					RoomObject currentRoomObject5 = EffectiveRoom.CurrentRoomObject;
 					// If the selection did not change, or the selected object already belongs to a
 					// group, nothing is added to the list, so a failed command leaves the group
 					// unchanged.
@@ -342,11 +342,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject);
 			foreach (IDMCeilingFiller.CeilingFillerSideTypes ceilingFillerSideTypes in supportedCeilingFillerTypes)
 			{
-				RoomObject currentRoomObject = GroupSelection.CurrentRoomObject;
+				RoomObject currentRoomObject = EffectiveRoom.CurrentRoomObject;
 				if (ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.RightSide || ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
 				{
 					cumulativeCommand.Insert(new CreateCeilingFillerCommand(owner, ceilingFillerSideTypes).InvokeWithUndo(true));
-					RoomObject currentRoomObject2 = GroupSelection.CurrentRoomObject;
+					RoomObject currentRoomObject2 = EffectiveRoom.CurrentRoomObject;
 					if (currentRoomObject != currentRoomObject2 && currentRoomObject2.Group == null)
 					{
 						list.Add(currentRoomObject2);
@@ -377,11 +377,11 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject);
 			foreach (IDMCeilingFiller.CeilingFillerSideTypes ceilingFillerSideTypes in supportedCeilingFillerTypes)
 			{
-				RoomObject currentRoomObject = GroupSelection.CurrentRoomObject;
+				RoomObject currentRoomObject = EffectiveRoom.CurrentRoomObject;
 				if (ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.RightSide || ceilingFillerSideTypes == IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
 				{
 					cumulativeCommand.Insert(new CreateCeilingFillerCommand(owner, ceilingFillerSideTypes).InvokeWithUndo(true));
-					RoomObject currentRoomObject2 = GroupSelection.CurrentRoomObject;
+					RoomObject currentRoomObject2 = EffectiveRoom.CurrentRoomObject;
 					if (currentRoomObject != currentRoomObject2 && currentRoomObject2.Group == null)
 					{
 						list.Add(currentRoomObject2);
@@ -852,9 +852,9 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		{
 			// End plinths are found by the same before and after selection check as side ceiling
 			// fillers, because the plinth command does not return what it created.
-			RoomObject currentRoomObject3 = GroupSelection.CurrentRoomObject;
+			RoomObject currentRoomObject3 = EffectiveRoom.CurrentRoomObject;
 			commands.Insert(new CreatePlinthCommand2(owner, IDMPlinthObject.PlinthSideTypes.RightEndSide).InvokeWithUndo(true));
-			RoomObject currentRoomObject4 = GroupSelection.CurrentRoomObject;
+			RoomObject currentRoomObject4 = EffectiveRoom.CurrentRoomObject;
 			if (currentRoomObject3 != currentRoomObject4 && currentRoomObject4.Group == null)
 			{
 				createdObjects.Add(currentRoomObject4);
@@ -862,9 +862,9 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		if (list.Contains(IDMPlinthObject.PlinthSideTypes.LeftEndSide))
 		{
-			RoomObject currentRoomObject5 = GroupSelection.CurrentRoomObject;
+			RoomObject currentRoomObject5 = EffectiveRoom.CurrentRoomObject;
 			commands.Insert(new CreatePlinthCommand2(owner, IDMPlinthObject.PlinthSideTypes.LeftEndSide).InvokeWithUndo(true));
-			RoomObject currentRoomObject6 = GroupSelection.CurrentRoomObject;
+			RoomObject currentRoomObject6 = EffectiveRoom.CurrentRoomObject;
 			if (currentRoomObject5 != currentRoomObject6 && currentRoomObject6.Group == null)
 			{
 				createdObjects.Add(currentRoomObject6);

@@ -14,6 +14,16 @@ namespace ApertureCommands
         private RoomObject roomObject;
 
         /// <summary>
+        /// An entry of the pick list; <paramref name="group"/> makes it the entry that stands for
+        /// the object's whole group, titled with the group's name.
+        /// </summary>
+        public InvokeRoomObjectCommand(RoomObject roomObject, bool group)
+        {
+            this.roomObject = roomObject;
+            Title = group && roomObject.Group != null ? roomObject.Group.Name : roomObject.Name;
+        }
+
+        /// <summary>
         /// Флаг возможности команды: <see cref="InvokeRoomObjectCommand"/>.
         /// </summary>
         public override bool IsAvailable

@@ -19,6 +19,38 @@ internal partial class LevelSnapshot
 
 	private readonly List<AbstractChild> children;
 
+	public LevelSnapshot(Level level)
+	{
+		this.level = level;
+		currentWall = level.CurrentWall;
+		currentKnot = level.CurrentKnot;
+		children = new List<AbstractChild>();
+		children.AddRange(level.Walls.Selected);
+		children.AddRange(level.Knots.Selected);
+	}
+
+	/// <summary>
+	/// Puts back the selected walls and knots and the current wall and knot.
+	/// </summary>
+	public void Restore()
+	{
+		level.Walls.DeselectAll();
+		level.Knots.DeselectAll();
+		foreach (AbstractChild child in children)
+		{
+			if (child is Wall wall)
+			{
+				level.Walls.Select(wall);
+			}
+			else if (child is WallKnot knot)
+			{
+				level.Knots.Select(knot);
+			}
+		}
+		level.CurrentWall = currentWall;
+		level.CurrentKnot = currentKnot;
+	}
+
 	protected Level Level => level;
 
 	protected List<AbstractChild> Children => children;

@@ -265,7 +265,7 @@ namespace ApertureCommands
             // A forced ceiling mount reads CurLevel without a null check, so it requires a current
             // level.
             if (forceSeilingMount) return Get.CurLevel.Height;
-            if (Get.CurrentMeasurementSystem == Unit.MeasurementSystem.English)
+            if (Get.CurrentMeasurementSystem == Unit.MeasurementSystem.Imperial)
             {
                 if (Get.CurLevel != null)
                 {
@@ -314,7 +314,7 @@ namespace ApertureCommands
 				}
 				else
 				{
-				    navLight.Radius = Get.CurrentMeasurementSystem == Unit.MeasurementSystem.English
+				    navLight.Radius = Get.CurrentMeasurementSystem == Unit.MeasurementSystem.Imperial
 				        ? Unit.ConvertInchToMilimetre(240)
 				        : 6000;
 				}

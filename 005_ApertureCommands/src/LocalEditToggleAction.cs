@@ -15,6 +15,10 @@ public partial class LocalEditToggleAction : ActionBase
     /// </summary>
     private GroupObject _roomObjectsGroup;
 
+    public LocalEditToggleAction()
+    {
+    }
+
     public LocalEditToggleAction(GroupObject roomObjectsGrp)
 		:this()
 	{

@@ -247,9 +247,9 @@ namespace ApertureCommands
 
             // Both flags are captured before ApplyReflectivity, because it may overwrite them and
             // undo must restore them.
-            var oldPlanarReflections = material.Material.Parameters[@"PlanarReflection"].ValueBoolean;
+            var oldPlanarReflections = material.Material.GetParameterBoolean(@"PlanarReflection");
 
-            var oldCubemapReflections = material.Material.Parameters[@"CubeMapReflection"].ValueBoolean;
+            var oldCubemapReflections = material.Material.GetParameterBoolean(@"CubeMapReflection");
 
             // Any positive intensity asks for both reflection kinds, and zero or a negative value
             // asks for neither. The flags only change when the rule in SetReflectionFlags allows
@@ -288,8 +288,8 @@ namespace ApertureCommands
         /// </summary>
         public static void SetReflectionFlags(Material material, bool planar, bool cubemap, bool forceSet = false)
         {
-            if (forceSet || !(material.Parameters[@"PlanarReflection"].ValueBoolean ||
-                              material.Parameters[@"CubeMapReflection"].ValueBoolean))
+            if (forceSet || !(material.GetParameterBoolean(@"PlanarReflection") ||
+                              material.GetParameterBoolean(@"CubeMapReflection")))
             {
                 material.Parameters[@"PlanarReflection"] = new MaterialBoolean(planar);
                 material.Parameters[@"CubeMapReflection"] = new MaterialBoolean(cubemap);
@@ -302,7 +302,7 @@ namespace ApertureCommands
         /// </summary>
         public static void SetCubeMapFlag(Material material, bool cubemap, bool forceSet = false)
         {
-            if (forceSet || !material.Parameters[@"CubeMapReflection"].ValueBoolean)
+            if (forceSet || !material.GetParameterBoolean(@"CubeMapReflection"))
             {
                 material.Parameters[@"CubeMapReflection"] = new MaterialBoolean(cubemap);
             }

@@ -12,6 +12,13 @@ namespace ApertureCommands
   {
     private readonly Vector2D mirrorDirection;
 
+    /// <param name="title">The menu entry's title, the name of the mirror axis.</param>
+    public MirrorApertureCommand2(Vector2D mirrorDirection, string title)
+    {
+      this.mirrorDirection = mirrorDirection;
+      this.Title = title;
+    }
+
     protected override void OnInitialize()
     {
       EmptyAperture emptyAperture = Get.CurAperture as EmptyAperture;

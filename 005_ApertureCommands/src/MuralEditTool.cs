@@ -34,9 +34,9 @@ namespace ApertureCommands
 		{
 			// Alt places whatever HitMural returns, so repeated Alt clicks step through
 			// overlapping murals under the cursor.
-			if (GetInputState().Alt)
+			if (ToolEventArgs.Alt)
 			{
-				new PlaceMuralCommand(HitMural(GetInputState().OriginalCursorPosition)).Invoke(true);
+				new PlaceMuralCommand(HitMural(ToolEventArgs.OriginalCursorPosition)).Invoke(true);
 			}
 			else if (ToolManager.BackObjects.Count > 0)
 			{
@@ -52,7 +52,7 @@ namespace ApertureCommands
 				}
 				else
 				{
-					new PlaceMuralCommand(GetInputState().OriginalCursorPosition, GetInputState().Control).Invoke(true);
+					new PlaceMuralCommand(ToolEventArgs.OriginalCursorPosition, ToolEventArgs.Control).Invoke(true);
 				}
 			}
 			base.OnEndOperation();
@@ -182,8 +182,7 @@ namespace ApertureCommands
             if (Vector3D.IsNaN(shift))
                 return;
 
-			MuralSizing.SetDistance(FrameworkStrings.SET_DISTANCE, 
-                new List<RoomElement>() { Get.CurMural }, shift, true);
+			new TranslateElementsCommand(FrameworkStrings.SET_DISTANCE, new List<RoomElement>() { Get.CurMural }, shift, Get.UIManager.WorkMode, true).Invoke(true);
 		}
 
 		protected override void SetObjectSizeFromTextBox(double size, SimpleDimension.MeasurementTypes sizeType)
@@ -191,7 +190,7 @@ namespace ApertureCommands
 			if (sizeType == SimpleDimension.MeasurementTypes.Width)
 			{
 				// Width is clamped to [1, 100000]; e.g. 0.5 becomes 1 and 250000 becomes 100000.
-				MuralSizing.SetWidth(Math.Min(100000.0, Math.Max(size, 1.0)));
+				new SetWidthCommand("Set width", Get.CurMural, Math.Min(100000.0, Math.Max(size, 1.0))).Invoke(true);
 			}
 			else if (sizeType == SimpleDimension.MeasurementTypes.Thickness)
 			{

@@ -183,20 +183,20 @@ namespace ApertureCommands
             ScenarioHelpers.ChangeUIMode(WorkModes.MURAL_MODE);
             // Start and end points are the same, so the panel size comes entirely from the sizing
             // calls after it.
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.VERTICAL), new Point2D(-100.0, 1700.0), new Point2D(-100.0, 1700.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.VERTICAL), new Point2D(-100.0, 1700.0)));
             MuralSizing.Y(wallHeight);
             MuralSizing.y(2235.0);
             MuralSizing.x(200.0);
             MuralSizing.adw(3500.0, false);
             // Holds the panels and object created below; nothing later in this scenario reads it.
             ArrayList createdElements = new ArrayList();
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(1000.0, 1800.0), new Point2D(1000.0, 1800.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(1000.0, 1800.0)));
             MuralSizing.Y(480.0);
             MuralSizing.y(900.0);
             MuralSizing.x(2033.0);
             MuralSizing.adw(0.0, false);
             createdElements.Add(Get.CurMural);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.VERTICAL), new Point2D(2500.0, 2100.0), new Point2D(2500.0, 2100.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.VERTICAL), new Point2D(2500.0, 2100.0)));
             MuralSizing.Y(560.0);
             MuralSizing.y(900.0);
             MuralSizing.x(202.0);
@@ -271,18 +271,18 @@ namespace ApertureCommands
             Get.TileSelector.CurrentTile = wallTile;
             AutoEdgeCommand.afg(TilePlaceModes.AUTOMATIC);
             ScenarioHelpers.ChangeUIMode(WorkModes.MURAL_MODE);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.VERTICAL), new Point2D(roomWidth, 1700.0), new Point2D(roomWidth, 1700.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.VERTICAL), new Point2D(roomWidth, 1700.0)));
             MuralSizing.Y(wallHeight);
             MuralSizing.y(747.0);
             MuralSizing.x(200.0);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0), new Point2D(roomWidth, 2000.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0)));
             // Kept so the panels below can be sized and placed relative to it.
             Mural baseMural = Get.CurMural;
             MuralSizing.Y(700.0);
             MuralSizing.y(544.0);
             MuralSizing.x(2236.0);
             MuralSizing.adw(1800.0, false);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0), new Point2D(roomWidth, 2000.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0)));
             MuralSizing.Y(80.0);
             // The thin 80-high panel sits directly on top of baseMural and copies its width and
             // offset.
@@ -290,12 +290,12 @@ namespace ApertureCommands
             MuralSizing.y(600.0);
             MuralSizing.x(baseMural.Width);
             MuralSizing.adw(baseMural.DistanceX, false);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.VERTICAL), new Point2D(roomWidth, 4000.0), new Point2D(roomWidth, 4000.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.VERTICAL), new Point2D(roomWidth, 4000.0)));
             MuralSizing.Y(wallHeight);
             MuralSizing.y(747.0);
             MuralSizing.x(200.0);
             MuralSizing.adw(baseMural.DistanceX + baseMural.Width, false);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0), new Point2D(roomWidth, 2000.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 2000.0)));
             // Mounted 80 above baseMural, which is the thin panel's thickness, and sized to reach
             // the wall top.
             MuralSizing.adv(baseMural.Height + 80.0, false);
@@ -303,7 +303,7 @@ namespace ApertureCommands
             MuralSizing.y(145.0);
             MuralSizing.x(290.0);
             MuralSizing.adw(baseMural.DistanceX, false);
-            InvokeCommand(new MuralCreation(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 4000.0), new Point2D(roomWidth, 4000.0)));
+            InvokeCommand(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.HORIZONTAL), new Point2D(roomWidth, 4000.0)));
             MuralSizing.adv(baseMural.Height + 80.0, false);
             MuralSizing.Y(wallHeight - Get.CurMural.MountingHeight);
             MuralSizing.y(145.0);

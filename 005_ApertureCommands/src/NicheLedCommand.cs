@@ -9,6 +9,11 @@ namespace ApertureCommands
   /// </summary>
   public class NicheLedCommand : ApertureCommandBase
   {
+    public NicheLedCommand(NicheLedLocations ledLocation)
+    {
+      this.LedLocation = ledLocation;
+    }
+
     protected override void OnInitialize()
     {
       LightCommands.ApplyNicheLedLocations(Get.CurAperture, this.LedLocation);

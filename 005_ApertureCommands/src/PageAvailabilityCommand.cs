@@ -11,6 +11,13 @@ namespace ApertureCommands
         /// Always hidden.
         /// </summary>
         public override bool IsAvailable { get; } = false;
+
+        /// <summary>
+        /// The entry is always hidden, so it is never run.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+        }
     }
     
 }

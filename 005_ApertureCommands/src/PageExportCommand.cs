@@ -10,5 +10,12 @@ namespace ApertureCommands
         /// </summary>
         public override bool IsAvailable { get; } = false;
 
+        /// <summary>
+        /// The entry is always hidden, so it is never run.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+        }
+
     }
 }

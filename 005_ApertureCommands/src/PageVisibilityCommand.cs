@@ -10,6 +10,13 @@ namespace ApertureCommands
         /// Always disabled.
         /// </summary>
         public override bool IsEnabled { get; } = false;
+
+        /// <summary>
+        /// The entry is always disabled, so it is never run.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+        }
         
     }
 

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Geom2D;
@@ -55,6 +56,18 @@ internal partial class PickEdgeCommand : RoomCommand
     // Only the selection branch is reached from BuildCommand, since Forward is called only when
     // useSelection is true.
     return this.useSelection ? new EdgeSelectionCommand(this.edge).Run() : new PickEdgeCommand(this.location, this.viewMode, this.scale, this.edge, this.tolerance).Run();
+  }
+
+  /// <summary>
+  /// Makes the picked edge the room's current edge; the undo step restores the edge that was
+  /// current.
+  /// </summary>
+  private Command PickEdge(Room room)
+  {
+    Edge previousEdge = room.EdgeManager.CurrentEdge;
+    room.EdgeManager.CurrentEdge = this.edge;
+    ChangeManager.Invalidate(this.edge, ChangeAspect.View);
+    return new InvalidateEdgeCommand(this, previousEdge);
   }
 
   /// <summary>

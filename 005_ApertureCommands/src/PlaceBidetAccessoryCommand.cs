@@ -85,7 +85,7 @@ namespace ApertureCommands
         private Command f_GetSoapHolderCommand(ISanitary np_gSoapHanger)
         {
             //1. check roomspace
-            double gSuggestedText2Height2 = f_GetSuggestedMountingHeight(np_gSoapHanger);
+            double gSuggestedText2Height2 = GetBaseMountingHeight(np_gSoapHanger);
 
             // Keeps the holder at least 50 below the top of the wall construction. When the
             // suggested height would exceed that, the holder's top edge is placed at that limit
@@ -253,7 +253,7 @@ namespace ApertureCommands
                 return Command.DoNothing;
             }
 
-            SideFaceConnector gCurCon = GroupSelection.CurrentRoomObject.Connector as SideFaceConnector;
+            SideFaceConnector gCurCon = EffectiveRoom.CurrentRoomObject.Connector as SideFaceConnector;
             if (gCurCon == null)
             {
                 return gTownelCommand;
@@ -287,7 +287,7 @@ namespace ApertureCommands
             // the accessory's suggested height by the same amount.
             double RoomSpaceHeight = Bidet.GlobalMountingHeight - Bidet.GetDefaultMountingHeight();
 
-            double gSuggestedText2Height1 = f_GetSuggestedMountingHeight(np_gDoorObj) + RoomSpaceHeight;
+            double gSuggestedText2Height1 = GetBaseMountingHeight(np_gDoorObj) + RoomSpaceHeight;
 
             double BullshitPlusSafetyHeight = Bidet.GlobalMountingHeight + Bidet.Height;
             // The accessory must sit at least 500 above the bidet top. For example, with a bidet

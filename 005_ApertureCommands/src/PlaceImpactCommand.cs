@@ -79,7 +79,7 @@ namespace ApertureCommands
             }
             curRoom.RoomObjects.Current = impactToChange;
             Enumerator.RegisterNewInstance(impactToChange);
-            Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(impactToChange);
+            Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(impactToChange, Priteza.Framework.ModuleCommunications.ChangeAspect.ObjectAdded);
             // Updates are done right away so the new impact shows at once.
             Priteza.Framework.ModuleCommunications.ChangeManager.PerformUpdate();
             // Undo removes the impact and makes the previous current object current again.

@@ -1153,7 +1153,7 @@ namespace ApertureCommands
         {
             if (constructionFace == null) return null;
 
-            AbstractConnector result = FaceShell.GetNearestConnector(constructionFace, point, pin);
+            AbstractConnector result = Priteza.Framework.UI.Auxiliary.FaceShell.GetNearestConnector(constructionFace, point, pin);
             ToolManager.BackObjects.Clear();
 
             if (result != null)

@@ -39,7 +39,7 @@ namespace ApertureCommands
 			{
 				return null;
 			}
-			object backgroundUnderPointInternal = GetBackgroundUnderPointInternal(currentOutputElevationData, GetInputState().OriginalCursorPosition);
+			object backgroundUnderPointInternal = GetBackgroundUnderPointInternal(currentOutputElevationData, ToolEventArgs.OriginalCursorPosition);
 			if (backgroundUnderPointInternal != null)
 			{
 				return backgroundUnderPointInternal;
@@ -139,7 +139,7 @@ namespace ApertureCommands
 			{
 				return false;
 			}
-			return GetBackgroundUnderPointInternal(currentOutputElevationData, GetInputState().OriginalCursorPosition) != null;
+			return GetBackgroundUnderPointInternal(currentOutputElevationData, ToolEventArgs.OriginalCursorPosition) != null;
 		}
 
 		/// <summary>
@@ -158,7 +158,7 @@ namespace ApertureCommands
 			{
 				return;
 			}
-			object backgroundUnderPointInternal = GetBackgroundUnderPointInternal(currentOutputElevationData, GetInputState().OriginalCursorPosition);
+			object backgroundUnderPointInternal = GetBackgroundUnderPointInternal(currentOutputElevationData, ToolEventArgs.OriginalCursorPosition);
 			using (Pen pen = new Pen(ColorSchema.SelectedObjectColor, 4f))
 			{
 				// Only one highlight is drawn: an endpoint, else a segment, else the ceiling
@@ -175,7 +175,7 @@ namespace ApertureCommands
 					return;
 				}
 				if (currentOutputElevationData == DraftElementManager.GetCeilingElevationData() &&
-					GetCeillingDoubleClickArea(currentOutputElevationData).Contains(GetInputState().OriginalCursorPosition))
+					GetCeillingDoubleClickArea(currentOutputElevationData).Contains(ToolEventArgs.OriginalCursorPosition))
 				{
 					((PritezaGraphic2D)g).DrawProjectionLineText(ControlPaint.Dark(ColorSchema.SelectedDimensionColor), currentOutputElevationData.Segments[0], ((StreightLine2D)currentOutputElevationData.Segments[0]).P1.Y, 0);
 				}
@@ -195,7 +195,7 @@ namespace ApertureCommands
 			{
 				return null;
 			}
-			if (!IsReadyForStartEdit(GetInputState().OriginalCursorPosition))
+			if (!IsReadyForStartEdit(ToolEventArgs.OriginalCursorPosition))
 			{
 				return null;
 			}
@@ -248,7 +248,7 @@ namespace ApertureCommands
 			for (int i = 0; i < currentOutputElevationData.Segments.Count; i++)
 			{
 				Segment2D seg = currentOutputElevationData.Segments[i];
-				if (SegmentShape(seg).Contains(GetInputState().OriginalCursorPosition))
+				if (SegmentShape(seg).Contains(ToolEventArgs.OriginalCursorPosition))
 				{
 					// The hit segment is replaced by two halves meeting at its centre; all other
 					// segments are copied in order.
@@ -283,7 +283,7 @@ namespace ApertureCommands
 			for (int i = 0; i < currentOutputElevationData.Segments.Count; i++)
 			{
 				Segment2D seg = currentOutputElevationData.Segments[i];
-				if (SegmentShape(seg).Contains(GetInputState().OriginalCursorPosition))
+				if (SegmentShape(seg).Contains(ToolEventArgs.OriginalCursorPosition))
 				{
 					// A first or last segment is simply dropped. A middle one is removed by moving
 					// the previous segment's end onto its own line at the projection of the next
@@ -336,7 +336,7 @@ namespace ApertureCommands
 			Rectangle2D ceillingDoubleClickArea = GetCeillingDoubleClickArea(DraftElementManager.GetCeilingElevationData());
 			if (ceillingDoubleClickArea != null)
 			{
-				if (ceillingDoubleClickArea.Contains(GetInputState().OriginalCursorPosition))
+				if (ceillingDoubleClickArea.Contains(ToolEventArgs.OriginalCursorPosition))
 				{
 					this.StartHeightEdit();
 				}

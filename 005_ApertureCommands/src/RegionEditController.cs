@@ -118,7 +118,7 @@ public class CopyTexturedRegionMaterialAction : RegionCommandBase2
         AffineTransform transf = ((VisibleRegion)surface).UVTransform.Clone();
         RegionMaterialTransform data = new RegionMaterialTransform(mat, transf);
 
-        clipboard_Copy(new ClipboardData(data));
+        Priteza.Framework.Clipboard.Clipboard.SetData(new ClipboardData(data));
     }
     #endregion
 
@@ -221,7 +221,7 @@ public class CopyTilingSchemaAction : RegionCommandBase2
         // Only the schema is cloned; the joint settings and grid angle are passed as they are.
         TilingLayout data = new TilingLayout(surface.TilingSchema.Clone(), surface.JointSettings, surface.TileGridAngle);
 
-        clipboard_Copy(new ClipboardData(data));
+        Priteza.Framework.Clipboard.Clipboard.SetData(new ClipboardData(data));
     }
     #endregion
 
@@ -1030,6 +1030,15 @@ public class ChangeRegionTypeAction : RegionCommandBase2
     /// Команда задания типа текущей выделенной области
     ///</summary>
     public ChangeRegionTypeAction() : base() { }
+
+    ///<summary>
+    /// The menu entry titled <paramref name="title"/> that sets the technical type.
+    ///</summary>
+    public ChangeRegionTypeAction(string title, TechnicalRegionTypes regionType) : this()
+    {
+        Title = title;
+        RegionType = regionType;
+    }
     #endregion Constructors
 
     #region ICommand members

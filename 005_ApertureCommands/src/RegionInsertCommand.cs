@@ -9,6 +9,10 @@ namespace ApertureCommands
         /// </summary>
         private readonly Region targetRegion;
 
+        public RegionInsertCommand()
+        {
+        }
+
         public RegionInsertCommand(Region region) : this()
         {
             targetRegion = region;

@@ -9,6 +9,10 @@ namespace ApertureCommands
         /// </summary>
         private Region targetRegion;
 
+        public RegionRemovalCommand()
+        {
+        }
+
         public RegionRemovalCommand(Region region) : this()
         {
             targetRegion = region;

@@ -37,5 +37,13 @@ namespace ApertureCommands
                 return ChangeRegionTypeCommand.CanConvertRegionType(result, RegionTypes.IsolatedRegion);
             }
         }
+
+        /// <summary>
+        /// Converts the current region into an isolated region.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            new ChangeRegionTypeCommand("Convert region type", RegionCommands.GetCurrentRegion(), RegionTypes.IsolatedRegion).Invoke(true);
+        }
     }
 }

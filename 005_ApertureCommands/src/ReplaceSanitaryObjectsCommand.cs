@@ -396,7 +396,7 @@ namespace ApertureCommands
         {
             var toRemove = new List<RoomObject>();
 
-            foreach (var element in GroupSelection.RoomObjects)
+            foreach (var element in EffectiveRoom.RoomObjects)
             {
                 var roomObject = element.Connector as SocketConnector;
                 if (roomObject == null)

@@ -93,7 +93,7 @@ namespace ApertureCommands
             {
                 return DoNothing;
             }
-            Transformed2DObject oldTransformInfo = new Transformed2DObject(new Area());
+            Transformed2DObject oldTransformInfo = new Transformed2DObject(new Priteza.Geom2D.Shapes.Area());
             oldTransformInfo.Set(mof);
             // The saved height depends on the face side: front and back plinth faces use
             // thickness, left and right use width, others use the face height.

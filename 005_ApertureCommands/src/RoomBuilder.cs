@@ -23,7 +23,7 @@ namespace ApertureCommands
 			{
 				TimeProfiler.Start("Build default quick room");
 
-				if (Environment.UserName == "devuser")
+				if (System.Environment.UserName == "devuser")
 				{
 					new TeapotRoomScene().Execute();
 				}
@@ -349,7 +349,7 @@ namespace ApertureCommands
 			// (width,0).
 			result.Add(new JoinKnotsCommand(CommandsStrings.CLOSE_ROOM));
 
-			result.Add(new MuralCreation(new MuralContext(CreateMuralType.Staircase), rightTop, rightTop));
+			result.Add(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Staircase), rightTop));
 
 			return result;
 		}

@@ -31,7 +31,7 @@ namespace ApertureCommands
 
         protected override void OnEndOperation()
         {
-            object backgroundObject = GetBackgroundObject(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition);
+            object backgroundObject = GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition);
             if (backgroundObject == null)
             {
                 base.OnEndOperation();
@@ -46,7 +46,7 @@ namespace ApertureCommands
                 new SelectFaceCommand2((ConstructionFace)backgroundObject).Invoke(true);
             }
 
-            new SelectWallFaceCommand("!", base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition).Invoke(true);
+            new SelectWallFaceCommand("!", base.ToolEventArgs.OriginalCursorPosition).Invoke(true);
             base.View.HardInvalidate();
         }
 

@@ -21,4 +21,13 @@ public abstract class RoomUndoCommand : UndoCommand
     Room curRoom = Priteza.Framework.Get.CurRoom;
     return curRoom == null ? Command.DoNothing : this.BuildCommand(curRoom);
   }
+
+  /// <summary>
+  /// The undo step's own work, for BuildCommand to end with, as other undo steps end with
+  /// base.DoCommand().
+  /// </summary>
+  protected Command PerformBaseCommand()
+  {
+    return base.DoCommand();
+  }
 }

@@ -15,7 +15,7 @@ namespace ApertureCommands
                 // Degrees to radians, with the sign flipped in inverted views: for example 90
                 // becomes pi/2, or -pi/2 when inverted.
                 new RotateRegionCommand((this.View.IsInvertedCoordSystem ? -Math.PI : Math.PI) *
-                        CommonForms.SetAngleForm.Angle / 180.0)
+                        (double)CommonForms.SetAngleForm.Angle / 180.0)
                     .Invoke(true);
             }
         }

@@ -21,6 +21,13 @@ public class RotateElementCommand : MenuCommand
 {
     private readonly Vector2D mirrorAxis;
 
+    /// <param name="title">The menu entry's title, the name of the axis.</param>
+    public RotateElementCommand(Vector2D mirrorAxis, string title)
+    {
+        this.mirrorAxis = mirrorAxis;
+        Title = title;
+    }
+
     public override bool IsAvailable
     {
         get
@@ -44,7 +51,7 @@ public class RotateElementCommand : MenuCommand
 				if (curRoomObject != null)
 				{
 					// Billboards cannot be mirrored; other objects skip the symmetry check.
-					if (!(curRoomObject is Priteza.Datamodel.Architect.Impacts.Billboard))
+					if (!(curRoomObject is Priteza.Datamodel.Priteza.Datamodel.Architect.Billboard))
 					{
 						return true;
 					}

@@ -66,7 +66,7 @@ internal class SanitaryBasketAction : ActionBase
                 if (currentRoomElement is RoomObject roomObject) {
                     // A part of a product is swapped for its main product so the whole product is
                     // added.
-                    var mainProduct = roomObject.GetMainIDMGroupObject();
+                    var mainProduct = Priteza.Framework.Sanitary.IDM.Helpers.IDMUtils.GetMainIDMGroupObject(roomObject);
                     if (mainProduct != null) {
                         roomObject = mainProduct;
                     }
@@ -91,7 +91,7 @@ internal class SanitaryBasketAction : ActionBase
         else {
             RoomObject curRoomObject = Get.CurRoomObject;
             // A main product takes precedence over any grouping and ends the action.
-            var IDMObject = curRoomObject.GetMainIDMGroupObject();
+            var IDMObject = Priteza.Framework.Sanitary.IDM.Helpers.IDMUtils.GetMainIDMGroupObject(curRoomObject);
             if (IDMObject != null)
             {
                 var cloneObj = (RoomObject)IDMObject.DeepClone();

@@ -219,7 +219,7 @@ namespace ApertureCommands
                 MountingHeight = roomObject.MountingHeight,
                 DefaultWallDistance = roomObject.GetDefaultWallDistance()
             };
-            saniExportObject.SetPrice(roomObject.Price);
+            saniExportObject.SetPrice((double)roomObject.Price);
             BoundingBox boundingBox = roomObject.Object3D.CalculateBoundingBox();
             // Width is taken from X, height from Z and thickness from Y, because Z is the vertical
             // axis of the bounding box.

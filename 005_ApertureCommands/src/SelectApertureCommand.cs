@@ -10,6 +10,11 @@ namespace ApertureCommands
   {
     private Aperture aperture;
 
+    public SelectApertureCommand(Aperture aperture)
+    {
+      this.aperture = aperture;
+    }
+
     protected override void OnInitialize()
     {
       new ApertureSelectCommand2(this.aperture).Invoke(true);

@@ -33,13 +33,13 @@ namespace ApertureCommands
         {
             // Control is read once here and reused below, so every branch sees the same modifier
             // state for this release.
-            bool bKeyControlState = GetControlEventArgs().Control;
+            bool bKeyControlState = ToolEventArgs.Control;
 
             // Alt cycles through stacked objects under the original cursor position, so one click
             // can reach an object hidden beneath the current one.
-            if (GetControlEventArgs().Alt)
+            if (ToolEventArgs.Alt)
             {
-                (new PointerSelectCommand(GetObjectAtPoint(GetControlEventArgs().OriginalCursorPosition))).Invoke(true);
+                (new PointerSelectCommand(GetObjectAtPoint(ToolEventArgs.OriginalCursorPosition))).Invoke(true);
             }
             else if (ToolManager.BackObjects.Count > 0)
             {
@@ -50,9 +50,9 @@ namespace ApertureCommands
                 // A click that misses the current selection but lands on a construction face
                 // without Control selects the face only, skipping the dimension and pointer
                 // selection below.
-                if (!IsSelectedObjectInPoint(GetControlEventArgs().OriginalCursorPosition))
+                if (!IsSelectedObjectInPoint(ToolEventArgs.OriginalCursorPosition))
                 {
-                    if (!bKeyControlState && GetBackgroundObject(GetControlEventArgs().OriginalCursorPosition) is ConstructionFace)
+                    if (!bKeyControlState && GetBackgroundObject(ToolEventArgs.OriginalCursorPosition) is ConstructionFace)
                     {
                         ProcessFaceSelection();
                         // Every exit path calls the base end-operation exactly once; this early
@@ -72,7 +72,7 @@ namespace ApertureCommands
                     }
                     else
                     {
-                        (new PointerSelectCommand(GetControlEventArgs().OriginalCursorPosition, View.GetScale(), bKeyControlState)).Invoke(true);
+                        (new PointerSelectCommand(ToolEventArgs.OriginalCursorPosition, View.GetScale(), bKeyControlState)).Invoke(true);
                     }
                 }
             }
@@ -309,13 +309,13 @@ namespace ApertureCommands
             {
                 // Several back objects are always highlighted; a single one only when it is a room
                 // element.
-                if (BackObjects.Count > 1)
+                if (ToolManager.BackObjects.Count > 1)
                 {
-                    ((LevelGraphic2D)g).HighlightSelectedRoomElements(BackObjects);
+                    ((LevelGraphic2D)g).HighlightSelectedRoomElements(ToolManager.BackObjects);
                 }
-                else if (BackObjects.Count == 1 && BackObjects[0] is RoomElement)
+                else if (ToolManager.BackObjects.Count == 1 && ToolManager.BackObjects[0] is RoomElement)
                 {
-                    ((LevelGraphic2D)g).HighlightSelectedRoomElements(BackObjects);
+                    ((LevelGraphic2D)g).HighlightSelectedRoomElements(ToolManager.BackObjects);
                 }
             }
         }
@@ -328,11 +328,10 @@ namespace ApertureCommands
                 return;
             }
 
-            SanitaryCategoryResolver.MoveObjectBy(FrameworkStrings.SET_DISTANCE, new List<RoomElement>()
+            new TranslateElementsCommand(FrameworkStrings.SET_DISTANCE, new List<RoomElement>()
                 {
                     Get.CurRoomObject
-                }, shift
-                , true);
+                }, shift, Get.UIManager.WorkMode, true).Invoke(true);
         }
 
         protected override void SetObjectSizeFromTextBox(double size,

@@ -162,6 +162,14 @@ public partial class SelectionCommand : LevelEditCommand
 		}
 	}
 
+	/// <summary>
+	/// True when the shape's bounds lie wholly inside the rectangle.
+	/// </summary>
+	protected bool IsShapeInRectangle(Area shape, Rectangle2D rectangle)
+	{
+		return shape != null && rectangle.Contains(shape.GetBounds());
+	}
+
 	public SelectionMode Mode
 	{
 		get

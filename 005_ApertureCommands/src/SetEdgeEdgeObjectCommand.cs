@@ -81,6 +81,25 @@ namespace ApertureCommands
         /// </summary>
         protected abstract Command BuildCommand(Edge edge);
 
+        /// <summary>
+        /// Applies the value to the given edge, or else to the room's current edge, which is then
+        /// kept so a redo acts on the same edge; the edge is refreshed afterwards.
+        /// </summary>
+        public override Command BuildCommand(Room room)
+        {
+            if (edge == null)
+            {
+                edge = room.EdgeManager.CurrentEdge;
+            }
+            if (edge == null)
+            {
+                return DoNothing;
+            }
+            Command undo = BuildCommand(edge);
+            InvalidateEdge(edge, ChangeAspect.Geometry);
+            return undo;
+        }
+
         protected double Amount
         {
             get { return newValue; }

@@ -65,7 +65,7 @@ namespace ApertureCommands
                 iDMWorktopObject.Modified = this.markModified;
             }
             iDMObject.BasicProfile.SetShapeParameters(this.parameterName, this.parameterValue, false);
-            ((RoomElement)this.roomObject).ResetSize();
+            this.roomObject.ResetSize();
             // The inverse carries the old value, so undo runs the same checks and restores it.
             return new ShapeParameterSetter(((Command)this).Description, this.roomObject, this.parameterName, value, modified);
         }

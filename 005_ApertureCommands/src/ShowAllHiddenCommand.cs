@@ -62,7 +62,7 @@ namespace ApertureCommands
                     }
                 }
             }
-            MuralSizing.adn(roomElements);
+            new HiddenVisibilityCommand(roomElements, true).Invoke(true);
         }
 
         private bool HasHiddenObjects()

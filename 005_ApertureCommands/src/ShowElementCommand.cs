@@ -17,6 +17,10 @@ public partial class ShowElementCommand : MenuCommand
     /// </summary>
     private RoomElement targetElement;
 
+    public ShowElementCommand()
+    {
+    }
+
     public ShowElementCommand(RoomElement roomElement) : this()
     {
 	    targetElement = roomElement;

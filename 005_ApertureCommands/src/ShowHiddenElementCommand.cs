@@ -15,6 +15,10 @@ namespace ApertureCommands
     {
         private RoomElement element;
 
+        public ShowHiddenElementCommand()
+        {
+        }
+
         public ShowHiddenElementCommand(RoomElement aRoomElement)
           : this()
         {
@@ -89,7 +93,7 @@ namespace ApertureCommands
 
         protected void ShowElement(RoomElement a)
         {
-            MuralSizing.adn(new List<RoomElement> { a });
+            new HiddenVisibilityCommand(a, true).Invoke(true);
         }
 
         /// <summary>

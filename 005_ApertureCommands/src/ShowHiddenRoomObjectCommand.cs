@@ -9,6 +9,12 @@ namespace ApertureCommands
         /// </summary>
         private RoomObject roomObject;
 
+        public ShowHiddenRoomObjectCommand(RoomElement element)
+            : base(element)
+        {
+            roomObject = element as RoomObject;
+        }
+
         /// <inheritdoc />
         public override bool IsAvailable => true;
     }

@@ -12,6 +12,10 @@ namespace ApertureCommands
         #region Private members
         #endregion //Private members
 
+        public ShowMuralPropertiesCommand()
+        {
+        }
+
         public ShowMuralPropertiesCommand (Mural mural)
             : this()
         {

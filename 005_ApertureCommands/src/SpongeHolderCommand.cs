@@ -53,7 +53,7 @@ namespace ApertureCommands
                 return Command.DoNothing;
             }
 
-            var placeToPlaceSoap = GetMountingHeight(sanitary);
+            var placeToPlaceSoap = GetBaseMountingHeight(sanitary);
 
             // Calculate the baseline
             var dir = mainFace.GlobalDirection;

@@ -16,6 +16,11 @@ namespace ApertureCommands {
 		public bool IsCumulative;
 		public bool IsSilent;
 
+		public SurfaceTilingBase(Surface surface, TilingSchema tilingSchema) {
+			this.surface = surface;
+			this.tilingSchema = tilingSchema;
+		}
+
 		public SurfaceTilingBase(Surface surface, TilingSchema tilingSchema, Point2D toP0)
 			: this(surface, tilingSchema) {
 			this.toP0 = toP0;

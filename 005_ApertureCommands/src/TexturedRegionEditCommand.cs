@@ -11,6 +11,10 @@ namespace ApertureCommands
         /// </summary>
         private TexturedRegion targetRegion;
 
+        public TexturedRegionEditCommand()
+        {
+        }
+
         public TexturedRegionEditCommand(TexturedRegion region) : this()
         {
             targetRegion = region;

@@ -12,6 +12,13 @@ namespace ApertureCommands
         private List<Tile> tiles;
         private SelectionBasketItems basket;
 
+        /// <param name="title">The menu entry's title, the basket's name.</param>
+        public TileListBasketCommand(string title, List<Tile> theTiles)
+        {
+            Title = title;
+            tiles = theTiles;
+        }
+
         /// <summary>
         /// A null basket gives an empty name and makes the command use the active basket when it
         /// runs.

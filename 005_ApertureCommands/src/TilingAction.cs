@@ -28,6 +28,11 @@ public class TilingAction : ActionBase
 
     private RoomObject _roomObject;
 
+    public TilingAction(RoomObject roomObject)
+    {
+        _roomObject = roomObject;
+    }
+
     public override bool IsAvailable
     {
         get

@@ -1,6 +1,7 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
 namespace ApertureCommands;
 internal partial class ToggleEdgeCommand : RoomCommand
 {
@@ -29,5 +30,17 @@ internal partial class ToggleEdgeCommand : RoomCommand
   {
     // When useSelection is set, selection replaces the toggle.
     return this.useSelection ? new EdgeSelectionCommand(this.edge).Run() : new ToggleEdgeCommand(this.edge).Run();
+  }
+
+  /// <summary>
+  /// Makes the edge the current one, or clears the current edge when the edge already is; the
+  /// undo step restores the edge that was current.
+  /// </summary>
+  private Command Toggle()
+  {
+    Edge previousEdge = EdgeCommander2.SelectedEdge;
+    EdgeCommander2.SelectedEdge = previousEdge == this.edge ? null : this.edge;
+    ChangeManager.Invalidate(this.edge, ChangeAspect.View);
+    return new InvalidateEdgeCommand(this, previousEdge);
   }
 }

@@ -50,10 +50,10 @@ namespace ApertureCommands
                 // otherwise only the current light is copied.
                 if (container != null && container.GetLights().Count == Get.Document.Lights.Selected.Count)
                 {
-                    SetClipboardData(CreateContainerData());
+                    Priteza.Framework.Clipboard.Clipboard.SetData(CreateContainerData());
                     return;
                 }
-                SetClipboardData(CreateLightData());
+                Priteza.Framework.Clipboard.Clipboard.SetData(CreateLightData());
             }
         }
 

@@ -19,6 +19,15 @@ namespace ApertureCommands
             _mural = null;
         }
         #region Constructors
+        /// <summary>
+        /// An entry of the pick list; <paramref name="group"/> makes it the entry that stands for
+        /// the mural's whole group, titled with the group's name.
+        /// </summary>
+        public ToggleMuralCommand(Mural mural, bool group)
+        {
+            _mural = mural;
+            Title = group && mural.Group != null ? mural.Group.Name : mural.Name;
+        }
         #endregion //Constructors
 
         #endregion //Components

@@ -173,7 +173,7 @@ namespace ApertureCommands
             // undoes the removal needs both.
             IAperturable oldAppertOwner = ap.Owner;
             Level        oldLevel = ap.Level;
-            WindowSillMural prevMural = ApertureTypeHelper.IsWindow(ap.Type) ? ApertureUtilities.GetWindowMural(ap) : null;
+            WindowSillMural prevMural = ApertureTypeHelper.IsWindow(ap.Type) ? Priteza.Framework.ObjectShells.ConstructionShell.GetDependentWidowSill(ap) : null;
             RoomObject     tempObj = ToRoomObject(ap);
 
             ap.UpdateHorizontalApertureFaceIndexes();

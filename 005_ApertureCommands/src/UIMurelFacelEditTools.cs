@@ -89,13 +89,13 @@ namespace ApertureCommands
                 if (roofDormer?.Constructor is RoofDelimiterConstructor)
                 {
                     Priteza.Framework.Get.CurRoofUIElement = roofDormer;
-                    new SelectDormerCommand("!", base.__n307b3fc1afc229b07297a0b8().CursorPosition).Invoke(true);
+                    new SelectDormerCommand("!", base.ToolEventArgs.CursorPosition).Invoke(true);
 
                     return;
                 }
             }
 
-            var backgroundObject = GetBackgroundObject(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition);
+            var backgroundObject = GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition);
             if (backgroundObject is Wall)
             {
                 Wall wall = (Wall)backgroundObject;
@@ -108,13 +108,13 @@ namespace ApertureCommands
                 Priteza.Framework.Get.CurRoofUIElement = (RoofBevel)backgroundObject;
             }
 
-            new SelectRoofBevelCommand("!", base.__n307b3fc1afc229b07297a0b8().CursorPosition).Invoke(true);
+            new SelectRoofBevelCommand("!", base.ToolEventArgs.CursorPosition).Invoke(true);
 
             // In bevel height mode the bevel's bottom face is selected as well, so that its height
             // can be edited.
             if (IsRoofBevelHeightChangeMode)
             {
-                var roofBevel = GetBackgroundObject(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition) as RoofBevel;
+                var roofBevel = GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition) as RoofBevel;
                 if (roofBevel != null)
                 {
                     new SelectFaceCommand2(roofBevel.BottomFace).Invoke(true);
@@ -141,7 +141,7 @@ namespace ApertureCommands
 
         protected override void OnEndOperation()
         {
-            new SelectDormerCommand("!", base.__n307b3fc1afc229b07297a0b8().CursorPosition).Invoke(true);
+            new SelectDormerCommand("!", base.ToolEventArgs.CursorPosition).Invoke(true);
             base.View.HardInvalidate();
 
             base.OnEndOperation();

@@ -186,7 +186,7 @@ namespace ApertureCommands {
             moveingStorage = new List<Tuple<Region, Vector2D>>();
 
             // The regions are shifted opposite to the border normal.
-            Vector2D vector = this.GetVector().Multiply(-1.0);
+            Vector2D vector = this.GetVector() * -1.0;
 
             double vectorLength = this.Border.GetHeight();
 

@@ -16,6 +16,10 @@ namespace ApertureCommands
         /// </summary>
         private ConstructionFace selectedFace;
 
+        public WallFaceCommand()
+        {
+        }
+
         public WallFaceCommand(ConstructionFace face) : this()
         {
             selectedFace = face;

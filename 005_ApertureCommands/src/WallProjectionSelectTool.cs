@@ -175,7 +175,7 @@ namespace ApertureCommands
                 // Outside wall edit mode, or when no face is hit, the code falls through to plain
                 // wall selection at the press point.
                 ConstructionFace backgroundObject =
-                    GetBackgroundObject(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition) as ConstructionFace;
+                    GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition) as ConstructionFace;
                 if (backgroundObject != null)
                 {
                     WallFace wallFace = backgroundObject as WallFace;
@@ -210,7 +210,7 @@ namespace ApertureCommands
                     return;
                 }
             }
-            new SelectWall("!", base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition).Invoke(true);
+            new SelectWall("!", base.ToolEventArgs.OriginalCursorPosition).Invoke(true);
 
             if (Priteza.Framework.Get.UIManager.ViewMode == ViewModes.ViewMode3D)
             {
@@ -247,7 +247,7 @@ namespace ApertureCommands
             GeneralPath segmentArea = this.GetFrontSegmentArea(FrontSegment);
             if (segmentArea != null)
             {
-                if (segmentArea.Contains(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition))
+                if (segmentArea.Contains(base.ToolEventArgs.OriginalCursorPosition))
                 {
                     return true;
                 }
@@ -269,7 +269,7 @@ namespace ApertureCommands
             object mural = null;
             if (segmentArea != null)
             {
-                if (segmentArea.Contains(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition))
+                if (segmentArea.Contains(base.ToolEventArgs.OriginalCursorPosition))
                 {
                     mural = FrontSegment;
                 }
@@ -287,7 +287,7 @@ namespace ApertureCommands
                     var r = GetFrontSegmentProjectionTextBound(FrontSegment);
                     // The distance text is drawn only while the press point is over its label
                     // area.
-                    if (r.Contains(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition))
+                    if (r.Contains(base.ToolEventArgs.OriginalCursorPosition))
                     {
                         ((PritezaGraphic2D)(object)g).DrawWallProjectionLineText(System.Windows.Forms.ControlPaint.Dark(ColorSchema.SelectedDimensionColor), FrontSegment, FrontSegment.Distance(Priteza.Framework.Get.CurWallFace.GlobalStartPoint));
                     }
@@ -406,7 +406,7 @@ namespace ApertureCommands
             var rect = GetFrontSegmentProjectionTextBound(GetTemporaryWallFaceProjectionLineSegment());
             if (rect != null)
             {
-                if (rect.Contains(base.__n307b3fc1afc229b07297a0b8().OriginalCursorPosition))
+                if (rect.Contains(base.ToolEventArgs.OriginalCursorPosition))
                 {
                     ShowProjectionInput();
                 }

@@ -39,7 +39,7 @@ namespace ApertureCommands
         protected override void OnInitialize()
         {
             // Selection changes only when the stored object differs from the current one.
-            if (Priteza.Framework.Get.CurRoomObject != meet) MuralSizing.adv(meet);
+            if (Priteza.Framework.Get.CurRoomObject != meet) new PointerSelectCommand(meet).Invoke(true);
             if (Priteza.Framework.Get.UIManager.WorkMode != WorkModes.edit2D)
             {
                 Priteza.Framework.Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.edit2D);

@@ -24,6 +24,12 @@ namespace ApertureCommands
 
         #region Constructors
 
+        /// <param name="mural">The mural to activate</param>
+        public ZoomToRegionCommand (Mural mural)
+        {
+            _mural = mural;
+        }
+
         /// <summary>
         /// Initializes a new instance of the <see cref="ZoomToRegionCommand" /> class.
         /// </summary>

@@ -137,7 +137,7 @@ namespace Priteza.Framework
             // For side orientations the section's AbsoluteHeight is returned as the count;
             // otherwise the count is the bounds height divided by tile height, e.g. 610 / 200
             // gives 3.
-            if (board.Orientation == WallBoardOrientation.Right || board.Orientation == WallBoardOrientation.Left)
+            if (board.Orientation == WallBoardOrientation.Vertical)
             {
                 return (int)tiling.AbsoluteHeight;
             }
@@ -186,12 +186,12 @@ namespace Priteza.Framework
             }
 
             // Insert before first section
-            if (dragLine.DragType == DragSectionType.FirstBefore)
+            if (dragLine.DragType == DragSectionType.AddNewTile)
             {
                 board.Sections.Add(section);
             }
             // Insert after first section
-            else if (dragLine.DragType == DragSectionType.FirstAfter)
+            else if (dragLine.DragType == DragSectionType.InsertBetweenSection)
             {
                 // A moved section must not keep a starting point from its old position, so the
                 // tiling alignment is recomputed.
@@ -220,7 +220,7 @@ namespace Priteza.Framework
                 ShiftBoardApart(board, section, true);
             }
             // take place between two tiles
-            else if (dragLine.DragType == DragSectionType.InTiles)
+            else if (dragLine.DragType == DragSectionType.InsertBetweenTiles)
             {
                 section.CustomStartingPoint = Point2D.NaN;
 
@@ -229,7 +229,7 @@ namespace Priteza.Framework
                 ShiftBoardApart(board, section, true);
             }
             // Add on top
-            else if (dragLine.DragType == DragSectionType.OnTop)
+            else if (dragLine.DragType == DragSectionType.AddTopSection)
             {
                 section.CustomStartingPoint = Point2D.NaN;
 
@@ -238,7 +238,7 @@ namespace Priteza.Framework
                 ShiftBoardApart(board, section, false);
             }
             // change tiles
-            else if (dragLine.DragType == DragSectionType.TilesReplacement)
+            else if (dragLine.DragType == DragSectionType.ChangeTiles)
             {
                 // Measured before replacement, because afterwards dragLine.Section no longer
                 // belongs to the board.
@@ -250,7 +250,7 @@ namespace Priteza.Framework
 
                 // The board is shifted only by the change in height. For example, a 300-high
                 // section replaced by a 450-high one shifts the following sections by 150.
-                var delta = board.Orientation == WallBoardOrientation.Bottom ? new Vector2D(0, height) : new Vector2D(height, height);
+                var delta = board.Orientation == WallBoardOrientation.Horizontal ? new Vector2D(0, height) : new Vector2D(height, height);
 
                 board.ShiftFromSection(section, delta);
 
@@ -268,7 +268,7 @@ namespace Priteza.Framework
         private static void ShiftBoardApart(WallTileBoard board, WallTileBoardSection section, bool isAfter)
         {
             var shift = section.GetHeight(double.MaxValue, board.Orientation);
-            var delta = board.Orientation == WallBoardOrientation.Bottom ? new Vector2D(0, shift) : new Vector2D(shift, shift);
+            var delta = board.Orientation == WallBoardOrientation.Horizontal ? new Vector2D(0, shift) : new Vector2D(shift, shift);
             if (!isAfter)
             {
                 delta *= -1;

@@ -78,19 +78,19 @@ namespace Priteza.Framework
 			if(obj.SanitaryObject != null)
 				typeID = obj.SanitaryObject.GetObjectTypeID();
 			// Objects without a sanitary object or with type ID 0 count as obstacles.
-			if (typeID == 0) return RoomObjectType.ObstacleObject;
+			if (typeID == 0) return RoomObjectType.Unknown;
 
 			if(obj.SanitaryObject.GetObjectType().SubCategory.Category.Type == SanitaryCategoryTypes.Shower)
-				return RoomObjectType.ShowerObject;
+				return RoomObjectType.Sanitary;
 			
 			if(obj.SanitaryObject.GetObjectType().SubCategory.Category.Type == SanitaryCategoryTypes.Bathtub)
-				return RoomObjectType.BathtubObject;
+				return RoomObjectType.Sanitary;
 
 			if(obj.SanitaryObject.GetObjectType().SubCategory.Category.Type == SanitaryCategoryTypes.Mirror)
-				return RoomObjectType.MirrorObject;
+				return RoomObjectType.Sanitary;
 
 			// Sanitary objects in any other category also count as obstacles.
-			return RoomObjectType.ObstacleObject;
+			return RoomObjectType.Unknown;
 		}
 
 

@@ -290,7 +290,7 @@ namespace Priteza.Framework
         {
             // Backslashes become forward slashes and the result is appended after a "/" following
             // serverUrl.
-            var url = fileName.FixPathSlashes()
+            var url = IOUtils.FixPathSlashes(fileName)
                                            .Replace(
                                                System.IO.Path.DirectorySeparatorChar,
                                                System.IO.Path.AltDirectorySeparatorChar);

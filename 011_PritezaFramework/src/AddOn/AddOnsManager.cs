@@ -61,7 +61,7 @@ namespace Priteza.Framework.AddOn
 
             AddOnInfo addon = AddOns[addonID];
             addon.ActivationCode = activationCode;
-            return ModuleHandler.WaVrr.IsAllowed(addon);
+            return LicenseCore.Coder.CheckActivationCode(addon);
         }
 
         public static bool IsAllowed(uint id)
@@ -75,7 +75,7 @@ namespace Priteza.Framework.AddOn
             if (info == null)  
                 throw new AddOnNotFoundException(id, "Add-on info was not found");
 
-            return ModuleHandler.WaVrr.IsAllowed(info);
+            return LicenseCore.Coder.CheckActivationCode(info);
         }
 
         public static bool IsTrial(uint id)
@@ -83,7 +83,7 @@ namespace Priteza.Framework.AddOn
             if (!AddOns.ContainsKey(id))
                 return false;
 
-            return ModuleHandler.WaVrr.IsCodeTrial(AddOns[id].ActivationCode);
+            return LicenseCore.Coder.IsCodeTrial(AddOns[id].ActivationCode);
         }
 
         public static bool IsAddonRegistered(uint id)

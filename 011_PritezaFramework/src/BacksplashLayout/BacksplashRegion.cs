@@ -21,14 +21,14 @@ namespace BacksplashLayout
         {
             // Starts empty so callers can add pairs without a null check. AreaTypes, LeftSide and
             // RightSide stay null until set.
-            Backsplashes = new List<(Backsplash, Segment2D)>();
+            Backsplashes = new List<(ag.WorktopRegion, Segment2D)>();
         }
 
 
         /// <summary>
         /// Assigned Backsplashes for this region
         /// </summary>
-        public List<(Backsplash, Segment2D)> Backsplashes
+        public List<(ag.WorktopRegion, Segment2D)> Backsplashes
         {
             get; set;
         }
@@ -37,7 +37,7 @@ namespace BacksplashLayout
         /// <summary>
         /// If there is a backsplash for the left side, the field contains the attached backsplash
         /// </summary>
-        public (Backsplash, Segment2D) LeftBacksplash
+        public (ag.WorktopRegion, Segment2D) LeftBacksplash
         {
             // Until set, this holds a default tuple whose Backsplash item is null, so test the
             // item rather than the tuple.
@@ -47,7 +47,7 @@ namespace BacksplashLayout
         /// <summary>
         /// If there is a backsplash for the right side, the field contains the attached backsplash
         /// </summary>
-        public (Backsplash, Segment2D) RightBacksplash
+        public (ag.WorktopRegion, Segment2D) RightBacksplash
         {
             get; set;
         }
@@ -71,7 +71,7 @@ namespace BacksplashLayout
         /// <summary>
         /// Area kinds of the Region
         /// </summary>
-        public List<AreaKind> AreaTypes
+        public List<Priteza.Framework.WorktopTileReuseCalculator.TransformHelper.StretchType> AreaTypes
         {
             get; set;
         }

@@ -1,14 +1,32 @@
 using System;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Settings;
+using SettingChangedEventArgs = Priteza.Framework.Settings.SettingChangedEventArgs;
 
-namespace Bi4Ns
+namespace Priteza.Framework.UI.ToolBars
 {
-  internal class VisualEffectsPresenter
+  /// <summary>
+  /// What the visualisation settings presenter shows on and reads from its view.
+  /// </summary>
+  public interface IVisualizationSettingsView
   {
-    private readonly bPGXXZ.HZePV view;
+    void InitView();
 
-    public VisualEffectsPresenter(bPGXXZ.HZePV view)
+    bool IsVisible();
+
+    void UpdateExposureCorrection(float value);
+
+    void UpdateShadowsView(bool shadowsEnabled, bool isViewEnabled, int shadowDensityPercentage);
+
+    void UpdateGIView(bool isGIEnabled, bool isGIAvailable, int giIntensityPercentage);
+
+    void UpdateCommonView(bool areVisualEffectsEnabled, bool isReflectionEnabled);
+  }
+
+  internal class VisualizationSettingsPresenter
+  {
+    private readonly IVisualizationSettingsView view;
+
+    public VisualizationSettingsPresenter(IVisualizationSettingsView view)
     {
       this.view = view;
     }
@@ -34,8 +52,8 @@ namespace Bi4Ns
       bool isShadowEnabled = PritezaSettings.CurrentUserSettings.IsShadowEnabled;
       // The document stores density as a fraction; the view works in percent, so 0.35 becomes 35
       // (truncated, not rounded).
-      int shadowValue = (int) (Document.ShadowDensity * 100.0);
-      float correctionValue = Document.ExposureCorrection;
+      int shadowValue = (int) (Get.Document.ShadowDensity * 100.0);
+      float correctionValue = Get.Document.ExposureCorrection;
       this.view.UpdateExposureCorrection(correctionValue);
       int availableValue;
       if (PritezaSettings.CurrentUserSettings.RenderingMode > (short) 0)
@@ -51,7 +69,7 @@ namespace Bi4Ns
       // Shown as enabled only when the rendering mode is above zero and global illumination is
       // available, whatever the stored flag says.
       int isGIEnabled = PritezaSettings.CurrentUserSettings.RenderingMode <= (short) 0 || !isGIAvailable ? 0 : (PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled ? 1 : 0);
-      int GIValue = (int) (Document.GlobalIllumination * 100.0);
+      int GIValue = (int) (Get.Document.GlobalIllumination * 100.0);
       this.view.UpdateShadowsView(isShadowEnabled, true, shadowValue);
       this.view.UpdateGIView(isGIEnabled != 0, isGIAvailable, GIValue);
       this.view.UpdateCommonView(enableVisualizationEffects, isReflectionEnabled);
@@ -97,7 +115,7 @@ namespace Bi4Ns
         // Percent from the slider back to a fraction, for example 35 becomes 0.35, written to both
         // the user settings and the document.
         PritezaSettings.CurrentUserSettings.ShadowDensity = (double) value / 100.0;
-        Document.ShadowDensity = (double) value / 100.0;
+        Get.Document.ShadowDensity = (double) value / 100.0;
       }
       finally
       {
@@ -112,7 +130,7 @@ namespace Bi4Ns
         if (!PritezaSettings.CurrentUserSettings.EnableVisualizationEffects || !PritezaSettings.CurrentUserSettings.IsGlobalIlluminationEnabled)
           PritezaSettings.CurrentUserSettings.SuspendSettingChanged();
         PritezaSettings.CurrentUserSettings.GIIntensity = (double) value;
-        Document.GlobalIllumination = (double) value;
+        Get.Document.GlobalIllumination = (double) value;
       }
       finally
       {
@@ -127,7 +145,7 @@ namespace Bi4Ns
     public void SubmitExposureCorrectionValue(float value)
     {
       PritezaSettings.CurrentUserSettings.ExposureCorrection = value;
-      Document.ExposureCorrection = value;
+      Get.Document.ExposureCorrection = value;
     }
   }
 }

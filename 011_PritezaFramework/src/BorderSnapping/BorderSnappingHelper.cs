@@ -76,7 +76,7 @@ namespace Priteza.Framework.BorderSnapping
             // just for case
             if (normal.IsZero() || cursorPosition.DistanceSqr(projection) < 0.001)
             {
-                normal = line.GetNormal();
+                normal = line.GetNormal(true);
             }
 
             return normal;

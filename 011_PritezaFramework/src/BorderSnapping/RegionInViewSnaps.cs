@@ -109,7 +109,7 @@ namespace Priteza.Framework.BorderSnapping
                     if (joinedLine != null)
                     {
                         // Keeps the joined line pointing the same way as the original place.
-                        if (lineFrom.GetVector() != joinedLine.GetVector())
+                        if (lineFrom.GetVector(true) != joinedLine.GetVector(true))
                         {
                             joinedLine.Inverse();
                         }
@@ -150,7 +150,7 @@ namespace Priteza.Framework.BorderSnapping
                 return borderPlaces;
             }
 
-            var separatedShapesLines = viewArea.GetSeparatedShapes();
+            var separatedShapesLines = ShapeTools.GetSeparatedShapes(viewArea);
 
             // Edges whose centre falls outside this area are not offered as border places.
             Area checkArea = region.CalculateAreaWithoutExternalJoints(getJointSettings(region));
@@ -203,7 +203,7 @@ namespace Priteza.Framework.BorderSnapping
 
             // find angle between x orth and line
             Vector2D xOrth = Vector2D.OrtX;
-            Vector2D vec = line.GetVector();
+            Vector2D vec = line.GetVector(false);
             double angle = xOrth.GetAngle(vec) * 180 / Math.PI;
 
             // angle can be < 0
@@ -311,7 +311,7 @@ namespace Priteza.Framework.BorderSnapping
                 schemeArea = selectedRegion.FullArea ?? selectedRegion.ParentRegion.FullArea ?? selectedRegion.Area;
             }
 
-            Point2DCollection intersection = schemeArea.GetIntersectionPoints(line);
+            Point2DCollection intersection = ShapeTools.GetIntersectionPoints(schemeArea, line);
             if (intersection.Count < 2)
             {
                 return null;
@@ -376,7 +376,7 @@ namespace Priteza.Framework.BorderSnapping
             // crossings are used.
             foreach (Region region in mainRegion.Connections)
             {
-                Point2DCollection newPoints = region.Area.GetIntersectionPoints(majorLine);
+                Point2DCollection newPoints = ShapeTools.GetIntersectionPoints(region.Area, majorLine);
                 if (newPoints.Count >= 2)
                 {
                     intersectPoints.Add(new Tuple<Point2D, Point2D>(newPoints[0], newPoints[1]));

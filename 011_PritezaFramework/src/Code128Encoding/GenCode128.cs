@@ -70,9 +70,160 @@ namespace Code128Encoding
             return Priteza.Framework.Barcode.GenCode128.CodeSet.CodeA;
         }
     }
+
+    /// <summary>
+    /// Draws a Code 128 symbol: black bars on white, each module weight pixels wide, the bars a
+    /// quarter of the symbol width high but at least 20 pixels; a quiet zone of 10 modules on
+    /// either side when asked for.
+    /// </summary>
+    internal static class BarcodeImageBuilder
+    {
+        private const int QuietZoneModules = 10;
+
+        public static Image MakeBarcodeImage(string inputData, int weight, bool addQuietZone)
+        {
+            int[] codes = new Code128Encoder(inputData).Codes;
+            int modules = 0;
+            foreach (int code in codes)
+            {
+                foreach (char width in Priteza.Framework.Barcode.GenCode128.Code128Code.Pattern(code))
+                {
+                    modules += width - '0';
+                }
+            }
+            int quietZone = addQuietZone ? QuietZoneModules : 0;
+            int imageWidth = (modules + 2 * quietZone) * weight;
+            int imageHeight = System.Math.Max(20, imageWidth / 4);
+            Bitmap bitmap = new Bitmap(imageWidth, imageHeight);
+            using (Graphics graphics = Graphics.FromImage(bitmap))
+            {
+                graphics.Clear(Color.White);
+                int x = quietZone * weight;
+                foreach (int code in codes)
+                {
+                    string pattern = Priteza.Framework.Barcode.GenCode128.Code128Code.Pattern(code);
+                    // The widths alternate bar, space, bar, ..., starting with a bar.
+                    for (int i = 0; i < pattern.Length; i++)
+                    {
+                        int width = (pattern[i] - '0') * weight;
+                        if (i % 2 == 0)
+                        {
+                            graphics.FillRectangle(Brushes.Black, x, 0, width, imageHeight);
+                        }
+                        x += width;
+                    }
+                }
+            }
+            return bitmap;
+        }
+    }
 }
 namespace Priteza.Framework.Barcode.GenCode128
 {
+    /// <summary>
+    /// The code sets a symbol can be in; data starts in A or B.
+    /// </summary>
+    public enum CodeSet
+    {
+        CodeA,
+        CodeB
+    }
+
+    /// <summary>
+    /// The Code 128 symbol values and their bar patterns. Set A holds the control characters and
+    /// upper case, set B upper and lower case; a character outside the current set is either
+    /// shifted for itself alone or, when the next one needs that set too, the set is switched.
+    /// </summary>
+    public static class Code128Code
+    {
+        public enum CodeSetAllowed
+        {
+            CodeA,
+            CodeB,
+            CodeAorB
+        }
+
+        private const int CodeShift = 98;
+        private const int CodeSwitchToB = 100;
+        private const int CodeSwitchToA = 101;
+        private const int CodeStartA = 103;
+        private const int CodeStartB = 104;
+        private const int CodeStop = 106;
+
+        // Widths of bar, space, bar, space, bar, space in modules for values 0 to 105, and the
+        // seven widths of the stop symbol.
+        private static readonly string[] Patterns =
+        {
+            "212222", "222122", "222221", "121223", "121322", "131222", "122213", "122312", "132212", "221213",
+            "221312", "231212", "112232", "122132", "122231", "113222", "123122", "123221", "223211", "221132",
+            "221231", "213212", "223112", "312131", "311222", "321122", "321221", "312212", "322112", "322211",
+            "212123", "212321", "232121", "111323", "131123", "131321", "112313", "132113", "132311", "211313",
+            "231113", "231311", "112133", "112331", "132131", "113123", "113321", "133121", "313121", "211331",
+            "231131", "213113", "213311", "213131", "311123", "311321", "331121", "312113", "312311", "332111",
+            "314111", "221411", "431111", "111224", "111422", "121124", "121421", "141122", "141221", "112214",
+            "112412", "122114", "122411", "142112", "142211", "241211", "221114", "413111", "241112", "134111",
+            "111242", "121142", "121241", "114212", "124112", "124211", "411212", "421112", "421211", "212141",
+            "214121", "412121", "111143", "111341", "131141", "114113", "114311", "411113", "411311", "113141",
+            "114131", "311141", "411131", "211412", "211214", "211232", "2331112"
+        };
+
+        public static string Pattern(int code)
+        {
+            return Patterns[code];
+        }
+
+        public static CodeSetAllowed CodesetAllowedForChar(int charAscii)
+        {
+            if (charAscii < 32)
+                return CodeSetAllowed.CodeA;
+            if (charAscii >= 96)
+                return CodeSetAllowed.CodeB;
+            return CodeSetAllowed.CodeAorB;
+        }
+
+        public static int StartCodeForCodeSet(CodeSet codeSet)
+        {
+            return codeSet == CodeSet.CodeA ? CodeStartA : CodeStartB;
+        }
+
+        public static int StopCode()
+        {
+            return CodeStop;
+        }
+
+        /// <summary>
+        /// The values for one character: its own value, preceded by a shift or a set switch when
+        /// the current set lacks it. A switch changes currentSet; nextCharAscii is -1 at the end.
+        /// </summary>
+        public static int[] CodesForChar(int charAscii, int nextCharAscii, ref CodeSet currentSet)
+        {
+            CodeSetAllowed allowed = CodesetAllowedForChar(charAscii);
+            if (allowed == CodeSetAllowed.CodeAorB
+                || (allowed == CodeSetAllowed.CodeA && currentSet == CodeSet.CodeA)
+                || (allowed == CodeSetAllowed.CodeB && currentSet == CodeSet.CodeB))
+            {
+                return new[] { ValueInCodeSet(charAscii, currentSet) };
+            }
+
+            CodeSet otherSet = currentSet == CodeSet.CodeA ? CodeSet.CodeB : CodeSet.CodeA;
+            CodeSetAllowed nextAllowed = nextCharAscii < 0 ? CodeSetAllowed.CodeAorB : CodesetAllowedForChar(nextCharAscii);
+            if (nextAllowed == CodeSetAllowed.CodeAorB || nextAllowed == allowed)
+            {
+                currentSet = otherSet;
+                return new[] { otherSet == CodeSet.CodeA ? CodeSwitchToA : CodeSwitchToB, ValueInCodeSet(charAscii, otherSet) };
+            }
+            return new[] { CodeShift, ValueInCodeSet(charAscii, otherSet) };
+        }
+
+        private static int ValueInCodeSet(int charAscii, CodeSet codeSet)
+        {
+            // In set A the control characters 0-31 follow the upper case, as values 64-95.
+            if (codeSet == CodeSet.CodeA && charAscii < 32)
+                return charAscii + 64;
+            return charAscii - 32;
+        }
+    }
+
     /// <summary>
     /// Keeps only the text and builds a new image on every call.
     /// </summary>

@@ -1,4 +1,6 @@
 using System;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.UI;
 
 namespace Priteza.Framework.Command
 {
@@ -15,6 +17,12 @@ namespace Priteza.Framework.Command
 		/// Returned by a command that changed nothing; the processor records no step for it.
 		/// </summary>
 		public static readonly Command DoNothing = new NothingCommand();
+
+		/// <summary>
+		/// What a command returns when its change cannot be undone; the same marker as DoNothing,
+		/// so no undo step is recorded for it.
+		/// </summary>
+		public static readonly Command NoUndo = DoNothing;
 
 		private string description = string.Empty;
 
@@ -63,25 +71,60 @@ namespace Priteza.Framework.Command
 		}
 
 		/// <summary>
-		/// Runs the command through the processor, so it becomes an undo step.
+		/// Runs the command and refreshes the views. With withUndo it runs through the processor
+		/// and becomes an undo step; without, its undo is dropped. With showMessageBoxes a failure
+		/// is reported and shown to the user instead of being thrown.
 		/// </summary>
-		public void Invoke(bool update)
+		public void Invoke(bool withUndo = true, bool showMessageBoxes = false)
 		{
-			Processor.Do(this, update);
+			try
+			{
+				if (withUndo)
+				{
+					Processor.Do(this, true);
+				}
+				else
+				{
+					RunInternal();
+					CommandProcessor.PerformUpdate();
+				}
+			}
+			catch (Exception ex) when (showMessageBoxes)
+			{
+				ErrorManager.Report("Command::Invoke " + description, ex);
+				PritezaMessageBox.Show(ex.Message);
+			}
 		}
 
 		/// <summary>
 		/// Runs the command outside the history and hands its undo command to the caller, who
-		/// usually adds it to a cumulative undo.
+		/// usually adds it to a cumulative undo. With value the views are refreshed afterwards.
 		/// </summary>
-		public Command InvokeWithUndo(bool update)
+		public Command InvokeWithUndo(bool value = true)
 		{
 			Command undo = RunInternal();
-			if (update)
+			if (value)
 			{
 				CommandProcessor.PerformUpdate();
 			}
 			return undo;
+		}
+
+		/// <summary>
+		/// InvokeWithUndo(bool) for callers that name the refresh flag withAnnulation.
+		/// </summary>
+		public Command InvokeWithUndo(bool? withAnnulation)
+		{
+			return InvokeWithUndo(withAnnulation ?? true);
+		}
+
+		/// <summary>
+		/// Runs the command alone: no undo step is kept and the views are not refreshed, as for a
+		/// step inside another command.
+		/// </summary>
+		public void BlankInvoke()
+		{
+			RunInternal();
 		}
 
 		public override string ToString()

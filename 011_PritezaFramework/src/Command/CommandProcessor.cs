@@ -26,6 +26,22 @@ namespace Priteza.Framework.Command
 		public ProcessorState State { get; private set; }
 
 		/// <summary>
+		/// The undo steps, newest on top; read only to show what Undo would reverse.
+		/// </summary>
+		public Stack<Command> UndoStack
+		{
+			get { return undoStack; }
+		}
+
+		/// <summary>
+		/// The redo steps, newest on top.
+		/// </summary>
+		public Stack<Command> RedoStack
+		{
+			get { return redoStack; }
+		}
+
+		/// <summary>
 		/// Runs the command; when it is considerable and changed something, its undo becomes the
 		/// newest step and the redo history is dropped. With update the views are refreshed
 		/// right away.

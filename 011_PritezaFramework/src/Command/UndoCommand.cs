@@ -8,6 +8,15 @@ namespace Priteza.Framework.Command
 	{
 		private readonly Command command;
 
+		/// <summary>
+		/// An undo with no command to hand back: running it reverses the change and records no
+		/// redo.
+		/// </summary>
+		protected UndoCommand()
+			: this(null)
+		{
+		}
+
 		protected UndoCommand(Command command)
 			: base(command == null ? string.Empty : command.Description)
 		{
@@ -26,12 +35,43 @@ namespace Priteza.Framework.Command
 			get { return command; }
 		}
 
-		protected abstract void DoUndo();
+		/// <summary>
+		/// Restores the earlier state. Undo commands that do their work in DoCommand leave it
+		/// empty.
+		/// </summary>
+		protected virtual void DoUndo()
+		{
+		}
 
 		protected override Command DoCommand()
 		{
+			return RunWrappedCommand();
+		}
+
+		/// <summary>
+		/// The command this one reverses, which redoes the change; DoNothing when there is none.
+		/// </summary>
+		protected Command GetRedoCommand()
+		{
+			return command ?? DoNothing;
+		}
+
+		/// <summary>
+		/// The undo step of this class: runs DoUndo and hands back the wrapped command as the
+		/// redo. Overrides of DoCommand end with it after their own restoring.
+		/// </summary>
+		protected Command RunWrappedCommand()
+		{
 			DoUndo();
-			return command;
+			return GetRedoCommand();
+		}
+
+		/// <summary>
+		/// GetRedoCommand under the hashed name some callers use.
+		/// </summary>
+		protected Command __n088a59980ed98694be5dd180()
+		{
+			return GetRedoCommand();
 		}
 	}
 }

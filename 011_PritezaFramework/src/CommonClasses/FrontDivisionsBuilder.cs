@@ -99,7 +99,7 @@ namespace CommonClasses
                 // The DefaultClearance cell is added to the first division after the two doors, as
                 // a door-type cell. That is why it is not part of the list passed to
                 // FrontDivisionsForDoors.
-                AddFrontCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, IDMFrontCellTypes.be_ft_dvirka);
+                AddFrontCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, IDMFrontCellTypes.Doors);
                 return frontDivisions;
             }
 
@@ -1560,7 +1560,7 @@ namespace CommonClasses
                     IDMFrontDivisions frontDivisions = FrontDivisionsForU(new List<int> { 287, 287 }, 2, isRightHinged ? 1 : 3, 1, 1, 0);
                     // After the two doors, the DefaultClearance cell is given type 2. This is what
                     // separates the "-03" variants.
-                    SetFrontCellType(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, 2);
+                    AppendFrontCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, 2);
                     return frontDivisions;
                 }
 
@@ -1601,7 +1601,7 @@ namespace CommonClasses
                     idmObject.Hinge = isRightHinged ? RightInsertCode : LeftInsertCode;
                     idmObject.TypeKey.TK_FRONT_APPEARANCE = (uint)IDMFrontAppearanceTypes.be_vzhled_dvirek_plny_jednoduchy_dle_vyroby_dvirek;
                     IDMFrontDivisions frontDivisions = FrontDivisionsForU(new List<int> { 287, 287 }, 2, isRightHinged ? 1 : 3, 1, 0, 0);
-                    SetFrontCellType(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, 2);
+                    AppendFrontCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultClearance, 2);
                     return frontDivisions;
                 }
             }
@@ -3404,6 +3404,14 @@ namespace CommonClasses
 
             // No branch recognised the code, so no layout is given.
             return null;
+        }
+
+        /// <summary>
+        /// Marks the cabinet as a 45 degree shape (GB45, PGB45).
+        /// </summary>
+        private static void Add45DegreeAngle(IDMObject idmObject)
+        {
+            idmObject.TypeKey.TK_SHAPE = (uint)IDMShapeKeys.Degree45;
         }
     }
 }

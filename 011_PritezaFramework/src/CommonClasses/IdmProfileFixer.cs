@@ -20,7 +20,7 @@ namespace CommonClasses
                 return;
             }
 
-            if (idmObject.BaseType == IDMTypeKeys.Floor)
+            if (idmObject.BaseType == IDMTypeKeys.BaseCabinet)
             {
                 if (idmObject.CarcaseShapeNumber == "996" || idmObject.CarcaseShapeNumber == "0")
                 {

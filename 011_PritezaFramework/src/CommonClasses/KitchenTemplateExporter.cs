@@ -49,7 +49,7 @@ namespace CommonClasses
 				if (idmobjectData != null)
 				{
 					IDMObject idmobject = idmobjectData.IDMObject;
-					if (idmobject.BaseType == IDMTypeKeys.TallUnit)
+					if (idmobject.BaseType == IDMTypeKeys.TallCabinet)
 					{
 						// Tall units go into both the base and wall lists so that each run can end
 						// against them. Their brand is still counted only once.
@@ -191,7 +191,7 @@ namespace CommonClasses
 				{
 					// Every other cabinet is always shifted. For example, with reference point
 					// (1200, 300), a start of (1500, 300) becomes (300, 0).
-					if (kitchenTemplateObjectProperties.IdmObject.BaseType != IDMTypeKeys.TallUnit || includeBorders)
+					if (kitchenTemplateObjectProperties.IdmObject.BaseType != IDMTypeKeys.TallCabinet || includeBorders)
 					{
 						kitchenTemplateObjectProperties.Segment.P1 += vector2D;
 						kitchenTemplateObjectProperties.Segment.P2 += vector2D;
@@ -209,13 +209,13 @@ namespace CommonClasses
 		{
 			IDMTypeKeys baseType = idmObj.BaseType;
 			// Tall units pass here too, but the caller tests for them first.
-			if (baseType == IDMTypeKeys.BaseUnit || baseType == IDMTypeKeys.TallUnit)
+			if (baseType == IDMTypeKeys.BaseCabinet || baseType == IDMTypeKeys.TallCabinet)
 			{
 				return true;
 			}
 			// Accessories count as base cabinets only when they are base fillers or base end
 			// panels.
-			if (baseType == IDMTypeKeys.Accessory)
+			if (baseType == IDMTypeKeys.GeneralAccesories)
 			{
 				if (idmObj.EquipmentTypes.Contains(IDMEquipmentTypes.BaseFiller))
 				{
@@ -228,13 +228,13 @@ namespace CommonClasses
 
 		private static bool IsPanel(IDMObject idmObj)
 		{
-			return idmObj.BaseType == IDMTypeKeys.Accessory && idmObj.OrderNumber.ToUpperInvariant() == "FVQ";
+			return idmObj.BaseType == IDMTypeKeys.GeneralAccesories && idmObj.OrderNumber.ToUpperInvariant() == "FVQ";
 		}
 
 		private static bool IsWallCabinet(IDMObject idmObj)
 		{
 			IDMTypeKeys baseType = idmObj.BaseType;
-			return baseType == IDMTypeKeys.WallUnit || baseType == IDMTypeKeys.TopUnit;
+			return baseType == IDMTypeKeys.WallCabinet || baseType == IDMTypeKeys.WorktopTopCabinet;
 		}
 
 		private static bool IsEquipment(IDMObject idmObj)
@@ -249,7 +249,7 @@ namespace CommonClasses
 			{
 				return idmObj.HasEquipment(IDMEquipmentTypes.Appliance);
 			}
-			return idmObj.BaseType == IDMTypeKeys.Hob || (idmObj.BaseType == IDMTypeKeys.Oven || idmObj.BaseType == IDMTypeKeys.Extractor);
+			return idmObj.BaseType == IDMTypeKeys.GasAppliance || (idmObj.BaseType == IDMTypeKeys.ElectricalAppliance || idmObj.BaseType == IDMTypeKeys.Chimney);
 		}
 
 		/// <summary>

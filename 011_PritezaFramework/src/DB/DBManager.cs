@@ -37,9 +37,7 @@ namespace Priteza.Framework.DB
         {
             if (adapter == null) throw new ArgumentNullException("adapter");
 
-            // The given adapter is not stored directly; it is wrapped in EdgeMSAccessDBAdapter,
-            // and Adapter returns that wrapper.
-            m_Adapter = new EdgeMSAccessDBAdapter(adapter);
+            m_Adapter = adapter;
         }
         #endregion
 

@@ -43,6 +43,20 @@ namespace Priteza.Framework.DB
         }
 
         /// <summary>
+        /// Reads unsigned int by name
+        /// </summary>
+        /// <param name="name">Column name</param>
+        /// <param name="defaultValue"></param>
+        /// <returns></returns>
+        public uint GetUInt(string name, uint defaultValue = 0)
+        {
+            var value = Reader[name];
+            if (value != DBNull.Value)
+                return (uint)(Int64)value;
+            return defaultValue;
+        }
+
+        /// <summary>
         /// Reads double by name
         /// </summary>
         /// <param name="name">Column name</param>

@@ -34,7 +34,7 @@ namespace Priteza.Framework.Document
         /// </summary>
         public GroupObject GetNewGroupObject(CreateGroupObjectType type)
         {
-            if (type == CreateGroupObjectType.CurrentObject)
+            if (type == CreateGroupObjectType.FromSelector)
             {
                 return (GroupObject)this.Current.DeepClone();
             }
@@ -79,7 +79,7 @@ namespace Priteza.Framework.Document
         /// </summary>
         public GroupObject GetNewGroupObjectReference(CreateGroupObjectType type)
         {
-            if (type == CreateGroupObjectType.CurrentObject)
+            if (type == CreateGroupObjectType.FromSelector)
             {
                 return this.Current;
             }

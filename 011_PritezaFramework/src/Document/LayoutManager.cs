@@ -566,7 +566,7 @@ namespace Priteza.Framework.Document
 			if (PlaceShower)
 			{
 				ISanitary san = null;
-				if (Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Flat)
+				if (Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Drain)
 				{
 					if (Get.GroupObjectSelector.ShowerGroup != null)
 					{
@@ -606,7 +606,7 @@ namespace Priteza.Framework.Document
 				if (san != null && san.IsInitialized())
 				{
 					ShowerDrainGroupProperties shwProp = null;
-					if (Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Flat && Get.GroupObjectSelector.ShowerGroup != null)
+					if (Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Drain && Get.GroupObjectSelector.ShowerGroup != null)
 						shwProp = Get.GroupObjectSelector.ShowerGroup.GetProperties();
 					// The shower uses the wash basin's mural type; MuralTypeShower is not read
 					// here.
@@ -892,12 +892,12 @@ namespace Priteza.Framework.Document
 				if (mainGroup == null)
 					continue;
 
-				ShowerTypes shwType = ShowerTypes.Dome;
+				ShowerTypes shwType = ShowerTypes.Tray;
 				if (mainObjectSubType == SanitarySubCategoryTypes.ShowerDrainCommonForWalls)
 				{
 					if (objectsInBasketGroup[0].Item3.SubCategory.Type == SanitarySubCategoryTypes.FlatDrain)
 					{
-						shwType = ShowerTypes.Flat;
+						shwType = ShowerTypes.Drain;
 					}
 				}
 				mainGroup.Add(mainObject.SanitaryObject);
@@ -964,7 +964,7 @@ namespace Priteza.Framework.Document
 			// Adds the selected flat shower group only when no basket shower was found and flat
 			// showers are chosen. Its origin is put at the cut object's X, the group's Y and minus
 			// the height.
-			if (showers != null && showers.Count == 0 && Get.GroupObjectSelector.ShowerGroup != null && Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Flat)
+			if (showers != null && showers.Count == 0 && Get.GroupObjectSelector.ShowerGroup != null && Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Drain)
 			{
 				ShowerDrainGroup shwGrProperties = (ShowerDrainGroup)Get.GroupObjectSelector.ShowerGroup.DeepClone();
 				RoomObject shwGroupMainObj = Get.GroupObjectSelector.ShowerGroup.DrainObject;
@@ -976,7 +976,7 @@ namespace Priteza.Framework.Document
 					shwGroupMainObj.CutOutFillingInMurals = RoomObjectConnectionRegion.IsDrainObjectToBeCut(Get.GroupObjectSelector.ShowerGroup.DrainObject);
 					shwGroup.GlobalConnector.Location = new Point3D(shwGrProperties.CutObject.GlobalConnector.Location.X, shwGrProperties.GlobalConnector.Location.Y, -shwGrProperties.Height);
 					showers.Add(shwGroupMainObj.SanitaryObject);
-					ObjectCombination shwOc = new ObjectCombination(tempSet, shwGroupMainObj, SaniObjectType.Shower, shwGroup, ShowerTypes.Flat, area);
+					ObjectCombination shwOc = new ObjectCombination(tempSet, shwGroupMainObj, SaniObjectType.Shower, shwGroup, ShowerTypes.Drain, area);
 					shwOc.ShowerDrainProperties = shwGrProperties.GetProperties();
 					objectCombinations.Add(shwOc);
 
@@ -1305,7 +1305,7 @@ namespace Priteza.Framework.Document
 				}
 				// Each accepted variant is added to both the local result and
 				// PossibleLayoutParameters, so listeners see it before generation finishes.
-				LayoutParameters parameters = new LayoutParameters(data.Combinations, parameter, 1, 1) { LayoutData = data };
+				LayoutParameters parameters = new LayoutParameters(data.Combinations, order, 1, 1) { LayoutData = data };
 				receivedLayouts.Add(parameters, false);
 				PossibleLayoutParameters.Add(parameters, false);
 				// The first accepted variant becomes current immediately, so the room shows a
@@ -1381,7 +1381,7 @@ namespace Priteza.Framework.Document
 					}
 					else
 					{
-						LayoutParameters parameters = new LayoutParameters(data.Combinations, parameter, 1, 1) { LayoutData = data };
+						LayoutParameters parameters = new LayoutParameters(data.Combinations, order, 1, 1) { LayoutData = data };
 						// With no static types, a second variant that has the same fixture count
 						// as the only one already found is rejected as a duplicate; it still
 						// counts toward the 1000 cap.
@@ -1489,7 +1489,7 @@ namespace Priteza.Framework.Document
 		/// Lazily created and shared by all instances; seeded from TickCount so each process gets a
 		/// different sequence.
 		/// </summary>
-		private static Random RandomGenerator => s_random ?? (s_random = new Random(Environment.TickCount));
+		private static Random RandomGenerator => s_random ?? (s_random = new Random(System.Environment.TickCount));
 
 		/// <summary>
 		/// Fixed placement priority: bath, shower, basin, WC, bidet, radiator, then any other types

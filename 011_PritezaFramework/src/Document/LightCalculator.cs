@@ -216,7 +216,7 @@ namespace Priteza.Framework.Document
         {
             double floorArea = 0;
             double twoLightsIntensity=
-                Get.PritezaSettings?.CurrentUserSettings?.RenderingMode == PritezaRenderingMode.NextGenDefault
+                Get.PritezaSettings?.CurrentUserSettings?.RenderingMode == 1
                     ? NextGenTwoLightsIntensity
                     : ReducedLightIntensity;
 
@@ -319,12 +319,12 @@ namespace Priteza.Framework.Document
         public static List<List<Knot>> GetKnots(Area area, double maxDist)
         {
             List<List<Knot>> result = new List<List<Knot>>();
-            List<Shape> separatedShapes = area.GetSeparatedShapes(true);
+            List<Shape> separatedShapes = ShapeTools.GetSeparatedShapes(area, true);
             List<Point2D> listPoints = new List<Point2D>();
 
             foreach (Shape shape in separatedShapes)
             {
-                listPoints.AddRange(shape.CreatePointsFromShape(true));
+                listPoints.AddRange(ShapeTools.CreatePointsFromShape(shape, true));
             }
 
             result.Add(new List<Knot>());

@@ -2585,7 +2585,7 @@ namespace Priteza.Framework.Document
             var list = new List<Tuple<WallFace, double>>();
             foreach (var room in Get.CurLevel.Rooms)
             {
-                foreach (var face in room.WallFaces)
+                foreach (WallFace face in room.WallFaces)
                 {
                     if (!IsSuitableWallFace(face))
                     {
@@ -2946,7 +2946,7 @@ namespace Priteza.Framework.Document
             var p = default(Point2D);
             foreach (var r2 in aperture.Level.Rooms)
             {
-                foreach (var face in r2.WallFaces)
+                foreach (WallFace face in r2.WallFaces)
                 {
                     if (face.Wall == aperture.Owner)
                     {
@@ -3038,7 +3038,7 @@ namespace Priteza.Framework.Document
             List<Tuple<double, double, double>> result = null;
             foreach (var r in Get.CurLevel.Rooms)
             {
-                foreach (var f in r.WallFaces)
+                foreach (WallFace f in r.WallFaces)
                 {
                     if (skipWithOpenings && HasWindowOrDoor(f))
                     {

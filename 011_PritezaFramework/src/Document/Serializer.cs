@@ -26,6 +26,7 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Framework.Dongle;
 using Priteza.Framework.Util;
 using Priteza.Framework.ModuleCommunications;
+using Logger = Priteza.Datamodel.Document.Logger;
 
 namespace Priteza.Framework.Document
 {

@@ -454,7 +454,7 @@ namespace Priteza.Framework.Document
                        OrderNumber = "uni1", Width = 300, Height = 300, Thickness = 8, JointSize = 3,
                        Description = "Default uni-tile 1", 
                        ImageFileName = "Tiles\\uni1.jpg", 
-                       TileType = new TileType(TileTypes.Main)
+                       TileType = new TileType(TileTypes.UNI)
                    };
             var tsTile = new TSetTileContainer(tile);
             tiles.Add( tsTile );
@@ -488,7 +488,7 @@ namespace Priteza.Framework.Document
                                                     Height = 30, Thickness = 8, JointSize = 3, 
                                                     Description = "Default border-tile 2", 
                                                     ImageFileName = "Tiles\\border2.jpg", 
-                                                    TileType = new TileType(TileTypes.Border)
+                                                    TileType = new TileType(TileTypes.BOR)
                                                 });
             tiles.Add(tsTile);
 
@@ -498,7 +498,7 @@ namespace Priteza.Framework.Document
                                                     Height = 60, Thickness = 8, JointSize = 3, 
                                                     Description = "Default border-tile 1", 
                                                     ImageFileName = "Tiles\\border1.jpg", 
-                                                    TileType = new TileType(TileTypes.Border)
+                                                    TileType = new TileType(TileTypes.BOR)
                                                 });
             tiles.Add(tsTile);
             
@@ -507,7 +507,7 @@ namespace Priteza.Framework.Document
                                                     Series= defaultSeries, 
                                                     OrderNumber= "decoration", Width= 300, Height= 300, Thickness= 8, JointSize= 3, 
                                                     Description= "Default decoration-tile", ImageFileName= "Tiles\\deko1.jpg", 
-                                                    TileType= new TileType(TileTypes.Decor)
+                                                    TileType= new TileType(TileTypes.DEK)
                                                 });
             tiles.Add(tsTile);
 
@@ -516,7 +516,7 @@ namespace Priteza.Framework.Document
                                                     Series= defaultSeries, 
                                                     OrderNumber= "border_corner", Width= 60, Height= 60, Thickness= 8, JointSize= 3, 
                                                     Description= "Default border-corner tile", ImageFileName= "Tiles\\bordercorner.jpg",
-                                                    TileType= new TileType(TileTypes.BorderCorner)
+                                                    TileType= new TileType(TileTypes.ECK)
                                                 });
             tiles.Add(tsTile);
 			

@@ -11,18 +11,18 @@ namespace Priteza.Framework.Document
     {
         #region IVariationsManager Members
 
-        public RoomSnapshot LoadSnapshot(string variationName) => fc.LoadSnapshot(variationName);
+        public RoomSnapshot LoadSnapshot(string variationName) => Priteza.Framework.Serializing.VariationsSerializer.LoadSnapshot(variationName);
 
-		public void SaveSnapshot(RoomSnapshot snapshot) => fc.SaveSnapshot(snapshot);
+		public void SaveSnapshot(RoomSnapshot snapshot) => Priteza.Framework.Serializing.VariationsSerializer.SaveSnapshot(snapshot);
 
         /// <summary>
         /// Saves the whole snapshot; there is no separate path that stores only the info.
         /// </summary>
-        public void SaveSnapshotInfo(RoomSnapshot snapshot) => fc.SaveSnapshot(snapshot);
+        public void SaveSnapshotInfo(RoomSnapshot snapshot) => Priteza.Framework.Serializing.VariationsSerializer.SaveSnapshot(snapshot);
 
-        public void RemoveSnapshot(RoomSnapshot snapshot) =>fc.RemoveSnapshot(snapshot);
+        public void RemoveSnapshot(RoomSnapshot snapshot) => Priteza.Framework.Serializing.VariationsSerializer.RemoveSnapshot(snapshot);
 
-		public void RemoveSnapshot(string name) => fc.RemoveSnapshot(name);
+		public void RemoveSnapshot(string name) => Priteza.Framework.Serializing.VariationsSerializer.RemoveSnapshot(name);
 
 		#endregion
 

@@ -7,5 +7,12 @@ namespace Priteza.Framework.DraftElements
 	{
 		Standard = 0,
 		Local = 1,
+		// Editing the draft of a view through a plan element of the output page.
+		Remote = 2,
+		// Names the callers use: elements drawn into the draft (and the plan overview with its
+		// elevation marks) are the standard mode, elements of the current project page the local one.
+		Draft = Standard,
+		Overview = Standard,
+		Project = Local,
 	}
 }

@@ -13,6 +13,7 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Framework.Diagnostics;
+using View = Priteza.Framework.UI.View;
 
 namespace Priteza.Framework.DraftElements
 {

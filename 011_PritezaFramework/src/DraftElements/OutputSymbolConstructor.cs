@@ -228,8 +228,8 @@ namespace Priteza.Framework.DraftElements
 
                     // A real hatch replaces the background fill; an undefined or void hatch falls
                     // back to the background colour.
-                    if (label.Hatch != Datamodel.BuildingMaterials.Hatches.Undefined &&
-                        label.Hatch != Datamodel.BuildingMaterials.Hatches.VoidHatch)
+                    if (label.Hatch != Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.Undefined &&
+                        label.Hatch != Datamodel.Priteza.Datamodel.BuildingMaterials.Hatches.None)
                     {
                         PritezaGraphic2D graphic = new PritezaGraphic2D();
                         graphic.Graphics = graphics;
@@ -525,7 +525,7 @@ namespace Priteza.Framework.DraftElements
             res.Add(304002, EELECTRICAL_GROUP + "\\" + "Ceiling diffuser");
 
             //electrical
-            foreach (var subCategory in SanitaryObjectTypeManager.Instance.GetCategory(SanitaryCategoryTypes.ElectricalObject).SubCategories)
+            foreach (var subCategory in SanitaryObjectTypeManager.Instance.GetCategory(SanitaryCategoryTypes.Electrical).SubCategories)
             {
                 foreach (var objectType in subCategory.ObjectTypes)
                 {

@@ -49,14 +49,14 @@ namespace Priteza.Framework.DraftElements
                     new Rectangle2D(0, 0, symbol1.Width / (innerScale * 10), symbol1.Height / (innerScale * 10));
                 // The rectangle starts at the origin, so the symbol's transformation places it and
                 // rotates it.
-                AffineTransformation2D transformation = Symbol.GetTransformation(rectangle);
+                AffineTransform transformation = Symbol.GetTransformation(rectangle);
                 return transformation.CreateTransformedShape(rectangle);
             }
             PictureOutputSymbol symbol = Symbol as PictureOutputSymbol;
             if (symbol != null)
             {
                 Rectangle2D shape = symbol.Shape;
-                AffineTransformation2D transformation = Symbol.GetTransformation(shape);
+                AffineTransform transformation = Symbol.GetTransformation(shape);
                 return transformation.CreateTransformedShape(shape);
             }
             else

@@ -261,7 +261,7 @@ namespace Priteza.Framework.DraftElements
 					{
 						SanitaryObjectType type = SanitaryObjectTypeManager.Instance.MapObjectTypes[kvp.Key];
 						// Blind subcategory types start hidden on the floor.
-						if (type?.SubCategory != null && (int)type.SubCategory.Type == (int)SanitaryObjectSubCategoryType.Blind)
+						if (type?.SubCategory != null && (int)type.SubCategory.Type == (int)SanitarySubCategoryTypes.Blinds)
 						{
 							showOnFloor = false;
 						}
@@ -303,7 +303,7 @@ namespace Priteza.Framework.DraftElements
 							{
 								showOnFloor = uint.Parse(objectTypeIdElement.Attributes[SETTINGS_FLOOR].InnerText);
 							}
-							else if (type?.SubCategory != null && (int)type.SubCategory.Type == (int)SanitaryObjectSubCategoryType.Blind)
+							else if (type?.SubCategory != null && (int)type.SubCategory.Type == (int)SanitarySubCategoryTypes.Blinds)
 							{
 								showOnFloor = 0;
 							}

@@ -145,7 +145,6 @@ namespace Priteza.Framework.Edition
 			this.currentEdtion = new Edition();
 		}
 
-        public delegate void EditionLoadedDelegate();
         public event EditionLoadedDelegate EditionLoadedEvent;
         /// <summary>
         /// LoadEdition does not raise this; the caller raises it once it is ready.

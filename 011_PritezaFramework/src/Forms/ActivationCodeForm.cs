@@ -12,6 +12,7 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
+using aq;
 
 namespace Priteza.Framework.Forms
 {
@@ -639,7 +640,7 @@ namespace Priteza.Framework.Forms
 				{
 					if (item.ID == MAIN_PROGRAM_ID)
 					{
-						if (!ProtectionManager.IsCodeOK(actCode, false))
+						if (!IsActivationCodeOK(actCode))
 						{
 							// A bad main code aborts before the user info and settings are saved.
 							PritezaMessageBox.Show(item.ProductName + ": " + FrameworkStrings.I_A_C, PritezaMessageBoxTypes.Error);
@@ -659,7 +660,7 @@ namespace Priteza.Framework.Forms
 							// The code is assigned to the add-on before it is checked, so an
 							// invalid add-on code is still kept.
 							addon.ActivationCode = actCode;
-							if (!ProtectionManager.IsAddOnActivationRight(addon))
+							if (!IsAddOnActivationCodeValid(addon))
 							{
 								// A bad add-on code only shows a message. The loop goes on, and
 								// the settings are saved anyway.
@@ -907,14 +908,14 @@ namespace Priteza.Framework.Forms
 		private void CreateAddonItems(ImageList imageList)
 		{
 			//Creating item for each product
-			ProgramItem[] items = GetAllProgramItems();
+			ProgramItem[] items = GetAddOnItems().ToArray();
 			foreach (ProgramItem toAdd in items)
 			{
 				ListViewItem item = new ListViewItem(toAdd.ProductName);
 				item.Tag = toAdd;
 
 				bool isAllowed = AddOnsManager.IsAllowed(toAdd.ID);
-				bool isTrial = ProtectionManager.IsCodeTrial(Get.PritezaSettings.ActivationCode);
+				bool isTrial = IsCodeTrial(Get.PritezaSettings.ActivationCode);
 				string redPostfix = string.Empty;
 
 				//Generating and adding image for each item
@@ -941,12 +942,12 @@ namespace Priteza.Framework.Forms
 		/// <returns></returns>
 		private ListViewItem CreateMainProgramItem(ImageList imageList)
 		{
-			ProgramItem mainProgramItem = GetMainProgramItem();
+			ProgramItem mainProgramItem = GetSoftwareItem();
 			ListViewItem item = new ListViewItem(mainProgramItem.ProductName);
 			item.Tag = mainProgramItem;
 
-			bool isTheMainOk = ProtectionManager.IsCodeOK(Get.PritezaSettings.ActivationCode, false);
-			bool isTrial = ProtectionManager.IsCodeTrial(Get.PritezaSettings.ActivationCode);
+			bool isTheMainOk = IsActivationCodeOK(Get.PritezaSettings.ActivationCode);
+			bool isTrial = IsCodeTrial(Get.PritezaSettings.ActivationCode);
 			string redPostfix = isTheMainOk ? string.Empty : "_";
 			string mainImgName = "\\Activation\\MainApp" + redPostfix + ".ico";
 			Icon mainImg = Get.SkinManager.GetIconById(mainImgName, 128);
@@ -1024,14 +1025,14 @@ namespace Priteza.Framework.Forms
 
 			// Trial text appears only for a non-empty code that the protection manager reports as
 			// a trial. Otherwise the label stays cleared.
-			if (!string.IsNullOrEmpty(item.ActivationCode) && ProtectionManager.IsCodeTrial(item.ActivationCode))
+			if (!string.IsNullOrEmpty(item.ActivationCode) && IsCodeTrial(item.ActivationCode))
 			{
 				int remainingDays = 0;
 				if (item.ID == MAIN_PROGRAM_ID)
 				{
-					if (ProtectionManager.IsCodeOK(item.ActivationCode, false) && ProtectionManager.IDM.MainAppInfo != null)
+					if (IsActivationCodeOK(item.ActivationCode) && TrialManager.Instance.MainAppInfo != null)
 					{
-						remainingDays = ProtectionManager.IDM.MainAppInfo.RemainDays;
+						remainingDays = TrialManager.Instance.MainAppInfo.RemainDays;
 					}
 				}
 				else
@@ -1041,11 +1042,11 @@ namespace Priteza.Framework.Forms
 					{
 						int day = 0;
 						DateTime date = default(DateTime);
-						ProtectionManager.ExtractDateFromActivationCode(item.ActivationCode, addon.ID, ref day, ref date);
+						LicenseCore.Coder.DecodeCode(item.ActivationCode, addon.ID, ref day, ref date);
 						// AllowRunAddon is called before CheckTrialInfo with the same day, code
 						// and date. Keep that order when changing either call.
-						ProtectionManager.IDM.AllowRunAddon(addon.Name, day, item.ActivationCode, date, 0);
-						TrialInfo ti = ProtectionManager.IDM.CheckTrialInfo(addon.Name, day, item.ActivationCode, date, false);
+						TrialManager.Instance.AllowRunAddon(addon.Name, day, item.ActivationCode, date, 0);
+						TrialInfo ti = TrialManager.Instance.GetAddOnTrialInfo(addon.Name, day, item.ActivationCode, date, false);
 						if (ti != null)
 						{
 							remainingDays = ti.RemainDays;
@@ -1144,7 +1145,7 @@ namespace Priteza.Framework.Forms
 		private void OnMTextBoxHIDLoad(object sender, EventArgs e)
 		{
 			// The hardware ID is filled in on Load, before the form is first shown.
-			m_textBoxHID.Text = ProtectionManager.GetHardwareID2();
+			m_textBoxHID.Text = GetHardwareID();
 		}
 
 		/// <summary>
@@ -1204,7 +1205,7 @@ namespace Priteza.Framework.Forms
 			if (m_shown)
 				return; //Forcing only on show event
 
-			if (!string.IsNullOrEmpty(m_textBoxActCode.Text) && ProtectionManager.IsCodeOK(m_textBoxActCode.Text, false))
+			if (!string.IsNullOrEmpty(m_textBoxActCode.Text) && IsActivationCodeOK(m_textBoxActCode.Text))
 			{
 				// Only a valid stored code triggers validation, so missing user data is flagged at
 				// once.
@@ -1277,7 +1278,7 @@ namespace Priteza.Framework.Forms
 			body += m_labelCompany.Text + ": " + m_textBoxCompany.Text + "%0D%0A";
 			body += m_labelEmail.Text + ": " + m_textBoxEmail.Text + "%0D%0A";
 			body += m_labelName.Text + ": " + m_textBoxName.Text + "%0D%0A";
-			body += @"PriteZa Premium " + FrameworkStrings.VERSION + ": " + BaseActivationCodeForm.GetCurrentVersion() + "%0D%0A";
+			body += @"PriteZa Premium " + FrameworkStrings.VERSION + ": " + BaseActivationCodeForm.GetVersion() + "%0D%0A";
 			body += "%0D%0A";
 			body += FrameworkStrings.REQUEST_ACTIVATION_FOR + ":";
 			body += "%0D%0A";

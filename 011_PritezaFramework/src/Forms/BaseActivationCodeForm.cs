@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.Datamodel.Coding;
 using Priteza.Framework.Coding;
 using Priteza.Framework.AddOn;
 using aq;
@@ -22,19 +21,19 @@ namespace Priteza.Framework.Forms
 
         protected bool IsActivationCodeOK(string myCode)
         {
-            return Lc.IsActivationCodeOK(myCode, false);
+            return LicenseCore.Coder.CheckActivationCode(myCode, false);
         }
         protected bool IsCodeTrial(string myCode)
         {
-            return Lc.IsCodeTrial(myCode);
+            return LicenseCore.Coder.IsCodeTrial(myCode);
         }
         protected bool IsAddOnActivationCodeValid(AddOnInfo addOn)
         {
-            return Lc.IsAddOnActivationCodeValid(addOn);
+            return LicenseCore.Coder.CheckActivationCode(addOn);
         }
         protected string GetHardwareID()
         {
-            return Lc.GetHardwareID2();
+            return LicenseCore.Coder.GetHardwareID2();
         }
 
         /// <summary>
@@ -70,11 +69,11 @@ namespace Priteza.Framework.Forms
 
                     // Decoding fills the code type and expiration date that the trial manager
                     // needs in the next two calls; maxRunCount is always passed as zero.
-                    Lc.DecodeCode(item.ActivationCode, addOn.ID, ref type, ref expirationDate);
+                    LicenseCore.Coder.DecodeCode(item.ActivationCode, addOn.ID, ref type, ref expirationDate);
                     // Registers the add-on run with the trial manager before its trial info is
                     // read.
                     TrialManager.Instance.AllowRunAddon(addOn.Name, type, item.ActivationCode, expirationDate, maxRunCount);
-                    TrialInfo addonTrialInfo = TrialManager.Instance.GetAddonTrialInfo(addOn.Name, type, item.ActivationCode, expirationDate, false);
+                    TrialInfo addonTrialInfo = TrialManager.Instance.GetAddOnTrialInfo(addOn.Name, type, item.ActivationCode, expirationDate, false);
                     if (addonTrialInfo != null)
                     {
                         nRemainDays = addonTrialInfo.RemainDays;

@@ -4,6 +4,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
+using View = System.Windows.Forms.View;
 using Priteza.Framework.Util;
 using System.ComponentModel;
 

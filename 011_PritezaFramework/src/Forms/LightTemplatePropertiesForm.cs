@@ -12,14 +12,12 @@ using Priteza.Datamodel.Architect.Edges;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Forms;
-using Priteza.Framework.Resources;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 
-using FrameworkStrings = Priteza.Framework.Resources.Strings;
 
 #endregion
 
@@ -342,7 +340,7 @@ namespace Priteza.Framework.Forms
             0,
             0,
             0});
-            this.m_numericFillLightBrightnessPerSqm.MeasurementSystem = Priteza.Datamodel.Unit.MeasurementSystem.Metric;
+            this.m_numericFillLightBrightnessPerSqm.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericFillLightBrightnessPerSqm.Minimum = new decimal(new int[] {
             1,
             0,
@@ -356,7 +354,7 @@ namespace Priteza.Framework.Forms
             this.m_numericFillLightBrightnessPerSqm.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericFillLightBrightnessPerSqm.TabIndex = 8;
             this.m_numericFillLightBrightnessPerSqm.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericFillLightBrightnessPerSqm.UnitID = Priteza.Datamodel.Unit.UnitID.none;
+            this.m_numericFillLightBrightnessPerSqm.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericFillLightBrightnessPerSqm.UseUnitsFromSettings = false;
             this.m_numericFillLightBrightnessPerSqm.Value = new decimal(new int[] {
             500,
@@ -435,7 +433,7 @@ namespace Priteza.Framework.Forms
             0,
             0,
             0});
-            this.m_numericFillLightBrightness.MeasurementSystem = Priteza.Datamodel.Unit.MeasurementSystem.Metric;
+            this.m_numericFillLightBrightness.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericFillLightBrightness.Minimum = new decimal(new int[] {
             100,
             0,
@@ -449,7 +447,7 @@ namespace Priteza.Framework.Forms
             this.m_numericFillLightBrightness.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericFillLightBrightness.TabIndex = 6;
             this.m_numericFillLightBrightness.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericFillLightBrightness.UnitID = Priteza.Datamodel.Unit.UnitID.none;
+            this.m_numericFillLightBrightness.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericFillLightBrightness.UseUnitsFromSettings = false;
             this.m_numericFillLightBrightness.Value = new decimal(new int[] {
             100,
@@ -683,7 +681,7 @@ namespace Priteza.Framework.Forms
             0,
             0,
             0});
-            this.m_numericMinDistaceForWallText.MeasurementSystem = Priteza.Datamodel.Unit.MeasurementSystem.Metric;
+            this.m_numericMinDistaceForWallText.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericMinDistaceForWallText.Minimum = new decimal(new int[] {
             100,
             0,
@@ -697,7 +695,7 @@ namespace Priteza.Framework.Forms
             this.m_numericMinDistaceForWallText.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericMinDistaceForWallText.TabIndex = 12;
             this.m_numericMinDistaceForWallText.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericMinDistaceForWallText.UnitID = Priteza.Datamodel.Unit.UnitID.none;
+            this.m_numericMinDistaceForWallText.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericMinDistaceForWallText.UseUnitsFromSettings = true;
             this.m_numericMinDistaceForWallText.Value = new decimal(new int[] {
             800,
@@ -767,7 +765,7 @@ namespace Priteza.Framework.Forms
             0,
             0,
             0});
-            this.m_numericMinDistaceForHolesText.MeasurementSystem = Priteza.Datamodel.Unit.MeasurementSystem.Metric;
+            this.m_numericMinDistaceForHolesText.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericMinDistaceForHolesText.Minimum = new decimal(new int[] {
             100,
             0,
@@ -781,7 +779,7 @@ namespace Priteza.Framework.Forms
             this.m_numericMinDistaceForHolesText.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericMinDistaceForHolesText.TabIndex = 10;
             this.m_numericMinDistaceForHolesText.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericMinDistaceForHolesText.UnitID = Priteza.Datamodel.Unit.UnitID.none;
+            this.m_numericMinDistaceForHolesText.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericMinDistaceForHolesText.UseUnitsFromSettings = true;
             this.m_numericMinDistaceForHolesText.Value = new decimal(new int[] {
             300,
@@ -881,7 +879,7 @@ namespace Priteza.Framework.Forms
             0,
             0,
             0});
-            this.m_numericFocusLightBrightness.MeasurementSystem = Priteza.Datamodel.Unit.MeasurementSystem.Metric;
+            this.m_numericFocusLightBrightness.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericFocusLightBrightness.Minimum = new decimal(new int[] {
             1,
             0,
@@ -895,7 +893,7 @@ namespace Priteza.Framework.Forms
             this.m_numericFocusLightBrightness.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericFocusLightBrightness.TabIndex = 6;
             this.m_numericFocusLightBrightness.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericFocusLightBrightness.UnitID = Priteza.Datamodel.Unit.UnitID.none;
+            this.m_numericFocusLightBrightness.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericFocusLightBrightness.UseUnitsFromSettings = false;
             this.m_numericFocusLightBrightness.Value = new decimal(new int[] {
             100,
@@ -1975,9 +1973,9 @@ namespace Priteza.Framework.Forms
 
 		private void m_pictureBoxIes_Click(object sender, EventArgs e)
 		{
-			if (Priteza.Framework.CommonForms.IesLibraryForm.ShowDialog(this) == DialogResult.OK)
+			if (Priteza.Framework.Forms.CommonForms.IesLibraryForm.ShowDialog(this) == DialogResult.OK)
 			{
-				IesLightMap map = Priteza.Framework.CommonForms.IesLibraryForm.SelectedLightMap;
+				IesLightMap map = Priteza.Framework.Forms.CommonForms.IesLibraryForm.SelectedLightMap;
 
 				if (map == null)
 				{
@@ -1994,11 +1992,11 @@ namespace Priteza.Framework.Forms
 		{
 			// The library dialog is shared and static, so the current id is given to it before it
 			// is shown.
-			Priteza.Framework.CommonForms.LightsLibraryForm.SelectedLightId = this.FillLightId;
+			Priteza.Framework.Forms.CommonForms.LightsLibraryForm.SelectedLightId = this.FillLightId;
 
-			if (Priteza.Framework.CommonForms.LightsLibraryForm.ShowDialog() == DialogResult.OK)
+			if (Priteza.Framework.Forms.CommonForms.LightsLibraryForm.ShowDialog() == DialogResult.OK)
 			{
-				m_currentFillLightId = Priteza.Framework.CommonForms.LightsLibraryForm.SelectedLightId;
+				m_currentFillLightId = Priteza.Framework.Forms.CommonForms.LightsLibraryForm.SelectedLightId;
 
 				// Selecting fires SelectedIndexChanged, which refreshes the info and defaults; an
 				// id not in the cache leaves the combo box unchanged.
@@ -2008,11 +2006,11 @@ namespace Priteza.Framework.Forms
 
 		private void m_pictureBoxFocusLight_Click(object sender, EventArgs e)
 		{
-			Priteza.Framework.CommonForms.LightsLibraryForm.SelectedLightId = this.FocusLightID;
+			Priteza.Framework.Forms.CommonForms.LightsLibraryForm.SelectedLightId = this.FocusLightID;
 
-			if (Priteza.Framework.CommonForms.LightsLibraryForm.ShowDialog() == DialogResult.OK)
+			if (Priteza.Framework.Forms.CommonForms.LightsLibraryForm.ShowDialog() == DialogResult.OK)
 			{
-				m_currentFocusLightId = Priteza.Framework.CommonForms.LightsLibraryForm.SelectedLightId;
+				m_currentFocusLightId = Priteza.Framework.Forms.CommonForms.LightsLibraryForm.SelectedLightId;
 
 				SelectSanitaryInComboBox(m_currentFocusLightId, false);
 			}

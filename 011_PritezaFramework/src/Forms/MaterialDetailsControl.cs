@@ -2,7 +2,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Priteza.Framework.Forms.Resources;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 
@@ -11,7 +10,6 @@ using Control = System.Windows.Forms.Control;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Resources;
 
 namespace Priteza.Framework.Forms
 {

@@ -18,7 +18,7 @@ namespace Priteza.Framework.Forms
             {
                 return 0;
             }
-            using (ChoiseDialog choiseDialog = new ChoiseDialog())
+            using (PathSelectionForm choiseDialog = new PathSelectionForm())
             {
                 choiseDialog.TopMost = true;
                 choiseDialog.Text = caption;

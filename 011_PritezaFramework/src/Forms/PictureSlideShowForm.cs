@@ -101,7 +101,7 @@ namespace Priteza.Framework.Forms
             }
 
             WindowState = FormWindowState.Maximized;
-            UIManager.ResizeFormToScreen(this, 0, null);
+            Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, 0, null);
 
 			m_pictureNames = pictureNames;
 			if(currentPictureName.Length > 0)

@@ -56,7 +56,7 @@ namespace Priteza.Framework.Forms
             // an add-on.
             if (ID == m_mainAppID)
             {
-                return Utils.ActivationCode.IsCodeValid(ActivationCode, false);
+                return LicenseCore.Coder.CheckActivationCode(ActivationCode, false);
             }
             else
             {
@@ -73,7 +73,7 @@ namespace Priteza.Framework.Forms
         {
             if (ID == m_mainAppID)
             {
-                return Utils.ActivationCode.IsCodeTrial(ActivationCode);
+                return LicenseCore.Coder.IsCodeTrial(ActivationCode);
             }
             else
             {

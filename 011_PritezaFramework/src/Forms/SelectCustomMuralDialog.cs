@@ -51,7 +51,7 @@ namespace Priteza.Framework.Forms
 		{
 			InitializeComponent();
 
-			AddDetailsControl(m_detailsControl);
+			SetDetailsControl(m_detailsControl);
 		}
 
 
@@ -106,11 +106,11 @@ namespace Priteza.Framework.Forms
 			this.m_listView.Location = new System.Drawing.Point(320, 16);
 			this.m_listView.Size = new System.Drawing.Size(1276, 786);
 			// 
-			// m_treeView
+			// m_foldersTreeControl
 			// 
-			this.m_treeView.ImageSize = new System.Drawing.Size(100, 100);
-			this.m_treeView.Location = new System.Drawing.Point(16, 16);
-			this.m_treeView.Size = new System.Drawing.Size(300, 942);
+			this.m_foldersTreeControl.ImageSize = new System.Drawing.Size(100, 100);
+			this.m_foldersTreeControl.Location = new System.Drawing.Point(16, 16);
+			this.m_foldersTreeControl.Size = new System.Drawing.Size(300, 942);
 			// 
 			// m_splitter
 			// 
@@ -276,7 +276,7 @@ namespace Priteza.Framework.Forms
 			{
 				s = item.Text;
 				CurrentDetails = LoadDetails(fileName);
-				m_currentFileName = GetSelectedFileName();
+				m_currentFileName = GetFileName();
 			}
 
 			// With no selection the control is cleared by passing null details and an empty title.
@@ -431,7 +431,7 @@ namespace Priteza.Framework.Forms
 			GroupObject newObj = null;
 
 			// The return value is ignored; only GetResultFileName below supplies the path.
-			GetSelectedFileName ();
+			GetFileName();
 			
 			string path = GetResultFileName();
 		    string file = path == null ? null : Path.Combine(Get.PritezaSettings.CustomMuralsPath, path);
@@ -473,8 +473,8 @@ namespace Priteza.Framework.Forms
 
 			m_menuItemImportFromFile.Visible = 
 				m_menuItemImportFromFile.Enabled = 
-					m_treeView.SelectedNode != null &&
-					EnableDeleteItem(m_treeView.SelectedNode.Name);
+					m_foldersTreeControl.SelectedNode != null &&
+					EnableDeleteItem(m_foldersTreeControl.SelectedNode.Name);
 
 			bool exist = m_listView.SelectedItem != null;
 
@@ -491,16 +491,16 @@ namespace Priteza.Framework.Forms
 			// conditions.
 			m_menuItemExportToPritezaFiles.Enabled = 
 				exist && 
-					EnableDeleteItem(m_treeView.SelectedNode.Name);
+					EnableDeleteItem(m_foldersTreeControl.SelectedNode.Name);
 
 			m_menuItemDeleteCustomMural.Enabled = 
 				exist &&
-					m_treeView.SelectedNode != null &&
-					EnableDeleteItem(m_treeView.SelectedNode.Name);
+					m_foldersTreeControl.SelectedNode != null &&
+					EnableDeleteItem(m_foldersTreeControl.SelectedNode.Name);
 
 			m_menuItemImportFromFile.Enabled = 
-				m_treeView.SelectedNode != null &&
-					EnableDeleteItem (m_treeView.SelectedNode.Name);
+				m_foldersTreeControl.SelectedNode != null &&
+					EnableDeleteItem (m_foldersTreeControl.SelectedNode.Name);
 		}
 
 
@@ -553,9 +553,9 @@ namespace Priteza.Framework.Forms
 
 		private void OnMenuItemDeleteClick(object sender, System.EventArgs e)
 		{
-			if (m_treeView.SelectedNode != null && EnableDeleteItem (m_treeView.SelectedNode.Name))
+			if (m_foldersTreeControl.SelectedNode != null && EnableDeleteItem (m_foldersTreeControl.SelectedNode.Name))
 				if (m_listView.SelectedItem != null)
-					DeleteSelectedItems();
+					m_menuItemDeleteFolder_Click();
 		}
 
 
@@ -589,7 +589,7 @@ namespace Priteza.Framework.Forms
 				FillListView ();
 
 				//	Just simulate a search term, which immediately displays the file's content.
-			    RefreshSearch();
+			    m_listView.Refresh();
 			}
 		}
 
@@ -615,10 +615,10 @@ namespace Priteza.Framework.Forms
 		    GroupObject obj = GroupObjectUtil.LoadVeltaZaFile(objFileName, true);
 
 			// Get Name of the file to save to. Use the directory of the current item.
-			string fileName = Get.PritezaSettings.CustomMuralsPath + @"\" + m_treeView.RelativeNodePath() + @"\" + Path.GetFileNameWithoutExtension(objFileName) + ".vcm";
+			string fileName = Get.PritezaSettings.CustomMuralsPath + @"\" + m_foldersTreeControl.RelativeNodePath() + @"\" + Path.GetFileNameWithoutExtension(objFileName) + ".vcm";
 
 			// Save to vcm group object file
-			GroupObjectUtil.SaveGroupObject (obj, fileName, m_treeView.RelativeNodePath());
+			GroupObjectUtil.SaveGroupObject (obj, fileName, m_foldersTreeControl.RelativeNodePath());
 		}
 	}
 }

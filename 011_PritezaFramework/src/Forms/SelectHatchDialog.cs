@@ -4,6 +4,7 @@ using Priteza.Datamodel.Details.Common;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
+using View = System.Windows.Forms.View;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.Util;
 using Priteza.Geom2D.Shapes;
@@ -188,7 +189,7 @@ namespace Priteza.Framework.Forms
                     return m_imageNone;
             }
             // An empty size returns the source image at its own size.
-            return size.IsEmpty ? img : img.ResizeImage(size, true);
+            return size.IsEmpty ? img : ImageUtil.ResizeImage(img, size, true);
         }
 
         private void imageListViewHatches_MouseDoubleClick(object sender, MouseEventArgs e)
@@ -198,7 +199,7 @@ namespace Priteza.Framework.Forms
             {
                 var item = m_imageListViewHatches.SelectedItems[0];
                 SelectedHatch = (Hatches)item.Tag;
-                OnOkButton(this, EventArgs.Empty);
+                OkButton.PerformClick();
             }
         }
 
@@ -291,7 +292,7 @@ namespace Priteza.Framework.Forms
                 hp.LineColor = properties.HatchColor;
                 hp.Angle = properties.Angle;
                 hp.LineStep = properties.LineStep;
-                var hatch = PritezaGraphic2D.CreateHatch(SelectedHatch, hp, gr, matrix, rect.Shape2GraphicsPath(matrix), 6f);
+                var hatch = PritezaGraphic2D.GetHatch(SelectedHatch, hp, gr, matrix, rect.Shape2GraphicsPath(matrix), 6f);
                 hatch.UseGlobalCenter = false;
                 hatch.DrawHatchedShape();
                 using (var pen = new Pen(System.Drawing.Color.Black, 2))

@@ -60,11 +60,11 @@ namespace Priteza.Framework.Forms
 			// Runs after the base load has filled the list, so the sanitary item, moved to
 			// position 0 by FillGroupListView, is found and selected. Nothing is selected when no
 			// item is named Sanitary.
-			ImageListViewItem waterInOutItem = GetDefaultItem(m_imageListView);
+			ImageListViewItem waterInOutItem = GetDefaultItem(GroupListView);
 			if (waterInOutItem != null)
 			{
-				int index = m_imageListView.Items.IndexOf(waterInOutItem);
-				m_imageListView.SetSelectedIndex(index);
+				int index = GroupListView.Items.IndexOf(waterInOutItem);
+				GroupListView.SetSelectedIndex(index);
 			}
 		}
 

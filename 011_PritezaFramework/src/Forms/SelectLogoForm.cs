@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.UI;
+using View = System.Windows.Forms.View;
 using System.ComponentModel;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;

@@ -46,16 +46,16 @@ namespace Priteza.Framework.Forms {
             // Starts the details panel blank so no values show before a texture is selected.
             m_detailsControl.Clear();
 
-            AddDetailsControl(m_detailsControl);
+            SetDetailsControl(m_detailsControl);
 
             // The folder worker and the item worker are both set, so network folders list and
             // accept textures.
-            m_groupList.NetworkFolderWorker = new TextureNetworkFolderWorker();
+            m_foldersTreeControl.NetworkFolderWorker = new TextureNetworkFolderWorker();
             NetworkItemWorker = new TextureNetworkWorker();
 
             // Basket menu items are added or removed each time the menu opens, depending on
             // whether an item is selected.
-            m_contextMenuStrip.Opening += m_contextMenuStrip_Opening;
+            m_contextMenu.Opening += m_contextMenuStrip_Opening;
         }
 
         protected override void InitSkinResources() {
@@ -107,9 +107,9 @@ namespace Priteza.Framework.Forms {
             this.m_listView.LoadingImg = ((System.Drawing.Image)(resources.GetObject("m_listView.LoadingImg")));
             this.m_listView.Location = new System.Drawing.Point(320, 16);
             this.m_listView.Size = new System.Drawing.Size(1296, 810);
-            this.m_groupList.ImageSize = new System.Drawing.Size(100, 100);
-            this.m_groupList.Location = new System.Drawing.Point(16, 16);
-            this.m_groupList.Size = new System.Drawing.Size(300, 966);
+            this.m_foldersTreeControl.ImageSize = new System.Drawing.Size(100, 100);
+            this.m_foldersTreeControl.Location = new System.Drawing.Point(16, 16);
+            this.m_foldersTreeControl.Size = new System.Drawing.Size(300, 966);
             // 
             // m_splitter
             // 
@@ -345,8 +345,8 @@ namespace Priteza.Framework.Forms {
 
             // When an initial material was given, its info is carried over and the new material is
             // created in replace mode.
-            if (m_initialMaterial != null) {
-                ApplyOldMaterialInfo(m_initialMaterial.GetResultMaterial());
+            if (SpecialControl != null) {
+                SetResultFileName(SpecialControl.GetResultMaterial());
                 doReplace = true;
             }
 
@@ -455,16 +455,16 @@ namespace Priteza.Framework.Forms {
                 // The flag stops the separator and the item from being added twice when the menu
                 // opens repeatedly with a selection.
                 if (!this.m_basketItemsAdded) {
-                    m_contextMenuStrip.Items.Add(m_basketSeparator);
-                    m_contextMenuStrip.Items.Add(m_menuItemAddToBasket);
+                    m_contextMenu.Items.Add(m_basketSeparator);
+                    m_contextMenu.Items.Add(m_menuItemAddToBasket);
                 }
                 // Rebuilt on every opening so baskets added or renamed since the last opening
                 // appear.
                 this.FillBasketMenu();
                 this.m_basketItemsAdded = true;
             } else if (this.m_basketItemsAdded) {
-                m_contextMenuStrip.Items.Remove(m_basketSeparator);
-                m_contextMenuStrip.Items.Remove(m_menuItemAddToBasket);
+                m_contextMenu.Items.Remove(m_basketSeparator);
+                m_contextMenu.Items.Remove(m_menuItemAddToBasket);
                 this.m_basketItemsAdded = false;
             }
         }
@@ -544,7 +544,7 @@ namespace Priteza.Framework.Forms {
             ImageUtil.SaveJpeg(str, image, 100);
             // Local folders keep the file. In a network folder the file is kept only when AddItem
             // succeeds.
-            if (!this.m_groupList.IsSelectedNetworkFolder() || NetworkItemWorker.AddItem(str))
+            if (!this.m_foldersTreeControl.IsSelectedNetworkFolder() || NetworkItemWorker.AddItem(str))
                 return;
             File.Delete(str);
         }

@@ -61,11 +61,11 @@ namespace Priteza.Framework.Forms
             this.m_listView.LoadingImg = ((System.Drawing.Image)(resources.GetObject("m_listView.LoadingImg")));
             this.m_listView.Size = new System.Drawing.Size(1606, 958);
             // 
-            // m_treeView
+            // m_foldersTreeControl
             // 
-            this.m_treeView.ImageSize = new System.Drawing.Size(34, 34);
-            this.m_treeView.Location = new System.Drawing.Point(16, 16);
-            this.m_treeView.Size = new System.Drawing.Size(230, 1116);
+            this.m_foldersTreeControl.ImageSize = new System.Drawing.Size(34, 34);
+            this.m_foldersTreeControl.Location = new System.Drawing.Point(16, 16);
+            this.m_foldersTreeControl.Size = new System.Drawing.Size(230, 1116);
             // 
             // m_splitter
             // 
@@ -102,7 +102,7 @@ namespace Priteza.Framework.Forms
                 {
                     string folderName = Path.GetFileName(patternDir);
                     string iconPath = MaterialAssistant.MaterialAssistant.PatternFolderAbsolutePath + "\\" + folderName + ".jpg";
-                    AddStandardFolder(patternDir, iconPath, folderName);
+                    m_foldersTreeControl.CreateSpecialNode(patternDir, iconPath, folderName);
                 }
             }
             catch (Exception ex)
@@ -152,7 +152,7 @@ namespace Priteza.Framework.Forms
         {
             // Files are added to the folder now selected in the tree, built from its root and
             // relative path.
-            string currentPath = m_treeView.RootPath + m_treeView.CurrentFolderPath;
+            string currentPath = m_foldersTreeControl.RootPath + m_foldersTreeControl.CurrentFolderPath;
             try
             {
                 foreach (String file in DragDropHandler.GetTextureFiles(ev.Data))
@@ -168,7 +168,7 @@ namespace Priteza.Framework.Forms
                     }
                     if (DragDropHandler.IsCompatibleTextureFile(newFilePath))
                     {                        
-                        AddFileToList(currentPath, newFilePath);
+                        ImportTextureFile(currentPath, newFilePath);
                     }
                 }
             }
@@ -177,7 +177,7 @@ namespace Priteza.Framework.Forms
                 ErrorManager.Report("SelectTextureDialogEx::DropTextures", ex);
             }
             FillListView();
-            UpdateControlsState();
+            UpdateVisibility();
         }
 
         private void ListViewDragOver(object sender, DragEventArgs e)
@@ -185,7 +185,7 @@ namespace Priteza.Framework.Forms
             // Starts refused, so only a drag that passes both checks gets the Link effect.
             e.Effect = System.Windows.Forms.DragDropEffects.None;
             // Drops are accepted only into folders where items may be deleted.
-            if (!EnableDeleteItem(m_treeView.SelectedNode.Name))
+            if (!EnableDeleteItem(m_foldersTreeControl.SelectedNode.Name))
             {
                 return;
             }

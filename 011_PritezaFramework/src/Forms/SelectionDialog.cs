@@ -257,7 +257,7 @@ namespace Priteza.Framework.Forms
             // This happens once, during form initialisation.
             if (ShowDeleteButton)
             {
-                m_panelControls.Controls.Add(m_buttonDelete);
+                BottomPanel.Controls.Add(m_buttonDelete);
             }
 
             m_menuItemDelete.Text = FrameworkStrings.DELETE;
@@ -411,7 +411,7 @@ namespace Priteza.Framework.Forms
         {
             // A double-click on an item acts as OK. A double-click on empty space does nothing.
             if (m_listView.SelectedItem != null)
-                m_buttonOK_Click(this, EventArgs.Empty);
+                OkButton.PerformClick();
         }
 
         protected virtual string GetPath()

@@ -39,17 +39,17 @@ namespace Priteza.Framework.Forms {
 
             // Both buttons shift left by 94 pixels, and OK grows by the same 94, so the longer
             // send label fits while the right edge stays put.
-            m_btnCancel.Location = new Point(m_btnCancel.Location.X - 94, m_btnCancel.Location.Y);
+            CancelButton.Location = new Point(CancelButton.Location.X - 94, CancelButton.Location.Y);
 
-            m_btnOk.Location = new Point(m_btnOk.Location.X - 94, m_btnOk.Location.Y);
-            m_btnOk.Width += 94;
-            m_btnOk.Text = FrameworkStrings.SEND_ERROR_REPORT;
+            OkButton.Location = new Point(OkButton.Location.X - 94, OkButton.Location.Y);
+            OkButton.Width += 94;
+            OkButton.Text = FrameworkStrings.SEND_ERROR_REPORT;
         }
 
         protected override void InitSkinResources() {
             base.InitSkinResources();
-            this.m_btnOk.Icon = Get.SkinManager.GetIconById("Main\\email.ico", 32);
-            this.m_btnOk.IconMouseOver = Get.SkinManager.GetIconById("Main\\email.ico", 32);
+            this.OkButton.Icon = Get.SkinManager.GetIconById("Main\\email.ico", 32);
+            this.OkButton.IconMouseOver = Get.SkinManager.GetIconById("Main\\email.ico", 32);
         }
 
         /// <summary>

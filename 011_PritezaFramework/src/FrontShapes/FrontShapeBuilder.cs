@@ -183,19 +183,19 @@ internal abstract class FrontShapeBuilder {
             Priteza.Geom2D.Shapes.Rectangle2D shape = new Priteza.Geom2D.Shapes.Rectangle2D(b1, h1, innerWidth, h - h1 - h2);
             area.Subtract(new Priteza.Geom2D.Shapes.Area(shape));
         }
-        Priteza.Geom3D.Plane plane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P1, 0.0), new Priteza.Geom3D.Vector3D(normalizedVector, 0.0), Priteza.Geom3D.Vector3D.OrtZ, filled: false);
+        Priteza.Geom3D.Plane plane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P1, 0.0), new Priteza.Geom3D.Vector3D(normalizedVector, 0.0), Priteza.Geom3D.Vector3D.OrtZ, false);
         Priteza.Geom2D.Point2D backPoint = ((Priteza.Geom2D.StreightLine2D)back).Project(((Priteza.Geom2D.StreightLine2D)front).P1);
         // Extrusion depth is the perpendicular distance from front.P1 to the back line minus
         // depth. For example, a 20 gap and a depth of 1 give 19.
         double endHeight = backPoint.Distance(((Priteza.Geom2D.StreightLine2D)front).P1) - depth;
         Priteza.Geom3D.Objects3d.ExtrudeMaker extrudeMaker = new Priteza.Geom3D.Objects3d.ExtrudeMaker(plane, 0.0, endHeight);
         Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet = extrudeMaker.Extrude(new Priteza.Geom2D.Shapes.Area(area));
-        // Both ends are capped so that the frame is a closed solid; the end cap uses invert: false
+        // Both ends are capped so that the frame is a closed solid; the end cap is not reversed
         // so that its faces point the other way from the start cap.
         Priteza.Geom3D.Objects3d.CapMaker capMaker = new Priteza.Geom3D.Objects3d.CapMaker(plane, extrudeMaker.StartCutPlane);
-        indexedFaceSet.Add(capMaker.Cap(new Priteza.Geom2D.Shapes.Area(area)));
+        indexedFaceSet.Add(capMaker.Cap(new Priteza.Geom2D.Shapes.Area(area), true));
         Priteza.Geom3D.Objects3d.CapMaker cap = new Priteza.Geom3D.Objects3d.CapMaker(plane, extrudeMaker.EndCutPlane);
-        indexedFaceSet.Add(cap.Cap(new Priteza.Geom2D.Shapes.Area(area), invert: false));
+        indexedFaceSet.Add(cap.Cap(new Priteza.Geom2D.Shapes.Area(area), false));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet, mat.TextureOffset, mat.TextureAllignment, mat.TextureHeight, mat.TextureWidth);
         Priteza.Geom3D.Objects3d.MaterialObejct3D child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(mat.Material, indexedFaceSet);
         object3DGroup.Children.Add(child);
@@ -254,24 +254,24 @@ internal abstract class FrontShapeBuilder {
             // The left and right strips mirror each other, so their flip flags and their
             // directions along the front line are opposite, which keeps both faces pointing
             // outward.
-            Priteza.Geom3D.Objects3d.MaterialObejct3D child = CreatePlane(bottomLeft, new Priteza.Geom3D.Vector3D(profileDirection.X, profileDirection.Y), Priteza.Geom3D.Vector3D.OrtZ, profileWidth, h - h1 - h2, profileMat, flip: true);
+            Priteza.Geom3D.Objects3d.MaterialObejct3D child = CreatePlane(bottomLeft, new Priteza.Geom3D.Vector3D(profileDirection.X, profileDirection.Y, 0.0), Priteza.Geom3D.Vector3D.OrtZ, profileWidth, h - h1 - h2, profileMat, flip: true);
             object3DGroup.Children.Add(child);
             Priteza.Geom3D.Point3D bottomRight = new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P2 - b2 * normalizedVector, h1);
             profileDirection = -(profileSize * normalizedVector + depth * inward);
             profileDirection.Normalize();
-            Priteza.Geom3D.Objects3d.MaterialObejct3D child2 = CreatePlane(bottomRight, new Priteza.Geom3D.Vector3D(profileDirection.X, profileDirection.Y), Priteza.Geom3D.Vector3D.OrtZ, profileWidth, h - h1 - h2, profileMat, flip: false);
+            Priteza.Geom3D.Objects3d.MaterialObejct3D child2 = CreatePlane(bottomRight, new Priteza.Geom3D.Vector3D(profileDirection.X, profileDirection.Y, 0.0), Priteza.Geom3D.Vector3D.OrtZ, profileWidth, h - h1 - h2, profileMat, flip: false);
             object3DGroup.Children.Add(child2);
             Priteza.Geom3D.Point3D topLeft = new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P1 + b1 * normalizedVector, h - h2);
             // The top and bottom strips run along the front and slope down or up by profileSize.
             // Their widths reuse profileWidth, which assumes the same diagonal length on every
             // side.
-            Priteza.Geom3D.Vector3D slope = new Priteza.Geom3D.Vector3D(-depth * inward) - profileSize * Priteza.Geom3D.Vector3D.OrtZ;
+            Priteza.Geom3D.Vector3D slope = new Priteza.Geom3D.Vector3D(-depth * inward, 0.0) - profileSize * Priteza.Geom3D.Vector3D.OrtZ;
             slope.Normalize();
-            Priteza.Geom3D.Objects3d.MaterialObejct3D child3 = CreatePlane(topLeft, new Priteza.Geom3D.Vector3D(normalizedVector), slope, length - b1 - b2, profileWidth, profileMat, flip: false);
+            Priteza.Geom3D.Objects3d.MaterialObejct3D child3 = CreatePlane(topLeft, new Priteza.Geom3D.Vector3D(normalizedVector, 0.0), slope, length - b1 - b2, profileWidth, profileMat, flip: false);
             object3DGroup.Children.Add(child3);
-            slope = new Priteza.Geom3D.Vector3D(-depth * inward) + profileSize * Priteza.Geom3D.Vector3D.OrtZ;
+            slope = new Priteza.Geom3D.Vector3D(-depth * inward, 0.0) + profileSize * Priteza.Geom3D.Vector3D.OrtZ;
             slope.Normalize();
-            Priteza.Geom3D.Objects3d.MaterialObejct3D child4 = CreatePlane(bottomLeft, new Priteza.Geom3D.Vector3D(normalizedVector), slope, length - b1 - b2, profileWidth, profileMat, flip: true);
+            Priteza.Geom3D.Objects3d.MaterialObejct3D child4 = CreatePlane(bottomLeft, new Priteza.Geom3D.Vector3D(normalizedVector, 0.0), slope, length - b1 - b2, profileWidth, profileMat, flip: true);
             object3DGroup.Children.Add(child4);
         }
         return object3DGroup;
@@ -301,11 +301,11 @@ internal abstract class FrontShapeBuilder {
     /// </summary>
     protected static Priteza.Geom3D.Objects3d.Object3D BuildFramedPanel(Priteza.Geom2D.Segment2D back, Priteza.Geom2D.Segment2D front, Priteza.Framework.Sanitary.IDM.IDMMaterialData material, double height, double leftStile, double rightStile, double bottomRail, double topRail, bool fullHeightStiles, double gap = 0.0, double panelOffset = 0.0)
     {
-        // When the rails alone would exceed the height, a different shape from aj.dv.gmr is
-        // returned instead of the framed panel.
+        // When the rails alone would exceed the height, the plain slab is returned instead of
+        // the framed panel.
         if (height < bottomRail + topRail)
         {
-            return aj.dv.gmr(back, front, height, material);
+            return Priteza.Framework.Sanitary.IDM.IDMCarcaseBasicShape.GetGeometryByParallelLines(back, front, material, height);
         }
         Priteza.Geom3D.Objects3d.Object3DGroup object3DGroup = new Priteza.Geom3D.Objects3d.Object3DGroup();
         Priteza.Geom2D.Vector2D normal = ((Priteza.Geom2D.StreightLine2D)front).Normal;
@@ -390,7 +390,7 @@ internal abstract class FrontShapeBuilder {
         // through the inner back corner raised by the rail height. This slope produces the mitre.
         Priteza.Geom3D.Plane leftStartPlane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, 0.0), new Priteza.Geom3D.Point3D(innerLeftBack, bottomHeight), new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P1, 0.0));
         Priteza.Geom3D.Plane leftEndPlane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, height), new Priteza.Geom3D.Point3D(innerLeftBack, height - topHeight), new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P1, height));
-        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(filled: false), leftStartPlane, leftEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
+        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(false), leftStartPlane, leftEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         Priteza.Geom3D.Objects3d.MaterialObejct3D child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet);
         object3DGroup.Children.Add(child);
@@ -411,7 +411,7 @@ internal abstract class FrontShapeBuilder {
         generalPath.ClosePath();
         Priteza.Geom3D.Plane rightStartPlane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P2, 0.0), new Priteza.Geom3D.Point3D(innerRightBack, bottomHeight), new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P2, 0.0));
         Priteza.Geom3D.Plane rightEndPlane = new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P2, height), new Priteza.Geom3D.Point3D(innerRightBack, height - topHeight), new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)front).P2, height));
-        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet2 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(filled: false), rightStartPlane, rightEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
+        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet2 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(false), rightStartPlane, rightEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet2, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet2);
         object3DGroup.Children.Add(child);
@@ -434,13 +434,13 @@ internal abstract class FrontShapeBuilder {
         generalPath.ClosePath();
         // The bottom profile is drawn in a plane through back.P1 along world Y. This matches the
         // front direction only when the front runs along Y.
-        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet3 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, 0.0), Priteza.Geom3D.Vector3D.OrtY, Priteza.Geom3D.Vector3D.OrtZ, filled: false), leftStartPlane, rightStartPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
+        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet3 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, 0.0), Priteza.Geom3D.Vector3D.OrtY, Priteza.Geom3D.Vector3D.OrtZ, false), leftStartPlane, rightStartPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet3, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet3);
         object3DGroup.Children.Add(child);
         // The top piece reuses the bottom profile, raised to height - topHeight and clipped by the
         // end planes.
-        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet4 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, height - topHeight), Priteza.Geom3D.Vector3D.OrtY, Priteza.Geom3D.Vector3D.OrtZ, filled: false), leftEndPlane, rightEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
+        Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet4 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, height - topHeight), Priteza.Geom3D.Vector3D.OrtY, Priteza.Geom3D.Vector3D.OrtZ, false), leftEndPlane, rightEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet4, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet4);
         object3DGroup.Children.Add(child);

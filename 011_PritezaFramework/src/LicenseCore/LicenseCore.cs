@@ -104,6 +104,8 @@ namespace LicenseCore
             throw Refused();
         }
 
+        public static void DecodeCode(string code, uint addOnId, ref int type, ref DateTime expirationDate) { throw Refused(); }
+
         public static string EncryptToString(string text)
         {
             throw Refused();

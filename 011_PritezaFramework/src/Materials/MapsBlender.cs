@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using Priteza.Datamodel.Architect;
 using GalmeRel;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Priteza.Framework.Materials
 {

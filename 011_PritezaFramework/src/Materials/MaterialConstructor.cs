@@ -20,7 +20,7 @@ namespace Priteza.Framework.Materials
         /// <summary>
         /// Method CreateNonPersistent
         /// </summary>
-        private static RegionMaterial CreateNonPersistent(string textureFileName, MaterialAssociation association = MaterialAssociation.SurfaceFinishing)
+        private static RegionMaterial CreateNonPersistent(string textureFileName, MaterialAssociation association = MaterialAssociation.Default)
         {
             // The texture is read by file name at render time, so the material stays tied to that
             // file.
@@ -71,7 +71,7 @@ namespace Priteza.Framework.Materials
         /// <summary>
         /// Creates persistent or non-persistent material using the specified texture file name and returns the created material.
         /// </summary>
-        public static RegionMaterial Create(string textureFileName, bool persistent, MaterialAssociation association = MaterialAssociation.SurfaceFinishing)
+        public static RegionMaterial Create(string textureFileName, bool persistent, MaterialAssociation association = MaterialAssociation.Default)
         {
             if (!persistent)
                 return CreateNonPersistent(textureFileName, association);
@@ -81,7 +81,7 @@ namespace Priteza.Framework.Materials
         /// <summary>
         /// Method CreatePersistent
         /// </summary>
-        private static RegionMaterial CreatePersistent(string textureName, MaterialAssociation association = MaterialAssociation.SurfaceFinishing)
+        private static RegionMaterial CreatePersistent(string textureName, MaterialAssociation association = MaterialAssociation.Default)
         {
             try
             {
@@ -124,7 +124,7 @@ namespace Priteza.Framework.Materials
         /// ассоциации, которая по-умолчанию равна SurfaceFinishing.
         /// </summary>
         private static RegionMaterial Create(byte[] textureData, MaterialDetails details,
-            MaterialAssociation association = MaterialAssociation.SurfaceFinishing)
+            MaterialAssociation association = MaterialAssociation.Default)
         {
             return new RegionMaterial(Get.MaterialsManager.GetAssociativeMaterial(association))
             {

@@ -47,9 +47,9 @@ namespace Priteza.Framework.Materials
 
         private readonly ConcurrentDictionary<ITextureSource, object> textureLocks = new ConcurrentDictionary<ITextureSource, object>();
 
-        private readonly ab.deFYTZ drametroAutoApplyList;
+        private readonly CommonClasses.Materials.AutoApplyListRegistry drametroAutoApplyList;
 
-        private readonly ab.et edgeMaterialTemplateMap;
+        private readonly TextureTemplatesSelector edgeMaterialTemplateMap;
 
         private Dictionary<string, MaterialObject> materialObjectCache = new Dictionary<string, MaterialObject>();
 
@@ -357,15 +357,15 @@ namespace Priteza.Framework.Materials
         /// </summary>
         public MaterialsManager()
         {
-            drametroAutoApplyList = new ab.deFYTZ();
-            edgeMaterialTemplateMap = new ab.et();
+            drametroAutoApplyList = new CommonClasses.Materials.AutoApplyListRegistry();
+            edgeMaterialTemplateMap = new TextureTemplatesSelector();
         }
 
         public MaterialsManager(string pathToMaterialFolder)
         {
             this.pathToMaterialFolder = pathToMaterialFolder;
-            drametroAutoApplyList = new ab.deFYTZ();
-            edgeMaterialTemplateMap = new ab.et();
+            drametroAutoApplyList = new CommonClasses.Materials.AutoApplyListRegistry();
+            edgeMaterialTemplateMap = new TextureTemplatesSelector();
         }
 
         /// <summary>
@@ -479,7 +479,7 @@ namespace Priteza.Framework.Materials
             // An explicit template type is used as it is. For Auto, a Parquet tile uses the
             // Parquet template, and any other tile picks its template from its reflection value.
             // The tile's reflection value is passed as a reflectivity override in every case.
-            Material tileMaterialTemplate = ((a.MaterialTemplateType != Tile.MaterialTemplateTypes.Auto) ? GetTileMaterialTemplate(a.MaterialTemplateType, (float)a.Reflection) : ((!(a is Parquet)) ? GetTileMaterialTemplate(Tile.GetMaterilaTemplateTypeByReflection((float)a.Reflection), (float)a.Reflection) : GetTileMaterialTemplate(Tile.MaterialTemplateTypes.Parquet, (float)a.Reflection)));
+            Material tileMaterialTemplate = ((a.MaterialTemplateType != Tile.MaterialTemplateTypes.None) ? GetTileMaterialTemplate(a.MaterialTemplateType, (float)a.Reflection) : ((!(a is Parquet)) ? GetTileMaterialTemplate(Tile.GetMaterilaTemplateTypeByReflection((float)a.Reflection), (float)a.Reflection) : GetTileMaterialTemplate(Tile.MaterialTemplateTypes.ParquetUndefined, (float)a.Reflection)));
             string relativeTileFileName = TileImageManager.GetRelativeTileFileName(a);
             TileImageTextureSource tileImageTextureSource = new TileImageTextureSource(relativeTileFileName);
             // A tile file name without an extension has its extension detected from the files that
@@ -508,7 +508,7 @@ namespace Priteza.Framework.Materials
             // above are passed as a fallback to each basket source.
             switch (a.Location)
             {
-                case Tile.TileLocation.StaticBasket:
+                case Tile.TileLocation.Basket:
                     diffuseMap = new StaticBasketFolderTextureSource(a.BasketImageFilename, tileImageTextureSource);
                     bumpMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_bump"), tileImageTextureSource2);
                     reflectionMap = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, "_map_refl"), tileImageTextureSource3);
@@ -674,12 +674,12 @@ namespace Priteza.Framework.Materials
         /// </summary>
         public static RegionMaterial AssignMaterialParametersByMode(RegionMaterial newMaterial, Material materialToChange)
         {
-            if (newMaterial.Details == null || newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.None)
+            if (newMaterial.Details == null || newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.ResetAllParameters)
             {
                 return newMaterial;
             }
 
-            if (newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.TexturesOnly)
+            if (newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.ResetAllExceptMaps)
             {
                 foreach (MaterialParameter parameter in materialToChange.Parameters)
                 {
@@ -689,7 +689,7 @@ namespace Priteza.Framework.Materials
                     }
                 }
             }
-            else if (newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.AddOrVariations)
+            else if (newMaterial.Details.AssignMaterialMode == MaterialObject.AssignModes.NoReset)
             {
                 Material material = materialToChange.Copy();
                 foreach (MaterialParameter parameter2 in ((Material)newMaterial).Parameters)
@@ -702,7 +702,7 @@ namespace Priteza.Framework.Materials
                 newMaterial = new RegionMaterial(material);
             }
 
-            newMaterial.Details.AssignMaterialMode = MaterialObject.AssignModes.None;
+            newMaterial.Details.AssignMaterialMode = MaterialObject.AssignModes.ResetAllParameters;
             return newMaterial;
         }
 
@@ -752,7 +752,7 @@ namespace Priteza.Framework.Materials
             // seen by every caller.
             if (Get.Document != null)
             {
-                ab.eu eu = Get.Document.AdditionalSettings.Get<ab.eu>("edge-materials-map");
+                EdgeMaterialsMap eu = Get.Document.AdditionalSettings.Get<EdgeMaterialsMap>("edge-materials-map");
                 if (!eu.ContainsKey(eMaterial.EMaterialID))
                 {
                     Material material = CreateEdgeMaterial(eMaterial);
@@ -803,10 +803,10 @@ namespace Priteza.Framework.Materials
             Material material;
             switch (materialTemplateType)
             {
-                case Tile.MaterialTemplateTypes.Matte:
+                case Tile.MaterialTemplateTypes.Matt:
                     material = GetAssociativeMaterial(MaterialAssociation.TileMatte);
                     break;
-                case Tile.MaterialTemplateTypes.SemiMatte:
+                case Tile.MaterialTemplateTypes.SemiMatt:
                     material = GetAssociativeMaterial(MaterialAssociation.TileSemiMatte);
                     break;
                 case Tile.MaterialTemplateTypes.SemiPolished:
@@ -819,7 +819,7 @@ namespace Priteza.Framework.Materials
                     material = GetAssociativeMaterial(MaterialAssociation.TilePolished);
                     break;
                 case Tile.MaterialTemplateTypes.Metallic:
-                    material = GetAssociativeMaterial(MaterialAssociation.TileMetalic);
+                    material = GetAssociativeMaterial(MaterialAssociation.TileMetallic);
                     break;
                 case Tile.MaterialTemplateTypes.MetallicPolished:
                     material = GetAssociativeMaterial(MaterialAssociation.TileMetallicPolished);
@@ -831,21 +831,21 @@ namespace Priteza.Framework.Materials
                     material = GetAssociativeMaterial(MaterialAssociation.TileGlazed);
                     break;
                 case Tile.MaterialTemplateTypes.Lappato:
-                    material = GetAssociativeMaterial(MaterialAssociation.TileLapparto);
+                    material = GetAssociativeMaterial(MaterialAssociation.TileLappato);
                     break;
                 case Tile.MaterialTemplateTypes.Structured:
                     material = GetAssociativeMaterial(MaterialAssociation.TileStructured);
                     break;
-                case Tile.MaterialTemplateTypes.Parquet_Matte:
+                case Tile.MaterialTemplateTypes.ParquetMatt:
                     material = GetAssociativeMaterial(MaterialAssociation.ParquetMatte);
                     break;
-                case Tile.MaterialTemplateTypes.Parquet_SemiMatte:
+                case Tile.MaterialTemplateTypes.ParquetSemiMatt:
                     material = GetAssociativeMaterial(MaterialAssociation.ParquetSemiMatte);
                     break;
                 case Tile.MaterialTemplateTypes.ParquetGlossy:
                     material = GetAssociativeMaterial(MaterialAssociation.ParquetGlossy);
                     break;
-                case Tile.MaterialTemplateTypes.Parquet:
+                case Tile.MaterialTemplateTypes.ParquetUndefined:
                     material = GetAssociativeMaterial(MaterialAssociation.Parquet);
                     if (overriteReflectivity.HasValue)
                     {
@@ -915,7 +915,7 @@ namespace Priteza.Framework.Materials
                     return GetPredefinedMaterial("GLASS_FROSTED");
                 case MaterialAssociation.GlassGreen:
                     return GetPredefinedMaterial("GLASS_GREEN");
-                case MaterialAssociation.WindowGlass:
+                case MaterialAssociation.GlassWindow:
                     return GetPredefinedMaterial("WINDOW_GLASS");
                 case MaterialAssociation.Mirror:
                     return GetPredefinedMaterial("MIRROR");
@@ -941,7 +941,7 @@ namespace Priteza.Framework.Materials
                     return GetPredefinedMaterial("TILE_SEMI_POLISHED");
                 case MaterialAssociation.TilePolished:
                     return GetPredefinedMaterial("TILE_POLISHED");
-                case MaterialAssociation.TileMetalic:
+                case MaterialAssociation.TileMetallic:
                     return GetPredefinedMaterial("TILE_METALLIC");
                 case MaterialAssociation.TileMetallicPolished:
                     return GetPredefinedMaterial("TILE_METALLIC_POLISHED");
@@ -949,7 +949,7 @@ namespace Priteza.Framework.Materials
                     return GetPredefinedMaterial("TILE_METALLIC_MATTE");
                 case MaterialAssociation.TileGlazed:
                     return GetPredefinedMaterial("TILE_GLAZED");
-                case MaterialAssociation.TileLapparto:
+                case MaterialAssociation.TileLappato:
                     return GetPredefinedMaterial("TILE_LAPPATO");
                 case MaterialAssociation.TileStructured:
                     return GetPredefinedMaterial("TILE_STRUCTURED");
@@ -1146,7 +1146,7 @@ namespace Priteza.Framework.Materials
         public bool GetPredefinedDrametroMaterial(string name, out Material result, out bool changeDiffuse)
         {
             result = null;
-            MaterialTemplate materialTemplate = DrametroTemplatesStorage.hkm(name);
+            MaterialTemplate materialTemplate = DrametroTemplatesStorage.GetTemplate(name);
             if (materialTemplate != null)
             {
                 result = new Material();
@@ -1163,7 +1163,7 @@ namespace Priteza.Framework.Materials
 
         public List<string> GetPredefinedDrametroMaterialNames()
         {
-            return DrametroTemplatesStorage.hkn();
+            return DrametroTemplatesStorage.GetTemplateNames();
         }
 
         /// <summary>
@@ -1232,7 +1232,7 @@ namespace Priteza.Framework.Materials
             FileTextureSource result = tileImageTextureSource;
             switch (a.Location)
             {
-                case Tile.TileLocation.StaticBasket:
+                case Tile.TileLocation.Basket:
                     result = new StaticBasketFolderTextureSource(IOUtils.AddPostfixToFilename(a.BasketImageFilename, b), tileImageTextureSource);
                     break;
                 case Tile.TileLocation.ProjectBasket:

@@ -417,7 +417,7 @@ namespace Priteza.Framework.Materials {
                 return texturesPath;
 
             // AllUsersDataPath\\relativePath
-            texturesPath = Path.Combine(AllUsersDataPaths.ffp(Get.PritezaSettings.AllUsersDataPath), relativePath);
+            texturesPath = Path.Combine(AllUsersDataPaths.ChangeUserDataToPublicUserData(Get.PritezaSettings.AllUsersDataPath), relativePath);
             if (File.Exists(texturesPath))
                 return texturesPath;
 

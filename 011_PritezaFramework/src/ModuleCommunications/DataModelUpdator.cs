@@ -216,7 +216,7 @@ namespace Priteza.Framework.ModuleCommunications
 				{
 					foreach (ConstructionFace face in a.BackHalf.Faces)
 					{
-						if (face.Room == null && face.Surface.Type == SurfaceType.Columns)
+						if (face.Room == null && face.Surface.Type == SurfaceType.ApertureVertical)
 						{
 							allSurfaces.Add(face.Surface);
 						}
@@ -227,7 +227,7 @@ namespace Priteza.Framework.ModuleCommunications
 				{
 					foreach (ConstructionFace face in a.FrontHalf.Faces)
 					{
-						if (face.Room == null && face.Surface.Type == SurfaceType.Columns)
+						if (face.Room == null && face.Surface.Type == SurfaceType.ApertureVertical)
 						{
 							allSurfaces.Add(face.Surface);
 						}
@@ -251,14 +251,14 @@ namespace Priteza.Framework.ModuleCommunications
 
 			SurfaceOrientationType orientation = surface1.GetOrientationType();
 			SurfaceOrientationType orientation2 = surface2.GetOrientationType();
-			if (orientation == SurfaceOrientationType.Slope
-				|| orientation2 == SurfaceOrientationType.Slope)
+			if (orientation == SurfaceOrientationType.Diagonal
+				|| orientation2 == SurfaceOrientationType.Diagonal)
 			{
 				return true;
 			}
 
-			if (orientation == SurfaceOrientationType.Misc
-				|| orientation2 == SurfaceOrientationType.Misc)
+			if (orientation == SurfaceOrientationType.Undefined
+				|| orientation2 == SurfaceOrientationType.Undefined)
 			{
 				return true;
 			}
@@ -277,7 +277,7 @@ namespace Priteza.Framework.ModuleCommunications
 				Surface surface1 = allSurfaces2[i];
 
 				//hot patch PipeShaft
-				if (surface1.Type == SurfaceType.Door || surface1.Type == SurfaceType.Window)
+				if (surface1.Type == SurfaceType.MuralVertical || surface1.Type == SurfaceType.Wall)
 				{
 					if (surface1.ConnectibleSurface && !(surface1.Construction is PipeShaftMural))
 					{
@@ -291,9 +291,9 @@ namespace Priteza.Framework.ModuleCommunications
 								surface1.Construction != surface2.Construction &&
 								!(surface2.Construction is PipeShaftMural))
 							{
-								if (surface1.Type == SurfaceType.Door || surface2.Type == SurfaceType.Door)
+								if (surface1.Type == SurfaceType.MuralVertical || surface2.Type == SurfaceType.MuralVertical)
 								{
-									if (surface2.Type == SurfaceType.Door || surface2.Type == SurfaceType.Window)
+									if (surface2.Type == SurfaceType.MuralVertical || surface2.Type == SurfaceType.Wall)
 									{
 										if (CanJoinWalls(surface1, surface2))
 										{
@@ -308,7 +308,7 @@ namespace Priteza.Framework.ModuleCommunications
 
 				// Surfaces in a room or of column type are redrawn, and the room's plane edges
 				// whose left side is this surface are resized to follow the new joins.
-				if (surface1.Face.Room != null || surface1.Type == SurfaceType.Columns)
+				if (surface1.Face.Room != null || surface1.Type == SurfaceType.ApertureVertical)
 				{
 					ChangeManager.Invalidate(surface1, ChangeAspect.Refresh);
 					if (surface1.Face.Room != null)
@@ -390,8 +390,8 @@ namespace Priteza.Framework.ModuleCommunications
 		/// True for two different types among sill, floor and ceiling; for example, sill with floor
 		/// is true and floor with floor is false.
 		/// </summary>
-		private static bool CanJoinHorizontallyAperturedPlaneSurfaces(Surface x_s1, Surface x_s2) => (x_s1.Type == SurfaceType.Sill || x_s1.Type == SurfaceType.Floor || x_s1.Type == SurfaceType.Ceil)
-		                                                                                              && (x_s2.Type == SurfaceType.Sill || x_s2.Type == SurfaceType.Floor || x_s2.Type == SurfaceType.Ceil)
+		private static bool CanJoinHorizontallyAperturedPlaneSurfaces(Surface x_s1, Surface x_s2) => (x_s1.Type == SurfaceType.ApertureHorizontal || x_s1.Type == SurfaceType.Floor || x_s1.Type == SurfaceType.Ceil)
+		                                                                                              && (x_s2.Type == SurfaceType.ApertureHorizontal || x_s2.Type == SurfaceType.Floor || x_s2.Type == SurfaceType.Ceil)
 		                                                                                              && (x_s1.Type != x_s2.Type);
 
 		private static void DoConnectToWall(List<Surface> allSurfaces)

@@ -88,7 +88,7 @@ namespace Priteza.Framework.ModuleCommunications
             	ConstructionFace face = item.Region.Surface.Face;
                 if(face.Room == null) return;
                 
-                if (face.Surface.GetOrientationType() == SurfaceOrientationType.Wall)
+                if (face.Surface.GetOrientationType() == SurfaceOrientationType.Vertical)
                 {
                     var muralsOnFaceList = new List<MuralOnFaceEx>();
                     if (face.Surface is PlaneSurface)
@@ -128,8 +128,8 @@ namespace Priteza.Framework.ModuleCommunications
             get
             {
             	ConstructionFace face = Get.CurrentVisibleFace;
-            	if (face == null || (face.Type & ConstructionFaceType.Inner) != ConstructionFaceType.Inner)	return null;
-                if ((face.Type & ConstructionFaceType.Window) == ConstructionFaceType.Window) return null;
+            	if (face == null || (face.Type & ConstructionFaceType.Side) != ConstructionFaceType.Side)	return null;
+                if ((face.Type & ConstructionFaceType.ApertureSide) == ConstructionFaceType.ApertureSide) return null;
             	return face;
             }
         }

@@ -100,11 +100,11 @@ namespace Priteza.Framework.ModuleCommunications
 
                 // The face counts only when the front-face flag is set and the invisible flag is
                 // clear. The getter reads Get.CurrentVisibleFace again on each call.
-                var isNotFrontFace = (face.Type & ConstructionFaceTypes.IsFrontFace) != ConstructionFaceTypes.IsFrontFace;
+                var isNotFrontFace = (face.Type & ConstructionFaceType.Side) != ConstructionFaceType.Side;
                 if (isNotFrontFace)
                     return null;
 
-                var isNotVisible = (face.Type & ConstructionFaceTypes.Invisible) == ConstructionFaceTypes.Invisible;
+                var isNotVisible = (face.Type & ConstructionFaceType.ApertureSide) == ConstructionFaceType.ApertureSide;
                 return isNotVisible ? null : face;
             }
         }
@@ -119,6 +119,9 @@ namespace Priteza.Framework.ModuleCommunications
         internal Dictionary<RoomObject, RoomObjectOnFace> RoomObjectsOnFace => _roomObjectsOnFaces;
 
         internal List<RoomObject> SelectedRoomObjects => _selectedRoomObjects;
+
+        // The selected objects under the name the face views pass on to the drawing.
+        internal List<RoomObject> RoomObjectsOnFaceMap => _selectedRoomObjects;
 
         #region [Update from observable]
 
@@ -654,6 +657,9 @@ namespace Priteza.Framework.ModuleCommunications
         // Созданные объекты на лицевом вертикальном фасаде под установку и монтаж
         internal Dictionary<Mural, MuralOnFaceEx> NearestMurals => _nearestMurals;
 
+        // The nearest murals under the name the face views read.
+        internal Dictionary<Mural, MuralOnFaceEx> MuralsOnFaceEx => _nearestMurals;
+
         #region [Update from observable]
 
         private void UpdateNearestMurals(Mural mural, ChangeAspect aspect)
@@ -906,6 +912,9 @@ namespace Priteza.Framework.ModuleCommunications
 
         // Созданные объекты на лицевом вертикальном фасаде под установку и монтаж
         internal Dictionary<RoofDormer, RoofDormerOnFace> RoofDormersOnFaces => _roofDormersOnFaces;
+
+        // The roof dormers under the name the face views read.
+        internal Dictionary<RoofDormer, RoofDormerOnFace> RoofDormersOnFace => _roofDormersOnFaces;
 
 
         #region [Update from observable] -----------

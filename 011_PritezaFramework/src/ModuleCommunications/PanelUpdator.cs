@@ -13,6 +13,14 @@ namespace Priteza.Framework.ModuleCommunications
     public class PanelUpdator : SubjectUpdator
     {
         private bool invalidated;
+
+        // The current-object notices of the document's Updator, which the panels subscribe to
+        // through their updator.
+        public SelectionChangeUpdator CurDocument => Updator.CurDocument;
+        public SelectionChangeUpdator CurWall => Updator.CurWall;
+        public SelectionChangeUpdator CurAperture => Updator.CurAperture;
+        public SelectionChangeUpdator CurMural => Updator.CurMural;
+        public SelectionChangeUpdator CurRoofDormer => Updator.CurRoofDormer;
         #region Construction
 
         public PanelUpdator(IPanelObservable subject) : base(subject)

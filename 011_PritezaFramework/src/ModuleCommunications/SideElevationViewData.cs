@@ -67,6 +67,23 @@ namespace Priteza.Framework.ModuleCommunications
             get { return items3D; }
         }
 
+        // The names the side elevation view reads: the drawing order of murals and room objects,
+        // the apertures, and the wall contours around them.
+        internal List<object> MuralProjectionElements
+        {
+            get { return items; }
+        }
+
+        internal List<ApertureOnFace> ApertureOnFaceList
+        {
+            get { return aperturesOnFace; }
+        }
+
+        internal List<Transformed2DObject> WallSegmentContours
+        {
+            get { return items3D; }
+        }
+
         /// <summary>
         /// Rebuilds everything from the associated output elevation data; with no such data it
         /// stops after clearing the floor data and items.

@@ -15,6 +15,37 @@ namespace Priteza.Framework.ModuleCommunications
     {
         private ViewRefreshTypes refreshType;
 
+        // The current-object notices of the document's Updator, which the views subscribe to
+        // through their updator.
+        public SelectionChangeUpdator CurFace => Updator.CurFace;
+        public SelectionChangeUpdator CurWall => Updator.CurWall;
+        public SelectionChangeUpdator CurAperture => Updator.CurAperture;
+        public SelectionChangeUpdator CurMural => Updator.CurMural;
+        public SelectionChangeUpdator CurRoomObject => Updator.CurRoomObject;
+        public SelectionChangeUpdator CurRoofDormer => Updator.CurRoofDormer;
+        public SelectionChangeUpdator CurLight => Updator.CurLight;
+        public SelectionChangeUpdator CurRoom => Updator.CurRoom;
+        public SelectionChangeUpdator CurDraftElement => Updator.CurDraftElement;
+
+        /// <summary>
+        /// The document's notice of objects shown or hidden.
+        /// </summary>
+        public event UpdatorHandler VisibilityUpdate
+        {
+            add { Updator.VisibilityUpdate += value; }
+            remove { Updator.VisibilityUpdate -= value; }
+        }
+
+        /// <summary>
+        /// Applies the pending changes now instead of on the next idle pass; nothing happens when
+        /// none are pending or the view is inactive.
+        /// </summary>
+        public void PerformUpdateIfNeeded()
+        {
+            if (IsActive)
+                Update();
+        }
+
         #region Construction
  	    public View2DUpdator(PritezaView view) : base(view){}
 	    #endregion

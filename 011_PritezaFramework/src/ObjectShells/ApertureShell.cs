@@ -112,9 +112,9 @@ namespace Priteza.Framework.ObjectShells
 		/// aspect, while edges, corner edges, the portal light and room objects get the incoming
 		/// aspect.
 		/// </summary>
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
-			DependencyCollection ret = new DependencyCollection();
+			ChangedObjectList ret = new ChangedObjectList();
 
 			if (a == ChangeAspect.Animation)
 			{
@@ -179,7 +179,7 @@ namespace Priteza.Framework.ObjectShells
 		/// Holds zero, one or two rooms. If both faces share a room, it is added twice unless the
 		/// collection removes duplicates.
 		/// </summary>
-		internal override RoomCollection GetDependRooms(ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			RoomCollection ret = new RoomCollection();
 
@@ -231,7 +231,7 @@ namespace Priteza.Framework.ObjectShells
 					case OpeningType.Hole:
 						aptName = FrameworkStrings.HOLE;
 						break;
-					case OpeningType.Niche:
+					case OpeningType.Hollow:
 						aptName = FrameworkStrings.NICHE;
 						break;
 					default:
@@ -256,14 +256,14 @@ namespace Priteza.Framework.ObjectShells
 		{
 			EdgeCollection ret = new EdgeCollection();
 			
-			RoomCollection rooms = GetDependRooms(aspect);
+			RoomCollection rooms = GetSimilarRoomsCore(aspect);
 			if(Aperture.FrontHalf != null)
 			{
-				ret.AddRange(ConstructionShell.GetConstructionEdges(Aperture.FrontHalf, rooms, aspect));
+				ret.AddRange(ConstructionShell.GetDependEdges(Aperture.FrontHalf, rooms, aspect));
 			}
 			if(Aperture.BackHalf != null)
 			{
-				ret.AddRange(ConstructionShell.GetConstructionEdges(Aperture.BackHalf, rooms, aspect));
+				ret.AddRange(ConstructionShell.GetDependEdges(Aperture.BackHalf, rooms, aspect));
 			}
 			return ret;
 		}

@@ -41,14 +41,14 @@ namespace Priteza.Framework.ObjectShells
         /// <param name="aspect">Undo status.</param>
         /// <returns>The created dependency map.</returns>
         /// <exception cref="System.ArgumentNullException">Thrown if there is no provided construction.</exception>
-        internal static DependencyMap GetDependencyMap(Construction construction, RoomCollection roomCollection, ChangeAspect aspect)
+        internal static ChangedObjectList GetSimilarObjectsCore(Construction construction, RoomCollection roomCollection, ChangeAspect aspect)
         {
             if (construction == null)
             {
                 throw new ArgumentNullException("construction");
             }
             
-            DependencyMap dependencyMap = new DependencyMap();
+            ChangedObjectList dependencyMap = new ChangedObjectList();
 
             // Under a resize, the connected elements only need to follow the construction, so for
             // them the aspect is lowered to Translate. Apertures and edges still get the full
@@ -200,7 +200,7 @@ namespace Priteza.Framework.ObjectShells
                 return false;
             }
 
-            if (window.Type == ApertureTypes.Doorway)
+            if (window.Type == ApertureTypes.Hollow)
             {
                 return false;
             }
@@ -265,17 +265,37 @@ namespace Priteza.Framework.ObjectShells
             }
         }
 
+        /// <summary>
+        /// Sets the stored distance of each aperture of the construction from the left edge of its
+        /// shape, so the distance follows the shape after the construction changed.
+        /// </summary>
+        internal static void UpdateChildAperturesDistances(Construction construction, ChangeAspect aspect)
+        {
+            if (construction == null)
+            {
+                throw new ArgumentNullException("construction");
+            }
+
+            foreach (Aperture aperture in construction.Apertures)
+            {
+                if (aperture.Shape != null)
+                {
+                    aperture._SetDistance(aperture.Shape.GetBounds().MinX);
+                }
+            }
+        }
+
         public override void Update(ChangeAspect aspect)
         {
             UpdateConstruction(_construction, aspect);
         }
 
-        internal override DependencyMap GetDependencyMap(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
             return null;
         }
 
-        internal override RoomCollection GetDependentRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             return null;
         }

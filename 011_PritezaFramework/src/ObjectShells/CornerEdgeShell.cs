@@ -45,12 +45,12 @@ namespace Priteza.Framework.ObjectShells
 				}
 		}
 
-		internal override ModellingSpace.Group __GetGroup(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Framework.ModuleCommunications.ChangedObjectList GetSimilarObjects(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}
 
-		internal override RoomCollection __GetRooms(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}
@@ -213,24 +213,24 @@ namespace Priteza.Framework.ObjectShells
             EdgeCollection edges = cornerEdge.Edges;
 
             if (edges.Count != 2 && edges.Count != 3)
-                return EdgeType.RightZero;
+                return EdgeType.Outer;
 
             double angle1 = Priteza.Datamodel.Architect.Edges.Edge.GetAngle(edges[0], edges[1]) * 180 / Math.PI;
 
             if (edges.Count == 2)
             {
-                if (angle1 < 0) return EdgeType.LeftZero;
+                if (angle1 < 0) return EdgeType.Inner;
 
-                return EdgeType.RightZero;
+                return EdgeType.Outer;
             }
 
             double angle2 = Priteza.Datamodel.Architect.Edges.Edge.GetAngle(edges[0], edges[2]) * 180 / Math.PI;
             double angle3 = Priteza.Datamodel.Architect.Edges.Edge.GetAngle(edges[1], edges[2]) * 180 / Math.PI;
 
             if (angle1 < 0 || angle2 < 0 || angle3 < 0)
-                return EdgeType.LeftZero;
+                return EdgeType.Inner;
 
-            return EdgeType.RightZero;
+            return EdgeType.Outer;
         }
 
 		/// <summary>

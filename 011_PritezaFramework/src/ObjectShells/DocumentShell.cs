@@ -32,11 +32,11 @@ namespace Priteza.Framework.ObjectShells
 		{
 		}
 
-		internal override ModellingSpace.Group __GetGroup(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Framework.ModuleCommunications.ChangedObjectList GetSimilarObjects(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}
-		internal override Priteza.Datamodel.Architect.RoomCollection __GetRooms(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Datamodel.Architect.RoomCollection GetSimilarRoomsCore(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}

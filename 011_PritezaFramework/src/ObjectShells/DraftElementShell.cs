@@ -51,11 +51,11 @@ namespace Priteza.Framework.ObjectShells
 			}
 		}
 
-		internal override ModellingSpace.Group __GetGroup(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
 			return null;
 		}
-		internal override Priteza.Datamodel.Architect.RoomCollection __GetRooms(ChangeAspect a)
+		internal override Priteza.Datamodel.Architect.RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return null;
 		}

@@ -39,11 +39,11 @@ namespace Priteza.Framework.ObjectShells
 				}
 		}
 
-		internal override ModellingSpace.Group __GetGroup(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Framework.ModuleCommunications.ChangedObjectList GetSimilarObjects(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}
-		internal override Priteza.Datamodel.Architect.RoomCollection __GetRooms(Priteza.Framework.ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Datamodel.Architect.RoomCollection GetSimilarRoomsCore(Priteza.Framework.ModuleCommunications.ChangeAspect a)
 		{
 			return null;
 		}
@@ -119,8 +119,8 @@ namespace Priteza.Framework.ObjectShells
 					case Datamodel.Architect.Apertures.OpeningType.Window:
 						part="WIN";
 						break;
-					case Datamodel.Architect.Apertures.OpeningType.Invalid:
-					case Datamodel.Architect.Apertures.OpeningType.None:
+					case Datamodel.Architect.Apertures.OpeningType.Hole:
+					case Datamodel.Architect.Apertures.OpeningType.NoOpening:
 						part="HL";
 						break;
 				}
@@ -136,9 +136,9 @@ namespace Priteza.Framework.ObjectShells
 		{
 			EdgePrice edgePrice=Get.EdgeDBManager.GetEdgeObjectPrice(edgeObject,length);
 			double price=0;
-			if(edgePrice.PriceUnit==PriceUnits.PLStandard)
+			if(edgePrice.PriceUnit==PriceUnits.LinMeter)
 				price=edgePrice.Price*length;
-			else if(edgePrice.PriceUnit==PriceUnits.PCsStandard)
+			else if(edgePrice.PriceUnit==PriceUnits.Piece)
 				price=edgePrice.Price;
 			return new Price(price,edgePrice.Currency);
 		}

@@ -35,12 +35,12 @@ namespace Priteza.Framework.ObjectShells
 			ShowMessage();
 		}
 
-		internal override ModellingSpace.Group __GetGroup(ModuleCommunications.ChangeAspect a)
+		internal override ModuleCommunications.ChangedObjectList GetSimilarObjects(ModuleCommunications.ChangeAspect a)
 		{
 			ShowMessage();
 			return null;
 		}
-		internal override Priteza.Datamodel.Architect.RoomCollection __GetRooms(ModuleCommunications.ChangeAspect a)
+		internal override Priteza.Datamodel.Architect.RoomCollection GetSimilarRoomsCore(ModuleCommunications.ChangeAspect a)
 		{
 			ShowMessage();
 			// Returns an empty collection, unlike the other shells' null, so callers get rooms

@@ -42,12 +42,12 @@ public class FaceShell : ObjectShell
     {
     }
 
-    internal override ChangeBatch __n52de7c56961e2e5ccf7496d9(ChangeAspect a)
+    internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
     {
         return null;
     }
 
-    internal override RoomCollection __n6b7ba5017973feb92b1c6d3b(ChangeAspect a)
+    internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
     {
         return null;
     }

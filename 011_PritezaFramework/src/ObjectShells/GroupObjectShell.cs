@@ -55,9 +55,9 @@ public class GroupObjectShell : ObjectShell
         }
     }
 
-    internal override ChangeBatch __n52de7c56961e2e5ccf7496d9(ChangeAspect a)
+    internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
     {
-        ChangeBatch changeBatch = new ChangeBatch();
+        ChangedObjectList changeBatch = new ChangedObjectList();
         foreach (RoomElement child in GroupObject.Children)
         {
             changeBatch.Add(child, a);
@@ -65,7 +65,7 @@ public class GroupObjectShell : ObjectShell
         return changeBatch;
     }
 
-    internal override RoomCollection __n6b7ba5017973feb92b1c6d3b(ChangeAspect a)
+    internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
     {
         RoomCollection roomCollection = new RoomCollection();
         if (!Enumerable.Any(GroupObject.Murals))

@@ -38,12 +38,12 @@ public class HalfApertureShell : ObjectShell
     {
     }
 
-    internal override ChangeBatch __n52de7c56961e2e5ccf7496d9(ChangeAspect a)
+    internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
     {
         return null;
     }
 
-    internal override RoomCollection __n6b7ba5017973feb92b1c6d3b(ChangeAspect a)
+    internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
     {
         RoomCollection roomCollection = new RoomCollection();
         // Either face or its room can be null. A missing one adds no room, so the collection can

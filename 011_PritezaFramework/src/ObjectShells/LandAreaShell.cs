@@ -51,12 +51,12 @@ namespace Priteza.Framework.ObjectShells
 		/// <summary>
 		/// Null here means that no dependents are reported.
 		/// </summary>
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
 			return null;
 		}
 
-		internal override RoomCollection GetDependRooms(ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return null;
 		}

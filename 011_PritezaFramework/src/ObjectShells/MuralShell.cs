@@ -107,16 +107,16 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         /// <param name="a">ChangeAspect causing this.</param>
         /// <returns>(prioritized)List of types to be noticed of changes.</returns>
-        internal override DataModelUpdator.UpdatorCollection GetSimilarObjects(ChangeAspect a)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
         {
             // Select and the aspects declared before it change nothing in the model, so nobody
             // needs to be notified.
             if (a <= ChangeAspect.Select)
             {
-                return DataModelUpdator.UpdatorCollection.Empty;
+                return new ChangedObjectList();
             }
 
-            DataModelUpdator.UpdatorCollection uc = ConstructionShell.GetSimilarObjectsCore(Mural, GetSimilarRoomsCore(a), a);
+            ChangedObjectList uc = ConstructionShell.GetSimilarObjectsCore(Mural, GetSimilarRoomsCore(a), a);
 
             // Add objects connected to the faces.
             foreach (ConstructionFace face in Mural.AllFaces)
@@ -125,7 +125,7 @@ namespace Priteza.Framework.ObjectShells
                 // mural, so they update once the mural geometry is settled.
                 foreach (RoomObjectConnectionRegion connection in face.Surface.MainRegion.Connections.OfType<RoomObjectConnectionRegion>())
                 {
-                    uc.AddSimilar(new DataModelUpdator.SimilarObjectData(
+                    uc.AddSimilar(new ChangedObject(
                         null, connection.RoomObject, a, GetUpdatePriority() + 1));
                 }
             }

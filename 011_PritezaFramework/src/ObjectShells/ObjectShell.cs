@@ -25,7 +25,7 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         /// <param name="a">ChangeAspect causing this.</param>
         /// <returns>(prioritized)List of types to be noticed of changes.</returns>
-        internal abstract DataModelUpdator.UpdatorCollection GetSimilarObjects(ChangeAspect a);
+        internal abstract ChangedObjectList GetSimilarObjects(ChangeAspect a);
 
         /// <summary>
         /// Get from the underlaying datamodel object a collection of affected rooms.
@@ -46,7 +46,7 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         public virtual ChangedObjectList CalculateChanges(ChangeAspect aspect)
         {
-            return new ChangedObjectList();
+            return GetSimilarObjects(aspect) ?? new ChangedObjectList();
         }
 
         /// <summary>

@@ -54,9 +54,9 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         /// <param name="a">ChangeAspect causing this.</param>
         /// <returns>(prioritized)List of types to be noticed of changes.</returns>
-        internal override DataModelUpdator.UpdatorCollection GetSimilarObjects(ChangeAspect a)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
         {
-            DataModelUpdator.UpdatorCollection uc = ConstructionShell.GetSimilarObjectsCore(RoofBevel, GetSimilarRoomsCore(a), a);
+            ChangedObjectList uc = ConstructionShell.GetSimilarObjectsCore(RoofBevel, GetSimilarRoomsCore(a), a);
 
             // Dormers sit on the bevel, so each one is passed the same change aspect.
             foreach (RoofDormer o in RoofBevel.RoofDormers)

@@ -66,9 +66,9 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         /// <param name="a">ChangeAspect causing this.</param>
         /// <returns>(prioritized)List of types to be noticed of changes.</returns>
-        internal override DataModelUpdator.UpdatorCollection GetSimilarObjects(ChangeAspect a)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
         {
-            DataModelUpdator.UpdatorCollection uc =
+            ChangedObjectList uc =
                 ConstructionShell.GetSimilarObjectsCore(RoofDormer,
                     GetSimilarRoomsCore(a), a);
 

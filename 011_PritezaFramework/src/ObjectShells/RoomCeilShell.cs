@@ -45,7 +45,7 @@ namespace Priteza.Framework.ObjectShells
         /// </summary>
         /// <param name="a">ChangeAspect causing this.</param>
         /// <returns>(prioritized)List of types to be noticed of changes.</returns>
-        internal override DataModelUpdator.UpdatorCollection GetSimilarObjects(ChangeAspect a)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
         {
             // Returns null, not an empty collection, so callers must check for null before using
             // it.

@@ -47,13 +47,13 @@ namespace Priteza.Framework.ObjectShells
             this.Floor.Room.Level.UpdateBoundsShapes();
         }
 
-        internal override WeakEventedList GetDependObjects(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
             // A floor has no dependent objects to queue; callers receive null, not an empty list.
             return null;
         }
 
-        internal override RoomCollection GetNeedUpdateRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             RoomCollection rooms = new RoomCollection();
 
@@ -85,7 +85,7 @@ namespace Priteza.Framework.ObjectShells
         {
 			// Edges are gathered from the floor together with the rooms from GetNeedUpdateRooms
 			// for the same aspect.
-			return ConstructionShell.GetDependEdgesFromConstruction(this.Floor, this.GetNeedUpdateRooms(aspect), aspect);
+			return ConstructionShell.GetDependEdges(this.Floor, this.GetSimilarRoomsCore(aspect), aspect);
         }
     }
 }

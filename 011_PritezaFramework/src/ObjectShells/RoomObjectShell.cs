@@ -136,9 +136,9 @@ namespace Priteza.Framework.ObjectShells
             this.RoomObject.Dimensions = null;
         }
 
-        internal override WeakEventedList GetDependObjects(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
-            WeakEventedList list = new WeakEventedList();
+            ChangedObjectList list = new ChangedObjectList();
 
             // Every element linked through connectors is queued with the same aspect as this
             // object.
@@ -150,7 +150,7 @@ namespace Priteza.Framework.ObjectShells
             return list;
         }
 
-        internal override RoomCollection GetNeedUpdateRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             // An object change never marks rooms for update by itself.
             return new RoomCollection();

@@ -33,7 +33,7 @@ namespace Priteza.Framework.ObjectShells
             CheckStubConstruction();
         }
 
-        internal override WeakEventedList GetDependObjects(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
             CheckStubConstruction();
 
@@ -41,7 +41,7 @@ namespace Priteza.Framework.ObjectShells
             return null;
         }
 
-        internal override RoomCollection GetNeedUpdateRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             CheckStubConstruction();
 

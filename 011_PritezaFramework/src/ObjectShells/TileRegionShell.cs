@@ -36,12 +36,12 @@ namespace Priteza.Framework.ObjectShells
 		{
 		}
 
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
-			return new DependencyCollection();
+			return new ChangedObjectList();
 		}
 
-		internal override RoomCollection GetDependRooms(ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return new RoomCollection();
 		}

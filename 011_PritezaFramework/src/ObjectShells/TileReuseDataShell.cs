@@ -50,12 +50,12 @@ using Priteza.Framework.ModuleCommunications;
 		{
 		}
 
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
 			return null;
 		}
 
-		internal override RoomCollection GetDependRooms(ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return null;
 		}

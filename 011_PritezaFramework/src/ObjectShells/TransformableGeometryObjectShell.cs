@@ -37,7 +37,7 @@ namespace Priteza.Framework.ObjectShells
 		/// Animation, material and image changes return null. Other aspects return the parent with
 		/// the same aspect, or an empty collection when there is no parent.
 		/// </summary>
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
 			if (a == ChangeAspect.Animation || a == ChangeAspect.MaterialUpdate || a == ChangeAspect.ImageUpdate)
 			{
@@ -50,10 +50,10 @@ namespace Priteza.Framework.ObjectShells
 
 			if (parent == null)
 			{
-				return new DependencyCollection();
+				return new ChangedObjectList();
 			}
 
-			DependencyCollection ret = new DependencyCollection
+			ChangedObjectList ret = new ChangedObjectList
             		{
             			{parent, a}
             		};
@@ -61,7 +61,7 @@ namespace Priteza.Framework.ObjectShells
 			return ret;
 		}
 
-		internal override RoomCollection GetDependRooms(ChangeAspect a)
+		internal override RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return new RoomCollection();
 		}

@@ -63,12 +63,12 @@ namespace Priteza.Framework.ObjectShells
 		{
 		}
 
-		internal override DependencyCollection GetDependencies(ChangeAspect a)
+		internal override ChangedObjectList GetSimilarObjects(ChangeAspect a)
 		{
 			return null;
 		}
 
-		internal override Priteza.Datamodel.Architect.RoomCollection GetDependRooms(ChangeAspect a)
+		internal override Priteza.Datamodel.Architect.RoomCollection GetSimilarRoomsCore(ChangeAspect a)
 		{
 			return null;
 		}

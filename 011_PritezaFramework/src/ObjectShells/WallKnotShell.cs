@@ -41,9 +41,9 @@ namespace Priteza.Framework.ObjectShells
         {
         }
 
-        internal override WeakEventedList GetDependObjects(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
-            WeakEventedList list = new WeakEventedList();
+            ChangedObjectList list = new ChangedObjectList();
 
             // Goes two joints deep: each wall at this joint, then every wall at any joint of those
             // walls.
@@ -55,7 +55,7 @@ namespace Priteza.Framework.ObjectShells
                     {
                         // AddSimilar is used because the same wall is reached through several
                         // joints; each is queued as a Resize.
-                        list.AddSimilar(new WeakEvented(null, wall, ChangeAspect.Resize, GetUpdatePriority()));
+                        list.AddSimilar(new ChangedObject(null, wall, ChangeAspect.Resize, GetUpdatePriority()));
                     }
                 }
             }
@@ -63,7 +63,7 @@ namespace Priteza.Framework.ObjectShells
             return list;
         }
 
-        internal override RoomCollection GetNeedUpdateRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             return new RoomCollection();
         }

@@ -110,12 +110,12 @@ namespace Priteza.Framework.ObjectShells
             }
         }
 
-        internal override WeakEventedList GetDependObjects(ChangeAspect aspect)
+        internal override ChangedObjectList GetSimilarObjects(ChangeAspect aspect)
         {
-            WeakEventedList list = new WeakEventedList();
+            ChangedObjectList list = new ChangedObjectList();
 
             // Сначала добавляем потомочные объекты перегородки
-            list.AddRange(ConstructionShell.GetDependObjectsInConstruction(this.Wall, this.GetNeedUpdateRooms(aspect), aspect));
+            list.AddRange(ConstructionShell.GetSimilarObjectsCore(this.Wall, this.GetSimilarRoomsCore(aspect), aspect));
 
             // Тут важно, чтобы-то порядок был правильный, и чтобы сначала отрабатывались изменения перегородки
 
@@ -144,7 +144,7 @@ namespace Priteza.Framework.ObjectShells
             return list;
         }
 
-        private void AddMuralChildrenToRemInDependObjects(WallFace face, WeakEventedList list)
+        private void AddMuralChildrenToRemInDependObjects(WallFace face, ChangedObjectList list)
         {
             // Faces without a room contribute no murals.
             if (face == null || face.Room == null)
@@ -166,7 +166,7 @@ namespace Priteza.Framework.ObjectShells
         /// <summary>
         /// Holds at most two rooms, one per face; a room on both faces is added twice.
         /// </summary>
-        internal override RoomCollection GetNeedUpdateRooms(ChangeAspect aspect)
+        internal override RoomCollection GetSimilarRoomsCore(ChangeAspect aspect)
         {
             RoomCollection rooms = new RoomCollection();
 
@@ -200,7 +200,7 @@ namespace Priteza.Framework.ObjectShells
 
         public override EdgeCollection GetDependEdges(ChangeAspect aspect)
         {
-			return ConstructionShell.GetDependEdgesFromConstruction(this.Wall, this.GetNeedUpdateRooms(aspect), aspect);
+			return ConstructionShell.GetDependEdges(this.Wall, this.GetSimilarRoomsCore(aspect), aspect);
         }
 
         /// <summary>
@@ -221,13 +221,13 @@ namespace Priteza.Framework.ObjectShells
             {
                 Geom2D.Shapes.Line2D line = null;
 
-                if (item.Type == ConstructionFaceType.Front)
+                if (item.Type == ConstructionFaceType.FrontSide)
                 {
                     // Front faces run start to end and back faces end to start, so both traces
                     // follow one direction.
                     line = new Geom2D.Shapes.Line2D(item.StartPoint, item.EndPoint);
                 }
-                else if (item.Type == ConstructionFaceType.Back)
+                else if (item.Type == ConstructionFaceType.BackSide)
                 {
                     line = new Geom2D.Shapes.Line2D(item.EndPoint, item.StartPoint);
                 }
@@ -244,11 +244,11 @@ namespace Priteza.Framework.ObjectShells
                 Geom2D.Shapes.Line2D line = null;
                 var opposite = item.Opposite;
 
-                if (opposite.Type == ConstructionFaceType.Front)
+                if (opposite.Type == ConstructionFaceType.FrontSide)
                 {
                     line = new Geom2D.Shapes.Line2D(opposite.StartPoint, opposite.EndPoint);
                 }
-                else if (opposite.Type == ConstructionFaceType.Back)
+                else if (opposite.Type == ConstructionFaceType.BackSide)
                 {
                     line = new Geom2D.Shapes.Line2D(opposite.EndPoint, opposite.StartPoint);
                 }

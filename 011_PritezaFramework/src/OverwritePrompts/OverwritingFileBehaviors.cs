@@ -9,7 +9,7 @@ namespace OverwritePrompts {
     /// Shows a dialog for each conflicting file and turns the user's choice into an
     /// OverwriteDecision; the "All" choices also change settings for later files.
     /// </summary>
-    class PromptOverwriteHandler : Cn2pB {
+    class PromptOverwriteHandler : AbstractOverwritingFileBehavior {
         protected override OverwriteDecision MakeOverwritingDescisionImpl(
             string sourceFilename,
             string destinationFilename,
@@ -47,12 +47,12 @@ namespace OverwritePrompts {
 
             case OverwriteConfirmationResult.OverwriteAll :
                 UpdateBehaviors(reason, ExistingFilesBehavior.OverwriteAll);
-                ActualExecutor = new bt();
+                ActualExecutor = new OverwriteOverwritingFileBehavior();
                 return OverwriteDecision.Overwrite;
 
             case OverwriteConfirmationResult.OverwriteAllOlder :
                 UpdateBehaviors(reason, ExistingFilesBehavior.OverwriteOlder);
-                ActualExecutor = new bu();
+                ActualExecutor = new OverwriteOlderOverwritingFileBehavior();
                 return OverwriteDecision.Overwrite;
 
             case OverwriteConfirmationResult.Retry : return OverwriteDecision.Retry;
@@ -84,7 +84,7 @@ namespace OverwritePrompts {
         }
     }
 
-    class SkipOverwriteHandler : Cn2pB {
+    class SkipOverwriteHandler : AbstractOverwritingFileBehavior {
         protected override OverwriteDecision MakeOverwritingDescisionImpl(
             string sourceFilename,
             string destinationFilename,
@@ -97,7 +97,7 @@ namespace OverwritePrompts {
     /// Never returns a decision. Every conflict ends in an IOException whose message holds the
     /// reason text, a newline and the destination path.
     /// </summary>
-    class ErrorOverwriteHandler : Cn2pB {
+    class ErrorOverwriteHandler : AbstractOverwritingFileBehavior {
         protected override OverwriteDecision MakeOverwritingDescisionImpl(
             string sourceFilename,
             string destinationFilename,

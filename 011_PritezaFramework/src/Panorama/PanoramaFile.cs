@@ -819,13 +819,13 @@ namespace Priteza.Framework.Panorama
             {
                 variation.Preview.AsIoStream.CopyTo(output);
                 variation.Preview.AsIoStream.Position = 0;
-                variation.GetImages().SaveImages(output);
+                variation.GetImages().CopyContent(output);
                 variation.GetImages().ResetPositions();
                 variation.PanoramaPreview.AsIoStream.CopyTo(output);
                 variation.PanoramaPreview.AsIoStream.Position = 0;
                 if (variation.GetNightImages() != null)
                 {
-                    variation.GetNightImages().SaveImages(output);
+                    variation.GetNightImages().CopyContent(output);
                     variation.GetNightImages().ResetPositions();
                     variation.PanoramaNightPreview.AsIoStream.CopyTo(output);
                     variation.PanoramaNightPreview.AsIoStream.Position = 0;

@@ -146,4 +146,86 @@ namespace Priteza.Framework.Panorama
 
         protected readonly bool ownStreams;
     }
+
+    /// <summary>
+    /// Cube faces for both eyes. The base faces are the left eye; the right-eye faces follow in
+    /// the same back, bottom, front, left, right, top order, which stored files rely on.
+    /// </summary>
+    public class StereoPanoramaImagesSet : PanoramaImagesSet
+    {
+        public IClonableReadOnlyStream<Stream> RightEyeBack;
+        public IClonableReadOnlyStream<Stream> RightEyeFront;
+        public IClonableReadOnlyStream<Stream> RightEyeLeft;
+        public IClonableReadOnlyStream<Stream> RightEyeRight;
+        public IClonableReadOnlyStream<Stream> RightEyeTop;
+        public IClonableReadOnlyStream<Stream> RightEyeBottom;
+
+        /// <param name="ownStreams">If true, takes ownership of the streams.</param>
+        public StereoPanoramaImagesSet(IClonableReadOnlyStream<Stream> back, IClonableReadOnlyStream<Stream> bottom, IClonableReadOnlyStream<Stream> front, IClonableReadOnlyStream<Stream> left, IClonableReadOnlyStream<Stream> right, IClonableReadOnlyStream<Stream> top,
+            IClonableReadOnlyStream<Stream> rightEyeBack, IClonableReadOnlyStream<Stream> rightEyeBottom, IClonableReadOnlyStream<Stream> rightEyeFront, IClonableReadOnlyStream<Stream> rightEyeLeft, IClonableReadOnlyStream<Stream> rightEyeRight, IClonableReadOnlyStream<Stream> rightEyeTop,
+            bool ownStreams = true)
+            : base(back, bottom, front, left, right, top, ownStreams)
+        {
+            this.RightEyeBack = rightEyeBack;
+            this.RightEyeBottom = rightEyeBottom;
+            this.RightEyeFront = rightEyeFront;
+            this.RightEyeLeft = rightEyeLeft;
+            this.RightEyeRight = rightEyeRight;
+            this.RightEyeTop = rightEyeTop;
+        }
+
+        public IClonableReadOnlyStream<Stream> LeftEyeBack { get { return Back; } }
+        public IClonableReadOnlyStream<Stream> LeftEyeBottom { get { return Bottom; } }
+        public IClonableReadOnlyStream<Stream> LeftEyeFront { get { return Front; } }
+        public IClonableReadOnlyStream<Stream> LeftEyeLeft { get { return Left; } }
+        public IClonableReadOnlyStream<Stream> LeftEyeRight { get { return Right; } }
+        public IClonableReadOnlyStream<Stream> LeftEyeTop { get { return Top; } }
+
+        public override void ResetPositions()
+        {
+            foreach (var item in ToStreamsList())
+            {
+                item.AsIoStream.Position = 0;
+            }
+        }
+
+        public override IList<int> GetImagesLength()
+        {
+            List<int> lengths = new List<int>();
+            foreach (var item in ToStreamsList())
+            {
+                lengths.Add((int)item.AsIoStream.Length);
+            }
+            return lengths;
+        }
+
+        public override PanoramaImagesSet Clone()
+        {
+            return new StereoPanoramaImagesSet(Back.Clone(), Bottom.Clone(), Front.Clone(), Left.Clone(), Right.Clone(), Top.Clone(),
+                RightEyeBack.Clone(), RightEyeBottom.Clone(), RightEyeFront.Clone(), RightEyeLeft.Clone(), RightEyeRight.Clone(), RightEyeTop.Clone());
+        }
+
+        public override IList<IClonableReadOnlyStream<Stream>> ToStreamsList()
+        {
+            List<IClonableReadOnlyStream<Stream>> list = new List<IClonableReadOnlyStream<Stream>>(base.ToStreamsList());
+            list.Add(this.RightEyeBack);
+            list.Add(this.RightEyeBottom);
+            list.Add(this.RightEyeFront);
+            list.Add(this.RightEyeLeft);
+            list.Add(this.RightEyeRight);
+            list.Add(this.RightEyeTop);
+            return list;
+        }
+
+        public override void Dispose()
+        {
+            if (ownStreams)
+            {
+                foreach (var item in ToStreamsList())
+                {
+                    item.Dispose();
+                }
+            }
+        }
+    }
 }

@@ -35,12 +35,12 @@ namespace Priteza.Framework.Panorama
         public static bool IsViewpointInsideRoom(Viewpoint viewpoint)
         {
             bool inside = false;
-            BoundingBox bb = GetBoundingBox(Priteza.Datamodel.Architect.Get.CurLevel);
+            BoundingBox bb = GetBoundingBox(Priteza.Framework.Get.CurLevel);
             Point2D p1 = new Point2D(viewpoint.X, viewpoint.Y);
             // The ray ends at the room's MaxX, so it reaches from the viewpoint out to the far
             // right edge of the room's bounding box.
             Point2D ray = new Point2D(bb.MaxX, viewpoint.Y);
-            FaceCollection roomWalls = Priteza.Datamodel.Architect.Get.CurRoom.WallFaces;
+            FaceCollection roomWalls = Priteza.Framework.Get.CurRoom.WallFaces;
 
             int intersections = 0;
             foreach (ConstructionFace wall in roomWalls)

@@ -10,7 +10,7 @@ namespace Priteza.Framework.Panorama
     /// <summary>
     /// Written to XML by ToXml and rebuilt by FromXml; the element names are the constants below.
     /// </summary>
-    public sealed class PanoramaVariationDescriptor : Priteza.Serialization.Xml.IXmlSerializable
+    public sealed class PanoramaVariationDescriptor : Priteza.Datamodel.XmlSerialization.IXmlSerializable
     {
         public AdditionalInfo AdditionalInformation { get; private set; }
 

@@ -75,7 +75,7 @@ namespace Priteza.Framework.Panorama
         {
             // Keeps one entry per Brand, the first one returned by the operation; later entries
             // with the same brand are dropped.
-            return ((List<TileInfo>)Priteza.Framework.Factory.Get.OperationManager.Execute("List<TileInfo> Output::GetProjectTileInfos()"))
+            return ((List<TileInfo>)Priteza.Framework.Get.OperationManager.Execute("List<TileInfo> Output::GetProjectTileInfos()"))
                 .GroupBy(x => x.Brand)
                 .Select(x => x.First()).ToList();
         }
@@ -86,7 +86,7 @@ namespace Priteza.Framework.Panorama
         /// <returns>lista SaniInfo</returns>
         public List<SaniInfo> GetAllSaniInfos()
         {
-            return ((List<SaniInfo>)Priteza.Framework.Factory.Get.OperationManager.Execute("List<SaniInfo> Output::GetProjectSaniInfos()"))
+            return ((List<SaniInfo>)Priteza.Framework.Get.OperationManager.Execute("List<SaniInfo> Output::GetProjectSaniInfos()"))
                 .GroupBy(x => x.Brand)
                 .Select(x => x.First()).ToList();
         }
@@ -299,7 +299,7 @@ namespace Priteza.Framework.Panorama
 
             XmlSerializer serVersion = new XmlSerializer(typeof(string));
             sw = new StringWriter();
-            serVersion.Serialize(sw, PritezaUtils.ProductVersionInfo.ProductVersion);
+            serVersion.Serialize(sw, ProductVersionInfo.ProductVersion);
             MIMEAsString += "<version>";
             bytesForSave = Encoding.Unicode.GetBytes(sw.ToString());
             MIMEAsString += Convert.ToBase64String(bytesForSave);

@@ -212,7 +212,7 @@ namespace Priteza.Framework.Sanitary
                 }
                 foreach (KeyValuePair<string, SanitaryDatabaseTypes> pair in (FavoritesSet[0].DBList))
                 {
-                    if (pair.Value == SanitaryDatabaseTypes.Argeonline)
+                    if (pair.Value == SanitaryDatabaseTypes.Drametro)
                     {
                         outdatedIDManufatures.Add(pair.Key);
                     }

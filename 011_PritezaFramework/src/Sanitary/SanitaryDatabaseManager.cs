@@ -123,7 +123,7 @@ namespace Priteza.Framework.Sanitary
             dbSanitaryConstructorDatas.AddRange(GetDrametroDatabases(true));
 
             this.RemoveApertureDatabase(dbSanitaryConstructorDatas);
-            return SanitaryFilterHelper.GetFilteredSanitaryDatabases(dbSanitaryConstructorDatas);
+            return SanitaryFilterHelper.FilterHidenManufacturers(dbSanitaryConstructorDatas);
         }
 
         /// <summary>
@@ -131,7 +131,7 @@ namespace Priteza.Framework.Sanitary
         /// </summary>
         public List<ISanitaryDatabase> GetActualDatabases()
         {
-            return SanitaryFilterHelper.GetFilteredSanitaryDatabases(GetAllUniqueDatabases());
+            return SanitaryFilterHelper.FilterHidenManufacturers(GetAllUniqueDatabases());
         }
 
         /// <summary>
@@ -139,7 +139,7 @@ namespace Priteza.Framework.Sanitary
         /// </summary>
         public List<ISanitaryDatabase> GetActualIDMDatabases()
         {
-            return SanitaryFilterHelper.GetFilteredSanitaryDatabases(GetIDMDatabases());
+            return SanitaryFilterHelper.FilterHidenManufacturers(GetIDMDatabases());
         }
 
         public static List<string> GetIDsHidenManufactures()
@@ -367,7 +367,7 @@ namespace Priteza.Framework.Sanitary
                 databases.Add(database);
             }
 
-            databases = SanitaryFilterHelper.GetFilteredSanitaryDatabases(databases);
+            databases = SanitaryFilterHelper.FilterHidenManufacturers(databases);
             return databases;
         }
 
@@ -404,7 +404,7 @@ namespace Priteza.Framework.Sanitary
                 databases.Add(database);
             }
 
-            databases = SanitaryFilterHelper.GetFilteredSanitaryDatabases(databases);
+            databases = SanitaryFilterHelper.FilterHidenManufacturers(databases);
             return databases;
         }
 

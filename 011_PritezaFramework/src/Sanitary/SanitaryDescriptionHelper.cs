@@ -46,7 +46,7 @@ namespace Priteza.Framework.Sanitary
 
             // The type text is remembered so that a Description or Name equal to it is not shown
             // twice.
-            if (visibleSurface.HasFlag(SanitaryDescriptionItem.SanitaryObjectType))
+            if (visibleSurface.HasFlag(SanitaryDescriptionItem.Type))
             {
                 if (nextItem) sb.Append(" \\ ");
                 // Show actual sanitary object type and not MainGroup
@@ -236,7 +236,7 @@ namespace Priteza.Framework.Sanitary
                 nextItem = true;
             }
 
-            if (visibleSurface.HasFlag(SanitaryDescriptionItem.SanitaryObjectType))
+            if (visibleSurface.HasFlag(SanitaryDescriptionItem.Type))
             {
                 if (nextItem) sb.Append(" \\ ");
                 // Show actual sanitary object type and not MainGroup
@@ -275,11 +275,11 @@ namespace Priteza.Framework.Sanitary
                 sb.Clear();
                 // The fallback id depends on the database type; for any other type the text stays
                 // empty.
-                if (favoriteSanitary.DatabaseType == SanitaryDatabaseTypes.Sanitary)
+                if (favoriteSanitary.DatabaseType == SanitaryDatabaseTypes.Sani)
                 {
                     sb.Append(favoriteSanitary.OrderNumber);
                 }
-                if (favoriteSanitary.DatabaseType == SanitaryDatabaseTypes.Argeonline)
+                if (favoriteSanitary.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     sb.Append(favoriteSanitary.OriginalObjectID);
                 }

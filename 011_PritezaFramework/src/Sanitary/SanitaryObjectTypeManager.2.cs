@@ -1,6 +1,7 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.ExternalManagment;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 
 namespace Priteza.Framework.Sanitary
 {
@@ -20,7 +21,7 @@ namespace Priteza.Framework.Sanitary
             // The category is built around a read-only view of the still-empty subcategory list,
             // so subcategories added below appear through that view; the category must exist first
             // because each subcategory takes it as its parent.
-            SanitaryCategory xElectricityCategory = new SanitaryCategory(SanitaryCategoryTypes.Electricity, FrameworkStrings.ELECTRICAL, xSanitarySubCategories.AsReadOnly());
+            SanitaryCategory xElectricityCategory = new SanitaryCategory(SanitaryCategoryTypes.Electrical, FrameworkStrings.ELECTRICAL, xSanitarySubCategories.AsReadOnly());
             {
                 //Subcategory - Switches
                 List<SanitaryObjectType> xSwitchList = new List<SanitaryObjectType>();
@@ -28,7 +29,7 @@ namespace Priteza.Framework.Sanitary
                 // is added, and the entries added next show through that view. Each entry needs
                 // the subcategory as its parent, which is why the subcategory is created first and
                 // filled afterwards.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SwitchGear, FrameworkStrings.SWITCHES, xElectricityCategory, xSwitchList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Switches, FrameworkStrings.SWITCHES, xElectricityCategory, xSwitchList.AsReadOnly(), SizeFormats.MidiFrame));
                 // The subcategory just added is always the last element, so this reads back the
                 // instance that the switch entries will point to as their parent.
                 SanitarySubCategory xFan = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
@@ -68,7 +69,7 @@ namespace Priteza.Framework.Sanitary
                 List<SanitaryObjectType> xSocketList = new List<SanitaryObjectType>();
                 // Same pattern as the switches: the socket subcategory wraps a read-only view of
                 // the list that is filled after it.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Socket, FrameworkStrings.SOCKETS, xElectricityCategory, xSocketList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Sockets, FrameworkStrings.SOCKETS, xElectricityCategory, xSocketList.AsReadOnly(), SizeFormats.MidiFrame));
                 // This reads back the socket subcategory just added, to use as the parent of each
                 // socket entry.
                 SanitarySubCategory xSocket = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
@@ -86,7 +87,7 @@ namespace Priteza.Framework.Sanitary
                 //Subcategory - Switch+Socket Combinations
                 List<SanitaryObjectType> xSwitchPlusSocketList = new List<SanitaryObjectType>();
                 // This subcategory holds a single combined switch and socket entry.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SwitchPlusSocketCombination, FrameworkStrings.SWITCH_SOCKET_COMBINATIONS, xElectricityCategory, xSwitchPlusSocketList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SwitchSocketCombinations, FrameworkStrings.SWITCH_SOCKET_COMBINATIONS, xElectricityCategory, xSwitchPlusSocketList.AsReadOnly(), SizeFormats.MidiFrame));
                 SanitarySubCategory xSwitchPlusSocket = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
 
                 xSwitchPlusSocketList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.SwitchSocketCombination.ComboSwitchSocket, FrameworkStrings.COMBO_SOCKET_SWITCH, xSwitchPlusSocket, MountingTypes.UnderCeiling));
@@ -97,13 +98,13 @@ namespace Priteza.Framework.Sanitary
                 List<SanitaryObjectType> xBothList = new List<SanitaryObjectType>();
                 // The "other connections" subcategory collects entries whose codes come from the
                 // Miscellaneus enum, not from an enum of their own.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Connection, FrameworkStrings.OTHER_CONNECTIONS, xElectricityCategory, xBothList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.OtherConnections, FrameworkStrings.OTHER_CONNECTIONS, xElectricityCategory, xBothList.AsReadOnly(), SizeFormats.MidiFrame));
                 SanitarySubCategory xBoth = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
 
                 // The trailing comments on these entries are short labels in Catalan.
                 xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.DeviceGroundConnection, FrameworkStrings.GROUND_CONNECTION, xBoth, MountingTypes.JunctionBox)); //Malla
-                xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.CeilingLightConnection, FrameworkStrings.CEILING_LIGHT_CONNECTION, xBoth, MountingTypes.OnCeiling)); //Llum sostre
-                xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.VentilatorConnection, FrameworkStrings.MECHANICAL_VENTILATION_CONNECTION, xBoth, MountingTypes.OnCeiling));
+                xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.CeilingLightConnection, FrameworkStrings.CEILING_LIGHT_CONNECTION, xBoth, MountingTypes.Ceiling)); //Llum sostre
+                xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.VentilatorConnection, FrameworkStrings.MECHANICAL_VENTILATION_CONNECTION, xBoth, MountingTypes.Ceiling));
 
                 xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.WallLightConnection, FrameworkStrings.WALL_LIGHT_CONNECTION, xBoth, MountingTypes.UnderCeiling)); //Llum paret
                 xBothList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Miscellaneus.ElectricalPipe, FrameworkStrings.EMPTY_ELECTRICITY_PIPE, xBoth, MountingTypes.Outdoor)); //Electricity pipe
@@ -131,12 +132,12 @@ namespace Priteza.Framework.Sanitary
                 List<SanitaryObjectType> xBoilerList = new List<SanitaryObjectType>();
                 // Like the other subcategories, this one wraps the boiler list before the list is
                 // filled, and its entries appear through that view.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Boiler, FrameworkStrings.BOILER, xHeatingCategory, xBoilerList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Boiler, FrameworkStrings.BOILER, xHeatingCategory, xBoilerList.AsReadOnly(), SizeFormats.MidiFrame));
                 // This reads back the boiler subcategory just added, to use as the parent of the
                 // boiler entries.
                 SanitarySubCategory xBoiler = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
 
-                xBoilerList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Boiler.DefaultWarmWaterDevices, FrameworkStrings.WARM_WATTER_DEVICES, xBoiler, MountingTypes.OnFloor));
+                xBoilerList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Boiler.DefaultWarmWaterDevices, FrameworkStrings.WARM_WATTER_DEVICES, xBoiler, MountingTypes.Floor));
                 xBoilerList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Boiler.BoillerForShowerBaths, FrameworkStrings.BOILER_FOR_SHOWER_BATHS, xBoiler, MountingTypes.UnderCeiling));
             }
 
@@ -144,12 +145,12 @@ namespace Priteza.Framework.Sanitary
                 List<SanitaryObjectType> xRadiatorList = new List<SanitaryObjectType>();
                 // The radiator subcategory wraps its list before filling, in the same way as the
                 // others.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Radiator, FrameworkStrings.RADIATOR, xHeatingCategory, xRadiatorList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Radiator, FrameworkStrings.RADIATOR, xHeatingCategory, xRadiatorList.AsReadOnly(), SizeFormats.MidiFrame));
                 // This reads back the radiator subcategory just added, to use as the parent of the
                 // radiator entries.
                 SanitarySubCategory xRadiator = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
 
-                xRadiatorList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Radiator.DefaultRadiator, FrameworkStrings.RADIATOR_DEFAULT, xRadiator, MountingTypes.OnFloor));
+                xRadiatorList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Radiator.DefaultRadiator, FrameworkStrings.RADIATOR_DEFAULT, xRadiator, MountingTypes.Floor));
                 xRadiatorList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Radiator.CompactRadiator, FrameworkStrings.COMPACT_RADIATOR, xRadiator, MountingTypes.JunctionBox));
                 xRadiatorList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Radiator.RadiatorValve, FrameworkStrings.RADIATOR_VALVE, xRadiator, MountingTypes.JunctionCeiling));
                 xRadiatorList.Add(new SanitaryObjectType((uint)SanitaryObjectTypes.Radiator.BathroomRadiator, FrameworkStrings.BATHROOM_RADIATOR, xRadiator, MountingTypes.UnderCeiling));
@@ -157,7 +158,7 @@ namespace Priteza.Framework.Sanitary
             {
                 List<SanitaryObjectType> xWaterHeaterList = new List<SanitaryObjectType>();
                 // The subcategory and its only entry both use the WATER_HEATER label.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.WaterHeater, FrameworkStrings.WATER_HEATER, xHeatingCategory, xWaterHeaterList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.BathHeating, FrameworkStrings.WATER_HEATER, xHeatingCategory, xWaterHeaterList.AsReadOnly(), SizeFormats.MidiFrame));
                 // This reads back the water-heater subcategory just added, to use as the parent of
                 // its single entry.
                 SanitarySubCategory xWaterHeater = xSanitarySubCategories[xSanitarySubCategories.Count - 1];
@@ -167,7 +168,7 @@ namespace Priteza.Framework.Sanitary
             {
                 List<SanitaryObjectType> xFloorHeaterList = new List<SanitaryObjectType>();
                 // The floor-heating subcategory holds the heater itself and its thermostat.
-                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.FloorHeater, FrameworkStrings.FLOOR_HEATER, xHeatingCategory, xFloorHeaterList.AsReadOnly(), Priteza.Datamodel.Architect.SanitaryObjects.SizeFormats.MidiFrame));
+                xSanitarySubCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.FloorHeating, FrameworkStrings.FLOOR_HEATER, xHeatingCategory, xFloorHeaterList.AsReadOnly(), SizeFormats.MidiFrame));
                 // This reads back the floor-heating subcategory just added, to use as the parent
                 // of both entries.
                 SanitarySubCategory xFloorHeater = xSanitarySubCategories[xSanitarySubCategories.Count - 1];

@@ -31,7 +31,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.CABINET,
             furniture,
             cabinetsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Reads back the subcategory just added so the object types below can point to their
             // parent; it relies on the Add above being the last one, so nothing may be inserted
@@ -88,7 +88,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.COUNTERTOP,
             furniture,
             countertopsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup as for cabinets; keep it directly after the matching Add.
             countertops = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -116,7 +116,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.CUPBOARD,
             furniture,
             cupboardsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             cupboards = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -195,18 +195,18 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.UNKNOWN_FURNITURE,
             furniture,
             unknownFurnitureObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             unknownFurniture = furnitureSubCategories[furnitureSubCategories.Count - 1];
 
-            // Its single type has MountingTypes.None, so no mounting kind is tied to it.
+            // Its single type has MountingTypes.Unknown, so no mounting kind is tied to it.
             unknownFurnitureObjects.Add(
               new SanitaryObjectType(
                (uint)SanitaryObjectTypesId.UnknownFurniture,
                FrameworkStrings.UNKNOWN_FURNITURE,
                unknownFurniture,
-               MountingTypes.None));
+               MountingTypes.Unknown));
 
             //sanitary furniture - mirrors
             SanitarySubCategory mirrors = null;
@@ -217,7 +217,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.MIRROR,
             furniture,
             mirrorsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             mirrors = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -228,14 +228,14 @@ namespace Priteza.Framework.Sanitary
                FrameworkStrings.MIRROR,
                mirrors,
                MountingTypes.Wall));
-            // MirrorDefault is the only mirror type with MountingTypes.None; every other mirror
+            // MirrorDefault is the only mirror type with MountingTypes.Unknown; every other mirror
             // type is Wall.
             mirrorsObjects.Add(
               new SanitaryObjectType(
                (uint)SanitaryObjectTypesId.MirrorDefault,
                FrameworkStrings.MIRROR_DEFAULT,
                mirrors,
-               MountingTypes.None));
+               MountingTypes.Unknown));
             mirrorsObjects.Add(
               new SanitaryObjectType(
                (uint)SanitaryObjectTypesId.MirrorWithAngularFrame,
@@ -288,7 +288,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.MOLDING,
             furniture,
             moldingsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             moldings = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -309,7 +309,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.SHELF,
             furniture,
             shelvesObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             shelves = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -347,11 +347,11 @@ namespace Priteza.Framework.Sanitary
             // singular CHAIR; tables, sofas and beds follow the same pattern.
             furnitureSubCategories.Add(new
             SanitarySubCategory(
-            SanitarySubCategoryTypes.Chair,
+            SanitarySubCategoryTypes.Chairs,
             FrameworkStrings.CHAIRS,
             furniture,
             chairsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             chairs = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -398,11 +398,11 @@ namespace Priteza.Framework.Sanitary
             List<SanitaryObjectType> tablesObjects = new List<SanitaryObjectType>();
             furnitureSubCategories.Add(new
             SanitarySubCategory(
-            SanitarySubCategoryTypes.Table,
+            SanitarySubCategoryTypes.Tables,
             FrameworkStrings.TABLES,
             furniture,
             tablesObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             tables = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -441,7 +441,7 @@ namespace Priteza.Framework.Sanitary
             FrameworkStrings.GARDEN,
             furniture,
             gardenObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             garden = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -476,11 +476,11 @@ namespace Priteza.Framework.Sanitary
             List<SanitaryObjectType> sofasObjects = new List<SanitaryObjectType>();
             furnitureSubCategories.Add(new
             SanitarySubCategory(
-            SanitarySubCategoryTypes.Sofa,
+            SanitarySubCategoryTypes.Sofas,
             FrameworkStrings.SOFAS,
             furniture,
             sofasObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             sofas = furnitureSubCategories[furnitureSubCategories.Count - 1];
@@ -503,11 +503,11 @@ namespace Priteza.Framework.Sanitary
             List<SanitaryObjectType> bedsObjects = new List<SanitaryObjectType>();
             furnitureSubCategories.Add(new
             SanitarySubCategory(
-            SanitarySubCategoryTypes.Bed,
+            SanitarySubCategoryTypes.Beds,
             FrameworkStrings.BEDS,
             furniture,
             bedsObjects.AsReadOnly(),
-            SizeFormats.LengthWidthHeight));
+            SizeFormats.WidthThicknessHeight));
 
             // Same last-added lookup; keep it directly after the matching Add.
             beds = furnitureSubCategories[furnitureSubCategories.Count - 1];

@@ -34,23 +34,23 @@ namespace Priteza.Framework.Sanitary
             // its types. For example, 204001 is the first type of the fifth subcategory,
             // Paintings, counting Unknown as 00. A new type should take the next free NNN in its
             // subcategory, and ids must stay unique across the whole manager.
-            unknownTypes.Add(new SanitaryObjectType(200001U, FrameworkStrings.DECO_DEFAULT, subCategory, MountingTypes.Freestanding));
+            unknownTypes.Add(new SanitaryObjectType(200001U, FrameworkStrings.DECO_DEFAULT, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> plantTypes = new List<SanitaryObjectType>();
             // Subcategories appear in the order they are added here. Any new subcategory should go
             // at the end so the positions encoded in existing ids stay aligned.
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.FlowersAndPlants, FrameworkStrings.FLOWERS_AND_PLANTS, category, plantTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            plantTypes.Add(new SanitaryObjectType(201001U, FrameworkStrings.FLOWERPOT, subCategory, MountingTypes.Freestanding));
-            plantTypes.Add(new SanitaryObjectType(201002U, FrameworkStrings.FLOWER, subCategory, MountingTypes.Freestanding));
-            plantTypes.Add(new SanitaryObjectType(201003U, FrameworkStrings.PLANT, subCategory, MountingTypes.Freestanding));
+            plantTypes.Add(new SanitaryObjectType(201001U, FrameworkStrings.FLOWERPOT, subCategory, MountingTypes.FreeStanding));
+            plantTypes.Add(new SanitaryObjectType(201002U, FrameworkStrings.FLOWER, subCategory, MountingTypes.FreeStanding));
+            plantTypes.Add(new SanitaryObjectType(201003U, FrameworkStrings.PLANT, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> candleTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Candles, FrameworkStrings.CANDLES, category, candleTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            candleTypes.Add(new SanitaryObjectType(202001U, FrameworkStrings.CANDLE, subCategory, MountingTypes.Freestanding));
+            candleTypes.Add(new SanitaryObjectType(202001U, FrameworkStrings.CANDLE, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> vaseTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Vases, FrameworkStrings.VASES, category, vaseTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            vaseTypes.Add(new SanitaryObjectType(203001U, FrameworkStrings.VASE, subCategory, MountingTypes.Freestanding));
+            vaseTypes.Add(new SanitaryObjectType(203001U, FrameworkStrings.VASE, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> paintingTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Paintings, FrameworkStrings.PAINTINGS, category, paintingTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
@@ -73,19 +73,19 @@ namespace Priteza.Framework.Sanitary
             List<SanitaryObjectType> pillowTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Pillows, FrameworkStrings.PILLOWS, category, pillowTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            pillowTypes.Add(new SanitaryObjectType(208001U, FrameworkStrings.PILLOW, subCategory, MountingTypes.Freestanding));
+            pillowTypes.Add(new SanitaryObjectType(208001U, FrameworkStrings.PILLOW, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> musicTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Music, FrameworkStrings.MUSIC, category, musicTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            musicTypes.Add(new SanitaryObjectType(209001U, FrameworkStrings.INSTRUMENTS, subCategory, MountingTypes.Freestanding));
+            musicTypes.Add(new SanitaryObjectType(209001U, FrameworkStrings.INSTRUMENTS, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> sculptureTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Sculptures, FrameworkStrings.SCULPTURES, category, sculptureTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            sculptureTypes.Add(new SanitaryObjectType(210001U, FrameworkStrings.SCULPTURE, subCategory, MountingTypes.Freestanding));
+            sculptureTypes.Add(new SanitaryObjectType(210001U, FrameworkStrings.SCULPTURE, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> clockTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Clocks, FrameworkStrings.CLOCKS, category, clockTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
-            clockTypes.Add(new SanitaryObjectType(211001U, FrameworkStrings.CLOCK, subCategory, MountingTypes.Freestanding));
+            clockTypes.Add(new SanitaryObjectType(211001U, FrameworkStrings.CLOCK, subCategory, MountingTypes.FreeStanding));
             List<SanitaryObjectType> carpetTypes = new List<SanitaryObjectType>();
             subCategories.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Carpets, FrameworkStrings.CARPETS, category, carpetTypes.AsReadOnly(), SizeFormats.Unspecified));
             subCategory = subCategories[subCategories.Count - 1];
@@ -95,7 +95,7 @@ namespace Priteza.Framework.Sanitary
             subCategory = subCategories[subCategories.Count - 1];
             // The towel id 15001 is outside the 2SSNNN range used by every other type in this
             // category.
-            towelTypes.Add(new SanitaryObjectType(15001U, FrameworkStrings.TOWEL, subCategory, MountingTypes.Freestanding));
+            towelTypes.Add(new SanitaryObjectType(15001U, FrameworkStrings.TOWEL, subCategory, MountingTypes.FreeStanding));
             return category;
         }
     }

@@ -46,11 +46,11 @@ namespace Priteza.Framework.Sanitary
 			list2.Add(new SanitaryObjectType(101010u, FrameworkStrings.MIXER_FOR_BATH, sanitarySubCategory, MountingTypes.Bath));
 			list2.Add(new SanitaryObjectType(101011u, FrameworkStrings.BATH_FILLER, sanitarySubCategory, MountingTypes.Bath));
 			list2.Add(new SanitaryObjectType(101012u, FrameworkStrings.BATH_FILTER_WALL_MOUNTED, sanitarySubCategory, MountingTypes.Wall));
-			// The last three bath entries use MountingTypes.SELF, while the others use WALL,
+			// The last three bath entries use MountingTypes.FreeStanding, while the others use WALL,
 			// SURFACE or BATH.
-			list2.Add(new SanitaryObjectType(101013u, FrameworkStrings.BATH_ARMATURE_FREE_STANDING, sanitarySubCategory, MountingTypes.SELF));
-			list2.Add(new SanitaryObjectType(101014u, FrameworkStrings.BATH_4_HOLES, sanitarySubCategory, MountingTypes.SELF));
-			list2.Add(new SanitaryObjectType(101015u, FrameworkStrings.BATH_3_HOLES, sanitarySubCategory, MountingTypes.SELF));
+			list2.Add(new SanitaryObjectType(101013u, FrameworkStrings.BATH_ARMATURE_FREE_STANDING, sanitarySubCategory, MountingTypes.FreeStanding));
+			list2.Add(new SanitaryObjectType(101014u, FrameworkStrings.BATH_4_HOLES, sanitarySubCategory, MountingTypes.FreeStanding));
+			list2.Add(new SanitaryObjectType(101015u, FrameworkStrings.BATH_3_HOLES, sanitarySubCategory, MountingTypes.FreeStanding));
 			List<SanitaryObjectType> list3 = new List<SanitaryObjectType>();
 			list.Add(new SanitarySubCategory(SanitarySubCategoryTypes.ArmatureBidet, FrameworkStrings.ARMATURE_BIDET, sanitaryCategory, list3.AsReadOnly(), SizeFormats.DN));
 			sanitarySubCategory = list[list.Count - 1];
@@ -79,26 +79,26 @@ namespace Priteza.Framework.Sanitary
 			list4.Add(new SanitaryObjectType(103013u, FrameworkStrings.ARMATURE_SHOWER_SET, sanitarySubCategory, MountingTypes.Surface));
 			list4.Add(new SanitaryObjectType(103014u, FrameworkStrings.SHOWER_ARMATURE_WALL_MOUNTED, sanitarySubCategory, MountingTypes.Wall));
 			list4.Add(new SanitaryObjectType(103015u, FrameworkStrings.HAND_SHOWER, sanitarySubCategory, MountingTypes.Wall));
-			list4.Add(new SanitaryObjectType(103016u, FrameworkStrings.FREE_STANDING_SHOWER, sanitarySubCategory, MountingTypes.SELF));
+			list4.Add(new SanitaryObjectType(103016u, FrameworkStrings.FREE_STANDING_SHOWER, sanitarySubCategory, MountingTypes.FreeStanding));
 			list4.Add(new SanitaryObjectType(103017u, FrameworkStrings.SHOWER_HEAD_ARM, sanitarySubCategory, MountingTypes.BAR));
 			List<SanitaryObjectType> list5 = new List<SanitaryObjectType>();
 			list.Add(new SanitarySubCategory(SanitarySubCategoryTypes.ArmatureWashBasin, FrameworkStrings.ARMATURE_WASHBASIN, sanitaryCategory, list5.AsReadOnly(), SizeFormats.DN));
 			sanitarySubCategory = list[list.Count - 1];
-			list5.Add(new SanitaryObjectType(104001u, FrameworkStrings.THREE_HOLE_WASHBASIN_FAUCET_THREE_HOLE_MOUNTING, sanitarySubCategory, MountingTypes.STANDING));
+			list5.Add(new SanitaryObjectType(104001u, FrameworkStrings.THREE_HOLE_WASHBASIN_FAUCET_THREE_HOLE_MOUNTING, sanitarySubCategory, MountingTypes.WashBasin));
 			list5.Add(new SanitaryObjectType(104002u, FrameworkStrings.CORNER_TAPS, sanitarySubCategory, MountingTypes.Surface));
-			list5.Add(new SanitaryObjectType(104003u, FrameworkStrings.SINGLE_HOLE_BASIN_MIXER, sanitarySubCategory, MountingTypes.STANDING));
+			list5.Add(new SanitaryObjectType(104003u, FrameworkStrings.SINGLE_HOLE_BASIN_MIXER, sanitarySubCategory, MountingTypes.WashBasin));
 			// An electronic bidet tap appears in the washbasin subcategory with
-			// MountingTypes.BIDET. The subcategory decides the code range (1040xx), and the
+			// MountingTypes.Bidet. The subcategory decides the code range (1040xx), and the
 			// mounting type does not.
 			list5.Add(new SanitaryObjectType(104004u, FrameworkStrings.ELECTRONIC_BIDET_TAP, sanitarySubCategory, MountingTypes.Bidet));
 			list5.Add(new SanitaryObjectType(104005u, FrameworkStrings.SIPHON_BASIN_BIDET, sanitarySubCategory, MountingTypes.Surface));
-			list5.Add(new SanitaryObjectType(104006u, FrameworkStrings.STANDVENTIL_HIGH_SPOUT, sanitarySubCategory, MountingTypes.STANDING));
-			list5.Add(new SanitaryObjectType(104007u, FrameworkStrings.PILLAR_TAP_FIXED, sanitarySubCategory, MountingTypes.STANDING));
-			list5.Add(new SanitaryObjectType(104008u, FrameworkStrings.THERMOSTATIC_MIXER_BASIN, sanitarySubCategory, MountingTypes.STANDING));
-			list5.Add(new SanitaryObjectType(104009u, FrameworkStrings.TWO_HANDLE_TAP_WITH_ADJUSTABLE_OUTFLOW, sanitarySubCategory, MountingTypes.STANDING));
-			list5.Add(new SanitaryObjectType(104010u, FrameworkStrings.TWO_HANDLE_TAP_FOR_WASHBASIN, sanitarySubCategory, MountingTypes.STANDING));
+			list5.Add(new SanitaryObjectType(104006u, FrameworkStrings.STANDVENTIL_HIGH_SPOUT, sanitarySubCategory, MountingTypes.WashBasin));
+			list5.Add(new SanitaryObjectType(104007u, FrameworkStrings.PILLAR_TAP_FIXED, sanitarySubCategory, MountingTypes.WashBasin));
+			list5.Add(new SanitaryObjectType(104008u, FrameworkStrings.THERMOSTATIC_MIXER_BASIN, sanitarySubCategory, MountingTypes.WashBasin));
+			list5.Add(new SanitaryObjectType(104009u, FrameworkStrings.TWO_HANDLE_TAP_WITH_ADJUSTABLE_OUTFLOW, sanitarySubCategory, MountingTypes.WashBasin));
+			list5.Add(new SanitaryObjectType(104010u, FrameworkStrings.TWO_HANDLE_TAP_FOR_WASHBASIN, sanitarySubCategory, MountingTypes.WashBasin));
 			list5.Add(new SanitaryObjectType(104011u, FrameworkStrings.ARMATURE_WASHBASIN_WALL_MOUNTED, sanitarySubCategory, MountingTypes.Wall));
-			list5.Add(new SanitaryObjectType(104012u, FrameworkStrings.ELECTRONIC_ARMATURE, sanitarySubCategory, MountingTypes.STANDING));
+			list5.Add(new SanitaryObjectType(104012u, FrameworkStrings.ELECTRONIC_ARMATURE, sanitarySubCategory, MountingTypes.WashBasin));
 			list5.Add(new SanitaryObjectType(104013u, FrameworkStrings.WALL_MOUNTED_CONCEILING, sanitarySubCategory, MountingTypes.Wall));
 			list5.Add(new SanitaryObjectType(104014u, FrameworkStrings.WALL_MOUNTED_TERMOSTATIC_MIXER, sanitarySubCategory, MountingTypes.Wall));
 			List<SanitaryObjectType> list6 = new List<SanitaryObjectType>();
@@ -119,8 +119,8 @@ namespace Priteza.Framework.Sanitary
 			list.Add(new SanitarySubCategory(SanitarySubCategoryTypes.UnknownArmature, FrameworkStrings.UNKNOWN_ARMATURE, sanitaryCategory, list7.AsReadOnly(), SizeFormats.DN));
 			sanitarySubCategory = list[list.Count - 1];
 			// 100000 sits below every other code and does not follow the 1SSNNN pattern. It is the
-			// only type with MountingTypes.NONE.
-			list7.Add(new SanitaryObjectType(100000u, FrameworkStrings.ARMATURE_DEFAULT, sanitarySubCategory, MountingTypes.NONE));
+			// only type with MountingTypes.Unknown.
+			list7.Add(new SanitaryObjectType(100000u, FrameworkStrings.ARMATURE_DEFAULT, sanitarySubCategory, MountingTypes.Unknown));
 			return sanitaryCategory;
 		}
 	}

@@ -21,7 +21,7 @@ namespace Priteza.Framework.Sanitary
 			// The category gets a read-only view of typeList before any subcategory is added.
 			// AsReadOnly wraps the live list rather than copying it, so the subcategories added
 			// below still show up in the category.
-			SanitaryCategory category = new SanitaryCategory(SanitaryCategoryTypes.SanitaryAccessories, FrameworkStrings.ACCESSORY, typeList.AsReadOnly());
+			SanitaryCategory category = new SanitaryCategory(SanitaryCategoryTypes.Accessory, FrameworkStrings.ACCESSORY, typeList.AsReadOnly());
 			// Reused by every block to hold the subcategory just added, so that each object type
 			// points to its own parent.
 			SanitarySubCategory subCategory = null;
@@ -77,7 +77,7 @@ namespace Priteza.Framework.Sanitary
 				#region Hook
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Hook, FrameworkStrings.HOOK, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.TowelHook, FrameworkStrings.HOOK, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(5003u, FrameworkStrings.BATHROBE_HOOK, subCategory, MountingTypes.Wall));
@@ -102,7 +102,7 @@ namespace Priteza.Framework.Sanitary
 				#region SoapDispenser
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SoapDispenser, FrameworkStrings.SOAP_DISPENCER, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SoapDispencer, FrameworkStrings.SOAP_DISPENCER, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(7001u, FrameworkStrings.SOAP_DISH_FOR_SOFT_SOAP, subCategory, MountingTypes.Wall));
@@ -112,7 +112,7 @@ namespace Priteza.Framework.Sanitary
 				#region SoapHolder
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SoapHolder, FrameworkStrings.SOAP_HOLDER, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SoapDish, FrameworkStrings.SOAP_HOLDER, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(8001u, FrameworkStrings.SOAP_HOLDER, subCategory, MountingTypes.Wall));
@@ -138,7 +138,7 @@ namespace Priteza.Framework.Sanitary
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
 
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SpongeHolders, FrameworkStrings.SPONGE_HOLDERS, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.SpongeHolder, FrameworkStrings.SPONGE_HOLDERS, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(9001u, FrameworkStrings.SPONGE_HOLDER, subCategory, MountingTypes.Wall));
@@ -160,7 +160,7 @@ namespace Priteza.Framework.Sanitary
 				#region ToiletPaperHolder
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.ToiletPaperHolder, FrameworkStrings.TOILET_PAPER_HOLDER, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.ToilerPaperHolder, FrameworkStrings.TOILET_PAPER_HOLDER, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(11002u, FrameworkStrings.HOLDER_FOR_TOILET_PAPER, subCategory, MountingTypes.Wall));
@@ -172,7 +172,7 @@ namespace Priteza.Framework.Sanitary
 				#region TowelBasket
 				{
 					List<SanitaryObjectType> types = new List<SanitaryObjectType>();
-					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.TowelBasket, FrameworkStrings.TOWEL_BASKET, category, types.AsReadOnly(), SizeFormats.SSSection));
+					typeList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Baskets, FrameworkStrings.TOWEL_BASKET, category, types.AsReadOnly(), SizeFormats.SSSection));
 					subCategory = typeList[typeList.Count - 1];
 
 					types.Add(new SanitaryObjectType(12001u, FrameworkStrings.GUEST_TOWEL_BASKET, subCategory, MountingTypes.Floor));
@@ -254,9 +254,9 @@ namespace Priteza.Framework.Sanitary
 				{
 					return GetObjectType(MapIDMTypeIDToSaniTypeID[idmTypeId]);
 				}
-				return SanitaryObjectTypeManager.UnknownType;
+				return UnknownType;
 			}
-			else if(sanitaryObject.DatabaseType == SanitaryDatabaseTypes.DrametroProD)
+			else if(sanitaryObject.DatabaseType == SanitaryDatabaseTypes.Drametro)
 			{
 				DrametroObjectData drametroObjectData = sanitaryObject as DrametroObjectData;
 				SanitaryObjectType sot = null;
@@ -288,7 +288,7 @@ namespace Priteza.Framework.Sanitary
 					}
 					// Native IDs go through GetNativeObjectType, not GetObjectType(uint), so the
 					// 6001 remapping and MapObjectTypes do not apply here.
-					sot = GetNativeObjectType(nativeId.Value);
+					sot = GetObjectTypeByDrametroTypeID(nativeId.Value);
 					if(sot == null)
 					{
 						sot = GetOrCreateUnknownType(nativeId.Value);
@@ -296,7 +296,7 @@ namespace Priteza.Framework.Sanitary
 				}
 				return sot;
 			}
-			else if(sanitaryObject.DatabaseType == SanitaryDatabaseTypes.CGO)
+			else if(sanitaryObject.DatabaseType == SanitaryDatabaseTypes.Sani)
 			{
 				// The CGO branch reads its ID from the wrapped SaniObject rather than from
 				// ISanitary.GetObjectTypeID().
@@ -365,18 +365,18 @@ namespace Priteza.Framework.Sanitary
 		/// Records a placeholder type for each unmatched ID in gff. The ContainsKey check is needed
 		/// because Dictionary.Add throws on a duplicate key, and the same ID can be resolved many
 		/// times. The placeholder is placed under the UnknownType default subcategory and uses
-		/// MountingTypes.None.
+		/// MountingTypes.Unknown.
 		/// </summary>
 		private SanitaryObjectType GetOrCreateUnknownType(uint typeID)
 		{
-			if(!gff.ContainsKey(typeID))
+			if(!loadedTypesByID.ContainsKey(typeID))
 			{
 				// The description is the fixed text followed by the number with no separator. For
 				// example, ID 42 gives "Unknown type42".
-				var unknown = new SanitaryObjectType(typeID, "Unknown type" + typeID, DefaultCategories[SanitarySubCategoryTypes.UnknownType],MountingTypes.None);
-				gff.Add(typeID, unknown);
+				var unknown = new SanitaryObjectType(typeID, "Unknown type" + typeID, TypesBySubCategory[SanitarySubCategoryTypes.Unknown],MountingTypes.Unknown);
+				loadedTypesByID.Add(typeID, unknown);
 			}
-			return SanitaryObjectTypeManager.UnknownType;
+			return UnknownType;
 		}
 
 		/// <summary>
@@ -387,7 +387,7 @@ namespace Priteza.Framework.Sanitary
 		{
 			var so = GetObjectType(sanitary);
 			if(so == null)
-				return SanitarySubCategoryTypes.UnknownType;
+				return SanitarySubCategoryTypes.Unknown;
 			return so.SubCategory.Type;
 		}
 	}

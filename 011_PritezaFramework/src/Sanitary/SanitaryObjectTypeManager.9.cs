@@ -13,7 +13,7 @@ namespace Priteza.Framework.Sanitary
         public List<SanitaryCategory> GetCategories()
         {
             List<SanitaryCategory> list = new List<SanitaryCategory>();
-            foreach (KeyValuePair<SanitaryCategoryTypes, SanitaryCategory> keyValuePair in this.mapCategories)
+            foreach (KeyValuePair<SanitaryCategoryTypes, SanitaryCategory> keyValuePair in this.typesByCategory)
             {
                 list.Add(keyValuePair.Value);
             }
@@ -25,11 +25,11 @@ namespace Priteza.Framework.Sanitary
         /// </summary>
         public SanitaryCategory GetCategory(SanitaryCategoryTypes category)
         {
-            if (!this.mapCategories.ContainsKey(category))
+            if (!this.typesByCategory.ContainsKey(category))
             {
                 return null;
             }
-            return this.mapCategories[category];
+            return this.typesByCategory[category];
         }
 
         /// <summary>
@@ -40,7 +40,7 @@ namespace Priteza.Framework.Sanitary
         public List<SanitaryCategory> GetFilteredCategories()
         {
             List<SanitaryCategory> list = new List<SanitaryCategory>();
-            foreach (KeyValuePair<SanitaryCategoryTypes, SanitaryCategory> keyValuePair in this.mapCategories)
+            foreach (KeyValuePair<SanitaryCategoryTypes, SanitaryCategory> keyValuePair in this.typesByCategory)
             {
                 // Decoration is left out of the result entirely, not just filtered.
                 if (keyValuePair.Key != SanitaryCategoryTypes.Decoration)
@@ -73,7 +73,7 @@ namespace Priteza.Framework.Sanitary
         public List<SanitarySubCategory> GetSubcategories()
         {
             List<SanitarySubCategory> list = new List<SanitarySubCategory>();
-            foreach (KeyValuePair<SanitarySubCategoryTypes, SanitarySubCategory> keyValuePair in this.mapSubCategories)
+            foreach (KeyValuePair<SanitarySubCategoryTypes, SanitarySubCategory> keyValuePair in this.typesBySubCategory)
             {
                 list.Add(keyValuePair.Value);
             }
@@ -85,11 +85,11 @@ namespace Priteza.Framework.Sanitary
         /// </summary>
         public SanitarySubCategory GetSubcategory(SanitarySubCategoryTypes subcategory)
         {
-            if (!this.mapSubCategories.ContainsKey(subcategory))
+            if (!this.typesBySubCategory.ContainsKey(subcategory))
             {
                 return null;
             }
-            return this.mapSubCategories[subcategory];
+            return this.typesBySubCategory[subcategory];
         }
 
         public List<SanitaryObjectType> GetAllObjectTypes()
@@ -117,9 +117,9 @@ namespace Priteza.Framework.Sanitary
         /// </summary>
         public string GetTypeDescription(SanitarySubCategoryTypes subcategory)
         {
-            if (this.mapSubCategories.ContainsKey(subcategory))
+            if (this.typesBySubCategory.ContainsKey(subcategory))
             {
-                return this.mapSubCategories[subcategory].Description;
+                return this.typesBySubCategory[subcategory].Description;
             }
             return FrameworkStrings.UNKNOWN;
         }
@@ -133,7 +133,7 @@ namespace Priteza.Framework.Sanitary
             SanitaryObjectType sanitaryObjectType = this.GetObjectTypeByDrametroTypeID(drametroTypeID);
             if (sanitaryObjectType == null)
             {
-                return SanitaryObjectTypeManager.UnknownType.ObjectTypeID;
+                return UnknownType.ObjectTypeID;
             }
             return sanitaryObjectType.ObjectTypeID;
         }
@@ -172,7 +172,7 @@ namespace Priteza.Framework.Sanitary
                 {
                     return this.MapObjectTypes[key];
                 }
-                return SanitaryObjectTypeManager.UnknownType;
+                return UnknownType;
             }
             else
             {
@@ -227,48 +227,48 @@ namespace Priteza.Framework.Sanitary
             SanitaryCategory sanitaryCategory;
             switch (categoryType)
             {
-                case SanitaryCategoryTypes.ElectricAppliance:
+                case SanitaryCategoryTypes.Electrical:
                     {
-                        sanitaryCategory = this.CreateElectricApplianceCategory();
+                        sanitaryCategory = this.CreateElectricityCategory();
                         break;
                     }
                 case SanitaryCategoryTypes.Furniture:
                     {
-                        sanitaryCategory = this.CreateFurnitureCategory();
+                        sanitaryCategory = this.getFurniture();
                         break;
                     }
-                case SanitaryCategoryTypes.MainPipes:
+                case SanitaryCategoryTypes.Heating:
                     {
-                        sanitaryCategory = this.CreateMainPipesCategory();
+                        sanitaryCategory = this.CreateHeatingCategory();
                         break;
                     }
-                case SanitaryCategoryTypes.OpticalOutlets:
+                case SanitaryCategoryTypes.Lights:
                     {
-                        sanitaryCategory = this.CreateOpticalOutletsCategory();
-                        break;
-                    }
-
-                case SanitaryCategoryTypes.Outlets:
-                    {
-                        sanitaryCategory = this.CreateOutletsCategory();
+                        sanitaryCategory = this.Lights();
                         break;
                     }
 
-                case SanitaryCategoryTypes.Pipes:
+                case SanitaryCategoryTypes.Accessory:
                     {
-                        sanitaryCategory = this.CreatePipesCategory();
+                        sanitaryCategory = CreateAccessoryCategory();
+                        break;
+                    }
+
+                case SanitaryCategoryTypes.Kitchen:
+                    {
+                        sanitaryCategory = gfp();
                         break;
                     }
                 
-                case SanitaryCategoryTypes.Sanitaries:
+                case SanitaryCategoryTypes.Sanitary:
                     {
-                        sanitaryCategory = this.CreateSanitariesCategory();
+                        sanitaryCategory = CreateSanitaryObjectList();
                         break;
                     }
 
-                case SanitaryCategoryTypes.Taps:
+                case SanitaryCategoryTypes.Armature:
                     {
-                        sanitaryCategory = this.CreateTapsCategory();
+                        sanitaryCategory = gfs();
                         break;
                     }
 
@@ -290,6 +290,13 @@ namespace Priteza.Framework.Sanitary
                 }
             }
             return list;
+        }
+
+        private void InitDrametroTypeMapping()
+        {
+            InitDrametroTypeMap();
+            BuildSanitaryToDrametroTypeMap();
+            InitIDMTypeMap();
         }
 
         /// <summary>
@@ -604,7 +611,7 @@ namespace Priteza.Framework.Sanitary
                 return false;
             }
             MountingTypes mountingType = sanitaryObject.GetObjectType().MountingType;
-            if (mountingType != MountingTypes.Wall_Mounted_Left && mountingType != MountingTypes.Wall_Mounted_Right && mountingType != MountingTypes.Free_Standing)
+            if (mountingType != MountingTypes.WashBasin && mountingType != MountingTypes.Bidet && mountingType != MountingTypes.Bath)
             {
                 return false;
             }

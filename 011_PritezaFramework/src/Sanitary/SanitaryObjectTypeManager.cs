@@ -93,16 +93,16 @@ namespace Priteza.Framework.Sanitary
         {
             List<SanitaryCategory> categoryList = new List<SanitaryCategory>();
 
-            categoryList.Add(Toilets());
-            categoryList.Add(Sinks());
-            categoryList.Add(Showers());
-            categoryList.Add(Baths());
-            categoryList.Add(Kitchen());
-            categoryList.Add(Accessories());
+            categoryList.Add(CreateSanitaryObjectList());
+            categoryList.Add(gfs());
+            categoryList.Add(CreateDecorationCategory());
+            categoryList.Add(CreateHeatingCategory());
+            categoryList.Add(gfp());
+            categoryList.Add(CreateAccessoryCategory());
             categoryList.Add(Storage());
-            categoryList.Add(Furniture());
+            categoryList.Add(getFurniture());
             categoryList.Add(Lights());
-            categoryList.Add(Technical());
+            categoryList.Add(CreateElectricityCategory());
             categoryList.Add(Undefined());
 
             // Every lookup is cleared before it is refilled, so a rebuild after a language change
@@ -130,7 +130,7 @@ namespace Priteza.Framework.Sanitary
             // The catalogue is rebuilt first and the hidden lists are set before the user settings
             // are applied, so the settings always land on the freshly created type objects rather
             // than on instances from a previous build.
-            LoadTypeDimensionProperties();
+            LoadDefaultTypeDimensionProperties();
             InitDrametroTypeMapping();
             HideTypes();
             // A user file in the output folder takes precedence. The default file is read only
@@ -382,7 +382,7 @@ namespace Priteza.Framework.Sanitary
             {
                 foreach (SanitaryConnectionPoint connectionPoint in roomObject.SanitaryObject.SanitaryConnectionPoints)
                 {
-                    if (connectionPoint.ConnectionType == Priteza.Datamodel.Sani.ConnectionPointTypes.WallConnection)
+                    if (connectionPoint.ConnectionType == Priteza.Datamodel.Sani.ConnectionPointTypes.SnappingPoint)
                         return connectionPoint.Location;
                 }
             }
@@ -409,7 +409,7 @@ namespace Priteza.Framework.Sanitary
                     // Wall and shower glass points are inserted at the front, so they come before
                     // all technical points, with later ones ahead of earlier ones. The flag is
                     // false only for plain WallConnection points.
-                    if (connectionPoint.ConnectionType == Priteza.Datamodel.Sani.ConnectionPointTypes.WallConnection)
+                    if (connectionPoint.ConnectionType == Priteza.Datamodel.Sani.ConnectionPointTypes.SnappingPoint)
                         ret.Insert(0, (connectionPoint.Location, false));
                     else 
                     if (connectionPoint.ConnectionType == Priteza.Datamodel.Sani.ConnectionPointTypes.WallConnectionShowerGlass)
@@ -454,7 +454,7 @@ namespace Priteza.Framework.Sanitary
 
                 // Only wall-mounted types snap by their pin. A pin on any other mounting type is
                 // ignored.
-                if (objectType.MountingType == MountingTypes.WallMounted)
+                if (objectType.MountingType == MountingTypes.Wall)
                     return true;
             }
 
@@ -545,7 +545,7 @@ namespace Priteza.Framework.Sanitary
             undefinedSubtype.Add(unknownSubCategory);
             // Kept in a property so callers can fall back to it. It is recreated on every rebuild,
             // so references from an earlier build are not this instance.
-            UnknownType = new SanitaryObjectType(1000000, FrameworkStrings.UNKNOWN, unknownSubCategory, MountingTypes.Undefined);
+            UnknownType = new SanitaryObjectType(1000000, FrameworkStrings.UNKNOWN, unknownSubCategory, MountingTypes.Unknown);
             unknownTypes.Add(UnknownType);
             return undefinedCategory;
         }
@@ -565,19 +565,19 @@ namespace Priteza.Framework.Sanitary
             LightsList.Add(new SanitarySubCategory(SanitarySubCategoryTypes.Lights, FrameworkStrings.LIGHTS, lights, lightsTypeList.AsReadOnly(), SizeFormats.LargeLetter));
             // Refers to the subcategory just added, so the types below are attached to it.
             category = LightsList[LightsList.Count - 1];
-            lightsTypeList.Add(new SanitaryObjectType(304001, FrameworkStrings.LIGHT_ELEMENT, category, MountingTypes.WallMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304002, FrameworkStrings.LIGHT_CEILING_MOUNTED, category, MountingTypes.CeilingMounted));
+            lightsTypeList.Add(new SanitaryObjectType(304001, FrameworkStrings.LIGHT_ELEMENT, category, MountingTypes.Wall));
+            lightsTypeList.Add(new SanitaryObjectType(304002, FrameworkStrings.LIGHT_CEILING_MOUNTED, category, MountingTypes.Ceiling));
             lightsTypeList.Add(new SanitaryObjectType(304003, FrameworkStrings.MIRROR_TOP, category, MountingTypes.RoomIndependent));
-            lightsTypeList.Add(new SanitaryObjectType(304004, FrameworkStrings.MIRROR_SIDE, category, MountingTypes.WallMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304005, FrameworkStrings.WALL_LAMP, category, MountingTypes.WallMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304006, FrameworkStrings.CEILING_LAMP, category, MountingTypes.CeilingMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304007, FrameworkStrings.PICTURE_LAMP, category, MountingTypes.WallMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304008, FrameworkStrings.FLOOR_STANDING_LAMP, category, MountingTypes.FloorMounted));
+            lightsTypeList.Add(new SanitaryObjectType(304004, FrameworkStrings.MIRROR_SIDE, category, MountingTypes.Wall));
+            lightsTypeList.Add(new SanitaryObjectType(304005, FrameworkStrings.WALL_LAMP, category, MountingTypes.Wall));
+            lightsTypeList.Add(new SanitaryObjectType(304006, FrameworkStrings.CEILING_LAMP, category, MountingTypes.Ceiling));
+            lightsTypeList.Add(new SanitaryObjectType(304007, FrameworkStrings.PICTURE_LAMP, category, MountingTypes.Wall));
+            lightsTypeList.Add(new SanitaryObjectType(304008, FrameworkStrings.FLOOR_STANDING_LAMP, category, MountingTypes.Floor));
             lightsTypeList.Add(new SanitaryObjectType(304009, FrameworkStrings.TABLE_STANDING_LAMP, category, MountingTypes.RoomIndependent));
-            lightsTypeList.Add(new SanitaryObjectType(304010, FrameworkStrings.PENDANT_CHANDELIER, category, MountingTypes.CeilingMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304011, FrameworkStrings.RECESSED_LIGHTNING, category, MountingTypes.CeilingMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304012, FrameworkStrings.EXTERIOR_AND_GARDEN_LIGHTS, category, MountingTypes.FloorMounted));
-            lightsTypeList.Add(new SanitaryObjectType(304013, FrameworkStrings.MIRROR_LAMP, category, MountingTypes.WallMounted));
+            lightsTypeList.Add(new SanitaryObjectType(304010, FrameworkStrings.PENDANT_CHANDELIER, category, MountingTypes.Ceiling));
+            lightsTypeList.Add(new SanitaryObjectType(304011, FrameworkStrings.RECESSED_LIGHTNING, category, MountingTypes.Ceiling));
+            lightsTypeList.Add(new SanitaryObjectType(304012, FrameworkStrings.EXTERIOR_AND_GARDEN_LIGHTS, category, MountingTypes.Floor));
+            lightsTypeList.Add(new SanitaryObjectType(304013, FrameworkStrings.MIRROR_LAMP, category, MountingTypes.Wall));
 
             return lights;
         }

@@ -233,7 +233,7 @@ namespace Priteza.Framework.Sanitary
             List<RecentlySelectedSanitaryObject> oldList = new List<RecentlySelectedSanitaryObject>();
             List<RecentlySelectedSanitaryObject> currentList = RecentlySelectedSanitaryObjects;
             //Re-define if it is kitchen stack
-            if (recentSeletedSanitaryObject.DatabaseType == SanitaryDatabaseTypes.Kitchen)
+            if (recentSeletedSanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 currentList = RecentlySelectedKitchenObjects;
             }

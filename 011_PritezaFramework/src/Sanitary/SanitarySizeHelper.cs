@@ -475,7 +475,7 @@ namespace Priteza.Framework.Sanitary
         {
             SaniObjectType type = DrametroManager.GetSaniObjectType(obj);
 
-            if (type == SaniObjectType.ADDON)
+            if (type == SaniObjectType.Radiator)
             {
                 return Area.Empty;
             }

@@ -419,23 +419,23 @@ namespace Priteza.Framework.Sanitary
       /// </summary>
       public static void SortSanitaryObjects(List<ISanitary> saniObjects, SortedModes sortMode)
       {
-        if (sortMode == SortedModes.ByName)
+        if (sortMode == SortedModes.Series)
         {
           saniObjects.Sort(new ComparerISanitaryBySeries());
         }
-        else if (sortMode == SortedModes.ByDate)
+        else if (sortMode == SortedModes.TimeStamp)
         {
           saniObjects.Sort(new ComparerISanitaryByTimeStamp());
         }
-        else if (sortMode == SortedModes.ByGroup)
+        else if (sortMode == SortedModes.Description)
         {
           saniObjects.Sort(new ComparerISanitaryByDescriptionExtended());
         }
-        else if (sortMode == SortedModes.ByType)
+        else if (sortMode == SortedModes.Type)
         {
           saniObjects.Sort(new ComparerISanitaryByType());
         }
-        else if (sortMode == SortedModes.ByPrice)
+        else if (sortMode == SortedModes.Price)
         {
           saniObjects.Sort(new ComparerISanitaryByPrice());
         }

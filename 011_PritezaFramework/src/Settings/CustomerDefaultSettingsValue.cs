@@ -205,35 +205,35 @@ namespace Priteza.Framework.Settings
         {
             List<Tuple<DatabaseTypes, bool, string>> sideBrowserItemsSettings = new List<Tuple<DatabaseTypes, bool, string>>()
             {
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Projects, true, FrameworkStrings.SHORTCUT_BROWSER_PROJECTS),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.LivingCountry, true, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.WallsAndRooms, false, FrameworkStrings.SHORTCUT_BROWSER_WALLS_ROOMS),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.DResT, false, FrameworkStrings.SHORTCUT_BROWSER_DOOR_WIN),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Project, true, FrameworkStrings.SHORTCUT_BROWSER_PROJECTS),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.ProjectMedia, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.QuickRooms, false, FrameworkStrings.SHORTCUT_BROWSER_WALLS_ROOMS),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Aperture, false, FrameworkStrings.SHORTCUT_BROWSER_DOOR_WIN),
 
             new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.CustomMurals, false, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.CustomObjects, false, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.RoofDormer, false, string.Empty),
 
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Fliese, true, FrameworkStrings.SHORTCUT_BROWSER_TILES),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Material, true, FrameworkStrings.SHORTCUT_BROWSER_MATERIALS),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Tile, true, FrameworkStrings.SHORTCUT_BROWSER_TILES),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Materials, true, FrameworkStrings.SHORTCUT_BROWSER_MATERIALS),
             new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Grout, true, FrameworkStrings.SHORTCUT_BROWSER_GROUTS),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Decor, true, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Mural, true, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Treppe, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.TilePattern, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Murals, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Edges, true, string.Empty),
 
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Bad, false, FrameworkStrings.SHORTCUT_BROWSER_SANITARY),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Accessoire, true, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Armatur, false, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.LivingBath, true, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Pumpe, false, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.SaniOffer, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Sanitary, false, FrameworkStrings.SHORTCUT_BROWSER_SANITARY),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Accessory, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Armature, false, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.SanitarySets, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.ShowerDrainGroups, false, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.SanitaryLayout, true, string.Empty),
 
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Objekt, false, FrameworkStrings.SHORTCUT_BROWSER_OBJECT_LIBRARY),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Sticker, false, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Lampen, false, FrameworkStrings.SHORTCUT_BROWSER_LIGHTS),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.LightingPlan, false, string.Empty),
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.ObjectPlan, false, FrameworkStrings.SHORTCUT_BROWSER_SKY),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Kitchen, false, FrameworkStrings.SHORTCUT_BROWSER_OBJECT_LIBRARY),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.SymbolLibrary, false, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Lights, false, FrameworkStrings.SHORTCUT_BROWSER_LIGHTS),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.LightTemplates, false, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Environment, false, FrameworkStrings.SHORTCUT_BROWSER_SKY),
 
-            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.InHomeViews, true, string.Empty),
+            new Tuple<DatabaseTypes, bool, string>(DatabaseTypes.Viewpoints, true, string.Empty),
             };
             return sideBrowserItemsSettings;
         }

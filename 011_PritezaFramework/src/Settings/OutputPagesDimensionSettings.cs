@@ -1,4 +1,5 @@
 using Priteza.Datamodel.Output;
+using Priteza.Framework.UI;
 
 namespace Priteza.Framework.Settings
 {
@@ -88,21 +89,21 @@ namespace Priteza.Framework.Settings
         /// <summary>
         /// Gets the dimension types using the workModeCategories and viewMode.
         /// </summary>
-        /// <param name="workModeCategory">Has to be one of WorkModeCategories.Level,WorkModeCategories.Room.</param>
+        /// <param name="workModeCategory">Has to be one of WorkModeCategory.Level,WorkModeCategory.Room.</param>
         /// <param name="viewMode">Has to be one of ViewModes.</param>
         public static GeneralDimensionTypes GetDimensionTypes(int workModeCategory, int viewMode)
         {           
             // Any Room view other than ceiling or the elevation kinds falls back to the floor set.
-            if (workModeCategory == WorkModeCategories.Room)
+            if (workModeCategory == (int)WorkModeCategory.Room)
             {
-                if (viewMode == ViewModes.SmallCeiling)
+                if (viewMode == (int)ViewModes.Ceiling)
                 {
                     return RoomCeilingDimensionTypes;
                 }
-                else if (viewMode == ViewModes.Cabinet ||
-                         viewMode == ViewModes.Elevation ||
-                         viewMode == ViewModes.SmallElevation ||
-                         viewMode == ViewModes.ElevationCabinet)
+                else if (viewMode == (int)ViewModes.Mural ||
+                         viewMode == (int)ViewModes.Wall ||
+                         viewMode == (int)ViewModes.SideElevation ||
+                         viewMode == (int)ViewModes.MuralCaps)
                 {
                     return RoomElevationDimensionTypes;
                 }
@@ -111,14 +112,14 @@ namespace Priteza.Framework.Settings
                     return RoomFloorDimensionTypes;
                 }
             }
-            else if (workModeCategory == WorkModeCategories.Level)
+            else if (workModeCategory == (int)WorkModeCategory.Level)
             {
-                if (viewMode == ViewModes.Cabinet ||
-                    viewMode == ViewModes.Elevation)
+                if (viewMode == (int)ViewModes.Mural ||
+                    viewMode == (int)ViewModes.Wall)
                 {
                     return RoomElevationDimensionTypes;
                 }
-                else if (viewMode == ViewModes.ElevationCabinet)
+                else if (viewMode == (int)ViewModes.MuralCaps)
                 {
                     return RoomFloorDimensionTypes;
                 }
@@ -154,32 +155,32 @@ namespace Priteza.Framework.Settings
         /// </summary>
         public static void SetActive(int workModeCategory, int viewMode, GeneralDimensionTypes type, bool active)
         {
-            if (workModeCategory == WorkModeCategories.Room)
+            if (workModeCategory == (int)WorkModeCategory.Room)
             {
-                if (viewMode == ViewModes.Plan)
+                if (viewMode == (int)ViewModes.Floor)
                 {
                     SetDimensionType(ref roomFloorDimensionTypes, type, active);
                 }
-                else if (viewMode == ViewModes.SmallCeiling)
+                else if (viewMode == (int)ViewModes.Ceiling)
                 {
                     SetDimensionType(ref roomCeilingDimensionTypes, type, active);
                 }
-                else if (viewMode == ViewModes.Elevation ||
-                         viewMode == ViewModes.Cabinet ||
-                         viewMode == ViewModes.ElevationCabinet ||
-                         viewMode == ViewModes.SmallElevation)
+                else if (viewMode == (int)ViewModes.Wall ||
+                         viewMode == (int)ViewModes.Mural ||
+                         viewMode == (int)ViewModes.MuralCaps ||
+                         viewMode == (int)ViewModes.SideElevation)
                 {
                     SetDimensionType(ref roomElevationDimensionTypes, type, active);
                 }
             }
-            else if (workModeCategory == WorkModeCategories.Level)
+            else if (workModeCategory == (int)WorkModeCategory.Level)
             {
-                if (viewMode == ViewModes.Cabinet ||
-                    viewMode == ViewModes.Elevation)
+                if (viewMode == (int)ViewModes.Mural ||
+                    viewMode == (int)ViewModes.Wall)
                 {
                     SetDimensionType(ref roomElevationDimensionTypes, type, active);
                 }
-                else if (viewMode == ViewModes.ElevationCabinet)
+                else if (viewMode == (int)ViewModes.MuralCaps)
                 {
                     SetDimensionType(ref roomFloorDimensionTypes, type, active);
                 }

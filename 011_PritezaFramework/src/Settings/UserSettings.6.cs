@@ -646,8 +646,8 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode("PlanAligningType", ((int)ItemAligningTypes.HorizontalUp).ToString());
-                    return ItemAligningTypes.HorizontalUp;
+                    CreateDefaultNode("PlanAligningType", ((int)ItemAligningTypes.Center).ToString());
+                    return ItemAligningTypes.Center;
                 }
             }
             set
@@ -659,7 +659,7 @@ namespace Priteza.Framework.Settings
                 }
                 catch (ArchiveFormatException)
                 {
-                    CreateDefaultNode("PlanAligningType", ((int)ItemAligningTypes.HorizontalUp).ToString());
+                    CreateDefaultNode("PlanAligningType", ((int)ItemAligningTypes.Center).ToString());
                     userConfigurationRootNode.SubNodes["PlanAligningType"].Value = ((int)value).ToString();
                 }
             }

@@ -10,6 +10,7 @@ namespace Priteza.Framework.Settings
     using Priteza.Datamodel;
     using Priteza.Framework.Util;
     using System.Drawing.Drawing2D;
+    using System.IO;
 
 
     /// <summary>
@@ -1043,6 +1044,442 @@ namespace Priteza.Framework.Settings
                 }
 
             }
+        }
+
+        /// <summary>
+        /// Gets or sets the dimension font name.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public string DimensionFontName
+        {
+            get { return ReadStringSetting(KEY_CFG_DIMENSIONS_FONT_NAME, KEY_CFG_DIMENSIONS_FONT_NAME_DEFAULT); }
+            set { WriteStringSetting(value, KEY_CFG_DIMENSIONS_FONT_NAME, KEY_CFG_DIMENSIONS_FONT_NAME_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets the dimension font size.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double DimensionFontSize
+        {
+            get { return Convert.ToDouble(ReadStringSetting(KEY_CFG_DIMENSIONS_FONT_SIZE, KEY_CFG_DIMENSIONS_FONT_SIZE_DEFAULT), CultureInfo.InvariantCulture); }
+            set { WriteStringSetting(value.ToString(CultureInfo.InvariantCulture), KEY_CFG_DIMENSIONS_FONT_SIZE, KEY_CFG_DIMENSIONS_FONT_SIZE_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets the dimension font color.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color DimensionFontColor
+        {
+            get { return ReadColorSetting(KEY_CFG_DIMENSIONS_FONT_COLOR, KEY_CFG_DIMENSIONS_FONT_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_DIMENSIONS_FONT_COLOR); }
+        }
+
+        /// <summary>
+        /// Gets or sets the dimension line thickness.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public float DimensionLineThickness
+        {
+            get { return Convert.ToSingle(ReadStringSetting(KEY_CFG_DIMENSIONS_LINE_THICKNESS, KEY_CFG_DIMENSIONS_LINE_THICKNESS_DEFAULT.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture); }
+            set { WriteStringSetting(value.ToString(CultureInfo.InvariantCulture), KEY_CFG_DIMENSIONS_LINE_THICKNESS, KEY_CFG_DIMENSIONS_LINE_THICKNESS_DEFAULT.ToString(CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// Gets or sets the color of the dimension extension lines; by default the dimension font
+        /// color.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color DimensionExtensionLineColor
+        {
+            get { return ReadColorSetting(KEY_CFG_DIMENSIONS_EXTENSION_LINES_COLOR, KEY_CFG_DIMENSIONS_FONT_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_DIMENSIONS_EXTENSION_LINES_COLOR); }
+        }
+
+        /// <summary>
+        /// Gets or sets the thickness of the dimension extension lines.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public float DimensionExtensionLineThickness
+        {
+            get { return Convert.ToSingle(ReadStringSetting(KEY_CFG_DIMENSIONS_EXTENSION_LINES_THICKNESS, KEY_CFG_DIMENSIONS_EXTENSION_LINES_THICKNESS_DEFUALT.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture); }
+            set { WriteStringSetting(value.ToString(CultureInfo.InvariantCulture), KEY_CFG_DIMENSIONS_EXTENSION_LINES_THICKNESS, KEY_CFG_DIMENSIONS_EXTENSION_LINES_THICKNESS_DEFUALT.ToString(CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// Gets or sets the style of the dimension extension lines, the number of an
+        /// OutputLineStyle.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public int DimensionExtensionLineStyle
+        {
+            get { return Convert.ToInt32(ReadStringSetting(KEY_CFG_DIMENSIONS_EXTENSION_LINES_STYLE, KEY_CFG_DIMENSIONS_EXTENSION_LINES_STYLE_DEFUALT.ToString(CultureInfo.InvariantCulture)), CultureInfo.InvariantCulture); }
+            set { WriteStringSetting(value.ToString(CultureInfo.InvariantCulture), KEY_CFG_DIMENSIONS_EXTENSION_LINES_STYLE, KEY_CFG_DIMENSIONS_EXTENSION_LINES_STYLE_DEFUALT.ToString(CultureInfo.InvariantCulture)); }
+        }
+
+        /// <summary>
+        /// Gets or sets the ruler font size.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double RulerFontSize
+        {
+            get { return Convert.ToDouble(ReadStringSetting(KEY_CFG_RULER_FONT_SIZE, KEY_CFG_RULER_FONT_SIZE_DEFAULT), CultureInfo.InvariantCulture); }
+            set { WriteStringSetting(value.ToString(CultureInfo.InvariantCulture), KEY_CFG_RULER_FONT_SIZE, KEY_CFG_RULER_FONT_SIZE_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether dimensions are colored by the category of what they measure.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ColorDimensionsByCategory
+        {
+            get { return ReadBoolSetting(KEY_CFG_KEY_COLOR_BY_CATEGORY, KEY_CFG_KEY_COLOR_BY_CATEGORY_DEFAULT); }
+            set { WriteBoolSetting(value, KEY_CFG_KEY_COLOR_BY_CATEGORY, KEY_CFG_KEY_COLOR_BY_CATEGORY_DEFAULT); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_WALLS_DIMENSIONS_COLOR, KEY_CFG_WALLS_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_WALLS_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color MuralDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_MURAL_DIMENSIONS_COLOR, KEY_CFG_MURAL_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_MURAL_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color GroupDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_GROUP_DIMENSIONS_COLOR, KEY_CFG_GROUP_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_GROUP_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color ApertureDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_APERTURE_DIMENSIONS_COLOR, KEY_CFG_APERTURE_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_APERTURE_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color SanitaryDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_SANITARY_DIMENSIONS_COLOR, KEY_CFG_SANITARY_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_SANITARY_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color ArmatureDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_ARMATURE_DIMENSIONS_COLOR, KEY_CFG_ARMATURE_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_ARMATURE_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color FurnitureDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_FURNITURE_DIMENSIONS_COLOR, KEY_CFG_FURNITURE_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_FURNITURE_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color BaseCabinetDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_BASECABINET_DIMENSIONS_COLOR, KEY_CFG_BASECABINET_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_BASECABINET_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color WallCabinetDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_WALLCABINET_DIMENSIONS_COLOR, KEY_CFG_WALLCABINET_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_WALLCABINET_DIMENSIONS_COLOR); }
+        }
+
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Color ElectricalDimensionColor
+        {
+            get { return ReadColorSetting(KEY_CFG_ELECTRICAL_DIMENSIONS_COLOR, KEY_CFG_ELECTRICAL_DIMENSIONS_COLOR_DEFAULT); }
+            set { WriteColorSetting(value, KEY_CFG_ELECTRICAL_DIMENSIONS_COLOR); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the aperture height is written on floor plans.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ShowApertureHeightOnFloorPlan
+        {
+            get { return ReadBoolSetting(KEY_CFG_SHOW_APERTURE_HEIGHT_ON_FLOOR, KEY_CFG_SHOW_APERTURE_HEIGHT_ON_FLOOR_DEFAULT); }
+            set { WriteBoolSetting(value, KEY_CFG_SHOW_APERTURE_HEIGHT_ON_FLOOR, KEY_CFG_SHOW_APERTURE_HEIGHT_ON_FLOOR_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether output plans show every dimension, however close to a wall.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ShowAllDimensionsOnOutputPlans
+        {
+            get { return ReadBoolSetting(KEY_CFG_OUTPUT_WITH_FAVORITE_VIEWPOINTS_SAVING_ONLY, KEY_CFG_OUTPUT_WITH_FAVORITE_VIEWPOINTS_SAVING_ONLY_DEFAULT); }
+            set { WriteBoolSetting(value, KEY_CFG_OUTPUT_WITH_FAVORITE_VIEWPOINTS_SAVING_ONLY, KEY_CFG_OUTPUT_WITH_FAVORITE_VIEWPOINTS_SAVING_ONLY_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether chain dimensions on output plans are measured from one side only.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ChainDimensionsTypeFromOneSide
+        {
+            get { return ReadBoolSetting(KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_PLAN_OUTPUT, KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_PLAN_OUTPUT_DEFAULT); }
+            set { WriteBoolSetting(value, KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_PLAN_OUTPUT, KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_PLAN_OUTPUT_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether a one-sided chain dimension starts from the left side.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ChainDimensionsTypeFromLeft
+        {
+            get { return ReadBoolSetting(KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_LEFT_SIDE_PLAN_OUTPUT, bool.TrueString); }
+            set { WriteBoolSetting(value, KEY_CFG_DIMENSIONTYPE_FROM_ONE_SIDE_LEFT_SIDE_PLAN_OUTPUT, bool.TrueString); }
+        }
+
+        /// <summary>
+        /// Gets or sets the smallest mural size that gets dimensions on output plans; imperial
+        /// units keep their own value.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double OutputMuralMinSize
+        {
+            get
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT_IMPERIAL : KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT;
+                // The imperial default is 1.5 in = 38.1 mm.
+                string def = imperial ? 38.1.ToString() : KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT_DEFAULT;
+                return Convert.ToDouble(ReadStringSetting(key, def));
+            }
+            set
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT_IMPERIAL : KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT;
+                string def = imperial ? 38.1.ToString() : KEY_CFG_MAX_IMAGE_SIZE_IN_OUTPUT_DEFAULT;
+                WriteStringSetting(value.ToString(), key, def);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the largest distance from an object to a wall for which output plans
+        /// dimension the object against that wall; imperial units keep their own value.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double OutputObjectsMaxWallDistance
+        {
+            get
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE_IMPERIAL : KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE;
+                string def = imperial ? default12B : KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE_DEFAULT;
+                return Convert.ToDouble(ReadStringSetting(key, def));
+            }
+            set
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE_IMPERIAL : KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE;
+                string def = imperial ? default12B : KEY_CFG_DESCRIPTION_FROM_PARENT_OBJECT_TO_WALL_MAX_DISTANCE_DEFAULT;
+                WriteStringSetting(value.ToString(), key, def);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the height of the foot space under a bathtub; imperial units keep their own
+        /// value. The defaults are those of BathtubFootSpaceDepth.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public double BathtubFootSpaceHeight
+        {
+            get
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_BATHTUBE_FOOTSPACE_HEIGHT_IMPERIAL : KEY_CFG_BATHTUBE_FOOTSPACE_HEIGHT;
+                string def = imperial ? 101.6.ToString() : "100";
+                return Convert.ToDouble(ReadStringSetting(key, def));
+            }
+            set
+            {
+                bool imperial = IsImperialMeasurementSystem();
+                string key = imperial ? KEY_CFG_BATHTUBE_FOOTSPACE_HEIGHT_IMPERIAL : KEY_CFG_BATHTUBE_FOOTSPACE_HEIGHT;
+                string def = imperial ? 101.6.ToString() : "100";
+                WriteStringSetting(value.ToString(), key, def);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the 3D view shows the curtains of the picture frame.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ShowView3DCurtains
+        {
+            get { return ReadBoolSetting(KEY_CFG_KEY_SHOW_VIEW3D_CURTAINS, bool.FalseString); }
+            set { WriteBoolSetting(value, KEY_CFG_KEY_SHOW_VIEW3D_CURTAINS, bool.FalseString); }
+        }
+
+        /// <summary>
+        /// Gets or sets the picture size used when no picture format or size is chosen.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Size GlobalPictureSize
+        {
+            get { return ReadSizeFromString(ReadStringSetting(KEY_CFG_GLOBAL_PICTURE_SIZE, KEY_CFG_GLOBAL_PICTURE_SIZE_DEFAULT)); }
+            set { WriteStringSetting(WriteSizeToString(value), KEY_CFG_GLOBAL_PICTURE_SIZE, KEY_CFG_GLOBAL_PICTURE_SIZE_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets the resolution of fast phototuning renderings.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public Size PhototuningFastSize
+        {
+            get { return ReadSizeFromString(ReadStringSetting(KEY_CFG_PHOTOTUNING_FAST_SIZE, KEY_CFG_PHOTOTUNING_FAST_SIZE_DEFAULT)); }
+            set { WriteStringSetting(WriteSizeToString(value), KEY_CFG_PHOTOTUNING_FAST_SIZE, KEY_CFG_PHOTOTUNING_FAST_SIZE_DEFAULT); }
+        }
+
+        /// <summary>
+        /// Gets or sets the 16 custom colors of the color dialogs, as 0x00BBGGRR values; none
+        /// until the user keeps some.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public int[] CustomColors
+        {
+            get
+            {
+                string stringValue = ReadStringSetting(CUSTOM_COLORS_KEY_CFG, string.Empty);
+                if (string.IsNullOrEmpty(stringValue))
+                {
+                    return new int[0];
+                }
+                return stringValue.Split(',').Select(v => Convert.ToInt32(v, CultureInfo.InvariantCulture)).ToArray();
+            }
+            set
+            {
+                string stringValue = value == null ? string.Empty : string.Join(",", value.Select(v => v.ToString(CultureInfo.InvariantCulture)));
+                WriteStringSetting(stringValue, CUSTOM_COLORS_KEY_CFG, string.Empty);
+            }
+        }
+
+        /// <summary>
+        /// Gets or sets the tile series picked last, as the quick history stores them in one
+        /// string.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public string TilesSeriesQuickHistory
+        {
+            get { return ReadStringSetting("TilesSeriesQuickHistory", string.Empty); }
+            set { WriteStringSetting(value, "TilesSeriesQuickHistory", string.Empty); }
+        }
+
+        /// <summary>
+        /// The library of output symbols, one folder per brand, with a trailing "\" so a file
+        /// name can be appended.
+        /// </summary>
+        public string OutputSymbolsPath
+        {
+            get { return Path.Combine(AllUsersDataPaths.OutputDirectoryPath, "Symbols") + "\\"; }
+        }
+
+        /// <summary>
+        /// The folder of output page templates.
+        /// </summary>
+        public string OutputPageTemplatesPath
+        {
+            get { return Path.Combine(AllUsersDataPaths.OutputDirectoryPath, "PageTemplates"); }
+        }
+
+        /// <summary>
+        /// Gets or sets the folder of the user's labels; by default the Labels brand of the
+        /// output symbols.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Pathes)]
+        public string OutputLabelsFolderPath
+        {
+            get { return ReadStringSetting(KEY_CONFIGURATION_FOLDER, OutputSymbolsPath + "Labels"); }
+            set { WriteStringSetting(value, KEY_CONFIGURATION_FOLDER, OutputSymbolsPath + "Labels"); }
+        }
+
+        /// <summary>
+        /// Gets or sets whether the 3D view shows the land grid. The defaults store "false" or "0",
+        /// so "true" and "1" both read as shown.
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public bool ShowView3DLandGrid
+        {
+            get
+            {
+                string stringValue = ReadStringSetting(KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID, KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID_DEFAULT);
+                return stringValue == "1" || string.Equals(stringValue, bool.TrueString, StringComparison.OrdinalIgnoreCase);
+            }
+            set { WriteStringSetting(value.ToString(), KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID, KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID_DEFAULT); }
+        }
+
+        /// <summary>
+        /// The zoom of the room floor view when it was left, restored when it is shown again in
+        /// the same session.
+        /// </summary>
+        public double RoomFloorViewSize { get; set; }
+
+        /// <summary>
+        /// The scroll position of the room floor view when it was left.
+        /// </summary>
+        public Point RoomFloorViewOffset { get; set; }
+
+        /// <summary>
+        /// Read a string Setting; a missing key is created with the default.
+        /// </summary>
+        private string ReadStringSetting(string key, string defaultValueString)
+        {
+            try
+            {
+                return userConfigurationRootNode.SubNodes[key].Value;
+            }
+            catch (Archive.ArchiveFormatException)
+            {
+                CreateDefaultNode(key, defaultValueString);
+                return defaultValueString;
+            }
+        }
+
+        /// <summary>
+        /// Write a string Setting; a missing key is created with the default first.
+        /// </summary>
+        private void WriteStringSetting(string newValue, string key, string defaultValueString)
+        {
+            try
+            {
+                userConfigurationRootNode.SubNodes[key].Value = newValue;
+            }
+            catch (Archive.ArchiveFormatException)
+            {
+                CreateDefaultNode(key, defaultValueString);
+                userConfigurationRootNode.SubNodes[key].Value = newValue;
+            }
+        }
+
+        /// <summary>
+        /// Read a size stored as "width, height".
+        /// </summary>
+        private static Size ReadSizeFromString(string value)
+        {
+            var stringValues = value.Split(',');
+            return new Size(Convert.ToInt32(stringValues[0], CultureInfo.InvariantCulture), Convert.ToInt32(stringValues[1], CultureInfo.InvariantCulture));
+        }
+
+        private static string WriteSizeToString(Size value)
+        {
+            return String.Format(CultureInfo.InvariantCulture, "{0}, {1}", value.Width, value.Height);
         }
    }
 }

@@ -185,7 +185,7 @@ namespace Priteza.Framework.Settings
 				{
 					return true;
 				}
-				else if (PritezaView.OutputMode && DraftElementManager.GetAssociatedMode().WorkModeCategory == WorkModeCategory.Ceiling)
+				else if (PritezaView.OutputMode && DraftElementManager.GetAssociatedMode().WorkModeCategory == (int)WorkModeCategory.Ceiling)
 				{
 					return true;
 				}

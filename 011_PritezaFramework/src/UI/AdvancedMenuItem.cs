@@ -44,7 +44,7 @@ namespace Priteza.Framework.UI {
         /// Logging comes first, so a click is recorded even if a click handler throws.
         /// </summary>
         protected override void OnClick( EventArgs e ) {
-            UserInteractionAnalyzer.Instance.LogMenuItem( this );
+            UserInteractionAnalyzer.Instance.RecordAdvancedMenuItemClick( this );
             base.OnClick( e );
         }
     }

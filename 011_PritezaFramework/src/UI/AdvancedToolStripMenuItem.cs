@@ -44,7 +44,7 @@ namespace Priteza.Framework.UI {
         /// Logging comes first, so a click is recorded even if a handler throws or closes the menu.
         /// </summary>
         protected override void OnClick( System.EventArgs e ) {
-            UserInteractionAnalyzer.Instance.LogMenuItem( this );
+            UserInteractionAnalyzer.Instance.RecordAdvancedToolStripMenuItemClicked( this );
             base.OnClick( e );
         }
 

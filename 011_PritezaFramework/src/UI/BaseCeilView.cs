@@ -31,9 +31,9 @@ namespace Priteza.Framework.UI
 
 			// Redraws when the current mural, room object or face changes, so any selection
 			// highlight stays current.
-			Datamodel.Document.Updator.CurMural.Change += new Datamodel.Document.SelChangeHandler(PritezaView_ObjChange);
-			Datamodel.Document.Updator.CurRoomObject.Change += new Datamodel.Document.SelChangeHandler(PritezaView_ObjChange);
-			Datamodel.Document.Updator.CurFace.Change += new Datamodel.Document.SelChangeHandler(PritezaView_ObjChange);
+			Datamodel.Document.Updator.CurMural.Change += new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
+			Datamodel.Document.Updator.CurRoomObject.Change += new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
+			Datamodel.Document.Updator.CurFace.Change += new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
 
 			
 			this.AllowDrop = true;
@@ -52,8 +52,8 @@ namespace Priteza.Framework.UI
 		/// </summary>
 		protected CeilGraphic ceilGraph
 		{
-			get { return (CeilGraphic)graph; }
-			set { graph = value; }
+			get { return (CeilGraphic)m_graphic2D; }
+			set { m_graphic2D = value; }
 		}	
 		
 		public override ViewModes RepresentedViewMode

@@ -70,7 +70,7 @@ namespace Priteza.Framework.UI
             srcAssigned = null;
         }
 
-        protected override Framework.UI.Tools.Selection InitializeSelection()
+        protected override Priteza.Framework.UI.Tools.Selection InitializeSelection()
         {
             return new RoomElementOnFaceSelection(this);
         }
@@ -121,8 +121,8 @@ namespace Priteza.Framework.UI
 
         protected FaceGraphic2D lyt
         {
-            get { return lyz as FaceGraphic2D; }
-            set { lyz = value; }
+            get { return m_graphic2D as FaceGraphic2D; }
+            set { m_graphic2D = value; }
         }
 
         public ConstructionFace Face
@@ -154,7 +154,7 @@ namespace Priteza.Framework.UI
                     ToolManager.CancelEditMode( true );
                 }
                 curFace = Face;
-                lzi.InvokeUpdate();
+                Updator.InvokeUpdate();
             }
         }
 
@@ -387,7 +387,7 @@ namespace Priteza.Framework.UI
                             {
                                 foreach( SimpleDimension dim in apertureOnFace.Aperture.Dimensions )
                                 {
-                                    lyt.DrawSimpleDimension( dim );
+                                    lyt.DrawSimpleDimension( dim, false, false, false );
                                 }
                             }
                         }
@@ -402,7 +402,7 @@ namespace Priteza.Framework.UI
             {
                 foreach( SimpleDimension dim in element.Dimensions )
                 {
-                    lyt.DrawSimpleDimension( dim );
+                    lyt.DrawSimpleDimension( dim, false, false, false );
                 }
             }
         }
@@ -493,7 +493,7 @@ namespace Priteza.Framework.UI
                 else
                 {
                     AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode();
-                    if( associatedMode == null || associatedMode.ViewMode != (int)ViewModes.Wall2D )
+                    if( associatedMode == null || associatedMode.ViewMode != (int)ViewModes.Wall )
                     {
                         set.Add( DrawingLayersTypes.RoomFaces );
                     }
@@ -761,7 +761,7 @@ namespace Priteza.Framework.UI
 
         protected override ToolStripItem[] GetViewMenu()
         {
-            return AddToMenu( MakeViewSettingsOnFaceMenuItems(), base.GetViewMenu() );
+            return ConcateMenu( MakeViewSettingsOnFaceMenuItems(), base.GetViewMenu() );
         }
 
         protected virtual bool EnabledAddViewToOutput => false;
@@ -784,7 +784,7 @@ namespace Priteza.Framework.UI
             bool enabled = Face.Parent is Mural || isWallFace;
             if( enabled )
             {
-                AssociatedMode associatedMode = new AssociatedMode( Face, (int)AssociatedModeTypes.Wall2D, (int)RepresentedViewMode );
+                AssociatedMode associatedMode = new AssociatedMode( Face, (int)RepresentedWorkModeCategory, (int)RepresentedViewMode );
                 if( isWallFace )
                 {
                     enabled = Get.Document.PlanPageNodeSettings.Count > 0;
@@ -799,7 +799,7 @@ namespace Priteza.Framework.UI
         }
         private void OnMenuItemAddPageClick( object sender, EventArgs e )
         {
-            AssociatedMode associatedMode = new AssociatedMode( Face, (int)AssociatedModeTypes.Wall2D, (int)RepresentedViewMode );
+            AssociatedMode associatedMode = new AssociatedMode( Face, (int)RepresentedWorkModeCategory, (int)RepresentedViewMode );
             // The key is checked again on click because the document may have changed since the
             // menu was built.
             if( !Get.Document.PlanPageNodeSettings.ContainsKey( associatedMode ) )

@@ -110,7 +110,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 10;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -123,7 +123,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 10;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -136,7 +136,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 30;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -149,7 +149,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 12;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -162,7 +162,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 20;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -175,7 +175,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 15;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -188,7 +188,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = 20;
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -235,7 +235,7 @@ namespace Priteza.Framework.UI
             get
             {
                 int num = TileSizeGuaranteed();
-                if (!base.VirtualMode)
+                if (!base.status)
                 {
                     return DpiCompensateHelper.CompensateDpi(num);
                 }
@@ -414,7 +414,7 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                if (base.VirtualMode)
+                if (base.status)
                 {
                     return m_printColumnsCount;
                 }
@@ -432,7 +432,7 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                if (base.VirtualMode)
+                if (base.status)
                 {
                     return PrintRowsCount;
                 }
@@ -501,7 +501,7 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                Rectangle clientRectangle = (base.VirtualMode ? PrintArea : ClientRectangle);
+                Rectangle clientRectangle = (base.status ? PrintArea : ClientRectangle);
                 if (Tile == null)
                 {
                     return new Rectangle2D(100.0, 100.0);
@@ -520,7 +520,7 @@ namespace Priteza.Framework.UI
                     CurrentPrintRowsCount++;
                 }
                 int tileItemHeight = GetTileItemHeight(GetTilesFactor());
-                if (base.VirtualMode)
+                if (base.status)
                 {
                     // In print mode the row count is replaced by how many items fit the page
                     // height, so the page is filled whatever the tile count.
@@ -553,7 +553,7 @@ namespace Priteza.Framework.UI
             {
                 return;
             }
-            m_cursorPosition = new Point2D(MercenaryArea.X, MercenaryArea.Y);
+            localCursorPosition = new Point2D(MercenaryArea.X, MercenaryArea.Y);
             DrawTileOffcutsInfo();
         }
 
@@ -705,10 +705,10 @@ namespace Priteza.Framework.UI
 
         private void RefreshZoom()
         {
-            m_area = MercenaryArea;
+            area = MercenaryArea;
             // The scroll size must follow the new extent before the buttons move, since their
             // layout depends on whether the scroll bar is shown.
-            SetAutoScrollSizeAndCorrectCurrentZoomCenter(null);
+            CorrectScrollers(null);
             if (VerticalScroll.Visible)
             {
                 UpdateButtonsLayout();

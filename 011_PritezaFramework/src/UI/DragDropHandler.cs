@@ -685,7 +685,7 @@ namespace Priteza.Framework.UI {
 				else if ( !string.IsNullOrEmpty( tileBoardDatabaseObject.Path ) && Path.GetExtension( tileBoardDatabaseObject.Path ).ToLowerInvariant() == ".brd" ) {
 					FloorTileBoard board = Document.Serializer.LoadFloorTileBoard( tileBoardDatabaseObject.Path );
 					if ( board != null && board != null ) {
-						foreach ( var section in board.AllSections ) {
+						foreach ( FloorTileBoardSection section in board.AllSections ) {
 							section.TilingSchema.InvalidateMaterials();
 							section.CornerTilingSchema?.InvalidateMaterials();
 						}

@@ -81,7 +81,7 @@ namespace Priteza.Framework.UI
                 if (AutoScale)
                     FitToAll();
                 else
-                    RefreshArea(MercenaryArea);
+                    CorrectScrollers(MercenaryArea);
             }
         }
 
@@ -122,7 +122,7 @@ namespace Priteza.Framework.UI
                 brush.Dispose();
             }
             if (Image != null)
-                GraphicModule.DrawImage(Image, 0, 0);
+                m_graphic2D.DrawImage(Image, 0, 0);
         }
 
         #endregion

@@ -404,7 +404,7 @@ namespace Priteza.Framework.UI {
 			base.OnActivated(e);
 			// Shortcut context menus are bound only while this dialog is active and released on
 			// deactivate.
-			MyContextMenu.Init(this);
+			MyContextMenu.Init(Handle);
 		}
 
 		protected override void OnDeactivate(EventArgs e) {

@@ -7,7 +7,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Skin.Controls;
-using Get = PritezaUI.Manager.Get;
+using Get = Priteza.Framework.Get;
 
 namespace Priteza.Framework.UI
 {
@@ -462,7 +462,7 @@ namespace Priteza.Framework.UI
 			Size messageSize = MessageBox.Size;
 			// Growth is added to the current size, not a fixed base, so each call starts from
 			// whatever size the last message left; 64 px are kept as horizontal padding.
-			MessageBox.Size = messageSize + new Size( size + 64, num2 + Framework.Util.DpiCompensateHelper.CompensateDpi( 80 ) );
+			MessageBox.Size = messageSize + new Size( size + 64, num2 + Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 80 ) );
 
 			// The box is capped at the screen size of the main form minus 80 px each way; longer
 			// text is then clipped by the label.
@@ -721,7 +721,7 @@ namespace Priteza.Framework.UI
 
 			// The buttons are right-aligned as one row with no gap between them, 16 px
 			// (DPI-scaled) from the right edge of the form.
-			int num3 = Width - buttonLeft - Framework.Util.DpiCompensateHelper.CompensateDpi( 16 );
+			int num3 = Width - buttonLeft - Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi( 16 );
 
 			foreach(Button button in buttonList)
 			{

@@ -745,7 +745,7 @@ namespace Priteza.Framework.UI
                         {
                             item.IsSmallMode = false;
                             item.HideText = false;
-                            item.UpdateSize(DpiCompensateHelper.CompensateDpi(item.TopMarginDiference));
+                            item.AdjustControlsLocationY(DpiCompensateHelper.CompensateDpi(item.TopMarginDiference));
                             item.Height += DpiCompensateHelper.CompensateDpi(item.TopMarginDiference);
                             difference -= DpiCompensateHelper.CompensateDpi(item.TopMarginDiference);
                         }
@@ -766,7 +766,7 @@ namespace Priteza.Framework.UI
                     {
                         item.IsSmallMode = true;
                         item.HideText = true;
-                        item.UpdateSize(-DpiCompensateHelper.CompensateDpi(item.TopMarginDiference));
+                        item.AdjustControlsLocationY(-DpiCompensateHelper.CompensateDpi(item.TopMarginDiference));
                         item.Height -= DpiCompensateHelper.CompensateDpi(item.TopMarginDiference);
                         difference += DpiCompensateHelper.CompensateDpi(item.TopMarginDiference);
                     }

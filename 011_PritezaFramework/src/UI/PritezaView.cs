@@ -191,7 +191,7 @@ namespace Priteza.Framework.UI
         /// </summary>
         protected virtual void OnResetCurrent(object sender, EventArgs e)
         {
-            ToolManager.SetActiveToolByDefault(true);
+            ToolManager.ResetProcessing(true);
             DraftElementManager.SetViewDimensions(RepresentedWorkModeCategory, RepresentedViewMode, null);
         }
 
@@ -302,7 +302,7 @@ namespace Priteza.Framework.UI
                 FitToAll();
             else
                 //Нужно отрисовать что-то кроме картинок навигации
-                InvalidateContent(null);
+                Invalidate((Rectangle2D)null);
         }
 
 
@@ -499,7 +499,7 @@ namespace Priteza.Framework.UI
 
         public virtual Rectangle2D GetAvailableArea()
         {
-            return AvailableArea;
+            return GetArea();
         }
 
         /// <summary>
@@ -923,7 +923,7 @@ namespace Priteza.Framework.UI
                             mt1.RotateAt((float)angle, point, MatrixOrder.Prepend);
                             m_graphic2D.Graphics.Transform = mt1;
 
-                            var centerOffset = new Vector2D(rectangle.Width / 2, rectangle.Height / 2) * ScaleMatrix;
+                            var centerOffset = new Vector2D(rectangle.Width / 2, rectangle.Height / 2) * GetScale();
                             // Absolute values because ScaleMatrix may mirror an axis, which would
                             // give a negative half-size.
                             centerOffset = new Vector2D(Math.Abs(centerOffset.X), Math.Abs(centerOffset.Y));
@@ -1187,8 +1187,8 @@ namespace Priteza.Framework.UI
                 if (tool != null && !tool.IsSelectedObjectInPoint(ToolManager.ToolEventArgs.OriginalCursorPosition) || Get.UIManager.ExplorerMode == ExplorerModeStates.SwitchedOff && e.Button != MouseButtons.Right)
                 {
                     ToolManager.OnPritezaMouseDown( new ToolEventArgs(toolEventArgs.OriginalCursorPosition, MouseButtons.Left, toolEventArgs.Control, toolEventArgs.Alt, toolEventArgs.Shift, 0));
-                    ToolManager.ActiveTool.OnPritezaMouseMove();
-                    ToolManager.ActiveTool.OnPritezaMouseUp();
+                    ToolManager.ActiveTool.MoveProcessing();
+                    ToolManager.ActiveTool.EndOperation();
                     ToolManager.OnPritezaMouseDown(toolEventArgs);
                 }
 
@@ -1449,7 +1449,7 @@ namespace Priteza.Framework.UI
         void IOnDocumentClosedListener.OnDocumentClosed()
         {
             ClearData();
-            ResetBackgroundImage();
+            BackgroundImage = null;
 
             GridOrigin = Point2D.Zero;
         }

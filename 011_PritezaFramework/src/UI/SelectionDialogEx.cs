@@ -334,13 +334,13 @@ namespace Priteza.Framework.UI
 			// The buttons go at child index 0 of the control panel, so the one added last is
 			// frontmost.
 			if (ShowDeleteButton) {
-				_controlPanel.Controls.Add(m_buttonDelete);
-				_controlPanel.Controls.SetChildIndex(m_buttonDelete, 0);
+				BottomPanel.Controls.Add(m_buttonDelete);
+				BottomPanel.Controls.SetChildIndex(m_buttonDelete, 0);
 			}
 			if (ShowCreateButton)
 			{
-				_controlPanel.Controls.Add(m_buttonCreate);
-				_controlPanel.Controls.SetChildIndex(m_buttonCreate, 0);
+				BottomPanel.Controls.Add(m_buttonCreate);
+				BottomPanel.Controls.SetChildIndex(m_buttonCreate, 0);
 			}
 			m_menuItemDelete.Visible = ShowDeleteButton;
 			m_menuItemCreate.Visible = ShowCreateButton;
@@ -377,7 +377,7 @@ namespace Priteza.Framework.UI
 			m_splitter.SendToBack();
 			m_foldersTreeControl.SendToBack();
 			m_menuItemDelete.Image = Get.SkinManager.GetIconById("\\Menu\\delete_small.ico", 32).ToBitmap();
-			AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenu);
+			Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenu);
 			OnFormResize();
 		}
 
@@ -510,7 +510,7 @@ namespace Priteza.Framework.UI
 		void m_listView_DoubleClick(object sender, EventArgs e)
 		{
 			if (m_listView.SelectedItem != null)
-				OnOkButton(this, EventArgs.Empty);
+				OnOkClick(this, EventArgs.Empty);
 		}
 
 		protected virtual string GetGroupName()

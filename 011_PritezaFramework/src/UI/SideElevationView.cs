@@ -48,8 +48,8 @@ namespace Priteza.Framework.UI
 
     protected FaceGraphic2D FaceGraphic
     {
-      get { return base.m_graphics as FaceGraphic2D; }
-      set { base.m_graphics = value; }
+      get { return base.m_graphic2D as FaceGraphic2D; }
+      set { base.m_graphic2D = value; }
     }
     /// <summary>
     /// Gets the room objects on face.
@@ -188,7 +188,7 @@ namespace Priteza.Framework.UI
       Plane viewingPlane = SideElevationShell.GetProjectionPlane(ElevationData.ProjectionFloorData[0].ViewSegment);
       FaceGraphic.DrawWallProjections(ElevationData.ProjectionFloorData, viewingPlane);
       FaceGraphic.DrawAperturesOnFace(ElevationData.ApertureOnFaceList);
-      using (Pen pen = LineDrawingHelper.Instance.GetPen(LineThickness.Semi, FaceGraphic, FaceGraphic.WallBorderColor))
+      using (Pen pen = LineDrawingHelper.Instance.GetPen(LineThickness.Normal, FaceGraphic, FaceGraphic.WallBorderColor))
       {
         foreach (Transformed2DObject polygon in ElevationData.WallSegmentContours)
         {

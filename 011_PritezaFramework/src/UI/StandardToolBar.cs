@@ -85,17 +85,17 @@ namespace Priteza.Framework.UI
 
         private void InitializeComponent()
         {
-            this.m_menuSnapToGrid = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
-            this.m_menuSnapToGridCenter = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
+            this.m_menuSnapToGrid = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
+            this.m_menuSnapToGridCenter = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
             this.m_separator4 = new System.Windows.Forms.ToolStripSeparator();
-            this.m_menuSnapToTile = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
-            this.m_menuSnapToTileCenter = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
+            this.m_menuSnapToTile = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
+            this.m_menuSnapToTileCenter = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
             this.m_separator5 = new System.Windows.Forms.ToolStripSeparator();
-            this.m_menuSnapToObjects = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
-            this.m_menuSnapToGoldenRatio = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
+            this.m_menuSnapToObjects = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
+            this.m_menuSnapToGoldenRatio = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
             this.m_separator6 = new System.Windows.Forms.ToolStripSeparator();
-            this.m_menuNoSnapping = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
-            this.m_menuSetDefault = new Priteza.Framework.Skin.Controls.AdvancedMenu.AdvancedToolStripMenuItem();
+            this.m_menuNoSnapping = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
+            this.m_menuSetDefault = new Priteza.Framework.UI.AdvancedToolStripMenuItem();
             this.m_panelTop = new System.Windows.Forms.Panel();
             this.m_panelBottom = new System.Windows.Forms.Panel();
             this.m_panel1 = new System.Windows.Forms.Panel();
@@ -761,7 +761,7 @@ namespace Priteza.Framework.UI
             0,
             0,
             0});
-            this.m_numericGridDensity.MeasurementSystem = PritezaUtils.Unit.MeasurementSystem.Metric;
+            this.m_numericGridDensity.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericGridDensity.Minimum = new decimal(new int[] {
             1,
             0,
@@ -776,7 +776,7 @@ namespace Priteza.Framework.UI
             this.m_numericGridDensity.TabIndex = 240;
             this.m_numericGridDensity.TabStop = false;
             this.m_numericGridDensity.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericGridDensity.UnitID = PritezaUtils.Unit.UnitID.none;
+            this.m_numericGridDensity.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericGridDensity.UseUnitsFromSettings = true;
             this.m_numericGridDensity.Value = new decimal(new int[] {
             10,
@@ -1316,16 +1316,16 @@ namespace Priteza.Framework.UI
             // current cannot keep driving this toolbar.
             if (WorkView != null)
             {
-                WorkView.ScaleChanged -= OnWorkViewScaleChanged;
-                WorkView.UpdateToolBarEvent -= OnWorkViewScaleChanged;
+                WorkView.ScaleChanged -= UpdateControls;
+                WorkView.UpdateToolBarEvent -= UpdateControls;
             }
 
             WorkView = view;
 
             if (WorkView != null)
             {
-                WorkView.ScaleChanged += OnWorkViewScaleChanged;
-                WorkView.UpdateToolBarEvent += OnWorkViewScaleChanged;
+                WorkView.ScaleChanged += UpdateControls;
+                WorkView.UpdateToolBarEvent += UpdateControls;
 
                 Enabled = true;
 
@@ -1337,7 +1337,7 @@ namespace Priteza.Framework.UI
 
             // The layers popup is closed and rebound to the new view, including null.
             m_buttonDrawingLayers.Checked = false;
-            DrawingLayersControl.SetWorkView(WorkView);
+            CommonForms.DrawingLayersControl.SetWorkView(WorkView);
             UpdateControls();
         }
 
@@ -2206,7 +2206,7 @@ namespace Priteza.Framework.UI
             if (UpdateControlsMode)
                 return;
 
-            WorkView.ToolManager.SetInnerTool((m_buttonPan.Checked == true) ? ToolTypes.Pan : ToolTypes.None, true);
+            WorkView.ToolManager.SetInnerTool((m_buttonPan.Checked == true) ? ToolTypes.Pan : ToolTypes.none, true);
         }
 
         private void OnButtonRulerCheckedChanged(object sender, EventArgs e)
@@ -2233,7 +2233,7 @@ namespace Priteza.Framework.UI
             if (UpdateControlsMode)
                 return;
 
-            WorkView.ToolManager.SetInnerTool((m_buttonZooming.Checked == true) ? ToolTypes.Zoom : ToolTypes.None, true);
+            WorkView.ToolManager.SetInnerTool((m_buttonZooming.Checked == true) ? ToolTypes.Zooming : ToolTypes.none, true);
         }
 
         private void OnButtonZoomInClick(object sender, EventArgs e)
@@ -2339,8 +2339,8 @@ namespace Priteza.Framework.UI
             if (m_buttonDrawingLayers.Checked)
             {
                 var p = PointToScreen(new Point(m_buttonDrawingLayers.Right, 0));
-                DrawingLayersControl.Show(p);
-                if (DrawingLayersControl.Height == 0)
+                CommonForms.DrawingLayersControl.Show(p);
+                if (CommonForms.DrawingLayersControl.Height == 0)
                 {
                     // The hint appears only for automatic opens on an output plan page; the flag
                     // is false until the popup has been opened successfully once.
@@ -2360,7 +2360,7 @@ namespace Priteza.Framework.UI
             }
             else
             {
-                DrawingLayersControl.Hide();
+                CommonForms.DrawingLayersControl.Hide();
                 m_DrawingLayersOpeningByUser = false;
 
             }

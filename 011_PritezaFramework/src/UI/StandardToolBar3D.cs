@@ -238,11 +238,11 @@ namespace Priteza.Framework.UI
             btnLayers.Icon = Get.SkinManager.GetIconById("Main\\DrawingLayers.ico", 24);
             btnUltraFrame.Icon = Get.SkinManager.GetIconById("Main\\UltraFrame.ico", 24);
 
-            m_menuItemSwitchOnlyLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Int;
-            m_menuItemSwitchEnvironmentLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Ext;
+            m_menuItemSwitchOnlyLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Nightlight;
+            m_menuItemSwitchEnvironmentLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Daylight;
             
             btnSwitchLight.Icon = 
-                Get.Document.CurrentLightingMode.Type == LightingModeTypes.Ext ?
+                Get.Document.CurrentLightingMode.Type == LightingModeTypes.Daylight ?
                 Get.SkinManager.GetIconById("Main\\Sunlight_2D_24.ico", 24) :
                 Get.SkinManager.GetIconById("Main\\InsideLight_2D_24.ico", 24);
 
@@ -1881,7 +1881,7 @@ namespace Priteza.Framework.UI
             // A resize or relayout always closes the visualization-effects popup and unchecks its
             // button. This keeps the popup from floating at a stale screen position.
             panelVisSettings.Checked = false;
-            VisualizationSettingsControl.Hide();
+            Priteza.Framework.Forms.CommonForms.VisualizationSettingsControl.Hide();
 
             UpdateVisualizationEffectsButton();
             UpdateAutoHideButton();
@@ -2184,15 +2184,15 @@ namespace Priteza.Framework.UI
             {
                 panelVisSettings.Checked = false;
                var point = this.PointToScreen(new Point(btnLayers.Right, 0));
-                DrawingLayers3DControl.Show(point);
-                if (DrawingLayers3DControl.Height == 0)
+                Priteza.Framework.Forms.CommonForms.DrawingLayers3DControl.Show(point);
+                if (Priteza.Framework.Forms.CommonForms.DrawingLayers3DControl.Height == 0)
                 {
                     btnLayers.Checked = false;
                 }
             }
             else
             {
-                DrawingLayers3DControl.Hide();
+                Priteza.Framework.Forms.CommonForms.DrawingLayers3DControl.Hide();
             }
         }
 
@@ -2255,11 +2255,11 @@ namespace Priteza.Framework.UI
             {
                 btnLayers.Checked = false;
                 var point = this.PointToScreen(new Point(panelVisSettings.Right, 0));
-                VisualizationSettingsControl.Show(point);
+                Priteza.Framework.Forms.CommonForms.VisualizationSettingsControl.Show(point);
             }
             else
             {
-                VisualizationSettingsControl.Hide();
+                Priteza.Framework.Forms.CommonForms.VisualizationSettingsControl.Hide();
             }
         }
 
@@ -2402,8 +2402,8 @@ namespace Priteza.Framework.UI
         /// </summary>
         private void OnSwitchLightClick(object sender, EventArgs e)
         {
-            m_menuItemSwitchOnlyLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Int;
-            m_menuItemSwitchEnvironmentLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Ext;
+            m_menuItemSwitchOnlyLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Nightlight;
+            m_menuItemSwitchEnvironmentLight.Checked = Get.Document.CurrentLightingMode.Type == Datamodel.Architect.Lights.LightingModeTypes.Daylight;
             ContextMenuRenderer.SetContextMenuStyle(m_contextMenuSwitchLight);
             m_contextMenuSwitchLight.Show(btnSwitchLight, -m_contextMenuSwitchLight.Width + btnSwitchLight.Width, 0);
         }
@@ -2415,14 +2415,14 @@ namespace Priteza.Framework.UI
         private void OnMenuItemNightLight(object sender, EventArgs e)
         {
             btnSwitchLight.Icon = Get.SkinManager.GetIconById("Main\\InsideLight_2D_24.ico", 24);
-            var lightingMode = LightingMode.GetLightMode(Get.Document, LightingModeTypes.Int);
+            var lightingMode = LightingMode.GetLightMode(Get.Document, LightingModeTypes.Nightlight);
             Get.OperationManager.Execute("void MiroTo::SetLightingMode(LightingMode)", lightingMode);
         }
 
         private void OnMenuItemSunlight(object sender, EventArgs e)
         {
             btnSwitchLight.Icon = Get.SkinManager.GetIconById("Main\\Sunlight_2D_24.ico", 24);
-            var lightingMode = LightingMode.GetLightMode(Get.Document, LightingModeTypes.Ext);
+            var lightingMode = LightingMode.GetLightMode(Get.Document, LightingModeTypes.Daylight);
             Get.OperationManager.Execute("void MiroTo::SetLightingMode(LightingMode)", lightingMode);
         }
 
@@ -2538,7 +2538,7 @@ namespace Priteza.Framework.UI
                     // face that surface.
                     if (frontViewOfRegionViewpoint.Location.Z >= Get.CurRoom.Height &&
                         frontViewOfRegionViewpoint.TypeOfConstruction !=
-                        FrontViewOfRegionViewpoint.ConstructionTypes.Ceiling &&
+                        FrontViewOfRegionViewpoint.ConstructionTypes.RoomCeil &&
                         frontViewOfRegionViewpoint.TypeOfConstruction !=
                         FrontViewOfRegionViewpoint.ConstructionTypes.UpperLimit)
                     {

@@ -12,6 +12,7 @@ namespace Priteza.Framework.UI
 		private System.Drawing.Icon m_iconSimpleEditMode;
 		private System.Drawing.Icon m_iconFreeConstructionMode;
 		private TransformObjectTool m_tool;
+		private bool m_updating;
 
 		public TransformObjectToolBar()
 		{

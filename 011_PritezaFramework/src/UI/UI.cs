@@ -45,15 +45,15 @@ namespace Priteza.Framework.UI
         public BaseLevelView()
             : base()
         {
-            // The LevelGraphic property casts GraphicModule to LevelGraphic2D, so this has to be
+            // The LevelGraphic property casts m_graphic2D to LevelGraphic2D, so this has to be
             // set before any paint or colour property is used.
             LevelGraphic = new LevelGraphic2D();
             
             // These three handlers are the only subscriptions this class makes to Updator. Dispose
             // removes only the drag handlers, so these stay attached after disposal.
-            Updator.CurWall.Change += OnWallOrApertureChange;
-            Updator.CurAperture.Change += OnWallOrApertureChange;
-            Updator.CurFace.Change += OnWallOrApertureChange;
+            Updator.CurWall.Change += InvalidateOnCurrentObjectChanged;
+            Updator.CurAperture.Change += InvalidateOnCurrentObjectChanged;
+            Updator.CurFace.Change += InvalidateOnCurrentObjectChanged;
             AllowDrop = true;
             DragEnter += DragDropHandler.DragEnter;
             DragLeave += DragDropHandler.DragLeave;
@@ -124,13 +124,13 @@ namespace Priteza.Framework.UI
         #region Properties
 
         /// <summary>
-        /// This hides the base LevelGraphic with a hard cast. A GraphicModule that is not a
+        /// This hides the base LevelGraphic with a hard cast. A m_graphic2D that is not a
         /// LevelGraphic2D throws an InvalidCastException here instead of returning null.
         /// </summary>
         protected new LevelGraphic2D LevelGraphic
         {
-            get { return (LevelGraphic2D)GraphicModule; }
-            set { GraphicModule=value; }
+            get { return (LevelGraphic2D)m_graphic2D; }
+            set { m_graphic2D=value; }
         }
 
         protected override bool FullInvalidateOnChangeCurrentObject
@@ -381,11 +381,11 @@ namespace Priteza.Framework.UI
             LevelGraphic.ActiveDrawingLayers = ViewDrawingConfiguration.RoomFloorDrawingLayers;
             // This subscribes to the shared RoomFloorDrawingLayers configuration object, and
             // Dispose never removes this handler.
-            LevelGraphic.ActiveDrawingLayers.ParallelProjectionSettingsChanged += OnParalelProjSettingsChanged;
+            LevelGraphic.ActiveDrawingLayers.ParallelProjectionSettingsChanged += HardInvalidate;
 
-            Updator.CurMural.Change += OnWallOrApertureChange;
-            Updator.CurRoomObject.Change += OnWallOrApertureChange;
-            Updator.CurFace.Change += OnWallOrApertureChange;
+            Updator.CurMural.Change += InvalidateOnCurrentObjectChanged;
+            Updator.CurRoomObject.Change += InvalidateOnCurrentObjectChanged;
+            Updator.CurFace.Change += InvalidateOnCurrentObjectChanged;
             AllowDrop = true;
             DragEnter += DragDropHandler.DragEnter;
             DragLeave += DragDropHandler.DragLeave;
@@ -415,13 +415,13 @@ namespace Priteza.Framework.UI
         #region Properties
 
         /// <summary>
-        /// Unlike the level view, this uses an "as" cast, so it returns null when GraphicModule is
+        /// Unlike the level view, this uses an "as" cast, so it returns null when m_graphic2D is
         /// not a LevelGraphic2D.
         /// </summary>
         protected LevelGraphic2D LevelGraphic
         {
-            get { return GraphicModule as LevelGraphic2D; }
-            set { GraphicModule=value; }
+            get { return m_graphic2D as LevelGraphic2D; }
+            set { m_graphic2D=value; }
         }
 
         public virtual Room Room

@@ -873,6 +873,14 @@ namespace Priteza.Framework.UI
 		}
 
 		/// <summary>
+		/// Stores the extent that the scroll bars cover.
+		/// </summary>
+		protected void UpdateMercenaryAreaOfScrollBars(Rectangle2D area)
+		{
+			m_mercenaryArea = area;
+		}
+
+		/// <summary>
 		/// Fits drawing size to view.
 		/// </summary>
 		public void FitToAll()
@@ -1416,7 +1424,7 @@ namespace Priteza.Framework.UI
 				{
 					ToolEventArgs arg = createEvent();
 					arg.Delta = e.Delta;
-					this.ToolManager.OnMouseMove(arg);
+					this.ToolManager.PrimeToolEventArgs(arg);
 					this.ToolManager.OnMouseWheel();
 
 					Invalidate(this.ToolManager.ActiveTool.GetDrawingBounds());
@@ -1615,8 +1623,8 @@ namespace Priteza.Framework.UI
 
 			// Each tool call first updates the cursor arguments through OnMouseMove, so the tools
 			// see the current position and modifier keys.
-			this.ToolManager.OnMouseMove(createEvent());
-			this.ToolManager.OnMouseDown();
+			this.ToolManager.PrimeToolEventArgs(createEvent());
+			this.ToolManager.ProcessMouseUpEvent();
 		}
 
 		/// <summary>
@@ -1653,8 +1661,8 @@ namespace Priteza.Framework.UI
 
 			Get.UIManager.SingleElementMode = false;
 
-			this.ToolManager.OnMouseMove(createEvent());
-			this.ToolManager.OnMouseUp();
+			this.ToolManager.PrimeToolEventArgs(createEvent());
+			this.ToolManager.ProcessMouseDownEvent();
 
 			Invalidate();
 		}
@@ -1675,7 +1683,7 @@ namespace Priteza.Framework.UI
 			}
 			else
 			{
-				ToolManager.OnMouseMove(createEvent());
+				ToolManager.PrimeToolEventArgs(createEvent());
 
 				if (ToolManager.InvalidateByMouseMove())
 				{
@@ -1733,8 +1741,8 @@ namespace Priteza.Framework.UI
 
 			ToolEventArgs ev = createEvent(true);
 
-			this.ToolManager.OnMouseMove(ev);
-			this.ToolManager.OnMouseDoubleClick();
+			this.ToolManager.PrimeToolEventArgs(ev);
+			this.ToolManager.ProcessLeftMouseClick();
 		}
 
 		/// <summary>
@@ -1811,7 +1819,7 @@ namespace Priteza.Framework.UI
 
 			// Refreshes the cursor arguments so the tool sees the modifier state after the key is
 			// released.
-			this.ToolManager.OnMouseMove(createEvent());
+			this.ToolManager.PrimeToolEventArgs(createEvent());
 			if (this.ToolManager.PerformKeyUp(e))
 			{
 				Invalidate();
@@ -2276,7 +2284,7 @@ namespace Priteza.Framework.UI
 
 		public void UpdateToolEventArgs()
 		{
-			this.ToolManager.OnMouseMove(createEvent());
+			this.ToolManager.PrimeToolEventArgs(createEvent());
 		}
 
 		public Priteza.Framework.UI.Tools.IToolManager GetToolManager()

@@ -30,9 +30,9 @@ namespace Priteza.Framework.UI
         {
             // Creates the components container before anything else, so Dispose can release it.
             this.InitializeComponent();
-            this.graphic = new Graphic2D();
+            this.m_graphic2D = new Graphic2D();
             // The zoom runs before centering is switched on.
-            this.Zoom(2, null, true);
+            this.SetScale(2, null, true);
             this.CenteringView = true;
         }
 
@@ -96,11 +96,11 @@ namespace Priteza.Framework.UI
                 if (item.Visible)
                 {
                     // A new pen is made per layer on every draw and is not disposed here.
-                    this.graphic.DrawShape(item.GeneralPath, new Pen(Brushes.Blue, 1));
+                    this.m_graphic2D.DrawShape(item.GeneralPath, new Pen(Brushes.Blue, 1));
                 }
                 else
                 {
-                    this.graphic.DrawShape(item.GeneralPath, new Pen(Brushes.DarkGray, 1));
+                    this.m_graphic2D.DrawShape(item.GeneralPath, new Pen(Brushes.DarkGray, 1));
                 }
             }
         }

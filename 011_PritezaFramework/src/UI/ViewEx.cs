@@ -16,13 +16,14 @@ namespace Priteza.Framework.UI
 		private Bitmap bm;
 		private int PaintCounter;
 		private bool IsInPaintEvent;
+		private Point PreviousScrollPosition;
 
 		protected virtual void DrawFrontLayer()
 		{
 			if (EnableDrawSelection)
 				DrawSelection();
 
-			Drawing.DrawHighlightings();
+			m_graphic2D.DrawHighlightings();
 
 			AfterPaint();
 		}
@@ -30,13 +31,13 @@ namespace Priteza.Framework.UI
 		protected virtual bool EnableDrawSelection { get { return true; } }
 		protected virtual void DrawSelection()
 		{
-			Drawing.DrawSelection();
+			m_graphic2D.DrawSelection();
 		}
 
 		protected virtual void DrawBackLayer()
 		{
 			if (EnableDrawGrid)
-				Drawing.DrawGrid(GridDensity, GridOrigin, EnableEditGrid);
+				m_graphic2D.DrawGrid(GridDensity, GridOrigin, EnableEditGrid);
 		}
 
 		void PreparageDrawingArea(bool fullPaint, Priteza.Geom2D.Shapes.Rectangle2D proposedArena)
@@ -46,7 +47,7 @@ namespace Priteza.Framework.UI
 
 			if (fullPaint)
 			{
-				Drawing.SetClipRectangle(null);
+				m_graphic2D.SetClipRectangle(null);
 				if (bm != null)
 					bm.Dispose();
 
@@ -56,16 +57,16 @@ namespace Priteza.Framework.UI
 			if (bm == null)
 				bm = new Bitmap(Width, Height);
 
-			using (Graphics g = Graphics.FromImage(bm))
+			using (System.Drawing.Graphics g = System.Drawing.Graphics.FromImage(bm))
 			{
 				// Drawing state is re-pointed at the bitmap before each back-layer pass, so the
 				// offset and origin must match the current scroll position or the grid shifts.
-				Drawing.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
-				Drawing.Graphics = g;
-				g.RenderingOrigin = Drawing.TransformPoint(Priteza.Geom2D.Point2D.Zero);
-				Drawing.SetClipRectangle(proposedArena);
+				m_graphic2D.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
+				m_graphic2D.Graphics = g;
+				g.RenderingOrigin = m_graphic2D.TransformPoint(Priteza.Geom2D.Point2D.Zero);
+				m_graphic2D.SetClipRectangle(proposedArena);
 
-				Rectangle arena = GetBackLayerDrawingArena(proposedArena);
+				Rectangle arena = GetSystemRectangle(proposedArena);
 
 				g.SetClip(arena);
 				g.FillRectangle(Brushes.White, arena);
@@ -97,7 +98,7 @@ namespace Priteza.Framework.UI
 		protected sealed override void OnPaint(PaintEventArgs e)
 		{
 			// Re-entrant paints are dropped: drawing can trigger another paint, and the shared
-			// bitmap and Drawing.Graphics are in use.
+			// bitmap and m_graphic2D.Graphics are in use.
 			if (IsInPaintEvent || IsPagePreviewDrawing)
 				return;
 			
@@ -106,12 +107,12 @@ namespace Priteza.Framework.UI
                 if (!IsActive)
                     return;
                 
-                if (WasEmtySize || double.IsNaN(DrawingScale))
+                if (WasEmtySize || double.IsNaN(GetScale()))
 					return;
 
 				IsInPaintEvent = true;
 
-				Drawing.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
+				m_graphic2D.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
 				
 				var coveredArea = GetDrawingArea(e.ClipRectangle);
 
@@ -148,10 +149,10 @@ namespace Priteza.Framework.UI
 					e.Graphics.DrawImageUnscaled(bm, 0, 0, R.Width, R.Height);
 				
 				//to revert changes from objects that drew front layer on backlayer surface
-				Drawing.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
-				Drawing.Graphics = e.Graphics;
-				e.Graphics.RenderingOrigin = Drawing.TransformPoint(Priteza.Geom2D.Point2D.Zero);
-				Drawing.SetClipRectangle(coveredArea);
+				m_graphic2D.Offset = new Priteza.Geom2D.Point2D(AutoScrollPosition.X, AutoScrollPosition.Y);
+				m_graphic2D.Graphics = e.Graphics;
+				e.Graphics.RenderingOrigin = m_graphic2D.TransformPoint(Priteza.Geom2D.Point2D.Zero);
+				m_graphic2D.SetClipRectangle(coveredArea);
 
 				try
 				{
@@ -253,7 +254,7 @@ namespace Priteza.Framework.UI
 			base.AfterPaint();
 		}
 
-		protected void DrawErrorMessage(Graphics g, string message)
+		protected void DrawErrorMessage(System.Drawing.Graphics g, string message)
 		{
 			Font f = new Font("Arial", 14);
 			g.DrawString(FrameworkStrings.ERROR + ": " + message, f, Brushes.Red, 0, 0);
@@ -266,8 +267,8 @@ namespace Priteza.Framework.UI
 			// inside the redrawn area.
 			int delta = 1;
 			
-			Priteza.Geom2D.Point2D pt1 = Drawing.TransformCursorPosition((float)(r.Left - delta), (float)(r.Top - delta));
-			Priteza.Geom2D.Point2D pt2 = Drawing.TransformCursorPosition((float)(r.Right + delta), (float)(r.Bottom + delta));
+			Priteza.Geom2D.Point2D pt1 = m_graphic2D.TransformCursorPosition((float)(r.Left - delta), (float)(r.Top - delta));
+			Priteza.Geom2D.Point2D pt2 = m_graphic2D.TransformCursorPosition((float)(r.Right + delta), (float)(r.Bottom + delta));
 
 			return new Priteza.Geom2D.Shapes.Rectangle2D(pt1, pt2);
 		}

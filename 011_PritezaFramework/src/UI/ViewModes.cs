@@ -22,6 +22,7 @@ namespace Priteza.Framework.UI
 		OutputPlan=0x1000,
         SideElevation=0x2000,
 		Technical=0x4000,
-		TileReuse=0x8000
+		TileReuse=0x8000,
+		DXF=0x10000
 	}
 }

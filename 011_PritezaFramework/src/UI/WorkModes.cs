@@ -53,6 +53,7 @@ namespace Priteza.Framework.UI
 		/// 0x23 = RoomObject|0x3. SaniFast (0x21) also contains RoomObject.
 		/// </summary>
 		Kitchen                 = 0x00000023,
-		TileComposition         = 0x00008002
+		TileComposition         = 0x00008002,
+		LightGroup              = 0x00040002
 	}
 }

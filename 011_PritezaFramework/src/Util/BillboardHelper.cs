@@ -27,12 +27,12 @@ namespace Priteza.Framework.Util
                 Stream stream = material.DiffuseMap.GetStream();
                 if (stream != null)
                 {
-                    Billboard.CalculateSizeFromTextureImage(ImageUtil.GetImageFromEncodedStream(stream), ref billboardWidth, ref billboardHeight);
+                    Billboard.CalculateSizeFromTextureImage(ImageUtil.GetImageFromEncodedStream(stream), out billboardWidth, out billboardHeight);
                 }
             }
             // Created 5 cm thick.
-            Billboard billboard = Billboard.CreateNewBillboard(billboardWidth, billboardHeight, Units.Centimeter(5), material);
-            billboard.BillboardLockType = BillboardLockType.none;
+            Billboard billboard = Billboard.CreateNewBillboard(billboardWidth, billboardHeight, 50.0, material);
+            billboard.BillboardLockType = BillboardLockType.Unlocked;
             billboard.Connector = new Priteza.Datamodel.Architect.Connectors.DefaultConnector();
             // Places the global connector at a height equal to the billboard's height above the
             // origin.
@@ -45,11 +45,11 @@ namespace Priteza.Framework.Util
         /// </summary>
         public static void PlaceBillboardInScene(Billboard billboard)
         {
-            Framework.Get.SaniSelector.CurrentRoomObject = billboard;
+            Get.SaniSelector.CurrentRoomObject = billboard;
             // Switching to none first means the RoomObject call is always a change of tool, even
             // when that tool was already active.
-            Framework.Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.none);
-            Framework.Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.RoomObject);
+            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.none);
+            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.RoomObject);
         }
 
         /// <summary>

@@ -2,14 +2,10 @@ using System;
 using System.Collections.Generic;
 
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.Rooms;
-using Priteza.Datamodel.Architect.Walls;
 using Priteza.Datamodel.Regions;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Priteza.Geom3D.Shapes;
-using Priteza.Datamodel.Architect.Ceilings;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect.Murals;
@@ -135,7 +131,7 @@ namespace Priteza.Framework.Util
 						|| SanitaryObjectTypeManager.Instance.IsWashbasin(sanitary) || SanitaryObjectTypeManager.Instance.IsUrinal(sanitary)))
 					{
 						//2d point from global user position of element
-						Point2D pos2D = roomObject.GetUserLocationPoint(RoomElement.UserLocationTypes.GLOBAL);
+						Point2D pos2D = roomObject.GetUserLocationPoint(roomObject.UserLocationType);
 						Point3D pos3D = new Point3D(pos2D.X, pos2D.Y, 0);
 						Point3D pos3DInGlobalSpace = roomObject.GlobalMatrix.Transform(pos3D);
 						//we need it in local settings coordinate system
@@ -173,7 +169,7 @@ namespace Priteza.Framework.Util
 						double angle = (Math.PI / 180) * roomObject.CalculateGlobalAngle(roomObject.GlobalConnector);
 
 						//2d point from global user position of element
-						Point2D pos2D = roomObject.GetUserLocationPoint(RoomElement.UserLocationTypes.GLOBAL);
+						Point2D pos2D = roomObject.GetUserLocationPoint(roomObject.UserLocationType);
 						Point3D pos3D = new Point3D(pos2D.X, pos2D.Y, 0);
 						Point3D pos3DInGlobalSpace = roomObject.GlobalMatrix.Transform(pos3D);
 						//we need it in local settings coordinates

@@ -1,4 +1,3 @@
-using Priteza.Framework.Skin.Helpers;
 
 namespace Priteza.Framework.Util
 {

@@ -4,7 +4,6 @@ using System.IO;
 using System.Runtime.Serialization.Formatters.Binary;
 
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Architect.Connectors;
@@ -361,8 +360,8 @@ namespace Priteza.Framework.Util
             }
             catch (Exception)
             {
-                Framework.UI.PritezaMessageBox.Show(FrameworkStrings.CANNOT_OPEN_FILE + " " + full3DModelPath + "\r\n" + FrameworkStrings.FORMAT_IS_NOT_SUPPORTED +
-                    ".", Framework.UI.PritezaMessageBoxTypes.Error);
+                Priteza.Framework.UI.PritezaMessageBox.Show(FrameworkStrings.CANNOT_OPEN_FILE + " " + full3DModelPath + "\r\n" + FrameworkStrings.FORMAT_IS_NOT_SUPPORTED +
+                    ".", Priteza.Framework.UI.PritezaMessageBoxTypes.Error);
                 return null;
             }
             return groupObject;

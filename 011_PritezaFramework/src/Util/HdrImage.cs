@@ -5,11 +5,11 @@ using System.IO;
 using System.Linq;
 using System.Drawing;
 using GalmeRel;
+using Rectangle = System.Drawing.Rectangle;
 using System.Drawing.Imaging;
 using System.Runtime.InteropServices;
 using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
-using Priteza.Framework.Util.Extensions;
 
 #endregion
 

@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Collections.Generic;
 using System.Linq;
 using GalmeRel;
+using Rectangle = System.Drawing.Rectangle;
 
 namespace Priteza.Framework.Util
 {

@@ -47,7 +47,7 @@ namespace Priteza.Framework.Util
                 Serializer serializer = new Serializer(null);
                 // The version is read before loading so that a failed load of a newer file is not
                 // reported as damaged. If this read itself throws, the flag stays false.
-                int loadingDataModelVersion = serializer.ReadDocumentVersion(fileName);
+                Version loadingDataModelVersion = serializer.ReadDocumentVersion(fileName);
                 if (loadingDataModelVersion > SerializationContext.SupportedDataVersion)
                 {
                     isDataModelNewerThanFloorPlanner = true;
@@ -55,7 +55,7 @@ namespace Priteza.Framework.Util
 
                 // Any exception from loading falls through to the catch blocks below. Success
                 // returns the empty string.
-                Project project = new Serializer(null).LoadDocumentFromFile(fileName, out errorLogger);
+                Priteza.Datamodel.Document.Document project = new Serializer(null).LoadDocumentFromFile(fileName, out errorLogger);
                 project.FileName = Path.GetFileNameWithoutExtension(fileName);
                 return errorReason;
 

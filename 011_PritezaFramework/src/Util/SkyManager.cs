@@ -1,4 +1,3 @@
-using Gma.System.MouseKeyHook;
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
@@ -24,8 +23,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.HdrSupport;
-using Priteza.PritezaUtils;
+using Convert = CommonClasses.MathUtil.ColorUtils;
 
 namespace Priteza.Framework.Util
 {
@@ -242,7 +240,7 @@ namespace Priteza.Framework.Util
                 if (!skyPresent)
                 {
                     physicalSky.Properties = new PhysicalSkyProperties();
-                    if(Get.PritezaSettings.CurrentUserSettings?.RenderingMode == RenderingMode.Preview)
+                    if(Get.PritezaSettings.CurrentUserSettings?.RenderingMode == 0)
                     {
                         // In Preview rendering mode, a newly created physical sky starts at
                         // multiplier 10. The setting is read once per cache entry, so a later mode
@@ -333,7 +331,7 @@ namespace Priteza.Framework.Util
             isReplacedWithNone = false;
             // Any environment is accepted in a 64-bit process. Only 32-bit processes are checked
             // and possibly forced to None.
-            if(Environment.Is64BitProcess)
+            if(System.Environment.Is64BitProcess)
             {
                 return environment;
             }
@@ -727,7 +725,7 @@ namespace Priteza.Framework.Util
                 Camera camera = Get.Document.Camera;
                 Vector3D up = default(Vector3D);
                 Vector3D direction = default(Vector3D);
-                Camera.CalculateUpForward(camera.Tilt, camera.Pan, ref up, ref direction);
+                Camera.CalculateUpForward(camera.Tilt, camera.Pan, out up, out direction);
 
                 // VSC-10668: umesto stvarnog pravca posmatranja, pravac se gleda od centra room-a ka prozoru, i u saglasnosti sa normalom na prozor se bira
                 //    rotacija.
@@ -774,7 +772,7 @@ namespace Priteza.Framework.Util
 
                     Vector3D up = default(Vector3D);
                     Vector3D direction = default(Vector3D);
-                    Camera.CalculateUpForward( camera.Tilt, camera.Pan, ref up, ref direction);
+                    Camera.CalculateUpForward( camera.Tilt, camera.Pan, out up, out direction);
                     // The reference vector points in -X from the room centre. The +180 turns the
                     // result back to measure from +X, and the result may exceed 360.
                     Vector2D coordSystemToRight = new Vector2D(roomCenter, new Point2D(-1e6, roomCenter.Y));
@@ -841,7 +839,7 @@ namespace Priteza.Framework.Util
             {
                 // Podesi na *None* nakon brisanja environment-a koji je bio default
                 Get.PritezaSettings.DefaultSkyName = Sky.None.Name;
-                Get.PritezaSettings.SaveSettings();
+                Get.PritezaSettings.SaveSettings(false);
             }
         }
 
@@ -1075,9 +1073,9 @@ namespace Priteza.Framework.Util
                         if (!saturationValue.Equals(1f))
                         {
                             double h, s, l;
-                            Convert.RGB2HSL(new Convert.RgbColor(System.Drawing.Color.FromArgb(255, red, green, blue)), out h, out s, out l);
+                            Convert.RGB2HSL(new Convert.RGB(System.Drawing.Color.FromArgb(255, red, green, blue)), out h, out s, out l);
                             s *= saturationValue;
-                            Convert.RgbColor color = Convert.HSL2RGB(h, s, l);
+                            Convert.RGB color = Convert.HSL2RGB(h, s, l);
                             red = color.R;
                             green = color.G;
                             blue = color.B;

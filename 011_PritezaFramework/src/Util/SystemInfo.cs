@@ -33,7 +33,7 @@ namespace Priteza.Framework.Util
                 };
                 string argument = "";
                 // The /64bit switch is added only on the DotNetCore_x64 platform.
-                if (ApplicationPlatform.GetPlatform() == Platform.DotNetCore_x64)
+                if (ApplicationPlatform.GetPlatform() == Platform.X64)
                 {
                     argument += "/64bit ";
                 }

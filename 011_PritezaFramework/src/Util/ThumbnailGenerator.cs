@@ -179,7 +179,7 @@ namespace Priteza.Framework.Util
             var tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.SHOWER_TRAY);
             if (tilingProps.TilingType == TilingTypes.Sanitary)
             {
-                images.Add(SkinManager
+                images.Add(Get.SkinManager
                     .GetIconById(@"\Sanitary\Types\showerTray.ico", 64)
                     .ToBitmap());
             }
@@ -194,7 +194,7 @@ namespace Priteza.Framework.Util
             tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.Bathtub);
             if (tilingProps.TilingType == TilingTypes.Sanitary)
             {
-                images.Add(SkinManager
+                images.Add(Get.SkinManager
                     .GetIconById(@"\Sanitary\Types\bathtub.ico", 64)
                     .ToBitmap());
             }
@@ -209,7 +209,7 @@ namespace Priteza.Framework.Util
             tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.WASH_BASIN);
             if (tilingProps.TilingType == TilingTypes.Sanitary)
             {
-                images.Add(SkinManager
+                images.Add(Get.SkinManager
                     .GetIconById(@"\Sanitary\Types\washbasin.ico", 64)
                     .ToBitmap());
             }
@@ -224,7 +224,7 @@ namespace Priteza.Framework.Util
             tilingProps = composition.GetAreaProperties(Datamodel.Regions.RegionAllocationTypes.WC);
             if (tilingProps.TilingType == TilingTypes.Sanitary)
             {
-                images.Add(SkinManager
+                images.Add(Get.SkinManager
                     .GetIconById(@"\Sanitary\Types\wc.ico", 64)
                     .ToBitmap());
             }
@@ -243,21 +243,21 @@ namespace Priteza.Framework.Util
             {
                 if (allTiles && allJoints)
                 {
-                    return GenerateWallFloorThumbnail(size, SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "WallFloor.png"));
+                    return GenerateWallFloorThumbnail(size, Get.SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "WallFloor.png"));
                 }
                 else if (allTiles)
                 {
-                    return GenerateWallFloorThumbnail(size, SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "floor.png"));
+                    return GenerateWallFloorThumbnail(size, Get.SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "floor.png"));
                 }
                 else if (allJoints)
                 {
-                    return GenerateWallFloorThumbnail(size, SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "wall.png"));
+                    return GenerateWallFloorThumbnail(size, Get.SkinManager.GetImageById(@"TileDBBrowser\" + "Destinations" + @"\" + "wall.png"));
                 }
             }
             // Fallback for a composition where no area matched any of the three types.
             if (images.Count == 0)
             {
-                                  return SkinManager.GetImageById(@"\LanlaNo\Variations.png");
+                                  return Get.SkinManager.GetImageById(@"\LanlaNo\Variations.png");
             }
 
             // Icons are laid out in two columns, with the margin scaled for the screen DPI.

@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Collections.Generic;
+using System.Linq;
 using System.Runtime.Serialization.Formatters.Binary;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles;
@@ -19,6 +20,7 @@ using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Framework.Document;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.Framework.Util
 {
@@ -349,9 +351,9 @@ namespace Priteza.Framework.Util
 
     private static void PrepareWallTileBoardForSerialiaztion(WallTileBoard wallTileBoard, bool multiple = false)
     {
-      for (int i = 0; i < wallTileBoard.AllSections.Count; i++)
+      for (int i = 0; i < wallTileBoard.AllSections.Count(); i++)
       {
-        var section    = wallTileBoard.AllSections[i];
+        var section    = wallTileBoard.AllSections.ElementAt(i);
         var mat        = section as MaterialSection;
         var tileSec    = section as TilingSection;
         var wallSec    = section as WallBoardSection;

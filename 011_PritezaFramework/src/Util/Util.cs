@@ -8,9 +8,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.UI;
 using Priteza.Geom2D;
-using Priteza.Geom3D.Mesh;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Math2D;
 
 namespace Priteza.Framework.Util
 {

@@ -53,6 +53,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         public PlaneSurface Surface { get; }
         public Line2DCollection AreaLines { get; private set; }
         public List<StreightLine3D> Lines3D { get; protected set; }
+        /// <summary>
+        /// The edges of the region on the floor plan (Lines3D seen from above); empty without Lines3D.
+        /// </summary>
+        public Segment2DCollection BoundingEdge
+        {
+            get
+            {
+                Segment2DCollection edge = new Segment2DCollection();
+                if (Lines3D != null)
+                    foreach (StreightLine3D line in Lines3D)
+                        edge.Add(line.P1.ToPointXY(), line.P2.ToPointXY());
+                return edge;
+            }
+        }
         public AffineTransform Transform { get; set; }
         public AffineTransform OriginTransform { get; set; }
     }

@@ -16,7 +16,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
-using Get = Priteza.Datamodel.Get;
+using Get = Priteza.Framework.Get;
 using Region = Priteza.Datamodel.Regions.Region;
 using Line2D = Priteza.Geom2D.Shapes.Line2D;
 using Point = System.Drawing.Point;
@@ -58,7 +58,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					t.PreConcatenate(AffineTransform.GetTranslateInstance(-bounds.X, bounds.Y + bounds.Height));
 					// On vertical faces X is also mirrored and shifted by the width. This keeps
 					// the frame starting at the left edge as seen from inside the room.
-					bool flag3 = region.Surface.Face.Type == FaceType.InnerVertical || region.Surface.Face.Type == FaceType.Vertical;
+					bool flag3 = region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide;
 					if (flag3)
 					{
 						t.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
@@ -82,7 +82,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					bool flag4 = region.Surface.Construction is VerticalFreeMural;
 					if (flag4)
 					{
-						bool flag5 = region.Surface.Face.Type == FaceType.InnerVertical || region.Surface.Face.Type == FaceType.Vertical;
+						bool flag5 = region.Surface.Face.Type == ConstructionFaceType.BackSide || region.Surface.Face.Type == ConstructionFaceType.FrontSide;
 						if (flag5)
 						{
 							finalTransform.PreConcatenate(AffineTransform.GetScaleInstance(-1.0, 1.0));
@@ -170,7 +170,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 							{
 								Surface surface = enumerator2.Current;
 								PlaneSurface plane = surface as PlaneSurface;
-								bool plm = plane != null && plane.Type == SurfaceType.Vertical && Math.Abs(plane.GlobalPlane.Normal * tmv - 1.0) < 0.001;
+								bool plm = plane != null && plane.Type == SurfaceType.Wall && Math.Abs(plane.GlobalPlane.Normal * tmv - 1.0) < 0.001;
 								if (plm)
 								{
 									// If a matching plane's main region is not a master container,
@@ -312,7 +312,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 									if (!flag4)
 									{
 										PlaneSurface item = plane as PlaneSurface;
-										bool flag5 = item != null && item.Type == SurfaceType.Vertical && item.MainRegion.IsMaster;
+										bool flag5 = item != null && item.Type == SurfaceType.Wall && item.MainRegion.IsMaster;
 										if (flag5)
 										{
 											foreach (Region region in ((ContainerRegion)item.MainRegion).RegionsInHiererhy)
@@ -602,7 +602,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 							bool flag4 = surface2 == surface;
 							if (!flag4)
 							{
-								bool flag5 = surface2.Type == SurfaceType.Vertical && surface2.MainRegion.IsMaster;
+								bool flag5 = surface2.Type == SurfaceType.Wall && surface2.MainRegion.IsMaster;
 								if (flag5)
 								{
 									faces.Add(surface2.Face);
@@ -671,7 +671,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				List<(VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT)> connectedTop = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
 				List<(VisibleRegion region, Line2D line, double minH, double maxH, StreightLine3D line3D, double width, AffineTransform affineT)> connectedBottom = new List<(VisibleRegion, Line2D, double, double, StreightLine3D, double, AffineTransform)>();
 				Rectangle2D bounds = tiledRegion.Area.GetBounds();
-				bool isBackWall = tiledRegion.Surface.Type == SurfaceType.Vertical2;
+				bool isBackWall = tiledRegion.Surface.Type == SurfaceType.MuralVertical;
 				double angle = (isBackWall ? (Math.PI - tiledRegion.TileGridAngle) : tiledRegion.TileGridAngle);
 				var top4 = new Point2D(bounds.MaxX, bounds.MaxY);
 				var bottom4 = new Point2D(bounds.MaxX, bounds.MinY);
@@ -899,7 +899,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 							bool flag5 = surface2 == surface;
 							if (!flag5)
 							{
-								bool type = surface2.Type == SurfaceType.Vertical || surface2.Type == SurfaceType.Vertical2;
+								bool type = surface2.Type == SurfaceType.Wall || surface2.Type == SurfaceType.MuralVertical;
 								if (type)
 								{
 									bool flag6 = mural is AdvancedCounterTopMural;
@@ -1070,7 +1070,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
 													Line2D vLine = new Line2D(face.Surface.Project(line.P1), face.Surface.Project(line.P2));
 													AffineTransform finalTransform = new AffineTransform();
-													bool flag21 = face.Surface.Type == SurfaceType.Vertical2;
+													bool flag21 = face.Surface.Type == SurfaceType.MuralVertical;
 													if (flag21)
 													{
 														finalTransform = TransformHelperCalculator.CreateLineAlignedTransform(vLine, regionArea, face.Surface.Reversed, !isBottom);

@@ -38,9 +38,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 				}
 			}
 
-			var downResult = TransformHelperCalculator.akf(downLine, region.Surface, -Math.PI / 2, this.UsedTiledRegions);
+			var downResult = TransformHelperCalculator.GetConnectedWorktopRegion(downLine, region.Surface, -Math.PI / 2, this.UsedTiledRegions);
 			var backsplashRight = downResult.Item1;
-			var upResult = TransformHelperCalculator.akf(upLine, region.Surface, -Math.PI / 2, this.UsedTiledRegions);
+			var upResult = TransformHelperCalculator.GetConnectedWorktopRegion(upLine, region.Surface, -Math.PI / 2, this.UsedTiledRegions);
 			var backsplashLeft = upResult.Item1;
 			(BaseWorktopRegion, double, double, StreightLine3D) perpLeftResult = (null, 0d, 0d, null);
 			(BaseWorktopRegion, double, double, StreightLine3D) perpRightResult = (null, 0d, 0d, null);
@@ -49,14 +49,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 				// to the edge it shares with the region.
 				var nextLine = this.FindParallelLine(downResult.Item1.Lines3D, downResult.Item4);
 				if ( !ReferenceEquals(nextLine, null) ) {
-					perpRightResult = TransformHelperCalculator.akf(nextLine, downResult.Item1.Surface, -Math.PI / 2, this.UsedTiledRegions);
+					perpRightResult = TransformHelperCalculator.GetConnectedWorktopRegion(nextLine, downResult.Item1.Surface, -Math.PI / 2, this.UsedTiledRegions);
 				}
 			}
 
 			if ( upResult.Item1 != null ) {
 				var nextLine = this.FindParallelLine(upResult.Item1.Lines3D, upResult.Item4);
 				if ( !ReferenceEquals(nextLine, null) ) {
-					perpLeftResult = TransformHelperCalculator.akf(nextLine, upResult.Item1.Surface, -Math.PI / 2, this.UsedTiledRegions);
+					perpLeftResult = TransformHelperCalculator.GetConnectedWorktopRegion(nextLine, upResult.Item1.Surface, -Math.PI / 2, this.UsedTiledRegions);
 				}
 			}
 			var perpLeft = perpLeftResult.Item1;
@@ -151,13 +151,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 					} else if ( perpLeft != null ) {
 						// A piece that does not fit goes to P7os3 instead of being placed on this
 						// slab.
-						this.P7os3(tile, perpLeft);
+						this.SetKitchenRegion(tile, perpLeft);
 					}
 					this.AddOffcut(tile, backsplashLeft, backSplashShape, tileOffcut, tileOffcutApproximateArea);
 				} else if ( backsplashLeft != null ) {
-					this.P7os3(tile, backsplashLeft);
+					this.SetKitchenRegion(tile, backsplashLeft);
 					if ( perpLeft != null ) {
-						this.P7os3(tile, perpLeft);
+						this.SetKitchenRegion(tile, perpLeft);
 					}
 				}
 				if ( addedBackSplashRight ) {
@@ -179,12 +179,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 						perpRight.Transform.PreConcatenate(tr3);
 						this.AddOffcut(tile, perpRight, perpRightRegionShape, tileOffcut, tileOffcutApproximateArea);
 					} else if ( perpRight != null ) {
-						this.P7os3(tile, perpRight);
+						this.SetKitchenRegion(tile, perpRight);
 					}
 				} else if ( backsplashRight != null ) {
-					this.P7os3(tile, backsplashRight);
+					this.SetKitchenRegion(tile, backsplashRight);
 					if ( perpRight != null ) {
-						this.P7os3(tile, perpRight);
+						this.SetKitchenRegion(tile, perpRight);
 					}
 				}
 				// New slab entries are gathered per tile ID in TileReuseDataToSort, and a list is
@@ -271,12 +271,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 					this.AddOffcut(tile, perpRight, perpShape, reuseData, tileArea);
 					placedBounds.Height = placedBounds.Height + perpShape.GetBounds().Height + MARGIN;
 				} else if ( perpRight != null ) {
-					this.P7os3(tile, perpRight);
+					this.SetKitchenRegion(tile, perpRight);
 				}
 			} else if ( backsplashRight != null ) {
-				this.P7os3(tile, backsplashRight);
+				this.SetKitchenRegion(tile, backsplashRight);
 				if ( perpRight != null ) {
-					this.P7os3(tile, perpRight);
+					this.SetKitchenRegion(tile, perpRight);
 				}
 			}
 			if ( addBacksplashLeft ) {
@@ -292,18 +292,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 					perpLeft.Transform.PreConcatenate(tr1);
 					this.AddOffcut(tile, perpLeft, perpShape, reuseData, tileArea);
 				} else if ( perpLeft != null ) {
-					this.P7os3(tile, perpLeft);
+					this.SetKitchenRegion(tile, perpLeft);
 				}
 
 				// When there is no width cap and room is left below the lowest left piece, that
 				// room is recorded as a rectangle offcut left of the slab's bounds.
-				if ( double.IsNaN(maxRemainingWidth) && ( regionInitialVerticalPosition > this.ain ) ) {
+				if ( double.IsNaN(maxRemainingWidth) && ( regionInitialVerticalPosition > this.densityQuotient ) ) {
 					var tileBounds = reuseData.TileRegion.Area.GetBounds();
 					reuseData.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(0, 0, tileBounds.X - MARGIN, regionInitialVerticalPosition), TileOffcutLocationTypes.Top));
 				}
 			} else {
 				if ( perpLeft != null ) {
-					this.P7os3(tile, perpLeft);
+					this.SetKitchenRegion(tile, perpLeft);
 				}
 				if ( double.IsNaN(maxRemainingWidth) ) {
 					var tileBounds = reuseData.TileRegion.Area.GetBounds();

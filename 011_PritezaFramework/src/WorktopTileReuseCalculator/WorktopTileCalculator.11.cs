@@ -82,10 +82,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             // Item1 is the neighbouring region, Item3 is its start position along the shared edge,
             // and Item4 is the line used to find the piece above it. The 90 degree angle selects
             // the neighbour across the vertical edge.
-            var res1 = TransformHelperCalculator.CalculateUniversalTransform(verticalLineOne, worktopRegion.Surface,
+            var res1 = TransformHelperCalculator.GetConnectedWorktopRegion(verticalLineOne, worktopRegion.Surface,
                 Math.PI / 2, UsedTiledRegions);
             var firstRegion = res1.Item1;
-            var res2 = TransformHelperCalculator.CalculateUniversalTransform(verticalLineTwo, worktopRegion.Surface,
+            var res2 = TransformHelperCalculator.GetConnectedWorktopRegion(verticalLineTwo, worktopRegion.Surface,
                 Math.PI / 2, UsedTiledRegions);
             var secondRegion = res2.Item1;
             var aboveRegionTwo = new ValueTuple<BaseWorktopRegion, double, double, StreightLine3D>();
@@ -94,20 +94,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 // The above-regions are only looked up when there is a direct neighbour, so an
                 // above-region is never present without its lower neighbour.
-                verticalLineTwoAbove = GetLineAbove(res2.Item1.Lines3D, res2.Item4);
+                verticalLineTwoAbove = FindParallelLine(res2.Item1.Lines3D, res2.Item4);
                 if (verticalLineTwoAbove != null)
                 {
-                    aboveRegionTwo = TransformHelperCalculator.CalculateUniversalTransform(verticalLineTwoAbove,
+                    aboveRegionTwo = TransformHelperCalculator.GetConnectedWorktopRegion(verticalLineTwoAbove,
                         res2.Item1.Surface, Math.PI / 2, this.UsedTiledRegions);
                 }
             }
 
             if (res1.Item1 != null)
             {
-                verticalLineOneAbove = GetLineAbove(res1.Item1.Lines3D, res1.Item4);
+                verticalLineOneAbove = FindParallelLine(res1.Item1.Lines3D, res1.Item4);
                 if (verticalLineOneAbove != null)
                 {
-                    aboveRegionOne = TransformHelperCalculator.CalculateUniversalTransform(verticalLineOneAbove,
+                    aboveRegionOne = TransformHelperCalculator.GetConnectedWorktopRegion(verticalLineOneAbove,
                         res1.Item1.Surface, Math.PI / 2, this.UsedTiledRegions);
                 }
             }
@@ -209,7 +209,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         tileOutCut.ShapeBounds.MaxY + MARGIN);
                     var newArea = trans.CreateTransformedArea(res2.Item1.Shape);
                     res2.Item1.Transform.PreConcatenate(trans);
-                    PlaceRegionOnOffcut(tile, res2.Item1, newArea, tileOutCut, maxTileReuseArea);
+                    AddOffcut(tile, res2.Item1, newArea, tileOutCut, maxTileReuseArea);
                     maxY = newArea.GetBounds().MaxY;
                     if (isPossibleAboveRegionTwo)
                     {
@@ -219,21 +219,21 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             maxY + MARGIN);
                         var newAreaAbove = translate.CreateTransformedArea(newRegion.Shape);
                         newRegion.Transform.PreConcatenate(translate);
-                        PlaceRegionOnOffcut(tile, newRegion, newAreaAbove, tileOutCut, maxTileReuseArea);
+                        AddOffcut(tile, newRegion, newAreaAbove, tileOutCut, maxTileReuseArea);
                     }
                     else if (aboveRegionTwo.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionTwo.Item1);
+                        SetKitchenRegion(tile, aboveRegionTwo.Item1);
                     }
                 }
                 else if (secondRegion != null)
                 {
                     // A neighbour that cannot fit is removed from reuse together with the piece
                     // above it, because the above-piece depends on it.
-                    RemoveTileReuseRegion(tile, secondRegion);
+                    SetKitchenRegion(tile, secondRegion);
                     if (aboveRegionTwo.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionTwo.Item1);
+                        SetKitchenRegion(tile, aboveRegionTwo.Item1);
                     }
                 }
 
@@ -259,11 +259,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         }
 
 
-                        PlaceRegionOnOffcut(tile, aboveRegionOne.Item1, newArea, tileOutCut, maxTileReuseArea);
+                        AddOffcut(tile, aboveRegionOne.Item1, newArea, tileOutCut, maxTileReuseArea);
                     }
                     else if (aboveRegionOne.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionOne.Item1);
+                        SetKitchenRegion(tile, aboveRegionOne.Item1);
                     }
 
 
@@ -277,14 +277,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         newArea2 = translate.CreateTransformedArea(res1.Item1.Shape);
                         res1.Item1.Transform.PreConcatenate(translate);
                     }
-                    PlaceRegionOnOffcut(tile, res1.Item1, newArea2, tileOutCut, maxTileReuseArea);
+                    AddOffcut(tile, res1.Item1, newArea2, tileOutCut, maxTileReuseArea);
                 }
                 else if (firstRegion != null)
                 {
-                    RemoveTileReuseRegion(tile, firstRegion);
+                    SetKitchenRegion(tile, firstRegion);
                     if (aboveRegionOne.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionOne.Item1);
+                        SetKitchenRegion(tile, aboveRegionOne.Item1);
                     }
                 }
 
@@ -368,13 +368,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 // stacked column keeps room for the pieces above it.
                 if (totalTranslateY > 0)
                 {
-                    ProcessOffsetTiles(tileReuseData, 0, totalTranslateY);
+                    ShiftReuseData(tileReuseData, 0, totalTranslateY);
                 }
 
 
                 // The remaining area of this offcut is shared by every piece placed beside it in
                 // this call.
-                PlaceRegionOnOffcut(tile, worktopRegion, area, tileReuseData, remainingArea);
+                AddOffcut(tile, worktopRegion, area, tileReuseData, remainingArea);
 
                 var bounds = area.GetBounds();
 
@@ -389,7 +389,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         bounds.MaxY + MARGIN);
                     var areaSecondRegion = trans.CreateTransformedArea(secondRegion.Shape);
                     secondRegion.Transform.PreConcatenate(trans);
-                    PlaceRegionOnOffcut(tile, secondRegion, areaSecondRegion, tileReuseData, remainingArea);
+                    AddOffcut(tile, secondRegion, areaSecondRegion, tileReuseData, remainingArea);
                     //to get the combined bounds of both pieces
                     bounds.Height += areaSecondRegion.GetBounds().Height + MARGIN;
                     if (isPossibleRegionAboveTwo)
@@ -402,7 +402,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             bounds.MaxY + MARGIN);
                         var areaSecondRegionTwo = transTwo.CreateTransformedArea(secondRegionTwo.Shape);
                         secondRegionTwo.Transform.PreConcatenate(transTwo);
-                        PlaceRegionOnOffcut(tile, secondRegionTwo, areaSecondRegionTwo, tileReuseData,
+                        AddOffcut(tile, secondRegionTwo, areaSecondRegionTwo, tileReuseData,
                             remainingArea);
                         //to get the combined bounds of both pieces
                         bounds.Height += areaSecondRegionTwo.GetBounds().Height + MARGIN;
@@ -410,15 +410,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     else if (aboveRegionTwo.Item1 != null)
                     {
                         //remove this if too space in tile
-                        RemoveTileReuseRegion(tile, aboveRegionTwo.Item1);
+                        SetKitchenRegion(tile, aboveRegionTwo.Item1);
                     }
                 }
                 else if (secondRegion != null)
                 {
-                    RemoveTileReuseRegion(tile, secondRegion);
+                    SetKitchenRegion(tile, secondRegion);
                     if (aboveRegionTwo.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionTwo.Item1);
+                        SetKitchenRegion(tile, aboveRegionTwo.Item1);
                     }
                 }
 
@@ -435,7 +435,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         offset + totalTranslateY - MARGIN - firstRegion.Bounds.Height);
                     var areaFirstRegion = trans.CreateTransformedArea(firstRegion.Shape);
                     firstRegion.Transform.PreConcatenate(trans);
-                    PlaceRegionOnOffcut(tile, firstRegion, areaFirstRegion, tileReuseData, remainingArea);
+                    AddOffcut(tile, firstRegion, areaFirstRegion, tileReuseData, remainingArea);
 
                     if (isPossibleRegionAboveOne)
                     {
@@ -448,17 +448,17 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         aboveRegionOne.Item1.Transform.PreConcatenate(trans2);
 
 
-                        PlaceRegionOnOffcut(tile, aboveRegionOne.Item1, areaAboveFirstRegion, tileReuseData,
+                        AddOffcut(tile, aboveRegionOne.Item1, areaAboveFirstRegion, tileReuseData,
                             remainingArea);
                     }
                     else if (aboveRegionOne.Item1 != null)
                     {
-                        RemoveTileReuseRegion(tile, aboveRegionOne.Item1);
+                        SetKitchenRegion(tile, aboveRegionOne.Item1);
                     }
                 }
                 else if (aboveRegionOne.Item1 != null)
                 {
-                    RemoveTileReuseRegion(tile, aboveRegionOne.Item1);
+                    SetKitchenRegion(tile, aboveRegionOne.Item1);
                 }
             }
         }
@@ -482,6 +482,22 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             list1.Reverse();
         }
 
+
+        /// <summary>
+        /// Sorts the list by unit bounds width, narrowest first, in place.
+        /// </summary>
+        private void SortUnitBoundsAscending(List<TileReuseDataHorizontal> list1)
+        {
+            list1.Sort((a, b) => a.UnitBounds.Width.CompareTo(b.UnitBounds.Width));
+        }
+
+        /// <summary>
+        /// Sorts the list by unit bounds height, tallest first, in place.
+        /// </summary>
+        private void SortUnitBoundsDescending(List<TileReuseDataHorizontal> list1)
+        {
+            list1.Sort((a, b) => b.UnitBounds.Height.CompareTo(a.UnitBounds.Height));
+        }
 
         /// <summary>
         /// Orders the candidate offcuts by ascending Y, so the lowest-Y offcut is tried first.

@@ -47,10 +47,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
                             // The search gets a fresh copy. Only the chosen match is then taken
                             // out of the real list below.
-                            TileReuseDataHorizontal followingMatch = ajd(offcut.Bounds, followingData);
+                            TileReuseDataHorizontal followingMatch = CheckPossibilityOffcut(offcut.Bounds, followingData);
                             if (followingMatch != null)
                             {
-                                aje(reuseData, offcut, followingMatch, false);
+                                PooledOffcut(reuseData, offcut, followingMatch, false);
                                 // After a match, the offcut is taken out of PossibleOffcuts. Any
                                 // remaining strip built below is a new object and is never added
                                 // back there.
@@ -68,9 +68,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                 // offcut, a 250-high piece and MARGIN of 5, 345 is left.
                                 var remainingHeight = offcut.Bounds.Height - followingMatch.UnitBounds.Height - MARGIN;
                                 // The strip is carried on only while it is strictly taller than
-                                // ain. If it equals or falls below ain, the stacking for this
+                                // densityQuotient. If it equals or falls below densityQuotient, the stacking for this
                                 // entry ends.
-                                if (remainingHeight > ain)
+                                if (remainingHeight > densityQuotient)
                                 {
                                     Rectangle2D offcutBounds = offcut.Bounds;
                                     // The next offcut keeps the same X and width and starts just
@@ -104,12 +104,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                 // from the stored list itself, so a later search cannot pick it
                                 // again.
                                 TileReuseDataHorizontal sortMatch = sortData != null
-                                    ? ajd(offcut.Bounds, new List<TileReuseDataHorizontal>(sortData))
+                                    ? CheckPossibilityOffcut(offcut.Bounds, new List<TileReuseDataHorizontal>(sortData))
                                     : null;
 
                                 if (sortMatch != null)
                                 {
-                                    aje(reuseData, offcut, sortMatch, false);
+                                    PooledOffcut(reuseData, offcut, sortMatch, false);
                                     if (reuseData.PossibleOffcuts.Contains(offcut))
                                     {
                                         reuseData.PossibleOffcuts.Remove(offcut);
@@ -119,7 +119,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                     // not a copy.
                                     sortData.Remove(sortMatch);
                                     var remainingHeight = offcut.Bounds.Height - sortMatch.UnitBounds.Height - MARGIN;
-                                    if (remainingHeight > ain)
+                                    if (remainingHeight > densityQuotient)
                                     {
                                         Rectangle2D offcutBounds = offcut.Bounds;
                                         offcut = new RectangleTileOffcut(
@@ -151,10 +151,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                         // changed only by removing the chosen match.
                                         List<TileReuseDataHorizontal> regionCandidates = new List<TileReuseDataHorizontal>(regionData);
                                         {
-                                            TileReuseDataHorizontal regionMatch = ajd(offcut.Bounds, regionCandidates);
+                                            TileReuseDataHorizontal regionMatch = CheckPossibilityOffcut(offcut.Bounds, regionCandidates);
                                             if (regionMatch != null)
                                             {
-                                                aje(reuseData, offcut, regionMatch, false);
+                                                PooledOffcut(reuseData, offcut, regionMatch, false);
                                                 if (reuseData.PossibleOffcuts.Contains(offcut))
                                                 {
                                                     reuseData.PossibleOffcuts.Remove(offcut);
@@ -165,7 +165,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                                 // and later calls will not see this entry.
                                                 regionData.Remove(regionMatch);
                                                 var remainingHeight = offcut.Bounds.Height - regionMatch.UnitBounds.Height - MARGIN;
-                                                if (remainingHeight > ain)
+                                                if (remainingHeight > densityQuotient)
                                                 {
                                                     Rectangle2D offcutBounds = offcut.Bounds;
                                                     offcut = new RectangleTileOffcut(
@@ -221,12 +221,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                 : null;
 
                             TileReuseDataHorizontal sortMatch = sortData != null
-                                ? ajd(offcut.Bounds, new List<TileReuseDataHorizontal>(sortData))
+                                ? CheckPossibilityOffcut(offcut.Bounds, new List<TileReuseDataHorizontal>(sortData))
                                 : null;
 
                             if (sortMatch != null)
                             {
-                                aje(reuseData, offcut, sortMatch, false);
+                                PooledOffcut(reuseData, offcut, sortMatch, false);
                                 if (reuseData.PossibleOffcuts.Contains(offcut))
                                 {
                                     reuseData.PossibleOffcuts.Remove(offcut);
@@ -235,7 +235,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                 // This removal changes the list held in TileReuseDataToSort.
                                 sortData.Remove(sortMatch);
                                 var remainingHeight = offcut.Bounds.Height - sortMatch.UnitBounds.Height - MARGIN;
-                                if (remainingHeight > ain)
+                                if (remainingHeight > densityQuotient)
                                 {
                                     Rectangle2D offcutBounds = offcut.Bounds;
                                     offcut = new RectangleTileOffcut(
@@ -263,10 +263,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                 {
                                     List<TileReuseDataHorizontal> regionCandidates = new List<TileReuseDataHorizontal>(regionData);
                                     {
-                                        TileReuseDataHorizontal regionMatch = ajd(offcut.Bounds, regionCandidates);
+                                        TileReuseDataHorizontal regionMatch = CheckPossibilityOffcut(offcut.Bounds, regionCandidates);
                                         if (regionMatch != null)
                                         {
-                                            aje(reuseData, offcut, regionMatch, false);
+                                            PooledOffcut(reuseData, offcut, regionMatch, false);
                                             if (reuseData.PossibleOffcuts.Contains(offcut))
                                             {
                                                 reuseData.PossibleOffcuts.Remove(offcut);
@@ -277,7 +277,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                             regionData.Remove(regionMatch);
                                             var remainingHeight = offcut.Bounds.Height - regionMatch.UnitBounds.Height -
                                                      MARGIN;
-                                            if (remainingHeight > ain)
+                                            if (remainingHeight > densityQuotient)
                                             {
                                                 Rectangle2D offcutBounds = offcut.Bounds;
                                                 offcut = new RectangleTileOffcut(

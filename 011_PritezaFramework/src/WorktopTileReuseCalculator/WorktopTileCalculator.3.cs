@@ -291,8 +291,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         // A piece is skipped when the offcut's width is short of both the piece's
                         // width and height (beyond tolerance), or likewise its height, so either
                         // rotation may fit. Example: an 80×30 offcut takes a 30×79.95 piece but
-                        // not a 25×81 one. The aja check must also pass.
-                        if (offcutBounds.Width - pieceBounds.Width < -tolerance && offcutBounds.Width - pieceBounds.Height < -tolerance || offcutBounds.Height - pieceBounds.Height < -tolerance && offcutBounds.Height - pieceBounds.Width < -tolerance || !aja(item, piece, offcut, true, 0d))
+                        // not a 25×81 one. The VerifyDoubleOffcut check must also pass.
+                        if (offcutBounds.Width - pieceBounds.Width < -tolerance && offcutBounds.Width - pieceBounds.Height < -tolerance || offcutBounds.Height - pieceBounds.Height < -tolerance && offcutBounds.Height - pieceBounds.Width < -tolerance || !VerifyDoubleOffcut(item, piece, offcut, true, 0d))
                         {
                             continue;
                         }

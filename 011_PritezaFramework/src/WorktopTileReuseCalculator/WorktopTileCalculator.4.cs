@@ -37,7 +37,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     int doublesAccepted = 0;
 
                     //Check if the lastOffcut allow a double offcut
-                    if (lastOffcut != null && lastOffcut.Width > 0 && tileWidth - lastOffcut.MaxX >= ain - tolerance)
+                    if (lastOffcut != null && lastOffcut.Width > 0 && tileWidth - lastOffcut.MaxX >= densityQuotient - tolerance)
                     {
                         // Only entries after the current one are candidates. Earlier entries have
                         // already been handled as offcut owners.
@@ -55,7 +55,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             Rectangle2D offcutBounds = offcut.Bounds;
 
                             //the partner is rotated when its height does not match the height of the last offcut
-                            if (canBeRotated && System.Math.Abs(lastOffcut.Height - partnerUnitBounds.Height) > aio)
+                            if (canBeRotated && System.Math.Abs(lastOffcut.Height - partnerUnitBounds.Height) > MAX_SIZE)
                             {
                                 partnerUnitBounds = new Rectangle2D(partnerUnitBounds.Height, partnerUnitBounds.Width);
                             }
@@ -92,7 +92,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             // decides whether there is still room for another double. If there is,
                             // the loop continues with the next free offcut in that row.
                             lastOffcut = GetLastOffcut(data, lastOffcut.Y);
-                            if (lastOffcut != null && lastOffcut.Width > 0 && tileWidth - lastOffcut.MaxX >= ain - tolerance)
+                            if (lastOffcut != null && lastOffcut.Width > 0 && tileWidth - lastOffcut.MaxX >= densityQuotient - tolerance)
                             {
                                 offcut = GetAvailableOffcut(data, lastOffcut.Y);
                                 if (offcut == null)
@@ -118,7 +118,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             offcutCount = data.PossibleOffcuts.Count;
                             if (offcutCount == 0) continue;
 
-                            SortShapes(data);
+                            SortPossibleOffcuts(data);
                             offcut = data.PossibleOffcuts[0] as RectangleTileOffcut;
                             offcutIndex = 0;
                         }
@@ -253,7 +253,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// <returns></returns>
         public static List<T> GetDataByHeight<T>(double height, List<T> dataList, bool rotate = false) where T : TileReuseData
         {
-            double precission_delta = aio;
+            double precission_delta = MAX_SIZE;
             double smallmargin = 0.1;
             //check for nulls
             if (dataList == null)
@@ -353,8 +353,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             double margMinDull = 0.1;
             Rectangle2D unitbounds = partnerData.UnitBounds;
             // A height above 0 marks double mode. Here rotation is decided only by whether the
-            // unit height matches that height within aio.
-            bool needsRot90 = canBeRotated && height > 0 && System.Math.Abs(height - unitbounds.Height) > aio;
+            // unit height matches that height within MAX_SIZE.
+            bool needsRot90 = canBeRotated && height > 0 && System.Math.Abs(height - unitbounds.Height) > MAX_SIZE;
             if (needsRot90)
             {
                 unitbounds = new Rectangle2D(unitbounds.Height, unitbounds.Width);

@@ -13,6 +13,8 @@ using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
+using ag;
+using BacksplashLayout;
 
 
 
@@ -25,7 +27,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// placed piece is added to wrk.Offcuts with wrk's tile shape as acceptor. ciReuseData's
         /// own PossibleOffcuts are cleared first.
         /// </summary>
-        private void aje(TileReuseDataHorizontal wrk, RectangleTileOffcut rect, TileReuseDataHorizontal ciReuseData,
+        private void PooledOffcut(TileReuseDataHorizontal wrk, RectangleTileOffcut rect, TileReuseDataHorizontal ciReuseData,
             bool toConstructFaceSpace = false)
         {
             ciReuseData.PossibleOffcuts.Clear();
@@ -108,13 +110,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         }
 
         /// <summary>
-        /// Runs akb once for each tile image group.
+        /// Runs SortByWidth once for each tile image group.
         /// </summary>
         private void ajg()
         {
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in TileReuseDataTileImage)
             {
-                akb(kvp.Value);
+                SortByWidth(kvp.Value);
             }
         }
 
@@ -135,9 +137,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 Region ciTileRectRegion = null;
                 if (ciMural == null)
                 {
-                    // Without a mural the default ait is used; with one, a positive bottom profile
+                    // Without a mural the default DEFAULT_TILE_WIDTH is used; with one, a positive bottom profile
                     // depth plus 1 takes its place.
-                    aiu = ait;
+                    DEFAULT_TILE_HEIGHT = DEFAULT_TILE_WIDTH;
                     TiledRegion ciTRType = r as TiledRegion;
                     // Regions with no area, or an area under 10, are skipped, as in the mural
                     // branch.
@@ -157,20 +159,20 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         ciTRType.Area.CalculateArea() < 10)
                         continue;
                     ciTile = ciMural.TextureTileID.HasValue
-                        ? Framework.DB.Tile.TileDBManager.Instance.GetTileByID(ciMural.TextureTileID.Value)
+                        ? DB.Tile.TileDBManager.Instance.GetTileByID(ciMural.TextureTileID.Value)
                         : null;
                     if (ciTile != null)
                         dTileThickness = ciTile.Thickness;
                     else
                         dTileThickness = 15.0;
                     ciTileRectRegion = ciTRType;
-                    aiu = ciMural.BottomProfileDepth > 0 ? ciMural.BottomProfileDepth + 1 : ait;
+                    DEFAULT_TILE_HEIGHT = ciMural.BottomProfileDepth > 0 ? ciMural.BottomProfileDepth + 1 : DEFAULT_TILE_WIDTH;
                 }
 
-                Line2DCollection ciRegionLines = TransformHelperCalculator.akg(ciTileRectRegion.Area, ciSurface.Reversed);
-                List<StreightLine3D> ciRegionCornersLine3D = TransformHelperCalculator.ewGyx(ciRegionLines, ciSurface);
-                Dictionary<int, List<(BacksplashShape, Segment2D)>> ciBacksplashContainer =
-                    WbDuuZ(ciTile, ciRegionCornersLine3D);
+                Line2DCollection ciRegionLines = TransformHelperCalculator.CreateOrderedLines(ciTileRectRegion.Area, ciSurface.Reversed);
+                List<StreightLine3D> ciRegionCornersLine3D = TransformHelperCalculator.ConvertLinesTo3D(ciRegionLines, ciSurface);
+                Dictionary<int, List<(WorktopRegion, Segment2D)>> ciBacksplashContainer =
+                    GetBacksplashSegments(ciTile, ciRegionCornersLine3D);
                 // detektira se dal postoji barem jedan backsplash na redosljedu stranica pravokutnika ciTileRectRegion
                 // valja na pocetku petlje uzeti u obzir samo jedan backsplash 
                 // onaj koji je najdulji i prema tome orijentirati pravokutnik ciTileRectRegion
@@ -180,7 +182,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 // without a square root. With strict >, the first longest side in dictionary order
                 // wins a tie.
                 double ldBSMaxLength = 0;
-                foreach (KeyValuePair<int, List<(BacksplashShape, Segment2D)>> ciBacksplashLines in
+                foreach (KeyValuePair<int, List<(WorktopRegion, Segment2D)>> ciBacksplashLines in
                          ciBacksplashContainer)
                 {
                     if (ciBacksplashLines.Value.Count == 0)
@@ -210,13 +212,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         }
                     }
 
-                    List<AreaType> ciAreaTypes = aju(liMaxBacksplashNumOfSurfaceSide, ciRegionCornersLine3D,
+                    List<TransformHelper.StretchType> ciAreaTypes = GetStretchTypes(liMaxBacksplashNumOfSurfaceSide, ciRegionCornersLine3D,
                         ciRegionLines, ciSurface.Reversed);
                     AffineTransform ciEntryTransform =
-                        TransformHelperCalculator.ake( ciRegionLines[liMaxBacksplashNumOfSurfaceSide],
+                        TransformHelperCalculator.CreateLineAlignedTransform( ciRegionLines[liMaxBacksplashNumOfSurfaceSide],
                             ciTileRectRegion.Area, ciTileRectRegion.Surface.Reversed);
                     Area ciArea = ciTileRectRegion.Area.CreateTransformedArea(ciEntryTransform);
-                    Worktop ciWorktop = new Worktop(ciTileRectRegion, ciArea, ciRegionCornersLine3D, ciRegionLines);
+                    BacksplashRegion ciWorktop = new BacksplashRegion(ciTileRectRegion, ciArea, ciRegionCornersLine3D, ciRegionLines);
                     ciWorktop.Transform = ciEntryTransform;
                     ciWorktop.OriginTransform = new AffineTransform(ciEntryTransform);
                     ciWorktop.AreaTypes = ciAreaTypes;
@@ -225,28 +227,28 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     continue;
                 }
 
-                List<AreaType> ciAreaTypes2 = aju(liMaxBacksplashNumOfSurfaceSide, ciRegionCornersLine3D,
+                List<TransformHelper.StretchType> ciAreaTypes2 = GetStretchTypes(liMaxBacksplashNumOfSurfaceSide, ciRegionCornersLine3D,
                     ciRegionLines, ciSurface.Reversed);
                 AffineTransform ciEntryTransform2 =
-                    TransformHelperCalculator.ake(ciRegionLines[liMaxBacksplashNumOfSurfaceSide],
+                    TransformHelperCalculator.CreateLineAlignedTransform(ciRegionLines[liMaxBacksplashNumOfSurfaceSide],
                         ciTileRectRegion.Area, ciTileRectRegion.Surface.Reversed);
                 Area ciArea2 = ciTileRectRegion.Area.CreateTransformedArea(ciEntryTransform2);
-                Worktop ciWorktop2 = new Worktop(ciTileRectRegion, ciArea2, ciRegionCornersLine3D, ciRegionLines);
+                BacksplashRegion ciWorktop2 = new BacksplashRegion(ciTileRectRegion, ciArea2, ciRegionCornersLine3D, ciRegionLines);
                 ciWorktop2.Transform = ciEntryTransform2;
                 ciWorktop2.OriginTransform = new AffineTransform(ciEntryTransform2);
                 ciWorktop2.AreaTypes = ciAreaTypes2;
-                foreach ((BacksplashShape, Segment2D) bs in ciBacksplashContainer[liMaxBacksplashNumOfSurfaceSide])
+                foreach ((WorktopRegion, Segment2D) bs in ciBacksplashContainer[liMaxBacksplashNumOfSurfaceSide])
                 {
                     ciWorktop2.Backsplashes.Add(bs);
                 }
                 // da li postoji sporedni backsplash
                 // pretpostavka je da to moze biti samo na lijevoj ili desnoj strani
-                int iLeft = ajs(ciAreaTypes2, AreaType.RightBacksplash);
+                int iLeft = IndexOfStretchType(ciAreaTypes2, TransformHelper.StretchType.RightBacksplash);
                 if (iLeft >= 0)
                 {
                     StreightLine3D ciLeftLine3D = ciRegionCornersLine3D[iLeft];
                     // ako postoji slobodan prostor uz backsplash 
-                    // koji je definiran u pripadajucem (BacksplashShape, Segment2D)
+                    // koji je definiran u pripadajucem (WorktopRegion, Segment2D)
                     if (ciBacksplashContainer[iLeft].Count > 0)
                     {   
                         // An existing backsplash on that side is used as is; otherwise a side
@@ -257,11 +259,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     {
                         Line2D lColumnLeft = null;
                         ciWorktop2.LeftSide=
-                            B1LC3(ciLeftLine3D, AreaType.LeftBacksplash, dTileThickness, out  lColumnLeft );
+                            FindWorktopRegion(ciLeftLine3D, TransformHelper.StretchType.LeftBacksplash, dTileThickness, out  lColumnLeft );
                     }
                 }
                 // ista procedura i za desni rub
-                int iRight = ajs(ciAreaTypes2, AreaType.LeftBacksplash);
+                int iRight = IndexOfStretchType(ciAreaTypes2, TransformHelper.StretchType.LeftBacksplash);
                 if (iRight >= 0)
                 {
                     StreightLine3D ciRightLine3D = ciRegionCornersLine3D[iRight];
@@ -273,16 +275,16 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     {
                         Line2D lColumnRight = null;
                         ciWorktop2.RightSide =
-                            B1LC3(ciRightLine3D, AreaType.RightBacksplash, dTileThickness, out lColumnRight);
+                            FindWorktopRegion(ciRightLine3D, TransformHelper.StretchType.RightBacksplash, dTileThickness, out lColumnRight);
                     }
                 }
 
-                foreach ((BacksplashShape, Segment2D) ciBSTuple in ciWorktop2.Backsplashes)
+                foreach ((WorktopRegion, Segment2D) ciBSTuple in ciWorktop2.Backsplashes)
                 {
                     // BacksplashData must already hold an entry for this face and shape, or the
                     // indexer fails.
                     BacksplashData[ciBSTuple.Item1.Face][ciBSTuple.Item1].Add(
-                        new ValueTuple<Worktop, Segment2D>(ciWorktop2, ciBSTuple.Item2));
+                        new ValueTuple<BacksplashRegion, Segment2D>(ciWorktop2, ciBSTuple.Item2));
                 }
             }
         }
@@ -291,7 +293,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// Lays out the tiles of one backsplash together with the worktops that lie along it, then
         /// records the spare strips left on each tile.
         /// </summary>
-        private void aji(BacksplashShape ciBackSplash, List<ValueTuple<Worktop, Segment2D>> ciBackSplashLines)
+        private void aji(WorktopRegion ciBackSplash, List<ValueTuple<BacksplashRegion, Segment2D>> ciBackSplashLines)
         {
             // Nothing lies along this backsplash.
             if (ciBackSplashLines.Count == 0)
@@ -302,7 +304,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             if (!Tiles.ContainsKey(ciMT.TileID))
                 Tiles.Add(ciMT.TileID, ciMT);
             Segment2D segmentOnFloor = ciBackSplash.GlobalFaceLine;
-            ajn(segmentOnFloor.P1, ciBackSplashLines);
+            GetWorktopRoomFaces(segmentOnFloor.P1, ciBackSplashLines);
             // A worktop is handled on its own when worktop height + backsplash height + MARGIN
             // exceeds the short tile side by more than 0.1. For example, with a 300x600 tile, a
             // 100 backsplash and a 200 worktop, 300 + MARGIN > 300.1. It goes to the front of
@@ -321,7 +323,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 // Every worktop was removed, so only the backsplash itself is tiled along its
                 // floor segment.
-                List<TileReuseDataHorizontal> wrkReuseDatas = aji(ciMT, ciBackSplash.SegmentOnFloor, ciBackSplash,
+                List<TileReuseDataHorizontal> wrkReuseDatas = GenerateTileRegions(ciMT, ciBackSplash.SegmentOnFloor, ciBackSplash,
                     ciBackSplash.SegmentOnFloor);
                 foreach (TileReuseDataHorizontal wdh in wrkReuseDatas)
                 {
@@ -329,9 +331,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // Records the strip above the used part across the full long side, and the
                     // strip right of it across the full short side. For example, a 300x600 tile
                     // used up to MaxY 120 with MARGIN 5 leaves a 600 x 175 strip at y = 125.
-                    // Strips no larger than ain are dropped.
+                    // Strips no larger than densityQuotient are dropped.
                     double ldRectHeight = ldMinTileSidesLength - wrkRect.MaxY - MARGIN;
-                    if (ldRectHeight > ain)
+                    if (ldRectHeight > densityQuotient)
                     {
                         wdh.PossibleOffcuts.Add(new RectangleTileOffcut(
                             new Rectangle2D(0, wrkRect.MaxY + MARGIN,
@@ -340,7 +342,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     }
 
                     double ldRectWidth = ldMaxTileSidesLength - wrkRect.MaxX - MARGIN;
-                    if (ldRectWidth > ain)
+                    if (ldRectWidth > densityQuotient)
                     {
                         wdh.PossibleOffcuts.Add(new RectangleTileOffcut(
                             new Rectangle2D(wrkRect.MaxX + MARGIN, 0,
@@ -394,11 +396,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 ? segmentOnBSColumn.P2
                 : segmentOnWallColumn.P2;
             Segment2D segment2D = new Segment2D(pStartRow, ciSurfaceFaceLinePoint2);
-            List<TileReuseDataHorizontal> ciReuseDatas = aji(ciMT, segment2D, ciBackSplash, segmentOnBSColumn);
+            List<TileReuseDataHorizontal> ciReuseDatas = GenerateTileRegions(ciMT, segment2D, ciBackSplash, segmentOnBSColumn);
 
             for (int i = 0; i < ciBackSplashLines.Count; i++)
             {
-                aiu = ait;
+                DEFAULT_TILE_HEIGHT = DEFAULT_TILE_WIDTH;
 
                 // NaN marks a missing neighbour at either end of the row, or when only one worktop
                 // remains.
@@ -411,12 +413,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     double.NaN
                     : ciBackSplashLines[i].Item2.P2.Distance(ciBackSplashLines[i + 1].Item2.P1);
 
-                Worktop ciWrk = ciBackSplashLines[i].Item1;
+                BacksplashRegion ciWrk = ciBackSplashLines[i].Item1;
 
                 AdvancedCounterTopMural ciAdvanced = ciWrk.Surface.Construction as AdvancedCounterTopMural;
                 if (ciAdvanced != null)
                 {
-                    aiu = ciAdvanced.BottomProfileDepth > 0 ? ciAdvanced.BottomProfileDepth + 1 : ait;
+                    DEFAULT_TILE_HEIGHT = ciAdvanced.BottomProfileDepth > 0 ? ciAdvanced.BottomProfileDepth + 1 : DEFAULT_TILE_WIDTH;
                 }
 
                 Rectangle2D surfaceBounds = ciWrk.Bounds;
@@ -424,17 +426,17 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 // by MARGIN, across the short side of the tile.
                 double ldTotalHeight = ciBackSplash.Bounds.Height + MARGIN;
                 (FreeTileOffcut ciRemainingLeftDown, int iRIdxLeft, FreeTileOffcut ciRemainingRightDown, int iRIdxRight) =
-                    ajl(ciMT, ldTotalHeight, segment2D, ciReuseDatas, ciBackSplashLines[i].Item1,
+                    GenerateMainVerticalArea(ciMT, ldTotalHeight, segment2D, ciReuseDatas, ciBackSplashLines[i].Item1,
                         ciBackSplashLines[i].Item2);
                 ldTotalHeight += ciWrk.Bounds.Height + MARGIN;
 
-                List<AreaType> areaTypes = ciWrk.AreaTypes;
+                List<TransformHelper.StretchType> areaTypes = ciWrk.AreaTypes;
                 List<StreightLine3D> wrkLines3D = ciWrk.Lines3D;
-                int iColumn = ajs(areaTypes, AreaType.ColumnSide);
+                int iColumn = IndexOfStretchType(areaTypes, TransformHelper.StretchType.ColumnSide);
                 Line2D wallFaceLineColumn = null;
                 StreightLine3D lineOnColumn = iColumn >= 0 ? wrkLines3D[iColumn] : null;
                 // The column strip is capped at 200 along the column edge.
-                BaseWorktopRegion bsColumn = B1LC3(lineOnColumn, AreaType.WallSide,
+                BaseWorktopRegion bsColumn = FindWorktopRegion(lineOnColumn, TransformHelper.StretchType.WallSide,
                     ciMT.Thickness, out wallFaceLineColumn,
                     System.Math.Min(200, lineOnColumn.P1.Distance(lineOnColumn.P2)));
 
@@ -444,13 +446,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // short tile side; otherwise P7os3 handles it separately.
                     if (ldMinTileSidesLength >= ldTotalHeight + bsColumn.Bounds.Height)
                     {
-                        ajl(ciMT, ldTotalHeight, segment2D, ciReuseDatas, bsColumn,
+                        GenerateMainVerticalArea(ciMT, ldTotalHeight, segment2D, ciReuseDatas, bsColumn,
                             new Segment2D(wallFaceLineColumn.GetP1(), wallFaceLineColumn.GetP2()));
                         ldTotalHeight += bsColumn.Bounds.Height + MARGIN;
                     }
                     else
                     {
-                        P7os3(ciMT, bsColumn);
+                        SetKitchenRegion(ciMT, bsColumn);
                     }
                 }
 
@@ -460,7 +462,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     Rectangle2D ciLeftRemainingRect = ciRemainingLeftDown.Bounds;
                     double ldMaxSurfaceWidthLeft =
                         System.Math.Max(ciLeftRemainingRect.MaxX, surfaceBounds.MaxX);
-                    ciFullTransformation = fsZMY(ciBackSplashLines[i].Item1.LeftSide,
+                    ciFullTransformation = PositionRegion(ciBackSplashLines[i].Item1.LeftSide,
                         ciReuseDatas[iRIdxLeft], ciLeftRemainingRect, ldMaxSurfaceWidthLeft,
                         ldDistanceLeft, ldDistanceRight, 0);
                 }
@@ -472,7 +474,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // both sides stay consistent on the same tile.
                     ciRightRemainingRect.X += ciFullTransformation.X;
                     ciRightRemainingRect.Y += ciFullTransformation.Y;
-                    ajz(ciBackSplashLines[i].Item1.RightSide, ciReuseDatas[iRIdxRight],
+                    ProcessTileRegionTransformation(ciBackSplashLines[i].Item1.RightSide, ciReuseDatas[iRIdxRight],
                         ciRightRemainingRect,
                         ldDistanceRight, 0);
                 }
@@ -484,7 +486,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 Rectangle2D wrkRect = wdh.GetUnitBounds();
                 double ldRectHeight = ldMinTileSidesLength - wrkRect.MaxY - MARGIN;
-                if (ldRectHeight > ain)
+                if (ldRectHeight > densityQuotient)
                 {
                     wdh.PossibleOffcuts.Add(new RectangleTileOffcut(
                         new Rectangle2D(0, wrkRect.MaxY + MARGIN,
@@ -493,7 +495,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
 
                 double ldRectWidth = ldMaxTileSidesLength - wrkRect.MaxX - MARGIN;
-                if (ldRectWidth > ain)
+                if (ldRectWidth > densityQuotient)
                 {
                     wdh.PossibleOffcuts.Add(new RectangleTileOffcut(
                         new Rectangle2D(wrkRect.MaxX + MARGIN, 0,

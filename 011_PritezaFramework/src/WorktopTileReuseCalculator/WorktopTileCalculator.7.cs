@@ -29,10 +29,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         {
             // Both keyed collections get an entry for a tile at the same time, so later lookups by
             // TileID can index either one without a separate check.
-            if (!vLa6pZvLa6pZ.ContainsKey(tile.TileID))
+            if (!TileReuseDataVertical.ContainsKey(tile.TileID))
             {
-                vLa6pZvLa6pZ.Add(tile.TileID, new List<TileReuseDataHorizontal>());
-                air.Add(tile.TileID, new List<TileReuseDataHorizontal>());
+                TileReuseDataVertical.Add(tile.TileID, new List<TileReuseDataHorizontal>());
+                TileReuseDataVertical90.Add(tile.TileID, new List<TileReuseDataHorizontal>());
             }
 
             //FILL ITEM
@@ -52,12 +52,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 reuseData.TexturedRegion = reusableItem.TexturedRegion;
                 reuseData.Transform.PreConcatenate(at);
                 reuseData.GetUnitBounds();
-                vLa6pZvLa6pZ[tile.TileID].Add(reuseData);
+                TileReuseDataVertical[tile.TileID].Add(reuseData);
                 // Keeps the smallest side seen across all items and offcuts.
                 double minHorizontal = Math.Min(reusableItemBounds.Width, reusableItemBounds.Height);
-                if (minHorizontal < ain)
+                if (minHorizontal < densityQuotient)
                 {
-                    ain = minHorizontal;
+                    densityQuotient = minHorizontal;
                 }
 
                 var mainRegionVertical = new TileRegion(tile, new AffineTransform());
@@ -96,10 +96,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
                 
                 reuseDataHorizontal.GetUnitBounds();
-                air[tile.TileID].Add(reuseDataHorizontal);
+                TileReuseDataVertical90[tile.TileID].Add(reuseDataHorizontal);
 
                 //FILL OFFCUT
-                foreach (var offcut in reusableItem.Offcuts)
+                foreach (FreeTileOffcut offcut in reusableItem.Offcuts)
                 {
                     // Reset for every offcut, so a rotation found for an earlier offcut or for the
                     // parent item does not carry over.
@@ -118,11 +118,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     offcutData.Transform.PreConcatenate(atv);
                     offcutData.TexturedRegion = offcut.TexturedRegion;
                     offcutData.GetUnitBounds();
-                    vLa6pZvLa6pZ[tile.TileID].Add(offcutData);
+                    TileReuseDataVertical[tile.TileID].Add(offcutData);
                     double min = Math.Min(offcutBounds.Width, offcutBounds.Height);
-                    if (min < ain)
+                    if (min < densityQuotient)
                     {
-                        ain = min;
+                        densityQuotient = min;
                     }
                     var offcutRegionVertical = new TileRegion(tile, new AffineTransform());
                     var offcutAngleFlagging = offcutData.TileHeight - offcutBounds.Width;
@@ -152,7 +152,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     }
 
                     reuseDataOffcutHorizontal.GetUnitBounds();
-                    air[tile.TileID].Add(reuseDataOffcutHorizontal);
+                    TileReuseDataVertical90[tile.TileID].Add(reuseDataOffcutHorizontal);
 
 
                 }
@@ -209,12 +209,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             double containerAngle = ((VisibleRegion)tileRegion.TiledRegion).UVTransform.Angle - tileRegion.UVTransform.Angle;
             double tileAngle = tileRegion.Angle;
 
-            if (Math.Abs(tileAngle - Math.PI * 2.0) < aip || Math.Abs(tileAngle + Math.PI * 2.0) < aip)
+            if (Math.Abs(tileAngle - Math.PI * 2.0) < OFFSET || Math.Abs(tileAngle + Math.PI * 2.0) < OFFSET)
             {
                 tileAngle = 0;
             }
 
-            if (Math.Abs(containerAngle - Math.PI * 2.0) < aip || Math.Abs(containerAngle + Math.PI * 2.0) < aip)
+            if (Math.Abs(containerAngle - Math.PI * 2.0) < OFFSET || Math.Abs(containerAngle + Math.PI * 2.0) < OFFSET)
             {
                 containerAngle = 0;
             }
@@ -370,7 +370,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             if (!mural.FrontShapeType.HasValue)
                 return false;
 
-            return mural.FrontShapeType.Value == Datamodel.Priteza.Datamodel.Architect.Murals.FrontShapeTypes.Bullnose;
+            return mural.FrontShapeType.Value == Datamodel.Priteza.Datamodel.Architect.Murals.FrontShapeTypes.SingleBullnose;
         }
         /// <summary>
         /// A bottom profile depth below 0.1 counts as unset, and the front profile bevel width is

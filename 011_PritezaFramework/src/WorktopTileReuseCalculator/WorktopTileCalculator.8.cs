@@ -12,7 +12,8 @@ using Priteza.Datamodel.Architect;
 using Priteza.Framework.DB.Tile;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
-using Get = Priteza.Datamodel.Instance.Get;
+using Get = Priteza.Framework.Get;
+using BacksplashLayout;
 
 namespace Priteza.Framework.WorktopTileReuseCalculator
 {
@@ -20,7 +21,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
     {
         #region Methods
 
-        private void GetWorktopRoomFaces(Point2D p0, List<(WorktopConstruction Region, Segment2D GrainLine)> withSidegrainDatas)
+        private void GetWorktopRoomFaces(Point2D p0, List<(BacksplashRegion Region, Segment2D GrainLine)> withSidegrainDatas)
         {
             // Sorts by squared distance to p0 in ascending order, then reverses, so the region
             // farthest from p0 comes first.
@@ -35,13 +36,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             // is (-10000,0), and x=5 (10005) sorts before x=20 (10020). This holds only while all
             // points lie on the line and within that distance behind start.
             Point2D s2 = start - 10000d * dir;
-            points.Sort((p1, p2) => p1.SquareDistance(s2).CompareTo(p2.SquareDistance(s2)));
+            points.Sort((p1, p2) => p1.DistanceSqr(s2).CompareTo(p2.DistanceSqr(s2)));
         }
-        private void CalculatePossibleOffcuts(WorktopConstruction workTopCon)
+        private void CalculatePossibleOffcuts(BacksplashRegion workTopCon)
         {
             // Resets to the default on every call, so a profile depth from an earlier construction
             // never carries over.
-            aiu = ait;
+            DEFAULT_TILE_HEIGHT = DEFAULT_TILE_WIDTH;
             var gLines = workTopCon.AreaTypes;
             var lines3D = workTopCon.Lines3D;
             Tile mainTile = workTopCon.GetTile();
@@ -68,7 +69,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 if (counterTopMural != null)
                 {
                     // if there is profile we must add 1mm for calculations
-                    aiu = counterTopMural.BottomProfileDepth > 0 ? counterTopMural.BottomProfileDepth + 1 : ait;
+                    DEFAULT_TILE_HEIGHT = counterTopMural.BottomProfileDepth > 0 ? counterTopMural.BottomProfileDepth + 1 : DEFAULT_TILE_WIDTH;
                 }
                 // Uses the local cache first and goes to the database only on a miss.
                 if (Tiles.ContainsKey(tileID))
@@ -82,8 +83,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 Tiles.Add(mainTile.TileID, mainTile);
             }
 
-            var lineAtZero = GetLineIndexForDirection(gLines, WorktopAreaType._90);
-            var line90 = GetLineIndexForDirection(gLines, WorktopAreaType.ZERO);
+            var lineAtZero = IndexOfStretchType(gLines, TransformHelper.StretchType._90);
+            var line90 = IndexOfStretchType(gLines, TransformHelper.StretchType.ZERO);
             Line2D goodSide = null;
             Line2D badSide = null;
             var line0Grain = lineAtZero >= 0 ? lines3D[lineAtZero] : null;
@@ -92,8 +93,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             // regions can still be computed.
             double tileThickness = mainTile?.Thickness ?? 15;
             // The strip depth is capped at 200, or at the grain line's length if that is shorter.
-            var workTopReg0 = line0Grain != null ? CalculateOffCuts3D(line0Grain, WorktopAreaType.ZERO, tileThickness, out goodSide, Math.Min(200, (line0Grain.P1.Distance(line0Grain.P2)))) : null;
-            var workTopReg90 = line90Grain != null ? CalculateOffCuts3D(line90Grain, WorktopAreaType._90, tileThickness, out badSide, Math.Min(200, (line90Grain.P1.Distance(line90Grain.P2)))) : null;
+            var workTopReg0 = line0Grain != null ? FindWorktopRegion(line0Grain, TransformHelper.StretchType.ZERO, tileThickness, out goodSide, Math.Min(200, (line0Grain.P1.Distance(line0Grain.P2)))) : null;
+            var workTopReg90 = line90Grain != null ? FindWorktopRegion(line90Grain, TransformHelper.StretchType._90, tileThickness, out badSide, Math.Min(200, (line90Grain.P1.Distance(line90Grain.P2)))) : null;
 
             // With no tile found yet, the tile of a tiled strip region is used only if its ID
             // matches the mural's texture tile ID. Otherwise nothing is computed.
@@ -243,7 +244,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             }
 
             // Line used to Calculate the Offcuts - always orientated that the 0-Grain used as baseline for the other possible regions (0 and/or 90)
-            var tileReuseData = CalculateOffCuts(mainTile, calculationLine, workTopCon, calculationLine, space90A, space0A);
+            var tileReuseData = GenerateTileRegions(mainTile, calculationLine, workTopCon, calculationLine, space90A, space0A);
             if (workTopCon.TexturedRegion != null)
             {
                foreach (var tileData in tileReuseData)
@@ -259,7 +260,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 var cLine = new Segment2D(badSide.GetP1(), badSide.GetP2());
                 // The 90 strip sits at offset 0, above the worktop, on the shared slab.
-                FillTileReuseDatasWithSideGrainOffcuts(mainTile, 0, calculationLine, tileReuseData, workTopReg90, cLine);
+                GenerateMainVerticalArea(mainTile, 0, calculationLine, tileReuseData, workTopReg90, cLine);
             }
             else if (workTopReg90 != null)
             {
@@ -280,7 +281,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     cLine.P2 = cLine.P2 + space0A * dir;
                 }
                 // Placed one margin below the worktop so that the pieces do not overlap.
-                FillTileReuseDatasWithSideGrainOffcuts(mainTile, wtProjLine90 + MARGIN, calculationLine, tileReuseData, workTopReg0, cLine);
+                GenerateMainVerticalArea(mainTile, wtProjLine90 + MARGIN, calculationLine, tileReuseData, workTopReg0, cLine);
             }
             else
             {
@@ -294,7 +295,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             }
             // True only when neither side piece exists yet. Only then are side pieces generated.
             var leftSide = workTopCon.LeftSide == null && workTopCon.RightSide == null;
-            var switchedLineIndex = GetLineIndexForDirection(gLines, WorktopAreaType.XYZ);
+            var switchedLineIndex = IndexOfStretchType(gLines, TransformHelper.StretchType.XYZ);
             if (switchedLineIndex >= 0)
             {
                 var switchedLine = lines3D[switchedLineIndex];
@@ -315,7 +316,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             var LP1 = l.P1.ToPointXY();
                             var LP2 = l.P2.ToPointXY();
                             var xylL = new Line2D(LP1, LP2);
-                            var vect = xylL.GetVector();
+                            var vect = xylL.GetVector(false);
                             // Flips the line so that it runs the same way as the switched line.
                             if (vect * new Vector2D(switchedLine.P1.ToPointXY(), switchedLine.P2.ToPointXY()) < 0)
                             {
@@ -329,7 +330,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 else if (leftSide)
                 {
                     // Side piece is generated from the switched line with zero strip depth.
-                    workTopCon.LeftSide = CalculateOffCuts3D(switchedLine, WorktopAreaType.YYY, mainTile.Thickness, out xyLine, 0);
+                    workTopCon.LeftSide = FindWorktopRegion(switchedLine, TransformHelper.StretchType.YYY, mainTile.Thickness, out xyLine, 0);
                 }
 
                 if (workTopCon.LeftSide != null)
@@ -353,10 +354,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         // Gaps to the 90 grain line under 3 are treated as touching.
                         d1 = d < 3 ? 0 : d;
                     }
-                    FillOffcutDatasWithSideOffcut(workTopCon.LeftSide, tileReuseData[0], boundsA, maxDist, double.NaN, double.NaN, d1);
+                    PositionRegion(workTopCon.LeftSide, tileReuseData[0], boundsA, maxDist, double.NaN, double.NaN, d1);
                 }
             }
-            var lineStart = GetLineIndexForDirection(gLines, WorktopAreaType.YYY);
+            var lineStart = IndexOfStretchType(gLines, TransformHelper.StretchType.YYY);
             if (lineStart >= 0)
             {
                 var switchedLine = lines3D[lineStart];
@@ -373,7 +374,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             var LP1 = l.P1.ToPointXY();
                             var LP2 = l.P2.ToPointXY();
                             var xylL = new Line2D(LP1, LP2);
-                            var vect = xylL.GetVector();
+                            var vect = xylL.GetVector(false);
                             if (vect * new Vector2D(switchedLine.P1.ToPointXY(), switchedLine.P2.ToPointXY()) < 0)
                             {
                                 xylL = new Line2D(LP2, LP1);
@@ -385,7 +386,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
                 else if (leftSide)
                 {
-                    workTopCon.RightSide = CalculateOffCuts3D(switchedLine, WorktopAreaType.XYZ, mainTile.Thickness, out yyyLine, 0);
+                    workTopCon.RightSide = FindWorktopRegion(switchedLine, TransformHelper.StretchType.XYZ, mainTile.Thickness, out yyyLine, 0);
                 }
                 if (workTopCon.RightSide != null)
                 {
@@ -403,23 +404,23 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     }
                     Rectangle2D lastBounds = tileReuseData[tileReuseData.Count - 1].TileRegion.Area.GetBounds();
                     // The right side attaches to the last placed piece.
-                    FillOffcutDatasWithSideOffcut(workTopCon.RightSide, tileReuseData[tileReuseData.Count - 1], lastBounds, double.NaN, d1);
+                    ProcessTileRegionTransformation(workTopCon.RightSide, tileReuseData[tileReuseData.Count - 1], lastBounds, double.NaN, d1);
                 }
             }
             foreach (var arr in tileReuseData)
             {
                 Rectangle2D bounds = arr.GetUnitBounds();
                 // Remaining strip below the pieces, across the slab's full width. It becomes an
-                // offcut only if it is wider than ain.
+                // offcut only if it is wider than densityQuotient.
                 double spaceX0 = tHeight - bounds.MaxY - MARGIN;
-                if (spaceX0 > ain)
+                if (spaceX0 > densityQuotient)
                 {
                     arr.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(0, bounds.MaxY + MARGIN, tWidth, spaceX0), TileOffcutLocationTypes.Bottom));
                 }
 
                 // Remaining strip to the right of the pieces, over the slab's full height.
                 double spaceY0 = tWidth - bounds.MaxX - MARGIN;
-                if (spaceY0 > ain)
+                if (spaceY0 > densityQuotient)
                 {
                     arr.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(bounds.MaxX + MARGIN, 0, spaceY0, tHeight), TileOffcutLocationTypes.Bottom));
                 }

@@ -11,6 +11,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Datamodel;
 using ag;
+using BacksplashLayout;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.OutlinedConstruction;
 using Priteza.Datamodel.Architect.Murals;
@@ -37,7 +38,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
             var line_point = line.P1;
             var line_z = line_point.Z;
 
-            var max_length = aiu;
+            var max_length = DEFAULT_TILE_HEIGHT;
             var cache = GetStretchNormals();
             // Murals mounted at or above the worktop line's height are skipped.
             foreach( var mural in Get.CurRoom.Murals ) {// some small check to eliminate elements out of range
@@ -60,7 +61,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                     if( UsedTiledRegions.Contains( tiled_region ) ) {
                                         continue;
                                     }
-                                    var region_point_list = tiled_region.Area.CreatePointsFromShape( true );
+                                    var region_point_list = ShapeTools.CreatePointsFromShape( tiled_region.Area, true );
                                     // filtering points in region point list that place on one line
                                     region_point_list.RemoveDuplicates( 0.1 );
                                     // Collinear-point pass: each point is tested against the two
@@ -99,7 +100,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                         region_border_lines.Add( new Line2D( region_point_list[region_point_list.Count - 1], region_point_list[0] ) );
                                         
                                         // transforming 2d line to 3d based on the surface location
-                                        var linesAtSurface = TransformHelperCalculator.ewGyx( region_border_lines, surface );
+                                        var linesAtSurface = TransformHelperCalculator.ConvertLinesTo3D( region_border_lines, surface );
                                         for( var i = 0; i < linesAtSurface.Count; i++ ) {
                                             var line_at_surface3D = linesAtSurface[i];
                                             // An edge is kept only when both of its 3D ends lie
@@ -172,8 +173,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                             // onto the unit vector of the requested stretch
                                             // direction, and akd builds the region transform from
                                             // it.
-                                            var angle = stretch_normal.GetAngle( region_border_lines[i].GetVector() );
-                                            var transform = TransformHelperCalculator.akd( tiled_region, angle );
+                                            var angle = stretch_normal.GetAngle( region_border_lines[i].GetVector(false) );
+                                            var transform = TransformHelperCalculator.CreateRegionTransform( tiled_region, angle );
 
                                             // The transform is applied to a copy, so the Area of
                                             // the source tiled region stays as it is.
@@ -204,18 +205,18 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
         }
 
         /// <summary>
-        /// The table is built once on first use and cached in og0Biog0Bi. It maps each of the four
+        /// The table is built once on first use and cached in directionVectors. It maps each of the four
         /// stretch directions to an axis unit vector; None has no entry.
         /// </summary>
         private Dictionary<TransformHelper.StretchType, Vector2D> GetStretchNormals() {
-            if( og0Biog0Bi == null) {
-                og0Biog0Bi = new Dictionary<TransformHelper.StretchType, Vector2D>();
-                og0Biog0Bi.Add( TransformHelper.StretchType.StretchLeft, Vector2D.OrtY );
-                og0Biog0Bi.Add( TransformHelper.StretchType.Reverse, -Vector2D.OrtX );
-                og0Biog0Bi.Add( TransformHelper.StretchType.StretchDown, -Vector2D.OrtY );
-                og0Biog0Bi.Add( TransformHelper.StretchType.Straight, Vector2D.OrtX );
+            if( directionVectors == null) {
+                directionVectors = new Dictionary<TransformHelper.StretchType, Vector2D>();
+                directionVectors.Add( TransformHelper.StretchType.StretchLeft, Vector2D.OrtY );
+                directionVectors.Add( TransformHelper.StretchType.Reverse, -Vector2D.OrtX );
+                directionVectors.Add( TransformHelper.StretchType.StretchDown, -Vector2D.OrtY );
+                directionVectors.Add( TransformHelper.StretchType.Straight, Vector2D.OrtX );
             }
-            return og0Biog0Bi;
+            return directionVectors;
         }
 
         /// <summary>
@@ -232,10 +233,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
             }
             result[current_left_index] = TransformHelper.StretchType.Straight;
 
-            var capture_vector = region_border_lines[current_left_index].GetVector();
+            var capture_vector = region_border_lines[current_left_index].GetVector(false);
             for( var i = current_left_index + 1; i < linesAtSurface.Count; i++ ) {
                 // GetAngle is taken as radians and converted to degrees, so pi/2 becomes 90.
-                var angle = ( capture_vector.GetAngle( region_border_lines[i].GetVector() ) * 180 ) / Math.PI;
+                var angle = ( capture_vector.GetAngle( region_border_lines[i].GetVector(false) ) * 180 ) / Math.PI;
                 var stretch_type = TransformHelper.StretchType.None;
                 if( Math.Abs( angle - 90 ) < 1 ) {
                     stretch_type = swap_sides ? TransformHelper.StretchType.StretchDown : TransformHelper.StretchType.StretchLeft;
@@ -248,7 +249,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
             }
 
             for( var i = current_left_index - 1; i >= 0; i-- ) {
-                var angle = ( capture_vector.GetAngle( region_border_lines[i].GetVector() ) * 180 ) / Math.PI;
+                var angle = ( capture_vector.GetAngle( region_border_lines[i].GetVector(false) ) * 180 ) / Math.PI;
                 var stretch_type = TransformHelper.StretchType.None;
                 if( Math.Abs( angle - 90 ) < 1 ) {
                     stretch_type = swap_sides ? TransformHelper.StretchType.StretchDown : TransformHelper.StretchType.StretchLeft;
@@ -267,15 +268,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
         /// </summary>
         /// <param name="tile">optional Tile</param>
         /// <param name="workTopLines">list of workTopLine(start point and end point)</param>
-        private Dictionary<int, List<(BacksplashTile, Segment2D)>> GetBacksplashSegments( Tile tile, List<StreightLine3D> workTopLines ) {
+        private Dictionary<int, List<(WorktopRegion, Segment2D)>> GetBacksplashSegments( Tile tile, List<StreightLine3D> workTopLines ) {
             var faces = PossibleBacksplashFaces;
             var softOffset = 50;
             var maxPointDistance = 50;
             var zOffset = 30;
-            var retval = new Dictionary<int, List<(BacksplashTile, Segment2D)>>();
+            var retval = new Dictionary<int, List<(WorktopRegion, Segment2D)>>();
             for ( var index = 0; index < workTopLines.Count; index++ ) {
                 var workTopLine = workTopLines[index];
-                retval.Add( index, new List<(BacksplashTile, Segment2D)>() );
+                retval.Add( index, new List<(WorktopRegion, Segment2D)>() );
                 var start = workTopLine.P1.ToPointXY();
                 var endPoint3D = workTopLine.P2;
                 var end = endPoint3D.ToPointXY();
@@ -329,13 +330,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                                 UsedTiledRegions.Add( tiledRegion );
                                             }
 
-                                            BacksplashTile selectedBacksplashTile = null;
+                                            WorktopRegion selectedBacksplashTile = null;
                                             // BacksplashData is keyed by face. An existing
-                                            // BacksplashTile for the same region is reused only
+                                            // WorktopRegion for the same region is reused only
                                             // when a tile filter is given; otherwise a new entry
                                             // is always created.
                                             if ( !BacksplashData.ContainsKey(face) ) {
-                                                BacksplashData.Add( face, new Dictionary<BacksplashTile, List<(BacksplashTileSegment, Segment2D)>>() );
+                                                BacksplashData.Add( face, new Dictionary<WorktopRegion, List<(BacksplashRegion, Segment2D)>>() );
                                             }
                                             if ( tile != null ) {
                                                 foreach ( var kvp in BacksplashData[face] ) {
@@ -346,8 +347,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                             }
 
                                             if ( selectedBacksplashTile == null ) {
-                                                selectedBacksplashTile = new BacksplashTile( tiledRegion );
-                                                BacksplashData[face].Add( selectedBacksplashTile, new List<(BacksplashTileSegment, Segment2D)>() );
+                                                selectedBacksplashTile = new WorktopRegion( tiledRegion );
+                                                BacksplashData[face].Add( selectedBacksplashTile, new List<(BacksplashRegion, Segment2D)>() );
                                             }
                                             retval[index].Add( (selectedBacksplashTile, backsplashLine) );
                                         }

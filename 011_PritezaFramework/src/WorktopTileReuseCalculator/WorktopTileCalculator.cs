@@ -5,6 +5,7 @@ using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
 using System.Xml.Linq;
 using Priteza.Geom2D.Shapes;
 using ag;
+using BacksplashLayout;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
 using Priteza.Datamodel.Regions;
@@ -16,9 +17,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 {
     public partial class WorktopTileCalculator
     {
-        private Dictionary<aAiP3, Vector2D> directionVectors;
-        public static WorktopTileCalculator Instance { get { return aiq; } }
-        private Dictionary<ConstructionFace, Dictionary<bk, List<(bl, Segment2D)>>> BacksplashData { get; set; }
+        private Dictionary<TransformHelper.StretchType, Vector2D> directionVectors;
+        public static WorktopTileCalculator Instance { get { return _instance; } }
+        private Dictionary<ConstructionFace, Dictionary<WorktopRegion, List<(BacksplashRegion, Segment2D)>>> BacksplashData { get; set; }
         /// <summary>
         /// This returns null until Calculate has run. It throws KeyNotFoundException if a tile has
         /// no selected type or no entry in the chosen variant dictionary. A type other than
@@ -37,11 +38,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 {
                     if (SelectedTileReuseTypes[kvp.Key] == TileReuseTypes.LessTiles)
                     {
-                        tileReuseData.Add(kvp.Key, this.vLa6pZvLa6pZ[kvp.Key]);
+                        tileReuseData.Add(kvp.Key, this.TileReuseDataVertical[kvp.Key]);
                     }
                     else if (SelectedTileReuseTypes[kvp.Key] == TileReuseTypes.LessTiles90)
                     {
-                        tileReuseData.Add(kvp.Key, this.air[kvp.Key]);
+                        tileReuseData.Add(kvp.Key, this.TileReuseDataVertical90[kvp.Key]);
                     }
                     else if (SelectedTileReuseTypes[kvp.Key] == TileReuseTypes.Custom)
                     {
@@ -77,8 +78,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 Dictionary<TileReuseTypes, List<TileReuseDataHorizontal>> dic = new Dictionary<TileReuseTypes, List<TileReuseDataHorizontal>>();
                 dic.Add(TileReuseTypes.TileImage, TileReuseDataTileImage[kvp.Key]);
-                dic.Add(TileReuseTypes.LessTiles, this.vLa6pZvLa6pZ[kvp.Key]);
-                dic.Add(TileReuseTypes.LessTiles90, this.air[kvp.Key]);
+                dic.Add(TileReuseTypes.LessTiles, this.TileReuseDataVertical[kvp.Key]);
+                dic.Add(TileReuseTypes.LessTiles90, this.TileReuseDataVertical90[kvp.Key]);
                 dic.Add(TileReuseTypes.Custom, this.TileReuseDataCustom[kvp.Key]);
                 tileReuseData.Add(kvp.Value, dic);
             }
@@ -89,7 +90,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         public Dictionary<uint, Tile> Tiles { get; set; }
         public Dictionary<uint, TileReuseTypes> SelectedTileReuseTypes { get; set; }
         public List<TiledRegion> UsedTiledRegions { get; set; }
-        private List<bl> Worktops { get; set; }
+        private List<BacksplashRegion> Worktops { get; set; }
         private List<ConstructionFace> PossibleBacksplashFaces { get; set; }
         private Dictionary<uint, List<TileReuseDataHorizontal>> KitchenRegions { get; set; }
         private Dictionary<Surface, TiledRegion> CountertopRegions { get; set; }
@@ -98,7 +99,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// </summary>
         public void ClearData()
         {
-            ais = 0;
+            processCounter = 0;
             this.TileReuseDataTileImage = null;
             this.TileReuseDataToSort = null;
             this.BacksplashData = null;
@@ -108,8 +109,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             this.Worktops = null;
             this.KitchenRegions = null;
             this.PossibleBacksplashFaces = null;
-            this.vLa6pZvLa6pZ = null;
-            this.air = null;
+            this.TileReuseDataVertical = null;
+            this.TileReuseDataVertical90 = null;
             this.TileReuseDataCustom = null;
             this.BullnoseItems = null;
         }
@@ -121,15 +122,15 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
             // Offcut strips must be strictly wider than this value to be recorded; a strip of
             // exactly 5 is dropped.
-            this.ain = 5; // minimum offcut dimension to save
-            ais = 0;
-            // aiu is reset from ait on every run, so each calculation starts from the same value.
-            aiu = ait;
+            this.densityQuotient = 5; // minimum offcut dimension to save
+            processCounter = 0;
+            // DEFAULT_TILE_HEIGHT is reset from DEFAULT_TILE_WIDTH on every run, so each calculation starts from the same value.
+            DEFAULT_TILE_HEIGHT = DEFAULT_TILE_WIDTH;
             this.TileReuseDataTileImage = new Dictionary<uint, List<TileReuseDataHorizontal>>();
             this.TileReuseDataToSort = new Dictionary<uint, List<TileReuseDataHorizontal>>();
-            this.BacksplashData = new Dictionary<ConstructionFace, Dictionary<bk, List<(bl, Segment2D)>>>();
-            this.vLa6pZvLa6pZ = new Dictionary<uint, List<TileReuseDataHorizontal>>();
-            this.air = new Dictionary<uint, List<TileReuseDataHorizontal>>();
+            this.BacksplashData = new Dictionary<ConstructionFace, Dictionary<WorktopRegion, List<(BacksplashRegion, Segment2D)>>>();
+            this.TileReuseDataVertical = new Dictionary<uint, List<TileReuseDataHorizontal>>();
+            this.TileReuseDataVertical90 = new Dictionary<uint, List<TileReuseDataHorizontal>>();
             this.TileReuseDataCustom = new Dictionary<uint, List<TileReuseDataHorizontal>>();
             this.BullnoseItems = new Dictionary<uint, List<TileReuseDataHorizontal>>();
             this.Tiles = new Dictionary<uint, Tile>();
@@ -140,23 +141,23 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 this.SelectedTileReuseTypes = new Dictionary<uint, TileReuseTypes>();
             }
             this.UsedTiledRegions = new List<TiledRegion>();
-            this.Worktops = new List<bl>();
+            this.Worktops = new List<BacksplashRegion>();
             List<PlaneSurface> list = new List<PlaneSurface>();
             this.KitchenRegions = new Dictionary<uint, List<TileReuseDataHorizontal>>();
             // The backsplash faces must be collected before ajv, which fills BacksplashData and
             // Worktops; the loops below iterate over those.
-            this.PossibleBacksplashFaces = this.ajr();
-            this.ajv(list);
-            foreach (KeyValuePair<ConstructionFace, Dictionary<bk, List<(bl, Segment2D)>>> kvp in this.BacksplashData)
+            this.PossibleBacksplashFaces = this.GetWorktopRoomFaces();
+            this.CollectWorktopSurfaces(list);
+            foreach (KeyValuePair<ConstructionFace, Dictionary<WorktopRegion, List<(BacksplashRegion, Segment2D)>>> kvp in this.BacksplashData)
             {
-                foreach (KeyValuePair<bk, List<(bl, Segment2D)>> kvp2 in kvp.Value)
+                foreach (KeyValuePair<WorktopRegion, List<(BacksplashRegion, Segment2D)>> kvp2 in kvp.Value)
                 {
                     this.aji(kvp2.Key, kvp2.Value);
                 }
             }
-            foreach (bl y in this.Worktops)
+            foreach (BacksplashRegion y in this.Worktops)
             {
-                this.ajo(y);
+                this.CalculatePossibleOffcuts(y);
             }
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp3 in this.TileReuseDataToSort)
             {
@@ -168,7 +169,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // 300, MaxY 200, MARGIN 3 leaves 97, which is above the minimum of 5 and is
                     // kept as an offcut.
                     double remainingHeight = tileReuseDataHorizontal.TileHeight - unitBounds.MaxY - MARGIN;
-                    if (remainingHeight > this.ain)
+                    if (remainingHeight > this.densityQuotient)
                     {
                         // The top strip spans the full tile width, so it overlaps the right strip
                         // added below; both are only candidates.
@@ -178,27 +179,27 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     // TileWidth 600, MaxX 590, MARGIN 3 leaves 7, which still passes the minimum
                     // of 5.
                     double remainingWidth = tileReuseDataHorizontal.TileWidth - unitBounds.MaxX - MARGIN;
-                    if (remainingWidth > this.ain)
+                    if (remainingWidth > this.densityQuotient)
                     {
                         tileReuseDataHorizontal.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(unitBounds.MaxX + MARGIN, 0, remainingWidth, tileReuseDataHorizontal.TileHeight), TileOffcutLocationTypes.Other));
                     }
                 }
             }
-            // Offcut candidates are added before ajg and the akb passes run, so those steps see
+            // Offcut candidates are added before ajg and the SortByWidth passes run, so those steps see
             // the new PossibleOffcuts.
             this.ajg();
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp4 in this.TileReuseDataToSort)
             {
-                this.akb(kvp4.Value);
+                this.SortByWidth(kvp4.Value);
             }
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp5 in this.KitchenRegions)
             {
-                this.akb(kvp5.Value);
+                this.SortByWidth(kvp5.Value);
             }
-            // From here ain is reused as an area threshold. CalculateCustomReuseData keeps only
-            // tile regions of at least ain * ain, so 10000 requires 100,000,000 square units of
+            // From here densityQuotient is reused as an area threshold. CalculateCustomReuseData keeps only
+            // tile regions of at least densityQuotient * densityQuotient, so 10000 requires 100,000,000 square units of
             // area.
-            this.ain = 10000;
+            this.densityQuotient = 10000;
             // CalculateLessTiles runs before CalculateTileImageReuseData. The tile-image pass
             // appends the to-sort and kitchen lists into TileReuseDataTileImage, and the
             // less-tiles pass must see the lists before that merge.
@@ -206,13 +207,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             this.CalculateTileImageReuseData();
             // Custom items are numbered from 1 separately, after the other variants have used the
             // counter.
-            ais = 0;
+            processCounter = 0;
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp6 in this.TileReuseDataCustom)
             {
-                this.aiy(kvp6.Value);
+                this.FitItemsIntoOffcuts(kvp6.Value);
                 foreach (TileReuseDataHorizontal tileReuseDataHorizontal2 in kvp6.Value)
                 {
-                    tileReuseDataHorizontal2.SetID_(++ais);
+                    tileReuseDataHorizontal2.SetID_(++processCounter);
                 }
             }
             foreach (KeyValuePair<uint, Tile> kvp7 in Tiles)
@@ -245,7 +246,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// </summary>
         private void CalculateCustomReuseData()
         {
-            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.vLa6pZvLa6pZ)
+            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataVertical)
             {
                 List<TiledRegion> tiledRegions = new List<TiledRegion>();
                 this.TileReuseDataCustom.Add(kvp.Key, new List<TileReuseDataHorizontal>());
@@ -308,11 +309,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             for (int i = 0; i < array.Length; i++)
                             {
                                 TileRegion cloneRegion = array[i];
-                                // Regions with no area, or with an area below ain squared, are
+                                // Regions with no area, or with an area below densityQuotient squared, are
                                 // skipped.
-                                if (cloneRegion.Area != null && cloneRegion.Area.CalculateArea() >= this.ain * this.ain)
+                                if (cloneRegion.Area != null && cloneRegion.Area.CalculateArea() >= this.densityQuotient * this.densityQuotient)
                                 {
-                                    Rectangle2D rectangle2D = this.GetTileRegionArea(cloneRegion, 1.0).GetBounds();
+                                    Rectangle2D rectangle2D = GetTileRegionArea(cloneRegion, 1.0).GetBounds();
                                     TileReuseDataHorizontal tileReuseDataHorizontal2 = new TileReuseDataHorizontal(cloneRegion, rectangle2D, true, false);
                                     this.TileReuseDataCustom[kvp.Key].Add(tileReuseDataHorizontal2);
                                 }
@@ -330,41 +331,41 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataTileImage)
             {
                 Tile tile = Tiles[kvp.Key];
-                this.h1MjT(tile, kvp.Value);
+                this.AddReuseMatrix(tile, kvp.Value);
             }
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataToSort)
             {
                 Tile tile = Tiles[kvp.Key];
-                this.h1MjT(tile, kvp.Value);
+                this.AddReuseMatrix(tile, kvp.Value);
             }
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.KitchenRegions)
             {
                 Tile tile = Tiles[kvp.Key];
-                this.h1MjT(tile, kvp.Value);
+                this.AddReuseMatrix(tile, kvp.Value);
             }
             // The custom variant must be built before the loops below, which sort and renumber the
             // less-tiles lists that it reads.
             this.CalculateCustomReuseData();
-            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.vLa6pZvLa6pZ)
+            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataVertical)
             {
-                this.aka(kvp.Value);
-                this.aiz(kvp.Value, false);
+                this.SortByHeight(kvp.Value);
+                this.TileOffcuts_Moved2(kvp.Value, false);
                 foreach (TileReuseDataHorizontal tileReuseDataHorizontal in kvp.Value)
                 {
-                    tileReuseDataHorizontal.SetID_(++ais);
+                    tileReuseDataHorizontal.SetID_(++processCounter);
                 }
             }
             // IDs restart for the rotated variant, so each variant is numbered from 1.
-            ais = 0;
-            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.air)
+            processCounter = 0;
+            foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataVertical90)
             {
-                this.aka(kvp.Value);
+                this.SortByHeight(kvp.Value);
                 // The true argument marks the rotated (90 degree) variant; the unrotated variant
                 // above passes false.
-                this.aiz(kvp.Value, true);
+                this.TileOffcuts_Moved2(kvp.Value, true);
                 foreach (TileReuseDataHorizontal tileReuseDataHorizontal2 in kvp.Value)
                 {
-                    tileReuseDataHorizontal2.SetID_(++ais);
+                    tileReuseDataHorizontal2.SetID_(++processCounter);
                 }
             }
         }
@@ -374,12 +375,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// </summary>
         private void CalculateTileImageReuseData()
         {
-            ais = 0;
+            processCounter = 0;
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in this.TileReuseDataTileImage)
             {
                 uint tileItemNumber = kvp.Key;
-                this.aix(tileItemNumber, kvp.Value);
-                this.akb(kvp.Value);
+                this.ReuseOffcutsInRegion(tileItemNumber, kvp.Value);
+                this.SortByWidth(kvp.Value);
                 List<TileReuseDataHorizontal> toSortItems = null;
                 if (this.TileReuseDataToSort.ContainsKey(tileItemNumber))
                 {
@@ -387,7 +388,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
                 if (toSortItems != null)
                 {
-                    this.akb(toSortItems);
+                    this.SortByWidth(toSortItems);
                     kvp.Value.AddRange(toSortItems);
                 }
                 List<TileReuseDataHorizontal> kitchenItems = null;
@@ -397,14 +398,14 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
                 if (kitchenItems != null)
                 {
-                    this.akb(kitchenItems);
+                    this.SortByWidth(kitchenItems);
                     kvp.Value.AddRange(kitchenItems);
                 }
-                this.aiz(kvp.Value, false);
+                this.TileOffcuts_Moved2(kvp.Value, false);
                 // IDs run on across all tiles in this variant and are not restarted per tile.
                 foreach (TileReuseDataHorizontal tileReuseDataHorizontal in kvp.Value)
                 {
-                    tileReuseDataHorizontal.SetID_(++ais);
+                    tileReuseDataHorizontal.SetID_(++processCounter);
                 }
             }
         }

@@ -76,7 +76,7 @@ namespace Priteza.Framework.XmlSerializers
         {
             // A layout without a brand is not saved at all, while a missing base cabinet list is
             // treated as an error.
-            KitchenTemplateXMLData layoutData = JsonPojo3D.SingletonInstance.GetKitchenTemplateXMLData();
+            KitchenTemplateXMLData layoutData = global::CommonClasses.KitchenTemplateExporter.CreateKitchenTemplateData();
             if (layoutData.BrandID == null)
             {
                 return;
@@ -90,7 +90,7 @@ namespace Priteza.Framework.XmlSerializers
             // The XML is written next to the target with a .xml extension, packed into the .bin
             // file, then deleted, so only the binary file remains.
             string XmlFilePath = filePath.Replace(".bin", ".xml");
-            this.SaveLayout(XmlFilePath, layoutData);
+            this.SaveXml(XmlFilePath, layoutData);
 
             string BinFilePath = filePath.Replace(".xml", ".bin");
             IDMManufacturerDBManager.EncodeXmlToBin(XmlFilePath, BinFilePath);
@@ -123,7 +123,7 @@ namespace Priteza.Framework.XmlSerializers
             {
                 using (System.IO.FileStream inf = System.IO.File.OpenRead(fileName))
                 {
-                    using (System.IO.Stream xmlStream = IDMManufacturerDBManager.DecodeBinToXml(inf))
+                    using (System.IO.Stream xmlStream = IDMManufacturerDBManager.DecodeStreamFromFileFromBIN(inf))
                     {
                         xDoc.Load(xmlStream);
                     }
@@ -156,7 +156,7 @@ namespace Priteza.Framework.XmlSerializers
             }
 
             XmlElement rootElement = document.DocumentElement;
-            string brandID = GetTextContent(rootElement, _BrandID);
+            string brandID = ReadString(rootElement, _BrandID);
             // A file without a brand gives null, as does a brand whose catalogue is not installed.
             if (string.IsNullOrEmpty(brandID))
             {
@@ -317,7 +317,7 @@ namespace Priteza.Framework.XmlSerializers
                     // parent cabinet's object rather than looked up by order number.
                     if (variation == "PRITEZA DEFAULT" && parentRoomObject != null && OrderNumber.Contains("Sink"))
                     {
-                        idmObjectData = new IDMObjectData(new IDMSinkObject(parentRoomObject.SanitaryObject.GetIDMObjectData().IDMObject));
+                        idmObjectData = new IDMObjectData(new IDMSinkObject(parentRoomObject.SanitaryObject.GetIDMObjectData().IDMObject, null, null));
                     }
 
                     if (idmObjectData == null)
@@ -495,9 +495,9 @@ namespace Priteza.Framework.XmlSerializers
                             if (xmlDataNodeListProperties != null && xmlDataNodeListProperties.Count > 0)
                             {
                                 XmlElement xmlElementProperties = xmlDataNodeListProperties[0] as XmlElement;
-                                segment = ReadSegment(GetTextContent(xmlElementProperties, _Location));
-                                line = ReadSegment(GetTextContent(xmlElementProperties, _Line));
-                                variation = GetTextContent(xmlElementProperties, _Variation);
+                                segment = ReadSegment(ReadString(xmlElementProperties, _Location));
+                                line = ReadSegment(ReadString(xmlElementProperties, _Line));
+                                variation = ReadString(xmlElementProperties, _Variation);
                                 // GetTextContent may return null when the element is missing; an
                                 // empty string is still passed on.
                                 if (variation != null)
@@ -624,8 +624,8 @@ namespace Priteza.Framework.XmlSerializers
                         if (xmlDataNodeListProperties != null && xmlDataNodeListProperties.Count > 0)
                         {
                             XmlElement xmlElementProperties = xmlDataNodeListProperties[0] as XmlElement;
-                            location = ReadLocation(GetTextContent(xmlElementProperties, _Location), Point2D.Zero);
-                            ReadKitchenDimension(xmlElementProperties, ref width, ref depth);
+                            location = ReadLocation(ReadString(xmlElementProperties, _Location), Point2D.Zero);
+                            CollectSize(xmlElementProperties, ref width, ref depth);
                         }
                         WorktopProperties worktopProperties = new WorktopProperties(location);
                         // Width and depth from the file are applied only to worktops saved as
@@ -914,7 +914,7 @@ namespace Priteza.Framework.XmlSerializers
             propertiesElementChild.AppendChild(propertyElement);
             // The thickness goes into the second dimension slot, which ReadXmlDataWorktops reads
             // back as depth.
-            propertyElement = CreateKitchenDimensionXmlElement(xmlDoc, data.Width, data.Thickness);
+            propertyElement = FormSizeElement(xmlDoc, data.Width, data.Thickness);
             propertiesElementChild.AppendChild(propertyElement);
             workTopElement.AppendChild(propertiesElementChild);
 

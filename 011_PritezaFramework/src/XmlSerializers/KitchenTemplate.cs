@@ -37,11 +37,11 @@ namespace Priteza.Framework.XmlSerializers
 			ID = id;
 			IdmObject = idmObject;
 			// Handing stays null for any handing type other than left or right.
-			if (IdmObject.LeftRightHandingType == IDMLeftRightHandingTypes.LeftHanded)
+			if (IdmObject.LeftRightHandingType == IDMLeftRightHandingTypes.Left)
 			{
 				Handing = "L";
 			}
-			else if (IdmObject.LeftRightHandingType == IDMLeftRightHandingTypes.RightHanded)
+			else if (IdmObject.LeftRightHandingType == IDMLeftRightHandingTypes.Right)
 			{
 				Handing = "R";
 			}

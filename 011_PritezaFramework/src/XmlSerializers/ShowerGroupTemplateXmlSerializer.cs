@@ -25,7 +25,7 @@ namespace Priteza.Framework.XmlSerializers
 		#region public methods
 		public static void SaveTemplate(string filePath, ShowerGroupTemplateProperties p)
 		{
-			s_instance.WriteXmlFile(filePath, p);
+			s_instance.SaveXml(filePath, p);
 		}
 
 		public static ShowerGroupTemplateProperties ReadShowerGroupTemplateProperties(string fileName, out string brandId)
@@ -87,7 +87,7 @@ namespace Priteza.Framework.XmlSerializers
 				throw new FormatException("Xml document doesn't represents shower group properties");
 			}
 			XmlElement root = doc.DocumentElement;
-			string name = FormTextValue(root, "Name");
+			string name = ReadString(root, "Name");
 			// No StringBuilder is passed, so a missing drain product just yields null and is not
 			// listed.
 			var pp = ReadShowerGroupTemplateProperties(root, out brandId, null);
@@ -112,7 +112,7 @@ namespace Priteza.Framework.XmlSerializers
 			// The 1000 values apply only if FormShowerPointProperties leaves them unchanged. The
 			// node list it returns is not used.
 			double distanceX = 1000, distanceY = 1000;
-			XmlNodeList nList = FormShowerPointProperties(root, ref distanceX, ref distanceY);
+			XmlNodeList nList = CollectSize(root, ref distanceX, ref distanceY);
 			nList = root.GetElementsByTagName(DRAIN_OBJECT_ELEMENT);
 			if (nList.Count > 0)
 			{
@@ -123,14 +123,14 @@ namespace Priteza.Framework.XmlSerializers
 					return null;
 				}
 
-				brandId = FormTextValue(eDrain, "Brand");
+				brandId = ReadString(eDrain, "Brand");
 				if(string.IsNullOrEmpty(brandId))
 				{
 					//invalid xml
 					return null;
 				}
 
-				string objId = FormTextValue(eDrain, "Id");
+				string objId = ReadString(eDrain, "Id");
 				if (string.IsNullOrEmpty(objId))
 				{
 					//invalid xml
@@ -163,12 +163,12 @@ namespace Priteza.Framework.XmlSerializers
 
 				// The writer stores a centred axis as NaN. DistanceX defaults to NaN when absent,
 				// but DistanceY defaults to 0.
-				dx = FormDoubleValue(eDrain, "DistanceX", double.NaN);
-				dy = FormDoubleValue(eDrain, "DistanceY", 0);
-				dw = FormDoubleValue(eDrain, DRAIN_WIDTH_ELEMENT, double.NaN);
+				dx = ReadDouble(eDrain, "DistanceX", double.NaN);
+				dy = ReadDouble(eDrain, "DistanceY", 0);
+				dw = ReadDouble(eDrain, DRAIN_WIDTH_ELEMENT, double.NaN);
 				// Older files without these elements get a 2.0 slope height and 4 slopes.
-				sw = FormDoubleValue(root, SLOPES_HEIGHT_ELEMENT, 2.0);
-				slopesCount = FormIntValue(root, SLOPES_COUNT_ELEMENT, 4);
+				sw = ReadDouble(root, SLOPES_HEIGHT_ELEMENT, 2.0);
+				slopesCount = ReadInt(root, SLOPES_COUNT_ELEMENT, 4);
 				// The flag is only overridden when the element exists and parses as "True" or
 				// "False". Otherwise the value set by the constructor is kept.
 				bool? useMetalProfile = null;
@@ -200,7 +200,7 @@ namespace Priteza.Framework.XmlSerializers
 			XmlDocument doc = new XmlDocument();
 			XmlElement root = doc.CreateElement(ROOT_ELEMENT_NAME);
 			doc.AppendChild(root);
-			XmlElement elem = FormNameAndFilepathElement(doc, p.Name, p.Filepath);
+			XmlElement elem = FormNameElement(doc, p.Name, p.Filepath);
 			root.AppendChild(elem);
 			FormXmlDocument(doc, root, p.Properties);
 			return doc;
@@ -218,7 +218,7 @@ namespace Priteza.Framework.XmlSerializers
 			root.AppendChild(e);
 
 			e = doc.CreateElement(SLOPES_HEIGHT_ELEMENT);
-			e.InnerText = p.SlopeHeightPercentage.ToString(FORMAT_PROVIDER);
+			e.InnerText = p.SlopeHeightPercentage.ToString(mem);
 			root.AppendChild(e);
 
 			e = doc.CreateElement(METAL_PROFILE_ELEMENT);
@@ -239,18 +239,18 @@ namespace Priteza.Framework.XmlSerializers
 			drainElement.AppendChild(drainBrandElement);
 
 			XmlElement drainDistXElement = doc.CreateElement("DistanceX");
-			drainDistXElement.InnerText = p.CenteredX?double.NaN.ToString(): p.DistanceX.ToString(FORMAT_PROVIDER);
+			drainDistXElement.InnerText = p.CenteredX?double.NaN.ToString(): p.DistanceX.ToString(mem);
 			drainElement.AppendChild(drainDistXElement);
 
 			XmlElement drainDistYElement = doc.CreateElement("DistanceY");
-			drainDistYElement.InnerText = p.CenteredY?double.NaN.ToString():p.DistanceY.ToString(FORMAT_PROVIDER);
+			drainDistYElement.InnerText = p.CenteredY?double.NaN.ToString():p.DistanceY.ToString(mem);
 			drainElement.AppendChild(drainDistYElement);
 
 			// The width is omitted when NaN, and the reader's NaN default restores the same value.
 			if (!double.IsNaN(p.DrainWidth))
 			{
 				drainDistYElement = doc.CreateElement(DRAIN_WIDTH_ELEMENT);
-				drainDistYElement.InnerText = p.DrainWidth.ToString(FORMAT_PROVIDER);
+				drainDistYElement.InnerText = p.DrainWidth.ToString(mem);
 				drainElement.AppendChild(drainDistYElement);
 			}
 
@@ -259,7 +259,7 @@ namespace Priteza.Framework.XmlSerializers
 		private static void CreateShowerPointElement(XmlElement root, ShowerDrainGroupProperties p)
 		{
 			XmlDocument doc = root.OwnerDocument;
-			root.AppendChild(FormSizeXmlElement(doc, p.Width, p.Thickness));
+			root.AppendChild(FormSizeElement(doc, p.Width, p.Thickness));
 		}
 		#endregion private methods
 	}

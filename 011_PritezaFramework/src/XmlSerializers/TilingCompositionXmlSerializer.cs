@@ -54,12 +54,12 @@ namespace Priteza.Framework.XmlSerializers
             // The composition name is used as the file name in the default folder, so it must be a
             // valid file name.
             string filePath = Path.Combine(DefaultFolderPath, data.Name + ".xml");
-            defaultSerializer.Save(filePath, data);
+            defaultSerializer.SaveXml(filePath, data);
         }
 
         public static void SaveTileComposition(string filePath, TilingComposition data)
         {
-            defaultSerializer.Save(filePath, data);
+            defaultSerializer.SaveXml(filePath, data);
         }
 
         protected override XmlDocument FormXmlDocument(TilingComposition tc, string filepath)
@@ -70,7 +70,7 @@ namespace Priteza.Framework.XmlSerializers
             retDocument.AppendChild(rootElement);
 
             //Name
-            XmlElement element = SerializeFileName(retDocument, tc.Name, filepath);
+            XmlElement element = FormNameElement(retDocument, tc.Name, filepath);
             rootElement.AppendChild(element);
 
             //TileSet
@@ -213,7 +213,7 @@ namespace Priteza.Framework.XmlSerializers
 
         public static TilingComposition ReadTileComposition(string fileName)
         {
-            return defaultSerializer.Load(fileName);
+            return defaultSerializer.ReadData(fileName);
         }
 
         protected override TilingComposition FormData(XmlDocument document, string path)
@@ -227,9 +227,9 @@ namespace Priteza.Framework.XmlSerializers
 
             XmlElement rootElement = document.DocumentElement;
 
-            string name = GetAttribute(rootElement, TilingCompositionXmlSerializer.NameElement);
+            string name = ReadString(rootElement, TilingCompositionXmlSerializer.NameElement);
 
-            var id = GetAttribute(rootElement, TileSetElement);
+            var id = ReadString(rootElement, TileSetElement);
 
             TileSet tileSet = null;
             if (!string.IsNullOrEmpty(id))
@@ -257,7 +257,7 @@ namespace Priteza.Framework.XmlSerializers
                             Enabled = value,
                         };
                     var roombaseboard = DeserializeBoard(rootElement, RoomWallboard, filename, id);
-                    roomWallProperty.TilingType = TilingTypes.CustomAreaBoard;
+                    roomWallProperty.TilingType = TilingTypes.Wallboard;
                     roomWallProperty.BaseBoard = roombaseboard;
 
                     properties.Add(roomWallProperty);
@@ -269,8 +269,8 @@ namespace Priteza.Framework.XmlSerializers
             
             retTC.TileSet = tileSet;
             // A file without EnabledTileFloor loads with the floor enabled.
-            retTC.EnabledTileFloor = GetBoolAttributeOrDefault(rootElement, TilingCompositionXmlSerializer.EnabledTileFloorElement, true);
-            string floorattr = GetAttribute(rootElement, TilingCompositionXmlSerializer.FloorTileElement);
+            retTC.EnabledTileFloor = ReadBool(rootElement, TilingCompositionXmlSerializer.EnabledTileFloorElement, true);
+            string floorattr = ReadString(rootElement, TilingCompositionXmlSerializer.FloorTileElement);
             if (!string.IsNullOrEmpty(floorattr))
             {
                 uint value = 0;
@@ -282,7 +282,7 @@ namespace Priteza.Framework.XmlSerializers
                 }
             }
 
-            string mainattr = GetAttribute(rootElement, TilingCompositionXmlSerializer.MainTileElement);
+            string mainattr = ReadString(rootElement, TilingCompositionXmlSerializer.MainTileElement);
             if (!string.IsNullOrEmpty(mainattr))
             {
                 uint value = 0;
@@ -291,7 +291,7 @@ namespace Priteza.Framework.XmlSerializers
                     retTC.MainTile = Get.TileDBManager.GetTileByID(value);
                 }
             }
-            string acceattr = GetAttribute(rootElement, TilingCompositionXmlSerializer.AccentTileElement);
+            string acceattr = ReadString(rootElement, TilingCompositionXmlSerializer.AccentTileElement);
             if (!string.IsNullOrEmpty(acceattr))
             {
                 uint value = 0;
@@ -353,15 +353,15 @@ namespace Priteza.Framework.XmlSerializers
                 var returnvalue = retTC.GetTiles();
                 if (retTC.MainTile == null)
                 {
-                    retTC.MainTile = returnvalue.MainTile;
+                    retTC.MainTile = returnvalue.mainTile;
                 }
                 if (retTC.AccentTile == null)
                 {
-                    retTC.AccentTile = returnvalue.AccentTile;
+                    retTC.AccentTile = returnvalue.accentTile;
                 }
                 if (retTC.FloorTile == null)
                 {
-                    retTC.FloorTile = returnvalue.FloorTile;
+                    retTC.FloorTile = returnvalue.floorTile;
                 }
             }
 
@@ -385,8 +385,8 @@ namespace Priteza.Framework.XmlSerializers
                 // defaults to false and the height to NaN.
                 if (Enum.TryParse(strRegionType, out regionType) == false) continue;
 
-                bool enabled = GetBoolAttributeOrDefault(node1, TilingCompositionXmlSerializer.TagAreaEnabled, false);
-                double height = GetDoubleAttributeOrDefault(node1, TilingCompositionXmlSerializer.TagRegionHeight,
+                bool enabled = ReadBool(node1, TilingCompositionXmlSerializer.TagAreaEnabled, false);
+                double height = ReadDouble(node1, TilingCompositionXmlSerializer.TagRegionHeight,
                     double.NaN);
 
                 var prop = new SanitaryAreaTilingProperties(regionType) { Enabled = enabled, RegionHeight = height };
@@ -394,13 +394,13 @@ namespace Priteza.Framework.XmlSerializers
                 // Fallback rules: a TilingType that does not parse gives Tiled. Without
                 // TilingType, UseFloorTile true gives FloorTiled and false gives CustomAreaBoard.
                 // If UseFloorTile is missing or invalid, Tiled is kept.
-                TilingTypes type = TilingTypes.Tiled;
+                TilingTypes type = TilingTypes.MainTile;
                 var typesElement = node1.GetElementsByTagName(TagTilingType);
                 if (typesElement.Count > 0)
                 {
                     if (!(typesElement[0] is XmlElement) || !Enum.TryParse((typesElement[0] as XmlElement).InnerText, out type))
                     {
-                        type = TilingTypes.Tiled;
+                        type = TilingTypes.MainTile;
                     }
                 }
                 else
@@ -413,11 +413,11 @@ namespace Priteza.Framework.XmlSerializers
                         {
                             if (useFloorTile)
                             {
-                                type = TilingTypes.FloorTiled;
+                                type = TilingTypes.FloorTile;
                             }
                             else
                             {
-                                type = TilingTypes.CustomAreaBoard;
+                                type = TilingTypes.Wallboard;
                             }
                         }
                     }
@@ -427,7 +427,7 @@ namespace Priteza.Framework.XmlSerializers
 
                 // A board is loaded only for enabled custom-board areas. Other areas get none,
                 // even if a board file exists.
-                if (prop.Enabled && prop.TilingType == TilingTypes.CustomAreaBoard)
+                if (prop.Enabled && prop.TilingType == TilingTypes.Wallboard)
                 {
                     // The area prefix matches the save name, for example "C:\x\Comp_3" for region
                     // type 3.
@@ -436,8 +436,8 @@ namespace Priteza.Framework.XmlSerializers
                 }
 
                 // Margins and snap distance default to 300 when missing.
-                prop.Margins = GetDoubleAttributeOrDefault(node1, TilingCompositionXmlSerializer.TagMargins, 300);
-                prop.MaxSnapDistance = GetDoubleAttributeOrDefault(node1, TilingCompositionXmlSerializer.TagSnapDistance, 300);
+                prop.Margins = ReadDouble(node1, TilingCompositionXmlSerializer.TagMargins, 300);
+                prop.MaxSnapDistance = ReadDouble(node1, TilingCompositionXmlSerializer.TagSnapDistance, 300);
 
                 // A missing SideFitTileType gives the enum's default value, while text that does
                 // not parse gives UseTiles. These are two separate fallbacks.
@@ -448,27 +448,27 @@ namespace Priteza.Framework.XmlSerializers
                     var fitElement = fitTypeNodes[0] as XmlElement;
                     if (fitElement == null || !Enum.TryParse(fitElement.InnerText, out sideFit))
                     {
-                        sideFit = SanitaryAreaTilingProperties.SideFitTileTypes.UseTiles;
+                        sideFit = SanitaryAreaTilingProperties.SideFitTileTypes.ToTile;
                     }
                 }
                 prop.SideFitTileType = sideFit;
 
                 // A missing or invalid TopFitTileType gives UseTiles.
-                var topFit = SanitaryAreaTilingProperties.TopFitTileTypes.UseTiles;
+                var topFit = SanitaryAreaTilingProperties.TopFitTileTypes.ToTile;
                 fitTypeNodes = node1.GetElementsByTagName(TagTopFitTileType);
                 if (fitTypeNodes.Count > 0)
                 {
                     var fitElement = fitTypeNodes[0] as XmlElement;
                     if (fitElement == null || !Enum.TryParse(fitElement.InnerText, out topFit))
                     {
-                        topFit = SanitaryAreaTilingProperties.TopFitTileTypes.UseTiles;
+                        topFit = SanitaryAreaTilingProperties.TopFitTileTypes.ToTile;
                     }
                 }
                 prop.TopFitTileType = topFit;
 
                 //Tiling Rule
                 var tilingRuleType =
-                    SanitaryAreaTilingProperties.TilingRuleTypes.RandomFrieze;
+                    SanitaryAreaTilingProperties.TilingRuleTypes.BackSide;
                 // A missing or invalid TilingRuleType gives RandomFrieze.
                 var defaultTilingRule =
                     tilingRuleType;

@@ -101,7 +101,7 @@ namespace ae
             Object3DGroup object3DGroup = new Object3DGroup();
             foreach (ObjectPart objectPart in objectPartGroup.ObjectParts)
             {
-                Object3D object3D = du.BuildObject3D(objectPart);
+                Object3D object3D = Priteza.Framework.Sanitary.ObjectBuilder.Internal.SanitaryBuilderHelper.BuildObject3D(objectPart);
                 if (assingReferenceToObjectPart)
                 {
                     object3D.Tag = objectPart;

@@ -115,7 +115,7 @@ namespace ae
             {
                 if (variationGroupIDs.Contains(selectedVariationIDsPair.Key))
                 {
-                    var dependentVariationIDs = dq.GetDependentVariationIDs(selectedVariationIDsPair.Key, selectedVariationIDsPair.Value, dependentVariations);
+                    var dependentVariationIDs = Priteza.Framework.Sanitary.Variation.DependentVariationRequest.GetDependentVariationIDs(selectedVariationIDsPair.Key, selectedVariationIDsPair.Value, dependentVariations);
                     foreach (var dependentVariationID in dependentVariationIDs)
                     {
                         if (mapObjectPartGroupByVariationGroupID.ContainsKey(dependentVariationID.VariationGroupID))

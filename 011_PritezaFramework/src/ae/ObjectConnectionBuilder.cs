@@ -95,7 +95,7 @@ namespace ae
                         saniObject.SelectedVariationIDs.Add(selectedVariationIDsPair.Key, selectedVariationIDsPair.Value);
                     }
 
-                    if (geometryVariationItem.VariationType == SanitaryVariationTypes.GEOMETRY)
+                    if (geometryVariationItem.VariationType == SanitaryVariationTypes.ObjectGeometry)
                     {
                         List<ObjectConnection> objectConnections = null;
                         isBuilded = BuildGeometryConnection(dbManager, saniObject, allObjectPartGroups,
@@ -108,7 +108,7 @@ namespace ae
                             }
                         }
                     }
-                    else if (geometryVariationItem.VariationType == SanitaryVariationTypes.GEOMETRY_OBJECT_PART_GROUP)
+                    else if (geometryVariationItem.VariationType == SanitaryVariationTypes.ObjectPartGroupGeometry)
                     {
                         isBuilded = BuildObjectPartGroupConnection(dbManager, saniObject, allObjectPartGroups,
                             internalObjectConnection, geometryVariationItem, variationObjectPartGroups
@@ -148,7 +148,7 @@ namespace ae
             {
                 if (variationGroupIDs.Contains(item.Key))
                 {
-                    var dependentVariationIDs = dq.GetDependentVariationIDs(item.Key, item.Value, dependentVariations);
+                    var dependentVariationIDs = Priteza.Framework.Sanitary.Variation.DependentVariationRequest.GetDependentVariationIDs(item.Key, item.Value, dependentVariations);
                     foreach (var dependentVariationID in dependentVariationIDs)
                     {
                         if (selectedVariationIDs.ContainsKey(dependentVariationID.VariationGroupID))
@@ -207,7 +207,7 @@ namespace ae
             {
                 selectedGeometryVariationItem.SaniObject.SelectedVariationIDs.Add(selectedVariationIDsPair.Key, selectedVariationIDsPair.Value);
             }
-            List<ObjectPart> selectedGeometryVariationItemObjectParts = du.BuildObjectParts(selectedGeometryVariationItem.SaniObject, dbManager);
+            List<ObjectPart> selectedGeometryVariationItemObjectParts = Priteza.Framework.Sanitary.ObjectBuilder.Internal.SanitaryBuilderHelper.BuildObjectParts(selectedGeometryVariationItem.SaniObject, dbManager);
             // The name is tied to the connection ID, so rebuilding the same connection replaces
             // its earlier parts instead of adding duplicates.
             string uniqueName = "@ObjectConnection-" + internalObjectConnection.ID;

@@ -86,7 +86,7 @@ namespace ae
                     // The copies below assume the build has filled the object's cached fields.
                     var buildGeometryTask = Task.Run(() =>
                     {
-                        du.BuildGeometry(saniObject);
+                        Priteza.Framework.Sanitary.ObjectBuilder.Internal.SanitaryBuilderHelper.BuildGeometry(saniObject);
                     });
                     buildGeometryTask.Wait();
                     List<TransformableObject3DPart> transformableObject3DParts = new List<TransformableObject3DPart>();

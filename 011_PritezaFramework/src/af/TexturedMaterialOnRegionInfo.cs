@@ -10,7 +10,7 @@ namespace af
     /// Groups regions that share one region material and UV transform; the region list starts empty
     /// and is filled by callers.
     /// </summary>
-    internal class TexturedMaterialOnRegionInfo : ey
+    internal class TexturedMaterialOnRegionInfo : ModelMaterialObejctInfo
     {
         public TexturedMaterialOnRegionInfo(RegionMaterial material, MaterialOwner materialOwner, AffineTransform regionUVTransform)
         {

@@ -39,6 +39,6 @@ namespace ag
         public Segment2D GlobalFaceLine { get; private set; }
         public Segment2D SegmentOnFloor { get; private set; }
         public Rectangle2D BoundsOnPlane { get; private set; }
-        public List<bl> Worktops { get; set; }
+        public List<BacksplashLayout.BacksplashRegion> Worktops { get; set; }
     }
 }

@@ -17,15 +17,15 @@ namespace ah
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
 
             List<string> items = new List<string> { frame_material, back_left_material, back_right_material };
             Dictionary<string, IDMMaterialData> materials = new Dictionary<string, IDMMaterialData> { { glass_material, glassMaterial }, { default_body_material, bodyMaterial } };
 
             foreach (string item in items)
             {
-                materials.Add(item, getMaterial(databaseID, frontShape, item));
+                materials.Add(item, GetParameterMaterial(databaseID, frontShape, item));
             }
 
             return Build(back, front, h, frontShape, materials, mainMaterial);
@@ -49,11 +49,11 @@ namespace ah
             double length = front.Length;
             if (length < x + y + 2 * (plateDistance + vThickness + bottomClearance)) return null;
             if (defaultMaterial == null) defaultMaterial = IDMMaterialBuilder.Instance.GetHelperMaterialData();
-            IDMMaterialData databaseMaterial = getOrDefault(default_body_material, materials, defaultMaterial);
-            IDMMaterialData bestMaterial = getOrDefault(glass_material, materials, databaseMaterial);
-            getOrDefault(back_left_material, materials, databaseMaterial);
+            IDMMaterialData databaseMaterial = GetMaterial(default_body_material, materials, defaultMaterial);
+            IDMMaterialData bestMaterial = GetMaterial(glass_material, materials, databaseMaterial);
+            GetMaterial(back_left_material, materials, databaseMaterial);
             // The bevels use the back_right material; the back_left lookup result is not used.
-            IDMMaterialData frameMaterial = getOrDefault(back_right_material, materials, databaseMaterial);
+            IDMMaterialData frameMaterial = GetMaterial(back_right_material, materials, databaseMaterial);
             Object3DGroup result = GetPlateWithFrame(back, front, databaseMaterial, h, x, y, z, w, fThickness, 0.0, null);
             Vector2D direction = ((StreightLine2D)front).GetNormalizedVector();
             Vector2D inward = -((StreightLine2D)front).Normal;
@@ -67,23 +67,23 @@ namespace ah
                 // mirrors it, so the two meet the panel edges from opposite sides.
                 Vector2D bevelDirection = plateDistance * direction - fThickness * inward;
                 bevelDirection.Normalize();
-                MaterialObejct3D leftBevel = getPolyMat(startPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, forward: true);
+                MaterialObejct3D leftBevel = CreatePlane(startPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, flip: true);
                 result.Children.Add(leftBevel);
                 Point3D rightStartPoint = new Point3D(((StreightLine2D)front).P2 - y * direction, z);
                 bevelDirection = -(plateDistance * direction + fThickness * inward);
                 bevelDirection.Normalize();
-                MaterialObejct3D rightBevel = getPolyMat(rightStartPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, forward: false);
+                MaterialObejct3D rightBevel = CreatePlane(rightStartPoint, new Vector3D(bevelDirection.X, bevelDirection.Y, 0.0), Vector3D.OrtZ, bevelWidth, h - z - w, frameMaterial, flip: false);
                 result.Children.Add(rightBevel);
                 Point3D topStartPoint = new Point3D(((StreightLine2D)front).P1 + x * direction, h - w);
                 // Top and bottom bevels slope in height instead of along the front; the sign of
                 // the Z part points each one towards the panel.
                 Vector3D simpleVector = new Vector3D(-fThickness * inward, 0.0) - plateDistance * Vector3D.OrtZ;
                 simpleVector.Normalize();
-                MaterialObejct3D topBevel = getPolyMat(topStartPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, forward: false);
+                MaterialObejct3D topBevel = CreatePlane(topStartPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, flip: false);
                 result.Children.Add(topBevel);
                 simpleVector = new Vector3D(-fThickness * inward, 0.0) + plateDistance * Vector3D.OrtZ;
                 simpleVector.Normalize();
-                MaterialObejct3D bottomBevel = getPolyMat(startPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, forward: true);
+                MaterialObejct3D bottomBevel = CreatePlane(startPoint, new Vector3D(direction, 0.0), simpleVector, length - x - y, bevelWidth, frameMaterial, flip: true);
                 result.Children.Add(bottomBevel);
             }
             double panelLength = length - x - y;

@@ -21,8 +21,8 @@ namespace ah
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, 0.0);
             // The edge-distance attribute is passed on as the glass inset from the front line.
             double edgeDistance = getDoorAttributeValue(frontShape, AttrNameDict.ED, 0.0);
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial :getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial :GetParameterMaterial(databaseID, frontShape, default_body_material);
             return BuildSimpleSideAccessWithBottom(back, front, h, bodyMaterial, glassMaterial, x, y, fThickness, edgeDistance);
         }
         private Object3D BuildSimpleSideAccessWithBottom(Segment2D back, Segment2D front, double h, IDMMaterialData bodyMaterial, IDMMaterialData glassMaterial, double downFrame, double upFrame, double fThickness, double offsetTop)

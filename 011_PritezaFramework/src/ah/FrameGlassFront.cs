@@ -18,8 +18,8 @@ namespace ah
             double rightFrame = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, 0.0);
             double downFrame = getDoorAttributeValue(frontShape, AttrNameDict.DOWN_FRAME, 0.0);
             double upFrame = getDoorAttributeValue(frontShape, AttrNameDict.UP_FRAME, 0.0);
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
             return Build(back, front, bodyMaterial, h, leftFrame, rightFrame, downFrame, upFrame, glassMaterial);
         }
         /// <summary>

@@ -25,10 +25,10 @@ namespace ah
                 dictionary.Add(item, getDoorAttributeValue(frontShape, item, 0.0));
             }
 
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
             // back_left is the frame material for this front; only three keys are stored.
-            Dictionary<string, IDMMaterialData> materials = new Dictionary<string, IDMMaterialData> { { glass_material, glassMaterial }, { default_body_material, bodyMaterial }, { back_left_material, getMaterial(databaseID, frontShape, back_left_material) } };
+            Dictionary<string, IDMMaterialData> materials = new Dictionary<string, IDMMaterialData> { { glass_material, glassMaterial }, { default_body_material, bodyMaterial }, { back_left_material, GetParameterMaterial(databaseID, frontShape, back_left_material) } };
 
             return Build(back, front, h, frontShape, materials, mainMaterial);
         }
@@ -53,9 +53,9 @@ namespace ah
             // cell on each side.
             if (h < downFrame + upFrame + 2.0 * (edgeDistance + rowSpace + cellHeight)) return null;
             if (defaultMaterial == null) defaultMaterial = IDMMaterialBuilder.Instance.GetHelperMaterialData();
-            IDMMaterialData bodyMaterial = getOrDefault(default_body_material, materials, defaultMaterial);
-            IDMMaterialData glassMaterial = getOrDefault(glass_material, materials, bodyMaterial);
-            IDMMaterialData frameMaterial = getOrDefault(back_left_material, materials, bodyMaterial);
+            IDMMaterialData bodyMaterial = GetMaterial(default_body_material, materials, defaultMaterial);
+            IDMMaterialData glassMaterial = GetMaterial(glass_material, materials, bodyMaterial);
+            IDMMaterialData frameMaterial = GetMaterial(back_left_material, materials, bodyMaterial);
             Object3DGroup result = GetPlateWithFrame(back, front, bodyMaterial, h, leftFrame, rightFrame, downFrame, upFrame, thickness, edgeDistance, frameMaterial);
             // Without any grid attribute only the plain framed plate is returned.
             if (columns == 0 && cellWidth == 0.0 && rows == 0 && cellHeight == 0.0) return result;

@@ -16,8 +16,8 @@ namespace ah
     {
         public override Object3D Build(string databaseID, Segment2D back, Segment2D front, double h, IDMFrontShape frontShape, IDMMaterialData mainMaterial)
         {
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
 
             // Dictionary.Add throws on a repeated key, so these names must differ from each other
             // and from the glass and body keys added below.
@@ -26,7 +26,7 @@ namespace ah
 
             foreach (string item in items)
             {
-                materials.Add(item, getMaterial(databaseID, frontShape, item));
+                materials.Add(item, GetParameterMaterial(databaseID, frontShape, item));
             }
 
             return Build(back, front, h, frontShape, materials, mainMaterial);
@@ -52,8 +52,8 @@ namespace ah
             double length = front.Length;
             if (length < x + y + 2 * edgeDistance) return null;
             if (defaultMaterial == null) defaultMaterial = IDMMaterialBuilder.Instance.GetHelperMaterialData();
-            IDMMaterialData databaseMaterial = getOrDefault(default_body_material, materials, defaultMaterial);
-            IDMMaterialData bestMaterial = getOrDefault(glass_material, materials, databaseMaterial);
+            IDMMaterialData databaseMaterial = GetMaterial(default_body_material, materials, defaultMaterial);
+            IDMMaterialData bestMaterial = GetMaterial(glass_material, materials, databaseMaterial);
 
             // Both attributes default to -1, so the split branch runs only when at least one of
             // them is set to zero or more.
@@ -62,7 +62,7 @@ namespace ah
                 Object3DGroup result = new Object3DGroup();
                 // With glass the split body gets thickness 0.0 and the pane built below fills the
                 // opening instead.
-                Object3D body = BuildHalfSimpleSplit(back, front, defaultMaterial, h, x, y, z, w, z2 > 0 || z1 < 0, z2, frontShape.GLASS == 1 ? 0.0 : fThickness);
+                Object3D body = BuildFramedPanel(back, front, defaultMaterial, h, x, y, z, w, z2 > 0 || z1 < 0, z2, frontShape.GLASS == 1 ? 0.0 : fThickness);
                 result.Children.Add(body);
                 if (frontShape.GLASS == 1 && bestMaterial != null)
                 {
@@ -87,7 +87,7 @@ namespace ah
                 return result;
             }
             // Without a split the front is a plain plate inside the four frames.
-            return getGeneralPlateGeometry(back, front, defaultMaterial, h, x, y, z, w, true);
+            return BuildFramedPanel(back, front, defaultMaterial, h, x, y, z, w, true);
         }
     }
 }

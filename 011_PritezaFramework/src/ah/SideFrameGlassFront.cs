@@ -16,8 +16,8 @@ namespace ah
             double x = getDoorAttributeValue(frontShape, AttrNameDict.LEFT_FRAME, 0.0);
             double y = getDoorAttributeValue(frontShape, AttrNameDict.RIGHT_FRAME, 0.0);
             double fThickness = getDoorAttributeValue(frontShape, AttrNameDict.THICKNESS, 0.0);
-            IDMMaterialData glassMaterial = getGlassMaterial(databaseID, frontShape, mainMaterial);
-            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : getMaterial(databaseID, frontShape, default_body_material);
+            IDMMaterialData glassMaterial = GetFrontMaterial(databaseID, frontShape, mainMaterial);
+            IDMMaterialData bodyMaterial = mainMaterial != null ? mainMaterial : GetParameterMaterial(databaseID, frontShape, default_body_material);
             return Build(back, front, h, bodyMaterial, glassMaterial, x, y, fThickness);
         }
 

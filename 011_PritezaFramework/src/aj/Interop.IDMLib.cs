@@ -5,9 +5,9 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using IDMFrontDivisions = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions;
 
-namespace aj
+namespace CommonClasses
 {
-    internal partial class cvOWd
+    internal partial class FrontDivisionsBuilder
     {
         /// <summary>
         /// Creates the front divisions of a rail scraper from the ending of its model name.
@@ -15,20 +15,20 @@ namespace aj
         /// <param name="idmObject"></param>
         /// <param name="modelname"></param>
         /// <returns>null if the model is not known.</returns>
-        private static IDMFrontDivisions CreateRailScraperFront(IDMObject idmObject, string modelname)
+        private static IDMFrontDivisions FrontDivisionsForGGB(IDMObject idmObject, string modelname)
         {
             // This call runs before any model check, so it also runs when the method ends up
             // returning null for an unknown model.
-            gip(idmObject, IDMEquipmentTypes.SchienenAbstreifer);
+            AddEquipment(idmObject, IDMEquipmentTypes.SchienenAbstreifer);
 
             // This layout is built up front and used only by the 172, 200, 214, 229 and 236
             // families. The 179, 207 and 221 families build their own with 359 in place of 287 and
             // leave this one unused.
-            IDMFrontDivisions frontDivisions = gkc(287, KpQraZKpQraZ, 3);
+            IDMFrontDivisions frontDivisions = FrontDivisionsForGGA(287, DefaultDoorWidth, 3);
 
 
             // Every branch edits only the first division of the first group. The other divisions
-            // keep whatever gkc produced.
+            // keep whatever FrontDivisionsForGGA produced.
             IDMFrontDivision division = frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
 
 
@@ -79,7 +79,7 @@ namespace aj
             // below.
             if (modelname.EndsWith("59200-1"))
             {
-                jO2yvZ(division, gXMScgXMSc,
+                jO2yvZ(division, DefaultClearance,
                     598 - u8N3ZZu8N3ZZ, 149);
                 return frontDivisions;
             }
@@ -108,7 +108,7 @@ namespace aj
             if (modelname.EndsWith("45214-1"))
             {
                 gmh(division,
-                    gXMScgXMSc - 6,
+                    DefaultClearance - 6,
                         465 - u8N3ZZu8N3ZZ, 431,
                         IDMFrontCellTypes.FRONT_CELL_DUCT,
                         1);
@@ -132,7 +132,7 @@ namespace aj
             {
                 gmc(division,
                     16,
-                    386, 55, KpQraZKpQraZ,
+                    386, 55, DefaultDoorWidth,
                     u8N3ZZu8N3ZZ,
                         2);
                 return frontDivisions;
@@ -149,10 +149,10 @@ namespace aj
             if (modelname.EndsWith("45229-1"))
             {
                 jO2yvZ(division, 50, 464 - u8N3ZZu8N3ZZ, 87);
-                // These variants need two calls. jO2yvZ sets the base cells and gmi then applies a
+                // These variants need two calls. jO2yvZ sets the base cells and InsertFrontCell then applies a
                 // second setting to the same division, so the order of the two calls is kept as it
                 // stands.
-                gmi(division, 576,
+                InsertFrontCell(division, 576,
                         1);
                 return frontDivisions;
             }
@@ -168,7 +168,7 @@ namespace aj
             if (modelname.EndsWith("59229-1"))
             {
                 jO2yvZ(division, 50, 599 - u8N3ZZu8N3ZZ, 97);
-                gmi(division, 431,
+                InsertFrontCell(division, 431,
                         1);
                 return frontDivisions;
             }
@@ -189,7 +189,7 @@ namespace aj
             if (modelname.EndsWith("38236-1"))
             {
                 jO2yvZ(division, 50, 393 - u8N3ZZu8N3ZZ, 84);
-                gmi(division, KpQraZKpQraZ,
+                InsertFrontCell(division, DefaultDoorWidth,
                         2);
                 return frontDivisions;
             }
@@ -206,7 +206,7 @@ namespace aj
             {
                 gmh(division,
                     62 + 1,
-                    465 - u8N3ZZu8N3ZZ, KpQraZKpQraZ,
+                    465 - u8N3ZZu8N3ZZ, DefaultDoorWidth,
                         IDMFrontCellTypes.FRONT_CELL_DUCT,
                         2);
                 return frontDivisions;
@@ -237,7 +237,7 @@ namespace aj
             {
                 // This family needs the 359 layout, so it builds a new one here instead of editing
                 // the 287 layout made above.
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 jO2yvZ(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
 
                      400 - u8N3ZZu8N3ZZ, 154);
@@ -245,7 +245,7 @@ namespace aj
             }
             if (modelname.EndsWith("45179"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 jO2yvZ(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
                      470 - u8N3ZZu8N3ZZ, 84);
                 return f;
@@ -257,7 +257,7 @@ namespace aj
             // [LSG59207-01|1318207]
             if (modelname.EndsWith("38207"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmc(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
@@ -268,7 +268,7 @@ namespace aj
             }
             if (modelname.EndsWith("45207"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmh(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     69,
@@ -279,7 +279,7 @@ namespace aj
             }
             if (modelname.EndsWith("59207"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmh(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     50,
@@ -294,7 +294,7 @@ namespace aj
             //[LSG59221-01|1318221]
             if (modelname.EndsWith("38221"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmc(f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
                     385, 54, 576,
@@ -304,7 +304,7 @@ namespace aj
             }
             if (modelname.EndsWith("45221"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmh(f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     136,
                     465 - u8N3ZZu8N3ZZ, 431,
@@ -314,7 +314,7 @@ namespace aj
             }
             if (modelname.EndsWith("59221"))
             {
-                IDMFrontDivisions f = gkc(359, KpQraZKpQraZ, 3);
+                IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
                 gmh(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     78,
@@ -324,63 +324,63 @@ namespace aj
                 return (f);
             }
 
-            // An unknown model ends here. Callers must handle null, and by this point gip has
+            // An unknown model ends here. Callers must handle null, and by this point AddEquipment has
             // already run.
             return null;
         }
 
         /// <summary>
-        /// Builds a layout from an explicit list of cells, one UtjcAZ entry per cell, in list
+        /// Builds a layout from an explicit list of cells, one Intermediate entry per cell, in list
         /// order. Exact names are compared with ==, so only those exact strings match. The "214"
         /// branch instead matches any name ending in "214", and because it runs before the
         /// "LSG60229-101" and "LSG60236-01" checks, it is tested ahead of them.
         /// </summary>
-        private static IDMFrontDivisions CreateFrontByCellList(string modelname)
+        private static IDMFrontDivisions FrontDivisionsForLSG(string modelname)
         {
             //LSG60200-01
             if (modelname == "LSG60200-01")
             {
-                return bsG35Z(new List<UtjcAZ>()
+                return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                    new UtjcAZ(359, 0, 0),
-                    new UtjcAZ(359, 1, 1),
-                    new UtjcAZ(1178, 3, -1),
+                    new Intermediate(359, 0, 0),
+                    new Intermediate(359, 1, 1),
+                    new Intermediate(1178, 3, -1),
                     });
             }
 
             //LSG60214-01
             if (modelname.EndsWith("214"))
             {
-                return bsG35Z(new List<UtjcAZ>()
+                return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                    new UtjcAZ(359, 0, 0),
-                    new UtjcAZ(359, 1, 1),
-                    new UtjcAZ(1323, 3, -1),
+                    new Intermediate(359, 0, 0),
+                    new Intermediate(359, 1, 1),
+                    new Intermediate(1323, 3, -1),
                     });
             }
 
             //LSG60229-101
             if (modelname == "LSG60229-101")
             {
-                return bsG35Z(new List<UtjcAZ>()
+                return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                    new UtjcAZ(359, 0, 0),
-                    new UtjcAZ(359, 1, 1),
-                    new UtjcAZ(1178, 3, -1),
+                    new Intermediate(359, 0, 0),
+                    new Intermediate(359, 1, 1),
+                    new Intermediate(1178, 3, -1),
 
-                    new UtjcAZ(287, IDMFrontCellTypes.FRONT_CELL_EMPTY, -1, 0)
+                    new Intermediate(287, IDMFrontCellTypes.FRONT_CELL_EMPTY, -1, 0)
                     });
             }
 
             //LSG60236-01
             if (modelname == "LSG60236-01")
             {
-                return bsG35Z(new List<UtjcAZ>()
+                return FrontDivisionsForSegments(new List<Intermediate>()
                     {
-                    new UtjcAZ(359, 0, 0),
-                    new UtjcAZ(359, 0, 0),
-                    new UtjcAZ(1178, 5, 11),
-                    new UtjcAZ(354, IDMFrontCellTypes.FRONT_CELL_DUCT, -1, 0)
+                    new Intermediate(359, 0, 0),
+                    new Intermediate(359, 0, 0),
+                    new Intermediate(1178, 5, 11),
+                    new Intermediate(354, IDMFrontCellTypes.FRONT_CELL_DUCT, -1, 0)
                     });
             }
 
@@ -392,11 +392,11 @@ namespace aj
         /// <summary>
         /// Picks the layout by the ending of the name. The first matching suffix wins.
         /// </summary>
-        private static IDMFrontDivisions CreateFrontByOuterSize(string modelname)
+        private static IDMFrontDivisions FrontDivisionsForPS4(string modelname)
         {
             if (modelname.EndsWith("143"))
             {
-                return gjc
+                return FrontDivisionsForPU
                     (X1SxEX1SxE,
                     38,
                     0
@@ -408,7 +408,7 @@ namespace aj
             // both match the same name.
             if (modelname.EndsWith("200-01"))
             {
-                return gjd
+                return CreateFlangeWebFlange
                     (X1SxEX1SxE,
                     34,
                     576,
@@ -418,7 +418,7 @@ namespace aj
 
             if (modelname.EndsWith("214-01"))
             {
-                return gjd(X1SxEX1SxE, 34, KpQraZKpQraZ, 0, 2);
+                return CreateFlangeWebFlange(X1SxEX1SxE, 34, DefaultDoorWidth, 0, 2);
             }
 
 
@@ -427,7 +427,7 @@ namespace aj
             {
                 // For this family the outer size is passed as a literal 758, not as X1SxEX1SxE as
                 // in the branches above.
-                return gjd(758, 42,
+                return CreateFlangeWebFlange(758, 42,
                         936,
                         0, 0);
             }
@@ -436,7 +436,7 @@ namespace aj
             //LSG65207-01
             if (modelname.EndsWith("207"))
             {
-                return gjd(758,
+                return CreateFlangeWebFlange(758,
                     38,
                     1178,
                     0, 0);
@@ -445,7 +445,7 @@ namespace aj
             // along with different following values.
             if (modelname.EndsWith("207-01"))
             {
-                return gjd(1364,
+                return CreateFlangeWebFlange(1364,
                         34,
                         576,
                         0, 1);
@@ -454,16 +454,16 @@ namespace aj
             //LSG65221-01
             if (modelname.EndsWith("221"))
             {
-                return gjd(758,
+                return CreateFlangeWebFlange(758,
                     37,
                     1323,
                     0, 0);
             }
             if (modelname.EndsWith("221-01"))
             {
-                return gjd(1364,
+                return CreateFlangeWebFlange(1364,
                         34,
-                        KpQraZKpQraZ,
+                        DefaultDoorWidth,
                         0, 2);
             }
 
@@ -475,21 +475,21 @@ namespace aj
         /// Handles the "-03" and "-103" variants. Each branch builds two 359-wide entries and then
         /// adjusts the first division of the first group.
         /// </summary>
-        private static IDMFrontDivisions CreateFrontVariant03(string modelname)
+        private static IDMFrontDivisions FrontDivisionsForLGB59(string modelname)
         {
             //LSG60143-03
             if (modelname.EndsWith("143-03"))
             {
-                // This branch subtracts gii from 609. Other branches subtract gil or u8N3ZZu8N3ZZ,
+                // This branch subtracts MarginLeft from 609. Other branches subtract MarginBottom or u8N3ZZu8N3ZZ,
                 // so the subtrahend differs from branch to branch and must be kept per branch.
-                return gjg(new List<int>() { 359, 359 }, 609 - gii);
+                return CreateStandardWithLip(new List<int>() { 359, 359 }, 609 - MarginLeft);
             }
 
             //LSG60200-03
             if (modelname.EndsWith("200-03"))
             {
-                IDMFrontDivisions t = gjg(new List<int>() { 359, 359 }, 604 - gil);
-                gmi(t.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions t = CreateStandardWithLip(new List<int>() { 359, 359 }, 604 - MarginBottom);
+                InsertFrontCell(t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     576,
                         1);
                 return t;
@@ -499,9 +499,9 @@ namespace aj
             //LSG60214-03
             if (modelname.EndsWith("214-03"))
             {
-                IDMFrontDivisions t = gjg(new List<int>() { 359, 359 }, 604 - u8N3ZZu8N3ZZ);
-                gmi(t.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    KpQraZKpQraZ,
+                IDMFrontDivisions t = CreateStandardWithLip(new List<int>() { 359, 359 }, 604 - u8N3ZZu8N3ZZ);
+                InsertFrontCell(t.FRONT_GROUP[0].FRONT_DIVISION[0],
+                    DefaultDoorWidth,
                         2);
                 return t;
             }
@@ -509,12 +509,12 @@ namespace aj
             //LSG60229-103
             if (modelname.EndsWith("229-103"))
             {
-                // Unlike the neighbouring branches, this one builds with giv and sets the division
-                // through tQQaq instead of gjg followed by gmi.
-                IDMFrontDivisions t = giv(new List<int>() { 359, 359 });
+                // Unlike the neighbouring branches, this one builds with FrontDivisionsForDoors and sets the division
+                // through tQQaq instead of CreateStandardWithLip followed by InsertFrontCell.
+                IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
                 tQQaq(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    607, gXMScgXMSc, KpQraZKpQraZ, u8N3ZZu8N3ZZ,
+                    607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ,
                     2);
                 return t;
             }
@@ -523,8 +523,8 @@ namespace aj
             //LSG60236-103
             if (modelname.EndsWith("236-103"))
             {
-                IDMFrontDivisions t = gjg(new List<int>() { 359, 359 }, 604 - u8N3ZZu8N3ZZ);
-                gmi(t.FRONT_GROUP[0].FRONT_DIVISION[0],
+                IDMFrontDivisions t = CreateStandardWithLip(new List<int>() { 359, 359 }, 604 - u8N3ZZu8N3ZZ);
+                InsertFrontCell(t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     936, 2);
                 return t;
             }
@@ -534,41 +534,41 @@ namespace aj
 
         /// <summary>
         /// Handles the "-51", "-01" and "-102" variants. The first matching suffix returns. Names
-        /// ending "200-01" or "214-01" also match in CreateFrontByOuterSize, so which layout such a
+        /// ending "200-01" or "214-01" also match in FrontDivisionsForPS4, so which layout such a
         /// name gets depends on which method the caller tries first.
         /// </summary>
-        private static IDMFrontDivisions CreateFrontVariant51(string modelname)
+        private static IDMFrontDivisions FrontDivisionsForLGB45(string modelname)
         {
             //LSG60143-51
             if (modelname.EndsWith("143-51"))
             {
-                // The third width here is gXMScgXMSc rather than a literal, so this layout has
+                // The third width here is DefaultClearance rather than a literal, so this layout has
                 // three entries.
-                return gjg(new List<int>() { 359, 359, gXMScgXMSc }, 465 - gii);
+                return CreateStandardWithLip(new List<int>() { 359, 359, DefaultClearance }, 465 - MarginLeft);
             }
 
             //LSG60172-51
             if (modelname.EndsWith("172-51"))
             {
-                // The gik subtracted here is passed again as the last argument of gmb below, so
+                // The MarginTop subtracted here is passed again as the last argument of gmb below, so
                 // the two uses must stay in step.
-                IDMFrontDivisions t = gjg(new List<int>() { 359 }, 460 - gik);
+                IDMFrontDivisions t = CreateStandardWithLip(new List<int>() { 359 }, 460 - MarginTop);
 
                 gmb(t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
                     598,
                     187,
-                        gik);
+                        MarginTop);
                 return t;
             }
 
             //LSG60200-01
             if (modelname.EndsWith("200-01"))
             {
-                IDMFrontDivisions t = giv(new List<int>() { 359, 359 });
+                IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
                 tQQaq(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    466, gXMScgXMSc, new UtjcAZ(576, 1, -1), gil
+                    466, DefaultClearance, new Intermediate(576, 1, -1), MarginBottom
                     );
                 return t;
             }
@@ -577,10 +577,10 @@ namespace aj
             //LSG60214-01
             if (modelname.EndsWith("214-01"))
             {
-                IDMFrontDivisions t = giv(new List<int>() { 359, 359 });
+                IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
                 tQQaq(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    466, gXMScgXMSc, new UtjcAZ(KpQraZKpQraZ, 2, -1),
+                    466, DefaultClearance, new Intermediate(DefaultDoorWidth, 2, -1),
                     u8N3ZZu8N3ZZ
                     );
                 return t;
@@ -589,10 +589,10 @@ namespace aj
             //LSG60229-102
             if (modelname.EndsWith("229-102"))
             {
-                IDMFrontDivisions t = giv(new List<int>() { 359, 359 });
+                IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
                 tQQaq(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    467, 71, new UtjcAZ(936, 2, -1),
+                    467, 71, new Intermediate(936, 2, -1),
                     u8N3ZZu8N3ZZ
                     );
                 return t;

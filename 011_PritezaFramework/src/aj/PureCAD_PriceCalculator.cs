@@ -1,62 +1,59 @@
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
-namespace aj
+namespace CommonClasses
 {
     using System;
     using System.Collections.Generic;
     using Priteza.Datamodel;
     using Priteza.Datamodel.IDM;
-    using Priteza.Datamodel.IDM.Enums;
-    using Priteza.DrawingEngine;
-    using Priteza.DrawingEngine.Wpf;
     using Priteza.Utils;
 
-    internal partial class PureCAD_PriceCalculator
+    internal partial class FrontDivisionsBuilder
     {
         /// <summary>
         /// Picks a front layout by matching the end of the model code. Returns null when no suffix
         /// matches, so callers must handle null.
         /// </summary>
-        private static IDMFrontDivisions _CREATE_225_74(string model)
+        private static IDMFrontDivisions FrontDivisionsForPGI1(string model)
         {
             // Each suffix is matched at most once because every branch returns. Only the first
             // matching suffix decides the layout.
             if (model.EndsWith("143-75"))
             {
-                return createf(STONE_SIZE, 38);
+                return FrontDivisionsForPU(X1SxEX1SxE, 38);
             }
             else if (model.EndsWith("200-75"))
             {
-                return createfa(STONE_SIZE, 34, 576, 0, 1);
+                return CreateFlangeWebFlange(X1SxEX1SxE, 34, 576, 0, 1);
                 
             }
             else if (model.EndsWith("214-75"))
             {
-                return createfa(STONE_SIZE, 34, CLR_SIZE, 0, 2);
+                return CreateFlangeWebFlange(X1SxEX1SxE, 34, DefaultDoorWidth, 0, 2);
                 
             }
             else if (model.EndsWith("214-85"))
             {
-                return createfa(686, 37, 1323, 1, 0);
+                return CreateFlangeWebFlange(686, 37, 1323, 1, 0);
                 
             }
             else if (model.EndsWith("214-86"))
             {
                 // The list holds the door widths from left to right. The other arguments are the
                 // same as in the "214-87" layout below, which keeps the two variants in line.
-                return createf(new List<int> { 359, 287 }, 1323, 40, 37, 1, 0);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 1323, 40, 37, 1, 0);
                 
             }
             // This starts a new if rather than an else. The effect is the same, because every
             // earlier branch has already returned.
             if (model.EndsWith("214-87"))
             {
-                return createf(new List<int> { 359, LT_GREY, LT_GREY }, 1323, 40, 37, 1, 0);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 1323, 40, 37, 1, 0);
                 
             }
             else if (model.EndsWith("207-75"))
             {
-                return createfa(1364, 34, 576, 0, 1);
+                return CreateFlangeWebFlange(1364, 34, 576, 0, 1);
                 
             }
             else if (model.EndsWith("207-85") || model.EndsWith("207-88"))
@@ -64,29 +61,29 @@ namespace aj
                 // This branch is reached only for "207-85" or "207-88", so checking "85" without
                 // the hyphen is enough. "85" gives 2 and "88" gives 0.
                 int door = model.EndsWith("85") ? 2 : 0;
-                return createfa(758, 38, 1178, door, 0);
+                return CreateFlangeWebFlange(758, 38, 1178, door, 0);
                 
             }
             else if (model.EndsWith("221-75"))
             {
-                return createfa(1364, 34, CLR_SIZE, 0, 2);
+                return CreateFlangeWebFlange(1364, 34, DefaultDoorWidth, 0, 2);
                 
             }
             else if (model.EndsWith("221-85") || model.EndsWith("221-88"))
             {
                 // Same rule as for 207: "221-85" gives 2 and "221-88" gives 0.
                 int door = model.EndsWith("85") ? 2 : 0;
-                return createfa(758, 37, 1323, door, 0);
+                return CreateFlangeWebFlange(758, 37, 1323, door, 0);
                 
             }
             else if (model.EndsWith("221-86"))
             {
-                return createf(new List<int> { 359, 359 }, 1323, 40, 37, 1, 0);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 1323, 40, 37, 1, 0);
                 
             }
             else if (model.EndsWith("221-87"))
             {
-                return createf(new List<int> { 359, 178, 178 }, 1323, 40, 37, 1, 0);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 1323, 40, 37, 1, 0);
                 
             }
             // These suffixes are honoured only for PGI103 models. Any other model ending in
@@ -97,27 +94,27 @@ namespace aj
             {
                 if (model.EndsWith("200-85"))
                 {
-                    return createfa(686, 38, 1178, 1, 0);
+                    return CreateFlangeWebFlange(686, 38, 1178, 1, 0);
                     
                 }
                 else if (model.EndsWith("200-86"))
                 {
-                    return createf(new List<int> { 359, 287 }, 1178, 40, 38, 1, 0);
+                    return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 1178, 40, 38, 1, 0);
                     
                 }
                 else if (model.EndsWith("200-87"))
                 {
-                    return createf(new List<int> { 359, LT_GREY, LT_GREY }, 1178, 40, 38, 1, 0);
+                    return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 1178, 40, 38, 1, 0);
                     
                 }
                 else if (model.EndsWith("207-86"))
                 {
-                    return createf(new List<int> { 359, 359 }, 1178, 40, 38, 1, 0);
+                    return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 1178, 40, 38, 1, 0);
                     
                 }
                 else if (model.EndsWith("207-87"))
                 {
-                    return createf(new List<int> { 359, 178, 178 }, 1178, 40, 38, 1, 0);
+                    return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 1178, 40, 38, 1, 0);
                     
                 }
             }
@@ -130,61 +127,61 @@ namespace aj
         /// doors and then replace the content of the first division of the first group. That relies
         /// on the creator always producing at least one group with at least one division.
         /// </summary>
-        private static IDMFrontDivisions _CREATE_225_132(IDMObject iDm, string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB59(IDMObject iDm, string model)
         {
             if (model.EndsWith("104-01"))
             {
                 // Only this branch writes to iDm. Every other branch leaves the object untouched,
                 // so the side effect belongs to the "104-01" layout alone.
-                setO(iDm, IDMEquipmentTypes.FRONT_1);
-                return createfcs(936, 1);
+                AddEquipment(iDm, IDMEquipmentTypes.FRONT_1);
+                return FrontDivisionsForOneDoor(936, 1);
             }
             else if (model.EndsWith("143-01"))
             {
                 // Leaves are listed in order. Here a leaf with widths set by the numbers is
                 // followed by a plain compartment below it.
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 1),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT) 
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(964, 0, 1),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT) 
 				});
                 
             }
             else if (model.EndsWith("143-11"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(354, 0, 1),
-					new UtDivisionLeaf(964, 0, 1)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(354, 0, 1),
+					new Intermediate(964, 0, 1)
 				});
                 
             }
             else if (model.EndsWith("143-02"))
             {
-                return createfg(354, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                return FrontDivisionsForRSGA(354, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 
             }
             else if (model.EndsWith("172-02"))
             {
-                IDMFrontDivisions doors = createfg(287, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions doors = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 // This overwrites the first division of the first group with a 354 compartment.
                 // The order is required: it must run after createfg has built the group.
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return doors;
                 
             }
             else if (model.EndsWith("172-12"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(720, 2, 1),
-					new UtDivisionLeaf(889, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(720, 2, 1),
+					new Intermediate(889, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
 				});
                 
             }
             else if (model.EndsWith("200-01"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(576, 1, 1),
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(576, 1, 1),
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 
             }
@@ -193,62 +190,62 @@ namespace aj
                 // Two equal doors are built first. Only the first division is then split into a
                 // 964 part and a 354 safe compartment, so the second door keeps the default
                 // content from createf.
-                IDMFrontDivisions doors = createf(new List<int> { 287, 287 });
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
             }
             else if (model.EndsWith("200-25"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 1),
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(964, 0, 1),
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 
             }
             else if (model.EndsWith("214-01"))
             {
-                IDMFrontDivisions doors = createff(576, LT_GREY, 1, 1);
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                IDMFrontDivisions doors = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
             }
             else if (model.EndsWith("214-22"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(CLR_SIZE, 2, 1),
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(DefaultDoorWidth, 2, 1),
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 
             }
             else if (model.EndsWith("214-02"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 287, 287, LT_GREY });
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 287, 287, DefaultClearance });
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                    new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
             }
             else if (model.EndsWith("214-03"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 576, LT_GREY });
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 576, DefaultClearance });
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
@@ -257,11 +254,11 @@ namespace aj
             {
                 // After this call the first division holds a 431 tray above a 354 safe
                 // compartment, in place of the compartment given to createfg.
-                IDMFrontDivisions doors = createfg(287, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(431, IDMFrontCellTypes.FRONT_DIV_TRAY),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                IDMFrontDivisions doors = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(431, IDMFrontCellTypes.FRONT_DIV_TRAY),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
@@ -271,54 +268,54 @@ namespace aj
                 // The "229-101" suffix is distinct from the "-01" suffixes above: it ends in
                 // "101", which matches neither "104-01", "143-01" nor "200-01". A new "-01" suffix
                 // ending in "101" would still need to be placed with care.
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(576, 1, 1),
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE),
-					new UtDivisionLeaf(287, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(576, 1, 1),
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors),
+					new Intermediate(287, IDMFrontCellTypes.Flap_Doors)
 				});
                 
             }
             else if (model.EndsWith("229-102"))
             {
-                var doors = createf(new List<int> { 287, 287 });
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE),
-					new UtDivisionLeaf(287, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                var doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors),
+					new Intermediate(287, IDMFrontCellTypes.Flap_Doors)
 				});
                 return doors;
                 
             }
             else if (model.EndsWith("229-25"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 1),
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE),
-					new UtDivisionLeaf(287, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(964, 0, 1),
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors),
+					new Intermediate(287, IDMFrontCellTypes.Flap_Doors)
 				});
                 
             }
             else if (model.EndsWith("236-01"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(576, 1, 1),
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(576, 1, 1),
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
 				});
                 
             }
             else if (model.EndsWith("236-02"))
             {
-                var doors = createf(new List<int> { 287, 287 });
-                set(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
-				new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 11),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
+                var doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+				new List<Intermediate> {
+					new Intermediate(964, 0, 11),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
 				});
                 return doors;
                 
@@ -327,11 +324,11 @@ namespace aj
             {
                 // Unlike "236-01" and "236-02", only the first of the two 354 parts here is a safe
                 // compartment. The second is an ordinary compartment.
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(964, 0, 1),
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE),
-					new UtDivisionLeaf(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)			
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(964, 0, 1),
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY),
+					new Intermediate(354, IDMFrontCellTypes.Flap_Doors),
+					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)			
 				});
                 
             }
@@ -339,38 +336,38 @@ namespace aj
             {
                 // The extra argument 6 appears only in the 179 and "221-07" layouts. It is passed
                 // in the same position to createfg and seta.
-                IDMFrontDivisions doors = createfg(359, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions doors = FrontDivisionsForRSGA(359, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return doors;
                 
             }
             else if (model.EndsWith("179-08"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 359, LT_GREY });
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 359, DefaultClearance });
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
                 return doors;
                 
             }
             else if (model.EndsWith("207-01"))
             {
-                return createfs(new List<UtDivisionLeaf> {				
-					new UtDivisionLeaf(LT_BLUE, 1, 1),
-					new UtDivisionLeaf(1323, 0, 11)
+                return FrontDivisionsForSegments(new List<Intermediate> {				
+					new Intermediate(DefaultWidthM, 1, 1),
+					new Intermediate(1323, 0, 11)
 				});
                 
             }
             else if (model.EndsWith("207-02"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 359, 287 });
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 11);
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 359, 287 });
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 11);
                 return doors;
                 
             }
             else if (model.EndsWith("207-12") || model.EndsWith("207-14"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(LOD_SIZE, 2, 1),
-					new UtDivisionLeaf(1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(DefaultDoorWidthM, 2, 1),
+					new Intermediate(1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
 				});
                 
             }
@@ -378,45 +375,45 @@ namespace aj
             {
                 // The local name is kept as it stands. This builds a door pair with flags 1, 1,
                 // whereas "221-11" uses 0, 1.
-                IDMFrontDivisions dooors = createff(LT_BLUE, LT_GREY, 1, 1);
-                seta(dooors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions dooors = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
+                InsertFrontCell(dooors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return dooors;
                 
             }
             else if (model.EndsWith("207-08"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 359, 287, LT_GREY });
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 359, 287, DefaultClearance });
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return doors;
                 
             }
             else if (model.EndsWith("221-12") || model.EndsWith("221-14"))
             {
-                return createfs(new List<UtDivisionLeaf> {
-					new UtDivisionLeaf(LOD_SIZE, 2, 1),
-					new UtDivisionLeaf(1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
+                return FrontDivisionsForSegments(new List<Intermediate> {
+					new Intermediate(DefaultDoorWidthM, 2, 1),
+					new Intermediate(1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT)
 				});
                 
             }
             else if (model.EndsWith("221-11"))
             {
-                IDMFrontDivisions dooors = createff(LT_BLUE, LT_GREY, 0, 1);
-                seta(dooors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions dooors = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 0, 1);
+                InsertFrontCell(dooors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return dooors;
                 
             }
             else if (model.EndsWith("221-08"))
             {
-                IDMFrontDivisions doors = createf(new List<int> { 359, 287, LT_GREY });
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
+                IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 359, 287, DefaultClearance });
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
                 return doors;
                 
             }
             else if (model.EndsWith("221-07"))
             {
-                IDMFrontDivisions doors = createfg(359, 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
+                IDMFrontDivisions doors = FrontDivisionsForRSGA(359, 1178, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT, 6);
                 // This overload of seta takes a width and a number instead of a cell type.
-                seta(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+                InsertFrontCell(doors.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
                 return doors;
                 
             }            
@@ -429,23 +426,23 @@ namespace aj
         /// Covers only the "-75" to "-78" endings. All of them share the crown, the 39 value, the
         /// tray leaf and the outer door thickness on the first division.
         /// </summary>
-        private static IDMFrontDivisions _CALCULATE_PRICE(string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB38184(string model)
         {
             // A single leaf instance is created per call. At most one branch runs, so it is
             // attached to at most one layout.
-            UtDivisionLeaf tray = new UtDivisionLeaf(359, 0, 0);
+            Intermediate tray = new Intermediate(359, 0, 0);
             if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 359, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    CROWN_SIZE, 39, tray, OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                    CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 178, 178, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
-                    CROWN_SIZE, 39, tray, OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                    CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if(model.EndsWith("-75") ||
@@ -454,88 +451,88 @@ namespace aj
                 // Only "-75" and "-78" reach this point, so the check without the hyphen is
                 // unambiguous: "-75" gives 2 and "-78" gives 0.
                 int door = model.EndsWith("75") ? 2 : 0;
-                IDMFrontDivisions iDMf = createfa(758, 40, LT_GREY, door);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
-					CROWN_SIZE, 39, tray, OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+					CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             return null;
         }
 
         /// <summary>
-        /// Variant that uses DOOR_3_4_OVERLAP in place of OUTER_DOOR_THICKNESS. Every branch uses a
+        /// Variant that uses MarginBottom in place of u8N3ZZu8N3ZZ. Every branch uses a
         /// door height of 40 and then refits the first division.
         /// </summary>
-        private static IDMFrontDivisions _CALCULATE_PRICE_225_74_NO_CLR(string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB38200(string model)
         {
             if (model.EndsWith("-71"))
             {
-                // This matches the "-71" branch in _CALCULATE_PRICE_225, except that the 359 leaf
+                // This matches the "-71" branch in FrontDivisionsForPGB38207, except that the 359 leaf
                 // here is a safe compartment.
-                IDMFrontDivisions iDMf = createf(936, 40, 50, 2);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
-					392, 123, new UtDivisionLeaf(359, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT_SAFE, 0), DOOR_3_4_OVERLAP);
+                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+					392, 123, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-75"))
             {
-                IDMFrontDivisions iDMf = createfa(686, 40, LT_GREY, 1);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, DOOR_3_4_OVERLAP, 1);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 287, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, DOOR_3_4_OVERLAP, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, LT_GREY, LT_GREY, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, DOOR_3_4_OVERLAP, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-85"))
             {
-                // The "-8x" endings pass an extra 40 and use MED_BLUE for the last width. The
-                // "-7x" endings use LT_GREY.
-                IDMFrontDivisions iDMf = createfa(686, 40, MED_BLUE, 1);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, DOOR_3_4_OVERLAP, 1);
+                // The "-8x" endings pass an extra 40 and use DefaultSmallWidth for the last width. The
+                // "-7x" endings use DefaultClearance.
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 287, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, DOOR_3_4_OVERLAP, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, LT_GREY, LT_GREY, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, DOOR_3_4_OVERLAP, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-65"))
             {
                 // The "-6x" endings use the same doors as the matching "-8x" endings. The
                 // difference is that the 576 part is a tray leaf instead of a width with a count.
-                IDMFrontDivisions iDMf = createfa(686, 40, MED_BLUE, 1);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), DOOR_3_4_OVERLAP);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-66"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 287, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), DOOR_3_4_OVERLAP);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-67"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, LT_GREY, LT_GREY, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
-					new UtDivisionLeaf(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), DOOR_3_4_OVERLAP);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
             return null;
@@ -546,34 +543,34 @@ namespace aj
         /// Pairs "-75" with "-78" and "-85" with "-88". The first of each pair gives door value 2
         /// and the second gives 0.
         /// </summary>
-        private static IDMFrontDivisions _CALCULATE_PRICE_225(string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB38207(string model)
         {
             if (model.EndsWith("-71"))
             {
-                IDMFrontDivisions iDMf = createf(936, 40, 50, 2);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
-					392, 123, new UtDivisionLeaf(431, 1, 0), OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+					392, 123, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-75") || model.EndsWith("-78"))
             {
                 // The hyphenated check is exact here. It gives the same result as the unhyphenated
-                // form used in _CALCULATE_PRICE.
+                // form used in FrontDivisionsForPGB38184.
                 int door = model.EndsWith("-75") ? 2 : 0;
-                IDMFrontDivisions iDMf = createfa(758, 40, LT_GREY, door);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtDivisionLeaf(576, 1, 0), OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 359, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtDivisionLeaf(576, 1, 0), OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 178, 178, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtDivisionLeaf(576, 1, 0), OUTER_DOOR_THICKNESS);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-85") || model.EndsWith("-88"))
@@ -581,71 +578,71 @@ namespace aj
                 int door = model.EndsWith("-85") ? 2 : 0;
                 // Unlike the NO_CLR variant, the "-8x" layouts here use 385 and doors of width
                 // 758. Those layouts use 384 and 686.
-                IDMFrontDivisions iDMf = createfa(758, 40, MED_BLUE, door);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, OUTER_DOOR_THICKNESS, 1);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, door);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 359, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, OUTER_DOOR_THICKNESS, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 178, 178, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, OUTER_DOOR_THICKNESS, 1);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             return null;
         }
 
         /// <summary>
-        /// Same suffix set as _CALCULATE_PRICE_225_74_NO_CLR, but it uses a 720 part with count 2
-        /// and OUTER_DOOR_THICKNESS. The "-71" layout uses 576 with count 1.
+        /// Same suffix set as FrontDivisionsForPGB38200, but it uses a 720 part with count 2
+        /// and u8N3ZZu8N3ZZ. The "-71" layout uses 576 with count 1.
         /// </summary>
-        private static IDMFrontDivisions _CALCULATE_PRICE_225_EXTRA(string model)
+        private static IDMFrontDivisions FrontDivisionsForPGB38214(string model)
         {
             if (model.EndsWith("-71"))
             {
-                IDMFrontDivisions iDMf = createf(936, 40, 50, 2);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, OUTER_DOOR_THICKNESS, 1);
+                IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-75"))
             {
-                IDMFrontDivisions iDMf = createfa(686, 40, LT_GREY, 1);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 287, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, LT_GREY, LT_GREY, LT_GREY }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-85"))
             {
-                IDMFrontDivisions iDMf = createfa(686, 40, MED_BLUE, 1);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, 287, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
-                IDMFrontDivisions iDMf = createf(new List<int> { 359, LT_GREY, LT_GREY, MED_BLUE }, 40);
-                set(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, OUTER_DOOR_THICKNESS, 2);
+                IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
+                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             // Suffixes such as "-78" or "-88" are not handled here and return null.

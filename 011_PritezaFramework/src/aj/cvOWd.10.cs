@@ -3,30 +3,30 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
-namespace aj {
-    internal partial class cvOWd {
-        private static IDMFrontDivisions glv(string id) {
+namespace CommonClasses {
+    internal partial class FrontDivisionsBuilder {
+        private static IDMFrontDivisions FrontDivisionsForPMUP(string id) {
             if (id == "PMUP10" || id == "PMUP20" || id == "PMUPT10" || id == "PMUPT20" || id == "PMUPE65" ||
                 id == "PMUPET65" || id == "PMUPEV" || id == "PMUPEVT") {
-                IDMFrontDivisions divisions = gis(758, f6eRRZ(1U));
-                RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 38, IDMFrontCellTypes.Cover);
+                IDMFrontDivisions divisions = NewOneDivisionInstance(758, f6eRRZ(1U));
+                AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                 return divisions;
             }
 
             if (id == "PMUP10-2" || id == "PMUP20-2" || id == "PMUPT10-2" || id == "PMUPT20-2" || id == "PMUPE65-2" ||
                 id == "PMUPET65-2" || id == "PMUPEV-2" || id == "PMUPEVT-2") {
-                IDMFrontDivisions divisions = gis(359, f6eRRZ(1U));
+                IDMFrontDivisions divisions = NewOneDivisionInstance(359, f6eRRZ(1U));
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                RBQYpZ(division, 40, IDMFrontCellTypes.Cover);
+                AddFrontCell(division, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                 lsodVZ(division, 359);
-                RBQYpZ(division, 38, IDMFrontCellTypes.Cover);
+                AddFrontCell(division, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                 return divisions;
             }
 
             return null;
         }
 
-        private static IDMFrontDivisions glw(string id, string filter) {
+        private static IDMFrontDivisions FrontDivisionsForSD2T(string id, string filter) {
             if (id.StartsWith("SD2TDT")) {
                 int height = 0;
                 // A code ending in "-01" matches none of these suffixes, so height stays 0 and the
@@ -49,7 +49,7 @@ namespace aj {
                 // non-digits, and a code shorter than 9 characters makes the length negative and
                 // throws.
                 int width = int.Parse(id.Substring(6, id.Length - 9)) / 2 * 10;
-                IDMFrontDivisions divisions = gjv(height, width, filter, 10, 0);
+                IDMFrontDivisions divisions = FrontDivisionsForMUD(height, width, filter, 10, 0);
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 for (int i = 0; i < division.FRONT_CELL.Count; i++) {
                     division.FRONT_CELL[i].HANDLE_ORIENTATION_1 = 2;
@@ -64,90 +64,90 @@ namespace aj {
             // gives "60" and a cell width of 300. The same parse and length exceptions apply.
             int cellWidth = int.Parse(id.Substring(4, id.Length - (id.EndsWith("-01") ? 10 : 7))) / 2 * 10;
             if (id.EndsWith("200"))
-                return vDVcAZ(new List<int>() { 576, 1323 }, cellWidth, filter, 1U, 5, 0);
+                return FrontDivisionsForLU(new List<int>() { 576, 1323 }, cellWidth, filter, 1U, 5, 0);
 
             // EndsWith("200") is false for "200-01", so the order of these checks does not matter.
             // Each plain suffix and its "-01" form are separate cases.
             if (id.EndsWith("200-01"))
-                return vDVcAZ(new List<int>() { KpQraZKpQraZ, 1178 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidth, 1178 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("214"))
-                return vDVcAZ(new List<int>() { KpQraZKpQraZ, 1323 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidth, 1323 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("229"))
-                return vDVcAZ(new List<int>() { 576, 1323, 287 }, cellWidth, filter, 1U, 5, 0);
+                return FrontDivisionsForLU(new List<int>() { 576, 1323, 287 }, cellWidth, filter, 1U, 5, 0);
 
             if (id.EndsWith("229-01"))
-                return vDVcAZ(new List<int>() { KpQraZKpQraZ, 1178, 287 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidth, 1178, 287 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("236"))
-                return vDVcAZ(new List<int>() { 576, 1323, 354 }, cellWidth, filter, 1U, 5, 0);
+                return FrontDivisionsForLU(new List<int>() { 576, 1323, 354 }, cellWidth, filter, 1U, 5, 0);
 
             if (id.EndsWith("236-01"))
-                return vDVcAZ(new List<int>() { KpQraZKpQraZ, 1178, 354 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidth, 1178, 354 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("207"))
-                return vDVcAZ(new List<int>() { gXMSMgXMSM, 1323 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultWidthM, 1323 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("207-01"))
-                return vDVcAZ(new List<int>() { Es8TXEs8TX, 1178 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidthM, 1178 }, cellWidth, filter, 0U, 0, 0);
 
             if (id.EndsWith("221"))
-                return vDVcAZ(new List<int>() { Es8TXEs8TX, 1323 }, cellWidth, filter, 0U, 0, 0);
+                return FrontDivisionsForLU(new List<int>() { DefaultDoorWidthM, 1323 }, cellWidth, filter, 0U, 0, 0);
 
             return null;
         }
 
-        private static IDMFrontDivisions glx(string id) {
+        private static IDMFrontDivisions FrontDivisionsForSDT(string id) {
             if (id.StartsWith("SDTDT")) {
                 // An "SDTDT" code with an unlisted suffix is not rejected here. It falls through
                 // to the generic suffix checks below.
                 if (id.EndsWith("200"))
-                    return giy(1902, 6, 0);
+                    return FrontDivisionsForOneDoor(1902, 6, 0);
                 if (id.EndsWith("214"))
-                    return giy(2046, 6, 0);
+                    return FrontDivisionsForOneDoor(2046, 6, 0);
                 if (id.EndsWith("207"))
-                    return giy(1974, 6, 0);
+                    return FrontDivisionsForOneDoor(1974, 6, 0);
                 if (id.EndsWith("221"))
-                    return giy(2118, 6, 0);
+                    return FrontDivisionsForOneDoor(2118, 6, 0);
             }
 
-            // These suffix cases and their row heights mirror the table in glw. Keep the two in
+            // These suffix cases and their row heights mirror the table in FrontDivisionsForSD2T. Keep the two in
             // step when a height variant is added.
             if (id.EndsWith("200"))
-                return giw(new List<int>() { 576, 1323 }, 2, 6, 2, 0, 0);
+                return FrontDivisionsForU(new List<int>() { 576, 1323 }, 2, 6, 2, 0, 0);
             if (id.EndsWith("200-01"))
-                return giw(new List<int>() { KpQraZKpQraZ, 1178 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidth, 1178 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("214"))
-                return giw(new List<int>() { KpQraZKpQraZ, 1323 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidth, 1323 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("229"))
-                return giw(new List<int>() { 576, 1323, 287 }, 2, 6, 2, 0, 0);
+                return FrontDivisionsForU(new List<int>() { 576, 1323, 287 }, 2, 6, 2, 0, 0);
             if (id.EndsWith("229-01"))
-                return giw(new List<int>() { KpQraZKpQraZ, 1178, 287 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidth, 1178, 287 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("236"))
-                return giw(new List<int>() { 576, 1323, 354 }, 2, 6, 2, 0, 0);
+                return FrontDivisionsForU(new List<int>() { 576, 1323, 354 }, 2, 6, 2, 0, 0);
             if (id.EndsWith("236-01"))
-                return giw(new List<int>() { KpQraZKpQraZ, 1178, 354 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidth, 1178, 354 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("207"))
-                return giw(new List<int>() { gXMSMgXMSM, 1323 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultWidthM, 1323 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("207-01"))
-                return giw(new List<int>() { Es8TXEs8TX, 1178 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidthM, 1178 }, 1, 1, 1, 0, 0);
             if (id.EndsWith("221"))
-                return giw(new List<int>() { Es8TXEs8TX, 1323 }, 1, 1, 1, 0, 0);
+                return FrontDivisionsForU(new List<int>() { DefaultDoorWidthM, 1323 }, 1, 1, 1, 0, 0);
 
             return null;
         }
 
-        private static IDMFrontDivisions gly(string id) {
+        private static IDMFrontDivisions FrontDivisionsForTRV(string id) {
             // The character after the prefix must be a digit, so that "TRVDE" codes and plain
             // "TRVD" codes are told apart. For a code that is exactly the prefix, indexing past
             // its end throws.
             if ((id.StartsWith("TRVDE") && char.IsDigit(id[5])) || (id.StartsWith("TRVD") && char.IsDigit(id[4]))) {
                 int height = 0;
                 if (id.EndsWith("72"))
-                    height = KpQraZKpQraZ;
+                    height = DefaultDoorWidth;
                 else if (id.EndsWith("80"))
-                    height = Es8TXEs8TX;
+                    height = DefaultDoorWidthM;
 
                 if (height > 0) {
                     // The last two characters are the height suffix, so they are removed before
@@ -179,7 +179,7 @@ namespace aj {
 
                     // With a matching height but no known width split, the division is a single
                     // full-width cell.
-                    return gis(height, f6eRRZ(1U));
+                    return NewOneDivisionInstance(height, f6eRRZ(1U));
                 }
             }
 
@@ -190,7 +190,7 @@ namespace aj {
                 if (id.EndsWith("72"))
                     height = 576;
                 else if (id.EndsWith("80"))
-                    height = gXMSMgXMSM;
+                    height = DefaultWidthM;
 
                 if (height > 0) {
                     List<int> widths = glz(id.Substring(0, id.Length - 2));
@@ -221,11 +221,11 @@ namespace aj {
                         lowerCellsDef += ")";
                         idmfrontDivision.FRONT_DIVISION_DEF = frontDivisionDef + upperCellsDef;
                         idmfrontDivision.FRONT_DIVISION_DEF =
-                            idmfrontDivision.FRONT_DIVISION_DEF + "Z" + gXMScgXMSc + lowerCellsDef;
+                            idmfrontDivision.FRONT_DIVISION_DEF + "Z" + DefaultClearance + lowerCellsDef;
                         idmfrontDivision.FRONT_CELL.AddRange(lowerCells);
                     } else {
                         // Without a width split, both rows are single cells numbered 1 and 2.
-                        idmfrontDivision.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", height, gXMScgXMSc);
+                        idmfrontDivision.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", height, DefaultClearance);
                         idmfrontDivision.FRONT_CELL.Add(f6eRRZ(1U));
                         idmfrontDivision.FRONT_CELL.Add(f6eRRZ(2U));
                     }
@@ -237,7 +237,7 @@ namespace aj {
             return null;
         }
 
-        private static IDMFrontDivisions fMPqLZ(string id) {
+        private static IDMFrontDivisions FrontDivisionsForPTRV(string id) {
             checked {
                 if (id.StartsWith("PMTRV") || id.StartsWith("PTRV")) {
                     List<int> widths = null;
@@ -282,8 +282,8 @@ namespace aj {
                             // This assignment replaces the definition. Everything after it,
                             // including the cover token, is appended with +=.
                             fd.FRONT_DIVISION_DEF = def;
-                            RBQYpZ(fd, 40, IDMFrontCellTypes.Cover);
-                            // counter is Count + 1 because RBQYpZ above has already taken that
+                            AddFrontCell(fd, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
+                            // counter is Count + 1 because AddFrontCell above has already taken that
                             // number for the cover. The rear cells therefore start at Count + 2,
                             // which matches the FRONT_CELL count at this point.
                             int counter = widths.Count + 1;
@@ -298,13 +298,13 @@ namespace aj {
                             compositeFrontDef += ")";
                             def += compositeFrontDef;
                             fd.FRONT_DIVISION_DEF += def;
-                            RBQYpZ(fd, 38, IDMFrontCellTypes.Cover);
+                            AddFrontCell(fd, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                         } else {
-                            IDMFrontDivisions divisions2 = gis(359, f6eRRZ(1U));
+                            IDMFrontDivisions divisions2 = NewOneDivisionInstance(359, f6eRRZ(1U));
                             IDMFrontDivision fd2 = divisions2.FRONT_GROUP[0].FRONT_DIVISION[0];
-                            RBQYpZ(fd2, 40, IDMFrontCellTypes.Cover);
+                            AddFrontCell(fd2, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                             lsodVZ(fd2, rearDivHeightNameId);
-                            RBQYpZ(fd2, 38, IDMFrontCellTypes.Cover);
+                            AddFrontCell(fd2, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                             return divisions2;
                         }
                     } else {
@@ -324,7 +324,7 @@ namespace aj {
                             fd.FRONT_CELL.Add(f6eRRZ(1U));
                         }
 
-                        RBQYpZ(fd, 38, IDMFrontCellTypes.Cover);
+                        AddFrontCell(fd, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                     }
 
                     return divisions;
@@ -365,7 +365,7 @@ namespace aj {
 
         /// <summary>
         /// This appends three stacked rows with consecutive cell numbers. The middle cell comes
-        /// from gjo and the outer two from f6eRRZ.
+        /// from NewFrontCell and the outer two from f6eRRZ.
         /// </summary>
         private static void jO2yvZ(IDMFrontDivision fd, int height, int rearWidth, int frontWidth) {
             checked {
@@ -376,40 +376,40 @@ namespace aj {
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
                     cellNo + 1U, frontWidth, cellNo + 2U);
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo));
-                fd.FRONT_CELL.Add(gjo(cellNo + 1U));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
             }
         }
 
         private static void gma(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth) {
-            gma(fd, height, rearWidth, new GmaCellParameters(frontWidth,
+            gma(fd, height, rearWidth, new Intermediate(frontWidth,
                 IDMFrontCellTypes.FridgeDoorAddOn, -1, drawerWidth));
         }
 
         private static void gma(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             IDMFrontCellTypes type) {
-            gma(fd, height, rearWidth, new GmaCellParameters(frontWidth, type, -1, 0));
+            gma(fd, height, rearWidth, new Intermediate(frontWidth, type, -1, 0));
         }
 
-        private static void gma(IDMFrontDivision fd, int height, int rearWidth, GmaCellParameters frontCell) {
+        private static void gma(IDMFrontDivision fd, int height, int rearWidth, Intermediate frontCell) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
                     cellNo + 1U, frontCell.Height, cellNo + 2U);
 
-                fd.FRONT_CELL.Add(YAxCT(cellNo));
-                fd.FRONT_CELL.Add(gjo(cellNo + 1U));
+                fd.FRONT_CELL.Add(GetFrontCell(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
                 fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
             }
         }
 
         private static void tQQaq(IDMFrontDivision fd, int height, int rearCellWidth,
             int frontWidth, int offset, int drawerWidth = 0) {
-            tQQaq(fd, height, rearCellWidth, new GmaCellParameters(frontWidth, IDMFrontCellTypes.FridgeDoorAddOn, -1,
+            tQQaq(fd, height, rearCellWidth, new Intermediate(frontWidth, IDMFrontCellTypes.FridgeDoorAddOn, -1,
                 drawerWidth), offset);
         }
 
-        private static void tQQaq(IDMFrontDivision fd, int height, int rearCellWidth, GmaCellParameters frontCell,
+        private static void tQQaq(IDMFrontDivision fd, int height, int rearCellWidth, Intermediate frontCell,
             int offset) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
@@ -419,7 +419,7 @@ namespace aj {
                     unchecked(height - offset).ToString(), cellNo, rearCellWidth, cellNo + 1U, frontCell.Height,
                     cellNo + 2U);
 
-                fd.FRONT_CELL.Add(gjo(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
                 fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
             }
@@ -432,8 +432,8 @@ namespace aj {
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo,
                     unchecked(rearWidth - offset).ToString(), cellNo + 1U, frontWidth, cellNo + 2U);
 
-                fd.FRONT_CELL.Add(YAxCT(cellNo));
-                fd.FRONT_CELL.Add(gjo(cellNo + 1U));
+                fd.FRONT_CELL.Add(GetFrontCell(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
             }
         }
@@ -441,16 +441,16 @@ namespace aj {
         private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             int offset, int halfHandleOrientation = 0) {
             gmc(fd, height, rearWidth, frontWidth,
-                new GmaCellParameters(drawerWidth, halfHandleOrientation, -1), offset);
+                new Intermediate(drawerWidth, halfHandleOrientation, -1), offset);
         }
 
         private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             IDMFrontCellTypes type, int offset) {
-            gmc(fd, height, rearWidth, frontWidth, new GmaCellParameters(drawerWidth, type, -1, 0), offset);
+            gmc(fd, height, rearWidth, frontWidth, new Intermediate(drawerWidth, type, -1, 0), offset);
         }
 
         private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
-            GmaCellParameters frontCell, int offset) {
+            Intermediate frontCell, int offset) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 // This appends four rows. The offset reduces only the second row, and the last
@@ -459,29 +459,29 @@ namespace aj {
                     unchecked(rearWidth - offset).ToString(), cellNo + 1U, frontWidth, cellNo + 2U,
                     frontCell.Height, cellNo + 3U);
 
-                fd.FRONT_CELL.Add(YAxCT(cellNo));
-                fd.FRONT_CELL.Add(gjo(cellNo + 1U));
+                fd.FRONT_CELL.Add(GetFrontCell(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
                 fd.FRONT_CELL.Add(gjm(cellNo + 3U, frontCell));
             }
         }
 
         private static void gmd(IDMFrontDivision fd, int height, int frontWidth, int halfHandleOrientation = 0) {
-            gmd(fd, height, new GmaCellParameters(frontWidth, halfHandleOrientation, -1));
+            gmd(fd, height, new Intermediate(frontWidth, halfHandleOrientation, -1));
         }
 
         private static void gmd(IDMFrontDivision fd, int height, int frontWidth, IDMFrontCellTypes type,
             int halfHandleOrientation = 0) {
-            gmd(fd, height, new GmaCellParameters(frontWidth, type, -1, halfHandleOrientation));
+            gmd(fd, height, new Intermediate(frontWidth, type, -1, halfHandleOrientation));
         }
 
-        private static void gmd(IDMFrontDivision fd, int height, GmaCellParameters frontCell) {
+        private static void gmd(IDMFrontDivision fd, int height, Intermediate frontCell) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF +=
                     string.Format("Z{0}[{1}]Z{2}[{3}]", height, cellNo, frontCell.Height, cellNo + 1U);
 
-                fd.FRONT_CELL.Add(gjo(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo));
                 fd.FRONT_CELL.Add(gjm(cellNo + 1U, frontCell));
             }
         }
@@ -490,27 +490,27 @@ namespace aj {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]", height, cellNo, frontWidth, cellNo + 1U);
-                fd.FRONT_CELL.Add(gjo(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
             }
         }
 
-        private static void gmf(IDMFrontDivision fd, int height) {
+        private static void SetStileDepth(IDMFrontDivision fd, int height) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
-                fd.FRONT_CELL.Add(gjo(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo));
             }
         }
 
-        private static void RBQYpZ(IDMFrontDivision fd, int height, IDMFrontCellTypes type) {
+        private static void AddFrontCell(IDMFrontDivision fd, int height, IDMFrontCellTypes type) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
-                // QuantityDivider cells are built through gjn with the row height. Every other
+                // QuantityDivider cells are built through CreateFrontCell with the row height. Every other
                 // type becomes a bare cell that carries only its number and type.
                 if (type == IDMFrontCellTypes.QuantityDivider)
-                    fd.FRONT_CELL.Add(gjn(cellNo, height, 2, 0, 1));
+                    fd.FRONT_CELL.Add(CreateFrontCell(cellNo, height, 2, 0, 1));
                 else
                     fd.FRONT_CELL.Add(new IDMFrontCell() {
                         FRONT_CELL_NO = cellNo, FRONT_TYPE = (int) type
@@ -526,11 +526,11 @@ namespace aj {
             }
         }
 
-        private static void LbywhZ(IDMFrontDivision fd, int height, int halfHandleOrientation = 2) {
+        private static void AppendFrontCell(IDMFrontDivision fd, int height, int halfHandleOrientation = 2) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
-                fd.FRONT_CELL.Add(gjn(cellNo, height, 2, 0, 1));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo, height, 2, 0, 1));
             }
         }
 
@@ -538,7 +538,7 @@ namespace aj {
         /// This overwrites the caller's FRONT_CELL_NO, so the same cell object should not be passed
         /// twice.
         /// </summary>
-        private static void RBQYpZ(IDMFrontDivision fd, int height, IDMFrontCell cell) {
+        private static void AddFrontCell(IDMFrontDivision fd, int height, IDMFrontCell cell) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
@@ -550,12 +550,12 @@ namespace aj {
         private static void gmg(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             int offset, int halfHandleOrientation) {
             gmg(fd, height, rearWidth, frontWidth,
-                new GmaCellParameters(drawerWidth, IDMFrontCellTypes.FridgeDoorAddOn, 0, halfHandleOrientation),
+                new Intermediate(drawerWidth, IDMFrontCellTypes.FridgeDoorAddOn, 0, halfHandleOrientation),
                 offset);
         }
 
         private static void gmg(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
-            GmaCellParameters frontCell, int offset) {
+            Intermediate frontCell, int offset) {
             frontCell.HandlePos = 0;
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
@@ -566,7 +566,7 @@ namespace aj {
                     unchecked(height - offset).ToString(), cellNo, frontWidth, cellNo + 1U, rearWidth, cellNo + 2U,
                     frontCell.Height, cellNo + 3U);
 
-                fd.FRONT_CELL.Add(gjo(cellNo));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo));
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
                 fd.FRONT_CELL.Add(gjp(cellNo + 2U));
                 fd.FRONT_CELL.Add(gjm(cellNo + 3U, frontCell));
@@ -575,31 +575,31 @@ namespace aj {
 
         private static void gmh(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             IDMFrontCellTypes type = IDMFrontCellTypes.FridgeDoorAddOn, int halfHandleOrientation = 0) {
-            GmaCellParameters frontCell = new GmaCellParameters(frontWidth, type, -1, halfHandleOrientation);
+            Intermediate frontCell = new Intermediate(frontWidth, type, -1, halfHandleOrientation);
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
                     cellNo + 1U, frontCell.Height, cellNo + 2U);
 
                 fd.FRONT_CELL.Add(f6eRRZ(cellNo));
-                fd.FRONT_CELL.Add(gjo(cellNo + 1U));
+                fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
                 fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
             }
         }
 
-        private static void gmi(IDMFrontDivision fd, int height, int frontWidth) {
-            gmi(fd, height, IDMFrontCellTypes.FridgeDoorAddOn, -1, frontWidth);
+        private static void InsertFrontCell(IDMFrontDivision fd, int height, int frontWidth) {
+            InsertFrontCell(fd, height, IDMFrontCellTypes.FridgeDoorAddOn, -1, frontWidth);
         }
 
-        private static void gmi(IDMFrontDivision fd, int height, IDMFrontCellTypes type = IDMFrontCellTypes.FridgeDoorAddOn,
+        private static void InsertFrontCell(IDMFrontDivision fd, int height, IDMFrontCellTypes type = IDMFrontCellTypes.FridgeDoorAddOn,
             int halfHandleOrientation = -1, int frontWidth = 0) {
-            GmaCellParameters value = new GmaCellParameters(height, type, halfHandleOrientation, frontWidth);
-            gmj(fd, new List<GmaCellParameters>() {
+            Intermediate value = new Intermediate(height, type, halfHandleOrientation, frontWidth);
+            gmj(fd, new List<Intermediate>() {
                 value
             });
         }
 
-        private static void gmj(IDMFrontDivision fd, List<GmaCellParameters> frontCells) {
+        private static void gmj(IDMFrontDivision fd, List<Intermediate> frontCells) {
             checked {
                 // Each entry in frontCells becomes one row, numbered from the current count upward
                 // in list order. PARAMETER_1 is set only when the shelf count is positive.
@@ -641,7 +641,7 @@ namespace aj {
                 int handlePos = i == index ? handleType : 0;
                 int orientation = i == index && handlePos > 0 ? handleOrientation : 0;
                 int shelves = shelvesCount > 0 && shelvesIndex == i ? shelvesCount : 0;
-                GmaCellParameters frontCell = new GmaCellParameters(widths[i - 1],
+                Intermediate frontCell = new Intermediate(widths[i - 1],
                     IDMFrontCellTypes.FridgeDoorAddOn, handlePos, shelves) { HandleOrientation = orientation };
                 IDMFrontCell cell = gjm((uint) (cellCount + i), frontCell);
                 fd.FRONT_CELL.Add(cell);

@@ -2,9 +2,9 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 
-namespace aj
+namespace CommonClasses
 {
-    internal partial class cvOWd
+    internal partial class FrontDivisionsBuilder
     {
         /// <summary>
         /// Returns the fixed outer size of a known oven and microwave combination unit, or (0, 0,
@@ -56,18 +56,40 @@ namespace aj
         private static int MarginTop = 0;
         private static int MarginBottom = 0;
 
-        private static string LeftKey = "L";
-        private static string RightKey = "R";
+        private static string LeftInsertCode = "L";
+        private static string RightInsertCode = "R";
+
+        // Front sizes shared by the layouts. Each value follows from the layouts that sum to the
+        // same carcase height, for example 648 + 1323 + 3 = 1974 for the 207 codes.
+        private const int DefaultDoorWidth = 720;
+        private const int DefaultClearance = 142;
+        private const int DefaultWidthM = 648;
+        private const int DefaultDoorWidthM = 792;
+        // Two equal M fronts: 395 + 395 = 790, as DefaultWidthM + DefaultClearance = 648 + 142.
+        private const int DefaultWidthM50 = 395;
+        // PUH60 and PMUH60: 585 + 96 + 38 = 719 and 585 + 168 + 38 = 791, as in the UH60 handle layouts.
+        private const int DefaultUpDownWidth = 585;
+        private const int X1SxEX1SxE = 1292;
+        private const int DefaultSmallWidth = 118;
+        private const int X8Wa6ZX8Wa6Z = 1062;
+        private const int Es8tYEs8tY = 596;
+        private const int Es8v5Es8v5 = 392;
+        private const int Es8v2Es8v2 = 397;
+        private const int tvcuhtvcuh = 1033;
+        private const int CROWN_SIZE = 398;
+        // Subtracted from the nominal heights, like the margins above.
+        private const int u8N3ZZu8N3ZZ = 0;
+        private const int dT54SdT54S = 0;
 
         /// <summary>
         /// Height, front cell type, handle position and shelf count of one cell in a front layout.
         /// </summary>
-        private class FrontCellLayout
+        private class Intermediate
         {
             /// <summary>
             /// Lets a caller give height and shelf count first while the cell type stays P1.
             /// </summary>
-            public FrontCellLayout(int height, int shelvesCount, int handlePos = -1) : this(height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.P1, handlePos, shelvesCount)
+            public Intermediate(int height, int shelvesCount, int handlePos = -1) : this(height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, handlePos, shelvesCount)
             {
             }
 
@@ -76,7 +98,7 @@ namespace aj
             public int HandleOrientation { get; set; } = 1;
 
 
-            public FrontCellLayout(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes type = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.P1, int handlePos = -1, int shelvesCount = 0)
+            public Intermediate(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes type = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.Doors, int handlePos = -1, int shelvesCount = 0)
             {
                 Height = height;
                 Type = (int)type;

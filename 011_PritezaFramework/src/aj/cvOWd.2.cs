@@ -1,4 +1,4 @@
-namespace aj {
+namespace CommonClasses {
     using System;
     using System.Collections.Generic;
     using Priteza.Datamodel.Priteza.Datamodel.IDM;
@@ -6,22 +6,22 @@ namespace aj {
     using Priteza.Framework.Sanitary.IDM;
     using IDMFrontGroup = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup;
 	
-	internal partial class cvOWd
+	internal partial class FrontDivisionsBuilder
 	{
 	    /// <summary>
 	    /// The first cell keeps its given type with handle position 1; every later cell is a door
-	    /// numbered from 2 whose type comes from its height in gjn.
+	    /// numbered from 2 whose type comes from its height in CreateFrontCell.
 	    /// </summary>
 	    private static IDMFrontDivisions iKLcbZ(int firstHeight, List<int> heights, int firstType = 0) {
                     IDMFrontDivisions divisions = new IDMFrontDivisions();
                     IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
                     IDMFrontDivision division = new IDMFrontDivision();
                     string definition = string.Format("Z{0}[1]", firstHeight);
-                    IDMFrontCell firstCell = gjm(1, new UtjcAZ(firstHeight, firstType, 1));
+                    IDMFrontCell firstCell = gjm(1, new Intermediate(firstHeight, firstType, 1));
                     division.FRONT_CELL.Add(firstCell);
                     for (int i = 0; i < heights.Count; i++) {
                         definition += string.Format("Z{0}[{1}]", heights[i], i + 2);
-                        IDMFrontCell cell = gjn((uint)(i + 2), heights[i]);
+                        IDMFrontCell cell = CreateFrontCell((uint)(i + 2), heights[i]);
                         division.FRONT_CELL.Add(cell);
                     }
                     division.FRONT_DIVISION_DEF = definition;
@@ -34,22 +34,22 @@ namespace aj {
         /// The orientation is copied only when positive, and gjm writes it only when above 1, so -1
         /// and 1 both leave it unset.
         /// </summary>
-        private static IDMFrontDivisions gjk(int topHeight, int bottomHeight, IDMFrontCellTypes bottomType = (IDMFrontCellTypes)1, int handlePos = 1, int handleOrientation = -1) {
-            UtjcAZ bottomCell = new UtjcAZ(bottomHeight, bottomType, handlePos, 0);
+        private static IDMFrontDivisions FrontDivisionsForRSGA(int topHeight, int bottomHeight, IDMFrontCellTypes bottomType = (IDMFrontCellTypes)1, int handlePos = 1, int handleOrientation = -1) {
+            Intermediate bottomCell = new Intermediate(bottomHeight, bottomType, handlePos, 0);
             if(handleOrientation > 0) {
                 bottomCell.HandleOrientation = handleOrientation;
             }
-            return gjk(topHeight, bottomCell);
+            return FrontDivisionsForRSGA(topHeight, bottomCell);
         }
 
-        private static IDMFrontDivisions gjk(int topHeight, UtjcAZ bottomCell) {
+        private static IDMFrontDivisions FrontDivisionsForRSGA(int topHeight, Intermediate bottomCell) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", topHeight, bottomCell.Height);
             // The top cell passes 7 or 2 as the handle position, depending on whether its height
-            // exceeds 1364, and front type 0, so gjn picks the type from the height.
-            division.FRONT_CELL.Add(gjn(1, topHeight, topHeight > 1364 ? 7 : 2, 0, 1));
+            // exceeds 1364, and front type 0, so CreateFrontCell picks the type from the height.
+            division.FRONT_CELL.Add(CreateFrontCell(1, topHeight, topHeight > 1364 ? 7 : 2, 0, 1));
             division.FRONT_CELL.Add(gjm(2, bottomCell));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -60,7 +60,7 @@ namespace aj {
         /// Cell 1 is open, cells 2 to heights.Count + 1 are doors, and the given cells follow from
         /// heights.Count + 2, in the same order as the definition.
         /// </summary>
-        private static IDMFrontDivisions gjl(int openHeight, List<int> heights, List<UtjcAZ> cells) {
+        private static IDMFrontDivisions gjl(int openHeight, List<int> heights, List<Intermediate> cells) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -68,7 +68,7 @@ namespace aj {
             division.FRONT_CELL.Add(f6eRRZ(1));
             for (int i = 0; i < heights.Count; i++) {
                 division.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", heights[i], i + 2);
-                division.FRONT_CELL.Add(gjn((uint)(i + 2), heights[i]));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)(i + 2), heights[i]));
             }
 
             int offset = heights.Count + 2;
@@ -86,7 +86,7 @@ namespace aj {
         /// Zero handle position, orientation of 1 or less, and zero shelves leave those properties
         /// unset rather than written as 0 or 1.
         /// </summary>
-        private static IDMFrontCell gjm(uint cellNo, UtjcAZ cellInfo) {
+        private static IDMFrontCell gjm(uint cellNo, Intermediate cellInfo) {
             IDMFrontCell cell = new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = cellInfo.Type};
             if(cellInfo.HandlePos > 0) {
                 cell.HANDLE_POSITION_1 = cellInfo.HandlePos;
@@ -104,7 +104,7 @@ namespace aj {
         /// Any type below 101 is replaced from the height: over 150 gives 201, so 648 gives 201 and
         /// 142 gives 101.
         /// </summary>
-        private static IDMFrontCell gjn(uint cellNo, int height, int handlePos = 2, int frontType = 0, int handleOrientation = 1) {
+        private static IDMFrontCell CreateFrontCell(uint cellNo, int height, int handlePos = 2, int frontType = 0, int handleOrientation = 1) {
             if(frontType < 101) {
                 frontType = height > 150 ? 201 : 101;
             }
@@ -118,7 +118,7 @@ namespace aj {
             return cell;
         }
 
-        private static IDMFrontCell gjo(uint cellNo) {
+        private static IDMFrontCell NewFrontCell(uint cellNo) {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 451};
         }
 
@@ -130,20 +130,20 @@ namespace aj {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 802};
         }
 
-        private static IDMFrontCell gjq(uint cellNo) {
+        private static IDMFrontCell GetLightFrontCell(uint cellNo) {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 801};
         }
 
-        private static IDMFrontCell YAxCT(uint cellNo) {
+        private static IDMFrontCell GetFrontCell(uint cellNo) {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 551};
         }
 
-        private static IDMFrontDivisions DTFX1(int doorHeight, int openHeight) {
+        private static IDMFrontDivisions FrontDivisionsForUBA(int doorHeight, int openHeight) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", doorHeight, openHeight);
-            division.FRONT_CELL.Add(gjn(1, doorHeight));
+            division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
             division.FRONT_CELL.Add(f6eRRZ(2));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -154,7 +154,7 @@ namespace aj {
         /// A two by two grid: cells 1 and 2 form the top row, cells 3 and 4 the bottom row, and
         /// only the top row uses the hinge-based handles.
         /// </summary>
-        private static IDMFrontDivisions gjr(int topHeight, int bottomHeight, int width, int frontType = 0, string hinge = "N", int handleBase = 0, bool firstOpen = false, bool secondOpen = false) {
+        private static IDMFrontDivisions FrontDivisionsForSPS(int topHeight, int bottomHeight, int width, int frontType = 0, string hinge = "N", int handleBase = 0, bool firstOpen = false, bool secondOpen = false) {
                     IDMFrontDivisions divisions = new IDMFrontDivisions();
                     IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
                     IDMFrontDivision division = new IDMFrontDivision();
@@ -176,10 +176,10 @@ namespace aj {
                     string bottomSplit = ("S" + width + "[3]S" + width + "[4]");
                     string definition = top + topSplit + bottom + ("(" + bottomSplit + ")");
                     division.FRONT_DIVISION_DEF = definition;
-                    division.FRONT_CELL.Add(gjm(1, new UtjcAZ(topHeight, frontType, firstHandlePos)));
-                    division.FRONT_CELL.Add(gjm(2, new UtjcAZ(topHeight, frontType, secondHandlePos)));
-                    division.FRONT_CELL.Add(firstOpen ? f6eRRZ(3) : gjn(3, bottomHeight));
-                    division.FRONT_CELL.Add(secondOpen ? f6eRRZ(4) : gjn(4, bottomHeight));
+                    division.FRONT_CELL.Add(gjm(1, new Intermediate(topHeight, frontType, firstHandlePos)));
+                    division.FRONT_CELL.Add(gjm(2, new Intermediate(topHeight, frontType, secondHandlePos)));
+                    division.FRONT_CELL.Add(firstOpen ? f6eRRZ(3) : CreateFrontCell(3, bottomHeight));
+                    division.FRONT_CELL.Add(secondOpen ? f6eRRZ(4) : CreateFrontCell(4, bottomHeight));
                     group.FRONT_DIVISION.Add(division);
                     divisions.FRONT_GROUP.Add(group);
                     return divisions;
@@ -190,7 +190,7 @@ namespace aj {
         /// with "-01" and an "HFL" prefix, and the single plain "HFLH90" form; anything else
         /// returns null.
         /// </summary>
-        private static IDMFrontDivisions gjs(string sizeCode, string orderNumber, string hinge) {
+        private static IDMFrontDivisions CreateHinges(string sizeCode, string orderNumber, string hinge) {
             List<string> prefixes = new List<string> { "H80", "H90", "H100" };
             List<string> codes = new List<string>();
             foreach(string prefix in prefixes) {
@@ -204,9 +204,9 @@ namespace aj {
                 // letters and that occurrence are read as the cabinet width.
                 int length = orderNumber.IndexOf(sizeCode);
                 int startIndex = orderNumber.StartsWith("HFL") ? 4 : 1;
-                // Size codes missing from mdu fall back to front type 2; any "HFL" order overrides
+                // Size codes missing from StandardWidths fall back to front type 2; any "HFL" order overrides
                 // this with 0 just below.
-                int frontType = mdu.ContainsKey(sizeCode) ? mdu[sizeCode].Item2 : 2;
+                int frontType = StandardWidths.ContainsKey(sizeCode) ? StandardWidths[sizeCode].Item2 : 2;
                 if(orderNumber.StartsWith("HFL")) {
                     frontType = 0;
                 }
@@ -214,7 +214,7 @@ namespace aj {
                 // gives 90 / 2 * 10 = 450, "HFLH100" + code gives 100 / 2 * 10 = 500.
                 int width = Convert.ToInt32(orderNumber.Substring(startIndex, length - startIndex)) / 2 * 10;
                 // Handle base 10 gives handle positions 13 and 11 before the hinge adjusts them.
-                return gjv(gju(sizeCode), width, hinge, 10, frontType);
+                return FrontDivisionsForMUD(GetHeightOfDivision(sizeCode), width, hinge, 10, frontType);
             }
             return null;
         }
@@ -223,7 +223,7 @@ namespace aj {
         /// Matches the longer prefixes only through list order and StartsWith; an order that starts
         /// with none of them returns null.
         /// </summary>
-        private static IDMFrontDivisions gjt(string orderNumber, string hinge) {
+        private static IDMFrontDivisions FrontDivisionsForStav(string orderNumber, string hinge) {
             List<string> list = new List<string> {
                 "HG90",
                 "HG100",
@@ -247,14 +247,14 @@ namespace aj {
             startIndex = prefix.Length;
             // The two characters right after the prefix are the height code; a shorter order
             // number throws ArgumentOutOfRangeException.
-            return gjv(gju(orderNumber.Substring(startIndex, 2)), width, hinge, 10, 0);
+            return FrontDivisionsForMUD(GetHeightOfDivision(orderNumber.Substring(startIndex, 2)), width, hinge, 10, 0);
         }
 
         /// <summary>
         /// Three codes map to fixed heights; any other code is read as a number times ten ("80"
         /// gives 800), and a non-numeric code throws FormatException.
         /// </summary>
-        private static int gju(string code) {
+        private static int GetHeightOfDivision(string code) {
             if(code == "58") {
                 return 576;
             }
@@ -268,9 +268,29 @@ namespace aj {
         }
 
         /// <summary>
+        /// Full front height of a tall carcase from its three height digits, the same heights
+        /// that the SD2TDT layouts use; an unlisted code gives 0.
+        /// </summary>
+        private static int GetHeightWidthMirroredRecordForSVASeries(string code) {
+            if(code == "200") {
+                return 1902;
+            }
+            if(code == "207") {
+                return 1974;
+            }
+            if(code == "214") {
+                return 2046;
+            }
+            if(code == "221") {
+                return 2118;
+            }
+            return 0;
+        }
+
+        /// <summary>
         /// One row split into two side-by-side cells, e.g. "Z720(S450[1]S450[2])".
         /// </summary>
-        private static IDMFrontDivisions gjv(int height, int width, string hinge, int handleBase = 0xa, int frontType = 0) {
+        private static IDMFrontDivisions FrontDivisionsForMUD(int height, int width, string hinge, int handleBase = 0xa, int frontType = 0) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -294,8 +314,8 @@ namespace aj {
             string split = ("(S" + width + "[1]S" + width + "[2])");
             string definition = row + split;
             division.FRONT_DIVISION_DEF = definition;
-            division.FRONT_CELL.Add(gjm(1, new UtjcAZ(height, frontType, firstHandlePos)));
-            division.FRONT_CELL.Add(gjm(2, new UtjcAZ(height, frontType, secondHandlePos)));
+            division.FRONT_CELL.Add(gjm(1, new Intermediate(height, frontType, firstHandlePos)));
+            division.FRONT_CELL.Add(gjm(2, new Intermediate(height, frontType, secondHandlePos)));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -305,7 +325,7 @@ namespace aj {
         /// handleRow is zero-based here: only that row gets frontType and handles, every other row
         /// gets type 0 and no handle. A value past the last row leaves every row without handles.
         /// </summary>
-        private static IDMFrontDivisions vDVcAZ(List<int> heights, int width, string hinge, uint handleRow, int handleBase = 10, int frontType = 0) {
+        private static IDMFrontDivisions FrontDivisionsForLU(List<int> heights, int width, string hinge, uint handleRow, int handleBase = 10, int frontType = 0) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -333,8 +353,8 @@ namespace aj {
                 int cellType = i == handleRow ? frontType : 0;
                 int firstPos = i == handleRow ? firstHandlePos : 0;
                 int secondPos = i == handleRow ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new UtjcAZ(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new UtjcAZ(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -345,7 +365,7 @@ namespace aj {
         /// Handles use position 21 for an upper cabinet and 25 otherwise; the second cell takes the
         /// opposite position from IDMHandlesBuilder, and hinge "R" shifts both down by one.
         /// </summary>
-        private static IDMFrontDivisions gjw(int height, int leftWidth, int rightWidth, string hinge, bool withHandles, bool upper, int frontType = 0) {
+        private static IDMFrontDivisions FrontDivisionsForSpecialSize(int height, int leftWidth, int rightWidth, string hinge, bool withHandles, bool upper, int frontType = 0) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -362,18 +382,18 @@ namespace aj {
             string row = ("Z" + height);
             string definition = row + ("(S" + leftWidth + "[1]S" + rightWidth + "[2])");
             division.FRONT_DIVISION_DEF = definition;
-            division.FRONT_CELL.Add(gjm(1, new UtjcAZ(height, frontType, firstHandlePos)));
-            division.FRONT_CELL.Add(gjm(2, new UtjcAZ(height, frontType, secondHandlePos)));
+            division.FRONT_CELL.Add(gjm(1, new Intermediate(height, frontType, firstHandlePos)));
+            division.FRONT_CELL.Add(gjm(2, new Intermediate(height, frontType, secondHandlePos)));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
         }
 
         /// <summary>
-        /// Unlike vDVcAZ, handleRow is one-based here; 0 means no handles and gives frontType to
+        /// Unlike FrontDivisionsForLU, handleRow is one-based here; 0 means no handles and gives frontType to
         /// the last row instead.
         /// </summary>
-        private static IDMFrontDivisions gjx(List<int> heights, int leftWidth, int rightWidth, uint handleRow, bool upper, string hinge, int frontType = 0) {
+        private static IDMFrontDivisions FrontDivisionsForUE(List<int> heights, int leftWidth, int rightWidth, uint handleRow, bool upper, string hinge, int frontType = 0) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -407,8 +427,8 @@ namespace aj {
                 // anyway, so no row gets a handle.
                 int firstPos = i == (handleRow - 1) ? firstHandlePos : 0;
                 int secondPos = i == (handleRow - 1) ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new UtjcAZ(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new UtjcAZ(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -416,10 +436,10 @@ namespace aj {
         }
 
         /// <summary>
-        /// Same zero-based handle rows as vDVcAZ, plus one extra bottom row appended after all of
+        /// Same zero-based handle rows as FrontDivisionsForLU, plus one extra bottom row appended after all of
         /// them.
         /// </summary>
-        private static IDMFrontDivisions gjy(List<int> heights, int width, int bottomHeight, string hinge, uint handleRow, int handleBase = 10, int frontType = 0, bool firstOpen = false, bool secondOpen = false) {
+        private static IDMFrontDivisions FrontDivisionsForClosedSlope(List<int> heights, int width, int bottomHeight, string hinge, uint handleRow, int handleBase = 10, int frontType = 0, bool firstOpen = false, bool secondOpen = false) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -445,16 +465,16 @@ namespace aj {
                 int cellType = i == handleRow ? frontType : 0;
                 int firstPos = i == handleRow ? firstHandlePos : 0;
                 int secondPos = i == handleRow ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new UtjcAZ(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new UtjcAZ(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             string bottomRow = "Z" + bottomHeight;
             // The bottom row continues the numbering: with two rows above, its cells are 5 and 6.
             string bottomSplit = ("(S" + width + "[" + ((2 * heights.Count) + 1) + "]S" + width + "[" + ((2 * heights.Count) + 2) + "])");
             division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + bottomRow + bottomSplit;
             // An open flag puts an open cell in place of a door, and that cell carries no handle.
-            division.FRONT_CELL.Add(firstOpen ? f6eRRZ((uint)((2 * heights.Count) + 1)) : gjn((uint)((2 * heights.Count) + 1), bottomHeight));
-            division.FRONT_CELL.Add(secondOpen ? f6eRRZ((uint)((2 * heights.Count) + 2)) : gjn((uint)((2 * heights.Count) + 2), bottomHeight));
+            division.FRONT_CELL.Add(firstOpen ? f6eRRZ((uint)((2 * heights.Count) + 1)) : CreateFrontCell((uint)((2 * heights.Count) + 1), bottomHeight));
+            division.FRONT_CELL.Add(secondOpen ? f6eRRZ((uint)((2 * heights.Count) + 2)) : CreateFrontCell((uint)((2 * heights.Count) + 2), bottomHeight));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -464,7 +484,7 @@ namespace aj {
         /// Returns null when the table is null or empty, when the size is below the smallest key,
         /// or when the matching shelf count is 0.
         /// </summary>
-        private static IDMFrontDivisions gjz(string orderNumber, SortedList<int, int> shelvesByHeight) {
+        private static IDMFrontDivisions FrontDivisionsForARV(string orderNumber, SortedList<int, int> shelvesByHeight) {
             if(shelvesByHeight == null || shelvesByHeight.Count == 0) {
                 return null;
             }
@@ -498,10 +518,10 @@ namespace aj {
                 return null;
             }
             // The size code is in tens, so 80 becomes a height of 800.
-            return gjz(size * 10, shelvesCount);
+            return FrontDivisionsForARV(size * 10, shelvesCount);
         }
 
-        private static IDMFrontDivisions gjz(int height, int shelvesCount) {
+        private static IDMFrontDivisions FrontDivisionsForARV(int height, int shelvesCount) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
@@ -517,41 +537,41 @@ namespace aj {
             return divisions;
         }
 
-        private static IDMFrontDivisions gka(int doorHeight, int middleHeight, int openHeight) {
+        private static IDMFrontDivisions FrontDivisionsForCornerShelf(int doorHeight, int middleHeight, int openHeight) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", doorHeight, middleHeight, openHeight);
-            division.FRONT_CELL.Add(gjn(1, doorHeight));
-            division.FRONT_CELL.Add(gjo(2));
+            division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
+            division.FRONT_CELL.Add(NewFrontCell(2));
             division.FRONT_CELL.Add(f6eRRZ(3));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
         }
 
-        private static IDMFrontDivisions gkb(int doorHeight, int middleHeight, int openHeight) {
+        private static IDMFrontDivisions FrontDivisionsForPUHS(int doorHeight, int middleHeight, int openHeight) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
             // The fourth row always has the fixed height 0x26, whatever the other heights.
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", new object[] { doorHeight, middleHeight, openHeight, 0x26 });
-            division.FRONT_CELL.Add(gjn(1, doorHeight));
-            division.FRONT_CELL.Add(gjo(2));
+            division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
+            division.FRONT_CELL.Add(NewFrontCell(2));
             division.FRONT_CELL.Add(f6eRRZ(3));
-            division.FRONT_CELL.Add(gjq(4));
+            division.FRONT_CELL.Add(GetLightFrontCell(4));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
         }
 
-        private static IDMFrontDivisions xlD56Z(int topHeight, int middleHeight, int bottomHeight) {
+        private static IDMFrontDivisions FrontDivisionsForUH60WithMadlo(int topHeight, int middleHeight, int bottomHeight) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", topHeight, middleHeight, bottomHeight);
             division.FRONT_CELL.Add(f6eRRZ(1));
-            division.FRONT_CELL.Add(gjo(2));
+            division.FRONT_CELL.Add(NewFrontCell(2));
             division.FRONT_CELL.Add(f6eRRZ(3));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -559,19 +579,19 @@ namespace aj {
         }
 
         private static IDMFrontDivisions LEcFeZ(int topHeight, int bottomHeight) {
-            UtjcAZ bottomCell = new UtjcAZ(bottomHeight, 0, 2);
-            return gjk(topHeight, bottomCell);
+            Intermediate bottomCell = new Intermediate(bottomHeight, 0, 2);
+            return FrontDivisionsForRSGA(topHeight, bottomCell);
         }
 
         /// <summary>
         /// Appends to the one group and division that LEcFeZ builds, so this depends on it keeping
         /// exactly that structure.
         /// </summary>
-        private static IDMFrontDivisions gkc(int topHeight, int middleHeight, int bottomHeight) {
+        private static IDMFrontDivisions FrontDivisionsForGGA(int topHeight, int middleHeight, int bottomHeight) {
             IDMFrontDivisions divisions = LEcFeZ(topHeight, middleHeight);
             IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
             division.FRONT_DIVISION_DEF += string.Format("Z{0}[3]", bottomHeight);
-            division.FRONT_CELL.Add(YAxCT(3));
+            division.FRONT_CELL.Add(GetFrontCell(3));
             return divisions;
         }
 
@@ -579,31 +599,31 @@ namespace aj {
         /// Only carcase shape "20" gets a layout; any other shape or an unlisted order number
         /// returns null.
         /// </summary>
-        private static IDMFrontDivisions gkd(IDMObject item) {
+        private static IDMFrontDivisions GetFrontDivisionsForMUEShapeTypes(IDMObject item) {
             if(item.CarcaseShapeNumber != "20") {
                 return null;
             }
 
             // The shape measurements give the two side widths of the split row, passed in as
             // leftWidth and rightWidth.
-            ValueTuple<int, int> size = gke(item);
+            ValueTuple<int, int> size = GetHeightWidthForUETypes(item);
             int width = size.Item1;
             int height = size.Item2;
             string orderNumber = item.OrderNumber.ToUpperInvariant();
             if(orderNumber == "MUEDT90") {
-                return gjw(792, width, height, item.Hinge, true, true, 2);
+                return FrontDivisionsForSpecialSize(792, width, height, item.Hinge, true, true, 2);
             }
             if(orderNumber == "MUE90") {
                 List<int> list = new List<int> { 648, 142 };
                 // handleRow 2 is one-based here, so the handles go on the 142 row.
-                return gjx(list, width, height, 2, true, item.Hinge, 2);
+                return FrontDivisionsForUE(list, width, height, 2, true, item.Hinge, 2);
             }
             if(orderNumber == "MUE80DH" || orderNumber == "MUE90DH") {
                 List<int> list3 = new List<int> { 648, 142 };
-                return giw(list3, 2, 1, 1, 0, 0);
+                return FrontDivisionsForU(list3, 2, 1, 1, 0, 0);
             }
             if(orderNumber == "MUEDT80DH" || orderNumber == "MUEDT90DH") {
-                return giy(792, 1, 0);
+                return FrontDivisionsForOneDoor(792, 1, 0);
             }
             return null;
         }
@@ -613,7 +633,7 @@ namespace aj {
         /// first and t - t1 second, anything else swaps them. Casting to int truncates toward zero,
         /// and missing parameters fall back to -1.
         /// </summary>
-        private static ValueTuple<int, int> gke(IDMObject item) {
+        private static ValueTuple<int, int> GetHeightWidthForUETypes(IDMObject item) {
             bool rightHanded = item.CONSTRUCTION_ID != null && item.CONSTRUCTION_ID.ToUpperInvariant() == "R";
             double width = IDMCarcaseBasicShape.GetShapeParameter(item, "b", -1);
             double depth = IDMCarcaseBasicShape.GetShapeParameter(item, "t", -1);

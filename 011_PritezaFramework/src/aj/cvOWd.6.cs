@@ -1,12 +1,12 @@
 using System;
 using System.Collections.Generic;
 
-namespace aj
+namespace CommonClasses
 {
     using Priteza.Datamodel.Priteza.Datamodel.IDM;
     using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
-    internal partial class cvOWd
+    internal partial class FrontDivisionsBuilder
     {
         /// <summary>
         /// Maps a model code to a fixed front layout using its suffix only. The prefix is never
@@ -14,7 +14,7 @@ namespace aj
         /// matching suffix returns null, and a null code throws at the first EndsWith call instead
         /// of returning null.
         /// </summary>
-        private static IDMFrontDivisions gkt(string code)
+        private static IDMFrontDivisions FrontDivisionsForPGB38221(string code)
         {
             // Suffixes are tested in order and the first match returns. A new suffix must not be
             // one that an earlier test already accepts.
@@ -22,8 +22,8 @@ namespace aj
             {
                 // Every branch changes only FRONT_GROUP[0].FRONT_DIVISION[0], so the builder used
                 // must create at least one group holding at least one division.
-                IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 122, new UtjcAZ(576, 1, 0), u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 122, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-75") || code.EndsWith("-78"))
@@ -32,8 +32,8 @@ namespace aj
                 // is enough. For example, "-75" gives 2 and "-78" gives 0. If more suffixes are
                 // added to the condition, this test must compare the full suffix.
                 int num = (code.EndsWith("5") ? 2 : 0);
-                IDMFrontDivisions divisions = gja(758, 40, gXMScgXMSc, num);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtjcAZ(KpQraZKpQraZ, 2, 0), u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
+                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-76"))
@@ -41,14 +41,14 @@ namespace aj
                 // The "-76" and "-77" variants differ only in the section list. "-76" has two
                 // sections of 359, and "-77" splits the second 359 into two sections of 178. The
                 // placement call that follows is the same in both.
-                IDMFrontDivisions divisions = gje(new List<int> { 359, 359, gXMScgXMSc }, 40);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtjcAZ(KpQraZKpQraZ, 2, 0), u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-77"))
             {
-                IDMFrontDivisions divisions = gje(new List<int> { 359, 178, 178, gXMScgXMSc }, 40);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new UtjcAZ(KpQraZKpQraZ, 2, 0), u8N3ZZu8N3ZZ);
+                IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-85") || code.EndsWith("-88"))
@@ -56,22 +56,22 @@ namespace aj
                 // Same rule as the "-75"/"-78" branch: only "-85" or "-88" get here, so a trailing
                 // "5" gives 2 and "-88" gives 0.
                 int num2 = (code.EndsWith("5") ? 2 : 0);
-                IDMFrontDivisions divisions = gja(758, 40, KpQQ6ZKpQQ6Z, num2);
+                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, num2);
                 // The "-85", "-86" and "-87" layouts share this placement. Only the section sizes
                 // and the builder differ between them.
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("-86"))
             {
-                IDMFrontDivisions divisions = gje(new List<int> { 359, 359, KpQQ6ZKpQQ6Z }, 40);
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
+                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("-87"))
             {
-                IDMFrontDivisions divisions = gje(new List<int> { 359, 178, 178, KpQQ6ZKpQQ6Z }, 40);
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
+                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             // Unrecognised suffix. Callers must handle the null result.
@@ -84,7 +84,7 @@ namespace aj
 		/// runs. A code whose prefix matches but whose suffix is not listed in that block skips the
 		/// others and returns null at the end of the method.
 		/// </summary>
-		private static IDMFrontDivisions gku(string code)
+		private static IDMFrontDivisions FrontDivisionsForPGB45(string code)
         {
             // The prefix is joined directly to the three-digit group with no separator, for
             // example "PGB45" + "184" gives "PGB45184".
@@ -94,25 +94,25 @@ namespace aj
                 // This cell is built once and passed to each "184" branch that places it. Each
                 // branch returns after using it, so it is never shared between two returned
                 // layouts.
-                UtjcAZ cell = new UtjcAZ(287, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0);
+                Intermediate cell = new Intermediate(287, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0);
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
                 {
                     // Unlike the suffix-only method, this test compares the full suffix: "-75"
                     // gives 2 and "-78" gives 0.
                     int num = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = gja(758, 40, gXMScgXMSc, num);
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
                     tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
                     tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178, 178, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
                     tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
@@ -120,9 +120,9 @@ namespace aj
                 {
                     // The "-96" layout has no trailing section and places its parts through two
                     // calls on the same division, applied in this order.
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 359 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gmf(division, 464);
+                    SetStileDepth(division, 464);
                     gmb(division, 16, 455, 42, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
@@ -131,28 +131,28 @@ namespace aj
             {
                 if (code.EndsWith("-75"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 287 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287 }, 40);
                     // The offset is taken from 469 here, from 467 for the "-85" to "-87" variants,
                     // and from 468 for the "-95" to "-97" variants.
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 469 - gii, 174);
+                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 469 - MarginLeft, 174);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 287 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 469 - gii, gXMScgXMSc);
+                    gme(division, 469 - MarginLeft, DefaultClearance);
                     // The "-76" variant is the "-75" layout with a different third argument to the
                     // placement call and an added cell of size 32.
-                    RBQYpZ(division, 32, IDMFrontCellTypes.Cascade_Opened);
+                    AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
                 if (code.EndsWith("-85"))
                 {
-                    IDMFrontDivisions divisions = gjb(686, 40, 50, 2);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 2);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - gii, 55);
-                    RBQYpZ(division, 32, IDMFrontCellTypes.Cascade_Opened);
+                    gme(division, 467 - MarginLeft, 55);
+                    AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
@@ -160,36 +160,36 @@ namespace aj
                     // The "-86" and "-87" variants build from a section list with fixed trailing
                     // arguments 0, 0. The only difference from "-96" and "-97" is 50 here versus
                     // 72 there.
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - gii, 55);
-                    RBQYpZ(division, 32, IDMFrontCellTypes.Cascade_Opened);
+                    gme(division, 467 - MarginLeft, 55);
+                    AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 50, 40, 40, 0, 0);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - gii, 55);
-                    RBQYpZ(division, 32, IDMFrontCellTypes.Cascade_Opened);
+                    gme(division, 467 - MarginLeft, 55);
+                    AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
                 {
-                    IDMFrontDivisions divisions = gjb(686, 40, 72, 2);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - gii, 64);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 72, 2);
+                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 287 }, 72, 40, 40, 0, 0);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - gii, 64);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 72, 40, 40, 0, 0);
+                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
                 if (code.EndsWith("-97"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 72, 40, 40, 0, 0);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - gii, 64);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 72, 40, 40, 0, 0);
+                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
             }
@@ -197,100 +197,100 @@ namespace aj
             {
                 if (code.EndsWith("-91"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                     // In each branch that adds this Etalon_R cell, it is added before the
                     // placement call that follows it.
-                    RBQYpZ(division, 460, IDMFrontCellTypes.Etalon_R);
+                    AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
                     // "-91" passes the size and offset as separate values, while "-95" passes a
                     // prepared Pivot_Open cell of the same size 359.
-                    gmc(division, 16, 386, 137, 359, gil, 0);
+                    gmc(division, 16, 386, 137, 359, MarginBottom, 0);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    RBQYpZ(division, 460, IDMFrontCellTypes.Etalon_R);
-                    gmc(division, 16, 386, 137, new UtjcAZ(359, IDMFrontCellTypes.Pivot_Open, 0, 0), gil);
+                    AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
+                    gmc(division, 16, 386, 137, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-71"))
                 {
-                    IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new UtjcAZ(359, IDMFrontCellTypes.Pivot_Open, 0, 0), gil);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-75"))
                 {
-                    IDMFrontDivisions divisions = gja(686, 40, gXMScgXMSc, 1);
-                    // The "-75" to "-77" variants share this placement with offset 456 - gil. Only
-                    // the section lists differ: one section of gXMScgXMSc, then 359 and 287 before
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                    // The "-75" to "-77" variants share this placement with offset 456 - MarginBottom. Only
+                    // the section lists differ: one section of DefaultClearance, then 359 and 287 before
                     // it, then three of them.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - gil, 576, 1);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 287, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - gil, 576, 1);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc, gXMScgXMSc, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - gil, 576, 1);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-85"))
                 {
-                    IDMFrontDivisions divisions = gjb(686, 40, 50, 1);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, gil, 1);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, gil, 1);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, gil, 1);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-65"))
                 {
-                    IDMFrontDivisions divisions = gjb(686, 40, 50, 1);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
                     // The "-65" to "-67" variants repeat the "-85" to "-87" section setups but
                     // pass a Pivot_Spin cell of 576 instead of the plain size 576.
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new UtjcAZ(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), gil);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-66"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new UtjcAZ(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), gil);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-67"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new UtjcAZ(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), gil);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-92") || code.EndsWith("-96"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                     // Only "-92" or "-96" reach this line, so a trailing "96" selects Pivot_Open
                     // and "-92" selects Pivot_Open_Haler.
-                    var cellType = (code.EndsWith("96") ? IDMFrontCellTypes.Pivot_Open : IDMFrontCellTypes.Pivot_Open_Haler);
-                    RBQYpZ(division, 460, IDMFrontCellTypes.Etalon_R);
+                    var cellType = (code.EndsWith("96") ? IDMFrontCellTypes.Flap_Doors : IDMFrontCellTypes.Pivot_Open_Haler);
+                    AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
                     // The third cell argument depends on the cell type: 0 for Pivot_Open and -1
                     // for Pivot_Open_Haler.
-                    gmc(division, 16, 456, 67, new UtjcAZ(359, cellType, cellType == IDMFrontCellTypes.Pivot_Open ? 0 : -1, 0), gil);
+                    gmc(division, 16, 456, 67, new Intermediate(359, cellType, cellType == IDMFrontCellTypes.Flap_Doors ? 0 : -1, 0), MarginBottom);
                     return divisions;
                 }
             }
@@ -298,69 +298,69 @@ namespace aj
             {
                 if (code.EndsWith("-71"))
                 {
-                    IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 197, new UtjcAZ(359, IDMFrontCellTypes.Pivot_Open, 0, 0), u8N3ZZu8N3ZZ);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 197, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-73"))
                 {
-                    IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                    // The "214" group uses u8N3ZZu8N3ZZ where the "200" group uses gil. Its "-73"
+                    IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                    // The "214" group uses u8N3ZZu8N3ZZ where the "200" group uses MarginBottom. Its "-73"
                     // suffix appears in no other prefix block.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 463 - u8N3ZZu8N3ZZ, new UtjcAZ(556, 1, 0));
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 463 - u8N3ZZu8N3ZZ, new Intermediate(556, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-75"))
                 {
-                    IDMFrontDivisions divisions = gja(686, 40, gXMScgXMSc, 1);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, KpQraZKpQraZ, 2);
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 287, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, KpQraZKpQraZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc, gXMScgXMSc, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, KpQraZKpQraZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-85"))
                 {
-                    IDMFrontDivisions divisions = gjb(686, 40, 50, 1);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                     // The Etalon_R cell here is 459, one less than the 460 used in the "200"
                     // group.
-                    RBQYpZ(division, 459, IDMFrontCellTypes.Etalon_R);
+                    AddFrontCell(division, 459, IDMFrontCellTypes.Etalon_R);
                     gmc(division, 16, 382, 69, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, gXMScgXMSc }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    RBQYpZ(division, 459, IDMFrontCellTypes.Etalon_R);
+                    AddFrontCell(division, 459, IDMFrontCellTypes.Etalon_R);
                     gma(division, 16, 452 - u8N3ZZu8N3ZZ, 576, 1);
                     return divisions;
                 }
@@ -369,8 +369,8 @@ namespace aj
             {
                 if (code.EndsWith("-71"))
                 {
-                    IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new UtjcAZ(431, 1, 0), u8N3ZZu8N3ZZ);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
@@ -378,59 +378,59 @@ namespace aj
                     // Full-suffix test again: "-75" gives 2 and "-78" gives 0. The same pattern is
                     // used for num3, num4 and num5 below.
                     int num2 = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = gja(758, 40, gXMScgXMSc, num2);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(576, 1, 0));
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num2);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 359, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(576, 1, 0));
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178, 178, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(576, 1, 0));
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
                 {
                     int num3 = (code.EndsWith("-85") ? 2 : 0);
-                    // Unlike the "-86" and "-87" branches, this one builds with gjb. Here "-85"
+                    // Unlike the "-86" and "-87" branches, this one builds with CreateThreeFlanges. Here "-85"
                     // gives 2 and "-88" gives 0.
-                    IDMFrontDivisions divisions = gjb(758, 40, 50, num3);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num3);
                     gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
                     gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
                     gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-92"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    // "-92" and "-96" differ only in the cell type passed to gmc. The gmf call
+                    // "-92" and "-96" differ only in the cell type passed to gmc. The SetStileDepth call
                     // runs first in both.
-                    gmf(division, 462);
-                    gmc(division, 16, 454, 103, new UtjcAZ(359, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
+                    SetStileDepth(division, 462);
+                    gmc(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gmf(division, 462);
-                    gmc(division, 16, 454, 103, new UtjcAZ(359, IDMFrontCellTypes.Pivot_Open, 0, 0), u8N3ZZu8N3ZZ);
+                    SetStileDepth(division, 462);
+                    gmc(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
             }
@@ -438,57 +438,57 @@ namespace aj
             {
                 if (code.EndsWith("-71"))
                 {
-                    IDMFrontDivisions divisions = gjb(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 52, new UtjcAZ(576, 1, 0), u8N3ZZu8N3ZZ);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
+                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 52, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
                 {
                     int num4 = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = gja(758, 40, gXMScgXMSc, num4);
-                    // The "221" group matches the "207" group except that it passes a KpQraZKpQraZ
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num4);
+                    // The "221" group matches the "207" group except that it passes a DefaultDoorWidth
                     // cell with second argument 2 instead of 576 with 1.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(KpQraZKpQraZ, 2, 0));
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 359, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(KpQraZKpQraZ, 2, 0));
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178, 178, gXMScgXMSc }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new UtjcAZ(KpQraZKpQraZ, 2, 0));
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
+                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
                 {
                     int num5 = (code.EndsWith("-85") ? 2 : 0);
-                    IDMFrontDivisions divisions = gjb(758, 40, 50, num5);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num5);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
-                    IDMFrontDivisions divisions = CZZWi(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
+                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
-                    IDMFrontDivisions divisions = gje(new List<int> { 359, 178 }, 40);
+                    IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gmf(division, 462);
+                    SetStileDepth(division, 462);
                     // The offset is 30 here, whereas the similar "207" layouts use 103.
-                    gmc(division, 16, 454, 30, new UtjcAZ(576, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
+                    gmc(division, 16, 454, 30, new Intermediate(576, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
             }

@@ -2,9 +2,9 @@ using Priteza.Datamodel;
 using System;
 using System.Collections.Generic;
 
-namespace aj
+namespace CommonClasses
 {
-    internal partial class cvOWd
+    internal partial class FrontDivisionsBuilder
     {
         /// <summary>
         /// Picks a front layout from the ending of an article code and returns null when no ending
@@ -13,7 +13,7 @@ namespace aj
         /// In that case the longer or more specific ending must come first, or the shorter one
         /// would capture it.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions GetFrontDivisionsPrimary(string code)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForGB45(string code)
 		{
 			// Calling EndsWith on a null code throws a NullReferenceException, so callers must
 			// pass a non-null code. The single-argument EndsWith(string) overload compares using
@@ -24,345 +24,345 @@ namespace aj
 				// first division in place. That indexing assumes each builder fills
 				// FRONT_GROUP[0].FRONT_DIVISION[0]. A builder that produced no group or no
 				// division would make the indexing throw.
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = giv(new System.Collections.Generic.List<int>
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsForDoors(new System.Collections.Generic.List<int>
 				{
 					287,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance
 				});
 				// The height passed here is a literal minus a shared constant. Changing that
 				// constant shifts every branch that subtracts it, not just this one.
-				cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - cvOWd.dT54SdT54S, 42);
+				FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.dT54SdT54S, 42);
 				return divisions;
 			}
             // This branch and the "200-01", "214-01", "229-101", "229-105", "179-01", "207-01" and
-            // "221-01" branches all start from gjj with the same last two arguments (1, 1). The
+            // "221-01" branches all start from FrontDivisionsForMUH with the same last two arguments (1, 1). The
             // step that follows is what tells those layouts apart.
             if (code.EndsWith("143-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - cvOWd.gii, cvOWd.gXMScgXMSc);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - FrontDivisionsBuilder.MarginLeft, FrontDivisionsBuilder.DefaultClearance);
                 return divisions;
             }
             if (code.EndsWith("143-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.iKLcbZ(576, new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.iKLcbZ(576, new System.Collections.Generic.List<int>
 				{
-					cvOWd.gXMScgXMSc,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance,
+					FrontDivisionsBuilder.DefaultClearance
 				}, 1);
-                cvOWd.gmf(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                FrontDivisionsBuilder.SetStileDepth(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("143-53"))
             {
-                // This is the same gjj call as "143-01" except for the first argument and the
+                // This is the same FrontDivisionsForMUH call as "143-01" except for the first argument and the
                 // third argument (2 instead of 1). The "200-17" and "214-17" branches repeat this
                 // exact call.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
-                cvOWd.gmf(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
+                FrontDivisionsBuilder.SetStileDepth(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("172-06"))
             {
                 // The "172-06" and "172-07" pairs use the same second step and differ only in the
-                // first call. One builds with gjf and a single count, the other with gjg and an
+                // first call. One builds with CreateWebTopBottomLip and a single count, the other with CreateStandardWithLip and an
                 // explicit list of two 287 widths. The same pattern repeats for 200-06/07,
                 // 214-19/20, 229-06/07, 236-06/07, 236-19/20, 179-06/07, 207-06/07 and 221-19/20.
                 // Keep each pair's second-step arguments in step when editing one of them.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 466, 1);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, cvOWd.gik);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 466, 1);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
 					287
 				}, 466);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, cvOWd.gik);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giy(cvOWd.X8Wa6ZX8Wa6Z, 1, 3);
-                cvOWd.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - cvOWd.gik, 82);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForOneDoor(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 1, 3);
+                FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - FrontDivisionsBuilder.MarginTop, 82);
                 return divisions;
             }
             if (code.EndsWith("172-25"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
 				{
 					287, 
 					287
 				});
-                // UtjcAZ is built here with a size, a cell type and two trailing ints (-1, 0).
+                // Intermediate is built here with a size, a cell type and two trailing ints (-1, 0).
                 // Elsewhere it is built with three ints, such as (576, 1, -1). Both constructor
                 // forms are in use, so check which overload a new call binds to.
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - cvOWd.gik, new cvOWd.UtjcAZ(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.MarginTop, new FrontDivisionsBuilder.Intermediate(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
                 return divisions;
             }
             if (code.EndsWith("172-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
-					cvOWd.gXMScgXMSc
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, cvOWd.gik);
+					FrontDivisionsBuilder.DefaultClearance
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("200-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-11"))
             {
-                // This branch returns the gjh result directly, with no further edits to a
+                // This branch returns the CreateWebWithLips result directly, with no further edits to a
                 // division. Any extra step added here means storing the result first, as the other
                 // branches do.
-                return cvOWd.gjh(964, 461 - cvOWd.gil, cvOWd.KpQQ6ZKpQQ6Z, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                return FrontDivisionsBuilder.CreateWebWithLips(964, 461 - FrontDivisionsBuilder.MarginBottom, FrontDivisionsBuilder.DefaultSmallWidth, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("200-13"))
             {
-                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 457 - cvOWd.gil, 26, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 457 - FrontDivisionsBuilder.MarginBottom, 26, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("200-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
                 // Arguments follow the order used at every tQQaq call: division, a height, a size,
                 // a width, a shared constant, then a trailing small int (0, 1 or 2).
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, cvOWd.gXMScgXMSc, 576, cvOWd.gil, 1);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, 576, FrontDivisionsBuilder.MarginBottom, 1);
                 return divisions;
             }
             if (code.EndsWith("200-17"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.gil, 576, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.MarginBottom, 576, 1);
                 return divisions;
             }
             if (code.EndsWith("200-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
-					cvOWd.gXMScgXMSc
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.gil);
+					FrontDivisionsBuilder.DefaultClearance
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.MarginBottom);
                 return divisions;
             }
             if (code.EndsWith("214-11"))
             {
-                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 41, new cvOWd.UtjcAZ(576, 1, -1), 3);
+                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 41, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 3);
             }
             if (code.EndsWith("214-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 464 - cvOWd.u8N3ZZu8N3ZZ, 3);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 464 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 3);
                 // Two identical TrimR entries of 258 are passed as a list, so the division
                 // receives both in the order given.
-                cvOWd.gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<cvOWd.UtjcAZ>
+                FrontDivisionsBuilder.gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<FrontDivisionsBuilder.Intermediate>
 				{
-					new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 
-					new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0)
+					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 
+					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0)
 				});
                 return divisions;
             }
             if (code.EndsWith("214-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, cvOWd.gXMScgXMSc, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("214-17"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.KpQraZKpQraZ, cvOWd.gXMScgXMSc, 2, 1);
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, cvOWd.KpQraZKpQraZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("214-08"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, cvOWd.Es8tYEs8tY, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287, 
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-52"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
 					287
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
                 // This branch passes 106 as the third argument, while the sibling "229-07" branch
                 // passes 105. The two branches of this pair are not identical.
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new cvOWd.UtjcAZ(576, 1, -1),
-                    cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new FrontDivisionsBuilder.Intermediate(576, 1, -1),
+                    FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287, 
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(576, 1, -1), 
-                    cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 
+                    FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-11"))
             {
-                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 43, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 2);
+                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 43, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 2);
             }
             if (code.EndsWith("229-13"))
             {
-                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 462 - cvOWd.u8N3ZZu8N3ZZ, 89, new cvOWd.UtjcAZ(576, 1, -1), 3);
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 89, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 3);
             }
             if (code.EndsWith("229-101"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, cvOWd.u8N3ZZu8N3ZZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("229-117"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 2, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 2, 1);
                 // The first division is kept in a local because two steps edit it in turn. gmd
-                // runs before gmi, and the second call works on the division as the first one left
+                // runs before InsertFrontCell, and the second call works on the division as the first one left
                 // it.
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                cvOWd.gmd(division, 605 - cvOWd.u8N3ZZu8N3ZZ, 576, 1); 
-                cvOWd.gmi(division, 287,
+                FrontDivisionsBuilder.gmd(division, 605 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 576, 1); 
+                FrontDivisionsBuilder.InsertFrontCell(division, 287,
                     Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, 12, 0);
                 return divisions;
             }
             if (code.EndsWith("229-15"))
             {
-                return cvOWd.gjh(cvOWd.KpQraZKpQraZ, 460 - cvOWd.u8N3ZZu8N3ZZ, 73, new cvOWd.UtjcAZ(936, 3, -1), 2);
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidth, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 73, new FrontDivisionsBuilder.Intermediate(936, 3, -1), 2);
             }
             if (code.EndsWith("229-105"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(576, cvOWd.gXMScgXMSc, 1, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                cvOWd.gmf(division, cvOWd.Es8tYEs8tY);
-                cvOWd.gmc(division, 16, 456, 49, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.SetStileDepth(division, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmc(division, 16, 456, 49, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-112"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.KpQraZKpQraZ, cvOWd.Es8tYEs8tY, 2);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new cvOWd.UtjcAZ(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.Es8tYEs8tY, 2);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new FrontDivisionsBuilder.Intermediate(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 464, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 464, 1);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                // This gmc overload takes a size and a cell type directly instead of a UtjcAZ. It
-                // is followed by a gmi call with the same 354 FrontModule pair, so the two calls
+                // This gmc overload takes a size and a cell type directly instead of a Intermediate. It
+                // is followed by a InsertFrontCell call with the same 354 FrontModule pair, so the two calls
                 // must change together.
-                cvOWd.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, cvOWd.u8N3ZZu8N3ZZ);
-                cvOWd.gmi(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                FrontDivisionsBuilder.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("236-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287,
 					287
 				}, 464);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                cvOWd.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, cvOWd.u8N3ZZu8N3ZZ);
-                cvOWd.gmi(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
+                FrontDivisionsBuilder.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("236-11"))
             {
-                return cvOWd.gjh(964, 462 - cvOWd.u8N3ZZu8N3ZZ, 113, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 3);
+                return FrontDivisionsBuilder.CreateWebWithLips(964, 462 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 113, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 3);
             }
             if (code.EndsWith("236-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 478 - cvOWd.u8N3ZZu8N3ZZ, 3);
-                // This gmi overload takes a size and a count, unlike the five-argument form used
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 478 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 3);
+                // This InsertFrontCell overload takes a size and a count, unlike the five-argument form used
                 // elsewhere.
-                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("236-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, 462, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287, 
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-101"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.iKLcbZ(576, new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.iKLcbZ(576, new System.Collections.Generic.List<int>
 				{
-					cvOWd.gXMScgXMSc,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance,
+					FrontDivisionsBuilder.DefaultClearance
 				}, 1);
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, 936, 2);
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 936, 2);
                 return divisions;
             }
             if (code.EndsWith("236-105"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(576, cvOWd.Es8tYEs8tY, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
                 // This gmc overload ends with a width, a shared constant and a small int rather
-                // than a UtjcAZ.
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, cvOWd.u8N3ZZu8N3ZZ, 1);
+                // than a Intermediate.
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (code.EndsWith("236-152"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					354
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             // Two endings share one layout. Both must stay in the same condition so that neither
@@ -371,45 +371,45 @@ namespace aj
             {
                 // This branch and the similar 179-* and 207-* branches start from 359 wide parts
                 // where the 143-*, 172-*, 200-*, 214-*, 229-* and 236-* branches use 287 or 576.
-                return cvOWd.gjh(cvOWd.Es8TXEs8TX, 465 - cvOWd.u8N3ZZu8N3ZZ, 70,
-                    new cvOWd.UtjcAZ(359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0), 2);
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidthM, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 70,
+                    new FrontDivisionsBuilder.Intermediate(359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0), 2);
             }
             if (code.EndsWith("179-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, cvOWd.u8N3ZZu8N3ZZ, 0);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
 				{
 					359,
 					287,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance
 				});
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, cvOWd.u8N3ZZu8N3ZZ, 0);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 461, 1);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 461, 1);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359,
 					287
 				}, 461);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-13"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.X8Wa6ZX8Wa6Z, 465 - cvOWd.u8N3ZZu8N3ZZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 // This appends a fixed segment to the division definition string.
                 // string.Format("Z{0}[{1}]", "161", 3) gives "Z161[3]". If FRONT_DIVISION_DEF is
@@ -424,142 +424,142 @@ namespace aj
             }
             if (code.EndsWith("179-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359,
-					cvOWd.gXMScgXMSc
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, cvOWd.u8N3ZZu8N3ZZ);
+					FrontDivisionsBuilder.DefaultClearance
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-15") || code.EndsWith("207-04"))
             {
                 // This is the same pattern as the "179-14"/"179-04" pair: two endings map to one
                 // layout.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.Es8TXEs8TX, 460 - cvOWd.u8N3ZZu8N3ZZ, 2);
-                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultDoorWidthM, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - cvOWd.u8N3ZZu8N3ZZ, cvOWd.KpQraZKpQraZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359,
 					287,
-					cvOWd.gXMScgXMSc
-				}, 460 - cvOWd.u8N3ZZu8N3ZZ);
-                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cvOWd.KpQraZKpQraZ, 2);
+					FrontDivisionsBuilder.DefaultClearance
+				}, 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-13"))
             {
-                return cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 465 - cvOWd.u8N3ZZu8N3ZZ, 85, new cvOWd.UtjcAZ(359,
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 85, new FrontDivisionsBuilder.Intermediate(359,
                     Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
             }
             if (code.EndsWith("207-05"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, cvOWd.Es8tYEs8tY, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
                 // This gma call subtracts the shared constant from 456 in place. The "207-09"
                 // branch uses the same expression, so the two stay equal only while both are
                 // written the same way.
-                cvOWd.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - cvOWd.u8N3ZZu8N3ZZ, 258, 
+                FrontDivisionsBuilder.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, 
                     Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("207-06"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 462, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-07"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359, 
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new cvOWd.UtjcAZ(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-09"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359,
 					287
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - cvOWd.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("221-14") || code.EndsWith("221-04"))
             {
-                return cvOWd.gjh(cvOWd.Es8TXEs8TX, 465 - cvOWd.u8N3ZZu8N3ZZ, 138, new cvOWd.UtjcAZ(cvOWd.KpQraZKpQraZ, 2, -1), 2); 
+                return FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.DefaultDoorWidthM, 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 138, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), 2); 
             }
             if (code.EndsWith("221-01"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjj(cvOWd.gXMSMgXMSM, cvOWd.gXMScgXMSc, 1, 1);
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
 				{
 					359,
 					287,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance
 				});
-                cvOWd.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, cvOWd.KpQraZKpQraZ, cvOWd.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-13"))
             {
-                // The gjh result is stored here because a gmi call follows. The gmi call then adds
-                // a 287 TrimR on top of the 258 TrimR passed to gjh.
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjh(cvOWd.X8Wa6ZX8Wa6Z, 464 - cvOWd.u8N3ZZu8N3ZZ, 42,
-                    new cvOWd.UtjcAZ(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
-                cvOWd.gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0);
+                // The CreateWebWithLips result is stored here because a InsertFrontCell call follows. The InsertFrontCell call then adds
+                // a 287 TrimR on top of the 258 TrimR passed to CreateWebWithLips.
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebWithLips(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 464 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 42,
+                    new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 2);
+                FrontDivisionsBuilder.InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0);
                 return divisions;
             }
             if (code.EndsWith("221-08"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, cvOWd.Es8tYEs8tY, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
                 // This gmc overload takes the size and cell type directly. The "221-52" branch
                 // repeats these exact arguments.
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-52"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359, 
 					287
-				}, cvOWd.Es8tYEs8tY);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, cvOWd.u8N3ZZu8N3ZZ);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-19"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjf(cvOWd.gXMSMgXMSM, 462, 1);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-20"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					359, 
 					287
 				}, 462);
-                cvOWd.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new cvOWd.UtjcAZ(431, 1, -1), cvOWd.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             // Unknown endings return null, so callers must handle a missing layout.
@@ -571,42 +571,42 @@ namespace aj
 		/// match wins, and null when nothing matches. Its endings do not repeat any ending tested
 		/// in the primary lookup.
 		/// </summary>
-		private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions GetFrontDivisionsSecondary(string code)
+		private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForGB60(string code)
 		{
 			if (code.EndsWith("143-02"))
 			{
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					287
-				}, cvOWd.Es8tYEs8tY);
-				cvOWd.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, cvOWd.gii);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
+				FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, FrontDivisionsBuilder.MarginLeft);
 				return divisions;
 			}
 			if (code.EndsWith("143-03"))
 			{
-				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.gjg(new System.Collections.Generic.List<int>
+				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateStandardWithLip(new System.Collections.Generic.List<int>
 				{
 					258
-				}, cvOWd.Es8tYEs8tY);
+				}, FrontDivisionsBuilder.Es8tYEs8tY);
 				Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
 				// The definition gains "Z16[3]" here, since {0} is filled with 16 and the [3] is
-				// literal. As with the "179-13" branch, the YAxCT(3u) cell added next must stay
+				// literal. As with the "179-13" branch, the GetFrontCell(3u) cell added next must stay
 				// paired with this segment.
 				division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + string.Format("Z{0}[3]", (object)16);
-				division.FRONT_CELL.Add(YAxCT(3u));
+				division.FRONT_CELL.Add(GetFrontCell(3u));
 				return divisions;
 			}
             if (code.EndsWith("172-02"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = cvOWd.giv(new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForDoors(new System.Collections.Generic.List<int>
 				{
 					287,
 					287,
-					cvOWd.gXMScgXMSc
+					FrontDivisionsBuilder.DefaultClearance
 				});
                 // The height is a literal minus the shared constant, and the size 287 matches the
-                // first two widths passed to giv.
-                cvOWd.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - cvOWd.u8N3ZZu8N3ZZ, 287, 0);
+                // first two widths passed to FrontDivisionsForDoors.
+                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 287, 0);
                 return divisions;
             }
             // A null return means neither this lookup nor its callers' other paths produced a

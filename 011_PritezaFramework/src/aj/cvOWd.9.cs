@@ -2,40 +2,40 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
-namespace aj
+namespace CommonClasses
 {
-	internal partial class cvOWd
+	internal partial class FrontDivisionsBuilder
 	{
 		/// <summary>
 		/// Maps an article number to its front layout by series prefix (StartsWith) and then
 		/// variant suffix (EndsWith); returns null when either the series or the variant is not
 		/// listed. articleNumber must not be null, since StartsWith is called on it directly.
 		/// </summary>
-		private static IDMFrontDivisions glb(IDMObject idmObject, string articleNumber)
+		private static IDMFrontDivisions FrontDivisionsForGB59(IDMObject idmObject, string articleNumber)
 		{
 			// Series are told apart only by prefix; a prefix that extends another listed prefix
 			// would be caught by whichever branch comes first.
 			if (articleNumber.StartsWith("GB59104"))
 			{
 				// Heights are written as a nominal value minus a series-specific field
-				// (dT54SdT54S, gii, gik, gil, gij, u8N3ZZu8N3ZZ), e.g. 601 - dT54SdT54S here; some
+				// (dT54SdT54S, MarginLeft, MarginTop, MarginBottom, MarginRight, u8N3ZZu8N3ZZ), e.g. 601 - dT54SdT54S here; some
 				// branches pass a literal such as 604 or 611 without the subtraction.
 				if (articleNumber.EndsWith("-01"))
 				{
-					IDMFrontDivisions divisions = gjf(287, 601 - dT54SdT54S, 0);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(287, 601 - dT54SdT54S, 0);
 					// Every cell helper works on FRONT_GROUP[0].FRONT_DIVISION[0], so each builder
 					// used here must return at least one group with one division or this index
 					// throws.
-					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
+					AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287
 					}, 601 - dT54SdT54S);
-					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
+					AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 51, IDMFrontCellTypes.YELLOW);
 					return divisions;
 				}
 			}
@@ -43,49 +43,49 @@ namespace aj
 			{
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287
-					}, 610 - gii);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					}, 610 - MarginLeft);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0);
 					return divisions;
 				}
 				// Shared by the -01 to -31 variants below; -22 returns earlier with its own
 				// 610-based height.
-				int height = 609 - gii;
+				int height = 609 - MarginLeft;
 				if (articleNumber.EndsWith("-01"))
 				{
-					return gjf(KpQraZKpQraZ, height, 2);
+					return CreateWebTopBottomLip(DefaultDoorWidth, height, 2);
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
-					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, IDMFrontCellTypes.LB_BROWN);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+					AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, IDMFrontCellTypes.LB_BROWN);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
-					return gjg(new List<int>
+					return CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
 				}
-				// Same width and height as -01; only the last gjf argument differs (0 instead of
+				// Same width and height as -01; only the last CreateWebTopBottomLip argument differs (0 instead of
 				// 2).
 				if (articleNumber.EndsWith("-09"))
 				{
-					return gjf(KpQraZKpQraZ, height, 0);
+					return CreateWebTopBottomLip(DefaultDoorWidth, height, 0);
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
+						DefaultSmallWidth
 					}, height);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 310, IDMFrontCellTypes.ORANGE, -1, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 310, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0);
 					return divisions;
 				}
 			}
@@ -93,157 +93,157 @@ namespace aj
 			{
 				if (articleNumber.EndsWith("-01"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 611, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 611, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-08"))
 				{
-					IDMFrontDivisions divisions = gjf(576, Es8tYEs8tY, 1);
-					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, gik);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(576, Es8tYEs8tY, 1);
+					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-07"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
 					}, Es8tYEs8tY);
-					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, gik);
+					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 611, 0);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 611, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
-					}, 609 - gik);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 600, 1);
+						DefaultSmallWidth
+					}, 609 - MarginTop);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 600, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
-					}, 611 - gik);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					}, 611 - MarginTop);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						gXMScgXMSc
-					}, 611 - gik);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+						DefaultClearance
+					}, 611 - MarginTop);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-11"))
 				{
-					IDMFrontDivisions divisions = gjf(964, 613 - gik, 2);
-					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 42, IDMFrontCellTypes.YELLOW);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(964, 613 - MarginTop, 2);
+					AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 42, IDMFrontCellTypes.YELLOW);
 					return divisions;
 				}
 			}
 			else if (articleNumber.StartsWith("GB59200"))
 			{
 				// Used by most variants of this series; -09 passes a literal 604 and -31 uses 602
-				// - gil instead.
-				int height = 604 - gil;
+				// - MarginBottom instead.
+				int height = 604 - MarginBottom;
 				if (articleNumber.EndsWith("-01"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, height, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
-					// gjj only lays out the widths, so the height is applied afterwards through
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+					// FrontDivisionsForMUH only lays out the widths, so the height is applied afterwards through
 					// gmd together with the cell.
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 604, 0);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 604, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
-					}, 602 - gil);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 889, 2);
+						DefaultSmallWidth
+					}, 602 - MarginBottom);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 889, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, height, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-26"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -255,104 +255,104 @@ namespace aj
 				int height = 604 - u8N3ZZu8N3ZZ;
 				if (articleNumber.EndsWith("-01"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, height, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
-					// giv takes no height, so unlike the gjg branches the height is supplied later
+					// FrontDivisionsForDoors takes no height, so unlike the CreateStandardWithLip branches the height is supplied later
 					// through gmd.
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 604, 0);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 604, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
-					IDMFrontDivisions divisions = gjj(KpQraZKpQraZ, gXMScgXMSc, 2, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultDoorWidth, DefaultClearance, 2, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
 					}, height);
 					// gmj fills cells in list order; the list holds a typed green-stripe cell
 					// followed by one built from a numeric argument.
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(431, 1, -1)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc,
-						gXMScgXMSc
+						DefaultClearance,
+						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-26"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
 					}, 603 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-28"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
+						DefaultSmallWidth
 					});
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 602 - u8N3ZZu8N3ZZ, tvcuhtvcuh, 2);
 					return divisions;
@@ -362,17 +362,17 @@ namespace aj
 			{
 				if (articleNumber.EndsWith("-07"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 599, 0);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 871, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 599, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 871, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 605, 0);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605, 0);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, 1, -1),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -381,96 +381,96 @@ namespace aj
 				// does not matter for them.
 				if (articleNumber.EndsWith("-101"))
 				{
-					// gjh builds and returns the full layout in one call, so no cell is added
+					// CreateWebWithLips builds and returns the full layout in one call, so no cell is added
 					// afterwards.
-					return gjh(KpQraZKpQraZ, 607 - u8N3ZZu8N3ZZ, gXMScgXMSc, new cvOWd.UtjcAZ(KpQraZKpQraZ, 2, -1), 2);
+					return CreateWebWithLips(DefaultDoorWidth, 607 - u8N3ZZu8N3ZZ, DefaultClearance, new FrontDivisionsBuilder.Intermediate(DefaultDoorWidth, 2, -1), 2);
 				}
 				if (articleNumber.EndsWith("-102"))
 				{
-					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
 					// tQQaq receives the nominal 607 and u8N3ZZu8N3ZZ as separate arguments rather
 					// than their difference.
-					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, gXMScgXMSc, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-103"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					});
-					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, gXMScgXMSc, KpQraZKpQraZ, u8N3ZZu8N3ZZ, 2);
+					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-109"))
 				{
-					// Same shape as -101 but with a 597-based height, 152 in place of gXMScgXMSc
+					// Same shape as -101 but with a 597-based height, 152 in place of DefaultClearance
 					// and last argument 0.
-					return gjh(KpQraZKpQraZ, 597 - u8N3ZZu8N3ZZ, 152, new cvOWd.UtjcAZ(KpQraZKpQraZ, 2, -1), 0);
+					return CreateWebWithLips(DefaultDoorWidth, 597 - u8N3ZZu8N3ZZ, 152, new FrontDivisionsBuilder.Intermediate(DefaultDoorWidth, 2, -1), 0);
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
+						DefaultSmallWidth
 					}, 603 - u8N3ZZu8N3ZZ);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, 3);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1178, 3);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-28"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, 606 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(431, 1, -1)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
 					}, 605 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(576, 1, -1)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(576, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 605 - u8N3ZZu8N3ZZ, 2);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605 - u8N3ZZu8N3ZZ, 2);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, 605 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -482,56 +482,56 @@ namespace aj
 				int height = 604 - u8N3ZZu8N3ZZ;
 				if (articleNumber.EndsWith("-09"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 608, 0);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608, 0);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, 1, -1),
-						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
+						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-101"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, height, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-102"))
 				{
-					IDMFrontDivisions divisions = gjj(576, gXMScgXMSc, 1, 1);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 936, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-103"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-109"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, height, 0);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, height, 0);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 936, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-31"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
-						KpQQ6ZKpQQ6Z
+						DefaultSmallWidth
 					}, 602 - u8N3ZZu8N3ZZ);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1249, 3);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 1249, 3);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287
@@ -540,35 +540,35 @@ namespace aj
 					// the list initialisers in other branches; three cells are added in this
 					// order.
 					IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-					List<cvOWd.UtjcAZ> cells = new List<cvOWd.UtjcAZ>();
-					cells.Add(new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0));
-					cells.Add(new cvOWd.UtjcAZ(287, IDMFrontCellTypes.ORANGE, -1, 0));
-					cells.Add(new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0));
+					List<FrontDivisionsBuilder.Intermediate> cells = new List<FrontDivisionsBuilder.Intermediate>();
+					cells.Add(new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0));
+					cells.Add(new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
+					cells.Add(new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
 					gmj(division, cells);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
-					IDMFrontDivisions divisions = gjf(KpQraZKpQraZ, 608 - u8N3ZZu8N3ZZ, 2);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608 - u8N3ZZu8N3ZZ, 2);
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						287,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					}, 608 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(354, IDMFrontCellTypes.ORANGE, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
 					});
 					return divisions;
 				}
@@ -578,17 +578,17 @@ namespace aj
 				// This series alone also changes the object itself: any existing equipment is
 				// cleared and TrainingWheels is added before the variant is checked, so an unknown
 				// GB59179 suffix still returns null with the equipment already replaced.
-				int height = 608 - gij;
+				int height = 608 - MarginRight;
 				// The null-conditional check skips Clear when TypeKey or its equipment list is
-				// missing; gip is still called in that case.
+				// missing; AddEquipment is still called in that case.
 				if (idmObject.TypeKey?.TK_EQUIPMENTS != null)
 				{
 					idmObject.TypeKey.TK_EQUIPMENTS.Clear();
 				}
 				// Must come after the Clear above, or the added equipment would be removed again.
-				gip(idmObject, IDMEquipmentTypes.TrainingWheels);
+				AddEquipment(idmObject, IDMEquipmentTypes.TrainingWheels);
 				// -01 and -04 share one layout and differ only in the variant argument passed to
-				// gjf (2 for -01, 0 for -04).
+				// CreateWebTopBottomLip (2 for -01, 0 for -04).
 				if (articleNumber.EndsWith("-01") || articleNumber.EndsWith("-04"))
 				{
 					// variant defaults to 0 for the -04 suffix.
@@ -597,56 +597,56 @@ namespace aj
 					{
 						variant = 2;
 					}
-					// This series and the two that follow use Es8TXEs8TX and gXMSMgXMSM as widths
-					// instead of KpQraZKpQraZ and 576.
-					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.ORANGE, -1, 0);
+					// This series and the two that follow use DefaultDoorWidthM and DefaultWidthM as widths
+					// instead of DefaultDoorWidth and 576.
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidthM, height, variant);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
 					// The first width is 359 here instead of the 287 used by the earlier series.
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						359,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					});
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						359,
 						287
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 431, IDMFrontCellTypes.GREEN_STRIPE, 0);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						359,
-						gXMScgXMSc
+						DefaultClearance
 					});
 					// Unlike the sibling green-stripe calls, the last argument is 1 rather than 0.
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.GREEN_STRIPE, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-11"))
 				{
 					// Uses 604 rather than 608 as the nominal height.
-					IDMFrontDivisions divisions = gjf(964, 604 - gij, 2);
-					RBQYpZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQQ6ZKpQQ6Z, IDMFrontCellTypes.YELLOW);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(964, 604 - MarginRight, 2);
+					AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultSmallWidth, IDMFrontCellTypes.YELLOW);
 					return divisions;
 				}
 			}
@@ -660,52 +660,52 @@ namespace aj
 					{
 						variant = 2;
 					}
-					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidthM, height, variant);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						359,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					});
 					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						359,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-26"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						359,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(287, IDMFrontCellTypes.GREEN_PANSY, -1, 0)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
 					});
 					return divisions;
 				}
@@ -713,8 +713,8 @@ namespace aj
 				{
 					// Nominal height 623 is higher than the 604 used by the other variants of this
 					// series.
-					IDMFrontDivisions divisions = gjf(X8Wa6ZX8Wa6Z, 623 - u8N3ZZu8N3ZZ, 2);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.GREEN_PANSY, -1, 0);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(X8Wa6ZX8Wa6Z, 623 - u8N3ZZu8N3ZZ, 2);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0);
 					return divisions;
 				}
 			}
@@ -728,60 +728,60 @@ namespace aj
 					{
 						variant = 2;
 					}
-					IDMFrontDivisions divisions = gjf(Es8TXEs8TX, height, variant);
-					gmi(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], KpQraZKpQraZ, 2);
+					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidthM, height, variant);
+					InsertFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-02"))
 				{
-					IDMFrontDivisions divisions = gjj(gXMSMgXMSM, gXMScgXMSc, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
-					IDMFrontDivisions divisions = giv(new List<int>
+					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						359,
 						287,
-						gXMScgXMSc
+						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, KpQraZKpQraZ, 2);
+					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						359,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(431, IDMFrontCellTypes.GREEN_STRIPE, -1, 0),
-						new cvOWd.UtjcAZ(431, 1, -1)
+						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
+						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-27"))
 				{
-					IDMFrontDivisions divisions = gjg(new List<int>
+					IDMFrontDivisions divisions = CreateStandardWithLip(new List<int>
 					{
 						359,
-						gXMScgXMSc
+						DefaultClearance
 					}, height);
 					// The green-stripe cell here takes 1 as its last argument, where the other
 					// green-stripe cells pass 0.
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<cvOWd.UtjcAZ>
+					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
-						new cvOWd.UtjcAZ(576, IDMFrontCellTypes.GREEN_STRIPE, -1, 1),
-						new cvOWd.UtjcAZ(431, 1, -1)
+						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 1),
+						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
 					});
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-05"))
 				{
-					return gjh(X8Wa6ZX8Wa6Z, 600 - u8N3ZZu8N3ZZ, 23, new cvOWd.UtjcAZ(431, 1, -1), 2);
+					return CreateWebWithLips(X8Wa6ZX8Wa6Z, 600 - u8N3ZZu8N3ZZ, 23, new FrontDivisionsBuilder.Intermediate(431, 1, -1), 2);
 				}
 			}
 			// Reached for any unknown series or unknown variant suffix; callers must handle null.

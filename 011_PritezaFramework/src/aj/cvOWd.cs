@@ -3,16 +3,16 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
-namespace aj
+namespace CommonClasses
 {
-    internal partial class cvOWd
+    internal partial class FrontDivisionsBuilder
     {
         #region Instance Methods
         /// <summary>
         /// The equipment type is added at most once, checked through obj.EquipmentTypes. The new
         /// entry is numbered one past the current TK_EQUIPMENTS count, so the first one gets 1.
         /// </summary>
-        private static void AddEquipmentType(IDMObject obj, IDMEquipmentTypes equipmentType)
+        private static void AddEquipment(IDMObject obj, IDMEquipmentTypes equipmentType)
         {
             // already in the collection
             if (obj.EquipmentTypes.Contains(equipmentType)) { return; }
@@ -28,7 +28,7 @@ namespace aj
         /// Returns the stored sizes for the requested widths in list order and skips widths with no
         /// entry. A width listed twice makes Dictionary.Add throw.
         /// </summary>
-        private static Dictionary<string, ValueTuple<int, int>> GetStandardWidths(List<string> standardWidthList)
+        private static Dictionary<string, (int Width, int Color)> GetHeightWidthAndColorForHG(List<string> standardWidthList)
         {
             Dictionary<string, ValueTuple<int, int>> passList = new Dictionary<string, ValueTuple<int, int>>();
             foreach (var standardWidth in standardWidthList) {
@@ -38,6 +38,8 @@ namespace aj
             }
             return passList;
         }
+
+        private static Dictionary<string, ValueTuple<int, int>> gio;
 
         /// <summary>
         /// Built on first read and reused by every later call.
@@ -52,7 +54,7 @@ namespace aj
                 gio.Add("29", new ValueTuple<int, int>(287, 0));
                 gio.Add("36", new ValueTuple<int, int>(354, 0));
                 gio.Add("58", new ValueTuple<int, int>(576, 1));
-                gio.Add("72", new ValueTuple<int, int>(KpQraZKpQraZ, 2));
+                gio.Add("72", new ValueTuple<int, int>(DefaultDoorWidth, 2));
                 gio.Add("94", new ValueTuple<int, int>(936, 3));
                 return gio;
             }
@@ -62,7 +64,7 @@ namespace aj
         /// Makes the smallest layout: group 0, one division, and the given cell numbered 1 in the
         /// definition.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateSingleCell(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions NewOneDivisionInstance(int height, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
         {
             // Minimum for all IDMFrontDivisions
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
@@ -75,18 +77,18 @@ namespace aj
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCell(List<int> xList, cvOWd.UtjcAZ cell)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForL04UBWithRadius(List<int> xList, FrontDivisionsBuilder.Intermediate cell)
         {
-            return CreateWithExtraCells(xList, new List<cvOWd.UtjcAZ> { cell });
+            return CreateWithExtraCells(xList, new List<FrontDivisionsBuilder.Intermediate> { cell });
         }
 
         /// <summary>
-        /// Extra cells go into the first division of group 0, which CreateStandardCells always
+        /// Extra cells go into the first division of group 0, which FrontDivisionsForDoors always
         /// creates.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<cvOWd.UtjcAZ> cells)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<FrontDivisionsBuilder.Intermediate> cells)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = CreateStandardCells(xList);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsForDoors(xList);
             gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cells);
             return divisions;
         }
@@ -96,7 +98,7 @@ namespace aj
         /// "Z300[1]Z200[2]". An empty list gives an empty definition with no cells rather than
         /// null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardCells(List<int> list)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForDoors(List<int> list)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
@@ -104,7 +106,7 @@ namespace aj
             var fzdef = string.Empty;
             for (var i = 1; i <= list.Count; i++) {
                 fzdef += string.Format("Z{0}[{1}]", list[i - 1], i);
-                m2.FRONT_CELL.Add(gjn((uint)i, list[i - 1], 2, 0, 1));
+                m2.FRONT_CELL.Add(CreateFrontCell((uint)i, list[i - 1], 2, 0, 1));
             }
             m2.FRONT_DIVISION_DEF = fzdef;
             m1.FRONT_DIVISION.Add(m2);
@@ -116,7 +118,7 @@ namespace aj
         /// HeightGap serves as the 1-based index of the cell that gets the lip angle, and by
         /// default also as the index that gets overSTD_E. An empty list gives null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateLippedCells(List<int> list, int HeightGap, int lipangle = 1, int lipstraght = 1, int overSTD_E = 0,
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForU(List<int> list, int HeightGap, int lipangle = 1, int lipstraght = 1, int overSTD_E = 0,
                                                                               int overSTD_D = 0)
         {
             if (list.Count == 0) { return null; }
@@ -139,7 +141,7 @@ namespace aj
                 // The over value is applied only when overSTD_E is positive; every other cell gets
                 // 0.
                 if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
-                cvOWd.UtjcAZ cz = new cvOWd.UtjcAZ(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
+                FrontDivisionsBuilder.Intermediate cz = new FrontDivisionsBuilder.Intermediate(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
                 cz.HandleOrientation = orientation;
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cz);
                 m2.FRONT_CELL.Add(m3);
@@ -154,7 +156,7 @@ namespace aj
         /// The web cell gets 12 when lip is set and the flange cell gets 12 when overSTD is set;
         /// otherwise both get 0. The flange cell also carries ttype.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebFlange(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsH(int web, int flange, int ttype = 0, bool lip = true, bool overSTD = false,
             Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes webType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)302,
             Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)303)
         {
@@ -163,9 +165,9 @@ namespace aj
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
             fzdef += string.Format("Z{0}[1]Z{1}[2]", web, flange);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, new cvOWd.UtjcAZ(web, webType, lip ? 12 : 0, 0));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
             m2.FRONT_CELL.Add(m3);
-            m3 = gjm(2, new cvOWd.UtjcAZ(flange, flangeType, overSTD ? 12 : 0, ttype));
+            m3 = gjm(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
             m2.FRONT_CELL.Add(m3);
             m2.FRONT_DIVISION_DEF = fzdef;
             m1.FRONT_DIVISION.Add(m2);
@@ -173,23 +175,23 @@ namespace aj
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWeb(int web, int kind = 1, int brace = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, int kind = 1, int brace = 0)
         {
-            return (CreateWeb(web, (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, kind, brace, -1));
+            return (FrontDivisionsForOneDoor(web, (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, kind, brace, -1));
         }
 
         /// <summary>
         /// HandleOrientation is left unset unless offsetheigh is positive, so the default -1 leaves
         /// it alone.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWeb(int web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes ft,
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes ft,
                                                                                int kind, int jhe = 0, int offsetheigh = -1)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
-            var m4 = new cvOWd.UtjcAZ(web, ft, kind, jhe);
+            var m4 = new FrontDivisionsBuilder.Intermediate(web, ft, kind, jhe);
             if (offsetheigh > 0) { m4.HandleOrientation = offsetheigh; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, m4);
             m2.FRONT_CELL.Add(m3);
@@ -204,7 +206,7 @@ namespace aj
         /// a leading "1x" means a three-digit flange, so "125" gives 125 with the web part at
         /// start+3.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFromCode(string code, int start, bool LeftToRight = true)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForHG(string code, int start, bool LeftToRight = true)
         {
             int WebSideIndex = 2;
             int LipIndex = 2;
@@ -219,7 +221,7 @@ namespace aj
             }
             // The two web characters sit right after the flange digits, so WebSideIndex must be
             // final before this line.
-            int WebHeight = gju(code.Substring(start + WebSideIndex, 2));
+            int WebHeight = GetHeightOfDivision(code.Substring(start + WebSideIndex, 2));
             // Web heights below 600 take lip index 1, others keep 2.
             if (WebHeight < 600) { LipIndex = 1; }
 
@@ -236,7 +238,7 @@ namespace aj
             if (FlangeWidth > 60) { return CreateBraced(ty, WebHeight, FlangeWidth * 10 / 2, LipIndex, LeftToRight); }
 
             // Narrow flanges give one web cell, with kind 11 for left to right and 1 otherwise.
-            return CreateWeb(WebHeight, ty, LeftToRight ? 11 : 1, LipIndex, -1);
+            return FrontDivisionsForOneDoor(WebHeight, ty, LeftToRight ? 11 : 1, LipIndex, -1);
         }
 
         /// <summary>
@@ -256,8 +258,8 @@ namespace aj
             string str = str1 + str2;
 
             m2.FRONT_DIVISION_DEF = str;
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, cType, LtoR ? 13 : 3, lip1Index)));
-            m2.FRONT_CELL.Add(gjm(2, new cvOWd.UtjcAZ(web, cType, LtoR ? 11 : 1, lip1Index)));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
+            m2.FRONT_CELL.Add(gjm(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -267,7 +269,7 @@ namespace aj
         /// Cell numbers follow list order from 1 and the definition uses each cell's own Height. An
         /// empty list gives null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFromCells(List<cvOWd.UtjcAZ> denlist)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForSegments(List<FrontDivisionsBuilder.Intermediate> denlist)
         {
             if (denlist.Count == 0) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
@@ -276,7 +278,7 @@ namespace aj
             string fzdef = string.Empty;
 
             for (int i = 1; i <= denlist.Count; i++) {
-                cvOWd.UtjcAZ cell = denlist[i - 1];
+                FrontDivisionsBuilder.Intermediate cell = denlist[i - 1];
                 fzdef += string.Format("Z{0}[{1}]", cell.Height, i);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cell);
                 m2.FRONT_CELL.Add(m3);
@@ -293,12 +295,12 @@ namespace aj
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
 
-            var webCell = new cvOWd.UtjcAZ(web, jhe, 0);
+            var webCell = new FrontDivisionsBuilder.Intermediate(web, jhe, 0);
             // The definition lists flange1 as cell 2 and flange2 as cell 3.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
             m2.FRONT_CELL.Add(gjm(1, webCell));
             m2.FRONT_CELL.Add(gjp(2));
-            m2.FRONT_CELL.Add(gjn(3, flange2, 0, 0, 1));
+            m2.FRONT_CELL.Add(CreateFrontCell(3, flange2, 0, 0, 1));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -310,7 +312,7 @@ namespace aj
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
             m2.FRONT_CELL.Add(gjp(2));
             m2.FRONT_CELL.Add(f6eRRZ(3));
             m1.FRONT_DIVISION.Add(m2);
@@ -318,14 +320,14 @@ namespace aj
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateLipWeb(int lip, int web, int jhe = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU(int lip, int web, int jhe = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(lip, jhe, 0)));
-            m2.FRONT_CELL.Add(gjq(2));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(lip, jhe, 0)));
+            m2.FRONT_CELL.Add(GetLightFrontCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -338,9 +340,9 @@ namespace aj
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             // The definition holds fl1, web and fl2 in that order.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
             m2.FRONT_CELL.Add(gjp(2));
-            m2.FRONT_CELL.Add(gjm(3, new cvOWd.UtjcAZ(fl1, fl22, 0)));
+            m2.FRONT_CELL.Add(gjm(3, new FrontDivisionsBuilder.Intermediate(fl1, fl22, 0)));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -351,7 +353,7 @@ namespace aj
         /// last one, renumbering cells as it goes. For example, [a,b,c] gives a[1] t[2] b[3] t[4]
         /// c[5], and [a,b] gives a[1] t[2] b[3]. Lists shorter than 2 or longer than 4 give null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithSeparators(List<int> denlist, int trw)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsOneHalf(List<int> denlist, int trw)
         {
             if (denlist.Count < 2 || denlist.Count > 4) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
@@ -371,7 +373,7 @@ namespace aj
 
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", denlist[i], fccount);
-                m2.FRONT_CELL.Add(gjn(fccount, denlist[i], 0, 0, 1));
+                m2.FRONT_CELL.Add(CreateFrontCell(fccount, denlist[i], 0, 0, 1));
 
                 // Runs after the entry is added so the separator follows the first entry.
                 if (i == 0) {
@@ -392,7 +394,7 @@ namespace aj
         /// there is more than one, and the hat cell last. For example, [a,b] gives a[1] siden[2]
         /// b[3] sesto[4] trw[5], and [a] gives a[1] siden[2] trw[3]. Other counts give null.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateHat(List<int> xlist, int trw, int siden, int sesto, int hatset, int overSTD = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsFor2DoorsPlusFixAWithoutDoors(List<int> xlist, int trw, int siden, int sesto, int hatset, int overSTD = 0)
         {
             if (xlist.Count < 1 || xlist.Count > 3) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
@@ -405,7 +407,7 @@ namespace aj
             for (int i = 0; i < xlist.Count; i++) {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", xlist[i], fccount);
-                m2.FRONT_CELL.Add(gjn(fccount, xlist[i], 0, 0, 1));
+                m2.FRONT_CELL.Add(CreateFrontCell(fccount, xlist[i], 0, 0, 1));
                 if (i == 0) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", siden, fccount.ToString());
@@ -437,7 +439,7 @@ namespace aj
         /// after the last. For example, [a,b,c] gives a[1] 40[2] b[3] c[4] lip[5]. With a single
         /// height only the lip cell follows, because the last-item branch is tested first.
         /// </summary>
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateTiers(List<int> HeightList, int lipHeight = 38)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU2A(List<int> HeightList, int lipHeight = 38)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
@@ -450,13 +452,13 @@ namespace aj
             {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", HeightList[i - 1], fccount);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjn((uint)fccount, HeightList[i - 1], 0, 0, 1);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell((uint)fccount, HeightList[i - 1], 0, 0, 1);
                 m2.FRONT_CELL.Add(fc);
 
                 if (i == HeightList.Count) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", lipHeight, fccount);
-                    m2.FRONT_CELL.Add(gjq((uint)fccount));
+                    m2.FRONT_CELL.Add(GetLightFrontCell((uint)fccount));
                 }
                 else if (i == 1) {
                     fccount += 1;
@@ -477,21 +479,21 @@ namespace aj
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, lip1Web, 1)));
-            m2.FRONT_CELL.Add(gjo(2));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
+            m2.FRONT_CELL.Add(NewFrontCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFormedWebLip(int web, int fl2)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForUHS(int web, int fl2)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl2);
-            m2.FRONT_CELL.Add(gjn(1, web, 2, 0, 1));
-            m2.FRONT_CELL.Add(gjo(2));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, web, 2, 0, 1));
+            m2.FRONT_CELL.Add(NewFrontCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -503,15 +505,15 @@ namespace aj
         /// </summary>
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardWithLip(List<int> hList, int lipheight)
         {
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = CreateStandardCells(hList);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = FrontDivisionsForDoors(hList);
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
             uint fcount = (uint)m2.FRONT_CELL.Count + 1;
             m2.FRONT_DIVISION_DEF = m2.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", lipheight, fcount);
-            m2.FRONT_CELL.Add(gjo(fcount));
+            m2.FRONT_CELL.Add(NewFrontCell(fcount));
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, cvOWd.UtjcAZ jhe1, int jhe2 = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, FrontDivisionsBuilder.Intermediate jhe1, int jhe2 = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
@@ -519,8 +521,8 @@ namespace aj
             // The fourth Z takes its size from jhe1.Height, and jhe1 itself becomes cell 4.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, jhe1.Height);
 
-            m2.FRONT_CELL.Add(gjm(1, new cvOWd.UtjcAZ(web, jhe2, 1)));
-            m2.FRONT_CELL.Add(gjo(2));
+            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, jhe2, 1)));
+            m2.FRONT_CELL.Add(NewFrontCell(2));
             m2.FRONT_CELL.Add(f6eRRZ(3));
             m2.FRONT_CELL.Add(gjm(4, jhe1));
             m1.FRONT_DIVISION.Add(m2);
@@ -528,14 +530,14 @@ namespace aj
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithFlange(int web, int fl, int ttype = 0, int lipindex = 1)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForUS(int web, int fl, int ttype = 0, int lipindex = 1)
 
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new cvOWd.UtjcAZ(web, ttype, lipindex));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
             m2.FRONT_CELL.Add(fc);
             m2.FRONT_CELL.Add(f6eRRZ(2));
             m1.FRONT_DIVISION.Add(m2);
@@ -543,15 +545,15 @@ namespace aj
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithFormedFlange(int web, int fl, int ttype = 0, int lipindex = 1)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForMUH(int web, int fl, int ttype = 0, int lipindex = 1)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new cvOWd.UtjcAZ(web, ttype, lipindex));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
             m2.FRONT_CELL.Add(fc);
-            m2.FRONT_CELL.Add(gjn(2, fl, 2, 0, 1));
+            m2.FRONT_CELL.Add(CreateFrontCell(2, fl, 2, 0, 1));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;

@@ -8,7 +8,6 @@ using Priteza.Framework.Sanitary.IDM;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Resources;
 using Priteza.Datamodel.Sani;
 
 
@@ -51,16 +50,16 @@ namespace aj
 
             // Checks run in a fixed order: fixed cell types first, then the style chosen on the
             // object, then the default shape.
-            if (cellType == IDMFrontCellTypes.C1 ||
-                cellType == IDMFrontCellTypes.C2 ||
-                cellType == IDMFrontCellTypes.C3 ||
-                cellType == IDMFrontCellTypes.C51)
+            if (cellType == IDMFrontCellTypes.Doors ||
+                cellType == (IDMFrontCellTypes)2 ||
+                cellType == (IDMFrontCellTypes)3 ||
+                cellType == IDMFrontCellTypes.Glass_Doors2)
                 return BuildCellPanel(back, front, frontMat, cellHeight, panelSize);
-            else if (cellType == IDMFrontCellTypes.C54)
+            else if (cellType == IDMFrontCellTypes.Glass_Doors3)
                 return BuildFront46_21FridgePanel(back, front, frontMat, cellHeight, panelSize);
-            else if (cellType == IDMFrontCellTypes.C55)
+            else if (cellType == IDMFrontCellTypes.Glass_Doors_Horizontal)
                 return BuildFrontNKCPanel(idmObject.BaseType, back, front, frontMat, cellHeight);
-            else if (cellType == IDMFrontCellTypes.CNone)
+            else if (cellType == IDMFrontCellTypes.None)
                 return BuildFront46_21FridgePanel(back, front, frontMat, cellHeight, panelSize);
 
 
@@ -179,10 +178,10 @@ namespace aj
             // raw cell type.
             IDMFrontCellTypes categoryType = IDMFrontCell.GetFrontCellCategoryType((int)cellType);
 
-            if (categoryType == IDMFrontCellTypes.P1)
+            if (categoryType == IDMFrontCellTypes.Doors)
                 return true;
 
-            if (categoryType == IDMFrontCellTypes.G1)
+            if (categoryType == IDMFrontCellTypes.Drawers)
                 return true;
 
             if ((int)categoryType == 201)
@@ -191,7 +190,7 @@ namespace aj
             if ((int)categoryType == 301)
                 return true;
 
-            if (cellType == IDMFrontCellTypes.Unknown || (int)cellType == 601)
+            if (cellType == IDMFrontCellTypes.None || (int)cellType == 601)
                 return true;
 
             return false;
@@ -223,7 +222,7 @@ namespace aj
 
             // A bottom fridge swaps the two widths. For example, at height 800 the widths change
             // from bottom 178 / top 287 to bottom 287 / top 178.
-            if (idmTypeKey == IDMTypeKeys.BottomFridge)
+            if (idmTypeKey == IDMTypeKeys.BaseCabinet)
             {
                 var xx = tube;
                 tube = profile;

@@ -202,6 +202,24 @@ namespace Priteza.Geom2D
 		}
 
 		/// <summary>
+		/// Smallest squared distance from p to the segments, measured to the infinite lines when
+		/// asLines is set. An empty collection gives double.MaxValue.
+		/// </summary>
+		public double MinSquareDistance(Point2D p, bool asLines)
+		{
+			double min = double.MaxValue;
+			foreach (Segment2D seg in this)
+			{
+				double d = asLines ? seg.DistanceSqr(p) : seg.DistanceSegSqr(p);
+				if (d < min)
+				{
+					min = d;
+				}
+			}
+			return min;
+		}
+
+		/// <summary>
 		/// An empty collection yields a rectangle whose corners are NaN.
 		/// </summary>
 		public Priteza.Geom2D.Shapes.Rectangle2D Bounds

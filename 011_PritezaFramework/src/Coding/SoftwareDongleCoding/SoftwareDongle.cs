@@ -159,7 +159,7 @@ namespace Priteza.Framework.Coding.SoftwareDongleCoding
             {
                 // A packet that cannot be decrypted throws and ends in the catch below, returning
                 // null.
-                var info = SoftwareDongleCoder.Decrypt(packet);
+                var info = MarketServiceClientCrypter.Decrypt(packet);
 
                 MarketServiceClientInfo client = null;
 
@@ -194,7 +194,7 @@ namespace Priteza.Framework.Coding.SoftwareDongleCoding
                     // built from the stored client, not from the packet.
                     UpdateClient(client, info);
 
-                    return SoftwareDongleCoder.Encrypt(client);
+                    return MarketServiceClientCrypter.EncryptInfo(client);
                 }
 
                 // The new entry takes the activation code passed by the caller, not the one inside
@@ -218,7 +218,7 @@ namespace Priteza.Framework.Coding.SoftwareDongleCoding
                 // concurrent checks can admit more clients than the licence count.
                 Add(_info);
 
-                string dongle = SoftwareDongleCoder.Encrypt(_info);
+                string dongle = MarketServiceClientCrypter.EncryptInfo(_info);
 
                 message = " Sucsess check; " + _info?.ToString();
                 AddLog("INFO", message);
@@ -266,12 +266,12 @@ namespace Priteza.Framework.Coding.SoftwareDongleCoding
 
         public string Encrypt(string clientId, string clientName, string hdwId, string sessionId, string serviceActivationCode, string machineName, string windowsUserName)
         {
-            return SoftwareDongleCoder.Encrypt(clientId, clientName, hdwId, sessionId, serviceActivationCode, machineName, windowsUserName);
+            return MarketServiceClientCrypter.Encrypt(clientId, clientName, hdwId, sessionId, serviceActivationCode, machineName, windowsUserName);
         }
 
         public MarketServiceClientInfo Decrypt(string packet)
         {
-            return SoftwareDongleCoder.Decrypt(packet);
+            return MarketServiceClientCrypter.Decrypt(packet);
         }
 
         void UpdateClient(MarketServiceClientInfo from, MarketServiceClientInfo to)

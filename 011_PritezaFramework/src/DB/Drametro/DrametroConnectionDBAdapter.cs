@@ -165,10 +165,10 @@ namespace Priteza.Framework.DB.Drametro
                             Punkt punkt = new Socket(null, loc, ortX, ortZ);
                             listPunkts.Add(punkt);
                         }
-                        else if (conType == ConnectionType.WaterIn
+                        else if (conType == ConnectionType.WaterColdIn
                             || conType == ConnectionType.WaterOut
-                            || conType == ConnectionType.HotWaterIn
-                            || conType == ConnectionType.HotWaterOut)
+                            || conType == ConnectionType.WaterHotIn
+                            || conType == ConnectionType.WaterOut)
                         {
                             Punkt punkt = new SanitaryConnectionPoint(conType, loc, ortX, ortZ);
                             listPunkts.Add(punkt);

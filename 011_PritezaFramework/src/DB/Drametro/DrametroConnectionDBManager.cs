@@ -20,7 +20,7 @@ namespace Priteza.Framework.DB.Drametro
         /// <param name="adapter">adapter to initalize</param>
         public void InitAdapter(IDBAdapter adapter)
         {
-            Adapter = adapter;
+            SetBaseAdapter(adapter);
         }
 
 

@@ -38,7 +38,7 @@ namespace Priteza.Framework.DB.Edge
 		{
 			// The cast assumes the base class holds an IEdgeDBAdapter. InitializeAdapter only
 			// accepts that type, so the cast holds when the adapter was set through it.
-			get { return (IEdgeDBAdapter)dBAdapter; }
+			get { return (IEdgeDBAdapter)Adapter; }
 		}
 
 		#endregion
@@ -49,7 +49,7 @@ namespace Priteza.Framework.DB.Edge
 		/// <param name="adapter"></param>
 		public void InitializeAdapter(IEdgeDBAdapter adapter)
 		{
-			InitializeDBAdapter(adapter);
+			SetBaseAdapter(adapter);
 		}
 
 		/// <summary>
@@ -270,10 +270,10 @@ namespace Priteza.Framework.DB.Edge
 			{
 				switch (type)
 				{
-					case EdgeObjectType.InnerCorner:
+					case EdgeObjectType.CornerInner:
 						innerPresent = true;
 						break;
-					case EdgeObjectType.OuterCorner:
+					case EdgeObjectType.CornerOuter:
 						outerPresent = true;
 						break;
 				}

@@ -408,8 +408,8 @@ namespace Priteza.Framework.DB.Edge
                 command.CommandText =
                     @" SELECT  *  FROM EdgeObject WHERE SeriesID = " + serieIDStr + " AND ShapeID = " + shapeIDStr +
                     " AND EMaterialID = " + materialIDStr +
-                    " AND (ObjectType = " + (int)EdgeObjectType.Corner + @"
-                       OR ObjectType =  " + (int)EdgeObjectType.Lead + @") AND EHeight = " + FloatToString(height);
+                    " AND (ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
+                       OR ObjectType =  " + (int)EdgeObjectType.CornerInner + @") AND EHeight = " + FloatToString(height);
 
                 if (materialVariation.MaterialID2 == null)
                 {
@@ -488,7 +488,7 @@ namespace Priteza.Framework.DB.Edge
                         }
 
                         object lightSourceTypeOb = reader["LightSourceTypeID"];
-                        var sourceType = EdgeLightSourceType.Undefined;
+                        var sourceType = EdgeLightSourceType.None;
 
                         if (lightSourceTypeOb != DBNull.Value)
                         {
@@ -646,7 +646,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                         }
 
                         object lightSourceTypeOb = reader["LightSourceTypeID"];
-                        var sourceType = EdgeLightSourceType.Undefined;
+                        var sourceType = EdgeLightSourceType.None;
 
                         if (lightSourceTypeOb != DBNull.Value)
                         {
@@ -737,8 +737,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                 command.CommandText =
                     @" SELECT  eo.SeriesID, eo.ShapeID, eo.ShapeID2, em.EBaseMaterialID  FROM EdgeObject eo, EMaterial em 
                         WHERE eo.SeriesID = " + serieIDStr + @" AND eo.EMaterialID = em.EMaterialID   
-                        AND ( eo.ObjectType = " + (int)EdgeObjectType.Corner + @"
-                        OR eo.ObjectType =  " + (int)EdgeObjectType.Lead + @") 
+                        AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
+                        OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @") 
                         GROUP BY eo.SeriesID, eo.ShapeID, eo.ShapeID2, em.EBaseMaterialID";
 
                 using (DbDataReader reader = command.ExecuteReader())
@@ -857,8 +857,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                                         AND eo.ShapeID = " + edgeConfig.ShapeID + @"  
                                         AND em.EBaseMaterialID = " + edgeConfig.BaseMaterialID + @" 
                                         AND eo.EHeight = " + FloatToString(height) + @"
-                                        AND ( eo.ObjectType = " + (int)EdgeObjectType.Corner + @"
-                                        OR eo.ObjectType =  " + (int)EdgeObjectType.Lead + @")";
+                                        AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
+                                        OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @")";
 
                 if (edgeConfig.ShapeID2 == null)
                 {
@@ -1023,8 +1023,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                                       configuration.SerieID + @" AND eo.EMaterialID = " +
                                       materialVariation.Material.EMaterialID + @" 
                                 AND eo.ShapeID = " + configuration.ShapeID + @" AND eo.EHeight = " + FloatToString(height) + @"   
-                                AND eo.EdgeObjectID  = p.EdgeObjectID  AND ( eo.ObjectType = " + (int)EdgeObjectType.Corner + @"
-                               OR eo.ObjectType =  " + (int)EdgeObjectType.Lead + @")";
+                                AND eo.EdgeObjectID  = p.EdgeObjectID  AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
+                               OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @")";
 
 
                 if (configuration.ShapeID2 != null)
@@ -1135,14 +1135,14 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
 
                 int objectType = 0;
 
-                if (edgeType == EdgeType.Lead)
+                if (edgeType == EdgeType.Inner)
                 {
-                    objectType = (int)EdgeObjectType.LeadCornerList;
+                    objectType = (int)EdgeObjectType.CornerInner;
                 }
 
-                if (edgeType == EdgeType.Corner)
+                if (edgeType == EdgeType.Outer)
                 {
-                    objectType = (int)EdgeObjectType.CornerList;
+                    objectType = (int)EdgeObjectType.CornerOuter;
                 }
 
                 string serieIDStr = edgeObject.Series.SeriesID.ToString();
@@ -1198,14 +1198,14 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
 
                 int objectType = 0;
 
-                if (edgeType == EdgeType.Lead)
+                if (edgeType == EdgeType.Inner)
                 {
-                    objectType = (int)EdgeObjectType.LeadCornerList;
+                    objectType = (int)EdgeObjectType.CornerInner;
                 }
 
-                if (edgeType == EdgeType.Corner)
+                if (edgeType == EdgeType.Outer)
                 {
-                    objectType = (int)EdgeObjectType.CornerList;
+                    objectType = (int)EdgeObjectType.CornerOuter;
                 }
 
                 string serieIDStr = edgeObject.Series.SeriesID.ToString();
@@ -1281,8 +1281,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                 command.CommandText =
                     @" SELECT  eo.ObjectType  FROM EdgeObject eo  WHERE eo.SeriesID = " + serieIDStr + @" AND eo.ShapeID = " +
                     shapeIDStr + @" AND eo.EMaterialID = " + materialIDStr + @" AND eo.EHeight = " +
-                    FloatToString(height) + @" AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerList + @"
-                                        OR eo.ObjectType =  " + (int)EdgeObjectType.LeadCornerList + @") GROUP BY eo.ObjectType ";
+                    FloatToString(height) + @" AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
+                                        OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @") GROUP BY eo.ObjectType ";
 
                 using (DbDataReader reader = command.ExecuteReader())
                 {
@@ -2302,7 +2302,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                     @" VALUES (" + edgeObjectID +
                     ", " +
                     FloatToString(eLength) + @", '" + EscapeSqlString(orderNumber) + "', " + packing.ToString() + ", " + FloatToString(price) + ", " +
-                    (int)priceUnitID + ",  '" + priceUnitID + @"', '" + EscapeSqlString(currencyName) + "' ) ";
+                    ToPriceUnitID(priceUnitID) + ",  '" + priceUnitID + @"', '" + EscapeSqlString(currencyName) + "' ) ";
 
                 command.ExecuteNonQuery();
             }
@@ -2338,7 +2338,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                     @" OrderNumber =   '" + EscapeSqlString(orderNumber) + "', " +
                     @" Packing = " + packing.ToString() + " , " +
                     @" Price = " + FloatToString(price) + " , " +
-                    @" PriceUnitID = " + ((int)priceUnitID).ToString() + " , " +
+                    @" PriceUnitID = " + ToPriceUnitID(priceUnitID).ToString() + " , " +
                     @" PriceUnit =   '" + priceUnitID + "', " +
                     @" CurrencyName =   '" + EscapeSqlString(currencyName) + "'  " +
                     @" WHERE PriceID = " + priceID;
@@ -2537,19 +2537,35 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
         }
 
         /// <summary>
-        /// Maps the stored PriceUnitID to the enum: 1 is metres and 3 is a set. Every other value,
-        /// including 2 and 0, becomes PriceUnits.None.
+        /// Maps the stored PriceUnitID to the enum: 1 is metres (LinMeter) and 3 is a set (Piece). Every
+        /// other value, including 2 and 0, becomes PriceUnits.Undefined.
         /// </summary>
         private static PriceUnits ParsePriceUnitID(uint priceUnitID)
         {
             switch (priceUnitID)
             {
                 case 1:
-                    return PriceUnits.m;
+                    return PriceUnits.LinMeter;
                 case 3:
-                    return PriceUnits.Set;
+                    return PriceUnits.Piece;
                 default:
-                    return PriceUnits.None;
+                    return PriceUnits.Undefined;
+            }
+        }
+
+        /// <summary>
+        /// The inverse of ParsePriceUnitID: the number the edge catalogue stores for a unit.
+        /// </summary>
+        private static int ToPriceUnitID(PriceUnits priceUnit)
+        {
+            switch (priceUnit)
+            {
+                case PriceUnits.LinMeter:
+                    return 1;
+                case PriceUnits.Piece:
+                    return 3;
+                default:
+                    return 0;
             }
         }
     }

@@ -52,7 +52,7 @@ namespace Priteza.Framework.DB.Edge
         public override void CreateConnection(string path)
         {
             // Here the argument is a full SQL Server connection string, not a file path.
-            this.connection = new SqlConnection(path);
+            this._connection = new SqlConnection(path);
 
             // Read at once because the reads inherited from the Access adapter branch on the
             // schema version.

@@ -60,6 +60,8 @@ namespace Priteza.Framework.DB.Edge
 
         void UpdatePrice(uint priceID, uint edgeObjectID, double eLength, string orderNumber, int packing, double price, PriceUnits priceUnitID, string currencyName);
 
+        void UpdatePrice(uint priceID, string orderNumber, int packing, double price);
+
         void InsertShape(string data, string description, string imageFileName);
 
         void InsertBaseMaterial(string name, string shortName);

@@ -21,7 +21,7 @@ namespace Priteza.Framework.DB.Grout
         /// Resolves to null when no adapter has been set or the stored adapter does not implement
         /// IGroutDBAdapter, because of the "as" cast.
         /// </summary>
-        IGroutDBAdapter GroutAdapter { get { return this.adapter as IGroutDBAdapter; } }
+        IGroutDBAdapter GroutAdapter { get { return this.Adapter as IGroutDBAdapter; } }
 
         #region public methods
 
@@ -56,7 +56,7 @@ namespace Priteza.Framework.DB.Grout
         {
             // Stores the adapter in the base class; GroutAdapter reads it back from there on every
             // call.
-            this.SetAdapter(adapter);
+            this.SetBaseAdapter(adapter);
         }
 
         /// <summary>

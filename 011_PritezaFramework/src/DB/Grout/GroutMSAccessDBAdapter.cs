@@ -41,7 +41,7 @@ namespace Priteza.Framework.DB.Grout
                 File.SetAttributes(path, FileAttributes.Normal);
             string connectString = ApplicationPlatform.GetDatabaseProvider(true) + "Data Source=" + path;
             
-            this.oledbconnection = new OleDbConnection(connectString);
+            this.Connection = new OleDbConnection(connectString);
             this.VersionStructure = this.GetVersionStructure();
         }
 
@@ -62,7 +62,7 @@ namespace Priteza.Framework.DB.Grout
                 int order = dr.GetValue<int>("BrandOrder",-1);
                 brands.Add(new GroutBrand(brandID) { Name = name, URL = url, Usable = usable, Order = order });
             };
-            this.ExecuteQuerry("SELECT  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, Brand.Usable, Brand.[Order] as BrandOrder FROM Brand", del);
+            this.ExecuteReader("SELECT  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, Brand.Usable, Brand.[Order] as BrandOrder FROM Brand", del);
             return brands;
         }
 
@@ -84,7 +84,7 @@ namespace Priteza.Framework.DB.Grout
             };
             // brandID is unsigned, so concatenating it into the SQL cannot inject text; no row
             // leaves the result null.
-            ExecuteQuerry("SELECT  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, Brand.Usable, Brand.[Order] as BrandOrder FROM Brand WHERE Brand.BrandID = " + brandID, del);
+            ExecuteReader("SELECT  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, Brand.Usable, Brand.[Order] as BrandOrder FROM Brand WHERE Brand.BrandID = " + brandID, del);
             return brand;
         }
 
@@ -112,7 +112,7 @@ namespace Priteza.Framework.DB.Grout
             };
             // Only grouts' owning brand filters the rows; each product is given the brand object
             // passed in, not one read from the row.
-            this.ExecuteQuerry("SELECT * FROM Product " +
+            this.ExecuteReader("SELECT * FROM Product " +
                 " WHERE Product.BrandID = " + brand.BrandID, del);
             return products;
         }
@@ -134,7 +134,7 @@ namespace Priteza.Framework.DB.Grout
                 product = new GroutProduct(productID) { Brand = brand, Name = name, JointWidthMin = jointWidthMin, JointWidthMax = jointWidthMax, Indoor = indoor, Outdoor = outdoor };
             };
             // Filters on both brand and product, so an id belonging to another brand gives null.
-            ExecuteQuerry("SELECT * FROM Product " +
+            ExecuteReader("SELECT * FROM Product " +
                 " WHERE Product.BrandID = " + brand.BrandID + " AND Product.ProductID = " + productID, del);
             return product;
         }
@@ -176,7 +176,7 @@ namespace Priteza.Framework.DB.Grout
             };
             // The language id is escaped by doubling quotes because it is placed inside a quoted
             // SQL literal; the product id is numeric.
-            this.ExecuteQuerry(" SELECT ProductColor.*,  Color.[Name] as ColorName, Color.[RGB] as ColorRGB,  TranslationColor.TranslationText " +
+            this.ExecuteReader(" SELECT ProductColor.*,  Color.[Name] as ColorName, Color.[RGB] as ColorRGB,  TranslationColor.TranslationText " +
                     " FROM  ( ProductColor " +
                     " INNER JOIN Color on Color.ColorID = ProductColor.ColorID ) " +
                     "LEFT  JOIN  TranslationColor " +
@@ -242,7 +242,7 @@ namespace Priteza.Framework.DB.Grout
 
             // Joins product and brand as well, so the returned grout carries a full product and
             // brand; no match falls back to Grout.DefaultGrout.
-            this.ExecuteQuerry(" SELECT  ProductColor.OrderNumber, ProductColor.ColorID,  Product.*,   Brand.[Name] as BrandName, Brand.Url,  Color.[Name] as ColorName, Color.[RGB] as ColorRGB,  TranslationColor.TranslationText " +
+            this.ExecuteReader(" SELECT  ProductColor.OrderNumber, ProductColor.ColorID,  Product.*,   Brand.[Name] as BrandName, Brand.Url,  Color.[Name] as ColorName, Color.[RGB] as ColorRGB,  TranslationColor.TranslationText " +
                     " FROM  ((( ProductColor " +
                     " INNER JOIN Color on Color.ColorID = ProductColor.ColorID ) " +
                     "INNER JOIN Product on Product.ProductID = ProductColor.ProductID ) " +
@@ -334,7 +334,7 @@ namespace Priteza.Framework.DB.Grout
                 Grout grout = new Grout((uint)groutId) { OrderNnumber = orderNumber, GroutProduct = product, ColorName = String.IsNullOrEmpty(translationString) ? colorName : translationString, RGB = GroutMSAccessDBAdapter.ParseColor(sRGB), Name = name, Price = price, PriceUnit = priceUnit, Description = description, KgPerPacking = kgPerPacking };
                 returnGrout = grout;
             };
-            this.ExecuteQuerry(querry, del);
+            this.ExecuteReader(querry, del);
             // Falls back to the default grout when no colour matches.
             return returnGrout ?? defaultGrout;
         }
@@ -403,7 +403,7 @@ namespace Priteza.Framework.DB.Grout
             try
             {
                 //if tabel is missing than we are in version 1.0 (ver 1.0 didn't have this table)
-                this.ExecuteQuerry("SELECT * FROM DBInfo", del);
+                this.ExecuteReader("SELECT * FROM DBInfo", del);
 
             }
             catch (Exception)

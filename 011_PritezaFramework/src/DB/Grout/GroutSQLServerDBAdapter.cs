@@ -27,7 +27,7 @@ namespace Priteza.Framework.DB.Grout
         {
             // The argument is passed straight through as a SQL Server connection string, and no
             // file checks are done.
-            connection = new SqlConnection(path);
+            Connection = new SqlConnection(path);
         }
     }
 }

@@ -37,7 +37,7 @@ namespace Priteza.Framework.DB.Grout
             }
 
             string connectionString = "URI=file:" + path;
-            connection = new SQLiteConnection(connectionString, true);
+            m_connection = new SQLiteConnection(connectionString, true);
 
             VersionStructure = GetVersionStructure();
         }
@@ -59,7 +59,7 @@ namespace Priteza.Framework.DB.Grout
 
             // The callback runs once per row. With a unique BrandID it runs at most once, and null
             // is returned when no row matches.
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 string Name1 = reader.GetString("BrandName");
                 string URL = reader.GetString("Url");
@@ -81,7 +81,7 @@ namespace Priteza.Framework.DB.Grout
             string query = "SELECT  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, Brand.Usable, Brand.[Order] as BrandOrder " +
                             "FROM Brand";
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 int brandID = reader.GetInt("BrandID", 0);
                 string Name1 = reader.GetString("BrandName");
@@ -115,7 +115,7 @@ namespace Priteza.Framework.DB.Grout
 
 
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 // Only the first matching row is used. Later rows, for example other products
                 // sharing the colour, are skipped.
@@ -202,7 +202,7 @@ namespace Priteza.Framework.DB.Grout
             // empty cache and no reload is tried.
             packingsByProduct = new Dictionary<uint, List<GroutPacking>>();
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 uint productID = (uint)reader.GetInt("ProductID", 0);
 
@@ -255,7 +255,7 @@ namespace Priteza.Framework.DB.Grout
                 "  AND  TranslationColor.LanguageID = '" + EscapeSqlText(Get.PritezaSettings.CurrentUserSettings.CurrentLanguage) + "' ) " +
                 " WHERE Product.ProductID = " + groutID;
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 if (returnGrout != null)
                 {
@@ -332,7 +332,7 @@ namespace Priteza.Framework.DB.Grout
                 + " AND  TranslationColor.LanguageID = '" + EscapeSqlText(Get.PritezaSettings.CurrentUserSettings.CurrentLanguage) + "' )"
                 + " WHERE Product.ProductSeriesID = " + product.ProductID;
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 int groutID = reader.GetInt("ProductID", 0);
                 uint colorID = (uint)reader.GetInt("ColorID", 0);
@@ -382,7 +382,7 @@ namespace Priteza.Framework.DB.Grout
                 + " AND  TranslationColor.LanguageID = '" + EscapeSqlText(Get.PritezaSettings.CurrentUserSettings.CurrentLanguage) + "' )"
                 + " WHERE Product.ProductSeriesID = " + product.ProductID;
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 // Product.* is selected, so ProductID comes from the Product table.
                 uint groutID = reader.GetUInt("ProductID", 0);
@@ -499,7 +499,7 @@ namespace Priteza.Framework.DB.Grout
                                 "AND ProductSeries.ProductSeriesID = " + productID;
 
             GroutProduct product = null;
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 string sName = reader.GetString("Name");
                 double fJointWidthMin = reader.GetDouble("JointWidthMin", 0);
@@ -531,7 +531,7 @@ namespace Priteza.Framework.DB.Grout
             string query = "SELECT * FROM ProductSeries  " +
                             "WHERE ProductSeries.BrandID = " + brand.BrandID;
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
 
 
@@ -605,7 +605,7 @@ namespace Priteza.Framework.DB.Grout
             {
                 OpenConnection();
 
-                SQLiteCommand cmd = connection.CreateCommand();
+                SQLiteCommand cmd = m_connection.CreateCommand();
 
                 try
                 {
@@ -684,7 +684,7 @@ namespace Priteza.Framework.DB.Grout
             string query = "SELECT * FROM Color  " +
                             "WHERE Color.Name = '" + EscapeSqlText(colorName) + "' AND Color.RGB = '" + EscapeSqlText(colorRGB.ToUpper()) + "'";
 
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 // If several rows match, the last one wins. No match returns 0.
                 result = reader.GetInt("ColorID", 0);
@@ -748,7 +748,7 @@ namespace Priteza.Framework.DB.Grout
             string query = "SELECT * FROM Product  " +
                              "WHERE Product.ColorID = " + colorID +
                              " AND Product.ProductSeriesID = " + productID;
-            ReadData(query, delegate(DataReaderSQLite reader)
+            ExecuteReader(query, delegate(DataReaderSQLite reader)
             {
                 // If several rows match, the last one wins. No match returns 0.
                 result = reader.GetInt("ProductID", 0);

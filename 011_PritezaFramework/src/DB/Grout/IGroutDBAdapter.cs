@@ -4,6 +4,8 @@ using Priteza.Datamodel.Materials;
 
 namespace Priteza.Framework.DB.Grout
 {
+    using Grout = Priteza.Datamodel.Materials.Grout;
+
     /// <summary>
     /// Interfejs adaptera za bazu podataka fuga.
     /// </summary>

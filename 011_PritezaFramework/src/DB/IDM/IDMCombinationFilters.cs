@@ -34,166 +34,166 @@ namespace Priteza.Framework.DB.IDM
             //------BASE------
             List<IDMCombinationObjectFilter> baseFilters = new List<IDMCombinationObjectFilter>();
             //ID=1001
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_With_door)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetWithDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27}, 
                 NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Sink },
                 IconName = "001_Base_with doors.png"
             });
             //ID=1002
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_With_drawer_and_pull_out)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetWithPoolout)
             {
                 Name = FrameworkStrings.WITH_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DrawerPullOut,
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Sink },
                 IconName = "003_Base_With drawer and pull-out.png"
             });
             //ID=1003
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_With_doors_and_drawer)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetWithDoorAndDrawer)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_DRAWER,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndDrawer,
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                FrontAppearance = IDMFrontAppearanceTypes.Door_drawer,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "002_Base_with doors and drawer.png"
             });
             //ID=1004
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_With_doors_and_pullout)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetWithDoorAndPoolout)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_door,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 IconName = "003_Base_With drawer and pull-out.png"
             });
             //ID=1005
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_With_door_glass)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetWithGlassDoor)
             {
                 Name = FrameworkStrings.WITH_GLASS_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.GlassDoors,
+                FrontAppearance = IDMFrontAppearanceTypes.GlassDoor,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 IconName = "001_Base_with glass doors.png"
             });
             //ID=1006
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_Open_shelf)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetOpenShelfCabinet)
             {
                 Name = FrameworkStrings.OPEN_SHELF_CABINET,
-                FrontAppearance = IDMFrontAppearanceTypes.OpenShelfCabinet,
-                TypeKeyClass = IDMTypeKeyClass.BaseShelf,
+                FrontAppearance = IDMFrontAppearanceTypes.Without_front,
+                TypeKeyClass = IDMTypeKeyClass.Shelf,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 0 },
                 IconName = "004_Base_Open shelf cabinet.png"
             });
             //ID=1007
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_Corner_cabinet)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetCornerCabinet)
             {
                 Name = FrameworkStrings.CORNER_CABINET,
                 CarcaseBasicShapeIDs = new List<uint>() { 18, 20, 27 },
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 IconName = "005_Base_Corner cabinet.png"
             });
             //ID=1008, Separate list for cooking appliences
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_Hob_and_oven_combination)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForHobsAndOvens)
             {
                 Name = FrameworkStrings.FOR_HOBS_AND_OVENS,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.SlideInRangeAndHobCombination },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Cooker },
                 IconName = "006_Base_4 hobs and ovens.png"
             });
             // Range and KitchenRange are grouped with ovens here, matching the Electrical oven
             // filter.
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_Oven)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForOvens)
             {
                 Name = FrameworkStrings.FOR_OVENS,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Range, IDMEquipmentTypes.KitchenRange },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Double_oven, IDMEquipmentTypes.Oven__Warming },
                 IconName = "007_Base_4ovens.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_Hob)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForHobs)
             {
                 Name = FrameworkStrings.FOR_HOBS,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Hob, IDMEquipmentTypes.CookTop },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Hob, IDMEquipmentTypes.Ceramic_hob },
                 IconName = "008_Base_4 hobs.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_Microwave)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForMicrowawe)
             {
                 Name = FrameworkStrings.FOR_MICROWAWE,
                 EquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Microwave},
                 IconName = "009_Base_4 microwave.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_Sink)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForSinks)
             {
                 Name = FrameworkStrings.FOR_SINKS,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Sink},
                 IconName = "010_Base_4sink.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_DishWasher)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForDishwasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                 IconName = "011_Base_4dishwasher.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_WashingMachine)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForWashingMachine)
             {
                 Name = FrameworkStrings.FOR_WASHING_MACHINE,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Washing_machine},
                 IconName = "012_Base_4washing machine.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_WasteSortedSystem)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForWasteSorterSystem)
             {
                 Name = FrameworkStrings.FOR_WASTE_SORTED_SYSTEM,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.WasteSeparationPackage },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Waste_sorter_system },
                 IconName = "013_Base_4waste sorter system.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_SwivelMechanism)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForSwivelMechanism)
             {
                 Name = FrameworkStrings.FOR_SWIVEL_MECHANISM,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.MagicCorner },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Swivel_mechanism },
                 IconName = "014_4swivel mechanism.png"
             });
 
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_BottleHolder)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForBotteles)
             {
                 Name = FrameworkStrings.FOR_BOTTELES,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.BottleHolder },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Bottles },
                 IconName = "015_Base_4bottles.png"
             });
 
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_for_TowelHolder)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForTowel)
             {
                 Name = FrameworkStrings.FOR_TOWEL,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.TowelHanger },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Towel },
                 IconName = "016_Base_4towels.png"
             });
             // A filler is identified only by its type key class, with no front or equipment
             // criteria.
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_Filler)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForFiller)
             {
                 Name = FrameworkStrings.IDM_FOR_FILLER,
-                TypeKeyClass = IDMTypeKeyClass.BaseFiller,
+                TypeKeyClass = IDMTypeKeyClass.Filler,
                 IconName = "base_4 filler.png"
             });
             // Side panels also take the Tall and Molding classes, so panel-like items under those
             // classes land here instead of in "Other".
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_SidePanel)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForSidePanel)
             {
                 Name = FrameworkStrings.IDM_FOR_SIDE_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() {IDMTypeKeyClass.SidePanel, IDMTypeKeyClass.Tall, IDMTypeKeyClass.Molding},
+                TypeKeyClasses = new List<IDMTypeKeyClass>() {IDMTypeKeyClass.Side_cladding, IDMTypeKeyClass.Front_facing, IDMTypeKeyClass.Decorative_facing},
                 IconName = "tall_016_4filler.png"
             });
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_BackPanel)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetForBackPanel)
             {
                 Name = FrameworkStrings.IDM_FOR_BACK_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Back },
+                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Rear_cladding },
                 IconName = "tall_016_4filler.png"
             });
 
             
             //ID=10022
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_All)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "017_all.png"
@@ -201,24 +201,24 @@ namespace Priteza.Framework.DB.IDM
             // "Other" has no match criteria of its own. FilterObjects decides its members, as
             // whatever no sibling filter matches, using TypeKey to find those siblings. TypeKey
             // must equal the key under which this list is added.
-            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Base_OTHER)
+            baseFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.BaseCabinetOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.Base
+                TypeKey = IDMTypeKeys.BaseCabinet
             });
 
             // Each category key can be added only once. Adding a duplicate key throws and leaves
             // the set half-built.
-            allCombinationFilters.Add(IDMTypeKeys.Base, baseFilters);
+            allCombinationFilters.Add(IDMTypeKeys.BaseCabinet, baseFilters);
 
             //------WALL-------
             List<IDMCombinationObjectFilter> wallFilters = new List<IDMCombinationObjectFilter>();
 
 
             //ID=2001
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_door)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
@@ -226,65 +226,65 @@ namespace Priteza.Framework.DB.IDM
             });
 
             //ID=2002
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_drawer_and_door)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithDoorAndDrawer)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_DRAWER,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndDrawer,
+                FrontAppearance = IDMFrontAppearanceTypes.Door_drawer,
                 IconName = "tall_009_with doors and drawer.png"
             });
 
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_drawer_pullout)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithPullout)
             {
                 Name = FrameworkStrings.WITH_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DrawerPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer,
                 IconName = "tall_008_pull-out.png"
             });
 
             //ID=2004
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_drawer_and_doors)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithDoorAndPullout)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_door,
                 IconName = "tall_010_drawer and pull-out.png"
             });
 
 
             //ID=2005
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_drawer_door_and_pullout)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithDoorAndPulloutAndDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT_AND_DOOR,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOutAndDoor,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer_door,
                 IconName = "tall_011_drawer and pull-out and door.png"
             });
 
             //ID=2006
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_drawer_pullout_and_flap)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetWithDoorAndPulloutAndFlap)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT_AND_FLAP,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOutAndFlap,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer_flap,
                 IconName = "tall_012_drawer and pull-out and flap.png"
             });
 
             //ID=2007
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_With_open_shelf)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetOpenShelfCabinet)
             {
                 Name = FrameworkStrings.OPEN_SHELF_CABINET,
-                TypeKeyClass = IDMTypeKeyClass.BaseShelf,
-                FrontAppearance = IDMFrontAppearanceTypes.OpenShelfCabinet,
+                TypeKeyClass = IDMTypeKeyClass.Shelf,
+                FrontAppearance = IDMFrontAppearanceTypes.Without_front,
                 IconName = "tall_013_open shelf cabinet.png"
             });
 
             // Ovens and the oven-with-microwave filter both accept Oven. An oven item therefore
             // matches both, and the choice between them is made by position in
             // GetCombinationObjectFilter.
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_Ovens)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForOvens)
             {
                 Name = FrameworkStrings.FOR_OVENS,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven},
                 IconName = "tall_005_ovens.png"
             });
 
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_Heater)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForMicrowawe)
             {
                 Name = FrameworkStrings.FOR_MICROWAWE,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Microwave},
@@ -293,7 +293,7 @@ namespace Priteza.Framework.DB.IDM
 
             // Matches either an oven or a microwave, so it overlaps the two single-appliance
             // filters above.
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_Oven_Heater)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForOvensMicrowaweOven)
             {
                 Name = FrameworkStrings.FOR_OVENS_MICROWAVE_OVEN,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Microwave},
@@ -301,198 +301,198 @@ namespace Priteza.Framework.DB.IDM
             });
 
 
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_DishWasher)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForDishwasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
                 IconName = "011_Base_4dishwasher.png"
             });
 
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Fridge)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForFridge)
             {
                 Name = FrameworkStrings.FOR_FRIDGE,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Refrigerator},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge},
                 IconName = "tall_002_fridge.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Freezer)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForFreezer)
             {
                 Name = FrameworkStrings.FOR_FREEZER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Freezer},
                 IconName = "tall_003_fridge.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Fridge_Freezer)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForFridgeFreezer)
             {
                 Name = FrameworkStrings.FOR_FRIDGE_FREEZER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination},
                 IconName = "tall_001_fridge.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_For_Larder)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForLarder)
             {
                 Name = FrameworkStrings.FOR_LARDER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.LarderCupboard},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Larder},
                 IconName = "tall_014_4larder.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_Detergents_Broom)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForDetergentsBroom)
             {
                 Name =FrameworkStrings.FOR_DETERGENTS_BROOM,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.TrashcanKitchSecondHand},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Detergents__broom},
                 IconName = "tall_015_4detergent brooms.png"
             });
 
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_Filler)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForFiller)
             {
                 Name = FrameworkStrings.IDM_FOR_FILLER,
-                TypeKeyClass = IDMTypeKeyClass.BaseFiller,
+                TypeKeyClass = IDMTypeKeyClass.Filler,
                 IconName = "tall_016_4filler.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_SidePanel)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForSidePanel)
             {
                 Name = FrameworkStrings.IDM_FOR_SIDE_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.SidePanel, IDMTypeKeyClass.Tall, IDMTypeKeyClass.Molding},
+                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Side_cladding, IDMTypeKeyClass.Front_facing, IDMTypeKeyClass.Decorative_facing},
                 IconName = "tall_016_4filler.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_BackPanel)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetForBackPanel)
             {
                 Name = FrameworkStrings.IDM_FOR_BACK_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Back},
+                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Rear_cladding},
                 IconName = "tall_016_4filler.png"
             });
 
             // With no criteria, "All" counts as empty. FilterObjects skips it when building
             // "Other" and, through it, matches everything.
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_All)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "tall_all.png"
             });
-            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Wall_OTHER)
+            wallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.TallCabinetOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.Wall
+                TypeKey = IDMTypeKeys.TallCabinet
             });
-            allCombinationFilters.Add(IDMTypeKeys.Wall, wallFilters);
+            allCombinationFilters.Add(IDMTypeKeys.TallCabinet, wallFilters);
 
             //------TALL----------
             List<IDMCombinationObjectFilter> tallFilters = new List<IDMCombinationObjectFilter>();
 
 
             //ID=3001
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_With_door)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetWithDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "001_doors.png"
             });
             //ID=3002
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_With_flap_door)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetWithFlapDoor)
             {
                 Name = FrameworkStrings.WITH_FLAP_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.FlapDoors,
-                TypeKeyClass = IDMTypeKeyClass.Base,
-                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
+                FrontAppearance = IDMFrontAppearanceTypes.Lid_Flap,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
+                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.Downdraft_cooktop_extractor_fan},
                 NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "002_flap doors.png"
             });
             //ID=3003
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_With_louvre_doors)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetWithFoldingDoors)
             {
                 Name = FrameworkStrings.WITH_FOLDING_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.FoldingDoors,
-                TypeKeyClass = IDMTypeKeyClass.Base,
-                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.HobBuilInExtractorHoodCombination},
+                FrontAppearance = IDMFrontAppearanceTypes.FoldingDoor,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
+                NoContainsEquipmentTypes = new List<IDMEquipmentTypes>() {IDMEquipmentTypes.Extractor_hood, IDMEquipmentTypes.Downdraft_cooktop_extractor_fan},
                  NoContainsCarcaseShapeIDs = new List<uint>() { 18, 20, 27 },
                 IconName = "003_folding doors.png"
             });
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_With_glass_doors)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetWithGlassDoors)
             {
                 Name = FrameworkStrings.WITH_GLASS_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.GlassDoors,
-                TypeKeyClass = IDMTypeKeyClass.Base, 
+                FrontAppearance = IDMFrontAppearanceTypes.GlassDoor,
+                TypeKeyClass = IDMTypeKeyClass.Normal, 
                 IconName = "004_glass doors.png"
             });
 
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_Opentop)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetOpenShelfCabinet)
             {
                 Name = FrameworkStrings.OPEN_SHELF_CABINET,
-                FrontAppearance = IDMFrontAppearanceTypes.OpenShelfCabinet,
-                TypeKeyClass = IDMTypeKeyClass.BaseShelf,
+                FrontAppearance = IDMFrontAppearanceTypes.Without_front,
+                TypeKeyClass = IDMTypeKeyClass.Shelf,
                 IconName = "005_open shelf.png"
             });
 
             // Corner cabinets are selected by carcase shape IDs, the same set that the door
             // filters above exclude, so a corner carcase falls here and not under "With door".
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_2Doors_in_Corner)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetCornerCabinet)
             {
                 Name = FrameworkStrings.CORNER_CABINET,
                 CarcaseBasicShapeIDs = new List<uint>() { 18, 20, 27 },
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 IconName = "006_wall corner cabinet.png"
             });
 
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_extractor)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetForExtractorHood)
             {
                 Name = FrameworkStrings.FOR_EXTRACTOR_HOOD,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Extractor_hood},
                 IconName = "007_extractor.png"
             });
 
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_microwave)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetForMicrowawe)
             {
                 Name = FrameworkStrings.FOR_MICROWAWE,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Microwave },
                 IconName = "008_microwave.png"
             });
 
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_spices)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetForSpice)
             {
                 Name = FrameworkStrings.FOR_SPICE,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.WallCupboard },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Spice },
                 IconName = "009_spice.png"
             });
 
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_Filler)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetForFiller)
             {
                 Name = FrameworkStrings.IDM_FOR_FILLER,
-                TypeKeyClass = IDMTypeKeyClass.BaseFiller,
+                TypeKeyClass = IDMTypeKeyClass.Filler,
                 IconName = "010_filler.png"
             });
             // Unlike Base and Wall, Tall has no separate back-panel filter; the Back class is
             // merged into this panel filter.
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_SidePanel)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetForPanel)
             {
                 Name = FrameworkStrings.IDM_FOR_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.SidePanel, IDMTypeKeyClass.Tall, IDMTypeKeyClass.Molding, IDMTypeKeyClass.Back },
+                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Side_cladding, IDMTypeKeyClass.Front_facing, IDMTypeKeyClass.Decorative_facing, IDMTypeKeyClass.Rear_cladding },
                 IconName = "tall_016_4filler.png"
             });
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_All)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "011_wall_all.png"
             });
 
             // TypeKey must equal Tall, the key used for the list added below.
-            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Tall_OTHER)
+            tallFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WallCabinetOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.Tall
+                TypeKey = IDMTypeKeys.WallCabinet
             });
 
             // Tall is added after Base and Wall. Dictionary enumeration order is not guaranteed,
             // but GetBaseTypeKey and GetIndex return the first list that holds a match.
-            allCombinationFilters.Add(IDMTypeKeys.Tall, tallFilters);
+            allCombinationFilters.Add(IDMTypeKeys.WallCabinet, tallFilters);
 
             //-------HOUSING--------
 
             List<IDMCombinationObjectFilter> housingFilters = new List<IDMCombinationObjectFilter>();
 
             //ID=6001
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_For_Fridge_Freezer)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForFridgeFreezer)
             {
                 Name = FrameworkStrings.FOR_FRIDGE_FREEZER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination },
@@ -500,13 +500,13 @@ namespace Priteza.Framework.DB.IDM
             });
             // The fridge, freezer and combination filters each take a single distinct equipment
             // type, so they do not overlap one another.
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_For_Fridge)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForFridge)
             {
                 Name = FrameworkStrings.FOR_FRIDGE,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Refrigerator },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge },
                 IconName = "Tall_05_Housing units for built-in appliances.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_For_Freezer)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForFreezer)
             {
                 Name = FrameworkStrings.FOR_FREEZER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Freezer },
@@ -514,25 +514,25 @@ namespace Priteza.Framework.DB.IDM
             });
             // This overlaps the oven-only and microwave-only filters below. An oven item matches
             // this filter and Housing_Ovens.
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_Oven_Microwave)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForOvensMicrowaweOven)
             {
                 Name = FrameworkStrings.FOR_OVENS_MICROWAVE_OVEN,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Microwave },
                 IconName = "Tall_04_Housing units for built-in oven.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_Ovens)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForOvens)
             {
                 Name = FrameworkStrings.FOR_OVENS,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven },
                 IconName = "Tall_04_Housing units for built-in oven.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_Microwave)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForMicrowawe)
             {
                 Name = FrameworkStrings.FOR_MICROWAWE,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Microwave },
                 IconName = "Tall_04_Housing units for built-in oven.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_DishWasher)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForDishwasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher },
@@ -541,159 +541,159 @@ namespace Priteza.Framework.DB.IDM
             // Door-style filters come after the appliance filters in Housing, unlike in the other
             // categories. That changes which filter GetCombinationObjectFilter picks when it takes
             // the first of three or more matches.
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_door)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
                 IconName = "Tall_01_With doors.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_pullout)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithPullout)
             {
                 Name = FrameworkStrings.WITH_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DrawerPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer,
                 IconName = "Tall_02_With doors and pull-out drawers.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_doors_and_drawer)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithDoorAndDrawer)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_DRAWER,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndDrawer,
+                FrontAppearance = IDMFrontAppearanceTypes.Door_drawer,
                 IconName = "Tall_02_With doors and pull-out drawers.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_doors_and_pullout)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithDoorAndPullout)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_door,
                 IconName = "Tall_02_With doors and pull-out drawers.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_door_pullout_and_door)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithDoorAndPulloutAndDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT_AND_DOOR,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOutAndDoor,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer_door,
                 IconName = "Tall_02_With doors and pull-out drawers.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_With_door_pullout_and_flap)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardWithDoorAndPulloutAndFlap)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT_AND_FLAP,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOutAndFlap,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer_flap,
                 IconName = "Tall_02_With doors and pull-out drawers.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_Open_shelf)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardOpenShelfCabinet)
             {
                 Name = FrameworkStrings.OPEN_SHELF_CABINET,
-                FrontAppearance = IDMFrontAppearanceTypes.OpenShelfCabinet,
-                TypeKeyClass = IDMTypeKeyClass.BaseShelf,
+                FrontAppearance = IDMFrontAppearanceTypes.Without_front,
+                TypeKeyClass = IDMTypeKeyClass.Shelf,
                 IconName = "Tall_03_Open shelf cabinets.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_For_Larder)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForLarder)
             {
                 Name = FrameworkStrings.FOR_LARDER,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.LarderCupboard },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Larder },
                 IconName = "Tall_01_With doors.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_Detergents_Broom)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardForDetergentsBroom)
             {
                 Name = FrameworkStrings.FOR_DETERGENTS_BROOM,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.TrashcanKitchSecondHand },
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Detergents__broom },
                 IconName = "Tall_01_With doors.png"
             });
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_All)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "017_all.png"
             });
             // TypeKey must equal Housing.
-            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Housing_OTHER)
+            housingFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.HighboardOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.Housing
+                TypeKey = IDMTypeKeys.Highboard
             });
             // Appliance and ElectricalAppliance lists follow, each closing with its own "All" and
             // "Other".
-            allCombinationFilters.Add(IDMTypeKeys.Housing, housingFilters);
+            allCombinationFilters.Add(IDMTypeKeys.Highboard, housingFilters);
 
             //-------APPLIANCE--------
 
             List<IDMCombinationObjectFilter> applianceFilters = new List<IDMCombinationObjectFilter>();
 
             //ID=4001
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_door)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetWithDoor)
             {
                 Name = FrameworkStrings.WITH_DOOR,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
                 IconName = "doors.png"
             });
             //ID=4002
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_Glass_Doors)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetWithGlassDoor)
             {
                 Name = FrameworkStrings.WITH_GLASS_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.GlassDoors,
+                FrontAppearance = IDMFrontAppearanceTypes.GlassDoor,
                 IconName = "glass doors.png"
             });
             //ID=4003
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_doors_and_drawer)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetWithDoorAndDrawer)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_DRAWER,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndDrawer,
+                FrontAppearance = IDMFrontAppearanceTypes.Door_drawer,
                 IconName = "doors and drawer2.png"
             });
             //ID=4004
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_doors_and_pullout)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetWithDoorAndPoolout)
             {
                 Name = FrameworkStrings.WITH_DOOR_AND_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DoorAndPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_door,
                 IconName = "doors and drawer_dell.png"
             });
             //ID=4005
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_With_RollerShutterFront)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetWithRollershutterFront)
             {
                 Name = FrameworkStrings.WITH_ROLLERSHUTTER_FRONT,
                 FrontAppearance = IDMFrontAppearanceTypes.RollershutterFront,
-                TypeKeyClass = IDMTypeKeyClass.Base,
+                TypeKeyClass = IDMTypeKeyClass.Normal,
                 IconName = "rollershutter 01.png"
             });
             //ID=4006
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_Open_Shelf_Cabinet)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetOpenShelfCabinet)
             {
                 Name = FrameworkStrings.OPEN_SHELF_CABINET,
-                FrontAppearance = IDMFrontAppearanceTypes.OpenShelfCabinet,
-                TypeKeyClass = IDMTypeKeyClass.BaseShelf,
+                FrontAppearance = IDMFrontAppearanceTypes.Without_front,
+                TypeKeyClass = IDMTypeKeyClass.Shelf,
                 IconName = "open shelf_dell.png"
             });
             //ID=4007
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_For_Filler)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetForFiller)
             {
                 Name = FrameworkStrings.IDM_FOR_FILLER,
-                TypeKeyClass = IDMTypeKeyClass.BaseFiller,
+                TypeKeyClass = IDMTypeKeyClass.Filler,
                 IconName = "base_4 filler.png"
             });
             //ID=4008
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_SidePanel)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetForPanel)
             {
                 Name = FrameworkStrings.IDM_FOR_PANEL,
-                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.SidePanel, IDMTypeKeyClass.Tall, IDMTypeKeyClass.Molding, IDMTypeKeyClass.Back },
+                TypeKeyClasses = new List<IDMTypeKeyClass>() { IDMTypeKeyClass.Side_cladding, IDMTypeKeyClass.Front_facing, IDMTypeKeyClass.Decorative_facing, IDMTypeKeyClass.Rear_cladding },
                 IconName = "tall_016_4filler.png"
             });
 
             //ID=4009
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_All)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "all.png"
             });
 
             // TypeKey must equal Appliance.
-            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Appliance_OTHER)
+            applianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.WorktopTopCabinetOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.Appliance
+                TypeKey = IDMTypeKeys.WorktopTopCabinet
             });
             // Added under Appliance. This must stay distinct from ElectricalAppliance and
             // Electrical.
-            allCombinationFilters.Add(IDMTypeKeys.Appliance, applianceFilters);
+            allCombinationFilters.Add(IDMTypeKeys.WorktopTopCabinet, applianceFilters);
 
             //------ ELECTRICAL APPLIANCE -----
 
@@ -701,7 +701,7 @@ namespace Priteza.Framework.DB.IDM
 
 
             //ID=9001
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_DishWasher)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForDishwasher)
             {
                 Name = FrameworkStrings.FOR_DISHWASHER,
                 EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
@@ -709,15 +709,15 @@ namespace Priteza.Framework.DB.IDM
             });
 
             //ID=9002
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_Fridge)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForFridge)
             {
                 Name = FrameworkStrings.FOR_FRIDGE,
-                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Refrigerator},
+                EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge},
                 IconName = "002_fridge.png"
             });
 
             //ID=9003
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_Door)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForDoors)
             {
                 Name = FrameworkStrings.FOR_DOORS,
                 FrontAppearance = IDMFrontAppearanceTypes.Door,
@@ -726,16 +726,16 @@ namespace Priteza.Framework.DB.IDM
 
 
             //ID=9004
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_Glass_Door)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForGlassDoors)
             {
                 Name = FrameworkStrings.FOR_GLASS_DOORS,
-                FrontAppearance = IDMFrontAppearanceTypes.GlassDoors,
+                FrontAppearance = IDMFrontAppearanceTypes.GlassDoor,
                 IconName = "004_1_glass doors.png"
             });
 
 
             //ID=9005
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_Drawer)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForDrawer)
             {
                 Name = FrameworkStrings.FOR_DRAWER,
                 FrontAppearance = IDMFrontAppearanceTypes.Drawer,
@@ -744,37 +744,37 @@ namespace Priteza.Framework.DB.IDM
 
 
             //ID=9006
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalAppliance_for_PullOut)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementForPullout)
             {
                 Name = FrameworkStrings.FOR_PULLOUT,
-                FrontAppearance = IDMFrontAppearanceTypes.DrawerPullOut,
+                FrontAppearance = IDMFrontAppearanceTypes.Pull_out_drawer,
                 IconName = "006_pull_out.png"
             });
 
             //ID=9007
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceAll)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementAll)
             {
                 Name = FrameworkStrings.ALL,
                 IconName = "007_front_all.png"
             });
 
             // TypeKey must equal ElectricalAppliance.
-            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceOther)
+            electricalApplianceFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.FrontElementOther)
             {
                 Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                 IconName = "other.png",
                 Other = true,
-                TypeKey = IDMTypeKeys.ElectricalAppliance
+                TypeKey = IDMTypeKeys.FrontElement
             });
             // ElectricalAppliance and Electrical are separate categories with different filter
             // sets.
-            allCombinationFilters.Add(IDMTypeKeys.ElectricalAppliance, electricalApplianceFilters);
+            allCombinationFilters.Add(IDMTypeKeys.FrontElement, electricalApplianceFilters);
 
             // ------ ELECTRICAL -----
             List<IDMCombinationObjectFilter> electricalFilters = GetElectricalApplianceFilters(true);
             // The Electrical list is the same set that GetElectricalApplianceFilters(true)
             // returns, so it closes with "All" and "Other" like the other categories.
-            allCombinationFilters.Add(IDMTypeKeys.Electrical, electricalFilters);
+            allCombinationFilters.Add(IDMTypeKeys.ElectricalAppliance, electricalFilters);
         }
 
         /// <summary>
@@ -793,7 +793,7 @@ namespace Priteza.Framework.DB.IDM
                 }
             }
             // This is returned when the filter's type appears in no category.
-            return IDMTypeKeys.None;
+            return IDMTypeKeys.Undefyned;
         }
 
         /// <summary>
@@ -805,22 +805,22 @@ namespace Priteza.Framework.DB.IDM
             // The equipment list here matches Base_Oven's: an item matched by Base_Oven is also
             // matched by this filter within its own category.
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Oven) { Name = FrameworkStrings.OVEN, 
-                   EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Range, IDMEquipmentTypes.KitchenRange }, 
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceOven) { Name = FrameworkStrings.OVEN, 
+                   EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven, IDMEquipmentTypes.Double_oven, IDMEquipmentTypes.Oven__Warming }, 
                    IconName = "oven.png" });
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Hob) { Name = FrameworkStrings.HOB, 
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Hob, IDMEquipmentTypes.CookTop },
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceHob) { Name = FrameworkStrings.HOB, 
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Hob, IDMEquipmentTypes.Ceramic_hob },
                     IconName = "hob.png" });
             // The extractor-hood combination is included alongside the plain hood, the same pair
             // that the Tall flap and folding door filters exclude.
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_ExtractorHood) { Name = FrameworkStrings.FOR_EXTRACTOR_HOOD, 
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.HobBuilInExtractorHoodCombination, IDMEquipmentTypes.Extractor_hood }, 
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceExtractorHood) { Name = FrameworkStrings.FOR_EXTRACTOR_HOOD, 
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Downdraft_cooktop_extractor_fan, IDMEquipmentTypes.Extractor_hood }, 
                     IconName = "extractor_hood.png" });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Microwave)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceMicrowawe)
                 {
                     Name = FrameworkStrings.MICROWAVE,
                     EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Microwave },
@@ -828,7 +828,7 @@ namespace Priteza.Framework.DB.IDM
                 });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Dishwasher)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceDishwasher)
                 {
                     Name = FrameworkStrings.DISHWASHER,
                     EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Dishwasher},
@@ -836,15 +836,15 @@ namespace Priteza.Framework.DB.IDM
                 });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Fridge)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceFridge)
                 {
                     Name = FrameworkStrings.FRIDGE,
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Refrigerator},
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge},
                     IconName = "Fridge.png"
                 });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Freezer)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceFreezer)
                 {
                     Name = FrameworkStrings.FREEZER,
                     EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Freezer},
@@ -852,7 +852,7 @@ namespace Priteza.Framework.DB.IDM
                 });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Fridge_Freezer)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceFridgeFreezerCombination)
                 {
                     Name = FrameworkStrings.FRIDGE_FREEZER_COMBINATION,
                     EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Fridge__freezer_combination },
@@ -860,24 +860,24 @@ namespace Priteza.Framework.DB.IDM
                 });
 
             electricalFilters.Add(
-                new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_Oven_Microwave)
+                new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceOvenMicrowaweCombination)
                 {
                     Name = FrameworkStrings.OVEN_MICROWAVE_COMBINATION,
-                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.MicrowaveAndOven},
+                    EquipmentTypes = new List<IDMEquipmentTypes>() { IDMEquipmentTypes.Oven_Microwave_combination},
                     IconName = "oven-microwave.png"
                 });
             // When "Other" is added, it must carry TypeKey Electrical so that FilterObjects can
             // find its siblings.
             if (addAllOther) {
-                electricalFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_All) { Name = FrameworkStrings.ALL, IconName = "All cabinets.png" });
+                electricalFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceAll) { Name = FrameworkStrings.ALL, IconName = "All cabinets.png" });
 
                 //Other
-                electricalFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.Electrical_OTHER)
+                electricalFilters.Add(new IDMCombinationObjectFilter(IDMFilterTypes.ElectricalApplianceOther)
                 {
                     Name = FrameworkStrings.MATERIAL_TEMPLATE_GROUP_OTHER,
                     IconName = "other.png",
                     Other = true,
-                    TypeKey = IDMTypeKeys.Electrical
+                    TypeKey = IDMTypeKeys.ElectricalAppliance
                 });
             }
             return electricalFilters;

@@ -30,7 +30,7 @@ namespace Priteza.Framework.DB.IDM
 
         public double DefaultBaseCabinetMounting { get; set; } = 100;
 
-        public IDMWorktopConnectionTypes WorktopConnectionType { get; set; } = IDMWorktopConnectionTypes.Simple;
+        public IDMWorktopConnectionTypes WorktopConnectionType { get; set; } = IDMWorktopConnectionTypes.None;
 
         public bool CanGenerateRecessElement { get; set; } = true;
 
@@ -94,8 +94,8 @@ namespace Priteza.Framework.DB.IDM
             // When the base type has no default variation layer, the carcase layer is used
             // instead. It is applied only when the object has no variation properties yet, so
             // existing selections are kept.
-            if (variationPropertiesLayer == null && idmObject.BaseType != IDMTypeKeys.Carcase)
-                variationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new IDMSanitaryDatabase(idmObject.DatabaseInfo), IDMTypeKeys.Carcase);
+            if (variationPropertiesLayer == null && idmObject.BaseType != IDMTypeKeys.Undefyned)
+                variationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new IDMSanitaryDatabase(idmObject.DatabaseInfo), IDMTypeKeys.Undefyned);
             if (idmObject.IsVariarionPropertiesEpmty() && variationPropertiesLayer != null)
                 idmObject.SetVariarionProperties(variationPropertiesLayer.Variations);
             if (idmObject is IDMPlinthObject)
@@ -126,7 +126,7 @@ namespace Priteza.Framework.DB.IDM
             // shape parameters b, h and t are then overwritten from the model's bounding-box
             // maxima on X, Z and Y. When no file loads, they fall through to the parametric
             // builder.
-            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Armature)
+            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Fitting)
             {
                 transformableParts = (List<TransformableObject3DPart>)null;
                 Object3D database3Dobject = this.LoadDatabase3DObject(idmObject);
@@ -140,18 +140,18 @@ namespace Priteza.Framework.DB.IDM
                     return database3Dobject;
                 }
             }
-            else if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+            else if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
-        IDMEquipmentTypes.Hob60,
-        IDMEquipmentTypes.Hob90,
-        IDMEquipmentTypes.OvenFull,
-        IDMEquipmentTypes.PastaCooker,
+        IDMEquipmentTypes.Hob,
+        IDMEquipmentTypes.Ceramic_hob,
+        IDMEquipmentTypes.Oven,
+        IDMEquipmentTypes.Steam_cooker,
         IDMEquipmentTypes.Fridge,
-        IDMEquipmentTypes.FridgeFreezer,
-        IDMEquipmentTypes.HobAndHood,
-        IDMEquipmentTypes.IntegratedHood,
-        IDMEquipmentTypes.MicroWaveFull,
-        IDMEquipmentTypes.IntegratedMicrowave
+        IDMEquipmentTypes.Fridge__freezer_combination,
+        IDMEquipmentTypes.Extractor_hood,
+        IDMEquipmentTypes.Extractor,
+        IDMEquipmentTypes.Microwave,
+        IDMEquipmentTypes.Oven_Microwave_combination
       }))
             {
                 transformableParts = (List<TransformableObject3DPart>)null;
@@ -179,52 +179,52 @@ namespace Priteza.Framework.DB.IDM
             string path1 = string.Empty;
             string str = ".VeltaZa";
             string path2 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.ProductGroup.Series.DatabaseInfo.ID);
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
-        IDMEquipmentTypes.HobAndHood,
-        IDMEquipmentTypes.IntegratedHood
+        IDMEquipmentTypes.Extractor_hood,
+        IDMEquipmentTypes.Extractor
       }))
             {
                 path1 = idmObject.OrderNumber + str;
                 path1 = Path.Combine(path2, "Objects", "ExtractorHood", path1);
                 return path1;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
-        IDMEquipmentTypes.Hob60,
-        IDMEquipmentTypes.Hob90
+        IDMEquipmentTypes.Hob,
+        IDMEquipmentTypes.Ceramic_hob
       }))
             {
                 path1 = idmObject.OrderNumber + str;
                 path1 = Path.Combine(path2, "Objects", "Hob", path1);
                 return path1;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull) || idmObject.HasEquipment(IDMEquipmentTypes.PastaCooker)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Oven) || idmObject.HasEquipment(IDMEquipmentTypes.Steam_cooker)))
             {
                 path1 = idmObject.OrderNumber + str;
                 path1 = Path.Combine(path2, "Objects", "Oven", path1);
                 return path1;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull) || idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Microwave) || idmObject.HasEquipment(IDMEquipmentTypes.Oven_Microwave_combination)))
             {
                 path1 = idmObject.OrderNumber + str;
                 path1 = Path.Combine(path2, "Objects", "Microwave", path1);
                 return path1;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.Fridge) || idmObject.HasEquipment(IDMEquipmentTypes.FridgeFreezer)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Fridge) || idmObject.HasEquipment(IDMEquipmentTypes.Fridge__freezer_combination)))
             {
                 path1 = idmObject.OrderNumber + str;
                 path1 = Path.Combine(path2, "Objects", "Fridges", path1);
                 return path1;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Armature)
+            if (idmObject.BaseType == IDMTypeKeys.Sink || idmObject.BaseType == IDMTypeKeys.Fitting)
             {
                 path1 = idmObject.OrderNumber + str;
                 // A proxy uses its original object's order number. When there is no original, the
                 // name is just the extension.
                 if (idmObject is IDMEquipmentProxy)
                     path1 = (idmObject as IDMEquipmentProxy).OriginalIDMObject?.OrderNumber + str;
-                if (idmObject.BaseType == IDMTypeKeys.Armature)
+                if (idmObject.BaseType == IDMTypeKeys.Fitting)
                     path1 = Path.Combine(path2, "Objects", "Armature", path1);
                 else if (idmObject.BaseType == IDMTypeKeys.Sink)
                     path1 = Path.Combine(path2, "Objects", "Sink", path1);
@@ -246,7 +246,7 @@ namespace Priteza.Framework.DB.IDM
                 ISanitary sanitary = GroupObjectUtil.LoadVeltaZaFile(path, false)?.RoomObjects?.FirstOrDefault<RoomObject>()?.SanitaryObject;
                 if (idmObject.BaseType == IDMTypeKeys.Sink && sanitary.Sockets.Any<Socket>() && idmObject is IDMSinkObject)
                     (idmObject as IDMSinkObject).Sockets = sanitary.Sockets;
-                if (idmObject.BaseType == IDMTypeKeys.Armature && idmObject is IDMArmatureObject)
+                if (idmObject.BaseType == IDMTypeKeys.Fitting && idmObject is IDMArmatureObject)
                     (idmObject as IDMArmatureObject).Pin = sanitary.Pin;
                 return sanitary?.GetCachedSataticGeometry();
             }
@@ -269,7 +269,7 @@ namespace Priteza.Framework.DB.IDM
                 ISanitary sanitary = GroupObjectUtil.LoadVeltaZaFile(path, false)?.RoomObjects?.FirstOrDefault<RoomObject>()?.SanitaryObject;
                 if (idmObject.BaseType == IDMTypeKeys.Sink && sanitary.Sockets.Any<Socket>() && idmObject is IDMSinkObject)
                     (idmObject as IDMSinkObject).Sockets = sanitary.Sockets;
-                if (idmObject.BaseType == IDMTypeKeys.Armature && idmObject is IDMArmatureObject)
+                if (idmObject.BaseType == IDMTypeKeys.Fitting && idmObject is IDMArmatureObject)
                     (idmObject as IDMArmatureObject).Pin = sanitary.Pin;
                 return sanitary?.GetCachedSataticGeometry();
             }
@@ -362,10 +362,10 @@ namespace Priteza.Framework.DB.IDM
                 return (string)null;
             string path1 = Path.Combine(Get.PritezaSettings.SaniDatabasePath, idmObject.DatabaseInfo.ID);
             string path2 = (string)null;
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
-        IDMEquipmentTypes.HobAndHood,
-        IDMEquipmentTypes.IntegratedHood
+        IDMEquipmentTypes.Extractor_hood,
+        IDMEquipmentTypes.Extractor
       }))
             {
                 path2 = idmObject.OrderNumber + ".png";
@@ -374,7 +374,7 @@ namespace Priteza.Framework.DB.IDM
                     return (string)null;
                 return path2;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.Hob60) || idmObject.HasEquipment(IDMEquipmentTypes.Hob90)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Hob) || idmObject.HasEquipment(IDMEquipmentTypes.Ceramic_hob)))
             {
                 path2 = idmObject.OrderNumber + ".png";
                 path2 = Path.Combine(path1, "Objects", "Hob", path2);
@@ -382,7 +382,7 @@ namespace Priteza.Framework.DB.IDM
                     return (string)null;
                 return path2;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull) || idmObject.HasEquipment(IDMEquipmentTypes.PastaCooker)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Oven) || idmObject.HasEquipment(IDMEquipmentTypes.Steam_cooker)))
             {
                 path2 = idmObject.OrderNumber + ".png";
                 path2 = Path.Combine(path1, "Objects", "Oven", path2);
@@ -390,7 +390,7 @@ namespace Priteza.Framework.DB.IDM
                     return (string)null;
                 return path2;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull) || idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave)))
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && (idmObject.HasEquipment(IDMEquipmentTypes.Microwave) || idmObject.HasEquipment(IDMEquipmentTypes.Oven_Microwave_combination)))
             {
                 path2 = idmObject.OrderNumber + ".png";
                 path2 = Path.Combine(path1, "Objects", "Microwave", path2);
@@ -398,10 +398,10 @@ namespace Priteza.Framework.DB.IDM
                     return (string)null;
                 return path2;
             }
-            if (idmObject.BaseType == IDMTypeKeys.Appliances && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
+            if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance && idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
       {
         IDMEquipmentTypes.Fridge,
-        IDMEquipmentTypes.FridgeFreezer
+        IDMEquipmentTypes.Fridge__freezer_combination
       }))
             {
                 path2 = idmObject.OrderNumber + ".png";
@@ -417,7 +417,7 @@ namespace Priteza.Framework.DB.IDM
                 if (!File.Exists(path2))
                     return (string)null;
             }
-            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+            else if (idmObject.BaseType == IDMTypeKeys.Fitting)
             {
                 path2 = idmObject.OrderNumber + ".png";
                 path2 = Path.Combine(path1, "Objects", "Armature", path2);
@@ -439,66 +439,66 @@ namespace Priteza.Framework.DB.IDM
             string str = Get.PritezaSettings.PritezaDataPath + "\\Kitchen\\Preview\\default\\";
             if (Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == IDMDatabaseBuilder.DARK_THEME_KEY)
                 str = Path.Combine(Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark");
-            if (idmObject.BaseType == IDMTypeKeys.GeneralObject)
+            if (idmObject.BaseType == IDMTypeKeys.GeneralAccesories)
                 path = Path.Combine(str, "GeneralAccesories.png");
             else if (idmObject.BaseType == IDMTypeKeys.Miscellaneous && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "Miscellaneous.png");
             else if (idmObject.BaseType == IDMTypeKeys.Opening && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "Miscellaneous.png");
-            else if (idmObject.BaseType == IDMTypeKeys.OpeningElement)
+            else if (idmObject.BaseType == IDMTypeKeys.Chimney)
                 path = Path.Combine(str, "Chimney.png");
             else if (idmObject.BaseType == IDMTypeKeys.Sink)
                 path = Path.Combine(str, "Sink.png");
-            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+            else if (idmObject.BaseType == IDMTypeKeys.Fitting)
                 path = Path.Combine(str, "Fitting.png");
             else if (idmObject.BaseType == IDMTypeKeys.BaseCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "BaseCabinet.png");
-            else if (idmObject.BaseType == IDMTypeKeys.TopCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.WallCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "WallCabinet.png");
-            else if (idmObject.BaseType == IDMTypeKeys.LightTopCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.WorktopTopCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "WallCabinet.png");
             else if (idmObject.BaseType == IDMTypeKeys.TallCabinet && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "TallCabinet.png");
-            else if (idmObject.BaseType == IDMTypeKeys.Filler && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.FrontElement && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "FrontElement.png");
             else if (idmObject.BaseType == IDMTypeKeys.Worktop && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "worktop.png");
-            else if (idmObject.BaseType == IDMTypeKeys.Plinth && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.PlinthBlind && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "plinth.png");
-            else if (idmObject.BaseType == IDMTypeKeys.RecessElement && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.RecessElements && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "RecessElements.png");
             else if (idmObject.BaseType == IDMTypeKeys.WorktopUpstandProfile && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "WorktopUpstandProfile.png");
-            else if (idmObject.BaseType == IDMTypeKeys.GalleryShelf && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.GalleryShelf_Canopy && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "GalleryShelf.png");
-            else if (idmObject.BaseType == IDMTypeKeys.GalleryIntegratedUnit && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.GalleryShelf_Over_shelf && (force || idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
                 path = Path.Combine(str, "GalleryShelf.png");
-            else if (idmObject.BaseType == IDMTypeKeys.Appliances)
+            else if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance)
             {
                 // The checks run in this order, so an appliance with several equipments gets the
                 // first match. For example, a fridge-freezer that also reports Fridge shows
                 // Fridge.png.
-                if (idmObject.HasEquipment(IDMEquipmentTypes.HobAndHood))
+                if (idmObject.HasEquipment(IDMEquipmentTypes.Extractor_hood))
                     path = Path.Combine(str, "Electric", "extractor_hood.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.IntegratedHood))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Extractor))
                     path = Path.Combine(str, "Electric", "extractor_hood.png");
                 else if (idmObject.HasEquipment(IDMEquipmentTypes.Freezer))
                     path = Path.Combine(str, "Electric", "freezer.png");
                 else if (idmObject.HasEquipment(IDMEquipmentTypes.Fridge))
                     path = Path.Combine(str, "Electric", "Fridge.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.FridgeFreezer))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Fridge__freezer_combination))
                     path = Path.Combine(str, "Electric", "Fridge_Freezer.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.Hob60))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Hob))
                     path = Path.Combine(str, "Electric", "Hob.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.Hob90))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Ceramic_hob))
                     path = Path.Combine(str, "Electric", "Hob.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.OvenHalf))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Oven__Warming))
                     path = Path.Combine(str, "Electric", "oven.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.OvenFull))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Oven))
                     path = Path.Combine(str, "Electric", "oven.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.MicroWaveFull))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Microwave))
                     path = Path.Combine(str, "Electric", "Microwave.png");
-                else if (idmObject.HasEquipment(IDMEquipmentTypes.IntegratedMicrowave))
+                else if (idmObject.HasEquipment(IDMEquipmentTypes.Oven_Microwave_combination))
                     path = Path.Combine(str, "Electric", "oven-microwave.png");
                 else if (idmObject.HasEquipment(IDMEquipmentTypes.Dishwasher))
                     path = Path.Combine(str, "Electric", "Dishwasher.png");
@@ -535,19 +535,19 @@ namespace Priteza.Framework.DB.IDM
                 num = this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.WorkingTable)
                 num = this.DefaultBaseCabinetMounting;
-            else if (idmObject.BaseType == IDMTypeKeys.TopCabinet)
+            else if (idmObject.BaseType == IDMTypeKeys.WallCabinet)
                 num = this.DefaultWallCabinetMounting;
-            else if (idmObject.BaseType == IDMTypeKeys.LightTopCabinet)
+            else if (idmObject.BaseType == IDMTypeKeys.WorktopTopCabinet)
                 num = this.GetDefaultAppliancesMounting();
-            else if (idmObject.BaseType == IDMTypeKeys.Filler)
+            else if (idmObject.BaseType == IDMTypeKeys.FrontElement)
                 num = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.VeneerList ? 0.0 : this.DefaultBaseCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.CeilingFiller)
                 num = this.DefaultWallCabinetMounting + this.GetWallCabinetHeightInRoom();
-            else if (idmObject.BaseType == IDMTypeKeys.OpeningElement)
+            else if (idmObject.BaseType == IDMTypeKeys.Chimney)
                 num = this.DefaultWallCabinetMounting;
             else if (idmObject.BaseType == IDMTypeKeys.Worktop)
                 num = 800.0;
-            else if (idmObject.BaseType == IDMTypeKeys.RecessElement)
+            else if (idmObject.BaseType == IDMTypeKeys.RecessElements)
                 num = this.GetDefaultAppliancesMounting();
             else if (idmObject.BaseType == IDMTypeKeys.WorktopUpstandProfile)
                 num = this.GetDefaultAppliancesMounting();
@@ -557,18 +557,18 @@ namespace Priteza.Framework.DB.IDM
                 num = this.DefaultWallCabinetMounting - 279.5;
             else if (idmObject.BaseType == IDMTypeKeys.CorniceProfile)
                 num = this.DefaultWallCabinetMounting + 559.0;
-            else if (idmObject.BaseType == IDMTypeKeys.Appliances)
+            else if (idmObject.BaseType == IDMTypeKeys.ElectricalAppliance)
             {
                 if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
         {
-          IDMEquipmentTypes.HobAndHood,
-          IDMEquipmentTypes.IntegratedHood
+          IDMEquipmentTypes.Extractor_hood,
+          IDMEquipmentTypes.Extractor
         }))
                     num = this.DefaultWallCabinetMounting;
                 else if (idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>()
         {
-          IDMEquipmentTypes.Hob60,
-          IDMEquipmentTypes.Hob90
+          IDMEquipmentTypes.Hob,
+          IDMEquipmentTypes.Ceramic_hob
         }))
                     num = this.DefaultWallCabinetMounting - 559.0 - idmObject.Height / 4.0;
             }
@@ -583,7 +583,7 @@ namespace Priteza.Framework.DB.IDM
                 else
                     num += 15.0;
             }
-            else if (idmObject.BaseType == IDMTypeKeys.Armature)
+            else if (idmObject.BaseType == IDMTypeKeys.Fitting)
                 num = this.GetDefaultAppliancesMounting() - 2.0;
             return num;
         }
@@ -598,9 +598,9 @@ namespace Priteza.Framework.DB.IDM
             if (idmObject?.Parent?.SelectedVariationIDs != null && idmObject.Parent.DatabaseInfo != null)
             {
                 IDMBrandVariationPropertiesLayers propertiesLayers = IDMVariationManager.GetBrandVariationPropertiesLayers(idmObject.Parent.DatabaseInfo.ID);
-                if (propertiesLayers != null && propertiesLayers.ContainsKey(IDMTypeKeys.Carcase) && propertiesLayers[IDMTypeKeys.Carcase].Variations != null)
+                if (propertiesLayers != null && propertiesLayers.ContainsKey(IDMTypeKeys.Undefyned) && propertiesLayers[IDMTypeKeys.Undefyned].Variations != null)
                 {
-                    IDMVariationProperties variations = propertiesLayers[IDMTypeKeys.Carcase].Variations;
+                    IDMVariationProperties variations = propertiesLayers[IDMTypeKeys.Undefyned].Variations;
                     int result;
                     if (variations.ContainsKey(402.ToString()) && int.TryParse(variations[402.ToString()], out result))
                         return (double)result;
@@ -616,8 +616,8 @@ namespace Priteza.Framework.DB.IDM
         public double GetHeightOfWorktop(IDMObject idmObject)
         {
             IDMWorktopObject source = (IDMWorktopObject)null;
-            if (idmObject.Children.Count > 0 && (idmObject.BaseType == IDMTypeKeys.BaseCabinet || idmObject.BaseType == IDMTypeKeys.Filler))
-                source = IDMDatabaseBuilder.GetWorktop(idmObject, IDMWorktopObject.WorktopTypes.MainWorktop);
+            if (idmObject.Children.Count > 0 && (idmObject.BaseType == IDMTypeKeys.BaseCabinet || idmObject.BaseType == IDMTypeKeys.FrontElement))
+                source = IDMDatabaseBuilder.GetWorktop(idmObject, IDMWorktopObject.WorktopTypes.Main);
             else if (idmObject is IDMWorktopObject)
                 source = idmObject as IDMWorktopObject;
             return IDMCarcaseBasicShape.GetWorktopHeight(source);
@@ -627,7 +627,7 @@ namespace Priteza.Framework.DB.IDM
         /// Returns the first child worktop of the requested type, or null. When several match, the
         /// earlier child wins.
         /// </summary>
-        public static IDMWorktopObject GetWorktop(IDMObject parent, IDMWorktopObject.WorktopTypes worktopType = IDMWorktopObject.WorktopTypes.MainWorktop)
+        public static IDMWorktopObject GetWorktop(IDMObject parent, IDMWorktopObject.WorktopTypes worktopType = IDMWorktopObject.WorktopTypes.Main)
         {
             if (parent == null)
                 return (IDMWorktopObject)null;
@@ -649,7 +649,7 @@ namespace Priteza.Framework.DB.IDM
             if (!IDMWorktopObject.EnabledWorktopConnection(parent))
                 return IDMDatabaseBuilder.GetWorktop(parent);
             bool flag = IDMCarcaseBasicShape.IsRightShape(parent.CONSTRUCTION_ID);
-            return left ? (flag ? IDMDatabaseBuilder.GetWorktop(parent) : IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.Corner)) : (flag ? IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.Corner) : IDMDatabaseBuilder.GetWorktop(parent));
+            return left ? (flag ? IDMDatabaseBuilder.GetWorktop(parent) : IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideLeft)) : (flag ? IDMDatabaseBuilder.GetWorktop(parent, IDMWorktopObject.WorktopTypes.SideRight) : IDMDatabaseBuilder.GetWorktop(parent));
         }
 
         public Priteza.Datamodel.Architect.Connectors.AbstractConnector GetConnector(IDMObject idmObject)
@@ -710,12 +710,12 @@ namespace Priteza.Framework.DB.IDM
             return IDMUtils.GetWallCabinetsHeight(new List<RoomObject>((IEnumerable<RoomObject>)Get.CurRoom.RoomObjects));
         }
 
-        public (double leftPosition, double mountingHeight) GetOvenMountingInfo(IDMObject idmObject)
+        public (double Width, double Height) GetOvenMountingInfo(IDMObject idmObject)
         {
             return this.GetIntegratedPositionInfo(idmObject, "Oven");
         }
 
-        public (double leftPosition, double mountingHeight) GetMicrowaveMountingInfo(IDMObject idmObject)
+        public (double Width, double Height) GetMicrowaveMountingInfo(IDMObject idmObject)
         {
             return this.GetIntegratedPositionInfo(idmObject, "Microwave");
         }
@@ -725,7 +725,7 @@ namespace Priteza.Framework.DB.IDM
         /// tie the first such cell is kept. The offset is the sum of the division lengths before
         /// that cell, plus 16. For example, divisions of 200 and then the fridge cell give 216.
         /// </summary>
-        public (double leftPosition, double mountingHeight) GetFridgeMountingInfo(IDMObject idmObject)
+        public (double Width, double Height) GetFridgeMountingInfo(IDMObject idmObject)
         {
             double num1 = 0.0;
             double num2 = 0.0;
@@ -737,7 +737,7 @@ namespace Priteza.Framework.DB.IDM
                 // Unlike the oven and microwave path, divisions are not filtered for a null cell
                 // number here.
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
                 string Key1 = string.Empty;
                 if (list.Count > 0)
                 {
@@ -791,7 +791,7 @@ namespace Priteza.Framework.DB.IDM
                 // would make ToDictionary throw. They still count toward the offset in the loop
                 // below.
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.Where<IdmDivision>((Func<IdmDivision, bool>)(a => a.CellNumber != null)).ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
                 string Key1 = string.Empty;
                 // A single inside cell is used whatever the type. With several, an oven takes the
                 // longest cell and a microwave the shortest. On a tie the earlier cell in
@@ -864,7 +864,7 @@ namespace Priteza.Framework.DB.IDM
         /// Places a dishwasher in the first inside cell, not the longest. The offset is the sum of
         /// the preceding division lengths plus 16, and the height is that cell's length.
         /// </summary>
-        public (double leftPosition, double mountingHeight) GetDishwasherMountingInfo(
+        public (double LocationZ, double Height) GetDishwasherMountingInfo(
           IDMObject idmObject)
         {
             double num1 = 0.0;
@@ -875,7 +875,7 @@ namespace Priteza.Framework.DB.IDM
                 Dictionary<string, IDMFrontCell> dictionary = idmFrontCell.FRONT_CELL.ToDictionary<IDMFrontCell, string>((Func<IDMFrontCell, string>)(a => a.FRONT_CELL_NO.ToString()));
                 List<IdmDivision> source = IDMCarcaseBasicShape.ParseFrontDivisions(idmFrontCell.FRONT_DIVISION_DEF, 'Z');
                 Dictionary<string, IdmDivision> lookUpCellDivision = source.ToDictionary<IdmDivision, string>((Func<IdmDivision, string>)(a => a.CellNumber));
-                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.INSIDE)).ToList<IDMFrontCell>();
+                List<IDMFrontCell> list = idmFrontCell.FRONT_CELL.Where<IDMFrontCell>((Func<IDMFrontCell, bool>)(a => a.FrontCellType == IDMFrontCellTypes.Recess_Without_Blind)).ToList<IDMFrontCell>();
                 string Key = string.Empty;
                 if (list.Count > 0)
                 {

@@ -29,6 +29,7 @@ namespace Priteza.Framework.DB.IDM
         public string DatabaseID { get; private set; }
         public IDMDatabaseInfo DatabseInfo { get; private set; }
         public List<IDMSeries> Series { get; private set; }
+        IList<IDMSeries> IIDMDatabaseManager.Series => Series;
         public Dictionary<string, IDMProductGroup> MapProductGroups { get; private set; }
 
         public List<IDMRestrictionRef> RestrictionRefs { get; } = new List<IDMRestrictionRef>();
@@ -1395,8 +1396,8 @@ namespace Priteza.Framework.DB.IDM
                                         // added, so those parameters see the corrected values.
                                         if(newObject.DatabaseInfo.Is_BURGER_ManufacturerDB())
                                         {
-                                            UnitChanger.FixObject(newObject);
-                                            newObject.FrontDivisions = FrontDivisionBuilder.BuildFrontDivisionsByOrderNumber(newObject);
+                                            CommonClasses.IdmProfileFixer.FixObject(newObject);
+                                            newObject.FrontDivisions = CommonClasses.FrontDivisionsBuilder.BuildFrontDivisionsByOrderNumber(newObject);
                                         }
                                             
 
@@ -2507,6 +2508,20 @@ namespace Priteza.Framework.DB.IDM
 
             return null;
         }
+
+        /// <summary>
+        /// Reads all variation data first if that has not happened yet. Null, non-numeric or
+        /// unknown IDs give null.
+        /// </summary>
+        public IDMPriceFeatureGroup GetPriceFeatureGroup(string pricefeatureGroupID)
+        {
+            ReadVariationsDataIfNecessary();
+
+            if (uint.TryParse(pricefeatureGroupID, out uint groupNo) && MapPriceFeatureGroups != null && MapPriceFeatureGroups.ContainsKey(groupNo))
+                return MapPriceFeatureGroups[groupNo];
+
+            return null;
+        }
         #endregion
         #region other Methods        
         /// <summary>
@@ -2807,7 +2822,7 @@ namespace Priteza.Framework.DB.IDM
                 // delete the preview if not the same in database path
                 try
                 {
-                    if(!iDMObject.ThumbnailFileName.Contains(Managers.Get.PritezaSettings.PritezaDataPath))
+                    if(!iDMObject.ThumbnailFileName.Contains(Get.PritezaSettings.PritezaDataPath))
                         File.Delete(iDMObject.ThumbnailFileName);
                 }
                 catch { }
@@ -2834,7 +2849,7 @@ namespace Priteza.Framework.DB.IDM
                     // delete the preview if not the same in database path
                     try
                     {
-                        if (!iDMObject.ThumbnailFileName.Contains(Managers.Get.PritezaSettings.PritezaDataPath))
+                        if (!iDMObject.ThumbnailFileName.Contains(Get.PritezaSettings.PritezaDataPath))
                             File.Delete(iDMObject.ThumbnailFileName);
                     }
                     catch { }
@@ -2995,7 +3010,7 @@ namespace Priteza.Framework.DB.IDM
             ReadItemObjects();
 
             // add the preview
-            var dirPath = Path.Combine(Managers.Get.PritezaSettings.SaniDatabasePath, DatabaseID, "Previews\\");
+            var dirPath = Path.Combine(Get.PritezaSettings.SaniDatabasePath, DatabaseID, "Previews\\");
             // The ID is built as series number, "_", order number, the same form ReadItemObjects
             // uses.
             var newItem = GetIDMObject(destinationSeriesID + "_" + idmObject.OrderNumber);

@@ -7,42 +7,45 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Exceptions;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 
-namespace Priteza.Framework.DB.JALNETIX
+namespace Priteza.Framework.DB.IDM
 {
-    public class JALNETIXObjectsSorting
+    public class IDMObjectsSorting
     {
-        private static readonly List<JALNETIXTypeKeys> comparerTypeKeysList = new List<JALNETIXTypeKeys>()
+        private static readonly List<IDMTypeKeys> comparerTypeKeysList = new List<IDMTypeKeys>()
         {
-            JALNETIXTypeKeys.BASE,
-            JALNETIXTypeKeys.TOP,
-            JALNETIXTypeKeys.EXTRA,
-            JALNETIXTypeKeys.APRON,
-            JALNETIXTypeKeys.PLINTH,
-            JALNETIXTypeKeys.COLUMN,
-            JALNETIXTypeKeys.ADDITIONAL_PART_FOR_BASE_PIECES,
-            JALNETIXTypeKeys.ADDITIONAL_PART_FOR_WALL_PIECES,
-            JALNETIXTypeKeys.DECORATION,
-            JALNETIXTypeKeys.TABLETOP
+            IDMTypeKeys.BaseCabinet,
+            IDMTypeKeys.WallCabinet,
+            IDMTypeKeys.TallCabinet,
+            IDMTypeKeys.WorktopUpstandProfile,
+            IDMTypeKeys.PlinthBoard,
+            IDMTypeKeys.COLUMN,
+            IDMTypeKeys.ADDITIONAL_PART_FOR_BASE_PIECES,
+            IDMTypeKeys.ADDITIONAL_PART_FOR_WALL_PIECES,
+            IDMTypeKeys.CorniceProfile,
+            IDMTypeKeys.Worktop
         };
 
-        private static readonly List<JALNETIXTypeKeyClass> typeKeysClassList = new List<JALNETIXTypeKeyClass>()
+        private static readonly List<IDMTypeKeyClass> typeKeysClassList = new List<IDMTypeKeyClass>()
         {
-            JALNETIXTypeKeyClass.BASE_UNITS,
-            JALNETIXTypeKeyClass.SINKS,
-            JALNETIXTypeKeyClass.UNDERSINK_CABINETS,
-            JALNETIXTypeKeyClass.MODEL_RANGE_BASE,
-            JALNETIXTypeKeyClass.MODEL_RANGE_TOP
+            IDMTypeKeyClass.Normal,
+            IDMTypeKeyClass.SINKS,
+            IDMTypeKeyClass.UNDERSINK_CABINETS,
+            IDMTypeKeyClass.MODEL_RANGE_BASE,
+            IDMTypeKeyClass.MODEL_RANGE_TOP
         };
 
         /// <summary>
-        /// Objects sorting by main JALNETIX Base Type key
+        /// Objects sorting by main IDM Base Type key
         /// </summary>
         public List<ISanitary> Sort(List<ISanitary> objects)
         {
             // Ascending, so keys not in comparerTypeKeysList come first and BASE last; the list is
             // sorted in place and returned.
-            objects.Sort(new JALNETIXSanitaryComparerByTypeKey());
+            objects.Sort(new IDMSanitaryComparerByTypeKey());
             return objects;
         }
 
@@ -51,15 +54,15 @@ namespace Priteza.Framework.DB.JALNETIX
         {
             // Reverse after an ascending sort puts BASE first and keys not in the list last. The
             // brand argument does not affect the order.
-            objectsToSort.Sort(new JALNETIXSanitaryComparerByTypeKey()); objectsToSort.Reverse();
+            objectsToSort.Sort(new IDMSanitaryComparerByTypeKey()); objectsToSort.Reverse();
         }
 
         public void Sort(List<ISanitary> objectsToSort, IDatabaseSeries databaseSeries)
         {
-            objectsToSort.Sort(new JALNETIXSanitaryComparerByTypeKey()); objectsToSort.Reverse();
+            objectsToSort.Sort(new IDMSanitaryComparerByTypeKey()); objectsToSort.Reverse();
         }
         #endregion
-        #region Sorting by JALNETIX type keys
+        #region Sorting by IDM type keys
         /// <summary>
         /// Only the PANTRY path returns a new list; every other path reorders objectsToSort in
         /// place and returns null, so callers must check for null.
@@ -68,42 +71,42 @@ namespace Priteza.Framework.DB.JALNETIX
         {
             // If filters is null this dereference throws, even though later conditions test
             // filters for null.
-            var series = (filters.DatabaseSeries as KitchenDatabaseSeries)?.Series as JALNETIXSanitaryTypeKeySeries;
+            var series = (filters.DatabaseSeries as KitchenDatabaseSeries)?.Series as IDMSanitaryTypeKeySeries;
             if (series != null)
             {
-                if (series.TypeKey == (uint)JALNETIXTypeKeys.BASE && filters != null && filters.JALNETIXObjectFilter?.JALNETIXFilterType == JALNETIXFilterTypes.GWFilter2)
+                if (series.TypeKey == (uint)IDMTypeKeys.BaseCabinet && filters != null && filters.IDMObjectFilter?.IDMFilterType == IDMFilterTypes.GWFilter2)
                 {
-                    SortBaseCabinetsGW(objectsToSort, JALNETIXTypeKeys.BASE);
+                    SortBaseCabinetsGW(objectsToSort, IDMTypeKeys.BaseCabinet);
                 }
-                else if (series.TypeKey == (uint)JALNETIXTypeKeys.BASE)
+                else if (series.TypeKey == (uint)IDMTypeKeys.BaseCabinet)
                 {
                     SortBaseCabinets(objectsToSort);
                 }
-                else if (series.TypeKey == (uint)JALNETIXTypeKeys.TOP)
+                else if (series.TypeKey == (uint)IDMTypeKeys.WallCabinet)
                 {
                     SortWallCabinets(objectsToSort, filters);
                 }
 
                 // Not an else branch of the checks above; BASE and TOP keys simply don't match
                 // here.
-                if (series.TypeKey == (uint)JALNETIXTypeKeys.EXTRA && filters != null && filters.JALNETIXObjectFilter?.JALNETIXFilterType == JALNETIXFilterTypes.GWFilter1)
+                if (series.TypeKey == (uint)IDMTypeKeys.TallCabinet && filters != null && filters.IDMObjectFilter?.IDMFilterType == IDMFilterTypes.GWFilter1)
                 {
-                    SortBaseCabinetsGW(objectsToSort, JALNETIXTypeKeys.EXTRA);
+                    SortBaseCabinetsGW(objectsToSort, IDMTypeKeys.TallCabinet);
                 }
-                else if (series.TypeKey == (uint)JALNETIXTypeKeys.EXTRA)
+                else if (series.TypeKey == (uint)IDMTypeKeys.TallCabinet)
                 {
                     SortHighCabinets(objectsToSort);
                 }
-                else if (series.TypeKey == (uint)JALNETIXTypeKeys.PANTRY)
+                else if (series.TypeKey == (uint)IDMTypeKeys.Highboard)
                 {
-                    return SortAllCabinets(objectsToSort, (JALNETIXTypeKeys)series.TypeKey, filters?.JALNETIXObjectFilter?.JALNETIXFilterType);
+                    return SortAllCabinets(objectsToSort, (IDMTypeKeys)series.TypeKey, filters?.IDMObjectFilter?.IDMFilterType);
                 }
             }
             else
             {
                 // Without a type key series the order falls back to the type key order, with BASE
                 // first after the reverse.
-                objectsToSort.Sort(new JALNETIXSanitaryComparerByTypeKey()); objectsToSort.Reverse();
+                objectsToSort.Sort(new IDMSanitaryComparerByTypeKey()); objectsToSort.Reverse();
             }
 
             return null;
@@ -111,7 +114,7 @@ namespace Priteza.Framework.DB.JALNETIX
 
         private void SortBaseCabinets(List<ISanitary> objectsListToSort)
         {
-            var baseCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
+            var baseCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
             double baseCabinetThickness = 555d,
                    baseCabinetHeight = 724d,
                    baseCabinetWidth = 600d;
@@ -128,7 +131,7 @@ namespace Priteza.Framework.DB.JALNETIX
                 // the lowest base unit of at least 600 height with a 555 thickness option as the
                 // reference height.
                 var objectsCurrSeries = objectsListToSort
-                .Where(a => a.ContainsThickness(555) && a.Height >= 600 && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS)
+                .Where(a => a.ContainsThickness(555) && a.Height >= 600 && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal)
                 .OrderBy(c => c.Height);
                 if (objectsCurrSeries.Any())
                 {
@@ -138,12 +141,12 @@ namespace Priteza.Framework.DB.JALNETIX
             SortSanitaryObjectsWithSameSize(objectsListToSort, baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
         }
 
-        public List<ISanitary> SortAllCabinets(List<ISanitary> objectsToSort, JALNETIXTypeKeys jalneTixTypeKey, JALNETIXFilterTypes? jalneTixFilterTypes = null)
+        public List<ISanitary> SortAllCabinets(List<ISanitary> objectsToSort, IDMTypeKeys jalneTixTypeKey, IDMFilterTypes? jalneTixFilterTypes = null)
         {
             // Target size of the cabinet already in the room (or defaults), used to pull matching
             // catalogue items to the top of each category.
             var (baseCabinetThickness, baseCabinetHeight, baseCabinetWidth) = CalculateCabinetSize(objectsToSort, jalneTixTypeKey, jalneTixFilterTypes);
-            var allSortedCategories = new Dictionary<JALNETIXFilterTypes, List<ISanitary>>();
+            var allSortedCategories = new Dictionary<IDMFilterTypes, List<ISanitary>>();
             List<ISanitary> sortedInFilter = new List<ISanitary>();
             bool action;
             // With an explicit filter type all objects form a single category, so the merge below
@@ -153,11 +156,11 @@ namespace Priteza.Framework.DB.JALNETIX
                 var filter = jalneTixFilterTypes.Value;
                 allSortedCategories.Add(filter, new List<ISanitary>(objectsToSort));
 
-                if (jalneTixTypeKey == JALNETIXTypeKeys.PANTRY)
+                if (jalneTixTypeKey == IDMTypeKeys.Highboard)
                 {
                     SortByHeightAndPrice(allSortedCategories[filter]);
                 }
-                else if (filter == JALNETIXFilterTypes.GWFilter2 || filter == JALNETIXFilterTypes.GWFilter1)
+                else if (filter == IDMFilterTypes.GWFilter2 || filter == IDMFilterTypes.GWFilter1)
                 {
                     SortSanitaryBySize(allSortedCategories[filter], baseCabinetThickness, baseCabinetHeight);
                 }
@@ -180,37 +183,37 @@ namespace Priteza.Framework.DB.JALNETIX
                     // When the same filter type appears more than once, the first list is reused
                     // and only filtered again, so items rejected by the repeated filter move on
                     // and are not added twice.
-                    if (!allSortedCategories.ContainsKey(filtr.JALNETIXFilterType))
+                    if (!allSortedCategories.ContainsKey(filtr.IDMFilterType))
                     {
-                        allSortedCategories.Add(filtr.JALNETIXFilterType, new List<ISanitary>(objectsBaseFilter));
+                        allSortedCategories.Add(filtr.IDMFilterType, new List<ISanitary>(objectsBaseFilter));
                     }
 
                     // Reset before scanning, so after the last filter this holds only items that
                     // no filter accepted.
                     objectsBaseFilter = new List<ISanitary>();
-                    for (int i = 0; i < allSortedCategories[filtr.JALNETIXFilterType].Count; i++)
+                    for (int i = 0; i < allSortedCategories[filtr.IDMFilterType].Count; i++)
                     {
-                        var currentJALNETIXObject = allSortedCategories[filtr.JALNETIXFilterType][i].GetJALNETIXObjectData().JALNETIXObject;
-                        if (!filtr.IsCorrespondingFilters(currentJALNETIXObject))
+                        var currentIDMObject = allSortedCategories[filtr.IDMFilterType][i].GetIDMObjectData().IDMObject;
+                        if (!filtr.IsCorrespondingFilters(currentIDMObject))
                         {
-                            objectsBaseFilter.Add(allSortedCategories[filtr.JALNETIXFilterType][i]);
+                            objectsBaseFilter.Add(allSortedCategories[filtr.IDMFilterType][i]);
                             // Removing from the list being indexed; i-- keeps the next item from
                             // being skipped.
-                            allSortedCategories[filtr.JALNETIXFilterType].RemoveAt(i); i--;
+                            allSortedCategories[filtr.IDMFilterType].RemoveAt(i); i--;
                         }
                     }
 
-                    if (jalneTixTypeKey == JALNETIXTypeKeys.PANTRY)
+                    if (jalneTixTypeKey == IDMTypeKeys.Highboard)
                     {
-                        SortByHeightAndPrice(allSortedCategories[filtr.JALNETIXFilterType]);
+                        SortByHeightAndPrice(allSortedCategories[filtr.IDMFilterType]);
                     }
-                    else if (filtr.JALNETIXFilterType == JALNETIXFilterTypes.GWFilter2 || filtr.JALNETIXFilterType == JALNETIXFilterTypes.GWFilter1)
+                    else if (filtr.IDMFilterType == IDMFilterTypes.GWFilter2 || filtr.IDMFilterType == IDMFilterTypes.GWFilter1)
                     {
-                        SortSanitaryBySize(allSortedCategories[filtr.JALNETIXFilterType], baseCabinetThickness, baseCabinetHeight);
+                        SortSanitaryBySize(allSortedCategories[filtr.IDMFilterType], baseCabinetThickness, baseCabinetHeight);
                     }
                     else
                     {
-                        SortSanitaryObjectsWithSameSize(allSortedCategories[filtr.JALNETIXFilterType], baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
+                        SortSanitaryObjectsWithSameSize(allSortedCategories[filtr.IDMFilterType], baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
                     }
                 }
 
@@ -218,14 +221,14 @@ namespace Priteza.Framework.DB.JALNETIX
                 // round-robin merge and are not dropped.
                 if (objectsBaseFilter.Count > 0)
                 {
-                    allSortedCategories.Add(JALNETIXFilterTypes.FilterNoHasTypeKeyClass, objectsBaseFilter);
-                    if (jalneTixTypeKey == JALNETIXTypeKeys.PANTRY)
+                    allSortedCategories.Add(IDMFilterTypes.FilterNoHasTypeKeyClass, objectsBaseFilter);
+                    if (jalneTixTypeKey == IDMTypeKeys.Highboard)
                     {
-                        SortByHeightAndPrice(allSortedCategories[JALNETIXFilterTypes.FilterNoHasTypeKeyClass]);
+                        SortByHeightAndPrice(allSortedCategories[IDMFilterTypes.FilterNoHasTypeKeyClass]);
                     }
                     else
                     {
-                        SortSanitaryObjectsWithSameSize(allSortedCategories[JALNETIXFilterTypes.FilterNoHasTypeKeyClass], baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
+                        SortSanitaryObjectsWithSameSize(allSortedCategories[IDMFilterTypes.FilterNoHasTypeKeyClass], baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
                     }
                 }
             }
@@ -239,7 +242,7 @@ namespace Priteza.Framework.DB.JALNETIX
             do
             {
                 action = true;
-                foreach (KeyValuePair<JALNETIXFilterTypes, List<ISanitary>> basefilter in allSortedCategories)
+                foreach (KeyValuePair<IDMFilterTypes, List<ISanitary>> basefilter in allSortedCategories)
                 {
                     if (basefilter.Value.Count > itemindex)
                     {
@@ -253,7 +256,7 @@ namespace Priteza.Framework.DB.JALNETIX
             return sortedInFilter;
         }
 
-        private (double, double, double) CalculateCabinetSize(List<ISanitary> objectsToSort, JALNETIXTypeKeys jalneTixTypeKey, JALNETIXFilterTypes? jalneTixFilterTypes = null)
+        private (double, double, double) CalculateCabinetSize(List<ISanitary> objectsToSort, IDMTypeKeys jalneTixTypeKey, IDMFilterTypes? jalneTixFilterTypes = null)
         {
             double baseCabinetThickness = 555d,
                    baseCabinetHeight = 724d,
@@ -262,8 +265,8 @@ namespace Priteza.Framework.DB.JALNETIX
 
             switch (jalneTixTypeKey)
             {
-                case JALNETIXTypeKeys.BASE:
-                    var baseCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
+                case IDMTypeKeys.BaseCabinet:
+                    var baseCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
                     baseCabinetThickness = 555d;
                     baseCabinetHeight = 724d;
                     baseCabinetWidth = 600d;
@@ -278,7 +281,7 @@ namespace Priteza.Framework.DB.JALNETIX
                         // Same fallback as SortBaseCabinets: the lowest qualifying base unit sets
                         // the height and the 555/600 defaults stay.
                         var objectsCurrSeries = objectsToSort
-                        .Where(a => a.ContainsThickness(555) && a.Height >= 600 && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS)
+                        .Where(a => a.ContainsThickness(555) && a.Height >= 600 && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal)
                         .OrderBy(c => c.Height);
                         if (objectsCurrSeries.Any())
                         {
@@ -286,10 +289,10 @@ namespace Priteza.Framework.DB.JALNETIX
                         }
                     }
                     break;
-                case JALNETIXTypeKeys.TOP:
-                    var wallCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.TOP);
-                    var baseCabinetDataW = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
-                    var highCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.EXTRA);
+                case IDMTypeKeys.WallCabinet:
+                    var wallCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.WallCabinet);
+                    var baseCabinetDataW = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
+                    var highCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.TallCabinet);
                     baseCabinetThickness = 400d;
                     baseCabinetHeight = 600d;
                     baseCabinetWidth = 600d;
@@ -305,7 +308,7 @@ namespace Priteza.Framework.DB.JALNETIX
                         // Wall-cabinet candidates are base-class items shallower than 400 with the
                         // base cabinet's width, tallest first.
                         var objectsCurrSeries = objectsToSort
-                        .Where(a => a.Thickness < 400 && a.Width == baseCabinetWidth && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS).OrderByDescending(c => c.Height);
+                        .Where(a => a.Thickness < 400 && a.Width == baseCabinetWidth && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal).OrderByDescending(c => c.Height);
                         if (objectsCurrSeries.FirstOrDefault() != null)
                         {
                             baseCabinetThickness = objectsCurrSeries.FirstOrDefault().Thickness;
@@ -322,7 +325,7 @@ namespace Priteza.Framework.DB.JALNETIX
 
                         // Chained on the earlier query, so this keeps only the base-width,
                         // thickness-under-400 candidates that also fit the computed height.
-                        objectsCurrSeries = objectsCurrSeries.Where(a => a.Height <= wallCabinetHeight && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS).OrderByDescending(c => c.Height);
+                        objectsCurrSeries = objectsCurrSeries.Where(a => a.Height <= wallCabinetHeight && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal).OrderByDescending(c => c.Height);
                         if (objectsCurrSeries.FirstOrDefault() != null)
                         {
                             baseCabinetHeight = objectsCurrSeries.FirstOrDefault().Height;
@@ -330,9 +333,9 @@ namespace Priteza.Framework.DB.JALNETIX
                     }
                     break;
 
-                case JALNETIXTypeKeys.EXTRA:
-                    var highCabinetDataEx = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.EXTRA);
-                    var baseCabinetDataEx = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
+                case IDMTypeKeys.TallCabinet:
+                    var highCabinetDataEx = GetIDMObjectFromRoom(IDMTypeKeys.TallCabinet);
+                    var baseCabinetDataEx = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
                     baseCabinetThickness = 555d;
                     baseCabinetHeight = 2100d;
                     baseCabinetWidth = 600d;
@@ -363,15 +366,15 @@ namespace Priteza.Framework.DB.JALNETIX
             return (baseCabinetThickness, baseCabinetHeight, baseCabinetWidth);
         }
 
-        private List<JALNETIXCombinationObjectFilter> GetFilters(JALNETIXTypeKeys activeTypeKeyFilter)
+        private List<IDMCombinationObjectFilter> GetFilters(IDMTypeKeys activeTypeKeyFilter)
         {
-            List<JALNETIXCombinationObjectFilter> filtersList = new List<JALNETIXCombinationObjectFilter>();
-            List<KeyValuePair<JALNETIXCombinationObjectFilter, bool>> sortedAtColumnFilters = JALNETIXCombinationFiltersColumnManager.GetSortedItems(activeTypeKeyFilter);
+            List<IDMCombinationObjectFilter> filtersList = new List<IDMCombinationObjectFilter>();
+            List<KeyValuePair<IDMCombinationObjectFilter, bool>> sortedAtColumnFilters = IDMCombinationFiltersColumnManager.GetSortedItems(activeTypeKeyFilter);
             // A null result means no column order is stored; then the default filters are used,
             // without the ALL entry, which would match everything.
             if (sortedAtColumnFilters == null)
             {
-                var objFilters = JALNETIXCombinationFilters.GetObjectFilters(activeTypeKeyFilter);
+                var objFilters = IDMCombinationFilters.GetObjectFilters(activeTypeKeyFilter);
                 if (objFilters != null)
                 {
                     foreach (var coupled in objFilters)
@@ -385,7 +388,7 @@ namespace Priteza.Framework.DB.JALNETIX
             }
             else
             {
-                foreach (KeyValuePair<JALNETIXCombinationObjectFilter, bool> selFilter in sortedAtColumnFilters)
+                foreach (KeyValuePair<IDMCombinationObjectFilter, bool> selFilter in sortedAtColumnFilters)
                 {
                     filtersList.Add(selFilter.Key);
                 }
@@ -394,11 +397,11 @@ namespace Priteza.Framework.DB.JALNETIX
             return filtersList;
         }
 
-        private void SortBaseCabinetsGW(List<ISanitary> objectsListToSort, JALNETIXTypeKeys jalneTixTypeKeys)
+        private void SortBaseCabinetsGW(List<ISanitary> objectsListToSort, IDMTypeKeys jalneTixTypeKeys)
         {
             // Unlike the other sorts, this does nothing at all when the room has no cabinet of
             // this type key; the defaults below are never used for sorting.
-            var baseCabinetGWData = GetJALNETIXObjectFromRoom(jalneTixTypeKeys);
+            var baseCabinetGWData = GetIDMObjectFromRoom(jalneTixTypeKeys);
             double baseCabinetGWThickness = 555d,
                    baseCabinetGWHeight = 724d;
 
@@ -412,9 +415,9 @@ namespace Priteza.Framework.DB.JALNETIX
 
         private void SortWallCabinets(List<ISanitary> objectsListToSort, SanitaryDatabaseFilters filtersList)
         {
-            var wallCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.TOP);
-            var baseCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
-            var highCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.EXTRA);
+            var wallCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.WallCabinet);
+            var baseCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
+            var highCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.TallCabinet);
             // With no wall or base cabinet in the room there is no reference size, so the list
             // keeps its incoming order.
             if (wallCabinetData == null && baseCabinetData == null)
@@ -434,7 +437,7 @@ namespace Priteza.Framework.DB.JALNETIX
             else if (baseCabinetData != null)
             {
                 baseCabinetWidth = baseCabinetData.Width;
-                var objectsCurrSeries = objectsListToSort.Where(a => a.Thickness < 400 && a.Width == baseCabinetWidth && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS)
+                var objectsCurrSeries = objectsListToSort.Where(a => a.Thickness < 400 && a.Width == baseCabinetWidth && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal)
                 .OrderByDescending(c => c.Height);
                 if (objectsCurrSeries.FirstOrDefault() != null)
                 {
@@ -453,7 +456,7 @@ namespace Priteza.Framework.DB.JALNETIX
                     wallCabinetHeight = highCabinetData.Height - (baseCabinetData.Height + 39 + (555 + 4));
                 }
 
-                objectsCurrSeries = objectsCurrSeries.Where(a => a.Height <= wallCabinetHeight && a.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass == JALNETIXTypeKeyClass.BASE_UNITS).OrderByDescending(c => c.Height);
+                objectsCurrSeries = objectsCurrSeries.Where(a => a.Height <= wallCabinetHeight && a.GetIDMObjectData().IDMObject.TypeKeyClass == IDMTypeKeyClass.Normal).OrderByDescending(c => c.Height);
                 if (objectsCurrSeries.FirstOrDefault() != null)
                 {
                     baseCabinetH = objectsCurrSeries.FirstOrDefault().Height;
@@ -466,14 +469,14 @@ namespace Priteza.Framework.DB.JALNETIX
 
             // True when no object filter is chosen; only then does the fallback below also order
             // items by type key class.
-            bool isFilterEmpty = !(filtersList?.JALNETIXObjectFilter != null);
+            bool isFilterEmpty = !(filtersList?.IDMObjectFilter != null);
             SortSanitaryObjectsWithSameSize(objectsListToSort, baseCabinetW, baseCabinetH, baseCabinetWidth, isFilterEmpty);
         }
 
         private void SortHighCabinets(List<ISanitary> objectsListToSort)
         {
-            var highCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.EXTRA);
-            var baseCabinetData = GetJALNETIXObjectFromRoom(JALNETIXTypeKeys.BASE);
+            var highCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.TallCabinet);
+            var baseCabinetData = GetIDMObjectFromRoom(IDMTypeKeys.BaseCabinet);
 
             // With no high or base cabinet in the room, the list keeps its incoming order.
             if (highCabinetData == null && baseCabinetData == null)
@@ -547,7 +550,7 @@ namespace Priteza.Framework.DB.JALNETIX
                 {
                     // Sorting with the class comparer and then reversing puts BASE_UNITS first;
                     // List.Sort is unstable, so the width order among equal classes is not kept.
-                    sortedObjectsList.Sort(new JALNETIXSanitaryComparerByTypeClassKey()); sortedObjectsList.Reverse();
+                    sortedObjectsList.Sort(new IDMSanitaryComparerByTypeClassKey()); sortedObjectsList.Reverse();
                 }
 
                 MoveToTopListItem(objectsListToSort, sortedObjectsList, 0);
@@ -609,7 +612,7 @@ namespace Priteza.Framework.DB.JALNETIX
             // Base-type items at least 500 deep and from 700 up to but not including 950 high,
             // lowest first.
             var currObjectsSorted = objectsListToSort
-                .Where(a => a.GetJALNETIXObjectData().JALNETIXObject.BaseType == JALNETIXTypeKeys.BASE
+                .Where(a => a.GetIDMObjectData().IDMObject.BaseType == IDMTypeKeys.BaseCabinet
                     && a.Thickness >= 500 && (a.Height >= 700 && a.Height < 950))
                 .OrderBy(x => x.Height);
             List<ISanitary> sortedObjects = new List<ISanitary>();
@@ -617,12 +620,12 @@ namespace Priteza.Framework.DB.JALNETIX
 
             return sortedObjects;
         }
-        #endregion Sorting by JALNETIX type keys
+        #endregion Sorting by IDM type keys
 
-        public static JALNETIXObjectData GetJALNETIXObjectFromRoom(JALNETIXTypeKeys typeKey)
+        public static IDMObjectData GetIDMObjectFromRoom(IDMTypeKeys typeKey)
         {
-            // Current room object first, then the first object in the current room with the same JALNETIX type key
-            var baseCabinetPiece = Get.CurRoomObject?.SanitaryObject?.GetJALNETIXObjectData()?.JALNETIXObject?.BaseType == typeKey ? Get.CurRoomObject.SanitaryObject?.GetJALNETIXObjectData() : null;
+            // Current room object first, then the first object in the current room with the same IDM type key
+            var baseCabinetPiece = Get.CurRoomObject?.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == typeKey ? Get.CurRoomObject.SanitaryObject?.GetIDMObjectData() : null;
             if (baseCabinetPiece != null)
             {
                 return baseCabinetPiece;
@@ -633,13 +636,13 @@ namespace Priteza.Framework.DB.JALNETIX
                 return null;
             }
 
-            var hierarchyRoomObjList = new List<JALNETIXObjectData>();
+            var hierarchyRoomObjList = new List<IDMObjectData>();
             foreach (RoomObject currObjectInRoom in Get.CurLevel.CurrentRoom.RoomObjects)
             {
-                var cabinetPiece = currObjectInRoom.SanitaryObject?.GetJALNETIXObjectData();
-                // Objects without JALNETIX data are skipped; the result is null when none match or
+                var cabinetPiece = currObjectInRoom.SanitaryObject?.GetIDMObjectData();
+                // Objects without IDM data are skipped; the result is null when none match or
                 // no room is current.
-                if (cabinetPiece != null && (cabinetPiece.JALNETIXObject.BaseType == typeKey))
+                if (cabinetPiece != null && (cabinetPiece.IDMObject.BaseType == typeKey))
                 {
                     hierarchyRoomObjList.Add(cabinetPiece);
                 }
@@ -649,35 +652,35 @@ namespace Priteza.Framework.DB.JALNETIX
         }
 
         #region Sorting by Price in Collections
-        public List<ISanitary> SortByPrice(List<ISanitary> sanitaryObjectsToShow, JALNETIXVariationProperties jalneTixVariation)
+        public List<ISanitary> SortByPrice(List<ISanitary> sanitaryObjectsToShow, IDMVariationProperties jalneTixVariation)
         {
             // Each item is priced as if it had the chosen variation, and its own variation is put
             // back after pricing. Prices are recomputed on every comparison, so the cost grows
             // with the number of comparisons, not the number of items.
             sanitaryObjectsToShow.Sort((a, b) =>
             {
-                // Items without JALNETIX data keep their stored price for comparison.
+                // Items without IDM data keep their stored price for comparison.
                 var aPrice = (double)a.Price;
                 var bPrice = (double)b.Price;
 
-                var jalnetixObjA = a.GetJALNETIXObjectData()?.JALNETIXObject;
+                var jalnetixObjA = a.GetIDMObjectData()?.IDMObject;
                 if (jalnetixObjA != null)
                 {
-                    var originalJALNETIXVariationA = jalnetixObjA.GetVariarionPropertiesCopy();
+                    var originalIDMVariationA = jalnetixObjA.GetVariarionPropertiesCopy();
                     jalnetixObjA.SetVariarionProperties(jalneTixVariation);
                     aPrice = jalnetixObjA.CalculatePrice();
                     // Restoring right away keeps the items' own variation unchanged after the
                     // sort; an exception in CalculatePrice would skip this.
-                    jalnetixObjA.SetVariarionProperties(originalJALNETIXVariationA);
+                    jalnetixObjA.SetVariarionProperties(originalIDMVariationA);
                 }
 
-                var jalnetixObjB = b.GetJALNETIXObjectData()?.JALNETIXObject;
+                var jalnetixObjB = b.GetIDMObjectData()?.IDMObject;
                 if (jalnetixObjB != null)
                 {
-                    var originalJALNETIXVariationB = jalnetixObjB.GetVariarionPropertiesCopy();
+                    var originalIDMVariationB = jalnetixObjB.GetVariarionPropertiesCopy();
                     jalnetixObjB.SetVariarionProperties(jalneTixVariation);
                     bPrice = jalnetixObjB.CalculatePrice();
-                    jalnetixObjB.SetVariarionProperties(originalJALNETIXVariationB);
+                    jalnetixObjB.SetVariarionProperties(originalIDMVariationB);
                 }
 
                 return aPrice.CompareTo(bPrice);
@@ -689,14 +692,14 @@ namespace Priteza.Framework.DB.JALNETIX
 
         #region Comparers
         /// <summary>
-        /// Object sorting using JALNETIXTypeKeys list
+        /// Object sorting using IDMTypeKeys list
         /// </summary>
-        public class JALNETIXObjectComparerByTypeKey : IComparer<JALNETIXObject>
+        public class IDMObjectComparerByTypeKey : IComparer<IDMObject>
         {
             /// <summary>
-            /// JALNETIX Objecs comparing by JALNETIXTypeKeys list
+            /// IDM Objecs comparing by IDMTypeKeys list
             /// </summary>
-            public int Compare(JALNETIXObject first, JALNETIXObject second)
+            public int Compare(IDMObject first, IDMObject second)
             {
                 int firstListIndex = comparerTypeKeysList.IndexOf(first.BaseType);
                 if (firstListIndex >= 0)
@@ -730,22 +733,22 @@ namespace Priteza.Framework.DB.JALNETIX
         }
 
         /// <summary>
-        /// ISanitary objecs comparing by JALNETIXTypeKeys list
+        /// ISanitary objecs comparing by IDMTypeKeys list
         /// </summary>
-        public class JALNETIXSanitaryComparerByTypeKey : IComparer<ISanitary>
+        public class IDMSanitaryComparerByTypeKey : IComparer<ISanitary>
         {
             public int Compare(ISanitary first, ISanitary second)
             {
-                int firstListIndex = comparerTypeKeysList.IndexOf(first.GetJALNETIXObjectData().JALNETIXObject.BaseType);
+                int firstListIndex = comparerTypeKeysList.IndexOf(first.GetIDMObjectData().IDMObject.BaseType);
                 if (firstListIndex >= 0)
                 {
-                    // Same mapping as the JALNETIXObject comparer: BASE becomes 10, TABLETOP 1,
+                    // Same mapping as the IDMObject comparer: BASE becomes 10, TABLETOP 1,
                     // and a key not in the list stays -1. Each call fetches object data for both
-                    // items, so an item without JALNETIX object data throws here.
+                    // items, so an item without IDM object data throws here.
                     firstListIndex = comparerTypeKeysList.Count - firstListIndex;
                 }
 
-                int secondListIndex = comparerTypeKeysList.IndexOf(second.GetJALNETIXObjectData().JALNETIXObject.BaseType);
+                int secondListIndex = comparerTypeKeysList.IndexOf(second.GetIDMObjectData().IDMObject.BaseType);
                 if (secondListIndex >= 0)
                 {
                     secondListIndex = comparerTypeKeysList.Count - secondListIndex;
@@ -767,13 +770,13 @@ namespace Priteza.Framework.DB.JALNETIX
         }
 
         /// <summary>
-        /// ISanitary objecs comparing by JALNETIXTypeKeyClass list
+        /// ISanitary objecs comparing by IDMTypeKeyClass list
         /// </summary>
-        public class JALNETIXSanitaryComparerByTypeClassKey : IComparer<ISanitary>
+        public class IDMSanitaryComparerByTypeClassKey : IComparer<ISanitary>
         {
             public int Compare(ISanitary first, ISanitary second)
             {
-                int firstListIndex = typeKeysClassList.IndexOf(first.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass);
+                int firstListIndex = typeKeysClassList.IndexOf(first.GetIDMObjectData().IDMObject.TypeKeyClass);
                 if (firstListIndex >= 0)
                 {
                     // BASE_UNITS maps to 5 and MODEL_RANGE_TOP to 1; a class not in the list stays
@@ -781,7 +784,7 @@ namespace Priteza.Framework.DB.JALNETIX
                     firstListIndex = typeKeysClassList.Count - firstListIndex;
                 }
 
-                int secondListIndex = typeKeysClassList.IndexOf(second.GetJALNETIXObjectData().JALNETIXObject.TypeKeyClass);
+                int secondListIndex = typeKeysClassList.IndexOf(second.GetIDMObjectData().IDMObject.TypeKeyClass);
                 if (secondListIndex >= 0)
                 {
                     secondListIndex = typeKeysClassList.Count - secondListIndex;

@@ -4,7 +4,6 @@ using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
-using Priteza.Datamodel.Sanitary.Sets.Properties;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.Document.Selectors;
@@ -55,7 +54,7 @@ namespace Priteza.Framework.DB.Managers
                 .Select(dbID => SanitaryDatabaseManager.Instance.GetDatabase(dbID)).Where(db => db != null).ToList();
             // Catalogues that the common filter settings exclude are dropped here; the favourites
             // entry is added before this step and so stays.
-            databases = SanitaryFilterHelper.FilterDatabasesByCommonFilterSettings(databases);
+            databases = SanitaryFilterHelper.FilterHidenManufacturers(databases);
             brands.AddRange(databases.Select(database => new AccessorySetDatabaseBrand(database)).Cast<IDatabaseBrand>().ToList());
 
             return brands;
@@ -101,7 +100,7 @@ namespace Priteza.Framework.DB.Managers
             {
                 // return favorites
                 List<IDatabaseObject> result = new List<IDatabaseObject>();
-                foreach (ObjectSet objectSet in (List<ObjectSet>)Get.OperationManager.Execute("List<ObjectSet> ElneNo::AddSetToFavorites(SanitaryCategoryTypes)", SanitaryCategoryTypes.Default))
+                foreach (ObjectSet objectSet in (List<ObjectSet>)Get.OperationManager.Execute("List<ObjectSet> ElneNo::AddSetToFavorites(SanitaryCategoryTypes)", SanitaryCategoryTypes.Accessory))
                 {
                     AccessorySet asset;
                     if ((asset = objectSet as AccessorySet) != null)
@@ -118,7 +117,7 @@ namespace Priteza.Framework.DB.Managers
             else
             {
                 List<AccessorySet> accessorySetsToShow = new List<AccessorySet>();
-                accessorySetsToShow.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<AccessorySet>(brand.ID, SanitaryCategoryTypes.Default, false));
+                accessorySetsToShow.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<AccessorySet>(brand.ID, SanitaryCategoryTypes.Accessory, false));
 
                 return accessorySetsToShow.Select(accSet => new AccessorySetDatabaseObject(accSet)).Cast<IDatabaseObject>().ToList();
             }
@@ -136,7 +135,7 @@ namespace Priteza.Framework.DB.Managers
             List<AccessorySet> accessorySetsToShow = new List<AccessorySet>();
             // Sets are fetched by the series' catalogue ID, so every set of that catalogue is
             // returned and wrapped with this series.
-            accessorySetsToShow.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<AccessorySet>(series.Brand.ID, SanitaryCategoryTypes.Default, false));
+            accessorySetsToShow.AddRange(ObjectsetsManager.Instance.GetSetsForDatabase<AccessorySet>(series.Brand.ID, SanitaryCategoryTypes.Accessory, false));
 
             return accessorySetsToShow.Select(accSet => new AccessorySetDatabaseObject(accSet, series, false)).Cast<IDatabaseObject>().ToList();
         }

@@ -38,7 +38,7 @@ namespace Priteza.Framework.DB.Managers
 
 		public ApertureDatabaseManager()
 		{
-			DatabaseInfo = new DatabaseInfo(DatabaseTypes.DB_APERTURE, FrameworkStrings.DOORS + " / " + FrameworkStrings.WINDOWS);
+			DatabaseInfo = new DatabaseInfo(DatabaseTypes.Aperture, FrameworkStrings.DOORS + " / " + FrameworkStrings.WINDOWS);
 		}
 
 		protected override void ChangeLanguage()

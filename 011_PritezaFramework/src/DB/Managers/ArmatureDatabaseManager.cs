@@ -23,7 +23,7 @@ namespace Priteza.Framework.DB.Managers
 
         public ArmatureDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.DB_ARMATURE, FrameworkStrings.ARMATURE);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Armature, FrameworkStrings.ARMATURE);
         }
 
         protected override void ChangeLanguage()

@@ -62,7 +62,7 @@ namespace Priteza.Framework.DB.Managers
             // IDs with no matching database are skipped rather than producing a brand around null.
             var databases = databaseIDs.Select(databaseID => SanitaryDatabaseManager.Instance.GetDatabase(databaseID))
                 .Where(database => database != null).ToList();
-            databases = SanitaryFilterHelper.FilterDatabases(databases);
+            databases = SanitaryFilterHelper.FilterHidenManufacturers(databases);
             result.AddRange(databases.Select(database => new ArmatureSetDatabaseBrand(database)).Cast<IDatabaseBrand>().ToList());
             return result;
         }

@@ -11,7 +11,7 @@ namespace Priteza.Framework.DB.Managers
 
         public CustomMuralDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.OBJECT_LIBRARY, 
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.CustomMurals, 
                 FrameworkStrings.OBJECT_LIBRARY);
         }
         protected override void ChangeLanguage()

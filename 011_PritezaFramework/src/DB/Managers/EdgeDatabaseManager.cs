@@ -97,7 +97,7 @@ namespace Priteza.Framework.DB.Managers
 
 		public EdgeDatabaseManager() : base()
 		{
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.DATABASE_EDGES, FrameworkStrings.EDGES);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.Edges, FrameworkStrings.EDGES);
 		}
 
 		#endregion constructor

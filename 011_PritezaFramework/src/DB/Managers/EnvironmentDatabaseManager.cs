@@ -26,7 +26,7 @@ namespace Priteza.Framework.DB.Managers
 
 		public EnvironmentDatabaseManager() : base()
 		{
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.DATABASE_SKY, FrameworkStrings.SKY, false, false);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.Environment, FrameworkStrings.SKY, false, false);
 		}
 
 		#endregion Constructors

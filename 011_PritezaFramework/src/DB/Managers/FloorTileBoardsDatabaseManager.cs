@@ -22,7 +22,7 @@ namespace Priteza.Framework.DB.Managers
 		public FloorTileBoardsDatabaseManager()
 			: base()
 		{
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.DATABASE_FLOOR_TILE_BOARDS, FrameworkStrings.FLOOR_TILE_BOARDS, false, false);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.FloorTileBoards, FrameworkStrings.FLOOR_TILE_BOARDS, false, false);
 		}
 
 		public override IDatabaseBrand GetBrand(string barndID)

@@ -70,7 +70,7 @@ namespace Priteza.Framework.DB.Managers
 
         public KitchenDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Blocks, FrameworkStrings.KITCHEN);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Kitchen, FrameworkStrings.KITCHEN);
         }
 
         /// <summary>
@@ -281,7 +281,7 @@ namespace Priteza.Framework.DB.Managers
                 var filteredObjects = new List<ISanitary>();
                 foreach (var obj in objects)
                 {
-                    if (IDMOrderNumberParser.IsCompatibleForVariation(RefFilterObject, obj))
+                    if (IDMOrderNumberParser.IsSimilarObject(RefFilterObject, obj))
                     {
                         filteredObjects.Add(obj);
                     }

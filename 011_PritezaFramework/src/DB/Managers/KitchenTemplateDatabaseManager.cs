@@ -32,7 +32,7 @@ namespace Priteza.Framework.DB.Managers
         /// </summary>
         public KitchenTemplateDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.KitchenTemplate, FrameworkStrings.KITCHEN_TEMPLATES, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.KitchenTemplates, FrameworkStrings.KITCHEN_TEMPLATES, false, false);
         }
 
         /// <summary>

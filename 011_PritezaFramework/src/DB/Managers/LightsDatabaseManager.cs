@@ -16,7 +16,7 @@ namespace Priteza.Framework.DB.Managers
 
         public LightsDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Illumination, FrameworkStrings.LIGHTS);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Lights, FrameworkStrings.LIGHTS);
         }
 
         protected override void ChangeLanguage()
@@ -160,7 +160,7 @@ namespace Priteza.Framework.DB.Managers
             {
                 // With no search text, DatabaseInfo is replaced with the sanitary name instead of
                 // the lights name, and the list is left unfiltered.
-                DatabaseInfo = new DatabaseInfo(DatabaseTypes.Illumination, FrameworkStrings.SANITARY);
+                DatabaseInfo = new DatabaseInfo(DatabaseTypes.Lights, FrameworkStrings.SANITARY);
             }
             else
             {

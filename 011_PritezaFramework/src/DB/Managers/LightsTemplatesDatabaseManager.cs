@@ -107,7 +107,7 @@ namespace Priteza.Framework.DB.Managers
                 {
                     if (PritezaMessageBox.Show(FrameworkStrings.UPDATE_LIGHTS_DATABASE_TO_SEE_TEMPLATES) == DialogResult.OK)
                     {
-                        Get.OperationManager.Execute("void ShowUpdatesManager(Form,DatabaseType)", this, DatabaseTypes.LightsObject);
+                        Get.OperationManager.Execute("void ShowUpdatesManager(Form,DatabaseType)", this, DatabaseTypes.Lights);
                     }
 
                     // Returns early only when defaults were being created and none succeeded; a
@@ -308,7 +308,7 @@ namespace Priteza.Framework.DB.Managers
                 {
                     foreach (Aperture aperture in Get.CurLevel.Apertures)
                     {
-                        List<Tuple<List<Point2D>, double>> lightPointsInsideAperture = LightTemplatesCalculator.GetLightPointsInsideAperture(aperture, focusLight, properties.MinDistanceBetweenLightsForHollows, limitDistanceBetweenAperturePointsFromAngle: false);
+                        List<Tuple<List<Point2D>, double>> lightPointsInsideAperture = LightTemplatesCalculator.GetLightPointsInsideAperture(aperture, focusLight, properties.MinDistanceBetweenLightsForHollows, allowDefaultLight: false);
                         if (lightPointsInsideAperture != null && lightPointsInsideAperture.Count != 0)
                         {
                             list.Add(new LightTemplateProperties.ApertureLightsData(aperture, lightPointsInsideAperture));
@@ -459,7 +459,7 @@ namespace Priteza.Framework.DB.Managers
                 g.Offset = new Point2D(num, num);
                 // Uses the cached relevantMurals, which may be null if GetDatabaseObjects has not
                 // run since the last invalidation.
-                g.dew(curLevel, relevantMurals);
+                g.OutputModeDrawWalls(curLevel, relevantMurals);
             }
 
             return bitmap;
@@ -756,7 +756,7 @@ namespace Priteza.Framework.DB.Managers
             if (template.FillLightBrightness < 1.0 || double.IsNaN(template.FillLightBrightness))
             {
                 RoomObject roomObject = new RoomObject(template.FillLight, true);
-                template.FillLightBrightness = roomObject.GetMainLightMaterialObject3D().ObjectLight.IntensityLumen;
+                template.FillLightBrightness = RoomObjectLight.GetMainLightMaterialObject3D(roomObject).ObjectLight.IntensityLumen;
             }
 
             if (template.FocusLight == null)

@@ -29,7 +29,7 @@ namespace Priteza.Framework.DB.Managers
 		{
 			// Registers this manager under the OutputSymbols database type with the localized
 			// library name.
-			base.DatabaseInfo = new DatabaseInfo(DatabaseTypes.OutputSymbols, FrameworkStrings.SYMBOL_LIBRARY, true, true);
+			base.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SymbolLibrary, FrameworkStrings.SYMBOL_LIBRARY, true, true);
 		}
 
 		/// <summary>

@@ -16,7 +16,7 @@ namespace Priteza.Framework.DB.Managers
         public static string RecentProjectsBrandId = "id_recent";
         public ProjectDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.BASE_PROJECTS, FrameworkStrings.PROJECTS, false, true);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Project, FrameworkStrings.PROJECTS, false, true);
         }
 
         protected override void ChangeLanguage()

@@ -20,7 +20,7 @@ namespace Priteza.Framework.DB.Managers
 
         public ProjectMediaDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.BASE_PROJECT_MEDIA, FrameworkStrings.PROJECT_MEDIA, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.ProjectMedia, FrameworkStrings.PROJECT_MEDIA, false, false);
         }
 
         protected override void ChangeLanguage()

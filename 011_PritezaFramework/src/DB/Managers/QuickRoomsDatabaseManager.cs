@@ -12,7 +12,7 @@ namespace Priteza.Framework.DB.Managers
     {
         public QuickRoomsDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.BASE_QUICK_ROOMS, FrameworkStrings.WALLS_ROOMS, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.QuickRooms, FrameworkStrings.WALLS_ROOMS, false, false);
         }
 
         protected override void ChangeLanguage()

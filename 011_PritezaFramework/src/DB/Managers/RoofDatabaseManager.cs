@@ -17,7 +17,7 @@ namespace Priteza.Framework.DB.Managers
 
         public RoofDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.BASE_ROOFS, FrameworkStrings.ROOFS + " / " + FrameworkStrings.ROOF_DORMERS, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Roof, FrameworkStrings.ROOFS + " / " + FrameworkStrings.ROOF_DORMERS, false, false);
         }
 
         protected override void ChangeLanguage()
@@ -56,7 +56,7 @@ namespace Priteza.Framework.DB.Managers
             // A dormer's image file is named after its enum member, e.g.
             // RoofDormers\Wolfzahndach.png. Renaming a member therefore needs the image renamed
             // too.
-            objects.Add(new RoofDormerDatabaseObject(RoofDormerTypes.Wolfzahndach, RoofDormerShell.TranslateRoofDormerName(RoofDormerTypes.Wolfzahndach), "RoofDormers\\" + RoofDormerTypes.Wolfzahndach + ".png"));
+            objects.Add(new RoofDormerDatabaseObject(RoofDormerTypes.RoofDelimiter, RoofDormerShell.TranslateRoofDormerName(RoofDormerTypes.RoofDelimiter), "RoofDormers\\" + RoofDormerTypes.RoofDelimiter + ".png"));
             objects.Add(new RoofDatabaseObject(FrameworkStrings.ROOF_CORNER_MURAL, FrameworkStrings.ROOF_CORNER_MURAL, @"Roofs\RoofCorner.png"));
             objects.Add(new RoofDatabaseObject(FrameworkStrings.ROOF_CORNER_MURAL_TRIANGULAR, FrameworkStrings.ROOF_CORNER_MURAL_TRIANGULAR, @"Roofs\RoofCornerTriangular.png"));
             // Dormer types follow the enum's declared values. A new member is listed here without
@@ -64,7 +64,7 @@ namespace Priteza.Framework.DB.Managers
             foreach (RoofDormerTypes type in Enum.GetValues(typeof(RoofDormerTypes)))
             {
                 // Skipped because it was already added before the corner roofs.
-                if (type == RoofDormerTypes.Wolfzahndach) continue;
+                if (type == RoofDormerTypes.RoofDelimiter) continue;
                 objects.Add(new RoofDormerDatabaseObject(type, RoofDormerShell.TranslateRoofDormerName(type), "RoofDormers\\" + type + ".png"));
             }
             

@@ -18,7 +18,7 @@ namespace Priteza.Framework.DB.Managers
 
         public RoofDormerDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.RoofDormerDatabase, FrameworkStrings.ROOF_DORMER, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.RoofDormer, FrameworkStrings.ROOF_DORMER, false, false);
         }
         protected override void ChangeLanguage()
         {

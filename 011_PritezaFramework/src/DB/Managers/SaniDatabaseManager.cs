@@ -139,7 +139,7 @@ namespace Priteza.Framework.DB.Managers
             if (favSanDb != null)
             {
                 return
-                    FavoriteSanitaryHelper.GetBrandFavoriteSanitaryDatabaseObjects(favSanDb);
+                    FavoriteSanitaryHelper.GetFavoriteSanitaryObjectsForBrand(favSanDb);
             }
 
             SanitaryDatabaseBrand saniBrand = databaseBrand as SanitaryDatabaseBrand;
@@ -263,7 +263,7 @@ namespace Priteza.Framework.DB.Managers
                 var faveBrand = saniBase.FavoriteBrand as FavoriteSanitaryDatabaseBrand;
                 if (faveBrand != null) 
                 {
-                    return ReturnFavedObjectGood(FavoriteSanitaryHelper.GetBrandFavoriteSanitaryDatabaseObjects(faveBrand), saniBase);
+                    return ReturnFavedObjectGood(FavoriteSanitaryHelper.GetFavoriteSanitaryObjectsForBrand(faveBrand), saniBase);
                 }
             }
 

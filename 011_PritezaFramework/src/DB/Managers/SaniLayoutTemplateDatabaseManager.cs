@@ -22,7 +22,7 @@ namespace Priteza.Framework.DB.Managers
 		private string _brandID = "Default";
 
 		public SaniLayoutTemplateDatabaseManager() {
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitaryLayoutTemplatesCategory, FrameworkStrings.SANITARY_LAYOUT_TEMPLATES, isBlock: false, useBrand: false);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitaryLayoutTemplates, FrameworkStrings.SANITARY_LAYOUT_TEMPLATES, hasSeries: false, hasBrands: false);
 		}
 
 		protected override void ChangeLanguage() {
@@ -50,7 +50,7 @@ namespace Priteza.Framework.DB.Managers
 			// can't be read are silently left out of _boundsCache, so its indices can drift from
 			// _items.
 			if (_items == null) {
-				_items = GetDatabaseObjects(_items, true);
+				_items = GetItems(_items, true);
 
 				_boundsCache = [];
 				foreach (var (path, preview) in _items) {
@@ -115,7 +115,7 @@ namespace Priteza.Framework.DB.Managers
 		}
 
 		public static void ClearItems() {
-			ClearItems(_items);
+			Dispose(_items);
 			_boundsCache = null;
 			_items = null;
 		}
@@ -163,7 +163,7 @@ namespace Priteza.Framework.DB.Managers
 			}
 
 			var templatesDatabaseObject = new SaniLayoutTemplatesDatabaseObject(path, preview);
-			var num = AddTemplate(_items, path, preview);
+			var num = GetOrInsertItem(_items, path, preview);
 			var bounds = SanitaryLayoutXmlSerializer.Instance.ReadBounds(path);
 			// The insert uses the index AddTemplate returned to keep both lists in the same order.
 			// A failing ReadBounds throws here after the item is already in _items.

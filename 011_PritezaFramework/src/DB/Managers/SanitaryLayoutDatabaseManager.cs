@@ -24,7 +24,7 @@ namespace Priteza.Framework.DB.Managers
 		public static bool AddCurrentLayout { get; set; } = true;
 
 		public SanitaryLayoutDatabaseManager() {
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitaryLayoutCategory, FrameworkStrings.SANITARY_LAYOUT, isBlock: false, useBrand: false);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitaryLayout, FrameworkStrings.SANITARY_LAYOUT, hasSeries: false, hasBrands: false);
 		}
 
 		protected override void ChangeLanguage() {
@@ -59,7 +59,7 @@ namespace Priteza.Framework.DB.Managers
 			// already holds objects, and only when AddCurrentLayout is on. Its parameters are null
 			// and its last flag is true.
 			if (databaseBrand is UltimateLayoutDatabaseBrand && Get.CurRoom.RoomObjects.Count > 0 && AddCurrentLayout) {
-				var temp = Priteza.Framework.Document.Thumbnails.SaniFastThumbManager.GenerateRoomThumbnail(Get.CurRoom, _thumbMaxSize);
+				var temp = Priteza.Framework.Document.SaniFastThumbManager.GenerateRoomThumbnail(Get.CurRoom, _thumbMaxSize);
 				var currentLayout = new SanitaryLayoutDatabaseObject("Current layout", temp, null, true);
 				objects.Add(currentLayout);
 			}
@@ -75,7 +75,7 @@ namespace Priteza.Framework.DB.Managers
 			else {
 				var layoutPossibilities = Get.SaniSelector.LayoutManager.PossibleLayoutParameters;
 				foreach (var temp in layoutPossibilities) {
-					var thumb = Priteza.Framework.Document.Thumbnails.SaniFastThumbManager.GenerateLayoutThumbnail(Get.CurRoom, temp, _thumbMaxSize);
+					var thumb = Priteza.Framework.Document.SaniFastThumbManager.GenerateLayoutThumbnail(Get.CurRoom, temp, _thumbMaxSize);
 					// The name uses IndexOf, so duplicate parameter entries would share the number
 					// of their first occurrence. Each entry's thumbnail is generated on every
 					// call.

@@ -14,7 +14,7 @@ namespace Priteza.Framework.DB.Managers
 		private string _groupID = "sanitarySets_and_baskets";
 
 		public SanitarySetAndBasketDatabaseManager() {
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitarySetsCategory, FrameworkStrings.SANITARY_SETS, isBlock: false, useBrand: true);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.SanitarySetsAndBaskets, FrameworkStrings.SANITARY_SETS, hasSeries: false, hasBrands: true);
 		}
 
 		protected override void ChangeLanguage() {
@@ -69,7 +69,7 @@ namespace Priteza.Framework.DB.Managers
 
 				foreach (var child in groupObject.Children) {
 					if (child is not RoomObject ro) continue;
-					if (ro.SanitaryObject?.GetObjectType()?.SubCategory?.Type == SubCategoryType.BasketType) return group;
+					if (ro.SanitaryObject?.GetObjectType()?.SubCategory?.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Baskets) return group;
 				}
 			}
 

@@ -21,7 +21,7 @@ namespace Priteza.Framework.DB.Managers
 
         public SanitarySetsDatabaseManager()
         {
-            DatabaseInfo = new DatabaseInfo( DatabaseTypes.SANITARY_SETS_DB, FrameworkStrings.SANITARY_SETS, false, true );
+            DatabaseInfo = new DatabaseInfo( DatabaseTypes.SanitarySets, FrameworkStrings.SANITARY_SETS, false, true );
         }
 
 
@@ -67,7 +67,7 @@ namespace Priteza.Framework.DB.Managers
             List<ISanitaryDatabase> databases = ObjectsetsManager.Instance.LoadDatabasesList("sanitary").Select(id => SanitaryDatabaseManager.Instance.GetDatabase(id)).Where(db => db != null).ToList();
             // The favourites brand is added before this filter runs, so it always stays first in
             // the list whatever the filter removes.
-            databases = SanitaryFilterHelper.gdy( databases );
+            databases = SanitaryFilterHelper.FilterHidenManufacturers( databases );
             dbBrands.AddRange( databases.Select( db => new SanitarySetDatabaseBrand( db ) ).Cast<IDatabaseBrand>().ToList() );
             return dbBrands;
         }
@@ -131,7 +131,7 @@ namespace Priteza.Framework.DB.Managers
                 // Favourites are not stored in a sanitary database, so they are fetched through
                 // the operation manager. The result is cast straight to a list, and anything that
                 // is not a SanitarySet is skipped.
-                List<ObjectSet> sets = ( List<ObjectSet> )Get.OperationManager.Execute( "List<ObjectSet> ElneNo::AddSetToFavorites(SanitaryCategoryTypes)", new object[] { SanitaryCategoryTypes.Set } );
+                List<ObjectSet> sets = ( List<ObjectSet> )Get.OperationManager.Execute( "List<ObjectSet> ElneNo::AddSetToFavorites(SanitaryCategoryTypes)", new object[] { SanitaryCategoryTypes.Sanitary } );
                 foreach ( ObjectSet objectSet in sets )
                 {
                     SanitarySet set = objectSet as SanitarySet;
@@ -144,7 +144,7 @@ namespace Priteza.Framework.DB.Managers
                 return dbObjects;
             }
             List<SanitarySet> sets2 = new List<SanitarySet>();
-            sets2.AddRange( ObjectsetsManager.Instance.GetSetsForDatabase<SanitarySet>( sbrand.ID, SanitaryCategoryTypes.Set, false ) );
+            sets2.AddRange( ObjectsetsManager.Instance.GetSetsForDatabase<SanitarySet>( sbrand.ID, SanitaryCategoryTypes.Sanitary, false ) );
             return sets2.Select( s => new SanitarySetDatabaseObject( s ) ).Cast<IDatabaseObject>().ToList();
         }
 
@@ -163,7 +163,7 @@ namespace Priteza.Framework.DB.Managers
             List<SanitarySet> sets = new List<SanitarySet>();
             // Sets are loaded for the whole brand of the series and are not narrowed to the series
             // itself. Each object only carries the series as a reference.
-            sets.AddRange( ObjectsetsManager.Instance.GetSetsForDatabase<SanitarySet>( series.Brand.ID, SanitaryCategoryTypes.Set, false ) );
+            sets.AddRange( ObjectsetsManager.Instance.GetSetsForDatabase<SanitarySet>( series.Brand.ID, SanitaryCategoryTypes.Sanitary, false ) );
             return sets.Select( s => new SanitarySetDatabaseObject( s, series, false ) ).Cast<IDatabaseObject>().ToList();
         }
 

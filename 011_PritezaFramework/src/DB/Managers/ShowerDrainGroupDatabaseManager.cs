@@ -20,7 +20,7 @@ using Priteza.Framework.Util;
 using Priteza.Framework.XmlSerializers;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Unit = Priteza.Framework.Util.Unit;
+using Unit = Priteza.Framework.Unit;
 
 namespace Priteza.Framework.DB.Managers
 {
@@ -33,7 +33,7 @@ namespace Priteza.Framework.DB.Managers
 
 		public ShowerDrainGroupDatabaseManager()
 		{
-			DatabaseInfo = new DatabaseInfo(DatabaseTypes.ShowerDrainGroup, FrameworkStrings.SHOWER_DRAIN_SYSTEMS, false, false);
+			DatabaseInfo = new DatabaseInfo(DatabaseTypes.ShowerDrainGroups, FrameworkStrings.SHOWER_DRAIN_SYSTEMS, false, false);
 
 			Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
 		}

@@ -13,7 +13,7 @@ namespace Priteza.Framework.DB.Managers
 	{
 		public TexturesDatabaseManager()
 		{
-			DatabaseInfo = new DatabaseInfo(DatabaseTypes.Textures, FrameworkStrings.TEXTURES);
+			DatabaseInfo = new DatabaseInfo(DatabaseTypes.Materials, FrameworkStrings.TEXTURES);
 		}
 
 		protected override void ChangeLanguage()

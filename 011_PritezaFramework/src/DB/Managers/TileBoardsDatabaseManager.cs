@@ -26,7 +26,7 @@ namespace Priteza.Framework.DB.Managers
         {
             // The display name is taken from the localized string resource at construction, and
             // ChangeLanguage refreshes it when the UI language switches.
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.TileBoard, FrameworkStrings.BOARDS);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.TileBoards, FrameworkStrings.BOARDS);
         }
 
         /// <summary>

@@ -22,7 +22,7 @@ namespace Priteza.Framework.DB.Managers
         {
             // The patterns library is registered under its own database type and a localized name,
             // mirroring the boards manager.
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.TileCustomPattern, FrameworkStrings.PATTERNS);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.CustomTilePattern, FrameworkStrings.PATTERNS);
         }
 
         /// <summary>

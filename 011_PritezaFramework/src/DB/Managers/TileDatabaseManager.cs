@@ -247,13 +247,13 @@ namespace Priteza.Framework.DB.Managers
 
                 // Recent tiles are marked as favourites, matching the favourites listing.
                 return (from a in tileCollection
-                        select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, isFavorite: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                        select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
             }
 
             if (tileDatabaseBrand.ID == FavoritesBrandId.ToString())
             {
                 return (from a in Priteza.Framework.Get.TileSelector.Favorites.Tiles
-                        select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, isFavorite: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                        select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
             }
 
             Priteza.Datamodel.Tiles.TileCollection tileCollection2 = new Priteza.Datamodel.Tiles.TileCollection();
@@ -266,12 +266,12 @@ namespace Priteza.Framework.DB.Managers
             else
             {
                 // Only actual tiles from the last 20 years are requested, capped at 20000 results.
-                tileCollection2 = Priteza.Framework.Get.TileDBManager.GetTiles(tileDatabaseBrand.Brand, null, null, null, null, null, null, null, null, TileRange.Actual, System.DateTime.Now.AddYears(-20), null, orderBySeries: false, null, default(TileFilterQualityTypes), default(Priteza.Datamodel.Tiles.Tile.MaterialTemplateTypes), null, 20000);
+                tileCollection2 = Priteza.Framework.Get.TileDBManager.GetTiles(tileDatabaseBrand.Brand, null, null, null, null, null, null, null, null, TileRange.Actual, System.DateTime.Now.AddYears(-20), null, usableOnly: false, null, default(TileFilterQualityTypes), default(Priteza.Datamodel.Tiles.Tile.MaterialTemplateTypes), null, 20000);
             }
 
             tileCollection2.SortBySeriesAndOrderNumber();
             List<IDatabaseObject> list = (from a in tileCollection2
-                                          select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, isFavorite: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                                          select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
             this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseBrand, list);
             return list;
         }
@@ -296,7 +296,7 @@ namespace Priteza.Framework.DB.Managers
                     {
                         if (tile.Series == tileDatabaseSeries.Series)
                         {
-                            list.Add(new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(tile, isFavorite: true));
+                            list.Add(new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(tile, showToolTip: true));
                         }
                     }
 
@@ -309,10 +309,10 @@ namespace Priteza.Framework.DB.Managers
                 return this.cachedObjects.Value;
             }
 
-            Priteza.Datamodel.Tiles.TileCollection tileCollection = Priteza.Framework.Get.TileDBManager.GetTiles(tileDatabaseSeries.Series.Brand, tileDatabaseSeries.Series, null, null, null, null, null, null, null, TileRange.Actual, System.DateTime.Now.AddYears(-20), null, orderBySeries: false, null, default(TileFilterQualityTypes), default(Priteza.Datamodel.Tiles.Tile.MaterialTemplateTypes), null, 20000);
+            Priteza.Datamodel.Tiles.TileCollection tileCollection = Priteza.Framework.Get.TileDBManager.GetTiles(tileDatabaseSeries.Series.Brand, tileDatabaseSeries.Series, null, null, null, null, null, null, null, TileRange.Actual, System.DateTime.Now.AddYears(-20), null, usableOnly: false, null, default(TileFilterQualityTypes), default(Priteza.Datamodel.Tiles.Tile.MaterialTemplateTypes), null, 20000);
             tileCollection.SortBySeriesAndOrderNumber();
             List<IDatabaseObject> list2 = (from a in tileCollection
-                                           select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, isFavorite: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                                           select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
             this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseSeries, list2);
             return list2;
         }
@@ -393,12 +393,12 @@ namespace Priteza.Framework.DB.Managers
                 }
                 else
                 {
-                    tileCollection3 = Priteza.Framework.Get.TileDBManager.GetTiles(null, null, tdbFilters.TileType, tdbFilters.TileColor, tdbFilters.Format, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, orderBySeries: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 1000);
+                    tileCollection3 = Priteza.Framework.Get.TileDBManager.GetTiles(null, null, tdbFilters.TileType, tdbFilters.TileColor, tdbFilters.Format, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, usableOnly: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 1000);
                 }
             }
             else
             {
-                tileCollection3 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, tdbFilters.Format, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, orderBySeries: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
+                tileCollection3 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, tdbFilters.Format, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, usableOnly: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
             }
 
             Priteza.Datamodel.Tiles.Format result = null;
@@ -412,7 +412,7 @@ namespace Priteza.Framework.DB.Managers
 
             if (result != null)
             {
-                Priteza.Datamodel.Tiles.TileCollection tileCollection4 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, result, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, orderBySeries: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
+                Priteza.Datamodel.Tiles.TileCollection tileCollection4 = Priteza.Framework.Get.TileDBManager.GetTiles(tdbFilters.Brand, tdbFilters.Series, tdbFilters.TileType, tdbFilters.TileColor, result, tdbFilters.Thickness, tdbFilters.Destination, tdbFilters.Material, tdbFilters.UsageArea, TileRange.Actual, System.DateTime.Now.AddYears(-20), tdbFilters.TileStyle, usableOnly: false, null, tdbFilters.TileQuality, tdbFilters.TileSurface, tdbFilters.SearchText, 20000);
                 if (tileCollection4.Count > 0)
                 {
                     // AddRangeUnique keeps tiles already found under the original orientation from
@@ -422,7 +422,7 @@ namespace Priteza.Framework.DB.Managers
             }
 
             List<IDatabaseObject> list3 = (from a in tileCollection3
-                                           select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, isFavorite: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                                           select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(a, showToolTip: false)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
             this.cachedObjects = new System.Collections.Generic.KeyValuePair<object, System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>>(databaseFilters, list3);
             return list3;
         }
@@ -509,7 +509,7 @@ namespace Priteza.Framework.DB.Managers
             a = TileFiltersSelector.Instance.FilterSelectedTileQuality(a, b.TileQuality);
             a = a.GetSubset(b.TileSurface);
             return (from k in a
-                    select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(k, isFavorite: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
+                    select new Priteza.Datamodel.Priteza.Datamodel.Database.TileDatabaseObject(k, showToolTip: true)).Cast<Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject>().ToList();
         }
 
         public override void ClearCachedObjects()

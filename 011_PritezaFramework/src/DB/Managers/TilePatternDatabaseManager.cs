@@ -19,7 +19,7 @@ namespace Priteza.Framework.DB.Managers
 		public TilePatternDatabaseManager()
 			: base()
 		{
-			DatabaseInfo = new DatabaseInfo(DatabaseTypes.Tiling_Pattern, FrameworkStrings.WAYOFLAYINGTILES, false, true);
+			DatabaseInfo = new DatabaseInfo(DatabaseTypes.TilePattern, FrameworkStrings.WAYOFLAYINGTILES, false, true);
 		}
 
 		protected override void ChangeLanguage()

@@ -33,7 +33,7 @@ namespace Priteza.Framework.DB.Managers
 		public TileSetsDatabaseManager()
 			: base()
 		{
-			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.DATABASE_TILESETS, FrameworkStrings.TILESETS, false, true);
+			this.DatabaseInfo = new DatabaseInfo(DatabaseTypes.TileSets, FrameworkStrings.TILESETS, false, true);
 		}
 
 		#endregion Constructors

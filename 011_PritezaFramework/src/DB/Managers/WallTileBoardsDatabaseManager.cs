@@ -23,7 +23,7 @@ namespace Priteza.Framework.DB.Managers
         public WallTileBoardsDatabaseManager()
             : base()
         {
-            DatabaseInfo = new DatabaseInfo(DatabaseTypes.Tiling_Board, FrameworkStrings.WALL_TILE_BOARDS, false, false);
+            DatabaseInfo = new DatabaseInfo(DatabaseTypes.WallTileBoards, FrameworkStrings.WALL_TILE_BOARDS, false, false);
         }
 
         public override IDatabaseBrand GetBrand(string barndID)

@@ -13,13 +13,7 @@ using Priteza.Framework.Materials;
 using Priteza.Framework.Materials.MaterialLibrary;
 using Priteza.Datamodel.Materials;
 
-using VCei = Priteza.Datamodel.VC.MaterialTextureVariationInfo.MaterialObjectInfluence;
-using VConnection = Priteza.Datamodel.VC.ConnectionInfo;
-using VConnectionStates = Priteza.Datamodel.VC.ConnectionInfo.States;
 
-using VCState = Priteza.Datamodel.VC.CjPattern.StateProperties;
-using VCeiGroup = Priteza.Datamodel.VC.CjPattern.ExtendedInfluenceGroup;
-using VLibProperty = Priteza.Datamodel.VC.MaterialTextureVariationInfo.Property;
 
 namespace Priteza.Framework.DB.MaterialLibrary
 {
@@ -395,7 +389,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
             List<MaterialObject> allresults = new List<MaterialObject>();
             foreach (MaterialLibraryManufacturerDBManager dbManager in Instance.GetManufacturerDBManagers())
             {
-                if (dbManager.DBInfo.DataType == MaterialBrand.DatabaseDataTypes.ProductBrand
+                if (dbManager.DBInfo.DataType == MaterialBrand.DatabaseDataTypes.MultiMaterialType
                     && dbManager.DBInfo.BrandID.ToLower() != MaterialBrand.CUSTOM_DATABASE_ID.ToLower())
                 {
                     allresults.AddRange(dbManager.GetMaterialObjects(materialGroup.MaterialCategory.CategoryID));
@@ -446,7 +440,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 }
                 else{
 	                MaterialLibraryGroup currGroup = new MaterialLibraryGroup(
-	                                                                            MaterialBrand.DatabaseDataTypes.Categories,
+	                                                                            MaterialBrand.DatabaseDataTypes.SingleMaterialCategory,
 	                                                                           cat);
 
 	                List<MaterialBrand> brands = GetBrandsInCategory(cat);
@@ -468,7 +462,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
             foreach (MaterialLibraryManufacturerDBManager dbInfo in Instance.GetManufacturerDBManagers())
             {
                 // Matches only category-type databases whose category is set and has the same ID.
-                if (dbInfo.DBInfo.DataType == MaterialBrand.DatabaseDataTypes.Categories
+                if (dbInfo.DBInfo.DataType == MaterialBrand.DatabaseDataTypes.SingleMaterialCategory
                      && dbInfo.DBInfo.MaterilaCategory != null
                      && dbInfo.DBInfo.MaterilaCategory.CategoryID == cat.CategoryID)
                 {

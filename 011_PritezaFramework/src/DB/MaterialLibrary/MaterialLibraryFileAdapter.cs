@@ -120,7 +120,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
             foreach (MaterialTemplate template in materialTemplates)
             {
                 MaterialObject baseVariation = new MaterialObject(objectID++);
-                baseVariation.PreviewGeometryType = MaterialObject.PreviewGeometryTypes.Bar;
+                baseVariation.PreviewGeometryType = MaterialObject.PreviewGeometryTypes.Box;
                 baseVariation.Name = template.Name;
                 baseVariation.OrderNumber = template.Name;
                 baseVariation.Description = template.Description;

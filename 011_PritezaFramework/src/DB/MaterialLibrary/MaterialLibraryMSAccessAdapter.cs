@@ -13,6 +13,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.DB.Sani;
     using Priteza.Framework.Materials;
+    using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
     /// <summary>
     /// Access (Jet) implementation of the material library store. Connections are opened on demand
@@ -271,7 +272,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
 
                         // Columns that are NULL keep these defaults: the Default data type,
                         // category 0 and a light gray background.
-                        int dataTypeID = (int)MaterialBrand.DatabaseDataTypes.Default;
+                        int dataTypeID = (int)MaterialBrand.DatabaseDataTypes.MultiMaterialType;
                         if (reader["DataTypeID"] != DBNull.Value)
                         {
                             dataTypeID = Convert.ToInt32(reader["DataTypeID"]);
@@ -310,7 +311,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
 
                         // A category is resolved only for thumbnail databases. Other types leave
                         // MaterilaCategory unset.
-                        if (tableRecord.DataType == MaterialBrand.DatabaseDataTypes.MaterialThumbnails)
+                        if (tableRecord.DataType == MaterialBrand.DatabaseDataTypes.SingleMaterialCategory)
                         {
                             tableRecord.MaterilaCategory = MaterialTypeManager.Instance.GetCategory(materialCateogryID);
                         }
@@ -361,7 +362,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 // The category ID is written only for thumbnail databases that have a category,
                 // otherwise 0.
                 uint materialCategoryID = 0;
-                if (dbInfo.DataType == MaterialBrand.DatabaseDataTypes.MaterialThumbnails)
+                if (dbInfo.DataType == MaterialBrand.DatabaseDataTypes.SingleMaterialCategory)
                 {
                     if (dbInfo.MaterilaCategory != null)
                     {
@@ -447,7 +448,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 comm.Parameters.Add(parCountry);
 
                 uint materialCategoryID = 0;
-                if (dbInfo.DataType == MaterialBrand.DatabaseDataTypes.MaterialThumbnails)
+                if (dbInfo.DataType == MaterialBrand.DatabaseDataTypes.SingleMaterialCategory)
                 {
                     if (dbInfo.MaterilaCategory != null)
                     {

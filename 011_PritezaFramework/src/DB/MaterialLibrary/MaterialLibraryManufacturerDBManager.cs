@@ -10,13 +10,13 @@ namespace Priteza.Framework.DB.MaterialLibrary
         /// Casts the base adapter on every access, so any adapter stored here must implement
         /// IMaterialLibraryDBAdapter, or each call throws InvalidCastException.
         /// </summary>
-        IMaterialLibraryDBAdapter Adapter => (IMaterialLibraryDBAdapter)_adapter;
+        IMaterialLibraryDBAdapter Adapter => (IMaterialLibraryDBAdapter)base.Adapter;
         /// <summary>
         /// Must run before any other member, because every operation goes through Adapter.
         /// </summary>
         public void InitializeAdapter(IMaterialLibraryDBAdapter adapter)
         {
-            SetDBAdapter(adapter);
+            SetBaseAdapter(adapter);
         }
 
         public bool OpenConnection()

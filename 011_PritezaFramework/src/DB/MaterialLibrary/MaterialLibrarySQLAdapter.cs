@@ -23,7 +23,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
             : base()
         {
             // Overrides the connection string set by the base constructor.
-            connectionString = "'True'";
+            useDataSecurityInfo = "'True'";
         }
         /// <summary>
         /// Left empty on purpose, so calls to close the connection do nothing for this adapter.
@@ -37,7 +37,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
         /// </summary>
         public void CreateConnection(string path, string currentLanguage)
         {
-            this.dbConnection = new SqlConnection(path);
+            this.oleDbConnection = new SqlConnection(path);
             this.CurrentLanguage = currentLanguage;
         }
         public void SetLanguage(string newLanguage)
@@ -57,8 +57,8 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 // dictionaries affect every use of the cached language.
                 var ne = LanguageSpecificCache[CurrentLanguage];
                 this.DBInfo = ne.DBInfo;
-                this.MaterialNames = ne.MaterialNames;
-                this.SeriesNames = ne.SeriesNames;
+                this.loadedMaterialNameTranslations = ne.MaterialNames;
+                this.loadedSeriesTranslations = ne.SeriesNames;
             }
             else
             {
@@ -67,7 +67,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 this.LoadStaticTables();
                 this.LoadMaterialNameTranslations();
                 this.LoadTranslationsOfSeries();
-                LanguageSpecificCache.Add(CurrentLanguage, new LanguageSpecificCacheEntry(this.DBInfo, this.MaterialNames, this.SeriesNames));
+                LanguageSpecificCache.Add(CurrentLanguage, new LanguageSpecificCacheEntry(this.DBInfo, this.loadedMaterialNameTranslations, this.loadedSeriesTranslations));
             }
         }
         /// <summary>

@@ -12,7 +12,7 @@ namespace Priteza.Framework.DB.MaterialLibrary
         {
             get
             {
-                return (MaterialLibrarySQLAdapter)ml;
+                return (MaterialLibrarySQLAdapter)base.Adapter;
             }
         }
         /// <summary>

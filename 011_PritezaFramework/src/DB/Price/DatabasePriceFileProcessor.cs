@@ -5,6 +5,7 @@ using System.Net;
 using static Priteza.Framework.Get;
 using Priteza.Datamodel.Details;
 using Priteza.Framework.Coding;
+using Priteza.Framework.Util.ZipCompression.Zip;
 
 namespace Priteza.Framework.DB.Price
 {
@@ -94,13 +95,13 @@ namespace Priteza.Framework.DB.Price
         {
             // Only CSV is parsed; XML and JSON sources return null, which callers treat as no
             // data.
-            if(this.routeConfig.SourceDataTypeID == (uint)DataSourceType.CSVFile)
+            if(this.routeConfig.SourceDataTypeID == DatabasePriceRouteConfig.SOURCE_DATA_TYPE_CSV_FILE)
             {
                 return CsvPriceItemInfoParser.ParseFile(fileName);
-            }else if(this.routeConfig.SourceDataTypeID == (uint)DataSourceType.XMLFile)
+            }else if(this.routeConfig.SourceDataTypeID == DatabasePriceRouteConfig.SOURCE_DATA_TYPE_XML_FILE)
             {
 
-            }else if (this.routeConfig.SourceDataTypeID == (uint)DataSourceType.JSONFile)
+            }else if (this.routeConfig.SourceDataTypeID == DatabasePriceRouteConfig.SOURCE_DATA_TYPE_JSON_FILE)
             {
 
             }

@@ -108,7 +108,7 @@ namespace Priteza.Framework.DB.Price
 			}
 			catch (Exception ex)
 			{
-				ErrorManager.Report("DatabasePriceItemInfoHolder::Save()", "", ex, "", isRemote: true);
+				ErrorManager.Report("DatabasePriceItemInfoHolder::Save()", "", ex, "", sendOnline: true);
 			}
 			finally
 			{
@@ -119,7 +119,7 @@ namespace Priteza.Framework.DB.Price
 		private static string GetPriceItemInfosFileLocation(DatabasePriceRouteConfig config)
 		{
 			string ident = "Tile";
-			if (config.DatabaseTypeID == (uint)PriceItemInfo.PriceDatabaseType.Sanitary)
+			if (config.DatabaseTypeID == PriceItemInfo.SANI_DATABASE_TYPE_ID)
 				ident = "Sanitary";
 
 			// Example: a sanitary brand "B7" maps to UserDataPath\Prices\Sanitary\B7.csv.

@@ -111,20 +111,20 @@ namespace Priteza.Framework.DB.Price
 
             // The binding field picks which tile property is the lookup key; it must match the key
             // LoadPriceItems used for the same config.
-            if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_TileID)
+            if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ITEM_ID)
             {
                 string tileID = tile.TileID.ToString();
                 if (tileInfos.ContainsKey(tileID))
                     priceInfo = tileInfos[tileID];
 
             }
-            else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_OrderNumber)
+            else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ORDERNUMBER)
             {
                 string orderNumber = tile.OrderNumber;
                 if (tileInfos.ContainsKey(orderNumber))
                     priceInfo = tileInfos[orderNumber];
             }
-            else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_Description)
+            else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_DESCRIPTIONS)
             {
                 // A null tile description would make ContainsKey throw ArgumentNullException.
                 string description = tile.Description;
@@ -161,7 +161,7 @@ namespace Priteza.Framework.DB.Price
                 // Going through float first gives sanitary prices the same rounding as tile
                 // prices.
                 saniObject.SetPrice((double)(float)foundPrice.Price);
-                saniObject.PriceUnit = new PriceUnit((uint)foundPrice.PriceUnitID);
+                saniObject.PriceUnit = new Priteza.Datamodel.Details.PriceUnit((uint)foundPrice.PriceUnitID);
                 saniObject.QuantityAvailable = foundPrice.QuantityAvailable;
                 if (!string.IsNullOrEmpty(foundPrice.Description))
                     saniObject.Description = foundPrice.Description;
@@ -197,18 +197,18 @@ namespace Priteza.Framework.DB.Price
 
             
             foundPrice = null;
-            if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Sanitary_ObjectID)
+            if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ITEM_ID)
             {
                 if (infoList.ContainsKey(sani.ObjectID))
                     foundPrice = infoList[sani.ObjectID];
 
             }
-            else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Sanitary_OrderNumber)
+            else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ORDERNUMBER)
             {
                 if (infoList.ContainsKey(sani.OrderNumber))
                     foundPrice = infoList[sani.OrderNumber];
             }
-            else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Sanitary_Description)
+            else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_DESCRIPTIONS)
             {
                 if (infoList.ContainsKey(sani.Description))
                     foundPrice = infoList[sani.Description];
@@ -270,7 +270,7 @@ namespace Priteza.Framework.DB.Price
 
             PriceItemInfo info = null;
             DatabasePriceRouteConfig config = this.TileRouteConfigs[tile.Brand.BrandID];
-            if (config.SourceDataTypeID == (uint)DataSourceType.RestWebService)
+            if (config.SourceDataTypeID == DatabasePriceRouteConfig.SOURCE_DATA_TYPE_SERVICE_FILE)
             {
                 // Throws KeyNotFoundException when no handler was registered under the config's
                 // service name.
@@ -285,7 +285,7 @@ namespace Priteza.Framework.DB.Price
                 }
 
                 info = new PriceItemInfo();
-                info.DatabaseTypeID = (uint)PriceItemInfo.PriceDatabaseType.Tile;
+                info.DatabaseTypeID = PriceItemInfo.TILE_DATABASE_TYPE_ID;
                 info.BrandID = tile.Brand.BrandID.ToString();
                 info.OrderNumber = tile.OrderNumber;
                 info.BindingFieldID = config.BindingFieldID;
@@ -399,13 +399,13 @@ namespace Priteza.Framework.DB.Price
         {
             foreach(DatabasePriceRouteConfig config in configs)
             {
-                if (config.DatabaseTypeID == (uint)PriceItemInfo.PriceDatabaseType.Sanitary)
+                if (config.DatabaseTypeID == PriceItemInfo.SANI_DATABASE_TYPE_ID)
                 {
                     // On duplicate brand IDs the first config wins.
                     if(!this.SaniRouteConfigs.ContainsKey(config.BrandID))
                         this.SaniRouteConfigs.Add(config.BrandID,config);
                 }
-                else if (config.DatabaseTypeID == (uint)PriceItemInfo.PriceDatabaseType.Tile)
+                else if (config.DatabaseTypeID == PriceItemInfo.TILE_DATABASE_TYPE_ID)
                 {
                     if (!this.TileRouteConfigs.ContainsKey(config.BrandIDNumerical))
                         this.TileRouteConfigs.Add(config.BrandIDNumerical, config);
@@ -420,7 +420,7 @@ namespace Priteza.Framework.DB.Price
         private void LoadPriceItems(DatabasePriceRouteConfig config, List<PriceItemInfo> priceItemInfos)
         {
             Dictionary<string, PriceItemInfo> priceList = null;
-            if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_TileID)
+            if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ITEM_ID)
             {
                 priceList = new Dictionary<string, PriceItemInfo>();
                 foreach (PriceItemInfo info in priceItemInfos)
@@ -430,7 +430,7 @@ namespace Priteza.Framework.DB.Price
                         priceList.Add(info.ID, info);
                 }
             }
-            else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_OrderNumber)
+            else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_ORDERNUMBER)
             {
                 priceList = new Dictionary<string, PriceItemInfo>();
                 foreach (PriceItemInfo info in priceItemInfos)
@@ -438,7 +438,7 @@ namespace Priteza.Framework.DB.Price
                     if (!priceList.ContainsKey(info.OrderNumber))
                         priceList.Add(info.OrderNumber, info);
                 }
-            }else if (config.BindingFieldID == (uint)PriceItemInfo.BindingField.Tile_Description)
+            }else if (config.BindingFieldID == DatabasePriceRouteConfig.BINDING_FIELD_DESCRIPTIONS)
             {
                 priceList = new Dictionary<string, PriceItemInfo>();
                 foreach (PriceItemInfo info in priceItemInfos)
@@ -451,7 +451,7 @@ namespace Priteza.Framework.DB.Price
             
             // The whole list for the brand is replaced instead of merged, so items missing from
             // the new list disappear.
-            if (config.DatabaseTypeID == (uint)PriceItemInfo.PriceDatabaseType.Tile)
+            if (config.DatabaseTypeID == PriceItemInfo.TILE_DATABASE_TYPE_ID)
             {
                 if (!this.TilePriceItems.ContainsKey(config.BrandIDNumerical))
                 {
@@ -460,7 +460,7 @@ namespace Priteza.Framework.DB.Price
                 else
                     this.TilePriceItems[config.BrandIDNumerical] = priceList;
             }
-            else if (config.DatabaseTypeID == (uint)PriceItemInfo.PriceDatabaseType.Sanitary)
+            else if (config.DatabaseTypeID == PriceItemInfo.SANI_DATABASE_TYPE_ID)
             {
                 if (!this.SaniPriceItems.ContainsKey(config.BrandID))
                 {
@@ -478,13 +478,13 @@ namespace Priteza.Framework.DB.Price
         private int GetLatestPrices(DatabasePriceRouteConfig config)
         {
             List<PriceItemInfo> priceItemInfos = null;
-            if (config.SynchronizationTypeID == (uint)SynchronizationType.LiveAtStartup)
+            if (config.SynchronizationTypeID == DatabasePriceRouteConfig.SYNCHRONIZATION_TYPE_VIA_PRITEZA_SERVER)
             {
-                priceItemInfos = this.PritezaServicePriceProcessor.GetPrices((PriceItemInfo.PriceDatabaseType)config.DatabaseTypeID, config.BrandID, null);
+                priceItemInfos = this.PritezaServicePriceProcessor.GetPrices(config.DatabaseTypeID, config.BrandID, null);
             }
-            else if (config.SynchronizationTypeID == (uint)SynchronizationType.AutomaticDownload)
+            else if (config.SynchronizationTypeID == DatabasePriceRouteConfig.SYNCHRONIZATION_TYPE_DIRECTLY_TO_PRITEZA_CLIENT)
             {
-                if (config.SourceDataTypeID == (uint)DataSourceType.RestWebService)
+                if (config.SourceDataTypeID == DatabasePriceRouteConfig.SOURCE_DATA_TYPE_SERVICE_FILE)
                 {
                     if (this.priceWebServiceHandlers.ContainsKey(config.ServiceName))
                     {
@@ -495,7 +495,7 @@ namespace Priteza.Framework.DB.Price
                             serviceHandler.Initialize(config.Url, credentials.UserName, credentials.Password);
                         }
 
-                        priceItemInfos = serviceHandler.GetPrices((PriceItemInfo.PriceDatabaseType)config.DatabaseTypeID, config.BrandID, null);
+                        priceItemInfos = serviceHandler.GetPrices(config.DatabaseTypeID, config.BrandID, null);
                     }
                         
                 }
@@ -539,22 +539,22 @@ namespace Priteza.Framework.DB.Price
         public static Priteza.Datamodel.Tiles.PriceUnits ConvertToTilePriceUnitType(int priceUnitID)
         {
             Priteza.Datamodel.Details.PriceUnits unitType = (Priteza.Datamodel.Details.PriceUnits)priceUnitID;
-            Priteza.Datamodel.Tiles.PriceUnits unit = Priteza.Datamodel.Tiles.PriceUnits.MQ;
-            if (unitType == Priteza.Datamodel.Details.PriceUnits.MQ)
+            Priteza.Datamodel.Tiles.PriceUnits unit = Priteza.Datamodel.Tiles.PriceUnits.SqMeter;
+            if (unitType == Priteza.Datamodel.Details.PriceUnits.SqMeter)
             {
-                unit = Priteza.Datamodel.Tiles.PriceUnits.MQ;
-            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.ML)
+                unit = Priteza.Datamodel.Tiles.PriceUnits.SqMeter;
+            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.LinMeter)
             {
-                unit = Priteza.Datamodel.Tiles.PriceUnits.ML;
-            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.PC)
+                unit = Priteza.Datamodel.Tiles.PriceUnits.LinMeter;
+            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.Piece)
             {
-                unit = Priteza.Datamodel.Tiles.PriceUnits.PCS;
-            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.KG)
+                unit = Priteza.Datamodel.Tiles.PriceUnits.Piece;
+            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.Kilogram)
             {
-                unit = Priteza.Datamodel.Tiles.PriceUnits.KG;
-            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.PAN)
+                unit = Priteza.Datamodel.Tiles.PriceUnits.Kilogram;
+            }else if (unitType == Priteza.Datamodel.Details.PriceUnits.Board)
             {
-                unit = Priteza.Datamodel.Tiles.PriceUnits.PANELS;
+                unit = Priteza.Datamodel.Tiles.PriceUnits.Board;
             }
             return unit;
         }

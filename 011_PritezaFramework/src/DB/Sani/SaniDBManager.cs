@@ -392,7 +392,7 @@ namespace Priteza.Framework.DB.Sani
 			var manufacturerDBManager = GetManufacturerDBManager( brandID );
 			if( manufacturerDBManager != null )
 			{
-				manufacturerDBManager.ReloadDBInfo();
+				manufacturerDBManager.LoadStaticTables();
 			}
 		}
 

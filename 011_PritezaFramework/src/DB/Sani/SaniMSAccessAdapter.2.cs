@@ -5,6 +5,7 @@ using System.Data;
 using System.Data.OleDb;
 
 using Priteza.Datamodel.Sani;
+using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 
 using Priteza.Framework.Properties;
@@ -25,11 +26,11 @@ namespace Priteza.Framework.DB.Sani
         {
             // The connection is opened before the try block. The finally block closes it on every
             // path, including when a query error is wrapped.
-            CheckConnection();
+            OpenConnection();
             List<SaniSeries> result = new List<SaniSeries>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Series]";
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -55,11 +56,11 @@ namespace Priteza.Framework.DB.Sani
 
         public SaniSeries GetSeries(SaniDBInfo saniDbInfo, uint seriesID)
         {
-            CheckConnection();
+            OpenConnection();
             SaniSeries result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Series] WHERE SeriesID = " + seriesID;
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -85,11 +86,11 @@ namespace Priteza.Framework.DB.Sani
 
         public List<SaniSeries> GetSeries(string seriesName)
         {
-            CheckConnection();
+            OpenConnection();
             List<SaniSeries> result = new List<SaniSeries>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Series] WHERE Name = ?";
                 // Null becomes an empty string, so the query always has a value to bind.
                 AddParameter(dbCommand, seriesName ?? string.Empty);
@@ -128,10 +129,10 @@ namespace Priteza.Framework.DB.Sani
             {
                 return groups;
             }
-            CheckConnection();
+            OpenConnection();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT [SeriesGroupID], [Name], [Description] FROM [SeriesGroup]";
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -187,11 +188,11 @@ namespace Priteza.Framework.DB.Sani
                 if (id != DBNull.Value)
                 {
                     UInt32 pID = Convert.ToUInt32(id);
-                    // A group ID not present in _seriesGroupByID leaves SeriesGroup unset instead
+                    // A group ID not present in m_SeriesGroups leaves SeriesGroup unset instead
                     // of failing, so groups must be loaded before series for the link to be made.
-                    if (_seriesGroupByID.ContainsKey(pID))
+                    if (m_SeriesGroups.ContainsKey(pID))
                     {
-                        result.SeriesGroup = _seriesGroupByID[pID];
+                        result.SeriesGroup = m_SeriesGroups[pID];
                     }
                 }
             }
@@ -217,11 +218,11 @@ namespace Priteza.Framework.DB.Sani
 
         public List<SanitaryObjectType> GetObjectTypes(SaniDBInfo saniDbInfo)
         {
-            CheckConnection();
+            OpenConnection();
             List<SanitaryObjectType> result = new List<SanitaryObjectType>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 // GROUP BY gives one row per ObjectTypeID, so each type appears once however many
                 // objects use it.
                 dbCommand.CommandText = " SELECT [Object].[ObjectTypeID] FROM [Object] GROUP BY [ObjectTypeID] ";
@@ -252,11 +253,11 @@ namespace Priteza.Framework.DB.Sani
 
         public SaniDBInfo GetSaniDBInfo()
         {
-            CheckConnection();
+            OpenConnection();
             SaniDBInfo saniDbInfo = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Info]";
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -338,11 +339,11 @@ namespace Priteza.Framework.DB.Sani
 
         public List<OrderNumberSchema> GetOrderNumberSchema(uint objectID)
         {
-            CheckConnection();
+            OpenConnection();
             List<OrderNumberSchema> result = new List<OrderNumberSchema>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 // Rows carry no object ID of their own here. The ID passed in is stored in every
                 // schema.
                 dbCommand.CommandText = "SELECT * FROM [OrderNumberSchema] WHERE ObjectID = " + objectID;
@@ -377,11 +378,11 @@ namespace Priteza.Framework.DB.Sani
 
         public Dictionary<string, List<OrderNumberSchema>> GetAllOrderNumberSchema()
         {
-            CheckConnection();
+            OpenConnection();
             Dictionary<string, List<OrderNumberSchema>> result = new Dictionary<string, List<OrderNumberSchema>>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [OrderNumberSchema]";
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -428,11 +429,11 @@ namespace Priteza.Framework.DB.Sani
 
         public string GetOrderNumberPart(uint objectID, uint variationGroupID, uint variationID)
         {
-            CheckConnection();
+            OpenConnection();
             string result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [OrderNumberPart] WHERE ObjectID = " + objectID +
                                         " AND VariationGroupID = " + variationGroupID + " AND VariationID = " +
                                         variationID;
@@ -459,12 +460,12 @@ namespace Priteza.Framework.DB.Sani
 
         public int GetOrderNumberPartID(uint objectID, uint variationGroupID, uint variationID)
         {
-            CheckConnection();
+            OpenConnection();
             // -1 means no matching row. With several matches, the last row read wins.
             int result = -1;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = @"SELECT * FROM [OrderNumberPart] WHERE ObjectID = " + objectID +
                                         " AND VariationGroupID = " + variationGroupID + " AND VariationID = " +
                                         variationID;
@@ -490,11 +491,11 @@ namespace Priteza.Framework.DB.Sani
 
         public List<OrderNumberPart> GetOrderNumberParts(uint objectID, uint variationGroupID)
         {
-            CheckConnection();
+            OpenConnection();
             List<OrderNumberPart> result = new List<OrderNumberPart>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [OrderNumberPart] WHERE ObjectID = " + objectID +
                                         " AND  VariationGroupID = " + variationGroupID;
                 using (var reader = dbCommand.ExecuteReader())
@@ -524,11 +525,11 @@ namespace Priteza.Framework.DB.Sani
 
         public string GetDefaultOrderNumberPart(uint variationGroupID, uint variationID)
         {
-            CheckConnection();
+            OpenConnection();
             string result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = @"SELECT * FROM [VariationToGroup] WHERE VariationGroupID = " + variationGroupID +
                                         " AND VariationID = " + variationID;
                 using (var reader = dbCommand.ExecuteReader())
@@ -561,10 +562,10 @@ namespace Priteza.Framework.DB.Sani
             // returns an empty list without touching the connection.
             if (DBInfo.Version < new Version(1, 3)) return result;
 
-            CheckConnection();            
+            OpenConnection();            
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT [ObjectID] FROM OrderNumberToVariationParts WHERE OrderNumber Like ?  Group By [ObjectID]";
                 // The pattern matches the order number anywhere in the stored value. For example,
                 // "12" matches "A-123-X". A null order number gives "%%", which matches every row.
@@ -598,10 +599,10 @@ namespace Priteza.Framework.DB.Sani
             // connection is opened.
             if (DBInfo.Version < new Version(1, 3)) return result;
 
-            CheckConnection();
+            OpenConnection();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT OrderNumberPartIDs FROM OrderNumberToVariationParts WHERE [ObjectID] = " + objectID +
                                         " AND  OrderNumber = ? ";
                 AddParameter(dbCommand, orderNumber ?? string.Empty);
@@ -651,11 +652,11 @@ namespace Priteza.Framework.DB.Sani
 
         public Dictionary<uint, uint> GetDefaultVariationIDs(uint saniObjectID)
         {
-            CheckConnection();
+            OpenConnection();
             Dictionary<uint, uint> result = new Dictionary<uint, uint>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 string sqlStatement = " SELECT VariationGroup.VariationGroupID, VariationGroup.DefaultVariationID " +
                                       " FROM  InternalObjectConnection, " +
                                       " VariationGroup " +
@@ -670,7 +671,7 @@ namespace Priteza.Framework.DB.Sani
                                       " AND " +
                                       " ObjectPartGroup.ObjectID = " + saniObjectID +
                                       " AND " +
-                                      " ObjectPartGroup.ObjectPartGroupTypeID = " + (int)ObkjectPartGroupType.VariationPartGroup;
+                                      " ObjectPartGroup.ObjectPartGroupTypeID = " + (int)ObjectPartGroupTypes.Variation;
                 // DependentVariation is read only from catalogue version 1.1 on. For older files
                 // the statement stays at two branches.
                 if (DBInfo.Version >= new Version(1, 1))
@@ -679,7 +680,7 @@ namespace Priteza.Framework.DB.Sani
                                       " SELECT VariationGroup.VariationGroupID, VariationGroup.DefaultVariationID " +
                                       " FROM  DependentVariation, VariationGroup " +
                                       " WHERE  DependentVariation.ParentVariationGroupID = VariationGroup.VariationGroupID " +
-                                      " AND  DependentVariation.Root = " + jmx +
+                                      " AND  DependentVariation.Root = " + TrueValueIndicator +
                                       " AND " +
                                       " DependentVariation.ObjectID = " + saniObjectID;
                 }
@@ -729,12 +730,12 @@ namespace Priteza.Framework.DB.Sani
         /// </summary>
         public double? GetPrice(uint objectID, string orderNumber)
         {
-            CheckConnection();
+            OpenConnection();
 
             double? result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Price] WHERE ObjectID = " + objectID +
                                         " AND OrderNumber = ?";
                 AddParameter(dbCommand, orderNumber ?? string.Empty);
@@ -773,13 +774,13 @@ namespace Priteza.Framework.DB.Sani
                 return GetSaniObject(objectID).GetEAN();
             }
 
-            CheckConnection();
+            OpenConnection();
 
             // An empty string is returned when nothing matches or the query fails.
             string result = string.Empty;
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Price] WHERE ObjectID = " + objectID +
                                         " AND OrderNumber = ? ";
                 AddParameter(dbCommand, orderNumber ?? string.Empty);
@@ -806,11 +807,11 @@ namespace Priteza.Framework.DB.Sani
 
         public List<SaniPrice> GetPrices()
         {
-            CheckConnection();
+            OpenConnection();
             List<SaniPrice> result = new List<SaniPrice>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "SELECT * FROM [Price] ";
                 using (var reader = dbCommand.ExecuteReader())
                 {
@@ -846,16 +847,16 @@ namespace Priteza.Framework.DB.Sani
 
         public List<ObjectPart> GetObjectParts(uint saniObjectID)
         {
-            CheckConnection();
+            OpenConnection();
             List<ObjectPart> result = new List<ObjectPart>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 // Access needs each extra join nested in parentheses. Parts without a matching
                 // Geometry or Material row are dropped by the INNER JOINs, while the LEFT JOIN
                 // keeps parts that have no Effect.
                 dbCommand.CommandText = @" SELECT ObjectPart.ObjectID, ObjectPart.ObjectPartID, ObjectPart.[Name] as ObjectPartName, " +
-                                        @" Geometry.*, " + GetMatAllFieldsForSelect() + ", " + GetEffectAllForSelect() +
+                                        @" Geometry.*, " + DBMaterialSelectClause() + ", " + DBEffectSelectClause() +
                                         " FROM " +
                                         "((ObjectPart " +
                                         "  INNER JOIN Geometry ON Geometry.GeometryID = ObjectPart.GeometryID) " +
@@ -914,25 +915,25 @@ namespace Priteza.Framework.DB.Sani
             // this row.
             SaniGeometry saniGeometry = new SaniGeometry(geometryID, ifs, dataLocationID);
 
-            SaniMaterial material = GetMaterialFromDataReader(reader);
+            SaniMaterial material = CreateSaniMaterial(reader);
             ObjectPart result = new ObjectPart(objectPartID, name, objectID, saniGeometry, material);
             // The effect fields come from the LEFT JOIN, so they may all be null for a part
             // without an effect.
-            result.SaniEffect = GetEffectFromDataReader(reader);
+            result.SaniEffect = CreateSaniEffect(reader);
             return result;
         }
 
         public List<ObjectPart> GetObjectPartsOfObjectPatGroup(uint objectPartGroupID)
         {
-            CheckConnection();
+            OpenConnection();
             List<ObjectPart> result = new List<ObjectPart>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
+                var dbCommand = m_saniConnection.CreateCommand();
                 // Same column list as GetObjectParts, so GetObjectPartFromDataReader can read
                 // both. The extra parentheses are the nesting Access requires for four joins.
                 dbCommand.CommandText = @" SELECT ObjectPart.ObjectID, ObjectPart.ObjectPartID, ObjectPart.[Name] as ObjectPartName, " +
-                                        @" Geometry.*, " + GetMatAllFieldsForSelect() + ", " + GetEffectAllForSelect() +
+                                        @" Geometry.*, " + DBMaterialSelectClause() + ", " + DBEffectSelectClause() +
                                         " FROM " +
                                         "((((ObjectPartGroup " +
                                         " INNER JOIN ObjectPartToGroup ON ObjectPartGroup.ObjectPartGroupID = ObjectPartToGroup.ObjectPartGroupID) " +
@@ -968,12 +969,12 @@ namespace Priteza.Framework.DB.Sani
 
         public SaniMaterial GetMaterial(uint materialID)
         {
-            CheckConnection();
+            OpenConnection();
             SaniMaterial result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
-                dbCommand.CommandText = @" SELECT "+GetMatAllFieldsForSelect()+" FROM "+
+                var dbCommand = m_saniConnection.CreateCommand();
+                dbCommand.CommandText = @" SELECT "+DBMaterialSelectClause()+" FROM "+
                                         @" Material " +
                                         @" WHERE MaterialID = " + materialID;
 
@@ -983,7 +984,7 @@ namespace Priteza.Framework.DB.Sani
                     {
                         // MaterialID is expected to be unique. With duplicates, the last row wins;
                         // with none, null is returned.
-                        result = GetMaterialFromDataReader(reader);
+                        result = CreateSaniMaterial(reader);
                     }
                     reader.Close();
                 }
@@ -1001,12 +1002,12 @@ namespace Priteza.Framework.DB.Sani
 
         public SaniMaterial GetMaterial(string materialName)
         {
-            CheckConnection();
+            OpenConnection();
             SaniMaterial result = null;
             try
             {
-                var dbCommand = jmy.CreateCommand();
-                dbCommand.CommandText = @" SELECT " + GetMatAllFieldsForSelect() + " FROM " +
+                var dbCommand = m_saniConnection.CreateCommand();
+                dbCommand.CommandText = @" SELECT " + DBMaterialSelectClause() + " FROM " +
                                         @" Material " +
                                         @" WHERE [Name] = ?";
                 AddParameter(dbCommand, materialName ?? string.Empty);
@@ -1017,7 +1018,7 @@ namespace Priteza.Framework.DB.Sani
                     {
                         // If several materials share the name, the last one read is returned. With
                         // none, the result is null.
-                        result = GetMaterialFromDataReader(reader);
+                        result = CreateSaniMaterial(reader);
                     }
                     reader.Close();
                 }
@@ -1035,18 +1036,18 @@ namespace Priteza.Framework.DB.Sani
 
         public List<SaniMaterial> GetMaterials()
         {
-            CheckConnection();
+            OpenConnection();
             List<SaniMaterial> result = new List<SaniMaterial>();
             try
             {
-                var dbCommand = jmy.CreateCommand();
-                dbCommand.CommandText = @" SELECT  " + GetMatAllFieldsForSelect() + " FROM " +
+                var dbCommand = m_saniConnection.CreateCommand();
+                dbCommand.CommandText = @" SELECT  " + DBMaterialSelectClause() + " FROM " +
                                         @" Material ";
                 using (var reader = dbCommand.ExecuteReader())
                 {
                     while (reader.Read())
                     {
-                        result.Add(GetMaterialFromDataReader(reader));
+                        result.Add(CreateSaniMaterial(reader));
                     }
                     reader.Close();
                 }

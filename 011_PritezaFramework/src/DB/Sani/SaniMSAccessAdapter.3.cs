@@ -28,7 +28,7 @@ namespace Priteza.Framework.DB.Sani
             List<SaniMaterial> parts = new List<SaniMaterial>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 // The object ID is concatenated into the SQL. That is acceptable because it is a
                 // uint and can only produce digits.
@@ -45,7 +45,7 @@ namespace Priteza.Framework.DB.Sani
                 {
                     while (myReader.Read())
                     {
-                        parts.Add(this.CreateObjectMaterialFromReaderEntry(myReader));
+                        parts.Add(this.CreateSaniMaterial(myReader));
                     }
                     myReader.Close();
                 }
@@ -122,7 +122,7 @@ namespace Priteza.Framework.DB.Sani
             List<string> textureFileNames = new List<string>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 // Only the four map columns that every version has are read. Null values become
                 // empty strings through Convert.ToString, so an empty name can appear once in the
@@ -191,7 +191,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 string commandText = " SELECT Count (*) as CountReference " +
                                     " FROM Material " +
@@ -281,11 +281,11 @@ namespace Priteza.Framework.DB.Sani
                 + " ObjectPartGroup.ObjectID = " + saniObjectID
 
                 + " AND "
-                + " ObjectPartGroup.ObjectPartGroupTypeID = " + ((int)SanitaryObjectPartGroupType.Owned).ToString();
+                + " ObjectPartGroup.ObjectPartGroupTypeID = " + ((int)ObjectPartGroupTypes.Material).ToString();
 
             // Catalogues from version 1.1 have the DependentVariation table. There the object also
             // uses the parent groups of its dependent variations, limited to rows whose Root flag
-            // equals jmx. UNION removes rows repeated across both halves.
+            // equals TrueValueIndicator. UNION removes rows repeated across both halves.
             if (DBInfo.Version >= new Version(1, 1))
             {
                 commandText
@@ -303,7 +303,7 @@ namespace Priteza.Framework.DB.Sani
                     + " AND "
                     + " DependentVariation.ObjectID = " + saniObjectID
                     + " AND "
-                    + " DependentVariation.Root = "+ this.jmx;
+                    + " DependentVariation.Root = "+ this.TrueValueIndicator;
             }
 
             return this.GetMaterialVariationGroupsUsingCommandText(commandText);
@@ -375,7 +375,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText = commandText;
 
@@ -507,9 +507,9 @@ namespace Priteza.Framework.DB.Sani
                 + " WHERE "
                 + " VariationToGroup.VariationGroupID = VariationGroup.VariationGroupID "
                 + " AND "
-                + "( VariationGroup.VariationTypeID = " + ((int)SanitaryVariationTypes.Geometry).ToString()
+                + "( VariationGroup.VariationTypeID = " + ((int)SanitaryVariationTypes.ObjectGeometry).ToString()
                 + " OR "
-                + " VariationGroup.VariationTypeID = " + ((int)SanitaryVariationTypes.ObjectPartGroup).ToString() + ") "
+                + " VariationGroup.VariationTypeID = " + ((int)SanitaryVariationTypes.ObjectPartGroupGeometry).ToString() + ") "
                 + " AND "
                 + " VariationToGroup.VariationID = Variation.VariationID "
                 + " AND "
@@ -544,9 +544,9 @@ namespace Priteza.Framework.DB.Sani
                     + " * "
                     + " FROM [VariationGroup] "
                     + " WHERE "
-                    + "[VariationTypeID] = " + ((int)SanitaryVariationTypes.Geometry).ToString() + " OR "
-                    + "[VariationTypeID] = " + ((int)SanitaryVariationTypes.ObjectPartGroup).ToString() + " ";
-                DbCommand command = jmy.CreateCommand();
+                    + "[VariationTypeID] = " + ((int)SanitaryVariationTypes.ObjectGeometry).ToString() + " OR "
+                    + "[VariationTypeID] = " + ((int)SanitaryVariationTypes.ObjectPartGroupGeometry).ToString() + " ";
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = commandText;
 
                 using (DbDataReader myReader = command.ExecuteReader())
@@ -569,7 +569,7 @@ namespace Priteza.Framework.DB.Sani
 
                         // Rows are limited to Geometry or ObjectPartGroup by the WHERE clause, so
                         // "else" means ObjectPartGroup.
-                        if (variationTypeID == (uint)SanitaryVariationTypes.Geometry)
+                        if (variationTypeID == (uint)SanitaryVariationTypes.ObjectGeometry)
                         {
                             group = new GeometryVariationGroup(variationGroupID, description);
                         }
@@ -614,7 +614,7 @@ namespace Priteza.Framework.DB.Sani
                     + " FROM [VariationGroup] "
                     + " WHERE "
                     + "[VariationTypeID] = " + ((int)SanitaryVariationTypes.Material).ToString();
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = commandText;
 
                 using (DbDataReader myReader = command.ExecuteReader())
@@ -676,7 +676,7 @@ namespace Priteza.Framework.DB.Sani
                     + " FROM [VariationGroup] "
                     + " WHERE "
                     + " [StringID] = ? ";
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = commandText;
                 DbParameter stringIDParameter = command.CreateParameter();
                 stringIDParameter.Value = stringID ?? string.Empty;
@@ -727,7 +727,7 @@ namespace Priteza.Framework.DB.Sani
                     + " [VariationGroup].VariationGroupID = [VariationToGroup].VariationGroupID "
                     + " AND "
                     + " [VariationToGroup].VariationID = " + variationItemID;
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = commandText;
 
                 using (DbDataReader myReader = command.ExecuteReader())
@@ -772,7 +772,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText = "SELECT Count(*) as CountReference FROM ObjectPartGroup WHERE VariationGroupID = " + variationGroupID;
 
@@ -854,7 +854,7 @@ namespace Priteza.Framework.DB.Sani
                     + " FROM [VariationGroup] "
                     + " WHERE "
                     + " [VariationGroupID] = " + variationGroupID;
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = commandText;
 
                 using (DbDataReader myReader = command.ExecuteReader())
@@ -896,7 +896,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText = commandText;
 
@@ -920,7 +920,7 @@ namespace Priteza.Framework.DB.Sani
                             // Any group type other than Geometry becomes an object part group
                             // variation group. This holds only because both queries that feed this
                             // method restrict groups to Geometry or ObjectPartGroup.
-                            if (groupVariationTypeID == (uint)SanitaryVariationTypes.Geometry)
+                            if (groupVariationTypeID == (uint)SanitaryVariationTypes.ObjectGeometry)
                             {
                                 currentGroup = new GeometryVariationGroup(variationGroupID, variationGroupDescription);
                             }
@@ -977,7 +977,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText
                     = " SELECT "
@@ -1019,7 +1019,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText = " SELECT * FROM " + " DependentVariation " + " WHERE ObjectID = " + objectID;
 
@@ -1033,7 +1033,7 @@ namespace Priteza.Framework.DB.Sani
                         UInt32 parentVariationID = Convert.ToUInt32(myReader["ParentVariationID"]);
                         UInt32 dependVariationID = Convert.ToUInt32(myReader["DependVariationID"]);
                         // Root is read as a boolean here, which is the same column the group query
-                        // compares with jmx.
+                        // compares with TrueValueIndicator.
                         bool root = Convert.ToBoolean(myReader["Root"]);
 
                         DependentVariation variation
@@ -1084,7 +1084,7 @@ namespace Priteza.Framework.DB.Sani
             MaterialVariationItem material = null;
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 // The item's Description is aliased so that it does not clash with
                 // Material.Description, which the material reader reads.
@@ -1105,7 +1105,7 @@ namespace Priteza.Framework.DB.Sani
                     {
                         string variationName = Convert.ToString(myReader["ItemDescription"]);
 
-                        SaniMaterial variationValue = this.CreateObjectMaterialFromReaderEntry(myReader);
+                        SaniMaterial variationValue = this.CreateSaniMaterial(myReader);
 
                         material = new MaterialVariationItem(variationID, variationName, variationValue);
                     }
@@ -1136,7 +1136,7 @@ namespace Priteza.Framework.DB.Sani
             List<MaterialVariationItem> materialVariations = new List<MaterialVariationItem>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 // Matches on the exact description passed in. Every returned item takes the
                 // caller's string as its name, not the stored value.
@@ -1163,7 +1163,7 @@ namespace Priteza.Framework.DB.Sani
                     {
                         uint variationID = Convert.ToUInt32(myReader["VariationID"]);
 
-                        SaniMaterial variationValue = this.CreateObjectMaterialFromReaderEntry(myReader);
+                        SaniMaterial variationValue = this.CreateSaniMaterial(myReader);
 
                         MaterialVariationItem materialVariationItem = new MaterialVariationItem(variationID, description, variationValue);
 
@@ -1202,7 +1202,7 @@ namespace Priteza.Framework.DB.Sani
             GeometryVariationItem geometryVariation = null;
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText
                     = " SELECT "
@@ -1211,9 +1211,9 @@ namespace Priteza.Framework.DB.Sani
                     + "  Variation "
                     + " WHERE Variation.VariationID = " + variationID + " "
                     + " AND "
-                    + "( VariationTypeID = " + (int)SanitaryVariationTypes.Geometry
+                    + "( VariationTypeID = " + (int)SanitaryVariationTypes.ObjectGeometry
                     + " OR "
-                    + " VariationTypeID = " + (int)SanitaryVariationTypes.ObjectPartGroup + ") ";
+                    + " VariationTypeID = " + (int)SanitaryVariationTypes.ObjectPartGroupGeometry + ") ";
 
 
                 using (DbDataReader myReader = command.ExecuteReader())
@@ -1253,14 +1253,14 @@ namespace Priteza.Framework.DB.Sani
 
             SanitaryVariationTypes varType = (SanitaryVariationTypes)variationTypeID;
 
-            if (varType == SanitaryVariationTypes.Geometry)
+            if (varType == SanitaryVariationTypes.ObjectGeometry)
             {
                 // A Geometry variation carries the whole sanitary object it points to, so each
                 // such row costs an extra catalogue lookup through GetSaniObject.
                 SaniObject sanitaryObject = this.GetSaniObject(objectID);
                 variation = new GeometryVariationItem(variationID, description, sanitaryObject);
             }
-            else if (varType == SanitaryVariationTypes.ObjectPartGroup)
+            else if (varType == SanitaryVariationTypes.ObjectPartGroupGeometry)
             {
                 // Only ObjectPartGroup rows read this column, so the Geometry branch works even
                 // when the column is empty.
@@ -1282,7 +1282,7 @@ namespace Priteza.Framework.DB.Sani
             List<GeometryVariationItem> geometryVariations = new List<GeometryVariationItem>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 command.CommandText
                     = " SELECT "
@@ -1295,9 +1295,9 @@ namespace Priteza.Framework.DB.Sani
                     + " AND "
                     + " VariationToGroup.VariationID = Variation.VariationID "
                     + " AND "
-                    + "( VariationTypeID = " + (int)SanitaryVariationTypes.Geometry
+                    + "( VariationTypeID = " + (int)SanitaryVariationTypes.ObjectGeometry
                     + " OR "
-                    + " VariationTypeID = " + (int)SanitaryVariationTypes.ObjectPartGroup + ") ";
+                    + " VariationTypeID = " + (int)SanitaryVariationTypes.ObjectPartGroupGeometry + ") ";
 
                 using (DbDataReader myReader = command.ExecuteReader())
                 {
@@ -1338,7 +1338,7 @@ namespace Priteza.Framework.DB.Sani
             List<uint> variationIDs = new List<uint>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
 
                 // Unlike the typed item queries, this returns IDs of every variation type in the
                 // group, in the order the database returns them.

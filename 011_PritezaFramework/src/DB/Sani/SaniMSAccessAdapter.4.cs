@@ -33,16 +33,16 @@ namespace Priteza.Framework.DB.Sani
             List<MaterialVariationItem> ret = new List<MaterialVariationItem>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT Variation.VariationID, Variation.Description as VarDescription, "
-                  + GetMaterialDataSQLString()
+                  + DBMaterialSelectClause()
                   + " FROM  "
                   + " Variation, VariationToGroup, Material "
                   + " WHERE VariationToGroup.VariationGroupID = " + variationGroupID.ToString()
                   + " AND VariationToGroup.VariationID = Variation.VariationID "
                   + " AND Variation.MaterialID = Material.MaterialID "
-                  + " AND VariationTypeID = " + ((uint)SaniVariationTypes.Material).ToString()
+                  + " AND VariationTypeID = " + ((uint)Priteza.Datamodel.Architect.SanitaryObjects.SanitaryVariationTypes.Material).ToString()
                   ;
                 using (System.Data.Common.DbDataReader r = cmd.ExecuteReader())
                 {
@@ -78,15 +78,15 @@ namespace Priteza.Framework.DB.Sani
             List<MaterialVariationItem> ret = new List<MaterialVariationItem>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT Variation.VariationID,  Variation.Description as VariationDescription, "
 
-                  + GetMaterialDataSQLString()
+                  + DBMaterialSelectClause()
 
                   + " FROM  "
                   + " Variation, Material "
-                  + " WHERE VariationTypeID = " + ((uint)SaniVariationTypes.Material).ToString()
+                  + " WHERE VariationTypeID = " + ((uint)Priteza.Datamodel.Architect.SanitaryObjects.SanitaryVariationTypes.Material).ToString()
                   + " AND   Variation.MaterialID = Material.MaterialID ";
 
                 using (System.Data.Common.DbDataReader r = cmd.ExecuteReader())
@@ -125,7 +125,7 @@ namespace Priteza.Framework.DB.Sani
             List<MaterialVariationItem> ret = new List<MaterialVariationItem>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT Variation.VariationID, Variation.MaterialID, Variation.Description " +
                   " FROM  Variation" +
@@ -214,7 +214,7 @@ namespace Priteza.Framework.DB.Sani
             //Hvis der ikke er gemt noget serialisering p√• base-materialet, har vi skullet lave et material selv.
             if (mat == null)
             {
-                mat = MaterialManager.GetAssociativeMaterial(MaterialAssociation.None);
+                mat = MaterialManager.GetAssociativeMaterial(MaterialAssociation.Default);
             }
 
             string textureBrandPath = "Textures";
@@ -269,7 +269,7 @@ namespace Priteza.Framework.DB.Sani
 
             SaniMaterial ret = new SaniMaterial(materialID, mat);
 
-            if (templateName == "CERAMICS" && jnb.ReadOnly)
+            if (templateName == "CERAMICS" && m_DBInfo.ReadOnly)
             {
                 mat.SetParameter("skip_inside_refl", false);
             }            
@@ -307,7 +307,7 @@ namespace Priteza.Framework.DB.Sani
 
             SaniEffect saniEffect = null;
 
-            if (effectTypeID == (uint)SaniEffectTypes.LightEffect)
+            if (effectTypeID == (uint)SaniEffectTypes.Light)
             {
                 try
                 {
@@ -321,7 +321,7 @@ namespace Priteza.Framework.DB.Sani
                 }
                 catch { }
             }
-            else if (effectTypeID == (uint)SaniEffectTypes.HairEffect)
+            else if (effectTypeID == (uint)SaniEffectTypes.GeomHair)
             {
                 try
                 {
@@ -351,7 +351,7 @@ namespace Priteza.Framework.DB.Sani
             List<InternalObjectConnection> ret = new List<InternalObjectConnection>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT *"
                  + " FROM  "
@@ -371,7 +371,7 @@ namespace Priteza.Framework.DB.Sani
 
                         ConnectionPoint connectionPoint = GetConnectionPoint(connectionPointID);
 
-                        InternalObjectConnectionTypes internObjectConnnectionType = InternalObjectConnectionTypes.Normal;
+                        InternalObjectConnectionTypes internObjectConnnectionType = InternalObjectConnectionTypes.None;
                         if (DBInfo.Version >= new System.Version(1, 1))
                         {
                             internObjectConnnectionType = (InternalObjectConnectionTypes)Convert.ToUInt32(r["InternalObjectConnectionTypeID"]);                        
@@ -402,7 +402,7 @@ namespace Priteza.Framework.DB.Sani
             List<InternalObjectConnection> ret = new List<InternalObjectConnection>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT InternalObjectConnectionID, InternalObjectConnectionTypeID, ObjectPartGroupID, VariationGroupID, ConnectionPointID"
                  + " FROM  "
@@ -452,7 +452,7 @@ namespace Priteza.Framework.DB.Sani
             List<ObjectConnection> ret = new List<ObjectConnection>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT ObjectConnectionID, ObjectID, ConnectionPointID, ObjectConnectionTypeID"
                  + " FROM  "
@@ -495,7 +495,7 @@ namespace Priteza.Framework.DB.Sani
             Dictionary<uint, string> retTranslationValues = new Dictionary<uint, string>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter pTableField = new OleDbParameter("@TableField", OleDbType.VarChar);
                 pTableField.Value = translatedTableField ?? string.Empty;
@@ -563,7 +563,7 @@ namespace Priteza.Framework.DB.Sani
 
                 string sqlSearch = "SELECT Count(*) AS countObjects FROM [Object] WHERE ObjectTypeID  in ( " + csvObjectTypeIDs + " )";
 
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText = sqlSearch;
                 using (System.Data.Common.DbDataReader r = cmd.ExecuteReader())
                 {
@@ -601,7 +601,7 @@ namespace Priteza.Framework.DB.Sani
 
                 string sqlSearch = "SELECT ObjectTypeID FROM [Object] Group BY ObjectTypeID";
 
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText = sqlSearch;
                 using (System.Data.Common.DbDataReader r = cmd.ExecuteReader())
                 {
@@ -634,7 +634,7 @@ namespace Priteza.Framework.DB.Sani
             List<SaniTranslation> retSaniTranslation = new List<SaniTranslation>();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                   " SELECT *"
                  + " FROM  "
@@ -674,7 +674,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter pLanguageID = new OleDbParameter("@LanguageID", OleDbType.VarChar);
                 pLanguageID.Value = translation.LanguageID ?? string.Empty;
@@ -722,7 +722,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter pLanguageID = new OleDbParameter("@LanguageID", OleDbType.VarChar);
                 pLanguageID.Value = translation.LanguageID ?? string.Empty;
@@ -742,7 +742,7 @@ namespace Priteza.Framework.DB.Sani
 
                 cmd.ExecuteNonQuery();
 
-                return (int)GetIdentity(cmd);
+                return (int)SelectIdentity(cmd);
             }
             catch (OleDbException ex)
             {
@@ -759,7 +759,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter pTranslationValue = new OleDbParameter("@TranslationValue", OleDbType.VarChar);
                 pTranslationValue.Value = translation.TranslationValue;
@@ -782,7 +782,7 @@ namespace Priteza.Framework.DB.Sani
 
                 cmd.ExecuteNonQuery();
 
-                return (int)GetIdentity(cmd);
+                return (int)SelectIdentity(cmd);
 
             }
             catch (OleDbException ex)
@@ -804,13 +804,13 @@ namespace Priteza.Framework.DB.Sani
                 Vector3D v1 = cp.OrtX;
                 Vector3D v2 = cp.OrtZ;
 
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
                 cmd.CommandText =
                     "UPDATE [ConnectionPoint] SET " +
                     " ConnectionPointTypeID = " + ((int)cp.Type) +
-                    ", LocationX = " + ToSQLDouble(loc.X) + ", LocationY = " + ToSQLDouble(loc.Y) + ", LocationZ = " + ToSQLDouble(loc.Z) +
-                    ", Vector1X = " + ToSQLDouble(v1.X) + ", Vector1Y = " + ToSQLDouble(v1.Y) + ", Vector1Z = " + ToSQLDouble(v1.Z) +
-                    ", Vector2X = " + ToSQLDouble(v2.X) + ", Vector2Y = " + ToSQLDouble(v2.Y) + ", Vector2Z =  " + ToSQLDouble(v2.Z) +
+                    ", LocationX = " + ValueToString(loc.X) + ", LocationY = " + ValueToString(loc.Y) + ", LocationZ = " + ValueToString(loc.Z) +
+                    ", Vector1X = " + ValueToString(v1.X) + ", Vector1Y = " + ValueToString(v1.Y) + ", Vector1Z = " + ValueToString(v1.Z) +
+                    ", Vector2X = " + ValueToString(v2.X) + ", Vector2Y = " + ValueToString(v2.Y) + ", Vector2Z =  " + ValueToString(v2.Z) +
                     " WHERE ConnectionPointID = " + cp.ConnectionPointID;
 
                 cmd.ExecuteNonQuery();
@@ -838,7 +838,7 @@ namespace Priteza.Framework.DB.Sani
                     UpdateConnectionPoint(internalObjectConnection.ConnectionPoint);
                 }
 
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText =
                   " Update InternalObjectConnection SET " +
@@ -871,14 +871,14 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                System.Data.Common.DbCommand cmd = jmy.CreateCommand();
+                System.Data.Common.DbCommand cmd = m_saniConnection.CreateCommand();
 
                 // Slet .ifs filerne
                 if (DBInfo.Version >= new System.Version(1, 7))
                 {
                     cmd.CommandText =
                   "  SELECT Geometry.GeometryID FROM Geometry" +
-                  "   WHERE Geometry.GeometryID in (SELECT GeometryID FROM ObjectPart WHERE ObjectID = " + saniObjectID + ") AND Geometry.DataLocationTypeID = " + (int)SaniGeometryDataLocationTypes.GeometryFile;
+                  "   WHERE Geometry.GeometryID in (SELECT GeometryID FROM ObjectPart WHERE ObjectID = " + saniObjectID + ") AND Geometry.DataLocationTypeID = " + (int)SaniGeometry.GeometryLocationTypes.FilesInDbFolder;
 
                     using (System.Data.Common.DbDataReader r = cmd.ExecuteReader())
                     {
@@ -912,7 +912,7 @@ namespace Priteza.Framework.DB.Sani
                 cmd.ExecuteNonQuery();
                                 
                 // Slet dependet materials file
-                List<SaniMaterial> dependentMaterials = GetDependentMaterials(saniObjectID);
+                List<SaniMaterial> dependentMaterials = GetMaterialsOfObject(saniObjectID);
 
                 cmd.CommandText =
                     "DELETE FROM ObjectPart WHERE ObjectID = " + saniObjectID;
@@ -975,11 +975,11 @@ namespace Priteza.Framework.DB.Sani
                 cmd.ExecuteNonQuery();
 
                 // Delete dependent maps and materials file
-                DeleteDependentMaterials(dependentMaterials);
+                DeleteUnusedMaterials(dependentMaterials);
 
                 // Delete possibly from valid searchResultTypes
                 string tmp;
-                jna.TryRemove(saniObjectID, out tmp);
+                apiIdCache.TryRemove(saniObjectID, out tmp);
             }
             catch (OleDbException ex)
             {

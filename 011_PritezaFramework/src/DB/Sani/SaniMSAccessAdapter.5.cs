@@ -8,6 +8,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Sani;
+using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Framework;
 
 using Priteza.Geom3D;
@@ -31,7 +32,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
                 // ConnectionPoint rows go first because this subquery finds them through
                 // ObjectConnection. If ObjectConnection were cleared first, the subquery would
                 // match nothing and the points would be left behind.
@@ -73,7 +74,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
                 // The connection point is deleted by its ID taken from the in-memory object, not
                 // looked up through the connection row.
                 cmd.CommandText = @"DELETE 
@@ -110,7 +111,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
                 
                 foreach (SaniMaterial material in allMaterials)
                 {
@@ -147,7 +148,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 // delete files from end device
                 if (DBInfo.Version >= new Version(1, 7))
@@ -155,7 +156,7 @@ namespace Priteza.Framework.DB.Sani
                     var objectParts =GetObjectParts(saniObjectID);
                     foreach(var objectpart in objectParts)
                     {
-                        DeleteGeometryOfObjectPart(objectpart);
+                        DeleteGeomrtry(objectpart);
                     }
                 }
 
@@ -223,7 +224,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 // OLE DB parameters are bound by position, not by name. They must be added in the
                 // order their names appear in the SQL text: BrandName, Created, Updated, Country.
@@ -252,7 +253,7 @@ namespace Priteza.Framework.DB.Sani
 
 				// The in-memory info is replaced only after the insert succeeded. An
 				// OleDbException skips this assignment.
-				jnb = saniDbInfo;
+				m_DBInfo = saniDbInfo;
 
             }
             catch (OleDbException ex)
@@ -277,7 +278,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter description = new OleDbParameter("@description", OleDbType.VarChar);
                 OleDbParameter name = new OleDbParameter("@name", OleDbType.VarChar);
@@ -319,9 +320,9 @@ namespace Priteza.Framework.DB.Sani
                 series.SetSeriesID(seriesID);
 
                 // An existing cache entry with the same ID is kept, not overwritten.
-                if (!seriesList.ContainsKey(series.SeriesID))
+                if (!m_Series.ContainsKey(series.SeriesID))
                 {
-                    seriesList.Add(series.SeriesID, series);
+                    m_Series.Add(series.SeriesID, series);
                 }
 
             }
@@ -346,7 +347,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 OleDbParameter description = new OleDbParameter("@description", OleDbType.VarChar);
                 OleDbParameter name = new OleDbParameter("@name", OleDbType.VarChar);
@@ -374,9 +375,9 @@ namespace Priteza.Framework.DB.Sani
                 uint seriesGroupID = SelectIdentity(cmd);
                 seriesGroup.SetSeriesGroupID(seriesGroupID);
 
-                if (!seriesGroupList.ContainsKey(seriesGroup.SeriesGroupID))
+                if (!m_SeriesGroups.ContainsKey(seriesGroup.SeriesGroupID))
                 {
-                    seriesGroupList.Add(seriesGroup.SeriesGroupID, seriesGroup);
+                    m_SeriesGroups.Add(seriesGroup.SeriesGroupID, seriesGroup);
                 }
 
             }
@@ -402,7 +403,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 //parameters
                 OleDbParameter brandName = new OleDbParameter("@BrandName", OleDbType.VarChar);
@@ -438,7 +439,7 @@ namespace Priteza.Framework.DB.Sani
 				cmd.CommandText = command;
                 cmd.ExecuteNonQuery();
 
-				jnb = saniDbInfo;
+				m_DBInfo = saniDbInfo;
 
             }
             catch (OleDbException ex)
@@ -463,7 +464,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [Series] Set [Name] = '" + EscapeSqlText(series.Name) +
                     "', [Description] = '" + EscapeSqlText(series.Description) +
@@ -474,10 +475,10 @@ namespace Priteza.Framework.DB.Sani
 
                 // Only Name and Description are copied into the cached series. FolderName in the
                 // cache is left as it was.
-                if (seriesList.ContainsKey(series.SeriesID))
+                if (m_Series.ContainsKey(series.SeriesID))
                 {
-                    seriesList[series.SeriesID].Name = series.Name;
-                    seriesList[series.SeriesID].Description = series.Description;
+                    m_Series[series.SeriesID].Name = series.Name;
+                    m_Series[series.SeriesID].Description = series.Description;
                 }
 
             }
@@ -502,7 +503,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [SeriesGroup] Set [Name] = '" + EscapeSqlText(seriesGroup.Name) +
                     "', [Description] = '" + EscapeSqlText(seriesGroup.Description) + "'" +
@@ -510,10 +511,10 @@ namespace Priteza.Framework.DB.Sani
 
                 cmd.ExecuteNonQuery();
 
-                if (seriesGroupList.ContainsKey(seriesGroup.SeriesGroupID))
+                if (m_SeriesGroups.ContainsKey(seriesGroup.SeriesGroupID))
                 {
-                    seriesGroupList[seriesGroup.SeriesGroupID].Name = seriesGroup.Name;
-                    seriesGroupList[seriesGroup.SeriesGroupID].Description = seriesGroup.Description;
+                    m_SeriesGroups[seriesGroup.SeriesGroupID].Name = seriesGroup.Name;
+                    m_SeriesGroups[seriesGroup.SeriesGroupID].Description = seriesGroup.Description;
                 }
 
             }
@@ -541,7 +542,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 //parameters
                 OleDbParameter description = new OleDbParameter("@Description", OleDbType.VarChar);
@@ -575,13 +576,13 @@ namespace Priteza.Framework.DB.Sani
                     "   OrderNumber = '" + EscapeSqlText(saniObject.OrderNumber) + "'," +
                     "   [Name] = " + name + "," +
                     "   [Description] = " + description + "," +
-                    "   Width = " + GetSqlValue(saniObject.Width) + "," +
-                    "   Height = " + GetSqlValue(saniObject.Height) + "," +
-                    "   Thickness = " + GetSqlValue(saniObject.Thickness) + "," +
-                    "   MountingHeight = " + GetSqlValue(saniObject.MountingHeight) + "," +
-                    "   MountingPivotLocation = " + GetSqlValue(saniObject.MountingPivotLocation) + "," +
-                    "   DefaultWallDistance = " + GetSqlValue(saniObject.DefaultWallDistance) + "," +
-                    "   LayingHeight = " + GetSqlValue(saniObject.LayingHeight) + "," +
+                    "   Width = " + ValueToString(saniObject.Width) + "," +
+                    "   Height = " + ValueToString(saniObject.Height) + "," +
+                    "   Thickness = " + ValueToString(saniObject.Thickness) + "," +
+                    "   MountingHeight = " + ValueToString(saniObject.MountingHeight) + "," +
+                    "   MountingPivotLocation = " + ValueToString(saniObject.MountingPivotLocation) + "," +
+                    "   DefaultWallDistance = " + ValueToString(saniObject.DefaultWallDistance) + "," +
+                    "   LayingHeight = " + ValueToString(saniObject.LayingHeight) + "," +
                     "   Visible = " + saniObject.Visible.ToString() + "," +
                     "   [Updated] = " + updated;
 
@@ -623,15 +624,15 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [Price] SET " +
-                    "   Price =  " + GetSqlValue(price) + " WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
+                    "   Price =  " + ValueToString(price) + " WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
 
                 cmd.ExecuteNonQuery();
 
                 cmd.CommandText = @"UPDATE [Object] SET " +
-                   "  Modified =  " + jmx + " WHERE ObjectID = " + objectID;
+                   "  Modified =  " + TrueValueIndicator + " WHERE ObjectID = " + objectID;
 
                 cmd.ExecuteNonQuery();
 
@@ -667,7 +668,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [Price] SET " +
                     "   EAN = '" + EscapeSqlText(EAN) + "' WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
@@ -677,7 +678,7 @@ namespace Priteza.Framework.DB.Sani
                 // On Object, the EAN is written only when its OrderNumber equals the given one.
                 // Objects whose main order number differs keep their EAN.
                 cmd.CommandText = @"UPDATE [Object] SET " +
-                   "  Modified =  " + jmx + ", " +
+                   "  Modified =  " + TrueValueIndicator + ", " +
                    "  EAN = '" + EscapeSqlText(EAN) + "' WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
 
                 cmd.ExecuteNonQuery();
@@ -715,16 +716,16 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [Price] SET " +
-                    "   Price =  " + GetSqlValue(price) + ", " +
+                    "   Price =  " + ValueToString(price) + ", " +
                    "   EAN = '" + EscapeSqlText(EAN) + "' WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
 
                 cmd.ExecuteNonQuery();
 
                 cmd.CommandText = @"UPDATE [Object] SET " +
-                   "  Modified =  " + jmx + ", " +
+                   "  Modified =  " + TrueValueIndicator + ", " +
                    "  EAN =  '" + EscapeSqlText(EAN) + "' WHERE ObjectID = " + objectID + " AND OrderNumber = '" + EscapeSqlText(orderNumber) + "' ";
 
                 cmd.ExecuteNonQuery();
@@ -753,7 +754,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"UPDATE [VariationGroup] SET " +
                     "   DefaultVariationID = " + variationGroup.DefaultVariationID + "," +
@@ -787,7 +788,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
 
                 // [Lenght] is the column name as it exists in the table.
@@ -822,7 +823,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = " UPDATE OrderNumberPart SET OrderNumberPart = '" + EscapeSqlText(orderNumberPart.PartValue) + "' WHERE OrderNumberPartID = " + orderNumberPart.OrderNumberPartID;
 
@@ -852,7 +853,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 //parameters
                 OleDbParameter description = new OleDbParameter("@Description", OleDbType.VarChar);
@@ -899,13 +900,13 @@ namespace Priteza.Framework.DB.Sani
                     "'" + EscapeSqlText(saniObject.OrderNumber) + "', " +
                     name + ", " +
                     description + "," +
-                    GetSqlValue(saniObject.Width) + "," +
-                    GetSqlValue(saniObject.Height) + "," +
-                    GetSqlValue(saniObject.Thickness) + "," +
-                    GetSqlValue(saniObject.MountingHeight) + "," +
-                    GetSqlValue(saniObject.MountingPivotLocation) + "," +
-                    GetSqlValue(saniObject.DefaultWallDistance) + "," +
-                    GetSqlValue(saniObject.LayingHeight) + "," +
+                    ValueToString(saniObject.Width) + "," +
+                    ValueToString(saniObject.Height) + "," +
+                    ValueToString(saniObject.Thickness) + "," +
+                    ValueToString(saniObject.MountingHeight) + "," +
+                    ValueToString(saniObject.MountingPivotLocation) + "," +
+                    ValueToString(saniObject.DefaultWallDistance) + "," +
+                    ValueToString(saniObject.LayingHeight) + "," +
                     saniObject.Visible.ToString() + ", '" +
                     EscapeSqlText(saniObject.IntegrationOriginalFileName) + "', " +
                     created + ", " + created + ", '" + EscapeSqlText(saniObject.DrametroObjectID) + "' ";
@@ -950,7 +951,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = "INSERT INTO Geometry ([Data], DoubleSide, CastShadow  ";
                 // DataLocationTypeID exists only from structure version 1.7 on.
@@ -968,7 +969,7 @@ namespace Priteza.Framework.DB.Sani
                 // External storage is used only when it is requested and the structure is at least
                 // version 1.7. Otherwise the data is kept in the Data column even if external
                 // storage was asked for.
-                if (saniGeometry.GeometryLocationTypeID == (uint)GeometryDataLocationTypes.ExternalCommonDevice && DBInfo.Version >= new Version(1, 7))
+                if (saniGeometry.GeometryLocationTypeID == (uint)SaniGeometry.GeometryLocationTypes.FilesInDbFolder && DBInfo.Version >= new Version(1, 7))
                 {
                     // For external storage the Data column is set to NULL, and the mesh is written
                     // to a file after the row exists.
@@ -1002,7 +1003,7 @@ namespace Priteza.Framework.DB.Sani
                     // DB, whatever the object requested.
                     if (!isExternal)
                     {
-                        geometryLocationTypeId = (uint) GeometryDataLocationTypes.DB;
+                        geometryLocationTypeId = (uint) SaniGeometry.GeometryLocationTypes.DatabaseTable;
                     }
                     cmd.CommandText += ", " + geometryLocationTypeId.ToString();
                 }
@@ -1064,7 +1065,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"INSERT INTO OrderNumberSchema ([ObjectID], VariationGroupID, [Position], [Lenght]) " +
                     " VALUES ( " + orderNumberSchema.SaniObjectID + ", " + orderNumberSchema.VariationGroupID + "," +
@@ -1103,7 +1104,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 cmd.CommandText = @"INSERT INTO OrderNumberPart ([ObjectID], VariationGroupID, VariationID, OrderNumberPart) " +
                     " VALUES ( " + orderNumberPart.SaniObjectID + ", " +
@@ -1137,7 +1138,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 // variationPartIDs is stored as given, as a single text value.
                 cmd.CommandText = @"INSERT INTO OrderNumberToVariationParts ([ObjectID], OrderNumber, OrderNumberPartIDs) " +
@@ -1170,7 +1171,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand cmd = jmy.CreateCommand();
+                DbCommand cmd = m_saniConnection.CreateCommand();
 
                 //
                 // Make souce stream

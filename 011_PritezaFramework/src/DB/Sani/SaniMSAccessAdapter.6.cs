@@ -9,7 +9,6 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.Properties;
 
 
 namespace Priteza.Framework.DB.Sani
@@ -30,13 +29,21 @@ namespace Priteza.Framework.DB.Sani
             return name;
         }
 
+        /// <summary>
+        /// Writes a number as an SQL literal, always with a decimal point whatever the UI culture.
+        /// </summary>
+        private static string ValueToString(double value)
+        {
+            return value.ToString(System.Globalization.CultureInfo.InvariantCulture);
+        }
+
         // --------------------------------------------Insertion------------------------------------
         public int InsertEffect(SaniEffect saniEffect)
         {
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 var bf = new BinaryFormatter();
                 var ms = new MemoryStream();
                 bf.Serialize(ms, saniEffect.Parameters);
@@ -54,7 +61,7 @@ namespace Priteza.Framework.DB.Sani
 
                 // The new ID must be read on the same open connection, right after the insert and
                 // before CloseConnection. Reading it after closing would not return this row's ID.
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 saniEffect.SetEffectID(id);
 
                 // The ID is kept as uint inside the model and cast to int for the interface. A
@@ -127,7 +134,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 
                 var serializingData = saniMaterial.Material.ToShortBinaryForm(false);
                 var serializationData = new OleDbParameter("@SerializationData", OleDbType.VarBinary, serializingData.Length);
@@ -147,7 +154,7 @@ namespace Priteza.Framework.DB.Sani
 
                 Command.ExecuteNonQuery();
 
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 saniMaterial.SetMaterialID(id);
 
                 return (int)id;
@@ -217,7 +224,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 var serializingData = saniMaterial.Material.ToShortBinaryForm(false);
                 var serializationData = new OleDbParameter("@SerializationData", OleDbType.VarBinary, serializingData.Length);
@@ -278,7 +285,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 Command.CommandText = "Update [Material] SET "
                                     + $"  [Name] =  {AddTextParameter(Command, "@Name", mater.Name)}" 
@@ -304,7 +311,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 var bf = new BinaryFormatter();
                 var ms = new MemoryStream();
@@ -343,7 +350,7 @@ namespace Priteza.Framework.DB.Sani
                     effectID = objectPart.SaniEffect.EffectID;
                 }
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 // The geometry and the material must already have IDs from earlier inserts.
                 // SaniGeometry and SaniMaterial are read without a null check.
                 Command.CommandText = $"INSERT INTO ObjectPart (ObjectID, [Name], GeometryID, MaterialID, EffectID ) "
@@ -351,7 +358,7 @@ namespace Priteza.Framework.DB.Sani
 
                 Command.ExecuteNonQuery();
 
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 objectPart.SetObjectPartID(id);
 
                 return (int)id;
@@ -371,7 +378,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 int type = (int)objectPartGroup.Type;
 
@@ -391,7 +398,7 @@ namespace Priteza.Framework.DB.Sani
 
                 // The group ID is set on the object before the link rows are written, so each link
                 // can refer to it.
-                uint objectPartGroupID = GetLastCommandID(Command);
+                uint objectPartGroupID = SelectIdentity(Command);
                 objectPartGroup.SetID(objectPartGroupID);
                 // Clears @Name so it does not bind to the link inserts, which have no parameters.
                 Command.Parameters.Clear();
@@ -431,7 +438,7 @@ namespace Priteza.Framework.DB.Sani
                 Vector3D vx = connectionPoint.OrtX;
                 Vector3D vz = connectionPoint.OrtZ;
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [ConnectionPoint] (ConnectionPointTypeID, LocationX, LocationY, LocationZ, "
                                     + " Vector1X, Vector1Y, Vector1Z, Vector2X, Vector2Y, Vector2Z ) "
                       + $" VALUES ( {(int)connectionPoint.Type},{ValueToString(loc.X)}, {ValueToString(loc.Y)}, {ValueToString(loc.Z)}, "
@@ -440,7 +447,7 @@ namespace Priteza.Framework.DB.Sani
 
                 Command.ExecuteNonQuery();
                 
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 connectionPoint.SetConnectionPointID(id);
                 return (int)id;
 
@@ -475,7 +482,7 @@ namespace Priteza.Framework.DB.Sani
                     connectionPointID = internalObjectConnection.ConnectionPoint.ConnectionPointID;
                 }
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [InternalObjectConnection] (InternalObjectConnectionTypeID, ObjectPartGroupID, ConnectionPointID, "
                                     + "   VariationGroupID, ObjectID ) "
                       + $" VALUES ( {(int)internalObjectConnection.ConnectionType }, {internalObjectConnection.ObjectPartGroupID}, {connectionPointID}, "
@@ -483,7 +490,7 @@ namespace Priteza.Framework.DB.Sani
 
                 Command.ExecuteNonQuery();
                 
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 internalObjectConnection.SetID(id);
                 return (int)id;
             }
@@ -508,13 +515,13 @@ namespace Priteza.Framework.DB.Sani
                 InsertConnectionPoint(objectConnection.ConnectionPoint);
                 uint connectionPointID = objectConnection.ConnectionPoint.ConnectionPointID;
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [ObjectConnection] (ObjectID, ConnectionPointID, ObjectConnectionTypeID ) "
                       + $" VALUES ( {objectConnection.SaniObjectID}, {connectionPointID}, {(int)objectConnection.Type} )";
 
                 Command.ExecuteNonQuery();
                 
-                uint id = GetLastCommandID(Command);
+                uint id = SelectIdentity(Command);
                 objectConnection.SetObjectConnectionID(id);
                 return (int)id;
             }
@@ -538,13 +545,13 @@ namespace Priteza.Framework.DB.Sani
             {
                 string priceS = ValueToString(price);
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [Price] ([ObjectID], OrderNumber, [Price], [Currency] ) "
                 + $" VALUES ( {objectID}, {AddTextParameter(Command, "@OrderNumber", orderNumber)}, {priceS}, {AddTextParameter(Command, "@Currency", currency.Code)}  )";
 
                 Command.ExecuteNonQuery();
 
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -567,7 +574,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 // This records the EAN as a price row with price 0 and the default currency.
                 Command.CommandText = " INSERT INTO [Price] ([ObjectID], OrderNumber, [Price], [Currency], [EAN] ) "
                                     + $" VALUES ( {objectID}, {AddTextParameter(Command, "@OrderNumber", orderNumber)}, 0, {AddTextParameter(Command, "@Currency", Currency.Default.Code)}, {AddTextParameter(Command, "@EAN", EAN)}  )";
@@ -578,12 +585,12 @@ namespace Priteza.Framework.DB.Sani
                 Command.Parameters.Clear();
                 // The object row is updated only when both ObjectID and OrderNumber match. The
                 // parameter order @EAN then @OrderNumber follows the text.
-                Command.CommandText = "UPDATE [Object] SET " + $" Modified =  {jmx},"
+                Command.CommandText = "UPDATE [Object] SET " + $" Modified =  {TrueValueIndicator},"
                                     + $"  EAN = {AddTextParameter(Command, "@EAN", EAN)} WHERE ObjectID = {objectID}" + $" AND OrderNumber = {AddTextParameter(Command, "@OrderNumber", orderNumber)} ";
                 Command.ExecuteNonQuery();
 
                 // This reads the last ID after the UPDATE, not directly after the INSERT.
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -607,17 +614,17 @@ namespace Priteza.Framework.DB.Sani
             {
                 string priceS = ValueToString(price);
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [Price] ([ObjectID], OrderNumber, [Price], [Currency], [EAN] ) "
                                     + $" VALUES ( {objectID}, {AddTextParameter(Command, "@OrderNumber", orderNumber)}, {priceS}, {AddTextParameter(Command, "@Currency", currency.Code)}, {AddTextParameter(Command, "@EAN", EAN)}  )";
                 Command.ExecuteNonQuery();
 
                 Command.Parameters.Clear();
-                Command.CommandText = "UPDATE [Object] SET " + $" Modified =  {jmx},  EAN =  {AddTextParameter(Command, "@EAN", EAN)} WHERE ObjectID = {objectID}"
+                Command.CommandText = "UPDATE [Object] SET " + $" Modified =  {TrueValueIndicator},  EAN =  {AddTextParameter(Command, "@EAN", EAN)} WHERE ObjectID = {objectID}"
                                     + $" AND OrderNumber = {AddTextParameter(Command, "@OrderNumber", orderNumber)} ";
                 Command.ExecuteNonQuery();
 
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -639,7 +646,7 @@ namespace Priteza.Framework.DB.Sani
             bool contains = false;
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = $"SELECT * FROM [Price] WHERE ObjectID = {objectID} AND OrderNumber = {AddTextParameter(Command, "@OrderNumber", orderNumber)}";
                 using (var reader = Command.ExecuteReader())
                 {
@@ -670,12 +677,12 @@ namespace Priteza.Framework.DB.Sani
                     InsertMaterial(materialVariationItem.SaniMaterial);
                 }
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [Variation] (Description, VariationTypeID, MaterialID) "
                      + $" VALUES ( {AddTextParameter(Command, "@Description", materialVariationItem.Description)}, {(int)materialVariationItem.VariationType}, {materialVariationItem.SaniMaterial.MaterialID} )";
                 Command.ExecuteNonQuery();
 
-                uint variationID = GetLastCommandID(Command);
+                uint variationID = SelectIdentity(Command);
                 materialVariationItem.SetVariationID(variationID);
 
                 return (int)variationID;
@@ -698,12 +705,12 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [DependentVariation] (ObjectID, Root, ParentVariationGroupID, ParentVariationID, DependVariationGroupID, DependVariationID ) "
                    + $" VALUES ( {dependentVariation.ObjectID}, {dependentVariation.Root.ToString()}, {dependentVariation.ParentVariationGroupID}, {dependentVariation.ParentVariationItemID}, {dependentVariation.DependedVariationGroupID}, {dependentVariation.DependedVariationItemID}) ";
                 Command.ExecuteNonQuery();
 
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -722,13 +729,13 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " UPDATE [DependentVariation] "
                   + $"SET  DependVariationGroupID = {dependVariationGroupID}, " + $" DependVariationID  = {dependedVariationItemID}"
                   + $"  WHERE DependentVariationID = {dependentVariationID}";
                 Command.ExecuteNonQuery();
 
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -745,7 +752,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " UPDATE [DependentVariation] "
                   + $"SET  ParentVariationID = {dependentVariation.ParentVariationItemID}, "
                   + $" DependVariationGroupID = {dependentVariation.DependedVariationGroupID}, "
@@ -753,7 +760,7 @@ namespace Priteza.Framework.DB.Sani
                   + $"  WHERE DependentVariationID = {dependentVariation.ID}";
                 Command.ExecuteNonQuery();
 
-                return (int)GetLastCommandID(Command);
+                return (int)SelectIdentity(Command);
             }
             catch (OleDbException exc)
             {
@@ -774,7 +781,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " DELETE FROM [DependentVariation] "
                   + $"  WHERE ParentVariationGroupID = {parentVarGroupID} AND objectID = {saniObjectID}";
 
@@ -795,7 +802,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " DELETE FROM [DependentVariation] "
                   + $"  WHERE dependentVariationID = {dependentVariationID}";
 
@@ -822,9 +829,9 @@ namespace Priteza.Framework.DB.Sani
                 // The material is saved before the variation row that refers to its MaterialID.
                 UpdateMaterial(materialVariationItem.SaniMaterial);
 
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " UPDATE [Variation] "
-                  + $"SET  Description = {AddTextParameter(Command, "@Description", materialVariationItem.Description)} , " + $" VariationTypeID = {(int)VariationType.Geometry}, " + $" MaterialID = {materialVariationItem.SaniMaterial.MaterialID}"
+                  + $"SET  Description = {AddTextParameter(Command, "@Description", materialVariationItem.Description)} , " + $" VariationTypeID = {(int)materialVariationItem.VariationType}, " + $" MaterialID = {materialVariationItem.SaniMaterial.MaterialID}"
                   + $" WHERE VariationID = {materialVariationItem.VariationID}";
                 Command.ExecuteNonQuery();
 
@@ -845,16 +852,16 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [VariationGroup] (Description, VariationTypeID, StringID, DefaultVariationID ) "
                      + $" VALUES ( {AddTextParameter(Command, "@Description", materialVariationGroup.Description)}, {(int)materialVariationGroup.VariationType}, {AddTextParameter(Command, "@StringID", materialVariationGroup.StringID)}, {materialVariationGroup.DefaultVariationID} )";
                 Command.ExecuteNonQuery();
 
                 // The group ID is set before the items are linked, so each VariationToGroup row
                 // can use it.
-                uint materialVarGroupID = GetLastCommandID(Command);
+                uint materialVarGroupID = SelectIdentity(Command);
                 materialVariationGroup.SetVariationGroupID(materialVarGroupID);
-                MaterialVariationItem[] materialVariations = materialVariationGroup.MaterialVariations;
+                var materialVariations = materialVariationGroup.MaterialVariations;
 
                 foreach (MaterialVariationItem materVar in materialVariations)
                 {
@@ -908,16 +915,16 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
                 Command.CommandText = " INSERT INTO [VariationGroup] (Description, VariationTypeID, DefaultVariationID) "
                      + $" VALUES ( {AddTextParameter(Command, "@Description", geometryVariationGroup.Description)}, {(int)geometryVariationGroup.VariationType}, {geometryVariationGroup.DefaultVariationID} )";
                 Command.ExecuteNonQuery();
 
-                uint geomVarGroupID = GetLastCommandID(Command);
+                uint geomVarGroupID = SelectIdentity(Command);
                 geometryVariationGroup.SetVariationGroupID(geomVarGroupID);
                 // The link inserts below take no parameters, so @Description must not stay bound.
                 Command.Parameters.Clear();
-                GeometryVariationItem[] geometryVariations = geometryVariationGroup.GeometryVariations;
+                var geometryVariations = geometryVariationGroup.GeometryVariations;
 
                 foreach (GeometryVariationItem geomVar in geometryVariations)
                 {
@@ -954,7 +961,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 if (geometryVariationItem.VariationID == 0)
                 {
@@ -985,7 +992,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand Command = jmy.CreateCommand();
+                DbCommand Command = m_saniConnection.CreateCommand();
 
                 if (materialVariationItem.VariationID == 0)
                 {

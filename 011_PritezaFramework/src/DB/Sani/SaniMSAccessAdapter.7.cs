@@ -33,7 +33,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
                 // Without animation properties, the AnimationID column is set to 0, which is the
                 // value the readers treat as "no animation".
@@ -86,7 +86,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = this.jmy.CreateCommand(); 
+                DbCommand command = this.m_saniConnection.CreateCommand(); 
 
                 command.CommandText = " UPDATE ObjectPartGroup SET " +
                 " [Name]  =  @name WHERE ObjectPartGroupID = " + objectPartGroup.ObjectPartGroupID;
@@ -118,7 +118,7 @@ namespace Priteza.Framework.DB.Sani
             this.OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                
                 // OLE DB binds parameters by position. @name is added first because its
                 // placeholder comes first, and any @effectID parameter must come after it.
@@ -168,7 +168,7 @@ namespace Priteza.Framework.DB.Sani
             var result = new List<int>();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = "SELECT ObjectID " +
                                       "FROM [Object] " +
                                       "WHERE OrderNumber = @orderNumber";
@@ -209,7 +209,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = jmy.CreateCommand();
+                DbCommand command = m_saniConnection.CreateCommand();
                 command.CommandText = "SELECT ObjectID" +
                 " FROM [Object] WHERE EAN = @ean";
                 AddTextParameter(command, "@ean", ean);
@@ -248,14 +248,14 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
                 command.CommandText = " UPDATE Geometry SET ";
 
                 // Geometry goes to a file only when its location type is File and the database is
                 // version 1.7 or later. Otherwise the serialized bytes are stored inline in the
                 // Data column.
-                if ((GeometryLocationTypes)objectPart.SaniGeometry.GeometryLocationTypeID == GeometryLocationTypes.File &&
+                if ((SaniGeometry.GeometryLocationTypes)objectPart.SaniGeometry.GeometryLocationTypeID == SaniGeometry.GeometryLocationTypes.FilesInDbFolder &&
                     DBInfo.Version >= new Version(1, 7))
                 {
                     // With file storage the Data column is set to NULL, so the file is the only
@@ -337,7 +337,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
                 // Sets the flag on every geometry used by any part of the object. An object with
                 // no parts changes nothing.
@@ -367,7 +367,7 @@ namespace Priteza.Framework.DB.Sani
             {
                 // Sets which variation is the default of the group. The variation is not checked
                 // for being a member of the group.
-                DbCommand command = this.jmy.CreateCommand(); 
+                DbCommand command = this.m_saniConnection.CreateCommand(); 
 
                 command.CommandText = "UPDATE [VariationGroup] SET     DefaultVariationID = "  + defaultVariationItemID +
                     " WHERE VariationGroupID = "+ variationGroupID;
@@ -401,7 +401,7 @@ namespace Priteza.Framework.DB.Sani
             {
    
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // The group row and then its part links are deleted. The Animation row is removed
                 // only for RandomParts groups that have animation properties.
                 command.CommandText = " DELETE FROM ObjectPartGroup " +
@@ -412,7 +412,7 @@ namespace Priteza.Framework.DB.Sani
                 command.CommandText = "DELETE FROM ObjectPartToGroup WHERE ObjectPartGroupID = " + objectPartGroup.ObjectPartGroupID;
                 command.ExecuteNonQuery();
 
-                if (objectPartGroup.Type == ObjectPartGroupTypes.RandomParts && objectPartGroup.AnimationProperties != null)
+                if (objectPartGroup.Type == ObjectPartGroupTypes.Animation && objectPartGroup.AnimationProperties != null)
                 {
                     command.CommandText = "DELETE FROM Animation WHERE AnimationID = " + objectPartGroup.AnimationProperties.AnimationPropertiesID;
                     command.ExecuteNonQuery();
@@ -442,13 +442,13 @@ namespace Priteza.Framework.DB.Sani
             {
 
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
                 // The geometry file is removed only for version 1.7 or later databases and only
                 // when the part has geometry. Older databases have no geometry files.
                 if (DBInfo.Version >= new Version(1, 7) && objectPart.SaniGeometry != null)
                 {
-                    RemoveGeometryFile(objectPart);
+                    DeleteGeomrtry(objectPart);
                 }
 
 
@@ -500,7 +500,7 @@ namespace Priteza.Framework.DB.Sani
             var result = new List<ObjectPartGroup>();
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // The LEFT JOIN yields one row per part of each group, and a group with no parts
                 // yields a single row whose ObjectPartID is NULL. Rows are folded back into one
                 // ObjectPartGroup per ID below.
@@ -614,7 +614,7 @@ namespace Priteza.Framework.DB.Sani
             ObjectPartGroup objectPartGroup = null;
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = " SELECT *  " +
                     " FROM ObjectPartGroup   " +                   
                     " WHERE ObjectPartGroup.ObjectPartGroupID = " + objectPartGroupID;
@@ -695,7 +695,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = " SELECT ConnectionPoint.*   " +
                     " FROM  ConnectionPoint " +
                     " WHERE ConnectionPointID =  " + connectionPointID;
@@ -766,7 +766,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
 
                 // Only one owner column is filled, according to the variation type. The other
@@ -789,7 +789,7 @@ namespace Priteza.Framework.DB.Sani
                 command.Parameters.Clear();
 
                 // The new ID is read on the same command and connection right after the insert.
-                var variationID = GetLastVariationIDInsertedAccess(command);
+                var variationID = SelectIdentity(command);
 
                 geometryVariationItem.SetVariationID(variationID);
 
@@ -821,25 +821,25 @@ namespace Priteza.Framework.DB.Sani
             {
                 var animationTypeID = (int)objectAnimation.Type;
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = " INSERT INTO [Animation] (AnimationTypeID, LocationX, LocationY, LocationZ, " +
                     " RotVectorX, RotVectorY, RotVectorZ, MinAngle, MaxAngle, ParentAnimationID )" +
                     " VALUES ( " + animationTypeID + "," +
-                    ToString(objectAnimation.PosX) + ", " +
-                    ToString(objectAnimation.PosY) + ", " +
-                    ToString(objectAnimation.PosZ) + ", " +
-                    ToString(objectAnimation.RotVector.X) + ", " +
-                    ToString(objectAnimation.RotVector.Y) + ", " +
-                    ToString(objectAnimation.RotVector.Z) + ", " +
-                    ToString(objectAnimation.MinAngle) + ", " +
-                    ToString(objectAnimation.MaxAngle) + ", " +
+                    ValueToString(objectAnimation.PosX) + ", " +
+                    ValueToString(objectAnimation.PosY) + ", " +
+                    ValueToString(objectAnimation.PosZ) + ", " +
+                    ValueToString(objectAnimation.RotVector.X) + ", " +
+                    ValueToString(objectAnimation.RotVector.Y) + ", " +
+                    ValueToString(objectAnimation.RotVector.Z) + ", " +
+                    ValueToString(objectAnimation.MinAngle) + ", " +
+                    ValueToString(objectAnimation.MaxAngle) + ", " +
                     objectAnimation.ParetntAnimationPropertiesID + " )";
 
                 command.ExecuteNonQuery();
 
                 // Reads the AnimationID generated by this insert through the same helper used for
                 // variations. The ID is then stored on the object.
-                var objectAnimationID = GetLastVariationIDInsertedAccess(command);
+                var objectAnimationID = SelectIdentity(command);
 
                 objectAnimation.SetID(objectAnimationID);
 
@@ -864,18 +864,18 @@ namespace Priteza.Framework.DB.Sani
             {
                 var animationTypeID = (int)objectAnimation.Type;
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // Every animation column is overwritten, including ParentAnimationID, for the row
                 // with AnimationPropertiesID.
                 command.CommandText = "UPDATE [Animation] Set AnimationTypeID = " + animationTypeID + ", "
-                  + "LocationX = " + ToString(objectAnimation.PosX) + ", "
-                    + "LocationY = " + ToString(objectAnimation.PosY) + ", "
-                     + "LocationZ = " + ToString(objectAnimation.PosZ) + ", "
-                      + "RotVectorX = " + ToString(objectAnimation.RotVector.X) + ", "
-                       + "RotVectorY = " + ToString(objectAnimation.RotVector.Y) + ", "
-                        + "RotVectorZ = " + ToString(objectAnimation.RotVector.Z) + ", "
-                         + "MinAngle = " + ToString(objectAnimation.MinAngle) + ", "
-                          + "MaxAngle = " + ToString(objectAnimation.MaxAngle) + ", "
+                  + "LocationX = " + ValueToString(objectAnimation.PosX) + ", "
+                    + "LocationY = " + ValueToString(objectAnimation.PosY) + ", "
+                     + "LocationZ = " + ValueToString(objectAnimation.PosZ) + ", "
+                      + "RotVectorX = " + ValueToString(objectAnimation.RotVector.X) + ", "
+                       + "RotVectorY = " + ValueToString(objectAnimation.RotVector.Y) + ", "
+                        + "RotVectorZ = " + ValueToString(objectAnimation.RotVector.Z) + ", "
+                         + "MinAngle = " + ValueToString(objectAnimation.MinAngle) + ", "
+                          + "MaxAngle = " + ValueToString(objectAnimation.MaxAngle) + ", "
                            + "ParentAnimationID = " + objectAnimation.ParetntAnimationPropertiesID
                             + " WHERE AnimationID = " + objectAnimation.AnimationPropertiesID;
 
@@ -916,7 +916,7 @@ namespace Priteza.Framework.DB.Sani
             AnimationProperties  objectAnimation = null;
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = " SELECT AnimationTypeID, LocationX, LocationY, LocationZ, " +
                     " RotVectorX, RotVectorY, RotVectorZ, MinAngle, MaxAngle, ParentAnimationID  " +
                   " FROM [Animation] WHERE AnimationID = " + animationPropertiesID;
@@ -974,15 +974,15 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = "DELETE  FROM Series" + " WHERE SeriesID = " + series.SeriesID;
                 command.ExecuteNonQuery();
 
-                // Keeps the SaniSeriesTable cache in step with the deleted row. A missing key is
+                // Keeps the m_Series cache in step with the deleted row. A missing key is
                 // skipped.
-                if (SaniSeriesTable.ContainsKey(series.SeriesID))
+                if (m_Series.ContainsKey(series.SeriesID))
                 {
-                    SaniSeriesTable.Remove(series.SeriesID);
+                    m_Series.Remove(series.SeriesID);
                 }
             }
             catch (OleDbException ex)
@@ -1007,14 +1007,14 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = "DELETE FROM SeriesGroup" + " WHERE SeriesGroupID = " + seriesGrouyp.SeriesGroupID;
                 command.ExecuteNonQuery();
 
-                // Keeps the SaniSeriesGroupTable cache in step with the deleted row.
-                if (SaniSeriesGroupTable.ContainsKey(seriesGrouyp.SeriesGroupID))
+                // Keeps the m_SeriesGroups cache in step with the deleted row.
+                if (m_SeriesGroups.ContainsKey(seriesGrouyp.SeriesGroupID))
                 {
-                    SaniSeriesGroupTable.Remove(seriesGrouyp.SeriesGroupID);
+                    m_SeriesGroups.Remove(seriesGrouyp.SeriesGroupID);
                 }
 
             }
@@ -1042,7 +1042,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // Only the link between the variation and this group is deleted. The variation
                 // stays and can still be used by other groups.
                 command.CommandText = "DELETE FROM VariationToGroup WHERE VariationID = " + variationID
@@ -1075,7 +1075,7 @@ namespace Priteza.Framework.DB.Sani
                 // material ID could no longer be found.
                 MaterialVariationItem materialVariationItem = GetMaterialVariationItem(variationItemID);
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
 
 
 
@@ -1130,7 +1130,7 @@ namespace Priteza.Framework.DB.Sani
             {
 
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = "DELETE  FROM [Material] WHERE MaterialID = " + materialID;
                 command.ExecuteNonQuery();
             }
@@ -1156,7 +1156,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = "DELETE FROM Geometry WHERE Geometry.GeometryID = " + geometryID;
                 command.ExecuteNonQuery();
 
@@ -1182,7 +1182,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 command.CommandText = "DELETE  FROM [Effect] WHERE EffectID = " + effectID;
                 command.ExecuteNonQuery();
             }
@@ -1210,7 +1210,7 @@ namespace Priteza.Framework.DB.Sani
             try
             {
 
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // The group and all of its variation links are removed. The variations themselves
                 // remain.
                 command.CommandText = "DELETE FROM VariationGroup WHERE VariationGroupID = " + variationGroup.VariationGroupID;
@@ -1231,21 +1231,5 @@ namespace Priteza.Framework.DB.Sani
         }
         #endregion
         #endregion
-
-        /// <summary>
-        /// AddTextParameter
-        /// </summary>
-        /// <param name="command">command</param>
-        /// <param name="parameterName">parameterName</param>
-        /// <param name="value">value</param>
-        static void AddTextParameter(DbCommand command, string parameterName, string value)
-        {
-            // A null value is stored as an empty string, so text columns written through this
-            // helper never receive NULL.
-            var parameter = command.CreateParameter();
-            parameter.ParameterName = parameterName;
-            parameter.Value = value ?? string.Empty;
-            command.Parameters.Add(parameter);
-        }
     }
 }

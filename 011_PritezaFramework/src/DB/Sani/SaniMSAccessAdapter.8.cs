@@ -50,7 +50,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "DELETE FROM OrderNumberSchema WHERE OrderNumberSchemaID = " + orderNumberSchemaID;
                 dbCommand.ExecuteNonQuery();
 
@@ -80,7 +80,7 @@ namespace Priteza.Framework.DB.Sani
             {
                 // Order number parts are removed before the schemas for the same ObjectID. Both
                 // deletes use the same command and the same open connection.
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = "DELETE FROM OrderNumberPart WHERE ObjectID = " + objectID;
                 dbCommand.ExecuteNonQuery();
 
@@ -119,7 +119,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 // With no WHERE clause, this removes the variation parts of every object in the
                 // database.
                 dbCommand.CommandText = "DELETE FROM OrderNumberToVariationParts ";
@@ -241,7 +241,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "Create Table DependentVariation " +
@@ -309,7 +309,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 //2013.12.15
@@ -353,7 +353,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "Create Table OrderNumberToVariationParts " +
@@ -390,7 +390,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
 
@@ -422,7 +422,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 // SeriesGroupID is added to Series before the group table is rebuilt. Existing
@@ -471,7 +471,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "ALTER TABLE Material ADD NormalMap VarChar(255) ";
@@ -504,7 +504,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "ALTER TABLE Geometry ADD DataLocationTypeID Number ";
@@ -545,7 +545,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "ALTER TABLE [Price] ADD EAN VarChar(255) ";
@@ -575,7 +575,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 // One ALTER adds all three deep-link columns, so they are created together or not
@@ -607,7 +607,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "ALTER TABLE [Info] ADD LastCompactSize NUMBER ";
@@ -637,7 +637,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 string SQLString;
 
                 SQLString = "ALTER TABLE Material ADD AmbientOcclusionMap VarChar(255) ";
@@ -673,7 +673,7 @@ namespace Priteza.Framework.DB.Sani
             OpenConnection();
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 OleDbParameter paramObjectID = new OleDbParameter("@objectID", OleDbType.Numeric);
                 OleDbParameter paramSeriesID = new OleDbParameter("@seriesID", OleDbType.Numeric);
 
@@ -718,7 +718,7 @@ namespace Priteza.Framework.DB.Sani
             HashSet<uint> seriesIds = new HashSet<uint>();
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
 
                 dbCommand.CommandText = " SELECT ObjectToSeries.SeriesID FROM "
                     + "  ObjectToSeries " +
@@ -767,7 +767,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand command = this.jmy.CreateCommand();
+                DbCommand command = this.m_saniConnection.CreateCommand();
                 // Only the one object-to-series pair is removed; the object's other series
                 // memberships stay.
                 command.CommandText = "DELETE FROM  ObjectToSeries WHERE ObjectID =" + objectId + " AND SeriesID =" + seriesId;
@@ -792,7 +792,7 @@ namespace Priteza.Framework.DB.Sani
             List<uint> objectIDs = new List<uint>();
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 // GROUP BY returns each ObjectID only once, even if several of its part groups
                 // have an animation.
                 dbCommand.CommandText = "SELECT ObjectID FROM ObjectPartGroup WHERE AnimationID > 0 GROUP BY ObjectID";
@@ -829,7 +829,7 @@ namespace Priteza.Framework.DB.Sani
             List<uint> objectIDs = new List<uint>();
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 // An object appears only once even when several of its connections match both the
                 // point type and the connection type. The enum values are written into the SQL as
                 // their integer values.
@@ -868,8 +868,8 @@ namespace Priteza.Framework.DB.Sani
         public void Dispose()
         {
             // Setting the connection to null makes a second Dispose call do nothing.
-            jmy?.Dispose();
-            jmy = null;
+            m_saniConnection?.Dispose();
+            m_saniConnection = null;
         }
 
         #endregion
@@ -888,7 +888,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
 
                 DbParameter paramDefaultOrderNumberPart = dbCommand.CreateParameter();
                 paramDefaultOrderNumberPart.ParameterName = "@defaultOrderNumberPart";
@@ -953,7 +953,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = sqlCommandText;
 
                 using (DbDataReader dataReader = dbCommand.ExecuteReader())
@@ -1013,7 +1013,7 @@ namespace Priteza.Framework.DB.Sani
 
             try
             {
-                DbCommand dbCommand = jmy.CreateCommand();
+                DbCommand dbCommand = m_saniConnection.CreateCommand();
                 dbCommand.CommandText = sqlCommandText;
 
                 using (DbDataReader dataReader = dbCommand.ExecuteReader())

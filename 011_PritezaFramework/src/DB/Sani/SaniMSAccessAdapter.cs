@@ -14,10 +14,11 @@ using System.Threading.Tasks;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Sani;
+using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Price;
 using Priteza.Framework.Diagnostics;
 using System.Data.Common;
-using Application = Priteza.Datamodel.Application;
+using Microsoft.Office.Interop.Access.Dao;
 
 namespace Priteza.Framework.DB.Sani
 {
@@ -71,7 +72,7 @@ namespace Priteza.Framework.DB.Sani
                 }
             }
             
-            var str = ApplicationPlatform.GetDatabaseProvider(false) + "Data Source=" + path + "; Jet OLEDB:Database Password= " + this.jmz;
+            var str = ApplicationPlatform.GetDatabaseProvider(false) + "Data Source=" + path + "; Jet OLEDB:Database Password= " + this._lastConnectionString;
             if (exclusive)
             {
                 // Mode=12 requests exclusive sharing, so no other connection can open the file at
@@ -102,7 +103,7 @@ namespace Priteza.Framework.DB.Sani
         /// </summary>
         private DbConnection OpenConnectionInternal()
         {
-            lock (JkydyJkydy)
+            lock (lockObject)
             {
                 this.m_openCount++;
             }
@@ -178,7 +179,7 @@ namespace Priteza.Framework.DB.Sani
         /// </summary>
         public void CloseConnectionImmediately()
         {
-            lock (this.JkydyJkydy)
+            lock (this.lockObject)
             {
                 this.m_openCount = 0;
             }
@@ -210,7 +211,7 @@ namespace Priteza.Framework.DB.Sani
         /// </summary>
         public virtual void CloseConnection()
         {
-            lock (this.JkydyJkydy)
+            lock (this.lockObject)
             {
                 this.m_openCount--;
             }
@@ -280,7 +281,7 @@ namespace Priteza.Framework.DB.Sani
                 // Each platform uses a different engine. On any platform other than Classic or
                 // Lite, the method returns here, after the backup is made but without changing the
                 // database.
-                if (ApplicationPlatform.GetPlatform() == Platform.Classic)
+                if (ApplicationPlatform.GetPlatform() == Platform.X86)
                 {
                     object dbconv = null;
                     try
@@ -303,12 +304,12 @@ namespace Priteza.Framework.DB.Sani
 				        dbconv = null;
 			        }
                 }
-                else if (ApplicationPlatform.GetPlatform() == Platform.Lite)
+                else if (ApplicationPlatform.GetPlatform() == Platform.X64)
                 {
                     // DAO compacts with the password passed in the ";pwd=" locale argument, so it
                     // can open the protected source file.
                     DBEngine DBengine = (DBEngine)Activator.CreateInstance(Type.GetTypeFromCLSID(new Guid("CD7791B9-43FD-42C5-AE42-8DD2811F0419")));
-                    DBengine.CompactDatabase(mdwfilename, tmpfile, null, null, ";pwd=" + this.jmz);
+                    DBengine.CompactDatabase(mdwfilename, tmpfile, null, null, ";pwd=" + this._lastConnectionString);
                 }
                 else
                 {
@@ -367,13 +368,13 @@ namespace Priteza.Framework.DB.Sani
                 saniAdp.CreateConnection(tmpfile, Get.PritezaSettings.CurrentUserSettings.CurrentLanguage,true);
                 saniAdp.OpenConnection();
 
-                if (ApplicationPlatform.GetPlatform() == Platform.Lite)
+                if (ApplicationPlatform.GetPlatform() == Platform.X64)
                 {
-                    saniAdp.SetPassword(this.jmz, this.jmz);
+                    saniAdp.SetPassword(this._lastConnectionString, this._lastConnectionString);
                 }
                 else
                 {
-                    saniAdp.SetPassword(String.Empty, this.jmz);
+                    saniAdp.SetPassword(String.Empty, this._lastConnectionString);
                 }
 
             }
@@ -444,7 +445,7 @@ namespace Priteza.Framework.DB.Sani
         {
             get
             {
-                return this.OjOXLZOjOXLZ;
+                return this.seriesCache;
             }
         }
         /// <summary>
@@ -454,7 +455,7 @@ namespace Priteza.Framework.DB.Sani
         {
             get
             {
-                return this.OjOXLZOjOXLZ.Values.ToList();
+                return this.seriesCache.Values.ToList();
             }
         }
 
@@ -462,7 +463,7 @@ namespace Priteza.Framework.DB.Sani
         {
             get
             {
-                return this.dQreAZdQreAZ;
+                return this.seriesGroupCache;
             }
         }
 
@@ -470,7 +471,7 @@ namespace Priteza.Framework.DB.Sani
         {
             get
             {
-                return this.dQreAZdQreAZ.Values.ToList();
+                return this.seriesGroupCache.Values.ToList();
             }
         }
 
@@ -478,7 +479,7 @@ namespace Priteza.Framework.DB.Sani
         {
             get
             {
-                return this.jnc;
+                return this.stringCache;
             }
         }
         private Dictionary<uint, string> m_ObjectDescriptionTranslations
@@ -670,7 +671,7 @@ namespace Priteza.Framework.DB.Sani
             {
                 using (var cmd = this.m_saniConnection.CreateCommand())
                 {
-                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.jmx;
+                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.TrueValueIndicator;
                     cmd.CommandText = querry;
                     using (var pReader = cmd.ExecuteReader())
                     {
@@ -801,7 +802,7 @@ namespace Priteza.Framework.DB.Sani
 
             // Caches the object's GUID for GetGlobalUniqueID. TryAdd keeps the first value stored
             // for an ID.
-            this.jna.TryAdd(saniObjecttID, saniObjectGUID);
+            this.apiIdCache.TryAdd(saniObjecttID, saniObjectGUID);
             
             return obj;
 
@@ -816,14 +817,14 @@ namespace Priteza.Framework.DB.Sani
             {
                 using (var cmd = this.m_saniConnection.CreateCommand())
                 {
-                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.jmx + " AND SeriesID = " + series.SeriesID;
+                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.TrueValueIndicator + " AND SeriesID = " + series.SeriesID;
                     // From version 1.7, objects linked to the series through ObjectToSeries are
                     // included too. UNION removes rows found by both queries.
                     if (this.DBInfo.Version >= new Version(1, 7))
                     {
                         querry +=
                             " UNION " +
-                            " SELECT [Object].* FROM [Object], [ObjectToSeries] WHERE [Object].Visible = " + this.jmx +
+                            " SELECT [Object].* FROM [Object], [ObjectToSeries] WHERE [Object].Visible = " + this.TrueValueIndicator +
                             " AND [ObjectToSeries].ObjectID = [Object].ObjectID " +
                             " AND [ObjectToSeries].SeriesID = " + series.SeriesID;
                     }
@@ -871,7 +872,7 @@ namespace Priteza.Framework.DB.Sani
                 using (var cmd = this.m_saniConnection.CreateCommand())
                 {
 
-                    string querry = "SELECT Object.* FROM [Object], [Series] WHERE [Object].Visible = " + this.jmx +
+                    string querry = "SELECT Object.* FROM [Object], [Series] WHERE [Object].Visible = " + this.TrueValueIndicator +
                      " AND [Series].SeriesID = [Object].SeriesID " +
                      " AND [Series].SeriesGroupID = " + seriesGroup.SeriesGroupID;
 
@@ -910,7 +911,7 @@ namespace Priteza.Framework.DB.Sani
             {
                 using (var cmd = this.m_saniConnection.CreateCommand())
                 {
-                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.jmx +
+                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.TrueValueIndicator +
                         " AND ObjectTypeID = " + objectTypeID;
 
                     cmd.CommandText = querry;
@@ -963,7 +964,7 @@ namespace Priteza.Framework.DB.Sani
 
                 using (var cmd = m_saniConnection.CreateCommand())
                 {
-                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.jmx +
+                    string querry = "SELECT * FROM [Object] WHERE Visible = " + this.TrueValueIndicator +
                         " AND ObjectTypeID in ( " + ObjIDs + ") ";
 
                     cmd.CommandText = querry;
@@ -1274,7 +1275,7 @@ namespace Priteza.Framework.DB.Sani
             string globalUniqueID = "";
             // The cache is used only for read-only databases. When no row or no GUID is found, the
             // result is an empty string.
-            if (this.DBInfo != null && this.DBInfo.ReadOnly && jna.ContainsKey(saniObjectID) && jna.TryGetValue(saniObjectID, out globalUniqueID))
+            if (this.DBInfo != null && this.DBInfo.ReadOnly && apiIdCache.ContainsKey(saniObjectID) && apiIdCache.TryGetValue(saniObjectID, out globalUniqueID))
                 return globalUniqueID;
 
             OpenConnectionInternal();
@@ -1295,7 +1296,7 @@ namespace Priteza.Framework.DB.Sani
                             if (pReader["GlobalUniqueID"] != DBNull.Value)
                             {
                                 globalUniqueID = Convert.ToString(pReader["GlobalUniqueID"]);
-                                jna.TryAdd(saniObjectID, globalUniqueID);
+                                apiIdCache.TryAdd(saniObjectID, globalUniqueID);
                                 break;
                             }
                         }

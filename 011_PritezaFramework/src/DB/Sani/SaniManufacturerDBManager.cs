@@ -26,7 +26,7 @@ namespace Priteza.Framework.DB.Sani
             // Casts the adapter stored by the base class on every access. It throws
             // InvalidCastException if that adapter does not implement ISaniDBAdapter, and it is
             // null until InitializeAdapter has run.
-            get { return (ISaniDBAdapter)m_dBAdapter; }
+            get { return (ISaniDBAdapter)Adapter; }
         }
         
         // Methodes
@@ -34,7 +34,7 @@ namespace Priteza.Framework.DB.Sani
         {
             // Must be called before any other member, because every member reaches the database
             // only through this adapter.
-            InitDBAdapter(adapter);
+            SetBaseAdapter(adapter);
         }
 
         public bool OpenConnection()

@@ -26,7 +26,7 @@ public class SaniSQLAdapter : SaniMSAccessAdapter
 
 	public SaniSQLAdapter(string databaseFolder)
 	{
-		TrueLiteral = "'True'";
+		TrueValueIndicator = "'True'";
 		DatabaseFolder = databaseFolder;
 	}
 
@@ -36,7 +36,7 @@ public class SaniSQLAdapter : SaniMSAccessAdapter
 
 	public override void CreateConnection(string path, string currentLanguage, bool exclusive = false)
 	{
-		Connection = new global::System.Data.SqlClient.SqlConnection(path);
+		m_saniConnection = new global::System.Data.SqlClient.SqlConnection(path);
 		CurrentLanguage = currentLanguage;
 	}
 
@@ -50,24 +50,24 @@ public class SaniSQLAdapter : SaniMSAccessAdapter
 	{
 		if (languageCache.ContainsKey(CurrentLanguage))
 		{
-			SeriesTable.Clear();
-			ObjectDescriptionTranslations.Clear();
+			seriesCache.Clear();
+			m_objectDescriptionTranslations.Clear();
 			CachedLanguageData cachedData = languageCache[CurrentLanguage];
-			dbInfo = cachedData.DBInfo;
+			m_DBInfo = cachedData.DBInfo;
 			foreach (SaniSeries item in cachedData.Series)
 			{
-				SeriesTable.Add(item.SeriesID, item);
+				seriesCache.Add(item.SeriesID, item);
 			}
 			foreach (KeyValuePair<uint, string> saniDescription in cachedData.SaniDescriptions)
 			{
-				ObjectDescriptionTranslations.Add(saniDescription.Key, saniDescription.Value);
+				m_objectDescriptionTranslations.Add(saniDescription.Key, saniDescription.Value);
 			}
 		}
 		else
 		{
 			LoadStaticTables();
 			LoadObjectDescriptionTranslations();
-			languageCache.Add(CurrentLanguage, new CachedLanguageData(DBInfo, SeriesTable.Select((KeyValuePair<uint, SaniSeries> a) => a.Value).ToList(), ObjectDescriptionTranslations.ToDictionary((KeyValuePair<uint, string> a) => a.Key, (KeyValuePair<uint, string> a) => a.Value)));
+			languageCache.Add(CurrentLanguage, new CachedLanguageData(DBInfo, seriesCache.Select((KeyValuePair<uint, SaniSeries> a) => a.Value).ToList(), m_objectDescriptionTranslations.ToDictionary((KeyValuePair<uint, string> a) => a.Key, (KeyValuePair<uint, string> a) => a.Value)));
 		}
 	}
 }

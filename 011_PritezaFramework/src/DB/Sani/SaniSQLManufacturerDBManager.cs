@@ -2,7 +2,7 @@ namespace Priteza.Framework.DB.Sani;
 
 public class SaniSQLManufacturerDBManager : SaniManufacturerDBManager
 {
-	private SaniSQLAdapter SqlAdapter => (SaniSQLAdapter)dbAdapter;
+	private SaniSQLAdapter SqlAdapter => (SaniSQLAdapter)Adapter;
 
 	public void InitializeAdapter(SaniSQLAdapter adapter)
 	{

@@ -29,9 +29,9 @@ namespace Priteza.Framework.DB.Tile {
 			Priteza.Datamodel.Tiles.TileTypeCollection tileTypes = new Priteza.Datamodel.Tiles.TileTypeCollection();
 			// The parquet types are tile type IDs 2, 3 and 4, read through the shared Get accessor
 			// rather than through this instance. A new collection is built on every call.
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(2u));
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(3u));
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(4u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(2u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(3u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(4u));
 			return tileTypes;
 		}
 			
@@ -41,9 +41,9 @@ namespace Priteza.Framework.DB.Tile {
 			Priteza.Datamodel.Tiles.TileTypeCollection tileTypes = new Priteza.Datamodel.Tiles.TileTypeCollection();
 			// The skirting types are tile type IDs 5, 6 and 7. Any change here must not overlap
 			// with the parquet IDs.
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(5u));
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(6u));
-			tileTypes.Add(Priteza.Framework.DB.Get.ParquetDBManager.TileTypes.GetByID(7u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(5u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(6u));
+			tileTypes.Add(Priteza.Framework.Get.ParquetDBManager.TileTypes.GetByID(7u));
 			return tileTypes;
 		}		
 	}

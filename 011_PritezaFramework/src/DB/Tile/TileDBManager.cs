@@ -44,13 +44,13 @@ namespace Priteza.Framework.DB.Tile
         {
             get
             {
-                return (ITileDBAdapter)adapter;
+                return (ITileDBAdapter)base.Adapter;
             }
         }
 
         public TileMSAccessDBAdapter GetTileAdapter()
         {
-            return adapter as TileMSAccessDBAdapter;
+            return base.Adapter as TileMSAccessDBAdapter;
         }
         public static TileDBManager Instance
         {
@@ -62,7 +62,7 @@ namespace Priteza.Framework.DB.Tile
 
         public void InitializeAdapter(ITileDBAdapter adapter)
         {
-            base.InitializeAdapter(adapter);
+            SetBaseAdapter(adapter);
         }
 
         /// <summary>
@@ -307,7 +307,7 @@ namespace Priteza.Framework.DB.Tile
         public TileCollection GetTiles(Brand brand, Series series, TileType type, TileColor color, Format format,
             double? thickness, Destination destination, Material material, UsageArea usageArea, TileRange tileRange, 
             DateTime dateTimeStartNew, TileStyle tileStyle, bool usableOnly, List<TileSelectedColor> colors = null,
-            TileFilterQualityTypes tileQuality = TileFilterQualityTypes.AllQuality, Tile.MaterialTemplateTypes surface = Tile.MaterialTemplateTypes.AllTypes,
+            TileFilterQualityTypes tileQuality = TileFilterQualityTypes.None, Tile.MaterialTemplateTypes surface = Tile.MaterialTemplateTypes.None,
             string searchText = null, int maxCountOfSearchTiles = 20000)
         {
             return Adapter.GetTiles(brand, series, type, color, format, thickness, destination, material, usageArea, 
@@ -735,7 +735,7 @@ namespace Priteza.Framework.DB.Tile
 
         public void DeleteTilesDominantColors(uint brandID)
         {
-            Adapter.DeleteBrandTilesDominantColors(brandID);
+            Adapter.DeleteBrandTilesDominantColors(brandID, false);
         }
 
         public void AppendBrandGroup(BrandGroup brandGroup)
@@ -1522,7 +1522,7 @@ namespace Priteza.Framework.DB.Tile
         public static bool IsCompatibleBorder(Tile borderTile, Tile tile)
         {
             if (borderTile.Actual &&
-                borderTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.Border &&
+                borderTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.BOR &&
                 borderTile.TileID != tile.TileID &&
                 borderTile.Width == tile.Width &&
                 IsCompatibleDestination(borderTile, tile))
@@ -1539,7 +1539,7 @@ namespace Priteza.Framework.DB.Tile
         public static bool IsCompatibleBorderCorner(Tile cornerTile, Tile borderTile)
         {
             if (cornerTile.Actual &&
-                cornerTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.BorderCorner &&
+                cornerTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.ECK &&
                 cornerTile.TileID != borderTile.TileID &&
                 cornerTile.Height == borderTile.Height &&
                 IsCompatibleDestination(borderTile, cornerTile))
@@ -1569,7 +1569,7 @@ namespace Priteza.Framework.DB.Tile
         public static bool IsCompatibleInsert(Tile insertTile, Tile uniTile)
         {
             if (insertTile.Actual &&
-                insertTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.Insert &&
+                insertTile.GetTileType() == Priteza.Datamodel.Tiles.TileTypes.EIN &&
                 insertTile.TileID != uniTile.TileID &&
                 insertTile.Width < uniTile.Width &&
                 insertTile.Height < uniTile.Height)

@@ -716,11 +716,11 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public List<string> GetTables()
         {
-            if (this.rrIQBZrrIQBZ == null)
+            if (this.tempRestoreDirectories == null)
             {
-                this.rrIQBZrrIQBZ = this.tables();
+                this.tempRestoreDirectories = this.tables();
             }
-            return this.rrIQBZrrIQBZ;
+            return this.tempRestoreDirectories;
         }
 
         /// <summary>
@@ -768,7 +768,7 @@ namespace Priteza.Framework.DB.Tile
         public List<string> GetTableColumns(string table, DbConnection connection)
         {
             List<string> list;
-            if (!this.jiy.TryGetValue(table, out list))
+            if (!this.realTables.TryGetValue(table, out list))
             {
                 list = new List<string>();
                 if (connection == null)
@@ -780,7 +780,7 @@ namespace Priteza.Framework.DB.Tile
                 {
                     list.Add(this.Table(table) + "." + row["COLUMN_NAME"].ToString());
                 }
-                this.jiy.Add(table, list);
+                this.realTables.Add(table, list);
             }
             return list;
         }
@@ -841,7 +841,7 @@ namespace Priteza.Framework.DB.Tile
                 query += " OR " + this.Field("Tile", "DisplacementMap") + " = '" + escapedName + "' ";
             }
             query += " OR " + this.Field("Tile", "BumpMap") + " = '" + escapedName + "' ) ";
-            return (this.ExecuteCountQuery(query) != 0);
+            return (this.GetCountQuery(query) != 0);
         }
 
         /// <summary>
@@ -973,20 +973,20 @@ namespace Priteza.Framework.DB.Tile
             PackingCollection packings, UsageAreaCollection usageAreas, Profile3DCollection profiles3D,
             BrandCollection brands)
         {
-            this.jiw = languages;
-            this.PFnzhPFnzh = materials;
-            this.jip = tileTypes;
-            this.jin = destinations;
-            this.ZQXjLZZQXjLZ = infos;
-            this.jit = series;
-            this.jio = formats;
-            this.d0Ftd0Ft = tileColors;
-            this.jir = priceUnits;
-            this.ijMy9ZijMy9Z = priceGroups;
-            this.Q42gqQ42gq = packings;
-            this.B6ySJB6ySJ = usageAreas;
-            this.jiv = profiles3D;
-            this.jis = brands;
+            this.languages = languages;
+            this.materials = materials;
+            this.tileTypes = tileTypes;
+            this.destinations = destinations;
+            this.infos = infos;
+            this.series = series;
+            this.formats = formats;
+            this.tileColors = tileColors;
+            this.priceUnits = priceUnits;
+            this.priceGroups = priceGroups;
+            this.packings = packings;
+            this.usageAreas = usageAreas;
+            this.profiles = profiles3D;
+            this.brands = brands;
         }
 
         /// <summary>

@@ -71,10 +71,10 @@ namespace Priteza.Framework.DB.Tile
                     ConvertDBStructureToVersion_3_5();
 
                 if (VersionStructure < new Version(3, 6))
-                    jki();
+                    ConvertDBStructureToVersion_3_6();
 
                 if (VersionStructure < new Version(3, 7))
-                    jkj();
+                    ConvertDBStructureToVersion_3_7();
 
                 // Unlike the other steps, this one is called with an argument. Passing true is
                 // part of how the step is invoked from here.
@@ -82,10 +82,10 @@ namespace Priteza.Framework.DB.Tile
                     this.ConvertDBStructureToVersion_3_8(true) ;
 
                 if (VersionStructure < new Version(3, 9))
-                    jkk();
+                    ConvertDBStructureToVersion_3_9();
 
                 if (VersionStructure < new Version(4, 0))
-                    jkl();
+                    ConvertDBStructureToVersion_4_0();
 
                 retVal = true;
             }
@@ -101,7 +101,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 // This runs whether the chain succeeds or throws, so the field is always cleared
                 // when the upgrade ends.
-                this.rrIQBZrrIQBZ = null;
+                this.tempRestoreDirectories = null;
             }
 
             return (retVal);
@@ -364,7 +364,7 @@ namespace Priteza.Framework.DB.Tile
             Priteza.Framework.Util.PictureColorProcessing.PritezaPaletteIntegrator pritezaPaletteIntegrator = new Priteza.Framework.Util.PictureColorProcessing.PritezaPaletteIntegrator();
             foreach (Priteza.Datamodel.Tiles.PaletteColor nextColor in pritezaPaletteIntegrator.GetPalette())
             {
-                VhRS5(nextColor);
+                AppendPaletteColor(nextColor);
             }
 
             return (true);

@@ -23,11 +23,11 @@ namespace Priteza.Framework.DB.Tile
             TryOpenConnection(true);
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 //ceva informatii suplimentare despre tile
 
-                List<string> columns = GetTableColumns("Tile", dbConnection);
+                List<string> columns = GetTableColumns("Tile", connection);
                 string q = string.Empty;
 
                 // Only the Tile columns are checked, so this step assumes TileImport gains or
@@ -92,7 +92,7 @@ namespace Priteza.Framework.DB.Tile
             TryOpenConnection(true);
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 string tableName = Table("TileDominantColors");
                 string fieldName =  Field("TileDominantColors", "TileID");
@@ -131,12 +131,12 @@ namespace Priteza.Framework.DB.Tile
             TryOpenConnection(true);
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 //this is just a fix, set old integration deleted date value to Tile.INTEGRATION_DELETED_DATE
                 command.CommandText = "UPDATE " + Table("Tile") + " " +
-                       "SET " + Field("Tile", "DeletedDate") + " = #" + FormatDateToString(Datamodel.Tiles.Tile.INTEGRATION_DELETED_DATE) + "# " +
-                       "WHERE  " + Field("Tile", "DeletedDate") + " = #" + FormatDateToString(Datamodel.Tiles.Tile.PROBLEM_DELETED_DATE_2025) + "#";
+                       "SET " + Field("Tile", "DeletedDate") + " = #" + FormatDate(Datamodel.Tiles.Tile.INTEGRATION_DELETED_DATE) + "# " +
+                       "WHERE  " + Field("Tile", "DeletedDate") + " = #" + FormatDate(Datamodel.Tiles.Tile.PROBLEM_DELETED_DATE_2025) + "#";
                 command.ExecuteNonQuery();
 
                 // With false, neither DBInfo nor VersionStructure changes, so the caller's version
@@ -170,7 +170,7 @@ namespace Priteza.Framework.DB.Tile
             TryOpenConnection(true);
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 //ambient occlusion map column
 
@@ -211,7 +211,7 @@ namespace Priteza.Framework.DB.Tile
             TryOpenConnection(true);
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 //Tile Translation table
                 string q = "CREATE TABLE " + Table("TileTranslation") + " ( " +
@@ -261,7 +261,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
                 // Access expects the new password first and the old one second, each in square
                 // brackets.
                 string q = string.Format("ALTER DATABASE PASSWORD [{0}] [{1}]", newPassword, oldPassword);

@@ -41,7 +41,7 @@ namespace Priteza.Framework.DB.Tile
 			{
 				// Paired with LeaveWait in the outer finally, so the wait state is left even when
 				// the query throws.
-				EnterWait(true);
+				TryOpenConnection(true);
 				DbCommand dbCmd = connection.CreateCommand();
 				dbCmd.CommandText = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TileID") + " IN (" + strIDs + ")";
 				DbDataReader reader = dbCmd.ExecuteReader();
@@ -246,7 +246,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				LeaveWait();
+				DecreaseLoadingCounter();
 			}
 
 			return col;
@@ -261,7 +261,7 @@ namespace Priteza.Framework.DB.Tile
 			if (string.IsNullOrEmpty(fileName)) return null;
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "FileName") + " = '" + EscapeSqlText(fileName) + "'";
-			TileCollection col = GetTilesByQuery(query, false, 0);
+			TileCollection col = GetTiles(query, false, 0);
 
 			if (col == null)
 				return null;
@@ -280,7 +280,7 @@ namespace Priteza.Framework.DB.Tile
 			if (string.IsNullOrEmpty(description)) return null;
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile","Description") + " = '" + EscapeSqlText(description) + "'";
-			TileCollection col = GetTilesByQuery(query, false, 0);
+			TileCollection col = GetTiles(query, false, 0);
 
 			if (col == null)
 				return null;
@@ -316,7 +316,7 @@ namespace Priteza.Framework.DB.Tile
 			// Every value taken from the path goes through EscapeSqlText because it sits inside
 			// quotes.
 			string sql = "SELECT " + Table("Tile") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON (" + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + ") WHERE (((" + TableDotField("Series.FolderName") + ")='" + EscapeSqlText(colorFolder) + "') AND ((" + TableDotField("Brand.FolderName") + ")='" + EscapeSqlText(seriesFolder) + "') AND ((" + TableDotField("Tile.FileName") + ")='" + EscapeSqlText(fileName) + "'))";
-			return this.GetTilesByQuery(sql, false, 0);
+			return this.GetTiles(sql, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTiles(Priteza.Datamodel.Tiles.TileColor color)
@@ -325,7 +325,7 @@ namespace Priteza.Framework.DB.Tile
 				return new TileCollection();
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TileColorID") + "=" + color.TileColorID;
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTiles(Priteza.Datamodel.Tiles.TileType tiletype)
@@ -334,7 +334,7 @@ namespace Priteza.Framework.DB.Tile
 				return new TileCollection();
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TypeID") + "=" + tiletype.TyleTypeID;
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTiles(Priteza.Datamodel.Tiles.Series series)
@@ -343,7 +343,7 @@ namespace Priteza.Framework.DB.Tile
 				return new TileCollection();
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "SeriesID") + "=" + series.SeriesID;
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTiles(Priteza.Datamodel.Tiles.Series series, bool usableOnly)
@@ -355,10 +355,10 @@ namespace Priteza.Framework.DB.Tile
 
 			if (usableOnly)
 			{
-				query += " AND (" + Field("Tile", "Unusable") + "=" + kIRxTZkIRxTZ + ")";
+				query += " AND (" + Field("Tile", "Unusable") + "=" + isFalse + ")";
 			}
 
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		/// <summary>
@@ -378,10 +378,10 @@ namespace Priteza.Framework.DB.Tile
 
 			if (usableOnly)
 			{
-				query += (actual ? " AND (" : " WHERE (") + Field("Tile", "Unusable") + "=" + kIRxTZkIRxTZ + ")";
+				query += (actual ? " AND (" : " WHERE (") + Field("Tile", "Unusable") + "=" + isFalse + ")";
 			}
 
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		/// <summary>
@@ -399,7 +399,7 @@ namespace Priteza.Framework.DB.Tile
 
 			if (usableOnly)
 			{
-				query += (actual ? " AND ( " : " WHERE ( ") + TableDotField("Tile.Unusable") + "=" + kIRxTZkIRxTZ + ")";
+				query += (actual ? " AND ( " : " WHERE ( ") + TableDotField("Tile.Unusable") + "=" + isFalse + ")";
 			}
 
 			if (!string.IsNullOrEmpty(searchText))
@@ -409,7 +409,7 @@ namespace Priteza.Framework.DB.Tile
 				query += ((actual || usableOnly) ? " AND (" : " WHERE (") + TableDotField("Tile.OrderNumber") + " LIKE '%" + EscapeSqlText(searchText) + "%' )";
 			}
 
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTilesWithPrice()
@@ -417,7 +417,7 @@ namespace Priteza.Framework.DB.Tile
 			// Rows whose Price is NULL are left out too, because comparing NULL with 0 is never
 			// true in SQL.
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + TableDotField("Tile.Price") + " <> 0";
-			return this.GetTilesByQuery(query, false, 0);
+			return this.GetTiles(query, false, 0);
 		}
 
 		/// <summary>
@@ -425,13 +425,13 @@ namespace Priteza.Framework.DB.Tile
 		/// narrows the result.
 		/// </summary>
 		public List<int> GetPaletteColors(Brand brand, Series series, TileType type,
-			TileColor color, Format format, Destination destination, Material material, UsageArea usageArea, TileStyle tileStyle, bool usableOnly, Framework.Settings.TileRange m_tileRange, List<uint> favoriteTiles = null)
+			TileColor color, Format format, Destination destination, Material material, UsageArea usageArea, TileStyle tileStyle, bool usableOnly, Settings.TileRange m_tileRange, List<uint> favoriteTiles = null)
 		{
 			string query = "";
 			List<int> colorList = new List<int>();
 			try
 			{
-				EnterWait(true);
+				TryOpenConnection(true);
 				DbCommand dbCmd = connection.CreateCommand();
 				// With no attribute filter, every id in the palette table is returned. In this
 				// case usableOnly, the tile range and favoriteTiles have no effect.
@@ -521,7 +521,7 @@ namespace Priteza.Framework.DB.Tile
 					}
 					if (usableOnly)
 					{
-						query += " AND (" + Field("Tile","Unusable") + "=" + kIRxTZkIRxTZ + ")";
+						query += " AND (" + Field("Tile","Unusable") + "=" + isFalse + ")";
 					}
 
 
@@ -564,7 +564,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				LeaveWait();
+				DecreaseLoadingCounter();
 			}
 
 			return colorList;
@@ -576,7 +576,7 @@ namespace Priteza.Framework.DB.Tile
 				return new TileCollection();
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "FormatID") + "=" + format.FormatID;
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		public Priteza.Datamodel.Tiles.TileCollection GetTiles(Priteza.Datamodel.Tiles.Material material)
@@ -585,7 +585,7 @@ namespace Priteza.Framework.DB.Tile
 				return new TileCollection();
 
 			string query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "MaterialID") + "=" + material.MaterialID;
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 
 		/// <summary>
@@ -600,7 +600,7 @@ namespace Priteza.Framework.DB.Tile
 			query += " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
 			query += " AND (" + TableDotField("Tile", "IsActual") + "=" + isTrue + ")";
 
-			return GetTilesByQuery(query, false, 0);
+			return GetTiles(query, false, 0);
 		}
 	}
 }

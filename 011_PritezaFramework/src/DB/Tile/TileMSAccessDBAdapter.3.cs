@@ -122,9 +122,9 @@ namespace Priteza.Framework.DB.Tile
 
 			if (tileRange == TileRange.Actual) query = query + " AND (" + TableDotField("Tile", "IsActual") + "=" + isTrue + ")";
 			// Dates are wrapped in # because that is the Access date literal syntax.
-			if (tileRange == TileRange.New) query = query + " AND (" + TableDotField("Tile", "Updated") + " >= #" + FormatDateTime(dateTimeStartNew) + "#)";
+			if (tileRange == TileRange.New) query = query + " AND (" + TableDotField("Tile", "Updated") + " >= #" + FormatDate(dateTimeStartNew) + "#)";
 
-			if (usableOnly)			query = query + " AND (" + Field("Tile", "Unusable") + "=" + kIRxTZkIRxTZ + ")";
+			if (usableOnly)			query = query + " AND (" + Field("Tile", "Unusable") + "=" + isFalse + ")";
 			
             // Property - QualityType
             if (tileQuality != TileFilterQualityTypes.None)
@@ -132,20 +132,20 @@ namespace Priteza.Framework.DB.Tile
 				{
 					// From structure 3.3 on, QualityTypeID exists. A tile counts as Puma if it is
 					// marked 20, or if it is 0 and at least one extra map is filled.
-					if (tileQuality == TileFilterQualityTypes.Puma)
+					if (tileQuality == TileFilterQualityTypes.Hight)
 						query = query + " AND ( " + Field("Tile", "QualityTypeID") + "=" + 20 + " OR ( " + Field("Tile", "QualityTypeID") + 
 							"=" + 0 + " AND ( " + Field("Tile", "BumpMap") + " <> '' OR " +
 							Field("Tile", "ReflectionMap") + " <> '' OR " +
 							Field("Tile", "NormalMap") + " <> '' OR " +
 							Field("Tile", "GlossinessMap") + " <> '' OR " +
 							Field("Tile", "DisplacementMap") + " <> '' ) ) )";
-					else if (tileQuality == TileFilterQualityTypes.CerasVar)
+					else if (tileQuality == TileFilterQualityTypes.MultiTiles)
 						query = query + " AND ( " + Field("Tile", "DiffuseMap") + " like '%_V1.%'" +
 							" OR " + Field("Tile", "FileName") + " like '%_V1.%' OR " +
 							Field("Tile", "VariationMaterials") + " is not null )";
 					// FineVarPuma adds both the Puma condition and the variation condition, so a
 					// tile must meet both.
-					if (tileQuality == TileFilterQualityTypes.FineVarPuma)
+					if (tileQuality == TileFilterQualityTypes.Hight_And_MultiTiles)
 					{
 						query = query + " AND ( " + Field("Tile", "QualityTypeID")+ "=20 OR ( " + Field("Tile", "QualityTypeID") + 
 							"=0 AND ( " + Field("Tile", "BumpMap") + " <> '' OR " +
@@ -162,17 +162,17 @@ namespace Priteza.Framework.DB.Tile
 				{
 					// Before 3.3 there is no QualityTypeID column, so Puma is judged by the extra
 					// maps alone.
-					if (tileQuality == TileFilterQualityTypes.Puma)
+					if (tileQuality == TileFilterQualityTypes.Hight)
 						query = query + " AND ( " + Field("Tile", "BumpMap") + " <> '' OR " +
 							Field("Tile", "ReflectionMap") + " <> '' OR " +
 							Field("Tile", "NormalMap") + " <> '' OR " +
 							Field("Tile", "GlossinessMap") + " <> '' OR " +
 							Field("Tile", "DisplacementMap") + " <> '' )";
-					else if (tileQuality == TileFilterQualityTypes.CerasVar)
+					else if (tileQuality == TileFilterQualityTypes.MultiTiles)
 						query = query + " AND ( " + Field("Tile", "DiffuseMap") + " like '%_V1.%'" +
 							" OR " + Field("Tile", "FileName") + " like '%_V1.%' OR " +
 							Field("Tile", "VariationMaterials") + " is not null )";
-					if(tileQuality == TileFilterQualityTypes.FineVarPuma)
+					if(tileQuality == TileFilterQualityTypes.Hight_And_MultiTiles)
 					{
 						query = query + " AND ( " + Field("Tile", "BumpMap") + " <> '' OR " +
 							Field("Tile", "ReflectionMap") + " <> '' OR " +
@@ -234,12 +234,12 @@ namespace Priteza.Framework.DB.Tile
 			if(tileType != null)
 					query = query + " AND (" + Field("Tile", "TileTypeID") + "=" + tileType.TyleTypeID + ")";
 			// Only usable and active tiles from active brands are returned.
-			query = query + " AND (" + Field("Tile", "Unusable") + "=" + kIRxTZkIRxTZ + ")";
+			query = query + " AND (" + Field("Tile", "Unusable") + "=" + isFalse + ")";
 			query = query + " AND (" + Field("Tile", "isActual") + "=" + isTrue + ")";
 			query = query + " AND " + Field("TileDominantColors", "PritezaPaletteID") + " IN ("+ colorpalletids +")";
 			
 			// Results go through GetTilesById rather than GetTiles(query).
-			return GetTilesById(query);
+			return GetTilesWithDominantColors(query);
 		}
 
 		public TileCollection GetTiles(Brand brand, string orderNumberText, string colorText, string descriptionText, bool contains, decimal price, int compareAction)
@@ -322,7 +322,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Now open the database
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// Create Comand
@@ -362,7 +362,7 @@ namespace Priteza.Framework.DB.Tile
 			{
 				// The connection is released on every path, including the early return when
 				// opening fails.
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -378,7 +378,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Now open the database
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// A style with no ID yet (0) gets a new one before the insert, so the same ID can
@@ -418,7 +418,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -433,7 +433,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Now open the database
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// A language with no ID yet (0) gets a new one here, the same way as styles.
@@ -471,7 +471,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -483,7 +483,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// Create Comand
@@ -501,7 +501,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -513,7 +513,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// Create Comand
@@ -541,7 +541,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -554,7 +554,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return ret;
 
 				// Create Comand
@@ -572,7 +572,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 			return ret;
 		}
@@ -583,7 +583,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// Create Comand
@@ -616,7 +616,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -629,7 +629,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				// Create Comand
@@ -654,7 +654,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -668,7 +668,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				if (!OpenConnectionOrMarkRunning(true))
+				if (!TryOpenConnection(true))
 					return;
 
 				List<string> numbersLists = new List<string>();
@@ -727,7 +727,7 @@ namespace Priteza.Framework.DB.Tile
 			}
 			finally
 			{
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
 		}
 
@@ -758,8 +758,8 @@ namespace Priteza.Framework.DB.Tile
 
 		public virtual int LoadingIsRunning
 		{
-			get { return jim; }
-			set { jim = value; }
+			get { return counter; }
+			set { counter = value; }
 		}
 
 		/// <summary>
@@ -771,7 +771,7 @@ namespace Priteza.Framework.DB.Tile
 			try
 			{
 				// Open the connection
-				OpenConnectionOrMarkRunning(true);
+				TryOpenConnection(true);
                 // Create Comand
                 System.Data.Common.DbCommand oleDbCommand = connection.CreateCommand();
                 oleDbCommand.CommandText = query;
@@ -788,7 +788,7 @@ namespace Priteza.Framework.DB.Tile
 					// read so far are returned.
 					while(reader.Read() && LoadingIsRunning > 0)
 					{
-						Tile tile = GetTile(reader, columns, isSearchWithColor);
+						Tile tile = CreateTile(reader, columns, isSearchWithColor);
 						if(tile != null)
                         {
 							// listType 1 is for colour searches, where the join repeats the same
@@ -815,7 +815,7 @@ namespace Priteza.Framework.DB.Tile
             }
             finally
             {
-				ReleaseConnection();
+				DecreaseLoadingCounter();
 			}
         }
 		#endregion

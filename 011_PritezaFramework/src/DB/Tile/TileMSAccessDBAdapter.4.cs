@@ -824,7 +824,7 @@ namespace Priteza.Framework.DB.Tile
 
                 try
                 {
-                    while (reader.Read() && jim > 0)
+                    while (reader.Read() && counter > 0)
                     {
 
                         UInt32 tileID_ = Convert.ToUInt32(reader[Field("Tile", "TileID")]);
@@ -868,7 +868,7 @@ namespace Priteza.Framework.DB.Tile
 
 				try
 				{
-					while (reader.Read() && jim > 0)
+					while (reader.Read() && counter > 0)
 					{
 
 						UInt32 tileID_ = Convert.ToUInt32(reader[Field("Tile", "TileID")]);
@@ -914,7 +914,7 @@ namespace Priteza.Framework.DB.Tile
 
                 try
                 {
-                    while (reader.Read() && jim > 0)
+                    while (reader.Read() && counter > 0)
                     {
 
                         UInt32 tileID = Convert.ToUInt32(reader[Field("Tile", "TileID")]);
@@ -1080,7 +1080,7 @@ namespace Priteza.Framework.DB.Tile
         {
             get
             {
-                return jin;
+                return destinations;
             }
 
         }

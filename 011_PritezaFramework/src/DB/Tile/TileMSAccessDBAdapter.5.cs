@@ -4,93 +4,93 @@ namespace Priteza.Framework.DB.Tile
     {
         public Priteza.Datamodel.Tiles.MaterialCollection Materials
         {
-            get { return PFnzhPFnzh; }
+            get { return materials; }
         }
 
         public Priteza.Datamodel.Tiles.FormatCollection Formats
         {
-            get { return jio; }
+            get { return formats; }
         }
 
         public Priteza.Datamodel.Tiles.TileTypeCollection TileTypes
         {
-            get { return jip; }
+            get { return tileTypes; }
         }
 
         public Priteza.Datamodel.Tiles.TileStyleCollection TileStyles
         {
-            get { return jiq; }
+            get { return tileStyles; }
         }
 
         public Priteza.Datamodel.Tiles.TileShapeCollection TileShapes
         {
-            get { return JqfHqZJqfHqZ; }
+            get { return tileShapes; }
         }
 
         public Priteza.Datamodel.Tiles.TileColorCollection TileColors
         {
-            get { return d0Ftd0Ft; }
+            get { return tileColors; }
         }
 
         public Priteza.Datamodel.Tiles.PriceUnitCollection PriceUnits
         {
-            get { return jir; }
+            get { return priceUnits; }
         }
 
         public Priteza.Datamodel.Tiles.PriceGroupCollection PriceGroups
         {
-            get { return ijMy9ZijMy9Z; }
+            get { return priceGroups; }
         }
 
         public Priteza.Datamodel.Tiles.PackingCollection Packings
         {
-            get { return Q42gqQ42gq; }
+            get { return packings; }
         }
 
         public Priteza.Datamodel.Tiles.BrandCollection Brands
         {
-            get { return jis; }
+            get { return brands; }
         }
 
         public Priteza.Datamodel.Tiles.SeriesCollection Series
         {
-            get { return jit; }
+            get { return series; }
         }
 
         public Priteza.Datamodel.Tiles.SeriesGroupCollection SeriesGroups
         {
-            get { return LtGwWZLtGwWZ; }
+            get { return seriesGroups; }
         }
 
         public Priteza.Datamodel.Tiles.Palette PritezaPalette
         {
-            get { return jiu; }
+            get { return pritezaPalette; }
         }
 
         public Priteza.Datamodel.Tiles.UsageAreaCollection UsageAreas
         {
-            get { return B6ySJB6ySJ; }
+            get { return usageAreas; }
         }
 
         public Priteza.Datamodel.Tiles.Profile3DCollection Profiles3D
         {
-            get { return jiv; }
+            get { return profiles; }
         }
 
         public Priteza.Datamodel.Tiles.LanguageCollection Languages
         {
-            get { return jiw; }
+            get { return languages; }
         }
 
         public Priteza.Datamodel.Tiles.InfoCollection Infos
         {
-            get { return ZQXjLZZQXjLZ; }
+            get { return infos; }
         }
 
         public System.Version VersionStructure
         {
-            get { return jix; }
-            protected set { jix = value; }
+            get { return version; }
+            protected set { version = value; }
         }
 
         public void ReadStaticTables(string setLanguage)
@@ -326,13 +326,13 @@ namespace Priteza.Framework.DB.Tile
                 dbDataReader = dbCommand.ExecuteReader();
                 try
                 {
-                    jjk(dbDataReader, SeriesGroups);
+                    LoadSeriesGroups(dbDataReader, SeriesGroups);
                 }
                 finally
                 {
                     dbDataReader.Close();
                 }
-                jit.Clear();
+                this.series.Clear();
                 // The inner join keeps only series whose BrandID matches a row in Brand. Series
                 // pointing at a missing brand are dropped.
                 dbCommand.CommandText = "SELECT " + Table("Series") + ".* FROM " + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID");
@@ -391,7 +391,7 @@ namespace Priteza.Framework.DB.Tile
                 {
                     dbDataReader.Close();
                 }
-                jio.Clear();
+                formats.Clear();
                 dbCommand.CommandText = "SELECT * FROM " + Table("Format");
                 dbDataReader = dbCommand.ExecuteReader();
                 try
@@ -409,7 +409,7 @@ namespace Priteza.Framework.DB.Tile
                 {
                     dbDataReader.Close();
                 }
-                d0Ftd0Ft.Clear();
+                tileColors.Clear();
                 dbCommand.CommandText = "SELECT * FROM " + Table("TileColor");
                 dbDataReader = dbCommand.ExecuteReader();
                 try
@@ -453,7 +453,7 @@ namespace Priteza.Framework.DB.Tile
                 dbDataReader = dbCommand.ExecuteReader();
                 try
                 {
-                    jjl(dbDataReader, PriceGroups);
+                    LoadPriceGroups(dbDataReader, PriceGroups);
                 }
                 finally
                 {
@@ -464,7 +464,7 @@ namespace Priteza.Framework.DB.Tile
                 dbDataReader = dbCommand.ExecuteReader();
                 try
                 {
-                    jjm(dbDataReader, Packings);
+                    LoadPackings(dbDataReader, Packings);
                 }
                 finally
                 {
@@ -518,14 +518,14 @@ namespace Priteza.Framework.DB.Tile
         {
             // Unlike ReadStaticTables, this replaces the collection objects through their fields.
             // Callers that hold the old Brands or TileShapes instance will not see the refresh.
-            Priteza.Datamodel.Tiles.BrandCollection brandCollection = (jis = GetBrands(false));
+            Priteza.Datamodel.Tiles.BrandCollection brandCollection = (brands = GetBrands(false));
             // Brands are reloaded before series, so series read next can bind to the new brand
             // objects.
-            jjk();
+            LoadSeriesGroups();
             ReadAllSeries();
             ReadAllFormats();
-            jjm();
-            R4fPT();
+            LoadPackings();
+            LoadPriceGroups();
             ReadAllTileColors();
             System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileShape> tileShapes = GetTileShapes();
             Priteza.Datamodel.Tiles.TileShapeCollection tileShapeCollection = new Priteza.Datamodel.Tiles.TileShapeCollection();
@@ -533,7 +533,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 tileShapeCollection.Add(item);
             }
-            JqfHqZJqfHqZ = tileShapeCollection;
+            this.tileShapes = tileShapeCollection;
             Profiles3D.Clear();
             foreach (Priteza.Datamodel.Tiles.Profile3D item2 in GetTileProfile3D())
             {
@@ -629,7 +629,7 @@ namespace Priteza.Framework.DB.Tile
         public void ReadAllSeries()
         {
             string qry = "SELECT * FROM " + Table("Series");
-            ZzUtJ(qry);
+            LoadSeries(qry);
         }
 
         public Priteza.Datamodel.Tiles.BrandCollection GetBrands(bool actualOnly)
@@ -852,7 +852,7 @@ namespace Priteza.Framework.DB.Tile
                 }
                 // The group collection is published only after all brands are read. If a read
                 // fails, the previous groups stay in place.
-                SM077SM077 = brandGroupCollection;
+                BrandGroups = brandGroupCollection;
             }
             catch (System.Data.OleDb.OleDbException inner)
             {
@@ -870,7 +870,7 @@ namespace Priteza.Framework.DB.Tile
             // Only series whose brand has IsActual set to isTrue are loaded. ReadAllSeries takes
             // every row in Series.
             string qry = "SELECT " + Table("Series") + ".* FROM " + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + " WHERE (((" + TableDotField("Brand.IsActual") + ")=" + isTrue + "))";
-            ZzUtJ(qry);
+            LoadSeries(qry);
         }
     }
 }

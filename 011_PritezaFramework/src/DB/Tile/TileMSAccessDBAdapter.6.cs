@@ -90,7 +90,7 @@ namespace Priteza.Framework.DB.Tile
             }
             // The loaded collection is published only after all rows have been read. On an early
             // return or an exception, the previously loaded collection stays in place.
-            jit = seriesList;
+            this.series = seriesList;
         }
 
         
@@ -122,7 +122,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            LtGwWZLtGwWZ = seriesGroups;
+            this.seriesGroups = seriesGroups;
         }
         private void LoadSeriesGroups(DbDataReader reader, TileDatamodel.SeriesGroupCollection seriesGroups)
         {
@@ -215,7 +215,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            ijMy9ZijMy9Z = priceGroups;
+            this.priceGroups = priceGroups;
         }
         private void LoadPriceGroups(DbDataReader reader, TileDatamodel.PriceGroupCollection priceGroups)
         {
@@ -262,7 +262,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            Q42gqQ42gq = packings;
+            this.packings = packings;
         }
         private void LoadPackings(DbDataReader dataReader, PackingCollection packings)
         {
@@ -347,7 +347,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            jio = formats;
+            this.formats = formats;
         }
 
         public List<uint> GetTilesFormatsIds()
@@ -589,19 +589,19 @@ namespace Priteza.Framework.DB.Tile
             // keeps the client-side upper-casing independent of the current culture.
             query = "SELECT TOP 1 " + TableDotField("TileColor.TileColorID") + " AS MaxID FROM " + Table("TileColor")
                 + " WHERE (UCase([" + Table("TileColor") + "]." + Field("TileColor", "Name") + ") = '" + name.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + "')";
-            uint colorId = jjp(query);
+            uint colorId = ExtractNewID(query);
             if (colorId > 0) return colorId;
 
             query = "SELECT TOP 1 " + TableDotField("TileColor.TileColorID") + " AS MaxID FROM " + Table("TileColor")
                 + " INNER JOIN [" + Table("Translation") + "] ON " + TableDotField("TileColor.WordID") + "=[" + Table("Translation") + "]." + Field("Translation", "WordID")
                 + " WHERE (UCase([" + Table("Translation") + "]." + Field("Translation", "Translated") + ") = '" + name.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + "')";
-           colorId = jjp(query);
+           colorId = ExtractNewID(query);
             if (colorId > 0) return colorId;
 
             query = "SELECT TOP 1 " + TableDotField("TileColor.TileColorID") + " AS MaxID FROM " + Table("TileColor")
               + " INNER JOIN [" + Table("Translation") + "] ON " + TableDotField("TileColor.WordID") + "=[" + Table("Translation") + "]." + Field("Translation", "WordID")
               + " WHERE (UCase([" + Table("Translation") + "]." + Field("Translation", "Translated") + ") Like '%" + name.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + "%')";
-            colorId = jjp(query);
+            colorId = ExtractNewID(query);
             if (colorId > 0) return colorId;
 
             int spacePos = name.IndexOf(" ");
@@ -614,14 +614,14 @@ namespace Priteza.Framework.DB.Tile
                 query = "SELECT TOP 1 " + TableDotField("TileColor.TileColorID") + " AS MaxID FROM " + Table("TileColor")
                 + " INNER JOIN [" + Table("Translation") + "] ON " + TableDotField("TileColor.WordID") + "=[" + Table("Translation") + "]." + Field("Translation", "WordID")
                 + " WHERE (UCase([" + Table("Translation") + "]." + Field("Translation", "Translated") + ") Like '%" + newName.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + "%')";
-                colorId = jjp(query);
+                colorId = ExtractNewID(query);
                 if (colorId > 0) return colorId;
                 newName = name.Substring(spacePos + 1, name.Length - spacePos - 1);
                 query = "SELECT TOP 1 " + TableDotField("TileColor.TileColorID") + " AS MaxID FROM " + Table("TileColor")
                 + " INNER JOIN [" + Table("Translation") + "] ON " + TableDotField("TileColor.WordID") + "=[" + Table("Translation") + "]." + Field("Translation", "WordID")
                 + " WHERE (UCase([" + Table("Translation") + "]." + Field("Translation", "Translated") + ") Like '%" + newName.ToUpper(System.Globalization.CultureInfo.InvariantCulture) + "%')";
                 // The result of the last query is returned as is, so 0 here also means not found.
-                return jjp(query);
+                return ExtractNewID(query);
             }
             return 0;
         }
@@ -640,7 +640,7 @@ namespace Priteza.Framework.DB.Tile
         {
             string sql = "SELECT Count(*) AS CountResult FROM " + Table("Tile") + " WHERE "+Field("Tile", "TileID")+"=" + tileID;
             // Count is compared with zero, so any number of matching rows counts as existing.
-            if (jjc(sql) == 0) return false;
+            if (GetCountQuery(sql) == 0) return false;
             return true;
         }
         private void LoadTileColors(string query)
@@ -682,7 +682,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            d0Ftd0Ft = tileColors;
+            this.tileColors = tileColors;
         }
 
         #endregion
@@ -922,7 +922,7 @@ namespace Priteza.Framework.DB.Tile
                 "  FROM " + Table("Tile") + " INNER JOIN " + Table("TileBarcode") + " ON " + TableDotField("Tile.TileID") + "=" + TableDotField("TileBarcode.TileID") +
                 " WHERE " + TableDotField("TileBarcode.Barcode") + "= '" + (barcode ?? string.Empty).Replace("'", "''") + "'";
 
-            TileDatamodel.TileCollection tiles = e2OpEZ(sql, false,0);
+            TileDatamodel.TileCollection tiles = GetTiles(sql, false,0);
 
             if (tiles == null)
             {
@@ -1036,7 +1036,7 @@ namespace Priteza.Framework.DB.Tile
         {
             string query = "SELECT * FROM " + Table("TileSet");
 
-            return qjElBZ(query, true);
+            return ExtractTileSets(query, true);
         }
         /// <summary>
         /// Get all the tilesets of tile t
@@ -1050,7 +1050,7 @@ namespace Priteza.Framework.DB.Tile
                         Table("TileSet") + " INNER JOIN " + Table("TileSetToTileRef") +
                         " ON " + TableDotField("TileSet.TileSetID") + "=" + TableDotField("TileSetToTileRef.TileSetID") +
                         " WHERE " + TableDotField("TileSetToTileRef.TileID") + "=" + tile.TileID;
-            return qjElBZ(query, true);
+            return ExtractTileSets(query, true);
         }
 
         #endregion

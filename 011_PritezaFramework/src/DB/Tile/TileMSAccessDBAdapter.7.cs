@@ -363,7 +363,7 @@ namespace Priteza.Framework.DB.Tile {
                 query = "SELECT Count(*) as CountResult" + " FROM " + Table("Tile") + "  WHERE " +
                          TableDotField("Tile.TileID") + " = " + newPossibleID;
 
-                if (ExtractCount(query) > 0)
+                if (GetCountQuery(query) > 0)
                 {
                     ++newPossibleID;
                     breakLoop = true;
@@ -527,7 +527,7 @@ namespace Priteza.Framework.DB.Tile {
                     {
                         while (reader.Read())
                         {
-                            TSetTileContainer tileRef = new TSetTileContainer(ExtractTileInternal(reader, tileColumns, false));
+                            TSetTileContainer tileRef = new TSetTileContainer(CreateTile(reader, tileColumns, false));
                             object databaseData = reader[Field("TileSetToTileRef", "TilePriority")];
                             if (databaseData != DBNull.Value)
                                 tileRef.Priority = Convert.ToInt32(databaseData);
@@ -1045,7 +1045,7 @@ namespace Priteza.Framework.DB.Tile {
         public void HideBrand(Brand brand)
         {
             // Delegates to the shared hide/unhide routine with this flag value.
-            HideUnhideBrand(brand, kIRxTZkIRxTZ);
+            HideUnhideBrand(brand, isFalse);
         }
     }
 }

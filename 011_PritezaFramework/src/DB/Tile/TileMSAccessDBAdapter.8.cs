@@ -239,9 +239,9 @@ namespace Priteza.Framework.DB.Tile
 						",",
 						num,
 						",'",
-						this.DateTimeToOleDbDate(seriesGroup.NewDate),
+						this.FormatDate(seriesGroup.NewDate),
 						"','",
-						this.DateTimeToOleDbDate(seriesGroup.DeleteDate),
+						this.FormatDate(seriesGroup.DeleteDate),
 						"' )"
 					});
 					result = dbCommand.ExecuteNonQuery();
@@ -656,7 +656,7 @@ namespace Priteza.Framework.DB.Tile
 		{
 			string selectCmd = "SELECT Max(" + this.Field("TileShape", "TileShapeID") + ") as MaxID FROM " + this.Table("TileShape");
 			// The value from TryGetMaxID is cast to int; the caller casts it back to uint.
-			return (int)this.TryGetMaxID(selectCmd);
+			return (int)this.ExtractNewID(selectCmd);
 		}
 		public int AppendTileShape(TileShape tileShape)
 		{
@@ -1182,11 +1182,11 @@ namespace Priteza.Framework.DB.Tile
 						", ",
 						this.Field("SeriesGroup", "NewDate"),
 						" = '",
-						this.DateTimeToOleDbDate(seriesGroup.NewDate),
+						this.FormatDate(seriesGroup.NewDate),
 						"' , ",
 						this.Field("SeriesGroup", "DeleteDate"),
 						"= '",
-						this.DateTimeToOleDbDate(seriesGroup.DeleteDate),
+						this.FormatDate(seriesGroup.DeleteDate),
 						"'  WHERE ",
 						this.Field("SeriesGroup", "SeriesGroupID"),
 						"=",
@@ -1362,7 +1362,7 @@ namespace Priteza.Framework.DB.Tile
 				{
 					// The builder receives the command as well as the tile, so it may add
 					// parameters to it before the text is assigned.
-					string commandText = this.UpdateTileCommandText(tile, dbCommand);
+					string commandText = this.UpdateString(tile, dbCommand);
 					if (commandText.Length > 0)
 					{
 						dbCommand.CommandText = commandText;

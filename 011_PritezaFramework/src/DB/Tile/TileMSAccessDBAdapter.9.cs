@@ -14,7 +14,7 @@ namespace Priteza.Framework.DB.Tile
             int num = 1;
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -43,7 +43,7 @@ namespace Priteza.Framework.DB.Tile
                     {
                         // The material is serialized without variations. Variations go into their
                         // own VariationMaterials column further down.
-                        byte[] array = zRojNZ(tile, tile.AdvancedMaterial).ToShortBinaryForm(withVariations: false);
+                        byte[] array = DropMaps(tile, tile.AdvancedMaterial).ToShortBinaryForm(false);
                         // The parameter size is set to the exact byte count, so the whole binary
                         // form is sent as VarBinary.
                         oleDbParameter = new System.Data.OleDb.OleDbParameter("@MaterialData", System.Data.OleDb.OleDbType.VarBinary, array.Length);
@@ -324,7 +324,7 @@ namespace Priteza.Framework.DB.Tile
                     if (flag && VersionStructure >= new Version(2, 1) && tile.VariationMaterials != null)
                     {
                         System.Data.OleDb.OleDbParameter oleDbParameter5 = null;
-                        byte[] array2 = jjr(tile.VariationMaterials, tile);
+                        byte[] array2 = GetVariationMaterialDataForTile(tile.VariationMaterials, tile);
                         oleDbParameter5 = new System.Data.OleDb.OleDbParameter("@VariationMaterials", System.Data.OleDb.OleDbType.VarBinary, array2.Length);
                         oleDbParameter5.Value = array2;
                         dbCommand.Parameters.Add(oleDbParameter5);
@@ -388,7 +388,7 @@ namespace Priteza.Framework.DB.Tile
             int num = 0;
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -422,7 +422,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -458,7 +458,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -497,7 +497,7 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -533,7 +533,7 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -574,7 +574,7 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -613,7 +613,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -656,7 +656,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -701,7 +701,7 @@ namespace Priteza.Framework.DB.Tile
             uint result = 0u;
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0u;
                 }
@@ -750,7 +750,7 @@ namespace Priteza.Framework.DB.Tile
             string commandText = "INSERT INTO " + Table("Packing") + " (" + Field("Packing", "PackingID") + "," + Field("Packing", "BoxPerPalette") + "," + Field("Packing", "PiecesPerBox") + "," + Field("Packing", "KgPerBox") + "," + Field("Packing", "M2PerBox") + ") VALUES (" + packing.PackingID + "," + packing.BoxPerPalette + "," + packing.PiecesPerBox + ",'" + packing.KgPerBox + "','" + packing.M2PerBox + "')";
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -781,7 +781,7 @@ namespace Priteza.Framework.DB.Tile
         {
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return;
                 }
@@ -820,7 +820,7 @@ namespace Priteza.Framework.DB.Tile
             int num = 0;
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -870,7 +870,7 @@ namespace Priteza.Framework.DB.Tile
             string commandText = "INSERT INTO " + Table("Material") + " (" + Field("Material", "MaterialID") + ", [" + Field("Material", "Name") + "], [" + Field("Material", "Description") + "], [" + Field("Material", "Image") + "], [" + Field("Material", "WordID") + "]) VALUES ( " + material.MaterialID + " ,'" + material.Name?.Replace("'", "''") + "' ,'" + material.Description?.Replace("'", "''") + "','" + material.ImageFileName.Replace("'", "''") + "', " + material.WordID + " );";
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return 0;
                 }
@@ -925,7 +925,7 @@ namespace Priteza.Framework.DB.Tile
             }
             try
             {
-                if (!TryOpenConnection(create: true))
+                if (!TryOpenConnection(needIncreaseCounter: true))
                 {
                     return null;
                 }
@@ -960,7 +960,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 return result;
             }
-            if (!TryOpenConnection(create: true))
+            if (!TryOpenConnection(needIncreaseCounter: true))
             {
                 return null;
             }
@@ -989,7 +989,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public bool DeleteAllDataOfBrand(Datamodel.Tiles.Brand brand)
         {
-            return DeleteAllDataOfBrand(brand, del64: true);
+            return DeleteAllDataOfBrand(brand, deleteBrandInfo: true);
         }
     }
 }

@@ -173,7 +173,7 @@ namespace Priteza.Framework.DB.Tile
 
                 Platform platform = ApplicationPlatform.GetPlatform();
 
-                if (platform == Platform.WINDOWS)
+                if (platform == Platform.X86)
                 {
                     // The JRO engine is late-bound through its ProgID, so no interop assembly is
                     // needed for it.
@@ -185,7 +185,7 @@ namespace Priteza.Framework.DB.Tile
                     {
                         // This repeats the outer platform test and is always true inside this
                         // branch.
-                        if (platform == Platform.WINDOWS)
+                        if (platform == Platform.X86)
                         {
                             jro = Create<object>();
                             object[] param = new object[2];
@@ -211,7 +211,7 @@ namespace Priteza.Framework.DB.Tile
                         jro = null;
                     }
                 }
-                else if (platform == Platform.MACOS)
+                else if (platform == Platform.X64)
                 {
                     Microsoft.Office.Interop.Access.Dao.DBEngine engine = new Microsoft.Office.Interop.Access.Dao.DBEngine();
 
@@ -290,7 +290,7 @@ namespace Priteza.Framework.DB.Tile
                 // The first open also runs SetUseCoding on the temp copy, because firstStart
                 // starts as true.
                 accdb.OpenConnection();
-                if (ApplicationPlatform.GetPlatform() == Platform.MACOS)
+                if (ApplicationPlatform.GetPlatform() == Platform.X64)
                     accdb.SetPassword(oldpass, newpass);
                 else
                     accdb.SetPassword(String.Empty, newpass);
@@ -365,7 +365,7 @@ namespace Priteza.Framework.DB.Tile
         /// <summary>fields for storind Restore Directories.</summary>
         private List<String> tempRestoreDirectories = null;
 
-        public BrandGroupCollection BrandGroups { get; } = new BrandGroupCollection();
+        public BrandGroupCollection BrandGroups { get; private set; } = new BrandGroupCollection();
 
         private DestinationCollection destinations = new DestinationCollection();
 
@@ -809,7 +809,7 @@ namespace Priteza.Framework.DB.Tile
                     ") INNER JOIN " + Table("Tile") +
                     " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") +
                     " WHERE " + TableDotField("Brand.BrandID") + "=" + brand.BrandID;
-            return GetTilesQuery(query);
+            return GetTiles(query);
         }
 
         public List<TileDominantColor> GetTileDominantColors(uint tileID)
@@ -874,7 +874,7 @@ namespace Priteza.Framework.DB.Tile
                         " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") +
                     " WHERE " + TableDotField("Brand.BrandID") + "=" + brand.BrandID +
                     " AND " + TableDotField("Tile.Modified") + "=" + isTrue;
-            return GetTilesQuery(query);
+            return GetTiles(query);
         }
 
         public uint GetCountTiles(Brand brand, int tileRange)
@@ -1003,7 +1003,7 @@ namespace Priteza.Framework.DB.Tile
             // Only a null order number is turned away; an empty string is still queried and
             // matches only empty order numbers.
             String query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "OrderNumber") + "='" + ordernumber.Replace("'", "''") + "'";
-            return GetTilesQuery(query);
+            return GetTiles(query);
         }
 
         public List<TileDominantColor> GetTilesDominantColors(uint brandID)
@@ -1072,7 +1072,7 @@ namespace Priteza.Framework.DB.Tile
                 return null;
 
             String query = "SELECT * FROM " + Table("Tile") + " WHERE " + Field("Tile", "TileID") + "=" + tileID.ToString();
-            TileCollection result = GetTilesQuery(query);
+            TileCollection result = GetTiles(query);
             if (result == null)
                 return null;
             // With several rows for one id, only the first is returned.

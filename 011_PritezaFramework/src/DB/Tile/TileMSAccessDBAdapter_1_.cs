@@ -12,7 +12,7 @@ namespace Priteza.Framework.DB.Tile
     /// <summary>
     /// BL adapter to manage Database information for Tiles
 	/// </summary>
-	public partial class TileMSAccessDBAdapter : Priteza.Framework.DB.DatabaseEncoder, ITileDBAdapter
+	public partial class TileMSAccessDBAdapter : DatabaseEncoder, ITileDBAdapter
 	{
 		#region Update
 
@@ -85,7 +85,7 @@ namespace Priteza.Framework.DB.Tile
                     Field("Tile", "IsActual") + "=" + obj.Actual.ToString() + ", " +
                     Field("Tile", "HandMade") + "=" + obj.HandMade.ToString() + ", " +
                     Field("Tile", "Unusable") + "=" + obj.Unusable.ToString() + ", " +
-                    Field("Tile", "Modified") + "=" + _modifiedDate + ", " +
+                    Field("Tile", "Modified") + "=" + isTrue + ", " +
                     Field("Tile", "SpecialRequest") + "=" + obj.SpecialRequest.ToString() + ", " +
                     Field("Tile", "Updated") + "= " + updatedDateParameter + " , " +
                     Field("Tile", "NewDate") + "= " + newDateParameter + " , " +
@@ -231,8 +231,8 @@ namespace Priteza.Framework.DB.Tile
             // resolve to a TileImageTextureSource, so other texture kinds keep the tile's names.
             Priteza.Datamodel.Materials.Material material = tile.AdvancedMaterial;
             try {
-                LockConnection(true);
-                System.Data.Common.DbCommand theCommand = _conn.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand theCommand = connection.CreateCommand();
 
                 string diffuseFileName = tile.DiffuseFileName;
                 string reflectivityFileName = tile.ReflectionFileName;
@@ -381,7 +381,7 @@ namespace Priteza.Framework.DB.Tile
             finally {
                 // The connection is always unlocked, even if the update throws; exceptions are not
                 // caught here and reach the caller.
-                UnlockConnection();
+                DecreaseLoadingCounter();
             }
             
             // The return value is always 0, whether or not a row was updated.
@@ -470,12 +470,12 @@ namespace Priteza.Framework.DB.Tile
 
 
             try {
-                LockConnection(true);
-                System.Data.Common.DbCommand theCommand = _conn.CreateCommand();
+                TryOpenConnection(true);
+                System.Data.Common.DbCommand theCommand = connection.CreateCommand();
                 
                 // The material is serialized before its parameter is created, because the binary
                 // length sizes the parameter.
-                byte[] materialData =this.GetMaterialSerializer(tile, material).ToShortBinaryForm(false);
+                byte[] materialData =this.DropMaps(tile, material).ToShortBinaryForm(false);
 
                 System.Data.OleDb.OleDbParameter diffuseMapParameter = new System.Data.OleDb.OleDbParameter("@DiffuseMap", System.Data.OleDb.OleDbType.VarChar);
                 diffuseMapParameter.Value = diffuseFileName;
@@ -565,7 +565,7 @@ namespace Priteza.Framework.DB.Tile
                 Priteza.Framework.Diagnostics.ErrorManager.Report("UpdateTileAdvancedMaterial", e);
             }
             finally {
-                UnlockConnection();
+                DecreaseLoadingCounter();
             }
 
 
@@ -585,7 +585,7 @@ namespace Priteza.Framework.DB.Tile
             foreach(Priteza.Datamodel.Materials.Material mat in variationMaterials) {
                 // Each variation is serialized separately and the list of byte arrays is then
                 // serialized as a whole.
-                byte[] data = this.GetMaterialSerializer(tile, mat).ToShortBinaryForm(true);
+                byte[] data = this.DropMaps(tile, mat).ToShortBinaryForm(true);
                 variationData.Add(data);
             }
             using(MemoryStream mStream = new MemoryStream()) {
@@ -611,10 +611,10 @@ namespace Priteza.Framework.DB.Tile
             try {
                 // If the lock cannot be taken, 0 is returned; UnlockConnection still runs in the
                 // finally block.
-                if(false == this.LockConnection(true)) {
+                if(false == this.TryOpenConnection(true)) {
                     return 0;
                 }
-                System.Data.Common.DbCommand theCommand = _conn.CreateCommand();
+                System.Data.Common.DbCommand theCommand = connection.CreateCommand();
                 try {
                     // Only the order number, price and, when set, price unit and price group are
                     // written; other columns are left as they are.
@@ -647,7 +647,7 @@ namespace Priteza.Framework.DB.Tile
                 throw new TileDBException(e);
             }
             finally {
-                this.UnlockConnection();
+                this.DecreaseLoadingCounter();
             }
             return returnValue;
         }

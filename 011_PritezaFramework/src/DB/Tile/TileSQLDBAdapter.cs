@@ -17,12 +17,12 @@ namespace Priteza.Framework.DB.Tile
     {
         /// <summary>
         /// SQL Server compares boolean columns with quoted 'True'/'False' literals. The base class
-        /// uses sTrue/sFalse when it builds query text.
+        /// uses isTrue/isFalse when it builds query text.
         /// </summary>
         public TileSQLDBAdapter()
         {
-            sTrue = "'True'";
-            sFalse = "'False'";
+            isTrue = "'True'";
+            isFalse = "'False'";
         }
 
         /// <summary>
@@ -48,7 +48,7 @@ namespace Priteza.Framework.DB.Tile
 		/// </summary>
 		public override void CreateConnection(string path, bool useResourcePooling = true)
 		{
-			dbConnection = new SqlConnection(path);
+			connection = new SqlConnection(path);
 		    // Reads the structure version through the new connection right away. A bad connection
 		    // string therefore fails here, not later.
 		    VersionStructure = GetVersionStructure();
@@ -68,9 +68,9 @@ namespace Priteza.Framework.DB.Tile
 
                 // Opens the connection directly because CloseConnection is a no-op here, and the
                 // finally block must pair with CloseConnectionEx.
-                OpenConnectionEx(true);
+                TryOpenConnection(true);
                 
-                DbCommand command = dbConnection.CreateCommand();
+                DbCommand command = connection.CreateCommand();
 
                 try
                 {
@@ -174,7 +174,7 @@ namespace Priteza.Framework.DB.Tile
             finally
             {
                 // Closes even on failure, before the static tables are reloaded.
-                CloseConnectionEx();
+                DecreaseLoadingCounter();
             }
 
             // Runs after the connection is closed and even if translation failed, so the cached

@@ -705,6 +705,20 @@ namespace Priteza.Framework.Diagnostics.Analyser
             this.InternalAddLogEvent(ViSofInteractionEventTypes.SB_EXPLORER_TYPE_CHANGED, explorer, "");
         }
 
+        /// <summary>
+        /// Records an object placed by drag and drop: its kind, such as "PlaceQuickRoom", and the
+        /// name of what was placed.
+        /// </summary>
+        public void StorePlaceObjectStatistics(string objectType, string placeObjectName)
+        {
+            if (IsEnabled == false)
+            {
+                return;
+            }
+
+            this.InternalAddLogEvent(ViSofInteractionEventTypes.DRAG_DROP_OBJECT, objectType, "", null, placeObjectName);
+        }
+
         public void RecordPlaceTile(Tile tile)
         {
             if (IsEnabled == false)

@@ -194,7 +194,7 @@ namespace Priteza.Framework.Document.Selectors
                         {
                             foreach (var group in this.defaultSanitarySet.TypeGroups)
                             {
-                                if (group.Type == TypeGroupName.ExchangersHotWater_undefined)
+                                if (group.Type == SanitarySubCategoryTypes.Radiator)
                                 {
                                     var defaultSanitary = SanitaryDatabaseManager.Instance.GetSanitaryObject("PriteZa_Bathroom", "1188");
                                     if (defaultSanitary != null)

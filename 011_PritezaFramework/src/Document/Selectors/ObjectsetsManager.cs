@@ -444,7 +444,7 @@ namespace Priteza.Framework.Document.Selectors
             {
                 case SanitaryCategoryTypes.Accessory:
                     return ACCESSORY_SETS_EXTENSION;
-                case SanitaryCategoryTypes.Armatúra:
+                case SanitaryCategoryTypes.Armature:
                     return ARMATURE_SETS_EXTENSION;
                 case SanitaryCategoryTypes.Sanitary:
                     return SANITARY_SETS_EXTENSION;
@@ -458,7 +458,7 @@ namespace Priteza.Framework.Document.Selectors
         {
             switch (category)
             {
-                case SanitaryCategoryTypes.Armatúra:
+                case SanitaryCategoryTypes.Armature:
                     return new ArmatureSet(setName, shortDBName, seriesName, ProductVersionInfo.GetProductVersion());
                 case SanitaryCategoryTypes.Accessory:
                     return new AccessorySet(setName, shortDBName, seriesName, ProductVersionInfo.GetProductVersion());
@@ -568,7 +568,7 @@ namespace Priteza.Framework.Document.Selectors
             var allObjectSets = new List<ObjectSet>();
 
             string sanitarySetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Sanitary, sanitaryAutoSetsName, brandName);
-            string armatureSetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Armatúra, sanitaryAutoSetsName, brandName);
+            string armatureSetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Armature, sanitaryAutoSetsName, brandName);
             string accessorySetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Accessory, sanitaryAutoSetsName, brandName);
 
             SanitarySet vsset = new SanitarySet(sanitarySetName, autoSetDbName, autoSetSeriesName, ProductVersionInfo.GetProductVersion());
@@ -732,7 +732,7 @@ namespace Priteza.Framework.Document.Selectors
             foreach (Tuple<string, Dictionary<SanitaryObjectType, List<ISanitary>>> series in allSeries)
             {
                 string sanitarySetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Sanitary, series.Item1, brandName);
-                string armatureSetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Armatúra, series.Item1, brandName);
+                string armatureSetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Armature, series.Item1, brandName);
                 string accessorySetName = GenerateSetName(autoSetDbName, SanitaryCategoryTypes.Accessory, series.Item1, brandName);
 
                 SanitarySet vsset = new SanitarySet(sanitarySetName, autoSetDbName, series.Item1, ProductVersionInfo.GetProductVersion());
@@ -824,7 +824,7 @@ namespace Priteza.Framework.Document.Selectors
                 if (!armatureSet.SupportsObjectType(objectType))
                     return new Tuple<SanitaryCategoryTypes, SanitarySubCategoryTypes>(categoryType, subCategoryType);
 
-                categoryType = SanitaryCategoryTypes.Armatúra;
+                categoryType = SanitaryCategoryTypes.Armature;
             }
             else if (subCategoryType == SanitarySubCategoryTypes.BathArmature || subCategoryType == SanitarySubCategoryTypes.SinkArmature)
             {
@@ -975,7 +975,7 @@ namespace Priteza.Framework.Document.Selectors
                 {
                     setName = prefix + " " + FrameworkStrings.AUTO_SETS_SANITARY_BASE_NAME;
                 }
-                else if (setType == SanitaryCategoryTypes.Armatúra)
+                else if (setType == SanitaryCategoryTypes.Armature)
                 {
                     setName = prefix + " " + FrameworkStrings.AUTO_SETS_ARMATURE_BASE_NAME;
                 }
@@ -1414,7 +1414,7 @@ namespace Priteza.Framework.Document.Selectors
         {
             switch (categoryType)
             {
-                case SanitaryCategoryTypes.Armatúra:
+                case SanitaryCategoryTypes.Armature:
                     return ObjectSetSelector.Instance.DefaultArmatureSet;
                 case SanitaryCategoryTypes.Accessory:
                     return ObjectSetSelector.Instance.DefaultAccessorySet;
@@ -1437,7 +1437,7 @@ namespace Priteza.Framework.Document.Selectors
             //set default sets
             switch (setType)
             {
-                case SanitaryCategoryTypes.Armatúra:
+                case SanitaryCategoryTypes.Armature:
                     ObjectSetSelector.Instance.DefaultArmatureSet = objectSet as ArmatureSet;
                     break;
 
@@ -1720,7 +1720,7 @@ namespace Priteza.Framework.Document.Selectors
                         }
                     }
 
-                    SaniDBSetConverter.Instance.ConvertSetsToSaniDBFormat(customSetFolders);
+                    CommonClasses.Sets.SaniSetConverter.ConvertSetsToSaniDBFormat(customSetFolders);
                     foreach (ObjectSet customSet in customSetFolders)
                     {
                         SaveSet(customSet);

@@ -109,7 +109,7 @@ namespace Priteza.Framework.Document.Selectors
         {
             switch (type)
             {
-                case SanitaryCategoryTypes.Union: return "armature";
+                case SanitaryCategoryTypes.Armature: return "armature";
                 case SanitaryCategoryTypes.Accessory: return "accessory";
             }
             return "sanitary";
@@ -120,7 +120,7 @@ namespace Priteza.Framework.Document.Selectors
             switch (extension)
             {
                 case "sanitary": return SanitaryCategoryTypes.Sanitary;
-                case "armature": return SanitaryCategoryTypes.Union;
+                case "armature": return SanitaryCategoryTypes.Armature;
                 case "accessory": return SanitaryCategoryTypes.Accessory;
             }
             return SanitaryCategoryTypes.Sanitary;

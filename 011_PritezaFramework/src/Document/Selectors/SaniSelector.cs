@@ -98,7 +98,7 @@ namespace Priteza.Framework.Document.Selectors
         /// </summary>
         public SaniFavoriteSetManager FavoriteSets
         {
-            get { return SaniFavoriteSetManager.Instance; }
+            get { return SaniFavoriteSetManager.Factory; }
         }
 
         public SaniSelector()
@@ -114,7 +114,7 @@ namespace Priteza.Framework.Document.Selectors
         /// <returns></returns>
         public RoomObject GetNewRoomObject(CreateRoomObjectType type)
         {
-            if (type == CreateRoomObjectType.FromCurrentRoomObject)
+            if (type == CreateRoomObjectType.FromSelector)
             {
                 // Returns a deep copy, so edits do not affect the current object;
                 // CurrentRoomObject must not be null here.
@@ -136,7 +136,7 @@ namespace Priteza.Framework.Document.Selectors
         {
             switch (type)
             {
-                case CreateRoomObjectType.FromCurrentRoomObject:
+                case CreateRoomObjectType.FromSelector:
                     // Returns the same instance, so callers that change it change the current
                     // selection too.
                     return this.CurrentRoomObject;
@@ -149,7 +149,7 @@ namespace Priteza.Framework.Document.Selectors
 
         private static RoomObject GetRoomObjectFromClipboard()
         {
-            IClipboardData data = Framework.Clipboard.Clipboard.GetData();
+            IClipboardData data = Priteza.Framework.Clipboard.Clipboard.GetData();
             if (data == null)
             {
                 return null;
@@ -163,7 +163,7 @@ namespace Priteza.Framework.Document.Selectors
         {
             // Uses GetDataReference rather than GetData, to match the reference semantics of
             // GetNewRoomObjectReference.
-            IClipboardData data = Framework.Clipboard.Clipboard.GetDataReference();
+            IClipboardData data = Priteza.Framework.Clipboard.Clipboard.GetDataReference();
             if (data == null)
             {
                 return null;

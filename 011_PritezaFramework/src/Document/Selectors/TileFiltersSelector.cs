@@ -10,14 +10,12 @@ using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.Command;
-using Priteza.Framework.Commands.MaterialPropertiesUpdater;
 using Priteza.Framework.DB;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Document;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Materials.Selection;
-using Priteza.Framework.Resources;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Settings;
 using GalmeRel;
@@ -191,8 +189,8 @@ namespace Priteza.Framework.Document.Selectors
         {
             surfaceNames = new Dictionary<Tile.MaterialTemplateTypes, string>();
             this.surfaceNames.Add(Tile.MaterialTemplateTypes.Undefined, FrameworkStrings.UNDEFINED);
-            this.surfaceNames.Add(Tile.MaterialTemplateTypes.Matte, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_MATTE);
-            this.surfaceNames.Add(Tile.MaterialTemplateTypes.SemiMatte, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_SEMI_MATTE);
+            this.surfaceNames.Add(Tile.MaterialTemplateTypes.Matt, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_MATTE);
+            this.surfaceNames.Add(Tile.MaterialTemplateTypes.SemiMatt, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_SEMI_MATTE);
             this.surfaceNames.Add(Tile.MaterialTemplateTypes.SemiPolished, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_SEMI_POLISHED);
             this.surfaceNames.Add(Tile.MaterialTemplateTypes.Polished, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_POLISHED);
             this.surfaceNames.Add(Tile.MaterialTemplateTypes.Glossy, FrameworkStrings.MATERIAL_TEMPLATE_VARIATION_TILE_GLOSSY);
@@ -212,11 +210,11 @@ namespace Priteza.Framework.Document.Selectors
         private void InitQualityNames()
         {
             tileQualityTypes = new Dictionary<TileFilterQualityTypes, string>();
-            this.tileQualityTypes.Add(TileFilterQualityTypes.High, FrameworkStrings.TILE_QUALITY_TYPE_HIGH);
-            this.tileQualityTypes.Add(TileFilterQualityTypes.Mosaic, FrameworkStrings.TILE_QUALITY_TYPE_MULTI_TILES);
+            this.tileQualityTypes.Add(TileFilterQualityTypes.Hight, FrameworkStrings.TILE_QUALITY_TYPE_HIGH);
+            this.tileQualityTypes.Add(TileFilterQualityTypes.MultiTiles, FrameworkStrings.TILE_QUALITY_TYPE_MULTI_TILES);
             // GetTileQualityTypeByName matches this exact joined text, so the separator must stay
             // " + ".
-            this.tileQualityTypes.Add(TileFilterQualityTypes.HighMosaic, FrameworkStrings.TILE_QUALITY_TYPE_HIGH + " + " + FrameworkStrings.TILE_QUALITY_TYPE_MULTI_TILES);
+            this.tileQualityTypes.Add(TileFilterQualityTypes.Hight_And_MultiTiles, FrameworkStrings.TILE_QUALITY_TYPE_HIGH + " + " + FrameworkStrings.TILE_QUALITY_TYPE_MULTI_TILES);
         }
 
         /// <summary>
@@ -265,7 +263,7 @@ namespace Priteza.Framework.Document.Selectors
         /// </summary>
         public string GetTileQualityName(TileFilterQualityTypes type)
         {
-            if (type == TileFilterQualityTypes.Undefined)
+            if (type == TileFilterQualityTypes.None)
             {
                 return string.Empty;
             }
@@ -284,11 +282,11 @@ namespace Priteza.Framework.Document.Selectors
         {
             if (string.IsNullOrEmpty(quality))
             {
-                return TileFilterQualityTypes.Undefined;
+                return TileFilterQualityTypes.None;
             }
             if (!QualityNames.ContainsValue(quality))
             {
-                return TileFilterQualityTypes.Undefined;
+                return TileFilterQualityTypes.None;
             }
 
             return (from entry in QualityNames
@@ -307,17 +305,17 @@ namespace Priteza.Framework.Document.Selectors
             {
                 if (flag)
                 {
-                    return TileFilterQualityTypes.HighMosaic;
+                    return TileFilterQualityTypes.Hight_And_MultiTiles;
                 }
-                return TileFilterQualityTypes.High;
+                return TileFilterQualityTypes.Hight;
             }
             else
             {
                 if (flag)
                 {
-                    return TileFilterQualityTypes.Mosaic;
+                    return TileFilterQualityTypes.MultiTiles;
                 }
-                return TileFilterQualityTypes.Undefined;
+                return TileFilterQualityTypes.None;
             }
         }
 
@@ -329,9 +327,9 @@ namespace Priteza.Framework.Document.Selectors
         private bool IsHighQuality(Tile tile)
         {
             Tile.TileQualityTypes qualityType = tile.QualityType;
-            if (qualityType != Tile.TileQualityTypes.Simple)
+            if (qualityType != Tile.TileQualityTypes.Low)
             {
-                if (qualityType == Tile.TileQualityTypes.Custom)
+                if (qualityType == Tile.TileQualityTypes.High)
                 {
                     return true;
                 }
@@ -359,15 +357,15 @@ namespace Priteza.Framework.Document.Selectors
             // needs both traits.
             foreach (Tile tile in tileCollection)
             {
-                if (qualityType == TileFilterQualityTypes.High && IsHighQuality(tile))
+                if (qualityType == TileFilterQualityTypes.Hight && IsHighQuality(tile))
                 {
                     tilecollection.Add(tile);
                 }
-                if (qualityType == TileFilterQualityTypes.Mosaic && TileImageManager.IsMultipleTileImages(tile))
+                if (qualityType == TileFilterQualityTypes.MultiTiles && TileImageManager.IsMultipleTileImages(tile))
                 {
                     tilecollection.Add(tile);
                 }
-                if (qualityType == TileFilterQualityTypes.HighMosaic && TileImageManager.IsMultipleTileImages(tile) && IsHighQuality(tile))
+                if (qualityType == TileFilterQualityTypes.Hight_And_MultiTiles && TileImageManager.IsMultipleTileImages(tile) && IsHighQuality(tile))
                 {
                     tilecollection.Add(tile);
                 }

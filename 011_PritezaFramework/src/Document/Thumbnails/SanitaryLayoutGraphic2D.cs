@@ -53,7 +53,7 @@ namespace Priteza.Framework.Document.Thumbnails
             var ps = new PointF[1] { new PointF((float)bounds.X, (float)bounds.Y) };
             // Maps the top-left corner of the bounds through the current drawing transform. The
             // translation below then moves that corner to pixel (0,0) of the bitmap.
-            TransformMatrix.TransformPoints(ps);
+            Matrix.TransformPoints(ps);
             m.Translate((int)(-ps[0].X), (int)(-ps[0].Y));
             Graphics.MultiplyTransform(m);
 
@@ -90,7 +90,7 @@ namespace Priteza.Framework.Document.Thumbnails
 
             Matrix m = new Matrix();
             var ps = new PointF[1] { new PointF((float)bounds.X, (float)bounds.Y) };
-            TransformMatrix.TransformPoints(ps);
+            Matrix.TransformPoints(ps);
             m.Translate((int)(-ps[0].X), (int)(-ps[0].Y));
             Graphics.MultiplyTransform(m);
 
@@ -145,7 +145,7 @@ namespace Priteza.Framework.Document.Thumbnails
             // The swing is drawn only for SimpleSlider openings. Non-door apertures pass null
             // here.
             if (aperture.OpeningType == OpeningType.SimpleSlider)
-                DrawDoorSwing(aperture as DoorAperture, false);
+                DrawStandardApertureSegments(aperture as DoorAperture, false);
         }
 
         private void DrawWall(Wall wall)
@@ -231,7 +231,7 @@ namespace Priteza.Framework.Document.Thumbnails
                 Area muralArea = null;
                 // Standing showers whose objects reach below floor level (ObjectsMinZ < 0) get no
                 // mural area.
-                if (combination.SaniType == SaniObjectType.Shower && combination.ShowerType == ShowerTypes.Standing && combination.SizeData.ObjectsMinZ < 0)
+                if (combination.SaniType == SaniObjectType.Shower && combination.ShowerType == ShowerTypes.Drain && combination.SizeData.ObjectsMinZ < 0)
                 {
                     muralArea = null;
                 }
@@ -261,7 +261,7 @@ namespace Priteza.Framework.Document.Thumbnails
                 // This must run before the XYTransformable below is built, because it sets the
                 // object locations that the transform reads.
                 combination.SetupRoomObjectsLocation(muralArea, complexWidth, complexThickness);
-                using (var combinationTransform = new XYTransformable(combination))
+                using (var combinationTransform = new XYTransformable(combination, (Area)null))
                 {
                     AffineTransform xytransform = combinationTransform.Matrix;
 
@@ -292,7 +292,7 @@ namespace Priteza.Framework.Document.Thumbnails
                             drawSimpleRectangle = false;
                             foreach (var roomObject in combination.MainObjects)
                             {
-                                using (var roomObjectTransform = new XYTransformable(roomObject))
+                                using (var roomObjectTransform = new XYTransformable(roomObject, (Area)null))
                                 {
                                     AffineTransform mainTransform = roomObjectTransform.Matrix;
 
@@ -326,7 +326,7 @@ namespace Priteza.Framework.Document.Thumbnails
                     // shape for the main object.
                     if (drawSimpleRectangle && combination.MainObjects.Count > 0)
                     {
-                        using (var mainTransform = new XYTransformable(combination.MainObjects[0]))
+                        using (var mainTransform = new XYTransformable(combination.MainObjects[0], (Area)null))
                         {
                             AffineTransform transform = mainTransform.Matrix;
 
@@ -357,8 +357,8 @@ namespace Priteza.Framework.Document.Thumbnails
                 {
                     // Item3 is the search point, Item2 the place point and Item1 the object that
                     // gets positioned and outlined.
-                    var connector1 = ConnectorUtil.GetNearestConnector(room, connectToElement: null, helperObject.Item3,
-                        connectToPin: null, ignoreVerticalPosition: false);
+                    var connector1 = ConnectorUtil.GetNearestConnector(room, ignoredElement: null, p: helperObject.Item3,
+                        pin: null);
 
                     connector1.Location = connector1.Matrix.Inverse.Transform(new Priteza.Geom3D.Point3D(helperObject.Item2, 0));
                     helperObject.Item1.Connector = connector1;
@@ -376,7 +376,7 @@ namespace Priteza.Framework.Document.Thumbnails
 
             foreach (var roomObject in combination.GetBaseGroupMainObjects())
             {
-                using (var mainTransform = new XYTransformable(roomObject))
+                using (var mainTransform = new XYTransformable(roomObject, (Area)null))
                 {
                     AffineTransform transform = mainTransform.Matrix;
 
@@ -393,7 +393,7 @@ namespace Priteza.Framework.Document.Thumbnails
 
             foreach (var mural in combination.BaseGroup.Murals)
             {
-                using (var murals = new XYTransformable(mural))
+                using (var murals = new XYTransformable(mural, (Area)null))
                 {
                     AffineTransform muralMatrix = murals.Matrix;
                     muralMatrix.PreConcatenate(combinationMatrix);

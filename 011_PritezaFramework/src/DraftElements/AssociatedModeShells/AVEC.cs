@@ -267,7 +267,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 							var electricInstallationSymbol = CreateElectricPointSymbol(this.AssociatedMode, symbolType, p);
 							if (electricInstallationSymbol != null)
 							{
-								electricInstallationSymbol.LocationType = OutputSymbol.OutputSymbolLocationType.InBoundsCenter;
+								electricInstallationSymbol.LocationType = OutputSymbol.OutputSymbolLocationType.Center;
 								electricInstallationSymbol.Angle = musicRoomObject.GlobalConnector.RotationZ;
 								Color color = TechnicalSymbolsSettingsHelper.Instance.GetSymbolColor(symbolType);
 								electricInstallationSymbol.Color = color.IsEmpty ?
@@ -290,7 +290,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 				var ot = so.SubCategory?.Type;
 				// On the ceiling, electrical-installation symbols are left out entirely, even if
 				// point symbols were collected above.
-				if (isCeilingView && ot == SanitarySubCategoryTypes.ElectricalInstallation)
+				if (isCeilingView && ot == SanitarySubCategoryTypes.OtherConnections)
 					return null;
 
 				var electricInstallationSymbol = OutputSymbolConstructor.Construct(this.AssociatedMode, symbolPath);
@@ -303,23 +303,23 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 				// Bottom-left user placement centres the symbol on the point. Otherwise it is
 				// placed inside the bounds.
 				OutputSymbol.OutputSymbolLocationType symbolLocationType = locationType == RoomElement.UserLocationTypes.BottomLeft
-					? OutputSymbol.OutputSymbolLocationType.InBoundsCenter
-					: OutputSymbol.OutputSymbolLocationType.InBounds;
+					? OutputSymbol.OutputSymbolLocationType.Center
+					: OutputSymbol.OutputSymbolLocationType.BottomCenter;
 
 				double angle = 0;
 					// Power symbols follow the object's rotation. Anything that is not a socket is
 					// placed on the bounds and flipped 180 degrees. For example, a rotation of 90
 					// gives 270.
-					if (ot == SanitarySubCategoryTypes.Power)
+					if (ot == SanitarySubCategoryTypes.Switches || ot == SanitarySubCategoryTypes.Sockets || ot == SanitarySubCategoryTypes.SwitchSocketCombinations)
 					{
 						bool isSocket = symbolPath.ToLowerInvariant().Contains("socket");
-						symbolLocationType = isSocket ? OutputSymbol.OutputSymbolLocationType.InBounds : OutputSymbol.OutputSymbolLocationType.OnBounds;
+						symbolLocationType = isSocket ? OutputSymbol.OutputSymbolLocationType.BottomCenter : OutputSymbol.OutputSymbolLocationType.TopCenter;
 						locationType = RoomElement.UserLocationTypes.Center;
 						angle += musicRoomObject.GlobalConnector.RotationZ;
 						if (!isSocket)
 							angle += 180;
 					}
-					else if (ot == SanitarySubCategoryTypes.Light || so.Description == FrameworkStrings.WALL_LIGHT_CONNECTION || ot == SanitarySubCategoryTypes.Wall_Light)
+					else if (ot == SanitarySubCategoryTypes.Light || so.Description == FrameworkStrings.WALL_LIGHT_CONNECTION || ot == SanitarySubCategoryTypes.Lights)
 						angle += musicRoomObject.GlobalConnector.RotationZ;
 
 				electricInstallationSymbol.LocationType = symbolLocationType;
@@ -435,7 +435,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 				return null;
 			var eli = OutputSymbolConstructor.Construct(associatedMode, symbolPath);
 
-			eli.LocationType = OutputSymbol.OutputSymbolLocationType.InBoundsCenter;
+			eli.LocationType = OutputSymbol.OutputSymbolLocationType.Center;
 			eli.Location = location;
 			eli.Angle = 0;
 			Color color = TechnicalSymbolsSettingsHelper.Instance.GetSymbolColor(symbolType);
@@ -533,8 +533,8 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 						return ViewDrawingConfiguration.LevelCeilingDrawingLayers;
 
 					case (int)ViewModes.Wall:
-					case (int)ViewModes.Surfaces:
-					case (int)ViewModes.Collage:
+					case (int)ViewModes.Mural:
+					case (int)ViewModes.MuralCaps:
 						return ViewDrawingConfiguration.LevelFaceDrawingLayers;
 
 					case (int)ViewModes.Technical:

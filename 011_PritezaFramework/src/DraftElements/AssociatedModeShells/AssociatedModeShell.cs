@@ -232,7 +232,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         }
         protected override DimensionCollection BuildWallDimensions()
         {
-            return BuildLevelAutoDimensions(Level);
+            return BuildWallDimensions(Level);
         }
         /// <summary>
         /// Room objects are collected from every room of the level, not only the current room.
@@ -260,7 +260,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         }
         protected override DimensionCollection BuildAdditionalDimensions()
         {
-            return BuildLevelAdditionalDimensions(Level);
+            return GetApertureDimensions(Level);
         }
         public override Contour GetContour(bool dinamicGrid)
         {

@@ -79,7 +79,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             int order = 0)
         {
             Dictionary<ConstructionFace, DimensionCollection> dictionary = new Dictionary<ConstructionFace, DimensionCollection>();
-            foreach (var item in dimensionsData.Keys)
+            foreach (ConstructionFace item in dimensionsData.Keys)
             {
                 StreightLine2D lWall = new StreightLine2D(item.GlobalStartPoint, item.GlobalEndPoint);
                 Point2DCollection points = new Point2DCollection() { { item.GlobalStartPoint } };
@@ -134,7 +134,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         // An offset control vector is set only for floor views in side or top work
                         // modes, and only when a shift was requested. Otherwise it stays NaN and
                         // no ControlPoint is set.
-                        if ((mode.WorkModeCategory == WorkingModeCategory.Side || mode.WorkModeCategory == WorkingModeCategory.Top) && (mode.ViewMode == PritezaDrawingTypes.Floor || mode.ViewMode == PritezaDrawingTypes.SanitaryObjectsOnFloor))
+                        if ((mode.WorkModeCategory == (int)UI.WorkModeCategory.Room || mode.WorkModeCategory == (int)UI.WorkModeCategory.Level) && (mode.ViewMode == (int)UI.ViewModes.Floor || mode.ViewMode == (int)UI.ViewModes.Technical))
                         {
                             if (!dimensionsData[item].ControlPoint.IsNaN())
                             {
@@ -174,7 +174,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             int order = 0)
         {
             DimensionCollection result = new DimensionCollection();
-            foreach (var item in dimensionsData.Keys)
+            foreach (StreightLine2D item in dimensionsData.Keys)
             {
                 Point2DCollection points = new Point2DCollection() { { item.P1 } };
                 foreach (Point2D p in dimensionsData[item].Points)
@@ -338,7 +338,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     {
                         collection.RemoveAt(collection.Count - 1);
                     }
-                    else if (mode.ViewMode == PritezaDrawingTypes.HorizontalFace || mode.ViewMode == PritezaDrawingTypes.VerticalFace)
+                    else if (mode.ViewMode == (int)UI.ViewModes.MuralCaps || mode.ViewMode == (int)UI.ViewModes.Wall)
                     {
                         Vector2D direction = new Vector2D(collection[0].StartPoint, collection[collection.Count - 1].EndPoint);
                         direction.Normalize();
@@ -522,7 +522,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 {
                     // The arc centre is local to the construction, so its transform maps it into
                     // the same global space as the face ends.
-                    Point2D center2D = new XYTransformable(item.Construction).Matrix.Transform(arc.Center);
+                    Point2D center2D = item.Construction.GetMatrix2D().Transform(arc.Center);
 
                     Point2D point1 = item.GlobalStartPoint;
                     Point2D point2 = item.GlobalEndPoint;
@@ -612,12 +612,12 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             if (sideFace != null)
             {
                 result = CreateDimensionsToNearestObjects(objectSegments, sideFace.Face, roomElement.Height, roomElement.GlobalConnector.Location.Z, 
-                    roomElement.UserLocationType == RoomElement.UserLocationTypes.Point, objectsToSkip, false, addWidthDimension);
+                    roomElement.UserLocationType == RoomElement.UserLocationTypes.TopCenter, objectsToSkip, false, addWidthDimension);
             }
             else
             {
                 result = CreateDimensionsToNearestObjects(objectSegments, direction, roomElement.Height, roomElement.GlobalConnector.Location.Z, 
-                    roomElement.UserLocationType == RoomElement.UserLocationTypes.Point, objectsToSkip, false, addWidthDimension, roomElement.CanModifyWidth);
+                    roomElement.UserLocationType == RoomElement.UserLocationTypes.TopCenter, objectsToSkip, false, addWidthDimension, roomElement.CanModifyWidth);
             }
 
             return result;
@@ -1144,7 +1144,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             }
             else
             {
-                locationType = RoomElement.UserLocationTypes.Point;
+                locationType = RoomElement.UserLocationTypes.TopCenter;
             }
 
             if (userLocation.IsNaN())
@@ -1163,7 +1163,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             Vector2D measuredOrtX = elementOrtX2D;
             // For the Right type or parametric connectors, measuring starts from the far end of
             // the connector and runs back along -X.
-            if (locationType == RoomElement.UserLocationTypes.Right || element.Connector.UserOriginType == UserConnectorOriginTypes.Parametric)
+            if (locationType == RoomElement.UserLocationTypes.TopRight || element.Connector.UserOriginType == UserConnectorOriginTypes.Parametric)
             {
                 if (!double.IsNaN(element.Connector.Length))
                 {
@@ -1242,7 +1242,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 // The far-end reference is the opposite connector end from measuredStart.
                 Point2D localOrigin = measuredStart == origin ? origin + elementOrtX2D * element.Connector.Length : origin;
                 Point2D globalUser2;
-                if (locationType == RoomElement.UserLocationTypes.Point)
+                if (locationType == RoomElement.UserLocationTypes.TopCenter)
                 {
                     globalUser2 = globalUser;
                 }
@@ -1376,7 +1376,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             // The default width dimension is shown for Point or Center anchors. A sanitary type
             // overrides this.
-            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.Point || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
+            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.TopCenter || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
 
             SanitaryObjectType type = roomObject.SanitaryObject?.GetObjectType();
             bool hasPins = false;
@@ -1385,7 +1385,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             if (type != null)
             {
                 hasPins = SanitaryObjectTypeManager.Instance.HasPinForFaceSnapping(roomObject, type);
-                addWidthDimension = !snappingPoint.IsNaN() || hasPins || type.DimensioningType != DimensioningTypes.Default;
+                addWidthDimension = !snappingPoint.IsNaN() || hasPins || type.DimensioningType != type.DefaultDimensioningType;
             }
 
             roomObject.Dimensions = GetDimensionsToNearestObjects(roomObject, addWidthDimension);
@@ -1461,7 +1461,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             RoomElement.UserLocationTypes locationType = obj.UserLocationType;
             Point2D userPoint = Point2D.Zero;
-            if (locationType == RoomElement.UserLocationTypes.Point)
+            if (locationType == RoomElement.UserLocationTypes.TopCenter)
             {
                 userPoint = new Point2D(obj.Width / 2, 0);
             }
@@ -1469,7 +1469,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             {
                 userPoint = new Point2D(obj.Width / 2, obj.Thickness / 2);
             }
-            else if (locationType == RoomElement.UserLocationTypes.Right)
+            else if (locationType == RoomElement.UserLocationTypes.TopRight)
             {
                 userPoint = new Point2D(obj.Width, 0);
             }
@@ -1497,11 +1497,11 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             userPoint = new Point2D(obj.Location.X, obj.UserLocation.Y);
             double angle = double.IsNaN(obj.Angle) ? 0 : obj.Angle * Math.PI / 180;
 
-            if (locationType == RoomElement.UserLocationTypes.Right)
+            if (locationType == RoomElement.UserLocationTypes.TopRight)
             {
                 userPoint = new Point2D(obj.Location.X + obj.Width * Math.Cos(angle), userPoint.Y);
             }
-            else if (locationType == RoomElement.UserLocationTypes.Point)
+            else if (locationType == RoomElement.UserLocationTypes.TopCenter)
             {
                 userPoint = new Point2D(obj.Location.X + (obj.Width / 2) * Math.Cos(angle), userPoint.Y);
             }
@@ -1539,18 +1539,18 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             if (!double.IsNaN(obj.OrtXLength))
             {
                 Point2D userPoint2 = new Point2D(obj.Width, 0);
-                if (locationType == RoomElement.UserLocationTypes.Point)
+                if (locationType == RoomElement.UserLocationTypes.TopCenter)
                 {
                     userPoint2 = new Point2D(obj.Width / 2, 0);
                 }
-                else if (locationType == RoomElement.UserLocationTypes.Right)
+                else if (locationType == RoomElement.UserLocationTypes.TopRight)
                 {
                     userPoint2 = new Point2D(obj.Width, 0);
                 }
 
                 Point2D global2 = obj.Matrix.Transform(userPoint2);
                 double width1 = obj.Width;
-                if (locationType == RoomElement.UserLocationTypes.Point)
+                if (locationType == RoomElement.UserLocationTypes.TopCenter)
                 {
                     width1 = obj.Width / 2;
                 }
@@ -1690,7 +1690,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 return;
             }
 
-            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.Point || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
+            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.TopCenter || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
 
             roomObject.Dimensions = DimensionsBuilder.GetDimensionsToNearestObjects(bounds, face, addWidthDimension, rObjects, murals, apertures, objToSkip);
             SanitaryObjectType type = roomObject?.SanitaryObject?.GetObjectType();
@@ -1821,7 +1821,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 return new List<SimpleDimension>();
             }
 
-            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.Point || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
+            bool addWidthDimension = roomObject.UserLocationType == RoomElement.UserLocationTypes.TopCenter || roomObject.UserLocationType == RoomElement.UserLocationTypes.Center;
 
             return DimensionsBuilder.GetDimensionsToNearestObjects(bounds, face, addWidthDimension, roomObjects, murals, apertures);
         }

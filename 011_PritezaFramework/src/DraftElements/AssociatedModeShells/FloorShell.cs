@@ -251,7 +251,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 }
 
                 SanitaryObjectType type = roomObject.SanitaryObject.GetObjectType();
-                if(GetAreaManager().IsVisibleRoomObjectType(type, this.AssociatedMode.ViewMode) == false)
+                if(GetCurrentViewDrawingLayers().IsVisibleRoomObjectType(type, this.AssociatedMode.ViewMode) == false)
                 {
                     roomObjects.RemoveAt(i);
                     continue;
@@ -267,6 +267,18 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 return false;
 
             return type.EnabledDimensionsOnFloor;
+        }
+
+        /// <summary>
+        /// Computes the start shift of every wall face of the room up front, so the object
+        /// dimensions are stacked outward from the same shifts on each face.
+        /// </summary>
+        private void CalculateGlobalFaceStartShifts()
+        {
+            foreach(ConstructionFace face in _wallFaces)
+            {
+                GetStartShift(face, out Point2D controlPoint);
+            }
         }
 
         /// <summary>
@@ -336,12 +348,12 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 result.AddRange(GetRoomObjectDimensions());
 
             //============================================================================
-            if(AssociatedMode.ViewMode != (int)RoomViews.Roof
+            if(AssociatedMode.ViewMode != (int)ViewModes.Ceiling
                 && OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.Mural))
                 result.AddRange(GetMuralsDimensions());
 
             //============================================================================
-            if(AssociatedMode.ViewMode != (int)RoomViews.Roof
+            if(AssociatedMode.ViewMode != (int)ViewModes.Ceiling
                 && OutputPagesDimensionSettings.IsEnabled(AssociatedMode.WorkModeCategory, AssociatedMode.ViewMode, GeneralDimensionTypes.GroupObject))
                 result.AddRange(GetGroupsDimensions());
 
@@ -369,7 +381,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 _wallFaces = GetRoomFaces(Room);
 
             this.CalculateGlobalFaceStartShifts();
-            List<DimensionCategories> actualCategories = AssociatedModeShell.GetActualCategories(EnabledCategories);
+            List<DimensionCategories> actualCategories = AssociatedModeShell.GetСurrentViewCategory(EnabledCategories);
             // IndexOf returns -1 if the separator category is absent, and then the two categories
             // are inserted at position 0.
             int separatorCategoryIndex = actualCategories.IndexOf(DimensionCategories.SeparatorHoodSelvesListLamp);
@@ -477,7 +489,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             // Outside output pages the dimensions are still built, so they register their stacking
             // data, but they are hidden.
-            if(!IsOutputPages)
+            if(!PritezaView.OutputMode)
             {
                 foreach(Dimension dimension in wallDimensions)
                 {
@@ -511,7 +523,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 double currentShiftWidth = 0;
                 // Symbols anchored LEFT step by half a symbol, since their anchor is not centred.
                 // Other anchors step by a full symbol.
-                double factor = (symbol1.LocationType == OutputSymbol.OutputSymbolLocationType.LEFT) ? 0.5 : 1;
+                double factor = (symbol1.LocationType == OutputSymbol.OutputSymbolLocationType.TopLeft) ? 0.5 : 1;
                 for(int j = i + 1; j < this.ElectricLayerSymbols.Count; j++)
                 {
                     if(movedSymbols.Contains(this.ElectricLayerSymbols[j]))
@@ -722,7 +734,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             Point2D objectExternalStartPoint = objectMatrix.Transform(new Point2D(0, thickness));
             Point2D objectExternalEndPoint = objectMatrix.Transform(new Point2D(width, thickness));
 
-            if(roomObject.UserLocationType == RoomElement.UserLocationTypes.Middle)
+            if(roomObject.UserLocationType == RoomElement.UserLocationTypes.Center)
             {
                 Point2D middlePoint = objectMatrix.Transform(new Point2D(width / 2, thickness / 2));
                 lines.Add(new StreightLine2D(new Point2D(objectInternalStartPoint.X, middlePoint.Y), new Point2D(objectInernalEndPoint.X, middlePoint.Y)));
@@ -811,7 +823,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         ignoreTypes.Add(sanitaryObjectType.Description);
                 }
 
-                List<SanitaryConnectionPoint> filteredSymbols = dimensionCategory == DimensionCategories.SeparatorConnectionPoints ? RoomFaceShell.FilterSeparatorSymbols(roomObject, ignoreTypes) : null;
+                List<SanitaryConnectionPoint> filteredSymbols = dimensionCategory == DimensionCategories.SeparatorConnectionPoints ? RoomFaceShell.GetVisibleSanitaryObjectConnectionPoints(roomObject, ignoreTypes) : null;
 
                 if(filteredSymbols != null && filteredSymbols.Count > 0)
                 {
@@ -864,7 +876,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         {
             foreach(Aperture aperture in _room.Level.Apertures)
             {
-                if(aperture.Type != ApertureTypes.Window && aperture.Type != ApertureTypes.DoorWindow && aperture.Type != ApertureTypes.Door)
+                if(!Util.ApertureTypeHelper.IsWindow(aperture.Type) && !Util.ApertureTypeHelper.IsDoor(aperture.Type))
                     continue;
 
                 if(aperture.MountingHeight > globalMountingHeight)
@@ -931,7 +943,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             ConstructionFace face = null;
 
-            double lengthLimit = DimensionsBuilder.GetMinimalDimensionLength(dimensionCategories);
+            double lengthLimit = DimensionShell.MIN_CHAIN_DIMENSION_SEGMENT_LENGTH;
 
             foreach(StreightLine2D line in lines)
             {
@@ -1309,8 +1321,8 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             faceData[face].Shift = GetMuralFaceShift(face, out Point2D controlPointForCalc);
             faceData[face].ControlPoint = controlPointForCalc;
 
-            Point2D startPoint = mural.StandardMural.LeftSide.GlobalStartPoint;
-            Vector2D direction = mural.StandardMural.LeftSide.GlobalDirection;
+            Point2D startPoint = mural.LeftSide.GlobalStartPoint;
+            Vector2D direction = mural.LeftSide.GlobalDirection;
 
             // Example: a thickness of 200, with a back layer of 20 and a front layer of 30, spans
             // the points 20 to 170 along the side.
@@ -1331,8 +1343,8 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             faceData[face].Shift = GetMuralFaceShift(face, out Point2D controlPointForCalc);
             faceData[face].ControlPoint = controlPointForCalc;
 
-            Point2D startPoint = mural.StandardMural.FrontSide.GlobalStartPoint;
-            Vector2D direction = mural.StandardMural.FrontSide.GlobalDirection;
+            Point2D startPoint = mural.FrontSide.GlobalStartPoint;
+            Vector2D direction = mural.FrontSide.GlobalDirection;
 
             faceData[face].Points.Add(startPoint + mural.LeftSideThickness * direction);
             faceData[face].Points.Add(startPoint + (mural.Width - mural.RightSideThickness) * direction);
@@ -1525,7 +1537,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         public RoomObjectCollection GetAgglutinateRoomObjects(ConstructionFace face, double remoteEpsilon)
         {
             RoomObjectCollection result = new RoomObjectCollection();
-            if((face.Type & FaceTypes.Vertical) != FaceTypes.Vertical)
+            if((face.Type & ConstructionFaceType.Side) != ConstructionFaceType.Side)
                 return result;
 
             StreightLine2DCollection lines = new StreightLine2DCollection();
@@ -2251,17 +2263,17 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         // Floor plans show both floor and ceiling openings. Roof plans show a
                         // floor opening only in the floor view, a ceiling opening only in the
                         // ceiling view. Other categories skip horizontal openings.
-                        switch((AssociatedModeCategories)AssociatedMode.WorkModeCategory)
+                        switch((WorkModeCategory)AssociatedMode.WorkModeCategory)
                         {
-                            case AssociatedModeCategories.Floor:
+                            case WorkModeCategory.Level:
                                 if(isFloor || isCeil)
                                     break;
                                 else
                                     continue;
-                            case AssociatedModeCategories.Roof:
-                                if(isFloor && AssociatedMode.ViewMode != (int)RoomViews.Floor)
+                            case WorkModeCategory.Room:
+                                if(isFloor && AssociatedMode.ViewMode != (int)ViewModes.Floor)
                                     continue;
-                                if(isCeil && AssociatedMode.ViewMode != (int)RoomViews.Ceiling)
+                                if(isCeil && AssociatedMode.ViewMode != (int)ViewModes.Ceiling)
                                     continue;
                                 break;
                             default:
@@ -2620,14 +2632,14 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     controlPoint = normalToWall.Project(concurrentLine.P1);
                 }
 
-                return DefaultDimensionShift;
+                return FloorDimensionShift;
             }
             else if(face.Construction is Mural)
             {
                 return HeightDimensionShift;
             }
 
-            return DefaultDimensionShift;
+            return FloorDimensionShift;
         }
 
         /// <summary>

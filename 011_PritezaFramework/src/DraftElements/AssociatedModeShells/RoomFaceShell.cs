@@ -436,7 +436,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         {
             // Fills the electric layer symbols in the base class before the sort reads
             // ElectricLayerSymbols.
-            FindFloorObjects();
+            ResetElectricLayerSymbols();
 
             roomObjectsOnFace = OutputShell.GetVisibleRoomObjectsOnFace(roomObjectsOnFace, AssociatedMode);
             Dictionary<DimensionCategories, List<RoomObjectOnFace>> sortedByCategory = SortRoomObjectsIntoCategories(roomObjectsOnFace, ElectricLayerSymbols, AssociatedMode, EnabledCategories, ConstructionFace.Direction);
@@ -486,7 +486,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             // The dimensions are still returned when electric dimensions are off, but hidden.
             // Slots already taken in lineDimensionsData stay in place.
-            if (enableElectricDimensions)
+            if (EnabledElectricLayer)
             {
                 return result;
             }
@@ -506,7 +506,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         internal static Dictionary<DimensionCategories, List<RoomObjectOnFace>> SortRoomObjectsIntoCategories(List<RoomObjectOnFace> list, List<SimpleOutputSymbol> электро, AssociatedMode aView, bool allowed, Vector2D direction)
         {
             var result = new Dictionary<DimensionCategories, List<RoomObjectOnFace>>();
-            foreach (DimensionCategories category in AssociatedModeShell.GetAvailableCategories(allowed))
+            foreach (DimensionCategories category in AssociatedModeShell.GetСurrentViewCategory(allowed))
             {
                 result.Add(category, new List<RoomObjectOnFace>());
             }
@@ -551,7 +551,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 {
                     if (Math.Abs(direction * perpindicularDirection - 1) < 0.01)
                     {
-                        List<SimpleOutputSymbol> symbols = AssociatedModeShell.GetRoomObjectOutputSymbols(roomObject, aView);
+                        List<SimpleOutputSymbol> symbols = AssociatedModeShell.GetElectricSymbols(roomObject, aView);
                         if (symbols != null)
                         {
                             электро.AddRange(symbols);
@@ -650,7 +650,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                         // A full-dimensioned object is also placed in AGAGGREGATE, but only when
                         // its local X axis is parallel or antiparallel to the face.
-                        if (objectType.DimensioningType == SanitaryDimensioningTypes.FULL)
+                        if (objectType.DimensioningType == SanitaryDimensioningTypes.SidesAndTopCenter)
                         {
                             if (Math.Abs(Math.Abs(roomObject.RoomObject.GetMatrix2D().Transform(Vector2D.OrtX) * direction) - 1) < 0.001)
                             {
@@ -714,7 +714,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 BuildSanitarySubcategoryDimensions(sanitarySubcategoryDimensionData, sobject, lineDimensionsData, GetDimensionContext(), types.Item1, types.Item2);
             }
             DimensionCollection result = DimensionsBuilder.BuildDimensions(sanitarySubcategoryDimensionData, AssociatedMode, 3);
-            if (enableElectricDimensions)
+            if (EnabledElectricLayer)
             {
                 return result;
             }
@@ -853,7 +853,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             }
             foreach (var pair in connectionPoints)
             {
-                if (pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WATER_COLD || pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WATER_WARM)
+                if (pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WaterColdIn || pair.ConnectionPoint.ConnectionType == ConnectionPointTypes.WaterHotIn)
                 {
                     Point3D locationInRoom = translationMatrix.Transform(pair.ConnectionPoint.Location);
                     Point2D pointOnPlane = plane.Project(locationInRoom);
@@ -883,6 +883,20 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             return points;
         }
         /// <summary>
+        /// All connection points of the object in its own coordinates, except those of the listed
+        /// types; null when the object has no sanitary object or no points.
+        /// </summary>
+        internal static List<SanitaryConnectionPoint> BuildConnectionPoints(RoomObject roomObject, List<ConnectionPointTypes> exceptTypes)
+        {
+            if (roomObject?.SanitaryObject?.SanitaryConnectionPoints == null)
+            {
+                return null;
+            }
+
+            return roomObject.SanitaryObject.SanitaryConnectionPoints.Where(a => exceptTypes == null || !exceptTypes.Contains(a.ConnectionType)).ToList();
+        }
+
+        /// <summary>
         /// Returns null, not an empty list, when there are no water points. Callers must check for
         /// null.
         /// </summary>
@@ -897,13 +911,13 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             {
                 switch (connectionPoint.ConnectionType)
                 {
-                    case ConnectionPointTypes.WATER_COLD:
+                    case ConnectionPointTypes.WaterColdIn:
                         if (exceptVertical == null || !exceptVertical.Contains(FrameworkStrings.WATER_COLD))
                         {
                             connectionPoints.Add(connectionPoint);
                         }
                         break;
-                    case ConnectionPointTypes.WATER_WARM:
+                    case ConnectionPointTypes.WaterHotIn:
                         if (exceptVertical == null || !exceptVertical.Contains(FrameworkStrings.WATER_WARM))
                         {
                             connectionPoints.Add(connectionPoint);
@@ -943,12 +957,12 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             {
                 switch (connectionPoint.ConnectionType)
                 {
-                    case ConnectionPointTypes.WATER_COLD:
+                    case ConnectionPointTypes.WaterColdIn:
                         bool excludedHorizontal1 = exceptHorizontal.Contains(FrameworkStrings.WATER_COLD);
                         bool excludedVertical1 = exceptVertical.Contains(FrameworkStrings.WATER_COLD);
                         connectionPoints.Add((connectionPoint, excludedHorizontal1, excludedVertical1));
                         break;
-                    case ConnectionPointTypes.WATER_WARM:
+                    case ConnectionPointTypes.WaterHotIn:
                         bool excludedHorizontal2 = exceptHorizontal.Contains(FrameworkStrings.WATER_WARM);
                         bool excludedVertical2 = exceptVertical.Contains(FrameworkStrings.WATER_WARM);
                         connectionPoints.Add((connectionPoint, excludedHorizontal2, excludedVertical2));
@@ -1234,7 +1248,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         }
                         if (isCenterObject || !center.IsNaN())
                         {
-                            List<Point2D> points = AddObjectPointForDimension(dimensionsData[line], roomObject, line, center, objectType.DimensioningType == SanitaryDimensioningTypes.FULL);
+                            List<Point2D> points = AddObjectPointForDimension(dimensionsData[line], roomObject, line, center, objectType.DimensioningType == SanitaryDimensioningTypes.SidesAndTopCenter);
                             if (points != null)
                             {
                                 if (floorCategoryDimensionData[line] == null)
@@ -1699,7 +1713,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         public override string GetViewName()
         {
-            if (AssociatedMode.ViewMode == SortedView.Muriss)
+            if (AssociatedMode.ViewMode == (int)ViewModes.Mural)
             {
                 return MuralViewName;
             }

@@ -6,12 +6,6 @@ using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools.Snaping;
 namespace Priteza.Framework.DraftElements.AssociatedModeShells
 {
-   using Framework.ModuleCommunications;
-   using Framework.Sanitary;
-   using Framework.Settings;
-   using Framework.Sockets;
-   using Framework.UI.Auxiliary;
-   using Framework.UI.Tools.Snaping;
    using System;
    using System.Collections.Generic;
    using Datamodel;
@@ -214,7 +208,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
       /// </summary>
       private DimensionCollection GetOutputObjectDimensions(List<RoomObjectOnFace> roomObjectOnFaceList)
       {
-         ClearElectricLayerSymbols();
+         ResetElectricLayerSymbols();
          // Only objects visible in this view mode are dimensioned; the rest are ignored.
          roomObjectOnFaceList = OutputShell.GetVisibleRoomObjectsOnFace(roomObjectOnFaceList, this.AssociatedMode);
 
@@ -301,7 +295,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             dimensions.Add(objectLocationDimension);
          }
 
-         if (ShowRoomObjectsDimensionsOnFace)
+         if (EnabledRoomObjectDimensions)
          {
             return dimensions;
          }
@@ -363,7 +357,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             if (electricLayerElements != null)
             {
-               List<SimpleOutputSymbol> newElectricSymbols = AssociatedModeShell.GetRoomObjectOutputSymbols(instalationSanitaryObjectLayer, associatedMode);
+               List<SimpleOutputSymbol> newElectricSymbols = AssociatedModeShell.GetElectricSymbols(instalationSanitaryObjectLayer, associatedMode);
 
                if (newElectricSymbols != null)
                {
@@ -402,7 +396,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                   }
                }
 
-               List<SanitaryConnectionPoint> points = RoomFaceShell.GetSanitaryObjectConnectionPoints(instalationSanitaryObjectLayer.RoomObject, inexistentPointObjects);
+               List<SanitaryConnectionPoint> points = RoomFaceShell.GetVisibleSanitaryObjectConnectionPoints(instalationSanitaryObjectLayer.RoomObject, inexistentPointObjects);
 
                // Without connection points the object itself is dimensioned, but only if its type
                // allows technical wall dimensions.
@@ -431,7 +425,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         // type dimensions to the centre, otherwise at its left edge; Y moves by
                         // the thickness when located on a recess.
                         double halfOfWidth = sanitaryObjectType.HasDimensionToCenter ? instalationSanitaryObjectLayer.Width / 2 : 0;
-                        double offsetByThick = instalationSanitaryObjectLayer.UserLocationType == RoomElement.UserLocationTypes.BasedOnRecess
+                        double offsetByThick = instalationSanitaryObjectLayer.UserLocationType == RoomElement.UserLocationTypes.BottomLeft
                            ? instalationSanitaryObjectLayer.Thickness
                            : 0;
                         double x = snapPoint.IsNaN() ? location.X + halfOfWidth : location.X + snapPoint.X;
@@ -473,7 +467,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                // Taps with connection points are dimensioned as roughing-in; without them they are
                // dimensioned as wall roughing.
-               List<SanitaryConnectionPoint> conP = RoomFaceShell.GetSanitaryObjectConnectionPoints(roomObjectOnFace.RoomObject, null);
+               List<SanitaryConnectionPoint> conP = RoomFaceShell.GetVisibleSanitaryObjectConnectionPoints(roomObjectOnFace.RoomObject, null);
 
                if (conP == null || conP.Count == 0)
                {
@@ -511,7 +505,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                }
 
                // Only furniture not matched by the named descriptions above reaches this check.
-               if (RoomFaceShell.FurnituresToBeShowedFromBottom(roomObjectOnFace.RoomObject))
+               if (RoomFaceShell.IsPlinth(roomObjectOnFace.RoomObject))
                {
                   return DimensionCategories.AbsolouteFurnitureTecnichalTop;
                }

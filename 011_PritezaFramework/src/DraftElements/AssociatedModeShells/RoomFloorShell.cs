@@ -74,7 +74,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         protected override Datamodel.DraftElements.Dimensions.DimensionCollection BuildAdditionalDimensions()
         {
-            return BuildAdditionalDimensions(Room.Level);
+            return GetApertureDimensions(Room.Level);
         }
 
 
@@ -117,7 +117,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         public override List<SimpleOutputSymbol> CreateElectricSymbols()
         {
-            return CreateElectricSymbols(GetViewer());
+            return GetElectricSymbols(GetVisibleRoomObjects());
         }
 
 

@@ -118,7 +118,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         private void BaseAndColumnDimensions(Dictionary<DimensionCategories, System.Collections.Generic.List<RoomObject>> objectsData, RoomObject roomObject, SanitaryObjectType type)
         {
             // A null result is treated the same as an empty list.
-            List<SanitaryConnectionPoint> connections = RoomFaceShell.GetSanitaryConnectionPointsOfFaceFloor(roomObject, null);
+            List<SanitaryConnectionPoint> connections = RoomFaceShell.GetVisibleSanitaryObjectConnectionPoints(roomObject, null);
             if (connections == null || connections.Count == 0)
             {
                 if (type.SubCategory.Type == SanitarySubCategoryTypes.FreeStandingBase)

@@ -151,7 +151,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             Contour result = new Contour(areaWall);
             // The outline lines are added on top of the filled wall area, so snapping works on
             // both the area and its edges.
-            result.Add(new Contour(areaWall, lines), areaWall);
+            result.Add(new Contour(areaWall, lines), areaWall, true);
             Contour res;
             Area resArea;
             res = Contours.GetObjectsOnFaceContour(SideElevationShell.GetRoomObjectsOnFace(floorData, null, AssociatedMode), dinamicGrid, out resArea);
@@ -186,7 +186,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 return null;
             }
 
-            UpdateElectricLayerSymbols();
+            ResetElectricLayerSymbols();
             List<MuralProjectionOnFace> muralsOnFace = SideElevationShell.CalculateMuralProjectionsOnFace(floorData);
             List<RoomObjectOnFace> roomObjectsOnFace = SideElevationShell.GetRoomObjectsOnFace(floorData, muralsOnFace, AssociatedMode);
 
@@ -208,7 +208,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             foreach (RoomObjectOnFace item in visibleObjects)
             {
-                RoomSanitaryObject roomSanitaryObject = item.RoomObject;
+                RoomObject roomSanitaryObject = item.RoomObject;
                 if (roomSanitaryObject != null && roomSanitaryObject.SanitaryObject != null)
                 {
                     SanitaryObjectType objectType = roomSanitaryObject.SanitaryObject.GetObjectType();
@@ -223,7 +223,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                         // opposite way give -1 and are skipped.
                         if (symbols != null && Math.Abs(baseLine * objectDirection - 1) < 0.01)
                         {
-                            List<SimpleOutputSymbol> objectSymbols = AssociatedModeShell.CreateRoomObjectSymbols(item, AssociatedMode);
+                            List<SimpleOutputSymbol> objectSymbols = AssociatedModeShell.GetElectricSymbols(item, AssociatedMode);
                             if (objectSymbols != null)
                             {
                                 symbols.AddRange(objectSymbols);
@@ -413,7 +413,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
             result.AddRange(DimensionsBuilder.BuildDimensions(data, AssociatedMode, 1));
 
-            ChainDimension dimBuildingHeight = new ChainDimension(AssociatedMode, Point2D.Zero, new Point2D(0, height), 50);
+            ChainDimension dimBuildingHeight = new ChainDimension(AssociatedMode, Point2D.Zero, new Point2D(0, height), 50, 0);
             dimBuildingHeight.Shift = RoomFaceShell.GetDimensionShift(lineCategories, LeftBorder, DimensionCategories.BuildingTotalSize) * 50;
             dimBuildingHeight.Category = DimensionCategories.BuildingTotalSize;
             result.Add(dimBuildingHeight);
@@ -456,7 +456,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             }
 
             List<StreightLine2D> removed = new List<StreightLine2D>();
-            foreach (var key in data.Keys)
+            foreach (StreightLine2D key in data.Keys)
             {
                 // Only vertical lines are checked, where both X values agree within 0.001. Other
                 // lines are kept.
@@ -551,9 +551,9 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         /// <param name="roomObjectsOnFace">Коллекция отражых объектов помещения.</param>
         private DimensionCollection BuildRoomObjectsDimensions(List<RoomObjectOnFace> roomObjectsOnFace)
         {
-            UpdateElectricLayerSymbols();
+            ResetElectricLayerSymbols();
             roomObjectsOnFace = OutputShell.GetVisibleRoomObjectsOnFace(roomObjectsOnFace, AssociatedMode);
-            var roomObjectCategories = RoomFaceShell.GroupRoomObjectsByCategory(roomObjectsOnFace, ElectricLayerSymbols, AssociatedMode, EnabledCategories, segments[0].Vector);
+            var roomObjectCategories = RoomFaceShell.SortRoomObjectsIntoCategories(roomObjectsOnFace, ElectricLayerSymbols, AssociatedMode, EnabledCategories, segments[0].Vector);
             DimensionCollection dimensions = new DimensionCollection();
 
             // When categories are enabled, the SanitaryElectric group is emptied, and no
@@ -572,7 +572,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 LineDimensionDataDictionary roomObjectsWarnings = new LineDimensionDataDictionary();
                 foreach (var roomObject in roomObjectPair.Value)
                 {
-                    RoomFaceShell.AddRoomObjectDimensions(roomObject, roomObjectsWarnings, ElectricLayerSymbols, AssociatedMode, roomObjectPair.Key, roomObjectElectricChararacteristicsVertical, segments[0].Vector, lineCategories, CreateDimensionContext());
+                    RoomFaceShell.BuildRoomObjectDimensions(roomObject, roomObjectsWarnings, ElectricLayerSymbols, AssociatedMode, roomObjectPair.Key, roomObjectElectricChararacteristicsVertical, segments[0].Vector, lineCategories, CreateDimensionContext());
                 }
 
                 AddFloorProfilePoints(roomObjectsWarnings);
@@ -599,7 +599,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             }
 
             // Скрытие ненужных.
-            if (!IsObjectAttributesDims)
+            if (!EnabledRoomObjectDimensions)
             {
                 foreach (Dimension dim in dimensions)
                 {
@@ -613,13 +613,13 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         private DimensionCollection BuildSanitaryRoomObjectsDimensions(List<RoomObjectOnFace> roomObjectsOnFace)
         {
             LineDimensionDataDictionary roomObjectsWarnings = new LineDimensionDataDictionary();
-            var objectTypes = RoomFaceShell.GetSanitaryObjectTypes();
+            var objectTypes = RoomFaceShell.GetExceptionTypes();
             // Dimensions are first added for the whole set of objects, then for each object, using
             // the same sanitary type split.
-            RoomFaceShell.AddSanitaryObjectsDimensions(roomObjectsOnFace, roomObjectsWarnings, lineCategories, CreateDimensionContext(), objectTypes.Item1, objectTypes.Item2);
+            RoomFaceShell.BuildSanitarySubcategoryGroupDimensions(roomObjectsOnFace, roomObjectsWarnings, lineCategories, CreateDimensionContext(), objectTypes.Item1, objectTypes.Item2);
             foreach (var roomObject in roomObjectsOnFace)
             {
-                RoomFaceShell.AddSanitaryObjectDimensions(roomObjectsWarnings, roomObject, lineCategories, CreateDimensionContext(), objectTypes.Item1, objectTypes.Item2);
+                RoomFaceShell.AddUniqueObjectDimensions(roomObjectsWarnings, roomObject, lineCategories, CreateDimensionContext(), objectTypes.Item1, objectTypes.Item2);
             }
 
             AddFloorProfilePoints(roomObjectsWarnings);
@@ -627,7 +627,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             var roomObjectsWarningDims = DimensionsBuilder.BuildDimensions(roomObjectsWarnings, AssociatedMode, 3);
 
             // Скрытие ненужных.
-            if (!IsObjectAttributesDims)
+            if (!EnabledRoomObjectDimensions)
             {
                 foreach (Dimension dim in roomObjectsWarningDims)
                 {
@@ -687,7 +687,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     continue;
                 }
 
-                RoomFaceShell.AddMuralDimensions(dimensionsDictionary, item, GetTotalLength(), BottomBorder, LeftBorder, RightBorder, lineCategories);
+                RoomFaceShell.AddMuralDimensionData(dimensionsDictionary, item, GetTotalLength(), BottomBorder, LeftBorder, RightBorder, lineCategories);
             }
 
             AddFloorProfilePoints(dimensionsDictionary);

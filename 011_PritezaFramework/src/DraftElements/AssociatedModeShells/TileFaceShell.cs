@@ -44,7 +44,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             if (AssociatedMode != null)
             {
                 return RegionInViewShell.GetRegionsInWallView(
-                    RegionInViewShell.GetDistanceBetweenRegions(AssociatedMode.ViewMode));
+                    RegionInViewShell.GetDistanceBetweenRegions((ViewModes)AssociatedMode.ViewMode));
             }
             return RegionInViewShell.GetRegionsInWall(WallFace);
         }

@@ -58,7 +58,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                     continue;
                 }
 
-                if (surface.Type == SurfaceType.TileBoard &&
+                if (surface.Type == SurfaceType.MuralHorizontal &&
                     surface.Construction.Group is ShowerDrainGroup)
                 {
                     continue;

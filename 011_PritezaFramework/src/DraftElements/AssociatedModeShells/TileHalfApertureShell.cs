@@ -27,7 +27,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         protected override List<RegionInView> CreateRegionsInView()
         {
-            return RegionInViewShell.GetRegionsInApertureSideView(HalfAperture, RegionInViewShell.GetDistanceBetweenRegions(AssociatedMode.ViewMode));
+            return RegionInViewShell.GetRegionsInApertureSideView(HalfAperture, RegionInViewShell.GetDistanceBetweenRegions((Priteza.Framework.UI.ViewModes)AssociatedMode.ViewMode));
         }
 
         public override DimensionCollection BuildAutoDimensions()

@@ -234,7 +234,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         public override string GetViewName()
         {
-            return GetViewName(AssociatedMode.ViewMode);
+            return GetViewName((ViewModes)AssociatedMode.ViewMode);
         }
 
         /// <summary>

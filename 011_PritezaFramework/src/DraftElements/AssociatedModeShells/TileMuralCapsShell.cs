@@ -23,7 +23,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         protected override List<RegionInView> CreateRegionsInView()
         {
             return RegionInViewShell.GetRegionsInMuralCapsView(
-                        RegionInViewShell.GetDistanceBetweenRegions(AssociatedMode.ViewMode),
+                        RegionInViewShell.GetDistanceBetweenRegions((ViewModes)AssociatedMode.ViewMode),
                         Mural);
         }
 

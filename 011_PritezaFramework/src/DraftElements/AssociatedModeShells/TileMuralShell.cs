@@ -28,7 +28,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         protected override List<RegionInView> CreateRegionsInView()
         {
-            return RegionInViewShell.GetRegionsInMuralView(RegionInViewShell.GetDistanceBetweenRegions(AssociatedMode.ViewMode), Mural);
+            return RegionInViewShell.GetRegionsInMuralView(RegionInViewShell.GetDistanceBetweenRegions((Priteza.Framework.UI.ViewModes)AssociatedMode.ViewMode), Mural);
         }
 
         public override DimensionCollection BuildAutoDimensions()

@@ -307,12 +307,12 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                     switch (pathType)
                     {
-                        case PathIteratorSeg.SEG_MOVETO:
+                        case PathIteratorSeg.MoveTo:
                             startPoint = new Point2D(pointData[0], pointData[1]);
                             currentPoint = startPoint;
                             lastCubicCurve = null;
                             break;
-                        case PathIteratorSeg.SEG_LINETO:
+                        case PathIteratorSeg.LineTo:
                             Point2D lineTo = new Point2D(pointData[0], pointData[1]);
 
                             // Edges of length 1 or less are dropped.
@@ -324,13 +324,13 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                             startPoint = lineTo;
                             lastCubicCurve = null;
                             break;
-                        case PathIteratorSeg.SEG_QUADTO:
+                        case PathIteratorSeg.QuadTo:
                             // A quadratic segment is stored as a straight chord to its end point.
                             lines.Add(new Line2D(startPoint, new Point2D(pointData[2], pointData[3])));
                             startPoint = new Point2D(pointData[2], pointData[3]);
                             lastCubicCurve = null;
                             break;
-                        case PathIteratorSeg.SEG_CUBICTO:
+                        case PathIteratorSeg.CubicTo:
                             var cubicCurve = new CubicCurve2D(startPoint.X, startPoint.Y, pointData[0], pointData[1], pointData[2], pointData[3], pointData[4], pointData[5]);
                             // Consecutive cubic segments are collected into one run. The run is
                             // flushed to radius dimensioning as soon as a segment that is not
@@ -339,7 +339,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                             lastCubicCurve = cubicCurve;
                             startPoint = new Point2D(pointData[4], pointData[5]);
                             break;
-                        case PathIteratorSeg.SEG_CLOSE:
+                        case PathIteratorSeg.Close:
                             if (startPoint.Distance(currentPoint) > 1)
                             {
                                 lines.Add(startPoint, currentPoint);

@@ -29,7 +29,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
         protected override List<RegionInView> CreateRegionsInView()
         {
-            return RegionInViewShell.CreateRegionsInRoofDormerView(RoofDormer);
+            return RegionInViewShell.GetRegionsInRoofDormerView(RoofDormer);
         }
 
         public override DimensionCollection BuildAutoDimensions()

@@ -280,7 +280,7 @@ namespace Priteza.Framework.Materials.MaterialLibrary
             // from the image.
             materialDetails.OrderNumber = obj.Name;
 
-            Material material = Get.MaterialsManager.GetAssociativeMaterial(MaterialAssociation.Image);
+            Material material = Get.MaterialsManager.GetAssociativeMaterial(MaterialAssociation.Default);
             // Reflection is stored as a percentage, for example 30 becomes 0.3.
             material.Reflectivity = materialDetails.Reflection / 100f;
             material.Transparency = 0;
@@ -297,7 +297,7 @@ namespace Priteza.Framework.Materials.MaterialLibrary
                 Material = material,
                 Price = materialDetails.Price.Value,
                 Series = new MaterialSeries(0, string.Empty, string.Empty),
-                PreviewGeometryType = MaterialObject.PreviewGeometryTypes.Plate
+                PreviewGeometryType = MaterialObject.PreviewGeometryTypes.Plane
             };
 
             MaterialType materialType = MaterialTypeManager.Instance.ConvertFrom(material.Description);

@@ -65,4 +65,34 @@ namespace Priteza.Framework.Module.Resource
 				" as " + Color.Name;
 		}
 	}
+
+	/// <summary>
+	/// Property grid editor of a PritezaColor: drops down the tabbed colour picker and takes the
+	/// colour chosen in it.
+	/// </summary>
+	public class PritezaColorValueEditor : System.Drawing.Design.UITypeEditor
+	{
+		public override object EditValue(System.ComponentModel.ITypeDescriptorContext context, IServiceProvider provider, object value)
+		{
+			if (provider == null)
+				return value;
+			System.Windows.Forms.Design.IWindowsFormsEditorService edSvc = (System.Windows.Forms.Design.IWindowsFormsEditorService)provider.GetService(typeof(System.Windows.Forms.Design.IWindowsFormsEditorService));
+			if (edSvc == null)
+				return value;
+			// A choice in the picker closes the drop-down; closing it without a choice keeps the
+			// value.
+			using (PritezaControlValueEditor editor = new PritezaControlValueEditor(delegate { edSvc.CloseDropDown(); }))
+			{
+				if (value is PritezaColor)
+					editor.SelectedColor = (PritezaColor)value;
+				edSvc.DropDownControl(editor);
+				return editor.SelectedColor ?? value;
+			}
+		}
+
+		public override System.Drawing.Design.UITypeEditorEditStyle GetEditStyle(System.ComponentModel.ITypeDescriptorContext context)
+		{
+			return System.Drawing.Design.UITypeEditorEditStyle.DropDown;
+		}
+	}
 }

@@ -460,9 +460,9 @@ namespace Priteza.Framework.Sanitary.IDM
       ExtrudeMaker extrudeMaker = new ExtrudeMaker(startCutPlane, 0, depth);
       IndexedFaceSet value = extrudeMaker.Extrude(new Area((Shape)recessElementArea));
       CapMaker capMaker = new CapMaker(startCutPlane, extrudeMaker.StartCutPlane);
-      value.Add((Geometry3D)capMaker.Cap(new Area((Shape)recessElementArea), isFace: true));
+      value.Add((Geometry3D)capMaker.Cap(new Area((Shape)recessElementArea), reversed: true));
       CapMaker capMaker2 = new CapMaker(startCutPlane, extrudeMaker.EndCutPlane);
-      value.Add((Geometry3D)capMaker2.Cap(new Area((Shape)recessElementArea), isFace: false));
+      value.Add((Geometry3D)capMaker2.Cap(new Area((Shape)recessElementArea), reversed: false));
 
       double autoMappingOffsetX = isSignTexture ? 0 : -material.TextureOffset / 2.0;
       double autoMappingOffsetY = isSignTexture ? -material.TextureOffset : 0;
@@ -626,7 +626,7 @@ namespace Priteza.Framework.Sanitary.IDM
     /// </summary>
     /// <param name="idmObject">The IDM object.</param>
     /// <returns>The worktop object.</returns>
-    protected static IDMWorktopObject GetWorktop(IDMObject idmObject, IDMWorktopObject.WorktopTypes type = IDMWorktopObject.WorktopTypes.Flat)
+    protected static IDMWorktopObject GetWorktop(IDMObject idmObject, IDMWorktopObject.WorktopTypes type = IDMWorktopObject.WorktopTypes.Main)
     {
       return IDMDatabaseBuilder.GetWorktop(idmObject, type);
     }
@@ -638,7 +638,7 @@ namespace Priteza.Framework.Sanitary.IDM
     /// <returns>A list of supported worktop types.</returns>
     public virtual List<IDMWorktopObject.WorktopTypes> GetSupportedWorktopTypes(IDMObject idmObject)
     {
-      return new List<IDMWorktopObject.WorktopTypes>() { IDMWorktopObject.WorktopTypes.Flat };
+      return new List<IDMWorktopObject.WorktopTypes>() { IDMWorktopObject.WorktopTypes.Main };
     }
 
     /// <summary>
@@ -678,11 +678,11 @@ namespace Priteza.Framework.Sanitary.IDM
 
       double parentHeight = idmObject.Parent.Height;
 
-      if (idmObject.Parent.BaseType == IDMTypeKeys.TallCab)
+      if (idmObject.Parent.BaseType == IDMTypeKeys.TallCabinet)
       {
         value = Get.CurWall.Height - (idmObject.Parent.GetMountingHeight() + parentHeight);
       }
-      else if (idmObject.Parent.BaseType == IDMTypeKeys.HangingCab)
+      else if (idmObject.Parent.BaseType == IDMTypeKeys.WallCabinet)
       {
         var roomObject = GetRoomObject(idmObject.Parent);
         // Wall cabinets use their placed room height. If the cabinet is not placed, the database
@@ -690,7 +690,7 @@ namespace Priteza.Framework.Sanitary.IDM
         double mountingHeight = roomObject == null ? IDMDatabaseBuilder.Instance.DefaultWallCabinetMounting : roomObject.GlobalMountingHeight;
         value = Get.CurWall.Height - (mountingHeight + parentHeight);
       }
-      else if (idmObject.Parent.BaseType == IDMTypeKeys.Appliance)
+      else if (idmObject.Parent.BaseType == IDMTypeKeys.ElectricalAppliance)
       {
         value = Get.CurWall.Height - (idmObject.Parent.GetMountingHeight() + parentHeight);
       }

@@ -47,11 +47,11 @@ namespace Priteza.Framework.Sanitary.IDM
             //Transform to the relative coordinate system, if a worktop is selected ->for the translation into the canonical coordinate system
             if (idmObject.Parent == null && !(idmObject is IDMWorktopObject))
             {
-                IDMWorktopObject.WorktopTypes wType = IDMWorktopObject.WorktopTypes.none;
-                if (cabinetSideType == IDMCabinetSideTypes.LeftSide && !isRightShape)
-                    wType = IDMWorktopObject.WorktopTypes.outerRight;
-                else if (cabinetSideType == IDMCabinetSideTypes.RightSide && isRightShape)
-                    wType = IDMWorktopObject.WorktopTypes.outerLeft;
+                IDMWorktopObject.WorktopTypes wType = IDMWorktopObject.WorktopTypes.Main;
+                if (cabinetSideType == IDMCabinetSideTypes.Left && !isRightShape)
+                    wType = IDMWorktopObject.WorktopTypes.SideRight;
+                else if (cabinetSideType == IDMCabinetSideTypes.Right && isRightShape)
+                    wType = IDMWorktopObject.WorktopTypes.SideLeft;
                 IDMWorktopObject wp = (IDMWorktopObject) IDMDatabaseBuilder.GetWorktop(idmObject, wType);
 
                 if (wp != null)
@@ -100,10 +100,10 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 // Right shapes are mirrored, so the left and right sides swap before the side
                 // checks.
-                if (cabinetSideType == IDMCabinetSideTypes.LeftSide)
-                    cabinetSideType = IDMCabinetSideTypes.RightSide;
-                else if (cabinetSideType == IDMCabinetSideTypes.RightSide)
-                    cabinetSideType = IDMCabinetSideTypes.LeftSide;
+                if (cabinetSideType == IDMCabinetSideTypes.Left)
+                    cabinetSideType = IDMCabinetSideTypes.Right;
+                else if (cabinetSideType == IDMCabinetSideTypes.Right)
+                    cabinetSideType = IDMCabinetSideTypes.Left;
             }
 
             // From here on, all coordinates are in the plane of the worktop or wall, with Y as the
@@ -141,7 +141,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
             }
 
-            if (cabinetSideType == IDMCabinetSideTypes.LeftSide)
+            if (cabinetSideType == IDMCabinetSideTypes.Left)
             {
                 // A left side touches at X of 0, or at the wall length when the connector lies on
                 // a wall measured from the other end.
@@ -154,7 +154,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
                 return (real | afterCorrection);
             }
-            else if (cabinetSideType == IDMCabinetSideTypes.RightSide)
+            else if (cabinetSideType == IDMCabinetSideTypes.Right)
                 return (minY.AlmostEqualTo(0, diff));
 
             // Sides other than left and right never count as connected.
@@ -172,7 +172,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 // Only carcases and units carry a worktop. Any other object without a worktop type
                 // gives null.
-                if (idmObject.BaseType != IDMTypeKeys.KitchenCarcase && idmObject.BaseType != IDMTypeKeys.KitchenUnit)
+                if (idmObject.BaseType != IDMTypeKeys.BaseCabinet && idmObject.BaseType != IDMTypeKeys.KitchenUnit)
                     return null;
                 // Every worktop child is processed, each with freshly fetched material. The result
                 // is always null on this path, so callers only get a material when they pass the
@@ -195,7 +195,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // the cast succeeded.
                 if (idmWorktopObjectParent == null || idmWorktop == null)
                     return null;
-                if (idmWorktopObjectParent.BaseType != IDMTypeKeys.KitchenCarcase && idmWorktopObjectParent.BaseType != IDMTypeKeys.KitchenUnit)
+                if (idmWorktopObjectParent.BaseType != IDMTypeKeys.BaseCabinet && idmWorktopObjectParent.BaseType != IDMTypeKeys.KitchenUnit)
                     return null;
 
                 IDMMaterialData idmMaterial = IDMMaterialBuilder.Instance.GetWorktopMaterialData(idmObject);
@@ -235,11 +235,11 @@ namespace Priteza.Framework.Sanitary.IDM
             if ((int)turns % 2 == 1 && turns - (int)turns < 1)
                 tmpPosition = material.TextureHeight;
 
-            IDMObject idmObjCabinetLeft = idmParentObject.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, true);
-            IDMObject idmObjCabinetRight = idmParentObject.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, false);
+            IDMObject idmObjCabinetLeft = idmParentObject.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
+            IDMObject idmObjCabinetRight = idmParentObject.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
             if (idmObjCabinetLeft != null)
             {
-                if (idmObjCabinetLeft.BaseType == IDMTypeKeys.KitchenCarcase || idmObjCabinetLeft.BaseType == IDMTypeKeys.KitchenUnit)
+                if (idmObjCabinetLeft.BaseType == IDMTypeKeys.BaseCabinet || idmObjCabinetLeft.BaseType == IDMTypeKeys.KitchenUnit)
                 {
                     double leftPos = idmObjCabinetLeft.WorktopTexturePositionRight;
                     // A single subtraction brings a neighbour value of up to twice the repeat back
@@ -266,7 +266,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             if (idmObjCabinetRight != null)
             {
-                if (idmObjCabinetRight.BaseType == IDMTypeKeys.KitchenCarcase || idmObjCabinetRight.BaseType == IDMTypeKeys.KitchenUnit)
+                if (idmObjCabinetRight.BaseType == IDMTypeKeys.BaseCabinet || idmObjCabinetRight.BaseType == IDMTypeKeys.KitchenUnit)
                 {
                     double rightPos = idmObjCabinetRight.WorktopTexturePositionLeft;
                     // normalization of value
@@ -310,12 +310,12 @@ namespace Priteza.Framework.Sanitary.IDM
             // here.
             double thickness = idmObject.Width;
 
-            IDMObject idmObjCabinetLeft = idmObjectParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, true);
+            IDMObject idmObjCabinetLeft = idmObjectParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
             // The parent's left position is written as a side effect even though only the right
             // offset is returned.
             if (idmObjCabinetLeft != null)
             {
-                if ((worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.none) || (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.outerRight))
+                if ((worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.Main) || (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.SideRight))
                 {
                     double leftPos = idmObjCabinetLeft.WorktopTexturePositionRight;
                     if (leftPos > tmpPosition)
@@ -329,13 +329,13 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else
             {
-                if (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.none)
+                if (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     // Without a left neighbour, the left edge is the remainder of the length
                     // within one repeat.
                     idmObjectParent.WorktopTexturePositionLeft = thickness % tmpPosition;
                 }
-                else if (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.outerRight)
+                else if (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.SideRight)
                 {
                     idmObjectParent.WorktopTexturePositionLeft = thickness % tmpPosition;
                 }
@@ -343,10 +343,10 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // The right-side pass runs after the left-side pass and can overwrite the offset
             // computed there.
-            IDMObject idmObjCabinetRight = idmObjectParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, false);
+            IDMObject idmObjCabinetRight = idmObjectParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
             if (idmObjCabinetRight != null)
             {
-                if ((!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.none) || (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.outerLeft))
+                if ((!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.Main) || (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.SideLeft))
                 {
                     double rightPos = idmObjCabinetRight.WorktopTexturePositionLeft;
                     // normalization of value
@@ -366,14 +366,14 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else
             {
-                if (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.outerLeft)
+                if (worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.SideLeft)
                 {
                     // With no right neighbour, the right offset is the repeat minus the length.
                     // This value goes negative when the worktop is longer than one repeat.
                     idmObjectParent.WorktopTexturePositionRight = tmpPosition - thickness;
                     worktopOffsetRight = tmpPosition - thickness;
                 }
-                else if (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.none)
+                else if (!worktopType && idmObject.WorktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     idmObjectParent.WorktopTexturePositionRight = tmpPosition - thickness;
                     worktopOffsetRight = tmpPosition - thickness;
@@ -454,9 +454,9 @@ namespace Priteza.Framework.Sanitary.IDM
             IDMObject idmObjCeilingFillerRight = idmCeilingFillerParent.GetConnectedCabinet(IDMTypeKeys.KitchenCeilingfiller, false);
             // A filler on the left side ignores its right neighbour, and one on the right side
             // ignores its left neighbour, so only the open side continues the pattern.
-            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
+            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
                 idmObjCeilingFillerRight = null;
-            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RightSide)
+            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right)
                 idmObjCeilingFillerLeft = null;
             if (idmObjCeilingFillerLeft != null)
             {
@@ -473,7 +473,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         normalizePosition = ((leftPos + width) % tmpPosition);
                     // A left-side filler keeps the parent's right position, because that side
                     // belongs to the neighbour the filler does not join.
-                    if(idmCeilingFiller.LocationType != IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
+                    if(idmCeilingFiller.LocationType != IDMCeilingFiller.CeilingFillerSideTypes.Left)
                         idmCeilingFillerParent.CeilingFillerTexturePositionRight = normalizePosition;
                     material.TextureOffset = normalizePosition;
                     return;
@@ -488,7 +488,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     idmCeilingFillerParent.CeilingFillerTexturePositionRight = tmpPosition - rightPos;
                     material.TextureOffset = tmpPosition - rightPos;
                     // A right-side filler leaves the parent's left position untouched.
-                    if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RightSide)
+                    if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right)
                         return;
                     if (width - material.TextureOffset > 0)
                         idmCeilingFillerParent.CeilingFillerTexturePositionLeft = ((width - material.TextureOffset) % tmpPosition);
@@ -497,14 +497,14 @@ namespace Priteza.Framework.Sanitary.IDM
                     return;
                 }
             }
-            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.RightSide)
+            if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right)
             {
                 // With no neighbour, a right-side filler ends on a repeat boundary. The value is
                 // negative while the width is less than the repeat. Example: 400 - 1000 = -600.
                 idmCeilingFillerParent.CeilingFillerTexturePositionRight = width - tmpPosition;
                 material.TextureOffset = width - tmpPosition;
             }
-            else if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.LeftSide)
+            else if (idmCeilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
             {
                 idmCeilingFillerParent.CeilingFillerTexturePositionLeft = width % tmpPosition;
                 material.TextureOffset = 0;
@@ -529,7 +529,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 // Only a carcase is searched for a recess child; a unit passed directly is
                 // accepted only through its recess child.
-                if (idmObject.BaseType != IDMTypeKeys.KitchenCarcase)
+                if (idmObject.BaseType != IDMTypeKeys.BaseCabinet)
                     return null;
                 foreach (IDMObject obj in idmObject.Children)
                 {
@@ -544,14 +544,14 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             if (idmRecessElementParent == null || idmRecessElement == null)
                 return null;
-            if (idmRecessElementParent.BaseType != IDMTypeKeys.KitchenCarcase && idmRecessElementParent.BaseType != IDMTypeKeys.KitchenUnit)
+            if (idmRecessElementParent.BaseType != IDMTypeKeys.BaseCabinet && idmRecessElementParent.BaseType != IDMTypeKeys.KitchenUnit)
                 return null;
 
             // The recess material is the variation material of the parent, not of the recess
             // element.
             IDMMaterialData idmMaterial = IDMMaterialBuilder.Instance.GetVariationMaterial(idmRecessElementParent, IDMVariationTypes.RECESSELEMENT);
-            IDMObject idmObjRecessElementLeft = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, true);
-            IDMObject idmObjRecessElementRight = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, false);
+            IDMObject idmObjRecessElementLeft = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
+            IDMObject idmObjRecessElementRight = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
             bool reverseLamination = ReverseLamination(idmMaterial);
             // This writes the right neighbour's left position before this element's own offsets
             // are computed. The order matters because the recursive step reads neighbour
@@ -560,7 +560,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 if(!reverseLamination)
                 {
-                    if(idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.RightSide || idmObjRecessElementLeft == null)
+                    if(idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Right || idmObjRecessElementLeft == null)
                     {
                         // Without reversed lamination, the right neighbour's left position is set
                         // to minus the width.
@@ -568,7 +568,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                 } else 
                 {
-                    if(idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.RightSide)
+                    if(idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Right)
                     {
                         idmObjRecessElementRight.RecessElementTexturePositionLeft = width % idmMaterial.TextureWidth;
                     } else
@@ -613,17 +613,17 @@ namespace Priteza.Framework.Sanitary.IDM
                 tmpPosition = material.TextureHeight;
             bool reverseLamination = ReverseLamination(material);
 
-            IDMObject idmObjRecessElementLeft = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, true);
-            IDMObject idmObjRecessElementRight = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.KitchenCarcase, false);
+            IDMObject idmObjRecessElementLeft = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
+            IDMObject idmObjRecessElementRight = idmRecessElementParent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
             // As with ceiling fillers, a side placement cuts off the neighbour on the opposite
             // side.
-            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.LeftSide)
+            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Left)
                 idmObjRecessElementRight = null;
-            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.RightSide)
+            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Right)
                 idmObjRecessElementLeft = null;
             if (idmObjRecessElementLeft != null)
             {
-                if (idmObjRecessElementLeft.BaseType == IDMTypeKeys.KitchenCarcase || idmObjRecessElementLeft.BaseType == IDMTypeKeys.KitchenUnit)
+                if (idmObjRecessElementLeft.BaseType == IDMTypeKeys.BaseCabinet || idmObjRecessElementLeft.BaseType == IDMTypeKeys.KitchenUnit)
                 {
                     double leftPos = idmObjRecessElementLeft.RecessElementTexturePositionRight;
                     // With reversed lamination, the pattern runs left to right. The left edge
@@ -631,12 +631,12 @@ namespace Priteza.Framework.Sanitary.IDM
                     // the repeat.
                     if(reverseLamination)
                     {
-                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.RightSide)
+                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.Right)
                         {
                             idmRecessElementParent.RecessElementTexturePositionLeft = idmObjRecessElementLeft.RecessElementTexturePositionRight;
                             
                         }
-                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.LeftSide)
+                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.Left)
                         {
                             // When the location is RightSide, the left position used here is the
                             // parent's existing value, because it was not overwritten above.
@@ -653,7 +653,7 @@ namespace Priteza.Framework.Sanitary.IDM
                             normalizePosition = leftPos + width;
                         else
                             normalizePosition = ((leftPos + width) % tmpPosition);
-                        if (idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.LeftSide)
+                        if (idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.Left)
                             idmRecessElementParent.RecessElementTexturePositionRight = normalizePosition;
                         material.TextureOffset = normalizePosition;
                     }
@@ -662,13 +662,13 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             if (idmObjRecessElementRight != null)
             {
-                if (idmObjRecessElementRight.BaseType == IDMTypeKeys.KitchenCarcase || idmObjRecessElementRight.BaseType == IDMTypeKeys.KitchenUnit)
+                if (idmObjRecessElementRight.BaseType == IDMTypeKeys.BaseCabinet || idmObjRecessElementRight.BaseType == IDMTypeKeys.KitchenUnit)
                 {
                     double rightPos = idmObjRecessElementRight.RecessElementTexturePositionLeft;
                     if(reverseLamination)
                     {
                         idmRecessElementParent.RecessElementTexturePositionRight = idmObjRecessElementRight.RecessElementTexturePositionLeft;
-                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.RightSide)
+                        if(idmRecessElement.LocationType != IDMRecessElementObject.RecessElementTypes.Right)
                         {
                             idmRecessElementParent.RecessElementTexturePositionLeft = idmObjRecessElementRight.RecessElementTexturePositionLeft - width;
                             // One wrap is enough while the width is under one repeat. Example:
@@ -690,7 +690,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         // The modulo maps a neighbour left of 0 to offset 0 instead of a full
                         // repeat.
                         material.TextureOffset = (tmpPosition - rightPos) % tmpPosition;
-                        if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.RightSide)
+                        if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Right)
                             return;
                         if (width - material.TextureOffset > 0)
                             idmRecessElementParent.RecessElementTexturePositionLeft = ((width - material.TextureOffset) % tmpPosition);
@@ -700,7 +700,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     return;
                 }
             }
-            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.RightSide)
+            if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Right)
             {
                 if(reverseLamination)
                 {
@@ -714,7 +714,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     material.TextureOffset = width - tmpPosition;
                 }
             }
-            else if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.LeftSide)
+            else if (idmRecessElement.LocationType == IDMRecessElementObject.RecessElementTypes.Left)
             {
                 if(reverseLamination)
                 {

@@ -146,7 +146,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
         protected IDMFrontCell GetFrontCell(IDMFrontDivision frontDivision, string cellNumber)
         {
-            return frontDivision.FRONT_CELL.FirstOrDefault(f => f.NUMBER == cellNumber);
+            return frontDivision.FRONT_CELL.FirstOrDefault(f => f.FRONT_CELL_NO.ToString() == cellNumber);
         }
 
 

@@ -48,9 +48,9 @@ namespace Priteza.Framework.Sanitary.IDM
             CapMaker capStart = new CapMaker(planeInside, maker.StartCutPlane);
             // The start cap is flipped (isOpposite true) and the end cap is not, so that both cap
             // faces point out of the solid.
-            iface.Add(capStart.Cap(new Area(cornerPath.Path), isOpposite: true));
+            iface.Add(capStart.Cap(new Area(cornerPath.Path), reversed: true));
             CapMaker capEnd = new CapMaker(planeInside, maker.EndCutPlane);
-            iface.Add(capEnd.Cap(new Area(cornerPath.Path), isOpposite: false));
+            iface.Add(capEnd.Cap(new Area(cornerPath.Path), reversed: false));
             IDMMaterialData matDataHandle = IDMMaterialBuilder.Instance.GetInsideHandlesMaterial();
             GeometryBuilder.ApplyAutoMappingIfNeeded(iface, 0.0, matDataHandle.TextureAllignment, matDataHandle.TextureHeight, matDataHandle.TextureWidth);
             return new MaterialObejct3D(matDataHandle.Material, iface);
@@ -205,9 +205,9 @@ namespace Priteza.Framework.Sanitary.IDM
             ExtrudeMaker maker = new ExtrudeMaker(p, 0.0, length);
             IndexedFaceSet iface = maker.Extrude(new Area(path));
             CapMaker capStart = new CapMaker(p, maker.StartCutPlane);
-            iface.Add(capStart.Cap(new Area(path), isOpposite: true));
+            iface.Add(capStart.Cap(new Area(path), reversed: true));
             CapMaker capEnd = new CapMaker(p, maker.EndCutPlane);
-            iface.Add(capEnd.Cap(new Area(path), isOpposite: false));
+            iface.Add(capEnd.Cap(new Area(path), reversed: false));
             IDMMaterialData matDataHandle = IDMMaterialBuilder.Instance.GetInsideHandlesMaterial();
             GeometryBuilder.ApplyAutoMappingIfNeeded(iface, 0.0, matDataHandle.TextureAllignment, matDataHandle.TextureHeight, matDataHandle.TextureWidth);
             return new MaterialObejct3D(matDataHandle.Material, iface);
@@ -359,7 +359,7 @@ namespace Priteza.Framework.Sanitary.IDM
         }
         public static (IdmDivision divisionForCellSettings, List<IdmDivision> subDivisions) GetFrontCellItem(List<IdmDivision> mapCellsDivisions, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
         {
-            int cellNo = cell.CellStartNo;
+            string cellNo = cell.FRONT_CELL_NO.ToString();
             // A cell that is itself a top-level division provides its own settings and has an
             // empty sub-division list.
             IdmDivision topLevelDivision = mapCellsDivisions.FirstOrDefault((IdmDivision item) => item.CellNumber == cellNo);
@@ -422,7 +422,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // The sources are tried in order: the object's own divisions, then the order
                 // number, then the manufacturer database, then a generated pattern. The first
                 // non-null result wins.
-                frontDivisions = SpecialPropertyChecker.BuildFrontDivisionsByOrderNumber(idmObject);
+                frontDivisions = CommonClasses.FrontDivisionsBuilder.BuildFrontDivisionsByOrderNumber(idmObject);
             }
             // A layout built from the order number is stored on the object only in developers
             // mode. Otherwise it is rebuilt on every call.

@@ -612,7 +612,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     Segment2D pInnerSegment = new Segment2D(pOutline.P1 + plateThickness * perpVector,
                         pOutline.P2 + plateThickness * perpVector);
 
-                    Object3D frontPiece = IDMFutils.Instance.BuildFrontPanel(
+                    Object3D frontPiece = aj.dv.BuildFrontPanel(
                         idmObject,
                         te.FrontCellType,
                         pOutline,

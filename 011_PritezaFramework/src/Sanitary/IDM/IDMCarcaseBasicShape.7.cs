@@ -104,14 +104,14 @@ namespace Priteza.Framework.Sanitary.IDM
                                 // This relies on the enum ordering: every category from Door up
                                 // to, but not including, Partition counts as a front above the
                                 // partition.
-                                if (frontCellTypes >= IDMFrontCellTypes.Door && frontCellTypes < IDMFrontCellTypes.Partition)
+                                if (frontCellTypes >= IDMFrontCellTypes.Doors && frontCellTypes < IDMFrontCellTypes.Partition)
                                 {
                             // The plate is 9 thick when equipment 24 is present and the cell is
                             // lower than 500, and 4 otherwise. One is added to the distance
                             // between the lines.
                             int plateSize = (this.HasThickPartitionEquipment(idmObject) && geometryPart.Height < 500.0) ? 9 : 4;
-                                    Segment2D lineA = new Segment2D(new Point2D(vSlptZvSlptZ, vSlptZvSlptZ), new Point2D(width - vSlptZvSlptZ, vSlptZvSlptZ));
-                                    Segment2D lineB = new Segment2D(new Point2D(vSlptZvSlptZ, height), new Point2D(width - vSlptZvSlptZ, height));
+                                    Segment2D lineA = new Segment2D(new Point2D(BoardThickness, BoardThickness), new Point2D(width - BoardThickness, BoardThickness));
+                                    Segment2D lineB = new Segment2D(new Point2D(BoardThickness, height), new Point2D(width - BoardThickness, height));
                                     Object3D objectByParallelLines = GetGeometryByParallelLines(lineA, lineB, IDMMaterialBuilder.Instance.GetInnerMaterialData(), plateSize + 1);
                                     objectByParallelLines.Transform = Matrix4D.BuildTranslation(translatePos.X, translatePos.Y, geometryPart.CurrentCellPosition - 1.0);
                                     objectByParallelLines.CompileTransform();
@@ -186,7 +186,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				return true;
 			}
-			if (frontCell.FrontCellCategoryType != IDMFrontCellTypes.Door && frontCell.FrontCellCategoryType != IDMFrontCellTypes.FrontZone)
+			if (frontCell.FrontCellCategoryType != IDMFrontCellTypes.Doors && frontCell.FrontCellCategoryType != IDMFrontCellTypes.FrontZone)
 			{
 				return false;
 			}
@@ -210,7 +210,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			// owner, because they open as one front. Otherwise a separator is drawn when either
 			// door, or its owner, has a positive PARAMETER_1. With no such value, a separator is
 			// drawn only when FRONT_CELL_NO is at least 4 and the cell is lower than mdy.
-			if (frontCell.FrontCellCategoryType == IDMFrontCellTypes.Door && frontCellCategoryType == IDMFrontCellTypes.Door)
+			if (frontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors && frontCellCategoryType == IDMFrontCellTypes.Doors)
 			{
 				if (currentPart.ConnectedCells.Contains(upperPart))
 				{
@@ -319,7 +319,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double cellHeight = cellItem.Height;
             Point3D point3d1 = new Point3D(cellItem.CellLocation, cellItem.CurrentCellPosition);
             IDMFrontCellTypes frontCellCategoryType = IDMFrontCell.GetFrontCellCategoryType((int)frontCellType);
-            if (frontCellCategoryType == IDMFrontCellTypes.Door)
+            if (frontCellCategoryType == IDMFrontCellTypes.Doors)
             {
                 // A door hinged on both sides moves as one unit with its linked cells. The pivot
                 // is therefore placed at the lowest CurrentCellPosition in the group, so the whole
@@ -334,7 +334,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                     point3d1 = new Point3D(cellItem.CellLocation, z);
                 }
-                animationProperties = aj.dv.GetDoorAnimation(frontCell.FRONT_CELL_NO, point3d1, cellWidth, cellHeight, hingesPositionType, vSlptZvSlptZ, frontDirection, angle);
+                animationProperties = aj.dv.GetDoorAnimation(frontCell.FRONT_CELL_NO, point3d1, cellWidth, cellHeight, hingesPositionType, BoardThickness, frontDirection, angle);
             }
             else if (frontCellCategoryType == IDMFrontCellTypes.DrawerExterior)
                 animationProperties = new AnimationProperties(frontCell.FRONT_CELL_NO, drawerDirection.X, drawerDirection.Y, 0.0, 0.0, 0.0, 0.0, AnimationTypes.ContinuousMove, 0.0, 0.0);
@@ -394,7 +394,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 flag = true;
             else if (hinge == "R")
                 isHingesLeft = false;
-            IDMHingesPositionTypes hingesPositionTypes1 = IDMHingesPositionTypes.Undefined;
+            IDMHingesPositionTypes hingesPositionTypes1 = IDMHingesPositionTypes.None;
             foreach (IDMFrontDivisionPart divGeometryPart in frontDivGeometryParts)
             {
                 IList<IDMFrontDivisionGeometryPart> frontCellItems = divGeometryPart.GetFrontCellItems();
@@ -452,11 +452,11 @@ namespace Priteza.Framework.Sanitary.IDM
                         else if (idmObject.LeftRightHandingType == IDMLeftRightHandingTypes.Right)
                             frontDivisionGeometryPart.HingesPositionType = IDMHingesPositionTypes.Right;
                     }
-                    if (hingesPositionTypes1 != IDMHingesPositionTypes.None && IDMFrontCell.GetFrontCellCategoryType((int)frontDivisionGeometryPart.FrontCell.FrontCellType) == IDMFrontCellTypes.Door)
+                    if (hingesPositionTypes1 != IDMHingesPositionTypes.None && IDMFrontCell.GetFrontCellCategoryType((int)frontDivisionGeometryPart.FrontCell.FrontCellType) == IDMFrontCellTypes.Doors)
                     {
                         if (frontDivisionGeometryPart.HingesPositionType == IDMHingesPositionTypes.Left || frontDivisionGeometryPart.HingesPositionType == IDMHingesPositionTypes.Right)
                         {
-                            if (hingesPositionTypes1 == IDMHingesPositionTypes.Undefined)
+                            if (hingesPositionTypes1 == IDMHingesPositionTypes.None)
                                 hingesPositionTypes1 = frontDivisionGeometryPart.HingesPositionType;
                             else if (hingesPositionTypes1 != frontDivisionGeometryPart.HingesPositionType)
                                 hingesPositionTypes1 = IDMHingesPositionTypes.None;
@@ -466,7 +466,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             // If no door had a left or right hinge, the tally is reported as None rather than
             // Undefined.
-            if (hingesPositionTypes1 == IDMHingesPositionTypes.Undefined)
+            if (hingesPositionTypes1 == IDMHingesPositionTypes.None)
                 hingesPositionTypes1 = IDMHingesPositionTypes.None;
             idmObject.HingesOutputType = hingesPositionTypes1;
         }
@@ -568,7 +568,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     while (enumerator.MoveNext())
                     {
                         IDMFrontDivisionGeometryPart frontDivisionGeometryPart = enumerator.Current;
-                        if (frontDivisionGeometryPart.FrontCell.HANDLE_POSITION_1 == 0 && frontDivisionGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Door)
+                        if (frontDivisionGeometryPart.FrontCell.HANDLE_POSITION_1 == 0 && frontDivisionGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors)
                             dvaGeometryParts.Add(frontDivisionGeometryPart);
                     }
                 }
@@ -595,7 +595,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 if (count1 >= 1)
                 {
                     IDMFrontDivisionGeometryPart frontDivisionGeometryPart1 = frontDivisionGeometryPartList[count1 - 1];
-                    if (frontDivisionGeometryPart1.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Door && frontDivisionGeometryPart1.HingesPositionType == IDMHingesPositionTypes.Both && frontDivisionGeometryPart1.FrontCell.HANDLE_POSITION_1 == 0)
+                    if (frontDivisionGeometryPart1.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors && frontDivisionGeometryPart1.HingesPositionType == IDMHingesPositionTypes.Both && frontDivisionGeometryPart1.FrontCell.HANDLE_POSITION_1 == 0)
                     {
                         // Walks upwards from the bottom door and stops at the first cell that is
                         // not a handle-less door with hinges on both sides. Only an unbroken run
@@ -603,7 +603,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         for (int index2 = count1 - 2; index2 >= 0; --index2)
                         {
                             IDMFrontDivisionGeometryPart frontDivisionGeometryPart2 = frontDivisionGeometryPartList[index2];
-                            if (frontDivisionGeometryPart2.FrontCell.HANDLE_POSITION_1 != 0 || frontDivisionGeometryPart2.FrontCell.FrontCellCategoryType != IDMFrontCellTypes.Door || frontDivisionGeometryPart2.HingesPositionType != IDMHingesPositionTypes.Both)
+                            if (frontDivisionGeometryPart2.FrontCell.HANDLE_POSITION_1 != 0 || frontDivisionGeometryPart2.FrontCell.FrontCellCategoryType != IDMFrontCellTypes.Doors || frontDivisionGeometryPart2.HingesPositionType != IDMHingesPositionTypes.Both)
                                 break;
                             else
                             {
@@ -675,13 +675,13 @@ namespace Priteza.Framework.Sanitary.IDM
                 IDMFrontDivisionGeometryPart nextDivisionGeometryPart = part != null ? part.GetFrontCellItems().FirstOrDefault<IDMFrontDivisionGeometryPart>() : null;
                 // A neighbour that has its own handle wins over one that is only attached. The
                 // upper neighbour is tried before the lower one.
-                if (previousGeometryPart != null && previousGeometryPart.FrontCell.HANDLE_POSITION_1 > 0 && previousGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Door)
+                if (previousGeometryPart != null && previousGeometryPart.FrontCell.HANDLE_POSITION_1 > 0 && previousGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors)
                 {
                     previousGeometryPart.ConnectedCells.Add(dvaGeometryPart);
                     dvaGeometryPart.ConnectedTo = previousGeometryPart;
                     divisionGeometryPartList.Add(dvaGeometryPart);
                 }
-                else if (nextDivisionGeometryPart != null && nextDivisionGeometryPart.FrontCell.HANDLE_POSITION_1 > 0 && nextDivisionGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Door)
+                else if (nextDivisionGeometryPart != null && nextDivisionGeometryPart.FrontCell.HANDLE_POSITION_1 > 0 && nextDivisionGeometryPart.FrontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors)
                 {
                     nextDivisionGeometryPart.ConnectedCells.Add(dvaGeometryPart);
                     dvaGeometryPart.ConnectedTo = nextDivisionGeometryPart;

@@ -511,7 +511,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					idmObject.Parent != null && idmObject.Parent.TypeKeyClass == IDMTypeKeyClass.HorizontalCabinet ||
 					idmObject.TypeKeyClass == IDMTypeKeyClass.WakeShape ||
 					idmObject.Parent != null && idmObject.Parent.TypeKeyClass == IDMTypeKeyClass.WakeShape ||
-				   (idmObject.BaseType == IDMTypeKeys.BlindPlinth && idmObject.FrontAppearanceType != IDMFrontAppearanceTypes.NoFronts) ||
+				   (idmObject.BaseType == IDMTypeKeys.BlindPlinth && idmObject.FrontAppearanceType != IDMFrontAppearanceTypes.Without_front) ||
 				   (idmObject.BaseType == IDMTypeKeys.WorkTopAngle))
 				{
 					if (idmObject.BasicProfile.ShapeParameters.ContainsKey("t_v"))
@@ -621,7 +621,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				{
 					return true;
 				}
-				if (idmObject.BaseType == IDMTypeKeys.BlindPlinth && idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.NoFronts)
+				if (idmObject.BaseType == IDMTypeKeys.BlindPlinth && idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.Without_front)
 				{
 					return false;
 				}
@@ -729,7 +729,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					return null;
 				}
 
-				Object3D geometry = sinkObject.BuildGeometry(isQuick: false);
+				Object3D geometry = sinkObject.BuildGeometry(withTransformableParts: false);
 				if (geometry == null)
 				{
 					return null;

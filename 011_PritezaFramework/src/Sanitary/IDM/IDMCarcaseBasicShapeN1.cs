@@ -45,10 +45,10 @@ namespace Priteza.Framework.Sanitary.IDM
             // A cabinet is thin when its depth parameter is under the minimum cabinet size, or
             // when it is a UN_CTR_GROUP_1 object at least four panels deep. Thin objects get no
             // real left and right walls unless HasThinCarcase says otherwise.
-            bool isThin = t < MinCabinetSize || (idmObject.TypeKeyClass == IDMTypeKeyClass.UN_CTR_GROUP_1 && t >= 4 * PanelThickness);
+            bool isThin = t < MinCabinetSize || (idmObject.TypeKeyClass == IDMTypeKeyClass.UN_CTR_GROUP_1 && t >= 4 * BoardThickness);
             // For thin objects the fronts are as deep as the object itself; otherwise they are one
             // panel thick. A virtual box always uses 5, whatever the first choice was.
-            double sh = isThin ? t : PanelThickness;
+            double sh = isThin ? t : BoardThickness;
             if (idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.VIRTUALBOX)
                 sh = 5;
 
@@ -71,10 +71,10 @@ namespace Priteza.Framework.Sanitary.IDM
                     // This test reads the profile's default depth, not the current value, to pick
                     // the deeper variant. In that case the front offset is the depth minus one
                     // panel and the fronts go back to normal panel thickness.
-                    if (idmObject.TypeKeyClass == IDMTypeKeyClass.UN_CTR_GROUP_1 && idmObject.BasicProfile.ShapeParameters["t"].DefaultValue > 4 * PanelThickness)
+                    if (idmObject.TypeKeyClass == IDMTypeKeyClass.UN_CTR_GROUP_1 && idmObject.BasicProfile.ShapeParameters["t"].DefaultValue > 4 * BoardThickness)
                     {
-                        ld = t - PanelThickness;
-                        sh = PanelThickness;
+                        ld = t - BoardThickness;
+                        sh = BoardThickness;
                     }
                     IDMMaterialData boxMaterial = useCarcase ? cmd : IDMMaterialBuilder.Instance.GetVirtualBoxMaterialData();
 
@@ -86,7 +86,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else
             {
-                group = BuildCarcase(idmObject, frontDivisions, PanelThickness, depth, t, h, cmd, false);
+                group = BuildCarcase(idmObject, frontDivisions, BoardThickness, depth, t, h, cmd, false);
 
                 if (virtualCarcaseDepth > 0)
                 {
@@ -163,7 +163,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // same swap happens in the worktop and ceiling filler builders.
             double totalDepth = depth + virtualCarcaseDepth;
             Object3DGroup group = new Object3DGroup();
-            double thickness = PanelThickness;
+            double thickness = BoardThickness;
             int h = (int)IDMDatabaseBuilder.Instance.GetHeightOfPlinth(idmObjectPlind);
 
             IDMMaterialData carcaseMaterial = IDMMaterialBuilder.Instance.GetPlinthMaterialData(currentPlinth);
@@ -259,7 +259,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var left = cWorktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.CAB, true);
             var leftWorktop = left == null ? null : IDMDatabaseBuilder.GetWorktop(left);
 
-            var right = cWorktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.CAB);
+            var right = cWorktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.CAB, false);
             var rightWorktop = right == null ? null : IDMDatabaseBuilder.GetWorktop(right, true);
 
             if (cWorktop.SinkObject != null)
@@ -357,12 +357,12 @@ namespace Priteza.Framework.Sanitary.IDM
             if (recessElement.LocationType == IDMRecessElementObject.RecessElementTypes.WORKTOP_RIGHT ||
                 recessElement.LocationType == IDMRecessElementObject.RecessElementTypes.WORKTOP_LEFT)
             {
-                var worktop = FindWorktop(recessElement.Parent, IDMWorktopObject.WorktopTypes.STANDARD);
+                var worktop = FindWorktop(recessElement.Parent, IDMWorktopObject.WorktopTypes.Main);
                 // With no standard worktop, the thickness falls back to the element's own depth
                 // plus its virtual depth.
                 var worktopThickness = worktop != null ? GetShapeParameter(worktop, "t") :
                         GetShapeParameter(recessElement, "t") + GetShapeParameter(recessElement, "t_v");
-                return BuildWorktopRecessElement(recessElement, worktopThickness, PanelThickness / 1.5);
+                return BuildWorktopRecessElement(recessElement, worktopThickness, BoardThickness / 1.5);
             }
 
             return BuildDefaultRecessElement(recessElement);
@@ -388,7 +388,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // Only a top-level object searches its own worktop; child objects that are not
             // worktops skip the wall test and fall through to the back check below.
             if (idmWorktopObject == null && idmObject.Parent == null)
-                idmWorktopObject = FindWorktop(idmObject, IDMWorktopObject.WorktopTypes.STANDARD);
+                idmWorktopObject = FindWorktop(idmObject, IDMWorktopObject.WorktopTypes.Main);
 
             if (idmWorktopObject != null)
             {
@@ -454,7 +454,7 @@ namespace Priteza.Framework.Sanitary.IDM
             (double depth, double width, double virtualDepth) = GetCarcaseDimensions(currentCeilingFiller);
             double totalDepth = depth + virtualDepth;
             Object3DGroup group = new Object3DGroup();
-            double thickness = PanelThickness;
+            double thickness = BoardThickness;
             double height = GetCeilingFillerHeight(idmObjectCeilingFiller);
             // A filler with zero height makes an empty group and skips SetGeometry, so no geometry
             // is stored for it.
@@ -517,7 +517,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 var width = idmObject.Parent.GetCarcaseWidth();
                 var l = idmObject.Parent.GetCarcaseThicknessLeft();
-                var recesssDepth = PanelThickness;
+                var recesssDepth = BoardThickness;
 
                 // A right filler starts one panel in at the front edge. A left filler starts one
                 // panel in from the far corner and is turned the other way (−90 against 90).
@@ -582,7 +582,7 @@ namespace Priteza.Framework.Sanitary.IDM
             IDMMaterialData cmd;
             if (idmObject.TypeKeyClass == IDMTypeKeyClass.FRONT_GROUP_MAIN || idmObject.TypeKeyClass == IDMTypeKeyClass.FRONT_ONLY)
                 cmd = IDMMaterialBuilder.Instance.GetFrontMaterialData(idmObject);
-            else if (idmObject.FrontAppearanceType != IDMFrontAppearanceTypes.NONE)
+            else if (idmObject.FrontAppearanceType != IDMFrontAppearanceTypes.Unknown)
                 cmd = IDMMaterialBuilder.Instance.GetFrontMaterialData(idmObject);
             else
                 cmd = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(idmObject);
@@ -696,7 +696,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double width = carcaseWidth;
             double h = GetShapeParameter(idmObject, "h");
 
-            double sideThickness = PanelThickness;
+            double sideThickness = BoardThickness;
 
             Point2D point1 = new Point2D(0, 0);
             Point2D point2 = new Point2D(depth, 0);
@@ -761,9 +761,9 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 BuildFastenings(tIDMFrontDivisionPart, frontWidth, objDepth, dtDepth);
 
-                BuildShelves(tIDMFrontDivisionPart, idmObject, cmd, PanelThickness, objDepth, dtDepth, basePoint);
+                BuildShelves(tIDMFrontDivisionPart, idmObject, cmd, BoardThickness, objDepth, dtDepth, basePoint);
 
-                BuildDividers(tIDMFrontDivisionPart, idmObject, cmd, PanelThickness, objDepth, dtDepth, basePoint);
+                BuildDividers(tIDMFrontDivisionPart, idmObject, cmd, BoardThickness, objDepth, dtDepth, basePoint);
 
                 BuildBottomPlates(tIDMFrontDivisionPart, idmObject, cmd, objDepth, dtDepth, BaseBottomShape, basePoint);
 
@@ -930,7 +930,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // thickness.
             if (shelfThickness == 0)
             {
-                shelfThickness = PanelThickness;
+                shelfThickness = BoardThickness;
             }
 
             var segment1 = new Segment2D(point1Down, point2Down);

@@ -38,17 +38,17 @@ namespace Priteza.Framework.Sanitary.IDM
                     // with several equipment numbers takes the microwave size.
                     if (this.IsMicrowave(idmObject))
                     {
-                        device = Priteza.Framework.DB.IDM.IDMDatabaseBuilder.Instance.GetMicrowaveSize(idmObject.OrderNumber);
+                        device = CommonClasses.FrontDivisionsBuilder.GetMicrowaveSize(idmObject.OrderNumber);
                     }
                     else
                     {
                         if (this.IsOvenInCarcase(idmObject))
                         {
-                            device = Priteza.Framework.DB.IDM.IDMDatabaseBuilder.Instance.GetOvenSize(idmObject.OrderNumber);
+                            device = CommonClasses.FrontDivisionsBuilder.GetOvenSize(idmObject.OrderNumber);
                         }
                         else if (this.IsOvenAndMicrowaveCombination(idmObject))
                         {
-                            device = Priteza.Framework.DB.IDM.IDMDatabaseBuilder.Instance.GetOvenMicrowaveCombinationSize(idmObject.OrderNumber);
+                            device = CommonClasses.FrontDivisionsBuilder.GetOvenMicrowaveCombinationSize(idmObject.OrderNumber);
                         }
                     }
                     // If no appliance kind matched, the tuple stays all zero and the check below
@@ -71,7 +71,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double actualHeight = height;
             IDMMaterialData carcaseMaterialData = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(idmObject);
             Object3DGroup object3DGroup1 = new Object3DGroup();
-            FrontAppearanceTypes frontAppearanceType = idmObject.FrontAppearanceType;
+            IDMFrontAppearanceTypes frontAppearanceType = idmObject.FrontAppearanceType;
             List<IDMTkEquipment> tkEquipments = idmObject.TypeKey?.TK_EQUIPMENTS;
             // Thickness of the appliance picture slab; it is taken off the height or depth so the
             // carcase body does not overlap the slab.
@@ -92,7 +92,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     double num2 = Math.Max(actualWidth, actualDepth);
                     double textureScaleY = actualWidth * actualDepth / num2;
                     // Only OVEN_COVER_BOTTOM turns the texture by a quarter turn (pi/2).
-                    double textureAllignment = frontAppearanceType != FrontAppearanceTypes.OVEN_COVER_BOTTOM ? 0.0 : 1.5707963267948966;
+                    double textureAllignment = frontAppearanceType != IDMFrontAppearanceTypes.OVEN_COVER_BOTTOM ? 0.0 : 1.5707963267948966;
                     Object3D geometry = IDMCarcaseBasicShape.GetGeometry(carcaseMaterialForLargeDevice, new Area((Shape)new Rectangle2D(0.0, 0.0, actualWidth, actualDepth)), num, textureAllignment, num2, textureScaleY, 0.0, 0.0, 0.0, new Vector3D());
                     // Lifts the slab so its top sits at the full height; the carcase body below is
                     // then shortened by the same thickness.

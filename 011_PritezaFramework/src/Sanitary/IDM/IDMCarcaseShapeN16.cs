@@ -66,7 +66,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			if (goi(idmObject, height))
 			{
 				GeneralPath baseShape = GetBaseShape(constructionId, width, thickness, cornerWidth, bevelWidth, cornerDepth, bevelDepth);
-				Object3D geometryByArea = UWGek(carcaseMaterialData, baseShape, height);
+				Object3D geometryByArea = GetGeometry(carcaseMaterialData, new Area(baseShape), height);
 				Object3DGroup object3DGroup = new Object3DGroup();
 				object3DGroup.Children.Add(geometryByArea);
 				idmObject.SetTransformableParts(new List<TransformableObject3DPart>());
@@ -74,14 +74,14 @@ namespace Priteza.Framework.Sanitary.IDM
 				return object3DGroup;
 			}
 			List<TransformableObject3DPart> list = new List<TransformableObject3DPart>();
-			(Object3DGroup Main, GeneralPath ShapeGeneralPath) carcase = BuildCarcase(rightShape, width, thickness, height, cornerWidth, bevelWidth, cornerDepth, bevelDepth, toothing, vSlptZvSlptZ, carcaseMaterialData, !idmObject.HasEquipment(IDMEquipmentTypes.IDM_REGALE));
+			(Object3DGroup Main, GeneralPath ShapeGeneralPath) carcase = BuildCarcase(rightShape, width, thickness, height, cornerWidth, bevelWidth, cornerDepth, bevelDepth, toothing, BoardThickness, carcaseMaterialData, !idmObject.HasEquipment(IDMEquipmentTypes.IDM_REGALE));
 			Object3DGroup main = carcase.Main;
 			IDMFrontDivisions objectFrontDivisions = GetObjectFrontDivisions(idmObject, width, height);
 			if (objectFrontDivisions != null)
 			{
 				// Shelves are placed at the carcase thickness plus toothing, which matches the
 				// inner outline that BuildCarcase shifts by the toothing.
-				List<TransformableObject3DPart> collection = BuildFrontDivisionParts(idmObject, objectFrontDivisions, main, carcase.ShapeGeneralPath, rightShape, width, bevelWidth, thickness + toothing, bevelDepth, height, vSlptZvSlptZ);
+				List<TransformableObject3DPart> collection = BuildFrontDivisionParts(idmObject, objectFrontDivisions, main, carcase.ShapeGeneralPath, rightShape, width, bevelWidth, thickness + toothing, bevelDepth, height, BoardThickness);
 				list.AddRange(collection);
 			}
 			idmObject.SetTransformableParts(list);
@@ -169,14 +169,14 @@ namespace Priteza.Framework.Sanitary.IDM
 			// their grain runs across that of the side panels without changing the caller's
 			// material.
 			material.TextureAllignment += 1.5707963267948966;
-			Object3D bottom = UWGek(material, generalPath, vSlptZvSlptZ);
+			Object3D bottom = GetGeometry(material, new Area(generalPath), BoardThickness);
 			object3DGroup.Children.Add(bottom);
 			if (fullShape)
 			{
-				Object3D top = UWGek(material, generalPath, vSlptZvSlptZ);
+				Object3D top = GetGeometry(material, new Area(generalPath), BoardThickness);
 				// The top is the same outline as the bottom, lifted so that its upper face sits
 				// flush with the carcase height h.
-				top.Transform = Matrix4D.BuildTranslation(0.0, 0.0, h - vSlptZvSlptZ);
+				top.Transform = Matrix4D.BuildTranslation(0.0, 0.0, h - BoardThickness);
 				top.CompileTransform();
 				object3DGroup.Children.Add(top);
 			}
@@ -196,7 +196,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			// Here the corner test compares against the panel thickness field rather than a
 			// parameter; this must match the hasCorner rule in BuildCarcase so the outline and
 			// panels agree.
-			bool hasCorner = be > vSlptZvSlptZ && te > vSlptZvSlptZ;
+			bool hasCorner = be > BoardThickness && te > BoardThickness;
 			if (IsRightShape(id))
 			{
 				if (hasCorner)
@@ -306,7 +306,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				// The bevel is shifted against its normal by the side thickness. Crossing it with
 				// the shifted side and toothing lines gives the inner corners of an even-thickness
 				// strip.
-				Vector2D direction = -bevelLine.GetNormal(useOnlyLen: true);
+				Vector2D direction = -bevelLine.GetNormal(normalize: true);
 				bevelLine.Shift(direction, lThicknessLeft);
 				Point2D sideCross = bevelLine.CalculateCrossPoint(sideLine);
 				Line2D toothingLine = new Line2D(toothingPoint + lThicknessLeft * Vector2D.OrtY, startPoint + lThicknessLeft * Vector2D.OrtY);
@@ -329,7 +329,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				generalPath.LineTo(endPoint + lThicknessLeft * Vector2D.OrtY);
 				Line2D endLine = new Line2D(endPoint + lThicknessLeft * Vector2D.OrtY, toothingPoint + lThicknessLeft * Vector2D.OrtY);
 				Line2D bevelLine = new Line2D(bevelPoint, toothingPoint);
-				Vector2D direction = -bevelLine.GetNormal(useOnlyLen: true);
+				Vector2D direction = -bevelLine.GetNormal(normalize: true);
 				bevelLine.Shift(direction, lThicknessLeft);
 				Point2D endCross = bevelLine.CalculateCrossPoint(endLine);
 				Line2D sideLine = new Line2D(bevelPoint - lThicknessLeft * Vector2D.OrtX, startPoint - lThicknessLeft * Vector2D.OrtX);
@@ -360,9 +360,9 @@ namespace Priteza.Framework.Sanitary.IDM
 			Object3DGroup object3DGroup = new Object3DGroup();
 			double worktopHeight = GetWorktopHeight(worktopObject);
 			IDMMaterialData worktopMaterialData = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktopObject);
-			IDMObject leftCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
+			IDMObject leftCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
 			IDMWorktopObject leftWorktop = ((leftCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(leftCabinet));
-			IDMObject rightCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
+			IDMObject rightCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
 			// Only the right neighbour's worktop lookup passes checkSink, so a sink on that side
 			// is found too.
 			IDMWorktopObject rightWorktop = ((rightCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(rightCabinet, checkSink: true));
@@ -426,7 +426,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			double height = GetShapeParameter(idmObject, "h");
 			double bevelDepth = GetShapeParameter(idmObject, "t1");
 			bool rightShape = IsRightShape(idmObject.CONSTRUCTION_ID);
-			double t = vSlptZvSlptZ;
+			double t = BoardThickness;
 			Segment2D outer = null;
 			Segment2D inner = null;
 			IDMMaterialData leftRightSidesMaterialData = IDMMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
@@ -466,7 +466,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			double bevelDepth = GetShapeParameter(plinth, "t1");
 			bool rightShape = IsRightShape((idmObjectPlinthBlind.Parent != null) ? idmObjectPlinthBlind.Parent.CONSTRUCTION_ID : ((IDMObject)plinth).CONSTRUCTION_ID);
 			Object3DGroup object3DGroup = new Object3DGroup();
-			double t = vSlptZvSlptZ;
+			double t = BoardThickness;
 			// The plinth height is cut to a whole number before the geometry is built.
 			int plinthHeight = (int)Priteza.Framework.DB.IDM.IDMDatabaseBuilder.Instance.GetHeightOfPlinth(idmObjectPlinthBlind);
 			IDMMaterialData plinthMaterialData = IDMMaterialBuilder.Instance.GetPlinthMaterialData(plinth);
@@ -476,7 +476,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				if (rightShape)
 				{
 					double length = depth - bevelDepth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessLeft = connectedCabinet.GetCarcaseThicknessLeft();
@@ -497,7 +497,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				else
 				{
 					double length = depth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, fromLeftSide: false);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessLeft = connectedCabinet.GetCarcaseThicknessLeft();
@@ -518,7 +518,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				if (rightShape)
 				{
 					double length = depth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessRight = connectedCabinet.GetCarcaseThicknessRight();
@@ -536,7 +536,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				else
 				{
 					double length = depth - bevelDepth;
-					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet);
+					IDMObject connectedCabinet = ((IDMObject)plinth).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
 					if (connectedCabinet != null)
 					{
 						double carcaseThicknessRight = connectedCabinet.GetCarcaseThicknessRight();
@@ -552,7 +552,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					rectangle = new Rectangle2D(0.0, 0.0, length, t);
 				}
 			}
-			else if (plinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_LEWA || plinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_PRAWA)
+			else if (plinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left || plinth.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right)
 			{
 				rectangle = new Rectangle2D(0.0, 0.0, width - bevelWidth, t);
 			}
@@ -596,12 +596,12 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				// The left overlay connector stands one panel thickness in from the width, 48 back
 				// from the front edge, and is turned -90 degrees so the board runs along Y.
-				defaultConnector.Location = new Point3D(width - vSlptZvSlptZ, rightShape ? (depth - bevelDepth - 48.0) : (depth - 48.0 - vSlptZvSlptZ), 0.0);
+				defaultConnector.Location = new Point3D(width - BoardThickness, rightShape ? (depth - bevelDepth - 48.0) : (depth - 48.0 - BoardThickness), 0.0);
 				defaultConnector.RotationZ = -90.0;
 			}
 			else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_NAKLADKA_PRAWA)
 			{
-				defaultConnector.Location = new Point3D(vSlptZvSlptZ, 0.0, 0.0);
+				defaultConnector.Location = new Point3D(BoardThickness, 0.0, 0.0);
 				defaultConnector.RotationZ = 90.0;
 				IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_NAKLADKA_PRAWA);
 				if (connectedCabinet != null)
@@ -613,7 +613,7 @@ namespace Priteza.Framework.Sanitary.IDM
 						// The right overlay connector is moved along Y past the neighbour's side
 						// thickness, less the 48 setback and one panel thickness, but only when
 						// that thickness is smaller than the limit.
-						defaultConnector.Location += (carcaseThicknessRight - 48.0 - vSlptZvSlptZ) * Vector3D.OrtY;
+						defaultConnector.Location += (carcaseThicknessRight - 48.0 - BoardThickness) * Vector3D.OrtY;
 					}
 				}
 			}
@@ -638,13 +638,13 @@ namespace Priteza.Framework.Sanitary.IDM
 				double rotationZ = 0.0 - angle * 180.0 / Math.PI;
 				defaultConnector.RotationZ = rotationZ;
 			}
-			else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_LEWA)
+			else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left)
 			{
-				defaultConnector.Location = new Point3D(0.0, depth - 48.0 - vSlptZvSlptZ, 0.0);
+				defaultConnector.Location = new Point3D(0.0, depth - 48.0 - BoardThickness, 0.0);
 			}
-			else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.TYPE_PRAWA)
+			else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right)
 			{
-				defaultConnector.Location = new Point3D(bevelWidth, depth - 48.0 - vSlptZvSlptZ, 0.0);
+				defaultConnector.Location = new Point3D(bevelWidth, depth - 48.0 - BoardThickness, 0.0);
 			}
 			return defaultConnector;
 		}
@@ -660,11 +660,11 @@ namespace Priteza.Framework.Sanitary.IDM
 			// shape, TYPE_PRAWA for the left shape.
 			if (rightShape)
 			{
-				list.Add(IDMPlinthObject.PlinthSideTypes.TYPE_LEWA);
+				list.Add(IDMPlinthObject.PlinthSideTypes.Left);
 			}
 			else
 			{
-				list.Add(IDMPlinthObject.PlinthSideTypes.TYPE_PRAWA);
+				list.Add(IDMPlinthObject.PlinthSideTypes.Right);
 			}
 			return list;
 		}
@@ -695,11 +695,11 @@ namespace Priteza.Framework.Sanitary.IDM
 			};
 			if (rightShape)
 			{
-				list.Add(IDMCeilingFiller.CeilingFillerSideTypes.TYPE_LEWA);
+				list.Add(IDMCeilingFiller.CeilingFillerSideTypes.Left);
 			}
 			else
 			{
-				list.Add(IDMCeilingFiller.CeilingFillerSideTypes.TYPE_PRAWA);
+				list.Add(IDMCeilingFiller.CeilingFillerSideTypes.Right);
 			}
 			return list;
 		}
@@ -714,7 +714,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			double bevelDepth = GetShapeParameter(ceilingFiller, "t1");
 			bool rightShape = IsRightShape((((IDMObject)ceilingFiller).Parent != null) ? ((IDMObject)ceilingFiller).Parent.CONSTRUCTION_ID : ((IDMObject)ceilingFiller).CONSTRUCTION_ID);
 			Object3DGroup object3DGroup = new Object3DGroup();
-			double t = vSlptZvSlptZ;
+			double t = BoardThickness;
 			double bodyHeight = tP600(idmObjectCeilingFiller);
 			// A zero body height gives an empty group, and the filler's stored geometry is left as
 			// it was.
@@ -787,13 +787,13 @@ namespace Priteza.Framework.Sanitary.IDM
 					rectangle = new Rectangle2D(0.0, 0.0, length, t);
 				}
 			}
-			else if (ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_PRAWA)
+			else if (ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right)
 			{
 				Point2D start = new Point2D(bevelWidth, depth);
 				Point2D end = new Point2D(0.0, depth - bevelDepth);
 				rectangle = new Rectangle2D(0.0, 0.0, start.Distance(end), t);
 			}
-			else if (ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_LEWA)
+			else if (ceilingFiller.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
 			{
 				Point2D start = new Point2D(width, depth - bevelDepth);
 				Point2D end = new Point2D(width - bevelWidth, depth);
@@ -825,12 +825,12 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				// Both branches give the same X; only Y depends on the shape: depth minus t1 for
 				// the right shape, or depth minus one panel thickness for the left shape.
-				defaultConnector.Location = new Point3D(rightShape ? (width - vSlptZvSlptZ) : (width - vSlptZvSlptZ), rightShape ? (depth - bevelDepth) : (depth - vSlptZvSlptZ), 0.0);
+				defaultConnector.Location = new Point3D(rightShape ? (width - BoardThickness) : (width - BoardThickness), rightShape ? (depth - bevelDepth) : (depth - BoardThickness), 0.0);
 				defaultConnector.RotationZ = -90.0;
 			}
 			else if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA)
 			{
-				defaultConnector.Location = new Point3D(vSlptZvSlptZ, 0.0, 0.0);
+				defaultConnector.Location = new Point3D(BoardThickness, 0.0, 0.0);
 				if (((IDMObject)idmObject).Parent != null)
 				{
 					IDMObject connectedCabinet = ((IDMObject)idmObject).Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_NAKLADKA_PRAWA);
@@ -841,7 +841,7 @@ namespace Priteza.Framework.Sanitary.IDM
 						// whatever the shape.
 						if (cabinetThickness < depth)
 						{
-							defaultConnector.Location += (cabinetThickness - vSlptZvSlptZ) * Vector3D.OrtY;
+							defaultConnector.Location += (cabinetThickness - BoardThickness) * Vector3D.OrtY;
 						}
 					}
 				}
@@ -851,14 +851,14 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				if (rightShape)
 				{
-					defaultConnector.Location = new Point3D(0.0, depth - vSlptZvSlptZ, 0.0);
+					defaultConnector.Location = new Point3D(0.0, depth - BoardThickness, 0.0);
 				}
 				else
 				{
-					defaultConnector.Location = new Point3D(bevelWidth, depth - vSlptZvSlptZ, 0.0);
+					defaultConnector.Location = new Point3D(bevelWidth, depth - BoardThickness, 0.0);
 				}
 			}
-			else if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_PRAWA)
+			else if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Right)
 			{
 				Point2D start = new Point2D(bevelWidth, depth);
 				Point2D end = new Point2D(0.0, depth - bevelDepth);
@@ -868,7 +868,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				double rotationZ = (0.0 - angle) * 180.0 / Math.PI;
 				defaultConnector.RotationZ = rotationZ;
 			}
-			else if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.TYPE_LEWA)
+			else if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
 			{
 				Point2D start = new Point2D(width, depth - bevelDepth);
 				Point2D end = new Point2D(width - bevelWidth, depth);

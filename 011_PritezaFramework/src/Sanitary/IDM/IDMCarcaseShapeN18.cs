@@ -137,7 +137,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // The round profile uses only t0, the first board size. The side thicknesses are
                 // not added here, unlike the box branch.
                 GeneralPath baseShape = GetBaseShape(constructionId, b, t0, be, b1, te, t1);
-                Object3D roundObject = CreateRoundObject(materialData, baseShape, h);
+                Object3D roundObject = GetGeometry(materialData, new Area(baseShape), h);
 
                 Object3DGroup roundObjectGroup = new Object3DGroup();
                 roundObjectGroup.Children.Add(roundObject);
@@ -149,11 +149,11 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 List<TransformableObject3DPart> transformableObject3DParts = new List<TransformableObject3DPart>();
 
-                (Object3DGroup carcaseObject, Shape shape) carcase = BuildCarcase(idmObject, b, t0, h, be, b1, te, t1, new Vector2D(leftSideThick, rightSideThick), EPSILON, materialData);
+                (Object3DGroup carcaseObject, Shape shape) carcase = BuildCarcase(idmObject, b, t0, h, be, b1, te, t1, new Vector2D(leftSideThick, rightSideThick), BoardThickness, materialData);
                 IDMFrontDivisions frontDiv = GetObjectFrontDivisions(idmObject);
                 if (frontDiv != null)
                 {
-                    transformableObject3DParts = BuildFrontDivisions(idmObject, frontDiv, carcase.carcaseObject, b, b1, be, t0, t1, te, h, new Vector2D(leftSideThick, rightSideThick), EPSILON, carcase.shape, materialData);
+                    transformableObject3DParts = BuildFrontDivisions(idmObject, frontDiv, carcase.carcaseObject, b, b1, be, t0, t1, te, h, new Vector2D(leftSideThick, rightSideThick), BoardThickness, carcase.shape, materialData);
                 }
 
                 idmObject.SetTransformableParts(transformableObject3DParts);
@@ -185,7 +185,7 @@ namespace Priteza.Framework.Sanitary.IDM
             bool isFrontRight = IsRightShape(idmObject.CONSTRUCTION_ID);
             // A bevelled ("doubled") front corner exists only when both be and te exceed EPSILON.
             // One of them alone is ignored.
-            bool isDoubled = beBasic > EPSILON && teBasic > EPSILON;
+            bool isDoubled = beBasic > BoardThickness && teBasic > BoardThickness;
             Object3DGroup carcaseObject = new Object3DGroup();
             Segment2D frontIncline = null;
             Segment2D frontOffsetIncline = null;
@@ -283,7 +283,7 @@ namespace Priteza.Framework.Sanitary.IDM
             mainShape.ClosePath();
 
             // The bottom panel is the outline extruded by EPSILON at height 0.
-            var topMainObject = CreateRoundObject(idmMaterialData, mainShape, EPSILON);
+            var topMainObject = GetGeometry(idmMaterialData, new Area(mainShape), BoardThickness);
             carcaseObject.Children.Add(topMainObject);
 
             // With FRP, the top is not a copy of the bottom. It is an inner FRP_SIZE strip along
@@ -306,8 +306,8 @@ namespace Priteza.Framework.Sanitary.IDM
                 frpInnerPath.LineTo(isFrontRight ? topRightSegment.P1 + (teSize * Vector2D.OrtY) : topRightSegment.P1);
                 frpInnerPath.ClosePath();
 
-                Object3D innerFRPObject = CreateRoundObject(IDMMaterialBuilder.Instance.GetInnerMaterialData(), frpInnerPath, EPSILON);
-                innerFRPObject.Transform = Matrix4D.BuildTranslation(0, 0, h - EPSILON);
+                Object3D innerFRPObject = GetGeometry(IDMMaterialBuilder.Instance.GetInnerMaterialData(), new Area(frpInnerPath), BoardThickness);
+                innerFRPObject.Transform = Matrix4D.BuildTranslation(0, 0, h - BoardThickness);
                 innerFRPObject.CompileTransform();
                 carcaseObject.Children.Add(innerFRPObject);
 
@@ -326,9 +326,9 @@ namespace Priteza.Framework.Sanitary.IDM
                 var middleLeft = new Segment2D(leftStart, leftEnd);
 
 
-                Object3D innerBottomObject = GetGeometryByParallelLines(middleRight, middleLeft, IDMMaterialBuilder.Instance.GetInnerMaterialData(), EPSILON);
+                Object3D innerBottomObject = GetGeometryByParallelLines(middleRight, middleLeft, IDMMaterialBuilder.Instance.GetInnerMaterialData(), BoardThickness);
 
-                innerBottomObject.Transform = Matrix4D.BuildTranslation(0, 0, h - EPSILON);
+                innerBottomObject.Transform = Matrix4D.BuildTranslation(0, 0, h - BoardThickness);
                 innerBottomObject.CompileTransform();
                 carcaseObject.Children.Add(innerBottomObject);
             }
@@ -336,9 +336,9 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 // Without FRP, the top is a second copy of the bottom outline lifted to h -
                 // EPSILON, so the top panel ends exactly at height h.
-                var topMainObject1 = CreateRoundObject(idmMaterialData, mainShape, EPSILON);
+                var topMainObject1 = GetGeometry(idmMaterialData, new Area(mainShape), BoardThickness);
 
-                topMainObject1.Transform = Matrix4D.BuildTranslation(0, 0, h - EPSILON);
+                topMainObject1.Transform = Matrix4D.BuildTranslation(0, 0, h - BoardThickness);
                 topMainObject1.CompileTransform();
                 carcaseObject.Children.Add(topMainObject1);
             }
@@ -362,7 +362,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public GeneralPath GetBaseShape(string id, double b, double t, double be, double b1, double te, double t1)
         {
             GeneralPath path = new GeneralPath();
-            bool isDoubled = be > EPSILON && te > EPSILON;
+            bool isDoubled = be > BoardThickness && te > BoardThickness;
             if (id == "R")
             {
                 path.MoveTo(Point2D.Zero);
@@ -585,7 +585,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double b1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
             double t1 = GetShapeParameter(idmObject, ShapeParameter.t1, -1);
             bool isRight = IsRightShape(idmObject.CONSTRUCTION_ID);
-            double width = EPSILON;
+            double width = BoardThickness;
             Segment2D shapeSegmentOut, shapeSegmentIn;
             IDMMaterialData idmMaterialData = IDMMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
             Vector2D vectorOffsetToOrigin;
@@ -652,14 +652,14 @@ namespace Priteza.Framework.Sanitary.IDM
             bool isRight = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
             Object3DGroup forPlinth = new Object3DGroup();
 
-            double thickness = EPSILON;
+            double thickness = BoardThickness;
             // The plinth height is cut to an integer before use.
             int height = (int)IDMDatabaseBuilder.Instance.GetHeightOfPlinth(idmObjectPlinth);
             IDMMaterialData materialData = IDMMaterialBuilder.Instance.GetPlinthMaterialData(idmObject);
 
             Rectangle2D geometry = null;
 
-            if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontLeftWall)
+            if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontLeft)
             {
                 // The 48 setback keeps the plinth clear of the front corner. Example: b = 900, b1
                 // = 300 gives 552.
@@ -669,7 +669,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 {
                     // The flag passed here is always false in this branch, so the same neighbour
                     // side is always queried.
-                    IDMObject nearLeftSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall);
+                    IDMObject nearLeftSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontRight);
                     if (nearLeftSide != null)
                     {
                         lenght = idmObject.Parent.GetCarcaseThicknessRight();
@@ -684,13 +684,13 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
                 geometry = new Rectangle2D(0, 0, lenght, thickness);
             }
-            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall)
+            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontRight)
             {
                 double width = (isRight ? t - t1 : b - b1) - 48;
 
                 if (idmObject.Parent != null)
                 {
-                    IDMObject nearRightSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall);
+                    IDMObject nearRightSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontRight);
                     if (nearRightSide != null)
                     {
                         width = idmObject.Parent.GetCarcaseThicknessLeft();
@@ -705,7 +705,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
                 geometry = new Rectangle2D(0, 0, width, thickness);
             }
-            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontWall)
+            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Front)
             {
                 if (isRight)
                 {
@@ -748,31 +748,31 @@ namespace Priteza.Framework.Sanitary.IDM
             double t1 = GetShapeParameter(idmObject, ShapeParameter.t1, -1);
 
             DefaultConnector connector = new DefaultConnector();
-            if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontLeftWall)
+            if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontLeft)
             {
                 if (isRight)
                 {
-                    connector.Location = new Point3D(b1 + 48, t - EPSILON, 0);
+                    connector.Location = new Point3D(b1 + 48, t - BoardThickness, 0);
                 }
                 else
                 {
-                    connector.Location = new Point3D(b - EPSILON, t - t1 - 48, 0);
+                    connector.Location = new Point3D(b - BoardThickness, t - t1 - 48, 0);
                     connector.RotationZ = -90;
                 }
             }
-            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall)
+            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontRight)
             {
                 if (isRight)
                 {
-                    connector.Location = new Point3D(EPSILON, 0, 0);
+                    connector.Location = new Point3D(BoardThickness, 0, 0);
                     connector.RotationZ = 90;
                 }
                 else
                 {
-                    connector.Location = new Point3D(0, t - EPSILON, 0);
+                    connector.Location = new Point3D(0, t - BoardThickness, 0);
                     // idmObject.Parent is used here without a null check, although the hand check
                     // above allows a null parent.
-                    IDMObject nearRightSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall);
+                    IDMObject nearRightSide = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.IDM, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.FrontRight);
                     if (nearRightSide != null)
                     {
                         double rightSideThickness = nearRightSide.GetCarcaseThicknessRight();
@@ -780,12 +780,12 @@ namespace Priteza.Framework.Sanitary.IDM
                         {
                             // The start moves to just past the neighbour's thickness when that
                             // thickness is below b - b1.
-                            connector.Location = new Point3D(rightSideThickness - 48 - EPSILON, t - EPSILON, 0);
+                            connector.Location = new Point3D(rightSideThickness - 48 - BoardThickness, t - BoardThickness, 0);
                         }
                     }
                 }
             }
-            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.AdjacentToFrontWall)
+            else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Front)
             {
                 if (isRight)
                 {
@@ -794,7 +794,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     var vector = new Vector2D(p1, p2);
                     vector.Normalize();
                     var normVector = vector.Normal();
-                    normVector *= EPSILON;
+                    normVector *= BoardThickness;
                     connector.Location = new Point3D(p1, 0) + new Vector3D(normVector, 0);
                     // The rotation is the angle from +X to the slant, in degrees with its sign
                     // reversed, so the strip's local X runs along the slant.
@@ -807,7 +807,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     var vector = new Vector2D(p1, p2);
                     vector.Normalize();
                     var normVector = vector.Normal();
-                    normVector *= EPSILON;
+                    normVector *= BoardThickness;
                     connector.Location = new Point3D(p1, 0) + new Vector3D(normVector, 0);
                     var angle = Vector2D.OrtX.GetAngle(vector);
                     var s = angle * 180 / Math.PI;
@@ -820,7 +820,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override List<IDMPlinthObject.PlinthSideTypes> GetSupportedPlinthTypes(IDMObject idmObject)
         {
 
-            return new List<IDMPlinthObject.PlinthSideTypes>() { IDMPlinthObject.PlinthSideTypes.AdjacentToFrontWall, IDMPlinthObject.PlinthSideTypes.AdjacentToFrontRightWall, IDMPlinthObject.PlinthSideTypes.AdjacentToFrontLeftWall };
+            return new List<IDMPlinthObject.PlinthSideTypes>() { IDMPlinthObject.PlinthSideTypes.Front, IDMPlinthObject.PlinthSideTypes.FrontRight, IDMPlinthObject.PlinthSideTypes.FrontLeft };
         }
         #endregion
 
@@ -889,7 +889,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double r1 = pBlcR.Item1;
             double r2 = pBlcR.Item2;
             double th = pBlcR.Item3;
-            double width = EPSILON / 1.5;
+            double width = BoardThickness / 1.5;
 
             double be = GetShapeParameter(parent, ShapeParameter.be, -1);
             double te = GetShapeParameter(parent, ShapeParameter.te, -1);
@@ -1094,7 +1094,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var t1 = GetShapeParameter(idmObject.Parent, ShapeParameter.t1, -1);
             var boardsSizes = GetBoardsSizes(idmObject.Parent);
             Object3DGroup ceilingFillerObjects = new Object3DGroup();
-            double thick = EPSILON;
+            double thick = BoardThickness;
             double height = GetCountertopFillerHeight(idmObjectCeilingFiller);
             // A filler height of zero gives an empty group, and it is not stored as geometry.
             if (height == 0)
@@ -1145,7 +1145,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 normal.Normalize();
                 // The position is moved by EPSILON along the unit normal of the slant, and the
                 // angle is taken from +X.
-                connector.Location = new Point3D(p1 + (EPSILON * normal), 0);
+                connector.Location = new Point3D(p1 + (BoardThickness * normal), 0);
                 connector.RotationZ = -Vector2D.OrtX.GetAngle(new Vector2D(p1, p2)) * 180 / Math.PI;
             }
 
@@ -1159,7 +1159,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.CabinetRightWall)
             {
-                connector.Location = new Point3D(0, boardsSizes.Item2 + boardsSizes.Item1 - EPSILON, 0);
+                connector.Location = new Point3D(0, boardsSizes.Item2 + boardsSizes.Item1 - BoardThickness, 0);
             }
 
             return connector;

@@ -88,7 +88,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override Object3D Build(IDMObject idmObject)
         {
             var isRight = IsRightShape(idmObject.CONSTRUCTION_ID);
-            var thickness = FRONT_THICKNESS;
+            var thickness = BoardThickness;
             var frame = BuildShapeParametrs(idmObject, isRight);
             var h = GetShapeParameter(idmObject, "h");
             var material = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(idmObject);
@@ -99,7 +99,7 @@ namespace Priteza.Framework.Sanitary.IDM
             if (IsBlind(idmObject, h))
             {
                 var path = GetFramePath(isRight, frame);
-                var rectPrizm = GetPrism(material, path, h);
+                var rectPrizm = GetGeometry(material, new Area(path), h);
 
                 var blind = new Object3DGroup();
                 blind.Children.Add(rectPrizm);
@@ -267,10 +267,10 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // The same outline forms the bottom panel at z = 0 and, moved up by h -
             // FRONT_THICKNESS, the top panel, so both lie inside the height h.
-            var frameBackSide = GetPrism(material, outerPath, FRONT_THICKNESS);
+            var frameBackSide = GetGeometry(material, new Area(outerPath), BoardThickness);
             carcaseObject3D.Children.Add(frameBackSide);
-            var frameFrontSide = GetPrism(material, outerPath, FRONT_THICKNESS);
-            frameFrontSide.Transform = Matrix4D.BuildTranslation(0, 0, h - FRONT_THICKNESS);
+            var frameFrontSide = GetGeometry(material, new Area(outerPath), BoardThickness);
+            frameFrontSide.Transform = Matrix4D.BuildTranslation(0, 0, h - BoardThickness);
             frameFrontSide.CompileTransform();
             carcaseObject3D.Children.Add(frameFrontSide);
             material.TextureAllignment -= Math.PI / 2;
@@ -708,7 +708,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             var material = IDMMaterialBuilder.Instance.GetFrontMaterialData(idmObject);
             var facadePath = BuildFrontFacadePath(isRight, frame, h);
-            var frontObject3D = GetPrism(material, facadePath, thickness);
+            var frontObject3D = GetGeometry(material, new Area(facadePath), thickness);
 
             return (transformableParts, frontObject3D);
         }
@@ -749,7 +749,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             var material = IDMMaterialBuilder.Instance.GetFrontMaterialData(idmObject);
             var path = GetFramePath(isRight, frame);
-            var part = GetPrism(material, path, h);
+            var part = GetGeometry(material, new Area(path), h);
             part.Transform = Matrix4D.BuildTranslation(location.X, location.Y, 0);
             part.CompileTransform();
             resultObject.Children.Add(part);
@@ -786,8 +786,8 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 // The thicknesses become the virtual value less the real one plus FRONT_THICKNESS;
                 // with t2_v = 555, t2 = 19 and a front of 19 that gives 555.
-                t1 += -t1Old + FRONT_THICKNESS;
-                t2 += -t2Old + FRONT_THICKNESS;
+                t1 += -t1Old + BoardThickness;
+                t2 += -t2Old + BoardThickness;
                 // The real outer frame is built first; its b3 and b4 sides and its resolved angle
                 // become b1 and b2 of the inner shape, so the drawer follows the cabinet's inner
                 // edges.
@@ -834,7 +834,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // Passes the cabinet width to the parent so the worktop's offset follows the actual
             // cabinet.
             if (idmWorktopObject.Parent != null) SetParentWidthOffset(idmWorktopObject.Parent, wt, parameters.b);
-            group.Children.Add(GetPrism(wt, workNtop, h));
+            group.Children.Add(GetGeometry(wt, new Area(workNtop), h));
             idmWorktopObject.SetGeometry(group);
             return group;
         }
@@ -854,7 +854,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var isRight = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
             var frame = BuildShapeParametrs(idmObject, isRight);
             var obj3D = new Object3DGroup();
-            var t = FRONT_THICKNESS;
+            var t = BoardThickness;
             var plinseHeight = (int)IDMDatabaseBuilder.Instance.GetHeightOfPlinth(idmObjectPlinth);
             var mat = IDMMaterialBuilder.Instance.GetPlinthMaterialData(idmObject);
 
@@ -866,7 +866,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 // Plinths are set back 48 mm plus the front thickness; an inner shape with that
                 // thickness gives the plinth lengths as its b3 and b4 sides.
-                var offset = 48 + FRONT_THICKNESS;
+                var offset = 48 + BoardThickness;
                 var points = BuildShapeParametrs(isRight, 0, 0, frame.b1, frame.b2, 0, 0, offset, offset, frame.angle);
                 if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left)
                 {
@@ -895,7 +895,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var isRight = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
             var frame = BuildShapeParametrs(idmObject, isRight);
             var defaultConnector = new DefaultConnector();
-            var offset = 48 + FRONT_THICKNESS;
+            var offset = 48 + BoardThickness;
             if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left)
             {
                 if (isRight)
@@ -957,7 +957,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var frame = BuildShapeParametrs(idmObject, isRight);
             var h = GetShapeParameter(idmObject, "h");
 
-            var thickness = FRONT_THICKNESS;
+            var thickness = BoardThickness;
             var mat = IDMMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
             var frameSegments = GetFrameSegments(isRight, frame);
             // The panel is moved outward by 4 mm along the segment normal before its thickness is

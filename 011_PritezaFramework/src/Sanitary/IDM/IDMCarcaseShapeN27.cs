@@ -17,7 +17,6 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Framework.DB.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
-using static Priteza.Datamodel.Priteza.Sanitary.BathroomComponenet.Base.BathroomElementDefaults;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
 namespace Priteza.Framework.Sanitary.IDM
@@ -34,12 +33,12 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <returns></returns>
         public override double GetCarcaseThickness(IDMObject idmObject)
         {
-            return GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t1, -1);
+            return GetShapeParameter(idmObject, ShapeParameter.t1, -1);
         }
 
         public override IDMProfileShapeParameter GetCarcaseThicknessRange(IDMObject idmObject)
         {
-            return GetShapeRangeParameter(idmObject, ShapeDefaults.ShapeParameter_t1);
+            return GetShapeRangeParameter(idmObject, ShapeParameter.t1);
         }
 
         /// <summary>
@@ -56,7 +55,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 (_, _, double t, double eth) = GetCarcaseSizes(idmObject);
                 return t + eth;
             }
-            return GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
+            return GetShapeParameter(idmObject, ShapeParameter.b1, -1);
         }
 
         /// <summary>
@@ -68,7 +67,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             if (IsRightShape(idmObject.CONSTRUCTION_ID))
             {
-                return GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
+                return GetShapeParameter(idmObject, ShapeParameter.b1, -1);
             }
             (_, _, double t, double eth) = GetCarcaseSizes(idmObject);
             return t + eth;
@@ -83,12 +82,12 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             // CarcaseThickness insets and extrudes every board below; GetCarcaseThickness returns
             // t1 instead.
-            double carcaseThickness = CarcaseThickness;
+            double carcaseThickness = BoardThickness;
             (double thickness, double width, double thicknessMount, double thicknessUnderMount) = GetCarcaseSizes(idmObject);
-            double height = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_h, -1);
-            double bs1 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
-            double bs2 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b2, -1);
-            double bs3 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b3, -1);
+            double height = GetShapeParameter(idmObject, ShapeParameter.h, -1);
+            double bs1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
+            double bs2 = GetShapeParameter(idmObject, ShapeParameter.b2, -1);
+            double bs3 = GetShapeParameter(idmObject, ShapeParameter.b3, -1);
             double helperThickness = 1;
 
             double s1 = thicknessMount;
@@ -243,7 +242,7 @@ namespace Priteza.Framework.Sanitary.IDM
             bottom.LineTo(twoSegmentOut.P2);
             bottom.LineTo(oneSegmentOut.P1);
             bottom.ClosePath();
-            Object3D bottomPanel = BuildClink(material, bottom, CarcaseThickness);
+            Object3D bottomPanel = BuildClink(material, bottom, BoardThickness);
             result.Children.Add(bottomPanel);
             //
             IDMMaterialData mtr = IDMMaterialBuilder.Instance.GetInnerMaterialData();
@@ -254,8 +253,8 @@ namespace Priteza.Framework.Sanitary.IDM
             if (NeedBuildLowerOffset(idmObject, true, height))
             {
                 Vector2D offsetVector = LowerOffsetShelfDepth * Vector2D.OrtY;
-                Object3D offset = GetGeometryByParallelLines(centerSegmentOut, new Segment2D(centerSegmentOut.P1 + offsetVector, centerSegmentOut.P2 + offsetVector), mtr, CarcaseThickness);
-                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - CarcaseThickness);
+                Object3D offset = GetGeometryByParallelLines(centerSegmentOut, new Segment2D(centerSegmentOut.P1 + offsetVector, centerSegmentOut.P2 + offsetVector), mtr, BoardThickness);
+                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - BoardThickness);
                 offset.CompileTransform();
                 result.Children.Add(offset);
                 //
@@ -265,15 +264,15 @@ namespace Priteza.Framework.Sanitary.IDM
                 // 395..475.
                 Point2D c = twoSegmentOut.P2 - 25 * Vector2D.OrtY;
                 Point2D d = oneSegmentOut.P1 - 25 * Vector2D.OrtY;
-                offset = GetGeometryByParallelLines(new Segment2D(c - offsetVector, d - offsetVector), new Segment2D(c, d), mtr, CarcaseThickness);
-                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - CarcaseThickness);
+                offset = GetGeometryByParallelLines(new Segment2D(c - offsetVector, d - offsetVector), new Segment2D(c, d), mtr, BoardThickness);
+                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - BoardThickness);
                 offset.CompileTransform();
                 result.Children.Add(offset);
             }
             else
             {
-                Object3D offset = BuildClink(material, bottom, CarcaseThickness);
-                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - CarcaseThickness);
+                Object3D offset = BuildClink(material, bottom, BoardThickness);
+                offset.Transform = Matrix4D.BuildTranslation(0, 0, height - BoardThickness);
                 offset.CompileTransform();
                 result.Children.Add(offset);
             }
@@ -541,14 +540,14 @@ namespace Priteza.Framework.Sanitary.IDM
             // The hand is read from the parent when there is one. To is always offered, plus the
             // side type of the same hand.
             bool isRightConstruction = IsRightShape((idmObject.Parent != null ? idmObject.Parent : idmObject).CONSTRUCTION_ID);
-            worktopTypesList.Add(IDMWorktopObject.WorktopTypes.To);
+            worktopTypesList.Add(IDMWorktopObject.WorktopTypes.Main);
             if (isRightConstruction)
             {
-                worktopTypesList.Add(IDMWorktopObject.WorktopTypes.Right);
+                worktopTypesList.Add(IDMWorktopObject.WorktopTypes.SideRight);
             }
             else
             {
-                worktopTypesList.Add(IDMWorktopObject.WorktopTypes.Left);
+                worktopTypesList.Add(IDMWorktopObject.WorktopTypes.SideLeft);
             }
             return worktopTypesList;
         }
@@ -563,7 +562,7 @@ namespace Priteza.Framework.Sanitary.IDM
             (double upperPart, double width, double bs3, double baseThickness) = GetCarcaseSizes(idmWorktopObject.Parent);
             double thickness = baseThickness + upperPart;
 
-            double bs1 = GetShapeParameter(idmWorktopObject.Parent, ShapeDefaults.ShapeParameter_b1, -1);
+            double bs1 = GetShapeParameter(idmWorktopObject.Parent, ShapeParameter.b1, -1);
             double bs3part = baseThickness + bs3;
             bool rightShape = IsRightShape(idmWorktopObject.Parent != null ? idmWorktopObject.Parent.CONSTRUCTION_ID : idmWorktopObject.CONSTRUCTION_ID);
             IDMWorktopConnectionTypes worktopConnectionType = (idmWorktopObject.Parent != null) ? idmWorktopObject.Parent.WorktopConnectionType : idmWorktopObject.WorktopConnectionType;
@@ -581,7 +580,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double headHeight = 45;
             double worktopHeight = GetWorktopHeight(idmWorktopObject);
             DefaultConnector worktopConnector = new DefaultConnector();
-            if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.To)
+            if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Main)
             {
 
                 // Only a left-handed Exceeding To worktop is moved, to x = bs1 + 45 −
@@ -592,13 +591,13 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopConnector.Location = new Point3D(bs1 + headHeight - worktopHeight, 0, 0);
                 }
             }
-            else if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Left)
+            else if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.SideLeft)
             {
                 // Left worktops sit at y = carcase depth plus under-mounting and are turned −90°.
                 worktopConnector.Location = new Point3D(0, thickness, 0);
                 worktopConnector.RotationZ = -90;
             }
-            else if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.Right)
+            else if (idmWorktopObject.WorktopType == IDMWorktopObject.WorktopTypes.SideRight)
             {
                 // Right worktops sit at x = width, turned 90°. Exceeding moves them along y by
                 // mounting depth + under-mounting + 45 − worktopHeight.
@@ -634,7 +633,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // below.
             double thickness1 = baseThickness + thickness;
 
-            double bs1 = GetShapeParameter(worktop.Parent, ShapeDefaults.ShapeParameter_b1, -1);
+            double bs1 = GetShapeParameter(worktop.Parent, ShapeParameter.b1, -1);
             double bs3part = baseThickness + bs3;
             bool rightShape = IsRightShape(worktop.Parent != null ? worktop.Parent.CONSTRUCTION_ID : worktop.CONSTRUCTION_ID);
             IDMWorktopConnectionTypes worktopConnectionType = (worktop.Parent != null) ? worktop.Parent.WorktopConnectionType : worktop.WorktopConnectionType;
@@ -656,9 +655,9 @@ namespace Priteza.Framework.Sanitary.IDM
             if (!worktop.Modified)
             {
                 Rectangle2D worktopBounds = bottom.GetBounds();
-                worktop.BasicProfile.SetShapeParameters(ShapeDefaults.ShapeParameter_b, worktopBounds.Width, true);
-                worktop.BasicProfile.SetShapeParameters(ShapeDefaults.ShapeParameter_t, worktopBounds.Height, true);
-                worktop.BasicProfile.SetShapeParameters(ShapeDefaults.ShapeParameter_h, worktopHeight, false);
+                worktop.BasicProfile.SetShapeParameters(ShapeParameter.b, worktopBounds.Width, true);
+                worktop.BasicProfile.SetShapeParameters(ShapeParameter.t, worktopBounds.Height, true);
+                worktop.BasicProfile.SetShapeParameters(ShapeParameter.h, worktopHeight, false);
             }
 
             IDMMaterialData material = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktop);
@@ -744,8 +743,8 @@ namespace Priteza.Framework.Sanitary.IDM
             // after p1 has been placed with the carcase sizes.
             if (worktop.Modified && worktopConnectionType != IDMWorktopConnectionTypes.None_msc)
             {
-                thickness = GetShapeParameter(worktop, ShapeDefaults.ShapeParameter_t, -1);
-                width = GetShapeParameter(worktop, ShapeDefaults.ShapeParameter_b, -1);
+                thickness = GetShapeParameter(worktop, ShapeParameter.t, -1);
+                width = GetShapeParameter(worktop, ShapeParameter.b, -1);
             }
             IDMWorktopConnectionTypes worktopConnectionTypeModified = worktopConnectionType;
             // 45 is added to both bs3part and bs1, so p1 lies 45 beyond the
@@ -764,8 +763,8 @@ namespace Priteza.Framework.Sanitary.IDM
                     // The default shift is the vector from (width, 0) to p1 right-handed, or p1
                     // itself left-handed. A computed vector replaces it unless it is NaN.
                     Vector2D shift = rightShape ? new Vector2D(new Point2D(width, 0), p1) : new Vector2D(p1.X, p1.Y);
-                    thickness = GetShapeParameter(worktop, ShapeDefaults.ShapeParameter_t, -1);
-                    width = GetShapeParameter(worktop, ShapeDefaults.ShapeParameter_b, -1);
+                    thickness = GetShapeParameter(worktop, ShapeParameter.t, -1);
+                    width = GetShapeParameter(worktop, ShapeParameter.b, -1);
                     Vector2D calculated = IDMCarcaseShapeN20.GetUntouchedVectorBetweenLinesOverPoint(worktop, rightShape, p1, width, bs1, thickness, bs3part);
                     if (!calculated.IsNaN())
                     {
@@ -782,7 +781,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // A modified right-handed To worktop moves p1 by its location and by the change in
             // width. Location (100, 20) and width 1000 instead of 1200 give a shift of (+100,
             // −20).
-            if (worktop.Modified & rightShape && worktopType == IDMWorktopObject.WorktopTypes.To)
+            if (worktop.Modified & rightShape && worktopType == IDMWorktopObject.WorktopTypes.Main)
             {
                 double shiftX = location.X + width - modifiedWidth;
                 double shiftY = -location.Y;
@@ -800,7 +799,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             GeneralPath worktopPath = new GeneralPath();
             worktopPath.MoveTo(Point2D.Zero);
-            if (worktopType == IDMWorktopObject.WorktopTypes.Left)
+            if (worktopType == IDMWorktopObject.WorktopTypes.SideLeft)
             {
                 Point2D corner = new Point2D(width, 0.0);
                 worktopPath.LineTo(corner);
@@ -839,7 +838,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 worktopPath.ClosePath();
                 return worktopPath;
             }
-            if (worktopType == IDMWorktopObject.WorktopTypes.Right)
+            if (worktopType == IDMWorktopObject.WorktopTypes.SideRight)
             {
                 worktopPath.LineTo(width, 0);
                 Point2D corner = new Point2D(width, thickness);
@@ -968,7 +967,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             GeneralPath worktopPath = new GeneralPath();
             worktopPath.MoveTo(Point2D.Zero);
-            if (worktopType == IDMWorktopObject.WorktopTypes.Left)
+            if (worktopType == IDMWorktopObject.WorktopTypes.SideLeft)
             {
                 worktopPath.LineTo(new Point2D(thickness, 0));
                 worktopPath.LineTo(new Point2D(thickness - p1.Y, p1.X));
@@ -976,7 +975,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 worktopPath.ClosePath();
                 return worktopPath;
             }
-            if (worktopType == IDMWorktopObject.WorktopTypes.Right)
+            if (worktopType == IDMWorktopObject.WorktopTypes.SideRight)
             {
                 worktopPath.LineTo(new Point2D(thickness, 0));
                 worktopPath.LineTo(new Point2D(thickness, width - p1.X));
@@ -1013,7 +1012,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 Point2D arcStart = new Point2D(p1.X + worktopHeight, p1.Y - worktopHeight);
                 Point2D edgePoint = new Point2D(width, arcStart.Y);
-                if (worktopType == IDMWorktopObject.WorktopTypes.To)
+                if (worktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     worktopPath.MoveTo(Point2D.Zero);
                     worktopPath.LineTo(width, 0);
@@ -1025,7 +1024,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.ClosePath();
                     return worktopPath;
                 }
-                if (worktopType == IDMWorktopObject.WorktopTypes.Right)
+                if (worktopType == IDMWorktopObject.WorktopTypes.SideRight)
                 {
                     if (isModified)
                     {
@@ -1051,7 +1050,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 Point2D arcStart = new Point2D(p1.X - worktopHeight, p1.Y - worktopHeight);
                 Point2D edgePoint = new Point2D(arcStart.X, 0);
-                if (worktopType == IDMWorktopObject.WorktopTypes.To)
+                if (worktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     if (isModified)
                     {
@@ -1068,7 +1067,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.ClosePath();
                     return worktopPath;
                 }
-                if (worktopType == IDMWorktopObject.WorktopTypes.Left)
+                if (worktopType == IDMWorktopObject.WorktopTypes.SideLeft)
                 {
                     if (isModified)
                     {
@@ -1110,7 +1109,7 @@ namespace Priteza.Framework.Sanitary.IDM
             GeneralPath worktopPath = new GeneralPath();
             if (rightShape)
             {
-                if (worktopType == IDMWorktopObject.WorktopTypes.To)
+                if (worktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     Point2D arcStart = new Point2D(p1.X + worktopHeight, p1.Y - worktopHeight);
                     Point2D edgePoint = new Point2D(arcStart.X, 0);
@@ -1128,7 +1127,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.LineTo(new Point2D(0, p1.Y));
                     worktopPath.ClosePath();
                 }
-                else if (worktopType == IDMWorktopObject.WorktopTypes.Right)
+                else if (worktopType == IDMWorktopObject.WorktopTypes.SideRight)
                 {
                     double arcY = width - p1.X;
                     if (isModified)
@@ -1153,7 +1152,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 Point2D arcStart = new Point2D(p1.X - worktopHeight, p1.Y - worktopHeight);
                 Point2D endPoint = new Point2D(0, arcStart.Y);
-                if (worktopType == IDMWorktopObject.WorktopTypes.To)
+                if (worktopType == IDMWorktopObject.WorktopTypes.Main)
                 {
                     if (isModified)
                     {
@@ -1172,7 +1171,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     worktopPath.ClosePath();
                     return worktopPath;
                 }
-                if (worktopType == IDMWorktopObject.WorktopTypes.Left)
+                if (worktopType == IDMWorktopObject.WorktopTypes.SideLeft)
                 {
                     if (isModified)
                     {
@@ -1199,13 +1198,13 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         public override BoundingBox GetBoundingBoxOfLeftOrRightSide(IDMObject idmObject, Matrix4D transform, bool right)
         {
-            double sx = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b, -1);
-            double sz = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_h, -1);
-            double sh1 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t1, -1);
-            double sh = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t, -1);
-            double sy = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
+            double sx = GetShapeParameter(idmObject, ShapeParameter.b, -1);
+            double sz = GetShapeParameter(idmObject, ShapeParameter.h, -1);
+            double sh1 = GetShapeParameter(idmObject, ShapeParameter.t1, -1);
+            double sh = GetShapeParameter(idmObject, ShapeParameter.t, -1);
+            double sy = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
             bool rightCon = IsRightShape(idmObject.CONSTRUCTION_ID);
-            double cs = CarcaseThickness;
+            double cs = BoardThickness;
             Vector2D vs;
             Segment2D segment1, segment2;
             IDMMaterialData material = IDMMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
@@ -1258,18 +1257,18 @@ namespace Priteza.Framework.Sanitary.IDM
             (double carcaseHeightTop, double carcaseWidth, double buCarcaseHeightTop, double underOffset) = GetCarcaseSizes(idmObject.Parent);
             // Parent sizes win when positive. Without a parent, GetCarcaseSizes returns zeros and
             // the plinth's own b, t and t1 are used.
-            double l = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b, -1);
-            double t = (carcaseHeightTop > 0) ? carcaseHeightTop : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t, -1);
+            double l = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmObject, ShapeParameter.b, -1);
+            double t = (carcaseHeightTop > 0) ? carcaseHeightTop : GetShapeParameter(idmObject, ShapeParameter.t, -1);
             // b1 comes from the plinth object itself, not from the parent.
-            double s1 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
-            double h1 = (buCarcaseHeightTop > 0) ? buCarcaseHeightTop : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t1, -1);
+            double s1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
+            double h1 = (buCarcaseHeightTop > 0) ? buCarcaseHeightTop : GetShapeParameter(idmObject, ShapeParameter.t1, -1);
             h1 += underOffset;
             t += underOffset;
             bool rightShape = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
 
             Object3DGroup plinthBlindObject = new Object3DGroup();
 
-            double thickness = CarcaseThickness;
+            double thickness = BoardThickness;
             // The plinth height is truncated to a whole number.
             int height = (int)IDMDatabaseBuilder.Instance.GetHeightOfPlinth(idmObjectPlinth);
 
@@ -1322,11 +1321,11 @@ namespace Priteza.Framework.Sanitary.IDM
         public override AbstractConnector GetPlinthConnector(IDMPlinthObject idmObject)
         {
             bool rightShape = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
-            double s1 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
+            double s1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
 
             (double heightTop, double width, double buHeightTop, double uunderOffset) = GetCarcaseSizes(idmObject.Parent);
-            double l = (width > 0) ? width : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b, -1);
-            double th = (buHeightTop > 0) ? buHeightTop : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t1, -1);
+            double l = (width > 0) ? width : GetShapeParameter(idmObject, ShapeParameter.b, -1);
+            double th = (buHeightTop > 0) ? buHeightTop : GetShapeParameter(idmObject, ShapeParameter.t1, -1);
 
             th += uunderOffset;
             DefaultConnector defaultConnector = new DefaultConnector();
@@ -1334,11 +1333,11 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 if (rightShape)
                 {
-                    defaultConnector.Location = new Point3D(l - s1 + 48, heightTop + uunderOffset - CarcaseThickness, 0);
+                    defaultConnector.Location = new Point3D(l - s1 + 48, heightTop + uunderOffset - BoardThickness, 0);
                 }
                 else
                 {
-                    defaultConnector.Location = new Point3D(l - CarcaseThickness, th - 48 - CarcaseThickness, 0);
+                    defaultConnector.Location = new Point3D(l - BoardThickness, th - 48 - BoardThickness, 0);
                     defaultConnector.RotationZ = -90;
                 }
             }
@@ -1346,7 +1345,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 if (rightShape)
                 {
-                    defaultConnector.Location = new Point3D(CarcaseThickness, 0.0, 0.0);
+                    defaultConnector.Location = new Point3D(BoardThickness, 0.0, 0.0);
                     defaultConnector.RotationZ = 90;
                     // Inside RightA this flag is always true, and Parent must be set. When the
                     // wall cabinet's right thickness is below this depth, the blind moves along y
@@ -1357,13 +1356,13 @@ namespace Priteza.Framework.Sanitary.IDM
                         double thicknessRight = parentCabinet.GetCarcaseThicknessRight();
                         if (thicknessRight < th)
                         {
-                            defaultConnector.Location += (thicknessRight - 48 - CarcaseThickness) * Vector3D.OrtY;
+                            defaultConnector.Location += (thicknessRight - 48 - BoardThickness) * Vector3D.OrtY;
                         }
                     }
                 }
                 else
                 {
-                    defaultConnector.Location = new Point3D(0, heightTop + uunderOffset - CarcaseThickness, 0);
+                    defaultConnector.Location = new Point3D(0, heightTop + uunderOffset - BoardThickness, 0);
                     // Same shift as above, along x and compared with b1.
                     IDMObject parentCabinet = idmObject.Parent.GetConnectedCabinet(IDMTypeKeys.WallCabinet, idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.RightA);
                     if (parentCabinet != null)
@@ -1371,7 +1370,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         double thicknessRight = parentCabinet.GetCarcaseThicknessRight();
                         if (thicknessRight < s1)
                         {
-                            defaultConnector.Location += (thicknessRight - 48 - CarcaseThickness) * Vector3D.OrtX;
+                            defaultConnector.Location += (thicknessRight - 48 - BoardThickness) * Vector3D.OrtX;
                         }
                     }
                 }
@@ -1380,21 +1379,21 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 if (rightShape)
                 {
-                    defaultConnector.Location = new Point3D(0, th - 48 - CarcaseThickness, 0);
+                    defaultConnector.Location = new Point3D(0, th - 48 - BoardThickness, 0);
                 }
                 else
                 {
-                    defaultConnector.Location = new Point3D(s1 - 48 - CarcaseThickness, th - 48 - CarcaseThickness, 0);
+                    defaultConnector.Location = new Point3D(s1 - 48 - BoardThickness, th - 48 - BoardThickness, 0);
                 }
             }
             else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Left)
             {
-                defaultConnector.Location = new Point3D(s1 - 48, th - 48 - CarcaseThickness, 0);
+                defaultConnector.Location = new Point3D(s1 - 48, th - 48 - BoardThickness, 0);
                 defaultConnector.RotationZ = 90;
             }
             else if (idmObject.PlinthSideType == IDMPlinthObject.PlinthSideTypes.Right)
             {
-                defaultConnector.Location = new Point3D(l - s1 + 48 + CarcaseThickness, th - 48 - CarcaseThickness, 0);
+                defaultConnector.Location = new Point3D(l - s1 + 48 + BoardThickness, th - 48 - BoardThickness, 0);
                 defaultConnector.RotationZ = 90;
             }
             return defaultConnector;
@@ -1424,10 +1423,10 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 return base.GetSinkConnector(idmSinkObject, null);
             }
-            double s1 = GetShapeParameter(parent, ShapeDefaults.ShapeParameter_b1, -1);
+            double s1 = GetShapeParameter(parent, ShapeParameter.b1, -1);
             (double heigh, double carcaseWidth, double mountThickness, double underMountingThickness) = GetCarcaseSizes(idmSinkObject.Parent);
-            double width = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmSinkObject, ShapeDefaults.ShapeParameter_b, -1);
-            double thickness = (mountThickness > 0) ? mountThickness : GetShapeParameter(idmSinkObject, ShapeDefaults.ShapeParameter_t1, -1);
+            double width = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmSinkObject, ShapeParameter.b, -1);
+            double thickness = (mountThickness > 0) ? mountThickness : GetShapeParameter(idmSinkObject, ShapeParameter.t1, -1);
 
             bool right = IsRightShape(parent.CONSTRUCTION_ID);
             // The sink is centred in the width − b1 span and kept at least 50 from its end. Width
@@ -1469,12 +1468,12 @@ namespace Priteza.Framework.Sanitary.IDM
         public override Object3D BuildRecessElement(IDMObject idmObjectRecessElement)
         {
             IDMRecessElementObject idmRecess = idmObjectRecessElement as IDMRecessElementObject;
-            IDMWorktopObject idmWorktop = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.To);
+            IDMWorktopObject idmWorktop = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.Main);
             (double carcaseHeight, double carcaseWidth, double _, _) = GetCarcaseSizes(idmWorktop ?? idmRecess.Parent);
-            double l = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmRecess, ShapeDefaults.ShapeParameter_b, -1);
+            double l = (carcaseWidth > 0) ? carcaseWidth : GetShapeParameter(idmRecess, ShapeParameter.b, -1);
             Object3DGroup geomRecess = new Object3DGroup();
             // Recess boards are two thirds of the board thickness, for example 19 / 1.5 ≈ 12.7.
-            double thickness = CarcaseThickness / 1.5;
+            double thickness = BoardThickness / 1.5;
 
             bool rightShape = IsRightShape(idmRecess.Parent.CONSTRUCTION_ID);
             double height = 0;
@@ -1483,7 +1482,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // A right-handed back recess runs at least the carcase width and is extended to
                 // reach the x of a separate Right worktop.
                 double xTo = (idmWorktop != null) ? idmWorktop.Location.X : 0;
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.Right);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.SideRight);
                 if (idmWorktopEnd != null && idmWorktopEnd != idmWorktop)
                 {
                     l = Math.Max(idmWorktopEnd.Location.X - xTo, l);
@@ -1492,7 +1491,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (!rightShape && idmRecess.LocationType == IDMRecessElementObject.RecessElementTypes.Side)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.Left);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.SideLeft);
                 if (idmWorktopEnd != null && idmWorktop != null)
                 {
                     // A left-handed side recess spans the To worktop width plus how far it starts
@@ -1503,7 +1502,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (rightShape && idmRecess.LocationType == IDMRecessElementObject.RecessElementTypes.Side)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.Right);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.SideRight);
                 if (idmWorktopEnd != null && idmWorktop != null)
                 {
                     // Right-handed side: the y distance between the two worktops plus the Right
@@ -1514,7 +1513,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (!rightShape && idmRecess.LocationType == IDMRecessElementObject.RecessElementTypes.Back)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.Left);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmRecess.Parent, IDMWorktopObject.WorktopTypes.SideLeft);
                 if (idmWorktopEnd != null && idmWorktop != null)
                 {
                     // Left-handed back: the larger of the y distance and the Left worktop's y.
@@ -1535,7 +1534,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             DefaultConnector defaultConnector = new DefaultConnector();
             bool rightShape = IsRightShape(idmObject.Parent.CONSTRUCTION_ID);
-            IDMWorktopObject idmWorktop = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.To);
+            IDMWorktopObject idmWorktop = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.Main);
             // Connectors default to the To worktop location, or the origin without one.
             double ty = idmWorktop != null ? idmWorktop.Location.Y : 0;
             double tx = idmWorktop != null ? idmWorktop.Location.X : 0;
@@ -1546,7 +1545,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (!rightShape && idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.Side)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.Left);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.SideLeft);
                 if (idmWorktopEnd != null)
                 {
                     tx = idmWorktopEnd.Location.X;
@@ -1558,10 +1557,10 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (rightShape && idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.Side)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.Right);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.SideRight);
 
                 // Without a Right worktop, the recess's own b is used as x.
-                double x = idmWorktopEnd != null ? idmWorktopEnd.Location.X : GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b, -1);
+                double x = idmWorktopEnd != null ? idmWorktopEnd.Location.X : GetShapeParameter(idmObject, ShapeParameter.b, -1);
 
                 defaultConnector.Location = new Point3D(x, ty, 0);
                 defaultConnector.RotationZ = 90;
@@ -1569,7 +1568,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else if (!rightShape && idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.Back)
             {
-                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.Left);
+                IDMWorktopObject idmWorktopEnd = GetWorktop(idmObject.Parent, IDMWorktopObject.WorktopTypes.SideLeft);
 
                 if (idmWorktopEnd != null)
                 {
@@ -1610,21 +1609,21 @@ namespace Priteza.Framework.Sanitary.IDM
             // Callers name the third value differently (bs3, buHeightTop, mountThickness). In
             // every case it is this mounting depth t1, not the b3 shape parameter that Build
             // reads.
-            double width = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b, -1);
-            double thickness = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t, -1);
-            double mountingThickness = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t1, -1);
+            double width = GetShapeParameter(idmObject, ShapeParameter.b, -1);
+            double thickness = GetShapeParameter(idmObject, ShapeParameter.t, -1);
+            double mountingThickness = GetShapeParameter(idmObject, ShapeParameter.t1, -1);
             // When the mounting depth t1 exceeds the carcase depth t, it is cut back to t minus
             // one carcase board. For example, t = 600, t1 = 650 and a board of 19 give 581.
             if (thickness < mountingThickness)
             {
-                mountingThickness = thickness - CarcaseThickness;
+                mountingThickness = thickness - BoardThickness;
             }
             double underMountingThickness = 0;
             // The under-mounting depth t_v counts only when HasUnderMounting holds. Otherwise it
             // is zero, and every "+ under-mounting" offset elsewhere adds nothing.
             if (HasUnderMounting(idmObject))
             {
-                underMountingThickness = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_t_v, -1);
+                underMountingThickness = GetShapeParameter(idmObject, ShapeParameter.t_v, -1);
             }
             return (thickness, width, mountingThickness, underMountingThickness);
         }
@@ -1650,7 +1649,7 @@ namespace Priteza.Framework.Sanitary.IDM
             IDMCeilingFiller ceilingFiller = idmCeilingFiller as IDMCeilingFiller;
             bool rightShape = IsRightShape(ceilingFiller.Parent != null ? ceilingFiller.Parent.CONSTRUCTION_ID : ceilingFiller.CONSTRUCTION_ID);
             Object3DGroup geomCeilingFiller = new Object3DGroup();
-            double thickness = CarcaseThickness;
+            double thickness = BoardThickness;
             double height = GetCeilingFillerHeight(ceilingFiller);
             // A zero height returns an empty group before SetGeometry, so geometry already on the
             // filler is left as it was.
@@ -1662,7 +1661,7 @@ namespace Priteza.Framework.Sanitary.IDM
             IDMMaterialData material = IDMMaterialBuilder.Instance.GetVariationMaterial(ceilingFiller, IDMVariationTypes.ORANGE_STRIP_BELOW_THE_TOP);
 
             (double widthHeightTop, double width, double bs3, double underMountingHeightTop) = GetCarcaseSizes(ceilingFiller.Parent);
-            double s1 = GetShapeParameter(ceilingFiller, ShapeDefaults.ShapeParameter_b1, -1);
+            double s1 = GetShapeParameter(ceilingFiller, ShapeParameter.b1, -1);
 
 
             // The difference of these two plus one board is the filler length across the step;
@@ -1727,11 +1726,11 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             bool rightShape = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
             (double widthHeightTop, double width, double bs3, double underMountingHeightTop) = GetCarcaseSizes(idmObject.Parent);
-            double s1 = GetShapeParameter(idmObject, ShapeDefaults.ShapeParameter_b1, -1);
+            double s1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
             double widthWithCarcass = widthHeightTop + underMountingHeightTop;
             double mountWithCarcass = bs3 + underMountingHeightTop;
             DefaultConnector sinkConnector = new DefaultConnector();
-            double thickness = CarcaseThickness;
+            double thickness = BoardThickness;
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.Left)
             {
                 if (rightShape)

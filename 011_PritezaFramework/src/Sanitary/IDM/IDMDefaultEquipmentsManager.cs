@@ -122,7 +122,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         public void SetSelectedElectricalAppliance(IDMEquipmentTypes iDMEquipmentType, ISanitary sanitary)
         {
-            SetDefaultEquipment(IDMTypeKeys.ElectricAppliance, iDMEquipmentType, sanitary, "");
+            SetDefaultEquipment(IDMTypeKeys.ElectricalAppliance, iDMEquipmentType, sanitary, "");
             SaveDefaultEquipments();
         }
 

@@ -9,11 +9,10 @@ using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using static Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMObjectData;
-using static Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMEnums;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMPlinthObject;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMWorktopObject;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMCeilingFiller;
-using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMSinkObject;
+using static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMSinkObject;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using static Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMRecessElementObject;
@@ -160,17 +159,17 @@ namespace Priteza.Framework.Sanitary.IDM
                 var defaultPreview = IDMDatabaseBuilder.Instance.GetDefaultSystemIDMObjectPreview(idmObject, false);
                 ret = IDMCarcaseBasicShape.BuildEmptyObject(500, 300, 450, defaultPreview);
             }
-            else if (idmObject.BaseType == IDMTypeKeys.ctBaseCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.BaseCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
             {
                 var defaultPreview = IDMDatabaseBuilder.Instance.GetDefaultSystemIDMObjectPreview(idmObject, false);
                 ret = IDMCarcaseBasicShape.BuildEmptyObject(600, 600, 700, defaultPreview);
             }
-            else if (idmObject.BaseType == IDMTypeKeys.ctWallCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.WallCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
             {
                 var defaultPreview = IDMDatabaseBuilder.Instance.GetDefaultSystemIDMObjectPreview(idmObject, false);
                 ret = IDMCarcaseBasicShape.BuildEmptyObject(600, 400, 700, defaultPreview);
             }
-            else if (idmObject.BaseType == IDMTypeKeys.ctTallCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
+            else if (idmObject.BaseType == IDMTypeKeys.TallCabinet && (idmObject.BasicProfile == null || idmObject.CarcaseShapeNumber == "0"))
             {
                 var defaultPreview = IDMDatabaseBuilder.Instance.GetDefaultSystemIDMObjectPreview(idmObject, false);
                 ret = IDMCarcaseBasicShape.BuildEmptyObject(600, 400, 700, defaultPreview);
@@ -627,7 +626,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public bool IsBottomCabinet(IDMObject idmObject)
         {
             var objectType = idmObject.BaseType;
-            if (objectType == IDMTypeKeys.ctBaseCabinet ||
+            if (objectType == IDMTypeKeys.BaseCabinet ||
                 objectType == IDMTypeKeys.ctWorktopLowerCabinet)
             {
                 return true;
@@ -653,8 +652,8 @@ namespace Priteza.Framework.Sanitary.IDM
         public bool IsWallCabinet(IDMObject idmObject)
         {
             var objectType = idmObject.BaseType;
-            if (objectType == IDMTypeKeys.ctWallCabinet ||
-                objectType == IDMTypeKeys.ctTallCabinet)
+            if (objectType == IDMTypeKeys.WallCabinet ||
+                objectType == IDMTypeKeys.TallCabinet)
             {
                 return true;
             }
@@ -677,7 +676,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             var validItems = new List<(RoomObject, IDMObject)>();
 
-            var cabinetTypeKey = sortWallCabinets ? IDMTypeKeys.ctWallCabinet : IDMTypeKeys.ctBaseCabinet;
+            var cabinetTypeKey = sortWallCabinets ? IDMTypeKeys.WallCabinet : IDMTypeKeys.BaseCabinet;
 
             foreach (var roomObject in roomObjects)
             {
@@ -812,7 +811,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         private int GetPreviousPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs)
         {
-            var connection = parent.GetConnectedCabinet(IDMTypeKeys.ctBaseCabinet, true);
+            var connection = parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
 
             if (connection == null)
             {
@@ -836,7 +835,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         private int GetNextPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs)
         {
-            var connection = parent.GetConnectedCabinet(IDMTypeKeys.ctBaseCabinet, false);
+            var connection = parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
 
             if (connection == null)
             {

@@ -135,7 +135,7 @@ namespace Priteza.Framework.Sanitary.IDM
           tmp.CompileTransform();
         }
 
-        Point3D position = aj.dw.GetHandlePosition(openingLine, cellHeight, handlePositionId, boundingBox.SizeX, boundingBox.SizeY, boundingBox.SizeZ);
+        Point3D position = CommonClasses.Geometry.GeometryHelper.GetHandlePosition(openingLine, cellHeight, handlePositionId, boundingBox.SizeX, boundingBox.SizeY, boundingBox.SizeZ);
 
         // GetHandlePosition works relative to the cell. The cell's mounting height is added only
         // here, as the last translation.
@@ -668,13 +668,13 @@ namespace Priteza.Framework.Sanitary.IDM
       if (frontCellTypeMap == null)
       {
         frontCellTypeMap = new Dictionary<IDMFrontCellTypes, string>();
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Standard_door, "S");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Upper_pivotable_door, "A");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Locking_drawer, "K");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Supporting_drawbar, "J");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_DrawingDoor, "T");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Pivot_drawer, "GT");
-        frontCellTypeMap.Add(IDMFrontCellTypes.Ox_Rolling_door, "R");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Drawers, "S");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Pull_Outs, "A");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Flap_Doors, "K");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Shutters, "J");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Doors, "T");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Glass_Doors, "GT");
+        frontCellTypeMap.Add(IDMFrontCellTypes.Roller_shutter_fronts, "R");
       }
 
       if (frontCellTypeMap.ContainsKey(cell.FrontCellCategoryType))

@@ -381,15 +381,15 @@ namespace Priteza.Framework.Sanitary.IDM
             // Yellow stays only for base types not listed below, which makes unhandled types
             // visible.
             Material frontMaterial = new Material(Color.Yellow);
-            if (idmObject.BaseType == IDMTypeKeys.baseUnit)
+            if (idmObject.BaseType == IDMTypeKeys.BaseCabinet)
             {
                 frontMaterial = mat;
             }
-            else if (idmObject.BaseType == IDMTypeKeys.tallUnit)
+            else if (idmObject.BaseType == IDMTypeKeys.TallCabinet)
             {
                 frontMaterial = mat;
             }
-            else if (idmObject.BaseType == IDMTypeKeys.wallUnit)
+            else if (idmObject.BaseType == IDMTypeKeys.WallCabinet)
             {
                 frontMaterial = mat;
             }

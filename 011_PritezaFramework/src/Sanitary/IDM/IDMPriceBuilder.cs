@@ -149,7 +149,7 @@ namespace Priteza.Framework.Sanitary.IDM
           if (calculatePriceItem.CalcGroup != null)
           {
             // calcFactor is read but does not change the sum.
-            calcFactor = calculatePriceItem.CalcGroup.CALCULATION_FACTOR;
+            calcFactor = (int)calculatePriceItem.CalcGroup.CALCULATION_FACTOR;
           }
 
           sum += calculatePriceItem.PriceItem.PRICE;

@@ -1,10 +1,21 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.Connectors;
-using JALNETIXObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXObject;
-using JALNETIXPlinthObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXPlinthObject;
-using JALNETIXWorktopObject = Priteza.Datamodel.Priteza.Datamodel.JALNETIX.JALNETIXWorktopObject;
-using Priteza.Framework.DB.JALNETIX;
+using JALNETIXObject = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMObject;
+using JALNETIXPlinthObject = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMPlinthObject;
+using JALNETIXWorktopObject = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMWorktopObject;
+using JALNETIXCeilingFiller = Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMCeilingFiller;
+using JALNETIXRecessElementObject = Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMRecessElementObject;
+using JALNETIXFrontDivisions = Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions;
+using JALNETIXTypeKeys = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys;
+using JALNETIXFrontCellTypes = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes;
+using JALNETIXVariationTypes = Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMVariationTypes;
+using JALNETIXDatabaseBuilder = Priteza.Framework.DB.IDM.IDMDatabaseBuilder;
+using JALNETIXCarcaseBasicShape = Priteza.Framework.Sanitary.IDM.IDMCarcaseBasicShape;
+using JALNETIXFrontDivisionPart = Priteza.Framework.Sanitary.IDM.IDMFrontDivisionPart;
+using JALNETIXGeometryBuilder = Priteza.Framework.Sanitary.IDM.IDMGeometryBuilder;
+using JALNETIXMaterialBuilder = Priteza.Framework.Sanitary.IDM.IDMMaterialBuilder;
+using JALNETIXMaterialData = Priteza.Framework.Sanitary.IDM.IDMMaterialData;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
@@ -12,9 +23,9 @@ using Priteza.Geom3D.Objects3d;
 using GalmeRel;
 using Priteza.Utils;
 
-namespace Priteza.Framework.Sanitary.JALNETIX
+namespace Priteza.Framework.Sanitary.IDM
 {
-    public class JALNETIXCarcaseShapeN2 : JALNETIXCarcaseBasicShape
+    public class IDMCarcaseShapeN2 : JALNETIXCarcaseBasicShape
     {
         public override Object3D Build(JALNETIXObject jalnetixObject)
         {
@@ -36,13 +47,13 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             var carcaseMaterial = JALNETIXMaterialBuilder.Instance.GetCarcaseMaterialData(jalnetixObject);
 
             // Rotated carcase: a single frontal wall only, without front divisions.
-            if (TryHandleRotatedConfiguration(jalnetixObject, carcaseHeight))
+            if (IsIsland(jalnetixObject, carcaseHeight))
             {
                 // Here the second argument is passT and the third is passB, not the parameter
                 // names of BuildRotatedFrontalPath. The path is passT wide, with depths passB and
                 // passD on the two sides.
                 var rotatedFontalPath = BuildRotatedFrontalPath(hRight, passT, passB, passD);
-                var rotatedFontalObject = BuildFrontalObject(carcaseMaterial, rotatedFontalPath, carcaseHeight);
+                var rotatedFontalObject = BuildPathGeometry(carcaseMaterial, rotatedFontalPath, carcaseHeight);
 
                 var rotatedGroup = new Object3DGroup();
                 rotatedGroup.Children.Add(rotatedFontalObject);
@@ -95,9 +106,9 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             // The loose plate runs between the two side panels, so it is inset by one material
             // thickness at each end. Example: passT 600 with thickness 18 gives a segment from x =
             // 18 that is 564 long.
-            var looseSegment = new Segment2D(new Point2D(JALNETIX_MATERIAL_THICKNESS_DEFAULT, 0), new Vector2D(passT - 2 * JALNETIX_MATERIAL_THICKNESS_DEFAULT, 0));
+            var looseSegment = new Segment2D(new Point2D(BoardThickness, 0), new Vector2D(passT - 2 * BoardThickness, 0));
 
-            var thicknessVector = JALNETIX_MATERIAL_THICKNESS_DEFAULT * Vector2D.OrtY;
+            var thicknessVector = BoardThickness * Vector2D.OrtY;
             var s = new Segment2D(looseSegment.P1 + thicknessVector, looseSegment.P2 + thicknessVector);
             var loosePlateGeometry = GetGeometryByParallelLines(looseSegment, s, carcaseMaterial, carcaseHeight);
             objectLeftToRight.Children.Add(loosePlateGeometry);
@@ -147,25 +158,25 @@ namespace Priteza.Framework.Sanitary.JALNETIX
 
             // The top and bottom caps are one thickness high and are cut from the quadrilateral
             // fontalPath. This one sits at z = 0.
-            var loosePlateGeometryObverseSideWithDoors = BuildFrontalObject(
+            var loosePlateGeometryObverseSideWithDoors = BuildPathGeometry(
                 carcaseMaterialObverseSide,
                 fontalPath,
-                JALNETIX_MATERIAL_THICKNESS_DEFAULT);
+                BoardThickness);
             objectLeftToRight.Children.Add(loosePlateGeometryObverseSideWithDoors);
 
-            var loosePlateGeometryReverseSide = BuildFrontalObject(
+            var loosePlateGeometryReverseSide = BuildPathGeometry(
                 carcaseMaterialObverseSide,
                 fontalPath,
-                JALNETIX_MATERIAL_THICKNESS_DEFAULT);
+                BoardThickness);
 
             // This moves the second cap up so its upper face lies flush with carcaseHeight.
-            loosePlateGeometryReverseSide.Transform = Matrix4D.BuildTranslation(0, 0, carcaseHeight - JALNETIX_MATERIAL_THICKNESS_DEFAULT);
+            loosePlateGeometryReverseSide.Transform = Matrix4D.BuildTranslation(0, 0, carcaseHeight - BoardThickness);
             loosePlateGeometryReverseSide.CompileTransform();
             objectLeftToRight.Children.Add(loosePlateGeometryReverseSide);
 
-            // SetBackSideZPosition runs before fontalPath is shifted by passC, so the geometry and
+            // AddVirtualBox runs before fontalPath is shifted by passC, so the geometry and
             // the returned path use different y origins when passC > 0.
-            SetBackSideZPosition(objectLeftToRight, passC, passT, carcaseHeight, 0);
+            AddVirtualBox(objectLeftToRight, passC, passT, carcaseHeight, 0);
 
             if (passC > 0)
             {
@@ -205,21 +216,17 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             Object3DGroup objectLeftToRight, JALNETIXMaterialData carcaseMaterial,
             Segment2D sX, double passT, double passB, double passD, GeneralPath corner, double carcaseHeight)
         {
-            // This resets the shared z cursor, which GenerateDivisionParts advances cell by cell.
-            // Without the reset, a rebuild would stack cells above the previous build.
-            currentCellPositionZ = 0;
-
             // GetQZO returns its segments in a different order from its tuple names. Here
             // bottomSegment receives the projected segment on sX, and tOS receives the
             // side-to-side segment m2.
-            var (bottomSegment, zCutSegment, tOS) = GetQZO(sX, passT, JALNETIX_MATERIAL_THICKNESS_DEFAULT);
+            var (bottomSegment, zCutSegment, tOS) = GetQZO(sX, passT, BoardThickness);
 
-            var partsList = GenerateDivisionParts(
+            var partsList = BuildFrontGeometry(
                 jalnetixObject,
-                fronDivisions, bottomSegment.Length,
-                carcaseHeight, bottomSegment.P1,
+                fronDivisions, carcaseHeight,
+                bottomSegment.Length, bottomSegment.P1,
                 bottomSegment.GetNormalizedVector(),
-                JALNETIX_MATERIAL_THICKNESS_DEFAULT
+                BoardThickness
             );
 
             // Hinges and handles are placed first, then adjusted against tOS, then the drawer
@@ -229,7 +236,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
 
             FrontDivisionsAdjustHandlesPosition(partsList, jalnetixObject, tOS);
 
-            BuildDrawerCarcasesRelatedToWardrobeParts(partsList);
+            AssignCarcase(partsList, BoardThickness, Math.Min(passB, passD) - BoardThickness, false);
 
             BuildDrawerCarcasesFromShape(partsList, corner);
 
@@ -237,13 +244,13 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             // the extra quarter turn after this call.
             carcaseMaterial.TextureAllignment += Math.PI / 2;
 
-            CutFrontDivParts(partsList, jalnetixObject, carcaseMaterial, JALNETIX_MATERIAL_THICKNESS_DEFAULT, corner, corner);
+            BuildFrontShelves(partsList, jalnetixObject, carcaseMaterial, BoardThickness, corner, corner);
 
-            CutBackDivParts(partsList, jalnetixObject, carcaseMaterial, passT, passB, corner, Point2D.Zero);
+            BuildPartitionsGeometry(partsList, jalnetixObject, carcaseMaterial, passT, passB, corner, Point2D.Zero);
 
             // The fixed 155° angle is passed to the drawing of the front division parts. Its
-            // meaning is defined in DrawFrontDivisionPartsToCarcase.
-            return DrawFrontDivisionPartsToCarcase(partsList, jalnetixObject, objectLeftToRight, new Vector2D(0, passD), 155 * Math.PI / 180);
+            // meaning is defined in applyDoor.
+            return applyDoor(partsList, jalnetixObject, objectLeftToRight, new Vector2D(0, passD), 155 * Math.PI / 180);
         }
 
         private (Segment2D bottomSegment, Segment2D zCutSegment, Segment2D tOS) GetQZO(Segment2D sX, double passT, double thickness)
@@ -291,9 +298,9 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                         // and sideways by HorizontalShift.
                         var drawerCarcase = GetGeometry(
                             JALNETIXMaterialBuilder.Instance.GetInnerMaterialData(),
-                            new Area(objectShape), JALNETIX_MATERIAL_THICKNESS_DEFAULT / 2);
+                            new Area(objectShape), BoardThickness / 2);
 
-                        drawerCarcase.Transform = Matrix4D.BuildTranslation(drawerCarcaseItem.HorizontalShift, 0, drawerCarcaseItem.CurrentCellPosition + JALNETIX_MATERIAL_THICKNESS_DEFAULT);
+                        drawerCarcase.Transform = Matrix4D.BuildTranslation(drawerCarcaseItem.HorizontalShift, 0, drawerCarcaseItem.CurrentCellPosition + BoardThickness);
                         drawerCarcase.CompileTransform();
 
                         drawerCarcaseItem.DrawerCarcase = drawerCarcase;
@@ -321,7 +328,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                         handlePositionType = item.HandlePositionID.Value;
                     }
 
-                    var handleGeometry = GetHandlePosition_2(jalnetixObject, item.FrontCell,
+                    var handleGeometry = HandlesBuilder(jalnetixObject, item.FrontCell,
                         handlePositionType,
                         item.FrontCell.HANDLE_ORIENTATION_1,
                         dividerLineAsLine,
@@ -371,17 +378,17 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             var heightObrice = JALNETIXCarcaseBasicShape.GetWorktopHeight(worktop);
             // The right neighbour is the "true" lookup and the left neighbour is the "false"
             // lookup. The boolean passed to GetWorktop is reversed for each.
-            var siblingCabinet = worktop?.Parent?.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, true);
+            var siblingCabinet = worktop?.Parent?.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, true);
             var siblingWorktop = siblingCabinet == null ? null : JALNETIXDatabaseBuilder.GetWorktop(siblingCabinet, false);
-            var siblingCabinetLeft = worktop?.Parent?.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, false);
+            var siblingCabinetLeft = worktop?.Parent?.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, false);
             var siblingWorktopLeft = siblingCabinetLeft == null ? null : JALNETIXDatabaseBuilder.GetWorktop(siblingCabinetLeft, true);
 
             // sink section
             if (worktop.SinkObject != null)
             {
                 // 1. FROM ITSELF
-                BuildWorktopFromSink(worktop.SinkObject, worktop, carcaseShape, null, heightObrice, carcaseGroup);
-                // The sink branches return without calling SetGeometry here. BuildWorktopFromSink
+                ExtrudeWorktopWithSink(worktop.SinkObject, worktop, carcaseShape, null, heightObrice, carcaseGroup);
+                // The sink branches return without calling SetGeometry here. ExtrudeWorktopWithSink
                 // receives the group to fill.
                 return carcaseGroup;
             }
@@ -400,7 +407,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
 
                 sinkConnector.Location += offset * Vector3D.OrtX;
 
-                BuildWorktopFromSink(sinkObject, worktop, carcaseShape, sinkConnector, heightObrice, carcaseGroup);
+                ExtrudeWorktopWithSink(sinkObject, worktop, carcaseShape, sinkConnector, heightObrice, carcaseGroup);
                 return carcaseGroup;
             }
 
@@ -460,7 +467,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             var T2 = GetShapeParameter(jalnetixObject, "t1", -1);
 
             var hRight = IsRightShape(jalnetixObject.CONSTRUCTION_ID);
-            var osovaSirka = JALNETIX_MATERIAL_THICKNESS_DEFAULT;
+            var osovaSirka = BoardThickness;
             var sideMaterial = JALNETIXMaterialBuilder.Instance.GetLeftRightSidesMaterialData();
 
             Segment2D s1, s2;
@@ -517,7 +524,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             var group = new Object3DGroup();
 
             //Just to be similar to other objects
-            var offset = JALNETIX_MATERIAL_THICKNESS_DEFAULT;
+            var offset = BoardThickness;
 
             // The plinth height is truncated to a whole number.
             var height = (int)JALNETIXDatabaseBuilder.Instance.GetHeightOfPlinth(jalnetixObjectPlinth);
@@ -542,7 +549,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                     {
                         var height1 = passT2 - 48;
 
-                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, false);
+                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, false);
 
                         if (sibling != null)
                         {
@@ -565,7 +572,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                         left = left - offset * Vector2D.OrtY;
                         var height1 = left.Y;
 
-                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, false);
+                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, false);
 
                         if (sibling != null)
                         {
@@ -586,7 +593,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                         right = right - offset * Vector2D.OrtY;
                         var height1 = right.Y;
 
-                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, true);
+                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, true);
 
                         if (sibling != null)
                         {
@@ -603,7 +610,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                     {
                         var height1 = passT2 - 48;
 
-                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, true);
+                        var sibling = plinthObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, true);
 
                         if (sibling != null)
                         {
@@ -624,7 +631,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                         // The front plinth is laid flat along X with the slant's length. The inner
                         // face is shortened to where the inset line meets the side panel, so the
                         // ends match the carcase sides.
-                        var ms = left + tN * JALNETIX_MATERIAL_THICKNESS_DEFAULT;
+                        var ms = left + tN * BoardThickness;
                         var aE = new Line2D(ms, v1);
                         var a = new Line2D(0, 0, 0, passT1).CalculateCrossPoint(aE);
                         var c = Point2D.Zero + (left.Distance(right) * Vector2D.OrtX);
@@ -640,8 +647,8 @@ namespace Priteza.Framework.Sanitary.JALNETIX
                     }
                     else
                     {
-                        var ms = right + tN * JALNETIX_MATERIAL_THICKNESS_DEFAULT;
-                        var aE = new Line2D(right + tN * JALNETIX_MATERIAL_THICKNESS_DEFAULT, -v1);
+                        var ms = right + tN * BoardThickness;
+                        var aE = new Line2D(right + tN * BoardThickness, -v1);
                         var a = new Line2D(passT, 0, passT, passT1).CalculateCrossPoint(aE);
                         var c = Point2D.Zero + (left.Distance(right) * Vector2D.OrtX);
                         var p1 = c + (offset * Vector2D.OrtY);
@@ -683,22 +690,22 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             if (jalnetixObject.PlinthSideType == JALNETIXPlinthObject.PlinthSideTypes.PlinthObblique)
             {
                 connector.Location = new Point3D(
-                    passT - JALNETIX_MATERIAL_THICKNESS_DEFAULT,
-                    (hRight ? passT2 : passT1 - JALNETIX_MATERIAL_THICKNESS_DEFAULT) - 48, 0);
+                    passT - BoardThickness,
+                    (hRight ? passT2 : passT1 - BoardThickness) - 48, 0);
 
                 connector.RotationZ = -90;
             }
             else if (jalnetixObject.PlinthSideType == JALNETIXPlinthObject.PlinthSideTypes.PlinthObblique2)
             {
-                connector.Location = new Point3D(JALNETIX_MATERIAL_THICKNESS_DEFAULT, 0, 0);
-                var leftSiblingCabinet = jalnetixObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.Cabinet, true);
+                connector.Location = new Point3D(BoardThickness, 0, 0);
+                var leftSiblingCabinet = jalnetixObject.Parent.GetConnectedCabinet(JALNETIXTypeKeys.BaseCabinet, true);
 
                 if (leftSiblingCabinet != null)
                 {
                     var sibling_thickness = leftSiblingCabinet.GetCarcaseThicknessRight();
                     // The connector moves back by the part of the left neighbour's depth beyond
                     // the 48 set-back and one thickness.
-                    connector.Location += (sibling_thickness - 48 - JALNETIX_MATERIAL_THICKNESS_DEFAULT) * Vector3D.OrtY;
+                    connector.Location += (sibling_thickness - 48 - BoardThickness) * Vector3D.OrtY;
                 }
 
                 connector.RotationZ = 90;
@@ -751,7 +758,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             if (recessElement.LocationType != JALNETIXRecessElementObject.RecessElementTypes.Lateral)
                 return null;
 
-            return BuildCarcaseLateralRecess(recessElement);
+            return BuildSliderRecessElement(recessElement);
         }
 
         public override List<JALNETIXCeilingFiller.CeilingFillerSideTypes> GetSupportedCeilingFillerTypes(JALNETIXObject jalnetixObject)
@@ -786,7 +793,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             var group = new Object3DGroup();
 
             //Just to be similar to other objects
-            var dif = JALNETIX_MATERIAL_THICKNESS_DEFAULT;
+            var dif = BoardThickness;
 
             // The filler uses the front panel colour variation, not the carcase material.
             var material = JALNETIXMaterialBuilder.Instance.GetVariationMaterial((JALNETIXObject)o, JALNETIXVariationTypes.ColourFrontRockPanel);
@@ -926,20 +933,20 @@ namespace Priteza.Framework.Sanitary.JALNETIX
             if (o.LocationType == JALNETIXCeilingFiller.CeilingFillerSideTypes.Right)
             {
                 connector.Location = new Point3D(
-                    passT - JALNETIX_MATERIAL_THICKNESS_DEFAULT,
-                    hRight ? passT2 : passT1 - JALNETIX_MATERIAL_THICKNESS_DEFAULT, 0);
+                    passT - BoardThickness,
+                    hRight ? passT2 : passT1 - BoardThickness, 0);
 
                 connector.RotationZ = -90;
             }
             else if (o.LocationType == JALNETIXCeilingFiller.CeilingFillerSideTypes.Left)
             {
-                connector.Location = new Point3D(JALNETIX_MATERIAL_THICKNESS_DEFAULT, 0, 0);
+                connector.Location = new Point3D(BoardThickness, 0, 0);
                 var leftSiblingCabinet = o.Parent.GetConnectedCabinet(JALNETIXTypeKeys.WallCabinet, true);
 
                 if (leftSiblingCabinet != null)
                 {
                     var sibling_thickness = leftSiblingCabinet.GetCarcaseThicknessRight();
-                    connector.Location += (sibling_thickness - JALNETIX_MATERIAL_THICKNESS_DEFAULT) * Vector3D.OrtY;
+                    connector.Location += (sibling_thickness - BoardThickness) * Vector3D.OrtY;
                 }
 
                 connector.RotationZ = 90;
@@ -970,7 +977,7 @@ namespace Priteza.Framework.Sanitary.JALNETIX
 
             var carcaseHeightVariation = 0.0;
             // Without templated variations, the fourth value is always 0.
-            if (AreShapeVariationsTemplated(jalnetixObject))
+            if (IsBaseOrWallCabinet(jalnetixObject))
             {
                 carcaseHeightVariation = GetShapeParameter(jalnetixObject, "t_v", -1);
             }

@@ -63,7 +63,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
             }
             else
             {
-                return SanitaryBuilderReadOnly.Instance.BuildGeometry(saniObject);
+                return ae.SaniObjectGeometryCache.Instance.BuildGeometry(saniObject);
             }
         }
 
@@ -119,7 +119,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
         {
             // The manager's result is used without a null check, so an unknown dbInfo fails on the
             // next line rather than returning null.
-            ISaniDatabaseManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(dbInfo);
+            SaniManufacturerDBManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(dbInfo);
             ObjectPartGroup objectPartGroup = dbManager.GetObjectPartGroup(objectPartGroupID);
             if (objectPartGroup == null)
                 return null;
@@ -208,7 +208,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// <returns></returns>
 		public bool HasMoreOrderNumbers(SaniObject saniObject)
 		{
-			return SanitaryOrderNumberHelper.HasMoreOrderNumbers(saniObject);
+			return SaniOrderNumberHelper.HasMoreOrderNumbers(saniObject);
 		}
 
 		/// <summary>
@@ -218,7 +218,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// <returns></returns>
 		public List<string> GetAllOrderNumbers(SaniObject saniObject)
 		{
-			return SanitaryOrderNumberHelper.GetAllOrderNumbers(saniObject);
+			return SaniOrderNumberHelper.GetAllOrderNumbers(saniObject);
 		}
 
 		/// <summary>
@@ -230,7 +230,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		{
 			// Passes false for the helper's second argument. Callers needing the other mode must
 			// call SanitaryOrderNumberHelper directly.
-			return SanitaryOrderNumberHelper.GetAllOrderNumbersToVariationPartIDs(saniObject, false);
+			return SaniOrderNumberHelper.GetAllOrderNumbersToVariationPartIDs(saniObject, false);
 		}
 
 		/// <summary>
@@ -241,7 +241,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// <param name="orderNumber"></param>
 		public void ApplyVariationByOrderNumber(SaniObject saniObject, string orderNumber)
 		{
-			SanitaryOrderNumberHelper.ApplyVariationByOrderNumber(saniObject, orderNumber);
+			SaniOrderNumberHelper.ApplyVariationByOrderNumber(saniObject, orderNumber);
 		}
 
 		/// <summary>
@@ -251,7 +251,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// <param name="material"></param>
 		public Material CopyMaterialTexturesToDatabaseFolder(string brandID, Material material)
 		{
-			return SanitaryMaterialHelper.CopyTexturesToDatabaseFolder(brandID, material);
+			return SaniMaterialUploadHelper.CopyTexturesToDatabaseFolder(brandID, material);
 		}
 
 		/// <summary>
@@ -263,7 +263,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// <param name="newMaterial">New material to apply to an internal object part</param>
 		public void ReplaceMaterial(Priteza.Datamodel.Sani.EditableSaniObject editableSaniObject, Priteza.Datamodel.Sani.ObjectPart objectPart, Priteza.Datamodel.Materials.Material newMaterial)
 		{
-			SanitaryMaterialHelper.ReplaceMaterial(editableSaniObject, objectPart, newMaterial);
+			SaniMaterialUploadHelper.ReplaceMaterial(editableSaniObject, objectPart, newMaterial);
 		}
 
 		/// <summary>
@@ -288,7 +288,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			SaniManufacturerDBManager dbManager = this.GetSaniDatabaseManager(saniObject.DBInfo.BrandID) as SaniManufacturerDBManager;
 			if (dbManager == null)
 				return;
-			SanitaryOrderNumberHelper.BuildOrderNumber(saniObject, dbManager);
+			SaniOrderNumberHelper.BuildOrderNumber(saniObject, dbManager);
 		}
 
 		/// <summary>
@@ -297,7 +297,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 		/// </summary>
 		public List<ISanitarySeries> FilterSeries(List<ISanitarySeries> series)
 		{
-			return SanitaryFilterHelper.FilterSeries(series);
+			return SanitaryFilterHelper.FilterExcludedSeries(series);
 		}
 
 		#endregion

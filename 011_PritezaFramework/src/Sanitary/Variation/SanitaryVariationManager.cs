@@ -158,7 +158,7 @@ namespace Priteza.Framework.Sanitary.Variation
       {
         // Linked geometry groups contribute the material groups of the object chosen in them.
         // Their order follows the object's own material groups.
-        if (vGrp.VariationType == SanitaryVariationTypes.SANI_VARIATION_LINKED
+        if (vGrp.VariationType == SanitaryVariationTypes.ObjectGeometry
           && saniObject.SelectedVariationIDs.ContainsKey(vGrp.VariationGroupID))
         {
           GeometryVariationItem vItem = dbmanager.GetGeometryVariationItem(saniObject.SelectedVariationIDs[vGrp.VariationGroupID]);

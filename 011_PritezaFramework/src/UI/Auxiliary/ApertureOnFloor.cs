@@ -37,7 +37,7 @@ namespace Priteza.Framework.UI.Auxiliary {
                 base.OrtXLength = parentWall.BackFace.Length;
             }
             if(aperture.Owner is Mural) {
-                AffineTransform transform = new XYTransformable(aperture.Owner as IConnectable).Matrix;
+                AffineTransform transform = new XYTransformable(aperture.Owner as IConnectable, new Area()).Matrix;
                 this._ortX = transform.Transform(face.Direction);
 
             }
@@ -47,7 +47,7 @@ namespace Priteza.Framework.UI.Auxiliary {
                 var floor = (RoomFloor)aperture.Owner;
                 var lw = floor.GetInnerBounds();
                 this._origin = new Point2D(lw.X, lw.Y);
-                AffineTransform transform = new XYTransformable(floor).Matrix;
+                AffineTransform transform = new XYTransformable(floor, new Area()).Matrix;
                 this._ortX = transform.Transform(face.Direction);
                 base.OrtXLength = lw.Width;
                 Location = new Point2D(aperture.Distance - _origin.X, aperture.MountingHeight - _origin.Y);
@@ -58,7 +58,7 @@ namespace Priteza.Framework.UI.Auxiliary {
                 var lw = ceil.GetInnerBounds();
                 this._origin = new Point2D(lw.X, lw.Y);
 
-                AffineTransform transform = new XYTransformable(ceil).Matrix;
+                AffineTransform transform = new XYTransformable(ceil, new Area()).Matrix;
                 this._ortX = transform.Transform(face.Direction);
                 base.OrtXLength = lw.Width;
                 Location = new Point2D(aperture.Distance - _origin.X, aperture.MountingHeight - _origin.Y);

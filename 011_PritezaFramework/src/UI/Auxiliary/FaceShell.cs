@@ -342,7 +342,7 @@ namespace Priteza.Framework.UI.Auxiliary
                         if (idmData?.IDMObject == null)
                             continue;
                         var idmType = idmData.IDMObject.BaseType;
-                        if ((idmType != Priteza.Datamodel.IDM.Enums.IDMTypeKeys.LavaBoccaL) && (idmType != Priteza.Datamodel.IDM.Enums.IDMTypeKeys.LavaBoccaS))
+                        if ((idmType != Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.LavaBoccaL) && (idmType != Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMTypeKeys.LavaBoccaS))
                             continue;
                         // Members are gathered in a separate list because showedObjects cannot be
                         // changed while it is being enumerated.

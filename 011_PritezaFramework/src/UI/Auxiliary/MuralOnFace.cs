@@ -48,7 +48,7 @@ public class MuralOnFace : Transformed2DObject
         {
             if (mural.ContainsSurface(allConnectionSurface))
             {
-                Area shape = face.Surface.Project(allConnectionSurface.MainRegion.FullArea, allConnectionSurface, checkCoplanar: true);
+                Area shape = face.Surface.Project(allConnectionSurface.MainRegion.FullArea, allConnectionSurface, true);
                 return new MuralOnFace(mural, allConnectionSurface, shape, face);
             }
         }
@@ -58,7 +58,7 @@ public class MuralOnFace : Transformed2DObject
     public bool IsVerticalMural(ConstructionFace face)
     {
         ConstructionFaceType connectableType = GetConnectableType(face);
-        if (Mural is VerticalMural && (connectableType == ConstructionFaceType.Side || connectableType == ConstructionFaceType.Surface))
+        if (Mural is VerticalMural && (connectableType == ConstructionFaceType.Side || connectableType == ConstructionFaceType.ConnectionSide))
         {
             return true;
         }

@@ -57,15 +57,15 @@ public class MuralOnFaceEx : Transformed2DObject
         GeneralPath generalPath = new GeneralPath();
         foreach (ConstructionFace face in mural.Faces)
         {
-            generalPath.Append(plane.Project2(face.CalculateFaceArea(offset: false), face.Surface), append: false);
+            generalPath.Append(plane.Project2(face.CalculateFaceArea(false), face.Surface), false);
         }
         if (mural.TopFace != null)
         {
-            generalPath.Append(plane.Project2(mural.TopFace.Surface.MainRegion.Area, mural.TopFace.Surface), append: false);
+            generalPath.Append(plane.Project2(mural.TopFace.Surface.MainRegion.Area, mural.TopFace.Surface), false);
         }
         if (mural.BottomFace != null)
         {
-            generalPath.Append(plane.Project2(mural.BottomFace.Surface.MainRegion.Area, mural.BottomFace.Surface), append: false);
+            generalPath.Append(plane.Project2(mural.BottomFace.Surface.MainRegion.Area, mural.BottomFace.Surface), false);
         }
         return generalPath;
     }

@@ -219,7 +219,7 @@ namespace Priteza.Framework.UI.Auxiliary
                 {
                     Point2D globalStartPoint = face.GlobalStartPoint;
                     Point2D globalEndPoint = face.GlobalEndPoint;
-                    SideElevationShell.cyj(face, globalStartPoint, globalEndPoint, new Segment2D(line), vector2D1,
+                    SideElevationShell._processFaceShape(face, globalStartPoint, globalEndPoint, new Segment2D(line), vector2D1,
                         vector2D2, tupleList);
                 }
                 else
@@ -227,11 +227,11 @@ namespace Priteza.Framework.UI.Auxiliary
                     {
                         Point2D p1 = ln.GetP1();
                         Point2D p2 = ln.GetP2();
-                        SideElevationShell.cyj(face, p1, p2, new Segment2D(line), vector2D1, vector2D2, tupleList);
+                        SideElevationShell._processFaceShape(face, p1, p2, new Segment2D(line), vector2D1, vector2D2, tupleList);
                     }
             }
 
-            SideElevationShell.xKzA3(tupleList, segment2D.P1);
+            SideElevationShell._sortIntersects(tupleList, segment2D.P1);
             return CreateProjectedData(plane, tupleList, vector2D2);
         }
 
@@ -272,7 +272,7 @@ namespace Priteza.Framework.UI.Auxiliary
                         foreach (Tuple<ConstructionFace, Segment2D> tuple2
                             in list[index1].Item2)
                         {
-                            int index2 = SideElevationShell.cyi(tupleList1, tuple2);
+                            int index2 = SideElevationShell._getIndexOfIntersect(tupleList1, tuple2);
                             if (index2 != -1)
                                 tupleList1.RemoveAt(index2);
                             else
@@ -284,7 +284,7 @@ namespace Priteza.Framework.UI.Auxiliary
                             // f is where the normal at this point meets the current nearest
                             // segment; it ends the span being emitted.
                             new Segment2D(point2D2, normalVector).CrossedWith(tuple1.Item2, out f, true);
-                            int index2 = SideElevationShell.cyi(list[index1].Item2, tuple1);
+                            int index2 = SideElevationShell._getIndexOfIntersect(list[index1].Item2, tuple1);
                             if (index2 != -1)
                             {
                                 list[index1].Item2.RemoveAt(index2);
@@ -318,7 +318,7 @@ namespace Priteza.Framework.UI.Auxiliary
 
                         for (int index2 = list[index1].Item2.Count - 1; index2 >= 0; --index2)
                         {
-                            if (SideElevationShell.cyi(tupleList1, list[index1].Item2[index2]) == -1)
+                            if (SideElevationShell._getIndexOfIntersect(tupleList1, list[index1].Item2[index2]) == -1)
                             {
                                 list[index1].Item2.RemoveAt(index2);
                             }

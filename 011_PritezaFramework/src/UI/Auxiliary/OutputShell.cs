@@ -388,7 +388,7 @@ namespace Priteza.Framework.UI.Auxiliary
                             registeredObjects.Add(type.Description);
                     }
                     
-                    List<SanitaryConnectionPoint> points = RoomFaceShell.CalculateDefaultSanitaryConnectionPointsInPlane(obj.RoomObject, registeredObjects);
+                    List<SanitaryConnectionPoint> points = RoomFaceShell.GetVisibleSanitaryObjectConnectionPoints(obj.RoomObject, registeredObjects);
                     if (points != null && points.Count > 0)
                         tubOrSinkOrBath = obj;
                     #endregion
@@ -411,9 +411,9 @@ namespace Priteza.Framework.UI.Auxiliary
 
             foreach (SanitaryConnectionPoint point in points)
             {
-                if (point.ConnectionType == ConnectionPointTypes.HOT ||
-                    point.ConnectionType == ConnectionPointTypes.COLD ||
-                    point.ConnectionType == ConnectionPointTypes.MIXED)
+                if (point.ConnectionType == ConnectionPointTypes.WaterHotIn ||
+                    point.ConnectionType == ConnectionPointTypes.WaterColdIn ||
+                    point.ConnectionType == ConnectionPointTypes.WaterOut)
                     return true;
             }
 

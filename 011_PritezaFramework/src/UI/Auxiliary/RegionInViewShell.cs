@@ -9,7 +9,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Framework.Settings;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using static Priteza.Framework.UI.Auxiliary.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.Framework.UI.Auxiliary
 {

@@ -324,20 +324,20 @@ namespace Priteza.Framework.UI.Auxiliary
                     // corner is multiplied out here. The other three corners use the raw cross
                     // product, so the four tests agree only when vectorMultiply is positive.
                     double vectorMultiply = faceVector.X * outerVector.Y - outerVector.X * faceVector.Y;
-                    Point2D pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.LeftTop));
+                    Point2D pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopLeft));
                     Vector2D v = new Vector2D(faceProj.FaceSegment.P1, pt);
                     double multiply = faceVector.X * v.Y - v.X * faceVector.Y;
                     double result = vectorMultiply * multiply;
 
-                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.RightTop));
+                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopRight));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
                     double multiply2 = faceVector.X * v.Y - v.X * faceVector.Y;
 
-                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.RightBottom));
+                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomRight));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
                     double multiply3 = faceVector.X * v.Y - v.X * faceVector.Y;
 
-                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.LeftBottom));
+                    pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomLeft));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
                     double multiply4 = faceVector.X * v.Y - v.X * faceVector.Y;
                     if (result <= 0 && multiply2 <= 0 && multiply3 <= 0 && multiply4 <= 0)
@@ -384,7 +384,7 @@ namespace Priteza.Framework.UI.Auxiliary
             AffineTransform at = roomObject.GetMatrix2D();
             Vector2D lineVector = new Vector2D(line.P1, line.P2);
 
-            Point2D roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.LeftTop));
+            Point2D roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopLeft));
             Vector2D lineToRoomPointV = new Vector2D(line.P1, roomObjPos);
 
             double dist = minDistance;
@@ -397,14 +397,14 @@ namespace Priteza.Framework.UI.Auxiliary
             if (!useMinDistance && maxDistance < dist) maxDistance = dist;
 
 
-            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.RightTop));
+            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopRight));
             lineToRoomPointV = new Vector2D(line.P1, roomObjPos);
             dist = line.Project(roomObjPos).Distance(roomObjPos);
             if (lineVector.X * lineToRoomPointV.Y - lineToRoomPointV.X * lineVector.Y > 0) dist *= -1;
             if (useMinDistance && minDistance > dist) minDistance = dist;
             if (!useMinDistance && maxDistance < dist) maxDistance = dist;
 
-            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.RightBottom));
+            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomRight));
             lineToRoomPointV = new Vector2D(line.P1, roomObjPos);
             dist = line.Project(roomObjPos).Distance(roomObjPos);
             if (lineVector.X * lineToRoomPointV.Y - lineToRoomPointV.X * lineVector.Y > 0) dist *= -1;
@@ -412,7 +412,7 @@ namespace Priteza.Framework.UI.Auxiliary
             if (!useMinDistance && maxDistance < dist) maxDistance = dist;
 
 
-            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.LeftBottom));
+            roomObjPos = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomLeft));
             lineToRoomPointV = new Vector2D(line.P1, roomObjPos);
             dist = line.Project(roomObjPos).Distance(roomObjPos);
             if (lineVector.X * lineToRoomPointV.Y - lineToRoomPointV.X * lineVector.Y > 0) dist *= -1;
@@ -504,7 +504,7 @@ namespace Priteza.Framework.UI.Auxiliary
 
                     // When the face's region belongs to a master region, surfaces are collected
                     // from the master face so that apertures cut through the whole wall are found.
-                    List<Surface> allSurfaces = face.Surface.MainRegion.MasterRegion == null ? face.GetAllConnectionSurfaces() : face.Surface.MainRegion.MasterRegion.Surface.Face.GetAllConnectionSurfaces();
+                    System.Collections.ICollection allSurfaces = face.Surface.MainRegion.MasterRegion == null ? face.GetAllConnectionSurfaces() : face.Surface.MainRegion.MasterRegion.Surface.Face.GetAllConnectionSurfaces();
                     foreach (Surface surface in allSurfaces)
                     {
                         foreach (HalfAperture hA in face.GetAllHalfApertures())

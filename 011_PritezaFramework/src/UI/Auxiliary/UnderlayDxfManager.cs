@@ -95,7 +95,7 @@ namespace Priteza.Framework.UI.Auxiliary
                 return null;
             }
 
-            return Framework.DraftElements.DraftElementManager.GetAssociatedMode();
+            return Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedMode();
         }
     }
 }

@@ -18,7 +18,7 @@ namespace Priteza.Framework.UI.Auxiliary {
       private UnderlayImageManager() { }
 
       private static Document Document {
-         get { return Priteza.Framework.Util.Get.Document; }
+         get { return Priteza.Framework.Get.Document; }
       }
 
       /// <summary>
@@ -122,7 +122,7 @@ namespace Priteza.Framework.UI.Auxiliary {
 
       public static Underlay GetVisibleUnderlayImage() {
          // In base mode no underlay counts as visible, whatever the flags say.
-         if (Get.UIManager.WorkMode == WorkModes.BaseMode)
+         if (Get.UIManager.WorkMode == WorkModes.none)
             return null;
 
          return GetVisibleUnderlayImage(UnderlayImageManager.GetAssociatedMode());

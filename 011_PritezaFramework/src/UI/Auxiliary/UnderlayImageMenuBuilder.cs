@@ -12,7 +12,6 @@ namespace Priteza.Framework.UI.Auxiliary {
    using UI.Tools;
    using Util;
    using AssociatedMode = Datamodel.DraftElements.AssociatedMode;
-   using DrawingArea = Form.DrawingArea;
 
    /// <summary>
    /// The menu builder for the underlay images.

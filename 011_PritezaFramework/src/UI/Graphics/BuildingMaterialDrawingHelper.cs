@@ -286,7 +286,7 @@ namespace Priteza.Framework.UI.Graphics
                 return;
             }
 
-            new TrockenbauHatch(path, transform, hatchedPath, graphic, imageName, shapeTransform, localShape).DrawHatchedShape();
+            new SketchHatch(path, transform, hatchedPath, graphic, imageName, shapeTransform, localShape).DrawHatchedShape();
         }
 
         public void DrawHatch(Graphic2D graphic, AffineTransform transform, Shape shape, ConstructionBuildingMaterial material, float hatchLineStep = -1)
@@ -297,43 +297,43 @@ namespace Priteza.Framework.UI.Graphics
             switch (material.Hatch)
             {
                 case Hatches.Hatch1:
-                    hatchShape = new ParallelogramsVerticalHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
+                    hatchShape = new HatchPatterns.DashedHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
                     break;
                 
                 case Hatches.Hatch2:
-                    hatchShape = new ParallelogramsRotatedHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
+                    hatchShape = new HatchPatterns.DashedSolidHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
                     break;
                 
                 case Hatches.Hatch3:
-                    hatchShape = new HorizontalLinesHatch(transform, hatchedPath, graphic, material.HatchLineParameters);
+                    hatchShape = new HatchPatterns.SolidHatch(transform, hatchedPath, graphic, material.HatchLineParameters);
                     break;
                 
                 case Hatches.Hatch4:
-                    hatchShape = new SquaresHatch(FrameworkStrings.GYPSUM_BLOCKS, transform, hatchedPath, graphic, material.HatchLineParameters);
+                    hatchShape = new HatchPatterns.CrossHatch(FrameworkStrings.GYPSUM_BLOCKS, transform, hatchedPath, graphic, material.HatchLineParameters);
                     break;
                 
                 case Hatches.Hatch5:
                     // Sandstone draws horizontal lines with an extra argument of 4 that brick does
                     // not get.
-                    hatchShape = new HorizontalLinesHatch(FrameworkStrings.SANDSTONE, transform, hatchedPath, graphic, material.HatchLineParameters, 4);
+                    hatchShape = new HatchPatterns.SolidHatch(FrameworkStrings.SANDSTONE, transform, hatchedPath, graphic, material.HatchLineParameters, 4);
                     break;
                 
                 case Hatches.Hatch6:
-                    hatchShape = new SquaresHatch(FrameworkStrings.CONCRETE_CELLULAR, transform, hatchedPath, graphic, material.HatchLineParameters);
+                    hatchShape = new HatchPatterns.CrossHatch(FrameworkStrings.CONCRETE_CELLULAR, transform, hatchedPath, graphic, material.HatchLineParameters);
                     break;
                 
                 case Hatches.Hatch7:
-                    hatchShape = new CrossVerticalHatch(FrameworkStrings.WOOD_SKELETON, transform, hatchedPath, graphic, material.HatchLineParameters);
+                    hatchShape = new HatchPatterns.AlternatingHatch(FrameworkStrings.WOOD_SKELETON, transform, hatchedPath, graphic, material.HatchLineParameters);
                     break;
 
                 case Hatches.SingleStud:
                     // Without a local transform and shape the stud hatch is not aligned to any
                     // wall.
-                    hatchShape = new TrockenbauHatch(FrameworkStrings.SINGLE_STUD_WALL,
+                    hatchShape = new SketchHatch(FrameworkStrings.SINGLE_STUD_WALL,
                         transform, hatchedPath, graphic, @"ConstructionMaterial\SingleStud.png", null, null);
                     break;
                 case Hatches.DoubleStud:
-                    hatchShape = new TrockenbauHatch(FrameworkStrings.DOUBLE_LAYERED_WALL,
+                    hatchShape = new SketchHatch(FrameworkStrings.DOUBLE_LAYERED_WALL,
                         transform, hatchedPath, graphic, @"ConstructionMaterial\DoubleStud.png", null, null);
                     break;
                 case Hatches.NoneHatch: //doesn't draw any hatches
@@ -341,7 +341,7 @@ namespace Priteza.Framework.UI.Graphics
                 
                 default:
                     // An unknown hatch kind falls back to the plain concrete hatch.
-                    hatchShape = new ParallelogramsVerticalHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
+                    hatchShape = new HatchPatterns.DashedHatch(transform, hatchedPath, graphic, material.HatchLineParameters, hatchLineStep);
                     break;
             }
 

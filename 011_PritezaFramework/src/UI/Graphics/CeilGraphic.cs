@@ -23,7 +23,7 @@ namespace Priteza.Framework.UI.Graphics
             DrawFloors(room.Level);
 
             // zeichne Aussparungen mitten aus der Decke
-            DrawApertures(room, false, true, highlight: false);
+            DrawApertures(room, false, true, skipCeilApertures: false);
 
             DrawVisibleMurals(room);
 
@@ -78,7 +78,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 if (showDimensions)
                 {
-                    DrawMuralDimensions(mural);
+                    DrawObjectDimensions(mural);
                 }
             }
         }
@@ -96,7 +96,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 if (showDimensions)
                 {
-                    DrawRoomObjectDimensions(roomObject);
+                    DrawObjectDimensions(roomObject);
                 }
             }
         }
@@ -113,10 +113,10 @@ namespace Priteza.Framework.UI.Graphics
             Pen p = new Pen(OutputMode ? Color.Black : TileBorderColor);
             foreach (TechnicalRegion tRegion in room.Ceil.Surface.MainRegion.TechnicalRegions)
             {
-                DrawTechnicalRegion(p, tRegion.TechnicalType, tRegion.Area);
+                FillTechnicalRegion(p, tRegion.TechnicalType, tRegion.Area);
                 if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.AreaName))
                 {
-                    DrawTechnicalCeilingRegionArea(tRegion.Area);
+                    DrawAreaSizeLabel(tRegion.Area);
                 }
             }
             p.Dispose();

@@ -207,11 +207,11 @@ namespace Priteza.Framework.UI.Graphics
 
                     string value = millimetres.ToString();
                     
-                    Priteza.Datamodel.Unit.MeasurementSystem currentMeasurementSystem = Get.CurrentMeasurementSystem;
+                    Priteza.Framework.Unit.MeasurementSystem currentMeasurementSystem = Get.CurrentMeasurementSystem;
 
-                    if (currentMeasurementSystem == Priteza.Datamodel.Unit.MeasurementSystem.Imperial)
+                    if (currentMeasurementSystem == Priteza.Framework.Unit.MeasurementSystem.Imperial)
                     {
-                        Priteza.Datamodel.Unit.Foot foots = Priteza.Datamodel.Unit.ConvertMillimetersToFeet(wordth);
+                        Priteza.Framework.Unit.Foot foots = Priteza.Framework.Unit.ConvertMillimetersToFeet(wordth);
                         DrawString(foots.ToString(), font, brush, location, 0);
                     }
                     else
@@ -510,7 +510,7 @@ namespace Priteza.Framework.UI.Graphics
 
             // Murals outside the wall are drawn only as a gray outline, with no fill or selection
             // colour.
-            if(IsOutOfWallBoundaries(mof.Mural, isHidden))
+            if(IsDraggingHiddenObject(mof.Mural, isHidden))
             {
                 DrawShape(shape, Pens.Gray, null);
                 return;
@@ -544,7 +544,7 @@ namespace Priteza.Framework.UI.Graphics
                 }
             }
 
-            using (Pen pen = LineDrawingHelper.Instance.GetPen(mof.Mural.Construction, this, borderColor))
+            using (Pen pen = LineDrawingHelper.Instance.GetPen(mof.Mural, this, borderColor))
             using (Brush brush = new SolidBrush(fillColor))
             {
                 DrawShape(shape, pen, brush);
@@ -572,7 +572,7 @@ namespace Priteza.Framework.UI.Graphics
                 borderColor = WallBorderColor;
             }
 
-            if (IsOutOfWallBoundaries(mof.Mural, isHidden))
+            if (IsDraggingHiddenObject(mof.Mural, isHidden))
             {
                 DrawShape(shape, Pens.Gray, null);
                 return;
@@ -617,7 +617,7 @@ namespace Priteza.Framework.UI.Graphics
                OutputMode ? OutputShell.GetVisibleRoomObjectsOnFace(list.ToList()) : list;
             if (DrawSaniIndecies)
             {
-                indiciesRoomObjectCollections = Get.OperationManager.Execute("List<string, RoomObjectCollection>::GetKitchenPositions(void)", null) as List<(string, RoomObjectCollection)>;
+                roomObjectCollections = Get.OperationManager.Execute("List<string, RoomObjectCollection>::GetKitchenPositions(void)", null) as List<(string, RoomObjectCollection)>;
             }
 
             if (elements.Count == 0)
@@ -645,7 +645,7 @@ namespace Priteza.Framework.UI.Graphics
                         // XOR with the face leaves the bounding rectangle minus the face shape.
                         Area area2 = new Area(wallFaceData_item.Item2);//создаём Area из класса == Rectangle2D , чтобы была доступна функция exclusiveOr
                         area2.ExclusiveOr(wallFaceData_item.Item1);
-                        AffineTransform at = new AffineTransform(this.mba);
+                        AffineTransform at = new AffineTransform(this.Matrix);
                         
                         System.Drawing.Drawing2D.GraphicsPath g_p = Priteza.Geom2D.Shapes.Converter.Shape2GraphicsPath(area2, at);
 
@@ -667,7 +667,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 if(clp != null)
                 {
-                    AffineTransform at = new AffineTransform(this.mba);
+                    AffineTransform at = new AffineTransform(this.Matrix);
                     System.Drawing.Drawing2D.GraphicsPath p = Priteza.Geom2D.Shapes.Converter.Shape2GraphicsPath(clp, at);
                     // Each object's roof clip is applied on top of the wall clip and undone right
                     // after the object is drawn, so it never affects the next object.
@@ -821,7 +821,7 @@ namespace Priteza.Framework.UI.Graphics
 
             if (!DrawHiddenObject & isHidden)
                 return;
-            if (roomObjectOnFace.RoomObject.Hidden && this.Get.UIManager.WorkMode == Priteza.Framework.UI.WorkModes.Kitchen) return;
+            if (roomObjectOnFace.RoomObject.Hidden && Get.UIManager.WorkMode == Priteza.Framework.UI.WorkModes.Kitchen) return;
 
             bool isShadow = IsShadowingObject(roomObjectOnFace.RoomObject);
 
@@ -842,7 +842,7 @@ namespace Priteza.Framework.UI.Graphics
 
             Area shape = roomObjectOnFace.ShapeOnPlane;
 
-            if (IsOutOfWallBoundaries(roomObjectOnFace.RoomObject, isHidden))
+            if (IsDraggingHiddenObject(roomObjectOnFace.RoomObject, isHidden))
             {
                 DrawShape(shape, Pens.Gray, null);
 
@@ -912,7 +912,7 @@ namespace Priteza.Framework.UI.Graphics
                     // High quality is turned on only while outlines are drawn and is then put back
                     // to the default, keeping the previous anti-alias setting.
                     bool restore = Quality == GraphicQuality.Default;
-                    if (restore) SetGraphicQuality(GraphicQuality.HighQuality, false);
+                    if (restore) repairGraphicsQuality(GraphicQuality.HighQuality, false);
                     if (OutputMode)
                     {
                         IDMObject dataModel = roomObjectOnFace.RoomObject?.SanitaryObject?.GetIDMObjectData()?.IDMObject;
@@ -946,7 +946,7 @@ namespace Priteza.Framework.UI.Graphics
                     {
                         DrawShape(roomObjectOnFace.SegmentsOnFace, pen, null);
                     }
-                    if (restore) SetGraphicQuality(GraphicQuality.Default, oldAntialiasMode);
+                    if (restore) repairGraphicsQuality(GraphicQuality.Default, oldAntialiasMode);
                 }
             }
         }
@@ -1024,8 +1024,8 @@ namespace Priteza.Framework.UI.Graphics
             {
                 return;
             }
-            string index = GetRoomObjectIndex(roomObjectOnFace.RoomObject);
-            DrawIndicesIntoFace(index, roomObjectOnFace.Shape, roomObjectOnFace.Matrix);
+            string index = GetSaniText(roomObjectOnFace.RoomObject);
+            DrawIndex(index, roomObjectOnFace.Shape, roomObjectOnFace.Matrix);
         }
 
         public void DrawLightsOnFace(List<LightOnFace> lightsOnFace)
@@ -1398,8 +1398,8 @@ namespace Priteza.Framework.UI.Graphics
                 //x + (w/2)*cos(45) = x + ((w/2))*(1-(1/sqrt(2)));
                 double delta = rect.Width / 2 * (1 - 1 / System.Math.Sqrt(2));
 
-                DrawLine(pen, rect.MinX + delta, rect.MinY + delta, rect.MaxX - delta, rect.MaxY - delta);
-                DrawLine(pen, rect.MaxX - delta, rect.MinY + delta, rect.MinX + delta, rect.MaxY - delta);
+                DrawLine(pen, new Point2D(rect.MinX + delta, rect.MinY + delta), new Point2D(rect.MaxX - delta, rect.MaxY - delta));
+                DrawLine(pen, new Point2D(rect.MaxX - delta, rect.MinY + delta), new Point2D(rect.MinX + delta, rect.MaxY - delta));
 
             }
 
@@ -1420,7 +1420,7 @@ namespace Priteza.Framework.UI.Graphics
             WorkModes workMode = Get.UIManager.WorkMode;
             // Selection markers are only drawn in mural or room-object modes here; apertures and
             // dormers have their own branches below.
-            bool murWroMode = (currentWorkMode == WorkModes.Mural || (currentWorkMode & WorkModes.RoomObject) == WorkModes.RoomObject);
+            bool murWroMode = (workMode == WorkModes.Mural || (workMode & WorkModes.RoomObject) == WorkModes.RoomObject);
 
             System.Collections.Generic.List<RoomElement> sel = Get.CurRoom.GetSelectedElements();
 
@@ -1541,14 +1541,14 @@ namespace Priteza.Framework.UI.Graphics
                     {
                         DrawSelectionBoundsOnFace(_selectedElements);
                     }
-                    if (this.Get.UIManager.CurrentToolType == Priteza.Framework.UI.Tools.ToolTypes.Select)
+                    if (Get.UIManager.CurrentToolType == Priteza.Framework.UI.Tools.ToolTypes.Select)
                     {
                         DrawOrts(currenctPoint, axisX, Vector2D.OrtY);
                     }
                 }
                 else if (singleSelectedObject != null && Get.UIManager.CurrentToolType == Priteza.Framework.UI.Tools.ToolTypes.Select)
                 {
-                    if (selectedGroupList.Count == 0 || this.Get.UIManager.SingleElementMode)
+                    if (selectedGroupList.Count == 0 || Get.UIManager.SingleElementMode)
                         DrawOrts(singleSelectedObject.Origin + singleSelectedObject.UserOrigin, singleSelectedObject.UserOrtX, Vector2D.OrtY);
                     else
                         DrawOrts(Point2D.Zero, Vector2D.OrtX, Vector2D.OrtY);
@@ -1607,7 +1607,7 @@ namespace Priteza.Framework.UI.Graphics
         }
         public void DrawSelectedLights(System.Collections.Generic.ICollection<LightOnFace> lightsOnFace)
         {
-            if (currentWorkMode != WorkModes.Light)
+            if (WorkMode != WorkModes.Light)
                 return;
 
             Rectangle2D groupSelection = null;
@@ -1616,7 +1616,7 @@ namespace Priteza.Framework.UI.Graphics
 
             foreach (LightOnFace lightOnFace in lightsOnFace)
             {
-                bool isCurLight = (lightOnFace.Light == Get.CurLight && currentWorkMode == WorkModes.Light && !this.IsAnyRegionAnyMuralObjectSelected);
+                bool isCurLight = (lightOnFace.Light == Get.CurLight && WorkMode == WorkModes.Light && !this.IsAnyRegionAnyMuralObjectSelected);
                 bool isSelLight = Get.Document.Lights.Selected.Contains(lightOnFace.Light);
 
                 if (isCurLight || isSelLight)
@@ -1673,7 +1673,7 @@ namespace Priteza.Framework.UI.Graphics
 
         private void SolveGroupSingleSelection(GroupObject roomElement, List<GroupObject> selectedGroupList, bool isCheckOutOfSelection, Color col)
         {
-            if (IsCheckOutOfSelection(roomElement, selectedGroupList, isCheckOutOfSelection) == false)
+            if (NeedDrawElementForGroupSelection(roomElement, selectedGroupList, isCheckOutOfSelection) == false)
             {
                 return;
             }
@@ -1962,7 +1962,7 @@ namespace Priteza.Framework.UI.Graphics
                 this.Graphics = System.Drawing.Graphics.FromImage(image);
 
                 System.Drawing.PointF[] lp = { new System.Drawing.PointF((float)bounds.X, (float)bounds.Y) };
-                mba.TransformPoints(lp);
+                Matrix.TransformPoints(lp);
 
                 shift.X = (int)-lp[0].X;
                 shift.Y = -(int)(lp[0].Y - (Inverted ? bounds.Height * Scale : 0));
@@ -2000,7 +2000,7 @@ namespace Priteza.Framework.UI.Graphics
                             Priteza.Datamodel.Regions.TiledRegion tr = (Priteza.Datamodel.Regions.TiledRegion)r;
                             if (renderAllRegions && OutputMode)
                             {
-                                this.DrawAllRegionsAsPatternBrush(tr, AffineTransform.Empty, Inverted, false, true, null, null);
+                                this.DrawTileRegions(tr, AffineTransform.Empty, Inverted, false, true, null, null);
                             }
                             else
                             {
@@ -2022,7 +2022,7 @@ namespace Priteza.Framework.UI.Graphics
                             Priteza.Datamodel.Regions.TexturedRegion textured = (Priteza.Datamodel.Regions.TexturedRegion)r;
                             if (textured.Material.HasTexture)
                             {
-                                Brush textureBrush = CreateTextureBrush(textured, AffineTransform.Empty, Inverted, false, mba);
+                                Brush textureBrush = CreateTexturedRegionBrush(textured, AffineTransform.Empty, Inverted, false, Matrix);
                                 if (textureBrush != null)
                                 {
                                     DrawShape(r.Area, pen, textureBrush);
@@ -2053,7 +2053,7 @@ namespace Priteza.Framework.UI.Graphics
         public void DrawTechnicalRegions(ConstructionFace face)
         {
             
-            if (!GetTechnologyTexturesVisibility())
+            if (!ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TechnologicTextures))
             {
                 return;
             }
@@ -2071,11 +2071,11 @@ namespace Priteza.Framework.UI.Graphics
                 foreach (Priteza.Datamodel.Regions.TechnicalRegion particolarRegion in face.Surface.MainRegion.TechnicalRegions)
                 {
                    
-                    DrawTechnicalRegionArea(pen, particolarRegion.TechnicalType, particolarRegion.Area);
+                    FillTechnicalRegion(pen, particolarRegion.TechnicalType, particolarRegion.Area);
 
                     if (this.ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TechnologicTexturesBuildingMaterial))
                     {
-                        this.DrawConstructionBuildingMaterial(particolarRegion.Area);
+                        this.DrawConstructionBuildingMaterial(particolarRegion.Area, face.Construction);
                     }
                 }
             }
@@ -2142,7 +2142,7 @@ namespace Priteza.Framework.UI.Graphics
                                 Priteza.Datamodel.Regions.TiledRegion tr = (Priteza.Datamodel.Regions.TiledRegion)r;
                                 if (renderAllRegions && OutputMode)
                                 {
-                                    this.DrawAllRegionsAsPatternBrush(tr, transformer, Inverted, false, true, null, null);
+                                    this.DrawTileRegions(tr, transformer, Inverted, false, true, null, null);
                                 }
                                 else
                                 {
@@ -2166,7 +2166,7 @@ namespace Priteza.Framework.UI.Graphics
                                     Priteza.Datamodel.Regions.TexturedRegion tr = (Priteza.Datamodel.Regions.TexturedRegion)r;
                                     if (tr.Material.HasTexture)
                                     {
-                                        Brush textureBrush = CreateTextureBrush(tr, transformer, Inverted, false, mba);
+                                        Brush textureBrush = CreateTexturedRegionBrush(tr, transformer, Inverted, false, Matrix);
                                         if (textureBrush != null)
                                         {
                                             DrawShape(r.Area.CreateTransformedArea(at), pen, textureBrush);
@@ -2280,7 +2280,7 @@ namespace Priteza.Framework.UI.Graphics
                         if (!isFront && !backDrawermFaceColor.IsEmpty)
                         {
                             DrawConstructionBuildingMaterial(roofBevelShapeProjection, elevationViewDataItem.Face.Construction);
-                            float thickness = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.Contour, this);
+                            float thickness = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.Normal, this);
                             DrawConstructionContour(roofBevelShapeProjection, Color.Black, thickness);
                         }
                         else
@@ -2305,7 +2305,7 @@ namespace Priteza.Framework.UI.Graphics
                     if (!isFront && !backDrawermFaceColor.IsEmpty)
                     {
                         DrawConstructionBuildingMaterial(wallShapeProjection, elevationViewDataItem.Face.Construction);
-                        float thickness = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.Contour, this);
+                        float thickness = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.Normal, this);
                         DrawConstructionContour(wallShapeProjection, Color.Black, thickness);
                     }
                     else
@@ -2413,13 +2413,13 @@ namespace Priteza.Framework.UI.Graphics
                                     {
                                         if (info.TextureBrush != null)
                                         {
-                                            using (Matrix translation = CreateTextureMatrix(mba, transformer, tiledRegion, tr, Inverted, info.ImageWidth, info.ImageHeight))
+                                            using (Matrix translation = CreateTextureMatrix(Matrix, transformer, tiledRegion, tr, Inverted, info.ImageWidth, info.ImageHeight))
                                             {
                                                 info.TextureBrush.Transform = translation;
                                             }
                                         }
 
-                                        Brush brush = info.TextureBrush ?? info.DiffuseBrush;
+                                        Brush brush = (Brush)info.TextureBrush ?? info.DiffuseBrush;
 
                                         // A tile pen exists only when tiles or cut-tile marking is
                                         // on; otherwise tiles are filled without an outline.
@@ -2428,7 +2428,7 @@ namespace Priteza.Framework.UI.Graphics
                                         if (cutTilesRegionsEXPM)
                                         {
                                             Priteza.Datamodel.Regions.TileCutPart part = tr.GetCutPart();
-                                            Color borderColor = GetComplexCutPartColor(part);
+                                            Color borderColor = GetTileCutPartBorderColorFromDB(part);
                                             if (!borderColor.IsEmpty)
                                             {
                                                 tilePen.Color = borderColor;
@@ -2453,8 +2453,8 @@ namespace Priteza.Framework.UI.Graphics
                                     if (regionsEXPM)
                                     {
                                         Priteza.Datamodel.Regions.TileCutPart part = sr.GetCutPart();
-                                        Color borderColor = GetComplexCutPartColor(part);
-                                        Color fillColor = GetVisibleCutPartFillColor(part);
+                                        Color borderColor = GetTileCutPartBorderColorFromDB(part);
+                                        Color fillColor = GetTileCutPartFillColorFromDB(part);
 
                                         if (!borderColor.IsEmpty)
                                         {
@@ -2472,7 +2472,7 @@ namespace Priteza.Framework.UI.Graphics
                                     else if (cutTilesRegionsEXPM)
                                     {
                                         Priteza.Datamodel.Regions.TileCutPart part = sr.GetCutPart();
-                                        Color borderColor = GetComplexCutPartColor(part);
+                                        Color borderColor = GetTileCutPartBorderColorFromDB(part);
                                         if (!borderColor.IsEmpty)
                                         {
                                             pen.Color = borderColor;
@@ -2508,7 +2508,7 @@ namespace Priteza.Framework.UI.Graphics
                             Priteza.Datamodel.Regions.TexturedRegion textured = (Priteza.Datamodel.Regions.TexturedRegion)r;
                             if (textured.Material.HasTexture)
                             {
-                                TextureBrush tb = CreateTextureBrush(textured, transformer, Inverted, false, mba);
+                                TextureBrush tb = CreateTexturedRegionBrush(textured, transformer, Inverted, false, Matrix);
                                 if (tb != null)
                                 {
                                     tb.ScaleTransform((float)wf, (float)hf);
@@ -2528,7 +2528,7 @@ namespace Priteza.Framework.UI.Graphics
                 {
                     foreach (var technicalRegion in technicalRegions)
                     {
-                        DrawTechnicalRegionArea(pen, technicalRegion.Region.TechnicalType, technicalRegion.Area);
+                        FillTechnicalRegion(pen, technicalRegion.Region.TechnicalType, technicalRegion.Area);
                     }
                 }
             }

@@ -11,7 +11,7 @@ using Priteza.Framework.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
-using Unit = Priteza.Datamodel.Output.Unit;
+using Unit = Priteza.Framework.Unit;
 using Converter = Priteza.Geom2D.Shapes.Converter;
 namespace Priteza.Framework.UI.Graphics
 {
@@ -1542,7 +1542,7 @@ namespace Priteza.Framework.UI.Graphics
                 {
                     // On a new subpath, the points gathered so far are flushed as their own
                     // polygon. This lets an unclosed subpath still be drawn.
-                    case PathIteratorSeg.TYPE_MOVETO:          //This point begin some path
+                    case PathIteratorSeg.MoveTo:          //This point begin some path
                         if (!firstMoveTo)
                         {
                             PointF[] pts = result.ToArray();
@@ -1560,21 +1560,21 @@ namespace Priteza.Framework.UI.Graphics
                         result.Add(new PointF((float)c[0], (float)c[1]));
                         break;
 
-                    case PathIteratorSeg.TYPE_LINETO:          //This point connect two points
+                    case PathIteratorSeg.LineTo:          //This point connect two points
                         result.Add(new PointF((float)c[0], (float)c[1]));
                         break;
 
                     // Curve segments add no points, so curves come out as straight lines between
                     // their neighbouring points.
-                    case PathIteratorSeg.TYPE_QUADTO:          //It's not implemented
+                    case PathIteratorSeg.QuadTo:          //It's not implemented
                         break;
 
-                    case PathIteratorSeg.TYPE_CUBICTO:         //It's not implemented
+                    case PathIteratorSeg.CubicTo:         //It's not implemented
                         break;
 
                     // Closing flushes the polygon, and a later MOVETO then starts fresh without
                     // flushing an empty list.
-                    case PathIteratorSeg.TYPE_CLOSE:           //This point close outlining.
+                    case PathIteratorSeg.Close:           //This point close outlining.
                         {
                             PointF[] pts = result.ToArray();
 
@@ -1783,17 +1783,17 @@ namespace Priteza.Framework.UI.Graphics
                 double[] c = new double[2];
                 PathIteratorSeg type = pi.CurrentSegment(c);
 
-                if (type == PathIteratorSeg.TYPE_MOVETO)
+                if (type == PathIteratorSeg.MoveTo)
                 {
                     startPoint = new Point2D(c[0], c[1]);
                     curPoint = startPoint;
                 }
-                else if (type == PathIteratorSeg.TYPE_LINETO)
+                else if (type == PathIteratorSeg.LineTo)
                 {
                     DrawLine(pen, curPoint, new Point2D(c[0], c[1]));
                     curPoint = new Point2D(c[0], c[1]);
                 }
-                else if (type == PathIteratorSeg.TYPE_CLOSE)
+                else if (type == PathIteratorSeg.Close)
                 {
                     DrawLine(pen, curPoint, startPoint);
                 }

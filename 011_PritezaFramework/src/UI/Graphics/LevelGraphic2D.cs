@@ -363,11 +363,11 @@ namespace Priteza.Framework.UI.Graphics
             DrawSaniIndecies = drawSaniIndecies;
             if (OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.SanitaryIndexes) && DrawSaniIndecies)
             {
-                _kitchenPositions = Get.OperationManager.Execute("List<string, RoomObjectCollection>::GetKitchenPositions(void)", null) as List<(string, RoomObjectCollection)>;
+                roomObjectCollections = Get.OperationManager.Execute("List<string, RoomObjectCollection>::GetKitchenPositions(void)", null) as List<(string, RoomObjectCollection)>;
                 IEnumerable<RoomObject> allRoomObjects = OutputShell.GetVisibleRoomObjectsOnFloor(room);
                 foreach (var roomObject in allRoomObjects)
                 {
-                    DrawRoomObjectIndex(roomObject);
+                    DrawRoomObjectType(roomObject);
                 }
             }
 
@@ -405,7 +405,7 @@ namespace Priteza.Framework.UI.Graphics
             Matrix matrix = new();
             var pointArray = new PointF[1];
             pointArray[0] = new PointF((float)bounds.X, (float)bounds.Y);
-            WorldToScreenMatrix.TransformPoints(pointArray);
+            Matrix.TransformPoints(pointArray);
             // Moves the bounds' top-left screen point to the bitmap origin, truncated to whole
             // pixels.
             matrix.Translate((int)-pointArray[0].X, (int)-pointArray[0].Y);
@@ -430,10 +430,10 @@ namespace Priteza.Framework.UI.Graphics
             var isDefaultQuality = Quality == GraphicQuality.Default;
             // Selection outlines are drawn in high quality when the default quality is active, and
             // the previous setting is restored right after.
-            if (isDefaultQuality) SetQuality(GraphicQuality.HighQuality, false);
+            if (isDefaultQuality) repairGraphicsQuality(GraphicQuality.HighQuality, false);
             var drawLevelElement = WorkMode != WorkModes.Walls || room.CurrentFace is WallFace;
             DrawCurrentLevelRoomResizingArea(room, drawLevelElement);
-            if (isDefaultQuality) SetQuality(GraphicQuality.Default, useSystemQuality);
+            if (isDefaultQuality) repairGraphicsQuality(GraphicQuality.Default, useSystemQuality);
             var selectedGroupList = new List<GroupObject>();
             var selectedElements = new List<RoomElement>();
             if (viewRoomObjectsToolBehavMode)
@@ -786,7 +786,7 @@ namespace Priteza.Framework.UI.Graphics
                     DrawFace(room.CurrentFace, cloneShape);
                 }
 
-                FaceHighlightPen.Width = GetTransformedLineThick();
+                FaceHighlightPen.Width = HighlightWallFacePenWidth;
                 if (room.CurrentFace is WallFace)
                 {
                     if (Get.CurrentMuralFace != null && WorkMode != WorkModes.Walls)
@@ -804,7 +804,7 @@ namespace Priteza.Framework.UI.Graphics
                     // mural shape.
                     var mural = room.CurrentWallFace.Construction as IAperturable;
                     if (mural != null && !(room.CurrentWallFace.Surface is CurvedSurface))
-                        DrawSubtractingShapes(mural, room.CurrentWallFace.Shape, FaceHighlightPen);
+                        DrawApertureHoles(mural, room.CurrentWallFace.Shape, FaceHighlightPen);
                     else DrawShape(room.CurrentWallFace.Shape, FaceHighlightPen, null);
                     HighlightSlaveFaces(FaceHighlightPen, room.CurrentFace);
                 }
@@ -814,10 +814,10 @@ namespace Priteza.Framework.UI.Graphics
         public void DrawFace(ConstructionFace face, GeneralPath shape)
         {
             var aperturable = face.Construction as IAperturable;
-            FaceHighlightPen.Width = GetTransformedLineThick();
+            FaceHighlightPen.Width = HighlightWallFacePenWidth;
             if (aperturable != null && !(face.Surface is CurvedSurface))
             {
-                DrawSubtractingShapes(aperturable, shape, FaceHighlightPen);
+                DrawApertureHoles(aperturable, shape, FaceHighlightPen);
                 return;
             }
 
@@ -834,11 +834,11 @@ namespace Priteza.Framework.UI.Graphics
                 }
                 else if (element.Group != null)
                 {
-                    DrawSelectedGroup(GetSelectableGroup(element.Group), selectedGroupList, isSingleElementSelected);
+                    DrawSelectedGroup(GroupObject.GetRootGroup(element.Group), selectedGroupList, isSingleElementSelected);
                 }
                 else if (element is Impact impact)
                 {
-                    DrawCornersForImpact(impact, SelectedObjectColor);
+                    HighlightImpact(impact, SelectedObjectColor);
                 }
                 else if (element.Connector is FreeObjectConnector)
                 {
@@ -859,7 +859,7 @@ namespace Priteza.Framework.UI.Graphics
 
         private void DrawSelectedGroup(GroupObject selectedGroup, List<GroupObject> selectedGroupList, bool isSingleElementSelected)
         {
-            if (!NeedProcessGroupForDrawing(selectedGroup, selectedGroupList, isSingleElementSelected))
+            if (!NeedDrawElementForGroupSelection(selectedGroup, selectedGroupList, isSingleElementSelected))
                 return;
             DrawCorners(selectedGroup.Shape.GetBounds(), selectedGroup.GetMatrix2D(), SelectedGroupColor);
             selectedGroupList.Add(selectedGroup);
@@ -898,12 +898,12 @@ namespace Priteza.Framework.UI.Graphics
 
         void DrawRegions(Surface surface)
         {
-            if (!TileBorderLinesExist())
+            if (!ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TechnicalDevices))
                 return;
             using var outLinePen = new Pen(OutputMode ? Color.Black : TileBorderColor);
             foreach (TechnicalRegion subRegion in surface.MainRegion.TechnicalRegions)
             {
-                DrawTechnicalRegion(outLinePen, subRegion.TechnicalType, subRegion.Area);
+                FillTechnicalRegion(outLinePen, subRegion.TechnicalType, subRegion.Area);
                 if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.WallBackSide))
                 {
                     DrawWallBackSideShape(subRegion.Area);
@@ -923,7 +923,7 @@ namespace Priteza.Framework.UI.Graphics
                             foreach (TechnicalRegion subRegion in technicalRegions)
                             {
                                 var newArea = ((PlaneSurface)surface).Plane.Project2(subRegion.Area, groupSurface);
-                                DrawTechnicalRegion(outLinePen, subRegion.TechnicalType, newArea);
+                                FillTechnicalRegion(outLinePen, subRegion.TechnicalType, newArea);
                                 if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.WallBackSide))
                                 {
                                     DrawWallBackSideShape(newArea);
@@ -1059,7 +1059,7 @@ namespace Priteza.Framework.UI.Graphics
                 highlight1Size = wall.Level.Walls.Selected.Contains(otherWall);
             }
 
-            return AngleDrawer.Instance.DrawLastFaceLineAngle(this, face2, face1, new AffineTransform(), otherWall == null, GetDefaultEmbinFontSize(), highlight1Size, parallelState);
+            return Priteza.Framework.UI.Tools.Transform.LightFaceDimensionHelper.DrawLastFaceLineAngle(this, face2, face1, new AffineTransform(), otherWall == null, GetDefaultEmbinFontSize(), highlight1Size, parallelState);
         }
 
         protected List<WallPropertyShape> DrawWallWidth(Wall wall, bool drawResizingArrows)
@@ -1278,7 +1278,7 @@ namespace Priteza.Framework.UI.Graphics
             var face2 = new LightFace(new Line2D(wallForWidth.StartPoint, wallForWidth.EndPoint));
             var transform = new AffineTransform();
 
-            var result = AngleDrawer.Instance.GetFaceLineAngleShape(this, face2, face1, transform, otherWall == null);
+            var result = Priteza.Framework.UI.Tools.Transform.LightFaceDimensionHelper.GetLastFaceLineAngleShape(this, face2, face1, transform, otherWall == null);
             if (result == null) return null;
             return new WallPropertyShape(result, WallPropertyShapeType.AngleShape);
         }
@@ -1381,8 +1381,8 @@ namespace Priteza.Framework.UI.Graphics
             // The offset d places the cross's end points on the circle inscribed in the bounds:
             // for a width w it is w/2·(1−1/√2), which is about 0.146·w.
             var d = bounds2D.Width / 2 * (1 - 1 / Math.Sqrt(2));
-            DrawSocketLine(pen, bounds2D.MinX + d, bounds2D.MinY + d, bounds2D.MaxX - d, bounds2D.MaxY - d);
-            DrawSocketLine(pen, bounds2D.MaxX - d, bounds2D.MinY + d, bounds2D.MinX + d, bounds2D.MaxY - d);
+            DrawLine(pen, new Point2D(bounds2D.MinX + d, bounds2D.MinY + d), new Point2D(bounds2D.MaxX - d, bounds2D.MaxY - d));
+            DrawLine(pen, new Point2D(bounds2D.MaxX - d, bounds2D.MinY + d), new Point2D(bounds2D.MinX + d, bounds2D.MaxY - d));
             pen.Dispose();
         }
 
@@ -1492,7 +1492,7 @@ namespace Priteza.Framework.UI.Graphics
                     var lineStyle = mural.BuildingMaterial.CoveringLayerProperties.LineStyle;
 
                     using var pen2 = new Pen(mural.BuildingMaterial.CoveringLayerProperties.LineColor);
-                    SetPenStyle(lineStyle, pen2);
+                    SetPenStyle(pen2, lineStyle);
                     // Each face's covering strip uses its previous and next faces, wrapping
                     // around. With fewer than 3 faces the first face has no previous face.
                     var previousFace = mural.Faces.Count >= 3 ? mural.Faces[mural.Faces.Count - 1] : null;
@@ -1509,7 +1509,7 @@ namespace Priteza.Framework.UI.Graphics
                 return;
             }
 
-            if (mural.Group is ShowerDrainGroup || IsDrawnAsHidden(mural, isHidden))
+            if (mural.Group is ShowerDrainGroup || IsDraggingHiddenObject(mural, isHidden))
             {
                 DrawShape(shape, Pens.Gray, null);
                 return;
@@ -1762,7 +1762,7 @@ namespace Priteza.Framework.UI.Graphics
                 penColor = Color.FromArgb(60, SelectedObjectColor);
             }
 
-            var pen = LineDrawingHelper.Instance.GetPen(roofDormer.RoofBevel?.Wall?.BuildingMaterial?.ContourLineType ?? LineThickness.Light, this, color, isShadowing);
+            var pen = LineDrawingHelper.Instance.GetPen(roofDormer.RoofBevel?.Wall?.BuildingMaterial?.ContourLineType ?? LineThickness.Normal, this, color, isShadowing);
             var brush = new SolidBrush(penColor);
             DrawShape(availableShapeOnGround, pen, brush);
             pen.Dispose();
@@ -1792,7 +1792,7 @@ namespace Priteza.Framework.UI.Graphics
                 penColor = Color.FromArgb(60, SelectedObjectColor);
             }
 
-            var pen = LineDrawingHelper.Instance.GetPen(wall?.BuildingMaterial?.ContourLineType ?? LineThickness.Light, this, color, isShadowing);
+            var pen = LineDrawingHelper.Instance.GetPen(wall?.BuildingMaterial?.ContourLineType ?? LineThickness.Normal, this, color, isShadowing);
             var brush = new SolidBrush(penColor);
             DrawShape(availableShapeOnGround, pen, brush);
             DrawRoofBevelProjectionLine(wall);
@@ -1827,7 +1827,7 @@ namespace Priteza.Framework.UI.Graphics
             // the bevel footprint.
             wall.RoofBevel.GetShapeOnGround().GetBounds().IntersectWithLine(extendedLine, out p1, out p2);
             var smoothingMode = Graphics.SmoothingMode;
-            if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == VisualizationQualities.TakeCloser)
+            if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == GraphicQuality.HighQuality)
             {
                 Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             }
@@ -1855,7 +1855,7 @@ namespace Priteza.Framework.UI.Graphics
             var transformedLine = new Line2D(p1, p2);
             bevelShape.GetBounds().IntersectWithLine(transformedLine, out p1, out p2);
             var smoothingMode = Graphics.SmoothingMode;
-            if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == VisualizationQualities.TakeCloser)
+            if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == GraphicQuality.HighQuality)
             {
                 Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             }
@@ -2053,7 +2053,7 @@ namespace Priteza.Framework.UI.Graphics
             var smoothingMode = Graphics.SmoothingMode;
             using var pen = new Pen(SelectedObjectColor, 2);
             Graphics.SmoothingMode = SmoothingMode.HighQuality;
-            DrawSocketLine(pen, point1.X, point1.Y, point2.X, point2.Y);
+            DrawLine(pen, new Point2D(point1.X, point1.Y), new Point2D(point2.X, point2.Y));
             Graphics.SmoothingMode = smoothingMode;
         }
 
@@ -2083,7 +2083,7 @@ namespace Priteza.Framework.UI.Graphics
             DrawLine(Pens.Gray, semiSphereCenter, semiSphereCenter + semiSphereRadius * northDirection);
             var rhs = northDirection.Rotate((sun.Azimuth * Math.PI) / 180);
             DrawLine(Pens.Gray, semiSphereCenter, semiSphereCenter + semiSphereRadius * rhs);
-            AngleDrawer.Instance.DrawAngle(this, Pens.Gray, Brushes.Gray, Math.Round(sun.Azimuth), semiSphereCenter, northDirection, rhs, 100);
+            Priteza.Framework.UI.Tools.Transform.LightFaceDimensionHelper.DrawAngle(this, Pens.Gray, Brushes.Gray, Math.Round(sun.Azimuth), semiSphereCenter, northDirection, rhs, 100);
             if (highlighted)
             {
                 var bounds2D = SunUtils.GetSunIconBounds();
@@ -2347,8 +2347,8 @@ namespace Priteza.Framework.UI.Graphics
 
         void HighlightCurrentWallFace(ConstructionFace wallFace)
         {
-            HighlightFacePen.Width = GetTransformedLineThick();
-            HighlightFace(HighlightFacePen, wallFace);
+            HighlightWallFacePen.Width = HighlightWallFacePenWidth;
+            HighlightFace(HighlightWallFacePen, wallFace);
         }
 
         void HighlightFace(Pen pen, ConstructionFace face)
@@ -2365,7 +2365,7 @@ namespace Priteza.Framework.UI.Graphics
             var iAperturable = face.Construction as IAperturable;
             if (iAperturable != null && !(face.Surface is CurvedSurface))
             {
-                DrawSubtractingShapes(iAperturable, (Shape)shape, pen);
+                DrawApertureHoles(iAperturable, (Shape)shape, pen);
                 return;
             }
             DrawShape((Shape)shape, pen, null);
@@ -2441,7 +2441,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 var pointArray = new PointF[1];
                 pointArray[0] = new PointF((float)rectangle2D.X, (float)rectangle2D.Y);
-                WorldToScreenMatrix.TransformPoints(pointArray);
+                Matrix.TransformPoints(pointArray);
                 // Moves the world origin so the region's top-left corner lands on bitmap pixel
                 // (0,0). The value is truncated to whole pixels, the same as the blit position
                 // below.
@@ -2487,7 +2487,7 @@ namespace Priteza.Framework.UI.Graphics
                 Graphics = graphics1;
                 var pointArray = new PointF[1];
                 pointArray[0] = new PointF((float)rectangle2D.X, (float)rectangle2D.Y);
-                WorldToScreenMatrix.TransformPoints(pointArray);
+                Matrix.TransformPoints(pointArray);
                 Graphics.DrawImage(bitmap, new Rectangle(new Point((int)pointArray[0].X, (int)pointArray[0].Y),
                     new Size((int)(rectangle2D.Width * Scale), (int)(rectangle2D.Height * Scale))));
             }
@@ -2518,7 +2518,7 @@ namespace Priteza.Framework.UI.Graphics
                     {
                         parentMatrix = surface.Construction.GetMatrix2D();
                     }
-                    DrawNegativeTilePattern((TiledRegion)subregion, parentMatrix, Inverted, false, false, surfacePlane, surface);
+                    DrawTileRegions((TiledRegion)subregion, parentMatrix, Inverted, false, false, surfacePlane, surface);
                 }
                 else if (drawTiles)
                 {
@@ -2533,7 +2533,7 @@ namespace Priteza.Framework.UI.Graphics
                         {
                             t = surface.Construction.GetMatrix2D();
                         }
-                        DrawNegativeTilePattern(currentTiledRegion, t, Inverted, false, true, surfacePlane, surface);
+                        DrawTileRegions(currentTiledRegion, t, Inverted, false, true, surfacePlane, surface);
                     }
                     else
                     {
@@ -2544,9 +2544,9 @@ namespace Priteza.Framework.UI.Graphics
                             if (drawSegmentFill | drawSegmentBorder)
                             {
                                 var cutPart = tileRegion.GetCutPart();
-                                color = GetBorderColorForFaceRegion(cutPart);
+                                color = GetTileCutPartBorderColorFromDB(cutPart);
                                 if (drawSegmentFill)
-                                    color2 = GetFillColorForFaceRegion(cutPart);
+                                    color2 = GetTileCutPartFillColorFromDB(cutPart);
                             }
 
                             var seperatorLineArea = tileRegion.Area;
@@ -2600,7 +2600,7 @@ namespace Priteza.Framework.UI.Graphics
                     TexturedRegion texturedRegion = (TexturedRegion)subregion;
                     if (texturedRegion.Material.HasTexture)
                     {
-                        Brush brush = CreateTextureBrush(texturedRegion, new AffineTransform(), Inverted, false, WorldToScreenMatrix);
+                        Brush brush = CreateTexturedRegionBrush(texturedRegion, new AffineTransform(), Inverted, false, Matrix);
                         // When no texture brush can be built, the region outline and its back-side
                         // shape are skipped as well.
                         if (brush == null) return;
@@ -2615,6 +2615,18 @@ namespace Priteza.Framework.UI.Graphics
                 {
                     DrawWallBackSideShape(area);
                 }
+            }
+        }
+
+        /// <summary>
+        /// Draws the outline of a region that lies on the back side of a wall as a dashed line,
+        /// the way hidden edges are shown.
+        /// </summary>
+        private void DrawWallBackSideShape(Shape area)
+        {
+            using (var pen = new Pen(TileBorderColor))
+            {
+                DrawDashedShape(area, pen);
             }
         }
 

@@ -41,7 +41,7 @@ namespace Priteza.Framework.UI.Graphics
         {
             if (construction.BuildingMaterial == null)
             {
-                return GetPen(LineThickness.Line0_35, graphics, color);
+                return GetPen(LineThickness.Normal, graphics, color);
             }
             return GetPen(construction.BuildingMaterial.ContourLineType, graphics, color);
         }
@@ -69,21 +69,21 @@ namespace Priteza.Framework.UI.Graphics
 
             switch (thickness)
             {
-                case LineThickness.Line0_50: // 0.5
+                case LineThickness.Thick: // 0.5
                     // At zooms of 0.2/15 (about 0.0133) or below, each width steps up one class so
                     // thin lines stay visible.
                     lineThickness = zoom > (0.2f/15.0f) ? 0.5f : 1.0f;
                     break;
 
-                case LineThickness.Line0_35: // 0.35
+                case LineThickness.Normal: // 0.35
                     lineThickness = zoom > (0.2f/15.0f) ? 0.35f : 0.5f;
                     break;
 
-                case LineThickness.Line0_25: // 0.25
+                case LineThickness.Thin: // 0.25
                     lineThickness = zoom > (0.2f / 15.0f) ? 0.25f : 0.35f;
                     break;
 
-                case LineThickness.Line0_15: // 0.15
+                case LineThickness.Slim: // 0.15
                     lineThickness = zoom > (0.2f / 15.0f) ? 0.15f : 0.25f;
                     break;
             }
@@ -127,11 +127,11 @@ namespace Priteza.Framework.UI.Graphics
                 var roofBevel = ((RoofBevel) owner);
                 // A roof bevel takes its wall's contour width, falling back to 0.5 mm when the
                 // wall has no material.
-                var thickness = (roofBevel.Wall as Construction)?.BuildingMaterial?.ContourLineType ?? LineThickness.Line0_50;
+                var thickness = (roofBevel.Wall as Construction)?.BuildingMaterial?.ContourLineType ?? LineThickness.Thick;
                 return GetPen(thickness, graphics, color);
             }
 
-            return GetPen(LineThickness.Line0_35, graphics, color);
+            return GetPen(LineThickness.Normal, graphics, color);
         }
 
         public LineThickness GetDefaultMuralLineType()
@@ -146,7 +146,7 @@ namespace Priteza.Framework.UI.Graphics
 
         public LineThickness GetDefaultApertureLineType()
         {
-            return LineThickness.Line0_35;
+            return LineThickness.Normal;
         }
     }
 }

@@ -60,6 +60,8 @@ namespace Priteza.Framework.UI.Graphics
 		private Color HiddenBorderColor = Color.FromArgb(100, Color.Gray);
 		private readonly Lazy<Pen> _tileRegionOutlinePen = new Lazy<Pen>(() => new Pen(Color.Transparent));
 		private readonly Lazy<SolidBrush> _tileRegionFillBrush = new Lazy<SolidBrush>(() => new SolidBrush(Color.Transparent));
+		private static readonly Lazy<Pen> tileCutPen = new Lazy<Pen>(() => new Pen(Color.DarkGreen));
+		private readonly Lazy<Pen> decorationTilePen = new Lazy<Pen>(() => new Pen(Color.Blue));
 
 		#endregion
 
@@ -140,10 +142,10 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				// The brush copies the matrix when it is assigned, so disposing the matrix right
 				// after the assignment leaves the brush transform intact.
-				using (var matrix = CreateTextureMatrix(_canvasMatrix, rivMatrix, tiledRegion, tileRegion, isInverted, info.ImageWidth, info.ImageHeight))
+				using (var matrix = CreateTextureMatrix(Matrix, rivMatrix, tiledRegion, tileRegion, isInverted, info.ImageWidth, info.ImageHeight))
 					info.TextureBrush.Transform = matrix;
 			}
-			brush = info.TextureBrush ?? info.DiffuseBrush;
+			brush = (Brush)info.TextureBrush ?? info.DiffuseBrush;
 
 			DrawShape(tileRegionArea, null, brush);
 		}	
@@ -213,14 +215,14 @@ namespace Priteza.Framework.UI.Graphics
 			// are put back afterwards, so later drawing is not affected.
 			var currentQuality = Quality;
 			if (currentQuality != GraphicQuality.Default)
-				SetQuality(GraphicQuality.Default, false);
+				repairGraphicsQuality(GraphicQuality.Default, false);
 
 			// Ispuna
 			DrawShape(tileRegionArea, fillTileRegion ? _tileRegionOutlinePen.Value : null, isInverted ? _tileRegionFillBrush.Value : null);
 
 			// Vraca quality
 			if (currentQuality != GraphicQuality.Default)
-				SetQuality(currentQuality, qualitySetting);
+				repairGraphicsQuality(currentQuality, qualitySetting);
 		}
 
 		/// <summary>
@@ -232,11 +234,11 @@ namespace Priteza.Framework.UI.Graphics
 		{
 			switch (cutPart)
 			{
-				case TileCutPart.Large:
+				case TileCutPart.Green:
 					return ColorSchema.TileCutPartLargeBorderColor;
-				case TileCutPart.Medium:
+				case TileCutPart.Yellow:
 					return ColorSchema.TileCutPartMediumBorderColor;
-				case TileCutPart.Small:
+				case TileCutPart.Red:
 					return ColorSchema.TileCutPartSmallBorderColor;
 				default:
 					return Color.Empty;
@@ -252,11 +254,11 @@ namespace Priteza.Framework.UI.Graphics
 		{
 			switch (cutPart)
 			{
-				case TileCutPart.Large:
+				case TileCutPart.Green:
 					return ColorSchema.TileCutPartLargeFillColor;
-				case TileCutPart.Medium:
+				case TileCutPart.Yellow:
 					return ColorSchema.TileCutPartMediumFillColor;
-				case TileCutPart.Small:
+				case TileCutPart.Red:
 					return ColorSchema.TileCutPartSmallFillColor;
 				default:
 					return Color.Empty;
@@ -320,7 +322,7 @@ namespace Priteza.Framework.UI.Graphics
 								continue;
 
 							var tileRegionArea = tileRegion.Area.CreateTransformedArea(rivMatrix);
-							tileRegionArea.Transform(new AffineTransform(_canvasMatrix));
+							tileRegionArea.Transform(new AffineTransform(Matrix));
 							var bounds = tileRegionArea.GetBounds();
 							var width = bounds.Width;
 							var height = bounds.Height;
@@ -377,7 +379,7 @@ namespace Priteza.Framework.UI.Graphics
 				if (tileRegion.Area.Contains(startingPoint))
 				{
 					var tileRegionArea = tileRegion.Area.CreateTransformedArea(rivMatrix);
-					tileRegionArea.Transform(new AffineTransform(_canvasMatrix));
+					tileRegionArea.Transform(new AffineTransform(Matrix));
 
 					using (var format = new StringFormat { Alignment = StringAlignment.Center, LineAlignment = StringAlignment.Center })
 					{
@@ -489,7 +491,7 @@ namespace Priteza.Framework.UI.Graphics
 								new PointF((float) sp.X, (float) sp.Y)
 							};
 
-					_canvasMatrix.TransformPoints(point);
+					Matrix.TransformPoints(point);
 
 					// The radius is in model units. It is converted to canvas pixels with Scale /
 					// InnerScale after the point has been mapped by the canvas matrix.
@@ -500,7 +502,7 @@ namespace Priteza.Framework.UI.Graphics
 					var currentSmoothingMode = Graphics.SmoothingMode;
 					// Anti-aliasing is turned on only at the default visualization quality. The
 					// caller's smoothing mode is always restored.
-					if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == DrawingQualityTypes.Default)
+					if (Get.PritezaSettings.CurrentUserSettings.VisualizationQuality == GraphicQuality.Default)
 					{
 						// Omogucava anti aliasing u standardnom modu, tj. u no preview modu
 						Graphics.SmoothingMode = SmoothingMode.AntiAlias;
@@ -529,13 +531,13 @@ namespace Priteza.Framework.UI.Graphics
 			var tileArea = tileRegion.Tile.OriginalWidth * tileRegion.Tile.OriginalHeight;
 
 			if (Math.Abs(tileArea - regionArea) < 1)
-				xfG5pZxfG5pZ.Value.Color = Color.DarkGreen;
+				tileCutPen.Value.Color = Color.DarkGreen;
 			else if (Math.Abs(tileArea - regionArea) <= tileArea / 2.0)
-				xfG5pZxfG5pZ.Value.Color = Color.DarkOrange;
+				tileCutPen.Value.Color = Color.DarkOrange;
 			else if (Math.Abs(tileArea - regionArea) > tileArea / 2.0)
-				xfG5pZxfG5pZ.Value.Color = Color.FromArgb(200, 0, 0);
+				tileCutPen.Value.Color = Color.FromArgb(200, 0, 0);
 
-			return xfG5pZxfG5pZ.Value;
+			return tileCutPen.Value;
 		}
 
 		private void DrawDecorationTiles(TiledRegion tRegion, AffineTransform rivMatrix)
@@ -551,7 +553,7 @@ namespace Priteza.Framework.UI.Graphics
 				{
 					var decorationArea = decorationTile.TileRegion.Area.CreateTransformedArea(rivMatrix);
 					if (tRegion.Area.Intersects(decorationTile.TileRegion.Area.GetBounds()))
-						DrawShape(decorationArea, dgz.Value);
+						DrawShape(decorationArea, decorationTilePen.Value);
 				}
 			}
 		}
@@ -634,7 +636,7 @@ namespace Priteza.Framework.UI.Graphics
 
 			// Hidden or linked sanitary objects, and navigation mode, draw only a gray outline and
 			// go no further.
-			if (DrawHiddenOrLinkedSaniRoomObjects(roomObject, hidden) || NavigationMode)
+			if (IsDraggingHiddenObject(roomObject, hidden) || NavigationMode)
 			{
 				// Low quality
 				DrawShape(shapeOnGround, Pens.Gray);
@@ -714,7 +716,7 @@ namespace Priteza.Framework.UI.Graphics
 				// afterwards.
 				var currentQuality = Quality == GraphicQuality.Default;
 				if (currentQuality)
-					SetQuality(GraphicQuality.HighQuality, false);
+					repairGraphicsQuality(GraphicQuality.HighQuality, false);
 
 				var roomObjectColor1 = roomObject.Hidden ? ColorSchema.HiddenRoomElementPenColor : RoomObjectColor;
 				if (shadow)
@@ -744,7 +746,7 @@ namespace Priteza.Framework.UI.Graphics
 				}
 
 				if (currentQuality)
-					SetQuality(GraphicQuality.Default, tempQuality);
+					repairGraphicsQuality(GraphicQuality.Default, tempQuality);
 			}
 		}
 
@@ -776,19 +778,19 @@ namespace Priteza.Framework.UI.Graphics
 			if (NotPrintingType(roomObject) == false)
 				return;
 
-			if (!ActiveDrawingLayers.IsVisibleRoomObjectType(roomObject.SanitaryObject?.GetObjectType(), (int) OutputType))
+			if (!ActiveDrawingLayers.IsVisibleRoomObjectType(roomObject.SanitaryObject?.GetObjectType(), (int) ViewMode))
 				return;
 
 			var text = GetSaniText(roomObject);	// ID ili udaljenost unutar regala
 
 			if (roomObject.Connector is FreeObjectConnector)
 			{
-				DrawText(text, roomObject.GetShapeOnGround(), AffineTransform.Empty);
+				DrawIndex(text, roomObject.GetShapeOnGround(), AffineTransform.Empty);
 				return;
 			}
 
 			var matrix = roomObject.GetMatrix2D();
-			DrawText(text, roomObject.Shape, matrix);
+			DrawIndex(text, roomObject.Shape, matrix);
 		}
 
 		/// <summary>
@@ -805,10 +807,10 @@ namespace Priteza.Framework.UI.Graphics
 			if (roomObject.SanitaryObject.DatabaseType != SanitaryDatabaseTypes.Equipment)
 				return text;
 
-			if (dhb == null || dhb.Count == 0)
+			if (roomObjectCollections == null || roomObjectCollections.Count == 0)
 				return text;
 
-			foreach (var ls in dhb)
+			foreach (var ls in roomObjectCollections)
 			{
 				var linkedSaniObjects = ls.Item2;
 

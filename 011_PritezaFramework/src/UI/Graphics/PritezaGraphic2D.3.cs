@@ -38,7 +38,7 @@ namespace Priteza.Framework.UI.Graphics
             // handled separately when it is not in a group.
             if (r.Group != null)
             {
-                rootElement = GetTopElement(r.Group);
+                rootElement = Priteza.Datamodel.Architect.GroupObjects.GroupObject.GetRootGroup(r.Group);
             }
             else if (r is Impact impact)
             {
@@ -118,7 +118,7 @@ namespace Priteza.Framework.UI.Graphics
             }
 
             using (Font font = new Font(Get.PritezaSettings.CurrentUserSettings.OutputIndexFontName, 
-                (float)fontSize, LabelFont.Style))
+                (float)fontSize, DefaultLabelFont.Style))
             {
                 var point = new PointF((float)p.X, (float)p.Y);
                 SizeF sz;
@@ -279,7 +279,7 @@ namespace Priteza.Framework.UI.Graphics
             SmoothingMode oldSmooth = Graphics.SmoothingMode;
             Graphics.SmoothingMode = SmoothingMode.AntiAlias;
 
-            using (Pen pen = GetDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+            using (Pen pen = CreateDimensionPen(dimension, isCurrent | isSelected, isHighlight))
             {
                 if (ss != null)
                 {
@@ -324,11 +324,11 @@ namespace Priteza.Framework.UI.Graphics
                 angle = angle - 180;
             }
 
-            float fs = GetDimensionFontSize(dimension.FontData.Size, true);
+            float fs = ConvertFontSizeToMm(dimension.FontData.Size, true);
 
             using (Font font = new Font(dimension.FontData.Name, fs, GraphicsUnit.Millimeter))
             {
-                using (var brush = GetDimensionTextBrush(dimension, isCurrent | isSelected, isHighlight))
+                using (var brush = GetBrush(dimension, isCurrent | isSelected, isHighlight))
                 {
                     var str = (dimension.Grout.GroutProduct == null ? string.Empty : (dimension.Grout.GroutProduct.Brand.Name + "\r\n"))
                         + dimension.Grout.OrderNnumber;
@@ -358,8 +358,8 @@ namespace Priteza.Framework.UI.Graphics
             Point2D size = dimension.EndPoint;
             double textHeight = dimension.FontData.Size;
 
-            string v1 = GetMeasure(dimension.Value1);
-            string v2 = GetMeasure(dimension.Value2);
+            string v1 = Convert(dimension.Value1);
+            string v2 = Convert(dimension.Value2);
 
             const double thickness = 0.254;
             var uScale = BaseDraftElementTool.Scale;
@@ -380,7 +380,7 @@ namespace Priteza.Framework.UI.Graphics
             Rectangle2D textBackShape = new Rectangle2D(x, y, textWidth, textHeight2);
             Segment2D ss = GetLeaderSegment(dimension, textWidth, textHeight2);
 
-            using (Pen sizePen = GetDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+            using (Pen sizePen = CreateDimensionPen(dimension, isCurrent | isSelected, isHighlight))
             {
                 if (ss != null)
                 {
@@ -410,7 +410,7 @@ namespace Priteza.Framework.UI.Graphics
                     DrawLine(sizePen, ss.P1, ss.P2);
                 }
 
-                DrawLineBetween(sizePen, x, y + textHeight2 / 2, x + textWidth, y + textHeight2 / 2);
+                DrawLine(sizePen, new Point2D(x, y + textHeight2 / 2), new Point2D(x + textWidth, y + textHeight2 / 2));
             }
 
             // A highlighted size dimension draws only its box and leader, with no values.
@@ -432,9 +432,9 @@ namespace Priteza.Framework.UI.Graphics
                 angle = angle - 180;
             }
 
-            using (Brush brush = GetDimensionTextBrush(dimension, isCurrent | isSelected, isHighlight))
+            using (Brush brush = GetBrush(dimension, isCurrent | isSelected, isHighlight))
             {
-                DrawRotatedLabel(this, dimension.FontData.Size, dimension.FontData.Name, brush, new Point2D(x + textWidth / 2, y + textHeight2 / 2), -Vector2D.OrtY, 1, v1, v2, true, angle, false);
+                DrawDimensionTextInternal(this, dimension.FontData.Size, dimension.FontData.Name, brush, new Point2D(x + textWidth / 2, y + textHeight2 / 2), -Vector2D.OrtY, 1, v1, v2, true, angle, false);
             }
         }
 
@@ -467,7 +467,7 @@ namespace Priteza.Framework.UI.Graphics
             // edge.
             foreach (var item in textShape)
             {
-                if (linearSegment.CrossedWith(item, ref crossPoint))
+                if (linearSegment.CrossedWith(item, out crossPoint))
                 {
                     return new Segment2D(dimension.StartPoint, crossPoint);
                 }
@@ -511,8 +511,8 @@ namespace Priteza.Framework.UI.Graphics
             var b = CreateBackgroundBrush(isCurrent, isSelected, isHighlight);
            
             using (var secondarylight = new Pen(Color.FromArgb(255, 186, 186, 186)))
-            using (var vsecondary = GetExtensionLinePen(dimension, isCurrent | isSelected, isHighlight))
-            using (var secondary = GetDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+            using (var vsecondary = GetPen(dimension, isCurrent | isSelected, isHighlight))
+            using (var secondary = CreateDimensionPen(dimension, isCurrent | isSelected, isHighlight))
             {
                 if (b != null)
                 {
@@ -522,7 +522,7 @@ namespace Priteza.Framework.UI.Graphics
                 }
 
 
-                using (var primary = GetPrimaryDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+                using (var primary = GetMainPen(dimension, isCurrent | isSelected, isHighlight))
                 {
                     DrawLine(primary, localStartPoint, localEndPoint);
                 }
@@ -572,8 +572,8 @@ namespace Priteza.Framework.UI.Graphics
                     if (OutputMode && isCurrent && !PrintPreviewMode)
                     {
                         double cr = 5 / (Scale * InnerScale);
-                        DrawEllipse(new Ellipse2D(localStartPoint1, cr).GetBounds2D(), pen, null);
-                        DrawEllipse(new Ellipse2D(localEndPoint1, cr).GetBounds2D(), pen, null);
+                        DrawEllipse(new Ellipse2D(localStartPoint1, cr).GetBounds(), pen, null);
+                        DrawEllipse(new Ellipse2D(localEndPoint1, cr).GetBounds(), pen, null);
                     }
 
                     // Нарисуем "собачьи лапки" котангенциальных размеров.
@@ -598,21 +598,21 @@ namespace Priteza.Framework.UI.Graphics
                             if (OutputMode && isCurrent && !PrintPreviewMode)
                             {
                                 double cr = 5 / (Scale * InnerScale);
-                                DrawEllipse(new Ellipse2D(p, cr).GetBounds2D(), pen, null);
+                                DrawEllipse(new Ellipse2D(p, cr).GetBounds(), pen, null);
                             }
                         }
                     }
                 }
 
-                using (var primary = GetPrimaryDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+                using (var primary = GetMainPen(dimension, isCurrent | isSelected, isHighlight))
                 {
                     if (cdim != null)
                     {
-                        DrawChainDimensionLines(cdim, primary, secondary);
+                        DrawChain(cdim, primary, secondary);
                     }
                     else
                     {
-                        DrawDimensionLines(dimension, primary, secondary);
+                        DrawDimension(dimension, primary, secondary);
                     }
                 }
 
@@ -649,9 +649,9 @@ namespace Priteza.Framework.UI.Graphics
 
                         bool selected = isCurrent && (cdim.SelectedElementIndex == i);
 
-                        using (Brush brush = GetDimensionTextBrush(dimension, isCurrent | isSelected, isHighlight))
+                        using (Brush brush = GetBrush(dimension, isCurrent | isSelected, isHighlight))
                         {
-                            DrawLabel(dimension, brush, dir, point, GetChainElementText(cdim, i, p0.Distance(p1)), chainElement.SecondLineText, scaleLabel, angle, selected);
+                            DrawLabel(dimension, brush, dir, point, GetChainText(cdim, i, p0.Distance(p1)), chainElement.SecondLineText, scaleLabel, angle, selected);
                         }
 
                         p0 = p1;
@@ -667,7 +667,7 @@ namespace Priteza.Framework.UI.Graphics
                         dir *= 1.4;
                     }
 
-                    using (Brush brush = GetDimensionTextBrush(dimension, isCurrent | isSelected, isHighlight))
+                    using (Brush brush = GetBrush(dimension, isCurrent | isSelected, isHighlight))
                     {
                         string text2 = dimension is SimpleDimension ? ((SimpleDimension)dimension).SecondLineText : string.Empty;
                         DrawLabel(dimension, brush, dir, point, GetDimensionText(dimension), text2, scaleLabel, angle);
@@ -727,7 +727,7 @@ namespace Priteza.Framework.UI.Graphics
             // direction and the label position.
             double r = c.Distance(p1);
 
-            using (Pen pen = GetDimensionPen(dimension, isCurrent | isSelected, isHighlight))
+            using (Pen pen = CreateDimensionPen(dimension, isCurrent | isSelected, isHighlight))
             {
                 Vector2D u = new Vector2D(c, pm);
                 u.Normalize();
@@ -754,7 +754,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 DrawLine(pen, c, pm);
 
-                double triangleSize = ArrowSize;
+                double triangleSize = DimensionOffset;
                 double triangleHalfSize = triangleSize * 0.5;
                 Vector2D v = u;
                 double triangleSizeNormal = triangleSize * 2.5;
@@ -841,7 +841,7 @@ namespace Priteza.Framework.UI.Graphics
 
                 // viewAngle is subtracted again here because it only took part in the upright
                 // decision; the rotation that is finally applied excludes it.
-                DrawRotatedLabel(g, dimensionFontSize, dimensionFontName, brush, p, nr, dir, text, secondLineText, scaleLabel, angle - viewAngle, selected);
+                DrawDimensionTextInternal(g, dimensionFontSize, dimensionFontName, brush, p, nr, dir, text, secondLineText, scaleLabel, angle - viewAngle, selected);
             }
 
         }

@@ -22,7 +22,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Details.Common;
-using Get = Priteza.Framework.SkinManager.Get;
+using Get = Priteza.Framework.Get;
 using Point = System.Drawing.Point;
 
 namespace Priteza.Framework.UI.Graphics
@@ -170,7 +170,7 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				// This view mode shows a plain rounded integer, while every other mode uses the
 				// Convert formatting.
-				text = dimension.AssociatedMode.ViewMode == ViewMode.Nevylevlennye_dimension_c_ywazannoi_othiskoi 
+				text = dimension.AssociatedMode.ViewMode == (int)ViewModes.Technical 
 					? Math.Round(dimension.CalculatedValue).ToString() 
 					: Convert(dimension.CalculatedValue);
 			}
@@ -186,7 +186,7 @@ namespace Priteza.Framework.UI.Graphics
 			string text = chain.GetChainElement(index).Text;
 			if (string.IsNullOrEmpty(text))
 			{
-				text = chain.AssociatedMode.ViewMode == ViewMode.Nevylevlennye_dimension_c_ywazannoi_othiskoi 
+				text = chain.AssociatedMode.ViewMode == (int)ViewModes.Technical 
 					? Math.Round(length).ToString() 
 					: Convert(length);
 			}
@@ -220,12 +220,12 @@ namespace Priteza.Framework.UI.Graphics
 		public void SetPenStyle(Pen pen, OutputLineStyle style)
 		{
 			// Line styles other than these two keep the pen's solid default.
-			if (style == OutputLineStyle.Prerivistaya)
+			if (style == OutputLineStyle.Dash)
 			{
 				pen.DashPattern = new float[] {6, 3};
 			}
 
-			if (style == OutputLineStyle.Tochechnaya)
+			if (style == OutputLineStyle.Dot)
 			{
 				pen.DashPattern = new float[] {1, 3};
 			}
@@ -285,9 +285,9 @@ namespace Priteza.Framework.UI.Graphics
 			// print-like flag.
 			using (var pen = CreateDimensionPen(knot.Dimension, true, isHighlight))
 			{
-				if (Quality == RenderMode.QualitySmoothing)
+				if (Quality == GraphicQuality.HighQuality)
 				{
-					DrawShapeSmooth(DimensionShell.GetKnotShape(knot, Scale, InnerScale, UnitScale), pen);
+					DrawShapeSmooth(DimensionShell.GetKnotShape(knot, Scale, InnerScale, UnitScale), pen, null);
 				}
 				else
 				{
@@ -605,7 +605,7 @@ namespace Priteza.Framework.UI.Graphics
 			Hatch hatch = null;
 			if (label.Hatch != Hatches.Otsytstvyet && label.Hatch != Hatches.Pys_toe_no)
 			{
-				hatch = GetHatch(label, shape, this, MatrixTransform);
+				hatch = GetHatch(label, shape, this, Matrix);
 				if (hatch != null)
 				{
 					// The scale helper is hidden during hatching and turned back on after, so the
@@ -695,24 +695,24 @@ namespace Priteza.Framework.UI.Graphics
 			switch (baseStyle)
 			{
 				case Hatches.Brikwork_nary:
-					return new HatchBrick(transform, shapeGp, g, parameters, importedScale);
+					return new HatchPatterns.DashedSolidHatch(transform, shapeGp, g, parameters, importedScale);
 				case Hatches.Concrete:
-					return new HatchConcrete(transform, shapeGp, g, parameters, importedScale);
+					return new HatchPatterns.DashedHatch(transform, shapeGp, g, parameters, importedScale);
 				case Hatches.IzolyOtsal_naa:
-					return new HatchInsulation(transform, shapeGp, g, parameters);
+					return new HatchPatterns.SolidHatch(transform, shapeGp, g, parameters);
 				case Hatches.Derevo_wtoloe:
-					return new HatchTreeOnSide(string.Empty, transform, shapeGp, g, parameters);
+					return new HatchPatterns.AlternatingHatch(string.Empty, transform, shapeGp, g, parameters);
 				case Hatches.Derevo_pereyinoe:
-					return new HatchInsulation(string.Empty, transform, shapeGp, g, parameters, 4);
+					return new HatchPatterns.SolidHatch(string.Empty, transform, shapeGp, g, parameters, 4);
 				case Hatches.Derevo_podolny_e:
-					return new HatchTreeOnSide(string.Empty, transform, shapeGp, g, parameters);
+					return new HatchPatterns.AlternatingHatch(string.Empty, transform, shapeGp, g, parameters);
 				case Hatches.Grynt:
-					return new HatchEarth(string.Empty, transform, shapeGp, g, parameters);
+					return new HatchPatterns.CrossHatch(string.Empty, transform, shapeGp, g, parameters);
 				case Hatches.Sing_le_Stu_daWall:
-					return new HatchStructureSVG(
+					return new SketchHatch(
 						FrameworkStrings.SINGLE_STUD_WALL, transform, shapeGp, g, "ConstructionMaterial\\SingleStud.png");
 				case Hatches.Double_Stu_daWall:
-					return new HatchStructureSVG(
+					return new SketchHatch(
 						FrameworkStrings.DOUBLE_LAYERED_WALL, transform, shapeGp, g, "ConstructionMaterial\\DoubleStud.png");
 				default:
 					return null;

@@ -90,7 +90,7 @@ namespace Priteza.Framework.UI.Graphics
             Vector2D connectorOrientation = orientation;
             
             //для правильного отображения размера в случае вычисления координат при ограничении длины объекта
-            if (locationType == RoomElement.UserLocationTypes.LocalCenter || element.Connector.UserOriginType == UserConnectorOriginTypes.UserPoint)
+            if (locationType == RoomElement.UserLocationTypes.LocalCenter || element.Connector.UserOriginType == UserConnectorOriginTypes.Manual)
             {
                 // When the connector has a length, the measuring base moves to the far end and the
                 // axis is reversed, so distances are measured back from that end. A NaN length
@@ -144,7 +144,7 @@ namespace Priteza.Framework.UI.Graphics
             //координату проставки
             bool truncatedElement = CheckTruncateElement(element.Connector.Length, new Vector2D(elementLocation, transPoint), orientation);
             // The along/across pair is passed as a Point2D, with X along the axis and Y across it.
-            DrawDoubleDistances(elementLocation, transPoint, new Point2D(dotProduct, distance), orientation, orientationNormal, distanceOffset, truncatedElement);
+            DrawExtendedDimensioningLines(elementLocation, transPoint, new Point2D(dotProduct, distance), orientation, orientationNormal, distanceOffset, truncatedElement);
 
             // LocalStart shows only the double dimensions and never the extra end-to-point
             // dimension.
@@ -355,7 +355,7 @@ namespace Priteza.Framework.UI.Graphics
                     if (Get.CurDraftElement != label &&
                         !Get.Document.DraftElements.Selected.Contains(label))
                     {
-                        DrawLabelStroke(HighlightRoomElementPenColor, label);
+                        DrawLabel(label, false, false, true);
                     }
                 }
                 else if (o is SimpleOutputSymbol)
@@ -364,7 +364,7 @@ namespace Priteza.Framework.UI.Graphics
                     if (Get.CurDraftElement != os &&
                         !Get.Document.DraftElements.Selected.Contains(os))
                     {
-                        DrawSymbolStroke(os, GetOutputStrokePath(os));
+                        DrawOutputSymbol(os, false, false, true);
                     }
                 }
                 else if (o is PictureOutputSymbol)
@@ -373,7 +373,7 @@ namespace Priteza.Framework.UI.Graphics
                     if (Get.CurDraftElement != os &&
                         !Get.Document.DraftElements.Selected.Contains(os))
                     {
-                        DrawSymbolStroke(os, os.Shape);
+                        using (Pen pen = new Pen(HighlightRoomElementPenColor)) DrawShape(os.Shape, pen);
                     }
                 }
                 else if (o is SegmentElevationMark)
@@ -395,7 +395,7 @@ namespace Priteza.Framework.UI.Graphics
                     //Для случая когда режим отображения этажа
                     if (o is RoomElement)
                     {
-                        DrawRoomElementHighlightForSelection((RoomElement)o);
+                        HighlightRoomElement((RoomElement)o);
                         // A room element gets its selection highlight only, and is never also
                         // treated as an object on a face.
                         continue;
@@ -879,8 +879,18 @@ namespace Priteza.Framework.UI.Graphics
             var doorAperture = aperture as DoorAperture;
             if (doorAperture != null)
             {
-                DrawApertureArcs(doorAperture, true);
+                DrawStandardApertureSegments(doorAperture, true);
             }
+        }
+
+        /// <summary>
+        /// Returns the image resized to the bounds, so a stretched texture covers the shape once.
+        /// </summary>
+        private static Image GetCorrectedTextureImage(Image image, Rectangle2D bounds)
+        {
+            int width = Math.Max(1, (int)Math.Round(bounds.Width));
+            int height = Math.Max(1, (int)Math.Round(bounds.Height));
+            return new Bitmap(image, new System.Drawing.Size(width, height));
         }
 
         /// <summary>
@@ -899,7 +909,7 @@ namespace Priteza.Framework.UI.Graphics
 
             // An explicit matrix takes priority. Otherwise a matrix is derived from the view
             // region, and it may still be null, in which case the shape is left as is.
-            var apertureShapeGeometryMatrix = shapeMatrix ?? GetNotNullApertureShapeMatrix(aperture, riv);
+            var apertureShapeGeometryMatrix = shapeMatrix ?? GetPositionedRegionTransform(aperture, riv);
 
             var schematicAperture = aperture as ISupportSchematicPresentation;
             if (schematicAperture == null)
@@ -992,7 +1002,7 @@ namespace Priteza.Framework.UI.Graphics
                         schematicPresentation.TextureBrush.RotateTransform(schematicPresentation.RotationAngle);
                         schematicPresentation.ViewScale = Scale;
 
-                        schematicPresentation.TextureBrush.MultiplyTransform(worldMatrix);
+                        schematicPresentation.TextureBrush.MultiplyTransform(Matrix);
                         schematicPresentation.TextureBrush.TranslateTransform((float)boundRect.MinX, (float)boundRect.MinY);
                         schematicPresentation.TextureBrush.ScaleTransform(1, -1);
                         DrawShape(shape, pen, schematicPresentation.TextureBrush);

@@ -136,7 +136,7 @@ namespace Priteza.Framework.UI.Graphics
                 {
                     DrawLine(pen, panel1, panel2);
 
-                    DrawOpeningArc(pen, panel1, fix, panel2);
+                    drawBezierSegment(pen, panel1, fix, panel2);
                 }
                 else
                 {
@@ -160,7 +160,7 @@ namespace Priteza.Framework.UI.Graphics
 
                     DrawLine(pen, panel1, panel1Projection);
 
-                    DrawOpeningArc(pen, panel1, fix, panel1Projection);
+                    drawBezierSegment(pen, panel1, fix, panel1Projection);
                 }
 
 
@@ -185,7 +185,7 @@ namespace Priteza.Framework.UI.Graphics
                 // SegmentThickness layer is on and the point exists.
                 if (segmentThickness && !segmentPoint.IsNaN() && needArc)
                 {
-                    DrawOpeningArc(pen, panel1, panel2, segmentPoint);
+                    drawBezierSegment(pen, panel1, panel2, segmentPoint);
                 }
             }
 
@@ -329,6 +329,16 @@ namespace Priteza.Framework.UI.Graphics
         }
      
         /// <summary>
+        /// True in the apertures work mode, where the current and highlighted apertures are marked.
+        /// </summary>
+        protected static bool IsEditRoomAperturesMode => (WorkMode & WorkModes.Aperture) == WorkModes.Aperture;
+
+        /// <summary>
+        /// True while walls are being drawn: the walls work mode with a drawing tool active.
+        /// </summary>
+        protected static bool IsWallDrawingMode => WorkMode == WorkModes.Walls && UIManager.GetActive2DTool() is Tool tool && (tool.Mode & ToolModes.Draw) == ToolModes.Draw;
+
+        /// <summary>
         /// Vykreslí otvory v místnosti <paramref name="room"/>.
         /// </summary>
         /// <param name="room">Místnost.</param>
@@ -363,16 +373,19 @@ namespace Priteza.Framework.UI.Graphics
             }
         }
         
+        private static SolidBrush highlightWallFacePenBrush;
+        private static Pen highlightWallFacePen;
+
         private static SolidBrush HighlightWallFacePenBrush
         {
             get
             {
-                if (dhc == null)
+                if (highlightWallFacePenBrush == null)
                 {
-                    dhc = new SolidBrush(Color.FromArgb(60, ColorSchema.LevelGraphic.HighlightFillColor));
+                    highlightWallFacePenBrush = new SolidBrush(Color.FromArgb(60, ColorSchema.LevelGraphic.HighlightFillColor));
                 }
 
-                return dhc;
+                return highlightWallFacePenBrush;
             }
         }
 
@@ -380,16 +393,16 @@ namespace Priteza.Framework.UI.Graphics
         {
             get
             {
-                if (dhd == null)
+                if (highlightWallFacePen == null)
                 {
-                    dhd = new Pen(ColorSchema.LevelGraphic.HighlightFacePenColor, 3)
+                    highlightWallFacePen = new Pen(ColorSchema.LevelGraphic.HighlightFacePenColor, 3)
                     {
                         Alignment = PenAlignment.Center,
                         DashStyle = DashStyle.Dash
                     };
                 }
                 
-                return dhd;
+                return highlightWallFacePen;
             }
         }
 
@@ -397,7 +410,7 @@ namespace Priteza.Framework.UI.Graphics
         {
             get
             {
-                float penWidth = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.WallMediumThick, this);
+                float penWidth = LineDrawingHelper.Instance.GetScaledLineThickness(LineThickness.Normal, this);
                 // The width never drops below 3. Otherwise it is the scaled medium wall thickness
                 // plus 1.
                 if (penWidth < 3f)
@@ -414,8 +427,8 @@ namespace Priteza.Framework.UI.Graphics
         /// </summary>
         public static void InvalidateDrawingResources()
         {
-            dhd = null;
-            dhc = null;
+            highlightWallFacePen = null;
+            highlightWallFacePenBrush = null;
         }
 
         /// <summary>
@@ -568,7 +581,7 @@ namespace Priteza.Framework.UI.Graphics
                         // state.
                         if (!PrintPreviewMode && availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.HighQuality, false);
+                            this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                         }
 
                         if (apertures.Any())
@@ -590,7 +603,7 @@ namespace Priteza.Framework.UI.Graphics
 
                             using (var pen2 = new Pen(LineColor))
                             {
-                                AppendVisualizationLineStyle(LineStyle, pen2);
+                                ApplyOutputLineStyle(LineStyle, pen2);
 
                                 if (wall.FrontFace.Room != null)
                                 {
@@ -606,7 +619,7 @@ namespace Priteza.Framework.UI.Graphics
 
                         if (!PrintPreviewMode && availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.Default, uSQS);
+                            this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                         }
                     }
                     else if (NavigationMode)
@@ -631,7 +644,7 @@ namespace Priteza.Framework.UI.Graphics
 
                         if (availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.HighQuality, false);
+                            this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                         }
                         if (wall.Apertures.Any())
                         {
@@ -645,7 +658,7 @@ namespace Priteza.Framework.UI.Graphics
                         this.DrawRenderVisualizationCoveringLayers(wall, pen);
                         if (availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.Default, uSQS);
+                            this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                         }
                     }
                     else if (IsWallDrawingMode)
@@ -661,7 +674,7 @@ namespace Priteza.Framework.UI.Graphics
 
                             if (availableForQuality)
                             {
-                                this.ChangeQuality(GraphicQuality.HighQuality, false);
+                                this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                             }
 
                             this.DrawShape(((WallFace)wall.FrontFace).Shape, pen);
@@ -676,7 +689,7 @@ namespace Priteza.Framework.UI.Graphics
 
                             if (availableForQuality)
                             {
-                                this.ChangeQuality(GraphicQuality.Default, uSQS);
+                                this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                             }
                         }
                         else
@@ -687,7 +700,7 @@ namespace Priteza.Framework.UI.Graphics
 
                                 if (availableForQuality)
                                 {
-                                    this.ChangeQuality(GraphicQuality.HighQuality, false);
+                                    this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                                 }
 
                                 this.DrawShape(((WallFace)wall.FrontFace).Shape, pen);
@@ -695,7 +708,7 @@ namespace Priteza.Framework.UI.Graphics
 
                                 if (availableForQuality)
                                 {
-                                    this.ChangeQuality(GraphicQuality.Default, uSQS);
+                                    this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                                 }
 
                                 if (wall.StartKnot.Walls.Count < 2)
@@ -715,13 +728,13 @@ namespace Priteza.Framework.UI.Graphics
                                 this.DrawShape(wallShape, brush);
                                 if (availableForQuality)
                                 {
-                                    this.ChangeQuality(GraphicQuality.HighQuality, false);
+                                    this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                                 }
                                 this.DrawShape(wallShape, pen);
 
                                 if (availableForQuality)
                                 {
-                                    this.ChangeQuality(GraphicQuality.Default, uSQS);
+                                    this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                                 }
                             }
                         }
@@ -735,7 +748,7 @@ namespace Priteza.Framework.UI.Graphics
 
                         if (availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.HighQuality, false);
+                            this.repairGraphicsQuality(GraphicQuality.HighQuality, false);
                         }
 
                         if (apertures.Any())
@@ -750,7 +763,7 @@ namespace Priteza.Framework.UI.Graphics
                         this.DrawRenderVisualizationCoveringLayers(wall, pen);
                         if (availableForQuality)
                         {
-                            this.ChangeQuality(GraphicQuality.Default, uSQS);
+                            this.repairGraphicsQuality(GraphicQuality.Default, uSQS);
                         }
                     }
                 }
@@ -764,6 +777,39 @@ namespace Priteza.Framework.UI.Graphics
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Draws the front and back face lines of the wall with gaps where its apertures cut
+        /// through; a curved wall is drawn as its whole outline.
+        /// </summary>
+        private void DrawWallOpenings(Wall wall, Shape wallShape, Pen pen)
+        {
+            if (wall.FrontFace.Surface is CurvedSurface)
+            {
+                DrawShape(wallShape, pen);
+                return;
+            }
+
+            DrawApertureHoles(wall, ((WallFace)wall.FrontFace).Shape, pen);
+            DrawApertureHoles(wall, ((WallFace)wall.BackFace).Shape, pen);
+        }
+
+        /// <summary>
+        /// Outlines the covering layers on the room sides of the wall with the wall pen, unless
+        /// the covering-layer dimension draws them in its own line style.
+        /// </summary>
+        public void DrawRenderVisualizationCoveringLayers(Wall wall, Pen pen)
+        {
+            var properties = wall.BuildingMaterial?.CoveringLayerProperties;
+            if (properties == null || DimensionsBuilder.AllowedCoveringLayerDimension(wall))
+                return;
+
+            if (wall.FrontFace.Room != null)
+                RenderVisualizationCoveringLayer(pen, wall, wall.FrontFace, properties);
+
+            if (wall.BackFace.Room != null)
+                RenderVisualizationCoveringLayer(pen, wall, wall.BackFace, properties);
         }
 
         private void RenderVisualizationCoveringLayer(Pen pen, Wall wall, WallFace wallFace, CoveringLayerProperties properties)

@@ -9,7 +9,6 @@ using System.Drawing;
 using System.Drawing.Drawing2D;
 using Priteza.Datamodel.BuildingMaterials;
 using Priteza.Datamodel.Additional;
-using TextJustify = RLWizards.Functions.TextTools.TextJustify;
 using Size = System.Drawing.Size;
 using Point = System.Drawing.Point;
 using Priteza.Datamodel.Common;
@@ -548,10 +547,11 @@ namespace Priteza.Framework.UI.Graphics
 		{
 			// Earlier clips are cleared first so the fill is not limited by clips set in base
 			// classes; the clip is reset afterward.
-			var tframe = new AffineTransform(MatrixArchToGraph);
+			var tframe = new AffineTransform(Matrix);
 			//clear the clip so that it replaces the clip set before in base classes
 
-			this.ClearClip();
+			var oldClip = Graphics.Clip;
+			Graphics.ResetClip();
 			// The user setting chooses between a hatch pattern and a solid material fill.
 			if (Get.PritezaSettings.CurrentUserSettings.UseHatchConstructionFilling)
 			{
@@ -563,13 +563,13 @@ namespace Priteza.Framework.UI.Graphics
 			}
 			//reset clip
 
-			this.ResetClip();
+			Graphics.Clip = oldClip;
 		}
 
 		public void DrawConstructionContour(Priteza.Geom2D.Shapes.Shape shape,
 			Color penColor, float penThickness)
 		{
-			var tframe = new AffineTransform(MatrixArchToGraph);
+			var tframe = new AffineTransform(Matrix);
 
 			var path = Converter.Shape2GraphicsPath(shape, tframe);
 
@@ -594,7 +594,7 @@ namespace Priteza.Framework.UI.Graphics
 
 			public SketchHatch(String name, AffineTransform transform, System.Drawing.Drawing2D.GraphicsPath path,
 				Graphic2D graphics, String imagePath, AffineTransform constructionTransform = null, Priteza.Geom2D.Shapes.Shape constructionShape = null)
-				: base(transform, path, graphics, new global::Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.HatchParameters())
+				: base(transform, path, graphics, new global::Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.HatchParameters(), -1)
 			{
 				this.Name = name;
 				this._imagePath = imagePath;
@@ -604,11 +604,11 @@ namespace Priteza.Framework.UI.Graphics
 
 			public override void DrawHatchedShape()
 			{
-				var r = GraphicsPath.GetBounds();
+				var r = hatchPath.GetBounds();
 
 				var rectangle = new Rectangle2D(r.X, r.Y, r.Width, r.Height);
 				// The clip intersects with the current one and is not restored here.
-				Graphics.Graphics.SetClip(new System.Drawing.Region(GraphicsPath), System.Drawing.Drawing2D.CombineMode.Intersect);
+				graphic.Graphics.SetClip(new System.Drawing.Region(hatchPath), System.Drawing.Drawing2D.CombineMode.Intersect);
 
 				var b = GetTextureBrush();
 				// A missing image leaves the shape unfilled.
@@ -617,7 +617,7 @@ namespace Priteza.Framework.UI.Graphics
 					return;
 				}
 
-				Graphics.Graphics.FillPath(b, GraphicsPath);
+				graphic.Graphics.FillPath(b, hatchPath);
 			}
 
 			protected System.Drawing.TextureBrush GetTextureBrush()
@@ -667,7 +667,7 @@ namespace Priteza.Framework.UI.Graphics
 				}
 
 				// Hatch transform first, then the construction transform.
-				textureBrush.MultiplyTransform(Transform.GetMatrix());
+				textureBrush.MultiplyTransform(hatchTransform.GetMatrix());
 				if (_constructionTramsform != null)
 				{
 					textureBrush.MultiplyTransform(_constructionTramsform.GetMatrix());

@@ -29,6 +29,27 @@ namespace Priteza.Framework.UI.Graphics
 
 		protected List<(string, RoomObjectCollection)> roomObjectCollections;
 
+		private Color regionBrushColor = ColorSchema.RegionGraphic.RegionBrushColor;
+		private Color selectedRegionBrushColor = ColorSchema.RegionGraphic.SelectedRegionBrushColor;
+		private Color selectedRegionPenColor = ColorSchema.RegionGraphic.SelectedRegionPenColor;
+		private Color regionPenColor = ColorSchema.RegionGraphic.RegionPenColor;
+		private Color tilePenColor = ColorSchema.RegionGraphic.TilePenColor;
+		private Color startingPointPenColor = ColorSchema.RegionGraphic.StartingPointPenColor;
+		protected bool highlightMode = true;
+		private Color highlightPenColor = ColorSchema.LevelGraphic.HighlightPenColor;
+		private Color highlightRoomElementPenColor = ColorSchema.LevelGraphic.HighlightRoomElementPenColor;
+		private Color highlightFillColor = ColorSchema.LevelGraphic.HighlightFillColor;
+		private Color apertureColor = ColorSchema.LevelGraphic.ApertureColor;
+		private Color wallBorderColor = ColorSchema.LevelGraphic.WallBorderColor;
+		private Color openingApertureColor = ColorSchema.LevelGraphic.OpeningApertureColor;
+		private Color wallColor = ColorSchema.LevelGraphic.WallColor;
+		private static readonly Color outputRegionBrushColor = ColorSchema.RegionGraphic.OutputRegionColor;
+		private static readonly Font defaultLabelFont = new Font("Arial", 8f);
+		private static readonly Color startingPointPenColorTechi = Color.Black;
+		private static readonly Color regionTechPenColor = Color.Black;
+		private static readonly Color regionTechBrushColor = Color.FromArgb(100, Color.LightGray);
+		private static readonly Font tileNumberFont = new Font("Arial", 8f);
+
 		public float ConstructionPenThickness
 		{
 			get
@@ -105,15 +126,15 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return Bn8tTBn8tT;
+					return regionBrushColor;
 				}
 
 				return ColorSchema.RegionGraphic.RegionBrushColor;
 			}
-			set { Bn8tTBn8tT = value; }
+			set { regionBrushColor = value; }
 		}
 
-		protected static Color OutputRegionBrushColor => dgk;
+		protected static Color OutputRegionBrushColor => outputRegionBrushColor;
 
 		public Color SelectedRegionBrushColor
 		{
@@ -121,12 +142,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return VfWVoZVfWVoZ;
+					return selectedRegionBrushColor;
 				}
 
 				return ColorSchema.RegionGraphic.SelectedRegionBrushColor;
 			}
-			set { VfWVoZVfWVoZ = value; }
+			set { selectedRegionBrushColor = value; }
 		}
 
 		public Color SelectedRegionPenColor
@@ -135,12 +156,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgl;
+					return selectedRegionPenColor;
 				}
 
 				return ColorSchema.RegionGraphic.SelectedRegionPenColor;
 			}
-			set { dgl = value; }
+			set { selectedRegionPenColor = value; }
 		}
 
 		public Color RegionPenColor
@@ -149,12 +170,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgm;
+					return regionPenColor;
 				}
 
 				return ColorSchema.RegionGraphic.RegionPenColor;
 			}
-			set { dgm = value; }
+			set { regionPenColor = value; }
 		}
 
 		public Color TilePenColor
@@ -163,12 +184,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgn;
+					return tilePenColor;
 				}
 
 				return ColorSchema.RegionGraphic.TilePenColor;
 			}
-			set { dgn = value; }
+			set { tilePenColor = value; }
 		}
 
 		public Color StartingPointPenColor
@@ -177,17 +198,17 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgo;
+					return startingPointPenColor;
 				}
 
 				return ColorSchema.RegionGraphic.StartingPointPenColor;
 			}
-			set { dgo = value; }
+			set { startingPointPenColor = value; }
 		}
 
 		protected static List<Tuple<uint, SizeF, int>> TileIndices { get; set; }
 
-		private static Font DefaultLabelFont => dgp;
+		private static Font DefaultLabelFont => defaultLabelFont;
 
 		public bool DrawSaniIndecies { get; set; }
 		public bool NavigationMode { get; set; }
@@ -202,8 +223,8 @@ namespace Priteza.Framework.UI.Graphics
 
 		public bool HighlightMode
 		{
-			get { return dgq; }
-			set { dgq = value; }
+			get { return highlightMode; }
+			set { highlightMode = value; }
 		}
 
 		public Color HighlightPenColor
@@ -212,12 +233,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgr;
+					return highlightPenColor;
 				}
 
 				return ColorSchema.LevelGraphic.HighlightPenColor;
 			}
-			set { dgr = value; }
+			set { highlightPenColor = value; }
 		}
 
 		public Color HighlightRoomElementPenColor
@@ -226,12 +247,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgs;
+					return highlightRoomElementPenColor;
 				}
 
 				return ColorSchema.LevelGraphic.HighlightRoomElementPenColor;
 			}
-			set { dgs = value; }
+			set { highlightRoomElementPenColor = value; }
 		}
 
 		public Color HighlightFillColor
@@ -240,12 +261,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return KXP6kKXP6k;
+					return highlightFillColor;
 				}
 
 				return ColorSchema.LevelGraphic.HighlightFillColor;
 			}
-			set { KXP6kKXP6k = value; }
+			set { highlightFillColor = value; }
 		}
 
 		public Color ApertureColor
@@ -254,12 +275,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return XOQHSZXOQHSZ;
+					return apertureColor;
 				}
 
 				return ColorSchema.LevelGraphic.ApertureColor;
 			}
-			set { XOQHSZXOQHSZ = value; }
+			set { apertureColor = value; }
 		}
 
 		public Color WallBorderColor
@@ -268,12 +289,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return n16ZQn16ZQ;
+					return wallBorderColor;
 				}
 
 				return ColorSchema.LevelGraphic.WallBorderColor;
 			}
-			set { n16ZQn16ZQ = value; }
+			set { wallBorderColor = value; }
 		}
 
 		public Color OpeningApertureColor
@@ -282,12 +303,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return dgt;
+					return openingApertureColor;
 				}
 
 				return ColorSchema.LevelGraphic.OpeningApertureColor;
 			}
-			set { dgt = value; }
+			set { openingApertureColor = value; }
 		}
 
 		public Color WallColor
@@ -296,12 +317,12 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (!UseColorSchema)
 				{
-					return krJY1ZkrJY1Z;
+					return wallColor;
 				}
 
 				return ColorSchema.LevelGraphic.WallColor;
 			}
-			set { krJY1ZkrJY1Z = value; }
+			set { wallColor = value; }
 		}
 
 		protected double MarkerSize
@@ -341,13 +362,13 @@ namespace Priteza.Framework.UI.Graphics
 		/// </summary>
 		protected void ApplyOutputLineStyle(OutputLineStyle lineStyle, Pen pen)
 		{
-			if (lineStyle == OutputLineStyle.Dashes)
+			if (lineStyle == OutputLineStyle.Dash)
 			{
 				pen.DashPattern = new[] { 6f, 3f };
 				return;
 			}
 
-			if (lineStyle == OutputLineStyle.Dots)
+			if (lineStyle == OutputLineStyle.Dot)
 			{
 				pen.DashPattern = new[] { 1f, 3f };
 				return;
@@ -374,19 +395,19 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				if (item.TileRegion == tileRegion)
 				{
-					if (item.FlipMode == FlipMode.X)
+					if (item.FlipMode == 1)
 					{
 						num4 = -1;
 						break;
 					}
 
-					if (item.FlipMode == FlipMode.Y)
+					if (item.FlipMode == 2)
 					{
 						num5 = -1;
 						break;
 					}
 
-					if (item.FlipMode == FlipMode.XAndY)
+					if (item.FlipMode == 3)
 					{
 						num4 = -1;
 						num5 = -1;
@@ -428,17 +449,17 @@ namespace Priteza.Framework.UI.Graphics
 			return result;
 		}
 
-		public static Color StartingPointPenColorTechi => dgu;
+		public static Color StartingPointPenColorTechi => startingPointPenColorTechi;
 
-		public static Color RegionTechPenColor => dgv;
+		public static Color RegionTechPenColor => regionTechPenColor;
 
-		public static Color RegionTechBrushColor => dgw;
+		public static Color RegionTechBrushColor => regionTechBrushColor;
 
-		public static Font TileNumberFont => dgx;
+		public static Font TileNumberFont => tileNumberFont;
 
 		public RectangleF GetAreaBounds(Area area)
 		{
-			AffineTransform tx = new AffineTransform(mba);
+			AffineTransform tx = new AffineTransform(Matrix);
 			Area area2 = area.CreateTransformedArea(tx);
 			return (RectangleF)area2.GetBounds();
 		}
@@ -580,17 +601,17 @@ namespace Priteza.Framework.UI.Graphics
 						b2.Concatenate(AffineTransform.GetRotateInstance(System.Math.PI));
 					}
 
-					using Matrix matrix = CreateTextureMatrix(mba, b2, tiledRegion, tileRegion, isInverted, tileBrush.ImageWidth, tileBrush.ImageHeight);
+					using Matrix matrix = CreateTextureMatrix(Matrix, b2, tiledRegion, tileRegion, isInverted, tileBrush.ImageWidth, tileBrush.ImageHeight);
 					tileBrush.TextureBrush.Transform = matrix;
 				}
 
-				Brush brush = tileBrush.TextureBrush ?? tileBrush.DiffuseBrush;
+				Brush brush = (Brush)tileBrush.TextureBrush ?? tileBrush.DiffuseBrush;
 				bool flag = OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.TilesColors);
-				using Pen pen = (drawOutline ? ((!useTilePens && !flag) ? new Pen(TilePenColor) : dhz(tileRegion)) : null);
+				using Pen pen = (drawOutline ? ((!useTilePens && !flag) ? new Pen(TilePenColor) : (Pen)GetTileCutPen(tileRegion).Clone()) : null);
 				DrawShape(area, pen, brush);
 			}
 
-			dia(tiledRegion, transform);
+			DrawDecorationTiles(tiledRegion, transform);
 		}
 
 		public void DrawTiledRegion(TiledRegion tiledRegion, Area transformedArea, AffineTransform rivMatrix, bool isInverted, System.Collections.IEnumerable regionsInView, bool isSelected, bool drawStartingPoint = true)
@@ -613,7 +634,7 @@ namespace Priteza.Framework.UI.Graphics
 
 				if (DrawTilesOutline)
 				{
-					SHrSa(tiledRegion, rivMatrix, flag2);
+					DrawFlooringTileRegionsWithColors(tiledRegion, rivMatrix, flag2);
 				}
 
 				if (isSelected && !OutputMode)
@@ -621,7 +642,7 @@ namespace Priteza.Framework.UI.Graphics
 					DrawRegionArea(transformedArea, isSelected, drawShape: true, drawFill: false);
 				}
 
-				dia(tiledRegion, rivMatrix);
+				DrawDecorationTiles(tiledRegion, rivMatrix);
 				if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.ReusedTiles))
 				{
 					// The reuse data is computed on demand by running the packet-info operation
@@ -638,11 +659,11 @@ namespace Priteza.Framework.UI.Graphics
 				{
 					if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.RoomText))
 					{
-						dhw(tiledRegion, rivMatrix);
+						DrawHorizontalTextureTileRegionIndices(tiledRegion, rivMatrix);
 					}
 					else if (ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.WorktopText))
 					{
-						Edw9OZ(tiledRegion, rivMatrix);
+						DrawPatternTileRegionIndices(tiledRegion, rivMatrix);
 					}
 				}
 
@@ -739,7 +760,7 @@ namespace Priteza.Framework.UI.Graphics
 
 		private static bool HasUsedOffcuts(TileReuseData reuseData)
 		{
-			return reuseData.Offcuts.Any((TileOffcut offcut) => offcut.Type == TileOffcutType.OffcutUsed || offcut.Type == TileOffcutType.PartiallyUsedBrokenTile || offcut.Type == TileOffcutType.RemainderUsed);
+			return reuseData.Offcuts.Any((TileOffcut offcut) => offcut.AcceptorRegion != null);
 		}
 
 		public void DrawReusedTiles(TiledRegion tiledRegion, AffineTransform rivMatrix)
@@ -767,8 +788,8 @@ namespace Priteza.Framework.UI.Graphics
 
 			if (list != null)
 			{
-				Font fonthBold = dhv(6.5, FontStyle.Bold);
-				Font fonthItalic = dhv(6.5, FontStyle.Italic);
+				Font fonthBold = getHorizontalLabelFont(6.5, FontStyle.Bold);
+				Font fonthItalic = getHorizontalLabelFont(6.5, FontStyle.Italic);
 				foreach (Tuple<TileRegion, int> item3 in list)
 				{
 					Font font = ((item3.Item1 == list2[item3.Item2].TileRegion) ? fonthBold : fonthItalic);
@@ -797,7 +818,7 @@ namespace Priteza.Framework.UI.Graphics
 
 			Point2D point = GetReuseLabelPosition(tileRegion, num);
 			point = rivMatrix.Transform(point);
-			point = new AffineTransform(mba).Transform(point);
+			point = new AffineTransform(Matrix).Transform(point);
 			using SolidBrush brush = new SolidBrush(color);
 			Area area = tileRegion.Area.CreateTransformedArea(rivMatrix);
 			DrawShape(area, brush);

@@ -58,7 +58,7 @@ namespace Priteza.Framework.UI.Graphics
             if (!outputSymbol.Color.IsEmpty && image is Metafile metafile)
             {
                 ImageAttributes imageAttributes = GetImageAttribute(outputSymbol, metafile);
-                DrawMetafileWithAttributes(metafile, dimension, transform, imageAttributes);
+                drawMetafile(metafile, dimension, transform, imageAttributes);
             }   
             else
             {
@@ -314,15 +314,15 @@ namespace Priteza.Framework.UI.Graphics
             Graphics.SmoothingMode = SmoothingMode.AntiAlias;
             using (var pen = new Pen(color, w))
             {
-                if (line.Style == OutputLineStyle.DashLine)
+                if (line.Style == OutputLineStyle.Dash)
                 {
                     pen.DashPattern = new float[] { 6, 3 };
                 }
-                else if (line.Style == OutputLineStyle.Dotline)
+                else if (line.Style == OutputLineStyle.Dot)
                 {
                     pen.DashPattern = new float[] { 1, 3 }; 
                 }
-                else if (line.Style == OutputLineStyle.DashDotline)
+                else if (line.Style == OutputLineStyle.DashDot)
                 {
                     pen.DashPattern = new float[] { 6, 2, 1, 2 }; 
                 }
@@ -420,6 +420,18 @@ namespace Priteza.Framework.UI.Graphics
             DrawSimpleDimension(lenX, false, false, false, false, 0);
         }
 
+        /// <summary>
+        /// The extension line along the X axis is drawn only when no OrtXLength takes over the X
+        /// distance and the user location lies off the Y axis.
+        /// </summary>
+        private static bool DrawOrtX(double ortXLength, Vector2D toUserLocation, Vector2D ortX)
+        {
+            if (!double.IsNaN(ortXLength))
+                return false;
+
+            return Math.Abs(toUserLocation * ortX) > 1e-6;
+        }
+
         public SimpleDimension CreateDistanceDimension(Point2D p1, Point2D p2)
         {
             SimpleDimension dimension = new SimpleDimension(new AssociatedMode(), p1, p2) { Shift = 0 };
@@ -478,7 +490,7 @@ namespace Priteza.Framework.UI.Graphics
         {
             // The arrow tip sits at the position and its base corners are turned 0.25 radians to
             // each side of the axis.
-            var shiftToArrowPoint = 2.5 * markerBaseSize; 
+            var shiftToArrowPoint = 2.5 * MarkerSize; 
             var gp = new GeneralPath();
             gp.MoveTo(position);
 

@@ -218,7 +218,7 @@ namespace Priteza.Framework.UI.Graphics
 			{
 				//Use default image for missing image
 
-				if (tileRegion.Tile.GetTileType() == TileTypes.DefaultTypeNotFound)
+				if (tileRegion.Tile.GetTileType() == TileTypes.UNI)
 				{
 					// The default tile image is used only when the tile type reports the default
 					// type as not found; for other failures img stays null and falls through to
@@ -228,7 +228,7 @@ namespace Priteza.Framework.UI.Graphics
 
 				//Use default border image for missing border images
 
-				if (tileRegion.Tile.GetTileType() == TileTypes.DefaultBorderTypeNotFound)
+				if (tileRegion.Tile.GetTileType() == TileTypes.BOR)
 				{
 					img = TileImageManager.GetTileImage(Get.TileSelector.DefaultBorderTile);
 				}

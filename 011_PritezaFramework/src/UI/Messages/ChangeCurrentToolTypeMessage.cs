@@ -33,5 +33,10 @@ namespace Priteza.Framework.UI.Messages
         return this.toolType;
       }
     }
+
+    /// <summary>
+    /// The message is made without a sender, so this is null.
+    /// </summary>
+    public object Sender => null;
   }
 }

@@ -167,7 +167,7 @@ namespace Priteza.Framework.UI.ToolBars {
             _exposureCorrection = result;
             
             //bright control is not available if static rendering is selected.
-            if (Get.PritezaSettings.CurrentUserSettings.RenderingMode == RenderingMode.Static) {
+            if (Get.PritezaSettings.CurrentUserSettings.RenderingMode == 0) {
                 // The brightness trackbar is disabled in static rendering mode, and nothing in
                 // this method enables it again.
                 m_trackBarExposureCorrection.Enabled = false;

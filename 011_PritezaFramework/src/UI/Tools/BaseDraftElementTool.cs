@@ -21,6 +21,17 @@ namespace Priteza.Framework.UI.Tools
 		{
 		}
 
+		/// <summary>
+		/// Context menu item that fits the whole drawing into the view.
+		/// </summary>
+		protected System.Windows.Forms.ToolStripMenuItem CreateContextMenu_zoomItem()
+		{
+			var item = new AdvancedToolStripMenuItem( FrameworkStrings.ZOOM_TO_ALL, null, ( sender, e ) => View.FitToAll() );
+			item.Name = "m_menuItemZoomToAll";
+			item.AccessibleDescription = GetType().Name;
+			return item;
+		}
+
 		#region BaseDraftElementTool implementation
 
 		// BaseDraftElementTool implementation

@@ -62,11 +62,11 @@ namespace Priteza.Framework.UI.Tools
 			LabelEditor.Instance.Apply();
 
 			//если нажали мышь, а не alt или control...
-			if( !InputInfo.Control )
+			if( !ToolEventArgs.Control )
 			{
 				// A plain click (no Control, no Alt) starts a fresh selection but keeps the
 				// current element selected.
-				if( !InputInfo.Alt )
+				if( !ToolEventArgs.Alt )
 				{
 					// Captured before DeselectAll, because deselecting may clear the current
 					// element.
@@ -104,7 +104,7 @@ namespace Priteza.Framework.UI.Tools
 				Math.Abs( rectMin.Y - rectMax.Y ) );
 
 			// Если нажат контрл и размер прямоугольника нулевой, пробуем унасти элемент, над которым находится курсор
-			if( InputInfo.Control && absoluteRect.IsEmpty() )
+			if( ToolEventArgs.Control && absoluteRect.IsEmpty() )
 			{
 				// A zero-size frame with Control held is a click, so it toggles only the element
 				// under the cursor.
@@ -128,7 +128,7 @@ namespace Priteza.Framework.UI.Tools
 			{
 				// Выделяем элементы в прямоугольнике
 
-				if( !InputInfo.Alt )
+				if( !ToolEventArgs.Alt )
 				{
 					DraftElementManager.Select( absoluteRect, View.GetScale(), Scale, View.UnitScale, View.IsInvertedCoordSystem );
 				}
@@ -199,7 +199,7 @@ namespace Priteza.Framework.UI.Tools
 					// The knot radius depends on the line width and both scales, so the grab zone
 					// keeps its screen size at any zoom.
 					double knotRadius = OutputLineShell.GetKnotShapeRadius( outputLine.Width, Scale, View.GetScale() );
-					Point2D p = BaseDraftElementTool.Transform( InputInfo.OriginalCursorPosition, (PritezaView)View );
+					Point2D p = BaseDraftElementTool.Transform( ToolEventArgs.OriginalCursorPosition, (PritezaView)View );
 					if( outputLine.P1.Distance( p ) < knotRadius || outputLine.P2.Distance( p ) < knotRadius )
 					{
 						View.Cursor = overHandPointCursor;
@@ -234,7 +234,7 @@ namespace Priteza.Framework.UI.Tools
 			// Курсор указывает на помещение или стену
 
 			AssociatedMode am = DraftElementManager.GetAssociatedMode();
-			if( am.ViewMode == PritezaViewModes.PlanPages || am.ViewMode == PritezaViewModes.PlanOutput )
+			if( am.ViewMode == (int)ViewModes.Ceiling || am.ViewMode == (int)ViewModes.Floor )
 			{
 				List<RoomElement> list = OutputShell.GetVisibleRoomElements( am, p );
 				if( list.Count > 0 )
@@ -242,7 +242,7 @@ namespace Priteza.Framework.UI.Tools
 					return list[ 0 ];
 				}
 			}
-			else if( am.WorkModeCategory == PritezaWorkModes.TileCategory )
+			else if( am.WorkModeCategory == (int)WorkModeCategory.Tile )
 			{
 				List<RoomObjectOnFace> list = OutputShell.GetVisibleRoomElementsInTileMode( ( (PritezaView)View ).Data, am, p );
 				if( list.Count == 1 )
@@ -250,7 +250,7 @@ namespace Priteza.Framework.UI.Tools
 					return list[ 0 ];
 				}
 			}
-			else if( am.ViewMode == PritezaViewModes.ElevationOutput )
+			else if( am.ViewMode == (int)ViewModes.SideElevation )
 			{
 				OutputShell.GetVisibleRoomElementsOnElevation( ( View as PritezaView ).Data, p, out var roomObjects, out var murals );
 				if( roomObjects.Count > 0 )
@@ -301,7 +301,7 @@ namespace Priteza.Framework.UI.Tools
 			}
 
 			// Нельзя переключаться в перетаскивание вершины полилинии при нажатом ctrl
-			if( InputInfo.Control )
+			if( ToolEventArgs.Control )
 			{
 				return false;
 			}
@@ -373,8 +373,8 @@ namespace Priteza.Framework.UI.Tools
 			StoredSnapping = ( (PritezaSnapping)Snapping ).Clone();
 			// Runs a snap at the origin once, so the new snapping is set up before it is first
 			// drawn.
-			Snapping.Snap( Point2D.Zero, out _ );
-			DrawSnapping( null, false );
+			Snapping.Transform( Point2D.Zero, out _ );
+			SetSnapping( null, false );
 
 			storedSnapingMode = associatedMode;
 		}
@@ -463,7 +463,7 @@ namespace Priteza.Framework.UI.Tools
 		/// </summary>
 		private bool ChangeDimensionPath()
 		{
-			Point2D absoluteCursorPosition = BaseDraftElementTool.Transform( InputInfo.OriginalCursorPosition, (PritezaView)View );
+			Point2D absoluteCursorPosition = BaseDraftElementTool.Transform( ToolEventArgs.OriginalCursorPosition, (PritezaView)View );
 			// Если жмем шифт - пробуем перейти к другому пути размера
 			double s = View.GetScale();
 
@@ -482,7 +482,7 @@ namespace Priteza.Framework.UI.Tools
 					}
 				}
 
-				if( !InputInfo.Shift )
+				if( !ToolEventArgs.Shift )
 				{
 					return false;
 				}

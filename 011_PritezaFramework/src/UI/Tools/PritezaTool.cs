@@ -185,7 +185,7 @@ namespace Priteza.Framework.UI.Tools
 
                 if (!projection.IsNaN())
                 {
-                    if (projection.Distance(p2) < SnapDistance)
+                    if (projection.Distance(p2) < ToolSnapDistance)
                     {
                         line = ratioLine;
                         linePoint = projection;
@@ -203,7 +203,7 @@ namespace Priteza.Framework.UI.Tools
 
             foreach (var snappingObject in Snapping.SnappingObjects)
             {
-                intersections.AddRange(snappingObject.GetIntersectionPoints(p2, line, SnapDistance));
+                intersections.AddRange(snappingObject.GetIntersectionPoints(p2, line, ToolSnapDistance));
             }
 
             Point2D result = ShapeTools.SearchNearestPoint(intersections, p2);

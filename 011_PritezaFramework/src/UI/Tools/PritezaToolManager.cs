@@ -33,7 +33,7 @@ namespace Priteza.Framework.UI.Tools
         /// </summary>
         private readonly TransformUnderlayDxfTool transformUnderlayDxfTool;
 
-        private readonly SpecifyScaleUnderlayPanel specifyScaleTool;
+        private readonly ZoomSetDistanceTool specifyScaleTool;
 
         private readonly RulerTool rulerTool;
         private readonly Transform.EditGridTool editGridTool;
@@ -54,7 +54,7 @@ namespace Priteza.Framework.UI.Tools
             Get.UIManager.CurrentToolChangedEvent += OnToolChange;
             transformUnderlayImageTool = new TransformUnderlayImageTool(this);
             transformUnderlayDxfTool = new TransformUnderlayDxfTool(this);
-            specifyScaleTool = new SpecifyScaleUnderlayPanel(this);
+            specifyScaleTool = new ZoomSetDistanceTool(this);
             rulerTool = new RulerTool(this);
             editGridTool = new Transform.EditGridTool(this);
 

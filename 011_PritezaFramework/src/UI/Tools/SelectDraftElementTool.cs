@@ -73,7 +73,7 @@ public class SelectDraftElementTool : SimpleSelectTool
         if (obj is DimensionKnot knot)
             if (knot.Dimension.IsEditable)
                 return true;
-        if (obj is Label)
+        if (obj is Priteza.Datamodel.DraftElements.Labels.Label)
             return true;
         return false;
     }
@@ -84,7 +84,7 @@ public class SelectDraftElementTool : SimpleSelectTool
         // StoredSnapping always refers to the latest activation.
         Snapping = storedSnapping = new PritezaSnapping(View as PritezaView);
         base.ActivateSnapping();
-        Snapping.SetSnapEntity(Point2D.Zero, out _);
+        Snapping.Transform(Point2D.Zero, out _);
         // The snapping is replaced by null without disposing it, so the instance in the static
         // field stays usable while the tool runs without one.
         SetSnapping(null, false);

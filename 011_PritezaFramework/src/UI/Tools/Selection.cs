@@ -29,7 +29,7 @@ public class Selection
         get
         {
             var area = new Rectangle2D();
-            area.SetRect(P1, P2);
+            area.SetFrameFromDiagonal(P1, P2);
             return area;
         }
     }

@@ -41,11 +41,11 @@ namespace Priteza.Framework.UI.Tools
 			// Cleared first so a stale dimension is never kept when the new operation does not
 			// pick exactly one dimension.
 			this.EditingDimension = null;
-			if (base.ToolManager.BackObjects.Count == 1)
+			if (ToolManager.BackObjects.Count == 1)
 			{
 				// Only set when exactly one back object is picked and it is a SimpleDimension;
 				// otherwise the cast yields null.
-				this.EditingDimension = (base.ToolManager.BackObjects[0] as SimpleDimension);
+				this.EditingDimension = (ToolManager.BackObjects[0] as SimpleDimension);
 			}
 			base.OnStartOperation();
 		}

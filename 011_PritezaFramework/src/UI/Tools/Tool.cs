@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Framework.Diagnostics.Analyser;
-using Priteza.Framework.DraftElements.Labels;
+using Priteza.Datamodel.DraftElements.Labels;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.UI.Graphics;
@@ -150,7 +150,7 @@ public class Tool : IDisposable, IOnDocumentClosedListener, ITool
 
     public void AbortTool()
     {
-        Manager.AbortEditMode(false);
+        Manager.CancelEditMode(false);
         Manager.SetActiveTool(ToolTypes.Select);
         Get.UIManager.SetCurrentToolType(ToolTypes.Select);
     }
@@ -230,7 +230,7 @@ public class Tool : IDisposable, IOnDocumentClosedListener, ITool
     {
         // Without snapping the point is returned unchanged and snapEntity is null.
         if (EnableSnaping && Snapping != null)
-            return Snapping.SetSnapEntity(p, out snapEntity);
+            return Snapping.Transform(p, out snapEntity);
         snapEntity = null;
         return p;
     }
@@ -351,7 +351,7 @@ public class Tool : IDisposable, IOnDocumentClosedListener, ITool
         // case.
         if (isActive)
             OnDeactivate();
-        Snapping?.ClearOnDeactivation();
+        Snapping?.Deactivate();
         isActive = false;
     }
 
@@ -406,6 +406,14 @@ public class Tool : IDisposable, IOnDocumentClosedListener, ITool
         OnBeforeShowContextMenu(View.TransformCursorPosition(p.X, p.Y));
         var stripMenu = ContextMenu;
         stripMenu.Show(point);
+    }
+
+    internal bool PopupContextMenu()
+    {
+        if (GetMenuItems() == null)
+            return false;
+        ShowContextMenuInPoint(Control.MousePosition);
+        return true;
     }
 
     protected virtual void OnBeforeShowContextMenu(Point2D p)

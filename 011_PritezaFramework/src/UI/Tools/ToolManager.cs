@@ -327,6 +327,33 @@ namespace Priteza.Framework.UI.Tools
         }
 
         /// <summary>
+        /// Passes the mouse move to the inner tool, if any, else to the active tool.
+        /// </summary>
+        /// <returns>True if the view must be invalidated.</returns>
+        internal bool InvalidateByMouseMove()
+        {
+            if (innerTool != null)
+                return innerTool.MoveProcessing();
+
+            return ActiveTool.MoveProcessing();
+        }
+
+        internal void OnMouseWheel()
+        {
+            ActiveTool.WheelProcessing();
+        }
+
+        /// <summary>
+        /// Takes the given arguments as the current event and starts the active tool's operation
+        /// with them, as a mouse press would.
+        /// </summary>
+        internal void OnPritezaMouseDown(ToolEventArgs args)
+        {
+            PrimeToolEventArgs(args);
+            ActiveTool.StartOperation();
+        }
+
+        /// <summary>
         /// This method shows context menu, if ActiveTool can show it.
         /// </summary>
         /// <returns>True - context menu has been shown; False - context menu has not been shown</returns>
@@ -343,7 +370,7 @@ namespace Priteza.Framework.UI.Tools
         /// </summary>
         internal void Execute()
         {
-            ActiveTool.Execute();
+            ActiveTool.ClearData();
         }
 
         /// <summary>
@@ -359,7 +386,7 @@ namespace Priteza.Framework.UI.Tools
             if (autoAccept && ActiveTool.Mode == ToolModes.ComplicatedEdit && IsEditingMode)
                 ActiveTool.PerformAccept();
 
-            ActiveTool.OnESCPressed();
+            ActiveTool.Abort();
 
             if ((ActiveTool.Mode & ToolModes.Edit) == ToolModes.Edit)
                 isEditingMode = false;
@@ -458,7 +485,7 @@ namespace Priteza.Framework.UI.Tools
                 ActiveTool.StartOperation();
             }
 
-            return ActiveTool.PerformKeyDown(e);
+            return ActiveTool.KeyDownProcessing(e);
         }
 
         /// <summary>
@@ -481,7 +508,7 @@ namespace Priteza.Framework.UI.Tools
                 return true;
             }
 
-            return ActiveTool.PerformKeyUp(e);
+            return ActiveTool.KeyUpProcessing(e);
         }
 
         /// <summary>
@@ -615,7 +642,7 @@ namespace Priteza.Framework.UI.Tools
             {
                 if (autoAccept)
                     ActiveTool.PerformAccept();
-                ActiveTool.OnESCPressed();
+                ActiveTool.Abort();
                 SetEditingMode(false);
             }
 

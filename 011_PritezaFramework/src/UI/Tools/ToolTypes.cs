@@ -174,5 +174,6 @@ namespace Priteza.Framework.UI.Tools
 
 		, ZoomRegion,
 ZoomWindow
+		, FillRegion
     }
 }

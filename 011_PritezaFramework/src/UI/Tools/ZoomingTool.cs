@@ -48,7 +48,7 @@ namespace Priteza.Framework.UI.Tools
             if (rect.Width < 10 && rect.Height < 10)
             {
                 var p = new Point2D(rect.X, rect.Y);
-                if (!Input.Keyboard.Alt)
+                if (!ToolEventArgs.Alt)
                     View.ZoomIn(p);
                 else
                     View.ZoomOut(p);
@@ -77,7 +77,7 @@ namespace Priteza.Framework.UI.Tools
         private void SetCorrectCursor()
         {
             // The zoom-out cursor shows only while Alt is held and no rectangle is being dragged.
-            View.Cursor = (Input.Keyboard.Alt && View.Selection.Area.IsEmpty()) ? zoomOutCursor : Cursor;
+            View.Cursor = (ToolEventArgs.Alt && View.Selection.Area.IsEmpty()) ? zoomOutCursor : Cursor;
         }
 
         /// <summary>

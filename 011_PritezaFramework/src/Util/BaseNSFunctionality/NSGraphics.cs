@@ -1,12 +1,9 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
-using Priteza.Framework.Architect.GroupObjects;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.GraghicTransform2D.EdgeObjs;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D;
-using Priteza.Math2D.Datamodel;
 
 namespace Priteza.Framework.Util.BaseNSFunctionality
 {

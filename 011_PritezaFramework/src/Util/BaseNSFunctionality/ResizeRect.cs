@@ -1,6 +1,5 @@
 using System.Windows.Forms;
 using Priteza.Geom2D.Shapes;
-using Priteza.Math2D;
 
 namespace Priteza.Framework.Util.BaseNSFunctionality
 {

@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Priteza.Geom2D.Calculation;
 using Priteza.Geom2D.Shapes;
 
 namespace Priteza.Framework.Util.BaseNSFunctionality

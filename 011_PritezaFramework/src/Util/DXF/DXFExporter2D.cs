@@ -113,7 +113,7 @@ namespace Priteza.Framework.Util.DXF
             view.Draw(dxfGraphic);
             List<DoorAperture> doorApertures = new List<DoorAperture>();
             // Door apertures of the current level are sent only for non-wall views.
-            if (mode.ViewMode != ViewModes.Wall)
+            if ((ViewModes)mode.ViewMode != ViewModes.Wall)
             {
                 foreach (Aperture aperture in Get.CurLevel.Apertures)
                 {

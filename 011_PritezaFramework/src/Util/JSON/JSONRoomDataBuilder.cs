@@ -152,14 +152,14 @@ namespace Priteza.Framework.Util.JSON
 			{
 				if (!filename.EndsWith(FileExtension))
 				{
-					Framework.UI.PritezaMessageBox.Show("Wrong extension");
+					Priteza.Framework.UI.PritezaMessageBox.Show("Wrong extension");
 					return null;
 				}
 
 				FileInfo fileInfo = new FileInfo(filename);
 				using (FileStream fs = File.OpenRead(filename))
 				{
-					using (Stream stream = IDMManufacturerDBManager.uEXAaZ(fs))
+					using (Stream stream = IDMManufacturerDBManager.DecodeStreamFromFileFromBIN(fs))
 					{
 						// The unpacked stream is rewound so the reader starts at the beginning.
 						stream.Seek(0, SeekOrigin.Begin);
@@ -180,7 +180,7 @@ namespace Priteza.Framework.Util.JSON
 		/// The JSON is first written to a file in the temp folder, then read back into memory and
 		/// written packed to the target path; the temp file is deleted at the end.
 		/// </summary>
-		public void Save(string filePath, Document doc)
+		public void Save(string filePath, Priteza.Datamodel.Document.Document doc)
 		{
 			JObject jObject = CreateData(doc);
 			var s = JsonConvert.SerializeObject(jObject, Formatting.None);
@@ -198,7 +198,7 @@ namespace Priteza.Framework.Util.JSON
 				using (MemoryStream memoryStream = new MemoryStream())
 				{
 					fileStream.CopyTo(memoryStream);
-					IDMManufacturerDBManager.JawHWZ(memoryStream, filePath);
+					IDMManufacturerDBManager.WriteAndEncodeStreamInFile(memoryStream, filePath);
 				}
 			}
 			File.Delete(tmp_path);
@@ -209,7 +209,7 @@ namespace Priteza.Framework.Util.JSON
 		/// Arrays for roofs, dormers, murals, apertures, objects, drain groups and tiles are added
 		/// to a room only when they are not empty; walls and rooms are always added.
 		/// </summary>
-		public JObject CreateData(Document doc)
+		public JObject CreateData(Priteza.Datamodel.Document.Document doc)
 		{
 			JObject jObject = new JObject();
 			jObject.Add(VERSION, "0.1");
@@ -301,7 +301,7 @@ namespace Priteza.Framework.Util.JSON
 							{
 								RoofCornerMural roofCornerMural = (RoofCornerMural)mural;
 								MuralTypes muralType = MuralTypes.RoofCornerStandard;
-								if (roofCornerMural.RoofType == RoofCornerTypes.RoofTypeTriangular)
+								if (roofCornerMural.RoofType == RoofCornerTypes.Triangular)
 								{
 									muralType = MuralTypes.RoofCornerTriangular;
 								}
@@ -585,7 +585,7 @@ namespace Priteza.Framework.Util.JSON
 			else if (roofDormer.Constructor is HippedConstructor) { return RoofDormerTypes.Hipped; }
 			else if (roofDormer.Constructor is GableConstructor) { return RoofDormerTypes.Gable; }
 			else if (roofDormer.Constructor is TopRoundedConstructor) { return RoofDormerTypes.TopRounded; }
-			else if (roofDormer.Constructor is RoofDelimiterConstructor) { return RoofDormerTypes.Delimiter; }
+			else if (roofDormer.Constructor is RoofDelimiterConstructor) { return RoofDormerTypes.RoofDelimiter; }
 			else { return RoofDormerTypes.Other; }
 		}
 

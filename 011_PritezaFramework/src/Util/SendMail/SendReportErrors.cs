@@ -1,5 +1,4 @@
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Misc;
 
 using System;
 using System.Drawing;

@@ -33,7 +33,7 @@ namespace Priteza.Framework.Util.Web
             //Ustawiamy ikonę
             try
             {
-                this.Icon = SkinManager.GetIconById("MainApp.ico", 32);
+                this.Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
             }
             catch
             {

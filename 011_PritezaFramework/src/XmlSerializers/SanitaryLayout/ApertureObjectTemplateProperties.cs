@@ -10,7 +10,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 {
     public class ApertureObjectTemplateProperties : BaseObjectTemplateProperties
     {
-        public OpeningType OpeningType { get; set; } = OpeningType.Bulkhead;
+        public OpeningType OpeningType { get; set; } = OpeningType.Hole;
         public string ConstructivePath { get; set; } = string.Empty;
         public ApertureObjectTemplateProperties(Aperture aperture, int id, Point3D p, Segment2D segment, Segment2D line)
             : base(id, p, segment, line)
@@ -36,12 +36,12 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
             Width = segment.Length;
 
             //Constructive path for internal use
-            if (ApertureType == ApertureTypes.ConstructiveAperture)
+            if (aperture is ConstructiveAperture)
                 ConstructivePath = ((ConstructiveAperture)aperture).OriginalFileName;
 
             // Faces are taken from the back half, or from the front half when the back is null.
             // Each face is reduced to a 2D line between its end points.
-            if (ApertureType == ApertureTypes.CustomAperture)
+            if (ApertureType == ApertureTypes.Custom)
             {
                 Faces = new List<ShapePart>();
                 var wallface = (aperture.BackHalf ?? aperture.FrontHalf);

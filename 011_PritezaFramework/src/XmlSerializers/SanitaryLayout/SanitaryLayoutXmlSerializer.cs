@@ -45,6 +45,8 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 		private const string RoomObjectLineTag = "Line";
 		private const string LineDataTag = "LineData";
 		private const string RoomObjectHeightTag = "Height";
+		private const string RoomObjectDepthTag = "Depth";
+		private const string RoomObjectBrandAttribute = "Brand";
 		private const string LineDataMBConstructionIDTag = "MuralId";
 		private const string LineDataMBConstructionFaceIDTag = "MuralFaceId";
 		// Поля мурала для санитарных и стеновых муралов
@@ -109,7 +111,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 		/// <param name="room">Комната для создания шаблона</param>
 		public void SaveLayout( string filePath, Architect.Room room )
 		{
-			SanitaryTemplateXMLData data = SanitaryLayoutTemplateManager.Instance.CreateTemplateFromRoom( room );
+			SanitaryTemplateXMLData data = UI.Tools.Util.SanitaryStateHelper.CreateTemplateData( room );
 			// When the manager produces no template, nothing is written and no file is created.
 			if ( data is null ) return;
 			// A template without a sanitary list is rejected before any file is touched.
@@ -118,7 +120,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 			// the .bin file. Both names come from plain substring replacement, so a path with
 			// ".bin" or ".xml" elsewhere in it is changed there too.
 			string xmlPath = filePath.Replace( ".bin", ".xml" );
-			SaveXmlData( xmlPath, data );
+			SaveXml( xmlPath, data );
 			string binFile = filePath.Replace( ".xml", ".bin" );
 			DB.IDM.IDMManufacturerDBManager.EncodeXmlToBin( xmlPath, binFile );
 			// The intermediate XML only exists to feed the encoder. It is removed so that only the
@@ -141,7 +143,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 			if ( Path.GetExtension( fileName ).ToLower() == ".bin" )
 			{
 				using ( FileStream fs = File.OpenRead( fileName ) )
-				using ( Stream stream = DB.IDM.IDMManufacturerDBManager.DecodeXmlFromBin( fs ) )
+				using ( Stream stream = DB.IDM.IDMManufacturerDBManager.DecodeStreamFromFileFromBIN( fs ) )
 				{
 					doc.Load( stream );
 				}
@@ -162,7 +164,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 			if ( Path.GetExtension( fileName ).ToLower() == ".bin" )
 			{
 				using ( FileStream fs = File.OpenRead( fileName ) )
-				using ( Stream stream = DB.IDM.IDMManufacturerDBManager.DecodeXmlFromBin( fs ) )
+				using ( Stream stream = DB.IDM.IDMManufacturerDBManager.DecodeStreamFromFileFromBIN( fs ) )
 				{
 					doc.Load( stream );
 				}
@@ -246,7 +248,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 			// Every catalog item that could not be found in its manufacturer database is collected
 			// in sb during parsing. All of them are reported together in one message after
 			// loading, while the template itself still loads with placeholders.
-			if ( sb.Length > 0 ) Framework.UI.PritezaMessageBox.Show( FrameworkStrings.NOT_INSTALLED + ":\n" + sb.ToString() );
+			if ( sb.Length > 0 ) global::Priteza.Framework.UI.PritezaMessageBox.Show( FrameworkStrings.NOT_INSTALLED + ":\n" + sb.ToString() );
 			return result;
 		}
 
@@ -482,13 +484,13 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 				if ( props != null && props.Count > 0 )
 				{
 					propEl = props[ 0 ] as XmlElement;
-					seg = Segment2DfromString( XmlValue( propEl, RoomObjectSegmentTag ) );
-					line = Segment2DfromString( XmlValue( propEl, RoomObjectLineTag ) );
-					pos = Point3DFromString( XmlValue( propEl, RoomObjectLocationTag ) );
-					angle = XGetDouble( propEl, RoomObjectAngleTag, 0 );
+					seg = Segment2DfromString( ReadString( propEl, RoomObjectSegmentTag ) );
+					line = Segment2DfromString( ReadString( propEl, RoomObjectLineTag ) );
+					pos = Point3DFromString( ReadString( propEl, RoomObjectLocationTag ) );
+					angle = ReadDouble( propEl, RoomObjectAngleTag, 0 );
 					// -1 marks an object that is not attached to a mural construction or face.
-					munralId = XGetInt( propEl, LineDataMBConstructionIDTag, -1 );
-					munralFaceId = XGetInt( propEl, LineDataMBConstructionFaceIDTag, -1 );
+					munralId = ReadInt( propEl, LineDataMBConstructionIDTag, -1 );
+					munralFaceId = ReadInt( propEl, LineDataMBConstructionFaceIDTag, -1 );
 				}
 				BaseObjectTemplateProperties baseParams = new BaseObjectTemplateProperties( id, pos, seg, line ) { Width = width, Height = height, Depth = depth, Angle = angle, MuralID = munralId, MuralFaceID = munralFaceId };
 				return (baseParams, propEl);
@@ -584,7 +586,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 					{
 						XmlElement show = drainGr[ 0 ] as XmlElement;
 						string objID = string.Empty;
-						Architect.GroupObjects.ShowerDrainGroupProperties sdgp = ShowerGroupTemplateXmlSerializer.ShowerParametersFromXmlElement( show, out objID, pLoadErrObj );
+						Architect.GroupObjects.ShowerDrainGroupProperties sdgp = ShowerGroupTemplateXmlSerializer.ReadShowerGroupTemplateProperties( show, out objID, pLoadErrObj );
 						if ( sdgp != null )
 						{
 							ShowerObjectTemplateProperties shwp = new ShowerObjectTemplateProperties( sdgp, baseObjectParam );
@@ -657,21 +659,21 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 							// The room object id is written as a child element named ObjectID
 							// inside SaniMural, reusing the attribute constant. The reader must
 							// use the same name.
-							obj.SaniMuralRoomObjId = XGetInt( saniEl, RoomObjectIdAttribute, 0 );
+							obj.SaniMuralRoomObjId = ReadInt( saniEl, RoomObjectIdAttribute, 0 );
 
-							obj.SaniMuralSize = XGetDouble( saniEl, SaniMuralSizeTag, 0 );
+							obj.SaniMuralSize = ReadDouble( saniEl, SaniMuralSizeTag, 0 );
 							// The mural height falls back to the object's own Height attribute.
 							// The other defaults are 40 segment length, 300 adjoining distance and
 							// 100 foot-space depth and height.
-							obj.SaniMuralHeight = XGetDouble( saniEl, SaniMuralHeightTag, obj.Height );
-							obj.SaniMuralSegmentLength = XGetDouble( saniEl, SaniMuralSegmentLengthTag, 40 );
-							obj.SaniMuralCutCorners = XGetBool( saniEl, SaniMuralCutCornersTag, true );
-							obj.SaniMuralMaxAdjoiningDistance = XGetDouble( saniEl, SaniMuralMaxAdjoiningDistanceTag, 300 );
-							obj.SaniMuralCorrectMuralSize = XGetBool( saniEl, SaniMuralCorrectMuralSizeTag, false );
-							obj.SaniMuralEnabledFootSpace = XGetBool( saniEl, SaniMuralEnabledFootSpaceTag, false );
-							obj.SaniMuralEnabledFootSpaceLight = XGetBool( saniEl, SaniMuralEnabledFootSpaceLightTag, false );
-							obj.SaniMuralFootSpaceDepth = XGetDouble( saniEl, SaniMuralFootSpaceDepthTag, 100 );
-							obj.SaniMuralFootSpaceHeight = XGetDouble( saniEl, SaniMuralFootSpaceHeightTag, 100 );
+							obj.SaniMuralHeight = ReadDouble( saniEl, SaniMuralHeightTag, obj.Height );
+							obj.SaniMuralSegmentLength = ReadDouble( saniEl, SaniMuralSegmentLengthTag, 40 );
+							obj.SaniMuralCutCorners = ReadBool( saniEl, SaniMuralCutCornersTag, true );
+							obj.SaniMuralMaxAdjoiningDistance = ReadDouble( saniEl, SaniMuralMaxAdjoiningDistanceTag, 300 );
+							obj.SaniMuralCorrectMuralSize = ReadBool( saniEl, SaniMuralCorrectMuralSizeTag, false );
+							obj.SaniMuralEnabledFootSpace = ReadBool( saniEl, SaniMuralEnabledFootSpaceTag, false );
+							obj.SaniMuralEnabledFootSpaceLight = ReadBool( saniEl, SaniMuralEnabledFootSpaceLightTag, false );
+							obj.SaniMuralFootSpaceDepth = ReadDouble( saniEl, SaniMuralFootSpaceDepthTag, 100 );
+							obj.SaniMuralFootSpaceHeight = ReadDouble( saniEl, SaniMuralFootSpaceHeightTag, 100 );
 						}
 					}
 					result.Add( obj );
@@ -711,23 +713,23 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 					(BaseObjectTemplateProperties baseObjectParam, XmlElement objXmlElement) = BaseObjPropertiesFromXmlElement( el );
 					if ( baseObjectParam is null ) continue;
 					string sType = el.GetAttribute( OpeningTypeTag );
-					Architect.Apertures.OpeningType oType = Architect.Apertures.OpeningType.Single;
+					Architect.Apertures.OpeningType oType = Architect.Apertures.OpeningType.Hole;
 					// OpeningType is stored as the enum name, not a number, and falls back to
 					// Single when it is missing or unknown.
 					try { oType = ( Architect.Apertures.OpeningType )Enum.Parse( typeof( Architect.Apertures.OpeningType ), sType ); }
 					catch { }
 
-					Architect.Apertures.ApertureTypes apType = Architect.Apertures.ApertureTypes.Undefined;
-					Architect.Apertures.OpeningDirections od = Architect.Apertures.OpeningDirections.Auto;
+					Architect.Apertures.ApertureTypes apType = Architect.Apertures.ApertureTypes.none;
+					Architect.Apertures.OpeningDirections od = Architect.Apertures.OpeningDirections.none;
 					Architect.Apertures.HingesDirections hd = Architect.Apertures.HingesDirections.Left;
 					List<Geom2D.Shapes.ShapePart> faces = new List<Geom2D.Shapes.ShapePart>();
 					ApertureObjectTemplateProperties aoTempl;
 					if ( objXmlElement != null )
 					{
 						XmlElement objEl = objXmlElement;
-						string sApType = XmlValue( objEl, ApertureTypesTag );
-						string sOd = XmlValue( objEl, OpeningDirectionsTag );
-						string sHd = XmlValue( objEl, HingesDirectionsTag );
+						string sApType = ReadString( objEl, ApertureTypesTag );
+						string sOd = ReadString( objEl, OpeningDirectionsTag );
+						string sHd = ReadString( objEl, HingesDirectionsTag );
 						// All three enum parses share one try. If ApertureTypes fails, the opening
 						// and hinge directions keep their defaults even when they are valid. If
 						// OpeningDirections fails, only the hinges keep their default.
@@ -740,7 +742,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 						catch { }
 						// An opening whose type stays Undefined is skipped entirely. This also
 						// happens when the type text is missing or not a valid name.
-						if ( apType == Architect.Apertures.ApertureTypes.Undefined ) continue;
+						if ( apType == Architect.Apertures.ApertureTypes.none ) continue;
 						XmlNodeList facesParent = objEl.GetElementsByTagName( MuralFacesTag );
 						if ( facesParent != null && facesParent.Count > 0 )
 						{
@@ -756,7 +758,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 					aoTempl.OpeningDirection = od;
 					aoTempl.OpeningType = oType;
 					aoTempl.Hinges = hd;
-					aoTempl.ConstructivePath = objXmlElement != null ? XmlValue( objXmlElement, ApertureConstructisePathTag ) : string.Empty;
+					aoTempl.ConstructivePath = objXmlElement != null ? ReadString( objXmlElement, ApertureConstructisePathTag ) : string.Empty;
 					result.Add( aoTempl );
 				}
 				catch ( FormatException ) { }
@@ -979,7 +981,7 @@ namespace Priteza.Framework.XmlSerializers.SanitaryLayout
 			// The shower parameters go into a ShowerDrainGroup child, which ShowerObjFromNodeList
 			// reads back through ShowerGroupTemplateXmlSerializer.
 			XmlElement prm = doc.CreateElement( ShowerGroupTag );
-			ShowerGroupTemplateXmlSerializer.ShowerGroupParamToXmlElement( doc, prm, prop.Properties );
+			ShowerGroupTemplateXmlSerializer.FormXmlDocument( doc, prm, prop.Properties );
 			element.AppendChild( prm );
 			return element;
 		}

@@ -27,5 +27,14 @@ namespace Priteza.Datamodel.Architect
     LeftBackSide = 1093,
     RightBackSide = 1094,
     ApertureSide = 2048,
+    BackPlinthFace = 4096,
+    DefaultSide = 8192,
+    FreeFace = 16384,
+    FrontPlinthFace = 32768,
+    LeftFrontSurface = 65536,
+    LeftPlinthFace = 131072,
+    RightFrontSurface = 262144,
+    RightPlinthFace = 524288,
+    Undefined = 1048576,
   }
 }

@@ -38,8 +38,29 @@ namespace Priteza.Datamodel.Architect
             BottomLeft = 8,
             BottomRight  = 16,
             Custom = 32,
-            BottomCenter = 64
-
+            BottomCenter = 64,
+            LeftCenter = 128,
+            RightCenter = 256,
+            LocalStart = 512,
+            LocalEnd = 1024,
+            LocalCenter = 2048,
+            UsePointIntoIpWallLengthBeginning = 4096,
+            BackLeftCorner = 4097,
+            BackRightCorner = 4098,
+            Bottom = 4099,
+            ByCenter = 4100,
+            ByCenterFromTop = 4101,
+            Centre = 4102,
+            DistanceXY = 4103,
+            FrontLeftCorner = 4104,
+            FrontRightCorner = 4105,
+            HeightAndLine = 4106,
+            Left = 4107,
+            Local = 4108,
+            MiddleRightFaceIncludeJoint = 4109,
+            None = 4110,
+            Right = 4111,
+            Top = 4112,
         };
 
 		#region Fields

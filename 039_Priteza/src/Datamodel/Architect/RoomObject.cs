@@ -37,12 +37,18 @@ namespace Priteza.Datamodel.Architect {
 	public class RoomObject : RoomElement {
 		public enum ViewModes {
 			Segments = 1,
-			Bitmap = -2
+			Bitmap = -2,
+			PlanView = 2,
+			Details = 3,
+			RoomObjectMaterial = 4
 		}
 
 		public enum ObjectOrigins {
 			FromDatabase = 1,
-			Exported = 2
+			Exported = 2,
+			Library = 3,
+			SanitaryEditor = 4,
+			BottomFace = 5
 		}
 
 

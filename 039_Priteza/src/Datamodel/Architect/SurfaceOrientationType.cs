@@ -9,5 +9,15 @@ namespace Priteza.Datamodel.Architect
     Horizontal = 1,
     Vertical = 2,
     Diagonal = 3,
+    Flat = 4,
+    Horisontal = 5,
+    Inner = 6,
+    Left = 7,
+    Normal = 8,
+    Plane = 9,
+    PlaneZX = 10,
+    Side = 11,
+    Top = 12,
+    Unspecified = 13,
   }
 }

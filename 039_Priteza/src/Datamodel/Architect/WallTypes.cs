@@ -8,5 +8,8 @@ namespace Priteza.Datamodel.Architect
     Center = 0,
     Inner = 1,
     Outer = 2,
+    DefaultWallType = 3,
+    Normal = 4,
+    SimpleWallStroke = 5,
   }
 }

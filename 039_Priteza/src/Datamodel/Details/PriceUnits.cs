@@ -39,6 +39,8 @@ namespace Priteza.Datamodel.Details
         LinFoot,
 
         Kilogram,
-        Box
+        Box,
+
+        Board
     }
 }

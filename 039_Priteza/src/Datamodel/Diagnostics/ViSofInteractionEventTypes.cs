@@ -58,6 +58,10 @@ namespace Priteza.Datamodel.Diagnostics
         WELCOME_SCREEN_TAB_CHANGED = 3000,
         DATABASE_INSTALL = 4000,
         APPLY_TILE_COMPOSITION = 5020,
-        DRAG_DROP_OBJECT = 6000
+        DRAG_DROP_OBJECT = 6000,
+        /// <summary>
+        /// A named interaction with its value, recorded by the analyser on request.
+        /// </summary>
+        Advanced_User_Interaction = 7000
     }
 }

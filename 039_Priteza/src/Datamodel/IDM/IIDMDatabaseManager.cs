@@ -71,7 +71,7 @@ namespace Priteza.Datamodel.IDM
 		/// </summary>
 		/// <param name="pricefeatureGroupID">The pricefeature group ID.</param>
 		/// <returns></returns>
-		IDMFeatureClass GetPriceFeatureGroup(string pricefeatureGroupID);
+		Priteza.Datamodel.IDM.Price.IDMPriceFeatureGroup GetPriceFeatureGroup(string pricefeatureGroupID);
 
 		/// <summary>
 		/// Gets the count of objects.

@@ -66,7 +66,32 @@ namespace Priteza.Datamodel.Materials
 		Water,
 		Wood,
 		Travertine,
-		Grout
+		Grout,
+		// The material of window sills, which the settings take as their default.
+		RegionWindowSill,
+		BlackPlastic2 = 50,
+		BlueGlass = 51,
+		Dash = 52,
+		DoubleAssociation = 53,
+		GlassAll = 54,
+		GlassExt = 55,
+		InsideCar = 56,
+		InvisibleObjectAssociation = 57,
+		None = 58,
+		NoneAll = 59,
+		Plinthboard = 60,
+		RoomSkeleton = 61,
+		Selected = 62,
+		SEMA_BlackPlastic = 63,
+		SEMA_GrayPlastic = 64,
+		SEMA_Plastic = 65,
+		SEMA_Steel = 66,
+		StandardMural = 67,
+		StoneAll = 68,
+		TextureOnTwoSides = 69,
+		WallAssociativeMaterial = 70,
+		WaterTemplate = 71,
+		WoodAll = 72,
 	}
 
 	/// <summary>

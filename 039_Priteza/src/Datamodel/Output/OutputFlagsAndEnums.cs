@@ -299,7 +299,26 @@ namespace Priteza.Datamodel.Output
 		Murals					= 0x00000010,
 		RoomElementGroups		= 0x00000020, 
 		RoomObjects				= 0x00000040,
-		Regions					= 0x00000080
+		Regions					= 0x00000080,
+
+		// Room output groups: quantities of the room's coverings and the overall measures.
+		TotalArea				= 0x00000100,
+		Tiles					= 0x00000200,
+		Materials				= 0x00000400,
+		Grouts					= 0x00000800,
+		Decors					= 0x00001000,
+		WallTilesExcluded		= 0x00002000,
+		FloorAdditional			= 0x00004000,
+		TotalFacadeHeight		= 0x00008000,
+		OVERALL					= 0x00010000,
+
+		// Names the output shells use for the groups above.
+		Wall					= Walls,
+		Mural					= Murals,
+		MuralsOnFace			= Murals,
+		WindowsAndDoorsOnFace	= Apertures,
+		GroupObject				= RoomElementGroups,
+		SaniObjGroup			= RoomObjects
 	}
 	#endregion GeneralDimensionTypes
 }

@@ -22,7 +22,17 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// When this type was defined the region cannot be recreate. Actually the only type used is aquadom.
 		/// </summary>
-		NonEditable
+		NonEditable,
+		Default = 3,
+		Ignor = 4,
+		IsolatedRegion = 5,
+		NORMAL = 6,
+		Nothing = 7,
+		PartyWall = 8,
+		Polygonal = 9,
+		TextureRegion = 10,
+		TiledRegion = 11,
+		Undefined = 12,
 	}
 	#endregion RegionTypes enum
 
@@ -44,6 +54,36 @@ namespace Priteza.Datamodel.Regions
 		/// </summary>
 		KitchenBacksplash,
 		WorktopPart,
+		Auto = 8,
+		Background = 9,
+		BehindBath = 10,
+		BehindMirror = 11,
+		BehindShowerCabin = 12,
+		BehindShowerGroup = 13,
+		BehindWashbasin = 14,
+		BELOW_BY_THE_WASHBASIN = 15,
+		Ceiling = 16,
+		ContainedInWall = 17,
+		Frontal = 18,
+		Generic = 19,
+		KitchenBISRegion = 20,
+		Niche = 21,
+		Program = 22,
+		Rails = 23,
+		SHOWER_TRAY = 24,
+		ThresholdRegion = 25,
+		Tiling = 26,
+		TilingArea = 27,
+		Toilet = 28,
+		Unite = 29,
+		Unknown = 30,
+		Wallboard = 31,
+		WASH_BASIN = 32,
+		WASHBASIN = 33,
+		WASHBASIN_CHRISTIAN_SET = 34,
+		WC = 35,
+		WC1BASE_LEFT = 36,
+		WC1BASE_RIGHT = 37,
 	}
 	#endregion RegionAllocationTypes enum
 
@@ -67,7 +107,11 @@ namespace Priteza.Datamodel.Regions
 		/// <summary>
 		/// The upper part of the tile that will be shown, if the tile is laid one stepp higher
 		/// </summary>
-		Red = 2
+		Red = 2,
+		Complete = 3,
+		Full = 4,
+		HalfCut = 5,
+		LittleCut = 6,
 	}
 	#endregion TileCutPart enum
 

@@ -477,7 +477,15 @@ namespace Priteza.Datamodel.Regions
 			TopRight = Top | Right,
 			BottomLeft = Bottom | Left,
 			BottomRight = Bottom | Right,
-			JointCenter = 32
+			JointCenter = 32,
+			FromTopLeft = 64,
+			HiddenUnderTiles = 128,
+			LeftTiles = 256,
+			LOWER_LEFT = 512,
+			NEXT_TO_UPPER_LEFT = 1024,
+			NEXT_TO_UPPER_RIGHT = 2048,
+			RightTile = 4096,
+			RightTiles = 8192,
 		}
 
 		public TiledRegionGrid Grid

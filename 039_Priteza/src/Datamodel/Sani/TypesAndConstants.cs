@@ -36,6 +36,12 @@ namespace Priteza.Datamodel.Sani
 		ObjectPartGroup = 20,
 
 		/// <summary>
+		/// Holds the point where the object is placed in a layout; it takes the free value between
+		/// the part groups and the pins.
+		/// </summary>
+		LAYOUT_CONNECTION = 30,
+
+		/// <summary>
 		/// Represents a sani object pin connection. 
 		/// </summary>
 		InternalPin = 40
@@ -62,7 +68,14 @@ namespace Priteza.Datamodel.Sani
 		WaterHotIn,
 		WaterColdIn,
 		WaterOut,
-		SnappingPoint
+		SnappingPoint,
+		WallConnectionShowerGlass,
+		WallConnectionTechnicalVertical,
+		WallConnectionTechnicalHorizontal,
+		// Electrical points the technical views draw symbols for.
+		PowerSocket,
+		ElectricalBox,
+		Light
 	}
 
 	/// <summary>

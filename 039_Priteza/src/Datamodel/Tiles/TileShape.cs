@@ -24,6 +24,7 @@ namespace Priteza.Datamodel.Tiles
 		public uint TileShapeID
 		{
 			get { return m_tileShapeID; }
+			set { m_tileShapeID = value; }
 		}
 
 		public string Data

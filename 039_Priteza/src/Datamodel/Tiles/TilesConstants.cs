@@ -17,6 +17,8 @@ namespace Priteza.Datamodel.Tiles
         BIL = 8,
         EDG = 9,
         MOS = 11,
+        DecorativeTile = 12,
+        Glass = 13,
 	}
 
 	/// <summary>
@@ -86,7 +88,8 @@ namespace Priteza.Datamodel.Tiles
 		Board = 5,
 		SqFoot = 6,
 		LinFoot = 7,
-		Box = 8
+		Box = 8,
+		Kilogram = 9
 	}
 
 	/// <summary>

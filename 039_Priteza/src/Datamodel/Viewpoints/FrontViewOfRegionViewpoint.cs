@@ -17,7 +17,11 @@ namespace Priteza.Datamodel.Viewpoints
     /// </summary>
     public class FrontViewOfRegionViewpoint: AutoViewpointEx
     {
-        public enum ConstructionTypes { Unknown, RoomFloor, Wall, RoofBevel, Mural, RoomCeil, RoofDormer, HalfAperture }
+        public enum ConstructionTypes { Unknown, RoomFloor, Wall, RoofBevel, Mural, RoomCeil, RoofDormer, HalfAperture,
+ Muro1 = 8,
+ Muro2 = 9,
+ UpperLimit = 10,
+ }
 
         public static string DEFAULT_NAME = string.Empty;
         private readonly global::Priteza.Geom3D.Camera m_camera;

@@ -32,6 +32,14 @@ namespace Priteza.Geom2D.Shapes
         /// <summary>
         /// 4
         /// </summary>
-        Close = 4
+        Close = 4,
+        SEG_CLOSE = 5,
+        SEG_CUBICTO = 6,
+        SEG_LINETO = 7,
+        SEG_MOVETO = 8,
+        SEG_QUADTO = 9,
+        SegClose = 10,
+        SegLineto = 11,
+        SegMoveto = 12,
     }
 }

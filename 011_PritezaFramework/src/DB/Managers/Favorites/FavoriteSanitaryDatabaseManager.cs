@@ -41,7 +41,7 @@ namespace Priteza.Framework.DB.Managers.Favorites
         {
             get
             {
-                return DatabaseTypes.Sanitaries;
+                return DatabaseTypes.Sanitary;
             }
         }
     }
@@ -143,7 +143,7 @@ namespace Priteza.Framework.DB.Managers.Favorites
         {
             get
             {
-                return DatabaseTypes.Sanitaries;
+                return DatabaseTypes.Sanitary;
             }
         }
 
@@ -218,7 +218,7 @@ namespace Priteza.Framework.DB.Managers.Favorites
         {
             get
             {
-                return DatabaseTypes.Sanitaries;
+                return DatabaseTypes.Sanitary;
             }
         }
     }

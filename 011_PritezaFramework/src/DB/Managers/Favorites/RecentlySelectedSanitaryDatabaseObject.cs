@@ -63,7 +63,7 @@ namespace Priteza.Framework.DB.Managers.Favorites
         {
             get
             {
-                return DatabaseTypes.SanitaryObject;
+                return DatabaseTypes.Sanitary;
             }
         }
 

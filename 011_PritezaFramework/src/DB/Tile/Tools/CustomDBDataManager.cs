@@ -14,6 +14,7 @@ using Priteza.Framework.Document;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
+using Priteza.Framework.Util.ZipCompression.Zip;
 using System;
 using FileNotFoundException = System.IO.FileNotFoundException;
 using Material = Priteza.Datamodel.Materials.Material;

@@ -103,11 +103,11 @@ namespace Priteza.Framework.DB.Tile.Tools
 				}
 				if (text != entry.Barcode)
 				{
-					Get.TileDBManager.UpdateTileBarcode(tileByID.TileID, entry.Barcode);
+					Get.TileDBManager.UpdateTileBarcode(tileByID.TileID, entry.Barcode, 0);
 					tileByID.EANCode = entry.Barcode;
 				}
 			}
-			Get.TileDBManager.UpdateTiles(tileCollection, updateBrand: false);
+			Get.TileDBManager.UpdateTiles(tileCollection, updateAdvancedMaterial: false);
 			return tileCollection;
 		}
 
@@ -213,7 +213,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 			}
 			catch (Exception e)
 			{
-				ErrorManager.Report("PriceListExporter::LoadDataFromCsvFile", e.Message, showMessageBox: true);
+				ErrorManager.Report("PriceListExporter::LoadDataFromCsvFile", e.Message, sendOnline: true);
 			}
 			if (streamReader != null)
 			{

@@ -298,12 +298,12 @@ namespace Priteza.Framework.DB.Tile.Tools
                 {
                     Priteza.Framework.Document.Selectors.TilesetManager.Instance.UpdateTileCollection(tileSet);
                 }
-                walls = TSet.GetTiles(Datamodel.Tiles.TileTypes.Wall, Destination).Tiles;
-                edges = TSet.GetTiles(Datamodel.Tiles.TileTypes.WallEdges, Destination).Tiles;
-                stairs = TSet.GetTiles(Datamodel.Tiles.TileTypes.Boundary, Destination).Tiles;
-                floors = TSet.GetTiles(Datamodel.Tiles.TileTypes.Floor, Destination).Tiles;
+                walls = TSet.GetTiles(Datamodel.Tiles.TileTypes.UNI, Destination).Tiles;
+                edges = TSet.GetTiles(Datamodel.Tiles.TileTypes.EDG, Destination).Tiles;
+                stairs = TSet.GetTiles(Datamodel.Tiles.TileTypes.SOK, Destination).Tiles;
+                floors = TSet.GetTiles(Datamodel.Tiles.TileTypes.UNI, Destination).Tiles;
                 //use also the wall corner for the corner tiles..
-                edges.AddRange(TSet.GetTiles(Datamodel.Tiles.TileTypes.WallCornerTile, Destination).Tiles);
+                edges.AddRange(TSet.GetTiles(Datamodel.Tiles.TileTypes.ECK, Destination).Tiles);
             }
             catch (Exception)
             {
@@ -323,7 +323,7 @@ namespace Priteza.Framework.DB.Tile.Tools
                 {
                     if (stairs.Count > 0)
                     {
-                        return Framework.Document.TileImageManager.GetTileImage(stairs[0], true);
+                        return Priteza.Framework.Document.TileImageManager.GetTileImage(stairs[0], true);
                     }
                 }
                 catch (Exception)
@@ -333,7 +333,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 
             try
             {
-                return Framework.Document.TileImageManager.GetTileImage(walls[0], true);
+                return Priteza.Framework.Document.TileImageManager.GetTileImage(walls[0], true);
             }
             catch (Exception)
             {
@@ -352,7 +352,7 @@ namespace Priteza.Framework.DB.Tile.Tools
             {
                 try
                 {
-                    Image img = Framework.Document.TileImageManager.GetTileImage(walls[1], true);
+                    Image img = Priteza.Framework.Document.TileImageManager.GetTileImage(walls[1], true);
                     if (img != null)
                     {
                         return img;
@@ -376,7 +376,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 
                 try
                 {
-                    Image img = Framework.Document.TileImageManager.GetTileImage(walls[2], true);
+                    Image img = Priteza.Framework.Document.TileImageManager.GetTileImage(walls[2], true);
                     if (img != null)
                     {
                         return img;
@@ -399,7 +399,7 @@ namespace Priteza.Framework.DB.Tile.Tools
                 Image img;
                 try
                 {
-                    img = Framework.Document.TileImageManager.GetTileImage(edges[0], true);
+                    img = Priteza.Framework.Document.TileImageManager.GetTileImage(edges[0], true);
 
                 }
                 catch (Exception)
@@ -419,7 +419,7 @@ namespace Priteza.Framework.DB.Tile.Tools
                 Image img;
                 try
                 {
-                    img = Framework.Document.TileImageManager.GetTileImage(edges[1], true);
+                    img = Priteza.Framework.Document.TileImageManager.GetTileImage(edges[1], true);
 
                 }
                 catch (Exception)
@@ -536,10 +536,10 @@ namespace Priteza.Framework.DB.Tile.Tools
                 case Datamodel.Tiles.Destinations.Stairs:
                     hash = "s";
                     break;
-                case Datamodel.Tiles.Destinations.Exterior:
+                case Datamodel.Tiles.Destinations.Edge:
                     hash = "e";
                     break;
-                case Datamodel.Tiles.Destinations.Counter:
+                case Datamodel.Tiles.Destinations.Ceiling:
                     hash = "c";
                     break;
                 default:
@@ -584,7 +584,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 
                 // The cache file name is ID_key_WxH.jpg, so each size and destination gets its own
                 // file.
-                string pathToImage = Framework.Settings.AllUsersDataPaths.ThumbsDirectoryPath + imageIds + tileSet.TileSetID + "_" + hash + "_" +
+                string pathToImage = Priteza.Framework.Settings.AllUsersDataPaths.ThumbsDirectoryPath + imageIds + tileSet.TileSetID + "_" + hash + "_" +
                               size.Width + "x" + size.Height + ".jpg";
 
                 if (System.IO.File.Exists(pathToImage))
@@ -708,7 +708,7 @@ namespace Priteza.Framework.DB.Tile.Tools
         {
             string hash = GetHashString(dest);
 
-            string pathToImage = Framework.Settings.AllUsersDataPaths.ThumbsDirectoryPath + imageIds + tileSet.TileSetID + "_" + hash + "_" +
+            string pathToImage = Priteza.Framework.Settings.AllUsersDataPaths.ThumbsDirectoryPath + imageIds + tileSet.TileSetID + "_" + hash + "_" +
                               size.Width + "x" + size.Height + ".jpg";
 
             try

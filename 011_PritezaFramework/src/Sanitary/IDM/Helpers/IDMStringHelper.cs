@@ -161,13 +161,13 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.FITTING;
                 case IDMTypeKeys.Lighting:
                     return FrameworkStrings.LIGHTING;
-                case IDMTypeKeys.GENERAL_ACCESSORIES:
+                case IDMTypeKeys.GeneralAccesories:
                     return FrameworkStrings.GENERAL_ACCESSORIES;
                 case IDMTypeKeys.Miscellaneous:
                     return FrameworkStrings.MISCELLANEOUS;
                 case IDMTypeKeys.Block:
                     return FrameworkStrings.BLOCK;
-                case IDMTypeKeys.ADDITIONA_EQUPMENT:
+                case IDMTypeKeys.AdditionalEquipment:
                     return FrameworkStrings.ADDITIONA_EQUPMENT;
                 case IDMTypeKeys.ValueClearing:
                     return FrameworkStrings.VALUE_CLEARING;
@@ -175,7 +175,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.RECYCLING_FEES;
                 case IDMTypeKeys.InformationAsSubtext:
                     return FrameworkStrings.INFORMATION_AS_SUBTEXT;
-                case IDMTypeKeys.GENERAL_TEXT_INFORMATION:
+                case IDMTypeKeys.GeneralTextInformation_Order:
                     return FrameworkStrings.GENERAL_TEXT_INFORMATION;
             }
 
@@ -282,29 +282,29 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             switch (id)
             {
 
-                case IDMMaterialKeys.KITCHEN_PLASTIC:
+                case IDMMaterialKeys.Plastic:
                     return FrameworkStrings.KITCHEN_PLASTIC;
-                case IDMMaterialKeys.KITCHEN_COREAN:
+                case IDMMaterialKeys.Corean:
                     return FrameworkStrings.KITCHEN_COREAN;
-                case IDMMaterialKeys.KITCHEN_WOOD:
+                case IDMMaterialKeys.Wood:
                     return FrameworkStrings.KITCHEN_WOOD;
-                case IDMMaterialKeys.KITCHEN_NATURAL_STONE:
+                case IDMMaterialKeys.NaturalStone:
                     return FrameworkStrings.KITCHEN_NATURAL_STONE;
-                case IDMMaterialKeys.KITCHEN_METAL:
+                case IDMMaterialKeys.Metal:
                     return FrameworkStrings.KITCHEN_METAL;
-                case IDMMaterialKeys.KITCHEN_TILES:
+                case IDMMaterialKeys.Tiles:
                     return FrameworkStrings.KITCHEN_TILES;
-                case IDMMaterialKeys.KITCHEN_GLASS:
+                case IDMMaterialKeys.Glass:
                     return FrameworkStrings.KITCHEN_GLASS;
-                case IDMMaterialKeys.KITCHEN_COMPOSITE_MATERIAL:
+                case IDMMaterialKeys.CompositeMaterial:
                     return FrameworkStrings.KITCHEN_COMPOSITE_MATERIAL;
-                case IDMMaterialKeys.KITCHEN_STAINLESSSTEEL:
+                case IDMMaterialKeys.StainlessSteel:
                     return FrameworkStrings.KITCHEN_STAINLESSSTEEL;
-                case IDMMaterialKeys.KITCHEN_ALUMINIUM:
+                case IDMMaterialKeys.Aluminium:
                     return FrameworkStrings.KITCHEN_ALUMINIUM;
-                case IDMMaterialKeys.KITCHEN_ENAMELEDSTEEL:
+                case IDMMaterialKeys.EnameledSteel:
                     return FrameworkStrings.KITCHEN_ENAMELEDSTEEL;
-                case IDMMaterialKeys.KITCHEN_CERAMIC:
+                case IDMMaterialKeys.Ceramic:
                     return FrameworkStrings.KITCHEN_CERAMIC;
                 // Unknown or undefined material keys return string.Empty, not the code. Callers
                 // that display or concatenate the result must allow for an empty label, and an
@@ -332,7 +332,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.DIAGONAL;
                 case IDMShapeKeys.Insidecurve:
                     return FrameworkStrings.INSIDECURVE;
-                case IDMShapeKeys.SHAPE_ROUND:
+                case IDMShapeKeys.Round:
                 	return FrameworkStrings.SHAPE_ROUND;
                 case IDMShapeKeys.Halfround_rounding:
                 	return FrameworkStrings.HALFROUND_ROUNDING;
@@ -402,11 +402,11 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.ROTATING_SHELF;
                 case IDMEquipmentTypes.Bottles:
                     return FrameworkStrings.BOTTLES;
-                case IDMEquipmentTypes.SHAPE_GLASS:
+                case IDMEquipmentTypes.Glass:
                     return FrameworkStrings.SHAPE_GLASS;
-                case IDMEquipmentTypes.SHAPE_TOWEL:
+                case IDMEquipmentTypes.Towel:
                     return FrameworkStrings.SHAPE_TOWEL;
-                case IDMEquipmentTypes.ITERIOR_DRAWE:
+                case IDMEquipmentTypes.Interior_drawer__pull_out:
                     return FrameworkStrings.ITERIOR_DRAWE;
                 case IDMEquipmentTypes.Detergents__broom:
                     return FrameworkStrings.DETERGENTS_BROOM;
@@ -446,13 +446,13 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.FREEZER;
                 case IDMEquipmentTypes.Fridge:
                     return FrameworkStrings.FRIDGE;
-                case IDMEquipmentTypes.WASHING_MASHINE:
+                case IDMEquipmentTypes.Washing_machine:
                     return FrameworkStrings.WASHING_MASHINE;
                 case IDMEquipmentTypes.Control_Panel:
                     return FrameworkStrings.CONTROL_PANEL;
                 case IDMEquipmentTypes.Double_oven:
                     return FrameworkStrings.DOUBLE_OVEN;
-                case IDMEquipmentTypes.SHAPE_SINK:
+                case IDMEquipmentTypes.Sink:
                     return FrameworkStrings.SHAPE_SINK;
                 case IDMEquipmentTypes.Steam_cooker:
                     return FrameworkStrings.STEAM_COOKER;
@@ -464,7 +464,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.FRYER_FRYER;
                 case IDMEquipmentTypes.Chopping_board:
                     return FrameworkStrings.CHOPPING_BOARD;
-                case IDMEquipmentTypes.COFFEE_MASHINE:
+                case IDMEquipmentTypes.Coffee_maschine:
                     return FrameworkStrings.COFFEE_MASHINE;
                 case IDMEquipmentTypes.Fridge__freezer_combination:
                     return FrameworkStrings.FRIDGE_FREEZER_COMBINATION;
@@ -478,7 +478,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.HIGH_PRESSURE;
                 case IDMEquipmentTypes.TV:
                     return FrameworkStrings.TV;
-                case IDMEquipmentTypes.WATER_DISPENCER:
+                case IDMEquipmentTypes.Water_dispenser:
                     return FrameworkStrings.WATER_DISPENCER;
                 case IDMEquipmentTypes.Dish_warmer:
                     return FrameworkStrings.DISH_WARMER;
@@ -519,7 +519,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             {
                 case IDMTypeKeyClass.Normal:
                     return FrameworkStrings.NORMAL;
-                case IDMTypeKeyClass.KITCHEN_SHELF:
+                case IDMTypeKeyClass.Shelf:
                     return FrameworkStrings.KITCHEN_SHELF;
                 case IDMTypeKeyClass.Frame:
                     return FrameworkStrings.FRAME;
@@ -547,7 +547,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.UMBAU;
                 case IDMTypeKeyClass.Module_housing:
                     return FrameworkStrings.MODULE_HOUSING;
-                case IDMTypeKeyClass.KITCHEN_EINLEGEBODEN:
+                case IDMTypeKeyClass.Shelf_Einlegeboden:
                     return FrameworkStrings.KITCHEN_EINLEGEBODEN;
                 case IDMTypeKeyClass.Bar_top:
                     return FrameworkStrings.BAR_TOP;
@@ -573,7 +573,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.UMLUFT;
                 case IDMTypeKeyClass.Abluft:
                     return FrameworkStrings.ABLUFT;
-                case IDMTypeKeyClass.KITCHEN_ACCESSORY:
+                case IDMTypeKeyClass.Accessory:
                     return FrameworkStrings.KITCHEN_ACCESSORY;
                 // Unmapped or undefined classes return the enum member name or the decimal value,
                 // never an empty string.
@@ -602,95 +602,95 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         {
             switch (frontAppearanceType)
             {
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DOOR:
+                case IDMFrontAppearanceTypes.Door:
                     return FrameworkStrings.FRONT_APPEREANCE_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DRAWER:
+                case IDMFrontAppearanceTypes.Drawer:
                     return FrameworkStrings.FRONT_APPEREANCE_DRAWER;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_PULL_OUT:
+                case IDMFrontAppearanceTypes.Pull_out:
                     return FrameworkStrings.FRONT_APPEREANCE_PULL_OUT;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_GLASS_DOOR:
+                case IDMFrontAppearanceTypes.GlassDoor:
                     return FrameworkStrings.FRONT_APPEREANCE_GLASS_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_LID_FLAP:
+                case IDMFrontAppearanceTypes.Lid_Flap:
                     return FrameworkStrings.FRONT_APPEREANCE_LID_FLAP;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_SWITCH_CABINET_BEZEL:
+                case IDMFrontAppearanceTypes.SwitchCabinetBezel:
                     return FrameworkStrings.FRONT_APPEREANCE_SWITCH_CABINET_BEZEL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_BLIND:
+                case IDMFrontAppearanceTypes.Blind:
                     return FrameworkStrings.FRONT_APPEREANCE_BLIND;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_SLIDING_DOOR:
+                case IDMFrontAppearanceTypes.SlidingDoor:
                     return FrameworkStrings.FRONT_APPEREANCE_SLIDING_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_FOLDING_DOOR:
+                case IDMFrontAppearanceTypes.FoldingDoor:
                     return FrameworkStrings.FRONT_APPEREANCE_FOLDING_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_ROLLERSHUTTER_FRONT:
+                case IDMFrontAppearanceTypes.RollershutterFront:
                     return FrameworkStrings.FRONT_APPEREANCE_ROLLERSHUTTER_FRONT;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DOOR_DRAWER:
+                case IDMFrontAppearanceTypes.Door_drawer:
                     return FrameworkStrings.FRONT_APPEREANCE_DOOR_DRAWER;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_PULL_OUT_DRAWER:
+                case IDMFrontAppearanceTypes.Pull_out_drawer:
                     return FrameworkStrings.FRONT_APPEREANCE_PULL_OUT_DRAWER;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DRAWER_BLIND:
+                case IDMFrontAppearanceTypes.Drawer_blind:
                     return FrameworkStrings.FRONT_APPEREANCE_DRAWER_BLIND;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_PULL_OUT_DOOR:
+                case IDMFrontAppearanceTypes.Pull_out_door:
                     return FrameworkStrings.FRONT_APPEREANCE_PULL_OUT_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_PULL_OUT_DRAWER_DOOR:
+                case IDMFrontAppearanceTypes.Pull_out_drawer_door:
                     return FrameworkStrings.FRONT_APPEREANCE_PULL_OUT_DRAWER_DOOR;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DOOR_FLAP:
+                case IDMFrontAppearanceTypes.Door_flap:
                     return FrameworkStrings.FRONT_APPEREANCE_DOOR_FLAP;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_PULLOUT_DRAWER_FLAP:
+                case IDMFrontAppearanceTypes.Pull_out_drawer_flap:
                     return FrameworkStrings.FRONT_APPEREANCE_PULLOUT_DRAWER_FLAP;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_DRAWER_ROLLERSHUTTER_FRONT:
+                case IDMFrontAppearanceTypes.Drawer_rollershutter_front:
                     return FrameworkStrings.FRONT_APPEREANCE_DRAWER_ROLLERSHUTTER_FRONT;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_WITHOUT_FRONT:
+                case IDMFrontAppearanceTypes.Without_front:
                     return FrameworkStrings.FRONT_APPEREANCE_WITHOUT_FRONT;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1BOWL_WITHOUT_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._1_bowl_without_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_1BOWL_WITHOUT_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_5BOWLS_WITHOUT_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._1_5_bowls_without_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_1_5BOWLS_WITHOUT_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_2BOWLS_WITHOUT_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._2_bowls_without_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_2BOWLS_WITHOUT_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1BOWL_WITH_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._1_bowl_with_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_1BOWL_WITH_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_5BOWLS_WITH_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._1_5_bowls_with_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_1_5BOWLS_WITH_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_2BOWLS_WITH_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._2_bowls_with_strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_2BOWLS_WITH_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_STRAINER_BOWL:
+                case IDMFrontAppearanceTypes._Strainer_bowl:
                     return FrameworkStrings.FRONT_APPEREANCE_STRAINER_BOWL;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_5_BOWLS_WITH_RUBBISH_CONTAINER:
+                case IDMFrontAppearanceTypes._1_5_bowls_with_rubbish_container:
                     return FrameworkStrings.FRONT_APPEREANCE_1_5_BOWLS_WITH_RUBBISH_CONTAINER;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_2_BOWLS_WITH_RUBBISH_CONTAINER:
+                case IDMFrontAppearanceTypes._2_bowls_with_rubbish_container:
                     return FrameworkStrings.FRONT_APPEREANCE_2_BOWLS_WITH_RUBBISH_CONTAINER;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_BOWL_WITH_STRAINER_BOWL_AND_RUBBISH:
+                case IDMFrontAppearanceTypes._1_bowl_with_strainer_bowl_and_rubbish:
                     return FrameworkStrings.FRONT_APPEREANCE_1_BOWL_WITH_STRAINER_BOWL_AND_RUBBISH;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_5_BOWLS_WITH_STRAINER_BOWL_AND_RUBBISH:
+                case IDMFrontAppearanceTypes._1_5_bowls_with_strainer_bowl_and_rubbish:
                     return FrameworkStrings.FRONT_APPEREANCE_1_5_BOWLS_WITH_STRAINER_BOWL_AND_RUBBISH;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_RUBBISH:
+                case IDMFrontAppearanceTypes.Rubbish:
                     return FrameworkStrings.FRONT_APPEREANCE_RUBBISH;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_WITH_SPOUT:
+                case IDMFrontAppearanceTypes.WithSpout:
                     return FrameworkStrings.FRONT_APPEREANCE_WITH_SPOUT;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_WITH_SPOUT_REPOSITIONED_UNINSTALLED:
+                case IDMFrontAppearanceTypes.WithSpoutRepositioned_uninstalled:
                     return FrameworkStrings.FRONT_APPEREANCE_WITH_SPOUT_REPOSITIONED_UNINSTALLED;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_WITHE_HOSE_SPRAY_HEAD:
+                case IDMFrontAppearanceTypes.WitheHoseSprayHead:
                     return FrameworkStrings.FRONT_APPEREANCE_WITHE_HOSE_SPRAY_HEAD;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_WITHE_HOSE_SPRAY_HEAD_REPOSITIONED_UNINSTALLED:
+                case IDMFrontAppearanceTypes.WitheHoseSprayHeadRepositioned_uninstalled:
                     return FrameworkStrings.FRONT_APPEREANCE_WITHE_HOSE_SPRAY_HEAD_REPOSITIONED_UNINSTALLED;
                 // The ring members are spelled out one by one from 1 to 9. A ring count outside
                 // this range has no case and falls back to ToString.
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_1_RING:
+                case IDMFrontAppearanceTypes._1_ring:
                     return FrameworkStrings.FRONT_APPEREANCE_1_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_2_RING:
+                case IDMFrontAppearanceTypes._2_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_2_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_3_RING:
+                case IDMFrontAppearanceTypes._3_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_3_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_4_RING:
+                case IDMFrontAppearanceTypes._4_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_4_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_5_RING:
+                case IDMFrontAppearanceTypes._5_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_5_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_6_RING:
+                case IDMFrontAppearanceTypes._6_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_6_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_7_RING:
+                case IDMFrontAppearanceTypes._7_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_7_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_8_RING:
+                case IDMFrontAppearanceTypes._8_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_8_RING;
-                case IDMFrontAppearanceTypes.FRONT_APPEREANCE_9_RING:
+                case IDMFrontAppearanceTypes._9_rings:
                     return FrameworkStrings.FRONT_APPEREANCE_9_RING;
             }
 
@@ -756,7 +756,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_FRONT_COLOUR_2;
                 case IDMVariationTypes.Front_Colour3:
                     return FrameworkStrings.IDM_FRONT_COLOUR_3;
-                case IDMVariationTypes.IDM_EDGE_COLOUR_FRONT:
+                case IDMVariationTypes.Front_edge_color:
                     return FrameworkStrings.IDM_EDGE_COLOUR_FRONT;
                 case IDMVariationTypes.Front_combination:
                     return FrameworkStrings.IDM_FRONT_COMBINATION;
@@ -794,9 +794,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_MULLION_TYPE;
                 case IDMVariationTypes.Mullion_colour:
                     return FrameworkStrings.IDM_MULLION_COLOUR;
-                case IDMVariationTypes.IDM_TYPE_GLASS_DOOR_FRAME:
+                case IDMVariationTypes.Finish_of_framed_glass_doors:
                     return FrameworkStrings.IDM_TYPE_GLASS_DOOR_FRAME;
-                case IDMVariationTypes.IDM_COLOUR_GLASS_DOOR_FRAME:
+                case IDMVariationTypes.Colour_of_framed_glass_doors:
                     return FrameworkStrings.IDM_COLOUR_GLASS_DOOR_FRAME;
                 case IDMVariationTypes.Type_roller_shutter:
                     return FrameworkStrings.IDM_TYPE_ROLLER_SHUTTER;
@@ -806,25 +806,25 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_CONTAINER;
                 case IDMVariationTypes.Colour_container:
                     return FrameworkStrings.IDM_COLOUR_CONTAINER;
-                case IDMVariationTypes.IDM_TYPE_CARCASE:
+                case IDMVariationTypes.Carcase_finish:
                     return FrameworkStrings.IDM_TYPE_CARCASE;
                 case IDMVariationTypes.Carcase_combination:
                     return FrameworkStrings.IDM_CARCASE_COMBINATION;
-                case IDMVariationTypes.IDM_EXTERIOR_CARCASE_COLOUR:
+                case IDMVariationTypes.Carcase_colour_outside:
                     return FrameworkStrings.IDM_EXTERIOR_CARCASE_COLOUR;
-                case IDMVariationTypes.IDM_INTERIOR_CARCASE_COLOUR:
+                case IDMVariationTypes.Carcase_colour_inside:
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_COLOUR;
                 case IDMVariationTypes.Edge_carcase:
                     return FrameworkStrings.IDM_EDGE_CARCASE;
                 case IDMVariationTypes.Edge_colour_carcase:
                     return FrameworkStrings.IDM_EDGE_COLOUR_CARCASE;
-                case IDMVariationTypes.IDM_TYPE_VISIBLE_SIDE:
+                case IDMVariationTypes.Visible_sides_finish:
                     return FrameworkStrings.IDM_TYPE_VISIBLE_SIDE;
-                case IDMVariationTypes.IDM_COLOUR_VISIBLE_SIDE:
+                case IDMVariationTypes.Visible_sides_colour:
                     return FrameworkStrings.IDM_COLOUR_VISIBLE_SIDE;
-                case IDMVariationTypes.IDM_INTERIOR_CARCASE_COLOUR_FOR_GLASS_DOOR_CABINETS:
+                case IDMVariationTypes.Carcase_colour_inside_for_glass_door:
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_COLOUR_FOR_GLASS_DOOR_CABINETS;
-                case IDMVariationTypes.IDM_INTERIOR_CARCASE_FOR_GLASS_DOOR_CABINETS:
+                case IDMVariationTypes.Carcase_finish_inside_for_glass_door:
                     return FrameworkStrings.IDM_INTERIOR_CARCASE_FOR_GLASS_DOOR_CABINETS;
                 case IDMVariationTypes.Type_handle:
                     return FrameworkStrings.IDM_TYPE_HANDLE;
@@ -832,11 +832,11 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_HANDLE_COLOUR_1;
                 case IDMVariationTypes.Handle_colour_2:
                     return FrameworkStrings.IDM_HANDLE_COLOUR_2;
-                case IDMVariationTypes.IDM_COMBINATION_OF_HANDLES:
+                case IDMVariationTypes.Handle_combination:
                     return FrameworkStrings.IDM_COMBINATION_OF_HANDLES;
                 case IDMVariationTypes.Handle_positions:
                     return FrameworkStrings.IDM_HANDLE_POSITIONS;
-                case IDMVariationTypes.IDM_TYPE_PLINTH:
+                case IDMVariationTypes.Plinth_finish:
                     return FrameworkStrings.IDM_TYPE_PLINTH;
                 case IDMVariationTypes.Plinth_colour:
                     return FrameworkStrings.IDM_PLINTH_COLOUR;
@@ -846,9 +846,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_PLINTH_BOTTOM;
                 case IDMVariationTypes.Colour_plinth_bottom:
                     return FrameworkStrings.IDM_COLOUR_PLINTH_BOTTOM;
-                case IDMVariationTypes.IDM_TYPE_SHELVES:
+                case IDMVariationTypes.Open_shelf_finish:
                     return FrameworkStrings.IDM_TYPE_SHELVES;
-                case IDMVariationTypes.IDM_COLOUR_SHELVES:
+                case IDMVariationTypes.Open_shelf_colour:
                     return FrameworkStrings.IDM_COLOUR_SHELVES;
                 case IDMVariationTypes.Type_cornice:
                     return FrameworkStrings.IDM_TYPE_CORNICE;
@@ -914,13 +914,13 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_PILASTER_EDGE;
                 case IDMVariationTypes.Colour_pilaster_edge:
                     return FrameworkStrings.IDM_COLOUR_PILASTER_EDGE;
-                case IDMVariationTypes.IDM_TYPE_WORKTOP:
+                case IDMVariationTypes.Worktop_finish:
                     return FrameworkStrings.IDM_TYPE_WORKTOP;
-                case IDMVariationTypes.IDM_COLOUR_WORKTOP:
+                case IDMVariationTypes.Worktop_colour:
                     return FrameworkStrings.IDM_COLOUR_WORKTOP;
-                case IDMVariationTypes.IDM_TYPE_WORKTOP_EDGE:
+                case IDMVariationTypes.Worktop_edge_finish:
                     return FrameworkStrings.IDM_TYPE_WORKTOP_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_WORKTOP_EDGE:
+                case IDMVariationTypes.Worktop_edge_color:
                     return FrameworkStrings.IDM_COLOUR_WORKTOP_EDGE;
                 case IDMVariationTypes.Type_countertop:
                     return FrameworkStrings.IDM_TYPE_COUNTERTOP;
@@ -936,7 +936,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_COLOUR_COVER_SHELF;
                 case IDMVariationTypes.Type_cover_shelf_edge:
                     return FrameworkStrings.IDM_TYPE_COVER_SHELF_EDGE;
-                case IDMVariationTypes.IDM_COLOUR_COVER_SHELF_EDGE:
+                case IDMVariationTypes.Colour_cover_shelf_2:
                     return FrameworkStrings.IDM_COLOUR_COVER_SHELF;
                 case IDMVariationTypes.Type_attachment_table:
                     return FrameworkStrings.IDM_TYPE_ATTACHMENT_TABLE;
@@ -950,7 +950,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_WORKTOP_UPSTAND;
                 case IDMVariationTypes.Colour_worktop_upstand:
                     return FrameworkStrings.IDM_COLOUR_WORKTOP_UPSTAND;
-                case IDMVariationTypes.IDM_TYPE_DRAWER:
+                case IDMVariationTypes.Drawer_shape:
                     return FrameworkStrings.IDM_TYPE_DRAWER;
                 case IDMVariationTypes.Colour_drawer:
                     return FrameworkStrings.IDM_COLOUR_DRAWER;
@@ -958,7 +958,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_TYPE_PULL_OUT;
                 case IDMVariationTypes.Colour_pull_out:
                     return FrameworkStrings.IDM_COLOUR_PULL_OUT;
-                case IDMVariationTypes.IDM_SHAPE_WORKTOP:
+                case IDMVariationTypes.Worktop_shape:
                     return FrameworkStrings.IDM_SHAPE_WORKTOP;
                 case IDMVariationTypes.Shape_cornice:
                     return FrameworkStrings.IDM_SHAPE_CORNICE;
@@ -1003,9 +1003,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2;
                 case IDMVariationTypes.additional_graphical_relevant_information_about_type_2_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_2_;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_3:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31;
-                case IDMVariationTypes.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31_:
+                case IDMVariationTypes.additional_graphical_relevant_information_about_type_3_:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_31_;
                 case IDMVariationTypes.additional_graphical_relevant_information_about_type_4:
                     return FrameworkStrings.IDM_ADDITIONAL_GRAPHICAL_RELEVANT_INFORMATION_ABOUT_TYPE_4;

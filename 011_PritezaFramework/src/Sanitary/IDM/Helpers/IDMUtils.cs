@@ -20,17 +20,17 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
 
             // The object itself counts first when its type key is one of these. For other IDM
             // objects the search goes on to the group.
-            if (obj.SanitaryObject != null && obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDMDatabase)
+            if (obj.SanitaryObject != null && obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 if (obj.SanitaryObject.ProductType is IDMProductType pType)
                 {
                     switch ((IDMTypeKeys)pType.TypeKey)
                     {
-                        case IDMTypeKeys.SINK_UNIT:
-                        case IDMTypeKeys.KITCHEN_APPLIANCE:
-                        case IDMTypeKeys.KITCHEN_WORKONTOP:
-                        case IDMTypeKeys.KITCHEN_WALL_CABINET:
-                        case IDMTypeKeys.EXTRACTOR_HOOD:
+                        case IDMTypeKeys.Sink:
+                        case IDMTypeKeys.ElectricalAppliance:
+                        case IDMTypeKeys.Worktop:
+                        case IDMTypeKeys.WallCabinet:
+                        case IDMTypeKeys.Chimney:
                             return obj;
                     }
                 }
@@ -46,16 +46,16 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             {
                 if (child is RoomObject rObj)
                 {
-                    if (rObj.SanitaryObject != null && rObj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDMDatabase)
+                    if (rObj.SanitaryObject != null && rObj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
                     {
                         if (rObj.SanitaryObject.ProductType is IDMProductType iProduct)
                         {
                             switch ((IDMTypeKeys)iProduct.TypeKey)
                             {
-                                case IDMTypeKeys.KITCHEN_TOP_UNIT:
-                                case IDMTypeKeys.KITCHEN_WALL_CABINET:
-                                case IDMTypeKeys.KITCHEN_BASE_UNIT: // Unterschrank
-                                case IDMTypeKeys.EXTRACTOR_HOOD:
+                                case IDMTypeKeys.TallCabinet:
+                                case IDMTypeKeys.WallCabinet:
+                                case IDMTypeKeys.BaseCabinet: // Unterschrank
+                                case IDMTypeKeys.Chimney:
                                     return rObj;
                             }
                         }
@@ -77,7 +77,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             if (obj == null)
                 return null;
 
-            if (obj.SanitaryObject != null && obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDMDatabase)
+            if (obj.SanitaryObject != null && obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 if (obj.SanitaryObject.ProductType is IDMProductType pType)
                 {
@@ -95,7 +95,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             {
                 if (child is RoomObject rObj)
                 {
-                    if (rObj.SanitaryObject != null && rObj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDMDatabase)
+                    if (rObj.SanitaryObject != null && rObj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
                     {
                         if (rObj.SanitaryObject.ProductType is IDMProductType iProduct)
                         {
@@ -121,12 +121,12 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 // object is skipped.
                 switch (obj.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType)
                 {
-                    case IDMTypeKeys.KITCHEN_TOP_UNIT:
-                    case IDMTypeKeys.FURNITURE_GROUP:
-                    case IDMTypeKeys.KITCHEN_WALL_CABINET:
-                    case IDMTypeKeys.EXTRACTOR_HOOD:
-                    case IDMTypeKeys.PIECE_OF_FURNITURE:
-                    case IDMTypeKeys.KITCHEN_BASE_UNIT:
+                    case IDMTypeKeys.TallCabinet:
+                    case IDMTypeKeys.Block:
+                    case IDMTypeKeys.WallCabinet:
+                    case IDMTypeKeys.Chimney:
+                    case IDMTypeKeys.SolitaireFurniture:
+                    case IDMTypeKeys.BaseCabinet:
                         roomObject = obj;
                         break;
                 }
@@ -149,7 +149,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 IDMObjectData iD = ro?.SanitaryObject.GetIDMObjectData();
                 if (iD != null)
                 {
-                    if (iD.IDMObject.BaseType == IDMTypeKeys.KITCHEN_TOP_UNIT || iD.IDMObject.BaseType == IDMTypeKeys.KITCHEN_BASE_UNIT)
+                    if (iD.IDMObject.BaseType == IDMTypeKeys.TallCabinet || iD.IDMObject.BaseType == IDMTypeKeys.BaseCabinet)
                     {
                         // Heights are grouped by exact double equality, so 72.0 and 72.0000001
                         // count as different heights.
@@ -192,7 +192,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 IDMObjectData iD = ro?.SanitaryObject.GetIDMObjectData();
                 if (iD != null)
                 {
-                    if (iD.IDMObject.BaseType == IDMTypeKeys.KITCHEN_WALL_CABINET)
+                    if (iD.IDMObject.BaseType == IDMTypeKeys.WallCabinet)
                     {
                         // Wall cabinets are grouped by their own Height, not by MountingHeight as
                         // base cabinets are.
@@ -278,7 +278,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
 
             foreach (RoomObject room in Get.CurRoom.RoomObjects)
             {
-                if(room.SanitaryObject?.DatabaseType == SanitaryDatabaseTypes.IDMDatabase)
+                if(room.SanitaryObject?.DatabaseType == SanitaryDatabaseTypes.IDM)
                 {
                     // Objects are counted per BrandID, so series from the same brand add to a
                     // single count.

@@ -40,9 +40,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             this.size = size;
             this.database = database;
             this.item = option;
-            if (option.FeatureID == ((uint)IDMVariationTypes.HandleType).ToString())
+            if (option.FeatureID == ((uint)IDMVariationTypes.Type_handle).ToString())
             {
-                string imgPath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, database.ID, "Handles", option.OptionKey + ".png");
+                string imgPath = Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, database.ID, "Handles", option.OptionKey + ".png");
                 this.SetImageFileName(imgPath);
             }
         }
@@ -55,7 +55,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             // The style is wrapped in an option with the ProgramStyle feature so that GetImage and
             // CreateThumbnail can treat it like any other option.
             var option = new IDMOption();
-            option.FeatureID = ((uint)IDMVariationTypes.ProgramStyle).ToString();
+            option.FeatureID = ((uint)IDMVariationTypes.Programm_Style).ToString();
             option.OptionKey = style.STYLE_NO;
             option.Name = style.STYLE_NO;
             option.Style = style;
@@ -199,19 +199,19 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         /// </summary>
         public static Image CreateThumbnail(IDMOption option, int scaleFactor, Size size, IDMDatabaseInfo database)
         {
-            var thumbnailPath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "default", "Styles");
+            var thumbnailPath = Path.Combine(Priteza.Framework.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "default", "Styles");
             // The dark skin reads the same file names from a parallel Dark folder, so each
             // placeholder must exist in both folders.
-            if (Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
             {
-                thumbnailPath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark", "Styles");
+                thumbnailPath = Path.Combine(Priteza.Framework.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark", "Styles");
             }
             var thumbnail = string.Empty;
 
             var filterInfo = IDMVariationDictionary.GetVariationInfoType(option.FeatureID);
             // A material on a user-selectable material feature is drawn from the material itself,
             // before any feature-specific placeholder is considered.
-            if (option.Material != null && filterInfo != null && filterInfo.OptionType == IDMVarOptionTypes.UserSelectableMaterialVar)
+            if (option.Material != null && filterInfo != null && filterInfo.OptionType == IDMVarOptionTypes.F)
             {
                 return GetMaterialImage(option.Material, scaleFactor, size, database.ID);
             }
@@ -226,7 +226,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             }
             else
             {
-                if (option.FeatureID == ((uint)IDMVariationTypes.ProgramStyle).ToString())
+                if (option.FeatureID == ((uint)IDMVariationTypes.Programm_Style).ToString())
                 {
                     // The stored preview file is tried first, and the image embedded in the
                     // database only when no file exists.
@@ -353,7 +353,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 }
                 else if (option.FeatureID == ((uint)IDMVariationTypes.GBGlassDoorType).ToString())
                 {
-                    thumbnail = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, database.ID, "Previews", "FramedGlassDoors", option.OptionKey + ".png");
+                    thumbnail = Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, database.ID, "Previews", "FramedGlassDoors", option.OptionKey + ".png");
                     // A per-option framed glass door preview from the database is preferred.
                     // Without one, the generic glass door placeholder is used.
                     if (System.IO.File.Exists(thumbnail))
@@ -383,13 +383,13 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     var path = "";
                     if(option.FeatureID == ((uint)IDMVariationTypes.CWHandleType).ToString())
                     {
-                        path = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, database.ID, "Objects", "Handles", option.OptionKey + ".png");
+                        path = Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, database.ID, "Objects", "Handles", option.OptionKey + ".png");
                     }
-                    else if (option.FeatureID == ((uint)IDMVariationTypes.HandleType).ToString())
+                    else if (option.FeatureID == ((uint)IDMVariationTypes.Type_handle).ToString())
                     {
-                        path = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, database.ID, "Objects", "Handles", option.OptionKey + ".png");
+                        path = Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, database.ID, "Objects", "Handles", option.OptionKey + ".png");
                     }
-                    else if (option.FeatureID == ((uint)IDMVariationTypes.HandlePosition).ToString())
+                    else if (option.FeatureID == ((uint)IDMVariationTypes.Handle_positions).ToString())
                     {
                         path = Path.Combine(thumbnailPath, "handlePosition", option.OptionKey + ".png");
                     }
@@ -397,7 +397,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                     // The materials picture is only a fallback. A handle path set above is kept
                     // even when that file is missing, so the variation placeholder is shown
                     // instead.
-                    if (hfi != null && hfi.OptionType == IDMVarOptionTypes.UserSelectableMaterialVar && path == "")
+                    if (hfi != null && hfi.OptionType == IDMVarOptionTypes.F && path == "")
                     {
                         path = Path.Combine(thumbnailPath, "materials.png");
                     }
@@ -431,12 +431,12 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         /// </summary>
         public static string GetStyleThumbnailFilePath(string brandID, IDMOption option)
         {
-            var p = System.IO.Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs", option.OptionKey + ".png");
+            var p = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs", option.OptionKey + ".png");
 
             // With no Style, the ID part is empty and the candidate becomes ".png" in the Programs
             // folder.
-            var p1 = System.IO.Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs") + "\\" + option.Style?.ID + ".png";
-            var p2 = System.IO.Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs", option.Name + ".png");
+            var p1 = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs") + "\\" + option.Style?.ID + ".png";
+            var p2 = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs", option.Name + ".png");
             var result = p;
             if (System.IO.File.Exists(p))
             {
@@ -456,7 +456,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         public static string GetStyleThumbnailFilePath(string brandID, IDMStyle style)
         {
             
-            var p1 = System.IO.Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs") + "\\" + style?.ID + ".png";
+            var p1 = System.IO.Path.Combine(Priteza.Framework.Get.PritezaSettings.SaniDatabasePath, brandID, "Previews", "Programs") + "\\" + style?.ID + ".png";
             return p1;
         }
 
@@ -476,14 +476,14 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
         public static Image GetFeaturePreviewImage(uint featureID, IDMOption option, IDMDatabaseInfo database)
         {
             var vType = (IDMVariationTypes)featureID;
-            var thumbnailPath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "default", "Styles");
-            if (Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
+            var thumbnailPath = Path.Combine(Priteza.Framework.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "default", "Styles");
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
             {
-                thumbnailPath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark", "Styles");
+                thumbnailPath = Path.Combine(Priteza.Framework.Get.PritezaSettings.PritezaDataPath, "Kitchen", "Preview", "Dark", "Styles");
             }
             string thumbnail= null;
 
-            if (vType == IDMVariationTypes.ProgramStyle)
+            if (vType == IDMVariationTypes.Programm_Style)
             {
                 thumbnail = Path.Combine(thumbnailPath, "ProgramStyle.png");
             }
@@ -519,9 +519,9 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             {
                 thumbnail = Path.Combine(thumbnailPath, "Filler512.png");
             }
-            else if (vType == IDMVariationTypes.HandleType
+            else if (vType == IDMVariationTypes.Type_handle
                 || vType == IDMVariationTypes.CWHandleType
-                || vType == IDMVariationTypes.HandlePosition
+                || vType == IDMVariationTypes.Handle_positions
                 || vType == IDMVariationTypes.HandleTypeOverUC
                 || vType == IDMVariationTypes.HandleFinish)
             {
@@ -735,7 +735,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             if (!string.IsNullOrEmpty(idmMaterial.TextureFileName))
             {
                 Image image;
-                var texturefilePath = Path.Combine(Priteza.Framework.Sanitary.IDM.Get.PritezaSettings.DrametroDatabasePath, databaseID, "images", idmMaterial.TextureFileName);
+                var texturefilePath = Path.Combine(Priteza.Framework.Get.PritezaSettings.DrametroDatabasePath, databaseID, "images", idmMaterial.TextureFileName);
                 if (File.Exists(texturefilePath))
                 {
                     image = GetCroppedImage(idmMaterial, texturefilePath);
@@ -744,7 +744,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
                 {
                     // A texture name whose file is absent shows the skin's not-available picture
                     // instead of falling through to the colour.
-                    image = Priteza.Framework.Sanitary.IDM.Get.SkinManager.GetImageById("\\NA_big.jpg");
+                    image = Priteza.Framework.Get.SkinManager.GetImageById("\\NA_big.jpg");
                 }
                 image = ImageUtil.FitImageToScale(image, new Size(size.Width / scaleFactor, size.Height / scaleFactor));
                 brush = new TextureBrush(image);
@@ -861,7 +861,7 @@ namespace Priteza.Framework.Sanitary.IDM.Helpers
             {
                 if (NoImage == null)
                 {
-                    NoImage = Priteza.Framework.Sanitary.IDM.Get.SkinManager.GetImageById(@"\LanlaNo\Variations.png");
+                    NoImage = Priteza.Framework.Get.SkinManager.GetImageById(@"\LanlaNo\Variations.png");
                 }
                 return NoImage.Clone() as Image;
             }

@@ -85,10 +85,10 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             if (dbManager != null)
             {
                 //First layer is minimum alway available
-                IDMVariationProperties properties = brandStyleLayers.MapVariationPropertiesLayers[IDMTypeKeys.Minimum].Variations;
-                if (properties.ContainsKey(IDMVariationTypes.StyleID))
+                IDMVariationProperties properties = brandStyleLayers.MapVariationPropertiesLayers[IDMTypeKeys.Undefyned].Variations;
+                if (properties.ContainsKey(IDMVariationTypes.Programm_Style))
                 {
-                    string styleId = properties.GetValue(IDMVariationTypes.StyleID);
+                    string styleId = properties.GetValue(IDMVariationTypes.Programm_Style);
                     if (dbManager.MapFeatures.ContainsKey(1u))
                     {
                         var option = dbManager.MapFeatures[1u].GetOptionByOptionKey(styleId);
@@ -202,9 +202,9 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
                 //Search inside all layers
                 foreach (KeyValuePair<IDMTypeKeys, IDMVariationPropertiesLayer> pair in style.MapVariationPropertiesLayers)
                 {
-                    if (pair.Value.Variations.ContainsKey(IDMVariationTypes.StyleID))
+                    if (pair.Value.Variations.ContainsKey(IDMVariationTypes.Programm_Style))
                     {
-                        if (pair.Value.Variations[IDMVariationTypes.StyleID] == styleID)
+                        if (pair.Value.Variations[IDMVariationTypes.Programm_Style] == styleID)
                         {
                             styles.Add(style);
                             break;

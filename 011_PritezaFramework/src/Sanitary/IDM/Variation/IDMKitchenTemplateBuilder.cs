@@ -173,16 +173,16 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
 
                 var cornerCabinets = roomObjects.Where(a =>
                     IsFullCabinetOrCornerCabinet(a.SanitaryObject?.GetIDMObjectData()?.IDMObject) &&
-                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.RegularBottomCabinet
+                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.BaseCabinet
                 ).ToList();
 
                 var topCabinets = roomObjects.Where(a =>
-                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.TopCabinet
+                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.WallCabinet
                 ).ToList();
 
                 var bottomCabinets = roomObjects.Where(a =>
                     a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.SinkBottom ||
-                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.RegularBottomCabinet
+                    a.SanitaryObject?.GetIDMObjectData()?.IDMObject?.BaseType == IDMTypeKeys.BaseCabinet
                 ).ToList();
 
                 if (bestWallObject.Wall == null)
@@ -288,24 +288,24 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
 
             var bottomObjectTypes = new List<IDMTypeKeys>
             {
-                IDMTypeKeys.RegularBottomCabinet,
+                IDMTypeKeys.BaseCabinet,
                 IDMTypeKeys.SinkBottom,
                 IDMTypeKeys.BottomCornerCabinet,
             };
             var topObjectTypes = new List<IDMTypeKeys>
             {
-                IDMTypeKeys.TopCabinet
+                IDMTypeKeys.WallCabinet
             };
             var topHoodObjectTypes = new List<IDMEquipmentTypes>
             {
                 IDMEquipmentTypes.HoodCash,
-                IDMEquipmentTypes.Hood
+                IDMEquipmentTypes.Extractor_hood
             };
 
             var bottomObjects = roomObjects
                 .Where(a => a.SanitaryObject?.DatabaseType == SanitaryDatabaseTypes.IDM &&
                             bottomObjectTypes.Contains(a.SanitaryObject.GetIDMObjectData().IDMObject.BaseType)).ToList();
-            bottomObjects.Sort(new RoomObjectLocationLeftComparer());
+            bottomObjects.Sort(new tortaZa.XComparer());
 
             bool reverseOrder = haveToPlaceBottomCabinetsFromRight(bottomObjects, wall, kitchenTemplate);
 
@@ -331,7 +331,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
 
             topObjects.AddRange(topHoodHandleErrorObjects);
 
-            topObjects.Sort(new RoomObjectLocationLeftComparer());
+            topObjects.Sort(new tortaZa.XComparer());
             if (reverseOrder)
             {
                 topObjects.Reverse();
@@ -360,7 +360,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
         private bool haveToPlaceBottomCabinetsFromRight(List<RoomObject> bottomObjects, Wall wall, IDMKitchenTemplate kitchenTemplate)
         {
             List<RoomObject> bottomCornerObjects = bottomObjects.Where(a => IsFullCabinetOrCornerCabinet(a.SanitaryObject.GetIDMObjectData().IDMObject) &&
-                                                                a.SanitaryObject.GetIDMObjectData().IDMObject.BaseType == IDMTypeKeys.RegularBottomCabinet).ToList();
+                                                                a.SanitaryObject.GetIDMObjectData().IDMObject.BaseType == IDMTypeKeys.BaseCabinet).ToList();
 
             //it should be most common case enought
             if (bottomCornerObjects.Count == 1)
@@ -493,7 +493,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
         private bool AddObjectToRowOrConnectedRow(IDMObject idmObject, IDMKitchenRow kitchenRow, Wall connectedWall,
             RoomObject currentRoomObject, IDMKitchenTemplate kitchenTemplate, bool isIsland = false, bool tryToAddRowWithObjects = false)
         {
-            if (idmObject.BaseType == IDMTypeKeys.RegularBottomCabinet || idmObject.BaseType == IDMTypeKeys.BottomCornerCabinet)
+            if (idmObject.BaseType == IDMTypeKeys.BaseCabinet || idmObject.BaseType == IDMTypeKeys.BottomCornerCabinet)
             {
                 if (!isIsland)
                 {
@@ -595,11 +595,11 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             {
                 kitchenRow.AddBottomCabinet(idmObject);
             }
-            else if (idmObject.BaseType == IDMTypeKeys.TopCabinet || idmObject.BaseType == IDMTypeKeys.BuildInOven &&
+            else if (idmObject.BaseType == IDMTypeKeys.WallCabinet || idmObject.BaseType == IDMTypeKeys.BuildInOven &&
                idmObject.Parent is null &&
                 idmObject.HasEquipmentsAny(new List<IDMEquipmentTypes>
                     {
-                        IDMEquipmentTypes.Hood,
+                        IDMEquipmentTypes.Extractor_hood,
                         IDMEquipmentTypes.HoodCash
                     }))
             {

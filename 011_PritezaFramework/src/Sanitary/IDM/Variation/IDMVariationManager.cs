@@ -97,12 +97,12 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             {
                 return string.Empty;
             }
-            if (brandVariatinlayers.MapVariationPropertiesLayers.ContainsKey(IDMTypeKeys.GlobalLayer))
+            if (brandVariatinlayers.MapVariationPropertiesLayers.ContainsKey(IDMTypeKeys.Undefyned))
             {
-                IDMVariationProperties props = brandVariatinlayers.MapVariationPropertiesLayers[IDMTypeKeys.GlobalLayer].Variations;
-                if (props.ContainsKey(IDMVariationTypes.PROGRAM_ID))
+                IDMVariationProperties props = brandVariatinlayers.MapVariationPropertiesLayers[IDMTypeKeys.Undefyned].Variations;
+                if (props.ContainsKey(IDMVariationTypes.Programm_Style))
                 {
-                    return props.GetValue(IDMVariationTypes.PROGRAM_ID);
+                    return props.GetValue(IDMVariationTypes.Programm_Style);
                 }
             }
             return string.Empty;
@@ -291,9 +291,9 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             // Any non-global layer is seeded from the brand's global layer instead. If the brand
             // has no global layer, the result is null and accessing .Variations throws
             // NullReferenceException.
-            if (typeKey != IDMTypeKeys.GlobalLayer)
+            if (typeKey != IDMTypeKeys.Undefyned)
             {
-                defaultvariations = GetVariationPropertiesLayer(idmDatabase, IDMTypeKeys.GlobalLayer, mapVariationLayers).Variations;
+                defaultvariations = GetVariationPropertiesLayer(idmDatabase, IDMTypeKeys.Undefyned, mapVariationLayers).Variations;
             }
 
             IDMBrandVariationPropertiesLayers brandVariatinlayers = new IDMBrandVariationPropertiesLayers(idmDatabase.BrandID);
@@ -564,7 +564,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             // feature order is used.
             uint startId = 930;
             uint endId = 939;
-            IDMFeature colorFeature = features.Where(a => IDMVariationDictionary.GetVariationInfoType(a.FeatureID).OptionType == IDMVarOptionTypes.TypeSelectionOption).ToList().Where(x => x.FeatureID >= startId && x.FeatureID <= endId).ToList().FirstOrDefault();
+            IDMFeature colorFeature = features.Where(a => IDMVariationDictionary.GetVariationInfoType(a.FeatureID).OptionType == IDMVarOptionTypes.A).ToList().Where(x => x.FeatureID >= startId && x.FeatureID <= endId).ToList().FirstOrDefault();
 
             if (colorFeature != null)
             {
@@ -590,7 +590,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             // Same lookup as the graphical color option, but over feature IDs 950 to 989.
             uint startId = 950;
             uint endId = 989;
-            IDMFeature colorFeature = features.Where(a => IDMVariationDictionary.GetVariationInfoType(a.FeatureID).OptionType == IDMVarOptionTypes.TypeSelectionOption).ToList().Where(x => x.FeatureID >= startId && x.FeatureID <= endId).ToList().FirstOrDefault();
+            IDMFeature colorFeature = features.Where(a => IDMVariationDictionary.GetVariationInfoType(a.FeatureID).OptionType == IDMVarOptionTypes.A).ToList().Where(x => x.FeatureID >= startId && x.FeatureID <= endId).ToList().FirstOrDefault();
 
             if (colorFeature != null)
             {
@@ -1038,29 +1038,29 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
             HashSet<IDMVariationTypes> dependecy = new HashSet<IDMVariationTypes>();
             dependecy.Add(IDMVariationTypes.COLOR_ID);
             dependecy.Add(IDMVariationTypes.HANDLE_GEOMETRY_ID);
-            s_MapFeatureDependency.Add(IDMVariationTypes.PROGRAM_ID, dependecy);
+            s_MapFeatureDependency.Add(IDMVariationTypes.Programm_Style, dependecy);
 
             dependecy = new HashSet<IDMVariationTypes>();
             dependecy.Add(IDMVariationTypes.TYPE_ID_1);
-            dependecy.Add(IDMVariationTypes.F203_ListHandle_GJ);
-            s_MapFeatureDependency.Add(IDMVariationTypes.F200_ListHandle_GJ, dependecy);
+            dependecy.Add(IDMVariationTypes.Carcase_colour_inside);
+            s_MapFeatureDependency.Add(IDMVariationTypes.Carcase_finish, dependecy);
 
             dependecy = new HashSet<IDMVariationTypes>();
             dependecy.Add(IDMVariationTypes.ShelveDefRimAluminium);
-            dependecy.Add(IDMVariationTypes.F601_ListHandle_GJ);
-            s_MapFeatureDependency.Add(IDMVariationTypes.F750_ListHandle_GJ, dependecy);
+            dependecy.Add(IDMVariationTypes.Worktop_colour);
+            s_MapFeatureDependency.Add(IDMVariationTypes.Worktop_shape, dependecy);
 
             dependecy = new HashSet<IDMVariationTypes>();
-            dependecy.Add(IDMVariationTypes.F603_Fill);
-            s_MapFeatureDependency.Add(IDMVariationTypes.F602_Fill, dependecy);
+            dependecy.Add(IDMVariationTypes.Worktop_edge_color);
+            s_MapFeatureDependency.Add(IDMVariationTypes.Worktop_edge_finish, dependecy);
 
             dependecy = new HashSet<IDMVariationTypes>();
             dependecy.Add(IDMVariationTypes.EDGE_TYPE);
             s_MapFeatureDependency.Add(IDMVariationTypes.COLOR_MISC_ID, dependecy);
 
             dependecy = new HashSet<IDMVariationTypes>();
-            dependecy.Add(IDMVariationTypes.F304_ListHandle_GJ);
-            s_MapFeatureDependency.Add(IDMVariationTypes.F303_ListHandle_GJ, dependecy);
+            dependecy.Add(IDMVariationTypes.Handle_positions);
+            s_MapFeatureDependency.Add(IDMVariationTypes.Handle_combination, dependecy);
         }
 
         /// <summary>
@@ -1095,44 +1095,44 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
         /// </summary>
         public readonly static List<IDMVariationTypes> m_defaultFeatureKeys = new List<IDMVariationTypes>()
             {
-                IDMVariationTypes.PROGRAM_ID,
-                IDMVariationTypes.F100_ListHandle_GJ,
+                IDMVariationTypes.Programm_Style,
+                IDMVariationTypes.Front_finish,
                 IDMVariationTypes.COLOR_ID,
                 IDMVariationTypes.HANDLE_GEOMETRY_ID,
-                IDMVariationTypes.F200_ListHandle_GJ,
+                IDMVariationTypes.Carcase_finish,
                 IDMVariationTypes.TYPE_ID_1,
-                IDMVariationTypes.F203_ListHandle_GJ,
-                IDMVariationTypes.F303_ListHandle_GJ,
-                IDMVariationTypes.F304_ListHandle_GJ,
-                IDMVariationTypes.F301_ListHandle_GJ,
-                IDMVariationTypes.F400_ListHandle_GJ,
-                IDMVariationTypes.F402_ListHandle_GJ,
-                IDMVariationTypes.F401_ListHandle_GJ,
-                IDMVariationTypes.F750_ListHandle_GJ,
+                IDMVariationTypes.Carcase_colour_inside,
+                IDMVariationTypes.Handle_combination,
+                IDMVariationTypes.Handle_positions,
+                IDMVariationTypes.Handle_colour_1,
+                IDMVariationTypes.Plinth_finish,
+                IDMVariationTypes.Plinth_height,
+                IDMVariationTypes.Plinth_colour,
+                IDMVariationTypes.Worktop_shape,
                 IDMVariationTypes.ShelveDefRimAluminium,
-                IDMVariationTypes.F601_ListHandle_GJ,
-                IDMVariationTypes.F602_Fill,
-                IDMVariationTypes.F603_Fill,
-                IDMVariationTypes.F150_ListHandle_GJ,
+                IDMVariationTypes.Worktop_colour,
+                IDMVariationTypes.Worktop_edge_finish,
+                IDMVariationTypes.Worktop_edge_color,
+                IDMVariationTypes.Glass_finish,
                 IDMVariationTypes.COLOR_MISC_ID,
                 IDMVariationTypes.EDGE_TYPE,
-                IDMVariationTypes.F209_ListHandle_GJ,
-                IDMVariationTypes.F208_ListHandle_GJ,
-                IDMVariationTypes.F500_Fill,
-                IDMVariationTypes.F501_ListHandle_GJ,
-                IDMVariationTypes.F206_ListHandle_GJ,
-                IDMVariationTypes.F207_ListHandle_GJ,
-                IDMVariationTypes.F550_ListHandle_GJ,
-                IDMVariationTypes.F551_ListHandle_GJ,
-                IDMVariationTypes.F520_ListHandle_GJ,
-                IDMVariationTypes.F521_ListHandle_GJ,
-                IDMVariationTypes.F506_ListHandle_GJ,
-                IDMVariationTypes.F507_ListHandle_GJ,
-                IDMVariationTypes.F700_ListHandle_GJ,
-                IDMVariationTypes.F701_ListHandle_GJ,
-                IDMVariationTypes.TECHNICS_ID_F954,
+                IDMVariationTypes.Carcase_finish_inside_for_glass_door,
+                IDMVariationTypes.Carcase_colour_inside_for_glass_door,
+                IDMVariationTypes.Open_shelf_finish,
+                IDMVariationTypes.Open_shelf_colour,
+                IDMVariationTypes.Visible_sides_finish,
+                IDMVariationTypes.Visible_sides_colour,
+                IDMVariationTypes.Type_recess,
+                IDMVariationTypes.Colour_recess,
+                IDMVariationTypes.Type_side_panels_bars,
+                IDMVariationTypes.Colour_side_panels_bars,
+                IDMVariationTypes.Type_ceiling_filler,
+                IDMVariationTypes.Colour_ceiling_filler,
+                IDMVariationTypes.Drawer_shape,
+                IDMVariationTypes.Colour_drawer,
+                IDMVariationTypes.Type_miscellaneous_3,
                 IDMVariationTypes.LOWER_WIDTH,
-                IDMVariationTypes.F620_ListHandle_GJ,
+                IDMVariationTypes.Type_cover_shelf,
                 IDMVariationTypes.RELEASE_CODE
             };
 

@@ -204,12 +204,12 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
                 }
             }
             //Variations can change object parts by changing variation materials
-            List<ObjectPartGroup> materialObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.MaterialGroup);
+            List<ObjectPartGroup> materialObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Material);
             // Material variations run first, because the geometry and animation steps below remove
             // parts from these same material groups.
-            SaniMaterialVariationBuilder.Build(saniObject, dbManager, materialObjectPartGroups, assignVariations, modifiedVariationMaterials);
+            ae.MaterialVariationBuilder.Build(saniObject, dbManager, materialObjectPartGroups, assignVariations, modifiedVariationMaterials);
 
-            List<ObjectPartGroup> geometryObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.GeometryGroup);
+            List<ObjectPartGroup> geometryObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Variation);
             List<ObjectConnection> finalConnections = null;
             // Export builds skip geometry variations entirely, so finalConnections stays null and
             // no moved connections are added.
@@ -221,7 +221,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
                 RemoveAnimationParts(materialObjectPartGroups, geometryObjectPartGroups);
 
                 //Geometry changes recreate geometry for object parts
-                SaniGeometryVariationBuilder.Build(dbManager, saniObject, objectPartGroups, geometryObjectPartGroups, ref replacedObjectPartGroups, out finalConnections);
+                ae.ObjectConnectionBuilder.Build(dbManager, saniObject, objectPartGroups, geometryObjectPartGroups, ref replacedObjectPartGroups, out finalConnections);
 
                 //Update geometry object part groups by the replaced parts
                 RemoveAnimationParts(geometryObjectPartGroups, replacedObjectPartGroups);
@@ -232,11 +232,11 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 
             //Update animation object part groups by removing geometry variation parts
             List<uint> animatedObjectPartIDs = new List<uint>();
-            List<ObjectPartGroup> animationObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.AnimationGroup);
+            List<ObjectPartGroup> animationObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Animation);
             // Parts owned by geometry variations are removed from animation groups too, before the
             // animation builder collects transformable parts and animated IDs.
             RemoveAnimationParts(animationObjectPartGroups, geometryObjectPartGroups);
-            SaniAnimationObjectBuilder.Build(animationObjectPartGroups, transformableObjectParts, animatedObjectPartIDs, null, assingReferenceToObjectPart, 0);
+            ae.AnimationPartsBuilder.Build(animationObjectPartGroups, transformableObjectParts, animatedObjectPartIDs, null, assingReferenceToObjectPart, 0);
 
             //Animations can also remove object parts 
             Object3DGroup group3d = BuildObject3DGroup(materialObjectPartGroups, animatedObjectPartIDs, assingReferenceToObjectPart);
@@ -250,7 +250,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
 
             // The order number is built after the default variations are merged into
             // SelectedVariationIDs, so it reflects the defaults.
-            SanitaryOrderNumberHelper.BuildOrderNumber(saniObject, dbManager);
+            SaniOrderNumberHelper.BuildOrderNumber(saniObject, dbManager);
 
             //Assign new values to the object
             saniObject.SetTransformableParts(transformableObjectParts);
@@ -290,8 +290,8 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
         {
             // Only material groups are built here: no geometry variations, animations or
             // connections. Defaults are not merged into the selection either.
-            List<ObjectPartGroup> objectPartGroups = dbManager.GetObjectPartGroups(saniObject.ObjectID, ObjectPartGroupTypes.MaterialGroup);
-            SaniMaterialVariationBuilder.Build(saniObject, dbManager, objectPartGroups, false, null);
+            List<ObjectPartGroup> objectPartGroups = dbManager.GetObjectPartGroups(saniObject.ObjectID, ObjectPartGroupTypes.Material);
+            ae.MaterialVariationBuilder.Build(saniObject, dbManager, objectPartGroups, false, null);
             List<ObjectPart> objectParts = new List<ObjectPart>();
             foreach (ObjectPartGroup objectPartGroup in objectPartGroups)
             {
@@ -377,7 +377,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
             Object3D object3D = null;
             // SaniEffect is checked for null before its type. A part without an effect falls to
             // the plain material branch.
-            if (objectPart.SaniEffect != null && objectPart.SaniEffect.EffectType == SaniEffectTypes.LightEffect)
+            if (objectPart.SaniEffect != null && objectPart.SaniEffect.EffectType == SaniEffectTypes.Light)
             {
                 //This object can emit light!
                 ObjectLight objectLight = (objectPart.SaniEffect as SaniLightEffect).ObjectLight;
@@ -385,7 +385,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
                 lightMaterialObject3D.Transform = objectPart.SaniGeometry.Tarnsform;
                 object3D = lightMaterialObject3D;
             }
-            else if (objectPart.SaniEffect != null && objectPart.SaniEffect.EffectType == SaniEffectTypes.ShaderEffect)
+            else if (objectPart.SaniEffect != null && objectPart.SaniEffect.EffectType == SaniEffectTypes.GeomHair)
             {
                 //This part can participate in Geometry shader effect
                 MaterialObejct3D materialObject3D = new MaterialObejct3D(objectPart.SaniMaterial.Material, objectPart.SaniGeometry.Geometry);
@@ -415,7 +415,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
         {
             // Uses Series.DBInfo, not saniObject.DBInfo as the other builders do. An object
             // without a Series throws here.
-            ISaniDatabaseManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(saniObject.Series.DBInfo);
+            SaniManufacturerDBManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(saniObject.Series.DBInfo);
             if (dbManager == null)
             {
                 //Error
@@ -427,9 +427,9 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
                 //Error
                 return null;
             }
-            List<ObjectPartGroup> materialObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.MaterialGroup);
-            List<ObjectPartGroup> animationObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.AnimationGroup);
-            List<ObjectPartGroup> geometryObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.GeometryGroup);
+            List<ObjectPartGroup> materialObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Material);
+            List<ObjectPartGroup> animationObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Animation);
+            List<ObjectPartGroup> geometryObjectPartGroups = GetObjectPartGroups(objectPartGroups, ObjectPartGroupTypes.Variation);
             EditableSaniObject editableSaniObject = new EditableSaniObject(saniObject);
             editableSaniObject.MaterialObjectPartGroups.AddRange(materialObjectPartGroups);
             editableSaniObject.AnimationObjectPartGroups.AddRange(animationObjectPartGroups);
@@ -458,7 +458,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder.Internal
         ///</summary>
         public static void LoadConnections(SaniObject saniObject)
         {
-            ISaniDatabaseManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(saniObject.DBInfo);
+            SaniManufacturerDBManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(saniObject.DBInfo);
             if (dbManager == null)
             {
                 //Error

@@ -90,7 +90,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
 			// Each press sets the anchor again, and GetCurrentPlace measures from it to the
 			// cursor.
-			CreationPoint = CursorPosition;
+			CreationPoint = ToolEventArgs.CursorPosition;
 		}
 
 		protected Rectangle2D GetCurrentPlace()
@@ -100,7 +100,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			if (CreationPoint.IsNaN())
 				return null;
 
-			return new Rectangle2D(CreationPoint, CursorPosition);
+			return new Rectangle2D(CreationPoint, ToolEventArgs.CursorPosition);
 		}
 
 		protected override bool OnMouseMove()

@@ -112,7 +112,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				// A drag smaller than 10 units in both width and height is treated as a click and
 				// given a fixed default frame.
 				Double MinStep = 10;
-				Rectangle2D bounds = this.GetLabelBounds();
+				Rectangle2D bounds = this.GetCurrentPlace();
 				if (bounds != null)
 				{
 					// creating in mouse move label with zero size have bug
@@ -133,7 +133,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			}
 
 			// clearring cursor position
-			this.CursorPosition = Point2D.NaN;
+			this.Manager.SetCursorPosition(Point2D.NaN);
 			this.View.Invalidate();
 
 			if (atLeastOneElementCreated)
@@ -160,7 +160,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
 			// Only for a remote draft on the output plan is the frame transformed into view space
 			// and checked against the visible area; every other mode always allows creation.
-			if (Get.UIManager.WorkMode == WorkModes.OutputPlan && Framework.DraftElements.DraftElementManager.Mode == DraftElementsMode.Remote)
+			if (Get.UIManager.WorkMode == WorkModes.OutputPlan && Priteza.Framework.DraftElements.DraftElementManager.Mode == DraftElementsMode.Remote)
 			{
 				if (BaseDraftElementTool.Transformation.IsIdentity)
 				{
@@ -223,7 +223,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			}
 			else
 			{
-				Rectangle2D bounds = this.GetLabelBounds();
+				Rectangle2D bounds = this.GetCurrentPlace();
 				if (bounds != null)
 				{
 					g.DrawShape(bounds, Drawing.Pens.Blue, null);
@@ -247,7 +247,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			if (this.LabelFromClipboard != null) { return null; }
 
 			Rectangle2D result = this.View.GetAvailableArea();
-			if (Framework.DraftElements.DraftElementManager.Mode == DraftElementsMode.Local)
+			if (Priteza.Framework.DraftElements.DraftElementManager.Mode == DraftElementsMode.Local)
 			{
 				return result;
 			}

@@ -64,8 +64,8 @@ namespace Priteza.Framework.UI.Tools.Create
         /// </summary>
         protected ChainDimension ChainDimension
         {
-            get { return CurrentDimension as ChainDimension; }
-            set { CurrentDimension = value; }
+            get { return FutureDimension as ChainDimension; }
+            set { FutureDimension = value; }
         }
 
         /// <summary>
@@ -115,11 +115,11 @@ namespace Priteza.Framework.UI.Tools.Create
         {
             // The first press has the base tool create the simple dimension, then replaces it with
             // a chain built from the same start, end and associated mode.
-            if (CurrentDimension == null) //chain not exist !
+            if (FutureDimension == null) //chain not exist !
             {
                 base.OnStartOperation();
-                // This reads CurrentDimension, which the base call above must have just set.
-                ChainDimension = new ChainDimension(CurrentDimension.AssociatedMode, CurrentDimension.StartPoint, CurrentDimension.EndPoint);
+                // This reads FutureDimension, which the base call above must have just set.
+                ChainDimension = new ChainDimension(FutureDimension.AssociatedMode, FutureDimension.StartPoint, FutureDimension.EndPoint);
                 ChainDimension.FontData.Name = Get.PritezaSettings.CurrentUserSettings.DimensionFontName;
                 ChainDimension.FontData.Size = Get.PritezaSettings.CurrentUserSettings.DimensionFontSize;
                 ChainDimension.FontData.Color = Get.PritezaSettings.CurrentUserSettings.DimensionFontColor;
@@ -134,12 +134,12 @@ namespace Priteza.Framework.UI.Tools.Create
             {
                 // In edit mode a press adds a knot where the cursor projects onto the main
                 // dimension line.
-                StreightLine2D line = new StreightLine2D(CurrentDimension.StartPoint, CurrentDimension.EndPoint);
-                Point2D dimensionLineProjection = line.Project(CursorPosition);
+                StreightLine2D line = new StreightLine2D(FutureDimension.StartPoint, FutureDimension.EndPoint);
+                Point2D dimensionLineProjection = line.Project(ToolEventArgs.CursorPosition);
 
                 // Knots within 1 unit of either end are ignored, which prevents segments of zero
                 // length.
-                if (dimensionLineProjection.Equals(CurrentDimension.StartPoint, 1.0) || dimensionLineProjection.Equals(CurrentDimension.EndPoint, 1.0))
+                if (dimensionLineProjection.Equals(FutureDimension.StartPoint, 1.0) || dimensionLineProjection.Equals(FutureDimension.EndPoint, 1.0))
                     return;
 
                 for (int i = 0; i < ChainDimension.SegmentsCount; i++)
@@ -152,7 +152,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
                 // Knots are recorded in order so that "delete last point" can undo them one at a
                 // time, last first.
-                _knots.Add(ChainDimension.AddKnot(CursorPosition));
+                _knots.Add(ChainDimension.AddKnot(ToolEventArgs.CursorPosition));
             }
         }
 
@@ -166,7 +166,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
             // Lines shorter than 30 units do not enter knot editing, so a short stray click can
             // start over.
-            if (CurrentDimension.StartPoint.Distance(CurrentDimension.EndPoint) < 30)
+            if (FutureDimension.StartPoint.Distance(FutureDimension.EndPoint) < 30)
                 return;
 
             if (!_editInProgress)
@@ -200,7 +200,7 @@ namespace Priteza.Framework.UI.Tools.Create
         protected override void OnDeactivate()
         {
             base.OnDeactivate();
-            CurrentDimension = null;
+            FutureDimension = null;
             _knots.Clear();
             _operationInProgress = false;
             _editInProgress = false;
@@ -225,7 +225,7 @@ namespace Priteza.Framework.UI.Tools.Create
                 double coefficient = 100000;
                 vg.DrawLine(Pens.Magenta, startPoint - v * coefficient, endPoint + v * coefficient);
 
-                Point2D currentPoint = CursorPosition;
+                Point2D currentPoint = ToolEventArgs.CursorPosition;
                 Point2D projection = new StreightLine2D(startPoint, endPoint).Project(currentPoint);
 
                 using (Pen pen = new Pen(ColorSchema.TransformObjectDimensionExtensionLineColor))

@@ -146,7 +146,7 @@ namespace Priteza.Framework.UI.Tools.Create
 		{
 			get
 			{
-				return Get.UIManager.View.Control;
+				return ToolEventArgs.Control;
 			}
 		}
 
@@ -219,7 +219,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			HideNumericUpDown();
 
 			// Right clicks open the context menu and never add a point.
-			if (Get.UIManager.View.MouseButton == MouseButtons.Right)
+			if (ToolEventArgs.MouseButton == MouseButtons.Right)
 			{
 				return;
 			}
@@ -232,7 +232,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				return;
 			}
 
-			Point2D p = Get.UIManager.View.CursorPosition;
+			Point2D p = ToolEventArgs.CursorPosition;
 
 			// The click point is kept as the origin for collision-map snapping only when it lies
 			// inside the map; otherwise later snapping has no anchor and uses NaN.
@@ -249,17 +249,17 @@ namespace Priteza.Framework.UI.Tools.Create
             // the click is ignored.
             if (OriginObject.Connector == null || DrawingObject.Count == 0)
             {
-                StartPointEx = Get.UIManager.View.CursorPosition;
+                StartPointEx = ToolEventArgs.CursorPosition;
                 AbstractConnector connector = GetConnector(StartPointEx);
                 if (connector == null)
                 {
                     return;
                 }
                 OriginObject.Connector = connector;
-                XYTransformable transformable = new XYTransformable(OriginObject);
+                XYTransformable transformable = new XYTransformable(OriginObject, new Area());
                 OriginObjectMatrix = transformable.Matrix.CreateInverse();
             }
-			CreateAndAddNewFace(Get.UIManager.View.CursorPosition);
+			CreateAndAddNewFace(ToolEventArgs.CursorPosition);
 			RefreshStartShapeSnapLines();
 
 			// Holding Control on the click that adds the third face switches into arc mode, where
@@ -272,7 +272,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
 			if (EnableCloseShape && DrawingObject.Count > 1)
 			{
-				if (Get.UIManager.View.MouseButton == MouseButtons.Left)
+				if (ToolEventArgs.MouseButton == MouseButtons.Left)
 				{
 					// Clicking back onto the first point (within one unit squared) closes the
 					// contour; the zero-length face just added by that click is removed before
@@ -323,7 +323,7 @@ namespace Priteza.Framework.UI.Tools.Create
 					// rather than replaced.
 					DrawingObject.Faces.RemoveAt(DrawingObject.Count - 1);
 				}
-				CreateAndAddNewFace(Get.UIManager.View.CursorPosition);
+				CreateAndAddNewFace(ToolEventArgs.CursorPosition);
 			}
 
 			if (numericUpDownEx != null)
@@ -380,7 +380,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			// When the cursor is not at the start point the contour was closed artificially, so
 			// the closing segment is left out of the self-intersection check.
 			Point2D checkP = DrawingObject.Faces[0].StartPoint;
-			if (checkP.Distance(Get.UIManager.View.CursorPosition) > MinDistance)
+			if (checkP.Distance(ToolEventArgs.CursorPosition) > ToolSnapDistance)
 			{
 				lines.RemoveAt(lines.Count - 1);
 			}
@@ -543,6 +543,39 @@ namespace Priteza.Framework.UI.Tools.Create
 			g.Graphics.SmoothingMode = mode;
 		}
 
+		/// <summary>
+		/// Writes the overall width and height of the shape drawn so far below and beside its
+		/// bounds, in cm (or feet in the imperial system).
+		/// </summary>
+		private void DrawFullObjectSize(Graphic2D g)
+		{
+			Shape path = ShapeForDrawing;
+			if (path == null)
+			{
+				return;
+			}
+			Rectangle2D bounds = path.GetBounds();
+			if (bounds.Width < 1 && bounds.Height < 1)
+			{
+				return;
+			}
+			using (Font font = new Font(FontFamily.GenericSansSerif, 10f))
+			using (SolidBrush brush = new SolidBrush(ColorSchema.TransformObjectDimensionColor))
+			{
+				double offset = font.Height / g.Scale;
+				g.DrawString(GetSizeText(bounds.Width), font, brush, new Point2D(bounds.CenterX, bounds.MaxY + offset));
+				g.DrawString(GetSizeText(bounds.Height), font, brush, new Point2D(bounds.MaxX + offset, bounds.CenterY));
+			}
+		}
+
+		private static string GetSizeText(double size)
+		{
+			size = Math.Round(size, 0);
+			return Get.CurrentMeasurementSystem == Unit.MeasurementSystem.Imperial
+				? Unit.ConvertMillimetersToFeet(size).ToString()
+				: (size / 10).ToString(CultureInfo.InvariantCulture);
+		}
+
 		private void DrawLengthFace(Graphic2D g, AffineTransform matrix)
 		{
 			if (DrawingObject.Faces.Count == 0)
@@ -552,7 +585,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			LightFace face = DrawingObject.Faces[DrawingObject.Count - 1];
 			LightFace prevFace = DrawingObject.Count > 1 ? DrawingObject.Faces.GetPrevFace(face) : null;
 
-			ConstructionTransformer.Instance.DrawFaceLength(g, face, prevFace, matrix, MinDistance);
+			LightFaceDimensionHelper.DrawFaceLength(g, face, prevFace, matrix, ToolSnapDistance);
 		}
 
 		private void DrawAngle(Graphic2D g, AffineTransform matrix)
@@ -563,7 +596,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			}
 			LightFace face = DrawingObject.Faces[DrawingObject.Count - 1];
 			LightFace prevFace = DrawingObject.Faces[DrawingObject.Count - 2];
-			ConstructionTransformer.Instance.DrawFaceAngle(g, matrix, face, prevFace);
+			LightFaceDimensionHelper.DrawFaceAngle(g, matrix, face, prevFace);
 		}
 
 		private void DrawArcPoints(Graphic2D g, AffineTransform matrix)
@@ -679,7 +712,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			}
 
 			Point2D p = DrawingObject.Count == 0
-							? Get.UIManager.View.CursorPosition
+							? ToolEventArgs.CursorPosition
 							: DrawingObject[0].StartPoint;
 
 			if (ts1 >= p.X)
@@ -715,7 +748,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			Line2D dimensionLine = line.GetPerpendicularLineAtPoint(line.GetCenterPoint());
 			StreightLine2D checkPointLine = new StreightLine2D(dimensionLine.GetP1(), dimensionLine.GetP2());
 
-			Point2D projectionPoint = OriginObjectMatrix.Transform(Get.UIManager.View.OriginalCursorPosition);
+			Point2D projectionPoint = OriginObjectMatrix.Transform(ToolEventArgs.OriginalCursorPosition);
 			Point2D proejctedPointLocal = checkPointLine.Project(projectionPoint);
 			if (proejctedPointLocal.IsNaN())
 			{
@@ -750,7 +783,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
 		protected void CreateAndAddNewFace(Point2D mp)
 		{
-			mp = ((XYTransformable)new XYTransformable(OriginObject)).Matrix.CreateInverse().Transform(mp);
+			mp = ((XYTransformable)new XYTransformable(OriginObject, new Area())).Matrix.CreateInverse().Transform(mp);
 			Point2D startPoint = mp;
 			Point2D prevPoint = Point2D.NaN;
 			if (DrawingObject.Count > 0)
@@ -929,8 +962,8 @@ namespace Priteza.Framework.UI.Tools.Create
 
 		private bool CanOpenNumericUpDown()
 		{
-			return Get.UIManager.View.Control == false
-				&& Get.UIManager.View.Alt == false;
+			return ToolEventArgs.Control == false
+				&& ToolEventArgs.Alt == false;
 		}
 
 		private void RemoveLastSide()
@@ -949,7 +982,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			{
 				DrawingObject.Faces.Clear();
 				OriginObject.Connector = null;
-				StartPointEx = Get.UIManager.View.CursorPosition;
+				StartPointEx = ToolEventArgs.CursorPosition;
 				OnFacesClear();
 			}
 			else
@@ -1028,7 +1061,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				pt2 = DrawingObject.Faces[0].StartPoint;
 				// Coming within half the snap distance of the first point snaps exactly onto it,
 				// which lets the closing click be detected.
-				if (pt2.Distance(pt1) < MinDistance / 2)
+				if (pt2.Distance(pt1) < ToolSnapDistance / 2)
 				{
 					return matrix.Inverse.Transform(DrawingObject.Faces[0].StartPoint);
 				}
@@ -1039,7 +1072,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				{
 					Point2D nearestPoint = default(Point2D);
 					double snapDist = ShapeTools.CalculateDistance(snapLine, p, out nearestPoint);
-					if (Math.Sqrt(snapDist) < MinDistance)
+					if (Math.Sqrt(snapDist) < ToolSnapDistance)
 					{
 						if (CollisionMap == null || CollisionMap.IsEmpty())
 						{
@@ -1085,7 +1118,7 @@ namespace Priteza.Framework.UI.Tools.Create
 		/// </summary>
 		private Point2D CalculateLockModePoint(Point2D mp)
 		{
-			if (Get.UIManager.View.Shift == false
+			if (ToolEventArgs.Shift == false
 				|| DrawingObject == null
 				|| DrawingObject.Count < 2)
 			{
@@ -1316,7 +1349,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
 						if (IsSnapMode(ToolSnapModes.ToGrid) && this.View.EnableDrawGrid)
 						{
-							Point2D gridPoint = CalculateGridPoint(newProjection, out snapEntity);
+							Point2D gridPoint = DoAutoGrid(newProjection, out snapEntity);
 							result = !gridPoint.IsNaN() ? gridPoint : newProjection;
 						}
 
@@ -1399,7 +1432,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				return nearestPoint;
 			}
 			SnapEntity newSnapEntity;
-			Point2D gridPoint = CalculateGridPoint(nearestPoint, out newSnapEntity);
+			Point2D gridPoint = DoAutoGrid(nearestPoint, out newSnapEntity);
 
 			if (CollisionMap.ApproximateContains(gridPoint) && nearestLine.PtLineDistSq(gridPoint) < 1)
 			{
@@ -1466,7 +1499,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			{
 				Name = "m_menuItemCloseContour",
 				AccessibleDescription = "DrawConstructionTool",
-				Image = Icons.LoadIconSmart("\\Menu\\CloseContour.ico"),
+				Image = GetImage("\\Menu\\CloseContour.ico"),
 			};
 			modifyContourDropDownItem.OwnerChanged += this.OnContextMenu_OwnerChanged;
 			items.Add(modifyContourDropDownItem);
@@ -1475,11 +1508,11 @@ namespace Priteza.Framework.UI.Tools.Create
 			{
 				Name = "m_menuItemRemoveLastSide",
 				AccessibleDescription = "DrawConstructionTool",
-				Image = Icons.LoadIconSmart("\\Menu\\delete_small.ico"),
+				Image = GetImage("\\Menu\\delete_small.ico"),
 			};
 			items.Add(removeLastSideDropDownItem);
 
-			items.Add(GetCancelMenuItem());
+			items.Add(CancelMenuItem);
 
 			return items.ToArray();
 		}

@@ -53,7 +53,7 @@ namespace Priteza.Framework.UI.Tools.Create {
                 if (a == null)
                     return false;
 
-                if (a.ViewMode == ViewModes.DXF)
+                if (a.ViewMode == (int)ViewModes.DXF)
                     return false;
 
                 return !(a.Object is CustomOutputPage);
@@ -78,7 +78,7 @@ namespace Priteza.Framework.UI.Tools.Create {
             // be built. Both ends start at the cursor, giving a zero-length dimension until the
             // mouse moves.
             AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode() ?? new AssociatedMode();
-            Point2D p = Input.CursorPosition;
+            Point2D p = ToolEventArgs.CursorPosition;
             FutureDimension = new SimpleDimension(associatedMode, p, p);
             FutureDimension.FontData.Name = Get.PritezaSettings.CurrentUserSettings.DimensionFontName;
             FutureDimension.FontData.Size = Get.PritezaSettings.CurrentUserSettings.DimensionFontSize;
@@ -194,8 +194,8 @@ namespace Priteza.Framework.UI.Tools.Create {
             // The snapping cursor is shown only while the user is not dragging and the cursor
             // position is known.
             if (EnableDrawingSnappingCursor && !IsDrawing) {
-                if (!Input.CursorPosition.IsNaN()) {
-                    DrawSnappingCursor(vg);
+                if (!ToolEventArgs.CursorPosition.IsNaN()) {
+                    DrawCursor(vg);
                 }
             }
         }
@@ -224,7 +224,7 @@ namespace Priteza.Framework.UI.Tools.Create {
             if (FutureDimension != null)
                 return null;
 
-            return JoinDrawingBounds(GetSnapBounds(), base.GetDrawingBounds());
+            return JoinDrawingBounds(GetCursorMask(), base.GetDrawingBounds());
         }
 
         #endregion
@@ -233,9 +233,9 @@ namespace Priteza.Framework.UI.Tools.Create {
 
         protected virtual Point2D CalculateDimensionEndPoint() {
             if (!OrthoMode)
-                return Input.CursorPosition;
+                return ToolEventArgs.CursorPosition;
 
-            return CalcEndPoint(FutureDimension.StartPoint, Input.CursorPosition);
+            return CalcEndPoint(FutureDimension.StartPoint, ToolEventArgs.CursorPosition);
         }
 
         /// <summary>
@@ -243,7 +243,7 @@ namespace Priteza.Framework.UI.Tools.Create {
         /// diagonal dimension.
         /// </summary>
         protected virtual bool OrthoMode {
-            get { return !Input.Shift; }
+            get { return !ToolEventArgs.Shift; }
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ namespace Priteza.Framework.UI.Tools.Create
                 AssociatedMode mode = DraftElementManager.GetAssociatedMode();
 
                 // Grout info cannot be placed in output view or on custom output pages.
-                return mode != null && mode.ViewMode != (int)DraftElementViewModeType.OutputView && !(mode.Object is CustomOutputPage);
+                return mode != null && mode.ViewMode != (int)ViewModes.OutputPlan && !(mode.Object is CustomOutputPage);
             }
         }
         #endregion
@@ -58,7 +58,7 @@ namespace Priteza.Framework.UI.Tools.Create
             // creates nothing.
             if (GetCurrentPlace() != null)
             {
-                DraftElementManager.CreateGroutInfoDimension(CreationPoint, CursorPosition);
+                DraftElementManager.CreateGroutInfoDimension(CreationPoint, ToolEventArgs.CursorPosition);
 
                 if (View.ChangeableDrawingLayerTypes.Contains(DrawingLayersTypes.Dimensions) && !View.ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Dimensions))
                 {
@@ -91,13 +91,13 @@ namespace Priteza.Framework.UI.Tools.Create
 
 			if (!Point2D.IsNaN(CreationPoint))
 			{
-				if (!Point2D.IsNaN(CursorPosition))
+				if (!Point2D.IsNaN(ToolEventArgs.CursorPosition))
 				{
-					g.DrawLine(Pens.Blue, CreationPoint, CursorPosition);
+					g.DrawLine(Pens.Blue, CreationPoint, ToolEventArgs.CursorPosition);
 
 					// The label area depends on scale and DPI, so the preview box matches the size
 					// of the finished label.
-					Rectangle2D labelRectangle = DimensionShell.GetGroutInfoLabelArea(CursorPosition, g.Scale, g.Dpi, g.InnerScale);
+					Rectangle2D labelRectangle = DimensionShell.GetGroutInfoLabelArea(ToolEventArgs.CursorPosition, g.Scale, g.Dpi, g.InnerScale);
 
 					g.DrawRectangle2D(Pens.Blue, labelRectangle);
 				}

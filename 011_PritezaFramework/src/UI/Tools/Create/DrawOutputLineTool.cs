@@ -63,7 +63,7 @@ namespace Priteza.Framework.UI.Tools.Create
                 if (mode == null)
                     return false;
 
-                if (mode.ViewMode == (int)DraftElementViewModeType.OutputView)
+                if (mode.ViewMode == (int)ViewModes.OutputPlan)
                     return false;
 
                 return true;
@@ -92,7 +92,7 @@ namespace Priteza.Framework.UI.Tools.Create
             // release.
             if (Line.P1.IsNaN())
             {
-                Line.P1 = CursorPosition;
+                Line.P1 = ToolEventArgs.CursorPosition;
                 Line.P2 = Line.P1;
             }
         }
@@ -103,7 +103,7 @@ namespace Priteza.Framework.UI.Tools.Create
         {
             Priteza.Datamodel.DraftElements.AssociatedMode mode = Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedMode() ?? new Priteza.Datamodel.DraftElements.AssociatedMode();
 
-            var cpoint = CursorPosition;
+            var cpoint = ToolEventArgs.CursorPosition;
             Line = OutputLineConstructor.Construct(mode, cpoint, cpoint);
             UpdateLineProperties();      //style, width and color
         }
@@ -153,7 +153,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
             // Holding Ctrl on release chains lines: the next line starts at this end, otherwise
             // the tool goes back to idle.
-            Line.P1 = CurrentViewEventArgs.Control ? Line.P2 : Priteza.Geom2D.Point2D.NaN;
+            Line.P1 = ToolEventArgs.Control ? Line.P2 : Priteza.Geom2D.Point2D.NaN;
             Line.P2 = Line.P1;
 
             if (View.ChangeableDrawingLayerTypes.Contains(Datamodel.Output.DrawingLayersTypes.OutputLines) && !View.ActiveDrawingLayers.IsEnabled(Priteza.Datamodel.Output.DrawingLayersTypes.OutputLines))
@@ -246,7 +246,7 @@ namespace Priteza.Framework.UI.Tools.Create
 
             if (!IsDrawing)
             {
-                if (!CursorPosition.IsNaN())
+                if (!ToolEventArgs.CursorPosition.IsNaN())
                 {
                     DrawCursor(vg);
                 }
@@ -282,11 +282,11 @@ namespace Priteza.Framework.UI.Tools.Create
         {
             if (!Shift)
             {
-                return CursorPosition;
+                return ToolEventArgs.CursorPosition;
             }
 
             // While Shift is held the end point is forced orthogonal to P1.
-            return DrawDimensionTool.OrtoPoint(Line.P1, CursorPosition);
+            return DrawDimensionTool.CalcEndPoint(Line.P1, ToolEventArgs.CursorPosition);
         }
 
         /// <summary>
@@ -294,7 +294,7 @@ namespace Priteza.Framework.UI.Tools.Create
         /// </summary>
         protected bool Shift
         {
-            get { return CurrentViewEventArgs.Shift; }
+            get { return ToolEventArgs.Shift; }
         }
 
         protected override ToolStripItem[] GetMenuItems()

@@ -234,7 +234,7 @@ namespace Priteza.Framework.UI.Tools.Create
             0,
             0,
             0});
-			this.m_numericLength.MeasurementSystem = Priteza.Framework.Util.Unit.MeasurementSystem.Metric;
+			this.m_numericLength.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
 			this.m_numericLength.Minimum = new decimal(new int[] {
             1,
             0,
@@ -248,7 +248,7 @@ namespace Priteza.Framework.UI.Tools.Create
 			this.m_numericLength.TabIndex = 7;
 			this.m_numericLength.TabStop = false;
 			this.m_numericLength.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-			this.m_numericLength.UnitID = Priteza.Framework.Util.Unit.UnitID.cm;
+			this.m_numericLength.UnitID = Priteza.Framework.Unit.UnitID.cm;
 			this.m_numericLength.UseUnitsFromSettings = true;
 			this.m_numericLength.Value = new decimal(new int[] {
             300,

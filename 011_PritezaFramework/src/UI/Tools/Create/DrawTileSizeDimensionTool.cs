@@ -30,7 +30,7 @@ namespace Priteza.Framework.UI.Tools.Create {
                     return false;
 
                 AssociatedMode a = DraftElementManager.GetAssociatedMode();
-                return a != null && a.ViewMode != ViewModes.DXF && !(a.Object is CustomOutputPage);
+                return a != null && a.ViewMode != (int)ViewModes.DXF && !(a.Object is CustomOutputPage);
             }
         }
 
@@ -40,16 +40,16 @@ namespace Priteza.Framework.UI.Tools.Create {
 
         protected override void OnEndOperation() {
             base.OnEndOperation();
-            // The tile-size dimension is created only when GetTileBounds is non-null. FirstPoint
+            // The tile-size dimension is created only when GetTileBounds is non-null. CreationPoint
             // is reset either way, so the next click starts a new operation.
-            if (GetTileBounds() != null) {
-                DraftElementManager.CreateTileSizeDimension(FirstPoint, Input.CursorPosition);
+            if (GetCurrentPlace() != null) {
+                DraftElementManager.CreateTileSizeDimension(CreationPoint, ToolEventArgs.CursorPosition);
                 if (View.ChangeableDrawingLayerTypes.Contains(DrawingLayersTypes.Dimensions) && !View.ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Dimensions)) {
                     PritezaMessageBox.Show(string.Format(FrameworkStrings.TO_SEE_DIMENSIONS_CHECK_IN, FrameworkStrings.DIMENSIONS, FrameworkStrings.DRAWING_LAYERS));
                 }
             }
 
-            FirstPoint = Point2D.NaN;
+            CreationPoint = Point2D.NaN;
             View.Invalidate();
         }
 
@@ -70,10 +70,10 @@ namespace Priteza.Framework.UI.Tools.Create {
             // The preview needs both the first point and the cursor. The label rectangle is
             // computed with the current scale, dpi and unit scale so that it matches the size the
             // label will be placed at.
-            if (!Point2D.IsNaN(FirstPoint)) {
-                if (!Point2D.IsNaN(Input.CursorPosition)) {
-                    g.DrawLine(Pens.Blue, FirstPoint, Input.CursorPosition);
-                    Rectangle2D r = DimensionShell.GetSizeDimensionLabelArea(Get.PritezaSettings.CurrentUserSettings.DimensionFontSize, Input.CursorPosition, g.Scale, g.Dpi, g.InnerScale, g.UnitScale);
+            if (!Point2D.IsNaN(CreationPoint)) {
+                if (!Point2D.IsNaN(ToolEventArgs.CursorPosition)) {
+                    g.DrawLine(Pens.Blue, CreationPoint, ToolEventArgs.CursorPosition);
+                    Rectangle2D r = DimensionShell.GetSizeDimensionLabelArea(Get.PritezaSettings.CurrentUserSettings.DimensionFontSize, ToolEventArgs.CursorPosition, g.Scale, g.Dpi, g.InnerScale, g.UnitScale);
                     g.DrawRectangle2D(Pens.Blue, r);
                 }
             }

@@ -56,7 +56,7 @@ namespace Priteza.Framework.UI.Tools.Create {
         /// </summary>
         protected override bool OnMouseMove() {
             object lastBackObject = ToolManager.BackObjects.Count > 0 ? ToolManager.BackObjects[0] : null;
-            object backObject = GetBackgroundObject(Input.OriginalCursorPosition);
+            object backObject = GetBackgroundObject(ToolEventArgs.OriginalCursorPosition);
             ToolManager.BackObjects.Clear();
             ToolManager.BackObjects.Add(backObject);
             return backObject != lastBackObject;

@@ -16,6 +16,30 @@ namespace Priteza.Framework.UI.Tools.Create {
 		#region Инициализация
 		private List<Vector2D> snapDirections;
 		private ToolStripItem[] menuItems;
+		private ToolStripMenuItem autoSnapMenuItem;
+		private bool autoSnap = true;
+
+		/// <summary>
+		/// Checked menu item that switches snapping of the ruler points on and off.
+		/// </summary>
+		protected ToolStripMenuItem AutoSnapMenuItem {
+			get {
+				if (this.autoSnapMenuItem == null) {
+					this.autoSnapMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.SNAP, null, (sender, e) => {
+						this.autoSnap = !this.autoSnap;
+						this.autoSnapMenuItem.Checked = this.autoSnap;
+					});
+					this.autoSnapMenuItem.Name = "m_menuItemAutoSnap";
+					this.autoSnapMenuItem.AccessibleDescription = "RulerTool";
+					this.autoSnapMenuItem.Checked = this.autoSnap;
+				}
+				return this.autoSnapMenuItem;
+			}
+		}
+
+		public override bool EnableSnaping {
+			get { return this.autoSnap; }
+		}
 		#endregion
 
 		#region Свойства
@@ -44,9 +68,9 @@ namespace Priteza.Framework.UI.Tools.Create {
 		protected override void OnStartOperation() {
 			base.OnStartOperation();
 			// параметры
-			this.Text.Shift = 0;
-			this.Text.FontData.Name = "Arial";
-			this.Text.FontData.Size = Get.PritezaSettings.CurrentUserSettings.RulerFontSize;
+			this.FutureDimension.Shift = 0;
+			this.FutureDimension.FontData.Name = "Arial";
+			this.FutureDimension.FontData.Size = Get.PritezaSettings.CurrentUserSettings.RulerFontSize;
 		}
 		#endregion
 
@@ -75,7 +99,7 @@ namespace Priteza.Framework.UI.Tools.Create {
 		}
 
 		public override void OnUpdateView() {
-			this.Text = null;
+			this.FutureDimension = null;
 		}
 		#endregion Перегрузка методов DrawDimensionTool
 
@@ -97,7 +121,7 @@ namespace Priteza.Framework.UI.Tools.Create {
 			var distSq = Double.MaxValue;
 			Line2D line = null;
 			for (var i = 0; i < snapDirections.Count; ++i) {
-				var l = new Line2D(this.Text.StartPoint, snapDirections[i]);
+				var l = new Line2D(this.FutureDimension.StartPoint, this.FutureDimension.StartPoint + snapDirections[i]);
 				var d = l.PtLineDistSq(current);
 				if (d < distSq) {
 					line = l;
@@ -133,9 +157,9 @@ namespace Priteza.Framework.UI.Tools.Create {
 		}
 
 		protected void DrawDirectionLineOrts(PritezaGraphic2D g, Boolean drawLine) {
-			if (OrthoMode && snapDirections != null && Text != null) {
+			if (OrthoMode && snapDirections != null && FutureDimension != null) {
 				var mainPen = new Pen(Color.FromArgb(240, Color.DimGray));
-				mainPen.DashStyle = Draw.DashStyle.Dash;
+				mainPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 				mainPen.DashPattern = new[] { 6f, 3f };
 				try {
 					Pen additionalPen = null;
@@ -143,7 +167,7 @@ namespace Priteza.Framework.UI.Tools.Create {
 					// axes.
 					if (snapDirections.Count > 2) {
 						additionalPen = new Pen(Color.FromArgb(150, Color.Gray));
-						additionalPen.DashStyle = Draw.DashStyle.Dash;
+						additionalPen.DashStyle = System.Drawing.Drawing2D.DashStyle.Dash;
 						additionalPen.DashPattern = new[] { 4f, 1f };
 					}
 					for (var i = 0; i < snapDirections.Count; ++i) {
@@ -151,7 +175,7 @@ namespace Priteza.Framework.UI.Tools.Create {
 						// Scaling by 5000 makes each guide reach well past the visible area in
 						// both directions from the start point.
 						var dir = snapDirections[i] * 5000;
-						g.DrawLine(pen, this.Text.StartPoint - dir, this.Text.StartPoint + dir);
+						g.DrawLine(pen, this.FutureDimension.StartPoint - dir, this.FutureDimension.StartPoint + dir);
 					}
 					if (additionalPen != null)
 						additionalPen.Dispose();
@@ -159,8 +183,8 @@ namespace Priteza.Framework.UI.Tools.Create {
 					var end = ToolEventArgs.CursorPosition;
 					// Non-short-circuit & evaluates both operands; the outcome matches &&.
 					if (!end.IsNaN() & drawLine) {
-						g.DrawLine(mainPen, this.Text.EndPoint, end);
-						this.DrawText(g);
+						g.DrawLine(mainPen, this.FutureDimension.EndPoint, end);
+						g.DrawDimension(this.FutureDimension, true, false, false, EnableScaleDimensionLabel, 0d);
 					}
 				}
 				finally {

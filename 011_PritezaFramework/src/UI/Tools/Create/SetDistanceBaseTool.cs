@@ -62,7 +62,7 @@ namespace Priteza.Framework.UI.Tools.Create
             {
                 // Reports drawing only while no control point is under the cursor, so hovering a
                 // snap target is not treated as an active drag.
-                return base.CurrentDimension != null && m_nearestControlPoint.IsNaN();
+                return base.FutureDimension != null && m_nearestControlPoint.IsNaN();
             }
         }
 
@@ -98,12 +98,12 @@ namespace Priteza.Framework.UI.Tools.Create
 
             m_controlPoints = GetControlPoints();
 
-            // With no control points no dimension is created, and CurrentDimension keeps whatever
+            // With no control points no dimension is created, and FutureDimension keeps whatever
             // value it had before.
             if (m_controlPoints != null && m_controlPoints.Count > 0)
-                base.CurrentDimension = new SimpleDimension(new Priteza.Datamodel.DraftElements.AssociatedMode(), m_controlPoints[0], m_controlPoints[0], 0);
+                base.FutureDimension = new SimpleDimension(new Priteza.Datamodel.DraftElements.AssociatedMode(), m_controlPoints[0], m_controlPoints[0], 0);
 
-            UpdateDimension();
+            UpdateDimensionProperties();
         }
 
         /// <summary>
@@ -151,25 +151,25 @@ namespace Priteza.Framework.UI.Tools.Create
                     // dimension that OnEndOperation then skips.
                     m_userPosition = m_nearestControlPoint;
                     UserLocationIsSet = true;
-                    base.CurrentDimension.StartPoint = m_userPosition;
-                    base.CurrentDimension.EndPoint = m_userPosition;
+                    base.FutureDimension.StartPoint = m_userPosition;
+                    base.FutureDimension.EndPoint = m_userPosition;
                 }
                 else
                 {
                     // Without a nearby control point the first one is used, so this assumes the
                     // collection is not empty.
                     m_userPosition = m_controlPoints[0];
-                    base.CurrentDimension.StartPoint = m_userPosition;
+                    base.FutureDimension.StartPoint = m_userPosition;
                 }
             }
 
             if (!UserLocationIsSet)
             {
-                base.CurrentDimension.StartPoint = m_userPosition;
-                base.CurrentDimension.EndPoint = CalculateDimensionEndPoint();
+                base.FutureDimension.StartPoint = m_userPosition;
+                base.FutureDimension.EndPoint = CalculateDimensionEndPoint();
             }
             else
-                base.CurrentDimension.StartPoint = m_userPosition;
+                base.FutureDimension.StartPoint = m_userPosition;
         }
 
         /// <summary>
@@ -185,7 +185,7 @@ namespace Priteza.Framework.UI.Tools.Create
             // nothing is highlighted.
             if (m_userPosition.IsNaN())
             {
-                int pointIndex = m_controlPoints.GetNearestPointTo(CursorPosition, InterestAreaMinimum);
+                int pointIndex = m_controlPoints.GetNearestPointTo(ToolEventArgs.CursorPosition, InterestAreaMinimum);
 
                 if (pointIndex >= 0)
                 {
@@ -193,8 +193,8 @@ namespace Priteza.Framework.UI.Tools.Create
                 }
             }
 
-            if (CurrentDimension != null)
-                ((SimpleDimension)CurrentDimension).Text = " ";
+            if (FutureDimension != null)
+                ((SimpleDimension)FutureDimension).Text = " ";
 
             // Returns true only while no distance box exists, since MainValue is NaN exactly when
             // the control is missing.
@@ -213,7 +213,7 @@ namespace Priteza.Framework.UI.Tools.Create
                 return;
 
             // A click straight onto a control point gives no distance to edit.
-            if (UserLocationIsSet && CurrentDimension.StartPoint == CurrentDimension.EndPoint)
+            if (UserLocationIsSet && FutureDimension.StartPoint == FutureDimension.EndPoint)
                 return;
 
             CreateSetDistanceControl();
@@ -236,7 +236,7 @@ namespace Priteza.Framework.UI.Tools.Create
         /// </summary>
         protected override void OnSetDistance()
         {
-            if (CurrentDimension == null)
+            if (FutureDimension == null)
                 return;
 
             double value = MainValue;
@@ -283,11 +283,11 @@ namespace Priteza.Framework.UI.Tools.Create
                     }
                 }
 
-                DrawUserLocation(vg, false);
+                DrawDirectionLineOrts(vg, false);
 
-                // This line dereferences CurrentDimension, so it must be set whenever this branch
+                // This line dereferences FutureDimension, so it must be set whenever this branch
                 // is reached.
-                DrawEllipse(vg, brush, CurrentDimension.StartPoint, 1.5 * scale);
+                DrawEllipse(vg, brush, FutureDimension.StartPoint, 1.5 * scale);
             }
 
             base.Draw(vg);

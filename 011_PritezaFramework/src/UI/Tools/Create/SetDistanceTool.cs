@@ -134,7 +134,7 @@ namespace Priteza.Framework.UI.Tools.Create
             View.Controls.Add(m_distanceControl);
 
             if (this.ShowMeasuredValue)
-                m_distanceControl.Value = (decimal)CurrentDimension.CalculatedValue;
+                m_distanceControl.Value = (decimal)FutureDimension.CalculatedValue;
 
             m_distanceControl.FocusAndShowUnit();
         }
@@ -169,13 +169,13 @@ namespace Priteza.Framework.UI.Tools.Create
         /// </summary>
         private void UpdateSetDistanceControlPosition()
         {
-            if (CurrentDimension == null || m_distanceControl == null)
+            if (FutureDimension == null || m_distanceControl == null)
                 return;
 
             // Centred on the midpoint of the dimension in screen coordinates, and moved again on
             // each update so it follows zoom and pan.
-            double dimensionX = (CurrentDimension.StartPoint.X + CurrentDimension.EndPoint.X) / 2;
-            double dimensionY = (CurrentDimension.StartPoint.Y + CurrentDimension.EndPoint.Y) / 2;
+            double dimensionX = (FutureDimension.StartPoint.X + FutureDimension.EndPoint.X) / 2;
+            double dimensionY = (FutureDimension.StartPoint.Y + FutureDimension.EndPoint.Y) / 2;
 
             Point2D onScreen = View.Transform(new Point2D(dimensionX, dimensionY));
 

@@ -35,7 +35,7 @@ namespace Priteza.Framework.UI.Tools.Select
             {
                 Area apertureArea = a.ShapeOnGround;
 
-                if (IsValidShape(apertureArea))
+                if (ContainsImpl(apertureArea))
                     ap.Add(a);
             }
 

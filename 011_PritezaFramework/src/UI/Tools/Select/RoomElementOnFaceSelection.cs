@@ -70,7 +70,7 @@ namespace Priteza.Framework.UI.Tools.Select
             
             Area roomObjArea = f.ShapeOnPlane;
 
-            if (IsValidShape(roomObjArea))
+            if (ContainsImpl(roomObjArea))
             {
 
                 // A grouped element is replaced by a group: by its direct group while the explorer

@@ -51,7 +51,7 @@ namespace Priteza.Framework.UI.Tools.Select
         {
             Area roomObjArea = rObj.GetShapeOnGround();
 
-            if (IsValidShape(roomObjArea))
+            if (ContainsImpl(roomObjArea))
             {
 
                 // A grouped element adds its direct group when the explorer is active, otherwise

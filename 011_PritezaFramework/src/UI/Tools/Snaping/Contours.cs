@@ -1036,7 +1036,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
                         
                         var sanitaryObject = roomObjectOnFace.RoomObject.SanitaryObject;
                         
-                        if(sanitaryObject != null && sanitaryObject.GetObjectType().SubCategory.Type == RoomObjectSubCategoryTypes.Window)
+                        if(sanitaryObject != null && sanitaryObject.GetObjectType().SubCategory.Type == SanitarySubCategoryTypes.Window)
                         {
                             Rectangle2D b = roomObjectOnFace.ShapeOnFace.GetBounds();
                             // Window-category objects get vertical guides at their left and right

@@ -36,7 +36,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             get
             {
                 // Ortho is on by default. Holding Shift turns it off.
-                return !KeyTracker.Shift;
+                return !ToolEventArgs.Shift;
             }
         }
 
@@ -45,16 +45,16 @@ namespace Priteza.Framework.UI.Tools.Transform
             get
             {
                 // Holding Alt makes the tool take its dimension from the object under the cursor.
-                return KeyTracker.Alt;
+                return ToolEventArgs.Alt;
             }
         }
 
         protected override Point2D CalculateDimensionEndPoint()
         {
             if (!OrthoMode)
-                return KeyTracker.CursorPosition;
+                return ToolEventArgs.CursorPosition;
 
-            return CalculateEndPointWithOrthoMode(KeyTracker.CursorPosition);
+            return GetOrthoPoint(ToolEventArgs.CursorPosition);
         }
 
         protected override void OnStartOperation()
@@ -73,9 +73,9 @@ namespace Priteza.Framework.UI.Tools.Transform
                     var bc = bounds.Center;
                     var halfLength = new Vector2D(bounds.Width / 2.0, 0);
 
-                    dimension.StartPoint = bc - halfLength;
-                    dimension.EndPoint = bc + halfLength;
-                    dimension.Text = " ";
+                    FutureDimension.StartPoint = bc - halfLength;
+                    FutureDimension.EndPoint = bc + halfLength;
+                    (FutureDimension as Priteza.Datamodel.DraftElements.Dimensions.SimpleDimension).Text = " ";
 
                     View.Invalidate(bounds);
                     // The measurement is already set here, so the interactive start is skipped.
@@ -83,9 +83,9 @@ namespace Priteza.Framework.UI.Tools.Transform
                 }
             }
 
-            dimension.Text = " ";
+            (FutureDimension as Priteza.Datamodel.DraftElements.Dimensions.SimpleDimension).Text = " ";
 
-            Start();
+            UpdateSnapDirections();
         }
 
 
@@ -109,7 +109,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                 // This cast requires the ground shape to be an Area.
                 var shape = (Area)element.GetShapeOnGround();
 
-                if (shape.Contains(KeyTracker.OriginalCursorPosition))
+                if (shape.Contains(ToolEventArgs.OriginalCursorPosition))
                 {
                     return shape;
                 }
@@ -125,7 +125,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
             // Highlighting happens only before a measurement exists and while Alt is held. It is
             // cleared on every move.
-            if (dimension == null && ObjectSelectionMode)
+            if (FutureDimension == null && ObjectSelectionMode)
                 highlightedShape = GetObjectShapeAtCursorPosition();
 
             return base.OnMouseMove();
@@ -141,7 +141,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             base.OnEndOperation();
 
             // Centering runs only if the operation left a dimension behind.
-            if (dimension == null)
+            if (FutureDimension == null)
                 return;
 
             CenterObject();

@@ -110,7 +110,7 @@ namespace Priteza.Framework.UI.Tools.Transform {
         protected override void OnStartOperation() {
             TimeProfiler.Start("startEdit");
             base.OnStartOperation();
-            Point2D selectionCoords = Transform(ToolArgs.OriginalCursorPosition, View);
+            Point2D selectionCoords = Transform(ToolEventArgs.OriginalCursorPosition, View);
             double currentScale = View.GetScale();
             // Stale snap lines from an earlier drag are dropped. Only a SimpleDimension picked by
             // its body gets new ones below; a knot drag never snaps its shift.
@@ -150,9 +150,9 @@ namespace Priteza.Framework.UI.Tools.Transform {
             if (TransformedDimension == null)
                 return redrawView;
 
-            Vector2D moveDelta = ToolArgs.OriginalMoveDirection;
-            Point2D cursorLocation = ToolArgs.CursorPosition;
-            Point2D selectionCoords = Transform(ToolArgs.OriginalCursorPosition, View);
+            Vector2D moveDelta = ToolEventArgs.OriginalMoveDirection;
+            Point2D cursorLocation = ToolEventArgs.CursorPosition;
+            Point2D selectionCoords = Transform(ToolEventArgs.OriginalCursorPosition, View);
 
             if (SelectedObject is Dimension) {
                 if (TransformedDimension.EnableChangeShift) {
@@ -189,7 +189,7 @@ namespace Priteza.Framework.UI.Tools.Transform {
                             Snapping.Contour.Lines.Clear();
                             Snapping.Contour.Lines.AddRange(snapShift_Lines);
                             SnapEntity snapEntity;
-                            Snapping.SnapToContour(ShiftObject, GetObjectSnapLines, SnapDistanceFactor / Scale, out snapEntity);
+                            Snapping.SnapToContour(ShiftObject, GetObjectSnapLines, View.ToolSnapDistance / Scale, out snapEntity);
                             Manager.SnapEntity = snapEntity;
                         }
                     }
@@ -227,13 +227,13 @@ namespace Priteza.Framework.UI.Tools.Transform {
                     selDimKnot.Dimension.ControlPoint = Point2D.NaN;
 
                     if (selDimKnot == selDimKnot.Dimension.StartKnot) {
-                        if (ToolArgs.Shift)
-                            cursorLocation = DrawDimensionTool.SnapShiftDimensionPoint(TransformedDimension.EndPoint, cursorLocation);
+                        if (ToolEventArgs.Shift)
+                            cursorLocation = DrawDimensionTool.CalcEndPoint(TransformedDimension.EndPoint, cursorLocation);
                         TransformedDimension.StartPoint = cursorLocation;
                     }
                     else if (selDimKnot == selDimKnot.Dimension.EndKnot) {
-                        if (ToolArgs.Shift)
-                            cursorLocation = DrawDimensionTool.SnapShiftDimensionPoint(TransformedDimension.StartPoint, cursorLocation);
+                        if (ToolEventArgs.Shift)
+                            cursorLocation = DrawDimensionTool.CalcEndPoint(TransformedDimension.StartPoint, cursorLocation);
                         TransformedDimension.EndPoint = cursorLocation;
                     }
                 }
@@ -260,8 +260,8 @@ namespace Priteza.Framework.UI.Tools.Transform {
                 // which kind of edit applies.
                 if (segment.Distance(selectionCoords) < segment2.Distance(selectionCoords)) {
                     selectionCoords = segment.Project(selectionCoords);
-                    if (ToolArgs.Shift)
-                        selectionCoords = DrawDimensionTool.SnapShiftDimensionPoint(TransformedDimension.EndPoint, selectionCoords);
+                    if (ToolEventArgs.Shift)
+                        selectionCoords = DrawDimensionTool.CalcEndPoint(TransformedDimension.EndPoint, selectionCoords);
 
                     Point2D projStartPoint = osnova.Project(selectionCoords);
                     Point2D other = chainDim.GetChainElement(0).EndPoint;
@@ -282,10 +282,10 @@ namespace Priteza.Framework.UI.Tools.Transform {
                     return;
                 }
                 else {
-                    Vector2D moveDelta = ToolArgs.OriginalMoveDirection;
+                    Vector2D moveDelta = ToolEventArgs.OriginalMoveDirection;
                     double angle = DimensionShell.GetDirection(TransformedDimension).GetAngle(moveDelta) + Math.PI * Angle / 180;
                     double shiftDelta = moveDelta.Length() / Scale * Math.Cos(angle - Math.PI / 2);
-                    Point2D selection = Transform(ToolArgs.OriginalCursorPosition, View);
+                    Point2D selection = Transform(ToolEventArgs.OriginalCursorPosition, View);
                     if (TransformedDimension.EnabledControlPoint) {
                         Point2D nearestPoint = segment2.Project(selection);
                         Vector2D projectMove = new Vector2D(TransformedDimension.StartPoint, nearestPoint);
@@ -304,8 +304,8 @@ namespace Priteza.Framework.UI.Tools.Transform {
                 StreightLine2D segment2 = new StreightLine2D(chainDim.EndPoint, segment.Normal);
                 if (segment.Distance(selectionCoords) < segment2.Distance(selectionCoords)) {
                     selectionCoords = segment.Project(selectionCoords);
-                    if (ToolArgs.Shift)
-                        selectionCoords = DrawDimensionTool.SnapShiftDimensionPoint(TransformedDimension.StartPoint, selectionCoords);
+                    if (ToolEventArgs.Shift)
+                        selectionCoords = DrawDimensionTool.CalcEndPoint(TransformedDimension.StartPoint, selectionCoords);
 
                     Point2D projStartPoint = osnova.Project(selectionCoords);
                     // With one segment the neighbour is the start point; otherwise it is the
@@ -329,10 +329,10 @@ namespace Priteza.Framework.UI.Tools.Transform {
                     return;
                 }
                 else {
-                    Vector2D moveDelta = ToolArgs.OriginalMoveDirection;
+                    Vector2D moveDelta = ToolEventArgs.OriginalMoveDirection;
                     double angle = DimensionShell.GetDirection(TransformedDimension).GetAngle(moveDelta) + Math.PI * Angle / 180;
                     double shiftDelta = moveDelta.Length() / Scale * Math.Cos(angle - Math.PI / 2);
-                    Point2D selection = Transform(ToolArgs.OriginalCursorPosition, View);
+                    Point2D selection = Transform(ToolEventArgs.OriginalCursorPosition, View);
 
                     if (TransformedDimension.EnabledControlPoint) {
                         Point2D nearestPoint = segment2.Project(selection);
@@ -553,7 +553,7 @@ namespace Priteza.Framework.UI.Tools.Transform {
         /// as OnMouseMove, so a snapped cursor gives a snapped offset.
         /// </summary>
         private void ShiftObject(Vector3D delta) {
-            Point2D selectionCoords = ToolArgs.CursorPosition;
+            Point2D selectionCoords = ToolEventArgs.CursorPosition;
             Point2D nearestPoint = new StreightLine2D(TransformedDimension.StartPoint, TransformedDimension.EndPoint).Project(selectionCoords);
             Vector2D projectMove = new Vector2D(nearestPoint, selectionCoords);
             TransformedDimension.ControlPoint = DraftElementManager.GetDimensionControlPoint(TransformedDimension, projectMove);

@@ -11,6 +11,7 @@ using Priteza.Framework.UI.Graphics;
 
 using DrawingPen = System.Drawing.Pen;
 using DrawingBrush = System.Drawing.Brush;
+using Grid = Priteza.Datamodel.Additional.Grid;
 
 namespace Priteza.Framework.UI.Tools.Transform
 {
@@ -67,7 +68,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             SnapEntity snapEntity;
             transfShape.Location = Transform(OriginalCursorPosition, out snapEntity);
 
-            m_transformObject = LightConstruction.From(transfShape);
+            EditableShape = LightConstruction.From(transfShape);
 
             base.OnActivate();
 
@@ -87,12 +88,12 @@ namespace Priteza.Framework.UI.Tools.Transform
             // changes.
             double unit = 10.0 / View.GetScale();
 
-            m_transformObject.Width = 2.0 * unit;
-            m_transformObject.Thickness = 2.0 * unit;
-            m_transformObject.SetOrigin(new Point2D(-unit, -unit));
+            EditableShape.Width = 2.0 * unit;
+            EditableShape.Thickness = 2.0 * unit;
+            EditableShape.SetOrigin(new Point2D(-unit, -unit));
 
             // The marker always follows the cursor, which makes this tool move the origin only.
-            m_transformObject.Location = OriginalCursorPosition;
+            EditableShape.Location = OriginalCursorPosition;
 
             base.OnUpdate();
         }
@@ -204,8 +205,8 @@ namespace Priteza.Framework.UI.Tools.Transform
 
             // The new origin is written to the document for the current work mode and view mode,
             // so it is kept beyond this view.
-            View.SetGridOrigin(m_transformObject.Location);
-            Get.Document.SetGridProperties(View.RepresentedWorkModeCategory, View.RepresentedViewMode, View.GridOrigin, View.GridDensity);
+            View.SetGridOrigin(EditableShape.Location);
+            Get.Document.SetGridProperties((int)View.RepresentedWorkModeCategory, (int)View.RepresentedViewMode, View.GridOrigin, View.GridDensity);
 
             View.Refresh(ModuleCommunications.ViewRefreshTypes.Repaint);
         }
@@ -241,11 +242,11 @@ namespace Priteza.Framework.UI.Tools.Transform
                 // Axis lines are drawn through the candidate origin across the whole visible area,
                 // because the normal grid is hidden during the edit.
                 g.DrawLine(pen,
-                    new Point2D(g.ClipRectangle.MinX, m_transformObject.LocationY),
-                    new Point2D(g.ClipRectangle.MaxX, m_transformObject.LocationY));
+                    new Point2D(g.ClipRectangle.MinX, EditableShape.LocationY),
+                    new Point2D(g.ClipRectangle.MaxX, EditableShape.LocationY));
                 g.DrawLine(pen,
-                    new Point2D(m_transformObject.LocationX, g.ClipRectangle.MinY),
-                    new Point2D(m_transformObject.LocationX, g.ClipRectangle.MaxY));
+                    new Point2D(EditableShape.LocationX, g.ClipRectangle.MinY),
+                    new Point2D(EditableShape.LocationX, g.ClipRectangle.MaxY));
             }
 
             base.Draw(g);
@@ -288,7 +289,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                     // Accept
                     m_acceptItem = new AdvancedToolStripMenuItem(FrameworkStrings.APPLY, null, m_acceptItem_Click) { Name = "m_menuItemApply", AccessibleDescription = "EditGridTool" }
                     // Cancel
-                    , CancelMenuItem()
+                    , CancelMenuItem
                 };
         }
         /// <summary>

@@ -74,15 +74,15 @@ namespace Priteza.Framework.UI.Tools.Transform
 
 		private void ChangeLabel()
 		{
-			Point2D m=Transform(ToolManager.OriginalCursorPosition, View);
+			Point2D m=Transform(ToolEventArgs.OriginalCursorPosition, View);
 
             DraftPageElement pageElement=null;
 
             // In model mode with a custom page open, the hit is looked for among page elements;
             // only a draft page element that wraps a Label counts.
-            if (Priteza.Framework.DraftElements.DraftElementManager.Mode == Datamodel.DraftLabels.DraftMode.Model && Priteza.Framework.Get.CurrentCustomPage != null)
+            if (Priteza.Framework.DraftElements.DraftElementManager.Mode == Priteza.Framework.DraftElements.DraftElementsMode.Local && Priteza.Framework.Get.CurrentCustomPage != null)
             {
-                pageElement = OutputPageElementManager.GetPageElement(m, View.GetScale(), View.InnerGraphicsScale, View.UnitScale, View.IsInvertedCoordSystem) as DraftPageElement;
+                pageElement = DraftElementManager.GetDraftElementComponent(m, View.GetScale(), View.InnerGraphicsScale, View.UnitScale, View.IsInvertedCoordSystem) as DraftPageElement;
                 if (pageElement != null)
                 {
                     MadLabel = pageElement.DraftElement as Label;

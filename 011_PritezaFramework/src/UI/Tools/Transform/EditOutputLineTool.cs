@@ -98,7 +98,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
             // The cursor is moved into drawing coordinates so that the hit tests and knot-radius
             // distances below use the same units as the line's end points.
-            Point2D position = Transform(OriginalCursorPosition, View);
+            Point2D position = Transform(ToolEventArgs.OriginalCursorPosition, View);
             double scale = View.GetScale();
 
             DraftPageElement page = null;
@@ -107,11 +107,11 @@ namespace Priteza.Framework.UI.Tools.Transform
             // In output mode with a custom page open, the hit test finds the page element and not
             // the line itself. The line is taken from that page, and the page is what gets
             // selected further down.
-            if (DraftElementManager.Mode == DraftElementManager.DraftElementMode.CreateDeleteOutput &&
+            if (DraftElementManager.Mode == DraftElementsMode.Local &&
                 Get.CurrentCustomPage != null)
             {
                 // Editing a page element
-                page = OutputPageElementManager.GetPageElement(position, View.GetScale(), View.InnerGraphicsScale,
+                page = DraftElementManager.GetDraftElementComponent(position, View.GetScale(), View.InnerGraphicsScale,
                     View.UnitScale, View.IsInvertedCoordSystem) as
                     DraftPageElement;
                 if (page != null)
@@ -175,22 +175,22 @@ namespace Priteza.Framework.UI.Tools.Transform
             if (EditingLine == null)
                 return result;
 
-            Vector2D dir = OriginalMoveDirection;
-            Point2D pos = CursorPosition;
+            Vector2D dir = ToolEventArgs.OriginalMoveDirection;
+            Point2D pos = ToolEventArgs.CursorPosition;
 
             if (m_movingFirstKnotPoint || m_movingSecondKnotPoint)
             {
                 if (m_movingFirstKnotPoint)
                 {
                     // With Shift held, the dragged end is snapped against the fixed opposite end.
-                    if (Shift)
-                        pos = DrawDimensionTool.MagnetizePoint(EditingLine.P2, pos);
+                    if (ToolEventArgs.Shift)
+                        pos = DrawDimensionTool.CalcEndPoint(EditingLine.P2, pos);
                     EditingLine.P1 = pos;
                 }
                 else if (m_movingSecondKnotPoint)
                 {
-                    if (Shift)
-                        pos = DrawDimensionTool.MagnetizePoint(EditingLine.P1, pos);
+                    if (ToolEventArgs.Shift)
+                        pos = DrawDimensionTool.CalcEndPoint(EditingLine.P1, pos);
                     EditingLine.P2 = pos;
                 }
             }

@@ -278,8 +278,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
 			var mainLights = new LightConstruction(sh);
 			
-			mainLights.UserLocationType = RoomElement.UserLocationTypes.Left | 
-				RoomElement.UserLocationTypes.Bottom;
+			mainLights.UserLocationType = RoomElement.UserLocationTypes.BottomLeft;
 			mainLights.Set(xyT);
 
             var rol = light as RoomObjectLight;

@@ -16,9 +16,9 @@ namespace Priteza.Framework.UI.Tools.Transform
     using Datamodel.DraftElements.Dimensions;
     using Datamodel.DraftElements.Lines;
     using Datamodel.Priteza.Datamodel.BuildingMaterials;
-    using Framework.Util;
+    using Priteza.Framework.Util;
     using DraftElements;
-    using Framework.Forms;
+    using Priteza.Framework.Forms;
     using Geom2D;
     using Geom2D.Shapes;
     using Geom2D.Shapes.Tools;
@@ -28,7 +28,7 @@ namespace Priteza.Framework.UI.Tools.Transform
     using Skin.Controls;
     using Snaping;
     using Util;
-    using static Framework.UI.Tools.Snaping.PritezaSnapping;
+    using static Priteza.Framework.UI.Tools.Snaping.PritezaSnapping;
 
     [SupportsSnapping]
     public class TransformObjectTool : CollisionMapTool, IEditShapeTools, IToolUndoRedoOperations
@@ -319,7 +319,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             {
                 MoveAlongEdge();
                 InterveningObject.CopyFrom(EditableShape);
-                StartPoint = EventArgs.PrevCursorPosition;
+                StartPoint = ToolEventArgs.PrevCursorPosition;
 
                 // Only whole-object moves snap after sliding; handle drags do not.
                 if (!(ActiveZone is HotPoint))
@@ -451,28 +451,29 @@ namespace Priteza.Framework.UI.Tools.Transform
                 }
 
                 var offset = shiftDirection * View.GridDensity;
-                if (EventArgs.Alt)
+                if (ToolEventArgs.Alt)
                 {
                     offset = shiftDirection * 10;
                 }
-                else if (EventArgs.Control)
+                else if (ToolEventArgs.Control)
                 {
                     offset = shiftDirection * 2 * View.GridDensity;
                 }
 
-                Manager.SetPrevCursorPosition(EventArgs.CursorPosition);
-                Manager.SetCursorPosition(EventArgs.CursorPosition + offset);
+                Manager.SetPrevCursorPosition(ToolEventArgs.CursorPosition);
+                Manager.SetCursorPosition(ToolEventArgs.CursorPosition + offset);
 
-                StartPoint = EventArgs.PrevCursorPosition;
+                StartPoint = ToolEventArgs.PrevCursorPosition;
                 InterveningObject.CopyFrom(EditableShape);
 
                 // Marks the step as code-driven, so validation rebases at once and the
                 // snap-after-move step is skipped.
                 m_needFixCorrectPoint = true;
                 ActiveZone = Point2D.NaN;
-                AllowEditableDimensions(true);
+                bool wasExecuting = Execution;
+                SetCapture(true);
                 OnMouseMove();
-                AllowEditableDimensions(false);
+                SetCapture(wasExecuting);
                 ActiveZone = null;
                 m_needFixCorrectPoint = false;
 
@@ -535,7 +536,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                 if ((int) hp.Tag == index && hp.State == HotPointStates.Default)
                 {
                     bool wasDeselected = false;
-                    if (EditableShape.SelectedCount == 0 || EventArgs.Control)
+                    if (EditableShape.SelectedCount == 0 || ToolEventArgs.Control)
                     {
                         int selectedIndex = LightConstruction.GetSelectedFaceIndex(face, EditableShape.SelectedFaces);
                         if (selectedIndex != -1 && EditableShape.SelectedCount > 1)
@@ -717,10 +718,10 @@ namespace Priteza.Framework.UI.Tools.Transform
             }
 
             var startPoint = StartPoint;
-            if (startPoint.Distance(EventArgs.CursorPosition) >= gridDensity * 4)
+            if (startPoint.Distance(ToolEventArgs.CursorPosition) >= gridDensity * 4)
             {
                 InterveningObject.CopyFrom(EditableShape);
-                StartPoint = EventArgs.CursorPosition;
+                StartPoint = ToolEventArgs.CursorPosition;
             }
         }
 
@@ -870,7 +871,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
         private void Resize()
         {
-            var cursorPosition = EventArgs.CursorPosition;
+            var cursorPosition = ToolEventArgs.CursorPosition;
             var transformMatrix = EditableShape.Matrix;
             var transformedOrigin = transformMatrix.Transform(ShapeCenter);
             var origOrigin = ShapeCenter;
@@ -963,7 +964,7 @@ namespace Priteza.Framework.UI.Tools.Transform
         }
 
 
-        protected virtual bool EnableProportionalResizing => EventArgs.Shift && HotPoints.Current.IsCorner();
+        protected virtual bool EnableProportionalResizing => ToolEventArgs.Shift && HotPoints.Current.IsCorner();
 
         /// <summary>
         /// Resizes against the dragged handle. The cursor offset is taken into object space, so X
@@ -972,7 +973,7 @@ namespace Priteza.Framework.UI.Tools.Transform
         private void ResizeObject(bool correctNewSize = true)
         {
             var activeHotPoint = HotPoints.Current;
-            Vector2D newObjectSize = EditableShape.Matrix.CreateInverse().Transform(EventArgs.CursorPosition - activeHotPoint.Point); //Size change during drag
+            Vector2D newObjectSize = EditableShape.Matrix.CreateInverse().Transform(ToolEventArgs.CursorPosition - activeHotPoint.Point); //Size change during drag
 
             // With Shift on a corner, only one axis follows the cursor and the other is derived
             // from the current width-to-thickness ratio. For example, width 200 and thickness 100
@@ -984,7 +985,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
                 // Which side of the centre-to-handle diagonal the cursor lies on decides whether
                 // width or thickness leads.
-                int b1 = new Line2D(EditableShape.Matrix.Transform(ShapeCenter), activeHotPoint.Point).RelativeCCW(EventArgs.CursorPosition);
+                int b1 = new Line2D(EditableShape.Matrix.Transform(ShapeCenter), activeHotPoint.Point).RelativeCCW(ToolEventArgs.CursorPosition);
                 // These two corners have the sign of their second axis opposite to the other two,
                 // so both the side test and the derived axis are negated for them.
                 if (activeHotPoint.Type == (HotPointTypes.Left | HotPointTypes.Bottom) || activeHotPoint.Type == (HotPointTypes.Top | HotPointTypes.Right))
@@ -1153,11 +1154,11 @@ namespace Priteza.Framework.UI.Tools.Transform
             Vector2D delta;
             if (m_needFixCorrectPoint)
             {
-                delta = EditableShape.Matrix.Inverse.Transform(EventArgs.MoveDirection);
+                delta = EditableShape.Matrix.Inverse.Transform(ToolEventArgs.MoveDirection);
             }
             else
             {
-                delta = EditableShape.Matrix.Inverse.Transform(new Vector2D(HotPoints.Current.Point, EventArgs.CursorPosition));
+                delta = EditableShape.Matrix.Inverse.Transform(new Vector2D(HotPoints.Current.Point, ToolEventArgs.CursorPosition));
             }
 
             var hp = HotPoints.Current;
@@ -1184,7 +1185,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
         protected virtual void CalculateObjectLocationWhileMoving()
         {
-            var moveVector = EventArgs.MoveDirection;
+            var moveVector = ToolEventArgs.MoveDirection;
             double angle = -EditableShape.OrtX.GetAngle(Vector2D.OrtX);
             moveVector = moveVector.Rotate(angle);
 
@@ -1362,7 +1363,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
         public override bool AbleToUndoRedo => true;
 
-        protected virtual LineThickness TransformedObjectLineThickness => LineThickness.W0_5;
+        protected virtual LineThickness TransformedObjectLineThickness => LineThickness.Thick;
 
         /// <summary>
         /// Called when a drag step is blocked. The step is split in two: the part along the
@@ -1385,20 +1386,20 @@ namespace Priteza.Framework.UI.Tools.Transform
                 return;
             }
 
-            var orig = EventArgs.CursorPosition;
-            var moveDirection = EventArgs.MoveDirection;
+            var orig = ToolEventArgs.CursorPosition;
+            var moveDirection = ToolEventArgs.MoveDirection;
 
             // The projection length of the move onto OrtX. For example, a move of length 10 at 60
             // degrees to OrtX gives cos(60°)·10 = 5 along the axis.
             var cos = Math.Cos(-moveDirection.GetAngle(EditableShape.OrtX)) * moveDirection.Length();
-            var moveVectorWithoutRotation = EventArgs.PrevCursorPosition + EditableShape.OrtX * cos;
+            var moveVectorWithoutRotation = ToolEventArgs.PrevCursorPosition + EditableShape.OrtX * cos;
             Manager.SetCursorPosition(moveVectorWithoutRotation);
             CalculateAvailabilityMovesConsideringCollisions();
 
             // The remaining part of the move is applied from the original previous position, after
             // the axis part has been resolved.
             var moveBackVector = orig - moveVectorWithoutRotation;
-            Manager.SetCursorPosition(EventArgs.PrevCursorPosition + moveBackVector);
+            Manager.SetCursorPosition(ToolEventArgs.PrevCursorPosition + moveBackVector);
             CalculateAvailabilityMovesConsideringCollisions();
 
             m_needFixCorrectPoint = false;
@@ -1417,7 +1418,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             // remaining length is read back after every step.
             var movementLeft = 1000.0;
             bool success = false;
-            var resultCursorPosition = EventArgs.CursorPosition;
+            var resultCursorPosition = ToolEventArgs.CursorPosition;
 
             LightConstruction resultLightConstruction = new LightConstruction();
             resultLightConstruction.CopyFrom(EditableShape);
@@ -1427,7 +1428,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             // is left, so the shape ends up as close to the obstacle as that tolerance allows.
             while (movementLeft > 0.1)
             {
-                var middlePoint = new Point2D((EventArgs.PrevCursorPosition.X + EventArgs.CursorPosition.X) / 2, (EventArgs.PrevCursorPosition.Y + EventArgs.CursorPosition.Y) / 2);
+                var middlePoint = new Point2D((ToolEventArgs.PrevCursorPosition.X + ToolEventArgs.CursorPosition.X) / 2, (ToolEventArgs.PrevCursorPosition.Y + ToolEventArgs.CursorPosition.Y) / 2);
                 Manager.SetCursorPosition(middlePoint);
                 // Re-applies the same kind of transform that the drag would, so resize, rotate and
                 // move are all bisected the same way.
@@ -1449,11 +1450,11 @@ namespace Priteza.Framework.UI.Tools.Transform
                     // An invalid midpoint is rolled back, and it becomes the new target, which
                     // narrows the search from the other side.
                     EditableShape.CopyFrom(InterveningObject);
-                    resultCursorPosition = EventArgs.CursorPosition;
+                    resultCursorPosition = ToolEventArgs.CursorPosition;
                     success = false;
                 }
 
-                movementLeft = EventArgs.MoveDirection.Length();
+                movementLeft = ToolEventArgs.MoveDirection.Length();
             }
 
             // If the last probe failed, the shape falls back to the last state that passed the
@@ -2444,7 +2445,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                     LightFace prevFace = EditableShape.Faces.GetPrevFace(index);
                     if (!NonClosedFreeShape || !(index == 0 || index == EditableShape.Count - 1))
                     {
-                        LightFaceDrawHelper.DrawFaceAngle(g, m, lightFace, prevFace);
+                        LightFaceDimensionHelper.DrawFaceAngle(g, m, lightFace, prevFace);
                     }
                 }
             }
@@ -2462,7 +2463,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                     LightFace prevFace = EditableShape.Faces.GetPrevFace(index);
                     if (!NonClosedFreeShape || index != EditableShape.Count - 1)
                     {
-                        LightFaceDrawHelper.DrawFaceLength(g, lightFace, prevFace, m, Consts.HotPointSnapDistance);
+                        LightFaceDimensionHelper.DrawFaceLength(g, lightFace, prevFace, m, ToolSnapDistance);
                     }
                 }
             }
@@ -2712,7 +2713,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             }
         }
 
-        protected virtual Point2D OriginalCursorPosition => EventArgs.OriginalCursorPosition;
+        protected virtual Point2D OriginalCursorPosition => ToolEventArgs.OriginalCursorPosition;
 
         /// <summary>
         /// While dragging, only corner handles (index 4 and above) keep updating the cursor; other
@@ -3151,11 +3152,11 @@ namespace Priteza.Framework.UI.Tools.Transform
             m_menuItemFinishEditing = new AdvancedToolStripMenuItem(FrameworkStrings.FINISH_EDITING, null, OnMenuItemFinishEditing);
             m_menuItemFinishEditing.Name = "m_menuItemFinishEditing";
             m_menuItemFinishEditing.AccessibleDescription = "TransformObjectTool";
-            m_menuItemFinishEditing.Image = LoadImageFileFromResourse("\\Menu\\Ok.ico");
+            m_menuItemFinishEditing.Image = GetImage("\\Menu\\Ok.ico");
             res.Add(m_menuItemFinishEditing);
 
             res.Add(m_menuItemSwitchEditingMode);
-            res.Add(CreateCloseButtonMenuItem());
+            res.Add(CancelMenuItem);
 
             return res.ToArray();
         }
@@ -3920,7 +3921,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
         protected override void ActivateSnapping()
         {
-            Snapping = new PritezaSnappingForDrawDimensions(View);
+            Snapping = new PritezaSnapping(View as PritezaView);
             base.ActivateSnapping();
         }
 
@@ -4039,7 +4040,7 @@ namespace Priteza.Framework.UI.Tools.Transform
         private bool SnapObjectWithContourLines(out SnapEntity snapEntity)
         {
             Point2D prevLocation = EditableShape.Location;
-            Line2DCollection lines = Snapping.SnapToContour(ShiftObject, GetObjectSnapLines, Consts.HotPointSnapDistance, out snapEntity);
+            Line2DCollection lines = Snapping.SnapToContour(ShiftObject, GetObjectSnapLines, ToolSnapDistance, out snapEntity);
             Vector3D snapDelta = Snapping.BaseSnapToLines(ShiftObject, GetObjectSnapLines, lines, new Line2DCollection(), ref snapEntity, null);
             if (!Vector3D.IsNaN(snapDelta))
             {
@@ -4094,7 +4095,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                 result.Add(m.Transform(p1), m.Transform(p2));
             }
 
-            var p = EventArgs.OriginalCursorPosition;
+            var p = ToolEventArgs.OriginalCursorPosition;
             result.Sort(new LinesDistanceComparer(p));
             result.Reverse();
             return result;
@@ -4194,7 +4195,7 @@ namespace Priteza.Framework.UI.Tools.Transform
 
             Vector3D v = Snapping.SnapLines(new Line2DCollection { currentLine }, Get.UIManager.SnapMode, false, out snapEntity);
             Vector2D transformedPoint = new Vector2D(v.X, v.Y);
-            if (transformedPoint.IsNaN() || transformedPoint.Length() > Consts.HotPointSnapDistance)
+            if (transformedPoint.IsNaN() || transformedPoint.Length() > ToolSnapDistance)
             {
                 return Point2D.NaN;
             }
@@ -4515,7 +4516,7 @@ namespace Priteza.Framework.UI.Tools.Transform
                 Vector2D ortToCurrentHotPointY = EditableShape.Matrix.Transform(Vector2D.OrtY);
 
                 GoldenRatioLines = GoldenRatioHelper.GetGoldenRatioLines(fixedHotPoint, dragedHotPoint, ortToCurrentHotPointX, ortToCurrentHotPointY);
-                var grSnap = GetGoldenRatioSnap(fixedHotPoint, EventArgs.OriginalCursorPosition, ortToCurrentHotPointX, ortToCurrentHotPointY, out snapEntity);
+                var grSnap = DoGoldenRatio(fixedHotPoint, ToolEventArgs.OriginalCursorPosition, ortToCurrentHotPointX, ortToCurrentHotPointY, out snapEntity);
 
                 if (!grSnap.IsNaN())
                 {

@@ -455,7 +455,7 @@ namespace Priteza.Framework.UI.Tools.Transform
             srcPoints[7] = new Point2D(0, height);
             Point2D[] dstPoints = new Point2D[8];
             AffineTransform mtx = ModifiedObjectEx.Matrix;
-            mtx.Transform(srcPoints, 0, dstPoints, 0, 8);
+            for (int i = 0; i < 8; i++) dstPoints[i] = mtx.Transform(srcPoints[i]);
             for (int i = 0; i < 8; i++)
             {
                 HotPoints[i].Update(dstPoints[i], scale);

@@ -40,12 +40,12 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 				new Area(shouldBeTransformed.GetBounds()));
 			t.Angle = TransformedDxf.Angle;
 			t.Location = TransformedDxf.Location;
-			EirQlEirQl = LightConstruction.From(t);
+			EditableShape = LightConstruction.From(t);
 
 			base.OnActivate();
 			// Only corner handles stay active, so resizing cannot change the aspect ratio.
 			DisableSideHotPoints();
-			CUzNwZCUzNwZ = false;
+			ReverseAnglesAdjustment = false;
 		}
 
 		protected override void OnAccept()
@@ -53,10 +53,10 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 			base.OnAccept();
 			// Scale is the proxy width over the unscaled path width, e.g. proxy 300 over raw 150
 			// gives 2. A zero-width path would give infinity or NaN.
-			double scale = EirQlEirQl.Width / TransformedDxf.TotalPath.GetBounds().Width;
+			double scale = EditableShape.Width / TransformedDxf.TotalPath.GetBounds().Width;
 			TransformedDxf.Scale = scale;
-			TransformedDxf.Angle = EirQlEirQl.Angle;
-			TransformedDxf.Location = EirQlEirQl.Location;
+			TransformedDxf.Angle = EditableShape.Angle;
+			TransformedDxf.Location = EditableShape.Location;
 			View.Refresh(ModuleCommunications.ViewRefreshTypes.Resize);
 		}
 
@@ -65,14 +65,14 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 			base.Draw(g);
 			// Layers are scaled first and then placed by the proxy matrix; reversing the order
 			// would scale the position as well.
-			double scale = EirQlEirQl.Width / TransformedDxf.TotalPath.GetBounds().Width;
+			double scale = EditableShape.Width / TransformedDxf.TotalPath.GetBounds().Width;
 			AffineTransform md = AffineTransform.GetScaleInstance(scale, scale);
 			foreach (UnderlayDxfLayer layer in TransformedDxf.Layers)
 			{
 				if (layer.Visible)
 				{
 					GeneralPath gp = layer.GeneralPath.CreateTransformedPath(md);
-					gp = gp.CreateTransformedPath(EirQlEirQl.Matrix);
+					gp = gp.CreateTransformedPath(EditableShape.Matrix);
 					g.DrawShape(gp, Pens.Blue);
 				}
 			}
@@ -80,7 +80,7 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 
 		private void DisableSideHotPoints()
 		{
-			foreach (HotPoint hp in kMnSkMnS.HotPoints)
+			foreach (HotPoint hp in HotPoints.HotPoints)
 			{
 				switch (hp.Type)
 				{

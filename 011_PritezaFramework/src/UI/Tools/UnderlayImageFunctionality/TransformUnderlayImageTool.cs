@@ -27,21 +27,21 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 			Transformed2DObject t = new Transformed2DObject(new Area(underlayImage.Shape));
 			t.Angle = TransformedImage.Angle;
 			t.Location = TransformedImage.Location;
-			EirQlEirQl = LightConstruction.From(t);
-			EirQlEirQl.AlwaysUseBitmap = true;
+			EditableShape = LightConstruction.From(t);
+			EditableShape.AlwaysUseBitmap = true;
 			// The preview gets its own clone of the image, so it does not share the underlay's
 			// bitmap.
-			EirQlEirQl.Bitmap = (Image) TransformedImage.Image.Clone();
-			EirQlEirQl.BitmapTransparency = TransformedImage.Transparency;
+			EditableShape.Bitmap = (Image) TransformedImage.Image.Clone();
+			EditableShape.BitmapTransparency = TransformedImage.Transparency;
 			base.OnActivate();
 			// Only corner handles stay active, so the image keeps its proportions.
 			DisableSideHotPoints();
-			CUzNwZCUzNwZ = false;
+			ReverseAnglesAdjustment = false;
 		}
 
 		private void DisableSideHotPoints()
 		{
-			foreach (HotPoint hp in kMnSkMnS.HotPoints)
+			foreach (HotPoint hp in HotPoints.HotPoints)
 			{
 				switch (hp.Type)
 				{
@@ -75,16 +75,16 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 		protected override void OnAccept()
 		{
 			base.OnAccept();
-			TransformedImage.Location = EirQlEirQl.Location;
-			TransformedImage.Angle = EirQlEirQl.Angle;
-			EirQlEirQl.AlwaysUseBitmap = false;
+			TransformedImage.Location = EditableShape.Location;
+			TransformedImage.Angle = EditableShape.Angle;
+			EditableShape.AlwaysUseBitmap = false;
 			// A width change under 0.001 counts as none, so plain moves and rotations do not
 			// rescale and drift.
-			if (Math.Abs(TransformedImage.Width - EirQlEirQl.Width) > 0.001)
+			if (Math.Abs(TransformedImage.Width - EditableShape.Width) > 0.001)
 			{
 				// The ratio is current width over new width, so SetScale receives the inverse of
 				// the visible growth.
-				TransformedImage.SetScale(TransformedImage.Width / EirQlEirQl.Width);
+				TransformedImage.SetScale(TransformedImage.Width / EditableShape.Width);
 			}
 
 			this.View.Refresh(ModuleCommunications.ViewRefreshTypes.Resize);

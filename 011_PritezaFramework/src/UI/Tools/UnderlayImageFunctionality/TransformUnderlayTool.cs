@@ -102,18 +102,18 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 		/// </summary>
 		private void RotateBy(double degrees)
 		{
-			var previousState = CUzNwZCUzNwZ;
-			CUzNwZCUzNwZ = false;
-			ActiveZone = kMnSkMnS.RotateHotPoint;
-			Point2D center = EirQlEirQl.Matrix.Transform(maa);
-			Vector2D radius = kMnSkMnS.RotateHotPoint.Point - center;
+			var previousState = ReverseAnglesAdjustment;
+			ReverseAnglesAdjustment = false;
+			ActiveZone = HotPoints.RotateHotPoint;
+			Point2D center = EditableShape.Matrix.Transform(ShapeCenter);
+			Vector2D radius = HotPoints.RotateHotPoint.Point - center;
 			Manager.SetCursorPosition(
 				center + radius.Rotate(degrees * Math.PI / 180));
-			Pw2rb(true);
+			SetCapture(true);
 			OnMouseMove();
-			Manager.__n21b473294ee69cf8f8b57227();
+			Manager.ProcessMouseDownEvent();
 			View.Invalidate();
-			CUzNwZCUzNwZ = previousState;
+			ReverseAnglesAdjustment = previousState;
 		}
 
 		private ToolStripItem[] rotateMenuItems;

@@ -23,9 +23,9 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 		protected override bool OnMouseMove()
 		{
 			base.OnMouseMove();
-			if (IszwcZIszwcZ != null)
+			if (FutureDimension != null)
 			{
-				IszwcZIszwcZ.Text = " ";
+				((SimpleDimension)FutureDimension).Text = " ";
 			}
 
 			return true;
@@ -36,12 +36,12 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 			base.OnEndOperation();
 			// A measured span shorter than MinDistance is treated as too small to calibrate from,
 			// so the base handling ends without the follow-up step.
-			if (IszwcZIszwcZ.CalculatedValue < MinDistance)
+			if (FutureDimension.CalculatedValue < MinDistance)
 			{
 				return;
 			}
 
-			ctl();
+			CreateSetDistanceControl();
 		}
 
 		protected override decimal MaxValue
@@ -54,9 +54,9 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 			get
 			{
 				// NaN means nothing has been measured yet; the lower bound then falls back to 0.
-				if (!double.IsNaN(rIHSnrIHSn))
+				if (!double.IsNaN(MainValue))
 				{
-					return (decimal) rIHSnrIHSn;
+					return (decimal) MainValue;
 				}
 
 				return 0m;
@@ -78,13 +78,13 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 		{
 			// Calibration is offered only for a measured distance of at least MinDistance; NaN is
 			// rejected explicitly because comparisons with NaN are false.
-			get { return !double.IsNaN(rIHSnrIHSn) && !(rIHSnrIHSn < MinDistance); }
+			get { return !double.IsNaN(MainValue) && !(MainValue < MinDistance); }
 		}
 
 		private void ApplyScale()
 		{
 			// Ratio of entered to measured length, e.g. entering 500 for a 250 span gives scale 2.
-			double scale = IszwcZIszwcZ.CalculatedValue / rIHSnrIHSn;
+			double scale = FutureDimension.CalculatedValue / MainValue;
 			Underlay underlay = UnderlayImageManager.GetVisibleUnderlayImage();
 			if (underlay is UnderlayDxf)
 			{

@@ -121,10 +121,10 @@ namespace Priteza.Framework.UI.Tools.Util
 				LightConstruction lightConstruction = new LightConstruction();
 				Vector2D borderNormal = BorderCalculator.CalculateBorderNormal(straightBorder);
 				borderNormal.Normalize();
-				Vector2D lineNormal = new Line2D(firstPoint, secondPoint).GetNormal();
+				Vector2D lineNormal = new Line2D(firstPoint, secondPoint).GetNormal(true);
 				// The line normal is flipped for borders created on the left side, so that it can
 				// be compared with the border normal in the same frame.
-				if (straightBorder.CreatingType == BorderTools.CreatingTypes.Left)
+				if (straightBorder.CreatingType == Priteza.Geom2D.Shapes.BorderTools.CreatingTypes.Left)
 				{
 					lineNormal *= -1.0;
 				}
@@ -259,11 +259,11 @@ namespace Priteza.Framework.UI.Tools.Util
 			Directions ringBypassDirection = GetRingBypassDirection(faces);
 			// If the faces do not form exactly one ring, the copies are returned in their original
 			// order.
-			if (ringBypassDirection == Directions.NoReverse)
+			if (ringBypassDirection == Directions.Unknown)
 			{
 				return list;
 			}
-			if (ringBypassDirection == Directions.Reverse)
+			if (ringBypassDirection == Directions.Clockwise)
 			{
 				list.Reverse();
 				foreach (Shape shape in list)
@@ -292,13 +292,13 @@ namespace Priteza.Framework.UI.Tools.Util
 			GeneralPath generalPath = new GeneralPath();
 			foreach (LightFace face in faces)
 			{
-				generalPath.Append(face.Shape, needMove: true);
+				generalPath.Append(face.Shape, true);
 			}
 			generalPath.ClosePath();
 			RingCollection ringCollection = RingTools.ShapeToRingCollection(generalPath, 10.0);
 			if (ringCollection.Count != 1)
 			{
-				return Directions.NoReverse;
+				return Directions.Unknown;
 			}
 			return DirectionCalculator.GetRingBypassDirection(ringCollection[0].Points);
 		}
@@ -430,7 +430,7 @@ namespace Priteza.Framework.UI.Tools.Util
 			{
 				foreach (RoofDormer dormer in roofBevel.RoofDormers)
 				{
-					if (dormer.ContainsSurface(surface) && roofBevel.BottomFace.Surface.Project(surface.MainRegion.FullArea, surface, reverseResult: true).Contains(in localPoint))
+					if (dormer.ContainsSurface(surface) && roofBevel.BottomFace.Surface.Project(surface.MainRegion.FullArea, surface, true).Contains(localPoint))
 					{
 						return dormer;
 					}

@@ -210,7 +210,7 @@ namespace Priteza.Framework.UI.Tools.Util
 							}
 						}
 					}
-					else if (mural.GlobalMountingHeight >= 0.0 && mural.Height >= minHeight && mural.GlobalMountingHeight <= maxMountingHeight && !ConnectorsHelper.cmn(mural))
+					else if (mural.GlobalMountingHeight >= 0.0 && mural.Height >= minHeight && mural.GlobalMountingHeight <= maxMountingHeight && !ConnectorsHelper.IsExcludedMural(mural))
 					{
 						result.Add(mural);
 					}

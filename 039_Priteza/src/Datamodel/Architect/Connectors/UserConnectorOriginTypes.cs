@@ -18,6 +18,14 @@ namespace Priteza.Datamodel.Architect.Connectors
     BottomLeft = Bottom + Left,
     BottomRight = Bottom + Right,
 
-    Manual = 16
+    Manual = 16,
+    UsePointIntoIpWallLengthBeginning = 32,
+
+    LowerLeft = BottomLeft,
+    LowerRight = BottomRight,
+    UpperLeftCorner = TopLeft,
+    UpperRightCorner = TopRight,
+    CornerInnerUpFace = 64,
+    Parametric = 128
   }
 }

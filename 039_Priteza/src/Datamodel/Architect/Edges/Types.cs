@@ -28,13 +28,19 @@ namespace Priteza.Datamodel.Architect.Edges
   {
     Left = 2,
     Right = 4,
-    Angle45 = 8
+    Angle45 = 8,
+    Empty = 0,
+    Miter = Angle45,
+    Clip = 16,
+    Join = 32
   }
 
   public enum EdgePlacementTypes 
   {
     Corner = 0, 
-    Plane = 1, 
+    Plane = 1,
+    Outer = 2,
+ 
   }
 
   /// <summary>
@@ -53,6 +59,11 @@ namespace Priteza.Datamodel.Architect.Edges
     PlaneAndOuterCorner = Plane + OuterCorner, 
     PlaneAndInnerCorner = Plane + InnerCorner,
     PlaneAndCorners = Plane | OuterInnerCorners,
+    FLOOR = 28,
+    High = 29,
+    Low = 30,
+    NONE = 31,
+    WALL = 32,
   }
 
   public enum EdgeType
@@ -66,5 +77,9 @@ namespace Priteza.Datamodel.Architect.Edges
     Profile = 0, 
     Overlap = 1, 
     TileCut45 = 2,
+    Miter = 3,
+    MITER = 4,
+    Z1 = 5,
+    Z2 = 6,
   }
 }

@@ -11,6 +11,22 @@ namespace Priteza.Datamodel.Architect.GroupObjects
         Shower,
         Bidet,
         WashBasin,
-        Radiator
+        Radiator,
+        Basin = 6,
+        Bath = 7,
+        BidetWc = 8,
+        Cabinet = 9,
+        HotWaterRadiator = 10,
+        Interior = 11,
+        Lavabo = 12,
+        None = 13,
+        ShowerDrain = 14,
+        ShowerMixerBath = 15,
+        Tap = 16,
+        Toilet = 17,
+        ToiletBowl = 18,
+        Towelradiator = 19,
+        Tub = 20,
+        Washing = 21,
     }
 }

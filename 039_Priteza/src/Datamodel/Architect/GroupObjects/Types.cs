@@ -17,6 +17,20 @@ namespace Priteza.Datamodel.Architect.GroupObjects
     No = 1, 
     BackSide = 2,
     Corner = 4,
-    Bottom = 8
+    Bottom = 8,
+    Backmural = 9,
+    BasinAndShelf = 10,
+    Bathtub = 11,
+    Default = 12,
+    Floor = 13,
+    FullWallUnderMirror = 14,
+    InnerObject = 15,
+    Interior = 16,
+    Mural = 17,
+    Mural_Fixed = 18,
+    Mural_Original = 19,
+    Mural_Try_Fixed = 20,
+    Shower = 21,
+    Wall = 22,
   }
 }

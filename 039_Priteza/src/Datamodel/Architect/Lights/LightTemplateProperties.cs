@@ -132,6 +132,9 @@ namespace Priteza.Datamodel.Architect.Lights
             None = 0,
             Focus = 1,
             LED = 2,
+            Niche = 3,
+            TypeA = 4,
+            TypeB = 5,
         }
 
         public ApertureLightTypes ApertureLightType { get; set; }
@@ -149,7 +152,13 @@ namespace Priteza.Datamodel.Architect.Lights
             /// <summary>
             /// Placed on the front
             /// </summary>
-            Front = 2
+            Front = 2,
+            AtCorner = 3,
+            Bottom = 4,
+            BottomCorner = 5,
+            HalfCorner = 6,
+            Top = 7,
+            TopAndBottom = 8,
         }
 
         public NicheLedLocations NicheLedLocation { get; set; }

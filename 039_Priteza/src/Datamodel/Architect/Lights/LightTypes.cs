@@ -21,6 +21,11 @@ namespace Priteza.Datamodel.Architect.Lights
         /// RoomObject Rc_GeneralLightComplexShader
         /// this Lighttype must not all rendered 
         /// </summary>
-        RoomObjectLight = 3
+        RoomObjectLight = 3,
+        FloodLight = 4,
+        Line = 5,
+        RoomObject = 6,
+        SlidingChainType = 7,
+        SpotLight = 8,
     }
 }

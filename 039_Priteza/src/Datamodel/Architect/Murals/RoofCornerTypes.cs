@@ -12,6 +12,8 @@ namespace Priteza.Datamodel.Architect.Murals
         /// <summary>
         /// corners defined as triangle (this not standard position for model that is base for roof when model is rotated this corner not more be triangular) 
         /// </summary>
-        Triangular
+        Triangular,
+        Need = 2,
+        Swale = 3,
     }
 }

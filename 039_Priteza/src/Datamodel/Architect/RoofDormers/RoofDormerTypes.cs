@@ -17,6 +17,14 @@ namespace Priteza.Datamodel.Architect.RoofDormers
 
         TopRounded,
 
-        RoofDelimiter
+        RoofDelimiter,
+
+        Constructive,
+
+        SelectAperture,
+
+        RoofDormerUnknown,
+
+        Other
     }
 }

@@ -8,6 +8,10 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         Unknown, Floor,Wall,Ceiling,
         FloorWall,FloorWallCeil,
         WashBasin, Bath,Surface,
-        WallCorner,Bidet,WallBath
+        WallCorner,Bidet,WallBath,
+        FreeStanding, DEFAULT, OWN, BUILT, MULTIPLE,
+        UnderCeiling, CeilingLamp, JunctionBox, JunctionCeiling, Outdoor,
+        Locker, Mount, CornerMount, CornerMountWithNiche, CORNER_FLOOR_MOUNTED,
+        FloorFixing, FloorNiche, Suspended, RoomIndependent, BAR, PointMounting
     }
 }

@@ -8,6 +8,7 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         Sides,
         TopCenter,
         Midpoint,
-        SidesAndTopCenter
+        SidesAndTopCenter,
+        PointAndElevation
     }
 }

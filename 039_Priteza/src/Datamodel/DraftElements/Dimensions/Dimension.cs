@@ -319,6 +319,15 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
 
         public static double MaxShift = 1000;
 
+        /// <summary>
+        /// True when the point p2 reached from p1 lies nearer to the centre than p1, so the step from
+        /// p1 to p2 points back towards the centre.
+        /// </summary>
+        public static bool IsReverse(Point2D center, Point2D p1, Point2D p2)
+        {
+            return center.Distance(p2) < center.Distance(p1);
+        }
+
         #region ISerializable Members
         protected Dimension(SerializationInfo info, StreamingContext context)
 			: base(info, context)

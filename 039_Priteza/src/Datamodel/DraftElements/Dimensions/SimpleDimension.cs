@@ -20,7 +20,22 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
             Width,
             Thickness,
             Height,
-            SideThickness
+            SideThickness,
+            // Names the dimension builders and tools use: the direction a dimension measures in,
+            // and what a room element's dimension refers to.
+            Horizontal,
+            Vertical,
+            Aligned,
+            Flexible,
+            SizeX,
+            SizeY,
+            XPlusDX,
+            YPlusDY,
+            ABSOLUTE,
+            FRAME_OUTER,
+            FRAME_INNER,
+            FRAME_CENTER,
+            MeasurementTypes_Angular
         }
 
         // Текст

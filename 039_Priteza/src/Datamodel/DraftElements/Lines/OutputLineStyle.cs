@@ -11,6 +11,8 @@ namespace Priteza.Datamodel.DraftElements.Lines
 		Solid = 0,
 		Dot = 1,
 		Dash = 2,
-		DashDot = 3
+		DashDot = 3,
+		Line = 4,
+		Tube = 5,
 	}
 }

@@ -16,6 +16,15 @@ namespace Priteza.Datamodel.Tiles.Tiling
 		AccentTile,
 		MainTile, 
 		FloorTile, 
-		Wallboard
+		Wallboard,
+		Accent = 4,
+		Board = 5,
+		Floor = 6,
+		Main = 7,
+		Sanitary = 8,
+		Square_30cm = 9,
+		Square_cm = 10,
+		Wall = 11,
+		Whole = 12,
 	}
 }

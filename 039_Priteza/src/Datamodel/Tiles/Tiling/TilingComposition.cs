@@ -13,14 +13,19 @@ namespace Priteza.Datamodel.Tiles.Tiling
         {
             None=0,
             ToTile,
-            ToNearestRegionEdges
+            ToNearestRegionEdges,
+            Optimize = 3,
+            Reduce = 4,
         }
 
         public enum TopFitTileTypes
         {
             None=0,
             ToObjectHeight,
-            ToTile
+            ToTile,
+            AlignFilltileEdgeAtArea = 3,
+            DefaultTop = 4,
+            Optimize = 5,
         }
 
         /// <summary>

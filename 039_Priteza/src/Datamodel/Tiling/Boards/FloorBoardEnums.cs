@@ -11,7 +11,9 @@ namespace Priteza.Datamodel.Tiling.Boards
 		Top = 0x02,
 		Right = 0x04,
 		Bottom = 0x08,
-		Center = 0x10
+		Center = 0x10,
+		TopLeft = Top | Left,
+		BottomRight = Bottom | Right
 	}
 
 	/// <summary>
@@ -41,7 +43,16 @@ namespace Priteza.Datamodel.Tiling.Boards
 	/// </summary>
 	public enum WBSectionHeightType
 	{
-		Absolute, AbsoluteFitToTile, Tile, Wall, Fill
+		Absolute, AbsoluteFitToTile, Tile, Wall, Fill,
+		AllLeft = 5,
+		FillHeight = 6,
+		Fixed = 7,
+		FromFloorToAbsoluteHeight = 8,
+		FromFloorToHeight = 9,
+		FromFloorToTileEdge = 10,
+		Maximum = 11,
+		ToCeiling = 12,
+		WorkingHeight = 13,
 	}
 
 
@@ -57,7 +68,8 @@ namespace Priteza.Datamodel.Tiling.Boards
 		Sokel,
 		Empty,
 		Fries,
-		OuterBorder
+		OuterBorder,
+		FloorTile = 7,
 	}
 
 	/// <summary>
@@ -70,6 +82,14 @@ namespace Priteza.Datamodel.Tiling.Boards
 		Texture,
 		Sokel,
 		Empty,
+		Body = 5,
+		Ceramic = 6,
+		CORNER = 7,
+		Fill = 8,
+		NORMAL = 9,
+		PartitionalSection = 10,
+		Plinth = 11,
+		WallTileBoardSection = 12,
 	}
 	#endregion SectionType
 
@@ -92,6 +112,11 @@ namespace Priteza.Datamodel.Tiling.Boards
 		Bandage = 11,//BAN
 		BandageDiagonal = 12,//BAND-D
 		Fishbone = 13,
+		CornerWall = 14,
+		LeftWall = 15,
+		RightWall = 16,
+		SquareWalls = 17,
+		StraightWall = 18,
 	}
 
 

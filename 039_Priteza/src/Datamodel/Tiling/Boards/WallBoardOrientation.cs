@@ -9,6 +9,13 @@ namespace Priteza.Datamodel.Tiling.Boards
 
         Vertical = 1,
 
-        SymmetricEdges = 2
+        SymmetricEdges = 2,
+        Bottom = 3,
+        Flooring = 4,
+        HorizontalTile = 5,
+        Left = 6,
+        Right = 7,
+        Tiling = 8,
+        Wall = 9,
     }
 }

@@ -13,6 +13,14 @@ namespace Priteza.Geom2D.Shapes.BorderTools
         /// <summary>
         /// Corners are filled by pieces along the lines between the corner points.
         /// </summary>
-        Line
+        Line,
+        Closed = 3,
+        Empty = 4,
+        MITER = 5,
+        Normal = 6,
+        OUTER_ROUNDED = 7,
+        Round = 8,
+        Sharp = 9,
+        Tangent1 = 10,
     }
 }

@@ -25,6 +25,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive
   {
     Inside,
     Outside,
+    Default = 2,
   }
   #endregion DepthCalculation
 

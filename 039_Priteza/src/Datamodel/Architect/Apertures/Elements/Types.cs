@@ -22,7 +22,9 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
     WindowHandle,
     Crossbeams,
     TransformationSchematic,
-    DoorLock
+    DoorLock,
+    AperturePartMarker,
+    FanBladeOnRotate
   }
 
   #endregion ElementType

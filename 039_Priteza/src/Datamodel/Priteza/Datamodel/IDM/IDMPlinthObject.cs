@@ -26,7 +26,24 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             FrontLeft,
             FrontRight,
             Right,
-            Left
+            Left,
+            BACK = 5,
+            BackOfTheCarcass = 6,
+            Default = 7,
+            DefaultPlinth = 8,
+            FrontSide = 9,
+            LeftA = 10,
+            LeftEndSide = 11,
+            LeftSide = 12,
+            leftSide = 13,
+            PlinthObblique = 14,
+            PlinthObblique2 = 15,
+            RightA = 16,
+            RightEndSide = 17,
+            RightSide = 18,
+            rightSide = 19,
+            TYPE_NAKLADKA_LEWA = 20,
+            TYPE_NAKLADKA_PRAWA = 21,
 		}
 
         public PlinthSideTypes PlinthSideType { get; set; }

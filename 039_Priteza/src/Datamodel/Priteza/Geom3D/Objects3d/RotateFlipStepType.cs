@@ -6,6 +6,10 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
     public enum RotateFlipStepType
     {
         Rotate = 1,
-        Flip = 2
+        Flip = 2,
+        ByUOrtY = 3,
+        FlipX = 4,
+        Mirror = 5,
+        Rotate90 = 6,
     }
 }

@@ -28,6 +28,13 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
 		Bottom = 5,
 		BottomLeft = 6,
 		Left = 7,
-		Free = 8
+		Free = 8,
+		/// <summary>
+		/// Used by the worktop tile reuse calculator: a candidate strip whose place in the tile is
+		/// not worked out (Unknown, Other), or a strip still to be cut along the tile (ToBeCutHorizontal).
+		/// </summary>
+		Unknown = 9,
+		Other = 10,
+		ToBeCutHorizontal = 11
 	}
 }

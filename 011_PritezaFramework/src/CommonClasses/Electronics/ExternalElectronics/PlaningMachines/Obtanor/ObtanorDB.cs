@@ -12,9 +12,9 @@ using System.Data.SQLite;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 
-namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
+namespace CommonClasses
 {
-    internal partial class ObtanorDB
+    internal partial class FrontDivisionsBuilder
     {
         #region method
 
@@ -22,81 +22,81 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Maps exact catalogue codes to front layouts. The 50xx and 60xx codes of one size always
         /// share a layout. Returns null for any code not listed here.
         /// </summary>
-        private static IDMFrontDivisions FactoryAnteObtanor(IDMObject idmObject, string type)
+        private static IDMFrontDivisions FrontDivisionsForHMFG(IDMObject idmObject, string type)
         {
             // This runs before any code is matched, so the cabinet is set up even when the method
             // then returns null.
-            FactoryObtanorCabinet(idmObject, IDMEquipmentTypes.OBTANOR_DATABASE);
+            AddEquipment(idmObject, IDMEquipmentTypes.OBTANOR_DATABASE);
             // These are exact matches, not suffix checks. The "-01", "-02" and "P" codes below are
             // separate entries and are not caught by this test.
             if (type == "HMFG5058" || type == "HMFG6058")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(400, GetMainPartFrontDivisions(1));
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                SetFrontEmcoCutToFrontDivision(FD, 34);                
+                lsodVZ(FD, 34);                
                 // This is the second cut on the same division, after the cut of 34. Both calls act
                 // on FD, so their order sets the order of the cuts.
-                SetFrontEmcoCutToFrontDivision(FD, gXMScgXMSc);
+                lsodVZ(FD, DefaultClearance);
                 return idmFD;
             }
 
             // The "-01" codes start from a width of 399 where the base codes use 400.
             if (type == "HMFG5058-01" || type == "HMFG6058-01")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(399, GetMainPartFrontDivisions(1));
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 178, IDMFrontCellTypes.MINIMAL, -1, 0);
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(399, NewFrontCell(1));
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 178, IDMFrontCellTypes.Drawers, -1, 0);
                 return idmFD;
             }
 
             if (type == "HMFG5072" || type == "HMFG6072" || type == "PHMFG5072" || type == "PHMFG6072")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(400, GetMainPartFrontDivisions(1));
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                SetFrontEmcoCutToFrontDivision(FD, 33);
+                lsodVZ(FD, 33);
                 // The "P" codes get an offset of 0 and all the others get 12. For example,
                 // "PHMFG5072" gives 0 and "HMFG5072" gives 12.
                 int p = type.StartsWith("P") ? 0 : 12;
-                SetFrontSubMinMaxDivideEqualToFrontDivision(FD, 287, IDMFrontCellTypes.MINIMAL, p, 0);
+                InsertFrontCell(FD, 287, IDMFrontCellTypes.Drawers, p, 0);
                 return idmFD;
             }
 
             if (type == "HMFG5072-01" || type == "HMFG6072-01" || type == "PHMFG5072-01" || type == "PHMFG6072-01")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(399, GetMainPartFrontDivisions(1));
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 322, IDMFrontCellTypes.MINIMAL, 0, 0);
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(399, NewFrontCell(1));
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 322, IDMFrontCellTypes.Drawers, 0, 0);
                 return idmFD;
             }
 
             if (type == "HMFG5094" || type == "HMFG6094")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(400, GetMainPartFrontDivisions(1));
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                SetFrontEmcoCutToFrontDivision(FD, 38);
-                SetFrontEmcoCutToFrontDivision(FD, gXMScgXMSc);
+                lsodVZ(FD, 38);
+                lsodVZ(FD, DefaultClearance);
                 // This sub-division comes after both cuts on FD. It is a full cut, where the 5058
                 // codes use only the two cuts.
-                SetFrontSubMinMaxDivideEqualToFrontDivision(FD, 354, IDMFrontCellTypes.FULL_CUT, -1, 0);
+                InsertFrontCell(FD, 354, IDMFrontCellTypes.Doors, -1, 0);
                 return idmFD;
             }
 
             if (type == "HMFG5094-01" || type == "HMFG6094-01" || type == "PHMFG5094-01" || type == "PHMFG6094-01")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(399, GetMainPartFrontDivisions(1));
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(399, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
                 // The "P" codes use 0 here and the others use 11, not the 12 used by the 5072
                 // codes.
                 int p = type.StartsWith("P") ? 0 : 11;
-                SetFrontSubMinMaxDivideEqualToFrontDivision(FD, 537, IDMFrontCellTypes.FULL_CUT, p, 1);
+                InsertFrontCell(FD, 537, IDMFrontCellTypes.Doors, p, 1);
                 return idmFD;
             }
 
             // Only the 60xx size has a "-02" variant.
             if (type == "HMFG6094-02")
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisions(400, GetMainPartFrontDivisions(1));
+                IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                SetFrontEmcoCutToFrontDivision(FD, 105);
-                SetFullCutToFrontDivisonBySignage(FD, 431, 1);
+                lsodVZ(FD, 105);
+                AppendFrontCell(FD, 431, 1);
                 return idmFD;
             }
 
@@ -108,13 +108,13 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// series number, with an optional "T56" suffix. Every valid key is built up front, so any
         /// other code returns null before the parsing below runs.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTwo(IDMObject idmObject, string type)
+        private static IDMFrontDivisions FrontDivisionsForPH(IDMObject idmObject, string type)
         {
             string modelStart = "PH";
             List<string> listOfSeries = new List<string>() { "29", "36", "58", "72", "94" };
             // Maps each series number to a pair of values. Item1 is used as the width and Item2 as
             // the insert count below.
-            Dictionary<string, (int, int)> dictionaryOFSeriesInserts = GetListOfSeriesInserts(listOfSeries);
+            Dictionary<string, (int, int)> dictionaryOFSeriesInserts = GetHeightWidthAndColorForHG(listOfSeries);
             List<string> listWithTypeKey = new List<string>();
             foreach (string series in listOfSeries)
             {
@@ -148,12 +148,12 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                     // Only depth 20 uses 2 here. Every other depth up to 60, including 45, uses 1.
                     int pritezaInsert = depthEnter == 20 ? 2 : 1;
                     int p = type.EndsWith("T56") ? 0 : 11;
-                    return GetIdmFrontDivisionsMHCut(dictionaryOFSeriesInserts[stringTypeKey].Item1, IDMFrontCellTypes.FULL_CUT, p, dictionaryOFSeriesInserts[stringTypeKey].Item2, pritezaInsert);
+                    return FrontDivisionsForOneDoor(dictionaryOFSeriesInserts[stringTypeKey].Item1, IDMFrontCellTypes.Doors, p, dictionaryOFSeriesInserts[stringTypeKey].Item2, pritezaInsert);
                 }
                 // The depth is multiplied by 10 and halved. For example, depth 80 gives 400, and
                 // depth 100 gives 500. Integer division cannot lose anything here, because every
                 // depth is a whole ten.
-                return GetIdmFrontDivisionsHingeSide(dictionaryOFSeriesInserts[stringTypeKey].Item1, (depthEnter * 10) / 2, idmObject.Hinge, 10, dictionaryOFSeriesInserts[stringTypeKey].Item2);
+                return FrontDivisionsForMUD(dictionaryOFSeriesInserts[stringTypeKey].Item1, (depthEnter * 10) / 2, idmObject.Hinge, 10, dictionaryOFSeriesInserts[stringTypeKey].Item2);
             }
             return null;
         }
@@ -162,36 +162,36 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Matches on the last two characters only, so any prefix with one of these endings is
         /// accepted. Each ending has a fixed width.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanor(string type)
+        private static IDMFrontDivisions FrontDivisionsForARHG(string type)
         {
             if (type.EndsWith("63"))
             {
-                return GetIdmFrontDivisionsHingeSide(625, 1, 1);
+                return FrontDivisionsForOneDoor(625, 1, 1);
             }
 
             if (type.EndsWith("77"))
             {
-                return GetIdmFrontDivisionsHingeSide(769, 1, 2);
+                return FrontDivisionsForOneDoor(769, 1, 2);
             }
 
             if (type.EndsWith("92"))
             {
-                return GetIdmFrontDivisionsHingeSide(915, 1, 2);
+                return FrontDivisionsForOneDoor(915, 1, 2);
             }
 
             if (type.EndsWith("99"))
             {
-                return GetIdmFrontDivisionsHingeSide(985, 1, 2);
+                return FrontDivisionsForOneDoor(985, 1, 2);
             }
 
             if (type.EndsWith("70"))
             {
-                return GetIdmFrontDivisionsHingeSide(697, 1, 1);
+                return FrontDivisionsForOneDoor(697, 1, 1);
             }
 
             if (type.EndsWith("85"))
             {
-                return GetIdmFrontDivisionsHingeSide(842, 1, 2);
+                return FrontDivisionsForOneDoor(842, 1, 2);
             }
 
             return null;
@@ -201,31 +201,31 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Two of these endings share a width of X1SxEX1SxE and two use 1364. The "200" and "214"
         /// pairs differ only in height (576 or 720) and the last value (1 or 2).
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorThree(string type)
+        private static IDMFrontDivisions FrontDivisionsForPSB(string type)
         {
             if (type.EndsWith("143"))
             {
-                return GetIdmFrontDivisionsMHCut(X1SxEX1SxE, 38, 0);
+                return FrontDivisionsForPU(X1SxEX1SxE, 38, 0);
             }
 
             if (type.EndsWith("200-01"))
             {
-                return GetCabinetsWithMachineCut(X1SxEX1SxE, 34, 576, 0, 1);
+                return CreateFlangeWebFlange(X1SxEX1SxE, 34, 576, 0, 1);
             }
 
             if (type.EndsWith("214-01"))
             {
-                return GetCabinetsWithMachineCut(X1SxEX1SxE, 34, 720, 0, 2);
+                return CreateFlangeWebFlange(X1SxEX1SxE, 34, 720, 0, 2);
             }
 
             if (type.EndsWith("207-01"))
             {
-                return GetCabinetsWithMachineCut(1364, 34, 576, 0, 1);
+                return CreateFlangeWebFlange(1364, 34, 576, 0, 1);
             }
 
             if (type.EndsWith("221-01"))
             {
-                return GetCabinetsWithMachineCut(1364, 34, 720, 0, 2);
+                return CreateFlangeWebFlange(1364, 34, 720, 0, 2);
             }
 
             return null;
@@ -235,57 +235,57 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Builds two openings over a lower width. "200" and "214" use different opening widths,
         /// 359 and 287, while "184", "207" and "221" use 359 twice.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorWithTwoOpenings(string type)
+        private static IDMFrontDivisions FrontDivisionsForPSG2A(string type)
         {
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 287 }, 1178, 40, 38, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 1178, 40, 38, 1, 3);
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 287 }, 1323, 40, 37, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 1323, 40, 37, 1, 3);
             }
             if (type.EndsWith("184"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 359 }, 936, 40, 42, 1, 2);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 936, 40, 42, 1, 2);
             }
             if (type.EndsWith("207"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 359 }, 1178, 40, 38, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 1178, 40, 38, 1, 3);
             }
             if (type.EndsWith("221"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 359 }, 1323, 40, 37, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 1323, 40, 37, 1, 3);
             }
 
             return null;
         }
 
         /// <summary>
-        /// This is the same ending-to-width table as FactoryObtanorWithTwoOpenings, but with three
+        /// This is the same ending-to-width table as FrontDivisionsForPSG2A, but with three
         /// openings instead of two.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorFour(string type)
+        private static IDMFrontDivisions FrontDivisionsForPSG2SA(string type)
         {
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 1178, 40, 38, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 1178, 40, 38, 1, 3);
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, gXMScgXMSc, gXMScgXMSc }, 1323, 40, 37, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 1323, 40, 37, 1, 3);
             }
             if (type.EndsWith("184"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 178, 178 }, 936, 40, 42, 1, 2);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 936, 40, 42, 1, 2);
             }
             if (type.EndsWith("207"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 178, 178 }, 1178, 40, 38, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 1178, 40, 38, 1, 3);
             }
             if (type.EndsWith("221"))
             {
-                return GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 178, 178 }, 1323, 40, 37, 1, 3);
+                return FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 1323, 40, 37, 1, 3);
             }
 
             return null;
@@ -296,7 +296,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// the right ending but another prefix or series falls through every check and returns
         /// null.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorNow(string type)
+        private static IDMFrontDivisions FrontDivisionsForPSG(string type)
         {
             string modelStart = "PSG";
             List<string> listOfSeries = new List<string> { "30", "40", "50", "60" };
@@ -309,7 +309,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetIdmFrontDivisionsMHCut(X1SxEX1SxE, 40, 3);
+                    return FrontDivisionsForPU(X1SxEX1SxE, 40, 3);
                 }
             }
             // "200" and "200-01" are different endings, because "…200-01" does not end with "200".
@@ -324,7 +324,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(686, 38, 1178, 1, 3);
+                    return CreateFlangeWebFlange(686, 38, 1178, 1, 3);
                 }
             }
             if (type.EndsWith("200-01"))
@@ -336,7 +336,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(X1SxEX1SxE, 34, 576, 3, 1);
+                    return CreateFlangeWebFlange(X1SxEX1SxE, 34, 576, 3, 1);
                 }
             }
             if (type.EndsWith("214"))
@@ -348,7 +348,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(686, 37, 1323, 1, 3);
+                    return CreateFlangeWebFlange(686, 37, 1323, 1, 3);
                 }
             }
             if (type.EndsWith("214-01"))
@@ -360,7 +360,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(X1SxEX1SxE, 34, 720, 3, 2);
+                    return CreateFlangeWebFlange(X1SxEX1SxE, 34, 720, 3, 2);
                 }
             }
             if (type.EndsWith("184"))
@@ -372,7 +372,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(758, 42, 936, 2, 2);
+                    return CreateFlangeWebFlange(758, 42, 936, 2, 2);
                 }
             }
             if (type.EndsWith("207"))
@@ -384,7 +384,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(758, 38, 1178, 2, 3);
+                    return CreateFlangeWebFlange(758, 38, 1178, 2, 3);
                 }
             }
             if (type.EndsWith("207-01"))
@@ -396,7 +396,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(1364, 34, 576, 3, 1);
+                    return CreateFlangeWebFlange(1364, 34, 576, 3, 1);
                 }
             }
             if (type.EndsWith("221"))
@@ -408,7 +408,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(758, 37, 1323, 2, 3);
+                    return CreateFlangeWebFlange(758, 37, 1323, 2, 3);
                 }
             }
             if (type.EndsWith("221-01"))
@@ -420,7 +420,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 }
                 if (listOnType.Contains(type))
                 {
-                    return GetCabinetsWithMachineCut(1364, 34, 720, 3, 2);
+                    return CreateFlangeWebFlange(1364, 34, 720, 3, 2);
                 }
             }
 
@@ -429,112 +429,112 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
 
         /// <summary>
         /// "184" is the only ending here that builds its layout from a width list. The other
-        /// endings call the HMT builder with the same widths and last values as FactoryObtanorNow.
+        /// endings call the HMT builder with the same widths and last values as FrontDivisionsForPSG.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorSix(string type)
+        private static IDMFrontDivisions FrontDivisionsForPSVA(string type)
         {
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsHMTOpenings(686, 38, 1178, 1);
+                return CreateWebTwoFlanges(686, 38, 1178, 1);
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsHMTOpenings(686, 37, 1323, 1);
+                return CreateWebTwoFlanges(686, 37, 1323, 1);
             }
             if (type.EndsWith("184"))
             {
-                return GetIdmFrontDivisionsWithDivideWidth(new List<int> { 359, 1333 }, 44);
+                return FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 1333 }, 44);
             }
             if (type.EndsWith("207"))
             {
-                return GetIdmFrontDivisionsHMTOpenings(758, 38, 1178, 2);
+                return CreateWebTwoFlanges(758, 38, 1178, 2);
             }
             if (type.EndsWith("221"))
             {
-                return GetIdmFrontDivisionsHMTOpenings(758, 37, 1323, 2);
+                return CreateWebTwoFlanges(758, 37, 1323, 2);
             }
 
             return null;
         }
 
         /// <summary>
-        /// Each ending has its own section list. A FrontSection built with three numbers sets width
-        /// and two values. A FrontSection built with a cell type sets width, type, offset and a
+        /// Each ending has its own section list. An Intermediate built with three numbers sets width
+        /// and two values. An Intermediate built with a cell type sets width, type, offset and a
         /// fourth value, and is used for the extra part of the 229 and 236 codes.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK(string type)
+        private static IDMFrontDivisions FrontDivisionsForSB(string type)
         {
             if (type.EndsWith("143"))
             {
-                return GetIdmFrontDivisionsHingeSide(1323, 6, 0);
+                return FrontDivisionsForOneDoor(1323, 6, 0);
             }
             if (type.EndsWith("172"))
             {
-                return GetCabinetsWithEqualOpenings(287, 1323, IDMFrontCellTypes.FULL_CUT, 6, -1);
+                return FrontDivisionsForRSGA(287, 1323, IDMFrontCellTypes.Doors, 6, -1);
             }
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(1323, 0, 6), new FrontSection(576, 1, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(1323, 0, 6), new Intermediate(576, 1, 11) });
             }
             if (type.EndsWith("200-01"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(576, 0, 1), new FrontSection(1323, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(576, 0, 1), new Intermediate(1323, 0, 11) });
             }
             if (type.EndsWith("200-02"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(720, 0, 1), new FrontSection(1178, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(720, 0, 1), new Intermediate(1178, 0, 11) });
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(1323, 0, 6), new FrontSection(720, 2, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(1323, 0, 6), new Intermediate(720, 2, 11) });
             }
             if (type.EndsWith("214-01"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(720, 0, 1), new FrontSection(1323, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(720, 0, 1), new Intermediate(1323, 0, 11) });
             }
             // The 229 codes are the 200 layouts with a minimal part of 287 added as a third
             // section.
             if (type.EndsWith("229-100"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(1323, 0, 6), new FrontSection(576, 1, 11), new FrontSection(287, IDMFrontCellTypes.MINIMAL, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(1323, 0, 6), new Intermediate(576, 1, 11), new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0) });
             }
             if (type.EndsWith("229-101"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(576, 0, 1), new FrontSection(1323, 0, 11), new FrontSection(287, IDMFrontCellTypes.MINIMAL, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(576, 0, 1), new Intermediate(1323, 0, 11), new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0) });
             }
             if (type.EndsWith("229-102"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(720, 0, 1), new FrontSection(1178, 0, 11), new FrontSection(287, IDMFrontCellTypes.MINIMAL, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(720, 0, 1), new Intermediate(1178, 0, 11), new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0) });
             }
             // The 236 codes add a full-cut part of 354 instead. The second section of the base
             // "236" code uses -1 where the "-01" and "-02" codes use 11.
             if (type.EndsWith("236"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(1323, 0, 6), new FrontSection(576, 1, -1), new FrontSection(354, IDMFrontCellTypes.FULL_CUT, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(1323, 0, 6), new Intermediate(576, 1, -1), new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0) });
             }
             if (type.EndsWith("236-01"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(576, 0, 1), new FrontSection(1323, 0, 11), new FrontSection(354, IDMFrontCellTypes.FULL_CUT, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(576, 0, 1), new Intermediate(1323, 0, 11), new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0) });
             }
             if (type.EndsWith("236-02"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(720, 0, 1), new FrontSection(1178, 0, 11), new FrontSection(354, IDMFrontCellTypes.FULL_CUT, -1, 0) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(720, 0, 1), new Intermediate(1178, 0, 11), new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0) });
             }
             if (type.EndsWith("179"))
             {
-                return GetCabinetsWithEqualOpenings(359, 1323, IDMFrontCellTypes.FULL_CUT, 6, -1);
+                return FrontDivisionsForRSGA(359, 1323, IDMFrontCellTypes.Doors, 6, -1);
             }
             if (type.EndsWith("207-01"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(gXMSMgXMSM, 0, 1), new FrontSection(1323, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(DefaultWidthM, 0, 1), new Intermediate(1323, 0, 11) });
             }
             if (type.EndsWith("207-02"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(792, 0, 1), new FrontSection(1178, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(792, 0, 1), new Intermediate(1178, 0, 11) });
             }
             if (type.EndsWith("221-01"))
             {
-                return GetIdmFrontDivisionsStepQuadruple(new List<FrontSection> { new FrontSection(792, 0, 1), new FrontSection(1323, 0, 11) });
+                return FrontDivisionsForSegments(new List<Intermediate> { new Intermediate(792, 0, 1), new Intermediate(1323, 0, 11) });
             }
 
             return null;
@@ -544,31 +544,31 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Each ending maps to a single hinge-side width. These widths are the same ones
         /// GetCabinetsWidthLessHingeType returns.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK9(string type)
+        private static IDMFrontDivisions FrontDivisionsForSBDT(string type)
         {
             if (type.EndsWith("172"))
             {
-                return GetIdmFrontDivisionsHingeSide(1613, 6, 0);
+                return FrontDivisionsForOneDoor(1613, 6, 0);
             }
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsHingeSide(1902, 6, 0);
+                return FrontDivisionsForOneDoor(1902, 6, 0);
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsHingeSide(2046, 6, 0);
+                return FrontDivisionsForOneDoor(2046, 6, 0);
             }
             if (type.EndsWith("179"))
             {
-                return GetIdmFrontDivisionsHingeSide(1685, 6, 0);
+                return FrontDivisionsForOneDoor(1685, 6, 0);
             }
             if (type.EndsWith("207"))
             {
-                return GetIdmFrontDivisionsHingeSide(1974, 6, 0);
+                return FrontDivisionsForOneDoor(1974, 6, 0);
             }
             if (type.EndsWith("221"))
             {
-                return GetIdmFrontDivisionsHingeSide(2118, 6, 0);
+                return FrontDivisionsForOneDoor(2118, 6, 0);
             }
 
             return null;
@@ -578,18 +578,18 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// The equipment list is cleared before any match is tried, so it is left empty even for
         /// codes that return null.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK88(IDMObject idmObject, string type)
+        private static IDMFrontDivisions FrontDivisionsForSDA30(IDMObject idmObject, string type)
         {
             idmObject.TypeKey.TK_EQUIPMENTS.Clear();
 
             if (type.EndsWith("143"))
             {
-                return GetIdmFrontDivisions(1323, GetIdmFrontDivisionsWithMachines(1, 1323, 7, 0, 1));
+                return NewOneDivisionInstance(1323, CreateFrontCell(1, 1323, 7, 0, 1));
             }
             if (type.EndsWith("172"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsHingeSide(287, 21, 0);
-                SetIdmFrontDivisionsSubWithFullCut(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, GetIdmFrontDivisionsWithMachines(2, 1323, 7, 0, 1));
+                IDMFrontDivisions idmFD = FrontDivisionsForOneDoor(287, 21, 0);
+                AddFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, CreateFrontCell(2, 1323, 7, 0, 1));
                 return idmFD;
             }
             // "207" and "207-01" are both listed because neither ending matches the other.
@@ -623,26 +623,26 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 {
                     widthKpQ = 792;
                 }
-                IDMFrontDivisions idmFrontDivisions = GetIdmFrontDivisions(widthKpQ, GetIdmFrontDivisionsWithMachines(1, widthKpQ, 2, 0, 1));
+                IDMFrontDivisions idmFrontDivisions = NewOneDivisionInstance(widthKpQ, CreateFrontCell(1, widthKpQ, 2, 0, 1));
                 IDMFrontDivision frontDivision = idmFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 // The full-cut sub-division is added before the optional 287 or 354 part, so that
                 // part follows it inside the same division.
-                SetIdmFrontDivisionsSubWithFullCut(frontDivision, widthCabinets, GetIdmFrontDivisionsWithMachines(2, widthCabinets, 12, 0, 1));
+                AddFrontCell(frontDivision, widthCabinets, CreateFrontCell(2, widthCabinets, 12, 0, 1));
                 if (type.EndsWith("229"))
                 {
-                    SetFrontSubMinMaxDivideEqualToFrontDivision(frontDivision, 287, IDMFrontCellTypes.FULL_CUT, 25, 0);
+                    InsertFrontCell(frontDivision, 287, IDMFrontCellTypes.Doors, 25, 0);
                     return idmFrontDivisions;
                 }
                 if (type.EndsWith("236"))
                 {
-                    SetFrontSubMinMaxDivideEqualToFrontDivision(frontDivision, 354, IDMFrontCellTypes.FULL_CUT, 25, 0);
+                    InsertFrontCell(frontDivision, 354, IDMFrontCellTypes.Doors, 25, 0);
                 }
                 return idmFrontDivisions;
             }
             if (type.EndsWith("179"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsHingeSide(359, 21, 0);
-                SetIdmFrontDivisionsSubWithFullCut(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, GetIdmFrontDivisionsWithMachines(2, 1323, 7, 0, 1));
+                IDMFrontDivisions idmFD = FrontDivisionsForOneDoor(359, 21, 0);
+                AddFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, CreateFrontCell(2, 1323, 7, 0, 1));
                 return idmFD;
             }
 
@@ -650,10 +650,10 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         }
 
         /// <summary>
-        /// The equipment list is cleared first, as in FactoryObtanorTK88. A width of 0 marks "no
+        /// The equipment list is cleared first, as in FrontDivisionsForSDA30. A width of 0 marks "no
         /// ending matched" and gives null.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK99(IDMObject idmObject, string type)
+        private static IDMFrontDivisions FrontDivisionsForSDADT30(IDMObject idmObject, string type)
         {
             idmObject.TypeKey.TK_EQUIPMENTS.Clear();
             int widthKpQ = 0;
@@ -666,41 +666,41 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
 
             if (widthKpQ > 0)
             {
-                return GetIdmFrontDivisions(widthKpQ, GetIdmFrontDivisionsWithMachines(1, widthKpQ, 7, 0, 1));
+                return NewOneDivisionInstance(widthKpQ, CreateFrontCell(1, widthKpQ, 7, 0, 1));
             }
 
             return null;
         }
 
         /// <summary>
-        /// The width table matches FactoryObtanorTK9. Only the fourth value changes: 4 for 172 and
+        /// The width table matches FrontDivisionsForSBDT. Only the fourth value changes: 4 for 172 and
         /// 179, 5 for 200 and 214, and 6 for 207 and 221.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK940(string type)
+        private static IDMFrontDivisions FrontDivisionsForSDDT30(string type)
         {
             if (type.EndsWith("172"))
             {
-                return GetIdmFrontDivisionsMHCut(1613, IDMFrontCellTypes.FULL_CUT, 23, 4, 2);
+                return FrontDivisionsForOneDoor(1613, IDMFrontCellTypes.Doors, 23, 4, 2);
             }
             if (type.EndsWith("200"))
             {
-                return GetIdmFrontDivisionsMHCut(1902, IDMFrontCellTypes.FULL_CUT, 23, 5, 2);
+                return FrontDivisionsForOneDoor(1902, IDMFrontCellTypes.Doors, 23, 5, 2);
             }
             if (type.EndsWith("214"))
             {
-                return GetIdmFrontDivisionsMHCut(2046, IDMFrontCellTypes.FULL_CUT, 23, 5, 2);
+                return FrontDivisionsForOneDoor(2046, IDMFrontCellTypes.Doors, 23, 5, 2);
             }
             if (type.EndsWith("179"))
             {
-                return GetIdmFrontDivisionsMHCut(1685, IDMFrontCellTypes.FULL_CUT, 23, 4, 2);
+                return FrontDivisionsForOneDoor(1685, IDMFrontCellTypes.Doors, 23, 4, 2);
             }
             if (type.EndsWith("207"))
             {
-                return GetIdmFrontDivisionsMHCut(1974, IDMFrontCellTypes.FULL_CUT, 23, 6, 2);
+                return FrontDivisionsForOneDoor(1974, IDMFrontCellTypes.Doors, 23, 6, 2);
             }
             if (type.EndsWith("221"))
             {
-                return GetIdmFrontDivisionsMHCut(2118, IDMFrontCellTypes.FULL_CUT, 23, 6, 2);
+                return FrontDivisionsForOneDoor(2118, IDMFrontCellTypes.Doors, 23, 6, 2);
             }
 
             return null;
@@ -710,32 +710,32 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Every layout here starts from two openings. The 229-100 and 236 codes then add a list of
         /// sections between the cabinets instead of one equal split.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK95(string type)
+        private static IDMFrontDivisions FrontDivisionsForSG2A(string type)
         {
             if (type.EndsWith("200"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { 287, 287 });
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FULL_CUT, 11, 3);
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.Doors, 11, 3);
                 return idmFD;
             }
             if (type.EndsWith("229-100"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { 287, 287 });
-                SetOpeningsBetweenCabinets(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontSection> { new FrontSection(1323, 3, 11),
-                        new FrontSection(287, IDMFrontCellTypes.MINIMAL, -1, 0) });
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                gmj(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
+                        new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0) });
                 return idmFD;
             }
             if (type.EndsWith("236"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { 287, 287 });
-                SetOpeningsBetweenCabinets(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontSection> { new FrontSection(1323, 3, 11),
-                        new FrontSection(354, IDMFrontCellTypes.FULL_CUT, -1, 0) });
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 287, 287 });
+                gmj(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
+                        new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0) });
                 return idmFD;
             }
             if (type.EndsWith("207"))
             {
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { 359, 287 });
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.FULL_CUT, 11, 3);
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 359, 287 });
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 1323, IDMFrontCellTypes.Doors, 11, 3);
                 return idmFD;
             }
             return null;
@@ -745,35 +745,35 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// Every code starts from the same 576 layout with a 1323 section. The 229-100 and 236
         /// codes then add a 287 minimal part or a 354 full-cut part.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorTK96(string type)
+        private static IDMFrontDivisions FrontDivisionsForSGAI(string type)
         {
             if (type.EndsWith("200"))
             {
-                return GetCabinetsWithMachineCutAndSmallOpening(576, new FrontSection(1323, 3, 6));
+                return FrontDivisionsForRSGA(576, new Intermediate(1323, 3, 6));
             }
             if (type.EndsWith("229-100"))
             {
-                IDMFrontDivisions idmFD = GetCabinetsWithMachineCutAndSmallOpening(576, new FrontSection(1323, 3, 6));
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.MINIMAL, -1, 0);
+                IDMFrontDivisions idmFD = FrontDivisionsForRSGA(576, new Intermediate(1323, 3, 6));
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 287, IDMFrontCellTypes.Drawers, -1, 0);
                 return idmFD;
             }
             if (type.EndsWith("236"))
             {
-                IDMFrontDivisions idmFD = GetCabinetsWithMachineCutAndSmallOpening(576, new FrontSection(1323, 3, 6));
-                SetFrontSubMinMaxDivideEqualToFrontDivision(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.FULL_CUT, -1, 0);
+                IDMFrontDivisions idmFD = FrontDivisionsForRSGA(576, new Intermediate(1323, 3, 6));
+                InsertFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], 354, IDMFrontCellTypes.Doors, -1, 0);
                 return idmFD;
             }
             return null;
         }
 
-        private static IDMFrontDivisions FactoryObtanorTK99H(string type)
+        private static IDMFrontDivisions FrontDivisionsForSGDT(string type)
         {
-            if (type.EndsWith("172")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("172"), 6, 4); }
-            if (type.EndsWith("200")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("200"), 6, 5); }
-            if (type.EndsWith("214")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("214"), 6, 5); }
-            if (type.EndsWith("207")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("207"), 6, 6); }
-            if (type.EndsWith("221")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("221"), 6, 6); }
-            if (type.EndsWith("179")) { return GetIdmFrontDivisionsHingeSide(GetCabinetsWidthLessHingeType("179"), 6, 5); }
+            if (type.EndsWith("172")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("172"), 6, 4); }
+            if (type.EndsWith("200")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("200"), 6, 5); }
+            if (type.EndsWith("214")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("214"), 6, 5); }
+            if (type.EndsWith("207")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("207"), 6, 6); }
+            if (type.EndsWith("221")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("221"), 6, 6); }
+            if (type.EndsWith("179")) { return FrontDivisionsForOneDoor(GetCabinetsWidthLessHingeType("179"), 6, 5); }
             return null;
         }
 
@@ -797,7 +797,7 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
         /// GetCabinetsWidthLessHingeType. Later blocks use a fixed width of 1323, which the 236-01
         /// code lowers to 1178.
         /// </summary>
-        private static IDMFrontDivisions FactoryObtanorHD(string type)
+        private static IDMFrontDivisions FrontDivisionsForSVA(string type)
         {
             int width;
             if (type.EndsWith("200") ||
@@ -812,19 +812,19 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 // be at least 8 characters long, and those characters must be one of the sizes
                 // GetCabinetsWidthLessHingeType knows, or the width comes back as 0.
                 width = GetCabinetsWidthLessHingeType(type.Substring(5, 3));
-                return GetIdmFrontDivisions(width, GetIdmFrontDivisionsWithMachines(1, width, 7, 0, 1));
+                return NewOneDivisionInstance(width, CreateFrontCell(1, width, 7, 0, 1));
             }
 
             if (type.EndsWith("229-100") || type.EndsWith("229-101"))
             {
                 // Both 229 variants build the same layout: openings of 287 over a width of 1903.
-                return GetCabinetsWithEqualOpenings(1903, 287, IDMFrontCellTypes.MINIMAL, 12, -1);
+                return FrontDivisionsForRSGA(1903, 287, IDMFrontCellTypes.Drawers, 12, -1);
             }
 
             width = 1323;
             if (type.EndsWith("143"))
             {
-                return GetIdmFrontDivisions(width, GetIdmFrontDivisionsWithMachines(1, width, 7, 0, 1));
+                return NewOneDivisionInstance(width, CreateFrontCell(1, width, 7, 0, 1));
             }
 
             if (type.EndsWith("172") ||
@@ -842,8 +842,8 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                 else if (type.EndsWith("179")) { kpq = 359; }
                 else if (type.EndsWith("207")) { kpq = 648; }
                 else if (type.EndsWith("221")) { kpq = 792; }
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { kpq });
-                SetIdmFrontDivisionsSubWithFullCut(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], width, GetIdmFrontDivisionsWithMachines(2, width, 7, 0, 1));
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { kpq });
+                AddFrontCell(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], width, CreateFrontCell(2, width, 7, 0, 1));
                 return idmFD;
             }
 
@@ -856,12 +856,12 @@ namespace CommonClasses.Electronics.ExternalElectronics.PlaningMachines.Obtanor
                     width = 1178;
                     widthKpQ = 720;
                 }
-                IDMFrontDivisions idmFD = GetIdmFrontDivisionsWithOpenings(new List<int> { widthKpQ });
+                IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { widthKpQ });
                 IDMFrontDivision frontDivision = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                SetIdmFrontDivisionsSubWithFullCut(frontDivision, width, GetIdmFrontDivisionsWithMachines(2, width, 7, 0, 1));
+                AddFrontCell(frontDivision, width, CreateFrontCell(2, width, 7, 0, 1));
                 // The 354 full-cut part is added after the machine sub-division, on the same front
                 // division.
-                SetFrontSubMinMaxDivideEqualToFrontDivision(frontDivision, 354, IDMFrontCellTypes.FULL_CUT, -1, 0);
+                InsertFrontCell(frontDivision, 354, IDMFrontCellTypes.Doors, -1, 0);
                 return idmFD;
             }
             return null;

@@ -59,6 +59,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects
         /// <summary>
         /// Defines the WidthThicknessHeight
         /// </summary>
-        WidthThicknessHeight
+        WidthThicknessHeight,
+
+        Unspecified,
+        DN,
+        LargeLetter,
+        MidiFrame,
+        SSSection
     }
 }

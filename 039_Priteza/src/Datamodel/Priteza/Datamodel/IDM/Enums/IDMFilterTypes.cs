@@ -262,5 +262,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         ElectricalApplianceOther = 26011,
 
         #endregion
+
+        GWFilter1,
+
+        GWFilter2,
+
+        FilterNoHasTypeKeyClass,
     }
 }

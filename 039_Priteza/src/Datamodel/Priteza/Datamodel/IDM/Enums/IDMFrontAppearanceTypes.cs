@@ -126,8 +126,17 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
 
         _8_rings = 48,
 
-        _9_rings = 49
+        _9_rings = 49,
         #endregion
+
+        VeneerList,
+
+        // Burger door appearances of the front division builder (FrontDivisionsBuilder.cs).
+        be_vzhled_dvirek_plny_jednoduchy_zkoseny,
+        be_vzhled_dvirek_jednoduchy_zkoseny,
+        be_vzhled_dvirek_plny_jednoduchy_dle_vyroby_dvirek,
+        be_vzhled_dvirek_specialni_malovany,
+        be_vzhled_dvirek_FORMICA,
 
 
     }

@@ -103,5 +103,48 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         Miscellaneous2 = 802,
 
         __Miscellaneous = 900,
+
+        // Cell types that the front division layouts name; their catalogue numbers are not known.
+        be_ft_zrcadlova_vypln,
+        TrimR,
+        Part,
+        Motor,
+        INNER_DRAWER,
+        be_ft_zaoblena_dvirka_dilenska_mala,
+        be_ft_vlozka_plna_zaoblena_specialni_malovana,
+        be_ft_nahodna_stojka_s_vyrezem,
+        FridgeDoorAddOn,
+        FRONT_CELL_EMPTY,
+        FrontModule,
+        FRONT_CELL_DUCT,
+        Etalon_R,
+        YELLOW,
+        Pivot_Open_Haler,
+        Cascade_Opened,
+        PulleyGuard,
+        Pivot_Spin,
+        Empty,
+        TrimL,
+        QuantityDivider,
+        LB_BROWN,
+        FRONT_DIV_COMPARTMENT,
+        FRONT_DIV_TRAY,
+
+        // Burger cell types of the front division builder (FrontDivisionsBuilder.cs).
+        be_ft_nahodna_stojka,
+        be_ft_otevrene_ARO,
+        be_ft_plne_ARO,
+        be_ft_svetlik,
+        be_ft_svetlik_vitriny,
+        be_ft_svetlik_zrcadlove_vypln,
+        be_ft_zaoblena_dvirka_dilenska_horni_lista,
+        be_ft_zaoblena_dvirka_fixni_mala,
+        be_ft_zaoblena_dvirka_nadpolicova_malovana,
+        be_ft_zaoblena_dvirka_vitrina_svetla,
+        be_ft_zaoblena_dvirka_vitrina_svetla_hodnotovka_malovana,
+
+        // Drawer cells that carry their own drawer carcase, slim or full (IDMCarcaseShapeN2).
+        Drawer_CarcaseWithCarcaseSlim,
+        Drawer_CarcaseWithCarcaseFull,
     }
 }

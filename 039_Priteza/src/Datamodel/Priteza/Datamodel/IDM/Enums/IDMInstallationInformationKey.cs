@@ -89,5 +89,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         Row60cmCorner = 48,
 
         SpecialCabinet = 49,
+        KI_COMMON_USAGE_UNDETERMINED = 50,
+        KI_SEPARATE_SHOWER = 51,
+        KI_WITHOUT_SHOWER_ARM = 52,
+        KI_WITHOUT_SHOWER_ARM_SHOWERHEADER_NOT_DIRECTLY_MOUNTED = 53,
+        KI_WITHOUT_SHOWER_ARM_SLOTER = 54,
+        Sink = 55,
+        SplitType = 56,
     }
 }

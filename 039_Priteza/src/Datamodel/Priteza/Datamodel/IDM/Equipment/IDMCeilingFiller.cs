@@ -21,7 +21,25 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
             FrontLeft,
             FrontRight,
             Right,
-            Left
+            Left,
+            BACK = 5,
+            BottomFront = 6,
+            BottomLeft = 7,
+            BottomRight = 8,
+            CabinetFrontWall = 9,
+            CabinetLeftWall = 10,
+            CabinetRightWall = 11,
+            Horizontal_b = 12,
+            Horizontal_b1 = 13,
+            LEFT_UPPER = 14,
+            LeftSide = 15,
+            Obverse = 16,
+            RIGHT_UPPER = 17,
+            RightSide = 18,
+            TYPE_BACK = 19,
+            TYPE_NAKLADKA_LEWA = 20,
+            TYPE_NAKLADKA_PRAWA = 21,
+            UPPER = 22,
         }
 
         public IDMCeilingFiller(IDMObject parentIDMObject, CeilingFillerSideTypes locationType) : base(parentIDMObject)

@@ -19,7 +19,16 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
             FrontLeft,
             FrontRight,
             Right,
-            Left
+            Left,
+            Back = 5,
+            BackBackRecess = 6,
+            DEFAULT = 7,
+            Lateral = 8,
+            LeftBackRecess = 9,
+            RightBackRecess = 10,
+            Side = 11,
+            WORKTOP_LEFT = 12,
+            WORKTOP_RIGHT = 13,
         }
 
         /// <summary>

@@ -45,6 +45,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary
             ResetAllExceptMaps = 10,
             /// <summary>No reset occurs: allows on-line updates to all material parameters as in viewer mode, new items will be constructed material copy of brand, but then with altered parameters.</summary>
             NoReset = 20,
+            /// <summary>Tile or triplanar texture mapping, given to "TILE" materials of files older than 1.2</summary>
+            TileOrTriplanarMapping = 30,
         }
 
         /// ****************************************************************************

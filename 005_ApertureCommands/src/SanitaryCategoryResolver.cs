@@ -1,0 +1,92 @@
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.SanitaryObjects;
+
+namespace ApertureCommands
+{
+	/// <summary>
+	/// Sorts room objects by the sanitary subcategory of their sanitary data.
+	/// </summary>
+	internal static class SanitaryCategoryResolver
+	{
+		/// <summary>
+		/// The subcategory of the object's sanitary data; Unknown for objects without any.
+		/// </summary>
+		public static SanitarySubCategoryTypes GetSubCategory(RoomObject roomObject)
+		{
+			if (roomObject?.SanitaryObject == null)
+			{
+				return SanitarySubCategoryTypes.Unknown;
+			}
+			return roomObject.SanitaryObject.GetObjectSubcategory();
+		}
+
+		/// <summary>
+		/// The room's objects of the subcategory.
+		/// </summary>
+		public static List<RoomObject> GetObjectsByType(SanitarySubCategoryTypes subCategory, Room room)
+		{
+			List<RoomObject> result = new List<RoomObject>();
+			if (room == null)
+			{
+				return result;
+			}
+			foreach (RoomObject roomObject in room.RoomObjects)
+			{
+				if (roomObject.SanitaryObject != null && GetSubCategory(roomObject) == subCategory)
+				{
+					result.Add(roomObject);
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// The objects of the list that have the same subcategory as the given object, the object
+		/// itself included.
+		/// </summary>
+		public static List<RoomObject> GetObjectsByType(RoomObject roomObject, List<RoomObject> roomObjects)
+		{
+			List<RoomObject> result = new List<RoomObject>();
+			if (roomObject?.SanitaryObject == null || roomObjects == null)
+			{
+				return result;
+			}
+			SanitarySubCategoryTypes subCategory = GetSubCategory(roomObject);
+			foreach (RoomObject other in roomObjects)
+			{
+				if (other.SanitaryObject != null && GetSubCategory(other) == subCategory)
+				{
+					result.Add(other);
+				}
+			}
+			return result;
+		}
+	
+		/// <summary>
+		/// Makes the element the one being worked on: a mural is placed as current with undo, a
+		/// group becomes the current group.
+		/// </summary>
+		public static void SwitchActiveMural(RoomElement element)
+		{
+			if (element is GroupObject group)
+			{
+				PlacementCommand.SetCurrentGroup(group);
+			}
+			else if (element is Mural mural)
+			{
+				new PlaceMuralCommand(mural).Invoke(true);
+			}
+		}
+
+		/// <summary>
+		/// Removes the mural from its room with undo.
+		/// </summary>
+		public static void RemoveMural(Mural mural)
+		{
+			new RemoveMuralCommand(mural).Invoke(true);
+		}
+	}
+}
