@@ -124,6 +124,6 @@ public class AddSanitarySeriesCommand : MenuCommand
 		}
 		// A null result is reported as failure, the same as false.
 		bool flag2 = flag.HasValue && flag.GetValueOrDefault();
-		PritezaMessageBox.Show(flag2 ? CommandsStrings.ITEM_WAS_SUCCESSFULLY_ADDED : CommandsStrings.ITEM_WAS_NOT_SUCCESSFULLY_ADDED, flag2 ? PritezaMessageBoxTypes.Information : PritezaMessageBoxTypes.Warning, false, null);
+		PritezaMessageBox.Show(flag2 ? CommandsStrings.ITEM_WAS_SUCCESSFULLY_ADDED : CommandsStrings.ITEM_WAS_NOT_SUCCESSFULLY_ADDED, flag2 ? PritezaMessageBoxTypes.Message : PritezaMessageBoxTypes.Warning, false, null);
     }
 }

@@ -14,6 +14,11 @@ namespace ApertureCommands
 
         private bool _available;
 
+        private AdvancedLightPropertiesCommand(bool available)
+        {
+            _available = available;
+        }
+
         internal AdvancedLightPropertiesCommand() : this(true)
         {
         }

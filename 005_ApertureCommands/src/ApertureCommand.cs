@@ -284,7 +284,7 @@ namespace ApertureCommands
 				RegionMaterial regionMaterial = XmlSerializer.Deserialize<RegionMaterial>(materialPathOrFileName, "material");
 				if (regionMaterial != null)
 				{
-					return ImageUtil.Fit(MaterialsHelper.GetMaterialPreview(regionMaterial), imageSize);
+					return ImageUtil.FitImageToScale(MaterialsHelper.GetMaterialPreview(regionMaterial), imageSize);
 				}
 			}
 			else
@@ -306,7 +306,7 @@ namespace ApertureCommands
 				}
 				if (System.IO.File.Exists(text))
 				{
-					return ImageUtil.Fit(ImageUtil.DecodeVsJpeg(text, true), imageSize);
+					return ImageUtil.FitImageToScale(ImageUtil.DecodeVsJpeg(text, true), imageSize);
 				}
 			}
 			return null;

@@ -1,10 +1,14 @@
 using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Framework;
 using Priteza.Framework.ObjectShells;
+using Priteza.Framework.UI;
+using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Geom2D;
 
@@ -89,6 +93,125 @@ namespace ApertureCommands
 				if (ConstructionShell.GetDependentWidowSill(aperture) == windowSill)
 				{
 					return aperture;
+				}
+			}
+			return null;
+		}
+
+		/// <summary>
+		/// Makes the aperture the current one, added to the selection when <paramref name="append"/>.
+		/// </summary>
+		public static void aav(Aperture aperture, bool append)
+		{
+			new ApertureSelectCommand2(aperture, append).Invoke(true);
+		}
+
+		/// <summary>
+		/// Makes the dormer the current one.
+		/// </summary>
+		public static void aav(RoofDormer roofDormer)
+		{
+			new SelectDormerCommand(string.Empty, roofDormer).Invoke(true);
+		}
+
+		/// <summary>
+		/// Makes the wall the current one.
+		/// </summary>
+		public static void aaz(Wall wall)
+		{
+			new SelectWall(string.Empty, wall).Invoke(true);
+		}
+
+		/// <summary>
+		/// Deletes the aperture with undo.
+		/// </summary>
+		public static void aba(Aperture aperture)
+		{
+			new RemoveApertureCommand(aperture).Invoke(true);
+		}
+
+		/// <summary>
+		/// Deletes the current aperture, with the selected ones, with undo.
+		/// </summary>
+		public static void abg()
+		{
+			new RemoveApertureCommand(CommandsStrings.REMOVE_APERTURE).Invoke(true);
+		}
+
+		/// <summary>
+		/// The roof element being worked on (a roof corner mural or a dormer), or null.
+		/// </summary>
+		public static Construction aba()
+		{
+			return Get.CurRoofUIElement;
+		}
+
+		/// <summary>
+		/// Deletes the current dormer with undo.
+		/// </summary>
+		public static void acd()
+		{
+			new DeleteDormerCommand(CommandsStrings.REMOVE_ROOFDORMER).Invoke(true);
+		}
+
+		/// <summary>
+		/// Removes the roof bevel of the current wall with undo.
+		/// </summary>
+		public static void abm()
+		{
+			new RemoveRoofBevelCommand(CommandsStrings.REMOVE_ROOFBEVEL).Invoke(true);
+		}
+
+		/// <summary>
+		/// Removes every roof bevel of the level with undo.
+		/// </summary>
+		public static void abn()
+		{
+			new ClearRoofBevelsCommand(CommandsStrings.CLEAR_ROOF).Invoke(true);
+		}
+
+		/// <summary>
+		/// Shows the current dormer in its own view.
+		/// </summary>
+		public static void abl()
+		{
+			Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", ViewModes.RoofDormerView);
+		}
+
+		/// <summary>
+		/// Closes the open wall chain of the current level by joining its free knots, with undo.
+		/// </summary>
+		public static void K()
+		{
+			new JoinKnotsCommand(CommandsStrings.CLOSE_ROOM).Invoke(true);
+		}
+
+		/// <summary>
+		/// Starts the tool that defines a corridor along the walls.
+		/// </summary>
+		public static void abq()
+		{
+			Get.UIManager.SetCurrentToolType(ToolTypes.DefiningCorridor);
+		}
+
+		/// <summary>
+		/// The roof corner mural standing against the wall in a room of the current level, or null.
+		/// </summary>
+		public static RoofCornerMural FindRoofCornerMural(Wall wall)
+		{
+			Level level = Get.CurLevel;
+			if (wall == null || level == null)
+			{
+				return null;
+			}
+			foreach (Room room in level.Rooms)
+			{
+				foreach (RoomElement element in ConnectorUtil.GetConnectedElements(wall, room))
+				{
+					if (element is RoofCornerMural roofCornerMural)
+					{
+						return roofCornerMural;
+					}
 				}
 			}
 			return null;

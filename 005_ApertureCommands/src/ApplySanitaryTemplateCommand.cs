@@ -1638,7 +1638,7 @@ namespace ApertureCommands
                     apertureType = ApertureTypes.Standard;
 
                 ApertureConstructor ac = new ApertureConstructor(apertureType, objectProperties.ConstructivePath);
-                aperture = ac.Construct();
+                aperture = ac.Construct(null);
                 aperture.Width = objectProperties.Width;
                 aperture.Height = objectProperties.Height;
             }

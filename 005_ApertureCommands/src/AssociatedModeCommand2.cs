@@ -7,6 +7,11 @@ namespace ApertureCommands
     /// </summary>
     public class AssociatedModeCommand2 : DraftElementCommandBase
     {
+        public AssociatedModeCommand2(bool resetAll)
+        {
+            ResetAll = resetAll;
+        }
+
         #region Properties
 
         /// <summary>
@@ -21,7 +26,7 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// Never set in this class, so it keeps the default value false.
+        /// true: the dimensions of all drawing modes are reset, false: only those of the current one.
         /// </summary>
         private bool ResetAll { get; set; }
 

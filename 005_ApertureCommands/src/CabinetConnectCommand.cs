@@ -657,7 +657,7 @@ namespace ApertureCommands
                 {
                     // как в DimensionsBuilder
                     segments.AddRange(DimensionsBuilder.GetSegments(
-                        mural, roomZ, roomHeight));
+                        mural, roomZ, roomHeight, null));
                 }
             }
 

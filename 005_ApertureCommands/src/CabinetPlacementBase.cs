@@ -244,7 +244,7 @@ namespace ApertureCommands
 				// wall height band from z to the top of the cabinet is cut into segments.
 				if (!(((RoomElement)mural).GlobalConnector.Location.Z > z))
 				{
-					foreach (Segment2D segment in DimensionsBuilder.GetSegments(mural, z, num2))
+					foreach (Segment2D segment in DimensionsBuilder.GetSegments(mural, z, num2, null))
 					{
 						Vector2D normalizedVector = ((StreightLine2D)segment).GetNormalizedVector();
 						// Segments parallel or antiparallel to the cabinet axis (dot product

@@ -59,7 +59,7 @@ namespace ApertureCommands
             // reshape them.
             foreach (ConstructionFace face in mural.Faces)
             {
-                face.Surface.DisconnectAll();
+                face.Surface.DisconnectAll(true);
             }
             // The old face list is kept so faces dropped by the change can be invalidated and
             // their connected elements moved.

@@ -238,7 +238,7 @@ namespace ApertureCommands {
                 }
                 if (conn is null) {
                     conn = ConnectorUtil.GetNearestConnectorWithoutTops(room, p, 
-                        isMoving: false, tryFacesFirst: true);
+                        false, true);
                 }
                 
                 m.Connector = conn;
@@ -273,7 +273,7 @@ namespace ApertureCommands {
                 
                 var fname = aperture.GetValue("file_name");
                 Priteza.Datamodel.Architect.Apertures.Aperture t = 
-                    new ApertureConstructor(type, (fname is null) ? string.Empty : fname.ToString()).Construct();
+                    new ApertureConstructor(type, (fname is null) ? string.Empty : fname.ToString()).Construct(null);
                     
                 var s = data.Location;                
                 // A missing direction key casts to a null string, and calling ToString on it
@@ -546,7 +546,7 @@ namespace ApertureCommands {
                 var cut_out = (bool?)obj.GetValue("has_cutout");
                 bool hasCutOut = cut_out ?? false;
                 
-                var ro = new RoomObject(item, createInstance: true);
+                var ro = new RoomObject(item);
                 // Catalogue sizes are kept unless the file differs by more than 1 unit, which
                 // avoids rounding-only overrides.
                 if (data.Width > 0 && Math.Abs(ro.Width - data.Width) > 1)
@@ -591,7 +591,7 @@ namespace ApertureCommands {
                 // its lookup yields nothing, including a socket that matched no shape.
                 if (conn is null)
                     conn = ConnectorUtil.GetNearestConnectorWithoutTops(room, 
-                        p, isMoving: false, tryFacesFirst: true);
+                        p, false, true);
                 
                 ro.Connector = conn;
                 
@@ -658,7 +658,7 @@ namespace ApertureCommands {
                     Priteza.Framework.Get.CurRoom, p, Math.Min(data.Width, data.Depth), true);
                     
                 if (!(driverWall is null) && !(drain is null)) {
-                    var ro = new RoomObject(drain, createInstance: true);
+                    var ro = new RoomObject(drain);
                     
                     var wd = (double?)showerDrain.GetValue("width");
                     // A missing or non-positive drain width is stored as NaN and passed on as
@@ -685,8 +685,7 @@ namespace ApertureCommands {
                     
                     ShowerDrainGroup sdg = new ShowerDrainGroup(
                         new ShowerDrainGroupProperties(drain, data.Width, data.Depth, 
-                        dx, dy, sh, width) { SlopesCount = slopes_count },
-                        createInstance: true);
+                        dx, dy, sh, width) { SlopesCount = slopes_count });
                     
                     // The connector location is stored in the connector's local frame, so the
                     // global point is transformed by the inverse matrix.

@@ -236,7 +236,7 @@ namespace ApertureCommands
             // temporary state.
             this.aperture.SetForcedParams(new Plane(basepoint, Vector3D.OrtX, Vector3D.OrtY), aperturOrigianlShape);
             this.aperture.ConstructGeometry();
-            this.aperture.SetForcedParams();
+            this.aperture.SetForcedParams(null, null);
 
             bool allowChangeStyle = true;
             if (halfsApertureMaterial != null)

@@ -160,7 +160,7 @@ namespace ApertureCommands
             
             path = CheckBorderPath(_mainR, path);
             var creatingTypes = GetCreatingType(_mainR, isClosed);
-            var param = new BorderCreationParams(path, BorderTools.CornerTypes.MITER, creatingTypes, !isClosed, true, planeSurface.Reversed);
+            var param = new BorderCreationParams(path, BorderTools.CornerTypes.MITER, creatingTypes, !isClosed, true, planeSurface.Reversed, null, null, null);
             var facesCollection = FacesHelper.GetFacesFrom(path);
 
             // Iterates backwards because removal commands may change the edge list; an edge is
@@ -234,7 +234,7 @@ namespace ApertureCommands
                 var newProjection = Math.Abs(surface.GlobalPlane.OrtY * mainNormal);
                 if (Math.Abs(oldProjection - 1) >=1e-5 && Math.Abs(newProjection - 1)>=1e-5) continue;
                 
-                s.Project(surface.MainRegion.FillRegion.Area, surface);
+                s.Project(surface.MainRegion.FillRegion.Area, surface, true);
 
                 foreach (var l in ShapeTools.CreateLinesFromShape(surface.MainRegion.FullArea, AffineTransform.Empty, 5))
                 {

@@ -387,7 +387,7 @@ namespace ApertureCommands
                         path.LineTo(remainingBorders[index].GetP2());
                     }
                     path.ClosePath();
-                    BorderCreationParams creationParams = new BorderCreationParams(path, CornerTypes.Sharp, cornerTypes, true, true, surface.Reversed, jointSettings);
+                    BorderCreationParams creationParams = new BorderCreationParams(path, CornerTypes.Sharp, cornerTypes, true, true, surface.Reversed, jointSettings, null, null);
                     Command command = new PlaneEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, true).InvokeWithUndo(NeedsUndo);
                     if (command != null && command != Command.DoNothing)
                     {
@@ -398,7 +398,7 @@ namespace ApertureCommands
                 {
                     foreach (ShapePart border in remainingBorders)
                     {
-                        BorderCreationParams creationParams = new BorderCreationParams(new GeneralPath(new Line2D(border.GetP1(), border.GetP2())), CornerTypes.Sharp, cornerTypes, false, true, surface.Reversed, jointSettings);
+                        BorderCreationParams creationParams = new BorderCreationParams(new GeneralPath(new Line2D(border.GetP1(), border.GetP2())), CornerTypes.Sharp, cornerTypes, false, true, surface.Reversed, jointSettings, null, null);
                         Command command = new CreateEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, false, true).InvokeWithUndo(NeedsUndo);
                         if (command != null && command != Command.DoNothing)
                         {

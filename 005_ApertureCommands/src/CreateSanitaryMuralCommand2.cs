@@ -367,7 +367,7 @@ namespace ApertureCommands
                 {
                     if (footEdges.Count > 0)
                     {
-                        Vector2D oldNorm = footEdges[footEdges.Count - 1].GetNormal(normalized: true);
+                        Vector2D oldNorm = footEdges[footEdges.Count - 1].GetNormal(normalize: true);
                         // Skips a face facing nearly opposite the previous kept edge (dot product
                         // below -0.5), so the outline does not fold back.
                         if (oldNorm * norm < 0 && Math.Abs(oldNorm * norm) > 0.5)

@@ -631,7 +631,7 @@ namespace ApertureCommands
                                 iDMObject = roomObject2.SanitaryObject.GetIDMObjectData().IDMObject;
                                 if (iDMObject.BasicProfile.ShapeParameters.ContainsKey("t_v"))
                                 {
-                                    iDMObject.BasicProfile.SetShapeParameters("t_v", 555.0, invalidateGeometry: false);
+                                    iDMObject.BasicProfile.SetShapeParameters("t_v", 555.0);
                                 }
                                 roomObject2.InvalidateObject3D();
                                 roomObject2.SanitaryObject.ClearCachedGeometry();

@@ -63,7 +63,7 @@ namespace ApertureCommands
             }
             else
             {
-                list = RegionInViewShell.GetRegionsInView(viewMode);
+                list = RegionInViewShell.GetRegionsInView(viewMode, null);
             }
             if (tileRegion == null && list != null)
             {

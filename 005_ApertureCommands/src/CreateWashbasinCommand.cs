@@ -92,7 +92,7 @@ namespace ApertureCommands
                     };
                     idmo.IDMObject.TypeKey.TK_EQUIPMENTS.Add(eq);
 
-                    IDMHobObject hob = new IDMHobObject(idmo.IDMObject, idmoNew.IDMObject);
+                    IDMHobObject hob = new IDMHobObject(idmo.IDMObject, idmoNew.IDMObject, null);
                     eqps.Add(hob);
                 }
                 else if (existingHobOnTheSameLine != null)
@@ -127,7 +127,7 @@ namespace ApertureCommands
         /// </summary>
         void InsertNewObject(Priteza.Framework.Command.UndoCumulativeCommand cmd, Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMObjectData idmo, Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMObjectData idmoNew)
         {
-            IDMHobObject hob = new IDMHobObject(idmo.IDMObject, idmoNew.IDMObject);
+            IDMHobObject hob = new IDMHobObject(idmo.IDMObject, idmoNew.IDMObject, null);
 
             RoomObject roomObjectNew = new RoomObject(new Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMObjectData(hob), true);
 

@@ -51,7 +51,7 @@ internal class DeleteDormerCommand : LevelCommand
 	{
 		// The re-add command is created before removal, while the dormer still holds its bevel and
 		// connector.
-		AddRoofDormerCommand addCommand = new AddRoofDormerCommand(this, roofDormer, potentialRollbackUponUndo: true);
+		AddRoofDormerCommand addCommand = new AddRoofDormerCommand(this, roofDormer, true);
 		ChangeManager.Invalidate(roofDormer, ChangeAspect.Other);
 		roofDormer.RoofBevel.RoofDormers.Remove(roofDormer);
 		roofDormer.Connector = null;

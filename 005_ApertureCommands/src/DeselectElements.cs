@@ -28,7 +28,19 @@ namespace ApertureCommands
         protected override Command DoCommand()
         {
             SelectionMemento selection = new SelectionMemento(this.Page);
-            this.DeselectInArea(this.Page);
+            Rectangle2D rect = this.SelectionRectangle;
+            if (rect == null)
+            {
+                DeselectAll(this.Page);
+            }
+            else if (rect.Width == 0 && rect.Height == 0)
+            {
+                this.DeselectAt(new Point2D(rect.X, rect.Y));
+            }
+            else
+            {
+                this.DeselectInArea(this.Page, rect);
+            }
             return new SelectedPageElementsCommand(this, selection);
         }
 

@@ -103,7 +103,7 @@ namespace ApertureCommands
             {
                 return FrameworkStrings.CEILING;
             }
-            else if (workModeCategory == WorkModeCategory.Specific && associatedMode.Object is Room)
+            else if (workModeCategory == WorkModeCategory.Room && associatedMode.Object is Room)
             {
                 return FrameworkStrings.FLOOR;
             }

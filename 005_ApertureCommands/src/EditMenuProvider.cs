@@ -75,8 +75,8 @@ public class EditMenuProvider : DefaultMenuProvider
 		});
 		fC.Add(new EntryGroup
 		{
-			new AssociatedModeCommand2(flipFromMirror: false),
-			new AssociatedModeCommand2(flipFromMirror: true)
+			new AssociatedModeCommand2(false),
+			new AssociatedModeCommand2(true)
 		});
 		fC.Add(new EntryGroup
 		{

@@ -86,7 +86,19 @@ namespace ApertureCommands
         protected override Command DoCommand()
         {
             SelectionMemento selection = new SelectionMemento(this.Page);
-            this.GetElements(this.Page);
+            Rectangle2D rect = this.SelectionRectangle;
+            if (rect == null)
+            {
+                SelectAll(this.Page);
+            }
+            else if (rect.Width == 0 && rect.Height == 0)
+            {
+                this.GetElement(new Point2D(rect.X, rect.Y));
+            }
+            else
+            {
+                this.GetElements(this.Page, rect);
+            }
             // The current element is assigned to itself, which can trigger side effects of the
             // setter.
             if (this.Page.CurrentElement != null) this.Page.CurrentElement = this.Page.CurrentElement;
@@ -123,21 +135,30 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// The check depends on SelectionMode: CompletlyInnerMode accepts any overlap,
-        /// CompletlyContained needs the whole bounds inside the rectangle, and any other mode
+        /// The check depends on SelectionMode: Crossing accepts any overlap,
+        /// Window needs the whole bounds inside the rectangle, and any other mode
         /// matches nothing.
         /// </summary>
         protected bool IsInSelectionArea(Shape shape, Rectangle2D rectangle)
         {
             switch (this.SelectionMode)
             {
-                case SelectionMode.CompletlyInnerMode:
+                case SelectionMode.Crossing:
                     return shape.Intersects(rectangle);
-                case SelectionMode.CompletlyContained:
+                case SelectionMode.Window:
                     return rectangle.Contains(shape.GetBounds());
                 default:
                     return false;
             }
+        }
+
+        /// <summary>
+        /// The element's outline on the page: its size at the origin, placed and rotated by its
+        /// transform.
+        /// </summary>
+        protected Shape GetShape(OutputablePageElement element)
+        {
+            return element.GetTransformMartix().CreateTransformedShape(element.Shape);
         }
 
         protected OutputablePageElement FindElementAt(Point2D point)

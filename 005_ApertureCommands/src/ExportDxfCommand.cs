@@ -74,7 +74,7 @@ namespace ApertureCommands
                 {
                     ErrorManager.Report("MainPritezaOperations::DXFExport", "Error exporting to DXF", ex,
                         "", true);
-                    PritezaMessageBox.Show(CommandsStrings.ERROR_EXPORT_DXF, PritezaMessageBoxTypes.OK_CANCEL,
+                    PritezaMessageBox.Show(CommandsStrings.ERROR_EXPORT_DXF, PritezaMessageBoxTypes.MessageEx,
                         false, null);
                 }
             }

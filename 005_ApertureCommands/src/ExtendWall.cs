@@ -166,8 +166,8 @@ namespace ApertureCommands
 			// knot.
 			ShiftRoomElements(movedElements, rv, new Vector2D(originalPoint, newPoint));
 			ShiftConnectedApertures(knot.Walls, rv);
-			ShiftConnectedApertures(connectedObjects, rv);
-			ShiftConnectedApertures(regions, rv);
+			RevertApertureLocations(connectedObjects, rv);
+			RevertRegionSizes(regions, rv);
 			// The wall is made current again if moving the knot changed the current wall while at
 			// most one wall was selected.
 			if (resetCur && (Get.CurWall != wall) && (Get.CurLevel.Walls.Selected.Count <= 1))

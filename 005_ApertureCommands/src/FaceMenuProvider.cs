@@ -40,7 +40,7 @@ public class FaceMenuProvider : DefaultMenuProvider
 		{
 			new ToggleLightContainerToolCommand(),
 			new PasteLightCommand(),
-			new LightSelectionCommand(saveMaterial: true)
+			new LightSelectionCommand(true)
 		};
 	}
 

@@ -70,7 +70,7 @@ namespace ApertureCommands
             if (!vector2D.IsZero())
             {
                 Vector3D translate = new Vector3D(vector2D, 0.0);
-                cumulativeCommand.Add(new TranslateElementsCommand("TranslateMural", new List<RoomElement> { standardMural }, translate, WorkModes.Move, relativeTile: false));
+                cumulativeCommand.Add(new TranslateElementsCommand("TranslateMural", new List<RoomElement> { standardMural }, translate, WorkModes.Move));
             }
             if (!double.IsNaN(tuple.Item3))
             {
@@ -115,7 +115,7 @@ namespace ApertureCommands
             Point2D point2D3 = point2D + mural.Thickness / 2.0 * vector2D2;
             Point2D point2D4 = point2D2 + mural.Thickness * vector2D2;
             Point2D point2D5 = point2D3 + mural.Width * vector2D;
-            float rotationZ = mural.GlobalConnector.RotationZ;
+            double rotationZ = mural.GlobalConnector.RotationZ;
             // Probe points sit 5 units outside each face, so the floor region that holds them is
             // the one touching that face.
             double num = 5.0;

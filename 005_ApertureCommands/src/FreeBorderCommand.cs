@@ -40,7 +40,7 @@ namespace ApertureCommands
             
             var result = new UndoCumulativeCommand(this);
             var profiles = oldBorder.GetProfiles(); // получение профилей, что лежат на краю грани
-            var pointsEndFigure = ShapeTools.CreatePointsFromShape(freeDrawPath, exactShape: true); // получение точек фигуры вместе со всеми начальными
+            var pointsEndFigure = ShapeTools.CreatePointsFromShape(freeDrawPath, skipControlPoints: true); // получение точек фигуры вместе со всеми начальными
 
             result.Add(new EditBorderCommand(oldBorder, freeDrawPath, this.lightConstruction, 
                 oldBorder.Orientation).InvokeWithUndo(true));
@@ -112,7 +112,7 @@ namespace ApertureCommands
             
             var result = new UndoCumulativeCommand(this);
             var profiles = oldBorder.GetProfiles(); // получение профилей, что лежат на краю грани
-            var pointsEndFigure = ShapeTools.CreatePointsFromShape(freeDrawPath, exactShape: true); // получение точек фигуры вместе со всеми начальными
+            var pointsEndFigure = ShapeTools.CreatePointsFromShape(freeDrawPath, skipControlPoints: true); // получение точек фигуры вместе со всеми начальными
 
             result.Add(new EditBorderCommand(oldBorder, freeDrawPath, this.lightConstruction, 
                 oldBorder.Orientation).InvokeWithUndo(true));

@@ -252,7 +252,7 @@ internal class TileDecorationCommand : Command
 		// The default tool is set while the message box is shown, and afterwards the decoration
 		// tool is selected again.
 		Get.UIManager.SetDefaultToolType();
-		PritezaMessageBox.Show(CommandsStrings.SELECTED_DECO_TILE_SIZE_DOESNT_EQUAL_SURFACE_TILE_SIZE, PritezaMessageBoxTypes.Information);
+		PritezaMessageBox.Show(CommandsStrings.SELECTED_DECO_TILE_SIZE_DOESNT_EQUAL_SURFACE_TILE_SIZE, PritezaMessageBoxTypes.Message);
 		Get.UIManager.SetCurrentToolType(ToolTypes.DecoTile);
 		return Command.DoNothing;
 	}

@@ -26,9 +26,9 @@ namespace ApertureCommands
                     return false;
                 // Only output work mode in model view qualifies; elevation and other views never
                 // enable it.
-                if (((AssociatedMode)associatedMode).WorkModeCategory != WorkModes.Output)
+                if (((AssociatedMode)associatedMode).WorkModeCategory != (int)WorkModes.Output)
                     return false;
-                if (((AssociatedMode)associatedMode).ViewMode != ViewModes.ModelView)
+                if (((AssociatedMode)associatedMode).ViewMode != (int)ViewModes.ModelView)
                     return false;
                 // Scans all draft elements of the document, matching only those in the same
                 // associated mode.

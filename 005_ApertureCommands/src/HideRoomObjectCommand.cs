@@ -11,6 +11,18 @@ namespace ApertureCommands
     {
         private RoomObject roomObject;
 
+        public HideRoomObjectCommand()
+        {
+        }
+
+        /// <summary>
+        /// The command for the given object, as the pick list offers it.
+        /// </summary>
+        public HideRoomObjectCommand(RoomObject roomObject)
+        {
+            this.roomObject = roomObject;
+        }
+
         public override bool IsEnabled
         {
             get

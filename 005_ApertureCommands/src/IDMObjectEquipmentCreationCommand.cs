@@ -278,7 +278,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
-			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject);
+			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject).ToArray();
 			foreach (IDMCeilingFiller.CeilingFillerSideTypes ceilingFillerSideTypes in supportedCeilingFillerTypes)
 			{
 				// Side fillers come from a separate command that does not return the object, so
@@ -339,7 +339,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		}
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
-			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject);
+			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject).ToArray();
 			foreach (IDMCeilingFiller.CeilingFillerSideTypes ceilingFillerSideTypes in supportedCeilingFillerTypes)
 			{
 				RoomObject currentRoomObject = EffectiveRoom.CurrentRoomObject;
@@ -374,7 +374,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		List<RoomObject> list = new List<RoomObject>();
 		if (iDMObjectData.IDMObject.GenerateCeilingFiller && IDMDatabaseBuilder.Instance.CanGenerateCeilingFiller && SanitaryPlacement.HasBrandVariationTypeB(iDMObjectData.BrandID))
 		{
-			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject);
+			IDMCeilingFiller.CeilingFillerSideTypes[] supportedCeilingFillerTypes = IDMGeometryBuilder.Instance.GetSupportedCeilingFillerTypes(iDMObjectData.IDMObject).ToArray();
 			foreach (IDMCeilingFiller.CeilingFillerSideTypes ceilingFillerSideTypes in supportedCeilingFillerTypes)
 			{
 				RoomObject currentRoomObject = EffectiveRoom.CurrentRoomObject;
@@ -463,7 +463,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 		if (iDMObjectData.IDMObject.GenerateWorktop && owner.Height < 1200.0 && CanGenerateWorktop(iDMObjectData))
 		{
 			RoomObject roomObject = null;
-			IDMWorktopObject.WorktopTypes[] supportedWorktopTypes = IDMGeometryBuilder.Instance.GetSupportedWorktopTypes(iDMObjectData.IDMObject);
+			IDMWorktopObject.WorktopTypes[] supportedWorktopTypes = IDMGeometryBuilder.Instance.GetSupportedWorktopTypes(iDMObjectData.IDMObject).ToArray();
 			for (int j = 0; j < supportedWorktopTypes.Length; j++)
 			{
 				var (nearestCabinet2, proxy3) = SanitaryPlacement.SelectWorktop(iDMObjectData, supportedWorktopTypes[j], _equipmentProxies);
@@ -518,7 +518,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			}
 			if (iDMObjectData.IDMObject.GenerateRecessElements && IDMDatabaseBuilder.Instance.CanGenerateRecessElement && SanitaryPlacement.HasBrandVariationTypeA(iDMObjectData.BrandID))
 			{
-				IDMRecessElementObject.RecessElementTypes[] supportedRecessElementTypes = IDMGeometryBuilder.Instance.GetSupportedRecessElementTypes(iDMObjectData.IDMObject);
+				IDMRecessElementObject.RecessElementTypes[] supportedRecessElementTypes = IDMGeometryBuilder.Instance.GetSupportedRecessElementTypes(iDMObjectData.IDMObject).ToArray();
 				foreach (IDMRecessElementObject.RecessElementTypes recessElementTypes in supportedRecessElementTypes)
 				{
 					// Recess elements are added only on sides that touch a surface.
@@ -654,7 +654,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				carcase2 = nearestCabinet;
 			}
 			RoomObject roomObject = null;
-			IDMWorktopObject.WorktopTypes[] supportedWorktopTypes = IDMGeometryBuilder.Instance.GetSupportedWorktopTypes(iDMObjectData.IDMObject);
+			IDMWorktopObject.WorktopTypes[] supportedWorktopTypes = IDMGeometryBuilder.Instance.GetSupportedWorktopTypes(iDMObjectData.IDMObject).ToArray();
 			for (int i = 0; i < supportedWorktopTypes.Length; i++)
 			{
 				IDMWorktopObject iDMWorktopObject = new IDMWorktopObject(iDMObjectData.IDMObject, carcase2, carcase, supportedWorktopTypes[i]);
@@ -671,7 +671,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 			}
 			if (iDMObjectData.IDMObject.GenerateRecessElements && IDMDatabaseBuilder.Instance.CanGenerateRecessElement && SanitaryPlacement.HasBrandVariationTypeA(iDMObjectData.BrandID))
 			{
-				IDMRecessElementObject.RecessElementTypes[] supportedRecessElementTypes = IDMGeometryBuilder.Instance.GetSupportedRecessElementTypes(iDMObjectData.IDMObject);
+				IDMRecessElementObject.RecessElementTypes[] supportedRecessElementTypes = IDMGeometryBuilder.Instance.GetSupportedRecessElementTypes(iDMObjectData.IDMObject).ToArray();
 				foreach (IDMRecessElementObject.RecessElementTypes recessElementTypes in supportedRecessElementTypes)
 				{
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(ownerConnector, iDMObjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementTypes)))

@@ -73,7 +73,7 @@ namespace ApertureCommands
                 catch (InvalidDataException)
                 {
                     PritezaMessageBox.Show(Priteza.Framework.FrameworkStrings.TOO_MANY_REGIONS_ERROR,
-                        PritezaMessageBoxTypes.OK_CANCEL, false, null);
+                        PritezaMessageBoxTypes.MessageEx, false, null);
                     return;
                 }
 
@@ -81,7 +81,7 @@ namespace ApertureCommands
                 if (DxfRegionManager.GetRegions() == null)
                 {
                     PritezaMessageBox.Show(Priteza.Framework.FrameworkStrings.REGION_3D_ERROR,
-                        PritezaMessageBoxTypes.OK_CANCEL, false, null);
+                        PritezaMessageBoxTypes.MessageEx, false, null);
                     return;
                 }
 

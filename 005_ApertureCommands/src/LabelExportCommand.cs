@@ -84,7 +84,7 @@ namespace ApertureCommands
             {
                 return;
             }
-            if (File.Exists(filePath) && PritezaMessageBox.Show(CommandsStrings.FILE_ALREADY_EXIST + CommandsStrings.OVERWRITE + @"?", PritezaMessageBoxTypes.YesNo) == DialogResult.No)
+            if (File.Exists(filePath) && PritezaMessageBox.Show(CommandsStrings.FILE_ALREADY_EXIST + CommandsStrings.OVERWRITE + @"?", PritezaMessageBoxTypes.Question) == DialogResult.No)
             {
                 return;
             }

@@ -16,6 +16,11 @@ namespace ApertureCommands
 
         private Light _light;
 
+        public LightSelectionCommand(bool enabled = true)
+        {
+            _enabled = enabled;
+        }
+
         public LightSelectionCommand(Light light, bool enabled = true) : this(enabled)
         {
             _light = light;

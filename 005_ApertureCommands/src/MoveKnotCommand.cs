@@ -151,8 +151,8 @@ public class MoveKnotCommand : LevelEditCommand
             {
                 ShiftRoomElements(item4.Item2, undoCumulativeCommand, item4.Item1);
             }
-            ShiftConnectedApertures(list2, undoCumulativeCommand);
-            ShiftConnectedApertures(alreadyStoredObjs, undoCumulativeCommand);
+            RevertRegionSizes(list2, undoCumulativeCommand);
+            RevertApertureLocations(alreadyStoredObjs, undoCumulativeCommand);
         }
         return undoCumulativeCommand;
     }

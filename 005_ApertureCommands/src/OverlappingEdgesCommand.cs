@@ -10,6 +10,15 @@ namespace ApertureCommands
     public class OverlappingEdgesCommand : EdgeCommandBase
     {
         private readonly List<Edge> m_overlaps;
+
+        /// <summary>
+        /// The command for the given edges (the selected ones or the current one).
+        /// </summary>
+        public OverlappingEdgesCommand(List<Edge> overlaps)
+        {
+            m_overlaps = overlaps ?? new List<Edge>();
+            IsAvailable = m_overlaps.Exists(edge => edge != null);
+        }
         #region Properties
 
         /// <summary>
@@ -30,7 +39,7 @@ namespace ApertureCommands
         /// </summary>
         public override bool IsAvailable
         {
-            // Get-only auto-property with no initializer, so it keeps the default value false.
+            // Set by the constructor: true when the list holds an edge.
             get;
         }
 

@@ -532,7 +532,7 @@ namespace ApertureCommands
             }
             // The search extent is twice the larger side of the room area plus 5000; for a 4000 by
             // 2500 area that is 13000.
-            Point2D centerPoint = FaceShell.GetCenterRegionPoint(
+            Point2D centerPoint = Priteza.Framework.ObjectShells.FaceShell.GetCenterRegionPoint(
             Math.Max(roomarea.GetBounds().Width, roomarea.GetBounds().Height) * 2 + 5000,
             roomarea, bounds.Height, leftPoint, true);
 
@@ -557,7 +557,7 @@ namespace ApertureCommands
             // subtracted.
             Area roomarea = region.Surface.MainRegion.Area;
 
-            Point2D centerPoint = FaceShell.GetCenterRegionPoint(
+            Point2D centerPoint = Priteza.Framework.ObjectShells.FaceShell.GetCenterRegionPoint(
             Math.Max(roomarea.GetBounds().Width, roomarea.GetBounds().Height) * 2 + 5000,
             region.Surface.MainRegion.Area, bounds.Width, topmostpoint, false);
 

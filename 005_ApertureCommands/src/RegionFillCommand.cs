@@ -52,7 +52,7 @@ namespace ApertureCommands
 
 			// Only these two parents leave the active region pointing at a region that no longer
 			// exists, so only they reset it.
-			if (Parent is FloorBoardCommand || Parent is WallRegionTileCommand)
+			if (this.Command is FloorBoardCommand || this.Command is WallRegionTileCommand)
 			{
 				//set active region to divideType1
 				RegionCommands.CurrentRegion = _dividType1;

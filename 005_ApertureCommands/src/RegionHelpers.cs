@@ -85,7 +85,7 @@ namespace ApertureCommands
 
         private static Area ExcludeHalfOfTheRoofElements(Area area)
         {
-            PathIterator pathIterator = area.GetPathIterator();
+            PathIterator pathIterator = area.GetPathIterator(null);
             GeneralPath generalPath = new GeneralPath();
             Point2D lastPoint = Point2D.NaN;
             double[] coords = new double[6];

@@ -21,8 +21,17 @@ namespace ApertureCommands
         public RemoveEdgesCommand(bool remove3Dtiles = false)
         {
             Description = CommandsStrings.REMOVE_EDGE;
-            this.Destination = EdgeDestinations.EdgeDestination.None;
+            this.Destination = EdgeDestinations.EdgeDestination.All;
             this.remove3Dtiles = remove3Dtiles;
+        }
+        /// <summary>
+        /// Removes only the edges of the given destination: those of the mural or the aperture,
+        /// or, for the room, the room's own edges.
+        /// </summary>
+        public RemoveEdgesCommand(EdgeDestinations.EdgeDestination destination, AbstractChild destinationObject) : this()
+        {
+            this.Destination = destination;
+            this.DestinationObject = destinationObject;
         }
         #endregion ctors
 
@@ -74,6 +83,33 @@ namespace ApertureCommands
             }
 
             return cumulCmd;
+        }
+
+        /// <summary>
+        /// Whether the edge goes: every edge for the whole room, else only the edges lying on a
+        /// face of the destination mural or of the destination aperture.
+        /// </summary>
+        private bool DeleteEdge(Edge edge)
+        {
+            switch (Destination)
+            {
+                case EdgeDestinations.EdgeDestination.Mural:
+                    return DestinationMural != null && (IsOn(edge.Left, DestinationMural) || IsOn(edge.Right, DestinationMural));
+                case EdgeDestinations.EdgeDestination.Aperture:
+                    return DestinationAperture != null && (IsOnAperture(edge.Left) || IsOnAperture(edge.Right));
+                default:
+                    return true;
+            }
+        }
+
+        private static bool IsOn(Surface surface, Construction construction)
+        {
+            return surface != null && surface.Construction == construction;
+        }
+
+        private bool IsOnAperture(Surface surface)
+        {
+            return surface?.Construction is HalfAperture halfAperture && halfAperture.Aperture == DestinationAperture;
         }
     }
 }

@@ -85,7 +85,7 @@ namespace ApertureCommands
 			}
 			if (list != null && list.Count > 0)
 			{
-				cumulativeCommand.Insert(new BacksplashCommand(CommandsStrings.CREATE_REGION, list).InvokeWithUndo());
+				cumulativeCommand.Insert(new BacksplashCommand(CommandsStrings.CREATE_REGION, list, (RoomObject)null).InvokeWithUndo());
 			}
 			// The cumulative wrapper is only returned when there is something besides the removal;
 			// otherwise the plain removal is returned.
@@ -106,13 +106,13 @@ namespace ApertureCommands
 				return null;
 			}
 			UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
-			if (a.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectsSubCategoryTypes.ShowerArmature)
+			if (a.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
 			{
 				List<RoomObject> list = CollectWaterTargets(a, base.EffectiveRoom.RoomObjects);
 				// Removal commands are added in reverse of collection order.
 				for (int num = list.Count - 1; num >= 0; num--)
 				{
-					undoCumulativeCommand.Add(this.CreateRemoveRoomObjectCommand(list[num]));
+					undoCumulativeCommand.Add(this.CreateRemoveRoomObjectCommand(list[num], false));
 				}
 			}
 			if (undoCumulativeCommand.Commands.Count <= 0)

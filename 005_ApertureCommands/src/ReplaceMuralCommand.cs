@@ -12,6 +12,7 @@ using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools.Transform;
 using Priteza.Framework.UI.Tools.Util;
+using Priteza.Geom2D;
 
 namespace ApertureCommands
 {
@@ -56,8 +57,8 @@ namespace ApertureCommands
             }
             RemoveDegenerateFaces(lightFaceCollection);
             // The new free-outline block is built from the outline of the original's faces, with
-            // autosize off.
-            AdvancedCounterTopMural advancedCounterTopMural = new AdvancedCounterTopMural(FacesHelper.PrepareFacesShapes(lightFaceCollection), autosize: false, originalMural);
+            // the outline not inverted.
+            AdvancedCounterTopMural advancedCounterTopMural = new AdvancedCounterTopMural(FacesHelper.PrepareFacesShapes(lightFaceCollection), false, originalMural);
             advancedCounterTopMural.DisabledAutohide = true;
             EffectiveRoom.Murals.Add(advancedCounterTopMural);
             EffectiveRoom.Murals.Current = advancedCounterTopMural;
@@ -73,7 +74,7 @@ namespace ApertureCommands
             {
                 // Fillings are cut out again against the new block, with the opening treated as a
                 // blank hole.
-                new CutOutFillingCommand("!", item, apertureIsBlankHole: true).Invoke(withUndo: true);
+                new CutOutFillingCommand("!", item, true).Invoke(withUndo: true);
             }
             AttachRoomObjectHoles(advancedCounterTopMural, list2);
             ChangeManager.Invalidate(advancedCounterTopMural, ChangeAspect.Graphic);
@@ -128,7 +129,7 @@ namespace ApertureCommands
                 RoomObject roomObject = roomObjectConnectionRegion.RoomObject;
                 if (roomObject.CutOutFillingInMurals)
                 {
-                    new CutOutFillingCommand("!", roomObject).Invoke(withUndo: true);
+                    new CutOutFillingCommand("!", roomObject, false).Invoke(withUndo: true);
                     list.Add(roomObject);
                 }
             }
@@ -146,7 +147,7 @@ namespace ApertureCommands
                     Aperture aperture2 = Copier.Copy(aperture);
                     // Mounting height and distance are set again after creation, since creating
                     // the aperture on the target face may reposition it.
-                    new CreateApertureCommand(aperture2, target.TopFace).BlankInvoke();
+                    new CreateApertureCommand(aperture2, target.TopFace, new Point2D(aperture.Distance + aperture.Width / 2.0, aperture.MountingHeight + aperture.Height / 2.0)).BlankInvoke();
                     aperture2.MountingHeight = aperture.MountingHeight;
                     aperture2.Distance = aperture.Distance;
                 }

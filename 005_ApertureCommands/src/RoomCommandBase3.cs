@@ -48,7 +48,7 @@ namespace ApertureCommands
 			{
 				return list;
 			}
-			if (roomObject.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectsSubCategoryTypes.ShowerArmature)
+			if (roomObject.SanitaryObject.GetObjectType().SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.ArmatureShower)
 			{
 				foreach (RoomObject roomObject2 in roomObjects)
 				{
@@ -57,7 +57,7 @@ namespace ApertureCommands
 						Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectType objectType = roomObject2.SanitaryObject.GetObjectType();
 						// Example: an armature mounted at 1000 with height 400 accepts a
 						// waterpoint from 1000 up to a top at or below 1400.
-						if (objectType != null && objectType.SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitaryObjectsSubCategoryTypes.Waterpoint && roomObject2.GlobalMountingHeight >= roomObject.GlobalMountingHeight && roomObject2.GlobalMountingHeight + roomObject2.Height <= roomObject.GlobalMountingHeight + roomObject.Height)
+						if (objectType != null && objectType.SubCategory.Type == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.WaterConnections && roomObject2.GlobalMountingHeight >= roomObject.GlobalMountingHeight && roomObject2.GlobalMountingHeight + roomObject2.Height <= roomObject.GlobalMountingHeight + roomObject.Height)
 						{
 							Point2D point2D = roomObject2.GlobalConnector.Location.ToPointXY();
 							Point2D point2D2 = roomObject.GlobalConnector.Location.ToPointXY();

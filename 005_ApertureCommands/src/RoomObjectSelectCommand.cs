@@ -13,6 +13,10 @@ namespace ApertureCommands
 	{
         private RoomObject meet = null;
 
+        public RoomObjectSelectCommand() : this(null)
+        {
+        }
+
         public RoomObjectSelectCommand(RoomObject obj) : base()
         {
             meet = obj;

@@ -66,6 +66,35 @@ namespace ApertureCommands
 		}
 	
 		/// <summary>
+		/// The objects of the list that have the subcategory of any of the given objects, in the
+		/// order of the list.
+		/// </summary>
+		public static List<RoomObject> GetObjectsByType(List<RoomObject> roomObjectsOfTypes, List<RoomObject> roomObjects)
+		{
+			List<RoomObject> result = new List<RoomObject>();
+			if (roomObjectsOfTypes == null || roomObjects == null)
+			{
+				return result;
+			}
+			List<SanitarySubCategoryTypes> subCategories = new List<SanitarySubCategoryTypes>();
+			foreach (RoomObject roomObject in roomObjectsOfTypes)
+			{
+				if (roomObject?.SanitaryObject != null)
+				{
+					subCategories.Add(GetSubCategory(roomObject));
+				}
+			}
+			foreach (RoomObject other in roomObjects)
+			{
+				if (other.SanitaryObject != null && subCategories.Contains(GetSubCategory(other)))
+				{
+					result.Add(other);
+				}
+			}
+			return result;
+		}
+
+		/// <summary>
 		/// Makes the element the one being worked on: a mural is placed as current with undo, a
 		/// group becomes the current group.
 		/// </summary>

@@ -147,7 +147,7 @@ namespace ApertureCommands
                 }
                 catch (Exception)
                 {
-                    PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Fail);
+                    PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Error);
                 }
             }
         }
@@ -162,7 +162,7 @@ namespace ApertureCommands
                 }
                 catch (Exception)
                 {
-                    PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Fail);
+                    PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Error);
                 }
             }
         }
@@ -213,7 +213,7 @@ namespace ApertureCommands
             }
             catch (Exception)
             {
-                PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Fail);
+                PritezaMessageBox.Show(this.m_cannotDeleteMessage, PritezaMessageBoxTypes.Error);
             }
         }
 
@@ -262,7 +262,7 @@ namespace ApertureCommands
                 }
                 catch (Exception ex)
                 {
-                    PritezaMessageBox.Show(ex.Message, PritezaMessageBoxTypes.Fail);
+                    PritezaMessageBox.Show(ex.Message, PritezaMessageBoxTypes.Error);
                 }
             }
         }
@@ -372,7 +372,7 @@ namespace ApertureCommands
             catch (Exception ex)
             {
                 e.CancelEdit = true;
-                PritezaMessageBox.Show(ex.Message, PritezaMessageBoxTypes.Fail);
+                PritezaMessageBox.Show(ex.Message, PritezaMessageBoxTypes.Error);
             }
         }
 

@@ -25,7 +25,7 @@ namespace ApertureCommands
             {
                 if (Get.Document.Lights.Selected.Count > 1)
                 {
-                    MultiselectCollection<Light> __allSelected = Get.Document.Lights.Selected;
+                    System.Collections.Generic.ICollection<Light> __allSelected = Get.Document.Lights.Selected;
                     foreach (Light light in __allSelected)
                     {
                         if (light.IsEnabled == false)

@@ -38,7 +38,7 @@ namespace ApertureCommands
         return;
       // The page is opened for the mark's elevation data in its own work-mode category, always in
       // elevation view.
-      Get.OperationManager.Execute("UserControl Output::ShowElevationPage(AssociatedMode)", (object) new AssociatedMode((Priteza.Datamodel.Common.AbstractChild) curDraftElement.ElevationData, curDraftElement.AssociatedMode.WorkModeCategory, ViewModes.ElevationView));
+      Get.OperationManager.Execute("UserControl Output::ShowElevationPage(AssociatedMode)", (object) new AssociatedMode((Priteza.Datamodel.Common.AbstractChild) curDraftElement.ElevationData, curDraftElement.AssociatedMode.WorkModeCategory, (int)ViewModes.ElevationView));
     }
 
     public override bool IsEnabled

@@ -3,6 +3,7 @@ namespace ApertureCommands {
 	using Priteza.Datamodel.Architect;
 	using Priteza.Datamodel.Architect.Apertures;
 	using Priteza.Datamodel.Tiling;
+	using Priteza.Datamodel.Regions;
     using Priteza.Geom2D;
 
     internal partial class SurfaceTilingBase : Command
@@ -38,6 +39,22 @@ namespace ApertureCommands {
 
 		internal Command Execute() {
 			return this.DoCommand();
+		}
+
+		/// <summary>
+		/// Tiles the fill of the surface with the schema, the grid starting at the given point
+		/// (a NaN point starts it at the lower left). Faces of a half aperture that creates no
+		/// sides are left alone.
+		/// </summary>
+		protected override Command DoCommand() {
+			if (this.surface == null || this.tilingSchema == null || !this.IsTileOnRoomFace(this.surface))
+				return DoNothing;
+			Region fillRegion = this.surface.MainRegion?.FillRegion;
+			if (fillRegion == null)
+				return DoNothing;
+			TileRegionCommand command = new TileRegionCommand(this.Description, fillRegion, this.tilingSchema, double.NaN, this.toP0,
+				TiledRegion.StartingPointPosition.BottomLeft, null) { AutoCreate = false };
+			return command.ExecuteCommand();
 		}
 
 		/// <summary>

@@ -3,6 +3,12 @@ using Priteza.Framework.Command;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Materials;
 using DralaVan;
+using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom3D;
 
 namespace ApertureCommands
 {
@@ -44,5 +50,47 @@ namespace ApertureCommands
         bool IsFillRegion { get; set; }
         internal Command RunInternal() => DoCommand();
         public Command Run() => DoCommand();
+
+        /// <summary>
+        /// Replaces the region (without one, the current region) by a region textured with the
+        /// material, placed by the transform when one is given. Objects standing on tiles that
+        /// go away are moved back by the tile thickness. Undo puts the old region and the
+        /// objects back; redo runs this again.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            Region target = Region ?? RegionCommands.CurrentRegion;
+            FilledRegion filledRegion = target?.ParentRegion as FilledRegion;
+            if (target == null || Material == null || filledRegion == null)
+                return DoNothing;
+
+            IsFillRegion = target == filledRegion.FillRegion;
+            if (!IsFillRegion && filledRegion.CosmeticRegions.IndexOf(target) == -1)
+                return DoNothing;
+
+            TexturedRegion texturedRegion = new TexturedRegion((RegionMaterial)Material.Clone());
+            if (target is VisibleRegion visibleRegion)
+            {
+                texturedRegion.RegionType = visibleRegion.RegionType;
+                texturedRegion.AllocationType = visibleRegion.AllocationType;
+            }
+            if (transform != null)
+                texturedRegion.UVTransform = transform;
+
+            RegionReplacer.ReplaceFillRegion(target, texturedRegion, filledRegion);
+
+            Surface surface = filledRegion.Surface;
+            List<Tuple<RoomObject, Point3D>> movedObjects = null;
+            if (target is TiledRegion tiledRegion && tiledRegion.TilingSchema?.MainTile != null && surface?.Room != null && surface.Room == Get.CurRoom)
+            {
+                Area area = texturedRegion.Area ?? texturedRegion.FullArea;
+                if (area != null && !area.IsEmpty())
+                    movedObjects = TileRegionCommand.RelocateObjectsOnSurface(surface, area, 0f, tiledRegion.TilingSchema.MainTile.Thickness);
+            }
+
+            ChangeManager.Invalidate(surface, ChangeAspect.Regions);
+            TileRegionCommand.UpdateShowerSides(surface);
+            return new RegionFillCommand(this, target, texturedRegion, filledRegion, movedObjects);
+        }
     }
 }

@@ -21,7 +21,7 @@ namespace ApertureCommands {
 				return;
 			// Only the first decorative tile of the current wall set is used; without one, nothing
 			// changes.
-			TileCollection tiles = TileSelector.CurrentWallTileSet.GetTiles(TileTypes.DecorativeTile).Tiles;
+			TileCollection tiles = TileSelector.CurrentWallTileSet.GetTiles(TileTypes.DecorativeTile, Destinations.Wall).Tiles;
 			if ((tiles == null) || (tiles.Count == 0))
 				return;
 			foreach (Surface surface in Priteza.Framework.Get.CurRoom.AllSurfaces) {

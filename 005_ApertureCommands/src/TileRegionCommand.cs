@@ -45,7 +45,118 @@ namespace ApertureCommands {
                                                                                                           TiledRegion.StartingPointPosition
                                                                                                                      .BottomLeft,
                                                                                                           null) { }
+
+        /// <summary>
+        /// Lays the schema on the region. A NaN angle keeps the grid angle of a region that is
+        /// tiled already (else 0); a NaN starting point places the grid by the starting point
+        /// position; without joint settings the joint selector's current ones are used, with the
+        /// grout of the surface.
+        /// </summary>
+        public TileRegionCommand(string surfaceName, Region plane, TilingSchema schema, double tileGridAngle, Point2D startPoint,
+                                 TiledRegion.StartingPointPosition startingPointPosition, JointSettings jointSettings) : base(surfaceName) {
+            TargetRegion = plane;
+            Tiling = schema;
+            this.tileGridAngle = tileGridAngle;
+            this.startPoint = startPoint;
+            StartingPointPosition = startingPointPosition;
+            this.jointSettings = jointSettings;
+            AutoCreate = true;
+        }
         #endregion
+
+        private readonly double tileGridAngle;
+
+        private readonly JointSettings jointSettings;
+
+        /// <summary>
+        /// Replaces the region (the fill of its surface or one of its cosmetic regions) by a tiled
+        /// region with the schema. Free objects standing on the surface follow the change of tile
+        /// thickness, and edges are created when <see cref="AutoCreate"/> and the user settings
+        /// ask for them. Undo puts the old region and the objects back; redo runs this again.
+        /// </summary>
+        protected override Command DoCommand() {
+            Region region = TargetRegion;
+            FilledRegion filledRegion = region?.ParentRegion as FilledRegion;
+            if (region == null || Tiling == null || filledRegion == null) return DoNothing;
+
+            IsFillRegion = region == filledRegion.FillRegion;
+            if (!IsFillRegion && filledRegion.CosmeticRegions.IndexOf(region) == -1) return DoNothing;
+
+            Surface surface = filledRegion.Surface;
+            TiledRegion oldTiledRegion = region as TiledRegion;
+
+            JointSettings joints = jointSettings?.Clone();
+            if (joints == null) {
+                joints = Get.JointSelector.CreateJointSettings();
+                joints.Grout = GetJointColor(surface);
+            }
+
+            TiledRegion tiledRegion = new TiledRegion(Tiling, joints);
+            if (region is VisibleRegion visibleRegion) {
+                tiledRegion.AllocationType = visibleRegion.AllocationType;
+            }
+            if (!double.IsNaN(tileGridAngle)) {
+                tiledRegion.TileGridAngle = tileGridAngle;
+            } else if (oldTiledRegion != null) {
+                tiledRegion.TileGridAngle = oldTiledRegion.TileGridAngle;
+            }
+
+            RegionReplacer.ReplaceFillRegion(region, tiledRegion, filledRegion);
+
+            // The starting point is set once the region sits in its parent and has its area.
+            if (!StartPoint.IsNaN()) {
+                tiledRegion.StartingPoint = StartPoint;
+            } else if (StartingPointPosition != TiledRegion.StartingPointPosition.None) {
+                tiledRegion.MoveStartingPoint(GetGridPosition(StartingPointPosition));
+            }
+
+            // Objects are only moved for the room currently shown: by the difference between the
+            // old and the new tile thickness (no tiles count as zero).
+            List<Tuple<RoomObject, Point3D>> movedObjects = null;
+            if (surface?.Room != null && surface.Room == Get.CurRoom) {
+                float oldThickness = oldTiledRegion?.TilingSchema?.MainTile == null ? 0f : oldTiledRegion.TilingSchema.MainTile.Thickness;
+                float newThickness = Tiling.MainTile == null ? 0f : Tiling.MainTile.Thickness;
+                Area area = tiledRegion.Area ?? tiledRegion.FullArea;
+                if (area != null && !area.IsEmpty()) {
+                    movedObjects = RelocateObjectsOnSurface(surface, area, newThickness, oldThickness);
+                }
+            }
+
+            TiledArea = tiledRegion;
+            FilledArea = filledRegion;
+
+            ChangeManager.Invalidate(surface, ChangeAspect.Tiling);
+            InvalidateOverlappingEdges(tiledRegion);
+            UpdateShowerSides(surface);
+
+            CumulativeCommand edges = CreateEdges(surface);
+            if (edges == null || edges.Commands.Count == 0) {
+                return new RegionFillCommand(this, region, tiledRegion, filledRegion, movedObjects);
+            }
+
+            // The edges are undone first, then the old region comes back.
+            UndoCumulativeCommand undo = new UndoCumulativeCommand(this);
+            undo.Insert(new RegionFillCommand(null, region, tiledRegion, filledRegion, movedObjects));
+            undo.Insert(edges);
+            return undo;
+        }
+
+        /// <summary>
+        /// The side of the tiled area the grid starts from: the lower left corner, or next to the
+        /// upper left or right corner; the plain positions stand for themselves.
+        /// </summary>
+        private static TiledRegion.StartingPointPosition GetGridPosition(TiledRegion.StartingPointPosition position) {
+            switch (position) {
+                case TiledRegion.StartingPointPosition.LOWER_LEFT:
+                    return TiledRegion.StartingPointPosition.BottomLeft;
+                case TiledRegion.StartingPointPosition.NEXT_TO_UPPER_LEFT:
+                    return TiledRegion.StartingPointPosition.TopLeft;
+                case TiledRegion.StartingPointPosition.NEXT_TO_UPPER_RIGHT:
+                    return TiledRegion.StartingPointPosition.TopRight;
+                default:
+                    return position;
+            }
+        }
 
         protected Region Region {
             get => TargetRegion;
@@ -125,7 +236,7 @@ namespace ApertureCommands {
             // Edges are created only on surfaces of the room currently being edited.
             if (surface.Room != Get.CurRoom) return null;
             if (!Get.PritezaSettings.CurrentUserSettings.AutocreateEdges) return null;
-            if (!EdgeDestinations.fub(surface)) return null; // can edge be created on this surface
+            if (!EdgeDestinations.CanContainEdge(surface)) return null; // can edge be created on this surface
             if (!(surface is PlaneSurface)) return null;
 
             EdgeObject edgeProfileObject = null;

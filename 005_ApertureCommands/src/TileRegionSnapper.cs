@@ -16,6 +16,7 @@ using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Datamodel.Common;
+using Region = Priteza.Datamodel.Regions.Region;
 
 namespace ApertureCommands
 {

@@ -37,7 +37,7 @@ public static class TileThicknessCalculator
 		}
 		// Only floor and ceiling surfaces whose construction is a half aperture qualify. Walls and
 		// other constructions fall through to NaN.
-		if (surface.Face.Type == SurfaceType.Floor || surface.Face.Type == SurfaceType.Ceiling)
+		if (surface.Type == SurfaceType.Floor || surface.Type == SurfaceType.Ceiling)
 		{
 			if (surface.Construction is HalfAperture halfAperture)
 			{

@@ -78,7 +78,7 @@ public class TransformHelper
 		{
 			return DoubleEx.NaN;
 		}
-		bool readOnly = !transformObjectTool.EnableResize || !(transformObjectTool.TransformType == TransformTypes.Modify);
+		bool readOnly = !transformObjectTool.EnableResize || !(transformObjectTool.TransformType == TransformTypes.Standard);
 		// When the transformed object is the current room object, its own rule replaces the tool
 		// flags entirely, so it can also make the width editable.
 		if (Get.CurRoomObject != null && ToolManager.CurrentTransformedObject == Get.CurRoomObject)
@@ -104,7 +104,7 @@ public class TransformHelper
 		{
 			return DoubleEx.NaN;
 		}
-		bool readOnly = !transformObjectTool.EnableResize || !(transformObjectTool.TransformType == TransformTypes.Modify);
+		bool readOnly = !transformObjectTool.EnableResize || !(transformObjectTool.TransformType == TransformTypes.Standard);
 		// The current room object's own rule overrides the tool flags here too.
 		if (Get.CurRoomObject != null && ToolManager.CurrentTransformedObject == Get.CurRoomObject)
 		{
@@ -209,7 +209,7 @@ public class TransformHelper
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
 		if (transformObjectTool != null)
 		{
-			return new DoubleEx(transformObjectTool.OriginalWidth, !(transformObjectTool.TransformType == TransformTypes.Modify));
+			return new DoubleEx(transformObjectTool.OriginalWidth, !(transformObjectTool.TransformType == TransformTypes.Standard));
 		}
 		return DoubleEx.NaN;
 	}
@@ -219,7 +219,7 @@ public class TransformHelper
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
 		if (transformObjectTool != null)
 		{
-			return new DoubleEx(transformObjectTool.OriginalAngle, !(transformObjectTool.TransformType == TransformTypes.Modify));
+			return new DoubleEx(transformObjectTool.OriginalAngle, !(transformObjectTool.TransformType == TransformTypes.Standard));
 		}
 		return DoubleEx.NaN;
 	}
@@ -229,7 +229,7 @@ public class TransformHelper
 		TransformObjectTool transformObjectTool = GetTransformTool(view);
 		if (transformObjectTool != null)
 		{
-			return new DoubleEx(transformObjectTool.OriginalThickness, !(transformObjectTool.TransformType == TransformTypes.Modify));
+			return new DoubleEx(transformObjectTool.OriginalThickness, !(transformObjectTool.TransformType == TransformTypes.Standard));
 		}
 		return DoubleEx.NaN;
 	}

@@ -51,7 +51,7 @@ namespace ApertureCommands
             // the undo command.
             foreach (ConstructionFace face in mural.Faces)
             {
-                face.Surface.DisconnectAll();
+                face.Surface.DisconnectAll(true);
             }
             List<ConstructionFace> allFaces = mural.Faces.GetAsCollection();
 

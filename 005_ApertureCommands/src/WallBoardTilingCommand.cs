@@ -162,7 +162,7 @@ namespace ApertureCommands {
 				else {
 					TexturedRegion tr = region as TexturedRegion;
 					if (tr != null) {
-						if (((Material)(tr.Material)) == null || (string.IsNullOrWhiteSpace(((Material)(tr.Material)).Name))) {
+						if (((Priteza.Datamodel.Materials.Material)(tr.Material)) == null || (string.IsNullOrWhiteSpace(((Priteza.Datamodel.Materials.Material)(tr.Material)).Name))) {
 							undoCommand.Insert(new SelectRegionCommand(tr).GetSelectCommand());
 							undoCommand.Insert(new DeleteRegionCommand2(tr, false, false).Execute());
 						}

@@ -250,13 +250,13 @@ namespace ApertureCommands
 			if (area.Contains(probe))
 			{
 				TopFaceConnector topFaceConnector = CreateTopFaceConnector(mural, location);
-				return new AddRoomObjectCommand(new RoomObject(sanitary, newRandomFlipping: true), topFaceConnector).PerformInRoom(EffectiveRoom);
+				return new AddRoomObjectCommand(new RoomObject(sanitary, true), topFaceConnector).PerformInRoom(EffectiveRoom);
 			}
 			probe = origin + inward * Washbasin.Thickness / 2.0 + direction * gap;
 			if (area.Contains(probe))
 			{
 				TopFaceConnector topFaceConnector2 = CreateTopFaceConnector(mural, probe);
-				return new AddRoomObjectCommand(new RoomObject(sanitary, newRandomFlipping: true), topFaceConnector2).PerformInRoom(EffectiveRoom);
+				return new AddRoomObjectCommand(new RoomObject(sanitary, true), topFaceConnector2).PerformInRoom(EffectiveRoom);
 			}
 			return Command.DoNothing;
 		}

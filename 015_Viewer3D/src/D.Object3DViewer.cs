@@ -75,6 +75,8 @@ namespace Viewer3D
         private Matrix4D lastViewport;
         protected bool isInitialized;
         private DateTime lastDateTime;
+        private float viewVertAngle;
+        private float viewHorzAngle;
 
         public LightingViewAdapter Adapter
         {
@@ -252,6 +254,68 @@ namespace Viewer3D
             if (!this.isInitialized)
                 this.InitializeViewer();
             ((AbstractWrapperObjectAccepter) this.viewControl).SetCamera(this.Camera);
+        }
+
+        /// <summary>
+        /// The camera circles the middle of the object's box: vertAngle degrees above the horizon,
+        /// horzAngle degrees around the Z axis, distance away, looking at the middle.
+        /// </summary>
+        public override void SetViewAngles(float vertAngle, float horzAngle, float distance)
+        {
+            this.ViewDistance = distance;
+            this.viewVertAngle = Math.Max(-89f, Math.Min(89f, vertAngle));
+            this.viewHorzAngle = horzAngle;
+            BoundingBox box = this.Object3D?.CalculateBoundingBox();
+            Point3D target = box == null || box.IsEmpty ? Point3D.Zero : box.CenterPoint;
+            double vertical = this.viewVertAngle * Math.PI / 180.0;
+            double horizontal = this.viewHorzAngle * Math.PI / 180.0;
+            this.Camera.Location = target + new Vector3D(Math.Cos(vertical) * Math.Sin(horizontal), Math.Cos(vertical) * Math.Cos(horizontal), Math.Sin(vertical)) * distance;
+            this.Camera.LookAt(target);
+        }
+
+        /// <summary>
+        /// Shows the object (null empties the view) and aims the camera at it from the current angles.
+        /// </summary>
+        public override void SetObject3D(Object3D object3D)
+        {
+            this.Object3D = object3D;
+            this.Adapter.ShowObject3D(object3D);
+            this.SetViewAngles(this.viewVertAngle, this.viewHorzAngle, this.ViewDistance);
+        }
+
+        private void Object3DViewer_BackColorChanged(object sender, EventArgs e)
+        {
+            // The adapter draws with this control's BackColor, so the view only has to be redrawn.
+            if (!this.isInitialized)
+                return;
+            this.viewControl.InvalidateState();
+            this.viewControl.UpdateState();
+        }
+
+        private void Object3DViewer_MouseDown(object sender, MouseEventArgs e)
+        {
+            // Start of a drag, and of a click that Object3DViewer_MouseUp may take as a pick.
+            this.lastX = e.X;
+            this.lastY = e.Y;
+            this.lastDateTime = DateTime.Now;
+        }
+
+        private void Object3DViewer_MouseMove(object sender, MouseEventArgs e)
+        {
+            // Dragging with the left button turns the view half a degree per pixel.
+            if (e.Button != MouseButtons.Left)
+                return;
+            this.SetViewAngles(this.viewVertAngle + (e.Y - this.lastY) * 0.5f, this.viewHorzAngle - (e.X - this.lastX) * 0.5f, this.ViewDistance);
+            this.lastX = e.X;
+            this.lastY = e.Y;
+        }
+
+        /// <summary>
+        /// The nearest object under the point, skipping the given types (none when empty).
+        /// </summary>
+        private object OnPickObject(int x, int y, List<Type> unexpectedTypes)
+        {
+            return this.Adapter.Pick(x, y, true, null, unexpectedTypes);
         }
 
         public delegate void PickEventHandler(object pickedObject);

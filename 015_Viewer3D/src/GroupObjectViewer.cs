@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.GroupObjects;
+using Priteza.Framework;
 using Priteza.Framework.Skin;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
@@ -89,7 +90,37 @@ namespace Viewer3D
         private BoundingBox m_BoundingBox;
         private TileDisplayMode m_TileMode;
         private float m_Scale;
-        
+        private double m_DistanceFactor = 1.2;
+
+        /// <summary>
+        /// The adapter shows the level wrapper's geometry of the group; the camera has a 15 degree
+        /// angle of view, as the adapter's own.
+        /// </summary>
+        public GroupObjectViewer(bool advancedGraphics = false)
+        {
+            this.InitializeComponent();
+            this.SetStyle(ControlStyles.AllPaintingInWmPaint, true);
+            this.SetStyle(ControlStyles.Opaque, true);
+            this.viewControl = new GroupObjectViewAdapter(advancedGraphics);
+            this.m_LevelWrapper = new LevelWrapper() { Acceptor = this.viewControl };
+            this.Camera = new Camera() { AngleOfView = Math.PI / 12 };
+            this.Camera.CameraViewChanged += new EventHandler(this.CameraView_CameraViewChanged);
+            Get.SkinManager.SkinThemeChanged += new EventHandler(this.SkinManager_SkinThemeChanged);
+        }
+
+        /// <summary>
+        /// The device needs the window, so the adapter starts once the handle exists.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            if (((VeltaZa.Exporter.ViewAdapter)this.viewControl).IsInitialized)
+                return;
+            ((VeltaZa.Exporter.ViewAdapter)this.viewControl).Initialize(this);
+            this.UpdateBGColor();
+            ((DataModelWrapper)this.m_LevelWrapper).SetCamera(this.Camera);
+        }
+
         private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
         {
             this.UpdateBGColor();
@@ -119,9 +150,54 @@ namespace Viewer3D
         public void SetGroupObject(GroupObject groupObject)
         {
             ((DataModelWrapper)this.m_LevelWrapper).RemoveAll();
+            this.m_GroupObject = groupObject;
             if (groupObject == null)
                 return;
+            this.m_BoundingBox = groupObject.GetBoundingBox();
             this.m_LevelWrapper.ProcessGroupObject(groupObject);
+        }
+
+        /// <summary>
+        /// Looks at the middle of the group from tilt and pan (radians), distanceFactor times the
+        /// distance at which the group's largest size fills the angle of view.
+        /// </summary>
+        public void SetView(double tilt, double pan, double distanceFactor)
+        {
+            this.m_DistanceFactor = distanceFactor;
+            BoundingBox box = this.m_BoundingBox;
+            bool empty = box == null || box.IsEmpty;
+            Point3D target = empty ? Point3D.Zero : box.CenterPoint;
+            double size = empty ? 1000.0 : box.MaxSize;
+            Vector3D up, forward;
+            Camera.CalculateUpForward(tilt, pan, out up, out forward);
+            this.Camera.Location = target - forward * (distanceFactor * size / 2.0 / Math.Tan(this.Camera.AngleOfView / 2.0));
+            this.Camera.Tilt = tilt;
+            this.Camera.Pan = pan;
+        }
+
+        private void Object3DViewer_BackColorChanged(object sender, EventArgs e)
+        {
+            // The adapter draws with this control's BackColor, so the view only has to be redrawn.
+            if (!((VeltaZa.Exporter.ViewAdapter)this.viewControl).IsInitialized)
+                return;
+            ((VeltaZa.Exporter.ViewAdapter)this.viewControl).InvalidateState();
+            ((VeltaZa.Exporter.ViewAdapter)this.viewControl).UpdateState();
+        }
+
+        private void Object3DViewer_MouseDown(object sender, MouseEventArgs e)
+        {
+            this.lastX = e.X;
+            this.lastY = e.Y;
+        }
+
+        private void Object3DViewer_MouseMove(object sender, MouseEventArgs e)
+        {
+            // In interactive mode dragging with the left button turns the view 0.01 radian per pixel.
+            if (!this.m_IsInteractive || e.Button != MouseButtons.Left)
+                return;
+            this.SetView(this.Camera.Tilt + (e.Y - this.lastY) * 0.01, this.Camera.Pan - (e.X - this.lastX) * 0.01, this.m_DistanceFactor);
+            this.lastX = e.X;
+            this.lastY = e.Y;
         }
 
         private void CameraView_CameraViewChanged(object sender, EventArgs args)

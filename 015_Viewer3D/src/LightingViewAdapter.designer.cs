@@ -105,11 +105,11 @@ namespace Viewer3D
                 if (!materialObjects.Material.GetParameterBoolean("PlanarReflection"))
                     materialObjects.Material.SetParameter("EnvironmentMap", this.StaticCubeMapFileName);
             }
-            this.AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.NoType)
+            this.AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.Unknow)
             {
                 this.m_Object3D
             }, (AbstractChild) this.m_Object3D);
-            if (Get.PritezaSettings?.CurrentUserSettings?.RenderingMode == default(RenderingMode))
+            if (Get.PritezaSettings?.CurrentUserSettings?.RenderingMode == PritezaRenderingMode.Standard)
                 this.ApplyShadowLighting();
             else
                 this.AddRealDirectionalLights();
@@ -127,7 +127,7 @@ namespace Viewer3D
             this.m_SpotLight.Connector.Location = new Point3D((double) num * plane.Normal.X, (double) num * plane.Normal.Y, (double) num * plane.Normal.Z);
             this.m_SpotLight.Radius = 100000.0;
             ExportedLightElement lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_SpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_SpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_SpotLight, lightElement);
             this.InvalidateLights();
         }
 
@@ -152,22 +152,22 @@ namespace Viewer3D
             this.m_NorthSpotLight.Connector.Location = forward.ToGeom3DPoint3DRightBackwardUp();
             this.m_NorthSpotLight.Radius = GalmeRel.Float3.Distance(forward, boundingSphere.Center) * 1000000.0;
             ExportedLightElement lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_NorthSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_NorthSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_NorthSpotLight, lightElement);
             forward = GalmeRel.RenderingTools.CalculateDirectionalLightPosition(boundingSphere, this.southLightDirection.ToGalmeRelFloat3RightUpForward(), 0.7853982f);
             this.m_SouthSpotLight.Connector.Location = forward.ToGeom3DPoint3DRightBackwardUp();
             this.m_SouthSpotLight.Radius = GalmeRel.Float3.Distance(forward, boundingSphere.Center) * 1000000.0;
             lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_SouthSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_SouthSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_SouthSpotLight, lightElement);
             forward = GalmeRel.RenderingTools.CalculateDirectionalLightPosition(boundingSphere, this.eastLightDirection.ToGalmeRelFloat3RightUpForward(), 0.7853982f);
             this.m_EastSpotLight.Connector.Location = forward.ToGeom3DPoint3DRightBackwardUp();
             this.m_EastSpotLight.Radius = GalmeRel.Float3.Distance(forward, boundingSphere.Center) * 1000000.0;
             lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_EastSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_EastSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_EastSpotLight, lightElement);
             forward = GalmeRel.RenderingTools.CalculateDirectionalLightPosition(boundingSphere, this.westLightDirection.ToGalmeRelFloat3RightUpForward(), 0.7853982f);
             this.m_WestSpotLight.Connector.Location = forward.ToGeom3DPoint3DRightBackwardUp();
             this.m_WestSpotLight.Radius = GalmeRel.Float3.Distance(forward, boundingSphere.Center) * 1000000.0;
             lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_WestSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_WestSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_WestSpotLight, lightElement);
         }
 
         public void ApplyShadowLighting()
@@ -176,7 +176,7 @@ namespace Viewer3D
                 this.InitializeDynamicLights();
             Vector3D forward = default(Vector3D);
             Vector3D directionSideways = default(Vector3D);
-            Priteza.Geom3D.Camera.CalculateUpForward(((ViewAdapter) this).Overlord.Tilt, ((ViewAdapter) this).Overlord.Pan, ref directionSideways, ref forward);
+            Priteza.Geom3D.Camera.CalculateUpForward(this.ViewCamera.Tilt, this.ViewCamera.Pan, out directionSideways, out forward);
             Vector3D vector3D1 = Vector3D.Cross(directionSideways, forward);
             this.m_ForwardSpotLight.Shadow = true;
             this.m_ForwardSpotLight.Color = Color.FromArgb((int) sbyte.MaxValue, (int) sbyte.MaxValue, (int) sbyte.MaxValue);
@@ -194,11 +194,11 @@ namespace Viewer3D
             this.m_BackwardSpotLight.Direction.Normalize();
             this.m_BackwardSpotLight.Connector.Location = Point3D.NaN;
             ExportedLightElement lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_ForwardSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_ForwardSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_ForwardSpotLight, lightElement);
             lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_RightSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_RightSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_RightSpotLight, lightElement);
             lightElement = this.Exporter.CreateLight((ICommonLightPropertiesProvider) this.m_BackwardSpotLight);
-            this.viewLightsMap.Add((ICommonLightPropertiesProvider) this.m_BackwardSpotLight, lightElement);
+            this.LightElements.Add((ICommonLightPropertiesProvider) this.m_BackwardSpotLight, lightElement);
         }
 
         public void ClearObject3D()

@@ -133,5 +133,23 @@ namespace Viewer3D
             this.InternalScale = scale;
             this.ViewDistance = h;
         }
+
+        /// <summary>
+        /// One frame: the view turns SpeedHorizontal degrees around the object and, unless
+        /// DisableVerticalAnimation, SpeedVertical degrees up or down, swinging back at 30 degrees.
+        /// </summary>
+        private void OnAnimationTick(object sender, EventArgs e)
+        {
+            this.FrameStart?.Invoke(this, EventArgs.Empty);
+            this.AngleRotateHorizontal += this.speedHorizontal;
+            if (!this.DisableVerticalAnimation)
+            {
+                this.AngleRotateVertical += this.IncrementAngle ? this.speedVertical : -this.speedVertical;
+                if (Math.Abs(this.AngleRotateVertical) >= 30.0)
+                    this.IncrementAngle = this.AngleRotateVertical < 0.0;
+            }
+            this.SetViewAngles((float)this.AngleRotateVertical, (float)this.AngleRotateHorizontal, this.ViewDistance);
+            this.FrameEnd?.Invoke(this, EventArgs.Empty);
+        }
     }
 }

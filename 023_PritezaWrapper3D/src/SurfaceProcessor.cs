@@ -410,7 +410,7 @@ namespace Priteza.Wrapper3D
             // The tile diffuse map is drawn over a canvas filled with the joint colour, so
             // transparent pixels of the tile show the joint colour. The result is saved as JPEG,
             // which has no alpha channel.
-            using (Bitmap bm = new Bitmap(TextureImageLoader.GetDecodedTextureStream(tileModuleMaterial.DiffuseMap, true, true)))
+            using (Bitmap bm = new Bitmap(Priteza.Datamodel.ExternalManagment.ExternalManagers.TextureImageLoader.GetDecodedTextureStream(tileModuleMaterial.DiffuseMap, true, true)))
             {
                 Bitmap bmphl = new Bitmap(bm);
                 bmphl.SetResolution(bm.HorizontalResolution, bm.VerticalResolution);
@@ -602,12 +602,12 @@ namespace Priteza.Wrapper3D
                 Stream stream = null;
                 if (material.BumpMap != null)
                 {
-                    stream = TextureImageLoader.GetDecodedTextureStream(material.BumpMap, true, true);
+                    stream = Priteza.Datamodel.ExternalManagment.ExternalManagers.TextureImageLoader.GetDecodedTextureStream(material.BumpMap, true, true);
                     pfBumpFactor = material.BumpFactor;
                 }
                 else if (material.DisplacementMap != null)
                 {
-                    stream = TextureImageLoader.GetDecodedTextureStream(material.DisplacementMap, true, true);
+                    stream = Priteza.Datamodel.ExternalManagment.ExternalManagers.TextureImageLoader.GetDecodedTextureStream(material.DisplacementMap, true, true);
                     pfBumpFactor = material.DisplacementFactor;
                 }
 
@@ -635,7 +635,7 @@ namespace Priteza.Wrapper3D
                             basicTileNormal = basicTileNormal.Clone(new Rectangle(0, 0, basicTileNormal.Width, basicTileNormal.Height), System.Drawing.Imaging.PixelFormat.Format32bppArgb);
 
                         // The chamfer amount is truncated to int for the blend.
-                        MapsBlender.BlendChamferWithNormalMap(chamferNormalMap, basicTileNormal, BlendMethod.Add, (int)chamferAmount).Save(streamOut, System.Drawing.Imaging.ImageFormat.Png);
+                        MapsBlender.BlendChamferWithNormalMap(chamferNormalMap, basicTileNormal, BlendMethod.Linear, (int)chamferAmount).Save(streamOut, System.Drawing.Imaging.ImageFormat.Png);
                         TimeProfiler.End();
                     }
                     else

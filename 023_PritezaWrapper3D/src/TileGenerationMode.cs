@@ -22,6 +22,26 @@ namespace Priteza.Wrapper3D
         /// <summary>
         /// 6 is Bumped | Extruded.
         /// </summary>
-        BumpedOrExtruded = 6
+        BumpedOrExtruded = 6,
+        /// <summary>
+        /// Flat tiles (3D tiles off); the name used by the CylaRex export.
+        /// </summary>
+        Horizontal = Thin,
+        /// <summary>
+        /// Individual 3D tiles (3D tiles on); the name used by the CylaRex export.
+        /// </summary>
+        Individ = Extruded,
+        /// <summary>
+        /// Flat tiles, the group object viewer's name when tile generation is off.
+        /// </summary>
+        TilesGenerationDisabled = Thin,
+        /// <summary>
+        /// Individual 3D tiles, the group object viewer's name when tile generation is on.
+        /// </summary>
+        UseTilesGenerationAlgorightm2 = Extruded,
+        /// <summary>
+        /// Both the tile faces and their sides, for the room geometry preview.
+        /// </summary>
+        Both = ThinWithSides
     }
 }

@@ -39,7 +39,12 @@ namespace VeltaZa.Exporter
 		/// <summary>
 		/// Ultra high quality.
 		/// </summary>
-		Ultra
+		Ultra,
+
+		/// <summary>
+		/// The default quality: the enum's zero value, Low.
+		/// </summary>
+		Default = Low
 	}
 
 

@@ -990,7 +990,7 @@ namespace GltfExporter
                 {
                     if (!File.Exists(pathToNormalTexture))
                     {
-                        Stream stream = TextureImageLoader.GetDecodedTextureStream(priteZaMaterial.DisplacementMap, true, true);
+                        Stream stream = ExternalManagers.TextureImageLoader.GetDecodedTextureStream(priteZaMaterial.DisplacementMap, true, true);
                         if (stream != null)
                         {
                             // The decoded stream may be shared between materials, so it is locked
@@ -1046,7 +1046,7 @@ namespace GltfExporter
                 {
                     if (!File.Exists(pathToNormalTexture))
                     {
-                        Stream stream = TextureImageLoader.GetDecodedTextureStream(priteZaMaterial.BumpMap, true, true);
+                        Stream stream = ExternalManagers.TextureImageLoader.GetDecodedTextureStream(priteZaMaterial.BumpMap, true, true);
                         if (stream != null)
                         {
                             var streamAccessLock = s_streamsAccessLock.GetOrAdd(stream, _ =>

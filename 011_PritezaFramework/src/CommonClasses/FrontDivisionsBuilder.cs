@@ -3413,5 +3413,14 @@ namespace CommonClasses
         {
             idmObject.TypeKey.TK_SHAPE = (uint)IDMShapeKeys.Degree45;
         }
+
+        /// <summary>
+        /// GI88 cabinets: no layout of their fronts is known, so they get none, as a code that
+        /// matches no series does.
+        /// </summary>
+        private static IDMFrontDivisions FrontDivisionsForGI88(IDMObject idmObject, string orderNumber)
+        {
+            return null;
+        }
     }
 }

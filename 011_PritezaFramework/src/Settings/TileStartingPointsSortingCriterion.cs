@@ -28,5 +28,18 @@ namespace Priteza.Framework.Settings
 
         [MultilanguageString(Id = 5, Text = "Shower joint center")]
         ShowerJointCenter,
+        // EntireTilesAmount under the names other versions give it.
+        MaxGreen = EntireTilesAmount,
+        // AmountToOrder under the names other versions give it.
+        MinRed = AmountToOrder, AmountOfTilesToOrder = AmountToOrder,
+        // CutTilesArea under the names other versions give it.
+        CutLength = CutTilesArea, MinCut = CutTilesArea,
+        // RedTilesAmount under the names other versions give it.
+        AbsRed = RedTilesAmount,
+        // MiddleMiddle under the names other versions give it.
+        Center = MiddleMiddle, RegionMiddleMiddle = MiddleMiddle,
+        // Criteria of their own that other versions use, numbered on.
+        AbsRedWithCut = 6,
+        USE_CEIL_POINTS = 7,
     }
 }

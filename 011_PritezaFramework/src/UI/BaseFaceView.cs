@@ -46,9 +46,9 @@ namespace Priteza.Framework.UI
             : base()
         {
             lyt = new FaceGraphic2D { ActiveDrawingLayers = ViewDrawingConfiguration.LevelFaceDrawingLayers };
-            // Projection settings changes rebuild the 3D transformation around the reference point
-            // so the parallel projection stays aligned with the face.
-            lyt.ActiveDrawingLayers.ParallelProjectionSettingsChanged += () => { lyt.ResetProjection3DTransformation(RevitReferencePoint); };
+            // Projection settings changes drop the cached 3D projections of the face, so they are
+            // rebuilt from the 3D view on the next paint.
+            lyt.ActiveDrawingLayers.ParallelProjectionSettingsChanged += () => { Clear3DImage(); HardInvalidate(); };
             IsInvertedCoordSystem = true;
             CenteringView = true;
 
@@ -548,9 +548,9 @@ namespace Priteza.Framework.UI
         {
             if( Face == null )
                 return;
-            // The inverted coordinate system is used only for faces that carry the image flag; any
+            // The inverted coordinate system is used only for faces that carry the side flag; any
             // other face turns it off.
-            if( ( Face.Type & SurfaceContentTypes.NowImageOnFace ) == SurfaceContentTypes.NowImageOnFace )
+            if( ( Face.Type & ConstructionFaceType.Side ) == ConstructionFaceType.Side )
             {
                 IsInvertedCoordSystem = true;
                 return;
@@ -559,7 +559,7 @@ namespace Priteza.Framework.UI
         }
 
         /// <summary>
-        /// Coverings, dormers and faces on dormers are rejected first, so the image flag alone
+        /// Coverings, dormers and aperture sides are rejected first, so the side flag alone
         /// cannot make them supported.
         /// </summary>
         public virtual bool IsSupportedFace( ConstructionFace face )
@@ -576,11 +576,11 @@ namespace Priteza.Framework.UI
             {
                 return false;
             }
-            if( ( face.Type & SurfaceContentTypes.OnRoofDormer ) == SurfaceContentTypes.OnRoofDormer )
+            if( ( face.Type & ConstructionFaceType.ApertureSide ) == ConstructionFaceType.ApertureSide )
             {
                 return false;
             }
-            if( ( face.Type & SurfaceContentTypes.NowImageOnFace ) == SurfaceContentTypes.NowImageOnFace )
+            if( ( face.Type & ConstructionFaceType.Side ) == ConstructionFaceType.Side )
             {
                 return true;
             }

@@ -2490,7 +2490,14 @@ namespace Priteza.Framework.UI
                         }
                         else
                         {
-                            viewpoint = new SideViewOfRoomElementViewpoint(roomElement);
+                            // The side view is built from the element's room objects (the object itself or those of
+                            // its group); an element without room objects keeps the camera's direction.
+                            var roomObjects = roomElement is global::Priteza.Datamodel.Architect.GroupObjects.GroupObject groupObject
+                                ? groupObject.GetAllSubgroupsChildren().OfType<RoomObject>().ToList()
+                                : roomElement is RoomObject roomObject ? new List<RoomObject> { roomObject } : new List<RoomObject>();
+                            viewpoint = roomObjects.Count > 0
+                                ? new SideViewOfRoomObjectViewpoint(roomObjects, Get.Camera)
+                                : new CameraViewOfRoomElementViewpoint(roomElement, Get.Camera);
                         }
                     }
                     break;

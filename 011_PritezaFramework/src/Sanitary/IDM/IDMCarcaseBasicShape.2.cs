@@ -379,7 +379,7 @@ namespace Priteza.Framework.Sanitary.IDM
       double worktopWidth = worktop != null ? GetShapeParameter(worktop, "b") : GetShapeParameter(idmObject, "b");//工作台宽度
       // The slider panel depth is RecessElementHeight divided by 1.5, and the width follows the
       // worktop width when there is one.
-      var recessElement = BuildRecessElement(idmObject, worktopWidth, RecessElementHeight / 1.5);
+      var recessElement = BuildRecessElement(idmObject, worktopWidth, GetRecessElementHeight(idmObject.Parent) / 1.5);
       idmObject.SetGeometry(recessElement);
       return recessElement;
     }

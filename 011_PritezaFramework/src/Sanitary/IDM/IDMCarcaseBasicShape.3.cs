@@ -56,7 +56,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 if (wp != null)
                 {
-                    RoomObject roomObj = GetWorktopConnectionRoomObject(wp);
+                    RoomObject roomObj = GetRoomObject(wp);
                     if (roomObj != null)
                     {
                         AffineTransform at2d = roomObj.GetMatrix2D();
@@ -742,6 +742,16 @@ namespace Priteza.Framework.Sanitary.IDM
                     material.TextureOffset = 0;
                 }
             }
+        }
+
+        /// <summary>
+        /// True when the texture is turned by a half turn (180 or 540 degrees), so the laminate
+        /// pattern runs from left to right instead of from right to left.
+        /// </summary>
+        protected bool ReverseLamination(IDMMaterialData material)
+        {
+            double turns = Math.Abs(material.TextureAllignment * 180 / Math.PI / 90);
+            return (int)Math.Round(turns) % 4 == 2;
         }
         #region shape to shape checks
 

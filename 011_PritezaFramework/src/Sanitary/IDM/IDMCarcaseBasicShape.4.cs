@@ -102,6 +102,30 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             return (heightOffsets, variableCell);
         }
+
+        /// <summary>
+        /// True for cells that close the carcase at the front (doors, drawers, pull-outs, flaps,
+        /// blinds, shutters, recess and inside handle cells); open compartments, shelves and
+        /// unknown numbers are no fronts.
+        /// </summary>
+        protected bool IsFront(int frontType)
+        {
+            IDMFrontCellTypes category = IDMFrontCell.GetFrontCellCategoryType(frontType);
+            return category != IDMFrontCellTypes.None &&
+                   category != IDMFrontCellTypes.Open_Compartment__Compartment_recess &&
+                   category != IDMFrontCellTypes.Shelves;
+        }
+
+        /// <summary>
+        /// Gets the cut-out that a front cell leaves in the side image: the solid ribbed handle
+        /// profile of an inside handle cell (its rib as high as the cell), with the profile depth
+        /// and the flange size by which it reaches below the cell. Other cells give no geometry.
+        /// </summary>
+        protected (Shape geometry, double dimension, double offset) GetTemplateShape(IDMFrontCellTypes cellType, double cellHeight, bool attachToTopEdge)
+        {
+            var template = BuilderRibbedHandlePath(cellType, cellHeight, attachToTopEdge);
+            return (template.Path, template.height, template.middleHeight);
+        }
         protected Object3D BuildFront(Point3D p0, double thickness, double imagelength, double imageheight,
                                     IDMMaterialData material, List<(double, double, IDMFrontCellTypes, int)> heightOffsets, int variableCell)
         {
@@ -272,8 +296,8 @@ namespace Priteza.Framework.Sanitary.IDM
                 return true;
 
             // Without a fridge, a double front is used only for positions in the half-open range
-            // from mdw up to, but excluding, 1200.
-            return (pos >= mdw) && (pos < 1200);
+            // from DefaultHeight up to, but excluding, 1200.
+            return (pos >= DefaultHeight) && (pos < 1200);
         }
 
         #region Empty Shape

@@ -357,6 +357,13 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             return (topThickness, bottomThickness);
         }
+        /// <summary>
+        /// True for a classic drawer cabinet: a drawer base cabinet or an object with a drawer front.
+        /// </summary>
+        protected static bool IsClassicDrawer(IDMObject o)
+        {
+            return o.BaseType == IDMTypeKeys.DrawerBaseCabinet || o.FrontAppearanceType == IDMFrontAppearanceTypes.Drawer;
+        }
         public static (IdmDivision divisionForCellSettings, List<IdmDivision> subDivisions) GetFrontCellItem(List<IdmDivision> mapCellsDivisions, Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell cell)
         {
             string cellNo = cell.FRONT_CELL_NO.ToString();

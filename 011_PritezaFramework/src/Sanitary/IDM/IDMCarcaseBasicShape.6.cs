@@ -31,7 +31,7 @@ namespace Priteza.Framework.Sanitary.IDM
             bool multiCell = IsMultiCellFront(idmObject, 1);
             if (!multiCell)
             {
-                (marginBottom, marginTop) = GetFrontMargins(idmObject, h);
+                (marginTop, marginBottom) = GetCellMarginByType(1, 1, idmObject, h);
             }
 
 
@@ -136,7 +136,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     frontType = 302;
                     double glassMargin = 0;
                     if (!multiCell)
-                        (_, glassMargin) = GetFrontMargins(1, 2, idmObject, h);
+                        (glassMargin, _) = GetCellMarginByType(1, 2, idmObject, h);
                     
                     // The glass half and the fixed half each lose glassMargin. For example, with
                     // lastHeight 700 and glassMargin 3, the result is "Z347[1]Z347[2]".
@@ -177,13 +177,13 @@ namespace Priteza.Framework.Sanitary.IDM
                     frontType = 201;
                     handlePosition = 2;
                     double marginTopTmp = 0;
-                    var m = GetFrontMargins(1, 2, idmObject, h);
+                    var m = GetCellMarginByType(1, 2, idmObject, h);
                     if (!multiCell)
-                        marginTopTmp = m.Item2;
+                        marginTopTmp = m.marginTop;
 
                     // The flap is a fixed 142 high. On a multi-cell front, where the outer margins
                     // were not subtracted from lastHeight, the flap also takes in the margins.
-                    double glassHeight = multiCell ? 142 + m.Item2 + marginTop : 142;
+                    double glassHeight = multiCell ? 142 + m.marginTop + marginTop : 142;
                     firstDivision.FRONT_DIVISION_DEF =
                         $"Z{lastHeight - glassHeight - 2*marginTopTmp}[1]Z{glassHeight}[2]";
 
@@ -203,13 +203,13 @@ namespace Priteza.Framework.Sanitary.IDM
                     bool lowWithWorktop = h < BaseCabinetWorktopMaxHeight && IsCabinetWorktop(idmObject);
                     handlePosition = lowWithWorktop ? 1 : 6;
                     double flapMarginTop = 0;
-                    var flapMargins = GetFrontMargins(1, 2, idmObject, h);
+                    var flapMargins = GetCellMarginByType(1, 2, idmObject, h);
                     if (!multiCell)
-                        flapMarginTop = flapMargins.Item2;
+                        flapMarginTop = flapMargins.marginTop;
 
                     // This follows the same rule as the flap above, with 142 high plus the margins
                     // only on a multi-cell front.
-                    double flapHeight = multiCell ? 142 + flapMargins.Item2 + marginTop : 142;
+                    double flapHeight = multiCell ? 142 + flapMargins.marginTop + marginTop : 142;
 
                     if (idmObject.CarcaseShapeNumber == "1" && width >= (double)IDMCnst.eLmngFa - 0.01)
                     {
@@ -346,7 +346,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
 
             var divisions = ParseFrontDivisions(frontDiv.FRONT_DIVISION_DEF, 'Z');
-            // The number of rows is the number of 'Z' tokens. GetFrontMargins uses this count to
+            // The number of rows is the number of 'Z' tokens. GetCellMarginByType uses this count to
             // treat the first and last rows differently.
             int frontCellCount = frontDiv.FRONT_DIVISION_DEF.Count(c => c == 'Z');
 
@@ -373,7 +373,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // A row of side-by-side cells is expanded in full the first time any of its cells
                 // is met, so the other cells of that row are skipped here to avoid creating
                 // duplicate doors.
-                if (isProcessed(processed, frontCellItem.divWidths))
+                if (CellOrSubCellsAlreadyBuilt(processed, frontCellItem.divWidths))
                 {
                     continue;
                 }
@@ -384,8 +384,8 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 double height = frontCellItem.divHeight.Length;
 
-                var (marginBottom, marginTop) = GetFrontMargins(divIndex, frontCellCount, idmObject, heightOfFront);
-                double margineLeftRight = gnm;
+                var (marginTop, marginBottom) = GetCellMarginByType(divIndex, frontCellCount, idmObject, heightOfFront);
+                double margineLeftRight = FrontMarginLeftRight;
 
                 // Wall cabinets deeper than four carcase thicknesses get no side margin.
                 if (idmObject.TypeKeyClass == IDMTypeKeyClass.WallCabinet && idmObject.Thickness > IDMCnst.eThckCbnt * 4)
@@ -503,7 +503,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 IDMFrontCell frontCell = item.FrontCell;
                 (double marginBottom, double marginTop) =
-                    GetCellMarginsTopBottomByNeighbours(item.MarginBottom, item.MarginTop, frontCell.FrontCellType, previousType, nextItemType);
+                    GetCellTopBottomMargin(item.MarginBottom, item.MarginTop, frontCell.FrontCellType, previousType, nextItemType);
 
                 // apply adjusted margins to all connected cells
                 foreach (var geometryPart in part.GetFrontCellItems())
@@ -656,7 +656,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                                                            60 - GetCabinetShift(idmObject).Y));
                         }
 
-                        TransformableObject3DPart connection = GetRotatedDoor(
+                        TransformableObject3DPart connection = CreateAnimatedFrontPart(
                             part,
                             idmObject,
                             new Vector3D(part.Direction, 0),
@@ -723,7 +723,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     IDMFrontDivisionGeometryPart part = divisionGeometryParts[index];
                     // Once any cell is glass, every later shelf in this call uses glass material,
                     // because the flag is never reset.
-                    glassMaterial = glassMaterial || IsGlassType(part.FrontCell.FRONT_TYPE);
+                    glassMaterial = glassMaterial || IsShelfFrontType(part.FrontCell.FRONT_TYPE);
 
                     if (divisionGeometryParts.Count > 1)
                     {
@@ -750,7 +750,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                 ? IDMMaterialBuilder.Instance.GetGlassMaterialData()
                                 : doorMaterialData;
 
-                            part.ShelveGeometry = BuildShelve(part.FrontCell.PARAMETER_1, height, leafOutline,
+                            part.ShelveGeometry = BuildShelfGroup(part.FrontCell.PARAMETER_1, height, leafOutline,
                                 innerData, z, glassMaterial
                                     ? 6
                                     : plateThickness);
@@ -763,7 +763,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         double glassFramingWidth = 16;
 
                         double z = part.CurrentCellPosition;
-                        part.ShelveGeometry = BuildShelve(part.FrontCell.PARAMETER_1, part.Height, wingOutline,
+                        part.ShelveGeometry = BuildShelfGroup(part.FrontCell.PARAMETER_1, part.Height, wingOutline,
                             doorMaterialData, z,
                             glassFramingWidth);
                     }
@@ -789,7 +789,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                     z = connectedCell.CurrentCellPosition;
                             }
 
-                            part.ShelveGeometry = BuildShelve(part.FrontCell.PARAMETER_1, height, leafOutline,
+                            part.ShelveGeometry = BuildShelfGroup(part.FrontCell.PARAMETER_1, height, leafOutline,
                                 innerData, z, glassMaterial
                                     ? 6
                                     : plateThickness);
@@ -818,7 +818,7 @@ namespace Priteza.Framework.Sanitary.IDM
                                 }
                             }
 
-                            part.ShelveGeometry = BuildShelve(part.FrontCell.PARAMETER_1, height, leafOutline,
+                            part.ShelveGeometry = BuildShelfGroup(part.FrontCell.PARAMETER_1, height, leafOutline,
                                 innerData, z, glassMaterial
                                     ? 6
                                     : plateThickness);
@@ -826,6 +826,39 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Carcase constants in mm: board thickness of the carcase, and the width from which a
+        /// single-door front is split into two doors.
+        /// </summary>
+        protected static class IDMCnst
+        {
+            public const int eThckCbnt = 16;
+            public const int eLmngFa = 600;
+        }
+
+        /// <summary>
+        /// Gap in mm that a front leaves on its left and right side (as on inner top and bottom edges).
+        /// </summary>
+        protected static double FrontMarginLeftRight => 1.0;
+
+        /// <summary>
+        /// A front is multi-cell when it has more than one cell, or when the object's stored front
+        /// division has; each cell then carries its own margins.
+        /// </summary>
+        protected static bool IsMultiCellFront(IDMObject idmObject, int cellCount)
+        {
+            return cellCount > 1 ||
+                   idmObject.FrontDivisions?.FRONT_GROUP.FirstOrDefault()?.FRONT_DIVISION.FirstOrDefault()?.FRONT_CELL.Count > 1;
+        }
+
+        /// <summary>
+        /// True when the cabinet carries a worktop.
+        /// </summary>
+        protected static bool IsCabinetWorktop(IDMObject idmObject)
+        {
+            return GetWorktop(idmObject) != null;
         }
     }
 }

@@ -42,7 +42,7 @@ namespace Priteza.Framework.Sanitary.IDM
 								{
 									double divisionLength = geometryPart.Height;
 									// When the cell is taller than it is wide, the texture is
-									// turned by 90° (π/2) while goo runs and then restored. The
+									// turned by 90° (π/2) while BuildShelfGroup runs and then restored. The
 									// subtraction and the addition must stay paired, or the
 									// rotation leaks into later cells through the shared
 									// materialData.
@@ -56,7 +56,7 @@ namespace Priteza.Framework.Sanitary.IDM
 									// The bounds are narrowed to this cell's column, keeping the
 									// full height of the shape.
 									Rectangle2D shape2 = new Rectangle2D(geometryPart.CellLocation.X, rectangle2D.Y, geometryPart.DivisionLength, rectangle2D.Height);
-									geometryPart.ShelveGeometry = this.goo(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape2, materialData, num4, divisionLength);
+									geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape2, materialData, num4, divisionLength);
 									materialData.TextureAllignment += num3;
 								}
 							}
@@ -64,7 +64,7 @@ namespace Priteza.Framework.Sanitary.IDM
 							{
 								double divisionLength = geometryPart.Height;
 								double num5 = geometryPart.CurrentCellPosition - (geometryPart.Height - 16.0);
-								geometryPart.ShelveGeometry = this.goo(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape, materialData, num5, divisionLength);
+								geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape, materialData, num5, divisionLength);
 							}
 						}
 					}
@@ -79,7 +79,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
         /// <summary>
         /// Builds horizontal partition plates and separator shelves between stacked cells. The
-        /// shape is translated once up front so that every goo call gets outline coordinates that
+        /// shape is translated once up front so that every BuildShelfGroup call gets outline coordinates that
         /// are already positioned.
         /// </summary>
         protected void BuildPartitionsGeometry(List<IDMFrontDivisionPart> frontDivisions, IDMObject idmObject, IDMMaterialData materialData, 
@@ -119,14 +119,14 @@ namespace Priteza.Framework.Sanitary.IDM
                                 }
                                 else if (frontCellTypes == IDMFrontCellTypes.FixedHorizontalPartition)
                                 {
-                                    geometryPart.ShelftGeometry2 = this.goo(0, 0.0, shape2, materialData, geometryPart.CurrentCellPosition, 16.0);
+                                    geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 0.0, shape2, materialData, geometryPart.CurrentCellPosition, 16.0);
                                 }
                             }
                             if (this.NeedsSeparatorShelf(geometryPart, previous, geometryPart.Height))
                             {
                                 // This is the offset of the separator below the cell position: 8
                                 // by default, 1 under a fixed partition, and -12 (that is, above)
-                                // when RHS8m holds for the type above. A separator built here
+                                // when IsHorizontalRibbedHandleCellType holds for the type above. A separator built here
                                 // replaces any partition geometry assigned earlier to the same
                                 // cell.
                                 int num = 8;
@@ -134,11 +134,11 @@ namespace Priteza.Framework.Sanitary.IDM
                                 {
                                     num = 1;
                                 }
-                                else if (RHS8m(previous.FrontCell.FrontCellType, false))
+                                else if (IsHorizontalRibbedHandleCellType(previous.FrontCell.FrontCellType, false))
                                 {
                                     num = -12;
                                 }
-                                geometryPart.ShelftGeometry2 = this.goo(0, 16.0, shape2, materialData, geometryPart.CurrentCellPosition - num, 16.0);
+                                geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 16.0, shape2, materialData, geometryPart.CurrentCellPosition - num, 16.0);
                             }
                         }
                     }
@@ -182,7 +182,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				return false;
 			}
-			if ((frontCell.FrontCellType == IDMFrontCellTypes.Empty || frontCell.FrontCellType == IDMFrontCellTypes.FrontZoneEmptySpace) && RHS8m(frontCell2.FrontCellType, false))
+			if ((frontCell.FrontCellType == IDMFrontCellTypes.Empty || frontCell.FrontCellType == IDMFrontCellTypes.FrontZoneEmptySpace) && IsHorizontalRibbedHandleCellType(frontCell2.FrontCellType, false))
 			{
 				return true;
 			}
@@ -190,11 +190,11 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				return false;
 			}
-			if (RHS8m(frontCell2.FrontCellType, false))
+			if (IsHorizontalRibbedHandleCellType(frontCell2.FrontCellType, false))
 			{
 				return true;
 			}
-			if (this.gos((int)frontCell2.FrontCellType))
+			if (this.AcceptedInsideCellWidths((int)frontCell2.FrontCellType))
 			{
 				return false;
 			}
@@ -209,7 +209,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			// Two stacked doors get no separator when they are linked to each other or to the same
 			// owner, because they open as one front. Otherwise a separator is drawn when either
 			// door, or its owner, has a positive PARAMETER_1. With no such value, a separator is
-			// drawn only when FRONT_CELL_NO is at least 4 and the cell is lower than mdy.
+			// drawn only when FRONT_CELL_NO is at least 4 and the cell is lower than DefaultHeight.
 			if (frontCell.FrontCellCategoryType == IDMFrontCellTypes.Doors && frontCellCategoryType == IDMFrontCellTypes.Doors)
 			{
 				if (currentPart.ConnectedCells.Contains(upperPart))
@@ -244,7 +244,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				}
 				// The linked checks above also cover two doors whose ConnectedTo is null on both,
 				// because the equality test first requires a non-null value.
-				return frontCell.FRONT_CELL_NO >= 4U && cellHeight < this.mdy;
+				return frontCell.FRONT_CELL_NO >= 4U && cellHeight < this.DefaultHeight;
 			}
 			else
 			{
@@ -253,8 +253,8 @@ namespace Priteza.Framework.Sanitary.IDM
 		}
 
 		/// <summary>
-		/// Adds inside-carcase handles to cells whose front type passes gos. Cells in the last
-		/// division are flagged, because that membership is passed to goq. When the list is empty,
+		/// Adds inside-carcase handles to cells whose front type passes AcceptedInsideCellWidths. Cells in the last
+		/// division are flagged, because that membership is passed to BuildHandleRibbedCylinder. When the list is empty,
 		/// nothing is built.
 		/// </summary>
 		protected void BuildInsideCarcaseHandles(List<IDMFrontDivisionPart> frontDivisions, double thickness, double borderRadius, Point2D moveToPos)
@@ -269,9 +269,9 @@ namespace Priteza.Framework.Sanitary.IDM
 				IList<IDMFrontDivisionGeometryPart> frontCellItems2 = part.GetFrontCellItems();
 				foreach (IDMFrontDivisionGeometryPart divisionPart in frontCellItems2)
 				{
-					if (this.gos(divisionPart.FrontCell.FRONT_TYPE))
+					if (this.AcceptedInsideCellWidths(divisionPart.FrontCell.FRONT_TYPE))
 					{
-						Object3D geometryDrawer = this.goq(divisionPart.FrontCell.FRONT_TYPE, frontCellItems.Contains(divisionPart), divisionPart.Height, thickness, borderRadius, divisionPart.CurrentCellPosition, moveToPos);
+						Object3D geometryDrawer = this.BuildHandleRibbedCylinder(divisionPart.FrontCell.FRONT_TYPE, frontCellItems.Contains(divisionPart), divisionPart.Height, thickness, borderRadius, divisionPart.CurrentCellPosition, moveToPos);
 						if (geometryDrawer != null)
 						{
 							divisionPart.HorizontalInsideCarcaseHandleGeometry = geometryDrawer;
@@ -280,6 +280,15 @@ namespace Priteza.Framework.Sanitary.IDM
 				}
 			}
 		}
+
+        /// <summary>
+        /// Fronts open with an animation for every type key class except info stations, whose
+        /// fronts stay fixed.
+        /// </summary>
+        private bool IsAnimatedTypeKeyClass(uint typeKeyClass)
+        {
+            return typeKeyClass != (uint)IDMTypeKeyClass.InfoStation;
+        }
 
         /// <summary>
         /// Groups the cell's animated geometry with the geometry of every cell linked to it, so the
@@ -295,7 +304,7 @@ namespace Priteza.Framework.Sanitary.IDM
             foreach (IDMFrontDivisionGeometryPart cell in cellItem.ConnectedCells)
                 object3DGroup.Children.Add(cell.GetAnimatedGeometry());
             AnimationProperties animationProperties = null;
-            if (this.goj((uint)idmObject.TypeKeyClass))
+            if (this.IsAnimatedTypeKeyClass((uint)idmObject.TypeKeyClass))
                 animationProperties = this.GetAnimation(idmObject, cellItem, cellItem.DivisionLength, cellItem.HingesPositionType, frontDirection, drawerDirection, angle);
             if (animationProperties != null)
             {
@@ -517,7 +526,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         Object3DGroup handleGeometry = new Object3DGroup();
                         foreach ((Line2D line, int stencilID) geometryOpeningLine in openingLines)
                         {
-                            Object3D shape3d = this.sE55g(idmObject, divisionGeometryPart.FrontCell, geometryOpeningLine.stencilID, divisionGeometryPart.FrontCell.HANDLE_ORIENTATION_1, geometryOpeningLine.line, divisionGeometryPart.Height, divisionGeometryPart.CurrentCellPosition);
+                            Object3D shape3d = this.HandlesBuilder(idmObject, divisionGeometryPart.FrontCell, geometryOpeningLine.stencilID, divisionGeometryPart.FrontCell.HANDLE_ORIENTATION_1, geometryOpeningLine.line, divisionGeometryPart.Height, divisionGeometryPart.CurrentCellPosition);
                             if (shape3d != null)
                                 handleGeometry.Children.Add(shape3d);
                         }

@@ -756,14 +756,14 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				Area area = GetSinkCutout(sinkObject, worktop, connector);
 				IDMMaterialData worktopMaterialData = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktop);
-				double num = goe(worktop, worktopMaterialData, alignTexture);
+				double num = GetWorktopOffset(worktop, worktopMaterialData, alignTexture);
 				if (path != null)
 				{
 					// Without a sink cutout, the worktop is the full path.
 					Area area2 = new Area(path);
 					if (area != null)
 					{
-						area2 = gnz(new Area(path), area, worktop);
+						area2 = RemoveHandleAdjustFeature(new Area(path), area, worktop);
 					}
 					worktopMaterialData.TextureOffset = num;
 					Object3D item = GetGeometry(worktopMaterialData.Material, area2, height, worktopMaterialData.TextureAllignment, worktopMaterialData.TextureHeight, worktopMaterialData.TextureWidth, (0.0 - worktopMaterialData.TextureOffset) / 2.0);
@@ -778,7 +778,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				Area area2 = GetSinkCutout(sinkObject, worktop, connector);
 				if (area2 != null)
 				{
-					area = gnz(area, area2, worktop);
+					area = RemoveHandleAdjustFeature(area, area2, worktop);
 				}
 				// The texture offset is set only when the worktop has a parent. Otherwise the
 				// material's existing offset is used.

@@ -21,7 +21,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
         public override Object3D Build(IDMObject idmObject)
         {
-            (double width, double depth, double virtualCarcaseDepth) = GetCarcaseDimensions(idmObject);
+            (double width, double depth, double virtualCarcaseDepth) = GetCarcaseSize(idmObject);
 
             double t = GetShapeParameter(idmObject, "t");
             double h = GetShapeParameter(idmObject, "h");
@@ -63,7 +63,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // BuildFrontDivisions takes its no-inner-parts branch.
                 ld = 0;
 
-                if (HasThinCarcase(idmObject, h))
+                if (IsIsland(idmObject, h))
                 {
                     bool useCarcase = UseRealCarcase(idmObject);
 
@@ -156,7 +156,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override Object3D BuildPlinthBlind(IDMObject idmObjectPlind)
         {
             var currentPlinth = idmObjectPlind as IDMPlinthObject;
-            (double depth, double width, double virtualCarcaseDepth) = GetCarcaseDimensions(currentPlinth);
+            (double depth, double width, double virtualCarcaseDepth) = GetCarcaseSize(currentPlinth);
 
             // GetCarcaseDimensions returns width first, but here the first two values are taken as
             // depth and width, so depth is the carcase width and width is the carcase depth. The
@@ -239,7 +239,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // the current parameters. A null cast from a non-worktop object would throw here, even
             // though the code below uses ?..
             cWorktop.RebuildBasicProfile();
-            (double carcaseDepth, double width, double virtualDepth) = GetCarcaseDimensions(cWorktop);
+            (double carcaseDepth, double width, double virtualDepth) = GetCarcaseSize(cWorktop);
 
             double depth = carcaseDepth + virtualDepth;
 
@@ -317,11 +317,11 @@ namespace Priteza.Framework.Sanitary.IDM
 
             var area = new Area(new Rectangle2D(width, worktopDepth));
 
-            var layout = CalculateLayout(sink, idmWorktopObject, connector);
+            var layout = GetSinkCutout(sink, idmWorktopObject, connector);
             // The sink area is subtracted only when a layout is found; otherwise the worktop stays
             // a full rectangle.
             if (layout != null)
-                area = Difference(area, layout, idmWorktopObject);
+                area = RemoveHandleAdjustFeature(area, layout, idmWorktopObject);
 
             if (idmWorktopObject.Parent != null)
                 SetWorktopOffset(idmWorktopObject.Parent, material, idmWorktopObject);
@@ -357,15 +357,15 @@ namespace Priteza.Framework.Sanitary.IDM
             if (recessElement.LocationType == IDMRecessElementObject.RecessElementTypes.WORKTOP_RIGHT ||
                 recessElement.LocationType == IDMRecessElementObject.RecessElementTypes.WORKTOP_LEFT)
             {
-                var worktop = FindWorktop(recessElement.Parent, IDMWorktopObject.WorktopTypes.Main);
+                var worktop = GetWorktop(recessElement.Parent, IDMWorktopObject.WorktopTypes.Main);
                 // With no standard worktop, the thickness falls back to the element's own depth
                 // plus its virtual depth.
                 var worktopThickness = worktop != null ? GetShapeParameter(worktop, "t") :
                         GetShapeParameter(recessElement, "t") + GetShapeParameter(recessElement, "t_v");
-                return BuildWorktopRecessElement(recessElement, worktopThickness, BoardThickness / 1.5);
+                return BuildRecessElement(recessElement, worktopThickness, BoardThickness / 1.5);
             }
 
-            return BuildDefaultRecessElement(recessElement);
+            return BuildSliderRecessElement(recessElement);
         }
 
         #endregion Overridden - BuildRecessElement
@@ -388,7 +388,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // Only a top-level object searches its own worktop; child objects that are not
             // worktops skip the wall test and fall through to the back check below.
             if (idmWorktopObject == null && idmObject.Parent == null)
-                idmWorktopObject = FindWorktop(idmObject, IDMWorktopObject.WorktopTypes.Main);
+                idmWorktopObject = GetWorktop(idmObject, IDMWorktopObject.WorktopTypes.Main);
 
             if (idmWorktopObject != null)
             {
@@ -451,7 +451,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override Object3D BuildCeilingFiller(IDMObject idmObjectCeilingFiller)
         {
             var currentCeilingFiller = idmObjectCeilingFiller as IDMCeilingFiller;
-            (double depth, double width, double virtualDepth) = GetCarcaseDimensions(currentCeilingFiller);
+            (double depth, double width, double virtualDepth) = GetCarcaseSize(currentCeilingFiller);
             double totalDepth = depth + virtualDepth;
             Object3DGroup group = new Object3DGroup();
             double thickness = BoardThickness;
@@ -547,11 +547,11 @@ namespace Priteza.Framework.Sanitary.IDM
 
         private bool IsSimpleShape(IDMObject idmObject, double width, double t, double h)
         {
-            if (IsExcludedFromSimpleShape(idmObject)) return false;
+            if (IsCarcaseObject(idmObject)) return false;
             // An object narrower than the minimum cabinet size, or a low cabinet, is always simple
             // unless it is explicitly excluded.
             if (width < MinCabinetSize) return true;
-            if (IsLowCabinet(idmObject, h)) return true;
+            if (IsIsland(idmObject, h)) return true;
 
             if (idmObject.BaseType == IDMTypeKeys.PLIND) return true;
             if (idmObject.BaseType == IDMTypeKeys.CABONLY) return true;
@@ -691,7 +691,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
         public override BoundingBox GetBoundingBoxOfLeftOrRightSide(IDMObject idmObject, Matrix4D transform, bool right = true)
         {
-            var (carcaseWidth, carcaseDepth, virtualDepth) = GetCarcaseDimensions(idmObject);
+            var (carcaseWidth, carcaseDepth, virtualDepth) = GetCarcaseSize(idmObject);
             double depth = carcaseDepth;
             double width = carcaseWidth;
             double h = GetShapeParameter(idmObject, "h");
@@ -739,18 +739,18 @@ namespace Priteza.Framework.Sanitary.IDM
         private List<TransformableObject3DPart> BuildFrontDivisions(IDMObject idmObject, IDMFrontDivisions frontDivisions, double frontWidth, double objDepth, double dtDepth, double objHeight,
                                                       Point2D p, Object3DGroup group, IDMMaterialData cmd)
         {
-            var tIDMFrontDivisionPart = CreateFrontDivisionParts(idmObject, frontDivisions, objDepth, objHeight, p, new Vector2D(1, 0), frontWidth);
+            var tIDMFrontDivisionPart = BuildFrontGeometry(idmObject, frontDivisions, objHeight, objDepth, p, new Vector2D(1, 0), frontWidth);
             BuildFDHingesAndHandlesPosition(tIDMFrontDivisionPart, idmObject);
 
-            BuildFrontCells(tIDMFrontDivisionPart, idmObject, frontWidth);
+            BuildHandlesGeometry(tIDMFrontDivisionPart, idmObject, frontWidth);
 
-            UpdateFrontDivisionParts(tIDMFrontDivisionPart);
+            ConnectDoorsWithoutHandles(tIDMFrontDivisionPart);
 
             // Inner parts are built only when a carcase exists and has depth; thin objects without
             // a carcase just place their fronts.
             if (group.Children.Count != 0 && dtDepth != 0)
             {
-                PrepareInnerParts(idmObject, tIDMFrontDivisionPart);
+                ConnectSlidingDoors(idmObject, tIDMFrontDivisionPart);
 
                 // The base point moves back from the front origin by the carcase depth to the
                 // carcase's back edge, so shelves, dividers and bottom plates share the bottom
@@ -765,22 +765,22 @@ namespace Priteza.Framework.Sanitary.IDM
 
                 BuildDividers(tIDMFrontDivisionPart, idmObject, cmd, BoardThickness, objDepth, dtDepth, basePoint);
 
-                BuildBottomPlates(tIDMFrontDivisionPart, idmObject, cmd, objDepth, dtDepth, BaseBottomShape, basePoint);
+                BuildPartitionsGeometry(tIDMFrontDivisionPart, idmObject, cmd, objDepth, dtDepth, BaseBottomShape, basePoint);
 
-                PositionFrontDivisionParts(tIDMFrontDivisionPart, objDepth, dtDepth, basePoint);
+                BuildInsideCarcaseHandles(tIDMFrontDivisionPart, objDepth, dtDepth, basePoint);
             }
             else
             {
                 var basePoint = new Point2D(p.X, p.Y - dtDepth);
-                PositionFrontDivisionParts(tIDMFrontDivisionPart, objDepth, dtDepth, basePoint);
+                BuildInsideCarcaseHandles(tIDMFrontDivisionPart, objDepth, dtDepth, basePoint);
             }
 
-            return ToTransformableParts(tIDMFrontDivisionPart, idmObject, group, default(Vector2D), Math.PI / 2);
+            return applyDoor(tIDMFrontDivisionPart, idmObject, group, default(Vector2D), Math.PI / 2);
         }
 
         private void BuildHobConnectorParts(List<IDMFrontDivisionPart> tIDMFrontDivisionPart, double frontWidth, double dtDepth, bool kochfeldFlag)
         {
-            BuildHobConnectors(tIDMFrontDivisionPart, frontWidth, dtDepth, kochfeldFlag);
+            AssignCarcase(tIDMFrontDivisionPart, frontWidth, dtDepth, kochfeldFlag);
         }
 
         private void BuildFastenings(List<IDMFrontDivisionPart> tIDMFrontDivisionPart, double frontWidth, double objDepth, double dtDepth)
@@ -794,7 +794,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     double tcheight = frontCell.CurrentCellPosition + frontCell.MarginBottom;
                     if (frontCell.FrontCell.FrontCellType == IDMFrontCellTypes.RAIL)
                     {
-                        var geometries = BuildRailFastening(frontWidth, objDepth, dtDepth, frontCell.CellHeight, tcheight);
+                        var geometries = BuildPreAbsorventePanels(frontWidth, objDepth, dtDepth, frontCell.CellHeight, tcheight);
                         var fasteningGroup = new Object3DGroup();
                         fasteningGroup.Children.AddRange(geometries);
 
@@ -802,7 +802,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                     else if (frontCell.FrontCell.FrontCellType == IDMFrontCellTypes.SILL)
                     {
-                        var geometries = BuildSillFastening(frontWidth, objDepth, dtDepth, frontCell.CellHeight, tcheight);
+                        var geometries = BuildAbsorventePanels(frontWidth, objDepth, dtDepth, frontCell.CellHeight, tcheight);
                         var fasteningGroup = new Object3DGroup();
                         fasteningGroup.Children.AddRange(geometries);
 
@@ -819,13 +819,13 @@ namespace Priteza.Framework.Sanitary.IDM
             Rectangle2D rect = new Rectangle2D(basePoint.X + thickness, basePoint.Y + thickness, depth - 2 * thickness, heightBottom - 2 * thickness);
             var shape = BaseBottomShape.CreateTransformedShape(AffineTransform.GetTranslateInstance(basePoint.X, basePoint.Y));
 
-            BuildShelfParts(tIDMFrontDivisionPart, idmObject, cmd, thickness, rect, shape);
+            BuildFrontShelves(tIDMFrontDivisionPart, idmObject, cmd, thickness, rect, shape);
         }
 
         protected void BuildDividers(List<IDMFrontDivisionPart> tIDMFrontDivisionPart, IDMObject idmObject, IDMMaterialData cmd, double thickness, double depth, double dtDepth, Point2D basePoint)
         {
             var shape = BaseBottomShape.CreateTransformedShape(AffineTransform.GetTranslateInstance(basePoint.X, basePoint.Y));
-            BuildDividers(tIDMFrontDivisionPart, idmObject, cmd, shape);
+            BuildShelvesGeometry(tIDMFrontDivisionPart, idmObject, cmd, shape);
         }
 
         private bool HasEquipmentNumber17(IDMObject idmObject)
@@ -900,11 +900,11 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
             }
 
-            var frontCellHeights = GetFrontCellHeights(frontDivisions, h);
+            var frontCellHeights = gof(frontDivisions, h);
             var fDheight = frontCellHeights.Item1;
             if (right)
             {
-                var sideGeometry = BuildSideWall(new Point3D(width - shelfThickness, 0, 0), shelfThickness, depth, h, cmd, fDheight, frontCellHeights.Item2);
+                var sideGeometry = BuildFront(new Point3D(width - shelfThickness, 0, 0), shelfThickness, depth, h, cmd, fDheight, frontCellHeights.Item2);
                 if (sideGeometry != null)
                 {
                     group.Children.Add(sideGeometry);
@@ -913,7 +913,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             if (left)
             {
-                var sideGeometry = BuildSideWall(Point3D.Zero, shelfThickness, depth, h, cmd, fDheight, frontCellHeights.Item2);
+                var sideGeometry = BuildFront(Point3D.Zero, shelfThickness, depth, h, cmd, fDheight, frontCellHeights.Item2);
                 if (sideGeometry != null)
                 {
                     group.Children.Add(sideGeometry);
@@ -981,7 +981,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // The front rail runs along the front edge of the bottom. The back rail is set 25
             // forward of the back edge, and both sit at the top of the carcase.
-            Vector2D d = IDMCarcaseBasicShape.FrontRailWidth * Vector2D.OrtY;
+            Vector2D d = FrontRailWidth * Vector2D.OrtY;
             var geometry2 = GetGeometryByParallelLines(segment1, new Segment2D(segment1.P1 + d, segment1.P2 + d), cmd, shelfThickness);
             geometry2.Transform = Matrix4D.BuildTranslation(0, 0, (depth - shelfThickness));
             geometry2.CompileTransform();
@@ -995,6 +995,19 @@ namespace Priteza.Framework.Sanitary.IDM
             objects3D.Add(geometry2);
 
             return objects3D;
+        }
+
+        // Depth of the front and back top rails of an open-topped carcase.
+        private const double FrontRailWidth = 80;
+        private const double BackRailWidth = 80;
+
+        /// <summary>
+        /// A base cabinet standing under the worktop, with both side walls, is closed by top rails
+        /// instead of a full top.
+        /// </summary>
+        private bool HasTopRails(IDMObject idmObject, bool hasBothSides, double h)
+        {
+            return hasBothSides && idmObject.BaseType == IDMTypeKeys.BaseCabinet && h <= BaseCabinetWorktopMaxHeight;
         }
 
         #endregion Private Methods

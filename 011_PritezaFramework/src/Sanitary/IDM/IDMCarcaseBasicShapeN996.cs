@@ -389,6 +389,30 @@ namespace Priteza.Framework.Sanitary.IDM
             return base.BuildWorktop(idmWorktopObject);
         }
 
+        /// <summary>
+        /// Depth, width and height of the appliance: the shape parameters "t", "b" and "h", or, when
+        /// one of them is zero, the size that the order number gives for a microwave, an oven in a
+        /// carcase or an oven and microwave combination (all zero when none matches).
+        /// </summary>
+        private (double depth, double width, double height) GetDeviceSizes(IDMObject idmObject)
+        {
+            double width = GetShapeParameter(idmObject, "b", 0.0);
+            double depth = GetShapeParameter(idmObject, "t", 0.0);
+            double height = GetShapeParameter(idmObject, "h", 0.0);
+            if ((width == 0.0 || depth == 0.0 || height == 0.0) && !this.IsOven(idmObject))
+            {
+                (double, double, double) device = (0.0, 0.0, 0.0);
+                if (this.IsMicrowave(idmObject))
+                    device = CommonClasses.FrontDivisionsBuilder.GetMicrowaveSize(idmObject.OrderNumber);
+                else if (this.IsOvenInCarcase(idmObject))
+                    device = CommonClasses.FrontDivisionsBuilder.GetOvenSize(idmObject.OrderNumber);
+                else if (this.IsOvenAndMicrowaveCombination(idmObject))
+                    device = CommonClasses.FrontDivisionsBuilder.GetOvenMicrowaveCombinationSize(idmObject.OrderNumber);
+                (width, depth, height) = device;
+            }
+            return (depth, width, height);
+        }
+
         public override BoundingBox GetBoundingBoxOfLeftOrRightSide(
             IDMObject idmObject,
             Matrix4D transform,
@@ -398,7 +422,7 @@ namespace Priteza.Framework.Sanitary.IDM
             double width = device.Item2;
             double y = device.Item1;
             double shapeParameter = IDMCarcaseBasicShape.GetShapeParameter(idmObject, "h", -1.0);
-            double num = materialThickness;
+            double num = BoardThickness;
             Point2D point2D1 = new Point2D(0.0, 0.0);
             Point2D point2D2 = new Point2D(width, 0.0);
             Point2D point2D3 = new Point2D(width, y);

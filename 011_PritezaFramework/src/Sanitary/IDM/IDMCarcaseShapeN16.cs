@@ -49,7 +49,7 @@ namespace Priteza.Framework.Sanitary.IDM
 		public override Object3D Build(IDMObject idmObject)
 		{
 			double width = GetShapeParameter(idmObject, "b", -1.0);
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(idmObject);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(idmObject);
 			double thickness = thicknesses.CarcaseThickness;
 			double toothing = thicknesses.CarcaseToothing;
 			double height = GetShapeParameter(idmObject, "h", -1.0);
@@ -63,7 +63,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			// When goi holds for this object and height, only the solid outline from GetBaseShape
 			// is extruded; no panels, shelves or front divisions are built, and the transformable
 			// parts are reset to an empty list.
-			if (goi(idmObject, height))
+			if (IsIsland(idmObject, height))
 			{
 				GeneralPath baseShape = GetBaseShape(constructionId, width, thickness, cornerWidth, bevelWidth, cornerDepth, bevelDepth);
 				Object3D geometryByArea = GetGeometry(carcaseMaterialData, new Area(baseShape), height);
@@ -186,7 +186,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				generalPath = generalPath.CreateTransformedPath(AffineTransform.GetTranslateInstance(0.0, t2));
 			}
-			gnv(object3DGroup, t2, b, h);
+			AddVirtualBox(object3DGroup, t2, b, h);
 			return (Main: object3DGroup, ShapeGeneralPath: generalPath);
 		}
 
@@ -242,7 +242,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			// shape starts at the origin and runs along Y.
 			Point2D origin = (rightShape ? new Point2D(0.0, shelfPosition) : Point2D.Zero);
 			Vector2D direction = (rightShape ? Vector2D.OrtX : Vector2D.OrtY);
-			List<IDMFrontDivisionPart> frontDivisionParts = gpb(parentCabinet, frontDivisions, w, height, origin, direction, shelveThickness);
+			List<IDMFrontDivisionPart> frontDivisionParts = BuildFrontGeometry(parentCabinet, frontDivisions, height, w, origin, direction, shelveThickness);
 			IDMMaterialData carcaseMaterialData = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(parentCabinet);
 			// Shelves of this front appearance type get their texture turned a quarter turn. The
 			// material data is fetched fresh here, so the change stays local to these shelves.
@@ -260,11 +260,11 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				foreach (IDMFrontDivisionGeometryPart frontCellItem in item.GetFrontCellItems())
 				{
-					if (frontCellItem.FrontCell.FrontCellType == IDMFrontCellTypes.SHELF)
+					if (frontCellItem.FrontCell.FrontCellType == IDMFrontCellTypes.Shelves)
 					{
 						// Every shelf is built from the same inner outline at its cell position,
 						// with a fixed 16.0 passed as the last argument.
-						frontCellItem.ShelveGeometry = goo(frontCellItem.FrontCell.PARAMETER_1, frontCellItem.Height, innerShape, materialData, frontCellItem.CurrentCellPosition, 16.0);
+						frontCellItem.ShelveGeometry = BuildShelfGroup(frontCellItem.FrontCell.PARAMETER_1, frontCellItem.Height, innerShape, materialData, frontCellItem.CurrentCellPosition, 16.0);
 					}
 				}
 			}
@@ -348,7 +348,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			worktopObject.RebuildBasicProfile();
 			// Item2 is the parent carcase toothing; it is added to the worktop depth so the top
 			// also covers the toothing.
-			double toothing = gnu(((IDMObject)worktopObject).Parent).Item2;
+			double toothing = GetVisualPartSize(((IDMObject)worktopObject).Parent).Item2;
 			double depth = GetShapeParameter(worktopObject, "t") + toothing;
 			double width = GetShapeParameter(worktopObject, "b");
 			double bevelWidth = GetShapeParameter(worktopObject, "b1");
@@ -363,12 +363,12 @@ namespace Priteza.Framework.Sanitary.IDM
 			IDMObject leftCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
 			IDMWorktopObject leftWorktop = ((leftCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(leftCabinet));
 			IDMObject rightCabinet = idmWorktopObject?.Parent?.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
-			// Only the right neighbour's worktop lookup passes checkSink, so a sink on that side
-			// is found too.
-			IDMWorktopObject rightWorktop = ((rightCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(rightCabinet, checkSink: true));
+			// Only the right neighbour's lookup asks for its left-side worktop, the one that meets
+			// this worktop, so a sink on that side is found too.
+			IDMWorktopObject rightWorktop = ((rightCabinet == null) ? null : Priteza.Framework.DB.IDM.IDMDatabaseBuilder.GetWorktop(rightCabinet, left: true));
 			if (worktopObject.SinkObject != null)
 			{
-				gny(worktopObject.SinkObject, worktopObject, baseShape, null, worktopHeight, object3DGroup);
+				ExtrudeWorktopWithSink(worktopObject.SinkObject, worktopObject, baseShape, null, worktopHeight, object3DGroup);
 			}
 			else if (leftWorktop?.SinkObject != null || rightWorktop?.SinkObject != null)
 			{
@@ -379,7 +379,7 @@ namespace Priteza.Framework.Sanitary.IDM
 				// neighbour. Example: a left cabinet 600 wide moves the connector 600 along -X.
 				double offset = ((leftWorktop?.SinkObject != null) ? (-leftCabinet.Width) : width);
 				sinkConnector.Location += offset * Vector3D.OrtX;
-				gny(idmSinkObject, worktopObject, baseShape, sinkConnector, worktopHeight, object3DGroup);
+				ExtrudeWorktopWithSink(idmSinkObject, worktopObject, baseShape, sinkConnector, worktopHeight, object3DGroup);
 			}
 			else
 			{
@@ -399,7 +399,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
 		public override double GetCarcaseThicknessLeft(IDMObject idmObject)
 		{
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(idmObject);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(idmObject);
 			double thickness = thicknesses.CarcaseThickness;
 			double toothing = thicknesses.CarcaseToothing;
 			double bevelDepth = GetShapeParameter(idmObject, "t1");
@@ -411,7 +411,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
 		public override double GetCarcaseThicknessRight(IDMObject idmObject)
 		{
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(idmObject);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(idmObject);
 			double thickness = thicknesses.CarcaseThickness;
 			double toothing = thicknesses.CarcaseToothing;
 			double bevelDepth = GetShapeParameter(idmObject, "t1");
@@ -460,7 +460,7 @@ namespace Priteza.Framework.Sanitary.IDM
 		{
 			IDMPlinthObject plinth = idmObjectPlinthBlind as IDMPlinthObject;
 			double width = GetShapeParameter(plinth, "b");
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(((IDMObject)plinth).Parent);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(((IDMObject)plinth).Parent);
 			double depth = thicknesses.CarcaseThickness + thicknesses.CarcaseToothing;
 			double bevelWidth = GetShapeParameter(plinth, "b1");
 			double bevelDepth = GetShapeParameter(plinth, "t1");
@@ -587,7 +587,7 @@ namespace Priteza.Framework.Sanitary.IDM
 		{
 			bool rightShape = IsRightShape((((IDMObject)idmObject).Parent != null) ? ((IDMObject)idmObject).Parent.CONSTRUCTION_ID : ((IDMObject)idmObject).CONSTRUCTION_ID);
 			double width = GetShapeParameter(idmObject, "b");
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(((IDMObject)idmObject).Parent);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(((IDMObject)idmObject).Parent);
 			double depth = thicknesses.CarcaseThickness + thicknesses.CarcaseToothing;
 			double bevelWidth = GetShapeParameter(idmObject, "b1");
 			double bevelDepth = GetShapeParameter(idmObject, "t1");
@@ -681,7 +681,7 @@ namespace Priteza.Framework.Sanitary.IDM
 			{
 				return null;
 			}
-			return vFr2zZ(recessElement);
+			return BuildSliderRecessElement(recessElement);
 		}
 
 		public override List<IDMCeilingFiller.CeilingFillerSideTypes> GetSupportedCeilingFillerTypes(IDMObject idmObject)
@@ -708,14 +708,14 @@ namespace Priteza.Framework.Sanitary.IDM
 		{
 			IDMCeilingFiller ceilingFiller = idmObjectCeilingFiller as IDMCeilingFiller;
 			double width = GetShapeParameter(ceilingFiller, "b");
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(((IDMObject)ceilingFiller).Parent);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(((IDMObject)ceilingFiller).Parent);
 			double depth = thicknesses.CarcaseThickness + thicknesses.CarcaseToothing;
 			double bevelWidth = GetShapeParameter(ceilingFiller, "b1");
 			double bevelDepth = GetShapeParameter(ceilingFiller, "t1");
 			bool rightShape = IsRightShape((((IDMObject)ceilingFiller).Parent != null) ? ((IDMObject)ceilingFiller).Parent.CONSTRUCTION_ID : ((IDMObject)ceilingFiller).CONSTRUCTION_ID);
 			Object3DGroup object3DGroup = new Object3DGroup();
 			double t = BoardThickness;
-			double bodyHeight = tP600(idmObjectCeilingFiller);
+			double bodyHeight = GetCeilingFillerHeight(idmObjectCeilingFiller);
 			// A zero body height gives an empty group, and the filler's stored geometry is left as
 			// it was.
 			if (bodyHeight == 0.0)
@@ -816,7 +816,7 @@ namespace Priteza.Framework.Sanitary.IDM
 		{
 			bool rightShape = IsRightShape((((IDMObject)idmObject).Parent != null) ? ((IDMObject)idmObject).Parent.CONSTRUCTION_ID : ((IDMObject)idmObject).CONSTRUCTION_ID);
 			double width = GetShapeParameter(idmObject, "b");
-			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = gnu(((IDMObject)idmObject).Parent);
+			(double CarcaseThickness, double CarcaseToothing, double ToothingDepth) thicknesses = GetVisualPartSize(((IDMObject)idmObject).Parent);
 			double depth = thicknesses.CarcaseThickness + thicknesses.CarcaseToothing;
 			double bevelWidth = GetShapeParameter(idmObject, "b1");
 			double bevelDepth = GetShapeParameter(idmObject, "t1");

@@ -21,6 +21,21 @@ namespace Priteza.Framework.Sanitary.IDM
     /// </summary>
     public class IDMCarcaseShapeN18 : IDMCarcaseBasicShape
     {
+        // Width of the top rails (FRP) along the walls, and of the rail along the slanted front.
+        private const double FRP_SIZE = 80;
+        private const double CONSTRUTIONSIZE = 80;
+
+        private int handleId;
+
+        /// <summary>
+        /// A base cabinet standing under the worktop, with both side walls, is closed by top rails
+        /// instead of a full top.
+        /// </summary>
+        private bool IsWithFrp(IDMObject idmObject, bool hasBothSides, double h)
+        {
+            return hasBothSides && idmObject.BaseType == IDMTypeKeys.BaseCabinet && h <= BaseCabinetWorktopMaxHeight;
+        }
+
         /// <summary>
         /// Gets side thickness of the Element. (Virtual)
         /// </summary>
@@ -84,7 +99,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override double GetCarcaseThicknessLeft(IDMObject idmObject)
         {
 
-            var pL = GetBoardsSizes(idmObject);
+            var pL = GetVisualPartSize(idmObject);
             double b = GetShapeParameter(idmObject, ShapeParameter.b, -1);
             double b1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
             return b + pL.Item3 - b1;
@@ -95,7 +110,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         public override double GetCarcaseThicknessRight(IDMObject idmObject)
         {
-            var pR = GetBoardsSizes(idmObject);
+            var pR = GetVisualPartSize(idmObject);
             double t1 = GetShapeParameter(idmObject, ShapeParameter.t1, -1);
             return pR.Item1 + pR.Item2 - t1;
         }
@@ -108,7 +123,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override Object3D Build(IDMObject idmObject)
         {
             double b = GetShapeParameter(idmObject, ShapeParameter.b, -1);
-            (double Item1, double Item2, double Item3) t = GetBoardsSizes(idmObject);
+            (double Item1, double Item2, double Item3) t = GetVisualPartSize(idmObject);
             double t0 = t.Item1;
             double rightSideThick = t.Item2;
             double leftSideThick = t.Item3;
@@ -123,7 +138,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // Round carcases are extruded as one solid from the base profile. That solid takes
             // icebox variation material or worktop material when the base type calls for it, and
             // carcase material otherwise.
-            if (IsRoundCarcase(idmObject, h))
+            if (IsIsland(idmObject, h))
             {
                 if (idmObject.BaseType == IDMTypeKeys.ICEBOX)
                 {
@@ -351,7 +366,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 mainShape = (GeneralPath)mainShape.CreateTransformedPath(AffineTransform.GetTranslateInstance(isFrontRight ? 0 : thicksShift.X, thicksShift.Y));
             }
 
-            AddParametrizedAreaSides(carcaseObject, thicksShift, isFrontRight, b, t0, h, 0);
+            AddVirtualBox(carcaseObject, thicksShift, isFrontRight, b, t0, h, 0);
 
             return (carcaseObject, mainShape);
         }
@@ -432,13 +447,13 @@ namespace Priteza.Framework.Sanitary.IDM
                 idmObject, b + thicksShift.X, b1, t0 + thicksShift.Y, t1, EPSILON);
             // Widths are split proportionally over the length of the outer slanted segment,
             // starting at its P1 and running along its direction.
-            List<IDMFrontDivisionPart> divParts = GetFrontDivByProportionalCalculationMethod(
-                idmObject, frontDiv, bottomBoundsLines.Item1.Length, t, bottomBoundsLines.Item1.P1, bottomBoundsLines.Item1.GetNormalizedVector(), EPSILON);
+            List<IDMFrontDivisionPart> divParts = BuildFrontGeometry(
+                idmObject, frontDiv, t, bottomBoundsLines.Item1.Length, bottomBoundsLines.Item1.P1, bottomBoundsLines.Item1.GetNormalizedVector(), EPSILON);
             BuildFDHingesAndHandlesPosition(divParts, idmObject);
-            BuildFrontDivPosition(divParts, idmObject, EPSILON);
+            BuildHandlesGeometry(divParts, idmObject, EPSILON);
             // Hinges and handles come first, then positions, then widths. Later steps read the
             // values set by earlier ones.
-            CalculateFrontDivWidth(divParts);
+            ConnectDoorsWithoutHandles(divParts);
 
             // The profile is shrunk by EPSILON on each side, and b1 and t1 are grown to match, so
             // it lies inside the carcase walls. It is then moved by EPSILON plus the side shift,
@@ -449,12 +464,12 @@ namespace Priteza.Framework.Sanitary.IDM
                     EPSILON + (isFrontRight ? 0 : thicksShift.X),
                     EPSILON + thicksShift.Y)).CreateTransformedShape(baseShape);
 
-            AddHandlesAndDividers(
+            BuildFrontShelves(
                 divParts,
                 idmObject,
                 idmMaterialData, EPSILON, baseShapeR, rectangle);
 
-            var objDivsParts = CreateClosedPerimeterWithRotatoiGroups(divParts, idmObject, carcassObject, default(Vector2D), Math.PI / 2);
+            var objDivsParts = applyDoor(divParts, idmObject, carcassObject, default(Vector2D), Math.PI / 2);
             return objDivsParts;
         }
 
@@ -493,7 +508,7 @@ namespace Priteza.Framework.Sanitary.IDM
             idmWorktopObject2.RebuildBasicProfile();
 
             double w = GetShapeParameter(idmWorktopObject2, "b", -1);
-            var carcaseInfo = GetBoardsSizes(idmWorktopObject2.Parent);
+            var carcaseInfo = GetVisualPartSize(idmWorktopObject2.Parent);
             // The worktop width and depth include the parent's extra board sizes. With Item3 = 0
             // and Item2 = 0 they equal the plain b and t.
             w += carcaseInfo.Item3;
@@ -523,7 +538,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var worktopRight = right == null ? null : IDMDatabaseBuilder.GetWorktop(right, true);
             if (idmWorktopObject2.SinkObject != null)
             {
-                ApplySinkObject(false, idmWorktopObject2, idmWorktopObject2.SinkObject, null, geometry, worktopDetailGroup, height);
+                BuildWorktopWithSink(false, idmWorktopObject2, idmWorktopObject2.SinkObject, null, geometry, worktopDetailGroup, height);
             }
             else if (worktopLeft?.SinkObject != null)
             {
@@ -535,7 +550,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 connector.RotationZ = -90;
                 double x = left.Width - connector.Location.X + d;
                 connector.Location = new Point3D(connector.Location.Y, x, connector.Location.Z);
-                ApplySinkObject(false, idmWorktopObject2, sinkObject, connector, geometry, worktopDetailGroup, height);
+                BuildWorktopWithSink(false, idmWorktopObject2, sinkObject, connector, geometry, worktopDetailGroup, height);
             }
             else if (worktopRight?.SinkObject != null)
             {
@@ -544,7 +559,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // A sink taken from the right neighbour keeps its orientation and is only moved
                 // along X by the parent's width.
                 connector.Location += idmWorktopObject2.Parent.Width * Vector3D.OrtX;
-                ApplySinkObject(false, idmWorktopObject2, sinkObject, connector, geometry, worktopDetailGroup, height);
+                BuildWorktopWithSink(false, idmWorktopObject2, sinkObject, connector, geometry, worktopDetailGroup, height);
             }
             else
             {
@@ -577,7 +592,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// </summary>
         public override BoundingBox GetBoundingBoxOfLeftOrRightSide(IDMObject idmObject, Matrix4D transform, bool right)
         {
-            var pBlcR = GetBoardsSizes(idmObject);
+            var pBlcR = GetVisualPartSize(idmObject);
 
             double b = GetShapeParameter(idmObject, ShapeParameter.b, -1) + pBlcR.Item3;
             double t = pBlcR.Item1 + pBlcR.Item2;
@@ -644,7 +659,7 @@ namespace Priteza.Framework.Sanitary.IDM
             IDMPlinthObject idmObject = idmObjectPlinth as IDMPlinthObject;
 
             double b = GetShapeParameter(idmObject, ShapeParameter.b, -1);
-            var boardsSizes = GetBoardsSizes(idmObject.Parent);
+            var boardsSizes = GetVisualPartSize(idmObject.Parent);
             double t = boardsSizes.Item1 + boardsSizes.Item2;
             b += boardsSizes.Item3;
             double b1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
@@ -741,7 +756,7 @@ namespace Priteza.Framework.Sanitary.IDM
             bool isRight = IsRightShape(idmObject.Parent != null ? idmObject.Parent.CONSTRUCTION_ID : idmObject.CONSTRUCTION_ID);
 
             double b = GetShapeParameter(idmObject, ShapeParameter.b, -1);
-            var boardsSizes = GetBoardsSizes(idmObject.Parent);
+            var boardsSizes = GetVisualPartSize(idmObject.Parent);
             double t = boardsSizes.Item1 + boardsSizes.Item2;
             b += boardsSizes.Item3;
             double b1 = GetShapeParameter(idmObject, ShapeParameter.b1, -1);
@@ -833,7 +848,7 @@ namespace Priteza.Framework.Sanitary.IDM
         public override AbstractConnector GetSinkConnector(IDMSinkObject idmSinkObject, IDMObject idmWorktop = null)
         {
             double b = GetShapeParameter(idmSinkObject.Parent, ShapeParameter.b, -1);
-            var pBlcR = GetBoardsSizes(idmSinkObject.Parent);
+            var pBlcR = GetVisualPartSize(idmSinkObject.Parent);
             double leftSide = pBlcR.Item1;
             double rightSide = pBlcR.Item2;
             double middle = pBlcR.Item3;
@@ -885,7 +900,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // carcase.
             IDMObject parent = GetWorktop(((IDMObject)idmObject).Parent, IDMWorktopObject.WorktopTypes.AMG) ?? ((IDMObject)idmObject).Parent;
             double b = GetShapeParameter(parent, ShapeParameter.b, -1);
-            var pBlcR = GetBoardsSizes(parent);
+            var pBlcR = GetVisualPartSize(parent);
             double r1 = pBlcR.Item1;
             double r2 = pBlcR.Item2;
             double th = pBlcR.Item3;
@@ -919,7 +934,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // A zero or negative length gives an empty group, not a strip.
             if (length > 0)
             {
-                recessGroup = CreateRecess(idmObject, length, width);
+                recessGroup = BuildRecessElement(idmObject, length, width);
             }
 
             ((IDMObject)idmObject).SetGeometry(recessGroup);
@@ -953,19 +968,19 @@ namespace Priteza.Framework.Sanitary.IDM
             else if (isRight && idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.RightBackRecess)
             {
                 double xBasic = GetShapeParameter(((IDMObject)idmObject).Parent, ShapeParameter.b, -1);
-                var boardsSizes = GetBoardsSizes(((IDMObject)idmObject).Parent);
+                var boardsSizes = GetVisualPartSize(((IDMObject)idmObject).Parent);
                 cn.Location = new Point3D(xBasic + boardsSizes.Item3, twMm + te, 0);
                 cn.RotationZ = 90;
             }
             else if (!isRight && idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.LeftBackRecess)
             {
-                var boardsSizes = GetBoardsSizes(((IDMObject)idmObject).Parent);
+                var boardsSizes = GetVisualPartSize(((IDMObject)idmObject).Parent);
                 cn.Location = new Point3D(ttMm, twMm + t + boardsSizes.Item2, 0);
                 cn.RotationZ = -90;
             }
             else if (idmObject.LocationType == IDMRecessElementObject.RecessElementTypes.BackBackRecess)
             {
-                var boardsSizes = GetBoardsSizes(((IDMObject)idmObject).Parent);
+                var boardsSizes = GetVisualPartSize(((IDMObject)idmObject).Parent);
                 double x = GetShapeParameter(((IDMObject)idmObject).Parent, ShapeParameter.b, -1);
 
                 var start = isRight ? new Point2D(x + boardsSizes.Item3 - be, 0) : new Point2D(0, te);
@@ -1013,7 +1028,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             if (worktopObject != null)
             {
-                var roomWorktop = GetRoomForWorktopObject(worktopObject);
+                var roomWorktop = GetRoomObject(worktopObject);
 
                 if (roomWorktop != null)
                 {
@@ -1092,10 +1107,10 @@ namespace Priteza.Framework.Sanitary.IDM
             var b = GetShapeParameter(idmObject.Parent, ShapeParameter.b, -1);
             var b1 = GetShapeParameter(idmObject.Parent, ShapeParameter.b1, -1);
             var t1 = GetShapeParameter(idmObject.Parent, ShapeParameter.t1, -1);
-            var boardsSizes = GetBoardsSizes(idmObject.Parent);
+            var boardsSizes = GetVisualPartSize(idmObject.Parent);
             Object3DGroup ceilingFillerObjects = new Object3DGroup();
             double thick = BoardThickness;
-            double height = GetCountertopFillerHeight(idmObjectCeilingFiller);
+            double height = GetCeilingFillerHeight(idmObjectCeilingFiller);
             // A filler height of zero gives an empty group, and it is not stored as geometry.
             if (height == 0)
             {
@@ -1134,7 +1149,7 @@ namespace Priteza.Framework.Sanitary.IDM
             var b = GetShapeParameter(idmObject.Parent, ShapeParameter.b, -1);
             var b1 = GetShapeParameter(idmObject.Parent, ShapeParameter.b1, -1);
             var t1 = GetShapeParameter(idmObject.Parent, ShapeParameter.t1, -1);
-            var boardsSizes = GetBoardsSizes(idmObject.Parent);
+            var boardsSizes = GetVisualPartSize(idmObject.Parent);
             DefaultConnector connector = new DefaultConnector();
             if (idmObject.LocationType == IDMCeilingFiller.CeilingFillerSideTypes.CabinetFrontWall)
             {

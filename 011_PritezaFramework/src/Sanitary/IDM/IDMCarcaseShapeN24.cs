@@ -96,7 +96,7 @@ namespace Priteza.Framework.Sanitary.IDM
             Object3D result = null;
             // Blind cabinets get a single solid prism of the outline and no movable parts, and the
             // method returns before the front divisions are built.
-            if (IsBlind(idmObject, h))
+            if (IsIsland(idmObject, h))
             {
                 var path = GetFramePath(isRight, frame);
                 var rectPrizm = GetGeometry(material, new Area(path), h);
@@ -143,15 +143,15 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
                 else
                 {
-                    var frontDivisionParts = GetInterialPart(idmObject, dividers, depth, h, Point2D.Zero, Vector2D.OrtX, thickness);
+                    var frontDivisionParts = BuildFrontGeometry(idmObject, dividers, h, depth, Point2D.Zero, Vector2D.OrtX, thickness);
                     var frontSolidMaterial = IDMMaterialBuilder.Instance.GetCarcaseMaterialData(idmObject);
                     // Front divisions take the carcase texture turned by 90 degrees; a fresh
                     // material is fetched so the frame material is left untouched.
                     frontSolidMaterial.TextureAllignment += Math.PI / 2;
-                    GetFrontDivisionContour(frontDivisionParts, idmObject, frontSolidMaterial, thickness, outputFrameResult.Item2, outputFrameResult.Item2);
+                    BuildFrontShelves(frontDivisionParts, idmObject, frontSolidMaterial, thickness, outputFrameResult.Item2, outputFrameResult.Item2);
                     // The division parts replace the list outright, so nothing added to it before
                     // survives.
-                    transformableParts = DividePartsByAxisX(frontDivisionParts, idmObject, carcaseObject3D, default, Math.PI / 2);
+                    transformableParts = applyDoor(frontDivisionParts, idmObject, carcaseObject3D, default, Math.PI / 2);
                 }
             }
 
@@ -833,7 +833,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // Passes the cabinet width to the parent so the worktop's offset follows the actual
             // cabinet.
-            if (idmWorktopObject.Parent != null) SetParentWidthOffset(idmWorktopObject.Parent, wt, parameters.b);
+            if (idmWorktopObject.Parent != null) SetWorktopOffset(idmWorktopObject.Parent, wt, parameters.b);
             group.Children.Add(GetGeometry(wt, new Area(workNtop), h));
             idmWorktopObject.SetGeometry(group);
             return group;

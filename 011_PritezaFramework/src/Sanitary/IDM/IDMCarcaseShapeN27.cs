@@ -104,14 +104,14 @@ namespace Priteza.Framework.Sanitary.IDM
             // The helper is a 1-thick outline over the width outside the bs3 leg. It is part of
             // both the mounting-only and the full result.
             GeneralPath borderHelper = BuildOutSide(constructionId, width, bs3, helperThickness);
-            Object3D helper = BuildClink(IDMMaterialBuilder.Instance.GetHelperMaterialData(), borderHelper, helperThickness);
+            Object3D helper = BuildPathGeometry(IDMMaterialBuilder.Instance.GetHelperMaterialData(), borderHelper, helperThickness);
 
             // Mounting only: a solid bs3 × s1 block of full height plus the helper. No fronts or
             // handles are built, and the transformable parts are set to an empty list.
-            if (NeedBuildAllMounting(idmObject, height))
+            if (IsIsland(idmObject, height))
             {
                 GeneralPath borderMount = BuildMountGeneralPath(constructionId, width, bs3, s1);
-                Object3D mount = BuildClink(material, borderMount, height);
+                Object3D mount = BuildPathGeometry(material, borderMount, height);
 
                 Object3DGroup resultMount = new Object3DGroup();
                 resultMount.Children.Add(mount);
@@ -203,8 +203,8 @@ namespace Priteza.Framework.Sanitary.IDM
             // opposite side is always a full-height board.
             if (rightShape)
             {
-                var (front, yStratch) = GetMaximalNeedableYToCutFrontDivisionCell(frontDivisions, height);
-                Object3D oneClink = GetVerticalFrontDivisionStretcher(new Point3D(0,0,0), carcaseThickness, s1, height, material, front, yStratch);
+                var (front, yStratch) = gof(frontDivisions, height);
+                Object3D oneClink = BuildFront(new Point3D(0,0,0), carcaseThickness, s1, height, material, front, yStratch);
                 if(oneClink != null)
                 {
                     result.Children.Add(oneClink);
@@ -220,8 +220,8 @@ namespace Priteza.Framework.Sanitary.IDM
             Segment2D twoSegmentOut = new Segment2D(new Point2D(lowerRight.X - carcaseThickness, lowerRight.Y), new Point2D(upperRight.X - carcaseThickness, upperRight.Y));
             if (!rightShape)
             {
-                var (front, yStratch) = GetMaximalNeedableYToCutFrontDivisionCell(frontDivisions, height);
-                Object3D twoClink = GetVerticalFrontDivisionStretcher(new Point3D(width - carcaseThickness, 0, 0), carcaseThickness, s1, height, material, front, yStratch);
+                var (front, yStratch) = gof(frontDivisions, height);
+                Object3D twoClink = BuildFront(new Point3D(width - carcaseThickness, 0, 0), carcaseThickness, s1, height, material, front, yStratch);
                 if (twoClink != null)
                 {
                     result.Children.Add(twoClink);
@@ -242,7 +242,7 @@ namespace Priteza.Framework.Sanitary.IDM
             bottom.LineTo(twoSegmentOut.P2);
             bottom.LineTo(oneSegmentOut.P1);
             bottom.ClosePath();
-            Object3D bottomPanel = BuildClink(material, bottom, BoardThickness);
+            Object3D bottomPanel = BuildPathGeometry(material, bottom, BoardThickness);
             result.Children.Add(bottomPanel);
             //
             IDMMaterialData mtr = IDMMaterialBuilder.Instance.GetInnerMaterialData();
@@ -271,14 +271,14 @@ namespace Priteza.Framework.Sanitary.IDM
             }
             else
             {
-                Object3D offset = BuildClink(material, bottom, BoardThickness);
+                Object3D offset = BuildPathGeometry(material, bottom, BoardThickness);
                 offset.Transform = Matrix4D.BuildTranslation(0, 0, height - BoardThickness);
                 offset.CompileTransform();
                 result.Children.Add(offset);
             }
 
             // BuildVas gets the x start of the bs3 leg, the same origin as the bottom rectangle.
-            BuildVas(result, thicknessUnderMount, bs3, height, rightShape ? 0 : width - bs3);
+            AddVirtualBox(result, thicknessUnderMount, bs3, height, rightShape ? 0 : width - bs3);
 
             return result;
         }
@@ -305,7 +305,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             Object3DGroup result = new Object3DGroup();
             Vector2D thicknessVector = carcaseThickness * Vector2D.OrtY;
-            var (front, yStratch) = GetMaximalNeedableYToCutFrontDivisionCell(frontDivisions, height);
+            var (front, yStratch) = gof(frontDivisions, height);
             // The last entry decides whether the front and side boards are shortened. They are
             // when its Item1 + Item2 comes within 5 of the carcase height. For example, height 800
             // and Item2 150 cut once Item1 exceeds 645. Count is checked first, so an empty list
@@ -324,7 +324,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     Segment2D frontSegmentOut = new Segment2D(frontSegment.P1 + thicknessVector, frontSegment.P2 + thicknessVector);
                     Object3D frontPanel = GetGeometryByParallelLines(frontSegment, frontSegmentOut, material, height - cutHeight);
                     result.Children.Add(frontPanel);
-                    Object3D stretcher = GetVerticalFrontDivisionStretcher(new Point3D(bs3, innerDepth, 0), carcaseThickness, bs1 - (width - bs3), height, material, front, -Vector3D.OrtX, yStratch);
+                    Object3D stretcher = BuildFront(new Point3D(bs3, innerDepth, 0), carcaseThickness, bs1 - (width - bs3), height, material, front, -Vector3D.OrtX, yStratch);
                     result.Children.Add(stretcher);
                 }
                 else
@@ -351,7 +351,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 // from bs1 to width − bs2.
                 if (cutByFront)
                 {
-                    Object3D stretcher = GetVerticalFrontDivisionStretcher(new Point3D(width - bs3, innerDepth + carcaseThickness, 0), carcaseThickness, bs1 - (width - bs3), height, material, front, Vector3D.OrtX, yStratch);
+                    Object3D stretcher = BuildFront(new Point3D(width - bs3, innerDepth + carcaseThickness, 0), carcaseThickness, bs1 - (width - bs3), height, material, front, Vector3D.OrtX, yStratch);
                     result.Children.Add(stretcher);
                     Segment2D frontSegment = new Segment2D(new Point2D(bs1, innerDepth), new Point2D(width - bs2, innerDepth));
                     Segment2D frontSegmentOut = new Segment2D(frontSegment.P1 + thicknessVector, frontSegment.P2 + thicknessVector);
@@ -389,7 +389,7 @@ namespace Priteza.Framework.Sanitary.IDM
             {
                 panelSegment = new Segment2D(new Point2D(offset, depth), new Point2D(length - offset, depth));
                 panelSegmentOut = new Segment2D(panelSegment.P1 + thicknessVector, panelSegment.P2 + thicknessVector);
-                Object3D panel = IDMFrontPanelFactory.Instance.BuildFrontPanel(idmObject, cellType, panelSegment, panelSegmentOut, height, material, 70);
+                Object3D panel = aj.dv.BuildFrontPanel(idmObject, cellType, panelSegment, panelSegmentOut, height, material, 70);
                 panel.Transform = Matrix4D.BuildTranslation(0, 0, elevation);
                 panel.CompileTransform();
                 return (panel, panelSegmentOut);
@@ -397,7 +397,7 @@ namespace Priteza.Framework.Sanitary.IDM
             Point2D end = new Point2D(width - offset, depth);
             Segment2D leftSegment = new Segment2D(new Point2D(width - length + offset, depth), end);
             Segment2D leftSegmentOut = new Segment2D(leftSegment.P1 + thicknessVector, leftSegment.P2 + thicknessVector);
-            Object3D leftPanel = IDMFrontPanelFactory.Instance.BuildFrontPanel(idmObject, cellType, leftSegment, leftSegmentOut, height, material, 70);
+            Object3D leftPanel = aj.dv.BuildFrontPanel(idmObject, cellType, leftSegment, leftSegmentOut, height, material, 70);
             leftPanel.Transform = Matrix4D.BuildTranslation(0, 0, elevation);
             leftPanel.CompileTransform();
             return (leftPanel, leftSegmentOut);
@@ -431,9 +431,9 @@ namespace Priteza.Framework.Sanitary.IDM
             // Parts are laid along +x on the front line y = s1 + under-mounting, starting at 0
             // right-handed or width − bs2 left-handed.
             Point2D originPoint = new Point2D(rightShape ? 0.0 : width - bs2, s1 + thicknessUnderMount);
-            List<IDMFrontDivisionPart> frontDivisionPartList = GetListOfFrontPart(idmObject, frontDivisions, bs2, height, originPoint, Vector2D.OrtX, carcaseThickness);
+            List<IDMFrontDivisionPart> frontDivisionPartList = BuildFrontGeometry(idmObject, frontDivisions, height, bs2, originPoint, Vector2D.OrtX, carcaseThickness);
             BuildFDHingesAndHandlesPosition(frontDivisionPartList, idmObject);
-            BuildCornerIntersectionPoints(frontDivisionPartList, idmObject, carcaseThickness);
+            BuildHandlesGeometry(frontDivisionPartList, idmObject, carcaseThickness);
             // Sorting must come before ApplyHorizontalHandles, which takes the last part as the
             // one with the largest cells. The hinge, handle and corner steps above it work on the
             // unsorted list.
@@ -444,11 +444,11 @@ namespace Priteza.Framework.Sanitary.IDM
             Rectangle2D frontSideGeometry1Canvas = GetFrontRectangle(rightShape, width, bs3, s1, thicknessUnderMount, carcaseThickness);
             Rectangle2D frontSideGeometry2Canvas = new Rectangle2D(frontSideGeometry1Canvas.X, frontSideGeometry1Canvas.Y, frontSideGeometry1Canvas.Width, frontSideGeometry1Canvas.Height - carcaseThickness);
 
-            GetFrontDivisionPart0Geometry(frontDivisionPartList, idmObject, material, carcaseThickness, frontSideGeometry2Canvas, frontSideGeometry1Canvas);
+            BuildFrontShelves(frontDivisionPartList, idmObject, material, carcaseThickness, frontSideGeometry2Canvas, frontSideGeometry1Canvas);
 
             // Handle recesses use the same outer and inner depths as BuildFrontGeometry.
             ApplyHorizontalHandles(frontDivisionPartList, rightShape, width, bs1, thickness + thicknessUnderMount, s1 + thicknessUnderMount);
-            return CreatePartAndPartWithHandlesList(frontDivisionPartList, idmObject, result, default(Vector2D), Math.PI / 2);
+            return applyDoor(frontDivisionPartList, idmObject, result, default(Vector2D), Math.PI / 2);
         }
 
         protected void ApplyHorizontalHandles(List<IDMFrontDivisionPart> frontDivisionPartsMain, bool rightShape, double width, double bs1, double outerDepth, double innerDepth)
@@ -462,7 +462,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 IList<IDMFrontDivisionGeometryPart> front = frontDivisionPart.GetFrontCellItems();
                 for (int f = 0; f < front.Count; f++)
                 {
-                    if (IsOpenFlatHandleFrontType(front[f].FrontCell.FRONT_TYPE))
+                    if (AcceptedInsideCellWidths(front[f].FrontCell.FRONT_TYPE))
                     {
                         // Cells of the last, largest part get the full-size recess; all others get
                         // the smaller one.
@@ -482,17 +482,17 @@ namespace Priteza.Framework.Sanitary.IDM
         private Object3D GetOpenFlatHandleOutsideGeometry(int frontType, bool rectInHightestFrontDivision, bool rightShape, double height, double width, double bs1, double outerDepth, double innerDepth, double cellPosition)
         {
             (GeneralPath handlePath, double recessX, double recessY, double recessDepth) = ((GeneralPath)null, 0, 0, 0);
-            if (!IsOpenFlatHandleFrontType(frontType))
+            if (!AcceptedInsideCellWidths(frontType))
             {
                 return null;
             }
             if (rectInHightestFrontDivision)
             {
-                (handlePath, recessX, recessY, recessDepth) = GetROpenFlatHandleGeneralPatch(height);
+                (handlePath, recessX, recessY, recessDepth) = RibbedHandleTopEdge(height);
             }
             else
             {
-                (handlePath, recessX, recessY, recessDepth) = GetSmalleOpenFlatHandleGeneralPatch(height);
+                (handlePath, recessX, recessY, recessDepth) = RibbedHandleBottomEdge(height);
             }
             // No path from the lookup means no handle for this cell height.
             if (handlePath == null)
@@ -521,17 +521,17 @@ namespace Priteza.Framework.Sanitary.IDM
 
             // Both planes are placed recessY below the cell position.
             Plane planeBack = new Plane(new Point3D(pointInBack, cellPosition - recessY), backNormal, Vector3D.OrtZ, false);
-            Object3D handleBack = BuildOpenFlatHandle(planeBack, backLength, handlePath);
+            Object3D handleBack = CreateExtrudedPath(planeBack, backLength, handlePath);
             Object3DGroup result = new Object3DGroup() { Children = { handleBack } };
             Plane planeInner = new Plane(new Point3D(pointInnner, cellPosition - recessY), innerNormal, Vector3D.OrtZ, false);
-            Object3D handleInner = BuildOpenFlatHandle(planeInner, innerLength, handlePath);
+            Object3D handleInner = CreateExtrudedPath(planeInner, innerLength, handlePath);
             result.Children.Add(handleInner);
             return result;
         }
 
         private void BuildInsideCarcaseHandleSchedule(List<IDMFrontDivisionPart> frontDivisionParts, double carcaseThickness, double s1, bool hasRadiusSockets)
         {
-            BuildFlatAndVerticalPairHandleInsideCarcasSchedule(frontDivisionParts, carcaseThickness, s1, hasRadiusSockets);
+            AssignCarcase(frontDivisionParts, carcaseThickness, s1, hasRadiusSockets);
         }
 
         public override List<IDMWorktopObject.WorktopTypes> GetSupportedWorktopTypes(IDMObject idmObject)
@@ -661,7 +661,7 @@ namespace Priteza.Framework.Sanitary.IDM
             }
 
             IDMMaterialData material = IDMMaterialBuilder.Instance.GetWorktopMaterialData(worktop);
-            double originTextureOffset = SetWorktopOffset(worktop, material, rightShape);
+            double originTextureOffset = GetWorktopOffset(worktop, material, rightShape);
             IDMObject hangingCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WallCabinet, true);
             var worktopHanging = hangingCabinet == null ? null : IDMDatabaseBuilder.GetWorktop(hangingCabinet, false);
             IDMObject connectingWallCabinet = worktop?.Parent?.GetConnectedCabinet(IDMTypeKeys.WallCabinet, false);
@@ -669,7 +669,7 @@ namespace Priteza.Framework.Sanitary.IDM
             //
             if (worktop.SinkObject != null) //if has sink
             {
-                CreateSinkOpening(rightShape, worktop, worktop.SinkObject, null, bottom, worktopGeometry, worktopHeight);
+                BuildWorktopWithSink(rightShape, worktop, worktop.SinkObject, null, bottom, worktopGeometry, worktopHeight);
             }
             else if (worktopHanging?.SinkObject != null) //if hanging has sink
             {
@@ -690,7 +690,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     var locationX = hangingCabinet.Width - hangingSinkConnector.Location.X + thickness1;
                     hangingSinkConnector.Location = new Point3D(hangingSinkConnector.Location.Y, locationX, hangingSinkConnector.Location.Z);
                 }
-                CreateSinkOpening(rightShape, worktop, topSink, hangingSinkConnector, bottom, worktopGeometry, worktopHeight);
+                BuildWorktopWithSink(rightShape, worktop, topSink, hangingSinkConnector, bottom, worktopGeometry, worktopHeight);
             }
             else if (worktopToHanging?.SinkObject != null) //if behind worktop has sink
             {
@@ -710,7 +710,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     var locationY = thickness1 + behindSinkConnector.Location.X;
                     behindSinkConnector.Location = new Point3D(locationX, locationY, behindSinkConnector.Location.Z);
                 }
-                CreateSinkOpening(rightShape, worktop, topSink, behindSinkConnector, bottom, worktopGeometry, worktopHeight);
+                BuildWorktopWithSink(rightShape, worktop, topSink, behindSinkConnector, bottom, worktopGeometry, worktopHeight);
             } //if bottom != null
             else if (bottom != null)
             {
@@ -730,7 +730,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             IDMWorktopConnectionTypes worktopConnectionType = idmWorktopObjectParent.WorktopConnectionType;
             bool rightShape = IsRightShape(idmWorktopObjectParent.CONSTRUCTION_ID);
-            SetWorktopOffset(idmWorktopObject, material, rightShape);
+            GetWorktopOffset(idmWorktopObject, material, rightShape);
         }
 
         private GeneralPath BuildWorktopGeneralPath(IDMWorktopObject.WorktopTypes worktopType, IDMWorktopObject worktop, IDMWorktopConnectionTypes worktopConnectionType, bool rightShape, double width, double bs1, double thickness, double bs3part)
@@ -765,7 +765,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     Vector2D shift = rightShape ? new Vector2D(new Point2D(width, 0), p1) : new Vector2D(p1.X, p1.Y);
                     thickness = GetShapeParameter(worktop, ShapeParameter.t, -1);
                     width = GetShapeParameter(worktop, ShapeParameter.b, -1);
-                    Vector2D calculated = IDMCarcaseShapeN20.GetUntouchedVectorBetweenLinesOverPoint(worktop, rightShape, p1, width, bs1, thickness, bs3part);
+                    Vector2D calculated = GetUntouchedVectorBetweenLinesOverPoint(worktop, rightShape, p1, width, bs1, thickness, bs3part);
                     if (!calculated.IsNaN())
                     {
                         shift = calculated;
@@ -1524,7 +1524,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // Any other pairing or a non-positive length leaves an empty group.
             if (height > 0)
             {
-                geomRecess = BuildRecess(idmRecess, height, thickness);
+                geomRecess = BuildRecessElement(idmRecess, height, thickness);
             }
             ((IDMObject)idmRecess).SetGeometry(geomRecess);
             return geomRecess;
@@ -1621,18 +1621,65 @@ namespace Priteza.Framework.Sanitary.IDM
             double underMountingThickness = 0;
             // The under-mounting depth t_v counts only when HasUnderMounting holds. Otherwise it
             // is zero, and every "+ under-mounting" offset elsewhere adds nothing.
-            if (HasUnderMounting(idmObject))
+            if (IsBaseOrWallCabinet(idmObject))
             {
                 underMountingThickness = GetShapeParameter(idmObject, ShapeParameter.t_v, -1);
             }
             return (thickness, width, mountingThickness, underMountingThickness);
         }
 
+        // Depths of the two inner top strips of an open-topped carcase: the one against the back
+        // board and the one 25 behind the front.
+        private const double LowerOffsetShelfDepth = 80;
+        private const double LowerOffsetDepth = 80;
+
+        /// <summary>
+        /// A base cabinet standing under the worktop, with both side walls, is closed by two top
+        /// strips instead of a full top.
+        /// </summary>
+        private bool NeedBuildLowerOffset(IDMObject idmObject, bool hasBothSides, double height)
+        {
+            return hasBothSides && idmObject.BaseType == IDMTypeKeys.BaseCabinet && height <= BaseCabinetWorktopMaxHeight;
+        }
+
+        /// <summary>
+        /// Orders the parts by the height of their tallest cell, keeping the order of equal ones,
+        /// so the part with the largest cells comes last.
+        /// </summary>
+        private void SortFrontDivisionParts(List<IDMFrontDivisionPart> frontDivisionParts)
+        {
+            List<IDMFrontDivisionPart> sorted = frontDivisionParts.OrderBy(part => part.GetFrontCellItems().Select(item => item.Height).DefaultIfEmpty(0).Max()).ToList();
+            frontDivisionParts.Clear();
+            frontDivisionParts.AddRange(sorted);
+        }
+
+        /// <summary>
+        /// The untouched inner corner p1 (carcase frame) seen from a modified worktop: p1 is moved
+        /// into the worktop's own frame by its stored location and turn (as GetWorktopConnector
+        /// places it: To 0°, Left −90°, Right 90°), and the vector to it is taken from the
+        /// worktop's far end (width, 0) right-handed or from its origin left-handed.
+        /// </summary>
+        private static Vector2D GetUntouchedVectorBetweenLinesOverPoint(IDMWorktopObject worktop, bool rightShape, Point2D p1, double width, double bs1, double thickness, double bs3part)
+        {
+            double rotation = 0;
+            if (worktop.WorktopType == IDMWorktopObject.WorktopTypes.SideLeft)
+            {
+                rotation = -Math.PI / 2;
+            }
+            else if (worktop.WorktopType == IDMWorktopObject.WorktopTypes.SideRight)
+            {
+                rotation = Math.PI / 2;
+            }
+            Point2D location = worktop.Location.ToPointXY();
+            Vector2D local = new Vector2D(location, p1).Rotate(-rotation);
+            return rightShape ? local - width * Vector2D.OrtX : local;
+        }
+
         #endregion
 
         public override bool ConnectedToSurface(AbstractConnector connector, IDMObject idmObject, IDMCabinetSideTypes cabinetSideType)
         {
-            return ConnectedToSurfaceForInnerAndOuterCorners(connector, idmObject, cabinetSideType);
+            return ConnectedToObjectSurface(connector, idmObject, cabinetSideType);
         }
 
         public override List<IDMCeilingFiller.CeilingFillerSideTypes> GetSupportedCeilingFillerTypes(IDMObject idmObject)

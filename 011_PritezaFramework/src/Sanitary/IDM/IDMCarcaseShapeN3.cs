@@ -169,5 +169,45 @@ namespace Priteza.Framework.Sanitary.IDM
 
       return new GeneralPath[] { lines.ToGeneralPath(true), generalPath1 };
     }
+
+    /// <summary>
+    /// Circle helpers for the curved front.
+    /// </summary>
+    private static class MathHelper
+    {
+      /// <summary>
+      /// Centre and radius of the circle through three points. For points on one line there is no
+      /// circle: the midpoint of the first and last point comes back with radius 0.
+      /// </summary>
+      public static (Point2D center, double radius) FindCircle(double x1, double y1, double x2, double y2, double x3, double y3)
+      {
+        double d = 2.0 * (x1 * (y2 - y3) + x2 * (y3 - y1) + x3 * (y1 - y2));
+        if (Math.Abs(d) < 1e-9)
+        {
+          return (new Point2D((x1 + x3) / 2.0, (y1 + y3) / 2.0), 0.0);
+        }
+        double s1 = x1 * x1 + y1 * y1;
+        double s2 = x2 * x2 + y2 * y2;
+        double s3 = x3 * x3 + y3 * y3;
+        Point2D center = new Point2D((s1 * (y2 - y3) + s2 * (y3 - y1) + s3 * (y1 - y2)) / d,
+                                     (s1 * (x3 - x2) + s2 * (x1 - x3) + s3 * (x2 - x1)) / d);
+        return (center, center.Distance(new Point2D(x1, y1)));
+      }
+
+      /// <summary>
+      /// The point halfway along the shorter arc from p1 to p2 around center (at the distance of
+      /// p1). When the centre lies on the chord, the chord midpoint is returned.
+      /// </summary>
+      public static Point2D PointOnArc(Point2D center, Point2D p1, Point2D p2)
+      {
+        Vector2D n = (p1 - center) + (p2 - center);
+        if (n.IsZero())
+        {
+          return new Point2D((p1.X + p2.X) / 2.0, (p1.Y + p2.Y) / 2.0);
+        }
+        n.Normalize();
+        return center + n * center.Distance(p1);
+      }
+    }
   }
 }

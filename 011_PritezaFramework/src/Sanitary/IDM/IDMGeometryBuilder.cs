@@ -37,7 +37,8 @@ namespace Priteza.Framework.Sanitary.IDM
             supportedShapes.Add(3, new IDMCarcaseShapeN3());
             supportedShapes.Add(16, new IDMCarcaseShapeN16());
             supportedShapes.Add(18, new IDMCarcaseShapeN18());
-            supportedShapes.Add(20, new IDMCarcaseShapeN20());
+            // Shape 20, the L-shaped corner cabinet (b, t, b1, t1; its two doors come from the front pattern), uses the L-shaped carcase builder.
+            supportedShapes.Add(20, new IDMCarcaseShapeN27());
             supportedShapes.Add(24, new IDMCarcaseShapeN24());
             supportedShapes.Add(27, new IDMCarcaseShapeN27());
             supportedShapes.Add(36, new IDMCarcaseShapeN36());

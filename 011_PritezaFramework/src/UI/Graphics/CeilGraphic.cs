@@ -42,17 +42,28 @@ namespace Priteza.Framework.UI.Graphics
             // Regions are skipped while navigating to keep redraws light.
             if (EnableDrawRegions && !NavigationMode)
             {
-                DrawSurface(
+                DrawSurfaceTechnicalRegions(
                        room.Ceil.Surface,
                        OutputMode,
                        room,
                        showCeilingLayer,
                        showCSWLayer,
                        showControllingDimensions,
-                       showAreaLayer);
+                       showAreaLayer,
+                       false,
+                       false);
             }
         }
       
+        private void DrawFloors(Level level)
+        {
+            // As in the plan view, the floor outlines of the level's rooms are drawn on screen only.
+            if (OutputMode || NavigationMode)
+                return;
+            foreach (Room room in level.Rooms)
+                DrawRoomFace(room);
+        }
+
         private void DrawWalls(Room room)
         {
             DrawWallFaces(room);

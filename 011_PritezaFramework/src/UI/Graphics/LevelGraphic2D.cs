@@ -78,6 +78,8 @@ namespace Priteza.Framework.UI.Graphics
         private Color apertureFrameColor = Color.FromArgb(100, Color.Black);
         private Color tileBorderColor = Color.Gray;
         private Font wallPropertyFont = Get.SkinManager.DefaultFont;
+        // Nothing turns the fast renderer on, so selections and resize previews are always drawn.
+        private bool useFastrenderer = false;
 
         public bool HighlightConstruction { get; set; } = true;
 
@@ -2630,7 +2632,7 @@ namespace Priteza.Framework.UI.Graphics
             }
         }
 
-        private void DrawRoomFace(Room room)
+        protected void DrawRoomFace(Room room)
         {
             DrawShape(room.Floor.Area, Pens.Gray, null);
         }

@@ -608,13 +608,13 @@ namespace Priteza.Framework.UI.Graphics
 				hatch = GetHatch(label, shape, this, Matrix);
 				if (hatch != null)
 				{
-					// The scale helper is hidden during hatching and turned back on after, so the
-					// two are not drawn at once.
-					SendMessageHideScaleHelper();
+					// The graphics state is saved before hatching and restored after, so the hatch's
+					// clip does not cut the frame and text drawn next.
+					PushGraphicsState();
 					hatch.Scale = Scale;
 					hatch.UseGlobalCenter = false;
 					hatch.DrawHatchedShape();
-					SendMessageEnableScaleHelper();
+					PopGraphicsState();
 				}
 			}
 

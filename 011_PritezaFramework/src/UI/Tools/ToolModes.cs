@@ -22,6 +22,20 @@ namespace Priteza.Framework.UI.Tools
         Edit = 0x20,
         ComplicatedEdit = 0x60,
         SelfStartComplicatedEdit = 0xE0,
-        Draw = 0x80
+        Draw = 0x80,
+        // Edit under the names other versions give it.
+        Modify = Edit, MoveWall = Edit, EditOutputElevation = Edit,
+        // Draw under the names other versions give it.
+        Create = Draw, DrawWalls = Draw, AddObject = Draw,
+        // Modes of their own that other versions use, one more bit each.
+        AddWindow = 0x100,
+        CopyAttributes = 0x200,
+        EditBorderRegionLinkViaCtrl = 0x400,
+        MagnetizeXY = 0x800,
+        Miture = 0x1000,
+        Plan3D = 0x2000,
+        Snaping = 0x4000,
+        Undo = 0x8000,
+        Redo = 0x10000,
     }
 }

@@ -174,6 +174,84 @@ namespace Priteza.Framework.UI.Tools
 
 		, ZoomRegion,
 ZoomWindow
-		, FillRegion
+		, FillRegion,
+        // none under the names other versions give it.
+        None = none, Unknown = none,
+        // Select under the names other versions give it.
+        SingleSelect = Select, SanitaryObjectSelector = Select,
+        // Zooming under the names other versions give it.
+        Lupa = Zooming,
+        // Ruler under the names other versions give it.
+        Measurments = Ruler,
+        // TransformObject under the names other versions give it.
+        MoveTool = TransformObject, SanitaryMove = TransformObject,
+        // TransformAperture under the names other versions give it.
+        MoveAperture = TransformAperture,
+        // DrawShape under the names other versions give it.
+        GenericDraw = DrawShape,
+        // DrawWalls under the names other versions give it.
+        DrawWall3D = DrawWalls, Wall = DrawWalls,
+        // Hole under the names other versions give it.
+        HoleAperture = Hole,
+        // Door under the names other versions give it.
+        EDIT_ADD_DOOR = Door,
+        // Window under the names other versions give it.
+        CreateWindow = Window, EDIT_ADD_WINDOW = Window, AddDoorWindow = Window, DOOR_WINDOW = Window,
+        // RoofDormer under the names other versions give it.
+        AddRoofDormers = RoofDormer,
+        // PasteAperture under the names other versions give it.
+        EditApertureIfClipboardContainsData = PasteAperture,
+        // RoomObject under the names other versions give it.
+        MountRoomObject = RoomObject,
+        // PasteRoomObject under the names other versions give it.
+        RTB_PASTE = PasteRoomObject,
+        // PasteRegion under the names other versions give it.
+        RegionPaste = PasteRegion,
+        // PasteOutputSymbol under the names other versions give it.
+        OutputPaste = PasteOutputSymbol,
+        // SingleTile under the names other versions give it.
+        Tile = SingleTile,
+        // CreateDxfRegion under the names other versions give it.
+        DXFImportRegionsTool = CreateDxfRegion,
+        // PlaceDecorations under the names other versions give it.
+        DecoTile = PlaceDecorations,
+        // PointLight under the names other versions give it.
+        LightPoint = PointLight,
+        // SpotLight under the names other versions give it.
+        LightSpot = SpotLight,
+        // PasteLight under the names other versions give it.
+        LightPaste = PasteLight,
+        // PasteLightContainer under the names other versions give it.
+        LightPasteLightContainerData = PasteLightContainer,
+        // EdgeProfile under the names other versions give it.
+        Edges = EdgeProfile,
+        // Tools of their own that other versions use, numbered on from FillRegion (0x72).
+        CornerSelection = 0x73,
+        DefiningCorridor = 0x74,
+        DrawRoomRegion3D = 0x75,
+        EditBorderIfClipboardContainsData = 0x76,
+        GroupMuralEditTool = 0x77,
+        LightPointContainer = 0x78,
+        MakeCutOut = 0x79,
+        OtherToolTypes_RoofDormer128 = 0x7A,
+        OtherToolTypes_RoofDormer128SelectAperture = 0x7B,
+        Paste = 0x7C,
+        PasteGroupObject = 0x7D,
+        PasteRegionMaterialTransform = 0x7E,
+        Pick_texture = 0x7F,
+        Pick_tiling = 0x80,
+        PlaceGroup3D = 0x81,
+        PlaceableObjectRotation = 0x82,
+        RoomArraengeObject = 0x83,
+        SanitaryRotate = 0x84,
+        SelectTile = 0x85,
+        SelectWindow = 0x86,
+        ShowerDrain = 0x87,
+        TileEdit = 0x88,
+        UniversalTool = 0x89,
+        WallEditor = 0x8A,
+        groupCopySpecial = 0x8B,
+        pasteSpecial = 0x8C,
+        tooltip = 0x8D,
     }
 }

@@ -58,7 +58,14 @@ namespace Priteza.Datamodel.Sani
 		/// </summary>
 		None = 1,
 		Rotation,
-		Translation
+		Translation,
+		// Movements of IDM fronts (IDMCarcaseBasicShape.7) and of the sanitary exporters (032).
+		ContinuousMove,
+		Swing,
+		Slide,
+		BranchSlide,
+		OpenClose,
+		OpenCloseTwoSided
 	}
 
 	public enum ConnectionPointTypes

@@ -1139,4 +1139,42 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
         #endregion
 
     }
+    /// <summary>
+    /// Preview images of the basic front shapes (A1, A5, A15, ...): PNG files named by the shape id
+    /// in the Previews\FrontShapes folder of the sanitary database path, handed out Base64
+    /// encoded. A shape without a preview file (or without an id) gives an empty string.
+    /// </summary>
+    internal class VBReferences
+    {
+        private static VBReferences s_Instance;
+
+        private readonly Dictionary<string, string> m_previews = new Dictionary<string, string>();
+
+        public static VBReferences Instance
+        {
+            get
+            {
+                if (s_Instance == null)
+                {
+                    s_Instance = new VBReferences();
+                }
+                return s_Instance;
+            }
+        }
+
+        public string GetPreviewBase64(string basicFrontShapeID)
+        {
+            if (string.IsNullOrEmpty(basicFrontShapeID))
+            {
+                return string.Empty;
+            }
+            if (!m_previews.TryGetValue(basicFrontShapeID, out string preview))
+            {
+                string path = System.IO.Path.Combine(Get.PritezaSettings.SaniDatabasePath, "Previews", "FrontShapes", basicFrontShapeID + ".png");
+                preview = System.IO.File.Exists(path) ? System.Convert.ToBase64String(System.IO.File.ReadAllBytes(path)) : string.Empty;
+                m_previews[basicFrontShapeID] = preview;
+            }
+            return preview;
+        }
+    }
 }

@@ -138,6 +138,34 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         be_vzhled_dvirek_specialni_malovany,
         be_vzhled_dvirek_FORMICA,
 
+        // Appearances that the carcase shapes test (IDMCarcaseShapeN16, IDMCarcaseBasicShapeN1); numbers not known.
+        TYPE_SKRZEK_LEWY,
+        VIRTUALBOX,
+
+        // Appearances that the IDM carcase base shape, material builder and N996 (011) and the
+        // variation controls (032) test; numbers not known.
+        FaVerticalStandard,
+        FaVerticalPulled,
+        LattaVerticaleTestata,
+        FaSpring,
+        FaVerticalPullBandle,
+        FaSupFissoVetroInfSpingkit,
+        FaSpingkitVertical,
+        FaRibaltabile,
+        FaPull,
+        FaRibaltabileSenzaManiglie,
+        FaApertura2AntaSp,
+        LattaVerticale,
+        LattaOrizzontale,
+        VuotoNonMontatoManiglia,
+        FolderPackage,
+        IndustrialLook,
+        Raumabschluss,
+        OVEN_COVER_BOTTOM,
+        DOOR,
+        DRAWER,
+        OPEN,
+        Standard,
 
     }
 }

@@ -28,6 +28,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         /// <summary>
         /// Defines the Bottom
         /// </summary>
-        Bottom = 4
+        Bottom = 4,
+
+        /// <summary>
+        /// Hinged on both sides (auto sliding glass doors that move as one front)
+        /// </summary>
+        Both = 5
     }
 }
