@@ -15,6 +15,16 @@ public class AddSanitarySeriesCommand : MenuCommand
 {
     private readonly Priteza.Datamodel.Architect.SanitaryObjects.ISanitarySeries series;
 
+    /// <summary>
+    /// The entry that adds to the series, titled with the given name; a null series adds to the
+    /// object database.
+    /// </summary>
+    public AddSanitarySeriesCommand(string title, Priteza.Datamodel.Architect.SanitaryObjects.ISanitarySeries series)
+    {
+        Title = title;
+        this.series = series;
+    }
+
     public override bool IsAvailable
     {
         get

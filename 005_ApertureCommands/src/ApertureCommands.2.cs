@@ -369,7 +369,7 @@ namespace ApertureCommands
                 Priteza.Datamodel.Tiling.TilingSchema tilingSchema = floorBoard.FillSection?.TilingSchema;
                 if (tilingSchema != null)
                 {
-                    foreach (ShowerDrainGroup showerDrainGroup in AutoEdgeCommand.aex(false))
+                    foreach (ShowerDrainGroup showerDrainGroup in AutoEdgeCommand.GetGroups(false))
                     {
                         if (showerDrainGroup.DrainObject != null)
                         {
@@ -806,7 +806,7 @@ namespace ApertureCommands
                 // tiling.
                 if (Get.PritezaSettings.CurrentUserSettings.AutocreateEdges)
                 {
-                    Command command = AutoEdgeCommand.aff();
+                    Command command = AutoEdgeCommand.UpdateEdges();
                     if (command != null)
                     {
                         undoCumulativeCommand.Insert(command.InvokeWithUndo(true));
@@ -968,6 +968,63 @@ namespace ApertureCommands
     }
     internal partial class FloorBoardCommand : Command
     {
+        /// <summary>
+        /// Lays the floor board on the region (without one, the current region); a board on the
+        /// top of a mural is marked so.
+        /// </summary>
+        public FloorBoardCommand(string description, Priteza.Datamodel.Tiling.Boards.FloorTileBoard floorTileBoard, Region region, bool isMuralTop)
+            : base(description)
+        {
+            this.floorBoard = floorTileBoard;
+            this.region = region;
+            this.isMuralTop = isMuralTop;
+            this.enabled = true;
+        }
+
+        private readonly bool isMuralTop;
+
+        /// <summary>
+        /// Replaces the region by a region of the board, with the joints of the joint selector
+        /// and the grout of the surface, and lays its sections. Undo puts the old region back;
+        /// redo runs this again.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            if (!this.enabled || this.floorBoard == null)
+            {
+                return DoNothing;
+            }
+            Region target = this.region ?? RegionCommands.CurrentRegion;
+            FilledRegion filledRegion = target?.ParentRegion as FilledRegion;
+            if (target == null || filledRegion == null)
+            {
+                return DoNothing;
+            }
+            if (target != filledRegion.FillRegion && filledRegion.CosmeticRegions.IndexOf(target) == -1)
+            {
+                return DoNothing;
+            }
+
+            Priteza.Datamodel.Tiling.JointSettings joints = Get.JointSelector.CreateJointSettings();
+            joints.Grout = TileRegionCommand.GetJointColor(filledRegion.Surface);
+            this.FloorBoardRegion = new Priteza.Datamodel.Regions.FloorTileBoardRegion(joints)
+            {
+                FloorTileBoard = this.floorBoard.Clone(),
+                IsMuralTop = this.isMuralTop
+            };
+
+            RegionReplacer.ReplaceFillRegion(target, this.FloorBoardRegion, filledRegion);
+            if (this.FloorBoardRegion.FullArea == null)
+            {
+                this.FloorBoardRegion.FullArea = target.FullArea?.Clone();
+            }
+            this.FloorBoardRegion.DoTileRegion(false);
+
+            Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(filledRegion.Surface, Priteza.Framework.ModuleCommunications.ChangeAspect.Tiling);
+            TileRegionCommand.UpdateShowerSides(filledRegion.Surface);
+            return new RegionFillCommand(this, target, this.FloorBoardRegion, filledRegion, null);
+        }
+
         public bool Enabled
         {
             get

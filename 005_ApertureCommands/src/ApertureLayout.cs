@@ -18,7 +18,7 @@ namespace ApertureCommands
 		public ApertureLayout(Aperture aperture, IAperturable aperturable, Point2D point) :
 			base(aperture, aperturable, point, false, true, true) { }
 
-		protected override void __n5feceb66ffc86f38d952786c(Aperture aperture, IAperturable aperturable)
+		protected override void AdjustAperturePosition(Aperture aperture, IAperturable aperturable)
 		{
 			PlaceOnAperturable(aperturable, aperture, PlacementPoint, null);
 		}

@@ -211,7 +211,7 @@ namespace ApertureCommands
 			{
 				// Default variations come from the owning object's database and base type, not
 				// from the generated part's own type.
-				IDMVariationPropertiesLayer defaultVariationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new Priteza.Datamodel.PritezaDatamodel.Architect.SanitaryObjects.IDM.IDMSanitaryDatabase(idmObject.DatabaseInfo), idmObject.BaseType, IDMTypeKeys.Unknown);
+				IDMVariationPropertiesLayer defaultVariationPropertiesLayer = IDMVariationManager.GetDefaultVariationPropertiesLayer(new Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMSanitaryDatabase(idmObject.DatabaseInfo), idmObject.BaseType, IDMTypeKeys.Unknown);
 				if (defaultVariationPropertiesLayer != null)
 				{
 					idmobject.SetVariarionProperties(defaultVariationPropertiesLayer.Variations);

@@ -449,7 +449,7 @@ namespace ApertureCommands
             {
                 // Automatic edges are added only for the current room, and only after the original
                 // AutocreateEdges setting is back in place.
-                Command sanitaryCommand = AutoEdgeCommand.aff();
+                Command sanitaryCommand = AutoEdgeCommand.UpdateEdges();
                 if (sanitaryCommand != null)
                     command.Insert(sanitaryCommand.InvokeWithUndo(false));
             }

@@ -513,7 +513,7 @@ namespace ApertureCommands
                 // view mode is changed.
                 if (Get.CurMural != mural)
                 {
-                    MuralSizing.adm(mural);
+                    SanitaryCategoryResolver.SwitchActiveMural(mural);
                 }
                 Get.OperationManager.Execute("void ChangeViewMode(ViewMode)",
                     ViewModes.MuralElevationEdit);

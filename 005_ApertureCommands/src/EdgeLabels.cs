@@ -89,7 +89,7 @@ namespace ApertureCommands
             // mural-top and technical views.
             string description = GetChildLabel(associatedMode.Object);
             // Order matters. The RoomInformationEdit check runs before the room-type checks, and
-            // PlanView and CeilingView are checked before the Specific category, which also yields
+            // PlanView and CeilingView are checked before the Room category, which also yields
             // the floor label.
             if (viewMode == ViewModes.RoomInformationEdit)
             {

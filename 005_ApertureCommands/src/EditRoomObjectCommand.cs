@@ -24,7 +24,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            MuralSizing.adm(Priteza.Framework.Get.CurRoomObject);
+            SanitaryCategoryResolver.SwitchActiveMural(Priteza.Framework.Get.CurRoomObject);
         }
     }
     

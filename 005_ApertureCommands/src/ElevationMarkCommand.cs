@@ -1,3 +1,6 @@
+using System.Collections.Generic;
+using System.Linq;
+using DralaVan;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.ElevationMarks;
 using Priteza.Framework;
@@ -43,5 +46,20 @@ namespace ApertureCommands
         }
 
         #endregion Properties
+
+        /// <summary>
+        /// Hides the selected elevation marks, or the current one when none is selected, with
+        /// undo.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            Priteza.Datamodel.Document.Document document = Get.Document;
+            List<ElevationMark> marks = document.DraftElements.Selected.OfType<ElevationMark>().ToList();
+            if (marks.Count == 0 && Get.CurDraftElement is ElevationMark current)
+            {
+                marks.Add(current);
+            }
+            new SetElevationMarksVisibilityCommand(CommandsStrings.HIDE_ELEVATION_MARKS, marks, marks, document.CurrentDraftElement, false).Invoke(true);
+        }
     }
 }

@@ -333,7 +333,7 @@ namespace ApertureCommands
         /// </summary>
         public static List<ImportantPoint> GetCandidatePoints(Surface surface, Area area, TilingSchema tilingSchema, double gridAngle, SizeF tileSize, bool allowOverlap)
         {
-            if (AutoEdgeCommand.afg(surface))
+            if (AutoEdgeCommand.IsCornerMuralCap(surface))
             {
                 return GetCornerMuralPoints(surface, area, tilingSchema, gridAngle, tileSize);
             }
@@ -559,7 +559,7 @@ namespace ApertureCommands
                 }
                 return newOptimizedPointsB;
             }
-            if (AutoEdgeCommand.afg(region.Surface))
+            if (AutoEdgeCommand.IsCornerMuralCap(region.Surface))
             {
                 Area areaToOptimize = tilingSchema.CalculateRegionTilesArea(region.Surface, jointS, region.Area, true);
                 return GetCornerMuralRatings(region.Surface, areaToOptimize, tilingSchema, jointS, gridAngle);

@@ -90,7 +90,7 @@ namespace ApertureCommands
                     // New edges copy the edge object of the first profile, so they share its
                     // appearance.
                     var edgeProfile = new PlaneEdgeProfile(profiles[0].EdgeObject);
-                    CornerEdge corner = new PlaneCornerEdge(oldBorder.Surface, pointsEndFigure[i]);
+                    CornerEdge corner = new PlaneCornerEdge((PlaneSurface)oldBorder.Surface, pointsEndFigure[i]);
                     var newEdge = new Edge(previousCorner, corner, edgeProfile, null);
 
                     result.Add(new CreateEdgeCommand3(newEdge).InvokeWithUndo(true));
@@ -197,7 +197,7 @@ namespace ApertureCommands
                     {
                         corner = profiles[0].Edge.Start; // замыкаем нашу грань до конца
                     } else { 
-                        corner = new PlaneCornerEdge(oldBorder.Surface, pointsEndFigure[i]);
+                        corner = new PlaneCornerEdge((PlaneSurface)oldBorder.Surface, pointsEndFigure[i]);
                     }
                     var newEdge = new Edge(previousCorner, corner, edgeProfile, null);
 

@@ -16,7 +16,7 @@ namespace ApertureCommands
       // The start viewpoint copies the current camera so the move begins from the present view.
       Viewpoint viewpoint1 = new Viewpoint(string.Empty);
       viewpoint1.Assign(Get.Camera);
-      Priteza.Datamodel.Priteza.Datamodel.Viewpoints.FrontViewOfApertureViewpoint viewpoint2 = new Priteza.Datamodel.Priteza.Datamodel.Viewpoints.FrontViewOfApertureViewpoint();
+      Priteza.Datamodel.Viewpoints.FrontViewOfApertureViewpoint viewpoint2 = new Priteza.Datamodel.Viewpoints.FrontViewOfApertureViewpoint();
       // Animates only when the user setting asks; otherwise the viewpoint is applied at once.
       if (Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange)
         ViewpointManager.Instance.MoveToViewpoint(viewpoint1, (Viewpoint) viewpoint2, Get.CurRoom, false);

@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using DralaVan;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.ElevationMarks;
 using Priteza.Framework;
@@ -47,6 +49,25 @@ namespace ApertureCommands
             {
                 return IsEnabled;
             }
+        }
+
+        /// <summary>
+        /// Shows again every hidden elevation mark of the current drawing mode, with undo; they
+        /// become the selection.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            Priteza.Datamodel.Document.Document document = Get.Document;
+            AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode();
+            List<ElevationMark> marks = new List<ElevationMark>();
+            foreach (DraftElement draftElement in document.DraftElements)
+            {
+                if (draftElement is ElevationMark mark && !mark.Visible && mark.AssociatedMode.Equals(associatedMode))
+                {
+                    marks.Add(mark);
+                }
+            }
+            new SetElevationMarksVisibilityCommand(CommandsStrings.UNHIDE_ALL_ELEVATION_MARKS, marks, marks, document.CurrentDraftElement, true).Invoke(true);
         }
     }
 }

@@ -77,7 +77,7 @@ namespace ApertureCommands
             return 2 * new Vector2D(axisPoint, new Point2D(axisPoint.X, point.Y));
         }
 
-        protected override Vector3D MirrorVector(Vector3D vector)
+        protected override Vector3D MirrorDirection(Vector3D vector)
         {
             return new Vector3D(vector.X, -vector.Y, vector.Z);
         }

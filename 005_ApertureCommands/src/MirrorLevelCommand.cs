@@ -65,7 +65,7 @@ namespace ApertureCommands
             return new Point2D(2 * invertPoint.X - v.X, v.Y);
         }
 
-        protected override Vector3D MirrorVector(Vector3D j)
+        protected override Vector3D MirrorDirection(Vector3D j)
         {
             return new Vector3D(-j.X, j.Y, j.Z);
         }

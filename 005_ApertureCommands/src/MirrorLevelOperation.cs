@@ -699,7 +699,7 @@ namespace ApertureCommands
                     var ol = oldLimits;
                     var am = e.AssociatedMode;
                     var sy = false;
-                    if (am.ViewMode == ModeConstants.Elevation)//Fachada
+                    if (am.ViewMode == ViewMode.SideElevation)//Fachada
                     {
                         if (!(am.Object is OutputElevationData oed) || oed.Segments == null || oed.Segments.Count == 0) continue;
                         // An elevation's width is the straight distance from the first segment's
@@ -711,7 +711,7 @@ namespace ApertureCommands
                         ol = new Rectangle2D(0, 0, width, CurLevel.Height);
                         sy = true;
                     }
-                    else if (am.ViewMode == ModeConstants.Draw || am.ViewMode == ModeConstants.Architect && !(am.Object is Room))
+                    else if (am.ViewMode == ViewMode.Wall || am.ViewMode == ViewMode.Drawing2D && !(am.Object is Room))
                     {
                         var pa = (am.Object as ConstructionFace)?.Surface?.MainRegion?.Area?.GetBounds();
                         // Faces whose area is narrower or lower than 10 are skipped.
@@ -751,12 +751,12 @@ namespace ApertureCommands
             if (de.AssociatedMode.ViewMode == 1)
                 return true;
 
-            if (de.AssociatedMode.ViewMode == ModeConstants.Custom)
+            if (de.AssociatedMode.ViewMode == ViewMode.CustomPage)
                 return true;
 
-            if (de.AssociatedMode.ViewMode == ModeConstants.Architect)
+            if (de.AssociatedMode.ViewMode == ViewMode.Drawing2D)
                 return true;
-            if (de.AssociatedMode.ViewMode == ModeConstants.Draw)
+            if (de.AssociatedMode.ViewMode == ViewMode.Wall)
                 return true;
 
             return true;

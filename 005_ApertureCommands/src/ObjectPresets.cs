@@ -389,7 +389,7 @@ namespace ApertureCommands
             conRegion.IsHidden = true;
           }
 
-          var regionToChange = surface.MainRegion.RegionsInHiererhy
+          Region regionToChange = surface.MainRegion.RegionsInHiererhy
            .OfType<VisibleRegion>()
            .FirstOrDefault(r => r.Area.Contains(pointOnRegion));
 

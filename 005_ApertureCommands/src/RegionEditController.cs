@@ -499,6 +499,14 @@ public class EnableOnSelectionAction : RegionCommandBase2
             return MergeRegionsCommand.CanMerge(RegionCommands.GetVisibleRegions());
         }
     }
+
+    /// <summary>
+    /// Merges the visible regions into one, with undo.
+    /// </summary>
+    protected override void OnInitialize()
+    {
+        new MergeRegionsCommand(CommandsStrings.MERGE_REGIONS, RegionCommands.GetVisibleRegions()).Invoke(true);
+    }
 }
 #endregion
 
@@ -779,6 +787,16 @@ public class TileBrowserAction : RegionCommandBase2
     /// </summary>
     public TileBrowserAction() : base() { }
 
+    /// <summary>
+    /// The browser for the given tile (null: the tile under the cursor), which replaces it in the
+    /// regions of the allocation type.
+    /// </summary>
+    public TileBrowserAction(Tile tile, RegionAllocationTypes putMode) : this()
+    {
+        curTile = tile;
+        curPutMode = putMode;
+    }
+
     #endregion
 
     #region Conditions region
@@ -879,8 +897,7 @@ public class TileBrowserAction : RegionCommandBase2
                 using (new Priteza.Framework.Util.WaitCursor())
                 {
                     // The tile passed in through curTile takes precedence over the tile found
-                    // under the cursor. curPutMode is never assigned in this class, so it keeps
-                    // its default value.
+                    // under the cursor; curPutMode is the one given to the constructor.
                     new ReplaceTileCommand(CommandsStrings.REPLACE_THE_TILE, curTile != null ? curTile : curTileRegion?.Tile, curPutMode).Invoke(true);
                 }
                 break;
@@ -1147,7 +1164,7 @@ public class ShowSurfaceViewAction : RegionCommandBase2
                     {
                         // The mural is shown before the view mode changes, and only when it is not
                         // already the current mural.
-                        MuralSizing.ShowSelectedMural(newMural);
+                        SanitaryCategoryResolver.SwitchActiveMural(newMural);
                     }
                     // A dormer surface opens the dormer-on-muro view in place of the plain muro or
                     // mural-top view.
@@ -1166,7 +1183,7 @@ public class ShowSurfaceViewAction : RegionCommandBase2
                     Mural newMural = construction as Mural;
                     if (Get.CurMural != newMural)
                     {
-                        MuralSizing.ShowSelectedMural(newMural);
+                        SanitaryCategoryResolver.SwitchActiveMural(newMural);
                     }
                     if (construction is RoofDormer)
                     {

@@ -813,7 +813,7 @@ namespace ApertureCommands
         /// <returns>List of RegionInView</returns>
         public static List<RegionInView> GetRegionsInView(ViewModes viewMode, double angle)
         {
-            return RegionInViewShell.GetRegionsInView(viewMode, angle);
+            return RegionInViewShell.GetRegionsInView(viewMode, angle, null);
         }
 
         public static List<RegionInView> GetRegionsInViewOf(ViewModes viewMode, double angle, Region perpendecularToRegion)

@@ -97,7 +97,7 @@ namespace ApertureCommands
 			{
 				Point3D location3 = item.GlobalConnector.Location;
 				Vector2D vector = new Vector2D(location.ToPointXY(), location3.ToPointXY());
-				Vector3D vector2 = new Vector3D(vector);
+				Vector3D vector2 = new Vector3D(vector, 0.0);
 				item.Connector = shower.Connector.Copy();
 				item.Angle = shower.Angle;
 				Vector3D vector3D = (location3.Z - location.Z) * Vector3D.OrtZ;

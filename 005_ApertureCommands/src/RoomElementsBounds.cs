@@ -101,7 +101,7 @@ namespace ApertureCommands
             {
                 // Only Z changes, by the difference from the current mounting height.
                 Vector3D offset = new Vector3D(0.0, 0.0, value - mountingHeight);
-                ((PlacedElementBase)this).MoveBy(offset);
+                Command.Processor.Do(new TranslateElementsCommand(CommandsStrings.MOVE_ROOM_ELEMENTS, Elements, offset, Get.UIManager.WorkMode, false), true);
                 mountingHeight = value;
             }
         }

@@ -40,7 +40,7 @@ namespace ApertureCommands
         /// <param name="rings">Collection of rings which have to be transformed to the aperture</param>
         /// <param name="orientation">Orientation of the face on which the aperture is drawn</param>
         /// <returns>New RoomObjectHole</returns>
-        protected override Aperture __n5feceb66ffc86f38d952786c(List<Shape> rings, SurfaceOrientationType orientation)
+        protected override Aperture createAperture(List<Shape> rings, SurfaceOrientationType orientation)
         {
             // The roomObject and offset are stored with the hole, so a later DoCommand can find
             // this hole again by its room object.
@@ -91,7 +91,7 @@ namespace ApertureCommands
         /// <param name="offset">Extra offset in mm</param>
         /// <param name="addTrap">Should be trap added</param>
         /// <returns>Executed command</returns>
-        public static Command __n5feceb66ffc86f38d952786c(RoomObject roomObject, Mural mural, double offset, bool addTrap)
+        public static Command Create(RoomObject roomObject, Mural mural, double offset, bool addTrap)
         {
             if (mural == null)
             {
@@ -137,7 +137,7 @@ namespace ApertureCommands
         /// <param name="roomFloor">RoomFloor</param>
         /// <param name="offset">Extra offset in mm</param>
         /// <returns>Executed command</returns>
-        public static Command __n5feceb66ffc86f38d952786c(RoomObject roomObject, RoomFloor roomFloor, int offset = -1)
+        public static Command Create(RoomObject roomObject, RoomFloor roomFloor, int offset = -1)
         {
             if (roomFloor == null)
             {

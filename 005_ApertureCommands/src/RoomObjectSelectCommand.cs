@@ -52,11 +52,11 @@ namespace ApertureCommands
                 if (meet.Group != null)
                 {
                     var group = meet.GetRootParentGroup();
-                    MuralSizing.adm(group);
+                    SanitaryCategoryResolver.SwitchActiveMural(group);
                 }
                 else
                 {
-                    MuralSizing.fqq(meet);
+                    SanitaryCategoryResolver.SwitchActiveMural(meet);
                 }
             }
             else
@@ -67,7 +67,7 @@ namespace ApertureCommands
                 }
                 else
                 {
-                    MuralSizing.adk(Priteza.Framework.UI.WorkModes.edit2D);
+                    Priteza.Framework.Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.edit2D);
                 }
             }
         }

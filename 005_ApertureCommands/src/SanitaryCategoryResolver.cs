@@ -96,7 +96,7 @@ namespace ApertureCommands
 
 		/// <summary>
 		/// Makes the element the one being worked on: a mural is placed as current with undo, a
-		/// group becomes the current group.
+		/// group becomes the current group, a room object becomes the current room object.
 		/// </summary>
 		public static void SwitchActiveMural(RoomElement element)
 		{
@@ -107,6 +107,10 @@ namespace ApertureCommands
 			else if (element is Mural mural)
 			{
 				new PlaceMuralCommand(mural).Invoke(true);
+			}
+			else if (element is RoomObject roomObject)
+			{
+				PlacementCommand.SetCurrentRoomObject(roomObject);
 			}
 		}
 

@@ -106,7 +106,7 @@ namespace ApertureCommands
             }
             else
             {
-                Priteza.Datamodel.Architect.Floor floor = Priteza.Framework.Get.CurRoom.Floor;
+                Priteza.Datamodel.Architect.RoomFloor floor = Priteza.Framework.Get.CurRoom.Floor;
                 planeSurface = ((floor != null) ? floor.Surface : null);
             }
             Priteza.Datamodel.Architect.PlaneSurface surface = planeSurface;

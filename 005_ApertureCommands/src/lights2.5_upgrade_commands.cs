@@ -874,7 +874,7 @@ namespace ApertureCommands
 
             Priteza.Geom3D.Plane localPlane = ((Priteza.Datamodel.Architect.PlaneSurface)face.Surface).Plane.Clone();
             localPlane.Transform(localCorner.Inverse);
-            Matrix4D toPlane = this.LightOnFace.Matrix.CreateInverse();
+            Priteza.Geom2D.Shapes.AffineTransform toPlane = this.LightOnFace.Matrix.CreateInverse();
             // The light's local origin, projected onto the face plane and expressed in face
             // coordinates.
             Point2D prevLocationInPlane = toPlane.Transform(localPlane.Project(Point3D.Zero));

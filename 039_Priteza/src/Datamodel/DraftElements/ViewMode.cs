@@ -12,7 +12,13 @@ namespace Priteza.Datamodel.DraftElements
 		/// <summary>The ceiling plan (ViewModes.Ceiling).</summary>
 		public const int CeilingDrawing2D = 0x40;
 
+		/// <summary>The elevation of a wall face (ViewModes.Wall).</summary>
+		public const int Wall = 0x2;
+
 		/// <summary>The side elevation of a room (ViewModes.SideElevation).</summary>
 		public const int SideElevation = 0x2000;
+
+		/// <summary>A custom output page (ViewModes.OutputPlan).</summary>
+		public const int CustomPage = 0x1000;
 	}
 }
