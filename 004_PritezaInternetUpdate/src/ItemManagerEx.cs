@@ -94,7 +94,7 @@ namespace Priteza.InternetUpdate
                 systemVersion += " (x64)";
 
             String virtualMachine = string.Empty;
-            if (StringCoderHelper.IsVirtualMachine(ref virtualMachine))
+            if (StringCoderHelper.IsVirtualMachine(out virtualMachine))
                 systemVersion += "  VirtualMachine - " + virtualMachine;
 
             string country = System.Globalization.RegionInfo.CurrentRegion.Name;

@@ -133,7 +133,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                     ExportAutomaticPlacedReflectionProbes();
                     
                     if (hasVariations)
-                        Framework.Get.JALRILIO.VariationsManager.CancelChanges();
+                        InvokeSnapshotApplier("ApplyNextSnapshot");
                 }
             }
             finally
@@ -141,7 +141,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                 // Restores the captured state even when a pass throws.
                 if (cloneSnapshot != null)
                 {
-                    Framework.Get.JALRILIO.VariationsManager.ApplySnapshot(cloneSnapshot);
+                    InvokeSnapshotApplier("ApplySnapshot", cloneSnapshot);
                     if (hasDefaultVariationId)
                     {
                         // Only the temporary snapshot created for a default variation is deleted.
@@ -151,6 +151,15 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// Variations are switched by the snapshot applier of the ApertureCommands module (loaded at
+        /// run time like the other modules), which applies a room snapshot to the current room.
+        /// </summary>
+        private static void InvokeSnapshotApplier(string methodName, params object[] arguments)
+        {
+            Type.GetType("ApertureCommands.RoomSnapshotApplier, ApertureCommands", true).GetMethod(methodName).Invoke(null, arguments);
         }
 
         /// <summary>
@@ -397,13 +406,13 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                     : PlaneReflectionHelper.CalculateReflectionPlane(wrapperObject.Points, wrapperObject.Indexes, wrapperObject.Normals, wrapperObject.MirrorPlaneNormal.ToGalmeRelFloat3RightUpForward());
 
                 reflectionPlane.D -= 5.0f; // ofset by 5 cm to prevent render artefacts / z fighting
-                var planeMirrorReflectionPlane = new Plane();
-                var result = new Plane();
+                var planeMirrorReflectionPlane = new GalmeRel.Plane();
+                var result = new GalmeRel.Plane();
                 // The plane is computed in object space and then transformed by the group matrix.
                 // It is normalized afterwards, because a scaling transform leaves the normal
                 // without unit length.
-                Plane.Transform(ref reflectionPlane, ref transformMatrix, ref result);
-                Plane.Normalize(ref result, ref planeMirrorReflectionPlane);
+                GalmeRel.Plane.Transform(ref reflectionPlane, ref transformMatrix, out result);
+                GalmeRel.Plane.Normalize(ref result, out planeMirrorReflectionPlane);
 
                 element.Properties.Items.Add(new Record("PlaneMirrorReflectionPlane", new Float4(planeMirrorReflectionPlane.Normal, planeMirrorReflectionPlane.D)));
             }
@@ -750,6 +759,38 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
             return false;
         }
 
+        // The document is written once from a whole level, so nothing is removed, moved or
+        // hidden afterwards and the camera is taken from the viewpoints.
+        public override void RemoveObjectGroupByKey(AbstractChild key)
+        {
+        }
+
+        public override void TransformObjectGroupByKey(AbstractChild key, ITransform3D initialTransform)
+        {
+        }
+
+        public override void RemoveAll()
+        {
+        }
+
+        public override void RemoveAllLights()
+        {
+        }
+
+        public override bool RemoveLight(ICommonLightPropertiesProvider light)
+        {
+            return false;
+        }
+
+        public override bool CheckVisibility(AbstractChild key)
+        {
+            return false;
+        }
+
+        public override void SetCamera(Camera camera)
+        {
+        }
+
         public override void AddLight(ICommonLightPropertiesProvider light)
         {
             var element = new Element();
@@ -943,16 +984,15 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
             // through the format.
             Framework.Get.Framework.SkyManager.ReadAndProcessPartialEnvironmentImage(pe,
                 HDImage.HDImage.FromFile, 
-                ref bitmap, 
-                ref hdrImage, 
-                ref skyImageFormat);
+                out bitmap, 
+                out hdrImage, 
+                out skyImageFormat);
 
             string resourceName;
 
             switch (skyImageFormat)
             {
-                case SkyImageFormat.HDR_RLE:
-                case SkyImageFormat.HDR_Rgb9E5:
+                case SkyImageFormat.Hdr:
                     {
                         const string defaultHdrName = @"SkyImage.hdr";
                         // The fixed name is the same for every scene that uses a partial
@@ -992,16 +1032,15 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
 
             Framework.Get.Framework.SkyManager.ReadAndProcessWorldSphereImage(sphere,
                 HDImage.HDImage.FromFile, 
-                ref bitmap, 
-                ref hdrImage, 
-                ref skyImageFormat);
+                out bitmap, 
+                out hdrImage, 
+                out skyImageFormat);
 
             string resourceName;
 
             switch (skyImageFormat)
             {
-                case SkyImageFormat.HDR_RLE:
-                case SkyImageFormat.HDR_Rgb9E5:
+                case SkyImageFormat.Hdr:
                     {
                         var fullPath = SkyManager.GetPathToEnvironmentImageFile(sphere, Framework.Get.Document.FolderPath);
                         _docModel.Document.ImageReources.AddFile(fullPath);

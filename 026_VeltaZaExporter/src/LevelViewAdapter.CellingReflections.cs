@@ -6,6 +6,7 @@ using Priteza.Framework;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Wrapper3D;
 using GalmeRel;
 
 namespace VeltaZa.Exporter
@@ -34,9 +35,10 @@ namespace VeltaZa.Exporter
       if (maxLocalReflections > 0)
       {
         result.Add(new ReflectionProbe(origin: roomAabb.GetCenter(),
-                                       debugView: true, 
+                                       isGlobal: true, 
                                        quality: ReflectionProbeQuality.High, 
-                                       reflProbeProxy: new ReflectionProbeAabbProxy(roomAabb)));
+                                       proxy: new ReflectionProbeAabbProxy(roomAabb),
+                                       linkedObjectID: -1));
         Console.WriteLine("room center probe, orig: " + result.Last().Origin);
       }
 
@@ -50,9 +52,9 @@ namespace VeltaZa.Exporter
       for (int i = 0; i < Math.Min(targets.Count, maxLocalReflections - 1); ++i)
       {
         result.Add(new ReflectionProbe(origin: targets[i].BoundingBox.CenterPoint.ToGalmeRelFloat3RightUpForward(), 
-                                       debugView: false,
+                                       isGlobal: false,
                                        quality: ReflectionProbeQuality.Low,
-                                       reflProbeProxy: new ReflectionProbeAabbProxy(aabb),
+                                       proxy: new ReflectionProbeAabbProxy(aabb),
                                        linkedObjectID: targets[i].LinkedObjectID));
 
         Console.WriteLine("probe, orig: {0}; type: {1}", result.Last().Origin, targets[i].SaniType);

@@ -285,9 +285,9 @@ namespace VeltaZa.Exporter
                 }
                 else
                 {
-                    IList<int> ids = null;
+                    List<int> ids = null;
                     foreach (var objGroup2 in ObjectGroups.Values)
-                        if (objGroup2.TryGetDrawingObjectIDsByAssociatedObject(child, ref ids))
+                        if (objGroup2.TryGetDrawingObjectIDsByAssociatedObject(child, out ids))
                             result.AddRange(ids);
                 }
             }
@@ -450,7 +450,7 @@ namespace VeltaZa.Exporter
             ActualAssociatedData(hit.ObjectID, hit.PolygonNumber, out obj, out material, out isFrontSideMaterial);
 
             if (obj == null && !resolve)
-                Exporter.GuiFactory.TryGetAssociatedObjectByPick(hit, ref obj);
+                Exporter.GuiFactory.TryGetAssociatedObjectByPick(hit, out obj);
 
             return obj;
         }
@@ -462,7 +462,7 @@ namespace VeltaZa.Exporter
             isFrontSideMaterial = false;
             foreach (var obj in ObjectGroups.Values)
             {
-                obj.GetAssociatedData(hitObjectID, polygonNumber, ref parent, ref material, ref isFrontSideMaterial);
+                obj.GetAssociatedData(hitObjectID, polygonNumber, out parent, out material, out isFrontSideMaterial);
 
                 if (parent != null)
                     return;
@@ -948,7 +948,7 @@ namespace VeltaZa.Exporter
                 return null;
 
             GalmeRel.Float3 rayOrigin = default(GalmeRel.Float3), rayDirection = default(GalmeRel.Float3);
-            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, ref rayOrigin, ref rayDirection);
+            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out rayOrigin, out rayDirection);
             object pickedObject;
             IntersectHit hit;
             Pick(x, y, rayOrigin, rayDirection, skipGuiObjects, expectedTypes, unxpectedTypes, out pickedObject, out hit);
@@ -961,7 +961,7 @@ namespace VeltaZa.Exporter
             if (!m_Capabilities.IsPickingSupported)
                 return null;
             GalmeRel.Float3 rayOrigin = default(GalmeRel.Float3), rayDirection = default(GalmeRel.Float3);
-            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, ref rayOrigin, ref rayDirection);
+            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out rayOrigin, out rayDirection);
 
             object pickedObject;
             IntersectHit hit;
@@ -1004,7 +1004,7 @@ namespace VeltaZa.Exporter
             GalmeRel.Float3 rayOrigin = default(GalmeRel.Float3), rayDirection = default(GalmeRel.Float3);
             if (m_Capabilities.IsPickingSupported)
             {
-                Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, ref rayOrigin, ref rayDirection);
+                Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out rayOrigin, out rayDirection);
                 object obj;
                 IntersectHit hit;
                 Pick(x, y, rayOrigin, rayDirection, true, null, null, out obj, out hit);
@@ -1068,7 +1068,7 @@ namespace VeltaZa.Exporter
             GalmeRel.Float3 result2 = default(GalmeRel.Float3);
             // The exporter fills its first ref argument with the origin and its second with the
             // direction. The locals are named so that result2 is the origin.
-            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, ref result2, ref result);
+            Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out result2, out result);
             rayOrigin = result.ToGeom3DPoint3DRightBackwardUp();
             rayDirection = result2.ToGeom3DVector3DRightBackwardUp();
         }
@@ -1122,7 +1122,7 @@ namespace VeltaZa.Exporter
                     // A hit is taken if it has no geometry information. A hit that does have it is
                     // taken only when side is set and it is geometry or one of the listed solid
                     // kinds, or when the front side faces the ray origin.
-                    if (!intersectHit.CheckHitHasGeometry(ref side, ref hasGeometry) || side &&
+                    if (!intersectHit.CheckHitHasGeometry(out side, out hasGeometry) || side &&
                         (hasGeometry ||
                          obj is RoomObject || obj is Wall || obj is Mural || obj is RoofBevel ||
                          obj is RoofDormer || obj is Aperture || obj is Light || IsFlatRectGeometry(obj) ||

@@ -81,6 +81,16 @@ namespace VeltaZa.Exporter
         /// </summary>
         TopAndBottomAspectRatioPerSide,
 
+        /// <summary>
+        /// Red-cyan anaglyph in one viewport (older engine only).
+        /// </summary>
+        Anaglyphic,
+
+        /// <summary>
+        /// Shutter glasses, frames alternate (older engine only).
+        /// </summary>
+        Shutter,
+
 
         /// <summary>
         /// These share values with the per-frame members, so they compare equal to them. The name

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.Generic;
 using System.IO;
 using System.IO;
+using System.Runtime.CompilerServices;
 using System.Runtime.InteropServices;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
@@ -87,8 +88,9 @@ namespace LorleRelApplication
 				screenIndex = (uint)tmp;
 			}
 
-			// Splash screen
-			WpfSplashScreen.ShowSplashScreen(3, screenIndex);
+			// Splash screen (WPF, which Mono lacks: there the start goes on without it)
+			if (Type.GetType("Mono.Runtime") == null)
+				ShowSplashScreen(screenIndex);
 
 
 			if (!Framework.Instance.InitializeFramework(assemblyDirectory))
@@ -289,6 +291,15 @@ namespace LorleRelApplication
 			}
 
 			return false;
+		}
+
+		/// <summary>
+		/// Apart from MainInternal, so that Mono, which cannot load the WPF window, can still compile the start.
+		/// </summary>
+		[MethodImpl(MethodImplOptions.NoInlining)]
+		private static void ShowSplashScreen(uint? screenIndex)
+		{
+			WpfSplashScreen.ShowSplashScreen(3, screenIndex);
 		}
 
 		private static void OnApplication_ThreadException(object sender, System.Threading.ThreadExceptionEventArgs e)

@@ -17,6 +17,9 @@ namespace LorleRelApplication
 	{
 		static WpfSplashScreen s_splashScreen;
 
+		// The fade-out storyboard is a resource of the window (x:Name in resources makes no field).
+		System.Windows.Media.Animation.Storyboard FormFadeOut => (System.Windows.Media.Animation.Storyboard)Resources["FormFadeOut"];
+
 		public WpfSplashScreen()
 		{
 			InitializeComponent();			

@@ -123,7 +123,9 @@ namespace Program.Tests.PritezaWebServices
         private static string ReadMtom(byte[] message)
         {
             string text = Latin1.GetString(message);
-            string boundary = text.Substring(0, text.IndexOf("\r\n", StringComparison.Ordinal));
+            // Mono writes the message's MIME headers before the first boundary.
+            int start = text.StartsWith("--", StringComparison.Ordinal) ? 0 : text.IndexOf("\r\n--", StringComparison.Ordinal) + 2;
+            string boundary = text.Substring(start, text.IndexOf("\r\n", start, StringComparison.Ordinal) - start);
             Dictionary<string, string> parts = new Dictionary<string, string>();
             string root = null;
             foreach (string part in text.Split(new[] { boundary }, StringSplitOptions.None).Skip(1))

@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using VeltaZa.Viewer;
 using VeltaZa.Viewer.Images;
 using VeltaZa.Viewer.Serialization;
 using Xunit;
@@ -65,5 +66,19 @@ namespace Program.Tests.VeltaZa
             Assert.Equal(-300f, read.Viewpoints[0].Position.Z);
             Assert.Equal(new[] { 0 }, read.Viewpoints[0].InvisibleDrawingObjectIndexes);
         }
-    }
+    
+        /// <summary>
+        /// ViewerFormatExporter reads the scene of the legacy engine behind the view; without one
+        /// (this machine has no Direct3D 9 for it) the failure comes out as its ExportException and
+        /// nothing is written.
+        /// </summary>
+        [Fact]
+        public void ExportWithoutALegacyEngineViewFailsAsExportExceptionAndWritesNothing()
+        {
+            var stream = new MemoryStream();
+            var error = Assert.ThrowsAny<System.ApplicationException>(() => ViewerFormatExporter.ToStream(stream, null, null, null));
+            Assert.Equal("ExportErrors.ExportException", error.GetType().FullName);
+            Assert.Equal(0, stream.Length);
+        }
+}
 }

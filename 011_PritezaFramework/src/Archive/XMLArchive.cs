@@ -290,7 +290,7 @@ namespace Priteza.Framework.Archive
 				// There is also <xml> tag and may be some other tags at the begining
 				// we will ignore them
 				foreach (XmlNode node in xmlDoc.ChildNodes)
-					if (!(node is XmlComment))
+					if (!(node is XmlComment) && !(node is XmlDeclaration))
 					{
 						rootNode = GetArchiveNodeFromXmlNode(node);
 						break;

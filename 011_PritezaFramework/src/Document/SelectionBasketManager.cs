@@ -1376,7 +1376,7 @@ namespace Priteza.Framework.Document
 				directory = Path.GetDirectoryName(generatedFolder);
 				if (directory != null)
 				{
-					generatedName = generatedFolder.Substring(directory.Length).Replace("\\", "");
+					generatedName = generatedFolder.Substring(directory.Length).Replace("\\", "").Replace("/", "");
 				}
 				if (string.IsNullOrEmpty(generatedName))
 				{

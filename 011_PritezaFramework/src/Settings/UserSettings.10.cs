@@ -235,6 +235,37 @@ namespace Priteza.Framework.Settings
             }
         }
 
+        /// <summary>
+        /// Initial rotation of the OpenVR room in degrees (0 by default).
+        /// </summary>
+        [SettingsType(PriteZaSettingsType.Settings)]
+        public int OpenVRRoomRotationAngle
+        {
+            get
+            {
+                try
+                {
+                    return int.Parse(userConfigurationRootNode.SubNodes[KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE].Value);
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateDefaultNode(KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE, "0");
+                    return 0;
+                }
+            }
+            set
+            {
+                try
+                {
+                    userConfigurationRootNode.SubNodes[KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE].Value = value.ToString();
+                }
+                catch (ArchiveFormatException)
+                {
+                    CreateDefaultNode(KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE, "0");
+                    userConfigurationRootNode.SubNodes[KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE].Value = value.ToString();
+                }
+            }
+        }
 
         private const string DefaultWallHatchedLineColor = "64, 64, 64";
 

@@ -26,8 +26,8 @@ namespace Priteza.Framework.Skin
             {
                 acRegister = value;
                 Get.PritezaSettings.CurrentUserSettings.ActiveColor = value;
-                ColorSchemaBrushes.ActiveControlBrush = value.ToBrush();
-                ColorSchemaBrushes.ActiveControlLightBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ActiveControlBrush), value);
+                SetBrush(nameof(ColorSchemaBrushes.ActiveControlLightBrush), value);
             }
         }
         /// <summary>
@@ -131,7 +131,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 byCheC = value;
-                ColorSchemaBrushes.ButtonCheckedColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ButtonCheckedColorBrush), value);
             }
         }
 
@@ -143,7 +143,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 byHoveC = value;
-                ColorSchemaBrushes.ButtonHoverColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ButtonHoverColorBrush), value);
             }
         }
 
@@ -155,7 +155,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 conMeBackG = value;
-                ColorSchemaBrushes.ContextMenuBackgroundBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ContextMenuBackgroundBrush), value);
             }
         }
 
@@ -167,7 +167,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 conMeBorder = value;
-                ColorSchemaBrushes.ContextMenuBorderBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ContextMenuBorderBrush), value);
             }
         }
 
@@ -179,7 +179,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 coBackC = value;
-                ColorSchemaBrushes.ControlBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ControlBackColorBrush), value);
             }
         }
 
@@ -192,7 +192,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 weScBackC = value;
-                ColorSchemaBrushes.WelcomeScreenBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.WelcomeScreenBackColorBrush), value);
             }
         }
 
@@ -204,7 +204,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaListBac = value;
-                ColorSchemaBrushes.UpdateManagerListBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerListBackColorBrush), value);
             }
         }
 
@@ -216,7 +216,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaFiltBack = value;
-                ColorSchemaBrushes.UpdateManagerFilterColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerFilterColorBrush), value);
             }
         }
 
@@ -228,7 +228,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaBuBac = value;
-                ColorSchemaBrushes.UpdateManagerButtonColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerButtonColorBrush), value);
             }
         }
 
@@ -240,7 +240,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaBorbac = value;
-                ColorSchemaBrushes.UpdateManagerBorderColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerBorderColorBrush), value);
             }
         }
 
@@ -252,7 +252,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaCoInBac = value;
-                ColorSchemaBrushes.UpdateManagerCountIndicatorColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerCountIndicatorColorBrush), value);
             }
         }
 
@@ -267,7 +267,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foC = value;
-                ColorSchemaBrushes.FontColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.FontColorBrush), value);
                 // FontColorChanged starts with an empty delegate, so Invoke has a target unless
                 // every handler is removed through reflection. All three font setters raise it.
                 FontColorChanged.Invoke(null, EventArgs.Empty);
@@ -282,7 +282,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foSeC = value;
-                ColorSchemaBrushes.FontSecondaryColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.FontSecondaryColorBrush), value);
                 FontColorChanged.Invoke(null, EventArgs.Empty);
             }
         }
@@ -295,7 +295,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foBackWiOpaCo = value;
-                ColorSchemaBrushes.FontForBackgroundWithOpacityColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.FontForBackgroundWithOpacityColorBrush), value);
                 FontColorChanged.Invoke(null, EventArgs.Empty);
             }
         }
@@ -318,7 +318,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 heSeC = value;
-                ColorSchemaBrushes.HeaderSeparatorColor = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.HeaderSeparatorColor), value);
             }
         }
 
@@ -336,7 +336,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 liVieHoveC = value;
-                ColorSchemaBrushes.ListViewHoverColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.ListViewHoverColorBrush), value);
             }
         }
 
@@ -357,7 +357,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 paBackC = value;
-                ColorSchemaBrushes.PanelBackgroundColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.PanelBackgroundColorBrush), value);
             }
         }
 
@@ -401,7 +401,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 spBackC = value;
-                ColorSchemaBrushes.SplitterBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.SplitterBackColorBrush), value);
             }
         }
 
@@ -413,7 +413,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taBuBackC = value;
-                ColorSchemaBrushes.TabButtonBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.TabButtonBackColorBrush), value);
             }
         }
 
@@ -425,7 +425,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taBuSelBaCo = value;
-                ColorSchemaBrushes.TabButtonSelectedBackColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.TabButtonSelectedBackColorBrush), value);
             }
         }
 
@@ -437,7 +437,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taHoDo = value;
-                ColorSchemaBrushes.TabButtonHoverDownColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.TabButtonHoverDownColorBrush), value);
             }
         }
 
@@ -449,7 +449,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taHoUp = value;
-                ColorSchemaBrushes.TabButtonHoverUpColorBrush = value.ToBrush();
+                SetBrush(nameof(ColorSchemaBrushes.TabButtonHoverUpColorBrush), value);
             }
         }
 
@@ -477,6 +477,21 @@ namespace Priteza.Framework.Skin
         public static System.Windows.Media.SolidColorBrush ToBrush(this Color color)
         {
             return new System.Windows.Media.SolidColorBrush(System.Windows.Media.Color.FromArgb(color.A, color.R, color.G, color.B));
+        }
+
+        /// <summary>
+        /// Refreshes the WPF brush of a colour where WPF exists; without it (Mono) the setters keep
+        /// only the WinForms colour: the brush code sits in its own method, which Mono cannot compile.
+        /// </summary>
+        private static void SetBrush(string brush, Color color)
+        {
+            try { SetWpfBrush(brush, color); } catch (TypeLoadException) { } catch (FileNotFoundException) { }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static void SetWpfBrush(string brush, Color color)
+        {
+            typeof(ColorSchemaBrushes).GetProperty(brush).SetValue(null, color.ToBrush());
         }
 
         // Color in 3D...............
@@ -933,7 +948,7 @@ namespace Priteza.Framework.Skin
         /// Example: alpha 128 gives weights 0.502 and 0.498, so 200 over 100 gives 150. A fully
         /// opaque foreground is returned as it is.
         /// </summary>
-        public static Color RemoveAlpha(Color foreground, Color background)
+        public static Color RemoveAlpha(this Color foreground, Color background)
         {
             if (foreground.A == 255) return foreground;
 

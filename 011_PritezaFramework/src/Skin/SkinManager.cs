@@ -112,7 +112,9 @@ namespace Priteza.Framework.Skin
             IntPtr fontPtr = Marshal.AllocCoTaskMem(fontdata.Length);
             Marshal.Copy(fontdata, 0, fontPtr, fontdata.Length);
 
-            AddFontMemResourceEx(fontPtr, (uint)fontdata.Length, IntPtr.Zero, ref cFonts);
+            // GDI exists only on Windows; elsewhere (Mono) the font is registered with GDI+ alone.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                AddFontMemResourceEx(fontPtr, (uint)fontdata.Length, IntPtr.Zero, ref cFonts);
             privateFonts.AddMemoryFont(fontPtr, fontdata.Length);
 
             // The unmanaged copy is freed right after both registrations, so nothing else may read
@@ -745,7 +747,10 @@ namespace Priteza.Framework.Skin
                         var rcMetafileBounds = metaFile.GetBounds(ref pageUnit);
                         PointF[] destPara = { new PointF(0, 0), new PointF(bitmap.Width, 0), new PointF(0, bitmap.Height) };
 
-                        gr.DrawImage(metaFile, destPara, new RectangleF(rcMetafileBounds.X, rcMetafileBounds.Y + maskingTopPixels,
+                        // Mono's GDI+ draws a metafile only whole: there it is first drawn into a bitmap of its bounds.
+                        Image source = metaFile;
+                        if (Type.GetType("Mono.Runtime") != null) { source = new Bitmap(metaFile, (int)rcMetafileBounds.Width, (int)rcMetafileBounds.Height); rcMetafileBounds.Location = PointF.Empty; }
+                        gr.DrawImage(source, destPara, new RectangleF(rcMetafileBounds.X, rcMetafileBounds.Y + maskingTopPixels,
                             rcMetafileBounds.Width, rcMetafileBounds.Height - maskingBottomPixels), pageUnit, atts);
                     }
                     // Copied because the drawing bitmap is disposed when the using block ends.

@@ -505,7 +505,7 @@ namespace Priteza.Framework.UI
 
 			try
 			{
-				MessageBeep( GetBeepForMessageBox( type ) );
+				if( Environment.OSVersion.Platform == PlatformID.Win32NT ) MessageBeep( GetBeepForMessageBox( type ) ); // user32 exists only on Windows
 				Get.UIManager.RaiseDialogShown();
 				return MessageBox.ShowDialog( parent );
 			}
@@ -519,7 +519,7 @@ namespace Priteza.Framework.UI
 			{
 				try
 				{
-					MessageBeep( GetBeepForMessageBox( type ) );
+					if( Environment.OSVersion.Platform == PlatformID.Win32NT ) MessageBeep( GetBeepForMessageBox( type ) ); // user32 exists only on Windows
 					MessageBox.BeginInvoke( new MethodInvoker( () => MessageBox.ShowDialog( parent ) ) );
 				}
 				catch(ObjectDisposedException ex)

@@ -12,7 +12,7 @@ namespace Priteza.Framework.Util
         /// <summary>
         /// Amount of DPI factor. Eg.: 1 is 96dpi
         /// </summary>
-        private static readonly double dpiFactor = Graphics.FromHdc(GetDC(IntPtr.Zero)).DpiX / 96.0f;
+        private static readonly double dpiFactor = Graphics.FromHwnd(IntPtr.Zero).DpiX / 96.0f;
 
         /// <summary>
         /// Compensates the number for the current DPI setting.

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Diagnostics;
@@ -71,7 +71,7 @@ namespace ExporterLights
                 // TryGetValue inside Where sets the shared entity variable, so the loop body acts
                 // on the entity found for the current entry; entries with no matching entity are
                 // skipped.
-                foreach (VeltaZa.Exporter.MapEntryContainer i in this.__n5feceb66ffc86f38d952786c.Where(a => lookupTable.TryGetValue(a.DrawingObjectID.ToString(CultureInfo.InvariantCulture), out entity)))
+                foreach (VeltaZa.Exporter.MapEntryContainer i in this.m_mapEntries.Where(a => lookupTable.TryGetValue(a.DrawingObjectID.ToString(CultureInfo.InvariantCulture), out entity)))
                 {
                     entity.IsEnabled = value;
                 }
@@ -99,7 +99,7 @@ namespace ExporterLights
                 // Same lookup as IsVisible; duplicate entity names make ToDictionary throw.
                 Dictionary<string, SceneEntity> lookupTable = scene.Entities.ToDictionary(a => a.Name, a => a);
                 SceneEntity entity = null;
-                foreach (VeltaZa.Exporter.MapEntryContainer i in this.__n5feceb66ffc86f38d952786c.Where(a => lookupTable.TryGetValue(a.DrawingObjectID.ToString(CultureInfo.InvariantCulture), out entity)))
+                foreach (VeltaZa.Exporter.MapEntryContainer i in this.m_mapEntries.Where(a => lookupTable.TryGetValue(a.DrawingObjectID.ToString(CultureInfo.InvariantCulture), out entity)))
                 {
                     entity.IsVisibleInReflection = value;
                 }
@@ -171,7 +171,7 @@ namespace ExporterLights
                     WrapperObject wrapper = wrapperObjects[i];
 
                     // geometry of the 3D tool layer is rendered single sided
-                    if (View3DDrawingConfiguration.IsEnabled(DrawingLayer3DTypes.Tool3DLight) && wrapper.IsGeometryDoubleSided)
+                    if (View3DDrawingConfiguration.IsEnabled(DrawingLayer3DTypes.UndoDoubleside) && wrapper.IsGeometryDoubleSided)
                     {
                         // This changes the caller's wrapper object, not a copy.
                         wrapper.IsGeometryDoubleSided = false;
@@ -292,7 +292,7 @@ namespace ExporterLights
                                         // When a mirror plane normal is given it is passed to the
                                         // plane fit; when it is zero the plane is computed from
                                         // the geometry alone.
-                                        Plane reflectionPlane = !firstWrapper.MirrorPlaneNormal.IsZero()
+                                        GalmeRel.Plane reflectionPlane = !firstWrapper.MirrorPlaneNormal.IsZero()
                                                                         ? PlaneReflectionHelper.CalculateReflectionPlane(points, indices, normals, firstWrapper.MirrorPlaneNormal.ToGalmeRelFloat3RightUpForward())
                                                                         : PlaneReflectionHelper.CalculateReflectionPlane(points, indices, normals);
 
@@ -302,8 +302,8 @@ namespace ExporterLights
                                         // The plane is offset in object space first, then moved
                                         // into world space and normalized, so the 5-unit shift is
                                         // scaled by the object transform.
-                                        Plane.Transform(ref reflectionPlane, ref galmeRelMatrix, out Plane reflectionPlaneInWS);
-                                        Plane.Normalize(ref reflectionPlaneInWS, out reflectionPlane);
+                                        GalmeRel.Plane.Transform(ref reflectionPlane, ref galmeRelMatrix, out GalmeRel.Plane reflectionPlaneInWS);
+                                        GalmeRel.Plane.Normalize(ref reflectionPlaneInWS, out reflectionPlane);
 
                                         parameters.SetParameter("REFL_P_Plane", new Float4(reflectionPlane.Normal, reflectionPlane.D));
                                     }
@@ -364,7 +364,7 @@ namespace ExporterLights
                                 // source with an empty path.
                                 if (string.IsNullOrEmpty(streamKey))
                                 {
-                                    if (PritezaSettings.CurrentUserSettings.DevelopersMode)
+                                    if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
                                     {
                                         ErrorManager.Report("ObjectGroupImplementation::TryBuildDrawingObjectInternal()", " material parameter {" + descriptor.Name + "} processing.", null, string.Empty, false);
                                     }
@@ -558,7 +558,7 @@ namespace ExporterLights
                 scene.Entities.Add(drawingObject);
 
                 drawingObject.IsEnabled = this.isVisible;
-                drawingObject.Parameters.SetParameter(IsT3DLOEntityParameterKey, wrapperObjects.Type == WrapperObjectType.ObjectLight); // used as marker to recognize tool 3D light object
+                drawingObject.Parameters.SetParameter(IsT3DLOEntityParameterKey, wrapperObjects.Type == WrapperObjectType.Light); // used as marker to recognize tool 3D light object
 
                 // The name starts with "object_", so this parse fails and id stays 0; that id is
                 // used for the light map and the returned container.
@@ -590,7 +590,7 @@ namespace ExporterLights
         {
             // Counts reflections as enabled when the settings object is null; otherwise effects,
             // reflections and chrome reflection must all be on.
-            return (null == PritezaSettings) || ((PritezaSettings.CurrentUserSettings.EnableVisualizationEffects && PritezaSettings.CurrentUserSettings.IsReflectionEnabled) && PritezaSettings.CurrentUserSettings.IsChromeReflectionAvailable);
+            return (null == Priteza.Framework.Get.PritezaSettings) || ((Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.EnableVisualizationEffects && Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled) && Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.IsChromeReflectionAvailable);
         }
 
         /// <summary>

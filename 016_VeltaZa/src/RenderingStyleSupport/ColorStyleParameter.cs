@@ -144,8 +144,8 @@ namespace RenderingStyleSupport
       buttonChangeColor.AutoCheck= false;
       buttonChangeColor.BackColor= Color.FromArgb( 233, 229, 224 );
       buttonChangeColor.BackColorGradient= Color.White;
-      buttonChangeColor.BorderStyleLeft= BorderStyles.Transparent;
-      buttonChangeColor.BorderStyleRight= BorderStyles.Transparent;
+      buttonChangeColor.BorderStyleLeft= BorderStyles.None;
+      buttonChangeColor.BorderStyleRight= BorderStyles.None;
       buttonChangeColor.BottomColorGradient= Color.Empty;
       buttonChangeColor.Checked= false;
       buttonChangeColor.DarkShadeColor= Color.FromArgb( 168, 155, 140 );
@@ -163,7 +163,7 @@ namespace RenderingStyleSupport
       buttonChangeColor.ShowDialogIndicator= false;
       buttonChangeColor.ShowSettingsIndicator= false;
       buttonChangeColor.Size= new Size( 72, 20 );
-      buttonChangeColor.Style= ButtonStyles.Middle;
+      buttonChangeColor.Style= ButtonStyles.Gradient;
       buttonChangeColor.TabIndex= 5;
       buttonChangeColor.Text= "...";
       buttonChangeColor.TextOffset= 0;

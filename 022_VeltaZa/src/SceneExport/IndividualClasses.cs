@@ -37,7 +37,7 @@ internal class ExportedSceneLight : ExportedLightElement {
 /// <summary>
 /// Class SceneIntersectHit implements class IntersectHit.
 /// </summary>
-internal class SceneIntersectHit : IntersectHit {
+internal class SceneIntersectHit : VeltaZa.Exporter.IntersectHit {
     private readonly SceneGraph sceneGraph;
     /// <summary>
     /// Information about effect

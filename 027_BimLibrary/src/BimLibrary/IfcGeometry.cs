@@ -23,7 +23,7 @@ namespace BimLibrary
             foreach (var line2D in lines) gp.Append(line2D, true);
             gp.ClosePath();
             RingCollection rings = RingTools.ShapeToRingCollection(gp, 10);
-            if (rings.Count != 1) return Directions.None;
+            if (rings.Count != 1) return Directions.Unknown;
             Directions direction = DirectionCalculator.GetRingBypassDirection(rings[0].Points);
             return direction;
         }

@@ -299,7 +299,7 @@ namespace BimLibrary
             return resultCollection;
         }
 
-        private (double max, double min) GetZLimitsOfObject(IIfcObject ifcObject)
+        private (double maxZ, double minZ) GetZLimitsOfObject(IIfcObject ifcObject)
         {
             // The cast throws if the object is not a product.
             var shapes = GetProductShapes((IIfcProduct)ifcObject);

@@ -1,8 +1,5 @@
 using BimImport;
-using BimImport.BIM;
 using BimImport.Import;
-using BimImport.PritezaGeom;
-using IdmGeometry;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -122,7 +119,7 @@ namespace BimLibrary
 				}
 
 				// Space bounding box
-				Point3D[] points3D = GetProductShapePoints(GetProductShapes(ifcSpace, true), double.NaN);
+				Point3D[] points3D = GetProductShapePoints(GetProductShapes(ifcSpace, true), double.NaN).ToArray();
 				IEnumerable<Point2D> pointsXY = points3D.Select(x => x.ToPointXY());
 				IEnumerable<Point2D> pointsDistinct = pointsXY.Distinct();
 				BoundingBox2D spaceBoundingBox2D = IfcGeometry.GetBoundingBox2D(pointsDistinct);
@@ -130,7 +127,7 @@ namespace BimLibrary
 				// Keeps only walls whose plan box lies inside or crosses the room's plan box.
 				wallsByLevel = wallsByLevel.Where(x =>
 				{
-					Point3D[] wallPoints3D = GetProductShapePoints(GetProductShapes(x, true), double.NaN);
+					Point3D[] wallPoints3D = GetProductShapePoints(GetProductShapes(x, true), double.NaN).ToArray();
 					IEnumerable<Point2D> wallPointsXY = wallPoints3D.Select(y => y.ToPointXY());
 					IEnumerable<Point2D> wallPointsDistinct = wallPointsXY.Distinct();
 					BoundingBox2D boundingBox2D = IfcGeometry.GetBoundingBox2D(wallPointsDistinct);

@@ -230,7 +230,7 @@ namespace BimLibrary
 
                 var wallExternalDist = externalDistance;
                 var wallInternalDist = internalDistance;
-                if (axisDirection == Directions.V)
+                if (axisDirection == Directions.Clockwise)
                 {
                     wallExternalDist = internalDistance;
                     wallInternalDist = externalDistance;

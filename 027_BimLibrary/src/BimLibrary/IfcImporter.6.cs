@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using BimLibrary.Diagnostics;
-using DataModel;
 using Microsoft.Win32;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

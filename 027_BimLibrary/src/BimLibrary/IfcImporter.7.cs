@@ -6,22 +6,11 @@ namespace BimLibrary
     using System.Drawing;
     using System.IO;
     using System.Linq;
-    using Priteza.Datamodel.Dimensions;
-    using Priteza.Datamodel.GraphicsObjects.Rail;
     using Priteza.Datamodel.Materials;
     using Priteza.Geom2D;
     using Priteza.Geom2D.Shapes;
     using Priteza.Geom3D;
-    using Priteza.Geom3D.Enum;
     using Priteza.Geom3D.Objects3d;
-    using Priteza.IdmShapeBuilder.BIM;
-    using Priteza.IdmShapeBuilder.BIM.Structures;
-    using Priteza.IdmShapeBuilder.BIM.Structures.Planning_elements;
-    using Priteza.IdmShapeBuilder.BIM.Structures.Structural_elements;
-    using Priteza.IdmShapeBuilder.BIM.Utilites;
-    using Priteza.IdmShapeBuilder.BIM.Utilites.Debug;
-    using Priteza.IdmShapeBuilder.Shapes.BimShapes;
-    using Priteza.IdmShapeBuilder.Shapes.BimShapes.MaterialFooting;
     using Xbim.Common;
     using Xbim.Common.Geometry;
     using Xbim.Common.XbimExtensions;
@@ -437,7 +426,7 @@ namespace BimLibrary
                 // reachable wall. Distinct then removes the repeats.
                 resultWalls.Add(wall);
 
-                resultWalls.AddRange(useCustomWallSearch ? this.GetIntersectedWalls(availableWalls, wall) : this.GetConnectedWalls(availableWalls, wall));
+                resultWalls.AddRange(useCustomWallSearch ? this.GetIntersectedWalls(availableWalls, wall) : GetConnectedWalls(availableWalls, wall));
             }
 
             resultWalls = resultWalls.Distinct().ToList();
@@ -459,7 +448,7 @@ namespace BimLibrary
                         break;
                     }
 
-                    secondStageResult.AddRange(useCustomWallSearch ? this.GetIntersectedWalls(availableWalls, (IIfcWall)wall) : this.GetConnectedWalls(availableWalls, wall));
+                    secondStageResult.AddRange(useCustomWallSearch ? this.GetIntersectedWalls(availableWalls, (IIfcWall)wall) : GetConnectedWalls(availableWalls, wall));
 
                     // Removing by GlobalId stops a wall from being expanded twice, and keeps it
                     // out of the groups that follow.

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
-using BimLibrary.DataModel;
 using Xbim.Common;
 using Xbim.Common.Geometry;
 using Xbim.ModelGeometry.Scene;
@@ -18,7 +17,6 @@ using Xbim.Ifc4.ProductExtension;
 using Xbim.Ifc4.RepresentationResource;
 using Xbim.Ifc4.UtilityResource;
 using Xbim.IO;
-using Priteza.ObjectViewer;
 using Point3D = Priteza.Geom3D.Point3D;
 
 namespace BimLibrary

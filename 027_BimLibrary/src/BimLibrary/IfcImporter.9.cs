@@ -13,9 +13,6 @@ using Xbim.Common.Geometry;
 using Priteza.Geom2D.Shapes;
 using BimImport.Import;
 using CommonClasses;
-using IfcLogic;
-using Priteza.Utilities.ExtensionMethods;
-using Priteza.Geom2D.Shapes.Curves;
 
 namespace BimLibrary
 {

@@ -14,7 +14,6 @@ using BimImport.Import;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.Shapes.TriangularMesh;
 using Xbim.Common;
 using Xbim.Ifc;
 using Xbim.Ifc2x3.ProductExtension;
@@ -22,8 +21,6 @@ using Xbim.Ifc4.Interfaces;
 using Xbim.IO;
 using Xbim.ModelGeometry.Scene;
 using static BimLibrary.IfcGeometry;
-using static BimLibrary.TriangulatedMeshBuilder;
-using static BimLibrary.XbimImportTools;
 
 
 namespace BimLibrary

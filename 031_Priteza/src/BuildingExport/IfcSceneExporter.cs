@@ -8,7 +8,6 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Common;
@@ -274,7 +273,7 @@ namespace BuildingExport
         {            
             try
             {
-                Object3D obj = ObjectBuilder.GetObject3DFromMurals(groupObject);
+                Object3D obj = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build(groupObject);
 
                 if (obj == null)
                     return null;

@@ -12,7 +12,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.CylaRex;
 using Priteza.CylaRex.Import;
-using Priteza.DralaVan;
+using DralaVan;
 
 namespace GeometryMuralImport
 {
@@ -62,7 +62,7 @@ namespace GeometryMuralImport
             mural.SetDefaultMaterial();
             // Cap surfaces are updated after the planes and material are set, since the planes
             // bound the mural.
-            mural.UpdateCapSurfaces();
+            mural.UpdateCapSurfaces(true);
 
             mural.TopFace = new ConstructionFace(new Area(), new Priteza.Datamodel.Architect.PlaneSurface(Priteza.Datamodel.Architect.SurfaceType.CeilingSurface));
             mural.TopFace.Surface.MainRegion.FullArea = new Area();

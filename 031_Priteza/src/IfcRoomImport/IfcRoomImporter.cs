@@ -203,7 +203,7 @@ namespace IfcRoomImport
 					// project.
 					if (importer.Walls.Count != Get.CurLevel.Walls.Count || Get.CurLevel.Walls.Count == 0)
 					{
-						if (PritezaMessageBox.Show(FrameworkStrings.FILE_NOT_SUPPORTED_OR_CORRUPTED, PritezaMessageBoxTypes.Confirm) !=
+						if (PritezaMessageBox.Show(FrameworkStrings.FILE_NOT_SUPPORTED_OR_CORRUPTED, PritezaMessageBoxTypes.MessageEx) !=
 							DialogResult.OK)
 						{
 							RoomOperations.ExecuteNewProjectCommand();

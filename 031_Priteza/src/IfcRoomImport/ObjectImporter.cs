@@ -10,6 +10,7 @@ using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.CylaRex.Import;
+using FbxLibrary;
 using PritezaMaterial = Priteza.Datamodel.Materials.Material;
 
 namespace IfcRoomImport
@@ -48,7 +49,7 @@ namespace IfcRoomImport
                 int faceCount = AssimpModelImporter.GetFaceCount(pathToFile);
                 if (faceCount == 0)
                 {
-                    PritezaMessageBox.Show(Priteza.Framework.FrameworkStrings.IMPORT_OBJECT_NO_FACES, PritezaMessageBoxTypes.Ok, false, null);
+                    PritezaMessageBox.Show(Priteza.Framework.FrameworkStrings.IMPORT_OBJECT_NO_FACES, PritezaMessageBoxTypes.Message, false, null);
                     return null;
                 }
                 Object3D object3D = AssimpModelImporter.ImportGeometry(pathToFile, out var unitScaleToMm);
@@ -65,7 +66,7 @@ namespace IfcRoomImport
                 val.RotateX(-(Math.PI / 2.0));
                 object3D.Transform = val;
                 object3D.CompileTransform();
-                object3D.EnableDoubleSide(enabled: false);
+                object3D.EnableDoubleSide(value: false);
                 object3D.FixFaceOrientation();
                 ScaleObject(object3D, unitScaleToMm);
                 return object3D;
@@ -139,7 +140,7 @@ namespace IfcRoomImport
             string extension = Path.GetExtension(pathToFile).ToLower();
             if (extension == ".wrl" || extension == ".wrz")
             {
-                importedObject = VrmlSupport.__n6b86b273ff34fce19d6b804e.__n5feceb66ffc86f38d952786c(pathToFile);
+                importedObject = VrmlSupport.WrapperConvertation.ObjectFromFile(pathToFile);
             }
             else
             {
@@ -169,15 +170,15 @@ namespace IfcRoomImport
                 // file.
                 PritezaMaterial defaultMaterial = new PritezaMaterial(0.2f, Color.LightGray, 0f);
                 SetDefaultMaterial(importedObject, defaultMaterial);
-                importedObject.EnableDoubleSide(enabled: false);
+                importedObject.EnableDoubleSide(value: false);
                 importedObject.RebuildNormals();
             }
             if (extension == ".3ds")
             {
-                importedObject.EnableDoubleSide(enabled: false);
+                importedObject.EnableDoubleSide(value: false);
                 importedObject.RebuildNormals();
             }
-            importedObject.EnableDoubleSide(enabled: false);
+            importedObject.EnableDoubleSide(value: false);
             importedObject.FixFaceOrientation();
             return importedObject;
         }

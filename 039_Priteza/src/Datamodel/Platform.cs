@@ -7,6 +7,10 @@ namespace Priteza.Datamodel
   {
     Unknown = 0,
     X86 = 1,
-    X64 = 2
+    X64 = 2,
+    Mac = 3,
+    Desktop = 4,
+    Studio = 5,
+    Web = 6
   }
 }

@@ -14,6 +14,9 @@ namespace Priteza.Framework.Skin.Controls
     /// </summary>
     public class CustomTrackBar : TrackBar
     {
+        // The slider's designer gives the track bar a transparent background.
+        public CustomTrackBar() { SetStyle(ControlStyles.SupportsTransparentBackColor, true); }
+
         private const int WM_NOTIFY = 0x004E;
         private const int WM_REFLECT = 0x2000;
         private const int NM_CUSTOMDRAW = -12;

@@ -1,4 +1,3 @@
-using Microsoft.Extensions.Logging;
 using System;
 using System.IO;
 using System.Collections.Generic;

@@ -3,7 +3,6 @@ using System.Linq;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Xbim.Ifc2x3.Interfaces;
-using static Priteza.Geom2D.GeomExtensions;
 
 namespace BimImport.ITest2
 {

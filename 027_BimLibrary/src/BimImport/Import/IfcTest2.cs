@@ -1,5 +1,4 @@
 using BimImport.ITest2;
-using Microsoft.Extensions.Logging;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -1657,7 +1656,7 @@ namespace BimImport.Import
             var direction = BimImport.ITest2.IfcGeometryMathTool.FindLinesDirection(lines);
             // For clockwise outlines the list is reversed and each wall is built from End to Start
             // below, so the walls are added counter-clockwise.
-            if(direction == Priteza.Geom2D.Directions.CW)
+            if(direction == Priteza.Geom2D.Directions.Clockwise)
             {
                 ifcWallsInfo.Reverse();
             }
@@ -1675,7 +1674,7 @@ namespace BimImport.Import
                             var setWallThicknessCommand = new DralaVan.SetWallThicknessCommand(DralaVan.CommandsStrings.SET_WALL_THICKNESS, wall.Thickness * scale);
                             setWallThicknessCommand.executeCommand(level);
 
-                            if (direction == Priteza.Geom2D.Directions.CW)
+                            if (direction == Priteza.Geom2D.Directions.Clockwise)
                             {
                                 var executeComman3 = new DralaVan.BuildSingleWallCommand(DralaVan.CommandsStrings.BUILD_SINGLE_WALL, new Priteza.Geom2D.Point2D(wall._EndPoint.Value.X * scale,
                                      wall._EndPoint.Value.Y * scale),

@@ -6,13 +6,9 @@ using Xbim.Ifc;
 using Xbim.Ifc2x3.SharedBldgElements;
 using Xbim.IO;
 using BimImport.Import;
-using BimImport.Import._3D;
-using BimLibrary.Import;
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom3D.Utils;
 using Xbim.Ifc2x3.SharedComponentElements;
-using ElementType = Priteza.Datamodel.Architect.ElementType;
 using Xbim.Ifc4.Interfaces;
 using CoveringInfo = BimImport.Import.CoveringInfo;
 

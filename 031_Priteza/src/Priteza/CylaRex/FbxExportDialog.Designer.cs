@@ -138,7 +138,7 @@ namespace Priteza.CylaRex
                 this.m_buttonCancel.ShowDialogIndicator = false;
                 this.m_buttonCancel.ShowSettingsIndicator = false;
                 this.m_buttonCancel.Size = new System.Drawing.Size(72, 72);
-                this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.NoneButton;
+                this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
                 this.m_buttonCancel.TabIndex = 1;
                 this.m_buttonCancel.Text = "Cancel";
                 this.m_buttonCancel.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -176,7 +176,7 @@ namespace Priteza.CylaRex
                 this.m_buttonOk.ShowDialogIndicator = false;
                 this.m_buttonOk.ShowSettingsIndicator = false;
                 this.m_buttonOk.Size = new System.Drawing.Size(72, 72);
-                this.m_buttonOk.Style = Priteza.Framework.Skin.Controls.ButtonStyles.NoneButton;
+                this.m_buttonOk.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
                 this.m_buttonOk.TabIndex = 0;
                 this.m_buttonOk.Text = "OK";
                 this.m_buttonOk.TextAlign = System.Drawing.ContentAlignment.BottomCenter;

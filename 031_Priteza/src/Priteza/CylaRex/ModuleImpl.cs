@@ -362,10 +362,10 @@ namespace Priteza.CylaRex
         {
             // Windows 7 reports version 6.1 and Windows 8 reports 6.2, so this check turns away
             // both; BIM import only goes ahead on later versions.
-            if (Environment.OSVersion.Version <= new Version(6, 2))
+            if (System.Environment.OSVersion.Version <= new Version(6, 2))
             {
                 PritezaMessageBox.Show(ImportExportStrings.BIM_IMPORT_UNAVAILABLE_IN_CURRENT_VERSION,
-                    PritezaMessageBoxTypes.Information, true);
+                    PritezaMessageBoxTypes.Message, true);
                 return null;
             }
 
@@ -511,7 +511,7 @@ namespace Priteza.CylaRex
                     {
                         // When the object is not placed in the room, it is converted and returned
                         // to the caller instead.
-                        obj = ((RoomElement) groupObject).ToObject3D();
+                        obj = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build((RoomElement) groupObject);
                         obj.Tag = Path.GetFileNameWithoutExtension(path);
                     }
                 }
@@ -631,7 +631,7 @@ namespace Priteza.CylaRex
             if (Path.GetExtension(path)?.ToLowerInvariant() == ".VeltaZa".ToLowerInvariant())
             {
                 obj =
-                    ((RoomElement) (GroupObjectUtil.LoadVeltaZaFile(path, true))).ToObject3D();
+                    Priteza.Wrapper3D.Object3DBuilder2.Instance.Build((RoomElement) (GroupObjectUtil.LoadVeltaZaFile(path, true)));
             }
             else
             {

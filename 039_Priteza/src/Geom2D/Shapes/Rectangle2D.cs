@@ -341,6 +341,14 @@ namespace Priteza.Geom2D.Shapes
         }
 
         /// <summary>
+        /// Moves the left and right sides outwards by dx and the bottom and top by dy.
+        /// </summary>
+        public void Enlarge(double dx, double dy)
+        {
+            SetRect(X - dx, Y - dy, Width + 2 * dx, Height + 2 * dy);
+        }
+
+        /// <summary>
         /// Moves each side inwards by distance, in place, and returns this rectangle.
         /// </summary>
         public Rectangle2D Reduce(double distance)

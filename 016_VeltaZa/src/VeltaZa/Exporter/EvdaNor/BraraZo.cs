@@ -415,7 +415,7 @@ namespace VeltaZa.Exporter.EvdaNor
             // well.
             if (flags != info.Flags)
             {
-               var newInfo = new WindowRenderViewInfo(info.Width, info.Height, info.Handle, flags, quality, info.MultiViewportMode, ViewportsPassMode.Normal);
+               var newInfo = new WindowRenderViewInfo(info.Width, info.Height, info.Handle, flags, quality, info.MultiViewportMode, ViewportsPassMode.Serial);
                Evdanor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
             }
          }
@@ -446,7 +446,7 @@ namespace VeltaZa.Exporter.EvdaNor
             if (info.Width != newWidth || info.Height != newHeight)
             {
                VE2Logger.WriteLine("Exporter:UpdateViewportSize(): W:" + newWidth + " H:" + newHeight + " (Old: W:" + info.Width + " H:" + info.Height + ")");
-               var newInfo = new WindowRenderViewInfo(newWidth, newHeight, info.Handle, info.Flags, quality, info.MultiViewportMode, ViewportsPassMode.Normal);
+               var newInfo = new WindowRenderViewInfo(newWidth, newHeight, info.Handle, info.Flags, quality, info.MultiViewportMode, ViewportsPassMode.Serial);
                Evdanor.Instance.RenderViewManager.UpdateRenderView(this._renderViewProvider.Value, newInfo);
             }
 
@@ -468,7 +468,7 @@ namespace VeltaZa.Exporter.EvdaNor
          int width = Math.Max(1, this._controlWidth);
          int height = Math.Max(1, this._controlHeight);
          var windowRenderViewInfo = new WindowRenderViewInfo(width, height, this.CreationInfo.ControlHandle,
-            flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal);
+            flags, quality, MultiViewportMode.Monoscopic, ViewportsPassMode.Serial);
          
          RenderView res = Evdanor.Instance.RenderViewManager.RegisterRenderView(windowRenderViewInfo);
          this._logCommand.UpdateViewportSize(width, height);
@@ -487,52 +487,52 @@ namespace VeltaZa.Exporter.EvdaNor
          // Any background alpha below 1 makes the view render with an alpha channel.
          if (this._backgroundColor.A < 1)
          {
-            flags |= RenderViewFlags.BackgroundAlpha;
+            flags |= RenderViewFlags.BackBufferAlphaChannel;
          }
 
          // In limited graphics mode none of the effect flags are set, and the switches below are
          // skipped as well.
          if (!this.ActualCaps.IsGraphicsLimited)
          {
-            flags |= RenderViewFlags.MatteCompositionEnabled;
+            flags |= RenderViewFlags.AdvancedRendering;
 
             if (this.IsRenderStyleIsActive())
             {
-               flags |= RenderViewFlags.RenderingToTexture;
+               flags |= RenderViewFlags.RenderingStyles;
             }
 
             if (this.Settings.GlobalIllumination.HbaoIsEnabled)
             {
-               flags |= RenderViewFlags.HbaoEnabled;
+               flags |= RenderViewFlags.HBAO;
             }
 
             if (this.Settings.Reflection.LocalReflectionIsEnabled)
             {
-               flags |= RenderViewFlags.LocalReflectionsEnabled;
+               flags |= RenderViewFlags.SSLR;
             }
 
             if (this.ActualCaps.IsCubeMapReflectionAvailable)
             {
                if (this.Settings.Reflection.CubeMapReflectionIsEnabled)
                {
-                  flags |= RenderViewFlags.UseCubemaps;
-                  flags |= RenderViewFlags.RenderReflectionCubemapCompositionTarget;
+                  flags |= RenderViewFlags.CubeMapHQ;
+                  flags |= RenderViewFlags.CubeMapNormalBuffer;
                }
             }
 
             switch (this.Settings.Reflection.ReflectionBlendingType)
             {
                case ReflectionBlendingType.SATBoxLQ:
-                  flags |= RenderViewFlags.ReflectionSATBoxLQ;
+                  flags |= RenderViewFlags.ReflectionBlendingSATBoxLQ;
                   break;
                case ReflectionBlendingType.SATBoxMQ:
-                  flags |= RenderViewFlags.ReflectionSATBoxMQ;
+                  flags |= RenderViewFlags.ReflectionBlendingSATBoxMQ;
                   break;
                case ReflectionBlendingType.SATBoxHQ:
-                  flags |= RenderViewFlags.ReflectionSATBoxHQ;
+                  flags |= RenderViewFlags.ReflectionBlendingSATBoxHQ;
                   break;
                case ReflectionBlendingType.Bokeh:
-                  flags |= RenderViewFlags.ReflectionBokeh;
+                  flags |= RenderViewFlags.ReflectionBlendingBokeh;
                   break;
             }
 
@@ -542,10 +542,10 @@ namespace VeltaZa.Exporter.EvdaNor
                {
                   case ShadowTechniqueType.Hard:
                   case ShadowTechniqueType.PCF:
-                     flags |= RenderViewFlags.UseHardShadows;
+                     flags |= RenderViewFlags.ShadowMapLQ;
                      break;
                   case ShadowTechniqueType.PCSS:
-                     flags |= RenderViewFlags.UsePCSSShadows;
+                     flags |= RenderViewFlags.ShadowMapHQ;
                      break;
                   default:
                      // Throws for an unknown shadow technique, so new techniques must be added
@@ -557,40 +557,40 @@ namespace VeltaZa.Exporter.EvdaNor
 
          if (this._provideDiagnosticsBuffers && this._dbuffCommand.AreDiagnosticBuffersEnabled)
          {
-            flags |= RenderViewFlags.ProvideDiagnosticsBuffers;
+            flags |= RenderViewFlags.DiagnosticsBufferStandard;
          }
 
          // Offscreen rendering with refining disabled and TAA on in settings swaps TAA for FXAA in
          // the flags.
          if (this.Settings.Antialiasing.FxaaIsEnabled || this.TemporalForceDisableWhileOffscreenRendering())
          {
-            flags |= RenderViewFlags.FxaaEnabled;
+            flags |= RenderViewFlags.FXAA;
          }
 
          if (this.Settings.Antialiasing.TemporalAAIsEnabled && !this.TemporalForceDisableWhileOffscreenRendering())
          {
-            flags |= RenderViewFlags.TaaEnabled;
+            flags |= RenderViewFlags.TAA;
          }
 
          // Both plane-mirror levels can be set together because VxgiPMlevel is tested as a bit
          // mask.
          if (ActualCaps.IsGiAvailable && this.Settings.GlobalIllumination.VxgiIsEnabled)
          {
-            flags |= RenderViewFlags.UseVXGI_ForBaking;
+            flags |= RenderViewFlags.GI;
 
             if (this.Settings.GlobalIllumination.VxgiInCubemaps)
             {
-               flags |= RenderViewFlags.UseVXGI_ForProbes;
+               flags |= RenderViewFlags.GICubeMap;
             }
 
             if ((this.Settings.GlobalIllumination.VxgiPMlevel & GIplaneMirrorLevel.PM1) == GIplaneMirrorLevel.PM1)
             {
-               flags |= RenderViewFlags.UseVXGI_PM_LEVEL_1;
+               flags |= RenderViewFlags.GIPlaneMirrorLevel1;
             }
 
             if ((this.Settings.GlobalIllumination.VxgiPMlevel & GIplaneMirrorLevel.PM2) == GIplaneMirrorLevel.PM2)
             {
-               flags |= RenderViewFlags.UseVXGI_PM_LEVEL_2;
+               flags |= RenderViewFlags.GIPlaneMirrorLevel2;
             }
          }
 
@@ -723,7 +723,7 @@ namespace VeltaZa.Exporter.EvdaNor
          }
 
          // Only pending or running tasks are reported to FrameEnd listeners.
-         var list = new List<IFrameTaskInterface>(srcList.Where(a => a.Status == RenderTaskStatus.NotStarted || a.Status == RenderTaskStatus.Running));
+         var list = new List<IFrameTaskInterface>(srcList.Where(a => a.Status == RenderTaskStatus.Created || a.Status == RenderTaskStatus.Executing));
          return this.GetAsyncTasksInfo(list);
       }
 
@@ -747,20 +747,17 @@ namespace VeltaZa.Exporter.EvdaNor
             AsyncTaskStatus status;
             switch (task.Status)
             {
-               case RenderTaskStatus.Running:
-                  status = AsyncTaskStatus.Running;
+               case RenderTaskStatus.Executing:
+                  status = AsyncTaskStatus.Executing;
                   break;
                case RenderTaskStatus.Completed:
                   status = AsyncTaskStatus.Completed;
                   break;
-               case RenderTaskStatus.Canceling:
-                  status = AsyncTaskStatus.Canceling;
-                  break;
                case RenderTaskStatus.Canceled:
                   status = AsyncTaskStatus.Canceled;
                   break;
-               case RenderTaskStatus.NotStarted:
-                  status = AsyncTaskStatus.NotStarted;
+               case RenderTaskStatus.Created:
+                  status = AsyncTaskStatus.Created;
                   break;
                // Unknown task states are reported as completed.
                default:
@@ -1510,7 +1507,7 @@ namespace VeltaZa.Exporter.EvdaNor
       {
          // Sphere and plane object lights are handled even when disabled or dark, so that their
          // emissive value can be reset to 0. Other kinds return early in that case.
-         if (objectLight.PrimitiveType != PrimitiveType.Sphere && objectLight.PrimitiveType != PrimitiveType.Plane)
+         if (objectLight.PrimitiveType != PrimitiveType.Sphere && objectLight.PrimitiveType != PrimitiveType.Rectangular)
          {
             if (!objectLight.IsEnabled || objectLight.IntensityLumen <= 0.0)
             {
@@ -1543,7 +1540,7 @@ namespace VeltaZa.Exporter.EvdaNor
             List<SceneEntity> l = this.AddSpotLights(sp);
             list.AddRange(l);
          }
-         else if (objectLight.PrimitiveType == PrimitiveType.Sphere || objectLight.PrimitiveType == PrimitiveType.Plane)
+         else if (objectLight.PrimitiveType == PrimitiveType.Sphere || objectLight.PrimitiveType == PrimitiveType.Rectangular)
          {
             if (!objectLight.IsEnabled || objectLight.IntensityLumen <= 0.0)
             {
@@ -2008,7 +2005,7 @@ namespace VeltaZa.Exporter.EvdaNor
             this._scene.Properties.SetParameter("FMWf", (viewProperties.FillMode & FillMode.Wireframe) != 0);
             this._scene.Properties.SetParameter("FMNr", (viewProperties.FillMode & FillMode.Normals) != 0);
             // The transparent-sanitary flag is also true whenever Color fill is on.
-            this._scene.Properties.SetParameter("FM_Transparent_Sanitary", (viewProperties.FillMode & (FillMode.Color | FillMode.TransparentSanitary)) != 0);
+            this._scene.Properties.SetParameter("FM_Transparent_Sanitary", (viewProperties.FillMode & (FillMode.Color | FillMode.GraySanitary)) != 0);
             this._scene.Properties.SetParameter("FM_Transparent_Sanitary_Value", viewProperties.SanitaryTransparency);
             this._scene.Properties.SetParameter("DbgInf", viewProperties.ShowDebugInfo);
 
@@ -2248,7 +2245,7 @@ namespace VeltaZa.Exporter.EvdaNor
          TonemapperSettings settings = this.Settings.Tonemapper;
          // Exposure adaptation applies only to interior content; other content kinds use the
          // tonemapper settings unchanged.
-         if (this.CreationInfo.Capabilities.ContentKind == ViewContentKind.Interior)
+         if (this.CreationInfo.Capabilities.ContentKind == ViewContentKind.Level)
          {
             settings = this.AdjustTonemapperToExposure(exposureCorrection, settings, lightingSetupVersion);
          }
@@ -2893,7 +2890,7 @@ namespace VeltaZa.Exporter.EvdaNor
             {
                tileWidth = this.MaxSaveImageTileWidth.HasValue ? Math.Min(this.MaxSaveImageTileWidth.Value, this.MaxTextureWidth) : this.MaxTextureWidth;
                tileHeight = this.MaxSaveImageTileHeight.HasValue ? Math.Min(this.MaxSaveImageTileHeight.Value, this.MaxTextureHeight) : this.MaxTextureHeight;
-               info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal, 0, 0, tileWidth, tileHeight);
+               info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Monoscopic, ViewportsPassMode.Serial, 0, 0, tileWidth, tileHeight);
                // Tiling is on when the tile size splits the image in either direction. For
                // example, a 16384-wide image with 8192-wide tiles gives two columns.
                if (info.NumTilesH[0] > 1 || info.NumTilesV[0] > 1)
@@ -2904,7 +2901,7 @@ namespace VeltaZa.Exporter.EvdaNor
             }
             else
             {
-               info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal);
+               info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Monoscopic, ViewportsPassMode.Serial);
             }
 
             // In offscreen mode the existing view is reused and resized only when its single
@@ -2950,7 +2947,7 @@ namespace VeltaZa.Exporter.EvdaNor
                      // their own tile position.
                      if (row > 0 || column > 0)
                      {
-                        info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Single, ViewportsPassMode.Normal, column, row, tileWidth, tileHeight);
+                        info = new OffscreenRenderViewInfo(bitmap.Width, bitmap.Height, flags, quality, MultiViewportMode.Monoscopic, ViewportsPassMode.Serial, column, row, tileWidth, tileHeight);
                         Evdanor.Instance.RenderViewManager.UpdateRenderView(this._offscreenRenderView, info);
                      }
 
@@ -3273,7 +3270,7 @@ namespace VeltaZa.Exporter.EvdaNor
          // Pending tasks are cancelled before their resources are freed.
          foreach (IFrameTaskInterface task in this._scene.Tasks)
          {
-            if (task.Status == RenderTaskStatus.NotStarted || task.Status == RenderTaskStatus.Running)
+            if (task.Status == RenderTaskStatus.Created || task.Status == RenderTaskStatus.Executing)
             {
                task.Cancel();
             }

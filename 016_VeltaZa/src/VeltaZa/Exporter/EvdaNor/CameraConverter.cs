@@ -35,14 +35,14 @@ namespace VeltaZa.Exporter.EvdaNor
 					switch (stereoscopicMode)
 					{
 
-						case StereoscopicMode.Mono:
+						case StereoscopicMode.None:
 							// The view is rebuilt only when its layout differs, so repeated
 							// conversions with the same mode don't trigger an update.
-							if (renderViewInfo.MultiViewportMode != MultiViewportMode.None)
+							if (renderViewInfo.MultiViewportMode != MultiViewportMode.Monoscopic)
 							{
 								var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-									MultiViewportMode.None);
+									MultiViewportMode.Monoscopic);
 
 								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
@@ -51,47 +51,47 @@ namespace VeltaZa.Exporter.EvdaNor
 
 						// Parallel and cross modes share one viewport layout; they differ only in
 						// the keepAspectRatio flag passed below.
-						case StereoscopicMode.HorizontalParallel:
-							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoHorizontal)
+						case StereoscopicMode.SideBySideAspectRatioPerFrame:
+							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoscopicSideBySide)
 							{
 								var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-									MultiViewportMode.StereoHorizontal);
+									MultiViewportMode.StereoscopicSideBySide);
 
 								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, true, true);
 
-						case StereoscopicMode.HorizontalCross:
-							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoHorizontal)
+						case StereoscopicMode.SideBySideAspectRatioPerSide:
+							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoscopicSideBySide)
 							{
 								var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-									MultiViewportMode.StereoHorizontal);
+									MultiViewportMode.StereoscopicSideBySide);
 
 								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, true, false);
 
-						case StereoscopicMode.VerticalParallel:
-							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoVertical)
+						case StereoscopicMode.TopAndBottomAspectRatioPerFrame:
+							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoscopicTopAndBottom)
 							{
 								var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-									MultiViewportMode.StereoVertical);
+									MultiViewportMode.StereoscopicTopAndBottom);
 
 								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
 
 							return ToStereoscopicCamera(dmCamera, renderView, stereoDepthAmount, false, true);
-						case StereoscopicMode.VerticalCross:
-							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoVertical)
+						case StereoscopicMode.TopAndBottomAspectRatioPerSide:
+							if (renderViewInfo.MultiViewportMode != MultiViewportMode.StereoscopicTopAndBottom)
 							{
 								var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 									renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-									MultiViewportMode.StereoVertical);
+									MultiViewportMode.StereoscopicTopAndBottom);
 
 								global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 							}
@@ -107,12 +107,12 @@ namespace VeltaZa.Exporter.EvdaNor
 				
 				// Orthographic views never use a stereo layout, so any split viewport is reset to
 				// a single one.
-				case Priteza.Geom3D.Camera.ProjectionType.Orthographic:
-					if (renderViewInfo.MultiViewportMode != MultiViewportMode.None)
+				case Priteza.Geom3D.Camera.ProjectionType.Orthogonal:
+					if (renderViewInfo.MultiViewportMode != MultiViewportMode.Monoscopic)
 					{
 						var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 							renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-							MultiViewportMode.None);
+							MultiViewportMode.Monoscopic);
 
 						global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 					}
@@ -121,12 +121,12 @@ namespace VeltaZa.Exporter.EvdaNor
 					// becomes 12.
 					return ToOrthogonalCamera(dmCamera, renderView, (int)dmCamera.Width, (int)dmCamera.Height);
 
-				case Priteza.Geom3D.Camera.ProjectionType.ReversedOrthographic:
-					if (renderViewInfo.MultiViewportMode != MultiViewportMode.None)
+				case Priteza.Geom3D.Camera.ProjectionType.OrthogonalReversed:
+					if (renderViewInfo.MultiViewportMode != MultiViewportMode.Monoscopic)
 					{
 						var renderInfo = new WindowRenderViewInfo(renderViewInfo.Width, renderViewInfo.Height,
 							renderViewInfo.Handle, renderView.Info.Flags, renderView.Info.Quality,
-							MultiViewportMode.None);
+							MultiViewportMode.Monoscopic);
 
 						global::Priteza.JALRILIO.Core.Evdanor.Instance.RenderViewManager.UpdateRenderView(renderView, renderInfo);
 					}
@@ -160,10 +160,10 @@ namespace VeltaZa.Exporter.EvdaNor
 						return ToOffscreenPerspectiveTiledCamera(dmCamera, renderView);
 					return ToPerspectiveCamera(dmCamera, renderView);
 
-				case Priteza.Geom3D.Camera.ProjectionType.Orthographic:
+				case Priteza.Geom3D.Camera.ProjectionType.Orthogonal:
 					return ToOrthogonalCamera(dmCamera, renderView, (int) dmCamera.Width, (int) dmCamera.Height);
 
-				case Priteza.Geom3D.Camera.ProjectionType.ReversedOrthographic:
+				case Priteza.Geom3D.Camera.ProjectionType.OrthogonalReversed:
 					var orthogonalCamera = ToOrthogonalCamera(dmCamera, renderView, (int) dmCamera.Width, (int) dmCamera.Height);
 					orthogonalCamera.IsReversed = true;
 					return orthogonalCamera;
@@ -219,7 +219,7 @@ namespace VeltaZa.Exporter.EvdaNor
 				camera.Far = dmCamera.Far;
 			}
 
-			camera.IsReversed = dmCamera.Projection == Priteza.Geom3D.Camera.ProjectionType.ReversedOrthographic;
+			camera.IsReversed = dmCamera.Projection == Priteza.Geom3D.Camera.ProjectionType.OrthogonalReversed;
 
 			return camera;
 		}

@@ -481,7 +481,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
         
         var datamodelLight = dmLight.CreateDatamodelLight();
         
-        if (dmLight.PrimitiveType == PrimitiveType.PointLight)
+        if (dmLight.PrimitiveType == PrimitiveType.Geometry)
         {
             if (!dmLight.IsEnabled || dmLight.IntensityLumen <= 0)
             {
@@ -504,7 +504,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
             return new ExportedSceneLight(datamodelLight, wrapperPointLight, Vector3D.Zero, objectDrawingObjectInfo.ID);
         }
 
-        if (dmLight.PrimitiveType == PrimitiveType.SpotLight)
+        if (dmLight.PrimitiveType == PrimitiveType.Spot)
         {
 
             if (!dmLight.IsEnabled || dmLight.IntensityLumen <= 0)
@@ -541,7 +541,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
             return new ExportedSceneLight(datamodelLight, wrapperSpotLight, dmLight.Direction, objectDrawingObjectInfo.ID);
         }
         
-        if (dmLight.PrimitiveType is PrimitiveType.Sphere or PrimitiveType.Disc)
+        if (dmLight.PrimitiveType is PrimitiveType.Sphere or PrimitiveType.Rectangular)
         {
             if (!dmLight.IsEnabled || dmLight.IntensityLumen <= 0)
             {
@@ -829,12 +829,12 @@ public class JalreVio : IRealTime3DExporter, IDisposable
             wrapperCamera.Projection = Scene.Camera.ProjectionType.Perspective;
             wrapperCamera.Reversed = false;
         }
-        else if (camera.Projection == Priteza.Geom3D.Camera.ProjectionType.Orthogonal || camera.Projection == Priteza.Geom3D.Camera.ProjectionType.InverseOrthogonal)
+        else if (camera.Projection == Priteza.Geom3D.Camera.ProjectionType.Orthogonal || camera.Projection == Priteza.Geom3D.Camera.ProjectionType.OrthogonalReversed)
         {
             wrapperCamera.Projection = Scene.Camera.ProjectionType.Orthogonal;
             wrapperCamera.Width = camera.Width;
             wrapperCamera.Height = camera.Height;
-            wrapperCamera.Reversed = camera.Projection == Priteza.Geom3D.Camera.ProjectionType.InverseOrthogonal;
+            wrapperCamera.Reversed = camera.Projection == Priteza.Geom3D.Camera.ProjectionType.OrthogonalReversed;
         }
     }
 	#endregion
@@ -902,23 +902,23 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 						break;
 				}
 
-				Scene.Settings.Reflection reflectionSettings = Scene.Settings.Reflection.No;
+				Scene.Settings.Reflection reflectionSettings = Scene.Settings.Reflection.None;
 				// Low-GPU-memory mode turns off all reflections and shadows.
 				if (!lowGpuMemoryConsumingMode)
 				{
 					if (CreationInfo.Capabilities.IsPlanarReflectionAvailable && viewProperties.IsPlanarReflectionEnabled)
 					{
-						reflectionSettings |= Scene.Settings.Reflection.Planar;
+						reflectionSettings |= Scene.Settings.Reflection.StencilMirror;
 					}
 	
 					if (CreationInfo.Capabilities.IsCubeMapReflectionAvailable && viewProperties.IsCubeMapReflectionEnabled)
 					{
-						reflectionSettings |= Scene.Settings.Reflection.EnvironmentMap;
+						reflectionSettings |= Scene.Settings.Reflection.Chrome | Scene.Settings.Reflection.Ceramics;
 					}
 	
 					if (CreationInfo.Capabilities.IsMatteReflectionAvailable && viewProperties.IsMatteReflectionEnabled)
 					{
-						reflectionSettings |= Scene.Settings.Reflection.Matte;
+						reflectionSettings |= Scene.Settings.Reflection.Glossiness;
 					}
 				}
 				SceneGraph.Settings.Reflection = reflectionSettings;
@@ -938,23 +938,23 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 				SceneGraph.Settings.GlobalAmbient = new Float4(hightlight, hightlight, hightlight, 1);
 				ControlAdapter.SceneDebugger.Enabled = viewProperties.ShowDebugInfo;
 
-				SceneGraph.Settings.DrawColor = (viewProperties.FillMode & FillMode.Surfaces) != 0;
-				SceneGraph.Settings.DrawWireframe = (viewProperties.FillMode & FillMode.Lines) != 0;
+				SceneGraph.Settings.DrawColor = (viewProperties.FillMode & FillMode.Color) != 0;
+				SceneGraph.Settings.DrawWireframe = (viewProperties.FillMode & FillMode.Wireframe) != 0;
 				SceneGraph.Settings.DrawNormals = (viewProperties.FillMode & FillMode.Normals) != 0;
 
 				SceneGraph.Settings.DrawTransparentSanitary =
-					(viewProperties.FillMode & (FillMode.TransparentEquipment | FillMode.Surfaces)) ==
-					(FillMode.TransparentEquipment | FillMode.Surfaces);
+					(viewProperties.FillMode & (FillMode.GraySanitary | FillMode.Color)) ==
+					(FillMode.GraySanitary | FillMode.Color);
 
 				SceneGraph.Settings.SanitaryTransparensy = viewProperties.SanitaryTransparency;
 
 				SceneGraph.Settings.DrawGrayConstructionFace = (viewProperties.FillMode &
-				                                                (FillMode.GrayConstruction | FillMode.Surfaces)) ==
-				                                               (FillMode.GrayConstruction | FillMode.Surfaces);
+				                                                (FillMode.GrayConstructionFace | FillMode.Color)) ==
+				                                               (FillMode.GrayConstructionFace | FillMode.Color);
 
 				switch (viewProperties.StereoscopicMode)
 				{
-					case StereoscopicMode.Off:
+					case StereoscopicMode.None:
 						ControlAdapter.Stereoscopic = false;
 						break;
 					case StereoscopicMode.Anaglyphic:
@@ -969,7 +969,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
 						ControlAdapter.Stereoscopic = true;
 						ControlAdapter.StereoMode = StereoMode.Shutter;
 						break;
-					case StereoscopicMode.Above:
+					case StereoscopicMode.TopAndBottom:
 						ControlAdapter.Stereoscopic = true;
 						ControlAdapter.StereoMode = StereoMode.TopAndBottom;
 						break;
@@ -1042,7 +1042,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
     public IList<IntersectHit> Pick(int x, int y, Float3 direction, Float3 origin, bool skipGuiObjects)
     {
         // When GUI objects are skipped, text and graphic effects are excluded from hit testing.
-        var effects = new[] { DrawingEffectKind.Text, DrawingEffectKind.Graphic };
+        var effects = new[] { DrawingEffectKind.Gui };
         return ControlAdapter.SceneGraph.Pick (x, y, direction, origin, skipGuiObjects ? effects : null)
             .Select(hit=> new SceneIntersectHit(SceneGraph, hit.Effect, hit.ObjectID, (uint)hit.PolygonNumber, hit.U, hit.V, hit.Distance)).Cast<IntersectHit>().ToList();
     }

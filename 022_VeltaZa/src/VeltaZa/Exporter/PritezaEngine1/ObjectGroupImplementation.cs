@@ -51,7 +51,7 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                 // TryGetValue fills dro as a side effect of the Where filter, and the loop body
                 // then uses it, so it relies on the filter running right before each item is
                 // handed out.
-                foreach (MapEntryContainer entryContainer in this.Where(v => lookupTable.TryGetValue(v.DrawingObjectID, out dro))) {
+                foreach (MapEntryContainer entryContainer in this.m_mapEntries.Where(v => lookupTable.TryGetValue(v.DrawingObjectID, out dro))) {
                     dro.Visible = value;
                 }
 
@@ -225,29 +225,29 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
             // whenever IsMirrorableTile allows it.
             switch (materialSoure.Description.ToUpper()) {
                 case "REGION":
-                    material.Type = VeltaZa.Scene.MaterialType.StairsOrPlatform;
+                    material.Type = VeltaZa.Scene.MaterialType.Unknown;
                     break;
                 case "TILE":
-                    material.Type = IsMirrorableTile(indexes, materialSoure) ? VeltaZa.Scene.MaterialType.Decorated : VeltaZa.Scene.MaterialType.StairsOrPlatform;
+                    material.Type = IsMirrorableTile(indexes, materialSoure) ? VeltaZa.Scene.MaterialType.FlatMirror : VeltaZa.Scene.MaterialType.Unknown;
                     break;
                 case "MIRROR":
                 case "MIRROR_TEMPORARY":
-                    material.Type = IsMirrorableTile(indexes, materialSoure) ? VeltaZa.Scene.MaterialType.Decorated : VeltaZa.Scene.MaterialType.Mirror;
+                    material.Type = IsMirrorableTile(indexes, materialSoure) ? VeltaZa.Scene.MaterialType.FlatMirror : VeltaZa.Scene.MaterialType.FlatMirror;
                     break;
                 case "CHROME":
                 case "BRONZE":
                 case "COPPER":
                 case "GOLD":
                 case "STEEL":
-                    material.Type = VeltaZa.Scene.MaterialType.Metal;
+                    material.Type = VeltaZa.Scene.MaterialType.Chrome;
                     break;
                 case "CERAMICS":
                 case "CERAMICS_TEMPORARY":
                 case "GLASS":
-                    material.Type = VeltaZa.Scene.MaterialType.Glass;
+                    material.Type = VeltaZa.Scene.MaterialType.Ceramics;
                     break;
                 case "WATER":
-                    material.Type = VeltaZa.Scene.MaterialType.Glass;
+                    material.Type = VeltaZa.Scene.MaterialType.Ceramics;
                     Float4 col = material.Color;
                     col.A = 0.8f;
                     material.Color = col;
@@ -258,7 +258,7 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                     break;
                 default:
                     if (materialSoure.GetParameterBoolean("refl_is_metal")) {
-                        material.Type = VeltaZa.Scene.MaterialType.Metal;
+                        material.Type = VeltaZa.Scene.MaterialType.Chrome;
                     }
                     break;
             }
@@ -318,9 +318,7 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                 ErrorManager.Report("ObjectsGroup::SetMaterial()", "Unable to load bump map.", e);
             }
             switch (WrapperObjectType) {
-                case Priteza.Wrapper3D.WrapperObjectType.Convex:
-                case Priteza.Wrapper3D.WrapperObjectType.LODBoard:
-                case Priteza.Wrapper3D.WrapperObjectType.FoliageMap:
+                case Priteza.Wrapper3D.WrapperObjectType.Aperture:
                     // for transparent window
                     material.Phantom = materialSoure.Transparency > 0f;
                     break;
@@ -382,34 +380,17 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
 
         private static DrawingObjectType DetermineDrawingObjectType(WrapperObjectCollection WrapperObjectCollection) {
             if (WrapperObjectCollection == null) {
-                return DrawingObjectType.None;
+                return DrawingObjectType.Common;
             }
+            // Room objects and construction faces get their own work-mode drawing (transparent
+            // sanitary, gray construction); everything else is common geometry.
             switch (WrapperObjectCollection.Type) {
-                case Priteza.Wrapper3D.WrapperObjectType.Mesh:
-                    // A mesh is complex only if its first wrapper has normals. An empty collection
-                    // also counts as simple.
-                    if (WrapperObjectCollection.Count <= 0 || !WrapperObjectCollection[0].HasNormals) {
-                        return DrawingObjectType.Simple;
-                    }
-                    return DrawingObjectType.Complex;
-                case Priteza.Wrapper3D.WrapperObjectType.Convex:
-                case Priteza.Wrapper3D.WrapperObjectType.Sphere:
-                case Priteza.Wrapper3D.WrapperObjectType.Box:
-                case Priteza.Wrapper3D.WrapperObjectType.ParticleSystem:
-                case Priteza.Wrapper3D.WrapperObjectType.LODBoard:
-                case Priteza.Wrapper3D.WrapperObjectType.FoliageMap:
-                    return DrawingObjectType.Simple;
-                case Priteza.Wrapper3D.WrapperObjectType.Shadow:
-                    return DrawingObjectType.Shadow;
-                case Priteza.Wrapper3D.WrapperObjectType.Light:
-                    return DrawingObjectType.Light;
-
-                case Priteza.Wrapper3D.WrapperObjectType.Group:
-                case Priteza.Wrapper3D.WrapperObjectType.Camera:
-                case Priteza.Wrapper3D.WrapperObjectType.MagicEffect:
-                    return DrawingObjectType.None;
+                case Priteza.Wrapper3D.WrapperObjectType.RoomObject:
+                    return DrawingObjectType.RoomObject;
+                case Priteza.Wrapper3D.WrapperObjectType.ConstructionFace:
+                    return DrawingObjectType.ConstructionFace;
                 default:
-                    return DrawingObjectType.None;
+                    return DrawingObjectType.Common;
             }
         }
         #endregion

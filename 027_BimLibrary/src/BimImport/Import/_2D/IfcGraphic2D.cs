@@ -33,7 +33,7 @@ namespace BimImport.Import._2D
             PointF p3 = new PointF((float)c.X, (float)c.Y);
 
             PointF[] stars = { p1, p2, p3 };
-            DrawPolygon(brush, stars, System.Drawing.Drawing2D.FillMode.Alternate);
+            Graphics.FillPolygon(brush, stars, System.Drawing.Drawing2D.FillMode.Alternate);
         }
         public void DrawTopObject(Object3D object3D)
         {

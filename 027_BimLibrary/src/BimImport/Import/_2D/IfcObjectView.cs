@@ -46,8 +46,8 @@ namespace BimImport.Import._2D
 
         protected new IfcGraphic2D Graphic2D
         {
-            get { return base.Graphic2D as IfcGraphic2D; }
-            set { base.Graphic2D = value; }
+            get { return base.m_graphic2D as IfcGraphic2D; }
+            set { base.m_graphic2D = value; }
         }
 
         public override Rectangle2D MercenaryArea

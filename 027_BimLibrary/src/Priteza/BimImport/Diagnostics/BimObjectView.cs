@@ -65,11 +65,11 @@ namespace Priteza.BimImport.Diagnostics
         {
             get
             {
-                return base.Graphic2D as BimGraphic2D;
+                return base.m_graphic2D as BimGraphic2D;
             }
             set
             {
-                base.Graphic2D = value;
+                base.m_graphic2D = value;
             }
         }
 

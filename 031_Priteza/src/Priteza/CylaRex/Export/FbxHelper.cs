@@ -337,7 +337,7 @@ namespace Priteza.CylaRex.Export
             Object3DGroup exportGroup = new Object3DGroup();
             foreach(var roomElement in roomElements)
             {
-                exportGroup.Children.Add(roomElement.ToObject3D());
+                exportGroup.Children.Add(Priteza.Wrapper3D.Object3DBuilder2.Instance.Build(roomElement));
             }
 
             // The selection is rotated 90 degrees about X before export, unlike the full-scene

@@ -84,7 +84,7 @@ namespace Priteza.CylaRex.Export
             this.m_buttonOk.ShowMenuIndicator = false;
             this.m_buttonOk.ShowSettingsIndicator = false;
             this.m_buttonOk.Size = new System.Drawing.Size(171, 119);
-            this.m_buttonOk.Style = Priteza.Framework.Skin.Controls.ButtonStyles.None;
+            this.m_buttonOk.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
             this.m_buttonOk.TabIndex = 3;
             this.m_buttonOk.Text = "OK";
             this.m_buttonOk.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -155,7 +155,7 @@ namespace Priteza.CylaRex.Export
             this.m_buttonCancel.ShowMenuIndicator = false;
             this.m_buttonCancel.ShowSettingsIndicator = false;
             this.m_buttonCancel.Size = new System.Drawing.Size(171, 119);
-            this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.None;
+            this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
             this.m_buttonCancel.TabIndex = 8;
             this.m_buttonCancel.Text = "Cancel";
             this.m_buttonCancel.TextAlign = System.Drawing.ContentAlignment.BottomCenter;

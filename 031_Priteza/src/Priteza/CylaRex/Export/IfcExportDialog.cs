@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.Get;
+using Priteza.Framework;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -25,14 +25,14 @@ namespace Priteza.CylaRex.Export
             FillSanitaryTypes();
             m_buttonOk.BackColor = ColorSchema.BackgroundColor;
             m_buttonOk.ForeColor = ColorSchema.ForeColor;
-            m_buttonOk.Icon = SkinManager.GetOkIcon();
+            m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
             m_buttonCancel.BackColor = ColorSchema.BackgroundColor;
             m_buttonCancel.ForeColor = ColorSchema.ForeColor;
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
             m_treeViewObjectType.BackColor = ColorSchema.ListViewBackColor;
             m_treeViewObjectType.ForeColor = ColorSchema.ForeColor;
             BackColor = ColorSchema.FormBackColor;
-            Icon = SkinManager.GetIconById("MainApp.ico", 32);
+            Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
         }
 
         public bool ExportDoorWindow => m_checkBoxDoorWindow.Checked;

@@ -2,7 +2,6 @@ using System;
 using GalmeRel;
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Common;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Architect.Lights;

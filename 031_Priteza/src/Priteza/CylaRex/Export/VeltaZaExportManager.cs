@@ -278,7 +278,7 @@ namespace Priteza.CylaRex.Export
                     ErrorManager.Report("MainPritezaOperations::VRMLExport", "Error exporting to VRML", ex, "", true);
                     // VRML errors are reported and shown to the user but not rethrown, so cleanup
                     // still runs.
-                    PritezaMessageBox.Show(ImportExportStrings.ERROR_EXPORT_VRML, PritezaMessageBoxTypes.YesNoCancel);
+                    PritezaMessageBox.Show(ImportExportStrings.ERROR_EXPORT_VRML, PritezaMessageBoxTypes.QuestionEx);
                 }
             }
             else if (extension == ".fbx")
@@ -461,7 +461,7 @@ namespace Priteza.CylaRex.Export
             fileName = fileName.Replace(" ", "_");
             string destFileName = System.IO.Path.Combine(destinationFolder, fileName);
 
-            var textureStream = Get.MaterialsManager.TextureImageLoader.GetDecodedTextureStream(texture, checkLocalOnly: false, useProxies: true);
+            var textureStream = Get.MaterialsManager.TextureImageLoader.GetDecodedTextureStream(texture);
 
             if (textureStream == null)
                 return null;

@@ -67,7 +67,7 @@ namespace Priteza.CylaRex.Import
         {
             if (!IfcObjectTypeCheck())
             {
-                PritezaMessageBox.Show(this, FrameworkStrings.CAN_NOT_SAVE, PritezaMessageBoxTypes.OK, true, false, null);
+                PritezaMessageBox.Show(this, FrameworkStrings.CAN_NOT_SAVE, PritezaMessageBoxTypes.Message, true, false, null);
                 return;
             }
 
@@ -301,7 +301,7 @@ namespace Priteza.CylaRex.Import
                 this.m_buttonSave.Text = "Save";
                 this.m_buttonSave.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
                 this.m_buttonSave.UseVisualStyleBackColor = false;
-                this.m_buttonSave.Style = ButtonStyles.Vertical;
+                this.m_buttonSave.Style = ButtonStyles.Standard;
                 this.m_buttonSave.ForeColorGradient = System.Drawing.Color.FromArgb(233, 229, 224);
                 this.m_buttonSave.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
                 this.m_buttonSave.Click += new System.EventHandler(this.Button_Save_Click);
@@ -315,7 +315,7 @@ namespace Priteza.CylaRex.Import
                 this.m_buttonOk.Text = FrameworkStrings.OK;
                 this.m_buttonOk.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
                 this.m_buttonOk.UseVisualStyleBackColor = false;
-                this.m_buttonOk.Style = ButtonStyles.Vertical;
+                this.m_buttonOk.Style = ButtonStyles.Standard;
                 this.m_buttonOk.ForeColorGradient = System.Drawing.Color.FromArgb(233, 229, 224);
                 this.m_buttonOk.DarkShadeColor = System.Drawing.Color.FromArgb(168, 155, 140);
                 this.m_buttonOk.Click += new System.EventHandler(this.Button_Ok_Click);

@@ -29,7 +29,7 @@ namespace Priteza.CylaRex.Import
         protected override void OnLoad(System.EventArgs e)
         {
             base.OnLoad(e);
-            this.m_progressBar.ProgressBarColor = Framework.Skin.ColorSchema.ActiveControlColor;
+            this.m_progressBar.ProgressBarColor = Priteza.Framework.Skin.ColorSchema.ActiveControlColor;
         }
 
         /// <summary>

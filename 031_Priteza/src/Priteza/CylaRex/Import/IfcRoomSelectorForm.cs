@@ -83,7 +83,7 @@ namespace Priteza.CylaRex.Import
             this._mTopView.CenteringView = true;
             this._mTopView.Cursor = System.Windows.Forms.Cursors.Default;
             this._mTopView.EnableDrawGrid = false;
-            this._mTopView.GraphicQuality = Framework.UI.Graphics.GraphicQuality.Normal;
+            this._mTopView.GraphicQuality = Framework.UI.Graphics.GraphicQuality.Default;
             this._mTopView.GridColor = System.Drawing.Color.LightGray;
             this._mTopView.GridDensity = 100D;
             this._mTopView.IfcScale = 10D;
@@ -497,7 +497,7 @@ namespace Priteza.CylaRex.Import
             this._buttonImport.ShowMenuIndicator = false;
             this._buttonImport.ShowSettingsIndicator = false;
             this._buttonImport.Size = new Size(75, 75);
-            this._buttonImport.Style = ButtonStyles.Default;
+            this._buttonImport.Style = ButtonStyles.Standard;
             this._buttonImport.TabIndex = 3;
             this._buttonImport.Text = "Import";
             this._buttonImport.TextAlign = ContentAlignment.BottomCenter;
@@ -540,7 +540,7 @@ namespace Priteza.CylaRex.Import
             this._buttonShowDiagnostic.ShowMenuIndicator = false;
             this._buttonShowDiagnostic.ShowSettingsIndicator = false;
             this._buttonShowDiagnostic.Size = new Size(75, 75);
-            this._buttonShowDiagnostic.Style = ButtonStyles.Default;
+            this._buttonShowDiagnostic.Style = ButtonStyles.Standard;
             this._buttonShowDiagnostic.TabIndex = 9;
             this._buttonShowDiagnostic.Text = "Show";
             this._buttonShowDiagnostic.TextAlign = ContentAlignment.BottomCenter;
@@ -584,7 +584,7 @@ namespace Priteza.CylaRex.Import
             this._buttonImportRoomAsObject.ShowMenuIndicator = false;
             this._buttonImportRoomAsObject.ShowSettingsIndicator = false;
             this._buttonImportRoomAsObject.Size = new Size(75, 75);
-            this._buttonImportRoomAsObject.Style = ButtonStyles.Default;
+            this._buttonImportRoomAsObject.Style = ButtonStyles.Standard;
             this._buttonImportRoomAsObject.TabIndex = 9;
             this._buttonImportRoomAsObject.Text = "Import room as object";
             this._buttonImportRoomAsObject.TextAlign = ContentAlignment.BottomCenter;
@@ -628,7 +628,7 @@ namespace Priteza.CylaRex.Import
             this._mButtonImportIFCPreview.ShowMenuIndicator = false;
             this._mButtonImportIFCPreview.ShowSettingsIndicator = false;
             this._mButtonImportIFCPreview.Size = new Size(75, 75);
-            this._mButtonImportIFCPreview.Style = ButtonStyles.Default;
+            this._mButtonImportIFCPreview.Style = ButtonStyles.Standard;
             this._mButtonImportIFCPreview.TabIndex = 8;
             this._mButtonImportIFCPreview.Text = "Import from file ...";
             this._mButtonImportIFCPreview.TextAlign = ContentAlignment.BottomCenter;
@@ -672,7 +672,7 @@ namespace Priteza.CylaRex.Import
             this._buttonCancel.ShowMenuIndicator = false;
             this._buttonCancel.ShowSettingsIndicator = false;
             this._buttonCancel.Size = new Size(75, 75);
-            this._buttonCancel.Style = ButtonStyles.Default;
+            this._buttonCancel.Style = ButtonStyles.Standard;
             this._buttonCancel.TabIndex = 2;
             this._buttonCancel.Text = "Cancel";
             this._buttonCancel.TextAlign = ContentAlignment.BottomCenter;
@@ -763,7 +763,7 @@ namespace Priteza.CylaRex.Import
             this._mListViewSpaces.Size = new Size(409, 482);
             this._mListViewSpaces.TabIndex = 1;
             this._mListViewSpaces.UseCompatibleStateImageBehavior = false;
-            this._mListViewSpaces.View = View.Details;
+            this._mListViewSpaces.View = System.Windows.Forms.View.Details;
             this._mListViewSpaces.SelectedIndexChanged += OnListViewSpaces_SelectedIndexChanged;
             // 
             // m_spaceSearchTextBox

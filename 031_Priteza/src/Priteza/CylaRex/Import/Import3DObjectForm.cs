@@ -42,6 +42,7 @@ namespace Priteza.CylaRex.Import
         #region Controls
 
         private System.ComponentModel.IContainer components;
+        private ObjectViewer.Object3DViewerControl m_object3DViewer;
         private Panel m_panelBottom;
         private AdvancedButton m_buttonAdd;
         private AdvancedButton m_buttonCancel;
@@ -372,7 +373,7 @@ namespace Priteza.CylaRex.Import
 
                 // Scaling is applied only if the user answers Yes. Otherwise the object is added
                 // at its imported size.
-                if (PritezaMessageBox.Show(this, string.Format("{0}{1}", value, ImportExportStrings.DO_YOU_WANT_SCALE_OBJECT), PritezaMessageBoxTypes.YesNo) == DialogResult.Yes)
+                if (PritezaMessageBox.Show(this, string.Format("{0}{1}", value, ImportExportStrings.DO_YOU_WANT_SCALE_OBJECT), PritezaMessageBoxTypes.Question) == DialogResult.Yes)
                 {
                     ScaleObject(Object3D, denominator);
                 }
@@ -731,7 +732,7 @@ namespace Priteza.CylaRex.Import
             this.m_numericUpDownRotateByY.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericUpDownRotateByY.TabIndex = 5;
             this.m_numericUpDownRotateByY.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericUpDownRotateByY.UnitID = Priteza.Framework.Unit.UnitID.None;
+            this.m_numericUpDownRotateByY.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericUpDownRotateByY.UseUnitsFromSettings = false;
             this.m_numericUpDownRotateByY.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.m_numericUpDownRotateByY.VisibleButtons = true;
@@ -775,7 +776,7 @@ namespace Priteza.CylaRex.Import
             this.m_numericUpDownRotateByZ.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericUpDownRotateByZ.TabIndex = 7;
             this.m_numericUpDownRotateByZ.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericUpDownRotateByZ.UnitID = Priteza.Framework.Unit.UnitID.None;
+            this.m_numericUpDownRotateByZ.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericUpDownRotateByZ.UseUnitsFromSettings = false;
             this.m_numericUpDownRotateByZ.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.m_numericUpDownRotateByZ.VisibleButtons = true;
@@ -819,7 +820,7 @@ namespace Priteza.CylaRex.Import
             this.m_numericUpDownRotateByX.SizeButtons = new System.Drawing.Size(20, 18);
             this.m_numericUpDownRotateByX.TabIndex = 3;
             this.m_numericUpDownRotateByX.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericUpDownRotateByX.UnitID = Priteza.Framework.Unit.UnitID.None;
+            this.m_numericUpDownRotateByX.UnitID = Priteza.Framework.Unit.UnitID.none;
             this.m_numericUpDownRotateByX.UseUnitsFromSettings = false;
             this.m_numericUpDownRotateByX.Value = new decimal(new int[] { 0, 0, 0, 0 });
             this.m_numericUpDownRotateByX.VisibleButtons = true;
@@ -864,7 +865,7 @@ namespace Priteza.CylaRex.Import
             this.m_buttonAdd.ShowDialogIndicator = false;
             this.m_buttonAdd.ShowSettingsIndicator = false;
             this.m_buttonAdd.Size = new System.Drawing.Size(72, 72);
-            this.m_buttonAdd.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Default;
+            this.m_buttonAdd.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
             this.m_buttonAdd.TabIndex = 8;
             this.m_buttonAdd.Text = "Add";
             this.m_buttonAdd.TextAlign = System.Drawing.ContentAlignment.BottomCenter;
@@ -900,7 +901,7 @@ namespace Priteza.CylaRex.Import
             this.m_buttonCancel.ShowDialogIndicator = false;
             this.m_buttonCancel.ShowSettingsIndicator = false;
             this.m_buttonCancel.Size = new System.Drawing.Size(72, 72);
-            this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Default;
+            this.m_buttonCancel.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Standard;
             this.m_buttonCancel.TabIndex = 9;
             this.m_buttonCancel.Text = "Cancel";
             this.m_buttonCancel.TextAlign = System.Drawing.ContentAlignment.BottomCenter;

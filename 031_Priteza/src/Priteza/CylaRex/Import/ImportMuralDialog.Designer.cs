@@ -9,6 +9,7 @@ namespace Priteza.CylaRex.Import
 
 
         private Panel m_panelView;
+        private MuralView m_view;
 
 
         protected override void Dispose(bool disposing)

@@ -488,7 +488,7 @@ namespace Priteza.Geom2D.Shapes.Tools
         /// If flatness is NaN curves are not flattened and produce no lines.
         /// </param>
         /// <returns>The 2D lines collection</returns>
-        public static Line2DCollection CreateLinesFromShape(Shape shape, AffineTransform matrix = null, double flatness = 1.0)
+        public static Line2DCollection CreateLinesFromShape(this Shape shape, AffineTransform matrix = null, double flatness = 1.0)
         {
             Line2DCollection result = new Line2DCollection();
             PathIterator iter;

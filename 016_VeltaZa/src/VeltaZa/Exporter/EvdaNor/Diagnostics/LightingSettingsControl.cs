@@ -184,7 +184,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 			string entityType = null;
 			foreach (var entity in scene.Entities)
 			{
-				if (entity.Parameters.TryGetParameter("LS_TYPE", ref entityType))
+				if (entity.Parameters.TryGetParameter("LS_TYPE", out entityType))
 				{
 					if (entityType == "LS_D" || entityType == "LS_P" || entityType == "LS_PR" || entityType == "LS_S")
 					{

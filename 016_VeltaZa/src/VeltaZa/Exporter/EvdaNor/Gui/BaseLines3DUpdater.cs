@@ -88,7 +88,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 						this.scene.BeginEdit();
 
 					// Allocate lines in asset manager.
-					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(points, colors, ref this.linesAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateLines(points, colors, out this.linesAssetKey);
 
 					// Apply common parameters to scene entity.
 					this.Entity.Parameters.SetParameter("SE_TYPE", "SE_GUI");
@@ -100,10 +100,10 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 
 					switch (this.Primitive.Pool)
 					{
-						case GuiRenderPool.AA:
+						case GuiRenderPool.AntiAliasing:
 							this.Entity.Parameters.SetParameter("Pool", "Pool AA");
 							break;
-						case GuiRenderPool.PostAA:
+						case GuiRenderPool.PostAntialising:
 							this.Entity.Parameters.SetParameter("Pool", "Pool Post AA");
 							break;
 						default:
@@ -147,7 +147,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				finally
 				{
 					if (!isAlreadyEditing)
-						this.scene.EndEdit();
+						this.scene.EndEdit(false);
 				}
 			}
 		}
@@ -186,7 +186,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			finally
 			{
 				if (!isAlreadyEditing)
-					this.scene.EndEdit();
+					this.scene.EndEdit(false);
 			}
 		}
 

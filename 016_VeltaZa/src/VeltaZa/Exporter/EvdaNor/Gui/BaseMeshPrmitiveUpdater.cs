@@ -7,7 +7,7 @@ using Priteza.JALRILIO.Core;
 using Priteza.JALRILIO.Parameters;
 using Priteza.JALRILIO.Scene;
 using GalmeRel;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.Windows.Forms;
 using System.Linq;
 using Priteza.Datamodel.Common;
@@ -101,7 +101,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 						if (areIndexes32Bit)
 							Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes32, vertices, normals, texCoords, out this.meshAssetKey);
 						else
-							Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes16, vertices, normals, texCoords, ref this.meshAssetKey);
+							Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateMesh(indexes16, vertices, normals, texCoords, out this.meshAssetKey);
 					}
 
 					// Only an allocated mesh gets an entity, so an empty mesh leaves nothing in
@@ -128,10 +128,10 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 
 						switch (this.Primitive.Pool)
 						{
-							case GuiRenderPool.AA:
+							case GuiRenderPool.AntiAliasing:
 								this.MeshEntity.Parameters.SetParameter("Pool", "Pool AA");
 								break;
-							case GuiRenderPool.PostAA:
+							case GuiRenderPool.PostAntialising:
 								this.MeshEntity.Parameters.SetParameter("Pool", "Pool Post AA");
 								break;
 							default:
@@ -168,7 +168,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				finally
 				{
 					if (!isAlreadyEditing)
-						this.TargetScene.EndEdit();
+						this.TargetScene.EndEdit(false);
 				}
 			}
 
@@ -207,7 +207,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			finally
 			{
 				if (!isAlreadyEditing)
-					this.TargetScene.EndEdit();
+					this.TargetScene.EndEdit(false);
 			}
 		}
 

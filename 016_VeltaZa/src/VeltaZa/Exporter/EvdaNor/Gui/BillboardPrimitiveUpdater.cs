@@ -79,10 +79,10 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 
 					switch (this.Primitive.Pool)
 					{
-						case GuiRenderPool.AA:
+						case GuiRenderPool.AntiAliasing:
 							this.BillboardEntity.Parameters.SetParameter("Pool", "Pool AA");
 							break;
-						case GuiRenderPool.PostAA:
+						case GuiRenderPool.PostAntialising:
 							this.BillboardEntity.Parameters.SetParameter("Pool", "Pool Post AA");
 							break;
 						default:
@@ -127,7 +127,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 					if(this.billboardPrimitive.BackgroundTexture != null)
 					{
 						var fileName = this.billboardPrimitive.BackgroundTexture.GetPreferredExportFilename();
-						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(fileName,this.billboardPrimitive.BackgroundTexture.GetStream(), ref this.backgroundTextureKey);
+						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(fileName,this.billboardPrimitive.BackgroundTexture.GetStream(), out this.backgroundTextureKey);
 					}
 					else
 					{
@@ -149,7 +149,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 						this.BillboardEntity.Parameters.SetParameter("FontScale", this.billboardPrimitive.FontScale);
 						// The font glyph is loaded from resources embedded in the assembly.
 						Glyph glyph = GlyphLoader.LoadFromAssemblyEmbededResources(this.billboardPrimitive.Font);
-						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, ref this.fontAssetKey);
+						Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateFont(glyph, out this.fontAssetKey);
 					}
 					else
 					{
@@ -165,7 +165,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				finally
 				{
 					if (!isAlreadyEditing)
-						this.TargetScene.EndEdit();
+						this.TargetScene.EndEdit(false);
 				}
 			}
 
@@ -210,7 +210,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			finally
 			{
 				if (!isAlreadyEditing)
-					this.TargetScene.EndEdit();
+					this.TargetScene.EndEdit(false);
 			}
 		}
 

@@ -7,7 +7,7 @@ using Priteza.JALRILIO.Parameters;
 using Priteza.JALRILIO.Scene;
 using Priteza.Wrapper3D;
 using GalmeRel;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.Windows.Forms;
 using System.Linq;
 using Priteza.Datamodel.Common;
@@ -118,7 +118,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			{
 				texCoords = new Float2[geometry.TexCoords.Count];
 				for (int i = 0; i < geometry.TexCoords.Count; i++)
-					texCoords[i] = geometry.TexCoords[i].ToGalmeRelFloat2();
+					texCoords[i] = geometry.TexCoords[i].ToGalmeRelFloat2(false);
 			}
 		}
 
@@ -138,7 +138,7 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 
 				if (stream != null)
 				{
-					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(textureSource.GetPreferredExportFilename(), stream, ref this.textureAssetKey);
+					Priteza.JALRILIO.Core.Evdanor.Instance.RenderSystem.AssetManager.AllocateTexture2D(textureSource.GetPreferredExportFilename(), stream, out this.textureAssetKey);
 					parameters.SetParameterResourceKey("ImageKey", this.textureAssetKey);
 				}
 			}

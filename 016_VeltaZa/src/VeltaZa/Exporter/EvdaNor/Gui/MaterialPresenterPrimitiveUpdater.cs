@@ -66,10 +66,10 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
             // the scene.
             switch( base.Primitive.Pool )
             {
-              case GuiRenderPool.PreProcess:
+              case GuiRenderPool.AntiAliasing:
                 primitiveEntity.Parameters.SetParameter( "Pool", "Pool AA" );
                 break;
-              case GuiRenderPool.PostProcess:
+              case GuiRenderPool.PostAntialising:
                 primitiveEntity.Parameters.SetParameter( "Pool", "Pool Post AA" );
                 break;
               default:
@@ -77,13 +77,13 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
             }
             switch( base.Primitive.BlendingMode )
             {
-              case GuiBlendingMode.Opaque:
+              case GuiBlendingMode.Overlap:
                 primitiveEntity.Parameters.SetParameter( "BlendingMode", "BM_Overlap" );
                 break;
-              case GuiBlendingMode.Transparent:
+              case GuiBlendingMode.AlphaBlend:
                 primitiveEntity.Parameters.SetParameter( "BlendingMode", "BM_AlphaBlend" );
                 break;
-              case GuiBlendingMode.Additional:
+              case GuiBlendingMode.AlphaAdd:
                 primitiveEntity.Parameters.SetParameter( "BlendingMode", "BM_AlpahAdd" );
                 break;
               default:

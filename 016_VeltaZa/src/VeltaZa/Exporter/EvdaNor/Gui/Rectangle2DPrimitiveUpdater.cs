@@ -60,7 +60,7 @@ public class Rectangle2DPrimitiveUpdater : GuiPrimitiveUpdater
                 case GuiBlendingMode.AlphaBlend:
                     this.entity.Parameters.SetParameter("BlendingMode", "BM_AlphaBlend");
                     break;
-                case GuiBlendingMode.AddAlpha:
+                case GuiBlendingMode.AlphaAdd:
                     // The string value "BM_AlpahAdd" is kept exactly as written, because the scene
                     // matches on it.
                     this.entity.Parameters.SetParameter("BlendingMode", "BM_AlpahAdd");

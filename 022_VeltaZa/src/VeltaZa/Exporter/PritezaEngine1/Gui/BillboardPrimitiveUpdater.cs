@@ -147,7 +147,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
                     _effect.FontHolder = PritezaEngine.Instance.FontManager.CreateFont( _font );
                 }
 
-                _effect.IsAlphaBlendUsed = _billboardPrimitive.BlendingMode == GuiBlendingMode.AlphaBlending;
+                _effect.IsAlphaBlendUsed = _billboardPrimitive.BlendingMode == GuiBlendingMode.AlphaBlend;
                 _effect.RotationAxis = _billboardPrimitive.RotationAxis.ToGalmeRelFloat3RightUpForward();
                 _effect.KeepTextRightOrder = _billboardPrimitive.KeepTextRightOrder;
                 _effect.IsPickable = _billboardPrimitive.IsPickable;

@@ -93,7 +93,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
                 GalmeRelFloat4 color = GalmeRelFloat4.FromArgb(geometryPrimitive.Color.ToArgb());
 
                 meshEffect = new VeltaZaColoredMeshEffect(sceneGraph,
-                    VeltaZa.Rendering.DrawingEffects.DrawingEffectKind.Points, indices, points, color)
+                    VeltaZa.Rendering.DrawingEffects.DrawingEffectKind.Gui, indices, points, color)
                 {
                     IsEnabled = geometryPrimitive.IsEnabled,
                     IsZBufferEnabled = !geometryPrimitive.IsVisibleBehindObjectsInSpace,

@@ -67,7 +67,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
                 {
                     GalmeRelFloat4 color = GalmeRelFloat4.FromArgb(materialPresenterPrimitive.Color.ToArgb());
                     VeltaZaColoredMeshEffect mesh = new VeltaZaColoredMeshEffect(sceneGraph,
-                        VeltaZa.Rendering.DrawingEffects.DrawingEffectKind.Points, node.Indices, node.Points, color)
+                        VeltaZa.Rendering.DrawingEffects.DrawingEffectKind.Gui, node.Indices, node.Points, color)
                     {
                         IsEnabled = materialPresenterPrimitive.IsEnabled,
                         Transform = node.TransformMatrix,

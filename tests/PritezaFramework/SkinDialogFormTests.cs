@@ -1,0 +1,73 @@
+using System;
+using System.IO;
+using System.Reflection;
+using System.Windows.Forms;
+using Priteza.Framework;
+using Priteza.Framework.Forms;
+using Priteza.Framework.Skin.Controls;
+using Xunit;
+
+namespace Program.Tests.PritezaFramework
+{
+	/// <summary>
+	/// The drawing scale dialog, a skinned StandardDialog (AdvancedButton OK/Cancel, AdvancedComboBox,
+	/// NumericUpDownEx), opened modeless under xvfb (the modal loop waits on user32) and driven as a user does.
+	/// </summary>
+	public class SkinDialogFormTests
+	{
+		private static T Field<T>(object form, string name) =>
+			(T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
+
+		/// <summary>As at the program's start: the settings are read and the skin set before any skinned control is made.</summary>
+		public SkinDialogFormTests()
+		{
+			if (Get.PritezaSettings.CurrentUserSettings.CurrentSkin == null)
+			{
+				string folder = Path.Combine(Path.GetTempPath(), "SkinDialogFormTests-" + Guid.NewGuid().ToString("N"));
+				Directory.CreateDirectory(folder);
+				Get.PritezaSettings.Initialize(Path.Combine(folder, "ViewerSettings.xml"), folder);
+			}
+			if (Get.SkinManager.Skin == null)
+			{
+				// The installation's skin folder (its logo) is not on this machine: the built-in default skin
+				// and an empty skin archive are set before the logo is looked for.
+				try { Get.SkinManager.InitSkin(null, null); }
+				catch (IOException) { }
+			}
+		}
+
+		[Fact]
+		public void ScaleDialogPicksAPresetOrTheCustomSpinnerAndClosesWithOk()
+		{
+			using (SetScaleForm form = new SetScaleForm())
+			{
+				form.SetScale(0.04);
+				bool accepted = false;
+				form.ShowDialog(null, (s, e) => accepted = true);
+				Application.DoEvents();
+				NumericUpDownEx spinner = Field<NumericUpDownEx>(form, "m_numericUpDownCustomScale");
+				AdvancedComboBox presets = Field<AdvancedComboBox>(form, "m_comboBoxScale");
+				Assert.Equal("1/25", presets.Text);
+				Assert.False(spinner.Enabled);
+				Assert.Equal(0.04, form.GetScale(), 6);
+
+				form.SetScale(0.03);
+				Assert.True(spinner.Enabled);
+				Assert.False(presets.Enabled);
+				Assert.Equal(0.03, form.GetScale(), 6);
+
+				Field<CheckBox>(form, "m_checkBoxCustomScale").Checked = false;
+				Assert.True(presets.Enabled);
+				presets.SelectedIndex = presets.Items.IndexOf("1 in = 1 ft");
+				Assert.Equal(1.0 / 12, form.GetScale(), 6);
+
+				AdvancedButton ok = (AdvancedButton)form.AcceptButton;
+				ok.PerformClick();
+				Application.DoEvents();
+				Assert.True(accepted);
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+				Assert.False(form.Visible);
+			}
+		}
+	}
+}

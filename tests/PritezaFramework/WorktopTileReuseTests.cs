@@ -1,0 +1,41 @@
+using System.Linq;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
+using Priteza.Framework.WorktopTileReuseCalculator;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Xunit;
+
+namespace Program.Tests.PritezaFramework
+{
+	/// <summary>
+	/// The worktop tile reuse calculator cutting a used piece out of a stored offcut: what is left
+	/// beside the cut, less the saw margin, goes back as new offcuts, and slivers are dropped.
+	/// </summary>
+	public class WorktopTileReuseTests
+	{
+		private static double[] Box(TileOffcut offcut) => new[] { offcut.Bounds.X, offcut.Bounds.Y, offcut.Bounds.Width, offcut.Bounds.Height };
+
+		[Fact]
+		public void CutLeavesTheStripsBesideTheUsedPartLessTheMarginAndDropsSlivers()
+		{
+			TileRegion tile = new TileRegion(new Tile(1) { Width = 60, Height = 100 }, new Point2D(30, 50));
+			TileReuseData main = new TileReuseData(tile, new Rectangle2D(0, 0, 60, 100), TileOffcutLocationTypes.Free);
+			TileReuseData reuse = new TileReuseData(tile, new Rectangle2D(0, 0, 60, 100), TileOffcutLocationTypes.Free);
+			RectangleTileOffcut whole = new RectangleTileOffcut(new Rectangle2D(0, 0, 60, 100), TileOffcutLocationTypes.TopLeft);
+			main.PossibleOffcuts.Add(whole);
+
+			WorktopTileCalculator.CutUsedOffcut(whole, main, reuse, new Rectangle2D(0, 30, 60, 20), 2);
+			Assert.Equal(new[] { new double[] { 0, 0, 60, 28 }, new double[] { 0, 52, 60, 48 } }, main.PossibleOffcuts.Select(Box).OrderBy(b => b[1]));
+
+			// A cut 2 above the top strip's foot leaves no strip below it; the bottom strip is untouched.
+			RectangleTileOffcut top = (RectangleTileOffcut)main.PossibleOffcuts.Single(o => o.Bounds.Y == 52);
+			WorktopTileCalculator.CutUsedOffcut(top, main, reuse, new Rectangle2D(0, 54, 60, 20), 2);
+			Assert.Equal(new[] { new double[] { 0, 0, 60, 28 }, new double[] { 0, 76, 60, 24 } }, main.PossibleOffcuts.Select(Box).OrderBy(b => b[1]));
+			Assert.Empty(reuse.PossibleOffcuts);
+			Assert.Equal(76, WorktopTileCalculator.GetAvailableOffcut(main, 76.05).Bounds.Y);
+			Assert.Null(WorktopTileCalculator.GetAvailableOffcut(main, 50));
+		}
+	}
+}
