@@ -25,7 +25,10 @@ namespace SharpGLTF.Schema2
             return node;
         }
 
-        /// <summary>Makes one mesh per builder, with one primitive per material that has triangles.</summary>
+        /// <summary>
+        /// Makes one mesh per builder, with one primitive per material that has triangles; a builder
+        /// without any triangle gives null and no mesh (a mesh without primitives is invalid glTF).
+        /// </summary>
         public static IReadOnlyList<Mesh> CreateMeshes(this ModelRoot root, params IMeshBuilder<MaterialBuilder>[] meshBuilders)
         {
             var materials = s_materials.GetOrCreateValue(root);
@@ -34,6 +37,11 @@ namespace SharpGLTF.Schema2
             {
                 foreach (var meshBuilder in meshBuilders)
                 {
+                    if (meshBuilder.Primitives.All(primitive => primitive.GetIndices().Count == 0))
+                    {
+                        meshes.Add(null);
+                        continue;
+                    }
                     var mesh = root.CreateMesh(meshBuilder.Name);
                     foreach (var primitive in meshBuilder.Primitives)
                     {

@@ -20,6 +20,7 @@ namespace Program.Tests.CylaRex
     /// the way the module's scene export does it, then read back through the IFC store and the
     /// importer.
     /// </summary>
+    [Collection(FrameworkCollection.Name)]
     public class IfcExportTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "cylarex-ifc-" + Guid.NewGuid().ToString("N"));
@@ -28,8 +29,9 @@ namespace Program.Tests.CylaRex
         {
             Directory.CreateDirectory(m_folder);
             // As at the program's start: the user's settings (default wall material) are read and
-            // the framework hands the data model its construction material manager.
+            // the framework hands the data model its material and construction material managers.
             global::Priteza.Framework.Get.PritezaSettings.Initialize(Path.Combine(m_folder, "ViewerSettings.xml"), m_folder);
+            global::Priteza.Datamodel.ExternalManagment.ExternalManagers.AddManager(global::Priteza.Framework.Framework.Instance.MaterialsManager);
             if (global::Priteza.Datamodel.ExternalManagment.ExternalManagers.ConstructionMaterialManager == null)
                 global::Priteza.Datamodel.ExternalManagment.ExternalManagers.AddManager(new global::Priteza.Framework.Materials.ConstructionMaterialManager());
         }
@@ -41,7 +43,10 @@ namespace Program.Tests.CylaRex
 
         private static Level BuildTwoRoomLevel()
         {
-            var level = new Level();
+            // The scene export reads fixtures from the current room, so the level is the main
+            // document's, as in the program.
+            global::Priteza.Framework.Get.DocumentManager.NewMainDocument();
+            Level level = global::Priteza.Framework.Get.CurLevel;
             Point2D[][] axes =
             {
                 new[] { new Point2D(0, 0), new Point2D(4000, 0) },
@@ -52,15 +57,25 @@ namespace Program.Tests.CylaRex
                 new[] { new Point2D(0, 3000), new Point2D(0, 0) },
                 new[] { new Point2D(4000, 0), new Point2D(4000, 3000) },
             };
+            // Walls meeting at a point share its knot, as the wall tools join them.
+            var knots = new System.Collections.Generic.Dictionary<Point2D, WallKnot>();
             foreach (var axis in axes)
             {
                 var wall = new Wall();
+                wall.StartKnot = knots.TryGetValue(axis[0], out var start) ? start : knots[axis[0]] = wall.StartKnot;
+                wall.EndKnot = knots.TryGetValue(axis[1], out var end) ? end : knots[axis[1]] = wall.EndKnot;
                 level.AddWall(wall);
                 wall.StartPoint = axis[0];
                 wall.EndPoint = axis[1];
                 wall.Thickness = 200;
-                wall.UpdateCornerPoints();
             }
+            // The model update that traces rooms waits for an activation code, so the corners and
+            // the two rooms are set here the way the wall and room updates set them.
+            foreach (Wall wall in level.Walls)
+                wall.UpdateCornerPoints();
+            level.Rooms.Add(new Room());
+            level.Rooms.Add(new Room());
+            level.Rooms.Current = level.Rooms[0];
             return level;
         }
 
@@ -90,12 +105,14 @@ namespace Program.Tests.CylaRex
             }
         }
 
-        [Fact]
-        public void DoorAndWindowAreCutIntoTheirWall()
+        [Theory]
+        [InlineData(false)]
+        [InlineData(true)]
+        public void DoorAndWindowAreCutIntoTheirWall(bool ifc2x3)
         {
             string path = Path.Combine(m_folder, "openings.ifc");
             string wallId, doorId, windowId;
-            using (IIfcExporter exporter = new IfcExporter())
+            using (IIfcExporter exporter = ifc2x3 ? (IIfcExporter)new IfcExporter2x3() : new IfcExporter())
             {
                 wallId = exporter.ExportStraightWall(new Point2D(2000, 0), 4000, 200, 2500, new Vector3D(1, 0, 0));
                 doorId = exporter.ExportDoor(wallId, new Point2D(1000, 0), 200, 900, 2000);

@@ -48,8 +48,7 @@ namespace Program.Tests.DxfConvert
             string file = WriteDxf(Path.Combine(folder, "region.dxf"),
                 0, "LWPOLYLINE", 8, "Walls", 90, 3, 70, 1, 10, 0, 20, 20, 10, 100, 20, 20, 10, 0, 20, 70);
 
-            var model = WW.Cad.IO.DxfReader.Read(file);
-            List<GeneralPath> paths = new DxfRegionProjector(model, new Plane(Point3D.Zero, Vector3D.OrtX, -Vector3D.OrtY)).GetDxfRegionProjection();
+            List<GeneralPath> paths = DxfImport.Read2DRegion(file);
 
             // The outline is closed and split off; what follows it holds nothing.
             Assert.True(paths.Skip(1).All(p => p.GetNumCoords() == 0));

@@ -19,8 +19,9 @@ namespace Program.Tests.DxfConvert
 {
     /// <summary>
     /// The DxfConvert module as the program starts it, its exports called by their signatures, and
-    /// DXF files made here read back as a 2D region and as a 3D object.
+    /// DXF files made here read back as a 3D object.
     /// </summary>
+    [Collection(FrameworkCollection.Name)]
     public class DxfModuleTests : IDisposable
     {
         private static readonly string[] Signatures =
@@ -34,6 +35,8 @@ namespace Program.Tests.DxfConvert
         public DxfModuleTests()
         {
             Directory.CreateDirectory(folder);
+            // As at the program's start: the user's settings (developer mode off) are read, then the module is loaded.
+            global::Priteza.Framework.Get.PritezaSettings.Initialize(Path.Combine(folder, "ViewerSettings.xml"), folder);
             LoadModule();
         }
 
@@ -127,10 +130,6 @@ namespace Program.Tests.DxfConvert
                 0, "TEXT", 8, "Notes", 10, 5000, 20, 5000, 40, 10, 1, "far away",
                 0, "LINE", 8, "Doors", 10, 100, 20, 100, 11, 100, 21, 350);
 
-            // As at the program's start, the user's settings (developer mode off) are read first.
-            global::Priteza.Framework.Get.PritezaSettings.Initialize(Path.Combine(folder, "ViewerSettings.xml"), folder);
-            Console.WriteLine("DBG " + global::Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.IsUserSettingsInit + " " + ReferenceEquals(global::Priteza.Framework.Get.PritezaSettings.CurrentUserSettings, global::Priteza.Framework.Settings.PritezaSettings.Get.CurrentUserSettings));
-            try { Console.WriteLine("DBG dev " + global::Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode); } catch (Exception e) { Console.WriteLine("DBG " + e); }
             var layers = (List<UnderlayDxfLayer>)OperationManager.Instance.Execute("List<UnderlayDxfLayer> DxfConvert::GetUnderlayShape()", file);
 
             Assert.Equal(new[] { "Walls", "Doors" }, layers.Select(l => l.Name));
@@ -138,20 +137,6 @@ namespace Program.Tests.DxfConvert
             Rectangle2D walls = layers[0].GeneralPath.GetBounds();
             Assert.Equal(new[] { 0.0, 0.0, 2000.0 }, new[] { walls.MinX, walls.MinY, walls.Width });
             Assert.Equal(1000.0, layers[1].GeneralPath.GetBounds().Height);
-        }
-
-        [Fact]
-        public void DxfReadBackAs2DRegion()
-        {
-            string file = DxfImportTests.WriteDxf(Path.Combine(folder, "region.dxf"),
-                0, "LWPOLYLINE", 8, "Floor", 90, 4, 70, 1, 10, 50, 20, 10, 10, 250, 20, 10, 10, 250, 20, 110, 10, 50, 20, 110);
-
-            List<GeneralPath> paths = DxfImport.Read2DRegion(file);
-
-            GeneralPath outline = paths.Single(p => p.GetNumCoords() > 0);
-            Assert.Equal(new[] { 200.0, 100.0 }, new[] { outline.GetBounds().Width, outline.GetBounds().Height });
-            // Drawing Y is turned to screen Y: the corner drawn top right lies at the top (Y 0).
-            Assert.Contains(new Point2D(250, 0), ShapeTools.CreatePointsFromShape(outline, null));
         }
 
         [Fact]
@@ -168,7 +153,7 @@ namespace Program.Tests.DxfConvert
 
             // The program's start hands the material manager to the data model; the read materials need it.
             ExternalManagers.AddManager(global::Priteza.Framework.Framework.Instance.MaterialsManager);
-            Object3D body = DxfImport.Read3DObject(file);
+            var body = OperationManager.Instance.Execute("Object3D DxfImport::Read3DObject()", file);
 
             var mesh = (MaterialObejct3D)((Object3DGroup)body).Children.Cast<Object3D>().Single();
             var coords = ((IndexedFaceSet)mesh.Geometry).Coords.Cast<Point3DF>().Distinct().ToList();

@@ -27,6 +27,7 @@ using Version = Priteza.CommonInternet.TransferData.Version;
 
 namespace Program.Tests.InternetUpdate
 {
+    [Collection(FrameworkCollection.Name)]
     public class InternetUpdateTests : IDisposable
     {
         private readonly string m_folder = Path.Combine(Path.GetTempPath(), "InternetUpdateTests-" + Guid.NewGuid().ToString("N"));

@@ -12,6 +12,7 @@ using Xunit;
 
 namespace Program.Tests.LorleRelApplication
 {
+	[Collection(FrameworkCollection.Name)]
 	public class StartTests
 	{
 		private static readonly Type program = Type.GetType("LorleRelApplication.Program, LorleRelApplication", true);

@@ -14,6 +14,7 @@ namespace Program.Tests.PritezaFramework
 	/// Which draft elements of a document a view shows: those of its mode that are visible, the
 	/// automatic dimensions always, the automatic labels and symbols only when asked for.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class DraftElementManagerTests
 	{
 		/// <summary>As in the program, the framework is up: it registers the version info a document is stamped with.</summary>

@@ -47,6 +47,7 @@ namespace Program.Tests.PritezaFramework
 		public int Zoom { get; set; }
 	}
 
+	[Collection(FrameworkCollection.Name)]
 	public class FrameworkStartTests
 	{
 		private static readonly string folder = Path.Combine(Path.GetTempPath(), "FrameworkStartTests-" + Guid.NewGuid().ToString("N"));

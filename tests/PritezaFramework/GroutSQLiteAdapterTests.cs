@@ -15,6 +15,7 @@ namespace Program.Tests.PritezaFramework
 	/// The grout catalogue on a SQLite file the test makes, reached as the framework reaches it:
 	/// GroutSQLiteDBAdapter behind Get.GroutDBManager.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class GroutSQLiteAdapterTests : IDisposable
 	{
 		private readonly string m_file = Path.Combine(Path.GetTempPath(), "grouts-" + Guid.NewGuid().ToString("N") + ".db");

@@ -16,6 +16,7 @@ namespace Program.Tests.PritezaFramework
 	/// The material helpers that backup and export rest on: which texture maps live in files and
 	/// which in memory, and the size a texture is laid with.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class MaterialsHelperTests
 	{
 		/// <summary>As the framework's start: materials take their parameter descriptors from the materials manager.</summary>

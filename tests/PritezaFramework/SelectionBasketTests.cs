@@ -13,6 +13,7 @@ namespace Program.Tests.PritezaFramework
 	/// path (the setting that overrides it points at a folder of the test), is written there and read
 	/// back when the baskets are loaded.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class SelectionBasketTests
 	{
 		[Fact]

@@ -13,6 +13,7 @@ namespace Program.Tests.PritezaFramework
 	/// The drawing scale dialog, a skinned StandardDialog (AdvancedButton OK/Cancel, AdvancedComboBox,
 	/// NumericUpDownEx), opened modeless under xvfb (the modal loop waits on user32) and driven as a user does.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class SkinDialogFormTests
 	{
 		private static T Field<T>(object form, string name) =>

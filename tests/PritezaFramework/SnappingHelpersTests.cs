@@ -18,6 +18,7 @@ namespace Program.Tests.PritezaFramework
 	/// The rules the tile and border snapping tools rest on: which tile of a tiled region is measured,
 	/// which tile size is offered along a line, where joint lines cross, and on which side a border goes.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class SnappingHelpersTests
 	{
 		private static TiledRegion Region30x60()

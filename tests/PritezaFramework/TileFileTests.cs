@@ -15,6 +15,7 @@ namespace Program.Tests.PritezaFramework
 	/// A portable tile file carries its tiles with their sizes and materials. (Textured materials come
 	/// back as user images under a Windows-rooted path, which this machine's paths are not.)
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class TileFileTests
 	{
 		/// <summary>As the framework's start: materials take their parameter descriptors from the materials manager.</summary>

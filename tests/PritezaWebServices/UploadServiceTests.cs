@@ -4,6 +4,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
 using System.ServiceModel.Description;
 using Priteza.Framework.Panorama.Rendering;
 using Priteza.Web.Services;
@@ -101,15 +102,26 @@ namespace Program.Tests.PritezaWebServices
                 Address = "net.tcp://127.0.0.1:" + ((IPEndPoint)probe.LocalEndpoint).Port + "/";
                 probe.Stop();
                 m_host = new ServiceHost(service, new Uri(Address));
-                m_host.AddServiceEndpoint(contract, new NetTcpBinding(SecurityMode.None), "Service.svc");
+                m_host.AddServiceEndpoint(contract, Binding(), "Service.svc");
                 m_host.Open();
             }
 
             public string Address { get; private set; }
 
+            /// <summary>
+            /// Net.tcp without its transaction flow: Mono's transaction channels open a TransactionScope that they never
+            /// dispose, which leaves an ambient transaction on the test's thread (later SQLite connections enlist in it).
+            /// </summary>
+            private static Binding Binding()
+            {
+                CustomBinding binding = new CustomBinding(new NetTcpBinding(SecurityMode.None));
+                binding.Elements.Remove<TransactionFlowBindingElement>();
+                return binding;
+            }
+
             public ServiceEndpoint Endpoint<T>()
             {
-                return new ServiceEndpoint(ContractDescription.GetContract(typeof(T)), new NetTcpBinding(SecurityMode.None), new EndpointAddress(Address + "Service.svc"));
+                return new ServiceEndpoint(ContractDescription.GetContract(typeof(T)), Binding(), new EndpointAddress(Address + "Service.svc"));
             }
 
             public void Dispose()

@@ -66,7 +66,7 @@ namespace Program.Tests.VeltaZa
             Assert.Equal(-300f, read.Viewpoints[0].Position.Z);
             Assert.Equal(new[] { 0 }, read.Viewpoints[0].InvisibleDrawingObjectIndexes);
         }
-    
+
         /// <summary>
         /// ViewerFormatExporter reads the scene of the legacy engine behind the view; without one
         /// (this machine has no Direct3D 9 for it) the failure comes out as its ExportException and
@@ -80,5 +80,5 @@ namespace Program.Tests.VeltaZa
             Assert.Equal("ExportErrors.ExportException", error.GetType().FullName);
             Assert.Equal(0, stream.Length);
         }
-}
+    }
 }

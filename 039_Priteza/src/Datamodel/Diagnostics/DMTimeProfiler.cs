@@ -84,8 +84,9 @@ namespace Priteza.Datamodel.Diagnostics
         private static void DisplayMessage(string message)
         {
             // The handle constant is the standard output handle; the attribute sets the console
-            // text colour.
-            SetConsoleTextAttribute(GetStdHandle(0xFFFFFFF5), 10);
+            // text colour. The console API exists only on Windows; elsewhere (Mono) the text keeps its colour.
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT)
+                SetConsoleTextAttribute(GetStdHandle(0xFFFFFFF5), 10);
             Console.WriteLine(message);
         }
 
