@@ -295,7 +295,7 @@ namespace ApertureCommands
 		{
 			// Animation runs only in full 3D or walk-inside mode; other views switch instantly
 			// even when forced.
-			if ((Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange | forceAnimateCameraDuringViewpoints) && ((Priteza.Framework.Get.UIManager.ViewMode == ViewMode.MODE_FULL_3D) || (Priteza.Framework.Get.UIManager.ViewMode == ViewMode.MODE_WALK_INSIDE)))
+			if ((Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange | forceAnimateCameraDuringViewpoints) && ((Priteza.Framework.Get.UIManager.ViewMode == ViewModes.MODE_FULL_3D) || (Priteza.Framework.Get.UIManager.ViewMode == ViewModes.MODE_WALK_INSIDE)))
 			{
 				MoveToViewpoint(startViewpoint, endViewpoint, room, forceAnimateCameraDuringViewpoints);
 			}

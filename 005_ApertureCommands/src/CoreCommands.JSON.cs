@@ -229,9 +229,9 @@ namespace ApertureCommands {
                 if (no_angle) {
                     conn = PlacementCommand.FindCornerConnectorAt(s);
                 }
-                if (conn_type == JSONRoomDataBuilder.ConnectorTypes.WALL_FACE) {
+                if (conn_type == JSONRoomDataBuilder.ConnectorTypes.WallFace) {
                     conn = GetNearestConnectorWallFace(room, p);
-                } else if (conn_type == JSONRoomDataBuilder.ConnectorTypes.CEILING) {
+                } else if (conn_type == JSONRoomDataBuilder.ConnectorTypes.TopFace) {
                     // The third argument here is the mural's height (Z), while ProcessObject
                     // passes the rotation at the same position.
                     conn = ConnectorUtil.GetNearestTopConnector(room, p, m.GlobalConnector.Location.Z);
@@ -497,7 +497,7 @@ namespace ApertureCommands {
                 if (!(ctype is null) && !Enum.TryParse(ctype.ToString(), out connType))
                     connType = JSONRoomDataBuilder.ConnectorTypes.CONTACT_ANALYZER;
                 
-                if (connType == JSONRoomDataBuilder.ConnectorTypes.SOCKET) {
+                if (connType == JSONRoomDataBuilder.ConnectorTypes.Socket) {
                     socketObjects.Add(obj);
                 } else {
                     ProcessObject(room, obj);
@@ -567,13 +567,13 @@ namespace ApertureCommands {
                 var p = s + (ro.Width / 2.0) * moveDir;         
                 
                 AbstractConnector conn = null;
-                if (connType == JSONRoomDataBuilder.ConnectorTypes.ROOM_CEILING) {
+                if (connType == JSONRoomDataBuilder.ConnectorTypes.Ceiling) {
                     conn = new CeilingConnector(Priteza.Framework.Get.CurRoom.Ceil.Surface.Face);
-                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.WALL_FACE) {
+                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.WallFace) {
                     conn = GetNearestConnectorWallFace(room, p);
-                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.CEILING) {
+                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.TopFace) {
                     conn = ConnectorUtil.GetNearestTopConnector(room, p, ro.GlobalConnector.RotationZ);
-                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.SOCKET && !(ro.Pin is null)) {
+                } else if (connType == JSONRoomDataBuilder.ConnectorTypes.Socket && !(ro.Pin is null)) {
                     var movDirPar = moveDir.Normal();
                     // Projects the pin offset from the object's local frame into plan coordinates:
                     // X runs along the facing direction, and Y runs against its normal.
@@ -897,14 +897,14 @@ namespace ApertureCommands {
             List<Shape> parts = new List<Shape>();
             foreach (JObject face in faces)
             {                
-                var type = JSONRoomDataBuilder.ShapePartTypes.LINE;
+                var type = JSONRoomDataBuilder.ShapePartTypes.Line2D;
                 var shpType = face.GetValue("type");
                 // Unknown part types fall back to LINE.
                 if (!(shpType is null) && !Enum.TryParse(shpType.ToString(), out type))
-                    type = JSONRoomDataBuilder.ShapePartTypes.LINE;
+                    type = JSONRoomDataBuilder.ShapePartTypes.Line2D;
                 
                 Priteza.Geom2D.Shapes.Shape shape = null;
-                if (type == JSONRoomDataBuilder.ShapePartTypes.ARC) {
+                if (type == JSONRoomDataBuilder.ShapePartTypes.Arc2D) {
                     var pt = face.GetValue("point") as JObject;
                     if (!(pt is null)) {
                         var ptx = (double?)pt.GetValue("x");
@@ -922,7 +922,7 @@ namespace ApertureCommands {
                                 Arc2DType.Open);
                         }
                     }
-                } else if (type == JSONRoomDataBuilder.ShapePartTypes.BEZIER_CUBIC) {
+                } else if (type == JSONRoomDataBuilder.ShapePartTypes.CubicCurve2D) {
                     var s = face.GetValue("start") as JObject;
                     var c1 = face.GetValue("ctrl_pt1") as JObject;
                     var c2 = face.GetValue("ctrl_pt2") as JObject;
@@ -946,7 +946,7 @@ namespace ApertureCommands {
                                 new Point2D((double)ex, (double)ey));
                         }
                     }
-                } else if (type == JSONRoomDataBuilder.ShapePartTypes.BEZIER_QUAD) {
+                } else if (type == JSONRoomDataBuilder.ShapePartTypes.QuadCurve2D) {
                     var s = face.GetValue("start") as JObject;
                     var c1 = face.GetValue("ctrl_pt1") as JObject;
                     var e = face.GetValue("end") as JObject;
@@ -966,7 +966,7 @@ namespace ApertureCommands {
                                 new Point2D((double)ex, (double)ey));
                         }
                     }
-                } else if (type == JSONRoomDataBuilder.ShapePartTypes.LINE) {
+                } else if (type == JSONRoomDataBuilder.ShapePartTypes.Line2D) {
                     var s = face.GetValue("start") as JObject;
                     var e = face.GetValue("end") as JObject;
                     if (!(s is null) && !(e is null)) {

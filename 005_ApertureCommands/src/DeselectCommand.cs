@@ -32,6 +32,33 @@ public partial class DeselectCommand : SelectionCommand
 		return new ExecuteActionCommand(this, snapshot);
 	}
 
+	/// <summary>
+	/// Deselects the elements in the rectangle, the element at a point (a rectangle of zero
+	/// size), the target element, or everything.
+	/// </summary>
+	private void ApplyDeselection(Level level)
+	{
+		if (Target == null)
+		{
+			DeselectAll(level);
+		}
+		else if (Target is Rectangle2D rectangle)
+		{
+			if (rectangle.Width == 0.0 && rectangle.Height == 0.0)
+			{
+				Deselect(level, new Point2D(rectangle.X, rectangle.Y));
+			}
+			else
+			{
+				Deselect(level, rectangle);
+			}
+		}
+		else
+		{
+			Deselect(level, Target);
+		}
+	}
+
 	private void DeselectAll(Level level)
 	{
 		if (level != null)

@@ -9,13 +9,28 @@ namespace ApertureCommands;
 
 public class JoinWallsCommand : LevelEditCommand
 {
+    private readonly WallKnot knot;
+
     public JoinWallsCommand(string name) : base(name)
     {
+    }
+
+    /// <summary>
+    /// Joins only the two walls meeting at the given knot.
+    /// </summary>
+    public JoinWallsCommand(string name, WallKnot knot) : base(name)
+    {
+        this.knot = knot;
     }
 
     public override Command BuildCommand(Level levell)
     {
         UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
+        if (knot != null)
+        {
+            undoCumulativeCommand.Add(MergeKnotWalls(levell, knot));
+            return undoCumulativeCommand;
+        }
         for (int num = levell.Knots.Count - 1; num >= 0; num--)
         {
             WallKnot type = levell.Knots[num];

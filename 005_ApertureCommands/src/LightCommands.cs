@@ -901,7 +901,7 @@ namespace ApertureCommands
 
             if (roomObjectLight != null)
             {
-                MuralSizing.Center(roomObjectLight.RoomObject, pt1, pt2);
+                CenterLightsBetweenPoints(new List<Light> { light }, pt1, pt2);
             }
             else
             {

@@ -668,6 +668,11 @@ namespace ApertureCommands
 
 			return null;
 		}
+
+		protected override void OnInitialize()
+		{
+			new JoinWallsCommand(DralaVan.CommandsStrings.JOIN_WALLS, FindSharedKnot()).Invoke(true);
+		}
 	}
 
 	public class ToggleToolAction : WallAction

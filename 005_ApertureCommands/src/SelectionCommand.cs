@@ -83,6 +83,37 @@ public partial class SelectionCommand : LevelEditCommand
 		base.Considerable = false;
 	}
 
+	/// <summary>
+	/// Selects what the command was made for: the given walls, the elements in the rectangle, the
+	/// element at a point (a rectangle of zero size), the target element, or everything.
+	/// </summary>
+	protected void ApplySelection(Level level)
+	{
+		if (walls != null)
+		{
+			SelectWalls(level, walls);
+		}
+		else if (target == null)
+		{
+			SelectAll(level);
+		}
+		else if (target is Rectangle2D rectangle)
+		{
+			if (rectangle.Width == 0.0 && rectangle.Height == 0.0)
+			{
+				Select(level, new Point2D(rectangle.X, rectangle.Y));
+			}
+			else
+			{
+				Select(level, rectangle);
+			}
+		}
+		else
+		{
+			Select(level, target);
+		}
+	}
+
 	private void SelectAll(Level level)
 	{
 		level.Walls.SelectAll();

@@ -191,6 +191,14 @@ namespace ApertureCommands
 			}
 			return new ActionUndoCommand(this, result);
 		}
+		/// <summary>
+		/// The elements in the rectangle replace the visible selection.
+		/// </summary>
+		private void ApplyRectangleSelection(Priteza.Datamodel.Document.Document document)
+		{
+			DeselectVisibleElements(document);
+			ApplySelection(document);
+		}
 		private static void DeselectVisibleElements(Priteza.Datamodel.Document.Document document)
 		{
 			Priteza.Datamodel.DraftElements.DraftElementCollection selectedVisibleDraftElements = DraftElementManager.GetSelectedVisibleDraftElements();
@@ -234,6 +242,45 @@ namespace ApertureCommands
 		}
 		public SelectionCommandBase() : this(double.NaN, double.NaN, double.NaN, false)
 		{
+		}
+		public SelectionCommandBase(double firstValue, double secondValue, double thirdValue, bool isFlagged)
+		{
+			this.firstValue = firstValue;
+			this.secondValue = secondValue;
+			this.thirdValue = thirdValue;
+			this.isFlagged = isFlagged;
+		}
+		/// <summary>
+		/// Selects the target: everything visible (no target), the given element, the element at
+		/// a point (a rectangle of zero size) or the elements inside the rectangle, keeping to the
+		/// type of the first selected element.
+		/// </summary>
+		protected void ApplySelection(Priteza.Datamodel.Document.Document document)
+		{
+			if (target == null)
+			{
+				SelectAllVisible(document);
+			}
+			else if (target is DraftElement draftElement)
+			{
+				SelectIfSameType(document, draftElement);
+			}
+			else if (target is Rectangle2D rectangle)
+			{
+				if (rectangle.Width == 0.0 && rectangle.Height == 0.0)
+				{
+					SelectIfSameType(document, DraftElementManager.GetDraftElement(new Point2D(rectangle.X, rectangle.Y), firstValue, secondValue, thirdValue, isFlagged));
+					return;
+				}
+				foreach (DraftElement item in DraftElementManager.GetVisibleDraftElements(document, true))
+				{
+					Rectangle2D bounds = DraftElementManager.GetDraftElementsBounds(new[] { item }, firstValue, secondValue, thirdValue, isFlagged, false);
+					if (bounds != null && rectangle.Contains(bounds))
+					{
+						SelectIfSameType(document, item);
+					}
+				}
+			}
 		}
 		public SelectionCommandBase(DraftElement draftElement) : this(draftElement, double.NaN, double.NaN, double.NaN, false)
 		{
@@ -384,6 +431,32 @@ namespace ApertureCommands
 			get
 			{
 				return elements;
+			}
+		}
+		public SelectionState(Priteza.Datamodel.Document.Document document, Priteza.Datamodel.DraftElements.AssociatedMode mode)
+		{
+			this.document = document;
+			this.mode = mode;
+			element = document.CurrentDraftElement;
+			elements = DraftElementManager.GetSelectedVisibleDraftElements();
+		}
+		/// <summary>
+		/// Restores the recorded selection and current element in the recorded mode; the active
+		/// mode is left as it was.
+		/// </summary>
+		public void gW()
+		{
+			Priteza.Datamodel.DraftElements.AssociatedMode associatedMode = DraftElementManager.GetAssociatedMode();
+			if (mode != null && mode != associatedMode)
+			{
+				DraftElementManager.SetCurrentAssociatedMode(mode);
+			}
+			document.DraftElements.DeselectRange(DraftElementManager.GetSelectedVisibleDraftElements());
+			document.DraftElements.SelectRange(elements);
+			document.CurrentDraftElement = element;
+			if (mode != null && mode != associatedMode)
+			{
+				DraftElementManager.SetCurrentAssociatedMode(associatedMode);
 			}
 		}
 	} 

@@ -20,12 +20,56 @@ namespace Priteza.Framework
             degree,
             radian,
             yard,
-            percent
+            percent,
+            // Names other parts' designer files use for the members above.
+            None = none,
+            NONE = none,
+            UNITLESS = none,
+            UnitDimensionLess = none,
+            Millimeter = mm,
+            MM = mm,
+            Centimeter = cm,
+            Meter = m,
+            Metre = m,
+            M = m,
+            Inch = inch,
+            // Further units named by other parts' designer files; Unit treats them as it treats unknown ids.
+            Angle = 100,
+            Custom = 101,
+            Default = 102,
+            Distance = 103,
+            Empty = 104,
+            Image = 105,
+            Length = 106,
+            Metric = 107,
+            RoundMetric = 108,
+            UNIT_DEFAULT = 109,
+            Undefined = 110,
+            Unite = 111,
+            Unknown = 112
         }
         public enum MeasurementSystem
         {
             Metric = 1,
-            Imperial
+            Imperial,
+            // Names other parts' designer files use for the members above.
+            SI = Metric,
+            English = Imperial,
+            ImperialFeet = Imperial,
+            ImperialSystem = Imperial,
+            Inch = Imperial,
+            IMPERIAL = Imperial,
+            INCH = Imperial,
+            Feet = Imperial,
+            Fractional = Imperial,
+            InchPound = Imperial,
+            Mils = Imperial,
+            UsMeasurementSystem = Imperial,
+            METRIC = Metric,
+            // Further names used by other parts' designer files.
+            Svg = 100,
+            Unicode = 101,
+            Vector2D = 102
         }
         private static Unit s_none = new Unit(UnitID.none);
         private static Unit s_mm = new Unit(UnitID.mm);

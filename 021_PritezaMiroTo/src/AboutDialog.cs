@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo {
     /// <summary>
     /// About dialog showing edition, version, licence owner, trial state and support end date, with
@@ -228,7 +229,7 @@ namespace Priteza.MiroTo {
             string info = "";
 
             // Build
-            string strPlatformVersion = Datamodel.ApplicationPlatform.GetPlatform() == Datamodel.Platform.Platform64 ? "64 bit" : "32 bit";
+            string strPlatformVersion = Datamodel.ApplicationPlatform.GetPlatform() == Datamodel.Platform.X64 ? "64 bit" : "32 bit";
             string strBuildVersion = string.Empty;
             string[] versionParts = Framework.ProductVersionInfo.ProductVersion.Split('.');
             // For "3.7.1234" the build part is "7". A version with no dot leaves it empty.

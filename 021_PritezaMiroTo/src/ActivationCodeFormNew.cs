@@ -7,7 +7,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Forms;
@@ -146,7 +146,7 @@ namespace Priteza.MiroTo
 							return;
 						}
 
-						PritezaSettings.ActivationCode = actCode;
+						Get.PritezaSettings.ActivationCode = actCode;
 					}
 					else
 					{
@@ -172,20 +172,20 @@ namespace Priteza.MiroTo
 
 			// User info is written only after every item has passed, so an abort leaves the stored
 			// user settings unchanged.
-			PritezaSettings.CurrentUserSettings.CurrentName = m_textBoxName.Text;
-			PritezaSettings.CurrentUserSettings.CurrentCompany = m_textBoxCompany.Text;
-			PritezaSettings.CurrentUserSettings.CurrentCustomerID = m_textBoxCustomerID.Text;
-			PritezaSettings.CurrentUserSettings.CurrentUserEmail = m_textBoxEmail.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentName = m_textBoxName.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentCompany = m_textBoxCompany.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID = m_textBoxCustomerID.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail = m_textBoxEmail.Text;
 
             // The server code box is visible only after RefillServerItems, so the server code is
             // saved only in that mode.
             if (m_textBoxServerActivationCode.Visible)
             {
-				PritezaSettings.ServerActivationCode = m_textBoxServerActivationCode.Text;
+				Get.PritezaSettings.ServerActivationCode = m_textBoxServerActivationCode.Text;
 			}
 			
 			// Save settings
-			PritezaSettings.SaveSettings(true, null);
+			Get.PritezaSettings.SaveSettings(true, null);
 
 			// Hide rather than Close keeps the form instance alive, so WasShowed and the field
 			// values stay readable afterwards.
@@ -202,10 +202,10 @@ namespace Priteza.MiroTo
 
 			// User info is stored before the online dialog runs, so that dialog can read it from
 			// settings. It is not persisted here; only the Activate button calls SaveSettings.
-			PritezaSettings.CurrentUserSettings.CurrentName = m_textBoxName.Text;
-			PritezaSettings.CurrentUserSettings.CurrentCompany = m_textBoxCompany.Text;
-			PritezaSettings.CurrentUserSettings.CurrentCustomerID = m_textBoxCustomerID.Text;
-			PritezaSettings.CurrentUserSettings.CurrentUserEmail = m_textBoxEmail.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentName = m_textBoxName.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentCompany = m_textBoxCompany.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID = m_textBoxCustomerID.Text;
+			Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail = m_textBoxEmail.Text;
 
 			ProgramItem item = m_wpfActivationCodeList.GetSelectedProgramItem();
 			if (item == null)
@@ -249,10 +249,10 @@ namespace Priteza.MiroTo
 			try
 			{
 				// User info
-				string name = PritezaSettings.CurrentUserSettings.CurrentName;
-				string company = PritezaSettings.CurrentUserSettings.CurrentCompany;
-				string customerID = PritezaSettings.CurrentUserSettings.CurrentCustomerID;
-				string email = PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+				string name = Get.PritezaSettings.CurrentUserSettings.CurrentName;
+				string company = Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
+				string customerID = Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+				string email = Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
 
 				FillUserInfo(company, name, customerID, email);
 
@@ -292,10 +292,10 @@ namespace Priteza.MiroTo
 			try
 			{
 				// User info
-				string name = PritezaSettings.CurrentUserSettings.CurrentName;
-				string company = PritezaSettings.CurrentUserSettings.CurrentCompany;
-				string customerID = PritezaSettings.CurrentUserSettings.CurrentCustomerID;
-				string email = PritezaSettings.CurrentUserSettings.CurrentUserEmail;
+				string name = Get.PritezaSettings.CurrentUserSettings.CurrentName;
+				string company = Get.PritezaSettings.CurrentUserSettings.CurrentCompany;
+				string customerID = Get.PritezaSettings.CurrentUserSettings.CurrentCustomerID;
+				string email = Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail;
 
 				FillUserInfo(company, name, customerID, email);
 
@@ -304,12 +304,12 @@ namespace Priteza.MiroTo
 				m_textBoxServerActivationCode.Visible = true;
 				m_textBoxServerActivationCode.Location = m_textBoxActCode.Location;
 				m_textBoxActCode.Visible = false;
-				m_textBoxServerActivationCode.Text = PritezaSettings.ServerActivationCode;
+				m_textBoxServerActivationCode.Text = Get.PritezaSettings.ServerActivationCode;
 
 				ProgramItem item = m_controlsProgram;
 				// The list icon reflects whether the stored main code is valid before the server
 				// code is checked.
-				bool bActivated = CheckIFActivationCodeIsValid(PritezaSettings.ActivationCode);
+				bool bActivated = CheckIFActivationCodeIsValid(Get.PritezaSettings.ActivationCode);
 				string strFileName = @"";
 				if (bActivated)
 				{
@@ -323,7 +323,7 @@ namespace Priteza.MiroTo
 				ActivationCodeListViewItem itemMain = new ActivationCodeListViewItem(BaseActivationCodeForm.GetProgramVersion(), item, (iconProgram != null) ? iconProgram.ToImageSource() : null);
 				UpdateActivationStateLogo(itemMain);
 
-				item.SetServerActivationCode(PritezaSettings.ServerActivationCode);
+				item.SetServerActivationCode(Get.PritezaSettings.ServerActivationCode);
 				m_wpfActivationCodeList.SetItems(new ObservableCollection<ActivationCodeListViewItem>() { itemMain });
 
 				// Runs the server check once now, because setting the text above happens while
@@ -526,8 +526,8 @@ namespace Priteza.MiroTo
 			InitSkinIcons();
 
 			// For these customer groups the customer ID cannot be edited.
-			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel()
-			    || PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivaliaOrPelvabex())
+			if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel()
+			    || Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivaliaOrPelvabex())
 			{
 				m_textBoxCustomerID.Enabled = false;
 			}
@@ -881,7 +881,7 @@ namespace Priteza.MiroTo
 		{
 			try
 			{
-				string strCurrentLanguage = PritezaSettings.CurrentUserSettings.CurrentLanguage;
+				string strCurrentLanguage = Get.PritezaSettings.CurrentUserSettings.CurrentLanguage;
 				string strUrl = "https://www.vendor.example/service/?lang=en#hotline";
 				// The German setting gets the page without a lang parameter. Any other language
 				// requests English.

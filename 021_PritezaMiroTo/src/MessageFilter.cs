@@ -4,7 +4,7 @@ using System;
 using System.Windows.Forms;
 
 using Priteza.Framework.Diagnostics.Analyser;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 
 // This class can be used to filter Windows Messages

@@ -1,5 +1,6 @@
 [assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
 
+using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo
 {
     using DralaVan;

@@ -5,7 +5,6 @@ using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Skin.UI.Theme;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.NavigationViews;
 using Priteza.Datamodel.DraftElements;

@@ -4,8 +4,9 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
+using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo
 {
     /// <summary>

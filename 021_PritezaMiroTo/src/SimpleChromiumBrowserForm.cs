@@ -6,7 +6,7 @@ using Priteza.Framework.Util;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo
 {
@@ -32,7 +32,7 @@ namespace Priteza.MiroTo
             {
                 CreateChromiumWebBrowser();
             }
-            UIManager.ResizeFormToScreen(this, DpiCompensateHelper.CompensateDpi(120));
+            Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, DpiCompensateHelper.CompensateDpi(120));
             // Subscribes on each InitForm call, so a repeated call updates the skin more than once
             // per theme change.
             SkinManager.SkinThemeChanged += new EventHandler(SkinManager_SkinThemeChanged);

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Helpers;
@@ -72,9 +72,9 @@ public class ApplyFrontDivisionsForm : Form
 
     private void UpdateButtonIcons()
     {
-        m_buttonOk.Icon = SkinManager.GetOkIcon();
-        m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-        m_buttonApply.Icon = SkinManager.GetIconById("Main\\Apply_to_all_48.ico", 32);
+        m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+        m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+        m_buttonApply.Icon = Get.SkinManager.GetIconById("Main\\Apply_to_all_48.ico", 32);
     }
 
     protected virtual void InitializeView()
@@ -89,7 +89,7 @@ public class ApplyFrontDivisionsForm : Form
         try
         {
             // A missing skin icon only leaves the default form icon and does not stop loading.
-            base.Icon = SkinManager.GetIconById("MainApp.ico", 32);
+            base.Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
         }
         catch (Exception)
         {

@@ -4,7 +4,7 @@ namespace SanitaryBrowser
 	using System.Windows.Forms;
 	using System.Drawing;
 	using Priteza.Framework.Skin.Controls;
-	using Priteza.Framework.Unit;
+	using static Priteza.Framework.Unit;
 
 	#nullable disable
 	public partial class BaugruppeGeometryModifierForm : Form

@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 
 namespace SanitaryBrowser

@@ -9,7 +9,7 @@ namespace SanitaryBrowser
 	using Priteza.Datamodel.Priteza.Datamodel.IDM;
 	using Priteza.Datamodel.Priteza.Datamodel.IDM.Price;
 	using Priteza.Framework.DB.IDM;
-	using Priteza.Framework.Get;
+	using static Priteza.Framework.Get;
 	using Priteza.Framework.Sanitary;
 	using Priteza.Framework.Sanitary.IDM;
 	using Priteza.Framework.Sanitary.IDM.Helpers;

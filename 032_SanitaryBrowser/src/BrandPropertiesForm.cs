@@ -8,7 +8,7 @@ using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Serialization;
@@ -75,7 +75,7 @@ namespace SanitaryBrowser
             m_linkLabelHomePage.LinkClicked += new LinkLabelLinkClickedEventHandler(OnLabelClicked);
             // Subscribes to a static event, so the skin manager keeps this form referenced after
             // it closes.
-            SkinManager.SkinThemeChanged += new EventHandler(Instance_SkinThemeChanged);
+            Get.SkinManager.SkinThemeChanged += new EventHandler(Instance_SkinThemeChanged);
         }
         /// <summary>
         /// Subscribes for skin manager to change a skin.
@@ -91,11 +91,11 @@ namespace SanitaryBrowser
         /// </summary>
         void SetImages()
         {
-            m_buttonOk.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+            m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
             // Icons are reloaded on each theme change so the buttons follow the current skin.
-            m_buttonDeepLink.Icon = SkinManager.GetIconById(@"Main\www32.ico", 32);
-            m_buttonExportDetailes.Icon = SkinManager.GetIconById(@"Main\export.ico", 32);
+            m_buttonDeepLink.Icon = Get.SkinManager.GetIconById(@"Main\www32.ico", 32);
+            m_buttonExportDetailes.Icon = Get.SkinManager.GetIconById(@"Main\export.ico", 32);
         }
         /// <summary>
         /// Sets manufacturer properties.
@@ -145,7 +145,7 @@ namespace SanitaryBrowser
             }
             catch
             {
-                this.m_pictureBoxLogoImage.Image = ImageUtil.FitImageToScale(SkinManager.GetImageById("NothingFound.png"), this.m_pictureBoxLogoImage.Size);
+                this.m_pictureBoxLogoImage.Image = ImageUtil.FitImageToScale(Get.SkinManager.GetImageById("NothingFound.png"), this.m_pictureBoxLogoImage.Size);
             }
         }
 

@@ -12,7 +12,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
 using Priteza.Datamodel.Priteza.Datamodel.Layer;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.Interfaces;

@@ -8,7 +8,7 @@ using System.ComponentModel;
 
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Common;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.DB.IDM;

@@ -11,7 +11,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;

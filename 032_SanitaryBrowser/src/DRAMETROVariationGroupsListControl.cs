@@ -15,7 +15,7 @@ using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.UI;

@@ -1,5 +1,5 @@
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Geom3D.Objects3d;
 
 namespace SanitaryBrowser

@@ -9,7 +9,7 @@ using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;

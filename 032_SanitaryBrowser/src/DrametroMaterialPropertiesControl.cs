@@ -11,7 +11,7 @@ using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Framework.Sanitary.DRAMETRO;
 using Priteza.Datamodel;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;

@@ -1,11 +1,11 @@
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Geom3D.Objects3d;
 using System;
 using System.Collections.Generic;

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework;
 using Priteza.Framework.Skin;

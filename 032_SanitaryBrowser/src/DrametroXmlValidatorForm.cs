@@ -10,7 +10,7 @@ using System.Linq;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Drametro;
 
 

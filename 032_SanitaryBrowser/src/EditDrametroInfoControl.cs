@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using System.Windows.Forms.Integration;
 using Microsoft.Win32;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.drametro;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;

@@ -10,7 +10,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Framework.FileHandling;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.GUIBase;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.UI;

@@ -10,5 +10,10 @@ namespace SanitaryBrowser
 		public ElevationComparer()
 		{
 		}
+		// Orders segments by the level they were cut at, ascending.
+		int System.Collections.IComparer.Compare(object lhs, object rhs)
+		{
+			return ((SectionSegment)lhs).Level.CompareTo(((SectionSegment)rhs).Level);
+		}
 	}
 }

@@ -59,5 +59,10 @@ namespace SanitaryBrowser
         Left = 1,
         Center = 2,
         Right = 3,
+        // The planes the 2D views of an object look along (VectorHandleView, ConnectionPointDialog).
+        Front = 4,
+        Side = 5,
+        Top = 6,
+        Plan = Top,
     }
 }

@@ -11,7 +11,7 @@ using Priteza.Framework.Controller;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;
@@ -74,7 +74,7 @@ namespace SanitaryBrowser
     private void InitializeControl()
     {
       ApplySkin();
-      SkinManager.SkinThemeChanged += new EventHandler(OnSkinThemeChanged);
+      Get.SkinManager.SkinThemeChanged += new EventHandler(OnSkinThemeChanged);
       if (m_chromiumWebBrowser == null)
       {
         InitializeWebBrowser();
@@ -161,13 +161,13 @@ namespace SanitaryBrowser
     {
       // A theme change also hides the missing-deep-link panel.
       m_panelDeepLinkIsNotExist.Visible = false;
-      m_buttonBack.Icon = SkinManager.GetIconById("\\Menu\\b_back.ico", 16);
-      m_buttonForward.Icon = SkinManager.GetIconById("\\Menu\\b_forward.ico", 16);
-      m_buttonHome.Icon = SkinManager.GetIconById("\\Menu\\b_home.ico", 16);
-      m_buttonRefresh.Icon = SkinManager.GetIconById("\\Menu\\b_refresh.ico", 16);
+      m_buttonBack.Icon = Get.SkinManager.GetIconById("\\Menu\\b_back.ico", 16);
+      m_buttonForward.Icon = Get.SkinManager.GetIconById("\\Menu\\b_forward.ico", 16);
+      m_buttonHome.Icon = Get.SkinManager.GetIconById("\\Menu\\b_home.ico", 16);
+      m_buttonRefresh.Icon = Get.SkinManager.GetIconById("\\Menu\\b_refresh.ico", 16);
 
-      m_buttonDeepLinkSettings.Icon = SkinManager.GetIconById("Main\\www.ico", 16);
-      m_buttonClose.Icon = SkinManager.GetIconById("Menu\\delete_small.ico", 16);
+      m_buttonDeepLinkSettings.Icon = Get.SkinManager.GetIconById("Main\\www.ico", 16);
+      m_buttonClose.Icon = Get.SkinManager.GetIconById("Menu\\delete_small.ico", 16);
       m_progressBar.ProgressBarColor = ColorSchema.ActiveControlColor;
     }
 

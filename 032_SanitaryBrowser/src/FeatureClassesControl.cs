@@ -10,7 +10,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
@@ -122,7 +122,7 @@ namespace SanitaryBrowser
 			m_listViewFeatures.SmallImgList = listImages;
 			m_listViewFeatures.SizeImageOfBothMode = DpiCompensateHelper.CompensateDpi(new Size(40, 40));
 			m_listViewFeatures.InitStandardImages();
-			m_listViewFeatures.SetRowHeadersVisibility(bVisible: false);
+			m_listViewFeatures.SetRowHeadersVisibility(isVisible: false);
 		}
 
 		public void LoadFeatures(IDMProductGroup a)

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
@@ -51,13 +51,13 @@ namespace SanitaryBrowser
         {
             IDMObject = idmObject;
 
-            this.m_buttonAddFrontDivisionCell.Icon = SkinManager.GetIconById("Main\\AddTemplate.ico", 32);
-            this.m_buttonTemplates.Icon = SkinManager.GetIconById("Main\\TileReferenceImages.ico", 32);
-            this.m_buttonSaveToTemplates.Icon = SkinManager.GetIconById("Main\\Save.ico", 32);
-            this.m_buttonCreateDefaultDivisions.Icon = SkinManager.GetIconById("RoomEditor\\FrontDivisions_24.ico", 32); 
-            this.m_buttonPasteDivisionToObjects.Icon = SkinManager.GetIconById("Main\\Copy_24.ico", 32);
-            this.m_MenuItemPasteFrontDivision.Image = SkinManager.GetIconById("\\Menu\\paste.ico", 32).ToBitmap();
-            this.m_MenuItemCopyFrontDivision.Image = SkinManager.GetIconById("\\Menu\\copy.ico", 32).ToBitmap();
+            this.m_buttonAddFrontDivisionCell.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\AddTemplate.ico", 32);
+            this.m_buttonTemplates.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\TileReferenceImages.ico", 32);
+            this.m_buttonSaveToTemplates.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Save.ico", 32);
+            this.m_buttonCreateDefaultDivisions.Icon = Priteza.Framework.Get.SkinManager.GetIconById("RoomEditor\\FrontDivisions_24.ico", 32); 
+            this.m_buttonPasteDivisionToObjects.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Copy_24.ico", 32);
+            this.m_MenuItemPasteFrontDivision.Image = Priteza.Framework.Get.SkinManager.GetIconById("\\Menu\\paste.ico", 32).ToBitmap();
+            this.m_MenuItemCopyFrontDivision.Image = Priteza.Framework.Get.SkinManager.GetIconById("\\Menu\\copy.ico", 32).ToBitmap();
 
             // This static colour is shared by every instance, so whichever control loaded last
             // sets it for all of them.

@@ -10,7 +10,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -78,7 +78,7 @@ namespace SanitaryBrowser
 
             ApplySkin();
             CreateObjectViewer();
-            SkinManager.SkinThemeChanged += OnSkinThemeChanged;
+            Get.SkinManager.SkinThemeChanged += OnSkinThemeChanged;
             m_initialized = true;
         }
 
@@ -99,10 +99,10 @@ namespace SanitaryBrowser
 
         private void ApplySkin()
         {
-            m_buttonOk.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-            Icon = SkinManager.GetIconById("MainApp.ico", 32);
-            m_buttonAnimationOpenClose.Icon = SkinManager.GetIconById("Main\\PaintDWTexture.ico", 32);
+            m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+            Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
+            m_buttonAnimationOpenClose.Icon = Get.SkinManager.GetIconById("Main\\PaintDWTexture.ico", 32);
         }
 
         private void CreateObjectViewer()

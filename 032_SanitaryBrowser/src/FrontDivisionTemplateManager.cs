@@ -8,7 +8,7 @@ using Priteza.Datamodel.Document;
 using System.Drawing.Imaging;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Drawing;
 
 namespace SanitaryBrowser

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.drametro.Geo;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Geom3D.Objects3d;
 
 namespace SanitaryBrowser

@@ -5,11 +5,11 @@ using Priteza.ElneNo;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Priteza.Geom3D.CSG;
@@ -38,7 +38,7 @@ namespace SanitaryBrowser
                 ErrorManager.Report("GeometryEditorControl::Constructor", "", ex);
             }
             // The icons are reapplied whenever the skin theme changes.
-            SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
         }
 
         private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
@@ -48,15 +48,15 @@ namespace SanitaryBrowser
 
         private void ApplySkinTheme()
         {
-            m_buttonLock.Icon = SkinManager.GetIconById("Main\\locked_24.ico", 24);
-            m_buttonLock.DisabledIcon = SkinManager.GetIconById("Main\\locked_24.ico", 24);
-            m_buttonRecalculateNormals.Icon = SkinManager.GetIconById("MaterialEditor\\Recalculate_Normals.ico", 24);
-            m_buttonUndo.Icon = SkinManager.GetIconById("Main\\undo_24.ico", 24);
-            m_buttonRedo.Icon = SkinManager.GetIconById("Main\\redo_24.ico", 24);
-            m_buttonRemoveParts.Icon = SkinManager.GetIconById("Main\\Delete.ico", 24);
-            m_buttonEditObjectParts.Icon = SkinManager.GetIconById("Main\\Edit.ico", 24);
-            m_buttonFlip.Icon = SkinManager.GetIconById("Modifiers\\Flip_geometry.ico", 24);
-            m_buttonFlipFaces.Icon = SkinManager.GetIconById("Modifiers\\Flip_faces.ico", 24);
+            m_buttonLock.Icon = Get.SkinManager.GetIconById("Main\\locked_24.ico", 24);
+            m_buttonLock.DisabledIcon = Get.SkinManager.GetIconById("Main\\locked_24.ico", 24);
+            m_buttonRecalculateNormals.Icon = Get.SkinManager.GetIconById("MaterialEditor\\Recalculate_Normals.ico", 24);
+            m_buttonUndo.Icon = Get.SkinManager.GetIconById("Main\\undo_24.ico", 24);
+            m_buttonRedo.Icon = Get.SkinManager.GetIconById("Main\\redo_24.ico", 24);
+            m_buttonRemoveParts.Icon = Get.SkinManager.GetIconById("Main\\Delete.ico", 24);
+            m_buttonEditObjectParts.Icon = Get.SkinManager.GetIconById("Main\\Edit.ico", 24);
+            m_buttonFlip.Icon = Get.SkinManager.GetIconById("Modifiers\\Flip_geometry.ico", 24);
+            m_buttonFlipFaces.Icon = Get.SkinManager.GetIconById("Modifiers\\Flip_faces.ico", 24);
         }
 
         EditableSaniObject EditableSaniObject { get; set; }

@@ -1,4 +1,4 @@
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace SanitaryBrowser {
     public partial class IdmRestrictionsListControl {

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using RealTime3DExporter;

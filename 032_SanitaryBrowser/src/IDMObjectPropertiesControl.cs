@@ -8,10 +8,10 @@ using System.Xml.Serialization;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.ExternalManagment.ExternalManagers.Interfaces;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.CAD.UnitConverter;
 using Priteza.Framework.DB.IDM.ConvenienceEnums;
 using Priteza.Framework.DB.IDM;
@@ -44,7 +44,7 @@ namespace SanitaryBrowser
 
         internal void ApplySkin()
         {
-            SkinManager.Skin.ProcessControlHirerarchy(this, new System.Collections.Generic.List<Type>());
+            Get.SkinManager.Skin.ProcessControlHirerarchy(this, new System.Collections.Generic.List<Type>());
         }
 
         public IdmObjectPropertiesControl()

@@ -2,7 +2,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin.Controls;

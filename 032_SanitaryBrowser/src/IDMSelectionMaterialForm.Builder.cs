@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.ElneNo;
 
 namespace SanitaryBrowser

@@ -6,7 +6,7 @@ using System.Xml;
 
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.IDM.Variations;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Sanitary.IDM.Variation;

@@ -10,7 +10,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;

@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Drawing.Imaging;
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 
 namespace SanitaryBrowser

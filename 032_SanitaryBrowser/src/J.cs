@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -402,8 +402,8 @@ namespace SanitaryBrowser
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            m_buttonCreateSetupFile.Icon = SkinManager.GetIconById("\\Main\\saveAs.ico", 32);
-            m_buttonCreateAndPublishSetupFile.Icon = SkinManager.GetIconById("\\Main\\Send2Server.ico", 32);
+            m_buttonCreateSetupFile.Icon = Get.SkinManager.GetIconById("\\Main\\saveAs.ico", 32);
+            m_buttonCreateAndPublishSetupFile.Icon = Get.SkinManager.GetIconById("\\Main\\Send2Server.ico", 32);
 
             m_progressBarCurrent.ProgressBarColor = ColorSchema.ActiveControlColor;
             m_progressBarTotal.ProgressBarColor = ColorSchema.ActiveControlColor;

@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.AddOn;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace SanitaryBrowser
 {

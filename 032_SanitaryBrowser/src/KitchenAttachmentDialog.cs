@@ -31,7 +31,7 @@ using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 
 namespace SanitaryBrowser

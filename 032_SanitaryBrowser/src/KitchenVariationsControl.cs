@@ -13,7 +13,7 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
 using Priteza.Framework;
 using Priteza.Framework.DB.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin;
@@ -670,19 +670,19 @@ namespace SanitaryBrowser
 
 		private void initVariantsButtonBackgroundColor()
 		{
-			m_buttonOk.Icon = SkinManager.GetOkIcon();
-			m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-			m_buttonApply.Icon = SkinManager.GetIconById("Main\\Apply_to_all_48.ico", 32);
-			m_buttonZoomIn.Icon = SkinManager.GetIconById("\\Main\\ZoomIn.ico", 32);
-			m_buttonZoomOut.Icon = SkinManager.GetIconById("\\Main\\ZoomOut.ico", 32);
-			m_buttonVariationZoomIn.Icon = SkinManager.GetIconById("\\Main\\ZoomIn.ico", 32);
-			m_buttonVariationZoomOut.Icon = SkinManager.GetIconById("\\Main\\ZoomOut.ico", 32);
+			m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+			m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+			m_buttonApply.Icon = Get.SkinManager.GetIconById("Main\\Apply_to_all_48.ico", 32);
+			m_buttonZoomIn.Icon = Get.SkinManager.GetIconById("\\Main\\ZoomIn.ico", 32);
+			m_buttonZoomOut.Icon = Get.SkinManager.GetIconById("\\Main\\ZoomOut.ico", 32);
+			m_buttonVariationZoomIn.Icon = Get.SkinManager.GetIconById("\\Main\\ZoomIn.ico", 32);
+			m_buttonVariationZoomOut.Icon = Get.SkinManager.GetIconById("\\Main\\ZoomOut.ico", 32);
 
-			m_menuItemDelete.Image = SkinManager.GetIconById("\\Menu\\delete_small.ico", 32).ToBitmap();
+			m_menuItemDelete.Image = Get.SkinManager.GetIconById("\\Menu\\delete_small.ico", 32).ToBitmap();
 
-			m_buttonCloseDependentVariationPanel.Icon = SkinManager.GetIconById("Main\\BasketHide_bold.ico", 24);
+			m_buttonCloseDependentVariationPanel.Icon = Get.SkinManager.GetIconById("Main\\BasketHide_bold.ico", 24);
 
-			m_buttonAddToFavorites.Icon = SkinManager.GetIconById("Menu\\AddToFavorites.ico", 32);
+			m_buttonAddToFavorites.Icon = Get.SkinManager.GetIconById("Menu\\AddToFavorites.ico", 32);
 		}
 		private void variationFeatureButtonClick(object sender, EventArgs e)
 		{
@@ -1725,11 +1725,11 @@ namespace SanitaryBrowser
 		{
 			if (m_panelConnectedVariationItems.Height != m_panelInfoLabelDependentVariation.Height)
 			{
-				m_buttonCloseDependentVariationPanel.Icon = SkinManager.GetIconById("Main\\BasketHide_bold.ico", 24);
+				m_buttonCloseDependentVariationPanel.Icon = Get.SkinManager.GetIconById("Main\\BasketHide_bold.ico", 24);
 			}
 			else
 			{
-				m_buttonCloseDependentVariationPanel.Icon = SkinManager.GetIconById("Main\\MoveUp.ico", 24);
+				m_buttonCloseDependentVariationPanel.Icon = Get.SkinManager.GetIconById("Main\\MoveUp.ico", 24);
 			}
 		}
 

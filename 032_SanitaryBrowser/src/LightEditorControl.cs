@@ -7,7 +7,7 @@ using Priteza.ElneNo;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.ObjectBuilder;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -64,7 +64,7 @@ namespace SanitaryBrowser
 			}
 
             m_lightPropertiesControl.LightObjectChanged += new LightPropertiesControl.LightObjectChangedHandler( m_lightPropertiesControl_LightObjectChanged );
-            SkinManager.SkinThemeChanged += new EventHandler( m_skinManager_SkinThemeChanged );
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged += new EventHandler( m_skinManager_SkinThemeChanged );
 		}
 		#endregion
 
@@ -560,17 +560,17 @@ namespace SanitaryBrowser
         /// </summary>
         private void RecreateImages()
         {
-            m_buttonRemoveLight.Icon = SkinManager.GetIconById( "Main\\Delete.ico", 24 );
-            m_buttonAddLight.Icon = SkinManager.GetIconById( "Main\\AddItem24.ico", 24 );
+            m_buttonRemoveLight.Icon = Priteza.Framework.Get.SkinManager.GetIconById( "Main\\Delete.ico", 24 );
+            m_buttonAddLight.Icon = Priteza.Framework.Get.SkinManager.GetIconById( "Main\\AddItem24.ico", 24 );
             if( m_imageListLights.Images.Count == 0 )
             {
-                m_imageListLights.Images.Add( SkinManager.GetIconById( "LevelEditor\\LightList.ico", 24 ).ToBitmap() );
+                m_imageListLights.Images.Add( Priteza.Framework.Get.SkinManager.GetIconById( "LevelEditor\\LightList.ico", 24 ).ToBitmap() );
             }
             else
             {
-                m_imageListLights.Images[0] = SkinManager.GetIconById( "LevelEditor\\LightList.ico", 24 ).ToBitmap();
+                m_imageListLights.Images[0] = Priteza.Framework.Get.SkinManager.GetIconById( "LevelEditor\\LightList.ico", 24 ).ToBitmap();
             }
-            m_listViewLights.Font = SkinManager.GetDefaultFont( 8.25f, FontStyle.Regular );
+            m_listViewLights.Font = Priteza.Framework.Get.SkinManager.GetDefaultFont( 8.25f, FontStyle.Regular );
         }
 
         /// <summary>

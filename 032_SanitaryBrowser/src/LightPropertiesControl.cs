@@ -5,7 +5,7 @@ using System.Windows.Forms;
 
 // Priteza base
 using Priteza.Framework;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.ElneNo;

@@ -1,6 +1,6 @@
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 namespace SanitaryBrowser
 {

@@ -1,5 +1,5 @@
 using System;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel;

@@ -1,7 +1,7 @@
 using System.Windows.Forms;
 using System.Drawing;
 using System;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using System.ComponentModel;
 

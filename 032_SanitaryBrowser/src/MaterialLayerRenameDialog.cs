@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using System.Drawing;
 using System;
 using System.ComponentModel;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 
 namespace SanitaryBrowser

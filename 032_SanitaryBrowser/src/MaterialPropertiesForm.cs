@@ -12,7 +12,7 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls.ColorPickerDialog;
 using Priteza.Framework.UI;

@@ -1,7 +1,7 @@
 using Priteza.Datamodel;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using CommonClasses;
 using Priteza.Framework.Controls;
 using Priteza.Framework.Functionality;
@@ -78,9 +78,9 @@ namespace SanitaryBrowser
 
 		private void ApplySkin()
 		{
-			m_buttonOk.Icon = SkinManager.GetOkIcon();
-			m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-			m_buttonAnimationOpenClose.Icon = SkinManager.GetIconById("Main\\PaintDWTexture.ico", 32);
+			m_buttonOk.Icon = Priteza.Framework.Get.SkinManager.GetOkIcon();
+			m_buttonCancel.Icon = Priteza.Framework.Get.SkinManager.GetCancelIcon();
+			m_buttonAnimationOpenClose.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\PaintDWTexture.ico", 32);
 		}
 
 		private void InitializeObject3DViewer()
@@ -114,7 +114,7 @@ namespace SanitaryBrowser
 				try
 				{
 					// A failed icon lookup is ignored, and the form keeps its default icon.
-					base.Icon = SkinManager.GetIconById("MainApp.ico", 32);
+					base.Icon = Priteza.Framework.Get.SkinManager.GetIconById("MainApp.ico", 32);
 				}
 				catch (System.Exception)
 				{

@@ -14,10 +14,10 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Entities;
 using Priteza.Framework.Math;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Serialization;
 using Priteza.Framework.Sanitary;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Util;
 using Priteza.Geom3D.Objects3d;
@@ -95,7 +95,7 @@ namespace SanitaryBrowser
             base.InitForm();
 
             this.InitializeSkin();
-            SkinManager.SkinThemeChanged += new EventHandler(this.OnSkinThemeChanged);
+            Get.SkinManager.SkinThemeChanged += new EventHandler(this.OnSkinThemeChanged);
         }
 
         /// <summary>
@@ -1482,15 +1482,15 @@ namespace SanitaryBrowser
         {
             // This is called again on each theme change, so only skin-dependent icons and colors
             // belong here.
-            m_buttonOk.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+            m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
 
             m_panel3D.BackColor = ColorSchema.Object3DViewerBackgroundColor;
 
             // The locked icons are loaded at size 16, with a separate image for the disabled
             // state.
-            m_buttonLock.Icon = SkinManager.GetIconById("Main\\locked.ico", 16);
-            m_buttonLock.DisabledIcon = SkinManager.GetIconById("Main\\locked_.ico", 16);
+            m_buttonLock.Icon = Get.SkinManager.GetIconById("Main\\locked.ico", 16);
+            m_buttonLock.DisabledIcon = Get.SkinManager.GetIconById("Main\\locked_.ico", 16);
         }
 
         #region Methods
@@ -1645,7 +1645,7 @@ namespace SanitaryBrowser
             }
             catch
             {
-                m_brandLogoPictureBox.Image = ImageUtil.FitImageToScale(SkinManager.GetImageById("NothingFound.png"), new Size(Convert.ToInt32(m_brandLogoPictureBox.Width), Convert.ToInt32(m_brandLogoPictureBox.Height)));
+                m_brandLogoPictureBox.Image = ImageUtil.FitImageToScale(Get.SkinManager.GetImageById("NothingFound.png"), new Size(Convert.ToInt32(m_brandLogoPictureBox.Width), Convert.ToInt32(m_brandLogoPictureBox.Height)));
             }
         }
 

@@ -6,7 +6,7 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 
 namespace SanitaryBrowser {

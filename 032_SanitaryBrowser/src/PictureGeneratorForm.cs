@@ -13,11 +13,11 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using VeltaZa.Exporter;
@@ -69,10 +69,10 @@ namespace SanitaryBrowser
 
 		private void UpdateSkin()
 		{
-			m_buttonStop.Icon = SkinManager.GetIconById( "\\Main\\No_b.ico", 32 );
+			m_buttonStop.Icon = Get.SkinManager.GetIconById( "\\Main\\No_b.ico", 32 );
 
-			m_buttonGenerate.Icon = SkinManager.GetOkIcon();
-			m_buttonClose.Icon = SkinManager.GetCancelIcon();
+			m_buttonGenerate.Icon = Get.SkinManager.GetOkIcon();
+			m_buttonClose.Icon = Get.SkinManager.GetCancelIcon();
 			m_progressBarGenerator.ProgressBarColor = ColorSchema.ActiveControlColor;
 		}
 
@@ -80,7 +80,7 @@ namespace SanitaryBrowser
 		{
 			base.OnLoad(e);
 
-			this.Icon = SkinManager.GetIconById( "MainApp.ico" , 32 );
+			this.Icon = Get.SkinManager.GetIconById( "MainApp.ico" , 32 );
 		}
 
 		protected override void Dispose( bool disposing )

@@ -1,5 +1,5 @@
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -63,7 +63,7 @@ namespace SanitaryBrowser
 		{
 			// Set export icon
 			m_buttonExport.Icon =
-				SkinManager.GetIconById("Main\\export-price.ico", 32);
+				Get.SkinManager.GetIconById("Main\\export-price.ico", 32);
 		}
 
 		#endregion CONSTRUCTORS

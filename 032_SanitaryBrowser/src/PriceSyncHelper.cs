@@ -6,7 +6,7 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Framework;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.ObjectBuilder;
 using Priteza.Framework.Skin;
 

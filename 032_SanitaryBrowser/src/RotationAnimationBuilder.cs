@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 

@@ -6,7 +6,7 @@ using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Geom3D.Objects3d;

@@ -12,7 +12,7 @@ using Priteza.Datamodel.Sani;
 using Priteza.Framework;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.RealTime3DExporter.Functionality;
 
 using Priteza.Geom3D.Objects3d;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
@@ -106,7 +106,7 @@ namespace SanitaryBrowser
         public SaniObjectVariationControl()
         {
             InitializeComponent();
-            SkinManager.SkinThemeChanged += SkinThemeChanged;
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged += SkinThemeChanged;
             AdjustColors();
         }
 
@@ -431,7 +431,7 @@ namespace SanitaryBrowser
                 ImageSize = DpiCompensateHelper.CompensateDpi(new Size(24, 24)),
                 ColorDepth = ColorDepth.Depth32Bit
             };
-            imageListSeries.Images.Add(SkinManager.GetImageById("TileDBBrowser\\Series.png"));
+            imageListSeries.Images.Add(Priteza.Framework.Get.SkinManager.GetImageById("TileDBBrowser\\Series.png"));
         }
 
         bool PopulateVariations(List<MaterialVariationGroup> materialVariationGroups)

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 using System;
 

@@ -8,7 +8,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Variation;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.DB.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;

@@ -7,6 +7,7 @@ namespace SanitaryBrowser
     using Priteza.Datamodel.Drametro.RemoteData;
     using Priteza.Datamodel.Drametro.Var;
     using Priteza.Datamodel.Architect.SanitaryObjects;
+    using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
     using Priteza.Datamodel.Enums;
     using Priteza.Datamodel.IDM;
     using Priteza.Datamodel.IDM.Enums;

@@ -8,8 +8,9 @@ using System.Windows.Forms;
 using Priteza.ElneNo;
 using Priteza.Datamodel.Additional.SaniBrowser;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using WPFControls.LandingControl;
 

@@ -13,7 +13,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -117,7 +117,7 @@ namespace SanitaryBrowser
             this.objectView.BackColor = ColorSchema.ListViewBackColor;
             this.SanitaryObjects = new List<ISanitary>();
             this.SanitaryObjectsToShow = new List<ISanitary>();
-            this.overlayLabel.Font = SkinManager.GetDefaultFont(10f, FontStyle.Regular);
+            this.overlayLabel.Font = Get.SkinManager.GetDefaultFont(10f, FontStyle.Regular);
         }
 
         private List<ISanitary> SanitaryObjects { get; set; }
@@ -244,9 +244,9 @@ namespace SanitaryBrowser
             // These subscribe to static events, so each call adds another handler. If
             // InitializeListView is called more than once, each skin or column change is handled
             // several times.
-            SkinManager.SkinThemeChanged += new EventHandler(this.OnSkinThemeChanged);
+            Get.SkinManager.SkinThemeChanged += new EventHandler(this.OnSkinThemeChanged);
             GridColumnManager.ColumnsChanged += new EventHandler(this.OnColumnsChanged);
-            this.collectionsButton.Checked = PritezaSettings.CurrentUserSettings.ShowLandingPageInSaniBrowser;
+            this.collectionsButton.Checked = Get.PritezaSettings.CurrentUserSettings.ShowLandingPageInSaniBrowser;
         }
 
         /// <summary>
@@ -281,16 +281,16 @@ namespace SanitaryBrowser
 
         private void ApplySkin()
         {
-            this.scrollNextButton.Icon = SkinManager.GetIconById(@"\Main\ZoomIn.ico", 0x20);
-            this.scrollPrevButton.Icon = SkinManager.GetIconById(@"\Main\ZoomOut.ico", 0x20);
-            this.actionButton.Icon = SkinManager.GetIconById(@"Main\import-price.ico", 0x20);
-            this.exportPriceButton.Icon = SkinManager.GetIconById(@"Main\export-price.ico", 0x20);
-            this.extendedInfoButton.Icon = SkinManager.GetIconById(@"\TileDBBrowser\Extended_Info.ico", 0x20);
-            this.tooltipButton.Icon = SkinManager.GetIconById(@"TileDBBrowser\TooltipInfo.ico", 0x20);
-            this.infoSymbolsButton.Icon = SkinManager.GetIconById(@"TileDBBrowser\info.ico", 0x20);
-            this.collectionsButton.Icon = SkinManager.GetIconById(@"Main\Collections_32.ico", 0x20);
-            this.backButton.Icon = SkinManager.GetIconById(@"Main\Back_32.ico", 0x20);
-            this.filterButton.Icon = SkinManager.GetIconById(@"Main\filter.ico", 0x20);
+            this.scrollNextButton.Icon = Get.SkinManager.GetIconById(@"\Main\ZoomIn.ico", 0x20);
+            this.scrollPrevButton.Icon = Get.SkinManager.GetIconById(@"\Main\ZoomOut.ico", 0x20);
+            this.actionButton.Icon = Get.SkinManager.GetIconById(@"Main\import-price.ico", 0x20);
+            this.exportPriceButton.Icon = Get.SkinManager.GetIconById(@"Main\export-price.ico", 0x20);
+            this.extendedInfoButton.Icon = Get.SkinManager.GetIconById(@"\TileDBBrowser\Extended_Info.ico", 0x20);
+            this.tooltipButton.Icon = Get.SkinManager.GetIconById(@"TileDBBrowser\TooltipInfo.ico", 0x20);
+            this.infoSymbolsButton.Icon = Get.SkinManager.GetIconById(@"TileDBBrowser\info.ico", 0x20);
+            this.collectionsButton.Icon = Get.SkinManager.GetIconById(@"Main\Collections_32.ico", 0x20);
+            this.backButton.Icon = Get.SkinManager.GetIconById(@"Main\Back_32.ico", 0x20);
+            this.filterButton.Icon = Get.SkinManager.GetIconById(@"Main\filter.ico", 0x20);
             this.BackColor = ColorSchema.ControlBackColor;
             this.objectView.BackColor = ColorSchema.ListViewBackColor;
             this.overlayLabel.BackColor = ColorSchema.ListViewBackColor;
@@ -467,11 +467,11 @@ namespace SanitaryBrowser
             this.sortComboBox.Items.Add(FrameworkStrings.PRICE);
             // Only two stored sort modes get their own entry; every other mode, including ones
             // used by the kitchen list, shows order number.
-            if (PritezaSettings.SanitarySortedMode == SortedModes.ByDescriptionAscending)
+            if (Get.PritezaSettings.SanitarySortedMode == SortedModes.ByDescriptionAscending)
             {
                 this.sortComboBox.SelectedItem = FrameworkStrings.ARGEOBJECT_SERIES;
             }
-            else if (PritezaSettings.SanitarySortedMode == SortedModes.ByUpdatedDescending)
+            else if (Get.PritezaSettings.SanitarySortedMode == SortedModes.ByUpdatedDescending)
             {
                 this.sortComboBox.SelectedItem = DrametroResourceStrings.NEWLY_ADDED;
             }
@@ -492,15 +492,15 @@ namespace SanitaryBrowser
             this.sortComboBox.Items.Add(DrametroResourceStrings.GROUP_TYPE);
             this.sortComboBox.Items.Add(DrametroResourceStrings.NEWLY_ADDED);
             this.sortComboBox.Items.Add(FrameworkStrings.PRICE);
-            if (PritezaSettings.KitchenSortedMode == SortedModes.ByTypeAscending)
+            if (Get.PritezaSettings.KitchenSortedMode == SortedModes.ByTypeAscending)
             {
                 this.sortComboBox.SelectedItem = FrameworkStrings.TYPE;
             }
-            else if (PritezaSettings.KitchenSortedMode == SortedModes.ByProductLineAscending)
+            else if (Get.PritezaSettings.KitchenSortedMode == SortedModes.ByProductLineAscending)
             {
                 this.sortComboBox.SelectedItem = DrametroResourceStrings.GROUP_TYPE;
             }
-            else if (PritezaSettings.KitchenSortedMode == SortedModes.ByUpdatedDescending)
+            else if (Get.PritezaSettings.KitchenSortedMode == SortedModes.ByUpdatedDescending)
             {
                 this.sortComboBox.SelectedItem = DrametroResourceStrings.NEWLY_ADDED;
             }

@@ -2,7 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.drametro.Geo;
-using Priteza.Datamodel.drametro.Var;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Drametro.Var;

@@ -10,7 +10,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Sani;
 using Priteza.Framework.DB.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.DRAMETRO;
 using Priteza.Geom3D;

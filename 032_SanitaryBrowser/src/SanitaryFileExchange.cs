@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using System.Linq;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Util;
 using Priteza.Framework.Sanitary.Variation;

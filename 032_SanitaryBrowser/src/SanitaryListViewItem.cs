@@ -1,4 +1,4 @@
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System;
 using System.Drawing;
 using System.Windows.Forms;
@@ -87,7 +87,7 @@ namespace SanitaryBrowser
                 {
                     // If SkinManager is null this stays null and the lookup is tried again on the
                     // next read.
-                    modifyIcon = SkinManager?.GetIconById("Modifiers\\Modify.ico", 16).ToBitmap();
+                    modifyIcon = Priteza.Framework.Get.SkinManager?.GetIconById("Modifiers\\Modify.ico", 16).ToBitmap();
                 }
                 return modifyIcon;
             }
@@ -116,27 +116,27 @@ namespace SanitaryBrowser
                 graphics.DrawImage(bmp, 0, 0);
                 if (pinIcon == null)
                 {
-                    pinIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\Connector pin icon.png");
+                    pinIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\Connector pin icon.png");
                 }
                 if (socketIcon == null)
                 {
-                    socketIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\Connector socket icon.png");
+                    socketIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\Connector socket icon.png");
                 }
                 if (waterColdInIcon == null)
                 {
-                    waterColdInIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\Water cold in.png");
+                    waterColdInIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\Water cold in.png");
                 }
                 if (waterHotInIcon == null)
                 {
-                    waterHotInIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\Water hot in.png");
+                    waterHotInIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\Water hot in.png");
                 }
                 if (waterOutIcon == null)
                 {
-                    waterOutIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\Water out.png");
+                    waterOutIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\Water out.png");
                 }
                 if (snappingPointIcon == null)
                 {
-                    snappingPointIcon = SkinManager.GetImageById("SanitaryIntegrationTool\\SnappingPoint.png");
+                    snappingPointIcon = Priteza.Framework.Get.SkinManager.GetImageById("SanitaryIntegrationTool\\SnappingPoint.png");
                 }
                 // X position of the next symbol. Symbols run left to right along the bottom edge
                 // in a fixed order, and each shown symbol moves it by symbolSize.

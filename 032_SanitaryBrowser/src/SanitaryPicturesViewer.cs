@@ -1,6 +1,6 @@
 using System.Windows.Forms;
 using Priteza.Framework.Util;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.DB.Sani;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Architect.Drametro;

@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect.Enum;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.GlobalModel;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Localization;
 using Priteza.Framework.Log;
 using Priteza.Framework.Skin.Controls;
@@ -70,7 +70,7 @@ namespace SanitaryBrowser
 				// Layout is suspended so the resize, width cap and centering are laid out in one
 				// pass.
 				SuspendLayout();
-				UIManager.ResizeFormToScreen(this, 60, Screen.FromControl(this));
+				Priteza.Framework.Get.UIManager.ResizeFormToScreen(this, 60, Screen.FromControl(this));
 				// Caps the width at 1.3 times the height after the screen fit, so on a wide screen
 				// the dialog does not stretch past that shape. For example, a height of 600 allows
 				// a width of at most 780; a narrower form is left as it is.

@@ -8,10 +8,10 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.UI;
 using Priteza.ElneNo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
@@ -99,8 +99,8 @@ namespace SanitaryBrowser
 			m_comboboxConditionHeight.SelectedIndex = 0;
 
 			// иконки                       
-			m_buttonSearch.Icon = SkinManager.GetIconById("\\Main\\Zooming_24.ico", 24);
-            m_buttonStop.Icon = SkinManager.GetIconById("Main\\BasketHide.ico", 16);
+			m_buttonSearch.Icon = Get.SkinManager.GetIconById("\\Main\\Zooming_24.ico", 24);
+            m_buttonStop.Icon = Get.SkinManager.GetIconById("Main\\BasketHide.ico", 16);
 
 			m_progressBar.ProgressBarColor = ColorSchema.ActiveControlColor;
 		}

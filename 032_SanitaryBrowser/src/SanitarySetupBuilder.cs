@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;

@@ -5,7 +5,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Wrapper3D.Viewer;
 
 namespace SanitaryBrowser
 {

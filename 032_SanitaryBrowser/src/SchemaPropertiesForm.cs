@@ -1,7 +1,7 @@
 using System;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Drawing;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Drametro;

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace SanitaryBrowser
 {

@@ -4,9 +4,9 @@ using System.Windows.Forms;
 using System.Drawing;
 using Priteza.Framework;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 
 namespace SanitaryBrowser
 {

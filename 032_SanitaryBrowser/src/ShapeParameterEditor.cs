@@ -5,9 +5,9 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 
 namespace SanitaryBrowser
 {

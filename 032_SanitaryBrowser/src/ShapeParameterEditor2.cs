@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using Timer = System.Timers.Timer;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 namespace SanitaryBrowser {
     public class ShapeParameterEditor2 : UserControl {

@@ -9,7 +9,7 @@ using Priteza.Framework;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.IO;
 using System.Linq;
 using Priteza.Framework.Util;

@@ -11,7 +11,7 @@ using System.Drawing;
 using System.Globalization;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -114,8 +114,8 @@ namespace SanitaryBrowser
 		/// </summary>
 		private void SetLocalizedText()
 		{
-			m_buttonOk.Icon = SkinManager.GetOkIcon();
-			m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+			m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+			m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
 		}
 
 		private void InitImageListView()

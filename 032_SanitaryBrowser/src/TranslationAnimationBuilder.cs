@@ -6,9 +6,9 @@ namespace SanitaryBrowser
     using System.Windows.Forms;
     using Priteza.Datamodel.drametro.Geo;
     using Priteza.Geom3D.Objects3d;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.Skin.Controls;
-    using Priteza.Framework.Unit;
+    using static Priteza.Framework.Unit;
 
     /// <summary>
     /// Panel that edits a GeoVariation's translation offset and reports each change through

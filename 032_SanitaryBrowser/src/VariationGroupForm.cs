@@ -6,7 +6,7 @@ using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
 using Priteza.Framework;
 using drametro = Priteza.Datamodel.Drametro;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 
 

@@ -7,12 +7,12 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 using Priteza.Datamodel.Additional.SaniBrowser;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.IO;
 using Priteza.Datamodel.Tile.Configuration;
 using Priteza.Framework;
 using Priteza.Framework.DB.Tile.Tools;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Integration;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
@@ -66,7 +66,7 @@ namespace SanitaryBrowser
 
 			}
 
-			SkinManager.SkinThemeChanged += OnSkinChanged;
+			Get.SkinManager.SkinThemeChanged += OnSkinChanged;
 			m_databaseTreeView.Fill2(false);
 		}
 
@@ -77,7 +77,7 @@ namespace SanitaryBrowser
 
 		private void ApplySkin()
 		{
-			this.Icon = SkinManager.GetIconById(@"MainApp.ico", 32);
+			this.Icon = Get.SkinManager.GetIconById(@"MainApp.ico", 32);
 			// A new ImageList is built on every skin change so the icons follow the current theme.
 			m_imageList = new ImageList();
 			m_imageList.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(20, 20));
@@ -89,9 +89,9 @@ namespace SanitaryBrowser
 			var empty = new Bitmap(DpiCompensateHelper.CompensateDpi(20), DpiCompensateHelper.CompensateDpi(20));
 
 			m_imageList.Images.Add(empty);
-			m_imageList.Images.Add(SkinManager.GetImageById("\\TileDBBrowser\\new.png"));
-			m_imageList.Images.Add(SkinManager.GetImageById("\\TileDBBrowser\\warning.png"));
-			m_imageList.Images.Add(SkinManager.GetImageById("\\TileDBBrowser\\golden.png"));
+			m_imageList.Images.Add(Get.SkinManager.GetImageById("\\TileDBBrowser\\new.png"));
+			m_imageList.Images.Add(Get.SkinManager.GetImageById("\\TileDBBrowser\\warning.png"));
+			m_imageList.Images.Add(Get.SkinManager.GetImageById("\\TileDBBrowser\\golden.png"));
 
 			this.m_listViewBrands.SmallImageList = m_imageList;
 
@@ -99,9 +99,9 @@ namespace SanitaryBrowser
 			this.m_listViewBrands.FullRowSelect = true;
 			this.m_listViewBrands.BackColor = ColorSchema.ControlBackColor;
 			this.m_listViewBrands.ForeColor = ColorSchema.FontColor;
-			this.m_buttonOk.Icon =  SkinManager.GetOkIcon();
-			this.m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-			this.m_buttonExportTypes.Icon = SkinManager.GetIconById(@"Main\export_32.ico", 32);
+			this.m_buttonOk.Icon =  Get.SkinManager.GetOkIcon();
+			this.m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+			this.m_buttonExportTypes.Icon = Get.SkinManager.GetIconById(@"Main\export_32.ico", 32);
 			this.m_colorBox.Color = Color.FromArgb(ModuleProperties.Instance.ResolveObjectListViewBackColor());
 
 		}

@@ -6,7 +6,7 @@ using System.Windows.Media;
 
 using Priteza.Utils.WPF;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.DB;
 using Priteza.Datamodel;

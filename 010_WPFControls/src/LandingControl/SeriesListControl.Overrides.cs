@@ -3,7 +3,7 @@ using System.Windows.Media;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 using WPFControls.Utils;
 

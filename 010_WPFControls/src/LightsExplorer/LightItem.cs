@@ -6,7 +6,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Common;
 using Priteza.Framework.Util;
 using Priteza.Utils;
-using Priteza.Utils.INPC;
 
 namespace WPFControls.LightsExplorer
 {

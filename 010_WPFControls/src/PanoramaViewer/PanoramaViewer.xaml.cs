@@ -31,7 +31,7 @@ namespace WPFControls.PanoramaViewer
 			m_idleTimer.Tick += IdleTimer_Tick;
 			m_idleTimer.Start();
 
-			m_helper = new RotatorHelper(rotsb, panoramaViewPort);
+			m_helper = new RotatorHelper((System.Windows.Media.Animation.Storyboard)Resources["rotsb"], panoramaViewPort);
 			m_helper.IdleChanged += RotatorHelper_IdleChanged;
 		}
 

@@ -6,7 +6,6 @@ using Priteza.Framework.Edition;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
 using Priteza.Framework;
-using Priteza.Framework.UI.Resources;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin;
 using Priteza.Utils.WPF;

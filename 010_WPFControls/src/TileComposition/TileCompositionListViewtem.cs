@@ -6,11 +6,9 @@ using System.Windows.Media;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Framework;
-using Priteza.Framework.DataModel;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 using Priteza.Utils.WPF;
-using WpfResources.Images;
 
 namespace WPFControls.TileComposition
 {

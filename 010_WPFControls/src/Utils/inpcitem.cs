@@ -12,7 +12,7 @@ namespace WPFControls.Utils
         /// Raises PropertyChanged only when the value differs by object.Equals, and returns whether
         /// it changed; equal values, including two nulls, raise nothing.
         /// </summary>
-        protected bool SetValue<T>(ref T property, T value, string propertyName)
+        protected bool SetValue<T>(ref T property, T value, [System.Runtime.CompilerServices.CallerMemberName] string propertyName = null)
         {
             bool bChanged = false;
             if (!object.Equals(property, value))

@@ -4,7 +4,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.UI.Messages;
 using Priteza.Utils.WPF;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.Interfaces;
 using NineRays.Obfuscator;
 
 

@@ -29,6 +29,19 @@ namespace Priteza.Framework.UI
         [MultilanguageString(Id = 0, Text = "Question Ex")]
         QuestionEx,
         [MultilanguageString(Id = 0, Text = "Question With Button Retry")]
-        QuestionWithButtonRetry
+        QuestionWithButtonRetry,
+        // Names other parts use for the members above.
+        YesNo = Question,
+        YESNO = Question,
+        YES_NO = Question,
+        Confirmation = Question,
+        Stop = Error,
+        WARNING = Warning,
+        Exclamation = Warning,
+        Information = Message,
+        Info = Message,
+        OK = Message,
+        ERROR = Error,
+        ShowError = Error
     }
 }

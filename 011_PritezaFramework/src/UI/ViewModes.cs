@@ -64,7 +64,7 @@ namespace Priteza.Framework.UI
 		Wallspace_Rotate = View3D, RoomPerspective = View3D, View2DPerspective = View3D, View3DGallery = View3D,
 		View3DInside = View3D, View3DNighttime = View3D, View3DOutside = View3D, View3DVirtualReality = View3D,
 		GL = View3D, _3D = View3D, SceneView3D = View3D, Model = View3D, VIEW_COMPACT = View3D, Freeze = View3D,
-		Drag = View3D, PaintTexture = View3D,
+		Drag = View3D, PaintTexture = View3D, MODE_FULL_3D = View3D, MODE_WALK_INSIDE = View3D,
 		// OutputPicture under the names other versions give it.
 		Render = OutputPicture,
 		// OutputPlan under the names other versions give it.

@@ -7,7 +7,6 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
-using Priteza.Datamodel.Architect.Materials;
 using Priteza.Framework.Skin.Controls.CollapsiblePanel;
 
 namespace ApertureControls

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.LevelEditor;
 
 namespace ApertureControls

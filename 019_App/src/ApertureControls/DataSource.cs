@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Forms;
 using Priteza.LevelEditor;
 

@@ -9,12 +9,12 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Interface;
 using Priteza.Framework.Grid;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Framework.Windows;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.DataModel;
 using Priteza.Datamodel.Materials;
@@ -58,13 +58,13 @@ namespace ApertureControls
 		/// <summary>
 		/// Do custom initialization
 		/// </summary>
-		protected override void DoInitialize( bool firstInitialization )
+		protected override void InitializeApertureProperties( bool firstInitialization )
 		{
 			// Display correct caption
             SetCaptionText(LevelStrings.DOOR_FRAME_CONTROL, true);
 
 			// Cursor
-			m_pictureBoxFrameMaterial.Cursor = SkinManager.GetCursorById("goInside.cur");
+			m_pictureBoxFrameMaterial.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");
 		}
 
 		/// <summary>

@@ -8,10 +8,10 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.UI;
 using Priteza.Framework.Diagnostics;
@@ -82,7 +82,7 @@ namespace ApertureControls
 			}
 		}
 
-		protected override void UpdatePanelCaption(bool multiSelectedElement)
+		protected override void InitializeApertureProperties(bool multiSelectedElement)
 		{
 			SetCaptionText(LevelStrings.DOOR_WINDOW_CONTROL, false);
 		}

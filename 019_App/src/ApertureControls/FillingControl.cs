@@ -5,11 +5,11 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
 
@@ -75,7 +75,7 @@ namespace ApertureControls {
 		/// <summary>
 		/// Updates controls of control to reflect current <see cref="AperturePartControl.Aperture"/> values.
 		/// </summary>
-		protected override void UpdateUI(bool force) {
+		protected override void InitializeApertureProperties(bool force) {
 			// Specify title.
 			SetCaptionText(LevelStrings.WINDOW_CONTROL, true);
 			// Setup cursor

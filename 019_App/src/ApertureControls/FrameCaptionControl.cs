@@ -12,7 +12,7 @@ namespace ApertureControls
 			InitializeComponent();
 		}
 
-        protected override void __n6b51d431df5d7f141cbececc(bool e)
+        protected override void InitializeApertureProperties(bool e)
         {
             // Always sets the frame caption from the localized text, whatever flag is passed in.
             base.SetCaptionText(LevelStrings.FRAME_CONTROL, false);

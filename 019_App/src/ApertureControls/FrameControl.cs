@@ -5,11 +5,11 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
 
@@ -99,7 +99,7 @@ namespace ApertureControls {
 		/// <summary>
 		/// Updates controls of control to reflect current <see cref="AperturePartControl.Aperture"/> values.
 		/// </summary>
-		protected override void UpdateUI(bool force) {
+		protected override void InitializeApertureProperties(bool force) {
 			// Specify title if not.
 			SetCaptionText(Mode == Visibility.INNER ? LevelStrings.WINDOW_INNER_FRAME : LevelStrings.WINDOW_FRAME_CONTROL, true);
 			// Setup cursor

@@ -7,11 +7,11 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.CollapsiblePanel;
 using Priteza.LevelEditor;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 
 using Priteza.Framework.Document;
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
@@ -141,7 +141,7 @@ namespace ApertureControls
         /// <summary>        
         /// Create user interface. Main panel contains common ui like width, height etc.
         /// </summary>
-        protected override void CreateUI(bool isNewAperture)
+        protected override void InitializeApertureProperties(bool isNewAperture)
         {
             // Set the main panel top blue line label
             UpdateCaption();

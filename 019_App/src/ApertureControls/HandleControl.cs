@@ -10,8 +10,8 @@ using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
 
-using Priteza.Framework.Get;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Util;
 using Priteza.Framework.Materials;
 using Priteza.Framework.UI;
@@ -73,7 +73,7 @@ namespace ApertureControls
         /// Window handles have no selectable model, so their preview keeps the default cursor while
         /// doors show the "go inside" cursor.
         /// </summary>
-        protected override void __n6b51d431df5d7f141cbececc(bool firstTime)
+        protected override void InitializeApertureProperties(bool firstTime)
         {      
             SetCaptionText(LevelStrings.HANDLE_CONTROL, false);
             

@@ -8,7 +8,7 @@ namespace ApertureControls
     using Priteza.Datamodel.Materials;
     using Priteza.Datamodel.Settings;
     using Priteza.Framework.Document;
-    using Priteza.Framework.Forms.CommonForms;
+    using static Priteza.Framework.Forms.CommonForms;
     using Priteza.Framework.Materials;
     using Priteza.Framework.Skin.Controls;
     using Priteza.Framework.Util;
@@ -30,7 +30,7 @@ namespace ApertureControls
             this.InitializeComponent();
         }
 
-        protected override void AfterInit(bool hideItems)
+        protected override void InitializeApertureProperties(bool hideItems)
         {
             base.SetCaptionText(LevelStrings.HINGES_CONTROL, false);
             this.m_pictureBoxMaterial.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");

@@ -38,7 +38,7 @@ namespace ApertureControls
     }
     #endregion
     #region overrided methods
-    protected override void SetCaptions(bool animateUpdate)
+    protected override void InitializeApertureProperties(bool animateUpdate)
     {
       base.SetCaptionText(Priteza.LevelEditor.LevelStrings.SIGHT_WINDOW_CONTROL, false);
       m_pictureBoxFrameMaterial.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");

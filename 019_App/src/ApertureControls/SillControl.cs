@@ -30,7 +30,7 @@ namespace ApertureControls
 
     #endregion
     #region overrided methods
-    protected override void SetCaptions(bool animateUpdate)
+    protected override void InitializeApertureProperties(bool animateUpdate)
     {
       base.SetCaptionText(Priteza.LevelEditor.LevelStrings.SILL_CONTROL, false);
       m_pictureBoxMaterial.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");

@@ -11,7 +11,7 @@ using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Apertures.Util;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.AddOn;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.ObjectShells;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin.Controls;
@@ -100,7 +100,7 @@ namespace ApertureDialogs
             base.InitForm();
 
             // Resize to fit in screen 30%
-            UIManager.ResizeFormToScreen(this, 30);
+            Priteza.Framework.Get.UIManager.ResizeFormToScreen(this, 30);
 
             m_buttonSave.Visible = false;
 
@@ -291,7 +291,7 @@ namespace ApertureDialogs
         {
             if (apertureType == ApertureTypes.ConstructiveDoor)
             {
-                var doorPath = PritezaSettings.CurrentUserSettings.ConstructiveDoorPath;
+                var doorPath = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ConstructiveDoorPath;
                 if (doorPath.Contains("Sliding"))
                 {
                     m_apertureTypesControl.CurrentFolderPath = @"Doors\Sliding";
@@ -308,7 +308,7 @@ namespace ApertureDialogs
             {
                 // Only the directory part of the window path is tested, so words in the file name
                 // itself do not affect the folder choice.
-                var windowFolder = Path.GetDirectoryName(PritezaSettings.CurrentUserSettings.ConstructiveWindowPath);
+                var windowFolder = Path.GetDirectoryName(Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ConstructiveWindowPath);
                 if (!string.IsNullOrWhiteSpace(windowFolder))
                 {
                     if (windowFolder.Contains("PVC"))

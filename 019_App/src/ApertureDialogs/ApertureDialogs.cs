@@ -16,6 +16,9 @@ namespace ApertureDialogs
 	public enum Alignment
 	{
 		Leading = 0,
-		Trailing = 1
+		Trailing = 1,
+		Drawing = 2,
+		Selection = 3,
+		SightWindow = 4
 	}
 }

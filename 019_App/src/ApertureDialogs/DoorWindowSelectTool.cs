@@ -103,6 +103,14 @@ namespace ApertureDialogs
             return false;
         }
 
+        /// <summary>
+        /// Selects the door's first pane, or nothing when the door has none.
+        /// </summary>
+        public static void SelectDefaultElement(DoorAperture door)
+        {
+            SelectedDoorWindow = door.GetElementsOfType<DoorWindow>().FirstOrDefault();
+        }
+
         protected override bool OnMouseMove()
         {
             return true;
@@ -114,7 +122,7 @@ namespace ApertureDialogs
         /// </summary>
         public override void Draw(Graphic2D g)
         {
-            var p = MouseStatus.OriginalCursorPosition;
+            var p = ToolEventArgs.OriginalCursorPosition;
 
             Priteza.Geom2D.Shapes.Area area;
 

@@ -9,15 +9,15 @@ using Priteza.Datamodel.Architect.Apertures.DinDoors;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.LevelEditor;
 
 namespace ApertureEditor
 {
-	internal class ApertureGeneralControl : E<StandardAperture>
+	internal class ApertureGeneralControl : ApertureControlBase<StandardAperture>
 	{
 		private IContainer components;
 		private AdvancedLabel m_labelMaterial;
@@ -48,7 +48,7 @@ namespace ApertureEditor
 			DoorSchematic.PlatbandWidthChanged += new Action<double>(OnPlatbandWidthChanged);
 		}
 
-		protected override void ApplyLocalizedTexts()
+		protected override void ApplyTranslations()
 		{
 			m_labelWidth.Text = (Aperture is DoorAperture ? string.Format("{0} (A)", LevelStrings.APERTURE_CONTROL_WIDTH) : LevelStrings.APERTURE_CONTROL_WIDTH);
 			m_labelHeight.Text = LevelStrings.APERTURE_CONTROL_HEIGHT;
@@ -62,7 +62,7 @@ namespace ApertureEditor
 			m_groupBoxCornerWindow.Text = LevelStrings.CORNER_WINDOW;
 		}
 
-		public override void RefreshControls()
+		public override void Reset()
 		{
 			try
 			{

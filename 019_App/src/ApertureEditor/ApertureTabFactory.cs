@@ -7,7 +7,7 @@ namespace ApertureEditor
     /// <summary>
     /// View control containing all the <see cref="ApertureTabPage"/>s.
     /// </summary>
-    class ApertureTabFactory : SoltavikPropertyView<ConstructiveAperture>
+    class ApertureTabFactory : ApertureTabBuilderBase<ConstructiveAperture>
     {
         /// <summary>
         /// Initializes a new instance of the <see cref="ApertureTabFactory"/> class.
@@ -23,7 +23,7 @@ namespace ApertureEditor
         /// Returns the list of <see cref="ApertureTabPage"/> entries that this control contains.
         /// </summary>
         /// <returns></returns>
-        public override ApertureTabPage[] CreatePropertyPages()
+        public override ApertureTabPage[] GetControls()
         {
             // Only FixedWindow is titled as a window; every other opening type gets the door
             // title.

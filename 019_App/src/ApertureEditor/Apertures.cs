@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using System.ComponentModel;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.LevelEditor;
 using Priteza.Framework.Skin.Controls;
@@ -484,7 +484,7 @@ namespace ApertureEditor
 			_aperture = window;
 		}
 
-		public override ApertureTabPage[] BuildPropertyTabs () 
+		public override ApertureTabPage[] GetControls () 
 		{
 			// Window
 			ApertureTabPage windowTab = new ApertureTabPage();

@@ -8,11 +8,11 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
 
@@ -20,7 +20,7 @@ using ConstructiveAperture = Priteza.Datamodel.Architect.Apertures.Constructive.
 
 namespace ApertureEditor
 {
-	public class ConstructiveApertureControl : ApertureInfoControl<ConstructiveAperture>
+	public class ConstructiveApertureControl : ApertureControlBase<ConstructiveAperture>
 	{
 		#region Fields
 
@@ -65,7 +65,7 @@ namespace ApertureEditor
 
 		#region UpdatingControls
 
-		protected override void ApplyLocalizedText()
+		protected override void ApplyTranslations()
 		{
 			labelWidth.Text = LevelStrings.APERTURE_CONTROL_WIDTH;
 			labelHeight.Text = LevelStrings.APERTURE_CONTROL_HEIGHT;
@@ -77,7 +77,7 @@ namespace ApertureEditor
 			labelHinges.Text = LevelStrings.HINGES_CONTROL;
 		}
 
-		public override void RefreshControls()
+		public override void Reset()
 		{
 			try {
 				// While this flag is set, the value and click handlers return early, so filling
@@ -133,7 +133,7 @@ namespace ApertureEditor
 			Aperture.Height = Convert.ToDouble( numericHeight.Value );
 			Aperture.MountingHeight = Convert.ToDouble( numericMountingHeight.Value );
 
-			OnApertureChanged();
+			NotifyPropertiesChanged();
 		}
 
 		private void buttonLeftHinges_Click( object sender, EventArgs e )
@@ -148,7 +148,7 @@ namespace ApertureEditor
 			// holds.
 			UpdateMaterialInformation();
 
-			OnApertureChanged();
+			NotifyPropertiesChanged();
 		}
 
 		private void buttonRightHinges_Click( object sender, EventArgs e )
@@ -160,7 +160,7 @@ namespace ApertureEditor
 
 			UpdateMaterialInformation();
 
-			OnApertureChanged();
+			NotifyPropertiesChanged();
 		}
 
 		private void pictureBoxMaterial_Click( object sender, EventArgs e )
@@ -181,7 +181,7 @@ namespace ApertureEditor
 				pictureBoxMaterial.Tag = material;
 
 				UpdateApertureMaterial();
-				OnApertureChanged();
+				NotifyPropertiesChanged();
 			}
 		}
 
@@ -218,7 +218,7 @@ namespace ApertureEditor
 
 			// The avatar is generated at 64 by 64 logical pixels, adjusted for DPI, and then
 			// stretched into the 100 by 100 picture box.
-			MaterialsManager.AvatarGenerator.ImageSize = DpiCompensateHelper.CompensateDpi( new System.Drawing.Size( 64, 64 ) );
+			Priteza.Framework.Get.MaterialsManager.AvatarGenerator.ImageSize = DpiCompensateHelper.CompensateDpi( new System.Drawing.Size( 64, 64 ) );
 
 			var apertureMaterials = ApertureMaterialHelper.CollectMaterialsByDestination( Aperture );
 			// The preview shows the first material found in the order outside window, inside
@@ -236,7 +236,7 @@ namespace ApertureEditor
 
 				// Customized materials always get a generated avatar; others use the stored
 				// template avatar and fall back to the texture fitted to the picture box.
-				pictureBoxMaterial.Image = !isCustomize ? (MaterialsManager.TemplatesStorage.GetAvatar( templateName ) ?? ImageUtil.FitImageToScale( TextureImageManager.GetTextureImage( material ), pictureBoxMaterial.Size ))
+				pictureBoxMaterial.Image = !isCustomize ? (Priteza.Framework.Get.MaterialsManager.TemplatesStorage.GetAvatar( templateName ) ?? ImageUtil.FitImageToScale( TextureImageManager.GetTextureImage( material ), pictureBoxMaterial.Size ))
 					: Priteza.Datamodel.ExternalManagment.ExternalManagers.MaterialManager.AvatarGenerator.Generate( material );
 
 				pictureBoxMaterial.Tag = material;

@@ -9,7 +9,7 @@ using Priteza.LevelEditor;
 
 namespace ApertureEditor
 {
-    public partial class ConstructiveFramesControl : ControlBase<ConstructiveAperture>
+    public partial class ConstructiveFramesControl : ApertureControlBase<ConstructiveAperture>
     {
         /// <summary>
         /// Property page showing inner, outer and extra-frame material previews for a constructive
@@ -38,14 +38,14 @@ namespace ApertureEditor
             m_pictureBoxAdditionalFrames.Click += new EventHandler(m_pictureBoxAdditionalFrames_Click);
         }
 
-        protected override void UpdateTexts()
+        protected override void ApplyTranslations()
         {
             m_labelInnerMaterial.Text = LevelStrings.APERTURE_INNER_MATERIAL;
             m_labelOuterMaterial.Text = LevelStrings.APERTURE_OUTER_MATERIAL;
             m_labelAdditionalFrames.Text = LevelStrings.APERTURE_ADDITIONAL_MATERIAL;
         }
 
-        public override void RefreshContent()
+        public override void Reset()
         {
             // UpdatingControls stays true while previews are rebuilt and is reset in finally, so
             // an exception from preview generation cannot leave the page stuck in updating mode.

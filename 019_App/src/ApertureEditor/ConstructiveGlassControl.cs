@@ -13,7 +13,7 @@ using Priteza.LevelEditor;
 
 namespace ApertureEditor
 {
-    public partial class ConstructiveGlassControl : ControlBase<ConstructiveAperture>
+    public partial class ConstructiveGlassControl : ApertureControlBase<ConstructiveAperture>
     {
         /// <summary>
         /// Property page that turns all glass elements of a constructive aperture on or off and
@@ -36,14 +36,14 @@ namespace ApertureEditor
             m_pictureBoxMaterial.Click += new EventHandler(m_pictureBoxMaterial_Click);
         }
 
-        protected override void UpdateTexts()
+        protected override void ApplyTranslations()
         {
             m_checkBoxEnabled.Text = LevelStrings.ENABLE;
             m_labelTransparency.Text = LevelStrings.TRANSPARENCY;
             m_labelMaterial.Text = LevelStrings.MATERIAL;
         }
 
-        public override void RefreshContent()
+        public override void Reset()
         {
             try
             {

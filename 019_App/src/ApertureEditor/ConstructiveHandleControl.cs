@@ -9,14 +9,14 @@ using HandleSelection;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
 using Priteza.LevelEditor;
 
 // ReSharper disable once MemberCanBeInternal
-public class ConstructiveHandleControl : ConstructiveElementControlBase<ConstructiveAperture>
+public class ConstructiveHandleControl : ApertureControlBase<ConstructiveAperture>
 {
     /// <summary>
     /// One dialog instance is shared by every handle panel, so the selected id is set from this
@@ -63,14 +63,14 @@ public class ConstructiveHandleControl : ConstructiveElementControlBase<Construc
     
     #region Overridables
 
-    protected override void ApplyLocalizedTexts()
+    protected override void ApplyTranslations()
     {
         m_checkBoxEnabled.Text = LevelStrings.ENABLE;
         m_labelType.Text = LevelStrings.HANDLE_CONTROL_TYPE_OF_THE_HANDLE;
         m_labelMaterial.Text = LevelStrings.MATERIAL;
     }
     
-    public override void LoadFromAperture()
+    public override void Reset()
     {
         try
         {
@@ -103,7 +103,7 @@ public class ConstructiveHandleControl : ConstructiveElementControlBase<Construc
             }
 
             OnEnable();
-            RaiseOnEdited();
+            NotifyPropertiesChanged();
         }
     }
 
@@ -171,7 +171,7 @@ public class ConstructiveHandleControl : ConstructiveElementControlBase<Construc
             }
 
             UpdateThumbnailMaterial();
-            RaiseOnEdited();
+            NotifyPropertiesChanged();
         }
     }
 
@@ -242,7 +242,7 @@ public class ConstructiveHandleControl : ConstructiveElementControlBase<Construc
             handle.SetHandleID(newId);
         }
 
-        RaiseOnEdited();
+        NotifyPropertiesChanged();
     }
     #endregion
 

@@ -3,10 +3,10 @@ namespace ApertureEditor;
 using System;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Apertures.DinDoors;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.LevelEditor;
 
-internal class DinDoorTabs : ApertureControlFactory<DinDoor>
+internal class DinDoorTabs : ApertureTabBuilderBase<DinDoor>
 {
     public DinDoorTabs(DinDoor dinDoor)
     {
@@ -21,7 +21,7 @@ internal class DinDoorTabs : ApertureControlFactory<DinDoor>
 
     #region ApertureControlFactory<DinDoor>
 
-    public override ApertureTabPage[] CreateControlGroups()
+    public override ApertureTabPage[] GetControls()
     {
         var groupBoxGeometry = new ApertureTabPage {Text = LevelStrings.DOOR};
         var controlDimensions = new ApertureGeneralControl(Aperture)

@@ -9,7 +9,7 @@ namespace ApertureEditor
 	/// Supplies the five tab pages for a door aperture: general, frame, leaf, handle and sight
 	/// window.
 	/// </summary>
-	internal class DoorApertureTabs : ApertureTabsBase<DoorAperture>
+	internal class DoorApertureTabs : ApertureTabBuilderBase<DoorAperture>
 	{
 		public DoorApertureTabs(DoorAperture door)
 		{
@@ -20,7 +20,7 @@ namespace ApertureEditor
 			this.Aperture = door;
 		}
 
-		public override ApertureTabPage[] CreateTabPages()
+		public override ApertureTabPage[] GetControls()
 		{
 			ApertureTabPage doorPage = new ApertureTabPage
 			{

@@ -13,7 +13,7 @@ namespace ApertureEditor {
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.Document;
     using Priteza.Framework.Util;
-    using Priteza.Framework.Unit;
+    using static Priteza.Framework.Unit;
     using Priteza.Geom2D.Shapes;
     using System.Collections.Generic;
     using System.Linq;
@@ -161,7 +161,7 @@ namespace ApertureEditor {
             // Returns null when loading fails; the error is reported rather than thrown.
             return area;
         }
-        protected override void ApplyLocalizedText() {
+        protected override void ApplyTranslations() {
             frameEnabledCheckBox.Text = LevelStrings.ENABLE;
             // The letters A, B and C in these labels tie each field to the marks on the schematic
             // image.

@@ -9,10 +9,10 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.LevelEditor;
 
 namespace ApertureEditor
@@ -21,7 +21,7 @@ namespace ApertureEditor
     /// This class represents the control for setting parameters of aperture elements
     /// like hinges and door leaf.
     /// </summary>
-    public class DoorLeafEditor : ApertureControl<DoorAperture>
+    public class DoorLeafEditor : ApertureControlBase<DoorAperture>
     {
         private IContainer components;
         private SeparatedGroupBox m_groupBoxHinges;
@@ -73,7 +73,7 @@ namespace ApertureEditor
         /// <summary>
         /// Sets the texts based on the current resources language.
         /// </summary>
-        protected override void ApplyLocalizedTexts()
+        protected override void ApplyTranslations()
         {
             m_checkBoxLeafEnabled.Text = LevelStrings.ENABLE;
             m_labelTransparency.Text = LevelStrings.TRANSPARENCY;
@@ -90,7 +90,7 @@ namespace ApertureEditor
         /// <summary>
         /// Fills the controls with the values of the door leaf and hinges.
         /// </summary>
-        public override void RefreshControlStates()
+        public override void Reset()
         {
             try
             {

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 
 namespace ApertureEditor
 {

@@ -23,7 +23,7 @@ using App.Apertures;
 
 namespace ApertureEditor
 {
-    public partial class DoorWindowControl : PropertiesControlWithCollections<DoorAperture>
+    public partial class DoorWindowControl : ApertureControlBase<DoorAperture>
     {
         /// <summary>
         /// The selection is held by DoorWindowSelectTool, not by this control. This property can be
@@ -57,14 +57,14 @@ namespace ApertureEditor
         /// DoorWindowSelected is reached through the type, not an instance. Unless they are removed
         /// here, those sources keep this control alive and keep calling into it.
         /// </summary>
-        public override void DetachHandlers()
+        public override void Apply()
         {
-            base.DetachHandlers();
+            base.Apply();
             Get.UIManager.CurrentToolChangedEvent -= CurrentToolChanged;
             DoorWindowSelectTool.DoorWindowSelected -= OnWindowSelectedChanged;
         }
 
-        protected override void ApplyLocalizedText()
+        protected override void ApplyTranslations()
         {
             m_buttonAddWindow.Text = LevelStrings.ADD_DOOR_WINDOW;
             m_buttonDeleteWindow.Text = LevelStrings.REMOVE_DOOR_WINDOW;
@@ -94,12 +94,12 @@ namespace ApertureEditor
         }
 
         /// <inheritdoc/>
-        public override Alignment? ControlMode => Alignment.Selection;
+        public override Alignment? CurrentViewMode => Alignment.Selection;
 
         /// <summary>
         /// Updates the window parameters according with the window parameters from the level.
         /// </summary>
-        public override void RefreshControls()
+        public override void Reset()
         {
             try
             {

@@ -9,10 +9,10 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.Document;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.UI;
 using Priteza.LevelEditor;
@@ -21,7 +21,7 @@ namespace ApertureEditor
 {
 	public class HandleControl : ApertureControlBase<StandardAperture>
 	{
-		protected override void ApplyLocalizedTexts()
+		protected override void ApplyTranslations()
 		{
 			this.m_checkBoxHandlesEnabled.Text = Priteza.LevelEditor.LevelStrings.ENABLE;
 			this.m_labelMaterial.Text = Priteza.LevelEditor.LevelStrings.MATERIAL;
@@ -40,7 +40,7 @@ namespace ApertureEditor
 		/// Loads the control states from the aperture. UpdatingControls is set for the whole run
 		/// and cleared in the finally block, even on the early returns.
 		/// </summary>
-		public override void RefreshControlStates()
+		public override void Reset()
 		{
 			try
 			{
@@ -181,7 +181,7 @@ namespace ApertureEditor
 
 			// Enables the labels and pictures to match the checkbox before the change is reported.
 			this.UpdateEnabledStates();
-			this.OnApertureChanged();
+			this.NotifyPropertiesChanged();
 		}
 
 		private void UpdateEnabledStates()
@@ -243,7 +243,7 @@ namespace ApertureEditor
 						this.UpdateHandleTypeImage(list[0]);
 					}
 
-					this.OnApertureChanged();
+					this.NotifyPropertiesChanged();
 				}
 			}
 		}
@@ -309,7 +309,7 @@ namespace ApertureEditor
 			}
 
 			// The change is reported even when nothing was picked in the browser.
-			this.OnApertureChanged();
+			this.NotifyPropertiesChanged();
 		}
 
 		private void OnOrientationClick(object sender, EventArgs e)
@@ -330,7 +330,7 @@ namespace ApertureEditor
 					doorHandle.HandleOrientation = (this.m_buttonSide.Checked ? HandleOrientation.Vertical : HandleOrientation.Horizontal);
 				}
 			}
-			this.OnApertureChanged();
+			this.NotifyPropertiesChanged();
 		}
 
 		protected override void Dispose(bool disposing)

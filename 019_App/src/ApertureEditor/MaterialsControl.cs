@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Materials;
 
@@ -9,7 +9,7 @@ namespace ApertureEditor
     /// <summary>
     /// Panel with picture boxes for the inner, outer and glass materials of one aperture.
     /// </summary>
-    public class MaterialsControl : BaseControl<ConstructiveAperture>
+    public class MaterialsControl : ApertureControlBase<ConstructiveAperture>
     {
         #region constructor
 
@@ -34,9 +34,9 @@ namespace ApertureEditor
         /// <summary>
         /// Initializes the control.
         /// </summary>
-        protected override void OnInitialize()
+        protected override void ApplyTranslations()
         {
-            base.OnInitialize();
+            base.ApplyTranslations();
         }
         #endregion
 
@@ -45,7 +45,7 @@ namespace ApertureEditor
         /// <summary>
         /// Updates the window properties controls.
         /// </summary>
-        public override void RefreshControls()
+        public override void Reset()
         {
             // The flag is cleared in finally so a failing update can't leave the control stuck in
             // updating mode.

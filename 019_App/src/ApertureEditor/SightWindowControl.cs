@@ -25,7 +25,7 @@ using App.Apertures;
 
 namespace ApertureEditor
 {
-	public partial class SightWindowControl : ApertureControl<DoorAperture>
+	public partial class SightWindowControl : ApertureControlBase<DoorAperture>
 	{
         public const int MinimumDimension = 100;
         public const float PenWidth = 2f;
@@ -112,15 +112,15 @@ namespace ApertureEditor
         /// Unsubscribes from the static tool events so a detached panel stops reacting to door
         /// window selection and tool changes.
         /// </summary>
-        public override void Detach()
+        public override void Apply()
         {
-		    base.Detach();
+		    base.Apply();
 
 		    Get.UIManager.CurrentToolChangedEvent -= CurrentToolChangedEventHandler;
 			DoorWindowSelectTool.DoorWindowSelected -= DoorWindowSelected;
         }
 
-		public override Alignment? Kind
+		public override Alignment? CurrentViewMode
 	    {
             get { return Alignment.SightWindow; }
 	    }
@@ -193,7 +193,7 @@ namespace ApertureEditor
 			}
         }
 
-        protected override void ApplyLocalizedText()
+        protected override void ApplyTranslations()
         {
             m_checkBoxSightWindowEnabled.Text = LevelStrings.ENABLE;
             m_groupBoxDefault.Text = LevelStrings.DEFAULT;

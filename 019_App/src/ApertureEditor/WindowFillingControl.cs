@@ -11,9 +11,9 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Materials;
 using Priteza.LevelEditor;
 
@@ -22,7 +22,7 @@ namespace ApertureEditor
 	/// <summary>
 	/// Summary description for WindowFillingControl.
 	/// </summary>
-	public class WindowFillingControl : APertureControlBase<WindowAperture>
+	public class WindowFillingControl : ApertureControlBase<WindowAperture>
 	{
 		private Priteza.Framework.Skin.Controls.AdvancedLabel m_labelTransparency;
 		private Priteza.Framework.Skin.Controls.NumericUpDownTransparency m_numericTransparency;
@@ -60,7 +60,7 @@ namespace ApertureEditor
 
 
 			// Replaces the hand cursor set in the designer with the skin's cursor.
-			m_pictureBoxMaterial.Cursor = SkinManager.GetCursorById("goInside.cur");
+			m_pictureBoxMaterial.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");
 
 			//current measurement system set
 			m_numericHorizontalCount.ListIncrement = new decimal[] {1, 5};
@@ -84,7 +84,7 @@ namespace ApertureEditor
 		#region Overrides
 
 		//refresh control
-		public override void LoadControls()
+		public override void Reset()
 		{
 			try
 			{
@@ -137,7 +137,7 @@ namespace ApertureEditor
 		}
 
 		//localize controls
-		protected override void ApplyLocalizedText()
+		protected override void ApplyTranslations()
 		{
 			//filling
 			this.m_checkBoxFillingEnabled.Text = LevelStrings.ENABLE;

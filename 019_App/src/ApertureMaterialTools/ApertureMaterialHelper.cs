@@ -3,7 +3,7 @@ using System.Drawing;
 
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Materials;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Util;
 

@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using Priteza.Framework.Document;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace ApertureMaterialTools
 {

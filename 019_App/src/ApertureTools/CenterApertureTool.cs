@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;

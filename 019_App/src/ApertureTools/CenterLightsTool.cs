@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Transform;

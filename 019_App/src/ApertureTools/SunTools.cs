@@ -1,5 +1,4 @@
 using System;
-using Priteza.Framework.UI.Commands;
 using Priteza.Framework.UI.Tools;
 using System.Windows.Forms;
 using Priteza.Framework;

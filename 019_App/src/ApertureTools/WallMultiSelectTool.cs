@@ -10,7 +10,7 @@ using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Command;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;

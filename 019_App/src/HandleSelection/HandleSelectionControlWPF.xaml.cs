@@ -10,7 +10,7 @@ using MessageBox = System.Windows.MessageBox;
 
 using Priteza.Framework.DB.Sani;
 using Priteza.Datamodel.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 
 namespace HandleSelection

@@ -5,7 +5,7 @@ using System;
 
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.LevelEditor;
 

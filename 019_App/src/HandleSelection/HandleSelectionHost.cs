@@ -11,7 +11,7 @@ using Priteza.Framework.Architect;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util.ObjectViewers;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI.ThumbnailControl;
 using Priteza.Framework.Util;

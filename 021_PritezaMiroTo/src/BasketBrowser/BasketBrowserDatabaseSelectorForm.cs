@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using WPFControls.Explorers;

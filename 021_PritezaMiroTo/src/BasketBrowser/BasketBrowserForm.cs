@@ -8,7 +8,6 @@ using Priteza.Framework;
 using System.Linq;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
-using Priteza.Framework.Controls;
 
 namespace Priteza.MiroTo.BasketBrowser
 {

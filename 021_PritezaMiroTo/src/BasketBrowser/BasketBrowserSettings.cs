@@ -4,7 +4,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 
 namespace Priteza.MiroTo.BasketBrowser

@@ -28,7 +28,7 @@ using System.IO;
 using Priteza.Datamodel.Priteza.Datamodel;
 using Priteza.Framework.DB;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
 
@@ -70,7 +70,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 SystemDialogController.Instance.ProjectBrowserForm.BrowserMode = ProjectBrowserModes.Projects;
                 if (dbObject is ProjectDatabaseObject projectDbObject)
                 {
-                    string currentFolderOfProjects = DocumentManager.CurrentFolderOfProjects;
+                    string currentFolderOfProjects = Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects;
                     string fileName = Path.GetFileName(projectDbObject.FilePath);
                     if (!string.IsNullOrEmpty(fileName))
                     {
@@ -81,7 +81,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         // "D:\P". If Name differs from the folder name, the cut lands at the wrong
                         // place or Remove throws.
                         fileName = projectDbObject.FilePath.Remove(projectDbObject.FilePath.Length - length, length);
-                        DocumentManager.CurrentFolderOfProjects = fileName;
+                        Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = fileName;
                     }
                     else
                     {
@@ -91,9 +91,9 @@ namespace Priteza.MiroTo.BasketBrowser
                     // previous projects folder is restored. The folder is kept only when the user
                     // confirms and has moved to another folder.
                     if (SystemDialogController.Instance.ProjectBrowserForm.ShowDialog() != DialogResult.OK
-                        || DocumentManager.CurrentFolderOfProjects == fileName)
+                        || Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects == fileName)
                     {
-                        DocumentManager.CurrentFolderOfProjects = currentFolderOfProjects;
+                        Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = currentFolderOfProjects;
                         return;
                     }
                 }
@@ -230,7 +230,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     object jointColor = OperationManager.Execute("JointColor TilingFunctionality::ShowJointColorFormAndSelectGrout(Grout)", groutDatabaseObject.Grout);
                     if (jointColor is Grout selectedGrout)
                     {
-                        JointSelector.SelectedGrout = selectedGrout;
+                        Get.JointSelector.SelectedGrout = selectedGrout;
                         DatabaseItemActionHelper.JointSelector_JointChanged(selectedGrout, false);
                     }
                 }
@@ -310,7 +310,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }   
 
                 // Caches the folder path for the Media database in temp variable
-                string currentFolderOfProjects = DocumentManager.CurrentFolderOfProjects;
+                string currentFolderOfProjects = Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects;
                 // The strict ">" keeps at least one character. Example:
                 // "C:\Projects\Bath\Pictures\a.jpg" (31 chars) gives length 6+9+5 = 20 and leaves
                 // "C:\Projects".
@@ -318,7 +318,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 {
                     // Fill thumbnailFileName with the path to the Projects folder
                     thumbnailFileName = thumbnailFileName.Remove(thumbnailFileName.Length - length, length);
-                    DocumentManager.CurrentFolderOfProjects = thumbnailFileName;
+                    Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = thumbnailFileName;
                 }
                 else
                 {
@@ -329,9 +329,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 // Same restore rule as for projects: the changed folder stays only when the dialog
                 // returns OK and the folder really changed.
                 if (SystemDialogController.Instance.ProjectBrowserForm.ShowDialog() != DialogResult.OK
-                    || DocumentManager.CurrentFolderOfProjects == thumbnailFileName)
+                    || Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects == thumbnailFileName)
                 {
-                    DocumentManager.CurrentFolderOfProjects = currentFolderOfProjects;
+                    Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = currentFolderOfProjects;
                     return;
                 }
             }
@@ -483,9 +483,9 @@ namespace Priteza.MiroTo.BasketBrowser
                     Priteza.Datamodel.Tiles.Tile tile = tileDbObject.Tile;
                     if (tile != null)
                     {
-                        if (!TileSelector.Favorites.Tiles.Contains(tile))
+                        if (!Get.TileSelector.Favorites.Tiles.Contains(tile))
                         {
-                            TileSelector.Favorites.Tiles.Add(tile);
+                            Get.TileSelector.Favorites.Tiles.Add(tile);
                             return;
                         }
                     }
@@ -534,7 +534,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     Priteza.Datamodel.Tiles.Tile tile = tileDbObject.Tile;
                     if (tile != null)
                     {
-                        return TileSelector.Favorites.Tiles.Contains(tile);
+                        return Get.TileSelector.Favorites.Tiles.Contains(tile);
                     }
                 }
             }
@@ -580,7 +580,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 {
                     // Failures while saving tile favourites are swallowed, so the UI goes on
                     // without the changes being persisted.
-                    TileSelector.Favorites.SaveToFile();
+                    Get.TileSelector.Favorites.SaveToFile();
                 }
                 catch
                 {
@@ -611,9 +611,9 @@ namespace Priteza.MiroTo.BasketBrowser
                     Priteza.Datamodel.Tiles.Tile tile = tileDbObject.Tile;
                     if (tile != null)
                     {
-                        if (TileSelector.Favorites.Tiles.Contains(tile))
+                        if (Get.TileSelector.Favorites.Tiles.Contains(tile))
                         {
-                            TileSelector.Favorites.Tiles.Remove(tile);
+                            Get.TileSelector.Favorites.Tiles.Remove(tile);
                             return;
                         }
                     }
@@ -963,7 +963,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 return null;
             }
-            return AddIDMLayoutEtalonDatabaseObject(ownerWindow, Priteza.Framework.XmlSerializers.SanitaryLayout.SanitaryLayoutXmlSerializer.Instance, templManager, PritezaSettings.SanitaryLayoutTemplatesPath, ".bin");
+            return AddIDMLayoutEtalonDatabaseObject(ownerWindow, Priteza.Framework.XmlSerializers.SanitaryLayout.SanitaryLayoutXmlSerializer.Instance, templManager, Get.PritezaSettings.SanitaryLayoutTemplatesPath, ".bin");
         }
 
         /// <summary>

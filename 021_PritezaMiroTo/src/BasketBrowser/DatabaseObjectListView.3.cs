@@ -11,7 +11,7 @@ using Priteza.Framework.Document;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
@@ -202,7 +202,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (tag.DatabaseType == DatabaseTypes.Aperture)
                 {
                     ApertureDatabaseObject apertureDatabaseObject = (ApertureDatabaseObject)tag;
-                    DocumentManager.RecentApertures.AddToRecent(apertureDatabaseObject.ApertureType,
+                    Priteza.Framework.Get.DocumentManager.RecentApertures.AddToRecent(apertureDatabaseObject.ApertureType,
                         apertureDatabaseObject.Path);
                 }
 			}
@@ -259,7 +259,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 GroutDatabaseObject groutDatabase = tag as GroutDatabaseObject;
                 if (groutDatabase != null)
                 {
-                    JointSelector.SelectedGrout = groutDatabase.Grout;
+                    Priteza.Framework.Get.JointSelector.SelectedGrout = groutDatabase.Grout;
                     TilingSchemaSelector.Instance.SetSelectedGrout(groutDatabase.Grout, false);
                 }
             }
@@ -430,7 +430,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     Priteza.Datamodel.Database.ShowerDrainGroupDatabaseObject showerGroupDatabaseObject = tag as Priteza.Datamodel.Database.ShowerDrainGroupDatabaseObject;
                     if (showerGroupDatabaseObject != null)
                     {
-                        GroupObjectSelector.ShowerGroup =
+                        Priteza.Framework.Get.GroupObjectSelector.ShowerGroup =
                             showerGroupDatabaseObject.Properties.Group;
                     }
                 }

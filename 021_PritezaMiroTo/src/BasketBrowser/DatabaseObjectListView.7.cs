@@ -17,7 +17,7 @@ using Priteza.Datamodel.Display;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Document;
 using Priteza.Framework.DB;
 using Priteza.Framework.Diagnostics;
@@ -178,14 +178,14 @@ namespace Priteza.MiroTo.BasketBrowser
 
             gsc = new List<ToolStripItem>();
 
-            Icon icon = SkinManager.GetIconById("\\Menu\\save.ico", 32);
+            Icon icon = Get.SkinManager.GetIconById("\\Menu\\save.ico", 32);
             gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.SAVE_AS, icon?.ToBitmap(), onSaveMediaAs)
                 { Name = "saveAsMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
             gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.PRINT_PICTURE, null, onPrintMedia)
                 { Name = "printPictureMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
             gsc.Add(new ToolStripSeparator());
 
-            icon = SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 32);
+            icon = Get.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 32);
             var publishBrivaliaText = FrameworkStrings.PUBLISH_TO_PRITEZA360;
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
@@ -209,11 +209,11 @@ namespace Priteza.MiroTo.BasketBrowser
                 { Name = "addWatermarkMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
             gsc.Add(new ToolStripSeparator());
 
-            icon = SkinManager.GetIconById(@"Menu\openDocument.ico", 32);
+            icon = Get.SkinManager.GetIconById(@"Menu\openDocument.ico", 32);
             gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.OPEN_CONTAINING_FOLDER, icon?.ToBitmap(), onOpenFolder)
                 { Name = "openFolderMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
-            icon = SkinManager.GetIconById(@"Menu\delete_small.ico", 32);
+            icon = Get.SkinManager.GetIconById(@"Menu\delete_small.ico", 32);
             gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.DELETE_MEDIA, icon?.ToBitmap(), onDeleteMedia)
                 { Name = "deleteMediaMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 

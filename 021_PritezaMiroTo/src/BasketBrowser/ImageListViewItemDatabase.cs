@@ -12,7 +12,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Panorama;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
@@ -93,7 +93,7 @@ namespace Priteza.MiroTo.BasketBrowser
             if (DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeLayout || DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeMediaObject ||
                 DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeHuman || DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeDimension)
             {
-                return ImageUtil.FitImageToScale(SkinManager.GetImageById(DatabaseObject.ThumbnailFileName), ImageSize, ColorSchema.ListViewBackColor, InterpolationMode.HighQualityBilinear, true);
+                return ImageUtil.FitImageToScale(Get.SkinManager.GetImageById(DatabaseObject.ThumbnailFileName), ImageSize, ColorSchema.ListViewBackColor, InterpolationMode.HighQualityBilinear, true);
             }
 
             if (DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeMediaImage)
@@ -107,7 +107,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
                 catch (Exception)
                 {
-                    return SkinManager.GetImageById("NothingFound.png");
+                    return Get.SkinManager.GetImageById("NothingFound.png");
                 }
             }
 
@@ -216,7 +216,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     }
                     catch (Exception)
                     {
-                        return SkinManager.GetImageById("NothingFound.png");
+                        return Get.SkinManager.GetImageById("NothingFound.png");
                     }
             }
 

@@ -17,7 +17,7 @@ using Priteza.Framework;
 using Priteza.Framework.Coding;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.OnlineServices.Updates;
@@ -163,7 +163,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         tileDownloadListViewItems.Add(t.TileID, item);
                     }
 
-                    Tile tile = TileDBManager.Instance.GetTileByID(t.TileID);
+                    Tile tile = Priteza.Framework.DB.Tile.TileDBManager.Instance.GetTileByID(t.TileID);
                     if (tile != null)
                     {
                         tilesForDownload.Add(tile);

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 
 namespace Priteza.MiroTo.BasketBrowser

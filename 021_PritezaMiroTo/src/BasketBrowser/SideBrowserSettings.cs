@@ -4,8 +4,9 @@ using System.Xml.Serialization;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.BasketBrowser
 {
     /// <summary>

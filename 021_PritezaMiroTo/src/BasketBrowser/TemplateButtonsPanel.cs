@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 

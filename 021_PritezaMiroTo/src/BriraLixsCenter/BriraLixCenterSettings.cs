@@ -6,7 +6,7 @@ using System.IO;
 using System.Net;
 using System.Net.Http;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.BriraLixsCenter
 {

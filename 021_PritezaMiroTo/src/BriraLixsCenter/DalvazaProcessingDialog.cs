@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.OnlineServices;

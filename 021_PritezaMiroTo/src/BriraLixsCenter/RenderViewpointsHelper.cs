@@ -2,7 +2,7 @@ using AS.Datamodel.BriraLixscenter;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework.Dialog;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.MiroTo;
 using System;
@@ -160,16 +160,16 @@ namespace Priteza.MiroTo.BriraLixsCenter
         /// </summary>
         public static string GetViewpointPictureFileName(Viewpoint viepoint)
         {
-            var projectName = Path.GetFileNameWithoutExtension(DocumentManager.CurrentProjectFolder);
-            var projectFolder = DocumentManager.CurrentProjectFolder;
+            var projectName = Path.GetFileNameWithoutExtension(Priteza.Framework.Get.DocumentManager.CurrentProjectFolder);
+            var projectFolder = Priteza.Framework.Get.DocumentManager.CurrentProjectFolder;
             var project = new ProjectRecord(projectName);
             project.ProjectFolder = projectFolder;
             return project.PicturesFolder + "\\" + viepoint.InnerName + "_" + viepoint.UniqueId + ".jpg";
         }
         public static string GetViewpointPanoramaFileName(Viewpoint viepoint)
         {
-            var projectName = Path.GetFileNameWithoutExtension(DocumentManager.CurrentProjectFolder);
-            var projectFolder = DocumentManager.CurrentProjectFolder;
+            var projectName = Path.GetFileNameWithoutExtension(Priteza.Framework.Get.DocumentManager.CurrentProjectFolder);
+            var projectFolder = Priteza.Framework.Get.DocumentManager.CurrentProjectFolder;
             var project = new ProjectRecord(projectName);
             project.ProjectFolder = projectFolder;
             return project.PanoramasFolder + "\\" + viepoint.InnerName + "_" + viepoint.UniqueId+ ".vipr";

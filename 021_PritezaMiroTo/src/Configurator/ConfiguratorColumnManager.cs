@@ -20,7 +20,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Document.Selectors;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.Variation;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.UI;
@@ -333,9 +333,9 @@ namespace Priteza.MiroTo.Configurator
                     // The basket list item is keyed by the basket's folder name, and a sanitary
                     // set is keyed by its configurator object ID. The UseBasketFromConfigurator
                     // flag decides which key applies.
-                    if (SaniSelector.LayoutManager.UseBasketFromConfigurator)
+                    if (Priteza.Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator)
                     {
-                        var basket = SaniSelector.LayoutManager.SelectedConfiguratorBasket;
+                        var basket = Priteza.Framework.Get.SaniSelector.LayoutManager.SelectedConfiguratorBasket;
                         if (basket != null)
                             listView.SetSelectedItem(basket.FolderName);
                     }
@@ -354,7 +354,7 @@ namespace Priteza.MiroTo.Configurator
                     // For a shower with no tray chosen yet, the first item is selected so the
                     // column always shows a selection. In every other case the list is selected by
                     // drain ID.
-                    if (SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
+                    if (Priteza.Framework.Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
                     {
                         if (ConfiguratorCurrentSelectionManager.CurrentShowerTray == null)
                             listView.SelectFirstItem();
@@ -425,9 +425,9 @@ namespace Priteza.MiroTo.Configurator
 
         private static void AddTileSetToFavoritesBtn_Click(object sender, EventArgs e)
         {
-            Tile tile1 = TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.WallMainTileID);
-            Tile tile2 = TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.WallAccentTileID);
-            Tile tile3 = TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.FloorTileID);
+            Tile tile1 = Priteza.Framework.Get.TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.WallMainTileID);
+            Tile tile2 = Priteza.Framework.Get.TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.WallAccentTileID);
+            Tile tile3 = Priteza.Framework.Get.TileDBManager.GetTileByID(ConfiguratorCurrentSelectionManager.FloorTileID);
             if (tile1 == null || tile2 == null || tile3 == null)
                 return;
 
@@ -936,7 +936,7 @@ namespace Priteza.MiroTo.Configurator
 
                     if (configuratorImageListViewItem.ConfiguratorObject is SanitarySet sanitarySet)
                     {
-                        SaniSelector.LayoutManager.UseBasketFromConfigurator = false;
+                        Priteza.Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator = false;
                         ConfiguratorCurrentSelectionManager.SetSelectedSanitarySet(sanitarySet);
                         UpdateLayouts?.Invoke(null, new EventArgs());
                         // When a sanitary set is picked, the basket mode is turned off before the
@@ -946,14 +946,14 @@ namespace Priteza.MiroTo.Configurator
 
                     if (configuratorImageListViewItem.ConfiguratorObject is SelectionBasketItems selectionBasketItems)
                     {
-                        SaniSelector.LayoutManager.UseBasketFromConfigurator = true;
-                        SaniSelector.LayoutManager.SelectedConfiguratorBasket = selectionBasketItems;
+                        Priteza.Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator = true;
+                        Priteza.Framework.Get.SaniSelector.LayoutManager.SelectedConfiguratorBasket = selectionBasketItems;
                         UpdateLayouts?.Invoke(null, new EventArgs());
                     }
 
                     // With a shower, the drain and tray list is refilled so its selection matches
                     // the tray the new set brings.
-                    if (SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
+                    if (Priteza.Framework.Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
                     {
                         FillControl(ConfiguratorColumns.ShowerDrainGroups);
                     }
@@ -1049,11 +1049,11 @@ namespace Priteza.MiroTo.Configurator
                     objectListView.Fill();
                     // The drain and tray column is enabled only when a shower is placed. When it
                     // is disabled, its selection is removed.
-                    objectListView.IsEnabled = SaniSelector.LayoutManager.PlaceShower;
+                    objectListView.IsEnabled = Priteza.Framework.Get.SaniSelector.LayoutManager.PlaceShower;
 
                     if (objectListView.IsEnabled)
                     {
-                        if (SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
+                        if (Priteza.Framework.Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
                         {
                             if (ConfiguratorCurrentSelectionManager.CurrentShowerTray == null)
                                 objectListView.SelectFirstItem();

@@ -5,7 +5,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework;
 using Priteza.Framework.Util;
@@ -207,7 +207,7 @@ namespace Priteza.MiroTo.Configurator
             m_splitContainer.BackColor = ColorSchema.PanelBackgroundColor;
             m_buttonsPanel.BackColor = ColorSchema.PanelBackgroundColor;
 
-            SkinManager.Skin.ProcessControlHirerarchy(this, new List<Type>());
+            Get.SkinManager.Skin.ProcessControlHirerarchy(this, new List<Type>());
         }
 
         public bool ShowBrowserIcon { get; set; } = false;
@@ -222,7 +222,7 @@ namespace Priteza.MiroTo.Configurator
         {
             if (ShowBrowserIcon)
             {
-                m_topButton.Icon = SkinManager.GetIconById(@"Main\openFolder_24.ico", 24);
+                m_topButton.Icon = Get.SkinManager.GetIconById(@"Main\openFolder_24.ico", 24);
             }
 
             m_splitContainer.BackColor = ColorSchema.HeaderSeparatorColor;

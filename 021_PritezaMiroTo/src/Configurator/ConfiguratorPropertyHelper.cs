@@ -3,6 +3,7 @@ using System.Linq;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.Configurator
 {
     /// <summary>

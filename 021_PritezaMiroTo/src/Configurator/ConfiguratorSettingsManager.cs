@@ -10,7 +10,7 @@ using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Tiling.Boards;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Selectors;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.DB.Managers;
 
 namespace Priteza.MiroTo.Configurator

@@ -2,7 +2,7 @@ using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework.Command.Functions;
 using Priteza.Framework.Command.MacroCommands;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Collections.Generic;
 using System.Drawing;
 
@@ -37,7 +37,7 @@ namespace Priteza.MiroTo.Configurator
                 SideViewOfWashBasin viewPoint = new SideViewOfWashBasin();
                 // Falls back to the left view when the room does not allow the wash basin side
                 // view, so the first slot is never left empty.
-                if (viewPoint.IsEnabled(Get.CurRoom))
+                if (viewPoint.IsEnabled(Priteza.Framework.Get.CurRoom))
                 {
                     _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(DocumentView.GetThumbnail(mainImageSize, viewPoint, false),viewPoint);
                 }
@@ -55,7 +55,7 @@ namespace Priteza.MiroTo.Configurator
                 List<Viewpoint> Viewpoints = new List<Viewpoint>();
                 Viewpoints.Add(new TopViewpoint());
                 FromDoorViewpoint fromDoorViewpoint = new FromDoorViewpoint();
-                if (fromDoorViewpoint.IsEnabled(Get.CurRoom))
+                if (fromDoorViewpoint.IsEnabled(Priteza.Framework.Get.CurRoom))
                 {
                     Viewpoints.Add(fromDoorViewpoint);
                 }
@@ -89,7 +89,7 @@ namespace Priteza.MiroTo.Configurator
                 List<Viewpoint> Viewpoints = new List<Viewpoint>();
                 Viewpoints.Add(new TopViewpoint());
                 SideViewOfWashBasin viewpoint = new SideViewOfWashBasin();
-                if (viewpoint.IsEnabled(Get.CurRoom))
+                if (viewpoint.IsEnabled(Priteza.Framework.Get.CurRoom))
                 {
                     Viewpoints.Add(viewpoint);
                 }
@@ -98,7 +98,7 @@ namespace Priteza.MiroTo.Configurator
                     Viewpoints.Add(new LeftViewpoint());
                 }
                 FromDoorViewpoint viewpoint1 = new FromDoorViewpoint();
-                if (viewpoint1.IsEnabled(Get.CurRoom))
+                if (viewpoint1.IsEnabled(Priteza.Framework.Get.CurRoom))
                 {
                     Viewpoints.Add(viewpoint1);
                 }

@@ -3,6 +3,7 @@ using Priteza.Framework;
 using Priteza.Framework.UI;
 using System.Windows.Forms;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.Configurator
 {
     /// <summary>

@@ -7,7 +7,7 @@ using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.Util;
 using Priteza.Framework.XmlSerializers;

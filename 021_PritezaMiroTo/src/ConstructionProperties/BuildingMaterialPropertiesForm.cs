@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;

@@ -46,7 +46,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             {
                 if( construction.BuildingMaterial.ContourLineType != m_material.ContourLineType )
                 {
-                    m_material.ContourLineType = LineThickness.LineThicknessUndefined;
+                    m_material.ContourLineType = LineThickness.Undefined;
                 }
                 if( construction.BuildingMaterial.Hatch != m_material.Hatch )
                 {

@@ -8,7 +8,7 @@ using System.Text;
 using System.Windows.Forms;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 
 namespace Priteza.MiroTo.Diagnostics
@@ -658,7 +658,7 @@ namespace Priteza.MiroTo.Diagnostics
         /// <param name="e">Event arguments that are ignored</param>
         private void ButtonResizeMainForm_Click(object sender, EventArgs e)
         {
-            UIManager.InvokeChangeVisionScreenViewModeEvent();
+            Priteza.Framework.Get.UIManager.InvokeChangeVisionScreenViewModeEvent();
         }
 
         /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Pick;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Utils;
@@ -58,7 +58,7 @@ namespace Priteza.MiroTo.Explorers
             m_materialExplorer.SkinChange();
 
             BackColor = ColorSchema.PanelBackgroundColor;
-            m_buttonExplorer.Icon = SkinManager.GetIconById("Main\\arrow_ri_2.ico", 16);
+            m_buttonExplorer.Icon = Get.SkinManager.GetIconById("Main\\arrow_ri_2.ico", 16);
             m_buttonExplorer.ForeColor = ColorSchema.FontColor;
             m_buttonExplorer.BackColor = ColorSchema.ButtonBackColor;
         }

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using WPFControls.Explorers;
 using WPFControls.LightsExplorer;

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using WPFControls.Explorers;
 using WPFControls.RoomElementsExplorer;
 

@@ -6,9 +6,9 @@ using Priteza.CommonInternet.TransferData;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Localization;
 using Priteza.Framework.UI;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.Export
 {
     /// <summary>

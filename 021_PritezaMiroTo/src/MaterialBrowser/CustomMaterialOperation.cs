@@ -9,7 +9,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
 using Priteza.Framework.DB;
 using Priteza.Framework.DB.MaterialLibrary;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Materials.MaterialLibrary;
 using Priteza.Framework.Util;

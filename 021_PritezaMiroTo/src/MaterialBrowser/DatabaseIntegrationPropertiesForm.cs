@@ -2,7 +2,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 {
 	using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 	using Priteza.Framework.DB.MaterialLibrary;
-	using Priteza.Framework.Get;
+	using static Priteza.Framework.Get;
 	using Priteza.Framework.Materials;
 	using Priteza.Framework.Skin.Controls;
 	using Priteza.Framework.Util;

@@ -7,7 +7,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework.Util;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.MaterialBrowser
 {

@@ -10,7 +10,7 @@ using Priteza.Framework.Materials;
 using Priteza.Framework.Forms.MaterialAssistant;
 using System.Drawing;
 using System.IO;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials.Details;
 
 namespace Priteza.MiroTo.MaterialBrowser

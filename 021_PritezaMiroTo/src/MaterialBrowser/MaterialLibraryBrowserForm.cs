@@ -22,6 +22,7 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.MiroTo.BasketBrowser;
 
+using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.MaterialBrowser
 {
     public partial class MaterialLibraryBrowserForm : PritezaDialog, IMaterialBrowser, IGlobalDragDrop

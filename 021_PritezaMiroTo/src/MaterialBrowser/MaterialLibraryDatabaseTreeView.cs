@@ -9,7 +9,7 @@ using Priteza.Framework;
 using Priteza.Framework.DB;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.Forms.MaterialAssistant;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -33,7 +33,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
             DrawMode = TreeViewDrawMode.OwnerDrawText;
             
-            SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
         }
 
         private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
@@ -109,23 +109,23 @@ namespace Priteza.MiroTo.MaterialBrowser
                 // FillBrandSeries refer to these slots by position (2/3 series, 6/7 partner brand,
                 // 12 update available, 14/15 folder icons), so adding or reordering an entry
                 // shifts every node icon.
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Series.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Series.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Series_New.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Series_New.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Series.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Series.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Series_New.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Series_New.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner.png"));
                 
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Restricted.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"LanlaNo\plsNode.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"LanlaNo\wgsNode.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner_UpdateAvailable.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner_UpdateAvailable.png"));
-                imageList.Images.Add(SkinManager.GetImageById(@"TileDBBrowser\Brand_Restricted_UpdateAvailable.png"));
-                imageList.Images.Add(SkinManager.GetIconById(@"Main\openFolder_24.ico", 24).ToBitmap());
-                imageList.Images.Add(SkinManager.GetIconById(@"Main\currentFolder.ico", 24).ToBitmap());
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Restricted.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"LanlaNo\plsNode.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"LanlaNo\wgsNode.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Nonpartner_UpdateAvailable.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Partner_UpdateAvailable.png"));
+                imageList.Images.Add(Get.SkinManager.GetImageById(@"TileDBBrowser\Brand_Restricted_UpdateAvailable.png"));
+                imageList.Images.Add(Get.SkinManager.GetIconById(@"Main\openFolder_24.ico", 24).ToBitmap());
+                imageList.Images.Add(Get.SkinManager.GetIconById(@"Main\currentFolder.ico", 24).ToBitmap());
             }
             catch{}
             this.ImageList = imageList;

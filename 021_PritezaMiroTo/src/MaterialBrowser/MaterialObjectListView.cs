@@ -10,7 +10,7 @@ using System.Windows.Forms.Integration;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
 using Priteza.Framework.DB.MaterialLibrary;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -100,7 +100,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 			// Attached after the initial selection, so setting the stored mode does not write it
 			// back or reload.
 			m_sourtByComboBox.SelectedIndexChanged += OnSortByComboBox_SelectedIndexChanged;
-			SkinManager.SkinThemeChanged += OnSkinManager_SkinThemeChanged;
+			Get.SkinManager.SkinThemeChanged += OnSkinManager_SkinThemeChanged;
 		}
 
 		public void SetViewMode(string viewMode)

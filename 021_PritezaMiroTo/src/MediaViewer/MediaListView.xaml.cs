@@ -13,7 +13,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using System.Windows.Threading;
 using Priteza.Framework.Forms.MaterialAssistant;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Panorama;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.ProjectBrowser;

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.IO;
 using WPFControls.Utils;
 using System.Windows.Media;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.ProjectBrowser;
 

@@ -8,7 +8,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Newtonsoft.Json;
 using Priteza.Framework.Forms.Campaign;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils;
 using Priteza.Utils.WPF;
 using WPFControls.Forms.Base;

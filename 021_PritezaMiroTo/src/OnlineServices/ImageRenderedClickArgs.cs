@@ -1,4 +1,3 @@
-using PritezaUtils;
 
 namespace Priteza.MiroTo.OnlineServices
 {

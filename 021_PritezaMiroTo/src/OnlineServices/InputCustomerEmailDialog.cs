@@ -3,7 +3,7 @@ using System;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.Framework.Document.Thumbnails;
 using System.Drawing;
@@ -41,11 +41,11 @@ namespace Priteza.MiroTo.OnlineServices
 
         private void OnLoad(object sender, EventArgs e)
         {
-            m_pictureBoxLogo.Image = SkinManager.GetImageById(@"Common\priteza360-128px.PNG");
-            this.Icon = SkinManager.GetIconById(@"Menu\PriteZa360.ico", 32);
+            m_pictureBoxLogo.Image = Get.SkinManager.GetImageById(@"Common\priteza360-128px.PNG");
+            this.Icon = Get.SkinManager.GetIconById(@"Menu\PriteZa360.ico", 32);
             m_pictureBoxLogo.BackColor = Color.Transparent;
-            m_buttonOk.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+            m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
         }
 
         protected override void OnShown(EventArgs e)

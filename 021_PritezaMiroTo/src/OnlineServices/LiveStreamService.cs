@@ -1,6 +1,6 @@
 using System;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 using System.Net.Http;
 using System.Threading.Tasks;

@@ -2,7 +2,7 @@ using Priteza.Framework.UI;
 using System.ComponentModel;
 using System;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Threading.Tasks;
 using System.Threading;
 using Priteza.Framework.Document.Thumbnails;
@@ -35,7 +35,7 @@ namespace Priteza.MiroTo.OnlineServices
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            this.Icon = SkinManager.GetIconById("MainApp.ico",32);
+            this.Icon = Priteza.Framework.Get.SkinManager.GetIconById("MainApp.ico",32);
         }
 
 

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 // -------------------------------------------
 
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin;
 using Priteza.Web.Services;
@@ -14,6 +14,7 @@ using Priteza.Web.Services.Helper;
 using Priteza.Web.Services.Model.Activation;
 using EventArgs = System.EventArgs;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices
 {
     public class OnlineActivationDialog : Form
@@ -33,7 +34,7 @@ namespace Priteza.MiroTo.OnlineServices
             base.OnLoad(e);
             try
             {
-                Icon = SkinManager.GetIconById("MainApp.ico", 32);
+                Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
                 m_progressBar.ProgressBarColor = ColorSchema.ActiveControlColor;
             }
             catch (Exception) { }

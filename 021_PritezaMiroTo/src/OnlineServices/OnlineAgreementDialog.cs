@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -55,8 +55,8 @@ namespace Priteza.MiroTo.OnlineServices
 
 		private void OnlineAgreementDialog_Load(object sender, System.EventArgs e)
 		{
-			m_buttonAgree.Icon = SkinManager.GetOkIcon();
-			m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+			m_buttonAgree.Icon = Get.SkinManager.GetOkIcon();
+			m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
 
 			// Show the loading text before setting the Url, so it stays visible until the terms
 			// page replaces it.
@@ -69,7 +69,7 @@ namespace Priteza.MiroTo.OnlineServices
 
 			#region Set Dialog Icon
 
-			Icon = SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
+			Icon = Get.SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
 
 			#endregion
 		}

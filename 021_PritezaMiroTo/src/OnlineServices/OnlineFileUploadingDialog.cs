@@ -28,6 +28,7 @@ using Priteza.Framework.Web;
 using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices
 {
 	public partial class OnlineFileUploadingDialog: Form
@@ -682,9 +683,9 @@ namespace Priteza.MiroTo.OnlineServices
         /// <param name="e">The <see cref="System.EventArgs"/> instance containing the event data.</param>
         private void OnOnlinePanoramaUploadingDialogLoad(object sender, EventArgs e)
 		{
-			m_ButtonUpload.Icon = SkinManager.GetOkIcon();
-			m_ButtonCancel.Icon = SkinManager.GetCancelIcon();
-			Icon = SkinManager.GetIconById(@"Menu\PriteZa360.ico", 32);
+			m_ButtonUpload.Icon = Get.SkinManager.GetOkIcon();
+			m_ButtonCancel.Icon = Get.SkinManager.GetCancelIcon();
+			Icon = Get.SkinManager.GetIconById(@"Menu\PriteZa360.ico", 32);
             UpdateMorePanelIcon();
         }
 
@@ -981,11 +982,11 @@ namespace Priteza.MiroTo.OnlineServices
         {
             if (!m_ShowMoreButton.Checked)
             {
-                m_ShowMoreButton.Icon = SkinManager.GetIconById(@"\Main\plus.ico", 16);
+                m_ShowMoreButton.Icon = Get.SkinManager.GetIconById(@"\Main\plus.ico", 16);
             }
             else
             {
-                m_ShowMoreButton.Icon = SkinManager.GetIconById(@"\Main\minus.ico", 16);
+                m_ShowMoreButton.Icon = Get.SkinManager.GetIconById(@"\Main\minus.ico", 16);
             }
         }
 
@@ -1216,7 +1217,7 @@ namespace Priteza.MiroTo.OnlineServices
                     // A fresh thumbnail is made when there is none, or when the project being
                     // uploaded is the open one and has unsaved changes. It is also written to disk
                     // so the upload sees it.
-                    bool needSave = DocumentManager != null && m_UploadItem.ProjectRecord?.ProjectFolder == DocumentManager.CurrentProjectFolder && DocumentManager.IsModified;
+                    bool needSave = Get.DocumentManager != null && m_UploadItem.ProjectRecord?.ProjectFolder == Get.DocumentManager.CurrentProjectFolder && Get.DocumentManager.IsModified;
 
                     if (m_UploadItem.PreviewImage == null || needSave)
                     {

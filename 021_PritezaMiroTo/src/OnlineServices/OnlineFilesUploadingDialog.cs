@@ -3,7 +3,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -19,6 +19,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Priteza.Framework.Codec;
 
+using S = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices
 {
     public partial class OnlineFilesUploadingDialog : Form
@@ -61,9 +62,9 @@ namespace Priteza.MiroTo.OnlineServices
 
         private void OnlineFilesUploadingDialog_Load(object sender, EventArgs e)
         {
-            m_buttonUpload.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-            Icon = SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
+            m_buttonUpload.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+            Icon = Get.SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
         }
 
         protected override void OnClosing(CancelEventArgs e)

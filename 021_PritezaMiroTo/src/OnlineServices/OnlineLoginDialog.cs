@@ -14,7 +14,7 @@ using Priteza.Priteza360;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.ControlsHelpers;
 using Priteza.Framework.Resources;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.ServiceModel;
 using Priteza.Web.Services;
 using Priteza.Web.Services.Model;
@@ -71,11 +71,11 @@ namespace Priteza.MiroTo.OnlineServices
 
         private void OnForm_Load(object sender, System.EventArgs e)
         {
-            m_buttonLogin.Icon = SkinManager.GetOkIcon();
-            m_buttonCancel.Icon = SkinManager.GetCancelIcon();
-            m_registerButton.Icon = SkinManager.GetIconById("Main\\AddTemplate.ico", 32);
-            m_pictureBoxLogo.Image = SkinManager.GetImageById("Common\\priteza360-128px.PNG");
-            this.Icon = SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
+            m_buttonLogin.Icon = Get.SkinManager.GetOkIcon();
+            m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();
+            m_registerButton.Icon = Get.SkinManager.GetIconById("Main\\AddTemplate.ico", 32);
+            m_pictureBoxLogo.Image = Get.SkinManager.GetImageById("Common\\priteza360-128px.PNG");
+            this.Icon = Get.SkinManager.GetIconById("Menu\\PriteZa360.ico", 32);
 
             m_pictureBoxLogo.BackColor = Color.Transparent;
             // The password is never prefilled.

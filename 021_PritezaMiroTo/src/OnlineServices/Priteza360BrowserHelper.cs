@@ -9,7 +9,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.Web;
 
@@ -112,7 +112,7 @@ namespace Priteza.MiroTo.OnlineServices
                     // 单实例检查是否通过，除非参数中带有指定跳过参数
                     // 自动化测试，多次运行程序触发CefException  UI界面黑屏
                     // 例如：PriteZaExpert.exe /SkipSingleInstanceVerifier
-                    string SkipSingleInstanceVerifier = Priteza.Framework.Document.DocumentManager.GetParamValue("SkipSingleInstanceVerifier", DocumentManager.CommandLine);
+                    string SkipSingleInstanceVerifier = Priteza.Framework.Document.DocumentManager.GetParamValue("SkipSingleInstanceVerifier", Priteza.Framework.Document.DocumentManager.CommandLine);
                     // Only the value "true", in any letter case, enables the skip. Values such as
                     // "1" or "yes" leave the normal per-user path.
                     bool IsskipSingleInstanceVerifier = !string.IsNullOrEmpty(SkipSingleInstanceVerifier) && SkipSingleInstanceVerifier.ToLower() == "true";

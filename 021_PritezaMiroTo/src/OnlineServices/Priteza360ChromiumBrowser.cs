@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+using Strings = Priteza.MiroTo.s;
 namespace  Priteza.MiroTo.OnlineServices {
     using CefSharp;
     using CefSharp.Event;
@@ -23,7 +24,7 @@ namespace  Priteza.MiroTo.OnlineServices {
     using Priteza.Framework.Config;
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.Document;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.Net.Rest;
     using Priteza.Framework.Skin;
     using Priteza.Framework.Skin.Controls;
@@ -336,7 +337,7 @@ namespace  Priteza.MiroTo.OnlineServices {
         }
         
         private static void ApplyColorSchemaForControlAndChildren(Control parent) {
-            SkinManager.Skin.ProcessControl(parent);
+            Get.SkinManager.Skin.ProcessControl(parent);
 
             foreach (Control control in parent.Controls) {
                 ApplyColorSchemaForControlAndChildren(control);
@@ -369,7 +370,7 @@ namespace  Priteza.MiroTo.OnlineServices {
         
         private void CreateEvents() {
             ApplySkinIcons();
-            SkinManager.SkinThemeChanged += this.eventSkinThemeChanged;
+            Get.SkinManager.SkinThemeChanged += this.eventSkinThemeChanged;
             this.m_progressBar.UseColorSchema = true;
         }
         
@@ -894,12 +895,12 @@ namespace  Priteza.MiroTo.OnlineServices {
         }
         
         private void ApplySkinIcons() {
-            this.m_buttonBack.Icon = SkinManager.GetIconById("\\Menu\\b_back.ico", 16);
-            this.m_buttonForward.Icon = SkinManager.GetIconById("\\Menu\\b_forward.ico", 16);
-            this.m_buttonHome.Icon = SkinManager.GetIconById("\\Menu\\b_home.ico", 16);
-            this.m_buttonRefresh.Icon = SkinManager.GetIconById("\\Menu\\b_refresh.ico", 16);
-            this.m_buttonOk.Icon = SkinManager.GetOkIcon();
-            this.m_buttonCancel.Icon = SkinManager.GetCancelIcon();            
+            this.m_buttonBack.Icon = Get.SkinManager.GetIconById("\\Menu\\b_back.ico", 16);
+            this.m_buttonForward.Icon = Get.SkinManager.GetIconById("\\Menu\\b_forward.ico", 16);
+            this.m_buttonHome.Icon = Get.SkinManager.GetIconById("\\Menu\\b_home.ico", 16);
+            this.m_buttonRefresh.Icon = Get.SkinManager.GetIconById("\\Menu\\b_refresh.ico", 16);
+            this.m_buttonOk.Icon = Get.SkinManager.GetOkIcon();
+            this.m_buttonCancel.Icon = Get.SkinManager.GetCancelIcon();            
         }
         
         // ShowProgressBarState

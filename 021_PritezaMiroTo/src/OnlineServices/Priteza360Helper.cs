@@ -21,7 +21,7 @@ using System.Windows.Interop;
 
 using Priteza.Framework.UI;
 using Priteza.Framework.Dongle;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.Document;
@@ -778,7 +778,7 @@ namespace Priteza.MiroTo.OnlineServices
             }
 
             double dpi = DpiCompensateHelper.GetDpiFactor();
-            string vWindowsName = UIManager.GetInitialMainformScreen().DeviceName + "; DPI: " + dpi;
+            string vWindowsName = Priteza.Framework.UI.UIManager.GetInitialMainformScreen().DeviceName + "; DPI: " + dpi;
 
             info.HardwareDescription = StringCoderHelper.GetHardwareDescription() + "\n3D_ENGINE >> " + renderingMode +
                 "; " + PritezaSettings.CurrentUserSettings?.RenderingMode + "; " + PritezaSettings.CurrentUserSettings?.ImageQuality +
@@ -1040,13 +1040,13 @@ namespace Priteza.MiroTo.OnlineServices
         {
             // A new main document is created and updated before loading, so the loaded project
             // replaces the current one.
-            DocumentManager.NewMainDocument();
+            Get.DocumentManager.NewMainDocument();
             ChangeManager.PerformUpdate();
-            DocumentManager.LoadFromFile(projectRecord, true, true, null);
+            Get.DocumentManager.LoadFromFile(projectRecord, true, true, null);
             // The project is marked modified and set to Save As, so saving does not overwrite the
             // temporary download location.
-            DocumentManager.IsModified = true;
-            DocumentManager.MainDocument.AskSaveAs = true;
+            Get.DocumentManager.IsModified = true;
+            Get.DocumentManager.MainDocument.AskSaveAs = true;
         }
 
         public static ProjectRecord DownloadProject(string projectID, bool toTemporaryFolder = true, string pasword = "")

@@ -5,7 +5,7 @@ using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using Priteza.Datamodel;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Framework.Util;

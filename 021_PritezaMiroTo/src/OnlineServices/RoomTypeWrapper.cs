@@ -23,7 +23,7 @@ namespace Priteza.MiroTo.OnlineServices
                     return s.POOL;
                 case Datamodel.Architect.RoomTypes.PublicArea:
                     return s.PUBLIC_AREA;
-                case Datamodel.Architect.RoomTypes.OutDoor:
+                case Datamodel.Architect.RoomTypes.Exterior:
                     // OutDoor is shown under the EXTERIOR string.
                     return s.EXTERIOR;
 

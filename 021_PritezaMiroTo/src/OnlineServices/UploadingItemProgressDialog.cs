@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.OnlineServices
         protected override void OnLoad(EventArgs e)
         {
             base.OnLoad(e);
-            Icon = SkinManager.GetIconById("MainApp.ico", 32);
+            Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
             m_progressBar.ProgressBarColor = ColorSchema.ActiveControlColor;
         }
         #endregion

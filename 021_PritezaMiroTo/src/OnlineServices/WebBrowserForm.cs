@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Size = System.Drawing.Size;
 
 using Priteza.Framework.UI;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.OnlineServices
 {
@@ -48,7 +48,7 @@ namespace Priteza.MiroTo.OnlineServices
             base.InitForm();
             Icon = SkinManager.GetIconById("Menu\\PriteZa360.ico", 32); 
             WebBrowser.NavigateTo(this.url);
-            UIManager.ResizeFormToScreen(this, 50, null);
+            Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, 50, null);
             if (LocationXToSet != null)
             {
                 Location = new System.Drawing.Point((int)LocationXToSet, Location.Y);

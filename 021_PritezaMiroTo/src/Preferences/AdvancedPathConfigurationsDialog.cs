@@ -9,7 +9,7 @@ using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -153,11 +153,11 @@ namespace Priteza.MiroTo.Preferences
 				// opened, so the tile manager never holds two open connections. SetUseCoding and
 				// RefreshStaticTables run only after CreateConnection, because they act on the new
 				// connection.
-				TileDBManager.Instance.CloseConnection();
+				Priteza.Framework.DB.Tile.TileDBManager.Instance.CloseConnection();
 				PritezaSettings.TileDBFileName = m_tileDatabaseTextBox.Text;
-				TileDBManager.Instance.CreateConnection(PritezaSettings.TileDBFileName);
-				TileDBManager.Instance.SetUseCoding();
-				TileDBManager.Instance.RefreshStaticTables();
+				Priteza.Framework.DB.Tile.TileDBManager.Instance.CreateConnection(PritezaSettings.TileDBFileName);
+				Priteza.Framework.DB.Tile.TileDBManager.Instance.SetUseCoding();
+				Priteza.Framework.DB.Tile.TileDBManager.Instance.RefreshStaticTables();
 				OperationManager.Execute("object TilingFunctionality::UpdateTileBrowser()", new object[0]);
 			}
 

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -47,7 +47,7 @@ namespace Priteza.MiroTo.Preferences
             m_dataGrid.CellMouseMove  += M_dataGrid_CellMouseMove;
             m_dataGrid.CellMouseLeave += M_dataGrid_CellMouseLeave;
             // Repaints the grid and buttons whenever the theme changes while the dialog exists.
-            SkinManager.SkinThemeChanged += M_skinManager_SkinThemeChanged;
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged += M_skinManager_SkinThemeChanged;
         }
 
         private void M_skinManager_SkinThemeChanged(object sender, EventArgs e)
@@ -57,8 +57,8 @@ namespace Priteza.MiroTo.Preferences
 
         public void ApplySkinForDataGridView()
         {
-            m_buttonPrevLog.Icon = SkinManager.GetIconById("Main\\arrow_le.ico", 16);
-            m_buttonNextLog.Icon = SkinManager.GetIconById("Main\\arrow_ri.ico", 16);
+            m_buttonPrevLog.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\arrow_le.ico", 16);
+            m_buttonNextLog.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\arrow_ri.ico", 16);
 
 
             m_buttonPrevLog.BackColor  = ColorSchema.ButtonBackColor;
@@ -67,8 +67,8 @@ namespace Priteza.MiroTo.Preferences
             m_buttonNextLog.BackColor  = ColorSchema.ButtonBackColor;
             m_buttonNextLog.Style      = ButtonStyles.Flat;
 
-            m_applyButton.Icon           = SkinManager.GetOkIcon();
-            m_cancelButton.Icon          = SkinManager.GetCancelIcon();
+            m_applyButton.Icon           = Priteza.Framework.Get.SkinManager.GetOkIcon();
+            m_cancelButton.Icon          = Priteza.Framework.Get.SkinManager.GetCancelIcon();
             m_dataGrid.RowsDefaultCellStyle.SelectionBackColor = ColorSchema.ActiveControlColor;
             // Without this the headers are drawn by visual styles and the theme colours set on
             // header cells below are ignored.

@@ -7,7 +7,7 @@ using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
 using Priteza.Framework.DB;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.Util;
 using GalmeRel;
@@ -36,7 +36,7 @@ public partial class PreferencesForm : PritezaDialog
     /// </summary>
     private void UpdateFormProperties(bool updateFormPropertiesDialog = true)
     {
-        UIManager.SetDefaultToolType();
+        Get.UIManager.SetDefaultToolType();
 
         this.languageBox.SelectedItem = PritezaSettings.CurrentUserSettings.CurrentLanguage;
 

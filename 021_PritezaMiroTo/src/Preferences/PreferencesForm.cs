@@ -33,8 +33,7 @@ using Priteza.Framework.Enums;
 using Priteza.Framework.WPF;
 using MiroTo.Input;
 using Services.Database.Implementation.Framework;
-using Priteza.Framework.Get;
-using Priteza.Framework.Localization;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Preview;
 using Priteza.Framework.Settings.EntityClasses.FillingLedsSettings;
 using Priteza.Framework.Settings.EntityClasses.FillingLedsSettings.Layouts;
@@ -400,7 +399,7 @@ namespace Priteza.MiroTo.Preferences
 			// Also a static event subscription. Each language change calls back into this form, so
 			// its localized texts follow the interface language while the dialog is open or
 			// hidden.
-			UIManager.ChangeLanguageEvent += OnUIManagerChangeLanguage;
+			Get.UIManager.ChangeLanguageEvent += OnUIManagerChangeLanguage;
 
 			// Makes the dialog fade its opacity when it is hidden instead of vanishing at once.
 			// The behaviour comes from the base dialog.

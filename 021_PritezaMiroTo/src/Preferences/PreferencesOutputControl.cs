@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.IO;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Languages;
 using Priteza.Framework.Preferences;
 using Priteza.Framework.UI;

@@ -1,7 +1,7 @@
 using System.ComponentModel;
 using System.IO;
 using System.Windows.Forms;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.FlatStyle.FSControls;
 using Priteza.Framework.UI;

@@ -14,6 +14,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 
+using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectBrowser
 {
     /// <summary>

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 
@@ -36,7 +36,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 		{
 			get
 			{
-				string name = System.IO.Path.GetFileName(DocumentManager.CurrentFolderOfProjects);
+				string name = System.IO.Path.GetFileName(Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects);
 
 				if (name == string.Empty)
 				{
@@ -54,12 +54,12 @@ namespace Priteza.MiroTo.ProjectBrowser
 		private void ImportedProjectDialog_Load(object sender, EventArgs e)
 		{
 			this.m_projectFoldersTree.RefreshTree();
-			this.m_projectFoldersTree.SelectFolderByName(CurrentFolderName, DocumentManager.CurrentFolderOfProjects, false);
+			this.m_projectFoldersTree.SelectFolderByName(CurrentFolderName, Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects, false);
 		}
 
 		private void OnTreeAfterSelect(object sender, EventArgs e)
 		{
-			DocumentManager.CurrentFolderOfProjects = FolderPath;
+			Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = FolderPath;
 			m_textBoxPath.Text = RelativeFolderPath;
 		}
 

@@ -4,7 +4,7 @@ using System.Globalization;
 using System.IO;
 using System.Windows.Forms;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Panorama;
 using Priteza.Framework.Util.FileUtils;
 

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms.Integration;
 using System.Windows.Forms;
 using Priteza.Framework.Logging;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using System.Collections.Generic;
 using System.Globalization;
@@ -314,7 +314,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
 
                 EnableProjectsBrowseOperationButtons(true);
-                this.cjm.Cursor = SkinManager.GetCursorById("goInside.cur");
+                this.cjm.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");
                 string filePath = ((ListViewItem)this.cjn.SelectedItem).Tag.ToString();
                 ShowMediaFileInformation(filePath);
                 SelectedFile(filePath);

@@ -14,7 +14,7 @@ using Priteza.Datamodel.Document;
 
 using Priteza.Framework;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -184,7 +184,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 		{
 			get
 			{
-				string folderName = DocumentManager.CurrentFolderOfProjects;
+				string folderName = Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects;
 				int separatorIndex = folderName.LastIndexOf('\\');
 				if (separatorIndex >= 0)
 					folderName = folderName.Substring(separatorIndex + 1);
@@ -194,7 +194,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 				// and "root" otherwise, so the caption is never blank.
 				if (folderName == "")
 				{
-					folderName = NetworkProjectOperation.IsNetworkProject(DocumentManager.CurrentFolderOfProjects)
+					folderName = NetworkProjectOperation.IsNetworkProject(Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects)
 						? FrameworkStrings.NETWORK_PROJECTS
 						: FrameworkStrings.ROOT;
 				}
@@ -406,7 +406,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			if (!FormPositionSettings.ContainsSettings(ModuleProperties.Instance.OpenProjectFormGeometrySettings))
 			{
 				ModuleProperties.Instance.OpenProjectFormGeometrySettings = string.Empty;
-				UIManager.ResizeFormToScreen(this, 20);
+				Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, 20);
 			}
 
 			// In the server product the form nearly fills the working area of its screen, leaving

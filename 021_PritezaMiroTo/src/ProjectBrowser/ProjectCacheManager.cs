@@ -8,7 +8,7 @@ using System.Threading.Tasks;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Priteza.Datamodel.Document;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util.FileUtils;
 using Serializer = Priteza.Framework.Document.Serializer;
 

@@ -1,7 +1,7 @@
 using System.Drawing;
 using Priteza.CommonInternet;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Log;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;

@@ -1,6 +1,6 @@
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Skin.Controls;

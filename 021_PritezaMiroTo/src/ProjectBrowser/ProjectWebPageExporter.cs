@@ -8,7 +8,7 @@ namespace Priteza.MiroTo.ProjectBrowser
     using System.Collections.Generic;
     using System.IO;
     using System.Windows.Forms;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.Util.FileUtils;
 
     #endregion

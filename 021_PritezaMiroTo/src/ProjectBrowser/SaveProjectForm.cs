@@ -10,12 +10,12 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
-using Priteza.Framework.Controls;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Utils;
 using Newtonsoft.Json;
 using Services;
 
+using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectBrowser
 {
     public class SaveProjectForm : Priteza.Framework.UI.PritezaDialog

@@ -7,7 +7,6 @@ using DataModel.Interfaces;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.Properties;
-using Priteza.PritezaStrings;
 using OutputNew;
 using DataModel.General;
 using Priteza.Framework.Edition;

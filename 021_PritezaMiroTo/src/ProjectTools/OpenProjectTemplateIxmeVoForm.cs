@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using System.Xml.Linq;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.Properties;
-using Priteza.PritezaStrings;
 using System.Xml.XPath;
 
 namespace Priteza.MiroTo.ProjectTools

@@ -5,9 +5,9 @@ using System.Threading;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.PritezaStrings;
 using Color = System.Drawing.Color;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectTools
 {
     /// <summary>

@@ -5,7 +5,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Barcode;
 using Priteza.Framework.EnumHelpers;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Diagnostics;
@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.QrBasket
 				m_tabControl.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(70, 24));
 			}
 			InitView();
-			SkinManager.SkinThemeChanged += OnSkinThemeChanged;
+			Priteza.Framework.Get.SkinManager.SkinThemeChanged += OnSkinThemeChanged;
 		}
 
 		private void OnSkinThemeChanged(object sender, EventArgs e)
@@ -72,11 +72,11 @@ namespace Priteza.MiroTo.QrBasket
 		{
 			m_listView.BackColor = Color.White;
 			m_listView.ForeColor = Color.Black;
-			m_printSettingsButton.Icon = SkinManager.GetIconById("Main\\settings_s.ico", 32);
-			m_buttonPrint.Icon = SkinManager.GetIconById("Main\\printDocument_32.ico", 32);
-			m_buttonCancel.Icon = SkinManager.GetCancelIcon();
+			m_printSettingsButton.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\settings_s.ico", 32);
+			m_buttonPrint.Icon = Priteza.Framework.Get.SkinManager.GetIconById("Main\\printDocument_32.ico", 32);
+			m_buttonCancel.Icon = Priteza.Framework.Get.SkinManager.GetCancelIcon();
 			ContextMenuRenderer.SetContextMenuStyle(m_contextMenu);
-			m_menuItemCopy.Image = SkinManager.GetIconById(@"\Menu\copy.ico", 32).ToBitmap();
+			m_menuItemCopy.Image = Priteza.Framework.Get.SkinManager.GetIconById(@"\Menu\copy.ico", 32).ToBitmap();
 		}
 
 		/// <summary>
@@ -352,7 +352,7 @@ namespace Priteza.MiroTo.QrBasket
 					text = tileQrObject.TileId + " (O/N:" + tileQrObject.OrderNumber + ")";
 				}
 				if (image == null)
-					image = SkinManager.GetImageById("NothingFound.png");
+					image = Priteza.Framework.Get.SkinManager.GetImageById("NothingFound.png");
 
 				var posistion = QrCodeBarcodePrinter.GetQRCodeLocation(pageBounds, itemSize, i);
 				var barcodeBitmap = new Bitmap(image, DpiCompensateHelper.CompensateDpi(m_sizeForLargeImage));

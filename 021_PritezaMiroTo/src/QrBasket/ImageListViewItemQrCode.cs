@@ -1,4 +1,4 @@
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System;
 
 using Priteza.Framework.Skin.Controls;

@@ -7,7 +7,7 @@ using AS.Datamodel.Item;
 using Priteza.CommonInternet.TransferData;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.Resources;
@@ -421,7 +421,7 @@ namespace Priteza.MiroTo.QrBasket
       // Tile ids that are not numbers are skipped without notice.
       if (!uint.TryParse(vviItem.ItemId, out result))
         return;
-      Priteza.Datamodel.Tiles.Tile tileById = TileDBManager.Instance.GetTileByID(result);
+      Priteza.Datamodel.Tiles.Tile tileById = Priteza.Framework.DB.Tile.TileDBManager.Instance.GetTileByID(result);
       if (tileById == null)
       {
         SelectionBasketManager.Instance.AddTileDownloadItem(SelectionBasketManager.Instance.QrBasket, result, string.Empty);

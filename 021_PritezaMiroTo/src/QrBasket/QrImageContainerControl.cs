@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using System.Windows.Input;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 
 namespace Priteza.MiroTo.QrBasket

@@ -3,7 +3,7 @@ using System.Drawing;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Barcode;
 using Priteza.Framework.Coding;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.QrBasket
 {

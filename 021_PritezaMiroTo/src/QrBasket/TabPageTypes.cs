@@ -6,10 +6,8 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Geom3D;
-using Priteza.Geom3D.maths;
 using Priteza.Geom3D.Objects3d;
 using Priteza.MiroTo.SelectionBasket;
-using Priteza.MiroTo.SelectionBasket.Items;
 
 namespace Priteza.MiroTo.QrBasket
 {

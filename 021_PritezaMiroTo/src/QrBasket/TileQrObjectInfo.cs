@@ -2,7 +2,7 @@ using System;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Barcode;
 using Priteza.Framework.Coding;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
 using System.Drawing;
 

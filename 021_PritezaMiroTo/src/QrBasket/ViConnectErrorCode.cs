@@ -4,9 +4,7 @@ using QRCoder;
 
 using Priteza.Datamodel.Architect;
 using Priteza.Geom3D;
-using Priteza.Geom3D.maths;
 
-using Priteza.MiroTo.SelectionBasket.Items;
 using Priteza.MiroTo.SelectionBasket;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 

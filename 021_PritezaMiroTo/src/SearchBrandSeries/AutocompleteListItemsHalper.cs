@@ -9,7 +9,7 @@ using Priteza.Datamodel.Other;
 using Priteza.Framework;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -54,7 +54,7 @@ namespace Priteza.MiroTo.SearchBrandSeries
                 // gives fewer rows rather than an error.
                 if (brand == null) continue;
                 //create list view item for brand
-                _items.Add(new BrandSeriesListViewItem(TileDBManager.GetTranslatedName(brand)));
+                _items.Add(new BrandSeriesListViewItem(Priteza.Framework.DB.Tile.TileDBManager.GetTranslatedName(brand)));
                 //add series for child
                 AddSeriesForBrand(brand, tileRange, dateTimeStartNew);
              
@@ -73,7 +73,7 @@ namespace Priteza.MiroTo.SearchBrandSeries
         {
             // Only series within the given tile range and start date are listed, so a brand with
             // no matching series still gets its own row but no children.
-            SeriesCollection series = TileDBManager.Instance.Series.GetSubset(brand, tileRange, dateTimeStartNew);
+            SeriesCollection series = Priteza.Framework.DB.Tile.TileDBManager.Instance.Series.GetSubset(brand, tileRange, dateTimeStartNew);
             foreach (System.Collections.DictionaryEntry s in series)
             {
                 Series ser = s.Value as Series;
@@ -82,7 +82,7 @@ namespace Priteza.MiroTo.SearchBrandSeries
                 // under its group name instead, so the brand is not its parent.
                 if (ser.SeriesGroup == null)
                 {
-                    _items.Add(new BrandSeriesListViewItem(TileDBManager.GetTranslatedName(brand), ser.ToString()));
+                    _items.Add(new BrandSeriesListViewItem(Priteza.Framework.DB.Tile.TileDBManager.GetTranslatedName(brand), ser.ToString()));
                 }
                 else
                 { // add brand-series group
@@ -110,7 +110,7 @@ namespace Priteza.MiroTo.SearchBrandSeries
         {
             // Built the same way as ungrouped series rows in AddSeriesForBrand, so it matches
             // those rows but not rows for grouped series, whose parent is the group name.
-            return new BrandSeriesListViewItem(TileDBManager.GetTranslatedName(series.Brand), series.ToString());
+            return new BrandSeriesListViewItem(Priteza.Framework.DB.Tile.TileDBManager.GetTranslatedName(series.Brand), series.ToString());
         }
         /// <summary>
         /// Gets the list items.
@@ -224,12 +224,12 @@ namespace Priteza.MiroTo.SearchBrandSeries
                 _textBoxSearch.LostFocus +=_textBoxSearch_LostFocus;
                 
                 // Replaces the font set in InitializeStyle with the skin font.
-                _textBoxSearch.Font = SkinManager.DefaultFont;
+                _textBoxSearch.Font = Get.SkinManager.DefaultFont;
                 SetStyle(System.Windows.Forms.ControlStyles.SupportsTransparentBackColor, true);
                 SetSkin();
 
                 Invalidated += OnInvalidated;
-                SkinManager.SkinThemeChanged += OnSkinThemeChanged;
+                Get.SkinManager.SkinThemeChanged += OnSkinThemeChanged;
                 EditionManager.EditionLoadedEvent += OnEditionLoadedEvent;
                 // Static events hold this control through its handlers, and nothing here removes
                 // them, so the control stays reachable after it is disposed.
@@ -263,10 +263,10 @@ namespace Priteza.MiroTo.SearchBrandSeries
         /// </summary>
         private void SetSkin()
         {
-            _pictureBoxSearchIcon.Image = SkinManager.GetIconById("Main\\SearchSmall.ico", 16).ToBitmap();
+            _pictureBoxSearchIcon.Image = Get.SkinManager.GetIconById("Main\\SearchSmall.ico", 16).ToBitmap();
             _pictureBoxSearchIcon.Cursor = System.Windows.Forms.Cursors.Arrow;
-            _pictureBoxReset.Image = SkinManager.GetIconById("Main\\arrow_reset.ico", 16).ToBitmap(); ;
-            _pictureBoxReset.Cursor = SkinManager.GetCursorById("goInside.cur");
+            _pictureBoxReset.Image = Get.SkinManager.GetIconById("Main\\arrow_reset.ico", 16).ToBitmap(); ;
+            _pictureBoxReset.Cursor = Get.SkinManager.GetCursorById("goInside.cur");
             _panelMain.BackColor = ColorSchema.ControlBackColor;
             _panelSearchText.BackColor = ColorSchema.ControlBackColor;
             panel1.BackColor = ColorSchema.ControlBackColor;

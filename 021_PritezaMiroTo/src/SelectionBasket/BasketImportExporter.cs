@@ -19,7 +19,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Tile.Tools;
 using Priteza.Framework.Document;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Infrastructure.Connectivity;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.ObjectBuilder;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.ProjectBrowser;
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.SelectionBasket;
 
 public class RenameBasketForm : StandardDialog

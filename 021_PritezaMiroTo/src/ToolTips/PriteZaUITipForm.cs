@@ -1,4 +1,4 @@
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -195,15 +195,15 @@ namespace Priteza.MiroTo.ToolTips
 			FormViewBackColor = ColorSchema.ToolTipFormColor;
 			ButtonViewBackColor = ColorSchema.ToolTipFormColor;
 			ResetBackColorInViewMode();
-			m_iconArrowDown = SkinManager.GetIconById("Main\\ArrowDownTini.ico", 16);
-			m_iconArrowDownEnabled = SkinManager.GetIconById("Main\\ArrowDownTini_.ico", 16);
-			m_iconArrowUp = SkinManager.GetIconById("Main\\ArrowUpTini.ico", 16);
-			m_iconArrowUpEnabled = SkinManager.GetIconById("Main\\ArrowUpTini_.ico", 16);
-			m_iconHelp = SkinManager.GetIconById("Main\\Help16.ico", 16);
-			m_iconInfo = SkinManager.GetIconById("Main\\Info16.ico", 16);
-			m_iconInfoWord = SkinManager.GetIconById("Main\\Info16.ico", 16);
-			m_iconWarning = SkinManager.GetIconById("Main\\Warning16.ico", 16);
-			m_iconWarningEnabled = SkinManager.GetIconById("Main\\Warning16_.ico", 16);
+			m_iconArrowDown = Priteza.Framework.Get.SkinManager.GetIconById("Main\\ArrowDownTini.ico", 16);
+			m_iconArrowDownEnabled = Priteza.Framework.Get.SkinManager.GetIconById("Main\\ArrowDownTini_.ico", 16);
+			m_iconArrowUp = Priteza.Framework.Get.SkinManager.GetIconById("Main\\ArrowUpTini.ico", 16);
+			m_iconArrowUpEnabled = Priteza.Framework.Get.SkinManager.GetIconById("Main\\ArrowUpTini_.ico", 16);
+			m_iconHelp = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Help16.ico", 16);
+			m_iconInfo = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Info16.ico", 16);
+			m_iconInfoWord = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Info16.ico", 16);
+			m_iconWarning = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Warning16.ico", 16);
+			m_iconWarningEnabled = Priteza.Framework.Get.SkinManager.GetIconById("Main\\Warning16_.ico", 16);
 		}
 
 		private void UpdateFontSizeByDpi()

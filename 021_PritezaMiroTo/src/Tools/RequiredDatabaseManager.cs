@@ -4,7 +4,7 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.InternetUpdate;
 using Priteza.MiroTo.OnlineServices.Updates;

@@ -11,7 +11,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.OnlineServices.ServerProtection;
 
@@ -198,11 +198,11 @@ public partial class RegisterTrialControl : Window
 
         if (!ValidateData())
         {
-            string errorMessage = Priteza.Framework.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+            string errorMessage = Priteza.MiroTo.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
             // These customers get an extra line asking them to contact support.
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
-                errorMessage += "\n" + Priteza.Framework.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
+                errorMessage += "\n" + Priteza.MiroTo.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
             }
             ShowErrorMessage(errorMessage);
             return;

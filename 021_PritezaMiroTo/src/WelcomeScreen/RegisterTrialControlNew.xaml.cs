@@ -10,7 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.OnlineServices.ServerProtection;
@@ -200,9 +200,9 @@ public partial class RegisterTrialControlNew : Window
 
         if (!ValidateData())
         {
-                string errorMessage = Priteza.Framework.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                string errorMessage = Priteza.MiroTo.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                 if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel()) {
-                errorMessage += "\n" + Priteza.Framework.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
+                errorMessage += "\n" + Priteza.MiroTo.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
                 }
                 // All three input borders turn red, including the visible-password box, so
                 // whichever one is showing is marked.

@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 using Priteza.CommonInternet.TransferData;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.WelcomeScreenNew
 {

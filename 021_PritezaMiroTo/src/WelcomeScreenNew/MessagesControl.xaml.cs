@@ -6,7 +6,7 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Threading;
 using Priteza.CommonInternet.TransferData;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.OnlineServices;

@@ -15,7 +15,7 @@ using System.Windows.Media.Imaging;
 using System.Windows.Controls;
 
 using System.Windows.Interop;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.Util.WPF;
 using Priteza.Framework.Diagnostics;

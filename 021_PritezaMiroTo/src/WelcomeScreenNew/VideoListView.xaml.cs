@@ -2,7 +2,7 @@ using System.Windows.Controls;
 using Priteza.MiroTo.Util.WPF;
 using Priteza.MiroTo.VideoServices;
 using System.Collections.ObjectModel;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Windows.Input;
 using System.Windows;
 using System.Diagnostics;

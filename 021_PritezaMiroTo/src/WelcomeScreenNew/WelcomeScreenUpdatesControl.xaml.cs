@@ -12,7 +12,7 @@ using DataModel.Updates;
 using Priteza.Framework;
 using Priteza.Framework.Audio;
 using Priteza.Framework.Commands;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.InternetUpdate;
 using Priteza.MiroTo.OnlineServices.Updates;

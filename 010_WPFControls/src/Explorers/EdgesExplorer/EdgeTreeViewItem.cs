@@ -58,7 +58,7 @@ namespace WPFControls.Explorers.EdgesExplorer
             var edgeObject = EdgeManager.GetEdgeObject(SourceType);
             // Length is taken as millimetres: imperial converts mm to feet, metric shows mm as is
             // or divides by 10 for other units, so 1250 shows as 125.
-            double length = SourceType.GetEdgeLength().Value;
+            double length = ApertureCommands.EdgeCommander2.GetEdgeLength(SourceType).Value;
             if (Priteza.Framework.Get.CurrentMeasurementSystem == Priteza.Framework.Unit.MeasurementSystem.ImperialSystem)
             {
                 Text1 = Unit.ConvertMillimetersToFeet(length).ToString();

@@ -8,6 +8,7 @@ using Priteza.Framework;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Materials.MaterialsInfo;
 using WPFControls.Utils;
+using ImageSource = System.Windows.Media.ImageSource;
 
 namespace WPFControls.Explorers.MaterialsExplorer
 {

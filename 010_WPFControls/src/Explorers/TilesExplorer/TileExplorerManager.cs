@@ -51,7 +51,7 @@ namespace WPFControls.Explorers.TilesExplorer
                 case TileSortingTypes.Price:
                     tiles.Sort(new System.Comparison<TileItem>(CompareTileByPrice));
                     break;
-                case TileSortingTypes.UsageArea:
+                case TileSortingTypes.UsegeArea:
                     tiles.Sort(new System.Comparison<TileItem>(CompareTileByUsegeArea));
                     break;
                 case TileSortingTypes.Description:

@@ -3,7 +3,6 @@ using System.Windows.Media;
 using WPFControls.Utils;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.Localization;
 using Math = System.Math;
 
 namespace WPFControls.Explorers.WallExplorer

@@ -21,6 +21,7 @@ namespace WPFControls.LanlaNo.ObjectSets
   using Priteza.Framework.Sanitary;
   using Priteza.Framework.UI;
   using Priteza.Utils.WPF;
+  using WPFControls.PanoramaViewer;
   using WPFControls.Utils;
   using Icon = System.Drawing.Icon;
 

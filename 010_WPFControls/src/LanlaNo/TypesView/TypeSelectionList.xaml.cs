@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Xml;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using NineRays.Obfuscator;
 using System.Collections.ObjectModel;
 

@@ -1,5 +1,4 @@
 using System;
-using NineRays.Priteza.UI.WPF;
 
 namespace WPFControls.Sanitary.ItemVariations
 {

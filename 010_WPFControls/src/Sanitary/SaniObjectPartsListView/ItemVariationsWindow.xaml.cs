@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Data;
 using Priteza.Datamodel.Sani;
 using Priteza.Geom3D.Objects3d;
-using Priteza.Geom3D.TransformationHistory;
 using System.CodeDom.Compiler;
 using System.Windows;
 using System.Windows.Markup;

@@ -5,6 +5,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
 
 namespace WPFControls.Sanitary.SanitarySetsVariations;

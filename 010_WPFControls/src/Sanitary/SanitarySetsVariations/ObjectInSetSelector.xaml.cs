@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Controls;
 using System.Windows.Input;
+using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
 using System.Windows.Threading;
 using System.Windows.Media.Animation;

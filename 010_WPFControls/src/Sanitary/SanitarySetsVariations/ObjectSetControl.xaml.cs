@@ -10,6 +10,7 @@ using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using NineRays.Obfuscator;
 using WPFControls.LanlaNo.ObjectSets;
+using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
 
 namespace WPFControls.Sanitary.SanitarySetsVariations

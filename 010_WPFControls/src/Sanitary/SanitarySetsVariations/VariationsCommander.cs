@@ -5,6 +5,7 @@ using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 using NineRays.Obfuscator;
+using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
 
 namespace WPFControls.Sanitary.SanitarySetsVariations

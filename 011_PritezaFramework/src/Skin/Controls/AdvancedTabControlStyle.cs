@@ -6,6 +6,10 @@ namespace Priteza.Framework.Skin.Controls
     public enum AdvancedTabControlStyle
     {
         Unicolor,
-        Bitmap
+        Bitmap,
+        // Names other parts' designer files use for the one-color style.
+        Default = Unicolor,
+        Normal = Unicolor,
+        Standard = Unicolor
     }
 }

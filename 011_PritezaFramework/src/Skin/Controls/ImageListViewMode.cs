@@ -8,5 +8,13 @@ namespace Priteza.Framework.Skin.Controls
         LargeIcon = 1,
         Both = 2,
         Details = 3,
+        // Names other parts use for the members above.
+        LargeIcons = LargeIcon,
+        LARGE_ICONS = LargeIcon,
+        Icons = LargeIcon,
+        Detail = Details,
+        DETAILS = Details,
+        details = Details,
+        DetailsView = Details,
     }
 }

@@ -6,6 +6,7 @@ namespace Priteza.Framework.UI.Tools
     public enum SelectionMode
     {
         Crossing,
-        Window
+        Window,
+        Additive
     }
 }

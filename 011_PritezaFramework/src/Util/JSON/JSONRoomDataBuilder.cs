@@ -102,7 +102,8 @@ namespace Priteza.Framework.Util.JSON
 			Corner,
 			Socket,
 			Ceiling,
-			ObjectFree
+			ObjectFree,
+			CONTACT_ANALYZER
 		}
 
 		public enum MuralTypes
@@ -112,7 +113,10 @@ namespace Priteza.Framework.Util.JSON
 			Corner,
 			Free,
 			RoofCornerStandard,
-			RoofCornerTriangular
+			RoofCornerTriangular,
+			NONE,
+			ROOF_NEED,
+			ROOF_SWALE
 		}
 
 		public enum ShapePartTypes

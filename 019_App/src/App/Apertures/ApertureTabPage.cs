@@ -18,7 +18,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Util;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom2D.Shapes;

@@ -7,7 +7,7 @@ namespace App.Apertures
 
     using Priteza.Framework.Command;
     using Priteza.Framework.UI;
-    using Priteza.Framework.Get;
+    using static Priteza.Framework.Get;
     using Priteza.Framework.Skin.Controls;
     using Priteza.LevelEditor;
 
@@ -102,7 +102,7 @@ namespace App.Apertures
             // construction replaces it, so Current always refers to the most recently created
             // form.
             global::App.Apertures.LevelEditorForm.instance = this;
-            UIManager.SetSplashScrText(LevelStrings.LOADIND_MODULE);
+            Priteza.Framework.Get.UIManager.SetSplashScrText(LevelStrings.LOADIND_MODULE);
             //-------------------------------------
             // 初期化
             //
@@ -176,7 +176,7 @@ namespace App.Apertures
             //-------------------------------------
 			AddStandardToolBar();
             //ツールバー初期化
-            UIManager.StandardToolBar.SetWorkView(GetCurrentView() );
+            Priteza.Framework.Get.UIManager.StandardToolBar.SetWorkView(GetCurrentView() );
 
         }
 
@@ -597,11 +597,11 @@ namespace App.Apertures
             {
                 // The mode is kept in UIManager rather than on this form, so every holder of
                 // UIManager sees the same value.
-                return UIManager.WorkMode;
+                return Priteza.Framework.Get.UIManager.WorkMode;
             }
             set
             {
-                UIManager.WorkMode = value;
+                Priteza.Framework.Get.UIManager.WorkMode = value;
             }
         }
         /// <summary>
@@ -612,11 +612,11 @@ namespace App.Apertures
             get 
             {
                 // As with WorkMode, the view mode is kept in UIManager, not on the form.
-                return UIManager.ViewMode;
+                return Priteza.Framework.Get.UIManager.ViewMode;
             }
             set 
             {
-                UIManager.ViewMode = value;
+                Priteza.Framework.Get.UIManager.ViewMode = value;
             }
         }
 
@@ -821,7 +821,7 @@ namespace App.Apertures
         /// </summary>
         private void AddStandardToolBar()
         {
-            Priteza.Framework.UI.StandardToolBar b = UIManager.StandardToolBar; 
+            Priteza.Framework.UI.StandardToolBar b = Priteza.Framework.Get.UIManager.StandardToolBar; 
             toolBarPanel.SuspendLayout();
             // The toolbar is the shared UIManager instance. Adding it to this panel moves it here
             // from any previous parent.

@@ -58,7 +58,7 @@ namespace App.Apertures
             // Subscribes in the constructor, before Initialize, so that a property load that
             // happens before the framework initializes the module still reaches ApertureEditor2.
             // The handler is never detached in the code shown.
-            PritezaSettings.CurrentUserSettings.OnModulePropertiesLoaded += OnModulePropertiesLoaded;
+            Get.PritezaSettings.CurrentUserSettings.OnModulePropertiesLoaded += OnModulePropertiesLoaded;
         }
 
         #region AbstractModule Members
@@ -298,24 +298,24 @@ namespace App.Apertures
         /// </summary>
         private static void RegisterOperations()
         {
-            OperationManager.Register(new Operation("void LevelEditor::ShowQuickRoomDialog(string)", ShowQuickRoomDialog, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ShowQuickRoomDialogNew(string)", ShowQuickRoomDialogNew, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ImportWebPlannerProject(string)", ImportWebPlannerProject, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ImportARMeasureProject(string)", ImportArMeasureProject, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::GetPredefinedDoorTypes()", GetPredefinedDoorTypes, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::GetPredefinedWindowTypes()", GetPredefinedWindowTypes, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::GetCapApertures()", GetCapApertures, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::LoadApertureAndEnableTool(ApertureDatabaseObject)", LoadApertureAndEnableTool, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowQuickRoomDialog(string)", ShowQuickRoomDialog, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowQuickRoomDialogNew(string)", ShowQuickRoomDialogNew, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ImportWebPlannerProject(string)", ImportWebPlannerProject, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ImportARMeasureProject(string)", ImportArMeasureProject, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::GetPredefinedDoorTypes()", GetPredefinedDoorTypes, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::GetPredefinedWindowTypes()", GetPredefinedWindowTypes, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::GetCapApertures()", GetCapApertures, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::LoadApertureAndEnableTool(ApertureDatabaseObject)", LoadApertureAndEnableTool, string.Empty));
 
-            OperationManager.Register(new Operation("void LevelEditor::ShowAdvancedLightPropertiesForm()", ShowAdvancedLightPropertiesForm, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ShowModalAdvancedLightPropertiesForm()", ShowModalAdvancedLightPropertiesForm, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ShowAdvancedLightPropertiesFormWithParam()", ShowAdvancedLightPropertiesFormWithParam, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowAdvancedLightPropertiesForm()", ShowAdvancedLightPropertiesForm, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowModalAdvancedLightPropertiesForm()", ShowModalAdvancedLightPropertiesForm, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowAdvancedLightPropertiesFormWithParam()", ShowAdvancedLightPropertiesFormWithParam, string.Empty));
           
-            OperationManager.Register(new Operation("void LevelEditor::CreateQuickRoom(string)", CreateQuickRoom, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ActivateRoofDormerTool(RoofDormerTypes)", ActivateRoofDormerTool, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::CenterLights(void)", CenterLights, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ApplyLightTemplate(LightTemplateProperties)", ApplyLightTemplate, string.Empty));
-            OperationManager.Register(new Operation("void LevelEditor::ShowApertureConstructor(ApertureTypes)", ShowApertureConstructor, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::CreateQuickRoom(string)", CreateQuickRoom, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ActivateRoofDormerTool(RoofDormerTypes)", ActivateRoofDormerTool, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::CenterLights(void)", CenterLights, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ApplyLightTemplate(LightTemplateProperties)", ApplyLightTemplate, string.Empty));
+            Get.OperationManager.Register(new Operation("void LevelEditor::ShowApertureConstructor(ApertureTypes)", ShowApertureConstructor, string.Empty));
         }
 
         /// <summary>

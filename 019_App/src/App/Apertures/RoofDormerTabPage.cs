@@ -12,7 +12,7 @@ using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 

@@ -8,8 +8,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Get;
-using Priteza.Framework.Skin.Drawing;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
 
 using Priteza.Datamodel;
@@ -132,7 +131,7 @@ namespace App.Apertures
 						}
 						catch
 						{
-							img = SkinManager.GetImageById("NothingFound.png");
+							img = Get.SkinManager.GetImageById("NothingFound.png");
 						}
 
 						m_imageList.Images.Add(img);
@@ -188,7 +187,7 @@ namespace App.Apertures
 			{
 				CreateRoofDormerTool.SharedDormerTypes = (RoofDormerTypes)m_listViewRoofDormers.SelectedItems[0].Tag;
 
-				UIManager.SetCurrentToolType(ToolTypes.AddRoofDormers);
+				Get.UIManager.SetCurrentToolType(ToolTypes.AddRoofDormers);
 			}
 
 			Close();
@@ -205,7 +204,7 @@ namespace App.Apertures
 			{
 				CreateRoofDormerTool.SharedDormerTypes = (RoofDormerTypes)m_listViewRoofDormers.SelectedItems[0].Tag;
 
-				UIManager.SetCurrentToolType(ToolTypes.AddRoofDormers);
+				Get.UIManager.SetCurrentToolType(ToolTypes.AddRoofDormers);
 				Close();
 			}
 		}

@@ -15,7 +15,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.LevelEditor;
 using Model = Priteza.Datamodel.Document.Model;
 using Priteza.Framework.ModuleCommunications;

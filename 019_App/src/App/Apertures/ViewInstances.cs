@@ -19,7 +19,7 @@ namespace App.Apertures
         private static readonly QuickRoomDialog _quickRoomDialog = new QuickRoomDialog();
         private static readonly HandleSelectionDialog _handleSelectionDialog = new HandleSelectionDialog();
         private static readonly DataSource _dataSource = new DataSource();
-        private static readonly c.CyPanel _cyPanel = new c.CyPanel();
+        private static readonly SanitaryEditors.CyPanel _cyPanel = new SanitaryEditors.CyPanel();
         private static readonly ApertureTextureDialog _apertureTextureDialog = new ApertureTextureDialog();
         private static readonly AdvancedLightSettingsForm _advancedLightSettingsForm = new AdvancedLightSettingsForm();
         private static readonly ArCodeInputDialog _arCodeInputDialog = new ArCodeInputDialog();
@@ -83,7 +83,7 @@ namespace App.Apertures
             }
         }
 
-        public static c.CyPanel CyPanelInstance
+        public static SanitaryEditors.CyPanel CyPanelInstance
         {
             get
             {

@@ -12,7 +12,7 @@ using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
 using Priteza.Datamodel.Common;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using ApertureTools;
 using App.Apertures;
 

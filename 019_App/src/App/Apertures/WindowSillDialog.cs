@@ -385,7 +385,7 @@ namespace App.Apertures
 
             indexedFaceSet = new IndexedFaceSet(vertexArray, indexArray, vertexNormalArray, point2DfCollection, true);
             return new MaterialObejct3D(
-                MaterialsManager.GetAssociativeMaterial(MaterialAssociation.TextureOnTwoSides),indexedFaceSet);
+                Get.MaterialsManager.GetAssociativeMaterial(MaterialAssociation.TextureOnTwoSides),indexedFaceSet);
         }
 
         private bool ApplyBevelToCutIntoParts

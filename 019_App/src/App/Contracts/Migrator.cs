@@ -6,12 +6,12 @@ namespace App.Contracts
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
-    using static Priteza.Framework.Util.ZipCompression.Core.StreamUtils;
-    using static Priteza.Framework.Util.ZipCompression.Zip.Compression.Streams.DeflaterOutputStream;
-    using static Priteza.Framework.Util.ZipCompression.GZip.GZipInputStream;
-    using Priteza.Framework.Util.ZipCompression.Zip;
-    using Priteza.Framework.Util.ZipCompression.Zip.Compression;
-    using Priteza.Framework.Util.ZipCompression.GZip;
+    using static ICSharpCode.SharpZipLib.Core.StreamUtils;
+    using static ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream;
+    using static ICSharpCode.SharpZipLib.GZip.GZipInputStream;
+    using ICSharpCode.SharpZipLib.Zip;
+    using ICSharpCode.SharpZipLib.Zip.Compression;
+    using ICSharpCode.SharpZipLib.GZip;
     using System.Text;
 
     /// <summary>

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Framework.Util.ZipCompression.Core;
-using Priteza.Framework.Util.ZipCompression.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 using System.IO;
 using System.Text;
 using Newtonsoft.Json;

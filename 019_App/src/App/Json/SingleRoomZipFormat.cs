@@ -1,7 +1,7 @@
 using System;
-using Priteza.Framework.Util.ZipCompression.Core;
-using Priteza.Framework.Util.ZipCompression.Zip;
-using Priteza.Framework.Util.ZipCompression.Zip.Compression.Streams;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
+using ICSharpCode.SharpZipLib.Zip.Compression.Streams;
 using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

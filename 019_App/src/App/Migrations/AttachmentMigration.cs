@@ -9,8 +9,8 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using System.Text.RegularExpressions;
-using Priteza.Framework.Util.ZipCompression.Core;
-using Priteza.Framework.Util.ZipCompression.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace App.Migrations
 {

@@ -8,9 +8,9 @@ namespace App.Migrations
     using System.Text;
     using App.Contracts;
     using Priteza.Datamodel.Architect.Apertures;
-    using static Priteza.Framework.Util.ZipCompression.Core.StreamUtils;
-    using static Priteza.Framework.Util.ZipCompression.Zip.Compression.Streams.DeflaterOutputStream;
-    using Priteza.Framework.Util.ZipCompression.Zip;
+    using static ICSharpCode.SharpZipLib.Core.StreamUtils;
+    using static ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream;
+    using ICSharpCode.SharpZipLib.Zip;
 
     /// <summary>
     /// Converts an encoded room into a zip package: new block properties, new aperture naming, door hinges and opening direction.

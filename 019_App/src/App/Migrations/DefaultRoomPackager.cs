@@ -6,8 +6,8 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text;
-using Priteza.Framework.Util.ZipCompression.Core;
-using Priteza.Framework.Util.ZipCompression.Zip;
+using ICSharpCode.SharpZipLib.Core;
+using ICSharpCode.SharpZipLib.Zip;
 
 namespace App.Migrations
 {

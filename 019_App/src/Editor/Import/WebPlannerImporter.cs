@@ -8,7 +8,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.DinDoors;
 using Priteza.Framework.UI;
-using Priteza.Framework.Util.ZipCompression.GZip;
+using ICSharpCode.SharpZipLib.GZip;
 using Priteza.Geom2D;
 using Priteza.LevelEditor;
 using Framework = Priteza.Framework;

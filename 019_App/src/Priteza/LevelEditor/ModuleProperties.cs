@@ -1,6 +1,5 @@
 using Priteza.Framework;
 using Priteza.Framework.Forms;
-using Priteza.Framework.Settings.Grouped;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 using Priteza.Framework.Settings;

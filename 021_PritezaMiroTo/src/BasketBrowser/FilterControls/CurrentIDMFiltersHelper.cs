@@ -1,7 +1,7 @@
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.IDM.Enums;
+using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using System.Collections.Generic;
 
 namespace Priteza.MiroTo.BasketBrowser.FilterControls

@@ -31,7 +31,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
 
 		private void FormatForSkins()
 		{
-			ForeColor = Skin.ColorSchema.FontColor;
+			ForeColor = Framework.Skin.ColorSchema.FontColor;
 		}
 
 		#endregion

@@ -20,6 +20,7 @@ using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.BasketBrowser.FilterControls
 {
     public class IDMFiltersPanel : FiltersControl

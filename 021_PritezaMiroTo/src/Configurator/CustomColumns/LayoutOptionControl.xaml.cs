@@ -3,7 +3,7 @@ using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Utils.WPF;
 using System.Windows;
 using System.Windows.Controls;

@@ -6,7 +6,7 @@ using System.Net;
 using System.Globalization;
 using Priteza.Framework.DB.Price;
 using Priteza.Web.Services.Helper;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Details;
 
 namespace Priteza.MiroTo.OnlineServices.Prices

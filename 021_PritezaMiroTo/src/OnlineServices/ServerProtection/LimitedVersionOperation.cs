@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using Priteza.Framework.AddOn;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Windows.Application;
@@ -75,7 +75,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
                 welcome.SetTextBlock();
             }
 
-            var rect = UIManager.GetInitialMainformScreen().Bounds;
+            var rect = Priteza.Framework.UI.UIManager.GetInitialMainformScreen().Bounds;
 
             welcome.NonDpiScaledWidth = rect.Width;
             welcome.NonDpiScaledHeight = rect.Height;
@@ -95,7 +95,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
         {
             var registerTrialForm = new RegisterTrialControl();
 
-            var rect = UIManager.GetInitialMainformScreen().Bounds;
+            var rect = Priteza.Framework.UI.UIManager.GetInitialMainformScreen().Bounds;
             registerTrialForm.Activate();
             registerTrialForm.Topmost = true;
             registerTrialForm.Focus();

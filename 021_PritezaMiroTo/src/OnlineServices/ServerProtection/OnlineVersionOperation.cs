@@ -4,7 +4,7 @@ using Priteza.Framework.AddOn;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Diagnostics.Analyser;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.WelcomeScreen;
@@ -12,6 +12,7 @@ using WPFControls.UpdatesManager;
 using LoginInfo = Priteza.Web.Services.Model.LoginInfo;
 using UIManager = Priteza.Framework.Get.UIManager;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices.ServerProtection
 {
     public partial class OnlineVersionOperation

@@ -2,7 +2,7 @@ using System;
 using CefSharp;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Util.Web;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.OnlineServices.Sketchup
 {

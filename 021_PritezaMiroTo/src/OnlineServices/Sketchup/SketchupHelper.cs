@@ -7,7 +7,7 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sani;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util.Web;
@@ -213,11 +213,11 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
 
             WorkModes arrange = WorkModes.Arrange;
             // The mode switch is sent only when the UI is not already in Arrange mode.
-            if (arrange != UIManager.WorkMode)
+            if (arrange != Priteza.Framework.Get.UIManager.WorkMode)
             {
-                UIManager.SendMessageUrgent(new Priteza.Framework.UI.Messages.ChangeUIModeMessage(null, arrange));
+                Priteza.Framework.Get.UIManager.SendMessageUrgent(new Priteza.Framework.UI.Messages.ChangeUIModeMessage(null, arrange));
             }
-            UIManager.SetCurrentToolType(ToolTypes.RoomArraengeObject);
+            Priteza.Framework.Get.UIManager.SetCurrentToolType(ToolTypes.RoomArraengeObject);
         }
 
         public static string BuildDownloadLink(string id)

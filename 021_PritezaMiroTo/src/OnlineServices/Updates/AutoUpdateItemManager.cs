@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using Priteza.CommonInternet.TransferData;
 using Priteza.Framework.DB.Price;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Tile.Update;
 

@@ -18,7 +18,7 @@ using Priteza.Framework.DB.Materials.ForeignDatabase;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.DB.Price;
 using Priteza.Framework.DB.SanitaryLibrary;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Info;
 using Priteza.Framework.Options;
 using Priteza.Framework.Sanitary;

@@ -6,7 +6,7 @@ using Priteza.Datamodel.Details;
 using Priteza.Web.Services;
 using Priteza.Web.Services.Helper;
 using Priteza.MiroTo.OnlineServices.Updates;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.MiroTo.OnlineServices.Updates
 {

@@ -2,7 +2,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 
@@ -58,10 +58,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         {
             InitializeComponent();
             InitializeColors();
-            SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
             // The font must be set before the first paint; DrawString in WndProc reads
             // TextFont.Height without a null check.
-            TextFont = SkinManager.DefaultFont;
+            TextFont = Priteza.Framework.Get.SkinManager.DefaultFont;
         }
 
         /// <summary>

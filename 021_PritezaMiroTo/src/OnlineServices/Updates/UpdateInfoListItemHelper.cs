@@ -13,7 +13,7 @@ using Priteza.Datamodel.Matching;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics.Analyser;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Util.FileUtils;
@@ -224,7 +224,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             newUpdateItems = UpdateItemManager.GetNewUpdates(VersionType.Help);
             // Help packages are chosen by whether their BrandID contains the current UI language
             // code in lower case.
-            var languageHelpID = PritezaSettings.CurrentUserSettings.CurrentLanguage.ToLower();
+            var languageHelpID = Get.PritezaSettings.CurrentUserSettings.CurrentLanguage.ToLower();
             foreach (var updateItem in newUpdateItems)
             {
                 if (updateItem.BrandID.ToLower().Contains(languageHelpID))
@@ -420,7 +420,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             }
             updateInfoListItem.NotInstalled = updateItemInfo.NotInstalled;
 
-            updateInfoListItem.AutoUpdate = PritezaSettings.EnableAutoUpdate && AutoUpdateItemManager.IsAutoUpdateItem(updateItemInfo);
+            updateInfoListItem.AutoUpdate = Get.PritezaSettings.EnableAutoUpdate && AutoUpdateItemManager.IsAutoUpdateItem(updateItemInfo);
 
             if (updateItemInfo.Type == VersionType.Application)
             {
@@ -436,7 +436,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             if (updateItemInfo.Type == VersionType.Application)
             {
                 string versionString;
-                if (PritezaSettings.CurrentUserSettings.DevelopersMode)
+                if (Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
                 {
                     versionString = updateItemInfo.Version.ToString();
                 }
@@ -680,7 +680,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             {
                 // The material logo is expected at <library>\<BrandID>\<BrandID>.jpg and is
                 // returned as a file URI. It is not checked that the file exists.
-                var fileName = Path.Combine(PritezaSettings.MaterialLibraryPath, updateItemInfo.BrandID, updateItemInfo.BrandID + ".jpg");
+                var fileName = Path.Combine(Get.PritezaSettings.MaterialLibraryPath, updateItemInfo.BrandID, updateItemInfo.BrandID + ".jpg");
                 localImagePath = "file:///" + fileName;
             }
             return localImagePath;
@@ -738,7 +738,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 if (brand.ShortName.ToLowerInvariant() == updateItemInfo.Name.ToLowerInvariant())
                 {
                     var path = "";
-                    var logoName = Path.Combine(PritezaSettings.TileImagesPath, brand.FolderName) + @"\" + brand.FolderName + "_wide.jpg";
+                    var logoName = Path.Combine(Get.PritezaSettings.TileImagesPath, brand.FolderName) + @"\" + brand.FolderName + "_wide.jpg";
                     path = logoName;
                     return path;
                 }

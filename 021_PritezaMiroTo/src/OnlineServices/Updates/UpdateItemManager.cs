@@ -1,5 +1,5 @@
 using Priteza.CommonInternet.TransferData;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 using Priteza.InternetUpdate;
@@ -36,7 +36,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         public static void GetLatestAvailableUpdateItemsInfoIfNeed(bool reloadUpdates = false)
         {
             // When this setting is on, no fetch is started from here.
-            if (PritezaSettings.EnableUseNetworkUpdateServer)
+            if (Get.PritezaSettings.EnableUseNetworkUpdateServer)
             {
                 return;
             }

@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System;
 using Priteza.Web.Services.Model;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using System.Globalization;
 using System.Net;
 using Priteza.Framework;

@@ -8,7 +8,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 	using System.Windows.Forms;
 	using System.Collections;
 	using System.Collections.Generic;
-	using Priteza.Framework.Get;
+	using static Priteza.Framework.Get;
 	using Priteza.Framework.Diagnostics;
 	using Priteza.CommonInternet.TransferData;
 	using Priteza.Web.Services.Model;

@@ -6,13 +6,14 @@ using System.Windows.Forms;
 
 using Priteza.CommonInternet.TransferData;
 using Priteza.Framework;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Web.Services.Model;
 
+using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices.Updates
 {
     /// <summary>
@@ -63,7 +64,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         {
             InitializeComponent();
             InitializeColors();
-            SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
             // The child controls cover the panel, so their mouse events are forwarded to the
             // panel's own handlers to keep hover, tooltip and click working.
             m_progressBar.MouseEnter += m_progressBar_MouseEnter;
@@ -99,7 +100,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         /// </summary>
         private void InitializeColors()
         {
-            m_UpdateInfoButton.Icon = SkinManager.GetIconById(@"Menu\Updates_manager_2D.ico", 16);
+            m_UpdateInfoButton.Icon = Get.SkinManager.GetIconById(@"Menu\Updates_manager_2D.ico", 16);
         }
         #endregion
 
@@ -233,7 +234,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 return;
             }
 
-            if (PritezaSettings.EnableUseNetworkUpdateServer)
+            if (Get.PritezaSettings.EnableUseNetworkUpdateServer)
             {
                 try
                 {
@@ -463,7 +464,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         /// </summary>
         private void RefreshPanelItemsByUpNotifications()
         {
-            if (PritezaSettings.EnableUseNetworkUpdateServer)
+            if (Get.PritezaSettings.EnableUseNetworkUpdateServer)
             {
                 RefreshPanelItemsByUpNotificationsThroughNetworkUpdateServer();
                 return;
@@ -497,7 +498,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         private void Timer1_Tick(object sender, EventArgs e)
         {
             // With the network update server, the timer only keeps the fixed status text.
-            if (PritezaSettings.EnableUseNetworkUpdateServer)
+            if (Get.PritezaSettings.EnableUseNetworkUpdateServer)
             {
                 m_CurrentStatus = Strings.PRITEZA_SERVER_UPDATES;
                 return;
@@ -709,7 +710,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 
                 return ColorSchema.ButtonHoverColor;
             }
-            if (PritezaSettings.EnableUseNetworkUpdateServer)
+            if (Get.PritezaSettings.EnableUseNetworkUpdateServer)
             {
                 if (UpdateTaskManager.Instance.HasDownloadedProgramUpdate())
                 {

@@ -18,7 +18,7 @@ using Priteza.Framework;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 
 using Version = Priteza.CommonInternet.TransferData.Version;

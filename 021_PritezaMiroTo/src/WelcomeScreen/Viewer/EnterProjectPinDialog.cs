@@ -1,7 +1,6 @@
 using System;
 using System.ServiceModel.Security;
 using System.Windows.Forms;
-using Priteza.Framework.Controls;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.WelcomeScreen.OnlineProjects;
 using Priteza.Web.Services;

@@ -1,6 +1,6 @@
 using System;
 using Priteza.Framework.Module.Resource;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 
 namespace Priteza.ElneNo
 {

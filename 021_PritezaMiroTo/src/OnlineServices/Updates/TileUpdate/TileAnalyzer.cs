@@ -7,7 +7,7 @@ using Priteza.CommonInternet.TransferData;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.DB;
 using Priteza.Framework.DB.Tile;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
 using Priteza.MiroTo.MatModelUpdate;
 using Priteza.Web.Services.Model;
@@ -66,7 +66,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
         private TileMSAccessDBAdapter GetUpdateAdapterFromDownloadTask(UpdateItemInfo updateItem)
         {
             TileMSAccessDBAdapter adapter = null;
-            String updateTasksFolder = Path.Combine(PritezaSettings.InternetUpdatesPath, "UpdateTasks");
+            String updateTasksFolder = Path.Combine(Priteza.Framework.Get.PritezaSettings.InternetUpdatesPath, "UpdateTasks");
             String updateID = VersionType.Tile.ToString() + "_" + updateItem.ID;
              String updateFolderPath = Path.Combine(updateTasksFolder, updateID);
              String dbFilePath = Path.Combine(updateFolderPath, "tilesUpdate.mdb");
@@ -79,7 +79,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
                  {
                      adapter = new TileMSAccessDBAdapter();
                      adapter.CreateConnection(dbFilePath, false);
-                     adapter.ReadStaticTables(PritezaSettings.CurrentUserSettings.CurrentLanguage);
+                     adapter.ReadStaticTables(Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentLanguage);
                  }
                  catch (Exception)
                  {
@@ -124,10 +124,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
             // Stays null when the brand is not installed or has no images, so every downloaded
             // tile is treated as new.
             TileCollection tilesInCurrentDb = null;
-            Brand brandInCurrentDb = TileDBManager.Brands.GetByID(brand.BrandID);
+            Brand brandInCurrentDb = Priteza.Framework.Get.TileDBManager.Brands.GetByID(brand.BrandID);
             if (brandInCurrentDb != null && brandInCurrentDb.HasImages)
             {
-                tilesInCurrentDb = TileDBManager.GetTiles(brand, null, null, null, null, null, null, null, null,
+                tilesInCurrentDb = Priteza.Framework.Get.TileDBManager.GetTiles(brand, null, null, null, null, null, null, null, null,
                     TileRange.All, DateTime.Now.AddYears(-5), null, false, null,
                     TileFilterQualityTypes.None, Tile.MaterialTemplateTypes.None, null, 20000);
             }

@@ -6,7 +6,7 @@ using AS.Shared.ProxyServices;
 using System.Windows;
 using Priteza.Datamodel.Maintenance;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Datamodel.Materials;

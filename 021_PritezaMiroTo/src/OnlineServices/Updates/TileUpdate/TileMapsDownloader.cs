@@ -4,7 +4,7 @@ using System.Windows;
 using Priteza.Framework;
 using Priteza.Datamodel.Tiles;
 using Priteza.Web.Services.Model;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Web.Helper;
 using System.IO;
 using Priteza.Datamodel.Tiles.Tiling;

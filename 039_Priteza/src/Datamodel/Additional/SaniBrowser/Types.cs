@@ -23,5 +23,8 @@ namespace Priteza.Datamodel.Additional.SaniBrowser
     Type = 50,
     Price = 60,
     IDMGroupType = 70,
+    // Names the sanitary browser uses for the members above ("newly added" sorts by time stamp).
+    ORDER_NUMBER = OrderNumber,
+    ByUpdatedDescending = TimeStamp,
   }
 }

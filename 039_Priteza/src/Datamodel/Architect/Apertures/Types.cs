@@ -5,7 +5,8 @@ namespace Priteza.Datamodel.Architect.Apertures
   public enum ApertureDestination
   {
     Wall,
-    Roof
+    Roof,
+    None
   }
 
   #endregion Destinations

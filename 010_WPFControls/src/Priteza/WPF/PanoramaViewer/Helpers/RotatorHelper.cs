@@ -5,12 +5,7 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Media3D;
 
 using CommonClasses;
-using DataModel;
-using DataModel.BrowserItems;
 using DralaVan;
-using DralaVan.AxisObjects;
-using DralaVan.View3DCommands;
-using DralaVan.View3DCommands.InputHandlersBase.BaseViewerInput;
 using System.Windows.Controls;
 
 

@@ -1,7 +1,6 @@
 using System.Xml.Serialization;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Apertures.UI;
 
 namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
 {

@@ -81,7 +81,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
             ElementDescriptor elementDescriptor;
             switch ( constructiveElement.ElementType )
             {
-                case ConstructiveElementType.Frame:
+                case ConstructiveElementType.ProfileFrame:
                     FrameElement frameElement = ( FrameElement )constructiveElement;
                     elementDescriptor = new FrameElementDescriptor()
                     {

@@ -5,7 +5,7 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Vectors;
 using Priteza.Geom3D;
@@ -136,7 +136,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
         {
             switch (descriptor.ElementType)
             {
-                case ConstructiveElementType.Frame2:
+                case ConstructiveElementType.DoubleSidedFrame:
                     var df = (DoubleSideFrameDescriptor)descriptor;
                     var frameShape = ConvertShape(df.ProfileShape);
                     Material materialInner = GetMaterial(df.InnerMaterialID);
@@ -156,7 +156,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
                     double spLength = p.Length.LengthAbsolute;
                     return new SingleProfileElement(parentAperture, parentElement, rotation, shiftZ, shiftZRel,
                         spWidth, spHeight, spLength, sprofile, smaterial, profileWidth, profileThickness);
-                case ConstructiveElementType.Frame1:
+                case ConstructiveElementType.ProfileFrame:
                     var frameElementDescriptor = (FrameElementDescriptor)descriptor;
                     var frame1Element = new FrameElement(parentAperture, parentElement);
                     var material = GetMaterial(frameElementDescriptor.MaterialID);

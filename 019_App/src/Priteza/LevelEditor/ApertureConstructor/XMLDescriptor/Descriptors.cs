@@ -12,8 +12,8 @@ using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Mathematics;
 using Priteza.Datamodel.XmlSerialization;
 using Priteza.Geom.Profiles;
-using Priteza.Framework.Get;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Framework.Get;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 using ApertureEditor;
 

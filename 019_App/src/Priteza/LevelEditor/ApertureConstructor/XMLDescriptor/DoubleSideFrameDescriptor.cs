@@ -14,7 +14,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
         {
             // A frame has a bottom side unless the XML sets BottomFrame to false.
             BottomFrame = true;
-            ElementType = ConstructiveElementType.Frame2;
+            ElementType = ConstructiveElementType.DoubleSidedFrame;
         }
 
         [XmlAttribute("InnerMaterialID")]

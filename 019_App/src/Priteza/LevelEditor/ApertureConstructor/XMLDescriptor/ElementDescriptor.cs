@@ -27,7 +27,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
         public ElementDescriptor()
         {
             ChildElements = new List<ElementDescriptor>();
-            MaterialDestination = MaterialDestination.GlobalWorld;
+            MaterialDestination = MaterialDestination.Undefined;
         }
 
         /// <summary>

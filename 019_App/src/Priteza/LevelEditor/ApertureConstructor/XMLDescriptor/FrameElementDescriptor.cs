@@ -11,7 +11,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
     {
         public FrameElementDescriptor()
         {
-            ElementType = ConstructiveElementType.Frame1;
+            ElementType = ConstructiveElementType.ProfileFrame;
         }
 
         /// <summary>

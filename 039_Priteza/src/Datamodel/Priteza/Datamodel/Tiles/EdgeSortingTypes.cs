@@ -7,5 +7,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Tiles
     {
         Type = 1,
         Date = 2,
+        Default = 3,
+        ClicksOrder = 4,
     }
 }

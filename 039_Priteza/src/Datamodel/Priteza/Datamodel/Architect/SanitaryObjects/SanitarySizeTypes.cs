@@ -19,6 +19,16 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects
         /// Defines the Height
         /// </summary>
         Height,
+
+        // Names the sanitary browser uses for the members above; the depth is the carcase thickness.
+        Widths = Width,
+        Heights = Height,
+        Depths = Thickness,
+        Depth = Thickness,
+        CLOSET_WIDTH = Width,
+        CLOSET_DEPTH = Thickness,
+        // Used for the height ranges.
+        OVERSIZE = Height,
     }
 
     /// <summary>
