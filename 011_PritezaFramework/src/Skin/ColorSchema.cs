@@ -26,8 +26,8 @@ namespace Priteza.Framework.Skin
             {
                 acRegister = value;
                 Get.PritezaSettings.CurrentUserSettings.ActiveColor = value;
-                SetBrush(nameof(ColorSchemaBrushes.ActiveControlBrush), value);
-                SetBrush(nameof(ColorSchemaBrushes.ActiveControlLightBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ActiveControlBrush = value.ToBrush());
+                SetBrush(() => ColorSchemaBrushes.ActiveControlLightBrush = value.ToBrush());
             }
         }
         /// <summary>
@@ -131,7 +131,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 byCheC = value;
-                SetBrush(nameof(ColorSchemaBrushes.ButtonCheckedColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ButtonCheckedColorBrush = value.ToBrush());
             }
         }
 
@@ -143,7 +143,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 byHoveC = value;
-                SetBrush(nameof(ColorSchemaBrushes.ButtonHoverColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ButtonHoverColorBrush = value.ToBrush());
             }
         }
 
@@ -155,7 +155,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 conMeBackG = value;
-                SetBrush(nameof(ColorSchemaBrushes.ContextMenuBackgroundBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ContextMenuBackgroundBrush = value.ToBrush());
             }
         }
 
@@ -167,7 +167,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 conMeBorder = value;
-                SetBrush(nameof(ColorSchemaBrushes.ContextMenuBorderBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ContextMenuBorderBrush = value.ToBrush());
             }
         }
 
@@ -179,7 +179,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 coBackC = value;
-                SetBrush(nameof(ColorSchemaBrushes.ControlBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ControlBackColorBrush = value.ToBrush());
             }
         }
 
@@ -192,7 +192,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 weScBackC = value;
-                SetBrush(nameof(ColorSchemaBrushes.WelcomeScreenBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.WelcomeScreenBackColorBrush = value.ToBrush());
             }
         }
 
@@ -204,7 +204,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaListBac = value;
-                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerListBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.UpdateManagerListBackColorBrush = value.ToBrush());
             }
         }
 
@@ -216,7 +216,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaFiltBack = value;
-                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerFilterColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.UpdateManagerFilterColorBrush = value.ToBrush());
             }
         }
 
@@ -228,7 +228,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaBuBac = value;
-                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerButtonColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.UpdateManagerButtonColorBrush = value.ToBrush());
             }
         }
 
@@ -240,7 +240,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaBorbac = value;
-                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerBorderColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.UpdateManagerBorderColorBrush = value.ToBrush());
             }
         }
 
@@ -252,7 +252,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 upMaCoInBac = value;
-                SetBrush(nameof(ColorSchemaBrushes.UpdateManagerCountIndicatorColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.UpdateManagerCountIndicatorColorBrush = value.ToBrush());
             }
         }
 
@@ -267,7 +267,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foC = value;
-                SetBrush(nameof(ColorSchemaBrushes.FontColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.FontColorBrush = value.ToBrush());
                 // FontColorChanged starts with an empty delegate, so Invoke has a target unless
                 // every handler is removed through reflection. All three font setters raise it.
                 FontColorChanged.Invoke(null, EventArgs.Empty);
@@ -282,7 +282,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foSeC = value;
-                SetBrush(nameof(ColorSchemaBrushes.FontSecondaryColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.FontSecondaryColorBrush = value.ToBrush());
                 FontColorChanged.Invoke(null, EventArgs.Empty);
             }
         }
@@ -295,7 +295,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 foBackWiOpaCo = value;
-                SetBrush(nameof(ColorSchemaBrushes.FontForBackgroundWithOpacityColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.FontForBackgroundWithOpacityColorBrush = value.ToBrush());
                 FontColorChanged.Invoke(null, EventArgs.Empty);
             }
         }
@@ -318,7 +318,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 heSeC = value;
-                SetBrush(nameof(ColorSchemaBrushes.HeaderSeparatorColor), value);
+                SetBrush(() => ColorSchemaBrushes.HeaderSeparatorColor = value.ToBrush());
             }
         }
 
@@ -336,7 +336,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 liVieHoveC = value;
-                SetBrush(nameof(ColorSchemaBrushes.ListViewHoverColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.ListViewHoverColorBrush = value.ToBrush());
             }
         }
 
@@ -357,7 +357,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 paBackC = value;
-                SetBrush(nameof(ColorSchemaBrushes.PanelBackgroundColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.PanelBackgroundColorBrush = value.ToBrush());
             }
         }
 
@@ -401,7 +401,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 spBackC = value;
-                SetBrush(nameof(ColorSchemaBrushes.SplitterBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.SplitterBackColorBrush = value.ToBrush());
             }
         }
 
@@ -413,7 +413,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taBuBackC = value;
-                SetBrush(nameof(ColorSchemaBrushes.TabButtonBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.TabButtonBackColorBrush = value.ToBrush());
             }
         }
 
@@ -425,7 +425,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taBuSelBaCo = value;
-                SetBrush(nameof(ColorSchemaBrushes.TabButtonSelectedBackColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.TabButtonSelectedBackColorBrush = value.ToBrush());
             }
         }
 
@@ -437,7 +437,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taHoDo = value;
-                SetBrush(nameof(ColorSchemaBrushes.TabButtonHoverDownColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.TabButtonHoverDownColorBrush = value.ToBrush());
             }
         }
 
@@ -449,7 +449,7 @@ namespace Priteza.Framework.Skin
             set
             {
                 taHoUp = value;
-                SetBrush(nameof(ColorSchemaBrushes.TabButtonHoverUpColorBrush), value);
+                SetBrush(() => ColorSchemaBrushes.TabButtonHoverUpColorBrush = value.ToBrush());
             }
         }
 
@@ -481,17 +481,11 @@ namespace Priteza.Framework.Skin
 
         /// <summary>
         /// Refreshes the WPF brush of a colour where WPF exists; without it (Mono) the setters keep
-        /// only the WinForms colour: the brush code sits in its own method, which Mono cannot compile.
+        /// only the WinForms colour: the brush code sits in the lambda, which Mono cannot compile.
         /// </summary>
-        private static void SetBrush(string brush, Color color)
+        private static void SetBrush(Action setWpfBrush)
         {
-            try { SetWpfBrush(brush, color); } catch (TypeLoadException) { } catch (FileNotFoundException) { }
-        }
-
-        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
-        private static void SetWpfBrush(string brush, Color color)
-        {
-            typeof(ColorSchemaBrushes).GetProperty(brush).SetValue(null, color.ToBrush());
+            try { setWpfBrush(); } catch (TypeLoadException) { } catch (FileNotFoundException) { }
         }
 
         // Color in 3D...............
