@@ -1,6 +1,5 @@
 using System;
 using System.Drawing;
-using System.Runtime.InteropServices;
 
 namespace Priteza.Framework.Util
 {
@@ -61,12 +60,5 @@ namespace Priteza.Framework.Util
         {
             return dpiFactor;
         }
-
-        /// <summary>
-        /// GetDC with a null handle returns the device context of the whole screen, which is where
-        /// the horizontal DPI is read.
-        /// </summary>
-        [DllImport("User32.dll", EntryPoint = "GetDC")]
-        private static extern IntPtr GetDC(IntPtr p0);
     }
 }

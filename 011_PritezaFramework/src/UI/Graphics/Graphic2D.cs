@@ -2068,9 +2068,9 @@ namespace Priteza.Framework.UI.Graphics
             get { return _screenDpi; }
         }
         /// <summary>
-        /// Reads the primary display DPI once, when the type is first used, from the desktop device
-        /// context.
+        /// Reads the primary display DPI once, when the type is first used, from the screen DPI that
+        /// DpiCompensateHelper reads.
         /// </summary>
-        private static readonly float _screenDpi = System.Drawing.Graphics.FromHdc(GetDC(IntPtr.Zero)).DpiX;
+        private static readonly float _screenDpi = (float)(DpiCompensateHelper.GetDpiFactor() * 96);
     }
 }
