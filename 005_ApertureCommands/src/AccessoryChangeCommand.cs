@@ -90,7 +90,7 @@ namespace ApertureCommands
 					bool defaultWallDist = true;
 					// A possoir is handled specially only when the new item is not more than three
 					// times as thick as it is wide.
-					if ( curRoomObj.GetShapeType() == ShapeTypeCommon.Possoir &&
+					if ( SanitaryCategoryResolver.GetSubCategory(curRoomObj) == SanitarySubCategoryTypes.Sink &&
 						 !(newRoomObject.Thickness / newRoomObject.Width > 3)
 					   ) 
 					{
@@ -164,7 +164,7 @@ namespace ApertureCommands
 				}
 
 				ISanitary sanitaryAccessory = accessory.SanitaryObject;
-				if (sanitaryAccessory is null || sanitaryAccessory.GetObjectSubcategory() != ShapeTypeCommon.Drainer)
+				if (sanitaryAccessory is null || sanitaryAccessory.GetObjectSubcategory() != SanitarySubCategoryTypes.SinkDrainer)
 				{
 					continue;
 				}

@@ -94,6 +94,15 @@ namespace ApertureCommands
 			return SanitaryCategoryResolver.GetObjectsByType(aCategory, EffectiveRoom);
 		}
 
+		/// <summary>
+		/// The towel of the set that hangs on a towel holder, or null when the set has none.
+		/// </summary>
+		protected ISanitary GetHangingTowel()
+		{
+			List<ISanitary> towels = AccessorySet.GetObjectsOfType(SanitarySubCategoryTypes.Towels);
+			return towels.Count > 0 ? towels[0] : null;
+		}
+
 		protected Command PlaceOnWall(ISanitary aObject, double aDist, PlacementSettings aData)
 		{
 			Point2D pt1, ptm = default(Point2D), ptf;

@@ -16,7 +16,7 @@ namespace ApertureCommands
             get
             {
                 // Hidden while the active tool mode includes the 2D edit flag.
-                if (((Priteza.Framework.Get.UIManager.GetActiveToolMode() & Priteza.Framework.UI.WorkModes.edit2D) == Priteza.Framework.UI.WorkModes.edit2D)) return false; // RoomObject edit
+                if (((Priteza.Framework.Get.UIManager.GetActiveToolMode() & Priteza.Framework.UI.Tools.ToolModes.Edit) == Priteza.Framework.UI.Tools.ToolModes.Edit)) return false; // RoomObject edit
                 RoomObject curRoomObject = Priteza.Framework.Get.CurRoomObject;
                 // Needs a current non-impact object and no selected room elements. A null current
                 // room throws once a current object exists.

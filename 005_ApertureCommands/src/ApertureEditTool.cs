@@ -62,7 +62,7 @@ namespace ApertureCommands
                     }
                     else if (EditingDimension != null)
                     {
-                        DeleteDimensions(EditingDimension);
+                        ShowDimensionEditor(EditingDimension);
                     }
                 }
             }
@@ -100,7 +100,7 @@ namespace ApertureCommands
 
                     if (shape != null && shape.Contains(p))
                     {
-                        return ApertureUtilities.GetUserObjectForWindowSillMural(wsm);
+                        return ApertureUtilities.FindAperture(wsm);
                     }
                 }
             }
@@ -117,7 +117,7 @@ namespace ApertureCommands
                     DimensionsBuilder.UpdateDistanceDimensionsOnFloor(aperture);
                 }
 
-                return GetDistanceDimension(aperture.Dimensions, p) ?? fromBase;
+                return GetEditingDimension(aperture.Dimensions, p) ?? fromBase;
             }
             return fromBase;
         }

@@ -10,7 +10,11 @@ using Priteza.Framework.ObjectShells;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Transform;
+using System.Collections.Generic;
 using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Datamodel.Regions;
+using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands
 {
@@ -192,6 +196,195 @@ namespace ApertureCommands
 		public static void abq()
 		{
 			Get.UIManager.SetCurrentToolType(ToolTypes.DefiningCorridor);
+		}
+
+		/// <summary>
+		/// Renames the current aperture with undo.
+		/// </summary>
+		public static void J(string name)
+		{
+			Aperture aperture = Get.CurAperture;
+			if (aperture != null)
+			{
+				new RenameApertureCommand(aperture, name).Invoke(true);
+			}
+		}
+
+		/// <summary>
+		/// Shows the current aperture in its own view.
+		/// </summary>
+		public static void abk()
+		{
+			Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", ViewModes.ApertureView);
+		}
+
+		/// <summary>
+		/// False for the apertures built of straight frame elements, which cannot follow an arc
+		/// wall.
+		/// </summary>
+		public static bool CanPlaceOnArc(ApertureTypes type)
+		{
+			return type != ApertureTypes.ConstructiveWindow && type != ApertureTypes.ConstructiveDoor;
+		}
+
+		/// <summary>
+		/// The horizontal extent of the aperture on the face: the placing point minus half of it is
+		/// the aperture's distance from the face start.
+		/// </summary>
+		public static double GetApertureHorizontalCenter(ConstructionFace face, Aperture aperture)
+		{
+			return aperture.Width;
+		}
+
+		/// <summary>
+		/// The greatest depth an opening of the width can have between the faces: the thickness of
+		/// their construction less the frame; 0 when the frame alone is thicker.
+		/// </summary>
+		public static double aba(ConstructionFace frontSide, ConstructionFace backSide, double width, double frameThickness)
+		{
+			ConstructionFace face = frontSide ?? backSide;
+			if (face?.Construction == null)
+			{
+				return double.MaxValue;
+			}
+			return System.Math.Max(0.0, face.Construction.Thickness - frameThickness);
+		}
+
+		/// <summary>
+		/// The greatest width an opening of the depth can have: the length of the shorter of the
+		/// faces it passes through.
+		/// </summary>
+		public static double aav(ConstructionFace frontSide, ConstructionFace backSide, double depth, double frameThickness)
+		{
+			double maxWidth = double.MaxValue;
+			if (frontSide != null)
+			{
+				maxWidth = System.Math.Min(maxWidth, frontSide.Length);
+			}
+			if (backSide != null)
+			{
+				maxWidth = System.Math.Min(maxWidth, backSide.Length);
+			}
+			return maxWidth;
+		}
+
+		/// <summary>
+		/// Fits a round opening between the faces: width and depth shrink together, keeping their
+		/// ratio, until both fit.
+		/// </summary>
+		public static void aav(ConstructionFace frontSide, ConstructionFace backSide, double width, double depth, out double newWidth, out double newDepth)
+		{
+			double scale = 1.0;
+			if (width > 0)
+			{
+				scale = System.Math.Min(scale, aav(frontSide, backSide, depth, 0.0) / width);
+			}
+			if (depth > 0)
+			{
+				scale = System.Math.Min(scale, aba(frontSide, backSide, width, 0.0) / depth);
+			}
+			newWidth = width * scale;
+			newDepth = depth * scale;
+		}
+
+		/// <summary>
+		/// A new window sill for an opening of the width and depth, shaped by the user settings: it
+		/// reaches into the wall on both sides and stands out of it by the ledge.
+		/// </summary>
+		public static WindowSillMural aav(double width, double depth)
+		{
+			Priteza.Framework.Settings.UserSettings settings = Get.PritezaSettings.CurrentUserSettings;
+			double cutIntoWidth = settings.WindowSillLengthCutIntoWall;
+			double outerDepth = depth + settings.WindowSillLedgeFromWall;
+			double fullWidth = width + 2 * cutIntoWidth;
+			List<Shape> shapes = new List<Shape>
+			{
+				new Line2D(Point2D.Zero, new Point2D(0, outerDepth)),
+				new Line2D(new Point2D(0, outerDepth), new Point2D(fullWidth, outerDepth)),
+				new Line2D(new Point2D(fullWidth, outerDepth), new Point2D(fullWidth, 0)),
+				new Line2D(new Point2D(fullWidth, 0), Point2D.Zero)
+			};
+			WindowSillMural windowSill = new WindowSillMural(shapes, settings.WindowSillThickness);
+			windowSill.CutIntoWidth = cutIntoWidth;
+			return windowSill;
+		}
+
+		/// <summary>
+		/// Rebuilds every aperture of the current level against the walls as they are now.
+		/// </summary>
+		public static void UpdateApertures()
+		{
+			Level level = Get.CurLevel;
+			if (level == null)
+			{
+				return;
+			}
+			foreach (Aperture aperture in level.Apertures)
+			{
+				aperture.Update();
+				ChangeManager.Invalidate(aperture, ChangeAspect.Geometry);
+			}
+		}
+
+		/// <summary>
+		/// Lets the wall tile boards of every level build their regions again on the surfaces
+		/// they now lie on, after the surfaces were replaced.
+		/// </summary>
+		public static void SetNewSurfaceToWallTilesInAllFloors()
+		{
+			foreach (Level level in Get.Document.CurrentBuilding.Levels)
+			{
+				foreach (Room room in level.Rooms)
+				{
+					foreach (Surface surface in room.IterateSurfaces())
+					{
+						foreach (Region region in surface.MainRegion.RegionsInHiererhy)
+						{
+							if (region is WallTileBoardRegion board)
+							{
+								board.RecreateRegionsIfNecessary();
+							}
+						}
+					}
+				}
+			}
+		}
+
+		/// <summary>
+		/// Puts a roof bevel on the wall with undo; NaN height or angle take the defaults.
+		/// </summary>
+		public static void SetWallRoof(Wall wall, double mountingHeight, double angle)
+		{
+			new AddRoofBevelCommand(CommandsStrings.CREATE_ROOFBEVEL, wall, mountingHeight, angle).Invoke(true);
+		}
+
+		/// <summary>
+		/// Places a new dormer of the type at the point of the visible roof bevel; it becomes the
+		/// current dormer.
+		/// </summary>
+		public static void CreateRoofDormer(RoofDormerTypes type, Point2D location)
+		{
+			new PlaceDormerCommand(CommandsStrings.CREATE_ROOFDORMER, type, location).Invoke(true);
+		}
+
+		public static void SetRoofDormerWidth(double width)
+		{
+			new DormerWidthCommand(CommandsStrings.SET_ROOFDORMER_WIDTH, width).Invoke(true);
+		}
+
+		public static void SetRoofDormerDistanceX(double distanceX)
+		{
+			new DormerOffsetCommand(CommandsStrings.SET_ROOFDORMER_XDISTANCE, distanceX).Invoke(true);
+		}
+
+		public static void SetRoofDormerHeight(double height)
+		{
+			new DormerHeightCommand(CommandsStrings.SET_ROOFDORMER_HEIGHT, height).Invoke(true);
+		}
+
+		public static void SetRoofDormerMountingHeight(double mountingHeight)
+		{
+			new DormerMountingHeightCommand(CommandsStrings.SET_ROOFDORMER_YDISTANCE, mountingHeight).Invoke(true);
 		}
 
 		/// <summary>

@@ -510,7 +510,7 @@ namespace ApertureCommands
                 var objectProperties = murals[j];
                 // A sanitary mural is not created here; its wall segment is taken from the mural
                 // group of its fixture, so the next panel can join up with it.
-                if (objectProperties.MuralType == MuralObjectTemplateProperties.MuralTypes.Sanitary)
+                if (objectProperties.MuralType == MuralObjectTemplateProperties.MuralTypes.SaniMural)
                 {
                     foreach (var sp in specIndAp.RoomObjects)
                     {
@@ -1497,7 +1497,7 @@ namespace ApertureCommands
 
         private Mural MuralFromTemplate(MuralObjectTemplateProperties template, bool invertHinges)
         {
-            if (template.MuralType == MuralObjectTemplateProperties.MuralTypes.Sanitary)
+            if (template.MuralType == MuralObjectTemplateProperties.MuralTypes.SaniMural)
                 return null;
 
             Mural mural = null;

@@ -94,7 +94,7 @@ namespace ApertureCommands
             {
                 // A mirror-wall object with murals gets its mural rebuilt to the new size; any
                 // other grouped object only has its group location updated.
-                if (this.saveUndo && roomObject.Group.Murals.Count > 0 && roomObject.SanitaryObject != null && roomObject.SanitaryObject.GetObjectSubcategory() == ObjectSubcategory.MirrorWall)
+                if (this.saveUndo && roomObject.Group.Murals.Count > 0 && roomObject.SanitaryObject != null && roomObject.SanitaryObject.GetObjectSubcategory() == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Mirror)
                 {
                     (SanitaryMural Item1, Mural Item2) tuple = CreateSanitaryMuralCommand2.FindSanitaryAndMuralPair(roomObject.Group);
                     if (tuple.Item1 != null)

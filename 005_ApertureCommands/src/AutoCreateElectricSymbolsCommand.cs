@@ -42,12 +42,12 @@ namespace ApertureCommands
                 return false;
             }
 
-            if (associatedMode?.WorkModeCategory == DocumentWorkMode.Opening)
+            if (associatedMode?.WorkModeCategory == (int)Priteza.Framework.UI.WorkModeCategory.Room)
             {
                 return true;
             }
 
-            if (associatedMode.ViewMode == DocumentViewMode.Opening)
+            if (associatedMode.ViewMode == (int)Priteza.Framework.UI.ViewModes.Technical)
             {
                 return true;
             }

@@ -90,5 +90,53 @@ namespace ApertureCommands
 		{
 			return surface?.Construction is CornerMural cornerMural && (surface.Face == cornerMural.TopFace || surface.Face == cornerMural.BottomFace);
 		}
+
+		/// <summary>
+		/// Lays the changed tile, made the selected one, in place of the original in every region
+		/// of the current room, with undo.
+		/// </summary>
+		public static void Replace(Priteza.Datamodel.Tiles.Tile originalTile, Priteza.Datamodel.Tiles.Tile modifiedTile)
+		{
+			Get.TileSelector.CurrentTile = modifiedTile;
+			new ReplaceTileCommand(DralaVan.CommandsStrings.REPLACE_THE_TILE, originalTile).Invoke(true);
+		}
+
+		/// <summary>
+		/// Opens the editing of what fills the current region: the parquet or tile browser on its
+		/// main tile, or the texture tool bar for a textured region.
+		/// </summary>
+		public static void afc()
+		{
+			Region region = RegionCommands.CurrentRegion;
+			if (region is TiledRegion tiledRegion && tiledRegion.TilingSchema?.MainTile != null)
+			{
+				Priteza.Datamodel.Tiles.Tile tile = tiledRegion.TilingSchema.MainTile;
+				if (tile is Priteza.Datamodel.Tiles.Parquet)
+				{
+					Get.OperationManager.Execute("void TilingFunctionality::SetSelectedParquet(Tile)", new object[] { tile });
+					Get.OperationManager.Execute("DialogResult TilingFunctionality::ShowParquetBrowser(Control)", null);
+					return;
+				}
+				Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTile(Tile)", new object[] { tile });
+				Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { Priteza.Framework.DB.Tile.TBViewModes.Tiles, true, false });
+				Get.OperationManager.Execute("void RegionEditor::NeedShowSelectedTile(void)", null);
+			}
+			else if (region is TexturedRegion texturedRegion && region.GetMainRegion() is MainRegion mainRegion)
+			{
+				Get.OperationManager.Execute("void RegionEditor::ShowTexturedRegionToolBar(TexturedRegion, RegionInView, bool)", texturedRegion, new Priteza.Framework.UI.Auxiliary.RegionInView(mainRegion), false);
+			}
+		}
+
+		/// <summary>
+		/// Starts the tool that lays the selected tile one at a click, as a dropped tile does.
+		/// </summary>
+		public static void aex(Priteza.Datamodel.Tiles.Tile tile)
+		{
+			if (tile == null)
+			{
+				return;
+			}
+			Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.SingleTile);
+		}
 	}
 }

@@ -125,7 +125,7 @@ namespace ApertureCommands
 
                         // A ring that is under 100 both wide and deep gets no hanger.
                         ISanitary gTownelHanger = gSanitaryTowelRing.Width < 100 &&
-                            gSanitaryTowelRing.Thickness < 100 ? null : F();
+                            gSanitaryTowelRing.Thickness < 100 ? null : GetHangingTowel();
                         double LowerSpace = 10;
                         // With a hanger, the clearance above the ring is the hanger height minus
                         // the ring height minus a 10 gap, so the hanger can hang beneath it.

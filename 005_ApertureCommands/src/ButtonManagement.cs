@@ -490,6 +490,20 @@ namespace ApertureCommands {
 		{
 			this.groupObject = groupObject;
 		}
+
+		/// <summary>
+		/// Dissolves the given group, or the current one of the work mode, as
+		/// <see cref="UngroupToParentCommand"/> does; an empty or missing group is left alone.
+		/// </summary>
+		protected override Priteza.Framework.Command.Command DoCommand()
+		{
+			Priteza.Datamodel.Architect.GroupObjects.GroupObject group = this.groupObject ?? Priteza.Framework.Get.GetCurrentRoomElement(this.workMode) as Priteza.Datamodel.Architect.GroupObjects.GroupObject;
+			if (group == null || group.Children.Count == 0)
+			{
+				return Priteza.Framework.Command.Command.DoNothing;
+			}
+			return new UngroupToParentCommand(group).RunInternal();
+		}
 	}
 	internal class RenameApertureCommand : PlacementCommand
 	{

@@ -563,6 +563,14 @@ namespace ApertureCommands
 		{
 			OnInitialize();
 		}
+
+		/// <summary>
+		/// Runs the command from code, as a click on its menu item would.
+		/// </summary>
+		public void Invoke(object sender, Priteza.Framework.UI.Messages.IMessage message)
+		{
+			OnInitialize();
+		}
 	}
 	public static partial class MenuBuilder
 	{

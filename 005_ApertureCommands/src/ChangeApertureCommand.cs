@@ -359,6 +359,24 @@ namespace ApertureCommands
                 location = new Point3D(aperture.Distance, aperture.Depth, aperture.MountingHeight);
             return new PlacementInfo(aperture.Width, double.NaN, aperture.Height, location);
         }
+
+        /// <summary>
+        /// Gives the aperture the placement read by GetApertureplacement: width, height, and the
+        /// location as distance, depth and mounting height. A NaN value leaves that one unchanged.
+        /// </summary>
+        public static void ApplyAperturePlacement(Aperture aperture, PlacementInfo placement)
+        {
+            if (!double.IsNaN(placement.Width))
+                aperture.Width = placement.Width;
+            if (!double.IsNaN(placement.Height))
+                aperture.Height = placement.Height;
+            if (!double.IsNaN(placement.Location.X))
+                aperture.Distance = placement.Location.X;
+            if (!double.IsNaN(placement.Location.Y))
+                aperture.Depth = placement.Location.Y;
+            if (!double.IsNaN(placement.Location.Z))
+                aperture.MountingHeight = placement.Location.Z;
+        }
     }
 
     /// <summary>

@@ -13,13 +13,13 @@ namespace ApertureCommands {
         public CreateRegionType RegionType => regionType;
 
         /// <summary>
-        /// Returns null for every type except Paste, and for Paste when the clipboard is empty.
+        /// Returns null for every type except FromClipboard, and for it when the clipboard is empty.
         /// </summary>
         public RegionList ResolvePayload() {
             RegionList result;
 
             switch (RegionType) {
-                case CreateRegionType.Paste:
+                case CreateRegionType.FromClipboard:
                     result = GetClipboardRegions();
                     break;
                 default:

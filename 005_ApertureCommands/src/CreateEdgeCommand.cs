@@ -54,6 +54,35 @@ internal partial class CreateEdgeCommand : RoomCommand
   private EdgeObject TargetEdgeObject => this.edgeObject;
 
   /// <summary>
+  /// Puts an edge along the line of the surface, between the room corners at the line's ends:
+  /// with the edge object's profile, or a plain overlap that is mitered when asked. Nothing is
+  /// done when an end is no three-surface corner or the corners are not connected. The undo
+  /// removes the edge.
+  /// </summary>
+  public override Priteza.Framework.Command.Command BuildCommand(Room room)
+  {
+    if (this.TargetSurface == null || this.EdgeLine == null)
+      return DoNothing;
+    List<Surface> surfaces = EdgeTools.GetSurfaces(room, this.TargetSurface);
+    if (surfaces == null)
+      return DoNothing;
+    List<PlaneSurface> startSurfaces = EdgeTools.FindSurfaces(this.TargetSurface.TransformTo3D(this.EdgeLine.GetP1()), surfaces, this.TargetSurface.Construction);
+    List<PlaneSurface> endSurfaces = EdgeTools.FindSurfaces(this.TargetSurface.TransformTo3D(this.EdgeLine.GetP2()), surfaces, this.TargetSurface.Construction);
+    EdgeTools.SortCornersSurfaces(startSurfaces, endSurfaces);
+    if (startSurfaces.Count < 3 || endSurfaces.Count < 3)
+      return DoNothing;
+    CornerEdge start = room.EdgeManager.GetCornerEdge(startSurfaces[0], startSurfaces[1], startSurfaces[2]);
+    CornerEdge end = room.EdgeManager.GetCornerEdge(endSurfaces[0], endSurfaces[1], endSurfaces[2]);
+    if (!this.AreCornersConnected(start, end))
+      return DoNothing;
+    Edge edge = CreateEdge(room, start, end, this.TargetEdgeObject, double.NaN, double.NaN, this.isInner, !this.isOuter);
+    if (edge == null || !room.EdgeManager.Edges.Contains(edge))
+      return DoNothing;
+    RoomCommand.InvalidateEdge(edge, ChangeAspect.All);
+    return new RemoveEdgeCommand(edge);
+  }
+
+  /// <summary>
   /// Builds an edge between two corners and adds it to the room unless a corner already holds three
   /// edges or the same corner pair already has one; returns null when the edge is invalid.
   /// </summary>

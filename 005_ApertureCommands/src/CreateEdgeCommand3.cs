@@ -49,6 +49,42 @@ namespace ApertureCommands
         }
 
         /// <summary>
+        /// Adds the edge given to the constructor back to the room, or puts a new plane edge of
+        /// the edge object along the line of the surface; a redo adds the same edge again. The
+        /// undo removes it.
+        /// </summary>
+        public override Command BuildCommand(Room room)
+        {
+            Edge edge = m_edge;
+            if (edge == null)
+            {
+                PlaneSurface planeSurface = RegionSurface as PlaneSurface;
+                if (planeSurface == null || EdgeLine == null)
+                {
+                    return DoNothing;
+                }
+                PlaneCornerEdge startCorner = room.EdgeManager.GetCornerEdge(planeSurface, EdgeLine.GetP1(), EdgeObject);
+                PlaneCornerEdge endCorner = room.EdgeManager.GetCornerEdge(planeSurface, EdgeLine.GetP2(), EdgeObject);
+                edge = CreateEdge(room, planeSurface, startCorner, endCorner, EdgeLine, EdgeObject);
+                if (edge == null)
+                {
+                    return DoNothing;
+                }
+                m_edge = edge;
+            }
+            else if (!room.EdgeManager.Edges.Contains(edge))
+            {
+                room.EdgeManager.Edges.Add(edge);
+            }
+            if (!room.EdgeManager.Edges.Contains(edge))
+            {
+                return DoNothing;
+            }
+            RoomCommand.InvalidateEdge(edge, ChangeAspect.All);
+            return new RemoveEdgeCommand(edge);
+        }
+
+        /// <summary>
         /// creates an edge between two corners and adds it to the room
         /// </summary>
         /// <param name="room"></param>

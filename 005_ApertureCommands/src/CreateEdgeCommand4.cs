@@ -57,8 +57,8 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// Splits the surface's cosmetic regions into textured and tiled lists. Regions on a hidden
-        /// layer and regions with a null or empty area are left out of both.
+        /// Splits the surface's cosmetic regions into textured and tiled lists. Regions whose fill is
+        /// hidden and regions with a null or empty area are left out of both.
         /// </summary>
         private (List<Region> TexturedRegions, List<Region> TiledRegions) GetRegionsByType(Surface surface)
         {
@@ -69,14 +69,10 @@ namespace ApertureCommands
                 FilledRegion filledRegion = region as FilledRegion;
                 if (filledRegion != null) 
                 {
-                    AreaFillRegion filRegion = filledRegion.FillRegion as AreaFillRegion;
-                    if (filRegion != null)
+                    Region filRegion = filledRegion.FillRegion;
+                    if (filRegion != null && filRegion.IsHidden)
                     {
-                        Layer layer = filRegion.Layer as Layer;
-                        if (layer != null && !layer.Visible)
-                        {
-                            continue;
-                        }
+                        continue;
                     } 
                 }
                 Area regionArea = region.Area;
@@ -200,7 +196,7 @@ namespace ApertureCommands
 
             foreach (Surface surface in room.AllSurfaces)
             {
-                if (!SurfaceTools.IsInvisibleSurface(surface.Type))
+                if (!surface.MainRegion.IsHidden)
                 {
                     PlaneSurface planeSurface = surface as PlaneSurface;
                     if (planeSurface != null)
@@ -211,10 +207,8 @@ namespace ApertureCommands
                             continue;
                         }
 
-                        // A cast failure throws here if the main region's fill is not an
-                        // AreaFillRegion.
-                        TiledRegion tiledRegion = ((AreaFillRegion)planeSurface.MainRegion.FillRegion) as TiledRegion;
-                        TexturedRegion texturedRegion = ((AreaFillRegion)planeSurface.MainRegion.FillRegion) as TexturedRegion;
+                        TiledRegion tiledRegion = planeSurface.MainRegion.FillRegion as TiledRegion;
+                        TexturedRegion texturedRegion = planeSurface.MainRegion.FillRegion as TexturedRegion;
 
                         // Edges are only needed where both kinds meet: the surface must have a
                         // textured and a tiled part, counting the main fill as one of them.
@@ -228,7 +222,7 @@ namespace ApertureCommands
                             continue;
                         }
 
-                        Area filledRegionArea = ((AreaFillRegion)planeSurface.MainRegion.FillRegion).Area;
+                        Area filledRegionArea = planeSurface.MainRegion.FillRegion?.Area;
                         // A main fill smaller than 50 square units counts as neither tiled nor
                         // textured, so no edges are made for this surface.
                         if (filledRegionArea != null && filledRegionArea.CalculateArea() < 50)
@@ -388,7 +382,7 @@ namespace ApertureCommands
                     }
                     path.ClosePath();
                     BorderCreationParams creationParams = new BorderCreationParams(path, CornerTypes.Sharp, cornerTypes, true, true, surface.Reversed, jointSettings, null, null);
-                    Command command = new PlaneEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, true).InvokeWithUndo(NeedsUndo);
+                    Command command = new PlaneEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, true).InvokeWithUndo(true);
                     if (command != null && command != Command.DoNothing)
                     {
                         undoCommand.Insert(command);
@@ -399,7 +393,7 @@ namespace ApertureCommands
                     foreach (ShapePart border in remainingBorders)
                     {
                         BorderCreationParams creationParams = new BorderCreationParams(new GeneralPath(new Line2D(border.GetP1(), border.GetP2())), CornerTypes.Sharp, cornerTypes, false, true, surface.Reversed, jointSettings, null, null);
-                        Command command = new CreateEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, false, true).InvokeWithUndo(NeedsUndo);
+                        Command command = new CreateEdgeBorderCommand(CommandsStrings.CREATE_EDGE, creationParams, surface, edgeObject, false, true).InvokeWithUndo(true);
                         if (command != null && command != Command.DoNothing)
                         {
                             undoCommand.Insert(command);

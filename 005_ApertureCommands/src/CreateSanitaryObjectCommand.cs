@@ -111,7 +111,7 @@ namespace ApertureCommands
                 mural = this.FindMuralAt(EffectiveRoom, Point);
                 if (mural == null)
                 {
-                    if (Get.UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
+                    if (Get.UIManager.ExplorerMode == ExplorerModeStates.On)
                     {
                         this.EditCurrentWorkObject();
                     }
@@ -186,7 +186,7 @@ namespace ApertureCommands
         {
             if (element == null)
             {
-                if (Get.UIManager.ExplorerMode == ExplorerModeStates.CreateExplorerMode)
+                if (Get.UIManager.ExplorerMode == ExplorerModeStates.On)
                 {
                     this.EditCurrentWorkObject();
                 }

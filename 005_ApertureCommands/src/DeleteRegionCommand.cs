@@ -29,8 +29,8 @@ namespace ApertureCommands
                     return false;
                 }
 
-                // Ge is called for its side effect while availability is being checked.
-                Ge();
+                // The current room element is looked up while availability is being checked.
+                GetCurrentRoomElement();
 
                 return true;
             }

@@ -40,5 +40,25 @@ namespace ApertureCommands
             m_endDistance = endDistance;
             m_is3DEdgeObject = is3DEdgeObject;
         }
+
+        /// <summary>
+        /// Puts an edge of the edge object between the two corners, starting at the start distance
+        /// and stopping the end distance short of the end corner. The undo removes it.
+        /// </summary>
+        public override Command BuildCommand(Room room)
+        {
+            if (m_startingCorner == null || m_endCorner == null)
+            {
+                return DoNothing;
+            }
+            double length = m_startingCorner.Location.Distance(m_endCorner.Location) - m_startDistance - m_endDistance;
+            Edge edge = CreateEdgeCommand.CreateEdge(room, m_startingCorner, m_endCorner, m_edgeObject, m_startDistance, length);
+            if (edge == null || !room.EdgeManager.Edges.Contains(edge))
+            {
+                return DoNothing;
+            }
+            InvalidateEdge(edge, Priteza.Framework.ModuleCommunications.ChangeAspect.All);
+            return new RemoveEdgeCommand(edge);
+        }
     }
 }

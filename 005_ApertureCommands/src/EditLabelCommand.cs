@@ -49,5 +49,31 @@ namespace ApertureCommands
             get { return this.textBounds; }
         }
 
+        /// <summary>
+        /// Puts the changed text and bounds on the label; the reverse command puts the old ones
+        /// back. Nothing changed gives DoNothing.
+        /// </summary>
+        public override Command Execute(Document document)
+        {
+            if (Text == null && TextBounds == null)
+            {
+                return DoNothing;
+            }
+
+            string oldText = Label.Text;
+            Priteza.Geom2D.Shapes.Rectangle2D oldTextBounds = Label.TextBounds;
+            if (Text != null)
+            {
+                Label.Text = Text;
+            }
+            if (TextBounds != null)
+            {
+                Label.TextBounds = TextBounds;
+            }
+
+            ChangeManager.Invalidate(Label, ChangeAspect.Resize);
+            return new EditLabelCommand(Label, oldText, oldTextBounds);
+        }
+
     } // end of command
 }

@@ -29,6 +29,30 @@ namespace ApertureCommands
             return null;
         }
 
+        /// <summary>
+        /// Moves the starting point of the room's floor tiling to the best rated one, unless the
+        /// floor tiling is among the regions left out or its board lays the tiles from the walls.
+        /// </summary>
+        public List<ConstructionFace> FilterFaces(Room room, List<ConstructionFace> faces, List<Region> regions = null)
+        {
+            if (room == null)
+            {
+                return null;
+            }
+            TiledRegion tiledRegion = TiledRegionTools.FindRoomTiledRegion(room, false);
+            if (tiledRegion == null || (regions != null && regions.Contains(tiledRegion)))
+            {
+                return null;
+            }
+            List<TilingStartPoint> ratings = GetTiledRegionRatings(tiledRegion, true);
+            if (ratings.Count > 0)
+            {
+                tiledRegion.StartingPoint = ratings[0].StartingPoint;
+                Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(tiledRegion, Priteza.Framework.ModuleCommunications.ChangeAspect.TilesLayout);
+            }
+            return null;
+        }
+
         private bool isActive;
 
         public int Priority => 1;
@@ -288,6 +312,38 @@ namespace ApertureCommands
             return GetSurfaceRatings(region.Surface, null, tilingSchema, jointS, gridAngle, areaToOptimize, true);
         }
 
+        /// <summary>
+        /// Rates every candidate starting point of the area on the surface and returns them best
+        /// first, with their rates assigned; points that cannot be rated are left out.
+        /// </summary>
+        private static List<TilingStartPoint> GetSurfaceRatings(Surface surface, TiledRegion tiledRegion, TilingSchema tilingSchema, JointSettings jointS, double gridAngle, Area area, bool allowOverlap)
+        {
+            List<TilingStartPoint> ratings = new List<TilingStartPoint>();
+            JointSettings temporaryJointSettings = jointS.Clone();
+            temporaryJointSettings.OutsideJointKoef = 0;
+            temporaryJointSettings.OutsideExtraJoint = 0;
+            SizeF tileSize = tilingSchema.TileSize(temporaryJointSettings);
+            foreach (ImportantPoint candidate in GetCandidatePoints(surface, area, tilingSchema, gridAngle, tileSize, allowOverlap))
+            {
+                TilingStartPoint rated = RateStartingPointInArea(tiledRegion, area, candidate.Point, tilingSchema, gridAngle, jointS, candidate.IsImportant, allowOverlap);
+                if (!rated.StartingPoint.IsNaN())
+                {
+                    ratings.Add(rated);
+                }
+            }
+            ratings.Sort(TileOptimizer.Instance.Comparer);
+            TileOptimizer.Instance.AssignRates(ratings);
+            return ratings;
+        }
+
+        /// <summary>
+        /// The rated starting points of a tiled region on the surface, best first.
+        /// </summary>
+        public static List<TilingStartPoint> GetStartingPointRatings(Surface surface, TiledRegion tiledRegion, TilingSchema tilingSchema, JointSettings jointS, double gridAngle, Area area, bool allowOverlap)
+        {
+            return GetSurfaceRatings(surface, tiledRegion, tilingSchema, jointS, gridAngle, area, allowOverlap);
+        }
+
         private static List<TilingStartPoint> GetAreaRatings(TiledRegion tiledRegion, Area areaToOptimize, bool allowOverlap)
         {
             return GetSurfaceRatings(tiledRegion.Surface, tiledRegion, tiledRegion.TilingSchema, tiledRegion.JointSettings, tiledRegion.TileGridAngle, areaToOptimize, allowOverlap);
@@ -325,6 +381,24 @@ namespace ApertureCommands
                 }
             }
             return importantPoints;
+        }
+
+        /// <summary>
+        /// Every candidate point of the area, important or not, with zero counts: the unrated
+        /// points a snapper offers for large tiles.
+        /// </summary>
+        public static List<TilingStartPoint> GenerateArrayOfGridPointsForRegion(Surface surface, Region region, TilingSchema tilingSchema, JointSettings jointS, double gridAngle, Area area)
+        {
+            List<TilingStartPoint> points = new List<TilingStartPoint>();
+            JointSettings temporaryJointSettings = jointS.Clone();
+            temporaryJointSettings.OutsideJointKoef = 0;
+            temporaryJointSettings.OutsideExtraJoint = 0;
+            SizeF tileSize = tilingSchema.TileSize(temporaryJointSettings);
+            foreach (ImportantPoint candidate in GetCandidatePoints(surface, area, tilingSchema, gridAngle, tileSize, false))
+            {
+                points.Add(new TilingStartPoint(null, candidate.Point, 0, 0, 0, 0, candidate.IsImportant));
+            }
+            return points;
         }
 
         /// <summary>

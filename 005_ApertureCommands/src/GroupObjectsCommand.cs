@@ -185,7 +185,7 @@ namespace ApertureCommands {
                 if (nearestConnector != null) {
                     command.Insert(new ConnectorLocationCommand(roomElement, roomElement.GlobalConnector.Location,
                             nearestConnector, default(RoomElement.UserLocationTypes))
-                        .ben());
+                        .Perform());
                 }
             }
         }

@@ -57,7 +57,7 @@ namespace ApertureCommands
             var bodyComponentContener = element as RoomObject;
             if (bodyComponentContener != null)
             {
-                ElementIDM idmObject = bodyComponentContener.SanitaryObject?.GetIDMObjectData()?.IDMObject;
+                IDMObject idmObject = bodyComponentContener.SanitaryObject?.GetIDMObjectData()?.IDMObject;
                 // Groups of worktop connection objects are not offered for showing.
                 if (IDMWorktopObject.IsWorktopConnection(idmObject))
                     return;

@@ -63,7 +63,7 @@ namespace ApertureCommands
                 switch (Get.MaterialSelector.CurSelection.MaterialOwner)
                 {
                     case VMaterialOwner.None:
-                    case VMaterialOwner.Sash:
+                    case VMaterialOwner.RoomObject:
                         break;
 
                     default:

@@ -56,7 +56,7 @@ namespace ApertureCommands
                 {
                     // Unlike the region-material command, LL owners are widened through the helper
                     // here rather than taken as a single material.
-                    if (tuple.Item2 == MaterialOwner.OB || tuple.Item2 == MaterialOwner.SO)
+                    if (tuple.Item2 == MaterialOwner.RoomObject || tuple.Item2 == MaterialOwner.Aperture)
                         list.Add(tuple.Item1);
                     else
                         foreach (Material sameMaterial in MaterialsHelper.GetSameMaterials(tuple))

@@ -39,6 +39,32 @@ internal class MoveDormerCommand : LevelCommand
 	}
 
 	/// <summary>
+	/// Puts a new dormer of the type on the roof bevel under the plan point, centred on it along
+	/// the wall, and makes it the current dormer; nothing when no bevel lies under the point. The
+	/// undo takes the dormer off the bevel again.
+	/// </summary>
+	protected override Priteza.Framework.Command.Command DoCommand()
+	{
+		RoofBevel roofBevel = FindRoofBevelAt(position);
+		if (roofBevel == null)
+		{
+			return DoNothing;
+		}
+		if (roofDormer == null)
+		{
+			roofDormer = new RoofDormer(RoofDormerConstructorClassFactory.CreateConstructor(dormerType));
+			Enumerator.RegisterNewInstance(roofDormer);
+		}
+		RoofDormer previous = CurrentLevel.CurrentRoofDormer;
+		roofBevel.RoofDormers.Add(roofDormer);
+		roofDormer.Connector = new Priteza.Datamodel.Architect.Connectors.RoofBevelConnector(roofBevel);
+		PositionDormer(roofDormer, position);
+		CurrentLevel.CurrentRoofDormer = roofDormer;
+		Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(roofDormer, Priteza.Framework.ModuleCommunications.ChangeAspect.Render3DData);
+		return new RemoveRoofDormerCommand(this, roofDormer, previous);
+	}
+
+	/// <summary>
 	/// Centres the dormer on the point along the wall and resets the user mounting height. A
 	/// delimiter constructor also takes its height from the bevel.
 	/// </summary>

@@ -48,7 +48,7 @@ namespace ApertureCommands
 				// false.
 				if (base.EditingDimension != null)
 				{
-					EditDimension(base.EditingDimension);
+					ShowDimensionEditor(base.EditingDimension);
 				}
 				else
 				{
@@ -60,7 +60,7 @@ namespace ApertureCommands
 
 		protected override object GetBackgroundObject(Point2D p)
 		{
-			SetCursor(Cursors.Default);
+			ChangeCursor(Cursors.Default);
 
 			Room curRoom = Get.CurRoom;
 			if (curRoom != null)
@@ -120,7 +120,7 @@ namespace ApertureCommands
 				{
 					DimensionsBuilder.UpdateDistanceDimensionsOnFloor(mural2);
 				}
-				return Hit(mural2.Dimensions, p) ?? backgroundObject;
+				return GetEditingDimension(mural2.Dimensions, p) ?? backgroundObject;
 			}
 			return backgroundObject;
 		}

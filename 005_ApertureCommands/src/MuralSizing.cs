@@ -1,14 +1,20 @@
+using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI.Auxiliary;
 
 namespace ApertureCommands
 {
 	/// <summary>
 	/// Helpers the room object and mural commands share.
 	/// </summary>
-	internal static class MuralSizing
+	internal static partial class MuralSizing
 	{
 		/// <summary>
 		/// The room object the aperture holds: the object of a room object hole, or the water
@@ -40,6 +46,79 @@ namespace ApertureCommands
 		public static bool adk(RoomObject roomObject)
 		{
 			return roomObject.Connector is CeilingConnector;
+		}
+
+		/// <summary>
+		/// Fits the murals to the room object after it was moved or resized: the cut-outs that the
+		/// object makes in the murals are worked out again. Returns a command that does the same
+		/// again, as the undo of the change that moved the object restores the old place.
+		/// </summary>
+		public static Command AdjustMurals(RoomObject roomObject)
+		{
+			return TryInvoke(new List<RoomObject>() { roomObject });
+		}
+
+		/// <summary>
+		/// <see cref="AdjustMurals"/> under the name the sanitary object creation calls.
+		/// </summary>
+		public static Command fql(RoomObject roomObject)
+		{
+			return AdjustMurals(roomObject);
+		}
+
+		/// <summary>
+		/// <see cref="AdjustMurals"/> for one moved object.
+		/// </summary>
+		public static Command TryInvoke(RoomObject roomObject)
+		{
+			return AdjustMurals(roomObject);
+		}
+
+		/// <summary>
+		/// Fits the murals to the moved room objects that cut out their filling in murals;
+		/// DoNothing when none of them does.
+		/// </summary>
+		public static Command TryInvoke(List<RoomObject> roomObjects)
+		{
+			List<RoomObject> cutting = new List<RoomObject>();
+			foreach (RoomObject roomObject in roomObjects)
+			{
+				if (roomObject != null && roomObject.CutOutFillingInMurals && roomObject.Connector != null)
+				{
+					cutting.Add(roomObject);
+				}
+			}
+			if (cutting.Count == 0)
+			{
+				return Command.DoNothing;
+			}
+			return new UpdateCutOutCommand(cutting).RunInternal();
+		}
+
+		/// <summary>
+		/// Works the cut-outs of the objects in the murals out again; its undo does the same, at
+		/// the objects' place of that moment.
+		/// </summary>
+		private sealed class UpdateCutOutCommand : Command
+		{
+			private readonly List<RoomObject> roomObjects;
+
+			public UpdateCutOutCommand(List<RoomObject> roomObjects)
+			{
+				this.roomObjects = roomObjects;
+			}
+
+			protected override Command DoCommand()
+			{
+				foreach (RoomObject roomObject in roomObjects)
+				{
+					foreach (Construction construction in roomObject.UpdateCutOut())
+					{
+						ChangeManager.Invalidate(construction, ChangeAspect.Shape);
+					}
+				}
+				return new UpdateCutOutCommand(roomObjects);
+			}
 		}
 	}
 }

@@ -222,7 +222,7 @@ namespace ApertureCommands
             string gSanitaryTypeDescription = gSanitaryTowelRing.GetObjectType().Description;
             if (gSanitaryTypeDescription == FrameworkStrings.TOWEL_RING || gSanitaryTypeDescription == FrameworkStrings.SQUARE_TOWEL_RING)
             {
-                gTownelHanger = f_GetSanitaryWithUsualWidth(gSanitaryTypeDescription == FrameworkStrings.SQUARE_TOWEL_RING);
+                gTownelHanger = GetHangingTowel();
                 if (gTownelHanger != null)
                 {
                     // For rings, the hanger is offset by a fixed overlap: 30 for square rings and
@@ -232,7 +232,7 @@ namespace ApertureCommands
             }
             else
             {
-                gTownelHanger = F();
+                gTownelHanger = GetHangingTowel();
                 if (gTownelHanger != null)
                 {
                     SuggestedLowerSpace = gTownelHanger.Height - gSanitaryTowelRing.Height - 10;

@@ -25,6 +25,34 @@ internal class PlaceDormerCommand : LevelCommand
 		this.dormerType = dormerType;
 	}
 
+	/// <summary>
+	/// Puts a new dormer of the type on the roof bevel of the wall seen in the view, at the point
+	/// given in the view's coordinates, and makes it the current dormer; nothing when the point is
+	/// not on that bevel. The undo takes the dormer off the bevel again.
+	/// </summary>
+	protected override Priteza.Framework.Command.Command DoCommand()
+	{
+		if (!IsPositionOnVisibleBevel())
+		{
+			return DoNothing;
+		}
+		Wall wall = (Get.CurrentVisibleFace as WallFace).Wall;
+		if (roofDormer == null)
+		{
+			roofDormer = new RoofDormer(RoofDormerConstructorClassFactory.CreateConstructor(dormerType));
+			Enumerator.RegisterNewInstance(roofDormer);
+		}
+		RoofDormer previous = CurrentLevel.CurrentRoofDormer;
+		wall.RoofBevel.RoofDormers.Add(roofDormer);
+		roofDormer.Connector = new Priteza.Datamodel.Architect.Connectors.RoofBevelConnector(wall.RoofBevel);
+		Point2D point = position;
+		point.Y -= wall.Height;
+		PlaceOnOwnBevel(roofDormer, point);
+		CurrentLevel.CurrentRoofDormer = roofDormer;
+		Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(roofDormer, Priteza.Framework.ModuleCommunications.ChangeAspect.Render3DData);
+		return new RemoveRoofDormerCommand(this, roofDormer, previous);
+	}
+
 	private static void PlaceOnOwnBevel(RoofDormer roofDormer, Point2D point)
 	{
 		PlaceOnBevel(roofDormer, roofDormer.RoofBevel, point);

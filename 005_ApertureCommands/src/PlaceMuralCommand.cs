@@ -78,7 +78,7 @@ namespace ApertureCommands
                 {
                     // If nothing is hit in explorer mode, the current work object is edited
                     // instead.
-                    if (Get.UIManager.ExplorerMode == ExplorerModeStates.Activated)
+                    if (Get.UIManager.ExplorerMode == ExplorerModeStates.On)
                     {
                         EditCurrentWorkObject();
                     }

@@ -49,5 +49,32 @@ namespace ApertureCommands
                 return region;
             }
         }
+
+        /// <summary>
+        /// Puts the region on top of the surface whose region in the view holds the centre of its
+        /// area and makes it the current one; the undo takes it off again.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            Priteza.Geom2D.Point2D center = NewRegion.FullArea.GetBounds().Center;
+            Priteza.Framework.UI.Auxiliary.RegionInView target = null;
+            foreach (Priteza.Framework.UI.Auxiliary.RegionInView regionInView in RegionHelpers.GetRegionsInView(ViewMode, Scale))
+            {
+                if (regionInView.Region.Area.ApproximateContains(regionInView.Matrix.CreateInverse().Transform(center), 1.0))
+                {
+                    target = regionInView;
+                }
+            }
+            if (target == null)
+            {
+                return DoNothing;
+            }
+            Surface surface = target.Region.Surface;
+            surface.MainRegion.CosmeticRegions.Insert(0, NewRegion);
+            Region current = (surface.Room ?? Priteza.Framework.Get.CurRoom)?.CurrentRegion;
+            RegionCommands.SelectSingleRegion(NewRegion);
+            ChangeManager.Invalidate(surface, ChangeAspect.Displayed);
+            return new RemoveCosmeticRegionCommand(this, NewRegion, current);
+        }
     }
 }

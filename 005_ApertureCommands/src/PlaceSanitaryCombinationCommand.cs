@@ -97,7 +97,7 @@ namespace ApertureCommands {
                     }
                 }
 
-                if (combination.SaniType == SaniObjectType.Shower && combination.MainObjects.Count > 0 && combination.MainObjects[0].SanitaryObject.GetObjectSubcategory() == ShowerCabinAccessoryTypes.ShowerCabin) {
+                if (combination.SaniType == SaniObjectType.Shower && combination.MainObjects.Count > 0 && combination.MainObjects[0].SanitaryObject.GetObjectSubcategory() == Priteza.Datamodel.Architect.SanitaryObjects.SanitarySubCategoryTypes.Shower) {
                     combination.Connector = connector;
                     Point3D location = connector.Matrix.Transform(connector.Location);
                     combination.GlobalConnector.Location = location;

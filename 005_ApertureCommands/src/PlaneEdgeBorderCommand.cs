@@ -8,9 +8,10 @@ using Priteza.Framework.UI.Auxiliary;
 namespace ApertureCommands
 {
     /// <summary>
-    /// Holds the same inputs as CreateEdgeBorderCommand but adds no behaviour of its own.
+    /// Holds the same inputs as CreateEdgeBorderCommand, whose border it creates, and adds no
+    /// behaviour of its own.
     /// </summary>
-    internal class PlaneEdgeBorderCommand : RegionCommandBase3
+    internal class PlaneEdgeBorderCommand : CreateEdgeBorderCommand
     {
         private readonly BorderCreationParams regionCreation;
 
@@ -28,7 +29,7 @@ namespace ApertureCommands
         /// Keeps the view for later use; surface stays null here.
         /// </summary>
         public PlaneEdgeBorderCommand(string description, BorderCreationParams regionCreation, RegionInView regInView, EdgeObject path)
-            : base(description)
+            : base(description, regionCreation, regInView, path)
         {
             if (path == null)
             {
@@ -43,7 +44,7 @@ namespace ApertureCommands
         /// Takes the surface directly; regInView stays null here.
         /// </summary>
         public PlaneEdgeBorderCommand(string description, BorderCreationParams regionCreation, PlaneSurface surface, EdgeObject path, bool isArchitectSegmentedCosm = false)
-            : base(description)
+            : base(description, regionCreation, surface, path, isArchitectSegmentedCosm)
         {
             if (path == null)
             {

@@ -101,7 +101,7 @@ public class RebuildWallsCommand : Command
                     // Each mural is recreated at its plan position, then raised so its top offset
                     // below the level height matches the source.
                     Point2D point2D = ((RoomElement)mural).GlobalConnector.Location.ToPointXY();
-                    new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Window), point2D).Perform();
+                    new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Divider), point2D).Perform();
                     ((RoomElement)Get.CurMural).GlobalConnector.Location = new Point3D(point2D, curLevel.Height - ((RoomElement)mural).Height);
                 }
             }

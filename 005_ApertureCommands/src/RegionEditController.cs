@@ -854,11 +854,11 @@ public class TileBrowserAction : RegionCommandBase2
 
         // The browser is switched into model mode here, and tileBrowserClosed switches it back to
         // Library mode.
-        Get.TileSelector.CurrentTileDBMode = TileDBModes.TB_model;
+        Get.TileSelector.CurrentTileDBMode = TileDBModes.MainTile;
 
         Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTile(Tile)", new object[] { tileForShow });
 
-        Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { TBViewModes.SelectMode, true, true });
+        Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { TBViewModes.Tiles, true, true });
         Get.OperationManager.Execute("void RegionEditor::NeedShowSelectedTile(void)", null);
         // Tile selection tools stay blocked while the browser is open and are re-enabled only in
         // tileBrowserClosed, so that handler must run on every close.
@@ -887,7 +887,7 @@ public class TileBrowserAction : RegionCommandBase2
     {
         Get.TileSelector.EnabledStartTool = true;//Разрешить запуск инструментов для выделения плиток.
         Get.OperationManager.Execute("void TilingFunctionality::UnSubscribeForClosingEvent(TileBrowserClosedHandler)", new object[] { tbClosedHandler });//Отписаться от события закрытия базы.
-        Get.TileSelector.CurrentTileDBMode = TileDBModes.Library;
+        Get.TileSelector.CurrentTileDBMode = TileDBModes.None;
         switch (i_dResult)
         {
             // Only the OK result triggers a replacement; any other result just restores the
@@ -1205,7 +1205,7 @@ public class ShowSurfaceViewAction : RegionCommandBase2
                     {
                         // Cutting is continued only when the aperture differs from the current
                         // one.
-                        ApertureUtilities.ContinueCutting(aperture, false);
+                        ApertureUtilities.aav(aperture, false);
                     }
                     break;
                 }
@@ -1350,7 +1350,7 @@ public class ShowTileBrowserAction : RegionCommandBase2
     {
         Tile tile = Get.TileSelector.CurrentTile;
         Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTile(Tile)", new object[] { tile });
-        Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { TBViewModes.SelectMode, true, true });
+        Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { TBViewModes.Tiles, true, true });
         Get.OperationManager.Execute("void RegionEditor::NeedShowSelectedTile(void)", null);
     }
 

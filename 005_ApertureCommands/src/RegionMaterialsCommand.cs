@@ -51,7 +51,7 @@ namespace ApertureCommands
                 {
                     // Owners OB, SO and LL contribute their own material only; any other owner is
                     // widened to every matching material that the helper finds for it.
-                    if (tuple.Item2 == MaterialOwner.OB || tuple.Item2 == MaterialOwner.SO || tuple.Item2 == MaterialOwner.LL)
+                    if (tuple.Item2 == MaterialOwner.RoomObject || tuple.Item2 == MaterialOwner.Aperture || tuple.Item2 == MaterialOwner.Countertop)
                         list.Add(tuple.Item1);
                     else
                         foreach (Material material1 in MaterialsHelper.GetSameMaterials(tuple))

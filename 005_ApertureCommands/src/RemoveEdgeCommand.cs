@@ -25,6 +25,33 @@ internal partial class RemoveEdgeCommand : RoomCommand
     this.edgeToRemove = edge;
   }
   /// <summary>
+  /// Removes the given edge, or the selected one, from the room; a profile at either end of an
+  /// edge border of several profiles is taken off the border too. The undo puts the edge back at
+  /// its place in the list.
+  /// </summary>
+  public override Command BuildCommand(Room room)
+  {
+    Edge edge = this.edgeToRemove ?? EdgeCommander2.SelectedEdge;
+    int index = edge == null ? -1 : room.EdgeManager.Edges.IndexOf(edge);
+    if (index < 0)
+      return Command.DoNothing;
+    UndoCumulativeCommand undoCommand = new UndoCumulativeCommand((Command) this);
+    if (edge.Profile is PlaneEdgeProfile profile && profile.m_edgeBorder != null)
+    {
+      List<PlaneEdgeProfile> profiles = profile.m_edgeBorder.GetProfiles();
+      int position = profiles.IndexOf(profile);
+      if (profiles.Count > 1 && (position == 0 || position == profiles.Count - 1))
+        RemoveProfileFromBorder(profile.m_edgeBorder, profile, position == 0, undoCommand);
+    }
+    room.EdgeManager.Edges.RemoveAt(index);
+    if (EdgeCommander2.SelectedEdge == edge)
+      EdgeCommander2.SelectedEdge = null;
+    RoomCommand.InvalidateEdge(edge, ChangeAspect.All);
+    undoCommand.Insert((Command) new InsertEdgeCommand((Command) this, edge, index));
+    return undoCommand;
+  }
+
+  /// <summary>
   /// Profile removal and the border reshape run as one undo step appended to the given cumulative
   /// command.
   /// </summary>

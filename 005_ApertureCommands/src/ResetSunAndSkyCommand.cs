@@ -60,7 +60,7 @@ namespace ApertureCommands
             sky.ResetPropertiesToDefault();
             // In realistic rendering a physical sky gets a multiplier of 10 instead of the
             // default.
-            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings?.RenderingMode == RenderingEngineMode.Realistic)
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings?.RenderingMode == 0)
             {
                 if (sky is PhysicalSky phSky)
                     phSky.Multiplier = 10;

@@ -349,7 +349,7 @@ namespace ApertureCommands
 			// (width,0).
 			result.Add(new JoinKnotsCommand(CommandsStrings.CLOSE_ROOM));
 
-			result.Add(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Staircase), rightTop));
+			result.Add(new CreateMuralFromConnectorCommand(new MuralContext(CreateMuralType.Divider), rightTop));
 
 			return result;
 		}

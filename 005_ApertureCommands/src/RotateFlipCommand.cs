@@ -30,5 +30,32 @@ namespace ApertureCommands
 		{
             MuralSizing.adk(type);
         }
+
+		/// <summary>
+		/// Titles the command after its step: a flip by its axis, a rotation by its angle in degrees.
+		/// </summary>
+		private void Gc()
+		{
+			if (type.StepType == RotateFlipStepType.Flip)
+			{
+				Title = type.Vector == Priteza.Geom3D.Vector3D.OrtX ? DralaVan.CommandsStrings.FLIP_HORIZONTAL : DralaVan.CommandsStrings.FLIP_VERTICAL;
+			}
+			else if (type.Angle == 90.0)
+			{
+				Title = DralaVan.CommandsStrings.ROTATE_90_CW;
+			}
+			else if (type.Angle == -90.0)
+			{
+				Title = DralaVan.CommandsStrings.ROTATE_90_CCW;
+			}
+			else if (System.Math.Abs(type.Angle) == 180.0)
+			{
+				Title = DralaVan.CommandsStrings.ROTATE_180;
+			}
+			else
+			{
+				Title = DralaVan.CommandsStrings.ROTATE_ARBITRARY;
+			}
+		}
 	}
 }

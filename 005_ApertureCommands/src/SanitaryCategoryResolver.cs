@@ -9,7 +9,7 @@ namespace ApertureCommands
 	/// <summary>
 	/// Sorts room objects by the sanitary subcategory of their sanitary data.
 	/// </summary>
-	internal static class SanitaryCategoryResolver
+	internal static partial class SanitaryCategoryResolver
 	{
 		/// <summary>
 		/// The subcategory of the object's sanitary data; Unknown for objects without any.
@@ -111,6 +111,47 @@ namespace ApertureCommands
 			else if (element is RoomObject roomObject)
 			{
 				PlacementCommand.SetCurrentRoomObject(roomObject);
+			}
+		}
+
+		/// <summary>
+		/// Turns the current element of the work mode to the angle, with undo.
+		/// </summary>
+		public static void SetRotationObject(double angle)
+		{
+			new SetAngleCommand(DralaVan.CommandsStrings.SET_ELEMENT_ANGLE, Priteza.Framework.Get.UIManager.WorkMode, angle).Invoke(true);
+		}
+
+		/// <summary>
+		/// Whether the object is a sanitary object of a known subcategory, whose cut-out of the
+		/// tiling around it can be switched.
+		/// </summary>
+		public static bool CanToggle(RoomObject roomObject)
+		{
+			return roomObject?.SanitaryObject != null && GetSubCategory(roomObject) != SanitarySubCategoryTypes.Unknown;
+		}
+
+		/// <summary>
+		/// Switches whether the object cuts its shape out of the tiling of the murals and floor
+		/// around it, with undo.
+		/// </summary>
+		public static void Toggle(RoomObject roomObject)
+		{
+			if (CanToggle(roomObject))
+			{
+				new CutOutFillingCommand(DralaVan.CommandsStrings.CUT_OUT_TILING, roomObject, !roomObject.CutOutFillingInMurals).Invoke(true);
+			}
+		}
+
+		/// <summary>
+		/// Opens the properties and appearance window of the current sanitary object over the
+		/// owner form.
+		/// </summary>
+		public static void ShowSanitaryInfoForm(System.Windows.Forms.Form owner)
+		{
+			if (Priteza.Framework.Get.CurRoomObject != null)
+			{
+				new SanitaryObjectPropertiesCommand(Priteza.Framework.Get.CurRoomObject).Invoke(true);
 			}
 		}
 

@@ -150,7 +150,7 @@ namespace ApertureCommands
         {
             if (ScriptExplorer.OpenedScriptPath != "")
             {
-                this.ScriptEditor.UpdateNameSpaceView(ScriptExplorer.OpenedScriptPath);
+                this.ScriptEditor.UpdateOpenedFileLabel(ScriptExplorer.OpenedScriptPath);
             }
         }
 

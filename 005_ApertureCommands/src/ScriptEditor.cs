@@ -71,6 +71,14 @@ namespace ApertureCommands
 
             this.IsModified = true;
         }
+        /// <summary>
+        /// Shows the path of the script in the editor after the prefix.
+        /// </summary>
+        public void UpdateOpenedFileLabel(string path)
+        {
+            this.m_labelOpenedFile.Text = this.m_openedFilePrefix + path;
+        }
+
         public void ClearEditor()
         {
             this.m_richTextBoxCode.Clear();

@@ -58,7 +58,7 @@ namespace ApertureCommands
         {
             get
             {
-                return DirectoryManager.GetDirectory("scripts");
+                return ScriptManager.Instance.ScriptsFolder;
             }
         }
         private void FillTree()

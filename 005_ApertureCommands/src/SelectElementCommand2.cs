@@ -69,7 +69,7 @@ namespace ApertureCommands
             // explorer mode does it fall back to editing the current work object.
             if (element == null)
             {
-                if (Get.UIManager.ExplorerMode == ExplorerModeStates.ModifiableObjectsOnly)
+                if (Get.UIManager.ExplorerMode == ExplorerModeStates.On)
                 {
                     EditCurrentWorkObject();
                 }

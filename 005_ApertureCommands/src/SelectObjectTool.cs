@@ -68,7 +68,7 @@ namespace ApertureCommands
                 {
                     if (EditingDimension != null)
                     {
-                        EndDimensionEditing(EditingDimension);
+                        ShowDimensionEditor(EditingDimension);
                     }
                     else
                     {
@@ -107,7 +107,7 @@ namespace ApertureCommands
         {
             // Hit testing resets the cursor as a side effect, so any caller leaves it at the
             // default.
-            this.GetView().Cursor = Cursors.Default;
+            this.View.Cursor = Cursors.Default;
 
             var room = Get.CurRoom;
 
@@ -219,7 +219,7 @@ namespace ApertureCommands
                         curObj);
                 }
 
-                return GetFromDimensions(curObj.Dimensions, p);
+                return GetEditingDimension(curObj.Dimensions, p);
             }
 
             return null;

@@ -34,7 +34,7 @@ namespace ApertureCommands
                 level_undef_cap.Knots.Select(w.EndKnot);
             }
             // The 3D roof view is left without a refresh here.
-            if (Get.UIManager.ViewMode != Construction.ViewMode.Roof3D)
+            if (Get.UIManager.ViewMode != Priteza.Framework.UI.ViewModes.Roof)
             {
                 var view = Get.UIManager.GetActiveView();
                 if (view != null) view.UpdateAll();

@@ -31,6 +31,18 @@ namespace ApertureCommands
             this.edgeObject = edgeObject;
         }
 
+        /// <summary>
+        /// The undo: gives the edge back the object it had.
+        /// </summary>
+        private SetEdgeObjectCommand(Edge edge, EdgeObject edgeObject)
+        {
+            Description = CommandsStrings.SET_EDGE_EDGEOBJECT;
+            this.edge = edge;
+            this.edgeObject = edgeObject;
+        }
+
+        private readonly Edge edge;
+
         #region Основная функциональность
 
         /// <summary>
@@ -39,6 +51,24 @@ namespace ApertureCommands
         private EdgeObject EdgeObject
         {
             get { return edgeObject; }
+        }
+
+        /// <summary>
+        /// Gives the profile of the selected edge (of the edge the undo was made for) the edge
+        /// object; the undo gives it back the one it had.
+        /// </summary>
+        public override Command BuildCommand(Room room)
+        {
+            Edge target = edge ?? EdgeCommander2.SelectedEdge;
+            if (target?.Profile == null)
+            {
+                return DoNothing;
+            }
+            EdgeObject old = target.Profile.EdgeObject;
+            target.Profile.EdgeObject = EdgeObject;
+            InvalidateEdge(target, ChangeAspect.Geometry);
+            // A profile takes no empty object, so a profile that had none keeps the new one.
+            return old == null ? DoNothing : new SetEdgeObjectCommand(target, old);
         }
 
         #endregion

@@ -43,7 +43,7 @@ namespace ApertureCommands
 			elevationData.Modified = setModified;
 
 			// The elevation page is rebuilt only when both views are shown.
-			if(Get.UIManager.ViewMode == ViewMode.BothViews)
+			if(Get.UIManager.ViewMode == ViewModes.OutputPlan)
 				Get.OperationManager.Execute("void Output::RecreateElevationPage()", null);
 
 			ChangeManager.Invalidate(elevationData, ChangeAspect.All);

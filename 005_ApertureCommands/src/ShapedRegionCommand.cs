@@ -21,5 +21,19 @@ namespace ApertureCommands
                 this.regionType = regionType;
                 this.constructionShape = constructionShape;
         }
+
+        /// <summary>
+        /// Creates the region from the light construction on the surface under it and gives it the
+        /// region type and the construction shapes; the undo removes it.
+        /// </summary>
+        protected override Priteza.Framework.Command.Command DoCommand() {
+            Priteza.Geom2D.Point2DCollection clickPoints = new Priteza.Geom2D.Point2DCollection { lightConstruction.ShapeOnPlane.GetBounds().Center };
+            Priteza.Framework.Command.Command removeRegion = new CreateRegionCommand(Description, lightConstruction, clickPoints, ViewMode, Scale).ExecuteCommand();
+            if (removeRegion != DoNothing && RegionCommands.CurrentRegion is VisibleRegion region) {
+                region.RegionType = regionType;
+                region.ConstructionShape = constructionShape;
+            }
+            return removeRegion;
+        }
     }
 }

@@ -45,7 +45,7 @@ namespace ApertureCommands
             // current level, so the earlier view can be restored.
             viewpoint.Assign(Get.Camera);
             viewpoint.SaveInvisibleObjects(Get.CurLevel);
-            var elementViewpoint = new SideViewOfRoomElementViewpoint(theRoomElement);
+            var elementViewpoint = new Priteza.Datamodel.Priteza.Datamodel.Viewpoints.CameraViewOfRoomElementViewpoint(theRoomElement, Get.Camera);
             // The user setting chooses between an animated camera move and an immediate switch.
             if (Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange)
                 ViewpointManager.Instance.MoveToViewpoint(viewpoint, elementViewpoint, Get.CurRoom, false);

@@ -121,6 +121,21 @@ namespace ApertureCommands
             return undoCommand;
         }
 
+        /// <summary>
+        /// Lays the tiling of the face's new fill region from the shower's drain: its starting point
+        /// is the centre of the drain seen on the face, so the tiles of all the shower faces meet at
+        /// the drain. Kept as it falls when the imperfect tiling is to be preserved or there is no
+        /// drain.
+        /// </summary>
+        private static void TileFullSurface(PlaneSurface surface, TiledRegion region, bool preserveExisting, ShowerDrainGroup group)
+        {
+            if (preserveExisting || group.DrainObject == null)
+            {
+                return;
+            }
+            region.StartingPoint = surface.Project(group.DrainObject.GetBoundingBox().CenterPoint);
+        }
+
         private JointSettings CreateJointSettingsToOneMuralSurface()
         {
             JointSettings js = null;

@@ -44,4 +44,35 @@ public class SnapKnotCommand : LevelEditCommand
         isFixed = includeOpenings;
         this.noMoveAdjacentBounds = noMoveAdjacentBounds;
     }
+
+    private SnapKnotCommand(WallKnot knot, Point2D point)
+        : this(point, false)
+    {
+        this.knot = knot;
+    }
+
+    private readonly WallKnot knot;
+
+    /// <summary>
+    /// Moves the selected knots (or the knot the command was made for) onto the anchor point; the
+    /// undo moves each back to where it was.
+    /// </summary>
+    public override Command BuildCommand(Level level)
+    {
+        System.Collections.Generic.List<WallKnot> knots = knot != null
+            ? new System.Collections.Generic.List<WallKnot> { knot }
+            : new System.Collections.Generic.List<WallKnot>(level.Knots.Selected);
+        UndoCumulativeCommand undo = new UndoCumulativeCommand(this);
+        foreach (WallKnot wallKnot in knots)
+        {
+            Point2D oldPoint = wallKnot.Point;
+            wallKnot.Point = anchor;
+            if (level == Get.CurLevel)
+            {
+                Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(wallKnot, Priteza.Framework.ModuleCommunications.ChangeAspect.Connexion);
+            }
+            undo.Insert(new SnapKnotCommand(wallKnot, oldPoint));
+        }
+        return undo.Commands.Count == 0 ? DoNothing : undo;
+    }
 }

@@ -21,6 +21,53 @@ namespace ApertureCommands
         }
 
         /// <summary>
+        /// Creates a region of the type from the area on the surface under it; on an upright
+        /// surface the edges along its two upright sides are then cut back so they end at the new
+        /// region. The undo removes the region and restores the edges.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            Priteza.Geom2D.Point2DCollection clickPoints = new Priteza.Geom2D.Point2DCollection { area.GetBounds().Center };
+            CreateRegionCommand createRegion = new CreateRegionCommand(Description, area, clickPoints, ViewMode, Scale, regionType);
+            Command removeRegion = createRegion.ExecuteCommand();
+            if (removeRegion == DoNothing)
+            {
+                return DoNothing;
+            }
+            UndoCumulativeCommand undo = new UndoCumulativeCommand(this);
+            Region region = RegionCommands.CurrentRegion;
+            Surface surface = region?.Surface;
+            if (surface is PlaneSurface planeSurface && region.FullArea != null && surface.MainRegion?.FullArea != null
+                && System.Math.Abs(planeSurface.GlobalPlane.Normal * Vector3D.OrtZ) < 0.01)
+            {
+                Priteza.Geom2D.Shapes.Rectangle2D surfaceBounds = surface.MainRegion.FullArea.GetBounds();
+                Priteza.Geom2D.Shapes.Rectangle2D regionBounds = region.FullArea.GetBounds();
+                double height1 = surface.TransformTo3D(new Priteza.Geom2D.Point2D(regionBounds.MinX, regionBounds.MinY)).Z;
+                double height2 = surface.TransformTo3D(new Priteza.Geom2D.Point2D(regionBounds.MinX, regionBounds.MaxY)).Z;
+                if (height1 > height2)
+                {
+                    double swap = height1;
+                    height1 = height2;
+                    height2 = swap;
+                }
+                foreach (double x in new[] { surfaceBounds.MinX, surfaceBounds.MaxX })
+                {
+                    Point3D start = surface.TransformTo3D(new Priteza.Geom2D.Point2D(x, surfaceBounds.MinY));
+                    Point3D end = surface.TransformTo3D(new Priteza.Geom2D.Point2D(x, surfaceBounds.MaxY));
+                    if (start.Z > end.Z)
+                    {
+                        Point3D swap = start;
+                        start = end;
+                        end = swap;
+                    }
+                    AdjustEdgeHeights(surface.Room, start, end, height1, height2, undo);
+                }
+            }
+            undo.Add(removeRegion);
+            return undo;
+        }
+
+        /// <summary>
         /// Adjusts the one room edge whose end locations match start and end within a tolerance of
         /// 1.0, in either direction.
         /// </summary>

@@ -74,6 +74,24 @@ namespace ApertureCommands
         private List<Region> CreatedRegions { get; set; }
 
         /// <summary>
+        /// Lays the edge border of the start edge along the cut line, splitting the regions it
+        /// crosses, as the straight border command lays a tiled border; the new border becomes the
+        /// current region. The undo takes the border off and gives the regions back their shapes.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            ChangedRegions = new List<ChangedRegionByBorder>();
+            CreatedRegions = new List<Region>();
+            Region currentRegion = RegionCommands.CurrentRegion;
+            StraightEdgeBorder border = CreateDisplayedEdge(cornerType, new PlaneEdgeProfile(startEdgeObject));
+            borderPlace.Region.CosmeticRegions.Insert(0, border);
+            ChangeManager.Invalidate(border.Surface, ChangeAspect.Geometry);
+            new SelectRegionCommand(border).BlankInvoke();
+            return new BorderChangeUndoCommand(this, border, ChangedRegions, CreatedRegions, currentRegion,
+                new List<Tuple<Region, Vector2D>>(), new List<Tuple<TiledRegion, Point2D>>());
+        }
+
+        /// <summary>
         /// Создает новую грань и регионы для нее на основе линии отреза
         /// </summary>
         /// <returns>новая грань</returns>

@@ -97,7 +97,7 @@ namespace ApertureCommands
         private void EditTile(Tile unTile)
         {
             Priteza.Framework.Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTile(Tile)", new object[] { unTile });
-            Priteza.Framework.Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { Priteza.Framework.DB.Tile.TBViewModes.WorkMode, true, false });
+            Priteza.Framework.Get.OperationManager.Execute("void TilingFunctionality::ShowTilesBrowser(TBViewModes,bool,bool)", new object[] { Priteza.Framework.DB.Tile.TBViewModes.Tiles, true, false });
             Priteza.Framework.Get.OperationManager.Execute("void RegionEditor::NeedShowSelectedTile(void)", null);
         }
 

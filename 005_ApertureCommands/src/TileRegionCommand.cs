@@ -339,7 +339,7 @@ namespace ApertureCommands {
             // Each early exit returns an empty list, so callers always get a list to undo.
             if (surface.Room == null) return result;
             if (!(surface is PlaneSurface)) return result;
-            if (surface.Face.Type == FaceTypes.INNER) return result;
+            if (surface.Face.Type == ConstructionFaceType.Additional) return result;
 
             // With no area, the bounds are Empty, and min and max come from that rectangle.
             Rectangle2D areaBounds = area == null ? Rectangle2D.Empty : area.GetBounds();
@@ -373,7 +373,7 @@ namespace ApertureCommands {
                     // On a vertical ANTENNA face with an area, the object must overlap the area's
                     // height range by more than the margin. For example, with max.Z = 100 and
                     // margin 3, an object whose connector sits at Z 97 is skipped.
-                    if ((surface.Face.Type & FaceTypes.ANTENNA) == FaceTypes.ANTENNA && area != null && !isHorizontal) {
+                    if ((surface.Face.Type & ConstructionFaceType.Side) == ConstructionFaceType.Side && area != null && !isHorizontal) {
                         if (freeObject.GlobalConnector.Location.Z + margin >= max.Z) continue;
                         if (freeObject.GlobalConnector.Location.Z + freeObject.Height - margin <= min.Z) continue;
 
@@ -439,7 +439,7 @@ namespace ApertureCommands {
                     } else if (freeObject.Connector is SideFaceConnector sideConnector) {
                         // This branch handles the BASE face, where heights are measured from the
                         // floor.
-                        if (surface.Face.Type == FaceTypes.BASE) { // vyska z podlahy
+                        if (surface.Face.Type == ConstructionFaceType.Bottom) { // vyska z podlahy
                             Area bounds2D = freeObject.GetShapeOnGround();
                             if (bounds2D != null && areaBounds.Contains(bounds2D.GetBounds().Center)) {
                                 double roomHeight = Math.Abs(freeObject.GlobalConnector.Location.Z - min.Z);

@@ -137,7 +137,7 @@ namespace ApertureCommands
 		{
 			bool square = ring.GetObjectType().Description == FrameworkStrings.SQUARE_TOWEL_RING;
 			// Rings smaller than 100 in both width and depth get no companion.
-			ISanitary companion = (ring.Width < 100.0 && ring.Thickness < 100.0) ? null : FindCompanionHolder(square);
+			ISanitary companion = (ring.Width < 100.0 && ring.Thickness < 100.0) ? null : GetHangingTowel();
 			double overlap = square ? 30.0 : 65.0;
 			// The companion overlaps the ring by 30 for square rings and 65 for round ones, and
 			// the remainder becomes the space kept below.
@@ -164,7 +164,7 @@ namespace ApertureCommands
 
 		private Command PlaceTowelHolder(ISanitary holder, bool skipSideFace, bool singleHolder)
 		{
-			ISanitary companion = (holder.Width < 100.0 && holder.Thickness < 100.0) ? null : FindCompanionAccessory();
+			ISanitary companion = (holder.Width < 100.0 && holder.Thickness < 100.0) ? null : GetHangingTowel();
 			// Without a companion the 300 default lower space applies.
 			double lowerSpace = (companion?.Height - holder.Height - 10.0) ?? defaultLowerSpace;
 			double height = GetHolderHeight(holder);

@@ -28,7 +28,7 @@ namespace ApertureCommands
         {
             get
             {
-                return Priteza.Framework.Get.UIManager.GetCurrentWorkModeCategory() == WorkModeCategory.RoofBevel;
+                return Priteza.Framework.Get.UIManager.WorkMode == WorkModes.Roof;
             }
         }
 

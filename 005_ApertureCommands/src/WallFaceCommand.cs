@@ -18,6 +18,7 @@ namespace ApertureCommands
 
         public WallFaceCommand()
         {
+            Title = DralaVan.CommandsStrings.DELETE_ALL_SURFACE_REGIONS;
         }
 
         public WallFaceCommand(ConstructionFace face) : this()
@@ -45,6 +46,37 @@ namespace ApertureCommands
             if (currentRegion != null)
             {
                 selectedFace = currentRegion.Surface.Face;
+            }
+        }
+
+        /// <summary>
+        /// Clears the wall face: its regions and borders go and its tiling gives way to the plain
+        /// default surface, with undo.
+        /// </summary>
+        protected override void OnInitialize()
+        {
+            ConstructionFace face = selectedFace ?? CurrentVisibleFace;
+            if (face?.Surface != null)
+            {
+                new ClearFaceCommand(face.Surface).Invoke(true);
+            }
+        }
+
+        private sealed class ClearFaceCommand : Priteza.Framework.Command.Command
+        {
+            private readonly Surface surface;
+
+            public ClearFaceCommand(Surface surface)
+                : base(DralaVan.CommandsStrings.DELETE_ALL_SURFACE_REGIONS)
+            {
+                this.surface = surface;
+            }
+
+            protected override Priteza.Framework.Command.Command DoCommand()
+            {
+                Priteza.Framework.Command.Command undo = RoomSurfaceCommand.BuildSurfaceCommand(surface, true);
+                Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(surface, Priteza.Framework.ModuleCommunications.ChangeAspect.Regions);
+                return undo;
             }
         }
 

@@ -355,7 +355,7 @@ namespace ApertureCommands
     /// <summary>
     /// Holds an optional target light and an auto-settings flag. With no light, the target is null.
     /// </summary>
-    internal class LightTargetBase : LightCommandBase
+    internal abstract class LightTargetBase : LightCommandBase
     {
         private Priteza.Datamodel.Architect.Lights.Light light;
         private readonly bool autoSettings;
@@ -815,6 +815,32 @@ namespace ApertureCommands
             {
                 return this.newUnderlayAngle;
             }
+        }
+
+        /// <summary>
+        /// Moves the light to the new plan location, keeping its height; a spot light also turns
+        /// to the given angle unless it is NaN. The reverse command moves it back.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            Point2D prevLocation = this.TargetLight.Location2D;
+            double prevAngle = double.NaN;
+            this.TargetLight.Location2D = this.Location;
+            SpotLight spotLight = this.TargetLight as SpotLight;
+            if (spotLight != null && !double.IsNaN(this.Distance))
+            {
+                prevAngle = spotLight.Angle;
+                spotLight.Angle = this.Distance;
+            }
+
+            // Placing the light by hand switches off its automatic settings unless they are kept.
+            if (!this.KeepAuto)
+            {
+                this.TargetLight.AutoSettings = false;
+            }
+
+            ChangeManager.Invalidate(this.TargetLight, ChangeAspect.Size);
+            return new TransformLightCommand(this.TargetLight, prevLocation, this.KeepAuto, prevAngle);
         }
     }
     /// <summary>

@@ -4,7 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.Command.Command;
+using static Priteza.Framework.Command.Command;
 using Priteza.Framework.Commands;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
@@ -30,7 +30,7 @@ namespace Priteza.MiroTo
 			int primaryButtonHeight = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(34);
 			int secondaryButtonHeight = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(28);
 			
-			Get.ViewPanelManager.RegisterViewPanelContainer("MAINVIEW", vu);
+			Get.ViewPanelManager.RegisterViewPanelContainer("MAINVIEW", m_panelWorkArea);
 
 			vt = new ViewPanelTabControl();
 			vt.Name = "m_functpanel";
@@ -75,7 +75,7 @@ namespace Priteza.MiroTo
 			// is left out.
 			int tileWorkModeButtonCountOffest = Get.UIManager.IsLiteMode ? 4 : 5;
 			acz.SetButtonSize(tileWorkModeButtonCountOffest, secondaryButtonHeight, vt.Width);
-			acz.ShowPanel += new ViewPanelEvent(this.aeg);
+			acz.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE", acz);
 
 			adb = new ViewPanelTabControl();
@@ -83,7 +83,7 @@ namespace Priteza.MiroTo
 			adb.Buttons.Add(new AdvancedTabButton("TILEFAST", "Board"));
 			adb.Buttons.Add(new AdvancedTabButton("COMPOSITION", "Composition"));
 			adb.SetButtonSize(2, secondaryButtonHeight, vt.Width);
-			adb.ShowPanel += new ViewPanelEvent(this.aeg);
+			adb.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/FAST", adb);
 
 			ada = new ViewPanelTabControl();
@@ -94,7 +94,7 @@ namespace Priteza.MiroTo
 			AdvancedTabButton parquetButton = new AdvancedTabButton("PARQUET", "Parquet");
 			ada.Buttons.Add(parquetButton);
 			ada.SetButtonSize(4, secondaryButtonHeight, vt.Width);
-			ada.ShowPanel += new ViewPanelEvent(this.aeg);
+			ada.ShowPanel += new ViewPanelEvent(this.OnSwitchToTile);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/TILE/PLACE", ada);
 
 			adc = new ViewPanelTabControl();
@@ -107,7 +107,7 @@ namespace Priteza.MiroTo
 			adc.Buttons.Add(new AdvancedTabButton("KITCHEN", "Kitchen"));
 			adc.SetButtonSize(3, secondaryButtonHeight, vt.Width);
 
-			adc.ShowPanel += new ViewPanelEvent(this.aej);
+			adc.ShowPanel += new ViewPanelEvent(this.OnSwitchToSani);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/SANI", adc);
 
 			// Always active ViewPanelContainer. When mode is switched then this container switches its current
@@ -281,7 +281,7 @@ namespace Priteza.MiroTo
             }
             else
             {
-                PritezaMessageBox.Show(PritezaStrings.CANNOT_EXECUTE_UNDO_COMMAND);
+                PritezaMessageBox.Show(s.CANNOT_EXECUTE_UNDO_COMMAND);
             }
         }
 
@@ -306,7 +306,7 @@ namespace Priteza.MiroTo
             }
             else
             {
-                PritezaMessageBox.Show(PritezaStrings.CANNOT_EXECUTE_REDO_COMMAND);
+                PritezaMessageBox.Show(s.CANNOT_EXECUTE_REDO_COMMAND);
             }
         }
 
@@ -347,13 +347,13 @@ namespace Priteza.MiroTo
                 redoDescription = Processor.RedoStack.Peek().Description;
             }
             
-            vk.Enabled = canUndo;
-			vk.Description = undoDescription;
-            vl.Enabled = canRedo;
-			vl.Description = redoDescription;
+            m_buttonUndo.Enabled = canUndo;
+			m_buttonUndo.Description = undoDescription;
+            m_buttonRedo.Enabled = canRedo;
+			m_buttonRedo.Description = redoDescription;
 
-            xf.Enabled = canUndo;
-            xg.Enabled = canRedo;
+            m_menuItemEditUndo.Enabled = canUndo;
+            m_menuItemEditRedo.Enabled = canRedo;
         }
 
 		internal void ShowStartupScreen(bool force = false)
@@ -474,9 +474,9 @@ namespace Priteza.MiroTo
 				// out again after each of the several bounds changes.
 				this.SuspendLayout();
 				EnterFullScreen();
-				vu.SuspendLayout();
+				m_panelWorkArea.SuspendLayout();
 				StretchViewToScreen();
-				vu.ResumeLayout();
+				m_panelWorkArea.ResumeLayout();
 				this.ResumeLayout();
 			}
 			else
@@ -490,9 +490,9 @@ namespace Priteza.MiroTo
 					RestoreWindowedMode();
 				}
 
-				vu.SuspendLayout();
-				vu.Dock = DockStyle.Fill;
-				vu.ResumeLayout();
+				m_panelWorkArea.SuspendLayout();
+				m_panelWorkArea.Dock = DockStyle.Fill;
+				m_panelWorkArea.ResumeLayout();
 
 				this.ResumeLayout();
 			}
@@ -504,10 +504,10 @@ namespace Priteza.MiroTo
 		{
 			// The view must be undocked before it can be given explicit bounds. Its location is
 			// converted to client coordinates, so the view covers the whole main screen.
-			vu.Dock = DockStyle.None;
+			m_panelWorkArea.Dock = DockStyle.None;
 			Screen mainScreen = UIManager.GetMainFormScreen();
-			vu.Location = PointToClient(mainScreen.Bounds.Location);
-			vu.Size = new Size(mainScreen.Bounds.Width, mainScreen.Bounds.Height);
+			m_panelWorkArea.Location = PointToClient(mainScreen.Bounds.Location);
+			m_panelWorkArea.Size = new Size(mainScreen.Bounds.Width, mainScreen.Bounds.Height);
 		}
 
 		private void ShowConfigurator()
@@ -568,7 +568,7 @@ namespace Priteza.MiroTo
 				ya.Visible = false;
 
 				abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-				abq.Description = PritezaStrings.MAXIMIZE;
+				abq.Description = s.MAXIMIZE;
 
 				//Do not remove this line of code. Issue SXD-2843.
 				this.MinimumSize = new Size(1024, 768);
@@ -597,7 +597,7 @@ namespace Priteza.MiroTo
 				ya.Visible = true;
 
                 abq.Icon = Get.SkinManager.GetIconById("Main\\minimizeWindow.ico", 16);
-				abq.Description = PritezaStrings.RESTORE_DOWN;
+				abq.Description = s.RESTORE_DOWN;
 				EnterFullScreen();
 			}
 		}
@@ -607,7 +607,7 @@ namespace Priteza.MiroTo
 			ya.Visible = false;
 
 			abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-			abq.Description = PritezaStrings.MAXIMIZE;
+			abq.Description = s.MAXIMIZE;
 
 			FormBorderStyle = FormBorderStyle.Sizable;
 

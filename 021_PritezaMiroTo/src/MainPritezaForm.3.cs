@@ -25,17 +25,17 @@ namespace Priteza.MiroTo
         /// </summary>
         void UpdatePriceSummaryForm()
         {
-            if (!panelPriceButton.Visible)
+            if (!m_panelPrice.Visible)
             {
                 return;
             }
 
-            PriceButton1.Text = MainPritezaOperations.GetMaskedPriceString(Context.PritezaSettings.CurrentUserSettings.MaskPriceButton);
-            using (var g = PriceButton1.CreateGraphics())
+            m_buttonPrice.Text = MainPritezaOperations.GetMaskedPriceString(Context.PritezaSettings.CurrentUserSettings.MaskPriceButton);
+            using (var g = m_buttonPrice.CreateGraphics())
             {
-                var size = g.MeasureString(PriceButton1.Text, PriceButton1.Font);
-                PriceButton1.Width = (int)size.Width + DpiCompensateHelper.CompensateDpi(15);
-                this.panelPriceButton.Width = (int)size.Width + DpiCompensateHelper.CompensateDpi(15);
+                var size = g.MeasureString(m_buttonPrice.Text, m_buttonPrice.Font);
+                m_buttonPrice.Width = (int)size.Width + DpiCompensateHelper.CompensateDpi(15);
+                this.m_panelPrice.Width = (int)size.Width + DpiCompensateHelper.CompensateDpi(15);
 
             }
         }
@@ -53,75 +53,75 @@ namespace Priteza.MiroTo
         void Menu_InitMenuBarIcons()
         {
             /* Get and assign Menu Icons */
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), Menu_FileNew.MenuItems[0]);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\openDocument.ico", 16), Menu_FileOpen);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveDocument.ico", 16), Menu_FileSaveProject);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveAs.ico", 16), Menu_FileSaveProjectAs);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\autoRecovery.ico", 16), Menu_FileSaveProjectAutoRecovery);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 16), Menu_FileSaveProjectAndAutoview);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 16), Menu_FileSaveProjectAndAutoviewAs);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), Menu_FileNew.MenuItems[0]);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\openDocument.ico", 16), m_menuItemOpen);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveDocument.ico", 16), m_menuItemSave);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveAs.ico", 16), m_menuItemSaveAs);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\autoRecovery.ico", 16), m_menuItemAutoRecovery);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 16), Menu_FileSaveProjectAndAutoview);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 16), Menu_FileSaveProjectAndAutoviewAs);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Rendering.ico", 16), Menu_ButtonRenderingRendering);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ClusterRendering.ico", 16), Menu_ButtonOnlineClusterRendering);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SavePicture.ico", 16), Menu_RenderingPicture);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SaveVideo.ico", 16), Menu_ButtonRenderingRenderingVideo);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SavePanorama.ico", 16), Menu_RenderingPanorama);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Rendering.ico", 16), m_menuItemRendering);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ClusterRendering.ico", 16), m_menuItemRenderCluster);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SavePicture.ico", 16), m_menuItemSavePicture);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SaveVideo.ico", 16), m_menuItemSaveVideo);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\SavePanorama.ico", 16), m_menuItemSavePanorama);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\FastPhotoTuning_16.ico", 16), Menu_OnlineFastPhotoTuning);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PhotoTuning.ico", 16), Menu_OnlinePhotoTuning);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\RenderingQueue.ico", 16), Menu_ButtonOnlineRenderingQueue);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\FastPhotoTuning_16.ico", 16), m_menuItemPhotoTuningFast);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PhotoTuning.ico", 16), m_menuItemPhotoTuning);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\RenderingQueue.ico", 16), m_menuItemRenderingQueue);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Info.ico", 16), Menu_HelpInfo);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CustomerInfo.ico", 16), Menu_ButtonCustomer);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Info.ico", 16), m_menuItemAbout);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CustomerInfo.ico", 16), m_menuItemCustomerInfo);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Print.ico", 16), Menu_ButtonPrint);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PrintCurrentView.ico", 16), Menu_ButtonPrintCurrentView);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Variations.ico", 16), Menu_EditVariations);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\closeProgram.ico", 16), Menu_ButtonEXITExit);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Print.ico", 16), m_menuItemPrint);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PrintCurrentView.ico", 16), m_menuItemPrintCurView);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Variations.ico", 16), m_menuItemShowVariations);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\closeProgram.ico", 16), m_menuItemExit);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\undo.ico", 16), Menu_ButtonUndo);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\redo.ico", 16), Menu_ButtonRedo);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Import.ico", 16), Menu_ButtonImport);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 16), Menu_ButtonExport);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\FullScreen.ico", 16), Menu_ButtonFullScreen);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ConsultationMode.ico", 16), Menu_ButtonConsultationMode);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Views.ico", 16), Menu_ButtonviewSetting);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PriceSummary.ico", 16), Menu_ButtonPriceSummary);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Settings.ico", 16), Menu_ButtonSettings);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Help.ico", 16), Menu_ButtonHelpHelp);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CheckUpdates.ico", 16), Menu_ButtonCheckUpdate);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\undo.ico", 16), m_menuItemEditUndo);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\redo.ico", 16), m_menuItemEditRedo);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Import.ico", 16), m_menuItemImport);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 16), m_menuItemExport);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\FullScreen.ico", 16), m_menuItemFullScreenView);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ConsultationMode.ico", 16), m_menuItemConsultationMode);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Views.ico", 16), m_menuItemViewViews);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PriceSummary.ico", 16), m_menuItemPriceSummary);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Settings.ico", 16), m_menuItemPreferences);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Help.ico", 16), m_menuItemHelpDynamic);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CheckUpdates.ico", 16), m_menuItemHelpCheckUpdates);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ErrorReport.ico", 16), Menu_ButtonErrorReport);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Web.ico", 16), Menu_ButtonHelpWebLinksUrlReport);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\message.ico", 16), Menu_HelpMessages);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\ErrorReport.ico", 16), m_menuItemSendReportErrors);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Web.ico", 16), m_menuItemHelpPriteZaWeb);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\message.ico", 16), m_menuItemPritezaMessages);
 
             //help allgemeines
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\lorlerel.ico", 16), Menu_ButtonHelpCreditsOpenSource);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\lorlerel.ico", 16), Menu_ButtonHelpCreditsOpenSource);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonProduktOrder);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonExportProductOrder);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonPriceOverview);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonExportProductList);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonProduktOrder);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonExportProductOrder);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonPriceOverview);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Price.ico", 16), Menu_ButtonExportProductList);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CadFile.ico", 16), Menu_ButtonSaveCADData);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CadFile.ico", 16), Menu_ButtonLoadCADData);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CadFile.ico", 16), Menu_ButtonSaveCADData);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\CadFile.ico", 16), Menu_ButtonLoadCADData);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), Menu_ButtonNewSession);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PriteZa360.ico", 16), Autoview);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Logout.ico", 16), Menu_ButtonLogout);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\priteza_teamviewer.ico", 16), Menu_ButtonRemoteSupport);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), Menu_ButtonNewSession);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\PriteZa360.ico", 16), Autoview);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Logout.ico", 16), m_menuItemSingOutPortalUser);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\priteza_teamviewer.ico", 16), m_menuItemStartTeamViewer);
 
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Info.ico", 16), Menu_ButtonHelpReleaseNotes);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\vimotion.ico", 16), Menu_RenderingVimotion);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Info.ico", 16), m_menuItemWhatsNew);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\vimotion.ico", 16), Menu_RenderingVimotion);
 
             if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
             {
-                pictureBoxLogo.Image = Context.SkinManager.GetImageById("Main\\logoTop_braverex.png");
+                m_pictureBoxPritezaLogo.Image = Context.SkinManager.GetImageById("Main\\logoTop_braverex.png");
             }
 
-            pictureBoxText.Image = Context.SkinManager.GetImageById("Main\\PritezaText.png");
-            pictureBoxLogo.Cursor = Context.SkinManager.GetCursorById("goInside.cur");
-            pictureBoxText.Cursor = Context.SkinManager.GetCursorById("goInside.cur");
+            m_pictureBoxPritezaLogoText.Image = Context.SkinManager.GetImageById("Main\\PritezaText.png");
+            m_pictureBoxPritezaLogo.Cursor = Context.SkinManager.GetCursorById("goInside.cur");
+            m_pictureBoxPritezaLogoText.Cursor = Context.SkinManager.GetCursorById("goInside.cur");
 
             buttonMovePanelToLeft.Icon = Context.SkinManager.GetIconById("Main\\arrow_ri.ico", 16);
             buttonMovePanelToLeft.IconMouseOver = Context.SkinManager.GetIconById("Main\\arrow_ri_.ico", 16);
@@ -129,45 +129,45 @@ namespace Priteza.MiroTo
             buttonMovePanelToRight.IconMouseOver = Context.SkinManager.GetIconById("Main\\arrow_le_.ico", 16);
 
             ButtonCustomerSettings.Icon = Context.SkinManager.GetIconById("Menu\\CustomerInfo.ico", 16);
-            buttonNavigation.Icon = Context.SkinManager.GetIconById("Main\\navigation.ico", 24);
-            _studioPanel.Image = Context.SkinManager.GetImageById("Main\\logoTopRight.bmp");
+            m_buttonNavigationPanel.Icon = Context.SkinManager.GetIconById("Main\\navigation.ico", 24);
+            m_pictureBoxPritezaLogoRight.Image = Context.SkinManager.GetImageById("Main\\logoTopRight.bmp");
 
-            ButtonUndo.Icon = Context.SkinManager.GetIconById("Main\\Undo.ico", 16);
-            ButtonRedo.Icon = Context.SkinManager.GetIconById("Main\\Redo.ico", 16);
+            m_buttonUndo.Icon = Context.SkinManager.GetIconById("Main\\Undo.ico", 16);
+            m_buttonRedo.Icon = Context.SkinManager.GetIconById("Main\\Redo.ico", 16);
 
-            AdvancedButton.InitPrevNextButton(buttonNextItem, @"Main\arrow_ri");
-            AdvancedButton.InitPrevNextButton(buttonPreviousItem, @"Main\arrow_le");
+            AdvancedButton.InitPrevNextButton(m_buttonNextView, @"Main\arrow_ri");
+            AdvancedButton.InitPrevNextButton(m_buttonPrevView, @"Main\arrow_le");
 
-            PanelTilesDock.Icon = Context.SkinManager.GetIconById("Main\\undockWindow.ico", 16);
+            m_buttonDockUnDockBasketBrowser.Icon = Context.SkinManager.GetIconById("Main\\undockWindow.ico", 16);
 
-            PanelTilesGoWeb.Icon = Context.SkinManager.GetIconById("Main\\ShowInWindow.ico", 16);
-            PanelTilesGoWeb.Description = MiroTo.s.OPEN_IN_BROWSER;
+            m_buttonShowCorrespondingBigBrowser.Icon = Context.SkinManager.GetIconById("Main\\ShowInWindow.ico", 16);
+            m_buttonShowCorrespondingBigBrowser.Description = MiroTo.s.OPEN_IN_BROWSER;
 
-            menuButtonClose.Icon = Context.SkinManager.GetIconById("Main\\closeProgram.ico", 16);
-            menuButtonMinimize.Icon = Context.SkinManager.GetIconById("Main\\minimizeProgram.ico", 16);
+            m_buttonClose.Icon = Context.SkinManager.GetIconById("Main\\closeProgram.ico", 16);
+            m_buttonMinimize.Icon = Context.SkinManager.GetIconById("Main\\minimizeProgram.ico", 16);
 
             buttonMinimizePanel.Icon = Context.SkinManager.GetIconById("Main\\minimizeWindow.ico", 16);
 
             /* Get and assign Menu Icons */
-            Menu_ButtonNew.Icon = Context.SkinManager.GetIconById("Menu\\newItem.ico", 16);
-            Menu_ButtonSave.Icon = Context.SkinManager.GetIconById("Menu\\Save.ico", 16);
-            Menu_ButtonOpen.Icon = Context.SkinManager.GetIconById("Menu\\openDocument.ico", 16);
+            m_buttonNew.Icon = Context.SkinManager.GetIconById("Menu\\newItem.ico", 16);
+            m_buttonSave.Icon = Context.SkinManager.GetIconById("Menu\\Save.ico", 16);
+            m_buttonOpen.Icon = Context.SkinManager.GetIconById("Menu\\openDocument.ico", 16);
 
             // Both the normal and the highlight info icon are loaded from the same file, so the
             // info button looks the same in both states.
             _mainMenuInfoIcon = Context.SkinManager.GetIconById("Menu\\message.ico", 16);
             _mainMenuInfoHighlightIcon = Context.SkinManager.GetIconById("Menu\\message.ico", 16);
-            Menu_ButtonInfo.Icon = _mainMenuInfoHighlightIcon;
+            m_buttonMessage.Icon = _mainMenuInfoHighlightIcon;
 
-            ButtonAutoView.Icon = Context.SkinManager.GetIconById("Menu\\PriteZa360.ico", 16);
-            Menu_ButtonVariations.Icon = Context.SkinManager.GetIconById("Menu\\Variations.ico", 16);
+            m_buttonPriteZa360.Icon = Context.SkinManager.GetIconById("Menu\\PriteZa360.ico", 16);
+            m_buttonVariations.Icon = Context.SkinManager.GetIconById("Menu\\Variations.ico", 16);
 
-            Menu_ButtonRenderingRenderingVimotion.Icon = Context.SkinManager.GetIconById("Menu\\vimotion.ico", 16);
-            Menu_ButtonRenderingRenderingPicture.Icon = Context.SkinManager.GetIconById("Menu\\SavePicture.ico", 16);
-            Menu_ButtonRenderingRenderingPanorama.Icon = Context.SkinManager.GetIconById("Menu\\SavePanorama.ico", 16);
+            m_buttonViMotion.Icon = Context.SkinManager.GetIconById("Menu\\vimotion.ico", 16);
+            m_buttonSavePicture.Icon = Context.SkinManager.GetIconById("Menu\\SavePicture.ico", 16);
+            m_buttonSavePanorama.Icon = Context.SkinManager.GetIconById("Menu\\SavePanorama.ico", 16);
 
-            Menu_ButtonOnlinePhotoTuning.Icon = Context.SkinManager.GetIconById("Menu\\PhotoTuning.ico", 16);
-            Menu_ButtonOnlineFastPhotoTuning.Icon = Context.SkinManager.GetIconById("Menu\\FastPhotoTuning_16.ico", 16);
+            m_buttonPhotoTuning.Icon = Context.SkinManager.GetIconById("Menu\\PhotoTuning.ico", 16);
+            m_buttonPhotoTuningFast.Icon = Context.SkinManager.GetIconById("Menu\\FastPhotoTuning_16.ico", 16);
             Menu_FileExports_RenderingScheduler.Tag = new ExecuteCMD_ExportRenderingScheduler(true);
             Menu_FileExports_RenderingSchedulerSmallOnly.Tag = new ExecuteCMD_ExportRenderingScheduler(false);
 
@@ -192,10 +192,10 @@ namespace Priteza.MiroTo
         /// </summary>
         void Panel_InitPanelIcons()
         {
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_RenderingScheduler);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_RenderingSchedulerSmallOnly);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_ProjectSpecificationsDialog);
-            _menuIcons.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_ProjectSpecificationsDialogSmallOnly);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_RenderingScheduler);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_RenderingSchedulerSmallOnly);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_ProjectSpecificationsDialog);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Export.ico", 32), Menu_FileExports_ProjectSpecificationsDialogSmallOnly);
 
             Menu_FileExports_RenderingScheduler.Tag = new ExecuteCMD_ExportRenderingScheduler(true);
             Menu_FileExports_RenderingSchedulerSmallOnly.Tag = new ExecuteCMD_ExportRenderingScheduler(false);
@@ -249,13 +249,13 @@ namespace Priteza.MiroTo
 
         private void DockUnDockExplorerClick()
         {
-            _tabPanelControlTools.ShowOpenedSideBrowser();
+            m_splitterSidePanel.ShowOpenedSideBrowser();
         }
 
 
         private void DockUnDockBrowserClick()
         {
-            _tabPanelControlTools.ShowOpenedSideExplorer();
+            m_splitterSidePanel.ShowOpenedSideExplorer();
         }
 
         private void HandlePritezaExplorerButtonClick()
@@ -269,17 +269,17 @@ namespace Priteza.MiroTo
                 activeBasket = Context.Document.ProjectSelectionBasketItems;
             }
 
-            _tabPanelControlTools.SetActiveBasket(activeBasket);
+            m_splitterSidePanel.SetActiveBasket(activeBasket);
         }
 
         private void ActiveSelectionBasketChanged(SelectionBasketItems newItems)
         {
-            _tabPanelControlTools.SetActiveBasket(newItems);
+            m_splitterSidePanel.SetActiveBasket(newItems);
         }
 
         internal void UpdateGoWebButtonVisibility()
         {
-            PanelTilesGoWeb.Visible = _tabPanelControlTools.BrowserIsActive;
+            m_buttonShowCorrespondingBigBrowser.Visible = m_splitterSidePanel.BrowserIsActive;
         }
 
         /// <summary>
@@ -289,7 +289,7 @@ namespace Priteza.MiroTo
         {
             // Only reapplies the side panel mode when the panel is not minimized, so a minimized
             // panel keeps its collapsed size.
-            if (!_tabPanelControlTools.IsMinimized())
+            if (!m_splitterSidePanel.IsMinimized())
             {
                 MainPritezaOperations.ShowCorrespondingSidePanelMode();
             }
@@ -596,7 +596,7 @@ namespace Priteza.MiroTo
             {
                 // A Cancel answer in the save prompt keeps the form open. Any other answer lets
                 // the close go ahead.
-                e.Cancel = MainPritezaOperations.CheckExitSaveOption(this) == DialogResult.Cancel;
+                e.Cancel = MainPritezaOperations.AskUserToSaveProjectIfNeeded(this) == DialogResult.Cancel;
             }
         }
 
@@ -680,7 +680,7 @@ namespace Priteza.MiroTo
         /// </summary>
         public void InitBaskets()
         {
-            _tabPanelControlTools.InitBasketTabButtons(this);
+            m_splitterSidePanel.InitBasketTabButtons(this);
         }
 
         void FunctionPanelArea1_Resize(object sender, EventArgs e)
@@ -689,9 +689,9 @@ namespace Priteza.MiroTo
             {
                 // Only when neither explorer nor browser is active does a resize switch the side
                 // area to the project baskets.
-                if (!_tabPanelControlTools.ExplorerIsActive && !_tabPanelControlTools.BrowserIsActive)
+                if (!m_splitterSidePanel.ExplorerIsActive && !m_splitterSidePanel.BrowserIsActive)
                 {
-                    _tabPanelControlTools.SetProjectBasketsActived();
+                    m_splitterSidePanel.SetProjectBasketsActived();
                 }
             }
         }
@@ -776,16 +776,16 @@ namespace Priteza.MiroTo
             // of the icon panel at 100 pixels wide.
             if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
             {
-                pictureBoxLogo.Visible = true;
-                pictureBoxText.Width = DpiCompensateHelper.CompensateDpi(85);
-                pictureBoxText.Location = new System.Drawing.Point(this.pictureBoxLogo.Location.X + pictureBoxLogo.Width, 0);
-                pictureBoxLogo.Image = Context.SkinManager.GetImageById("Main\\logoTop_braverex.png");
+                m_pictureBoxPritezaLogo.Visible = true;
+                m_pictureBoxPritezaLogoText.Width = DpiCompensateHelper.CompensateDpi(85);
+                m_pictureBoxPritezaLogoText.Location = new System.Drawing.Point(this.m_pictureBoxPritezaLogo.Location.X + m_pictureBoxPritezaLogo.Width, 0);
+                m_pictureBoxPritezaLogo.Image = Context.SkinManager.GetImageById("Main\\logoTop_braverex.png");
             }
             else
             {
-                pictureBoxText.Width = DpiCompensateHelper.CompensateDpi(100);
-                pictureBoxLogo.Visible = false;
-                pictureBoxText.Location = new System.Drawing.Point(this.panelIcon.Location.X + panelIcon.Width, 0);
+                m_pictureBoxPritezaLogoText.Width = DpiCompensateHelper.CompensateDpi(100);
+                m_pictureBoxPritezaLogo.Visible = false;
+                m_pictureBoxPritezaLogoText.Location = new System.Drawing.Point(this.panelIcon.Location.X + panelIcon.Width, 0);
             }
         }
 
@@ -817,35 +817,35 @@ namespace Priteza.MiroTo
         /// </summary>
         void PanelTilesDock_Click(object sender, EventArgs e)
         {
-            if (_tabPanelControlTools.BrowserIsActive)
+            if (m_splitterSidePanel.BrowserIsActive)
             {
                 ButtonDockUnDockBasketClicked(sender, e);
                 if (!SystemDialogController.Instance.ExplorerControl.IsExplorerInForm)
                 {
-                    _tabPanelControlTools.ShowOpenedSideExplorer();
+                    m_splitterSidePanel.ShowOpenedSideExplorer();
                 }
                 else
                 {
-                    _tabPanelControlTools.DockSidePanel();
+                    m_splitterSidePanel.DockSidePanel();
                 }
             }
-            else if (_tabPanelControlTools.ExplorerIsActive)
+            else if (m_splitterSidePanel.ExplorerIsActive)
             {
                 ButtonDockUnDockExplorerClicked(sender, e);
                 if (!SystemDialogController.Instance.BasketBrowserControl.IsBasketBrowserInForm)
                 {
-                    _tabPanelControlTools.ShowOpenedSideBrowser();
+                    m_splitterSidePanel.ShowOpenedSideBrowser();
                 }
                 else
                 {
-                    _tabPanelControlTools.DockSidePanel();
+                    m_splitterSidePanel.DockSidePanel();
                 }
             }
         }
 
         void PanelTilesGoWeb_Click(object sender, EventArgs e)
         {
-            if (_tabPanelControlTools.BrowserIsActive)
+            if (m_splitterSidePanel.BrowserIsActive)
             {
                 SystemDialogController.Instance.BasketBrowserControl.OpenInBrowser();
             }

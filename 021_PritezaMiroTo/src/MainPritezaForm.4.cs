@@ -28,28 +28,28 @@ namespace Priteza.MiroTo
 	{
 		private void UpdateActiveModeLabel(string basketName = "")
 		{
-			if (objectExplorerBrowserPlugUp.BrowserIsActive)
+			if (m_splitterSidePanel.BrowserIsActive)
 			{
-				projectNameLabel.Text = s.DATABASE_BROWSER + " ▾ ";
+				m_labelBasketTitle.Text = s.DATABASE_BROWSER + " ▾ ";
 			}
-			else if (objectExplorerBrowserPlugUp.ExplorerIsActive)
+			else if (m_splitterSidePanel.ExplorerIsActive)
 			{
-				projectNameLabel.Text = s.OBJECT_EXPLORER + " ▾ ";
+				m_labelBasketTitle.Text = s.OBJECT_EXPLORER + " ▾ ";
 			}
 			else
 			{
-				projectNameLabel.Text = s.BASKET + ": " + basketName + " ▾ ";
+				m_labelBasketTitle.Text = s.BASKET + ": " + basketName + " ▾ ";
 			}
 		}
 
 		private void OnMouseEnter(object sender, EventArgs e)
 		{
-			projectNameLabel.ForeColor = ColorSchema.ActiveControlColor;
+			m_labelBasketTitle.ForeColor = ColorSchema.ActiveControlColor;
 		}
 
 		private void OnMouseLeave(object sender, EventArgs e)
 		{
-			projectNameLabel.ForeColor = ColorSchema.ForeColor;
+			m_labelBasketTitle.ForeColor = ColorSchema.ForeColor;
 		}
 
 		private void OnMouseClick(object sender, EventArgs e)
@@ -69,13 +69,13 @@ namespace Priteza.MiroTo
 				ContextMenuRenderer.SetContextMenuStyle(startDownMenu);
 			}
 
-			if (objectExplorerBrowserPlugUp.BrowserIsActive)
+			if (m_splitterSidePanel.BrowserIsActive)
 			{
 				browserOpenMenuItem.Visible = false;
 				explorerOpenMenuItem.Visible = true;
 				basketOpenMenuItem.Visible = true;
 			}
-			else if (objectExplorerBrowserPlugUp.ExplorerIsActive)
+			else if (m_splitterSidePanel.ExplorerIsActive)
 			{
 				browserOpenMenuItem.Visible = true;
 				explorerOpenMenuItem.Visible = false;
@@ -88,17 +88,17 @@ namespace Priteza.MiroTo
 				basketOpenMenuItem.Visible = false;
 			}
 
-			startDownMenu.Show(projectNameLabel, new System.Drawing.Point(0, projectNameLabel.Height));
+			startDownMenu.Show(m_labelBasketTitle, new System.Drawing.Point(0, m_labelBasketTitle.Height));
 		}
 
 		private void OnExplorerOpen(object sender, EventArgs e)
 		{
-			objectExplorerBrowserPlugUp.ShowOpenedSideExplorer();
+			m_splitterSidePanel.ShowOpenedSideExplorer();
 		}
 
 		private void OnOpenBrowser(object sender, EventArgs e)
 		{
-			objectExplorerBrowserPlugUp.ShowOpenedSideBrowser();
+			m_splitterSidePanel.ShowOpenedSideBrowser();
 		}
 
 		private void OnOpenBasketMenuItemClick(object sender, EventArgs e)
@@ -108,23 +108,23 @@ namespace Priteza.MiroTo
 			{
 				item = Get.Document.ProjectSelectionBasketItems;
 			}
-			objectExplorerBrowserPlugUp.SetActiveBasket(item);
+			m_splitterSidePanel.SetActiveBasket(item);
 		}
 
 		private void SetViewVisibleForTabs(bool show)
 		{
 			SuspendLayout();
-			if (basketScrollPanel.Visible != show)
+			if (m_panelBasketTabCtrl.Visible != show)
 			{
-				basketScrollPanel.Visible = show;
+				m_panelBasketTabCtrl.Visible = show;
 			}
 			if (basketControl.Visible != show)
 			{
 				basketControl.Visible = show;
 			}
-			if (objectExplorerBrowserPlugUp.Visible != show)
+			if (m_splitterSidePanel.Visible != show)
 			{
-				objectExplorerBrowserPlugUp.Visible = show;
+				m_splitterSidePanel.Visible = show;
 			}
 			if (basketSplitterAdv.Visible != show)
 			{
@@ -135,15 +135,15 @@ namespace Priteza.MiroTo
 
 		private void OnSwitchButtonClicked()
 		{
-			objectExplorerBrowserPlugUp.SwitchMode();
+			m_splitterSidePanel.SwitchMode();
 		}
 
 		private void OnSplitterMoved(object sender, SplitterEventArgs e)
 		{
-			ModuleProperties.Instance.ShowSelectionBasket = objectExplorerBrowserPlugUp.SplitPosition > objectExplorerBrowserPlugUp.MinSize;
+			ModuleProperties.Instance.ShowSelectionBasket = m_splitterSidePanel.SplitPosition > m_splitterSidePanel.MinSize;
 			if (ModuleProperties.Instance.ShowSelectionBasket)
 			{
-				if (!objectExplorerBrowserPlugUp.ExplorerIsActive)
+				if (!m_splitterSidePanel.ExplorerIsActive)
 				{
 					SystemDialogController.Instance.ExplorerControl.IsExplorerActiveInLeftPanel = false;
 				}
@@ -152,7 +152,7 @@ namespace Priteza.MiroTo
 					SystemDialogController.Instance.ExplorerControl.IsExplorerActiveInLeftPanel = true;
 					SystemDialogController.Instance.ExplorerControl.UpdateExplorerControl();
 				}
-				ModuleProperties.Instance.SelectionBasketWidth = objectExplorerBrowserPlugUp.SplitPosition;
+				ModuleProperties.Instance.SelectionBasketWidth = m_splitterSidePanel.SplitPosition;
 				return;
 			}
 			SystemDialogController.Instance.ExplorerControl.IsExplorerActiveInLeftPanel = false;
@@ -163,7 +163,7 @@ namespace Priteza.MiroTo
 		{
 			basketControl.UpdateContentAllTabs();
 			basketControl.HideQRBasketConnectionControl();
-			basketItemsTabControl.Visible = objectExplorerBrowserPlugUp.BrowserIsActive || objectExplorerBrowserPlugUp.ExplorerIsActive;
+			basketItemsTabControl.Visible = m_splitterSidePanel.BrowserIsActive || m_splitterSidePanel.ExplorerIsActive;
 			string itemName = string.Empty;
 			SelectionBasketItems selectionBasket = null;
 			if (sender is AdvancedButton)
@@ -190,7 +190,7 @@ namespace Priteza.MiroTo
 		{
 			basketControl.OnActivateBasket -= basketControl_OnActivateBasket;
 			basketControl.OnDeactivateBasket -= basketControl_OnDeactivateBasket;
-			basketScrollPanel.Controls.Clear();
+			m_panelBasketTabCtrl.Controls.Clear();
 			extendedBasketControl.Controls.Clear();
 			extendedBasketControl.Controls.Add(basketControl);
 			basketControl.OnActivateBasket += basketControl_OnActivateBasket;
@@ -206,8 +206,8 @@ namespace Priteza.MiroTo
 			extendedBasketControl.TopMost = true;
 			extendedBasketControl.StartPosition = FormStartPosition.Manual;
 			extendedBasketControl.FormBorderStyle = FormBorderStyle.None;
-			extendedBasketControl.Size = new System.Drawing.Size(ModuleProperties.Instance.SelectionBasketWidth, basketScrollPanel.Height);
-			extendedBasketControl.Location = PointToScreen(basketScrollPanel.Location);
+			extendedBasketControl.Size = new System.Drawing.Size(ModuleProperties.Instance.SelectionBasketWidth, m_panelBasketTabCtrl.Height);
+			extendedBasketControl.Location = PointToScreen(m_panelBasketTabCtrl.Location);
 			extendedBasketControl.Show(this);
 			extendedBasketControl.Invalidate(true);
 			extendedBasketControl.Refresh();
@@ -230,8 +230,8 @@ namespace Priteza.MiroTo
 			basketControl.OnActivateBasket -= basketControl_OnActivateBasket;
 			basketControl.OnDeactivateBasket -= basketControl_OnDeactivateBasket;
 			extendedBasketControl.Controls.Clear();
-			basketScrollPanel.Controls.Clear();
-			basketScrollPanel.Controls.Add(basketControl);
+			m_panelBasketTabCtrl.Controls.Clear();
+			m_panelBasketTabCtrl.Controls.Add(basketControl);
 			basketControl.OnActivateBasket += basketControl_OnActivateBasket;
 			basketControl.OnDeactivateBasket += basketControl_OnDeactivateBasket;
 		}
@@ -240,8 +240,8 @@ namespace Priteza.MiroTo
 		{
 			basketControl.Dock = DockStyle.Fill;
 			extendedBasketControl.Controls.Clear();
-			basketScrollPanel.Controls.Clear();
-			basketScrollPanel.Controls.Add(basketControl);
+			m_panelBasketTabCtrl.Controls.Clear();
+			m_panelBasketTabCtrl.Controls.Add(basketControl);
 			basketControl.OnActivateBasket += basketControl_OnActivateBasket;
 			basketControl.OnDeactivateBasket += basketControl_OnDeactivateBasket;
 			if (extendedBasketControl.Visible)
@@ -265,25 +265,25 @@ namespace Priteza.MiroTo
 
 		public bool ContainExplorer(Control explorer)
 		{
-			return basketScrollPanel.Controls.Contains(explorer);
+			return m_panelBasketTabCtrl.Controls.Contains(explorer);
 		}
 
 		public void RemoveExplorerFromBasketControl(Control explorer)
 		{
-			if (basketScrollPanel.Controls.Contains(explorer))
+			if (m_panelBasketTabCtrl.Controls.Contains(explorer))
 			{
-				basketScrollPanel.Controls.Remove(explorer);
-				objectExplorerBrowserPlugUp.MarkExplorerButtonIsDeactive();
+				m_panelBasketTabCtrl.Controls.Remove(explorer);
+				m_splitterSidePanel.MarkExplorerButtonIsDeactive();
 			}
 		}
 
 		public void AddExplorerToBasketControl(ExplorerControl explorer)
 		{
 			MainPritezaOperations.HideExplorerForm();
-			if (!basketScrollPanel.Controls.Contains(explorer))
+			if (!m_panelBasketTabCtrl.Controls.Contains(explorer))
 			{
 				explorer.Dock = DockStyle.Fill;
-				basketScrollPanel.Controls.Add(explorer);
+				m_panelBasketTabCtrl.Controls.Add(explorer);
 			}
 			explorer.BringToFront();
 			extendedBasketControl.Hide();
@@ -298,7 +298,7 @@ namespace Priteza.MiroTo
 				explorer.UpdateExplorerControl();
 			}
 			explorer.SetExplorerInForm(false);
-			objectExplorerBrowserPlugUp.MarkExplorerButtonIsActive();
+			m_splitterSidePanel.MarkExplorerButtonIsActive();
 			basketItemsTabControl.Visible = true;
 			selectBasketTabPage.Visible = false;
 		}
@@ -338,29 +338,29 @@ namespace Priteza.MiroTo
 
 		public bool ContainBasketBrowser(Control basketBrowser)
 		{
-			return basketScrollPanel.Controls.Contains(basketBrowser);
+			return m_panelBasketTabCtrl.Controls.Contains(basketBrowser);
 		}
 
 		public void RemoveBasketBrowserFromBasketControl(Control basketBrowser)
 		{
-			if (basketScrollPanel.Controls.Contains(basketBrowser))
+			if (m_panelBasketTabCtrl.Controls.Contains(basketBrowser))
 			{
-				basketScrollPanel.Controls.Remove(basketBrowser);
-				objectExplorerBrowserPlugUp.MarkBrowserButtonIsDeactive();
+				m_panelBasketTabCtrl.Controls.Remove(basketBrowser);
+				m_splitterSidePanel.MarkBrowserButtonIsDeactive();
 			}
 		}
 
 		public void AddBasketBrowserToBasketControl(BasketBrowserControl browser)
 		{
-			if (!basketScrollPanel.Controls.Contains(browser) && !Get.UIManager.ConsultationMode)
+			if (!m_panelBasketTabCtrl.Controls.Contains(browser) && !Get.UIManager.ConsultationMode)
 			{
 				browser.Dock = DockStyle.Fill;
-				basketScrollPanel.Controls.Add(browser);
+				m_panelBasketTabCtrl.Controls.Add(browser);
 			}
 			browser.BringToFront();
 			extendedBasketControl.Hide();
 			browser.PerformChangedVisibility();
-			objectExplorerBrowserPlugUp.MarkBrowserButtonIsActive();
+			m_splitterSidePanel.MarkBrowserButtonIsActive();
 			basketItemsTabControl.Visible = true;
 			selectBasketTabPage.Visible = true;
 		}
@@ -557,7 +557,7 @@ namespace Priteza.MiroTo
 
 		private void OnCloseClick(object sender, EventArgs e)
 		{
-			MainPritezaOperations.OpenNewDocument(this);
+			MainPritezaOperations.NewProject(this);
 			UpdateProjectNameLabel();
 		}
 
@@ -569,7 +569,7 @@ namespace Priteza.MiroTo
 
 		private void OnOpenClick(object sender, EventArgs e)
 		{
-			MainPritezaOperations.OpenProject(this);
+			MainPritezaOperations.ShowProjectBrowser(this);
 			UpdateProjectNameLabel();
 		}
 
@@ -581,7 +581,7 @@ namespace Priteza.MiroTo
 			}
 			else
 			{
-				MainPritezaOperations.SaveAsProject(this);
+				MainPritezaOperations.SaveProjectAs(this);
 			}
 		}
 
@@ -730,8 +730,8 @@ namespace Priteza.MiroTo
 													modes != WorkModes.PresentationMode &&
 													viewMode != ViewModes.Preview;
 			bool flag = (Get.Document != null) && (Get.CurRoom != null);
-			printMenuItem.Enabled = flag;
-			printPreviewMenuItem.Enabled = flag;
+			m_menuItemPrint.Enabled = flag;
+			m_menuItemPrintCurView.Enabled = flag;
 			SetSelectionBasketBGMenuItem(backgroundMenuItem);
 			SetSelectionBasketBGMenuItem(backgroundMenuItemInOptionsMenu);
 			setSelectionBasketBackgroundVirtalInternetAssistant.Enabled = modes == WorkModes.BasketBackgroundMode ||

@@ -118,7 +118,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnMenuItemNewBasket_Click(object sender, EventArgs e)
         {
-            m_sideBrowserPanel.CreateNewBasket();
+            m_splitterSidePanel.CreateNewBasket();
         }
 
         /// <summary>
@@ -126,7 +126,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnMenuItemViewManager_Click(object sender, EventArgs e)
         {
-            m_sideBrowserPanel.HideCurrentActiveExplorer();
+            m_splitterSidePanel.HideCurrentActiveExplorer();
             if (sender == m_menuItemViewDocument)
             {
                 SystemDialogController.Instance.ExplorerControl.UpdateExplorerControl(ExplorerType.Document);
@@ -483,7 +483,7 @@ namespace Priteza.MiroTo
         {
             // The side browser is opened before the selection change is raised, so the notified
             // catalog is visible.
-            m_sideBrowserPanel.ShowOpenedSideBrowser();
+            m_splitterSidePanel.ShowOpenedSideBrowser();
 
             if (sender is MenuItem item)
             {
@@ -500,7 +500,7 @@ namespace Priteza.MiroTo
             {
                 if (item.Tag is SelectionBasketItems basket)
                 {
-                    m_sideBrowserPanel.SetActiveBasket(basket);
+                    m_splitterSidePanel.SetActiveBasket(basket);
                 }
             }
         }
@@ -516,29 +516,29 @@ namespace Priteza.MiroTo
 
             if (OnlineServices.Priteza360Helper.PriteZa360AccountIsLoggedIn())
             {
-                m_logoutItem.Visible = true;
-                m_logoutItem.Text = s.SIGN_OUT + " (" + Get.PritezaSettings.GetLicensePriteza360AccountName() + ")";
+                m_menuItemSingOutPortalUser.Visible = true;
+                m_menuItemSingOutPortalUser.Text = s.SIGN_OUT + " (" + Get.PritezaSettings.GetLicensePriteza360AccountName() + ")";
             }
             else
             {
-                m_logoutItem.Visible = false;
+                m_menuItemSingOutPortalUser.Visible = false;
             }
 
             // The item is enabled only when the executable exists relative to the current working
             // directory.
-            m_startTeamViewerMenuItem.Enabled =
+            m_menuItemStartTeamViewer.Enabled =
                 File.Exists(GetTeamViewerExecutablePath());
 
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsNORRINO())
             {
-                m_startTeamViewerMenuItem.Visible = false;
-                m_sendPritezaErrors.Visible = false;
+                m_menuItemStartTeamViewer.Visible = false;
+                m_menuItemSendReportErrors.Visible = false;
             }
 
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() ||
                 Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
             {
-                m_logoutItem.Visible = false;
+                m_menuItemSingOutPortalUser.Visible = false;
             }
         }
 
@@ -547,8 +547,8 @@ namespace Priteza.MiroTo
         /// </summary>
         private void InitUndoRedoMenuItem()
         {
-            m_menuItemUndo.Enabled = Priteza.Framework.Command.Command.Processor.CanUndo();
-            m_menuItemRedo.Enabled = Priteza.Framework.Command.Command.Processor.CanRedo();
+            m_menuItemEditUndo.Enabled = Priteza.Framework.Command.Command.Processor.CanUndo();
+            m_menuItemEditRedo.Enabled = Priteza.Framework.Command.Command.Processor.CanRedo();
 
             UpdateUndoRedoMenuItems();
         }
@@ -574,11 +574,11 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnContextMenuStrip_Popup(ContextMenu contextMenu)
         {
-            if (contextMenu == m_editContextMenu)
+            if (contextMenu == m_contextMenuEdit)
             {
                 InitUndoRedoMenuItem();
             }
-            else if (contextMenu == m_fileContextMenu)
+            else if (contextMenu == m_contextMenuFile)
             {
                 InitFileMenuItem();
             }
@@ -596,19 +596,19 @@ namespace Priteza.MiroTo
         {
             // The variation part is hidden when the caption is too narrow, has no project name, or
             // the project has no room snapshots.
-            if (m_projectName.Width < FRAME_CAPION_SHOW_MODE_WIDTH ||
-                String.IsNullOrEmpty(m_projectName.Text) ||
+            if (m_labelProjectName.Width < FRAME_CAPION_SHOW_MODE_WIDTH ||
+                String.IsNullOrEmpty(m_labelProjectName.Text) ||
                 Get.Document.VariationsManager.RoomSnapshots.Count == 0)
             {
-                m_variationName.Text = String.Empty;
-                m_variationsPanel.Visible = false;
+                m_labelVariationName.Text = String.Empty;
+                m_panelVariations.Visible = false;
                 return;
             }
 
             // The label can still read untitled while the main document already has a real file
             // name. In that case the project name is recomputed, and that recomputation calls back
             // here.
-            if (m_projectName.Text == s.UNTITLED &&
+            if (m_labelProjectName.Text == s.UNTITLED &&
                 Get.DocumentManager.MainDocument.FileName != "Untitled")
             {
                 UpdateProjectNameLabel();
@@ -617,7 +617,7 @@ namespace Priteza.MiroTo
 
             int variationsCount = Get.Document.VariationsManager.RoomSnapshots.Count;
             // Nothing is redrawn when the shown variation name is already current.
-            if (m_variationName.Text == Get.Document.CurrentProjectVariationInfo.Name)
+            if (m_labelVariationName.Text == Get.Document.CurrentProjectVariationInfo.Name)
             {
                 return;
             }
@@ -625,8 +625,8 @@ namespace Priteza.MiroTo
             // Layout is suspended during resizing and resumed from the inner panel to the outer
             // one, so the control lays out once.
             m_myUserControl1.SuspendLayout();
-            m_variationsPanel.SuspendLayout();
-            m_variationName.Text = String.Empty;
+            m_panelVariations.SuspendLayout();
+            m_labelVariationName.Text = String.Empty;
             // The default variation is not among the snapshots, so it is added to the count. For
             // example, the default plus 1 snapshot gives 2, which shows the navigator; a single
             // variation keeps it hidden.
@@ -638,29 +638,29 @@ namespace Priteza.MiroTo
 
             if (visibility)
             {
-                using (Graphics g = m_variationName.CreateGraphics())
+                using (Graphics g = m_labelVariationName.CreateGraphics())
                 {
                     SizeF variationNameSize =
                         g.MeasureString(
-                            Get.Document.CurrentProjectVariationInfo.Name, m_variationName.Font);
-                    m_variationName.Width = (int)variationNameSize.Width;
+                            Get.Document.CurrentProjectVariationInfo.Name, m_labelVariationName.Font);
+                    m_labelVariationName.Width = (int)variationNameSize.Width;
                     // The panel width is two navigation buttons plus the measured name width.
-                    m_variationsPanel.Width = m_variationsBtnPrev.Width * 2 + m_variationName.Width;
+                    m_panelVariations.Width = m_buttonPrevVariation.Width * 2 + m_labelVariationName.Width;
                 }
             }
 
-            m_variationsPanel.Visible = visibility;
-            m_variationsPanel.ResumeLayout(false);
+            m_panelVariations.Visible = visibility;
+            m_panelVariations.ResumeLayout(false);
             m_myUserControl1.ResumeLayout(true);
-            m_variationName.Text = Get.Document.CurrentProjectVariationInfo.Name;
+            m_labelVariationName.Text = Get.Document.CurrentProjectVariationInfo.Name;
         }
 
         public void UpdateProjectNameLabel()
         {
-            m_projectName.Text = String.Empty;
+            m_labelProjectName.Text = String.Empty;
             // When the label is narrower than the caption threshold, or there is no document, the
             // name stays empty. The variation label is still refreshed so it gets hidden.
-            if (m_projectName.Width < FRAME_CAPION_SHOW_MODE_WIDTH || (Get.Document == null))
+            if (m_labelProjectName.Width < FRAME_CAPION_SHOW_MODE_WIDTH || (Get.Document == null))
             {
                 UpdateProjectLabel();
                 return;
@@ -700,7 +700,7 @@ namespace Priteza.MiroTo
 
             if (text == "Untitled")
             {
-                m_projectName.Text = s.UNTITLED;
+                m_labelProjectName.Text = s.UNTITLED;
                 UpdateProjectLabel();
                 return;
             }
@@ -709,12 +709,12 @@ namespace Priteza.MiroTo
             // leading folder segment and prefixes "...". For example, "A \ B \ C" that is too wide
             // becomes "... B \ C". If no separator is left, chars are cut from the end and the
             // last 4 are replaced with " ...".
-            Graphics graph = m_projectName.CreateGraphics();
+            Graphics graph = m_labelProjectName.CreateGraphics();
 
             for (; text != string.Empty; text = "..." + text)
             {
-                int width = (int)(graph.MeasureString(text, m_projectName.Font).Width);
-                if (width < m_projectName.Width)
+                int width = (int)(graph.MeasureString(text, m_labelProjectName.Font).Width);
+                if (width < m_labelProjectName.Width)
                 {
                     break;
                 }
@@ -726,9 +726,9 @@ namespace Priteza.MiroTo
                     for (int i = text.Length, j = 1; j < i; j++)
                     {
                         text = text.Substring(0, text.Length - j);
-                        int width1 = (int)(graph.MeasureString(text, m_projectName.Font).Width);
+                        int width1 = (int)(graph.MeasureString(text, m_labelProjectName.Font).Width);
 
-                        if (width1 < m_projectName.Width)
+                        if (width1 < m_labelProjectName.Width)
                         {
                             break;
                         }
@@ -741,7 +741,7 @@ namespace Priteza.MiroTo
 
             }
 
-            m_projectName.Text = text;
+            m_labelProjectName.Text = text;
             UpdateProjectLabel();
         }
 
@@ -795,9 +795,9 @@ namespace Priteza.MiroTo
             {
                 // The separator and the design-tool items are added only when the handler returns
                 // items.
-                m_editContextMenu.MenuItems.Add(m_submenuSeparator);
+                m_contextMenuEdit.MenuItems.Add(m_submenuSeparator);
 
-                m_editContextMenu.MenuItems.AddRange(newMenuItems);
+                m_contextMenuEdit.MenuItems.AddRange(newMenuItems);
             }
         }
 
@@ -806,13 +806,13 @@ namespace Priteza.MiroTo
             // Undo and Redo are removed and re-added after the design-tool items are refreshed,
             // which keeps them last in the menu. The separator is removed as well so it is not
             // duplicated on each popup.
-            m_editContextMenu.MenuItems.Remove(m_menuItemUndo);
-            m_editContextMenu.MenuItems.Remove(m_menuItemRedo);
+            m_contextMenuEdit.MenuItems.Remove(m_menuItemEditUndo);
+            m_contextMenuEdit.MenuItems.Remove(m_menuItemEditRedo);
 
-            m_editContextMenu.MenuItems.Remove(m_submenuSeparator);
-            DesignToolsOperationHandler.DesignToolsMenu_Popup(m_editContextMenu.MenuItems);
-            m_editContextMenu.MenuItems.Add(m_menuItemUndo);
-            m_editContextMenu.MenuItems.Add(m_menuItemRedo);
+            m_contextMenuEdit.MenuItems.Remove(m_submenuSeparator);
+            DesignToolsOperationHandler.DesignToolsMenu_Popup(m_contextMenuEdit.MenuItems);
+            m_contextMenuEdit.MenuItems.Add(m_menuItemEditUndo);
+            m_contextMenuEdit.MenuItems.Add(m_menuItemEditRedo);
         }
 
         /// <summary>
@@ -1057,16 +1057,16 @@ namespace Priteza.MiroTo
 
             if (aNrOfUnreadMsgs > 0)
             {
-                bool visible = IsShownPritezaMessageControl(m_pictureBoxNrOfMessages.Id);
-                m_pictureBoxNrOfMessages.Visible = visible;
+                bool visible = IsShownPritezaMessageControl(m_buttonMessage.Id);
+                m_buttonMessage.Visible = visible;
                 m_nrOfMessagesControl.Visible = true;
                 if (aNrOfUnreadMsgs == 1)
                 {
-                    m_pictureBoxNrOfMessages.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGE;
+                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGE;
                 }
                 else
                 {
-                    m_pictureBoxNrOfMessages.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGES;
+                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGES;
                 }
 
                 // A new arrival always restarts the blinking from zero. With no new arrivals,
@@ -1096,13 +1096,13 @@ namespace Priteza.MiroTo
                 return;
             }
 
-            if (m_pictureBoxNrOfMessages.Icon == m_imageNewMessage)
+            if (m_buttonMessage.Icon == m_imageNewMessage)
             {
-                m_pictureBoxNrOfMessages.Icon = m_imageOldMessage;
+                m_buttonMessage.Icon = m_imageOldMessage;
             }
             else
             {
-                m_pictureBoxNrOfMessages.Icon = m_imageNewMessage;
+                m_buttonMessage.Icon = m_imageNewMessage;
             }
 
             // The counter goes up once per tick and the icon swaps each tick. After 60 ticks the
@@ -1113,7 +1113,7 @@ namespace Priteza.MiroTo
             {
                 m_messageWarningTimer.Stop();
                 m_messageWarningIterations = 1;
-                m_pictureBoxNrOfMessages.Icon = m_imageNewMessage;
+                m_buttonMessage.Icon = m_imageNewMessage;
             }
         }
 

@@ -311,12 +311,12 @@ namespace Priteza.MiroTo {
         }
 
         public void ResetLanguage() {
-            vv.RemoveAllItems();
+            m_mainMenu.RemoveAllItems();
 
-            vv.AddMenuItem(s.FILE, vx);
-            vv.AddMenuItem(s.EDIT, vy);
-            vv.AddMenuItem(s.VIEW, wa);
-            vv.AddMenuItem(s.HELP, vz);
+            m_mainMenu.AddMenuItem(s.FILE, m_contextMenuFile);
+            m_mainMenu.AddMenuItem(s.EDIT, m_contextMenuEdit);
+            m_mainMenu.AddMenuItem(s.VIEW, m_contextMenuView);
+            m_mainMenu.AddMenuItem(s.HELP, m_contextMenuHelp);
 
             UpdateProjectNameLabel();
             refreshToolBar();
@@ -391,7 +391,7 @@ namespace Priteza.MiroTo {
         #region Control's base methods
 
         public void ProcessCommandLineUri(bool askForSave, string expectExtension = "") {
-            if (askForSave && MainPritezaOperations.SaveWithQuestion(this) == DialogResult.Cancel)
+            if (askForSave && MainPritezaOperations.AskUserToSaveProjectIfNeeded(this) == DialogResult.Cancel)
                 return;
 
             var path = Get.DocumentManager.CommandLineProjectPath;
@@ -450,7 +450,7 @@ namespace Priteza.MiroTo {
         }
 
         public void CreateNewProject(bool askForSave) {
-            if (askForSave && MainPritezaOperations.SaveWithQuestion(this) == DialogResult.Cancel)
+            if (askForSave && MainPritezaOperations.AskUserToSaveProjectIfNeeded(this) == DialogResult.Cancel)
                 return;
 
             Get.DocumentManager.NewMainDocument();

@@ -270,7 +270,7 @@ namespace Priteza.MiroTo
             this.m_menuItemNew.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
             this.m_menuItemNew.Text = "New";
             this.m_menuItemNew.Name = "m_menuItemNew";
-            this.m_menuItemNew.Click += this.OnCreateNewFile;
+            this.m_menuItemNew.Click += this.OnCreateProject;
             // 
             // m_menuItemOpen
             // 
@@ -278,7 +278,7 @@ namespace Priteza.MiroTo
             this.m_menuItemOpen.Shortcut = System.Windows.Forms.Shortcut.CtrlO;
             this.m_menuItemOpen.Name = "m_menuItemOpen";
             this.m_menuItemOpen.Text = "Open Project ...";
-            this.m_menuItemOpen.Click += this.OnFileOpen;
+            this.m_menuItemOpen.Click += this.OnOpenClick;
             // 
             // m_menuItemSave
             // 
@@ -293,7 +293,7 @@ namespace Priteza.MiroTo
             this.m_menuItemSaveAs.Index = 3;
             this.m_menuItemSaveAs.Name = "m_menuItemSaveAs";
             this.m_menuItemSaveAs.Text = "Save As ...";
-            this.m_menuItemSaveAs.Click += this.OnFileSaveAs;
+            this.m_menuItemSaveAs.Click += this.OnSaveAsClick;
             // 
             // m_menuItemPrint
             // 
@@ -347,21 +347,21 @@ namespace Priteza.MiroTo
             this.m_menuItemSavePicture.Index = 0;
             this.m_menuItemSavePicture.Name = "m_menuItemSavePicture";
             this.m_menuItemSavePicture.Text = "Save Picture...";
-            this.m_menuItemSavePicture.Click += this.OnRenderingToImage;
+            this.m_menuItemSavePicture.Click += this.SavePictureMenuItem_Click;
             // 
             // m_menuItemSaveVideo
             // 
             this.m_menuItemSaveVideo.Index = 1;
             this.m_menuItemSaveVideo.Name = "m_menuItemSaveVideo";
             this.m_menuItemSaveVideo.Text = "Save Video...";
-            this.m_menuItemSaveVideo.Click += this.OnRenderingToVideo;
+            this.m_menuItemSaveVideo.Click += this.SaveVideoMenuItem_Click;
             // 
             // m_menuItemSavePanorama
             // 
             this.m_menuItemSavePanorama.Index = 2;
             this.m_menuItemSavePanorama.Name = "m_menuItemSavePanorama";
             this.m_menuItemSavePanorama.Text = "Save Panorama...";
-            this.m_menuItemSavePanorama.Click += this.OnRenderingToPanoramaFile;
+            this.m_menuItemSavePanorama.Click += this.SavePanoramaMenuItem_Click;
             // 
             // m_menuItemRenderingSeparator
             // 
@@ -375,7 +375,7 @@ namespace Priteza.MiroTo
             this.m_menuItemPhotoTuningFast.Name = "m_menuItemPhotoTuningFast";
             this.m_menuItemPhotoTuningFast.Text = "Photo Tuning Fast";
             this.m_menuItemPhotoTuningFast.Shortcut = Shortcut.CtrlF10;
-            this.m_menuItemPhotoTuningFast.Click += OnPhotoTuningFast;
+            this.m_menuItemPhotoTuningFast.Click += OnPhototuningFastClick;
             // 
             // m_menuItemPhotoTuning
             // 
@@ -383,21 +383,21 @@ namespace Priteza.MiroTo
             this.m_menuItemPhotoTuning.Name = "m_menuItemPhotoTuning";
             this.m_menuItemPhotoTuning.Text = "Photo Tuning...";
             this.m_menuItemPhotoTuning.Shortcut = Shortcut.F10;
-            this.m_menuItemPhotoTuning.Click += OnPhotoTuning;
+            this.m_menuItemPhotoTuning.Click += OnShowPhototuningForm;
             // 
             // m_menuItemRenderingQueue
             // 
             this.m_menuItemRenderingQueue.Index = 6;
             this.m_menuItemRenderingQueue.Name = "m_menuItemRenderingQueue";
             this.m_menuItemRenderingQueue.Text = "Rendering Queue...";
-            this.m_menuItemRenderingQueue.Click += this.OnRenderingQueue;
+            this.m_menuItemRenderingQueue.Click += this.OnShowPhototuningRenderQueue;
             // 
             // m_menuItemRenderCluster
             // 
             this.m_menuItemRenderCluster.Index = 7;
             this.m_menuItemRenderCluster.Name = "m_menuItemRenderCluster";
             this.m_menuItemRenderCluster.Text = "Cluster Rendering...";
-            this.m_menuItemRenderCluster.Click += this.OnRenderCluster;
+            this.m_menuItemRenderCluster.Click += this.OnClusterRenderingMenuItem_Click;
             // 
             // m_menuItemPublishToPriteza360
             // 
@@ -487,14 +487,14 @@ namespace Priteza.MiroTo
             this.m_menuItemImportObject3D.Index = 3;
             this.m_menuItemImportObject3D.Name = "m_menuItemImportObject3D";
             this.m_menuItemImportObject3D.Text = "Import 3D Object ...";
-            this.m_menuItemImportObject3D.Click += this.OnImportObject3D;
+            this.m_menuItemImportObject3D.Click += this.OnMenuItemImportObject_Click;
             // 
             // m_menuItemImportBim
             // 
             this.m_menuItemImportBim.Index = 4;
             this.m_menuItemImportBim.Name = "m_menuItemImportBim";
             this.m_menuItemImportBim.Text = "Import from IFC file ...";
-            this.m_menuItemImportBim.Click += this.OnImportBimFile;
+            this.m_menuItemImportBim.Click += this.OnMenuItemImportBimRoom_Click;
             // 
             // m_menuItemImportRegionFromCadFile
             // 
@@ -514,14 +514,14 @@ namespace Priteza.MiroTo
             this.m_menuItemImportSaniPrices.Index = 7;
             this.m_menuItemImportSaniPrices.Name = "m_menuItemImportSaniPrices";
             this.m_menuItemImportSaniPrices.Text = "Import sanitary prices...";
-            this.m_menuItemImportSaniPrices.Click += this.OnShowImportProjectGridDialog;
+            this.m_menuItemImportSaniPrices.Click += this.OnMenuItemOutputImportPrices_Click;
             // 
             // m_menuItemImportTilePrices
             // 
             this.m_menuItemImportTilePrices.Index = 8;
             this.m_menuItemImportTilePrices.Name = "m_menuItemImportTilePrices";
             this.m_menuItemImportTilePrices.Text = "Import tile prices...";
-            this.m_menuItemImportTilePrices.Click += this.OnShowImportTilesGridDialog;
+            this.m_menuItemImportTilePrices.Click += this.OnMenuItemOutputImportTilePrices_Click;
             // 
             // m_menuItemImportWebMobileProject
             // 
@@ -536,21 +536,21 @@ namespace Priteza.MiroTo
             this.m_menuItemImportPriteza360.Index = 0;
             this.m_menuItemImportPriteza360.Name = "m_menuItemImportPriteza360";
             this.m_menuItemImportPriteza360.Text = "PriteZa 360...";
-            this.m_menuItemImportPriteza360.Click += this.OnImportProjectFromPortal;
+            this.m_menuItemImportPriteza360.Click += this.OnMenuItemPriteza360ViPlanImport_Click;
             // 
             // m_menuItemImportWebFile
             // 
             this.m_menuItemImportWebFile.Index = 1;
             this.m_menuItemImportWebFile.Name = "m_menuItemImportWebFile";
             this.m_menuItemImportWebFile.Text = "From file...";
-            this.m_menuItemImportWebFile.Click += this.OnImportProjectWeb;
+            this.m_menuItemImportWebFile.Click += this.OnMenuItemWebPlannerProjectImport_Click;
             // 
             // m_menuItemImportARProject
             // 
             this.m_menuItemImportARProject.Index = 10;
             this.m_menuItemImportARProject.Name = "m_menuItemImportARProject";
             this.m_menuItemImportARProject.Text = "Import AR project...";
-            this.m_menuItemImportARProject.Click += this.OnImportARProject;
+            this.m_menuItemImportARProject.Click += this.OnMenuItemARMeasureProjectImport_Click;
             // 
             // m_menuItemExport
             // 
@@ -595,7 +595,7 @@ namespace Priteza.MiroTo
             this.m_menuItemExport3D.Index = 3;
             this.m_menuItemExport3D.Name = "m_menuItemExport3D";
             this.m_menuItemExport3D.Text = "Export 3D model...";
-            this.m_menuItemExport3D.Click += this.OnExport3D;
+            this.m_menuItemExport3D.Click += this.OnMenuItemExportScene_Click;
             // 
             // m_menuItemExportMural3D
             // 
@@ -713,35 +713,35 @@ namespace Priteza.MiroTo
             this.m_menuItemPartListExcelExport.Index = 13;
             this.m_menuItemPartListExcelExport.Name = "m_menuItemPartListExcelExport";
             this.m_menuItemPartListExcelExport.Text = "Export part lists to Excel...";
-            this.m_menuItemPartListExcelExport.Click += this.OnExportPartListToExcel;
+            this.m_menuItemPartListExcelExport.Click += this.exportWPFExcelMenuItem_Click;
             // 
             // m_menuItemExportPartListToMdb
             // 
             this.m_menuItemExportPartListToMdb.Index = 14;
             this.m_menuItemExportPartListToMdb.Name = "m_menuItemExportPartListToMdb";
             this.m_menuItemExportPartListToMdb.Text = "Export part lists to mdb...";
-            this.m_menuItemExportPartListToMdb.Click += this.OnExportPartListsToMdb;
+            this.m_menuItemExportPartListToMdb.Click += this.OnMenuItemExportPartListsToMDB_Click;
             // 
             // m_menuItemGAEBExport
             // 
             this.m_menuItemGAEBExport.Index = 15;
             this.m_menuItemGAEBExport.Name = "m_menuItemGAEBExport";
             this.m_menuItemGAEBExport.Text = "Export to GAEB XML";
-            this.m_menuItemGAEBExport.Click += this.OnExportPartListGAEB;
+            this.m_menuItemGAEBExport.Click += this.OnExportGAEBMenuItem;
             // 
             // m_menuItemHydrolexExport
             // 
             this.m_menuItemHydrolexExport.Index = 16;
             this.m_menuItemHydrolexExport.Name = "m_menuItemHydrolexExport";
             this.m_menuItemHydrolexExport.Text = "Export to Hydrolex...";
-            this.m_menuItemHydrolexExport.Click += this.OnExportHydrolex;
+            this.m_menuItemHydrolexExport.Click += this.OnMenuItemHydroLexExport_Click;
             // 
             // m_menuItemExportFavoritesTooArchive
             // 
             this.m_menuItemExportFavoritesTooArchive.Index = 17;
             this.m_menuItemExportFavoritesTooArchive.Name = "m_menuItemExportFavoritesTooArchive";
             this.m_menuItemExportFavoritesTooArchive.Text = "Export Favorites to archive...";
-            this.m_menuItemExportFavoritesTooArchive.Click += this.OnExportFavoritesTooArchive;
+            this.m_menuItemExportFavoritesTooArchive.Click += this.OnMenuItemSaveFavoritesToArchive_Click;
             // 
             // m_menuItem5
             // 
@@ -754,14 +754,14 @@ namespace Priteza.MiroTo
             this.m_menuItemExportSaniPrices.Index = 19;
             this.m_menuItemExportSaniPrices.Name = "m_menuItemExportSaniPrices";
             this.m_menuItemExportSaniPrices.Text = "Export sanitary prices...";
-            this.m_menuItemExportSaniPrices.Click += this.OnShowExportSaniGridDialog;
+            this.m_menuItemExportSaniPrices.Click += this.OnMenuItemOutputExportPrices_Click;
             // 
             // m_menuItemExportTilePrices
             // 
             this.m_menuItemExportTilePrices.Index = 20;
             this.m_menuItemExportTilePrices.Name = "m_menuItemExportTilePrices";
             this.m_menuItemExportTilePrices.Text = "Export tile prices...";
-            this.m_menuItemExportTilePrices.Click += this.OnShowExportTilesGridDialog;
+            this.m_menuItemExportTilePrices.Click += this.OnMenuItemOutputExportTilePrices_Click;
             // 
             // m_menuItemSeparatorExportMedia
             // 
@@ -781,7 +781,7 @@ namespace Priteza.MiroTo
             this.m_menuItemExportVideo.Index = 23;
             this.m_menuItemExportVideo.Name = "m_menuItemExportVideo";
             this.m_menuItemExportVideo.Text = "Export Video ...";
-            this.m_menuItemExportVideo.Click += this.ExportVideo;
+            this.m_menuItemExportVideo.Click += this.ExportVideoMenuItem_Click;
             // 
             // m_mainMenuSeparator6
             // 
@@ -864,7 +864,7 @@ namespace Priteza.MiroTo
             this.m_menuItemExit.Shortcut = Shortcut.AltF4;
             this.m_menuItemExit.Name = "m_menuItemExit";
             this.m_menuItemExit.Text = "Exit";
-            this.m_menuItemExit.Click += this.OnFileExit;
+            this.m_menuItemExit.Click += this.OnExitClick;
             // 
             // m_contextMenuEdit
             // 
@@ -877,7 +877,7 @@ namespace Priteza.MiroTo
             this.m_menuItemEditUndo.Shortcut = Shortcut.CtrlZ;
             this.m_menuItemEditUndo.Name = "m_menuItemEditUndo";
             this.m_menuItemEditUndo.Text = "Undo";
-            this.m_menuItemEditUndo.Click += this.OnEditUndo;
+            this.m_menuItemEditUndo.Click += this.OnMenuItemUndo_Clicked;
             // 
             // m_menuItemEditRedo
             // 
@@ -885,7 +885,7 @@ namespace Priteza.MiroTo
             this.m_menuItemEditRedo.Shortcut = Shortcut.CtrlY;
             this.m_menuItemEditRedo.Name = "m_menuItemEditRedo";
             this.m_menuItemEditRedo.Text = "Redo";
-            this.m_menuItemEditRedo.Click += this.OnEditRedo;
+            this.m_menuItemEditRedo.Click += this.OnMenuItemRedo_Clicked;
             // 
             // m_menuItemSeparator4
             // 
@@ -911,7 +911,7 @@ namespace Priteza.MiroTo
             this.m_menuItemWhatsNew.Index = 0;
             this.m_menuItemWhatsNew.Name = "m_menuItemWhatsNew";
             this.m_menuItemWhatsNew.Text = "What's new...";
-            this.m_menuItemWhatsNew.Click += this.OnWhatsNew;
+            this.m_menuItemWhatsNew.Click += this.OnMenuItemHelpWhatsNew_Click;
             // 
             // m_menuItemHelpDynamic
             // 
@@ -919,21 +919,21 @@ namespace Priteza.MiroTo
             this.m_menuItemHelpDynamic.Shortcut = Shortcut.F1;
             this.m_menuItemHelpDynamic.Name = "m_menuItemHelpDynamic";
             this.m_menuItemHelpDynamic.Text = "PriteZa Help...";
-            this.m_menuItemHelpDynamic.Click += this.OnHelpDynamic;
+            this.m_menuItemHelpDynamic.Click += this.OnMenuItemHelpHowDoI_Click;
             // 
             // m_menuItemShortcuts
             // 
             this.m_menuItemShortcuts.Index = 2;
             this.m_menuItemShortcuts.Name = "m_menuItemShortcuts";
             this.m_menuItemShortcuts.Text = "Shortcuts...";
-            this.m_menuItemShortcuts.Click += this.OnHelpHotKeys;
+            this.m_menuItemShortcuts.Click += this.OnMenuItemShortcuts_Click;
             // 
             // m_menuItmeHelpRegistrationInfo
             // 
             this.m_menuItmeHelpRegistrationInfo.Index = 3;
             this.m_menuItmeHelpRegistrationInfo.Name = "m_menuItmeHelpRegistrationInfo";
             this.m_menuItmeHelpRegistrationInfo.Text = "Registration info...";
-            this.m_menuItmeHelpRegistrationInfo.Click += this.OnHelpRegistrationInfo;
+            this.m_menuItmeHelpRegistrationInfo.Click += this.OnMenuItemLicense_Click;
             // 
             // m_menuItemSeparator12
             // 
@@ -948,14 +948,14 @@ namespace Priteza.MiroTo
                 new[] { this.m_menuItemUpdateManager, this.m_menuItemNetworkUpdate });
             this.m_menuItemHelpCheckUpdates.Name = "m_menuItemHelpCheckUpdates";
             this.m_menuItemHelpCheckUpdates.Text = "Check for Updates...";
-            this.m_menuItemHelpCheckUpdates.Click += this.OnHelpCheckUpdates;
+            this.m_menuItemHelpCheckUpdates.Click += this.OnMenuItemCheckUpdates_Click;
             // 
             // m_menuItemUpdateManager
             // 
             this.m_menuItemUpdateManager.Index = 0;
             this.m_menuItemUpdateManager.Name = "m_menuItemUpdateManager";
             this.m_menuItemUpdateManager.Text = "Internet update...";
-            this.m_menuItemUpdateManager.Click += this.OnShowUpdatesManager;
+            this.m_menuItemUpdateManager.Click += this.ShowUpdatesManagerForm;
             // 
             // m_menuItemNetworkUpdate
             // 
@@ -975,14 +975,14 @@ namespace Priteza.MiroTo
             this.m_menuItemPritezaMessages.Index = 7;
             this.m_menuItemPritezaMessages.Name = "m_menuItemPritezaMessages";
             this.m_menuItemPritezaMessages.Text = "PriteZa Message Center...";
-            this.m_menuItemPritezaMessages.Click += this.OnShowMessageCenter;
+            this.m_menuItemPritezaMessages.Click += this.OnPritezaMessengerControl_Clicked;
             // 
             // m_menuItemPriteZa360OnlineService
             // 
             this.m_menuItemPriteZa360OnlineService.Index = 8;
             this.m_menuItemPriteZa360OnlineService.Name = "m_menuItemPriteZa360OnlineService";
             this.m_menuItemPriteZa360OnlineService.Text = "PriteZa 360 Online Service...";
-            this.m_menuItemPriteZa360OnlineService.Click += this.OnSingInPortalUser;
+            this.m_menuItemPriteZa360OnlineService.Click += this.ShowPriteza360WebBrowser;
             // 
             // m_menuItemSingOutPortalUser
             // 
@@ -990,7 +990,7 @@ namespace Priteza.MiroTo
             this.m_menuItemSingOutPortalUser.Name = "m_menuItemSingOutPortalUser";
             this.m_menuItemSingOutPortalUser.Text = "Log Out";
             this.m_menuItemSingOutPortalUser.Visible = false;
-            this.m_menuItemSingOutPortalUser.Click += this.OnSingOutPortalUser;
+            this.m_menuItemSingOutPortalUser.Click += this.LogOutPriteza360;
             // 
             // m_menuItemSeparator13
             // 
@@ -1003,7 +1003,7 @@ namespace Priteza.MiroTo
             this.m_menuItemSendReportErrors.Index = 11;
             this.m_menuItemSendReportErrors.Name = "m_menuItemSendReportErrors";
             this.m_menuItemSendReportErrors.Text = "Send error report ...";
-            this.m_menuItemSendReportErrors.Click += this.OnHelpSupportInfo;
+            this.m_menuItemSendReportErrors.Click += this.OnMenuItemSendPritezaErrors_Click;
             this.m_menuItemSendReportErrors.Visible = false;
             // 
             // m_menuItemStartTeamViewer
@@ -1011,7 +1011,7 @@ namespace Priteza.MiroTo
             this.m_menuItemStartTeamViewer.Index = 12;
             this.m_menuItemStartTeamViewer.Name = "m_menuItemStartTeamViewer";
             this.m_menuItemStartTeamViewer.Text = "Start TeamViewer";
-            this.m_menuItemStartTeamViewer.Click += this.OnStartTeamViewer;
+            this.m_menuItemStartTeamViewer.Click += this.OnMenuItemStartTeamViewer_Click;
             // 
             // m_menuItemSeparator14
             // 
@@ -1024,21 +1024,21 @@ namespace Priteza.MiroTo
             this.m_menuItemHelpPriteZaWeb.Index = 14;
             this.m_menuItemHelpPriteZaWeb.Name = "m_menuItemHelpPriteZaWeb";
             this.m_menuItemHelpPriteZaWeb.Text = "PriteZa in Internet";
-            this.m_menuItemHelpPriteZaWeb.Click += this.OnHelpPriteZaWeb;
+            this.m_menuItemHelpPriteZaWeb.Click += this.OnMenuItemHelpPritezaWeb_Click;
             // 
             // m_menuItemRunBackUpTool
             // 
             this.m_menuItemRunBackUpTool.Index = 15;
             this.m_menuItemRunBackUpTool.Name = "m_menuItemRunBackUpTool";
             this.m_menuItemRunBackUpTool.Text = "Run BackUpTool";
-            this.m_menuItemRunBackUpTool.Click += OnLaunchBackUpTool;
+            this.m_menuItemRunBackUpTool.Click += OnMenuItemBackUpTool_Click;
             // 
             // m_menuItemAbout
             // 
             this.m_menuItemAbout.Index = 16;
             this.m_menuItemAbout.Name = "m_menuItemAbout";
             this.m_menuItemAbout.Text = "About ...";
-            this.m_menuItemAbout.Click += this.OnAbout;
+            this.m_menuItemAbout.Click += this.OnMenuItemHelpAbout_Click;
             // 
             // m_labelPrevNext
             // 
@@ -1271,7 +1271,7 @@ namespace Priteza.MiroTo
             this.m_menuItemBasketCreateBasket.Index = 0;
             this.m_menuItemBasketCreateBasket.Name = "m_menuItemBasketCreateBasket";
             this.m_menuItemBasketCreateBasket.Text = "Create new basket";
-            this.m_menuItemBasketCreateBasket.Click += this.OnSelectionBasketCreate;
+            this.m_menuItemBasketCreateBasket.Click += this.OnMenuItemNewBasket_Click;
             // 
             // m_menuItemHelpStartViewer
             // 
@@ -1299,7 +1299,7 @@ namespace Priteza.MiroTo
             this.m_menuItemFullScreenView.Shortcut = Shortcut.F11;
             this.m_menuItemFullScreenView.Name = "m_menuItemFullScreenView";
             this.m_menuItemFullScreenView.Text = "Full Screen View";
-            this.m_menuItemFullScreenView.Click += this.OnViewFullScreen;
+            this.m_menuItemFullScreenView.Click += this.OnMenuItemFullscreen_Click;
             // 
             // m_menuItemConsultationMode
             // 
@@ -1307,7 +1307,7 @@ namespace Priteza.MiroTo
             this.m_menuItemConsultationMode.Shortcut = Shortcut.CtrlF11;
             this.m_menuItemConsultationMode.Name = "m_menuItemConsultationMode";
             this.m_menuItemConsultationMode.Text = "Consultation Mode";
-            this.m_menuItemConsultationMode.Click += this.OnViewConsult;
+            this.m_menuItemConsultationMode.Click += this.OnMenuItemConsultationMode_Click;
             // 
             // m_menuItemConfigurator
             // 
@@ -1324,7 +1324,7 @@ namespace Priteza.MiroTo
             this.m_menuItemColorSchema.Name = "m_menuItemColorSchema";
             this.m_menuItemColorSchema.Text = "Color Schema";
             this.m_menuItemColorSchema.Visible = false;
-            this.m_menuItemColorSchema.Click += this.OnViewColorSchema;
+            this.m_menuItemColorSchema.Click += this.OnMenuItemColorSchemasSelection_Click;
             // 
             // m_menuItemSeparator7
             // 
@@ -1337,7 +1337,7 @@ namespace Priteza.MiroTo
             this.m_menuItemPriceSummary.Index = 13;
             this.m_menuItemPriceSummary.Name = "m_menuItemPriceSummary";
             this.m_menuItemPriceSummary.Text = "Price Summary";
-            this.m_menuItemPriceSummary.Click += this.OnPriceSummary;
+            this.m_menuItemPriceSummary.Click += this.OnMenuItemPriceSummary_Click;
             // 
             // m_menuItemLivingWall
             // 
@@ -1571,10 +1571,10 @@ namespace Priteza.MiroTo
             this.m_splitterSidePanel.Size = new System.Drawing.Size(6, 560);
             this.m_splitterSidePanel.TabIndex = 5;
             this.m_splitterSidePanel.TabStop = false;
-            this.m_splitterSidePanel.DragEnter += this.OnSelectionBasketTabControlDragEnter;
-            this.m_splitterSidePanel.OnActivateBasket += this.OnSelectionBasketSetCurrent;
-            this.m_splitterSidePanel.MouseEnter += this.OnSelectionBasketTabControlMouseEnter;
-            this.m_splitterSidePanel.SplitterMoved += this.OnSelectionBasketTabControlMoved;
+            this.m_splitterSidePanel.DragEnter += this.OnBasketDragEnter;
+            this.m_splitterSidePanel.OnActivateBasket += this.basketControl_OnActivateBasket;
+            this.m_splitterSidePanel.MouseEnter += this.OnBasketMouseEnter;
+            this.m_splitterSidePanel.SplitterMoved += this.OnSplitterMoved;
             // 
             // m_panelSelectionBasket
             // 
@@ -1637,9 +1637,9 @@ namespace Priteza.MiroTo
             this.m_labelBasketTitle.Size = new System.Drawing.Size(150, 24);
             this.m_labelBasketTitle.TabIndex = 46;
             this.m_labelBasketTitle.UseMnemonic = false;
-            this.m_labelBasketTitle.Click += this.OnSelectionBasketLabelClick;
-            this.m_labelBasketTitle.MouseEnter += this.OnSelectionBasketLabelMouseEnter;
-            this.m_labelBasketTitle.MouseLeave += this.OnSelectionBasketLabelMouseLeave;
+            this.m_labelBasketTitle.Click += this.OnMouseClick;
+            this.m_labelBasketTitle.MouseEnter += this.OnMouseEnter;
+            this.m_labelBasketTitle.MouseLeave += this.OnMouseLeave;
             // 
             // m_buttonDockUnDockBasketBrowser
             // 
@@ -2018,8 +2018,8 @@ namespace Priteza.MiroTo
             this.m_buttonPrice.TextAntiAlias = false;
             this.m_buttonPrice.TextOffset = 0;
             this.m_buttonPrice.UseVisualStyleBackColor = false;
-            this.m_buttonPrice.Click += this.m_buttonPrice_Click;
-            this.m_buttonPrice.RightClick += this.m_buttonPrice_RightClick;
+            this.m_buttonPrice.Click += this.btPrices_Click;
+            this.m_buttonPrice.RightClick += this.btPriceSummary_Click;
             // 
             // m_panelUserInfo
             // 
@@ -2064,7 +2064,7 @@ namespace Priteza.MiroTo
             this.m_buttonUserInfo.TextAntiAlias = false;
             this.m_buttonUserInfo.TextOffset = 0;
             this.m_buttonUserInfo.UseVisualStyleBackColor = false;
-            this.m_buttonUserInfo.Click += this.m_buttonUserInfo_Click;
+            this.m_buttonUserInfo.Click += this.btAccount_Click;
             // 
             // m_buttonNextVariation
             // 
@@ -2232,7 +2232,7 @@ namespace Priteza.MiroTo
             this.m_buttonRedo.TextAntiAlias = false;
             this.m_buttonRedo.TextOffset = 0;
             this.m_buttonRedo.UseVisualStyleBackColor = false;
-            this.m_buttonRedo.Click += this.OnRedoButtonClick;
+            this.m_buttonRedo.Click += this.OnRedoClick;
             // 
             // m_separator5
             // 
@@ -2276,7 +2276,7 @@ namespace Priteza.MiroTo
             this.m_buttonUndo.TextAntiAlias = false;
             this.m_buttonUndo.TextOffset = 0;
             this.m_buttonUndo.UseVisualStyleBackColor = false;
-            this.m_buttonUndo.Click += this.OnUndoButtonClick;
+            this.m_buttonUndo.Click += this.OnUndoClick;
             // 
             // m_buttonMessage
             // 
@@ -2308,7 +2308,7 @@ namespace Priteza.MiroTo
             this.m_buttonMessage.TextAntiAlias = false;
             this.m_buttonMessage.TextOffset = 0;
             this.m_buttonMessage.UseVisualStyleBackColor = false;
-            this.m_buttonMessage.Click += this.OnShowMessageCenterDialog;
+            this.m_buttonMessage.Click += this.OnPritezaMessengerPictureBox_Clicked;
             // 
             // m_buttonOpen
             // 
@@ -2345,7 +2345,7 @@ namespace Priteza.MiroTo
             this.m_buttonOpen.TextAntiAlias = false;
             this.m_buttonOpen.TextOffset = 0;
             this.m_buttonOpen.UseVisualStyleBackColor = false;
-            this.m_buttonOpen.Click += this.OnOpenButtonClick;
+            this.m_buttonOpen.Click += this.OnOpenClick;
             // 
             // m_buttonSave
             // 
@@ -2420,7 +2420,7 @@ namespace Priteza.MiroTo
             this.m_buttonPhotoTuningFast.TextOffset = 0;
             this.m_buttonPhotoTuningFast.UseVisualStyleBackColor = false;
             this.m_buttonPhotoTuningFast.Visible = false;
-            this.m_buttonPhotoTuningFast.Click += OnPhotoTuningFast;
+            this.m_buttonPhotoTuningFast.Click += OnPhototuningFastClick;
             // 
             // m_buttonPhotoTuning
             // 
@@ -2458,7 +2458,7 @@ namespace Priteza.MiroTo
             this.m_buttonPhotoTuning.TextOffset = 0;
             this.m_buttonPhotoTuning.UseVisualStyleBackColor = false;
             this.m_buttonPhotoTuning.Visible = false;
-            this.m_buttonPhotoTuning.Click += OnPhotoTuning;
+            this.m_buttonPhotoTuning.Click += OnShowPhototuningForm;
             // 
             // m_buttonSavePanorama
             // 
@@ -2496,7 +2496,7 @@ namespace Priteza.MiroTo
             this.m_buttonSavePanorama.TextOffset = 0;
             this.m_buttonSavePanorama.UseVisualStyleBackColor = false;
             this.m_buttonSavePanorama.Visible = false;
-            this.m_buttonSavePanorama.Click += this.OnRenderingToPanoramaFile;
+            this.m_buttonSavePanorama.Click += this.SavePanoramaMenuItem_Click;
             // 
             // m_buttonSavePicture
             // 
@@ -2534,7 +2534,7 @@ namespace Priteza.MiroTo
             this.m_buttonSavePicture.TextOffset = 0;
             this.m_buttonSavePicture.UseVisualStyleBackColor = false;
             this.m_buttonSavePicture.Visible = false;
-            this.m_buttonSavePicture.Click += this.OnRenderingToImage;
+            this.m_buttonSavePicture.Click += this.SavePictureMenuItem_Click;
             // 
             // m_buttonViMotion
             // 
@@ -2609,7 +2609,7 @@ namespace Priteza.MiroTo
             this.m_buttonNew.TextAntiAlias = false;
             this.m_buttonNew.TextOffset = 0;
             this.m_buttonNew.UseVisualStyleBackColor = false;
-            this.m_buttonNew.Click += this.OnNewButtonClick;
+            this.m_buttonNew.Click += this.OnCreateProject;
             // 
             // m_pictureBoxPritezaLogoRight
             // 
@@ -2752,7 +2752,7 @@ namespace Priteza.MiroTo
             this.m_buttonMinimize.TextAntiAlias = false;
             this.m_buttonMinimize.TextOffset = 0;
             this.m_buttonMinimize.UseVisualStyleBackColor = false;
-            this.m_buttonMinimize.Click += this.OnActiveStatus;
+            this.m_buttonMinimize.Click += this.OnMinimizeClick;
             // 
             // m_buttonWindowMode
             // 
@@ -2779,7 +2779,7 @@ namespace Priteza.MiroTo
             this.m_buttonWindowMode.TextAntiAlias = false;
             this.m_buttonWindowMode.TextOffset = 0;
             this.m_buttonWindowMode.UseVisualStyleBackColor = false;
-            this.m_buttonWindowMode.Click += this.OnToggleWindowMode;
+            this.m_buttonWindowMode.Click += this.OnMaximizeRestoreClick;
             // 
             // m_buttonClose
             // 
@@ -2806,7 +2806,7 @@ namespace Priteza.MiroTo
             this.m_buttonClose.TextAntiAlias = false;
             this.m_buttonClose.TextOffset = 0;
             this.m_buttonClose.UseVisualStyleBackColor = false;
-            this.m_buttonClose.Click += this.OnClosePriteza;
+            this.m_buttonClose.Click += this.OnExitClick;
             // 
             // MainPritezaForm
             // 

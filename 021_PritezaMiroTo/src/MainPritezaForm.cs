@@ -393,32 +393,32 @@ namespace Priteza.MiroTo
 		private int adq = DpiCompensateHelper.CompensateDpi(450);
 		private bool adr = true;
 		private bool ads = true;
-		internal SelectionBasketControl ady = new SelectionBasketControl();
-		private Form adz = new Form();
+		internal SelectionBasketControl basketControl = new SelectionBasketControl();
+		private Form extendedBasketControl = new Form();
 		private ContextMenuFunctionality aea = new ContextMenuFunctionality();
 
 		public MainPritezaForm()
 		{
-			d();
+			InitializeComponent();
 			// The window starts fully transparent and only becomes visible in
 			// NsWelcomeScreen_OnContentRenderedEvent, once the welcome screen has drawn, so the
 			// user never sees a half-built main window.
 			Opacity = 0.0;
 			Priteza.Framework.Get.UIManager.SetSplashScrText(s.MODULE_LOADING_STRING);
-			Ng();
+			InitializeFunctionPanels();
 			CreateWelcomeScreen();
             yg = new RecoverForm(this);
             m_navigationViewPanel = new NavigationPanelForm();
             m_navigationViewPanel.CollapseParentPanel += M_navigationViewPanel_CollapseParentPanel;
-			vv.PopupEx += aeq;
+			m_mainMenu.PopupEx += OnContextMenuStrip_Popup;
             int x = 0;
             int y = 0;
             Screen MainformScreen = UIManager.GetInitialMainformScreen();
             int width = MainformScreen.Bounds.Width;
             int height = MainformScreen.Bounds.Height;
 
-            m_navigationViewPanel.ShowMeButton = yd;
-            m_navigationViewPanel.SetDockToRightPanel(yk);
+            m_navigationViewPanel.ShowMeButton = m_buttonNavigationPanel;
+            m_navigationViewPanel.SetDockToRightPanel(m_dockNavigationPanel);
 			m_navigationViewPanel.DockToLeftPanel = yr;
 			// This places the navigation panel at the bottom-right of the screen, lifted by yj's
 			// height. For example, on a 1920x1080 screen with a 300x200 panel and yj 40 high, it
@@ -490,15 +490,15 @@ namespace Priteza.MiroTo
         {
            if(ShowButton)
             {
-                yv.Visible = false;
-                yj.Height = yd.Height;
+                m_splitterNavigationPanel.Visible = false;
+                yj.Height = m_buttonNavigationPanel.Height;
             }
             else
             {
-                yv.Visible = true;
+                m_splitterNavigationPanel.Visible = true;
                 // The splitter is brought to the front so that it sits above its sibling controls
                 // in z-order and stays draggable after being shown again.
-                yv.BringToFront();
+                m_splitterNavigationPanel.BringToFront();
                 yj.Height = ModuleProperties.Instance.NavigationPanelDockRightHeight;
             }
         }
@@ -524,7 +524,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnCurrentToolChanged()
         {
-            Nh();
+            UpdateUndoRedoState();
         }
 
 		/// <summary>
@@ -537,7 +537,7 @@ namespace Priteza.MiroTo
             {
                 throw new ArgumentNullException("undoRedoSupportable");
             }
-            Nh();
+            UpdateUndoRedoState();
         }
 
         /// <summary>
@@ -558,11 +558,11 @@ namespace Priteza.MiroTo
 
 	    protected override void Dispose(bool disposing)
 		{
-		    // zp is disposed only on explicit disposal, not from the finaliser path, because
+		    // components is disposed only on explicit disposal, not from the finaliser path, because
 		    // managed components must not be touched during finalisation.
-		    if (disposing && zp != null)
+		    if (disposing && components != null)
 			{
-				zp.Dispose();
+				components.Dispose();
 			}
 			base.Dispose(disposing);
 		}

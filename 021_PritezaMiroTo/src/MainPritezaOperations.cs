@@ -12,14 +12,10 @@ using System.Linq;
 using System.Threading.Tasks;
 
 using Cursors = System.Windows.Forms.Cursors;
-using InchesConverter = Priteza.Framework.Util.InchesConverter;
 
 using DralaVan;
 
-using Priteza.Common.MarkupExtensions;
-using Priteza.Common.Setup.Languages;
 using Priteza.CommonInternet.TransferData;
-using Priteza.CommonInternet.TransferData.Blackline;
 
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
@@ -29,18 +25,11 @@ using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Document.Variations;
 using Priteza.Datamodel.DraftElements;
-using Priteza.Datamodel.Items;
-using Priteza.Datamodel.Items.SelectionBasket;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Scene;
-using Priteza.Datamodel.Style.WallCoverings;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.Document.Variations;
-using Priteza.Datamodel.Priteza.Datamodel.Scene;
-using Priteza.Datamodel.Priteza.Datamodel.Style;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Datamodel.XmlSerializers;
 
 using Priteza.Framework;
 using Priteza.Framework.AddOn;
@@ -50,12 +39,10 @@ using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
 using Priteza.Framework.Document.Thumbnails;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.OperationBases;
 using Priteza.Framework.Properties;
 using Priteza.Framework.Settings;
-using Priteza.Framework.Update;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Messages;
 using Priteza.Framework.Util;
@@ -65,27 +52,20 @@ using Priteza.Framework.Util.JSON;
 using Priteza.Framework.Util.SendMail;
 using Priteza.Framework.Util.Web;
 using Priteza.Framework.Util.ZipCompression.Zip;
-using Priteza.Framework.Priteza.Framework.Util;
 using Priteza.Framework.XmlSerializers;
 using Priteza.Framework.XmlSerializers.SanitaryLayout;
 
 using Priteza.Utils;
 
-using Priteza.Priteza.CommonInternet.TransferData.WAN;
 
 using Priteza.MiroTo.BasketBrowser;
-using Priteza.MiroTo.CurrentPanel;
 using Priteza.MiroTo.Explorers;
 using Priteza.MiroTo.Export;
 using Priteza.MiroTo.OnlineServices;
-using Priteza.MiroTo.OnlineServices.BibliothekServices;
-using Priteza.MiroTo.OnlineServices.Model;
 using Priteza.MiroTo.OnlineServices.ServerProtection;
-using Priteza.MiroTo.OnlineServices.Priteza360;
 using Priteza.MiroTo.ProjectBrowser;
 using Priteza.MiroTo.ProjectVariations;
 using Priteza.MiroTo.SelectionBasket;
-using Priteza.MiroTo.TileDatabaseBrowser;
 
 using Priteza.Web.Services.Helper;
 using Priteza.Web.Services.Model;
@@ -120,7 +100,7 @@ namespace Priteza.MiroTo
                 return DialogResult.None;
             #endregion
 
-            DialogResult result = PritezaMessageBox.Show(a, s.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.YesNoCancel, false, true);
+            DialogResult result = PritezaMessageBox.Show(a, s.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx, false, true);
 
             if (result == DialogResult.Yes || result == DialogResult.OK)
             {
@@ -172,7 +152,7 @@ namespace Priteza.MiroTo
                 var mainForm = Get.EditionManager.CurrentEdtion.MainForm as MainPritezaForm;
                 mainForm?.UpdateProjectNameLabel();
 
-                Get.OperationManager.Execute("void VraySceneRenderer::ChangeRenderFileName(string)", mainForm?.ProjectNameLabel.Text);
+                Get.OperationManager.Execute("void VraySceneRenderer::ChangeRenderFileName(string)", mainForm?.m_labelProjectName.Text);
 
                 #region Check
                 Get.Document.AskSaveAs = false;
@@ -447,7 +427,7 @@ namespace Priteza.MiroTo
                         SendByMail(lst, "PriteZa project", "Archive of PriteZa project");
                     }
                 }
-                catch (ZipException)
+                catch (ICSharpCode.SharpZipLib.Zip.ZipException)
                 {
                     PritezaMessageBox.Show(s.ZIP_EXPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
                 }
@@ -508,6 +488,28 @@ namespace Priteza.MiroTo
                     Get.DocumentManager.CommandLineProjectPath = string.Empty;
                     CreateProjectFromTemplate(form, dlg.FileName);
                 }
+            }
+        }
+
+        /// <summary>
+        /// A project template (.vprt) is a project archive: it is unpacked into the projects
+        /// folder and the project it holds is opened.
+        /// </summary>
+        internal static void CreateProjectFromTemplate(Form form, string templateFile)
+        {
+            try
+            {
+                ProjectRecord projectRecord = ExtractProject(templateFile, Get.PritezaSettings.ProjectsPath);
+                if (projectRecord == null)
+                {
+                    return;
+                }
+                ChangeManager.PerformUpdate();
+                Get.DocumentManager.LoadFromFile(projectRecord, true, true, form);
+            }
+            catch (Exception ex)
+            {
+                ErrorManager.Report("MainPritezaOperations::CreateProjectFromTemplate", ex);
             }
         }
 
@@ -704,7 +706,7 @@ namespace Priteza.MiroTo
                         Directory.Move(projectPath, resultPath);
                     projectRecord = new ProjectRecord(projectName) { ProjectFolder = resultPath };
                 }
-                catch (ZipException)
+                catch (ICSharpCode.SharpZipLib.Zip.ZipException)
                 {
                     PritezaMessageBox.Show(s.ZIP_IMPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
                     return null;
@@ -966,10 +968,10 @@ namespace Priteza.MiroTo
 
         internal static void CustomerInfo()
         {
-            CustomerInfo info;
+            Priteza.Datamodel.Document.CustomerInfo info;
             if (Get.Document.CustomerInfo == null)
             {
-                info = new CustomerInfo();
+                info = new Priteza.Datamodel.Document.CustomerInfo();
             }
             else
             {
@@ -1112,7 +1114,7 @@ namespace Priteza.MiroTo
         {
             using (new WaitCursor())
             {
-                Framework.CheckProjectPath(Get.PritezaSettings, null);
+                Priteza.Framework.Framework.CheckProjectPath(Get.PritezaSettings, null);
             }
         }
 
@@ -1196,8 +1198,8 @@ namespace Priteza.MiroTo
                                 return true;
                             }
 
-                            var logger = default(Logger);
-                            Priteza.Datamodel.Document.Document doc2 = Priteza.Framework.Document.Serializer.LoadDocument(secondVariantTempName, ref logger);
+                            var logger = default(Priteza.Datamodel.Document.Logger);
+                            Priteza.Datamodel.Document.Document doc2 = Priteza.Framework.Document.Serializer.LoadDocument(secondVariantTempName, out logger);
 
                             SnapshotInfo camInfo = Get.Document.CurrentProjectVariationInfo;
                             DeleteLastSnapshot(doc2, camInfo.Thumbnail);
@@ -1309,7 +1311,7 @@ namespace Priteza.MiroTo
             var operationName = "void LivingWall::Start(Form parent)";
             if (TryRunAddonOperation(liveViewAddonId, operationName, a) == true)
             {
-                Task.Run(() => { Priteza360Helper.ReportProgramAction(ActionType.INTERNET_UPDATE, string.Empty); });
+                Task.Run(() => { Priteza360Helper.ReportProgramAction(ActionType.RunPritezaLive, string.Empty); });
             }
         }
 
@@ -1343,7 +1345,7 @@ namespace Priteza.MiroTo
                 AddOnsManager.AddOns[addon].ActivationCode = _activationCode;
                 if (AddOnsManager.IsAllowed(addon))
                 {
-                    Get.PritezaSettings.SaveSettings();
+                    Get.PritezaSettings.SaveSettings(true);
                     Get.OperationManager.Execute(operationName, args);
                     return true;
                 }
@@ -1357,7 +1359,7 @@ namespace Priteza.MiroTo
                 ActivationCodeForm.ShowDialog();
             }
 
-            Get.PritezaSettings.SaveSettings();
+            Get.PritezaSettings.SaveSettings(true);
             return false;
         }
 
@@ -1401,7 +1403,7 @@ namespace Priteza.MiroTo
                 ActivationCodeForm.ShowDialog();
             }
 
-            Get.PritezaSettings.SaveSettings();
+            Get.PritezaSettings.SaveSettings(true);
             AddOnsManager.AddOns[addonID].ActivationCode = activationCode;
             if (AddOnsManager.IsAllowed(addonID))
             {
@@ -1454,7 +1456,7 @@ namespace Priteza.MiroTo
 
         public static void ShowBasketBrowser(object obj)
         {
-            if (ModuleImpl.WindowManager.BasketBrowserMainForm.IsMinimized() == true &&
+            if (ModuleImpl.WindowManager.SidePanel.IsMinimized() == true &&
                 ModuleProperties.Instance.BasketBrowserIsUndocked == false)
             {
                 return;
@@ -1505,6 +1507,54 @@ namespace Priteza.MiroTo
             }
         }
 
+        // The explorer and the basket browser are each one control that lives either in the main
+        // form's side panel or in its own floating form; these move it between the two.
+        internal static void MoveExplorerToLeftPanel()
+        {
+            ExplorerControl explorer = SystemDialogController.Instance.ExplorerControl;
+            SystemDialogController.Instance.ExplorerForm.RemoveExplorer(explorer);
+            ModuleImpl.WindowManager.AddExplorerToBasketControl(explorer);
+        }
+
+        internal static void ShowExplorerInForm()
+        {
+            ExplorerControl explorer = SystemDialogController.Instance.ExplorerControl;
+            ModuleImpl.WindowManager.RemoveExplorerFromBasketControl(explorer);
+            SystemDialogController.Instance.ExplorerForm.AddExplorer(explorer);
+            SystemDialogController.Instance.ExplorerForm.Show(ModuleImpl.WindowManager);
+        }
+
+        internal static void HideExplorerForm()
+        {
+            if (SystemDialogController.Instance.ExplorerForm.Visible)
+            {
+                SystemDialogController.Instance.ExplorerForm.Hide();
+            }
+        }
+
+        internal static void MoveBasketBrowserToLeftPanel()
+        {
+            BasketBrowserControl browser = SystemDialogController.Instance.BasketBrowserControl;
+            SystemDialogController.Instance.BasketBrowserForm.RemoveBasketBrowser(browser);
+            ModuleImpl.WindowManager.AddBasketBrowserToBasketControl(browser);
+        }
+
+        internal static void ShowBasketBrowserInForm()
+        {
+            BasketBrowserControl browser = SystemDialogController.Instance.BasketBrowserControl;
+            ModuleImpl.WindowManager.RemoveBasketBrowserFromBasketControl(browser);
+            SystemDialogController.Instance.BasketBrowserForm.AddBasketBrowser(browser);
+            SystemDialogController.Instance.BasketBrowserForm.Show(ModuleImpl.WindowManager);
+        }
+
+        internal static void HideBasketBrowserForm()
+        {
+            if (SystemDialogController.Instance.BasketBrowserForm.Visible)
+            {
+                SystemDialogController.Instance.BasketBrowserForm.Hide();
+            }
+        }
+
         public static void ShowCorrespondingSidePanelMode()
         {
             switch (Get.UIManager.WorkMode)
@@ -1536,23 +1586,23 @@ namespace Priteza.MiroTo
 
         private static void ShowCorrespondingSidePanelMode(SidePanelWorkModes sidePanelWorkMode)
         {
-            if (sidePanelWorkMode == SidePanelWorkModes.ExplorerMode &&
+            if (sidePanelWorkMode == SidePanelWorkModes.Explorer &&
                 ModuleProperties.Instance.ExplorerIsUndocked == false)
             {
                 ActivateExplorer();
                 return;
             }
-            else if (sidePanelWorkMode == SidePanelWorkModes.BasketBrowserMode &&
+            else if (sidePanelWorkMode == SidePanelWorkModes.BasketBrowser &&
                 ModuleProperties.Instance.BasketBrowserIsUndocked == false)
             {
                 ShowBasketBrowser();
                 return;
             }
-            else if (sidePanelWorkMode == SidePanelWorkModes.SelectionBasketMode)
+            else if (sidePanelWorkMode == SidePanelWorkModes.Basket)
             {
-                ModuleImpl.WindowManager.OpenLeftPanel();
-                ModuleImpl.WindowManager.BasketBrowserMainForm.MarkExplorerButtonIsDeactive();
-                ModuleImpl.WindowManager.BasketBrowserMainForm.MarkBrowserButtonIsDeactive();
+                ModuleImpl.WindowManager.SetBasketOnLeft();
+                ModuleImpl.WindowManager.SidePanel.MarkExplorerButtonIsDeactive();
+                ModuleImpl.WindowManager.SidePanel.MarkBrowserButtonIsDeactive();
                 return;
             }
         }
@@ -1561,7 +1611,7 @@ namespace Priteza.MiroTo
         {
             if (Get.UIManager.WorkMode == WorkModes.Frieze)
             {
-                if (sidePanelWorkMode == SidePanelWorkModes.BasketBrowserMode)
+                if (sidePanelWorkMode == SidePanelWorkModes.BasketBrowser)
                 {
                     Get.UIManager.OverrideMaterialWorkMode = true;
                 }
@@ -1572,7 +1622,7 @@ namespace Priteza.MiroTo
             }
             if (Get.UIManager.WorkMode == WorkModes.MaterialsAndProducts)
             {
-                if (sidePanelWorkMode == SidePanelWorkModes.ExplorerMode)
+                if (sidePanelWorkMode == SidePanelWorkModes.Explorer)
                 {
                     Get.UIManager.OverrideOutputWorkMode = true;
                 }
@@ -1590,27 +1640,27 @@ namespace Priteza.MiroTo
         {
             get
             {
-                foreach (var control in ModuleImpl.WindowManager.leftPanel.Controls)
+                foreach (var control in ModuleImpl.WindowManager.SelectionBasketContainer.Controls)
                 {
                     if (control is Control == true)
                     {
                         if (control is BasketBrowserControl == true && (control as Control).Visible == true)
                         {
-                            return SidePanelWorkModes.BasketBrowserMode;
+                            return SidePanelWorkModes.BasketBrowser;
                         }
                         else if (control is SelectionBasketControl == true && (control as Control).Visible == true)
                         {
-                            return SidePanelWorkModes.SelectionBasketMode;
+                            return SidePanelWorkModes.Basket;
                         }
                         else if (control is ExplorerControl == true && (control as Control).Visible == true)
                         {
-                            return SidePanelWorkModes.ExplorerMode;
+                            return SidePanelWorkModes.Explorer;
                         }
                     }
 
                 }
 
-                return SidePanelWorkModes.SelectionBasketMode;
+                return SidePanelWorkModes.Basket;
             }
         }
 
@@ -1677,7 +1727,7 @@ namespace Priteza.MiroTo
             var dlgResult = SystemDialogController.Instance.PreferencesForm.ShowDialog(ModuleImpl.WindowManager);
             if (dlgResult == DialogResult.OK)
             {
-                Get.PritezaSettings.SaveSettings();
+                Get.PritezaSettings.SaveSettings(true);
                 if (SystemDialogController.Instance.PreferencesForm.DoReset)
                 {
                     Get.Framework.ResetLanguage();

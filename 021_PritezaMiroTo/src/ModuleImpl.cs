@@ -1,18 +1,11 @@
-[assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
-
 using ControlsStrings = Priteza.MiroTo.s;
+
+[assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
 namespace Priteza.MiroTo
 {
     using DralaVan;
-    using Priteza.CommonClasses;
-    using Priteza.CommonClasses.Invokes;
-    using Priteza.CommonClasses.Media;
-    using Priteza.CommonClasses.Messaging;
-    using Priteza.CommonFramework.Messaging;
     using Priteza.CommonInternet.TransferData;
-    using Priteza.CommonInternet.UpdatesCommon;
     using Priteza.Datamodel.Architect;
-    using Priteza.Datamodel.Architect.Compositions;
     using Priteza.Datamodel.Architect.GroupObjects;
     using Priteza.Datamodel.Architect.Lights;
     using Priteza.Datamodel.Architect.SanitaryObjects;
@@ -22,8 +15,6 @@ namespace Priteza.MiroTo
     using Priteza.Datamodel.Tiles.Tiling;
     using Priteza.Datamodel.Viewpoints;
     using Priteza.Datamodel.Priteza.Datamodel.Database;
-    using Priteza.Datamodel.Priteza.Datamodel.Database.Events;
-    using Priteza.Datamodel.Priteza.Datamodel.Database.UpdatesManager;
     using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
     using Priteza.Framework;
     using Priteza.Framework.Command;
@@ -36,21 +27,15 @@ namespace Priteza.MiroTo
     using Priteza.Framework.Sanitary;
     using Priteza.Framework.Settings;
     using Priteza.Framework.UI;
-    using Priteza.Framework.UI.Forms;
-    using Priteza.Framework.UI.ToolBar;
-    using Priteza.Framework.UI.ToolBar.Buttons;
     using Priteza.Framework.Util;
     using Priteza.Geom2D.Shapes;
     using Priteza.MiroTo.BasketBrowser;
     using Priteza.MiroTo.Configurator;
     using Priteza.MiroTo.Export;
-    using Priteza.MiroTo.LivingWall3D;
     using Priteza.MiroTo.OnlineServices;
     using Priteza.MiroTo.OnlineServices.ServerProtection;
     using Priteza.MiroTo.OnlineServices.Updates;
-    using Priteza.MiroTo.OnlineServices.Priteza360;
     using Priteza.Web.Services.Model;
-    using Priteza.Web.Services.Product;
     using System;
     using System.Collections;
     using System.Collections.Generic;
@@ -73,6 +58,12 @@ namespace Priteza.MiroTo
         /// </summary>
         internal static MainPritezaForm mainForm;
 
+        // The names under which the browsers, the welcome screens and MainPritezaOperations read
+        // the same main form.
+        internal static MainPritezaForm WindowManager => mainForm;
+
+        internal static MainPritezaForm MainForm => mainForm;
+
         /// <summary>
         /// Set after the first successful report so the kitchen module start action is sent at most
         /// once per instance, no matter how often the host calls the operation.
@@ -93,7 +84,7 @@ namespace Priteza.MiroTo
         /// user's locale.
         /// </summary>
         public ModuleImpl()
-            : base(new Guid("{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}"), new Version(1, 0), typeof(ModuleImpl).Assembly.Location.ToLower(CultureInfo.InvariantCulture))
+            : base(new Guid("{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}"), new System.Version(1, 0), typeof(ModuleImpl).Assembly.Location.ToLower(CultureInfo.InvariantCulture))
         {
             DisplayName = "Priteza control";
             // Add-on information is loaded only once the user's module properties have arrived,
@@ -173,6 +164,22 @@ namespace Priteza.MiroTo
             base.ResourceInitCompleted();
             RegisterOperations();
             InitFramework();
+        }
+
+        protected override void Initialize(IFramework framework)
+        {
+            InitModuleProperties();
+            InitStringResources();
+            Get.UIManager.SystemClosedEvent += ApplicationEndHandler;
+        }
+
+        /// <summary>
+        /// Creates the main designer form; its constructor hands itself to the current edition, so
+        /// it replaces the edition's forms.
+        /// </summary>
+        private void InitFramework()
+        {
+            mainForm = new MainPritezaForm();
         }
 
         /// <summary>
@@ -300,7 +307,7 @@ namespace Priteza.MiroTo
                 // Returns without showing the form when the configurator is already visible, or
                 // when saving was asked for, the configurator wants a save and the user cancelled
                 // the prompt.
-                if (((flag && SystemDialogController.Instance.ConfiguratorForm.AskToSaveProject()) && (MainPritezaOperations.AskForSaveProjectFunction(owner) == DialogResult.Cancel)) || SystemDialogController.Instance.ConfiguratorForm.Visible)
+                if (((flag && SystemDialogController.Instance.ConfiguratorForm.AskToSaveProject()) && (MainPritezaOperations.AskUserToSaveProjectIfNeeded(owner) == DialogResult.Cancel)) || SystemDialogController.Instance.ConfiguratorForm.Visible)
                 {
                     return null;
                 }
@@ -508,7 +515,7 @@ namespace Priteza.MiroTo
             {
                 kitchenModuleAction = parameters[0] as string;
             }
-            Priteza360Helper.ReportProgramAction(ActionType.KitchenModuleStarted, kitchenModuleAction);
+            Priteza360Helper.ReportProgramAction(ActionType.RunPritezaKitchen, kitchenModuleAction);
             kitchenModuleActionReported = true;
             return null;
         }
@@ -526,7 +533,7 @@ namespace Priteza.MiroTo
             }
             if (result)
             {
-                Priteza360Helper.ReportProgramAction(ActionType.PritezaLiveVRRun, string.Empty);
+                Priteza360Helper.ReportProgramAction(ActionType.RunPritezaLiveVR, string.Empty);
             }
             return null;
         }
@@ -753,6 +760,18 @@ namespace Priteza.MiroTo
         }
 
         /// <summary>
+        /// Parameters: the current name and the object to rename; the dialog renames it when it
+        /// is closed with OK.
+        /// </summary>
+        private static object ShowRenameElementDialog(params object[] parameters)
+        {
+            RenameRoomElementDialog dialog = SystemDialogController.Instance.RenameRoomElementDialog;
+            dialog.SetName = parameters[0] as string;
+            dialog.SetObject = parameters[1];
+            return dialog.ShowDialog(mainForm);
+        }
+
+        /// <summary>
         /// Unlike most handlers this throws when the argument count is wrong, rather than reporting
         /// and returning. Parameters: the archive path and the target folder.
         /// </summary>
@@ -792,7 +811,7 @@ namespace Priteza.MiroTo
                 ErrorManager.Report("MiroTo::ShowMediaBrowser", "Wrong parameters specified", true, true, "");
                 return DialogResult.None;
             }
-            return MainPritezaOperations.SaveProjectAsFunction(parameters[0] as Form);
+            return MainPritezaOperations.SaveProjectAs(parameters[0] as Form);
         }
 
         private static object OpenProjectFromQuickRoomTemplate(params object[] parameters)
@@ -851,7 +870,7 @@ namespace Priteza.MiroTo
 
         private static object AskForSaveProjectIfModified(params object[] parameters)
         {
-            return MainPritezaOperations.AskForSaveProjectFunction(Get.Framework.EditionManager.CurrentEdtion.MainForm);
+            return MainPritezaOperations.AskUserToSaveProjectIfNeeded(Get.Framework.EditionManager.CurrentEdtion.MainForm);
         }
 
         /// <summary>

@@ -3,17 +3,11 @@ using System.Drawing.Imaging;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Module;
-using Priteza.MiroTo.Rendering.Navigation;
-using Priteza.MiroTo.Rendering;
 using Priteza.MiroTo.MaterialBrowser;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Util;
-using Priteza.MiroTo.Rendering.RenderingModes;
 using Priteza.MiroTo.ProjectBrowser;
 using Priteza.MiroTo.SelectionBasket;
-using Priteza.MiroTo.ProjectExplorer.PriteZaProjectFile;
-using Priteza.MiroTo.ProjectBrowser.ProjectListView;
-using Priteza.MiroTo.ProjectBrowser.ProjectListView.ProjectListViewItems;
 using Priteza.MiroTo.Configurator;
 
 namespace Priteza.MiroTo
@@ -67,7 +61,7 @@ namespace Priteza.MiroTo
 
 
         bool m_isShowNavigationPanelIn2DView;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ShowNavigationPanelIn2DView
         {
             get { return m_isShowNavigationPanelIn2DView; }
@@ -79,7 +73,7 @@ namespace Priteza.MiroTo
 
 
         bool m_isShowNavigationPanelIn3DView;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ShowNavigationPanelIn3DView
         {
             get { return m_isShowNavigationPanelIn3DView; }
@@ -95,7 +89,7 @@ namespace Priteza.MiroTo
         /// category but has no such mark, so only the position is scaled.
         /// </summary>
         Point m_navigationPanelPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Point NavigationPanelPosition
         {
@@ -108,7 +102,7 @@ namespace Priteza.MiroTo
 
 
         Size m_navigationPanelSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public Size NavigationPanelSize
         {
             get { return m_navigationPanelSize; }
@@ -122,11 +116,11 @@ namespace Priteza.MiroTo
         /// <summary>
         /// An auto-property with no backing field; it starts at the enum's zero value.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public NavigationPanelDockType NavigationPanelDockType { get; set; }
 
         float m_navigationPanelSizeScale;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public float NavigationPanelSizeScale
         {
             get { return m_navigationPanelSizeScale; }
@@ -138,7 +132,7 @@ namespace Priteza.MiroTo
         /// The three splitter positions are pixel offsets, and each one is DPI-compensated.
         /// </summary>
         int m_splitterLeftRightPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int SplitterLeftRightPosition
         {
@@ -151,7 +145,7 @@ namespace Priteza.MiroTo
 
 
         int m_splitterProjectFoldersPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int SplitterProjectFoldersPosition
         {
@@ -164,7 +158,7 @@ namespace Priteza.MiroTo
 
 
         int m_splitterProjectsRightPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int SplitterProjectsRightPosition
         {
@@ -177,7 +171,7 @@ namespace Priteza.MiroTo
 
 
         int m_lastUsingResolution;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int LastUsingResolution
         {
             get
@@ -192,7 +186,7 @@ namespace Priteza.MiroTo
 
 
         int m_lastUsingRenderer;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int LastUsingRenderer
         {
             get 
@@ -207,7 +201,7 @@ namespace Priteza.MiroTo
 
 
         int m_selectionBasketWidth;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int SelectionBasketWidth
         {
@@ -220,7 +214,7 @@ namespace Priteza.MiroTo
 
 
         bool m_showSelectionBasket;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool ShowSelectionBasket
         {
             get { return m_showSelectionBasket; }
@@ -233,7 +227,7 @@ namespace Priteza.MiroTo
 
         //Список сортировки проектов
         ProjectListSortModes m_projectListSortMode;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public ProjectListSortModes ProjectsSortMode
         {
             get { return m_projectListSortMode; }
@@ -243,7 +237,7 @@ namespace Priteza.MiroTo
             }
         }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public ProjectListSortModes MediaSortMode
         {
             get { return m_mediaListSortMode; }
@@ -256,7 +250,7 @@ namespace Priteza.MiroTo
         ProjectListSortModes m_mediaListSortMode;
 
         ImageListViewMode m_viewMode;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public ImageListViewMode ViewMode
         {
 			get { return m_viewMode; }
@@ -271,7 +265,7 @@ namespace Priteza.MiroTo
         /// This is stored in the SECURITY category instead of with the general app settings.
         /// </summary>
         private string m_parquetActivationCode;
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public string ParquetActivationCode
         {
             get
@@ -286,7 +280,7 @@ namespace Priteza.MiroTo
 
 
         bool m_isAutoRotate;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool AutoRotate
         {
             get { return m_isAutoRotate; }
@@ -300,7 +294,7 @@ namespace Priteza.MiroTo
         /// The field name stands as declared. The public name is UploadBufferSize.
         /// </summary>
         int m_uloadBufferSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int UploadBufferSize
         {
             get { return m_uloadBufferSize; }
@@ -311,7 +305,7 @@ namespace Priteza.MiroTo
         }
 
         Size m_currentBasketThumbSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Size CurrentBasketThumbSize
         {
@@ -324,7 +318,7 @@ namespace Priteza.MiroTo
 
 
         bool m_showOrderNumbersInBasket;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ShowOrderNumbersInBasket
         {
             get { return m_showOrderNumbersInBasket; }
@@ -333,7 +327,7 @@ namespace Priteza.MiroTo
 
 
         Size m_explorerFormSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Size ExplorerFormSize
         {
@@ -341,7 +335,7 @@ namespace Priteza.MiroTo
             set { m_explorerFormSize = value; }
         }
         Point m_explorerFormLocation;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Point ExplorerFormLocation
         {
@@ -350,7 +344,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_explorerIsUndocked;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool ExplorerIsUndocked
         {
             get { return m_explorerIsUndocked; }
@@ -358,7 +352,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_explorerIsFront;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool ExplorerIsFront
         {
             get { return m_explorerIsFront; }
@@ -366,7 +360,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_explorerSelectorAutoChangeMode;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool ExplorerSelectorAutoChangeMode
         {
             get { return m_explorerSelectorAutoChangeMode; }
@@ -377,7 +371,7 @@ namespace Priteza.MiroTo
         }
 
         Size m_basketBrowserFormSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Size BasketBrowserFormSize
         {
@@ -385,7 +379,7 @@ namespace Priteza.MiroTo
             set { m_basketBrowserFormSize = value; }
         }
         Point m_basketBrowserFormLocation;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Point BasketBrowserFormLocation
         {
@@ -393,7 +387,7 @@ namespace Priteza.MiroTo
             set { m_basketBrowserFormLocation = value; }
         }
         bool m_basketBrowserIsUndocked;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool BasketBrowserIsUndocked
         {
             get { return m_basketBrowserIsUndocked; }
@@ -401,7 +395,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_basketBrowserIsFront;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool BasketBrowserIsFront
         {
             get { return m_basketBrowserIsFront; }
@@ -410,7 +404,7 @@ namespace Priteza.MiroTo
 
 
         bool m_uploadAllDataOfProject;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool UploadAllDataOfProject
         {
             get { return m_uploadAllDataOfProject; }
@@ -422,14 +416,14 @@ namespace Priteza.MiroTo
         /// format is defined by the code that writes them.
         /// </summary>
         string m_openProjectFormGeometrySettings;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public string OpenProjectFormGeometrySettings
         {
             get { return m_openProjectFormGeometrySettings; }
             set { m_openProjectFormGeometrySettings = value; }
         }
         string m_saveProjectFormGeometrySettings;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public string SaveProjectFormGeometrySettings
         {
             get { return m_saveProjectFormGeometrySettings; }
@@ -441,14 +435,14 @@ namespace Priteza.MiroTo
         /// database choice is not replaced by a customer default.
         /// </summary>
         string m_basketBrowserSelectedDatabases;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public string BasketBrowserSelectedDatabases
         {
             get { return m_basketBrowserSelectedDatabases; }
             set { m_basketBrowserSelectedDatabases = value; }
         }
         int m_basketBrowserCurrentDatabaseTypeID;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public int BasketBrowserCurrentDatabaseTypeID
         {
             get { return m_basketBrowserCurrentDatabaseTypeID; }
@@ -456,7 +450,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_basketBrowserAutoChangeMode;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool BasketBrowserAutoChangeMode
         {
             get { return m_basketBrowserAutoChangeMode; }
@@ -464,7 +458,7 @@ namespace Priteza.MiroTo
         }
 
         Size m_currentMaterialBrowserThumbSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Size CurrentMaterialBrowserThumbSize
         {
@@ -473,7 +467,7 @@ namespace Priteza.MiroTo
         }
 
         int m_materialBrowserSplitterLeftPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int MaterialBrowserSplitterLeftPosition
         {
@@ -485,7 +479,7 @@ namespace Priteza.MiroTo
         }
 
         int m_materialBrowserSplitterPreviewPosition;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int MaterialBrowserSplitterPreviewPosition
         {
@@ -497,7 +491,7 @@ namespace Priteza.MiroTo
         }
 
         int m_countMaterialObjectToShowPerPage;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int CountMaterialObjectToShowPerPage
         {
             get { return m_countMaterialObjectToShowPerPage; }
@@ -507,38 +501,38 @@ namespace Priteza.MiroTo
             }
         }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         [ExportProperty]
         public bool DownloadTileMapsOnDemand { get; set; }
         /// <summary>
         /// The identifier's spelling is part of the public name, and any code that looks the
         /// setting up by name depends on it.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int TimeoutForIntallUpdate { get; set; }
         /// <summary>
         /// Процент новых (VMaps) плиток при которых необходимо устанавливать полноценное обновление
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int PercentageNewTilesToSwitchInstallFullUpdate { get; set; } 
         /// <summary>
         /// The spelling is kept as declared because the property name may also be the key the
         /// setting is stored under.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int PercentageTilesMapsErors { get; set; } 
 
         Priteza.MiroTo.OnlineServices.Updates.Schedule.CheckInternetUpdatesModes m_checkInternetUpdatesMode;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public Priteza.MiroTo.OnlineServices.Updates.Schedule.CheckInternetUpdatesModes CheckInternetUpdatesMode
         {
             get{ return m_checkInternetUpdatesMode;}
             set{ m_checkInternetUpdatesMode = value;}
         }
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int CheckInternetUpdatesHour { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool EnableVrForPanoramas { get; set; } 
 
         /// <summary>
@@ -546,7 +540,7 @@ namespace Priteza.MiroTo
         /// It has no setter, so no stored value can change it, even though the property is tagged
         /// as a STATE setting.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int ConsultationModeSideBrowserWidth
         {
@@ -560,7 +554,7 @@ namespace Priteza.MiroTo
         /// This field is a pass-through to SideBrowserSettings.Instance, so reading or saving it
         /// changes that other singleton directly.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public string SideBrowserVisibleItemsSettings
         {
             get { return Priteza.MiroTo.BasketBrowser.SideBrowserSettings.Instance.SideBrowserItemsSettings; }
@@ -570,11 +564,11 @@ namespace Priteza.MiroTo
             }
         }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public bool ShowSideBrowserFiltersPanel { get; set; }
 
         Size m_projectThumbnailSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public Size ProjectThumbnailSize
         {
             get { return m_projectThumbnailSize; }
@@ -585,7 +579,7 @@ namespace Priteza.MiroTo
         }
 
         Size m_projectPreviewThumbnailSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public Size ProjectPreviewThumbnailSize
         {
             get { return m_projectPreviewThumbnailSize; }
@@ -600,139 +594,139 @@ namespace Priteza.MiroTo
         /// assigns it.
         /// </summary>
         string m_cachedPTLicense;
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public string CachedPTLicense
         {
             get { return m_cachedPTLicense; }
             set { m_cachedPTLicense = value; }
         }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool PriteZaUITipFormFullSize { get; set; }
 
         /// <summary>
         /// This service address is kept in the SECURITY category, while the tile and sanitary
         /// lookup addresses below are APP settings.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public string UriGetAppClientID { get; set;}
 
 
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public string UriGetBasketByAppClientID { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string UriGetTileObjectById { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string UriGetSanitaryObjectById { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.SECURITY_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UserSensitiveInfo)]
         public Priteza.MiroTo.OnlineServices.Updates.UpdateMangerBrowserModes UpdatesMangerBrowserMode { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ShowExtendedInfoInUpdatesManger { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public MaterialBrowserSortModes MaterialBrowserSortMode { get; set; }
 
         //PRINT
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool PrintOneItemOnPage { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public Size PrintQRCodeImageSize { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int PrintHorizontalMarginBetweenItems { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int PrintVerticalMarginBetweenItems { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool PrintHorizontalOrientation { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool PrintQRcode { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool UseOrderNumberForSaniQrCode { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public string QrCodeDescriptionString { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool IncludeURLToQrCOde { get; set; }
 
         /// <summary>
         /// These two QR basket addresses are plain strings. This class neither checks nor joins
         /// them.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string QrBasketBaseAppUri { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string QrBasketAppUri { get; set; }
 
         /// <summary>
         /// Column lists and item sizes are stored as strings whose format belongs to the
         /// configurator.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public string VisibleConfiguratorColumns { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public int ConfiguratorPanelsWidth { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ConfiguratorAutoWidth { get; set; } 
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public string ConfigurationListItemsSizes { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public string ProductionListItemsSizes { get; set; } 
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ConfiguratorAutoApply { get; set; }
         /// <summary>
         /// The name stands as declared.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string ElgnodIDs{ get; set; }
 
         /// <summary>
         /// The name stands as declared.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public bool KcolbTnerrucnocOnisses { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string LastClosedWelcomeScreenInfoID { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool GenerateCompositionPreviewsAutomatically { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public ConfiguratorForm.WorckModes SelectedConfiguratorWorckMode { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public ConfiguratorColumns CurrentConfiguratorColumn { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public string ConfiguratorColumnWidth { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public int AllInOneSpliterPosition{get;set;}
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public int AllInOneSanitarySpliterPosition { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         public int AllInOneTileSpliterPosition { get; set; }
 
         Size m_objectSideBrowserFormSize;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public Size ObjectSideBrowserFormSize
         {
@@ -744,14 +738,14 @@ namespace Priteza.MiroTo
         /// Like the other settings in this category, these Priteza360 values are left out of
         /// customer defaults.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public int Priteza360CurrentPrivacyType{get;set;}
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public int Priteza360CurrentAlbumID { get; set; }
 
         int m_navigationPanelDockRightHeight;
-        [SettingsTypeAttribute(PriteZaSettingsType.STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.UI)]
         [CompensateDPI]
         public int NavigationPanelDockRightHeight
         {
@@ -760,7 +754,7 @@ namespace Priteza.MiroTo
         }
 
         string m_userAlbumsSorting;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public string UserAlbumsSorting
         {
             get { return m_userAlbumsSorting; }
@@ -768,7 +762,7 @@ namespace Priteza.MiroTo
         }
 
         bool m_animateViewpointsInSidebrowser;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool AnimateViewpointsInSidebrowser
         {
             get { return m_animateViewpointsInSidebrowser; }
@@ -779,7 +773,7 @@ namespace Priteza.MiroTo
         /// PATH_SETTINGS is a separate category, used here only for this path.
         /// </summary>
         string m_ultimateProjectsSamplePath;
-        [SettingsTypeAttribute(PriteZaSettingsType.PATH_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Pathes)]
         public string UltimateProjectsSamplePath
         {
             get { return m_ultimateProjectsSamplePath; }
@@ -790,7 +784,7 @@ namespace Priteza.MiroTo
         }
 
         int m_countProjectsToShowPerPage;
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int CountProjectsToShowPerPage
         {
             get { return m_countProjectsToShowPerPage; }
@@ -801,7 +795,7 @@ namespace Priteza.MiroTo
         }
 
         string m_selectedSideBrowserSettingsID;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public string SelectedSideBrowserSettingsID
         {
             get { return m_selectedSideBrowserSettingsID; }
@@ -812,7 +806,7 @@ namespace Priteza.MiroTo
         }
 
         string m_showLandingItemsInSideBrowser;
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_APPLY_CUSTOMER_DEFAULT_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Internal)]
         public string ShowLandingItemsInSideBrowser
         {
             get { return m_showLandingItemsInSideBrowser; }
@@ -822,23 +816,23 @@ namespace Priteza.MiroTo
             }
         }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public int CountKitchenSelectorButtonClick { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.NOT_CHANGES_STATE_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public int CountObjectToShowPerPageInSideBrowser { get; set; }
 
 
         /// <summary>
         /// These version numbers are stored as long values in the APP category.
         /// </summary>
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public long UnrealViewerVersion { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public long SanitaryLayoutTemplatesVersion { get; set; }
 
-        [SettingsTypeAttribute(PriteZaSettingsType.APP_SETTINGS)]
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
         public string InstallationID { get; set; }
     }
 }

@@ -181,7 +181,7 @@ namespace Priteza.MiroTo
             m_objectsNavigationPanel.Name = "objectsNavigationPanel";
             m_objectsNavigationPanel.TabIndex = 1;
 
-            m_objectsNavigationPanel.Oe();
+            m_objectsNavigationPanel.UpdateSkin();
 
 
         }

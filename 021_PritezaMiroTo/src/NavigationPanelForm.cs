@@ -924,7 +924,7 @@ namespace Priteza.MiroTo
         /// </summary>
         internal NavigationViews.Navigation3DPanel Navigation3dPanel
         {
-            get { return m_navigationPanelControl.Panel3D; }
+            get { return m_navigationPanelControl.m_navigation3DPanel; }
         }
 
         private NavigationPanelControl NavigationPanelUserControl

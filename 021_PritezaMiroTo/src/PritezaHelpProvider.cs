@@ -1,10 +1,7 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
-using Priteza.Framework.Diagnostics.Error;
 using Priteza.MiroTo.PriteZaHelp;
-using Priteza_Utils;
-using Priteza_Utils.Comparers;
 
 namespace Priteza.MiroTo
 {
@@ -300,11 +297,11 @@ namespace Priteza.MiroTo
         {
             switch (Framework.Get.TileDBManager.ViewMode)
             {
-                case Framework.DB.Tile.TBViewModes.WallBoardAssistant:
+                case Framework.DB.Tile.TBViewModes.WTBoardAssistant:
                     {
                         return HelpIDResurce.Wallboard_Assistant;
                     }
-                case Framework.DB.Tile.TBViewModes.FloorBoardAssistant:
+                case Framework.DB.Tile.TBViewModes.FTBoardAssistant:
                     {
                         return HelpIDResurce.Floorboard_Assistant;
                     }
@@ -455,7 +452,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private static string GetHelpIdForMaterialEditor()
         {
-            if (Framework.Get.UIManager.MaterialEditorMode == Framework.UI.MaterialEditorMode.TEXTURE_EDITOR)
+            if (Framework.Get.UIManager.MaterialEditorMode == Framework.UI.MaterialEditorMode.Advanced)
             {
                 return HelpIDResurce.Material_Advanced;
             }

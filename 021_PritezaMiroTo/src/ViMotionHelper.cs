@@ -236,7 +236,7 @@ namespace Priteza.MiroTo
             process.Start();
 
             Task.Run(() =>
-                            Priteza360Helper.ReportProgramAction(ActionType.ApplicationStarted, string.Empty));
+                            Priteza360Helper.ReportProgramAction(ActionType.RunPritezaViMotion, string.Empty));
         }
 
         public static void ForceKill(int pid)

@@ -190,7 +190,7 @@ namespace SanitaryBrowser {
 				m_sanitaryObjectListView.ShowObjects(CurrentDatabase, null, false);
 			}
 			else
-				m_sanitaryObjectListView.ClearObjects();
+				m_sanitaryObjectListView.ClearList();
 
 			// The optional columns are hidden again after every load, not only at initialization.
 			HideOptionalColumns();

@@ -69,7 +69,7 @@ namespace SanitaryBrowser
         
         foreach (var item2 in item.Key.GetCells())
         {
-          var cell = item2.dcb();
+          var cell = item2.GetFrontCell();
           if (cell.FRONT_CELL_NO > cellCount)
           {
             cellCount = cell.FRONT_CELL_NO;
@@ -106,15 +106,15 @@ namespace SanitaryBrowser
         if (items.Count == 1)
         {
           var itm = items.FirstOrDefault();
-          var z = itm.dcc();
-          var frontCell = itm.dcb();
+          var z = itm.GetCellHeight();
+          var frontCell = itm.GetFrontCell();
           division.FRONT_DIVISION_DEF += "Z" + z + "[" + frontCell.FRONT_CELL_NO + "]";
           division.FRONT_CELL.Add(frontCell);
         }
         
         else if (items.Count > 1)
         {
-          int z = items.FirstOrDefault().dcc();
+          int z = items.FirstOrDefault().GetCellHeight();
 
           division.FRONT_DIVISION_DEF += "Z" + z + "(";
 
@@ -124,9 +124,9 @@ namespace SanitaryBrowser
 
           foreach (var item2 in items)
           {
-            var frontCell = item2.dcb();
+            var frontCell = item2.GetFrontCell();
             division.FRONT_CELL.Add(frontCell);
-            uint height = (uint)item2.K();
+            uint height = (uint)item2.GetCellWidth();
             division.FRONT_DIVISION_DEF += "S" + height + "[" + frontCell.FRONT_CELL_NO + "]";
           }
 

@@ -4,11 +4,8 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
-using Priteza.Framework.Localizing;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using MiroTo;
-using MiroTo.Wardrobes.IDM.ModelDataControls;
 
 namespace SanitaryBrowser
 {
@@ -295,6 +292,27 @@ namespace SanitaryBrowser
             {
                 PritezaMessageBox.Show("Walue can not be " + num, PritezaMessageBoxTypes.Error);
             }
+        }
+
+        /// <summary>
+        /// Opens the handle position picker under the button with the cell's position ticked; the
+        /// picker hides itself when it loses focus, and the position ticked then (0 when removed)
+        /// becomes the cell's handle position.
+        /// </summary>
+        private void OnChangeHandlePositionClick(object sender, System.EventArgs e)
+        {
+            PositionPickerForm picker = new PositionPickerForm();
+            picker.SelectValue((int)this.m_numericHandlePossition.Value);
+            picker.Location = this.m_changeHandlePossitionButton.PointToScreen(new Point(0, this.m_changeHandlePossitionButton.Height));
+            picker.VisibleChanged += (o, a) =>
+            {
+                if (!picker.Visible)
+                {
+                    this.m_numericHandlePossition.Value = picker.GetSelectedValue();
+                    this.BeginInvoke(new System.Action(picker.Dispose));
+                }
+            };
+            picker.Show(this);
         }
 
         private void OnDeleteClick(object sender, System.EventArgs e)

@@ -93,11 +93,11 @@ namespace SanitaryBrowser
       if (items.Count > 0)
       {
         var itm = items.FirstOrDefault();
-        var z = itm.dcc();
+        var z = itm.GetCellHeight();
         lastZ = (uint)z;
       }
 
-      cell.dbz(cellCount, lastZ, 500, IDMFrontCellTypes.LIFT_TRUCK_AISLE, 101, 1, 2, 0, 0);
+      cell.SetCellData(cellCount, lastZ, 500, IDMFrontCellTypes.LIFT_TRUCK_AISLE, 101, 1, 2, 0, 0);
 
       // This method adds the cell neither to the panel nor to DivisionCache. That is left to the
       // AddedSubItem handlers.
@@ -122,7 +122,7 @@ namespace SanitaryBrowser
         var cell = item as DivisionCellControl;
         if (cell != null)
         {
-          cell.J5();
+          cell.PerformControlClick();
           cellClicked = true;
           break;
         }

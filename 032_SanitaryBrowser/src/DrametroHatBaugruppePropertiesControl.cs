@@ -232,7 +232,7 @@ namespace SanitaryBrowser
 			baugruppe.VarGeometryGroup = m_TextBoxVarGeometriegruppe.Text;
 			baugruppe.SelZiel = m_TextBoxSelZiel.Text;
 			baugruppe.SelProduktgruppe = m_TextBoxSelProduktgruppe.Text;
-			DrametroObjectModifiedProperties?.fmy(baugruppe);
+			DrametroObjectModifiedProperties?.MarkBaugruppeModified(baugruppe);
 		}
 
 		/// <summary>
@@ -300,7 +300,7 @@ namespace SanitaryBrowser
 			// the tracker's geometry-modified flag is raised.
 			if (ParentBaugruppe != null)
 			{
-				DrametroObjectModifiedProperties?.fmy(ParentBaugruppe);
+				DrametroObjectModifiedProperties?.MarkBaugruppeModified(ParentBaugruppe);
 			}
 			else if (DrametroObjectModifiedProperties != null)
 			{
@@ -333,7 +333,7 @@ namespace SanitaryBrowser
 			}
 			if (ParentBaugruppe != null)
 			{
-				DrametroObjectModifiedProperties?.fmy(ParentBaugruppe);
+				DrametroObjectModifiedProperties?.MarkBaugruppeModified(ParentBaugruppe);
 			}
 			else if (DrametroObjectModifiedProperties != null)
 			{
@@ -364,7 +364,7 @@ namespace SanitaryBrowser
 			}
 			if (ParentBaugruppe != null)
 			{
-				DrametroObjectModifiedProperties?.fmy(ParentBaugruppe);
+				DrametroObjectModifiedProperties?.MarkBaugruppeModified(ParentBaugruppe);
 			}
 			else if (DrametroObjectModifiedProperties != null)
 			{
@@ -412,7 +412,7 @@ namespace SanitaryBrowser
 			// The assembly is marked as changed only when the modifier dialog closes with OK.
 			if (modifierForm.ShowDialog(FindForm()) == DialogResult.OK)
 			{
-				DrametroObjectModifiedProperties?.fmy(HatBaugruppe.Baugruppe);
+				DrametroObjectModifiedProperties?.MarkBaugruppeModified(HatBaugruppe.Baugruppe);
 			}
 		}
 

@@ -219,7 +219,7 @@ namespace SanitaryBrowser
             // about every written value.
             if (this.DrametroObjectModifiedProperties != null)
             {
-                this.DrametroObjectModifiedProperties.SetValues4Update(material);
+                this.DrametroObjectModifiedProperties.MarkMaterialModified(material);
             }
         }
 
@@ -280,7 +280,7 @@ namespace SanitaryBrowser
             m_textBoxDiffuseColor.Text = "R:" + color.R + "; G:" + color.G + "; B:" + color.B;
             if (this.DrametroObjectModifiedProperties != null)
             {
-                this.DrametroObjectModifiedProperties.SetValues4Update(Material);
+                this.DrametroObjectModifiedProperties.MarkMaterialModified(Material);
             }
             MaterialChanged?.Invoke(this, Material);
         }
@@ -297,7 +297,7 @@ namespace SanitaryBrowser
             m_TextBox_Emissive.Text = "R:" + color.R + "; G:" + color.G + "; B:" + color.B;
             if (this.DrametroObjectModifiedProperties != null)
             {
-                this.DrametroObjectModifiedProperties.SetValues4Update(Material);
+                this.DrametroObjectModifiedProperties.MarkMaterialModified(Material);
             }
             MaterialChanged?.Invoke(this, Material);
         }
@@ -314,7 +314,7 @@ namespace SanitaryBrowser
             m_TextBox_Specular.Text = "R:" + color.R + "; G:" + color.G + "; B:" + color.B;
             if (this.DrametroObjectModifiedProperties != null)
             {
-                this.DrametroObjectModifiedProperties.SetValues4Update(Material);
+                this.DrametroObjectModifiedProperties.MarkMaterialModified(Material);
             }
             MaterialChanged?.Invoke(this, Material);
 
@@ -343,7 +343,7 @@ namespace SanitaryBrowser
                 // and reported an error.
                 if (this.DrametroObjectModifiedProperties != null)
                 {
-                    this.DrametroObjectModifiedProperties.SetValues4Update(Material);
+                    this.DrametroObjectModifiedProperties.MarkMaterialModified(Material);
                 }
                 MaterialChanged?.Invoke(this, Material);
             }

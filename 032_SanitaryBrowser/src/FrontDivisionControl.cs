@@ -141,7 +141,7 @@ namespace SanitaryBrowser
             DivisionCellControl n = new DivisionCellControl();
             n.BackColor = this.BackColor;
             n.Margin = new Padding(5);
-            n.dbz(a, b, c, e, f, g, h, i, k);
+            n.SetCellData(a, b, c, e, f, g, h, i, k);
 
             if (l == null)
             {
@@ -153,26 +153,26 @@ namespace SanitaryBrowser
                 l.AddedSubItem += OnAddedSubItem;
                 l.ControlClick += OnControlClick;
             }
-            l.dau(n);
+            l.PrependCell(n);
             n.DivisionCellItemChanged += OnDivisionCellItemChanged;
             n.DeletedDivisionCellItem += OnDeletedDivisionCellItem;
-            DivisionCache.dap(l, n);
+            DivisionCache.AddCell(l, n);
 
             return l;
         }
 
         private void OnAddedSubItem(object a, DivisionCellControl b)
         {
-            (a as DivisionRowControl).dau(b);
-            DivisionCache.dap(a as DivisionRowControl, b);
+            (a as DivisionRowControl).PrependCell(b);
+            DivisionCache.AddCell(a as DivisionRowControl, b);
 
-            var items = (a as DivisionRowControl).dau();
+            var items = (a as DivisionRowControl).GetCells();
             // The row's cells are resized to equal shares of the object width, for example a width
             // of 600 with 3 cells gives 200 each. Count is at least 1 because b was just added.
             var width = this.IDMObject.Width / items.Count;
             foreach (var item in items)
             {
-                item.o((uint)width);
+                item.SetCellWidth((uint)width);
             }
 
             b.DivisionCellItemChanged += this.OnDivisionCellItemChanged;
@@ -187,12 +187,12 @@ namespace SanitaryBrowser
         private void OnDeletedDivisionCellItem(object a, EventArgs b)
         {
             DivisionCellControl c = a as DivisionCellControl;
-            DivisionRowControl e = DivisionCache.dap(c);
+            DivisionRowControl e = DivisionCache.RemoveCell(c);
             if (e != null)
             {
-                e.dav(c);
+                e.DetachCell(c);
                 // A row with no cells left is taken off the panel so that no empty rows remain.
-                if (e.dau().Count == 0)
+                if (e.GetCells().Count == 0)
                     this.m_panelRowCellsControls.Controls.Remove(e);
             }
             DivisionChanged?.Invoke(this, 0);
@@ -200,7 +200,7 @@ namespace SanitaryBrowser
 
         public IDMFrontDivisions GetFrontDivisions()
         {
-            return DivisionCache.dap();
+            return DivisionCache.BuildDivisions();
         }
 
         private void OnDivisionCellItemChanged(object a, UInt32 b)
@@ -212,7 +212,7 @@ namespace SanitaryBrowser
         {
             // The new cell takes its number from DivisionCache, and that number is sent with the
             // change event.
-            uint a = DivisionCache.daq();
+            uint a = DivisionCache.NextCellNumber();
             DivisionRowControl o = this.AddDivisionCell(a, 250, 500, IDMFrontCellTypes.HalfSizeHalfShelf, 101, 1, 2, 0, null, IDMObject.Height);
             this.ControlClicked(o);
             DivisionChanged?.Invoke(this, a);
@@ -223,14 +223,14 @@ namespace SanitaryBrowser
             TemplatesDialog templatesDialog = new TemplatesDialog();
             if (templatesDialog.ShowDialog(this) == DialogResult.OK)
             {
-                var idmFrontDivisions = templatesDialog.ehd();
+                var idmFrontDivisions = templatesDialog.GetSelectedFrontDivisions();
                 IDMObject.FrontDivisions = idmFrontDivisions;
                 using (new WaitCursor())
                 {
                     // The cache is emptied before reloading because LoadDivisions adds every
                     // rebuilt cell to it again. Without this, entries for old cells would stay and
                     // show up in GetFrontDivisions.
-                    DivisionCache.dao.Clear();
+                    DivisionCache.RowCells.Clear();
                     this.LoadDivisions(IDMObject);
                     DivisionChanged?.Invoke(this, 0);
                 }
@@ -247,7 +247,7 @@ namespace SanitaryBrowser
             IDMObject.FrontDivisions = data;
             using (new WaitCursor())
             {
-                DivisionCache.dao.Clear();
+                DivisionCache.RowCells.Clear();
                 this.LoadDivisions(IDMObject);
                 DivisionChanged?.Invoke(this, 0);
             }
@@ -265,7 +265,7 @@ namespace SanitaryBrowser
             IDMObject.FrontDivisions = null;
             using (new WaitCursor())
             {
-                DivisionCache.dao.Clear();
+                DivisionCache.RowCells.Clear();
                 this.LoadDivisions(IDMObject);
                 DivisionChanged?.Invoke(this, 0);
             }
@@ -283,11 +283,39 @@ namespace SanitaryBrowser
 
         private void m_MenuItemPasteFrontCell_Click(object sender, EventArgs e)
         {
-            uint a = DivisionCache.daq();
+            uint a = DivisionCache.NextCellNumber();
             var frontCell = DivisionCellControl.CopyFrontCell.FrontCell;
             DivisionRowControl o = this.AddDivisionCell(a, (uint)DivisionCellControl.CopyFrontCell.Length, (uint)DivisionCellControl.CopyFrontCell.Width, frontCell.FrontCellType, frontCell.FRONT_TYPE, frontCell.HANDLE_ORIENTATION_1, frontCell.HANDLE_POSITION_1, frontCell.PARAMETER_1, null, IDMObject.Height);
             this.ControlClicked(o);
             DivisionChanged?.Invoke(this, a);
+        }
+
+        /// <summary>
+        /// Saves the divisions shown as a template under the name given in the template dialog,
+        /// in the template folder that the templates dialog lists.
+        /// </summary>
+        private void m_buttonSaveToTemplates_Click(object sender, EventArgs e)
+        {
+            using (FrontDivisionTemplateDialog dialog = new FrontDivisionTemplateDialog())
+            {
+                dialog.PrepareNewTemplate(IDMObject);
+                if (dialog.ShowDialog(this) != DialogResult.OK)
+                    return;
+                string file = System.IO.Path.Combine(FrontDivisionTemplateManager.Instance.TemplateDirectory, dialog.TemplateName + FrontDivisionTemplateManager.TemplateExtension);
+                FrontDivisionTemplateManager.Instance.SaveTemplate(this.GetFrontDivisions(), file, dialog.Preview);
+            }
+        }
+
+        /// <summary>
+        /// Offers the divisions shown for pasting onto other objects of the object's database.
+        /// </summary>
+        private void m_buttonPasteDivisionToObjects_Click(object sender, EventArgs e)
+        {
+            using (ApplyFrontDivisionsForm form = new ApplyFrontDivisionsForm())
+            {
+                form.LoadPasteSource(IDMObject.DatabaseInfo, this.GetFrontDivisions(), null);
+                form.ShowDialog(this);
+            }
         }
 
         private void m_buttonCreateDefaultDivisions_Click(object sender, EventArgs e)
@@ -295,7 +323,7 @@ namespace SanitaryBrowser
             IDMObject.FrontDivisions = IDMCarcaseBasicShape.BuildFrontDivisionPattern(this.IDMObject, this.IDMObject.Width, this.IDMObject.Height);
             using (new WaitCursor())
             {
-                DivisionCache.dao.Clear();
+                DivisionCache.RowCells.Clear();
                 this.LoadDivisions(IDMObject);
                 DivisionChanged?.Invoke(this, 0);
             }

@@ -146,7 +146,7 @@ namespace SanitaryBrowser
             Text += ";   " + IDMStringHelper.GetTypeKeyName(idmObject.BaseType);
             Text = Text + "; " + IDMStringHelper.GetFrontAppearanceName(idmObject.TypeKey.TK_FRONT_APPEARANCE) + "; " + IDMStringHelper.GetTypeKeyClass(idmObject.TypeKeyClass);
             m_object3DViewer.SetObject3D(SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(IdmObject)));
-            DivisionCache.dao.Clear();
+            DivisionCache.RowCells.Clear();
             m_frontDivisionControl.LoadDivisions(idmObject);
             ResetViewerCamera();
             m_object3DViewer.Refresh();

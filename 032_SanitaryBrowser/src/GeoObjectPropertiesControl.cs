@@ -167,7 +167,7 @@ namespace SanitaryBrowser
             else if (sender == m_numericGeoRotationZ)
                 HatGeoObject.GeoObject.Rotation.Z = (double)m_numericGeoRotationZ.Value;
 
-            DrametroObjectModifiedProperties?.fmy(HatGeoObject.GeoObject);
+            DrametroObjectModifiedProperties?.MarkGeoObjectModified(HatGeoObject.GeoObject);
             TransformationChanged?.Invoke(this, HatGeoObject.GeoObject);
         }
 
@@ -183,7 +183,7 @@ namespace SanitaryBrowser
             else if (sender == m_numericGeoSkalierungZ)
                 HatGeoObject.GeoObject.Skalierung.Z = (double)m_numericGeoSkalierungZ.Value;
 
-            DrametroObjectModifiedProperties?.fmy(HatGeoObject.GeoObject);
+            DrametroObjectModifiedProperties?.MarkGeoObjectModified(HatGeoObject.GeoObject);
             TransformationChanged?.Invoke(this, HatGeoObject.GeoObject);
         }
 
@@ -207,7 +207,7 @@ namespace SanitaryBrowser
             geoObject.Bezugshoehe = IDMManufacturerDBManager.ParseDouble(m_textBox_Bezugshoehe.Text);
             geoObject.Wandabstand = IDMManufacturerDBManager.ParseDouble(m_textBox_Wandabstand.Text);
 
-            DrametroObjectModifiedProperties?.fmy(geoObject);
+            DrametroObjectModifiedProperties?.MarkGeoObjectModified(geoObject);
         }
 
         /// <summary>
@@ -228,7 +228,7 @@ namespace SanitaryBrowser
 
             if (ParentGeoObject != null)
             {
-                DrametroObjectModifiedProperties?.fmy(ParentGeoObject.GeoObject);
+                DrametroObjectModifiedProperties?.MarkGeoObjectModified(ParentGeoObject.GeoObject);
             }
             TransformationChanged?.Invoke(this, HatGeoObject.GeoObject);
         }
@@ -251,7 +251,7 @@ namespace SanitaryBrowser
             
             if (ParentGeoObject != null)
             {
-                DrametroObjectModifiedProperties?.fmy(ParentGeoObject.GeoObject);
+                DrametroObjectModifiedProperties?.MarkGeoObjectModified(ParentGeoObject.GeoObject);
             }
             TransformationChanged?.Invoke(this, HatGeoObject.GeoObject);
         }

@@ -179,7 +179,7 @@ namespace SanitaryBrowser
             GeoVariation.VarSumme = ParseDouble(m_textBox_VarSumme.Text);
             GeoVariation.KonstSumme = ParseDouble(m_textBox_KonstSumme.Text);
             // The tracker is given the variation before listeners hear of the change.
-            DrametroObjectModifiedProperties?.fna(GeoVariation);
+            DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
 
             TransformationChanged?.Invoke(this, GeoVariation);
         }
@@ -221,7 +221,7 @@ namespace SanitaryBrowser
             }
 
             GeoVariation.RotVector = new Vector3D(x, y, z);
-            DrametroObjectModifiedProperties?.fna(GeoVariation);
+            DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
             TransformationChanged?.Invoke(this, GeoVariation);
         }
 
@@ -257,7 +257,7 @@ namespace SanitaryBrowser
 
             // Called after every position change so the shift vector follows PosX, PosY and PosZ.
             GeoVariation.UpdateShiftVector();
-            DrametroObjectModifiedProperties?.fna(GeoVariation);
+            DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
             TransformationChanged?.Invoke(this, GeoVariation);
         }
 
@@ -366,7 +366,7 @@ namespace SanitaryBrowser
                 m_numericRotVectorX.Value = (decimal)GeoVariation.RotVector.X;
                 m_numericRotVectorY.Value = (decimal)GeoVariation.RotVector.Y;
                 m_numericRotVectorZ.Value = (decimal)GeoVariation.RotVector.Z;
-                DrametroObjectModifiedProperties?.fna(GeoVariation);
+                DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
                 TransformationChanged?.Invoke(this, GeoVariation);
             }
         }
@@ -391,7 +391,7 @@ namespace SanitaryBrowser
             if (rule != null)
             {
                 GeoVariation.m_transformation_Vorschrift = rule.ID;
-                DrametroObjectModifiedProperties?.fna(GeoVariation);
+                DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
                 TransformationChanged?.Invoke(this, GeoVariation);
             }
         }
@@ -415,7 +415,7 @@ namespace SanitaryBrowser
             if (type != null)
             {
                 GeoVariation.Type = type.Type;
-                DrametroObjectModifiedProperties?.fna(GeoVariation);
+                DrametroObjectModifiedProperties?.MarkGeoVariationModified(GeoVariation);
                 TransformationChanged?.Invoke(this, GeoVariation);
             }
         }

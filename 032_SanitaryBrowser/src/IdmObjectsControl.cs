@@ -205,23 +205,23 @@ namespace SanitaryBrowser
                 {
                     // With a filter, CurrentProductGroup is passed even if it is null, so the
                     // filter must make sense on its own.
-                    m_sanitaryObjectListView.BindObjects(this.CurrentProductGroup, null, this.CurrentIDMCombinationObjectFilter, hardMode);
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentProductGroup, null, this.CurrentIDMCombinationObjectFilter, hardMode);
                 }
                 else if (this.CurrentProductGroup != null)
                 {
-                    m_sanitaryObjectListView.BindObjects(this.CurrentProductGroup, null, null, hardMode);
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentProductGroup, null, null, hardMode);
                 }
                 else if (this.CurrentProductType != null)
                 {
-                    m_sanitaryObjectListView.BindObjects(this.CurrentProductType);
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentProductType);
                 }
                 else if (this.CurrentProductLine != null)
                 {
-                    m_sanitaryObjectListView.BindObjects(this.CurrentProductLine);
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentProductLine);
                 }
                 else if (this.CurrentDatabase != null)
                 {
-                    m_sanitaryObjectListView.BindObjects(this.CurrentDatabase, null, false);
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentDatabase, null, false);
                 }
             }
             #endregion
@@ -280,8 +280,8 @@ namespace SanitaryBrowser
                     List<IDMObject> pastedObjects = IdmObjectsEditor.Instance.CopySanitaryObjects(CopiedObjectCache, productGroup.ProductGroup);
                     // The list is cleared and rebound before selecting, so the pasted copies are
                     // present and can be found by SelectObjects.
-                    m_sanitaryObjectListView.ClearObjects();
-                    m_sanitaryObjectListView.BindObjects(this.CurrentProductGroup, null, null, false);
+                    m_sanitaryObjectListView.ClearList();
+                    m_sanitaryObjectListView.ShowObjects(this.CurrentProductGroup, null, null, false);
 
                     List<ISanitary> data = new List<ISanitary>();
                     foreach (IDMObject idmObject in pastedObjects)

@@ -217,9 +217,9 @@ namespace SanitaryBrowser {
             EquipmentTypeDialog dialog = new EquipmentTypeDialog();
             // The picker is prepared before it is shown; on cancel the current list stays as it
             // is.
-            dialog.k4();
+            dialog.LoadEquipment();
             if( dialog.ShowDialog( this ) == DialogResult.OK ) {
-                List<IDMEquipmentTypes> selectedTypes = dialog.efr();
+                List<IDMEquipmentTypes> selectedTypes = dialog.GetSelectedEquipmentTypes();
                 // ToDictionary throws on a duplicate key, so this assumes CurrentObjectEquipment
                 // never holds the same equipment type twice; entries loaded from the database with
                 // a repeated type would make adding fail here.

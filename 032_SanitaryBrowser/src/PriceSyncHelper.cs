@@ -49,7 +49,7 @@ namespace SanitaryBrowser
         {
             // Nothing is sent and false is returned when CanUpdatePrices refuses, so callers treat
             // false as "not applied", not as a failure.
-            if (!CanUpdatePrices())
+            if (!NetworkSyncEnabled)
                 return false;
 
             // The server replicates the price on all clients.

@@ -112,7 +112,7 @@ namespace SanitaryBrowser
             // display conversion; for example, 1500 mm becomes 1.5. Only the group's first Punkt
             // is moved.
             Punktgruppe.Punkts.FirstOrDefault().Location = new Priteza.Geom3D.Point3D(system3d.Location.X / 1000, system3d.Location.Y / 1000, system3d.Location.Z /1000);
-            DrametroObjectModifiedProperties.fna(Punktgruppe);
+            DrametroObjectModifiedProperties.MarkPunktgruppeModified(Punktgruppe);
         }
         #endregion
     }

@@ -326,7 +326,7 @@ namespace SanitaryBrowser
                 this.LoadFirstSizeRanges(null, null, null);
                 LoadSecondSizeRanges(null, null, null);
                 UpdateSizeRangeChoices(null, null, null);
-                this.RefreshObjectView(true, 0, true);
+                this.FillListView(true, 0, true);
                 return;
             }
             #endregion
@@ -363,7 +363,7 @@ namespace SanitaryBrowser
 
             if (e)
             {
-                RefreshObjectView(true, 0, true);
+                FillListView(true, 0, true);
             }
         }
 
@@ -391,7 +391,7 @@ namespace SanitaryBrowser
 
                 this.FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
 
-                this.RefreshObjectView(true, 0, true);
+                this.FillListView(true, 0, true);
 
                 return;
             }
@@ -420,7 +420,7 @@ namespace SanitaryBrowser
 
             FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
 
-            this.RefreshObjectView(true, 0, true);
+            this.FillListView(true, 0, true);
         }
 
         /// <summary>
@@ -469,7 +469,7 @@ namespace SanitaryBrowser
 
             FilteredSanitaryObjects = new List<ISanitary>(SanitaryObjectsToShow);
 
-            this.RefreshObjectView(true, 0, true);
+            this.FillListView(true, 0, true);
         }
 
         /// <summary>

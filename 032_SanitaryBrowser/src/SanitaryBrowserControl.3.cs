@@ -8,11 +8,7 @@ using System.Windows.Forms;
 using System.Globalization;
 using System.Xml.Linq;
 using Priteza.ElneNo;
-using Priteza.ElneNo.WPF;
-using Priteza.Datamodel.Architect.EntranceDoor;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Architect.EntranceDoor;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
@@ -24,7 +20,6 @@ using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Priteza.Architect.EntranceDoor.EntranceDoorControls;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 using WPFControls.ObjectTypesViewer;
 using Priteza.Framework.Util;
@@ -615,7 +610,7 @@ namespace SanitaryBrowser
 			// SanitaryObjectsToShow do not change it.
 			this.FilteredSanitaryObjects = new List<ISanitary>(this.SanitaryObjectsToShow);
 
-			this.LoadItems(true, 0, true);
+			this.FillListView(true, 0, true);
 		}
 
 		private void OnSizeTextChanged(object sender, EventArgs e)
@@ -843,7 +838,7 @@ namespace SanitaryBrowser
 			this.hoverTimer.Stop();
 			this.currentPage = 0;
 			this.filtersPanel.Hide();
-			this.filtersPanel.SetSanitaryObject(sanitaryObject, PritezaSettings.CurrentUserSettings.SanitaryDescriptionItems.HasFlag(SanitaryDescriptionItem.LeftRight));
+			this.filtersPanel.ShowSanitary(sanitaryObject, PritezaSettings.CurrentUserSettings.SanitaryDescriptionItems.HasFlag(SanitaryDescriptionItem.LeftRight));
 			this.hoverTimer.Start();
 			this.FocusSearchBox();
 		}
@@ -897,7 +892,7 @@ namespace SanitaryBrowser
 
 		private void OnTooltipDeactivate(object sender, EventArgs e)
 		{
-			if (!this.filtersPanel.IsCursorInside())
+			if (!this.filtersPanel.IsCursorOver())
 			{
 				this.HideTooltip();
 			}

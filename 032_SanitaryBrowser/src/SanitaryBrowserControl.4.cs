@@ -4,24 +4,22 @@ namespace SanitaryBrowser
     using Priteza.Datamodel;
     using Priteza.Datamodel.Additional.SaniBrowser;
     using Priteza.Datamodel.Drametro;
-    using Priteza.Datamodel.Drametro.RemoteData;
     using Priteza.Datamodel.Drametro.Var;
     using Priteza.Datamodel.Architect.SanitaryObjects;
     using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
-    using Priteza.Datamodel.Enums;
-    using Priteza.Datamodel.IDM;
-    using Priteza.Datamodel.IDM.Enums;
+    using Priteza.Datamodel.Priteza.Datamodel.IDM;
+    using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
     using Priteza.Datamodel.Sani;
-    using Priteza.Datamodel.SmartData;
     using Priteza.Framework;
     using Priteza.Framework.DB.Sani;
     using Priteza.Framework.Diagnostics;
-    using Priteza.Framework.RemoteData;
     using Priteza.Framework.Sanitary;
     using Priteza.Framework.Skin.Controls;
-    using Priteza.Framework.Skin.Controls.DataGridViewColumns;
     using Priteza.Framework.Util;
     using WPFControls.ObjectTypesViewer;
+    using SaniObject = Priteza.Datamodel.Sani.SaniObject;
+    using Priteza.Datamodel.Priteza.Datamodel.drametro.Var;
+    using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
     using System;
     using System.Collections.Generic;
     using System.Drawing;
@@ -403,7 +401,7 @@ namespace SanitaryBrowser
                 // reloaded.
                 if (this.objectView.ViewMode != ImageListViewMode.Details)
                 {
-                    this.UpdateItemDetails(s, sanitaryObject);
+                    GridColumnManager.FillListItem(s, sanitaryObject);
                 }
                 this.objectView.RefreshSingleItem(s, false, false);
             }
@@ -432,7 +430,7 @@ namespace SanitaryBrowser
                 if (sanitaryObject != null)
                 {
                     item.Text = SanitaryDescriptionHelper.CreateDescription(sanitaryObject);
-                    this.UpdateItemDetails(item, sanitaryObject);
+                    GridColumnManager.FillListItem(item, sanitaryObject);
                 }
                 this.objectView.RefreshItem(item);
 
@@ -457,7 +455,7 @@ namespace SanitaryBrowser
             if (sanitaryObject != null)
             {
                 item.Text = SanitaryDescriptionHelper.CreateDescription(sanitaryObject);
-                this.UpdateItemDetails(item, sanitaryObject);
+                GridColumnManager.FillListItem(item, sanitaryObject);
             }
             this.objectView.RefreshSingleItem(item, true, false);
             this.objectView.Invalidate();
@@ -517,7 +515,7 @@ namespace SanitaryBrowser
                 // first.
                 if (this.SortByColumn(sortedColumn, false))
                 {
-                    this.Refill(false, selectedIndex, false);
+                    this.FillListView(false, selectedIndex, false);
                 }
                 else
                 {
@@ -526,7 +524,7 @@ namespace SanitaryBrowser
                         selectedIndex = 0;
                     }
 
-                    this.Refill(false, selectedIndex, true);
+                    this.FillListView(false, selectedIndex, true);
                 }
             }
         }
@@ -584,7 +582,7 @@ namespace SanitaryBrowser
             {
                 Get.PritezaSettings.SanitarySortedMode = sortedMode;
             }
-            this.Refill(true, 0, true);
+            this.FillListView(true, 0, true);
         }
         #endregion
 
@@ -605,7 +603,7 @@ namespace SanitaryBrowser
                 {
                     // Changing the zoom refills the image list so the items are laid out for the
                     // new thumbnail size. This is skipped when the WPF viewer is showing.
-                    this.Refill(false, this.mainTabs.SelectedIndex, true);
+                    this.FillListView(false, this.mainTabs.SelectedIndex, true);
                 }
             }
         }
@@ -856,7 +854,7 @@ namespace SanitaryBrowser
             SanitaryListViewItem item = this.objectView.SelectedItems[0] as SanitaryListViewItem;
             ISanitary sanitaryObject = item.Tag as ISanitary;
 
-            this.UpdateItemDetails(item, sanitaryObject);
+            GridColumnManager.FillListItem(item, sanitaryObject);
             this.objectView.RefreshItem(item);
             this.objectView.EndEdit();
         }
@@ -1052,7 +1050,7 @@ namespace SanitaryBrowser
             {
                 FilterItem first = a as FilterItem;
                 FilterItem second = b as FilterItem;
-                int cmp = string.Compare(first.Name, second.Name);
+                int cmp = string.Compare(first.Text, second.Text);
 
                 return cmp;
             });

@@ -40,7 +40,7 @@ namespace SanitaryBrowser
                     columnindex = 0;
                 }
 
-                FillResultTablePage(false, columnindex, false);
+                FillListView(false, columnindex, false);
             }
         }
 
@@ -211,7 +211,7 @@ namespace SanitaryBrowser
 
             // The true flag makes the page refill even though the sort is unchanged, so the info
             // symbols appear or disappear at once.
-            FillResultTablePage(false, mainTabs.SelectedIndex, true);
+            FillListView(false, mainTabs.SelectedIndex, true);
         }
 
         private void OnLandingButtonClick(object sender, EventArgs e)

@@ -1113,7 +1113,7 @@ namespace SanitaryBrowser
             this.backButton.TextAntiAlias = false;
             this.backButton.TextOffset = 0;
             this.backButton.UseVisualStyleBackColor = false;
-            this.backButton.Click += new System.EventHandler(this.OnBackToBrandsClick);
+            this.backButton.Click += new System.EventHandler(this.btnShowBrands_Click);
             // 
             // m_buttonShowFilters
             // 

@@ -235,7 +235,7 @@ namespace SanitaryBrowser {
 				// user came from.
 				this.objectListView.SelectedLandingItem = this.databaseNavigator.GetSelectedNode()?.Tag;
 				if (this.databaseNavigator.IsTreeFiltered()) {
-					this.objectListView.LoadObjects(null, null, false);
+					this.objectListView.ShowObjects((ISanitaryDatabase)null, null, false);
 					return;
 				}
 			}else if(this.navigatorTabs.SelectedTab == this.favoritesTab) {

@@ -35,15 +35,15 @@ namespace SanitaryBrowser
         public SanitaryListViewItem(string text, string imageFileName , Size imageSize)
         {
             Text = text;
-            ImageFileName = imageFileName;
+            m_imageFileName = imageFileName;
             this.imageSize = imageSize;
         }
 
         public SanitaryListViewItem(ImageListViewItem imageItemListBoxItem)
         {
             Text = imageItemListBoxItem.Text;
-            ImageFileName = imageItemListBoxItem.ImageFileName;
-            Name = imageItemListBoxItem.Name;
+            m_imageFileName = imageItemListBoxItem.ImageFileName;
+            m_name = imageItemListBoxItem.Name;
             m_tag2 = imageItemListBoxItem.Tag2;
         }
 

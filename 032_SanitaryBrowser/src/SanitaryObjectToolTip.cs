@@ -123,6 +123,20 @@ namespace SanitaryBrowser
         /// Refills every field for one product. Description is shown only when the second argument
         /// is true; otherwise it is empty.
         /// </summary>
+        /// <summary>
+        /// The object's thumbnail fitted into the preview box, or the skin's "not available" image
+        /// when the thumbnail cannot be read.
+        /// </summary>
+        private System.Drawing.Image GetPreviewImage(ISanitary c)
+        {
+            System.Drawing.Image image = global::Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(c.ThumbnailFileName, true);
+            if (image == null)
+            {
+                image = Priteza.Framework.Get.SkinManager.GetImageById("\\ImageListView\\NA_big.jpg");
+            }
+            return global::Priteza.Framework.Util.ImageUtil.FitImageToScale(image, this.m_pictureBoxPreview.Size, System.Drawing.Color.Transparent, true);
+        }
+
         private void FillValues(ISanitary c, bool e)
         {
             this.m_pictureBoxPreview.Image = this.GetPreviewImage(c);

@@ -153,6 +153,36 @@ namespace SanitaryBrowser
         }
         #endregion Methods
 
+        /// <summary>
+        /// Lists the saved front division templates of the template folder, each with the preview
+        /// saved beside it and its file path as tag.
+        /// </summary>
+        void ReloadFrontDivisions()
+        {
+            m_listViewFrontDivisionTemplates.ClearItems();
+            string folder = FrontDivisionTemplateManager.Instance.TemplateDirectory;
+            if (!Directory.Exists(folder))
+                return;
+            foreach (string file in Directory.GetFiles(folder, "*" + FrontDivisionTemplateManager.TemplateExtension))
+            {
+                ImageListViewItem item = new ImageListViewItem(Path.GetFileNameWithoutExtension(file), file.Replace(FrontDivisionTemplateManager.TemplateExtension, ".png"));
+                item.Tag = file;
+                m_listViewFrontDivisionTemplates.AddSingleItem(item);
+            }
+        }
+
+        /// <summary>
+        /// The front divisions of the selected template, or null when none is selected.
+        /// </summary>
+        public IDMFrontDivisions GetSelectedFrontDivisions()
+        {
+            var selectedItem = m_listViewFrontDivisionTemplates.SelectedItems?.FirstOrDefault() as ImageListViewItem;
+            var selectedFilePath = selectedItem?.Tag as string;
+            if (selectedFilePath == null || !File.Exists(selectedFilePath))
+                return null;
+            return FrontDivisionTemplateManager.Instance.LoadTemplate(selectedFilePath);
+        }
+
         private void m_menuItemDelete_Click(object sender, EventArgs e)
         {
             var selectedItem = m_listViewFrontDivisionTemplates.SelectedItems?.FirstOrDefault() as ImageListViewItem;

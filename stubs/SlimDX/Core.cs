@@ -158,6 +158,12 @@ namespace SlimDX
             this.m_stream = new MemoryStream(new byte[sizeInBytes], 0, (int)sizeInBytes, canWrite, true);
         }
 
+        /// <summary>A stream over part of an array, whose writes land in the array (the plain device's locked buffers).</summary>
+        internal DataStream(byte[] data, int offset, int count)
+        {
+            this.m_stream = new MemoryStream(data, offset, count, true, true);
+        }
+
         public DataStream(byte[] data)
         {
             this.m_stream = new MemoryStream(data, 0, data.Length, true, true);

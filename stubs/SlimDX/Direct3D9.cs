@@ -1,6 +1,7 @@
 // Stand-in for SlimDX (SlimDX.Direct3D9 and D3DX): only the members that VeltaZa (017) calls.
-// This machine has no Direct3D 9 renderer: creating a device throws Direct3D9Exception with
-// ResultCode.NotAvailable, so no device-bound object can come into being.
+// This machine has no Direct3D 9 renderer: the device is a plain one that lets the engine run. It
+// keeps the states and resources it is handed (buffers, textures and surfaces hold their bytes);
+// clearing, drawing and presenting draw nothing, and effects compile to nothing.
 using System;
 
 namespace SlimDX.Direct3D9
@@ -27,115 +28,161 @@ namespace SlimDX.Direct3D9
         public static Result WasStillDrawing => new Result(unchecked((int)0x8876021C));
     }
 
-    /// <summary>The single place that reports the missing renderer.</summary>
-    internal static class NoRenderer
+    /// <summary>The result of a call the plain device accepts.</summary>
+    internal static class Plain
     {
-        internal static Direct3D9Exception Exception()
+        internal static Result Ok => new Result(0);
+
+        /// <summary>Bytes of one pixel of a format (block-compressed formats: rounded up to a whole byte).</summary>
+        internal static int BytesPerPixel(Format format)
         {
-            Result.SetLast(ResultCode.NotAvailable);
-            return new Direct3D9Exception(ResultCode.NotAvailable, "Direct3D 9 is not available on this machine: no renderer, no adapter.");
+            switch (format)
+            {
+                case Format.A8: case Format.R3G3B2: case Format.Dxt1: case Format.Dxt2: case Format.Dxt3: case Format.Dxt4: case Format.Dxt5:
+                    return 1;
+                case Format.R5G6B5: case Format.X1R5G5B5: case Format.A1R5G5B5: case Format.A4R4G4B4: case Format.A8R3G3B2: case Format.X4R4G4B4:
+                case Format.D16Lockable: case Format.D15S1: case Format.D16: case Format.R16F:
+                    return 2;
+                case Format.R8G8B8:
+                    return 3;
+                case Format.A16B16G16R16: case Format.A16B16G16R16F: case Format.G32R32F:
+                    return 8;
+                case Format.A32B32G32R32F:
+                    return 16;
+                default:
+                    return 4;
+            }
         }
     }
 
-    /// <summary>The Direct3D 9 object; on this machine it sees no adapter.</summary>
+    /// <summary>The Direct3D 9 object: it sees one plain adapter, which takes every format.</summary>
     public class Direct3D : ComObject
     {
-        public int AdapterCount => 0;
+        public int AdapterCount => 1;
 
         public bool CheckDeviceFormat(int adapter, DeviceType deviceType, Format adapterFormat, Usage usage, ResourceType resourceType, Format checkFormat)
         {
-            return false;
+            return true;
         }
 
         public bool CheckDeviceMultisampleType(int adapter, DeviceType deviceType, Format surfaceFormat, bool windowed, MultisampleType multisampleType, out int qualityLevels)
         {
-            qualityLevels = 0;
-            return false;
+            qualityLevels = 1;
+            return multisampleType == MultisampleType.None || multisampleType == MultisampleType.NonMaskable;
         }
 
         public DisplayMode GetAdapterDisplayMode(int adapter)
         {
-            throw NoRenderer.Exception();
+            return new DisplayMode { Format = Format.X8R8G8B8 };
         }
     }
 
-    /// <summary>A Direct3D 9 device. Creating one fails here, so no instance ever exists.</summary>
+    /// <summary>
+    /// A Direct3D 9 device with nothing behind it: it keeps the states, transforms, lights, targets
+    /// and resources it is handed and gives them back; clearing, drawing and presenting draw nothing.
+    /// </summary>
     public class Device : ComObject
     {
+        private readonly System.Collections.Generic.Dictionary<RenderState, object> m_renderStates = new System.Collections.Generic.Dictionary<RenderState, object>();
+        private readonly System.Collections.Generic.Dictionary<(int, SamplerState), object> m_samplerStates = new System.Collections.Generic.Dictionary<(int, SamplerState), object>();
+        private readonly System.Collections.Generic.Dictionary<(int, TextureStage), object> m_textureStageStates = new System.Collections.Generic.Dictionary<(int, TextureStage), object>();
+        private readonly System.Collections.Generic.Dictionary<TransformState, Matrix> m_transforms = new System.Collections.Generic.Dictionary<TransformState, Matrix>();
+        private readonly System.Collections.Generic.Dictionary<int, Light> m_lights = new System.Collections.Generic.Dictionary<int, Light>();
+        private readonly System.Collections.Generic.Dictionary<int, Surface> m_renderTargets = new System.Collections.Generic.Dictionary<int, Surface>();
+        private PresentParameters m_presentParameters;
+        private SwapChain m_swapChain;
+
         public Device(Direct3D direct3D, int adapter, DeviceType deviceType, IntPtr controlHandle, CreateFlags createFlags, params PresentParameters[] presentParameters)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Direct3D = direct3D;
+            this.Capabilities = new Capabilities(adapter, deviceType);
+            this.Reset(presentParameters);
         }
 
-        public Direct3D Direct3D => throw NoRenderer.Exception();
-        public Capabilities Capabilities => throw NoRenderer.Exception();
-        public Surface DepthStencilSurface { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public Viewport Viewport { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public VertexShader VertexShader { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public PixelShader PixelShader { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public VertexFormat VertexFormat { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public VertexDeclaration VertexDeclaration { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public IndexBuffer Indices { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
-        public Material Material { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
+        public Direct3D Direct3D { get; }
+        public Capabilities Capabilities { get; }
+        public Surface DepthStencilSurface { get; set; }
+        public Viewport Viewport { get; set; }
+        public VertexShader VertexShader { get; set; }
+        public PixelShader PixelShader { get; set; }
+        public VertexFormat VertexFormat { get; set; }
+        public VertexDeclaration VertexDeclaration { get; set; }
+        public IndexBuffer Indices { get; set; }
+        public Material Material { get; set; }
 
-        public Result SetRenderState(RenderState state, int value) => throw NoRenderer.Exception();
-        public Result SetRenderState(RenderState state, bool value) => throw NoRenderer.Exception();
-        public Result SetRenderState(RenderState state, float value) => throw NoRenderer.Exception();
-        public Result SetRenderState<T>(RenderState state, T value) where T : struct => throw NoRenderer.Exception();
-        public int GetRenderState(RenderState state) => throw NoRenderer.Exception();
-        public T GetRenderState<T>(RenderState state) where T : struct => throw NoRenderer.Exception();
-        public Result SetSamplerState(int sampler, SamplerState type, int value) => throw NoRenderer.Exception();
-        public Result SetSamplerState(int sampler, SamplerState type, float value) => throw NoRenderer.Exception();
-        public Result SetSamplerState<T>(int sampler, SamplerState type, T value) where T : struct => throw NoRenderer.Exception();
-        public int GetSamplerState(int sampler, SamplerState type) => throw NoRenderer.Exception();
-        public T GetSamplerState<T>(int sampler, SamplerState type) where T : struct => throw NoRenderer.Exception();
-        public Result SetTextureStageState(int stage, TextureStage type, int value) => throw NoRenderer.Exception();
-        public Result SetTextureStageState(int stage, TextureStage type, float value) => throw NoRenderer.Exception();
-        public Result SetTextureStageState<T>(int stage, TextureStage type, T value) where T : struct => throw NoRenderer.Exception();
-        public int GetTextureStageState(int stage, TextureStage type) => throw NoRenderer.Exception();
-        public T GetTextureStageState<T>(int stage, TextureStage type) where T : struct => throw NoRenderer.Exception();
-        public Result SetTransform(TransformState state, Matrix value) => throw NoRenderer.Exception();
-        public Matrix GetTransform(TransformState state) => throw NoRenderer.Exception();
-        public Result SetTexture(int sampler, BaseTexture texture) => throw NoRenderer.Exception();
-        public Result SetLight(int index, Light light) => throw NoRenderer.Exception();
-        public Light GetLight(int index) => throw NoRenderer.Exception();
-        public Result EnableLight(int index, bool enable) => throw NoRenderer.Exception();
-        public Result SetClipPlane(int index, Plane plane) => throw NoRenderer.Exception();
-        public Result SetRenderTarget(int index, Surface target) => throw NoRenderer.Exception();
-        public Surface GetRenderTarget(int index) => throw NoRenderer.Exception();
-        public Result GetRenderTargetData(Surface renderTarget, Surface destination) => throw NoRenderer.Exception();
-        public Surface GetBackBuffer(int swapChain, int backBuffer) => throw NoRenderer.Exception();
-        public SwapChain GetSwapChain(int swapChain) => throw NoRenderer.Exception();
-        public Result StretchRectangle(Surface source, Surface destination, TextureFilter filter) => throw NoRenderer.Exception();
-        public Result StretchRectangle(Surface source, System.Drawing.Rectangle sourceRectangle, Surface destination, System.Drawing.Rectangle destinationRectangle, TextureFilter filter) => throw NoRenderer.Exception();
-        public Result ColorFill(Surface surface, Color4 color) => throw NoRenderer.Exception();
-        public Result Clear(ClearFlags clearFlags, Color4 color, float zdepth, int stencil) => throw NoRenderer.Exception();
-        public Result Clear(ClearFlags clearFlags, int color, float zdepth, int stencil) => throw NoRenderer.Exception();
-        public Result SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride) => throw NoRenderer.Exception();
-        public Result DrawPrimitives(PrimitiveType primitiveType, int startIndex, int primitiveCount) => throw NoRenderer.Exception();
-        public Result DrawIndexedPrimitives(PrimitiveType primitiveType, int baseVertexIndex, int minimumVertexIndex, int numberOfVertices, int startIndex, int primitiveCount) => throw NoRenderer.Exception();
-        public Result BeginScene() => throw NoRenderer.Exception();
-        public Result EndScene() => throw NoRenderer.Exception();
-        public Result Reset(params PresentParameters[] presentParameters) => throw NoRenderer.Exception();
-        public Result TestCooperativeLevel() => throw NoRenderer.Exception();
-        public Result EvictManagedResources() => throw NoRenderer.Exception();
+        public Result SetRenderState(RenderState state, int value) { m_renderStates[state] = value; return Plain.Ok; }
+        public Result SetRenderState(RenderState state, bool value) { m_renderStates[state] = value ? 1 : 0; return Plain.Ok; }
+        public Result SetRenderState(RenderState state, float value) { m_renderStates[state] = value; return Plain.Ok; }
+        public Result SetRenderState<T>(RenderState state, T value) where T : struct { m_renderStates[state] = value; return Plain.Ok; }
+        public int GetRenderState(RenderState state) => m_renderStates.TryGetValue(state, out object value) ? Convert.ToInt32(value) : 0;
+        public T GetRenderState<T>(RenderState state) where T : struct => m_renderStates.TryGetValue(state, out object value) ? (T)value : default(T);
+        public Result SetSamplerState(int sampler, SamplerState type, int value) { m_samplerStates[(sampler, type)] = value; return Plain.Ok; }
+        public Result SetSamplerState(int sampler, SamplerState type, float value) { m_samplerStates[(sampler, type)] = value; return Plain.Ok; }
+        public Result SetSamplerState<T>(int sampler, SamplerState type, T value) where T : struct { m_samplerStates[(sampler, type)] = value; return Plain.Ok; }
+        public int GetSamplerState(int sampler, SamplerState type) => m_samplerStates.TryGetValue((sampler, type), out object value) ? Convert.ToInt32(value) : 0;
+        public T GetSamplerState<T>(int sampler, SamplerState type) where T : struct => m_samplerStates.TryGetValue((sampler, type), out object value) ? (T)value : default(T);
+        public Result SetTextureStageState(int stage, TextureStage type, int value) { m_textureStageStates[(stage, type)] = value; return Plain.Ok; }
+        public Result SetTextureStageState(int stage, TextureStage type, float value) { m_textureStageStates[(stage, type)] = value; return Plain.Ok; }
+        public Result SetTextureStageState<T>(int stage, TextureStage type, T value) where T : struct { m_textureStageStates[(stage, type)] = value; return Plain.Ok; }
+        public int GetTextureStageState(int stage, TextureStage type) => m_textureStageStates.TryGetValue((stage, type), out object value) ? Convert.ToInt32(value) : 0;
+        public T GetTextureStageState<T>(int stage, TextureStage type) where T : struct => m_textureStageStates.TryGetValue((stage, type), out object value) ? (T)value : default(T);
+        public Result SetTransform(TransformState state, Matrix value) { m_transforms[state] = value; return Plain.Ok; }
+        public Matrix GetTransform(TransformState state) => m_transforms.TryGetValue(state, out Matrix value) ? value : Matrix.Identity;
+        public Result SetTexture(int sampler, BaseTexture texture) => Plain.Ok;
+        public Result SetLight(int index, Light light) { m_lights[index] = light; return Plain.Ok; }
+        public Light GetLight(int index) => m_lights.TryGetValue(index, out Light value) ? value : default(Light);
+        public Result EnableLight(int index, bool enable) => Plain.Ok;
+        public Result SetClipPlane(int index, Plane plane) => Plain.Ok;
+        public Result SetRenderTarget(int index, Surface target) { m_renderTargets[index] = target; return Plain.Ok; }
+        public Surface GetRenderTarget(int index) => m_renderTargets.TryGetValue(index, out Surface value) ? value : index == 0 ? GetBackBuffer(0, 0) : null;
+        public Result GetRenderTargetData(Surface renderTarget, Surface destination) => Surface.Copy(renderTarget, destination);
+        public Surface GetBackBuffer(int swapChain, int backBuffer) => m_swapChain.GetBackBuffer(backBuffer);
+        public SwapChain GetSwapChain(int swapChain) => m_swapChain;
+        public Result StretchRectangle(Surface source, Surface destination, TextureFilter filter) => Plain.Ok;
+        public Result StretchRectangle(Surface source, System.Drawing.Rectangle sourceRectangle, Surface destination, System.Drawing.Rectangle destinationRectangle, TextureFilter filter) => Plain.Ok;
+        public Result ColorFill(Surface surface, Color4 color) => Plain.Ok;
+        public Result Clear(ClearFlags clearFlags, Color4 color, float zdepth, int stencil) => Plain.Ok;
+        public Result Clear(ClearFlags clearFlags, int color, float zdepth, int stencil) => Plain.Ok;
+        public Result SetStreamSource(int stream, VertexBuffer streamData, int offsetInBytes, int stride) => Plain.Ok;
+        public Result DrawPrimitives(PrimitiveType primitiveType, int startIndex, int primitiveCount) => Plain.Ok;
+        public Result DrawIndexedPrimitives(PrimitiveType primitiveType, int baseVertexIndex, int minimumVertexIndex, int numberOfVertices, int startIndex, int primitiveCount) => Plain.Ok;
+        public Result BeginScene() => Plain.Ok;
+        public Result EndScene() => Plain.Ok;
+
+        public Result Reset(params PresentParameters[] presentParameters)
+        {
+            m_presentParameters = presentParameters != null && presentParameters.Length > 0 ? presentParameters[0] : new PresentParameters();
+            m_swapChain = new SwapChain(this, m_presentParameters);
+            m_renderTargets.Clear();
+            this.Viewport = new Viewport { Width = Math.Max(1, m_presentParameters.BackBufferWidth), Height = Math.Max(1, m_presentParameters.BackBufferHeight) };
+            return Plain.Ok;
+        }
+
+        public Result TestCooperativeLevel() => Plain.Ok;
+        public Result EvictManagedResources() => Plain.Ok;
     }
 
+    /// <summary>What the plain device reports: a shader model 3 device that has every capability flag.</summary>
     public class Capabilities
     {
+        internal Capabilities(int adapterOrdinal, DeviceType deviceType)
+        {
+            this.AdapterOrdinal = adapterOrdinal;
+            this.DeviceType = deviceType;
+        }
+
         public int AdapterOrdinal { get; }
         public DeviceType DeviceType { get; }
-        public StencilCaps StencilCaps { get; }
-        public TextureCaps TextureCaps { get; }
-        public VertexProcessingCaps VertexProcessingCaps { get; }
-        public int SimultaneousRTCount { get; }
-        public int MaxPixelShader30InstructionSlots { get; }
-        public int MaxAnisotropy { get; }
-        public int MaxTextureWidth { get; }
-        public int MaxTextureHeight { get; }
-        public int MaxActiveLights { get; }
-        public Version PixelShaderVersion { get; }
+        public StencilCaps StencilCaps => (StencilCaps)(-1);
+        public TextureCaps TextureCaps => (TextureCaps)(-1);
+        public VertexProcessingCaps VertexProcessingCaps => (VertexProcessingCaps)(-1);
+        public int SimultaneousRTCount => 4;
+        public int MaxPixelShader30InstructionSlots => 32768;
+        public int MaxAnisotropy => 16;
+        public int MaxTextureWidth => 8192;
+        public int MaxTextureHeight => 8192;
+        public int MaxActiveLights => 8;
+        public Version PixelShaderVersion => new Version(3, 0);
     }
 
     public struct DisplayMode
@@ -143,14 +190,16 @@ namespace SlimDX.Direct3D9
         public Format Format { get; set; }
     }
 
-    /// <summary>A device-bound resource.</summary>
+    /// <summary>A device-bound resource of the plain device: its bytes live in memory.</summary>
     public class Resource : ComObject
     {
         internal Resource()
         {
         }
 
-        public bool IsDefaultPool => throw NoRenderer.Exception();
+        internal Pool Pool { get; set; }
+
+        public bool IsDefaultPool => this.Pool == Pool.Default;
     }
 
     public class BaseTexture : Resource
@@ -159,60 +208,97 @@ namespace SlimDX.Direct3D9
         {
         }
 
-        public void GenerateMipSublevels() => throw NoRenderer.Exception();
+        public void GenerateMipSublevels()
+        {
+        }
 
-        public static DataStream ToStream(BaseTexture texture, ImageFileFormat format) => throw NoRenderer.Exception();
+        /// <summary>The first level's bytes as they are held (no image file encoding).</summary>
+        public static DataStream ToStream(BaseTexture texture, ImageFileFormat format)
+        {
+            Surface level = (texture as Texture)?.GetSurfaceLevel(0);
+            return new DataStream(level != null ? (byte[])level.Bytes.Clone() : new byte[0]);
+        }
     }
 
     public class Texture : BaseTexture
     {
+        private readonly Surface[] m_levels;
+
         public Texture(Device device, int width, int height, int levelCount, Usage usage, Format format, Pool pool)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Pool = pool;
+            int count = levelCount > 0 ? levelCount : 1;
+            m_levels = new Surface[count];
+            for (int i = 0; i < count; i++)
+            {
+                m_levels[i] = new Surface(Math.Max(1, width >> i), Math.Max(1, height >> i), format, pool);
+            }
         }
 
-        public static Texture FromStream(Device device, System.IO.Stream stream) => throw NoRenderer.Exception();
+        /// <summary>A texture read from an image stream: its size is the image's, its bytes the stream's.</summary>
+        public static Texture FromStream(Device device, System.IO.Stream stream) => FromStream(device, stream, 0, 0, 0, 1, Usage.None, Format.A8R8G8B8, Pool.Managed, Filter.None, Filter.None, 0);
 
-        public static Texture FromStream(Device device, System.IO.Stream stream, int width, int height, int levelCount, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey) => throw NoRenderer.Exception();
+        public static Texture FromStream(Device device, System.IO.Stream stream, int width, int height, int levelCount, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey) => FromStream(device, stream, 0, width, height, levelCount, usage, format, pool, filter, mipFilter, colorKey);
 
-        public static Texture FromStream(Device device, System.IO.Stream stream, int sizeInBytes, int width, int height, int levelCount, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey) => throw NoRenderer.Exception();
+        public static Texture FromStream(Device device, System.IO.Stream stream, int sizeInBytes, int width, int height, int levelCount, Usage usage, Format format, Pool pool, Filter filter, Filter mipFilter, int colorKey)
+        {
+            if (width <= 0 || height <= 0)
+            {
+                using (var image = System.Drawing.Image.FromStream(stream))
+                {
+                    width = width > 0 ? width : image.Width;
+                    height = height > 0 ? height : image.Height;
+                }
+            }
+            return new Texture(device, width, height, levelCount, usage, format == Format.Unknown ? Format.A8R8G8B8 : format, pool);
+        }
 
-        public static Result ComputeNormalMap(Texture texture, Texture sourceTexture, int flags, Channel channel, float amplitude) => throw NoRenderer.Exception();
+        public static Result ComputeNormalMap(Texture texture, Texture sourceTexture, int flags, Channel channel, float amplitude) => Plain.Ok;
 
-        public Surface GetSurfaceLevel(int level) => throw NoRenderer.Exception();
+        public Surface GetSurfaceLevel(int level) => m_levels[level];
 
-        public SurfaceDescription GetLevelDescription(int level) => throw NoRenderer.Exception();
+        public SurfaceDescription GetLevelDescription(int level) => m_levels[level].Description;
 
-        public DataRectangle LockRectangle(int level, LockFlags flags) => throw NoRenderer.Exception();
+        public DataRectangle LockRectangle(int level, LockFlags flags) => m_levels[level].LockRectangle(flags);
 
-        public Result UnlockRectangle(int level) => throw NoRenderer.Exception();
+        public Result UnlockRectangle(int level) => Plain.Ok;
     }
 
     public class CubeTexture : BaseTexture
     {
         public CubeTexture(Device device, int edgeLength, int levelCount, Usage usage, Format format, Pool pool)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Pool = pool;
         }
 
-        public static CubeTexture FromFile(Device device, string fileName) => throw NoRenderer.Exception();
+        public static CubeTexture FromFile(Device device, string fileName)
+        {
+            using (var stream = System.IO.File.OpenRead(fileName))
+            {
+                return FromStream(device, stream);
+            }
+        }
 
-        public static CubeTexture FromStream(Device device, System.IO.Stream stream) => throw NoRenderer.Exception();
+        public static CubeTexture FromStream(Device device, System.IO.Stream stream) => new CubeTexture(device, 1, 1, Usage.None, Format.A8R8G8B8, Pool.Managed);
     }
 
     public class VolumeTexture : BaseTexture
     {
+        private readonly int m_rowPitch;
+        private readonly int m_slicePitch;
+        private readonly byte[] m_bytes;
+
         public VolumeTexture(Device device, int width, int height, int depth, int levelCount, Usage usage, Format format, Pool pool)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Pool = pool;
+            m_rowPitch = width * Plain.BytesPerPixel(format);
+            m_slicePitch = m_rowPitch * height;
+            m_bytes = new byte[m_slicePitch * depth];
         }
 
-        public DataBox LockBox(int level, LockFlags flags) => throw NoRenderer.Exception();
+        public DataBox LockBox(int level, LockFlags flags) => new DataBox(m_rowPitch, m_slicePitch, new DataStream(m_bytes));
 
-        public Result UnlockBox(int level) => throw NoRenderer.Exception();
+        public Result UnlockBox(int level) => Plain.Ok;
     }
 
     /// <summary>A locked box of a volume: its row and slice pitches and the stream over its bytes.</summary>
@@ -234,23 +320,35 @@ namespace SlimDX.Direct3D9
 
     public class Surface : Resource
     {
-        internal Surface()
+        internal Surface(int width, int height, Format format, Pool pool)
         {
+            this.Pool = pool;
+            this.Description = new SurfaceDescription { Width = width, Height = height, Format = format };
+            this.Bytes = new byte[width * height * Plain.BytesPerPixel(format)];
         }
 
-        public SurfaceDescription Description => throw NoRenderer.Exception();
+        internal byte[] Bytes { get; }
 
-        public static Surface CreateRenderTarget(Device device, int width, int height, Format format, MultisampleType multisampleType, int multisampleQuality, bool lockable) => throw NoRenderer.Exception();
+        public SurfaceDescription Description { get; }
 
-        public static Surface CreateDepthStencil(Device device, int width, int height, Format format, MultisampleType multisampleType, int multisampleQuality, bool discard) => throw NoRenderer.Exception();
+        public static Surface CreateRenderTarget(Device device, int width, int height, Format format, MultisampleType multisampleType, int multisampleQuality, bool lockable) => new Surface(width, height, format, Pool.Default);
 
-        public static Surface CreateOffscreenPlain(Device device, int width, int height, Format format, Pool pool) => throw NoRenderer.Exception();
+        public static Surface CreateDepthStencil(Device device, int width, int height, Format format, MultisampleType multisampleType, int multisampleQuality, bool discard) => new Surface(width, height, format, Pool.Default);
 
-        public static Result FromSurface(Surface destination, Surface source, Filter filter, int colorKey) => throw NoRenderer.Exception();
+        public static Surface CreateOffscreenPlain(Device device, int width, int height, Format format, Pool pool) => new Surface(width, height, format, pool);
 
-        public DataRectangle LockRectangle(LockFlags flags) => throw NoRenderer.Exception();
+        /// <summary>Copies the bytes of the source into the destination as far as both reach (no filtering).</summary>
+        public static Result FromSurface(Surface destination, Surface source, Filter filter, int colorKey) => Copy(source, destination);
 
-        public Result UnlockRectangle() => throw NoRenderer.Exception();
+        internal static Result Copy(Surface source, Surface destination)
+        {
+            Buffer.BlockCopy(source.Bytes, 0, destination.Bytes, 0, Math.Min(source.Bytes.Length, destination.Bytes.Length));
+            return Plain.Ok;
+        }
+
+        public DataRectangle LockRectangle(LockFlags flags) => new DataRectangle(this.Description.Width * Plain.BytesPerPixel(this.Description.Format), new DataStream(this.Bytes));
+
+        public Result UnlockRectangle() => Plain.Ok;
     }
 
     public struct SurfaceDescription
@@ -263,49 +361,71 @@ namespace SlimDX.Direct3D9
 
     public class SwapChain : ComObject
     {
+        private readonly Surface m_backBuffer;
+
         public SwapChain(Device device, PresentParameters presentParameters)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            m_backBuffer = new Surface(Math.Max(1, presentParameters.BackBufferWidth), Math.Max(1, presentParameters.BackBufferHeight), presentParameters.BackBufferFormat == Format.Unknown ? Format.X8R8G8B8 : presentParameters.BackBufferFormat, Pool.Default);
         }
 
-        public Surface GetBackBuffer(int index) => throw NoRenderer.Exception();
+        public Surface GetBackBuffer(int index) => m_backBuffer;
 
-        public Result Present(Present flags) => throw NoRenderer.Exception();
+        public Result Present(Present flags) => Plain.Ok;
     }
 
+    /// <summary>A vertex buffer: locking hands out a stream over its bytes, which keep what is written.</summary>
     public class VertexBuffer : Resource
     {
+        private readonly byte[] m_bytes;
+
         public VertexBuffer(Device device, int sizeInBytes, Usage usage, VertexFormat format, Pool pool)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Pool = pool;
+            m_bytes = new byte[sizeInBytes];
         }
 
-        public DataStream Lock(int offset, int size, LockFlags flags) => throw NoRenderer.Exception();
+        public DataStream Lock(int offset, int size, LockFlags flags) => PlainBuffer.Lock(m_bytes, offset, size);
 
-        public Result Unlock() => throw NoRenderer.Exception();
+        public Result Unlock() => Plain.Ok;
     }
 
     public class IndexBuffer : Resource
     {
+        private readonly byte[] m_bytes;
+
         public IndexBuffer(Device device, int sizeInBytes, Usage usage, Pool pool, bool sixteenBit)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Pool = pool;
+            m_bytes = new byte[sizeInBytes];
         }
 
-        public DataStream Lock(int offset, int size, LockFlags flags) => throw NoRenderer.Exception();
+        public DataStream Lock(int offset, int size, LockFlags flags) => PlainBuffer.Lock(m_bytes, offset, size);
 
-        public Result Unlock() => throw NoRenderer.Exception();
+        public Result Unlock() => Plain.Ok;
+    }
+
+    internal static class PlainBuffer
+    {
+        internal static void CopyIndices(IndexBuffer source, IndexBuffer destination)
+        {
+            DataStream from = source.Lock(0, 0, LockFlags.ReadOnly);
+            DataStream to = destination.Lock(0, 0, LockFlags.None);
+            var bytes = new byte[Math.Min(from.Length, to.Length)];
+            from.Read(bytes, 0, bytes.Length);
+            to.Write(bytes, 0, bytes.Length);
+        }
+
+        /// <summary>A stream over the bytes from offset on; size 0 means to the end, as in Direct3D.</summary>
+        internal static DataStream Lock(byte[] bytes, int offset, int size)
+        {
+            return new DataStream(bytes, offset, size > 0 ? size : bytes.Length - offset);
+        }
     }
 
     public class VertexDeclaration : ComObject
     {
         public VertexDeclaration(Device device, VertexElement[] elements)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
     }
 
@@ -336,54 +456,65 @@ namespace SlimDX.Direct3D9
     {
     }
 
+    /// <summary>
+    /// An effect of the plain device: it compiles nothing, so it has no techniques, passes or
+    /// parameters; looking one up gives null, and values set through a null handle go nowhere.
+    /// </summary>
     public class Effect : ComObject
     {
-        internal Effect()
+        private Effect(Device device)
         {
+            this.Device = device;
         }
 
-        public static Effect FromString(Device device, string sourceData, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors) => throw NoRenderer.Exception();
+        public static Effect FromString(Device device, string sourceData, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors)
+        {
+            compilationErrors = string.Empty;
+            return new Effect(device);
+        }
 
-        public static Effect FromMemory(Device device, byte[] memory, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors) => throw NoRenderer.Exception();
+        public static Effect FromMemory(Device device, byte[] memory, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors)
+        {
+            compilationErrors = string.Empty;
+            return new Effect(device);
+        }
 
-        public Device Device => throw NoRenderer.Exception();
-        public EffectDescription Description => throw NoRenderer.Exception();
-        public EffectHandle Technique { get => throw NoRenderer.Exception(); set => throw NoRenderer.Exception(); }
+        public Device Device { get; }
+        public EffectDescription Description => new EffectDescription();
+        public EffectHandle Technique { get; set; }
 
-        public int Begin(FX flags) => throw NoRenderer.Exception();
-        public Result BeginPass(int pass) => throw NoRenderer.Exception();
-        public Result EndPass() => throw NoRenderer.Exception();
-        public Result End() => throw NoRenderer.Exception();
-        public Result OnLostDevice() => throw NoRenderer.Exception();
-        public Result OnResetDevice() => throw NoRenderer.Exception();
+        public int Begin(FX flags) => 0;
+        public Result BeginPass(int pass) => Plain.Ok;
+        public Result EndPass() => Plain.Ok;
+        public Result End() => Plain.Ok;
+        public Result OnLostDevice() => Plain.Ok;
+        public Result OnResetDevice() => Plain.Ok;
 
-        public EffectHandle GetTechnique(int index) => throw NoRenderer.Exception();
-        public EffectHandle GetTechnique(string name) => throw NoRenderer.Exception();
-        public TechniqueDescription GetTechniqueDescription(EffectHandle technique) => throw NoRenderer.Exception();
-        public EffectHandle GetPass(EffectHandle technique, int index) => throw NoRenderer.Exception();
-        public PassDescription GetPassDescription(EffectHandle pass) => throw NoRenderer.Exception();
-        public EffectHandle GetParameter(EffectHandle parameter, string name) => throw NoRenderer.Exception();
-        public EffectHandle GetParameter(EffectHandle parameter, int index) => throw NoRenderer.Exception();
-        public EffectHandle GetParameterElement(EffectHandle parameter, int index) => throw NoRenderer.Exception();
-        public ParameterDescription GetParameterDescription(EffectHandle parameter) => throw NoRenderer.Exception();
-        public EffectHandle GetAnnotation(EffectHandle handle, string name) => throw NoRenderer.Exception();
+        public EffectHandle GetTechnique(int index) => null;
+        public EffectHandle GetTechnique(string name) => null;
+        public TechniqueDescription GetTechniqueDescription(EffectHandle technique) => new TechniqueDescription();
+        public EffectHandle GetPass(EffectHandle technique, int index) => null;
+        public PassDescription GetPassDescription(EffectHandle pass) => new PassDescription();
+        public EffectHandle GetParameter(EffectHandle parameter, string name) => null;
+        public EffectHandle GetParameter(EffectHandle parameter, int index) => null;
+        public EffectHandle GetParameterElement(EffectHandle parameter, int index) => null;
+        public ParameterDescription GetParameterDescription(EffectHandle parameter) => new ParameterDescription();
+        public EffectHandle GetAnnotation(EffectHandle handle, string name) => null;
 
-        public string GetString(EffectHandle parameter) => throw NoRenderer.Exception();
-        public Result SetString(EffectHandle parameter, string value) => throw NoRenderer.Exception();
-        public BaseTexture GetTexture(EffectHandle parameter) => throw NoRenderer.Exception();
-        public Result SetTexture(EffectHandle parameter, BaseTexture value) => throw NoRenderer.Exception();
-        public T GetValue<T>(EffectHandle parameter) where T : struct => throw NoRenderer.Exception();
-        public T[] GetValue<T>(EffectHandle parameter, int count) where T : struct => throw NoRenderer.Exception();
-        public Result SetValue<T>(EffectHandle parameter, T value) where T : struct => throw NoRenderer.Exception();
-        public Result SetValue<T>(EffectHandle parameter, T[] values) where T : struct => throw NoRenderer.Exception();
+        public string GetString(EffectHandle parameter) => null;
+        public Result SetString(EffectHandle parameter, string value) => Plain.Ok;
+        public BaseTexture GetTexture(EffectHandle parameter) => null;
+        public Result SetTexture(EffectHandle parameter, BaseTexture value) => Plain.Ok;
+        public T GetValue<T>(EffectHandle parameter) where T : struct => default(T);
+        public T[] GetValue<T>(EffectHandle parameter, int count) where T : struct => new T[count];
+        public Result SetValue<T>(EffectHandle parameter, T value) where T : struct => Plain.Ok;
+        public Result SetValue<T>(EffectHandle parameter, T[] values) where T : struct => Plain.Ok;
     }
 
     public class EffectPool : ComObject
     {
         public EffectPool()
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
     }
 
@@ -444,74 +575,117 @@ namespace SlimDX.Direct3D9
         public static bool operator !=(Macro left, Macro right) => !left.Equals(right);
     }
 
+    /// <summary>A font of the plain device: drawing text draws nothing and reports no characters drawn.</summary>
     public class Font : ComObject
     {
         public Font(Device device, System.Drawing.Font font)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
 
         public Font(Device device, int height, int width, FontWeight weight, int mipLevels, bool isItalic, CharacterSet characterSet, Precision precision, FontQuality quality, PitchAndFamily pitchAndFamily, string faceName)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
 
-        public int DrawString(Sprite sprite, string text, System.Drawing.Rectangle rectangle, DrawTextFormat format, Color4 color) => throw NoRenderer.Exception();
-        public int DrawString(Sprite sprite, string text, int x, int y, Color4 color) => throw NoRenderer.Exception();
-        public Result OnLostDevice() => throw NoRenderer.Exception();
-        public Result OnResetDevice() => throw NoRenderer.Exception();
+        public int DrawString(Sprite sprite, string text, System.Drawing.Rectangle rectangle, DrawTextFormat format, Color4 color) => 0;
+        public int DrawString(Sprite sprite, string text, int x, int y, Color4 color) => 0;
+        public Result OnLostDevice() => Plain.Ok;
+        public Result OnResetDevice() => Plain.Ok;
     }
 
     public class Sprite : ComObject
     {
         public Sprite(Device device)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
 
-        public Result Begin(SpriteFlags flags) => throw NoRenderer.Exception();
-        public Result End() => throw NoRenderer.Exception();
-        public Result OnLostDevice() => throw NoRenderer.Exception();
-        public Result OnResetDevice() => throw NoRenderer.Exception();
+        public Result Begin(SpriteFlags flags) => Plain.Ok;
+        public Result End() => Plain.Ok;
+        public Result OnLostDevice() => Plain.Ok;
+        public Result OnResetDevice() => Plain.Ok;
     }
 
+    /// <summary>A mesh of the plain device: its vertex and index buffers hold what is written into them.</summary>
     public class Mesh : ComObject
     {
+        private readonly VertexElement[] m_declaration;
+        private readonly int m_vertexCount;
+        private readonly int m_faceCount;
+
         public Mesh(Device device, int faceCount, int vertexCount, MeshFlags options, VertexElement[] vertexDeclaration)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
+            this.Device = device;
+            this.CreationOptions = options;
+            m_declaration = vertexDeclaration;
+            m_faceCount = faceCount;
+            m_vertexCount = vertexCount;
+            this.BytesPerVertex = VertexSize(vertexDeclaration);
+            this.VertexBuffer = new VertexBuffer(device, vertexCount * this.BytesPerVertex, Usage.None, VertexFormat.None, Pool.Managed);
+            this.IndexBuffer = new IndexBuffer(device, faceCount * 3 * ((options & MeshFlags.Use32Bit) != 0 ? 4 : 2), Usage.None, Pool.Managed, (options & MeshFlags.Use32Bit) == 0);
         }
 
-        public static Mesh FromStream(Device device, System.IO.Stream stream, MeshFlags flags) => throw NoRenderer.Exception();
+        public static Mesh FromStream(Device device, System.IO.Stream stream, MeshFlags flags) => throw new NotSupportedException("The plain Direct3D 9 device reads no .x mesh files.");
 
-        public static Mesh CreateText(Device device, System.Drawing.Font font, string text, float deviation, float extrusionDepth) => throw NoRenderer.Exception();
+        public static Mesh CreateText(Device device, System.Drawing.Font font, string text, float deviation, float extrusionDepth) => throw new NotSupportedException("The plain Direct3D 9 device makes no text meshes.");
 
-        public Device Device => throw NoRenderer.Exception();
-        public MeshFlags CreationOptions => throw NoRenderer.Exception();
-        public int BytesPerVertex => throw NoRenderer.Exception();
-        public VertexBuffer VertexBuffer => throw NoRenderer.Exception();
-        public IndexBuffer IndexBuffer => throw NoRenderer.Exception();
+        public Device Device { get; }
+        public MeshFlags CreationOptions { get; }
+        public int BytesPerVertex { get; }
+        public VertexBuffer VertexBuffer { get; }
+        public IndexBuffer IndexBuffer { get; }
 
-        public Mesh Clone(Device device, MeshFlags flags, VertexElement[] elements) => throw NoRenderer.Exception();
-        public Mesh ComputeTangentFrame(int textureInSemantic, int textureInIndex, int partialOutSemanticU, int partialOutIndexU, int partialOutSemanticV, int partialOutIndexV, int normalOutSemantic, int normalOutIndex, TangentOptions options, float partialEdgeThreshold, float singularPointThreshold, float normalEdgeThreshold) => throw NoRenderer.Exception();
-        public Result DrawSubset(int subset) => throw NoRenderer.Exception();
-        public bool Intersects(Ray ray, out float distance, out int faceIndex, out IntersectInformation[] hits) => throw NoRenderer.Exception();
-        public DataStream LockVertexBuffer(LockFlags flags) => throw NoRenderer.Exception();
-        public Result UnlockVertexBuffer() => throw NoRenderer.Exception();
-        public DataStream LockIndexBuffer(LockFlags flags) => throw NoRenderer.Exception();
-        public Result UnlockIndexBuffer() => throw NoRenderer.Exception();
+        public Mesh Clone(Device device, MeshFlags flags, VertexElement[] elements)
+        {
+            var clone = new Mesh(device, m_faceCount, m_vertexCount, flags, elements);
+            PlainBuffer.CopyIndices(this.IndexBuffer, clone.IndexBuffer);
+            return clone;
+        }
+
+        public Mesh ComputeTangentFrame(int textureInSemantic, int textureInIndex, int partialOutSemanticU, int partialOutIndexU, int partialOutSemanticV, int partialOutIndexV, int normalOutSemantic, int normalOutIndex, TangentOptions options, float partialEdgeThreshold, float singularPointThreshold, float normalEdgeThreshold) => this;
+        public Result DrawSubset(int subset) => Plain.Ok;
+
+        public bool Intersects(Ray ray, out float distance, out int faceIndex, out IntersectInformation[] hits)
+        {
+            distance = 0;
+            faceIndex = -1;
+            hits = new IntersectInformation[0];
+            return false;
+        }
+
+        public DataStream LockVertexBuffer(LockFlags flags) => this.VertexBuffer.Lock(0, 0, flags);
+        public Result UnlockVertexBuffer() => Plain.Ok;
+        public DataStream LockIndexBuffer(LockFlags flags) => this.IndexBuffer.Lock(0, 0, flags);
+        public Result UnlockIndexBuffer() => Plain.Ok;
+
+        private static int VertexSize(VertexElement[] elements)
+        {
+            int size = 0;
+            foreach (VertexElement element in elements)
+            {
+                if (element.Stream == 0xFF)
+                    break;
+                size = Math.Max(size, element.Offset + DeclarationTypeSize(element.Type));
+            }
+            return size;
+        }
+
+        private static int DeclarationTypeSize(DeclarationType type)
+        {
+            switch (type)
+            {
+                case DeclarationType.Float1: return 4;
+                case DeclarationType.Float2: return 8;
+                case DeclarationType.Float3: return 12;
+                case DeclarationType.Float4: return 16;
+                case DeclarationType.Unused: return 0;
+                default: return 4;
+            }
+        }
     }
 
     public class RenderToSurface : ComObject
     {
         public RenderToSurface(Device device, int width, int height, Format format, Format depthStencilFormat)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
     }
 
@@ -519,13 +693,11 @@ namespace SlimDX.Direct3D9
     {
         public RenderToEnvironmentMap(Device device, int size, int mipLevels, Format format, Format depthStencilFormat)
         {
-            this.Dispose();
-            throw NoRenderer.Exception();
         }
 
-        public Result BeginCube(CubeTexture texture) => throw NoRenderer.Exception();
-        public Result Face(CubeMapFace face, Filter mipFilter) => throw NoRenderer.Exception();
-        public Result End(Filter mipFilter) => throw NoRenderer.Exception();
+        public Result BeginCube(CubeTexture texture) => Plain.Ok;
+        public Result Face(CubeMapFace face, Filter mipFilter) => Plain.Ok;
+        public Result End(Filter mipFilter) => Plain.Ok;
     }
 
     /// <summary>One hit of a ray on a mesh face, with its barycentric coordinates.</summary>

@@ -53,7 +53,7 @@ namespace Program.Tests.DxfConvert
         }
 
         /// <summary>The entities of a DXF file: type and groups (code, value).</summary>
-        private static List<KeyValuePair<string, List<KeyValuePair<int, string>>>> Entities(string file)
+        internal static List<KeyValuePair<string, List<KeyValuePair<int, string>>>> Entities(string file)
         {
             string[] lines = File.ReadAllLines(file);
             var result = new List<KeyValuePair<string, List<KeyValuePair<int, string>>>>();
@@ -86,22 +86,6 @@ namespace Program.Tests.DxfConvert
 
             Assert.IsType<global::DxfConvert.ModuleImpl>(module);
             Assert.All(Signatures, s => Assert.True(OperationManager.Instance.Exist(s), s));
-        }
-
-        [Fact]
-        public void LevelPlan_ExportedTo2DDxf_HoldsItsLinesOnTheirLayer()
-        {
-            // The plan of a level as the level graphic collects it: the outline of a 400 x 300 room.
-            Line2DCollection plan = new Area(0, 0, 400, 300).CreateLinesFromShape();
-            string file = Path.Combine(folder, "level.dxf");
-
-            OperationManager.Instance.Execute("void ExportDxf::Export2D()", file, plan, new List<DoorAperture>());
-
-            var lines = Entities(file).Where(e => e.Key == "LINE").Select(e => e.Value).ToList();
-            Assert.Equal(4, lines.Count);
-            Assert.All(lines, l => Assert.Equal("0", l.First(g => g.Key == 8).Value));
-            // Screen Y points down, drawing Y up: the far corner (400, 300) is written at (400, -300).
-            Assert.Contains(lines, l => Get(l, 10) == 400 && Get(l, 20) == -300 || Get(l, 11) == 400 && Get(l, 21) == -300);
         }
 
         [Fact]

@@ -21,12 +21,14 @@ namespace Program.Tests.PritezaWrapper3D
     /// </summary>
     internal static class SmallLevel
     {
-        /// <summary>As at the program's start: the user's settings are read and the framework hands the data model its material managers and texture loader.</summary>
+        /// <summary>As at the program's start: the user's settings and the skin are read and the framework hands the data model its material managers and texture loader.</summary>
         public static void Start(string folder)
         {
             saved = new object[] { ExternalManagers.MaterialManager, ExternalManagers.TextureImageLoader, ExternalManagers.ConstructionMaterialManager, Framework.Instance.MaterialsManager.TextureImageLoader };
             savedSettingsFile = SettingsArchive.FilePath;
-            Get.PritezaSettings.Initialize(System.IO.Path.Combine(folder, "ViewerSettings.xml"), null);
+            // The program folder is the tests' own, as the framework fixture sets it: the skin's files are read from it.
+            Get.PritezaSettings.Initialize(System.IO.Path.Combine(folder, "ViewerSettings.xml"), System.IO.Path.GetDirectoryName(typeof(SmallLevel).Assembly.Location));
+            Get.SkinManager.InitSkin(null, null);
             var textureImageLoader = new global::Priteza.Framework.Materials.TextureImageLoader();
             Framework.Instance.MaterialsManager.TextureImageLoader = textureImageLoader;
             ExternalManagers.Initialize(Framework.Instance.MaterialsManager, textureImageLoader, Framework.Instance.ConstructionMaterialManager);

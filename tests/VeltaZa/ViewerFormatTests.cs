@@ -68,9 +68,8 @@ namespace Program.Tests.VeltaZa
         }
 
         /// <summary>
-        /// ViewerFormatExporter reads the scene of the legacy engine behind the view; without one
-        /// (this machine has no Direct3D 9 for it) the failure comes out as its ExportException and
-        /// nothing is written.
+        /// ViewerFormatExporter reads the scene of the legacy engine behind the view; without a view
+        /// the failure comes out as its ExportException and nothing is written.
         /// </summary>
         [Fact]
         public void ExportWithoutALegacyEngineViewFailsAsExportExceptionAndWritesNothing()

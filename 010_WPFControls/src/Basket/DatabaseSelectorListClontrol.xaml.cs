@@ -11,6 +11,7 @@ using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.DB;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Database;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace WPFControls.Basket
 {
@@ -38,39 +39,39 @@ namespace WPFControls.Basket
       internal void InitControl()
       {
          InitSkinResouses();
-         m_buttonAccessory.Tag = DatabaseTypes.ACCESSORY;
-         m_buttonAccessorySets.Tag = DatabaseTypes.ACCESSORY_SETS;
-         m_buttonArmature.Tag = DatabaseTypes.ARMATURE;
-         m_buttonArmatureSets.Tag = DatabaseTypes.ARMATURE_SETS;
-         m_buttonBoard.Tag = DatabaseTypes.BOARDS;
-         m_buttonCustomTilePattern.Tag = DatabaseTypes.TILE_CIRCUIT_PATTERNS;
-         m_buttonGrouts.Tag = DatabaseTypes.GROUTS;
-         m_buttonLights.Tag = DatabaseTypes.LIGHTS;
-         m_buttonLightTemplates.Tag = DatabaseTypes.LIGHT_TEMPLATES;
-         m_buttonMaterials.Tag = DatabaseTypes.MATERIALS;
-         m_buttonMurals.Tag = DatabaseTypes.MURALS;
-         m_buttonObjectAperture.Tag = DatabaseTypes.DOORS_AND_WINDOWS;
-         m_buttonObjectLibrary.Tag = DatabaseTypes.OBJECT_LIBRARY;
-         m_buttonProjectMedia.Tag = DatabaseTypes.PROJECT_MEDIA;
-         m_buttonProjects.Tag = DatabaseTypes.PROJECTS;
-         m_buttonQuickRoom.Tag = DatabaseTypes.QUICK_ROOM;
-         m_buttonRoofs.Tag = DatabaseTypes.ROOFS;
-         m_buttonSanitary.Tag = DatabaseTypes.SANITARY;
-         m_buttonKitchen.Tag = DatabaseTypes.KITCHEN;
-         m_buttonKitchenTemplates.Tag = DatabaseTypes.KITCHEN_TEMPLATES;
-         m_buttonSanitarySets.Tag = DatabaseTypes.SANITARY_SETS;
-         m_buttonSky.Tag = DatabaseTypes.SKIES;
-         m_buttonTilePattern.Tag = DatabaseTypes.TILE_PATTERNS;
-         m_buttonTiles.Tag = DatabaseTypes.TILES;
-         m_buttonQRBasket.Tag = DatabaseTypes.QR_BASKET;
-         m_buttonEdge.Tag = DatabaseTypes.EDGES;
-         m_buttonSymbolLibrary.Tag = DatabaseTypes.SYMBOLS;
-         m_buttonShowerDrainGroups.Tag = DatabaseTypes.SHOWER_DRAIN_GROUP;
-         m_buttonTilingOptimization.Tag = DatabaseTypes.TILING_OPTIMIZATION;
-         m_buttonSanitaryLayout.Tag = DatabaseTypes.SANITARY_LAYOUT;
-         m_buttonSanitaryLayoutTemplates.Tag = DatabaseTypes.SANITARY_LAYOUT_TEMPLATES;
-         m_buttonViewpoints.Tag = DatabaseTypes.VIEW_POINTS;
-         m_buttonTilesets.Tag = DatabaseTypes.TILESETS;
+         m_buttonAccessory.Tag = DatabaseTypes.Accessory;
+         m_buttonAccessorySets.Tag = DatabaseTypes.AccessorySets;
+         m_buttonArmature.Tag = DatabaseTypes.Armature;
+         m_buttonArmatureSets.Tag = DatabaseTypes.ArmatureSets;
+         m_buttonBoard.Tag = DatabaseTypes.TileBoards;
+         m_buttonCustomTilePattern.Tag = DatabaseTypes.CustomTilePattern;
+         m_buttonGrouts.Tag = DatabaseTypes.Grout;
+         m_buttonLights.Tag = DatabaseTypes.Lights;
+         m_buttonLightTemplates.Tag = DatabaseTypes.LightTemplates;
+         m_buttonMaterials.Tag = DatabaseTypes.Materials;
+         m_buttonMurals.Tag = DatabaseTypes.Murals;
+         m_buttonObjectAperture.Tag = DatabaseTypes.Aperture;
+         m_buttonObjectLibrary.Tag = DatabaseTypes.ObjectCatalog;
+         m_buttonProjectMedia.Tag = DatabaseTypes.ProjectMedia;
+         m_buttonProjects.Tag = DatabaseTypes.Project;
+         m_buttonQuickRoom.Tag = DatabaseTypes.QuickRooms;
+         m_buttonRoofs.Tag = DatabaseTypes.RoofDormer;
+         m_buttonSanitary.Tag = DatabaseTypes.Sanitary;
+         m_buttonKitchen.Tag = DatabaseTypes.Kitchen;
+         m_buttonKitchenTemplates.Tag = DatabaseTypes.KitchenTemplates;
+         m_buttonSanitarySets.Tag = DatabaseTypes.SanitarySets;
+         m_buttonSky.Tag = DatabaseTypes.Environment;
+         m_buttonTilePattern.Tag = DatabaseTypes.TilePattern;
+         m_buttonTiles.Tag = DatabaseTypes.Tile;
+         m_buttonQRBasket.Tag = DatabaseTypes.QRBasket;
+         m_buttonEdge.Tag = DatabaseTypes.Edges;
+         m_buttonSymbolLibrary.Tag = DatabaseTypes.SymbolLibrary;
+         m_buttonShowerDrainGroups.Tag = DatabaseTypes.ShowerDrainGroups;
+         m_buttonTilingOptimization.Tag = DatabaseTypes.TilingOptimization;
+         m_buttonSanitaryLayout.Tag = DatabaseTypes.SanitaryLayout;
+         m_buttonSanitaryLayoutTemplates.Tag = DatabaseTypes.SanitaryLayoutTemplates;
+         m_buttonViewpoints.Tag = DatabaseTypes.Viewpoints;
+         m_buttonTilesets.Tag = DatabaseTypes.TileSets;
 
          SkinManager.SkinThemeChanged += OnSkinManager_SkinThemeChanged;
          UIManager.ChangeLanguageEvent += InitStringResources;
@@ -219,17 +220,17 @@ namespace WPFControls.Basket
 
       private void OnButtonTiles_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.TILES);
+         NotifySelectionChanged(DatabaseTypes.Tile);
       }
 
       private void OnButtonSanitary_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SANITARY);
+         NotifySelectionChanged(DatabaseTypes.Sanitary);
       }
 
       private void OnButtonTilesets_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.TILESETS);
+         NotifySelectionChanged(DatabaseTypes.TileSets);
       }
 
       public event Action KitchenButtonClick;
@@ -238,114 +239,114 @@ namespace WPFControls.Basket
 
       private void OnButtonKitchen_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.KITCHEN);
+         NotifySelectionChanged(DatabaseTypes.Kitchen);
          // Kitchen listeners are notified only after the selection has been passed to the browser.
          KitchenButtonClick?.Invoke();
       }
 
       private void OnButtonKitchenTemplates_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.KITCHEN_TEMPLATES);
+         NotifySelectionChanged(DatabaseTypes.KitchenTemplates);
       }
 
       private void OnButtonMurals_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.MURALS);
+         NotifySelectionChanged(DatabaseTypes.Murals);
       }
 
       private void OnButtonCustomLibrary_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.OBJECT_LIBRARY);
+         NotifySelectionChanged(DatabaseTypes.ObjectCatalog);
       }
 
       private void OnButtonMaterial_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.MATERIALS);
+         NotifySelectionChanged(DatabaseTypes.Materials);
       }
 
       private void OnButtonCustomAperture_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.DOORS_AND_WINDOWS);
+         NotifySelectionChanged(DatabaseTypes.Aperture);
       }
 
       private void OnButtonSanitaryLayout_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SANITARY_LAYOUT);
+         NotifySelectionChanged(DatabaseTypes.SanitaryLayout);
       }
 
       private void OnButtonSanitaryLayoutTemplates_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SANITARY_LAYOUT_TEMPLATES);
+         NotifySelectionChanged(DatabaseTypes.SanitaryLayoutTemplates);
       }
 
       private void OnButtonBoard_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.BOARDS);
+         NotifySelectionChanged(DatabaseTypes.TileBoards);
       }
 
       private void OnButtonCustomTilePattern_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.TILE_CIRCUIT_PATTERNS);
+         NotifySelectionChanged(DatabaseTypes.CustomTilePattern);
       }
 
       private void OnButtonTilePattern_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.TILE_PATTERNS);
+         NotifySelectionChanged(DatabaseTypes.TilePattern);
       }
 
       private void OnButtonTilingOptimization_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.TILING_OPTIMIZATION);
+         NotifySelectionChanged(DatabaseTypes.TilingOptimization);
       }
 
       private void OnButtonQuickRoom_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.QUICK_ROOM);
+         NotifySelectionChanged(DatabaseTypes.QuickRooms);
       }
 
       private void OnButtonRoof_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.ROOFS);
+         NotifySelectionChanged(DatabaseTypes.RoofDormer);
       }
 
       private void OnButtonLights_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.LIGHTS);
+         NotifySelectionChanged(DatabaseTypes.Lights);
       }
 
       private void OnButtonLightTemplates_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.LIGHT_TEMPLATES);
+         NotifySelectionChanged(DatabaseTypes.LightTemplates);
       }
 
       private void OnButtonAccessory_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.ACCESSORY);
+         NotifySelectionChanged(DatabaseTypes.Accessory);
       }
 
       private void OnButtonArmature_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.ARMATURE);
+         NotifySelectionChanged(DatabaseTypes.Armature);
       }
 
       private void OnButtonSanitarySets_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SANITARY_SETS);
+         NotifySelectionChanged(DatabaseTypes.SanitarySets);
       }
 
       private void OnButtonArmatureSets_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.ARMATURE_SETS);
+         NotifySelectionChanged(DatabaseTypes.ArmatureSets);
       }
 
       private void OnButtonAccessorySets_OnClick(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.ACCESSORY_SETS);
+         NotifySelectionChanged(DatabaseTypes.AccessorySets);
       }
 
       private void OnButtonGrouts_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.GROUTS);
+         NotifySelectionChanged(DatabaseTypes.Grout);
       }
 
       public bool SkipLostFocus { get; set; }
@@ -375,42 +376,42 @@ namespace WPFControls.Basket
 
       private void OnButtonProjects_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.PROJECTS);
+         NotifySelectionChanged(DatabaseTypes.Project);
       }
 
       private void OnButtonProjectMedia_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.PROJECT_MEDIA);
+         NotifySelectionChanged(DatabaseTypes.ProjectMedia);
       }
 
       private void OnButtonSky_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SKIES);
+         NotifySelectionChanged(DatabaseTypes.Environment);
       }
 
       private void OnButtonQRBasket_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.QR_BASKET);
+         NotifySelectionChanged(DatabaseTypes.QRBasket);
       }
 
       private void OnButtonEdge_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.EDGES);
+         NotifySelectionChanged(DatabaseTypes.Edges);
       }
 
       private void OnButtonSymbolLibrary_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SYMBOLS);
+         NotifySelectionChanged(DatabaseTypes.SymbolLibrary);
       }
 
       private void OnButtonShowerDrainGroups_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.SHOWER_DRAIN_GROUP);
+         NotifySelectionChanged(DatabaseTypes.ShowerDrainGroups);
       }
 
       private void OnButtonViewpoints_Click(object sender, RoutedEventArgs e)
       {
-         NotifySelectionChanged(DatabaseTypes.VIEW_POINTS);
+         NotifySelectionChanged(DatabaseTypes.Viewpoints);
       }
 
       /// <summary>

@@ -148,7 +148,7 @@ namespace WPFControls.Explorers
         /// </summary>
         protected void CancelEditModeIfNeeded(bool multiSelection)
         {
-            if (Get.UIManager.ViewMode == DataModes.Full)
+            if (Get.UIManager.ViewMode == ViewModes.Full)
             {
                 if (Get.UIManager.ExplorerMode == ExplorerModeStates.SMART && multiSelection)
                 {

@@ -3,7 +3,6 @@ using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Media;
-using Priteza.Datamodel.Tags;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics.Analyser;
 using Priteza.Framework.Settings;

@@ -180,7 +180,7 @@ namespace WPFControls.ObjectTypesViewer
                         continue;
                     }
 
-                    AddIDMListColumn(i, tk, tk.GetTypeKeyName(), so);
+                    AddIDMListColumn(i, tk, IDMStringHelper.GetTypeKeyName(tk), so);
 
                     i++;
                 }
@@ -195,7 +195,7 @@ namespace WPFControls.ObjectTypesViewer
                         continue;
                     }
 
-                    var baseTypeKey = filter.GetBaseTypeKey();
+                    var baseTypeKey = IDMCombinationFilters.GetBaseTypeKey(filter);
 
                     AddIDMListColumn(i, baseTypeKey, filter.Name, so, filter.IDMFilterType);
 

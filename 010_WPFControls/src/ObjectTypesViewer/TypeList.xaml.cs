@@ -8,7 +8,7 @@ using System.Windows.Threading;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
-using Priteza.Framework.Util.ImageUtil;
+using static Priteza.Framework.Util.ImageUtil;
 using WPFControls.LanlaNo.TypesView;
 using WinFormsApplication = System.Windows.Forms.Application;
 

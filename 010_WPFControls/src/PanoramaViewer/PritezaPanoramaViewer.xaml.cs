@@ -12,6 +12,7 @@ using System.Windows.Media.Imaging;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Panorama;
 using Priteza.Framework.Panorama.KrpanoXMLHelpers;
+using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Utils.WPF;
@@ -187,7 +188,7 @@ namespace WPFControls.PanoramaViewer
 			m_sunMoonButton.Visibility = m_panoramaFile.NightImagesAvailable(m_listBoxVariations.SelectedIndex) ? Visibility.Visible : Visibility.Hidden;
 			m_variationsButton.Visibility = (m_panoramaFile.Variations.Count > 1 ? Visibility.Visible : Visibility.Hidden);
 
-			using (new WaitCursor(this))
+			using (new WaitCursor())
 			{
 				SetPanoramaSceneVariation(variationUi.Index);
 				AdjustCameraPosition(variationUi.VariationName); 
@@ -393,6 +394,10 @@ namespace WPFControls.PanoramaViewer
 			Resources.Add("SunMoonWeb-Selected-01", variationSelectedImage);
 		}
 	}
+
+	public delegate void ButtonFullScreenClickHandler(object sender, ButtonFullScreenClickArgs e);
+
+	public delegate void PanoramaWithLogoSetHandler(object sender, PanoramaWithLogoSetArgs e);
 
 	public class ButtonFullScreenClickArgs
 	{

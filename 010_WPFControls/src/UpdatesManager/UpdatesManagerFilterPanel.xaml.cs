@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using Priteza.Framework;
-using Priteza.Framework.DatabaseManager;
 using Priteza.Framework.Skin;
 using Priteza.Utils.WPF;
 using Forms = System.Windows.Forms;

@@ -1,4 +1,3 @@
-using ManagementLibrary.Updates.InstallationCenter.AvailableUpdates;
 using System;
 using System.Windows;
 using System.Windows.Controls;

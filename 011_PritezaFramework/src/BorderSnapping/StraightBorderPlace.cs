@@ -43,12 +43,10 @@ namespace Priteza.Framework.BorderSnapping
 		public bool IsCentered { get; set; }
 
 		/// <summary>
-		/// The line a centred border runs along; null when the border lies beside the line.
+		/// The middle line of the border strip, set by the command that places the border; null
+		/// until then.
 		/// </summary>
-		public Line2D CenteredLine
-		{
-			get { return IsCentered ? Line : null; }
-		}
+		public Line2D CenteredLine { get; set; }
 
 		public void SetLine(Line2D line)
 		{

@@ -19,6 +19,15 @@ namespace Priteza.Framework.Settings
         OverridedPathes, // user specific pathes not stored via Settings.Pathes; don't backup
 
         // User sensitive info:
-        UserDataPathes
+        UserDataPathes,
+
+        // Scopes named by the module settings (032 ModuleProperties) and the settings comparison (021):
+        User,
+        Application,
+        Machine,
+        Default,
+        Global,
+        Module,
+        UserProfile
     }
 }

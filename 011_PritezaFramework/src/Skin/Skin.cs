@@ -67,6 +67,14 @@ namespace Priteza.Framework.Skin {
         public abstract void ProcessControlHirerarchy(Control control, List<Type> unexpectedTypes);
 
         /// <summary>
+        /// The whole hierarchy, no control type left out.
+        /// </summary>
+        public void ProcessControlHirerarchy(Control control)
+        {
+            ProcessControlHirerarchy(control, new List<Type>());
+        }
+
+        /// <summary>
         /// Aplikuje styly na <see cref="ToolStripItem"/>. 
         /// </summary>
         /// <param name="items">

@@ -43,6 +43,15 @@ namespace Priteza.Framework.UI {
             // Scroll notifications are batched through the WPF render loop, with at most one per
             // frame; see CompositionTarget_Rendering. The control never unsubscribes from this
             // static event.
+            // Where WPF does not exist (Mono) a 16 ms WinForms timer stands in for the render loop.
+            try { SubscribeToRenderLoop(); }
+            catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException)
+            {
+                new Timer { Interval = 16, Enabled = true }.Tick += CompositionTarget_Rendering;
+            }
+        }
+
+        private void SubscribeToRenderLoop() {
             System.Windows.Media.CompositionTarget.Rendering += CompositionTarget_Rendering;
         }
 

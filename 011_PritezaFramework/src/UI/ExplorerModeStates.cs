@@ -23,6 +23,13 @@ namespace Priteza.Framework.UI
         /// <summary>
         /// Mode is being switched on
         /// </summary>
-        SwitchedOn
+        SwitchedOn,
+
+        // The names the explorers use: a first click switches the mode on, a second one makes it live.
+        Active = SwitchedOn,
+        Activated = SwitchedOn,
+        LiveOn = On,
+        Normal = On,
+        SMART = On
     }
 }

@@ -7,6 +7,7 @@ namespace Priteza.Framework.UI
     {
         BasketBrowser=0,
         Basket=10,
-        Explorer=20
+        Explorer=20,
+        Browser=BasketBrowser
     }
 }

@@ -91,6 +91,7 @@ namespace Priteza.Framework.UI
 		Section = 0x8000000,
 		ParameterDefinition = 0x10000000,
 		RemoteDesign = 0x20000000,
+		Full = 0x40000000,
 		// Animation under the names other versions give it.
 		Timeline = Animation,
 		// Region under the names other versions give it.

@@ -188,7 +188,7 @@ namespace ApertureControls
             // 
             // m_headerPanel
             // 
-            this.m_headerPanel.Size = new System.Drawing.Size(182, 38);
+            this.headerPanel.Size = new System.Drawing.Size(182, 38);
             // 
             // m_groupBoxHorizontal
             // 

@@ -272,20 +272,20 @@ namespace ApertureControls
 		{
 			// The shape dialog is shared, so the shape type must be set before it is shown, or it
 			// lists the other kind of shape.
-			ViewInstances.DataSourceInstance.CurrentShapeType = ViewMode2.DOORWINDOW_WINDOW_SHAPES;
+			ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Window;
 			((PritezaDialog)ViewInstances.DataSourceInstance).ShowDialog(new System.EventHandler(WindowShapeButton_OnCompletion));
 		}
 
 		private void m_pictureBoxProfileShape_Click(object sender, System.EventArgs e)
 		{
-			ViewInstances.DataSourceInstance.CurrentShapeType = ViewMode2.DOORWINDOW_PROFILE_SHAPES;
+			ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Profile;
 			((PritezaDialog)ViewInstances.DataSourceInstance).ShowDialog(new System.EventHandler(ProfileShapeButton_OnCompletion));
 		}
 
 		private void WindowShapeButton_OnCompletion(object sender, System.EventArgs e)
 		{
 			// determine the shape file name
-			string fileName = ViewInstances.DataSourceInstance.GetPath();
+			string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
 			// An empty path means the dialog was cancelled.
 			if (String.IsNullOrEmpty(fileName))
 				return;
@@ -317,7 +317,7 @@ namespace ApertureControls
 		private void ProfileShapeButton_OnCompletion(object sender, System.EventArgs e)
 		{
 			// determine the shape file name
-			string fileName = ViewInstances.DataSourceInstance.GetPath();
+			string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
 			if (String.IsNullOrEmpty(fileName))
 				return;
 

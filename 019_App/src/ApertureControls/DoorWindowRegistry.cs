@@ -5,30 +5,20 @@ using System.Drawing;
 
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Interface;
-using Priteza.Framework.Grid;
 using static Priteza.Framework.Unit;
 using Priteza.Framework.Document;
 using Priteza.Framework.Util;
 using static Priteza.Framework.Forms.CommonForms;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Materials;
-using Priteza.DataModel;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Apertures;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures.Elements;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Datamodel.Architect.Objects;
-using Priteza.Datamodel.Tools.Snaps;
 
 using Priteza.LevelEditor;
-using Priteza.LevelEditor.Modules.ArchitectModule;
-using Priteza.LevelEditor.Modules.ArchitectModule.ApertureControl;
-using Priteza.LevelEditor.Modules.ArchitectModule.Apertures;
 
-using Priteza.PritezaCommandLib;
 using System.Windows.Media.Media3D;
 
 namespace ApertureControls

@@ -197,7 +197,7 @@ namespace ApertureControls {
 			if (window == null)
 				return;
 			// Updating value
-			window.FillingEnable = IsPartEnabled();
+			window.FillingEnable = IsEnabledChecked;
 			// Notification
 			RaisePropertiesChanged();
 		}
@@ -238,7 +238,7 @@ namespace ApertureControls {
 			// 
 			// m_captionPanel
 			// 
-			m_captionPanel.Size = new Size(116, 38);
+			headerPanel.Size = new Size(116, 38);
 			// 
 			// m_pictureBoxMaterial
 			// 

@@ -69,7 +69,7 @@ namespace ApertureControls {
 			// Initialize all parameters
 			InitializeComponent();
 			// Set default mode
-			Mode = Visibility.INNER;
+			Mode = Visibility.Inner;
 			// Attaching events...
 			OnEnableChanged += OnFrameEnableChanged;
 		}
@@ -101,7 +101,7 @@ namespace ApertureControls {
 		/// </summary>
 		protected override void InitializeApertureProperties(bool force) {
 			// Specify title if not.
-			SetCaptionText(Mode == Visibility.INNER ? LevelStrings.WINDOW_INNER_FRAME : LevelStrings.WINDOW_FRAME_CONTROL, true);
+			SetCaptionText(Mode == Visibility.Inner ? LevelStrings.WINDOW_INNER_FRAME : LevelStrings.WINDOW_FRAME_CONTROL, true);
 			// Setup cursor
 			m_pictureBoxMaterial.Cursor = SkinManager.GetCursorById("goInside.cur");
 		}
@@ -122,7 +122,7 @@ namespace ApertureControls {
 		protected override void LoadValues() {
 			// If GetTextureImage returns null, no fallback image is used. UpdateUIControls then
 			// skips the update, and the picture box keeps its previous preview.
-			Boolean IsInner = (Mode == Visibility.INNER);
+			Boolean IsInner = (Mode == Visibility.Inner);
 			// Getting current aperture value
 			m_numericWidth.Value = Convert.ToDecimal(IsInner ? Window.InnerFrameWidth : Window.OuterFrameWidth);
 			// Getting current aperture value
@@ -163,7 +163,7 @@ namespace ApertureControls {
 			// We are responding only in case if control is not updating
 			if (UpdatingControls) return;
 			// Setting up...
-			if (Mode == Visibility.INNER) {
+			if (Mode == Visibility.Inner) {
 				// Both editors share this handler. A change in either one writes both width and
 				// thickness, taking each from its editor's current decimal value converted to
 				// double.
@@ -191,7 +191,7 @@ namespace ApertureControls {
 				return;
 			// The browser opens with the current texture of the part that Mode selects. Nothing
 			// opens when no window aperture is set.
-			String path = Mode == Visibility.INNER ? window.InnerFrameTextureName : window.OuterFrameTextureName;
+			String path = Mode == Visibility.Inner ? window.InnerFrameTextureName : window.OuterFrameTextureName;
 			// Setting material
 			MaterialLibraryBrowser.ShowDialog(OnBrowserReturnsResult, path, MaterialTypeManager.Instance.GetWoodCategory());
 		}
@@ -208,7 +208,7 @@ namespace ApertureControls {
 			// Requesting current aperture value
 			WindowAperture window = Aperture as WindowAperture;
 			// Setting material
-			if (Mode == Visibility.INNER)
+			if (Mode == Visibility.Inner)
 				window.InnerFrameTextureName = path;
 			else
 				window.OuterFrameTextureName = path;
@@ -224,12 +224,12 @@ namespace ApertureControls {
 		private void OnFrameEnableChanged(object sender, EventArgs e) {
 			// In inner mode the filling is switched together with the inner frame, and both get
 			// the same IsPartEnabled() result. Outer mode changes only the outer frame flag.
-			if (Mode == Visibility.INNER) {
-				Window.InnerFrameEnable = IsPartEnabled();
-				Window.FillingEnable = IsPartEnabled();
+			if (Mode == Visibility.Inner) {
+				Window.InnerFrameEnable = IsEnabledChecked;
+				Window.FillingEnable = IsEnabledChecked;
 			}
 			else
-				Window.OuterFrameEnable = IsPartEnabled();
+				Window.OuterFrameEnable = IsEnabledChecked;
 			// Notification
 			RaisePropertiesChanged();
 		}
@@ -273,7 +273,7 @@ namespace ApertureControls {
 			// 
 			// m_captionPanel
 			// 
-			m_captionPanel.Size = new Size(182, 38);
+			headerPanel.Size = new Size(182, 38);
 			// 
 			// m_pictureBoxMaterial
 			// 

@@ -449,7 +449,7 @@ namespace ApertureControls
             AperturePartControl controller = null;
             switch (elementType)
             {
-                case ElementType.DoorLeaf:
+                case ElementType.Doorleaf:
                     controller = DoorElementSlot;
                     break;
                 case ElementType.TransomFrameLeaf:

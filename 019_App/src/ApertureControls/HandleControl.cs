@@ -61,7 +61,7 @@ namespace ApertureControls
             {
                 return;
             }
-            windowAperture.WindowHandleEnabled = base.__nd0ecc404fc7e8441ec874176();
+            windowAperture.WindowHandleEnabled = IsEnabledChecked;
             RaisePropertiesChanged();
         }
 
@@ -137,8 +137,8 @@ namespace ApertureControls
                     return;
                 }
                 HandleOrientation type = el.HandleOrientation;
-                m_buttonBottomOrientation.Checked = type == HandleOrientation.LOWER;
-                m_buttonSideOrientation.Checked = type == HandleOrientation.SIDE;
+                m_buttonBottomOrientation.Checked = type == HandleOrientation.Bottom;
+                m_buttonSideOrientation.Checked = type == HandleOrientation.Side;
                 m_materialImage = (el.Material != null) ?
                     TextureImageManager.GetTextureImage(el.Material) :
                     TextureImageManager.NAImage;
@@ -323,7 +323,7 @@ namespace ApertureControls
                 var el = Element.ParentElement.GetChildElementsOfType<DoorHandle>();
                 foreach (DoorHandle oh in el)
                 {
-                    oh.HandleOrientation = m_buttonSideOrientation.Checked ? HandleOrientation.SIDE : HandleOrientation.LOWER;
+                    oh.HandleOrientation = m_buttonSideOrientation.Checked ? HandleOrientation.Side : HandleOrientation.Bottom;
                 }
             }
             RaisePropertiesChanged();
@@ -408,7 +408,7 @@ namespace ApertureControls
             this.m_contentPanel.Controls.Add(this.m_labelOrientation);
             this.m_contentPanel.Controls.Add(this.m_labelMaterial);
             this.m_contentPanel.Size = new System.Drawing.Size(257, 179);
-            this.__n2b72a73eb5b83a4cc5afe724.Size = new System.Drawing.Size(182, 38);
+            this.headerPanel.Size = new System.Drawing.Size(182, 38);
             // 
             // m_pictureBoxMaterial
             // 

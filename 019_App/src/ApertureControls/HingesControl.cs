@@ -6,7 +6,6 @@ namespace ApertureControls
     using System.Windows.Forms;
     using Priteza.Datamodel.Architect.Apertures.Elements;
     using Priteza.Datamodel.Materials;
-    using Priteza.Datamodel.Settings;
     using Priteza.Framework.Document;
     using static Priteza.Framework.Forms.CommonForms;
     using Priteza.Framework.Materials;
@@ -179,7 +178,7 @@ namespace ApertureControls
             // 
             // m_captionBar
             // 
-            this.m_captionBar.Size = new System.Drawing.Size(182, 38);
+            this.headerPanel.Size = new System.Drawing.Size(182, 38);
             // 
             // m_pictureBoxMaterial
             // 

@@ -3,8 +3,6 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
-using Priteza.Datamodel.Architect.DirectSegments;
-using Priteza.Datamodel.Architect.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework.Materials;
 
@@ -218,7 +216,7 @@ namespace ApertureControls
       // 
       // m_captionLabel
       // 
-      this.m_captionLabel.Size = new System.Drawing.Size(182, 38);
+      this.headerPanel.Size = new System.Drawing.Size(182, 38);
       // 
       // m_labelHeight
       // 

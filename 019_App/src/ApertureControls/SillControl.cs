@@ -148,7 +148,7 @@ namespace ApertureControls
       // 
       // m_captionLabel
       // 
-      this.m_captionLabel.Size = new System.Drawing.Size(116, 38);
+      this.headerPanel.Size = new System.Drawing.Size(116, 38);
       // 
       // m_pictureBoxMaterial
       // 

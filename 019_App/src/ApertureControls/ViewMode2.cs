@@ -8,6 +8,9 @@ namespace ApertureControls
 		Wireframe = 0,
 		Shaded = 1,
 		Textured = 2,
-		Rendered = 3
+		Rendered = 3,
+		Platband = 4,
+		Window = 5,
+		Profile = 6
 	}
 }

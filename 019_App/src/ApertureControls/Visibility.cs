@@ -6,6 +6,8 @@ namespace ApertureControls
 	public enum Visibility
 	{
 		Hidden = 0,
-		Visible = 1
+		Visible = 1,
+		Inner = 2,
+		Outer = 3
 	}
 }

@@ -121,14 +121,14 @@ namespace ApertureDialogs
         {
             // Cleared first so a previous constructive file name is not kept for non-constructive
             // apertures.
-            Get.MainResources.ApertureToPlaceFileName = string.Empty;
+            ApertureCommands.ApertureCommand.ApertureToPlaceFileName = string.Empty;
 
             // Constructive apertures also remember their source file as the default path for their
             // opening type.
             if (aperture as ConstructiveAperture != null)
             {
                 //For Windows and Doors without catalogs
-                Get.MainResources.ApertureToPlaceFileName = (aperture as ConstructiveAperture).OriginalFileName;
+                ApertureCommands.ApertureCommand.ApertureToPlaceFileName = (aperture as ConstructiveAperture).OriginalFileName;
                 if (aperture.OpeningType == OpeningType.XBIM_OPENINGTYPE_WINDOW)
                 {
                     Get.PritezaSettings.CurrentUserSettings.WindowType = aperture.Type;
@@ -156,7 +156,7 @@ namespace ApertureDialogs
             }
 
             // Set before changing tool, so the tool finds the aperture to place when it starts.
-            Get.MainResources.ApertureToPlace = aperture;
+            ApertureCommands.ApertureCommand.ApertureToPlace = aperture;
             // Apertures that are neither windows nor doors are stored but leave the current tool
             // unchanged.
             if (aperture.OpeningType == OpeningType.XBIM_OPENINGTYPE_WINDOW)

@@ -111,6 +111,22 @@ namespace ApertureDialogs
             SelectedDoorWindow = door.GetElementsOfType<DoorWindow>().FirstOrDefault();
         }
 
+        /// <summary>
+        /// Selects the given pane of the door, as the create tool does with the pane it has just made.
+        /// </summary>
+        public static void SelectDoorWindow(DoorAperture door, DoorWindow doorWindow)
+        {
+            SelectedDoorWindow = doorWindow;
+        }
+
+        /// <summary>
+        /// The manager hands the view's door over each time the tool is taken.
+        /// </summary>
+        public void SetDoor(DoorAperture e)
+        {
+            Door = e;
+        }
+
         protected override bool OnMouseMove()
         {
             return true;

@@ -160,12 +160,12 @@ namespace ApertureDialogs
         {
             base.OnStartOperation();
 
-            if (MouseStatus.MouseButton == System.Windows.Forms.MouseButtons.Right)
+            if (ToolEventArgs.MouseButton == System.Windows.Forms.MouseButtons.Right)
             {
                 Priteza.Framework.Get.UIManager.SetDefaultToolType();
             }
 
-            StartPoint = MouseStatus.CursorPosition;
+            StartPoint = ToolEventArgs.CursorPosition;
         }
 
         protected override bool OnMouseMove()
@@ -182,7 +182,7 @@ namespace ApertureDialogs
         {
             base.OnEndOperation();
 
-            var e = MouseStatus.CursorPosition;
+            var e = ToolEventArgs.CursorPosition;
 
             var rect = new Priteza.Geom2D.Shapes.Rectangle2D(StartPoint, e);
 
@@ -245,12 +245,12 @@ namespace ApertureDialogs
         {
             if (!StartPoint.IsNaN())
             {
-                var rect = new Priteza.Geom2D.Shapes.Rectangle2D(StartPoint, MouseStatus.CursorPosition);
+                var rect = new Priteza.Geom2D.Shapes.Rectangle2D(StartPoint, ToolEventArgs.CursorPosition);
 
                 g.DrawShape(rect, System.Drawing.Pens.Blue, brush);
             }
 
-            g.DrawSnappingCursor(MouseStatus.CursorPosition, true);
+            g.DrawSnappingCursor(ToolEventArgs.CursorPosition, true);
         }
 
         /// <summary>

@@ -19,7 +19,7 @@ namespace ApertureDialogs
     {
         public DoorWindowView()
         {
-            PritezaGraphic2D = new Priteza.Framework.UI.Graphics.PritezaGraphic2D();
+            m_graphic2D = new Priteza.Framework.UI.Graphics.PritezaGraphic2D();
 
             ToolManager = new DoorWindowToolManager(this);
 
@@ -31,7 +31,7 @@ namespace ApertureDialogs
 
             EnableDrawGrid = true;
 
-            IsHardInvalidating = false;
+            WasScrollInvalidate = false;
 
             // The selection event is static, so this view stays subscribed for the life of the
             // process and is never unsubscribed.
@@ -128,7 +128,7 @@ namespace ApertureDialogs
 
             if (Aperture != null)
             {
-                var graphic = PritezaGraphic2D as Priteza.Framework.UI.Graphics.PritezaGraphic2D;
+                var graphic = m_graphic2D as Priteza.Framework.UI.Graphics.PritezaGraphic2D;
                 graphic.DrawApertureProjectedGeometryOnWall(Aperture, new Priteza.Geom2D.Shapes.AffineTransform(), null, true);
             }
 
@@ -146,7 +146,7 @@ namespace ApertureDialogs
 
                 foreach (var item in shapes)
                 {
-                    PritezaGraphic2D.DrawShape(item.Shape, System.Drawing.Pens.Blue,
+                    m_graphic2D.DrawShape(item.Shape, System.Drawing.Pens.Blue,
                             new System.Drawing.SolidBrush(
                                 System.Drawing.Color.FromArgb(30, System.Drawing.Color.Blue)));
                 }

@@ -136,7 +136,7 @@ namespace ApertureEditor
 			{
 				Aperture.MountingHeight = (double) m_numericMountingHeight.Value;
 			}
-			bfs();
+			NotifyPropertiesChanged();
 			UpdateDoorSchematic();
 		}
 
@@ -162,7 +162,7 @@ namespace ApertureEditor
 			// Uses SetValue rather than Value, and the aperture width is already updated here, so
 			// OnNumericValueChanged must not add the delta a second time.
 			m_numericWidth.SetValue(Aperture.Width);
-			bfs();
+			NotifyPropertiesChanged();
 			UpdateDoorSchematic();
 		}
 
@@ -184,7 +184,7 @@ namespace ApertureEditor
 			material.SetParameter("Ambient", 0.5f);
 			Aperture.SetMainMaterial(material);
 			UpdateMaterialPicture();
-			bfs();
+			NotifyPropertiesChanged();
 		}
 
 		private void OnOpeningDirectionButtonClick(object sender, EventArgs e)
@@ -197,7 +197,7 @@ namespace ApertureEditor
 				Aperture.OpeningDirection = (Aperture.OpeningDirection == OpeningDirections.Forward ? OpeningDirections.Backward : OpeningDirections.Forward);
 			}
 			UpdateOpeningDirectionButtons();
-			bfs();
+			NotifyPropertiesChanged();
 		}
 
 		/// <summary>
@@ -265,7 +265,7 @@ namespace ApertureEditor
 				}
 				frame.Width = dinDoor.SpecificationTable.FrameWidth;
 			}
-			bfs();
+			NotifyPropertiesChanged();
 		}
 
 		private void OnPlatbandThicknessChanged(double value)
@@ -297,7 +297,7 @@ namespace ApertureEditor
 					handle.LeafInnerThickness = dinDoor.SpecificationTable.PlatbandThickness;
 				}
 			}
-			bfs();
+			NotifyPropertiesChanged();
 		}
 
 		/// <summary>
@@ -336,7 +336,7 @@ namespace ApertureEditor
 			{
 				platband.Width = dinDoor.SpecificationTable.PlatbandWidth;
 			}
-			bfs();
+			NotifyPropertiesChanged();
 		}
 
 		protected override void Dispose(bool disposing)

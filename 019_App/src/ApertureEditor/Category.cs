@@ -11,6 +11,11 @@ namespace ApertureEditor
 		Geometry = 2,
 		Material = 3,
 		Lighting = 4,
-		Custom = 5
+		Custom = 5,
+		Unknown = 6,
+		Plastic = 7,
+		Glass = 8,
+		Wood = 9,
+		Metal = 10
 	}
 }

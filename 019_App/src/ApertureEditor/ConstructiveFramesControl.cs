@@ -100,7 +100,7 @@ namespace ApertureEditor
         {
             using (new Priteza.Framework.Util.WaitCursor())
             {
-                SetMaterial(MaterialDestination.InnerMaterial);
+                SetMaterial(MaterialDestination.InnerFrame);
                 UpdateMaterialsPreview();
             }
         }
@@ -109,7 +109,7 @@ namespace ApertureEditor
         {
             using (new Priteza.Framework.Util.WaitCursor())
             {
-                SetMaterial(MaterialDestination.ExternalMaterial);
+                SetMaterial(MaterialDestination.OuterFrame);
                 UpdateMaterialsPreview();
             }
         }
@@ -137,8 +137,8 @@ namespace ApertureEditor
             Priteza.Framework.Get.MaterialsManager.AvatarGenerator.ImageSize = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(new System.Drawing.Size(64, 64));
 
             Dictionary<MaterialDestination, Material> materials = ApertureMaterialHelper.CollectMaterialsByDestination(Aperture);
-            Material innerMaterial = GetMaterial(materials, MaterialDestination.InnerMaterial);
-            Material outerMaterial = GetMaterial(materials, MaterialDestination.ExternalMaterial);
+            Material innerMaterial = GetMaterial(materials, MaterialDestination.InnerFrame);
+            Material outerMaterial = GetMaterial(materials, MaterialDestination.OuterFrame);
             Material additionalFramesMaterial = GetMaterial(materials, MaterialDestination.AdditionalFrames);
 
             if (innerMaterial != null)
@@ -201,7 +201,7 @@ namespace ApertureEditor
             if (result != null)
             {
                 ApertureMaterialHelper.AssignMaterialToAperture(Aperture, target, result);
-                OnApertureDataChanged();
+                NotifyPropertiesChanged();
             }
         }
 

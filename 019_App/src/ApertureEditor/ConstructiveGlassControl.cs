@@ -74,7 +74,7 @@ namespace ApertureEditor
                 }
 
                 ControlsEnability();
-                OnApertureDataChanged();
+                NotifyPropertiesChanged();
             }
         }
 
@@ -88,7 +88,7 @@ namespace ApertureEditor
             using (new Priteza.Framework.Util.WaitCursor())
             {
                 Dictionary<MaterialDestination, Material> materials = ApertureMaterialHelper.CollectMaterialsByDestination(Aperture);
-                Material material = GetMaterial(materials, MaterialDestination.GlassMaterial);
+                Material material = GetMaterial(materials, MaterialDestination.Glass);
                 if (material != null)
                 {
                     // The spinner shows a percentage from 0 to 100 and the material stores a
@@ -97,7 +97,7 @@ namespace ApertureEditor
                     material.Transparency = Convert.ToSingle(m_numericTransparency.Value / 100);
                 }
 
-                OnApertureDataChanged();
+                NotifyPropertiesChanged();
             }
         }
 
@@ -110,7 +110,7 @@ namespace ApertureEditor
         {
             using (new Priteza.Framework.Util.WaitCursor())
             {
-                SetMaterial(MaterialDestination.GlassMaterial);
+                SetMaterial(MaterialDestination.Glass);
                 UpdateMaterialsPreview();
                 // The new material brings its own transparency. This assignment fires ValueChanged
                 // outside UpdatingControls, so the same value is written back to the material.
@@ -132,7 +132,7 @@ namespace ApertureEditor
             if (result != null)
             {
                 ApertureMaterialHelper.AssignMaterialToAperture(Aperture, target, result);
-                OnApertureDataChanged();
+                NotifyPropertiesChanged();
             }
         }
 
@@ -148,9 +148,9 @@ namespace ApertureEditor
         private decimal GetGlassTransparency()
         {
             Dictionary<MaterialDestination, Material> dictionary = ApertureMaterialHelper.CollectMaterialsByDestination(Aperture);
-            if (dictionary.ContainsKey(MaterialDestination.GlassMaterial))
+            if (dictionary.ContainsKey(MaterialDestination.Glass))
             {
-                return Convert.ToDecimal(dictionary[MaterialDestination.GlassMaterial].Transparency * 100);
+                return Convert.ToDecimal(dictionary[MaterialDestination.Glass].Transparency * 100);
             }
 
             return 0;
@@ -167,7 +167,7 @@ namespace ApertureEditor
             Priteza.Framework.Get.MaterialsManager.AvatarGenerator.ImageSize = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(new Size(64, 64));
 
             Dictionary<MaterialDestination, Material> materials = ApertureMaterialHelper.CollectMaterialsByDestination(Aperture);
-            Material glassMaterial = GetMaterial(materials, MaterialDestination.GlassMaterial);
+            Material glassMaterial = GetMaterial(materials, MaterialDestination.Glass);
 
             if (glassMaterial != null)
             {

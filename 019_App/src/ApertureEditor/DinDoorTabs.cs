@@ -34,7 +34,7 @@ internal class DinDoorTabs : ApertureTabBuilderBase<DinDoor>
         controlDimensions.DoorSchematic.ShowFrameWidth = true;
         controlDimensions.DoorSchematic.ShowPlatbandThickness = true;
         controlDimensions.DoorSchematic.ShowPlatbandWidth = true;
-        controlDimensions.DoorSchematic.SetImage(SkinManager.GetImageById(@"Apertures\DinDoorSchematic.png"));
+        controlDimensions.DoorSchematic.SetSchematicImage(SkinManager.GetImageById(@"Apertures\DinDoorSchematic.png"));
         groupBoxGeometry.Controls.Add(controlDimensions);
 
         var groupBoxFrame = new ApertureTabPage {Text = LevelStrings.FRAME_CONTROL};

@@ -6,6 +6,8 @@ namespace ApertureEditor
 	public enum Direction
 	{
 		Ascending = 0,
-		Descending = 1
+		Descending = 1,
+		InnerFrame = 2,
+		OuterFrame = 3
 	}
 }

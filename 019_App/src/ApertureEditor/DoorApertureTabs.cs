@@ -37,7 +37,7 @@ namespace ApertureEditor
 			if (!(this.Aperture is Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.HiddenDoor))
 			{
 				generalControl.DoorSchematic.ShowDoorleafWidth = true;
-				generalControl.DoorSchematic.ShowLeafDimensions = true;
+				generalControl.DoorSchematic.IsDoorLeafWidthShown = true;
 				generalControl.DoorSchematic.SetSchematicImage(Priteza.Framework.Get.SkinManager.GetImageById("Apertures\\StandardDoorSchematic.png"));
 			}
 			doorPage.Controls.Add(generalControl);

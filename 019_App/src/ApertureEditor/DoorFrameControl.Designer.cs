@@ -98,7 +98,7 @@ namespace ApertureEditor {
             this.platbandGroupBox.TabStop = false;
             this.platbandGroupBox.Text = "Platband";
             this.platbandGroupBox.TopBorderImage = null;
-            this.platbandGroupBox.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Classic;
+            this.platbandGroupBox.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Single;
             this.platbandShapePictureBox.Cursor = System.Windows.Forms.Cursors.Hand;
             this.platbandShapePictureBox.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
             this.platbandShapePictureBox.Location = new System.Drawing.Point(234, 119);
@@ -375,7 +375,7 @@ namespace ApertureEditor {
             this.sillGroupBox.TabStop = false;
             this.sillGroupBox.Text = "Sill";
             this.sillGroupBox.TopBorderImage = null;
-            this.sillGroupBox.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Classic;
+            this.sillGroupBox.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Single;
             this.sillEnabledCheckBox.AutoSize = true;
             this.sillEnabledCheckBox.BackColor = System.Drawing.Color.Transparent;
             this.sillEnabledCheckBox.Checked = true;

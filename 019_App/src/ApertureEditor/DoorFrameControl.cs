@@ -41,7 +41,7 @@ namespace ApertureEditor {
             sillMaterialPictureBox.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");
 
             // Hidden doors keep no schematic image; the cursor updates above still apply to them.
-            if(Aperture is HiddenDoor) { return; }
+            if(Aperture is Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.HiddenDoor) { return; }
 
             schematicPictureBox.Image = Priteza.Framework.Get.SkinManager.GetImageById("Apertures\\StandardDoorFrameSchematic.png");
         }
@@ -146,7 +146,7 @@ namespace ApertureEditor {
         private void PlatbandShapePictureBox_Click(object sender, EventArgs e) {
             // Switches the shared data source view to materials before opening it;
             // PlatbandShapeDialog_Closed receives the result.
-            ViewInstances.DataSourceInstance.ViewMode = ViewMode2.Materials;
+            ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Platband;
             ViewInstances.DataSourceInstance.ShowDialog(new EventHandler(PlatbandShapeDialog_Closed));
         }
 
@@ -161,6 +161,141 @@ namespace ApertureEditor {
             // Returns null when loading fails; the error is reported rather than thrown.
             return area;
         }
+        /// <summary>
+        /// A door type without frame or platband (see FrameEnabled, PlatbandEnabled) hides their
+        /// parts; the values are then filled in.
+        /// </summary>
+        private void DoorFrameControl_Load(object sender, EventArgs e) {
+            framePanel.Visible = FrameEnabled;
+            platbandGroupBox.Visible = PlatbandEnabled;
+            Reset();
+        }
+
+        /// <summary>
+        /// Fills the controls with the values of the first frame, platband and sill; a part the
+        /// door lacks keeps its controls as they are.
+        /// </summary>
+        public override void Reset() {
+            try {
+                // The ValueChanged handlers return early while the values are loaded.
+                UpdatingControls = true;
+                DoorFrame frame = FrameElement;
+                if(frame != null) {
+                    frameEnabledCheckBox.Checked = frame.Enabled;
+                    frameWidthNumeric.SetValue(frame.Width);
+                    UpdateMaterialImage(frame);
+                }
+                Platband platband = PlatbandElement;
+                if(platband != null) {
+                    platbandEnabledCheckBox.Checked = platband.Enabled;
+                    platbandWidthNumeric.SetValue(platband.Width);
+                    platbandThicknessNumeric.SetValue(platband.Thickness);
+                    UpdateMaterialImage(platband);
+                    UpdateShapeImage(platband);
+                }
+                DoorSill sill = SillElement;
+                if(sill != null) {
+                    sillEnabledCheckBox.Checked = sill.Enabled;
+                    sillHeightNumeric.SetValue(sill.Height);
+                    UpdateMaterialImage(sill);
+                }
+            }
+            finally {
+                UpdatingControls = false;
+            }
+        }
+
+        // The check boxes are wired to Click, so they run on user clicks only.
+        private void FrameEnabledCheckBox_Click(object sender, EventArgs e) {
+            FrameElement?.SetEnabled(frameEnabledCheckBox.Checked, true);
+            NotifyPropertiesChanged();
+        }
+
+        private void PlatbandEnabledCheckBox_Click(object sender, EventArgs e) {
+            PlatbandElement?.SetEnabled(platbandEnabledCheckBox.Checked, true);
+            NotifyPropertiesChanged();
+        }
+
+        private void SillEnabledCheckBox_Click(object sender, EventArgs e) {
+            SillElement?.SetEnabled(sillEnabledCheckBox.Checked, true);
+            NotifyPropertiesChanged();
+        }
+
+        private void FrameWidth_ValueChanged(object sender, EventArgs e) {
+            if(UpdatingControls || FrameElement == null) { return; }
+            FrameElement.Width = frameWidthNumeric.GetValue();
+            NotifyPropertiesChanged();
+        }
+
+        /// <summary>
+        /// Width and thickness share this handler; both are written on each change.
+        /// </summary>
+        private void PlatbandSize_ValueChanged(object sender, EventArgs e) {
+            if(UpdatingControls || PlatbandElement == null) { return; }
+            PlatbandElement.Width = platbandWidthNumeric.GetValue();
+            PlatbandElement.Thickness = platbandThicknessNumeric.GetValue();
+            NotifyPropertiesChanged();
+        }
+
+        private void SillHeight_ValueChanged(object sender, EventArgs e) {
+            if(UpdatingControls || SillElement == null) { return; }
+            SillElement.Height = sillHeightNumeric.GetValue();
+            NotifyPropertiesChanged();
+        }
+
+        private void FrameMaterialPictureBox_Click(object sender, EventArgs e) {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog(OnFrameMaterialSelected, FrameElement?.Material, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory());
+        }
+
+        private void PlatbandMaterialPictureBox_Click(object sender, EventArgs e) {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog(OnPlatbandMaterialSelected, PlatbandElement?.Material, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory());
+        }
+
+        private void SillMaterialPictureBox_Click(object sender, EventArgs e) {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog(OnSillMaterialSelected, SillElement?.Material, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory());
+        }
+
+        // A null result means the browser gave no material: nothing changes.
+        private void OnFrameMaterialSelected(object sender, EventArgs e) {
+            Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if(material == null || FrameElement == null) { return; }
+            FrameElement.Material = material;
+            UpdateMaterialImage(FrameElement);
+            NotifyPropertiesChanged();
+        }
+
+        private void OnPlatbandMaterialSelected(object sender, EventArgs e) {
+            Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if(material == null || PlatbandElement == null) { return; }
+            PlatbandElement.Material = material;
+            UpdateMaterialImage(PlatbandElement);
+            NotifyPropertiesChanged();
+        }
+
+        private void OnSillMaterialSelected(object sender, EventArgs e) {
+            Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if(material == null || SillElement == null) { return; }
+            SillElement.Material = material;
+            UpdateMaterialImage(SillElement);
+            NotifyPropertiesChanged();
+        }
+
+        /// <summary>
+        /// The chosen "name.jpg" names the platband profile "name.platband"; an empty path means
+        /// the dialog was cancelled, and a shape that fails to load changes nothing.
+        /// </summary>
+        private void PlatbandShapeDialog_Closed(object sender, EventArgs e) {
+            string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
+            if(string.IsNullOrEmpty(fileName) || PlatbandElement == null) { return; }
+            string areaName = fileName.Substring(0, fileName.Length - 3) + "platband";
+            Area shape = LoadPlatbandShape(areaName);
+            if(shape == null) { return; }
+            PlatbandElement.ProfileShape = shape;
+            PlatbandElement.ProfileFileName = System.IO.Path.GetFileName(areaName);
+            UpdateShapeImage(PlatbandElement);
+            NotifyPropertiesChanged();
+        }
+
         protected override void ApplyTranslations() {
             frameEnabledCheckBox.Text = LevelStrings.ENABLE;
             // The letters A, B and C in these labels tie each field to the marks on the schematic

@@ -172,7 +172,7 @@ namespace ApertureEditor
                 doorleaf.Material.Transparency = (float)m_numericTransparency.Value / 100.0f;
             }
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 
@@ -220,7 +220,7 @@ namespace ApertureEditor
             // The preview shows the first leaf only. All leaves now hold the same material.
             UpdateDoorleafMaterialDisplay(leafs[0]);
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 
@@ -249,7 +249,7 @@ namespace ApertureEditor
             m_pictureBoxHingesMaterial.Enabled = m_checkBoxLeafEnabled.Checked;
             m_numericHingesHeight.Enabled = m_checkBoxLeafEnabled.Checked;            
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 
@@ -273,7 +273,7 @@ namespace ApertureEditor
                 hinges.Diameter = (double)m_numericHingesDiameter.Value;
             }
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 
@@ -315,7 +315,7 @@ namespace ApertureEditor
             // them.
             UpdateHingesMaterialDisplay(Hinges[0]);
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 
@@ -343,7 +343,7 @@ namespace ApertureEditor
                 }
             }           
 
-            TriggerApertureChanged();
+            NotifyPropertiesChanged();
         }
 
 

@@ -165,7 +165,7 @@ namespace ApertureEditor
             // 
             m_numericThickness.BackColor = System.Drawing.Color.White;
             m_numericThickness.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericThickness.DecimalPlaces = (uint)(1);
+            m_numericThickness.DecimalPlaces = 1;
             m_numericThickness.Empty = false;
             m_numericThickness.Increment = new decimal(new int[] {
             1,
@@ -259,7 +259,7 @@ namespace ApertureEditor
             // 
             m_numericTransparency.BackColor = System.Drawing.Color.White;
             m_numericTransparency.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericTransparency.DecimalPlaces = (uint)(1);
+            m_numericTransparency.DecimalPlaces = 1;
             m_numericTransparency.Empty = false;
             m_numericTransparency.Increment = new decimal(new int[] {
             10,
@@ -523,7 +523,7 @@ namespace ApertureEditor
             // 
             m_numericWidth.BackColor = System.Drawing.Color.White;
             m_numericWidth.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericWidth.DecimalPlaces = (uint)(1);
+            m_numericWidth.DecimalPlaces = 1;
             m_numericWidth.Empty = false;
             m_numericWidth.Increment = new decimal(new int[] {
             10,
@@ -626,7 +626,7 @@ namespace ApertureEditor
             // 
             m_numericHeight.BackColor = System.Drawing.Color.White;
             m_numericHeight.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericHeight.DecimalPlaces = (uint)(1);
+            m_numericHeight.DecimalPlaces = 1;
             m_numericHeight.Empty = false;
             m_numericHeight.Increment = new decimal(new int[] {
             10,
@@ -729,7 +729,7 @@ namespace ApertureEditor
             // 
             m_numericLeftDistance.BackColor = System.Drawing.Color.White;
             m_numericLeftDistance.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericLeftDistance.DecimalPlaces = (uint)(1);
+            m_numericLeftDistance.DecimalPlaces = 1;
             m_numericLeftDistance.Empty = false;
             m_numericLeftDistance.Increment = new decimal(new int[] {
             10,
@@ -832,7 +832,7 @@ namespace ApertureEditor
             // 
             m_numericTopDistance.BackColor = System.Drawing.Color.White;
             m_numericTopDistance.BorderStyle = System.Windows.Forms.BorderStyle.Fixed3D;
-            m_numericTopDistance.DecimalPlaces = (uint)(1);
+            m_numericTopDistance.DecimalPlaces = 1;
             m_numericTopDistance.Empty = false;
             m_numericTopDistance.Increment = new decimal(new int[] {
             10,

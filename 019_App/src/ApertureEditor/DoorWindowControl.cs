@@ -90,7 +90,7 @@ namespace ApertureEditor
         private void OnWindowSelectedChanged( DoorWindow i_window )
         {
             // Any change of selection, including to none, rebuilds the whole panel.
-            RefreshControls();
+            Reset();
         }
 
         /// <inheritdoc/>
@@ -135,7 +135,7 @@ namespace ApertureEditor
                     UpdateProfileMaterial( l_window );
                     UpdateWindowShape( l_window );
                     UpdateProfileShape( l_window );
-                    UpdateControlsLayout();
+                    PerformLayout();
                 }
             }
             finally
@@ -312,7 +312,7 @@ namespace ApertureEditor
         private void OnWindowShapeClicked( object sender, EventArgs e )
         {
             // display the shape browser dialog to pick the window shape
-            ViewInstances.DataSourceInstance.Mode = ViewMode2.WINDOW_SHAPES;
+            ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Window;
             // The dialog reports the chosen shape through WindowShapeDialogFinished. The browser
             // Mode must be set first, because the data source instance is shared with the profile
             // shape picker.
@@ -340,10 +340,138 @@ namespace ApertureEditor
         private void OnProfileShapeClicked( object sender, EventArgs e )
         {
             // display the shape browser dialog to pick the profile shape
-            ViewInstances.DataSourceInstance.Mode = ViewMode2.PROFILE_SHAPES;
+            ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Profile;
             // PROFILE_SHAPES is set before showing the dialog, because the window shape picker
             // leaves the shared instance in WINDOW_SHAPES mode.
             ViewInstances.DataSourceInstance.ShowDialog( ProfileShapeDialogFinished );
+        }
+
+        // ------------------------------------- Handlers (as the panel of the other version, ApertureControls.DoorWindowControl) ---------------------------------------
+
+        private void WindowShapeDialogFinished( object sender, EventArgs e )
+        {
+            // An empty path means the dialog was cancelled; "arch.jpg" names the shape "arch.window".
+            string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
+            if ( string.IsNullOrEmpty( fileName ) || CurrentDoorWindow == null )
+                return;
+            string areaName = fileName.Substring( 0, fileName.Length - 3 ) + "window";
+            Area windowShape = LoadShape( areaName );
+            if ( windowShape == null )
+                return;
+            CurrentDoorWindow.WindowShape = windowShape;
+            CurrentDoorWindow.WindowShapeFileName = System.IO.Path.GetFileName( areaName );
+            Reset();
+            NotifyPropertiesChanged();
+        }
+
+        private void ProfileShapeDialogFinished( object sender, EventArgs e )
+        {
+            string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
+            if ( string.IsNullOrEmpty( fileName ) || CurrentDoorWindow == null )
+                return;
+            string areaName = fileName.Substring( 0, fileName.Length - 3 ) + "profile";
+            Area profileShape = LoadShape( areaName );
+            if ( profileShape == null )
+                return;
+            CurrentDoorWindow.ProfileShape = profileShape;
+            CurrentDoorWindow.ProfileShapeFileName = System.IO.Path.GetFileName( areaName );
+            Reset();
+            NotifyPropertiesChanged();
+        }
+
+        /// <summary>
+        /// The pane is taken out of its leaf and the door's first remaining pane (or none) is selected.
+        /// </summary>
+        private void DeleteWindow_Clicked( object sender, EventArgs e )
+        {
+            Doorleaf doorleaf = CurrentDoorWindow?.ParentElement as Doorleaf;
+            if ( UpdatingControls || doorleaf == null )
+                return;
+            doorleaf.ChildElements.Remove( CurrentDoorWindow );
+            DoorWindowSelectTool.SelectDefaultElement( Aperture );
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericThickness_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowThickness = ( double )m_numericThickness.Value;
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericTransparency_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            // The box shows percent, the material a fraction: 35 becomes 0.35.
+            CurrentDoorWindow.WindowMaterial.Transparency = ( float )m_numericTransparency.Value / 100f;
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericWidth_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowWidth = ( double )m_numericWidth.Value;
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericHeight_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowHeight = ( double )m_numericHeight.Value;
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericLeftDistance_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowLeft = ( double )m_numericLeftDistance.Value;
+            NotifyPropertiesChanged();
+        }
+
+        private void NumericTopDistance_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowTop = ( double )m_numericTopDistance.Value;
+            NotifyPropertiesChanged();
+        }
+
+        private void MaterialBox_Clicked( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnWindowMaterialSelected, CurrentDoorWindow?.WindowMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        private void ProfileMaterialBox_Clicked( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnProfileMaterialSelected, CurrentDoorWindow?.ProfileMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        /// <summary>
+        /// The picked material is copied into the pane's own material object; a cancelled pick changes nothing.
+        /// </summary>
+        private void OnWindowMaterialSelected( object sender, EventArgs e )
+        {
+            Material resultMaterial = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( resultMaterial == null || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.WindowMaterial.Assign( resultMaterial );
+            Reset();
+            NotifyPropertiesChanged();
+        }
+
+        private void OnProfileMaterialSelected( object sender, EventArgs e )
+        {
+            Material resultMaterial = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( resultMaterial == null || CurrentDoorWindow == null )
+                return;
+            CurrentDoorWindow.ProfileMaterial.Assign( resultMaterial );
+            Reset();
+            NotifyPropertiesChanged();
         }
     }
 }

@@ -96,8 +96,8 @@ namespace ApertureEditor
 					HandleOrientation handleOrientation = doorHandle.HandleOrientation;
 					// Bottom maps to Horizontal and Side to Vertical, the same mapping
 					// OnOrientationClick writes back.
-					this.m_buttonBottom.Checked = handleOrientation == HandleOrientation.Horizontal;
-					this.m_buttonSide.Checked = handleOrientation == HandleOrientation.Vertical;
+					this.m_buttonBottom.Checked = handleOrientation == HandleOrientation.Bottom;
+					this.m_buttonSide.Checked = handleOrientation == HandleOrientation.Side;
 					this.UpdateHandleMaterialImage(doorHandle);
 					this.UpdateHandleTypeImage(doorHandle);
 					this.m_pictureBoxType.Enabled = true;
@@ -327,7 +327,7 @@ namespace ApertureEditor
 			{
 				foreach (DoorHandle doorHandle in this.DoorHandles)
 				{
-					doorHandle.HandleOrientation = (this.m_buttonSide.Checked ? HandleOrientation.Vertical : HandleOrientation.Horizontal);
+					doorHandle.HandleOrientation = (this.m_buttonSide.Checked ? HandleOrientation.Side : HandleOrientation.Bottom);
 				}
 			}
 			this.NotifyPropertiesChanged();

@@ -8,7 +8,7 @@ using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework;
 using Priteza.Framework.Materials;
-using Priteza.Framework.Materials.Templates;
+using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -49,7 +49,7 @@ namespace ApertureEditor
             var imageList = new ImageList {ImageSize = m_imageSize, ColorDepth = ColorDepth.Depth24Bit};
             m_listView.LargeImageList = imageList;
             m_listView.SmallImageList = imageList;
-            m_listView.View = View.LargeIcon;
+            m_listView.View = System.Windows.Forms.View.LargeIcon;
             m_listBoxType.SelectedIndexChanged += m_listBoxTypeSelectedIndexChanged;
             m_listView.MouseDoubleClick += m_listView_MouseDoubleClick;
 
@@ -61,13 +61,13 @@ namespace ApertureEditor
         private void InitMaterialCategories()
         {
             m_listBoxType.Items.Add(new MaterialGroupItem(FrameworkStrings.MATERIAL_TEMPLATE_GROUP_PLASTIC,
-                Category.Plastics));
+                Category.Plastic));
             m_listBoxType.Items.Add(new MaterialGroupItem(FrameworkStrings.MATERIAL_TEMPLATE_GLASS,
-                Category.Glasses));
+                Category.Glass));
             m_listBoxType.Items.Add(new MaterialGroupItem(FrameworkStrings.MATERIAL_TEMPLATE_GROUP_WOOD,
-                Category.Woods));
+                Category.Wood));
             m_listBoxType.Items.Add(new MaterialGroupItem(FrameworkStrings.MATERIAL_TEMPLATE_GROUP_METALS,
-                Category.Metals));
+                Category.Metal));
             // A material passed to SelectMaterial before the form initialised is applied here.
             // Otherwise the first category is shown.
             if (MaterialToSelect != null)
@@ -109,7 +109,7 @@ namespace ApertureEditor
                     var avatarImage = material is CustomizedMaterial
                         ? MaterialManager.AvatarGenerator.Generate(material)
                         : Get.MaterialsManager.TemplatesStorage.GetAvatar(templateName) ??
-                          ImageUtil.FitImageToScale(Document.TextureImageManager.GetTextureImage(material), m_imageSize);
+                          ImageUtil.FitImageToScale(TextureImageManager.GetTextureImage(material), m_imageSize);
                     var image = avatarImage;
                     // A material with no image at all is left out of the list.
                     if (image != null)
@@ -166,7 +166,7 @@ namespace ApertureEditor
             // Customized materials belong to none of the listed categories, so nothing is
             // preselected for them.
             var category = MaterialDescription.GetMaterialCategory(MaterialToSelect);
-            if (category == Category.Customized)
+            if (category == Category.Unknown)
             {
                 return;
             }

@@ -52,7 +52,7 @@ namespace ApertureEditor
             {
                 var data = new SaniObjectData(objectElement.SaniObject);
                 var form = ViewInstances.CyPanelInstance;
-                form.SetEditingElements(variationGroup, data);
+                form.SetVariations(variationGroup, data);
                 // FormOnClosed runs when the picker closes: it applies the pick, then redraws the
                 // preview.
                 form.ShowDialog(new EventHandler(FormOnClosed));
@@ -72,7 +72,7 @@ namespace ApertureEditor
         /// </summary>
         private void ApplyMaterial()
         {
-            var element = ViewInstances.CyPanelInstance.GetElement();
+            var element = ViewInstances.CyPanelInstance.GetSelectedVariationItem();
             if (element == null)
             {
                 return;

@@ -193,6 +193,234 @@ namespace ApertureEditor
 			}
         }
 
+        /// <summary>
+        /// Fills the default group from the door's sight window (height, the window's opacity as
+        /// percent of transparency, both materials), then the custom group from the selected pane.
+        /// </summary>
+        public override void Reset()
+        {
+            SightWindow sightWindow = SightWindowObject;
+            if ( sightWindow != null )
+            {
+                try
+                {
+                    UpdatingControls = true;
+                    m_checkBoxSightWindowEnabled.Checked = sightWindow.Enabled;
+                    m_numericHeight.Value = Math.Max( m_numericHeight.Minimum, Math.Min( m_numericHeight.Maximum, Convert.ToDecimal( sightWindow.Height ) ) );
+                    // Opacity 0..255 shows inverted as 0..100: 255 reads 0, 128 reads 50; no window (-1) reads 0.
+                    int opacity = sightWindow.WindowTransparency;
+                    m_numericTransparency.Value = opacity < 0 ? 0 : 100 - ( ( opacity * 100 ) / 255 );
+                    LoadSightWindowFrameMaterial( sightWindow );
+                    if ( sightWindow.WindowMaterial != null )
+                        SightWindowSelected( sightWindow );
+                }
+                finally
+                {
+                    UpdatingControls = false;
+                }
+            }
+            UpdateEnableState();
+        }
+
+        /// <summary>
+        /// Keeps the selected pane inside its leaf: each size may grow up to the leaf's size less
+        /// the pane's distance from the leaf's edge, and each distance up to the leaf's size less
+        /// the pane's size.
+        /// </summary>
+        void UpdateCustomWindowLimits()
+        {
+            DoorWindow doorWindow = DoorWindowObject;
+            Doorleaf doorleaf = doorWindow?.ParentElement as Doorleaf;
+            if ( doorleaf == null )
+                return;
+            var bounds = doorleaf.GetFullBounds();
+            m_customWidth.Maximum = Convert.ToDecimal( Math.Max( bounds.Width - doorWindow.WindowLeft, ( double )m_customWidth.Minimum ) );
+            m_customHeight.Maximum = Convert.ToDecimal( Math.Max( bounds.Height - doorWindow.WindowTop, ( double )m_customHeight.Minimum ) );
+            m_customLeftDistance.Maximum = Convert.ToDecimal( Math.Max( bounds.Width - doorWindow.WindowWidth, ( double )m_customLeftDistance.Minimum ) );
+            m_customTopDistance.Maximum = Convert.ToDecimal( Math.Max( bounds.Height - doorWindow.WindowHeight, ( double )m_customTopDistance.Minimum ) );
+        }
+
+        // ------------------------------------- Handlers (as the panels of the other version, ApertureControls.SightWindowControl and DoorWindowControl) ---------------------------------------
+
+        // Wired to Click, so it runs on user clicks only.
+        void CheckBoxSightWindowEnabled_Click( object sender, EventArgs e )
+        {
+            SightWindowObject?.SetEnabled( m_checkBoxSightWindowEnabled.Checked, true );
+            NotifyPropertiesChanged();
+        }
+
+        /// <summary>
+        /// Height and transparency share this handler and are written back together; 50 percent
+        /// becomes opacity 255 - 50*255/100 = 128.
+        /// </summary>
+        void NumericSightWindow_ValueChanged( object sender, EventArgs e )
+        {
+            SightWindow sightWindow = SightWindowObject;
+            if ( UpdatingControls || sightWindow == null )
+                return;
+            sightWindow.Height = ( double )m_numericHeight.Value;
+            sightWindow.WindowTransparency = 255 - ( ( Decimal.ToInt16( m_numericTransparency.Value ) * 255 ) / 100 );
+            NotifyPropertiesChanged();
+        }
+
+        void PictureBoxFrameMaterial_Click( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnSightWindowFrameMaterialSelected, SightWindowObject?.FrameMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        void PictureBoxWindowMaterial_Click( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnSightWindowWindowMaterialSelected, SightWindowObject?.WindowMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        // The picked material is copied into the existing material object; a cancelled pick changes nothing.
+        void OnSightWindowFrameMaterialSelected( object sender, EventArgs e )
+        {
+            Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( material == null || SightWindowObject == null )
+                return;
+            SightWindowObject.FrameMaterial.Assign( material );
+            Reset();
+            NotifyPropertiesChanged();
+        }
+
+        void OnSightWindowWindowMaterialSelected( object sender, EventArgs e )
+        {
+            Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( material == null || SightWindowObject == null )
+                return;
+            SightWindowObject.WindowMaterial.Assign( material );
+            Reset();
+            NotifyPropertiesChanged();
+        }
+
+        void CustomProfileMaterialButton_Click( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnCustomProfileMaterialSelected, DoorWindowObject?.ProfileMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        void CustomWindowMaterialButton_Click( object sender, EventArgs e )
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnCustomWindowMaterialSelected, DoorWindowObject?.WindowMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
+        }
+
+        void OnCustomProfileMaterialSelected( object sender, EventArgs e )
+        {
+            Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( material == null || DoorWindowObject == null )
+                return;
+            DoorWindowObject.ProfileMaterial.Assign( material );
+            UpdateEnableState();
+            NotifyPropertiesChanged();
+        }
+
+        void OnCustomWindowMaterialSelected( object sender, EventArgs e )
+        {
+            Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
+            if ( material == null || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowMaterial.Assign( material );
+            UpdateEnableState();
+            NotifyPropertiesChanged();
+        }
+
+        void CustomTransparency_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            // Percent in the field, a fraction in the material: 35 becomes 0.35.
+            DoorWindowObject.WindowMaterial.Transparency = ( float )m_customTransparency.Value / 100f;
+            NotifyPropertiesChanged();
+        }
+
+        void CustomThickness_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowThickness = ( double )m_customThickness.Value;
+            NotifyPropertiesChanged();
+        }
+
+        void CustomWidth_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowWidth = ( double )m_customWidth.Value;
+            UpdateCustomWindowLimits();
+            NotifyPropertiesChanged();
+        }
+
+        void CustomHeight_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowHeight = ( double )m_customHeight.Value;
+            UpdateCustomWindowLimits();
+            NotifyPropertiesChanged();
+        }
+
+        void CustomLeftDistance_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowLeft = ( double )m_customLeftDistance.Value;
+            UpdateCustomWindowLimits();
+            NotifyPropertiesChanged();
+        }
+
+        void CustomTopDistance_ValueChanged( object sender, EventArgs e )
+        {
+            if ( UpdatingControls || DoorWindowObject == null )
+                return;
+            DoorWindowObject.WindowTop = ( double )m_customTopDistance.Value;
+            UpdateCustomWindowLimits();
+            NotifyPropertiesChanged();
+        }
+
+        /// <summary>
+        /// The pane is taken out of its leaf and the door's first remaining pane (or none) is selected.
+        /// </summary>
+        void CustomDeleteWindowButton_Click( object sender, EventArgs e )
+        {
+            Doorleaf doorleaf = DoorWindowObject?.ParentElement as Doorleaf;
+            if ( doorleaf == null )
+                return;
+            doorleaf.ChildElements.Remove( DoorWindowObject );
+            DoorWindowSelectTool.SelectDefaultElement( Aperture );
+            NotifyPropertiesChanged();
+        }
+
+        // A chosen "name.jpg" names the shape "name.profile" / "name.window"; an empty path means the dialog was cancelled.
+        void OnProfileShapeApplied( object sender, EventArgs e )
+        {
+            string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
+            if ( string.IsNullOrEmpty( fileName ) || DoorWindowObject == null )
+                return;
+            string areaName = fileName.Substring( 0, fileName.Length - 3 ) + "profile";
+            Area shape = LoadWindowShape( areaName );
+            if ( shape == null )
+                return;
+            DoorWindowObject.ProfileShape = shape;
+            DoorWindowObject.ProfileShapeFileName = System.IO.Path.GetFileName( areaName );
+            UpdateEnableState();
+            NotifyPropertiesChanged();
+        }
+
+        void OnWindowShapeApplied( object sender, EventArgs e )
+        {
+            string fileName = ViewInstances.DataSourceInstance.GetSelectedFilePath();
+            if ( string.IsNullOrEmpty( fileName ) || DoorWindowObject == null )
+                return;
+            string areaName = fileName.Substring( 0, fileName.Length - 3 ) + "window";
+            Area shape = LoadWindowShape( areaName );
+            if ( shape == null )
+                return;
+            DoorWindowObject.WindowShape = shape;
+            DoorWindowObject.WindowShapeFileName = System.IO.Path.GetFileName( areaName );
+            UpdateEnableState();
+            NotifyPropertiesChanged();
+        }
+
         protected override void ApplyTranslations()
         {
             m_checkBoxSightWindowEnabled.Text = LevelStrings.ENABLE;
@@ -249,14 +477,14 @@ namespace ApertureEditor
 
         void CustomProfileShapeButton_Click( object sender, EventArgs e )
 		{
-            ViewInstances.DataSourceInstance.Mode = ViewMode2.ProfileShape;
+            ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Profile;
 
 			ViewInstances.DataSourceInstance.ShowDialog( new EventHandler( OnProfileShapeApplied ) );
 		}
 
         void CustomWindowShapeButton_Click( object sender, EventArgs e )
 		{
-            ViewInstances.DataSourceInstance.Mode = ViewMode2.WindowShape;
+            ViewInstances.DataSourceInstance.ShapeKind = ViewMode2.Window;
 
 			ViewInstances.DataSourceInstance.ShowDialog( new EventHandler( OnWindowShapeApplied ) );
 		}
@@ -740,7 +968,7 @@ namespace ApertureEditor
             // 
             this.m_groupBoxCustomWindow.BoldHeader = true;
             this.m_groupBoxCustomWindow.BottomBorderImage = null;
-            this.m_groupBoxCustomWindow.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Straight;
+            this.m_groupBoxCustomWindow.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Line;
             this.m_groupBoxCustomWindow.Controls.Add(this.m_pictureBoxCustomProfileShape);
             this.m_groupBoxCustomWindow.Controls.Add(this.m_labelProfileShape);
             this.m_groupBoxCustomWindow.Controls.Add(this.m_pictureBoxCustomProfileMaterial);
@@ -772,7 +1000,7 @@ namespace ApertureEditor
             this.m_groupBoxCustomWindow.TabStop = false;
             this.m_groupBoxCustomWindow.Text = "Custom";
             this.m_groupBoxCustomWindow.TopBorderImage = null;
-            this.m_groupBoxCustomWindow.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Straight;
+            this.m_groupBoxCustomWindow.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Line;
             // 
             // m_pictureBoxCustomProfileShape
             // 
@@ -1564,7 +1792,7 @@ namespace ApertureEditor
             // 
             this.m_groupBoxDefault.BoldHeader = true;
             this.m_groupBoxDefault.BottomBorderImage = null;
-            this.m_groupBoxDefault.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.ShadowedHalf;
+            this.m_groupBoxDefault.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Double;
             this.m_groupBoxDefault.Controls.Add(this.m_labelWindowMaterial);
             this.m_groupBoxDefault.Controls.Add(this.m_pictureBoxFrameMaterial);
             this.m_groupBoxDefault.Controls.Add(this.m_checkBoxSightWindowEnabled);
@@ -1583,7 +1811,7 @@ namespace ApertureEditor
             this.m_groupBoxDefault.TabStop = false;
             this.m_groupBoxDefault.Text = "Default";
             this.m_groupBoxDefault.TopBorderImage = null;
-            this.m_groupBoxDefault.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Straight;
+            this.m_groupBoxDefault.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Line;
             // 
             // SightWindowControl
             // 

@@ -179,7 +179,7 @@ namespace ApertureEditor
 			int transp = 255 - decimal.ToInt16(m_numericTransparency.Value) * 255 / 100;
 			this.Aperture.FillingTransparency = transp;
 
-			this.OnModified();
+			this.NotifyPropertiesChanged();
 		}
 
 		//opening the material browser to select new texture source
@@ -203,7 +203,7 @@ namespace ApertureEditor
 			this.Aperture.FillingTextureName = fileName;
 			this.RefreshTextureDisplay(this.Aperture);
 
-			this.OnModified();
+			this.NotifyPropertiesChanged();
 		}
 
 		//filling of aperture enabled
@@ -221,7 +221,7 @@ namespace ApertureEditor
 					control.Enabled = m_checkBoxFillingEnabled.Checked;
 			}
 
-			this.OnModified();
+			this.NotifyPropertiesChanged();
 		}
 
 		//enabled the cross beams
@@ -239,7 +239,7 @@ namespace ApertureEditor
 					control.Enabled = m_checkBoxCrossbeamsEnabled.Checked;
 			}
 
-			this.OnModified();
+			this.NotifyPropertiesChanged();
 		}
 
 		//crossbeams changed
@@ -258,7 +258,7 @@ namespace ApertureEditor
 			this.Aperture.VerticalBeamCount = System.Convert.ToUInt32(m_numericVerticalCount.Value);
 			this.Aperture.VerticalBeamWidth  = System.Convert.ToDouble(m_numericVerticalWidth.Value);
 
-			this.OnModified();
+			this.NotifyPropertiesChanged();
 		}
 
     /// <summary> 
@@ -457,7 +457,7 @@ namespace ApertureEditor
 			this.m_groupBoxCrossbeams.BackColor = System.Drawing.Color.Transparent;
 			this.m_groupBoxCrossbeams.BoldHeader = true;
 			this.m_groupBoxCrossbeams.BottomBorderImage = null;
-			this.m_groupBoxCrossbeams.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Normal;
+			this.m_groupBoxCrossbeams.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Single;
 			this.m_groupBoxCrossbeams.Controls.Add(this.m_numericVerticalCount);
 			this.m_groupBoxCrossbeams.Controls.Add(this.m_numericHorizontalCount);
 			this.m_groupBoxCrossbeams.Controls.Add(this.m_numericVerticalWidth);
@@ -480,7 +480,7 @@ namespace ApertureEditor
 			this.m_groupBoxCrossbeams.TabStop = false;
 			this.m_groupBoxCrossbeams.Text = "Crossbeams";
 			this.m_groupBoxCrossbeams.TopBorderImage = null;
-			this.m_groupBoxCrossbeams.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Embossed;
+			this.m_groupBoxCrossbeams.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Double;
 			// 
 			// m_numericVerticalCount
 			// 

@@ -7,26 +7,17 @@ namespace ApertureTools
     using Priteza.Geom2D;
     using Priteza.Geom2D.Shapes;
     using Priteza.Geom3D;
-    using Priteza.Geom3D.Shapes;
     using Priteza.Framework.UI.Tools;
     using Priteza.Framework.UI.Tools.Create;
     using Priteza;
     using Priteza.Datamodel.DraftElements.Dimensions;
-    using Priteza.Geom2D.Decompose;
     using Priteza.Datamodel.Architect;
     using Priteza.Datamodel.Common;
-    using Priteza.Datamodel.Styleses;
-    using Priteza.Geom3D.Decompose;
-    using Priteza.Datamodel.Architect.Materials;
     using Priteza.Framework;
-    using Priteza.Framework.UI.Aperturies;
     using Priteza.Framework.UI.Tools.Snaping;
     using Priteza.Framework.UI.Graphics;
     using Priteza.Framework.UI;
     using Priteza.Datamodel;
-    using Priteza.Framework.Aperturies;
-    using Priteza.Datamodel.Architect.Styles;
-    using Priteza.Datamodel.Architect.Apertures.Curved;
 
     /// <summary>
     /// Dimension tool for an aperture: hovering highlights anchor points, clicking fixes the base

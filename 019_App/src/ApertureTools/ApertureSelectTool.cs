@@ -10,8 +10,6 @@ using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D;
 using Priteza.Geom3D;
-using Priteza.LevelEditor.Commands;
-using Priteza.LevelEditor.Tools;
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;

@@ -10,7 +10,6 @@ using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.UI.Tools.Create;
-using Priteza.Framework.UI.Tools.Drawing;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;

@@ -1,5 +1,4 @@
 using System;
-using Priteza.Framework.UI.Commands;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework.UI.Tools;

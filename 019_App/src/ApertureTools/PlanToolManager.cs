@@ -70,7 +70,7 @@ namespace ApertureTools
 			drawFreeHollowTool = new DrawFreeHollowTool(this);
 			centerApertureTool = new CenterApertureTool(this);
 			apertureDimensionTool = new ApertureDimensionTool(this);
-			RoomCommand.ChangeOrthoModeEvent += OnOrthoModeChanged;
+			ApertureCommands.LevelEditCommand.ChangeOrthoModeEvent += OnOrthoModeChanged;
 		}
 		/// <summary>
 		/// Unsubscribes from the static RoomCommand event and then disposes each tool it owns.
@@ -78,7 +78,7 @@ namespace ApertureTools
 		public override void Dispose()
 		{
 			base.Dispose();
-			RoomCommand.ChangeOrthoModeEvent -= OnOrthoModeChanged;
+			ApertureCommands.LevelEditCommand.ChangeOrthoModeEvent -= OnOrthoModeChanged;
 			wallMultiSelectTool.Dispose();
 			apertureSelectTool.Dispose();
 			wallEditTool.Dispose();

@@ -4,7 +4,6 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Framework.UI;
 using Priteza.Datamodel.Architect;
-using Priteza.Framework.UI.Commands;
 using System.Windows.Forms;
 
 namespace ApertureTools

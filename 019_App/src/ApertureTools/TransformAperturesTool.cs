@@ -4,8 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Architect.Apertures;
-using Priteza.Framework.Colculators;
-using Priteza.Framework.ro1EK69431KdFt4xEUFJRQrTUvw;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.DraftElements.Dimensions;
@@ -13,12 +11,10 @@ using Priteza.Framework;
 using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Datamodel.DraftElements;
-using Priteza.Datamodel.DraftElements.Dimensions.Configurations.Config;
 using DralaVan;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Architect;
-using Priteza.Priteza.Car.PPink322MuNynwQAAAAAA;
 
 namespace ApertureTools
 {
@@ -195,7 +191,7 @@ namespace ApertureTools
             //Подписываемся на событие смены текущего окна
             Get.CurLevel.Apertures.SubscribeOnCurrentChange(View.OnBeforeChangeCurrentObject);
 
-            __n01f01b830f1baa80908fb180(Priteza.Framework.UI.Tools.Transform.LightConstruction.From(FloorAperture));
+            EditableShape = Priteza.Framework.UI.Tools.Transform.LightConstruction.From(FloorAperture);
 
 
             isVertical = aperture.GetBasePlaneOrientationType() == SurfaceOrientationType.Vertical;
@@ -208,20 +204,20 @@ namespace ApertureTools
                 // Free mode replaces the standard rectangle with the aperture's own outline, so
                 // the faces are rebuilt from the current half's sides, each tagged with its side
                 // index.
-                this.r1pbZ().Faces.Clear();
+                this.EditableShape.Faces.Clear();
                 for (var index = 0; index < aperture.CurrentHalf.Sides.Count; index++)
                 {
-                    this.r1pbZ().Faces.Add(new Priteza.Framework.UI.Tools.Transform.LightFace(aperture.CurrentHalf.Sides[index], index));
+                    this.EditableShape.Faces.Add(new Priteza.Framework.UI.Tools.Transform.LightFace(aperture.CurrentHalf.Sides[index], index));
                 }
                 // The sides are in wall coordinates; shifting by the negated bounds origin puts
                 // the outline's bounding box corner at the local origin. For example, bounds
                 // starting at (1200, 300) move every side by (-1200, -300).
-                this.r1pbZ().ShiftFaces(new Vector2D(-wallBounds.X, -wallBounds.Y));
+                this.EditableShape.ShiftFaces(new Vector2D(-wallBounds.X, -wallBounds.Y));
             }
 
             // The transform type must be set before base.OnActivate so the base builds hot points
             // for the chosen mode.
-            __n3cad856f2ec3d8dbcc070a1b(enableFreeTransformation ? Priteza.Framework.UI.Tools.Transform.TransformTypes.Free : Priteza.Framework.UI.Tools.Transform.TransformTypes.Standard);
+            SetOperationTypeForInternalUse(enableFreeTransformation ? Priteza.Framework.UI.Tools.Transform.TransformTypes.Free : Priteza.Framework.UI.Tools.Transform.TransformTypes.Standard);
 
             // Hot points exist only after base activation, so the base line and the corner locks
             // below must come after this call.
@@ -229,12 +225,12 @@ namespace ApertureTools
 
             // For floor, ceiling and roof openings the line through hot points 1 and 3 is kept as
             // the base line. Vertical openings leave it null.
-            baseLine = isVertical ? null : new Line2D(__n266de27edec4e85e022b0d9c().HotPoints[1].Point, __n266de27edec4e85e022b0d9c().HotPoints[3].Point);
+            baseLine = isVertical ? null : new Line2D(HotPoints.HotPoints[1].Point, HotPoints.HotPoints[3].Point);
 
 
             //Отключаем горячие точки
-            if (aperture.EnabledRightCorner) __n266de27edec4e85e022b0d9c().HotPoints[1].Enabled = false;
-            if (aperture.EnabledLeftCorner) __n266de27edec4e85e022b0d9c().HotPoints[3].Enabled = false;
+            if (aperture.EnabledRightCorner) HotPoints.HotPoints[1].Enabled = false;
+            if (aperture.EnabledLeftCorner) HotPoints.HotPoints[3].Enabled = false;
 
             // Notifies listeners that the move ability of this aperture changed while the tool
             // owns it. Deactivation sends the same notice.
@@ -257,12 +253,12 @@ namespace ApertureTools
             // the current half, while standard mode only applies location and size.
             if (EnableFreeTransformation)
             {
-                TransformApplier.ReplaceByObject(FloorAperture.Aperture.CurrentHalf, this.r1pbZ());
+                TransformApplier.ReplaceByObject(FloorAperture.Aperture.CurrentHalf, this.EditableShape);
 
             }
             else
             {
-                TransformApplier.UpdateFromTransformLocation(this.r1pbZ());
+                TransformApplier.UpdateFromTransformLocation(this.EditableShape);
             }
 
         }
@@ -401,7 +397,7 @@ namespace ApertureTools
             // The drag is constrained to the axis through hot points 1 and 3: the raw shift is
             // projected onto that line and only the projected part is used. For example, a shift
             // of (10, 5) on a horizontal axis becomes (10, 0).
-            Line2D ortX = new Line2D(__n266de27edec4e85e022b0d9c().HotPoints[1].Point, __n266de27edec4e85e022b0d9c().HotPoints[3].Point);
+            Line2D ortX = new Line2D(HotPoints.HotPoints[1].Point, HotPoints.HotPoints[3].Point);
 
             var c = ortX.GetCenterPoint();
 
@@ -409,10 +405,10 @@ namespace ApertureTools
 
             Vector2D modifiedShift = ortX.GetProjection(byPoint) - c;
 
-            var localMatrix = this.r1pbZ().GetCurrentMatrix();
+            var localMatrix = this.EditableShape.GetCurrentMatrix();
             // The shift is in world coordinates and Location is in local coordinates, so the
             // inverse of the current matrix converts it.
-            this.r1pbZ().Location += localMatrix.Inverse.Transform(modifiedShift);
+            this.EditableShape.Location += localMatrix.Inverse.Transform(modifiedShift);
         }
 
         #endregion
@@ -433,7 +429,7 @@ namespace ApertureTools
                 &&
                 Get.CurAperture != null
                 &&
-                this.r1pbZ().Width < Get.CurAperture.MinSize
+                this.EditableShape.Width < Get.CurAperture.MinSize
                 ) return false;
 
             return base.CheckCorrect();
@@ -469,16 +465,16 @@ namespace ApertureTools
         protected override List<SimpleDimension> GetAdditionalDimensions()
         {
             ApertureOnFloor aperture = FloorAperture;
-            if (aperture != null && this.r1pbZ() != null)
+            if (aperture != null && this.EditableShape != null)
             {
                 // The local X axis is taken in world space with the rotation angle removed, so the
                 // probe rays run along the face and not along a rotated view.
-                Vector2D ortX = this.r1pbZ().Matrix.Transform(Vector2D.OrtX);
-                if (!double.IsNaN(this.r1pbZ().Angle)) ortX = ortX.Rotate(-this.r1pbZ().Angle * Math.PI / 180.0);
+                Vector2D ortX = this.EditableShape.Matrix.Transform(Vector2D.OrtX);
+                if (!double.IsNaN(this.EditableShape.Angle)) ortX = ortX.Rotate(-this.EditableShape.Angle * Math.PI / 180.0);
 
                 List<Segment2D> probeRays = new List<Segment2D>();
 
-                var localMatrix = this.r1pbZ().Matrix;
+                var localMatrix = this.EditableShape.Matrix;
                 var normal = -ortX.Normal();
 
                 var worldLocaton = localMatrix.Transform(Point2D.Zero);
@@ -620,7 +616,7 @@ namespace ApertureTools
             WallFace wallFace = face as WallFace;
 
             // толщина для сдвига размерной линии
-            double thickness = ((wallFace != null ? wallFace.Construction.Thickness : (FloorAperture.Aperture != null && FloorAperture.Aperture.IsOnesided == true ? 2 : 1) * this.r1pbZ().Thickness) - this.r1pbZ().Thickness) + 80;
+            double thickness = ((wallFace != null ? wallFace.Construction.Thickness : (FloorAperture.Aperture != null && FloorAperture.Aperture.IsOnesided == true ? 2 : 1) * this.EditableShape.Thickness) - this.EditableShape.Thickness) + 80;
 
             // перпендикуляр
             Vector2D normal = -ortX.Normal();
@@ -714,14 +710,14 @@ namespace ApertureTools
                 // and the prototype get the same delta, so the gaps stay the same.
                 if (ActiveZone is StreightLine2D)
                 {
-                    var delta = __n307b3fc1afc229b07297a0b8().MoveDirection;
+                    var delta = ToolEventArgs.MoveDirection;
 
                     for (int i = 0; i < lights.Count; i++)
                     {
                         lights[i].Location += delta;
                     }
 
-                    this.r1pbZ().Location += delta;
+                    this.EditableShape.Location += delta;
 
                     OnUpdate();
                 }
@@ -775,7 +771,7 @@ namespace ApertureTools
                 // Width and thickness are divided by the view scale so the hit test around each
                 // light matches its size on screen.
                 double scale = this.I();
-                return TransformChainLightTool.HitsChainLight(OriginalCursorPosition, this.r1pbZ().Width / scale, this.r1pbZ().Thickness / scale, points);
+                return TransformChainLightTool.HitsChainLight(OriginalCursorPosition, this.EditableShape.Width / scale, this.EditableShape.Thickness / scale, points);
             }
         }
 
@@ -910,7 +906,7 @@ namespace ApertureTools
 
             // The dimensions measure from the first chain light, or from the prototype when there
             // is one light, to the X and Y axes.
-            var startPoint = IsSingleLight ? r1pbZ().UserLocation : lights[0].Location;
+            var startPoint = IsSingleLight ? EditableShape.UserLocation : lights[0].Location;
 
             result.Add(new SimpleDimension(new AssociatedMode(), startPoint, new Point2D(0, startPoint.Y)));
             result.Add(new SimpleDimension(new AssociatedMode(), startPoint, new Point2D(startPoint.X, 0)));
@@ -1046,7 +1042,7 @@ namespace ApertureTools
             {
                 // When the prototype is dragged, the active light follows it. Every other light
                 // gets the same delta, so the chain keeps its shape.
-                var delta = new Vector2D(lights[lightIndex].Location, r1pbZ().UserLocation);
+                var delta = new Vector2D(lights[lightIndex].Location, EditableShape.UserLocation);
 
                 lights[lightIndex].Location += delta;
 
@@ -1155,7 +1151,7 @@ namespace ApertureTools
             if (lightType != Priteza.Datamodel.Architect.Lights.LightTypes.RoomObject)
                 return;
 
-            this.r1pbZ().SaniShape = null;
+            this.EditableShape.SaniShape = null;
         }
 
         /// <summary>

@@ -210,7 +210,7 @@ namespace ApertureTools
                         list.Add(m_points[i].Location);
                 }
                 double scaleFactor = GetViewScaleFactor();
-                return HitsChainLight(OriginalCursorPosition, GetLightConstruction().Width / scaleFactor, GetLightConstruction().Thickness / scaleFactor, list );
+                return HitsChainLight(OriginalCursorPosition, EditableShape.Width / scaleFactor, EditableShape.Thickness / scaleFactor, list );
             }
         }
         /// <summary>
@@ -253,7 +253,7 @@ namespace ApertureTools
         /// </summary>
         bool CheckMoveZone(Point2D cursor)
         {
-            if (GetLightConstruction().ShapeOnPlane.Contains(cursor)) 
+            if (EditableShape.ShapeOnPlane.Contains(cursor)) 
                 return false;
             for (int i = 0; i < m_points.Count; i++)
             {
@@ -328,8 +328,8 @@ namespace ApertureTools
             // Saves the construction's position and angle into the active entry before editing
             // leaves it. The document is told to ignore the next current-object change so
             // switching lights is not handled as a new selection.
-            m_points[m_activeLightIndex].Location = GetLightConstruction().UserLocation;
-            m_points[m_activeLightIndex].Angle = GetLightConstruction().Angle;
+            m_points[m_activeLightIndex].Location = EditableShape.UserLocation;
+            m_points[m_activeLightIndex].Angle = EditableShape.Angle;
             Get.Document.Lights.IgnoreOnCurrentChange(View.OnBeforeChangeCurrentObject);
         }
 
@@ -374,7 +374,7 @@ namespace ApertureTools
                 foreach (LightEntry lightInfo in m_points)
                 {
                     if (lightInfo.Light == EditedLight)
-                        lightInfo.Location = GetLightConstruction().UserLocation;
+                        lightInfo.Location = EditableShape.UserLocation;
                     lightsInfo.Add(new Tuple<Light, Point2D>(lightInfo.Light, lightInfo.Location));
                 }
                 ToolNavigation.AcceptLightPositions(m_objectToModify, lightsInfo);
@@ -388,8 +388,8 @@ namespace ApertureTools
                 {
                     if (lightInfo.Light == EditedLight)
                     {
-                        lightInfo.Location = GetLightConstruction().UserLocation;
-                        lightInfo.Angle = GetLightConstruction().Angle;
+                        lightInfo.Location = EditableShape.UserLocation;
+                        lightInfo.Angle = EditableShape.Angle;
                     }
                     lightsInfo.Add(new Tuple<Light, Point2D, double>(lightInfo.Light, lightInfo.Location, lightInfo.Angle));
                 }
@@ -409,7 +409,7 @@ namespace ApertureTools
             Vector2D diff;
             if (m_activeLightIndex >= 0)
             {
-                diff =  new Vector2D(m_points[m_activeLightIndex].Location, GetLightConstruction().UserLocation);   
+                diff =  new Vector2D(m_points[m_activeLightIndex].Location, EditableShape.UserLocation);   
                 m_points[m_activeLightIndex].Location += diff;
                 if (!diff.IsZero())
                 {
@@ -458,7 +458,7 @@ namespace ApertureTools
                 {
                     m_points[i].Location += d;
                 }
-                GetLightConstruction().Location += d;
+                EditableShape.Location += d;
                 OnUpdate();
             }
             return base.OnMouseMove();
@@ -640,7 +640,7 @@ namespace ApertureTools
 
             // Clears the cached room object shape of the construction so it is rebuilt for the
             // newly active light.
-            GetLightConstruction().SaniShape = null;
+            EditableShape.SaniShape = null;
         }
 
         private void OnDeleteLight(object sender, EventArgs e)
@@ -663,7 +663,7 @@ namespace ApertureTools
         /// </summary>
         private void SetPedistance()
         {
-            m_points[m_activeLightIndex].Location = GetLightConstruction().UserLocation;
+            m_points[m_activeLightIndex].Location = EditableShape.UserLocation;
             Point2D fistPoint = m_points[0].Location;
             Point2D lastPoint = m_points[m_points.Count - 1].Location;
 
@@ -676,7 +676,7 @@ namespace ApertureTools
                 m_points[i].Location += diff;
                 if (EditedLight == m_points[i].Light)
                 {
-                    GetLightConstruction().Location += diff;
+                    EditableShape.Location += diff;
                 }
             }
             PerformUpdate();

@@ -71,19 +71,19 @@ namespace ApertureTools
 		{
 			EditedLight = GetCurrentLight();
 			Framework.Get.Document.Lights.SubscribeOnCurrentChange(View.OnBeforeChangeCurrentObject);
-			SetConstruction(LightConstruction.From(EditedLight));
-			GetConstruction().UserLocationType = RoomElement.UserLocationTypes.Centre;
+			EditableShape = LightConstruction.From(EditedLight);
+			EditableShape.UserLocationType = RoomElement.UserLocationTypes.Centre;
 			// The construction angle includes the spot angle, so the rotate handle starts at the
 			// light's current aim. Other lights add 0.
 			double spotAngle = EditedLight is SpotLight ? ((SpotLight)EditedLight).Angle : 0;
-			GetConstruction().Angle += spotAngle;
+			EditableShape.Angle += spotAngle;
 			// The shape is shifted by half width and half thickness so it is centred on its
 			// origin. The location is then moved back by the same half vector, rotated by the
 			// angle, so the world position is unchanged. For example, width 40, thickness 20 and
 			// angle 0 shift the shape by (20, 10) and the location by (-20, -10).
-			GetConstruction().Shape.Transform(AffineTransform.GetTranslateInstance(GetConstruction().Width / 2, GetConstruction().Thickness / 2));
-			Vector2D rotatedTranslateVector = new Vector2D(-GetConstruction().Width / 2, -GetConstruction().Thickness / 2).Rotate(GetConstruction().Angle * Math.PI / 180);
-			GetConstruction().Location = GetConstruction().Location + rotatedTranslateVector;
+			EditableShape.Shape.Transform(AffineTransform.GetTranslateInstance(EditableShape.Width / 2, EditableShape.Thickness / 2));
+			Vector2D rotatedTranslateVector = new Vector2D(-EditableShape.Width / 2, -EditableShape.Thickness / 2).Rotate(EditableShape.Angle * Math.PI / 180);
+			EditableShape.Location = EditableShape.Location + rotatedTranslateVector;
 			
 			// This brings the ground lighting shape into the light's local frame. The point is
 			// moved to the origin first and then the spot rotation is undone. Draw reapplies the
@@ -103,9 +103,9 @@ namespace ApertureTools
 			AffineTransform rotationMatrix = new AffineTransform();
 			// The anchor point goes through the construction matrix, so the lighting outline
 			// follows the dragged and rotated position.
-			Point2D tempPointModified = GetConstruction().Matrix.Transform(GetAnchorPoint());
+			Point2D tempPointModified = EditableShape.Matrix.Transform(GetAnchorPoint());
 			rotationMatrix.Translate(tempPointModified.X, tempPointModified.Y);
-			rotationMatrix.Rotate(GetConstruction().Angle * Math.PI / 180);
+			rotationMatrix.Rotate(EditableShape.Angle * Math.PI / 180);
 			Area lightingShapeModified = rotationMatrix.CreateTransformedArea(lightingShapeOnGround);
 			g.DrawShapeSmooth(lightingShapeModified, Pens.Black, null);
 		}
@@ -123,11 +123,11 @@ namespace ApertureTools
 			base.OnAccept();
 			Light currentLight = EditedLight;
 			if (currentLight == null) { return; }
-			Point2D modifiedObjectPosition = GetConstruction().Matrix.Transform(GetAnchorPoint());
+			Point2D modifiedObjectPosition = EditableShape.Matrix.Transform(GetAnchorPoint());
 			// A spot light receives both position and angle. A room object light moves its room
 			// object by the plan delta with zero height change. Any other light receives only its
 			// new position.
-			if (currentLight is SpotLight) { ToolNavigation.EditSpotLight(currentLight, modifiedObjectPosition, GetConstruction().Angle); }
+			if (currentLight is SpotLight) { ToolNavigation.EditSpotLight(currentLight, modifiedObjectPosition, EditableShape.Angle); }
 			else if (currentLight is RoomObjectLight)
 			{
 				var translate = modifiedObjectPosition - EditedLight.Location2D;

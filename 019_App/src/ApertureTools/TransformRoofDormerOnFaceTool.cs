@@ -33,20 +33,20 @@ namespace ApertureTools
 			Framework.Get.CurLevel.RoofDormers.SubscribeOnCurrentChange(DormerFaceView.OnBeforeChangeCurrentObject);
 			// The X length must match the face before the construction is built from the dormer.
 			EditedRoofDormerOnFace.OrtXLength = DormerFaceView.Face.Length;
-			SetConstruction(LightConstruction.From(EditedRoofDormerOnFace));
+			EditableShape = LightConstruction.From(EditedRoofDormerOnFace);
 			// Location Y is lowered by the wall height and the origin is raised by the same
 			// amount. The two shifts keep the construction's Y values on the same baseline as the
 			// collision map, which is also offset by the wall height.
 			double deltaHeight = EditedRoofDormerOnFace.RoofDormer.RoofBevel.Wall.Height;
-			GetConstruction().LocationY -= deltaHeight;
-			GetConstruction().SetOrigin(new Point2D(GetConstruction().Origin.X, GetConstruction().Origin.Y + deltaHeight));
+			EditableShape.LocationY -= deltaHeight;
+			EditableShape.SetOrigin(new Point2D(EditableShape.Origin.X, EditableShape.Origin.Y + deltaHeight));
 			base.OnActivate();
 		}
 
 		protected override void OnAccept()
 		{
 			base.OnAccept();
-			TransformApplier.EditRoofDormerParameters(GetConstruction().Width, GetConstruction().Thickness, GetConstruction().LocationX, GetConstruction().LocationY);
+			TransformApplier.EditRoofDormerParameters(EditableShape.Width, EditableShape.Thickness, EditableShape.LocationX, EditableShape.LocationY);
 		}
 		protected override void OnDeactivate()
 		{

@@ -61,7 +61,7 @@ namespace ApertureTools
 			EditedRoofDormer.GlobalConnector.RotationZ = -EditedRoofDormer.RoofBevel.Wall.GlobalAngle;
 			transformable.OrtXLength = EditedRoofDormer.RoofBevel.RoomFace.Length;
 			Framework.Get.CurLevel.RoofDormers.SubscribeOnCurrentChange(View.OnBeforeChangeCurrentObject);
-			SetConstruction(LightConstruction.From(transformable));
+			EditableShape = LightConstruction.From(transformable);
 			base.OnActivate();
 		}
 
@@ -69,7 +69,7 @@ namespace ApertureTools
 		{
 			base.OnAccept();
 			// NaN is passed for thickness and Y, which this tool never edits.
-			TransformApplier.EditRoofDormerParameters(GetConstruction().Width, double.NaN, ModifiedObjectLocationX, double.NaN);
+			TransformApplier.EditRoofDormerParameters(EditableShape.Width, double.NaN, ModifiedObjectLocationX, double.NaN);
 		}
 
 		protected override void OnDeactivate()

@@ -9,6 +9,7 @@ namespace Flags
 	public enum Permissions
 	{
 		All = 0x07,
+		Default = 0x07,
 		Read = 0x01,
 		Write = 0x02,
 		Execute = 0x04,

@@ -30,15 +30,15 @@ namespace HandleSelection
         private void SetUIText()
         {
 			this.Text = LevelStrings.HANDLES_LIBRARY;
-			cancelBtn.Text = Priteza.Framework.FrameworkStrings.CANCEL;
-			okBtn.Text = Priteza.Framework.FrameworkStrings.OK;
+			CancelButton.Text = Priteza.Framework.FrameworkStrings.CANCEL;
+			OkButton.Text = Priteza.Framework.FrameworkStrings.OK;
         }
 
 		void OnDoubleClick(object sender, EventArgs e)
 		{
 			// The result is set before closing so the caller sees OK.
 			DialogResult = DialogResult.OK;
-			OnClose_Clicked(null, EventArgs.Empty);
+			OnOkClick(null, EventArgs.Empty);
 		}
 
 
@@ -101,8 +101,8 @@ namespace HandleSelection
             base.InitSkinResources();
 
             SkinManager.Skin.ProcessForm(this);
-            SkinManager.Skin.ProcessControl(okBtn);
-            SkinManager.Skin.ProcessControl(cancelBtn);
+            SkinManager.Skin.ProcessControl(OkButton);
+            SkinManager.Skin.ProcessControl(CancelButton);
         }        
     }
 }

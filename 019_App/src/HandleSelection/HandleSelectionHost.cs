@@ -6,14 +6,10 @@ using System.Windows.Forms.Integration;
 
 using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Tags;
-using Priteza.Framework.Architect;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Util.ObjectViewers;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.UI.ThumbnailControl;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Materials;
 

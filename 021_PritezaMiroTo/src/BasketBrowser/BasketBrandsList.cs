@@ -9,6 +9,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.BasketBrowser;
+using Priteza.MiroTo.ProjectBrowser;
 
 namespace Priteza.MiroTo.BasketBrowser
 {
@@ -199,6 +200,13 @@ namespace Priteza.MiroTo.BasketBrowser
       Hide();
     }
     /// <summary>
+    /// Scrolls the brand list back to its first entry.
+    /// </summary>
+    internal void ResetScrollBar()
+    {
+      m_listBox.TopIndex = 0;
+    }
+    /// <summary>
     /// Focus moving from the search box into the list or the tree must not close the popup.
     /// </summary>
     private void SearchBoxLostFocus(object sender, EventArgs e)
@@ -368,7 +376,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
       ClearTextBox();
 
-      if (type == DatabaseTypes.ProjectDatabase)
+      if (type == DatabaseTypes.Projects)
       {
         //I'm not optimising for this yet because right now the projects
         //are considered to be a separate database with it's own tree of

@@ -36,10 +36,10 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // Filter loading is stopped first, so a load still running for the previous series
             // does not finish after the switch.
-            gsf.StopFiltersLoading();
+            _sideBrowserHelperPanelsController.StopFiltersLoading();
             if (CurrentDatabaseSeries == databaseSeries)
             {
-                gsj.ResumeLoadListViewImages();
+                imageListView.ResumeLoadListViewImages();
                 return;
             }
 
@@ -53,20 +53,20 @@ namespace Priteza.MiroTo.BasketBrowser
             // below, because those read it through GetCurrentImgListDatabaseType.
             SetImageListDatabaseType(CurrentDatabaseSeries?.DatabaseType ?? DatabaseTypes.Unknown);
 
-            if (gsg != null)
+            if (m_FiltersControl != null)
             {
                 if (databaseSeries is KitchenDatabaseSeries kitchenDbSeries)
                 {
                     if (kitchenDbSeries.Series is IDMSanitaryTypeKeySeries idmSeries)
                     {
-                        gsf.UpdateSideBrowserHelperControlStates(idmSeries);
+                        _sideBrowserHelperPanelsController.UpdateSideBrowserHelperControlStates(idmSeries);
                     }
                 }
 
                 // The previous CurrentDatabaseFilters is passed in and replaced by the result.
-                // When gsg is null the old filters stay in place and are applied to the new
+                // When m_FiltersControl is null the old filters stay in place and are applied to the new
                 // series.
-                CurrentDatabaseFilters = gsg.GetSelectedFilters(
+                CurrentDatabaseFilters = m_FiltersControl.GetSelectedFilters(
                     null,
                     databaseSeries,
                     CurrentDatabaseFilters,
@@ -92,7 +92,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // Per-type settings, image size and view mode are applied before the first page is
             // built, because items take their image size from the list when they are created.
             ApplyDatabaseTypeSettings(CurrentDatabaseSeries?.DatabaseType ?? DatabaseTypes.Unknown);
-            gsj.SetLargeImageSize(GetListViewItemSize());
+            imageListView.SetLargeImageSize(GetListViewItemSize());
             UpdateViewMode();
             RefreshListViewItems(true, 0);
         }
@@ -141,8 +141,8 @@ namespace Priteza.MiroTo.BasketBrowser
         private bool IsBigPreview()
         {
             DatabaseTypes databaseType = GetCurrentImgListDatabaseType();
-            return (!grb.ContainsKey(databaseType) ||
-                grb[databaseType]);
+            return (!m_bigPreviewByDatabaseType.ContainsKey(databaseType) ||
+                m_bigPreviewByDatabaseType[databaseType]);
         }
 
         /// <summary>
@@ -154,22 +154,22 @@ namespace Priteza.MiroTo.BasketBrowser
             bool isDetailPanelAvailable = IsItemDetailPanelAvailable();
             if (isDetailPanelAvailable && !IsBigPreview())
             {
-                gsj.ViewMode = ImageListViewMode.Pane;
+                imageListView.ViewMode = ImageListViewMode.Pane;
             }
             else
             {
-                gsj.ViewMode = ImageListViewMode.Thumbnails;
+                imageListView.ViewMode = ImageListViewMode.Thumbnails;
             }
 
-            if (grc)
+            if (m_bothViewModeRequested)
             {
-                gsj.ViewMode = ImageListViewMode.Pane;
+                imageListView.ViewMode = ImageListViewMode.Pane;
                 // The flag is cleared here, so the request applies to the next UpdateViewMode call
                 // only.
-                grc = false;
+                m_bothViewModeRequested = false;
             }
 
-            gsj.BackColor = ColorSchema.ListViewBackColor;
+            imageListView.BackColor = ColorSchema.ListViewBackColor;
         }
 
         /// <summary>
@@ -177,7 +177,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         public void SetBothViewMode()
         {
-            grc = true;
+            m_bothViewModeRequested = true;
         }
 
         /// <summary>
@@ -186,19 +186,19 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void RefreshListViewItems(bool resetSelection, int currentPage, bool resetScroll = true)
         {
-            // gsi is visible exactly when there is nothing to show.
-            gsi.Visible = ObjectsToShow == null || ObjectsToShow.Count == 0;
+            // labelInfo is visible exactly when there is nothing to show.
+            labelInfo.Visible = ObjectsToShow == null || ObjectsToShow.Count == 0;
             if (ObjectsToShow == null ||
                 ObjectsToShow.Count == 0)
             {
-                gsj.Clear();
-                gsj.Refresh();
-                gsq.Visible = false;
+                imageListView.Clear();
+                imageListView.Refresh();
+                pageControl.Visible = false;
                 return;
             }
-            gsj.BeginUpdate();
-            gsj.Clear();
-            gsj.SetIconSpacing(GetListViewItemSizeWithSpacing().Width, GetListViewItemSizeWithSpacing().Height);
+            imageListView.BeginUpdate();
+            imageListView.Clear();
+            imageListView.SetIconSpacing(GetListViewItemSizeWithSpacing().Width, GetListViewItemSizeWithSpacing().Height);
             int countObjectsToShowPerPage = GetCountObjectToShowPerPage();
             if (resetSelection)
             {
@@ -207,12 +207,12 @@ namespace Priteza.MiroTo.BasketBrowser
                 var totalPages = (ObjectsToShow.Count + countObjectsToShowPerPage - 1) / countObjectsToShowPerPage;
                 if (totalPages == 1)
                 {
-                    gsq.Visible = false;
+                    pageControl.Visible = false;
                 }
                 else
                 {
-                    gsq.Visible = true;
-                    gsq.Init(ObjectsToShow.Count, countObjectsToShowPerPage, currentPage);
+                    pageControl.Visible = true;
+                    pageControl.Init(ObjectsToShow.Count, countObjectsToShowPerPage, currentPage);
                 }
             }
             // Page 2 at 10 per page starts at index 20. The loop stops at the list end, so a short
@@ -224,7 +224,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (i > ObjectsToShow.Count - 1) break;
 
                 var obj = ObjectsToShow[i];
-                ImageListViewItemDatabase item = new ImageListViewItemDatabase(obj, IsBigPreview(), gsj.LargeImgList.ImageSize);
+                ImageListViewItemDatabase item = new ImageListViewItemDatabase(obj, IsBigPreview(), imageListView.LargeImgList.ImageSize);
                 item.ToolTipText = obj.GetToolTipText();
                 // An item is marked selected when its ID matches one of the filter's selected
                 // objects. Matching is by ID, not by reference.
@@ -241,15 +241,15 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 // Sub-items are only needed outside Thumbnails mode.
-                if (gsj.ViewMode != ImageListViewMode.Thumbnails)
+                if (imageListView.ViewMode != ImageListViewMode.Thumbnails)
                 {
                     SetItemSubItems(item, obj);
                 }
 
-                gsj.Items.Add(item);
+                imageListView.Items.Add(item);
             }
 
-            gsj.EndUpdate();
+            imageListView.EndUpdate();
             
             // The first object's type stands for the whole page. The empty case has already
             // returned above, so index 0 exists.
@@ -260,16 +260,16 @@ namespace Priteza.MiroTo.BasketBrowser
                 databaseType == DatabaseTypes.Western ||
                 databaseType == DatabaseTypes.Eastern)
             {
-                gsj.RefreshInMainThread();
+                imageListView.RefreshInMainThread();
             }
             else
             {
-                gsj.Refresh();
+                imageListView.Refresh();
             }
 
             if (resetScroll)
             {
-                gsj.ScrollToTop();
+                imageListView.ScrollToTop();
             }
 
             // Tile maps are refreshed only after the items exist, because the downloader is handed
@@ -279,10 +279,10 @@ namespace Priteza.MiroTo.BasketBrowser
                 UpdateTileMaps();
             }
 
-            gsp.SetHint(FrameworkStrings.SEARCH);
+            searchTextBox.SetHint(FrameworkStrings.SEARCH);
             // The cached recent-project list is dropped, so the next search in
             // GetRecentParentProjectsList reloads it.
-            grd = null;
+            m_recentParentProjects = null;
         }
 
         private void SetItemSubItems(ImageListViewItemDatabase item, IDatabaseObject dataObject)
@@ -313,7 +313,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             CurrentTileMapsListViewDownloader = new TileMapsListViewDownloader();
             CurrentTileMapsListViewDownloader.MapsDownloaded += UpdateTileMapsProcess;
-            CurrentTileMapsListViewDownloader.StartDownloadAsync(gsj);
+            CurrentTileMapsListViewDownloader.StartDownloadAsync(imageListView);
         }
 
         private TileMapsListViewDownloader CurrentTileMapsListViewDownloader
@@ -371,7 +371,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 // cleared, are ignored.
                 if (CurrentTileMapsListViewDownloader == null ||
                 databaseType != DatabaseTypes.Maps ||
-                gsj.SelectedItems == null ||
+                imageListView.SelectedItems == null ||
                 tile == null)
                 {
                     return;
@@ -380,16 +380,16 @@ namespace Priteza.MiroTo.BasketBrowser
                 CurrentTileMapsListViewDownloader.CompletedTilesQueue.Enqueue(tile);
 
                 var resetScroll = false;
-                foreach (ImageListViewItemDatabase imv in gsj.SelectedItems)
+                foreach (ImageListViewItemDatabase imv in imageListView.SelectedItems)
                 {
                     if (imv.Tag == null ||
                         Equals(imv.Tag as TileDatabaseObject, tile))
                     {
                         // Scroll is reset only when an affected selected item had its text bound
                         // set. In every other case, the refresh keeps the current scroll position.
-                        if (gsj.GetTextBoundIsSet(imv.Index))
+                        if (imageListView.GetTextBoundIsSet(imv.Index))
                         {
-                            gsj.SetTextBoundReset();
+                            imageListView.SetTextBoundReset();
                             resetScroll = true;
                             Debug.WriteLine($"画面拖动{resetScroll}");
                         }
@@ -399,7 +399,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 Debug.WriteLine($"画面拖动{tile.ToJSONString()}");
                 // Redraws the current page without resetting the pager, so the user stays on the
                 // same page.
-                RefreshListViewItems(false, gsq.CurrentPage,resetScroll);
+                RefreshListViewItems(false, pageControl.CurrentPage,resetScroll);
             }));
         }
 
@@ -429,7 +429,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 index++;
             }
 
-            gsj.EnsureVisibleSelected();
+            imageListView.EnsureVisibleSelected();
         }
 
         /// <summary>
@@ -438,22 +438,22 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         public void ReloadPreviewOfSelectedItem(Image previewImage)
         {
-            foreach (ImageListViewItemDatabase item in gsj.SelectedItems)
+            foreach (ImageListViewItemDatabase item in imageListView.SelectedItems)
             {
                 item.SetImage(previewImage);
                 item.RefreshDescription();
-                gsj.RefreshItem(item);
+                imageListView.RefreshItem(item);
                 break;
             }
-            gsj.Invalidate();
+            imageListView.Invalidate();
         }
 
         public void RefreshItem(int index)
         {
-            if (gsj.Items.Count > index)
+            if (imageListView.Items.Count > index)
             {
-                gsj.RefreshItem(gsj.Items[index]);
-                gsj.Invalidate();
+                imageListView.RefreshItem(imageListView.Items[index]);
+                imageListView.Invalidate();
             }
         }
 
@@ -464,10 +464,10 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             if (e.KeyCode == Keys.Enter)
             {
-                if (gsj.Items.Count > 0)
+                if (imageListView.Items.Count > 0)
                 {
-                    gsj.SetSelectedItem(gsj.Items[0]);
-                    gsj.Focus();
+                    imageListView.SetSelectedItem(imageListView.Items[0]);
+                    imageListView.Focus();
                 }
             }
         }
@@ -480,15 +480,15 @@ namespace Priteza.MiroTo.BasketBrowser
                 // loaded list. An empty search text shows nothing instead of every tile.
                 if (CurrentDatabaseBrand.ID == TileDatabaseManager.AllBrandsId.ToString())
                 {
-                    var oldFilter = gsf.GetSelectedFilters(
+                    var oldFilter = _sideBrowserHelperPanelsController.GetSelectedFilters(
                     DatabaseTypes.Maps,
                     CurrentDatabaseBrand,
                     CurrentDatabaseSeries,
                     CurrentDatabaseFilters) as TileDatabaseFilters;
-                    oldFilter.SearchText = gsp.Text;
+                    oldFilter.SearchText = searchTextBox.Text;
                     CurrentDatabaseFilters = oldFilter;
 
-                    if (string.IsNullOrEmpty(gsp.Text))
+                    if (string.IsNullOrEmpty(searchTextBox.Text))
                     {
                         DatabaseObjects = [];
                         ObjectsToShow = [.. DatabaseObjects];
@@ -497,7 +497,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     {
                         DatabaseObjects = CommonDatabaseManager.Instance.GetDatabaseObjects(oldFilter);
                         ObjectsToShow = [.. DatabaseObjects];
-                        gsj.SetLargeImageSize(GetListViewItemSize());
+                        imageListView.SetLargeImageSize(GetListViewItemSize());
                     }
                     RefreshListViewItems(true, 0);
 
@@ -522,7 +522,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // An empty search reloads through the filters, when there are any, so the full
             // filtered set comes back.
-            if (string.IsNullOrEmpty(gsp.Text))
+            if (string.IsNullOrEmpty(searchTextBox.Text))
             {
                 if (CurrentDatabaseFilters != null)
                     DatabaseObjects = CommonDatabaseManager.Instance.GetDatabaseObjects(CurrentDatabaseFilters);
@@ -533,7 +533,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // Project search runs over the project cache and builds new objects, so it does
                 // not depend on DatabaseObjects.
-                var searchTextLower = gsp.Text.ToLowerInvariant();
+                var searchTextLower = searchTextBox.Text.ToLowerInvariant();
                 var fileRecords = ProjectSearchProcessor.SearchProjects(searchTextLower, ProjectCacheManager.GetProjectsInfo());
                 if (CurrentDatabaseBrand is ProjectDatabaseBrand)
                 {
@@ -550,7 +550,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else
             {
-                var searchText = gsp.Text
+                var searchText = searchTextBox.Text
                 .ToLower(CultureInfo.InvariantCulture).Trim();
                 newObjects.AddRange(SearchInsideDbObjectsList(searchText, DatabaseObjects));
 
@@ -656,24 +656,24 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
-        /// The result is cached in grd until the next page rebuild. The recent-projects brand gets
+        /// The result is cached in m_recentParentProjects until the next page rebuild. The recent-projects brand gets
         /// no subfolder search.
         /// </summary>
         private List<IDatabaseObject> GetRecentParentProjectsList(DatabaseTypes databaseType)
         {
-            if (grd == null && databaseType == DatabaseTypes.Project)
+            if (m_recentParentProjects == null && databaseType == DatabaseTypes.Project)
             {
                 if (CurrentDatabaseBrand.ID == ProjectDatabaseManager.RecentProjectsBrandId)
                 {
-                    return grd;
+                    return m_recentParentProjects;
                 }
 
                 var projectBrand = CurrentDatabaseBrand as ProjectDatabaseBrand;
 
-                grd = ProjectDatabaseManager.GetProjectsInSubfolders(projectBrand?.FolderPath);
+                m_recentParentProjects = ProjectDatabaseManager.GetProjectsInSubfolders(projectBrand?.FolderPath);
             }
 
-            return grd;
+            return m_recentParentProjects;
         }
 
         public void UpdateListViewItems()
@@ -733,20 +733,20 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // Measured before zooming, so the page is rebuilt only when the size can actually
                 // change. The new size is saved even when it stays the same.
-                bool isChangingNeeded = gsj.LargeImgList.ImageSize != gsj.MaxImageSize;
-                gsj.ZoomIn();
+                bool isChangingNeeded = imageListView.LargeImgList.ImageSize != imageListView.MaxImageSize;
+                imageListView.ZoomIn();
 
-                gso.Enabled = gsj.EnabledZoomIn;
-                gsl.Enabled = true;
+                buttonZoomIn.Enabled = imageListView.EnabledZoomIn;
+                buttonZoomOut.Enabled = true;
 
                 // CountPages is 0 when the pager was never initialised, and page 0 is used in that
                 // case.
-                var currentPage = gsq.CountPages == 0 ? 0 : gsq.CurrentPage;
+                var currentPage = pageControl.CountPages == 0 ? 0 : pageControl.CurrentPage;
                 if (isChangingNeeded)
                 {
                     RefreshListViewItems(true, currentPage, false);
                 }
-                SaveListItemSizeForSpecificDatabase(gsj.LargeImgList.ImageSize);
+                SaveListItemSizeForSpecificDatabase(imageListView.LargeImgList.ImageSize);
             }
         }
 
@@ -759,18 +759,18 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             using (new WaitCursor())
             {
-                bool isChangingNeeded = gsj.LargeImgList.ImageSize != gsj.MinImageSize;
-                gsj.ZoomOut();
+                bool isChangingNeeded = imageListView.LargeImgList.ImageSize != imageListView.MinImageSize;
+                imageListView.ZoomOut();
 
-                gsl.Enabled = gsj.EnabledZoomOut;
-                gso.Enabled = true;
+                buttonZoomOut.Enabled = imageListView.EnabledZoomOut;
+                buttonZoomIn.Enabled = true;
 
-                var currentPage = gsq.CountPages == 0 ? 0 : gsq.CurrentPage;
+                var currentPage = pageControl.CountPages == 0 ? 0 : pageControl.CurrentPage;
                 if (isChangingNeeded)
                 {
                     RefreshListViewItems(true, currentPage, false);
                 }
-                SaveListItemSizeForSpecificDatabase(gsj.LargeImgList.ImageSize);
+                SaveListItemSizeForSpecificDatabase(imageListView.LargeImgList.ImageSize);
             }
         }
 
@@ -783,11 +783,11 @@ namespace Priteza.MiroTo.BasketBrowser
                 DatabaseTypes databaseType = CurrentDatabaseBrand?.DatabaseType ?? DatabaseTypes.Unknown;
                 var size = BasketBrowserSettings.GetListViewItemSize(databaseType);
 
-                gsj.SetLargeImageSize(size);
+                imageListView.SetLargeImageSize(size);
                 SaveListItemSizeForSpecificDatabase(size);
-                RefreshListViewItems(true, gsq.CurrentPage);
-                gsl.Enabled = gsj.EnabledZoomOut;
-                gso.Enabled = gsj.EnabledZoomIn;
+                RefreshListViewItems(true, pageControl.CurrentPage);
+                buttonZoomOut.Enabled = imageListView.EnabledZoomOut;
+                buttonZoomIn.Enabled = imageListView.EnabledZoomIn;
             }
         }
 
@@ -827,14 +827,14 @@ namespace Priteza.MiroTo.BasketBrowser
         private void TileSizeChangedToolbarItemClick(object sender, EventArgs e)
         {
             var databaseType = GetCurrentImgListDatabaseType();
-            if (!grb.ContainsKey(databaseType))
+            if (!m_bigPreviewByDatabaseType.ContainsKey(databaseType))
             {
-                grb.Add(databaseType, true);
+                m_bigPreviewByDatabaseType.Add(databaseType, true);
             }
 
-            grb[databaseType] = !grb[databaseType];
+            m_bigPreviewByDatabaseType[databaseType] = !m_bigPreviewByDatabaseType[databaseType];
             UpdateViewMode();
-            RefreshListViewItems(true, gsq.CurrentPage);
+            RefreshListViewItems(true, pageControl.CurrentPage);
         }
 
         /// <summary>

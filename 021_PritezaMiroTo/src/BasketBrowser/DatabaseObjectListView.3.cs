@@ -15,7 +15,6 @@ using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
-using Priteza.DralaVan;
 using Priteza.MiroTo.SelectionBasket;
 using ImageListView = Priteza.Framework.Skin.Controls.ImageListView;
 using ImageListViewItem = Priteza.Framework.Skin.Controls.ImageListViewItem;
@@ -33,7 +32,7 @@ namespace Priteza.MiroTo.BasketBrowser
             try
             {
 
-				if (gsj.SelectedItem == null)
+				if (imageListView.SelectedItem == null)
 				{
 					return;
 
@@ -43,7 +42,7 @@ namespace Priteza.MiroTo.BasketBrowser
 				SystemDialogController.Instance.BasketBrowserControl.DisableChangeDatabaseMode = true;
 				//For Stop changing database map when dragging database object
 
-				if (((System.Collections.CollectionBase)gsj.SelectedItems).Count == 0)
+				if (((System.Collections.CollectionBase)imageListView.SelectedItems).Count == 0)
 				{
 					return;
 				}
@@ -54,17 +53,17 @@ namespace Priteza.MiroTo.BasketBrowser
 				// When the dragged row is already selected, the selection is narrowed to that row
 				// alone. ReactOnSelectedIndexChanged is switched off around the change so that
 				// side-browser mode does not apply the item as a side effect of the drag.
-				if (currentItem != null && gsj.SelectedItems.Contains(currentItem.Tag))
+				if (currentItem != null && imageListView.SelectedItems.Contains(currentItem.Tag))
 				{
 					ReactOnSelectedIndexChanged = false;
-					gsj.ClearSelection();
-					gsj.SetSelectedItem(currentItem.Tag as ImageListViewItem);
+					imageListView.ClearSelection();
+					imageListView.SetSelectedItem(currentItem.Tag as ImageListViewItem);
 					ReactOnSelectedIndexChanged = true;
 				}
 
 				// Takes the last entry of the selection as the dragged object. After the narrowing
 				// above, that is the item under the drag.
-				tag = ((ListViewItem)gsj.SelectedItems[((System.Collections.CollectionBase)gsj.SelectedItems).Count - 1]).Tag as IDatabaseObject;
+				tag = ((ListViewItem)imageListView.SelectedItems[((System.Collections.CollectionBase)imageListView.SelectedItems).Count - 1]).Tag as IDatabaseObject;
 				if (tag == null)
 				{
 					return;
@@ -111,7 +110,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         tag.DatabaseType == DatabaseTypes.DatabaseObject
                         )
                     {
-                        image = gsj.SelectedItem.GetImage();
+                        image = imageListView.SelectedItem.GetImage();
                     }
                     else if (tag.DatabaseType == DatabaseTypes.LightsTemplates)
                     {
@@ -215,39 +214,39 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             if (databaseType == DatabaseTypes.Floor)
             {
-                gsj.BackColor = ColorSchema.ListViewBackColor;
+                imageListView.BackColor = ColorSchema.ListViewBackColor;
             }
             else if (databaseType == DatabaseTypes.Tile)
             {
-                gsj.BackColor = ColorSchema.ListViewBackColor;
+                imageListView.BackColor = ColorSchema.ListViewBackColor;
             }
             else if (databaseType == DatabaseTypes.Wall)
             {
-                gsj.BackColor = ColorSchema.ListViewBackColor;
+                imageListView.BackColor = ColorSchema.ListViewBackColor;
             }
             else if (databaseType == DatabaseTypes.Aperture)
             {
-                gsj.BackColor = ColorSchema.ListViewBackColor;
+                imageListView.BackColor = ColorSchema.ListViewBackColor;
             }
             else if (databaseType == DatabaseTypes.TileBorder)
             {
                 // The TileBorder background is white in every skin except "Dark", which keeps the
                 // schema colour. Every other type uses the schema colour.
-                gsj.BackColor = PritezaSettings.CurrentUserSettings.CurrentSkin.URL != "Dark"
+                imageListView.BackColor = PritezaSettings.CurrentUserSettings.CurrentSkin.URL != "Dark"
                                 ? Color.White
                                 : ColorSchema.ListViewBackColor;
             }
             else
             {
-                gsj.BackColor = ColorSchema.ListViewBackColor;
+                imageListView.BackColor = ColorSchema.ListViewBackColor;
             }
 
             // Runs after every colour change so the loading image matches the new background.
-            gsj.RefreshLoadingImage();
+            imageListView.RefreshLoadingImage();
         }
         private void OnListViewObjects_Click(object sender, EventArgs e)
         {
-            var tag = ((ListViewItem)gsj.SelectedItem)?.Tag as IDatabaseObject;
+            var tag = ((ListViewItem)imageListView.SelectedItem)?.Tag as IDatabaseObject;
             if (tag == null)
             {
                 return;
@@ -266,7 +265,7 @@ namespace Priteza.MiroTo.BasketBrowser
             else if (tag.DatabaseType == DatabaseTypes.Viewpoint && Visible)
             {
                 // Turns off hover highlighting for the viewpoint list.
-                gsj.DissableDrawHighlightHovered = true;
+                imageListView.DissableDrawHighlightHovered = true;
                 ViewpointDatabaseObject viewpointDatabase = tag as ViewpointDatabaseObject;
                 Viewpoint oldviewpoint = SceneManager.Get.GetSelectedViewPointData();
                 SceneManager.Get.ActivateViewpoint(oldviewpoint,
@@ -330,12 +329,12 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         public void SetSelectedItem()
         {
-            ((ListViewItem)gsj.Items[0]).Selected = true;
+            ((ListViewItem)imageListView.Items[0]).Selected = true;
         }
 
 		public void SetContextMenu(ContextMenuStrip contextMenu)
 		{
-            gsj.ContextMenuStrip = contextMenu;
+            imageListView.ContextMenuStrip = contextMenu;
 		}
 		public event EventHandler SelectedIndexChanged;
         private void OnListViewObjects_SelectedIndexChanged(object sender, EventArgs e)
@@ -353,8 +352,8 @@ namespace Priteza.MiroTo.BasketBrowser
 			// here.
 			if (SideBrowserMode)
 			{
-                gsf.gxo(gsd);
-				var tag = ((ListViewItem)gsj.SelectedItem)?.Tag as IDatabaseObject;
+                _sideBrowserHelperPanelsController.UpdatePanel(m_HelperPanelHost);
+				var tag = ((ListViewItem)imageListView.SelectedItem)?.Tag as IDatabaseObject;
 
 				if (tag == null)
 				{
@@ -380,7 +379,7 @@ namespace Priteza.MiroTo.BasketBrowser
 						{
 							// Downloads the maps for the chosen tile straight away, ahead of the
 							// background download, before the tile is applied.
-							CurrentTileMapsListViewDownloader.DownloadTileMapsImmediatly(gsj.SelectedItem);
+							CurrentTileMapsListViewDownloader.DownloadTileMapsImmediatly(imageListView.SelectedItem);
 						}
 
 						EventProcessor.OnSelectTile(tile);
@@ -452,7 +451,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // Posts an empty action to the list's message queue, so it runs after the current
                 // message has been handled.
-                gsj.BeginInvoke(new Action(() =>
+                imageListView.BeginInvoke(new Action(() =>
                 {
                 }));
             }
@@ -491,7 +490,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // Ctrl+F moves focus to the search control instead of applying the item.
             if (e.Control && e.KeyCode == Keys.F)
             {
-                gsp.Focus();
+                searchTextBox.Focus();
                 return;
             }
 
@@ -507,7 +506,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 // Focus returns to the list after Enter, even when applying failed.
-                gsj.Focus();
+                imageListView.Focus();
             }
         }
     }

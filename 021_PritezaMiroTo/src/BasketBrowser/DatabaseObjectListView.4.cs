@@ -57,12 +57,12 @@ namespace Priteza.MiroTo.BasketBrowser
         private void HandleDatabaseObjectDoubleClick(object sender)
         {
             // With no selection there is nothing to act on, and no usage is recorded.
-            if (gsj.SelectedItem == null)
+            if (imageListView.SelectedItem == null)
             {
                 return;
             }
 
-            IDatabaseObject dbObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as IDatabaseObject;
+            IDatabaseObject dbObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as IDatabaseObject;
             // Items whose tag is not a database object are ignored without recording usage.
             if (dbObject == null)
             {
@@ -173,7 +173,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else if (dbObject.DatabaseType == DatabaseTypes.GroutDrafts)
             {
-                GroutDatabaseObject groutObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as GroutDatabaseObject;
+                GroutDatabaseObject groutObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as GroutDatabaseObject;
                 if (groutObject != null)
                 {
                     Framework.Get.Document.PlaceGround(groutObject.Grout, false);
@@ -181,7 +181,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else if (dbObject.DatabaseType == DatabaseTypes.Murals)
             {
-                MuralDatabaseObject muralObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as MuralDatabaseObject;
+                MuralDatabaseObject muralObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as MuralDatabaseObject;
                 if (muralObject != null)
                 {
                     DragDropHandler.PlaceMural(sender, muralObject);
@@ -255,7 +255,7 @@ namespace Priteza.MiroTo.BasketBrowser
             else if (dbObject.DatabaseType == DatabaseTypes.QuickRoom)
             {
                 // get open room configuration
-                var qrDBObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as QuickRoomDatabaseObject;
+                var qrDBObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as QuickRoomDatabaseObject;
 
                 // A template project opens as a project of its own. Any other quick room is
                 // created inside the current document by its ID.
@@ -271,7 +271,7 @@ namespace Priteza.MiroTo.BasketBrowser
             else if (dbObject.DatabaseType == DatabaseTypes.RoofObjects)
             {
                 // get roof db object
-                RoofDatabaseObject roofDBObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as RoofDatabaseObject;
+                RoofDatabaseObject roofDBObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as RoofDatabaseObject;
                 // Items in the roof list may be either roofs or dormers, so the dormer type is
                 // tried when the item is not a roof.
                 if (roofDBObject != null)
@@ -281,7 +281,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
                 else
                 {
-                    RoofDormerDatabaseObject dormerDBObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as RoofDormerDatabaseObject;
+                    RoofDormerDatabaseObject dormerDBObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as RoofDormerDatabaseObject;
                     if (dormerDBObject != null)
                     {
                         // place group in the room
@@ -292,7 +292,7 @@ namespace Priteza.MiroTo.BasketBrowser
             else if (dbObject.DatabaseType == DatabaseTypes.Dormers)
             {
                 // get dormer object
-                RoofDormerDatabaseObject rfoDBObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as RoofDormerDatabaseObject;
+                RoofDormerDatabaseObject rfoDBObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as RoofDormerDatabaseObject;
                 if (rfoDBObject != null)
                 {
                     // place
@@ -307,7 +307,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     // work mode stays unchanged.
                     if (Framework.Get.UIManager.WorkMode == WorkModes.ConnectorSensorTemplateEditor)
                     {
-                        var lightDatabaseObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as LightsDatabaseObject;
+                        var lightDatabaseObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as LightsDatabaseObject;
                         if (lightDatabaseObject != null)
                         {
                             DragDropHandler.PlaceChainSanitaryLight(this, lightDatabaseObject.SanitaryObject);
@@ -476,7 +476,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else if (dbObject.DatabaseType == DatabaseTypes.KitchenMultiLayouts)
             {
-                var kitchenMultiLayoutTemplatesDatabaseObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as KitchenTemplatesDatabaseObject;
+                var kitchenMultiLayoutTemplatesDatabaseObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as KitchenTemplatesDatabaseObject;
                 if (kitchenMultiLayoutTemplatesDatabaseObject != null)
                 {
                     // The wait cursor covers both the file read and the command. It is restored
@@ -494,7 +494,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else if (dbObject.DatabaseType == DatabaseTypes.KitchenLayouts)
             {
-                var saniLayoutTemplatesDatabaseObject = ((System.Windows.Forms.ListViewItem)gsj.SelectedItem).Tag as SaniLayoutTemplatesDatabaseObject;
+                var saniLayoutTemplatesDatabaseObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as SaniLayoutTemplatesDatabaseObject;
                 if (saniLayoutTemplatesDatabaseObject != null)
                 {
                     using (new WaitCursor())
@@ -586,12 +586,12 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             get
             {
-                if (gsj.SelectedItem == null)
+                if (imageListView.SelectedItem == null)
                 {
                     return null;
                 }
 
-                return ((System.Windows.Forms.ListViewItem)(gsj.SelectedItem)).Tag as IDatabaseObject;
+                return ((System.Windows.Forms.ListViewItem)(imageListView.SelectedItem)).Tag as IDatabaseObject;
             }
         }
 
@@ -602,7 +602,7 @@ namespace Priteza.MiroTo.BasketBrowser
         public List<IDatabaseObject> GetDatabaseObjects()
         {
             List<IDatabaseObject> dbObjects = new List<IDatabaseObject>();
-            foreach (ImageListViewItem iItem in gsj.Items)
+            foreach (ImageListViewItem iItem in imageListView.Items)
             {
                 IDatabaseObject dbObject = ((System.Windows.Forms.ListViewItem)iItem).Tag as IDatabaseObject;
                 if (dbObject != null)
@@ -622,12 +622,12 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // Matching is by reference. Every matching item gets selected, and nothing changes
             // when there is no match.
-            foreach (ImageListViewItem item in gsj.Items)
+            foreach (ImageListViewItem item in imageListView.Items)
             {
                 IDatabaseObject currentDBObject = ((System.Windows.Forms.ListViewItem)item).Tag as IDatabaseObject;
                 if (currentDBObject == dbObject)
                 {
-                    gsj.SetSelectedItem(item);
+                    imageListView.SetSelectedItem(item);
                 }
             }
         }
@@ -640,12 +640,12 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // An empty list gives null. The first item's tag may also be something other than a
             // database object, which gives null as well.
-            if (gsj.Items.Count == 0)
+            if (imageListView.Items.Count == 0)
             {
                 return null;
             }
 
-            return ((System.Windows.Forms.ListViewItem)gsj.Items[0]).Tag as IDatabaseObject;
+            return ((System.Windows.Forms.ListViewItem)imageListView.Items[0]).Tag as IDatabaseObject;
         }
 
         /// <summary>
@@ -657,10 +657,10 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // Returns null, not an empty list, when nothing is selected, so callers must check
                 // for null.
-                if (gsj.SelectedItems.Count > 0)
+                if (imageListView.SelectedItems.Count > 0)
                 {
                     List<IDatabaseObject> dbObjects = new List<IDatabaseObject>();
-                    foreach (ImageListViewItem iItem in gsj.SelectedItems)
+                    foreach (ImageListViewItem iItem in imageListView.SelectedItems)
                     {
                         IDatabaseObject dbObject = ((System.Windows.Forms.ListViewItem)iItem).Tag as IDatabaseObject;
                         if (dbObject != null)
@@ -698,7 +698,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             get
             {
-                return gre;
+                return _selectionBasketEventProcessor;
             }
         }
 
@@ -711,7 +711,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// <param name="index"></param>
         private void ShowWholeContextMenu(int index)
         {
-            gtc(true, index, true);
+            RefreshListViewItems(true, index, true);
         }
 
         /// <summary>
@@ -721,33 +721,33 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // Handlers are detached before clearing, so rebuilt items do not keep old
             // subscriptions and a click never adds twice.
-            if (e.DropDownItems.Count > 0)
+            if (menuItemAddToBasket.DropDownItems.Count > 0)
             {
-                foreach (System.Windows.Forms.ToolStripMenuItem item in e.DropDownItems)
+                foreach (System.Windows.Forms.ToolStripMenuItem item in menuItemAddToBasket.DropDownItems)
                 {
                     item.Click -= OnAddToBasketMenuItemClick;
                 }
             }
-            e.DropDownItems.Clear();
+            menuItemAddToBasket.DropDownItems.Clear();
             // The project basket always comes first, followed by one entry per saved basket in
             // manager order.
-            var projectMenuItem = new Framework.UI.AdvancedToolStripMenuItem(s.PROJECT, e.Image);
+            var projectMenuItem = new Framework.UI.AdvancedToolStripMenuItem(s.PROJECT, menuItemAddToBasket.Image);
             projectMenuItem.Name = "projectMenuItem";
             projectMenuItem.AccessibleDescription = typeof(DatabaseObjectListView).Name;
             // The tag holds the target basket items, which the click handler reads back.
             projectMenuItem.Tag = Framework.Get.Document.ProjectSelectionBasketItems;
             projectMenuItem.Click += OnAddToBasketMenuItemClick;
-            e.DropDownItems.Add(projectMenuItem);
+            menuItemAddToBasket.DropDownItems.Add(projectMenuItem);
             foreach (var basket in SelectionBasketManager.Instance.Baskets)
             {
-                var item = new Framework.UI.AdvancedToolStripMenuItem(basket.Name, e.Image);
+                var item = new Framework.UI.AdvancedToolStripMenuItem(basket.Name, menuItemAddToBasket.Image);
                 // Basket names make up the item names, so two baskets with the same name produce
                 // duplicate item names.
                 item.Name = "basketMenuItem" + basket.Name;
                 item.AccessibleDescription = typeof(DatabaseObjectListView).Name;
                 item.Tag = basket;
                 item.Click += OnAddToBasketMenuItemClick;
-                e.DropDownItems.Add(item);
+                menuItemAddToBasket.DropDownItems.Add(item);
             }
         }
 
@@ -767,7 +767,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 return;
             }
-            foreach (ImageListViewItem item in gsj.SelectedItems)
+            foreach (ImageListViewItem item in imageListView.SelectedItems)
             {
                 var dbObject = ((System.Windows.Forms.ListViewItem)item).Tag as IDatabaseObject;
                 if (dbObject == null)
@@ -790,13 +790,13 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             // no need to remove elements
-            if (gsr.Items.Count == 0)
+            if (contextMenuStrip.Items.Count == 0)
             {
                 return;
             }
 
             // detect the current structure status
-            if (gsr.Items[0] != ccItemsList[0])
+            if (contextMenuStrip.Items[0] != ccItemsList[0])
             {
                 return;
             }
@@ -804,13 +804,13 @@ namespace Priteza.MiroTo.BasketBrowser
             // remove the current structure
             for (int i = 0; i < ccItemsList.Count; i++)
             {
-                gsr.Items.RemoveAt(0);
+                contextMenuStrip.Items.RemoveAt(0);
             }
 
             // remove first item if separator
-            if (gsr.Items[0] is System.Windows.Forms.ToolStripSeparator)
+            if (contextMenuStrip.Items[0] is System.Windows.Forms.ToolStripSeparator)
             {
-                gsr.Items.RemoveAt(0);
+                contextMenuStrip.Items.RemoveAt(0);
             }
         }
     }

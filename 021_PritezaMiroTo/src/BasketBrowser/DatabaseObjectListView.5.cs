@@ -16,6 +16,7 @@ using Priteza.Framework.ObjectShells;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
+using Priteza.Datamodel.Document;
 
 namespace Priteza.MiroTo.BasketBrowser
 {

@@ -5,16 +5,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Object3D;
-using Priteza.Datamodel.UI.Priteza.Datamodel.UI;
 using Priteza.Datamodel.Database;
-using Priteza.Datamodel.PieceAssembly.Plumbing;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.UI;
-using Priteza.UtilsLibrary.Factory;
-using Priteza.GalmeRel;
 using Priteza.Framework;
-using Priteza.Framework.Config;
 using Priteza.Framework.DB;
 using Priteza.Framework.DB.Managers;
 using Priteza.Framework.Diagnostics;
@@ -24,8 +17,6 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
-using Priteza.MiroTo.ImageRetrieval;
-using Priteza.MiroTo.LevelEditor;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.ProjectBrowser;
 
@@ -77,7 +68,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // The view item is built before the object is added, using the large image list size
             // so it matches the existing entries.
-            var ilvItem = new ImageListViewItemDatabase(item, UsesNameColumn, gsj.LargeImgList.ImageSize);
+            var ilvItem = new ImageListViewItemDatabase(item, UsesNameColumn, imageListView.LargeImgList.ImageSize);
 
             ObjectsToShow.Add(item);
             // With no objects loaded, the whole list is rebuilt so the new object appears through
@@ -88,8 +79,8 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             else
             {
-                gsj.Items.Insert(0, ilvItem);
-                gsj.Refresh();
+                imageListView.Items.Insert(0, ilvItem);
+                imageListView.Refresh();
             }
 
             return true;
@@ -111,7 +102,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void DeleteItem(DatabaseTypes dbType)
         {
-            if (gsj.SelectedItems.Count == 0)
+            if (imageListView.SelectedItems.Count == 0)
                 return;
 
             if (!DbTypeCanDelete(dbType))
@@ -123,8 +114,8 @@ namespace Priteza.MiroTo.BasketBrowser
 
 
             // Updates are suspended so removing several items repaints only once at the end.
-            gsj.BeginUpdate();
-            foreach (ImageListViewItem item in gsj.SelectedItems)
+            imageListView.BeginUpdate();
+            foreach (ImageListViewItem item in imageListView.SelectedItems)
             {
                 // An item whose tag does not match the current type is skipped and stays in the
                 // list; matching items are removed from the template manager first and then from
@@ -167,10 +158,10 @@ namespace Priteza.MiroTo.BasketBrowser
                     if (dbManager != null)
                         dbManager.RemoveTemplate(sanitaryTemplateItem.TemplatePath);
                 }
-                gsj.Items.Remove(item);
+                imageListView.Items.Remove(item);
             }
-            gsj.EndUpdate(); 
-            gsj.Refresh();
+            imageListView.EndUpdate(); 
+            imageListView.Refresh();
         }
 
         private KitchenTemplateDatabaseManager GetKitchenTemplateDatabaseManager()
@@ -259,9 +250,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 // item redraws it from its object.
                 if (UsesNameColumn)
                 {
-                    gsj.SelectedItem.Text = newName;
+                    imageListView.SelectedItem.Text = newName;
                 }
-                gsj.RefreshItem(gsj.SelectedItem);
+                imageListView.RefreshItem(imageListView.SelectedItem);
             }
         }        
 
@@ -269,22 +260,22 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // The environment menu items are created on first request and then reused, so their
             // handlers and icons are attached only once.
-            if (grp == null)
+            if (m_environmentMenuItems == null)
             {
-                grp = new List<ToolStripItem>();
+                m_environmentMenuItems = new List<ToolStripItem>();
 
                 var m_menuItemEnvironmentImport = new AdvancedToolStripMenuItem(FrameworkStrings.IMPORT_NEW_HDR_OR_PICTURE, null, OnMenuItemEnvironmentImport_Click);
                 m_menuItemEnvironmentImport.Name = "menuItemEnvironmentImport";
                 m_menuItemEnvironmentImport.AccessibleDescription = nameof(DatabaseObjectListView);
                 m_menuItemEnvironmentImport.Image = Get.SkinManager.GetIconById(@"LevelEditor\ImportEnvironment.ico", 16).ToBitmap();
 
-                grq = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null, OnMenuItemEnvironmentDelete_Click);
-                grq.Name = "m_menuItemEnvironmentDelete";
-                grq.AccessibleDescription = nameof(DatabaseObjectListView);
-                grq.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
+                m_menuItemEnvironmentDelete = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null, OnMenuItemEnvironmentDelete_Click);
+                m_menuItemEnvironmentDelete.Name = "m_menuItemEnvironmentDelete";
+                m_menuItemEnvironmentDelete.AccessibleDescription = nameof(DatabaseObjectListView);
+                m_menuItemEnvironmentDelete.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
 
-                grp.Add(m_menuItemEnvironmentImport);
-                grp.Add(grq);
+                m_environmentMenuItems.Add(m_menuItemEnvironmentImport);
+                m_environmentMenuItems.Add(m_menuItemEnvironmentDelete);
             }
 
             // Delete starts enabled for any non-null selection and is disabled as soon as one
@@ -307,9 +298,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
             }
 
-            grq.Enabled = enableItems;
+            m_menuItemEnvironmentDelete.Enabled = enableItems;
 
-            return grp;
+            return m_environmentMenuItems;
         }
 
         private bool IsUserEnvironment(string environmentName)
@@ -403,22 +394,22 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             // The project menu is built once and reused; only the enabled and checked states are
             // recomputed on each call.
-            if (grr == null)
+            if (m_projectMenuItems == null)
             {
               CreateProjectMenu();
             }
 
             bool enableItems = this.SelectedItems != null;
-            this.gru.Enabled = enableItems;
-            this.grw.Enabled = enableItems;
-            this.grx.Enabled = enableItems;
-            this.gry.Enabled = enableItems;
-            this.A.Enabled = enableItems;
-            this.b.Enabled = enableItems;
-            this.B.Enabled = enableItems;
-            this.grs.Enabled = enableItems;
+            this.m_projectInfoMenuItem.Enabled = enableItems;
+            this.m_projectExportMenuItem.Enabled = enableItems;
+            this.m_projectExportAndSendMenuItem.Enabled = enableItems;
+            this.m_projectPublishMenuItem.Enabled = enableItems;
+            this.m_projectMarkAsReadonlyMenuItem.Enabled = enableItems;
+            this.m_projectDeleteMenuItem.Enabled = enableItems;
+            this.m_projectRenameMenuItem.Enabled = enableItems;
+            this.m_menuItemProjectCopy.Enabled = enableItems;
             // Paste is enabled by the copied records alone, independent of the current selection.
-            this.grt.Enabled = gsa.Count > 0;
+            this.m_menuItemProjectPaste.Enabled = m_projectsSource.Count > 0;
 
             // The check mark reflects the project's read-only state only for a single selected
             // project; with several selected, it keeps its previous value.
@@ -427,116 +418,116 @@ namespace Priteza.MiroTo.BasketBrowser
                 ProjectDatabaseObject projDBObject = this.SelectedItems[0] as ProjectDatabaseObject;
                 if (projDBObject != null)
                 {
-                    this.A.Checked = DocumentReadOnlyManager.CheckProjectIsReadOnly(projDBObject.FilePath, false);
+                    this.m_projectMarkAsReadonlyMenuItem.Checked = DocumentReadOnlyManager.CheckProjectIsReadOnly(projDBObject.FilePath, false);
                 }   
             }
 
             // Unlike the other items, this one also needs at least one selected entry, not just a
             // non-null selection.
-            this.c.Enabled = enableItems && SelectedItems.Count > 0;
+            this.m_projectCreateSanitaryLayoutsMenuItem.Enabled = enableItems && SelectedItems.Count > 0;
 
-            return grr;
+            return m_projectMenuItems;
         }
 
         private void CreateProjectMenu()
         {
-            grr = new List<ToolStripItem>();
+            m_projectMenuItems = new List<ToolStripItem>();
 
-            grs = new AdvancedToolStripMenuItem(FrameworkStrings.COPY, null, OnMenuItemProjectCopy_Click);
-            grs.Name = "m_menuItemProjectCopy";
-            grs.AccessibleDescription = nameof(DatabaseObjectListView);
-            grs.Image = Get.SkinManager.GetIconById(@"\Menu\copy.ico", 32).ToBitmap();
+            m_menuItemProjectCopy = new AdvancedToolStripMenuItem(FrameworkStrings.COPY, null, OnMenuItemProjectCopy_Click);
+            m_menuItemProjectCopy.Name = "m_menuItemProjectCopy";
+            m_menuItemProjectCopy.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_menuItemProjectCopy.Image = Get.SkinManager.GetIconById(@"\Menu\copy.ico", 32).ToBitmap();
 
-            grr.Add(grs);
+            m_projectMenuItems.Add(m_menuItemProjectCopy);
 
 
-            grt = new AdvancedToolStripMenuItem(FrameworkStrings.PASTE, null, OnMenuItemProjectPaste_Click);
-            grt.Name = "m_menuItemProjectPaste";
-            grt.AccessibleDescription = nameof(DatabaseObjectListView);
-            grt.Image = Get.SkinManager.GetIconById(@"\Menu\paste.ico", 32).ToBitmap();
+            m_menuItemProjectPaste = new AdvancedToolStripMenuItem(FrameworkStrings.PASTE, null, OnMenuItemProjectPaste_Click);
+            m_menuItemProjectPaste.Name = "m_menuItemProjectPaste";
+            m_menuItemProjectPaste.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_menuItemProjectPaste.Image = Get.SkinManager.GetIconById(@"\Menu\paste.ico", 32).ToBitmap();
 
-            grr.Add(grt);
-            grr.Add(new ToolStripSeparator());
+            m_projectMenuItems.Add(m_menuItemProjectPaste);
+            m_projectMenuItems.Add(new ToolStripSeparator());
 
-            gru = new AdvancedToolStripMenuItem(FrameworkStrings.PROJECT_INFORMATION, null,
+            m_projectInfoMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.PROJECT_INFORMATION, null,
                                                         OnProjectInfoMenuItemClick);
-            gru.Name = "m_projectInfoMenuItem";
-            gru.AccessibleDescription = nameof(DatabaseObjectListView);
-            gru.Image = Get.SkinManager.GetIconById(@"\Menu\Info.ico", 32)?.ToBitmap();
+            m_projectInfoMenuItem.Name = "m_projectInfoMenuItem";
+            m_projectInfoMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectInfoMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\Info.ico", 32)?.ToBitmap();
 
-            grr.Add(gru);
+            m_projectMenuItems.Add(m_projectInfoMenuItem);
 
-            grr.Add(new ToolStripSeparator());
+            m_projectMenuItems.Add(new ToolStripSeparator());
 
-            grv = new AdvancedToolStripMenuItem(FrameworkStrings.IMPORT_FROM_ARCHIVE, null,
+            m_projectImportFromArchiveMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.IMPORT_FROM_ARCHIVE, null,
                                                         OnProjectImportFromArchiveMenuItemClick);
-            grv.Name = "m_projectImportFromArchiveMenuItem";
-            grv.AccessibleDescription = nameof(DatabaseObjectListView);
-            grv.Image = Get.SkinManager.GetIconById(@"\Menu\Import.ico", 32).ToBitmap();
+            m_projectImportFromArchiveMenuItem.Name = "m_projectImportFromArchiveMenuItem";
+            m_projectImportFromArchiveMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectImportFromArchiveMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\Import.ico", 32).ToBitmap();
 
-            grr.Add(grv);
+            m_projectMenuItems.Add(m_projectImportFromArchiveMenuItem);
 
-            grw = new AdvancedToolStripMenuItem(FrameworkStrings.EXPORT_TO_ARCHIVE, null,
+            m_projectExportMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.EXPORT_TO_ARCHIVE, null,
                                                         OnProjectExportMenuItemClick);
-            grw.Name = "m_projectExportMenuItem";
-            grw.AccessibleDescription = nameof(DatabaseObjectListView);
-            grw.Image = Get.SkinManager.GetIconById(@"\Menu\Export.ico", 32).ToBitmap();
+            m_projectExportMenuItem.Name = "m_projectExportMenuItem";
+            m_projectExportMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectExportMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\Export.ico", 32).ToBitmap();
 
-            grr.Add(grw);
+            m_projectMenuItems.Add(m_projectExportMenuItem);
 
-            grx = new AdvancedToolStripMenuItem(
+            m_projectExportAndSendMenuItem = new AdvancedToolStripMenuItem(
                 FrameworkStrings.EXPORT_TO_ARCHIVE_AND_SEND_BY_MAIL, null,
                 OnProjectExportAndSendMenuItemClick);
-            grx.Name = "m_projectExportAndSendMenuItem";
-            grx.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectExportAndSendMenuItem.Name = "m_projectExportAndSendMenuItem";
+            m_projectExportAndSendMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
 
-            grr.Add(grx);
+            m_projectMenuItems.Add(m_projectExportAndSendMenuItem);
 
-            gry = new AdvancedToolStripMenuItem(FrameworkStrings.PUBLISH_TO_PRITEZA360, null,
+            m_projectPublishMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.PUBLISH_TO_PRITEZA360, null,
                                                         OnProjectPublishMenuItemClick);
-            gry.Name = "m_projectPublishMenuItem";
+            m_projectPublishMenuItem.Name = "m_projectPublishMenuItem";
 
-            gry.AccessibleDescription = nameof(DatabaseObjectListView);
-            gry.Image = Get.SkinManager.GetIconById(@"\Menu\PriteZa360.ico", 32).ToBitmap();
+            m_projectPublishMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectPublishMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\PriteZa360.ico", 32).ToBitmap();
 
-            grr.Add(gry);
+            m_projectMenuItems.Add(m_projectPublishMenuItem);
 
-            grr.Add(new ToolStripSeparator());
+            m_projectMenuItems.Add(new ToolStripSeparator());
 
-            A = new AdvancedToolStripMenuItem(
+            m_projectMarkAsReadonlyMenuItem = new AdvancedToolStripMenuItem(
                 FrameworkStrings.MARK_AS_READONLY, null,
                 OnProjectMarkAsReadonlyMenuItemClick);
 
-            A.Name = "m_projectMarkAsReadonlyMenuItem";
-            A.AccessibleDescription = nameof(DatabaseObjectListView);
-            A.Image = Get.SkinManager.GetIconById(@"Main\locked.ico", 16)?.ToBitmap();
+            m_projectMarkAsReadonlyMenuItem.Name = "m_projectMarkAsReadonlyMenuItem";
+            m_projectMarkAsReadonlyMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectMarkAsReadonlyMenuItem.Image = Get.SkinManager.GetIconById(@"Main\locked.ico", 16)?.ToBitmap();
 
-            grr.Add(A);
+            m_projectMenuItems.Add(m_projectMarkAsReadonlyMenuItem);
 
-            b = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null,
+            m_projectDeleteMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null,
                                                         OnProjectDeleteMenuItemClick);
-            b.Name = "m_projectDeleteMenuItem";
-            b.AccessibleDescription = nameof(DatabaseObjectListView);
-            b.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
+            m_projectDeleteMenuItem.Name = "m_projectDeleteMenuItem";
+            m_projectDeleteMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectDeleteMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
 
-            grr.Add(b);
+            m_projectMenuItems.Add(m_projectDeleteMenuItem);
 
-            B = new AdvancedToolStripMenuItem(FrameworkStrings.RENAME, null,
+            m_projectRenameMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.RENAME, null,
                                                         OnProjectRenameMenuItemClick);
-            B.Name = "m_projectRenameMenuItem";
-            B.AccessibleDescription = nameof(DatabaseObjectListView);
-            B.Image = Get.SkinManager.GetIconById(@"\Menu\rename.ico", 32)?.ToBitmap();
+            m_projectRenameMenuItem.Name = "m_projectRenameMenuItem";
+            m_projectRenameMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectRenameMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\rename.ico", 32)?.ToBitmap();
             
 
-            grr.Add(B);
+            m_projectMenuItems.Add(m_projectRenameMenuItem);
 
-            grr.Add(new ToolStripSeparator());
+            m_projectMenuItems.Add(new ToolStripSeparator());
 
-            c = new AdvancedToolStripMenuItem(FrameworkStrings.CREATE_SANITARY_LAYOUTS + "...", null,
+            m_projectCreateSanitaryLayoutsMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.CREATE_SANITARY_LAYOUTS + "...", null,
                                                         OnProjectCreateSanitaryLayoutsMenuItemClick);
-            c.Name = "m_projectCreateSanitaryLayoutsMenuItem";
-            c.AccessibleDescription = nameof(DatabaseObjectListView);
-            grr.Add(c);
+            m_projectCreateSanitaryLayoutsMenuItem.Name = "m_projectCreateSanitaryLayoutsMenuItem";
+            m_projectCreateSanitaryLayoutsMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_projectMenuItems.Add(m_projectCreateSanitaryLayoutsMenuItem);
         }
 
         private void OnMenuItemProjectCopy_Click(object sender, EventArgs e)
@@ -546,7 +537,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // The clipboard is replaced on every copy, even when nothing selected is a project,
             // which leaves it empty and disables Paste.
-            gsa.Clear();
+            m_projectsSource.Clear();
             foreach (IDatabaseObject item in this.SelectedItems)
             {
                 ProjectDatabaseObject projDBObj = item as ProjectDatabaseObject;
@@ -561,7 +552,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     // since vanished.
                     ProjectRecord rec = new ProjectRecord(name);
                     rec.ProjectFolder = path;
-                    gsa.Add(rec);
+                    m_projectsSource.Add(rec);
                 }
             }
         }
@@ -591,7 +582,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 destinationPath = brand.FolderPath;
             }
             
-            foreach (ProjectRecord projectRecord in gsa)
+            foreach (ProjectRecord projectRecord in m_projectsSource)
             {
                 string currentProjectFolderPath = Path.Combine(destinationPath, projectRecord.Name);
                 // Stops the whole paste, including the records after this one, when a copied
@@ -647,7 +638,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 // initialized with it; a missing project file throws out of this handler.
                 LoadCustomerInfo(projDBObject.FilePath);
                 CustomerInfoDialog dlg = SystemDialogController.Instance.CustomerInfoDialog;
-                dlg.Initialize(false, grz, projDBObject.FilePath);
+                dlg.Initialize(false, _customerInfo, projDBObject.FilePath);
                 dlg.ShowDialog();
             }
         }
@@ -656,7 +647,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             try
             {
-                grz = Serializer.LoadCustomerInfo(fileName);
+                _customerInfo = Serializer.LoadCustomerInfo(fileName);
             }
             catch (FileNotFoundException)
             {

@@ -11,9 +11,6 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Document.DataModels;
-using Priteza.Datamodel.ProjectMedia;
-using Priteza.Datamodel.Display;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
@@ -24,21 +21,13 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Tools;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.Libs.Fast3DDocument;
-using Priteza.MiroTo.DatabaseLibraryBrowser;
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.BasketBrowser.FilterControls;
 using Priteza.MiroTo.MaterialBrowser;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.ProjectBrowser;
-using Priteza.DralaVan;
-using Priteza.DralaVan.Basket;
-using Priteza.DralaVan.ProjectMedia;
-using Priteza.MiroTo.Create3D.Smart3DObjects.Frames;
-using Priteza.MiroTo.DatasheetMachineClassificationBrowser;
 using MoveCommand = Priteza.DralaVan.Basket.MoveCommand;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
@@ -148,7 +137,7 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
-        /// The list is built once and kept in gsc; later calls only update the Enabled state. The
+        /// The list is built once and kept in m_projectMediaMenuItems; later calls only update the Enabled state. The
         /// publish caption is chosen for the customer on the first call and is not changed
         /// afterwards.
         /// </summary>
@@ -159,9 +148,9 @@ namespace Priteza.MiroTo.BasketBrowser
             // selected; a null SelectedItems disables them. A single missing thumbnail file
             // disables the whole menu.
             var enableMenu = selectedForProjectMedia != null && selectedForProjectMedia.All(File.Exists);
-            if (gsc != null)
+            if (m_projectMediaMenuItems != null)
             {
-                foreach (ToolStripItem menuItem in gsc)
+                foreach (ToolStripItem menuItem in m_projectMediaMenuItems)
                 {
                     menuItem.Enabled = enableMenu;
                 }
@@ -170,20 +159,20 @@ namespace Priteza.MiroTo.BasketBrowser
                 // the other items are enabled.
                 if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
                 {
-                    gsb.Enabled = selectedForProjectMedia?.Count == 1;
+                    m_publishItem.Enabled = selectedForProjectMedia?.Count == 1;
                 }
 
-                return gsc;
+                return m_projectMediaMenuItems;
             }
 
-            gsc = new List<ToolStripItem>();
+            m_projectMediaMenuItems = new List<ToolStripItem>();
 
             Icon icon = Get.SkinManager.GetIconById("\\Menu\\save.ico", 32);
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.SAVE_AS, icon?.ToBitmap(), onSaveMediaAs)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.SAVE_AS, icon?.ToBitmap(), onSaveMediaAs)
                 { Name = "saveAsMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.PRINT_PICTURE, null, onPrintMedia)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.PRINT_PICTURE, null, onPrintMedia)
                 { Name = "printPictureMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
-            gsc.Add(new ToolStripSeparator());
+            m_projectMediaMenuItems.Add(new ToolStripSeparator());
 
             icon = Get.SkinManager.GetIconById("\\Menu\\PriteZa360.ico", 32);
             var publishBrivaliaText = FrameworkStrings.PUBLISH_TO_PRITEZA360;
@@ -196,38 +185,38 @@ namespace Priteza.MiroTo.BasketBrowser
                 publishBrivaliaText = FrameworkStrings.PUBLISH_TO_PELVABEX_PRITEZA360;
             }
 
-            // gsb is always created, because its Enabled state is set below for every customer,
+            // m_publishItem is always created, because its Enabled state is set below for every customer,
             // but it is added to the menu only when the customer is not Braverex or Welrirel.
-            gsb = new AdvancedToolStripMenuItem(publishBrivaliaText, icon?.ToBitmap(), onPublish2);
-            gsb.Name = "m_publishItem";
-            gsb.AccessibleDescription = nameof(DatabaseObjectListView);
+            m_publishItem = new AdvancedToolStripMenuItem(publishBrivaliaText, icon?.ToBitmap(), onPublish2);
+            m_publishItem.Name = "m_publishItem";
+            m_publishItem.AccessibleDescription = nameof(DatabaseObjectListView);
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel() == false)
-                gsc.Add(gsb);
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.SEND_BY_MAIL, null, onSendByMail)
+                m_projectMediaMenuItems.Add(m_publishItem);
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.SEND_BY_MAIL, null, onSendByMail)
                 { Name = "sendByMailMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.ADD_WATERMARK, null, onAddWatermark)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.ADD_WATERMARK, null, onAddWatermark)
                 { Name = "addWatermarkMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
-            gsc.Add(new ToolStripSeparator());
+            m_projectMediaMenuItems.Add(new ToolStripSeparator());
 
             icon = Get.SkinManager.GetIconById(@"Menu\openDocument.ico", 32);
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.OPEN_CONTAINING_FOLDER, icon?.ToBitmap(), onOpenFolder)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.OPEN_CONTAINING_FOLDER, icon?.ToBitmap(), onOpenFolder)
                 { Name = "openFolderMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
             icon = Get.SkinManager.GetIconById(@"Menu\delete_small.ico", 32);
-            gsc.Add(new AdvancedToolStripMenuItem(FrameworkStrings.DELETE_MEDIA, icon?.ToBitmap(), onDeleteMedia)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(s.DELETE_MEDIA, icon?.ToBitmap(), onDeleteMedia)
                 { Name = "deleteMediaMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
-            foreach (ToolStripItem menuItem in gsc)
+            foreach (ToolStripItem menuItem in m_projectMediaMenuItems)
             {
                 menuItem.Enabled = enableMenu;
             }
 
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
-                gsb.Enabled = selectedForProjectMedia?.Count == 1;
+                m_publishItem.Enabled = selectedForProjectMedia?.Count == 1;
             }
 
-            return gsc;
+            return m_projectMediaMenuItems;
         }
 
         private void onSaveMediaAs(object sender, EventArgs e)
@@ -261,7 +250,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             using (new WaitCursor())
             {
-                if (gsj.SelectedItems.Count == 1)
+                if (imageListView.SelectedItems.Count == 1)
                 {
                     var mediaPath = SelectedItem?.ThumbnailFileName;
                     if (string.IsNullOrEmpty(mediaPath) == false)
@@ -269,9 +258,9 @@ namespace Priteza.MiroTo.BasketBrowser
                         Priteza360Helper.PublishOnTheWeb(this, new List<string> { mediaPath });
                     }
                 }
-                else if (gsj.SelectedItems.Count > 1)
+                else if (imageListView.SelectedItems.Count > 1)
                 {
-                    Priteza360Helper.PublishOnTheWeb(this, gsj.SelectedItems);
+                    Priteza360Helper.PublishOnTheWeb(this, imageListView.SelectedItems);
                 }
             }
         }
@@ -297,9 +286,9 @@ namespace Priteza.MiroTo.BasketBrowser
             var mediaFileNames = SelectedItems.Select(x => x.ThumbnailFileName).ToList();
             // BeginUpdate and EndUpdate keep the list from redrawing while the watermark is added
             // to each file.
-            gsj.BeginUpdate();
+            imageListView.BeginUpdate();
             ProjectMediaOperations.ProcessItemsToAddWatermark(mediaFileNames);
-            gsj.EndUpdate();
+            imageListView.EndUpdate();
         }
 
         private void onOpenFolder(object sender, EventArgs e)
@@ -324,7 +313,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void onDeleteMedia(object sender, EventArgs e)
         {
-            if (gsj.SelectedItems.Count == 0)
+            if (imageListView.SelectedItems.Count == 0)
             {
                 return;
             }
@@ -339,8 +328,8 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 List<string> filesToDelete = new List<string>();
-                gsj.BeginUpdate();
-                foreach (ImageListViewItem itemToRemove in gsj.SelectedItems)
+                imageListView.BeginUpdate();
+                foreach (ImageListViewItem itemToRemove in imageListView.SelectedItems)
                 {
                     if (itemToRemove.Tag is ProjectMediaDatabaseObject mediaDatabaseObject)
                     {
@@ -354,13 +343,13 @@ namespace Priteza.MiroTo.BasketBrowser
 
                         // Items leave the view before the files are deleted, inside BeginUpdate
                         // and EndUpdate, so the list redraws once at the end.
-                        gsj.Items.Remove(itemToRemove);
+                        imageListView.Items.Remove(itemToRemove);
                     }
                 }
 
                 ProjectMediaOperations.DeleteMedia(filesToDelete);
-                gsj.EndUpdate();
-                gsj.Refresh();
+                imageListView.EndUpdate();
+                imageListView.Refresh();
             }
             catch (Exception ex)
             {
@@ -496,41 +485,41 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
-        /// gsu is cleared before the new panel is added, so only one function panel is ever hosted
+        /// panelFilters is cleared before the new panel is added, so only one function panel is ever hosted
         /// there.
         /// </summary>
         private void setFuncPanel(DatabaseTypes dbType)
         {
-            UserControl funcPanel = gsf.GetFuncPanel(dbType);
+            UserControl funcPanel = _sideBrowserHelperPanelsController.GetFuncPanel(dbType);
 
-            gsu.Controls.Clear();
-            gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
+            panelFilters.Controls.Clear();
+            panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
 
-            gsd = funcPanel;
+            m_HelperPanelHost = funcPanel;
 
-            gsu.Visible = gsd != null;
-            if (gsd != null)
+            panelFilters.Visible = m_HelperPanelHost != null;
+            if (m_HelperPanelHost != null)
             {
-                gsd.Dock = DockStyle.Fill;
-                gsu.Controls.Add(gsd);
+                m_HelperPanelHost.Dock = DockStyle.Fill;
+                panelFilters.Controls.Add(m_HelperPanelHost);
                 UpdateHelperControlsSize();
             }
 
-            if (gsd == null)
+            if (m_HelperPanelHost == null)
             {
-                gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
+                panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
             }
         }
 
         /// <summary>
         /// A function panel is used only when the database type has no filter control. setFuncPanel
-        /// clears gsu, so it must not run after a filter control has been placed.
+        /// clears panelFilters, so it must not run after a filter control has been placed.
         /// </summary>
         private void onSetFiltersPanel(DatabaseTypes dbType)
         {
             setFilterPanel(dbType);
 
-            if (gsg == null)
+            if (m_FiltersControl == null)
             {
                 setFuncPanel(dbType);
             }
@@ -538,47 +527,47 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void onAddAdditionalFilterPanel(DatabaseTypes dbType)
         {
-            gse = gsf.GetAdditionalFilterControl(dbType, CurrentDatabaseFilters);
-            if (gse == null)
+            m_AdditionalFilterPanel = _sideBrowserHelperPanelsController.GetAdditionalFilterControl(dbType, CurrentDatabaseFilters);
+            if (m_AdditionalFilterPanel == null)
             {
                 return;
             }
 
-            gse.Dock = DockStyle.Bottom;
+            m_AdditionalFilterPanel.Dock = DockStyle.Bottom;
             // The width is divided by the DPI factor for 1.0, so the panel receives an unscaled
             // width: 300 pixels at a factor of 1.5 becomes 200. A returned height of 0 falls back
             // to 40.
-            int panelWidth = gse.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
+            int panelWidth = m_AdditionalFilterPanel.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
             if (panelWidth == 0)
             {
                 panelWidth = 40;
             }
 
-            gse.Height = panelWidth;
-            gsu.Controls.Add(gse);
-            gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER +
-                         gse.Height;
+            m_AdditionalFilterPanel.Height = panelWidth;
+            panelFilters.Controls.Add(m_AdditionalFilterPanel);
+            panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER +
+                         m_AdditionalFilterPanel.Height;
 
-            if (gsg != null)
+            if (m_FiltersControl != null)
             {
                 UpdateHelperControlsSize();
             }
 
-            // With the filters panel hidden or missing, gsk still keeps room for the additional
+            // With the filters panel hidden or missing, panelToolBar still keeps room for the additional
             // panel.
-            if (gsg == null || !ModuleProperties.Instance.ShowSideBrowserFiltersPanel)
+            if (m_FiltersControl == null || !ModuleProperties.Instance.ShowSideBrowserFiltersPanel)
             {
-                gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER +
-                             gse.Height;
+                panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER +
+                             m_AdditionalFilterPanel.Height;
             }
         }
 
         private void setFilterPanel(DatabaseTypes dbType)
         {
-            // gse is reset because gsu.Controls.Clear below removes any additional panel hosted
+            // m_AdditionalFilterPanel is reset because panelFilters.Controls.Clear below removes any additional panel hosted
             // there.
-            gse = null;
-            FiltersControl filterControl = gsf.GetFilterControl(dbType, CurrentDatabaseBrand, CurrentDatabaseSeries);
+            m_AdditionalFilterPanel = null;
+            FiltersControl filterControl = _sideBrowserHelperPanelsController.GetFilterControl(dbType, CurrentDatabaseBrand, CurrentDatabaseSeries);
 
             if (filterControl is SaniFiltersPanel sanitaryFilterControl)
             {
@@ -592,7 +581,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     gqw.ShowActionButton = true;
                 }
 
-                gsj.SetShowCellToolTips(false);
+                imageListView.SetShowCellToolTips(false);
             }
             else
             {
@@ -601,79 +590,79 @@ namespace Priteza.MiroTo.BasketBrowser
                     gqw.ShowActionButton = false;
                 }
 
-                gsj.SetShowCellToolTips(true);
+                imageListView.SetShowCellToolTips(true);
             }
 
             // The handler is taken off the old panel before it is replaced, so a panel that is no
             // longer shown cannot trigger FilterChanged and the handler is never attached twice.
-            if (gsg != null)
+            if (m_FiltersControl != null)
             {
                 StopLoadingFilters();
-                gsg.OnFilterChanged -= FilterChanged;
+                m_FiltersControl.OnFilterChanged -= FilterChanged;
             }
 
-            gsu.Controls.Clear();
-            gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
+            panelFilters.Controls.Clear();
+            panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
 
-            gsg = filterControl;
+            m_FiltersControl = filterControl;
 
-            // The toggle gsv appears whenever a filter control exists, but gsu is shown only when
+            // The toggle buttonFilters appears whenever a filter control exists, but panelFilters is shown only when
             // the user setting allows the filters panel.
-            gsu.Visible = gsg != null &&
+            panelFilters.Visible = m_FiltersControl != null &&
                           ModuleProperties.Instance.ShowSideBrowserFiltersPanel;
-            gsv.Visible = gsg != null;
-            if (gsg != null)
+            buttonFilters.Visible = m_FiltersControl != null;
+            if (m_FiltersControl != null)
             {
-                gsg.Dock = DockStyle.Fill;
-                gsu.Controls.Add(gsg);
+                m_FiltersControl.Dock = DockStyle.Fill;
+                panelFilters.Controls.Add(m_FiltersControl);
                 UpdateHelperControlsSize();
-                gsg.OnFilterChanged += FilterChanged;
+                m_FiltersControl.OnFilterChanged += FilterChanged;
             }
 
-            if (gsg == null ||
+            if (m_FiltersControl == null ||
                 !ModuleProperties.Instance.ShowSideBrowserFiltersPanel)
             {
-                gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
+                panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
             }
         }
 
         /// <summary>
         /// A filter control takes precedence over a function panel. A desired height of 0 leaves
-        /// every size as it was. For a filter height of 120 and an additional panel of 40, gsu
-        /// becomes 160 and gsk becomes both borders plus 160.
+        /// every size as it was. For a filter height of 120 and an additional panel of 40, panelFilters
+        /// becomes 160 and panelToolBar becomes both borders plus 160.
         /// </summary>
         private void UpdateHelperControlsSize()
         {
             int filterPanelDesiredHeight = 0;
 
-            if (gsg != null)
+            if (m_FiltersControl != null)
             {
-                filterPanelDesiredHeight = gsg.GetHeight();
-            } else if (gsd != null)
+                filterPanelDesiredHeight = m_FiltersControl.GetHeight();
+            } else if (m_HelperPanelHost != null)
             {
-                filterPanelDesiredHeight = gsd.GetPreferredSize(new Size(Width, Height)).Height;
+                filterPanelDesiredHeight = m_HelperPanelHost.GetPreferredSize(new Size(Width, Height)).Height;
             }
 
             if (filterPanelDesiredHeight > 0)
             {
-                if (gse != null)
+                if (m_AdditionalFilterPanel != null)
                 {
                     var additionalFilterPanelWidth =
-                        gse.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
+                        m_AdditionalFilterPanel.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
                     if (additionalFilterPanelWidth == 0)
                     {
                         additionalFilterPanelWidth = 40;
                     }
 
-                    gse.Height = additionalFilterPanelWidth;
-                    filterPanelDesiredHeight += gse.Height;
+                    m_AdditionalFilterPanel.Height = additionalFilterPanelWidth;
+                    filterPanelDesiredHeight += m_AdditionalFilterPanel.Height;
                 }
 
-                gsk.Height =
+                panelToolBar.Height =
                     TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER + filterPanelDesiredHeight;
-                gsu.Height = filterPanelDesiredHeight;
+                panelFilters.Height = filterPanelDesiredHeight;
 
-                gsu.Location = new Point(0, TOP_BORDER_HELPER_PANELS_BROWSER);
+                panelFilters.Location = new Point(0, TOP_BORDER_HELPER_PANELS_BROWSER);
             }
         }
 
@@ -683,23 +672,23 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void FilterChanged()
         {
-            gsj.StopThread();
+            imageListView.StopThread();
             StopLoadingFilters();
 
             IDatabaseFilters selectedFilters =
-                gsf.GetSelectedFilters(GetSelectedDatabase(), CurrentDatabaseBrand, CurrentDatabaseSeries,
+                _sideBrowserHelperPanelsController.GetSelectedFilters(GetSelectedDatabase(), CurrentDatabaseBrand, CurrentDatabaseSeries,
                     CurrentDatabaseFilters);
 
             // Only tile and sanitary filters carry the search box text; other filter types ignore
             // it.
             if (selectedFilters is TileDatabaseFilters tileDatabaseFilters)
             {
-                tileDatabaseFilters.SearchText = gsp.Text;
+                tileDatabaseFilters.SearchText = searchTextBox.Text;
             }
 
             if (selectedFilters is SanitaryDatabaseFilters sanitaryDatabaseFilters)
             {
-                sanitaryDatabaseFilters.SearchText = gsp.Text;
+                sanitaryDatabaseFilters.SearchText = searchTextBox.Text;
             }
 
             CurrentDatabaseFilters = selectedFilters;
@@ -708,7 +697,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // unchanged.
             ObjectsToShow = new List<IDatabaseObject>(DatabaseObjects);
 
-            gsj.SetLargeImageSize(GetImageSize());
+            imageListView.SetLargeImageSize(GetImageSize());
 
             FillImageList();
 
@@ -728,22 +717,22 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void onShowHideFilter(object sender, EventArgs e)
         {
-            var filterPanel = gsg;
+            var filterPanel = m_FiltersControl;
             // The visibility is read before it is toggled. The description then names the action
             // now available: hiding a visible panel offers "show filters".
-            bool isFilterPanelSet = gsu.Visible;
+            bool isFilterPanelSet = panelFilters.Visible;
 
-            gsv.Description = isFilterPanelSet ? FrameworkStrings.SHOW_FILTERS : FrameworkStrings.HIDE_FILTERS;
-            gsv.Checked = !isFilterPanelSet;
+            buttonFilters.Description = isFilterPanelSet ? s.SHOW_FILTERS : s.HIDE_FILTERS;
+            buttonFilters.Checked = !isFilterPanelSet;
 
-            gsu.Visible = !isFilterPanelSet;
+            panelFilters.Visible = !isFilterPanelSet;
             int topPanelHeight = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
             // The height of the additional panel is added so that both panels fit while the
-            // filters are shown; while they are hidden, gsk keeps only the two borders.
+            // filters are shown; while they are hidden, panelToolBar keeps only the two borders.
             int filterPanelHeight = filterPanel.GetHeight();
-            if (gse != null)
+            if (m_AdditionalFilterPanel != null)
             {
-                filterPanelHeight += gse.Height;
+                filterPanelHeight += m_AdditionalFilterPanel.Height;
             }
 
             if (isFilterPanelSet == false)
@@ -751,11 +740,11 @@ namespace Priteza.MiroTo.BasketBrowser
                 topPanelHeight += filterPanelHeight;
             }
 
-            gsk.Height = topPanelHeight;
-            gsu.Height = filterPanelHeight;
+            panelToolBar.Height = topPanelHeight;
+            panelFilters.Height = filterPanelHeight;
 
-            gsu.Location = new Point(0, TOP_BORDER_HELPER_PANELS_BROWSER);
-            gsk.Invalidate();
+            panelFilters.Location = new Point(0, TOP_BORDER_HELPER_PANELS_BROWSER);
+            panelToolBar.Invalidate();
 
             // The choice is stored in ModuleProperties so later panel setups follow it, and pages
             // are loaded again once the filters are shown.
@@ -769,30 +758,30 @@ namespace Priteza.MiroTo.BasketBrowser
         protected override void OnResize(EventArgs e)
         {
             base.OnResize(e);
-            // A function panel always resizes. A missing or hidden filters panel collapses gsk to
+            // A function panel always resizes. A missing or hidden filters panel collapses panelToolBar to
             // the borders; otherwise a visible filter control is resized.
-            if (gsd != null)
+            if (m_HelperPanelHost != null)
             {
                 UpdateHelperControlsSize();
-            } else if( gsg == null || ModuleProperties.Instance.ShowSideBrowserFiltersPanel == false)
+            } else if( m_FiltersControl == null || ModuleProperties.Instance.ShowSideBrowserFiltersPanel == false)
             {
-                gsk.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
-            } else if(gsg != null && gsg.Visible)
+                panelToolBar.Height = TOP_BORDER_HELPER_PANELS_BROWSER + BOTTOM_BORDER_HELPER_PANELS_BROWSER;
+            } else if(m_FiltersControl != null && m_FiltersControl.Visible)
             {
                 UpdateHelperControlsSize();
             }
 
-            // gsu follows the width of gsk on every resize.
-            gsu.Width = gsk.Width;
-            gsk.Invalidate();
+            // panelFilters follows the width of panelToolBar on every resize.
+            panelFilters.Width = panelToolBar.Width;
+            panelToolBar.Invalidate();
         }
 
         protected override void Dispose(bool disposing)
         {
-            // gsh is disposed here, before the base class releases the rest of the control.
-            if (disposing && (gsh != null))
+            // components is disposed here, before the base class releases the rest of the control.
+            if (disposing && (components != null))
             {
-                gsh.Dispose();
+                components.Dispose();
             }
 
             base.Dispose(disposing);

@@ -43,388 +43,388 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void InitializeComponent()
         {
-            this.gsh = new System.ComponentModel.Container();
-            this.gsk = new Framework.Skin.Controls.AdvancedPanel();
-            this.gsv = new Framework.Skin.Controls.AdvancedButton();
-            this.gsu = new Framework.Skin.Controls.AdvancedPanel();
-            this.gsp = new Priteza.MiroTo.BasketBrowser.SearchObjectTextBoxControl();
-            this.gsl = new Framework.Skin.Controls.AdvancedButton();
-            this.gsm = new Framework.Skin.Controls.AdvancedButton();
-            this.gsn = new Framework.Skin.Controls.AdvancedButton();
-            this.gso = new Framework.Skin.Controls.AdvancedButton();
-            this.gsj = new Framework.Skin.Controls.ImageListView();
-            this.gsr = new System.Windows.Forms.ContextMenuStrip(this.gsh);
-            this.gss = new Framework.UI.AdvancedToolStripMenuItem();
-            this.D = new Framework.UI.AdvancedToolStripMenuItem();
-            this.e = new Framework.UI.AdvancedToolStripMenuItem();
-            this.E = new Framework.UI.AdvancedToolStripMenuItem();
-            this.f = new Framework.UI.AdvancedToolStripMenuItem();
-            this.F = new Framework.UI.AdvancedToolStripMenuItem();
-            this.gst = new System.Windows.Forms.ToolStripSeparator();
-            this.G = new Framework.UI.AdvancedToolStripMenuItem();
-            this.g = new Framework.UI.AdvancedToolStripMenuItem();
-            this.gsi = new Framework.Skin.Controls.AdvancedLabel();
-            this.gsq = new Priteza.MiroTo.BasketBrowser.PageControl();
-            this.gsk.SuspendLayout();
-            this.gsr.SuspendLayout();
+            this.components = new System.ComponentModel.Container();
+            this.panelToolBar = new Framework.Skin.Controls.AdvancedPanel();
+            this.buttonFilters = new Framework.Skin.Controls.AdvancedButton();
+            this.panelFilters = new Framework.Skin.Controls.AdvancedPanel();
+            this.searchTextBox = new Priteza.MiroTo.BasketBrowser.SearchObjectTextBoxControl();
+            this.buttonZoomOut = new Framework.Skin.Controls.AdvancedButton();
+            this.buttonShowCaptions = new Framework.Skin.Controls.AdvancedButton();
+            this.buttonResetZoom = new Framework.Skin.Controls.AdvancedButton();
+            this.buttonZoomIn = new Framework.Skin.Controls.AdvancedButton();
+            this.imageListView = new Framework.Skin.Controls.ImageListView();
+            this.contextMenuStrip = new System.Windows.Forms.ContextMenuStrip(this.components);
+            this.menuItemProportionalThumbs = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemShowInfoSymbols = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemAddToBasket = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemAddToFavorites = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemRemoveFromFavorites = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemShowInBrowser = new Framework.UI.AdvancedToolStripMenuItem();
+            this.toolStripSeparator = new System.Windows.Forms.ToolStripSeparator();
+            this.menuItemDelete = new Framework.UI.AdvancedToolStripMenuItem();
+            this.menuItemProperties = new Framework.UI.AdvancedToolStripMenuItem();
+            this.labelInfo = new Framework.Skin.Controls.AdvancedLabel();
+            this.pageControl = new Priteza.MiroTo.BasketBrowser.PageControl();
+            this.panelToolBar.SuspendLayout();
+            this.contextMenuStrip.SuspendLayout();
             this.SuspendLayout();
             // 
             // m_panelToolBar
             // 
-            this.gsk.Controls.Add(this.gsv);
-            this.gsk.Controls.Add(this.gsu);
-            this.gsk.Controls.Add(this.gsp);
-            this.gsk.Controls.Add(this.gsl);
-            this.gsk.Controls.Add(this.gsm);
-            this.gsk.Controls.Add(this.gsn);
-            this.gsk.Controls.Add(this.gso);
-            this.gsk.Dock = System.Windows.Forms.DockStyle.Top;
-            this.gsk.Location = new System.Drawing.Point(0, 0);
-            this.gsk.Name = "m_panelToolBar";
-            this.gsk.Size = new System.Drawing.Size(246, 57);
-            this.gsk.TabIndex = 0;
+            this.panelToolBar.Controls.Add(this.buttonFilters);
+            this.panelToolBar.Controls.Add(this.panelFilters);
+            this.panelToolBar.Controls.Add(this.searchTextBox);
+            this.panelToolBar.Controls.Add(this.buttonZoomOut);
+            this.panelToolBar.Controls.Add(this.buttonShowCaptions);
+            this.panelToolBar.Controls.Add(this.buttonResetZoom);
+            this.panelToolBar.Controls.Add(this.buttonZoomIn);
+            this.panelToolBar.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panelToolBar.Location = new System.Drawing.Point(0, 0);
+            this.panelToolBar.Name = "m_panelToolBar";
+            this.panelToolBar.Size = new System.Drawing.Size(246, 57);
+            this.panelToolBar.TabIndex = 0;
             // 
             // m_buttonShowFilters
             // 
-            this.gsv.AdvancedMode = true;
-            this.gsv.AutoCheck = false;
-            this.gsv.BackColor = System.Drawing.Color.Transparent;
-            this.gsv.BackColorGradient = System.Drawing.Color.White;
-            this.gsv.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsv.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsv.BottomColorGradient = System.Drawing.Color.Empty;
-            this.gsv.Checked = false;
-            this.gsv.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
-            this.gsv.Description = "Show filters";
-            this.gsv.DisabledIcon = null;
-            this.gsv.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.gsv.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-            this.gsv.Icon = null;
-            this.gsv.IconMouseDown = null;
-            this.gsv.IconMouseOver = null;
-            this.gsv.IgnoreSkin = false;
-            this.gsv.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.gsv.Location = new System.Drawing.Point(88, 4);
-            this.gsv.Name = "m_buttonShowFilters";
-            this.gsv.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.gsv.ShowDialogIndicator = false;
-            this.gsv.ShowSettingsIndicator = false;
-            this.gsv.Size = new System.Drawing.Size(18, 18);
-            this.gsv.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
-            this.gsv.TabIndex = 7;
-            this.gsv.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.gsv.TextAntiAlias = false;
-            this.gsv.TextOffset = 0;
-            this.gsv.UseVisualStyleBackColor = false;
-            this.gsv.Click += new System.EventHandler(this.ButtonShowFilters_Click);
+            this.buttonFilters.AdvancedMode = true;
+            this.buttonFilters.AutoCheck = false;
+            this.buttonFilters.BackColor = System.Drawing.Color.Transparent;
+            this.buttonFilters.BackColorGradient = System.Drawing.Color.White;
+            this.buttonFilters.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonFilters.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonFilters.BottomColorGradient = System.Drawing.Color.Empty;
+            this.buttonFilters.Checked = false;
+            this.buttonFilters.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
+            this.buttonFilters.Description = "Show filters";
+            this.buttonFilters.DisabledIcon = null;
+            this.buttonFilters.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonFilters.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
+            this.buttonFilters.Icon = null;
+            this.buttonFilters.IconMouseDown = null;
+            this.buttonFilters.IconMouseOver = null;
+            this.buttonFilters.IgnoreSkin = false;
+            this.buttonFilters.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonFilters.Location = new System.Drawing.Point(88, 4);
+            this.buttonFilters.Name = "m_buttonShowFilters";
+            this.buttonFilters.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.buttonFilters.ShowDialogIndicator = false;
+            this.buttonFilters.ShowSettingsIndicator = false;
+            this.buttonFilters.Size = new System.Drawing.Size(18, 18);
+            this.buttonFilters.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
+            this.buttonFilters.TabIndex = 7;
+            this.buttonFilters.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.buttonFilters.TextAntiAlias = false;
+            this.buttonFilters.TextOffset = 0;
+            this.buttonFilters.UseVisualStyleBackColor = false;
+            this.buttonFilters.Click += new System.EventHandler(this.ButtonShowFilters_Click);
             // 
             // m_panelFilters
             // 
-            this.gsu.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
+            this.panelFilters.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) 
             | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.gsu.Location = new System.Drawing.Point(0, 28);
-            this.gsu.Name = "m_panelFilters";
-            this.gsu.Size = new System.Drawing.Size(244, 27);
-            this.gsu.TabIndex = 6;
+            this.panelFilters.Location = new System.Drawing.Point(0, 28);
+            this.panelFilters.Name = "m_panelFilters";
+            this.panelFilters.Size = new System.Drawing.Size(244, 27);
+            this.panelFilters.TabIndex = 6;
             // 
             // m_searchTextBox
             // 
-            this.gsp.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
+            this.searchTextBox.Anchor = ((System.Windows.Forms.AnchorStyles)(((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Left) 
             | System.Windows.Forms.AnchorStyles.Right)));
-            this.gsp.BackColor = System.Drawing.Color.White;
-            this.gsp.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
-            this.gsp.Location = new System.Drawing.Point(111, 4);
-            this.gsp.Name = "m_searchTextBox";
-            this.gsp.Size = new System.Drawing.Size(131, 20);
-            this.gsp.TabIndex = 4;
+            this.searchTextBox.BackColor = System.Drawing.Color.White;
+            this.searchTextBox.BackgroundImageLayout = System.Windows.Forms.ImageLayout.None;
+            this.searchTextBox.Location = new System.Drawing.Point(111, 4);
+            this.searchTextBox.Name = "m_searchTextBox";
+            this.searchTextBox.Size = new System.Drawing.Size(131, 20);
+            this.searchTextBox.TabIndex = 4;
             // 
             // m_buttonZoomOut
             // 
-            this.gsl.AdvancedMode = true;
-            this.gsl.AutoCheck = false;
-            this.gsl.BackColor = System.Drawing.Color.Transparent;
-            this.gsl.BackColorGradient = System.Drawing.Color.White;
-            this.gsl.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsl.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsl.BottomColorGradient = System.Drawing.Color.Empty;
-            this.gsl.Checked = false;
-            this.gsl.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
-            this.gsl.Description = "Zoom Out";
-            this.gsl.DisabledIcon = null;
-            this.gsl.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.gsl.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-            this.gsl.Icon = null;
-            this.gsl.IconMouseDown = null;
-            this.gsl.IconMouseOver = null;
-            this.gsl.IgnoreSkin = false;
-            this.gsl.Location = new System.Drawing.Point(24, 4);
-            this.gsl.Name = "m_buttonZoomOut";
-            this.gsl.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.gsl.ShowDialogIndicator = false;
-            this.gsl.ShowSettingsIndicator = false;
-            this.gsl.Size = new System.Drawing.Size(18, 18);
-            this.gsl.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
-            this.gsl.TabIndex = 1;
-            this.gsl.TextAntiAlias = false;
-            this.gsl.TextOffset = 0;
-            this.gsl.UseVisualStyleBackColor = false;
-            this.gsl.Click += new System.EventHandler(this.m_buttonZoomOut_Click);
+            this.buttonZoomOut.AdvancedMode = true;
+            this.buttonZoomOut.AutoCheck = false;
+            this.buttonZoomOut.BackColor = System.Drawing.Color.Transparent;
+            this.buttonZoomOut.BackColorGradient = System.Drawing.Color.White;
+            this.buttonZoomOut.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonZoomOut.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonZoomOut.BottomColorGradient = System.Drawing.Color.Empty;
+            this.buttonZoomOut.Checked = false;
+            this.buttonZoomOut.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
+            this.buttonZoomOut.Description = "Zoom Out";
+            this.buttonZoomOut.DisabledIcon = null;
+            this.buttonZoomOut.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonZoomOut.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
+            this.buttonZoomOut.Icon = null;
+            this.buttonZoomOut.IconMouseDown = null;
+            this.buttonZoomOut.IconMouseOver = null;
+            this.buttonZoomOut.IgnoreSkin = false;
+            this.buttonZoomOut.Location = new System.Drawing.Point(24, 4);
+            this.buttonZoomOut.Name = "m_buttonZoomOut";
+            this.buttonZoomOut.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.buttonZoomOut.ShowDialogIndicator = false;
+            this.buttonZoomOut.ShowSettingsIndicator = false;
+            this.buttonZoomOut.Size = new System.Drawing.Size(18, 18);
+            this.buttonZoomOut.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
+            this.buttonZoomOut.TabIndex = 1;
+            this.buttonZoomOut.TextAntiAlias = false;
+            this.buttonZoomOut.TextOffset = 0;
+            this.buttonZoomOut.UseVisualStyleBackColor = false;
+            this.buttonZoomOut.Click += new System.EventHandler(this.m_buttonZoomOut_Click);
             // 
             // m_buttonShowOrderNumbers
             // 
-            this.gsm.AdvancedMode = true;
-            this.gsm.AutoCheck = false;
-            this.gsm.BackColor = System.Drawing.Color.Transparent;
-            this.gsm.BackColorGradient = System.Drawing.Color.White;
-            this.gsm.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsm.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsm.BottomColorGradient = System.Drawing.Color.Empty;
-            this.gsm.Checked = false;
-            this.gsm.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
-            this.gsm.Description = "Show captions";
-            this.gsm.DisabledIcon = null;
-            this.gsm.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.gsm.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-            this.gsm.Icon = null;
-            this.gsm.IconMouseDown = null;
-            this.gsm.IconMouseOver = null;
-            this.gsm.IgnoreSkin = false;
-            this.gsm.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.gsm.Location = new System.Drawing.Point(66, 4);
-            this.gsm.Name = "m_buttonShowOrderNumbers";
-            this.gsm.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.gsm.ShowDialogIndicator = false;
-            this.gsm.ShowSettingsIndicator = false;
-            this.gsm.Size = new System.Drawing.Size(18, 18);
-            this.gsm.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
-            this.gsm.TabIndex = 3;
-            this.gsm.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.gsm.TextAntiAlias = false;
-            this.gsm.TextOffset = 0;
-            this.gsm.UseVisualStyleBackColor = false;
-            this.gsm.Click += new System.EventHandler(this.m_buttonShowOrderNumbers_Click);
+            this.buttonShowCaptions.AdvancedMode = true;
+            this.buttonShowCaptions.AutoCheck = false;
+            this.buttonShowCaptions.BackColor = System.Drawing.Color.Transparent;
+            this.buttonShowCaptions.BackColorGradient = System.Drawing.Color.White;
+            this.buttonShowCaptions.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonShowCaptions.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonShowCaptions.BottomColorGradient = System.Drawing.Color.Empty;
+            this.buttonShowCaptions.Checked = false;
+            this.buttonShowCaptions.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
+            this.buttonShowCaptions.Description = "Show captions";
+            this.buttonShowCaptions.DisabledIcon = null;
+            this.buttonShowCaptions.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonShowCaptions.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
+            this.buttonShowCaptions.Icon = null;
+            this.buttonShowCaptions.IconMouseDown = null;
+            this.buttonShowCaptions.IconMouseOver = null;
+            this.buttonShowCaptions.IgnoreSkin = false;
+            this.buttonShowCaptions.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonShowCaptions.Location = new System.Drawing.Point(66, 4);
+            this.buttonShowCaptions.Name = "m_buttonShowOrderNumbers";
+            this.buttonShowCaptions.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.buttonShowCaptions.ShowDialogIndicator = false;
+            this.buttonShowCaptions.ShowSettingsIndicator = false;
+            this.buttonShowCaptions.Size = new System.Drawing.Size(18, 18);
+            this.buttonShowCaptions.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
+            this.buttonShowCaptions.TabIndex = 3;
+            this.buttonShowCaptions.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.buttonShowCaptions.TextAntiAlias = false;
+            this.buttonShowCaptions.TextOffset = 0;
+            this.buttonShowCaptions.UseVisualStyleBackColor = false;
+            this.buttonShowCaptions.Click += new System.EventHandler(this.m_buttonShowOrderNumbers_Click);
             // 
             // m_buttonResetZoom
             // 
-            this.gsn.AdvancedMode = true;
-            this.gsn.AutoCheck = false;
-            this.gsn.BackColor = System.Drawing.Color.Transparent;
-            this.gsn.BackColorGradient = System.Drawing.Color.White;
-            this.gsn.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsn.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gsn.BottomColorGradient = System.Drawing.Color.Empty;
-            this.gsn.Checked = false;
-            this.gsn.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
-            this.gsn.Description = "Reset Zoom";
-            this.gsn.DisabledIcon = null;
-            this.gsn.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.gsn.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-            this.gsn.Icon = null;
-            this.gsn.IconMouseDown = null;
-            this.gsn.IconMouseOver = null;
-            this.gsn.IgnoreSkin = false;
-            this.gsn.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
-            this.gsn.Location = new System.Drawing.Point(44, 4);
-            this.gsn.Name = "m_buttonResetZoom";
-            this.gsn.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.gsn.ShowDialogIndicator = false;
-            this.gsn.ShowSettingsIndicator = false;
-            this.gsn.Size = new System.Drawing.Size(18, 18);
-            this.gsn.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
-            this.gsn.TabIndex = 2;
-            this.gsn.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
-            this.gsn.TextAntiAlias = false;
-            this.gsn.TextOffset = 0;
-            this.gsn.UseVisualStyleBackColor = false;
-            this.gsn.Click += new System.EventHandler(this.m_buttonResetZoom_Click);
+            this.buttonResetZoom.AdvancedMode = true;
+            this.buttonResetZoom.AutoCheck = false;
+            this.buttonResetZoom.BackColor = System.Drawing.Color.Transparent;
+            this.buttonResetZoom.BackColorGradient = System.Drawing.Color.White;
+            this.buttonResetZoom.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonResetZoom.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonResetZoom.BottomColorGradient = System.Drawing.Color.Empty;
+            this.buttonResetZoom.Checked = false;
+            this.buttonResetZoom.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
+            this.buttonResetZoom.Description = "Reset Zoom";
+            this.buttonResetZoom.DisabledIcon = null;
+            this.buttonResetZoom.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonResetZoom.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
+            this.buttonResetZoom.Icon = null;
+            this.buttonResetZoom.IconMouseDown = null;
+            this.buttonResetZoom.IconMouseOver = null;
+            this.buttonResetZoom.IgnoreSkin = false;
+            this.buttonResetZoom.ImageAlign = System.Drawing.ContentAlignment.MiddleLeft;
+            this.buttonResetZoom.Location = new System.Drawing.Point(44, 4);
+            this.buttonResetZoom.Name = "m_buttonResetZoom";
+            this.buttonResetZoom.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.buttonResetZoom.ShowDialogIndicator = false;
+            this.buttonResetZoom.ShowSettingsIndicator = false;
+            this.buttonResetZoom.Size = new System.Drawing.Size(18, 18);
+            this.buttonResetZoom.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
+            this.buttonResetZoom.TabIndex = 2;
+            this.buttonResetZoom.TextAlign = System.Drawing.ContentAlignment.MiddleRight;
+            this.buttonResetZoom.TextAntiAlias = false;
+            this.buttonResetZoom.TextOffset = 0;
+            this.buttonResetZoom.UseVisualStyleBackColor = false;
+            this.buttonResetZoom.Click += new System.EventHandler(this.m_buttonResetZoom_Click);
             // 
             // m_buttonZoomIn
             // 
-            this.gso.AdvancedMode = true;
-            this.gso.AutoCheck = false;
-            this.gso.BackColor = System.Drawing.Color.Transparent;
-            this.gso.BackColorGradient = System.Drawing.Color.White;
-            this.gso.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gso.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
-            this.gso.BottomColorGradient = System.Drawing.Color.Empty;
-            this.gso.Checked = false;
-            this.gso.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
-            this.gso.Description = "Zoom In";
-            this.gso.DisabledIcon = null;
-            this.gso.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
-            this.gso.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
-            this.gso.Icon = null;
-            this.gso.IconMouseDown = null;
-            this.gso.IconMouseOver = null;
-            this.gso.IgnoreSkin = false;
-            this.gso.Location = new System.Drawing.Point(4, 4);
-            this.gso.Name = "m_buttonZoomIn";
-            this.gso.Orientation = System.Windows.Forms.Orientation.Horizontal;
-            this.gso.ShowDialogIndicator = false;
-            this.gso.ShowSettingsIndicator = false;
-            this.gso.Size = new System.Drawing.Size(18, 18);
-            this.gso.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
-            this.gso.TabIndex = 0;
-            this.gso.TextAntiAlias = false;
-            this.gso.TextOffset = 0;
-            this.gso.UseVisualStyleBackColor = false;
-            this.gso.Click += new System.EventHandler(this.m_buttonZoomIn_Click);
+            this.buttonZoomIn.AdvancedMode = true;
+            this.buttonZoomIn.AutoCheck = false;
+            this.buttonZoomIn.BackColor = System.Drawing.Color.Transparent;
+            this.buttonZoomIn.BackColorGradient = System.Drawing.Color.White;
+            this.buttonZoomIn.BorderStyleLeft = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonZoomIn.BorderStyleRight = Priteza.Framework.Skin.Controls.BorderStyles.None;
+            this.buttonZoomIn.BottomColorGradient = System.Drawing.Color.Empty;
+            this.buttonZoomIn.Checked = false;
+            this.buttonZoomIn.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
+            this.buttonZoomIn.Description = "Zoom In";
+            this.buttonZoomIn.DisabledIcon = null;
+            this.buttonZoomIn.FlatStyle = System.Windows.Forms.FlatStyle.Popup;
+            this.buttonZoomIn.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
+            this.buttonZoomIn.Icon = null;
+            this.buttonZoomIn.IconMouseDown = null;
+            this.buttonZoomIn.IconMouseOver = null;
+            this.buttonZoomIn.IgnoreSkin = false;
+            this.buttonZoomIn.Location = new System.Drawing.Point(4, 4);
+            this.buttonZoomIn.Name = "m_buttonZoomIn";
+            this.buttonZoomIn.Orientation = System.Windows.Forms.Orientation.Horizontal;
+            this.buttonZoomIn.ShowDialogIndicator = false;
+            this.buttonZoomIn.ShowSettingsIndicator = false;
+            this.buttonZoomIn.Size = new System.Drawing.Size(18, 18);
+            this.buttonZoomIn.Style = Priteza.Framework.Skin.Controls.ButtonStyles.Normal;
+            this.buttonZoomIn.TabIndex = 0;
+            this.buttonZoomIn.TextAntiAlias = false;
+            this.buttonZoomIn.TextOffset = 0;
+            this.buttonZoomIn.UseVisualStyleBackColor = false;
+            this.buttonZoomIn.Click += new System.EventHandler(this.m_buttonZoomIn_Click);
             // 
             // m_listViewObjects
             // 
-            this.gsj.Alignment = System.Windows.Forms.ListViewAlignment.Top;
-            this.gsj.AllowColumnReorder = false;
-            this.gsj.AllowDrop = true;
-            this.gsj.AscendingSortedImg = null;
-            this.gsj.AutoFocusWhileDragItem = false;
-            this.gsj.BorderStyle = System.Windows.Forms.BorderStyle.None;
-            this.gsj.ContextMenuStrip = this.gsr;
-            this.gsj.CorruptImg = null;
-            this.gsj.DescendingSortedImg = null;
-            this.gsj.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.gsj.EditMode = true;
-            this.gsj.FullRowSelect = true;
-            this.gsj.HideSelectionAdvanced = true;
-            this.gsj.LabelEdit = false;
-            this.gsj.LoadingImg = null;
-            this.gsj.Location = new System.Drawing.Point(0, 57);
-            this.gsj.MultiSelect = true;
-            this.gsj.NAImg = null;
-            this.gsj.Name = "m_listViewObjects";
-            this.gsj.ShowProgressBar = true;
-            this.gsj.Size = new System.Drawing.Size(246, 572);
-            this.gsj.SizeImageOfBothMode = new System.Drawing.Size(60, 60);
-            this.gsj.Sorted = System.Windows.Forms.SortOrder.None;
-            this.gsj.SortedColumn = -1;
-            this.gsj.Sorting = System.Windows.Forms.SortOrder.None;
-            this.gsj.TabIndex = 1;
-            this.gsj.ViewMode = Priteza.Framework.Skin.Controls.ImageListViewMode.ThumbsView;
-            this.gsj.SelectedIndexChanged += new System.EventHandler(this.ListViewItemSelected);
-            this.gsj.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.ImageListView_ItemDrag);
-            this.gsj.DoubleClick += new System.EventHandler(this.ImageListView_DoubleClick);
-            this.gsj.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ImageListView_KeyDown);
-            this.gsj.ItemMouseUp += new System.EventHandler(this.ListViewMouseUp);
-            this.gsj.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.m_listViewObjects_MouseWheel);
-            this.gsj.ListViewMouseLeave += new System.EventHandler(this.ListViewMouseLeave);
-            this.gsj.ListViewMouseEnter += new System.EventHandler(this.ListViewMouseEnter);
-            this.gsj.ListViewNCAreaMouseLeave += new System.EventHandler(this.ListViewNCAreaMouseLeave);
-            this.gsj.EmptySpaceMouseUp += new System.EventHandler(this.ListViewEmptySpaceMouseUp);
-            this.gsj.EmptySpaceMouseDown += new System.EventHandler(this.ListViewEmptySpaceMouseDown);
+            this.imageListView.Alignment = System.Windows.Forms.ListViewAlignment.Top;
+            this.imageListView.AllowColumnReorder = false;
+            this.imageListView.AllowDrop = true;
+            this.imageListView.AscendingSortedImg = null;
+            this.imageListView.AutoFocusWhileDragItem = false;
+            this.imageListView.BorderStyle = System.Windows.Forms.BorderStyle.None;
+            this.imageListView.ContextMenuStrip = this.contextMenuStrip;
+            this.imageListView.CorruptImg = null;
+            this.imageListView.DescendingSortedImg = null;
+            this.imageListView.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.imageListView.EditMode = true;
+            this.imageListView.FullRowSelect = true;
+            this.imageListView.HideSelectionAdvanced = true;
+            this.imageListView.LabelEdit = false;
+            this.imageListView.LoadingImg = null;
+            this.imageListView.Location = new System.Drawing.Point(0, 57);
+            this.imageListView.MultiSelect = true;
+            this.imageListView.NAImg = null;
+            this.imageListView.Name = "m_listViewObjects";
+            this.imageListView.ShowProgressBar = true;
+            this.imageListView.Size = new System.Drawing.Size(246, 572);
+            this.imageListView.SizeImageOfBothMode = new System.Drawing.Size(60, 60);
+            this.imageListView.Sorted = System.Windows.Forms.SortOrder.None;
+            this.imageListView.SortedColumn = -1;
+            this.imageListView.Sorting = System.Windows.Forms.SortOrder.None;
+            this.imageListView.TabIndex = 1;
+            this.imageListView.ViewMode = Priteza.Framework.Skin.Controls.ImageListViewMode.ThumbsView;
+            this.imageListView.SelectedIndexChanged += new System.EventHandler(this.ListViewItemSelected);
+            this.imageListView.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.ImageListView_ItemDrag);
+            this.imageListView.DoubleClick += new System.EventHandler(this.ImageListView_DoubleClick);
+            this.imageListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ImageListView_KeyDown);
+            this.imageListView.ItemMouseUp += new System.EventHandler(this.ListViewMouseUp);
+            this.imageListView.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.m_listViewObjects_MouseWheel);
+            this.imageListView.ListViewMouseLeave += new System.EventHandler(this.ListViewMouseLeave);
+            this.imageListView.ListViewMouseEnter += new System.EventHandler(this.ListViewMouseEnter);
+            this.imageListView.ListViewNCAreaMouseLeave += new System.EventHandler(this.ListViewNCAreaMouseLeave);
+            this.imageListView.EmptySpaceMouseUp += new System.EventHandler(this.ListViewEmptySpaceMouseUp);
+            this.imageListView.EmptySpaceMouseDown += new System.EventHandler(this.ListViewEmptySpaceMouseDown);
             // 
             // m_contextMenuList
             // 
-            this.gsr.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
-            this.gss,
-            this.D,
-            this.e,
-            this.E,
-            this.f,
-            this.F,
-            this.gst,
-            this.G,
-            this.g});
-            this.gsr.AutoSize = true;
-            this.gsr.Name = "m_contextMenuList";
-            this.gsr.Size = new System.Drawing.Size(180, 160);
-            this.gsr.Closed += new System.Windows.Forms.ToolStripDropDownClosedEventHandler(this.ListContextMenuHeaderClosed);
-            this.gsr.Opening += new System.ComponentModel.CancelEventHandler(this.ListContextMenuOpening);
+            this.contextMenuStrip.Items.AddRange(new System.Windows.Forms.ToolStripItem[] {
+            this.menuItemProportionalThumbs,
+            this.menuItemShowInfoSymbols,
+            this.menuItemAddToBasket,
+            this.menuItemAddToFavorites,
+            this.menuItemRemoveFromFavorites,
+            this.menuItemShowInBrowser,
+            this.toolStripSeparator,
+            this.menuItemDelete,
+            this.menuItemProperties});
+            this.contextMenuStrip.AutoSize = true;
+            this.contextMenuStrip.Name = "m_contextMenuList";
+            this.contextMenuStrip.Size = new System.Drawing.Size(180, 160);
+            this.contextMenuStrip.Closed += new System.Windows.Forms.ToolStripDropDownClosedEventHandler(this.ListContextMenuHeaderClosed);
+            this.contextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ListContextMenuOpening);
             // 
             // m_menuItemProportionalThumbnails
             // 
-            this.gss.Name = "m_menuItemProportionalThumbnails";
-            this.gss.Size = new System.Drawing.Size(180, 32);
-            this.gss.Text = "Proportional thumbnails";
-            this.gss.Click += new System.EventHandler(this.ProportionalThumbnailsCheckedChanged);
+            this.menuItemProportionalThumbs.Name = "m_menuItemProportionalThumbnails";
+            this.menuItemProportionalThumbs.Size = new System.Drawing.Size(180, 32);
+            this.menuItemProportionalThumbs.Text = "Proportional thumbnails";
+            this.menuItemProportionalThumbs.Click += new System.EventHandler(this.ProportionalThumbnailsCheckedChanged);
             // 
             // m_menuItemShowInfoSymbols
             // 
-            this.D.Name = "m_menuItemShowInfoSymbols";
-            this.D.Size = new System.Drawing.Size(180, 32);
-            this.D.Text = "Show info symbols";
-            this.D.Click += new System.EventHandler(this.InfoSymbolsCheckedChanged);
+            this.menuItemShowInfoSymbols.Name = "m_menuItemShowInfoSymbols";
+            this.menuItemShowInfoSymbols.Size = new System.Drawing.Size(180, 32);
+            this.menuItemShowInfoSymbols.Text = "Show info symbols";
+            this.menuItemShowInfoSymbols.Click += new System.EventHandler(this.InfoSymbolsCheckedChanged);
             // 
             // m_menuItemAddToBasket
             // 
-            this.e.Name = "m_menuItemAddToBasket";
-            this.e.Size = new System.Drawing.Size(180, 32);
-            this.e.Text = "Add to Basket";
+            this.menuItemAddToBasket.Name = "m_menuItemAddToBasket";
+            this.menuItemAddToBasket.Size = new System.Drawing.Size(180, 32);
+            this.menuItemAddToBasket.Text = "Add to Basket";
             // 
             // m_menuItemAddToFavorites
             // 
-            this.E.Name = "m_menuItemAddToFavorites";
-            this.E.Size = new System.Drawing.Size(161, 32);
-            this.E.Text = "Add to Favorites";
-            this.E.Click += new System.EventHandler(this.ButtonAddToFavoritesClick);
+            this.menuItemAddToFavorites.Name = "m_menuItemAddToFavorites";
+            this.menuItemAddToFavorites.Size = new System.Drawing.Size(161, 32);
+            this.menuItemAddToFavorites.Text = "Add to Favorites";
+            this.menuItemAddToFavorites.Click += new System.EventHandler(this.ButtonAddToFavoritesClick);
             // 
             // m_menuItemRemoveFromFavorites
             // 
-            this.f.Name = "m_menuItemRemoveFromFavorites";
-            this.f.Size = new System.Drawing.Size(161, 32);
-            this.f.Text = "Remove to Favorites";
-            this.f.Click += new System.EventHandler(this.ButtonClickRemoveFromFavorites);
+            this.menuItemRemoveFromFavorites.Name = "m_menuItemRemoveFromFavorites";
+            this.menuItemRemoveFromFavorites.Size = new System.Drawing.Size(161, 32);
+            this.menuItemRemoveFromFavorites.Text = "Remove to Favorites";
+            this.menuItemRemoveFromFavorites.Click += new System.EventHandler(this.ButtonClickRemoveFromFavorites);
             // 
             // m_menuItemShowInBrowser
             // 
-            this.F.Name = "m_menuItemShowInBrowser";
-            this.F.Size = new System.Drawing.Size(161, 32);
-            this.F.Text = "Show in Browser";
-            this.F.Click += new System.EventHandler(this.OpenObjectLinkInBrowserMenuItem_Click);
+            this.menuItemShowInBrowser.Name = "m_menuItemShowInBrowser";
+            this.menuItemShowInBrowser.Size = new System.Drawing.Size(161, 32);
+            this.menuItemShowInBrowser.Text = "Show in Browser";
+            this.menuItemShowInBrowser.Click += new System.EventHandler(this.OpenObjectLinkInBrowserMenuItem_Click);
             // 
             // m_toolStripSeparator1
             // 
-            this.gst.Name = "m_toolStripSeparator1";
-            this.gst.Size = new System.Drawing.Size(158, 6);
+            this.toolStripSeparator.Name = "m_toolStripSeparator1";
+            this.toolStripSeparator.Size = new System.Drawing.Size(158, 6);
             // 
             // m_menuItemDelete
             // 
-            this.G.Enabled = false;
-            this.G.Name = "m_menuItemDelete";
-            this.G.Size = new System.Drawing.Size(161, 32);
-            this.G.Text = "Delete";
-            this.G.Visible = false;
+            this.menuItemDelete.Enabled = false;
+            this.menuItemDelete.Name = "m_menuItemDelete";
+            this.menuItemDelete.Size = new System.Drawing.Size(161, 32);
+            this.menuItemDelete.Text = "Delete";
+            this.menuItemDelete.Visible = false;
             // 
             // m_menuItemProperties
             // 
-            this.g.Name = "m_menuItemProperties";
-            this.g.Size = new System.Drawing.Size(161, 32);
-            this.g.Text = "Properties";
-            this.g.Click += new System.EventHandler(this.OnPropertiesClick);
+            this.menuItemProperties.Name = "m_menuItemProperties";
+            this.menuItemProperties.Size = new System.Drawing.Size(161, 32);
+            this.menuItemProperties.Text = "Properties";
+            this.menuItemProperties.Click += new System.EventHandler(this.OnPropertiesClick);
             // 
             // m_noItemsLabel
             // 
-            this.gsi.AutoSize = false;
-            this.gsi.Dock = System.Windows.Forms.DockStyle.Fill;
-            this.gsi.BackColor = System.Drawing.Color.Transparent;
-            this.gsi.Location = new System.Drawing.Point(29, 26);
-            this.gsi.Name = "m_noItemsLabel";
-            this.gsi.Size = new System.Drawing.Size(215, 17);
-            this.gsi.TabIndex = 0;
-            this.gsi.Text = "No items";
-            this.gsi.Visible = false;
-            this.gsi.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
+            this.labelInfo.AutoSize = false;
+            this.labelInfo.Dock = System.Windows.Forms.DockStyle.Fill;
+            this.labelInfo.BackColor = System.Drawing.Color.Transparent;
+            this.labelInfo.Location = new System.Drawing.Point(29, 26);
+            this.labelInfo.Name = "m_noItemsLabel";
+            this.labelInfo.Size = new System.Drawing.Size(215, 17);
+            this.labelInfo.TabIndex = 0;
+            this.labelInfo.Text = "No items";
+            this.labelInfo.Visible = false;
+            this.labelInfo.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
             // 
             // m_pageControl
             // 
-            this.gsq.Dock = System.Windows.Forms.DockStyle.Bottom;
-            this.gsq.Location = new System.Drawing.Point(0, 627);
-            this.gsq.Name = "m_pageControl";
-            this.gsq.Size = new System.Drawing.Size(246, 24);
-            this.gsq.TabIndex = 2;
-            this.gsq.ChangePage += new Priteza.MiroTo.BasketBrowser.PageControl.ChangePageDelegate(this.m_pageControl_ChangePage);
+            this.pageControl.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pageControl.Location = new System.Drawing.Point(0, 627);
+            this.pageControl.Name = "m_pageControl";
+            this.pageControl.Size = new System.Drawing.Size(246, 24);
+            this.pageControl.TabIndex = 2;
+            this.pageControl.ChangePage += new Priteza.MiroTo.BasketBrowser.PageControl.ChangePageDelegate(this.m_pageControl_ChangePage);
             // 
             // DatabaseObjectListView
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-            this.Controls.Add(this.gsi);
-            this.Controls.Add(this.gsj);
-            this.Controls.Add(this.gsq);
-            this.Controls.Add(this.gsk);
+            this.Controls.Add(this.labelInfo);
+            this.Controls.Add(this.imageListView);
+            this.Controls.Add(this.pageControl);
+            this.Controls.Add(this.panelToolBar);
             this.Name = "DatabaseObjectListView";
             this.Size = new System.Drawing.Size(246, 651);
-            this.gsk.ResumeLayout(false);
-            this.gsr.ResumeLayout(false);
+            this.panelToolBar.ResumeLayout(false);
+            this.contextMenuStrip.ResumeLayout(false);
             this.ResumeLayout(false);
 
         }

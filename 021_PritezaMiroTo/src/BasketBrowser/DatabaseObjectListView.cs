@@ -20,6 +20,7 @@ using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.BasketBrowser.FilterControls;
 using Priteza.MiroTo.SelectionBasket;
+using Priteza.Framework.Document;
 
 namespace Priteza.MiroTo.BasketBrowser
 {
@@ -85,6 +86,37 @@ namespace Priteza.MiroTo.BasketBrowser
         private ToolStripMenuItem menuItemDelete;
         private AdvancedPanel panelFilters;
         private AdvancedButton buttonFilters;
+        private List<ToolStripItem> m_environmentMenuItems;
+        private Framework.UI.AdvancedToolStripMenuItem m_menuItemEnvironmentDelete;
+        private List<ToolStripItem> m_projectMenuItems;
+        private Framework.UI.AdvancedToolStripMenuItem m_menuItemProjectCopy;
+        private Framework.UI.AdvancedToolStripMenuItem m_menuItemProjectPaste;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectInfoMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectImportFromArchiveMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectExportMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectExportAndSendMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectPublishMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectMarkAsReadonlyMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectDeleteMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectRenameMenuItem;
+        private Framework.UI.AdvancedToolStripMenuItem m_projectCreateSanitaryLayoutsMenuItem;
+        private List<ToolStripItem> m_projectMediaMenuItems;
+        private Framework.UI.AdvancedToolStripMenuItem m_publishItem;
+
+        /// <summary>
+        /// Per database type: whether the list shows big previews (toggled from the toolbar).
+        /// </summary>
+        private Dictionary<DatabaseTypes, bool> m_bigPreviewByDatabaseType = new Dictionary<DatabaseTypes, bool>();
+
+        /// <summary>
+        /// Set by SetBothViewMode for the next UpdateViewMode only.
+        /// </summary>
+        private bool m_bothViewModeRequested;
+
+        /// <summary>
+        /// Projects in the subfolders of the current project brand, cached until the next page rebuild.
+        /// </summary>
+        private List<IDatabaseObject> m_recentParentProjects;
 
         /// <summary>
         /// List view item size for each type of database.

@@ -1,6 +1,7 @@
 using System;
 using System.Xml.Serialization;
 using Priteza.Datamodel.Database;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
 
 namespace Priteza.MiroTo.BasketBrowser
 {

@@ -221,10 +221,10 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // The root address is requested only when the downloader reports it is unavailable. If
             // it is still unavailable after that, the whole run ends without touching any tile.
-            if (!TileMapsDownloader.Instance.IsAvailable())
+            if (!TileMapsDownloader.Instance.IsTileMapsRootUrlLoaded())
                 TileMapsDownloader.Instance.GetTileMapRootUrlIfNeeded();
 
-            if (!TileMapsDownloader.Instance.IsAvailable())
+            if (!TileMapsDownloader.Instance.IsTileMapsRootUrlLoaded())
                 return;
 
             Tile currentTile = null;

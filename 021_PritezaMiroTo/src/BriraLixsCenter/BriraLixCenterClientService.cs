@@ -12,8 +12,6 @@ using System.Threading.Tasks;
 using System.Web;
 using System.Windows;
 using Priteza.Datamodel.Priteza.Datamodel.Output.Dalvaza;
-using Priteza.Datamodel.Priteza.Datamodel.Output.ObjectSupply;
-using Priteza.Datamodel.Priteza.DataModel.Input.Auftrag;
 
 namespace Priteza.MiroTo.BriraLixsCenter
 {

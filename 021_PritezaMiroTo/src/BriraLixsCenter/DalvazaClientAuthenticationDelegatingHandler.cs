@@ -3,7 +3,6 @@ using System.Net.Http;
 using System.Threading;
 using System.Threading.Tasks;
 using CommonClasses;
-using CommonClasses.BasicClasses;
 
 namespace Priteza.MiroTo.BriraLixsCenter
 {

@@ -13,12 +13,9 @@ using System.Windows.Forms;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using Priteza.Framework;
-using Priteza.Framework.Datenmodell;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Net.Email;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.Utils;
 
 #endregion
 

@@ -16,11 +16,8 @@ using System.Text;
 using System.Threading.Tasks;
 using System.Web;
 using System.Windows.Forms;
-using Priteza.Components.Dialog;
 using Priteza.Framework;
 using Priteza.Framework.Util;
-using Priteza.Infrastructure.WindowsHelpers;
-using Priteza.Solution.Main.UIHelper;
 using Priteza.MiroTo;
 
 namespace Priteza.MiroTo.BriraLixsCenter

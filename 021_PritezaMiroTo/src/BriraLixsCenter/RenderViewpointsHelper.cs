@@ -1,6 +1,4 @@
-using AS.Datamodel.BriraLixscenter;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Framework.Dialog;
 using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;

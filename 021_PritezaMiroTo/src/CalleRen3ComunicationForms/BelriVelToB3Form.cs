@@ -5,7 +5,6 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.Web.Services.PriviVelServices;
-using Priteza.Shared;
 using GalmeRel;
 
 namespace Priteza.MiroTo.CalleRen3ComunicationForms

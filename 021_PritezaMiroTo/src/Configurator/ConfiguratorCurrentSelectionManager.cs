@@ -10,9 +10,6 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Document.Basket;
-using Priteza.Datamodel.Document.Interfaces;
-using Priteza.Datamodel.Drawing.DrawingGroup.Common;
-using Priteza.Datamodel.DynamicProperties;
 using Priteza.Datamodel.Sanitary;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Tiles;
@@ -28,7 +25,6 @@ using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Configurators;
 using Priteza.Framework.Util;
 
 #endregion

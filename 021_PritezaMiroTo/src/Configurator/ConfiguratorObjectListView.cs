@@ -10,7 +10,6 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 using System.Runtime.InteropServices;
-using Priteza.WPF.Controls;
 using Microsoft.SqlServer.Server;
 using Priteza.MiroTo.BasketBrowser;
 

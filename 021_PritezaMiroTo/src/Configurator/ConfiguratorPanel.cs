@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Runtime.InteropServices;
-using Priteza.ApplicationCore;
 using DralaVan;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
@@ -15,28 +14,13 @@ using Priteza.Datamodel.Util;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.DB;
-using Priteza.Framework.Events;
-using Priteza.Framework.IOFormats;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.Framework.Priteza.Settings;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
-using Priteza.PritezaArchitect;
-using Priteza.PritezaArchitect.Extensions.AppMenu;
-using Priteza.PritezaArchitect.Forms;
-using Priteza.PritezaArchitect.Wizards;
 using Priteza.MiroTo.BasketBrowser;
-using Priteza.MiroTo.ConfiguratorTextures;
-using Priteza.MiroTo.EmbededBrowser;
-using Priteza.MiroTo.LoadingOperation;
-using Priteza.MiroTo.Skin;
-using Priteza.MiroTo.TileTable;
-using Priteza.MiroTo.Util;
-using Priteza.MiroTo.Video;
-using Priteza.MiroTo.Viewer3DTools;
 
 namespace Priteza.MiroTo.Configurator
 {

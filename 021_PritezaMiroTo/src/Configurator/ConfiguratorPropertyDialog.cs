@@ -37,7 +37,7 @@ namespace Priteza.MiroTo.Configurator
             // left by a cancelled session never show up the next time.
             if (Visible)
             {
-                m_view.SetItems(ConfiguratorPropertyHelper.GetConfiguratorPropertyItems());
+                m_view.SetCollection(ConfiguratorPropertyHelper.GetConfiguratorPropertyItems());
                 m_numericUpDownWidth.SetValue(ModuleProperties.Instance.ConfiguratorPanelsWidth);
                 m_autoWidthCheckBox.Checked = ModuleProperties.Instance.ConfiguratorAutoWidth;
             }
@@ -50,7 +50,7 @@ namespace Priteza.MiroTo.Configurator
         {
             // The list order is saved as the display order, so reordering rows in the view changes
             // the stored column order.
-            ConfiguratorPropertyHelper.SaveConfiguratorPropertyItems(m_view.GetItems());
+            ConfiguratorPropertyHelper.SaveConfiguratorPropertyItems(m_view.GetCollection());
             // The spinner allows two decimals, but the cast truncates: 150.75 is stored as 150.
             ModuleProperties.Instance.ConfiguratorPanelsWidth = (int)m_numericUpDownWidth.GetValue();
             ModuleProperties.Instance.ConfiguratorAutoWidth = m_autoWidthCheckBox.Checked;

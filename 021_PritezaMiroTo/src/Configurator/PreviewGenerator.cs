@@ -1,6 +1,4 @@
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Framework.Command.Functions;
-using Priteza.Framework.Command.MacroCommands;
 using Priteza.Framework.Document.Thumbnails;
 using static Priteza.Framework.Get;
 using System.Collections.Generic;
@@ -39,12 +37,12 @@ namespace Priteza.MiroTo.Configurator
                 // view, so the first slot is never left empty.
                 if (viewPoint.IsEnabled(Priteza.Framework.Get.CurRoom))
                 {
-                    _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(DocumentView.GetThumbnail(mainImageSize, viewPoint, false),viewPoint);
+                    _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(ProjectThumbnailMaker.GetThumbnail(mainImageSize, viewPoint, false),viewPoint);
                 }
                 else
                 {
                     LeftViewpoint viewPoint2 = new LeftViewpoint();
-                    _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(DocumentView.GetThumbnail(mainImageSize, viewPoint2, false), viewPoint2);
+                    _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(ProjectThumbnailMaker.GetThumbnail(mainImageSize, viewPoint2, false), viewPoint2);
                 }
             }
 
@@ -66,7 +64,7 @@ namespace Priteza.MiroTo.Configurator
                 Viewpoints.Add(new LeftViewpoint());
                 // The returned list follows the order of the viewpoint list: top, then door or
                 // right, then left. The indexes below rely on that order.
-                List<Image> edditionalImages = DocumentView.GetThumbnail(edditionalImageSize, Viewpoints, true); // Get images
+                List<Image> edditionalImages = ProjectThumbnailMaker.GetThumbnail(edditionalImageSize, Viewpoints, true); // Get images
                 _topViewImage = new KeyValuePair<Image, Viewpoint>(edditionalImages[0],Viewpoints[0]);
                 _fromDoorImage = new KeyValuePair<Image, Viewpoint>(edditionalImages[1], Viewpoints[1]);
                 _leftViewImage = new KeyValuePair<Image, Viewpoint>(edditionalImages[2], Viewpoints[2]);
@@ -108,7 +106,7 @@ namespace Priteza.MiroTo.Configurator
                 }
                 // Index 0 is the top view, 1 is the wash basin or left view, 2 is the door or
                 // right view, matching the assignments below.
-                List<Image> previewImages = DocumentView.GetThumbnail(imageSize, Viewpoints, false); // Get images
+                List<Image> previewImages = ProjectThumbnailMaker.GetThumbnail(imageSize, Viewpoints, false); // Get images
                 _topViewImage = new KeyValuePair<Image, Viewpoint>(previewImages[0], Viewpoints[0]); ;
                 _sideViewOfWashBasinImage = new KeyValuePair<Image, Viewpoint>(previewImages[1], Viewpoints[1]);
                 _fromDoorImage = new KeyValuePair<Image, Viewpoint>(previewImages[2], Viewpoints[2]);

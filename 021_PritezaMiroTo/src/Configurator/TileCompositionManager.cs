@@ -1,4 +1,3 @@
-using Priteza.MiroTo.Configurator.Functions;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;

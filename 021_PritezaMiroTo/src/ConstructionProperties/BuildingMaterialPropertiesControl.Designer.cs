@@ -1,7 +1,7 @@
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 
 namespace Priteza.MiroTo.ConstructionProperties
 {

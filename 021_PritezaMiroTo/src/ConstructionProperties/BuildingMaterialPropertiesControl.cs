@@ -5,11 +5,11 @@ using Priteza.Datamodel.DraftElements.Lines;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
 using Priteza.Framework;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 
 namespace Priteza.MiroTo.ConstructionProperties

@@ -47,7 +47,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             PritezaSettings.CurrentUserSettings.MuralBuildingMaterialSolidColor = buildingMaterial.SolidColor;
             // The surface material is held by the control apart from the building material and is
             // stored by its id alone.
-            PritezaSettings.CurrentUserSettings.MuralSurfaceMaterialId = buildingMaterialPropertiesControl.GetSurfaceMaterialId();
+            PritezaSettings.CurrentUserSettings.MuralSurfaceMaterialId = buildingMaterialPropertiesControl.GetSurfaceMaterialString();
             PritezaSettings.CurrentUserSettings.EnabledCoveringLayerForMurals = buildingMaterial.CoveringLayerProperties.Enabled;
             PritezaSettings.CurrentUserSettings.MuralCoveringLayerLineColor = buildingMaterial.CoveringLayerProperties.LineColor;
             PritezaSettings.CurrentUserSettings.MuralCoveringLayerLineStyle = buildingMaterial.CoveringLayerProperties.LineStyle;

@@ -54,10 +54,10 @@ namespace Priteza.MiroTo.ConstructionProperties
             {
                 // An empty size is passed and the ImageList scales each bitmap to imageSize
                 // square.
-                Bitmap bt = BuildingMaterialDrawingHelper.Instance.GetBuildingMaterialPreviewImage( material, new Size() );
+                Image bt = BuildingMaterialDrawingHelper.Instance.GetBuildingMaterialPreviewImage( material, new Size() );
                 list.Images.Add( material.Name, bt );
             }
-            m_listViewMaterialTypes.View = View.LargeIcon;
+            m_listViewMaterialTypes.View = System.Windows.Forms.View.LargeIcon;
             m_listViewMaterialTypes.LargeImageList = list;
             foreach( ConstructionBuildingMaterial material in BuildingMaterialDrawingHelper.Instance.BuildingMaterials )
             {
@@ -87,7 +87,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             {
                 var selectedItem = m_listViewMaterialTypes.SelectedItems[0];
                 SelectedMaterial = (ConstructionBuildingMaterial)selectedItem.Tag;
-                OnOkButtonClick( this, EventArgs.Empty );
+                OnOkClick( this, EventArgs.Empty );
             }
         }
 

@@ -5,12 +5,9 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 
-using AdvancedExtensions;
 using Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials;
-using Priteza.Datamodel.Math;
 using Priteza.Framework;
 using Priteza.Framework.Util;
-using Priteza.Framework.Math.Matrixes;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 

@@ -81,7 +81,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.ClientSize = new System.Drawing.Size(538, 450);
-            this.m_rightPanel.Controls.Add(this.m_buttonApplyToAll);
+            this.BottomPanel.Controls.Add(this.m_buttonApplyToAll);
             this.Controls.Add(this.m_buildingMaterialControl);
             this.Name = "WallPropertiesDialog";
             this.Text = "Properties";

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Commands;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Framework;

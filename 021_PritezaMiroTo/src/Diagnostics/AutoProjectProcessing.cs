@@ -1,4 +1,3 @@
-using Palladio.References;
 using System;
 using System.Collections.Generic;
 using System.Drawing;
@@ -7,30 +6,23 @@ using System.IO;
 using System.Text;
 using System.Windows.Forms;
 using System.Diagnostics;
-using Palladio.Forms;
 using Priteza.Datamodel;
 using Priteza.Framework;
 using Priteza.Framework.Command;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Managers;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Document;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.Framework.Util.MessageBox;
 using Priteza.Framework.Util.ViewPoint;
-using Priteza.Framework.Util.Watermark;
 using Priteza.Datamodel.Viewpoints;
 using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Threading;
-using Priteza.Datamodel.Loaders;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiling;
-using Priteza.Datamodel.Architect.DrawStrategies;
-using Priteza.Datamodel.Material;
 
 
 namespace Priteza.MiroTo.Diagnostics

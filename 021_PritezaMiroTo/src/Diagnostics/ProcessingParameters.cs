@@ -1,4 +1,3 @@
-using Priteza.Datamodel.Photos;
 using Priteza.Datamodel.Tiles;
 using System.Drawing;
 

@@ -2,13 +2,10 @@ using System;
 using System.Windows;
 using Priteza.Framework;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Pick;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Utils;
 using Priteza.Framework.Settings;
 using Priteza.WPFControls.Objects;
 using System.Windows.Forms;
-using Priteza.Framework.Explorers;
 using Priteza.Framework.Skin.Controls;
 using WPFControls.Explorers;
 

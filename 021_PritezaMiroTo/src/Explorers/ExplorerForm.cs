@@ -130,11 +130,11 @@ namespace Priteza.MiroTo.Explorers
       {
           if (keyData == (Keys.Control | Keys.Y))
           {
-              ModuleImpl.akl.G2();
+              ModuleImpl.MainForm.Redo();
           }
           else if (keyData == (Keys.Control | Keys.Z))
           {
-              ModuleImpl.akl.G1();
+              ModuleImpl.MainForm.Undo();
           }
 
           return base.ProcessDialogKey(keyData);

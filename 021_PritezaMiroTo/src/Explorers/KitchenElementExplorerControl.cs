@@ -6,13 +6,9 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Datamodel;
 using Priteza.MiroTo;
-using Priteza.DralaVan;
 
 using WPFControls.Explorers;
 using System.Windows.Threading;
-using Priteza.Datamodel.Priteza.Core;
-using Priteza.Datamodel.Priteza.Rooms.Elements;
-using Priteza.DralaVan.Basic.WPF;
 
 namespace Priteza.MiroTo.Explorers
 {

@@ -9,8 +9,6 @@ using WPFControls;
 using WPFControls.Explorers;
 using WPFControls.Explorers.MaterialsExplorer;
 using Priteza.Datamodel.Priteza.Datamodel.Materials;
-using Priteza.DralaVan;
-using Priteza.DralaVan.Basic.WPF;
 
 namespace Priteza.MiroTo.Explorers
 {

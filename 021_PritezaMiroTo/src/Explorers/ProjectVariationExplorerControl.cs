@@ -9,7 +9,6 @@ using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
-using Priteza.DralaVan.ProjectVariations;
 using Priteza.MiroTo.ProjectVariations;
 using WPFControls.Explorers;
 using WPFControls.Explorers.KitchenExplorer;

@@ -8,7 +8,7 @@ using Priteza.Framework;
 using WPFControls.Controls;
 using WPFControls.Explorers;
 using WPFControls.Explorers.TilesExplorer;
-using Priteza.Datamodel.Tools;
+using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 
 namespace Priteza.MiroTo.Explorers
 {

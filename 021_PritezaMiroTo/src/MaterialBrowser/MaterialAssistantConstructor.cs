@@ -4,14 +4,12 @@ using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
-using Priteza.Framework.Drawing.MaterialProducing;
 using Priteza.Framework.Forms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Forms.MaterialAssistant;
 using System.Drawing;
 using System.IO;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Materials.Details;
 
 namespace Priteza.MiroTo.MaterialBrowser
 {

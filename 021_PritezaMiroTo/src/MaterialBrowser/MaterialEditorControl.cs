@@ -9,7 +9,7 @@ using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.MiroTo.MaterialEditor;
+using Priteza.Datamodel.Materials;
 
 namespace Priteza.MiroTo.MaterialBrowser
 {

@@ -64,8 +64,8 @@ namespace Priteza.MiroTo.MaterialBrowser
             // Changes made in the assistant update the result material and the preview.
             m_materialAssistantConstructor.MaterialChanged += new EventHandler(OnMaterialAssistantChanged);
 
-            m_buttonOk.Click += OnOkButtonClick;
-            m_buttonCancel.Click += OnCancelButtonClick;
+            m_buttonOk.Click += OnOkClick;
+            m_buttonCancel.Click += OnCancelClick;
             Get.EditionManager.EditionLoadedEvent += OnEditionLoaded;
 
             // The form starts fully transparent; ChangeOpacityOnHide is left to the base dialog to
@@ -1608,7 +1608,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             // database in the tree instead.
             if (this.SelectedMaterialObject != null)
             {
-                OnOkButtonClick(sender, e);
+                OnOkClick(sender, e);
             }
             else if (m_materialObjectListView.SelectedMaterialBrand != null)
             {

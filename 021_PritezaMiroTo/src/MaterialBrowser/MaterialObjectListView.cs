@@ -86,7 +86,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 			// The item order must match the indices used below and in
 			// OnSortByComboBox_SelectedIndexChanged: 0 is NewlyAdded and 1 is Name.
-			m_sourtByComboBox.Items.Add(StringsHelper.NEWLY_ADDED);
+			m_sourtByComboBox.Items.Add(s.NEWLY_ADDED);
 			m_sourtByComboBox.Items.Add(FrameworkStrings.NAME);
 			if (ModuleProperties.Instance.MaterialBrowserSortMode == MaterialBrowserSortModes.NewlyAdded)
 			{
@@ -105,7 +105,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 		public void SetViewMode(string viewMode)
 		{
-			if (viewMode == StringsHelper.DETAILS)
+			if (viewMode == s.DETAILS)
 			{
 				m_listViewObjects.ViewMode = ImageListViewMode.Details;
 
@@ -123,7 +123,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 				CreateMaterialDetailsGridColumns();
 			}
 
-			if (viewMode == StringsHelper.BOTH)
+			if (viewMode == s.BOTH)
 			{
 				m_listViewObjects.ViewMode = ImageListViewMode.Both;
 
@@ -138,7 +138,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 				CreateMaterialDetailsGridColumns();
 			}
-			else if (viewMode == StringsHelper.THUMBNAILS)
+			else if (viewMode == s.THUMBNAILS)
 			{
 				// Thumbnails mode clears all items and images before switching.
 				m_listViewObjects.LargeImgList.Images.Clear();
@@ -210,7 +210,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 				var assignModeColumn = new DataGridViewColumn
 				{
-					HeaderText = StringsHelper.ASSIGN_MODE,
+					HeaderText = s.ASSIGN_MODE,
 					Name = "Assign mode",
 					Tag = "Assign mode"
 				};
@@ -458,17 +458,17 @@ namespace Priteza.MiroTo.MaterialBrowser
 				item.SubItems.Add(Path.GetFileName(databaseObject.ThumbnailFileName));
 				// Unlisted assign modes fall back to the enum name.
 				string AssignModeStr = databaseObject.AssignMode.ToString();
-				if (databaseObject.AssignMode == MaterialObject.AssignModes.Reset)
+				if (databaseObject.AssignMode == MaterialObject.AssignModes.ResetAllParameters)
 				{
-					AssignModeStr = StringsHelper.RESET_ALL_PARAMETERS;
+					AssignModeStr = s.RESET_ALL_PARAMETERS;
 				}
-				else if (databaseObject.AssignMode == MaterialObject.AssignModes.ResetExceptMaps)
+				else if (databaseObject.AssignMode == MaterialObject.AssignModes.ResetAllExceptMaps)
 				{
-					AssignModeStr = StringsHelper.RESET_ALL_EXCEPT_MAPS;
+					AssignModeStr = s.RESET_ALL_EXCEPT_MAPS;
 				}
 				else if (databaseObject.AssignMode == MaterialObject.AssignModes.NoReset)
 				{
-					AssignModeStr = StringsHelper.NO_RESET;
+					AssignModeStr = s.NO_RESET;
 				}
 				item.SubItems.Add(AssignModeStr);
 				item.SubItems.Add(databaseObject.Material.Transparency.ToString());

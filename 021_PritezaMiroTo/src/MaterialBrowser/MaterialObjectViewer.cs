@@ -12,7 +12,6 @@ using Priteza.Datamodel.Architect.Murals;
 using Priteza.Geom3D.Objects3d;
 
 using Priteza.Framework;
-using Priteza.Framework.IO;
 using Priteza.Framework.Rendering;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;

@@ -9,7 +9,7 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework;
 using Priteza.Framework.Materials;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Datamodel;
 

@@ -1,4 +1,4 @@
-using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary.MaterialObject;
+using static Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary.MaterialObject;
 
 namespace Priteza.MiroTo.MaterialBrowser
 {
@@ -28,19 +28,19 @@ namespace Priteza.MiroTo.MaterialBrowser
 
         public override string ToString()
         {
-            if (AssignMode == AssignModes.Reset_All_Parameters)
+            if (AssignMode == AssignModes.ResetAllParameters)
             {
-                return Framework.Localization.Strings.RESET_ALL_PARAMETERS;
+                return s.RESET_ALL_PARAMETERS;
             }
 
-            if (AssignMode == AssignModes.Reset_All_Except_Maps)
+            if (AssignMode == AssignModes.ResetAllExceptMaps)
             {
-                return Framework.Localization.Strings.RESET_ALL_EXCEPT_MAPS;
+                return s.RESET_ALL_EXCEPT_MAPS;
             }
 
-            if (AssignMode == AssignModes.No_Reset)
+            if (AssignMode == AssignModes.NoReset)
             {
-                return Framework.Localization.Strings.NO_RESET;
+                return s.NO_RESET;
             }
 
             return AssignMode.ToString();

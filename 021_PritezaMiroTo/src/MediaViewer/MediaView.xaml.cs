@@ -617,7 +617,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             mediaView.SetAutorotate(ModuleProperties.Instance.AutoRotate);
 
-            mediaListView.Init(files);
+            mediaListView.SetMediaFiles(files);
             // The thumbnail strip is shown only when there is more than one item to move between.
             mediaListView.Visibility = picturesList.Count > 1 ? Visibility.Visible : Visibility.Collapsed;
             ManagePritezaCache();
@@ -797,7 +797,7 @@ namespace Priteza.MiroTo.MediaViewer
                 ImageTV.Visibility = Visibility.Hidden;
                 simpleVideoView.Visibility = Visibility.Visible;
                 mediaView.Visibility = Visibility.Hidden;
-                simpleVideoView.LoadVideo(filename);
+                simpleVideoView.SetSelectedMaterial(filename);
                 sliderButton.IsEnabled = false;
             }
 
@@ -825,7 +825,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             // The zoom slider always starts hidden for new media.
             sliderBorder.Visibility = Visibility.Collapsed;
-            mediaListView.SetCurrentFile(filename);
+            mediaListView.SetSelectedMaterial(filename);
         }
 
         //Cache must be updated when there are less then 5 items in cache, menaing user pressed next/previous more than 5 times or clicked an item in the listview
@@ -1394,7 +1394,7 @@ namespace Priteza.MiroTo.MediaViewer
                 // The watermarked copy goes just before the current item, so PressLeftArrow moves
                 // onto it.
                 picturesList.AddBefore(current, watermark[0]);
-                mediaListView.AddImage(filename, watermark[0]);
+                mediaListView.AddMediaFile(filename, watermark[0]);
                 PressLeftArrow();
             }
         }

@@ -51,7 +51,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             set
             {
-                SetValue(ref m_isSelectedItem, value, () => IsSelectedItem);
+                SetValue(ref m_isSelectedItem, value, nameof(IsSelectedItem));
             }
         }
 
@@ -65,7 +65,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             set
             {
-                SetValue(ref m_thumbnail, value, () => Thumbnail);
+                SetValue(ref m_thumbnail, value, nameof(Thumbnail));
             }
         }
 
@@ -93,7 +93,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             set
             {
-                SetValue(ref m_isImage, value, () => IsImage);
+                SetValue(ref m_isImage, value, nameof(IsImage));
             }
         }
 
@@ -103,7 +103,7 @@ namespace Priteza.MiroTo.MediaViewer
 
             set
             {
-                SetValue(ref m_panoramaImage, value, () => PanoramaImage);
+                SetValue(ref m_panoramaImage, value, nameof(PanoramaImage));
             }
         }
 

@@ -7,12 +7,9 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Newtonsoft.Json;
-using Priteza.Framework.Forms.Campaign;
 using static Priteza.Framework.Get;
 using Priteza.Utils;
 using Priteza.Utils.WPF;
-using WPFControls.Forms.Base;
-using WPFControls.LabeledControlWrapper;
 using WPFControls.Utils;
 
 

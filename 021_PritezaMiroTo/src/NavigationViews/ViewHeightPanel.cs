@@ -6,7 +6,7 @@ using CommonClasses;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;

@@ -9,7 +9,6 @@ using Priteza.Framework;
 using Priteza.CommonInternet;
 using System.ServiceModel.Channels;
 using System.ServiceModel;
-using Priteza.MiroTo.Common;
 using System.Threading.Tasks;
 using System.Runtime.InteropServices;
 
@@ -36,7 +35,7 @@ namespace Priteza.MiroTo.OnlineServices
 				var delta = (DateTime.Now - start).Minutes;
 				if (delta >= TASK_TIMEOUT_IN_MINUTES)
 				{
-					result = "ERROR" + "*" + StringsConstant.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+					result = "ERROR" + "*" + s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
 					break;
 				}
 			}
@@ -308,43 +307,43 @@ namespace Priteza.MiroTo.OnlineServices
 		{
 			if(error == ActivationErrorTypes.CustomerIDIsNotRegistered)
 			{
-				return StringsConstant.CUSTOMER_ID_IS_NOT_REGISTERED_IN_OUR_DATABASE;
+				return s.CUSTOMER_ID_IS_NOT_REGISTERED_IN_OUR_DATABASE;
 			}
 			else if(error == ActivationErrorTypes.NotAvailableLicense)
 			{
-				return StringsConstant.YOU_DONT_HAVE_AVAILABLE_LICENCES;
+				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
 			else if(error == ActivationErrorTypes.InstallationLimitLicense)
 			{
-				return StringsConstant.YOU_DONT_HAVE_AVAILABLE_LICENCES;
+				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
 			else if(error == ActivationErrorTypes.NotSupportedTypeForPhototuning)
 			{
-				return StringsConstant.NETWORK_DONGLE_CANNOT_BE_USED_FOR_PHOTO_TUNING_ACTIVATION;
+				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_PHOTO_TUNING_ACTIVATION;
 			}
 			else if (error == ActivationErrorTypes.NotSupportedThisTypeForTrialActivation)
 			{
-				return StringsConstant.NETWORK_DONGLE_CANNOT_BE_USED_FOR_TRIAL_VERSION;
+				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_TRIAL_VERSION;
 			}
 			else if (error == ActivationErrorTypes.NotSupportedThisTypeForServer)
 			{
-				return StringsConstant.INSTALLATION_LIMIT_EXCEEDED;
+				return s.INSTALLATION_LIMIT_EXCEEDED;
 			}
 			else if (error == ActivationErrorTypes.NotSupportedThisTypeForLocalServer)
 			{
-				return StringsConstant.INSTALLATION_LIMIT_EXCEEDED;
+				return s.INSTALLATION_LIMIT_EXCEEDED;
 			}
 			else if(error == ActivationErrorTypes.NotCustomerLicenseCheckEmail)
 			{
-				return StringsConstant.CANNOT_GET_LICENSE_CHECK_EMAIL_IN_REGISTRATION_INFO;
+				return s.CANNOT_GET_LICENSE_CHECK_EMAIL_IN_REGISTRATION_INFO;
 			}
 			else if (error == ActivationErrorTypes.NotPassedPremiumWarrantyToTryTrialLicense)
 			{
-				return StringsConstant.SUPPORT_TIME_HAS_EXPIRED;
+				return s.SUPPORT_TIME_HAS_EXPIRED;
 			}
 			else if (error == ActivationErrorTypes.TrialTimeHasExpired)
 			{
-				return StringsConstant.TRIAL_TIME_HAS_EXPIRED;
+				return s.TRIAL_TIME_HAS_EXPIRED;
 			}
 
 			return FrameworkStrings.UNKNOWN_ERROR;

@@ -5,8 +5,6 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 using Priteza.Web.Services;
 using Priteza.Web.Services.Model;
-using Priteza.Datamodel.Web;
-using Priteza.Services;
 
 namespace Priteza.MiroTo.OnlineServices
 {

@@ -22,9 +22,6 @@ using Priteza.Web.Services.Model;
 using MessageBox = Priteza.Framework.UI.PritezaMessageBox;
 using System.Text.RegularExpressions;
 using Priteza.Datamodel.Details;
-using Priteza.Framework.Skin.Extensions;
-using Priteza.MiroTo.Web;
-using Priteza.Framework.Web;
 using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;
 

@@ -8,8 +8,6 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.DralaVan.BrowseObject;
-using Priteza.PritezaUtils;
 using Priteza.Web.Services.Model;
 using System;
 using System.Collections.Generic;
@@ -17,7 +15,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
-using Priteza.Framework.Codec;
 
 using S = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices

@@ -8,12 +8,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Web.Services.DayDreaming.DayDreamingUsersService;
-using Priteza.Web.Services.DayDreaming;
-using Priteza.Priteza360;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Skin.ControlsHelpers;
-using Priteza.Framework.Resources;
 using static Priteza.Framework.Get;
 using System.ServiceModel;
 using Priteza.Web.Services;
@@ -92,6 +87,14 @@ namespace Priteza.MiroTo.OnlineServices
             }
         }
 
+        /// <summary>
+        /// A user without an account registers through the same users service the login uses.
+        /// </summary>
+        private void OnSignUp_Click(object sender, EventArgs e)
+        {
+            SystemDialogController.Instance.OnlineRegistrationDialog.ShowDialog(this, m_Client);
+        }
+
         private void OnForgotLinkLabel_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
             try
@@ -120,11 +123,11 @@ namespace Priteza.MiroTo.OnlineServices
             }
             catch (ArgumentException)
             {
-                PritezaMessageBox.Show(Priteza360GlobalStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
             catch (Exception ex)
             {
-                string exceptionMessage = Priteza360GlobalStrings.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
+                string exceptionMessage = s.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
                 var results = PritezaMessageBox.Show(exceptionMessage, PritezaMessageBoxTypes.Error, false);
                 // Dropping the client makes the next attempt connect again.
                 this.m_Client = null;
@@ -140,7 +143,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             if (!ValidateFields())
             {
-                PritezaMessageBox.Show(Priteza360GlobalStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
                 return;
             }
 
@@ -180,7 +183,7 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else
             {
-                PritezaMessageBox.Show(Priteza360GlobalStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
         }
 
@@ -214,19 +217,19 @@ namespace Priteza.MiroTo.OnlineServices
             string userName = m_loginTextBox.Text;
             if (string.IsNullOrWhiteSpace(userName))
             {
-                m_errorProvider.SetError(m_loginTextBox, Priteza360GlobalStrings.USER_NAME_IS_REQUIRED);
+                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_IS_REQUIRED);
             }
             else if (userName.Length < 5)
             {
-                m_errorProvider.SetError(m_loginTextBox, Priteza360GlobalStrings.USER_NAME_MUST_BE_AT_LEAST_5_CHARACTERS_LONG);
+                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MUST_BE_AT_LEAST_5_CHARACTERS_LONG);
             }
             else if (userName.Length > 40)
             {
-                m_errorProvider.SetError(m_loginTextBox, Priteza360GlobalStrings.USER_NAME_MUST_BE_AT_MAXIMUM_40_CHARACTERS_LONG);
+                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MUST_BE_AT_MAXIMUM_40_CHARACTERS_LONG);
             }
             else if (rex.IsMatch(userName))
             {
-                m_errorProvider.SetError(m_loginTextBox, Priteza360GlobalStrings.USER_NAME_MAY_ONLY_CONTAIN_LATIN_LETTERS);
+                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MAY_ONLY_CONTAIN_LATIN_LETTERS);
             }
             else
             {
@@ -253,7 +256,7 @@ namespace Priteza.MiroTo.OnlineServices
             string password = m_passwordTextBox.Text;
             if (string.IsNullOrEmpty(password))
             {
-                m_errorProvider.SetError(m_passwordTextBox, Priteza360GlobalStrings.PASSWORD_IS_REQUIRED);
+                m_errorProvider.SetError(m_passwordTextBox, s.PASSWORD_IS_REQUIRED);
             }
             else
             {

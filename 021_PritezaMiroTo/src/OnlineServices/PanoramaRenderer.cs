@@ -6,7 +6,6 @@ using System.Linq;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Document.Variations;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.Framework.CommonGUI.Editions;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document.Thumbnails;
 using Priteza.Framework.Panorama;
@@ -18,13 +17,8 @@ using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
-using Priteza.Datamodel.Spaces;
-using Priteza.Framework.Util.Enums;
 using Priteza.MiroTo.OnlineServices;
-using Priteza.Application.Method3D;
 using Priteza.Datamodel.Document;
-using Priteza.Framework.Editor.Document;
-using Priteza.Datamodel.Presentation.Decorations;
 
 namespace Priteza.MiroTo.OnlineServices
 {

@@ -1,10 +1,7 @@
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Rendering.Quality;
 using Priteza.Framework.Panorama.Rendering;
 using Priteza.Framework.Util;
-using Priteza.MentalRayExporter.Scheduling;
 using Priteza.Utils;
-using Priteza.Utils.WPF.Localization;
 using System;
 using System.Drawing;
 using System.ComponentModel;

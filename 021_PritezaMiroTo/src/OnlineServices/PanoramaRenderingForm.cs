@@ -1,3 +1,4 @@
+using Priteza.Framework;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -13,7 +14,6 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Util;
-using Priteza.Framework.Project;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Document;
 using Priteza.Framework.Document;
@@ -23,7 +23,6 @@ using Priteza.Framework.Rendering;
 using System.Drawing;
 using Priteza.Framework.Util.ViewPoint;
 using Priteza.Datamodel.Details.Common;
-using Priteza.Framework.UserControls;
 using Priteza.WPFControls.PanoramaViewer;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
@@ -34,7 +33,8 @@ using Priteza.Framework.AddOn;
 using DralaVan;
 using Priteza.Framework.Document.Thumbnails;
 using Priteza.Datamodel.Document.Variations;
-using Priteza.MiroToResources;
+using Priteza.Datamodel.Priteza.Datamodel.Document.Variations;
+using WPFControls.PanoramaViewer;
 
 namespace Priteza.MiroTo.OnlineServices
 {
@@ -111,9 +111,9 @@ namespace Priteza.MiroTo.OnlineServices
             m_orientedBasedPhotoTuningResolutions = new Dictionary<String, Size[]>()
             {
                  { FrameworkStrings.PHOTOTUNING_FAST, new Size[2] { new Size( 4608, 768 ) , new Size( 9216, 768 ) }  },
-                 { FrameworkStrings.PHOTOTUNING_GOOD, new Size[2] { new Size( 6144, 1024 ), new Size( 12288, 1024 ) }  },
-                 { FrameworkStrings.PHOTOTUNING_PERFECT, new Size[2] { new Size( 9216, 1536 ), new Size( 18432, 1536 ) }  },
-                 { FrameworkStrings.PHOTOTUNING_PHOTOREALISTIC, new Size[2] { new Size( 12288, 2048 ), new Size( 24576, 2048 ) }  }
+                 { s.PHOTOTUNING_GOOD, new Size[2] { new Size( 6144, 1024 ), new Size( 12288, 1024 ) }  },
+                 { s.PHOTOTUNING_PERFECT, new Size[2] { new Size( 9216, 1536 ), new Size( 18432, 1536 ) }  },
+                 { s.PHOTOTUNING_PHOTOREALISTIC, new Size[2] { new Size( 12288, 2048 ), new Size( 24576, 2048 ) }  }
 
             };
 
@@ -122,8 +122,8 @@ namespace Priteza.MiroTo.OnlineServices
             // above.
             m_angularBasedPhotoTuningResolutions = new Dictionary<String, Size[]>()
             {
-                 { FrameworkStrings.PHOTOTUNING_PHOTOREALISTIC + "+", new Size[2] { new Size( 18432, 3072 ) , new Size( 36864, 3072 ) }  },
-                 { FrameworkStrings.PHOTOTUNING_PHOTOREALISTIC + "++", new Size[2] { new Size( 24576, 4096 ) , new Size( 49152, 4096 ) }  }
+                 { s.PHOTOTUNING_PHOTOREALISTIC + "+", new Size[2] { new Size( 18432, 3072 ) , new Size( 36864, 3072 ) }  },
+                 { s.PHOTOTUNING_PHOTOREALISTIC + "++", new Size[2] { new Size( 24576, 4096 ) , new Size( 49152, 4096 ) }  }
             };
         }
         /// <summary>
@@ -235,14 +235,14 @@ namespace Priteza.MiroTo.OnlineServices
             }
             InitPhotoTuningResolutionsDictionaries();
             // fill combobox with quality constants
-            m_comboBoxQuality.Items.Add(FrameworkStrings.LOW);
-            m_comboBoxQuality.Items.Add(FrameworkStrings.MEDIUM);
-            m_comboBoxQuality.Items.Add(FrameworkStrings.HIGH);
+            m_comboBoxQuality.Items.Add(s.LOW);
+            m_comboBoxQuality.Items.Add(s.MEDIUM);
+            m_comboBoxQuality.Items.Add(s.HIGH);
 
-            m_labelClick.Text = FrameworkStrings.CLICKONLABEL;
+            m_labelClick.Text = s.CLICKONLABEL;
 
-            m_menuItemCheckAll.Text = FrameworkStrings.SELECTALL;
-            m_menuItemUncheckAll.Text = FrameworkStrings.SELECTNONE;
+            m_menuItemCheckAll.Text = s.SELECTALL;
+            m_menuItemUncheckAll.Text = s.SELECTNONE;
 
             UpdateColors();
 
@@ -287,7 +287,7 @@ namespace Priteza.MiroTo.OnlineServices
             String currentTitle = Framework.Get.Document.CurrentProjectVariationInfo.Name;
             if (String.IsNullOrEmpty(currentTitle))
             {
-                currentTitle = FrameworkStrings.VARIATION;
+                currentTitle = s.VARIATION;
             }
 
             int cnt = 0;
@@ -785,7 +785,7 @@ namespace Priteza.MiroTo.OnlineServices
             // Photo tuning with checked variations lists the photo tuning names; all other cases
             // list the four general qualities. Both lists have four entries, so the stored index
             // stays valid.
-            m_comboBoxQuality.Items.AddRange((m_radioButtonPhotoTuning.Checked && m_checkedListBoxVariations.CheckedItems.Count != 0) ? m_orientedBasedPhotoTuningResolutions.Keys.ToArray() : new string[] { FrameworkStrings.LOW, FrameworkStrings.MEDIUM, FrameworkStrings.HIGH, FrameworkStrings.IMAGE_QUALITY_ULTRA });
+            m_comboBoxQuality.Items.AddRange((m_radioButtonPhotoTuning.Checked && m_checkedListBoxVariations.CheckedItems.Count != 0) ? m_orientedBasedPhotoTuningResolutions.Keys.ToArray() : new string[] { s.LOW, s.MEDIUM, s.HIGH, s.IMAGE_QUALITY_ULTRA });
 
             m_comboBoxQuality.SelectedIndex = temp;
 
@@ -860,7 +860,7 @@ namespace Priteza.MiroTo.OnlineServices
                 // but the night variations are still added.
                 if (!CheckForWindows())
                 {
-                    PritezaMessageBox.Show(this, FrameworkStrings.ROOMWITHOUTWINDOWS + "\n", PritezaMessageBoxTypes.Attention);
+                    PritezaMessageBox.Show(this, s.ROOMWITHOUTWINDOWS + "\n", PritezaMessageBoxTypes.Attention);
                 }
                 ShowNightVariationsInInterface();
             }
@@ -988,7 +988,7 @@ namespace Priteza.MiroTo.OnlineServices
             // above the ceiling.
             if (!GetInRoom()) //check if the camera is inside the room
             {
-                if (PritezaMessageBox.Show(this, FrameworkStrings.CAMERAOUTSIDETHEROOM + "\n", PritezaMessageBoxTypes.YESNO) == DialogResult.Yes)
+                if (PritezaMessageBox.Show(this, s.CAMERAOUTSIDETHEROOM + "\n", PritezaMessageBoxTypes.YESNO) == DialogResult.Yes)
                 {
                     Framework.Get.OperationManager.Execute(FrameworkConstants.ACTIVATE_VIEWPOINT_COMMAND, new CenterViewpoint(), Framework.Get.CurRoom);
 
@@ -1048,7 +1048,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             if (String.IsNullOrEmpty(projVariationName))
             {
-                projVariationName = FrameworkStrings.VARIATION;
+                projVariationName = s.VARIATION;
             }
 
             // Snapshot of the current document under the current variation name.
@@ -1410,7 +1410,7 @@ namespace Priteza.MiroTo.OnlineServices
             // this handler again with VR off.
             if (!IsVrAllowed() && m_checkBoxEnableVR.Checked)
             {
-                PritezaMessageBox.Show(FrameworkStrings.PRITEZA_LIVE_IS_REQUIRED);
+                PritezaMessageBox.Show(s.PRITEZA_LIVE_IS_REQUIRED);
                 m_checkBoxEnableVR.Checked = false;
             }
 

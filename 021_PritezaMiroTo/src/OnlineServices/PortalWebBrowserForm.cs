@@ -3,7 +3,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.Utils.Browser;
 
 namespace Priteza.MiroTo.OnlineServices
 {
@@ -58,11 +57,11 @@ namespace Priteza.MiroTo.OnlineServices
             // text.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
-                Text = Resources.TranslationItems.BRABERIA_PriteZa360_BROWSER;
+                Text = s.BRABERIA_PriteZa360_BROWSER;
             }
             else if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
             {
-                Text = Resources.TranslationItems.PELVABEX_PriteZa360_BROWSER;
+                Text = s.PELVABEX_PriteZa360_BROWSER;
             }
         }
 

@@ -1,5 +1,6 @@
 #pragma warning disable 1591
 
+using Priteza.Framework;
 using Strings = Priteza.MiroTo.s;
 namespace  Priteza.MiroTo.OnlineServices {
     using CefSharp;
@@ -21,11 +22,9 @@ namespace  Priteza.MiroTo.OnlineServices {
     using Priteza.Datamodel.Architect.GroupObjects;
     using Priteza.Framework;
     using Priteza.Framework.Coding;
-    using Priteza.Framework.Config;
     using Priteza.Framework.Diagnostics;
     using Priteza.Framework.Document;
     using static Priteza.Framework.Get;
-    using Priteza.Framework.Net.Rest;
     using Priteza.Framework.Skin;
     using Priteza.Framework.Skin.Controls;
     using Priteza.Framework.UI;

@@ -1,7 +1,5 @@
-using Priteza.AppExeptions;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.ServicesTools;
 using Priteza.MiroTo.Properties;
 using System;
 using System.Drawing;

@@ -33,12 +33,10 @@ using Priteza.Framework.Util.ZipCompression;
 using Priteza.Framework.Util.ZipCompression.Zip;
 using Priteza.Framework.AddOn;
 using Priteza.Framework;
-using Priteza.Framework.CryptProtection;
 using Priteza.Framework.Coding;
 
 using Priteza.CommonInternet;
 using Priteza.CommonInternet.TransferData;
-using Priteza.CommonInternet.Security;
 
 using Priteza.Datamodel.Architect.GroupObjects;
 
@@ -893,22 +891,22 @@ namespace Priteza.MiroTo.OnlineServices
                     if (fe.Code.Name == "BadUserNameOrPassword")
                     {
                         SingOutPriteZa360Account();
-                        return priteza360Strings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                        return s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                     }
                     else
                     {
-                        return priteza360Strings.SECURITY_ERROR + "\n" + priteza360Strings.POSSIBLE_WINDOWS_TIME_IS_WRONG;
+                        return s.SECURITY_ERROR + "\n" + s.POSSIBLE_WINDOWS_TIME_IS_WRONG;
                     }
                 }
                 // Detected only by the text "DNS" in the message, which depends on the message
                 // language.
                 if (ex.Message.Contains("DNS"))
                 {
-                    errorMsg = priteza360Strings.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+                    errorMsg = s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
                 }
                 else
                 {
-                    errorMsg = priteza360Strings.SECURITY_ERROR + ". " + priteza360Strings.POSSIBLE_WINDOWS_TIME_IS_WRONG;
+                    errorMsg = s.SECURITY_ERROR + ". " + s.POSSIBLE_WINDOWS_TIME_IS_WRONG;
                 }
 
                 if (exceptionMessage || PritezaSettings.CurrentUserSettings.DevelopersMode)
@@ -920,18 +918,18 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 if (ex.InnerException is SecurityTokenValidationException)
                 {
-                    errorMsg = priteza360Strings.SECURITY_ERROR + ". " + priteza360Strings.COMMUNICANION_ERROR_PROMLEM_WITH_SERTIFICATE;
+                    errorMsg = s.SECURITY_ERROR + ". " + s.COMMUNICANION_ERROR_PROMLEM_WITH_SERTIFICATE;
                     errorMsg += "\n" + ex.InnerException.Message;
                     return errorMsg;
                 }
                 if (ex.InnerException is Win32Exception)
                 {
-                    errorMsg = priteza360Strings.SECURITY_ERROR + ". " + priteza360Strings.COMMUNICANION_ERROR;
+                    errorMsg = s.SECURITY_ERROR + ". " + s.COMMUNICANION_ERROR;
                     errorMsg += "\n" + ex.InnerException.Message;
                     return errorMsg;
                 }
                 // The exception type is always added here, even outside developer mode.
-                errorMsg = priteza360Strings.SECURITY_ERROR + " ." + priteza360Strings.POSSIBLE_WINDOWS_TIME_IS_WRONG + "\n" + ex.GetType();
+                errorMsg = s.SECURITY_ERROR + " ." + s.POSSIBLE_WINDOWS_TIME_IS_WRONG + "\n" + ex.GetType();
 
                 if (exceptionMessage || PritezaSettings.CurrentUserSettings.DevelopersMode)
                     errorMsg += "\n" + ex.Message;
@@ -943,16 +941,16 @@ namespace Priteza.MiroTo.OnlineServices
                 // to the license service.
                 if (activationService)
                 {
-                    errorMsg = priteza360Strings.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+                    errorMsg = s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
                 }
                 else
                 {
-                    errorMsg = priteza360Strings.NO_CONNECTION + " \n" + priteza360Strings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                    errorMsg = s.NO_CONNECTION + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                 }
             }
             else if (ex is CommunicationException)
             {
-                errorMsg = priteza360Strings.COMMUNICANION_ERROR;
+                errorMsg = s.COMMUNICANION_ERROR;
                 errorMsg += "\n" + ex.Message;
             }
 
@@ -965,7 +963,7 @@ namespace Priteza.MiroTo.OnlineServices
                 if (fe.Code.Name == "BadUserNameOrPassword")
                 {
                     SingOutPriteZa360Account();
-                    return priteza360Strings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                    return s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                 }
             }
             else if (ex is WebException)
@@ -974,11 +972,11 @@ namespace Priteza.MiroTo.OnlineServices
                 {
                     if (ex.InnerException is SocketException)
                     {
-                        errorMsg = priteza360Strings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + priteza360Strings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                        errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                     }
                     else if ((ex.InnerException is System.IO.IOException) && (ex.InnerException.InnerException is SocketException))
                     {
-                        errorMsg = priteza360Strings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + priteza360Strings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                        errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                     }
                 }
                 else
@@ -990,12 +988,12 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else if (ex is SocketException)
             {
-                errorMsg = priteza360Strings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + priteza360Strings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
             }
             // Anything not recognized above ends up as the generic unexpected error.
             if (string.IsNullOrEmpty(errorMsg))
             {
-                errorMsg = priteza360Strings.UNEXPECTED_ERROR;
+                errorMsg = s.UNEXPECTED_ERROR;
             }
 
             // Adds the raw exception text for developers. It is not reached for the early returns

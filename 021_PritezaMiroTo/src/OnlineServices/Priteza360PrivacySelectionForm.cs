@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using Priteza.Framework;
 using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.FormsCommon;
-using Priteza.Framework.Native;
 
 namespace Priteza.MiroTo.OnlineServices
 {

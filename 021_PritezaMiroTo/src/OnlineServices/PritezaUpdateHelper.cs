@@ -1,7 +1,5 @@
 using System.Windows.Forms;
 using Priteza.Framework;
-using Priteza.AppExeptions;
-using Priteza.ServicesTools;
 using Priteza.MiroTo.Properties;
 
 

@@ -24,11 +24,11 @@ namespace Priteza.MiroTo.OnlineServices
             // Any type other than Night is labelled as sunlight.
             if (LightMode.Type != LightingModeTypes.Night)
             {
-                return RoomSnapshot.Name + " " + Resources.TranslationItems.SUNLIGHT;
+                return RoomSnapshot.Name + " " + s.SUNLIGHT;
             }
             else
             {
-                return RoomSnapshot.Name + " " + Resources.TranslationItems.INSIDELIGHT;
+                return RoomSnapshot.Name + " " + s.INSIDELIGHT;
             }
         }
     }

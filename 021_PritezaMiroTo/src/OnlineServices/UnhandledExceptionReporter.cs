@@ -1,6 +1,5 @@
 using System;
 using Priteza.Framework.Diagnostics;
-using Priteza.MiroTo.Common;
 
 namespace Priteza.MiroTo.OnlineServices
 {

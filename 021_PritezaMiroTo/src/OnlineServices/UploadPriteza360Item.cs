@@ -4,13 +4,10 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.Commands;
 using DralaVan;
 using Priteza.Framework.Document;
-using Priteza.Web.Model;
 using Priteza.Web.Services.Model;
 using Priteza.Web.Services;
-using Services;
 
 namespace Priteza.MiroTo.OnlineServices
 {

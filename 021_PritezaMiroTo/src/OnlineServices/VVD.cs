@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using Priteza.Framework.Util.ZipCompression.Core;
+using ICSharpCode.SharpZipLib.Core;
 using System.Linq;
 
 

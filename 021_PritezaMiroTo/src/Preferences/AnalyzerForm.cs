@@ -10,6 +10,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
+using Priteza.Framework;
 
 #endregion
 

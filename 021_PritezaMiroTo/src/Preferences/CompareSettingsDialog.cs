@@ -255,7 +255,7 @@ namespace Priteza.MiroTo.Preferences
                     // This flag is set for every checked row that has an item in its Tag, even
                     // when no matching property is found and nothing is reset.
                     NeedRestartProgram = true;
-                    if (item.SettingsItemType == SettingsItemType.Global)
+                    if (item.SettingsItemType == SettingsItemType.PritezaSettings)
                     {
                         Type typeG = typeof(PritezaSettings);
                         PropertyInfo propertyG = typeG.GetProperty(item.PropertyName);
@@ -267,7 +267,7 @@ namespace Priteza.MiroTo.Preferences
                             item.CurrentValue = item.DefaultValue;
                         }
                     }
-                    if (item.SettingsItemType == SettingsItemType.User)
+                    if (item.SettingsItemType == SettingsItemType.UserSettings)
                     {
                         Type typeU = typeof(UserSettings);
                         PropertyInfo propertyU = typeU.GetProperty(item.PropertyName);
@@ -277,7 +277,7 @@ namespace Priteza.MiroTo.Preferences
                             item.CurrentValue = item.DefaultValue;
                         }
                     }
-                    if (item.SettingsItemType == SettingsItemType.Module && item.ModulePropertyInstance != null)
+                    if (item.SettingsItemType == SettingsItemType.ModuleSettings && item.ModulePropertyInstance != null)
                     {
                         Type typeM = item.ModulePropertyInstance.Properties.GetType();
                         PropertyInfo propertyM = typeM.GetProperty(item.PropertyName);

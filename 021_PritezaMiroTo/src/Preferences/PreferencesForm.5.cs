@@ -168,11 +168,11 @@ namespace Priteza.MiroTo.Preferences
                         // are ticked, the import gets an empty list.
                         List<PriteZaSettingsType> settingTypes = new List<PriteZaSettingsType>();
                         if (SystemDialogController.Instance.ResetSettingsDialog.ResetSettings) {
-                            settingTypes.Add(PriteZaSettingsType.SETTINGS);
+                            settingTypes.Add(PriteZaSettingsType.Settings);
                         }
 
                         if (SystemDialogController.Instance.ResetSettingsDialog.ResetCurrentSelection) {
-                            settingTypes.Add(PriteZaSettingsType.CURRENT_SELECTION);
+                            settingTypes.Add(PriteZaSettingsType.CurrentSelection);
                         }
 
                         if (SystemDialogController.Instance.ResetSettingsDialog.ResetUI) {
@@ -180,7 +180,7 @@ namespace Priteza.MiroTo.Preferences
                         }
 
                         if (SystemDialogController.Instance.ResetSettingsDialog.ResetPathes) {
-                            settingTypes.Add(PriteZaSettingsType.PATHS);
+                            settingTypes.Add(PriteZaSettingsType.Pathes);
                         }
 
                         ImportSettingsManager.Instance.ImportSettings(openFileDialog.FileName, settingTypes);
@@ -239,11 +239,11 @@ namespace Priteza.MiroTo.Preferences
                 using (new WaitCursor()) {
                     List<PriteZaSettingsType> settingTypes = new List<PriteZaSettingsType>();
                     if (SystemDialogController.Instance.ResetSettingsDialog.ResetSettings) {
-                        settingTypes.Add(PriteZaSettingsType.SETTINGS);
+                        settingTypes.Add(PriteZaSettingsType.Settings);
                     }
 
                     if (SystemDialogController.Instance.ResetSettingsDialog.ResetCurrentSelection) {
-                        settingTypes.Add(PriteZaSettingsType.CURRENT_SELECTION);
+                        settingTypes.Add(PriteZaSettingsType.CurrentSelection);
                     }
 
                     if (SystemDialogController.Instance.ResetSettingsDialog.ResetUI) {
@@ -251,7 +251,7 @@ namespace Priteza.MiroTo.Preferences
                     }
 
                     if (SystemDialogController.Instance.ResetSettingsDialog.ResetPathes) {
-                        settingTypes.Add(PriteZaSettingsType.PATHS);
+                        settingTypes.Add(PriteZaSettingsType.Pathes);
                     }
 
                     Get.PritezaSettings.ResetSettings(settingTypes);
@@ -284,11 +284,11 @@ namespace Priteza.MiroTo.Preferences
             if (SystemDialogController.Instance.ResetSettingsDialog.ShowDialog(FindForm()) == DialogResult.OK) {
                 List<PriteZaSettingsType> settingTypes = new List<PriteZaSettingsType>();
                 if (SystemDialogController.Instance.ResetSettingsDialog.ResetSettings) {
-                    settingTypes.Add(PriteZaSettingsType.SETTINGS);
+                    settingTypes.Add(PriteZaSettingsType.Settings);
                 }
 
                 if (SystemDialogController.Instance.ResetSettingsDialog.ResetCurrentSelection) {
-                    settingTypes.Add(PriteZaSettingsType.CURRENT_SELECTION);
+                    settingTypes.Add(PriteZaSettingsType.CurrentSelection);
                 }
 
                 if (SystemDialogController.Instance.ResetSettingsDialog.ResetUI) {
@@ -296,7 +296,7 @@ namespace Priteza.MiroTo.Preferences
                 }
 
                 if (SystemDialogController.Instance.ResetSettingsDialog.ResetPathes) {
-                    settingTypes.Add(PriteZaSettingsType.PATHS);
+                    settingTypes.Add(PriteZaSettingsType.Pathes);
                 }
 
                 SaveFileDialog saveFileDialog = new SaveFileDialog();

@@ -4,7 +4,7 @@ using System.IO;
 using System.Windows.Forms;
 using Priteza.MiroTo.Skin.Dialogs;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.AddOn;
 using Priteza.Framework.Util;
 using Priteza.Framework;

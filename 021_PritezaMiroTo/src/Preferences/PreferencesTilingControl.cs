@@ -7,7 +7,7 @@ using Priteza.Framework;
 using Priteza.Datamodel.Tiling;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Datamodel.Architect.Edges;
 
 namespace Priteza.MiroTo.Preferences

@@ -286,7 +286,7 @@ namespace Priteza.MiroTo.Preferences
 				{
 					return;
 				}
-				if (MainPritezaOperations.SaveCurrentProject(m_mainForm) == DialogResult.Cancel)
+				if (MainPritezaOperations.AskUserToSaveProjectIfNeeded(m_mainForm) == DialogResult.Cancel)
 				{
 					return;
 				}
@@ -310,7 +310,7 @@ namespace Priteza.MiroTo.Preferences
 		protected override void InitForm()
 		{
 			base.InitForm();
-			this.button1.Click += this.m_okButton_Click;
+			this.OkButton.Click += this.m_okButton_Click;
 		}
 	}
 }

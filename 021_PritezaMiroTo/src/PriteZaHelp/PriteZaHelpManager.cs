@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.Windows;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Diagnostics;
 using System.Diagnostics;
@@ -11,7 +10,6 @@ using System.Windows.Forms;
 using System.Xml;
 using System.Xml.Serialization;
 using Priteza.Datamodel.Util;
-using Priteza.MiroTo.ArchiveCreator;
 
 using Application = Priteza.BusinessLogic.Application;
 using Priteza.Framework.Document;

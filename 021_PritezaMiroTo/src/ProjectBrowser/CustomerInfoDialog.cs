@@ -342,7 +342,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             m_comboBoxRoomType.Items.Add(new RoomTypeItem(ControlsStrings.LIVINGROOM, ProjectInfo.RoomTypes.LivingRoom));
             m_comboBoxRoomType.Items.Add(new RoomTypeItem(ControlsStrings.POOL, ProjectInfo.RoomTypes.Pool));
             m_comboBoxRoomType.Items.Add(new RoomTypeItem(ControlsStrings.PUBLIC_AREA, ProjectInfo.RoomTypes.PublicArea));
-            m_comboBoxRoomType.Items.Add(new RoomTypeItem(FrameworkStrings.UNDEFINED, ProjectInfo.RoomTypes.NoType));
+            m_comboBoxRoomType.Items.Add(new RoomTypeItem(FrameworkStrings.UNDEFINED, ProjectInfo.RoomTypes.None));
         }
 
         /// <summary>
@@ -471,15 +471,15 @@ namespace Priteza.MiroTo.ProjectBrowser
             // selection, maps to Unspecified.
             if (m_comboBoxGender.SelectedIndex == 0)
             {
-                m_customerInfo.Gender = PersonalInfo.GenderType.Male;
+                m_customerInfo.Gender = PersonalInfo.GenderType.male;
             }
             else if (m_comboBoxGender.SelectedIndex == 1)
             {
-                m_customerInfo.Gender = PersonalInfo.GenderType.Female;
+                m_customerInfo.Gender = PersonalInfo.GenderType.femail;
             }
             else
             {
-                m_customerInfo.Gender = PersonalInfo.GenderType.Unspecified;
+                m_customerInfo.Gender = PersonalInfo.GenderType.unspecified;
             }
 
             // Project fields are written only in open mode, where m_projectInfo is non-null.
@@ -632,7 +632,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             this.m_tabControlInfo.SelectedIndex = 0;
             this.m_tabControlInfo.Size = new System.Drawing.Size(445, 747);
             this.m_tabControlInfo.SizeMode = TabSizeMode.Fixed;
-            this.m_tabControlInfo.Style = AdvancedTabControlStyle.Skin;
+            this.m_tabControlInfo.Style = AdvancedTabControlStyle.Bitmap;
             this.m_tabControlInfo.TabIndex = 0;
             // 
             // m_tabPageCustomerInfo
@@ -1239,7 +1239,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             // m_groupBoxAddress
             // 
             this.m_groupBoxAddress.BottomBorderImage = null;
-            this.m_groupBoxAddress.BottomBorderType = SeparatedGroupBoxBorderTypes.SeparatedLight;
+            this.m_groupBoxAddress.BottomBorderType = SeparatedGroupBoxBorderTypes.Line;
             this.m_groupBoxAddress.Controls.Add(this.m_labelCity);
             this.m_groupBoxAddress.Controls.Add(this.m_labelStreet);
             this.m_groupBoxAddress.Controls.Add(this.m_textBoxStreet);
@@ -1259,12 +1259,12 @@ namespace Priteza.MiroTo.ProjectBrowser
             this.m_groupBoxAddress.Text = "Address";
             this.m_groupBoxAddress.TextLocationX = 16;
             this.m_groupBoxAddress.TopBorderImage = null;
-            this.m_groupBoxAddress.TopBorderType = SeparatedGroupBoxBorderTypes.Bandeau;
+            this.m_groupBoxAddress.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_groupBoxContactInfo
             // 
             this.m_groupBoxContactInfo.BottomBorderImage = null;
-            this.m_groupBoxContactInfo.BottomBorderType = SeparatedGroupBoxBorderTypes.Bandeau;
+            this.m_groupBoxContactInfo.BottomBorderType = SeparatedGroupBoxBorderTypes.Single;
             this.m_groupBoxContactInfo.Controls.Add(this.m_buttonStartEmail);
             this.m_groupBoxContactInfo.Controls.Add(this.m_labelPhone1);
             this.m_groupBoxContactInfo.Controls.Add(this.m_textBoxPhone1);
@@ -1286,7 +1286,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             this.m_groupBoxContactInfo.TabIndex = 11;
             this.m_groupBoxContactInfo.TabStop = false;
             this.m_groupBoxContactInfo.TopBorderImage = null;
-            this.m_groupBoxContactInfo.TopBorderType = SeparatedGroupBoxBorderTypes.Bandeau;
+            this.m_groupBoxContactInfo.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_buttonStartEmail
             // 

@@ -5,7 +5,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.Framework.Constants;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 

@@ -137,7 +137,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			this.AcceptButton = null;
 			this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
 			this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
-			this.CancelButton = null;
+			((System.Windows.Forms.Form)this).CancelButton = null;
 			this.ClientSize = new System.Drawing.Size(399, 386);
 			this.Controls.Add(this.m_labelImportTo);
 			this.Controls.Add(this.m_textBoxPath);

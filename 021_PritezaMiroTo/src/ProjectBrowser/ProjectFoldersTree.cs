@@ -123,7 +123,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 
         private bool _invokeAfterSelect = true;
 
-        private string _newFolderName = Priteza.Resources.StringsNames.NEWFOLDER;
+        private string _newFolderName = s.NEWFOLDER;
 
         string _сurrentProjectsFolder;
 
@@ -225,7 +225,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 {
                     string nodeText = Path.GetFileName(folder);
                     networkProjectFolderNode = new TreeNode(nodeText, 0, 0);
-                    networkProjectFolderNode.Tag = folder.FixPathSlashes();
+                    networkProjectFolderNode.Tag = IOUtils.FixPathSlashes(folder);
                     networkProjectFolderNode.ImageIndex = 1;
                     startNode.Nodes.Add(networkProjectFolderNode);
                 }
@@ -248,7 +248,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 string tag = node.Tag as string;
                 if (tag != null)
                 {
-                    tag = tag.FixPathSlashes();
+                    tag = IOUtils.FixPathSlashes(tag);
                     string fullPath1 = Path.GetFullPath(tag);
                     string fullPatrh2 = Path.GetFullPath(path);
                     if (fullPath1 == fullPatrh2)
@@ -258,6 +258,68 @@ namespace Priteza.MiroTo.ProjectBrowser
                 }
             }
             return null;
+        }
+
+        /// <summary>
+        /// Shows a check box beside each folder, for the save dialog's folder-select mode.
+        /// </summary>
+        public void DisplayCheckBoxes(bool value)
+        {
+            _m_treeViewProjectFolders.CheckBoxes = value;
+        }
+
+        /// <summary>
+        /// Checks the folders of the list, compared as FindNodeForPath does, and unchecks the
+        /// others; a null list unchecks all.
+        /// </summary>
+        public void CheckNodes(List<string> folders)
+        {
+            List<string> fullPaths = new List<string>();
+            if (folders != null)
+            {
+                foreach (string folder in folders)
+                {
+                    fullPaths.Add(Path.GetFullPath(IOUtils.FixPathSlashes(folder)));
+                }
+            }
+            foreach (TreeNode node in GetFolderNodes(_m_treeViewProjectFolders.Nodes))
+            {
+                node.Checked = fullPaths.Contains(Path.GetFullPath(IOUtils.FixPathSlashes((string)node.Tag)));
+            }
+        }
+
+        /// <summary>
+        /// The paths of the checked folders.
+        /// </summary>
+        public List<string> GetCheckedFolders()
+        {
+            List<string> result = new List<string>();
+            foreach (TreeNode node in GetFolderNodes(_m_treeViewProjectFolders.Nodes))
+            {
+                if (node.Checked)
+                {
+                    result.Add((string)node.Tag);
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Every node below nodes, at any depth, whose tag is a non-empty folder path.
+        /// </summary>
+        private static IEnumerable<TreeNode> GetFolderNodes(TreeNodeCollection nodes)
+        {
+            foreach (TreeNode node in nodes)
+            {
+                if (!string.IsNullOrEmpty(node.Tag as string))
+                {
+                    yield return node;
+                }
+                foreach (TreeNode child in GetFolderNodes(node.Nodes))
+                {
+                    yield return child;
+                }
+            }
         }
 
         private void UpdateSkinTheme(object sender, EventArgs e)
@@ -288,7 +350,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             _m_toolStripMenuItemNewFolder.Text = Framework.FrameworkStrings.NEW_FOLDER;
             menuItemMarkAsReadonly.Text = Framework.FrameworkStrings.MARK_AS_READONLY;
             _m_toolStripMenuItemRename.Text = Framework.FrameworkStrings.RENAME;
-            menuItemSetRootFolder.Text = Resources.StringsNames.SET_ROOT_FOLDER;
+            menuItemSetRootFolder.Text = s.SET_ROOT_FOLDER;
             menuItemCreateSanitaryLayouts.Text = Framework.FrameworkStrings.CREATE_SANITARY_LAYOUTS;
         }
         #endregion
@@ -601,7 +663,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 bool nodeexist = false;
                 foreach (TreeNode treeNode in currentTreeNode.Nodes)
                 {
-                    string pathForCompare = System.IO.Path.Combine(Framework.Get.PritezaSettings.ProjectsPath.FixPathSlashes(), path);
+                    string pathForCompare = System.IO.Path.Combine(IOUtils.FixPathSlashes(Framework.Get.PritezaSettings.ProjectsPath), path);
                     if ((string)treeNode.Tag == pathForCompare)
                     {
                         currentTreeNode = treeNode;
@@ -763,7 +825,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 }
 
                 string folderName = "'" + Path.GetFileName(CurrentProjectsFolder) + "'";
-                if (Priteza.Framework.UI.PritezaMessageBox.Show(string.Format(Resources.StringsNames.ALL_DATA_OF_THE_FOLDER_WILL_BE_DELETED, folderName), 
+                if (Priteza.Framework.UI.PritezaMessageBox.Show(string.Format(s.ALL_DATA_OF_THE_FOLDER_WILL_BE_DELETED, folderName), 
                     Priteza.Framework.UI.PritezaMessageBoxTypes.Question, 10) == DialogResult.Yes)
                 {
                     try
@@ -779,7 +841,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                     }
                     catch (Exception)
                     {
-                        Priteza.Framework.UI.PritezaMessageBox.Show(Resources.StringsNames.FOLDER_CAN_NOT_BE_DELETED,
+                        Priteza.Framework.UI.PritezaMessageBox.Show(s.FOLDER_CAN_NOT_BE_DELETED,
                         Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
                     }
 
@@ -873,7 +935,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 {
                     if (!TextValidator.IsValidFolderName(renameForm.TextBoxString, false))
                     {
-                        Framework.UI.PritezaMessageBox.Show(this, Resources.StringsNames.INCORRECT_PROJECT_NAME, Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
+                        Framework.UI.PritezaMessageBox.Show(this, s.INCORRECT_PROJECT_NAME, Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
                         return;
                     }
                     string newPath = Path.Combine(parentFolder, renameForm.TextBoxString);                   
@@ -1167,7 +1229,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             try
             {
                 string projectFileName = item.ProjectFileName;
-                Priteza.Datamodel.Document.Document document = Priteza.Framework.Document.Serializer.LoadDocument(projectFileName, ref _metaLogger);
+                Priteza.Datamodel.Document.Document document = Priteza.Framework.Document.Serializer.LoadDocument(projectFileName, out _metaLogger);
                 if (document != null)
                 {
                     // A file name needs a dot after its first character to be processed at all. A
@@ -1253,7 +1315,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 if (Path.GetDirectoryName(folderBrowserDialog.SelectedPath) == null)
                 {
-                    Priteza.Framework.UI.PritezaMessageBox.Show(Resources.StringsNames.INVALID_PATH + " " + Resources.StringsNames.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
+                    Priteza.Framework.UI.PritezaMessageBox.Show(s.INVALID_PATH + " " + s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
                     return;
                 }
 

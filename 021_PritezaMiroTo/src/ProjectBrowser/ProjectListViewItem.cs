@@ -2,7 +2,6 @@ using System.Drawing;
 using Priteza.CommonInternet;
 using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Log;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Color = System.Drawing.Color;
@@ -20,7 +19,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			m_ProjectRecord = prRec;
 			// The thumbnail is loaded once at construction, so later thumbnail changes need a new
 			// item.
-			base.SetImage(prRec.ThumbnailFilename);
+			base.SetImageFileName(prRec.ThumbnailFilename);
 		}    
 		#region IListViewItemWithImage Members
 		public Point GetLocation()

@@ -262,7 +262,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             projFileName = IOUtils.RemoveProhibitedChars(projFileName);
             projFileName =  destPath + "\\" + projFileName + "_project.vprz";
 
-            MainPritezaOperations.ExportProject(projFileName, sourcePath, false);
+            MainPritezaOperations.ExportToVpr(projFileName, sourcePath, false);
             // Each project folder must contain preview.jpg, and the destination file must not
             // already exist, or File.Copy throws and aborts the whole export.
             File.Copy( sourcePath+ "\\preview.jpg" , projFileName.Replace(".vprz", ".jpg"));

@@ -11,9 +11,7 @@ using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin;
-using Priteza.Framework.Utils;
 using Newtonsoft.Json;
-using Services;
 
 using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectBrowser
@@ -356,7 +354,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 // In folder-select mode, Save only acts as OK and closes the form. No name checks
                 // run, and nothing is written to disk.
-                FormShow(this, EventArgs.Empty);
+                OnOkClick(this, EventArgs.Empty);
                 return;
             }
 
@@ -490,7 +488,7 @@ namespace Priteza.MiroTo.ProjectBrowser
         private void FillProjectsInFolder()
         {
             m_listViewProjectList.Clear();
-            m_listViewProjectList.View = View.List;
+            m_listViewProjectList.View = System.Windows.Forms.View.List;
 
             m_listViewProjectList.LargeImageList = imageListIcons;
             m_listViewProjectList.SmallImageList = imageListIcons;
@@ -915,7 +913,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 }
             }
 
-            FormShow(this, EventArgs.Empty);
+            OnOkClick(this, EventArgs.Empty);
         }
 
         private void m_textBoxProjectName_TextChanged(object sender, EventArgs e)

@@ -1,14 +1,9 @@
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DataModel;
-using DataModel.Comparers;
-using DataModel.Interfaces;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.Properties;
-using OutputNew;
-using DataModel.General;
 using Priteza.Framework.Edition;
 
 namespace Priteza.MiroTo.ProjectTools

@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.ProjectTools
             try
             {
                 // If the icon cannot be loaded, the form still opens with the default icon.
-                Icon = PritezaGlobalAccessPoint.Get.SkinManager.GetIconById("MainApp.ico", 32);
+                Icon = Framework.Get.SkinManager.GetIconById("MainApp.ico", 32);
             }
             catch
             {

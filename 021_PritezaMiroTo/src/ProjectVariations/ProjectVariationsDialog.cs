@@ -10,7 +10,6 @@ using System.ComponentModel;
 using System.Data;
 using System.Drawing;
 using Priteza.Datamodel;
-using Priteza.Datamodel.Communication;
 using Priteza.Datamodel.Document.Variations;
 using Priteza.Datamodel.Priteza.Datamodel.Document.Variations;
 using Priteza.Framework;
@@ -21,11 +20,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Model.Room;
-using Priteza.Model.Room.ElementHolder;
-using Priteza.Model.Room.Element;
-using Priteza.Model.Room.Item;
-using Priteza.MiroTo.PropertyEditorModule;
 #endregion
 
 namespace Priteza.MiroTo.ProjectVariations

@@ -28,7 +28,7 @@ namespace Priteza.MiroTo.ProjectVariations
 
             // The label and title keep the designer texts until an edition loads, then switch to
             // the localized framework strings.
-            PritezaGlobalAccessPoint.Get.EditionManager.EditionLoadedEvent += EditionLoadedEvent;
+            Framework.Get.EditionManager.EditionLoadedEvent += EditionLoadedEvent;
         }
 
         #endregion Constructors
@@ -39,7 +39,7 @@ namespace Priteza.MiroTo.ProjectVariations
         {
             // Rename uses the same name rules as NewSnapshotDialog.CheckNewName, so a renamed
             // variation passes the same checks as a new one.
-            return NewSnapshotDialog.CheckNewName(VariationName);
+            return NewSnapshotDialog.CheckName(VariationName);
         }
 
         #endregion Methods

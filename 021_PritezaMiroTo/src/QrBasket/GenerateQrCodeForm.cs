@@ -4,7 +4,6 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework.Barcode;
-using Priteza.Framework.EnumHelpers;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -362,6 +361,19 @@ namespace Priteza.MiroTo.QrBasket
 				QrCodeBarcodePrinter.Print(e.Graphics, barcodeBitmap, text, posistion);
 			}
 			e.HasMorePages = QrObjectsInfo.Count > m_nextItemIndex;
+		}
+
+		/// <summary>
+		/// Opens the print settings of the codes; the page is drawn again when the printed fields changed.
+		/// </summary>
+		private void OnPrintSettingsButton_Click(object sender, EventArgs e)
+		{
+			QRCodeBarcodeSettings settings = SystemDialogController.Instance.QRCodeBarcodeSettings;
+			settings.Init(false, m_type == QrItemType.Sanitary);
+			if (settings.ShowDialog() == DialogResult.OK && settings.PropertiesChanged())
+			{
+				RefreshView(m_tabControl.SelectedIndex, false);
+			}
 		}
 
 		private void OnTabIndexChanged(object sender, EventArgs e)

@@ -10,7 +10,6 @@ using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Util;
-using Priteza.MiroTo.Resources;
 using Priteza.MiroTo.OnlineServices.Updates;
 using Priteza.MiroTo.OnlineServices.Updates.TileUpdate;
 using Priteza.Datamodel.Architect;

@@ -1,7 +1,6 @@
 using System.Drawing;
 using QRCoder;
 using Priteza.Datamodel.Tiles;
-using Priteza.Datamodel.TwoDimensionalObjects.QRCode;
 using Priteza.Framework;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;

@@ -9,7 +9,6 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Document.Basket;
-using Priteza.Datamodel.Exceptions;
 using Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
@@ -20,14 +19,12 @@ using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Tile.Tools;
 using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Infrastructure.Connectivity;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.ObjectBuilder;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Util.ZipCompression.Zip;
-using Priteza.MiroTo.OnlineServices.Login;
 using Priteza.MiroTo.OnlineServices.Updates;
 using Priteza.Web.Services.Model;
 
@@ -573,8 +570,8 @@ namespace Priteza.MiroTo.SelectionBasket
       SelectionBasketManager.Instance.AddItem(basket, roomObjects, false);
       SelectionBasketManager.Instance.AddItem(basket, tileCollection, false);
       var updates = new List<UpdateItemInfo>();
-      updates.AddRange(GetUpdatesForDatabases(missingSanitaryDbs, VersionType.BibDB));
-      updates.AddRange(GetUpdatesForDatabases(missingTileDbs, VersionType.TileDB));
+      updates.AddRange(GetUpdatesForDatabases(missingSanitaryDbs, VersionType.Sani));
+      updates.AddRange(GetUpdatesForDatabases(missingTileDbs, VersionType.Tile));
       // Found items are added before the question is asked, so declining the download keeps what
       // was imported.
       if (updates.Count <= 0 || PritezaMessageBox.Show(FrameworkStrings

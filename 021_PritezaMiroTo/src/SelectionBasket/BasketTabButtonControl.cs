@@ -15,8 +15,6 @@ using Priteza.MiroTo;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using WPFControls.Basket;
-using Priteza.Framework.Commands;
-using Priteza.Framework.Configuration;
 using Priteza.MiroTo.Configurator;
 
 namespace Priteza.MiroTo.SelectionBasket

@@ -40,7 +40,7 @@ public class RenameBasketForm : StandardDialog
 	/// </summary>
 	protected override bool CheckValidInputDataEx()
 	{
-		if (!TextValidator.IsValidFolderName(BasketName, noSubFolder: false))
+		if (!TextValidator.IsValidFolderName(BasketName, throwException: false))
 		{
 			PritezaMessageBox.Show(Strings.INCORRECT_BASKET_NAME, PritezaMessageBoxTypes.ERROR);
 			return false;

@@ -5,7 +5,6 @@ using System.IO;
 using System.Windows.Forms;
 using DralaVan;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.DrametroObjects;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Common;
@@ -15,26 +14,21 @@ using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.AddOn;
-using Priteza.Framework.Base;
 using Priteza.Framework.Command;
-using Priteza.Framework.Data;
-using Priteza.Framework.DB.Texture;
 using Priteza.Framework.DB.Tile;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
 using Priteza.Framework.Document.Selectors;
-using Priteza.Framework.Document.TileSelector;
-using Priteza.Framework.Environment;
-using Priteza.Framework.Generic;
+using static Priteza.Framework.Document.TileSelector;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Skin.Controls.General;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.QrBasket;
+using View = System.Windows.Forms.View;
 
 namespace Priteza.MiroTo.SelectionBasket
 {

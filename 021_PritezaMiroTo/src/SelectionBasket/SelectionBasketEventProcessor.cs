@@ -8,7 +8,6 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Priteza.Datamodel;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Priteza.Datamodel.Database.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
@@ -18,10 +17,8 @@ using Priteza.Framework.DB.Managers;
 using Priteza.Framework.DB.Tile.Tools;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.Tools.Architect;
-using Priteza.Framework.UI.Tools.Architect.Edges;
 using Priteza.Framework.Util;
-using PritezaDataModel.Architect;
+using Priteza.Framework.Document;
 
 namespace Priteza.MiroTo.SelectionBasket
 {

@@ -28,7 +28,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             {
                 if (videoItems == null || videoItems.Count == 0)
                 {
-                    m_labelNoElements.Content = s.NO_AVAILABLE_ITEMS;
+                    m_labelNoElements.Content = Priteza.Framework.FrameworkStrings.NO_AVAILABLE_ITEMS;
                     m_labelNoElements.Visibility = Visibility.Visible;
                     return;
                 }

@@ -11,6 +11,7 @@ using Priteza.MiroTo.WelcomeScreen.Viewer;
 using s = Priteza.Framework.FrameworkStrings;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
+using Priteza.Framework.Util;
 using Priteza.Framework.Document;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.Utils.WPF;
@@ -199,7 +200,7 @@ namespace Priteza.MiroTo.WelcomeScreen
                 else
                 {
                     m_textBlockInfo.Visibility = Visibility.Visible;
-                    m_textBlockInfo.Text = s.NOT_FOUND;
+                    m_textBlockInfo.Text = FrameworkStrings.NOT_FOUND;
                 }
 
                 RefreshProjectsList(showSampleProjetcs);
@@ -232,9 +233,9 @@ namespace Priteza.MiroTo.WelcomeScreen
         private void InitStringResources()
         {
             m_textBlockShowAtStartup.Text = s.SHOW_AT_STARTUP;
-            m_buttonClose.ToolTip = s.CLOSE;
+            m_buttonClose.ToolTip = FrameworkStrings.CLOSE;
             m_textBlockSampleProjects.Text = s.SAMPLE_PROJECTS;
-            m_textBlockInfo.Text = s.LOADING_STRING;
+            m_textBlockInfo.Text = FrameworkStrings.LOADING_STRING;
             m_searchTextBlock.Text = s.ENTER_PIN_OR_SEARCH_TEXT_WATERMARK;
         }
 

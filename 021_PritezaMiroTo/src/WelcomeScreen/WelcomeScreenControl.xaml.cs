@@ -265,7 +265,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             // and an update is fired after each step.
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new System.Action(() =>
             {
-                if (MainPritezaOperations.AskToSaveChanges(m_mainForm) != System.Windows.Forms.DialogResult.Cancel)
+                if (MainPritezaOperations.AskUserToSaveProjectIfNeeded(m_mainForm) != System.Windows.Forms.DialogResult.Cancel)
                 {
                     Get.DocumentManager.NewMainDocument();
                     Updator.FireUpdate();

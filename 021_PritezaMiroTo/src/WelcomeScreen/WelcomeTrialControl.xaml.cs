@@ -10,6 +10,7 @@ using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Priteza.Framework.UI;
 using Priteza.Framework;
+using Priteza.Framework.Util;
 using Priteza.Framework.Coding;
 using Priteza.Utils.WPF;
 using WPFControls.Utils;

@@ -17,7 +17,6 @@ using System.Windows.Controls;
 using System.Windows.Interop;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Util;
-using Priteza.MiroTo.Util.WPF;
 using Priteza.Framework.Diagnostics;
 
 namespace Priteza.MiroTo.WelcomeScreenNew

@@ -1,5 +1,4 @@
 using System.Windows.Controls;
-using Priteza.MiroTo.Util.WPF;
 using Priteza.MiroTo.VideoServices;
 using System.Collections.ObjectModel;
 using static Priteza.Framework.Get;

@@ -173,7 +173,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             else
             {
                 var mainForm = Get.EditionManager.CurrentEdtion.MainForm as MainPritezaForm;
-                if(MainPritezaOperations.AskToSaveChanges(mainForm) == System.Windows.Forms.DialogResult.Cancel)
+                if(MainPritezaOperations.AskUserToSaveProjectIfNeeded(mainForm) == System.Windows.Forms.DialogResult.Cancel)
                 {
                     return;
                 }
@@ -257,7 +257,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         /// </summary>
         private void OnGettingStartedControl_OpenProjectBrowser(object sender, EventArgs e)
         {
-            if (MainPritezaOperations.AskToSaveChanges(m_mainForm) == System.Windows.Forms.DialogResult.Cancel)
+            if (MainPritezaOperations.AskUserToSaveProjectIfNeeded(m_mainForm) == System.Windows.Forms.DialogResult.Cancel)
             {
                 return;
             }
@@ -548,7 +548,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             this.Hide();
 
             this.Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() => {
-                if (MainPritezaOperations.AskToSaveChanges(m_mainForm) != System.Windows.Forms.DialogResult.Cancel)
+                if (MainPritezaOperations.AskUserToSaveProjectIfNeeded(m_mainForm) != System.Windows.Forms.DialogResult.Cancel)
                 {
                     Get.DocumentManager.NewMainDocument();
                     Document.Updator.FireUpdate();

@@ -29,7 +29,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.CylaRex;
 using Priteza.CylaRex.Import;
-using __n5feceb66ffc86f38d952786c;
+using ApertureCommands;
 
 namespace IfcRoomImport
 {
@@ -133,8 +133,8 @@ namespace IfcRoomImport
 			int zCoordinateValueForBoxContainer = 10000;
 			RoomOperations.ExecuteNewProjectCommand();
 
-			new BuildWallCommand(CommandsStrings.BUILD_SINGLE_WALL, new Point2D(0, xyCoordinateValueForBoxContainer), Point2D.Zero, WallTypes.SimpleWallStroke).Execute(Get.CurLevel);
-			new BuildWallCommand(CommandsStrings.BUILD_SINGLE_WALL, Point2D.Zero, new Point2D(zCoordinateValueForBoxContainer, 0), WallTypes.SimpleWallStroke).Execute(Get.CurLevel);
+			new WallCreateCommand(CommandsStrings.BUILD_SINGLE_WALL, new Point2D(0, xyCoordinateValueForBoxContainer), Point2D.Zero, WallTypes.SimpleWallStroke).Execute(Get.CurLevel);
+			new WallCreateCommand(CommandsStrings.BUILD_SINGLE_WALL, Point2D.Zero, new Point2D(zCoordinateValueForBoxContainer, 0), WallTypes.SimpleWallStroke).Execute(Get.CurLevel);
 
 			RoomOperations.ExecuteSaveProjectCommand();
 			// IsObjectImport is set only while the room object is read and added. During that time
@@ -334,7 +334,7 @@ namespace IfcRoomImport
 					Point2D endP;
 					startP = new Point2D(wall.InnerLine.GetP1().X + xShift, wall.InnerLine.GetP1().Y + yShift);
 					endP = new Point2D(wall.InnerLine.GetP2().X + xShift, wall.InnerLine.GetP2().Y + yShift);
-					new BuildWallCommand(CommandsStrings.BUILD_SINGLE_WALL, startP, endP, WallTypes.SimpleWallStroke).Execute(level);
+					new WallCreateCommand(CommandsStrings.BUILD_SINGLE_WALL, startP, endP, WallTypes.SimpleWallStroke).Execute(level);
 					new SetWallThicknessCommand(CommandsStrings.SET_WALL_THICKNESS, ifcImporter.GetWallThickness()).Execute(level);
 
 					// The built wall is stored on the space wall line so the roof pass below can
@@ -378,12 +378,12 @@ namespace IfcRoomImport
 					double angle = wall.Roof.Angle;
 					Point2D wallMiddlePoint = ((RectangularShape)wall.PritezaWall.GetShapeOnGround().GetBounds()).Center;
 
-					new CreateRoofBevelCommand("CreateRoofBevel", wallMiddlePoint).Execute(level);
-					new SetRoofBevelHeightCommand("SetRoofBevelMountingHeight", wall.Roof.MountingHeight).Execute(level);
+					new AddRoofBevelCommand("CreateRoofBevel", wallMiddlePoint).Execute(level);
+					new RoofBevelMountingHeightCommand("SetRoofBevelMountingHeight", wall.Roof.MountingHeight).Execute(level);
 					// The file's roof angle is in degrees and is measured the other way round from
 					// the bevel angle. The value is turned to (90 - angle) and then to radians.
 					// For example, 30° becomes 60°, about 1.047 rad.
-					new SetRoofBevelAngleCommand("SetRoofBevelAngle", ((90 - angle) * Math.PI) / 180.0).Execute(level);
+					new RoofBevelAngleCommand("SetRoofBevelAngle", ((90 - angle) * Math.PI) / 180.0).Execute(level);
 				}
 				catch (Exception ex)
 				{
@@ -412,7 +412,7 @@ namespace IfcRoomImport
 
 				Point2D start = new Point2D(wall.Value.GetP1().X + xShift, wall.Value.GetP1().Y + yShift);
 				Point2D end = new Point2D(wall.Value.GetP2().X + xShift, wall.Value.GetP2().Y + yShift);
-				new BuildWallCommand(CommandsStrings.BUILD_SINGLE_WALL, start, end, WallTypes.SimpleWallStroke).Execute(level);
+				new WallCreateCommand(CommandsStrings.BUILD_SINGLE_WALL, start, end, WallTypes.SimpleWallStroke).Execute(level);
 				// The command appends the new wall to the end of the level's wall list, so the
 				// last element is the wall just built. Storing it lets windows find their parent
 				// wall by GlobalId later.
@@ -420,7 +420,7 @@ namespace IfcRoomImport
 			}
 
 			//remove wallKnot on last wall's endpoint
-			new CreateRoofBevelCommand("RoofBevel", Point2D.Zero).Execute(level);
+			new AddRoofBevelCommand("RoofBevel", Point2D.Zero).Execute(level);
 			// The walls are built one at a time and each gets its own end knot. The last end knot
 			// is dropped and the last wall is pointed at the first wall's start knot, which closes
 			// the outline into a loop.

@@ -1,13 +1,8 @@
-using MiroTo.Skin;
 using Priteza.Framework;
-using Priteza.Framework.Application.Resource;
-using Priteza.Framework.Application.Service;
-using Priteza.Framework.Get;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Module;
 using Priteza.Framework.Properties;
 using Priteza.MiroTo.OnlineServices;
-using Priteza.LorleRel;
-using Priteza.MelneNix;
 using System;
 using System.Windows;
 using System.Windows.Forms;

@@ -4,11 +4,9 @@ using System.ComponentModel;
 using System.Drawing;
 using Forms = System.Windows.Forms;
 
-using Priteza.Datamodel.Document;
+using Updator = Priteza.Datamodel.Document.Updator;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.Datamodel.BuildingParts;
-using Priteza.Datamodel.Rooms;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;

@@ -14,23 +14,25 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Common;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers;
+using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Edition;
-using Priteza.Framework.Forms.CommonForms;
+using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Materials.MaterialsInfo;
 using Priteza.Framework.Materials.Selection;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using WPFControls.Explorers.AperturesExplorer;
 using Priteza.Utils.WPF;
+using Priteza.Datamodel.Priteza.Datamodel.Materials;
+using ImageSource = System.Windows.Media.ImageSource;
 
 
 namespace WPFControls.Explorers.MaterialsExplorer

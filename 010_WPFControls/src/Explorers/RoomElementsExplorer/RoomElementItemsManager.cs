@@ -719,11 +719,11 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                     }
 
                     List<RoomObject> retVal = new List<RoomObject> ();
-                    foreach (var roomObjects2 in IDMGeometryBuilder.Instance.SortIDMObjectsByLeftRightConnection (bottomCabinets, false))
+                    foreach (var roomObjects2 in IDMGeometryBuilder.Instance.SortIDMObjectsByLeftRightConnection (bottomCabinets, false, false, false))
                     {
                         retVal.AddRange (roomObjects2);
                     }
-                    foreach (var roomObjects2 in IDMGeometryBuilder.Instance.SortIDMObjectsByLeftRightConnection (wallCabinets, true))
+                    foreach (var roomObjects2 in IDMGeometryBuilder.Instance.SortIDMObjectsByLeftRightConnection (wallCabinets, true, false, false))
                     {
                         retVal.AddRange (roomObjects2);
                     }

@@ -176,9 +176,9 @@ namespace WPFControls.Explorers.ViewPointsExplorer
 			}
 		}
 
-		public global::Priteza.Framework.Document.DocumentViewpointManager Manager
+		public global::ApertureCommands.ViewpointManager Manager
 		{
-			get { return global::Priteza.Framework.Get.DocumentManager.ViewpointManager; }
+			get { return (global::ApertureCommands.ViewpointManager)global::Priteza.Framework.Get.DocumentManager.ViewpointManager; }
 		}
 
 		#region MainControlHandlers
@@ -620,7 +620,7 @@ namespace WPFControls.Explorers.ViewPointsExplorer
 				TokenSource.Cancel();
 			}
 
-			Priteza.Datamodel.Viewpoints.ViewpointCollection viewpointCollection = Manager.GetViewpointsCollection();
+			Priteza.Datamodel.Viewpoints.ViewpointCollection viewpointCollection = Manager.RecreateAutoViewpoints();
 			// Reset so the first rendered thumbnail sets the item size again in GetImage.
 			m_thumbnailSize = System.Drawing.Size.Empty;
 

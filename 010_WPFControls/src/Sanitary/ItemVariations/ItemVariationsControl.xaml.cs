@@ -1,5 +1,4 @@
 using System;
-using WPFControls.Base;
 
 namespace WPFControls.Sanitary.ItemVariations
 {

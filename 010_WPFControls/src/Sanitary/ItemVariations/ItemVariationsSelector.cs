@@ -7,7 +7,6 @@ using WPFControls.Controls;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Sanitary.Variation;
-using WPFControls.Base;
 
 namespace WPFControls.Sanitary.ItemVariations
 {

@@ -16,6 +16,7 @@ namespace WPFControls.Sanitary.SaniObjectPartsListView
     using Priteza.Datamodel.Sani;
     using Priteza.Datamodel.Priteza.Datamodel.Sani;
     using Priteza.Framework;
+    using Priteza.Framework.Events;
     using Priteza.Utils.WPF;
 
     /// <summary>

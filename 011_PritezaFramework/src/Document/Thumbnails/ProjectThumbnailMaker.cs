@@ -35,6 +35,14 @@ namespace Priteza.Framework.Document.Thumbnails
                 : _builderThMaker.GetThumbnail(size, viewpoint, resetRenderingStyle, useFastestEffectsQuality, useSetLevel);
         }
 
+        /// <summary>
+        /// One thumbnail per viewpoint, in the order of the list (the configurator's preview strip).
+        /// </summary>
+        public static System.Collections.Generic.List<Image> GetThumbnail(Size size, System.Collections.Generic.List<Viewpoint> viewpoints, bool resetRenderingStyle)
+        {
+            return viewpoints.ConvertAll(viewpoint => GetThumbnail(size, viewpoint, resetRenderingStyle));
+        }
+
         public static Image GetThumbnail3DViewSize(Size previewSize, Viewpoint viewpoint, bool resetRenderingStyle = false)
         {
             return _builderThMaker == null ? null

@@ -44,5 +44,19 @@ namespace Priteza.Framework.Materials.MaterialsInfo
         /// Countertop.
         /// </summary>
         Countertop,
+
+        /// <summary>
+        /// Stairs.
+        /// </summary>
+        Stairs,
+
+        // The names the materials explorer uses.
+        NONE = None,
+        CEILING = Ceiling,
+        FLOOR = Floor,
+        WALL = Wall,
+        ROOM_OBJECTS = RoomObject,
+        APERTURES = Aperture,
+        STAIRS = Stairs,
     }
 }

@@ -10,6 +10,8 @@ namespace Priteza.Framework.Skin.Controls
         // Names other parts' designer files use for the one-color style.
         Default = Unicolor,
         Normal = Unicolor,
-        Standard = Unicolor
+        Standard = Unicolor,
+        // The style drawn from the skin's images.
+        ByTemplate = Bitmap
     }
 }

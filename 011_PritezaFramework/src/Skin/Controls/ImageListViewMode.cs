@@ -16,5 +16,19 @@ namespace Priteza.Framework.Skin.Controls
         DETAILS = Details,
         details = Details,
         DetailsView = Details,
+        LargeImage = LargeIcon,
+        // Names the sanitary browser (032) uses: image tiles, small images beside their details,
+        // and the data grid.
+        Large = LargeIcon,
+        images = LargeIcon,
+        thumbnails = LargeIcon,
+        Thumbnails = LargeIcon,
+        ThumbnailsView = LargeIcon,
+        ThumbView = LargeIcon,
+        CustomListView = LargeIcon,
+        LargeAndDetails = Both,
+        SmallIcon = Both,
+        GridView = Details,
+        DataGridVisul = Details,
     }
 }

@@ -10,6 +10,15 @@ namespace Priteza.Framework.Skin.Controls
         None,
         Line,
         Single,
-        Double
+        Double,
+        // Names other parts' designer files use: the control's own default and the plain line.
+        Default = Single,
+        Solid = Single,
+        // Styles MiroTo's forms of other versions name; the box draws no border for them.
+        Shadow = 4,
+        Gradient = 5,
+        Image = 6,
+        TextStitched = 7,
+        Outside = 8
     }
 }

@@ -11,5 +11,7 @@ namespace Priteza.Framework.UI.Graphics
         Aperture = 0x0,
         Mural = 0x1,
         RoomObject = 0x2,
+        // Named by the navigation view's 2D engine (021 Navigation3DGraphic2D).
+        DrawOnlySelectedLevel = 0x4,
     }
 }

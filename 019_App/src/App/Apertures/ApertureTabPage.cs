@@ -1684,7 +1684,7 @@ namespace App.Apertures {
         {
             // Programmatic SetValue calls during a refresh also raise ValueChanged. Without this
             // guard, filling the fields would write the shown values back into the model.
-            if (this.IsUpdatingControls())
+            if (this.EditProtection)
                 return;
 
             double distance = this.m_numericApertureDistance.GetValue();
@@ -1704,7 +1704,7 @@ namespace App.Apertures {
 
         private void OnNumericApertureHeightValueChanged(object sender, System.EventArgs e)
         {
-            if(this.IsUpdatingControls())
+            if(this.EditProtection)
                 return;
 			
 			double apertureHeight = this.m_numericApertureHeight.GetValue();
@@ -1738,7 +1738,7 @@ namespace App.Apertures {
 
         private void OnNumericApertureMountingHeightValueChanged(object sender, System.EventArgs e)
         {
-            if(this.IsUpdatingControls())
+            if(this.EditProtection)
                 return;
 			
 			double mountingHeight = this.m_numericApertureMountingHeight.GetValue();
@@ -1763,7 +1763,7 @@ namespace App.Apertures {
         private void OnNumericApertureWidthValueChanged(object sender, System.EventArgs e)
         {
             
-            if(this.IsUpdatingControls())
+            if(this.EditProtection)
                 return;
 			
 			double width = this.m_numericApertureWidth.GetValue();
@@ -1822,7 +1822,7 @@ namespace App.Apertures {
 
         private void OnNumericApertureDepthValueChanged(object sender, System.EventArgs e)
         {
-            if(this.IsUpdatingControls())
+            if(this.EditProtection)
                 return;
 			
 			double depth = this.m_numericApertureDepth.GetValue();

@@ -11,7 +11,6 @@ using Priteza.Datamodel.Architect.Lights.LightContainers;
 using Priteza.Framework;
 using Priteza.Framework.DB;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Helper;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
@@ -337,11 +336,11 @@ namespace App.Apertures
 
                 if (Get.CurLight != null && Get.CurLight.IsStandalone)
                 {
-                    IsBeingUpdated = true;
+                    EditProtection = true;
                     Get.CurLight.IsStandalone = false;
                     m_checkBoxEnabled.Checked = Get.CurLight.IsEnabled;
                     Get.CurLight.IsStandalone = true;
-                    IsBeingUpdated = false;
+                    EditProtection = false;
                 }
 
                 m_numericAngle.ReadOnly = true;
@@ -415,7 +414,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleBrightnessChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             var changes = new List<Tuple<Light, double>>();
             double value = m_numericBrightness.GetValue();
@@ -466,7 +465,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleMountingHeightChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             if (ActivatedEditModeIn3D)
             {
@@ -492,7 +491,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleDistanceXChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             double value = m_numericDistanceX.GetValue();
             if (ActivatedEditModeIn3D)
@@ -522,7 +521,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleDistanceYChanged(object sender, EventArgs e)
         {            
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             double value = m_numericDistanceY.GetValue();
             if (ActivatedEditModeIn3D)
@@ -552,7 +551,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleEnabledChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated)
+            if (EditProtection)
             {
                 return;
             }
@@ -574,7 +573,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleDiffusionChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             if (ActivatedEditModeIn3D)
             {
@@ -604,7 +603,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleColorChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated)
+            if (EditProtection)
             {
                 return;
             }
@@ -639,7 +638,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleAngleChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             if (ActiveView != null && ((View)ActiveView).ToolManager.ActiveTool is TransformObjectTool)
             {
@@ -684,7 +683,7 @@ namespace App.Apertures
         /// <param name="e">EventArgs</param>
         private void HandleHighlightChanged(object sender, EventArgs e)
         {
-            if (IsBeingUpdated) return;
+            if (EditProtection) return;
 
             Editing.SetGlobalHighlight(m_numericGlobalHighlight.GetValue() * 1.0);
         }

@@ -15,24 +15,19 @@ using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.RoofDormers;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.ExternalManagment;
-using Priteza.Datamodel.UserData.Serialization.OtherItems;
 using Priteza.Framework;
 using Priteza.Framework.Forms;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.Module.Resource;
-using Priteza.Framework.ObjectPreview;
 using Priteza.Framework.Settings;
-using Priteza.Framework.Settings.Grouped;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
 using Priteza.LevelEditor.ApertureConstructor;
 using Priteza.LevelEditor.ApertureConstructor.XMLDescriptor;
-using Priteza.LevelEditor.TabsControl;
-using Priteza.LevelEditor.View;
 
 [assembly: Priteza.Framework.Module.ModuleType(typeof(global::App.Apertures.LevelEditorModule))]
 

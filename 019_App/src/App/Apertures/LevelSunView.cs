@@ -8,7 +8,6 @@ using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
-using Priteza.Framework.UI.Dialogs;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D.Shapes;

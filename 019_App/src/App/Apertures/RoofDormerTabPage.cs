@@ -1161,7 +1161,7 @@ namespace App.Apertures
         {
             // Setting values from OnUpdateControls raises ValueChanged. This guard stops those
             // programmatic writes from being sent back to the model as edits.
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             double additionalDistance = this.m_numericRoofDormerWidth.GetValue();
             // In local editing mode, width and distance X are written to the local selection. The
@@ -1174,28 +1174,28 @@ namespace App.Apertures
 
         private void OnHeightChanged(object s, EventArgs e)
         {
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             ApertureEditor2.SetRoofDormerHeight(this.HeightInput.GetValue());
         }
 
         private void OnWallThicknessChanged(object s, EventArgs e)
         {
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             ApertureEditor2.SetRoofDormerWallThickness(this.m_numericRoofDormerWallThickness.GetValue());
         }
 
         private void OnAngleChanged(object s, EventArgs e)
         {
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             ApertureEditor2.SetRoofDormerAngle(this.m_numericRoofDormerAngle.GetValue());
         }
 
         private void OnDistanceXChanged(object s, EventArgs e)
         {
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             double additionalDistanceX = this.m_numericRoofDormerDistanceX.GetValue();
             if (base.IsInLocalEditingMode())
@@ -1206,7 +1206,7 @@ namespace App.Apertures
 
         private void OnMountingHeightChanged(object s, EventArgs e)
         {
-            if (base.IsUpdating())
+            if (base.EditProtection)
                 return;
             ApertureEditor2.SetRoofDormerMountingHeight(this.m_numericRoofDormerMountingHeight.GetValue());
         }

@@ -7,7 +7,6 @@ using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.RoofDormers;
-using Priteza.Datamodel.CoreElements;
 using Priteza.Datamodel.Document;
 using Priteza.Framework;
 using Priteza.Framework.Command;
@@ -1265,28 +1264,28 @@ namespace App.Apertures
         {
             // Skipped while the panel is initializing, so values written into the controls during
             // setup are not pushed back into the model.
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
             Get.CurRoofBevel.MountingHeight = numericRoofBevelMountingHeight.GetValue();
         }
 
         void OnNumericRoofBevelAngleValueChanged(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
             Get.CurRoofBevel.Angle = numericRoofBevelAngle.GetValue();
         }
 
         void OnNumericRoofBevelDepthValueChanged(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
             Get.CurRoofBevel.Depth = numericRoofBevelDepth.GetValue();
         }
 
         void OnNumericRoofBevelDepth2ValueChanged(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
             Get.CurRoofBevel.Depth2 = numericRoofBevelDepth2.GetValue();
         }
@@ -1347,7 +1346,7 @@ namespace App.Apertures
         // Roof dormers
         void OnNumericRoofDormerUpMountingHeight(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             Get.CurRoofDormer.MountingHeight = numericRoofDormerMountingHeight.GetValue();
@@ -1355,7 +1354,7 @@ namespace App.Apertures
 
         void OnNumericRoofDormerVerticalOffsetChanged(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             double verticalOffset = numericRoofDormerDistanceX.GetValue();
@@ -1369,7 +1368,7 @@ namespace App.Apertures
 
         void OnNumericRoofDormerWidth(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             double width = numericRoofDormerWidth.GetValue();
@@ -1383,7 +1382,7 @@ namespace App.Apertures
 
         void OnNumericRoofDormerAngle(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             Get.CurRoofDormer.Angle = numericRoofDormerWallAngle.GetValue();
@@ -1391,7 +1390,7 @@ namespace App.Apertures
 
         void OnNumericRoofDormerHeight(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             Get.CurRoofDormer.Height = dormerHeightNumeric.GetValue();
@@ -1399,7 +1398,7 @@ namespace App.Apertures
 
         void OnNumericRoofDormerWallThicknessValueChanged(object sender, EventArgs e)
         {
-            if (IsBeingInitialized)
+            if (EditProtection)
                 return;
 
             Get.CurRoofDormer.Thickness = numericRoofDormerWallThickness.GetValue();

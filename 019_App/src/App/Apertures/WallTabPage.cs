@@ -58,11 +58,11 @@ namespace App.Apertures
         {
             InitializeComponent();
 
-            Priteza.Datamodel.Document.Updator.CurWall.Change      += base.__nc6fc086d2b0200a097ff0e27().InvokeUpdate;
-            Priteza.Datamodel.Document.Updator.CurLevel.Change     += base.__nc6fc086d2b0200a097ff0e27().InvokeUpdate;
+            Priteza.Datamodel.Document.Updator.CurWall.Change      += base.Updator.InvokeUpdate;
+            Priteza.Datamodel.Document.Updator.CurLevel.Change     += base.Updator.InvokeUpdate;
             Priteza.Datamodel.Document.Updator.SelWallKnot.Change  += OnWallKnotChanged;
 
-            __n5feceb66ffc86f38d952786c.RoomCommand.ChangeOrthoModeEvent += OnModeChanged;
+            ApertureCommands.LevelEditCommand.ChangeOrthoModeEvent += OnModeChanged;
         }
 
         protected override void Dispose(bool disposing)
@@ -892,9 +892,9 @@ namespace App.Apertures
         {
             // Keep the set and reset paired around the SetValue call; leaving the flag raised
             // would stop every value handler on this page.
-            base.__n2aea6c44dccbfdd535248478(true);
+            base.EditProtection = true;
             WallAngleNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.C());
-            base.__n2aea6c44dccbfdd535248478(false);
+            base.EditProtection = false;
         }
 
         /// <summary>
@@ -905,7 +905,7 @@ namespace App.Apertures
         {
             base.OnUpdateControlsInLocalEditingMode();
 
-            ArchitectLevelView holder = base.__n295d680790d0be7c1d75079b() as ArchitectLevelView;
+            ArchitectLevelView holder = base.WorkView as ArchitectLevelView;
             if(holder == null)
             {
                 return;
@@ -970,18 +970,18 @@ namespace App.Apertures
         {
             // Every value handler returns early on this base check, so programmatic SetValue calls
             // during a refresh do not write back to the model.
-            if (base.__n02d5dbcb3ca240eb704e44a2())
+            if (base.EditProtection)
             {
                 return;
             }
             double length = WallLengthNumeric.GetValue();
             // In local editing mode the typed length goes to the active view rather than to the
             // wall; with no view the value is dropped.
-            if (base.__n55bb5fee9aee35fbbe95596a())
+            if (base.IsLocalEditTabPage)
             {
-                if (base.__n295d680790d0be7c1d75079b() != null)
+                if (base.WorkView != null)
                 {
-                    base.__n295d680790d0be7c1d75079b().SetData(length, null);
+                    base.WorkView.SetData(length, null);
                 }
             }
             else
@@ -992,7 +992,7 @@ namespace App.Apertures
 
         private void OnNumericThickness_ValueChanged(object sender, EventArgs e)
         {
-            if (base.__n02d5dbcb3ca240eb704e44a2())
+            if (base.EditProtection)
             {
                 return;
             }
@@ -1001,7 +1001,7 @@ namespace App.Apertures
 
         private void OnNumericAngle_ValueChanged(object sender, EventArgs e)
         {
-            if (base.__n02d5dbcb3ca240eb704e44a2())
+            if (base.EditProtection)
             {
                 return;
             }
@@ -1045,7 +1045,7 @@ namespace App.Apertures
 
         private void OnNumericRadius_ValueChanged(object sender, EventArgs e)
         {
-            if (base.__n02d5dbcb3ca240eb704e44a2())
+            if (base.EditProtection)
             {
                 return;
             }
@@ -1054,7 +1054,7 @@ namespace App.Apertures
 
         private void OnNumericHeight_ValueChanged(object sender, EventArgs e)
         {
-            if (base.__n02d5dbcb3ca240eb704e44a2())
+            if (base.EditProtection)
             {
                 return;
             }
@@ -1080,7 +1080,7 @@ namespace App.Apertures
         private void OnButtonDeleteWall_Click(object sender, EventArgs e)
         {
             // While the draw walls tool is active, Delete only ends that tool and removes no wall.
-            if (base.__n295d680790d0be7c1d75079b() != null && (base.__n295d680790d0be7c1d75079b().ToolManager.ActiveTool is DrawWallsTool))
+            if (base.WorkView != null && (base.WorkView.ToolManager.ActiveTool is DrawWallsTool))
             {
                 Get.UIManager.SetDefaultToolType();
             }
@@ -1103,12 +1103,12 @@ namespace App.Apertures
         {
             // Toggles between right-angle and free drawing; the buttons are refreshed through
             // OnModeChanged, not here.
-            __n5feceb66ffc86f38d952786c.RoomCommand.C(!__n5feceb66ffc86f38d952786c.RoomCommand.V());
+            ApertureCommands.LevelEditCommand.OrthoMode = !ApertureCommands.LevelEditCommand.OrthoMode;
             // Focus is handed back to the view so its keyboard input keeps working after the
             // click.
-            if (base.__n295d680790d0be7c1d75079b() != null)
+            if (base.WorkView != null)
             {
-                ((Control)base.__n295d680790d0be7c1d75079b()).Focus();
+                ((Control)base.WorkView).Focus();
             }
         }
 
@@ -1118,7 +1118,7 @@ namespace App.Apertures
         /// </summary>
         private void OnModeChanged()
         {
-            bool orthoMode = __n5feceb66ffc86f38d952786c.RoomCommand.V();
+            bool orthoMode = ApertureCommands.LevelEditCommand.OrthoMode;
             orthoAngleModeButton.Checked = orthoMode;
             freeAngleModeButton.Checked = !orthoMode;
             if (orthoAngleModeButton.Checked)
@@ -1168,7 +1168,7 @@ namespace App.Apertures
         /// </summary>
         public override NumericUpDownEx GetDefaultControl()
         {
-            return base.__n55bb5fee9aee35fbbe95596a() ? WallLengthNumeric : null;
+            return base.IsLocalEditTabPage ? WallLengthNumeric : null;
         }
 
         private void OnButtonFlipHorizontal_Click(object sender, EventArgs e)
@@ -1249,7 +1249,7 @@ namespace App.Apertures
                 return false;
             }
 
-			if ((base.__n295d680790d0be7c1d75079b() != null) && (base.__n295d680790d0be7c1d75079b().ToolManager.ActiveTool is DrawWallsTool))
+			if ((base.WorkView != null) && (base.WorkView.ToolManager.ActiveTool is DrawWallsTool))
 			{
 				Get.UIManager.SetDefaultToolType();
 			}
@@ -1283,7 +1283,7 @@ namespace App.Apertures
                 return;
             }
 
-            PritezaView pritezaView = base.__n295d680790d0be7c1d75079b();
+            PritezaView pritezaView = base.WorkView;
 
             if (pritezaView == null)
             {
@@ -1295,7 +1295,7 @@ namespace App.Apertures
                 Priteza.Geom2D.Shapes.Rectangle2D innerBounds = level.GetInnerBounds();
                 pritezaView.SetGridOrigin(new Priteza.Geom2D.Point2D(innerBounds.X, innerBounds.Y));
 
-                if (base.__n295d680790d0be7c1d75079b() != null)
+                if (base.WorkView != null)
                 {
                     pritezaView.Refresh(ViewRefreshTypes.ToolUpdate);
                 }

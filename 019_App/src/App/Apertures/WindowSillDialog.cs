@@ -4,7 +4,8 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Materials;
-using Priteza.IO.Drawing;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
 using System.IO;
 using Priteza.Framework;
 using Priteza.Framework.Materials;
@@ -19,7 +20,7 @@ using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom2D.Triangulation;
 using Priteza.Geom3D;
-using Priteza.Datamodel.Architect.Faces;
+using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using static Priteza.Framework.Get;
 
 namespace App.Apertures

@@ -3,7 +3,6 @@ namespace App.Geometry
   using Priteza.Datamodel.Architect.Lights;
 
   using Toolbars;
-  using Priteza.Framework.Math;
   using Priteza.Framework.Rendering;
 
   /// <summary>

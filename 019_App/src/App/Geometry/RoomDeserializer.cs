@@ -1,6 +1,5 @@
 namespace App.Geometry
 {
-    using App.Geometry.Model;
     using Newtonsoft.Json.Linq;
     using System;
     using Priteza.Geom2D.Shapes;

@@ -1,5 +1,4 @@
 using App.Contracts;
-using App.Geometry.Model;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

@@ -10,6 +10,7 @@ using Priteza.Utils.WPF;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+using Style = System.Windows.Style;
 
 
 namespace Priteza.MiroTo.BasketBrowser.FilterControls

@@ -3,6 +3,8 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using System.Collections.Generic;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace Priteza.MiroTo.BasketBrowser.FilterControls
 {

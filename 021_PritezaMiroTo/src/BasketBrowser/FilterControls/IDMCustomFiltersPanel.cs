@@ -1,6 +1,5 @@
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.IDM;
-using Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.DB.Managers;
@@ -12,8 +11,10 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using System.Drawing;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.Datamodel.Priteza.Datamodel.IDM;
 
 namespace Priteza.MiroTo.BasketBrowser.FilterControls
 {

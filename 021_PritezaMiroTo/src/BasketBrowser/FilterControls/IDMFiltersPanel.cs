@@ -1,4 +1,3 @@
-using CommonClassesLib;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -9,11 +8,9 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.Kitchen;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Framework;
-using Priteza.Framework.DB.Interfaces;
 using Priteza.Framework.DB.Managers.Favorites;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Helpers;

@@ -167,11 +167,11 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
         private void m_updateTexts()
         {
             // Set the labels
-            m_comboBoxCategory.Caption = PritezaStrings.SANI_FILTER_CATEGORY;
+            m_comboBoxCategory.Caption = s.SANI_FILTER_CATEGORY;
             // The category and subcategory captions come from this program's own strings, while
             // the others come from the shared framework strings. Both sets follow the interface
             // language, so this method is also the language-change handler.
-            m_comboBoxSubCategory.Caption = PritezaStrings.SANI_FILTER_SUBCATEGORY;
+            m_comboBoxSubCategory.Caption = s.SANI_FILTER_SUBCATEGORY;
             m_comboBoxType.Caption = Framework.FrameworkStrings.TYPE;
             m_comboBoxWidth.Caption = Framework.FrameworkStrings.WIDTH;
             m_comboBoxHeight.Caption = Framework.FrameworkStrings.HEIGHT;
@@ -918,7 +918,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableSubCategories.Cast<object>());
 
             // Insert the information that all types is allowed
-            objects.Add(PritezaStrings.ALL_TYPES);
+            objects.Add(s.ALL_TYPES);
 
             // Fill comboBox
             if (m_FillComboBox(this.m_comboBoxSubCategory, objects))
@@ -947,7 +947,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableCategories.Cast<object>());
 
             // Inser the information that all types is allowed
-            objects.Add(PritezaStrings.ALL_TYPES);
+            objects.Add(s.ALL_TYPES);
 
             // Fill combobox
             if (m_FillComboBox(this.m_comboBoxCategory, objects))
@@ -974,7 +974,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableObjectTypes.Cast<object>());
 
             // Inser the information that all types is allowed
-            objects.Add(PritezaStrings.ALL_TYPES);
+            objects.Add(s.ALL_TYPES);
 
             // Fill combobox
             if (m_FillComboBox(this.m_comboBoxType, objects))
@@ -1071,7 +1071,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.StopFiltersLoadingThread();
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         /// <summary>
@@ -1094,7 +1094,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.StopFiltersLoadingThread();
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         /// <summary>
@@ -1117,7 +1117,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.StopFiltersLoadingThread();
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         /// <summary>
@@ -1240,7 +1240,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.StopFiltersLoadingThread();
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         /// <summary>
@@ -1312,7 +1312,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.m_changedFilterOfCategory = true;
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         /// <summary>
@@ -1346,7 +1346,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             this.StopFiltersLoadingThread();
 
             // Execute the current filter
-            this.ExecuteCurrentFilter();
+            this.FirePropertyChanged();
         }
 
         #endregion

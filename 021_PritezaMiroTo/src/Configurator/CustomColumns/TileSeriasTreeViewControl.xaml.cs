@@ -223,12 +223,12 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
       }
       if (type == ConfiguratorColumns.MainWallTiles || type == ConfiguratorColumns.AccentWallTile)
       {
-        if (tile.Destination.Enum == Destinations.FLOOR || tile.Destination.Enum == Destinations.FLOOR_WALL)
+        if (tile.Destination.Enum == Destinations.Floor || tile.Destination.Enum == Destinations.WallFloor)
         {
           return false;
         }
       }
-      if (type == ConfiguratorColumns.FloorTiles && tile.Destination.Enum == Destinations.FLOOR_WALL)
+      if (type == ConfiguratorColumns.FloorTiles && tile.Destination.Enum == Destinations.WallFloor)
       {
         return false;
       }

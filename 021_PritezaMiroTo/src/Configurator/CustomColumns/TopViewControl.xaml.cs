@@ -1,7 +1,6 @@
 using System;
 using System.Windows;
 using System.Windows.Controls; 
-using Priteza.Cube;
 using static Priteza.MiroTo.Configurator.ConfiguratorForm;
 using Priteza.Framework;
 using Priteza.Utils.WPF;

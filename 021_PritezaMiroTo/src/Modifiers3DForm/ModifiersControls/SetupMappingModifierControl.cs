@@ -4,9 +4,8 @@ using System.Windows.Forms;
 using System.Windows.Forms.PropertyGridInternal;
 
 using Priteza.Datamodel.Priteza.Geom3D;
-using Priteza.Framework.Unit;
+using static Priteza.Framework.Unit;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Interfaces;
 using Priteza.Geom3D.Objects3d;
 
 

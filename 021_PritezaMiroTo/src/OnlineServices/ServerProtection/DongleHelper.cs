@@ -1,5 +1,4 @@
 using Priteza.Framework.Dongle;
-using Priteza.Equipment.Dongle;
 
 namespace Priteza.MiroTo.OnlineServices.ServerProtection
 {

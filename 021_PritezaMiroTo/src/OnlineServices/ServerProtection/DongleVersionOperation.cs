@@ -3,17 +3,13 @@ using System.Threading.Tasks;
 using static Priteza.Framework.Get;
 using Priteza.MiroTo.OnlineServices.Updates;
 using Priteza.Web.Services.Model;
-using Priteza.Web.Services.Client.PritezaClient;
 using static Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.UI;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Coding;
 using Priteza.Framework.Dongle;
-using Priteza.Framework.Evecutor;
 using Priteza.Framework.Diagnostics;
-using Priteza.Equipment.MainModule;
-using Priteza.Equipment.Dongle;
 using Priteza.Framework.Diagnostics.Analyser;
 
 namespace Priteza.MiroTo.OnlineServices.ServerProtection

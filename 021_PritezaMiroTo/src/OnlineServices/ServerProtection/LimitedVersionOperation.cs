@@ -1,4 +1,3 @@
-using CommonInternet;
 using System;
 using System.Windows.Forms;
 using Priteza.Framework.AddOn;
@@ -7,13 +6,8 @@ using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.Framework.Windows.Application;
-using Priteza.Priteza360;
-using Priteza.Priteza360.Data;
-using Priteza.PritezaApplication;
 using Priteza.MiroTo.WelcomeScreen;
 using Priteza.Web.Services.Model;
-using Priteza.Web.PritezaPresentation;
 using WPFControls.Common;
 using WPFControls.UpdatesManager;
 using FrameworkPritezaSettings = Priteza.Framework.Get.PritezaSettings;

@@ -9,8 +9,8 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Web.Services;
 using Priteza.Web.Services.Model;
-using Priteza.Framework.Common;
 using Priteza.Framework.Coding;
+using Priteza.Web.Services.Helper;
 
 namespace Priteza.MiroTo.OnlineServices.ServerProtection
 {

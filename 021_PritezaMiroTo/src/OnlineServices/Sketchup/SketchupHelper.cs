@@ -11,7 +11,6 @@ using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util.Web;
-using Priteza.Framework.Util.WinAPI;
 using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.MiroTo.OnlineServices.Sketchup
@@ -144,7 +143,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
                     }
                     else if (downloadItem != null && downloadItem.MimeType == "application/vnd.sketchup.skp")
                     {
-                        var formatNotSupported = Priteza.Framework.Properties.Resources.SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA;
+                        var formatNotSupported = s.SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA;
                         PritezaMessageBox.Show(formatNotSupported, PritezaMessageBoxTypes.Warning);
                         return null;
                     }
@@ -183,7 +182,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
             }
 
             // The result is always reported to the user, success or not.
-            PritezaMessageBox.Show(sanitary != null ? Priteza.Framework.Properties.Resources.ITEM_WAS_SUCCESSFULLY_ADDED : Priteza.Framework.Properties.Resources.ITEM_WAS_NOT_SUCCESSFULLY_ADDED,
+            PritezaMessageBox.Show(sanitary != null ? s.ITEM_WAS_SUCCESSFULLY_ADDED : s.ITEM_WAS_NOT_SUCCESSFULLY_ADDED,
                 sanitary != null ? PritezaMessageBoxTypes.Information : PritezaMessageBoxTypes.Error);
 
             return sanitary;

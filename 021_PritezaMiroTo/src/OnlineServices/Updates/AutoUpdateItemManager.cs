@@ -5,7 +5,6 @@ using Priteza.CommonInternet.TransferData;
 using Priteza.Framework.DB.Price;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary;
-using Priteza.Framework.Tile.Update;
 
 namespace Priteza.MiroTo.OnlineServices.Updates
 {

@@ -1,26 +1,13 @@
 using System;
 using System.Collections.Generic;
-using Priteza.Datamodel.Interface;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
-using Priteza.Framework.BaseUI;
-using Priteza.Framework.DB.Details;
-using Priteza.Framework.Tile;
-using Priteza.Framework.Tile.Update;
-using Priteza.Web.Services.Galleries;
 using System.Windows;
 using System.Web;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using System.Linq;
 using System.IO.Compression;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-using Priteza.Framework.DB.Materials;
-using Priteza.MiroTo.OnlineServices.AddNewTileBrand;
-using Priteza.Framework.DB.SanitaryLibrary;
-using Priteza.Framework.DB.Materials.ForeignDatabase;
-using Priteza.Framework.Info;
-using Priteza.Framework.Architect;
-using Priteza.Framework.Options;
 using Priteza.Framework.DB.MaterialLibrary;
 
 namespace Priteza.MiroTo.OnlineServices.Updates

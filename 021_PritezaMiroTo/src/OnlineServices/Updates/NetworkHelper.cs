@@ -5,28 +5,13 @@ using System.Net.NetworkInformation;
 using System.Windows;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
-using Priteza.Datamodel.General;
-using Priteza.Datamodel.Interface;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
-using Priteza.Framework.Architect;
-using Priteza.Framework.BaseUI;
-using Priteza.Framework.DB.Details;
-using Priteza.Framework.DB.Materials;
-using Priteza.Framework.DB.Materials.ForeignDatabase;
 using Priteza.Framework.DB.MaterialLibrary;
 using Priteza.Framework.DB.Price;
-using Priteza.Framework.DB.SanitaryLibrary;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Info;
-using Priteza.Framework.Options;
 using Priteza.Framework.Sanitary;
-using Priteza.Framework.Tile;
-using Priteza.Framework.Tile.Update;
-using Priteza.Tile;
-using Priteza.MiroTo.OnlineServices.AddNewTileBrand;
-using Priteza.Web.Services.Galleries;
 
 namespace Priteza.MiroTo.OnlineServices.Updates
 {

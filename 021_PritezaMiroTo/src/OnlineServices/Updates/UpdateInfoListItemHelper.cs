@@ -9,7 +9,6 @@ using System.Windows;
 using Priteza.CommonInternet.TransferData;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
-using Priteza.Datamodel.Matching;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics.Analyser;
@@ -18,8 +17,6 @@ using Priteza.Framework.Sanitary;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.InternetUpdate;
-using Priteza.VCL.OnlineServices.Updates;
-using Priteza.MiroTo.Resources;
 using Priteza.Web.Services.Model;
 using WPFControls.UpdatesManager;
 

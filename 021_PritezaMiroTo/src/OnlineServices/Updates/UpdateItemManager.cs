@@ -607,16 +607,16 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 // The caller gets null back together with the message.
                 if (fullUpdateItemInfo == null)
                 {
-                    errorMessage = FrameworkStrings.ACCORDING_TO_YOUR_REGISTRATION_INFO_THIS_DATABASE_IS_NOT_ACCESSIBLE;
-                    errorMessage += "\n" + FrameworkStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.ACCORDING_TO_YOUR_REGISTRATION_INFO_THIS_DATABASE_IS_NOT_ACCESSIBLE;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (fullUpdateItemInfo.Version == updateItemInfo.Version)
                 {
-                    errorMessage = FrameworkStrings.DATABASE_IS_UP_TO_DATE;
+                    errorMessage = s.DATABASE_IS_UP_TO_DATE;
                 }
                 else if (fullUpdateItemInfo.Version <= updateItemInfo.Version)
                 {
-                    errorMessage = FrameworkStrings.YOUR_VERSION_OF_DATABASE_IS_NEWER_THAN_ON_SERVER;
+                    errorMessage = s.YOUR_VERSION_OF_DATABASE_IS_NEWER_THAN_ON_SERVER;
                 }
             }
             catch (Exception ex)

@@ -14,10 +14,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 	using Priteza.Web.Services.Model;
 	using Priteza.Datamodel.Tiles;
 	using Priteza.Framework.Util.FileUtils;
-	using Priteza.WebControls;
-	using Priteza.Datamodel.Tiles.Get;
 	using Linq = System.Linq;
-	using Priteza.Web.Services.Get;
 
 	#endregion Using directives
 

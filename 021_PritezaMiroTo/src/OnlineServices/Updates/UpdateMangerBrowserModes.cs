@@ -2,10 +2,7 @@ using System.Windows.Forms;
 
 using CefSharp;
 using CefSharp.WinForms;
-using SHDocVw;
 
-using Priteza.Framework.Log;
-using Priteza.Framework.Log.Event;
 using Priteza.Framework.Diagnostics;
 
 namespace Priteza.MiroTo.OnlineServices.Updates

@@ -11,7 +11,6 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.crm2.user;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Coding;
@@ -27,12 +26,11 @@ using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Util.ZipCompression.Zip;
 using Priteza.InternetUpdate;
 using Priteza.ItemProcessor;
-using Priteza.ItemProcessor.TransientData;
-using Priteza.Services;
 using Priteza.MiroTo.OnlineServices.Updates.TileUpdate;
 using Priteza.Web.Services.Model;
 using WPFControls.UpdatesManager;
 using CommonInternet = Priteza.CommonInternet;
+using ErrorManager = Priteza.Framework.Diagnostics.ErrorManager;
 
 namespace Priteza.MiroTo.OnlineServices.Updates;
 

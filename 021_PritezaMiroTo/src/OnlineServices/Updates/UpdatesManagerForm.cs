@@ -13,31 +13,18 @@ using System.Linq;
 using CefSharp;
 using CefSharp.WinForms;
 
-using Priteza.Priteza360;
-using Priteza.DB.ProductInfobase;
 using Priteza.Framework;
-using Priteza.Framework.Imaging;
 using Priteza.Framework.Util;
-using Priteza.Framework.PritezaFileSystem;
-using Priteza.Framework.Errors;
-using Priteza.Framework.Constants;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Controller;
-using Priteza.Framework.Controller.Edition;
-using Priteza.Framework.Helpers;
-using Priteza.Framework.Interfaces;
 
 using Priteza.CommonInternet.TransferData;
 
-using Priteza.InternetUpdate.Commands;
 
 using Priteza.Web.Services.Model;
-using Priteza.Services.ModuleManager;
-using Priteza.Services.ModuleUserInterface;
 
 using Priteza.InternetUpdate;
 

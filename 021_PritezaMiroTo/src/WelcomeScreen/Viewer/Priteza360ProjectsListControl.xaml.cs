@@ -54,6 +54,35 @@ namespace Priteza.MiroTo.WelcomeScreen.Viewer
         #endregion
 
         #region Event Handlers
+        /// <summary>
+        /// A left click on an item hands its project on; a project that is not public asks for its
+        /// PIN first, and a cancelled PIN dialog hands on nothing.
+        /// </summary>
+        private void OnListView_MouseDown(object sender, MouseButtonEventArgs e)
+        {
+            if (e.ChangedButton != MouseButton.Left)
+                return;
+
+            OnlineProjectItem item = GetItemUnderCursor(e);
+            if (item == null)
+                return;
+
+            string pass = null;
+            if (!item.ProjectInfo.IsPublic)
+            {
+                using (EnterProjectPinDialog dialog = new EnterProjectPinDialog())
+                {
+                    dialog.SetItem(item);
+                    if (dialog.ShowDialog() != System.Windows.Forms.DialogResult.OK)
+                        return;
+                    pass = dialog.ProjectPass;
+                }
+            }
+
+            StartDownloadingProject?.Invoke(this, EventArgs.Empty);
+            ProjectItemMouseDown?.Invoke(item.ProjectInfo, pass);
+        }
+
         private void OnItem_SizeChanged(object sender, SizeChangedEventArgs e)
         {
             TextBlock txt = (TextBlock) sender;

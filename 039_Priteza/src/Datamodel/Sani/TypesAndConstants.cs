@@ -11,7 +11,11 @@ namespace Priteza.Datamodel.Sani
 		/// </summary>
 		Armature = 1,
 		Accessorie = 2,
-		Schema = 3
+		Schema = 3,
+		// The object's own connection points (pin, sockets, water), written by the sanitary
+		// browser's object operations and read by its list (032) under both names.
+		Sanitary = 4,
+		ConnectionPoint = Sanitary
 	}
 
 	/// <summary>

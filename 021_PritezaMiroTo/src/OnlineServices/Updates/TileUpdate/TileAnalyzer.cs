@@ -9,7 +9,6 @@ using Priteza.Framework.DB;
 using Priteza.Framework.DB.Tile;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Settings;
-using Priteza.MiroTo.MatModelUpdate;
 using Priteza.Web.Services.Model;
 
 namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate

@@ -2,9 +2,7 @@ using System;
 using System.Collections.Generic;
 using Priteza.Web.Services.Model;
 using Priteza.Framework;
-using AS.Shared.ProxyServices;
 using System.Windows;
-using Priteza.Datamodel.Maintenance;
 using Priteza.Datamodel.Tiles;
 using static Priteza.Framework.Get;
 using Priteza.Datamodel.Tiles.Tiling;
@@ -12,7 +10,6 @@ using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Datamodel.Materials;
 using System.IO;
 using Priteza.Datamodel.Materials.Textures;
-using AS.Datamodel.Maintenance;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.Document;
 

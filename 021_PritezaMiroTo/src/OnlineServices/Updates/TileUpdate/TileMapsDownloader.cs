@@ -5,7 +5,6 @@ using Priteza.Framework;
 using Priteza.Datamodel.Tiles;
 using Priteza.Web.Services.Model;
 using static Priteza.Framework.Get;
-using Priteza.Web.Helper;
 using System.IO;
 using Priteza.Datamodel.Tiles.Tiling;
 using System.Net;

@@ -4,10 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using Priteza.Datamodel;
-using Priteza.ElneNo.OutputNew;
-using Priteza.Datamodel.OutputTypes;
 using Priteza.Framework;
-using Priteza.OutputModule.DataModel;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 

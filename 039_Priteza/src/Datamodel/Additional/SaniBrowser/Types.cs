@@ -9,6 +9,15 @@ namespace Priteza.Datamodel.Additional.SaniBrowser
     ProductLine = 2,
     WarenGruppe = 3,
     SubCategories = 4,
+    // Names the sanitary browser (032) uses: the same groupings under their other names, and the
+    // groupings by product type, by object type and by the language's own choice.
+    None = 0,
+    SeriesGroup = Series,
+    ProductGroup = WarenGruppe,
+    SubCategory = SubCategories,
+    ProductType = 5,
+    ObjectTypes = 6,
+    LanguageDependent = 7,
   }
 
   /// <summary>
@@ -26,5 +35,19 @@ namespace Priteza.Datamodel.Additional.SaniBrowser
     // Names the sanitary browser uses for the members above ("newly added" sorts by time stamp).
     ORDER_NUMBER = OrderNumber,
     ByUpdatedDescending = TimeStamp,
+    // Names the sanitary browser's sort lists (032) use: the series entry is stored as DRAMETRO and
+    // shown again for ByDescriptionAscending, the group type entry as GROUP and shown for
+    // ByProductLineAscending, the kitchen price entry is the IDM cabinet price sort.
+    DRAMETRO = Series,
+    ByDescriptionAscending = Series,
+    NEWLY_ADDED = TimeStamp,
+    DESCRIPTION = Description,
+    TYPE = Type,
+    ByTypeAscending = Type,
+    PRICE = Price,
+    IDMPrice = Price,
+    GROUP = IDMGroupType,
+    ByProductLineAscending = IDMGroupType,
+    IDMVariationPrice = 80,
   }
 }

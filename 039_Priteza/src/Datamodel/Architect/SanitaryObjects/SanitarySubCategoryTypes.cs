@@ -319,5 +319,12 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         WorktopToSink = 1103162,
         ZahradniArmatury = 1103163,
         Window = 1103164,
+        ВодоснабжениеИКанализацияВСтроении = 1103165,
+        ВодоснабжениеИКанализацияСнаружиСтроения = 1103166,
+        ВодосточныеСистемы = 1103167,
+        ДетскоеОборудованиеИИгровыеКомплексы = 1103168,
+        КухоннаяТехника = 1103169,
+        // Ventilation under the Russian name the types view uses.
+        Вентиляция = Ventilation,
     }
 }

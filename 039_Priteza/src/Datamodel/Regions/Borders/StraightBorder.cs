@@ -64,6 +64,37 @@ namespace Priteza.Datamodel.Regions.Borders
         }
 
         /// <summary>
+        /// The point the tiling of the border's first tiled piece starts at; NaN when the border
+        /// has no tiled piece.
+        /// </summary>
+        public Point2D GetStartingPoint()
+        {
+            foreach (Region region in CosmeticRegions)
+            {
+                if (region is TiledRegion tiledRegion)
+                {
+                    return tiledRegion.StartingPoint;
+                }
+            }
+            return Point2D.NaN;
+        }
+
+        /// <summary>
+        /// Starts the tiling of every tiled piece of the border at the point, so its joints line up
+        /// with a neighbouring tiling.
+        /// </summary>
+        public void SetStartingPoint(Point2D point)
+        {
+            foreach (Region region in CosmeticRegions)
+            {
+                if (region is TiledRegion tiledRegion)
+                {
+                    tiledRegion.StartingPoint = point;
+                }
+            }
+        }
+
+        /// <summary>
         /// Height is the border thickness, not the path extent.
         /// </summary>
         public override double GetHeight()

@@ -2,13 +2,13 @@ using System;
 using System.Collections.Generic;
 using Priteza.LevelEditor.ApertureConstructor.XMLDescriptor;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.LevelEditor.ApertureConstructor.XMLDescriptor.Elements;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using Priteza.Datamodel.Architect.Apertures.Sanitary;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.XmlSerialization;
 using Priteza.Datamodel.Tiles;
+using Material = Priteza.Datamodel.Materials.Material;
 
 namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
 {
@@ -131,14 +131,14 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
                         HandleID = handleElement.HandleID
                     };
                     break;
-                case ConstructiveElementType.SanitaryObject:
+                case ConstructiveElementType.Sanitary:
                     SanitaryObjectElement sanitaryObjectElement = ( SanitaryObjectElement )constructiveElement;
                     elementDescriptor = new SanitaryElementDescriptor()
                     {
                         ObjectID = sanitaryObjectElement.ObjectID
                     };
                     break;
-                case ConstructiveElementType.SanitaryObjectAnimated:
+                case ConstructiveElementType.SanitaryAnimated:
                     SaniObjectAnimatedElement sanitaryAnimatedObjectElement = ( SaniObjectAnimatedElement )constructiveElement;
                     elementDescriptor = new SanitaryAnimatedElementDescriptor()
                     {

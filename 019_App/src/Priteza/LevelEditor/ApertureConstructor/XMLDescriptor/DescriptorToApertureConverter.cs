@@ -3,11 +3,11 @@ using Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Tiles;
+using Material = Priteza.Datamodel.Materials.Material;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive.Elements;
 using static Priteza.Framework.Get;
 using Priteza.Geom2D.Shapes;
-using Priteza.Geom2D.Vectors;
 using Priteza.Geom3D;
 using System;
 using System.Globalization;
@@ -116,7 +116,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
         private TransformOrientation GetOrientation(string orientation)
         {
             if (string.IsNullOrWhiteSpace(orientation))
-                return TransformOrientation.Normal;
+                return TransformOrientation.Undefined;
             switch (orientation.ToLower(CultureInfo.CurrentCulture))
             {
                 case "left":
@@ -124,7 +124,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
                 case "right":
                     return TransformOrientation.Right;
                 default:
-                    return TransformOrientation.Normal;
+                    return TransformOrientation.Undefined;
             }
         }
 
@@ -182,7 +182,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
                     };
                     horizontalProfile.SetParams(hprofile.Length, hprofile.TransformY, hprofile.TransformZ);
                     return horizontalProfile;
-                case ConstructiveElementType.Rubber:
+                case ConstructiveElementType.RubberSealant:
                     var rd = (RubberElementDescriptor)descriptor;
                     var rubberMaterial = GetMaterial(rd.MaterialID);
                     var rubberShape = ConvertShape(rd.ProfileShape);

@@ -9,9 +9,7 @@ using System.Drawing;
 using Priteza.Datamodel.Materials;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
-using Priteza.Mathematics;
 using Priteza.Datamodel.XmlSerialization;
-using Priteza.Geom.Profiles;
 using static Priteza.Framework.Get;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
@@ -86,7 +84,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
 	{
 		public SanitaryElementDescriptor()
 		{
-			ElementType = ConstructiveElementType.SanitaryElement;
+			ElementType = ConstructiveElementType.Sanitary;
 		}
 
 		[XmlAttribute("ObjectID")]
@@ -100,7 +98,7 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
 	{
 		public SanitaryAnimatedElementDescriptor()
 		{
-			ElementType = ConstructiveElementType.SanitaryAnimatedElement;
+			ElementType = ConstructiveElementType.SanitaryAnimated;
 		}
 		[XmlAttribute("ObjectID")]
 		public uint ObjectID{get;set;}

@@ -44,7 +44,12 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive
     Handle,
     Profile,
     SanitaryObject,
-    Standalone
+    Standalone,
+    // Destinations the aperture editor's material pictures name.
+    AdditionalFrames,
+    OutsideWindow,
+    InsideWindow,
+    OutsideTransom
   }
   #endregion MaterialDestnation
 }

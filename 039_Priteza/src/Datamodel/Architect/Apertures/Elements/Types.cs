@@ -24,7 +24,23 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
     TransformationSchematic,
     DoorLock,
     AperturePartMarker,
-    FanBladeOnRotate
+    FanBladeOnRotate,
+    // Element kinds the level editor's aperture panels and models name.
+    Door,
+    Fanlight,
+    FanlightArch,
+    Lunet,
+    Setback,
+    Arch,
+    Transom,
+    TransomLeaf,
+    TransomFrameLeaf,
+    TransomFrameUnderframe,
+    TransomFrameOverframe,
+    TriangularWindowLeftDoor,
+    TriangularWindowRightDoor,
+    Trim,
+    FrameElement
   }
 
   #endregion ElementType

@@ -52,11 +52,33 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
         Viewpoints= 340,
         Kitchen = 350,
         KitchenTemplates = 355,
+        ObjectCatalog = 360,
 
         /// <summary>
         /// A special database type for QR-service that is stored as copy in every prototype.
         /// </summary>
-        QRBasket = 500
+        QRBasket = 500,
+
+        // The names the side browser (MiroTo) uses for the same catalogues.
+        Tiles = Tile,
+        MaterialApplication = Materials,
+        Door_Window = Aperture,
+        Boards = TileBoards,
+        Walls_Rooms = QuickRooms,
+        AccessorySet = AccessorySets,
+        RoofsAndDormers = RoofDormer,
+        Grouts = Grout,
+        Projects = Project,
+        Patterns = TilePattern,
+        WayOfLayingTiles = CustomTilePattern,
+        SanitarySet = SanitarySets,
+        ArmatureSet = ArmatureSets,
+        EdgeGroups = Edges,
+        Sky = Environment,
+        Light_Templates = LightTemplates,
+        ViewPoint = Viewpoints,
+        KitchenObjectCatalog = KitchenTemplates,
+        Qr_Basket = QRBasket
     }
 
 

@@ -23,6 +23,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary
         {
             MultiMaterialType = 10,
             SingleMaterialCategory = 20,
+            // The kinds the material browser's database properties (MiroTo) also offer.
+            FixedMetallicParameters = 30,
+            FixedDielectricParameters = 40,
+            MaterialAssistant = 50,
         }
 
         public MaterialBrand(string brandID, string brandName, bool readOnly, Version version, DateTime created, DateTime updated,

@@ -66,7 +66,13 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary
             /// <summary>The cylinder</summary>
             Cylinder = 40,
             /// <summary>priteza box</summary>
-            PriteZaBox = 50
+            PriteZaBox = 50,
+            // The previews the material browser (MiroTo) names: the texture itself as the avatar, a
+            // glass material, a material of a set, and the plane under its other name.
+            Background = 60,
+            Glass = 70,
+            MaterialSet = 80,
+            Flat = Plane
         }
 
         #region Properties

@@ -1,0 +1,139 @@
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Connectors;
+using Priteza.Datamodel.Architect.Murals;
+using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
+using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI.Auxiliary;
+
+namespace ApertureCommands
+{
+	/// <summary>
+	/// The helpers of <see cref="MuralSizing"/> that run the connector and rotation commands.
+	/// </summary>
+	internal static partial class MuralSizing
+	{
+		/// <summary>
+		/// Rotates or flips the current room object by the step, with undo.
+		/// </summary>
+		public static void adk(RotateFlipStep step)
+		{
+			new RotateFlipCommand2(step).Invoke(true);
+		}
+
+		/// <summary>
+		/// Dissolves the group of the current element of the work mode into its parent, with undo.
+		/// </summary>
+		public static void aen()
+		{
+			new UngroupToParentCommand(Get.UIManager.WorkMode).Invoke(true);
+		}
+
+		/// <summary>
+		/// Removes the roof corner mural from its room with undo.
+		/// </summary>
+		public static void fqu(RoofCornerMural roofCornerMural)
+		{
+			new RemoveMuralCommand(roofCornerMural).Invoke(true);
+		}
+
+		/// <summary>
+		/// Moves the elements standing on the mural onto the nearest connectors after the mural
+		/// changed; returns the undo of the moves.
+		/// </summary>
+		public static Command ReconnectMural(Mural mural)
+		{
+			return ReconnectElements(mural);
+		}
+
+		/// <summary>
+		/// Moves the elements standing on the room object onto the nearest connectors after the
+		/// object changed; returns the undo of the moves.
+		/// </summary>
+		public static Command ReconnectRoomObject(RoomObject roomObject)
+		{
+			return ReconnectElements(roomObject);
+		}
+
+		private static Command ReconnectElements(RoomElement element)
+		{
+			if (element.Room == null)
+			{
+				return Command.DoNothing;
+			}
+			CumulativeCommand result = new CumulativeCommand(string.Empty);
+			List<RoomElement> connectedElements = ConnectorUtil.GetConnectedElements(element);
+			for (int c = connectedElements.Count - 1; c >= 0; c--)
+			{
+				RoomElement roomElement = connectedElements[c];
+				List<RoomElement> roomElements = new List<RoomElement>() { roomElement };
+				roomElements.AddRange(RoomShell.GetAllChildren(roomElement));
+				AbstractConnector connector = ConnectorUtil.GetNearestConnector(ConnectorUtil.GetAllConnectors(roomElement.Room, roomElements, true), roomElement.GlobalConnector.Location.ToPointXY());
+				result.Insert(new ConnectorLocationCommand(roomElement, roomElement.GlobalConnector.Location, connector, RoomElement.UserLocationTypes.None).Perform());
+			}
+			return result;
+		}
+
+		/// <summary>
+		/// Deletes the current room object with undo.
+		/// </summary>
+		public static void aei()
+		{
+			new RemoveRoomObjectCommand().Invoke(true);
+		}
+
+		/// <summary>
+		/// Leaves the 3D editing of the library object: the function panel of the room objects
+		/// opens.
+		/// </summary>
+		public static void adz()
+		{
+			Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.RoomObject);
+		}
+
+		/// <summary>
+		/// Opens the 2D editor on the current room object.
+		/// </summary>
+		public static void aeh()
+		{
+			Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.edit2D);
+		}
+
+		/// <summary>
+		/// Leaves the editing of the current mural: the default tool comes back.
+		/// </summary>
+		public static void aeb()
+		{
+			Get.UIManager.SetDefaultToolType();
+		}
+
+		/// <summary>
+		/// After the mural changed its shape or height, the elements standing on it follow it to
+		/// the nearest connectors; returns the undo of their moves.
+		/// </summary>
+		public static Command CreateLinkHeightCommand(Mural mural)
+		{
+			return ReconnectMural(mural);
+		}
+
+		/// <summary>
+		/// The current room object cuts its shape out of the filling of the mural above it, with
+		/// undo.
+		/// </summary>
+		public static void MakeCutOut()
+		{
+			new CutOutFillingCommand(DralaVan.CommandsStrings.CUT_OUT_TILING, true).Invoke(true);
+		}
+
+		/// <summary>
+		/// The current room object, which has no mural above it, cuts its shape out of the filling
+		/// of the walls up to the ceiling, with undo.
+		/// </summary>
+		public static void MakeCutOutUpToCeiling()
+		{
+			new CutOutFillingCommand(DralaVan.CommandsStrings.CUT_OUT_TILING, true).Invoke(true);
+		}
+	}
+}

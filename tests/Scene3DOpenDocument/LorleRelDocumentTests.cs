@@ -1,0 +1,63 @@
+using System;
+using System.IO;
+using System.Linq;
+using Ionic.Zip;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Framework;
+using Priteza.Framework.Document;
+using Priteza.LorleRel.Layout.Scene3DOpenDocument;
+using Program.Tests.PritezaWrapper3D;
+using Xunit;
+
+namespace Program.Tests.Scene3DOpenDocument
+{
+    [Collection(FrameworkCollection.Name)]
+    public class LorleRelDocumentTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "LorleRelDocumentTests_" + Guid.NewGuid().ToString("N"));
+
+        public LorleRelDocumentTests()
+        {
+            Directory.CreateDirectory(folder);
+            SmallLevel.Start(folder);
+            // As the viewer's main form at its start: the document manager gets the viewpoint manager
+            // of the ApertureCommands module (ViewpointManager, CbMod.cs), which the export activates each viewpoint with.
+            Get.DocumentManager.ViewpointManager = (IViewpointManager)Type.GetType("ApertureCommands.ViewpointManager, ApertureCommands", true).GetProperty("Instance").GetValue(null);
+        }
+
+        public void Dispose()
+        {
+            Get.DocumentManager.ViewpointManager = null;
+            SmallLevel.Stop();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The current level written to the open document: one scene whose groups name their elements'
+        /// geometry resources, and a zip holding content.xml and each resource named there.
+        /// </summary>
+        [Fact]
+        public void SmallLevel_ExportedToDocument_ZipHoldsContentAndEveryGeometryResource()
+        {
+            SmallLevel.Build(out Wall middle, out DoorAperture door);
+            string path = Path.Combine(folder, "level.l3d");
+
+            new Exporter(4).Export(path);
+
+            using (var zip = ZipFile.Read(path))
+            using (var document = Document.Open(path))
+            {
+                var scene = Assert.Single(document.Content.Scenes);
+                var groups = scene.Geometry.ToList();
+                Assert.Contains(groups, g => g.Meta["ID"].GetValueInt() == door.InternalID);
+                Assert.Contains(groups, g => g.Meta["ID"].GetValueInt() == middle.FrontFace.InternalID);
+                var resources = groups.SelectMany(g => g.Elements).SelectMany(e => e.Properties.Items)
+                    .Where(r => r.Name == "IndexesBin" || r.Name == "VerticesBin").Select(r => r.Value).ToList();
+                Assert.NotEmpty(resources);
+                Assert.True(zip.ContainsEntry("content.xml"));
+                Assert.All(resources, r => Assert.True(zip.ContainsEntry(r), r));
+            }
+        }
+    }
+}
