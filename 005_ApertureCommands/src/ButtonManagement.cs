@@ -75,7 +75,7 @@ namespace ApertureCommands {
 			}
 			if (this.placeChildren)
 			{
-				this.PlaceChildren(group, groupConnector);
+				PlaceChildren(group, groupConnector);
 			}
 			room.GroupObjects.Add(group);
 			group.SetupLocation(true);
@@ -129,7 +129,7 @@ namespace ApertureCommands {
 			return new RemoveGroupCommand(group);
 		}
 
-		private void PlaceChildren(Priteza.Datamodel.Architect.GroupObjects.GroupObject group, Priteza.Datamodel.Architect.Connectors.AbstractConnector groupConnector)
+		internal static void PlaceChildren(Priteza.Datamodel.Architect.GroupObjects.GroupObject group, Priteza.Datamodel.Architect.Connectors.AbstractConnector groupConnector)
 		{
 			System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomElement> allSubgroupsChildren = group.GetAllSubgroupsChildren();
 			foreach (Priteza.Datamodel.Architect.RoomElement current in allSubgroupsChildren)

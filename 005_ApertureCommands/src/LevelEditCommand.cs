@@ -33,6 +33,9 @@ namespace ApertureCommands
 		}
 		
 		public abstract Command BuildCommand(Level level);
+
+		/// <summary>Runs the command on the given level (not only the current one) and returns its undo step.</summary>
+		public Command Execute(Level level) => BuildCommand(level);
 		
 		
 		/// <summary>

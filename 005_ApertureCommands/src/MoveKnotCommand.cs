@@ -39,6 +39,32 @@ public class MoveKnotCommand : LevelEditCommand
     }
 
     /// <summary>
+    /// Moves the selected walls by the offset, each knot along its neighbouring wall, with what
+    /// stands on them when openings are included; with no wall selected, the selected knots move
+    /// by the offset. The undo moves everything back.
+    /// </summary>
+    public override Command BuildCommand(Level level)
+    {
+        UndoCumulativeCommand undoCumulativeCommand = new UndoCumulativeCommand(this);
+        List<Wall> walls = new List<Wall>(level.Walls.Selected);
+        if (walls.Count > 0)
+        {
+            foreach (Wall wall in walls)
+            {
+                undoCumulativeCommand.Insert(MoveWall(level, wall, Offset, IsForward));
+            }
+        }
+        else
+        {
+            foreach (WallKnot knot in new List<WallKnot>(level.Knots.Selected))
+            {
+                undoCumulativeCommand.Insert(MoveKnot(level, knot, Offset));
+            }
+        }
+        return undoCumulativeCommand.Commands.Count == 0 ? Command.DoNothing : undoCumulativeCommand;
+    }
+
+    /// <summary>
     /// Moves one knot by the offset, refusing the move when it would land within 0.1 of another
     /// knot or at a NaN distance; then it sets SnapConflict and does nothing.
     /// </summary>

@@ -94,6 +94,24 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
+		/// Places the members of the group, which now stands on the connector: each member's place,
+		/// taken relative to the group, turns and moves with it.
+		/// </summary>
+		public static void ApplyConnector(Priteza.Datamodel.Architect.GroupObjects.GroupObject group, AbstractConnector connector)
+		{
+			CreateGroupCommand2.PlaceChildren(group, connector);
+		}
+
+		/// <summary>
+		/// Works the group's place and outline out again from its members and redraws it.
+		/// </summary>
+		public static void Refresh(Priteza.Datamodel.Architect.GroupObjects.GroupObject group)
+		{
+			group.SetupLocation(true);
+			ChangeManager.Invalidate(group, ChangeAspect.Geometry);
+		}
+
+		/// <summary>
 		/// Opens the 2D editor on the current room object.
 		/// </summary>
 		public static void aeh()

@@ -156,6 +156,18 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
+		/// Starts the move tool of the given tool name (a name of <see cref="Priteza.Framework.UI.Tools.ToolTypes"/>),
+		/// or the plain move tool when no name is given.
+		/// </summary>
+		public static void ActivateMoveTool(string name)
+		{
+			Priteza.Framework.UI.Tools.ToolTypes tool = string.IsNullOrEmpty(name)
+				? Priteza.Framework.UI.Tools.ToolTypes.MoveTool
+				: (Priteza.Framework.UI.Tools.ToolTypes)System.Enum.Parse(typeof(Priteza.Framework.UI.Tools.ToolTypes), name);
+			Priteza.Framework.Get.UIManager.SetCurrentToolType(tool);
+		}
+
+		/// <summary>
 		/// Removes the mural from its room with undo.
 		/// </summary>
 		public static void RemoveMural(Mural mural)

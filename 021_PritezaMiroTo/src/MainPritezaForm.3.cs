@@ -114,7 +114,7 @@ namespace Priteza.MiroTo
             m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\Info.ico", 16), m_menuItemWhatsNew);
             m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\vimotion.ico", 16), Menu_RenderingVimotion);
 
-            if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
+            if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
                 m_pictureBoxPritezaLogo.Image = Context.SkinManager.GetImageById("Main\\logoTop_braverex.png");
             }
@@ -576,7 +576,7 @@ namespace Priteza.MiroTo
             {
                 // Choosing Cancel stops the close at once. The Evolution hide, the closing event
                 // and the save prompt are then never reached.
-                e.Cancel = PritezaMessageBox.Show(MiroTo.s.WARNING_RENDERING_IN_PROGRESS, PritezaMessageBoxTypes.OkCancel, true, null) == DialogResult.Cancel;
+                e.Cancel = PritezaMessageBox.Show(MiroTo.s.WARNING_RENDERING_IN_PROGRESS, PritezaMessageBoxTypes.MessageEx, true, null) == DialogResult.Cancel;
                 if (e.Cancel)
                 {
                     return;
@@ -774,7 +774,7 @@ namespace Priteza.MiroTo
             // For these customers the logo is shown and the text sits to its right at 85
             // DPI-scaled pixels wide. For all others the logo is hidden, and the text sits right
             // of the icon panel at 100 pixels wide.
-            if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
+            if (Context.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
                 m_pictureBoxPritezaLogo.Visible = true;
                 m_pictureBoxPritezaLogoText.Width = DpiCompensateHelper.CompensateDpi(85);

@@ -299,7 +299,7 @@ namespace Priteza.MiroTo {
 
         private void btPrices_Click(object sender, EventArgs e) {
             Get.PritezaSettings.CurrentUserSettings.MaskPriceButton = !Get.PritezaSettings.CurrentUserSettings.MaskPriceButton;
-            refreshPricesButton();
+            UpdatePriceSummaryForm();
         }
 
         private void btPriceSummary_Click(object sender, EventArgs e) {
@@ -319,7 +319,7 @@ namespace Priteza.MiroTo {
             m_mainMenu.AddMenuItem(s.HELP, m_contextMenuHelp);
 
             UpdateProjectNameLabel();
-            refreshToolBar();
+            SetToolBar();
 
             SystemDialogController.Instance.ExplorerControl.UpdateExplorerControl();
         }

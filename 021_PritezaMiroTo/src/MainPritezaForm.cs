@@ -546,14 +546,14 @@ namespace Priteza.MiroTo
         /// </summary>
         private void Gf()
 	    {
-	        o0();
+	        ResetLanguage();
 	        if (Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer)
 	            NetworkProjectOperation.CloseCurrentProject();
 	    }
 
         private void OnEditionLoaded()
 	    {
-	        o0();
+	        ResetLanguage();
 	    }
 
 	    protected override void Dispose(bool disposing)

@@ -354,7 +354,7 @@ public class ApplyFrontDivisionsForm : Form
         }
         
         // The result decides the list contents. Each text change replaces the whole list.
-        var list2 = IdmObjectsEditor.Instance.DeleteMaterials(list, Database);
+        var list2 = IdmObjectsEditor.Instance.GetIDMObjectsByOrderNumbers(list, Database);
 
         FillObjectsList(list2);
     }

@@ -100,7 +100,7 @@ namespace ApertureDialogs
             base.InitForm();
 
             // Resize to fit in screen 30%
-            Priteza.Framework.Get.UIManager.ResizeFormToScreen(this, 30);
+            Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, 30);
 
             m_buttonSave.Visible = false;
 
@@ -143,11 +143,11 @@ namespace ApertureDialogs
         {
             // The button is moved into the dialog's button panel, pinned bottom-left and given the
             // OK button's height and style so it lines up with the standard buttons.
-            GetButtonsPanel().Controls.Add(m_buttonApplyToAll);
-            m_buttonApplyToAll.Location = new Point(12, GetOkButton().Location.Y);
-            m_buttonApplyToAll.Size = new Size(m_buttonApplyToAll.Size.Width, GetOkButton().Size.Height);
-            m_buttonApplyToAll.Style = GetOkButton().Style;
-            m_buttonApplyToAll.TextAlign = GetOkButton().TextAlign;
+            BottomPanel.Controls.Add(m_buttonApplyToAll);
+            m_buttonApplyToAll.Location = new Point(12, OkButton.Location.Y);
+            m_buttonApplyToAll.Size = new Size(m_buttonApplyToAll.Size.Width, OkButton.Size.Height);
+            m_buttonApplyToAll.Style = OkButton.Style;
+            m_buttonApplyToAll.TextAlign = OkButton.TextAlign;
             m_buttonApplyToAll.Anchor = AnchorStyles.Bottom | AnchorStyles.Left;
             m_buttonApplyToAll.Click += m_buttonApplyToAll_Click;
         }

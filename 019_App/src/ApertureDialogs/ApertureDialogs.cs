@@ -7,7 +7,12 @@ namespace ApertureDialogs
 	{
 		Horizontal = 0,
 		Vertical = 1,
-		Diagonal = 2
+		Diagonal = 2,
+		// Modes of the aperture constructor form.
+		None = 3,
+		Door = 4,
+		Window = 5,
+		New = 6
 	}
 
 	/// <summary>

@@ -9,5 +9,8 @@ namespace ApertureUi
 		Center = 1,
 		End = 2,
 		Stretch = 3,
+		// Modes of the aperture type list: doors, or windows with 3D elements.
+		DOORS = 4,
+		WINDOWS = 5,
 	}
 }

@@ -10,5 +10,10 @@ namespace ApertureUi
 		Second = 2,
 		Third = 4,
 		Fourth = 5,
+		// Aperture item categories the aperture type list names.
+		DOORS = 6,
+		WINDOWS = 7,
+		_3D_ELEMENTS = 8,
+		NICHES = 9,
 	}
 }

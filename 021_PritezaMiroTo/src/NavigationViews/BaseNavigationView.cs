@@ -1,10 +1,8 @@
-using Priteza.Datamodel.Builders;
 using Priteza.Datamodel.Document;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;
-using Priteza.Framework.UI.Tools.ToolHandlers;
 using Priteza.Geom2D.Shapes;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
@@ -88,7 +86,7 @@ namespace Priteza.MiroTo.NavigationViews
                 {
                     // Converts mini-map pixels to main-view pixels; e.g. mini-map scale 0.1 and
                     // main scale 0.5 give 0.2, so a 6 px drag moves the main view 30 px.
-                    double unitScale = GetUnitScale() / targetView.GetScale();
+                    double unitScale = UnitScale / targetView.GetScale();
                     double deltaX = (mOldLocation.X - e.X) / unitScale;
                     deltaX += mhandPanningStoredX;
                     // Keeps the fractional part; e.g. 7.4 scrolls 7 and stores 0.4 for the next
@@ -179,6 +177,15 @@ namespace Priteza.MiroTo.NavigationViews
         private const int mScrollStep = 30;
 
         /// <summary>
+        /// A new current floor, room, wall, mural, aperture or dormer is drawn highlighted, so the
+        /// mini-map is redrawn.
+        /// </summary>
+        private void PritezaView_CurFace_Change()
+        {
+            Invalidate();
+        }
+
+        /// <summary>
         /// Keys move the main view a fixed 30 px; left/up give positive offsets, right/down
         /// negative. Only one direction per key press.
         /// </summary>
@@ -214,8 +221,8 @@ namespace Priteza.MiroTo.NavigationViews
         /// </summary>
         public new LevelGraphic2D Graphic2D
         {
-            get => (LevelGraphic2D)base.Graphic2D;
-            set => base.Graphic2D = value;
+            get => (LevelGraphic2D)m_graphic2D;
+            set => m_graphic2D = value;
         }
 
         protected override void DrawSelection()
@@ -238,7 +245,7 @@ namespace Priteza.MiroTo.NavigationViews
                 if (area == null)
                     return null;
 
-                base.MercenaryArea = area.Clone() as Rectangle2D;
+                UpdateMercenaryAreaOfScrollBars(area.Clone() as Rectangle2D);
                 double offset = 200;
                 area.X -= offset;
                 area.Y -= offset;
@@ -260,21 +267,21 @@ namespace Priteza.MiroTo.NavigationViews
         public override ViewRefreshTypes GetRefreshType(object obj, ChangeAspect aspect)
         {
             if (obj is Wall)
-                return ViewRefreshTypes.Selected;
+                return ViewRefreshTypes.Repaint;
             if (obj is Aperture)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
             if (obj is Mural)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
             if (obj is RoomObject)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
             if (obj is ConstructionFace)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
             if (obj is RoofBevel)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
             if (obj is RoofDormer)
-                return ViewRefreshTypes.Object;
+                return ViewRefreshTypes.Recreate;
 
-            return ViewRefreshTypes.Ignore;
+            return ViewRefreshTypes.none;
         }
 
         public override bool EnableDraftElementTools => false;
@@ -355,7 +362,7 @@ namespace Priteza.MiroTo.NavigationViews
                 height_pen.Width = 1;
                 // Center marker is 12 px in diameter on screen whatever the zoom, since its size
                 // is divided by the unit scale.
-                Ellipse2D center = new Ellipse2D((int)(x + width / 2) - 6 / GetUnitScale(), (int)(y + height / 2) - 6 / GetUnitScale(), 12 / GetUnitScale(), 12 / GetUnitScale());
+                Ellipse2D center = new Ellipse2D((int)(x + width / 2) - 6 / UnitScale, (int)(y + height / 2) - 6 / UnitScale, 12 / UnitScale, 12 / UnitScale);
 
                 height_brush = new System.Drawing.SolidBrush(System.Drawing.Color.FromArgb(100, ColorSchema.SelectedObjectColor));
                 height_pen.Color = System.Drawing.Color.FromArgb(200, ColorSchema.SelectedObjectColor);

@@ -482,11 +482,11 @@ namespace Priteza.MiroTo.ProjectBrowser
             this.ckc.Enabled = isPicture;
             this.ckf.Enabled = isPicture;
 
-            this.G.Visible = !PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser();
+            this.G.Visible = !PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel();
 
             this.i.Visible = PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza();
 
-            this.clo.Visible = (!PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser() && MediaDataProcessor.IsVideo(mediaPath));
+            this.clo.Visible = (!PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel() && MediaDataProcessor.IsVideo(mediaPath));
 
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() || PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
             {

@@ -176,7 +176,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             UpdateControls();
             // This flag only sets the first row sizes. RefreshSampleProjectsList later calls
             // RefreshProjectsList again with the real result of the sample query.
-            RefreshProjectsList(!Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser());
+            RefreshProjectsList(!Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel());
 
             if (Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer
                 || Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivaliaOrPelvabex())
@@ -309,7 +309,7 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         public void UpdateControls()
         {
-            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
                 m_welcomeLabel.Content = "Добро пожаловать";
             }
@@ -340,7 +340,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             if (item != null)
             {
                 UpdateInfoListItemHelper.SetItemStatus(item, status);
-                if (status == UpdateInfoListItem.UpdateStatusTypes.UpToDate)
+                if (status == UpdateInfoListItem.UpdateStatusTypes.Installed)
                 {
                     item.ActionName = FrameworkStrings.UP_TO_DATE;
                 }
@@ -531,7 +531,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             List<Web.Services.Model.ProjectInfo> projects = null;
             try
             {
-                if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
+                if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
                 {
                     return;
                 }
@@ -566,7 +566,7 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         internal void RefresVideoLists()
         {
-            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrTesser())
+            if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
                 // The video column is zeroed and its minimum width cleared, so it takes no space
                 // at all.

@@ -326,7 +326,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                         var taskState = UpdateTaskManager.Instance.GetTaskStatus(item.ID);
                         // Copies a tracked task's status onto the fresh item, except the Download
                         // state.
-                        if (taskState != WPFControls.UpdatesManager.UpdateInfoListItem.UpdateStatusTypes.Download)
+                        if (taskState != WPFControls.UpdatesManager.UpdateInfoListItem.UpdateStatusTypes.Downloading)
                         {
                             UpdateInfoListItemHelper.SetItemStatus(item, taskState);
                         }

@@ -53,7 +53,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
       if ( m_applicationUpdateItem.ID == updateItem.ID )
       {
-        if ( status == UpdateInfoListItem.UpdateStatusTypes.Failed )
+        if ( status == UpdateInfoListItem.UpdateStatusTypes.ErrorDownload )
         {
           // On failure LocalServer is left unchanged and SetItemStatus is given the extra false
           // argument.
@@ -129,9 +129,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         {
           // Any progress moves the item to DownloadingStarted once, unless it is already
           // Installed, so later events do not reset the status each time.
-          if ( m_applicationUpdateItem.StatusType != UpdateInfoListItem.UpdateStatusTypes.DownloadingStarted )
+          if ( m_applicationUpdateItem.StatusType != UpdateInfoListItem.UpdateStatusTypes.Downloading )
           {
-            UpdateInfoListItemHelper.SetItemStatus( m_applicationUpdateItem, UpdateInfoListItem.UpdateStatusTypes.DownloadingStarted );
+            UpdateInfoListItemHelper.SetItemStatus( m_applicationUpdateItem, UpdateInfoListItem.UpdateStatusTypes.Downloading );
           }
         }
       }
@@ -164,27 +164,27 @@ namespace Priteza.MiroTo.WelcomeScreenNew
     {
       this.Dispatcher.BeginInvoke( new Action( () =>
       {
-        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.DownloadingCompleted )
+        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToProgramRestart )
         {
           m_appUpdateTextBlock.Text = FrameworkStrings.CLOSE_PRITEZA_AND_INSTALL;
           m_borderUpdate.Visibility = System.Windows.Visibility.Visible;
           m_progressStackPanel.Visibility = System.Windows.Visibility.Collapsed;
           m_waitingTextBlock.Visibility = System.Windows.Visibility.Collapsed;
         }
-        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Available )
+        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Has_new_update )
         {
           m_appUpdateTextBlock.Text = FrameworkStrings.UPDATE;
           m_borderUpdate.Visibility = System.Windows.Visibility.Visible;
           m_progressStackPanel.Visibility = System.Windows.Visibility.Collapsed;
           m_waitingTextBlock.Visibility = System.Windows.Visibility.Collapsed;
         }
-        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.DownloadingStarted )
+        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Downloading )
         {
           m_borderUpdate.Visibility = System.Windows.Visibility.Collapsed;
           m_progressStackPanel.Visibility = System.Windows.Visibility.Visible;
           m_waitingTextBlock.Visibility = System.Windows.Visibility.Collapsed;
         }
-        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitForDownloading )
+        if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload )
         {
           m_borderUpdate.Visibility = System.Windows.Visibility.Collapsed;
           m_progressStackPanel.Visibility = System.Windows.Visibility.Collapsed;
@@ -206,7 +206,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
       m_applicationUpdateItem = applicationUpdateItem;
       // Must run after InitStringResources, which otherwise resets the caption to the plain update
       // text.
-      if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.DownloadingCompleted )
+      if ( applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToProgramRestart )
       {
         m_appUpdateTextBlock.Text = FrameworkStrings.CLOSE_PRITEZA_AND_INSTALL;
       }
@@ -239,7 +239,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         return;
       // After the download completes, clicking closes the main window and lets the task manager
       // install without asking. In any other state, clicking starts or queues the download.
-      if ( m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.DownloadingCompleted )
+      if ( m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToProgramRestart )
       {
         UpdateTaskManager.Instance.RunInstallationWithoutQuestion = true;
         Get.EditionManager.CurrentEdtion.MainForm.Close();
@@ -275,7 +275,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
           {
             return;
           }
-          UpdateInfoListItemHelper.SetItemStatus( itemToDownload, UpdateInfoListItem.UpdateStatusTypes.WaitForDownloading );
+          UpdateInfoListItemHelper.SetItemStatus( itemToDownload, UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload );
           UpdateTaskManager.Instance.AddToTask( updateItemInfo );
         }
       }

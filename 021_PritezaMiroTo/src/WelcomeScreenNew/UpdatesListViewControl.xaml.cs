@@ -216,7 +216,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
                 // PREPARING is set before queuing, so the tile changes at once, before the task
                 // manager reports anything.
-                UpdateInfoListItemHelper.SetItemStatus(itemToDownload, UpdateInfoListItem.UpdateStatusTypes.PREPARING);
+                UpdateInfoListItemHelper.SetItemStatus(itemToDownload, UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload);
                 UpdateTaskManager.Instance.AddToTask(itemInfo);
             }
             catch (Exception ex)
@@ -239,9 +239,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             {
                 switch (updateInfoListItem.StatusType)
                 {
-                    case UpdateInfoListItem.UpdateStatusTypes.INSTALLED:
-                    case UpdateInfoListItem.UpdateStatusTypes.UPDATE_AVAILABLE:
-                    case UpdateInfoListItem.UpdateStatusTypes.UNINSTALLED:
+                    case UpdateInfoListItem.UpdateStatusTypes.Installed:
+                    case UpdateInfoListItem.UpdateStatusTypes.Has_new_update:
+                    case UpdateInfoListItem.UpdateStatusTypes.Not_installed:
                         ShowItemInBrowser?.Invoke(null, EventArgs.Empty);
                         Get.OperationManager.Execute("void MiroTo::ShowBrowserForItem(Form form, object updateItem)", null, updateInfoListItem.SourceType);
                         break;
@@ -252,12 +252,12 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             }
             switch (updateInfoListItem.StatusType)
             {
-                case UpdateInfoListItem.UpdateStatusTypes.INSTALLED:
+                case UpdateInfoListItem.UpdateStatusTypes.Installed:
                     ShowItemInBrowser?.Invoke(null, EventArgs.Empty);
                     Get.OperationManager.Execute("void MiroTo::ShowBrowserForItem(Form form, object updateItem)", null, updateInfoListItem.SourceType);
                     break;
-                case UpdateInfoListItem.UpdateStatusTypes.UPDATE_AVAILABLE:
-                case UpdateInfoListItem.UpdateStatusTypes.UNINSTALLED:
+                case UpdateInfoListItem.UpdateStatusTypes.Has_new_update:
+                case UpdateInfoListItem.UpdateStatusTypes.Not_installed:
                     StartDownloadingInternal(updateInfoListItem);
                     break;
                 case UpdateInfoListItem.UpdateStatusTypes.DOWNLOADED:
@@ -299,7 +299,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             updateInfoListItem.MouseOver(true);
             switch (updateInfoListItem.StatusType)
             {
-                case UpdateInfoListItem.UpdateStatusTypes.INSTALLED:
+                case UpdateInfoListItem.UpdateStatusTypes.Installed:
                     updateInfoListItem.SetShowInBrowserAction();
                     return;
                 case UpdateInfoListItem.UpdateStatusTypes.DOWNLOADED:
@@ -322,7 +322,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             updateInfoListItem.MouseOver(false);
             switch (updateInfoListItem.StatusType)
             {
-                case UpdateInfoListItem.UpdateStatusTypes.INSTALLED:
+                case UpdateInfoListItem.UpdateStatusTypes.Installed:
                     updateInfoListItem.SetInstalledAction();
                     break;
                 case UpdateInfoListItem.UpdateStatusTypes.DOWNLOADED:
@@ -352,7 +352,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             if (item == null)
                 return; 
 
-            if (status == UpdateInfoListItem.UpdateStatusTypes.INSTALLED)
+            if (status == UpdateInfoListItem.UpdateStatusTypes.Installed)
             {
                 UpdateInfoListItemHelper.SetItemStatus(item, status, false);
                 return;

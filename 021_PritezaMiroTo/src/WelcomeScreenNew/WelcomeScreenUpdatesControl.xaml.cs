@@ -153,7 +153,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             {
                 // UpToDate is set with the extra false argument, while every other status first
                 // copies the local-server flag from the incoming info.
-                if (status == UpdateInfoListItem.UpdateStatusTypes.UpToDate)
+                if (status == UpdateInfoListItem.UpdateStatusTypes.Installed)
                 {
                     UpdateInfoListItemHelper.SetItemStatus(m_applicationUpdateItem, status, false);
                 }
@@ -212,9 +212,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
                 // Paused is set again to keep it, and any other status becomes Installing, since a
                 // progress report means the download is running.
-                if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Paused)
+                if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.StopDownload)
                 {
-                    UpdateInfoListItemHelper.SetItemStatus(m_applicationUpdateItem, UpdateInfoListItem.UpdateStatusTypes.Paused);
+                    UpdateInfoListItemHelper.SetItemStatus(m_applicationUpdateItem, UpdateInfoListItem.UpdateStatusTypes.StopDownload);
                 }
                 else if(m_applicationUpdateItem.StatusType != UpdateInfoListItem.UpdateStatusTypes.Installing)
                 {
@@ -284,7 +284,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             if (applicationUpdateItem != null && UpdateTaskManager.Instance.IsContainsInTasks(applicationUpdateItem.ID))
             {
                 UpdateInfoListItem.UpdateStatusTypes taskStatus = UpdateTaskManager.Instance.GetTaskStatus(applicationUpdateItem.ID);
-                if (taskStatus != UpdateInfoListItem.UpdateStatusTypes.UpToDate)
+                if (taskStatus != UpdateInfoListItem.UpdateStatusTypes.Installed)
                 {
                     UpdateInfoListItemHelper.SetItemStatus(applicationUpdateItem, taskStatus);
                 }
@@ -352,9 +352,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             {
                 switch(item.StatusType)
                 {
-                    case UpdateInfoListItem.UpdateStatusTypes.Available:
-                    case UpdateInfoListItem.UpdateStatusTypes.None:
-                    case UpdateInfoListItem.UpdateStatusTypes.Update:
+                    case UpdateInfoListItem.UpdateStatusTypes.Not_installed:
+                    case UpdateInfoListItem.UpdateStatusTypes.Unknown:
+                    case UpdateInfoListItem.UpdateStatusTypes.Has_new_update:
                         count++;
                         break;
                 }
@@ -440,7 +440,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             // status leaves the last texts in place.
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
-                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.ReadyToInstall)
+                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToProgramRestart)
                 {
                     m_appUpdateTextBlock.Text = FrameworkStrings.CLOSE_PRITEZA_AND_INSTALL;
                     m_appUpdateInfoTextBlock.Text = FrameworkStrings.RELAUNCH_IS_NEEDED_TO_INSTALL_THE_UPDATE;
@@ -450,7 +450,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                     m_appUpdateInfoTextBlock.Visibility = Visibility.Visible;
                     m_progressStackPanel.Visibility = Visibility.Collapsed;
                 }
-                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Available)
+                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Has_new_update)
                 {
                     m_appUpdateTextBlock.Text = FrameworkStrings.UPDATE;
                     m_appUpdateInfoTextBlock.Text = FrameworkStrings.PRITEZA_WILL_BE_RELAUNCHED_FOR_UPDATE;
@@ -468,7 +468,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                     m_appUpdateInfoTextBlock.Visibility = Visibility.Collapsed;
                     m_progressStackPanel.Visibility = Visibility.Visible;
                 }
-                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Waiting)
+                if (applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload)
                 {
                     m_versionTextBlock.Visibility = Visibility.Collapsed;
                     m_newUpdateTextBlock.Text = FrameworkStrings.WAITING_FOR_DOWNLOAD;
@@ -488,7 +488,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                 return;
             // When ready to install, the flag is set before the main form closes so the installer
             // runs at shutdown without asking.
-            if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.ReadyToInstall)
+            if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToProgramRestart)
             {
                 UpdateTaskManager.Instance.RunInstallationWithoutQuestion = true;
                 Priteza.Framework.Get.EditionManager.CurrentEdtion.MainForm.Close();
@@ -522,7 +522,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
                 // Waiting is set before queuing so the block shows that the download is pending
                 // until the task manager reports a status.
-                UpdateInfoListItemHelper.SetItemStatus(itemToDownload, UpdateInfoListItem.UpdateStatusTypes.Waiting);
+                UpdateInfoListItemHelper.SetItemStatus(itemToDownload, UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload);
                 UpdateTaskManager.Instance.AddToTask(updateApplication);
             }
             catch (System.Exception e)
@@ -554,7 +554,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                 return;
             // Only a Waiting program update is started here, so "update all" never closes the
             // program to install one that is ready.
-            if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.Waiting)
+            if (m_applicationUpdateItem.StatusType == UpdateInfoListItem.UpdateStatusTypes.WaitingToDownload)
             {
                 StartDownloadingInternal(m_applicationUpdateItem);
                 UpdateApplicationBlock(m_applicationUpdateItem);
@@ -590,9 +590,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
                 switch (item.StatusType)
                 {
-                    case UpdateInfoListItem.UpdateStatusTypes.Available:
-                    case UpdateInfoListItem.UpdateStatusTypes.None:
-                    case UpdateInfoListItem.UpdateStatusTypes.Update:
+                    case UpdateInfoListItem.UpdateStatusTypes.Not_installed:
+                    case UpdateInfoListItem.UpdateStatusTypes.Unknown:
+                    case UpdateInfoListItem.UpdateStatusTypes.Has_new_update:
                         UpdateTaskManager.Instance.AddToTask(item);
                         break;
                 }

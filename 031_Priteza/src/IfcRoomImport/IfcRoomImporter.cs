@@ -274,11 +274,13 @@ namespace IfcRoomImport
 			importer = new IfcImporter(pathToFile, null);
 			return importer.Read3DObject();
 		}
+#if IFC_TEST2 // IfcTest2 is BimLibrary's importer of another version, left out of its build; nothing calls this method
 		public static Object3D ReadTest3DObjects(string pathToFile)
 		{
 			IfcTest2 ifcTest2 = new IfcTest2();
 			return ifcTest2.Import(pathToFile, null);
 		}
+#endif
 		#endregion
 
 		public static void IfcRoomSelectorForm_OnSpaceSelectionChanged(object sender, EventArgs e)
@@ -335,7 +337,7 @@ namespace IfcRoomImport
 					startP = new Point2D(wall.InnerLine.GetP1().X + xShift, wall.InnerLine.GetP1().Y + yShift);
 					endP = new Point2D(wall.InnerLine.GetP2().X + xShift, wall.InnerLine.GetP2().Y + yShift);
 					new WallCreateCommand(CommandsStrings.BUILD_SINGLE_WALL, startP, endP, WallTypes.SimpleWallStroke).Execute(level);
-					new SetWallThicknessCommand(CommandsStrings.SET_WALL_THICKNESS, ifcImporter.GetWallThickness()).Execute(level);
+					new SetWallThickness(CommandsStrings.SET_WALL_THICKNESS, ifcImporter.GetWallThickness()).Execute(level);
 
 					// The built wall is stored on the space wall line so the roof pass below can
 					// find its ground shape.
@@ -355,7 +357,7 @@ namespace IfcRoomImport
 			level.Walls.LastOrDefault().EndKnot = level.Walls.FirstOrDefault()?.StartKnot;
 			// Roofs are added only after the loop is closed and normalized, because the bevel is
 			// placed at a wall's middle point on the ground.
-			new NormalizeLevelCommand("Normalize Level", false).Execute(level);
+			new ReverseWallsCommand("Normalize Level", false).Execute(level);
 			ChangeManager.Invalidate(Get.Document, ChangeAspect.Area);
 			RoomOperations.ExecuteEnd3dEditionCommand();
 
@@ -463,7 +465,7 @@ namespace IfcRoomImport
 					// inside a wall's shape is not placed.
 					if (!checkIfInsideWalls || !level.Walls.Any(a => a.Shape.ApproximateContains(freeMural.GetBoundingBox().CenterPoint.ToPointXY()))) 
 					{
-						new MuralPlacementCommand(freeMural, defaultConnector).Execute(level.CurrentRoom);
+						new CreateMuralFromConnectorCommand(freeMural, defaultConnector).PerformInRoom(level.CurrentRoom);
 					}
 
 				}

@@ -6,7 +6,6 @@ using NineRays.Obfuscator;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework;
 using Priteza.Framework.Document.Selectors;
-using Priteza.Framework.Interfaces.Project;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Messages;
 using Priteza.Framework.UI.Tools;

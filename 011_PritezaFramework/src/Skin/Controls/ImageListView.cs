@@ -1461,7 +1461,7 @@ namespace Priteza.Framework.Skin.Controls
                     height = m_largeImgList.ImageSize.Height;
                 }
 
-                LoadingImg = Priteza.Framework.Util.ImageUtil.GetTextPicture(new Size(width, height), BackColor, ForeColor, FrameworkStrings.LOADING_STRING, this.DeviceDpi / 96f);
+                LoadingImg = Priteza.Framework.Util.ImageUtil.GetTextPicture(new Size(width, height), BackColor, ForeColor, FrameworkStrings.LOADING_STRING, (float)Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor());
                 NAImg = Get.SkinManager.GetImageById(@"\ImageListView\NA_big.jpg");
                 AscendingSortedImg = Get.SkinManager.GetImageById(@"\ImageListView\sorted_Asc.bmp");
                 DescendingSortedImg = Get.SkinManager.GetImageById(@"\ImageListView\sorted_Desc.bmp");
@@ -1484,7 +1484,7 @@ namespace Priteza.Framework.Skin.Controls
                 height = m_largeImgList.ImageSize.Height;
             }
 
-            LoadingImg = Priteza.Framework.Util.ImageUtil.GetTextPicture(new Size(width, height), BackColor, ForeColor, FrameworkStrings.LOADING_STRING, this.DeviceDpi / 96f);
+            LoadingImg = Priteza.Framework.Util.ImageUtil.GetTextPicture(new Size(width, height), BackColor, ForeColor, FrameworkStrings.LOADING_STRING, (float)Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor());
         }
 
         /// <summary>
@@ -1928,7 +1928,7 @@ namespace Priteza.Framework.Skin.Controls
                             // overwritten with its loading-text version.
                             if (listViewItem.ImageIndex <= 3)
                                 break;
-                            Image img = Priteza.Framework.Util.ImageUtil.GetTextPicture(InnerListView.LargeImageList.Images[listViewItem.ImageIndex], ColorSchema.FontColor, FrameworkStrings.LOADING_STRING, this.DeviceDpi / 96f);
+                            Image img = Priteza.Framework.Util.ImageUtil.GetTextPicture(InnerListView.LargeImageList.Images[listViewItem.ImageIndex], ColorSchema.FontColor, FrameworkStrings.LOADING_STRING, (float)Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor());
                             InnerListView.LargeImageList.Images[listViewItem.ImageIndex] = img;
                             InnerListView.Invalidate();
                             break;
@@ -2744,7 +2744,7 @@ namespace Priteza.Framework.Skin.Controls
                     {
                         if (lvItem.ImageIndex <= 3)
                             break;
-                        Image img = Priteza.Framework.Util.ImageUtil.GetTextPicture(InnerListView.LargeImageList.Images[lvItem.ImageIndex], ColorSchema.FontColor, FrameworkStrings.LOADING_STRING, this.DeviceDpi / 96f);
+                        Image img = Priteza.Framework.Util.ImageUtil.GetTextPicture(InnerListView.LargeImageList.Images[lvItem.ImageIndex], ColorSchema.FontColor, FrameworkStrings.LOADING_STRING, (float)Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor());
                         InnerListView.LargeImageList.Images[lvItem.ImageIndex] = img;
                         InnerListView.Invalidate();
                         break;
@@ -3370,7 +3370,7 @@ namespace Priteza.Framework.Skin.Controls
 
             // One shared "loading" picture sized to the Both-mode image size fills every image
             // cell until the worker replaces it.
-            var progressBarColor = Priteza.Framework.Util.ImageUtil.GetTextPicture(SizeImageOfBothMode, BackColor, ForeColor, FrameworkStrings.LOADING_STRING, this.DeviceDpi / 96f);
+            var progressBarColor = Priteza.Framework.Util.ImageUtil.GetTextPicture(SizeImageOfBothMode, BackColor, ForeColor, FrameworkStrings.LOADING_STRING, (float)Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor());
 
             foreach (ImageListViewItem item in Items)
             {

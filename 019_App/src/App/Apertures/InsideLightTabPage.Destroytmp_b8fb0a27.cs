@@ -876,7 +876,7 @@ namespace App.Apertures
             m_groupBoxProperties.BackColor = Color.FromArgb(250, 250, 250);
             m_groupBoxProperties.BoldHeader = true;
             m_groupBoxProperties.BottomBorderImage = null;
-            m_groupBoxProperties.BottomBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_groupBoxProperties.BottomBorderType = SeparatedGroupBoxBorderTypes.Single;
             m_groupBoxProperties.TopMarginDiference = 30;
             m_groupBoxProperties.Controls.Add(m_textPrevNextName);
             m_groupBoxProperties.Controls.Add(m_checkBoxEnabled);
@@ -1890,14 +1890,14 @@ namespace App.Apertures
             m_listButtonsPanel.TextLocationX = 16;
             m_listButtonsPanel.TextLocationY = 10;
             m_listButtonsPanel.TopBorderImage = null;
-            m_listButtonsPanel.TopBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_listButtonsPanel.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_listButtonsPanel2
             // 
             m_listButtonsPanel2.BackColor = Color.FromArgb(250, 250, 250);
             m_listButtonsPanel2.BoldHeader = true;
             m_listButtonsPanel2.BottomBorderImage = null;
-            m_listButtonsPanel2.BottomBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_listButtonsPanel2.BottomBorderType = SeparatedGroupBoxBorderTypes.Single;
             m_listButtonsPanel2.Controls.Add(m_buttonTemplate);
             m_listButtonsPanel2.DrawLeftLine = false;
             m_listButtonsPanel2.Dock = DockStyle.Top;
@@ -1911,14 +1911,14 @@ namespace App.Apertures
             m_listButtonsPanel2.TextLocationX = 16;
             m_listButtonsPanel2.TextLocationY = 10;
             m_listButtonsPanel2.TopBorderImage = null;
-            m_listButtonsPanel2.TopBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_listButtonsPanel2.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_toolButtonsPanel
             // 
             m_toolButtonsPanel.BackColor = Color.FromArgb(250, 250, 250);
             m_toolButtonsPanel.BoldHeader = true;
             m_toolButtonsPanel.BottomBorderImage = null;
-            m_toolButtonsPanel.BottomBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_toolButtonsPanel.BottomBorderType = SeparatedGroupBoxBorderTypes.Single;
             m_toolButtonsPanel.Checked = false;
             m_toolButtonsPanel.Controls.Add(m_buttonSpotLight);
             m_toolButtonsPanel.Controls.Add(m_buttonPointLight);
@@ -1934,7 +1934,7 @@ namespace App.Apertures
             m_toolButtonsPanel.TextLocationX = 32;
             m_toolButtonsPanel.TextLocationY = 20;
             m_toolButtonsPanel.TopBorderImage = null;
-            m_toolButtonsPanel.TopBorderType = SeparatedGroupBoxBorderTypes.Plain;
+            m_toolButtonsPanel.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             m_toolButtonsPanel.VisibleCheckbox = false;
             // 
             // InsideLightTabPage

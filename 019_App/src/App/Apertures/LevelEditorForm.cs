@@ -844,5 +844,27 @@ namespace App.Apertures
         private void m_menuItemEdit_Popup(object e, System.EventArgs f)
         {
         }
+
+        /// <summary>
+        /// A view tab carries its ViewModes value in Tag, so the tab chosen sets the view mode.
+        /// </summary>
+        private void onTabControlsChanged(object e, System.EventArgs f)
+        {
+            if (viewTabControl.SelectedTab != null && viewTabControl.SelectedTab.Tag is ViewModes)
+            {
+                Priteza.Framework.Get.UIManager.ViewMode = (ViewModes)viewTabControl.SelectedTab.Tag;
+            }
+        }
+
+        /// <summary>
+        /// A side tab carries its WorkModes value in Tag, so the tab chosen sets the work mode.
+        /// </summary>
+        private void onRightTabControlsChanged(object e, System.EventArgs f)
+        {
+            if (rightTabControl.SelectedTab != null && rightTabControl.SelectedTab.Tag is WorkModes)
+            {
+                Priteza.Framework.Get.UIManager.WorkMode = (WorkModes)rightTabControl.SelectedTab.Tag;
+            }
+        }
     }
 }

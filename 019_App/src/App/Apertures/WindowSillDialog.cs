@@ -37,12 +37,12 @@ namespace App.Apertures
             InitComponent();
 
             SuspendLayout();
-            m_panelFooter.SuspendLayout();
-            m_panelFooter.Controls.Add(m_buttonSetDefaultValues);
-            m_panelFooter.Controls.Add(m_buttonApplyToAll);
+            BottomPanel.SuspendLayout();
+            BottomPanel.Controls.Add(m_buttonSetDefaultValues);
+            BottomPanel.Controls.Add(m_buttonApplyToAll);
             m_buttonSetDefaultValues.BringToFront();
             m_buttonApplyToAll.BringToFront();
-            m_panelFooter.ResumeLayout(false);
+            BottomPanel.ResumeLayout(false);
             ResumeLayout(false);
 
             // Window depth comes from the aperture and is shown for reference only.
