@@ -121,6 +121,14 @@ namespace ApertureCommands
         }
 
         /// <summary>
+        /// Compiles the edited script as the methods of a room script and runs it when it compiles.
+        /// </summary>
+        private CompilerErrorCollection CompileAndAddScript()
+        {
+            return ScriptManager.Instance.CompileAndRun(this.ScriptEditor.ScriptText, string.Empty);
+        }
+
+        /// <summary>
         /// Cave code to file.
         /// </summary>
         /// <param name="sender">event sender.</param>

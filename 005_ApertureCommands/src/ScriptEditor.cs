@@ -21,6 +21,14 @@ namespace ApertureCommands
 
         private readonly string m_openedFilePrefix = "Opened file: ";
 
+        /// <summary>
+        /// The script text being edited.
+        /// </summary>
+        public string ScriptText
+        {
+            get { return this.m_richTextBoxCode.Text; }
+        }
+
         public ScriptEditor()
         {
             this.InitializeComponent();

@@ -125,6 +125,43 @@ namespace ApertureCommands
         }
 
         /// <summary>
+        /// Compiles the script, its methods put into a room script class and the source ahead of
+        /// its namespace, against the assemblies the program has loaded; with no error the script
+        /// builds its room. The errors come back with their lines counted in the methods, or in
+        /// the source for an error there.
+        /// </summary>
+        public CompilerErrorCollection CompileAndRun(string methodsText, string sourceText)
+        {
+            this.Errors.Clear();
+            CompilerParameters parameters = new CompilerParameters { GenerateInMemory = true, GenerateExecutable = false };
+            foreach (System.Reflection.Assembly assembly in AppDomain.CurrentDomain.GetAssemblies())
+            {
+                if (!assembly.IsDynamic && !string.IsNullOrEmpty(assembly.Location))
+                {
+                    parameters.ReferencedAssemblies.Add(assembly.Location);
+                }
+            }
+            CompilerResults results;
+            using (CodeDomProvider provider = CodeDomProvider.CreateProvider("CSharp"))
+            {
+                results = provider.CompileAssemblyFromSource(parameters, AppendMethodToString(methodsText, sourceText));
+            }
+            // The source lines stand between the using directives and the wrapper around the methods.
+            int sourceLines = string.IsNullOrEmpty(sourceText) ? 0 : sourceText.Split('\n').Length - 1;
+            foreach (CompilerError error in results.Errors)
+            {
+                error.Line -= error.Line <= SourceHeaderLines + sourceLines ? SourceHeaderLines : MethodsHeaderLines + sourceLines;
+                this.Errors.Add(error);
+            }
+            this.ErrorCounter = this.Errors.Count;
+            if (!results.Errors.HasErrors)
+            {
+                results.CompiledAssembly.GetType("DralaVan.CommandScripts.Rooms.DemoRoom").GetMethod("BuildRoom").Invoke(null, null);
+            }
+            return this.Errors;
+        }
+
+        /// <summary>
         /// Shows script commander form.
         /// </summary>
         public void ShowScriptForm()

@@ -665,7 +665,7 @@ namespace Priteza.MiroTo
 
         private object StartLivingWall3D(object[] parameters)
         {
-            MainPritezaOperations.StartLivingWall3DViewer(mainForm);
+            MainPritezaOperations.RunLiveView(mainForm);
             return null;
         }
 
@@ -735,7 +735,7 @@ namespace Priteza.MiroTo
         internal static void ChangeViewModeWithCommands(ViewModes viewMode)
         {
             mainForm.SwitchViewMode(viewMode);
-            mainForm.ChangeNavigationView();
+            mainForm.m_navigationViewPanel.ChangeNavigationView();
             mainForm.ProhibitMakeChanges();
         }
 
@@ -769,6 +769,43 @@ namespace Priteza.MiroTo
             dialog.SetName = parameters[0] as string;
             dialog.SetObject = parameters[1];
             return dialog.ShowDialog(mainForm);
+        }
+
+        // The property dialogs of a wall, of murals and of a region's material: each gets its
+        // object as the first parameter and is shown over the main form.
+        private static object ShowWallPropertiesDialog(params object[] parameters)
+        {
+            var dialog = SystemDialogController.Instance.WallPropertiesDialog;
+            dialog.SetWall(parameters[0]);
+            return dialog.ShowDialog(mainForm);
+        }
+
+        private static object ShowMuralPropertiesDialog(params object[] parameters)
+        {
+            var dialog = SystemDialogController.Instance.MuralPropertiesDialog;
+            dialog.SetMural(parameters[0]);
+            return dialog.ShowDialog(mainForm);
+        }
+
+        private static object ShowMaterialPropertiesDialog(params object[] parameters)
+        {
+            var dialog = SystemDialogController.Instance.MaterialPropertiesForm;
+            dialog.SetMaterialObject(parameters[0] as RegionMaterial);
+            return dialog.ShowDialog(mainForm);
+        }
+
+        private static object ShowPanoramaRenderForm(params object[] parameters)
+        {
+            return SystemDialogController.Instance.PanoramaRenderingForm.ShowDialog(mainForm);
+        }
+
+        /// <summary>
+        /// Parameter: the owner form; without one the dialog is shown over the main form.
+        /// </summary>
+        private static object ShowOnlineActivationDialog(params object[] parameters)
+        {
+            Form owner = parameters != null && parameters.Length != 0 ? parameters[0] as Form : null;
+            return SystemDialogController.Instance.OnlineActivationDialog.ShowDialog(owner ?? mainForm);
         }
 
         /// <summary>
@@ -1360,7 +1397,7 @@ namespace Priteza.MiroTo
         {
             using (new WaitCursor())
             {
-                MainPritezaOperations.ShowMentalRayPreviewForm();
+                MainPritezaOperations.ShowMentalRayExporter();
             }
             return null;
         }
@@ -1429,8 +1466,8 @@ namespace Priteza.MiroTo
 
         private void LoadAddOnsInformation()
         {
-            ConfiguratorAddOnManager.c();
-            ViMotionAddOnManager.c();
+            ConfiguratorAddOnManager.Init();
+            ViMotionAddOnManager.Add();
         }
     }
 }

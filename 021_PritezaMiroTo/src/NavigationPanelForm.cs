@@ -1116,6 +1116,14 @@ namespace Priteza.MiroTo
         /// Sets the docking panel on the right for this form.
         /// </summary>
         /// <param name="panel"></param>
+        /// <summary>
+        /// Shows the navigation view of the current work and view mode.
+        /// </summary>
+        public void ChangeNavigationView()
+        {
+            m_navigationPanelControl.ChangeNavigationView(Get.UIManager.WorkMode, Get.UIManager.ViewMode);
+        }
+
         public void SetDockToRightPanel(Panel panel)
         {
             // The height handler is attached on every call, so a panel passed twice raises it

@@ -5,13 +5,13 @@ using System.ComponentModel;
 using System.Drawing;
 using Priteza.MiroTo;
 using Priteza.MiroTo.BasketBrowser;
-using Priteza.MiroTo.BasketBrowser.Events;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.Util;
+using Priteza.ElneNo;
 
 namespace SanitaryBrowser
 {

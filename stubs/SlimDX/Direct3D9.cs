@@ -1,7 +1,8 @@
 // Stand-in for SlimDX (SlimDX.Direct3D9 and D3DX): only the members that VeltaZa (017) calls.
 // This machine has no Direct3D 9 renderer: the device is a plain one that lets the engine run. It
 // keeps the states and resources it is handed (buffers, textures and surfaces hold their bytes);
-// clearing, drawing and presenting draw nothing, and effects compile to nothing.
+// clearing, drawing and presenting draw nothing, and effects compile to nothing: of an effect's text
+// only its techniques, passes and their annotations are read.
 using System;
 
 namespace SlimDX.Direct3D9
@@ -457,30 +458,35 @@ namespace SlimDX.Direct3D9
     }
 
     /// <summary>
-    /// An effect of the plain device: it compiles nothing, so it has no techniques, passes or
-    /// parameters; looking one up gives null, and values set through a null handle go nowhere.
+    /// An effect of the plain device. It compiles no shader (nothing is drawn); from the effect's
+    /// text it reads what the engine looks up by index or name: the techniques, their passes and
+    /// the annotations of both. An effect holds no parameters: looking one up gives null, and
+    /// values set through a null handle go nowhere.
     /// </summary>
     public class Effect : ComObject
     {
-        private Effect(Device device)
+        private readonly EffectSource.Node[] m_techniques;
+
+        private Effect(Device device, EffectSource.Node[] techniques)
         {
             this.Device = device;
+            m_techniques = techniques;
         }
 
         public static Effect FromString(Device device, string sourceData, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors)
         {
             compilationErrors = string.Empty;
-            return new Effect(device);
+            return new Effect(device, EffectSource.ReadTechniques(sourceData));
         }
 
+        /// <summary>As D3DX, the memory holds the effect's text.</summary>
         public static Effect FromMemory(Device device, byte[] memory, Macro[] preprocessorDefines, Include includeFile, string skipConstants, ShaderFlags flags, EffectPool pool, out string compilationErrors)
         {
-            compilationErrors = string.Empty;
-            return new Effect(device);
+            return FromString(device, System.Text.Encoding.UTF8.GetString(memory), preprocessorDefines, includeFile, skipConstants, flags, pool, out compilationErrors);
         }
 
         public Device Device { get; }
-        public EffectDescription Description => new EffectDescription();
+        public EffectDescription Description => new EffectDescription { Techniques = m_techniques.Length };
         public EffectHandle Technique { get; set; }
 
         public int Begin(FX flags) => 0;
@@ -490,25 +496,102 @@ namespace SlimDX.Direct3D9
         public Result OnLostDevice() => Plain.Ok;
         public Result OnResetDevice() => Plain.Ok;
 
-        public EffectHandle GetTechnique(int index) => null;
-        public EffectHandle GetTechnique(string name) => null;
-        public TechniqueDescription GetTechniqueDescription(EffectHandle technique) => new TechniqueDescription();
-        public EffectHandle GetPass(EffectHandle technique, int index) => null;
-        public PassDescription GetPassDescription(EffectHandle pass) => new PassDescription();
+        public EffectHandle GetTechnique(int index) => index >= 0 && index < m_techniques.Length ? new EffectHandle(m_techniques[index]) : null;
+        public EffectHandle GetTechnique(string name) => Array.Find(m_techniques, t => t.Name == name) is EffectSource.Node technique ? new EffectHandle(technique) : null;
+        public TechniqueDescription GetTechniqueDescription(EffectHandle technique) => new TechniqueDescription { Name = technique.Node.Name, Passes = technique.Node.Children.Count };
+        public EffectHandle GetPass(EffectHandle technique, int index) => index >= 0 && index < technique.Node.Children.Count ? new EffectHandle(technique.Node.Children[index]) : null;
+        public PassDescription GetPassDescription(EffectHandle pass) => new PassDescription { Name = pass.Node.Name };
         public EffectHandle GetParameter(EffectHandle parameter, string name) => null;
         public EffectHandle GetParameter(EffectHandle parameter, int index) => null;
         public EffectHandle GetParameterElement(EffectHandle parameter, int index) => null;
         public ParameterDescription GetParameterDescription(EffectHandle parameter) => new ParameterDescription();
-        public EffectHandle GetAnnotation(EffectHandle handle, string name) => null;
+        public EffectHandle GetAnnotation(EffectHandle handle, string name) => handle?.Node != null && handle.Node.Annotations.TryGetValue(name, out object value) ? new EffectHandle(value) : null;
 
-        public string GetString(EffectHandle parameter) => null;
+        public string GetString(EffectHandle parameter) => parameter?.Value as string;
         public Result SetString(EffectHandle parameter, string value) => Plain.Ok;
         public BaseTexture GetTexture(EffectHandle parameter) => null;
         public Result SetTexture(EffectHandle parameter, BaseTexture value) => Plain.Ok;
-        public T GetValue<T>(EffectHandle parameter) where T : struct => default(T);
+        public T GetValue<T>(EffectHandle parameter) where T : struct => parameter?.Value is object value && !(value is string) ? (T)Convert.ChangeType(value, typeof(T), System.Globalization.CultureInfo.InvariantCulture) : default(T);
         public T[] GetValue<T>(EffectHandle parameter, int count) where T : struct => new T[count];
         public Result SetValue<T>(EffectHandle parameter, T value) where T : struct => Plain.Ok;
         public Result SetValue<T>(EffectHandle parameter, T[] values) where T : struct => Plain.Ok;
+    }
+
+    /// <summary>
+    /// Reads the techniques of an effect's text: <c>technique Name &lt; annotations &gt; { pass name
+    /// &lt; annotations &gt; { states } }</c>, annotations being <c>type name = "text" | number;</c>.
+    /// Comments are skipped; any other declaration is refused, as the plain effect holds none.
+    /// </summary>
+    internal static class EffectSource
+    {
+        internal class Node
+        {
+            public string Name;
+            public readonly System.Collections.Generic.Dictionary<string, object> Annotations = new System.Collections.Generic.Dictionary<string, object>();
+            public readonly System.Collections.Generic.List<Node> Children = new System.Collections.Generic.List<Node>();
+        }
+
+        private static readonly System.Text.RegularExpressions.Regex s_token = new System.Text.RegularExpressions.Regex(
+            @"//[^\n]*|/\*.*?\*/|(""[^""]*""|[A-Za-z_][A-Za-z0-9_]*|[-+]?[0-9]*\.?[0-9]+(?:[eE][-+]?[0-9]+)?f?|\S)", System.Text.RegularExpressions.RegexOptions.Singleline);
+
+        public static Node[] ReadTechniques(string text)
+        {
+            var tokens = new System.Collections.Generic.List<string>();
+            foreach (System.Text.RegularExpressions.Match match in s_token.Matches(text ?? string.Empty))
+            {
+                if (match.Groups[1].Success)
+                    tokens.Add(match.Groups[1].Value);
+            }
+
+            var techniques = new System.Collections.Generic.List<Node>();
+            int at = 0;
+            while (at < tokens.Count)
+            {
+                techniques.Add(ReadBlock(tokens, ref at, "technique", true));
+            }
+            return techniques.ToArray();
+        }
+
+        private static Node ReadBlock(System.Collections.Generic.List<string> tokens, ref int at, string keyword, bool hasPasses)
+        {
+            if (tokens[at] != keyword)
+                throw new NotSupportedException($"The plain effect holds techniques and their passes only; found '{tokens[at]}'.");
+            var node = new Node { Name = tokens[at + 1] };
+            at += 2;
+            if (tokens[at] == "<")
+            {
+                at++;
+                while (tokens[at] != ">")
+                {
+                    // type name = value ;
+                    string value = tokens[at + 3];
+                    node.Annotations[tokens[at + 1]] = value.StartsWith("\"") ? (object)value.Trim('"') : float.Parse(value.TrimEnd('f'), System.Globalization.CultureInfo.InvariantCulture);
+                    at += 5;
+                }
+                at++;
+            }
+            Expect(tokens, ref at, "{");
+            if (hasPasses)
+            {
+                while (tokens[at] != "}")
+                    node.Children.Add(ReadBlock(tokens, ref at, "pass", false));
+                at++;
+            }
+            else
+            {
+                // The render states of a pass are not read: nothing is drawn.
+                for (int depth = 1; depth > 0; at++)
+                    depth += tokens[at] == "{" ? 1 : tokens[at] == "}" ? -1 : 0;
+            }
+            return node;
+        }
+
+        private static void Expect(System.Collections.Generic.List<string> tokens, ref int at, string token)
+        {
+            if (tokens[at] != token)
+                throw new FormatException($"'{token}' expected in the effect, found '{tokens[at]}'.");
+            at++;
+        }
     }
 
     public class EffectPool : ComObject
@@ -521,9 +604,16 @@ namespace SlimDX.Direct3D9
     /// <summary>Names a technique, pass, parameter or annotation of an effect.</summary>
     public class EffectHandle : IDisposable
     {
-        internal EffectHandle()
+        internal EffectHandle(object target)
         {
+            this.Value = target;
         }
+
+        /// <summary>The technique or pass named.</summary>
+        internal EffectSource.Node Node => this.Value as EffectSource.Node;
+
+        /// <summary>The value of an annotation named, or the technique or pass.</summary>
+        internal object Value { get; }
 
         public void Dispose()
         {

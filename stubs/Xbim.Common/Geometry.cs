@@ -1,6 +1,7 @@
 // Stand-in for xbim Essentials (Xbim.Common.Geometry, Xbim.Common.XbimExtensions): the geometry
 // value types that 027_BimLibrary computes with, and the shape types a geometry engine fills. No
-// geometry engine is here (see Xbim.Geometry.Engine.Interop), so no shape data is ever produced.
+// geometry engine is here: the stand-in in Xbim.Geometry.Engine.Interop meshes only extruded
+// rectangles, and the shape data is read back in that stand-in's own binary form.
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -359,12 +360,25 @@ namespace Xbim.Common.XbimExtensions
     public static class BinaryReaderExtensions
     {
         /// <summary>
-        /// Reads a triangulation in the geometry engine's binary form. The engine is not here, so
-        /// there is no such data to read.
+        /// Reads a triangulation as the geometry engine stand-in writes it: the vertex count and
+        /// the vertices (x, y, z), then the face count and per face its index count, its indices
+        /// and its normal.
         /// </summary>
         public static XbimShapeTriangulation ReadShapeTriangulation(this BinaryReader reader)
         {
-            throw new NotSupportedException("Shape triangulations come from the xbim geometry engine, which is not available.");
+            var vertices = new List<XbimPoint3D>();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+                vertices.Add(new XbimPoint3D(reader.ReadDouble(), reader.ReadDouble(), reader.ReadDouble()));
+            var faces = new List<XbimFaceTriangulation>();
+            for (int i = reader.ReadInt32(); i > 0; i--)
+            {
+                var face = new XbimFaceTriangulation();
+                for (int j = reader.ReadInt32(); j > 0; j--)
+                    face.Indices.Add(reader.ReadInt32());
+                face.Normals.Add(new XbimPackedNormal(new XbimVector3D(reader.ReadDouble(), reader.ReadDouble(), reader.ReadDouble())));
+                faces.Add(face);
+            }
+            return new XbimShapeTriangulation(vertices, faces);
         }
     }
 }

@@ -7,6 +7,8 @@ using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Architect.SanitaryObjects;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Program.Tests.PritezaWrapper3D;
 using Xbim.Ifc;
 using Xbim.Ifc4.Interfaces;
@@ -88,6 +90,27 @@ namespace Program.Tests.CylaRex
         {
             var body = filler.Representation.Representations.SelectMany(r => r.Items).OfType<IIfcExtrudedAreaSolid>().Single();
             return new[] { (double)((IIfcRectangleProfileDef)body.SweptArea).XDim, (double)body.Depth };
+        }
+
+        /// <summary>
+        /// The room selector's "import as object": the exported level read back as one 3D object (IfcRoomImporter.Read3DObjects),
+        /// each wall, door and window a mesh made from its extruded body, together spanning the level.
+        /// </summary>
+        [Fact]
+        public void ExportedLevelReadBackAsObject_HoldsEveryWallDoorAndWindowInPlace()
+        {
+            Level level = BuildLevel(out _, out _);
+            string path = Path.Combine(m_folder, "level.ifc");
+            ExportScene(path, level, "IFC4");
+
+            Type roomImporter = typeof(global::Priteza.CylaRex.ImportExportStrings).Assembly.GetType("IfcRoomImport.IfcRoomImporter", true);
+            var read = (Object3DGroup)roomImporter.GetMethod("Read3DObjects", new[] { typeof(string) }).Invoke(null, new object[] { path });
+
+            // A box for each wall, the door, the window and the two openings they fill, read as one mesh per side.
+            Assert.Equal((level.Walls.Count + 4) * 6, read.GetGeometries().OfType<IndexedFaceSet>().Count());
+            // The walls are drawn along their inner lines: the outer ones' 150 lie outside the 6000 x 3000 outline.
+            BoundingBox box = read.CalculateBoundingBox();
+            Assert.Equal(new[] { -150.0, -150.0, 0.0, 6150.0, 3150.0, level.Height }, new[] { box.MinX, box.MinY, box.MinZ, box.MaxX, box.MaxY, box.MaxZ }.Select(v => Math.Round(v)));
         }
 
         [Fact]

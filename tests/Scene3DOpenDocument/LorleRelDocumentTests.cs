@@ -17,18 +17,23 @@ namespace Program.Tests.Scene3DOpenDocument
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "LorleRelDocumentTests_" + Guid.NewGuid().ToString("N"));
 
+        private readonly System.Windows.Forms.Form mainForm = new System.Windows.Forms.Form { Size = new System.Drawing.Size(800, 600) };
+
         public LorleRelDocumentTests()
         {
             Directory.CreateDirectory(folder);
             SmallLevel.Start(folder);
             // As the viewer's main form at its start: the document manager gets the viewpoint manager
             // of the ApertureCommands module (ViewpointManager, CbMod.cs), which the export activates each viewpoint with.
+            // The designer module hands in its main form under this signature; the viewpoint manager sizes views by it.
+            Get.OperationManager.Register(new global::Priteza.Framework.Module.Operations.Operation("Form GetMainFormInstance()", p => mainForm, string.Empty));
             Get.DocumentManager.ViewpointManager = (IViewpointManager)Type.GetType("ApertureCommands.ViewpointManager, ApertureCommands", true).GetProperty("Instance").GetValue(null);
         }
 
         public void Dispose()
         {
             Get.DocumentManager.ViewpointManager = null;
+            mainForm.Dispose();
             SmallLevel.Stop();
             Directory.Delete(folder, true);
         }

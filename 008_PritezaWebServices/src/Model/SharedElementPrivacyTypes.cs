@@ -8,6 +8,17 @@ namespace Priteza.Web.Services.Model
         Private=10,
         Protected=20,
         Public=30,
-        PublicGallery=40
+        PublicGallery=40,
+        // Names MiroTo's sharing dialogs use: only me, with a password, by link, everyone.
+        OnlyMe=Private,
+        PasswordProtected=Protected,
+        PeopleWithPassword=Protected,
+        ProtectedWithPassword=Protected,
+        ByLink=Public,
+        PeopleWithAvailableLink=Public,
+        PublicWithLink=Public,
+        Everyone=PublicGallery,
+        PublicVisible=PublicGallery,
+        PublicToEveryone=PublicGallery
     }
 }

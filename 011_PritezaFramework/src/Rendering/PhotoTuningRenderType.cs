@@ -9,7 +9,11 @@ namespace Priteza.Framework.Rendering
     {
         None,
         MentalRay,
-        Iray
+        Iray,
+        // Names MiroTo's panorama rendering uses: mental ray, Iray on CUDA, and RTX.
+        MENTALRAY = MentalRay,
+        GPUCUDA = Iray,
+        GPURTX
     }
 
     /// <summary>

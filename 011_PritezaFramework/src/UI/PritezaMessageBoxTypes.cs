@@ -42,6 +42,21 @@ namespace Priteza.Framework.UI
         Info = Message,
         OK = Message,
         ERROR = Error,
-        ShowError = Error
+        ShowError = Error,
+        // Names the MiroTo and SanitaryBrowser dialogs use for the members above.
+        Attention = Warning,
+        ShowWarning = Warning,
+        MessageBoxWarning = Warning,
+        MessageBoxError = Error,
+        MessageBoxQuestion = Question,
+        Delete = Question,
+        ShowIconYesNo = Question,
+        YesAndNo = Question,
+        YesNoWarning = Question,
+        YesNoCancel = QuestionEx,
+        ShowYesNoCancel = QuestionEx,
+        OK_Cancel = MessageEx,
+        OKCancel = MessageEx,
+        RetryCancel = ErrorEx
     }
 }

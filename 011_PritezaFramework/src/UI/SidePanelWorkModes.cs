@@ -8,6 +8,12 @@ namespace Priteza.Framework.UI
         BasketBrowser=0,
         Basket=10,
         Explorer=20,
-        Browser=BasketBrowser
+        Browser=BasketBrowser,
+        // Names MiroTo uses for the members above.
+        LibraryInterface=BasketBrowser,
+        SelectionBasket=Basket,
+        // Side panel modes MiroTo names that have no value above.
+        Tiling=30,
+        ProjectEform=40
     }
 }

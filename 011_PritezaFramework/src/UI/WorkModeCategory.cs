@@ -15,5 +15,6 @@ namespace Priteza.Framework.UI
         Ceiling = 0x80,                    
         ThreeDimensional    = 0x40,
 		Custom				= 0x10000,
+		RegionMaterialEditor = 0x20000,
 	}
 }

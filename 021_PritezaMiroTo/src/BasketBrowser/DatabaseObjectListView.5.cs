@@ -44,24 +44,24 @@ namespace Priteza.MiroTo.BasketBrowser
 			{
 				InitMenu(items);
 			}
-			else if (m_lvMaterial.SelectedItems.Count == 0)
+			else if (imageListView.SelectedItems.Count == 0)
 			{
 				e.Cancel = true;
 				return;
 			}
 
-			IDatabaseObject databaseObject = (m_lvMaterial.SelectedItem as ListViewItem)?.Tag as IDatabaseObject;
+			IDatabaseObject databaseObject = (imageListView.SelectedItem as ListViewItem)?.Tag as IDatabaseObject;
 			if (databaseObject?.DatabaseType == DatabaseTypes.Tiles)
 			{
-				m_itemShowProportionalThumbs.Visible = true;
-				m_itemShowInfoSymbols.Visible = true;
-				m_itemShowProportionalThumbs.Checked = Get.PritezaSettings.CurrentUserSettings.ShowProportionalTileThumbs;
-				m_itemShowInfoSymbols.Checked = Get.PritezaSettings.CurrentUserSettings.ShowTileInfoSymbols;
+				menuItemProportionalThumbs.Visible = true;
+				menuItemShowInfoSymbols.Visible = true;
+				menuItemProportionalThumbs.Checked = Get.PritezaSettings.CurrentUserSettings.ShowProportionalTileThumbs;
+				menuItemShowInfoSymbols.Checked = Get.PritezaSettings.CurrentUserSettings.ShowTileInfoSymbols;
 			}
 			else
 			{
-				m_itemShowProportionalThumbs.Visible = false;
-				m_itemShowInfoSymbols.Visible = false;
+				menuItemProportionalThumbs.Visible = false;
+				menuItemShowInfoSymbols.Visible = false;
 			}
 
 			// The listed database types get no context menu at all, even when kind-specific items
@@ -83,9 +83,9 @@ namespace Priteza.MiroTo.BasketBrowser
 				m_saveToBasketMenuItem.Visible = false;
 				m_addHideContainerMenuItem.Visible = false;
 				toolStripMenu_renameRdb.Visible = false;
-				mnuTools_Toolbars_Basket_AddToBasket.Visible = false;
-				mnuTools_Toolbars_Basket_AddToFavorites.Visible = false;
-				toolStripMenu_deleteRdb.Visible = false;
+				menuItemAddToBasket.Visible = false;
+				menuItemAddToFavorites.Visible = false;
+				menuItemDelete.Visible = false;
 				addAddOnPropertiesToolStripMenuItem.Visible = false;
 
 				return;
@@ -108,19 +108,19 @@ namespace Priteza.MiroTo.BasketBrowser
 				bool addBasketVisible = DatabaseItemActionHelper.IsAddBasketStripMiVisible(databaseObject);
 				// The two entries are exclusive: exactly one of Add to Basket and Add to Favorites
 				// shows, and the helper decides which.
-				mnuTools_Toolbars_Basket_AddToBasket.Visible = !addBasketVisible;
-				mnuTools_Toolbars_Basket_AddToFavorites.Visible = addBasketVisible;
+				menuItemAddToBasket.Visible = !addBasketVisible;
+				menuItemAddToFavorites.Visible = addBasketVisible;
 			}
 			else
 			{
-				mnuTools_Toolbars_Basket_AddToBasket.Visible = false;
-				mnuTools_Toolbars_Basket_AddToFavorites.Visible = false;
+				menuItemAddToBasket.Visible = false;
+				menuItemAddToFavorites.Visible = false;
 			}
 
 			m_addHideContainerMenuItem.Visible = !isWordMailDatabaseSelected && !isFavoriteCategory && !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
-			toolStripMenu_deleteRdb.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isWordExportTemplate && !isPdfExportTemplate;
+			menuItemDelete.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isWordExportTemplate && !isPdfExportTemplate;
 			// Favourite categories show Delete but keep it disabled.
-			toolStripMenu_deleteRdb.Enabled = !isFavoriteCategory && !isProjectMediaDatabaseSelected;
+			menuItemDelete.Enabled = !isFavoriteCategory && !isProjectMediaDatabaseSelected;
 			toolStripMenu_renameRdb.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
 			addAddOnPropertiesToolStripMenuItem.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
 			UpdateRefVisibility();
@@ -142,13 +142,13 @@ namespace Priteza.MiroTo.BasketBrowser
 			// inserted items and the standard ones.
 			if (CurrentDatabaseBrand != null && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.WordMail && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.Video && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.Project && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.PDFExportTemplate && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.ExcelExportTemplate && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.WordExportTemplate && CurrentDatabaseBrand.DatabaseType != DatabaseTypes.Presentation)
 			{
-				m_toolStripLvMaterial.Items.Insert(0, new ToolStripSeparator());
+				contextMenuStrip.Items.Insert(0, new ToolStripSeparator());
 			}
 
 
 			for (int i = items.Count - 1; i >= 0; --i)
 			{
-				m_toolStripLvMaterial.Items.Insert(0, items[i]);
+				contextMenuStrip.Items.Insert(0, items[i]);
 			}
 		}
 
@@ -202,16 +202,16 @@ namespace Priteza.MiroTo.BasketBrowser
 
 		private void showProportionalThumbnailsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			m_itemShowProportionalThumbs.Checked = !m_itemShowProportionalThumbs.Checked;
-			Get.PritezaSettings.CurrentUserSettings.ShowProportionalTileThumbs = m_itemShowProportionalThumbs.Checked;
-			m_lvMaterial.Refresh();
+			menuItemProportionalThumbs.Checked = !menuItemProportionalThumbs.Checked;
+			Get.PritezaSettings.CurrentUserSettings.ShowProportionalTileThumbs = menuItemProportionalThumbs.Checked;
+			imageListView.Refresh();
 		}
 
 		private void showInfoSymbolsToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			m_itemShowInfoSymbols.Checked = !m_itemShowInfoSymbols.Checked;
-			Get.PritezaSettings.CurrentUserSettings.ShowTileInfoSymbols = m_itemShowInfoSymbols.Checked;
-			m_lvMaterial.Refresh();
+			menuItemShowInfoSymbols.Checked = !menuItemShowInfoSymbols.Checked;
+			Get.PritezaSettings.CurrentUserSettings.ShowTileInfoSymbols = menuItemShowInfoSymbols.Checked;
+			imageListView.Refresh();
 		}
 
 		private void m_delete_Click(object sender, EventArgs e)
@@ -219,7 +219,7 @@ namespace Priteza.MiroTo.BasketBrowser
 			// The loop stops at the first selected item that is not a database object. Items
 			// before it stay deleted, and no refresh follows.
 			IDatabaseObject lastObject = null;
-			foreach (ImageListViewItem selectedItem in m_lvMaterial.SelectedItems)
+			foreach (ImageListViewItem selectedItem in imageListView.SelectedItems)
 			{
 				lastObject = (selectedItem as ListViewItem)?.Tag as IDatabaseObject;
 				if (lastObject == null)
@@ -238,7 +238,7 @@ namespace Priteza.MiroTo.BasketBrowser
 			// As with delete, the loop stops without a refresh at the first selected item that is
 			// not a database object.
 			IDatabaseObject curObject = null;
-			foreach (ImageListViewItem selectedItem in m_lvMaterial.SelectedItems)
+			foreach (ImageListViewItem selectedItem in imageListView.SelectedItems)
 			{
 				curObject = (selectedItem as ListViewItem)?.Tag as IDatabaseObject;
 				if (curObject == null)
@@ -254,9 +254,9 @@ namespace Priteza.MiroTo.BasketBrowser
 
 		private void m_addAddOnToolStrip_Click(object sender, EventArgs e)
 		{
-			if (m_lvMaterial.SelectedItems.Count > 0)
+			if (imageListView.SelectedItems.Count > 0)
 			{
-				IDatabaseObject curObject = (m_lvMaterial.SelectedItems[0] as ListViewItem)?.Tag as IDatabaseObject;
+				IDatabaseObject curObject = (imageListView.SelectedItems[0] as ListViewItem)?.Tag as IDatabaseObject;
 				if (curObject == null)
 				{
 					return;
@@ -268,9 +268,9 @@ namespace Priteza.MiroTo.BasketBrowser
 
 		private void m_showInBrowser_Click(object sender, EventArgs e)
 		{
-			if (m_lvMaterial.SelectedItems.Count > 0)
+			if (imageListView.SelectedItems.Count > 0)
 			{
-				IDatabaseObject curObject = (m_lvMaterial.SelectedItems[0] as ListViewItem)?.Tag as IDatabaseObject;
+				IDatabaseObject curObject = (imageListView.SelectedItems[0] as ListViewItem)?.Tag as IDatabaseObject;
 				if (curObject != null)
 				{
 					DatabaseItemActionHelper.ShowItemInBrowser(curObject, default(DatabaseTypes));
@@ -647,7 +647,7 @@ namespace Priteza.MiroTo.BasketBrowser
 			if (m_templateMenuActionItems != null)
 			{
 				bool selectedItem = SelectedItem != null;
-				bool selectedItems = m_lvMaterial.SelectedItems.Count > 1;
+				bool selectedItems = imageListView.SelectedItems.Count > 1;
 				foreach (ToolStripItem item in m_templateMenuActionItems)
 				{
 					if (item.Text == FrameworkStrings.DELETE)

@@ -36,6 +36,11 @@ namespace Priteza.MiroTo.BasketBrowser
 {
     public partial class DatabaseObjectListView : UserControl
     {
+        // The tool row above panelFilters and the margin under it, as InitializeComponent lays out
+        // panelToolBar: panelFilters starts at 28 and ends 2 above the toolbar's bottom.
+        private const int TOP_BORDER_HELPER_PANELS_BROWSER = 28;
+        private const int BOTTOM_BORDER_HELPER_PANELS_BROWSER = 2;
+
         /// <summary>
         /// Renaming needs exactly one selected item, and that item must be a project.
         /// </summary>
@@ -702,7 +707,7 @@ namespace Priteza.MiroTo.BasketBrowser
             FillImageList();
 
             // A new filter result always starts again at page 0.
-            ShowPage(true, 0, true);
+            RefreshListViewItems(true, 0, true);
         }
 
         #endregion Private

@@ -116,7 +116,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.buttonFilters.TextAntiAlias = false;
             this.buttonFilters.TextOffset = 0;
             this.buttonFilters.UseVisualStyleBackColor = false;
-            this.buttonFilters.Click += new System.EventHandler(this.ButtonShowFilters_Click);
+            this.buttonFilters.Click += new System.EventHandler(this.onShowHideFilter);
             // 
             // m_panelFilters
             // 
@@ -169,7 +169,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.buttonZoomOut.TextAntiAlias = false;
             this.buttonZoomOut.TextOffset = 0;
             this.buttonZoomOut.UseVisualStyleBackColor = false;
-            this.buttonZoomOut.Click += new System.EventHandler(this.m_buttonZoomOut_Click);
+            this.buttonZoomOut.Click += new System.EventHandler(this.DecreaseIconSizeButtonClick);
             // 
             // m_buttonShowOrderNumbers
             // 
@@ -237,7 +237,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.buttonResetZoom.TextAntiAlias = false;
             this.buttonResetZoom.TextOffset = 0;
             this.buttonResetZoom.UseVisualStyleBackColor = false;
-            this.buttonResetZoom.Click += new System.EventHandler(this.m_buttonResetZoom_Click);
+            this.buttonResetZoom.Click += new System.EventHandler(this.ResetIconSizeButtonClick);
             // 
             // m_buttonZoomIn
             // 
@@ -269,7 +269,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.buttonZoomIn.TextAntiAlias = false;
             this.buttonZoomIn.TextOffset = 0;
             this.buttonZoomIn.UseVisualStyleBackColor = false;
-            this.buttonZoomIn.Click += new System.EventHandler(this.m_buttonZoomIn_Click);
+            this.buttonZoomIn.Click += new System.EventHandler(this.IncreaseIconSizeButtonClick);
             // 
             // m_listViewObjects
             // 
@@ -300,17 +300,17 @@ namespace Priteza.MiroTo.BasketBrowser
             this.imageListView.Sorting = System.Windows.Forms.SortOrder.None;
             this.imageListView.TabIndex = 1;
             this.imageListView.ViewMode = Priteza.Framework.Skin.Controls.ImageListViewMode.ThumbsView;
-            this.imageListView.SelectedIndexChanged += new System.EventHandler(this.ListViewItemSelected);
-            this.imageListView.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.ImageListView_ItemDrag);
-            this.imageListView.DoubleClick += new System.EventHandler(this.ImageListView_DoubleClick);
-            this.imageListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.ImageListView_KeyDown);
-            this.imageListView.ItemMouseUp += new System.EventHandler(this.ListViewMouseUp);
-            this.imageListView.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.m_listViewObjects_MouseWheel);
-            this.imageListView.ListViewMouseLeave += new System.EventHandler(this.ListViewMouseLeave);
-            this.imageListView.ListViewMouseEnter += new System.EventHandler(this.ListViewMouseEnter);
-            this.imageListView.ListViewNCAreaMouseLeave += new System.EventHandler(this.ListViewNCAreaMouseLeave);
-            this.imageListView.EmptySpaceMouseUp += new System.EventHandler(this.ListViewEmptySpaceMouseUp);
-            this.imageListView.EmptySpaceMouseDown += new System.EventHandler(this.ListViewEmptySpaceMouseDown);
+            this.imageListView.SelectedIndexChanged += new System.EventHandler(this.OnListViewObjects_SelectedIndexChanged);
+            this.imageListView.ItemDrag += new System.Windows.Forms.ItemDragEventHandler(this.OnListViewObjectsg_ItemDrop);
+            this.imageListView.DoubleClick += new System.EventHandler(this.OnListViewObjects_DoubleClick);
+            this.imageListView.KeyDown += new System.Windows.Forms.KeyEventHandler(this.OnListViewObjects_KeyPress);
+            this.imageListView.ItemMouseUp += new System.EventHandler(this.OnListViewObjects_Click);
+            this.imageListView.MouseWheel += new System.Windows.Forms.MouseEventHandler(this.OnListViewObjects_MouseWheel);
+            this.imageListView.ListViewMouseLeave += new System.EventHandler(this.OnListViewObjects_MouseLeave);
+            this.imageListView.ListViewMouseEnter += new System.EventHandler(this.OnListViewObjects_MouseEnter);
+            this.imageListView.ListViewNCAreaMouseLeave += new System.EventHandler(this.OnListViewObjects_NCAreaMouseLeave);
+            this.imageListView.EmptySpaceMouseUp += new System.EventHandler(this.OnListViewObjects_EmptySpaceMouseUp);
+            this.imageListView.EmptySpaceMouseDown += new System.EventHandler(this.OnListViewObjects_EmptySpaceMouseDown);
             // 
             // m_contextMenuList
             // 
@@ -327,22 +327,22 @@ namespace Priteza.MiroTo.BasketBrowser
             this.contextMenuStrip.AutoSize = true;
             this.contextMenuStrip.Name = "m_contextMenuList";
             this.contextMenuStrip.Size = new System.Drawing.Size(180, 160);
-            this.contextMenuStrip.Closed += new System.Windows.Forms.ToolStripDropDownClosedEventHandler(this.ListContextMenuHeaderClosed);
-            this.contextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.ListContextMenuOpening);
+            this.contextMenuStrip.Closed += new System.Windows.Forms.ToolStripDropDownClosedEventHandler(this.OnContextMenuClosed);
+            this.contextMenuStrip.Opening += new System.ComponentModel.CancelEventHandler(this.m_toolStripLvMaterial_Opening);
             // 
             // m_menuItemProportionalThumbnails
             // 
             this.menuItemProportionalThumbs.Name = "m_menuItemProportionalThumbnails";
             this.menuItemProportionalThumbs.Size = new System.Drawing.Size(180, 32);
             this.menuItemProportionalThumbs.Text = "Proportional thumbnails";
-            this.menuItemProportionalThumbs.Click += new System.EventHandler(this.ProportionalThumbnailsCheckedChanged);
+            this.menuItemProportionalThumbs.Click += new System.EventHandler(this.showProportionalThumbnailsToolStripMenuItem_Click);
             // 
             // m_menuItemShowInfoSymbols
             // 
             this.menuItemShowInfoSymbols.Name = "m_menuItemShowInfoSymbols";
             this.menuItemShowInfoSymbols.Size = new System.Drawing.Size(180, 32);
             this.menuItemShowInfoSymbols.Text = "Show info symbols";
-            this.menuItemShowInfoSymbols.Click += new System.EventHandler(this.InfoSymbolsCheckedChanged);
+            this.menuItemShowInfoSymbols.Click += new System.EventHandler(this.showInfoSymbolsToolStripMenuItem_Click);
             // 
             // m_menuItemAddToBasket
             // 
@@ -369,7 +369,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.menuItemShowInBrowser.Name = "m_menuItemShowInBrowser";
             this.menuItemShowInBrowser.Size = new System.Drawing.Size(161, 32);
             this.menuItemShowInBrowser.Text = "Show in Browser";
-            this.menuItemShowInBrowser.Click += new System.EventHandler(this.OpenObjectLinkInBrowserMenuItem_Click);
+            this.menuItemShowInBrowser.Click += new System.EventHandler(this.m_showInBrowser_Click);
             // 
             // m_toolStripSeparator1
             // 

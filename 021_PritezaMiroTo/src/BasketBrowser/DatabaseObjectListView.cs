@@ -152,8 +152,8 @@ namespace Priteza.MiroTo.BasketBrowser
         public DatabaseObjectListView()
         {
             InitializeComponent();
-            searchTextBox.TextChanged += new EventHandler(OnSearchTextBoxTextChanged);
-            searchTextBox.KeyUp += new KeyEventHandler(OnSearchTextBoxKeyUp);
+            searchTextBox.TextChanged += new EventHandler(SearchObjects);
+            searchTextBox.KeyUp += new KeyEventHandler(SearchObjectsInListView);
             labelInfo.Font = Get.SkinManager.GetDefaultFont(10f, FontStyle.Regular);
         }
 
@@ -179,7 +179,7 @@ namespace Priteza.MiroTo.BasketBrowser
             imageListView.LargeImgList.ColorDepth = ColorDepth.Depth24Bit;
 
             imageListView.SmallImgList = new ImageList() { ImageSize = new Size(20, 20) };
-            imageListView.DragOver += OnListViewDragOver;
+            imageListView.DragOver += onDragOver;
 
             imageListView.InitStandardImages();
             imageListView.ImagesLoaded += new EventHandler(OnListViewObjectsImagesLoaded);
@@ -709,7 +709,7 @@ namespace Priteza.MiroTo.BasketBrowser
             CurrentDatabaseSeries = CurrentDatabaseFilters.DatabaseSeries;
             CurrentDatabaseBrand = CurrentDatabaseFilters.DatabaseBrand;
 
-            SetListItemSize(databaseFilters.DatabaseType);
+            SetListItemSize(GetListViewItemSize());
 
             SetBackColorListView(databaseFilters.DatabaseType);
 
@@ -727,10 +727,10 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             var intermediate = new List<IDatabaseObject>();
-            intermediate.AddRange(Search(searchText, DatabaseObjects));
+            intermediate.AddRange(SearchInsideDbObjectsList(searchText, DatabaseObjects));
 
             ObjectsToShow = intermediate;
-            imageListView.SetLargeImageSize(GetListImageSize());
+            imageListView.SetLargeImageSize(GetListViewItemSize());
 
             //Database filters come with selected Objects list.
             //That list has to appear first in the result
@@ -765,10 +765,10 @@ namespace Priteza.MiroTo.BasketBrowser
 
             this.FillFilters();
 
-            UpdateViewForDatabaseType(databaseFilters.DatabaseType);
+            UpdateViewMode();
 
             ResetListViewState();
-            PopulateWithPagination(true, 0, true);
+            RefreshListViewItems(true, 0, true);
 
             _sideBrowserHelperPanelsController.SetFiltersText(GetAdditionalFilter());
         }
@@ -789,7 +789,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // With no pages the view stays on page 0. Otherwise the current page is kept after
             // resizing.
             int pageToShow = pageControl.CountPages == 0 ? 0 : pageControl.CurrentPage;
-            PopulateWithPagination(true, pageToShow, false);
+            RefreshListViewItems(true, pageToShow, false);
         }
 
         public void Fill(IDatabaseBrand databaseBrand, bool loadFilters = true, bool force = false, bool updateSize = true)
@@ -806,7 +806,7 @@ namespace Priteza.MiroTo.BasketBrowser
             Clear(); // Remove references to resources(to release memory) in case Filling is not complete!
 
             CurrentDatabaseBrand = databaseBrand;
-            SetListItemSize(CurrentDatabaseBrand?.DatabaseType ?? DatabaseTypes.Invalid);
+            SetListItemSize(GetListViewItemSize());
 
             if (m_FiltersControl != null)
             {
@@ -829,15 +829,15 @@ namespace Priteza.MiroTo.BasketBrowser
                 this.FillFilters();
             }
 
-            UpdateViewForDatabaseType(CurrentDatabaseBrand?.DatabaseType ?? DatabaseTypes.Invalid);
+            UpdateViewMode();
 
             if (updateSize)
             {
-                imageListView.SetLargeImageSize(GetListImageSize());
+                imageListView.SetLargeImageSize(GetListViewItemSize());
             }
 
             ResetListViewState();
-            PopulateWithPagination(true, 0, true);
+            RefreshListViewItems(true, 0, true);
 
             _sideBrowserHelperPanelsController.SetFiltersText(GetAdditionalFilter());
 

@@ -17,7 +17,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.OnlineServices.Updates.TileUpdate;
 using Priteza.MiroTo.ProjectBrowser;
-using DatabaseType = Priteza.Datamodel.Priteza.Datamodel.Database.DatabaseType;
+using DatabaseType = Priteza.Datamodel.Priteza.Datamodel.Database.DatabaseTypes;
 using ImageListViewItem = Priteza.Framework.Skin.Controls.ImageListViewItem;
 using System.Web.UI;
 
@@ -40,7 +40,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 Text = null;
             }
-            ImageFileName = databaseObject.ThumbnailFileName;
+            SetImageFileName(databaseObject.ThumbnailFileName);
             Tag = databaseObject;
             DatabaseObject = databaseObject;
             ImageSize = imgSize;
@@ -67,9 +67,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (DatabaseObject.DatabaseType == DatabaseTypes.DatabaseTypeTile && (showProps || showTileSymbols))
                 {
                     tileImage = TileImageManager.GetTileImage(tile, ImageSize,
-                        showSymbols: showTileSymbols,
-                        showProportional: showProps,
-                        tileWidth: PritezaSettings.CurrentUserSettings.TileWidthForProportional);
+                        showInfo: showTileSymbols,
+                        proportional: showProps,
+                        proportionTo: PritezaSettings.CurrentUserSettings.TileWidthForProportional);
                 }
                 else
                 {

@@ -11,6 +11,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Database;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Sanitary.Sets;
+using ObjectSet = Priteza.Datamodel.Sanitary.Sets.ObjectSet;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiling.Boards;

@@ -10,6 +10,7 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Sanitary.Sets;
+using ObjectSet = Priteza.Datamodel.Sanitary.Sets.ObjectSet;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiling.Boards;

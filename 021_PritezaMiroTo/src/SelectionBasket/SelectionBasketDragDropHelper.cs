@@ -9,6 +9,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Datamodel.Materials;
+using Material = Priteza.Datamodel.Materials.Material;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;

@@ -31,28 +31,28 @@ namespace Priteza.MiroTo.SelectionBasket
 
 			// The mode is read once before any switch, so the sensor and generic branches compare
 			// against the mode the user was in, not one set here.
-			var workMode = UIManager.Instance.WorkMode;
+			var workMode = Get.UIManager.WorkMode;
 
 			// Parquet always forces parquet mode; sensor tiles need the no-wall mode; any other
 			// tile moves to the architect view unless the current mode already places tiles.
 			if (tile is Parquet)
 			{
-				UIManager.Instance.SwitchWorkMode(WorkModes.Parquet);
+				Get.UIManager.SwitchWorkMode(WorkModes.Parquet);
 			}
 			else if (tile.TileType is { TyleTypeID: (uint)TileTypeServer.TTYPE_SENSOR })
 			{
 				if (workMode != WorkModes.NoWallTileMode)
-					UIManager.Instance.SwitchWorkMode(WorkModes.NoWallTileMode);
+					Get.UIManager.SwitchWorkMode(WorkModes.NoWallTileMode);
 			}
 			else if (workMode != WorkModes.Drawing3DMode && workMode != WorkModes.NoWallTileMode &&
 					 workMode != WorkModes.SanitariesMode && workMode != WorkModes.Flexible360Mode)
 			{
-				UIManager.Instance.SwitchWorkMode(WorkModes.Architect3D);
+				Get.UIManager.SwitchWorkMode(WorkModes.Architect3D);
 			}
 
 			// Selection happens after the mode switch so the tile is registered for the mode just
 			// entered.
-			TileSelector.Instance.SelectTileInCurrentMorkMode(tile);
+			Get.TileSelector.SelectTileInCurrentMorkMode(tile);
 
 			TilingSchema tilingSchema = LoadTilingSchemaData(tile);
 			if (tilingSchema != null)
@@ -64,7 +64,7 @@ namespace Priteza.MiroTo.SelectionBasket
 					tilingSchema.Tiles[0].SetTileValue(tile);
 					tilingSchema.InvalidateMaterials();
 				}
-				TileSelector.Instance.CurrentTilingSchema = tilingSchema;
+				Get.TileSelector.CurrentTilingSchema = tilingSchema;
 			}
 
 			// A drag-and-drop tool handles the tile itself, so the active tool is left as it is.
@@ -72,20 +72,20 @@ namespace Priteza.MiroTo.SelectionBasket
 			{
 				// This reads the mode after any switch above; modes not listed keep their current
 				// tool.
-				switch (UIManager.Instance.WorkMode)
+				switch (Get.UIManager.WorkMode)
 				{
 					case WorkModes.SanitariesMode:
 					case WorkModes.NoWallTileMode:
 					case WorkModes.XRayMode:
 					case WorkModes.XRayMode2:
-						UIManager.Instance.TilePlaceMode = TilePlaceModes.Follow;
-						UIManager.Instance.SetCurrentToolType(ToolTypes.Tile);
+						Get.UIManager.TilePlaceMode = TilePlaceModes.Follow;
+						Get.UIManager.SetCurrentToolType(ToolTypes.Tile);
 						break;
 					case WorkModes.Parquet:
-						UIManager.Instance.SetCurrentToolType(ToolTypes.Tile);
+						Get.UIManager.SetCurrentToolType(ToolTypes.Tile);
 						break;
 					case WorkModes.Drawing3DMode:
-						UIManager.Instance.SetCurrentToolType(ToolTypes.DrawWall3D);
+						Get.UIManager.SetCurrentToolType(ToolTypes.DrawWall3D);
 						break;
 				}
 			}
@@ -126,22 +126,22 @@ namespace Priteza.MiroTo.SelectionBasket
 				return;
 
 			Get.CurrentTexture = material;
-			UIManager.Instance.WorkMode = WorkModes.XRayMode2;
-			UIManager.Instance.SetCurrentToolType(ToolTypes.DrawRoomRegion3D);
+			Get.UIManager.WorkMode = WorkModes.XRayMode2;
+			Get.UIManager.SetCurrentToolType(ToolTypes.DrawRoomRegion3D);
 		}
 
 		public void OnSelectSanitary(RoomObject obj)
 		{
 			using (new WaitCursor())
 			{
-				UIManager.Instance.SetCurrentToolType(ToolTypes.UniversalTool);
+				Get.UIManager.SetCurrentToolType(ToolTypes.UniversalTool);
 				Get.SaniSelector.CurrentRoomObject = obj;
 
 				// Only these two database types in sanitaries mode go on to replacement or direct
 				// placement; every other case ends with the rotation tool.
 				if (obj.SanitaryObject != null 
 					&& (obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.Duravit || obj.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.Kohler)
-					&& UIManager.Instance.WorkMode == WorkModes.SanitariesMode)
+					&& Get.UIManager.WorkMode == WorkModes.SanitariesMode)
 				{
 					var room = Get.CurRoom;
 					// When replacement is possible, the chosen object replaces the existing one
@@ -174,7 +174,7 @@ namespace Priteza.MiroTo.SelectionBasket
 					}
 				}
 
-				UIManager.Instance.SetCurrentToolType(ToolTypes.PlaceableObjectRotation);
+				Get.UIManager.SetCurrentToolType(ToolTypes.PlaceableObjectRotation);
 			}
 		}
 		/// <summary>
@@ -191,13 +191,13 @@ namespace Priteza.MiroTo.SelectionBasket
 			using (new WaitCursor())
 			{
 				Get.GroupObjectSelector.Current = obj;
-				UIManager.Instance.SetCurrentToolType(ToolTypes.PlaceGroup3D);
+				Get.UIManager.SetCurrentToolType(ToolTypes.PlaceGroup3D);
 			}
 		}
 
 		public void ResetCurrentTool()
 		{
-			UIManager.Instance.SetCurrentToolType(ToolTypes.Unknown);
+			Get.UIManager.SetCurrentToolType(ToolTypes.Unknown);
 		}
 
 		public void OnSelectEdge(EdgeDatabaseObject edgeDbObject, bool enableTool = true)
@@ -214,8 +214,8 @@ namespace Priteza.MiroTo.SelectionBasket
 				return;
 
 			EdgeObject edge = edgeWithFullInfo.EdgeObject;
-			var lastModeWith2DShareRegions = UIManager.Instance.WorkMode;
-			UIManager.Instance.SwitchWorkMode(WorkModes.RoomEdit2DEditor);
+			var lastModeWith2DShareRegions = Get.UIManager.WorkMode;
+			Get.UIManager.SwitchWorkMode(WorkModes.RoomEdit2DEditor);
 			CyclicGlobalRef.LastSelectedEdgeObjectFromDB = edge;
 
 			// With the tool disabled, only the edge tab page is refreshed for the chosen edge.
@@ -225,7 +225,7 @@ namespace Priteza.MiroTo.SelectionBasket
 			}
 			else
 			{
-				UIManager.Instance.SetCurrentToolType(ToolTypes.Edges);
+				Get.UIManager.SetCurrentToolType(ToolTypes.Edges);
 			}
 		}
 	}

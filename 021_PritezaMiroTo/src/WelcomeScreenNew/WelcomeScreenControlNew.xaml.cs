@@ -26,11 +26,9 @@ using System.Windows.Media.Animation;
 using System.Windows.Media.Media3D;
 using System.Windows.Shapes;
 using System.Windows.Threading;
-using Priteza.UPDATE;
 using Priteza.Utils.WPF;
 using Priteza.MiroTo.WelcomeScreen;
 using Priteza.MiroTo.ProjectBrowser;
-using Priteza.MiroTo.WebBrowserControl;
 
 #endregion
 
@@ -136,7 +134,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                         // own location rather than the copy.
                         try
                         {
-                            projectPath = FileUtils.IOUtils.FixPathSlashes(projectPath);
+                            projectPath = IOUtils.FixPathSlashes(projectPath);
                             if (File.Exists(projectPath))
                             {
                                 // Overwrites any earlier copy with the same file name in the temp
@@ -160,7 +158,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                     {
                         // After a reported exception, execution still reaches Hide and the
                         // configurator call below.
-                        ErrorManager.Report("WelcomeScreenControlNew::OnUltimateControl_OpenConfigurator", exc);
+                        Priteza.Framework.Diagnostics.ErrorManager.Report("WelcomeScreenControlNew::OnUltimateControl_OpenConfigurator", exc);
                     }
                 }
                 else
@@ -420,7 +418,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             }
             catch (Exception ex)
             {
-                ErrorManager.Report(@"WelcomeScreenControlNew::OnWelcomeScreenControl_VisibleChanged()", ex);
+                Priteza.Framework.Diagnostics.ErrorManager.Report(@"WelcomeScreenControlNew::OnWelcomeScreenControl_VisibleChanged()", ex);
             }
         }
 
@@ -551,9 +549,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                 if (MainPritezaOperations.AskUserToSaveProjectIfNeeded(m_mainForm) != System.Windows.Forms.DialogResult.Cancel)
                 {
                     Get.DocumentManager.NewMainDocument();
-                    Document.Updator.FireUpdate();
+                    Priteza.Datamodel.Document.Updator.FireUpdate();
                     Get.DocumentManager.LoadFromFile(projectRecord, true, true, m_mainForm.GetCurrentView());
-                    Document.Updator.FireUpdate();
+                    Priteza.Datamodel.Document.Updator.FireUpdate();
                 }
             }));
         }

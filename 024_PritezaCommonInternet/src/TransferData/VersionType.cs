@@ -45,7 +45,51 @@ namespace Priteza.CommonInternet.TransferData
 		/// <summary>
 		/// Priteza Kitchen.
 		/// </summary>
-		Kitchen=0x0040
+		Kitchen=0x0040,
+
+		// The names the update manager (MiroTo) uses for the same components.
+		PritezaApp=Application,
+		Program=Application,
+		TileDB=Tile,
+		Tiles=Tile,
+		TileDatabase=Tile,
+		DT_TileBrand=Tile,
+		SaniDB=Sani,
+		Sanitary=Sani,
+		SanitaryDatabase=Sani,
+		DT_Sanitary=Sani,
+		SanitaryAdditionalInfo=SaniAdditionalInfo,
+		Help=PritezaHelp,
+		DT_Help=PritezaHelp,
+		MaterialDB=Material,
+		Materials=Material,
+		DT_Material=Material,
+
+		// Components the update manager names that have no value above.
+		AddonDB=100,
+		AlgorhithmSettingOptions=101,
+		Ceramics=102,
+		DT_Software=103,
+		Databases=104,
+		DomSku=105,
+		Drametro=106,
+		DrametroDB=107,
+		LanguagePacks=108,
+		MapTiles=109,
+		MaterialLibraryDatabase=110,
+		MetalFittings=111,
+		Others=112,
+		PritezaModules=113,
+		PritezaSchema=114,
+		ProgramDemoVersion=115,
+		ProgramFile=116,
+		ProgramVersions=117,
+		SanSku=118,
+		SanitaryObjectSetup=119,
+		UConfig=120,
+		VeryfiAlgoDll=121,
+		vndb=122,
+		vvi=123
 
 		
 

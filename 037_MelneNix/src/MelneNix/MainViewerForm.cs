@@ -418,7 +418,7 @@ namespace MelneNix
 				Get.DocumentManager.NewMainDocument();
 				View3DManager.GetMainView().SetLevel(Get.DocumentManager.MainDocument.CurrentLevel);
 				GeometryUtils.SetLoader3DInstance(new ObjectsLoader3D());
-				Get.DocumentManager.ViewpointManager = ViewpointController.GetInstance();
+				Get.DocumentManager.ViewpointManager = ApertureCommands.ViewpointManager.Instance;
 				Get.UIManager.ViewMode = ViewModes.View3D;
 				// The panorama host is added to m_panelViewers after the 3D host, so both share
 				// the same area. Their Visible flags decide which one shows.
@@ -906,7 +906,7 @@ namespace MelneNix
 
 			Viewpoint projectViewpoint = ViewpointsUtil.GetCurrentViewpoint();
 
-			ViewpointController.GetInstance().ActivateViewpoint(projectViewpoint, viewpoint, Get.CurRoom, false);
+			ApertureCommands.ViewpointManager.Instance.ActivateViewpoint(projectViewpoint, viewpoint, Get.CurRoom, false);
 			View3DManager.GetMainView().SyncViewpoint();
 
 			// For a document named "Untitled", all walls on the current level are hidden after the
@@ -1003,7 +1003,7 @@ namespace MelneNix
 			connector.Location = new Priteza.Geom3D.Point3D(roomWidth / 2d - groupObject.Width / 2d, roomDepth / 2d - groupObject.Thickness / 2d, 0d);
 			GroupObjectPlacer.Place(groupObject, connector);
 
-			SetViewpoint(new SideViewOfRoomElementViewpoint(groupObject));
+			SetViewpoint(new Priteza.Datamodel.Priteza.Datamodel.Viewpoints.SideViewOfRoomObjectViewpoint(groupObject.RoomObjects, Get.Camera));
 
 			SceneBoundsHelper.Extend(new Priteza.Geom2D.Point2D(50d, 50d), groupObject.Thickness);
 			// Using roomWidth for both coordinates is valid here because the room is square.
@@ -1017,7 +1017,7 @@ namespace MelneNix
 			foreach (Wall wall in Get.DocumentManager.MainDocument.CurrentLevel.Walls)
 			{
 				HiddenWallsManager.Instance.AddHiddenWall(wall);
-				WallVisibilityHelper.SetWallHidden(wall, true, null);
+				ApertureCommands.HideShowWallCommand.SetWallHidden(wall, true, null);
 			}
 			LevelVisibilityHelper.UpdateLevel(Get.DocumentManager.MainDocument.CurrentLevel, false, true, false);
 			View3DManager.GetMainView().UpdateAll();

@@ -49,5 +49,12 @@ namespace Priteza.Framework.DB.Tile
 		/// Module Assistant form.
 		/// </summary>
 		ModuleAssistant = 9,
+		// Names the MiroTo browsers use for the members above.
+		ShowTilesInBrowser = Tiles,
+		RealType = Tiles,
+		TileSets = Tilesets,
+		Sets = Tilesets,
+		TileBoards = Boards,
+		CustomPatterns = Patterns,
 	}
 }

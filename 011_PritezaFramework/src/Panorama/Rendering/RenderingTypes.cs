@@ -9,7 +9,18 @@ namespace Priteza.Framework.Panorama.Rendering
         Low = 10,
         Medium = 20,
         High = 30,
-        Ultra = 40
+        Ultra = 40,
+        // Names MiroTo's panorama rendering uses for the members above.
+        LOW = Low,
+        MEDIUM = Medium,
+        HIGH = High,
+        IQULTRA = Ultra,
+        // Qualities MiroTo names that have no value above.
+        Draft = 1,
+        Preview = 2,
+        HD1080p = 25,
+        VeryHigh = 35,
+        HighestQuality = 50
     }
 
 

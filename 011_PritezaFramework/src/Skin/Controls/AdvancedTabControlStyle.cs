@@ -11,6 +11,9 @@ namespace Priteza.Framework.Skin.Controls
         Default = Unicolor,
         Normal = Unicolor,
         Standard = Unicolor,
+        AutoFixed = Unicolor,
+        Office2003 = Unicolor,
+        WindowsXP = Unicolor,
         // The style drawn from the skin's images.
         ByTemplate = Bitmap
     }

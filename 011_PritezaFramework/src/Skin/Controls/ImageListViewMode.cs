@@ -30,5 +30,12 @@ namespace Priteza.Framework.Skin.Controls
         SmallIcon = Both,
         GridView = Details,
         DataGridVisul = Details,
+        // Names MiroTo's browsers use: the pane and gallery of images, and the list with large images.
+        Pane = LargeIcon,
+        Gallery = LargeIcon,
+        ThumbsView = LargeIcon,
+        JustificationThumbnails = LargeIcon,
+        ListLarge = Both,
+        List = Details,
     }
 }

@@ -10,8 +10,8 @@ namespace App.Apertures
 {
     public partial class AdvancedLightController : ILightingSettings
     {
-        public PhotoTuningRendererTypes RendererType3 { get; set; }
-        public List<ICommonLightPropertiesProvider> Lights { get; set; }
+        public PhotoTuningRendererTypes RendererType { get; set; }
+        public List<ICommonLightPropertiesProvider> CommonLightProperties { get; set; }
 
         private ICommonLightPropertiesProvider Light
         {
@@ -114,7 +114,7 @@ namespace App.Apertures
             OnEditedLightChanged();
         }
 
-        public void SetTemperature(double _value)
+        public void SetColorTemperature(double _value)
         {
             // The color is derived before the temperature is stored. Both are written even when
             // temperature mode is off.
@@ -138,7 +138,7 @@ namespace App.Apertures
             OnEditedLightChanged();
         }
 
-        public void SetHeight(double _val)
+        public void SetOuterRadius(double _val)
         {
             Light.SourceLength = _val;
             OnEditedLightChanged();

@@ -446,7 +446,7 @@ namespace App.Apertures
             // This uses the same guard as in OnUseTemperatureChanged, so colour updates caused by
             // the temperature change are not sent back as a tint.
             m_isTemperatureEditing = false;
-	        Controller.ChangeTemperatureValue(int.Parse(m_comboBoxTemperature.Text));
+	        Controller.SetColorTemperature(int.Parse(m_comboBoxTemperature.Text));
             m_isTemperatureEditing = true;
 	    }
 
@@ -461,7 +461,7 @@ namespace App.Apertures
         {
             if (m_isInternal) return;
 
-            Controller.ChangeSourceLength((double)m_numericSourceLength.Value);
+            Controller.SetOuterRadius((double)m_numericSourceLength.Value);
         }
 
 		void OnUseRecessedLightSourceChanged(object sender, EventArgs e)

@@ -212,12 +212,12 @@ namespace App.Apertures
 
     protected override ToolStripItem[] GetActionMenu()
     {
-      return PritezaView.AddSpecificItemsToActionMenu(ActionMenuBuilder.GetActionMenuItems((PritezaView) this, this.EditorToolManager.ToolEventArgs.OriginalCursorPosition), base.GetActionMenu());
+      return ConcateMenu(ApertureCommands.ActionMenuBuilder.BuildItems((PritezaView) this, this.EditorToolManager.ToolEventArgs.OriginalCursorPosition), base.GetActionMenu());
     }
 
     protected override ToolStripItem[] GetActionBottomMenu()
     {
-      return PritezaView.AddSpecificItemsToActionMenu(ActionMenuBuilder.GetActionBottomMenuItems((PritezaView) this, this.EditorToolManager.ToolEventArgs.OriginalCursorPosition), base.GetActionBottomMenu());
+      return ConcateMenu(ApertureCommands.ActionMenuBuilder.BuildBottomItems((PritezaView) this, this.EditorToolManager.ToolEventArgs.OriginalCursorPosition), base.GetActionBottomMenu());
     }
 
     protected override void OnSetCurrent(object sender, EventArgs e)

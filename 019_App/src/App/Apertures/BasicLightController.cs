@@ -10,8 +10,8 @@ namespace App.Apertures
 {
     public partial class BasicLightController : ILightingSettings
     {
-        public PhotoTuningRendererTypes RendererType2 { get; set; }
-        public List<ICommonLightPropertiesProvider> Lights { get; set; }
+        public PhotoTuningRendererTypes RendererType { get; set; }
+        public List<ICommonLightPropertiesProvider> CommonLightProperties { get; set; }
 
         /// <summary>
         /// Occurs when the currently edited light changes.

@@ -136,8 +136,8 @@ namespace App.Apertures
         {
             // View-specific actions at the cursor position come first, followed by the base menu
             // items.
-            return PritezaView.JoinMenuItems(
-                ActionMenuBuilder.GetMenu(this, ToolManager.ToolEventArgs.OriginalCursorPosition),
+            return ConcateMenu(
+                ApertureCommands.ActionMenuBuilder.BuildItems(this, ToolManager.ToolEventArgs.OriginalCursorPosition),
                 base.GetActionMenu());
         }
 

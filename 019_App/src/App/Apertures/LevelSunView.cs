@@ -121,8 +121,8 @@ namespace App.Apertures
 
         protected override ToolStripItem[] GetActionMenu()
         {
-            return PritezaView.JoinMenuItems(
-                ActionMenuBuilder.GetMenu(this, ToolManager.ToolEventArgs.OriginalCursorPosition),
+            return ConcateMenu(
+                ApertureCommands.ActionMenuBuilder.BuildItems(this, ToolManager.ToolEventArgs.OriginalCursorPosition),
                 base.GetActionMenu());
         }
 

@@ -268,13 +268,13 @@ namespace App.Apertures
 
         protected override ToolStripItem[] GetActionMenu()
         {
-            return BuildActionMenu(ActionMenuBuilder.GetOperationsMenu(this, (this.ToolManager.ToolEventArgs).OriginalCursorPosition),
+            return ConcateMenu(ApertureCommands.ActionMenuBuilder.BuildItems(this, (this.ToolManager.ToolEventArgs).OriginalCursorPosition),
             base.GetActionMenu());
         }
 
         protected override ToolStripItem[] GetActionBottomMenu()
         {
-            return BuildActionMenu(ActionMenuBuilder.GetSpecifyActions(this, (this.ToolManager.ToolEventArgs).OriginalCursorPosition),
+            return ConcateMenu(ApertureCommands.ActionMenuBuilder.BuildBottomItems(this, (this.ToolManager.ToolEventArgs).OriginalCursorPosition),
             base.GetActionBottomMenu());
         }
 

@@ -46,7 +46,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
 			return m_filterButton.Bottom + DpiCompensateHelper.CompensateDpi(10);
 		}
 		
-		public override Priteza.Datamodel.Database.DatabaseTypes GetDatabaseType()
+		public override Priteza.Datamodel.Priteza.Datamodel.Database.DatabaseTypes GetDatabaseType()
 		{
 			return DatabaseTypes.Sanitary_Custom;
 		}

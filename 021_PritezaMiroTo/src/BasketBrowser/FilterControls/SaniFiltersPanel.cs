@@ -658,7 +658,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
                     this.m_cachedAvailableWidths = Priteza.Framework.Sanitary.SanitarySizeHelper.Instance.GetSizeRanges(this.m_GetObjects(objects), Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.SanitarySizeTypes.Width, null);
 
                     // Thinkness
-                    this.m_cachedAvailableThicknesses = Priteza.Framework.Sanitary.SanitarySizeHelper.Instance.GetSizeRanges(this.m_GetObjects(objects), Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.SanitarySizeTypes.Thinkness, null);
+                    this.m_cachedAvailableThicknesses = Priteza.Framework.Sanitary.SanitarySizeHelper.Instance.GetSizeRanges(this.m_GetObjects(objects), Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.SanitarySizeTypes.Thickness, null);
                 }
             }
             #region Updated from old

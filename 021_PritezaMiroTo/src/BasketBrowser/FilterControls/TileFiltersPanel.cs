@@ -1077,6 +1077,100 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             m_lastUsedFilter = SelectedSurface == Tile.MaterialTemplateTypes.None ? FilterNames.None : FilterNames.Surface;
         }
 
+        // The chosen filter values live in the selector's filter set of this browser (side or
+        // main), so a set copied there by TileFiltersSelector shows in the combos.
+        private TileType SelectedTileType
+        {
+            get { return DatabaseFilters.TileType; }
+            set { DatabaseFilters.TileType = value; }
+        }
+
+        private TileColor SelectedTileColor
+        {
+            get { return DatabaseFilters.TileColor; }
+            set { DatabaseFilters.TileColor = value; }
+        }
+
+        private Format SelectedFormat
+        {
+            get { return DatabaseFilters.Format; }
+            set { DatabaseFilters.Format = value; }
+        }
+
+        private double? SelectedThickness
+        {
+            get { return DatabaseFilters.Thickness; }
+            set { DatabaseFilters.Thickness = value; }
+        }
+
+        private Material SelectedMaterial
+        {
+            get { return DatabaseFilters.Material; }
+            set { DatabaseFilters.Material = value; }
+        }
+
+        private UsageArea SelectedUsageArea
+        {
+            get { return DatabaseFilters.UsageArea; }
+            set { DatabaseFilters.UsageArea = value; }
+        }
+
+        private Destination SelectedDestination
+        {
+            get { return DatabaseFilters.Destination; }
+            set { DatabaseFilters.Destination = value; }
+        }
+
+        private TileStyle SelectedTileStyle
+        {
+            get { return DatabaseFilters.TileStyle; }
+            set { DatabaseFilters.TileStyle = value; }
+        }
+
+        private TileFilterQualityTypes SelectedQuality
+        {
+            get { return DatabaseFilters.TileQuality; }
+            set { DatabaseFilters.TileQuality = value; }
+        }
+
+        private Tile.MaterialTemplateTypes SelectedSurface
+        {
+            get { return DatabaseFilters.TileSurface; }
+            set { DatabaseFilters.TileSurface = value; }
+        }
+
+        /// <summary>
+        /// Gathers the values the combos offer from the tiles shown. The combos are disabled while
+        /// it runs and ComboLoadingThreadIsRunning is true; StopFiltersLoadingThread ends it early.
+        /// </summary>
+        private void FillComboboxes(TileCollection tiles, Brand brand, Series series, bool refreshCombos)
+        {
+            m_fComboBoxLoadingThreadFlag = true;
+            SetFilterTileTypesEnabled(false);
+            FillComboboxes(tiles);
+            m_fComboBoxLoadingThreadFlag = false;
+            SetFilterTileTypesEnabled(true);
+            if (refreshCombos)
+                RefreshComboboxes();
+        }
+
+        /// <summary>
+        /// Refills each combo whose filter is not chosen from the values gathered last.
+        /// </summary>
+        private void RefreshComboboxes()
+        {
+            SetComboboxTileTypesEnable();
+            SetComboboxTileFormatsEnable();
+            SetComboboxThicknessesEnable();
+            SetComboboxTileColorsEnable();
+            SetComboboxTileDestinationsEnable();
+            RefreshTileStyleCombobox();
+            SetComboboxUsageAreasEnable();
+            SetFilterMaterialsEnabled();
+            SetComboboxQualitiesEnable();
+            SetComboboxSurfacesEnable();
+        }
+
         /// <summary>
         /// Identifies the combo the user changed last; None means no filter is currently chosen.
         /// </summary>

@@ -336,6 +336,17 @@ namespace Priteza.ElneNo
             get { return currentBothModeThumbSize; }
             set { currentBothModeThumbSize = value; }
         }
+        /// <summary>
+        /// The side browser form's size, kept when the user resizes it; the default is the form's
+        /// designed size.
+        /// </summary>
+        private System.Drawing.Size objectSideBrowserFormSize = new System.Drawing.Size(800, 990);
+        [Priteza.Framework.Settings.SettingsType(Priteza.Framework.Settings.PriteZaSettingsType.User)]
+        public System.Drawing.Size ObjectSideBrowserFormSize
+        {
+            get { return objectSideBrowserFormSize; }
+            set { objectSideBrowserFormSize = value; }
+        }
        private bool idmTextureOrientationByDBSize = true;
        [Priteza.Framework.Settings.SettingsType(Priteza.Framework.Settings.PriteZaSettingsType.Application)]
         public bool IDMTextureOrientationByDBSize

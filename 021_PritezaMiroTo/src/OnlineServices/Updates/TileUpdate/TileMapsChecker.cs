@@ -8,6 +8,7 @@ using static Priteza.Framework.Get;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Datamodel.Tiles.Tiling.Materials;
 using Priteza.Datamodel.Materials;
+using Material = Priteza.Datamodel.Materials.Material;
 using System.IO;
 using Priteza.Datamodel.Materials.Textures;
 using Priteza.Framework.Util.FileUtils;

@@ -1,0 +1,69 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Wrapper3D;
+using Program.Tests.PritezaWrapper3D;
+using VeltaZa.Exporter;
+using VeltaZa.Exporter.PritezaEngine1;
+using VeltaZa.Viewer;
+using VeltaZa.Viewer.Images;
+using VeltaZa.Viewer.Serialization;
+using Xunit;
+
+namespace Program.Tests.VeltaZa
+{
+    [Collection(FrameworkCollection.Name)]
+    public class ViewerFormatExporterTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "ViewerFormatExporterTests_" + Guid.NewGuid().ToString("N"));
+
+        public ViewerFormatExporterTests()
+        {
+            Directory.CreateDirectory(folder);
+            SmallLevel.Start(folder);
+        }
+
+        public void Dispose()
+        {
+            SmallLevel.Stop();
+            Directory.Delete(folder, true);
+        }
+
+        /// <summary>
+        /// The small level shown in a level view of the legacy engine (the level's wrapper hands its
+        /// geometry to the view) and written by ViewerFormatExporter: the viewer's reader gets back every
+        /// drawing object of the view's scene, with its geometry and visibility, and the level's light.
+        /// </summary>
+        [Fact]
+        public void SmallLevel_InALegacyView_IsWrittenAndReadBackWithEveryDrawingObject()
+        {
+            Level level = SmallLevel.Build(out Wall middle, out DoorAperture door);
+            var view = new LevelViewAdapter();
+            view.Initialize(new Control { Width = 64, Height = 48 });
+            try
+            {
+                new LevelWrapper { Acceptor = view }.ProcessLevel(level);
+                var stream = new MemoryStream();
+
+                ViewerFormatExporter.ToStream(stream, view, null, null);
+
+                stream.Seek(0, SeekOrigin.Begin);
+                SerializationManager.Deserialize(stream, out SceneImage read, null);
+                var drawn = ((JalreVio)view.Exporter).SceneGraph.DrawingObjects;
+                Assert.NotEmpty(drawn);
+                Assert.Equal(drawn.Select(o => o.ID), read.DrawingObjects.Select(o => o.ID));
+                Assert.Equal(drawn.Select(o => o.Visible), read.DrawingObjects.Select(o => o.Visible));
+                Assert.Equal(drawn.SelectMany(o => o.Points).Select(p => (p.X, p.Y, p.Z)), read.DrawingObjects.SelectMany(o => o.GeometryImage.Points).Select(p => (p.X, p.Y, p.Z)));
+                Assert.Equal(drawn.SelectMany(o => o.Indices).Select(i => (int)i), read.DrawingObjects.SelectMany(o => o.GeometryImage.Indices).Select(i => (int)i));
+                Assert.Single(read.Lights);
+            }
+            finally
+            {
+                view.Dispose();
+            }
+        }
+    }
+}
