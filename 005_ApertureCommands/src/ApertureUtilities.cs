@@ -22,7 +22,7 @@ namespace ApertureCommands
 	/// Aperture steps as the scripts, tools and importers call them: each runs the matching
 	/// command on the current aperture with undo.
 	/// </summary>
-	internal static class ApertureUtilities
+	public static class ApertureUtilities
 	{
 		/// <summary>
 		/// Places the aperture on the face at the given world point; it becomes the current
@@ -219,12 +219,13 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// False for the apertures built of straight frame elements, which cannot follow an arc
-		/// wall.
+		/// False for the openings cut out along an outline drawn in a flat face (holes, hollows,
+		/// the holes of room objects and pipe shafts), which an arc wall cannot hold; doors and
+		/// windows follow the arc.
 		/// </summary>
 		public static bool CanPlaceOnArc(ApertureTypes type)
 		{
-			return type != ApertureTypes.ConstructiveWindow && type != ApertureTypes.ConstructiveDoor;
+			return type != ApertureTypes.Hole && type != ApertureTypes.FreeHollow && type != ApertureTypes.RoomObjectHole && type != ApertureTypes.PipeShaftHole;
 		}
 
 		/// <summary>
@@ -237,13 +238,22 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// The greatest depth an opening of the width can have between the faces: the thickness of
-		/// their construction less the frame; 0 when the frame alone is thicker.
+		/// The greatest depth an opening of the width can have between the faces: in a wall the
+		/// thickness of the wall less the frame, 0 when the frame alone is thicker; in a floor or
+		/// ceiling the extent of the face across the width.
 		/// </summary>
 		public static double aba(ConstructionFace frontSide, ConstructionFace backSide, double width, double frameThickness)
 		{
 			ConstructionFace face = frontSide ?? backSide;
-			if (face?.Construction == null)
+			if (face == null)
+			{
+				return double.MaxValue;
+			}
+			if (IsHorizontal(face))
+			{
+				return GetFaceBounds(face)?.Height ?? double.MaxValue;
+			}
+			if (face.Construction == null)
 			{
 				return double.MaxValue;
 			}
@@ -252,20 +262,32 @@ namespace ApertureCommands
 
 		/// <summary>
 		/// The greatest width an opening of the depth can have: the length of the shorter of the
-		/// faces it passes through.
+		/// faces it passes through, or in a floor or ceiling the extent of the face.
 		/// </summary>
 		public static double aav(ConstructionFace frontSide, ConstructionFace backSide, double depth, double frameThickness)
 		{
 			double maxWidth = double.MaxValue;
-			if (frontSide != null)
+			foreach (ConstructionFace face in new[] { frontSide, backSide })
 			{
-				maxWidth = System.Math.Min(maxWidth, frontSide.Length);
-			}
-			if (backSide != null)
-			{
-				maxWidth = System.Math.Min(maxWidth, backSide.Length);
+				if (face == null)
+				{
+					continue;
+				}
+				double length = IsHorizontal(face) ? (GetFaceBounds(face)?.Width ?? double.MaxValue) : face.Length;
+				maxWidth = System.Math.Min(maxWidth, length);
 			}
 			return maxWidth;
+		}
+
+		private static bool IsHorizontal(ConstructionFace face)
+		{
+			return face.Surface != null && face.Surface.GetOrientationType() == SurfaceOrientationType.Horizontal;
+		}
+
+		private static Rectangle2D GetFaceBounds(ConstructionFace face)
+		{
+			Area area = face.Surface.MainRegion.FullArea ?? face.Surface.MainRegion.Area;
+			return area?.GetBounds();
 		}
 
 		/// <summary>

@@ -103,6 +103,23 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
+		/// Gives the current mural the depth it reaches out from the back wall, with undo.
+		/// </summary>
+		public static void SetBackHeight(double depth)
+		{
+			new SetThicknessCommand(DralaVan.CommandsStrings.SET_ELEMENT_THICKNESS, Get.CurMural, depth).Invoke(true);
+		}
+
+		/// <summary>
+		/// Sets the current mural at the mounting height, taken in global coordinates when
+		/// <paramref name="globaly"/>, with undo.
+		/// </summary>
+		public static void SetCutOutDepth(double mountingHeight, bool globaly)
+		{
+			new SetMountingHeightCommand(DralaVan.CommandsStrings.SET_ELEMENT_MOUNTINGHEIGHT, Get.CurMural, mountingHeight, globaly).Invoke(true);
+		}
+
+		/// <summary>
 		/// Works the group's place and outline out again from its members and redraws it.
 		/// </summary>
 		public static void Refresh(Priteza.Datamodel.Architect.GroupObjects.GroupObject group)

@@ -258,6 +258,11 @@ namespace Priteza.Framework
 		public static string UNDERLAY_IMAGE = "Image file";
 		public static string LOAD = "Load";
 		public static string SHOW = "Show";
+		// Texts of the wall and ceiling on/off buttons of MiroTo's 3D navigation panel: each names the state a click gives.
+		public static string ON = "On";
+		public static string OFF = "Off";
+		public static string CEIL_ON = "Ceiling on";
+		public static string CEIL_OFF = "Ceiling off";
 		public static string NONE = "None";
 		public static string DELETE_ALL = "Delete All";
 		public static string SCALE_FACTOR = "Scale factor";

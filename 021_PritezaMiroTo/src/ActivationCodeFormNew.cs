@@ -140,7 +140,7 @@ namespace Priteza.MiroTo
 					{
 						// An invalid main code aborts before anything is saved, including user
 						// info.
-						if (!CheckIFActivationCodeIsValid(actCode))
+						if (!IsActivationCodeOK(actCode))
 						{
 							PritezaMessageBox.Show(item.ProductName + @": " + FrameworkStrings.I_A_C, PritezaMessageBoxTypes.Error);
 							return;
@@ -159,7 +159,7 @@ namespace Priteza.MiroTo
 
 							// An invalid add-on code only shows a message. The loop continues and
 							// the code assigned above stays on the add-on.
-							if (!CheckIfAddOnActivationCodeIsValid(addOn))
+							if (!IsAddOnActivationCodeValid(addOn))
 							{
 								PritezaMessageBox.Show(addOn.Name + @": " + FrameworkStrings.I_A_C, PritezaMessageBoxTypes.Error, true);
 							}
@@ -258,14 +258,14 @@ namespace Priteza.MiroTo
 
 				ObservableCollection<ActivationCodeListViewItem> allItemsList = new ObservableCollection<ActivationCodeListViewItem>();
 
-				ProgramItem item = m_controlsProgram;
+				ProgramItem item = GetSoftwareItem();
 				System.Drawing.Image bmpLogo = SkinManager.GetImageById(@"\Activation\MainApp.png");
 				ActivationCodeListViewItem itemMain = new ActivationCodeListViewItem((@"PriteZa Premium"), item, (bmpLogo != null) ? bmpLogo.ToImageSource() : null);
 				UpdateActivationStateLogo(itemMain);
 				allItemsList.Add(itemMain);
 
 				// Add product items
-				foreach (ProgramItem item1 in m_visiblePrograms)
+				foreach (ProgramItem item1 in GetAddOnItems())
 				{
 					// Add program images
 					System.Drawing.Image bmpLogo1 = SkinManager.GetImageById(@"\Activation\" + item1.ID + ".png");
@@ -306,10 +306,10 @@ namespace Priteza.MiroTo
 				m_textBoxActCode.Visible = false;
 				m_textBoxServerActivationCode.Text = Get.PritezaSettings.ServerActivationCode;
 
-				ProgramItem item = m_controlsProgram;
+				ProgramItem item = GetSoftwareItem();
 				// The list icon reflects whether the stored main code is valid before the server
 				// code is checked.
-				bool bActivated = CheckIFActivationCodeIsValid(Get.PritezaSettings.ActivationCode);
+				bool bActivated = IsActivationCodeOK(Get.PritezaSettings.ActivationCode);
 				string strFileName = @"";
 				if (bActivated)
 				{
@@ -320,7 +320,7 @@ namespace Priteza.MiroTo
 					strFileName = @"MainApp_.ico";
 				}
 				Icon iconProgram = SkinManager.GetIconById(@"\Activation\" + strFileName, 128);
-				ActivationCodeListViewItem itemMain = new ActivationCodeListViewItem(BaseActivationCodeForm.GetProgramVersion(), item, (iconProgram != null) ? iconProgram.ToImageSource() : null);
+				ActivationCodeListViewItem itemMain = new ActivationCodeListViewItem(BaseActivationCodeForm.GetVersion(), item, (iconProgram != null) ? iconProgram.ToImageSource() : null);
 				UpdateActivationStateLogo(itemMain);
 
 				item.SetServerActivationCode(Get.PritezaSettings.ServerActivationCode);
@@ -401,7 +401,7 @@ namespace Priteza.MiroTo
 				return;
 			}
 
-			using (new Priteza.Utils.WPF.WaitCursor(null))
+			using (new Priteza.Framework.Util.WaitCursor())
 			{
 				ProgramItem item = m_wpfActivationCodeList.GetSelectedProgramItem();
 				if (item == null)
@@ -457,9 +457,9 @@ namespace Priteza.MiroTo
 				m_labelTrialInfo.Text = "";
 
                 // Update activation period display
-                if (!string.IsNullOrEmpty(item.ActivationCode) && CheckIFActivationCodeIsValid(item.ActivationCode))
+                if (!string.IsNullOrEmpty(item.ActivationCode) && IsActivationCodeOK(item.ActivationCode))
 				{
-					m_labelTrialInfo.Text = GetTrialPeriodInformation(item);
+					m_labelTrialInfo.Text = GetExpireTxt(item);
 				}
 
 				try
@@ -512,7 +512,7 @@ namespace Priteza.MiroTo
 
 		private void OnFormLoad(object sender, EventArgs e)
 		{
-			m_textBoxHID.Text = GetHID();
+			m_textBoxHID.Text = GetHardwareID();
 		}
 
 		protected override void OnLoad(EventArgs e)
@@ -559,7 +559,7 @@ namespace Priteza.MiroTo
 				return;
 			}
 
-			if (!string.IsNullOrEmpty(m_textBoxActCode.Text) && CheckIFActivationCodeIsValid(m_textBoxActCode.Text))
+			if (!string.IsNullOrEmpty(m_textBoxActCode.Text) && IsActivationCodeOK(m_textBoxActCode.Text))
 			{
 				CheckUserInfoFields();
 			}
@@ -628,7 +628,7 @@ namespace Priteza.MiroTo
 
 			strBody +=
 				"PriteZa Premium " +
-				FrameworkStrings.VERSION + ": " + BaseActivationCodeForm.GetProgramVersion() + @"%0D%0A";
+				FrameworkStrings.VERSION + ": " + BaseActivationCodeForm.GetVersion() + @"%0D%0A";
 
 			// Add blank spaces for better layout
 			strBody += @"%0D%0A";

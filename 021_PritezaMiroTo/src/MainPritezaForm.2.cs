@@ -5,10 +5,8 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using static Priteza.Framework.Command.Command;
-using Priteza.Framework.Commands;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
-using Priteza.Framework.GUIExtensions;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Messages;
@@ -129,7 +127,7 @@ namespace Priteza.MiroTo
 			// ade's buttons are sized inside this call, after all of its buttons have been added.
 			this.UpdateDiagnosticsTabButton();
 
-			ade.ShowPanel += new ViewPanelEvent(this.aen);
+			ade.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
 
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW", ade);
 
@@ -144,13 +142,13 @@ namespace Priteza.MiroTo
 			adg.Buttons.Add(new AdvancedTabButton("INSIDELIGHT", "Lights"));
 			adg.Buttons.Add(new AdvancedTabButton("SUNSKY", "Sun & Sky"));
 			adg.SetButtonSize(2, secondaryButtonHeight, vt.Width);
-			adg.ShowPanel += new ViewPanelEvent(this.aen);
+			adg.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/LIGHT/INNER", adg);
 
 			// Always active ViewPanelContainer. When mode is switched then this container switches its current
 			// view panel  only and the parent view panel container is not changed.
 			ViewPanelContainerAllActive materialContainer = new ViewPanelContainerAllActive();
-			materialContainer.ShowPanel += new ViewPanelEvent(this.aeq);
+			materialContainer.ShowPanel += new ViewPanelEvent(this.FunctionArea_SelectedViewPanelGroupChanged);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/VIEW/MATERIAL", materialContainer);
 
 			adf = new ViewPanelTabControl();
@@ -166,7 +164,7 @@ namespace Priteza.MiroTo
 			// Print is left out.
 			int fourthButtonPosition = Get.UIManager.IsLiteMode ? 2 : 3;
 			adf.SetButtonSize(fourthButtonPosition, secondaryButtonHeight, vt.Width);
-			adf.ShowPanel += new ViewPanelEvent(this.aer);
+			adf.ShowPanel += new ViewPanelEvent(this.OnFunctionPanelShown);
 			Get.ViewPanelManager.RegisterViewPanelContainer("FUNCPANEL/OUTPUT", adf);
 		}
 
@@ -188,7 +186,7 @@ namespace Priteza.MiroTo
 
 			// When the diagnostics panel is current, the camera view is shown first, so the hidden
 			// tab does not stay active.
-			if (ade.CurrentViewPanel is TriangleEdgesDrawing)
+			if (ade.Panels.CurrentName == "RT3DDIAGNOSTICS")
 				Get.ViewPanelManager.ShowViewPanel("FUNCPANEL/VIEW/VIEW");
 			rt3dButton.Visible = developerMode;
 			const int maxButtonCount = 5;
@@ -438,21 +436,21 @@ namespace Priteza.MiroTo
 
 		internal void ShowProjectInfo()
 		{
-			Ni();
-			NI();
-			NT();
+			UpdateProjectNameLabel();
+			UpdatePriceSummaryForm();
+			UpdateProjectLabel();
 			
 			yj.Invalidate();
 		}
 
 		private void OnPrimaryActionClick(object sender, EventArgs e)
 		{
-			Nj();
+			ShowComplexProject();
 		}
 		
 		private void OnSecondaryActionClick(object sender, EventArgs e)
 		{
-			NJ();
+			SystemDialogController.Instance.CysaRoDocumentForm.ShowDialog(this);
 		}
 		
 		/// <summary>
@@ -497,7 +495,7 @@ namespace Priteza.MiroTo
 				this.ResumeLayout();
 			}
 
-			NT();
+			UpdateProjectLabel();
 		}
 
 		private void StretchViewToScreen()
@@ -656,7 +654,7 @@ namespace Priteza.MiroTo
 					return;
 
 				adk = value;
-				o3();
+				MainForm_PositionRepairNavigationPanel();
 
 				Get.UIManager.RaiseWindowFormStateChanged(adk);
 			}

@@ -53,7 +53,7 @@ namespace Priteza.MiroTo
         void Menu_InitMenuBarIcons()
         {
             /* Get and assign Menu Icons */
-            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), Menu_FileNew.MenuItems[0]);
+            m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\newItem.ico", 16), m_menuItemNew);
             m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\openDocument.ico", 16), m_menuItemOpen);
             m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveDocument.ico", 16), m_menuItemSave);
             m_mainMenu.AddIconForItem(Context.SkinManager.GetIconById("Menu\\saveAs.ico", 16), m_menuItemSaveAs);
@@ -255,7 +255,7 @@ namespace Priteza.MiroTo
 
         private void DockUnDockBrowserClick()
         {
-            m_splitterSidePanel.ShowOpenedSideExplorer();
+            m_splitterSidePanel.ShowExplorer();
         }
 
         private void HandlePritezaExplorerButtonClick()
@@ -308,7 +308,7 @@ namespace Priteza.MiroTo
             // is what makes IsInitialize return true.
             if (m_initializeForm)
             {
-                Menu_InitIconsAndTooltips();
+                Menu_InitMenuBarIcons();
                 m_initializeForm = false;
             }
 
@@ -360,7 +360,7 @@ namespace Priteza.MiroTo
             buttonMinimizePanel.Description = MiroTo.s.RESTORE_DOWN;
 
             // Tell Engine the current panel is in Wall Editing Mode.
-            UIManager.SetWallEditModeIsActive();
+            Context.UIManager.SwitchWorkMode(WorkModes.Walls);
 
             // Tell the Engine to set Default Tool to TileEdit Tool.
             Context.UIManager.SetCurrentToolType(ToolTypes.TileEdit);
@@ -375,11 +375,11 @@ namespace Priteza.MiroTo
             // always runs, so the border style is always set explicitly at start.
             if (Context.PritezaSettings.MainFormFullScreenMode)
             {
-                MainActionFullScreen();
+                EnterFullScreen();
             }
             else
             {
-                MainExitFullScreen();
+                RestoreWindowedMode();
             }
 
             MainForm_InitNavigationPanel();
@@ -517,7 +517,7 @@ namespace Priteza.MiroTo
             // -> so also the import dialogs are shown in front of MainPritezaForm and not in the front of viewer
             this.BeginInvoke(new MethodInvoker(delegate
             {
-                FunctionArea_OpenProjectDoc(path, askForSave, expectExtension, webLinkToDownload);
+                ProcessCommandLineUri(askForSave, expectExtension);
             }));
         }
 
@@ -538,7 +538,7 @@ namespace Priteza.MiroTo
                 // saved.
                 if (Priteza.Framework.Get.Document.ProjectInfo.BriraLixsCenterInfo == null)
                 {
-                    Priteza.Framework.Get.Document.ProjectInfo.BriraLixsCenterInfo = new Priteza.Datamodel.Document.BriraLixsCenterInfo();
+                    Priteza.Framework.Get.Document.ProjectInfo.BriraLixsCenterInfo = new Priteza.Datamodel.Priteza.Datamodel.Document.BriraLixsCenterInfo();
                 }
 
                 Priteza.Framework.Get.Document.ProjectInfo.BriraLixsCenterInfo.SharedProcessId = Priteza.Framework.Get.DocumentManager.CommandLineProjectInfo.BriraLixsCenterInfo.SharedProcessId;
@@ -546,6 +546,7 @@ namespace Priteza.MiroTo
             }
         }
 
+#if OTHER_VERSION // another version's budget document; nothing calls it
         /// <summary>
         /// The open is deferred through BeginInvoke, the same way as the project open, so it runs
         /// after the current message has been handled.
@@ -557,6 +558,7 @@ namespace Priteza.MiroTo
                 FunctionArea_OpenBudgetDocView(askForSave);
             }));
         }
+#endif
 
         /// <summary>
         /// Handles the closing of the form.
@@ -691,11 +693,12 @@ namespace Priteza.MiroTo
                 // area to the project baskets.
                 if (!m_splitterSidePanel.ExplorerIsActive && !m_splitterSidePanel.BrowserIsActive)
                 {
-                    m_splitterSidePanel.SetProjectBasketsActived();
+                    m_splitterSidePanel.ActivateProjectBasket();
                 }
             }
         }
 
+#if OTHER_VERSION // another version's start-wizard picture; no control wires it
         /// <summary>
         /// If no start wizard exists, its button is disabled. The wizard handler is still called
         /// either way.
@@ -708,6 +711,7 @@ namespace Priteza.MiroTo
             }
             HandleEventPictureBoxStartWizard(false);
         }
+#endif
 
         void FunctionArea_ButtonLivingWall_Click(object sender, EventArgs e)
         {
@@ -729,6 +733,7 @@ namespace Priteza.MiroTo
             Context.UIManager.StandardToolBarUltimate.SetLivingWallButtonChecked(shown);
         }
 
+#if OTHER_VERSION // another version's test/developer picture; no control wires it
         void FunctionArea_pictureBox1_MouseClick(object sender, System.Windows.Forms.MouseEventArgs e)
         {
             // Left click opens the start wizard. Right click opens other tools depending on the
@@ -754,6 +759,7 @@ namespace Priteza.MiroTo
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Activation and deactivation both run the same layout, so the logo and the text stay in
@@ -769,7 +775,7 @@ namespace Priteza.MiroTo
             MainFrm_OnActivate();
         }
 
-        void MainFrm_OnActivate()
+        internal void MainFrm_OnActivate()
         {
             // For these customers the logo is shown and the text sits to its right at 85
             // DPI-scaled pixels wide. For all others the logo is hidden, and the text sits right
@@ -822,7 +828,7 @@ namespace Priteza.MiroTo
                 ButtonDockUnDockBasketClicked(sender, e);
                 if (!SystemDialogController.Instance.ExplorerControl.IsExplorerInForm)
                 {
-                    m_splitterSidePanel.ShowOpenedSideExplorer();
+                    m_splitterSidePanel.ShowExplorer();
                 }
                 else
                 {

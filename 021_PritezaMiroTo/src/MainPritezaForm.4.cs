@@ -93,7 +93,7 @@ namespace Priteza.MiroTo
 
 		private void OnExplorerOpen(object sender, EventArgs e)
 		{
-			m_splitterSidePanel.ShowOpenedSideExplorer();
+			m_splitterSidePanel.ShowExplorer();
 		}
 
 		private void OnOpenBrowser(object sender, EventArgs e)
@@ -182,7 +182,7 @@ namespace Priteza.MiroTo
 					basketControl.ShowQRBasketConnectionControl();
 				}
 			}
-			SetActivePlugUpState();
+			UpdateGoWebButtonVisibility();
 			UpdateActiveModeLabel(itemName);
 		}
 
@@ -423,7 +423,7 @@ namespace Priteza.MiroTo
 				standardToolBar3D.SetWorkViewFor2D(view2);
 				standardToolBar3D.Visible = !standardToolBar.Visible;
 			}
-			else if (view is View3D.View3D)
+			else if (multipleViewsPanel.Panels.CurrentName == "3DVIEW")
 			{
 				standardToolBar3D.Visible = true;
 				standardToolBar3D.BringToFront();
@@ -524,7 +524,7 @@ namespace Priteza.MiroTo
 			pricePluginButton.Visible = Get.PritezaSettings.CurrentUserSettings.ShowPriceButton;
 			if (Get.PritezaSettings.CurrentUserSettings.ShowPriceButton)
 			{
-				OpenPricePlugin();
+				UpdatePriceSummaryForm();
 			}
 		}
 
@@ -577,7 +577,7 @@ namespace Priteza.MiroTo
 		{
 			if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
 			{
-				DalvazaSaveAsHalper.SaveAsDalvazaDocument(this);
+				MainPritezaOperations.SaveProjectAs(this);
 			}
 			else
 			{
@@ -605,10 +605,12 @@ namespace Priteza.MiroTo
 			Close();
 		}
 
+#if OTHER_VERSION // another version's checklist plug-in; no menu item wires it
 		private void OnOpenChecklistEditor(object sender, EventArgs e)
 		{
 			checkListPluginForm.ShowDialog();
 		}
+#endif
 
 		private void OnShowSuppliersCatalog(object sender, EventArgs e)
 		{
@@ -714,6 +716,7 @@ namespace Priteza.MiroTo
 			MainPritezaOperations.ShowPreferences(-1);
 		}
 
+#if OTHER_VERSION // another version's File menu (basket background, exhibitions); nothing calls it
 		private void UpdateFileMenuState()
 		{
 			WorkModes modes = Get.UIManager.WorkMode;
@@ -746,6 +749,7 @@ namespace Priteza.MiroTo
 											 modes != WorkModes.FullScreen2D;
 			manageExhibitionsMenuItem.Enabled = !Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia();
 		}
+#endif
 
 		private void OnExportGAEBMenuItem(object sender, EventArgs e)
 		{

@@ -36,7 +36,6 @@ using Font = System.Drawing.Font;
 using FontFamily = System.Drawing.FontFamily;
 using MenuItem = System.Windows.Forms.MenuItem;
 using Point = System.Drawing.Point;
-using TabControl = Priteza.Framework.Skin.Controls.TabControl;
 using TextBox = System.Windows.Forms.TextBox;
 using Timer = System.Windows.Forms.Timer;
 using Priteza.Framework.Util;
@@ -74,6 +73,7 @@ namespace Priteza.MiroTo
             Get.UIManager.ConsultationMode = true;
         }
 
+#if OTHER_VERSION // another version's "my models" form; no menu item wires it
         /// <summary>
         /// Opens form which contains user's 3D office models.
         /// </summary>
@@ -81,6 +81,7 @@ namespace Priteza.MiroTo
         {
             ShowMyModels();
         }
+#endif
 
         /// <summary>
         /// Opens form which allows to select a color scheme for application.
@@ -110,7 +111,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnMenuItemLogout_Click(object sender, EventArgs e)
         {
-            LogoutByUserRequest();
+            LogOutPriteza360(sender, e);
         }
 
         /// <summary>
@@ -121,6 +122,7 @@ namespace Priteza.MiroTo
             m_splitterSidePanel.CreateNewBasket();
         }
 
+#if OTHER_VERSION // another version's view manager menu; no menu item wires it
         /// <summary>
         /// Updates viewmanager
         /// </summary>
@@ -177,7 +179,9 @@ namespace Priteza.MiroTo
                 SystemDialogController.Instance.ExplorerControl.UpdateExplorerControl(ExplorerType.Scene);
             }
         }
+#endif
 
+#if OTHER_VERSION // another version's view mode context menu; no menu item wires it
         /// <summary>
         /// Sets the selected view mode (Context Menu)
         /// </summary>
@@ -227,6 +231,7 @@ namespace Priteza.MiroTo
             UpdateSidePanelModesRadioState();
             UpdateMainToolBarModesRadioState();
         }
+#endif
 
         /// <summary>
         /// Opens about dialog
@@ -471,7 +476,7 @@ namespace Priteza.MiroTo
                 // the database type used by the click handler.
                 if (catalog.Value.Item1)
                 {
-                    MenuItem browserMenuItem = new AdvancedMenuItem(SideBrowserSettings.Instance.GetCatalogName(catalog.Key));
+                    MenuItem browserMenuItem = new AdvancedMenuItem(SideBrowserSettings.Instance.GetItemName(catalog.Key));
                     browserMenuItem.Tag = catalog.Key;
                     browserMenuItem.Click += OnBrowserMenuItemClick;
                     m_eventBrowserList.MenuItems.Add(browserMenuItem);
@@ -558,7 +563,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnMenuItemUndo_Clicked(object sender, EventArgs e)
         {
-            UndoLastCommand();
+            Undo();
         }
 
         /// <summary>
@@ -566,7 +571,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private void OnMenuItemRedo_Clicked(object sender, EventArgs e)
         {
-            RedoLastCommand();
+            Redo();
         }
 
         /// <summary>
@@ -789,7 +794,7 @@ namespace Priteza.MiroTo
         {
             UpdateUndoMenuItemText();
             PritezaView currentView = GetCurrentView() as PritezaView;
-            MenuItem[] newMenuItems = DesignToolsOperationHandler.GetDesignToolsOperationMenuItems(currentView, Geom2D.Point2D.NaN);
+            MenuItem[] newMenuItems = ApertureCommands.MenuBuilder.BuildMenuItems(currentView, Geom2D.Point2D.NaN);
 
             if (newMenuItems != null)
             {
@@ -810,7 +815,7 @@ namespace Priteza.MiroTo
             m_contextMenuEdit.MenuItems.Remove(m_menuItemEditRedo);
 
             m_contextMenuEdit.MenuItems.Remove(m_submenuSeparator);
-            DesignToolsOperationHandler.DesignToolsMenu_Popup(m_contextMenuEdit.MenuItems);
+            ApertureCommands.MenuBuilder.DisposeMenuItems(m_contextMenuEdit.MenuItems);
             m_contextMenuEdit.MenuItems.Add(m_menuItemEditUndo);
             m_contextMenuEdit.MenuItems.Add(m_menuItemEditRedo);
         }
@@ -879,6 +884,7 @@ namespace Priteza.MiroTo
             Get.OperationManager.Execute("void TilingFunctionality::ImportTilePrices(void)", null);
         }
 
+#if OTHER_VERSION // another version's title bar panel; no control wires it
         private void OnPanel_Paint(object sender, PaintEventArgs e)
         {
             base.OnPaint(e);
@@ -902,6 +908,7 @@ namespace Priteza.MiroTo
                 }
             }
         }
+#endif
         /// <summary>
         /// This is a depth-first search that returns the first visible tab page, checking the
         /// control itself before its children.
@@ -1019,7 +1026,7 @@ namespace Priteza.MiroTo
             if (!Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
                 m_pritezaMessageControl?.SelectMessageSenter();
-                ShowPritezaMessengerControl(false);
+                ShowStartupScreen(false);
             }
         }
 
@@ -1156,7 +1163,7 @@ namespace Priteza.MiroTo
             // SC_MAXIMIZE
             if (m.Msg == 0x112 && m.WParam == new IntPtr(0xf030))
             {
-                ShowMaximizized();
+                ToggleFullScreenMode();
             }
 
             base.WndProc(ref m);
@@ -1164,7 +1171,7 @@ namespace Priteza.MiroTo
             // WM_ACTIVATEAPP
             if (m.Msg == 0x1c)
             {
-                SetHotKeyViewParameters((int)m.WParam, (int)m.LParam);
+                SFRblur((int)m.WParam, (int)m.LParam);
             }
 
             // WM_NCACTIVATE
@@ -1199,7 +1206,7 @@ namespace Priteza.MiroTo
                         messageFromOtherProcess = messageFromOtherProcess.TrimEnd('\0');
 
                         // received message from other process.
-                        OnMessageReceivedFromOtherProcess(messageFromOtherProcess);
+                        ProcessCommandLine(messageFromOtherProcess);
                     }
                 }
             }

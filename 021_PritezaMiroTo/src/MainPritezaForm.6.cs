@@ -5,18 +5,16 @@ using System.Threading;
 using System.Windows;
 using System.Windows.Forms;
 
+using ApertureCommands;
 using DralaVan;
 using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Priteza.Datamodel.Document;
-using Priteza.Datamodel.Priteza.Datamodel.Document.Concrete;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.WelcomeScreenNew;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Document;
-using Priteza.Framework.IO;
 using Priteza.Framework.Module;
-using Priteza.Framework.Resources;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
@@ -110,7 +108,7 @@ namespace Priteza.MiroTo {
 
         #region priteza360 news event handlers------------
         private void ShowFVOnlineWebBrowser(object sender, EventArgs e) {
-            Priteza360Helper.ShowChromiumWebBrowser(this, null);
+            Priteza360Helper.ShowWebBrowser(this, null);
         }
 
         private void LogOutPriteza360(object sender, EventArgs e) {
@@ -135,17 +133,19 @@ namespace Priteza.MiroTo {
         #region context menu handlers -----------------------------
 
         private void onDesignFurnitureEventHandler(object sender, EventArgs e) {
-            ShowPritezaControlCenter(true);
+            ShowStartupScreen(true);
         }
 
+#if OTHER_VERSION // another version's menu refresh; nothing calls it
         private void RefreshMenu() {
             refreshMenu();
         }
+#endif
 
         private void MenuItem_Popup(MenuItem miSender) {
             bool allEnabled = true;
             foreach (MenuItem item in miSender.MenuItems) {
-                item.Enabled = ((MenuCommand)item.Tag).IsEnabled();
+                item.Enabled = ((MenuCommand)item.Tag).IsEnabled;
                 if (!item.Enabled)
                     allEnabled = false;
             }
@@ -180,7 +180,7 @@ namespace Priteza.MiroTo {
         private void InvokeCommand(MenuCommand command) {
             if (command == null) throw new ArgumentNullException();
             MenuCommand icommand = command;
-            icommand.Execute(null, EventArgs.Empty);
+            icommand.d(null, EventArgs.Empty);
         }
         #endregion
 
@@ -214,7 +214,7 @@ namespace Priteza.MiroTo {
         #region ToolBar ------------------------------------------------------------------
 
         private void onProjectFolderLinkClick(object sender, EventArgs e) {
-            ShowPritezaControlCenter(true);
+            ShowStartupScreen(true);
         }
 
 
@@ -247,12 +247,12 @@ namespace Priteza.MiroTo {
             if (Get.Document != null && !Get.DocumentManager.IsModified && Get.Document.CurrentProjectVariationInfo.IsDefault)
                 MainPritezaOperations.SaveCurrentSnapshot();
             else {
-                if (!MainPritezaOperations.Save(false))
+                if (!MainPritezaOperations.AskForSaveCurrentVariation(false))
                     return false;
             }
             try {
                 abz.Enabled = false;
-                CommandsRepositoryClass.ExecuteUndoSafe();
+                Undo();
             } finally {
                 abz.Enabled = true;
             }
@@ -263,12 +263,12 @@ namespace Priteza.MiroTo {
             if (Get.Document != null && !Get.DocumentManager.IsModified && Get.Document.CurrentProjectVariationInfo.IsDefault)
                 MainPritezaOperations.SaveCurrentSnapshot();
             else {
-                if (!MainPritezaOperations.Save(false))
+                if (!MainPritezaOperations.AskForSaveCurrentVariation(false))
                     return false;
             }
             try {
                 abx.Enabled = false;
-                CommandsRepositoryClass.ExecuteRedoSafe();
+                Redo();
             } finally {
                 abx.Enabled = true;
             }
@@ -307,7 +307,7 @@ namespace Priteza.MiroTo {
         }
 
         private void ShowPriteza360WebBrowser(object sender, EventArgs e) {
-            Priteza360Helper.ShowChromiumWebBrowser(this, null);
+            Priteza360Helper.ShowWebBrowser(this, null);
         }
 
         public void ResetLanguage() {
@@ -326,6 +326,7 @@ namespace Priteza.MiroTo {
 
         #region private data
 
+#if OTHER_VERSION // another version's edit commands (EditObjectCommand...); nothing calls it
         private void handleViewMode() {
             if (Get.UIManager.ViewMode == ViewModes.VIEW_COMPACT)
                 return;
@@ -350,6 +351,7 @@ namespace Priteza.MiroTo {
                 editContextMenuItem.Execute(null, EventArgs.Empty);
             }
         }
+#endif
 
         private void viewLabel_MouseOver(object sender, EventArgs e) {
 
@@ -384,9 +386,11 @@ namespace Priteza.MiroTo {
         }
 
 
+#if OTHER_VERSION // another version's GL context; nothing calls it
         private void simulate_gl_context() {
             InitializeGlContext();
         }
+#endif
 
         #region Control's base methods
 

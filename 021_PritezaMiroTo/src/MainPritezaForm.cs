@@ -254,7 +254,7 @@ namespace Priteza.MiroTo
 
 		internal BasketTabButtonControl yu;
 
-		internal Splitter yv;
+		internal Splitter basketSplitterAdv;
 
 		private MenuItem yw;
 		private MenuItem yx;
@@ -328,7 +328,7 @@ namespace Priteza.MiroTo
         private MenuItem abn;
         private MenuItem abo;
         private MenuItem abp;
-        private AdvancedButton abq;
+        private AdvancedButton abq => m_buttonWindowMode;
         private AdvancedPanel abr;
         private Panel abs;
 
@@ -381,13 +381,13 @@ namespace Priteza.MiroTo
 		private const uint ado = 10000012u;
 		private const uint adp = 10000014u;
 		private ViewModes adt;
-		private ContextMenuStrip adu;
-		private AdvancedToolStripMenuItem adv;
-		private AdvancedToolStripMenuItem adw;
-		private AdvancedToolStripMenuItem adx;
+		private ContextMenuStrip startDownMenu;
+		private AdvancedToolStripMenuItem browserOpenMenuItem;
+		private AdvancedToolStripMenuItem explorerOpenMenuItem;
+		private AdvancedToolStripMenuItem basketOpenMenuItem;
 		private uint aeb;
-		private Icon aec;
-		private Icon aed;
+		private Icon _mainMenuInfoIcon;
+		private Icon _mainMenuInfoHighlightIcon;
 		private ViewModes adm = ViewModes.Model;
 		private bool adn = true;
 		private int adq = DpiCompensateHelper.CompensateDpi(450);
@@ -463,7 +463,7 @@ namespace Priteza.MiroTo
 			try
 			{
 				acm = new WelcomeScreenControlNew(this);
-				acm.IsVisibleChanged += aef;
+				acm.IsVisibleChanged += OnWelcomeScreenVisibleChanged;
 				acm.ContentRendered += NsWelcomeScreen_OnContentRenderedEvent;
 				Form form = new Form();
 				form.Owner = this;

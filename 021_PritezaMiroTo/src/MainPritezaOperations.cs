@@ -339,6 +339,7 @@ namespace Priteza.MiroTo
         #endregion
 
         #region Archivation
+#if OTHER_VERSION_PROJECT_ID // another version's method (inch bounds, Get.CommonStringsService); nothing calls it
         internal static string GetProjectID(bool hideValue)
         {
             if (hideValue is true)
@@ -362,6 +363,7 @@ namespace Priteza.MiroTo
             doorsCountInInches = Get.Document.RoomObjects.ArchitectObjectsList.Count(x => x.IsDoor);
             return Get.MathHelperService.FormatDistanceDefault(widthInInches + lengthInInches + heightInInches + doorsCountInInches) + " " + Get.CommonStringsService.VQUOTE;
         }
+#endif
 
         internal static void ExportViewerFile()
         {
@@ -452,7 +454,7 @@ namespace Priteza.MiroTo
 
                         using (new WaitCursor())
                         {
-                            PritezaProjectParser.ImportProject(ofd.FileName);
+                            ApertureCommands.JsonRoomImporter.ProcessJSON(ofd.FileName);
                         }
                     }
                     else
@@ -994,7 +996,7 @@ namespace Priteza.MiroTo
             Get.ViewPanelManager.DeactivateRoot("MAINVIEW");
 
             Get.UIManager.ViewMode = (ViewModes)associatedMode.ViewMode;
-            Get.ViewPanelSelector2.ActiveView = associatedMode.Object;
+            Priteza.Framework.DraftElements.DraftElementManager.SetCurrentAssociatedMode(associatedMode);
 
             Get.ViewPanelManager.ShowViewPanel(viewName);
 

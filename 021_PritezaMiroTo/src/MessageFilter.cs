@@ -45,7 +45,7 @@ public class MessageFilter : IMessageFilter
           //Make sure the main form is being activated
           if (handle == m.HWnd)
           {
-            mainForm.Nm();
+            mainForm.MainFrm_OnActivate();
           }                   
           break;
       case WM_KEYUP:

@@ -3,7 +3,7 @@ using ControlsStrings = Priteza.MiroTo.s;
 [assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
 namespace Priteza.MiroTo
 {
-    using DralaVan;
+    using global::DralaVan;
     using Priteza.CommonInternet.TransferData;
     using Priteza.Datamodel.Architect;
     using Priteza.Datamodel.Architect.GroupObjects;
@@ -284,7 +284,7 @@ namespace Priteza.MiroTo
                 LightingMode v = (LightingMode) parameters[0];
                 if (Get.Document.CurrentLightingMode != v)
                 {
-                    LightingModeManager.SetLightingMode(v);
+                    ApertureCommands.LightCommands.SetLightingMode(v);
                 }
             }
             return null;
@@ -694,7 +694,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private object AssignMaterial(object[] parameters)
         {
-            new SetMaterialCommand((Material) parameters[0], (Material) parameters[1]).Invoke(true);
+            new ApertureCommands.ChangeMaterialCommand((Priteza.Datamodel.Materials.Material) parameters[0], (Priteza.Datamodel.Materials.Material) parameters[1]).Invoke(true);
             return null;
         }
 
@@ -711,7 +711,7 @@ namespace Priteza.MiroTo
             RegionMaterial material = (RegionMaterial) parameters[0];
             Region region = parameters[1] as Region;
             AffineTransform uvtTransform = (AffineTransform) parameters[2];
-            new TextureRegionCommand(material, region, uvtTransform).Invoke(true);
+            new ApertureCommands.TextureRegionCommand(material, region, uvtTransform).Invoke(true);
             return null;
         }
 
@@ -723,7 +723,7 @@ namespace Priteza.MiroTo
         {
             RegionMaterial material = (RegionMaterial) parameters[0];
             AffineTransform uvtTransform = (AffineTransform) parameters[1];
-            MaterialData item = new MaterialData(material, uvtTransform);
+            ApertureCommands.RegionMaterialTransform item = new ApertureCommands.RegionMaterialTransform(material, uvtTransform);
             Priteza.Framework.Clipboard.Clipboard.SetData(new Priteza.Framework.Clipboard.ClipboardData(item));
             return null;
         }
@@ -901,7 +901,7 @@ namespace Priteza.MiroTo
             }
             uint originReporterHashCode = (uint) parameters[0];
             uint obj = (uint) parameters[1];
-            mainForm.SecondtempMessageReact(originReporterHashCode, obj);
+            mainForm.OnPritezaMessagesReceived(originReporterHashCode, obj);
             return null;
         }
 
@@ -1453,6 +1453,7 @@ namespace Priteza.MiroTo
             return null;
         }
 
+#if OTHER_VERSION // another version's room composition preview (Room.SetRoomComposition); nothing calls it
         /// <summary>
         /// Changes the room itself by setting the composition on it before the thumbnail is taken;
         /// the room keeps that composition after the call.
@@ -1463,6 +1464,7 @@ namespace Priteza.MiroTo
             Image thumbnail = ProjectThumbnailMaker.GetThumbnail(size, viewpoint, false, true, true);
             return thumbnail;
         }
+#endif
 
         private void LoadAddOnsInformation()
         {

@@ -2,6 +2,7 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
+using ApertureCommands;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using VfUtils = Priteza.Framework.Get;

@@ -379,7 +379,7 @@ namespace Priteza.MiroTo
             // Must come after the states above, which uncheck buttons. Done earlier, the highlight
             // would be cleared again.
             HighlightCurrentViewMode();
-            this.UpdateFormLayout();
+            this.OnResize();
         }
 
         private int CountVisibleButtons()

@@ -26,6 +26,8 @@ namespace Program.Tests.PritezaWrapper3D
         {
             saved = new object[] { ExternalManagers.MaterialManager, ExternalManagers.TextureImageLoader, ExternalManagers.ConstructionMaterialManager, Framework.Instance.MaterialsManager.TextureImageLoader };
             savedSettingsFile = SettingsArchive.FilePath;
+            // The level is drawn on a quiet ChangeManager, as at the program's start: no change queued, no full update pending.
+            ClearChanges();
             // The program folder is the tests' own, as the framework fixture sets it: the skin's files are read from it.
             Get.PritezaSettings.Initialize(System.IO.Path.Combine(folder, "ViewerSettings.xml"), System.IO.Path.GetDirectoryName(typeof(SmallLevel).Assembly.Location));
             Get.SkinManager.InitSkin(null, null);
@@ -47,6 +49,7 @@ namespace Program.Tests.PritezaWrapper3D
         /// <summary>Puts back the settings file and the data model's managers as Start found them and takes the handle loader away.</summary>
         public static void Stop()
         {
+            ClearChanges();
             GeometryUtils.SetLoader3DInstance(null);
             string[] names = { nameof(ExternalManagers.MaterialManager), nameof(ExternalManagers.TextureImageLoader), nameof(ExternalManagers.ConstructionMaterialManager) };
             for (int i = 0; i < names.Length; i++)
@@ -129,9 +132,29 @@ namespace Program.Tests.PritezaWrapper3D
 
         internal static void Update()
         {
-            // ChangeManager.PerformUpdate waits for an activation code; its update step runs here as it would with one.
-            typeof(ChangeManager).GetMethod("PerformInternalUpdate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            // ChangeManager.PerformUpdate waits for an activation code; its update step runs here as it would with one,
+            // ending as PerformUpdate ends: a full update that a change of the document asked for is done.
+            try
+            {
+                typeof(ChangeManager).GetMethod("PerformInternalUpdate", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).Invoke(null, null);
+            }
+            finally
+            {
+                NeedUpdateAll.SetValue(null, false);
+            }
         }
+
+        /// <summary>
+        /// While a change of the document waits for its full update, ChangeManager.Invalidate drops every other change (the
+        /// walls of the next level would get no rooms): a test leaves neither queued changes nor that wait behind.
+        /// </summary>
+        private static void ClearChanges()
+        {
+            ChangeManager.ClearChanges();
+            NeedUpdateAll.SetValue(null, false);
+        }
+
+        private static System.Reflection.PropertyInfo NeedUpdateAll => typeof(ChangeManager).GetProperty("NeedUpdateAll", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static);
     }
 
     /// <summary>Keeps every geometry group the wrapper hands over, keyed by its data-model element.</summary>

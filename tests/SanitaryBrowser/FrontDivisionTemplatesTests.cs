@@ -55,8 +55,8 @@ namespace Program.Tests.SanitaryBrowser
 		{
 			using (TemplatesDialog dialog = new TemplatesDialog())
 			{
+				// Showing the dialog loads it (OnLoad lists the templates); no message pumping is needed.
 				dialog.Show();
-				Application.DoEvents();
 				ImageListView list = (ImageListView)typeof(TemplatesDialog).GetField("m_listViewFrontDivisionTemplates", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
 				Assert.Null(dialog.GetSelectedFrontDivisions());
 

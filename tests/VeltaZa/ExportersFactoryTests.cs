@@ -46,6 +46,7 @@ namespace Program.Tests.VeltaZa
                 factory.ReleaseExporter(control);
             }
             Assert.Throws<ArgumentException>(() => factory.GetExporter(control));
+            control.Dispose();
         }
     }
 }

@@ -42,7 +42,8 @@ namespace Program.Tests.VeltaZa
         {
             Level level = SmallLevel.Build(out Wall middle, out DoorAperture door);
             var view = new LevelViewAdapter();
-            view.Initialize(new Control { Width = 64, Height = 48 });
+            var control = new Control { Width = 64, Height = 48 };
+            view.Initialize(control);
             try
             {
                 new LevelWrapper { Acceptor = view }.ProcessLevel(level);
@@ -62,7 +63,9 @@ namespace Program.Tests.VeltaZa
             }
             finally
             {
+                // The view leaves its paint handlers on the control: the control goes with it, as the view's window would.
                 view.Dispose();
+                control.Dispose();
             }
         }
     }

@@ -7,6 +7,9 @@ namespace Priteza.Framework.ModuleCommunications
 	{
 		none=0x0,
 		None=none,
-		Update=0x4
+		Update=0x4,
+		// The lighting tab page's names: its buttons follow light changes (an update), anything else needs none.
+		UpdateControls=Update,
+		NotRecommended=none
 	}
 }

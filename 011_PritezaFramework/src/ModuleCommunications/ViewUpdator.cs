@@ -161,6 +161,14 @@ namespace Priteza.Framework.ModuleCommunications
                     case ChangeAspect.Height:
                     case ChangeAspect.Preselect:
                     case ChangeAspect.Select:
+                    // This version's aspects of a change to an existing object.
+                    case ChangeAspect.Animation:
+                    case ChangeAspect.Visible:
+                    case ChangeAspect.Refresh:
+                    case ChangeAspect.Translate:
+                    case ChangeAspect.Rotate:
+                    case ChangeAspect.Resize:
+                    case ChangeAspect.All:
                         {
                             commonAspectUpdates.Add(unit);//general aspect
                             break;

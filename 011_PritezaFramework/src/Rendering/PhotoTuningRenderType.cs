@@ -22,6 +22,12 @@ namespace Priteza.Framework.Rendering
     public enum PhotoTuningRendererTypes
     {
         VRay,
-        MentalRay
+        MentalRay,
+        // Names MiroTo uses for the members above.
+        Vray = VRay,
+        Mental = MentalRay,
+        MENTALRAY = MentalRay,
+        // The renderer on the graphics card.
+        GPU
     }
 }

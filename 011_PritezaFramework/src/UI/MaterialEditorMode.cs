@@ -6,6 +6,8 @@ namespace Priteza.Framework.UI
     public enum MaterialEditorMode
     {
         Simple,
-        Advanced
+        Advanced,
+        // The tile edit tool's mode, which MainPritezaForm sets when a function panel group changes.
+        TileEdit
     }
 }

@@ -12,5 +12,8 @@ namespace Priteza.Framework.UI
 
         [MultilanguageString(Id = 1, Text = "System warning")]
         SystemWarning,
+        // Names MiroTo's tip form uses for the members above.
+        InfoMessage = ToolTip,
+        Warning = SystemWarning,
     }
 }

@@ -88,7 +88,7 @@ namespace ApertureTools
 
         protected override Point2D CalculateDimensionEndPoint()
         {
-            return PointUnderCorsor_DCS().CursorPosition;
+            return ToolEventArgs.CursorPosition;
         }
 
         protected override void OnSetDistance()

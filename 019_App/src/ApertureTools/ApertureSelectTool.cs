@@ -34,9 +34,9 @@ namespace ApertureTools
 		/// </summary>
 		protected override void OnEndOperation()
 		{
-			if (base.GetInputState().Alt)
+			if (base.ToolEventArgs.Alt)
 			{
-				ApertureEditor2.SelectAperture(ApertureSelectTool.FindApertureAt(base.GetInputState().OriginalCursorPosition), false);
+				ApertureEditor2.SelectAperture(ApertureSelectTool.FindApertureAt(base.ToolEventArgs.OriginalCursorPosition), false);
 			}
 			else if (base.EditingDimension != null)
 			{
@@ -44,10 +44,10 @@ namespace ApertureTools
 			}
 			else
 			{
-				object backgroundObject = this.GetBackgroundObject(base.GetInputState().OriginalCursorPosition);
+				object backgroundObject = this.GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition);
 				if (backgroundObject is ApertureOnFace)
 				{
-                    new ApertureSelectCommand("!", ((ApertureOnFace)backgroundObject).Aperture, base.GetInputState().Control).Invoke(true);
+                    new ApertureSelectCommand("!", ((ApertureOnFace)backgroundObject).Aperture, base.ToolEventArgs.Control).Invoke(true);
 				}
 			}
 			base.OnEndOperation();

@@ -55,12 +55,12 @@ namespace ApertureTools
 
         private Vector2D GetMoveAPerturePos(Point2D pCenter)
         {
-            Point2D middlePoint = Point2D.GetMiddlePoint(TargetSegment.StartPoint, TargetSegment.EndPoint);
+            Point2D middlePoint = Point2D.GetMiddlePoint(FutureDimension.StartPoint, FutureDimension.EndPoint);
 
             // If the segment is vertical (midpoint X within 0.01 of the start), X stays put and
             // only Y is centred. The mirror case holds for a horizontal segment.
-            double x = System.Math.Abs(middlePoint.X - TargetSegment.StartPoint.X) < 0.01 ? pCenter.X : middlePoint.X;
-            double y = System.Math.Abs(middlePoint.Y - TargetSegment.StartPoint.Y) < 0.01 ? pCenter.Y : middlePoint.Y;
+            double x = System.Math.Abs(middlePoint.X - FutureDimension.StartPoint.X) < 0.01 ? pCenter.X : middlePoint.X;
+            double y = System.Math.Abs(middlePoint.Y - FutureDimension.StartPoint.Y) < 0.01 ? pCenter.Y : middlePoint.Y;
             Point2D pDest = new Point2D(x, y);
             return new Vector2D(pCenter, pDest);
         }
@@ -74,13 +74,13 @@ namespace ApertureTools
             foreach (MuralOnFace m in FaceView.MuralsOnFace)
             {
                 Shape shape = m.ShapeOnPlane;
-                if (shape.Contains(ToolManagerArgs.OriginalCursorPosition))
+                if (shape.Contains(ToolEventArgs.OriginalCursorPosition))
                     return shape;
             }
             foreach (MuralOnFaceEx m in FaceView.MuralsOnFaceEx)
             {
                 Shape shape = m.ShapeOnPlane;
-                if (shape.Contains(ToolManagerArgs.OriginalCursorPosition))
+                if (shape.Contains(ToolEventArgs.OriginalCursorPosition))
                     return shape;
             }
             return null;

@@ -51,7 +51,7 @@ namespace ApertureTools
             foreach (var element in objects)
             {
                 var shape = element.GetShapeOnGround();
-                if (shape.Contains(ToolManagerArgs.OriginalCursorPosition))
+                if (shape.Contains(ToolEventArgs.OriginalCursorPosition))
                     return shape;
             }
             return null;
@@ -68,8 +68,8 @@ namespace ApertureTools
         /// </summary>
         private void CenteringApperture(Aperture aperture)
         {
-            var start = aperture.BasePlane.Project(new Point3D(TargetSegment.StartPoint, 0));
-            var end = aperture.BasePlane.Project(new Point3D(TargetSegment.EndPoint, 0));
+            var start = aperture.BasePlane.Project(new Point3D(FutureDimension.StartPoint, 0));
+            var end = aperture.BasePlane.Project(new Point3D(FutureDimension.EndPoint, 0));
             Point2D pMiddle = Point2D.GetMiddlePoint(start, end);
             if (IsOnSurface(aperture))
             {
@@ -122,7 +122,7 @@ namespace ApertureTools
         protected override void Draw(PritezaGraphic2D vg)
         {
             base.Draw(vg);
-            DrawBase(vg, true);
+            DrawDirectionLineOrts(vg, true);
         }
     }
 }

@@ -57,13 +57,13 @@ namespace ApertureTools
             foreach (RoomElement element in objects)
             {
                 Shape shape = element.GetShapeOnGround();
-                if (shape.Contains(ToolManagerArgs.OriginalCursorPosition))
+                if (shape.Contains(ToolEventArgs.OriginalCursorPosition))
                     return shape;
             }
             // If no mural is hit, the level's inner bounds become the target, so lights can be
             // centred across the whole room.
             Rectangle2D boundaries = Get.CurLevel.GetInnerBounds();
-            if (boundaries.Contains(ToolManagerArgs.OriginalCursorPosition))
+            if (boundaries.Contains(ToolEventArgs.OriginalCursorPosition))
                 return boundaries;
             return null;
         }
@@ -73,10 +73,10 @@ namespace ApertureTools
             // A single light takes the single-light overload. Several lights take the collection
             // overload, which works on them together.
             if (SelectedLights.Count == 1)
-                ToolNavigation.MirrorOnWall(SelectedLights[0], TargetSegment.StartPoint, TargetSegment.EndPoint);
+                global::ApertureCommands.LightCommands.CenterLightBetweenPoints(SelectedLights[0], FutureDimension.StartPoint, FutureDimension.EndPoint);
             else
             {
-                ToolNavigation.MirrorOnWall((ICollection<Light>)SelectedLights, TargetSegment.StartPoint, TargetSegment.EndPoint);
+                global::ApertureCommands.LightCommands.CenterLightsBetweenPoints((ICollection<Light>)SelectedLights, FutureDimension.StartPoint, FutureDimension.EndPoint);
             }
         }
     }

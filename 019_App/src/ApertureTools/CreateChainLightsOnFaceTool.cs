@@ -46,7 +46,7 @@ namespace ApertureTools
         protected override Point2D ProjectCursorToChain()
         {
             var originalVector = new Segment2D(ChainLine.P1, Vector2D.OrtX);
-            return originalVector.Project(ToolManagerArgs.CursorPosition);
+            return originalVector.Project(ToolEventArgs.CursorPosition);
         }
 
         protected override void OnDeactivate()

@@ -53,7 +53,7 @@ namespace ApertureTools
         {
             // The dormer is created from the type held in the shared static field and the raw
             // cursor position, so the last type set on any instance decides what is placed.
-            TransformApplier.CreateRoofDormerOnFace(DormerTypes, Manager.OriginalCursorPosition);
+            TransformApplier.CreateRoofDormerOnFace(DormerTypes, Manager.ToolEventArgs.OriginalCursorPosition);
             base.OnEndOperation();
         }
 
@@ -218,7 +218,7 @@ namespace ApertureTools
                 // space. For a 2.5 wall, a cursor at Y 3.0 becomes 0.5 on the bevel.
                 double heightlevelzero = sourceface.Wall.Height + 0.0;
 
-                Point2D p = Manager.OriginalCursorPosition;
+                Point2D p = Manager.ToolEventArgs.OriginalCursorPosition;
                 p.Y -= heightlevelzero;
 
                 // Outside the bevel's bottom face no preview is built, so nothing is drawn.

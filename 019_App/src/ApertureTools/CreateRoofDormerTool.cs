@@ -47,7 +47,7 @@ namespace ApertureTools
         {
             // Placement uses the shared DormerTypes value and the raw cursor, not the preview
             // position.
-            TransformApplier.CreateRoofDormer(DormerTypes, Manager.OriginalCursorPosition);
+            TransformApplier.CreateRoofDormer(DormerTypes, Manager.ToolEventArgs.OriginalCursorPosition);
             base.OnEndOperation();
         }
 
@@ -71,7 +71,7 @@ namespace ApertureTools
                 {
                     // The cursor is tested, not the parameter p, so the passed point has no
                     // effect.
-                    if (wall.RoofBevel.GetShapeOnGround().Contains(Manager.OriginalCursorPosition))
+                    if (wall.RoofBevel.GetShapeOnGround().Contains(Manager.ToolEventArgs.OriginalCursorPosition))
                     {
                         return wall.RoofBevel;
                     }
@@ -192,7 +192,7 @@ namespace ApertureTools
 
             if (PritezaToolManager.DrawObjectBeforePlacing)
             {
-                object bgObject = GetBackgroundObject(Manager.OriginalCursorPosition);
+                object bgObject = GetBackgroundObject(Manager.ToolEventArgs.OriginalCursorPosition);
                 // The flag hides the preview while the cursor is off every bevel, without throwing
                 // away the built preview.
                 m_drawTransformedObject = bgObject != null;
@@ -211,7 +211,7 @@ namespace ApertureTools
                 }
                 else
                 {
-                    TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(m_bev, TempRoofDormer.Width, Manager.CursorPosition);
+                    TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(m_bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
                     m_tempDrawingObject.Location = TempRoofDormer.Location.ToPointXY();
                 }
             }
@@ -228,7 +228,7 @@ namespace ApertureTools
             // The connector must be set before DistanceX and the plane transforms, since these
             // read the dormer's placement on the bevel.
             TempRoofDormer.Connector = new RoofBevelConnector(bev);
-            TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(bev, TempRoofDormer.Width, Manager.CursorPosition);
+            TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
             if (TempRoofDormer.Constructor is RoofDelimiterConstructor)
             {
                 // Delimiter dormers take their height from the bevel's distance to the wall top.

@@ -78,7 +78,7 @@ namespace ApertureTools
 		{
 			get
 			{
-				if (base.GetInputState().Control)
+				if (base.ToolEventArgs.Control)
 				{
 					return false;
 				}
@@ -382,7 +382,7 @@ namespace ApertureTools
 		/// </summary>
 		protected override bool OnKeyDown(KeyEventArgs e)
 		{
-			if (base.GetInputState().Control)
+			if (base.ToolEventArgs.Control)
 			{
                 OnMouseMove();
 			}

@@ -134,7 +134,7 @@ namespace ApertureTools
 		}
 		public virtual void UpdateCursorPosition()
 		{
-            this.cursorPoint = base.GetInputState().CursorPosition;
+            this.cursorPoint = base.ToolEventArgs.CursorPosition;
 		}
 		public Point2D CursorPoint
 		{
@@ -181,15 +181,15 @@ namespace ApertureTools
 		}
 		private bool IsWallNotUnderCursor(Wall wall)
 		{
-			return !wall.GetShapeOnGround().Contains(base.GetInputState().OriginalCursorPosition);
+			return !wall.GetShapeOnGround().Contains(base.ToolEventArgs.OriginalCursorPosition);
 		}
 		private bool IsWallUnderCursor(Wall wall)
 		{
-			return wall.GetShapeOnGround().Contains(base.GetInputState().OriginalCursorPosition);
+			return wall.GetShapeOnGround().Contains(base.ToolEventArgs.OriginalCursorPosition);
 		}
 		private bool IsWallHit(Wall wall)
 		{
-			return wall.GetShapeOnGround().Contains(base.GetInputState().OriginalCursorPosition);
+			return wall.GetShapeOnGround().Contains(base.ToolEventArgs.OriginalCursorPosition);
 		}
 	}
 }

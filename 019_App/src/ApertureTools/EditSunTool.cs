@@ -58,7 +58,7 @@ namespace ApertureTools
 		protected override bool OnMouseMove()
 		{
 			if (OriginalSun == null) { return base.OnMouseMove(); }
-			Point2D cursorPosition = GetMouseInfo().OriginalCursorPosition;
+			Point2D cursorPosition = ToolEventArgs.OriginalCursorPosition;
 			Point2D trajectoryCenter = SunUtils.GetTrajectoryProjection2D(OriginalSun.Document.LandArea).GetBounds().Center;
 			Vector2D direction = new Vector2D(cursorPosition.X - trajectoryCenter.X, cursorPosition.Y - trajectoryCenter.Y);
 			Vector2D north = OriginalSun.Document.LandArea.Surface.Plane.Project(OriginalSun.Document.LandArea.NorthDirection);
@@ -79,8 +79,8 @@ namespace ApertureTools
 			if (OriginalSun != null)
 			{
 				// Edited values reach the document only here, when the drag ends.
-				ToolNavigation.SetSunAzimuth(EditedAzimuth);
-				ToolNavigation.SetSunAltitude(EditedLatitude);
+				global::ApertureCommands.LightCommands.SetLightLumens(EditedAzimuth);
+				global::ApertureCommands.LightCommands.SetLightSecondaryValue(EditedLatitude);
 				SetOriginalSun(null);
 			}
 		}

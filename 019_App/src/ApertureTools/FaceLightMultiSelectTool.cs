@@ -57,13 +57,13 @@ namespace ApertureTools
                 }
                 // An empty drag leaves the existing selection untouched.
                 if (lMLights.Count > 0)
-                    Editing.SelectMultipleLights(lMLights);
+                    global::ApertureCommands.LightCommands.PlaceLightsFromList(lMLights);
             }
             else
             {
-                Light lLight = FindLightAtPoint(PointUnderCorsor_DCS().OriginalCursorPosition);
+                Light lLight = FindLightAtPoint(ToolEventArgs.OriginalCursorPosition);
                 if (lLight != null)
-                    Editing.SelectLightWithMultiSelect(lLight, PointUnderCorsor_DCS().Control || PointUnderCorsor_DCS().Shift);
+                    global::ApertureCommands.LightCommands.SetLightPlacement(lLight, ToolEventArgs.Control || ToolEventArgs.Shift);
             }
             // Runs after the selection change so the base ends the operation with the new
             // selection in place.

@@ -47,19 +47,19 @@ namespace ApertureTools
                 }
                 // An empty drag leaves the existing selection untouched.
                 if (lMLights.Count > 0)
-                    Editing.SelectMultipleLights(lMLights);
+                    global::ApertureCommands.LightCommands.PlaceLightsFromList(lMLights);
             }
             else
             {
                 // Control or Shift adds to the selection instead of replacing it.
-                Editing.SelectLightWithMultiSelect(PointUnderCorsor_DCS().OriginalCursorPosition, PointUnderCorsor_DCS().Control || PointUnderCorsor_DCS().Shift);
+                global::ApertureCommands.LightCommands.PlaceLightAtPoint(ToolEventArgs.OriginalCursorPosition, ToolEventArgs.Control || ToolEventArgs.Shift);
             }
             base.OnEndOperation();
         }
 
         protected override object GetBackgroundObject(Point2D p)
         {
-            Light lLight = Editing.GetLight(p);
+            Light lLight = global::ApertureCommands.LightCommands.GetLightAtPoint(p);
             if (lLight != null)
                 return lLight;
             return base.GetBackgroundObject(p);
@@ -69,7 +69,7 @@ namespace ApertureTools
         {
             // Editing can start only when the point hits some light, whether or not it is
             // selected.
-            if (Editing.GetLight(p) != null)
+            if (global::ApertureCommands.LightCommands.GetLightAtPoint(p) != null)
                 return true;
             return false;
         }

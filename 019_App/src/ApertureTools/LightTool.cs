@@ -65,10 +65,10 @@ namespace ApertureTools
 				//Копируем параметры освещенности для нового образца
 				new LightSettingsList().AddRange(TempLight.LightSettings);
 				// A copy is passed so repeated placements never share the clipboard light object.
-				Editing.CreateLight(TempLight.Copy(), InitialCursorPosition, true);
+				global::ApertureCommands.LightCommands.SetSpotOrPointLightLocation(TempLight.Copy(), ToolEventArgs.CursorPosition, true);
 			}
 			else
-				Editing.CreateLight(LightType, InitialCursorPosition, double.NaN);
+				global::ApertureCommands.LightCommands.SetLightTypeAtPoint(LightType, ToolEventArgs.CursorPosition, double.NaN);
 
 			base.OnEndOperation();
 		}		

@@ -28,7 +28,7 @@ namespace ApertureTools
         /// </summary>
         protected override void OnEndOperation()
         {
-            new KeyCommand("!", PointUnderCorsor_DCS().OriginalCursorPosition).Invoke(true);
+            new global::ApertureCommands.SetRoofDormerCommand("!", ToolEventArgs.OriginalCursorPosition).Invoke(true);
             base.OnEndOperation();
         }
         public override bool IsReadyForStartEdit(Point2D p)

@@ -377,7 +377,7 @@ namespace ApertureTools
                         lightInfo.Location = EditableShape.UserLocation;
                     lightsInfo.Add(new Tuple<Light, Point2D>(lightInfo.Light, lightInfo.Location));
                 }
-                ToolNavigation.AcceptLightPositions(m_objectToModify, lightsInfo);
+                global::ApertureCommands.LightCommands.RotateLightContainer(m_objectToModify, lightsInfo);
             }
             else
 
@@ -393,7 +393,7 @@ namespace ApertureTools
                     }
                     lightsInfo.Add(new Tuple<Light, Point2D, double>(lightInfo.Light, lightInfo.Location, lightInfo.Angle));
                 }
-                ToolNavigation.AcceptLightPositions(m_objectToModify, lightsInfo);
+                global::ApertureCommands.LightCommands.RotateLightContainer(m_objectToModify, lightsInfo);
             }
 
 
@@ -453,7 +453,7 @@ namespace ApertureTools
             // and the construction shift by the mouse delta before the base handling runs.
             if (ActiveZone is StreightLine2D) // it means that this tool must be moved
             {
-                Vector2D d = Manager.MoveDirection;
+                Vector2D d = Manager.ToolEventArgs.MoveDirection;
                 for (int i = 0; i < m_points.Count; i++)
                 {
                     m_points[i].Location += d;

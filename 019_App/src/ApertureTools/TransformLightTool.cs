@@ -134,7 +134,7 @@ namespace ApertureTools
 				RoomObject roomObject = ((RoomObjectLight)currentLight).RoomObject;
 				CommandRunner.MoveRoomObjects(CommandsStrings.TRANSFORM_LIGTH, new List<RoomElement>() { roomObject }, new Vector3D(translate, 0), false);
 			}
-            else { ToolNavigation.MoveLight(currentLight, modifiedObjectPosition); }
+            else { global::ApertureCommands.LightCommands.MoveLightTo(currentLight, modifiedObjectPosition); }
 		}
 		protected override void OnDeactivate()
 		{

@@ -37,7 +37,7 @@ namespace ApertureTools
 		{
 			RemoveValueEditor();
 			base.OnStartOperation();
-			if (!GetInputState().Control && !GetInputState().Alt)
+			if (!ToolEventArgs.Control && !ToolEventArgs.Alt)
 			{
 				new RemoveWallCommand("!").Invoke(true);
 			}
@@ -52,7 +52,7 @@ namespace ApertureTools
 			{
 				return;
 			}
-			if (!GetInputState().Alt)
+			if (!ToolEventArgs.Alt)
 			{
 				new AddWallCommand("!", base.View.Selection.Area).Invoke(true);
 			}
@@ -82,7 +82,7 @@ namespace ApertureTools
 			{
 				return false;
 			}
-			wall = FindNearestWall(GetInputState().OriginalCursorPosition);
+			wall = FindNearestWall(ToolEventArgs.OriginalCursorPosition);
 			if (wall == null)
 			{
 				return false;
@@ -92,7 +92,7 @@ namespace ApertureTools
 			{
 				return false;
 			}
-			WallKnot wallKnot = FindNearestKnot(GetInputState().OriginalCursorPosition);
+			WallKnot wallKnot = FindNearestKnot(ToolEventArgs.OriginalCursorPosition);
 			List<LevelGraphic2D.WallPropertyShape> list;
 			using (Graphics graphics = ((Control)base.View).CreateGraphics())
 			{
@@ -109,7 +109,7 @@ namespace ApertureTools
 			{
 				return false;
 			}
-			if (list[0].Shape.Contains(GetInputState().OriginalCursorPosition))
+			if (list[0].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
 			{
 				if (wall != Get.CurWall)
 				{
@@ -119,15 +119,15 @@ namespace ApertureTools
 				((Control)base.View).Invalidate();
 				return true;
 			}
-			if (list.Count > 1 && list[1].Shape.Contains(GetInputState().OriginalCursorPosition))
+			if (list.Count > 1 && list[1].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
 			{
 				wall.DirectResizing = true;
 			}
-			else if (list.Count > 2 && list[2].Shape.Contains(GetInputState().OriginalCursorPosition))
+			else if (list.Count > 2 && list[2].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
 			{
 				wall.DirectResizing = false;
 			}
-			else if (list.Count > 3 && list[3].ShapeType == LevelGraphic2D.WallPropertyShapeType.KnotAngle && list[3].Shape.Contains(GetInputState().OriginalCursorPosition))
+			else if (list.Count > 3 && list[3].ShapeType == LevelGraphic2D.WallPropertyShapeType.KnotAngle && list[3].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
 			{
 				if (wallKnot != Get.CurLevel.CurrentKnot)
 				{

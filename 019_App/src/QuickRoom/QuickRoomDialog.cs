@@ -1,4 +1,5 @@
 using System;
+using ApertureCommands;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Datamodel.Architect;
@@ -549,7 +550,7 @@ namespace QuickRoom
             // этому моменту панель была видна
             if (m_quickRoomView.DimensionBoxes.Count > 0)
             {
-                m_quickRoomView.DimensionBoxes[0].Focus();
+                ((Control)m_quickRoomView.DimensionBoxes[0]).Focus();
             }
         }
 
@@ -709,22 +710,22 @@ namespace QuickRoom
         {
             // A positive angle turns the room clockwise and a negative angle turns it
             // counter-clockwise, each time by a 90-degree step through the view's command path.
-            m_quickRoomView.ExecuteCommand(new RotateCommand("!", 90));
+            m_quickRoomView.ExecuteCommand(new RotateLevelCommand2("!", 90));
         }
 
         private void OnButtonRotateCCW_Click(object sender, EventArgs e)
         {
-            m_quickRoomView.ExecuteCommand(new RotateCommand("!", -90));
+            m_quickRoomView.ExecuteCommand(new RotateLevelCommand2("!", -90));
         }
 
         private void OnButtonFlipVertical_Click(object sender, EventArgs e)
         {
-            m_quickRoomView.ExecuteCommand(new FlipVerticalCommand("!"));
+            m_quickRoomView.ExecuteCommand(new MirrorAcrossVerticalCommand("!"));
         }
 
         private void OnButtonFlipHorizontal_Click(object sender, EventArgs e)
         {
-            m_quickRoomView.ExecuteCommand(new FlipHorizontalCommand("!"));
+            m_quickRoomView.ExecuteCommand(new MirrorAcrossHorizontalCommand("!"));
         }
 
         /// <summary>
@@ -778,12 +779,12 @@ namespace QuickRoom
 
         private void m_buttonCancel_Click(object sender, EventArgs e)
         {
-            OnCancelButtonClick(sender, e);
+            OnCancelClick(sender, e);
         }
 
         private void m_buttonOk_Click(object sender, EventArgs e)
         {
-            OnOkButtonClick(sender, e);
+            OnOkClick(sender, e);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using ApertureCommands;
 using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
@@ -27,8 +28,8 @@ namespace QuickRoom
             _wallsNumericUpDowns = new ArrayList();
             AutoScale = true;
 
-            Graphic2D.HighlightMode = false;
-            Graphic2D.NavigationMode = true;
+            LevelGraphic.HighlightMode = false;
+            LevelGraphic.NavigationMode = true;
 
             ToolManager = new DefaultToolManager(this, new RoomSelectTool(null), null);
         }
@@ -100,35 +101,35 @@ namespace QuickRoom
 
             if (levelType == FrameworkStrings.RECTANGULAR_ROOM)
             {
-                RoomFactory.CreateRectangleRoom(defaultRoomWidth, defualtRoomDepth, Level);
+                RoomBuilder.PlaceRectangularRoomOnLevel(defaultRoomWidth, defualtRoomDepth, Level);
             }
             else if (levelType == FrameworkStrings.LSHAPE_ROOM)
             {
-                RoomFactory.CreateLShapedRoom(defaultRoomWidth, defualtRoomDepth, defaultRoomHeight,
+                RoomBuilder.PlaceLShapeRoomOnLevel(defaultRoomWidth, defualtRoomDepth, defaultRoomHeight,
                     defaultRoomDepth2, Level);
             }
             else if (levelType == FrameworkStrings.TSHAPE_ROOM)
             {
-                RoomFactory.CreateTShapedRoom(defaultRoomWidth, defaultRoomHeight3, defaultRoomHeight2,
+                RoomBuilder.PlaceTShapeRoomOnLevel(defaultRoomWidth, defaultRoomHeight3, defaultRoomHeight2,
                     defaultRoomHeight5, defaultRoomHeight4, Level);
             }
             else if (levelType == FrameworkStrings.SSHAPE_ROOM)
             {
-                RoomFactory.CreateSShapedRoom(defualtRoomDepth, defualtRoomDepth3, defaultHeight,
+                RoomBuilder.PlaceSShapeRoomOnLevel(defualtRoomDepth, defualtRoomDepth3, defaultHeight,
                     defaultRoomHeight, defualtRoomDepth, defaultHeight, Level);
             }
             else if (levelType == FrameworkStrings.PENTAGON_ROOM)
             {
-                RoomFactory.CreatePentagonRoom(defaultRoomWidth, defualtRoomDepth,
+                RoomBuilder.PlacePentagonalRoomOnLevel(defaultRoomWidth, defualtRoomDepth,
                                     defaultRoomHeight, defaultRoomDepth2, Level);
             }
             else if (levelType == FrameworkStrings.SINGLE_WALL)
             {
-                RoomFactory.CreateSingleWall(defaultRoomWidth, Level);
+                RoomBuilder.PlaceSingleWallOnLevel(defaultRoomWidth, Level);
             }
             else if (levelType == FrameworkStrings.WITH_ROUND_WALL_ROOM)
             {
-                RoomFactory.CreateRoomWithRoundWall(defaultRoomWidth, defualtRoomDepth, defaultRoomHeight, Level);
+                RoomBuilder.PlaceRoundWallRoomOnLevel(defaultRoomWidth, defualtRoomDepth, defaultRoomHeight, Level);
             }
             else if (levelType == FrameworkStrings.RECTANGULAR_ROOM_WITH_ROOF)
             {
@@ -241,7 +242,7 @@ namespace QuickRoom
             foreach (NumericUpDownEx updown in _wallsNumericUpDowns)
             {
                 var wall = GetWall(updown);
-                var point = Graphic2D.Transform(((RectangularShape)wall.Shape.GetBounds()).Center);
+                var point = LevelGraphic.Transform(((RectangularShape)wall.Shape.GetBounds()).Center);
                 ((Control)updown).Location = new Point((int)point.X - updown.Width / 2, (int)point.Y - updown.Height / 2);
                 // SetValue is called here, so ValueChanged may fire again. Any change to that
                 // event path has to keep it from looping back into a rebuild.
@@ -275,7 +276,7 @@ namespace QuickRoom
         {
             var numUpDown = sender as NumericUpDownEx;
             var wall = GetWall(numUpDown);
-            ExecuteCommand(new SetWallLengthCommand("!", wall, numUpDown.GetValue(), true));
+            ExecuteCommand(new ExtendWall("!", wall, numUpDown.GetValue(), true));
             // The command above rebuilds the boxes, so this handler's own box has been disposed by
             // the time the arc pass runs.
             if (Level == null) return;
@@ -297,7 +298,7 @@ namespace QuickRoom
                         // Parallel neighbours give a NaN cross point, and a shift of under 1 unit
                         // is ignored, so a settled arc is not moved again.
                         if (!p.IsNaN() && p.Distance(current.GetArcCenterPoint()) > 1)
-                            ExecuteCommand(new MoveWallCornerCommand("!", current, p, 1, false));
+                            ExecuteCommand(new SetWallArcCommand("!", current, p, 1, false));
                     }
                 }
                
@@ -319,11 +320,11 @@ namespace QuickRoom
         {
             // The remove command runs straight on the level with no update. Only the following add
             // triggers refit and repositioning.
-            new RemoveWallCommand("!").DoCommand(Level);
-            ExecuteCommand(new AddWallCommand("!", wall), false);
+            new DeselectCommand("!").BuildCommand(Level);
+            ExecuteCommand(new SelectionCommand("!", (object)wall), false);
         }
 
-        public void ExecuteCommand(RoomCommand operation)
+        public void ExecuteCommand(LevelEditCommand operation)
         {
             ExecuteCommand(operation, true);
         }
@@ -332,13 +333,13 @@ namespace QuickRoom
         /// When clearUpDowns is true, every box is disposed and rebuilt around the command. Callers
         /// that come from a box's own event and must keep that box pass false.
         /// </summary>
-        private void ExecuteCommand(RoomCommand operation, bool clearUpDowns)
+        private void ExecuteCommand(LevelEditCommand operation, bool clearUpDowns)
         {
             if (clearUpDowns)
             {
                 ClearDimensionBoxes();
             }
-            operation.DoCommand(Level);
+            operation.BuildCommand(Level);
             ChangeManager.PerformUpdate();
             FitToAll();
             if (clearUpDowns)

@@ -248,10 +248,10 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void SetTooltips()
         {
-            m_buttonAutoMode.Text = ControlStrings.AUTO;
-            m_buttonAutoMode.Description = ControlStrings.AUTOMATICALLY_CHANGE_BROWSER_MODE;
-            m_buttonShowBrowser.Description = ControlStrings.OPEN_IN_BROWSER;
-            m_buttonUndockBrowserForm.Description = ControlStrings.SHOW_IN_NEW_WINDOW;
+            m_buttonAutoMode.Text = Priteza.MiroTo.s.AUTO;
+            m_buttonAutoMode.Description = Priteza.MiroTo.s.AUTOMATICALLY_CHANGE_BROWSER_MODE;
+            m_buttonShowBrowser.Description = Priteza.MiroTo.s.OPEN_IN_BROWSER;
+            m_buttonUndockBrowserForm.Description = Priteza.MiroTo.s.SHOW_IN_NEW_WINDOW;
             
             IDMCombinationFilters.ClearFilters();
         }

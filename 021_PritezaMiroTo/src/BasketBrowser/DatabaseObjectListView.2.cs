@@ -20,6 +20,7 @@ using Priteza.Framework.DB;
 using Priteza.MiroTo.ProjectBrowser;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.DB.Managers;
+using ProjectCacheManager = Priteza.Framework.Document.ProjectCacheManager;
 
 namespace Priteza.MiroTo.BasketBrowser
 {
@@ -125,7 +126,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private bool IsItemDetailPanelAvailable()
         {
-            var databaseType = GetCurrentImgListDatabaseType();
+            var databaseType = GetCurrentDatabaseType();
 
             return
                 databaseType == DatabaseTypes.Sanitary ||
@@ -140,7 +141,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private bool IsBigPreview()
         {
-            DatabaseTypes databaseType = GetCurrentImgListDatabaseType();
+            DatabaseTypes databaseType = GetCurrentDatabaseType();
             return (!m_bigPreviewByDatabaseType.ContainsKey(databaseType) ||
                 m_bigPreviewByDatabaseType[databaseType]);
         }
@@ -181,6 +182,14 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
+        /// The pager shows the chosen page; the pages themselves stay as they are.
+        /// </summary>
+        private void m_pageControl_ChangePage(int page)
+        {
+            RefreshListViewItems(false, page);
+        }
+
+        /// <summary>
         /// Rebuilds the items of one page. When resetSelection is true, the pager is also
         /// recalculated. The page index starts at 0.
         /// </summary>
@@ -198,7 +207,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             imageListView.BeginUpdate();
             imageListView.Clear();
-            imageListView.SetIconSpacing(GetListViewItemSizeWithSpacing().Width, GetListViewItemSizeWithSpacing().Height);
+            imageListView.SetIconSpacing(GetItemSpacing().Width, GetItemSpacing().Height);
             int countObjectsToShowPerPage = GetCountObjectToShowPerPage();
             if (resetSelection)
             {
@@ -366,7 +375,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             BeginInvoke(new Action(() =>
             {
-                var databaseType = GetCurrentImgListDatabaseType();
+                var databaseType = GetCurrentDatabaseType();
                 // Tiles that finish after the view has left Maps, or after the downloader was
                 // cleared, are ignored.
                 if (CurrentTileMapsListViewDownloader == null ||
@@ -826,7 +835,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void TileSizeChangedToolbarItemClick(object sender, EventArgs e)
         {
-            var databaseType = GetCurrentImgListDatabaseType();
+            var databaseType = GetCurrentDatabaseType();
             if (!m_bigPreviewByDatabaseType.ContainsKey(databaseType))
             {
                 m_bigPreviewByDatabaseType.Add(databaseType, true);

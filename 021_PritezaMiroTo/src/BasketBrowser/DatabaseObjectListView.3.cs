@@ -285,11 +285,11 @@ namespace Priteza.MiroTo.BasketBrowser
 			// counts as zooming out.
 			if (e.Delta > 0)
 			{
-                ZoomIn();
+                IncreaseIconSize();
 			}
 			else
 			{
-                ZoomOut();
+                DecreaseIconSize();
             }
 
 			HandledMouseEventArgs ee = e as HandledMouseEventArgs;

@@ -19,12 +19,23 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.ProjectBrowser;
+using ProjectCacheManager = Priteza.Framework.Document.ProjectCacheManager;
 
 namespace Priteza.MiroTo.BasketBrowser
 {
     public partial class DatabaseObjectListView : UserControl
     {
         #region methods
+
+        /// <summary>
+        /// Loads the shown brand again, so items added, renamed or deleted show. With no brand
+        /// shown there is nothing to reload.
+        /// </summary>
+        internal void RefreshCurrentBrand()
+        {
+            if (CurrentDatabaseBrand != null)
+                Fill(CurrentDatabaseBrand, true, true);
+        }
 
         /// <summary>
         /// The brand takes precedence over the series; with neither set, the type is None, which no

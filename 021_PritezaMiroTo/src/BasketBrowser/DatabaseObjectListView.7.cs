@@ -681,7 +681,7 @@ namespace Priteza.MiroTo.BasketBrowser
             StopLoadingFilters();
 
             IDatabaseFilters selectedFilters =
-                _sideBrowserHelperPanelsController.GetSelectedFilters(GetSelectedDatabase(), CurrentDatabaseBrand, CurrentDatabaseSeries,
+                _sideBrowserHelperPanelsController.GetSelectedFilters(GetCurrentDatabaseType(), CurrentDatabaseBrand, CurrentDatabaseSeries,
                     CurrentDatabaseFilters);
 
             // Only tile and sanitary filters carry the search box text; other filter types ignore
@@ -702,7 +702,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // unchanged.
             ObjectsToShow = new List<IDatabaseObject>(DatabaseObjects);
 
-            imageListView.SetLargeImageSize(GetImageSize());
+            imageListView.SetLargeImageSize(GetListViewItemSize());
 
             FillImageList();
 

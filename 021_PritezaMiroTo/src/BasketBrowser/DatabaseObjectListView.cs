@@ -761,7 +761,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 ObjectsToShow = myFilteredList;
             }
 
-            _sideBrowserHelperPanelsController.SetSelectedeValue(GetAdditionalFilter(), CurrentDatabaseFilters);
+            _sideBrowserHelperPanelsController.SetSelectedeValue(GetCurrentDatabaseType(), CurrentDatabaseFilters);
 
             this.FillFilters();
 
@@ -770,7 +770,7 @@ namespace Priteza.MiroTo.BasketBrowser
             ResetListViewState();
             RefreshListViewItems(true, 0, true);
 
-            _sideBrowserHelperPanelsController.SetFiltersText(GetAdditionalFilter());
+            _sideBrowserHelperPanelsController.SetFiltersText(GetCurrentDatabaseType());
         }
 
         internal void SetListItemSize(Size imageSize)
@@ -839,7 +839,7 @@ namespace Priteza.MiroTo.BasketBrowser
             ResetListViewState();
             RefreshListViewItems(true, 0, true);
 
-            _sideBrowserHelperPanelsController.SetFiltersText(GetAdditionalFilter());
+            _sideBrowserHelperPanelsController.SetFiltersText(GetCurrentDatabaseType());
 
             _sideBrowserHelperPanelsController.SetToDefaultState(m_HelperPanelHost);
         }

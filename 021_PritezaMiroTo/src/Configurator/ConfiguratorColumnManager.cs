@@ -76,6 +76,35 @@ namespace Priteza.MiroTo.Configurator
 
         public static Dictionary<ConfiguratorColumns, Control> m_mapPanels { get; } = new Dictionary<ConfiguratorColumns, Control>();
 
+        // Developer mode: how long each column took to load last (ConfiguratorForm measures it).
+        private static readonly Dictionary<ConfiguratorColumns, TimeSpan> m_controlLoadingTimes = new Dictionary<ConfiguratorColumns, TimeSpan>();
+
+        /// <summary>
+        /// The panel of a column; null when the column has no configurator panel.
+        /// </summary>
+        public static ConfiguratorPanel GetConfiguratorControl(ConfiguratorColumns column)
+        {
+            m_mapPanels.TryGetValue(column, out Control panel);
+            return panel as ConfiguratorPanel;
+        }
+
+        public static void SetControlLoadingTime(ConfiguratorColumns column, TimeSpan loadingTime)
+        {
+            m_controlLoadingTimes[column] = loadingTime;
+        }
+
+        /// <summary>
+        /// Writes the loading times kept since the last call to the debug output, then forgets them.
+        /// </summary>
+        public static void PrintControlLoadingTimes()
+        {
+            foreach (var loadingTime in m_controlLoadingTimes)
+            {
+                System.Diagnostics.Debug.WriteLine($"{loadingTime.Key}: {loadingTime.Value.TotalMilliseconds} ms");
+            }
+            m_controlLoadingTimes.Clear();
+        }
+
         public static TileSeriasTreeView m_floorTileFilterTreeControl { get; private set; }
 
         public static TileSeriasTreeView m_wallMainTileFilterTreeControl { get; private set; }
@@ -437,7 +466,7 @@ namespace Priteza.MiroTo.Configurator
 
             // The new set comes from the tiling operation and is used without a null check. The
             // tiles are then assigned to main wall, accent wall and floor, in that order.
-            var newTileSet = OperationManager.Execute($"{nameof(TileSet)} {nameof(TilingFunctionality)}::CreateTileset()", tiles) as TileSet;
+            var newTileSet = OperationManager.Execute($"{nameof(TileSet)} TilingFunctionality::CreateTileset()", tiles) as TileSet;
 
             newTileSet.SetWallMainTile(new TileCollection() { tile1 });
             newTileSet.SetWallAccentTile(new TileCollection() { tile2 });
@@ -539,8 +568,8 @@ namespace Priteza.MiroTo.Configurator
                             selectedSubTileSet = item.ConfiguratorObject as TileSet;
                     }
 
-                    OperationManager.Execute($"void {nameof(TilingFunctionality)}::SetSelectedTileSet({nameof(TileSet)})", selectedSubTileSet);
-                    OperationManager.Execute($"void {nameof(TilingFunctionality)}::ShowTilesBrowserInConfiguratorMode({nameof(TBViewModes)})", TBViewModes.Sets, m_tileBrowserClosedHandler);
+                    OperationManager.Execute($"void TilingFunctionality::SetSelectedTileSet({nameof(TileSet)})", selectedSubTileSet);
+                    OperationManager.Execute($"void TilingFunctionality::ShowTilesBrowserInConfiguratorMode({nameof(TBViewModes)})", TBViewModes.Sets, m_tileBrowserClosedHandler);
                     break;
                 case ConfiguratorColumns.FloorTiles:
                 case ConfiguratorColumns.MainWallTiles:
@@ -554,8 +583,8 @@ namespace Priteza.MiroTo.Configurator
 
                     m_currentColon = type.Value;
                     m_tileBrowserClosedHandler = TileBrowserClosedSanitary;
-                    OperationManager.Execute($"void {nameof(TilingFunctionality)}::SetSelectedTile({nameof(Tile)})", selectedTile);
-                    OperationManager.Execute($"void {nameof(TilingFunctionality)}::ShowTilesBrowserInConfiguratorMode({nameof(TBViewModes)})", TBViewModes.Tiles, m_tileBrowserClosedHandler);
+                    OperationManager.Execute($"void TilingFunctionality::SetSelectedTile({nameof(Tile)})", selectedTile);
+                    OperationManager.Execute($"void TilingFunctionality::ShowTilesBrowserInConfiguratorMode({nameof(TBViewModes)})", TBViewModes.Tiles, m_tileBrowserClosedHandler);
                     break;
             }
 
@@ -567,14 +596,14 @@ namespace Priteza.MiroTo.Configurator
         {
             // The handler unsubscribes itself first, so it runs only once per browser opening. The
             // tile and set are read only when the user confirmed with OK.
-            OperationManager.Execute($"void {nameof(TilingFunctionality)}::UnSubscribeForCloseFromConfiguratorEvent({nameof(TileBrowserClosedHandler)})", m_tileBrowserClosedHandler);
+            OperationManager.Execute($"void TilingFunctionality::UnSubscribeForCloseFromConfiguratorEvent({nameof(TileBrowserClosedHandler)})", m_tileBrowserClosedHandler);
 
             Tile tileAfterClose = null;
             TileSet tileSetAfterClose = null;
             if (sender == DialogResult.OK)
             {
-                tileAfterClose = OperationManager.Execute($"{nameof(Tile)} {nameof(TilingFunctionality)}::GetSelectedTile(void)") as Tile;
-                tileSetAfterClose = OperationManager.Execute($"{nameof(TileSet)} {nameof(TilingFunctionality)}::GetSelectedTileset()") as TileSet;
+                tileAfterClose = OperationManager.Execute($"{nameof(Tile)} TilingFunctionality::GetSelectedTile(void)") as Tile;
+                tileSetAfterClose = OperationManager.Execute($"{nameof(TileSet)} TilingFunctionality::GetSelectedTileset()") as TileSet;
             }
 
             switch (m_currentColon)
@@ -695,7 +724,7 @@ namespace Priteza.MiroTo.Configurator
 
         private static ObjectSet GetSelectedObjectSetFromSanitaryBrowser()
         {
-            var selectedSet = OperationManager.Execute($"object {nameof(ElneNo)}::{nameof(ElneNo.GetSelectedSet)}(void)", null) as ObjectSet;
+            var selectedSet = OperationManager.Execute($"object {nameof(ElneNo)}::GetSelectedSet(void)", null) as ObjectSet;
             if (selectedSet == null)
                 return null;
 
@@ -793,8 +822,8 @@ namespace Priteza.MiroTo.Configurator
                 if (TileSelector.CurrentWallTileSet.ID == ConfiguratorCurrentSelectionManager.CurrentTileSetID)
                 {
                     var augm = TilingComposition.GetTilesFormSet(TileSelector.CurrentWallTileSet);
-                    if (augm.mainWallTile != null)
-                        tileId = augm.mainWallTile.TileID;
+                    if (augm.mainTile != null)
+                        tileId = augm.mainTile.TileID;
                 }
 
             m_wallMainTileFilterTreeControl.BuildTree(tileId);
@@ -818,8 +847,8 @@ namespace Priteza.MiroTo.Configurator
                 if (TileSelector.CurrentWallTileSet.ID == ConfiguratorCurrentSelectionManager.CurrentTileSetID)
                 {
                     var augm = TilingComposition.GetTilesFormSet(TileSelector.CurrentWallTileSet);
-                    if (augm.accenWallTile != null)
-                        tileId = augm.accenWallTile.TileID;
+                    if (augm.accentTile != null)
+                        tileId = augm.accentTile.TileID;
                 }
 
             m_accentWallTileFilterTreeControl.BuildTree(tileId);
@@ -1427,7 +1456,7 @@ namespace Priteza.MiroTo.Configurator
                     if (selectedItem.ConfiguratorObject is ISanitaryDatabaseObject subSanitaryDatabaseObject)
                     {
                         if (subSanitaryDatabaseObject.SanitaryObject != null)
-                            OperationManager.Execute($"void {nameof(ElneNo)}::{nameof(ElneNo.RemoveObjectFromFavorites)}({nameof(ISanitary)})", subSanitaryDatabaseObject.SanitaryObject);
+                            OperationManager.Execute($"void {nameof(ElneNo)}::RemoveObjectFromFavorites({nameof(ISanitary)})", subSanitaryDatabaseObject.SanitaryObject);
                     }
                     FillControl(ConfiguratorColumns.Furniture);
                 }
@@ -1448,7 +1477,7 @@ namespace Priteza.MiroTo.Configurator
                 ConfiguratorCurrentSelectionManager.ModifyComposition(composition);
             }
 
-            OperationManager.Execute($"void {nameof(TilingFunctionality)}::{nameof(TilingFunctionality.ShowTilingCompositionSettingsForm)}(string)", filePath, composition);
+            OperationManager.Execute($"void TilingFunctionality::{nameof(TilingFunctionality.ShowTilingCompositionSettingsForm)}(string)", filePath, composition);
             TileCompositionManager.ClearCompositions();
             FillControl(ConfiguratorColumns.WallTileCompositions);
         }

@@ -17,6 +17,10 @@ namespace Priteza.MiroTo.Configurator
             AllInOneTile = 2,
             Other = 3,
             StepByStep = 4,
+            // The top view shows all plans; the mode strip is hidden.
+            AllPlans = 5,
+            // All columns, as in AllInOne.
+            Default = AllInOne,
         }
 
         #region Create resources

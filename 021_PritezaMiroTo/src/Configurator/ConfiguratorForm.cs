@@ -34,17 +34,12 @@ using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Framework.UI.Messages;
 using Priteza.Framework.Document.Selectors;
 using Priteza.Datamodel.Tiling;
-using Matrix = Priteza.Datamodel.Architect.Matrix;
 using SizeF = System.Drawing.SizeF;
-using SizeGroup = Priteza.Datamodel.Architect.SanitaryObjects.SizeGroup;
 using TextBox = System.Windows.Forms.TextBox;
-using UserSettings = Priteza.Framework.Get.UserSettings;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Framework.Util;
 using System.Windows.Media;
-using BasicColorFilter = Priteza.Framework.Document.TiledPaneled.GroutDetails.BasicColorFilter;
-using Input = Priteza.Framework.Input;
 using Image = System.Drawing.Image;
 using Pen = System.Drawing.Pen;
 using Point = System.Drawing.Point;
@@ -86,6 +81,8 @@ namespace Priteza.MiroTo.Configurator
         private string m_startLoadedFolder;
         private ConfiguratorImageControl m_controlImage;
         private LayoutParameters m_newLayout;
+        // The tiling optimisation chosen in its column; applied to the room and shown again when the column reloads.
+        private TilingSchemaConfiguration m_tilingConfiguration;
         /// <summary>
         /// When false, selection events from the columns are ignored. It is cleared around every
         /// programmatic selection or Init call so that code-driven changes do not re-enter the

@@ -65,7 +65,7 @@ namespace Priteza.MiroTo.Configurator
                 // Keeps the split panel's right pane a thin strip (about 2 DPI-scaled pixels) so
                 // the splitter stays on the right edge and can be dragged; m_isSplitLocked, set
                 // above, keeps this move from being read as a user drag.
-                m_splitContainer.SplitterDistance = Width - Util.DpiCompensateHelper.CompensateDpi(2);
+                m_splitContainer.SplitterDistance = Width - DpiCompensateHelper.CompensateDpi(2);
             }
             else
             {
@@ -94,18 +94,18 @@ namespace Priteza.MiroTo.Configurator
             // The reported width is the splitter position plus the same 2-pixel strip that
             // UpdateSplitterBar subtracts. At a splitter distance of 298 on 100% scale, the host
             // receives 300.
-            WidthChanged?.Invoke(m_splitContainer.SplitterDistance + Util.DpiCompensateHelper.CompensateDpi(2), ColumnType);
+            WidthChanged?.Invoke(m_splitContainer.SplitterDistance + DpiCompensateHelper.CompensateDpi(2), ColumnType);
 
             // Resizing raises SizeChanged, which calls UpdateSplitterBar and puts the strip back
             // at the new right edge.
-            this.Width = m_splitContainer.SplitterDistance + Util.DpiCompensateHelper.CompensateDpi(2);
+            this.Width = m_splitContainer.SplitterDistance + DpiCompensateHelper.CompensateDpi(2);
         }
 
         private void m_splitContainer_SplitterMoving(object sender, SplitterCancelEventArgs e)
         {
             // Near the right edge (within 5 scaled pixels) the default cursor is kept and the
             // resize cursor is not shown.
-            if (e.MouseCursorX > m_splitContainer.Width - Util.DpiCompensateHelper.CompensateDpi(5))
+            if (e.MouseCursorX > m_splitContainer.Width - DpiCompensateHelper.CompensateDpi(5))
             {
                 System.Windows.Forms.Cursor.Current = System.Windows.Forms.Cursors.Default;
 
@@ -127,7 +127,7 @@ namespace Priteza.MiroTo.Configurator
         {
             // Scale factor of the current DPI. The stored size is divided by it so the remembered
             // value does not depend on DPI; at 150% a 300x300 image is stored as 200x200.
-            double currentCropSize = Util.DpiCompensateHelper.CompensateDpi(1d);
+            double currentCropSize = DpiCompensateHelper.CompensateDpi(1d);
 
             Size size = new Size(
                 (int)(m_imageListView.LargeImgList.ImageSize.Width / currentCropSize),

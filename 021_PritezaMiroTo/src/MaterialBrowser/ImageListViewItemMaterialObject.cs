@@ -33,18 +33,18 @@ namespace Priteza.MiroTo.MaterialBrowser
 
                 if (!string.IsNullOrEmpty(materialObject.ThumbnailFileName))
                 {
-                    SetAlternativeFilePath(materialObject.ThumbnailFileName);
+                    SetImageFileName(materialObject.ThumbnailFileName);
                 }
                 else if (materialObject.Material.DiffuseMap != null)
                 {
-                    SetAlternativeFilePath(PritezaSettings.MaterialLibraryPath + "\\" 
+                    SetImageFileName(PritezaSettings.MaterialLibraryPath + "\\" 
                         + materialObject.Material.DiffuseMap.GetPreferredExportFilename());
                 }
             }
 
-            if (!File.Exists(this.AlternativeFilePath))
+            if (!File.Exists(this.ImageFileName))
             {
-                this.AlternativeFilePath = string.Empty;
+                SetImageFileName(string.Empty);
             }
 
             this.Tag = libraryListItem;
@@ -65,13 +65,13 @@ namespace Priteza.MiroTo.MaterialBrowser
                 MaterialObject materialObject = this.Tag as MaterialObject;
                 if (materialObject != null)
                 {
-                    this.DrawingImage = image = GetImage(materialObject);
+                    SetImage(image = GetImage(materialObject));
                 }
 
                 MaterialBrand database = this.Tag as MaterialBrand;
                 if (database != null)
                 {
-                    this.DrawingImage = image = SkinManager.GetImageById("\\ImageListView\\Pack_folder_256.png");
+                    SetImage(image = SkinManager.GetImageById("\\ImageListView\\Pack_folder_256.png"));
                 }
             }
 
@@ -125,7 +125,7 @@ namespace Priteza.MiroTo.MaterialBrowser
         {
             // Clears the cached image so the next GetImage call loads it again. The thumbnail path
             // is then set up the same way as in the constructor.
-            this.DrawingImage = null;
+            SetImage(null);
             MaterialObject materialObject = this.Tag as MaterialObject;
             if (materialObject == null)
             {
@@ -134,17 +134,17 @@ namespace Priteza.MiroTo.MaterialBrowser
 
             if (!string.IsNullOrEmpty(materialObject.ThumbnailFileName))
             {
-                SetAlternativeFilePath(materialObject.ThumbnailFileName);
+                SetImageFileName(materialObject.ThumbnailFileName);
             }
             else if (materialObject.Material.DiffuseMap != null)
             {
-                SetAlternativeFilePath(PritezaSettings.MaterialLibraryPath + "\\" 
+                SetImageFileName(PritezaSettings.MaterialLibraryPath + "\\" 
                     + materialObject.Material.DiffuseMap.GetPreferredExportFilename());
             }
 
-            if (!File.Exists(this.AlternativeFilePath))
+            if (!File.Exists(this.ImageFileName))
             {
-                this.AlternativeFilePath = string.Empty;
+                SetImageFileName(string.Empty);
             }
         }
     }

@@ -303,6 +303,71 @@ namespace Priteza.MiroTo.MaterialBrowser
 		private bool IsFillingListView { get; set; }
 
 		/// <summary>
+		/// Shows one page of ObjectsToShow, CountPages objects a page. With resetPages the page tabs
+		/// are built again, one tab a page, shown only when there is more than one. The page index
+		/// starts at 0.
+		/// </summary>
+		private void ReloadItems(bool resetPages, int page)
+		{
+			// The tab selection below must not reload the page a second time.
+			IsFillingListView = true;
+			try
+			{
+				int countPerPage = Math.Max(1, CountPages);
+				int objectsCount = ObjectsToShow == null ? 0 : ObjectsToShow.Count;
+				if (resetPages)
+				{
+					m_tabControlCounter.TabPages.Clear();
+					int pagesCount = (objectsCount + countPerPage - 1) / countPerPage;
+					for (int i = 0; i < pagesCount; i++)
+					{
+						m_tabControlCounter.TabPages.Add((i + 1).ToString());
+					}
+					m_tabControlCounter.Visible = pagesCount > 1;
+				}
+
+				if (page < 0 || page >= m_tabControlCounter.TabPages.Count)
+				{
+					page = 0;
+				}
+				if (m_tabControlCounter.TabPages.Count > 0 && m_tabControlCounter.SelectedIndex != page)
+				{
+					m_tabControlCounter.SelectedIndex = page;
+				}
+
+				m_listViewObjects.BeginUpdate();
+				m_listViewObjects.Items.Clear();
+				int end = Math.Min(objectsCount, (page + 1) * countPerPage);
+				for (int i = page * countPerPage; i < end; i++)
+				{
+					ImageListViewItemMaterialObject item = new ImageListViewItemMaterialObject(ObjectsToShow[i]);
+					FillItem(item, ObjectsToShow[i]);
+					m_listViewObjects.Items.Add(item);
+				}
+				m_listViewObjects.EndUpdate();
+			}
+			finally
+			{
+				IsFillingListView = false;
+			}
+		}
+
+		/// <summary>
+		/// Empties the list and its page tabs; the shown brand, series and group are forgotten, so
+		/// the next Fill loads again.
+		/// </summary>
+		public void Clear()
+		{
+			m_listViewObjects.Items.Clear();
+			m_tabControlCounter.TabPages.Clear();
+			ObjectsToShow = null;
+			DatabaseObjects = null;
+			CurrentDatabaseBrand = null;
+			CurrentDatabaseSeries = null;
+			CurrentMaterialGroup = null;
+		}
+
+		/// <summary>
 		/// Fills the list of database materials according tot he specified brand.
 		/// </summary>
 		/// <param name="databaseBrand">The selected database brand.</param>

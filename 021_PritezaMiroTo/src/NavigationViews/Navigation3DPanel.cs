@@ -7,13 +7,10 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Common;
 using Priteza.Datamodel.Viewpoints;
-using Priteza.IO;
 using DralaVan;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Skin.Editors;
-using Priteza.Math3;
 
 namespace Priteza.MiroTo.NavigationViews
 {
@@ -67,7 +64,7 @@ namespace Priteza.MiroTo.NavigationViews
             Priteza.Datamodel.Document.Updator.CurDocument.Change += Managed_SelectDocument;
             Framework.Get.DocumentManager.UpdateViewPointsEvent += UpdateViewPoints;
 
-            AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle( m_contextMenuWallOptions);
+            Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle( m_contextMenuWallOptions);
 
             Priteza.Datamodel.Document.Updator.VisibilityUpdate += Managed_VisibilityUpdate;
         }
@@ -643,7 +640,7 @@ namespace Priteza.MiroTo.NavigationViews
 
         private void m_buttonCeilOnOff_Click(object sender, EventArgs e)
         {
-            GroupCommand.Instance.ToggleCeil();
+            ApertureCommands.HideShowCeilCommand.ToggleCeilVisibility();
         }
 
         private void m_buttonWallOnOff_Click(object sender, EventArgs e)
@@ -657,12 +654,12 @@ namespace Priteza.MiroTo.NavigationViews
                 if (wall.Hidden)
                 {
                     m_buttonWallOnOff.Text = FrameworkStrings.OFF;
-                    ShowHideCommand.Instance.HideWalls(wall, false);
+                    ApertureCommands.HideShowWallCommand.SetWallHidden(wall, false);
                 }
                 else
                 {
                     m_buttonWallOnOff.Text = FrameworkStrings.ON;
-                    ShowHideCommand.Instance.HideWalls(wall, true);
+                    ApertureCommands.HideShowWallCommand.SetWallHidden(wall, true);
                 }
                 Framework.Get.UIManager.StandardToolBar3D.UpdateToolBar();
             }
@@ -684,14 +681,14 @@ namespace Priteza.MiroTo.NavigationViews
             // rule.
             Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedObjectsIn3DView =
                 !m_menuItemHideSani.Checked;
-            ShowHideCommand.Instance.HideInvisible();
+            ApertureCommands.HideShowWallCommand.ApplyCurrentLevelWalls();
         }
 
         private void m_menuItemHideMurals_Click(object sender, EventArgs e)
         {
             Framework.Get.PritezaSettings.CurrentUserSettings.HideWallTogetherWithAssociatedMuralsIn3DView =
                 !m_menuItemHideMurals.Checked;
-            ShowHideCommand.Instance.HideInvisible();
+            ApertureCommands.HideShowWallCommand.ApplyCurrentLevelWalls();
         }
 
         private void m_contextMenuWallOptions_Opening(object sender, System.ComponentModel.CancelEventArgs e)
@@ -825,7 +822,7 @@ namespace Priteza.MiroTo.NavigationViews
             foreach (Wall wall in level.Walls)                
                 //sadece farklıysa setlicez..
                 if (wall.Hidden != setHidden)
-                    ShowHideCommand.Instance.HideWalls(wall, setHidden);
+                    ApertureCommands.HideShowWallCommand.SetWallHidden(wall, setHidden);
 
             m_navigation3DView.Invalidate();
 

@@ -59,7 +59,7 @@ namespace Priteza.MiroTo.NavigationViews
 				Geom2D.Point2D location = new Geom2D.Point2D(Priteza.Framework.Get.Camera.Location.X, Priteza.Framework.Get.Camera.Location.Y);
 				// DistanceSqr is in level units, so it is multiplied by the squared view scale to
 				// get squared pixels; under 100 means within 10 pixels of the marker.
-				double distance = location.DistanceSqr(ToolManager.InitArgs.CursorPosition);
+				double distance = location.DistanceSqr(ToolEventArgs.CursorPosition);
 				distance *= View.GetScale() * View.GetScale();
 
 				return distance < 100.0;
@@ -76,20 +76,20 @@ namespace Priteza.MiroTo.NavigationViews
 		protected override bool OnMouseMove()
 		{
 			bool refreshView = base.OnMouseMove ();
-			if (ToolManager.InitArgs.MouseButton != System.Windows.Forms.MouseButtons.Left &&
-				ToolManager.InitArgs.MouseButton != System.Windows.Forms.MouseButtons.Right)
+			if (ToolEventArgs.MouseButton != System.Windows.Forms.MouseButtons.Left &&
+				ToolEventArgs.MouseButton != System.Windows.Forms.MouseButtons.Right)
 			{
 				// The hover cursor is only picked while no button is held, so a drag keeps the
 				// cursor set when it started.
 				if (IsLocationCursor)
 					View.Cursor = _cursorTranslate;
-				else if(ContainingCursor(ToolManager.InitArgs.CursorPosition))
+				else if(ContainingCursor(ToolEventArgs.CursorPosition))
 					View.Cursor = _cursorRotate;
 				else
 					View.Cursor = System.Windows.Forms.Cursors.Default;
 			}
 
-			if (ToolManager.InitArgs.MouseButton == System.Windows.Forms.MouseButtons.Left)
+			if (ToolEventArgs.MouseButton == System.Windows.Forms.MouseButtons.Left)
 			{
 				// A move that changed the camera wins for this event; rotation is tried only when
 				// nothing moved.
@@ -97,7 +97,7 @@ namespace Priteza.MiroTo.NavigationViews
 				if (!refreshView && AllowCameraRotate)
 					refreshView |= Rotate(false);
 			}
-			else if (ToolManager.InitArgs.MouseButton == System.Windows.Forms.MouseButtons.Right)
+			else if (ToolEventArgs.MouseButton == System.Windows.Forms.MouseButtons.Right)
 			{
 				// Right-drag turns the camera without a press test, so it also works outside the
 				// cone.
@@ -114,7 +114,7 @@ namespace Priteza.MiroTo.NavigationViews
 			// NaN marks that no drag began on the marker or cone; OnEndOperation then skips its
 			// click test.
 			startmousepoint = Geom2D.Point2D.NaN;
-			if (ToolManager.InitArgs.MouseButton == System.Windows.Forms.MouseButtons.Left)
+			if (ToolEventArgs.MouseButton == System.Windows.Forms.MouseButtons.Left)
 			{
 				if (IsLocationCursor)
 				{
@@ -125,25 +125,25 @@ namespace Priteza.MiroTo.NavigationViews
 					// from there.
 					_keepLocation.X = Priteza.Framework.Get.Camera.Location.X;
 					_keepLocation.Y = Priteza.Framework.Get.Camera.Location.Y;
-					startmousepoint = ToolManager.InitArgs.CursorPosition;
+					startmousepoint = ToolEventArgs.CursorPosition;
 				}
-				else if (ContainingCursor(ToolManager.InitArgs.CursorPosition))
+				else if (ContainingCursor(ToolEventArgs.CursorPosition))
 				{
 					// Start rotating the camera.
 					View.Cursor = _cursorRotated;
 					AllowCameraRotate = true;
-					startmousepoint = ToolManager.InitArgs.CursorPosition;
+					startmousepoint = ToolEventArgs.CursorPosition;
 				}
 				else
 				{
 					// Reposition the camera location.
-					Geom2D.Point2D p = ToolManager.InitArgs.CursorPosition;
+					Geom2D.Point2D p = ToolEventArgs.CursorPosition;
 					// A press outside the marker and cone puts the camera at once, with no drag
 					// state set.
-					GetCamera().LocateCamera(p);
+					LocateCamera(p);
 				}
 			}
-			else if (ToolManager.InitArgs.MouseButton == System.Windows.Forms.MouseButtons.Right)
+			else if (ToolEventArgs.MouseButton == System.Windows.Forms.MouseButtons.Right)
 			{
 				Rotate(true);
 			}
@@ -154,8 +154,8 @@ namespace Priteza.MiroTo.NavigationViews
 		//Rotate the camera according to navigation mouse movement. First parametar indicate if is it first or subsequent movement of mouse.
 		private bool Rotate(bool first)
 		{
-			Geom2D.Point2D cursorPosition = View.TransformCursorPosition((int)ToolManager.InitArgs.CursorPosition.X,
-				(int)ToolManager.InitArgs.CursorPosition.Y);
+			Geom2D.Point2D cursorPosition = View.TransformCursorPosition((int)ToolEventArgs.CursorPosition.X,
+				(int)ToolEventArgs.CursorPosition.Y);
 
 			Geom2D.Point2D cameraPosition = View.TransformCursorPosition((int)Priteza.Framework.Get.Camera.Location.X,
 				(int)Priteza.Framework.Get.Camera.Location.Y);
@@ -171,8 +171,8 @@ namespace Priteza.MiroTo.NavigationViews
 			}
 			else
 			{
-				Geom2D.Point2D cursorPositionPrevious = View.TransformCursorPosition((int)ToolManager.InitArgs.PrevCursorPosition.X,
-					(int)ToolManager.InitArgs.PrevCursorPosition.Y);
+				Geom2D.Point2D cursorPositionPrevious = View.TransformCursorPosition((int)ToolEventArgs.PrevCursorPosition.X,
+					(int)ToolEventArgs.PrevCursorPosition.Y);
 				Geom2D.Vector2D cursorVectorPrevious = new Geom2D.Vector2D(cameraPosition, cursorPositionPrevious);
 				cursorVectorPrevious.Normalize();
 				Priteza.Framework.Get.Camera.Pan += angle - cursorVectorPrevious.GetAngle(vectorCamera);
@@ -259,13 +259,13 @@ namespace Priteza.MiroTo.NavigationViews
 
 			if (!Geom2D.Point2D.IsNaN(startmousepoint))
 			{
-				Geom2D.Point2D endpoint = ToolManager.InitArgs.CursorPosition;
+				Geom2D.Point2D endpoint = ToolEventArgs.CursorPosition;
 				// Under 10 units of travel counts as a click, and the camera is placed at the
 				// release point.
 				double length = endpoint.Distance(startmousepoint);
 				// Check if we have actually only clicked the mouse instead of dragging it across the screen.
 				if (length < 10)
-					GetCamera().LocateCamera(endpoint);
+					LocateCamera(endpoint);
 			}
 
 			View.Cursor = System.Windows.Forms.Cursors.Default;
@@ -276,6 +276,18 @@ namespace Priteza.MiroTo.NavigationViews
 		}
 
 		// --------- Private Properties ---------
+
+		/// <summary>
+		/// Puts the camera at the point of the plan, keeping its height (a click without drag).
+		/// </summary>
+		private void LocateCamera(Geom2D.Point2D p)
+		{
+			if (Priteza.Framework.Get.Camera == null)
+				return;
+			Priteza.Framework.Get.Camera.Location = new Geom3D.Point3D(p.X, p.Y, Priteza.Framework.Get.Camera.Location.Z);
+			oldLocation = Priteza.Framework.Get.Camera.Location;
+			Priteza.Datamodel.Document.Updator.Invalidate(Priteza.Framework.Get.Camera);
+		}
 
 		private bool AllowCameraMove { get; set; }
 		private bool AllowCameraRotate { get; set; }

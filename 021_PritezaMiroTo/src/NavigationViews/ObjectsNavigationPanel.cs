@@ -1,4 +1,5 @@
 using System;
+using ApertureCommands;
 using Priteza.Framework;
 using Priteza.Framework.UI;
 

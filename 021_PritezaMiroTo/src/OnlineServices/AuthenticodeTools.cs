@@ -216,6 +216,12 @@ namespace Priteza.MiroTo.OnlineServices
             return null;
         }
 
+        // "bool MiroTo::GetVRSData(void)" / "bool MiroTo::GetSERData(void)" (ModuleImpl): whether the
+        // signed renderer and serial data are at hand. This build holds none, so both refuse.
+        internal static object GetVRSData(params object[] args) => false;
+
+        internal static object GetSERData(params object[] args) => false;
+
         #endregion
     }
 }

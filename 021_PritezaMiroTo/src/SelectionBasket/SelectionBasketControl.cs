@@ -1086,7 +1086,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 return;
             }
 
-            if (SelectionBasketDragDropHelper.IsDrametroObject(e.Data))
+            if (SelectionBasketDragDropHelper.IsSanitaryData(e.Data))
             {
                 m_tabControlModes.SelectedTab = m_tabPageSanitary;
                 return;
@@ -1116,7 +1116,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 return;
             }
 
-            if (SelectionBasketDragDropHelper.IsCompatibleGeometryFile(e.Data))
+            if (SelectionBasketDragDropHelper.HasGeometryFiles(e.Data))
             {
                 // Geometry and texture files get All, not Link, so the source may offer copy or
                 // move as well.
@@ -1142,7 +1142,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 return;
             }
 
-            if (SelectionBasketDragDropHelper.IsCompatibleTextureFile(e.Data))
+            if (SelectionBasketDragDropHelper.HasTextureFiles(e.Data))
             {
                 e.Effect = DragDropEffects.All;
                 m_tabControlModes.SelectedTab = m_tabPageMaterials;
@@ -1193,14 +1193,14 @@ namespace Priteza.MiroTo.SelectionBasket
                 if ((idataObject.GetData(typeof(Tile)) is Tile) ||
                    (idataObject.GetData(typeof(Parquet)) is Tile) ||
                    (idataObject.GetData(typeof(TileCollection)) is TileCollection) ||
-                   SelectionBasketDragDropHelper.IsDrametroObject(idataObject) ||
+                   SelectionBasketDragDropHelper.IsSanitaryData(idataObject) ||
                    (idataObject.GetData(typeof(List<ISanitary>)) is List<ISanitary>) ||
                    (idataObject.GetData(typeof(RegionMaterialCollection)) is RegionMaterialCollection) ||
                    (idataObject.GetData(typeof(RegionMaterial)) is RegionMaterial) ||
-                   SelectionBasketDragDropHelper.IsCompatibleGeometryFile(idataObject) ||
+                   SelectionBasketDragDropHelper.HasGeometryFiles(idataObject) ||
                    DragDropHandler.IsVeltaZaFile(idataObject) ||
                    DragDropHandler.IsTileFileFormat(idataObject) ||
-                   SelectionBasketDragDropHelper.IsCompatibleTextureFile(idataObject))
+                   SelectionBasketDragDropHelper.HasTextureFiles(idataObject))
                     return true;
 
                 if (SelectionBasketDragDropHelper.IsGroupObject(idataObject))

@@ -291,14 +291,14 @@ namespace Priteza.MiroTo.SelectionBasket
 
 			// The order of the file checks matters: a drop matching several formats is handled by
 			// the first match only.
-			if (e.Data.IsVeltaZaFile())
+			if (DragDropHandler.IsVeltaZaFile(e.Data))
 			{
 				AddVeltaZaFiles(basket, e.Data);
 
 				return DragDropDataType.VeltaZaFile;
 			}
 
-			if (e.Data.IsTileFileFormat())
+			if (DragDropHandler.IsTileFileFormat(e.Data))
 			{
 				AddTileFiles(basket, e.Data);
 
@@ -333,9 +333,14 @@ namespace Priteza.MiroTo.SelectionBasket
 			return false;
 		}
 
+		internal static bool IsGroupObject(IDataObject data)
+		{
+			return data.GetData(typeof(GroupObject)) is GroupObject;
+		}
+
 		internal static bool IsCustomMural(IDataObject data)
 		{
-			return data.IsCustomMuralFilePath();
+			return DragDropHandler.IsCustomMuralFilePath(data);
 		}
 
 		internal static bool HasGeometryFiles(IDataObject data)
@@ -345,12 +350,12 @@ namespace Priteza.MiroTo.SelectionBasket
 				return false;
 			}
 
-			string[] files = data.GetFilesFromDragDataObject();
+			string[] files = DragDropHandler.GetFilesFromDragDataObject(data);
 			if (files != null)
 			{
 				foreach (string file in files)
 				{
-					if (file.IsSupportedGeometryFileFormat())
+					if (DragDropHandler.IsSupportedGeometryFileFormat(file))
 					{
 						return true;
 					}
@@ -364,12 +369,12 @@ namespace Priteza.MiroTo.SelectionBasket
 		{
 			if (data.GetDataPresent(DataFormats.FileDrop))
 			{
-				string[] files = data.GetFilesFromDragDataObject();
+				string[] files = DragDropHandler.GetFilesFromDragDataObject(data);
 				if (files != null)
 				{
 					foreach (string file in files)
 					{
-						if (file.IsCompatibleTextureFile())
+						if (DragDropHandler.IsCompatibleTextureFile(file))
 						{
 							return true;
 						}
@@ -381,7 +386,7 @@ namespace Priteza.MiroTo.SelectionBasket
 				object html = data.GetData(DataFormats.Html);
 				List<Uri> list = WebDownloader.FetchIMGLinksFromHtmlSource(html as string);
 				// Only the first image link decides whether the HTML drop counts as a texture.
-				if (list.Count > 0 && list[0].LocalPath.IsCompatibleTextureFile())
+				if (list.Count > 0 && DragDropHandler.IsCompatibleTextureFile(list[0].LocalPath))
 				{
 					return true;
 				}
@@ -392,12 +397,12 @@ namespace Priteza.MiroTo.SelectionBasket
 
 		internal static void AddVeltaZaFiles(SelectionBasketItems basket, IDataObject data)
 		{
-			string[] files = data.GetFilesFromDragDataObject();
+			string[] files = DragDropHandler.GetFilesFromDragDataObject(data);
 			if (files != null)
 			{
 				foreach (string text in files)
 				{
-					if (File.Exists(text) && text.IsVeltaZaFile())
+					if (File.Exists(text) && DragDropHandler.IsVeltaZaFile(text))
 					{
 						// Only the first group object loaded from each file is added.
 						List<GroupObject> list = GroupObjectUtil.LoadVeltaZaFiles(text, true);
@@ -428,7 +433,7 @@ namespace Priteza.MiroTo.SelectionBasket
 			{
 				foreach (string text in files)
 				{
-					if (File.Exists(text) && text.IsTileFileFormat())
+					if (File.Exists(text) && DragDropHandler.IsTileFileFormat(text))
 					{
 						Tile tile = TileUtil.LoadFromFile(text);
 						if (tile != null)
@@ -451,11 +456,11 @@ namespace Priteza.MiroTo.SelectionBasket
 
 		internal static void AddGeometryFiles(SelectionBasketItems basket, IDataObject data)
 		{
-			string[] files = data.GetFilesFromDragDataObject();
+			string[] files = DragDropHandler.GetFilesFromDragDataObject(data);
 			if (files == null) return;
 			foreach (string text in files)
 			{
-				if (text.IsSupportedGeometryFileFormat())
+				if (DragDropHandler.IsSupportedGeometryFileFormat(text))
 				{
 					// Files that fail to import give null and are skipped; the file name becomes
 					// the order number.
@@ -473,7 +478,7 @@ namespace Priteza.MiroTo.SelectionBasket
 		internal static void AddTextureFiles(SelectionBasketItems basket, IDataObject data)
 		{
 			List<string> list = new List<string>();
-			string[] files = data.GetFilesFromDragDataObject();
+			string[] files = DragDropHandler.GetFilesFromDragDataObject(data);
 			if (files != null)
 			{
 				list.AddRange(files);
@@ -497,7 +502,7 @@ namespace Priteza.MiroTo.SelectionBasket
 			{
 				// Files must have a texture extension, exist and pass the size check, otherwise
 				// they are skipped.
-				if (text.IsCompatibleTextureFile() && File.Exists(text) && ImageUtil.IsValidImageSize(text))
+				if (DragDropHandler.IsCompatibleTextureFile(text) && File.Exists(text) && ImageUtil.IsValidImageSize(text))
 				{
 					Material mat = Get.MaterialsManager.GetAssociativeMaterial(MaterialAssociation.RoomSkeleton);
 					mat.DiffuseMap = new UserImageTextureSource(text);

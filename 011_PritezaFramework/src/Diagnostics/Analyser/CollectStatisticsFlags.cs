@@ -19,5 +19,10 @@ namespace Priteza.Framework.Diagnostics.Analyser
 		/// Do not collect statistics - there must be running authentication and supervision on request.
 		/// </summary>
 		Off = 2,
+		// Names MiroTo's licence operations use for the members above.
+		Unspecified = Undefined,
+		Disabled = Off,
+		// Collecting, and telling the user so in a popup.
+		EnabledWithPopupNotification = 3,
 	}
 }

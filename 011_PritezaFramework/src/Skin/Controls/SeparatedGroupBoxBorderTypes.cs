@@ -14,6 +14,8 @@ namespace Priteza.Framework.Skin.Controls
         // Names other parts' designer files use: the control's own default and the plain line.
         Default = Single,
         Solid = Single,
+        // The separator line MiroTo's activation form names.
+        Separator = Line,
         // Styles MiroTo's forms of other versions name; the box draws no border for them.
         Shadow = 4,
         Gradient = 5,

@@ -294,6 +294,8 @@ namespace Priteza.Framework.Skin.Controls
 			Free = 0,
 			Saved = 1,
 			Current = 3,
+			// The name MiroTo's navigation panel gives a button that holds no viewpoint yet.
+			NotInUse = Free,
 		}
 
 		/// <summary>

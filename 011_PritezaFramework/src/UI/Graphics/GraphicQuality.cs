@@ -7,6 +7,10 @@ namespace Priteza.Framework.UI.Graphics
     {
         Default,
         HighSpeed,
-        HighQuality
+        HighQuality,
+        // Names other parts use for the members above.
+        Standard = Default,
+        Low = HighSpeed,
+        Ugly = HighSpeed
     }
 }

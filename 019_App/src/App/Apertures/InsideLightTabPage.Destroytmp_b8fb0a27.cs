@@ -455,7 +455,7 @@ namespace App.Apertures
                 }
             }
 
-            Editing.SetLightsIntensity(changes, false);
+            global::ApertureCommands.LightCommands.SetLightsFromTuples(changes, false);
         }
 
         /// <summary>

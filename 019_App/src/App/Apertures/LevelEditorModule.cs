@@ -277,7 +277,7 @@ namespace App.Apertures
             if (document==null) return;
             if (roomType == FrameworkStrings.LSHAPE_ROOM)
             {
-                List<Light> lights = Editing.GetLights(document);
+                List<Light> lights = global::ApertureCommands.LightCommands.GetNonSystemLights(document);
                 if (lights.Count != 2) return;
 
                 lights[0].EnableShadowInAllModes(false);
@@ -324,9 +324,9 @@ namespace App.Apertures
             {
                 List<ICommonLightPropertiesProvider> providers = args[0] as List<ICommonLightPropertiesProvider>;
                 if (providers != null)
-                    ViewInstances.ViewHelperInstance.SetPropertiesProviders(providers);
+                    ViewInstances.ViewHelperInstance.SetLightsToEdit(providers);
                 else
-                    ViewInstances.ViewHelperInstance.SetPropertiesProviders(null);
+                    ViewInstances.ViewHelperInstance.SetLightsToEdit(null);
             }
 
             try
@@ -335,7 +335,7 @@ namespace App.Apertures
             }
             finally
             {
-                ViewInstances.ViewHelperInstance.SetPropertiesProviders(null);
+                ViewInstances.ViewHelperInstance.SetLightsToEdit(null);
             }
 
             return null;
@@ -351,9 +351,9 @@ namespace App.Apertures
             {
                 ICommonLightPropertiesProvider provider = args[0] as ICommonLightPropertiesProvider;
                 if (provider != null)
-                    ViewInstances.ViewHelperInstance.SetPropertiesProvider(provider);
+                    ViewInstances.ViewHelperInstance.SetLightToEdit(provider);
                 else
-                    ViewInstances.ViewHelperInstance.SetPropertiesProvider(null);
+                    ViewInstances.ViewHelperInstance.SetLightToEdit(null);
             }
             
             ViewInstances.ViewHelperInstance.ShowDialog();
@@ -366,7 +366,7 @@ namespace App.Apertures
         /// </summary>
         static object ShowAdvancedLightPropertiesForm(params object[] args)
         {
-            LightProperties lightProperties = ViewInstances.ViewHelperInstance;
+            AdvancedLightSettingsForm lightProperties = ViewInstances.ViewHelperInstance;
 
             lightProperties.Show();
 
@@ -468,7 +468,7 @@ namespace App.Apertures
 
         private static object CenterLights(params object[] args)
         {
-            Editing.CenterLights();
+            global::ApertureCommands.LightCommands.CenterLightsInLevel();
 
             return null;
         }

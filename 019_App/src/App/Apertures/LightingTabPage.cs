@@ -202,7 +202,7 @@ namespace App.Apertures
       // switch.
       if (Get.Document.CurrentLightingMode == lightMode)
         return;
-      Editing.SetCurrentLightingMode(lightMode);
+      global::ApertureCommands.LightCommands.SetLightingMode(lightMode);
     }
 
     /// <summary>

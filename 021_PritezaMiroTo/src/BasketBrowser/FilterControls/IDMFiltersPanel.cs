@@ -338,25 +338,25 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             // calculate actual size ranges by dim-type, in case of Database brand was changed or IDM Filters were changed is base object filter was changed
             if ((isObjectsGroupChanged || isSeriesChanged || isIDMFilterChanged))
             {
-                this.availableThicknessSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Thickness);
-                this.availableheightSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Height);
-                this.availablewidthSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Width);
+                this.availableThicknessSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Thickness, null);
+                this.availableheightSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Height, null);
+                this.availablewidthSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Width, null);
             }
             else //current group and brand are same with last filled
             {
                 if (isThicknessChanged)
                 {
-                    this.availableThicknessSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Thickness);
+                    this.availableThicknessSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Thickness, null);
                 }
 
                 if (isHeightChanged)
                 {
-                    this.availableheightSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Height);
+                    this.availableheightSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Height, null);
                 }
 
                 if (isWidthChanged)
                 {
-                    this.availablewidthSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Width);
+                    this.availablewidthSizeRange = SanitarySizeHelper.Instance.GetSizeRanges(GetImportingCatalogObjects(objects), SanitarySizeTypes.Width, null);
                 }
             }
             // Stored last, so the change checks above compare against the previous fill.

@@ -139,50 +139,50 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 var exception = ex as System.ServiceModel.FaultException<Priteza.Web.Services.Model.UpdateItemFault>;
                 if (exception.Detail.ErrorCode == 20)
                 {
-                    errorMessage = PritezaServices.AUTHENTICATION_FOR_INTERNET_UPDATE_FAILED;
-                    errorMessage += "\n" + PritezaServices.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
-                    errorMessage += "\n" + PritezaServices.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.AUTHENTICATION_FOR_INTERNET_UPDATE_FAILED;
+                    errorMessage += "\n" + s.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
+                    errorMessage += "\n" + s.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 30)
                 {
-                    errorMessage = PritezaServices.SUPPORT_DATE_IS_EXPIRED;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.SUPPORT_DATE_IS_EXPIRED;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 10)
                 {
-                    errorMessage = PritezaServices.AUTHENTICATION_FAILED;
-                    errorMessage += "\n" + PritezaServices.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
-                    errorMessage += "\n" + PritezaServices.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.AUTHENTICATION_FAILED;
+                    errorMessage += "\n" + s.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
+                    errorMessage += "\n" + s.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 120)
                 {
-                    errorMessage = PritezaServices.PRITEZA_360_ACCOUNT_DOESNT_EXIST;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.PRITEZA_360_ACCOUNT_DOESNT_EXIST;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 130)
                 {
-                    errorMessage = PritezaServices.PRITEZA_360_ACCOUNT_DOESNT_HAVE_PERMISSION;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.PRITEZA_360_ACCOUNT_DOESNT_HAVE_PERMISSION;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 100)
                 {
-                    errorMessage = PritezaServices.OWN_TILE_BRAND_HAS_ALREADY_REGISTERED_FOR_THIS_CUSTOMER;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.OWN_TILE_BRAND_HAS_ALREADY_REGISTERED_FOR_THIS_CUSTOMER;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 140)
                 {
-                    errorMessage = PritezaServices.EXCEEDED_LIMITS_OF_CREATING_OWN_DATABASES;
-                    errorMessage += "\n" + PritezaServices.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = s.EXCEEDED_LIMITS_OF_CREATING_OWN_DATABASES;
+                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 160)
                 {
-                    errorMessage = PritezaServices.TILE_BRAND_WITH_THE_SAME_NAME_EXISTS;
+                    errorMessage = s.TILE_BRAND_WITH_THE_SAME_NAME_EXISTS;
                 }
                 else if (exception.Detail.ErrorCode == 150)
                 {
-                    errorMessage = PritezaServices.TILE_BRAND_WITH_THE_SAME_FOLDER_NAME_EXISTS;
+                    errorMessage = s.TILE_BRAND_WITH_THE_SAME_FOLDER_NAME_EXISTS;
                 }
                 else
                 {

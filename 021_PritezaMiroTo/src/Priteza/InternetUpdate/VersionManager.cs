@@ -291,7 +291,9 @@ namespace Priteza.InternetUpdate
 
             IDMDatabaseInfo databaseInfo = idmDatabase.Database;
             VersionInfo versionInfo = new VersionInfo();
-            versionInfo.Version = new Version(databaseInfo.Version);
+            // System.Version marks missing parts with -1; they count as 0 here.
+            versionInfo.Version = new Version(databaseInfo.Version.Major, databaseInfo.Version.Minor,
+                Math.Max(databaseInfo.Version.Build, 0), Math.Max(databaseInfo.Version.Revision, 0));
             versionInfo.Name = databaseInfo.NativeBrandName;
             versionInfo.TranslatedName = databaseInfo.Name;
             versionInfo.Type = VersionType.Sanitary;

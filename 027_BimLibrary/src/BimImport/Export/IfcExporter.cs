@@ -621,10 +621,10 @@ namespace BimImport.Export
 
                 var rectProf = model.Instances.New<IfcRectangleProfileDef>();
                 rectProf.ProfileType = IfcProfileTypeEnum.AREA;
-                rectProf.XDim = width;
-                rectProf.YDim = length;
+                rectProf.XDim = length;
+                rectProf.YDim = width;
                 IfcCartesianPoint profileLocationPoint = model.Instances.New<IfcCartesianPoint>();
-                profileLocationPoint.SetXY(0.0, 0.0);
+                profileLocationPoint.SetXY(length / 2.0, 0.0);
                 rectProf.Position = model.Instances.New<IfcAxis2Placement2D>();
                 rectProf.Position.Location = profileLocationPoint;
 
@@ -637,7 +637,7 @@ namespace BimImport.Export
                 IfcCartesianPoint insertPoint = model.Instances.New<IfcCartesianPoint>();
                 // Here mountingHeight is the base of the wall, unlike doors and windows, where it
                 // is the centre.
-                insertPoint.SetXYZ(centerPoint.X, centerPoint.Y, mountingHeight);
+                insertPoint.SetXYZ(centerPoint.X - direction.X * length / 2.0, centerPoint.Y - direction.Y * length / 2.0, mountingHeight);
 
                 IfcCartesianPoint originAbsolute = model.Instances.New<IfcCartesianPoint>();
                 originAbsolute.SetXYZ(0, 0, 0);
@@ -663,11 +663,10 @@ namespace BimImport.Export
                 IfcAxis2Placement3D axis2Placement = model.Instances.New<IfcAxis2Placement3D>();
                 axis2Placement.Location = insertPoint;
                 axis2Placement.RefDirection = model.Instances.New<IfcDirection>();
-                // Turns the direction by -90° about Z so that the profile's Y axis (YDim = length)
-                // runs along the wall. For direction (1,0), RefDirection is (0,-1,0), and local Y
-                // = Axis × RefDirection = (0,0,1)×(0,-1,0) = (1,0,0), which is the wall direction.
-                // The width (XDim) lies across it.
-                axis2Placement.RefDirection.SetXYZ(direction.Y, -direction.X, 0);
+                // Local X is the wall direction, from the wall's start (the placement), as the
+                // Axis polyline below (0,0)-(length,0) and the importer read it; the profile's
+                // XDim (length) runs along it from 0 to length, the width (YDim) lies across it.
+                axis2Placement.RefDirection.SetXYZ(direction.X, direction.Y, 0);
                 axis2Placement.Axis = model.Instances.New<IfcDirection>();
                 axis2Placement.Axis.SetXYZ(0, 0, 1);
                 locPlacement.RelativePlacement = axis2Placement;

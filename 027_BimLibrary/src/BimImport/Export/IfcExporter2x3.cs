@@ -635,12 +635,12 @@ namespace BimImport.Export
 
                 IfcRectangleProfileDef rectProf = model.Instances.New<IfcRectangleProfileDef>();
                 rectProf.ProfileType = IfcProfileTypeEnum.AREA;
-                rectProf.XDim = width;
-                rectProf.YDim = length;
+                rectProf.XDim = length;
+                rectProf.YDim = width;
                 //position the profile in the x-y plane
                 IfcAxis2Placement2D ax2d = model.Instances.New<IfcAxis2Placement2D>();
                 IfcCartesianPoint pnt2d = model.Instances.New<IfcCartesianPoint>();
-                pnt2d.SetXY(0, 0);
+                pnt2d.SetXY(length / 2.0, 0);
                 ax2d.Location = pnt2d;
                 rectProf.Position = ax2d;
                 //Create the solid model for the extrusion, simple rectangular extrusion in the z direction
@@ -655,10 +655,10 @@ namespace BimImport.Export
 
                 IfcCartesianPoint cp = model.Instances.New<IfcCartesianPoint>();
 
-                // The placement origin is the plan centre of the wall at mountingHeight. The
-                // profile is centred on it and the extrusion rises by height, so the wall spans
+                // The placement origin is the wall's start in plan at mountingHeight. The
+                // profile runs from it to length and the extrusion rises by height, so the wall spans
                 // mountingHeight to mountingHeight + height.
-                cp.SetXYZ(centerPoint.X, centerPoint.Y, mountingHeight);
+                cp.SetXYZ(centerPoint.X - direction.X * length / 2.0, centerPoint.Y - direction.Y * length / 2.0, mountingHeight);
                 IfcAxis2Placement3D wallAxis = model.Instances.New<IfcAxis2Placement3D>();
                 IfcCartesianPoint wallPoint = model.Instances.New<IfcCartesianPoint>();
                 wallPoint.SetXYZ(0, 0, 0);
@@ -687,12 +687,11 @@ namespace BimImport.Export
                 ax3d.Location = cp;
                 IfcDirection dir1 = model.Instances.New<IfcDirection>();
 
-                // Local X is the wall direction turned by -90 degrees in plan, which makes local Y
-                // (Axis cross RefDirection) equal to the wall direction. The profile puts YDim =
-                // length on local Y, so the length runs along direction and the width across it.
-                // Example: direction (1,0,0) gives RefDirection (0,-1,0) and local Y (1,0,0).
+                // Local X is the wall direction, as the plan view's polyline (0,0)-(length,0)
+                // below and the importer read it. The profile puts XDim = length on local X, so
+                // the length runs along direction and the width across it.
+                dir1.DirectionRatios.Add(direction.X);
                 dir1.DirectionRatios.Add(direction.Y);
-                dir1.DirectionRatios.Add(-direction.X);
                 dir1.DirectionRatios.Add(0);
                 ax3d.RefDirection = dir1;
                 IfcDirection dir2 = model.Instances.New<IfcDirection>();

@@ -41,7 +41,9 @@ namespace Priteza.Datamodel.Tiles
 		/// <summary/>
 		Ceiling = 7,
 		/// <summary>Suits every destination.</summary>
-		All = 8
+		All = 8,
+		// Rubber flooring, which the configurator's tile tree leaves out; its number follows All.
+		RUBBER = 9
 	}
 
 	/// <summary>

@@ -16,6 +16,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials
 
         Normal = 2,
 
-        Thick = 3
+        Thick = 3,
+        // The name MiroTo's material properties use for a contour without line.
+        NoLine = Undefined
     }
 }

@@ -9,5 +9,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Tiles
         Date = 2,
         Default = 3,
         ClicksOrder = 4,
+        // Names MiroTo's light explorer uses for the members above.
+        type = Type,
+        timeAdd = Date,
     }
 }

@@ -17,7 +17,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Tiles
         Material = 10,
         Price = 11,
         UsegeArea = 12,
-        Description = 13
+        Description = 13,
+        // Names MiroTo's tile explorer uses for the members above.
+        Shape = Format,
+        UsageArea = UsegeArea
         
     }
 }

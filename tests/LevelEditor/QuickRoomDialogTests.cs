@@ -1,0 +1,76 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using ApertureCommands;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Program.Tests.PritezaWrapper3D;
+using QuickRoom;
+using Xunit;
+
+namespace Program.Tests.LevelEditor
+{
+    /// <summary>
+    /// The quick room dialog's preview (the dialog itself reads Control.DeviceDpi, which Mono's
+    /// WinForms lacks, so its view is driven as the dialog drives it).
+    /// </summary>
+    [Collection(FrameworkCollection.Name)]
+    public class QuickRoomDialogTests : IDisposable
+    {
+        private readonly string folder = Path.Combine(Path.GetTempPath(), "QuickRoomDialogTests-" + Guid.NewGuid().ToString("N"));
+        private readonly RoomDesignView view = new RoomDesignView();
+
+        public QuickRoomDialogTests()
+        {
+            Directory.CreateDirectory(folder);
+            SmallLevel.Start(folder);
+            // The dialog is opened from a project: a document is open.
+            Get.DocumentManager.NewMainDocument();
+        }
+
+        public void Dispose()
+        {
+            view.Dispose();
+            SmallLevel.Stop();
+            try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>As the dialog's ShowRoom does when a gallery entry is selected.</summary>
+        private Level Show(string roomName)
+        {
+            typeof(RoomDesignView).GetMethod("CreateRoom", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { roomName });
+            return view.Level;
+        }
+
+        [Fact]
+        public void SelectingAShapeBuildsItsWallsInThePreview()
+        {
+            Level level = Show(FrameworkStrings.LSHAPE_ROOM);
+
+            Assert.Equal(6, level.Walls.Count);
+            Assert.All(level.Walls.Cast<Wall>(), wall => Assert.False(wall.RoofBevel.IsAvailable));
+        }
+
+        [Fact]
+        public void RotatingTurnsThePreviewRoomAQuarter()
+        {
+            Level level = Show(FrameworkStrings.RECTANGULAR_ROOM);
+            SmallLevel.Update();
+            var bounds = Bounds(level);
+
+            view.ExecuteCommand(new RotateLevelCommand2("!", 90));
+
+            var rotated = Bounds(level);
+            Assert.Equal(bounds.Width, rotated.Height, 3);
+            Assert.Equal(bounds.Height, rotated.Width, 3);
+        }
+
+        private static global::Priteza.Geom2D.Shapes.Rectangle2D Bounds(Level level)
+        {
+            var points = level.Walls.Cast<Wall>().SelectMany(w => new[] { w.StartPoint, w.EndPoint }).ToList();
+            double minX = points.Min(p => p.X), minY = points.Min(p => p.Y);
+            return new global::Priteza.Geom2D.Shapes.Rectangle2D(minX, minY, points.Max(p => p.X) - minX, points.Max(p => p.Y) - minY);
+        }
+    }
+}
