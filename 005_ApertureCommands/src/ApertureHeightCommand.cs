@@ -15,7 +15,7 @@ namespace ApertureCommands
     /// Sets the aperture's own height. A change of more than 1 also removes the room object built
     /// on it.
     /// </summary>
-    internal class ApertureHeightCommand : ApertureSetPropertyCommand
+    public class ApertureHeightCommand : ApertureSetPropertyCommand
     {
         public ApertureHeightCommand(string description, double value)
             : base(description, value)

@@ -9,7 +9,7 @@ namespace ApertureCommands
     /// <summary>
     /// Sets the hinge side on the current aperture when it is a standard or constructive aperture.
     /// </summary>
-    internal class ApertureHingesCommand : ApertureCommand
+    public class ApertureHingesCommand : ApertureCommand
     {
         public ApertureHingesCommand(string description, HingesDirections hDir) :
             base(description)

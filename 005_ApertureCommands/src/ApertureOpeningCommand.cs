@@ -7,7 +7,7 @@ namespace ApertureCommands
     /// <summary>
     /// Sets the opening direction. Only standard apertures are changed.
     /// </summary>
-    internal class ApertureOpeningCommand : ApertureCommand
+    public class ApertureOpeningCommand : ApertureCommand
     {
         private OpeningDirections _openingDirection;
 

@@ -11,7 +11,7 @@ namespace ApertureCommands
 	/// Replaces the current opening with newAperture. The same type and area are changed in place;
 	/// anything else is removed and re-created.
 	/// </summary>
-	internal class ApertureReplaceCommand : ApertureCommand
+	public class ApertureReplaceCommand : ApertureCommand
 	{
 		private readonly Aperture newAperture;
 

@@ -9,7 +9,7 @@ namespace ApertureCommands
     /// Base for numeric property commands. It picks the given or current aperture, applies
     /// ApplyChange, and invalidates the display.
     /// </summary>
-    internal abstract class ApertureSetPropertyCommand : ApertureCommand
+    public abstract class ApertureSetPropertyCommand : ApertureCommand
     {
         private readonly Priteza.Datamodel.Architect.Apertures.Aperture _aperture;
         private double _mvAperturePropertyValue;

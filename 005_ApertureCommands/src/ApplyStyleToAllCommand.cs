@@ -19,7 +19,7 @@ namespace ApertureCommands
     /// Applies the given aperture's settings to every aperture of the same kind on the current
     /// level, collected into one undoable command.
     /// </summary>
-    internal sealed class ApplyStyleToAllCommand : Command {
+    public sealed class ApplyStyleToAllCommand : Command {
         public ApplyStyleToAllCommand(Aperture aperture, bool skipCurrent) : base(getDescription(aperture)) {
             if(aperture == null) {
                 throw new ArgumentNullException("aperture");

@@ -18,7 +18,7 @@ namespace ApertureCommands
 	/// Rebuilds every window sill in the current room from one template sill, sizing each to its
 	/// own window and recording all replacements as one undoable step.
 	/// </summary>
-	internal sealed class ApplyWindowSillToAllCommand : Command
+	public sealed class ApplyWindowSillToAllCommand : Command
 	{
 		public ApplyWindowSillToAllCommand(WindowSillMural windowSill, double windowSillLedgeFromWall)
 			: base(CommandsStrings.APPLY_WINDOW_SILL_PROPERTIES_TO_ALL)

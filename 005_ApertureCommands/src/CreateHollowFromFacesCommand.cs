@@ -22,7 +22,7 @@ namespace ApertureCommands
     /// Builds a free hollow from selected light faces. The lower-left corner of the faces' combined
     /// area gives its position on the target face.
     /// </summary>
-    class CreateHollowFromFacesCommand : ApertureCommand
+    public class CreateHollowFromFacesCommand : ApertureCommand
     {
         private readonly LightFaceCollection faces;
         private          Aperture            newAperture;

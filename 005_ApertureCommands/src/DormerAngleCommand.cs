@@ -2,7 +2,7 @@ using Priteza.Datamodel.Architect.RoofDormers;
 
 namespace ApertureCommands;
 
-internal class DormerAngleCommand : DormerPropertyCommand
+public class DormerAngleCommand : DormerPropertyCommand
 {
 	public DormerAngleCommand(string description, double value)
 		: base(description, value)

@@ -4,7 +4,7 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands;
 
-internal abstract class DormerPropertyCommand : LevelCommand
+public abstract class DormerPropertyCommand : LevelCommand
 {
 	private double value;
 

@@ -3,7 +3,7 @@ using Priteza.Datamodel.Architect.Extensions;
 
 namespace ApertureCommands;
 
-internal class DormerWallThicknessCommand : DormerPropertyCommand
+public class DormerWallThicknessCommand : DormerPropertyCommand
 {
 	public DormerWallThicknessCommand(string description, double value)
 		: base(description, value)

@@ -9,7 +9,7 @@ namespace ApertureCommands
 	/// <summary>
 	/// Makes holes from picked faces, with the surface orientation left unspecified.
 	/// </summary>
-	internal class HoleCreationCommand : CreateHollowFromFacesCommand
+	public class HoleCreationCommand : CreateHollowFromFacesCommand
 	{
 		public HoleCreationCommand(LightFaceCollection faces, Point2D position)
 			: base(faces, position)

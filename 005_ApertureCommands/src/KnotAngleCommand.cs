@@ -7,7 +7,7 @@ using Geom2D = Priteza.Geom2D;
 
 namespace ApertureCommands
 {
-    internal class KnotAngleCommand : LevelEditCommand
+    public class KnotAngleCommand : LevelEditCommand
     {
         private double angle;
         private WallKnot knot;

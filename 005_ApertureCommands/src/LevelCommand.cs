@@ -4,7 +4,7 @@ using Priteza.Framework.Command;
 
 namespace ApertureCommands;
 
-internal abstract class LevelCommand : Command
+public abstract class LevelCommand : Command
 {
 	/// <summary>
 	/// Always the application's current level, not a level fixed when the command is created.

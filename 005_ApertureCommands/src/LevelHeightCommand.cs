@@ -5,7 +5,7 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands;
 
-internal class LevelHeightCommand : LevelEditCommand
+public class LevelHeightCommand : LevelEditCommand
 {
 	private double height;
 

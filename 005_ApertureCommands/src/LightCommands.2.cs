@@ -419,7 +419,7 @@ namespace ApertureCommands
 	#endregion
 	
 	#region BatchBrightnessCommand
-	class BatchBrightnessCommand : LightCommandBase
+	public class BatchBrightnessCommand : LightCommandBase
 	{
 		readonly List<Tuple<Light, double>> _initialIntensity;
 
@@ -429,7 +429,7 @@ namespace ApertureCommands
 		/// Each pair holds a light and the intensity to set on it. All the changes are undone as
 		/// one step.
 		/// </summary>
-		internal BatchBrightnessCommand(List<Tuple<Light, double>> list, bool updatePatches)
+		public BatchBrightnessCommand(List<Tuple<Light, double>> list, bool updatePatches)
 		{
 			Description = CommandsStrings.SET_LIGTH_BRIGHTNESS;
 			_initialIntensity = list;

@@ -7,7 +7,7 @@ namespace ApertureCommands
     /// <summary>
     /// Select next wall
     /// </summary>
-    class NextWallCommand : LevelEditCommand
+    public class NextWallCommand : LevelEditCommand
     {
         public NextWallCommand(string description)
             : base(description)

@@ -13,7 +13,7 @@ namespace ApertureCommands
     /// <summary>
     /// Zaznacza kolejny element skosu dachowego.
     /// </summary>
-    internal class SelectNextRoofDormerCommand : RoofBevelCommandBase
+    public class SelectNextRoofDormerCommand : RoofBevelCommandBase
     {
         public SelectNextRoofDormerCommand(string s) : base(s)
         {
@@ -93,7 +93,7 @@ namespace ApertureCommands
     /// <summary>
     /// Zaznacza poprzednią ścianę z zamontowanym skosem dachowym.
     /// </summary>
-    internal class SelectPreviousRoofDormerCommand : RoofBevelCommandBase
+    public class SelectPreviousRoofDormerCommand : RoofBevelCommandBase
     {
         public SelectPreviousRoofDormerCommand(string s) : base(s)
         {

@@ -8,7 +8,7 @@ using Priteza.Geom2D;
 
 namespace ApertureCommands
 {
-	internal class RotateWall : LevelEditCommand
+	public class RotateWall : LevelEditCommand
 	{
 		private double angle;
 

@@ -4,7 +4,7 @@ using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands
 {
-	internal class SelectPreviousWall : LevelEditCommand
+	public class SelectPreviousWall : LevelEditCommand
 	{
 		public SelectPreviousWall(string name) : base(name)
 		{

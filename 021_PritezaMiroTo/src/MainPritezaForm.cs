@@ -228,9 +228,9 @@ namespace Priteza.MiroTo
 
 		private Label yh;
 
-		private Panel yi;
+		private Panel yi => m_panelFunctional;
 
-		private Panel yj;
+		private Panel yj => m_panelNavigationCotrols;
 
 		private Panel yk;
 

@@ -25,6 +25,7 @@ namespace Priteza.Wrapper3D
     Axes,
     LightSourceVisualizer,
     SilhouetteObject,
-    Light
+    Light,
+    ObjectGroup
   }
 }

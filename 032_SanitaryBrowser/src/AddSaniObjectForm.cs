@@ -12,6 +12,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 
 #endregion
 
@@ -21,6 +22,7 @@ namespace SanitaryBrowser
 
     public partial class AddSaniObjectForm : PritezaDialog
     {
+        private Object3DViewerControl m_object3DViewer;
         #region Members
 
         private IContainer components;
@@ -94,7 +96,7 @@ namespace SanitaryBrowser
             if (m_object3DViewer == null)
             {
                 InitializeObject3DViewer();
-                ((IObject3DViewer)m_object3DViewer).SetObject3D(null);
+                ((IObject3DViewer)m_object3DViewer).ShowObject(null);
             }
 
             // Keeps the window and button icons in step with the active skin theme.
@@ -147,7 +149,7 @@ namespace SanitaryBrowser
         private void ResetSanitaryObjectPreview()
         {
             m_object3DViewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((IObject3DViewer)m_object3DViewer).SetObject3DRotation(0.3926991f, -0.3926991f);
+            ((IObject3DViewer)m_object3DViewer).Reset(0.3926991f, -0.3926991f);
         }
 
         #endregion ResetSanitaryObjectPreview
@@ -193,7 +195,7 @@ namespace SanitaryBrowser
                 // clone; fitting and rotating the preview then cannot change the object the dialog
                 // returns.
                 m_saniObjectPropertiesControl.Show(SaniObject, Object3D);
-                ((IObject3DViewer)m_object3DViewer).SetObject3D(Object3D.Clone());
+                ((IObject3DViewer)m_object3DViewer).ShowObject(Object3D.Clone());
                 ((IObject3DViewer)m_object3DViewer).FitObject();
                 // The 256x256 snapshot is taken right after FitObject, so the whole object is
                 // framed.
@@ -215,7 +217,7 @@ namespace SanitaryBrowser
             m_saniObjectPropertiesControl.Go();
             if (m_object3DViewer != null)
             {
-                ((IObject3DViewer)m_object3DViewer).SetObject3D(null);
+                ((IObject3DViewer)m_object3DViewer).ShowObject(null);
             }
 
             Object3D = null;

@@ -13,6 +13,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
 using Priteza.Datamodel.drametro.Geo;
+using ObjectViewer;
 
 
 namespace SanitaryBrowser
@@ -62,7 +63,7 @@ namespace SanitaryBrowser
                 {
                     // The arrow model is loaded from disk once, on first use, and then cached.
                     // Each arrow is a clone of it.
-                    m_vectorModel = Loading.GeometryLoader.LoadModel(Get.PritezaSettings.PritezaPath + @"\Data\3dengine\CoordinateSystem\vectorX.WRL");
+                    m_vectorModel = Loading.GeometryLoader.Load(Get.PritezaSettings.PritezaPath + @"\Data\3dengine\CoordinateSystem\vectorX.WRL");
                 }
                 return m_vectorModel;
             }

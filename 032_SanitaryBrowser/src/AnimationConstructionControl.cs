@@ -10,12 +10,13 @@ using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Loading;
-using __n5feceb66ffc86f38d952786c;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
 	public partial class AnimationConstructionControl : UserControl
 	{
+		private GridViewerBase m_objectViwer;
 		#region Initialization
 
 		public AnimationConstructionControl()
@@ -199,7 +200,7 @@ namespace SanitaryBrowser
 
 		private void LoadVectorGeometry()
 		{
-			GeometryOfVector3D = GeometryLoader.LoadGeometry(Priteza.Framework.Get.PritezaSettings.PritezaDataPath + @"\3dengine\CoordinateSystem\vectorX.WRL");
+			GeometryOfVector3D = GeometryLoader.Load(Priteza.Framework.Get.PritezaSettings.PritezaDataPath + @"\3dengine\CoordinateSystem\vectorX.WRL");
 		}
 
 		private void m_checkBoxVector_CheckedChanged(object sender, EventArgs e)

@@ -19,10 +19,12 @@ namespace SanitaryBrowser
 	using System.Windows.Forms;
 	using Priteza.Datamodel.Materials;
 	using VeltaZa.Exporter;
+	using ObjectViewer;
 
 	#nullable disable
 	public partial class BaugruppeGeometryModifierForm : Form
 	{
+		private Object3DViewerControl m_object3DViewer;
 		/// <summary>
 		/// Tree control created in code rather than the designer; the constructor docks it into
 		/// m_panelLeft and wires its selection events.
@@ -116,7 +118,7 @@ namespace SanitaryBrowser
 		private void ResetViewer()
 		{
 			((ViewAdapter)m_object3DViewer.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
-			((IObject3DViewer)m_object3DViewer).ZoomToBoundingBox(0.3926991f, -0.3926991f, 740f);
+			((IObject3DViewer)m_object3DViewer).Reset(0.3926991f, -0.3926991f, 740f);
 		}
 
 		/// <summary>
@@ -141,7 +143,7 @@ namespace SanitaryBrowser
 		private void RefreshPreview(Baugruppe a)
 		{
 			Object3D object3D = a.BuildThisBaugruppe(new BuildData(CurrDrametroObject), a.Auspraegung_Key);
-			((IObject3DViewer)m_object3DViewer).SetObject3D(object3D.Clone());
+			((IObject3DViewer)m_object3DViewer).ShowObject(object3D.Clone());
 			object3D.Transform = (ITransform3D)Matrix4D.BuildScale(1000.0, 1000.0, 1000.0);
 			object3D.CompileTransform();
 			try
@@ -170,7 +172,7 @@ namespace SanitaryBrowser
 			m_selectedObject3D = b;
 			if (b == null)
 			{
-				((IObject3DViewer)m_object3DViewer).SetObject3D((Object3D)null);
+				((IObject3DViewer)m_object3DViewer).ShowObject((Object3D)null);
 			}
 			else
 			{
@@ -188,7 +190,7 @@ namespace SanitaryBrowser
 					materialApplier.ApplyMaterial(baugruppe3D, b.Tag as string, associativeMaterial);
 				else
 					materialApplier.ApplyMaterial(baugruppe3D, b.Tag as string, (Material)null);
-				((IObject3DViewer)m_object3DViewer).SetObject3D(baugruppe3D);
+				((IObject3DViewer)m_object3DViewer).ShowObject(baugruppe3D);
 			}
 		}
 

@@ -5,7 +5,6 @@ using System;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Priteza.Geom3D.Cameras;
 
 namespace SanitaryBrowser
 {
@@ -71,7 +70,7 @@ namespace SanitaryBrowser
     /// Viewer that can show a reference grid beside the object. Its grid sizing differs from
     /// GridViewerBase, which uses a factor of 2 instead of 1.1.
     /// </summary>
-    public class GridViewer : Viewing.Object3DViewerControl
+    public class GridViewer : ObjectViewer.Object3DViewerControl
     {
         public GridViewer() : base(true)
         {
@@ -193,7 +192,7 @@ namespace SanitaryBrowser
             gridObject.Transform = translationMatrix;
             gridObject.CompileTransform();
 
-            Priteza.Geom3D.Objects3d.Object3D groupObject = new Priteza.Geom3D.Objects3d.Object3DGroup();
+            Priteza.Geom3D.Objects3d.Object3DGroup groupObject = new Priteza.Geom3D.Objects3d.Object3DGroup();
 
             groupObject.Children.Add(target);
             groupObject.Children.Add(gridObject);
@@ -239,7 +238,7 @@ namespace SanitaryBrowser
     /// <summary>
     /// Viewer that draws nothing; every call is a no-op.
     /// </summary>
-    internal class NullViewer : Viewing.IObject3DViewer
+    internal class NullViewer : ObjectViewer.IObject3DViewer
     {
         public override void Reset()
         {
@@ -259,7 +258,7 @@ namespace SanitaryBrowser
         }
     }
 
-    public class GridViewerBase : Viewing.Object3DViewerControl
+    public class GridViewerBase : ObjectViewer.Object3DViewerControl
     {
         private System.ComponentModel.IContainer components = null;
 
@@ -370,7 +369,7 @@ namespace SanitaryBrowser
             gridObject.Transform = translationMatrix;
             gridObject.CompileTransform();
 
-            Priteza.Geom3D.Objects3d.Object3D groupObject = new Priteza.Geom3D.Objects3d.Object3DGroup();
+            Priteza.Geom3D.Objects3d.Object3DGroup groupObject = new Priteza.Geom3D.Objects3d.Object3DGroup();
 
             groupObject.Children.Add(target);
             groupObject.Children.Add(gridObject);

@@ -10,6 +10,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 
 namespace SanitaryBrowser {
   public partial class ConnectionPointDialog : PritezaDialog {

@@ -1099,7 +1099,7 @@ namespace SanitaryBrowser
                 seriesGroupNodes.Add(seriesGroupNode);
             }
 
-            List<ISanitarySeries> seriesOrder = SeriesFilter.FilterSeries(db.BrandID, db.GetSeries(true));
+            List<ISanitarySeries> seriesOrder = SanitaryFilter.FilterObjects(db.BrandID, db.GetSeries(true));
             List<ISanitarySeries> series = new List<ISanitarySeries>();
 
             foreach (var sanitarySeries in seriesOrder)
@@ -1171,7 +1171,7 @@ namespace SanitaryBrowser
                 }
             }
 
-            foreach (ISanitarySeries ser in SeriesFilter.FilterSeries(db.BrandID, db.GetSeries(includeHiddenSeries)))
+            foreach (ISanitarySeries ser in SanitaryFilter.FilterObjects(db.BrandID, db.GetSeries(includeHiddenSeries)))
             {
                 TreeNode sanitarySeriesNode = new TreeNode(ser.DescriptionExtended)
                 {

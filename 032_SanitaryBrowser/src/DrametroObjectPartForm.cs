@@ -18,6 +18,7 @@ using System.Globalization;
 
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Geo;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {

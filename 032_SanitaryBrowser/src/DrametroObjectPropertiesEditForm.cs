@@ -17,6 +17,7 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using VeltaZa.Exporter;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
@@ -93,7 +94,7 @@ namespace SanitaryBrowser
 			m_object3DViewer = new Object3DViewerControl(true);
 			m_panelObject3DViewer.Controls.Add(m_object3DViewer);
 			m_object3DViewer.Dock = System.Windows.Forms.DockStyle.Fill;
-			((IObject3DViewer)m_object3DViewer).SetCameraLookAt(250.0f);
+			((IObject3DViewer)m_object3DViewer).SetCameraDistance(250.0f);
 			((IObject3DViewer)m_object3DViewer).SetCameraRotationActionDivider(IObject3DViewer.RotationActionDivider.XYPlane);
 			m_object3DViewer.Name = "m_object3DViewer";
 			m_object3DViewer.TabIndex = 15;
@@ -109,7 +110,7 @@ namespace SanitaryBrowser
 			m_object3DViewerSelectedPart = new Object3DViewerControl(true);
 			m_panelSelectedGeometryPart.Controls.Add(m_object3DViewerSelectedPart);
 			m_object3DViewerSelectedPart.Dock = System.Windows.Forms.DockStyle.Fill;
-			((IObject3DViewer)m_object3DViewerSelectedPart).SetCameraLookAt(250f);
+			((IObject3DViewer)m_object3DViewerSelectedPart).SetCameraDistance(250f);
 			((IObject3DViewer)m_object3DViewerSelectedPart).SetCameraRotationActionDivider(IObject3DViewer.RotationActionDivider.XYPlane);
 			m_object3DViewerSelectedPart.Name = "m_object3DViewerSelectedPart";
 			m_object3DViewerSelectedPart.TabIndex = 15;
@@ -128,14 +129,14 @@ namespace SanitaryBrowser
 		private void InitCamera()
 		{
 			((ViewAdapter)m_object3DViewer.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
-			((IObject3DViewer)m_object3DViewer).CalculateDefaultPosition((float)(Math.PI / 8), (float)(-Math.PI / 8), 740);
+			((IObject3DViewer)m_object3DViewer).Reset((float)(Math.PI / 8), (float)(-Math.PI / 8), 740);
 
 		}
 
 		private void InitCameraSelectedPart()
 		{
 			((ViewAdapter)m_object3DViewerSelectedPart.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
-			((IObject3DViewer)m_object3DViewerSelectedPart).CalculateDefaultPosition((float)(Math.PI / 8), (float)(-Math.PI / 8), 740);
+			((IObject3DViewer)m_object3DViewerSelectedPart).Reset((float)(Math.PI / 8), (float)(-Math.PI / 8), 740);
 		}
 
 		/// <summary>
@@ -264,7 +265,7 @@ namespace SanitaryBrowser
 		{
 			// The viewer gets a copy of the geometry rather than the object's own Object3D.
 			Object3D scene = SanitaryGeometryBuilder.GetObject3DCopy(new DrametroObjectData(drametroObject, true));
-			((IObject3DViewer)m_object3DViewer).AddToObjectSpace(scene);
+			((IObject3DViewer)m_object3DViewer).ShowObject(scene);
 		}
 
 		private void Bt21ParaToCtrl(Baugruppe bg)
@@ -273,7 +274,7 @@ namespace SanitaryBrowser
 			DrametroObject obj = new DrametroObject(new SceneObject(VarObjectType.Sanitaer, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
 
 			var scene = bg.BuildThisBaugruppe(new BuildData(obj), bg.Auspraegung_Key);
-			((IObject3DViewer)m_object3DViewer).AddToObjectSpace(scene);
+			((IObject3DViewer)m_object3DViewer).ShowObject(scene);
 		}
 
 		bool _bAnimation = false;
@@ -297,7 +298,7 @@ namespace SanitaryBrowser
 				// A clone is passed so the group build cannot touch CurrDrametroObject. The second
 				// argument is the inverse of the toggled flag.
 				Object3D scene = SanitaryGeometryBuilder.BuildObject3DGroup(new DrametroObjectData(CurrDrametroObject.Clone(), true),!_bAnimation);
-				((IObject3DViewer)m_object3DViewer).AddToObjectSpace(scene);
+				((IObject3DViewer)m_object3DViewer).ShowObject(scene);
 			}
 		}
 
@@ -390,8 +391,8 @@ namespace SanitaryBrowser
 			// toggles then keep passing null and take this same path.
 			if (e == null)
 			{
-				((IObject3DViewer)m_object3DViewer).AddToObjectSpace(null);
-				((IObject3DViewer)m_object3DViewerSelectedPart).AddToObjectSpace(null);
+				((IObject3DViewer)m_object3DViewer).ShowObject(null);
+				((IObject3DViewer)m_object3DViewerSelectedPart).ShowObject(null);
 				return;
 			}
 
@@ -434,11 +435,11 @@ namespace SanitaryBrowser
 				materialApplier.ApplyMaterial(root, e.Tag as string, null);
 			}
 
-			((IObject3DViewer)m_object3DViewer).AddToObjectSpace(root);
+			((IObject3DViewer)m_object3DViewer).ShowObject(root);
 
 			m_labelCountPoligons.Text = "Poligons: " + e.GetCountPolygons();
 
-			((IObject3DViewer)m_object3DViewerSelectedPart).AddToObjectSpace(e.Clone()); ;
+			((IObject3DViewer)m_object3DViewerSelectedPart).ShowObject(e.Clone()); ;
 
 			// The part viewer's camera is reset after every new part, so each part is framed from
 			// the same default position.

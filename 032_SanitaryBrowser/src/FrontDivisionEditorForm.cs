@@ -3,7 +3,7 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using ObjectViewer3D;
+using ObjectViewer;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -92,7 +92,7 @@ namespace SanitaryBrowser
             base.OnShown(e);
             if (IdmObject != null)
             {
-                m_object3DViewer.SetObject3D(SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(IdmObject)));
+                m_object3DViewer.ShowObject(SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(IdmObject)));
                 m_object3DViewer.Refresh();
             }
         }
@@ -110,8 +110,8 @@ namespace SanitaryBrowser
             m_object3DViewer = new Object3DViewerControl(true);
             m_panelMain.Controls.Add(m_object3DViewer);
             m_object3DViewer.Dock = DockStyle.Fill;
-            m_object3DViewer.SetViewDistance(250f);
-            m_object3DViewer.SetViewerMode(IObject3DViewer.ViewerMode.Shaded);
+            m_object3DViewer.SetCameraDistance(250f);
+            m_object3DViewer.SetViewMode(IObject3DViewer.ViewMode.Shaded);
             m_object3DViewer.Name = "m_object3DViewer";
             m_object3DViewer.TabIndex = 15;
             m_object3DViewer.BringToFront();
@@ -123,7 +123,7 @@ namespace SanitaryBrowser
         private void ResetViewerCamera()
         {
             m_object3DViewer.BackColor = ColorSchema.ObjectsPreviewBackColor;
-            m_object3DViewer.SetCameraView(22.5f * 0.017453292f, -22.5f * 0.017453292f, 740f);
+            m_object3DViewer.Reset(22.5f * 0.017453292f, -22.5f * 0.017453292f, 740f);
         }
 
         public void LoadObject(IDMObject idmObject)
@@ -145,7 +145,7 @@ namespace SanitaryBrowser
             Text = "Front Division -  " + idmObject.OrderNumber + ";   " + idmObject.Width + " x " + idmObject.Thickness + " x " + idmObject.Height;
             Text += ";   " + IDMStringHelper.GetTypeKeyName(idmObject.BaseType);
             Text = Text + "; " + IDMStringHelper.GetFrontAppearanceName(idmObject.TypeKey.TK_FRONT_APPEARANCE) + "; " + IDMStringHelper.GetTypeKeyClass(idmObject.TypeKeyClass);
-            m_object3DViewer.SetObject3D(SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(IdmObject)));
+            m_object3DViewer.ShowObject(SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(IdmObject)));
             DivisionCache.RowCells.Clear();
             m_frontDivisionControl.LoadDivisions(idmObject);
             ResetViewerCamera();
@@ -187,7 +187,7 @@ namespace SanitaryBrowser
             }
             idmobjectData.IDMObject.ClearGeometryCache();
             Object3DGroup obj2 = obj;
-            m_object3DViewer.SetObject3D(obj2);
+            m_object3DViewer.ShowObject(obj2);
             m_object3DViewer.Refresh();
         }
 
@@ -206,7 +206,7 @@ namespace SanitaryBrowser
             {
                 m_animationOpen = !m_animationOpen;
                 var obj = SanitaryGeometryBuilder.BuildObject3DGroup(new IDMObjectData(IdmObject.Clone()), !m_animationOpen);
-                m_object3DViewer.SetObject3D(obj);
+                m_object3DViewer.ShowObject(obj);
             }
         }
 

@@ -105,21 +105,21 @@ namespace SanitaryBrowser
         {
             // Must run before SetupViewport and ShowObject, which cast aks to the viewer
             // interface; InitializeViewport has to be called before LoadObject.
-            aks = new __n5feceb66ffc86f38d952786c.Object3DViewerControl(true);
+            aks = new ObjectViewer.Object3DViewerControl(true);
             m_panelTop.Controls.Add((Control)aks);
             ((Control)aks).Dock = DockStyle.Fill;
         }
         private void SetupViewport()
         {
             ((Control)aks).BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((__n5feceb66ffc86f38d952786c.IObject3DViewer)aks).vyEZW((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
+            ((ObjectViewer.IObject3DViewer)aks).vyEZW((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
         }
         private void ShowObject(Object3D object3D)
         {
             // The hint label is shown only while nothing is in the preview.
             m_labelInfo.Visible = (object3D == null);
             m_labelInfo.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((__n5feceb66ffc86f38d952786c.IObject3DViewer)aks).ifzLt(object3D);
+            ((ObjectViewer.IObject3DViewer)aks).ifzLt(object3D);
         }
         public void ResetEditor()
         {

@@ -14,11 +14,13 @@ using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Priteza.Geom3D.CSG;
 using Priteza.Geom3D;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
     public partial class GeometryEditorControl : UserControl
     {
+        private Object3DViewerControl m_3DView;
         public delegate void GeometryChangedHandler(EditableSaniObject editableSaniObject);
         public event GeometryChangedHandler GeometryChanged;
 
@@ -92,7 +94,7 @@ namespace SanitaryBrowser
         void GeometryEditorControl_ApplySettings()
         {
             ((Control)m_3DView).BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((IObject3DViewer)m_3DView).SetPositionCamera(22.5f * (float)Math.PI / 180, -22.5f * (float)Math.PI / 180, 5.5f * 100);
+            ((IObject3DViewer)m_3DView).Reset(22.5f * (float)Math.PI / 180, -22.5f * (float)Math.PI / 180, 5.5f * 100);
         }
 
         void ResetValuesForNumericUpDown()
@@ -195,7 +197,7 @@ namespace SanitaryBrowser
 
         void ShowGeometryOnView(Object3D object3D)
         {
-            ((IObject3DViewer)m_3DView).ImportObject3D(object3D);
+            ((IObject3DViewer)m_3DView).ShowObject(object3D);
             ((Control)m_3DView).BackColor = ColorSchema.Object3DViewerBackgroundColor;
             // With no geometry the info label asks for a part to be picked, and the polygon count
             // is cleared.

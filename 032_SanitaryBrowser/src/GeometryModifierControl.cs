@@ -7,7 +7,7 @@ using Priteza.Datamodel.Sani;
 using VeltaZa.Exporter;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using __n5feceb66ffc86f38d952786c;
+using ObjectViewer;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
 using Priteza.ElneNo;
@@ -120,8 +120,8 @@ namespace SanitaryBrowser
 
 		private void ConfigureViewer()
 		{
-			((ViewAdapter)this.m_viewer.__nd4735e3a265e16eee03f5971()).BackgroundColor = System.Drawing.Color.FromArgb(0, 80, 80, 80);
-			((IObject3DViewer)this.m_viewer).vyEZW((float)(System.Math.PI / 8), -(float)(System.Math.PI / 8), 550F);
+			((ViewAdapter)this.m_viewer.GetViewAdapter()).BackgroundColor = System.Drawing.Color.FromArgb(0, 80, 80, 80);
+			((IObject3DViewer)this.m_viewer).Reset((float)(System.Math.PI / 8), -(float)(System.Math.PI / 8), 550F);
 			this.m_labelCountPoligons.BackColor = System.Drawing.Color.FromArgb(0, 80, 80, 80);
 		}
 
@@ -186,7 +186,7 @@ namespace SanitaryBrowser
 
 		private void ShowObject(Object3D object3D)
 		{
-			((IObject3DViewer)this.m_viewer).ifzLt(object3D);
+			((IObject3DViewer)this.m_viewer).ShowObject(object3D);
 			this.m_viewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
 			// With no object, the hint label is shown and the polygon count is cleared.
 			this.m_labelInfo.Visible = object3D == null;

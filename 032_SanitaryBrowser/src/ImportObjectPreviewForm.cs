@@ -13,6 +13,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using VeltaZa.Exporter;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
@@ -89,7 +90,7 @@ namespace SanitaryBrowser
         private void SetupViewerAppearance()
         {
             ((ViewAdapter)m_objectViewer.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
-            ((IObject3DViewer)m_objectViewer).SetZoomLevel(0.3926991f, -0.3926991f, 550.0f);
+            ((IObject3DViewer)m_objectViewer).Reset(0.3926991f, -0.3926991f, 550.0f);
 
             this.m_labelCountPoligons.BackColor = Color.FromArgb(0, 80, 80, 80);
         }
@@ -100,7 +101,7 @@ namespace SanitaryBrowser
         /// <param name="obj">Object to be displayed</param>
         private void SetObject(Object3D obj)
         {
-            ((IObject3DViewer)m_objectViewer).SetObject3D(obj);
+            ((IObject3DViewer)m_objectViewer).ShowObject(obj);
 
             m_objectViewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
             // A null object clears the label and returns before its back colour is set, so the

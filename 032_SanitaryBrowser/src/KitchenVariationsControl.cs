@@ -24,6 +24,7 @@ using Priteza.Framework.UI.ClientControls.Serialize;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using Priteza.MiroTo.BasketBrowser;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
@@ -1363,7 +1364,7 @@ namespace SanitaryBrowser
 		{
 			m_object3DViewer = new Object3DViewerControl(true);
 			m_panelObject3DPreview.Controls.Add(m_object3DViewer);
-			((IObject3DViewer)m_object3DViewer).SetViewDistance(250f);
+			((IObject3DViewer)m_object3DViewer).SetCameraDistance(250f);
 			m_object3DViewer.Dock = DockStyle.Fill;
 			((IObject3DViewer)m_object3DViewer).SetViewMode(IObject3DViewer.ViewMode.Perspective);
 			m_object3DViewer.Name = "m_object3DViewerDrametro";
@@ -1376,12 +1377,12 @@ namespace SanitaryBrowser
 
 		private void resetPreviewCamera()
 		{
-			((IObject3DViewer)m_object3DViewer).SetCamera(0.3926991f, -0.3926991f, 800f);
+			((IObject3DViewer)m_object3DViewer).Reset(0.3926991f, -0.3926991f, 800f);
 		}
 
 		private void clearObjectPreview()
 		{
-			((IObject3DViewer)m_object3DViewer).SetObject(null);
+			((IObject3DViewer)m_object3DViewer).ShowObject(null);
 		}
 
 		/// <summary>
@@ -1401,7 +1402,7 @@ namespace SanitaryBrowser
 					previewObject = previewObject.Clone();
 					previewObject.SetVariarionProperties(this.Variations.Variations);
 					Object3D geometry = previewObject.BuildGeometry(true);
-					((IObject3DViewer)m_object3DViewer).SetObject(geometry);
+					((IObject3DViewer)m_object3DViewer).ShowObject(geometry);
 				}
 			}
 		}

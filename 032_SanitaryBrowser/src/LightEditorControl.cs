@@ -14,6 +14,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 namespace SanitaryBrowser
 {
 	/// <summary>
@@ -21,6 +22,7 @@ namespace SanitaryBrowser
 	/// </summary>
 	public partial class LightEditorControl : System.Windows.Forms.UserControl
 	{
+        private Object3DViewerControl m_objectViewer;
         #region designer components
 		private System.ComponentModel.IContainer components;
         private System.Windows.Forms.Panel m_panelTop;
@@ -171,7 +173,7 @@ namespace SanitaryBrowser
 
             try
             {
-                resultObject = GeometryLoader.LoadGeometry( Path );
+                resultObject = GeometryLoader.Load( Path );
                 double scale = 0.001;
                 resultObject.Scale( scale, scale, scale );
                 resultObject.CenterObjectXYAxis();
@@ -210,14 +212,14 @@ namespace SanitaryBrowser
         {
             // Both camera angles are 0.3926991 radians, that is pi/8 or 22.5 degrees.
             m_objectViewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ( (IObject3DViewer)m_objectViewer ).ResetCamera( 0.3926991f, -0.3926991f, 650f );
+            ( (IObject3DViewer)m_objectViewer ).Reset( 0.3926991f, -0.3926991f, 650f );
         }
 
         private void ShowObject3D( Object3D objectToDisplay )
         {
             m_labelInfo.Visible = objectToDisplay == null;
             m_labelInfo.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ( (IObject3DViewer)m_objectViewer ).SetObject3D( objectToDisplay );
+            ( (IObject3DViewer)m_objectViewer ).ShowObject( objectToDisplay );
         }
 
         /// <summary>

@@ -14,6 +14,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 using Material = Priteza.Datamodel.Materials.Material;
 using VF = Priteza.Framework.FrameworkStrings;
 
@@ -21,6 +22,7 @@ namespace SanitaryBrowser
 {
 	public partial class MaterialEditor : UserControl
 	{
+		private Object3DViewerControl m_objectViewer;
 		public delegate void MaterialChangedHandler(Material material, bool mappingHappened);
 
 		private AdvancedMaterialEditor m_advancedMaterialEditor;
@@ -194,7 +196,7 @@ namespace SanitaryBrowser
 		private void DoAdvancedFeatures()
 		{
 			m_objectViewer.BackColor = ColorSchema.ControlBackColor;
-			((IObject3DViewer)m_objectViewer).SetCameraProperties(0.3926991f, -0.3926991f, 450f);
+			((IObject3DViewer)m_objectViewer).Reset(0.3926991f, -0.3926991f, 450f);
 		}
 
 		public void ShowObject(Object3D object3D)
@@ -254,7 +256,7 @@ namespace SanitaryBrowser
 			m_advancedMaterialEditor.Enabled = true;
 			m_labelInfo.Visible = object3D == null;
 			m_labelInfo.BackColor = m_objectViewer.BackColor;
-			((IObject3DViewer)m_objectViewer).SetObject3D(object3D);
+			((IObject3DViewer)m_objectViewer).ShowObject(object3D);
 		}
 
 		/// <summary>

@@ -11,11 +11,13 @@ using CommonClasses.Controls;
 using Priteza.Geom3D.Objects3d;
 using System.Windows.Forms;
 using CommonClasses.Functionality;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
 	public partial class ObjectBuilderForm : System.Windows.Forms.Form
 	{
+		private Object3DViewerControl m_object3DViewer;
 		private bool m_isInitilized;
 
 		private bool m_showSymmetricalObjects;
@@ -102,7 +104,7 @@ namespace SanitaryBrowser
 			m_object3DViewer.BackColor = ColorSchema.ObjectsPreviewBackColor;
 			// Both angles are pi/8 radians (22.5 degrees), and the camera sits 740 units away.
 			// Each loaded object starts from this same view.
-			m_object3DViewer.ResetCameraPosition(0.3926991f, -0.3926991f, 740f);
+			m_object3DViewer.Reset(0.3926991f, -0.3926991f, 740f);
 		}
 
 		protected virtual void EnsureInitialized()
@@ -147,7 +149,7 @@ namespace SanitaryBrowser
 		{
 			// This always shows the single closed object and ignores m_showSymmetricalObjects.
 			Object3D object3D = SanitaryGeometryBuilder.GetObject3DCopy(new IDMObjectData(currIDMObject));
-			m_object3DViewer.SetObject(object3D);
+			m_object3DViewer.ShowObject(object3D);
 			m_object3DViewer.Refresh();
 		}
 
@@ -179,7 +181,7 @@ namespace SanitaryBrowser
 				// The group is built from a clone, so the builder works on a copy rather than
 				// CurrIDMObject.
 				Object3D object3D = SanitaryGeometryBuilder.BuildObject3DGroup(new IDMObjectData(CurrIDMObject.Clone()), !m_showSymmetricalObjects);
-				m_object3DViewer.SetObject(object3D);
+				m_object3DViewer.ShowObject(object3D);
 			}
 		}
 

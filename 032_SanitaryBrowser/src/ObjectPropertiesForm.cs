@@ -16,12 +16,15 @@ namespace SanitaryBrowser
     using Priteza.Framework;
     using Priteza.Framework.Skin;
     using Priteza.Framework.Skin.Controls;
+    using ObjectViewer;
 
     /// <summary>
     /// Diese Form zeigt die Objekteigenschaften eines Bauteils an.
     /// </summary>
     public partial class ObjectPropertiesForm : Priteza.Framework.UI.PritezaDialog
     {
+        private Object3DViewerControl m_object3DViewer;
+        private Object3DViewerControl m_object3DViewerGenerator;
         /// <summary>
         /// Swatch and thumbnail pictures are drawn at a fraction of their nominal size; this factor
         /// sets how much larger the pictures are shown.
@@ -499,7 +502,7 @@ namespace SanitaryBrowser
                        // 22.5 degrees converted to radians gives about 0.3927, which is used for
                        // both angles at distance 740. Only the later BackgroundColor value takes
                        // effect, because it overwrites the first.
-                       this.m_object3DViewer.SetCamera((float)(22.5 * (Math.PI / 180)), (float)-(22.5 * (Math.PI / 180)), 740f);  
+                       this.m_object3DViewer.Reset((float)(22.5 * (Math.PI / 180)), (float)-(22.5 * (Math.PI / 180)), 740f);  
         }
 
         private void RemoveObject3DViewer()

@@ -20,11 +20,13 @@ using Priteza.Geom3D;
 using Priteza.Framework.Edition;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
     public partial class ObjectPropertiesForm2 : PritezaDialog
     {
+        private GridViewerBase m_objectViewer;
         /// <summary>
         /// The window height to width ratio.
         /// </summary>
@@ -151,7 +153,7 @@ namespace SanitaryBrowser
             m_objectViewer.BackColor = ColorSchema.ObjectsPreviewBackColor;
 
 
-            ((IObject3DViewer)m_objectViewer).SetCameraOrientation((float)(System.Math.PI / 8d), -(float)(System.Math.PI / 8d), 740);
+            ((IObject3DViewer)m_objectViewer).Reset((float)(System.Math.PI / 8d), -(float)(System.Math.PI / 8d), 740);
         }
 
         public void SetObject(IDMObjectData obj)

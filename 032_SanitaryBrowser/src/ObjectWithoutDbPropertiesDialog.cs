@@ -21,6 +21,7 @@ using static Priteza.Framework.Unit;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Util;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
@@ -29,6 +30,7 @@ namespace SanitaryBrowser
     /// </summary>
     public partial class ObjectWithoutDbPropertiesDialog : PritezaDialog
     {
+        private Object3DViewerControl m_object3DViewer;
         private RoomObject roomObject;
         private IContainer components = null;
         private AdvancedPanel m_panelBottom;

@@ -21,6 +21,7 @@ using static Priteza.Framework.Unit;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using VeltaZa.Exporter;
+using ObjectViewer;
 
 
 namespace SanitaryBrowser
@@ -30,6 +31,8 @@ namespace SanitaryBrowser
 	/// </summary>
 	public partial class PictureGeneratorForm : PritezaDialog
 	{
+		private Object3DViewerControl m_object3DViewerDrametro;
+		private GridViewer Preview360ObjectViewer;
 		private AdvancedCheckedListBox m_checkedListBoxDB;
 		private AdvancedGroupBox m_groupBoxDB;
 		private AdvancedButton m_buttonCheckAll;
@@ -216,7 +219,7 @@ namespace SanitaryBrowser
 			this.m_object3DViewerDrametro.BackColor = System.Drawing.Color.FromArgb(((System.Byte)(0)), ((System.Byte)(233)), ((System.Byte)(229)), ((System.Byte)(224)));
 			this.m_object3DViewerDrametro.ClipVolumeDepth = (System.Single)(900);
 			this.m_object3DViewerDrametro.Location = new System.Drawing.Point(16, 88);
-			this.m_object3DViewerDrametro.Mode = IObject3DViewer.ViewerMode.Preview;
+			this.m_object3DViewerDrametro.Mode = IObject3DViewer.ViewMode.Preview;
 			this.m_object3DViewerDrametro.Name = "m_object3DViewerDrametro";
 			this.m_object3DViewerDrametro.Size = new System.Drawing.Size(144, 120);
 			this.m_object3DViewerDrametro.TabIndex = 1;
@@ -592,7 +595,7 @@ namespace SanitaryBrowser
 			m_object3DViewerDrametro.BackColor = ColorSchema.ObjectsPreviewBackColor;
 			// A fixed 22.5-degree yaw, a -22.5-degree pitch and a distance of 750 give every
 			// preview the same view.
-			m_object3DViewerDrametro.SetCamera( (float)Math.PI/8, (float)-Math.PI/8, 750 );
+			m_object3DViewerDrametro.Reset( (float)Math.PI/8, (float)-Math.PI/8, 750 );
 		}
 
 		private void Generate()
@@ -857,7 +860,7 @@ namespace SanitaryBrowser
 				float angle = -5.934119f;
 
 				// thows the method that changes the angle of camera
-				Preview360ObjectViewer.SetCamera( angle , (float)( -Math.PI * 22.5 / 180 ) , camPosition );
+				Preview360ObjectViewer.Reset( angle , (float)( -Math.PI * 22.5 / 180 ) , camPosition );
 
 				// takes the first angle image
 				for ( int index = 1 ; index <= 18 ; index++ )
@@ -880,7 +883,7 @@ namespace SanitaryBrowser
 					angle = index == 1 ? (float)( Math.PI / 180 ) : (float)( Math.PI * ( index - 1 ) * ( -20 ) / 180 );
 
 
-					Preview360ObjectViewer.SetCamera( angle , (float)( -Math.PI * 22.5 / 180 ) , camPosition );
+					Preview360ObjectViewer.Reset( angle , (float)( -Math.PI * 22.5 / 180 ) , camPosition );
 					// performs progress bar event.
 					if ( progressChangedEvent != null )
 					{

@@ -5,7 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using System.Windows.Forms.Integration;
-using __n5feceb66ffc86f38d952786c;
+using ObjectViewer;
 using Priteza.ElneNo.Sani;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
@@ -459,7 +459,7 @@ namespace SanitaryBrowser
         private void ResetViewer()
         {
             m_viewer.BackColor = ColorSchema.ObjectsPreviewBackColor;
-            ((IObject3DViewer)m_viewer).SetCameraView(0.3926991f, -0.3926991f, 740f);
+            ((IObject3DViewer)m_viewer).Reset(0.3926991f, -0.3926991f, 740f);
         }
 
         /// <summary>

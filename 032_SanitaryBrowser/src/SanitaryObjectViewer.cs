@@ -16,6 +16,7 @@ namespace SanitaryBrowser
 {
 	public partial class SanitaryObjectViewer : UserControl
 	{
+		private ObjectViewer.IObject3DViewer m_object3DViewer;
 		private PictureBox m_pictureBox;
 		private bool m_viewerHidden;
 		private bool m_showInfoPanel = true;
@@ -113,20 +114,20 @@ namespace SanitaryBrowser
 		private void InitializeViewer()
 		{
 			SanitaryObjectViewer a = this;
-			__n5feceb66ffc86f38d952786c.IObject3DViewer b;
+			ObjectViewer.IObject3DViewer b;
 			if (!SanitaryCommonFunctionality.IsClientApplication)
 			{
 				b = new NullViewer();
 			}
 			else
 			{
-				b = new __n5feceb66ffc86f38d952786c.Object3DViewerControl(true);
+				b = new ObjectViewer.Object3DViewerControl(true);
 			}
 			a.m_object3DViewer = b;
 			m_panelObject3DPreview.Controls.Add((Control)m_object3DViewer);
 			m_object3DViewer.SetCameraDistance(250f);
 			((Control)m_object3DViewer).Dock = DockStyle.Fill;
-			m_object3DViewer.SetViewMode(__n5feceb66ffc86f38d952786c.IObject3DViewer.ViewMode.Shaded);
+			m_object3DViewer.SetViewMode(ObjectViewer.IObject3DViewer.ViewMode.Shaded);
 			((Control)m_object3DViewer).Name = "m_object3DViewerDrametro";
 			((Control)m_object3DViewer).TabIndex = 15;
 			((Control)m_object3DViewer).BringToFront();

@@ -15,11 +15,13 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
 	public partial class SanitaryPropertiesForm : PritezaDialog
 	{
+		private GridViewerBase m_object3DViewer;
 		#region Consts
 
 		// Panel oranı
@@ -90,7 +92,7 @@ namespace SanitaryBrowser
 
 			try
 			{
-				((IObject3DViewer)m_object3DViewer).SetDefaultCamera(0.3926991f, -0.3926991f);
+				((IObject3DViewer)m_object3DViewer).Reset(0.3926991f, -0.3926991f);
 				ShowMesh();
 				m_saniObjectPropertiesControl.LoadObjects(m_sanitaryObjects);
 			}

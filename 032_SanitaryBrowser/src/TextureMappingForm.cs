@@ -20,11 +20,13 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework.Util;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Variation;
+using ObjectViewer;
 
 namespace SanitaryBrowser
 {
 	public partial class TextureMappingForm : Form
 	{
+		private IObject3DViewer m_object3DViewerDrametro;
 		private System.ComponentModel.IContainer components = null;
 		private Panel m_panelLeft;
 		private Panel m_panelBottom;
@@ -419,7 +421,7 @@ namespace SanitaryBrowser
 
 			m_panelViewer3D.Controls.Add(viewerControl);
 			// init properties
-			m_object3DViewerDrametro.SetFieldOfView(250);
+			m_object3DViewerDrametro.SetCameraDistance(250);
 
 			viewerControl.Dock = DockStyle.Fill;
 

@@ -1,12 +1,13 @@
 // Stand-in for ObjectViewer.Object3DViewerControl, the product's 3D preview control (it renders
-// through the 3D engine, which is not part of this tree): only the members 031_Priteza calls. It
+// through the 3D engine, which is not part of this tree): only the members 031_Priteza and 032 call. It
 // keeps the shown object and the camera settings but draws nothing.
 using System.Windows.Forms;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Wrapper3D;
 
 namespace ObjectViewer
 {
-    public class Object3DViewerControl : UserControl
+    public class Object3DViewerControl : IObject3DViewer
     {
         public enum NavigationModes
         {
@@ -21,28 +22,82 @@ namespace ObjectViewer
 
         public bool UseGrid { get; }
 
-        /// <summary>The object shown; null clears the view.</summary>
-        public Object3D Object3D { get; private set; }
-
         public NavigationModes NavigationMode { get; private set; }
 
-        public float CameraDistance { get; private set; }
-
         public void AddObject3D(Object3D object3D)
+        {
+            ShowObject(object3D);
+        }
+
+        /// <summary>The object last handed to ShowObject, without any grid around it.</summary>
+        protected Object3D originalObject3D;
+
+        public Object3D OriginalObject3D
+        {
+            get { return originalObject3D; }
+            set { originalObject3D = value; }
+        }
+
+        /// <summary>The grid model that derived viewers place under the object.</summary>
+        public Object3D GridObject3D { get; set; }
+
+        protected bool isInitialized;
+
+        /// <summary>The engine's object receiver for this view.</summary>
+        private AbstractWrapperObjectAccepter m_viewAdapter;
+
+        protected void Initialize()
+        {
+            m_viewAdapter = new PreviewObjectAccepter();
+            isInitialized = true;
+        }
+
+        public AbstractWrapperObjectAccepter GetViewAdapter()
+        {
+            if (!isInitialized)
+            {
+                Initialize();
+            }
+            return m_viewAdapter;
+        }
+
+        protected AbstractWrapperObjectAccepter Wrapper3DEngine()
+        {
+            return GetViewAdapter();
+        }
+
+        public float HorizontalAngle { get; private set; }
+
+        public float VerticalAngle { get; private set; }
+
+        public override void ShowObject(Object3D object3D)
         {
             Object3D = object3D;
             Invalidate();
         }
 
-        public void SetCameraDistance(float distance)
+        public override void Reset()
         {
+            HorizontalAngle = 0;
+            VerticalAngle = 0;
+        }
+
+        public override void Reset(float horizontalAngle, float verticalAngle)
+        {
+            HorizontalAngle = horizontalAngle;
+            VerticalAngle = verticalAngle;
+        }
+
+        public override void Reset(float horizontalAngle, float verticalAngle, float distance)
+        {
+            Reset(horizontalAngle, verticalAngle);
             CameraDistance = distance;
         }
 
         /// <summary>Angles in radians around the vertical and horizontal axes, and the distance.</summary>
         public void SetCameraPosition(float horizontalAngle, float verticalAngle, float distance)
         {
-            CameraDistance = distance;
+            Reset(horizontalAngle, verticalAngle, distance);
         }
 
         public void SetNavigationMode(NavigationModes mode)

@@ -47,7 +47,7 @@ namespace WPFControls.LightsExplorer
         /// slider Brightness. This keeps repeated slider events from stacking. Items whose
         /// SourceType is not a Light are skipped.
         /// </summary>
-        public void SetInsideLightBrightness(IEnumerable<LightItem> lightItems, bool blankInvoke)
+        public void SetInsideLightBrightness(IEnumerable<LightItem> lightItems, bool blankInvoke = false)
         {
             List<(Light, double)> lightData = new List<(Light, double)>();
             foreach (LightItem lightItem in lightItems)

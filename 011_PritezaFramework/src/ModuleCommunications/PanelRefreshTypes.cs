@@ -10,6 +10,14 @@ namespace Priteza.Framework.ModuleCommunications
 		Update=0x4,
 		// The lighting tab page's names: its buttons follow light changes (an update), anything else needs none.
 		UpdateControls=Update,
-		NotRecommended=none
+		NotRecommended=none,
+		// The other tab pages' names for an update and for none.
+		Refresh=Update,
+		ListRefresh=Update,
+		FullRefresh=Update,
+		Custom=Update,
+		ResetControlsState=Update,
+		Lighting=Update,
+		NoUpdate=none
 	}
 }

@@ -10,5 +10,13 @@ namespace Priteza.Framework.ModuleCommunications
 		Repaint			= 0x4, 
 		Resize         = 0x8,
 		Recreate       = 0x10,
+		// The views' other names: a changed selection, object, layer or tool is repainted, reloaded graphics are recreated.
+		SELECTION      = Repaint,
+		CURRENT_OBJECT = Repaint,
+		BackgroundLayer = Repaint,
+		ToolUpdate     = Repaint,
+		View           = Repaint,
+		Object         = Repaint,
+		RELOAD_GRAPHICS = Recreate,
 	}
 }

@@ -16,5 +16,10 @@ namespace Priteza.Framework.UI
         ThreeDimensional    = 0x40,
 		Custom				= 0x10000,
 		RegionMaterialEditor = 0x20000,
+		// The level editor's views: its plan, roof, sun and wall face views work on the level.
+		LevelEditor = Level,
+		RoofEditor = Level,
+		BuildingProject = Level,
+		MEASUREMENT = Level,
 	}
 }

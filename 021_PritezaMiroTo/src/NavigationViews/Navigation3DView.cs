@@ -17,7 +17,6 @@ namespace Priteza.MiroTo.NavigationViews
 	using Priteza.Geom2D.Shapes;
 	using Priteza.Geom3D;
 	using Priteza.DralaVan;
-    using Priteza.MiroTo.Speech.ControlPanel;
 
     /// <summary>
     /// The navigation view shows the current level together with the 3D camera and lets the user move and rotate the camera.
@@ -42,7 +41,7 @@ namespace Priteza.MiroTo.NavigationViews
             // Handlers are attached to static events, so they keep this view reachable for as long
             // as the updator and Application live.
             Updator.VisibilityUpdate += new UpdatorHandler(OnVisibilityUpdate);
-            Updator.Update += Updator_AfterUpdate;
+            Priteza.Datamodel.Document.Updator.Update += Updator_AfterUpdate;
 
             //by design cursor rendering is time costly activity which can cause performance drop in some cases.
             //because of that we use application idle for rendering purposes. In most cases application 
@@ -89,16 +88,20 @@ namespace Priteza.MiroTo.NavigationViews
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // fast rendering
+#if OTHER_VERSION_VR // another version's VR viewpoint storage, which is in no part of the tree
             if (Get.UIManager.ViewMode == ViewModes.Scene3d && Get.PritezaSettings.CurrentUserSettings.Is3DCameraNavigationFastRenderingModeEnabled)
                 Priteza.MiroTo.VR.Viewpoint.VRViewpointStorage.Get().StartFastMode();
+#endif
             base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             // fast rendering
+#if OTHER_VERSION_VR // another version's VR viewpoint storage, which is in no part of the tree
             if (Get.UIManager.ViewMode == ViewModes.Scene3d && Get.PritezaSettings.CurrentUserSettings.Is3DCameraNavigationFastRenderingModeEnabled)
                 Priteza.MiroTo.VR.Viewpoint.VRViewpointStorage.Get().StopFastMode();
+#endif
             base.OnMouseUp(e);
         }
 

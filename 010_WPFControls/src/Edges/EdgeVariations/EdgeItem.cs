@@ -73,7 +73,7 @@ namespace WPFControls.Edges.EdgeVariations
 	/// </summary>
 	public sealed class EdgeMaterial
 	{
-		public EdgeMaterial(EdgeMaterialVariation variation, BitmapImage thumbnail)
+		public EdgeMaterial(EdgeMaterialVariation variation, BitmapImage thumbnail = null)
 		{
 			EMaterial = variation.Material;
 			Thumbnail = thumbnail;

@@ -8,16 +8,13 @@ using System.Windows.Input;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
 
-using Priteza.Datamodel.DBLayer;
 
 using Priteza.Framework;
 using Priteza.Framework.DB;
-using Priteza.Framework.DB.DataModel;
 using Priteza.Framework.DB.Edge;
 
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
-using Priteza.Framework.UI.ToolsUI;
 
 using WPFControls;
 using WPFControls.VariationsWindow;
@@ -26,7 +23,6 @@ using Priteza.Datamodel.Architect.Edges;
 using System.Collections;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Edges;
-using Priteza.Datamodel.Architect.Files;
 using Priteza.Framework.Util;
 
 using Priteza.Utils.WPF;
@@ -153,7 +149,7 @@ namespace WPFControls.Edges.EdgeVariations
                 }
             }
 
-            EditorInterface.Instance.AddEdgesToRoom(EdgeObject, false);
+            ApertureCommands.EdgeCommander2.PlaceEdgeObjectInRoom(EdgeObject, false);
         }
         
         private void OnSelectedHeightChanged(double height)

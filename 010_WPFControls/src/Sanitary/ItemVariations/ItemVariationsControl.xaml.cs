@@ -210,7 +210,7 @@ namespace WPFControls.Sanitary.ItemVariations
         {
             if (!m_checkBoxApplyToAll.IsChecked.GetValueOrDefault()) return;
 
-            foreach (var item in m_objectSelector.GetItems())
+            foreach (VariationGroupItem item in m_objectSelector.GetItems())
             {
                 if (item.SelectedVariationItem != null)
                 {

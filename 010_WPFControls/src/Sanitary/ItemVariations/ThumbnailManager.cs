@@ -9,7 +9,6 @@ namespace WPFControls.Sanitary.ItemVariations
     using File = System.IO.File;
     using Path = System.IO.Path;
     using Priteza.Utils.WPF;
-    using ResManager = Priteza.Utils.Data.Resources.ResourceManager;
     using NineRays.Obfuscator;
     using NineRays.Priteza.UI.WPF;
 

@@ -12,6 +12,7 @@ using NineRays.Obfuscator;
 using WPFControls.LanlaNo.ObjectSets;
 using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
+using ApertureCommands;
 
 namespace WPFControls.Sanitary.SanitarySetsVariations
 {
@@ -197,7 +198,7 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 				return;
 			}
 
-			RoomEditor.ReplaceRoomObject(new DrametroObjectData(so.CreateDrametroObject(), true));
+			new ChangeObjectVariationCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, Get.CurRoomObject, new Priteza.Datamodel.Architect.RoomObject(new DrametroObjectData(so.CreateDrametroObject(), true), true)).Invoke();
 		}
 
 		private bool ApplyAutomatically
@@ -229,7 +230,7 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 			{
 				VariationsCommander.Instance.ChangeVariations(this.Set);
 
-				if (this.Set is SanitarySet && RoomEditor.NumberOfChangedObjects == 0)
+				if (this.Set is SanitarySet && ReplaceSanitaryObjectsCommand.NumberOfChangedObjects == 0)
 				{
 					Get.OperationManager.Execute("void RoomEditor::ApplySaniFastLayout()");
 				}

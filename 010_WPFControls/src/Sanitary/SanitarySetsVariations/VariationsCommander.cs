@@ -7,6 +7,7 @@ using Priteza.Framework.Util;
 using NineRays.Obfuscator;
 using WPFControls.PanoramaViewer;
 using WPFControls.Utils;
+using ApertureCommands;
 
 namespace WPFControls.Sanitary.SanitarySetsVariations
 {
@@ -43,21 +44,21 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 				SanitarySet sanitarySet = set as SanitarySet;
 				if (sanitarySet != null)
 				{
-					new RoomEditor.ReplaceSanitarySetCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, sanitarySet).Execute_(Get.CurRoom);
+					new ReplaceSanitaryObjectsCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, sanitarySet).Invoke();
 					return;
 				}
 
 				ArmatureSet armatureSet = set as ArmatureSet;
 				if (armatureSet != null)
 				{
-					new RoomEditor.ReplaceArmatureSetCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, armatureSet).Execute_(Get.CurRoom);
+					new ArmatureInsertCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, armatureSet).Invoke();
 					return;
 				}
 
 				AccessorySet accessorySet = set as AccessorySet;
 				if (accessorySet != null)
 				{
-					RoomEditor.ReplaceAccessorySet(accessorySet);
+					new AccessorySetCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, accessorySet).Invoke();
 					return;
 				}
 
@@ -71,7 +72,7 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 		public void ChangeObjectVariation( SanitaryObjectWrapper selectedObject )
 		{
 			RoomObject roomObject = new RoomObject( selectedObject.Sanitary, true );
-			RoomEditor.ReplaceRoomObject( Get.CurRoomObject, roomObject );
+			new ChangeObjectVariationCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, Get.CurRoomObject, roomObject).Invoke();
 		}
 	}
 }

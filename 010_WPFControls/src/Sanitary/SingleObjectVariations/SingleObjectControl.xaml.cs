@@ -104,7 +104,7 @@ namespace WPFControls.Sanitary.SingleObjectVariations
             // object ID; reselecting the same model leaves the room untouched.
             if (curSanitaryObject != null && !isSameObject)
             {
-                Framework.Get.CurRoomObject.Take(roomObjectByID);
+                Framework.Get.CurRoomObject.ReplaceSanitaryObject(roomObjectByID.SanitaryObject);
                 // If the swapped-in model is not among the listed items, the list is rebuilt for
                 // it through the room-change path.
                 if (!ObjectInTheList(roomObjectByID))

@@ -7,6 +7,15 @@ namespace Priteza.Framework.Skin.Controls
     {
         None = 0,
         ToolPanel =1 ,
-        ActionPanel = 2
+        ActionPanel = 2,
+        // The tab pages' other names: list and delete button rows are action panels, tool button rows tool panels.
+        List = ActionPanel,
+        Stackable = ActionPanel,
+        ShowButtonsHideTitle = ActionPanel,
+        Tile = ToolPanel,
+        Tiles = ToolPanel,
+        Standard = ToolPanel,
+        Auto = ToolPanel,
+        ShowButtonsAndTitle = ToolPanel
     }
 }

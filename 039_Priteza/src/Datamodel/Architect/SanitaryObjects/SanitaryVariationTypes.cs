@@ -5,6 +5,8 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         Material = 1,
         ObjectGeometry = 2,
         ObjectPartGroupGeometry = 3,
-        LeftRight = 4
+        LeftRight = 4,
+        Sticker = 5,
+        ATTACHMENT = 6
     }
 }

@@ -1,0 +1,215 @@
+using ApertureCommands;
+using DralaVan;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.UI.Tools.Util;
+
+// The wall steps of the level editor's wall tab page. The page calls them under the obfuscated
+// names of this namespace ("0"); getters and setters of one value carry unrelated names.
+namespace __n5feceb66ffc86f38d952786c
+{
+	/// <summary>
+	/// The getters read the current wall and level (or the given level copy), the setters run
+	/// the matching command with undo.
+	/// </summary>
+	public static class ApertureEditor2
+	{
+		#region Getters
+
+		/// <summary>
+		/// The length of the current wall.
+		/// </summary>
+		public static DoubleEx c()
+		{
+			return WallLength(Get.CurLevel);
+		}
+
+		/// <summary>
+		/// The thickness of the current wall.
+		/// </summary>
+		public static DoubleEx B()
+		{
+			return WallThickness(Get.CurLevel);
+		}
+
+		/// <summary>
+		/// The angle of the wall whose angle is shown, read-only when no such wall is.
+		/// </summary>
+		public static DoubleEx C()
+		{
+			return WallAngle(Get.CurLevel);
+		}
+
+		/// <summary>
+		/// The radius of the current wall, NaN for a straight wall.
+		/// </summary>
+		public static DoubleEx d()
+		{
+			Wall wall = Get.CurWall;
+			return wall == null ? DoubleEx.NaN : new DoubleEx(wall.Radius);
+		}
+
+		/// <summary>
+		/// The name of the current wall.
+		/// </summary>
+		public static string M()
+		{
+			return Get.CurWall?.Name ?? string.Empty;
+		}
+
+		/// <summary>
+		/// The height of the current level.
+		/// </summary>
+		public static DoubleEx __nd4735e3a265e16eee03f5971()
+		{
+			Level level = Get.CurLevel;
+			return level == null ? DoubleEx.NaN : new DoubleEx(level.Height);
+		}
+
+		/// <summary>
+		/// The length of the level's current wall.
+		/// </summary>
+		public static DoubleEx __n6b86b273ff34fce19d6b804e(Level level)
+		{
+			return WallLength(level);
+		}
+
+		/// <summary>
+		/// The angle of the level's wall whose angle is shown.
+		/// </summary>
+		public static DoubleEx __nd4735e3a265e16eee03f5971(Level level)
+		{
+			return WallAngle(level);
+		}
+
+		/// <summary>
+		/// The thickness of the level's current wall.
+		/// </summary>
+		public static DoubleEx __n5feceb66ffc86f38d952786c(Level level)
+		{
+			return WallThickness(level);
+		}
+
+		private static DoubleEx WallLength(Level level)
+		{
+			Wall wall = level?.CurrentWall;
+			return wall == null ? DoubleEx.NaN : new DoubleEx(wall.Length);
+		}
+
+		private static DoubleEx WallThickness(Level level)
+		{
+			Wall wall = level?.CurrentWall;
+			return wall == null ? DoubleEx.NaN : new DoubleEx(wall.Thickness);
+		}
+
+		private static DoubleEx WallAngle(Level level)
+		{
+			Wall wall = FacesHelper.GetWallToShowAngle(level);
+			return wall == null ? DoubleEx.NaN : new DoubleEx(wall.Angle);
+		}
+
+		#endregion
+
+		#region Setters
+
+		/// <summary>
+		/// Sets the thickness of the current walls.
+		/// </summary>
+		public static void c(double thickness)
+		{
+			new SetWallThickness(CommandsStrings.SET_WALL_THICKNESS, thickness).Invoke(true);
+		}
+
+		/// <summary>
+		/// Sets the angle between the walls at the knot.
+		/// </summary>
+		public static void __n5feceb66ffc86f38d952786c(double angle, WallKnot knot)
+		{
+			new KnotAngleCommand(CommandsStrings.SET_WALL_ANGLE, angle, knot, false).Invoke(true);
+		}
+
+		/// <summary>
+		/// Turns the current wall to the angle.
+		/// </summary>
+		public static void d(double angle)
+		{
+			new RotateWall(CommandsStrings.SET_WALL_ANGLE, angle).Invoke(true);
+		}
+
+		public static void D(double radius)
+		{
+			new WallRadiusCommand(CommandsStrings.SET_WALL_RADIUS, radius).Invoke(true);
+		}
+
+		/// <summary>
+		/// Sets the height of the current level.
+		/// </summary>
+		public static void B(double height)
+		{
+			new LevelHeightCommand(CommandsStrings.SET_LEVEL_HEIGHT, height).Invoke(true);
+		}
+
+		#endregion
+
+		#region Actions
+
+		/// <summary>
+		/// Makes the previous wall the current one.
+		/// </summary>
+		public static void __nf3dbc16bf811f97b79626938()
+		{
+			new SelectPreviousWall(string.Empty).Invoke(true);
+		}
+
+		/// <summary>
+		/// Makes the next wall the current one.
+		/// </summary>
+		public static void __n4aea5bdce2dadba8aacf1aa5()
+		{
+			new NextWallCommand(string.Empty).Invoke(true);
+		}
+
+		/// <summary>
+		/// Removes the current walls.
+		/// </summary>
+		public static void __n1863d6bc4d4328a477730ed5()
+		{
+			new RemoveWallsCommand(CommandsStrings.REMOVE_WALL).Invoke(true);
+		}
+
+		/// <summary>
+		/// Closes the open wall chain of the level.
+		/// </summary>
+		public static void K()
+		{
+			ApertureUtilities.K();
+		}
+
+		/// <summary>
+		/// Flips the level horizontally: x is reflected about its centre.
+		/// </summary>
+		public static void __nb3763d07241d7157fbfe9f19()
+		{
+			new MirrorAcrossVerticalCommand(CommandsStrings.FLIP_HORIZONTAL).Invoke(true);
+		}
+
+		/// <summary>
+		/// Flips the level vertically: y is reflected about its centre.
+		/// </summary>
+		public static void __n586bf1d6650490112e048e0a()
+		{
+			new MirrorAcrossHorizontalCommand(CommandsStrings.FLIP_VERTICAL).Invoke(true);
+		}
+
+		/// <summary>
+		/// Turns the level by the angle in degrees.
+		/// </summary>
+		public static void __n5feceb66ffc86f38d952786c(string description, double angle)
+		{
+			new RotateLevelCommand(description, angle).Invoke(true);
+		}
+
+		#endregion
+	}
+}
