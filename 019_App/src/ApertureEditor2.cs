@@ -170,22 +170,7 @@ public static class ApertureEditor2
 	/// </summary>
 	public static void MoveAperture(Aperture aperture, double dx, double dy)
 	{
-		if (aperture == null)
-		{
-			return;
-		}
-		if (aperture != Get.CurAperture)
-		{
-			ApertureUtilities.aav(aperture, false);
-		}
-		if (dx != 0)
-		{
-			ApertureUtilities.SetDistance(aperture.Distance + dx);
-		}
-		if (dy != 0)
-		{
-			ApertureUtilities.SetMountingHeight(aperture.MountingHeight + dy);
-		}
+		ApertureTools.TransformApplier.MoveAperture(aperture, dx, dy);
 	}
 
 	/// <summary>

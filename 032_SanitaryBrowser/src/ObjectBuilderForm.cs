@@ -3,14 +3,10 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using static Priteza.Framework.Get;
 using CommonClasses;
-using Priteza.Framework.Controls;
-using Priteza.Framework.Functionality;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Util;
-using CommonClasses.Controls;
 using Priteza.Geom3D.Objects3d;
 using System.Windows.Forms;
-using CommonClasses.Functionality;
 using ObjectViewer;
 
 namespace SanitaryBrowser
@@ -90,8 +86,8 @@ namespace SanitaryBrowser
 			m_object3DViewer = new Object3DViewerControl(true);
 			m_panelObject3DViewer.Controls.Add(m_object3DViewer);
 			m_object3DViewer.Dock = System.Windows.Forms.DockStyle.Fill;
-			m_object3DViewer.DefaultDistanceFromObject3D = 250f;
-			m_object3DViewer.DisplayMode = IObject3DViewer.DisplayModes.DepthCuevingMatte;
+			m_object3DViewer.SetCameraDistance(250f);
+			m_object3DViewer.SetViewMode(IObject3DViewer.ViewMode.DepthCuevingMatte);
 			m_object3DViewer.Name = "m_object3DViewer";
 			m_object3DViewer.TabIndex = 15;
 			m_object3DViewer.BringToFront();

@@ -15,7 +15,8 @@ namespace ObjectViewer
         {
             Shaded,
             Perspective,
-            Preview
+            Preview,
+            DepthCuevingMatte
         }
 
         public enum DrawingColor

@@ -137,7 +137,7 @@ namespace ApertureTools
         protected override Area GetCollisionMap()
         {
             Area colMap = Face.Surface.MainRegion.Area.Clone();
-            ConnectionRegionCollection connections = Face.Surface.MainRegion.Connections;
+            RegionCollection connections = Face.Surface.MainRegion.Connections;
             // Connection regions are cut out, so holes can only be drawn on the free part of the
             // face.
             foreach (Region connection in connections)
@@ -158,6 +158,17 @@ namespace ApertureTools
         {
             base.Draw(g);
             DrawDistances(g, Face.Length);
+        }
+
+        /// <summary>
+        /// Draws the distances of the drawn outline from the ends and the bottom of the face.
+        /// </summary>
+        private void DrawDistances(Graphic2D g, double faceLength)
+        {
+            if (DrawingObject.Faces.Count > 0)
+            {
+                (g as FaceGraphic2D)?.DrawDistances(DrawingObject.GetShapeFromFaces().GetBounds(), faceLength, Vector2D.Zero);
+            }
         }
     }
 }

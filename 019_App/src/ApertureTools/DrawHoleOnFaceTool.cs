@@ -29,7 +29,7 @@ namespace ApertureTools
 			}
 		}
 
-		protected override void AddHole(LightFaceCollection collection, Point2D mouseP)
+		protected override void ArrangeFaces(LightFaceCollection collection, Point2D mouseP)
 		{
 			ApertureEditor2.FinishLightVerticalAperture(collection, mouseP);
 		}

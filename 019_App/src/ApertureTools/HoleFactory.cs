@@ -1,5 +1,6 @@
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.UI.Tools.Transform;
+using Priteza.Geom2D;
 using ApertureCommands;
 
 namespace ApertureTools
@@ -15,6 +16,15 @@ namespace ApertureTools
 		public static void CreateHole(LightFaceCollection faces, Mural mural)
 		{
 			ApertureUtilities.AddHorizontalHole(faces, mural);
+		}
+
+		/// <summary>
+		/// Cuts a free hollow shaped by the faces into the current face; the corner of the
+		/// outline gives its place there. It becomes the current aperture.
+		/// </summary>
+		public static void CreateHole(LightFaceCollection faces, Point2D placement)
+		{
+			new CreateHollowFromFacesCommand(faces, placement).Invoke(true);
 		}
 	}
 }

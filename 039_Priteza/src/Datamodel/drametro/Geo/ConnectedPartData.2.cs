@@ -32,6 +32,9 @@ namespace Priteza.Datamodel.drametro.Geo
         StretchInDirectionOfPositive_Z_axis,
         StretchInDirectionOfNegative_X_axis,
         StretchInDirectionOfNegative_Y_axis,
-        StretchInDirectionOfNegative_Z_axis
+        StretchInDirectionOfNegative_Z_axis,
+        Sliding,
+        Vector,
+        Center
     }
 }
