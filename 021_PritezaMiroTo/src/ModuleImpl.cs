@@ -389,14 +389,14 @@ namespace Priteza.MiroTo
             Form form = owner as Form;
             if (form != null)
             {
-                SystemDialogController.Instance.MediaView.ShowMediaViewDialog(form);
+                SystemDialogController.Instance.MediaView.ShowDialog(form);
             }
             else
             {
                 IWin32Window window = owner as IWin32Window;
                 if (window != null)
                 {
-                    SystemDialogController.Instance.MediaView.ShowMediaView(window);
+                    SystemDialogController.Instance.MediaView.ShowDialog(window);
                 }
                 else
                 {
@@ -470,7 +470,7 @@ namespace Priteza.MiroTo
             // they may come from the project folders.
             SystemDialogController.Instance.MediaView.Init(mediaFiles, url, false);
             Form owner = parameters[1] as Form;
-            SystemDialogController.Instance.MediaView.ShowMediaViewDialog(owner);
+            SystemDialogController.Instance.MediaView.ShowDialog(owner);
             return null;
         }
 
@@ -1432,6 +1432,20 @@ namespace Priteza.MiroTo
             return null;
         }
 
+        /// <summary>
+        /// Opens the shared YouTube upload dialog for the video file named by the one parameter
+        /// (the media view's publish command). The upload service itself is outside this program.
+        /// </summary>
+        private object UploadToYoutube(object[] parameters)
+        {
+            if ((parameters == null) || (parameters.Length != 1) || !(parameters[0] is string))
+            {
+                ErrorManager.Report("MiroTo::UploadToYoutube", "Wrong parameters specified", true, true, "");
+                return null;
+            }
+            return SystemDialogController.Instance.YoutubeUploadForm.ShowDialog(WindowManager);
+        }
+
         private object GetTileCompositions(object[] parameters)
         {
             return TileCompositionManager.GetCompositions();
@@ -1449,7 +1463,7 @@ namespace Priteza.MiroTo
                 return null;
             }
             TilingComposition i = parameters[0] as TilingComposition;
-            TileCompositionManager.RemoveComposition(i);
+            TileCompositionManager.DeleteCompositionFile(i);
             return null;
         }
 

@@ -689,6 +689,21 @@ namespace Priteza.MiroTo
 
         [SettingsTypeAttribute(PriteZaSettingsType.CurrentSelection)]
         public bool ConfiguratorAutoApply { get; set; }
+
+        /// <summary>
+        /// The photo tuning watermark, copied here from the user settings by the preferences form.
+        /// </summary>
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
+        public string WatermarkFilename { get; set; }
+
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
+        public WatermarkPositions WatermarkPosition { get; set; }
+
+        /// <summary>
+        /// Read by the preferences form into its spline animation check box.
+        /// </summary>
+        [SettingsTypeAttribute(PriteZaSettingsType.Settings)]
+        public bool EnableSplineAnimation { get; set; }
         /// <summary>
         /// The name stands as declared.
         /// </summary>

@@ -93,7 +93,7 @@ namespace SanitaryBrowser
 
 			// Wraps db in a new DrametroDatabase because the variation list takes the wrapper type
 			// rather than IDrametroDB.
-			m_drametroVariationItemsListControl.SetVariationData(new Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase(db), items);
+			m_drametroVariationItemsListControl.SetDatabase(new Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase(db), items);
 		}
 
 

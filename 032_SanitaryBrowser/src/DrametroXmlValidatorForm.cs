@@ -262,7 +262,7 @@ namespace SanitaryBrowser
 
                     LogMessage("\n");
                     LogMessage("VAR =============================\n");
-                    var varCleaner = new SchemaXmlCleaner(schemaFile, useStrictMode: false, unknownTagValue: true, unknownAttribValue: true, preserveXmlDeclaration: true);
+                    var varCleaner = new SchemaXmlCleaner(schemaFile, validateFirst: false, removeUnknownElements: true, removeUnknownAttributes: true, removeEmptyElements: true);
                     bool result = varCleaner.CleanFile(sourceXmlFile, outputFile);
 
                     // A false result still leads to the replace below, so the cleaned output is
@@ -281,7 +281,7 @@ namespace SanitaryBrowser
                     File.Replace(outputFile, sourceXmlFile, null);
                     LogMessage("\n");
                     LogMessage("GEO =============================\n");
-                    var geoCleaner = new SchemaXmlCleaner(schemaFile2, useStrictMode: false, unknownTagValue: true, unknownAttribValue: true, preserveXmlDeclaration: true);
+                    var geoCleaner = new SchemaXmlCleaner(schemaFile2, validateFirst: false, removeUnknownElements: true, removeUnknownAttributes: true, removeEmptyElements: true);
                     bool result2 = geoCleaner.CleanFile(sourceXmlFile2, outputFile2);
 
                     if (result2)

@@ -193,7 +193,7 @@ namespace SanitaryBrowser
 
                     // Objects whose additional info is still MDB-based are converted to XML before
                     // the info object is fetched and written back.
-                    if (data.DrametroObject.DB.DrametroAdditionalInfoType == DrametroAdditionalInfoTypes.MDB)
+                    if (data.DrametroObject.DB.DrametroAdditionalInfoType == DrametroAdditionalInfoTypes.Mdb)
                         data.DrametroObject.DB.ConvertMDBInfoToXML();
 
                     DrametroInfoObject aDrametroInfoObject = (DrametroInfoObject) data.DrametroObject.DB.GetAdditionalDrametroInfo(data.DrametroObject.ID);

@@ -43,11 +43,11 @@ namespace SanitaryBrowser
     {
       get
       {
-        return this.Graphic2D as SanitaryGraphicRenderer;
+        return this.m_graphic2D as SanitaryGraphicRenderer;
       }
       set
       {
-        this.Graphic2D = (Graphic2D) value;
+        this.m_graphic2D = (Graphic2D) value;
       }
     }
 

@@ -63,7 +63,7 @@ namespace SanitaryBrowser
             m_seriesLandingControl.ClearItems();
             m_seriesLandingControl.UpdateSizeResources(false);
 
-            m_seriesLandingControl.SetSource(itemsCollection);
+            m_seriesLandingControl.SetSource(itemsCollection, null);
         }
         #endregion
 

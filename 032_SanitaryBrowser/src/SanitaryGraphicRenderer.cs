@@ -33,7 +33,7 @@ namespace SanitaryBrowser {
       PointF _p1 = new PointF( (float)p1.X , (float)p1.Y );
       PointF _p2 = new PointF( (float)p2.X , (float)p2.Y );
       PointF[] triangle = new PointF[] { _p0 , _p1 , _p2};
-      base.FillPolygon( pen , triangle , FillMode.Alternate );
+      base.fillPolygon( pen , triangle , FillMode.Alternate );
     }
 
     /// <summary>

@@ -41,7 +41,7 @@ namespace SanitaryBrowser
     {
       get
       {
-        return DpiCompensateHelper.CompensateDpi(6) / this.PpMm;
+        return DpiCompensateHelper.CompensateDpi(6) / this.scale;
       }
     }
 
@@ -49,7 +49,7 @@ namespace SanitaryBrowser
     {
       get
       {
-        return DpiCompensateHelper.CompensateDpi(100) / this.PpMm;
+        return DpiCompensateHelper.CompensateDpi(100) / this.scale;
       }
     }
 

@@ -2,7 +2,7 @@ using System;
 using System.IO;
 using System.Linq;
 using System.Reflection;
-using ApertureCommands;
+using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using Program.Tests.PritezaWrapper3D;
@@ -12,14 +12,13 @@ using Xunit;
 namespace Program.Tests.LevelEditor
 {
     /// <summary>
-    /// The quick room dialog's preview (the dialog itself reads Control.DeviceDpi, which Mono's
-    /// WinForms lacks, so its view is driven as the dialog drives it).
+    /// The quick room dialog: its gallery selection builds the room in its preview.
     /// </summary>
     [Collection(FrameworkCollection.Name)]
     public class QuickRoomDialogTests : IDisposable
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "QuickRoomDialogTests-" + Guid.NewGuid().ToString("N"));
-        private readonly RoomDesignView view = new RoomDesignView();
+        private readonly QuickRoomDialog dialog;
 
         public QuickRoomDialogTests()
         {
@@ -27,20 +26,22 @@ namespace Program.Tests.LevelEditor
             SmallLevel.Start(folder);
             // The dialog is opened from a project: a document is open.
             Get.DocumentManager.NewMainDocument();
+            dialog = new QuickRoomDialog();
+            dialog.Show();
+            Application.DoEvents();
         }
 
         public void Dispose()
         {
-            view.Dispose();
+            dialog.Dispose();
             SmallLevel.Stop();
             try { Directory.Delete(folder, true); } catch (IOException) { }
         }
 
-        /// <summary>As the dialog's ShowRoom does when a gallery entry is selected.</summary>
         private Level Show(string roomName)
         {
-            typeof(RoomDesignView).GetMethod("CreateRoom", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(view, new object[] { roomName });
-            return view.Level;
+            dialog.SelectRoom(roomName);
+            return dialog.CurrentLevel;
         }
 
         [Fact]
@@ -59,7 +60,7 @@ namespace Program.Tests.LevelEditor
             SmallLevel.Update();
             var bounds = Bounds(level);
 
-            view.ExecuteCommand(new RotateLevelCommand2("!", 90));
+            typeof(QuickRoomDialog).GetMethod("OnButtonRotateCW_Click", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(dialog, new object[] { null, EventArgs.Empty });
 
             var rotated = Bounds(level);
             Assert.Equal(bounds.Width, rotated.Height, 3);

@@ -43,7 +43,7 @@ namespace ApertureDialogs
             InitializeComponent();
 
             // The designer sets ItemSize for 96 DPI, so it is scaled again on any other DPI.
-            if (DeviceDpi != 96)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
                 m_tabControl.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(80, 40));
 
             // The static event keeps this form reachable for as long as DocumentManager holds the

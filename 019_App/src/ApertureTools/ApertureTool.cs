@@ -42,7 +42,7 @@ namespace ApertureTools
         public ApertureTool(PritezaToolManager manager)
             : base(manager, string.Empty, true)
         {
-            Document.Updator.CurAperture.Change += OnCurrentApertureChanged;
+            Priteza.Datamodel.Document.Updator.CurAperture.Change += OnCurrentApertureChanged;
         }
 
         /// <summary>
@@ -50,6 +50,11 @@ namespace ApertureTools
         /// </summary>
         public override bool CanActivate =>
                 Get.CurWall != null;
+
+        protected override Line2DCollection GetObjectSnapLines()
+        {
+            return objectSnapLines;
+        }
 
         public override bool ManualSnapping
         {

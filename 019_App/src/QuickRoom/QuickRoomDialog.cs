@@ -38,7 +38,7 @@ namespace QuickRoom
             // The designer sets ItemSize to 145x30, which fits 96 DPI. At any other DPI a 146x30
             // size is scaled instead, so the two fixed-size tabs still fill the 294-pixel-wide tab
             // control.
-            if (this.DeviceDpi != 96)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
             {
                 this.m_tabControlRoomTypes.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(146, 30));
             }

@@ -51,6 +51,15 @@ namespace Priteza.MiroTo.BasketBrowser
         SelectionChanged(selectedItem);
     }
 
+    /// <summary>
+    /// Called after Fill and Show: the list starts at the top and is drawn anew.
+    /// </summary>
+    public void UpdateForm()
+    {
+      ResetScrollBar();
+      Refresh();
+    }
+
     internal void ResetScrollBar()
     {
       m_basketBrandSeriesList.ResetScrollBar();

@@ -933,7 +933,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 Get.UIManager.SidePanelWorkMode = SidePanelWorkModes.LibraryInterface;
                 ModuleImpl.MainForm.SelectionBasketControl.Visible = true;
                 ModuleProperties.Instance.BasketBrowserIsFront = false;
-                ModuleImpl.MainForm.SidePanel.SetBasket(SelectionBasketManager.Instance.QrBasket);
+                ModuleImpl.MainForm.SidePanel.SetActiveBasket(SelectionBasketManager.Instance.QrBasket);
                 m_buttonDatabase.SendToBack();
                 return;
             }
@@ -1717,7 +1717,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // SelectedDatabaseBrand is dereferenced here, so this button must only be reachable
             // with a brand selected.
-            SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.FillSeries(SideBrowserSeriesHelper.GetIDMSeries(SelectedDatabaseBrand, SelectedDatabaseBrand.DatabaseType));
+            SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.ApplySeries(SideBrowserSeriesHelper.GetIDMSeries(SelectedDatabaseBrand, SelectedDatabaseBrand.DatabaseType));
             SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.Init(idm_series_filters, currentTypeKey, currentObjectFilter);
             // The filter form is only shown when there is at least one filter to choose.
             if (SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.Visible == false && idm_series_filters != null && idm_series_filters.Count>0)
@@ -1771,7 +1771,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.Location = new Point(mainFormLoc.X + locRef.X, mainFormLoc.Y + locRef.Y);
-                SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.FillSeries(seriesList);
+                SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.ApplySeries(seriesList);
                 SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.InitSeries(selectedSeries);
                 if (SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.Visible == false)
                     SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.Show(this);
@@ -1888,7 +1888,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         case DatabaseTypes.Model3DComplexAssemblies:
                         case DatabaseTypes.GlobalMappings:
                         case DatabaseTypes.PanoramaPhoto:
-                            model = m_databaseObjectListView.GetDatabaseObject();
+                            model = m_databaseObjectListView.SelectedItem;
                             DatabaseItemActionHelper.ShowItemInBrowser(model, SelectedDatabaseInfo.DatabaseType);
                             break;
                     }
@@ -1963,7 +1963,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (settings.ListItemSize.IsEmpty)
                 {
                     settings.ListItemSize
-                        = BasketBrowserSettings.GetDefaultItemSize(database.DatabaseType);
+                        = BasketBrowserSettings.GetDefaultSizeByDatabaseType(database.DatabaseType);
                 }
 
                 MapDBSettings.Add(database.DatabaseType, settings);
@@ -1992,7 +1992,7 @@ namespace Priteza.MiroTo.BasketBrowser
                             // back to the default size.
                             if (size.Width > listMaxWidth)
                             {
-                                size = BasketBrowserSettings.GetDefaultItemSize(dbType);
+                                size = BasketBrowserSettings.GetDefaultSizeByDatabaseType(dbType);
                             }
 
                             MapDBSettings[dbType].ListItemSize = size;
@@ -2101,7 +2101,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (settings.ListItemSize.IsEmpty)
                 {
                     settings.ListItemSize
-                        = BasketBrowserSettings.GetDefaultItemSize(database.DatabaseType);
+                        = BasketBrowserSettings.GetDefaultSizeByDatabaseType(database.DatabaseType);
                 }
 
                 MapDBSettings.Add(database.DatabaseType, settings);
@@ -2127,7 +2127,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         {
                             if (size.Width > listMaxWidth)
                             {
-                                size = BasketBrowserSettings.GetDefaultItemSize(dbType);
+                                size = BasketBrowserSettings.GetDefaultSizeByDatabaseType(dbType);
                             }
 
                             MapDBSettings[dbType].ListItemSize = size;
@@ -2172,9 +2172,82 @@ namespace Priteza.MiroTo.BasketBrowser
                 this.Update();
         }
 
+        /// <summary>
+        /// A light browser (true) hides its selector buttons; SystemDialogController builds the full one.
+        /// </summary>
+        public BasketBrowserControl(bool lightBrowserMode)
+        {
+            LightBrowserMode = lightBrowserMode;
+            InitializeComponent();
+            InitFileWatcher();
+            RefreshButtonsIcon();
+            SetTooltips();
+            UpdateTooltips();
+            Get.SkinManager.SkinThemeChanged += ThemeManager_ThemeChanged;
+        }
+
+        /// <summary>
+        /// Reloads the shown brand, so new project media show.
+        /// </summary>
+        public void RefreshBasket()
+        {
+            m_databaseObjectListView.RefreshCurrentBrand();
+        }
+
+        /// <summary>
+        /// Selects the current database again, so its brands and series are read anew.
+        /// </summary>
+        public void RefreshBasketStructure()
+        {
+            if (SelectedDatabaseInfo != null)
+                SetSelectedDatabaseItem(SelectedDatabaseInfo);
+        }
+
+        public void OpenInBrowser()
+        {
+            UpdateTabPageFromBasketBrowserData();
+        }
+
+        /// <summary>
+        /// Called when the host brings the browser to front or hides it.
+        /// </summary>
+        public void PerformChangedVisibility()
+        {
+            if (Visible)
+                OnBecameVisible();
+            else
+                OnBecameInvisible();
+        }
+
+        private void RefreshSettingsPanel()
+        {
+            if (SelectedDatabaseInfo != null)
+                m_databaseObjectListView.SetBackColorListView(SelectedDatabaseInfo.DatabaseType);
+            SetButtonColorUI();
+        }
+
+        private void UpdateTooltips()
+        {
+            m_buttonUndockBrowserForm.Description = IsBasketBrowserInForm ? FrameworkStrings.DOCK_BROWSER_WINDOW : FrameworkStrings.UNDOCK_BROWSER_WINDOW;
+        }
+
+        /// <summary>
+        /// Pops the database selector up under the database button.
+        /// </summary>
+        public void ShowDatabaseSelectorForm()
+        {
+            BasketBrowserDatabaseSelectorForm form = SystemDialogController.Instance.BasketBrowserDatabaseSelectorForm;
+            if (SelectedDatabaseInfo != null)
+                form.ApplyDatabaseType(SelectedDatabaseInfo.DatabaseType);
+            form.Location = m_buttonDatabase.PointToScreen(new Point(0, m_buttonDatabase.Height));
+            if (!form.Visible)
+                form.Show(this);
+            form.Activate();
+        }
+
         public bool CreateNewTemplateObject(object template)
         {
-            return m_databaseObjectListView.CreateNewTemplateObject(template);
+            return m_databaseObjectListView.AddItem(template);
         }
 
         protected override void Dispose(bool disposing)

@@ -399,6 +399,15 @@ namespace Priteza.MiroTo.BasketBrowser
             OperationManager.Execute("void ElneNo::ShowSanitaryBrowser(void)");
         }
         
+        /// <summary>
+        /// Opens the material library browser on the material.
+        /// </summary>
+        private static void ShowMaterialInBrowser(Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary.MaterialObject materialObject)
+        {
+            CommonForms.MaterialLibraryBrowser.SetSelectedMaterial(materialObject);
+            CommonForms.MaterialLibraryBrowser.ShowDialog(Get.EditionManager.CurrentEdtion.MainForm);
+        }
+
         private static void ShowIdmSanitaryInBrowser(ISanitary sanitaryObject)
         {
             OperationManager.Execute("void ElneNo::ShowIDMSanitaryBrowser()",sanitaryObject);

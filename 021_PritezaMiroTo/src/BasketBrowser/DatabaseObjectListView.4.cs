@@ -549,7 +549,7 @@ namespace Priteza.MiroTo.BasketBrowser
             if (!string.IsNullOrEmpty(path))
             {
                 SystemDialogController.Instance.MediaView.Init(paths, path, true);
-                SystemDialogController.Instance.MediaView.fao(Framework.Get.EditionManager.CurrentEdtion.MainForm);
+                SystemDialogController.Instance.MediaView.ShowDialog(Framework.Get.EditionManager.CurrentEdtion.MainForm);
             }
         }
 

@@ -513,6 +513,14 @@ namespace Priteza.MiroTo.BasketBrowser
             }
         }
 
+        /// <summary>
+        /// The area the list items are laid out in.
+        /// </summary>
+        internal Rectangle GetItemArea()
+        {
+            return imageListView.ClientRectangle;
+        }
+
         internal Size GetItemSize()
         {
             return imageListView.MaxImageSize;

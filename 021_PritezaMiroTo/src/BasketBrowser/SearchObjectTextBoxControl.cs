@@ -35,7 +35,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             get
             {
-                return m_textBox.Focused;
+                return _textBoxSearch.Focused;
             }
         }
 
@@ -49,7 +49,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// <summary>   Default constructor. </summary>
         public SearchObjectTextBoxControl()
         {
-            m_textBox.Hint = FrameworkStrings.SEARCH;
+            _textBoxSearch.Hint = FrameworkStrings.SEARCH;
             m_searchTimer = new Timer();
             m_searchTimer.Enabled = false;
             // 600 ms of quiet after the last change before TextChanged and any held KeyUp are
@@ -57,7 +57,7 @@ namespace Priteza.MiroTo.BasketBrowser
             m_searchTimer.Interval = 600;
             m_searchTimer.Tick += BasketTimerOnTick;
 
-            m_textBox.KeyUp += TextBoxKeyUpEvents;
+            _textBoxSearch.KeyUp += TextBoxKeyUpEvents;
         }
         #endregion
 
@@ -87,23 +87,23 @@ namespace Priteza.MiroTo.BasketBrowser
 
         public void SetHint(string text)
         {
-            m_textBox.Hint = text;
+            _textBoxSearch.Hint = text;
         }
 
         public string Text
         {
             get
             {
-                return m_textBox.Text;
+                return _textBoxSearch.Text;
             }
 
             set
             {
-                m_textBox.Text = value;
+                _textBoxSearch.Text = value;
             }
         }
 
-        protected override void TextBoxTextChanged(Object a, System.EventArgs b)
+        protected override void _textBoxSearch_TextChanged(Object a, System.EventArgs b)
         {
             // Stop before Start restarts the full interval, so each new change pushes the delayed
             // events back.
@@ -126,13 +126,13 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void RaiseDelayedEvents(Object a, EventArgs b)
         {
-            if (String.IsNullOrEmpty(Text) && m_buttonClear.Visible)
+            if (String.IsNullOrEmpty(Text) && _pictureBoxReset.Visible)
             {
-                m_buttonClear.Visible = false;
+                _pictureBoxReset.Visible = false;
             }
-            else if (!String.IsNullOrEmpty(Text) && !m_buttonClear.Visible)
+            else if (!String.IsNullOrEmpty(Text) && !_pictureBoxReset.Visible)
             {
-                m_buttonClear.Visible = true;
+                _pictureBoxReset.Visible = true;
             }
 
             if (TextChanged != null)

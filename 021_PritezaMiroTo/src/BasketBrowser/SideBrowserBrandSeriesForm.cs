@@ -956,6 +956,15 @@ namespace Priteza.MiroTo.BasketBrowser
             isClearingTextBox = false;
         }
 
+        /// <summary>
+        /// Called after Fill and Show: the form is drawn anew and its search box takes the keys.
+        /// </summary>
+        public void UpdateForm()
+        {
+            Refresh();
+            FocusSearchTextBox();
+        }
+
         internal void FocusSearchTextBox()
         {
             isClearingTextBox = true;

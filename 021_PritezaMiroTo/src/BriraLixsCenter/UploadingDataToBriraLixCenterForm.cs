@@ -569,7 +569,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 				{
 					SystemDialogController.Instance.MediaView.Init(arrayList, arrayList[0].ToString(), false);
 
-					SystemDialogController.Instance.MediaView.ShowView(this);
+					SystemDialogController.Instance.MediaView.ShowDialog(this);
 				}
 
 				foreach (ImageListViewItem item in this.m_listViewMedia.SelectedItems)

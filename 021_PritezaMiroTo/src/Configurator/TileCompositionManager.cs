@@ -117,7 +117,7 @@ namespace Priteza.MiroTo.Configurator
                 foreach (var item in _compositionsByFileName)
                 {
                     ConfiguratorCurrentSelectionManager.ModifyComposition(item.Value);
-                    (new CompositionChangedCommand(item.Value, tempRoom, false, true)).BlankInvoke();
+                    (new ApertureCommands.ApplyTilingCompositionCommand(item.Value, tempRoom, false, true)).BlankInvoke();
                     var image = ProjectThumbnailMaker.GetThumbnail(new Size(200, 200), viewpoint, false, true, true);
                     string compotitionName = item.Value.Name;
                     // Images are keyed by composition name, so two files with the same name share
@@ -333,7 +333,7 @@ namespace Priteza.MiroTo.Configurator
         {
             try
             {
-                (new CompositionChangedCommand(composition, room, false, true)).BlankInvoke();
+                (new ApertureCommands.ApplyTilingCompositionCommand(composition, room, false, true)).BlankInvoke();
                 var image = ProjectThumbnailMaker.GetThumbnail(
                     DpiCompensateHelper.CompensateDpi(size),
                     sideViewpoint,

@@ -779,6 +779,20 @@ namespace Priteza.MiroTo.ConstructionProperties
         }
 
         /// <summary>
+        /// A click on the building material's preview picks another building material; the
+        /// surface material stays.
+        /// </summary>
+        private void OnPictureBoxMaterialMouseDown(object sender, MouseEventArgs e)
+        {
+            ChooseBuildingMaterialDialog dialog = SystemDialogController.Instance.ChooseBuildingMaterialDialog;
+            dialog.SetMaterial(this.buildingMaterial);
+            if (dialog.ShowDialog(this) == DialogResult.OK && dialog.SelectedMaterial != null)
+            {
+                this.SetMaterials(dialog.SelectedMaterial, this.surfaceMaterial);
+            }
+        }
+
+        /// <summary>
         /// The advanced button surface material click.
         /// </summary>
         /// <param name="sender">

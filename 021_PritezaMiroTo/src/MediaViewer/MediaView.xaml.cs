@@ -1361,6 +1361,17 @@ namespace Priteza.MiroTo.MediaViewer
             ProjectMediaOperations.SaveMediaAs("Media", new List<string> { filename });
         }
 
+        private void publishToYouTubeMenuItem_Click(object sender, RoutedEventArgs e)
+        {
+            string filename = current?.Value;
+            if (string.IsNullOrEmpty(filename))
+            {
+                return;
+            }
+
+            Get.OperationManager.Execute("void MiroTo::UploadToYoutube(string)", filename);
+        }
+
         private void sendByEmailMenuItem_Click(object sender, RoutedEventArgs e)
         {
             string filename = current?.Value;
@@ -1369,7 +1380,7 @@ namespace Priteza.MiroTo.MediaViewer
                 return;
             }
 
-            MainPritezaOperations.ExecuteMediaSendByMail(new List<string> { filename }, "Priteza media", "Priteza media");
+            MainPritezaOperations.SendByMail(new List<string> { filename }, "Priteza media", "Priteza media");
         }
 
         private void addWatermarkMenuItem_Click(object sender, RoutedEventArgs e)

@@ -14,7 +14,7 @@ namespace Priteza.MiroTo.NavigationViews
     {
         public ApertureNavigationView() : base()
         {
-            ToolManager = new DefaultToolManager(this, new FreeTool());
+            ToolManager = new DefaultToolManager(this, new FreeTool(), null);
 
             AutoScale = true;
         }

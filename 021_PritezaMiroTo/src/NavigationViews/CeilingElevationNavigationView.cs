@@ -16,8 +16,10 @@ namespace Priteza.MiroTo.NavigationViews
 	{
 		public CeilingElevationNavigationView()
 		{
-			var snappingTool = new SnappingTool(null);
-			this.ToolManager = new DefaultToolManager(this, new CeilingElevationsTool(null), snappingTool);
+			// The output elevations' projection line tools: the select tool splits, deletes and sets the
+			// height of the ceiling line, and hands a drag on to the edit tool.
+			var snappingTool = new ApertureCommands.EditProjectionLineTool(null);
+			this.ToolManager = new DefaultToolManager(this, new ApertureCommands.ProjectionLineSelectTool(null), snappingTool);
 			this.Graphic2D.Inverted = true;
 
 		}

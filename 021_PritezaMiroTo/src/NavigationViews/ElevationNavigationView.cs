@@ -19,7 +19,8 @@ namespace Priteza.MiroTo.NavigationViews
         public ElevationNavigationView() : base()
         {
             FreeTool freeTool  = new FreeTool();
-            FreeDrawTool lineTool = new FreeDrawTool();
+            // The elevation's projection line is edited with the drag tool of the output elevations.
+            ApertureCommands.EditProjectionLineTool lineTool = new ApertureCommands.EditProjectionLineTool(null);
             lineTool.Snapping = new NavigationElevationViewSnapping(this);
 
             ToolManager = new DefaultToolManager(this, freeTool, lineTool);
@@ -37,7 +38,8 @@ namespace Priteza.MiroTo.NavigationViews
 
         public override void SetUnitScale()
         {
-            Graphic2D.UnitScale = GetUnitScale();
+            // The view's own unit scale: the one that fits its area in the client rectangle.
+            base.SetUnitScale();
         }
 
         private void ObjectChanged()
@@ -104,7 +106,7 @@ namespace Priteza.MiroTo.NavigationViews
         {
             // Snapping uses the current level contour, or an empty contour when no level is
             // current.
-            Contour = Framework.Get.CurLevel != null ? Contours.GetLevelContour(Framework.Get.CurLevel) : Contour.Empty;
+            SetContour(Framework.Get.CurLevel != null ? Contours.GetLevelContour(Framework.Get.CurLevel) : Contour.Empty);
         }
     }
 }

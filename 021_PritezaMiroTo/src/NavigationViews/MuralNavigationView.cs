@@ -13,7 +13,7 @@ namespace Priteza.MiroTo.NavigationViews
     {
         public MuralNavigationView() : base()
         {
-            ToolManager = new DefaultToolManager(this, new FreeTool());
+            ToolManager = new DefaultToolManager(this, new FreeTool(), null);
 
             AutoScale = true;
         }

@@ -14,7 +14,7 @@ namespace Priteza.MiroTo.NavigationViews
 		public RoofDormerNavigationView()
 		{
 			// Roof dormers are edited by default. No snapping tool is passed.
-			this.ToolManager = new DefaultToolManager(this, new RoofDormersTool(null),null );
+			this.ToolManager = new DefaultToolManager(this, new ApertureCommands.RoofDormerSelectTool(null),null );
 		}
 	}
 }

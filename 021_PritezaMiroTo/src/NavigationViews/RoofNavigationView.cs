@@ -14,7 +14,7 @@ namespace Priteza.MiroTo.NavigationViews
 		public RoofNavigationView()
 		{
 			// Roofs are edited by default. No snapping tool is passed.
-			this.ToolManager = new DefaultToolManager(this, new RoofsTool(null),null );
+			this.ToolManager = new DefaultToolManager(this, new ApertureCommands.RoofElementSelectTool(null),null );
 		}
 	}
 }

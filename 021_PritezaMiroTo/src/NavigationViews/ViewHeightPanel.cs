@@ -138,7 +138,8 @@ namespace Priteza.MiroTo.NavigationViews
                 return;
             }
 
-            PritezaView.CenterAtHeight((double)m_numericViewHeight.Value);
+            // Sets the document's ceiling projection (cutting) height as an undoable command.
+            ApertureCommands.OutputPageCommands.SetPageRotation((double)m_numericViewHeight.Value);
         }
 
         private void CheckBoxHideObjectsCheckedChanged(object sender, EventArgs e)

@@ -1,7 +1,6 @@
 using System.Drawing;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.Graphics;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Graphics;
@@ -19,7 +18,7 @@ namespace Priteza.MiroTo.NavigationViews
         public WallNavigationView()
         {
             Tool defaultTool = new PanZoomRotateTool();
-            ToolManager = new DefaultToolManager(this, defaultTool, new SelectEditTool());
+            ToolManager = new DefaultToolManager(this, defaultTool, new ApertureCommands.EditWallProjectionLineTool(null));
         }
 
         protected override void DrawBackLayer()

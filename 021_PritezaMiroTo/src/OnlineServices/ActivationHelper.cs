@@ -208,12 +208,12 @@ namespace Priteza.MiroTo.OnlineServices
 			return result;
 		}
 
-		public static Dictionary<uint, string> GetActivationCodes(TransferData.CustomerInfo customerInfo, List<uint> addOnIDs, string descriptions)
+		public static Dictionary<uint, string> GetActivationCodes(Priteza.CommonInternet.TransferData.CustomerInfo customerInfo, List<uint> addOnIDs, string descriptions)
 		{
 			var result = new Dictionary<uint, string>();
 
 			var customerForActivation = new CustomerInformation(
-				customerInfo.ID,
+				customerInfo.CustomerID,
 				customerInfo.HardwareID,
 				customerInfo.UniqueHardwareID,
 				customerInfo.Name,
@@ -221,17 +221,17 @@ namespace Priteza.MiroTo.OnlineServices
 				customerInfo.Email,
 				customerInfo.LanguageID,
 				customerInfo.CountryID,
-				customerInfo.DnSerialNumber,
+				customerInfo.DongleSerialNumber,
 				false,
 				customerInfo.OSVersion,
-				customerInfo.ApplicationName,
-				customerInfo.ProductName,
-				customerInfo.ProductVersion,
-				customerInfo.ProductName,
+				System.IO.Path.GetFileNameWithoutExtension(System.Windows.Forms.Application.ExecutablePath),
+				ProductVersionInfo.ProductName,
+				ProductVersionInfo.ProductVersion,
+				ProductVersionInfo.ProductName,
 				customerInfo.SessionID,
 				null);
 
-			customerForActivation.HardwareDescription = customerInfo.HardwareInfo;
+			customerForActivation.HardwareDescription = Priteza.Framework.Coding.StringCoderHelper.GetHardwareDescription();
 
 			return GetActivationsCodeSilent(customerForActivation, addOnIDs, descriptions);
 		}

@@ -910,6 +910,16 @@ namespace Priteza.MiroTo.OnlineServices
 		}
 
 		/// <summary>
+		/// Signs out of the portal account; without it nothing can be uploaded, so the dialog closes.
+		/// </summary>
+		private void LogOut()
+		{
+		    Priteza360Helper.SingOutPriteZa360Account();
+		    DialogResult = DialogResult.Cancel;
+		    Close();
+		}
+
+		/// <summary>
 		/// Handles the Click event of the m_linkLabelLogOut control.
 		/// </summary>
 		/// <param name="sender">The source of the event.</param>

@@ -167,6 +167,16 @@ namespace Priteza.MiroTo.OnlineServices
             }
         }
 
+        /// <summary>
+        /// Signs out of the portal account; without it nothing can be uploaded, so the dialog closes.
+        /// </summary>
+        private void LogOut()
+        {
+            Priteza360Helper.SingOutPriteZa360Account();
+            DialogResult = DialogResult.Cancel;
+            Close();
+        }
+
         private void m_linkLabelLogOut_Click(object sender, EventArgs e)
         {
             using (new WaitCursor())

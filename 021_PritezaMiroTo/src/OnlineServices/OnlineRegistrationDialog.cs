@@ -380,6 +380,17 @@ namespace Priteza.MiroTo.OnlineServices
             return true;
         }
 
+        /// <summary>
+        /// The terms link shows the agreement; agreeing there ticks the accept box.
+        /// </summary>
+        private void m_linkLabelAgreement_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
+        {
+            if (SystemDialogController.Instance.OnlineAgreementDialog.ShowDialog(this) == DialogResult.OK)
+            {
+                m_checkBoxAcceptAgreement.Checked = true;
+            }
+        }
+
         private void m_buttonMoreFields_Click(object sender, EventArgs e)
         {
             // The dialog has two heights, 382 for required fields only and 910 for the full

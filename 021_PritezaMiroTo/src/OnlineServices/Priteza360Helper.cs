@@ -162,7 +162,7 @@ namespace Priteza.MiroTo.OnlineServices
 
         public static void ShowChromiumWebBrowserForAlbumName(Form form, string albumName)
         {
-            AlbumInfo[] albums = Priteza360Helper.GetUserAlbums(form);
+            AlbumInfo[] albums = Priteza360Helper.GetUserAlbums();
             // The albums are requested before the login state is checked, so a signed-out user
             // still causes a service call. A null result shows nothing.
             if (PriteZa360AccountIsLoggedIn() && albums != null)
@@ -179,6 +179,46 @@ namespace Priteza.MiroTo.OnlineServices
                 // only happens when the user is signed in.
                 ShowChromiumWebBrowser(form, null);
             }
+        }
+
+        public static void ShowChromiumWebBrowser(Form form, string redirectTo)
+        {
+            ShowChromiumWebBrowser(form, redirectTo, 0);
+        }
+
+        /// <summary>
+        /// Opens the portal browser on an album (albumId above 0), else on the page redirectTo
+        /// names (an uploaded item's ID or address), else on the portal's main page.
+        /// </summary>
+        public static void ShowChromiumWebBrowser(Form form, string redirectTo, int albumId)
+        {
+            Priteza360ChromiumBrowser webBrowser = SystemDialogController.Instance.Priteza360ChromiumBrowserForm.WebBrowser;
+            if (albumId > 0)
+            {
+                webBrowser.ShowSpecificAlbumPage(albumId);
+            }
+            else if (string.IsNullOrEmpty(redirectTo))
+            {
+                webBrowser.ShowMainPage();
+            }
+            else
+            {
+                webBrowser.LoginOnSite(redirectTo);
+            }
+
+            if (!SystemDialogController.Instance.Priteza360ChromiumBrowserForm.Visible)
+            {
+                SystemDialogController.Instance.Priteza360ChromiumBrowserForm.ResizeFormToScreen = 150;
+                SystemDialogController.Instance.Priteza360ChromiumBrowserForm.ShowDialog(form);
+                SystemDialogController.Instance.Priteza360ChromiumBrowserForm.WindowState = FormWindowState.Normal;
+                return;
+            }
+
+            if (SystemDialogController.Instance.Priteza360ChromiumBrowserForm.WindowState == FormWindowState.Minimized)
+            {
+                SystemDialogController.Instance.Priteza360ChromiumBrowserForm.WindowState = FormWindowState.Normal;
+            }
+            SystemDialogController.Instance.Priteza360ChromiumBrowserForm.BringToFront();
         }
 
         public static void ShowOnlineProjectPageInPortalBrowser(Form form)
@@ -393,6 +433,105 @@ namespace Priteza.MiroTo.OnlineServices
                 ErrorManager.Report("Priteza360Helper::UploadUserAvatar()", ex);
             }
 
+        }
+
+        /// <summary>
+        /// Publishing on the web: one item goes through the single-item upload dialog, several
+        /// through the multi-item one; both are given the user's albums to choose from.
+        /// </summary>
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, List<string> fileNames)
+        {
+            if (fileNames == null || fileNames.Count == 0)
+                return;
+            if (fileNames.Count == 1)
+                SystemDialogController.Instance.OnlineFileUploadingDialog.ShowDialog(owner, fileNames[0], GetUserAlbumsForPublishing());
+            else
+                SystemDialogController.Instance.OnlineFilesUploadingDialog.ShowDialog(owner, fileNames, GetUserAlbumsForPublishing());
+        }
+
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, ProjectRecord project)
+        {
+            if (project == null)
+                return;
+            SystemDialogController.Instance.OnlineFileUploadingDialog.ShowDialog(owner, project, GetUserAlbumsForPublishing());
+        }
+
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, List<ProjectRecord> projects)
+        {
+            if (projects == null || projects.Count == 0)
+                return;
+            if (projects.Count == 1)
+                PublishOnTheWeb(owner, projects[0]);
+            else
+                SystemDialogController.Instance.OnlineFilesUploadingDialog.ShowDialog(owner, projects, GetUserAlbumsForPublishing());
+        }
+
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> sanitaries)
+        {
+            if (sanitaries == null || sanitaries.Count == 0)
+                return;
+            if (sanitaries.Count == 1)
+                SystemDialogController.Instance.OnlineFileUploadingDialog.ShowDialog(owner, sanitaries[0], GetUserAlbumsForPublishing());
+            else
+                SystemDialogController.Instance.OnlineFilesUploadingDialog.ShowDialog(owner, sanitaries, GetUserAlbumsForPublishing());
+        }
+
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, List<GroupObject> groups)
+        {
+            if (groups == null || groups.Count == 0)
+                return;
+            if (groups.Count == 1)
+                SystemDialogController.Instance.OnlineFileUploadingDialog.ShowDialog(owner, groups[0], GetUserAlbumsForPublishing());
+            else
+                SystemDialogController.Instance.OnlineFilesUploadingDialog.ShowDialog(owner, groups, GetUserAlbumsForPublishing());
+        }
+
+        public static void PublishOnTheWeb(System.Windows.Forms.IWin32Window owner, Priteza.Framework.Skin.Controls.ImageListViewItemCollection items)
+        {
+            if (items == null || items.Count == 0)
+                return;
+            SystemDialogController.Instance.OnlineFilesUploadingDialog.ShowDialog(owner, items, GetUserAlbumsForPublishing());
+        }
+
+        /// <summary>
+        /// The albums of the signed-in account; none when signed out or the service can't be reached.
+        /// </summary>
+        private static AlbumInfo[] GetUserAlbumsForPublishing()
+        {
+            if (!PriteZa360AccountIsLoggedIn())
+                return null;
+            try
+            {
+                return GetUserAlbums();
+            }
+            catch (Exception ex)
+            {
+                ErrorManager.Report("Priteza360Helper::PublishOnTheWeb()", ex);
+                return null;
+            }
+        }
+
+        /// <summary>
+        /// Lets the user create an album on the portal; the new album, or null when cancelled or
+        /// when the service can't be reached.
+        /// </summary>
+        public static AlbumInfo CreateUserAlbum(System.Windows.Forms.IWin32Window owner)
+        {
+            try
+            {
+                using (DisposableUsersServiceClient usersService = ProxyServicesAccessHelper.ConnectToUsersService())
+                {
+                    if (SystemDialogController.Instance.CreateAlbumDialog.ShowDialog(owner, usersService) == DialogResult.OK)
+                    {
+                        return SystemDialogController.Instance.CreateAlbumDialog.NewAlbumInfo;
+                    }
+                }
+            }
+            catch (Exception ex)
+            {
+                ErrorManager.Report("Priteza360Helper::CreateUserAlbum()", ex);
+            }
+            return null;
         }
 
         public static AlbumInfo[] GetUserAlbums()

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using Priteza.MiroTo.Skin.Dialogs;
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Unit;
 using Priteza.Framework.AddOn;
@@ -210,13 +209,8 @@ namespace Priteza.MiroTo.Preferences
             // The dialog always opens on this bundled image. Image.FromFile throws if the file is
             // absent, and nothing here catches it.
             string defaultWatermarkFile = Path.Combine(Priteza.Framework.Get.PritezaSettings.ModulesFolderPath, "VRay", "Watermark", "Cupido.jpg"); //Default watermark
-            PritezaWatermarkSource.Instance.OriginalImage = Image.FromFile(defaultWatermarkFile);
-            // The dialog is a shared instance, so it is shown only when it is not already visible,
-            // while its image is replaced either way.
-            if (!(PritezaWatermarkSource.Instance.Visible))
-            {
-                PritezaWatermarkSource.Instance.ShowDialog();
-            }
+            // The watermark dialog is the 3D view module's, reached through its registered operation.
+            Priteza.Framework.Get.OperationManager.Execute("DialogResult View3D::ShowPictureWatermarkForm(Image)", Image.FromFile(defaultWatermarkFile));
         }
 
         private void OnCheckedChanged_checkBoxIsAutoExposureEnabled(object sender, EventArgs e)

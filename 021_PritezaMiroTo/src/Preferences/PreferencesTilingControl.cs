@@ -115,7 +115,7 @@ namespace Priteza.MiroTo.Preferences
 		{
 			if ( profileEdge != null )
 			{
-				m_pictureBoxProfileThumbnail.Image = EdgeObjectModelItemGui.ConvertEdgeObjectModelToImage( profileEdge, m_pictureBoxProfileThumbnail.Size );
+				m_pictureBoxProfileThumbnail.Image = Priteza.Framework.Forms.LightTemplatePropertiesForm.GetEdgeObjectImage( profileEdge, m_pictureBoxProfileThumbnail.Size );
 				// Text format is "brand, series", with ", order number" appended only when the
 				// order number is not empty.
 				String edgeText = profileEdge.Series.Brand.Name + ", " + profileEdge.Series.Name;

@@ -3,7 +3,6 @@ using System.IO;
 using System.Windows.Forms;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.Skin.FlatStyle.FSControls;
 using Priteza.Framework.UI;
 
 namespace Priteza.MiroTo.ProjectBrowser
@@ -29,7 +28,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             m_textBoxSelectedDirectory.Enabled = false;
             m_buttonSetDirectory.Enabled = false;
             // Create reuses the base OK handler, so the dialog closes with the standard OK result.
-            m_buttonCreate.Click += new System.EventHandler(base.m_buttonOk_Click);
+            m_buttonCreate.Click += new System.EventHandler(base.OnOkClick);
         }
 
 

@@ -116,6 +116,8 @@ namespace Priteza.MiroTo.ProjectBrowser
         public CustomerInfoDialog()
         {
             InitializeComponent();
+            // OK stores the edited customer through CheckValidInputDataEx before the dialog closes.
+            m_buttonOk.Click += OnOkClick;
             InitSkin();
             Get.SkinManager.SkinThemeChanged += HandleSkinThemeChanged;
         }
@@ -192,6 +194,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 m_customerInfo = currentCustomer;
             }
+            ShowCustomerInfo();
             // Uses a fresh ProjectInfo when there is no document, so SetInitRoomInShow below
             // always receives a non-null value.
             m_projectInfo = Get.Document?.ProjectInfo ?? new ProjectInfo();
@@ -206,7 +209,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             // A null m_projectInfo means not-open mode. In that mode the name and file path are
             // taken from projectPath rather than from Get.Document.
             m_textBoxProjectName.Text = m_projectInfo != null ? Get.Document.FileName : Path.GetFileNameWithoutExtension(projectPath);
-            var file = m_projectInfo != null ? Path.Combine(Get.Document.FolderPath, Get.Document.FileName + ".vpr") : projectPath;
+            var file = m_projectInfo != null ? Path.Combine(Get.Document.FolderPath ?? string.Empty, Get.Document.FileName + ".vpr") : projectPath;
             // Shows the last write time of the project file on disk. If the file does not exist
             // (for example a project that was never saved), the field is left blank.
             m_textBoxUpdateDate.Text = File.Exists(file) ? File.GetLastWriteTime(file).ToString() : string.Empty;

@@ -6,7 +6,7 @@ using System.Windows.Media.Animation;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 using Priteza.Utils.WPF;
-using Priteza.MiroTo.LocalizationServer;
+using LocalStrings = Priteza.MiroTo.s;
 
 namespace Priteza.MiroTo.ProjectBrowser
 {

@@ -480,7 +480,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
         private void ActivateExplorer()
         {
-            this.m_mainForm.NV();
+            this.m_mainForm.ShowObjectExplorerOnLeft();
             this.MarkExplorerActive();
 
             // The explorer choice is saved as the side panel work mode.
@@ -1393,7 +1393,7 @@ namespace Priteza.MiroTo.SelectionBasket
             this.MarkExplorerInactive();
             this.MarkBrowserInactive();
 
-            SystemDialogController.Instance.BasketBrowserControl.QN();
+            SystemDialogController.Instance.BasketBrowserControl.ShowHideDatabaseBehaviorControls();
 
             if (OnActivateBasket != null)
             {
@@ -1401,7 +1401,124 @@ namespace Priteza.MiroTo.SelectionBasket
                 // event with itself as sender, so handlers must accept either.
                 OnActivateBasket(sbi, EventArgs.Empty);
             }
-            this.m_mainForm.Nw();
+            this.m_mainForm.SetBasketOnLeft();
+        }
+
+        /// <summary>
+        /// Called once the main form is built: binds it, wires the menus and makes a tab per basket.
+        /// </summary>
+        public void InitBasketTabButtons(MainPritezaForm mainForm)
+        {
+            this.m_mainForm = mainForm;
+            if (IsInitTabButtons)
+                return;
+            this.InitializeTabButtons();
+            foreach (SelectionBasketItems basket in SelectionBasketManager.Instance.Baskets)
+                this.AddBasketButton(basket.Name, basket);
+            this.fd();
+            IsInitTabButtons = true;
+        }
+
+        /// <summary>
+        /// Shows the active side panel docked in the side bar again.
+        /// </summary>
+        public void DockSidePanel()
+        {
+            if (BrowserIsActive)
+                this.ShowOpenedSideBrowser();
+            else if (ExplorerIsActive)
+                this.ShowExplorer();
+            else if (SplitPosition == MinSize)
+                this.RestoreSplitter();
+        }
+
+        public void ShowConfigurator()
+        {
+            Get.OperationManager.Execute("void MiroTo::ShowConfiguratorForm(form, string)", this.m_mainForm);
+        }
+
+        /// <summary>
+        /// Creates a basket tab; fd lays it out.
+        /// </summary>
+        private AdvancedButton CreateButton(string name, Size size, SelectionBasketItems basket)
+        {
+            AdvancedButton button = new AdvancedButton();
+            this.SetupButton(button, DpiCompensateHelper.CompensateDpi(size), name);
+            button.Dock = DockStyle.None;
+            button.Text = name;
+            button.Tag = basket;
+            this.BasketButtons.Add(button);
+            this.m_panelBasketTabButtons.Controls.Add(button);
+            return button;
+        }
+
+        /// <summary>
+        /// Lays out the basket tabs top down, each as long as its text. Tabs of deleted baskets go;
+        /// those that don't fit are left to the "..." menu.
+        /// </summary>
+        private void fd()
+        {
+            foreach (AdvancedButton button in new List<AdvancedButton>(this.BasketButtons))
+            {
+                SelectionBasketItems basket = button.Tag as SelectionBasketItems;
+                if (basket == null || !SelectionBasketManager.Instance.Baskets.Contains(basket))
+                {
+                    this.BasketButtons.Remove(button);
+                    this.m_panelBasketTabButtons.Controls.Remove(button);
+                    button.Dispose();
+                }
+            }
+
+            int top = 0;
+            int space = this.BasketPanelHeight;
+            foreach (AdvancedButton button in this.BasketButtons)
+            {
+                SelectionBasketItems basket = (SelectionBasketItems)button.Tag;
+                button.Text = basket.Name;
+                int length = this.MeasureButtonWidth(button);
+                button.Bounds = new Rectangle(0, top, this.m_basketPanelWidth, length);
+                button.Visible = top + length <= space;
+                top += length;
+            }
+            this.m_buttonMoreBaskets.Visible = top > space;
+        }
+
+        /// <summary>
+        /// Fills the "..." menu with the baskets whose tabs don't fit.
+        /// </summary>
+        private void oM()
+        {
+            this.m_contextMenuMoreBaskets.Items.Clear();
+            foreach (AdvancedButton button in this.BasketButtons)
+            {
+                if (button.Visible)
+                    continue;
+                AdvancedButton target = button;
+                this.m_contextMenuMoreBaskets.Items.Add(button.Text, null, (o, a) => this.SelectBasketButton(target));
+            }
+        }
+
+        private void oN()
+        {
+            SelectionBasketItems basket = this.GetActiveButtonBasket();
+            if (basket == null)
+                return;
+            SelectionBasketManager.Instance.DeleteBasket(basket);
+            this.fd();
+        }
+
+        private AdvancedButton aza()
+        {
+            return this.BasketButtons.Find(button => button.Checked);
+        }
+
+        /// <summary>
+        /// Checks the tab of the basket; null unchecks all.
+        /// </summary>
+        private void azy(SelectionBasketItems basket)
+        {
+            foreach (AdvancedButton button in this.BasketButtons)
+                button.Checked = basket != null && button.Tag == basket;
         }
 
         internal void RaiseActivateBasket(SelectionBasketItems b)

@@ -163,7 +163,7 @@ namespace Priteza.MiroTo.Tools
 				ISanitaryDatabase sanitaryDatabase = SanitaryDatabaseManager.Instance.GetDatabase(updateItem.BrandID);
 				return sanitaryDatabase;
 			}
-			foreach (ISanitaryDatabase allUniqueDatabase in SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(includeExtraDatabases: true))
+			foreach (ISanitaryDatabase allUniqueDatabase in SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(checkActivation: false))
 			{
 				if (allUniqueDatabase.NativeBrandName.ToLowerInvariant() == updateItem.Name.ToLowerInvariant())
 				{

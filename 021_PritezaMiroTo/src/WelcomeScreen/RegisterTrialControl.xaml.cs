@@ -25,7 +25,7 @@ namespace Priteza.MiroTo.WelcomeScreen;
 public partial class RegisterTrialControl : Window
 {
     /// <summary>
-    /// Kept as a field but never assigned or read in this class.
+    /// The registration browser form, made by the first ShowWebBrowser and reused after it.
     /// </summary>
     private RegisterPortalUserWebBrowserChromiumForm m_cashedForm;
 
@@ -209,7 +209,7 @@ public partial class RegisterTrialControl : Window
         }
 
         string error = string.Empty;
-        using (new WaitCursor())
+        using (new Priteza.Framework.Util.WaitCursor())
         {
 
         }
@@ -264,6 +264,20 @@ public partial class RegisterTrialControl : Window
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Opens the portal page named by redirectTo ("Register-full", "FogotPassword") in the
+    /// registration browser form, made on first use and kept in m_cashedForm for the next call.
+    /// </summary>
+    private void ShowWebBrowser(string redirectTo)
+    {
+        if (m_cashedForm == null || m_cashedForm.IsDisposed)
+        {
+            m_cashedForm = new RegisterPortalUserWebBrowserChromiumForm();
+        }
+        m_cashedForm.RedirectTo = redirectTo;
+        m_cashedForm.ShowDialog();
     }
 
     private void OnTextBlockForgotPassword_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

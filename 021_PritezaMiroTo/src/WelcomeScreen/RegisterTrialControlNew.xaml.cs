@@ -217,7 +217,7 @@ public partial class RegisterTrialControlNew : Window
         string error = string.Empty;
         // The login call runs on the UI thread, with the wait cursor shown until it returns. An
         // empty or null result means success.
-        using (new WaitCursor())
+        using (new Priteza.Framework.Util.WaitCursor())
         {
             // The untrimmed e-mail text is sent here, even though validation checked the trimmed
             // form.
@@ -274,6 +274,20 @@ public partial class RegisterTrialControlNew : Window
                 }
             }
         }
+    }
+
+    /// <summary>
+    /// Opens the portal page named by redirectTo ("Register-full", "FogotPassword") in the
+    /// registration browser form, made on first use and kept in m_cashedForm for the next call.
+    /// </summary>
+    private void ShowWebBrowser(string redirectTo)
+    {
+        if (m_cashedForm == null || m_cashedForm.IsDisposed)
+        {
+            m_cashedForm = new RegisterPortalUserWebBrowserChromiumForm();
+        }
+        m_cashedForm.RedirectTo = redirectTo;
+        m_cashedForm.ShowDialog();
     }
 
     private void OnTextBlockForgotPassword_MouseLeftButtonDown(object sender, MouseButtonEventArgs e)

@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
         public void InitSkinResources()
         {
-            m_webBrowserPriteza360.Pk();
+            m_webBrowserPriteza360.ApplyColorSchema();
         }
 
         #region Internal methods

@@ -217,7 +217,8 @@ namespace Priteza.Framework.Skin.Controls
 
 		public override System.Drawing.Font Font
 		{
-			get { return this.m_textBoxName.Font; }
+			// The base TextBox constructor asks for the font (its default size) before the inner box exists.
+			get { return this.m_textBoxName != null ? this.m_textBoxName.Font : base.Font; }
 			set
 			{
 				this.m_textBoxName.Font = value;

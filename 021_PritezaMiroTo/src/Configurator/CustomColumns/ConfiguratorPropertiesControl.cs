@@ -101,7 +101,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
         /// </summary>
         internal void SetDefaultState()
         {
-            layoutOptionControl.SetDefaultState();
+            layoutOptionControl.InitControl();
         }
 
         /// <summary>

@@ -127,7 +127,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
         public static void Logout()
         {
             PriteZaServerProtectionManager.LogOut();
-            Priteza360Helper.SingOut();
+            Priteza360Helper.SingOutPriteZa360Account();
 
             UserIsAuthenticated = false;
             SessionLoginInfo = null;
@@ -165,7 +165,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             // logged out.
             SessionLoginInfo = null;
             FrameworkPritezaSettings.UserIsLoggedIn = false;
-            Priteza360Helper.SingOut();
+            Priteza360Helper.SingOutPriteZa360Account();
             var loginInfo = PriteZaServerProtectionManager.Login(login, password);
             SessionLoginInfo = loginInfo;
             // The network token is tied to this machine by adding the hardware ID after '#'.

@@ -683,4 +683,303 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 
 
     }
+
+    /// <summary>
+    /// What the updates manager, the task manager, the welcome screen and the module's operations
+    /// share: finding the server's update for an installed database, telling whether it is up to
+    /// date, choosing full or partial tile packets, and opening the pages an update names.
+    /// </summary>
+    public static class UpdateCommonFunctionality
+    {
+        public static UpdateItemInfo GetUpdateItemInfo(ISanitaryDatabase database)
+        {
+            return database == null ? null : GetUpdateItemInfo(VersionManager.GetVersionInfoOfSanitaryDatabase(database));
+        }
+
+        public static UpdateItemInfo GetUpdateItemInfo(Priteza.Datamodel.Tiles.Brand brand)
+        {
+            return brand == null ? null : GetUpdateItemInfo(VersionManager.GetVersionInfoOfTileBrand(brand));
+        }
+
+        public static UpdateItemInfo GetUpdateItemInfo(Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary.MaterialBrand brand)
+        {
+            return brand == null ? null : GetUpdateItemInfo(VersionManager.GetVersionInfoOfMaterialDatabase(brand));
+        }
+
+        public static UpdateItemInfo GetUpdateItemInfo(UpdateItem item)
+        {
+            return item == null ? null : UpdateItemManager.GetUpdateItemInfo(item.ID);
+        }
+
+        /// <summary>
+        /// The newest server update of the installed database's type and brand; null when the
+        /// server list is not loaded or has none.
+        /// </summary>
+        private static UpdateItemInfo GetUpdateItemInfo(VersionInfo installed)
+        {
+            if (installed == null || installed.ID == null || UpdateItemManager.LatestAvailableUpdatesFromServer == null)
+            {
+                return null;
+            }
+            UpdateItemInfo result = null;
+            foreach (UpdateItemInfo item in UpdateItemManager.LatestAvailableUpdatesFromServer)
+            {
+                if (item.Type == installed.Type && string.Equals(item.BrandID, installed.ID, StringComparison.OrdinalIgnoreCase)
+                    && (result == null || item.Version > result.Version))
+                {
+                    result = item;
+                }
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// Up to date: an installed database of the update's type and brand has its version or a
+        /// newer one.
+        /// </summary>
+        public static bool IsUpToDate(UpdateItemInfo info)
+        {
+            VersionInfo installed = GetInstalledVersionInfo(info);
+            return installed != null && info.Version != null && installed.Version >= info.Version;
+        }
+
+        private static VersionInfo GetInstalledVersionInfo(UpdateItemInfo info)
+        {
+            if (info == null || info.BrandID == null)
+            {
+                return null;
+            }
+            foreach (UpdateItemInfo installed in UpdateItemManager.GetInstalledDatabasesInfo(info.Type))
+            {
+                if (string.Equals(installed.BrandID, info.BrandID, StringComparison.OrdinalIgnoreCase))
+                {
+                    return new VersionInfo(installed.Name, installed.Version, installed.Type, installed.BrandID);
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// The server's full information of each update; an update the server list doesn't hold
+        /// keeps what the item itself says.
+        /// </summary>
+        public static List<UpdateItemInfo> ConvertToUpdateItemInfo(List<UpdateItem> items)
+        {
+            List<UpdateItemInfo> result = new List<UpdateItemInfo>();
+            if (items == null)
+            {
+                return result;
+            }
+            foreach (UpdateItem item in items)
+            {
+                UpdateItemInfo info = UpdateItemManager.GetUpdateItemInfo(item.ID);
+                if (info == null)
+                {
+                    info = new UpdateItemInfo()
+                    {
+                        ID = item.ID,
+                        Name = item.Name,
+                        BrandID = item.BrandID,
+                        Version = item.Version,
+                        Type = item.Type,
+                        Size = item.Size,
+                        URL = item.URL,
+                        UpdateDate = item.UpdateDate,
+                        Credentials = item.Credentials,
+                        NotInstalled = GetInstalledVersionInfo(new UpdateItemInfo() { BrandID = item.BrandID, Type = item.Type }) == null
+                    };
+                }
+                result.Add(info);
+            }
+            return result;
+        }
+
+        /// <summary>
+        /// The loaded sanitary database of the update's brand, or null.
+        /// </summary>
+        public static ISanitaryDatabase GetSanitaryDatabase(UpdateItemInfo updateItem)
+        {
+            if (string.IsNullOrEmpty(updateItem?.BrandID))
+            {
+                return null;
+            }
+            return Priteza.Framework.Sanitary.SanitaryDatabaseManager.Instance.GetDatabase(updateItem.BrandID);
+        }
+
+        /// <summary>
+        /// The loaded material database of the update's brand, or null.
+        /// </summary>
+        public static Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary.MaterialBrand GetMaterialDatabase(UpdateItemInfo updateItem)
+        {
+            if (string.IsNullOrEmpty(updateItem?.BrandID))
+            {
+                return null;
+            }
+            return Priteza.Framework.DB.MaterialLibrary.MaterialLibraryDBManager.Instance.GetsDatabases()
+                .FirstOrDefault(db => string.Equals(db.BrandID, updateItem.BrandID, StringComparison.OrdinalIgnoreCase));
+        }
+
+        public static string GetCultureName(string language)
+        {
+            return Priteza.Framework.ForceInstall.ProgramForceInstaller.GetCultureName(language);
+        }
+
+        public static string GetHomePagePath(UpdateItemInfo updateItem)
+        {
+            return updateItem?.HomePage ?? string.Empty;
+        }
+
+        public static bool HasHomePage(UpdateItemInfo updateItem)
+        {
+            return !string.IsNullOrEmpty(GetHomePagePath(updateItem));
+        }
+
+        public static void ShowHomePage(UpdateItemInfo updateItem)
+        {
+            OpenUrl(GetHomePagePath(updateItem));
+        }
+
+        /// <summary>
+        /// A restricted update the user may not download: its manufacturer's page tells how to get it.
+        /// </summary>
+        public static void ShowRestrictedManufacturerUrlInBrowser(UpdateItemInfo updateItem)
+        {
+            OpenUrl(string.IsNullOrEmpty(updateItem?.RestrictedURL) ? GetHomePagePath(updateItem) : updateItem.RestrictedURL);
+        }
+
+        private static void OpenUrl(string url)
+        {
+            if (string.IsNullOrEmpty(url))
+            {
+                return;
+            }
+            try
+            {
+                System.Diagnostics.Process.Start(url);
+            }
+            catch (Exception ex)
+            {
+                ErrorManager.Report("UpdateCommonFunctionality::OpenUrl", ex);
+            }
+        }
+
+        public static long GetFreeSpaceOfPathInBytes(string path)
+        {
+            string root = System.IO.Path.GetPathRoot(System.IO.Path.GetFullPath(path));
+            return new System.IO.DriveInfo(root).AvailableFreeSpace;
+        }
+
+        /// <summary>
+        /// A tile database's additional file is its tile maps packet, downloaded after the database.
+        /// </summary>
+        public static bool IsAdditionanFileHasTileMaps(UpdateItemInfo updateItem)
+        {
+            return updateItem != null && updateItem.Type == VersionType.TileDB && !string.IsNullOrEmpty(updateItem.AdditionalFileURL);
+        }
+
+        /// <summary>
+        /// A tile database that isn't installed, or whose update has no partial packet or prefers
+        /// the full one, is downloaded whole.
+        /// </summary>
+        public static bool NeedDowloadFullTileUpdate(UpdateItemInfo updateItem)
+        {
+            if (updateItem == null || updateItem.Type != VersionType.TileDB)
+            {
+                return false;
+            }
+            return GetInstalledVersionInfo(updateItem) == null || !updateItem.HasPartialUpdate || updateItem.PreferFullOverPartial;
+        }
+
+        /// <summary>
+        /// A partial tile packet applies on the installed database when that has the version the
+        /// packet requires, or a newer one.
+        /// </summary>
+        public static bool CanDownloadTilePartialUpdate(UpdateItemInfo updateItem)
+        {
+            if (updateItem == null || updateItem.Type != VersionType.TileDB || !updateItem.HasPartialUpdate)
+            {
+                return false;
+            }
+            VersionInfo installed = GetInstalledVersionInfo(updateItem);
+            return installed != null && (updateItem.RequiredVersion == null || installed.Version >= updateItem.RequiredVersion);
+        }
+
+        public static bool IsVisibleSaniBrowser()
+        {
+            return IsBrowserShowing(DatabaseTypes.Sanitary);
+        }
+
+        public static bool IsVisibleTileBrowser()
+        {
+            return IsBrowserShowing(DatabaseTypes.Tile);
+        }
+
+        public static bool IsVisibleMaterialBrowser()
+        {
+            return IsBrowserShowing(DatabaseTypes.Material);
+        }
+
+        private static bool IsBrowserShowing(DatabaseTypes databaseType)
+        {
+            Priteza.MiroTo.BasketBrowser.BasketBrowserControl browser = SystemDialogController.Instance.BasketBrowserControl;
+            return browser.Visible && browser.SelectedDatabaseBrand != null && browser.SelectedDatabaseBrand.DatabaseType == databaseType;
+        }
+
+        /// <summary>
+        /// The portal asks to install an update by its ID: its download starts at once and the
+        /// updates manager shows it.
+        /// </summary>
+        public static void InstallUpdateItem(string downloadID, System.Windows.Forms.Form owner)
+        {
+            decimal id;
+            if (!decimal.TryParse(downloadID, System.Globalization.NumberStyles.Number, System.Globalization.CultureInfo.InvariantCulture, out id))
+            {
+                return;
+            }
+            UpdateItemManager.GetLatestAvailableUpdateItemsInfoIfNeed();
+            UpdateItemInfo info = UpdateItemManager.GetUpdateItemInfo(id);
+            if (info == null)
+            {
+                return;
+            }
+            UpdateTaskManager.Instance.StartDownloadImmediately(info);
+            if (SystemDialogController.Instance.UpdatesManagerForm.Visible)
+            {
+                SystemDialogController.Instance.UpdatesManagerForm.ShowForm();
+            }
+            else
+            {
+                SystemDialogController.Instance.UpdatesManagerForm.ShowDialog(owner);
+            }
+        }
+
+        /// <summary>
+        /// Opens the database browser on the update's kind of database.
+        /// </summary>
+        public static void ShowCorrespondingBrowserForUpdateItem(System.Windows.Forms.Form owner, UpdateItemInfo updateItem)
+        {
+            if (updateItem == null)
+            {
+                return;
+            }
+            DatabaseTypes databaseType;
+            switch (updateItem.Type)
+            {
+                case VersionType.Tile:
+                    databaseType = DatabaseTypes.Tile;
+                    break;
+                case VersionType.Sani:
+                case VersionType.DrametroDB:
+                    databaseType = DatabaseTypes.Sanitary;
+                    break;
+                case VersionType.Material:
+                    databaseType = DatabaseTypes.Material;
+                    break;
+                default:
+                    return;
+            }
+            ModuleImpl.MainForm.SidePanel.ShowOpenedSideBrowser();
+            SystemDialogController.Instance.BasketBrowserControl.DatabaseTypesChanged(databaseType, true);
+        }
+    }
 }

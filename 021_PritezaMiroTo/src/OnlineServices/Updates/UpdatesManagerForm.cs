@@ -1631,6 +1631,19 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             }
         }
         
+        /// <summary>
+        /// Raises the form when it is already open, restoring it if it was minimized.
+        /// </summary>
+        public void ShowForm()
+        {
+            if (WindowState == FormWindowState.Minimized)
+            {
+                WindowState = FormWindowState.Normal;
+            }
+            BringToFront();
+            Activate();
+        }
+
         public void HideTopPanel()
         {
             m_panelTop.Visible = false;

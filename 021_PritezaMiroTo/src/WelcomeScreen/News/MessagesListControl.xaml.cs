@@ -7,8 +7,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Animation;
 using Priteza.Framework;
-using Priteza.Framework.Edition.NewsUpdate;
-using Priteza.Framework.Internet.NewsUpdate;
 using Priteza.MiroTo.WelcomeScreen.News;
 
 namespace Priteza.MiroTo.WelcomeScreen.News

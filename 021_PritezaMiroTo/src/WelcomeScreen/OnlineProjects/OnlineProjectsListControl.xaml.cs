@@ -68,7 +68,7 @@ namespace Priteza.MiroTo.WelcomeScreen.OnlineProjects
             //We want to show the viewer after the wait cursor is shown.
             Dispatcher.BeginInvoke(DispatcherPriority.Normal, new Action(() =>
             {
-                Priteza360Helper.OpenProject(item.ProjectInfo.PublishedId.ToString());
+                Priteza360Helper.DownloadAndOpenProjectInFullScreen(item.ProjectInfo.PublishedId.ToString());
             }));
         }
         OnlineProjectItem GetItemUnderCursor(MouseEventArgs e)

@@ -87,7 +87,7 @@ namespace Priteza.MiroTo.WelcomeScreen.OnlineProjects
             // handler finishes first.
             StartDownloadingProject?.Invoke(null, EventArgs.Empty);
             Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => 
-            { Priteza360Helper.y(item.ProjectInfo.PublishedId.ToString()); }));
+            { Priteza360Helper.DownloadAndOpenProjectInFullScreen(item.ProjectInfo.PublishedId.ToString()); }));
         }
 
         private OnlineProjectItem GetItemUnderCursor(MouseEventArgs e)

@@ -95,7 +95,7 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
         /// Shows up to rowCount * columnCount tiles from each source separately, so with three
         /// sources up to three times that many tiles can appear.
         /// </summary>
-        public void ShowList(int rowCount)
+        public void ShowList(int rowCount = 1)
         {   
             m_rowCount = rowCount;
 
@@ -269,7 +269,7 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
             {
                 StartDownloadingProject?.Invoke(null, EventArgs.Empty);
                 Dispatcher.BeginInvoke(System.Windows.Threading.DispatcherPriority.Normal, new Action(() => 
-                { Priteza360Helper.y(selItem.ProjectInfo.PublishedId.ToString()); }));
+                { Priteza360Helper.DownloadAndOpenProjectInFullScreen(selItem.ProjectInfo.PublishedId.ToString()); }));
             }
         }
 
@@ -417,7 +417,7 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
             IsSelected = false;
         }
 
-        public ProjectListItem(string projectName, ImageSource image, string filePath , bool isCurrentProject)
+        public ProjectListItem(string projectName, ImageSource image, string filePath , bool isCurrentProject = false)
         {
             Name = projectName;
             m_cachedImage = image;
