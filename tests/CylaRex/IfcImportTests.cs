@@ -87,7 +87,6 @@ namespace Program.Tests.CylaRex
                 // The step's ChangeManager.PerformUpdate waits for an activation code: its update runs here as it would with one,
                 // ending as PerformUpdate ends, with the full update the document's change asked for done.
                 SmallLevel.Update();
-                typeof(ChangeManager).GetProperty("NeedUpdateAll", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, false);
                 Step("ImportWindows", importer, -box.Center.X, -box.Center.Y);
                 Step("ImportDoors", importer, -box.Center.X, -box.Center.Y);
                 SmallLevel.Update();
