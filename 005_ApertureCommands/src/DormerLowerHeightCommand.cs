@@ -2,7 +2,7 @@ using Priteza.Datamodel.Architect.RoofDormers;
 
 namespace ApertureCommands;
 
-internal class DormerLowerHeightCommand : DormerPropertyCommand
+public class DormerLowerHeightCommand : DormerPropertyCommand
 {
 	public DormerLowerHeightCommand(string description, double value)
 		: base(description, value)

@@ -2,7 +2,7 @@ using Priteza.Datamodel.Architect.RoofDormers;
 
 namespace ApertureCommands;
 
-internal class DormerUpperHeightCommand : DormerPropertyCommand
+public class DormerUpperHeightCommand : DormerPropertyCommand
 {
 	public DormerUpperHeightCommand(string description, double value)
 		: base(description, value)

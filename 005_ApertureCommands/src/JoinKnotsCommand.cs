@@ -10,7 +10,7 @@ using Priteza.Geom3D;
 
 namespace ApertureCommands;
 
-internal class JoinKnotsCommand : LevelEditCommand
+public class JoinKnotsCommand : LevelEditCommand
 {
     public JoinKnotsCommand(string name) : base(name)
     {

@@ -5,7 +5,7 @@ using Priteza.Geom2D;
 
 namespace ApertureCommands;
 
-internal class MoveDormerCommand : LevelCommand
+public class MoveDormerCommand : LevelCommand
 {
 	private readonly RoofDormerTypes dormerType;
 

@@ -347,6 +347,34 @@ public static class ApertureEditor2
 	}
 
 	/// <summary>
+	/// The lower height of the current double-level dormer, NaN for other dormers.
+	/// </summary>
+	public static DoubleEx GetRoofDormerLowerHeight()
+	{
+		DoubleLevelConstructor constructor = Get.CurRoofDormer?.Constructor as DoubleLevelConstructor;
+		return constructor == null ? DoubleEx.NaN : new DoubleEx(constructor.LowerHeight);
+	}
+
+	/// <summary>
+	/// The upper height of the current double-level dormer, NaN for other dormers.
+	/// </summary>
+	public static DoubleEx GetRoofDormerUpperHeight()
+	{
+		DoubleLevelConstructor constructor = Get.CurRoofDormer?.Constructor as DoubleLevelConstructor;
+		return constructor == null ? DoubleEx.NaN : new DoubleEx(constructor.UpperHeight);
+	}
+
+	public static void SetRoofDormerLowerHeight(double height)
+	{
+		new DormerLowerHeightCommand(CommandsStrings.SET_ROOFDORMER_HEIGHT, height).Invoke(true);
+	}
+
+	public static void SetRoofDormerUpperHeight(double height)
+	{
+		new DormerUpperHeightCommand(CommandsStrings.SET_ROOFDORMER_HEIGHT, height).Invoke(true);
+	}
+
+	/// <summary>
 	/// Puts a roof bevel on the wall at the point, with undo.
 	/// </summary>
 	public static void CreateRoofBevel(Point2D position)

@@ -219,7 +219,9 @@ namespace Priteza.MiroTo
             Get.OperationManager.Register(new Operation("void MiroTo::AskForSaveProjectIfModified(void)", AskForSaveProjectIfModified, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::AskUserToNameUntitledProjectIfNeeded(Form)", AskUserToNameUntitledProjectIfNeeded, string.Empty));
             Get.OperationManager.Register(new Operation("Form GetMainFormInstance()", GetMainFormInstance, string.Empty));
+#if OTHER_VERSION
             Get.OperationManager.Register(new Operation("DialogResult ShowPanoramaRenderForm()", ShowPanoramaRenderForm, string.Empty));
+#endif
             Get.OperationManager.Register(new Operation("void ShowOnlineFileUploadingDialog(Form, List<object>)", ShowOnlineFileUploadingDialog, string.Empty));
             Get.OperationManager.Register(new Operation("void ShowOnlineActivationDialog(Form)", ShowOnlineActivationDialog, string.Empty));
             Get.OperationManager.Register(new Operation("void CanRunTrialApplication(string)", CanRunTrialApplication, string.Empty));
@@ -794,10 +796,12 @@ namespace Priteza.MiroTo
             return dialog.ShowDialog(mainForm);
         }
 
+#if OTHER_VERSION
         private static object ShowPanoramaRenderForm(params object[] parameters)
         {
             return SystemDialogController.Instance.PanoramaRenderingForm.ShowDialog(mainForm);
         }
+#endif
 
         /// <summary>
         /// Parameter: the owner form; without one the dialog is shown over the main form.

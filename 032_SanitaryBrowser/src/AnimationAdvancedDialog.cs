@@ -13,6 +13,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
 using Priteza.Datamodel.drametro.Geo;
+using Priteza.Datamodel.Priteza.Datamodel.drametro.Geo;
 using ObjectViewer;
 
 

@@ -53,7 +53,7 @@ namespace SanitaryBrowser
 			m_objectViwer.BackColor = Priteza.Framework.Skin.ColorSchema.ObjectsPreviewBackColor;
 			m_objectViwer.ReloadGrid();
 			m_objectViwer.UseGrid = true;
-			m_objectViwer.GetViewAdapter().BackgroundColor = Color.FromArgb(0, 80, 80, 80);
+			((VeltaZa.Exporter.ViewAdapter)m_objectViwer.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
 		}
 
 		/// <summary>
@@ -139,7 +139,7 @@ namespace SanitaryBrowser
 
 			// The Grid checkbox shares the Vector handler, so toggling it also lands here.
 			m_objectViwer.UseGrid = m_checkBoxGrid.Checked;
-			m_objectViwer.GetViewAdapter().BackgroundColor = Color.FromArgb(0, 80, 80, 80);
+			((VeltaZa.Exporter.ViewAdapter)m_objectViwer.GetViewAdapter()).BackgroundColor = Color.FromArgb(0, 80, 80, 80);
 			((IObject3DViewer)m_objectViwer).ShowObject(group3d);
 		}
 
@@ -171,7 +171,7 @@ namespace SanitaryBrowser
 			else
 			{
 				// Any other transformation type points the arrow against the plane normal.
-				orientation = Priteza.Datamodel.drametro.Geo.GeoGeometryTransformation.GetPlaneNormal(geoVariation) * -1;
+				orientation = Priteza.Datamodel.Priteza.Datamodel.drametro.Geo.GeoGeometryTransformation.GetPlaneNormal(geoVariation) * -1;
 			}
 
 			orientation.Normalize();

@@ -11,16 +11,12 @@ using Priteza.Framework;
 using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Serialization;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 
 using Priteza.Framework.Sanitary;
-using Priteza.Framework.Documents;
 using Priteza.Framework.Util;
-using Priteza.Framework.HTMLEditors;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
-using Priteza.Framework.General;
 using Priteza.ElneNo;
 
 namespace SanitaryBrowser
@@ -174,6 +170,26 @@ namespace SanitaryBrowser
             {
                 Priteza.Framework.Diagnostics.ErrorManager.Report("BrandPropertiesForm:OnLabelClicked", ex);
             }
+        }
+
+        /// <summary>
+        /// Opens the deep link settings of the brand's database.
+        /// </summary>
+        private void OnDeepLinkSettings(object sender, EventArgs e)
+        {
+            DeepLinkSettingsDialog dialog = ServiceHub.Instance.Ventilation;
+            dialog.Database = Database;
+            dialog.ShowDialog(this);
+        }
+
+        /// <summary>
+        /// Opens the export of the object details of the brand's database.
+        /// </summary>
+        private void OnExportDetails(object sender, EventArgs e)
+        {
+            SanitaryObjectDetailsExporterForm form = ServiceHub.Instance.Labels;
+            form.SetDatabase(Database);
+            form.ShowDialog(this);
         }
 
         /// <summary>

@@ -472,6 +472,15 @@ namespace SanitaryBrowser
             }
         }
 
+        /// <summary>
+        /// The add-series button shows only while a database the user may write to is selected.
+        /// </summary>
+        private void UpdateSelectionState(object tag)
+        {
+            ISanitaryDatabase database = tag as ISanitaryDatabase;
+            this.AddSeriesButton.Visible = database != null && !database.IsReadOnly;
+        }
+
         private void OnAddSeriesButtonClick(object a, EventArgs b)
         {
             if (this.ButtonAddSeriesAndObjectClick != null)
@@ -570,7 +579,7 @@ namespace SanitaryBrowser
 
         internal void SetDatabases(List<ISanitaryDatabase> a)
         {
-            this.databaseTreeView.SetDatabases(a);
+            this.databaseTreeView.SetDatabasesList(a);
         }
 
         internal void SetGroupComboEnabled(bool a)

@@ -51,6 +51,25 @@ namespace SanitaryBrowser
             m_buttonCancel.Icon = Priteza.Framework.Get.SkinManager.GetCancelIcon();
         }
 
+        /// <summary>
+        /// Stores the link and its login in the DRAMETRO database's additional info, the password
+        /// encrypted as the info browser reads it.
+        /// </summary>
+        private void OnOkButtonClick(object sender, EventArgs e)
+        {
+            DrametroDatabase database = Database as DrametroDatabase;
+            if (database != null)
+            {
+                var additionalInfo = database.DrametroDb.GetAdditionalInfo();
+                additionalInfo.DeepLink = m_textBoxDeepLink.Text;
+                additionalInfo.DeepLinkLogin = m_textBoxWebLinkLogin.Text;
+                additionalInfo.DeepLinkPassword = Priteza.Framework.Coding.StringCoderHelper.EncryptToString(m_textBoxWebLinkPassword.Text);
+                database.DrametroDb.UpdateAdditionalInfo(additionalInfo);
+            }
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+
         protected override void Dispose(bool disposing)
         {
             if (disposing && components != null)

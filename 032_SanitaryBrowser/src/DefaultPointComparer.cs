@@ -10,5 +10,13 @@ namespace SanitaryBrowser
 		public DefaultPointComparer()
 		{
 		}
+		// Orders points by X, then by Y.
+		int System.Collections.IComparer.Compare(object lhs, object rhs)
+		{
+			Priteza.Geom2D.Point2D first = (Priteza.Geom2D.Point2D)lhs;
+			Priteza.Geom2D.Point2D second = (Priteza.Geom2D.Point2D)rhs;
+			int result = first.X.CompareTo(second.X);
+			return result != 0 ? result : first.Y.CompareTo(second.Y);
+		}
 	}
 }

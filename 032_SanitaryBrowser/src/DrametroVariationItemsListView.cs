@@ -269,6 +269,44 @@ namespace SanitaryBrowser {
             }
         }
 
+        /// <summary>
+        /// The items given last; the quick search lists them again.
+        /// </summary>
+        private List<VariationPropertyItem> m_variationItems = new List<VariationPropertyItem>();
+
+        /// <summary>
+        /// Lists the items whose code or description holds the quick search text (any case); null
+        /// lists the items given last again.
+        /// </summary>
+        private void LoadVariationItems(List<VariationPropertyItem> items)
+        {
+            if (items != null)
+            {
+                m_variationItems = items;
+            }
+            string search = m_textBoxQuickSearchObjectVariationItems.Text;
+            m_listViewVariationItems.BeginUpdate();
+            try
+            {
+                m_listViewVariationItems.Items.Clear();
+                foreach (VariationPropertyItem item in m_variationItems)
+                {
+                    if (!string.IsNullOrEmpty(search) && (item.CodeName ?? "").IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0
+                        && (item.InternalDescription ?? "").IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0)
+                    {
+                        continue;
+                    }
+                    ImageListViewItem listItem = new ImageListViewItem();
+                    FillVariationItem(listItem, item);
+                    m_listViewVariationItems.Items.Add(listItem);
+                }
+            }
+            finally
+            {
+                m_listViewVariationItems.EndUpdate();
+            }
+        }
+
         private void RefreshItems()
         {
             LoadVariationItems(null);

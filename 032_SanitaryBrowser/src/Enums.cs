@@ -25,6 +25,18 @@ namespace SanitaryBrowser
         Option18 = 18,
         Option19 = 19,
         Option20 = 20,
+        // The grid columns' names for the first ten kinds (GridColumnManager; SanitaryCsvExporter
+        // reads 4 as the order number, 5, 6 and 7 as width, depth and height).
+        OBJECTID = Option1,
+        DESCRIPTION = Option2,
+        SHORTDBNAME = Option3,
+        ORDERNUMBER = Option4,
+        WIDTH = Option5,
+        THICKNESS = Option6,
+        HEIGHT = Option7,
+        MOUNTINGHEIGHT = Option8,
+        MOUNTINGPIVOT = Option9,
+        OBJECTTYPE = Option10,
     }
 
     public enum ToggleState
@@ -49,6 +61,24 @@ namespace SanitaryBrowser
         Middle = 1,
         Late = 2,
         End = 3,
+        // The browser's filter modes (SanitaryBrowserForm.FilterMode): objects to place, or a selection to hand back.
+        przedmioty = 4,
+        Selection = 5,
+        // The price list delimiters (SanitaryPriceHelper.ExportPrices).
+        Comma = 6,
+        // The search panel's modes (SanitarySearchPanel).
+        Standard = 7,
+        OtminiLight = 8,
+        // The database filters of the navigation (DatabaseNavigationControl), which hands its
+        // phase on to the tree (DatabaseTreeView.FillByNodeFilter), where each has a second name.
+        AllDatabases = 9,
+        DrametroOnly = 10,
+        WithoutIdm = 11,
+        IdmOnly = 12,
+        All = AllDatabases,
+        OnlyToolDatabases = DrametroOnly,
+        OnlyPartnerDatabases = WithoutIdm,
+        OnlyKitchens = IdmOnly,
     }
 
     /// <summary>

@@ -169,7 +169,7 @@ namespace SanitaryBrowser
                     {
                         transformableObject3DPart.Shift = transformableObject3DPart.MaxShift / 2.0;
                         Priteza.Geom3D.Matrix4D transform = Priteza.Geom3D.Matrix4D.BuildTranslation(transformableObject3DPart.Shift * transformableObject3DPart.ShiftDirection.X, transformableObject3DPart.Shift * transformableObject3DPart.ShiftDirection.Y, transformableObject3DPart.Shift * transformableObject3DPart.ShiftDirection.Z);
-                        transformableObject3DPart.CompileTransform(transform, Priteza.Geom3D.Objects3d.CompileTransformMode.AddToExistingTransform);
+                        transformableObject3DPart.CompileTransform(transform); // adds to the part's existing transform
                     }
                     else if(transformableObject3DPart.TransformationType == TransformationTypes.Rotation)
                     {
@@ -180,7 +180,7 @@ namespace SanitaryBrowser
                         matrix4D2 = matrix4D2 * pivotTranslation.Inverse;
                         matrix4D2 = matrix4D2 * matrix4D;
                         matrix4D2 = matrix4D2 * pivotTranslation;
-                        transformableObject3DPart.CompileTransform(matrix4D2, Priteza.Geom3D.Objects3d.CompileTransformMode.AddToExistingTransform);
+                        transformableObject3DPart.CompileTransform(matrix4D2); // adds to the part's existing transform
                     }
                 }
                 obj.Children.Add(transformableObject3DPart.Object3D);

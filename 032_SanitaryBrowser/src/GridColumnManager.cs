@@ -5,7 +5,6 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using System.Windows.Forms;
 using Priteza.Framework.UI;
-using Priteza.BusinessComponents.GeneralDialogs;
 using System.Drawing;
 using Priteza.Framework;
 using Priteza.Framework.Skin;

@@ -7,7 +7,6 @@ using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.DialogForms;
 using Priteza.Framework.Util;
 using System;
 using System.Collections.Generic;
@@ -390,6 +389,33 @@ namespace SanitaryBrowser
                     }
                 }
             }
+        }
+
+        /// <summary>
+        /// The button of a feature with no option chosen, or with one no longer valid, is shown in
+        /// the emphasised font.
+        /// </summary>
+        private void ShowItalicVariationIfNotSelected(FeatureButton button)
+        {
+            if (button != null)
+            {
+                SetButtonItalic(button.SelectedIDMOption == null || button.DrawLightRedBaground, button);
+            }
+        }
+
+        /// <summary>
+        /// The clicked feature's button is the checked one; the others are unchecked.
+        /// </summary>
+        private void HighlightTabButton(FeatureButton tabButton)
+        {
+            foreach (Control ctrl in this.m_buttonsPanel.Controls)
+            {
+                if (ctrl is FeatureButton btn)
+                {
+                    btn.IsChecked = btn == tabButton;
+                }
+            }
+            this.SelectedVariationButton = tabButton;
         }
 
         private void SetButtonItalic(bool setItalic, Control control)

@@ -1,11 +1,8 @@
-using RealArchitectPlanning.Model.ApplicationHandler;
 using System;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Framework.DB.BaseObjects;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 

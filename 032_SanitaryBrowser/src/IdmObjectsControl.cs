@@ -12,6 +12,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
+using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 
 namespace SanitaryBrowser
 {
@@ -263,6 +264,7 @@ namespace SanitaryBrowser
 
         private void m_sanitaryObjectListView_SelectedIndexChanged(object sender, ISanitary e)
         {
+            this.m_selectedObject = e;
             this.ObjectSelected?.Invoke(sender, e);
         }
 
@@ -434,6 +436,218 @@ namespace SanitaryBrowser
             {
                 this.PasteDefaultFrontDivision();
             }
+        }
+        #endregion
+
+        #region Editing
+        /// <summary>
+        /// The object the list last reported as selected; the list reports the first of its
+        /// selected items, so the editing commands work on that one.
+        /// </summary>
+        private ISanitary m_selectedObject;
+
+        private List<ISanitary> GetSelectedObjects()
+        {
+            List<ISanitary> selected = new List<ISanitary>();
+            if (this.m_selectedObject != null)
+            {
+                selected.Add(this.m_selectedObject);
+            }
+            return selected;
+        }
+
+        private IDMObject GetSelectedIdmObject()
+        {
+            return this.m_selectedObject?.GetIDMObjectData()?.IDMObject;
+        }
+
+        private void M_sanitaryObjectListView_DoubleClick(object sender, EventArgs e)
+        {
+            this.EditSelectedObject();
+        }
+
+        private void CopySelectedObjects()
+        {
+            CopiedObjectCache = this.GetSelectedObjects();
+        }
+
+        /// <summary>
+        /// Opens the kitchen object builder on the selected object; OK stores the edits in the
+        /// database and shows the list again with the object selected.
+        /// </summary>
+        private void EditSelectedObject()
+        {
+            IDMObject idmObject = this.GetSelectedIdmObject();
+            if (idmObject == null)
+            {
+                return;
+            }
+            IDMDatabaseInfo database = this.TryGetCurrentIDMDatabase() ?? idmObject.DatabaseInfo;
+            if (SanitaryHelpers2.CheckDatabaseWritable(database))
+            {
+                return;
+            }
+            using (ObjectBuilderForm dialog = new ObjectBuilderForm())
+            {
+                dialog.LoadObject(idmObject, database);
+                if (dialog.ShowDialog() == DialogResult.OK)
+                {
+                    dialog.PropagateObject(idmObject);
+                    IdmObjectsEditor.Instance.UpdateObject(idmObject);
+                    this.SetOverrideIdmObject(idmObject);
+                    this.BindObjectsInternal(true);
+                    m_sanitaryObjectListView.SelectObject(new IDMObjectData(idmObject));
+                }
+            }
+        }
+
+        private void DeleteSelectedObjects()
+        {
+            List<ISanitary> selected = this.GetSelectedObjects();
+            if (selected.Count == 0)
+            {
+                return;
+            }
+            if (PritezaMessageBox.Show("Delete selected object(s)?", PritezaMessageBoxTypes.Question) != DialogResult.Yes)
+            {
+                return;
+            }
+            // DeleteSanitaryObjects refuses a read-only database.
+            if (!IdmObjectsEditor.Instance.DeleteSanitaryObjects(selected))
+            {
+                PritezaMessageBox.Show("The database is read-only.", PritezaMessageBoxTypes.Warning);
+                return;
+            }
+            this.m_selectedObject = null;
+            m_sanitaryObjectListView.ClearList();
+            this.BindObjectsInternal(true);
+        }
+
+        /// <summary>
+        /// Opens the front division editor on the selected object; OK stores the divisions.
+        /// </summary>
+        private void EditDefaultFrontDivisions()
+        {
+            IDMObject idmObject = this.GetSelectedIdmObject();
+            if (idmObject == null)
+            {
+                PritezaMessageBox.Show("Please select an object.", PritezaMessageBoxTypes.Warning);
+                return;
+            }
+            FrontDivisionEditorForm dialog = ServiceHub.Instance.Imports;
+            dialog.LoadObject(idmObject);
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+            {
+                IdmObjectsEditor.Instance.UpdateObjectFrontDivision2(idmObject, idmObject.DatabaseInfo);
+                UpdateObject(idmObject);
+                this.BindObjectsInternal(true);
+            }
+        }
+
+        private void M_menuItemCopyFrontDivision_Click(object sender, EventArgs e)
+        {
+            IDMObject idmObject = this.GetSelectedIdmObject();
+            if (idmObject?.FrontDivisions != null)
+            {
+                CachedFrontDivisions = idmObject.FrontDivisions.Clone();
+            }
+        }
+
+        /// <summary>
+        /// Offers the copied front divisions for pasting onto objects of the current database.
+        /// </summary>
+        private void PasteDefaultFrontDivision()
+        {
+            if (CachedFrontDivisions == null)
+            {
+                return;
+            }
+            using (ApplyFrontDivisionsForm form = new ApplyFrontDivisionsForm())
+            {
+                form.LoadPasteSource(this.TryGetCurrentIDMDatabase(), CachedFrontDivisions, null);
+                form.ShowDialog(this);
+            }
+            this.BindObjectsInternal(true);
+        }
+
+        /// <summary>
+        /// Gives the object its own new preview, so the list rebuilt afterwards shows the object
+        /// as it is now rather than an older picture.
+        /// </summary>
+        private void SetOverrideIdmObject(IDMObject idmObject)
+        {
+            UpdateObject(idmObject);
+        }
+
+        /// <summary>
+        /// Renders the preview of a changed object again into the file the lists read it from.
+        /// </summary>
+        internal static void UpdateObject(IDMObject idmObject)
+        {
+            IDMObjectData data = new IDMObjectData(idmObject);
+            string fileName = data.ThumbnailFileName;
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return;
+            }
+            using (Image image = ServiceHub.Instance.Geometry.RenderSanitaryImage(data))
+            {
+                if (image == null)
+                {
+                    return;
+                }
+                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
+                image.Save(fileName, fileName.EndsWith(".png", StringComparison.OrdinalIgnoreCase) ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
+        }
+
+        private void M_menuItemRenderPreviews_Click(object sender, EventArgs e)
+        {
+            using (new WaitCursor())
+            {
+                foreach (ISanitary sanitary in this.GetSelectedObjects())
+                {
+                    IDMObject idmObject = sanitary.GetIDMObjectData()?.IDMObject;
+                    if (idmObject != null)
+                    {
+                        UpdateObject(idmObject);
+                    }
+                }
+                this.BindObjectsInternal(true);
+            }
+        }
+
+        private void M_menuItemProperties_Click(object sender, EventArgs e)
+        {
+            IDMObjectData data = this.m_selectedObject?.GetIDMObjectData();
+            if (data == null)
+            {
+                return;
+            }
+            ObjectPropertiesForm2 dialog = ServiceHub.Instance.Ledger;
+            dialog.SetObject(data);
+            if (dialog.ShowDialog(this) == DialogResult.OK)
+            {
+                IdmObjectsEditor.Instance.UpdateObject(data.IDMObject);
+                this.BindObjectsInternal(true);
+            }
+        }
+
+        /// <summary>
+        /// Object commands need a selected object, the paste commands something copied.
+        /// </summary>
+        private void FavoritesContextMenu_Opening(object sender, CancelEventArgs e)
+        {
+            bool selected = this.m_selectedObject != null;
+            m_menuItemCopy.Enabled = selected;
+            m_menuItemDelete.Enabled = selected;
+            m_menuItemCopyFrontDivision.Enabled = selected;
+            m_menuItemEditFrontDivision.Enabled = selected;
+            m_menuItemKitchenObjectBuilder.Enabled = selected;
+            m_menuItemProperties.Enabled = selected;
+            m_menuItemRenderPreviews.Enabled = selected;
+            m_menuItemPaste.Enabled = CopiedObjectCache.Count > 0;
+            m_menuItemPasteFrontDivision.Enabled = CachedFrontDivisions != null;
         }
         #endregion
 

@@ -8,7 +8,6 @@ using System.Windows.Forms;
 using Priteza.ElneNo;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.PritezaData.PritezaDbSchema.SanitaryObjects.IDM;
 using Priteza.Framework;
 using Priteza.Framework.DB.IDM;
 using static Priteza.Framework.Get;
@@ -16,7 +15,6 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
-using Priteza.Framework41.Skin.Controls;
 
 namespace SanitaryBrowser
 {

@@ -159,6 +159,32 @@ namespace SanitaryBrowser
             // Only the first selected item is used even though the list allows multi-select.
             return ((IEnumerable<ImageListViewItem>)m_listViewObjectParts.SelectedItems).FirstOrDefault()?.Tag as MaterialObejct3D;
         }
+        /// <summary>
+        /// Lists the parts, one item per part, with its name and polygon count; the part is the
+        /// item's Tag, which GetSelectedPart reads.
+        /// </summary>
+        private void FillObjectList(List<MaterialObejct3D> parts)
+        {
+            this.m_updating = true;
+            m_listViewObjectParts.BeginUpdate();
+            try
+            {
+                m_listViewObjectParts.Items.Clear();
+                foreach (var part in parts)
+                {
+                    var item = new ImageListViewItem();
+                    FillItemDetails(item, part);
+                    item.Tag = part;
+                    m_listViewObjectParts.Items.Add(item);
+                }
+            }
+            finally
+            {
+                m_listViewObjectParts.EndUpdate();
+                this.m_updating = false;
+            }
+        }
+
         private void InitListView()
         {
             m_listViewObjectParts.ViewMode = ImageListViewMode.LargeIcon;

@@ -19,8 +19,6 @@ using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
-using Priteza.Framework.UI.ClientControls;
-using Priteza.Framework.UI.ClientControls.Serialize;
 using Priteza.Framework.Util;
 using Priteza.Geom3D.Objects3d;
 using Priteza.MiroTo.BasketBrowser;
@@ -548,7 +546,7 @@ namespace SanitaryBrowser
 			if (varButton == null)
 				return;
 			SelectedVariationFeatureButton = varButton;
-			this.connectVariationItemOnClickAction(varButton);
+			this.connectVariationItemOnClickAction(varButton.Feature);
 			using (var z = new WaitCursor())
 			{
 				var feature = varButton.Tag as IDMFeature;
@@ -853,6 +851,11 @@ namespace SanitaryBrowser
 					viVariationItem.ToolTipText = diffPrice > 0 ? "+" + diffPrice : (diffPrice).ToString();
 				}
 			}
+		}
+
+		private void initConnectedVariationItems(FeatureButton button)
+		{
+			initConnectedVariationItems(button?.Feature);
 		}
 
 		private void initConnectedVariationItems(IDMFeature feature)
@@ -1694,9 +1697,9 @@ namespace SanitaryBrowser
 		{
 			if (m_imageListViewVariationItems.SelectedItems.Count == 1)
 			{
-				var frmPropertyGrid = new Form1();
-				frmPropertyGrid.Initialize();
-				frmPropertyGrid.Import(m_imageListViewVariationItems.SelectedItems[0].Tag);
+				var frmPropertyGrid = new PropertyGridForm();
+				frmPropertyGrid.ApplySkin();
+				frmPropertyGrid.ShowObject(m_imageListViewVariationItems.SelectedItems[0].Tag);
 				frmPropertyGrid.ShowDialog(this.ParentForm);
 			}
 		}

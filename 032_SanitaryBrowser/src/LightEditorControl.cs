@@ -248,7 +248,7 @@ namespace SanitaryBrowser
                 Object3D ligthObject = null;
                 // Only SpotLight gets the spot marker; every other primitive type is drawn with
                 // the point marker.
-                if( ActiveLight.PrimitiveType == PrimitiveType.SpotLight )
+                if( ActiveLight.PrimitiveType == PrimitiveType.Spot )
                 {
                     // The lamp models are cloned so that the scale and translation below never
                     // touch the loaded originals, which are reused on every render.
@@ -309,11 +309,11 @@ namespace SanitaryBrowser
                     var lightType = ( objPart.SaniEffect as SaniLightEffect ).ObjectLight.PrimitiveType;
                     // Types without a resource string fall back to the enum name.
                     string lightName = lightType.ToString();
-                    if( lightType == PrimitiveType.PointLight )
+                    if( lightType == PrimitiveType.Sphere )
                     {
                         lightName = DrametroResourceStrings.POINT_LIGHT;
                     }
-                    else if( lightType == PrimitiveType.SpotLight )
+                    else if( lightType == PrimitiveType.Spot )
                     {
                         lightName = DrametroResourceStrings.SPOT_LIGHT;
                     }
@@ -321,7 +321,7 @@ namespace SanitaryBrowser
                     {
                         lightName = DrametroResourceStrings.GEOMETRY_LIGHT;
                     }
-                    else if( lightType == PrimitiveType.Rectangle )
+                    else if( lightType == PrimitiveType.Rectangular )
                     {
                         lightName = DrametroResourceStrings.RECTANGULAR;
                     }
@@ -539,11 +539,11 @@ namespace SanitaryBrowser
         {
             if( m_listViewLights.SelectedItems.Count > 0 )
             {
-                if( lightObject.PrimitiveType == PrimitiveType.PointLight )
+                if( lightObject.PrimitiveType == PrimitiveType.Sphere )
                 {
                     m_listViewLights.SelectedItems[0].Text = DrametroResourceStrings.POINT_LIGHT;
                 }
-                else if( lightObject.PrimitiveType == PrimitiveType.SpotLight )
+                else if( lightObject.PrimitiveType == PrimitiveType.Spot )
                 {
                     m_listViewLights.SelectedItems[0].Text = DrametroResourceStrings.SPOT_LIGHT;
                 }
@@ -1108,7 +1108,7 @@ namespace SanitaryBrowser
             this.m_groupBoxLocation.BackColor = System.Drawing.Color.FromArgb( 250, 250, 250 );
             this.m_groupBoxLocation.BoldHeader = true;
             this.m_groupBoxLocation.BottomBorderImage = null;
-            this.m_groupBoxLocation.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Empty;
+            this.m_groupBoxLocation.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.None;
             this.m_groupBoxLocation.Controls.Add( this.m_numericUpDownMoveOnX );
             this.m_groupBoxLocation.Controls.Add( this.m_labelLocationOnZ );
             this.m_groupBoxLocation.Controls.Add( this.m_labelLocationOnX );
@@ -1127,14 +1127,14 @@ namespace SanitaryBrowser
             this.m_groupBoxLocation.TextLocationX = 16;
             this.m_groupBoxLocation.TextLocationY = 10;
             this.m_groupBoxLocation.TopBorderImage = null;
-            this.m_groupBoxLocation.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Normal;
+            this.m_groupBoxLocation.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_groupBoxLightList
             // 
             this.m_groupBoxLightList.BackColor = System.Drawing.Color.FromArgb( 250, 250, 250 );
             this.m_groupBoxLightList.BoldHeader = true;
             this.m_groupBoxLightList.BottomBorderImage = null;
-            this.m_groupBoxLightList.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Empty;
+            this.m_groupBoxLightList.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.None;
             this.m_groupBoxLightList.Controls.Add( this.m_listViewLights );
             this.m_groupBoxLightList.Dock = System.Windows.Forms.DockStyle.Top;
             this.m_groupBoxLightList.DrawLeftLine = false;
@@ -1147,7 +1147,7 @@ namespace SanitaryBrowser
             this.m_groupBoxLightList.TextLocationX = 16;
             this.m_groupBoxLightList.TextLocationY = 10;
             this.m_groupBoxLightList.TopBorderImage = null;
-            this.m_groupBoxLightList.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Empty;
+            this.m_groupBoxLightList.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.None;
             // 
             // m_listViewLights
             // 
@@ -1193,7 +1193,7 @@ namespace SanitaryBrowser
             this.m_groupBoxProperties.BackColor = System.Drawing.Color.FromArgb( 250, 250, 250 );
             this.m_groupBoxProperties.BoldHeader = true;
             this.m_groupBoxProperties.BottomBorderImage = null;
-            this.m_groupBoxProperties.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Empty;
+            this.m_groupBoxProperties.BottomBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.None;
             this.m_groupBoxProperties.Controls.Add( this.m_lightPropertiesControl );
             this.m_groupBoxProperties.Dock = System.Windows.Forms.DockStyle.Top;
             this.m_groupBoxProperties.DrawLeftLine = false;
@@ -1207,7 +1207,7 @@ namespace SanitaryBrowser
             this.m_groupBoxProperties.TextLocationX = 16;
             this.m_groupBoxProperties.TextLocationY = 10;
             this.m_groupBoxProperties.TopBorderImage = null;
-            this.m_groupBoxProperties.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Normal;
+            this.m_groupBoxProperties.TopBorderType = Priteza.Framework.Skin.Controls.SeparatedGroupBoxBorderTypes.Single;
             // 
             // m_lightPropertiesControl
             // 

@@ -179,15 +179,15 @@ namespace SanitaryBrowser
                 m_numericAngle.Enabled = false;
                 // Any PrimitiveType other than these four leaves the combo's previous selection in
                 // place.
-                if (light.PrimitiveType == PrimitiveType.PointLight)
+                if (light.PrimitiveType == PrimitiveType.Sphere)
                 {
                     m_comboBoxType.SelectedIndex = 0;
                 }
-                else if (light.PrimitiveType == PrimitiveType.SpotLight)
+                else if (light.PrimitiveType == PrimitiveType.Spot)
                 {
                     m_comboBoxType.SelectedIndex = 1;
                 }
-                else if (light.PrimitiveType == PrimitiveType.GeometryLight)
+                else if (light.PrimitiveType == PrimitiveType.Geometry)
                 {
                     m_comboBoxType.SelectedIndex = 2;
                 }
@@ -215,7 +215,7 @@ namespace SanitaryBrowser
                 // The Height spinner edits the light's Length.
                 m_numericHeight.Value = (decimal)light.Length;
 
-                if (light.PrimitiveType == PrimitiveType.SpotLight)
+                if (light.PrimitiveType == PrimitiveType.Spot)
                 {
                     // The spinner shows twice Cutoff, so Cutoff 20 displays as 40. Its range of 10
                     // to 170 therefore covers Cutoff values from 5 to 85.
@@ -346,11 +346,11 @@ namespace SanitaryBrowser
             // the items and these comparisons must stay in step.
             if ((string)m_comboBoxType.SelectedItem == DrametroResourceStrings.POINT_LIGHT)
             {
-                ObjectLight.PrimitiveType = PrimitiveType.PointLight;
+                ObjectLight.PrimitiveType = PrimitiveType.Sphere;
             }
             else if ((string)m_comboBoxType.SelectedItem == DrametroResourceStrings.SPOT_LIGHT)
             {
-                ObjectLight.PrimitiveType = PrimitiveType.SpotLight;
+                ObjectLight.PrimitiveType = PrimitiveType.Spot;
                 // Switching to spot always overwrites Cutoff with 20, which shows as 40, and
                 // points Direction along negative Z. Any earlier cutoff or direction is lost.
                 ObjectLight.Cutoff = 20;
@@ -359,7 +359,7 @@ namespace SanitaryBrowser
             }
             else if ((string)m_comboBoxType.SelectedItem == DrametroResourceStrings.GEOMETRY_LIGHT)
             {
-                ObjectLight.PrimitiveType = PrimitiveType.GeometryLight;
+                ObjectLight.PrimitiveType = PrimitiveType.Geometry;
                 ObjectLight.IntensityLumen = 35;
                 ObjectLight.IsVisibleToRender = true;
                 // FillingControls is false here, so this assignment runs OnBrightnessChanged. That
@@ -1864,7 +1864,7 @@ namespace SanitaryBrowser
             m_groupBoxForDebug.TabIndex = 62;
             m_groupBoxForDebug.TabStop = false;
             m_groupBoxForDebug.Text = "For debug";
-            m_groupBoxForDebug.TopBorderType = SeparatedGroupBoxBorderTypes.Simple;
+            m_groupBoxForDebug.TopBorderType = SeparatedGroupBoxBorderTypes.Single;
             m_buttonAdvancedProperties.AdvancedMode = false;
             m_buttonAdvancedProperties.AutoCheck = false;
             m_buttonAdvancedProperties.BackColor = Color.Transparent;

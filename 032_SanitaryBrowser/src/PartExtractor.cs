@@ -48,7 +48,7 @@ namespace SanitaryBrowser
                         // The geometry must be inserted before the name fallback, because that
                         // fallback uses the GeometryID the insert assigns.
                         dbManager.InsertGeometry(saniGeometry);
-                        SaniMaterial saniMaterial = jW.ayp(dbManager, materialObejct3D.Material, context);
+                        SaniMaterial saniMaterial = SanitaryMaterialResolver.ResolveSaniMaterial(dbManager, materialObejct3D.Material, context);
                         if (string.IsNullOrEmpty(text))
                         {
                             // An untagged mesh is named from its geometry ID, for example
@@ -140,7 +140,7 @@ namespace SanitaryBrowser
                         SaniGeometry saniGeometry = new SaniGeometry(0U, materialObejct3D.Geometry as IndexedFaceSet);
                         saniGeometry.GeometryLocationTypeID = SaniDBInfo.GetDefaultGeometryLocationTypeID(dbManager.DBInfo);
                         dbManager.InsertGeometry(saniGeometry);
-                        SaniMaterial saniMaterial = jW.ayp(dbManager, materialObejct3D.Material, context);
+                        SaniMaterial saniMaterial = SanitaryMaterialResolver.ResolveSaniMaterial(dbManager, materialObejct3D.Material, context);
                         if (string.IsNullOrEmpty(text))
                         {
                             text = "Part" + saniGeometry.GeometryID;

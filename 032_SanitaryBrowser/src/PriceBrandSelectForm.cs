@@ -174,7 +174,7 @@ namespace SanitaryBrowser
 					DrametroPriceCsv.PercentDone += new DrametroPriceCsv.PercentDoneHandler(PriceExportFormProgressReceiver);
 
 					// Start exporting.
-					DrametroPriceCsv.DoExportPrices(savefile.FileName, objects, "\t");
+					DrametroPriceCsv.ExportPrices(savefile.FileName, objects, "\t");
 
 					// Unregister the listener.
 					DrametroPriceCsv.PercentDone -= new DrametroPriceCsv.PercentDoneHandler(PriceExportFormProgressReceiver);

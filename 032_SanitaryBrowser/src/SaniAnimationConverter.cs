@@ -41,6 +41,35 @@ namespace SanitaryBrowser
 			return saniMaterial;
 		}
 		/// <summary>
+		/// Writes the object's material variations: each geometry group of PropertiesByName that has tagged parts
+		/// gets its variation group (an equal one already imported is reused), an ObjectPartGroup of those parts
+		/// in that group, and the group's order-number schemas and parts. Returns the part groups in that order.
+		/// </summary>
+		public static List<ObjectPartGroup> CommonConvert(SaniManufacturerDBManager dbManager, uint objectId, DrametroObject drametroObject, ImportContext context)
+		{
+			List<ObjectPartGroup> partGroups = new List<ObjectPartGroup>();
+			List<VariationChainLink> chainLinks = new List<VariationChainLink>();
+			foreach (KeyValuePair<string, VariationProperty> entry in context.PropertiesByName)
+			{
+				if (!context.PartsByTag.ContainsKey(entry.Key))
+				{
+					continue;
+				}
+				MaterialVariationGroup group = SanitaryMaterialResolver.GetOrCreateVariationGroup(entry.Value, drametroObject, objectId, dbManager, chainLinks, context);
+				ObjectPartGroup partGroup = new ObjectPartGroup(0u, ObjectPartGroupTypes.Material, objectId);
+				partGroup.Name = entry.Value.Description;
+				partGroup.VariationGroupID = group.VariationGroupID;
+				partGroup.ObjectParts.AddRange(context.PartsByTag[entry.Key]);
+				dbManager.InsertObjectPartGroup(partGroup);
+				partGroups.Add(partGroup);
+				if (OrderNumberBuilder.AddOrderNumberSchemas(entry.Value, group, drametroObject, dbManager, objectId))
+				{
+					OrderNumberBuilder.AddOrderNumberParts(dbManager, objectId, group, entry.Value, context);
+				}
+			}
+			return partGroups;
+		}
+		/// <summary>
 		/// The walk stops after more than 256 steps and returns the property reached so far.
 		/// </summary>
 		private static VariationProperty FindChainEnd(VariationProperty property, int depth = 0)

@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.IO;
 
 using Priteza.Datamodel.Drametro;
-using Priteza.Datamodel.Aufteilung;
 using Priteza.Datamodel.Drametro.Var;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Details;
@@ -13,7 +12,7 @@ using Priteza.Framework;
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
-using Priteza.RealTime3DExporter.Functionality;
+using ConnectionPoint = Priteza.Datamodel.Sani.ConnectionPoint;
 
 using Priteza.Geom3D.Objects3d;
 
@@ -154,7 +153,7 @@ namespace SanitaryBrowser
 				PartExtractor.ExtractParts(dbManager, saniObject.ObjectID, object3d as Object3DGroup, CacheStore, null, false);
 
 				// Transform to object3d
-				TransformableObject3DPartToObject3DConverter.CommonConvert(dbManager, saniObject.ObjectID, drametroObject.CachedTransformableParts, CacheStore, null);
+				AnimationPartExporter.ExportObjectParts(dbManager, saniObject.ObjectID, drametroObject.CachedTransformableParts, CacheStore, null);
 
 				List<InternalObjectConnection> internalObjectConnections = null;
 
@@ -173,7 +172,7 @@ namespace SanitaryBrowser
 				}
 
 				// Generate the variation group database information from the variation groups in the object.
-				objectGroups = SanVariationGroupConverter.CommonConvert(dbManager, saniObject.ObjectID, drametroObject, CacheStore);
+				objectGroups = SanitaryMaterialResolver.CommonConvert(dbManager, saniObject.ObjectID, drametroObject, CacheStore);
 
 				// Every internal connection is tied to the first group; an empty group list would
 				// throw here.
@@ -307,16 +306,16 @@ namespace SanitaryBrowser
 			{
 				// Points that are neither pin, socket nor sanitary connection point default to
 				// plug.
-				var type = ConnectionPointTypes.ToPlug;
+				var type = ConnectionPointTypes.Pin;
 
 				// Identify the connection type.
 				switch (point)
 				{
 					case Priteza.Datamodel.Drametro.Geo.Pin _:
-						type = ConnectionPointTypes.ToPlug;
+						type = ConnectionPointTypes.Pin;
 						break;
 					case Priteza.Datamodel.Drametro.Geo.Socket _:
-						type = ConnectionPointTypes.ToSocket;
+						type = ConnectionPointTypes.Socket;
 						break;
 					default:
 						var connectionPoint = point as Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.SanitaryConnectionPoint;
@@ -334,7 +333,7 @@ namespace SanitaryBrowser
 					point.OrtZ,
 					type);
 
-				var saniObjectCon = new ObjectConnection(0, sanitaryObject.ObjectID, saniConnectionPoint, ObjectConnectionTypes.Independent);
+				var saniObjectCon = new ObjectConnection(0, sanitaryObject.ObjectID, saniConnectionPoint, ObjectConnectionTypes.Sanitary);
 
 				dBManager.InsertObjectConnection(saniObjectCon);
 			}

@@ -424,6 +424,16 @@ namespace SanitaryBrowser
         /// <summary>
         /// Rebuilt on every skin change so the icon comes from the active skin.
         /// </summary>
+        /// <summary>
+        /// A geometry variation is shown by the thumbnail of its object; null when it has none.
+        /// </summary>
+        private static Image CreateGeometryVariationItemImage(GeometryVariationItem item)
+        {
+            if (item?.SaniObject == null || !System.IO.File.Exists(item.SaniObject.ThumbnailFileName))
+                return null;
+            return ImageUtil.DecodeVsJpeg(item.SaniObject.ThumbnailFileName, true);
+        }
+
         private void InitImageListSeries()
         {
             imageListSeries = new ImageList

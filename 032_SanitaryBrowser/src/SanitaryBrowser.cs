@@ -3,7 +3,6 @@ using System.Drawing;
 using System.IO;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro.Geo;
-using Priteza.Datamodel.Drametro.GeoView;
 using Priteza.Datamodel.Drametro;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
@@ -20,7 +19,7 @@ namespace SanitaryBrowser
         {
             // The placeholder article has fixed keys "MB" and "1", and its GeoObject uses identity
             // scale 1,1,1 at the origin so the preview is not transformed.
-            return new Priteza.Datamodel.Drametro.DrametroObject(new Priteza.Datamodel.Drametro.Var.SceneObject(Priteza.Datamodel.Drametro.Var.VarObjectType.Article, new Priteza.Datamodel.Drametro.Var.VarDatabaseObjektTableForignKey("MB", "1"), "dummy", Priteza.Datamodel.Drametro.Var.NummernSchema.Empty(), database,
+            return new Priteza.Datamodel.Drametro.DrametroObject(new Priteza.Datamodel.Drametro.Var.SceneObject(Priteza.Datamodel.Drametro.Var.VarObjectType.AS, new Priteza.Datamodel.Drametro.Var.VarDatabaseObjektTableForignKey("MB", "1"), "dummy", Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema.Empty(), database,
                 0, 0, 0)
             {
                 GeoObject = new GeoObject(0, 5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1),

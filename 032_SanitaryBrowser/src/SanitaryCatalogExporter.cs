@@ -254,5 +254,23 @@ namespace SanitaryBrowser
         }
 
         private static Dictionary<string, string> s_cache = new Dictionary<string, string>();
+
+        /// <summary>
+        /// One object's cell: its thumbnail, saved once per export into the objects folder (s_cache), with
+        /// order number and description beneath.
+        /// </summary>
+        private static string BuildObjectCell(ISanitary obj, string folder)
+        {
+            string key = obj.BrandID + "_" + obj.ObjectID;
+            string image;
+            if (!s_cache.TryGetValue(key, out image))
+            {
+                image = "Objects/" + key + ".png";
+                using (System.Drawing.Image thumbnail = Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(obj.ThumbnailFileName, true))
+                    thumbnail?.Save(Path.Combine(folder, key + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                s_cache[key] = image;
+            }
+            return "<img src=\"" + image + "\" width=\"140\"><br><b>" + obj.OrderNumber + "</b><br>" + obj.Description;
+        }
     }
 }

@@ -6,7 +6,6 @@ using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.drametro;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Loading;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -53,7 +52,7 @@ namespace SanitaryBrowser
 			var list = SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(true);
 			if (addSANICatalog)
 			{
-				list = SeriesFilter.AddSaniCDatabase(list);
+				list = SanitaryFilter.FilterDatabases(list);
 			}
 
 			return list;

@@ -263,6 +263,23 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
+        /// A swatch of the item's colour, saved in the VarImages folder that BuildHtml clears, as an image tag.
+        /// </summary>
+        private string BuildVariationItemHtml(ISanitaryVariationItem item, ISanitary sanitary)
+        {
+            string folder = Path.Combine(PritezaSettings.TempPath, "SaniExtendedInfo\\VarImages");
+            Directory.CreateDirectory(folder);
+            string file = Path.Combine(folder, VariationItemsById.Count + ".png");
+            using (Bitmap bitmap = new Bitmap(100, 100))
+            {
+                using (Graphics graphics = Graphics.FromImage(bitmap))
+                    graphics.Clear(item.DiffuseColor);
+                bitmap.Save(file, System.Drawing.Imaging.ImageFormat.Png);
+            }
+            return "<img border=\"1\" src=\"" + file + "\" style=\"max-width:100px; max-height:100px\" />";
+        }
+
+        /// <summary>
         /// Looks in the folder for an image named after the object id, trying .jpg, then .gif, then
         /// .png; it returns the first existing path or null.
         /// </summary>

@@ -19,6 +19,7 @@ using Priteza.Datamodel.Sani;
 
 using Priteza.Framework.DB.Sani;
 using Priteza.Framework.Document;
+using ConnectionPoint = Priteza.Datamodel.Sani.ConnectionPoint;
 
 namespace SanitaryBrowser
 {
@@ -700,6 +701,18 @@ namespace SanitaryBrowser
                 ShowFavoriteBrand(owner, s.Brand);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Shows a catalogue's properties in the brand dialog.
+        /// </summary>
+        public static void ShowSanitaryDatabasePropertyForm(Form owner, ISanitaryDatabase database)
+        {
+            using (BrandPropertiesForm form = new BrandPropertiesForm())
+            {
+                form.LoadDatabase(database);
+                form.ShowDialog(owner);
+            }
         }
 
         public static void ShowFavoriteBrand(Form owner, FavoriteSanitaryBrand database)

@@ -3,7 +3,6 @@ using Priteza.Framework.Util;
 using static Priteza.Framework.Get;
 using Priteza.Framework.DB.Sani;
 using Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Architect.Drametro;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Var;
@@ -11,7 +10,6 @@ using System;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Forms;
-using Priteza.RealTime3DExporter.Functionality;
 using Priteza.Framework.Skin.Controls;
 
 namespace SanitaryBrowser
@@ -141,6 +139,29 @@ namespace SanitaryBrowser
 		private string GetDatabasePath(ISanitarySeries dB)
 		{
 			return GetDatabasePath(dB.Database);
+		}
+
+		/// <summary>
+		/// The folder of a catalogue's pictures: its brand ID under the Drametro or the Sani picture root.
+		/// </summary>
+		private string GetDatabasePath(ISanitaryDatabase dB)
+		{
+			string root = dB.DatabaseType == SanitaryDatabaseTypes.Drametro ? SaniRootPicturePath : SaniPicturePath;
+			return System.IO.Path.Combine(root, dB.BrandID);
+		}
+
+		/// <summary>
+		/// Shows the listed pictures full size in the slide show, from the selected one on.
+		/// </summary>
+		private void ShowPictureBox()
+		{
+			System.Collections.ArrayList names = new System.Collections.ArrayList();
+			foreach (ImageListViewItem item in m_imageListViewPictures.Items)
+				names.Add(item.Tag.ToString());
+			if (names.Count == 0)
+				return;
+			PictureBox.Init(names, m_imageListViewPictures.SelectedItem?.Tag.ToString() ?? (string)names[0]);
+			PictureBox.ShowDialog(this);
 		}
 
 		/// <summary>

@@ -6,10 +6,8 @@ using System.Windows.Forms;
 using Priteza.ElneNo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Localization;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
-using Priteza.Framework.Loading;
 
 namespace SanitaryBrowser
 {
@@ -89,8 +87,8 @@ namespace SanitaryBrowser
                 {
                     using (new WaitCursor())
                     {
-                        loading.SetPercent(0);
-                        loading.SetTitle(DrametroResourceStrings.EXPORT_SANITARY_PRICES);
+                        loading.SetProgress(0);
+                        loading.SetInformative(DrametroResourceStrings.EXPORT_SANITARY_PRICES);
                         loading.Show(form);
 
                         // Phase.Comma selects SanitaryCsvExporter. Every other value selects
@@ -143,8 +141,8 @@ namespace SanitaryBrowser
                     {
                         using (new WaitCursor())
                         {
-                            loading.SetPercent(0);
-                            loading.SetTitle(DrametroResourceStrings.IMPORT_SANITARY_PRICES);
+                            loading.SetProgress(0);
+                            loading.SetInformative(DrametroResourceStrings.IMPORT_SANITARY_PRICES);
                             loading.Show(form);
 
                             DrametroPriceCsv.PercentDone += Loading_PercentDone;
@@ -172,7 +170,7 @@ namespace SanitaryBrowser
 
         private static void Loading_PercentDone(int percent)
         {
-            loading.SetPercent(percent);
+            loading.SetProgress(percent);
         }
 
         public static string FormatPrice(double price)

@@ -6,6 +6,7 @@ using Priteza.Geom3D.Objects3d;
 using System;
 using System.Collections;
 using System.Collections.Generic;
+using ConnectionPoint = Priteza.Datamodel.Sani.ConnectionPoint;
 
 namespace SanitaryBrowser
 {
@@ -107,13 +108,13 @@ namespace SanitaryBrowser
                                                 // group gets the parts without the position check.
                                                 if (connectedPartData2.Socket != null && connectedPartData.Socket != null)
                                                 {
-                                                    if (VariationConnector.IsNearSocket(connectedPartData2.Socket, connectedPartData.Socket) && connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.SimilarParts)
+                                                    if (VariationConnector.IsNearSocket(connectedPartData2.Socket, connectedPartData.Socket) && connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
                                                     {
                                                         connectedPartData2.ObjectPartGroupForConnect.ObjectParts.AddRange(list4);
                                                         dbManager.UpdateObjectPartGroup(connectedPartData2.ObjectPartGroupForConnect);
                                                     }
                                                 }
-                                                else if (connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.SimilarParts)
+                                                else if (connectedPartData2.ObjectPartGroupForConnect != null && connectedPartData2.ObjectPartGroupForConnect.Type == ObjectPartGroupTypes.Material)
                                                 {
                                                     connectedPartData2.ObjectPartGroupForConnect.ObjectParts.AddRange(list4);
                                                     dbManager.UpdateObjectPartGroup(connectedPartData2.ObjectPartGroupForConnect);
@@ -138,7 +139,7 @@ namespace SanitaryBrowser
                                 }
                             }
 
-                            ObjectPartGroup objectPartGroup = new ObjectPartGroup(0U, ObjectPartGroupTypes.GeometryVariation, saniObject.ObjectID);
+                            ObjectPartGroup objectPartGroup = new ObjectPartGroup(0U, ObjectPartGroupTypes.Variation, saniObject.ObjectID);
                             objectPartGroup.Name = vp.Description;
                             objectPartGroup.ObjectParts.AddRange(list3);
                             // More than one connected part after the build marks the group as
@@ -194,7 +195,7 @@ namespace SanitaryBrowser
                 // The group is inserted after its items, so the items already carry their
                 // VariationIDs when the group is saved.
                 dbManager.InsertGeometryVariationGroup(geometryObjectPartGroupVariationGroup);
-                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.VariationObject, null, 0U, geometryObjectPartGroupVariationGroup.VariationGroupID, saniObject.ObjectID);
+                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.GeometryVariationGroup, null, 0U, geometryObjectPartGroupVariationGroup.VariationGroupID, saniObject.ObjectID);
                 dbManager.InsertInternalObjectConnection(internalObjectConnection);
                 list.Add(internalObjectConnection);
             }
@@ -256,7 +257,7 @@ namespace SanitaryBrowser
 
                 key.ObjectPartGroupForConnect = objectPartGroup;
                 key.DefaultObjectParts = keyValuePair.Value;
-                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.PartConnection, connectionPoint, num, 0U, objectId);
+                Priteza.Datamodel.Sani.InternalObjectConnection internalObjectConnection = new Priteza.Datamodel.Sani.InternalObjectConnection(0U, InternalObjectConnectionTypes.ObjectPartGroup, connectionPoint, num, 0U, objectId);
                 // Add throws if the same ConnectedPartData appears twice, but the source is a
                 // dictionary, so each key appears once.
                 dictionary.Add(key, internalObjectConnection);
@@ -272,7 +273,7 @@ namespace SanitaryBrowser
         /// </summary>
         private static ObjectPartGroup FindPartGroup(SaniManufacturerDBManager dbManager, uint objectId, List<Priteza.Datamodel.Sani.ObjectPart> parts)
         {
-            foreach (ObjectPartGroup objectPartGroup in dbManager.GetObjectPartGroups(objectId, ObjectPartGroupTypes.SimilarParts))
+            foreach (ObjectPartGroup objectPartGroup in dbManager.GetObjectPartGroups(objectId, ObjectPartGroupTypes.Material))
             {
                 foreach (Priteza.Datamodel.Sani.ObjectPart objectPart in objectPartGroup.ObjectParts)
                 {
@@ -286,7 +287,7 @@ namespace SanitaryBrowser
                 }
             }
 
-            foreach (ObjectPartGroup objectPartGroup2 in dbManager.GetObjectPartGroups(objectId, ObjectPartGroupTypes.Identical))
+            foreach (ObjectPartGroup objectPartGroup2 in dbManager.GetObjectPartGroups(objectId, ObjectPartGroupTypes.Animation))
             {
                 foreach (Priteza.Datamodel.Sani.ObjectPart objectPart3 in objectPartGroup2.ObjectParts)
                 {

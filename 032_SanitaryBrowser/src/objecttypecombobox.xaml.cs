@@ -1,13 +1,9 @@
 using System.Windows.Controls;
 using System.Windows;
-using Priteza.Datamodel.Architect.Objects;
-using Priteza.Datamodel.Architect.Floorplan;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using Priteza.Framework.License;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Events;
 using Priteza.Datamodel.Sani;
-using Priteza.VeltaZa.Common;
 using Priteza.Utils.WPF;
 
 namespace SanitaryBrowser

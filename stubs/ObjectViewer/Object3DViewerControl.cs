@@ -15,6 +15,12 @@ namespace ObjectViewer
             Walk
         }
 
+        public enum BackgroundColors
+        {
+            Default,
+            TransparentObjectPreview
+        }
+
         public Object3DViewerControl(bool useGrid)
         {
             UseGrid = useGrid;

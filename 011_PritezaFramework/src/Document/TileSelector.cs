@@ -401,6 +401,10 @@ namespace Priteza.Framework.Document
             NaturalStoneAssistant,
             DecorTile,
             PatternAssistant,
+            /// <summary>The plain tile browser, opened to pick one tile (the basket's "replace from browser").</summary>
+            Simple,
+            /// <summary>Tiles of the project, the mode the basket returns to.</summary>
+            Project,
         }
 
         /// <summary>

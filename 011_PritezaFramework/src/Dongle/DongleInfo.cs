@@ -32,4 +32,17 @@ namespace Priteza.Framework.Dongle
             return false;
         }
     }
+
+    /// <summary>
+    /// Stand-in for the check whether a Sentinel key is plugged in (same missing driver): never.
+    /// </summary>
+    public class DongleChecker
+    {
+        public static DongleChecker Instance { get; } = new DongleChecker();
+
+        public bool IsDongleConnected()
+        {
+            return false;
+        }
+    }
 }

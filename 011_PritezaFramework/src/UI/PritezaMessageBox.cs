@@ -403,6 +403,11 @@ namespace Priteza.Framework.UI
 			return Show( message, PritezaMessageBoxTypes.Message, false );
 		}
 
+		public static DialogResult Show( IWin32Window parent, string message )
+		{
+			return Show( parent, message, PritezaMessageBoxTypes.Message );
+		}
+
 		/// <param name="buttonsNames"> Количество строк в буферном листе должно соответствовать количеству кнопок для данного типа</param>
 		public static DialogResult Show( string message, PritezaMessageBoxTypes type, bool topMost = false, List<string> buttonsNames = null )
 		{

@@ -282,6 +282,23 @@ namespace Priteza.Framework.UI
             }
         }
 
+        /// <summary>
+        /// Repaints when the current light or roof dormer changes.
+        /// </summary>
+        public void LightWallCurRoomChange()
+        {
+            InvalidateOnCurrentObjectChanged();
+        }
+
+        /// <summary>
+        /// Another room shows another level: the cached 3D projection goes and the view is redrawn.
+        /// </summary>
+        public void RoofCurRoomChange()
+        {
+            Clear3DImage();
+            HardInvalidate();
+        }
+
         #endregion
 
         #region Paintings Handling

@@ -18,6 +18,8 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.LevelEditor;
+using _3DObjectViewer;
+using Priteza.Geom3D.Objects3d;
 using ConstructiveApertureSerializer = Priteza.LevelEditor.ApertureConstructor.XMLDescriptor.ApertureSerializer;
 
 namespace ApertureDialogs
@@ -274,10 +276,226 @@ namespace ApertureDialogs
             SelectItem(m_currentAperture, true);
         }
 
+        private Control m_aperturePreview;
+
+        /// <summary>
+        /// The aperture the dialog hands back: the one shown and edited.
+        /// </summary>
+        public Aperture GetResultAperture()
+        {
+            return m_currentAperture;
+        }
+
+        /// <summary>
+        /// True when the aperture loaded from the database is the custom aperture already current
+        /// in the level.
+        /// </summary>
+        public bool CheckAperture(ApertureDatabaseObject item)
+        {
+            return CurAperture != null && m_currentAperture != null && AreTheSameCustomAperture(CurAperture, m_currentAperture);
+        }
+
+        /// <summary>
+        /// The aperture to place: a copy of the current one when it is the same custom aperture,
+        /// so its own settings are kept, otherwise the loaded one.
+        /// </summary>
+        public Aperture BuildAperture(Aperture current, bool isSame)
+        {
+            return isSame ? current.Copy() : m_currentAperture;
+        }
+
+        private void UpdatePreviews(ConstructiveAperture aperture)
+        {
+            ShowAperture(aperture);
+        }
+
+        private void UpdatePreviews(ApertureWrapper apertureWrapper)
+        {
+            ShowAperture(apertureWrapper.Aperture);
+        }
+
+        /// <summary>
+        /// The aperture becomes the dialog's one: its pages and previews are shown.
+        /// </summary>
+        private void ShowAperture(Aperture aperture)
+        {
+            m_currentAperture = aperture;
+            UpdateTabPages();
+        }
+
+        /// <summary>
+        /// Builds an aperture of the type. With previewOnly it is only shown and does not become
+        /// the dialog's aperture.
+        /// </summary>
+        private void UpdatePreviews(ApertureTypes apertureType, bool previewOnly, bool setMode)
+        {
+            if (apertureType == ApertureTypes.None)
+                return;
+
+            Aperture aperture = new ApertureConstructor(apertureType, string.Empty).Construct(null);
+            if (setMode)
+                Mode = DetermineModeFromAperture(aperture);
+            if (previewOnly)
+                ShowPreview(aperture);
+            else
+                ShowAperture(aperture);
+        }
+
+        private void ShowPreview(Aperture aperture)
+        {
+            Object3D geometry = null;
+            if (aperture != null)
+            {
+                aperture.ConstructGeometry();
+                geometry = aperture.GetFullGeometry();
+            }
+            ((IViewer3D)m_aperturePreview)?.SetDisplayObject(geometry);
+            m_aperture2DView?.SetAperture(aperture);
+        }
+
+        /// <summary>
+        /// The tab pages are built again for the dialog's aperture, and the previews show it.
+        /// </summary>
+        private void UpdateTabPages()
+        {
+            CleanSettingsDialogs();
+            if (m_currentAperture != null)
+                m_tabControl.TabPages.AddRange(new ApertureTabFactory2(m_currentAperture).CreateTabs());
+            ShowPreview(m_currentAperture);
+        }
+
+        /// <summary>
+        /// A page changed the aperture: the previews show it again and it may be saved.
+        /// </summary>
+        private void ModifiedAperture()
+        {
+            if (m_currentAperture == null)
+                return;
+
+            ShowPreview(m_currentAperture);
+            m_buttonSaveToLibrary.Enabled = true;
+        }
+
+        private void TabPropertiesValueChangedHandler(object sender, EventArgs e)
+        {
+            ModifiedAperture();
+        }
+
+        private void TabControlViewModeChangeHandler(Alignment mode)
+        {
+            CurrentClass = mode;
+        }
+
+        /// <summary>
+        /// A door pane picked in the 2D view: the pages show its values.
+        /// </summary>
+        private void SetAperture(Priteza.Datamodel.Architect.Apertures.Elements.DoorWindow doorWindow)
+        {
+            foreach (TabPage page in m_tabControl.TabPages)
+                (page as ApertureTabPage)?.RefreshControls();
+        }
+
+        /// <summary>
+        /// The pages editing door panes and sight windows work in the 2D view, the others show the
+        /// 3D preview.
+        /// </summary>
+        private void UpdateAlignment(Alignment mode)
+        {
+            Show2DView(mode == Alignment.Selection || mode == Alignment.SightWindow);
+        }
+
+        private void Show2DView(bool show2D)
+        {
+            if (show2D)
+            {
+                CreateAperture2DView();
+                m_aperture2DView.SetAperture(m_currentAperture);
+                m_panelPreview.Controls.Add(m_aperture2DPanel);
+                m_aperture2DPanel.BringToFront();
+            }
+            else if (m_aperture2DPanel != null)
+            {
+                m_panelPreview.Controls.Remove(m_aperture2DPanel);
+            }
+
+            m_button2DViewMode.Checked = show2D;
+            m_button3DViewMode.Checked = !show2D;
+            m_buttonZoomIn.Visible = show2D;
+            m_buttonZoomOut.Visible = show2D;
+            m_buttonSnap.Visible = show2D;
+        }
+
+        private void m_button2DViewMode_Click(object sender, EventArgs e)
+        {
+            Show2DView(true);
+        }
+
+        private void m_button3DViewMode_Click(object sender, EventArgs e)
+        {
+            Show2DView(false);
+        }
+
+        private void OnFitToAllClick(object sender, EventArgs e)
+        {
+            if (m_button2DViewMode.Checked)
+                m_aperture2DView?.FitToAll();
+            else
+                ((IViewer3D)m_aperturePreview)?.SetCameraDistance(250f);
+        }
+
+        private void m_buttonInsideOutside_Click(object sender, EventArgs e)
+        {
+            Inside_Outside = !Inside_Outside;
+        }
+
+        private void m_buttonOneToOneMode_Click(object sender, EventArgs e)
+        {
+            OneToOneMode = !OneToOneMode;
+            m_buttonOneToOneMode.Checked = OneToOneMode;
+            if (m_currentAperture != null)
+                RefreshLivingWall(m_currentAperture.GetFullGeometry(), false, m_currentAperture.OpeningType);
+        }
+
+        private void m_buttonShowDoorOnLivingWall_Click(object sender, EventArgs e)
+        {
+            if (m_currentAperture != null)
+                RefreshLivingWall(m_currentAperture.GetFullGeometry(), true, m_currentAperture.OpeningType);
+        }
+
+        /// <summary>
+        /// Every aperture of the same kind on the level takes the settings of the dialog's one.
+        /// </summary>
+        private void m_buttonApplyToAll_Click(object sender, EventArgs e)
+        {
+            if (m_currentAperture != null)
+                ApertureEditor2.ApplyDoorWindowStyleToAllModules(m_currentAperture, false);
+        }
+
+        /// <summary>
+        /// Saves the aperture with the name, description and folder chosen in the save dialog,
+        /// then lists the folder again.
+        /// </summary>
+        private void OnClickSaveToLibraryButton(object sender, EventArgs e)
+        {
+            if (m_currentAperture == null)
+                return;
+
+            ViewCache dialog = global::App.Apertures.ViewInstances.ViewCacheInstance;
+            dialog.SetAperture(m_currentAperture);
+            if (dialog.ShowDialog(this) != DialogResult.OK)
+                return;
+
+            string name = dialog.GetApertureName();
+            string description = dialog.GetApertureDescription();
+            ApertureSerializer.Instance.SaveCustomAperture(new ApertureWrapper(m_currentAperture, name, description), dialog.GetPreviewBitmap(),
+                Path.Combine(GetAperturesPath(), dialog.GetDialogDestinationPath()), name, description);
+            OnFolderTreeAfterSelect(null, EventArgs.Empty);
+        }
+
         private void CleanSettingsDialogs()
         {
             foreach (var page in m_tabControl.TabPages)
-                (page as ApertureTabPage)?.Cleanup();
+                (page as ApertureTabPage)?.DisposeControls();
 
             m_tabControl.TabPages.Clear();
         }

@@ -287,6 +287,7 @@ namespace ApertureDialogs
         #endregion
 
         #region Visual Designer
+        private _3DObjectViewer.Preview3DControl m_Object3DViewer;
         private System.Windows.Forms.TextBox m_textBoxName;
         private System.Windows.Forms.TextBox m_textBoxDescription;
         private System.Windows.Forms.Label m_labelText;

@@ -211,7 +211,7 @@ namespace ApertureTools
                 }
                 else
                 {
-                    TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(m_bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
+                    TempRoofDormer.DistanceX = global::ApertureCommands.MoveDormerCommand.ClampDistanceX(m_bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
                     m_tempDrawingObject.Location = TempRoofDormer.Location.ToPointXY();
                 }
             }
@@ -228,7 +228,7 @@ namespace ApertureTools
             // The connector must be set before DistanceX and the plane transforms, since these
             // read the dormer's placement on the bevel.
             TempRoofDormer.Connector = new RoofBevelConnector(bev);
-            TempRoofDormer.DistanceX = Get.KeyboardTraceService.GetDistanceX(bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
+            TempRoofDormer.DistanceX = global::ApertureCommands.MoveDormerCommand.ClampDistanceX(bev, TempRoofDormer.Width, Manager.ToolEventArgs.CursorPosition);
             if (TempRoofDormer.Constructor is RoofDelimiterConstructor)
             {
                 // Delimiter dormers take their height from the bevel's distance to the wall top.
@@ -284,7 +284,7 @@ namespace ApertureTools
                         Shape shape = m_tempDrawingObject.ShapeOnPlane;
                         // The preview uses wall colours, unlike the face tool, which uses the
                         // create object pen.
-                        g.DrawShape(shape, ColorSchema.Colors.WallFrameForeColor, ColorSchema.Colors.WallBackColor);
+                        g.DrawShape(shape, new System.Drawing.Pen(ColorSchema.LevelGraphic.WallBorderColor), new System.Drawing.SolidBrush(ColorSchema.LevelGraphic.WallColor));
                         PritezaGraphic2D vg = g as PritezaGraphic2D;
                         if (vg != null)
                         {

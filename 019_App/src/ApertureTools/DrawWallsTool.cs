@@ -245,7 +245,7 @@ namespace ApertureTools
 			Point2D v = default(Point2D);
 			Point2D v2 = default(Point2D);
 
-            ShapeTools.CalculateIntersectionPointsArcWithLine(new StreightLine2D(line.GetP1(), line.GetP2()), arc, ref v, ref v2);
+            ShapeTools.CalculateIntersectionPointsArcWithLine(new StreightLine2D(line.GetP1(), line.GetP2()), arc, out v, out v2);
 			// Both results NaN means the line misses the circle entirely.
 			if (v.IsNaN() && v2.IsNaN())
 			{
@@ -291,7 +291,7 @@ namespace ApertureTools
 			Point2D v = default(Point2D);
 			Point2D v2 = default(Point2D);
 
-            ShapeTools.CalculateIntersectionPointsArc2D(first, second, ref v, ref v2);
+            ShapeTools.CalculateIntersectionPointsArc2D(first, second, out v, out v2);
 			if (v.IsNaN() && v2.IsNaN())
 			{
 				return false;
@@ -453,10 +453,10 @@ namespace ApertureTools
             this.closeRoomMenuItem = new AdvancedToolStripMenuItem(CommandsStrings.CLOSE_ROOM, null, new EventHandler(DrawWallsTool.OnCloseRoomClick));
             this.closeRoomMenuItem.Name = "m_menuItemCloseRoom";
             this.closeRoomMenuItem.AccessibleDescription = "DrawWallsTool";
-            this.closeRoomMenuItem.Image = base.LoadImage("\\Menu\\CloseRoom.ico");
+            this.closeRoomMenuItem.Image = base.GetImage("\\Menu\\CloseRoom.ico");
             this.closeRoomMenuItem.OwnerChanged += new EventHandler(this.OnMenuItemOwnerChanged);
             list.Add(this.closeRoomMenuItem);
-			list.Add(base.GetDefaultMenuItem());
+			list.Add(base.CancelMenuItem);
 			return list.ToArray();
 		}
 		/// <summary>

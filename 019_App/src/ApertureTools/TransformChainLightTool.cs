@@ -561,14 +561,14 @@ namespace ApertureTools
             m_menuItemMakeSameSpace.AccessibleDescription = "TransformChainLightTool";
             m_menuItemMakeSameSpace.CheckOnClick = true;
             m_menuItemMakeSameSpace.CheckedChanged += new EventHandler(OnMakeSameSpace_CheckedChanged);
-            m_menuItemMakeSameSpace.Image = LoadImageResource(@"\Menu\checkMenu.ico");
+            m_menuItemMakeSameSpace.Image = GetImage(@"\Menu\checkMenu.ico");
             items.Add(m_menuItemMakeSameSpace);
 
             m_menuItemAddLight = new AdvancedToolStripMenuItem(CommandsStrings.ADD_LIGTH, null, OnAddLight);
             m_menuItemAddLight.Name = "m_menuItemAddLight";
             m_menuItemAddLight.AccessibleDescription = "TransformChainLightTool";
 
-            m_menuItemAddLight.Image = LoadImageResource(@"\Main\plus.ico", 16);
+            m_menuItemAddLight.Image = GetImage(@"\Main\plus.ico", 16);
             items.Add(m_menuItemAddLight);
 
 
@@ -576,7 +576,7 @@ namespace ApertureTools
             m_menuItemDeleteLight.Name = "m_menuItemDeleteLight";
             m_menuItemDeleteLight.AccessibleDescription = "TransformChainLightTool";
 
-            m_menuItemDeleteLight.Image = LoadImageResource(@"\Main\minus.ico", 16);
+            m_menuItemDeleteLight.Image = GetImage(@"\Main\minus.ico", 16);
             items.Add(m_menuItemDeleteLight);
             return items.ToArray();
         }

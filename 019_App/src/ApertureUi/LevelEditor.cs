@@ -60,7 +60,7 @@ namespace ApertureUi
                 
                 // Init must precede ShowDialog; the callback later reads the edited aperture back
                 // from the same shared instance.
-                ViewInstances.ToolOptionsInstance.Init(copy, Orientation2.None, copy.Type, false);
+                ViewInstances.ToolOptionsInstance.SetAperture(copy, Orientation2.None, copy.Type, false);
                 ViewInstances.ToolOptionsInstance.ShowDialog(ChangeWindowRecentEvent);
 
 
@@ -78,7 +78,7 @@ namespace ApertureUi
             {
                 // Reads from the shared ToolOptionsInstance, so it only makes sense after
                 // ShowProperties has initialised it.
-                Priteza.Datamodel.Architect.Apertures.Aperture newAperture = ViewInstances.ToolOptionsInstance.GetAperture();
+                Priteza.Datamodel.Architect.Apertures.Aperture newAperture = ViewInstances.ToolOptionsInstance.GetResultAperture();
 
                 // The aperture is applied before it is recorded as recent, so the recent entry is
                 // the one that was applied.
@@ -366,6 +366,35 @@ namespace ApertureUi
             {
                 return _apertureCategory;
             }
+        }
+
+        /// <summary>
+        /// Fills the list with the apertures of the category, each with its bitmap from the skin.
+        /// </summary>
+        private void LoadControls()
+        {
+            m_listViewApertures.Items.Clear();
+            m_imageListApertures.Images.Clear();
+            m_listViewApertures.LargeImageList = m_imageListApertures;
+            foreach (ApertureTypeItem item in AvailableApertures)
+            {
+                if (!AreApertureCategoriesCompatible(ApertureCategory, item.Category))
+                    continue;
+                m_imageListApertures.Images.Add(Get.SkinManager.GetImageById(item.BitmapPath));
+                m_listViewApertures.Items.Add(new ListViewItem(item.Name, m_imageListApertures.Images.Count - 1) { Tag = item });
+            }
+        }
+
+        /// <summary>
+        /// The chosen type goes to the aperture tool and the popup closes.
+        /// </summary>
+        private void OnIndexChanged(object sender, EventArgs e)
+        {
+            if (m_listViewApertures.SelectedItems.Count != 1)
+                return;
+            ApertureTypeItem item = (ApertureTypeItem)m_listViewApertures.SelectedItems[0].Tag;
+            ApertureCatalog.PlaceAperture(new Priteza.Datamodel.Architect.Apertures.ApertureConstructor(item.ApertureType, string.Empty).Construct(null));
+            Close();
         }
     }
 }

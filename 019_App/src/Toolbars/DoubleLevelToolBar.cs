@@ -291,8 +291,8 @@ namespace Toolbars
 		/// </summary>
 		protected override void OnUpdateControls()
 		{
-			m_numericLowerHeight.SetValue(base.MeasureUnit.FromMetricUnits(Commands.GetShape().DoubleLevelLowerSize()));
-			m_numericUpperHeight.SetValue(base.MeasureUnit.FromMetricUnits(Commands.GetShape().DoubleLevelUpperSize()));
+			m_numericLowerHeight.SetValue(ApertureEditor2.GetRoofDormerLowerHeight());
+			m_numericUpperHeight.SetValue(ApertureEditor2.GetRoofDormerUpperHeight());
 		}
 
 		/// <summary>
@@ -303,9 +303,9 @@ namespace Toolbars
 		{
 			// Skips the write-back while OnUpdateControls is filling the fields. Otherwise
 			// refreshing the display would push values back into the shape.
-			if (UpdatingControls)
+			if (m_NoEvents)
 				return;
-			Commands.GetShape().DoubleLevelLowerSize(
+			ApertureEditor2.SetRoofDormerLowerHeight(
 				m_numericLowerHeight.GetValue());
 		}
 
@@ -317,9 +317,9 @@ namespace Toolbars
 		{
 			// Same guard as the lower height, so a refresh does not feed the shown value back into
 			// the shape.
-			if (UpdatingControls)
+			if (m_NoEvents)
 				return;
-			Commands.GetShape().DoubleLevelUpperSize(
+			ApertureEditor2.SetRoofDormerUpperHeight(
 				m_numericUpperHeight.GetValue());
 		}
 	}

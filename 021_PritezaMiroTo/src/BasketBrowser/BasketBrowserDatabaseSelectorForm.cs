@@ -79,13 +79,15 @@ namespace Priteza.MiroTo.BasketBrowser
 
         internal void ApplyWorkMode(SidePanelWorkModes mode)
         {
-            m_databaseSelectorControl.ApplyWorkMode(mode);
+            m_databaseSelectorControl.SetSidePanelWorkMode(mode);
         }
 
+#if OTHER_VERSION // another version's project refresh; nothing calls it and the selector has none
         internal void ApplyRefreshProject(bool refreshProjects)
         {
             m_databaseSelectorControl.ApplyRefreshProject(refreshProjects);
         }
+#endif
 
 
         public void UpdateBasketItems(SelectionBasketItems selectedItem)
@@ -145,7 +147,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             // Buttons are sized from the final Height, so this must run after the clipping above.
-            m_databaseSelectorControl.AdjustButtonsHeight(Height);
+            m_databaseSelectorControl.UpdateButtonsHeight(Height);
         }
 
         /// <summary>
@@ -185,17 +187,17 @@ namespace Priteza.MiroTo.BasketBrowser
 
         internal void ApplyDatabaseType(DatabaseTypes dbType)
         {
-            m_databaseSelectorControl.ApplyDatabaseType(dbType);
+            m_databaseSelectorControl.SetDatabaseType(dbType);
         }
 
         internal void ApplyExplorer(ExplorerType explorerType)
         {
-            m_databaseSelectorControl.ApplyExplorer(explorerType);
+            m_databaseSelectorControl.SetExplorerType(explorerType);
         }
 
         internal void ApplyBrowserMode(ExplorerType explorerType)
         {
-            m_databaseSelectorControl.ApplyBrowserMode(explorerType);
+            m_databaseSelectorControl.NotifyExplorerSelectionChanged(explorerType);
         }
 
         /// <summary>

@@ -200,13 +200,13 @@ namespace Priteza.MiroTo.BasketBrowser
       switch (keyData)
       {
         case (Keys.Control | Keys.Y):
-          ModuleImpl.Main.RedoChangedSelection();
+          ModuleImpl.MainForm.Redo();
           break;
         case (Keys.B):
           SystemDialogController.Instance.BasketBrowserControl.ShowDatabaseSelectorForm();
           break;
         case (Keys.Control | Keys.Z):
-          ModuleImpl.Main.UndoChangedSelection();
+          ModuleImpl.MainForm.Undo();
           break;
       }
       // The shortcuts act and then still pass the key to the base handler; they do not consume it.

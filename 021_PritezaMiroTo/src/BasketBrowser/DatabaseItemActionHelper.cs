@@ -278,6 +278,17 @@ namespace Priteza.MiroTo.BasketBrowser
             }
         }
 
+        /// <summary>
+        /// The grout picked becomes the joint colour of the floor or of the walls.
+        /// </summary>
+        private static void JointSelector_JointChanged(Grout grout, bool floor)
+        {
+            if (floor)
+                Get.JointSelector.CurrentFloorJointColor = grout;
+            else
+                Get.JointSelector.CurrentWallJointColor = grout;
+        }
+
         private static void ShowMediaInBrowser(ProjectMediaDatabaseObject mediaDbObject)
         {
             SystemDialogController.Instance.ProjectBrowserForm.BrowserMode = ProjectBrowserModes.Media;

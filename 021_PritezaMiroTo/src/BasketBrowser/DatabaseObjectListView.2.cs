@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 {
                     if (kitchenDbSeries.Series is IDMSanitaryTypeKeySeries idmSeries)
                     {
-                        _sideBrowserHelperPanelsController.UpdateSideBrowserHelperControlStates(idmSeries);
+                        _sideBrowserHelperPanelsController.SelectIdmSeries(idmSeries);
                     }
                 }
 
@@ -87,7 +87,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             if (loadFilters)
             {
-                LoadFilters();
+                FillFilters();
             }
 
             // Per-type settings, image size and view mode are applied before the first page is
@@ -516,7 +516,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             if (IsBrandOrSeriesIDMObject(CurrentDatabaseBrand, CurrentDatabaseSeries))
             {
-                RefreshItems();
+                FilterChanged();
                 return;
             }
 

@@ -18,7 +18,6 @@ using Priteza.Framework.Util;
 using Priteza.MiroTo.SelectionBasket;
 using ImageListView = Priteza.Framework.Skin.Controls.ImageListView;
 using ImageListViewItem = Priteza.Framework.Skin.Controls.ImageListViewItem;
-using IUIOperation = Priteza.Datamodel.IUIOperation;
 using Serializer = Priteza.Framework.Document.Serializer;
 using WallTileBoardDatabaseObject = Priteza.Datamodel.Priteza.Datamodel.Database.WallTileBoardDatabaseObject;
 
@@ -99,7 +98,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     Image image = null;
                     if (tag.DatabaseType == DatabaseTypes.Tile)
                     {
-                        if (UIManager.ViewMode == ViewModeType.View2D)
+                        if (UIManager.ViewMode == Priteza.Framework.UI.ViewModes.View2D)
                             image = TileImageManager.GetTileImage(((TileDatabaseObject)tag).Tile, true);
                     }
                     else if (tag.DatabaseType == DatabaseTypes.Ceiling ||
@@ -267,9 +266,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 // Turns off hover highlighting for the viewpoint list.
                 imageListView.DissableDrawHighlightHovered = true;
                 ViewpointDatabaseObject viewpointDatabase = tag as ViewpointDatabaseObject;
-                Viewpoint oldviewpoint = SceneManager.Get.GetSelectedViewPointData();
-                SceneManager.Get.ActivateViewpoint(oldviewpoint,
-                viewpointDatabase.Viewpoint, UIManager.CurRoom,
+                Viewpoint oldviewpoint = ApertureCommands.ViewpointManager.Instance.CaptureViewpoint();
+                ApertureCommands.ViewpointManager.Instance.ActivateViewpoint(oldviewpoint,
+                viewpointDatabase.Viewpoint, CurRoom,
                 ModuleProperties.Instance.AnimateViewpointsInSidebrowser);
             }
         }
@@ -392,7 +391,7 @@ namespace Priteza.MiroTo.BasketBrowser
 					if (TilePatternDatabaseObject != null && TilePatternDatabaseObject.TilingSchemaConfiguration != null)
 					{
 						//Apply tiling schema on selected region or general
-						TilingSchemaSelector.Instance.SetSelectedTilingSchemaExplicitly(region: null, TilePatternDatabaseObject.TilingSchemaConfiguration);
+						Priteza.Framework.UI.DragDropHandler.PlaceTilePattern(TilePatternDatabaseObject.TilingSchemaConfiguration);
 					}
 				}
 				else if (tag.DatabaseType == DatabaseTypes.EdgesGroutsColorScheme)
@@ -472,7 +471,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 {
                     // Errors are reported rather than thrown, so a failed apply does not end the
                     // UI event.
-                    ApplySelectedObject(sender);
+                    HandleDatabaseObjectDoubleClick(sender);
                 }
                 catch (Exception ex)
                 {
@@ -498,7 +497,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 try
                 {
-                    ApplySelectedObject(sender);
+                    HandleDatabaseObjectDoubleClick(sender);
                 }
                 catch (Exception ex)
                 {

@@ -242,7 +242,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     var ownerForm = FindForm();
                     // The user confirms before the current project is replaced. Cancel stops here,
                     // after the switch to document settings has already happened.
-                    DialogResult confirmLoad = MainPritezaOperations.ajr(ownerForm);
+                    DialogResult confirmLoad = MainPritezaOperations.AskUserToSaveProjectIfNeeded(ownerForm);
                     if (confirmLoad == DialogResult.Cancel)
                     {
                         return;
@@ -679,11 +679,11 @@ namespace Priteza.MiroTo.BasketBrowser
         #endregion
 
         /// <summary>
-        /// The spacing between items is 15 by 15 or 5 by 5, depending on the a7 check.
+        /// The spacing between items is 15 by 15 or 5 by 5, depending on the IsBigPreview check.
         /// </summary>
         private Size GetItemSpacing()
         {
-            if (a7())
+            if (IsBigPreview())
             {
                 return new Size(15, 15);
             }
@@ -775,7 +775,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     return;
                 }
 
-                DatabaseItemActionHelper.gqr(dbObject, basketItems);
+                DatabaseItemActionHelper.AddDatabaseObjectToSelectionBasket(dbObject, basketItems);
             }
         }
 

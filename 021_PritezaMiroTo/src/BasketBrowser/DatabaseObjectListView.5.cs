@@ -22,6 +22,18 @@ namespace Priteza.MiroTo.BasketBrowser
 {
 	public partial class DatabaseObjectListView : UserControl
 	{
+		// Context menu items built on first use by the Get...MenuItems methods below.
+		private List<ToolStripItem> m_tilesItemActionItems;
+		private List<ToolStripItem> m_sanitaryObjectsMenu;
+		private List<ToolStripItem> m_andAddMaterialMenuItems;
+		private List<ToolStripItem> m_viewpointsMenuActionItems;
+		private List<ToolStripItem> m_templateMenuActionItems;
+		private AdvancedToolStripMenuItem m_generateQrCodeForTilesMenuItem;
+		private AdvancedToolStripMenuItem m_advancedToolStripMenuItemFiltersSanitaryObjects;
+		private AdvancedToolStripMenuItem m_deleteViewpointItem;
+		private AdvancedToolStripMenuItem m_renameViewpointItem;
+		private AdvancedToolStripMenuItem m_refreshViewpointsItem;
+
 		/// <summary>
 		/// Rebuilds the context menu every time it opens. Cancelling hides the menu completely. The
 		/// kind-specific items from ItemsMenu are inserted at the top, and the visibility of the
@@ -266,6 +278,22 @@ namespace Priteza.MiroTo.BasketBrowser
 			}
 		}
 
+		private void ButtonAddToFavoritesClick(object sender, EventArgs e)
+		{
+			foreach (IDatabaseObject dbObject in SelectedItems)
+			{
+				DatabaseItemActionHelper.AddDatabaseObjectToFavorites(dbObject);
+			}
+		}
+
+		private void ButtonClickRemoveFromFavorites(object sender, EventArgs e)
+		{
+			foreach (IDatabaseObject dbObject in SelectedItems)
+			{
+				DatabaseItemActionHelper.RemoveDatabaseObjectFromFavorites(dbObject);
+			}
+		}
+
 		private void m_showInBrowser_Click(object sender, EventArgs e)
 		{
 			if (imageListView.SelectedItems.Count > 0)
@@ -364,19 +392,19 @@ namespace Priteza.MiroTo.BasketBrowser
 			TileFiltersSelector.Instance.SideBrowser.TileSurface = selectedTile.MaterialTemplateType;
 			TileFiltersSelector.Instance.SideBrowser.Format = selectedTile.Format;
 			TileFiltersSelector.Instance.SideBrowser.TileColor = selectedTile.TileColor;
-			ApplyFilters();
+			FilterChanged();
 		}
 		private void setFiltersToolStrip_Click(object sender, EventArgs e)
 		{
 			if (GetCurrentDatabaseType() == DatabaseTypes.SanitaryObject)
 			{
-				m_filtersSelector.SetIDMObjectFilter(SelectedItem as ISanitaryDatabaseObject);
+				_sideBrowserHelperPanelsController.SetIDMObjectFilter(SelectedItem as ISanitaryDatabaseObject);
 			}
 			else
 			{
 				m_filtersSelector.AddTileFiltersFromCustomTile(SelectedItem);
 			}
-			ApplyFilters();
+			FilterChanged();
 		}
 
 		private void m_printQrCodeMenuItem_Click(object sender, EventArgs e)
@@ -572,14 +600,14 @@ namespace Priteza.MiroTo.BasketBrowser
 				// Reuses an EmptyViewpoint placeholder when the target slot is one of the first
 				// ones; otherwise the new viewpoint is inserted, which shifts the later entries.
 				// The index is read before the || short-circuits, so assignNewViewpoin must be
-				// below Document.Viewpoints.Count whenever it is 10 or less.
-				if (assignNewViewpoin <= 10 && Document.Viewpoints[assignNewViewpoin] is EmptyViewpoint)
+				// below Get.Document.Viewpoints.Count whenever it is 10 or less.
+				if (assignNewViewpoin <= 10 && Get.Document.Viewpoints[assignNewViewpoin] is EmptyViewpoint)
 				{
-					Document.Viewpoints[assignNewViewpoin] = newViewpoint;
+					Get.Document.Viewpoints[assignNewViewpoin] = newViewpoint;
 				}
 				else
 				{
-					Document.Viewpoints.Insert(assignNewViewpoin, newViewpoint);
+					Get.Document.Viewpoints.Insert(assignNewViewpoin, newViewpoint);
 				}
 
 				Get.DocumentManager.PerformUpdateViewPointsEvent();
@@ -599,7 +627,7 @@ namespace Priteza.MiroTo.BasketBrowser
 			int maxDefValue = -1;
 
 			//exclude EmptyViewpoint and AutomaticViewpoint
-			foreach (var item in Document.Viewpoints.OfType<CustomViewpoint>())
+			foreach (var item in Get.Document.Viewpoints.OfType<CustomViewpoint>())
 			{
 				if (item.CustomViewpointIndex > maxDefValue)
 				{
@@ -615,10 +643,10 @@ namespace Priteza.MiroTo.BasketBrowser
 			for (int i = 0; i <= maxDefValue; i++)
 			{
 				//find the last CustomViewpoint
-				customVp = Document.Viewpoints.OfType<CustomViewpoint>().FirstOrDefault(e => e.CustomViewpointIndex == i);
+				customVp = Get.Document.Viewpoints.OfType<CustomViewpoint>().FirstOrDefault(e => e.CustomViewpointIndex == i);
 				if (customVp != null)
 				{
-					assignIndex = Document.Viewpoints.IndexOf(customVp) + 1;
+					assignIndex = Get.Document.Viewpoints.IndexOf(customVp) + 1;
 				}
 
 				// find index
@@ -668,18 +696,18 @@ namespace Priteza.MiroTo.BasketBrowser
 			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.CREATE, bmp, m_createToolStrip_Click) { Name = "createMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
 			bmp = Get.SkinManager.GetIconById("Menu\\delete_small.ico", 16).ToBitmap();
-			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, bmp, m_deleteToolStrip_Click) { Name = "deleteMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
-			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.RENAME, null, m_renameToolStrip_Click) { Name = "remaneMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
+			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, bmp, OnDeleteToolStripMenuItemClick) { Name = "deleteMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
+			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.RENAME, null, OnRenameToolStripMenuItemClick) { Name = "remaneMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 			m_templateMenuActionItems.Add(new ToolStripSeparator());
 			bmp = Get.SkinManager.GetIconById("Menu\\b_refresh.ico", 16).ToBitmap();
-			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.REFRESH, bmp, m_refreshComponent_Click) { Name = "refreshMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
+			m_templateMenuActionItems.Add(new AdvancedToolStripMenuItem(FrameworkStrings.REFRESH, bmp, OnRefreshToolStripMenuItemClick) { Name = "refreshMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
 			return m_templateMenuActionItems;
 		}
 
 		private void m_createToolStrip_Click(object sender, EventArgs e)
 		{
-			CreateDatabaseItem();
+			AddItem();
 		}
 	}
 }

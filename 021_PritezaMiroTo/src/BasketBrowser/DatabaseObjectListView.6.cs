@@ -54,7 +54,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
         internal void AddItem()
         {
-            var item = DatabaseItemActionHelper.GetItem(this, GetCurrentDatabaseType());
+            var item = DatabaseItemActionHelper.CreateNewDatabaseObject(this, GetCurrentDatabaseType());
 
             AddItem(item);
         }
@@ -67,7 +67,7 @@ namespace Priteza.MiroTo.BasketBrowser
             if (obj == null)
                 return false;
 
-            var item = DatabaseItemActionHelper.GetItem(this, GetCurrentDatabaseType(), obj);
+            var item = DatabaseItemActionHelper.CreateNewDatabaseObject(this, GetCurrentDatabaseType(), obj);
 
             return AddItem(item);
         }
@@ -79,7 +79,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             // The view item is built before the object is added, using the large image list size
             // so it matches the existing entries.
-            var ilvItem = new ImageListViewItemDatabase(item, UsesNameColumn, imageListView.LargeImgList.ImageSize);
+            var ilvItem = new ImageListViewItemDatabase(item, IsBigPreview(), imageListView.LargeImgList.ImageSize);
 
             ObjectsToShow.Add(item);
             // With no objects loaded, the whole list is rebuilt so the new object appears through
@@ -251,7 +251,7 @@ namespace Priteza.MiroTo.BasketBrowser
             if (this.SelectedItem == null)
                 return;
 
-            var newName = DatabaseItemActionHelper.RenameItem(TopLevelControl, this.SelectedItem);
+            var newName = DatabaseItemActionHelper.RenameDatabaseObject(TopLevelControl, this.SelectedItem);
 
             // An empty or null name means the rename was cancelled or refused, and the view is
             // left as is.
@@ -259,7 +259,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // The text is set only when the name column is shown; otherwise refreshing the
                 // item redraws it from its object.
-                if (UsesNameColumn)
+                if (IsBigPreview())
                 {
                     imageListView.SelectedItem.Text = newName;
                 }

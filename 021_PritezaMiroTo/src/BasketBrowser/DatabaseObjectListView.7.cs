@@ -542,7 +542,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // The width is divided by the DPI factor for 1.0, so the panel receives an unscaled
             // width: 300 pixels at a factor of 1.5 becomes 200. A returned height of 0 falls back
             // to 40.
-            int panelWidth = m_AdditionalFilterPanel.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
+            int panelWidth = m_AdditionalFilterPanel.GetHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
             if (panelWidth == 0)
             {
                 panelWidth = 40;
@@ -581,18 +581,18 @@ namespace Priteza.MiroTo.BasketBrowser
 
             if (filterControl is IDMCustomFiltersPanel)
             {
-                if (gqw != null)
+                if (DataGridViewColumn != null)
                 {
-                    gqw.ShowActionButton = true;
+                    DataGridViewColumn.ShowActionButton = true;
                 }
 
                 imageListView.SetShowCellToolTips(false);
             }
             else
             {
-                if (gqw != null)
+                if (DataGridViewColumn != null)
                 {
-                    gqw.ShowActionButton = false;
+                    DataGridViewColumn.ShowActionButton = false;
                 }
 
                 imageListView.SetShowCellToolTips(true);
@@ -653,7 +653,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (m_AdditionalFilterPanel != null)
                 {
                     var additionalFilterPanelWidth =
-                        m_AdditionalFilterPanel.GetPanelHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
+                        m_AdditionalFilterPanel.GetHeight(Width / DpiCompensateHelper.CompensateDpi(1.0));
                     if (additionalFilterPanelWidth == 0)
                     {
                         additionalFilterPanelWidth = 40;
@@ -756,7 +756,7 @@ namespace Priteza.MiroTo.BasketBrowser
             ModuleProperties.Instance.ShowSideBrowserFiltersPanel = !isFilterPanelSet;
             if (ModuleProperties.Instance.ShowSideBrowserFiltersPanel)
             {
-                onPageLoading();
+                FillFilters();
             }
         }
 

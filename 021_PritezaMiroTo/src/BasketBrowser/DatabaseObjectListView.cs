@@ -290,7 +290,7 @@ namespace Priteza.MiroTo.BasketBrowser
             layoutSelected.Layout = obj;
             // The preview is regenerated from the current room and the new layout, so the
             // thumbnail matches the assigned layout.
-            layoutSelected.Preview = SaniFastThumbManager.GenerateLayoutThumbnail(Get.CurRoom, obj, (SizeF)gqx);
+            layoutSelected.Preview = SaniFastThumbManager.GenerateLayoutThumbnail(Get.CurRoom, obj, (SizeF)GetItemSize());
 
             // Only the one item is refreshed, which avoids repopulating the whole page.
             imageListView.RefreshSingleItem(imageListView.Items[indexPrv - 1], false, false);
@@ -699,7 +699,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 // Clear searchText to prevent additional filtering.
                 sanitaryDatabaseFilters.SearchText = string.Empty;
 
-                sanitaryDatabaseFilters.ThicknessRange = CurrentIDMFiltersHelper.GetThicknessRange(sanitaryDatabaseFilters.Series, sanitaryDatabaseFilters.IDMObjectFilter);
+                sanitaryDatabaseFilters.ThicknessRange = CurrentIDMFiltersHelper.GetDepthRange(sanitaryDatabaseFilters.Series);
             }
 
             if (databaseFilters is TileDatabaseFilters tileDatabaseFilters)
@@ -849,7 +849,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             _sideBrowserHelperPanelsController.SetFiltersText(GetCurrentDatabaseType());
 
-            _sideBrowserHelperPanelsController.SetToDefaultState(m_HelperPanelHost);
+            _sideBrowserHelperPanelsController.UpdatePanel(m_HelperPanelHost);
         }
 
         /// <summary>

@@ -68,12 +68,12 @@ public class LightTemplateButtonsPanel : UserControl
 
     private void m_buttonCreateNew_Click(object sender, EventArgs e)
     {
-        m_baseListView?.CreateNewButton();
+        m_baseListView?.AddItem();
     }
 
     private void m_buttonDelete_Click(object sender, EventArgs e)
     {
-        m_baseListView?.DeleteButton();
+        m_baseListView?.DeleteItem();
     }
 
     /// <summary>
@@ -83,7 +83,7 @@ public class LightTemplateButtonsPanel : UserControl
     {
         if (m_baseListView?.SelectedItem != null)
         {
-            DatabaseItemActionHelper.ShowProperties(m_baseListView.SelectedItem);
+            DatabaseItemActionHelper.ShowItemInBrowser(m_baseListView.SelectedItem);
         }
     }
 

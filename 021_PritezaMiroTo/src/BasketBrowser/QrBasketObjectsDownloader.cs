@@ -51,7 +51,7 @@ namespace Priteza.MiroTo.BasketBrowser
         {
             public SanitaryDownloadingData(string brandId,
                                            string objectId,
-                                           SanitaryObjects.SanitaryDatabaseTypes dbType,
+                                           Priteza.Datamodel.Architect.SanitaryObjects.SanitaryDatabaseTypes dbType,
                                            string variationId)
             {
                 BrandId = brandId;
@@ -82,7 +82,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             public string BrandId { get; }
             public string ObjectId { get; }
-            public SanitaryObjects.SanitaryDatabaseTypes DbType { get; }
+            public Priteza.Datamodel.Architect.SanitaryObjects.SanitaryDatabaseTypes DbType { get; }
             public string VariationId { get; }
         }
 
@@ -367,7 +367,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
             try
             {
-                string dataBaseType = sanitaryDownloadingData.DbType == SanitaryObjects.SanitaryDatabaseTypes.Sani ? "Sani" : "Drametro";
+                string dataBaseType = sanitaryDownloadingData.DbType == Priteza.Datamodel.Architect.SanitaryObjects.SanitaryDatabaseTypes.Sani ? "Sani" : "Drametro";
                 string id = sanitaryDownloadingData.ObjectId.Replace('+', '@');
                 var uri = new Uri(ModuleProperties.Instance.UriGetSanitaryObjectById
                                   + sanitaryDownloadingData.BrandId
@@ -381,7 +381,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 w = new WebClient();
                 w.DownloadFile(uri, fileName);
 
-                GroupObject group  = GroupObjectUtil.LoadVeltaZaFile(fileName, ref errorString, false);
+                GroupObject group  = GroupObjectUtil.LoadVeltaZaFile(fileName, out errorString, false);
                 result = group.RoomObjects.Count > 0 ? group.RoomObjects[0] : null;
 
                 return result;
@@ -424,12 +424,12 @@ namespace Priteza.MiroTo.BasketBrowser
                 return;
             }
 
-            if (!TileMapsDownloader.Instance.RootTileMapUrlIsRecieved)
+            if (!TileMapsDownloader.Instance.IsTileMapsRootUrlLoaded())
             {
                 TileMapsDownloader.Instance.GetTileMapRootUrlIfNeeded();
             }
 
-            if (!TileMapsDownloader.Instance.RootTileMapUrlIsRecieved)
+            if (!TileMapsDownloader.Instance.IsTileMapsRootUrlLoaded())
             {
                 return;
             }

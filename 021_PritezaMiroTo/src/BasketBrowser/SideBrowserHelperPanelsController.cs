@@ -60,14 +60,14 @@ namespace Priteza.MiroTo.BasketBrowser
                     _tileFilters?.SetComboboxesText();
                     break;
                 case DatabaseTypes.IDM:
-                    _idmFilters?.UpdateFilterText();
+                    _idmFilters?.ApplyHandleEvent();
                     break;
                 case DatabaseTypes.Kitchen:
                 // Kitchen, Sanitary and Module share one panel. GetFilterControl sets its database
                 // type before handing it out.
                 case DatabaseTypes.Sanitary:
                 case DatabaseTypes.Module:
-                    _saniFiltersPanel?.UpdateFilterText();
+                    _saniFiltersPanel?.UpdateComboxBoxesFromFilters();
                     break;
             }
         }
@@ -82,7 +82,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     _saniFiltersPanel?.SetSelectedFilter(filter);
                     break;
                 case DatabaseTypes.IDM:
-                    _idmFilters?.SetSelectedObject(filter);
+                    _idmFilters?.ResetFilters(filter);
                     break;
 
             }
@@ -116,7 +116,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 case DatabaseTypes.IMdxPanorama:
                 case DatabaseTypes.FurnPanorama:
                 case DatabaseTypes.ModulePanorama:
-                    _templateButtonsPanel.InitResources(databaseType);
+                    _templateButtonsPanel.SetDatabaseType(databaseType);
                     return _templateButtonsPanel;
 
                 case DatabaseTypes.SketchUpObjects:
@@ -163,22 +163,22 @@ namespace Priteza.MiroTo.BasketBrowser
             if(_idmFilters == null || sani == null) return;
             _idmFilters.SetSelectedSize(sani);
 
-            _idmFilters.UpdateFilterText();
+            _idmFilters.ApplyHandleEvent();
         }
 
         internal void SelectIdmSeries(IDMSanitaryTypeKeySeries series)
         {
             if(_idmFilters == null) return;
 
-            _idmFilters.SelectIdmSeries(series);
-            _idmFilters.UpdateFilterText();
+            _idmFilters.SetDefaults(series);
+            _idmFilters.ApplyHandleEvent();
         }
 
         private void InitIDMCustomFilters()
         {
             _idmCustomFilters = new IDMCustomFiltersPanel();
             Get.SkinManager.Skin.ProcessControlHirerarchy(_idmCustomFilters);
-            _idmCustomFilters.InitControl();
+            _idmCustomFilters.InitSkinResources();
         }
 
         private void InitTileFilters()
@@ -216,7 +216,7 @@ namespace Priteza.MiroTo.BasketBrowser
         internal void SetSaniFilter(IDatabaseObject obj)
         {            
             _saniFiltersPanel.SetSelectedFilter(obj);
-            _saniFiltersPanel.UpdateFilterText();
+            _saniFiltersPanel.UpdateComboxBoxesFromFilters();
         }
 
         public FiltersControl GetFilterControl(DatabaseTypes databaseType, IDatabaseBrand brand, IDatabaseSeries series)
@@ -256,14 +256,14 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 case DatabaseTypes.Tile:
                     var tileDbFilters = currentDatabaseFilters as TileDatabaseFilters;
-                    if (tileDbFilters != null && _additionalFilters.SetControls(tileDbFilters))
+                    if (tileDbFilters != null && _additionalFilters.OnAddDatabaseFilters(tileDbFilters))
                         return _additionalFilters;
                     break;
                 case DatabaseTypes.Sanitary:
                 case DatabaseTypes.Kitchen:
                 case DatabaseTypes.Module:
                     var sanitaryDbFilters = currentDatabaseFilters as SanitaryDatabaseFilters;
-                    if (sanitaryDbFilters != null && _additionalFilters.SetControls(sanitaryDbFilters))
+                    if (sanitaryDbFilters != null && _additionalFilters.OnAddDatabaseFilters(sanitaryDbFilters))
                         return _additionalFilters;
                     break;
             }
@@ -282,7 +282,7 @@ namespace Priteza.MiroTo.BasketBrowser
             _templateButtonsPanel = new TemplateButtonsPanel();
             Get.SkinManager.Skin.ProcessControlHirerarchy(_templateButtonsPanel);
             _templateButtonsPanel.InitControl();
-            _templateButtonsPanel.InitEvents(listView);
+            _templateButtonsPanel.SetOwner(listView);
         }
 
         private void InitViewpointPanel(DatabaseObjectListView listView)
@@ -290,7 +290,7 @@ namespace Priteza.MiroTo.BasketBrowser
             _viewpointButtonsPanel = new ViewpointButtonsPanel();
             Get.SkinManager.Skin.ProcessControlHirerarchy(_viewpointButtonsPanel);
             _viewpointButtonsPanel.InitControl();
-            _viewpointButtonsPanel.InitEvents(listView);
+            _viewpointButtonsPanel.SetDataGridView(listView);
         }
 
         internal void UpdatePanel(UserControl panel)

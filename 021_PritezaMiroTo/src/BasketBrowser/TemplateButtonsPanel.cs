@@ -99,12 +99,12 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         private void m_buttonCreateNew_Click(object sender, EventArgs e)
         {
-            m_parent?.AddNewItem();
+            m_parent?.AddItem();
         }
 
         private void m_buttonDelete_Click(object sender, EventArgs e)
         {
-            m_parent?.RemoveSelectedItem();
+            m_parent?.DeleteItem();
         }
 
         /// <summary>
@@ -117,7 +117,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 return;
             }
 
-            DatabaseItemActionHelper.SetProperties(m_parent.SelectedItem);
+            DatabaseItemActionHelper.ShowItemInBrowser(m_parent.SelectedItem);
         }
 
         protected override void Dispose(bool disposing)

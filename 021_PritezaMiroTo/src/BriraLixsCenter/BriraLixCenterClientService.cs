@@ -373,6 +373,15 @@ namespace Priteza.MiroTo.BriraLixsCenter
             HttpClient?.Dispose();
         }
 
+        /// <summary>
+        /// Login pair of the token service, sent as JSON.
+        /// </summary>
+        private class cb
+        {
+            public string login { get; set; }
+            public string password { get; set; }
+        }
+
         private class ResponsOAuth2
         {
             public string access_token { get; set; }

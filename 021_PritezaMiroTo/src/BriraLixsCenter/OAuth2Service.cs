@@ -29,7 +29,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
         {
             // The thumbnail size is scaled for the display DPI, so 160x160 is larger on high-DPI
             // screens.
-            thumbSize = DpiCompensateHelper.CompensateDpi(new Size(160, 160));
+            m_imgSize = DpiCompensateHelper.CompensateDpi(new Size(160, 160));
         }
         public override Image GetImage()
         {
@@ -41,7 +41,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                 {
                     using (Priteza.Framework.Panorama.PanoramaFile panoFile = Priteza.Framework.Panorama.PanoramaFile.FromFile(ImageFileName))
                     {
-                        return Priteza.MiroTo.ProjectBrowser.PanoramaImageGenerator.CreatePanoramaPreviewImage(panoFile, thumbSize, true);
+                        return Priteza.MiroTo.ProjectBrowser.PanoramaImageGenerator.CreatePanoramaPreviewImage(panoFile, m_imgSize, true);
                     }
                 }
                 catch (Exception)
@@ -237,7 +237,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                 {
                     //Let windows runtime (i.e. an application) put itself in the foreground again
                     //We have init it in the main thread
-                    WindowActivationHelper.ActivateWindow(Priteza.Framework.Get.EditionManager.CurrentEdtion.MainForm.Handle);
+                    WindowHelper.SetForegroundWindow(Priteza.Framework.Get.EditionManager.CurrentEdtion.MainForm.Handle);
                 }
                 catch 
                 { 

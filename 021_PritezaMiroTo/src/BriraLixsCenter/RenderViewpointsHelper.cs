@@ -74,7 +74,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                     // the item is done, so processedItems is only ever added to on the UI thread.
                     ImageListView.Invoke(new Action(() => 
                     {
-                        var image = viewpoint.RenderViewpoint(resolution);
+                        var image = Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.GetThumbnail(resolution, viewpoint);
                         var directoryName = Path.GetDirectoryName(fileName);
                         if (!Directory.Exists(directoryName))
                         {
@@ -129,7 +129,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                 var fileName = GetViewpointPictureFileName(viewpoint);
                 if (!File.Exists(fileName) | forceRender)
                 {
-                    var image = viewpoint.RenderViewpoint(resolution);
+                    var image = Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.GetThumbnail(resolution, viewpoint);
                     var directoryName = Path.GetDirectoryName(fileName);
                     if (!Directory.Exists(directoryName))
                     {

@@ -443,6 +443,49 @@ namespace Priteza.MiroTo.BriraLixsCenter
 			}
 		}
 
+		/// <summary>
+		/// Sends the chosen part lists and viewpoint pictures to the request of the project. The
+		/// pictures of the selected viewpoints are rendered first where they are missing.
+		/// </summary>
+		private void UploadAndCreatePlanCopy()
+		{
+			var info = Get.DocumentManager.MainDocument.ProjectInfo.BriraLixsCenterInfo;
+			if (string.IsNullOrEmpty(info?.SharedProcessId))
+			{
+				PritezaMessageBox.Show(this, "Mit diesem Projekt ist aktuell keine Anfrage zugewiesen. Bitte verknüpfen Sie eine neue oder bestehende Anfrage über das Beratungscenter.", PritezaMessageBoxTypes.Info);
+				return;
+			}
+			var settings = BriraLixCenterSettings.LoadBeratungCenterSettings(true);
+			var selectedItems = this.m_listViewMedia.SelectedItems.ToList();
+			RenderViewpointsHelper.RenderViewpoits(selectedItems, settings.GetRenderResolution(), false);
+			var uploadData = new UploadBriraLixsCenterItem
+			{
+				SharedProcessId = info.SharedProcessId,
+				ProjectName = Get.Document.FileName,
+				ProjectId = Get.DocumentManager.GetProjectID(),
+				IncludeOutputTiles = this.m_checkBoxFliesen.Checked,
+				IncludeOutputSanitary = this.m_checkBoxSanitar.Checked,
+				IncludeOutputMaterials = this.m_checkBoxMateriallen.Checked,
+				PlaneSollenKonfiguriert = GetSelectedOutputConfiguration(),
+				MediaFiles = selectedItems.Select(item => item.Tag).OfType<Viewpoint>().Select(RenderViewpointsHelper.GetViewpointPictureFileName).Where(File.Exists).ToList()
+			};
+
+			this.m_buttonUploadData.Enabled = false;
+			this.m_progressBar.Visible = true;
+			this.m_labelSynchronisations_Details_anzeigen.Visible = true;
+			m_cancellationToken = new CancellationToken();
+			m_task = Task.Run(async () =>
+			{
+				using (var service = new UploadDalvazaService(settings))
+				{
+					service.UploadProcessingEvent += OnUploadProcessing;
+					service.UpdateProgressBarEvent += Service_UpdateProgressBarEvent;
+					service.UploadFinishedEvent += OnUploadFinished;
+					await service.UploadingData(uploadData, this, m_cancellationToken).ConfigureAwait(false);
+				}
+			});
+		}
+
 		private void m_buttonCancel_Click(object sender, EventArgs e)
 		{
 			if (m_task != null && m_task.Status == TaskStatus.Running)

@@ -205,7 +205,7 @@ namespace Priteza.MiroTo.Configurator
             if (!m_mapPanels.ContainsKey(ConfiguratorColumns.SanitaryLayout))
                 return;
 
-            (m_mapPanels[ConfiguratorColumns.SanitaryLayout] as ConfiguratorPanel)?.SetkitchenLayout(sender);
+            (m_mapPanels[ConfiguratorColumns.SanitaryLayout] as ConfiguratorPanel)?.SetRoomCopy(sender);
         }
 
         public static void RunSaniLayoutUpdate()
@@ -214,7 +214,7 @@ namespace Priteza.MiroTo.Configurator
                 return;
 
             var panel = m_mapPanels[ConfiguratorColumns.SanitaryLayout] as ConfiguratorPanel;
-            if (panel != null && !panel.IsSanitaryLayoutMode)
+            if (panel != null && !panel.TryUpdateSaniLayout())
                 panel.UpdateObjectsView();
         }
 
@@ -224,7 +224,7 @@ namespace Priteza.MiroTo.Configurator
                 return null;
 
             if (selected is ConfiguratorPanel panel)
-                return panel.DatabaseType;
+                return (ConfiguratorColumns)panel.DatabaseType;
 
             if (selected is ConfiguratorPropertiesControl)
                 return ConfiguratorColumns.Properties;
@@ -261,7 +261,7 @@ namespace Priteza.MiroTo.Configurator
 
                 if (column is ConfiguratorPanel panel)
                 {
-                    panel.SetSpliterVisibility(!ModuleProperties.Instance.ConfiguratorAutoWidth);
+                    panel.SetNeedUseSplitter(!ModuleProperties.Instance.ConfiguratorAutoWidth);
                 }
 
                 result.Add(column);
@@ -336,6 +336,79 @@ namespace Priteza.MiroTo.Configurator
             return CreateColumn(columnType);
         }
 
+        /// <summary>
+        /// Builds the control of a column and keeps it in m_mapPanels: the properties, a tile tree
+        /// for each of the three tile columns, a panel for the layouts and the tile optimization,
+        /// and an object list with its context menu for every other column.
+        /// </summary>
+        private static Control CreateColumn(ConfiguratorColumns columnType)
+        {
+            InitioalizeContextMenu();
+            Control column;
+            switch (columnType)
+            {
+                case ConfiguratorColumns.Properties:
+                    m_configuratorPropertiesControl = new ConfiguratorPropertiesControl();
+                    m_configuratorPropertiesControl.InitControl();
+                    m_configuratorPropertiesControl.InitSkinResources();
+                    m_configuratorPropertiesControl.SetConfiguratorName(ConfiguratorPropertyHelper.GetTranslation(columnType));
+                    m_configuratorPropertiesControl.UpdateLayouts += SanitaryLayoutSettingsChanged;
+                    m_configuratorPropertiesControl.UpdateShowerControl += ShowerGroupsIsOpenChanged;
+                    m_configuratorPropertiesControl.UpdateFurnitureControl += FurnitureListIsOpenChanged;
+                    column = m_configuratorPropertiesControl;
+                    break;
+                case ConfiguratorColumns.FloorTiles:
+                    column = m_floorTileFilterTreeControl = CreateTileTree(columnType, SetFloorTile);
+                    break;
+                case ConfiguratorColumns.MainWallTiles:
+                    column = m_wallMainTileFilterTreeControl = CreateTileTree(columnType, SetWallTile);
+                    break;
+                case ConfiguratorColumns.AccentWallTile:
+                    column = m_accentWallTileFilterTreeControl = CreateTileTree(columnType, SetAccentWallTile);
+                    break;
+                case ConfiguratorColumns.SanitaryLayout:
+                case ConfiguratorColumns.TilingOptimization:
+                    column = AddConfiguratorPanel((DatabaseTypes)columnType);
+                    break;
+                default:
+                    ConfiguratorObjectListView listView = AddConfiguratorOjectListView(columnType);
+                    Dictionary<ConfiguratorColumns, ContextMenuStrip> menus = new Dictionary<ConfiguratorColumns, ContextMenuStrip>
+                    {
+                        { ConfiguratorColumns.Styles, m_styleContextMenu },
+                        { ConfiguratorColumns.WallTileCompositions, m_configuratorCompositionContextMenu },
+                        { ConfiguratorColumns.ArmatureSets, m_armatureSetContextMenu },
+                        { ConfiguratorColumns.AccessorySets, m_accessorySetContextMenu },
+                        { ConfiguratorColumns.Furniture, furnitureRemoveFromFavorietsContextMenu },
+                        { ConfiguratorColumns.SanitarySetsAndBaskets, m_sanitaryRemoveFromFavorietsContextMenu },
+                        { ConfiguratorColumns.WallTileSets, m_objectTileSetRemoveFromFavorietsContextMenu },
+                    };
+                    if (menus.ContainsKey(columnType))
+                        listView.SetImageListContextMenu(menus[columnType]);
+                    column = listView;
+                    break;
+            }
+            m_mapPanels[columnType] = column;
+            return column;
+        }
+
+        private static TileSeriasTreeView CreateTileTree(ConfiguratorColumns columnType, TileSeriasTreeView.TileChangedHandler tileChanged)
+        {
+            TileSeriasTreeView treeView = new TileSeriasTreeView();
+            treeView.ConfiguratorColumnType = columnType;
+            treeView.Dock = DockStyle.Left;
+            treeView.InitControl();
+            treeView.InitSkinResources();
+            treeView.InitStringResources();
+            treeView.SetHeaderText(ConfiguratorPropertyHelper.GetTranslation(columnType));
+            treeView.LoadItemSize();
+            treeView.TileChanged += tileChanged;
+            treeView.FilterChanged += UpdateTileFilterControl;
+            treeView.WidthChanged += AddColumnWidthToProperties;
+            treeView.CreateNewTileset += AddTileSetToFavoritesBtn_Click;
+            treeView.TopButtonClick += TopButtonClick;
+            return treeView;
+        }
+
         public static void SetObjectListViewSelection(ConfiguratorObjectListView listView)
         {
             if (listView == null)
@@ -346,15 +419,15 @@ namespace Priteza.MiroTo.Configurator
             {
                 case ConfiguratorColumns.LightTemplates:
                     if (ConfiguratorCurrentSelectionManager.CurrentLightTemplate != null)
-                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(ConfiguratorCurrentSelectionManager.CurrentLightTemplate));
+                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetLightTemplateName(ConfiguratorCurrentSelectionManager.CurrentLightTemplate));
                     break;
                 case ConfiguratorColumns.AccessorySets:
                     if (ConfiguratorCurrentSelectionManager.CurrentAccessorySet != null)
-                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(ConfiguratorCurrentSelectionManager.CurrentAccessorySet));
+                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentAccessorySet));
                     break;
                 case ConfiguratorColumns.ArmatureSets:
                     if (ConfiguratorCurrentSelectionManager.CurrentArmatureSet != null)
-                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(ConfiguratorCurrentSelectionManager.CurrentArmatureSet));
+                        listView.SetSelectedItem(ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentArmatureSet));
                     break;
                 case ConfiguratorColumns.SanitarySetsAndBaskets:
 
@@ -369,7 +442,7 @@ namespace Priteza.MiroTo.Configurator
                     }
                     else
                     {
-                        string id = ConfiguratorSettingsManager.GetConfiguratorObjectID(ConfiguratorCurrentSelectionManager.CurrentSanitarySet);
+                        string id = ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentSanitarySet);
                         listView.SetSelectedItem(id);
                     }
                     break;
@@ -385,7 +458,7 @@ namespace Priteza.MiroTo.Configurator
                     if (Priteza.Framework.Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
                     {
                         if (ConfiguratorCurrentSelectionManager.CurrentShowerTray == null)
-                            listView.SelectFirstItem();
+                            listView.SetSelectedIndex(0);
                         else
                             listView.SetSelectedItem(ConfiguratorCurrentSelectionManager.CurrentShowerTray.ObjectID);
                     }
@@ -447,7 +520,7 @@ namespace Priteza.MiroTo.Configurator
 
             objectListView.Fill();
 
-            objectListView.SetMenuStrip(m_configuratorCreateLayoutTabMenu);
+            objectListView.SetContextMenuStrip(m_configuratorCreateLayoutTabMenu);
             return objectListView;
         }
 
@@ -700,22 +773,22 @@ namespace Priteza.MiroTo.Configurator
                 AccessorySet accessorySet = selectedSet as AccessorySet;
                 if (sanitarySet != null)
                 {
-                    sanitaryListView?.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(sanitarySet));
-                    string id = ConfiguratorSettingsManager.GetConfiguratorObjectID(sanitarySet);
+                    sanitaryListView?.SetSelectedItem(ConfiguratorSettingsManager.GetSanitarySetName(sanitarySet));
+                    string id = ConfiguratorSettingsManager.GetSanitarySetName(sanitarySet);
                     ConfiguratorImageListViewItem configuratorImageListViewItem = new ConfiguratorImageListViewItem(ConfiguratorColumns.SanitarySetsAndBaskets, sanitarySet.Name, string.Empty, sanitarySet, id);
                     AddTenantOrLayoutRoomTabToElement(configuratorImageListViewItem, ConfiguratorColumns.SanitarySetsAndBaskets);
                 }
                 else if (armatureSet != null)
                 {
-                    armatureListView?.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(armatureSet));
-                    string id = ConfiguratorSettingsManager.GetConfiguratorObjectID(armatureSet);
+                    armatureListView?.SetSelectedItem(ConfiguratorSettingsManager.GetSanitarySetName(armatureSet));
+                    string id = ConfiguratorSettingsManager.GetSanitarySetName(armatureSet);
                     ConfiguratorImageListViewItem configuratorImageListViewItem = new ConfiguratorImageListViewItem(ConfiguratorColumns.ArmatureSets, armatureSet.Name, string.Empty, armatureSet, id);
                     AddTenantOrLayoutRoomTabToElement(configuratorImageListViewItem, ConfiguratorColumns.ArmatureSets);
                 }
                 else if (accessorySet != null)
                 {
-                    accessoryListView?.SetSelectedItem(ConfiguratorSettingsManager.GetConfiguratorObjectID(accessorySet));
-                    string id = ConfiguratorSettingsManager.GetConfiguratorObjectID(accessorySet);
+                    accessoryListView?.SetSelectedItem(ConfiguratorSettingsManager.GetSanitarySetName(accessorySet));
+                    string id = ConfiguratorSettingsManager.GetSanitarySetName(accessorySet);
                     ConfiguratorImageListViewItem configuratorImageListViewItem = new ConfiguratorImageListViewItem(ConfiguratorColumns.AccessorySets, accessorySet.Name, string.Empty, accessorySet, id);
                     AddTenantOrLayoutRoomTabToElement(configuratorImageListViewItem, ConfiguratorColumns.AccessorySets);
                 }
@@ -795,7 +868,7 @@ namespace Priteza.MiroTo.Configurator
             m_floorTileFilterTreeControl.SetCheckedFormats(ConfiguratorCurrentSelectionManager.SelectedFloorTileFormats);
             m_floorTileFilterTreeControl.SetCheckedColors(ConfiguratorCurrentSelectionManager.SelectedFloorTileColors);
             m_floorTileFilterTreeControl.FilterTile();
-            m_floorTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.FloorTileID);
+            m_floorTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.FloorTileID, false);
 
             m_floorTileFilterTreeControl.ShowListView();
         }
@@ -832,7 +905,7 @@ namespace Priteza.MiroTo.Configurator
             m_wallMainTileFilterTreeControl.SetCheckedFormats(ConfiguratorCurrentSelectionManager.SelectedWallMainTileFormats);
             m_wallMainTileFilterTreeControl.SetCheckedColors(ConfiguratorCurrentSelectionManager.SelectedWallMainTileColors);
             m_wallMainTileFilterTreeControl.FilterTile();
-            m_wallMainTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.WallMainTileID);
+            m_wallMainTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.WallMainTileID, false);
 
             m_wallMainTileFilterTreeControl.ShowListView();
         }
@@ -857,7 +930,7 @@ namespace Priteza.MiroTo.Configurator
             m_accentWallTileFilterTreeControl.SetCheckedFormats(ConfiguratorCurrentSelectionManager.SelectedWallAccentTileFormats);
             m_accentWallTileFilterTreeControl.SetCheckedColors(ConfiguratorCurrentSelectionManager.SelectedWallAccentTileColors);
             m_accentWallTileFilterTreeControl.FilterTile();
-            m_accentWallTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.WallAccentTileID);
+            m_accentWallTileFilterTreeControl.SetSelectedTile(ConfiguratorCurrentSelectionManager.WallAccentTileID, false);
 
             m_accentWallTileFilterTreeControl.ShowListView();
         }
@@ -873,7 +946,7 @@ namespace Priteza.MiroTo.Configurator
 
         private static void SetWallTile(Tile tile)
         {
-            ConfiguratorCurrentSelectionManager.SetWallTileFilter(tile);
+            ConfiguratorCurrentSelectionManager.TileWallMainSelected(tile);
             // The column notified here does not match the method's tile kind: the wall tile
             // reports FloorTiles, and SetFloorTile reports MainWallTiles.
             CurrentDBTypeChanged?.Invoke(ConfiguratorColumns.FloorTiles);
@@ -888,7 +961,7 @@ namespace Priteza.MiroTo.Configurator
 
         private static void SetFloorTile(Tile tile)
         {
-            ConfiguratorCurrentSelectionManager.SetFloorTileFilter(tile);
+            ConfiguratorCurrentSelectionManager.TileFloorSelected(tile);
             CurrentDBTypeChanged?.Invoke(ConfiguratorColumns.MainWallTiles);
 
             GenerateCompositionPreviewsWizout(false);
@@ -899,7 +972,7 @@ namespace Priteza.MiroTo.Configurator
 
         private static void SetAccentWallTile(Tile tile)
         {
-            ConfiguratorCurrentSelectionManager.SetAccentWallTileFilter(tile);
+            ConfiguratorCurrentSelectionManager.TileWallAccentSelected(tile);
             CurrentDBTypeChanged?.Invoke(ConfiguratorColumns.AccentWallTile);
 
             GenerateCompositionPreviewsWizout(false);
@@ -917,7 +990,7 @@ namespace Priteza.MiroTo.Configurator
                 case ConfiguratorColumns.Furniture:
                     if (configuratorImageListViewItem.ConfiguratorObject is ISanitaryDatabaseObject sanitaryObject)
                     {
-                        ConfiguratorCurrentSelectionManager.SetSelectedFurniture(sanitaryObject.SanitaryObject);
+                        ConfiguratorCurrentSelectionManager.FurnitureSelected(sanitaryObject.SanitaryObject);
                     }
 
                     UpdateLayouts?.Invoke(null, new EventArgs());
@@ -940,7 +1013,7 @@ namespace Priteza.MiroTo.Configurator
 
                     if (configuratorImageListViewItem.ConfiguratorObject is ShowerDrainGroupDatabaseObject drainDatabaseData)
                     {
-                        ConfiguratorCurrentSelectionManager.SetSelectedDrainID(drainDatabaseData.ID);
+                        ConfiguratorCurrentSelectionManager.ShowerDrainSelected(drainDatabaseData.ID);
                         GroupObjectSelector.ShowerGroup = drainDatabaseData.Properties.Group;
 
                         //Reset the current layout, we select the drain group from properties not from already designed layout.
@@ -953,7 +1026,7 @@ namespace Priteza.MiroTo.Configurator
                     SetAutoLoad(ConfiguratorColumns.WallTileBoards);
                     if (configuratorImageListViewItem.ConfiguratorObject is TilingComposition composition)
                     {
-                        ConfiguratorCurrentSelectionManager.SetTilingComposition(composition);
+                        ConfiguratorCurrentSelectionManager.TileCompositionSelected(composition);
                     }
                     break;
 
@@ -969,7 +1042,7 @@ namespace Priteza.MiroTo.Configurator
                         UpdateLayouts?.Invoke(null, new EventArgs());
                         // When a sanitary set is picked, the basket mode is turned off before the
                         // set is stored and the layouts are refreshed.
-                        ConfiguratorCurrentSelectionManager.SetUSeSet();
+                        ConfiguratorCurrentSelectionManager.SanitarySetSelected();
                     }
 
                     if (configuratorImageListViewItem.ConfiguratorObject is SelectionBasketItems selectionBasketItems)
@@ -989,16 +1062,16 @@ namespace Priteza.MiroTo.Configurator
                     break;
                 case ConfiguratorColumns.ArmatureSets:
                     ConfiguratorCurrentSelectionManager.SetSelectedArmatureSet(configuratorImageListViewItem.ConfiguratorObject as ArmatureSet);
-                    ConfiguratorCurrentSelectionManager.SetUseArmatureSet();
+                    ConfiguratorCurrentSelectionManager.ArmatureSetSelected();
                     break;
                 case ConfiguratorColumns.AccessorySets:
                     ConfiguratorCurrentSelectionManager.SetSelectedAccessorySet(configuratorImageListViewItem.ConfiguratorObject as AccessorySet);
-                    ConfiguratorCurrentSelectionManager.SetUseAccesorySet();
+                    ConfiguratorCurrentSelectionManager.AccessorySetSelected();
                     break;
                 case ConfiguratorColumns.LightTemplates:
                     LightsTemplatesDatabaseManager.RefreshLightTemplates();
                     ConfiguratorCurrentSelectionManager.SetLightTemplate(configuratorImageListViewItem.ConfiguratorObject as LightTemplateProperties);
-                    ConfiguratorCurrentSelectionManager.SetUseLightTemplate();
+                    ConfiguratorCurrentSelectionManager.LightTemplateSelectedPrivate();
                     break;
                 case ConfiguratorColumns.WallTileSets:
                     var set = configuratorImageListViewItem.ConfiguratorObject as TileSet;
@@ -1011,7 +1084,7 @@ namespace Priteza.MiroTo.Configurator
                     SetSelectedTileFiltersToCurrentTile();
                     GenerateCompositionPreviewsWizout(false);
                     FillControl(ConfiguratorColumns.WallTileBoards);
-                    ConfiguratorCurrentSelectionManager.SetUseTileSet();
+                    ConfiguratorCurrentSelectionManager.WallTileBoardSelected();
                     break;
                 case ConfiguratorColumns.WallTileBoards:
                     var board = configuratorImageListViewItem.ConfiguratorObject as WallTileBoard;
@@ -1020,20 +1093,20 @@ namespace Priteza.MiroTo.Configurator
                     ConfiguratorCurrentSelectionManager.UseWallTileComposition = false;
                     SetAutoLoad(ConfiguratorColumns.WallTileCompositions);
                     ConfiguratorCurrentSelectionManager.CurrentWallTileBoard = board;
-                    ConfiguratorCurrentSelectionManager.SetUseTileBoard();
+                    ConfiguratorCurrentSelectionManager.WallTileBoardSelected();
                     break;
                 case ConfiguratorColumns.FloorTileSets:
                     var tileSet = configuratorImageListViewItem.ConfiguratorObject as TileSet;
                     TileSelector.CurrentFloorTileSet = tileSet;
                     ConfiguratorCurrentSelectionManager.UseFloorTileBoard = true;
                     FillControl(ConfiguratorColumns.FloorTileBoards);
-                    ConfiguratorCurrentSelectionManager.SetUseFloorTileSet();
+                    ConfiguratorCurrentSelectionManager.FloorTileBoardSelected();
                     break;
                 case ConfiguratorColumns.FloorTileBoards:
                     var tileBoard = configuratorImageListViewItem.ConfiguratorObject as FloorTileBoard;
                     ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard = tileBoard;
                     ConfiguratorCurrentSelectionManager.UseFloorTileBoard = true;
-                    ConfiguratorCurrentSelectionManager.SetUseFloorTileBoard();
+                    ConfiguratorCurrentSelectionManager.FloorBoardSelected();
                     break;
                 default:
                     break;
@@ -1049,13 +1122,13 @@ namespace Priteza.MiroTo.Configurator
             foreach (var panelItem in m_mapPanels)
             {
                 if (panelItem.Value is ConfiguratorObjectListView objectListView)
-                    objectListView.ResizeControl();
+                    objectListView.UpdateItemSize();
 
                 if (panelItem.Value is TileSeriasTreeView treeView)
-                    treeView.ResizeControl();
+                    treeView.UpdateItemSize();
 
                 if (panelItem.Value is ConfiguratorPanel panel)
-                    panel.ResizeControl();
+                    panel.AdjustThumbsSizeForMovementMode();
             }
         }
 
@@ -1084,7 +1157,7 @@ namespace Priteza.MiroTo.Configurator
                         if (Priteza.Framework.Get.SaniSelector.LayoutManager.ShowerType == ShowerTypes.Shower)
                         {
                             if (ConfiguratorCurrentSelectionManager.CurrentShowerTray == null)
-                                objectListView.SelectFirstItem();
+                                objectListView.SetSelectedIndex(0);
                             else
                                 objectListView.SetSelectedItem(ConfiguratorCurrentSelectionManager.CurrentShowerTray.ObjectID);
                         }
@@ -1095,7 +1168,7 @@ namespace Priteza.MiroTo.Configurator
                     }
                     else
                     {
-                        objectListView.RemoveSelectedItem();
+                        objectListView.ClearSelection();
                     }
                 }
             }
@@ -1108,15 +1181,15 @@ namespace Priteza.MiroTo.Configurator
 
             ConfiguratorObjectListView panel = m_mapPanels[type] as ConfiguratorObjectListView;
             if (panel != null)
-                panel.ShowMessage(message);
+                panel.SetPanelNameWithTiming(message);
 
             var treeView = m_mapPanels[type] as TileSeriasTreeView;
             if (treeView != null)
-                treeView.ShowMessage(message);
+                treeView.SetRegionMappingText(message);
 
             var checBoxPanel = m_mapPanels[type] as ConfiguratorPanel;
             if (checBoxPanel != null)
-                checBoxPanel.SetMessage(message);
+                checBoxPanel.ShowButtonInformation(message);
         }
 
         private static void FurnitureListIsOpenChanged(object sender, EventArgs e)
@@ -1133,35 +1206,35 @@ namespace Priteza.MiroTo.Configurator
                     }
                     else
                     {
-                        objectListView.RemoveSelectedItem();
+                        objectListView.ClearSelection();
                     }
                 }
             }
 
             // The furniture selection is reset even when the column is enabled. The list selection
             // is set before this reset.
-            ConfiguratorCurrentSelectionManager.ResetSelectedFurniture();
+            ConfiguratorCurrentSelectionManager.FurnitureSelected(null);
         }
 
         private static ConfiguratorPanel AddConfiguratorPanel(DatabaseTypes type)
         {
             ConfiguratorPanel panel = new ConfiguratorPanel();
-            panel.SetDatabaseType(type);
+            panel.FillByDbType(type);
             panel.Width = GetPanelWidth((ConfiguratorColumns)type);
             panel.Dock = DockStyle.Left;
             panel.SelectionChanged += ConfiguratorPanelOnSelectionChanged;
             panel.WidthChanged += ConfiguratorPanelOnWidthChanged;
-            panel.InitIsAutoload(false);
+            panel.Init(false);
             panel.InitSkinResources();
-            panel.SetTitle(ConfiguratorPropertyHelper.GetTranslation(type));
-            panel.SetMenuStrip(m_configuratorCreateLayoutTabMenu);
+            panel.SetGroupCaption(ConfiguratorPropertyHelper.GetTranslation((ConfiguratorColumns)type));
+            panel.SetMenu(m_configuratorCreateLayoutTabMenu);
             panel.Fill();
             return panel;
         }
 
         private static void ConfiguratorPanelOnWidthChanged(int width, DatabaseTypes databaseType)
         {
-            ConfiguratorPropertyHelper.SetColumnWidth(databaseType, width);
+            ConfiguratorPropertyHelper.SetColumnWidth((ConfiguratorColumns)databaseType, width);
         }
 
 
@@ -1182,7 +1255,7 @@ namespace Priteza.MiroTo.Configurator
         {
             if (m_mapPanels.ContainsKey(column))
             {
-                (m_mapPanels[column] as ConfiguratorObjectListView).RemoveSelectedItem();
+                (m_mapPanels[column] as ConfiguratorObjectListView).ClearSelection();
             }
         }
 
@@ -1208,8 +1281,8 @@ namespace Priteza.MiroTo.Configurator
             var tilingComposition = TilingComposition.GetTilesFormSet(TileSelector.CurrentWallTileSet);
 
             SetFloorTileFilterToCurrentTile(tilingComposition.floorTile);
-            SetWallMainTileFilterToCurrentTile(tilingComposition.mainWallTile);
-            SetWallAccentTileFilterToCurrentTile(tilingComposition.accenWallTile);
+            SetWallMainTileFilterToCurrentTile(tilingComposition.mainTile);
+            SetWallAccentTileFilterToCurrentTile(tilingComposition.accentTile);
         }
 
         private static void SetFloorTileFilterToCurrentTile(Tile floorTileTile)
@@ -1477,7 +1550,7 @@ namespace Priteza.MiroTo.Configurator
                 ConfiguratorCurrentSelectionManager.ModifyComposition(composition);
             }
 
-            OperationManager.Execute($"void TilingFunctionality::{nameof(TilingFunctionality.ShowTilingCompositionSettingsForm)}(string)", filePath, composition);
+            OperationManager.Execute("void TilingFunctionality::ShowTilingCompositionSettingsForm(string)", filePath, composition);
             TileCompositionManager.ClearCompositions();
             FillControl(ConfiguratorColumns.WallTileCompositions);
         }
@@ -1488,7 +1561,7 @@ namespace Priteza.MiroTo.Configurator
             {
                 var panel = m_mapPanels[ConfiguratorColumns.Styles] as ConfiguratorObjectListView;
                 var selectedItem = panel.GetSelectedItem();
-                ConfiguratorSettingsManager.RemoveStyle(selectedItem?.ID);
+                ConfiguratorSettingsManager.Delete(selectedItem?.ID);
                 FillControl(ConfiguratorColumns.Styles);
             }
         }

@@ -141,7 +141,7 @@ namespace Priteza.MiroTo.Configurator {
                 // If the room already holds the same object, its properties are left as they are;
                 // the change event is still raised.
                 bool clear = (furniture.SanitaryObject != null && furniture.SanitaryObject.EqualsObjectID(LayoutCalculator.Instance.Furniture));
-                if (!clear) furniture.ReplaceProperties(newProperties);
+                if (!clear) furniture.ReplaceSanitaryObject(newProperties.SanitaryObject);
                 ApplyingChanged?.Invoke(null, null);
             }
 
@@ -231,7 +231,8 @@ namespace Priteza.MiroTo.Configurator {
                 Get.TileSelector.RebuildCurrentTilingSchema();
             }
 
-            DrawingGroup.Operations.DrawingTilingOperations.ChangeFloorGridViewMode(ViewModes.RoomPerspective, TilePlaceModes.Arranging);
+            Get.UIManager.ViewMode = ViewModes.RoomPerspective;
+            Get.UIManager.TilePlaceMode = TilePlaceModes.Arranging;
             ApplyingChanged?.Invoke(null, null);
         }
         #endregion
@@ -333,7 +334,7 @@ namespace Priteza.MiroTo.Configurator {
 
                 bool clear = (room.SanitaryObject != null && room.SanitaryObject.EqualsObjectID(CurrentShowerTray));
 
-                if (!clear) room.ReplaceProperties(newProperties);
+                if (!clear) room.ReplaceSanitaryObject(newProperties.SanitaryObject);
                 ApplyingChanged?.Invoke(null, null);
             }
 
@@ -345,7 +346,7 @@ namespace Priteza.MiroTo.Configurator {
                     // The sub category of the object type decides whether an item is a shower
                     // tray. The first match wins.
                     var stype = SanitaryObjectTypeManager.Instance.GetObjectType(item.SanitaryObject.GetObjectTypeID());
-                    if (stype.SubCategory.Type == DrawingGroup.Common.DrametroCategoryTypes.ShowerTray) return item;
+                    if (stype.SubCategory.Type == SanitarySubCategoryTypes.ShowerTray) return item;
                 }
             }
             return null;
@@ -410,7 +411,7 @@ namespace Priteza.MiroTo.Configurator {
             appliedTileWallAccent = WallAccentTileID;
             appliedTileWallFloor = FloorTileID;
             ModifyComposition(appliedTilingComposition);
-            DrawingGroup.Operations.DrawingTilingOperations.ChangeCompositionViewMode(appliedTilingComposition);
+            new ApertureCommands.ApplyTilingCompositionCommand(appliedTilingComposition, Get.CurRoom, false).Invoke();
             FloorTileApplied?.Invoke(null, null);
             ApplyingChanged?.Invoke(null, null);
         }
@@ -474,9 +475,9 @@ namespace Priteza.MiroTo.Configurator {
                 // effect on the new layout.
                 ObjectsetsManager.Instance.FillWithDefaultIfNecessary(set);
 
-                DrawingGroup.Operations.DrawingLayoutOperations.ChangeLayoutVariation(set, null, null);
-                if (CurrentArmatureSet != null) DrawingGroup.Operations.DrawingLayoutOperations.ChangeArmatureSet(CurrentArmatureSet);
-                if (CurrentAccessorySet != null) DrawingGroup.Operations.DrawingLayoutOperations.ChangeAccessorySet(CurrentAccessorySet);
+                ApplySanitarySet(set, null, null);
+                if (CurrentArmatureSet != null) ApplyArmatureSet(CurrentArmatureSet);
+                if (CurrentAccessorySet != null) ApplyAccessorySet(CurrentAccessorySet);
             }
             finally {
                 foreach (var item in managersIv) {
@@ -494,7 +495,7 @@ namespace Priteza.MiroTo.Configurator {
         }
 
         private static void ArmatureSetSelectedPrivate() {
-            if (CurrentArmatureSet != null) DrawingGroup.Operations.DrawingLayoutOperations.ChangeArmatureSet(CurrentArmatureSet);
+            if (CurrentArmatureSet != null) ApplyArmatureSet(CurrentArmatureSet);
             ApplyingChanged?.Invoke(null, null);
         }
 
@@ -503,7 +504,7 @@ namespace Priteza.MiroTo.Configurator {
         }
 
         private static void AccessorySetSelectedPrivate() {
-            if (CurrentAccessorySet != null) DrawingGroup.Operations.DrawingLayoutOperations.ChangeAccessorySet(CurrentAccessorySet);
+            if (CurrentAccessorySet != null) ApplyAccessorySet(CurrentAccessorySet);
             ApplyingChanged?.Invoke(null, null);
         }
 
@@ -513,7 +514,7 @@ namespace Priteza.MiroTo.Configurator {
         /// </summary>
         internal static void LightTemplateSelectedPrivate() {
             if (ModuleProperties.Instance.ConfiguratorAutoApply) {
-                if (CurrentLightTemplate != null) DrawingGroup.Operations.DrawingLightsOperations.ChangeCurrentLightTemplate(CurrentLightTemplate);
+                if (CurrentLightTemplate != null) ApplyLightTemplate(CurrentLightTemplate);
                 ApplyingChanged?.Invoke(null, null);
             }
         }
@@ -564,8 +565,7 @@ namespace Priteza.MiroTo.Configurator {
             var floor = MaterialLibraryDBManager.Instance.GetManufacturerDBManager("Base Materials");
             try {
                 floor?.OpenConnection();
-                DrawingGroup.Operations.DrawingTilingOperations.ChangeWallTileBoard(CurrentWallTileBoard, board, false, true, false);
-                DrawingGroup.Operations.DrawingMaterialOperations.RefreshMeshViewer();
+                TileWall(CurrentWallTileBoard, board);
             }
             finally {
                 floor?.CloseConnection();
@@ -612,7 +612,7 @@ namespace Priteza.MiroTo.Configurator {
             var manager = MaterialLibraryDBManager.Instance.GetManufacturerDBManager("Base Materials");
             try {
                 manager?.OpenConnection();
-                DrawingGroup.Operations.DrawingTilingOperations.ChangeFloorBoard(CurrentFloorTileBoard);
+                TileFloor(CurrentFloorTileBoard);
             }
             finally {
                 manager?.CloseConnection();
@@ -626,6 +626,48 @@ namespace Priteza.MiroTo.Configurator {
 
 
         #endregion
+        #endregion
+
+        #region Applying
+
+        // The configurator's changes to the room, through the program's own commands. Boards go to
+        // the region tool, as when they are dropped from the browser.
+
+        public static void ApplySanitarySet(SanitarySet set, ArmatureSet armatureSet, AccessorySet accessorySet) {
+            new ApertureCommands.ReplaceSanitaryObjectsCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, set).Invoke();
+            if (armatureSet != null) ApplyArmatureSet(armatureSet);
+            if (accessorySet != null) ApplyAccessorySet(accessorySet);
+        }
+
+        public static void ApplyArmatureSet(ArmatureSet set) {
+            new ApertureCommands.ArmatureInsertCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, set).Invoke();
+        }
+
+        public static void ApplyAccessorySet(AccessorySet set) {
+            new ApertureCommands.AccessorySetCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, set).Invoke();
+        }
+
+        /// <summary>
+        /// Without a template the current one is placed; with neither nothing happens.
+        /// </summary>
+        public static void ApplyLightTemplate(LightTemplateProperties template = null) {
+            template = template ?? CurrentLightTemplate;
+            if (template != null) ApertureCommands.LightPlacer.PlaceLights(template);
+        }
+
+        public static void TileWall(WallTileBoard wallBoard, FloorTileBoard floorBoard) {
+            Get.TileSelector.CurrentWallTileBoard = wallBoard;
+            Get.TileSelector.CurrentFloorTileBoard = floorBoard;
+            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.TilingRegion);
+            Get.UIManager.TilePlaceMode = TilePlaceModes.WallTileBoard;
+        }
+
+        public static void TileFloor(FloorTileBoard board) {
+            Get.TileSelector.CurrentFloorTileBoard = board;
+            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.TilingRegion);
+            Get.UIManager.TilePlaceMode = TilePlaceModes.FloorTileBoard;
+        }
+
         #endregion
     }
 
@@ -674,16 +716,16 @@ namespace Priteza.MiroTo.Configurator {
 
             if (ColumnType == ConfiguratorColumns.SanitarySetsAndBaskets) {
                 if (ConfiguratorObject is ObjectSet) return (ConfiguratorObject as ObjectSet).Image;
-                // Basket images are built once and cached in _image. They are returned through
+                // Basket images are built once and cached in m_imageFileName. They are returned through
                 // base.GetImage at the end.
                 if (ConfiguratorObject is SelectionBasketItems) {
-                    if (_image == null) {
-                        _image = ConfiguratorListViewItemManager.GetBasketImage(ConfiguratorObject as SelectionBasketItems);
+                    if (m_imageFileName == null) {
+                        m_imageFileName = ConfiguratorListViewItemManager.GetBasketImage(ConfiguratorObject as SelectionBasketItems);
                     }
                 }
                 if (ConfiguratorObject is GroupBasketItem) {
-                    if (_image == null) {
-                        _image = ConfiguratorListViewItemManager.GetGroupBasketImage(ConfiguratorObject as GroupBasketItem);
+                    if (m_imageFileName == null) {
+                        m_imageFileName = ConfiguratorListViewItemManager.GetDefaultImage(ConfiguratorObject as GroupBasketItem);
                     }
                 }
             }
@@ -700,7 +742,7 @@ namespace Priteza.MiroTo.Configurator {
 
             // Light template and tile board thumbnails are made only while no image is cached.
             // After SetImage they come from base.GetImage.
-            if (ColumnType == ConfiguratorColumns.LightTemplates && _image==null) {
+            if (ColumnType == ConfiguratorColumns.LightTemplates && m_image==null) {
                 SetImage(LightsTemplatesDatabaseManager.GetImage(ConfiguratorObject as LightTemplateProperties));
             }
 
@@ -708,13 +750,13 @@ namespace Priteza.MiroTo.Configurator {
                 if (ConfiguratorObject is TileSet) return TileSetsDatabaseManager.TileSetImageManaget.Instance.GetImage(ConfiguratorObject as TileSet, false);
             }
 
-            if (ColumnType == ConfiguratorColumns.WallTileBoards && _image == null) {
+            if (ColumnType == ConfiguratorColumns.WallTileBoards && m_image == null) {
                 if (ConfiguratorObject is WallTileBoard) {
                     SetImage(Get.OperationManager.Execute("Image TilingFunctionality::CreateThumbnailFromWallTileBoard()", ConfiguratorObject as WallTileBoard) as System.Drawing.Image);
                 }
             }
 
-            if (ColumnType == ConfiguratorColumns.FloorTileBoards && _image == null) {
+            if (ColumnType == ConfiguratorColumns.FloorTileBoards && m_image == null) {
                 if (ConfiguratorObject is FloorTileBoard) {
                     SetImage(Get.OperationManager.Execute("Image TilingFunctionality::CreateThumbnailFromFloorTileBoard()", ConfiguratorObject as FloorTileBoard) as System.Drawing.Image);
                 }

@@ -331,7 +331,7 @@ namespace Priteza.MiroTo.Configurator
             string[] array = files;
             foreach (string basketFilePath in array)
             {
-                BasketImportExporter.ImportBasketFromDirectory(basketFilePath, isDirectlyAccessed: false);
+                BasketImportExporter.ImportBasketFromDirectory(basketFilePath);
             }
         }
 
@@ -481,7 +481,7 @@ namespace Priteza.MiroTo.Configurator
                 {
                     if (string.Equals(brandId, notInstalledUpdateItem.BrandID, StringComparison.OrdinalIgnoreCase))
                     {
-                        UpdateTaskManager.Instance.AddToDownloadQueue(notInstalledUpdateItem, instantly: false);
+                        UpdateTaskManager.Instance.AddToDownloadQueue(notInstalledUpdateItem);
                     }
                 }
             }
@@ -648,7 +648,7 @@ namespace Priteza.MiroTo.Configurator
                 {
                     if (string.Equals(brandId, notInstalledUpdateItem.BrandID, StringComparison.OrdinalIgnoreCase))
                     {
-                        UpdateTaskManager.Instance.AddToDownloadQueue(notInstalledUpdateItem, instantly: false);
+                        UpdateTaskManager.Instance.AddToDownloadQueue(notInstalledUpdateItem);
                     }
                 }
             }
@@ -713,7 +713,7 @@ namespace Priteza.MiroTo.Configurator
                 Directory.Delete(destDirPath, recursive: true);
             }
             CopyFiles(sourceDirPath, destDirPath, isRecursive: true);
-            ConfiguratorSettingsManager.ChangeStylesCurrentDate();
+            ConfiguratorSettingsManager.ForceRefreshConfiguratorsStyles();
         }
 
         /// <summary>

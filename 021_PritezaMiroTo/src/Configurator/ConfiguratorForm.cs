@@ -194,7 +194,7 @@ namespace Priteza.MiroTo.Configurator
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             Control configuratorSender = GetConfiguratorControl((menuItem.Owner as ContextMenuStrip)?.SourceControl);
 
-            ConfiguratorColumns? databaseTypes = ConfiguratorColumnManager.GetPropertyType(configuratorSender);
+            ConfiguratorColumns? databaseTypes = ConfiguratorColumnManager.SelectedConfiguratorColumn(configuratorSender);
 
             if (!databaseTypes.HasValue)
                 return;
@@ -222,7 +222,7 @@ namespace Priteza.MiroTo.Configurator
         {
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             Control configuratorSender = GetConfiguratorControl((menuItem.Owner as ContextMenuStrip)?.SourceControl);
-            ConfiguratorColumns? databaseTypes1 = ConfiguratorColumnManager.GetPropertyType(configuratorSender);
+            ConfiguratorColumns? databaseTypes1 = ConfiguratorColumnManager.SelectedConfiguratorColumn(configuratorSender);
 
             if (!databaseTypes1.HasValue)
                 return;
@@ -234,7 +234,7 @@ namespace Priteza.MiroTo.Configurator
 
             Control rightSibling = m_mainPanel.Controls[idx - 1];
 
-            ConfiguratorColumns? databaseTypes2 = ConfiguratorColumnManager.GetPropertyType(rightSibling);
+            ConfiguratorColumns? databaseTypes2 = ConfiguratorColumnManager.SelectedConfiguratorColumn(rightSibling);
 
             if (!databaseTypes2.HasValue)
                 return;
@@ -279,7 +279,7 @@ namespace Priteza.MiroTo.Configurator
             ToolStripMenuItem menuItem = sender as ToolStripMenuItem;
             Control configuratorSender = GetConfiguratorControl((menuItem.Owner as ContextMenuStrip)?.SourceControl);
 
-            ConfiguratorColumns? databaseTypes1 = ConfiguratorColumnManager.GetPropertyType(configuratorSender);
+            ConfiguratorColumns? databaseTypes1 = ConfiguratorColumnManager.SelectedConfiguratorColumn(configuratorSender);
             
             if (!databaseTypes1.HasValue)
                 return;
@@ -291,7 +291,7 @@ namespace Priteza.MiroTo.Configurator
                 return;
 
             Control leftSibling = m_mainPanel.Controls[idx + 1];
-            ConfiguratorColumns? databaseTypes2 = ConfiguratorColumnManager.GetPropertyType(leftSibling);
+            ConfiguratorColumns? databaseTypes2 = ConfiguratorColumnManager.SelectedConfiguratorColumn(leftSibling);
 
             if (!databaseTypes2.HasValue)
                 return;
@@ -445,14 +445,14 @@ namespace Priteza.MiroTo.Configurator
 
             ConfiguratorColumnManager.UpdateLayouts += ConfiguratorColumnManager_UpdateLayouts;
             ConfiguratorColumnManager.StylesChanged += ConfiguratorColumnManager_StylesChanged;
-            ConfiguratorColumnManager.SelectionChanged += _configuratorPanel_OnObjectSelect;
+            ConfiguratorColumnManager.SelectionChanged += (item, databaseType) => _configuratorPanel_OnObjectSelect(item, (ConfiguratorColumns)databaseType);
             ConfiguratorColumnManager.CurrentDBTypeChanged += ConfiguratorColumnManager_CurrentDBTypeChanged;
             ConfiguratorCurrentSelectionManager.ApplyingChanged += ConfiguratorCurrentSelectionManager_ApplyingChanged;
             ConfiguratorCurrentSelectionManager.FloorTileApplied += ConfiguratorCurrentSelectionManager_FloorTileApplied;
 
             ConfiguratorCurrentSelectionManager.SanitarySetChanged += ConfiguratorCurrentSelectionManager_SanitarySetChanged;
 
-            ConfiguratorColumnManager.FillMenu(m_contextMenuBasket);
+            ConfiguratorColumnManager.SetContextMenu(m_contextMenuBasket);
             
             m_contextMenuMoreActions.ImageScalingSize = DpiCompensateHelper.CompensateDpi(new Size(24, 24));
             m_contextMenuBasket.ImageScalingSize = DpiCompensateHelper.CompensateDpi(new Size(24, 24));
@@ -530,12 +530,12 @@ namespace Priteza.MiroTo.Configurator
         void ConfiguratorCurrentSelectionManager_SanitarySetChanged(object sender, EventArgs e)
         {
             UpdateDBManagers();
-            ConfiguratorColumnManager.m_configuratorPropertiesControl?.InitConfiguratorPropertyItems();
+            ConfiguratorColumnManager.m_configuratorPropertiesControl?.SetDefaultState();
         }
 
         private void InitFirstStyle()
         {
-            var settings = ConfiguratorSettingsManager.GetCurrentConfiguratorSettings();
+            var settings = ConfiguratorSettingsManager.GetDefaultConfiguratorStyles();
             OnCurrentSettingsChanged(settings);
         }
 
@@ -587,7 +587,7 @@ namespace Priteza.MiroTo.Configurator
 
                 }
 
-                ConfiguratorColumnManager.InitTileSerias();
+                ConfiguratorColumnManager.UpdateTileFilterControl();
 
                 List<TilingComposition> compositions = TileCompositionManager.GetCompositions();
 
@@ -637,7 +637,7 @@ namespace Priteza.MiroTo.Configurator
 
                 ConfiguratorCurrentSelectionManager.SelectedWallTileComposition = settings.SelectedWallTileComposition;
 
-                ConfiguratorCurrentSelectionManager.SetCurrentDrain(settings.SelectedShwerDrainID);
+                ConfiguratorCurrentSelectionManager.ShowerDrainSelected(settings.SelectedShwerDrainID);
                 ConfiguratorCurrentSelectionManager.SetFurniture(settings.SelectedFurnitureBrandID, settings.SelectedFurnitureID, settings.IsEnabledFurniture);
 
                 ConfiguratorCurrentSelectionManager.UseWallTileComposition = settings.UseWallTileComposition;
@@ -660,7 +660,7 @@ namespace Priteza.MiroTo.Configurator
         /// </summary>
         private ObjectSet GetObjectSet(SanitaryCategoryTypes category, string name)
         {
-            ObjectSet newSet = ConfiguratorSettingsManager.GetObjectSet(name, category);
+            ObjectSet newSet = ConfiguratorSettingsManager.GetSanitarySet(name, category);
 
             if (newSet == null)
             {
@@ -675,7 +675,7 @@ namespace Priteza.MiroTo.Configurator
                 List<ConfiguratorImageListViewItem> items = ConfiguratorListViewItemManager.GetListViewItems(configurator);
 
                 if (items.Count > 0)
-                    newSet = ConfiguratorSettingsManager.GetObjectSet(items[0].ID, category);
+                    newSet = ConfiguratorSettingsManager.GetSanitarySet(items[0].ID, category);
             }
 
             return newSet;
@@ -838,8 +838,8 @@ namespace Priteza.MiroTo.Configurator
 
             ConfiguratorColumnManager.InitSkinResources();
 
-            AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenuBasket);
-            AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenuMoreActions);
+            Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenuBasket);
+            Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenuMoreActions);
             _topViewCtrl.InitSkinResources();
         }
         
@@ -883,12 +883,12 @@ namespace Priteza.MiroTo.Configurator
                 m_useBasket = Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator;
                 Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator = false;
                 Framework.Get.SaniSelector.LayoutManager.UseSetFromConfigurator = false;
-                ConfiguratorSettingsManager.SaveCurrentSettings(currentSettings);
+                ConfiguratorSettingsManager.SaveDefaultConfiguratorStyles(currentSettings);
                 LightsTemplatesDatabaseManager.NotUpdateTemplate = false;
                 m_needToUpdateLightTemplate = true;
 
                 m_startRoomCopy = null;
-                ConfiguratorColumnManager.GetHolderListViews(null);
+                ConfiguratorColumnManager.StackLayout_CurrentDBChanged(null);
 
                 if (ConfiguratorCurrentSelectionManager.CurrentSanitarySet != null)
                     RecentObjectSetManager.Instance.AddToRecent(ConfiguratorCurrentSelectionManager.CurrentSanitarySet);
@@ -901,7 +901,7 @@ namespace Priteza.MiroTo.Configurator
                 m_currentLightTemplateProperties = null;
                 m_currentFloorTileBoard = null;
                 m_currentWallTileBoard = null;
-                m_currentAppliedItem = null;
+                m_currentSanitarySet = null;
 
                 ConfiguratorCurrentSelectionManager.RemoveAppliedItem();
 
@@ -914,7 +914,7 @@ namespace Priteza.MiroTo.Configurator
 
                 // When leaving a 3D session, the current camera is turned into an unnamed
                 // viewpoint and re-activated, so the view and the hidden objects carry over.
-                if (Framework.Get.UIManager.ViewMode == ViewModes.ViewChoiceMode.FUNCKITCHEN)
+                if (Framework.Get.UIManager.ViewMode == ViewModes.View3D)
                 {
                     Viewpoint oldView = new Viewpoint(string.Empty);
                     oldView.Assign(Framework.Get.Camera);
@@ -983,7 +983,7 @@ namespace Priteza.MiroTo.Configurator
                 _eventsWork = false;
                 if (m_newLayout != null && ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.SanitaryLayout))
                 {
-                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.SanitaryLayout).SelectLayout(m_newLayout);
+                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.SanitaryLayout).SelectProductInGallery(m_newLayout);
                 }
                 _eventsWork = true;
 
@@ -1027,7 +1027,7 @@ namespace Priteza.MiroTo.Configurator
                 // single image control.
                 CreateImageControl(((int) ModuleProperties.Instance.SelectedConfiguratorWorckMode) != 0);
 
-                List<Control> items = ConfiguratorColumnManager.GetControlsForMode(ModuleProperties.Instance.SelectedConfiguratorWorckMode);
+                List<Control> items = ConfiguratorColumnManager.CreateAllColumnsSettings(ModuleProperties.Instance.SelectedConfiguratorWorckMode);
 
                 int nPanelsWidth = 0;
                 List<Control> listControls = new List<Control>();
@@ -1046,7 +1046,7 @@ namespace Priteza.MiroTo.Configurator
                 }
 
                 // Gives the list views the start-of-session room copy to compare against.
-                ConfiguratorColumnManager.GetHolderListViews(m_startRoomCopy);
+                ConfiguratorColumnManager.StackLayout_CurrentDBChanged(m_startRoomCopy);
 
                 int count = listControls.Count;
                 int wholeWidth = Width - (_viewPanel.Width + _splitterLeftRight.Width + nPanelsWidth);
@@ -1059,7 +1059,7 @@ namespace Priteza.MiroTo.Configurator
                         item.Width = configuratorWidth;
                         
                         if(item is ConfiguratorPanel configuratorPanel)
-                            configuratorPanel.UpdatePanelControlSize();
+                            configuratorPanel.AdjustThumbsSizeForMovementMode();
 
                         if (item is ConfiguratorObjectListView configuratorObjectListView)
                            configuratorObjectListView.UpdateItemSize();
@@ -1070,13 +1070,13 @@ namespace Priteza.MiroTo.Configurator
                     else
                     {
                         if (item is ConfiguratorPanel configuratorPanelC)
-                            configuratorPanelC.UpdateDefaultPanelControlSize();
+                            configuratorPanelC.ApplyThumbsSizeForCurrentDb();
 
                         if (item is ConfiguratorObjectListView configuratorObjectListView)
                             configuratorObjectListView.SetItemSize();
 
                         if (item is TileSeriasTreeView data)
-                            data.UpdateDefaultItemSize();
+                            data.LoadItemSize();
                     }
                 }
                 // All items are added, including the property panels; only the list columns are
@@ -1134,7 +1134,7 @@ namespace Priteza.MiroTo.Configurator
                     m_controlImage.TabIndex = 0;
                     m_controlImage.TabStop = false;
                     m_controlImage.BorderStyle = BorderStyle.None;
-                    m_controlImage.SetAutoApply(ModuleProperties.Instance.ConfiguratorAutoApply);
+                    m_controlImage.SetVisibleLabel(ModuleProperties.Instance.ConfiguratorAutoApply);
                 }
 
                 int nWidth = Width / 2;
@@ -1168,7 +1168,7 @@ namespace Priteza.MiroTo.Configurator
             if (panel != null)
             {
                 _eventsWork = false;
-                panel.Init((LayoutParameters)null);
+                panel.ApplyLayoutParameters((LayoutParameters)null);
                 _eventsWork = true;
             }
         }
@@ -1184,7 +1184,7 @@ namespace Priteza.MiroTo.Configurator
         /// preview. Other columns only record the current column. m_needUpdate is held false during
         /// the work so no preview starts halfway through.
         /// </summary>
-        private void _configuratorPanel_OnObjectSelect(Priteza.Datamodel.Database.IDatabaseObject item, ConfiguratorColumns databaseType)
+        private void _configuratorPanel_OnObjectSelect(Priteza.Datamodel.Priteza.Datamodel.Database.IDatabaseObject item, ConfiguratorColumns databaseType)
         {
             if (!_eventsWork)
                 return;
@@ -1243,8 +1243,8 @@ namespace Priteza.MiroTo.Configurator
                             if (ConfiguratorCurrentSelectionManager.UseWallTileComposition)
                                 ConfiguratorCurrentSelectionManager.ApplyComposition(true);
 
-                            ConfiguratorColumnManager.UpdateSaniLayouts(false);
-                            ConfiguratorCurrentSelectionManager.RemoveRestrictionForTilesApplying();
+                            ConfiguratorColumnManager.RunSaniLayoutUpdate();
+                            ConfiguratorCurrentSelectionManager.RemoveAppliedItem();
                         }
                         
                         // Light templates depend on the layout, so they are refreshed even when
@@ -1302,7 +1302,7 @@ namespace Priteza.MiroTo.Configurator
                 }
                 else if (ConfiguratorCurrentSelectionManager.CurrentWallTileBoard != null)
                 {
-                    ConfiguratorCurrentSelectionManager.TileWall(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard, ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard, false, true, false);
+                    ConfiguratorCurrentSelectionManager.TileWall(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard, ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard);
                 }
 
                 if (ConfiguratorCurrentSelectionManager.UseFloorTileBoard && ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard != null)
@@ -1314,7 +1314,7 @@ namespace Priteza.MiroTo.Configurator
                 if (ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.TilingOptimization) && m_newTiling)
                     ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).UpdateObjectsView();
                 
-                ConfiguratorColumnManager.UpdateSaniLayouts(false);
+                ConfiguratorColumnManager.RunSaniLayoutUpdate();
             }
             finally
             {
@@ -1384,7 +1384,7 @@ namespace Priteza.MiroTo.Configurator
 
                 var end = System.DateTime.Now;
                 if (Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
-                    _topViewCtrl.SetCurrentIterationTime(end - now);
+                    _topViewCtrl.Apply_MouseEnter(end - now);
             }
             finally
             {
@@ -1447,10 +1447,12 @@ namespace Priteza.MiroTo.Configurator
                    "FUNCPANEL/VIEW/ADVANCED",
                    new AssociatedMode(
                    Framework.Get.CurLevel,
-                   ViewModes.ViewChoiceMode.ARCHITECT,
-                   ViewModes.ViewChoiceMode.FUNCKITCHEN)));
+                   WorkModeCategories.World,
+                   (int)ViewModes.View3D)));
 
+#if OTHER_VERSION // the render module of another version; here the 3D view starts the engine itself
             ModuleImpl.RenderModule.Activate();
+#endif
         }
 
         #endregion
@@ -1506,18 +1508,18 @@ namespace Priteza.MiroTo.Configurator
                 if (panel != null)
                 {
                     SanitaryLayoutDatabaseManager.AddCurrentLayout = false;
-                    panel.UpdateLayouts();
+                    panel.UpdateObjectsView();
                     SanitaryLayoutDatabaseManager.AddCurrentLayout = true;
                     
                     _eventsWork = false;
-                    panel.SelectLayout(m_currentLayout);
+                    panel.SelectProductInGallery(m_currentLayout);
                     
                     _eventsWork = true;
                 }
             }
             var end = DateTime.Now;
             if (Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
-                _topViewCtrl.SetApplyTime(end - now);
+                _topViewCtrl.Apply_MouseLeave(end - now);
             
             PreviewGenerator.RegeneratePreview = true;
             UpdateConfiguratorControls();
@@ -1550,7 +1552,7 @@ namespace Priteza.MiroTo.Configurator
                     {
                         materialManager?.OpenConnection();
 
-                        ConfiguratorCurrentSelectionManager.TileWall(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard, floorBoard, false, true, false);
+                        ConfiguratorCurrentSelectionManager.TileWall(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard, floorBoard);
                         ConfiguratorCurrentSelectionManager.ApplyLightTemplate();
                     }
                     finally
@@ -1628,7 +1630,7 @@ namespace Priteza.MiroTo.Configurator
             if (ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.TilingOptimization))
             {
                 if (m_tilingConfiguration != null && ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.TilingOptimization))
-                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).Init(m_tilingConfiguration);
+                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).UpdateObjectsView();
 
                 DateTime now = DateTime.Now;
 
@@ -1785,7 +1787,7 @@ namespace Priteza.MiroTo.Configurator
 
             if (m_newLayout != null && ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.SanitaryLayout))
             {
-                ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.SanitaryLayout).SelectLayout(m_newLayout);
+                ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.SanitaryLayout).SelectProductInGallery(m_newLayout);
             }
 
             if (ConfiguratorColumnManager.m_mapPanels.ContainsKey(ConfiguratorColumns.TilingOptimization))
@@ -1794,7 +1796,7 @@ namespace Priteza.MiroTo.Configurator
                     ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).UpdateObjectsView();
 
                 if (m_tilingConfiguration != null)
-                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).Init(m_tilingConfiguration);
+                    ConfiguratorColumnManager.GetConfiguratorControl(ConfiguratorColumns.TilingOptimization).UpdateObjectsView();
             }
 
             _eventsWork = true;
@@ -1822,7 +1824,7 @@ namespace Priteza.MiroTo.Configurator
                     ConfiguratorColumnManager.SetObjectListViewSelection(listView);
             }
 
-            ConfiguratorColumnManager.m_configuratorPropertiesControl?.InitConfiguratorPropertyItems();
+            ConfiguratorColumnManager.m_configuratorPropertiesControl?.SetDefaultState();
             ReUploadLayouts();
 
             if (ModuleProperties.Instance.ConfiguratorAutoApply)
@@ -1859,7 +1861,7 @@ namespace Priteza.MiroTo.Configurator
             if (panel != null)
             {
                 _eventsWork = false;
-                panel.Init(layout);
+                panel.ApplyLayoutParameters(layout);
                 _eventsWork = true;
             }
 
@@ -1895,13 +1897,15 @@ namespace Priteza.MiroTo.Configurator
         {
             using (new WaitCursor())
             {
+#if OTHER_VERSION // another version's scenario check, in none of this commit's operations
                 MainPritezaOperations.CheckMutants(this);
+#endif
             }
         }
 
         private void m_menuItemSaveStyle_Click(object sender, EventArgs e)
         {
-            string settingsName = ConfiguratorSettingsManager.GetSettingsName();
+            string settingsName = ConfiguratorSettingsManager.GetNewStyleName();
 
             SystemDialogController.Instance.SaveConfigurationStyleDialog.StyleName = settingsName;
 
@@ -1910,7 +1914,7 @@ namespace Priteza.MiroTo.Configurator
                 settingsName = SystemDialogController.Instance.SaveConfigurationStyleDialog.StyleName;
 
                 ConfiguratorSettingsItem settings = SaveCurrentConfiguratorSetting();
-                ConfiguratorSettingsManager.SaveSettings(settings, settingsName, GetLegendImage());
+                ConfiguratorSettingsManager.Save(settings, settingsName, GetLegendImage());
 
                 ConfiguratorColumnManager.FillControl(ConfiguratorColumns.Styles);
             }
@@ -1924,12 +1928,12 @@ namespace Priteza.MiroTo.Configurator
         {
             ConfiguratorSettingsItem configuratorSettings = new ConfiguratorSettingsItem();
 
-            configuratorSettings.CurrentArmatureSet = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentArmatureSet);
-            configuratorSettings.CurrentAccessorySet = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentAccessorySet);
-            configuratorSettings.CurrentLightTemplate = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentLightTemplate);
-            configuratorSettings.CurrentWallTileBoard = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard);
-            configuratorSettings.CurrentFloorTileBoard = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard);
-            configuratorSettings.CurrentSanitarySet = ConfiguratorSettingsManager.GetName(ConfiguratorCurrentSelectionManager.CurrentSanitarySet);
+            configuratorSettings.CurrentArmatureSet = ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentArmatureSet);
+            configuratorSettings.CurrentAccessorySet = ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentAccessorySet);
+            configuratorSettings.CurrentLightTemplate = ConfiguratorSettingsManager.GetLightTemplateName(ConfiguratorCurrentSelectionManager.CurrentLightTemplate);
+            configuratorSettings.CurrentWallTileBoard = ConfiguratorSettingsManager.GetWallTileBoardValue(ConfiguratorCurrentSelectionManager.CurrentWallTileBoard);
+            configuratorSettings.CurrentFloorTileBoard = ConfiguratorSettingsManager.GetFloorTileBoardValue(ConfiguratorCurrentSelectionManager.CurrentFloorTileBoard);
+            configuratorSettings.CurrentSanitarySet = ConfiguratorSettingsManager.GetSanitarySetName(ConfiguratorCurrentSelectionManager.CurrentSanitarySet);
 
             configuratorSettings.UseBasket = Framework.Get.SaniSelector.LayoutManager.UseBasketFromConfigurator;
             Priteza.Datamodel.Document.Basket.SelectionBasketItems basket = Framework.Get.SaniSelector.LayoutManager.SelectedConfiguratorBasket;
@@ -1983,9 +1987,9 @@ namespace Priteza.MiroTo.Configurator
         {
             var view = new SideViewOfWashBasin();
             if (view.IsEnabled(Framework.Get.CurRoom))
-                return PreviewGenerator.GetLegendImage(new System.Drawing.Size(600, 600), view, true);
+                return Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.GetThumbnail(new System.Drawing.Size(600, 600), view, true);
 
-            return PreviewGenerator.GetLegendImage(new System.Drawing.Size(600, 600), new LeftViewpoint(), true);
+            return Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.GetThumbnail(new System.Drawing.Size(600, 600), new LeftViewpoint(), true);
         }
     
         private void m_menuItemSettings_Click(object sender, EventArgs e)
@@ -2011,7 +2015,7 @@ namespace Priteza.MiroTo.Configurator
             if (ConfiguratorColumnManager.m_configuratorPropertiesControl != null)
                 ConfiguratorColumnManager.m_configuratorPropertiesControl.Width = DpiCompensateHelper.CompensateDpi(ModuleProperties.Instance.ConfiguratorPanelsWidth);
 
-            OnCurrentSettingsChanged(ConfiguratorSettingsManager.GetCurrentConfiguratorSettings());
+            OnCurrentSettingsChanged(ConfiguratorSettingsManager.GetDefaultConfiguratorStyles());
 
             ConfiguratorColumnManager.m_mapPanels.Clear();
 
@@ -2028,7 +2032,7 @@ namespace Priteza.MiroTo.Configurator
             ConfiguratorColumnManager.UpdateWallAccentTileFilterControl();
             UpdateControlLayouts();
 
-            ModuleImpl.SelectionBaskets.InitBaskets();
+            (Framework.Get.EditionManager.CurrentEdtion.MainForm as MainPritezaForm)?.InitBaskets();
         }
 
         private void m_menuItemExport_Click(object sender, EventArgs e)

@@ -52,7 +52,7 @@ namespace Priteza.MiroTo.Configurator
 						// Object type ID that the shown code compares against; only favourites of
 						// this type are listed as furniture.
 						uint furnitureObjectTypeID = 301001;
-						List<ISanitaryDatabaseObject> sanitaryObjects = FavoriteSanitaryHelper.GetFavoriteSanitaryObjects();
+						List<ISanitaryDatabaseObject> sanitaryObjects = FavoriteSanitaryHelper.GetFavoriteSanitaryObjects().OfType<ISanitaryDatabaseObject>().ToList();
 						foreach (ISanitaryDatabaseObject obj in sanitaryObjects)
 						{
 							ConfiguratorImageListViewItem item = null;
@@ -194,7 +194,7 @@ namespace Priteza.MiroTo.Configurator
 						{
 							if (obj as SanitarySet is SanitarySet set)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(set);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(set);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.SanitarySetsAndBaskets, set.Name, string.Empty, set, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -256,7 +256,7 @@ namespace Priteza.MiroTo.Configurator
 							}
 							foreach (var obj in pritezaBathroomSets)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(obj);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(obj);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.SanitarySetsAndBaskets, obj.Name, string.Empty, obj, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -283,7 +283,7 @@ namespace Priteza.MiroTo.Configurator
 						{
 							if (obj as AccessorySet is AccessorySet set)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(set);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(set);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.AccessorySets, set.Name, string.Empty, set, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -318,7 +318,7 @@ namespace Priteza.MiroTo.Configurator
 							}
 							foreach (var obj in pritezaBathroomSets)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(obj);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(obj);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.AccessorySets, obj.Name, string.Empty, obj, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -344,7 +344,7 @@ namespace Priteza.MiroTo.Configurator
 						{
 							if (obj as ArmatureSet is ArmatureSet set)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(set);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(set);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.ArmatureSets, set.Name, string.Empty, set, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -380,7 +380,7 @@ namespace Priteza.MiroTo.Configurator
 							}
 							foreach (var obj in pritezaBathroomSets)
 							{
-								string thnFileName = ConfiguratorSettingsManager.GetDefaultSanitarySetThumbnail(obj);
+								string thnFileName = ConfiguratorSettingsManager.GetSanitarySetName(obj);
 								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.ArmatureSets, obj.Name, string.Empty, obj, thnFileName);
 								string brandName = obj.DBName;
 								var man = SaniDBManager.Instance.GetManufacturerDBManager(obj.DBName);
@@ -408,7 +408,7 @@ namespace Priteza.MiroTo.Configurator
 						{
 							if (dbObject as LightTemplateDatabaseObject is LightTemplateDatabaseObject obj)
 							{
-								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.LightTemplates, obj.Name, string.Empty, obj.Properties, ConfiguratorSettingsManager.GetDefaultLightTemplateThumbnail(obj.Properties));
+								ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.LightTemplates, obj.Name, string.Empty, obj.Properties, ConfiguratorSettingsManager.GetLightTemplateName(obj.Properties));
 								items.Add(item);
 							}
 						}
@@ -505,7 +505,7 @@ namespace Priteza.MiroTo.Configurator
 						if(temp_cwtbwt != null)
 						foreach (Tuple<string, WallTileBoard> wallTileBoard in temp_cwtbwt)
 						{
-							string thnFileName = ConfiguratorSettingsManager.GetDefaultTileBoardThumbnail(wallTileBoard.Item2);
+							string thnFileName = ConfiguratorSettingsManager.GetWallTileBoardValue(wallTileBoard.Item2);
 							ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.WallTileBoards, wallTileBoard.Item1, string.Empty, wallTileBoard.Item2, thnFileName);
 							items.Add(item);
 						}
@@ -523,7 +523,7 @@ namespace Priteza.MiroTo.Configurator
 						if(temp_cwtbft != null)
 						foreach (Tuple<string, FloorTileBoard> floorTileBoard in temp_cwtbft)
 						{
-							string thnFileName = ConfiguratorSettingsManager.GetDefaultTileBoardThumbnail(floorTileBoard.Item2);
+							string thnFileName = ConfiguratorSettingsManager.GetFloorTileBoardValue(floorTileBoard.Item2);
 							ConfiguratorImageListViewItem item = new ConfiguratorImageListViewItem(ConfiguratorColumns.FloorTileBoards, floorTileBoard.Item1, string.Empty, floorTileBoard.Item2, thnFileName);
 							items.Add(item);
 						}

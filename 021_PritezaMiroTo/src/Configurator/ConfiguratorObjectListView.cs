@@ -298,9 +298,9 @@ namespace Priteza.MiroTo.Configurator
             {
                 Dictionary<DatabaseTypes, BasketBrowserSettings> mapDBSettings = SystemDialogController.Instance.BasketBrowserControl.MapDBSettings;
 
-                if (mapDBSettings.ContainsKey(ColumnType))
+                if (mapDBSettings.ContainsKey((DatabaseTypes)ColumnType))
                 {
-                    size = mapDBSettings[ColumnType].ListItemSize;
+                    size = mapDBSettings[(DatabaseTypes)ColumnType].ListItemSize;
                 }
             }
 

@@ -237,7 +237,7 @@ namespace Priteza.MiroTo.Configurator
 			// its current size.
 			if (!ModuleProperties.Instance.ConfiguratorAutoWidth || updateItemSize)
 			{
-				Size itemSize = ConfiguratorPropertyHelper.GetListItemSize(DatabaseType);
+				Size itemSize = ConfiguratorPropertyHelper.GetListItemSize((ConfiguratorColumns)DatabaseType);
 				if (itemSize.IsEmpty)
 				{
 					Dictionary<DatabaseTypes, BasketBrowserSettings> mapDBSettings = SystemDialogController.Instance.BasketBrowserControl.MapDBSettings;
@@ -331,7 +331,7 @@ namespace Priteza.MiroTo.Configurator
 			// that resizing may have dropped.
 			if (m_databaseObjectListView.MapDatabaseTypeToListViewSize.ContainsKey(DatabaseType))
 			{
-				ConfiguratorPropertyHelper.SetListItemSize(DatabaseType, m_databaseObjectListView.MapDatabaseTypeToListViewSize[DatabaseType]);
+				ConfiguratorPropertyHelper.SetListItemSize((ConfiguratorColumns)DatabaseType, m_databaseObjectListView.MapDatabaseTypeToListViewSize[DatabaseType]);
 			}
 			UpdateSelection();
 		}
@@ -433,14 +433,14 @@ namespace Priteza.MiroTo.Configurator
 			return true;
 		}
 
-		internal void SelectOptimalizationListItem(TileOptimizationInfo optimizationParams)
+		internal void SelectOptimalizationListItem(ApertureCommands.TilingStartPoint optimizationParams)
 		{
 			List<IDatabaseObject> databaseObjects = m_databaseObjectListView.GetDatabaseObjects();
 			foreach (IDatabaseObject item in databaseObjects)
 			{
 				// Selects the first option whose starting point and cut coefficient both equal the
 				// requested ones. Nothing changes if none match.
-				if (!((item as TileOptimizationDatabaseObject)?.Tag is TileOptimizationInfo tileOptimizationDatabaseObject) || tileOptimizationDatabaseObject.StartingPoint != optimizationParams.StartingPoint || tileOptimizationDatabaseObject.CutCoeff != optimizationParams.CutCoeff)
+				if (!((item as TileOptimizationDatabaseObject)?.Tag is ApertureCommands.TilingStartPoint tileOptimizationDatabaseObject) || tileOptimizationDatabaseObject.StartingPoint != optimizationParams.StartingPoint || tileOptimizationDatabaseObject.CutCoeff != optimizationParams.CutCoeff)
 				{
 					continue;
 				}
@@ -477,7 +477,7 @@ namespace Priteza.MiroTo.Configurator
 					thumbSize = new Size(newItemSize, height);
 				}
 			}
-			m_databaseObjectListView.ForceUpdateThumbs(thumbSize);
+			m_databaseObjectListView.SetListItemSize(thumbSize);
 		}
 
 		/// <summary>
@@ -485,7 +485,7 @@ namespace Priteza.MiroTo.Configurator
 		/// </summary>
 		internal void ApplyThumbsSizeForCurrentDb()
 		{
-			Size listViewItemSize = ConfiguratorPropertyHelper.GetListItemSize(DatabaseType);
+			Size listViewItemSize = ConfiguratorPropertyHelper.GetListItemSize((ConfiguratorColumns)DatabaseType);
 			if (listViewItemSize.IsEmpty)
 			{
 				Dictionary<DatabaseTypes, BasketBrowserSettings> mapDBSettings = SystemDialogController.Instance.BasketBrowserControl.MapDBSettings;
@@ -497,7 +497,7 @@ namespace Priteza.MiroTo.Configurator
 			}
 			if (!listViewItemSize.IsEmpty)
 			{
-				m_databaseObjectListView.ForceUpdateThumbs(listViewItemSize);
+				m_databaseObjectListView.SetListItemSize(listViewItemSize);
 			}
 		}
 

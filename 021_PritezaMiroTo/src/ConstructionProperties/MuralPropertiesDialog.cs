@@ -10,6 +10,8 @@ using Priteza.Framework;
 using Priteza.Framework.Util;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
+using ApertureCommands;
+using ModuleCommunications = Priteza.Framework.ModuleCommunications;
 
 namespace Priteza.MiroTo.ConstructionProperties
 {
@@ -45,7 +47,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             
             // The button is moved into the standard dialog button row, so it appears next to the
             // OK and Cancel buttons instead of in the body.
-            GetButtonsPanel().Controls.Add(m_buttonCopyAllOptionsToOtherMurals);
+            BottomPanel.Controls.Add(m_buttonCopyAllOptionsToOtherMurals);
         }
         protected override void OnLoad(EventArgs e)
         {

@@ -7,7 +7,7 @@ using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Point = Priteza.Datamodel.Structs.Point;
+using ApertureCommands;
 
 namespace Priteza.MiroTo.ConstructionProperties
 {
@@ -78,9 +78,8 @@ namespace Priteza.MiroTo.ConstructionProperties
                 foreach (DraftElement dimen in dims)
                 {
                     Dimension dimension = (Dimension) dimen;
-                    if (dimension.Intersect(wall))
+                    if (DimensionAutoCreateCommand.ApplyWallColor(dimension, wall))
                     {
-                        dimension.UpdateUI(wall);
                         // Only the first intersecting dimension is updated for each wall.
                         break;
                     }

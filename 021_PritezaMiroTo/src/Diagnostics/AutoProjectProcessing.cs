@@ -269,7 +269,9 @@ namespace Priteza.MiroTo.Diagnostics
                     Get.DocumentManager.Documents.Current = projectDocument;
 
                     // Each Project file, re-initialize visibility settings.
+#if OTHER_VERSION
                     ViewSettings.Instance.SetCurrentLevel(projectDocument.CurrentLevel);
+#endif
                     Updator.FireUpdate();
 
                     // Get all custom perspectives for gererating.
@@ -279,9 +281,9 @@ namespace Priteza.MiroTo.Diagnostics
                         Viewpoint current = ViewpointsUtil.GetCurrentViewpoint();
                         // The viewpoint is switched on the active view before capture, so the
                         // bitmap shows that perspective.
-                        GUIState.ActiveView.ActivateViewpoint(current, perspective, projectDocument.CurrentRoom, false);
+                        Get.DocumentManager.ViewpointManager.ActivateViewpoint(current, perspective, projectDocument.CurrentRoom, false);
 
-                        (Application.OpenForms["Priteza_Designer_Main_Form"] as Palladio.Forms.Designer_Main_Form).BringToFront();
+                        Application.OpenForms["MainPritezaForm"].BringToFront();
 
                         // Giving time to repaint.
                         // Just in case. Set to 0.
@@ -330,6 +332,7 @@ namespace Priteza.MiroTo.Diagnostics
                 // A null result keeps the simple schema set just above as the fallback.
                 Get.TileSelector.CurrentTilingSchema = tilingShema;
             }
+#if OTHER_VERSION
             Command tileSurfaceWithTilesCommand = InteractionsCMD.TileSurfaceWithTiles(
                   surface,
                   TilePlaceModes.Autopattern,
@@ -341,6 +344,7 @@ namespace Priteza.MiroTo.Diagnostics
 
             // The command is invoked at once, so the tiling changes the loaded document in memory.
             tileSurfaceWithTilesCommand.Invoke(true);
+#endif
         }
 
         /// <summary>
@@ -388,7 +392,9 @@ namespace Priteza.MiroTo.Diagnostics
                     Get.DocumentManager.Documents.Current = projectDocument;
 
                     // Each Project file, re-initialize visibility settings.
+#if OTHER_VERSION
                     ViewSettings.Instance.SetCurrentLevel(projectDocument.CurrentLevel);
+#endif
 
                     foreach (Building building in projectDocument.LandArea.Buildings)
                     {
@@ -434,7 +440,7 @@ namespace Priteza.MiroTo.Diagnostics
                         // Just in case. Set to 0.
                         Thread.Sleep(Delay);
 
-                        GUIState.ActiveView.ActivateViewpoint(current, perspective, projectDocument.CurrentRoom, false);
+                        Get.DocumentManager.ViewpointManager.ActivateViewpoint(current, perspective, projectDocument.CurrentRoom, false);
 
                         Bitmap img3D = (Bitmap)OperationManager.Instance.Execute("View3D::Bitmap GenerateBitmapFromActual3DView(int width, int height)", parameters.PictureSize.Width, parameters.PictureSize.Height);
 

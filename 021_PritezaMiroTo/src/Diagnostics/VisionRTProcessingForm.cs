@@ -129,7 +129,9 @@ namespace Priteza.MiroTo.Diagnostics
         {
             this.m_richTextBoxOutput.Text = "";
             // Replaces the output with the text built by VisionRTProcessing.
+#if OTHER_VERSION
             this.m_richTextBoxOutput.Text = VisionRTProcessing.OutputWallFaces();
+#endif
         }
 
         /// <summary>
@@ -670,7 +672,9 @@ namespace Priteza.MiroTo.Diagnostics
         {
             this.m_richTextBoxOutput.Text = "";
             // Replaces the output with the camera text built by VisionRTProcessing.
+#if OTHER_VERSION
             this.m_richTextBoxOutput.Text = VisionRTProcessing.OutputCameraInfo();
+#endif
         }
 
         /// <summary>
@@ -680,7 +684,9 @@ namespace Priteza.MiroTo.Diagnostics
         /// <param name="e"></param>
         private void ButtonUpdatePredefinedTiles_Click(object sender, EventArgs e)
         {
+#if OTHER_VERSION
             VisionRTProcessing.UpdatePredefinedTiles();
+#endif
         }
 
         #endregion Private Methods

@@ -5,6 +5,7 @@ using System.Drawing.Imaging;
 using System.IO;
 using System.Windows.Forms;
 using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Materials.Textures;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
 using Priteza.Framework;
 using Priteza.Framework.DB;
@@ -519,6 +520,73 @@ namespace Priteza.MiroTo.MaterialBrowser
 
             RenderMaterialPreview(null, materialObject);
             return true;
+        }
+
+        /// <summary>
+        /// Creates a material object in the series from a texture and its optional bump and
+        /// reflection maps, named after the texture file and sized to its pixels (500 x 500
+        /// without one), then stores it with its preview. With oneFile the new object opens in
+        /// the properties dialog first, and Cancel creates nothing.
+        /// </summary>
+        public static bool CreateNewMaterialObject(bool oneFile, MaterialSeries series, string textureFileName, string bumpFileName = "", string reflFileName = "")
+        {
+            string name = string.IsNullOrEmpty(textureFileName) ? s.NEW_MATERIAL : Path.GetFileNameWithoutExtension(textureFileName);
+            Material material = new Material();
+            material.Name = name;
+            if (File.Exists(textureFileName)) { material.DiffuseMap = new UserImageTextureSource(textureFileName); }
+            if (File.Exists(bumpFileName)) { material.BumpMap = new UserImageTextureSource(bumpFileName); }
+            if (File.Exists(reflFileName)) { material.ReflectionMap = new UserImageTextureSource(reflFileName); }
+
+            MaterialObject materialObject = new MaterialObject(0);
+            materialObject.Name = name;
+            materialObject.OrderNumber = name;
+            materialObject.Series = series;
+            materialObject.Brand = series.Brand;
+            materialObject.Material = material;
+            materialObject.PreviewGeometryType = MaterialObject.PreviewGeometryTypes.Sphere;
+            Image image = material.DiffuseMap == null ? null : ImageUtil.ReadImageFromTextureSource(material.DiffuseMap);
+            materialObject.TextureWidth = image == null ? 500 : image.Width;
+            materialObject.TextureHeight = image == null ? 500 : image.Height;
+
+            if (oneFile)
+            {
+                using (MaterialPropertiesForm form = new MaterialPropertiesForm())
+                {
+                    form.SetMaterialObject(materialObject, false);
+                    if (form.ShowDialog() != DialogResult.OK) { return false; }
+                }
+            }
+            AddMaterialObjects(new List<MaterialObject> { materialObject }, series,
+                MaterialLibraryDBManager.Instance.GetManufacturerDBManager(series.Brand));
+            return true;
+        }
+
+        /// <summary>
+        /// Asks for a name and creates a material database of that name from the library's
+        /// template (Data\Material\MaterialLibrary.mdb), as the custom database is made. False
+        /// when the user cancels, the database exists already or the template is missing.
+        /// </summary>
+        public static bool CreateNewDatabase(IWin32Window owner)
+        {
+            using (SelectionBasket.RenameBasketForm form = new SelectionBasket.RenameBasketForm())
+            {
+                if (form.ShowDialog(owner) != DialogResult.OK) { return false; }
+                string brandID = form.BasketName.Trim().ToUpperInvariant();
+                string templatePath = Path.Combine(PritezaSettings.PritezaDataPath, "Material", "MaterialLibrary.mdb");
+                if (MaterialLibraryDBManager.Instance.ContainsDB(brandID) || !File.Exists(templatePath)) { return false; }
+
+                string folder = Path.Combine(PritezaSettings.MaterialLibraryPath, brandID);
+                Directory.CreateDirectory(folder);
+                File.Copy(templatePath, Path.Combine(folder, brandID + ".mdb"));
+                MaterialLibraryDBManager.Instance.LoadDatabase(brandID);
+                MaterialLibraryManufacturerDBManager dbManager = MaterialLibraryDBManager.Instance.GetManufacturerDBManager(brandID);
+                dbManager.DBInfo.SetID(brandID);
+                dbManager.DBInfo.Name = form.BasketName.Trim();
+                dbManager.DBInfo.Created = DateTime.Now;
+                dbManager.DBInfo.Updated = DateTime.Now;
+                dbManager.UpdateDBInfo(dbManager.DBInfo);
+                return true;
+            }
         }
 
         public static List<string> GetTextureFiles(DragEventArgs e)

@@ -58,7 +58,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 			InitializeComponent();
 			// Tab headers are sized for 96 DPI in the designer, so other DPIs rescale the fixed
 			// 150 by 30 item size.
-			if (base.DeviceDpi != 96)
+			if (DpiCompensateHelper.GetDpiFactor() != 1)
 			{
 				m_tabControlMaterialEditor.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(150, 30));
 			}
@@ -104,7 +104,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 			m_tabPageSimpleMaterialEditor.Controls.Add(m_simpleMaterialObjectEditorControl);
 			m_simpleMaterialObjectEditorControl.BringToFront();
 			m_simpleMaterialObjectEditorControl.IsActive = true;
-			m_simpleMaterialObjectEditorControl.MaterialChanged += OnSimpleMaterialChanged;
+			m_simpleMaterialObjectEditorControl.MaterialChanged += (materialObject, rebuildPreview) => OnSimpleMaterialChanged(materialObject.Material);
 			// The tree is filled after both editors are attached, then a resize pass is forced so
 			// both fill their tab pages.
 			m_materialParameterEditorControl.FillTreeViewControl();

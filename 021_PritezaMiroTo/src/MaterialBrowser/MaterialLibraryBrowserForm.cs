@@ -23,6 +23,7 @@ using Priteza.Framework.Util.FileUtils;
 using Priteza.MiroTo.BasketBrowser;
 
 using ControlsStrings = Priteza.MiroTo.s;
+using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 namespace Priteza.MiroTo.MaterialBrowser
 {
     public partial class MaterialLibraryBrowserForm : PritezaDialog, IMaterialBrowser, IGlobalDragDrop
@@ -805,6 +806,59 @@ namespace Priteza.MiroTo.MaterialBrowser
             {
                 PritezaMessageBox.Show(ex.Message);
             }
+        }
+
+        /// <summary>
+        /// Opens the selected material object in the properties dialog, read-only for a read-only
+        /// brand; OK on an editable object stores it and shows its new preview in the list.
+        /// </summary>
+        private void OnClicShowProperties()
+        {
+            MaterialObject materialObject = m_materialObjectListView.SelectedMaterialObject;
+            bool readOnly = materialObject.Brand == null || materialObject.Brand.IsReadOnly;
+            MaterialPropertiesForm form = SystemDialogController.Instance.MaterialPropertiesForm;
+            form.SetMaterialObject(materialObject, readOnly);
+            if (form.ShowDialog(this) != DialogResult.OK || readOnly)
+            {
+                return;
+            }
+            Image image = CustomMaterialOperation.UpdateMaterialObject(form.MaterialObject, m_materialObjectViewer);
+            m_materialObjectListView.ReloadPreviewOfSelectedItem(image, form.MaterialObject);
+        }
+
+        /// <summary>
+        /// Adds a series, named in the series dialog, to the selected database and selects it in
+        /// the tree.
+        /// </summary>
+        private void OnClickAddSeries()
+        {
+            if (this.SelectedDatabase == null || this.SelectedDatabase.IsReadOnly)
+            {
+                return;
+            }
+            MaterialSeries series = new MaterialSeries(0, ControlsStrings.NEW_SERIES, "");
+            series.Brand = this.SelectedDatabase;
+            AddMaterialSeriesForm form = SystemDialogController.Instance.AddMaterialSeriesForm;
+            form.Init(series);
+            if (form.ShowDialog(this) != DialogResult.OK)
+            {
+                return;
+            }
+            DBManager.InsertSeries(series);
+            m_materialLibraryDatabaseTreeView.RefreshDatabase(SelectedDatabase);
+            m_materialLibraryDatabaseTreeView.SelectNodeBySeries(series);
+        }
+
+        private void m_menuItemDatabaseProperties_Click(object sender, EventArgs e)
+        {
+            MaterialBrand database = this.SelectedDatabase ?? this.SelectedSeries?.Brand;
+            if (database == null)
+            {
+                return;
+            }
+            MaterialDatabasePropertiesForm form = SystemDialogController.Instance.MaterialDatabasePropertiesForm;
+            form.InitProperties(database);
+            form.ShowDialog(this);
         }
 
         private void OnClicConvertDB()
@@ -1743,7 +1797,7 @@ namespace Priteza.MiroTo.MaterialBrowser
         private void m_materialObjectListView_UpdateBackButton(object sender, EventArgs e)
         {
             m_buttonBack.Text = m_materialObjectListView.GetBackButtonText();
-            m_buttonBack.Enabled = m_materialObjectListView.CanGoBack();
+            m_buttonBack.Enabled = m_materialObjectListView.HasValidBreadCrumb();
         }
 
         void SearchBtn_Click(object sender, EventArgs e)
@@ -1781,7 +1835,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             }
             using (new WaitCursor(this.FindForm()))
             {
-                m_materialObjectListView.FilterByMaterialType(m_comboBoxFilterType.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
+                m_materialObjectListView.UpdateSelctedMaterialService(m_comboBoxFilterType.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
             }
         }
 
@@ -1801,7 +1855,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             }
             using (new WaitCursor(this.FindForm()))
             {
-                m_materialObjectListView.FilterByWith(m_comboBoxFilterWidth.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
+                m_materialObjectListView.UpdateSelctedWidth(m_comboBoxFilterWidth.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
             }
         }
 
@@ -1821,7 +1875,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             }
             using (new WaitCursor(this.FindForm()))
             {
-                m_materialObjectListView.FilterByHeight(m_comboBoxFilterHeight.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
+                m_materialObjectListView.UpdateSelctedHeight(m_comboBoxFilterHeight.SelectedItem as MaterialObjectListView.MaterialComboboxItem);
             }
         }
 
@@ -1835,7 +1889,7 @@ namespace Priteza.MiroTo.MaterialBrowser
                 return;
             }
 
-            List<object> items = m_materialObjectListView.GetTypeFilterItems();
+            List<object> items = m_materialObjectListView.GetAvailableMaterialsAndTextures();
             if (FillComboFilters(m_comboBoxFilterType, items))
             {
                 // The drop-down is marked handled and opened explicitly, so it shows the freshly
@@ -1851,7 +1905,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             {
                 return;
             }
-            List<object> items = m_materialObjectListView.GetWidthItems();
+            List<object> items = m_materialObjectListView.GetAvailableMaterialsAndWidths();
             if (FillComboFilters(m_comboBoxFilterWidth, items))
             {
                 e.Handled = true;
@@ -1866,7 +1920,7 @@ namespace Priteza.MiroTo.MaterialBrowser
                 return;
             }
 
-            List<object> items = m_materialObjectListView.GetHeigthTtems();
+            List<object> items = m_materialObjectListView.GetAvailableMaterialsAndHeigths();
             if (FillComboFilters(m_comboBoxFilterHeight, items))
             {
                 e.Handled = true;

@@ -353,6 +353,19 @@ namespace Priteza.MiroTo.MaterialBrowser
 		}
 
 		/// <summary>
+		/// Shows the page that holds the material object with this id and selects it there; an id
+		/// that is not in the list changes nothing.
+		/// </summary>
+		public void SetSelectMaterialObjectByID(uint materialObjectID)
+		{
+			int index = ObjectsToShow == null ? -1 : ObjectsToShow.FindIndex(x => x is MaterialObject m && m.ObjectID == materialObjectID);
+			if (index < 0) return;
+			int countPerPage = Math.Max(1, CountPages);
+			ReloadItems(false, index / countPerPage);
+			m_listViewObjects.SetSelectedIndex(index % countPerPage);
+		}
+
+		/// <summary>
 		/// Empties the list and its page tabs; the shown brand, series and group are forgotten, so
 		/// the next Fill loads again.
 		/// </summary>

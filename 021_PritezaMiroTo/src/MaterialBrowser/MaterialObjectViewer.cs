@@ -17,6 +17,8 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
+using ObjectViewer;
+using Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer;
 
 namespace Priteza.MiroTo.MaterialBrowser
 {
@@ -31,6 +33,9 @@ namespace Priteza.MiroTo.MaterialBrowser
         /// generator.
         /// </summary>
         private Bitmap m_mentalrayRenderTempPic = null;
+
+        /// <summary>The 3D preview, created with the picture box on first Show.</summary>
+        private Object3DViewer Object3DViewer { get; set; }
 
         #endregion
         #region  Construction
@@ -99,7 +104,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             // the rest of the class treats both through the same interface.
             if (Framework.ProductVersionInfo.IsPriteZaServerApplication()) 
             {
-                Object3DViewer = new MiroTo.Object3DViewerDummy();
+                Object3DViewer = new Object3DViewerDummy();
                 
             }
             else Object3DViewer = new Object3DViewer(true);
@@ -224,6 +229,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             }
         }
 
+#if OTHER_VERSION
         /// <summary>
         /// Plane preview: a 1-unit-thick mural sized to the diffuse texture in pixels, so a
         /// 1024x512 texture gives a 1024x512 plane; with no readable texture it falls back to
@@ -261,6 +267,8 @@ namespace Priteza.MiroTo.MaterialBrowser
 
             return curObj3D;
         }
+
+#endif
 
         /// <summary>
         /// 
@@ -407,8 +415,10 @@ namespace Priteza.MiroTo.MaterialBrowser
                 case MaterialObject.PreviewGeometryTypes.Cylinder:
                     if (CylinderGeometry == null) InitializeCylinderGeometry();
                     return CylinderGeometry;
+#if OTHER_VERSION
                 case MaterialObject.PreviewGeometryTypes.Plane:
                     return CreateMaterialObject3D(materialObject);
+#endif
                 case MaterialObject.PreviewGeometryTypes.PriteZaBox: 
                     if (PriteZaBoxGeometry == null) InitializePriteZaBoxGeometry();
                     return PriteZaBoxGeometry;

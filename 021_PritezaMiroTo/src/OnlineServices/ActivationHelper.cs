@@ -79,12 +79,12 @@ namespace Priteza.MiroTo.OnlineServices
 				}
 
 				result = info.Code;
-				if (info.ActionType == TrialActionTypes.ChangeCode_Area)
+				if (info.ActionType == TrialActionTypes.ChangeTrialCodeToStandard)
 				{
 					PritezaSettings.ActivationCode = result;
 					result += "*CHANGE-CODE";
 				}
-				else if (info.ActionType == TrialActionTypes.ChangeCode_Time)
+				else if (info.ActionType == TrialActionTypes.ChangeTrialCode)
 				{
 					PritezaSettings.ActivationCode = result;
 					result += "*CHANGE-TRIAL-CODE";
@@ -305,43 +305,43 @@ namespace Priteza.MiroTo.OnlineServices
 
 		internal static string GetErrorMessage(ActivationErrorTypes error)
 		{
-			if(error == ActivationErrorTypes.CustomerIDIsNotRegistered)
+			if(error == ActivationErrorTypes.Customer_does_not_exist_in_dababase)
 			{
 				return s.CUSTOMER_ID_IS_NOT_REGISTERED_IN_OUR_DATABASE;
 			}
-			else if(error == ActivationErrorTypes.NotAvailableLicense)
+			else if(error == ActivationErrorTypes.Customer_without_licenses)
 			{
 				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
-			else if(error == ActivationErrorTypes.InstallationLimitLicense)
+			else if(error == ActivationErrorTypes.No_available_licenses)
 			{
 				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
-			else if(error == ActivationErrorTypes.NotSupportedTypeForPhototuning)
+			else if(error == ActivationErrorTypes.Network_dongle_cannot_use_for_photo_tuning)
 			{
 				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_PHOTO_TUNING_ACTIVATION;
 			}
-			else if (error == ActivationErrorTypes.NotSupportedThisTypeForTrialActivation)
+			else if (error == ActivationErrorTypes.Network_dongle_cannot_use_for_trial_version)
 			{
 				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_TRIAL_VERSION;
 			}
-			else if (error == ActivationErrorTypes.NotSupportedThisTypeForServer)
+			else if (error == ActivationErrorTypes.Amount_of_installations_is_zero)
 			{
 				return s.INSTALLATION_LIMIT_EXCEEDED;
 			}
-			else if (error == ActivationErrorTypes.NotSupportedThisTypeForLocalServer)
+			else if (error == ActivationErrorTypes.Limit_max_installations)
 			{
 				return s.INSTALLATION_LIMIT_EXCEEDED;
 			}
-			else if(error == ActivationErrorTypes.NotCustomerLicenseCheckEmail)
+			else if(error == ActivationErrorTypes.Cannot_get_appropriate_license_Perhaps_email_is_wrong)
 			{
 				return s.CANNOT_GET_LICENSE_CHECK_EMAIL_IN_REGISTRATION_INFO;
 			}
-			else if (error == ActivationErrorTypes.NotPassedPremiumWarrantyToTryTrialLicense)
+			else if (error == ActivationErrorTypes.Support_date_expired)
 			{
 				return s.SUPPORT_TIME_HAS_EXPIRED;
 			}
-			else if (error == ActivationErrorTypes.TrialTimeHasExpired)
+			else if (error == ActivationErrorTypes.Trial_expired)
 			{
 				return s.TRIAL_TIME_HAS_EXPIRED;
 			}

@@ -62,6 +62,42 @@ namespace Priteza.MiroTo.OnlineServices
         }
     }
 
+    /// <summary>The trust data handed to WinVerifyTrust: a file to verify, no UI, no
+    /// revocation checks (WINTRUST_DATA)</summary>
+    [StructLayout(LayoutKind.Sequential)]
+    struct WINTRUST_DATA
+    {
+        public UInt32 cbStruct;
+        public IntPtr pPolicyCallbackData;
+        public IntPtr pSIPCallbackData;
+        public UiChoice dwUIChoice;
+        public RevocationCheckFlags fdwRevocationChecks;
+        public UnionChoice dwUnionChoice;
+        public IntPtr pInfoStruct;
+        public StateAction dwStateAction;
+        public IntPtr hWVTStateData;
+        private IntPtr pwszURLReference;
+        public TrustProviderFlags dwProvFlags;
+        public UIContext dwUIContext;
+
+        public WINTRUST_DATA(WINTRUST_FILE_INFO fileInfo)
+        {
+            cbStruct = (UInt32)Marshal.SizeOf(typeof(WINTRUST_DATA));
+            pInfoStruct = Marshal.AllocHGlobal(Marshal.SizeOf(typeof(WINTRUST_FILE_INFO)));
+            Marshal.StructureToPtr(fileInfo, pInfoStruct, false);
+            dwUnionChoice = UnionChoice.File;
+            pPolicyCallbackData = IntPtr.Zero;
+            pSIPCallbackData = IntPtr.Zero;
+            dwUIChoice = UiChoice.NoUI;
+            fdwRevocationChecks = RevocationCheckFlags.None;
+            dwStateAction = StateAction.Ignore;
+            hWVTStateData = IntPtr.Zero;
+            pwszURLReference = IntPtr.Zero;
+            dwProvFlags = TrustProviderFlags.Safer;
+            dwUIContext = UIContext.Execute;
+        }
+    }
+
     /// <summary>Helper class to work with unmanaged memory</summary>
     internal sealed class UnmanagedPointer : IDisposable
     {

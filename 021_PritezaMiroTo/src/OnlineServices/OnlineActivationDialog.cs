@@ -76,7 +76,7 @@ namespace Priteza.MiroTo.OnlineServices
                             strMessage = Priteza360Helper.GetErrorMessage(OccurException, true, false);
                         else if (ResultCode == null)
                             strMessage = FrameworkStrings.UNKNOWN_ERROR + "\n" + FrameworkStrings.THERE_WERE_PROBLEMS_WHILE_GETTING_ACTIVATION_CODE;
-                        else strMessage += ActivationHelper.GetActivationErrorMessageFromType(ResultCode.ErrorType);
+                        else strMessage += ActivationHelper.GetErrorMessage(ResultCode.ErrorType);
                         strMessage += "\n" + Strings.IF_YOU_HAVE_TROUBLES_PLEASE_CONTACT_PRITEZA_HOTLINE_OR_YOUR_REGIONAL_MANAGER;
                         var result = PritezaMessageBox.Show(this, strMessage, PritezaMessageBoxTypes.RetryCancel);
                         // A retry starts a fresh token source and task and loops back into the
@@ -161,9 +161,9 @@ namespace Priteza.MiroTo.OnlineServices
                 {
                     ResultCode = activationCodeInfo;
                     if (!String.IsNullOrEmpty(activationCodeInfo.Code))
-                        activationCodeInfo.Code = ActivationHelper.DecryptActivationCode(activationCodeInfo.Code);
+                        activationCodeInfo.Code = ActivationHelper.ConvertToTextCode(activationCodeInfo.Code);
                 }
-                else activationCodeInfo.Code = ActivationHelper.DecryptActivationCode(activationCodeInfo.Code);
+                else activationCodeInfo.Code = ActivationHelper.ConvertToTextCode(activationCodeInfo.Code);
             }
             catch (Exception eX) { OccurException = eX; }
             finally

@@ -390,6 +390,26 @@ namespace Priteza.MiroTo.OnlineServices
             }
         }
 
+        /// <summary>
+        /// Lets the user pick the panorama's preview; the dialog writes it into the file, and the
+        /// new one is shown.
+        /// </summary>
+        private void ShowButtonSelectPreview_Click(object sender, EventArgs e)
+        {
+            SelectPreviewDialog dialog = SystemDialogController.Instance.SelectPreviewDialog;
+            using (var fs = System.IO.File.OpenRead(m_UploadItem.FilePath))
+                dialog.PanoramaFile = PanoramaFile.FromFile(fs);
+            dialog.PathToFile = m_UploadItem.FilePath;
+            if (dialog.ShowDialog(this) != DialogResult.OK)
+                return;
+            using (Stream streamFromPanorama = dialog.PanoramaFile.MainPreview.Clone().AsIoStream)
+            {
+                if (m_PictureBox.Image != null)
+                    m_PictureBox.Image.Dispose();
+                m_PictureBox.Image = Image.FromStream(streamFromPanorama);
+            }
+        }
+
 		/// <summary>
 		/// Gets the type of the privacy.
 		/// </summary>
@@ -567,9 +587,9 @@ namespace Priteza.MiroTo.OnlineServices
             m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Bathroom));
             m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Kitchen));
             m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.LivingRoom));
-            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Bedroom));
-            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Hallway));
-            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Other));
+            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Pool));
+            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.PublicArea));
+            m_ComboBoxRoomType.Items.Add(new RoomTypeWrapper(RoomTypes.Exterior));
             m_ComboBoxRoomType.SelectedIndex = 0;
 
             // Project-item info and the room type apply to every mode except a 3D object. A 3D

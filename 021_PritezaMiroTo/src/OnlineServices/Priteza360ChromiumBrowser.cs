@@ -702,7 +702,7 @@ namespace  Priteza.MiroTo.OnlineServices {
                         }
 
                         // Copy Project
-                        Priteza.MiroTo.ProjectBrowser.ProjectOperations.CopyProjectsTo(SystemDialogController.Instance.ProjectBrowserForm, folderToCopy, new List<ProjectRecord>() { downloadedProjectRecord });
+                        Priteza.MiroTo.ProjectBrowser.ProjectOperations.Paste(SystemDialogController.Instance.ProjectBrowserForm, folderToCopy, new List<ProjectRecord>() { downloadedProjectRecord });
                     
                     }
                     catch (Exception ex) {
@@ -729,7 +729,7 @@ namespace  Priteza.MiroTo.OnlineServices {
                 }
                 
                 try {                    
-                    Priteza360Helper.OpenProjectInPriteza360(downloadedProjectRecord);
+                    Priteza360Helper.LoadProjectInFullScreen(downloadedProjectRecord);
                 }
                 catch(Exception ex) {
                     ErrorManager.Report("Priteza360ChromiumBrowser::DownloadAndOpenProject", ex);
@@ -1001,6 +1001,17 @@ namespace  Priteza.MiroTo.OnlineServices {
         }
         
         // Show MainPage
+        /// <summary>
+        /// Disposes the Chromium browser; the next InitializeChromiumWebBrowserIfNeed makes a new one.
+        /// </summary>
+        public void ReleaseBrowser() {
+            if (m_chromiumWebBrowser == null) return;
+            m_webBrowserPanel.Controls.Remove(m_chromiumWebBrowser);
+            m_chromiumWebBrowser.Dispose();
+            m_chromiumWebBrowser = null;
+            m_isInitialized = false;
+        }
+
         public void ShowMainPage() {
             this.LoginOnSite(this.DefaultHomePage);
             

@@ -873,7 +873,7 @@ namespace Priteza.MiroTo.OnlineServices
             string extraStr = string.Empty;
             // On a virtual machine the detail text is appended to the OS string, so the server
             // gets it in the same field.
-            if (StringCoderHelper.IsVirtualMachine(ref extraStr))
+            if (StringCoderHelper.IsVirtualMachine(out extraStr))
             {
                 osVersion = osVersion + "  VirtualMachine - " + extraStr;
             }
@@ -891,7 +891,7 @@ namespace Priteza.MiroTo.OnlineServices
                                                                ApplicationSession.SessionID, pritezaModules);
 
             // Any rendering mode other than Standard is reported as Advanced.
-            string renderingMode = PritezaSettings.CurrentUserSettings.RenderingMode == RenderingModes.Standard ? RenderingModes.Standard.ToString() : RenderingModes.Advanced.ToString();
+            string renderingMode = (RenderingModes)PritezaSettings.CurrentUserSettings.RenderingMode == RenderingModes.Standard ? RenderingModes.Standard.ToString() : RenderingModes.Advanced.ToString();
             string runAsAdmin = string.Empty;
             if (WindowsUserRoleDetector.RunAsAdministrator() == "Yes")
             {

@@ -33,6 +33,19 @@ namespace Priteza.MiroTo.OnlineServices
             System.Diagnostics.Process.Start(url);
         }
 
+        /// <summary>
+        /// Hooks the navigation event of the browser's old interface once the control exists, so a
+        /// link in the player opens in the default browser.
+        /// </summary>
+        private void Priteza360VideoPlayerForm_Load(object sender, System.EventArgs e)
+        {
+            axShockwaveFlash1 = webBrowser1.ActiveXInstance as SHDocVw.WebBrowser_V1;
+            if (axShockwaveFlash1 != null)
+            {
+                axShockwaveFlash1.BeforeNavigate += axShockwaveFlash1_BeforeNavigate;
+            }
+        }
+
         public void PlayVideo(string videoId)
         {
             var epass = StringCoderHelper.EncryptToString(PritezaSettings.GetPriteza360AccountPassword());

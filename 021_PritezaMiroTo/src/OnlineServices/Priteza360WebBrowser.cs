@@ -780,7 +780,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             try
             {
-                Priteza360Helper.OpenPriteza360ProjectInThisThread(projectRecord);
+                Priteza360Helper.LoadProjectInFullScreen(projectRecord);
             }
             catch (Exception excp)
             {

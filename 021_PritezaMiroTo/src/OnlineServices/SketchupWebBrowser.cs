@@ -77,7 +77,7 @@ namespace Priteza.MiroTo.OnlineServices
                 var downloadHandler = new SketchupDownloadHandler(this);
                 // Completed downloads go to the loading-state handler so that the progress bar is
                 // hidden once a download ends.
-                downloadHandler.DownloadCompleted += ChromiumWebBrowser_LoadingStateChanged;
+                downloadHandler.DownloadCompleted += (s, item) => ChromiumWebBrowser_LoadingStateChanged(s, new LoadingStateChangedEventArgs(null, false, false, false));
                 m_chromiumWebBrowser.DownloadHandler = downloadHandler;
             }
             catch { }

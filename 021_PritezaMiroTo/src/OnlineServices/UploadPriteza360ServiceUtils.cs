@@ -339,6 +339,204 @@ namespace Priteza.MiroTo.OnlineServices
             }
         }
 
+        public void UploadingPictureProcedure(UploadPriteza360Item item)
+        {
+            Report(() =>
+            {
+                using (var service = ProxyServicesAccessHelper.ConnectToUserPictureService())
+                {
+                    var info = FillInfo(new PictureInfo { FileExtension = Path.GetExtension(item.FilePath), RoomType = item.RoomType, RelativeProjectPath = Priteza360Helper.GetRelativeProjectFolder(item.FilePath) }, item);
+                    UploadSharedElement(item, item.FilePath, info, service.GetUploadPermission, service.StartPictueUploading, service.UploadNextPictureFileChunk, null,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelPanoramaUploading);
+                }
+            });
+        }
+
+        public void UploadingPanoramaProcedure(UploadPriteza360Item item, Boolean replace = false)
+        {
+            Report(() =>
+            {
+                using (var service = ProxyServicesAccessHelper.ConnectToPanoramaService())
+                {
+                    var info = FillInfo(new PanoramaInfo { RoomType = item.RoomType, RelativeProjectPath = Priteza360Helper.GetRelativeProjectFolder(item.FilePath) }, item);
+                    UploadSharedElement(item, item.FilePath, info, service.GetUploadPermission, i => service.StartPanoramaUploading(i, replace), service.UploadNextPanoramaFileChunk, null,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelPanoramaUploading);
+                }
+            });
+        }
+
+        /// <summary>
+        /// The project folder goes up packed as a .vpr archive.
+        /// </summary>
+        public void UploadingProjectProcedure(UploadPriteza360Item item)
+        {
+            String zipFile = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(item.FilePath) + ".vpr");
+            Report(() =>
+            {
+                MainPritezaOperations.ExportToVpr(zipFile, item.ProjectRecord.ProjectFolder, false);
+                using (var service = ProxyServicesAccessHelper.ConnectToUserProjectService())
+                {
+                    var info = FillInfo(new Web.Services.Model.ProjectInfo { RelativeProjectPath = item.ProjectRecord.GetRelativeProjectFolder(), FolderName = Path.GetFileName(item.ProjectRecord.ProjectFolder), Version = ProductVersionInfo.ProductVersion }, item);
+                    UploadSharedElement(item, zipFile, info, service.GetUploadPermission, service.StartProjectUploading, service.UploadNextProjectFileChunk, service.UploadNextPprojectPreviewFileChunk,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelProjectUploading);
+                }
+            });
+            File.Delete(zipFile);
+        }
+
+        public void UploadingProjectModel3DProcedure(UploadPriteza360Item item, Boolean replace = false)
+        {
+            Report(() =>
+            {
+                using (var service = ProxyServicesAccessHelper.ConnectToUserProjectModel3DService())
+                {
+                    var info = FillInfo(new ProjectModel3DInfo { ModelFileName = Path.GetFileName(item.FilePath), RoomType = item.RoomType, RelativeProjectPath = Priteza360Helper.GetRelativeProjectFolder(item.FilePath), Guid = Guid.NewGuid() }, item);
+                    UploadSharedElement(item, item.FilePath, info, service.GetUploadPermission, i => service.StartProjectModel3DUploadingWithReplace(i, replace), service.UploadNextProjectFileChunk, service.UploadNextPprojectPreviewFileChunk,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelProjectUploading);
+                }
+            });
+        }
+
+        /// <summary>
+        /// A group object goes up as a VeltaZa file, a sanitary object as its 3A export.
+        /// </summary>
+        public void UploadingVeltaZaObjectProcedure(UploadPriteza360Item item)
+        {
+            String file = Path.Combine(Path.GetTempPath(), item.Name + (item.GroupObject != null ? ".veltaza" : ".3a"));
+            Report(() =>
+            {
+                if (item.GroupObject != null)
+                    GroupObjectUtil.SaveToVeltaZaFile(file, item.GroupObject);
+                else
+                    SaveTo3A(item.SanitaryObject.Build(), file);
+                using (var service = ProxyServicesAccessHelper.ConnectToUserVeltaZaObjectService())
+                {
+                    var info = FillInfo(new VeltaZaObjectInfo { OrderNumber = item.SanitaryObject?.OrderNumber }, item);
+                    UploadSharedElement(item, file, info, service.GetUploadPermission, service.StartObjectUploading, service.UploadNextObjectFileChunk, service.UploadNextObjectPreviewFileChunk,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelObjectUploading);
+                }
+            });
+            File.Delete(file);
+        }
+
+        /// <summary>
+        /// Progress of the PDF runs through the events, as for the other items; the dialog's bar
+        /// is driven by them.
+        /// </summary>
+        public void UploadingPritezaPdfProcedure(UploadPriteza360Item item, System.Windows.Forms.ProgressBar progressBar)
+        {
+            Report(() =>
+            {
+                using (var service = ProxyServicesAccessHelper.ConnectToUserPdfService())
+                {
+                    var info = FillInfo(new PdfInfo { RoomType = item.RoomType, RelativeProjectPath = Priteza360Helper.GetRelativeProjectFolder(item.FilePath) }, item);
+                    UploadSharedElement(item, item.FilePath, info, service.GetUploadPermission, service.StartPdfUploading, service.UploadNextPdfFileChunk, service.UploadNextPdfPreviewFileChunk,
+                        service.StartAdditionalFileUploading, service.UploadNextAdditionalFileChunk, service.FinalizeSharedElementUploading, service.CancelPdfUploading);
+                }
+            });
+        }
+
+        /// <summary>
+        /// Failures of preparing or connecting reach the error event like those of the upload.
+        /// </summary>
+        private void Report(Action upload)
+        {
+            try
+            {
+                upload();
+            }
+            catch (Exception ex)
+            {
+                UploadingErrorEvent?.Invoke(ex);
+            }
+        }
+
+        private static TInfo FillInfo<TInfo>(TInfo info, UploadPriteza360Item item) where TInfo : PublishingInfo
+        {
+            info.Name = item.Name;
+            info.Description = item.Description;
+            info.Album = item.Album;
+            info.Company = item.Company;
+            info.Collection = item.Collection;
+            info.Keywords = item.Keywords;
+            info.PrivacyTypeID = (Int32)item.PrivacyType;
+            info.Password = item.Password;
+            info.PublishPritezaVersion = ProductVersionInfo.ProductVersion;
+            info.AdditionalInfo = item.AdditionalInfo;
+            info.IncludeProjectItemsInfo = item.IncludeProjectItemsInfo;
+            return info;
+        }
+
+        /// <summary>
+        /// The run every shared element takes, as the video's: the permission (10 allows), the file
+        /// and its preview in chunks, the project's data file when asked for, then the finalize. The
+        /// finished event comes only after a full, uncancelled run; a cancel closes the upload.
+        /// </summary>
+        private void UploadSharedElement<TInfo>(UploadPriteza360Item item, String filePath, TInfo info, Func<CustomerInformation, Int32> getPermission,
+            Action<TInfo> start, Action<byte[]> fileChunk, Action<byte[]> previewChunk, Action<TInfo> startAdditional, Action<byte[]> additionalChunk,
+            Func<String> finalize, Action cancel) where TInfo : PublishingInfo
+        {
+            try
+            {
+                Int32 permission = getPermission(Priteza360Helper.GetCustomerInfo(false));
+                if (permission != 10)
+                {
+                    ProcessUploadErrorCode(permission);
+                    return;
+                }
+                FileInfo fileInfo = new FileInfo(filePath);
+                info.FileSize = (Int32)fileInfo.Length;
+                SetMaxProgressBarEvent?.Invoke((Int32)(fileInfo.Length / ModuleProperties.Instance.UploadBufferSize));
+                start(info);
+                Boolean done;
+                using (FileStream fileStream = fileInfo.OpenRead())
+                    done = SendChunks(fileStream, fileChunk);
+                if (done && previewChunk != null && item.PreviewImage != null)
+                {
+                    using (MemoryStream ms = new MemoryStream())
+                    {
+                        item.PreviewImage.Save(ms, ImageFormat.Png);
+                        ms.Seek(0, SeekOrigin.Begin);
+                        done = SendChunks(ms, previewChunk);
+                    }
+                }
+                String dataFile = done && item.IncludeProjectItemsInfo ? GetPritezaProjectFilePath(item) : null;
+                if (dataFile != null)
+                {
+                    done = false;
+                    UploadItemAndMedia(dataFile, info, startAdditional, additionalChunk, () => done = true);
+                }
+                if (!done)
+                {
+                    cancel();
+                    return;
+                }
+                UploadFinishedEvent?.Invoke(finalize(), item.UploadingMode);
+            }
+            catch (OperationCanceledException)
+            {
+                // ignore
+            }
+            catch (Exception ex)
+            {
+                UploadingErrorEvent?.Invoke(ex);
+            }
+        }
+
+        private Boolean SendChunks(Stream stream, Action<byte[]> send)
+        {
+            Byte[] buffer = new Byte[ModuleProperties.Instance.UploadBufferSize];
+            Int32 count;
+            while ((count = stream.Read(buffer, 0, buffer.Length)) != 0)
+            {
+                send(buffer.Take(count).ToArray());
+                UpdateProgressBarEvent?.Invoke(0);
+                if (CancelUpload)
+                    return false;
+            }
+            return true;
+        }
+
         /// <summary>
         /// Outputs a message box with the correct messages, according to the error code returned from the upload process
         /// </summary>

@@ -119,7 +119,7 @@ namespace Priteza.MiroTo.OnlineServices
             PublishItemID = string.Empty;
 
             m_uploadingItem.Description = string.Empty;
-            m_uploadingItem.RoomType = RoomTypes.Living;
+            m_uploadingItem.RoomType = RoomTypes.LivingRoom;
             m_uploadingItem.Company = PritezaSettings.CurrentUserSettings?.CurrentCompany;
             m_uploadingItem.Collection = string.Empty;
             m_uploadingItem.Keywords = string.Empty;
@@ -167,7 +167,7 @@ namespace Priteza.MiroTo.OnlineServices
                         m_uploadingServiceUtils.UploadingProjectModel3DProcedure(m_uploadingItem, true);
                     });
             }
-            else if (m_uploadingItem.UploadingMode == UploadingModes.Panoramic)
+            else if (m_uploadingItem.UploadingMode == UploadingModes.Panorama)
             {
                 Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
                 Service_UpdateProgressBarEvent(0);
@@ -199,12 +199,15 @@ namespace Priteza.MiroTo.OnlineServices
                             Get.DocumentManager.ViewpointManager.ActivateViewpoint(m_viewpoint, Get.CurRoom);
                             m_uploadingItem.PreviewImage = ProjectThumbnailMaker.GetThumbnail3DViewSize(new Size(600, 600), m_viewpoint, true);
 
+#if OTHER_VERSION
+                            // The panorama renderer is another framework version's (see the README).
                             PanoramaRenderer pr = new PanoramaRenderer();
                             List<Viewpoint> vpList = new List<Viewpoint>();
                             vpList.Add(m_viewpoint);
                             // The item's FilePath is given as the render target, and progress is
                             // drawn on this dialog's bar.
                             var panoPath = pr.Render3DPanoramaFromViewpoints(vpList, m_uploadingItem.FilePath, RenderQuality.Preview, new ProgressHandler(m_progressBar, null, 1), true, panoramaGuid);
+#endif
 
                             Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
                         }));

@@ -20,13 +20,13 @@ namespace Priteza.MiroTo.Preferences
 
         private void firstColorRadioButton_CheckedChanged(object sender, EventArgs e)
         {
-            dfe.Enabled = (!dce.Checked);
-            dfd.Enabled = dce.Checked;
+            m_comboBox6.Enabled = (!m_radioButton1.Checked);
+            m_label35.Enabled = m_radioButton1.Checked;
         }
 
         private void abbrowse3_Click(object sender, EventArgs e)
         {
-            dfb.Text = Priteza.Framework.Get.PritezaSettings.ProjectsPath;
+            m_textBox11.Text = Priteza.Framework.Get.PritezaSettings.ProjectsPath;
         }
 
 
@@ -37,15 +37,15 @@ namespace Priteza.MiroTo.Preferences
             string themeKey = DEFAULT_THEME_KEY;
             // Comparison is against the translated theme names, so it follows the current UI
             // language of both the items and the string table.
-            if (dfs.Items[dfs.SelectedIndex].ToString() == Priteza.MiroTo.s.DEFAULT_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.DEFAULT_THEME_NAME)
             {
                 themeKey = DEFAULT_THEME_KEY;
             }
-            if (dfs.Items[dfs.SelectedIndex].ToString() == Priteza.MiroTo.s.DARK_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.DARK_THEME_NAME)
             {
                 themeKey = DARK_THEME_KEY;
             }
-            if (dfs.Items[dfs.SelectedIndex].ToString() == Priteza.MiroTo.s.GRAY_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.GRAY_THEME_NAME)
             {
                 themeKey = GRAY_THEME_KEY;
             }
@@ -55,16 +55,16 @@ namespace Priteza.MiroTo.Preferences
             }
             // The active control brush is rebuilt from dcn after the theme switch, because
             // applying a theme may reset the shared brushes.
-            ColorSchemaBrushes.ActiveControlLightBrush = ColorSchema.ToBrush(dcn.Color);
+            ColorSchemaBrushes.ActiveControlLightBrush = ColorSchema.ToBrush(m_colorBox1.Color);
         }
 
         private void advancedButton_3_Click(object sender, EventArgs e)
         {
             // Only a real change updates the schema, avoiding a full ColorSchema.Update when the
             // same colour is applied again.
-            if (ColorSchema.ActiveControlColor != dcn.Color)
+            if (ColorSchema.ActiveControlColor != m_colorBox1.Color)
             {
-                ColorSchema.ActiveControlColor = dcn.Color;
+                ColorSchema.ActiveControlColor = m_colorBox1.Color;
                 ColorSchema.Update();
             }
         }
@@ -80,22 +80,22 @@ namespace Priteza.MiroTo.Preferences
 
         private void use3DTilesCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            Framework.Get.PritezaSettings.Use3DTiles = dje.Checked;
+            Framework.Get.PritezaSettings.Use3DTiles = chk3DTiles.Checked;
         }
 
         private void bumpedBordersCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            Framework.Get.PritezaSettings.UseBumpedBorders = djb.Checked;
+            Framework.Get.PritezaSettings.UseBumpedBorders = chkUseBumpedBorders.Checked;
         }
 
         private void fitViewpointsCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            Framework.Get.PritezaSettings.FitViewpointToMaxView = djc.Checked;
+            Framework.Get.PritezaSettings.FitViewpointToMaxView = chkFitViewpointToMaxView.Checked;
         }
 
         private void openViewpointsCheckBox_CheckedChanged(object sender, EventArgs e)
         {
-            Framework.Get.PritezaSettings.AddCheckedViewpointsToNavigationPanel = djd.Checked;
+            Framework.Get.PritezaSettings.AddCheckedViewpointsToNavigationPanel = chkAddCheckedViewpointsToNavigationPanel.Checked;
             // Raised so the navigation panel reloads its viewpoints right away under the new
             // setting.
             Framework.Get.DocumentManager.PerformUpdateViewPointsEvent();
@@ -110,50 +110,50 @@ namespace Priteza.MiroTo.Preferences
             // proportions. At 96 DPI the designer values are used unchanged.
             if (DeviceDpi != 96)
             {
-                dip.Width = DpiCompensateHelper.CompensateDpi(150);
-                dip.MinimumWidth = DpiCompensateHelper.CompensateDpi(120);
-                dio.MinimumWidth = DpiCompensateHelper.CompensateDpi(100);
-                din.MinimumWidth = DpiCompensateHelper.CompensateDpi(100);
-                dil.RowTemplate.Height = DpiCompensateHelper.CompensateDpi(24);
-                dil.ColumnHeadersHeight = DpiCompensateHelper.CompensateDpi(48);
-                dbj.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(50, 115));
-                ddf.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(140, 32));
-                dfa.Size = DpiCompensateHelper.CompensateDpi(new Size(17, 17));
-                diu.Size = DpiCompensateHelper.CompensateDpi(new Size(17, 17));
+                columnVisibleInConsultationMode.Width = DpiCompensateHelper.CompensateDpi(150);
+                columnVisibleInConsultationMode.MinimumWidth = DpiCompensateHelper.CompensateDpi(120);
+                columnVisibleInPriteza.MinimumWidth = DpiCompensateHelper.CompensateDpi(100);
+                columnShortcut.MinimumWidth = DpiCompensateHelper.CompensateDpi(100);
+                m_databaseList.RowTemplate.Height = DpiCompensateHelper.CompensateDpi(24);
+                m_databaseList.ColumnHeadersHeight = DpiCompensateHelper.CompensateDpi(48);
+                m_tabPages.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(50, 115));
+                m_tabControl2.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(140, 32));
+                m_button8.Size = DpiCompensateHelper.CompensateDpi(new Size(17, 17));
+                m_button13.Size = DpiCompensateHelper.CompensateDpi(new Size(17, 17));
             }
 
             ChangeIcons();
             if (Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
-                dix.Enabled = false;
-                dcn.Enabled = false;
+                m_label66.Enabled = false;
+                m_colorBox1.Enabled = false;
             }
 
             // The unit items are added after pq(), so whatever pq() does to ddo runs before these
             // items exist.
-            pq();
-            ddo.Items.AddRange(new object[] {
+            InitializeGridDatabasesContextMenu();
+            m_comboBox4.Items.AddRange(new object[] {
                 new TranslatedStringObject (() => Priteza.MiroTo.s.Centimeter),
                 new TranslatedStringObject (() => Priteza.MiroTo.s.Millimeter)
             });
             InitializeEditionsComboBox();
-            pV();
-            Get.SkinManager.Skin.ProcessDataGridView(dil);
+            UpdateFormProperties();
+            Get.SkinManager.Skin.ProcessDataGridView(m_databaseList);
             // For this customer the edition tab is removed and the language, unit and currency
             // selectors are locked.
             if (Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
-                dbj.Controls.Remove(dek);
-                dbq.Enabled = false;
-                dbr.Enabled = false;
-                dbu.Enabled = false;
-                dhq.Visible = false;
+                m_tabPages.Controls.Remove(m_updatesTabPage);
+                languageBox.Enabled = false;
+                measurementSystemBox.Enabled = false;
+                currencyBox.Enabled = false;
+                m_groupBox20.Visible = false;
             }
 
             // Keeps the accent swatch in step with the active schema colour when the dialog opens.
-            if (dcn.Color != ColorSchema.ActiveControlColor)
+            if (m_colorBox1.Color != ColorSchema.ActiveControlColor)
             {
-                dcn.Color = ColorSchema.ActiveControlColor;
+                m_colorBox1.Color = ColorSchema.ActiveControlColor;
             }
 
             // Both handlers subscribe once per InitForm call; a second call would run each handler
@@ -170,13 +170,13 @@ namespace Priteza.MiroTo.Preferences
         /// </summary>
         private void UpdateValuesOnChangeLanguage()
         {
-            dgo.Items.Clear();
-            dgo.Items.AddRange(ViewpointClassFactory.GetViewpoints());
-            foreach (object viewpoint in dgo.Items)
+            cbDefaultViewType.Items.Clear();
+            cbDefaultViewType.Items.AddRange(ViewpointClassFactory.GetViewpoints());
+            foreach (object viewpoint in cbDefaultViewType.Items)
             {
                 if (viewpoint.GetType().ToString() == Get.PritezaSettings.DefaultViewpointClassName)
                 {
-                    dgo.SelectedItem = viewpoint;
+                    cbDefaultViewType.SelectedItem = viewpoint;
                     return;
                 }
             }
@@ -186,53 +186,53 @@ namespace Priteza.MiroTo.Preferences
         {
             ChangeIcons();
             this.BackColor = ColorSchema.TabButtonBackColor;
-            dbo.BackColor = ColorSchema.PanelBackgroundColor;
-            Get.SkinManager.Skin.ProcessDataGridView(dil);
+            m_panel1.BackColor = ColorSchema.PanelBackgroundColor;
+            Get.SkinManager.Skin.ProcessDataGridView(m_databaseList);
         }
 
         private void ChangeIcons()
         {
             // Icons come from the skin manager, so they are reloaded each time the theme changes.
             Icon = Get.SkinManager.GetIconById("MainApp.ico");
-            dbv.Icon = Get.SkinManager.GetOkIcon();
-            dbw.Icon = Get.SkinManager.GetCancelIcon();
-            dgr.Icon = Get.SkinManager.GetIconById("Main\\MoveUp.ico", 24);
-            dgs.Icon = Get.SkinManager.GetIconById("Main\\MoveDown.ico", 24);
-            dbx.Icon = Get.SkinManager.GetIconById("Main\\import_32.ico");
-            dby.Icon = Get.SkinManager.GetIconById("Main\\export_32.ico");
-            dbz.Icon = Get.SkinManager.GetIconById("Main\\reset.ico");
-            dca.Icon = Get.SkinManager.GetIconById("Main\\Zooming.ico");
-            dgu.Icon = Get.SkinManager.GetIconById("Main\\MoveUp.ico", 24);
-            dgt.Icon = Get.SkinManager.GetIconById("Main\\MoveDown.ico", 24);
-            Get.SkinManager.Skin.ProcessDataGridView(dil);
+            m_button1.Icon = Get.SkinManager.GetOkIcon();
+            m_button2.Icon = Get.SkinManager.GetCancelIcon();
+            m_button9.Icon = Get.SkinManager.GetIconById("Main\\MoveUp.ico", 24);
+            m_button10.Icon = Get.SkinManager.GetIconById("Main\\MoveDown.ico", 24);
+            m_button3.Icon = Get.SkinManager.GetIconById("Main\\import_32.ico");
+            m_button4.Icon = Get.SkinManager.GetIconById("Main\\export_32.ico");
+            m_button5.Icon = Get.SkinManager.GetIconById("Main\\reset.ico");
+            m_button6.Icon = Get.SkinManager.GetIconById("Main\\Zooming.ico");
+            m_button12.Icon = Get.SkinManager.GetIconById("Main\\MoveUp.ico", 24);
+            m_button11.Icon = Get.SkinManager.GetIconById("Main\\MoveDown.ico", 24);
+            Get.SkinManager.Skin.ProcessDataGridView(m_databaseList);
             // Header selection colours are set to the parent background so clicking a header does
             // not show a highlight.
-            var rowHeaderBackgroundColor = dil.Parent.BackColor;
-            dil.RowHeadersDefaultCellStyle.SelectionBackColor = rowHeaderBackgroundColor;
-            dil.ColumnHeadersDefaultCellStyle.SelectionBackColor = rowHeaderBackgroundColor;
-            dia.InitSkinResources();
+            var rowHeaderBackgroundColor = m_databaseList.Parent.BackColor;
+            m_databaseList.RowHeadersDefaultCellStyle.SelectionBackColor = rowHeaderBackgroundColor;
+            m_databaseList.ColumnHeadersDefaultCellStyle.SelectionBackColor = rowHeaderBackgroundColor;
+            m_phototuningControl.InitSkinResources();
         }
 
         private void InitializeEditionsComboBox()
         {
-            dbr.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Millimeter));
-            dbr.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Centimeter));
-            dbr.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Inch));
-            dbr.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Point));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Millimeter));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Centimeter));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Inch));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Point));
             // Editions are listed by the "id" attribute of each language node, in document order.
-            dbu.Items.AddRange(Currency.GetCurrencies().Cast<object>().ToArray());
+            currencyBox.Items.AddRange(Currency.GetCurrencies().Cast<object>().ToArray());
         
-            foreach (var editionNode in EditionManager.LanguagesNode.SubNodes)
+            foreach (Priteza.Framework.Archive.ArchiveNode editionNode in EditionManager.LanguagesNode.SubNodes)
             {
-                dbq.Items.Add(editionNode.Attributes["id"]);
+                languageBox.Items.Add(editionNode.Attributes["id"]);
             }
             if (Framework.Get.PritezaSettings.CurrentUserSettings.DevelopersMode)
             {
-                dbq.Items.Add("-TEST-");
+                languageBox.Items.Add("-TEST-");
             }
-            dfs.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DEFAULT_THEME_NAME));
-            dfs.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DARK_THEME_NAME));
-            dfs.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GRAY_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DEFAULT_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DARK_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GRAY_THEME_NAME));
             InitViewpointsComboBox();
             InitializeHardwareComboBox();
             InitializeRoutingTypeComboBoxes();
@@ -244,13 +244,13 @@ namespace Priteza.MiroTo.Preferences
         /// </summary>
         private void InitViewpointsComboBox()
         {
-            dgo.Items.Clear();
-            dgo.Items.AddRange(ViewpointClassFactory.GetViewpoints());
-            foreach (object viewpoint in dgo.Items)
+            cbDefaultViewType.Items.Clear();
+            cbDefaultViewType.Items.AddRange(ViewpointClassFactory.GetViewpoints());
+            foreach (object viewpoint in cbDefaultViewType.Items)
             {
                 if (viewpoint.GetType().ToString() == Get.PritezaSettings.DefaultViewpointClassName)
                 {
-                    dgo.SelectedItem = viewpoint;
+                    cbDefaultViewType.SelectedItem = viewpoint;
                     break;
                 }
             }
@@ -258,39 +258,39 @@ namespace Priteza.MiroTo.Preferences
 
         private void InitializeRoutingTypeComboBoxes()
         {
-            dfk.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioBad));
-            dfk.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioGood));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioBad));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioGood));
 
-            dfj.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasLow));
-            dfj.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasMedium));
-            dfj.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasHigh));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasLow));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasMedium));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasHigh));
 
             // The extra anti-aliasing level is offered only when the best video controller reports
             // more than 2048 of RAM, so dfj holds three or four items depending on the machine.
             if (HardwareInfo.GetBestVideoController().Ram > 2048)
             {
-                dfj.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
+                comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
             }
 
-            djj.pI();
-            dia.FillControl();
+            m_tilingControl.LoadUserSavedPreferences();
+            m_phototuningControl.FillControl();
 
-            dfe.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.sMaterial));         
-            dfe.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.pvsMaterial));
-            dfe.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.MFCMaterial));
-            dfe.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.wbMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.sMaterial));         
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.pvsMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.MFCMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.wbMaterial));
         }
 
         private void InitializeHardwareComboBox()
         {
-            dff.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.CPUOnly));
-            dff.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GPUOnly));
-            dff.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.BalancedCPUGPU));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.CPUOnly));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GPUOnly));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.BalancedCPUGPU));
         }
 
         private void InitSkyComboBox()
         {
-            dfr.Items.Clear();
+            comboBoxSkies.Items.Clear();
             diy.Clear();
             // Names and keys are added in the same pass, so index i in dfr always matches key i in
             // diy; entries the sky manager treats as a world box are left out of both.
@@ -298,7 +298,7 @@ namespace Priteza.MiroTo.Preferences
             {
                 if (!Get.Framework.SkyManager.IsWorldBox(item.Value))
                 {
-                    dfr.Items.Add(item.Value);
+                    comboBoxSkies.Items.Add(item.Value);
                     diy.Add(item.Key);
                 }
             }

@@ -11,9 +11,8 @@ using static Priteza.Framework.Get;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.Util;
 using GalmeRel;
-using Priteza.View3D;
 using Priteza.MiroTo.BasketBrowser;
-using Priteza.MiroTo.FurnishingBasket;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Control = System.Windows.Forms.Control;
 using DrawingImage = System.Drawing.Image;
 using Image = System.Windows.Controls.Image;
@@ -40,14 +39,14 @@ public partial class PreferencesForm : PritezaDialog
 
         this.languageBox.SelectedItem = PritezaSettings.CurrentUserSettings.CurrentLanguage;
 
-        measurementSystem = PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem;
-        unit = PritezaSettings.CurrentUserSettings.CurrentUnit;
+        m_measurementSystem = PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem;
+        m_unit = PritezaSettings.CurrentUserSettings.CurrentUnit;
 
         // Metric shows millimetres or centimetres, and imperial shows inches or feet and inches.
         // Any other measurement system falls back to the metric centimetre entry.
-        if (measurementSystem == Unit.MeasurementSystem.Metric)
+        if (m_measurementSystem == Unit.MeasurementSystem.Metric)
         {
-            if (unit == Unit.mm)
+            if (m_unit == Unit.mm)
             {
                 this.measurementSystemBox.SelectedItem = FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_MM + ")";
             }
@@ -56,9 +55,9 @@ public partial class PreferencesForm : PritezaDialog
                 this.measurementSystemBox.SelectedItem = FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")";
             }
         }
-        else if (measurementSystem == Unit.MeasurementSystem.Imperial)
+        else if (m_measurementSystem == Unit.MeasurementSystem.Imperial)
         {
-            if (unit == Unit.inch)
+            if (m_unit == Unit.inch)
             {
                 this.measurementSystemBox.SelectedItem = FrameworkStrings.INCHES;
             }
@@ -75,7 +74,7 @@ public partial class PreferencesForm : PritezaDialog
         this.currencyBox.SelectedItem = PritezaSettings.CurrentUserSettings.CurrentCurrency;
 
         var graphicQuality = PritezaSettings.CurrentUserSettings.VisualizationQuality;
-        if (graphicQuality == GraphicQuality.VisualizationDefault)
+        if (graphicQuality == GraphicQuality.Default)
         {
             this.visualizationModeBox.SelectedItem = FrameworkStrings.GRAPHIC_QUALITY_DEFAULT;
         }
@@ -148,13 +147,17 @@ public partial class PreferencesForm : PritezaDialog
         this.doorOpeningDirectionList.SelectedIndex = PritezaSettings.CurrentUserSettings.DoorOpeningDirection ? 1 : 0;
         // Runs the update-parameters handler directly, with null sender and arguments, so
         // dependent controls are refreshed without a click.
+#if OTHER_VERSION
         this.btnUpdateParameters_Click(null, null);
+#endif
         this.cbDoorTop.Checked = PritezaSettings.CurrentUserSettings.DoorTopWindow;
         this.cbDoorSill.Checked = PritezaSettings.CurrentUserSettings.DoorSill;
         this.cbWindowSill.Checked = PritezaSettings.CurrentUserSettings.WindowSillEnabled;
         // The sill value is editable only while the window-sill checkbox is ticked.
         this.nudWindowSill.Enabled = this.cbWindowSill.Checked;
+#if OTHER_VERSION
         this.UpdateCountSillInWindowAperture();
+#endif
 
         DocumentManager.LogosManager.SelectLogoByName(PritezaSettings.CurrentUserSettings.CurrentLogo);
         if (DocumentManager.LogosManager.SelectedLogo != null)
@@ -202,8 +205,10 @@ public partial class PreferencesForm : PritezaDialog
         this.txtProxyPassword.Text = PritezaSettings.ProxyPassword;
         // Enables or disables the proxy fields to match the checkbox; this is called explicitly
         // because the checkbox value was assigned above.
+#if OTHER_VERSION
         ProxySettingsEnableChanged(PritezaSettings.UseCustomProxy);
         ChangeProfile();
+#endif
 
         this.downloadTileMapsOnDemandCheckBox.Checked = ModuleProperties.Instance.DownloadTileMapsOnDemand;
 
@@ -234,11 +239,15 @@ public partial class PreferencesForm : PritezaDialog
             this.downloadTileMapsOnDemandCheckBox.Enabled = false;
             this.cbUseNetworkServer.Enabled = false;
             this.cbUseNetworkServer.Checked = false;
+#if OTHER_VERSION
             ChangeServerEnable(false);
+#endif
         }
         else
         {
+#if OTHER_VERSION
             ChangeServerEnable(this.cbUseNetworkServer.Checked);
+#endif
         }
 
         // The local database path applies only when the network update server is not in use.
@@ -276,6 +285,7 @@ public partial class PreferencesForm : PritezaDialog
         textBoxCustomOutputPictureFolder.Text = PritezaSettings.CustomOutputPictureFolder;
         isPreferencesFormLoading = false;
 
+#if OTHER_VERSION
         var phototuningAntialiazingType = GetCurrentPhototuningAntialiazing();
         // The combo box has two states: None maps to index 0, subsampling and FXAA both map to
         // index 1, and any other type falls back to 0.
@@ -292,7 +302,9 @@ public partial class PreferencesForm : PritezaDialog
         {
             this.comboBoxAntialiazing.SelectedIndex = 0;
         }
+#endif
 
+#if OTHER_VERSION
         var renderingMode = PritezaSettings.CurrentUserSettings.RenderingMode;
 
         switch (renderingMode)
@@ -311,6 +323,7 @@ public partial class PreferencesForm : PritezaDialog
                     break;
                 }
         }
+#endif
 
         this.cbImageQuality.SelectedIndex = PritezaSettings.CurrentUserSettings.ImageQuality;
 
@@ -336,9 +349,13 @@ public partial class PreferencesForm : PritezaDialog
         this.nudBathtubFootSpaceHeight.Value = (decimal)PritezaSettings.CurrentUserSettings.BathtubFootSpaceHeight;
         this.nudBathtubFootSpaceDepth.Value = (decimal)PritezaSettings.CurrentUserSettings.BathtubFootSpaceDepth;
         this.CreateFootSpaceForBathCheckBox.Checked = PritezaSettings.CurrentUserSettings.CreateFootSpaceForBath;
+#if OTHER_VERSION
         this.ExtendSanitaryMuralCheckBox.Checked = PritezaSettings.CurrentUserSettings.ExtendSanitaryMural;
+#endif
         this.CreateLedLightForBathCheckBox.Checked = PritezaSettings.CurrentUserSettings.CreateLedLightForBath;
+#if OTHER_VERSION
         this.nudMaxSaniMuralAdjoiningDistance.Value = (decimal)PritezaSettings.CurrentUserSettings.MaxSaniMuralAdjoiningDistance;
+#endif
         this.nudWashbasinMountingHeightCorrection.Value = new decimal(PritezaSettings.WashbasinMountingHeightCorrectionValue);
         this.cbMirrorSanitaryGeometryWhileRoomFlip.Checked = PritezaSettings.CurrentUserSettings.MirrorSanitaryGeometryWhileRoomFlip;
 
@@ -346,26 +363,38 @@ public partial class PreferencesForm : PritezaDialog
 
         this.Navigation_trackBar.Value = PritezaSettings.CurrentUserSettings.AnimationSpeed;
         // Called directly so labels tied to the track bar reflect the value just loaded.
+#if OTHER_VERSION
         OnNavigationTrackBarValueChanged(null, null);
+#endif
 
+#if OTHER_VERSION
         UpdateEnvironmentShadowControls();
         UpdatePanoramaViewShadowControls();
+#endif
 
+#if OTHER_VERSION
         this.userClusteringMatrixControl1.Init();
         this.infoRegisterSettingsControl1.InitPage();
+#endif
 
+#if OTHER_VERSION
         this.analyticsControl1.AddGaebToProjectArchive = PritezaSettings.CurrentUserSettings.AddGaebToProjectArchive;
         this.analyticsControl1.AllowCollectStatistics = PritezaSettings.AnalysisEnabled == Analyser.CollectStatisticsFlags.AllowCollectStatistics;
         this.analyticsControl1.EnabledPriteZaLite = PritezaSettings.LiteMode;
+#endif
 
         // The statistics and lite-mode checkboxes are shown only in developers mode.
+#if OTHER_VERSION
         this.analyticsControl1.VisibleCollectStatisticsCheckBox = PritezaSettings.CurrentUserSettings.DevelopersMode;
         this.analyticsControl1.VisibleEnabledPriteZaLiteCheckBox = PritezaSettings.CurrentUserSettings.DevelopersMode;
+#endif
 
+#if OTHER_VERSION
         this.sideBrowserILSControl.InitControl();
+#endif
 
         // Move panelSideBrowserProfilesSettings
-        var pageTabRect = this.tabControl1.GetTabRect(0);
+        var pageTabRect = this.m_tabPages.GetTabRect(0);
         // The profile panel is docked along the bottom of the client area, starting 4 pixels right
         // of the first tab header. Its height is 76 pixels scaled for DPI; for example, at 150
         // percent scaling it would be 114 pixels.
@@ -385,7 +414,9 @@ public partial class PreferencesForm : PritezaDialog
             }
         }
 
+#if OTHER_VERSION
         UpdateTreePositioningMode();
+#endif
 
         if (updateFormPropertiesDialog)
         {
@@ -457,8 +488,11 @@ public partial class PreferencesForm : PritezaDialog
         // Profile resolution falls through three lookups: the stored profile ID, then a profile
         // whose item settings match the current side-browser settings, then a default profile
         // built from those settings.
+#if OTHER_VERSION
         var currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.Find(ModuleProperties.Instance.SelectedSideBrowserSettingsID);
+#endif
         var sideBrowserItemsSettings = SideBrowserSettings.Instance.GetItemsSettings();
+#if OTHER_VERSION
         if (currentSideBrowserSettingsProfile == null)
         {
             currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.FindBySideBrowserItemsSettings(sideBrowserItemsSettings);
@@ -467,6 +501,7 @@ public partial class PreferencesForm : PritezaDialog
         {
             currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.GetDefaultSideBrowserProfile(sideBrowserItemsSettings);
         }
+#endif
         foreach (var sideBrowserProfileItem in SideBrowserSettingsManager.Instance.SideBrowserSettingsItems)
         {
             this.cbSideBrowserProfiles.Items.Add(sideBrowserProfileItem);
@@ -474,17 +509,19 @@ public partial class PreferencesForm : PritezaDialog
         // The resolved profile must already be among the added items for the combo box to show it
         // as selected; otherwise SelectedItem stays unset and GetUserSideBrowserItemsSettings
         // falls back to the live settings.
+#if OTHER_VERSION
         this.cbSideBrowserProfiles.SelectedItem = currentSideBrowserSettingsProfile;
+#endif
 
         isSideBrowserSettingsProfileInitializing = true;
 
-        var color = this.sideBrowserGrid.Parent.BackColor;
+        var color = this.m_databaseList.Parent.BackColor;
 
-        this.sideBrowserGrid.BackgroundColor = color;
-        this.sideBrowserGrid.RowHeadersDefaultCellStyle.BackColor = color;
-        this.sideBrowserGrid.RowHeadersDefaultCellStyle.SelectionBackColor = color;
-        this.sideBrowserGrid.ColumnHeadersDefaultCellStyle.SelectionBackColor = color;
-        this.sideBrowserGrid.RowsDefaultCellStyle.BackColor = color;
+        this.m_databaseList.BackgroundColor = color;
+        this.m_databaseList.RowHeadersDefaultCellStyle.BackColor = color;
+        this.m_databaseList.RowHeadersDefaultCellStyle.SelectionBackColor = color;
+        this.m_databaseList.ColumnHeadersDefaultCellStyle.SelectionBackColor = color;
+        this.m_databaseList.RowsDefaultCellStyle.BackColor = color;
 
         this.columnName.HeaderText = FrameworkStrings.NAME;
         this.columnShortcut.HeaderText = FrameworkStrings.SHORTCUT;
@@ -502,7 +539,7 @@ public partial class PreferencesForm : PritezaDialog
     /// </summary>
     private void FillSideBrowserGrid(System.Collections.Generic.List<Priteza.MiroTo.BasketBrowser.SideBrowserItemSettings> userSideBrowserProfileItem)
     {
-        this.sideBrowserGrid.Rows.Clear();
+        this.m_databaseList.Rows.Clear();
 
         // Shortcut choices are an empty entry (no shortcut) followed by A to Z and 0 to 9, 37
         // entries in all.
@@ -520,7 +557,7 @@ public partial class PreferencesForm : PritezaDialog
         }
 
         // Adds all rows in one call so the loop below can address them by index.
-        this.sideBrowserGrid.Rows.Add(userSideBrowserProfileItem.Count);
+        this.m_databaseList.Rows.Add(userSideBrowserProfileItem.Count);
 
 
         // userSideBrowserShortcuts maps each database type to its shortcut text; it is cleared
@@ -530,23 +567,23 @@ public partial class PreferencesForm : PritezaDialog
         for (var index = 0; index < userSideBrowserProfileItem.Count; index++)
         {
             // The row keeps its database type in Tag so edits can be mapped back to the item.
-            this.sideBrowserGrid.Rows[index].Tag = userSideBrowserProfileItem[index].DatabaseType;
+            this.m_databaseList.Rows[index].Tag = userSideBrowserProfileItem[index].DatabaseType;
 
             // The basket is not looked up in the database managers; it gets a fixed label instead.
-            if (userSideBrowserProfileItem[index].DatabaseType == DBTypeEnum.BASKET)
+            if (userSideBrowserProfileItem[index].DatabaseType == DatabaseTypes.QRBasket)
             {
-                this.sideBrowserGrid.Rows[index].Cells[0].Value = "QR " + FrameworkStrings.BASKET;
+                this.m_databaseList.Rows[index].Cells[0].Value = "QR " + FrameworkStrings.BASKET;
             }
             else
             {
                 // Every non-basket type must have an entry in DBManagers, or the indexer fails
                 // here.
-                this.sideBrowserGrid.Rows[index].Cells[0].Value =
+                this.m_databaseList.Rows[index].Cells[0].Value =
                     CommonDatabaseManager.Instance.DBManagers[userSideBrowserProfileItem[index].DatabaseType].
                         DatabaseInfo.Name;
             }
 
-            var dataGridViewComboBoxCell = (DataGridViewComboBoxCell)this.sideBrowserGrid.Rows[index].Cells[1];
+            var dataGridViewComboBoxCell = (DataGridViewComboBoxCell)this.m_databaseList.Rows[index].Cells[1];
             // Each cell gets its own copy of the choice list rather than sharing one instance
             // across rows.
             var datasource = new List<string>();
@@ -557,8 +594,8 @@ public partial class PreferencesForm : PritezaDialog
             // string entries of the data source.
             dataGridViewComboBoxCell.ValueType = typeof(string);
             dataGridViewComboBoxCell.Value = userSideBrowserProfileItem[index].ShortCutText;
-            this.sideBrowserGrid.Rows[index].Cells[2].Value = userSideBrowserProfileItem[index].VisibleInPriteza;
-            this.sideBrowserGrid.Rows[index].Cells[3].Value = userSideBrowserProfileItem[index].VisibleInConsultationMode;
+            this.m_databaseList.Rows[index].Cells[2].Value = userSideBrowserProfileItem[index].VisibleInPriteza;
+            this.m_databaseList.Rows[index].Cells[3].Value = userSideBrowserProfileItem[index].VisibleInConsultationMode;
 
             this.userSideBrowserShortcuts.Add(userSideBrowserProfileItem[index].DatabaseType, userSideBrowserProfileItem[index].ShortCutText);
         }

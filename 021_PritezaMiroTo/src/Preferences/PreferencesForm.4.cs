@@ -281,6 +281,7 @@ namespace Priteza.MiroTo.Preferences
             }
         }
 
+#if OTHER_VERSION
         /// <summary>
         /// One handler serves both buttons and dispatches on the sender; with no menu button
         /// selected, neither action runs.
@@ -303,6 +304,7 @@ namespace Priteza.MiroTo.Preferences
                 ResetRenamedMenuButtonToDefault(selItem);
             }
         }
+#endif
 
         private void UpdateUserSettingsControlValues()
         {
@@ -352,6 +354,7 @@ namespace Priteza.MiroTo.Preferences
             nudFreeMuralHeight.Value = (decimal)Get.PritezaSettings.CurrentUserSettings.FreeMuralHeight;
         }
 
+#if OTHER_VERSION
         /// <summary>
         /// Returns true only when the selected entities include an item that is not among those
         /// stored in user settings; items that were removed do not count. The custom preset
@@ -385,6 +388,7 @@ namespace Priteza.MiroTo.Preferences
             overrideCurrentCustomizedSettings = null;
             return false;
         }
+#endif
     }
 
 }

@@ -3,25 +3,13 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
 using System.Windows.Forms;
-using CefSharp.Structs;
-using SketchAndRender.Datamodel.Catalog;
-using Priteza.Datamodel.CustomObject;
-using Priteza.Datamodel.Data;
 using Priteza.Datamodel.Materials;
-using Priteza.Datamodel.Midi;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
-using Priteza.Framework.Forms.CommonForms;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Settings;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
-using Priteza.MiroTo.Presenters;
-using Priteza.MiroTo.Projects;
-using Priteza.MiroTo.Viewpoints;
-using Priteza.MiroTo.WorkFlow;
-using Priteza.MiroTo.ViewportPresenters;
-using Priteza.MiroTo.Preferences2D;
 using Priteza.Framework.Materials;
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
@@ -39,7 +27,7 @@ namespace Priteza.MiroTo.Preferences
         private List<SideBrowserItemSettings> GetSideBrowserItemsSettings()
         {
             List<SideBrowserItemSettings> result = new List<SideBrowserItemSettings>();
-            foreach (DataGridViewRow row in dgwDatabases.Rows) {
+            foreach (DataGridViewRow row in m_databaseList.Rows) {
                 DatabaseTypes databaseType = (DatabaseTypes)row.Tag;
                 // An empty password cell gives a null Value; it is stored as an empty string
                 // rather than passed on as null.
@@ -50,9 +38,10 @@ namespace Priteza.MiroTo.Preferences
             return result;
         }
 
+#if OTHER_VERSION
         private void SaveDatabaseSettings(bool? createNewProfile)
         {
-            foreach (DataGridViewRow row in dgwDatabases.Rows) {
+            foreach (DataGridViewRow row in m_databaseList.Rows) {
                 DatabaseTypes databaseType = (DatabaseTypes)row.Tag;
                 string password = row.Cells[1].Value?.ToString() ?? String.Empty;
                 SideBrowserSettings.Instance.SetSideBrowserItemSettings(databaseType, password, (bool)row.Cells[2].Value, (bool)row.Cells[3].Value);
@@ -79,15 +68,16 @@ namespace Priteza.MiroTo.Preferences
                 ModuleProperties.Instance.SelectedSideBrowserSettingsID = SideBrowserSettingsManager.CustomItemID;
             }
         }
+#endif
 
         private void OnLoadLogoClick(object sender, EventArgs e)
         {
             Get.DocumentManager.LogosManager.SelectLogo();
             if (Get.DocumentManager.LogosManager.SelectedLogo != null) {
-                pbLogo.Image = ImageUtil.FitImageToScale(Get.DocumentManager.LogosManager.SelectedLogo.Image, pbLogo.Size);
+                logoPicutreBox.Image = ImageUtil.FitImageToScale(Get.DocumentManager.LogosManager.SelectedLogo.Image, logoPicutreBox.Size);
                 Get.PritezaSettings.CurrentUserSettings.CurrentLogo = Get.DocumentManager.LogosManager.SelectedLogo.Name;
             } else {
-                pbLogo.Image = null;
+                logoPicutreBox.Image = null;
                 Get.PritezaSettings.CurrentUserSettings.CurrentLogo = "NoLogo";
             }
         }
@@ -108,16 +98,16 @@ namespace Priteza.MiroTo.Preferences
             // The combo items are matched by their display text, so these strings must be built
             // exactly as the items were filled. Any other text falls back to metric with the
             // default unit of centimetres.
-            if (cbMS.SelectedItem.ToString() == FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")") {
+            if (measurementSystemBox.SelectedItem.ToString() == FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")") {
                 currentMeasurementSystem = Unit.MeasurementSystem.METRIC;
                 currentUnit = Unit.cm;
-            } else if (cbMS.SelectedItem.ToString() == FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_MM + ")") {
+            } else if (measurementSystemBox.SelectedItem.ToString() == FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_MM + ")") {
                 currentMeasurementSystem = Unit.MeasurementSystem.METRIC;
                 currentUnit = Unit.mm;
-            } else if (cbMS.SelectedItem.ToString() == FrameworkStrings.FEET_INCHES) {
+            } else if (measurementSystemBox.SelectedItem.ToString() == FrameworkStrings.FEET_INCHES) {
                 currentMeasurementSystem = Unit.MeasurementSystem.IMPERIAL;
                 currentUnit = Unit.foot;
-            } else if (cbMS.SelectedItem.ToString() == FrameworkStrings.INCHES) {
+            } else if (measurementSystemBox.SelectedItem.ToString() == FrameworkStrings.INCHES) {
                 currentMeasurementSystem = Unit.MeasurementSystem.IMPERIAL;
                 currentUnit = Unit.inch;
             } else {
@@ -127,7 +117,7 @@ namespace Priteza.MiroTo.Preferences
             // The null check comes after SelectedItem.ToString() has already run above, so an
             // empty selection throws before it is reached. Here it only decides whether the system
             // is marked as changed.
-            if (cbMS.SelectedItem != null && Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != currentMeasurementSystem) {
+            if (measurementSystemBox.SelectedItem != null && Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != currentMeasurementSystem) {
                 measurementUnitChanged = true;
                 Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem = currentMeasurementSystem;
             }
@@ -135,7 +125,7 @@ namespace Priteza.MiroTo.Preferences
             Get.PritezaSettings.CurrentUserSettings.CurrentUnit = currentUnit;
             // Compared by reference, so this is true only when a different Unit instance was
             // stored than the one held when the dialog opened.
-            CurrentUnitChanged = !ReferenceEquals(oldUnit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
+            CurrentUnitChanged = !ReferenceEquals(m_unit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
         }
 
         public bool CurrentUnitChanged { get; private set; }
@@ -145,11 +135,11 @@ namespace Priteza.MiroTo.Preferences
             // ms is compared again on OK because the system may have changed after
             // SetCurrentMeasurementSystem last ran; CurrentUnitChanged is recomputed for the same
             // reason.
-            if (Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != ms) {
+            if (Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != m_measurementSystem) {
                 measurementUnitChanged = true;
-                Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem = ms;
+                Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem = m_measurementSystem;
             }
-            CurrentUnitChanged = !ReferenceEquals(oldUnit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
+            CurrentUnitChanged = !ReferenceEquals(m_unit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
             Close();
         }
 
@@ -187,11 +177,13 @@ namespace Priteza.MiroTo.Preferences
 
                         // The dialog controls are refreshed from the imported values first. Then
                         // the main form's menu buttons are updated to match.
-                        UpdateOnCurrentSettingsChanged(false);
+                        UpdateFormProperties(false);
                         MainPritezaForm mainPritezaForm = Get.EditionManager?.CurrentEdtion?.MainForm as MainPritezaForm;
                         mainPritezaForm?.UpdateMenuButtons();
 
+#if OTHER_VERSION
                         UpdateOnCustomSettingsLoaded();
+#endif
                         PritezaMessageBox.Show(FrameworkStrings.CHANGES_WILL_TAKE_EFFECT_AFTER_YOU_RESTART_PRITEZA);
                     }
                 } finally {
@@ -211,7 +203,7 @@ namespace Priteza.MiroTo.Preferences
                     // Events are off during the refresh so that reloading the controls does not
                     // write their values back into the settings.
                     settingsEventsEnabled = false;
-                    UpdateOnCurrentSettingsChanged(false);
+                    UpdateFormProperties(false);
                     settingsEventsEnabled = true;
                     PritezaMessageBox.Show(FrameworkStrings.CHANGES_WILL_TAKE_EFFECT_AFTER_YOU_RESTART_PRITEZA);
                 }
@@ -258,13 +250,17 @@ namespace Priteza.MiroTo.Preferences
                     MainPritezaForm mainPritezaForm = Get.EditionManager?.CurrentEdtion?.MainForm as MainPritezaForm;
                     mainPritezaForm?.UpdateMenuButtons();
 
+#if OTHER_VERSION
                     UpdateOnCustomSettingsLoaded();
+#endif
+#if OTHER_VERSION
                     shoppingCartSettings.ResetShoppingCartSettings();
+#endif
                 }
                 // The dialog refresh runs outside the wait cursor, with events off, after the
                 // reset values are in place.
                 settingsEventsEnabled = false;
-                UpdateOnCurrentSettingsChanged(false);
+                UpdateFormProperties(false);
                 settingsEventsEnabled = true;
                 PritezaMessageBox.Show(FrameworkStrings.CHANGES_WILL_TAKE_EFFECT_AFTER_YOU_RESTART_PRITEZA);
             }
@@ -310,19 +306,21 @@ namespace Priteza.MiroTo.Preferences
 
         private void OnShowStartupScreenChanged(object sender, EventArgs e)
         {
-            Get.PritezaSettings.CurrentUserSettings.ShowStartupScreen = cbShowStartupScreen.Checked;
+            Get.PritezaSettings.CurrentUserSettings.ShowStartupScreen = showStartupScreenBox.Checked;
         }
 
         protected override void OnShown(EventArgs e)
         {
             base.OnShown(e);
+#if OTHER_VERSION
             UpdateProfilesSettings();
-            cbSky.SelectedItem = SkyManager.GetUIName(Get.PritezaSettings.DefaultSkyName);
+#endif
+            comboBoxSkies.SelectedItem = SkyManager.GetUIName(Get.PritezaSettings.DefaultSkyName);
 
             // TabIndex is used here as a one-time request for a start page. It is reset to -1
             // after use so a later showing opens on the current tab.
             if (TabIndex != -1) {
-                tcMain.SelectedIndex = TabIndex;
+                m_tabPages.SelectedIndex = TabIndex;
                 TabIndex = -1;
             }
 
@@ -339,11 +337,14 @@ namespace Priteza.MiroTo.Preferences
             }
         }
 
+#if OTHER_VERSION
         private void OnDoorTextureBrowse(object sender, EventArgs e)
         {
             MaterialLibraryBrowser.ShowDialog(this, OnDoorTextureBrowseClosed, Get.PritezaSettings.DoorTextureName, MaterialTypeManager.Instance.GetWoodCategory());
         }
+#endif
 
+#if OTHER_VERSION
         private void OnDoorTextureBrowseClosed(object sender, EventArgs e)
         {
             RegionMaterial regionMaterial = MaterialLibraryBrowser.GetResultRegionMaterial();
@@ -354,18 +355,24 @@ namespace Priteza.MiroTo.Preferences
                 UpdateDoorAndWindowTextures();
             }
         }
+#endif
 
+#if OTHER_VERSION
         private void UpdateDoorAndWindowTextures()
         {
             pbDoorTexture.Image = Utility.GetTexture(Get.PritezaSettings.DoorTextureName, pbDoorTexture.Size);
             pbWindowTexture.Image = Utility.GetTexture(Get.PritezaSettings.WindowTextureName, pbWindowTexture.Size);
         }
+#endif
 
+#if OTHER_VERSION
         private void OnWindowTextureBrowse(object sender, EventArgs e)
         {
             MaterialLibraryBrowser.ShowDialog(this, OnWindowTextureBrowseClosed, Get.PritezaSettings.WindowTextureName, MaterialTypeManager.Instance.GetWoodCategory());
         }
+#endif
 
+#if OTHER_VERSION
         private void OnWindowTextureBrowseClosed(object sender, EventArgs e)
         {
             RegionMaterial material = MaterialLibraryBrowser.GetResultRegionMaterial();
@@ -376,19 +383,25 @@ namespace Priteza.MiroTo.Preferences
                 UpdateDoorAndWindowTextures();
             }
         }
+#endif
 
+#if OTHER_VERSION
         private void OnMidiControllerConnectClick(object sender, EventArgs e)
         {
             bool @checked = mcConnect.Checked;
             mcControls.Enabled = @checked;
             lblMidiControllerControls.Enabled = @checked;
         }
+#endif
 
+#if OTHER_VERSION
         private void OnRayTracingChbCheckedChanged(object sender, EventArgs e)
         {
             ApplyRtSettings(chbRayTracing.Checked);
         }
+#endif
 
+#if OTHER_VERSION
         private void ApplyRtSettings(bool isOn)
         {
             rtDenoisingQualityCb.Enabled = isOn;
@@ -409,7 +422,9 @@ namespace Priteza.MiroTo.Preferences
             numRtMinSubsamples.Visible = isOn;
             lbRtSubsamplesHint.Visible = isOn;
         }
+#endif
 
+#if OTHER_VERSION
         private void OnEnableCustomLightSettingsCheckedChanged(object sender, EventArgs e)
         {
             EnableCustomLightSettingsUIChanges(cbEnableCustomLightSettings.Checked);
@@ -417,7 +432,9 @@ namespace Priteza.MiroTo.Preferences
             // Refreshes the tile browser so it matches the new custom light mode.
             Get.OperationManager.Execute("TilingFunctionality::RefreshTileBrowser()");
         }
+#endif
 
+#if OTHER_VERSION
         private void OnShowIntensityCheckedChanged(object sender, EventArgs e)
         {
             bool enabled = this.cbShowIntensityInCustomLight.Checked;
@@ -439,7 +456,9 @@ namespace Priteza.MiroTo.Preferences
             lblColor.Visible = enabled;
             lblColor.Enabled = enabled;
         }
+#endif
 
+#if OTHER_VERSION
         private void EnableCustomLightSettingsUIChanges(bool enabled)
         {
             gbCustomLightColorAssistant.Enabled = enabled;
@@ -478,35 +497,36 @@ namespace Priteza.MiroTo.Preferences
             lblIntensityInWatts.Visible = enabled && cbShowIntensityInCustomLight.Checked;
             lblColor.Visible = enabled && cbShowIntensityInCustomLight.Checked;
         }
+#endif
 
         private void cbTimeVariant_CheckedChanged(object sender, EventArgs e)
         {
             // The check-updates mode is editable only with automatic download and install. Fast
             // update also needs a mode other than every program start.
-            bool fastUpdateEnabled = (string)cbUpdatesMode.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
+            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
 
-            cbCheckUpdatesMode.Enabled = fastUpdateEnabled;
-            CheckUpdatesModeComboBoxItem newModeItem = cbCheckUpdatesMode.SelectedItem as CheckUpdatesModeComboBoxItem;
-            cbcFastUpdate.Enabled = fastUpdateEnabled && newModeItem != null && newModeItem.CheckInternetUpdatesMode != CheckInternetUpdatesModes.EveryProgramStart;
+            cmbUpdatesCheckMode.Enabled = fastUpdateEnabled;
+            CheckUpdatesModeComboBoxItem newModeItem = cmbUpdatesCheckMode.SelectedItem as CheckUpdatesModeComboBoxItem;
+            cmbUpdatesCheckHour.Enabled = fastUpdateEnabled && newModeItem != null && newModeItem.CheckInternetUpdatesMode != CheckInternetUpdatesModes.EveryProgramStart;
         }
 
         private void OnOnlyCheckupdatesChanged(object sender, EventArgs e)
         {
-            CheckUpdatesModeComboBoxItem newModeItem = cbCheckUpdatesMode.SelectedItem as CheckUpdatesModeComboBoxItem;
-            bool fastUpdateEnabled = (string)cbUpdatesMode.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
+            CheckUpdatesModeComboBoxItem newModeItem = cmbUpdatesCheckMode.SelectedItem as CheckUpdatesModeComboBoxItem;
+            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
 
-            cbcFastUpdate.Enabled = fastUpdateEnabled;
+            cmbUpdatesCheckHour.Enabled = fastUpdateEnabled;
 
             // A check on every program start always turns fast update off.
             if (newModeItem != null && newModeItem.CheckInternetUpdatesMode == CheckInternetUpdatesModes.EveryProgramStart) {
-                cbcFastUpdate.Enabled = false;
+                cmbUpdatesCheckHour.Enabled = false;
             }
         }
 
         private void OnProjectBrowseClick(object sender, EventArgs e)
         {
             using (FolderBrowserDialog browse = new FolderBrowserDialog()) {
-                string initPath = _projectPath.Text;
+                string initPath = textBoxProjectsPath.Text;
 
                 browse.SelectedPath = initPath;
 
@@ -516,14 +536,15 @@ namespace Priteza.MiroTo.Preferences
                     var parentDirectory = Path.GetDirectoryName(browse.SelectedPath);
                     if (parentDirectory == null) {
                         PritezaMessageBox.Show(s.INVALID_PATH + " " + s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
-                        _projectPath.Text = initPath;
+                        textBoxProjectsPath.Text = initPath;
                         return;
                     }
-                    _projectPath.Text = browse.SelectedPath;
+                    textBoxProjectsPath.Text = browse.SelectedPath;
                 }
             }
         }
 
+#if OTHER_VERSION
         private void AfterRenderingModeValueChanged(object sender, EventArgs e)
         {
             // Every index above 0 is an advanced mode. An unsupported adapter or an outdated
@@ -552,26 +573,29 @@ namespace Priteza.MiroTo.Preferences
                 PritezaMessageBox.Show(this, FrameworkStrings.CHANGES_WILL_TAKE_EFFECT_AFTER_YOU_RESTART_PRITEZA);
             }
         }
+#endif
 
         private void OnMeasurementSystemChanged(object sender, EventArgs e)
         {
             SetCurrentMeasurementSystem();
+#if OTHER_VERSION
             UpdateUnitDependentControls();
+#endif
         }
 
         private void OnMovePresenterClick(object sender, EventArgs e)
         {
-            ViewpointListBoxItem item = dgwPresenters.SelectedItem as ViewpointListBoxItem;
+            ViewpointListBoxItem item = lbxFavoriteViewpoints.SelectedItem as ViewpointListBoxItem;
             if (item == null) {
                 return;
             }
 
-            if (sender == presentersMoveUp) {
+            if (sender == m_button12) {
                 MovePresenterUp(item);
                 return;
             }
 
-            if (sender == presentersMoveDown) {
+            if (sender == m_button11) {
                 MovePresenterDown(item);
             }
         }
@@ -581,7 +605,7 @@ namespace Priteza.MiroTo.Preferences
             // The tick state is read before RemoveAt and set again after Insert, because removing
             // an item loses its checked state. For example, moving item 2 up reinserts it at 1
             // with the same tick.
-            int index = dgwPresenters.Items.IndexOf(item);
+            int index = lbxFavoriteViewpoints.Items.IndexOf(item);
             if (index == -1) {
                 return;
             }
@@ -590,29 +614,29 @@ namespace Priteza.MiroTo.Preferences
                 return;
             }
 
-            bool check = dgwPresenters.GetItemChecked(index);
-            dgwPresenters.Items.RemoveAt(index);
-            dgwPresenters.Items.Insert(index - 1, item);
-            dgwPresenters.SetItemChecked(index - 1, check);
-            dgwPresenters.SetSelected(index - 1, true);
+            bool check = lbxFavoriteViewpoints.GetItemChecked(index);
+            lbxFavoriteViewpoints.Items.RemoveAt(index);
+            lbxFavoriteViewpoints.Items.Insert(index - 1, item);
+            lbxFavoriteViewpoints.SetItemChecked(index - 1, check);
+            lbxFavoriteViewpoints.SetSelected(index - 1, true);
         }
 
         private void MovePresenterDown(ViewpointListBoxItem item)
         {
-            int index = dgwPresenters.Items.IndexOf(item);
+            int index = lbxFavoriteViewpoints.Items.IndexOf(item);
             if (index == -1) {
                 return;
             }
 
             // The last item cannot move down; index equals Count - 1 there.
-            if (index == dgwPresenters.Items.Count - 1) {
+            if (index == lbxFavoriteViewpoints.Items.Count - 1) {
                 return;
             }
-            bool check = dgwPresenters.GetItemChecked(index);
-            dgwPresenters.Items.RemoveAt(index);
-            dgwPresenters.Items.Insert(index + 1, item);
-            dgwPresenters.SetItemChecked(index + 1, check);
-            dgwPresenters.SetSelected(index + 1, true);
+            bool check = lbxFavoriteViewpoints.GetItemChecked(index);
+            lbxFavoriteViewpoints.Items.RemoveAt(index);
+            lbxFavoriteViewpoints.Items.Insert(index + 1, item);
+            lbxFavoriteViewpoints.SetItemChecked(index + 1, check);
+            lbxFavoriteViewpoints.SetSelected(index + 1, true);
         }
 
         private void OnFullScreenChkCheckChanged(object sender, EventArgs e)

@@ -30,17 +30,17 @@ namespace Priteza.MiroTo.Preferences
         {
             int col = e.ColumnIndex;
             if (col != 1) { return; }
-            string newValue = dil.Rows[e.RowIndex].Cells[col].Value as string;
-            DatabaseTypes dbType = (DatabaseTypes)dil.Rows[e.RowIndex].Tag;
-            string oldValue = dku[dbType];
+            string newValue = m_databaseList.Rows[e.RowIndex].Cells[col].Value as string;
+            DatabaseTypes dbType = (DatabaseTypes)m_databaseList.Rows[e.RowIndex].Tag;
+            string oldValue = userSideBrowserShortcuts[dbType];
             // An empty entry or an unchanged one skips the duplicate check, so clearing a shortcut
             // never prompts.
             if (newValue == oldValue || string.IsNullOrEmpty(newValue)) { return; }
             // The scan does not stop at the first match, so each conflicting row prompts on its
             // own.
-            for (int i = 0; i < dil.RowCount; i++)
+            for (int i = 0; i < m_databaseList.RowCount; i++)
             {
-                DataGridViewRow vrow = dil.Rows[i];
+                DataGridViewRow vrow = m_databaseList.Rows[i];
                 if (i != e.RowIndex)
                 {
                     string val = vrow.Cells[col].Value as string;
@@ -60,8 +60,8 @@ namespace Priteza.MiroTo.Preferences
                             // On Yes, the edited catalog takes the key and the other catalog loses
                             // it. The dictionary and the grid cell are both cleared, so the two
                             // stay in step.
-                            dku[dbType] = newValue;
-                            dku[(DatabaseTypes)vrow.Tag] = string.Empty;
+                            userSideBrowserShortcuts[dbType] = newValue;
+                            userSideBrowserShortcuts[(DatabaseTypes)vrow.Tag] = string.Empty;
                             vrow.Cells[e.ColumnIndex].Value = string.Empty;
                         }
                         else
@@ -69,7 +69,7 @@ namespace Priteza.MiroTo.Preferences
                             // On No, the cell goes back to the value stored for this catalog.
                             // Writing the cell raises this handler again, but that value equals
                             // the stored one and returns at once.
-                            dil.Rows[e.RowIndex].Cells[col].Value = oldValue;
+                            m_databaseList.Rows[e.RowIndex].Cells[col].Value = oldValue;
                         }
                     }
                 }
@@ -108,18 +108,18 @@ namespace Priteza.MiroTo.Preferences
 
             // The path controls follow the checkbox state before the early return, so they stay in
             // step during initialisation too.
-            div.Enabled = diu.Enabled = dit.Checked;
-            div.Visible = diu.Visible = dit.Checked;
+            textBoxProjectsPath.Enabled = m_button13.Enabled = m_checkBox26.Checked;
+            textBoxProjectsPath.Visible = m_button13.Visible = m_checkBox26.Checked;
 
             // While this flag is set, changing the checkbox only updates the controls and never
             // opens the folder browser.
-            if (dbi) { return; }
+            if (m_flag1) { return; }
 
             // Ticking the box with no folder chosen opens the browser. If the user cancels or
             // picks a root, the tick is undone, so the box is never ticked with an empty path.
-            if (dit.Checked && (string.IsNullOrEmpty(div.Text) && !ChangeProjectsPath()))
+            if (m_checkBox26.Checked && (string.IsNullOrEmpty(textBoxProjectsPath.Text) && !ChangeProjectsPath()))
             {
-                dit.Checked = false;
+                m_checkBox26.Checked = false;
                 return;
             }
         }
@@ -132,7 +132,7 @@ namespace Priteza.MiroTo.Preferences
         {
 
             if ((!dkv)) { return; }
-            if (!dcb.Checked)
+            if (!m_checkBox1.Checked)
             {
                 PritezaMessageBox.Show(
                 Priteza.MiroTo.s.THE_PROJECT_WILL_BE_OPENED_INCORRECTLY_IF_THE_REQUIRED_DATABASES_ARE_NOT_INSTALLED,
@@ -148,18 +148,18 @@ namespace Priteza.MiroTo.Preferences
         private bool ChangeProjectsPath()
         {
             FolderBrowserDialog dialog = new FolderBrowserDialog();
-            string pathFromTextBox = div.Text;
+            string pathFromTextBox = textBoxProjectsPath.Text;
             dialog.SelectedPath = pathFromTextBox;
             if (dialog.ShowDialog() == System.Windows.Forms.DialogResult.OK)
             {
                 if (System.IO.Path.GetDirectoryName(dialog.SelectedPath) == null)
                 {
                     PritezaMessageBox.Show(Priteza.MiroTo.s.INVALID_PATH + " " + Priteza.MiroTo.s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
-                    div.Text = pathFromTextBox;
+                    textBoxProjectsPath.Text = pathFromTextBox;
 
                     return false;
                 }
-                div.Text = dialog.SelectedPath;
+                textBoxProjectsPath.Text = dialog.SelectedPath;
                 return true;
             }
 
@@ -169,10 +169,10 @@ namespace Priteza.MiroTo.Preferences
 
         private void SetProjectViewpointsState(bool isChecked)
         {
-            for (int i = 0; i < dgq.Items.Count; i++)
+            for (int i = 0; i < lbxMenuButtons.Items.Count; i++)
             {
-                MenuButtonListBoxItem item = dgq.Items[i] as MenuButtonListBoxItem;
-                dgq.SetItemChecked(i, isChecked);
+                MenuButtonListBoxItem item = lbxMenuButtons.Items[i] as MenuButtonListBoxItem;
+                lbxMenuButtons.SetItemChecked(i, isChecked);
             }
         }
 
@@ -215,7 +215,7 @@ namespace Priteza.MiroTo.Preferences
             // the dialog. The saved value is put back afterwards, whether or not the user clicks
             // OK.
             double tempWindowDepth = Get.PritezaSettings.CurrentUserSettings.WindowDepth;
-            Get.PritezaSettings.CurrentUserSettings.WindowDepth = (double)this.djg.Value;
+            Get.PritezaSettings.CurrentUserSettings.WindowDepth = (double)this.nudWindowDepth.Value;
             if (CommonForms.Instance.WindowSillPropertiesViewer.ShowPreferences() == System.Windows.Forms.DialogResult.OK)
             {
                 Priteza.Datamodel.Priteza.Datamodel.Architect.Murals.WindowSillMural windowSill = CommonForms.Instance.WindowSillPropertiesViewer.GetResultWindowSill();
@@ -246,17 +246,17 @@ namespace Priteza.MiroTo.Preferences
 
         private void m_windowSillEnabled_CheckedChanged(object sender, EventArgs e)
         {
-            djh.Enabled = dji.Checked;
-            Get.PritezaSettings.CurrentUserSettings.WindowSillEnabled = djh.Enabled;
+            m_button16.Enabled = cbWindowSill.Checked;
+            Get.PritezaSettings.CurrentUserSettings.WindowSillEnabled = m_button16.Enabled;
         }
 
         private void m_tabControl_SelectedIndexChanged(object sender, EventArgs e)
         {
-            if (dbj.SelectedIndex < 0) { return; }
+            if (m_tabPages.SelectedIndex < 0) { return; }
 
-            if (dbj.SelectedTab == did)
+            if (m_tabPages.SelectedTab == m_tabPage14)
             {
-                did.Refresh();
+                m_tabPage14.Refresh();
             }
         }
 
@@ -264,15 +264,15 @@ namespace Priteza.MiroTo.Preferences
 
         private void InitializeGridDatabasesContextMenu()
         {
-            dkw = new System.Windows.Forms.ContextMenuStrip();
-            dkw.Items.Add(FrameworkStrings.SELECT_ALL, null,
+            m_contextMenu = new System.Windows.Forms.ContextMenuStrip();
+            m_contextMenu.Items.Add(FrameworkStrings.SELECT_ALL, null,
                    new System.EventHandler(this.dataGridSelectAllToolStripMenuItem_Click));
-            dkw.Items.Add(FrameworkStrings.SELECT_NONE, null,
+            m_contextMenu.Items.Add(FrameworkStrings.SELECT_NONE, null,
                    new System.EventHandler(this.dataGridSelectNoneToolStripMenuItem_Click));
 
-            dio.ContextMenuStrip = dkw;
-            dip.ContextMenuStrip = dkw;
-            Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(dkw);
+            columnVisibleInPriteza.ContextMenuStrip = m_contextMenu;
+            columnVisibleInConsultationMode.ContextMenuStrip = m_contextMenu;
+            Priteza.Framework.Skin.Controls.AdvancedMenu.ContextMenuRenderer.SetContextMenuStyle(m_contextMenu);
         }
 
         private void dataGridSelectAllToolStripMenuItem_Click(object sender, EventArgs e)
@@ -292,13 +292,13 @@ namespace Priteza.MiroTo.Preferences
         /// </summary>
         private void SetGridCheckState(bool bstate)
         {
-            Point p = dil.PointToClient(dkw.Location);
-            if (dil.GetColumnDisplayRectangle(dio.DisplayIndex, true).Contains(p))
+            Point p = m_databaseList.PointToClient(m_contextMenu.Location);
+            if (m_databaseList.GetColumnDisplayRectangle(columnVisibleInPriteza.DisplayIndex, true).Contains(p))
             {
-                SetGridCheckState(bstate, dio);
+                SetGridCheckState(bstate, columnVisibleInPriteza);
                 return;
             }
-            SetGridCheckState(bstate, dip);
+            SetGridCheckState(bstate, columnVisibleInConsultationMode);
         }
 
         private void SetGridCheckState(bool bstate, DataGridViewCheckBoxColumn column)
@@ -319,7 +319,7 @@ namespace Priteza.MiroTo.Preferences
         /// </summary>
         private void MoveUpViewpoint(MenuButtonListBoxItem item)
         {
-            int index = this.dgq.Items.IndexOf(item);
+            int index = this.lbxMenuButtons.Items.IndexOf(item);
             if (index == -1)
             {
                 return;
@@ -328,38 +328,38 @@ namespace Priteza.MiroTo.Preferences
             {
                 return;
             }
-            bool isChecked = this.dgq.GetItemChecked(index);
-            this.dgq.Items.RemoveAt(index);
-            this.dgq.Items.Insert(index - 1, item);
+            bool isChecked = this.lbxMenuButtons.GetItemChecked(index);
+            this.lbxMenuButtons.Items.RemoveAt(index);
+            this.lbxMenuButtons.Items.Insert(index - 1, item);
 
-            this.dgq.SetItemChecked(index - 1, isChecked);
+            this.lbxMenuButtons.SetItemChecked(index - 1, isChecked);
 
-            this.dgq.SetSelected(index - 1, true);
+            this.lbxMenuButtons.SetSelected(index - 1, true);
         }
 
         private void MoveDownViewpoint(MenuButtonListBoxItem item)
         {
-            int index = this.dgq.Items.IndexOf(item);
+            int index = this.lbxMenuButtons.Items.IndexOf(item);
             if (index == -1)
             {
                 return;
             }
-            if (index == this.dgq.Items.Count - 1)
+            if (index == this.lbxMenuButtons.Items.Count - 1)
             {
                 return;
             }
             // Does not move past an item that is not a MenuButtonListBoxItem, so items of another
             // type keep their places at the end of the list.
-            if (!(this.dgq.Items[index + 1] is MenuButtonListBoxItem))
+            if (!(this.lbxMenuButtons.Items[index + 1] is MenuButtonListBoxItem))
             {
                 return;
             }
-            bool isChecked = this.dgq.GetItemChecked(index);
-            this.dgq.Items.RemoveAt(index);
-            this.dgq.Items.Insert(index + 1, item);
-            this.dgq.SetItemChecked(index + 1, isChecked);
+            bool isChecked = this.lbxMenuButtons.GetItemChecked(index);
+            this.lbxMenuButtons.Items.RemoveAt(index);
+            this.lbxMenuButtons.Items.Insert(index + 1, item);
+            this.lbxMenuButtons.SetItemChecked(index + 1, isChecked);
 
-            this.dgq.SetSelected(index + 1, true);
+            this.lbxMenuButtons.SetSelected(index + 1, true);
         }
     }
 }

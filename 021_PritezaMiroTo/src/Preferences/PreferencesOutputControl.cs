@@ -5,8 +5,6 @@ using System.IO;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Languages;
-using Priteza.Framework.Preferences;
 using Priteza.Framework.UI;
 using PrintSettingsControl = Priteza.Framework.UI.PrintSettingsControl;
 using SaveOutputConfigurationControl = Priteza.Framework.UI.SaveOutputConfigurationControl;
@@ -102,7 +100,7 @@ namespace Priteza.MiroTo.Preferences
 	            // root is therefore refused, and the earlier path is kept.
 	            if (Path.GetDirectoryName(folderBrowserDialog.SelectedPath) == null)
 	            {
-		            PritezaMessageBox.Show(StringCollection.INVALID_PATH);
+		            PritezaMessageBox.Show(s.INVALID_PATH);
 		            // Puts back the path held before the dialog opened. This may be the default
 		            // that replaced invalid text above.
 		            m_textBoxPathToConfigurations.Text = oldPath;

@@ -11,7 +11,6 @@ using System.Xml;
 using System.Xml.Serialization;
 using Priteza.Datamodel.Util;
 
-using Application = Priteza.BusinessLogic.Application;
 using Priteza.Framework.Document;
 
 namespace Priteza.MiroTo.PriteZaHelp

@@ -1,3 +1,4 @@
+#if OTHER_VERSION // another version of the form (its own control names); this version is ProjectBrowserForm.cs
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -1025,3 +1026,4 @@ namespace Priteza.MiroTo.ProjectBrowser {
 
     }
 }
+#endif

@@ -1,3 +1,4 @@
+#if OTHER_VERSION // another version of the form (its own control names); this version is ProjectBrowserForm.cs
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -959,3 +960,4 @@ namespace Priteza.MiroTo.ProjectBrowser
         }
     }
 }
+#endif

@@ -1,3 +1,4 @@
+#if OTHER_VERSION // another version of the form (its own control names); this version is ProjectBrowserForm.cs
 using Priteza.Framework.Skin;
 using Priteza.Framework.UI;
 using Priteza.Framework.Document;
@@ -803,3 +804,4 @@ namespace Priteza.MiroTo.ProjectBrowser
 
     }
 }
+#endif

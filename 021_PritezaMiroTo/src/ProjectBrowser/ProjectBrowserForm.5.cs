@@ -1,14 +1,18 @@
 using System;
 using System.IO;
 using System.Windows.Forms;
+#if OTHER_VERSION
 using AS.DataModel;
 using Priteza.Framework.Partners;
 using Priteza.Framework.AssetManager;
 using Priteza.Framework.Audio;
+#endif
 using Priteza.Framework.Document;
 using Priteza.Framework.Util;
 using GalmeRel;
+#if OTHER_VERSION
 using Priteza.MiroTo.OutputFile;
+#endif
 
 using System.Collections.Generic;
 using System.Drawing.Drawing2D;
@@ -16,18 +20,25 @@ using System.IO.Compression;
 using System.Web;
 using System.Xml.Serialization;
 using AS.Datamodel;
+#if OTHER_VERSION
 using ItemProcessor;
+#endif
 using Microsoft.Win32;
 using Newtonsoft.Json.Linq;
+#if OTHER_VERSION
 using Priteza.Framework.Model;
+#endif
 using Priteza.Framework.Skin.Controls;
+#if OTHER_VERSION
 using Priteza.MiroTo.KeyFrames;
 using Priteza.MiroTo.LocalCollaboration;
 using Priteza.MiroTo.PreGeneratedData;
 using Priteza.MiroTo.WebItems;
 using Priteza.MiroTo.YouTube;
+#endif
 using Priteza.Framework.Services;
 using Priteza.Framework.UI;
+#if OTHER_VERSION
 using Priteza.Framework.X3D;
 using Priteza.MiroTo.RecentProject;
 using Priteza.MiroTo.Scenario;
@@ -40,15 +51,24 @@ using Priteza.MiroTo.AssetManager;
 using Priteza.MiroTo.X3DObjectViewer;
 using Priteza.MiroTo.Util;
 using Priteza.MiroTo.XR;
+#endif
 using Priteza.DralaVan;
+#if OTHER_VERSION
 using Priteza.MiroTo.EmbeddedCanvas;
+#endif
 using AS.Shared;
+#if OTHER_VERSION
 using CommonClasses.Fields;
+#endif
 using CommonClasses;
+#if OTHER_VERSION
 using Priteza.Framework.Resource;
+#endif
 using QRCoder;
+#if OTHER_VERSION
 using Priteza.MiroTo.AWS;
 using Priteza.MiroTo.Collections;
+#endif
 
 namespace Priteza.MiroTo.ProjectBrowser
 {

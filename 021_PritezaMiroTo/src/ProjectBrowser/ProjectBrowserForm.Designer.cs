@@ -1,3 +1,4 @@
+#if OTHER_VERSION // another version of the form (its own control names); this version is ProjectBrowserForm.cs
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.OnlineServices;
 namespace Priteza.MiroTo.ProjectBrowser
@@ -1839,3 +1840,4 @@ namespace Priteza.MiroTo.ProjectBrowser
         private System.Windows.Forms.PictureBox m_pictureBoxFileInfoProjectThumb;
     }
 }
+#endif

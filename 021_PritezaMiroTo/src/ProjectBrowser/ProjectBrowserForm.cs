@@ -154,7 +154,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 		private AdvancedPanel panelSearch;
 		private ToolStripMenuItem markAsReadonlyToolStripMenuItem;
 		private SearchObjectTextBoxControl projectSearchObjectTextBoxControl;
+#if OTHER_VERSION
 		private WPFControls.Controls.LoadingSpinner loadingSpinner;
+#endif
 		private ElementHost elementHostLoadingSpinner;
 		private Label labelLoading;
 		private AdvancedPanel panelOnlineMedia;
@@ -726,5 +728,298 @@ namespace Priteza.MiroTo.ProjectBrowser
 		}
 		#endregion
 	}
+
+	#region Designer part
+	// The designer part of this version of the form is not in the commit (ProjectBrowserForm.Designer.cs
+	// builds another version's controls); this is its plainest working form, written from what the
+	// code above uses: every control made, the lists and trees laid out, the menus filled, and the
+	// folder tree, sort and view menus and the two buttons wired.
+	public partial class ProjectBrowserForm
+	{
+		private void InitializeComponent()
+		{
+			components = new Container();
+			imageListViewProjectPictures = new ImageListViewProjectMedia();
+			imageListViewProjectVideo = new ImageListViewProjectMedia();
+			elementHost1 = new ElementHost();
+			elementHost2 = new ElementHost();
+			panelLeft = new Panel();
+			panelRight = new Panel();
+			tabControl1 = new AdvancedTabControl();
+			tabControlLeftPanel = new AdvancedTabControl();
+			splitter1 = new Splitter();
+			tabPageProjectFolders = new TabPage();
+			tabPageCurrentUser = new TabPage();
+			imageListViewProjects = new ImageListView();
+			buttonOpenProject = new AdvancedButton();
+			panelProjects = new Panel();
+			_projectFolderTree1 = new ProjectFoldersTree();
+			buttonCancel = new AdvancedButton();
+			buttonProjectInformation = new AdvancedButton();
+			buttonViewMode = new AdvancedButton();
+			contextMenuStripViewMode = new ContextMenuStrip();
+			sichtbarkeitAlsNamensangabeToolStripMenuItem = new ToolStripMenuItem();
+			sichtbarkeitAlsMiniaturbildToolStripMenuItem = new ToolStripMenuItem();
+			sichtbarkeitBeidesToolStripMenuItem = new ToolStripMenuItem();
+			contextMenuStripProjects = new ContextMenuStrip();
+			deleteToolStripMenuItem = new ToolStripMenuItem();
+			projektinformationenToolStripMenuItem = new ToolStripMenuItem();
+			toolStripSeparator1 = new ToolStripSeparator();
+			tabPageMedia = new TabPage();
+			splitter2 = new Splitter();
+			buttonDeleteProject = new AdvancedButton();
+			buttonPrintPicture = new AdvancedButton();
+			tabPageVideo = new TabPage();
+			pictureBoxPreview = new PictureBox();
+			imageListViewObjects = new ImageListViewProjectMedia();
+			panelPreview = new Panel();
+			splitter3 = new Splitter();
+			buttonSortProjects = new AdvancedButton();
+			contextMenuStripSortProjects = new ContextMenuStrip();
+			namenToolStripMenuItem = new ToolStripMenuItem();
+			datumToolStripMenuItem = new ToolStripMenuItem();
+			buttonSaveAs = new AdvancedButton();
+			importiereProjektAusArchivToolStripMenuItem = new ToolStripMenuItem();
+			exportiereProjektAlsArchivToolStripMenuItem = new ToolStripMenuItem();
+			exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem = new ToolStripMenuItem();
+			contextMenuStripMedia = new ContextMenuStrip();
+			sendByEmailToolStripMenuItem = new ToolStripMenuItem();
+			buttonSendByEmail = new AdvancedButton();
+			toolStripSaveAs = new ToolStripMenuItem();
+			toolStripPrintPicture = new ToolStripMenuItem();
+			toolStripDeletePictureMedia = new ToolStripMenuItem();
+			buttonAddWaterMark = new AdvancedButton();
+			buttonPublishToVisoPolis = new AdvancedButton();
+			addWatermarkToolStripMenuItem = new ToolStripMenuItem();
+			panelCustomerLogo = new Panel();
+			pictureBoxCustomerLogo = new PictureBox();
+			panelCustomerInfo = new AdvancedPanel();
+			label1 = new Label();
+			label2 = new Label();
+			label3 = new Label();
+			label4 = new Label();
+			label5 = new Label();
+			linkLabel1 = new LinkLabel();
+			label6 = new Label();
+			label7 = new Label();
+			label8 = new Label();
+			pictureBox1 = new PictureBox();
+			label9 = new Label();
+			label10 = new Label();
+			label11 = new Label();
+			label12 = new Label();
+			panelCustomerDetails = new AdvancedPanel();
+			groupBoxProjects = new SeparatedGroupBox();
+			splitter5 = new Splitter();
+			groupBoxMedia = new SeparatedGroupBox();
+			buttonPublishToBrivaliaPriteza360 = new AdvancedButton();
+			buttonPublishToYouTube = new AdvancedButton();
+			shareOnlineToolStripMenuItem = new ToolStripMenuItem();
+			buttonSortMedia = new AdvancedButton();
+			contextMenuStripSortMedia = new ContextMenuStrip();
+			namenMediaToolStripMenuItem = new ToolStripMenuItem();
+			datumMediaToolStripMenuItem = new ToolStripMenuItem();
+			toolStripCopyMedia = new ToolStripMenuItem();
+			toolStripPasteMedia = new ToolStripMenuItem();
+			toolStripSeparator2 = new ToolStripSeparator();
+			renameToolStripMenuItem = new ToolStripMenuItem();
+			toolStripSeparator3 = new ToolStripSeparator();
+			createArchitectLayoutToolStripMenuItem = new ToolStripMenuItem();
+			splitter6 = new Splitter();
+			groupBoxOnlineMedia = new SeparatedGroupBox();
+			imageListViewOnlineMedia = new ImageListViewProjectMedia();
+			toolStripSeparator4 = new ToolStripSeparator();
+			downloadToolStripMenuItem = new ToolStripMenuItem();
+			toolStripPublishToBrivaliaPriteza = new ToolStripMenuItem();
+			toolStripPublishToYoutube = new ToolStripMenuItem();
+			toolStripSeparator5 = new ToolStripSeparator();
+			toolStripSeparator6 = new ToolStripSeparator();
+			tabPageBrivaliaPriteza360 = new TabPage();
+			onlineProjectBrowser1 = new Priteza360ChromiumBrowser();
+			publishProjectsToBrivaliaVisoToolStripMenuItem = new ToolStripMenuItem();
+			menuShowLocationInBasket = new ToolStripMenuItem();
+			splitter4 = new Splitter();
+			toolStripSeparator7 = new ToolStripSeparator();
+			toolStripShowFileLocation = new ToolStripMenuItem();
+			buttonSearch = new AdvancedButton();
+			panelSearch = new AdvancedPanel();
+			markAsReadonlyToolStripMenuItem = new ToolStripMenuItem();
+			projectSearchObjectTextBoxControl = new SearchObjectTextBoxControl();
+			labelLoading = new Label();
+			panelOnlineMedia = new AdvancedPanel();
+			buttonShowPreviousOnlineMedia = new AdvancedButton();
+			buttonShowNextOnlineMedia = new AdvancedButton();
+			panelSort = new Panel();
+			allSortTabControl1 = new AdvancedTabControl();
+
+			_projectFolderTree1.Dock = DockStyle.Fill;
+			_projectFolderTree1.AfterSelect += OnProjectFolderTreeAfterSelect;
+			tabPageProjectFolders.Controls.Add(_projectFolderTree1);
+			onlineProjectBrowser1.Dock = DockStyle.Fill;
+			tabPageBrivaliaPriteza360.Controls.Add(onlineProjectBrowser1);
+			tabControlLeftPanel.Dock = DockStyle.Fill;
+			tabControlLeftPanel.TabPages.AddRange(new TabPage[] { tabPageProjectFolders, tabPageCurrentUser, tabPageBrivaliaPriteza360 });
+			panelCustomerInfo.Dock = DockStyle.Bottom;
+			splitter2.Dock = DockStyle.Bottom;
+			panelLeft.Dock = DockStyle.Left;
+			panelLeft.Controls.AddRange(new Control[] { tabControlLeftPanel, splitter2, panelCustomerInfo });
+
+			imageListViewProjects.Dock = DockStyle.Fill;
+			imageListViewProjects.ContextMenuStrip = contextMenuStripProjects;
+			panelProjects.Dock = DockStyle.Fill;
+			panelProjects.Controls.Add(imageListViewProjects);
+			imageListViewObjects.Dock = DockStyle.Fill;
+			imageListViewObjects.ContextMenuStrip = contextMenuStripMedia;
+			tabPageMedia.Controls.Add(imageListViewObjects);
+			tabControl1.Dock = DockStyle.Fill;
+			tabControl1.TabPages.AddRange(new TabPage[] { tabPageMedia, tabPageVideo });
+			splitter4.Dock = DockStyle.Right;
+			groupBoxMedia.Dock = DockStyle.Right;
+			groupBoxMedia.Controls.Add(tabControl1);
+			panelSearch.Dock = DockStyle.Top;
+			panelSearch.Controls.AddRange(new Control[] { projectSearchObjectTextBoxControl, buttonSearch });
+			panelSort.Dock = DockStyle.Bottom;
+			panelSort.Controls.AddRange(new Control[] { buttonOpenProject, buttonCancel, buttonViewMode, buttonSortProjects, buttonSortMedia,
+				buttonProjectInformation, buttonDeleteProject, buttonPrintPicture, buttonSaveAs, buttonSendByEmail, buttonAddWaterMark,
+				buttonPublishToVisoPolis, buttonPublishToBrivaliaPriteza360, buttonPublishToYouTube });
+			foreach (Control button in panelSort.Controls)
+			{
+				button.Dock = DockStyle.Right;
+			}
+			panelRight.Dock = DockStyle.Fill;
+			panelRight.Controls.AddRange(new Control[] { panelProjects, splitter4, groupBoxMedia, panelSearch, panelSort });
+			splitter1.Dock = DockStyle.Left;
+			Controls.AddRange(new Control[] { panelRight, splitter1, panelLeft });
+
+			contextMenuStripViewMode.Items.AddRange(new ToolStripItem[] { sichtbarkeitAlsMiniaturbildToolStripMenuItem, sichtbarkeitAlsNamensangabeToolStripMenuItem, sichtbarkeitBeidesToolStripMenuItem });
+			contextMenuStripViewMode.ItemClicked += OnViewModeItemClicked;
+			buttonViewMode.Click += (sender, e) => contextMenuStripViewMode.Show(buttonViewMode, 0, buttonViewMode.Height);
+			contextMenuStripSortProjects.Items.AddRange(new ToolStripItem[] { namenToolStripMenuItem, datumToolStripMenuItem });
+			contextMenuStripSortProjects.ItemClicked += (sender, e) => ApplyProjectsSortOrder(e.ClickedItem == datumToolStripMenuItem ? ProjectListSortModes.ByDate : ProjectListSortModes.ByName);
+			buttonSortProjects.Click += (sender, e) => contextMenuStripSortProjects.Show(buttonSortProjects, 0, buttonSortProjects.Height);
+			contextMenuStripSortMedia.Items.AddRange(new ToolStripItem[] { namenMediaToolStripMenuItem, datumMediaToolStripMenuItem });
+			contextMenuStripSortMedia.ItemClicked += (sender, e) => ApplyMediaSortOrder(e.ClickedItem == datumMediaToolStripMenuItem ? ProjectListSortModes.ByDate : ProjectListSortModes.ByName);
+			buttonSortMedia.Click += (sender, e) => contextMenuStripSortMedia.Show(buttonSortMedia, 0, buttonSortMedia.Height);
+			contextMenuStripProjects.Items.AddRange(new ToolStripItem[] { projektinformationenToolStripMenuItem, toolStripSeparator1,
+				importiereProjektAusArchivToolStripMenuItem, exportiereProjektAlsArchivToolStripMenuItem, exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem,
+				toolStripSeparator2, publishProjectsToBrivaliaVisoToolStripMenuItem, downloadToolStripMenuItem, menuShowLocationInBasket, toolStripSeparator3,
+				markAsReadonlyToolStripMenuItem, renameToolStripMenuItem, deleteToolStripMenuItem, toolStripSeparator4, createArchitectLayoutToolStripMenuItem });
+			contextMenuStripMedia.Items.AddRange(new ToolStripItem[] { toolStripCopyMedia, toolStripPasteMedia, toolStripSeparator5, toolStripSaveAs,
+				toolStripPrintPicture, sendByEmailToolStripMenuItem, addWatermarkToolStripMenuItem, shareOnlineToolStripMenuItem, toolStripPublishToBrivaliaPriteza,
+				toolStripPublishToYoutube, toolStripSeparator6, toolStripShowFileLocation, toolStripSeparator7, toolStripDeletePictureMedia });
+
+			buttonOpenProject.DialogResult = DialogResult.OK;
+			buttonCancel.DialogResult = DialogResult.Cancel;
+			ClientSize = new Size(1000, 700);
+			Text = "Projects";
+		}
+
+		/// <summary>
+		/// Lists the projects of the folder chosen in the tree.
+		/// </summary>
+		private void OnProjectFolderTreeAfterSelect(object sender, EventArgs e)
+		{
+			_selectedFolder = _projectFolderTree1.CurrentProjectsFolder;
+			if (!string.IsNullOrEmpty(_selectedFolder))
+			{
+				ShowProjects(ProjectFolderProcessor.GetFolderProjectList(_selectedFolder));
+			}
+		}
+
+		private void OnViewModeItemClicked(object sender, ToolStripItemClickedEventArgs e)
+		{
+			imageListViewProjects.ViewMode = e.ClickedItem == sichtbarkeitAlsMiniaturbildToolStripMenuItem ? ImageListViewMode.Thumbnails
+				: e.ClickedItem == sichtbarkeitBeidesToolStripMenuItem ? ImageListViewMode.Both : ImageListViewMode.Details;
+			ChangeSelection(contextMenuStripViewMode, (ToolStripMenuItem)e.ClickedItem);
+			UpdateViewModeButton();
+		}
+
+		/// <summary>
+		/// Fills the project list, sorted by the module's sort mode: by date newest first, else by
+		/// name. The project open in the program is selected when it is in the list.
+		/// </summary>
+		private void FillProjectsList(List<ProjectRecord> projects, bool resetSelection, bool keepScrollPosition)
+		{
+			if (ModuleProperties.Instance.ProjectsSortMode == ProjectListSortModes.ByDate)
+			{
+				projects.Sort(new ProjectsByDateComparer());
+			}
+			else
+			{
+				projects.Sort((first, second) => string.Compare(first.Name, second.Name));
+			}
+			imageListViewProjects.BeginUpdate();
+			imageListViewProjects.Items.Clear();
+			foreach (ProjectRecord project in projects)
+			{
+				ProjectListViewItem item = new ProjectListViewItem(project, project.Name);
+				item.Tag = project;
+				imageListViewProjects.Items.Add(item);
+				if (!resetSelection && project.ProjectFileName == CurrentProjectFile)
+				{
+					item.Selected = true;
+				}
+			}
+			imageListViewProjects.EndUpdate();
+		}
+
+		/// <summary>The current-user tab lists the projects of the folder the tree shows.</summary>
+		private void UpdateCurrentUserProjects()
+		{
+			FillProjectsList(ProjectFolderProcessor.GetFolderProjectList(_projectFolderTree1.CurrentProjectsFolder), true, false);
+		}
+
+		private void ApplyProjectsSortOrder(ProjectListSortModes sortMode)
+		{
+			ModuleProperties.Instance.ProjectsSortMode = sortMode;
+			ChangeSelection(contextMenuStripSortProjects, sortMode == ProjectListSortModes.ByDate ? datumToolStripMenuItem : namenToolStripMenuItem);
+			List<ProjectRecord> projects = new List<ProjectRecord>();
+			foreach (ImageListViewItem item in imageListViewProjects.Items)
+			{
+				projects.Add((ProjectRecord)item.Tag);
+			}
+			FillProjectsList(projects, false, true);
+		}
+
+		private void ApplyMediaSortOrder(ProjectListSortModes sortMode)
+		{
+			ModuleProperties.Instance.MediaSortMode = sortMode;
+			ChangeSelection(contextMenuStripSortMedia, sortMode == ProjectListSortModes.ByDate ? datumMediaToolStripMenuItem : namenMediaToolStripMenuItem);
+		}
+
+		/// <summary>The one checked item of a menu of choices.</summary>
+		private static void ChangeSelection(ContextMenuStrip menu, ToolStripMenuItem selectedItem)
+		{
+			foreach (ToolStripItem item in menu.Items)
+			{
+				if (item is ToolStripMenuItem menuItem)
+				{
+					menuItem.Checked = menuItem == selectedItem;
+				}
+			}
+		}
+
+		/// <summary>The customer panel shows the name of the customer of the current project.</summary>
+		private void UpdateLabelCustomerInfo()
+		{
+			label1.Text = _customerInfo.FirstName + " " + _customerInfo.LastName;
+		}
+
+		/// <summary>
+		/// The basket-location entry is offered only while a project is open.
+		/// </summary>
+		private void UpdateDalvazaBasketLocationStatus()
+		{
+			menuShowLocationInBasket.Enabled = !string.IsNullOrEmpty(CurrentProjectFile);
+		}
+
+		private void SaveLayoutSettings()
+		{
+			ModuleProperties.Instance.SplitterLeftRightPosition = splitter1.SplitPosition;
+			ModuleProperties.Instance.SplitterProjectFoldersPosition = splitter2.SplitPosition;
+			ModuleProperties.Instance.SplitterProjectsRightPosition = splitter4.SplitPosition;
+		}
+	}
+	#endregion
 }
 #endregion ProjectBrowserForm

@@ -304,7 +304,7 @@ namespace Priteza.MiroTo.ProjectVariations
                 if (!MainPritezaOperations.PrepareToCleanRoomApply(false))
                     return false; // Room tab switching has been cancelled by user
 
-                variationToApply.ApplyToDocument(Get.Document);
+                ApertureCommands.RoomSnapshotApplier.ApplySnapshot(variationToApply);
                 ChangeManager.PerformUpdate();
 
                 return true;
@@ -876,6 +876,90 @@ namespace Priteza.MiroTo.ProjectVariations
             {
                 UpdateSnapshotListView();
             }
+        }
+
+        /// <summary>
+        /// Asks for the name and preview of a new variation and keeps the current room under that
+        /// name; a variation of the same name is replaced. The new variation becomes the current one.
+        /// </summary>
+        private bool AddNewSnapshotProcessor()
+        {
+            NewSnapshotDialog dialog = SystemDialogController.Instance.NewSnapshotDialog;
+            if (dialog.ShowDialog() != DialogResult.OK || !NewSnapshotDialog.CheckName(dialog.GetResultName()))
+            {
+                return false;
+            }
+
+            string name = dialog.GetResultName();
+            RoomSnapshot sameName = SnapshotWithTheSameNameAsExistsInQueue(name);
+            if (sameName != null)
+            {
+                Get.Document.VariationsManager.DeleteVariation(sameName);
+            }
+            int index = Get.Document.VariationsManager.AddSnapshot(Get.Document, name, dialog.GetResultThumbnail(), false);
+            RoomSnapshot snapshot = Get.Document.VariationsManager.RoomSnapshots[index];
+            snapshot.Info.ThumbnailViewpoint = dialog.GetResultViewpoint();
+            Get.Document.VariationsManager.SetCurrentProjectVariationInfo(Get.Document, snapshot.Info);
+            return true;
+        }
+
+        /// <summary>
+        /// Asks for a new name of the one selected variation (null stands for the current project
+        /// state) and renames it; returns the new name, or null when nothing was renamed.
+        /// </summary>
+        private string ShowNameSelectorDialog(List<RoomSnapshot> selectedSnapshots)
+        {
+            if (selectedSnapshots.Count != 1)
+            {
+                return null;
+            }
+
+            RoomSnapshot snapshot = selectedSnapshots[0];
+            RenameSnapshotDialog dialog = SystemDialogController.Instance.RenameSnapshotDialog;
+            dialog.VariationName = snapshot == null ? NewSnapshotDialog.GetVariationName() : snapshot.Name;
+            if (dialog.ShowDialog(this) != DialogResult.OK || !IsSafeFileSystemName(dialog.VariationName))
+            {
+                return null;
+            }
+            RenameSnapshot(snapshot, dialog.VariationName);
+            return dialog.VariationName;
+        }
+
+        /// <summary>
+        /// Deletes the given variations; the current project state and the current variation stay.
+        /// </summary>
+        private void DeleteSelectedSnapshots(IEnumerable<RoomSnapshot> snapshots)
+        {
+            foreach (RoomSnapshot snapshot in snapshots.ToList())
+            {
+                if (snapshot != null && !ReferenceEquals(snapshot.Info, Get.Document.CurrentProjectVariationInfo))
+                {
+                    Get.Document.VariationsManager.DeleteVariation(snapshot);
+                }
+            }
+        }
+
+        /// <summary>
+        /// Lets the user pick the preview of the variation (null: of the current project state);
+        /// returns whether a preview was chosen.
+        /// </summary>
+        private bool UpdateSnapshotThumbnail(RoomSnapshot snapshot)
+        {
+            NewSnapshotDialog dialog = SystemDialogController.Instance.NewSnapshotDialog;
+            if (dialog.ShowDialogInPreviewMode() != DialogResult.OK || dialog.GetResultThumbnail() == null)
+            {
+                return false;
+            }
+
+            SnapshotInfo info = snapshot == null ? Get.Document.CurrentProjectVariationInfo : snapshot.Info;
+            info.SetThumbnail(dialog.GetResultThumbnail());
+            info.ThumbnailViewpoint = dialog.GetResultViewpoint();
+            if (snapshot != null)
+            {
+                Get.Document.VariationsManager.SaveVariationInfo(snapshot);
+            }
+            Get.DocumentManager.IsModified = true;
+            return true;
         }
 
         protected override void Dispose(bool disposing)

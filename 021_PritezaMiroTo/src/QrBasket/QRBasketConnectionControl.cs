@@ -334,7 +334,7 @@ namespace Priteza.MiroTo.QrBasket
         // items need the PresentationPlayer feature.
         if (session.Features.HasFlag((System.Enum) AS.Datamodel.Session.SessionFeatures.Basket) && session.Basket != null)
           this.CreateOrUpdateClientBasket(session.Basket.Items);
-        if (session.Features.HasFlag((System.Enum) AS.Datamodel.Session.SessionFeatures.PresentationPlayer) && session.Activity.ActivePresentationObject != null)
+        if (session.Features.HasFlag((System.Enum) AS.Datamodel.Session.SessionFeatures.PresentationActivity) && session.Activity.ActivePresentationObject != null)
           this.CreateOrUpdatePresentationPlayer(session.Activity.ActivePresentationObject.Items);
         this.SetVisibilityQrImageBox(true);
       }

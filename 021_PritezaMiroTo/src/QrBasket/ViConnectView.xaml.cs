@@ -112,6 +112,23 @@ namespace Priteza.MiroTo.QrBasket
 			ON();
 		}
 
+		private void ON()
+		{
+			// The skin's QR_Basket picture set by Init stays until the session has a QR code.
+			var qrCode = ViConnectManager.GetSessionQRCode(ViConnectManager.SessionId);
+			if (qrCode != null)
+				LogoImageView.Source = qrCode.ToImageSource();
+		}
+
+		private void OO()
+		{
+			// The QR code is shown enlarged in the shared QR window, which hides itself again.
+			var qrWindow = SystemDialogController.Instance.QrImageContainerControl;
+			qrWindow.qrImage.Source = LogoImageView.Source;
+			qrWindow.Show();
+			qrWindow.Activate();
+		}
+
 		public string GetTextBoxPinCodeText()
 		{
 			return TextBoxPinCode.Text;
@@ -193,7 +210,7 @@ namespace Priteza.MiroTo.QrBasket
 			}
 			catch (Exception ex)
 			{
-				ErrorManager.Report("ViConnectView.OnLabelHowToUse_Click", "Error accessing web page", ex, reportToApplication: true);
+				ErrorManager.Report("ViConnectView.OnLabelHowToUse_Click", "Error accessing web page", ex);
 			}
 		}
 

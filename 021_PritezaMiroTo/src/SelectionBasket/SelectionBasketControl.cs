@@ -824,7 +824,7 @@ namespace Priteza.MiroTo.SelectionBasket
         {
             // Tabs follow the work mode only while the basket panel is shown and selected in the
             // side panel.
-            if (!ModuleImpl.SelectionBasketControl.Visible)
+            if (!ModuleImpl.MainForm.SelectionBasketControl.Visible)
                 return;
 
             if (MainPritezaOperations.GetSelectedSidePanelWorkMode != SidePanelWorkModes.SelectionBasket)
@@ -1308,7 +1308,9 @@ namespace Priteza.MiroTo.SelectionBasket
 
                 // All resolved objects in the list are used, not only the selected ones. Rows that
                 // do not resolve are skipped.
+#if OTHER_VERSION
                 new AutoCreateRoomFromBasketCommand(rooms).Invoke(true);
+#endif
             }
         }
 
@@ -1320,7 +1322,9 @@ namespace Priteza.MiroTo.SelectionBasket
                 elements.Add(SelectionBasketManager.GetSanitary(SelectionBasketItems, item.Tag as SanitaryBasketItem));
             }
 
+#if OTHER_VERSION
             CreateHelper.OpenReplaceObjectsTool(elements);
+#endif
         }
 
         private void m_menuItemCreateSets_Click(object sender, EventArgs e)
@@ -1687,6 +1691,54 @@ namespace Priteza.MiroTo.SelectionBasket
 
                 TileUtil.SaveTileCollectionToFile(saveFileDialog.FileName, tiles);
             }
+        }
+
+        /// <summary>
+        /// Opens the tile browser to replace the selected basket tile; OnClosedTileTreeEventHandler
+        /// takes the chosen tile.
+        /// </summary>
+        private void m_menuItemReplaceFromBrowser_Click(object sender, EventArgs e)
+        {
+            if (m_tabControlModes.SelectedTab != m_tabPageTiles || m_listViewTiles.SelectedItems.Count == 0)
+                return;
+
+            m_currentTileBasketItem = m_listViewTiles.SelectedItems[0].Tag as TileBasketItem;
+            var tile = SelectionBasketManager.GetTile(SelectionBasketItems, m_currentTileBasketItem);
+            if (tile != null)
+                OpenTileBrowserEventHandler(tile);
+        }
+
+        /// <summary>
+        /// Shows the properties of the one selected item of the open tab: a tile in the tiling
+        /// module's dialog (on a copy), a material or a sanitary object read-only in its viewer.
+        /// </summary>
+        private void OnMenuItemApplyToSelectedObject()
+        {
+            if (m_tabControlModes.SelectedTab == m_tabPageTiles && m_listViewTiles.SelectedItems.Count == 1)
+            {
+                var tile = SelectionBasketManager.GetTile(SelectionBasketItems, m_listViewTiles.SelectedItems[0].Tag as TileBasketItem);
+                if (tile != null)
+                    Get.OperationManager.Execute("void TilingFunctionality::ShowTilesProperties(Tile)", new object[] { tile.Clone() });
+            }
+            else if (m_tabControlModes.SelectedTab == m_tabPageMaterials && m_listViewMaterials.SelectedItems.Count == 1)
+            {
+                var material = SelectionBasketManager.GetRegionMaterial(SelectionBasketItems, m_listViewMaterials.SelectedItems[0].Tag as TextureBasketItem);
+                if (material == null)
+                    return;
+                SystemDialogController.Instance.MaterialPropertiesForm.SetMaterialObject(material, true);
+                SystemDialogController.Instance.MaterialPropertiesForm.ShowDialog(this);
+            }
+            else if (m_tabControlModes.SelectedTab == m_tabPageSanitary && m_listViewSanitary.SelectedItems.Count == 1)
+            {
+                var roomObject = SelectionBasketManager.GetSanitary(SelectionBasketItems, m_listViewSanitary.SelectedItems[0].Tag as SanitaryBasketItem);
+                if (roomObject?.SanitaryObject != null)
+                    Priteza.Framework.Forms.CommonForms.Instance.SanitaryPropertiesViewer.ShowProperties(roomObject.SanitaryObject, out bool rebuildPreview, true);
+            }
+        }
+
+        private void m_buttonDatabase_Click(object sender, EventArgs e)
+        {
+            MainPritezaOperations.ShowBasketBrowser();
         }
 
         private void OnMenuItemProperties_Click(object sender, System.EventArgs e)

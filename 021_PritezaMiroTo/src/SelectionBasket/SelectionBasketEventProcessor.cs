@@ -137,6 +137,7 @@ namespace Priteza.MiroTo.SelectionBasket
 				Get.UIManager.SetCurrentToolType(ToolTypes.UniversalTool);
 				Get.SaniSelector.CurrentRoomObject = obj;
 
+#if OTHER_VERSION
 				// Only these two database types in sanitaries mode go on to replacement or direct
 				// placement; every other case ends with the rotation tool.
 				if (obj.SanitaryObject != null 
@@ -174,6 +175,7 @@ namespace Priteza.MiroTo.SelectionBasket
 					}
 				}
 
+#endif
 				Get.UIManager.SetCurrentToolType(ToolTypes.PlaceableObjectRotation);
 			}
 		}
@@ -216,7 +218,7 @@ namespace Priteza.MiroTo.SelectionBasket
 			EdgeObject edge = edgeWithFullInfo.EdgeObject;
 			var lastModeWith2DShareRegions = Get.UIManager.WorkMode;
 			Get.UIManager.SwitchWorkMode(WorkModes.RoomEdit2DEditor);
-			CyclicGlobalRef.LastSelectedEdgeObjectFromDB = edge;
+			ApertureCommands.EdgeCommander2.LastSelectedEdgeObjectFromDB = edge;
 
 			// With the tool disabled, only the edge tab page is refreshed for the chosen edge.
 			if (!enableTool)

@@ -7,7 +7,6 @@ using System;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Windows.Forms;
-using UIManager = Priteza.Framework.Get.UIManager;
 
 namespace Priteza.MiroTo.ToolTips
 {
@@ -69,7 +68,7 @@ namespace Priteza.MiroTo.ToolTips
 		{
 			InitializeComponent();
 			// Tip text and mode reach the form only through this static event.
-			UIManager.UITipChangedEvent += UITipStateChanged;
+			Priteza.Framework.Get.UIManager.UITipChangedEvent += UITipStateChanged;
 			EnabledButtonViewMode = true;
 			// Must stay in the constructor because the field is readonly; 50 becomes 75 at a 1.5
 			// DPI factor.
@@ -183,10 +182,10 @@ namespace Priteza.MiroTo.ToolTips
 			m_labelMoreText.Spacing = DpiCompensateHelper.CompensateDpi(3);
 			m_labelTopText.Spacing = DpiCompensateHelper.CompensateDpi(3);
 			m_labelHelp.Text = ToolTipStrings.OPEN_HELP_TOPIC;
-			UIManager.ViewModeChanged += OnSectionViewChanged;
+			Priteza.Framework.Get.UIManager.ViewModeChanged += OnSectionViewChanged;
 			UpdateFontSizeByDpi();
 			// Restores the view mode the user last left the form in.
-			m_viewMode = (ModuleProperties.Instance.PriteZaUITipFormFullSize ? ViewModes.Full : ViewModes.Button);
+			formMode = (ModuleProperties.Instance.PriteZaUITipFormFullSize ? PanelFormMode.FormMode : PanelFormMode.ButtonMode);
 		}
 
 		protected override void InitSkinResources()
@@ -266,14 +265,14 @@ namespace Priteza.MiroTo.ToolTips
 			}
 			BringToFront();
 			// Persisted on every layout so the next session reopens in the same view.
-			ModuleProperties.Instance.PriteZaUITipFormFullSize = m_viewMode == ViewModes.Full;
+			ModuleProperties.Instance.PriteZaUITipFormFullSize = formMode == PanelFormMode.FormMode;
 		}
 
 		protected override void OnSwitchToButtonView()
 		{
 			base.OnSwitchToButtonView();
 			m_buttonMore.Visible = false;
-			ModuleProperties.Instance.PriteZaUITipFormFullSize = m_viewMode == ViewModes.Full;
+			ModuleProperties.Instance.PriteZaUITipFormFullSize = formMode == PanelFormMode.FormMode;
 		}
 
 		protected override Point GetFormLocation()
@@ -282,7 +281,7 @@ namespace Priteza.MiroTo.ToolTips
 			{
 				return new Point(0, 0);
 			}
-			if (m_viewMode == ViewModes.Full)
+			if (formMode == PanelFormMode.FormMode)
 			{
 				// Keeps the tip 6px inside the parent's right edge.
 				int num = base.ParentControl.ClientSize.Width - 6;
@@ -345,17 +344,17 @@ namespace Priteza.MiroTo.ToolTips
 
 		private void ResetBackColorInViewMode()
 		{
-			BackColor = ((m_viewMode == ViewModes.Button) ? ButtonViewBackColor : FormViewBackColor);
+			BackColor = ((formMode == PanelFormMode.ButtonMode) ? ButtonViewBackColor : FormViewBackColor);
 		}
 
 		private int GetLabelX(Label label)
 		{
-			return 16 + (GetHostControl().Location.X - label.Width) / 2;
+			return 16 + (ParentControl.Location.X - label.Width) / 2;
 		}
 
 		private void OnSectionViewChanged(object sender, EventArgs e)
 		{
-			Priteza.Framework.UI.ViewModes viewMode = UIManager.ViewMode;
+			Priteza.Framework.UI.ViewModes viewMode = Priteza.Framework.Get.UIManager.ViewMode;
 			if (viewMode == Priteza.Framework.UI.ViewModes.Section)
 			{
 				Hide();
@@ -369,7 +368,7 @@ namespace Priteza.MiroTo.ToolTips
 				base.Owner.Activate();
 			}
 			BringToFront();
-			RefreshChildren();
+			Refresh();
 		}
 
 		protected override void OnResize(EventArgs e)
@@ -392,7 +391,7 @@ namespace Priteza.MiroTo.ToolTips
 			m_buttonMore.BringToFront();
 			// Flips the expanded state, then relays out so height, region and arrow icons follow.
 			m_isReadMore = !m_isReadMore;
-			base.UpdateControlsOnResize();
+			base.OnResize();
 		}
 
 		private UITipModes UITipMode { get; set; }
@@ -416,7 +415,7 @@ namespace Priteza.MiroTo.ToolTips
 			}
 			else
 			{
-				ResetFormSize();
+				OnResize();
 				if (!base.Visible)
 				{
 					// Shown with the owner so it stays above the owner window.
@@ -465,7 +464,7 @@ namespace Priteza.MiroTo.ToolTips
 		protected override void OnPaint(PaintEventArgs e)
 		{
 			base.OnPaint(e);
-			if (m_viewMode == ViewModes.Full)
+			if (formMode == PanelFormMode.FormMode)
 			{
 				DrawViewMode(e.Graphics);
 				return;

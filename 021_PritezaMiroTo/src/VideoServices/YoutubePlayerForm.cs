@@ -29,6 +29,19 @@ namespace Priteza.MiroTo.VideoServices
 		}
 
 		/// <summary>
+		/// Hooks the pop-up event of the browser's old interface once the control exists; a
+		/// browser that offers no such interface keeps its own pop-up handling.
+		/// </summary>
+		private void YoutubePlayerForm_Load(object sender, EventArgs e)
+		{
+			m_web_V1 = m_webBrowser.ActiveXInstance as SHDocVw.WebBrowser_V1;
+			if (m_web_V1 != null)
+			{
+				m_web_V1.NewWindow += Web_V1_NewWindow;
+			}
+		}
+
+		/// <summary>
 		/// Loads the embed URL with autoplay on, then blocks in a modal dialog until the user
 		/// closes the form.
 		/// </summary>

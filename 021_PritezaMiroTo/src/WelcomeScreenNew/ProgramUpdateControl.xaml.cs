@@ -10,7 +10,6 @@ using Priteza.Framework;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.OnlineServices.Updates;
 using Priteza.Framework.UI;
-using Priteza.MiroTo.Geometry;
 
 using Priteza.Web.Services.Model;
 using System.Net;

@@ -4,9 +4,7 @@ using System.Windows.Threading;
 
 using Priteza.Framework;
 using Priteza.Framework.UI;
-using Priteza.MiroTo.Geometry;
 using Priteza.Utils.WPF;
-using Priteza.MiroTo.WPFLogic.HyperLinks;
 
 namespace Priteza.MiroTo.WelcomeScreenNew
 {

@@ -278,5 +278,10 @@ namespace Priteza.CommonInternet.TransferData
 		/// </summary>
 		NewMaterialUpdate=20,
 
+		/// <summary>
+		/// Sent about a PriteZa project; the message center does not list these.
+		/// </summary>
+		PritezaProject=9,
+
 	}
 }

@@ -14,6 +14,7 @@ namespace Priteza.Framework.Skin.Controls
         AutoFixed = Unicolor,
         Office2003 = Unicolor,
         WindowsXP = Unicolor,
+        Style1 = Unicolor,
         // The style drawn from the skin's images.
         ByTemplate = Bitmap
     }

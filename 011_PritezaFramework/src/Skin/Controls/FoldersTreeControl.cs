@@ -98,7 +98,7 @@ namespace Priteza.Framework.Skin.Controls
             // The designer sets NodeSpacing 6 and Indent 19 in unscaled pixels, so both are
             // rescaled here for the current DPI.
             InitializeForm();
-            if (DeviceDpi != 96)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
             {
                 m_treeViewFolders.NodeSpacing = DpiCompensateHelper.CompensateDpi(6);
             }

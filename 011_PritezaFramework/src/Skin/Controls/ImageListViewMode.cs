@@ -30,6 +30,9 @@ namespace Priteza.Framework.Skin.Controls
         SmallIcon = Both,
         GridView = Details,
         DataGridVisul = Details,
+        KeyValuePair = Details,
+        ListView = Both,
+        DataGridView = Details,
         // Names MiroTo's browsers use: the pane and gallery of images, and the list with large images.
         Pane = LargeIcon,
         Gallery = LargeIcon,
@@ -37,5 +40,10 @@ namespace Priteza.Framework.Skin.Controls
         JustificationThumbnails = LargeIcon,
         ListLarge = Both,
         List = Details,
+        // Names of the sanitary browser's variation lists (032): image tiles, and the details
+        // with small images.
+        LargeThumbnails = LargeIcon,
+        SmallThumbnails = Details,
+        ReportDetail = Details,
     }
 }

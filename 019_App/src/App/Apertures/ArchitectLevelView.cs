@@ -86,11 +86,11 @@ namespace App.Apertures
       // nightlight mode with an open document, and nothing level-specific is drawn otherwise.
       if (!this.DrawInsideLights)
       {
-        ((Graphic2D) this.GraphicEngineForeground).DrawLevel(this.LevelCopy);
+        this.LevelGraphic.DrawLevel(this.LevelCopy);
       }
       else if (Get.UIManager.WorkMode == WorkModes.NightlightMode && Get.Document != null)
       {
-        ((Graphic2D) this.GraphicEngineForeground).DrawLights(Get.Document.Lights.GetSortedLights(), Get.Document.Lights);
+        this.LevelGraphic.DrawLights(Get.Document.Lights.GetSortedLights(), Get.Document.Lights);
       }
       base.DrawFrontLayer();
     }
@@ -256,6 +256,44 @@ namespace App.Apertures
     {
       base.ClearData();
       this.LevelCopy = (Level) null;
+    }
+
+    private Graphic2D GraphicEngineForeground => this.m_graphic2D;
+
+    /// <summary>
+    /// Inside lights are drawn in the nightlight mode.
+    /// </summary>
+    private bool DrawInsideLights => Get.UIManager.WorkMode == WorkModes.NightlightMode;
+
+    private object shownDocument;
+
+    /// <summary>
+    /// True when the document differs from the one shown at the last call.
+    /// </summary>
+    private bool HasDocumentChanged()
+    {
+      bool changed = this.shownDocument != Get.Document;
+      this.shownDocument = Get.Document;
+      return changed;
+    }
+
+    /// <summary>
+    /// Scrolls to the origin saved as an auto-scroll position.
+    /// </summary>
+    private void SetViewOrigin(int x, int y) => this.SetScrollPosition(-x, -y);
+
+    private void OnParallelProjectionSettingsChanged()
+    {
+      this.Clear3DImage();
+      this.HardInvalidate();
+    }
+
+    /// <summary>
+    /// The underlay image or DXF is drawn by PritezaView's back layer in this version; the level
+    /// copy is the only underlay this view adds, drawn in DrawFrontLayer.
+    /// </summary>
+    private void DrawUnderlay(bool lightMode)
+    {
     }
   }
 }

@@ -48,10 +48,12 @@ namespace App.Apertures
             get { return WorkModeCategory.BuildingProject; }
         }
 
+#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
             return RegionProvider.GetFaceRegions();
         }
+#endif
 
         /// <summary>
         /// Прямоугольная область, описанная вокруг проекции траектории солнца на фасад
@@ -165,5 +167,7 @@ namespace App.Apertures
             ToolManager = new FaceToolManager(this);
         }
         #endregion
+
+        private FaceGraphic2D Graphic => lyt;
     }
 }

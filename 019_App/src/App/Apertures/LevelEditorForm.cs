@@ -777,6 +777,22 @@ namespace App.Apertures
             }
         }
         /// <summary>
+        /// The standard toolbar follows the view that became current.
+        /// </summary>
+        private void OnCurrentViewChanged()
+        {
+            Priteza.Framework.Get.UIManager.StandardToolBar.SetWorkView(GetCurrentView());
+        }
+
+        /// <summary>
+        /// Before a view stops being current, an edit left open in it is accepted.
+        /// </summary>
+        private void OnViewBeforeResetCurrent(object e, EventArgs f)
+        {
+            ((e as ViewPanel)?.GetInnerView() as Priteza.Framework.UI.View)?.ToolManager?.CancelEditMode(true);
+        }
+
+        /// <summary>
         /// ビューが非現働時
         /// </summary>
         /// <param name="e"></param>

@@ -6,7 +6,6 @@ using ApertureDialogs;
 using ApertureMaterialTools;
 using ApertureTools;
 using ApertureUi;
-using EditingTools;
 using Toolbars;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
@@ -412,7 +411,7 @@ namespace App.Apertures
                 return null;
             ApertureDatabaseObject databaseObject = args[0] as ApertureDatabaseObject;
 
-            ViewInstances.ToolOptionsInstance.Setup(databaseObject);
+            ViewInstances.ToolOptionsInstance.LoadFromDatabase(databaseObject);
             bool checkResult = ViewInstances.ToolOptionsInstance.CheckAperture(databaseObject);
 
             ApertureCatalog.PlaceAperture(ViewInstances.ToolOptionsInstance.BuildAperture(Get.CurAperture, checkResult));
@@ -430,7 +429,7 @@ namespace App.Apertures
             if (apertureType == ApertureTypes.CustomBase)
                 apertureType = ApertureTypes.CustomSquare;
 
-            ViewInstances.ToolOptionsInstance.Setup(null, Orientation2.New, apertureType, false);
+            ViewInstances.ToolOptionsInstance.SetAperture(null, Orientation2.New, apertureType, false);
             if (ViewInstances.ToolOptionsInstance.ShowDialog() == DialogResult.OK)
             {
                 // The aperture goes into the recent list before it is placed. Both happen only
@@ -486,7 +485,7 @@ namespace App.Apertures
             if (templateProperties == null)
                 return null;
 
-            LightTemplates.Apply(templateProperties);
+            global::ApertureCommands.LightPlacer.PlaceLights(templateProperties);
 
             return null;
         }

@@ -157,5 +157,24 @@ namespace App.Apertures
             Priteza.Datamodel.Document.Updator.CurRoom.Change += OnSetCurrent;
         }
         #endregion
+
+        private LevelGraphic2D Graphic => LevelGraphic;
+
+        /// <summary>
+        /// The sun's trajectory changed: the cached projection goes and the view is redrawn.
+        /// </summary>
+        private void OnTrajectoryParametersChanged()
+        {
+            Clear3DImage();
+            HardInvalidate();
+        }
+
+        /// <summary>
+        /// Another current room makes this view current again.
+        /// </summary>
+        private void OnSetCurrent()
+        {
+            OnSetCurrent(this, System.EventArgs.Empty);
+        }
     }
 }

@@ -89,10 +89,12 @@ namespace App.Apertures
             return face.Construction is Mural;
         }
 
+#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
             return RegionProvider.GetRegionsForMurals();
         }
+#endif
 
         protected override void DrawBackLayer()
         {
@@ -107,9 +109,9 @@ namespace App.Apertures
             base.DrawFrontLayer();
 
             // Shows "no objects selected" only when a room is current but no face is shown.
-            if (this.ShowStatusMessage && Get.CurRoom != null && this.Face == null)
+            if (this.EnableEmptyRoomScaleWarning && Get.CurRoom != null && this.Face == null)
             {
-                this.DrawStatusMessage(Priteza.Framework.FrameworkStrings.NO_OBJECTS_SELECTED);
+                this.DrawCreateRoomFirstMessage(Priteza.Framework.FrameworkStrings.NO_OBJECTS_SELECTED);
             }
         }
 
@@ -153,6 +155,16 @@ namespace App.Apertures
         {
             return ConcateMenu(ApertureCommands.ActionMenuBuilder.BuildBottomItems(this, (this.ToolManager.ToolEventArgs).OriginalCursorPosition),
             base.GetActionBottomMenu());
+        }
+
+        private Priteza.Framework.UI.Graphics.FaceGraphic2D _pritezaGraphic2D => lyt;
+
+        /// <summary>
+        /// A change of the current object repaints the view.
+        /// </summary>
+        private void OnDataCurrentChanged()
+        {
+            InvalidateOnCurrentObjectChanged();
         }
     }
 }

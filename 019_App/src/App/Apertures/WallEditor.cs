@@ -2,6 +2,8 @@ using ApertureCommands;
 using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
+using Priteza.Framework.Command;
+using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Tools.Util;
 
@@ -122,6 +124,14 @@ namespace __n5feceb66ffc86f38d952786c
 		}
 
 		/// <summary>
+		/// Sets the length of the current wall.
+		/// </summary>
+		public static void C(double length)
+		{
+			new ExtendWall(CommandsStrings.SET_WALL_LENGHT, length, false).Invoke(true);
+		}
+
+		/// <summary>
 		/// Sets the angle between the walls at the knot.
 		/// </summary>
 		public static void __n5feceb66ffc86f38d952786c(double angle, WallKnot knot)
@@ -211,5 +221,40 @@ namespace __n5feceb66ffc86f38d952786c
 		}
 
 		#endregion
+	}
+
+	/// <summary>
+	/// The wall tab page's check before walls may be drawn.
+	/// </summary>
+	public static class FE
+	{
+		/// <summary>
+		/// True while there is no level to draw walls in.
+		/// </summary>
+		public static bool y()
+		{
+			return Get.CurLevel == null;
+		}
+	}
+
+	/// <summary>
+	/// Switches the program to a view mode; the face views re-apply the current one so that the
+	/// view fitting the visible face takes over.
+	/// </summary>
+	public class ViewModeCommand : Command
+	{
+		private readonly ViewModes viewMode;
+
+		public ViewModeCommand(ViewModes viewMode) : base(string.Empty)
+		{
+			this.viewMode = viewMode;
+			Considerable = false;
+		}
+
+		protected override Command DoCommand()
+		{
+			Get.UIManager.ViewMode = viewMode;
+			return DoNothing;
+		}
 	}
 }

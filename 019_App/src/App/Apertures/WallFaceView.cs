@@ -74,10 +74,12 @@ namespace App.Apertures
             this.LightsOnFace.Clear();
         }
 
+#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
             return RegionProvider.GetRegionsForWalls();
         }
+#endif
 
         protected override FaceViewData FaceViewData
         {
@@ -279,5 +281,15 @@ namespace App.Apertures
         }
 
         #endregion
+
+        private Priteza.Framework.UI.Graphics.FaceGraphic2D _pritezaGraphic2D => lyt;
+
+        /// <summary>
+        /// A change of the current object repaints the view.
+        /// </summary>
+        private void OnDataCurrentChanged()
+        {
+            InvalidateOnCurrentObjectChanged();
+        }
     }
 }

@@ -22,6 +22,7 @@ using Priteza.Geom2D.Triangulation;
 using Priteza.Geom3D;
 using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using static Priteza.Framework.Get;
+using _3DObjectViewer;
 
 namespace App.Apertures
 {
@@ -602,6 +603,56 @@ namespace App.Apertures
             Update3DView();
         }
 
+
+        private Preview3DControl m_viewer3D;
+
+        /// <summary>
+        /// An aperture without a sill gets a new one shaped by the user settings.
+        /// </summary>
+        private void InitDefaultWindowSill()
+        {
+            m_resultWindowSill = ApertureCommands.ApertureUtilities.aav(Aperture.Width, Aperture.Depth);
+        }
+
+        /// <summary>
+        /// The cached preview object is dropped and built again from the edited sill.
+        /// </summary>
+        private void Update3DView()
+        {
+            if (Aperture == null || m_resultWindowSill == null)
+                return;
+
+            m_object3D = null;
+            m_viewer3D.SetDisplayObject(Object3D);
+        }
+
+        private void m_checkBoxApplyProfileToSideFaces_CheckedChanged(object sender, EventArgs e)
+        {
+            if (inProcessExternal)
+                return;
+
+            m_resultWindowSill.AllFacesBeveled = m_checkBoxApplyProfileToSideFaces.Checked;
+            m_resultWindowSill.SetFacesBevel(m_resultWindowSill.GetSideTopFaceBevel());
+            Update3DView();
+        }
+
+        private void m_numericCutIntoLenght_ValueChanged(object sender, EventArgs e)
+        {
+            if (inProcessExternal)
+                return;
+
+            m_resultWindowSill.CutIntoWidth = (double)m_numericCutIntoLenght.Value;
+            // The cut-in decides which end faces keep the profile.
+            m_resultWindowSill.SetFacesBevel(m_resultWindowSill.GetSideTopFaceBevel());
+            Update3DView();
+        }
+
+        private void m_buttonSetDefaultValues_Click(object sender, EventArgs e)
+        {
+            InitDefaultWindowSill();
+            SetControls();
+            Update3DView();
+        }
 
         // Public
         public DialogResult ShowPreferences()

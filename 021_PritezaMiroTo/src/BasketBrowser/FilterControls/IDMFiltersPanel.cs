@@ -165,8 +165,8 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
 
             if (sani.Series is KitchenDatabaseSeries kitchenSery)
             {
-                CurrentIDMFiltersHelper.SetCarcaseThickness(kitchenSery.Series, curThicknessSizeRange);
-                CurrentIDMFiltersHelper.SetCarcaseHeight(kitchenSery.Series, curHeightSizeRange);
+                CurrentIDMFiltersHelper.SetDepthRange(kitchenSery.Series, curThicknessSizeRange);
+                CurrentIDMFiltersHelper.SetHeightRange(kitchenSery.Series, curHeightSizeRange);
             }
         }
 
@@ -181,12 +181,12 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
 
             SanitaryObjectSizeRange res;
 
-            res = CurrentIDMFiltersHelper.SetCarcaseThickness(defaultSizeTypeKeySeries);
+            res = CurrentIDMFiltersHelper.GetDepthRange(defaultSizeTypeKeySeries);
             curThicknessSizeRange = res;
 
             SanitaryObjectSizeRange res2;
 
-            res2 = CurrentIDMFiltersHelper.SetCarcaseWidth(defaultSizeTypeKeySeries);
+            res2 = CurrentIDMFiltersHelper.GetWidthRange(defaultSizeTypeKeySeries);
             curWidthSizeRange = res2;
         }
 
@@ -504,11 +504,11 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
                 {
                     // Only kitchen series take the carcase width; for any other series the choice
                     // stays local to this panel.
-                    CurrentIDMFiltersHelper.SetCarcaseWidth(keyTypeKitchenSeries.Series, curWidthSizeRange);
+                    CurrentIDMFiltersHelper.SetWidthRange(keyTypeKitchenSeries.Series, curWidthSizeRange);
                 }
             }
 
-            OnIDMFilterChanged();
+            FirePropertyChanged();
         }
 
         /// <summary>
@@ -534,11 +534,11 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             {
                 if (currentSeries is KitchenDatabaseSeries keyTypeKitchenSeries)
                 {
-                    CurrentIDMFiltersHelper.SetCarcaseHeight(keyTypeKitchenSeries.Series, curHeightSizeRange);
+                    CurrentIDMFiltersHelper.SetHeightRange(keyTypeKitchenSeries.Series, curHeightSizeRange);
                 }
             }
 
-            OnIDMFilterChanged();
+            FirePropertyChanged();
         }
 
         /// <summary>
@@ -563,11 +563,11 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             {
                 if (currentSeries is KitchenDatabaseSeries keyTypeKitchenSeries)
                 {
-                    CurrentIDMFiltersHelper.SetCarcaseThickness(keyTypeKitchenSeries.Series, curThicknessSizeRange);
+                    CurrentIDMFiltersHelper.SetDepthRange(keyTypeKitchenSeries.Series, curThicknessSizeRange);
                 }
             }
 
-            OnIDMFilterChanged();
+            FirePropertyChanged();
         }
 
         /// <summary>
@@ -662,7 +662,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             StopFiltersLoadingThread();
 
 
-            OnIDMFilterChanged();
+            FirePropertyChanged();
         }
 
         protected override void Dispose(bool disposing)

@@ -395,9 +395,9 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
             if (itemSize.IsEmpty)
             {
                 Dictionary<DatabaseTypes, BasketBrowserSettings> settings = SystemDialogController.Instance.BasketBrowserControl.MapDBSettings;
-                if (settings.ContainsKey(ConfiguratorColumnType))
+                if (settings.ContainsKey((DatabaseTypes)ConfiguratorColumnType))
                 {
-                    itemSize = settings[ConfiguratorColumnType].ListItemSize;
+                    itemSize = settings[(DatabaseTypes)ConfiguratorColumnType].ListItemSize;
                 }
             }
 
@@ -486,7 +486,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
             {
                 m_imageListView.Visible = false;
 
-                TopButton.SetButtonText(Localizations.Resources.SHOW_TILES + " (" + tileList.Count + ")");
+                TopButton.SetButtonText(s.SHOW_TILES + " (" + tileList.Count + ")");
                 FilterTreeControl.UpdateTree();
 
                 m_fakeScrollbarPanel.Visible = false;
@@ -510,7 +510,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
                 FilterTreeControl.Show();
 
                 // The tree is at least as wide as the filter panel.
-                var treeViewWidth = FilterTreeControl.GetTreeViewWidth();
+                var treeViewWidth = FilterTreeControl.GetDesiredWidth();
                 if (m_filterPanel.Width > treeViewWidth)
                     treeViewWidth = m_filterPanel.Width;
 
@@ -525,7 +525,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
 
             // Going back to the list rebinds it with the tiles of the last filter result.
             DataBind(tileList);
-            TopButton.SetButtonText(Localizations.Resources.SHOW_FILTERS);
+            TopButton.SetButtonText(s.SHOW_FILTERS);
 
             if (IsVerticalScrollBarVisible(m_imageListView.InnerListViewHandle))
                 m_fakeScrollbarPanel.Visible = true;
@@ -541,7 +541,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
         {
             tileList = retTiles;
 
-            TopButton.SetButtonText(Localizations.Resources.SHOW_TILES + " (" + tileList.Count + ")");
+            TopButton.SetButtonText(s.SHOW_TILES + " (" + tileList.Count + ")");
 
             if (FilterChanged != null)
                 FilterChanged(ConfiguratorColumnType);
@@ -550,7 +550,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
         public void BuildTree(uint tileID)
         {
             FilterTreeControl.BuildTreeView(ConfiguratorColumnType, tileID);
-            TopButton.SetButtonText(Localizations.Resources.SHOW_FILTERS);
+            TopButton.SetButtonText(s.SHOW_FILTERS);
         }
 
         public List<string> GetCheckedBrands()
@@ -580,27 +580,27 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
 
         public void SetCheckedBrands(List<string> brands)
         {
-            FilterTreeControl.CheckBrands(brands);
+            FilterTreeControl.SelectBrands(brands);
         }
 
         public void SetCheckedSeries(List<string> series)
         {
-            FilterTreeControl.CheckSeries(series);
+            FilterTreeControl.SelectSeries(series);
         }
 
         public void SetCheckedSeries(uint seriesID)
         {
-            FilterTreeControl.CheckSeries(seriesID);
+            FilterTreeControl.SelectSeriesByID(seriesID);
         }
 
         public void SetCheckedFormats(List<string> formats)
         {
-            FilterTreeControl.CheckformatList(formats);
+            FilterTreeControl.SelectFormats(formats);
         }
 
         public void SetCheckedColors(List<string> colors)
         {
-            FilterTreeControl.CheckColors(colors);
+            FilterTreeControl.SelectColors(colors);
         }
         internal void EnableTextButtonContextMenu(ContextMenuStrip contextMenu)
         {
@@ -622,7 +622,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
             m_imageListView.Visible = true;
 
             DataBind(tileList);
-            TopButton.SetButtonText(Localizations.Resources.SHOW_FILTERS);
+            TopButton.SetButtonText(s.SHOW_FILTERS);
         }
 
         public void SetHeaderText(string headerText)

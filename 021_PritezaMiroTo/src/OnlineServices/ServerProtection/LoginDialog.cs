@@ -166,7 +166,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             Get.PritezaSettings.CurrentUserSettings.UserAvatarUrl = loginInfo.AvatarUrl;
             Get.PritezaSettings.CurrentUserSettings.UserProfileUrl = loginInfo.UserProfileUrl;
 
-            if (loginInfo.ErrorCode == ErrorCodes.Success)
+            if (loginInfo.ErrorCode == 0)
             {
                 Get.PritezaSettings.PriteZa360AccounIsLoggedIn = true;
                 Get.PritezaSettings.LicenseAccountName = email;
@@ -180,15 +180,15 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
                 return;
             }
 
-            if (loginInfo.ErrorCode == ErrorCodes.Unauthorized)
+            if (loginInfo.ErrorCode == LoginInfo.ERROR_InvalidLoginOrPassword)
             {
                 PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.UserNotConfirmed)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserIsNotConfirmed)
             {
                 PritezaMessageBox.Show(s.PORTAL_USER_IS_NOT_CONFIRMED + " " + s.PLEASE_CHECK_EMAIL, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.PortalUserMissingInformation)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserHasNotEnoughInfo)
             {
                 PritezaMessageBox.Show(s.PORTAL_USER_HAS_NOT_ALL_REQUIRED_INFORMATION + " " + s.PLEASE_FILL_FOLLOWING_FIELDS + " " + s.DEMO_VERSION_REQUIRED_FIELDS, PritezaMessageBoxTypes.Information);
 
@@ -198,31 +198,31 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
 
                 OpenPriteza360WebPage("account-settings");
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.PortalUserMaxLicensesUsed)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_LimitMaxUseForInstallations)
             {
                 PritezaMessageBox.Show(s.MAXIMUM_USE_LIMIT_PORTAL_USER_FOR_INSTALLATIONS + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.ContractMaxLicensesUsed)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_LimitMaxInstallationForContract)
             {
                 PritezaMessageBox.Show(s.LIMIT_MAX_INSTALLATION_FOR_CONTRACT + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.TokenLoggedFromOtherPC)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserWasLoggedFromAnotherInstallation)
             {
                 PritezaMessageBox.Show(s.PORTAL_USER_WAS_LOGGED_FROM_ANOTHER_INSTALLATION + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.UserNotPermitted)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_NotAvailableDemoContracts)
             {
                 PritezaMessageBox.Show(s.YOU_DONT_HAVE_AVAILABLE_LICENCES + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.NotFound)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_CustomerDoesNotExistInDatabase)
             {
                 PritezaMessageBox.Show(s.CUSTOMER_DOESNT_EXIST_IN_DATABASE, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.Forbidden)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_TrialPeriodExpired)
             {
                 PritezaMessageBox.Show(s.TRIAL_PERIOD_EXPIRED, PritezaMessageBoxTypes.Information);
             }
-            else if (loginInfo.ErrorCode == ErrorCodes.ProgramIsNotSupported)
+            else if (loginInfo.ErrorCode == LoginInfo.ERROR_NoSupportedVersion)
             {
                 DialogResult result = PritezaMessageBox.Show(s.THIS_VERSION_OF_PROGRAM_IS_NOT_SUPPORTED + "\n" + s.DO_YOU_WANT_TO_DOWNLOAD_THE_NEW_UPDATE, PritezaMessageBoxTypes.Question);
                 if (result == DialogResult.Yes)

@@ -10,7 +10,6 @@ using Priteza.Framework.Util;
 using Priteza.MiroTo.WelcomeScreen;
 using WPFControls.UpdatesManager;
 using LoginInfo = Priteza.Web.Services.Model.LoginInfo;
-using UIManager = Priteza.Framework.Get.UIManager;
 
 using Strings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.OnlineServices.ServerProtection
@@ -45,12 +44,12 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
                 {
                     // The splash screen is hidden while a modal dialog is up and is always shown
                     // again in the finally block, even if the dialog throws.
-                    UIManager.SetSplashScreenVisibility(false);
+                    Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(false);
                     retVal = ShowRegisterTrialControlNew();
                 }
                 finally
                 {
-                    UIManager.SetSplashScreenVisibility(true);
+                    Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(true);
                 }
             }
             else
@@ -64,24 +63,24 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
 
                     try
                     {
-                        UIManager.SetSplashScreenVisibility(false);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(false);
                         retVal = ShowWelcomeScreen(errorMessage);
                     }
                     finally
                     {
-                        UIManager.SetSplashScreenVisibility(true);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(true);
                     }
                 }
                 else if (!string.IsNullOrEmpty(errorMessage))
                 {
                     try
                     {
-                        UIManager.SetSplashScreenVisibility(false);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(false);
                         retVal = ShowRegisterTrialControlNew(errorMessage);
                     }
                     finally
                     {
-                        UIManager.SetSplashScreenVisibility(true);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(true);
                     }
                 }
                 else
@@ -344,12 +343,12 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
                     PritezaSettings.LicenseAccountPassword = password;
                     try
                     {
-                        UIManager.SetSplashScreenVisibility(false);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(false);
                         ShowAccountSettings("account-settings");
                     }
                     finally
                     {
-                        UIManager.SetSplashScreenVisibility(true);
+                        Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(true);
                     }
                     break;
                 case 110:
@@ -359,13 +358,13 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
                     {
                         try
                         {
-                            UIManager.SetSplashScreenVisibility(false);
+                            Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(false);
                             SystemDialogController.Instance.UpdatesManagerForm.TabPageToSelect = TabPageTypes.LicenseTab;
                             SystemDialogController.Instance.UpdatesManagerForm.ShowDialog();
                         }
                         finally
                         {
-                            UIManager.SetSplashScreenVisibility(true);
+                            Priteza.Framework.Get.UIManager.SetSplashScreenVisibility(true);
                         }
                     }
                     break;
@@ -441,6 +440,14 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
 
             return ErrorMessage;
 
+        }
+
+        // Opens the portal page for the profile the server found incomplete.
+        private static void ShowAccountSettings(string redirectTo)
+        {
+            RegisterPortalUserWebBrowserForm registerPortalUserWebBrowserForm = new RegisterPortalUserWebBrowserForm();
+            registerPortalUserWebBrowserForm.RedirectTo = redirectTo;
+            registerPortalUserWebBrowserForm.ShowDialog();
         }
     }
 }

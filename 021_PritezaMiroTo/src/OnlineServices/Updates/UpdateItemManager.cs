@@ -919,6 +919,44 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             return IsBrowserShowing(DatabaseTypes.Material);
         }
 
+        /// <summary>
+        /// BrandID of the update that carries a data migration; it is downloaded into a temporary
+        /// folder instead of the update tasks folder.
+        /// </summary>
+        public static string MigrationProductName = "Migration";
+
+        /// <summary>
+        /// Unloads an installed database and forgets its cached version, so it shows as not
+        /// installed.
+        /// </summary>
+        public static void UninstallDatabase(UpdateItemInfo updateItem)
+        {
+            UpdateTaskManager.UnloadDatabase(updateItem);
+            if (updateItem.Type == VersionType.SaniDB)
+                UpdateItemManager.ClearSanyCashedVersionInfo();
+            else if (updateItem.Type == VersionType.MaterialDB)
+                UpdateItemManager.ClearMaterialCashedVersionInfo();
+        }
+
+        /// <summary>
+        /// The sanitary browser (ElneNo) fills its list again from the loaded databases.
+        /// </summary>
+        public static void RemoveSaniDBFromBrowser(ISanitaryDatabase database)
+        {
+            if (OperationManager.Exist("ISanitary ElneNo::FillSaniBrowserDatabases()"))
+                OperationManager.Execute("ISanitary ElneNo::FillSaniBrowserDatabases()", new object[0]);
+        }
+
+        /// <summary>
+        /// The basket browser leaves the database when it shows it, taking the one of the work mode.
+        /// </summary>
+        public static void RemoveSaniDBFromBasketBrowserIfNeed(ISanitaryDatabase database)
+        {
+            Priteza.MiroTo.BasketBrowser.BasketBrowserControl browser = SystemDialogController.Instance.BasketBrowserControl;
+            if (browser.SelectedDatabaseBrand != null && browser.SelectedDatabaseBrand.ID == database.BrandID)
+                browser.SetCorrespondingDatabaseToWorkMode(true);
+        }
+
         private static bool IsBrowserShowing(DatabaseTypes databaseType)
         {
             Priteza.MiroTo.BasketBrowser.BasketBrowserControl browser = SystemDialogController.Instance.BasketBrowserControl;

@@ -543,11 +543,11 @@ public partial class UpdateTaskManager
     {
         if (Application.ProductName != "PriteZa Server")
         {
-            if (ModuleImpl.Instance == null || !ModuleImpl.Instance.IsInitialize())
+            if (ModuleImpl.MainForm == null || !ModuleImpl.MainForm.IsInitialize())
                 return false;
         }
 
-        if (ModuleImpl.Instance == null || ModuleImpl.Instance.MinimizeBox)
+        if (ModuleImpl.MainForm == null || ModuleImpl.MainForm.MinimizeBox)
             return true;
 
         if (SystemDialogController.Instance.UpdatesManagerForm.Visible)
@@ -614,7 +614,7 @@ public partial class UpdateTaskManager
         }
         else if (getUpdateItemById)
         {
-            updateItemInfo = UpdateItemManager.GetFullInformationOfUpdateItemInfo(updateItem, out errorMessage, fromLocale: true);
+            updateItemInfo = UpdateItemManager.GetFullInformationOfUpdateItemInfo(updateItem, out errorMessage, getbyUpdateID: true);
         }
         else
         {
@@ -1884,6 +1884,29 @@ public partial class UpdateTaskManager
             {
                 MaterialLibraryDBManager.Instance.UnloadDatabase(db.BrandID);
             }
+        }
+    }
+
+    /// <summary>
+    /// Loads the just installed database again (the counterpart of UnloadDatabase) and drops the
+    /// cached versions, so the new one is read.
+    /// </summary>
+    private static void LoadDatabase(UpdateItemInfo updateItem)
+    {
+        if (updateItem.Type == CommonInternet.TransferData.VersionType.SaniDB)
+        {
+            if (!SaniDBManager.Instance.LoadDatabase(updateItem.BrandID))
+                IDMDbManager.Instance.LoadDatabase(updateItem.BrandID);
+            UpdateItemManager.ClearSanyCashedVersionInfo();
+        }
+        else if (updateItem.Type == CommonInternet.TransferData.VersionType.MaterialDB)
+        {
+            MaterialLibraryDBManager.Instance.LoadDatabase(updateItem.BrandID);
+            UpdateItemManager.ClearMaterialCashedVersionInfo();
+        }
+        else if (updateItem.Type == CommonInternet.TransferData.VersionType.TileDB)
+        {
+            UpdateItemManager.ClearTileCashedVersionInfo();
         }
     }
 

@@ -1682,6 +1682,17 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             }
         }
         
+        /// <summary>
+        /// Handles the Click event of <see cref="m_menuItemProperties"/>: shows what is known of the
+        /// selected installed item.
+        /// </summary>
+        private void m_menuItemProperties_Click(object sender, EventArgs e)
+        {
+            UpdateItemInfo itemInfo = GetSelectedVersionInfo();
+            if (itemInfo != null)
+                PritezaMessageBox.Show(this, itemInfo.ToString(), PritezaMessageBoxTypes.Information);
+        }
+
         private void m_menuItemRefresh_Click(object sender, EventArgs e)
         {
             using (new WaitCursor())

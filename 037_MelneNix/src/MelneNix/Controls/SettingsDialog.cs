@@ -6,14 +6,11 @@ using Strings;
 using Priteza.Framework;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Coding;
-using Priteza.Framework.Edition;
-using Priteza.Framework.Get;
-using Priteza.Framework.Settings;
+using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.MiroTo;
-using GraphicsAdapterInfo = b.A;
 
 namespace MelneNix.Controls
 {
@@ -115,7 +112,7 @@ namespace MelneNix.Controls
             preventEvents = true;
             try
             {
-                foreach (ArchiveNode node in EditionManager.LanguagesNode.SubNodes)
+                foreach (ArchiveNode node in Priteza.Framework.Edition.EditionManager.LanguagesNode.SubNodes)
                 {
                     m_comboBoxLanguage.Items.Add(node.Attributes["id"]);
                 }
@@ -295,7 +292,7 @@ namespace MelneNix.Controls
             {
                 // Refusing the advanced mode resets the index to 0, which raises this handler
                 // again; index 0 skips both adapter checks.
-                if (!GraphicsAdapterInfo.e())
+                if (!(OperationManager.Exist("View3D::bool IsDirectX11Available()") && (bool)OperationManager.Execute("View3D::bool IsDirectX11Available()")))
                 {
                     PritezaMessageBox.Show(this,
                         string.Format(FrameworkStrings.GRAPHICS_ADAPTER_HAS_LIMITED_SUPPORT_OF_ADVANCED_3D_MODE_FEATURES, "\n", "\n"),
@@ -303,7 +300,7 @@ namespace MelneNix.Controls
                     m_comboBoxRenderingMode.SelectedIndex = 0;
                     return;
                 }
-                else if (GraphicsAdapterInfo.E())
+                else if (Priteza.Framework.Coding.HardwareInfo.IsNVIDIA_Driver_Outdated())
                 {
                     PritezaMessageBox.Show(FrameworkStrings.ADVANCED_MODE_OF_3D_ENGINE_REQUIRES_THE_LATEST_GRAPHICS_ADAPTER_DRIVER + " " + FrameworkStrings.PLEASE_DOWNLOAD_AND_INSTALL_IT,
                         PritezaMessageBoxTypes.Warning, false, null);
@@ -326,7 +323,7 @@ namespace MelneNix.Controls
         /// </summary>
         private int GetCurrentRenderingMode()
         {
-            UserSettings current = PritezaSettings.CurrentUserSettings;
+            Priteza.Framework.Settings.UserSettings current = PritezaSettings.CurrentUserSettings;
             if (current.NextRenderingMode == -1)
             {
                 return current.RenderingMode;

@@ -22,6 +22,15 @@ namespace Priteza.Datamodel.Tiles
 	}
 
 	/// <summary>
+	/// Tile type codes of the tile server that TileTypes does not name (TileType.TyleTypeID);
+	/// sensor tiles are laid in the no-wall mode. The code follows Glass.
+	/// </summary>
+	public enum TileTypeServer
+	{
+		TTYPE_SENSOR = 14,
+	}
+
+	/// <summary>
 	/// Defines possible destination values for a tiles filter.
 	/// </summary>
 	public enum Destinations

@@ -16,12 +16,21 @@ namespace Priteza.Framework.Util.ZipCompression.Zip
         public bool CreateEmptyDirectories { get; set; }
 
         /// <summary>
+        /// Raised while CreateZip packs a file: the file and how much of it is done (0-100).
+        /// </summary>
+        public event System.EventHandler<ZipProgressEventArgs> Progress;
+
+        /// <summary>
         /// Zips the files of sourceDirectory (and of its subfolders with recurse) into zipFileName,
         /// replacing that file. With createEmptyDirectories, folders without files get an entry too.
         /// </summary>
         public void CreateZip(string zipFileName, string sourceDirectory, bool recurse, string fileFilter, string directoryFilter, bool createEmptyDirectories)
         {
-            FastZip fastZip = new FastZip();
+            FastZipEvents events = new FastZipEvents();
+            // Each file's progress is passed on as it is packed (SharpZipLib's FastZip events).
+            events.Progress = (sender, e) => Progress?.Invoke(this, new ZipProgressEventArgs(e.Name, e.PercentComplete));
+            events.ProgressInterval = System.TimeSpan.FromMilliseconds(200);
+            FastZip fastZip = new FastZip(events);
             fastZip.CreateEmptyDirectories = createEmptyDirectories;
             fastZip.CreateZip(zipFileName, sourceDirectory, recurse, ToRegexFilter(fileFilter), ToRegexFilter(directoryFilter));
         }
@@ -61,5 +70,18 @@ namespace Priteza.Framework.Util.ZipCompression.Zip
             }
             return string.Join(";", patterns);
         }
+    }
+
+    public class ZipProgressEventArgs : System.EventArgs
+    {
+        public ZipProgressEventArgs(string fileName, double percent)
+        {
+            FileName = fileName;
+            Percent = percent;
+        }
+
+        public string FileName { get; }
+
+        public double Percent { get; }
     }
 }

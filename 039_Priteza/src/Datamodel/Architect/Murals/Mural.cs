@@ -499,6 +499,17 @@ namespace Priteza.Datamodel.Architect.Murals
 			}
 		}
 		
+		/// <summary>
+		/// Whether any surface of the mural may connect to other constructions.
+		/// </summary>
+		public bool CanConnect
+		{
+			get
+			{
+				return AllSurfaces.Any(surface => surface.ConnectibleSurface);
+			}
+		}
+
 		public bool OptimizeHeight
 		{
 			get

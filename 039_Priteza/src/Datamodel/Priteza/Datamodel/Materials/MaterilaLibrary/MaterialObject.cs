@@ -47,6 +47,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary
             NoReset = 20,
             /// <summary>Tile or triplanar texture mapping, given to "TILE" materials of files older than 1.2</summary>
             TileOrTriplanarMapping = 30,
+            /// <summary>Colour only: previews show the colour on a neutral diffuse.</summary>
+            Color = 40,
         }
 
         /// ****************************************************************************

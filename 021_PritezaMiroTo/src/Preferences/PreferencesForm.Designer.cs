@@ -1,0 +1,1139 @@
+#if PREFERENCES_FORM_JOINS // compiles with PreferencesForm.cs and .2-.6 once SystemDialogController joins the build
+using System.Windows.Forms;
+using Priteza.Framework.Skin.Controls;
+using Priteza.MiroTo.ConstructionProperties;
+
+namespace Priteza.MiroTo.Preferences
+{
+    partial class PreferencesForm
+    {
+        private AdvancedTextBox adressBox;
+        private AdvancedTextBox companyBox;
+        private AdvancedTextBox customerIDBox;
+        private AdvancedTextBox emailAdressBox;
+        private AdvancedTextBox nameBox;
+        private AdvancedTextBox textBoxCustomOutputPictureFolder;
+        private AdvancedTextBox txtNetworkServerAddress;
+        private AdvancedTextBox txtNetworkServerSSPIWindowsUserLogin;
+        private AdvancedTextBox txtNetworkServerSSPIWindowsUserPassword;
+        private AdvancedTextBox txtProxyAddress;
+        private AdvancedTextBox txtProxyPassword;
+        private AdvancedTextBox txtProxyUserName;
+        private AdvancedCheckBox bgCheckbox;
+        private AdvancedCheckBox cb3DCatalogSynchronizationSaniPrices;
+        private AdvancedCheckBox cb3DCatalogSynchronizationTilePrices;
+        private AdvancedCheckBox cbAnimateCameraDuringViewpointsChange;
+        private AdvancedCheckBox cbDoorSill;
+        private AdvancedCheckBox cbDoorTop;
+        private AdvancedCheckBox cbEnableSplineAnimation;
+        private AdvancedCheckBox cbHideWallsDuringAnimation;
+        private AdvancedCheckBox cbMailNotification;
+        private AdvancedCheckBox cbMirrorSanitaryGeometryWhileRoomFlip;
+        private AdvancedCheckBox cbNetworkCheckUpdates;
+        private AdvancedCheckBox cbNetworkServerEnableSSPI;
+        private AdvancedCheckBox cbShowBasePlane;
+        private AdvancedCheckBox cbShowTooltips;
+        private AdvancedCheckBox cbUseCustomProxy;
+        private AdvancedCheckBox cbUseNetworkServer;
+        private AdvancedCheckBox cbUseRandomViewpointOrder;
+        private AdvancedCheckBox checkBoxBathIsImmured;
+        private AdvancedCheckBox checkBoxCustomOutputPictureFolder;
+        private AdvancedCheckBox checkboxRecoverInfo;
+        private AdvancedCheckBox checkboxSaveObjectGeometry;
+        private AdvancedCheckBox checkboxSaveTilePictures;
+        private AdvancedCheckBox chkChangesBetweenUpdates;
+        private AdvancedCheckBox chkFullScreen;
+        private AdvancedCheckBox chkFullScreenOnlyTiles;
+        private AdvancedCheckBox CreateFootSpaceForBathCheckBox;
+        private AdvancedCheckBox CreateLedLightForBathCheckBox;
+        private AdvancedCheckBox downloadTileMapsOnDemandCheckBox;
+        private AdvancedCheckBox mvCheckbox;
+        private AdvancedCheckBox RoofBevelDepth2MProjectionLineEnabledCheckBox;
+        private AdvancedCheckBox showStartupScreenBox;
+        private AdvancedCheckBox WallTileViewProjectionLineEnabledCheckBox;
+        private AdvancedRadioButton fullRecoveryRadioButton;
+        private AdvancedRadioButton radioButtonShapeTypeAngular;
+        private AdvancedRadioButton radioButtonShapeTypeRound;
+        private AdvancedRadioButton rbShowMenuBar;
+        private AdvancedRadioButton recoveryPeriodRadioButton;
+        private AdvancedComboBox cbNetworkServerProtocol;
+        private AdvancedComboBox cbSideBrowserProfiles;
+        private AdvancedComboBox cmbUpdatesAutoApply;
+        private AdvancedComboBox cmbUpdatesCheckHour;
+        private AdvancedComboBox cmbUpdatesCheckMode;
+        private AdvancedComboBox doorOpeningDirectionList;
+        private AdvancedComboBox periodBox;
+        private AdvancedComboBox visualizationModeBox;
+        private ColorBox bgColor;
+        private ColorBox mvkColor;
+        private AdvancedButton buttonBrouseCustomOutputPictureFolder;
+        private SeparatedGroupBox gbLocalSourceDBPath;
+        private AdvancedPanel panelSideBrowserProfilesSettings;
+        private AdvancedPanel pnFullScreen;
+        private AdvancedLabel lblWallTileViewProjectionLineHeight;
+        private PictureBox logoPicutreBox;
+        private CustomTrackBar Navigation_trackBar;
+        private NumericUpDownEx nudBathtubFootSpaceDepth;
+        private NumericUpDownEx nudBathtubFootSpaceHeight;
+        private NumericUpDownEx nudChannelSideThickness;
+        private NumericUpDownEx nudChannelThickness;
+        private NumericUpDownEx nudChannelWidth;
+        private NumericUpDownEx nudColumnHeight;
+        private NumericUpDownEx nudColumnThickness;
+        private NumericUpDownEx nudColumnWidth;
+        private NumericUpDownEx nudConstructionBlockHeight;
+        private NumericUpDownEx nudConstructionBlockThickness;
+        private NumericUpDownEx nudConstructionBlockWidth;
+        private NumericUpDownEx nudCornerHeight;
+        private NumericUpDownEx nudCornerThickness;
+        private NumericUpDownEx nudCornerWidth;
+        private NumericUpDownEx nudCounterTopHeight;
+        private NumericUpDownEx nudCounterTopThickness;
+        private NumericUpDownEx nudCounterTopWidth;
+        private NumericUpDownEx nudDefaultCameraViewAngle;
+        private NumericUpDownEx nudDefaultCenterViewpointHeight;
+        private NumericUpDownEx nudDoorHeight;
+        private NumericUpDownEx nudDoorMountingHeight;
+        private NumericUpDownEx nudDoorWidth;
+        private NumericUpDownEx nudFreeMuralHeight;
+        private NumericUpDownEx nudHollowHeight;
+        private NumericUpDownEx nudHollowWidth;
+        private NumericUpDownEx nudIndoorDoorHeight;
+        private NumericUpDownEx nudIndoorDoorMountingHeight;
+        private NumericUpDownEx nudIndoorDoorWidth;
+        private NumericUpDownEx nudIndoorOpeningDepth;
+        private NumericUpDownEx nudIndoorOpeningHeight;
+        private NumericUpDownEx nudIndoorOpeningMountingHeight;
+        private NumericUpDownEx nudIndoorOpeningWidth;
+        private NumericUpDownEx nudIndoorWindowHeight;
+        private NumericUpDownEx nudIndoorWindowMountingHeight;
+        private NumericUpDownEx nudIndoorWindowWidth;
+        private NumericUpDownEx nudNetworkServerPort;
+        private NumericUpDownEx nudProxyPort;
+        private NumericUpDownEx nudSeparateWallHeight;
+        private NumericUpDownEx nudSeparateWallThickness;
+        private NumericUpDownEx nudSeparateWallWidth;
+        private NumericUpDownEx nudWallHeight;
+        private NumericUpDownEx nudWallThickness;
+        private NumericUpDownEx nudWallTileViewProjectionLineHeight;
+        private NumericUpDownEx nudWashbasinMountingHeightCorrection;
+        private NumericUpDownEx nudWindowHeight;
+        private NumericUpDownEx nudWindowMountingHeight;
+        private NumericUpDownEx nudWindowSill;
+        private NumericUpDownEx nudWindowWidth;
+        private NumericUpDownEx numericBathtubImmureEnlargeSize;
+        private NumericUpDownEx numericBathtubImmureSegmentLength;
+        private NumericUpDownEx numericCountObjectToShowPerPage;
+        private NumericUpDownEx proportionsBox;
+        private NumericUpDownEx recoverTimeMinutesBox;
+
+        #region Windows Form Designer generated code
+
+        /// <summary>
+        /// Required method for Designer support - do not modify
+        /// the contents of this method with the code editor.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            this.components = new System.ComponentModel.Container();
+            this.m_tabPages = new AdvancedTabControl();
+            this.m_tabPage1 = new TabPage();
+            this.m_tabPage2 = new TabPage();
+            this.m_tabPage3 = new TabPage();
+            this.m_tabPage4 = new TabPage();
+            this.m_panel1 = new AdvancedPanel();
+            this.m_label1 = new AdvancedLabel();
+            this.languageBox = new AdvancedComboBox();
+            this.measurementSystemBox = new AdvancedComboBox();
+            this.m_label2 = new AdvancedLabel();
+            this.m_label3 = new AdvancedLabel();
+            this.currencyBox = new AdvancedComboBox();
+            this.m_button1 = new AdvancedButton();
+            this.m_button2 = new AdvancedButton();
+            this.m_button3 = new AdvancedButton();
+            this.m_button4 = new AdvancedButton();
+            this.m_button5 = new AdvancedButton();
+            this.m_button6 = new AdvancedButton();
+            this.m_checkBox1 = new AdvancedCheckBox();
+            this.m_checkBox2 = new AdvancedCheckBox();
+            this.m_checkBox3 = new AdvancedCheckBox();
+            this.m_radioButton1 = new AdvancedRadioButton();
+            this.m_radioButton2 = new AdvancedRadioButton();
+            this.m_label4 = new AdvancedLabel();
+            this.m_label5 = new AdvancedLabel();
+            this.m_textBox1 = new AdvancedTextBox();
+            this.m_label6 = new AdvancedLabel();
+            this.m_textBox2 = new AdvancedTextBox();
+            this.m_textBox3 = new AdvancedTextBox();
+            this.m_label7 = new AdvancedLabel();
+            this.m_colorBox1 = new ColorBox();
+            this.m_button7 = new AdvancedButton();
+            this.m_pictureBox1 = new PictureBox();
+            this.m_groupBox1 = new SeparatedGroupBox();
+            this.m_label8 = new AdvancedLabel();
+            this.m_label9 = new AdvancedLabel();
+            this.m_label10 = new AdvancedLabel();
+            this.m_label11 = new AdvancedLabel();
+            this.m_numeric1 = new NumericUpDownEx();
+            this.m_numeric2 = new NumericUpDownEx();
+            this.m_numeric3 = new NumericUpDownEx();
+            this.m_numeric4 = new NumericUpDownEx();
+            this.m_groupBox2 = new SeparatedGroupBox();
+            this.m_panel2 = new AdvancedPanel();
+            this.m_panel3 = new AdvancedPanel();
+            this.m_panel4 = new AdvancedPanel();
+            this.m_panel5 = new AdvancedPanel();
+            this.m_tabPage5 = new TabPage();
+            this.m_panel6 = new AdvancedPanel();
+            this.m_tabControl2 = new AdvancedTabControl();
+            this.m_tabPage6 = new TabPage();
+            this.m_tabPage7 = new TabPage();
+            this.m_checkBox4 = new AdvancedCheckBox();
+            this.m_panel7 = new AdvancedPanel();
+            this.m_panel8 = new AdvancedPanel();
+            this.m_groupBox3 = new SeparatedGroupBox();
+            this.m_groupBox4 = new SeparatedGroupBox();
+            this.m_label12 = new AdvancedLabel();
+            this.m_label13 = new AdvancedLabel();
+            this.m_numeric5 = new NumericUpDownEx();
+            this.m_label14 = new AdvancedLabel();
+            this.m_label15 = new AdvancedLabel();
+            this.m_comboBox4 = new AdvancedComboBox();
+            this.m_label16 = new AdvancedLabel();
+            this.m_numeric6 = new NumericUpDownEx();
+            this.m_numeric7 = new NumericUpDownEx();
+            this.m_numeric8 = new NumericUpDownEx();
+            this.m_groupBox5 = new SeparatedGroupBox();
+            this.m_numeric9 = new NumericUpDownEx();
+            this.m_numeric10 = new NumericUpDownEx();
+            this.m_label17 = new AdvancedLabel();
+            this.m_label18 = new AdvancedLabel();
+            this.m_label19 = new AdvancedLabel();
+            this.m_label20 = new AdvancedLabel();
+            this.m_numeric11 = new NumericUpDownEx();
+            this.m_numeric12 = new NumericUpDownEx();
+            this.m_label21 = new AdvancedLabel();
+            this.m_advancedPictureBox1 = new AdvancedPictureBox();
+            this.m_advancedPictureBox2 = new AdvancedPictureBox();
+            this.m_textBox4 = new AdvancedTextBox();
+            this.m_label22 = new AdvancedLabel();
+            this.m_tabPage8 = new TabPage();
+            this.m_groupBox6 = new SeparatedGroupBox();
+            this.m_label23 = new AdvancedLabel();
+            this.m_numeric13 = new NumericUpDownEx();
+            this.m_checkBox5 = new AdvancedCheckBox();
+            this.m_checkBox6 = new AdvancedCheckBox();
+            this.m_panel9 = new AdvancedPanel();
+            this.m_checkBox7 = new AdvancedCheckBox();
+            this.m_checkBox8 = new AdvancedCheckBox();
+            this.m_groupBox7 = new SeparatedGroupBox();
+            this.m_updatesTabPage = new TabPage();
+            this.m_panel10 = new AdvancedPanel();
+            this.m_groupBox8 = new SeparatedGroupBox();
+            this.m_numeric14 = new NumericUpDownEx();
+            this.m_textBox5 = new AdvancedTextBox();
+            this.m_checkBox9 = new AdvancedCheckBox();
+            this.m_label24 = new AdvancedLabel();
+            this.m_label25 = new AdvancedLabel();
+            this.m_label26 = new AdvancedLabel();
+            this.m_groupBox9 = new SeparatedGroupBox();
+            this.m_textBox6 = new AdvancedTextBox();
+            this.m_numeric15 = new NumericUpDownEx();
+            this.m_textBox7 = new AdvancedTextBox();
+            this.m_textBox8 = new AdvancedTextBox();
+            this.m_textBox9 = new AdvancedTextBox();
+            this.m_textBox10 = new AdvancedTextBox();
+            this.m_checkBox10 = new AdvancedCheckBox();
+            this.m_label27 = new AdvancedLabel();
+            this.m_label28 = new AdvancedLabel();
+            this.m_label29 = new AdvancedLabel();
+            this.m_label30 = new AdvancedLabel();
+            this.m_label31 = new AdvancedLabel();
+            this.m_label32 = new AdvancedLabel();
+            this.m_label33 = new AdvancedLabel();
+            this.m_comboBox5 = new AdvancedComboBox();
+            this.m_button8 = new AdvancedButton();
+            this.m_textBox11 = new AdvancedTextBox();
+            this.m_label34 = new AdvancedLabel();
+            this.m_label35 = new AdvancedLabel();
+            this.m_numeric16 = new NumericUpDownEx();
+            this.m_numeric17 = new NumericUpDownEx();
+            this.m_comboBox6 = new AdvancedComboBox();
+            this.m_comboBox7 = new AdvancedComboBox();
+            this.m_label36 = new AdvancedLabel();
+            this.m_tabPage9 = new TabPage();
+            this.m_panel11 = new AdvancedPanel();
+            this.m_groupBox10 = new SeparatedGroupBox();
+            this.comboBoxAntialiazing = new AdvancedComboBox();
+            this.m_label37 = new AdvancedLabel();
+            this.cbImageQuality = new AdvancedComboBox();
+            this.m_groupBox11 = new SeparatedGroupBox();
+            this.m_checkBox11 = new AdvancedCheckBox();
+            this.m_checkBox12 = new AdvancedCheckBox();
+            this.m_checkBox13 = new AdvancedCheckBox();
+            this.m_checkBox14 = new AdvancedCheckBox();
+            this.m_checkBox15 = new AdvancedCheckBox();
+            this.m_label38 = new AdvancedLabel();
+            this.comboBoxSkies = new AdvancedComboBox();
+            this.themeBox = new AdvancedComboBox();
+            this.m_checkBox16 = new AdvancedCheckBox();
+            this.m_tabPage10 = new TabPage();
+            this.m_groupBox12 = new SeparatedGroupBox();
+            this.m_radioButton3 = new AdvancedRadioButton();
+            this.m_radioButton4 = new AdvancedRadioButton();
+            this.m_checkBox17 = new AdvancedCheckBox();
+            this.m_numeric18 = new NumericUpDownEx();
+            this.m_numeric19 = new NumericUpDownEx();
+            this.m_label39 = new AdvancedLabel();
+            this.m_label40 = new AdvancedLabel();
+            this.m_textBox12 = new AdvancedTextBox();
+            this.m_label41 = new AdvancedLabel();
+            this.m_tabPage11 = new TabPage();
+            this.m_panel12 = new AdvancedPanel();
+            this.m_groupBox13 = new SeparatedGroupBox();
+            this.m_label42 = new AdvancedLabel();
+            this.m_label43 = new AdvancedLabel();
+            this.m_trackBar1 = new CustomTrackBar();
+            this.m_label44 = new AdvancedLabel();
+            this.m_checkBox18 = new AdvancedCheckBox();
+            this.m_checkBox19 = new AdvancedCheckBox();
+            this.m_checkBox20 = new AdvancedCheckBox();
+            this.m_checkBox21 = new AdvancedCheckBox();
+            this.m_groupBox14 = new SeparatedGroupBox();
+            this.m_label45 = new AdvancedLabel();
+            this.m_label46 = new AdvancedLabel();
+            this.m_numeric20 = new NumericUpDownEx();
+            this.m_label47 = new AdvancedLabel();
+            this.m_numeric21 = new NumericUpDownEx();
+            this.m_label48 = new AdvancedLabel();
+            this.cbDefaultViewType = new AdvancedComboBox();
+            this.m_label49 = new AdvancedLabel();
+            this.lbxMenuButtons = new AdvancedCheckedListBox();
+            this.lbxFavoriteViewpoints = new AdvancedCheckedListBox();
+            this.m_button9 = new AdvancedButton();
+            this.m_button10 = new AdvancedButton();
+            this.m_button11 = new AdvancedButton();
+            this.m_button12 = new AdvancedButton();
+            this.m_tabPage12 = new TabPage();
+            this.m_panel13 = new AdvancedPanel();
+            this.wallMaterialsControl = new BuildingMaterialPropertiesControl();
+            this.muralMaterialsControl = new BuildingMaterialPropertiesControl();
+            this.m_groupBox15 = new SeparatedGroupBox();
+            this.m_numeric22 = new NumericUpDownEx();
+            this.m_label50 = new AdvancedLabel();
+            this.m_numeric23 = new NumericUpDownEx();
+            this.m_numeric24 = new NumericUpDownEx();
+            this.m_numeric25 = new NumericUpDownEx();
+            this.m_label51 = new AdvancedLabel();
+            this.m_numeric26 = new NumericUpDownEx();
+            this.m_numeric27 = new NumericUpDownEx();
+            this.m_numeric28 = new NumericUpDownEx();
+            this.m_label52 = new AdvancedLabel();
+            this.m_numeric29 = new NumericUpDownEx();
+            this.m_numeric30 = new NumericUpDownEx();
+            this.m_numeric31 = new NumericUpDownEx();
+            this.m_label53 = new AdvancedLabel();
+            this.m_label54 = new AdvancedLabel();
+            this.m_label55 = new AdvancedLabel();
+            this.m_numeric32 = new NumericUpDownEx();
+            this.m_numeric33 = new NumericUpDownEx();
+            this.m_label56 = new AdvancedLabel();
+            this.m_numeric34 = new NumericUpDownEx();
+            this.m_label57 = new AdvancedLabel();
+            this.m_groupBox16 = new SeparatedGroupBox();
+            this.m_groupBox17 = new SeparatedGroupBox();
+            this.m_groupBox18 = new SeparatedGroupBox();
+            this.m_checkBox22 = new AdvancedCheckBox();
+            this.m_groupBox19 = new SeparatedGroupBox();
+            this.m_checkBox23 = new AdvancedCheckBox();
+            this.m_checkBox24 = new AdvancedCheckBox();
+            this.m_groupBox20 = new SeparatedGroupBox();
+            this.m_label58 = new AdvancedLabel();
+            this.m_label59 = new AdvancedLabel();
+            this.m_comboBox13 = new AdvancedComboBox();
+            this.m_comboBox14 = new AdvancedComboBox();
+            this.m_comboBox15 = new AdvancedComboBox();
+            this.m_label60 = new AdvancedLabel();
+            this.m_label61 = new AdvancedLabel();
+            this.m_label62 = new AdvancedLabel();
+            this.m_tabPage13 = new TabPage();
+            this.m_phototuningControl = new PreferencesPhototuningControl();
+            this.m_checkBox25 = new AdvancedCheckBox();
+            this.m_groupBox21 = new SeparatedGroupBox();
+            this.m_numericOpenVRInitialRotation = new NumericUpDownEx();
+            this.m_labelOpenVRInitialRotation = new AdvancedLabel();
+            this.m_tabPage14 = new TabPage();
+            this.m_tabPage15 = new TabPage();
+            this.m_tabPage16 = new TabPage();
+            this.m_panel14 = new AdvancedPanel();
+            this.m_panel15 = new AdvancedPanel();
+            this.m_comboBox16 = new AdvancedComboBox();
+            this.m_label63 = new AdvancedLabel();
+            this.m_numeric35 = new NumericUpDownEx();
+            this.m_databaseList = new DataGridView();
+            this.columnName = new DataGridViewTextBoxColumn();
+            this.columnShortcut = new DataGridViewComboBoxColumn();
+            this.columnVisibleInPriteza = new DataGridViewCheckBoxColumn();
+            this.columnVisibleInConsultationMode = new DataGridViewCheckBoxColumn();
+            this.m_groupBox22 = new SeparatedGroupBox();
+            this.m_label64 = new AdvancedLabel();
+            this.m_numeric36 = new NumericUpDownEx();
+            this.m_checkBox26 = new AdvancedCheckBox();
+            this.m_button13 = new AdvancedButton();
+            this.textBoxProjectsPath = new AdvancedTextBox();
+            this.m_label65 = new AdvancedLabel();
+            this.m_label66 = new AdvancedLabel();
+            this.m_button14 = new AdvancedButton();
+            this.m_button15 = new AdvancedButton();
+            this.chkUseBumpedBorders = new AdvancedCheckBox();
+            this.chkFitViewpointToMaxView = new AdvancedCheckBox();
+            this.chkAddCheckedViewpointsToNavigationPanel = new AdvancedCheckBox();
+            this.chk3DTiles = new AdvancedCheckBox();
+            this.m_label67 = new AdvancedLabel();
+            this.nudWindowDepth = new NumericUpDownEx();
+            this.m_button16 = new AdvancedButton();
+            this.cbWindowSill = new AdvancedCheckBox();
+            this.m_tilingControl = new PreferencesTilingControl();
+            this.m_groupBox23 = new SeparatedGroupBox();
+            this.m_button17 = new AdvancedButton();
+            this.m_numeric38 = new NumericUpDownEx();
+            this.m_numeric39 = new NumericUpDownEx();
+            this.m_numeric40 = new NumericUpDownEx();
+            this.m_numeric41 = new NumericUpDownEx();
+            this.m_numeric42 = new NumericUpDownEx();
+            this.m_numeric43 = new NumericUpDownEx();
+            this.m_label68 = new AdvancedLabel();
+            this.m_label69 = new AdvancedLabel();
+            this.m_label70 = new AdvancedLabel();
+            this.m_panel16 = new AdvancedPanel();
+            this.m_numeric44 = new NumericUpDownEx();
+            this.m_checkBox32 = new AdvancedCheckBox();
+            this.m_label71 = new AdvancedLabel();
+            this.m_numeric45 = new NumericUpDownEx();
+            this.m_label72 = new AdvancedLabel();
+            this.m_checkBox33 = new AdvancedCheckBox();
+            this.m_checkBox34 = new AdvancedCheckBox();
+            this.m_numeric46 = new NumericUpDownEx();
+            this.m_label73 = new System.Windows.Forms.Label();
+            this.m_outputControl = new PreferencesOutputControl();
+            this.m_advancedControl = new PreferencesAdvancedControl();
+            this.adressBox = new AdvancedTextBox();
+            this.companyBox = new AdvancedTextBox();
+            this.customerIDBox = new AdvancedTextBox();
+            this.emailAdressBox = new AdvancedTextBox();
+            this.nameBox = new AdvancedTextBox();
+            this.textBoxCustomOutputPictureFolder = new AdvancedTextBox();
+            this.txtNetworkServerAddress = new AdvancedTextBox();
+            this.txtNetworkServerSSPIWindowsUserLogin = new AdvancedTextBox();
+            this.txtNetworkServerSSPIWindowsUserPassword = new AdvancedTextBox();
+            this.txtProxyAddress = new AdvancedTextBox();
+            this.txtProxyPassword = new AdvancedTextBox();
+            this.txtProxyUserName = new AdvancedTextBox();
+            this.bgCheckbox = new AdvancedCheckBox();
+            this.cb3DCatalogSynchronizationSaniPrices = new AdvancedCheckBox();
+            this.cb3DCatalogSynchronizationTilePrices = new AdvancedCheckBox();
+            this.cbAnimateCameraDuringViewpointsChange = new AdvancedCheckBox();
+            this.cbDoorSill = new AdvancedCheckBox();
+            this.cbDoorTop = new AdvancedCheckBox();
+            this.cbEnableSplineAnimation = new AdvancedCheckBox();
+            this.cbHideWallsDuringAnimation = new AdvancedCheckBox();
+            this.cbMailNotification = new AdvancedCheckBox();
+            this.cbMirrorSanitaryGeometryWhileRoomFlip = new AdvancedCheckBox();
+            this.cbNetworkCheckUpdates = new AdvancedCheckBox();
+            this.cbNetworkServerEnableSSPI = new AdvancedCheckBox();
+            this.cbShowBasePlane = new AdvancedCheckBox();
+            this.cbShowTooltips = new AdvancedCheckBox();
+            this.cbUseCustomProxy = new AdvancedCheckBox();
+            this.cbUseNetworkServer = new AdvancedCheckBox();
+            this.cbUseRandomViewpointOrder = new AdvancedCheckBox();
+            this.checkBoxBathIsImmured = new AdvancedCheckBox();
+            this.checkBoxCustomOutputPictureFolder = new AdvancedCheckBox();
+            this.checkboxRecoverInfo = new AdvancedCheckBox();
+            this.checkboxSaveObjectGeometry = new AdvancedCheckBox();
+            this.checkboxSaveTilePictures = new AdvancedCheckBox();
+            this.chkChangesBetweenUpdates = new AdvancedCheckBox();
+            this.chkFullScreen = new AdvancedCheckBox();
+            this.chkFullScreenOnlyTiles = new AdvancedCheckBox();
+            this.CreateFootSpaceForBathCheckBox = new AdvancedCheckBox();
+            this.CreateLedLightForBathCheckBox = new AdvancedCheckBox();
+            this.downloadTileMapsOnDemandCheckBox = new AdvancedCheckBox();
+            this.mvCheckbox = new AdvancedCheckBox();
+            this.RoofBevelDepth2MProjectionLineEnabledCheckBox = new AdvancedCheckBox();
+            this.showStartupScreenBox = new AdvancedCheckBox();
+            this.WallTileViewProjectionLineEnabledCheckBox = new AdvancedCheckBox();
+            this.fullRecoveryRadioButton = new AdvancedRadioButton();
+            this.radioButtonShapeTypeAngular = new AdvancedRadioButton();
+            this.radioButtonShapeTypeRound = new AdvancedRadioButton();
+            this.rbShowMenuBar = new AdvancedRadioButton();
+            this.recoveryPeriodRadioButton = new AdvancedRadioButton();
+            this.cbNetworkServerProtocol = new AdvancedComboBox();
+            this.cbSideBrowserProfiles = new AdvancedComboBox();
+            this.cmbUpdatesAutoApply = new AdvancedComboBox();
+            this.cmbUpdatesCheckHour = new AdvancedComboBox();
+            this.cmbUpdatesCheckMode = new AdvancedComboBox();
+            this.doorOpeningDirectionList = new AdvancedComboBox();
+            this.periodBox = new AdvancedComboBox();
+            this.visualizationModeBox = new AdvancedComboBox();
+            this.bgColor = new ColorBox();
+            this.mvkColor = new ColorBox();
+            this.buttonBrouseCustomOutputPictureFolder = new AdvancedButton();
+            this.gbLocalSourceDBPath = new SeparatedGroupBox();
+            this.panelSideBrowserProfilesSettings = new AdvancedPanel();
+            this.pnFullScreen = new AdvancedPanel();
+            this.lblWallTileViewProjectionLineHeight = new AdvancedLabel();
+            this.logoPicutreBox = new PictureBox();
+            this.Navigation_trackBar = new CustomTrackBar();
+            this.nudBathtubFootSpaceDepth = new NumericUpDownEx();
+            this.nudBathtubFootSpaceHeight = new NumericUpDownEx();
+            this.nudChannelSideThickness = new NumericUpDownEx();
+            this.nudChannelThickness = new NumericUpDownEx();
+            this.nudChannelWidth = new NumericUpDownEx();
+            this.nudColumnHeight = new NumericUpDownEx();
+            this.nudColumnThickness = new NumericUpDownEx();
+            this.nudColumnWidth = new NumericUpDownEx();
+            this.nudConstructionBlockHeight = new NumericUpDownEx();
+            this.nudConstructionBlockThickness = new NumericUpDownEx();
+            this.nudConstructionBlockWidth = new NumericUpDownEx();
+            this.nudCornerHeight = new NumericUpDownEx();
+            this.nudCornerThickness = new NumericUpDownEx();
+            this.nudCornerWidth = new NumericUpDownEx();
+            this.nudCounterTopHeight = new NumericUpDownEx();
+            this.nudCounterTopThickness = new NumericUpDownEx();
+            this.nudCounterTopWidth = new NumericUpDownEx();
+            this.nudDefaultCameraViewAngle = new NumericUpDownEx();
+            this.nudDefaultCenterViewpointHeight = new NumericUpDownEx();
+            this.nudDoorHeight = new NumericUpDownEx();
+            this.nudDoorMountingHeight = new NumericUpDownEx();
+            this.nudDoorWidth = new NumericUpDownEx();
+            this.nudFreeMuralHeight = new NumericUpDownEx();
+            this.nudHollowHeight = new NumericUpDownEx();
+            this.nudHollowWidth = new NumericUpDownEx();
+            this.nudIndoorDoorHeight = new NumericUpDownEx();
+            this.nudIndoorDoorMountingHeight = new NumericUpDownEx();
+            this.nudIndoorDoorWidth = new NumericUpDownEx();
+            this.nudIndoorOpeningDepth = new NumericUpDownEx();
+            this.nudIndoorOpeningHeight = new NumericUpDownEx();
+            this.nudIndoorOpeningMountingHeight = new NumericUpDownEx();
+            this.nudIndoorOpeningWidth = new NumericUpDownEx();
+            this.nudIndoorWindowHeight = new NumericUpDownEx();
+            this.nudIndoorWindowMountingHeight = new NumericUpDownEx();
+            this.nudIndoorWindowWidth = new NumericUpDownEx();
+            this.nudNetworkServerPort = new NumericUpDownEx();
+            this.nudProxyPort = new NumericUpDownEx();
+            this.nudSeparateWallHeight = new NumericUpDownEx();
+            this.nudSeparateWallThickness = new NumericUpDownEx();
+            this.nudSeparateWallWidth = new NumericUpDownEx();
+            this.nudWallHeight = new NumericUpDownEx();
+            this.nudWallThickness = new NumericUpDownEx();
+            this.nudWallTileViewProjectionLineHeight = new NumericUpDownEx();
+            this.nudWashbasinMountingHeightCorrection = new NumericUpDownEx();
+            this.nudWindowHeight = new NumericUpDownEx();
+            this.nudWindowMountingHeight = new NumericUpDownEx();
+            this.nudWindowSill = new NumericUpDownEx();
+            this.nudWindowWidth = new NumericUpDownEx();
+            this.numericBathtubImmureEnlargeSize = new NumericUpDownEx();
+            this.numericBathtubImmureSegmentLength = new NumericUpDownEx();
+            this.numericCountObjectToShowPerPage = new NumericUpDownEx();
+            this.proportionsBox = new NumericUpDownEx();
+            this.recoverTimeMinutesBox = new NumericUpDownEx();
+            this.SuspendLayout();
+            // 
+            // m_tabPages
+            // 
+            this.m_tabPages.Controls.AddRange(new Control[] { this.m_tabPage1, this.m_tabPage2, this.m_tabPage3, this.m_tabPage4, this.m_tabPage5, this.m_tabPage8, this.m_updatesTabPage, this.m_tabPage9, this.m_tabPage10, this.m_tabPage11, this.m_tabPage12, this.m_tabPage13, this.m_tabPage14, this.m_tabPage15, this.m_tabPage16 });
+            this.m_tabPages.Dock = DockStyle.Fill;
+            // 
+            // m_tabPage1
+            // 
+            this.m_tabPage1.Controls.AddRange(new Control[] { this.adressBox, this.companyBox, this.customerIDBox, this.emailAdressBox, this.nameBox, this.logoPicutreBox });
+            this.adressBox.Location = new System.Drawing.Point(8, 8);
+            this.companyBox.Location = new System.Drawing.Point(8, 36);
+            this.customerIDBox.Location = new System.Drawing.Point(8, 64);
+            this.emailAdressBox.Location = new System.Drawing.Point(8, 92);
+            this.nameBox.Location = new System.Drawing.Point(8, 120);
+            this.logoPicutreBox.Location = new System.Drawing.Point(8, 148);
+            // 
+            // m_tabPage2
+            // 
+            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.periodBox, this.proportionsBox, this.recoverTimeMinutesBox });
+            this.checkboxRecoverInfo.Location = new System.Drawing.Point(8, 8);
+            this.checkboxSaveObjectGeometry.Location = new System.Drawing.Point(8, 36);
+            this.checkboxSaveTilePictures.Location = new System.Drawing.Point(8, 64);
+            this.fullRecoveryRadioButton.Location = new System.Drawing.Point(8, 92);
+            this.recoveryPeriodRadioButton.Location = new System.Drawing.Point(8, 120);
+            this.periodBox.Location = new System.Drawing.Point(8, 148);
+            this.proportionsBox.Location = new System.Drawing.Point(8, 176);
+            this.recoverTimeMinutesBox.Location = new System.Drawing.Point(8, 204);
+            // 
+            // m_tabPage3
+            // 
+            this.m_tabPage3.Controls.AddRange(new Control[] { this.textBoxCustomOutputPictureFolder, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.checkBoxCustomOutputPictureFolder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.doorOpeningDirectionList, this.visualizationModeBox, this.buttonBrouseCustomOutputPictureFolder, this.lblWallTileViewProjectionLineHeight, this.Navigation_trackBar, this.nudDefaultCameraViewAngle, this.nudDefaultCenterViewpointHeight, this.nudIndoorOpeningDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningWidth, this.nudWallTileViewProjectionLineHeight });
+            this.textBoxCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 8);
+            this.cbAnimateCameraDuringViewpointsChange.Location = new System.Drawing.Point(8, 36);
+            this.cbEnableSplineAnimation.Location = new System.Drawing.Point(8, 64);
+            this.cbShowBasePlane.Location = new System.Drawing.Point(8, 92);
+            this.cbShowTooltips.Location = new System.Drawing.Point(8, 120);
+            this.cbUseRandomViewpointOrder.Location = new System.Drawing.Point(8, 148);
+            this.checkBoxCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 176);
+            this.RoofBevelDepth2MProjectionLineEnabledCheckBox.Location = new System.Drawing.Point(8, 204);
+            this.showStartupScreenBox.Location = new System.Drawing.Point(8, 232);
+            this.WallTileViewProjectionLineEnabledCheckBox.Location = new System.Drawing.Point(8, 260);
+            this.doorOpeningDirectionList.Location = new System.Drawing.Point(8, 288);
+            this.visualizationModeBox.Location = new System.Drawing.Point(8, 316);
+            this.buttonBrouseCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 344);
+            this.lblWallTileViewProjectionLineHeight.Location = new System.Drawing.Point(8, 372);
+            this.Navigation_trackBar.Location = new System.Drawing.Point(8, 400);
+            this.nudDefaultCameraViewAngle.Location = new System.Drawing.Point(8, 428);
+            this.nudDefaultCenterViewpointHeight.Location = new System.Drawing.Point(8, 456);
+            this.nudIndoorOpeningDepth.Location = new System.Drawing.Point(8, 484);
+            this.nudIndoorOpeningHeight.Location = new System.Drawing.Point(8, 512);
+            this.nudIndoorOpeningMountingHeight.Location = new System.Drawing.Point(8, 540);
+            this.nudIndoorOpeningWidth.Location = new System.Drawing.Point(8, 568);
+            this.nudWallTileViewProjectionLineHeight.Location = new System.Drawing.Point(8, 596);
+            // 
+            // m_tabPage4
+            // 
+            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.measurementSystemBox, this.m_label2, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_checkBox2, this.m_checkBox3, this.m_radioButton1, this.m_radioButton2, this.m_label4, this.m_label5, this.m_textBox1, this.m_label6, this.m_textBox2, this.m_textBox3, this.m_label7, this.m_colorBox1, this.m_button7, this.m_pictureBox1, this.m_groupBox1, this.m_groupBox2, this.m_panel2, this.m_panel3, this.m_panel4, this.m_panel5, this.pnFullScreen });
+            this.m_label1.Location = new System.Drawing.Point(8, 8);
+            this.languageBox.Location = new System.Drawing.Point(8, 36);
+            this.measurementSystemBox.Location = new System.Drawing.Point(8, 64);
+            this.m_label2.Location = new System.Drawing.Point(8, 92);
+            this.m_label3.Location = new System.Drawing.Point(8, 120);
+            this.currencyBox.Location = new System.Drawing.Point(8, 148);
+            this.m_checkBox1.Location = new System.Drawing.Point(8, 176);
+            this.m_checkBox2.Location = new System.Drawing.Point(8, 204);
+            this.m_checkBox3.Location = new System.Drawing.Point(8, 232);
+            this.m_radioButton1.Location = new System.Drawing.Point(8, 260);
+            this.m_radioButton2.Location = new System.Drawing.Point(8, 288);
+            this.m_label4.Location = new System.Drawing.Point(8, 316);
+            this.m_label5.Location = new System.Drawing.Point(8, 344);
+            this.m_textBox1.Location = new System.Drawing.Point(8, 372);
+            this.m_label6.Location = new System.Drawing.Point(8, 400);
+            this.m_textBox2.Location = new System.Drawing.Point(8, 428);
+            this.m_textBox3.Location = new System.Drawing.Point(8, 456);
+            this.m_label7.Location = new System.Drawing.Point(8, 484);
+            this.m_colorBox1.Location = new System.Drawing.Point(8, 512);
+            this.m_button7.Location = new System.Drawing.Point(8, 540);
+            this.m_pictureBox1.Location = new System.Drawing.Point(8, 568);
+            this.m_groupBox1.Location = new System.Drawing.Point(8, 596);
+            this.m_groupBox2.Location = new System.Drawing.Point(8, 624);
+            this.m_panel2.Location = new System.Drawing.Point(8, 652);
+            this.m_panel3.Location = new System.Drawing.Point(8, 680);
+            this.m_panel4.Location = new System.Drawing.Point(8, 708);
+            this.m_panel5.Location = new System.Drawing.Point(8, 736);
+            this.pnFullScreen.Location = new System.Drawing.Point(8, 764);
+            // 
+            // m_panel1
+            // 
+            this.m_panel1.Controls.AddRange(new Control[] { this.m_button1, this.m_button2, this.m_button3, this.m_button4, this.m_button5, this.m_button6 });
+            this.m_button1.Location = new System.Drawing.Point(8, 8);
+            this.m_button2.Location = new System.Drawing.Point(8, 36);
+            this.m_button3.Location = new System.Drawing.Point(8, 64);
+            this.m_button4.Location = new System.Drawing.Point(8, 92);
+            this.m_button5.Location = new System.Drawing.Point(8, 120);
+            this.m_button6.Location = new System.Drawing.Point(8, 148);
+            // 
+            // m_groupBox1
+            // 
+            this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.m_label9, this.m_label10, this.m_label11, this.m_numeric1, this.m_numeric2, this.m_numeric3, this.m_numeric4 });
+            this.m_label8.Location = new System.Drawing.Point(8, 8);
+            this.m_label9.Location = new System.Drawing.Point(8, 36);
+            this.m_label10.Location = new System.Drawing.Point(8, 64);
+            this.m_label11.Location = new System.Drawing.Point(8, 92);
+            this.m_numeric1.Location = new System.Drawing.Point(8, 120);
+            this.m_numeric2.Location = new System.Drawing.Point(8, 148);
+            this.m_numeric3.Location = new System.Drawing.Point(8, 176);
+            this.m_numeric4.Location = new System.Drawing.Point(8, 204);
+            // 
+            // m_tabPage5
+            // 
+            this.m_tabPage5.Controls.AddRange(new Control[] { this.m_panel6, this.m_tabControl2 });
+            this.m_panel6.Location = new System.Drawing.Point(8, 8);
+            this.m_tabControl2.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_tabControl2
+            // 
+            this.m_tabControl2.Controls.AddRange(new Control[] { this.m_tabPage6, this.m_tabPage7 });
+            this.m_tabControl2.Dock = DockStyle.Fill;
+            // 
+            // m_tabPage7
+            // 
+            this.m_tabPage7.Controls.AddRange(new Control[] { this.m_checkBox4, this.m_panel7, this.m_panel8, this.m_groupBox3, this.m_groupBox4, this.m_groupBox5 });
+            this.m_checkBox4.Location = new System.Drawing.Point(8, 8);
+            this.m_panel7.Location = new System.Drawing.Point(8, 36);
+            this.m_panel8.Location = new System.Drawing.Point(8, 64);
+            this.m_groupBox3.Location = new System.Drawing.Point(8, 92);
+            this.m_groupBox4.Location = new System.Drawing.Point(8, 120);
+            this.m_groupBox5.Location = new System.Drawing.Point(8, 148);
+            // 
+            // m_groupBox4
+            // 
+            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.m_label13, this.m_numeric5, this.m_label14, this.m_label15, this.m_comboBox4, this.m_label16, this.m_numeric6, this.m_numeric7, this.m_numeric8 });
+            this.m_label12.Location = new System.Drawing.Point(8, 8);
+            this.m_label13.Location = new System.Drawing.Point(8, 36);
+            this.m_numeric5.Location = new System.Drawing.Point(8, 64);
+            this.m_label14.Location = new System.Drawing.Point(8, 92);
+            this.m_label15.Location = new System.Drawing.Point(8, 120);
+            this.m_comboBox4.Location = new System.Drawing.Point(8, 148);
+            this.m_label16.Location = new System.Drawing.Point(8, 176);
+            this.m_numeric6.Location = new System.Drawing.Point(8, 204);
+            this.m_numeric7.Location = new System.Drawing.Point(8, 232);
+            this.m_numeric8.Location = new System.Drawing.Point(8, 260);
+            // 
+            // m_groupBox5
+            // 
+            this.m_groupBox5.Controls.AddRange(new Control[] { this.m_numeric9, this.m_numeric10, this.m_label17, this.m_label18, this.m_label19, this.m_label20, this.m_numeric11, this.m_numeric12, this.m_label21, this.m_advancedPictureBox1, this.m_advancedPictureBox2, this.m_textBox4, this.m_label22 });
+            this.m_numeric9.Location = new System.Drawing.Point(8, 8);
+            this.m_numeric10.Location = new System.Drawing.Point(8, 36);
+            this.m_label17.Location = new System.Drawing.Point(8, 64);
+            this.m_label18.Location = new System.Drawing.Point(8, 92);
+            this.m_label19.Location = new System.Drawing.Point(8, 120);
+            this.m_label20.Location = new System.Drawing.Point(8, 148);
+            this.m_numeric11.Location = new System.Drawing.Point(8, 176);
+            this.m_numeric12.Location = new System.Drawing.Point(8, 204);
+            this.m_label21.Location = new System.Drawing.Point(8, 232);
+            this.m_advancedPictureBox1.Location = new System.Drawing.Point(8, 260);
+            this.m_advancedPictureBox2.Location = new System.Drawing.Point(8, 288);
+            this.m_textBox4.Location = new System.Drawing.Point(8, 316);
+            this.m_label22.Location = new System.Drawing.Point(8, 344);
+            // 
+            // m_tabPage8
+            // 
+            this.m_tabPage8.Controls.AddRange(new Control[] { this.m_groupBox6, this.m_panel9, this.m_groupBox7 });
+            this.m_groupBox6.Location = new System.Drawing.Point(8, 8);
+            this.m_panel9.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox7.Location = new System.Drawing.Point(8, 64);
+            // 
+            // m_groupBox6
+            // 
+            this.m_groupBox6.Controls.AddRange(new Control[] { this.m_label23, this.m_numeric13, this.m_checkBox5, this.m_checkBox6 });
+            this.m_label23.Location = new System.Drawing.Point(8, 8);
+            this.m_numeric13.Location = new System.Drawing.Point(8, 36);
+            this.m_checkBox5.Location = new System.Drawing.Point(8, 64);
+            this.m_checkBox6.Location = new System.Drawing.Point(8, 92);
+            // 
+            // m_panel9
+            // 
+            this.m_panel9.Controls.AddRange(new Control[] { this.m_checkBox7, this.m_checkBox8 });
+            this.m_checkBox7.Location = new System.Drawing.Point(8, 8);
+            this.m_checkBox8.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_updatesTabPage
+            // 
+            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.txtNetworkServerAddress, this.txtNetworkServerSSPIWindowsUserLogin, this.txtNetworkServerSSPIWindowsUserPassword, this.txtProxyAddress, this.txtProxyPassword, this.txtProxyUserName, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.cbNetworkCheckUpdates, this.cbNetworkServerEnableSSPI, this.cbUseCustomProxy, this.cbUseNetworkServer, this.chkChangesBetweenUpdates, this.downloadTileMapsOnDemandCheckBox, this.cbNetworkServerProtocol, this.cmbUpdatesAutoApply, this.cmbUpdatesCheckHour, this.cmbUpdatesCheckMode, this.gbLocalSourceDBPath, this.nudNetworkServerPort, this.nudProxyPort });
+            this.m_panel10.Location = new System.Drawing.Point(8, 8);
+            this.m_groupBox8.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox9.Location = new System.Drawing.Point(8, 64);
+            this.txtNetworkServerAddress.Location = new System.Drawing.Point(8, 92);
+            this.txtNetworkServerSSPIWindowsUserLogin.Location = new System.Drawing.Point(8, 120);
+            this.txtNetworkServerSSPIWindowsUserPassword.Location = new System.Drawing.Point(8, 148);
+            this.txtProxyAddress.Location = new System.Drawing.Point(8, 176);
+            this.txtProxyPassword.Location = new System.Drawing.Point(8, 204);
+            this.txtProxyUserName.Location = new System.Drawing.Point(8, 232);
+            this.cb3DCatalogSynchronizationSaniPrices.Location = new System.Drawing.Point(8, 260);
+            this.cb3DCatalogSynchronizationTilePrices.Location = new System.Drawing.Point(8, 288);
+            this.cbMailNotification.Location = new System.Drawing.Point(8, 316);
+            this.cbNetworkCheckUpdates.Location = new System.Drawing.Point(8, 344);
+            this.cbNetworkServerEnableSSPI.Location = new System.Drawing.Point(8, 372);
+            this.cbUseCustomProxy.Location = new System.Drawing.Point(8, 400);
+            this.cbUseNetworkServer.Location = new System.Drawing.Point(8, 428);
+            this.chkChangesBetweenUpdates.Location = new System.Drawing.Point(8, 456);
+            this.downloadTileMapsOnDemandCheckBox.Location = new System.Drawing.Point(8, 484);
+            this.cbNetworkServerProtocol.Location = new System.Drawing.Point(8, 512);
+            this.cmbUpdatesAutoApply.Location = new System.Drawing.Point(8, 540);
+            this.cmbUpdatesCheckHour.Location = new System.Drawing.Point(8, 568);
+            this.cmbUpdatesCheckMode.Location = new System.Drawing.Point(8, 596);
+            this.gbLocalSourceDBPath.Location = new System.Drawing.Point(8, 624);
+            this.nudNetworkServerPort.Location = new System.Drawing.Point(8, 652);
+            this.nudProxyPort.Location = new System.Drawing.Point(8, 680);
+            // 
+            // m_groupBox8
+            // 
+            this.m_groupBox8.Controls.AddRange(new Control[] { this.m_numeric14, this.m_textBox5, this.m_checkBox9, this.m_label24, this.m_label25, this.m_label26 });
+            this.m_numeric14.Location = new System.Drawing.Point(8, 8);
+            this.m_textBox5.Location = new System.Drawing.Point(8, 36);
+            this.m_checkBox9.Location = new System.Drawing.Point(8, 64);
+            this.m_label24.Location = new System.Drawing.Point(8, 92);
+            this.m_label25.Location = new System.Drawing.Point(8, 120);
+            this.m_label26.Location = new System.Drawing.Point(8, 148);
+            // 
+            // m_groupBox9
+            // 
+            this.m_groupBox9.Controls.AddRange(new Control[] { this.m_textBox6, this.m_numeric15, this.m_textBox7, this.m_textBox8, this.m_textBox9, this.m_textBox10, this.m_checkBox10, this.m_label27, this.m_label28, this.m_label29, this.m_label30, this.m_label31, this.m_label32, this.m_label33, this.m_comboBox5, this.m_button8, this.m_textBox11, this.m_label34, this.m_label35, this.m_numeric16, this.m_numeric17, this.m_comboBox6, this.m_comboBox7, this.m_label36 });
+            this.m_textBox6.Location = new System.Drawing.Point(8, 8);
+            this.m_numeric15.Location = new System.Drawing.Point(8, 36);
+            this.m_textBox7.Location = new System.Drawing.Point(8, 64);
+            this.m_textBox8.Location = new System.Drawing.Point(8, 92);
+            this.m_textBox9.Location = new System.Drawing.Point(8, 120);
+            this.m_textBox10.Location = new System.Drawing.Point(8, 148);
+            this.m_checkBox10.Location = new System.Drawing.Point(8, 176);
+            this.m_label27.Location = new System.Drawing.Point(8, 204);
+            this.m_label28.Location = new System.Drawing.Point(8, 232);
+            this.m_label29.Location = new System.Drawing.Point(8, 260);
+            this.m_label30.Location = new System.Drawing.Point(8, 288);
+            this.m_label31.Location = new System.Drawing.Point(8, 316);
+            this.m_label32.Location = new System.Drawing.Point(8, 344);
+            this.m_label33.Location = new System.Drawing.Point(8, 372);
+            this.m_comboBox5.Location = new System.Drawing.Point(8, 400);
+            this.m_button8.Location = new System.Drawing.Point(8, 428);
+            this.m_textBox11.Location = new System.Drawing.Point(8, 456);
+            this.m_label34.Location = new System.Drawing.Point(8, 484);
+            this.m_label35.Location = new System.Drawing.Point(8, 512);
+            this.m_numeric16.Location = new System.Drawing.Point(8, 540);
+            this.m_numeric17.Location = new System.Drawing.Point(8, 568);
+            this.m_comboBox6.Location = new System.Drawing.Point(8, 596);
+            this.m_comboBox7.Location = new System.Drawing.Point(8, 624);
+            this.m_label36.Location = new System.Drawing.Point(8, 652);
+            // 
+            // m_tabPage9
+            // 
+            this.m_tabPage9.Controls.AddRange(new Control[] { this.m_panel11, this.m_groupBox10, this.m_groupBox11 });
+            this.m_panel11.Location = new System.Drawing.Point(8, 8);
+            this.m_groupBox10.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox11.Location = new System.Drawing.Point(8, 64);
+            // 
+            // m_groupBox10
+            // 
+            this.m_groupBox10.Controls.AddRange(new Control[] { this.comboBoxAntialiazing, this.m_label37, this.cbImageQuality });
+            this.comboBoxAntialiazing.Location = new System.Drawing.Point(8, 8);
+            this.m_label37.Location = new System.Drawing.Point(8, 36);
+            this.cbImageQuality.Location = new System.Drawing.Point(8, 64);
+            // 
+            // m_groupBox11
+            // 
+            this.m_groupBox11.Controls.AddRange(new Control[] { this.m_checkBox11, this.m_checkBox12, this.m_checkBox13, this.m_checkBox14, this.m_checkBox15, this.m_label38, this.comboBoxSkies, this.themeBox, this.m_checkBox16 });
+            this.m_checkBox11.Location = new System.Drawing.Point(8, 8);
+            this.m_checkBox12.Location = new System.Drawing.Point(8, 36);
+            this.m_checkBox13.Location = new System.Drawing.Point(8, 64);
+            this.m_checkBox14.Location = new System.Drawing.Point(8, 92);
+            this.m_checkBox15.Location = new System.Drawing.Point(8, 120);
+            this.m_label38.Location = new System.Drawing.Point(8, 148);
+            this.comboBoxSkies.Location = new System.Drawing.Point(8, 176);
+            this.themeBox.Location = new System.Drawing.Point(8, 204);
+            this.m_checkBox16.Location = new System.Drawing.Point(8, 232);
+            // 
+            // m_tabPage10
+            // 
+            this.m_tabPage10.Controls.AddRange(new Control[] { this.m_groupBox12 });
+            this.m_groupBox12.Location = new System.Drawing.Point(8, 8);
+            // 
+            // m_groupBox12
+            // 
+            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17, this.m_numeric18, this.m_numeric19, this.m_label39, this.m_label40, this.m_textBox12, this.m_label41 });
+            this.m_radioButton3.Location = new System.Drawing.Point(8, 8);
+            this.m_radioButton4.Location = new System.Drawing.Point(8, 36);
+            this.m_checkBox17.Location = new System.Drawing.Point(8, 64);
+            this.m_numeric18.Location = new System.Drawing.Point(8, 92);
+            this.m_numeric19.Location = new System.Drawing.Point(8, 120);
+            this.m_label39.Location = new System.Drawing.Point(8, 148);
+            this.m_label40.Location = new System.Drawing.Point(8, 176);
+            this.m_textBox12.Location = new System.Drawing.Point(8, 204);
+            this.m_label41.Location = new System.Drawing.Point(8, 232);
+            // 
+            // m_tabPage11
+            // 
+            this.m_tabPage11.Controls.AddRange(new Control[] { this.m_panel12, this.m_groupBox13, this.m_groupBox14 });
+            this.m_panel12.Location = new System.Drawing.Point(8, 8);
+            this.m_groupBox13.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox14.Location = new System.Drawing.Point(8, 64);
+            // 
+            // m_groupBox13
+            // 
+            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label42, this.m_label43, this.m_trackBar1, this.m_label44, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
+            this.m_label42.Location = new System.Drawing.Point(8, 8);
+            this.m_label43.Location = new System.Drawing.Point(8, 36);
+            this.m_trackBar1.Location = new System.Drawing.Point(8, 64);
+            this.m_label44.Location = new System.Drawing.Point(8, 92);
+            this.m_checkBox18.Location = new System.Drawing.Point(8, 120);
+            this.m_checkBox19.Location = new System.Drawing.Point(8, 148);
+            this.m_checkBox20.Location = new System.Drawing.Point(8, 176);
+            this.m_checkBox21.Location = new System.Drawing.Point(8, 204);
+            // 
+            // m_groupBox14
+            // 
+            this.m_groupBox14.Controls.AddRange(new Control[] { this.m_label45, this.m_label46, this.m_numeric20, this.m_label47, this.m_numeric21, this.m_label48, this.cbDefaultViewType, this.m_label49, this.lbxMenuButtons, this.lbxFavoriteViewpoints, this.m_button9, this.m_button10, this.m_button11, this.m_button12 });
+            this.m_label45.Location = new System.Drawing.Point(8, 8);
+            this.m_label46.Location = new System.Drawing.Point(8, 36);
+            this.m_numeric20.Location = new System.Drawing.Point(8, 64);
+            this.m_label47.Location = new System.Drawing.Point(8, 92);
+            this.m_numeric21.Location = new System.Drawing.Point(8, 120);
+            this.m_label48.Location = new System.Drawing.Point(8, 148);
+            this.cbDefaultViewType.Location = new System.Drawing.Point(8, 176);
+            this.m_label49.Location = new System.Drawing.Point(8, 204);
+            this.lbxMenuButtons.Location = new System.Drawing.Point(8, 232);
+            this.lbxFavoriteViewpoints.Location = new System.Drawing.Point(8, 260);
+            this.m_button9.Location = new System.Drawing.Point(8, 288);
+            this.m_button10.Location = new System.Drawing.Point(8, 316);
+            this.m_button11.Location = new System.Drawing.Point(8, 344);
+            this.m_button12.Location = new System.Drawing.Point(8, 372);
+            // 
+            // m_tabPage12
+            // 
+            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.cbDoorSill, this.cbDoorTop, this.cbHideWallsDuringAnimation, this.cbMirrorSanitaryGeometryWhileRoomFlip, this.checkBoxBathIsImmured, this.CreateFootSpaceForBathCheckBox, this.CreateLedLightForBathCheckBox, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.nudBathtubFootSpaceDepth, this.nudBathtubFootSpaceHeight, this.nudChannelSideThickness, this.nudChannelThickness, this.nudChannelWidth, this.nudColumnHeight, this.nudColumnThickness, this.nudColumnWidth, this.nudConstructionBlockHeight, this.nudConstructionBlockThickness, this.nudConstructionBlockWidth, this.nudCornerHeight, this.nudCornerThickness, this.nudCornerWidth, this.nudCounterTopHeight, this.nudCounterTopThickness, this.nudCounterTopWidth, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudFreeMuralHeight, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudIndoorWindowHeight, this.nudIndoorWindowMountingHeight, this.nudIndoorWindowWidth, this.nudSeparateWallHeight, this.nudSeparateWallThickness, this.nudSeparateWallWidth, this.nudWallHeight, this.nudWallThickness, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.numericBathtubImmureEnlargeSize, this.numericBathtubImmureSegmentLength });
+            this.m_panel13.Location = new System.Drawing.Point(8, 8);
+            this.m_groupBox15.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox16.Location = new System.Drawing.Point(8, 64);
+            this.m_groupBox17.Location = new System.Drawing.Point(8, 92);
+            this.m_groupBox18.Location = new System.Drawing.Point(8, 120);
+            this.m_groupBox19.Location = new System.Drawing.Point(8, 148);
+            this.m_groupBox20.Location = new System.Drawing.Point(8, 176);
+            this.cbDoorSill.Location = new System.Drawing.Point(8, 204);
+            this.cbDoorTop.Location = new System.Drawing.Point(8, 232);
+            this.cbHideWallsDuringAnimation.Location = new System.Drawing.Point(8, 260);
+            this.cbMirrorSanitaryGeometryWhileRoomFlip.Location = new System.Drawing.Point(8, 288);
+            this.checkBoxBathIsImmured.Location = new System.Drawing.Point(8, 316);
+            this.CreateFootSpaceForBathCheckBox.Location = new System.Drawing.Point(8, 344);
+            this.CreateLedLightForBathCheckBox.Location = new System.Drawing.Point(8, 372);
+            this.radioButtonShapeTypeAngular.Location = new System.Drawing.Point(8, 400);
+            this.radioButtonShapeTypeRound.Location = new System.Drawing.Point(8, 428);
+            this.nudBathtubFootSpaceDepth.Location = new System.Drawing.Point(8, 456);
+            this.nudBathtubFootSpaceHeight.Location = new System.Drawing.Point(8, 484);
+            this.nudChannelSideThickness.Location = new System.Drawing.Point(8, 512);
+            this.nudChannelThickness.Location = new System.Drawing.Point(8, 540);
+            this.nudChannelWidth.Location = new System.Drawing.Point(8, 568);
+            this.nudColumnHeight.Location = new System.Drawing.Point(8, 596);
+            this.nudColumnThickness.Location = new System.Drawing.Point(8, 624);
+            this.nudColumnWidth.Location = new System.Drawing.Point(8, 652);
+            this.nudConstructionBlockHeight.Location = new System.Drawing.Point(8, 680);
+            this.nudConstructionBlockThickness.Location = new System.Drawing.Point(8, 708);
+            this.nudConstructionBlockWidth.Location = new System.Drawing.Point(8, 736);
+            this.nudCornerHeight.Location = new System.Drawing.Point(8, 764);
+            this.nudCornerThickness.Location = new System.Drawing.Point(8, 792);
+            this.nudCornerWidth.Location = new System.Drawing.Point(8, 820);
+            this.nudCounterTopHeight.Location = new System.Drawing.Point(8, 848);
+            this.nudCounterTopThickness.Location = new System.Drawing.Point(8, 876);
+            this.nudCounterTopWidth.Location = new System.Drawing.Point(8, 904);
+            this.nudDoorHeight.Location = new System.Drawing.Point(8, 932);
+            this.nudDoorMountingHeight.Location = new System.Drawing.Point(8, 960);
+            this.nudDoorWidth.Location = new System.Drawing.Point(8, 988);
+            this.nudFreeMuralHeight.Location = new System.Drawing.Point(8, 1016);
+            this.nudHollowHeight.Location = new System.Drawing.Point(8, 1044);
+            this.nudHollowWidth.Location = new System.Drawing.Point(8, 1072);
+            this.nudIndoorDoorHeight.Location = new System.Drawing.Point(8, 1100);
+            this.nudIndoorDoorMountingHeight.Location = new System.Drawing.Point(8, 1128);
+            this.nudIndoorDoorWidth.Location = new System.Drawing.Point(8, 1156);
+            this.nudIndoorWindowHeight.Location = new System.Drawing.Point(8, 1184);
+            this.nudIndoorWindowMountingHeight.Location = new System.Drawing.Point(8, 1212);
+            this.nudIndoorWindowWidth.Location = new System.Drawing.Point(8, 1240);
+            this.nudSeparateWallHeight.Location = new System.Drawing.Point(8, 1268);
+            this.nudSeparateWallThickness.Location = new System.Drawing.Point(8, 1296);
+            this.nudSeparateWallWidth.Location = new System.Drawing.Point(8, 1324);
+            this.nudWallHeight.Location = new System.Drawing.Point(8, 1352);
+            this.nudWallThickness.Location = new System.Drawing.Point(8, 1380);
+            this.nudWashbasinMountingHeightCorrection.Location = new System.Drawing.Point(8, 1408);
+            this.nudWindowHeight.Location = new System.Drawing.Point(8, 1436);
+            this.nudWindowMountingHeight.Location = new System.Drawing.Point(8, 1464);
+            this.nudWindowSill.Location = new System.Drawing.Point(8, 1492);
+            this.nudWindowWidth.Location = new System.Drawing.Point(8, 1520);
+            this.numericBathtubImmureEnlargeSize.Location = new System.Drawing.Point(8, 1548);
+            this.numericBathtubImmureSegmentLength.Location = new System.Drawing.Point(8, 1576);
+            // 
+            // m_panel13
+            // 
+            this.m_panel13.Controls.AddRange(new Control[] { this.wallMaterialsControl, this.muralMaterialsControl });
+            this.wallMaterialsControl.Location = new System.Drawing.Point(8, 8);
+            this.muralMaterialsControl.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_groupBox15
+            // 
+            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label50, this.m_numeric23, this.m_numeric24, this.m_numeric25, this.m_label51, this.m_numeric26, this.m_numeric27, this.m_numeric28, this.m_label52, this.m_numeric29, this.m_numeric30, this.m_numeric31, this.m_label53, this.m_label54, this.m_label55, this.m_numeric32, this.m_numeric33, this.m_label56, this.m_numeric34, this.m_label57 });
+            this.m_numeric22.Location = new System.Drawing.Point(8, 8);
+            this.m_label50.Location = new System.Drawing.Point(8, 36);
+            this.m_numeric23.Location = new System.Drawing.Point(8, 64);
+            this.m_numeric24.Location = new System.Drawing.Point(8, 92);
+            this.m_numeric25.Location = new System.Drawing.Point(8, 120);
+            this.m_label51.Location = new System.Drawing.Point(8, 148);
+            this.m_numeric26.Location = new System.Drawing.Point(8, 176);
+            this.m_numeric27.Location = new System.Drawing.Point(8, 204);
+            this.m_numeric28.Location = new System.Drawing.Point(8, 232);
+            this.m_label52.Location = new System.Drawing.Point(8, 260);
+            this.m_numeric29.Location = new System.Drawing.Point(8, 288);
+            this.m_numeric30.Location = new System.Drawing.Point(8, 316);
+            this.m_numeric31.Location = new System.Drawing.Point(8, 344);
+            this.m_label53.Location = new System.Drawing.Point(8, 372);
+            this.m_label54.Location = new System.Drawing.Point(8, 400);
+            this.m_label55.Location = new System.Drawing.Point(8, 428);
+            this.m_numeric32.Location = new System.Drawing.Point(8, 456);
+            this.m_numeric33.Location = new System.Drawing.Point(8, 484);
+            this.m_label56.Location = new System.Drawing.Point(8, 512);
+            this.m_numeric34.Location = new System.Drawing.Point(8, 540);
+            this.m_label57.Location = new System.Drawing.Point(8, 568);
+            // 
+            // m_groupBox18
+            // 
+            this.m_groupBox18.Controls.AddRange(new Control[] { this.m_checkBox22 });
+            this.m_checkBox22.Location = new System.Drawing.Point(8, 8);
+            // 
+            // m_groupBox19
+            // 
+            this.m_groupBox19.Controls.AddRange(new Control[] { this.m_checkBox23, this.m_checkBox24 });
+            this.m_checkBox23.Location = new System.Drawing.Point(8, 8);
+            this.m_checkBox24.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_groupBox20
+            // 
+            this.m_groupBox20.Controls.AddRange(new Control[] { this.m_label58, this.m_label59, this.m_comboBox13, this.m_comboBox14, this.m_comboBox15, this.m_label60, this.m_label61, this.m_label62 });
+            this.m_label58.Location = new System.Drawing.Point(8, 8);
+            this.m_label59.Location = new System.Drawing.Point(8, 36);
+            this.m_comboBox13.Location = new System.Drawing.Point(8, 64);
+            this.m_comboBox14.Location = new System.Drawing.Point(8, 92);
+            this.m_comboBox15.Location = new System.Drawing.Point(8, 120);
+            this.m_label60.Location = new System.Drawing.Point(8, 148);
+            this.m_label61.Location = new System.Drawing.Point(8, 176);
+            this.m_label62.Location = new System.Drawing.Point(8, 204);
+            // 
+            // m_tabPage13
+            // 
+            this.m_tabPage13.Controls.AddRange(new Control[] { this.m_phototuningControl, this.m_checkBox25, this.m_groupBox21 });
+            this.m_phototuningControl.Location = new System.Drawing.Point(8, 8);
+            this.m_checkBox25.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox21.Location = new System.Drawing.Point(8, 64);
+            // 
+            // m_groupBox21
+            // 
+            this.m_groupBox21.Controls.AddRange(new Control[] { this.m_numericOpenVRInitialRotation, this.m_labelOpenVRInitialRotation });
+            this.m_numericOpenVRInitialRotation.Location = new System.Drawing.Point(8, 8);
+            this.m_labelOpenVRInitialRotation.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_tabPage14
+            // 
+            this.m_tabPage14.Controls.AddRange(new Control[] { this.panelSideBrowserProfilesSettings, this.numericCountObjectToShowPerPage });
+            this.panelSideBrowserProfilesSettings.Location = new System.Drawing.Point(8, 8);
+            this.numericCountObjectToShowPerPage.Location = new System.Drawing.Point(8, 36);
+            // 
+            // m_tabPage16
+            // 
+            this.m_tabPage16.Controls.AddRange(new Control[] { this.m_panel14, this.m_panel15, this.m_groupBox22, this.m_groupBox23, this.m_panel16 });
+            this.m_panel14.Location = new System.Drawing.Point(8, 8);
+            this.m_panel15.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox22.Location = new System.Drawing.Point(8, 64);
+            this.m_groupBox23.Location = new System.Drawing.Point(8, 92);
+            this.m_panel16.Location = new System.Drawing.Point(8, 120);
+            // 
+            // m_panel15
+            // 
+            this.m_panel15.Controls.AddRange(new Control[] { this.m_comboBox16, this.m_label63, this.m_numeric35, this.m_databaseList });
+            this.m_comboBox16.Location = new System.Drawing.Point(8, 8);
+            this.m_label63.Location = new System.Drawing.Point(8, 36);
+            this.m_numeric35.Location = new System.Drawing.Point(8, 64);
+            this.m_databaseList.Location = new System.Drawing.Point(8, 92);
+            // 
+            // m_groupBox22
+            // 
+            this.m_groupBox22.Controls.AddRange(new Control[] { this.m_label64, this.m_numeric36, this.m_checkBox26, this.m_button13, this.textBoxProjectsPath, this.m_label65, this.m_label66, this.m_button14, this.m_button15, this.chkUseBumpedBorders, this.chkFitViewpointToMaxView, this.chkAddCheckedViewpointsToNavigationPanel, this.chk3DTiles, this.m_label67, this.nudWindowDepth, this.m_button16, this.cbWindowSill, this.m_tilingControl });
+            this.m_label64.Location = new System.Drawing.Point(8, 8);
+            this.m_numeric36.Location = new System.Drawing.Point(8, 36);
+            this.m_checkBox26.Location = new System.Drawing.Point(8, 64);
+            this.m_button13.Location = new System.Drawing.Point(8, 92);
+            this.textBoxProjectsPath.Location = new System.Drawing.Point(8, 120);
+            this.m_label65.Location = new System.Drawing.Point(8, 148);
+            this.m_label66.Location = new System.Drawing.Point(8, 176);
+            this.m_button14.Location = new System.Drawing.Point(8, 204);
+            this.m_button15.Location = new System.Drawing.Point(8, 232);
+            this.chkUseBumpedBorders.Location = new System.Drawing.Point(8, 260);
+            this.chkFitViewpointToMaxView.Location = new System.Drawing.Point(8, 288);
+            this.chkAddCheckedViewpointsToNavigationPanel.Location = new System.Drawing.Point(8, 316);
+            this.chk3DTiles.Location = new System.Drawing.Point(8, 344);
+            this.m_label67.Location = new System.Drawing.Point(8, 372);
+            this.nudWindowDepth.Location = new System.Drawing.Point(8, 400);
+            this.m_button16.Location = new System.Drawing.Point(8, 428);
+            this.cbWindowSill.Location = new System.Drawing.Point(8, 456);
+            this.m_tilingControl.Location = new System.Drawing.Point(8, 484);
+            // 
+            // m_groupBox23
+            // 
+            this.m_groupBox23.Controls.AddRange(new Control[] { this.m_button17, this.m_numeric38, this.m_numeric39, this.m_numeric40, this.m_numeric41, this.m_numeric42, this.m_numeric43, this.m_label68, this.m_label69, this.m_label70 });
+            this.m_button17.Location = new System.Drawing.Point(8, 8);
+            this.m_numeric38.Location = new System.Drawing.Point(8, 36);
+            this.m_numeric39.Location = new System.Drawing.Point(8, 64);
+            this.m_numeric40.Location = new System.Drawing.Point(8, 92);
+            this.m_numeric41.Location = new System.Drawing.Point(8, 120);
+            this.m_numeric42.Location = new System.Drawing.Point(8, 148);
+            this.m_numeric43.Location = new System.Drawing.Point(8, 176);
+            this.m_label68.Location = new System.Drawing.Point(8, 204);
+            this.m_label69.Location = new System.Drawing.Point(8, 232);
+            this.m_label70.Location = new System.Drawing.Point(8, 260);
+            // 
+            // m_panel16
+            // 
+            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric44, this.m_checkBox32, this.m_label71, this.m_numeric45, this.m_label72, this.m_checkBox33, this.m_checkBox34, this.m_numeric46, this.m_label73, this.m_outputControl, this.m_advancedControl });
+            this.m_numeric44.Location = new System.Drawing.Point(8, 8);
+            this.m_checkBox32.Location = new System.Drawing.Point(8, 36);
+            this.m_label71.Location = new System.Drawing.Point(8, 64);
+            this.m_numeric45.Location = new System.Drawing.Point(8, 92);
+            this.m_label72.Location = new System.Drawing.Point(8, 120);
+            this.m_checkBox33.Location = new System.Drawing.Point(8, 148);
+            this.m_checkBox34.Location = new System.Drawing.Point(8, 176);
+            this.m_numeric46.Location = new System.Drawing.Point(8, 204);
+            this.m_label73.Location = new System.Drawing.Point(8, 232);
+            this.m_outputControl.Location = new System.Drawing.Point(8, 260);
+            this.m_advancedControl.Location = new System.Drawing.Point(8, 288);
+            // 
+            // panelSideBrowserProfilesSettings
+            // 
+            this.panelSideBrowserProfilesSettings.Controls.AddRange(new Control[] { this.cbSideBrowserProfiles });
+            this.cbSideBrowserProfiles.Location = new System.Drawing.Point(8, 8);
+            // 
+            // pnFullScreen
+            // 
+            this.pnFullScreen.Controls.AddRange(new Control[] { this.bgCheckbox, this.chkFullScreen, this.chkFullScreenOnlyTiles, this.mvCheckbox, this.rbShowMenuBar, this.bgColor, this.mvkColor });
+            this.bgCheckbox.Location = new System.Drawing.Point(8, 8);
+            this.chkFullScreen.Location = new System.Drawing.Point(8, 36);
+            this.chkFullScreenOnlyTiles.Location = new System.Drawing.Point(8, 64);
+            this.mvCheckbox.Location = new System.Drawing.Point(8, 92);
+            this.rbShowMenuBar.Location = new System.Drawing.Point(8, 120);
+            this.bgColor.Location = new System.Drawing.Point(8, 148);
+            this.mvkColor.Location = new System.Drawing.Point(8, 176);
+            this.m_databaseList.Columns.AddRange(new DataGridViewColumn[] { this.columnName, this.columnShortcut, this.columnVisibleInPriteza, this.columnVisibleInConsultationMode });
+            this.m_panel1.Dock = DockStyle.Bottom;
+            this.m_button1.DialogResult = DialogResult.OK;
+            this.m_button2.DialogResult = DialogResult.Cancel;
+            this.periodBox.Items.AddRange(new object[] { "7", "14", "21", "28" });
+            this.doorOpeningDirectionList.Items.AddRange(new object[] { "0", "1" });
+            this.m_radioButton1.CheckedChanged += new System.EventHandler(this.firstColorRadioButton_CheckedChanged);
+            this.m_button8.Click += new System.EventHandler(this.abbrowse3_Click);
+            this.themeBox.SelectedIndexChanged += new System.EventHandler(this.SelectTheme);
+            this.m_button7.Click += new System.EventHandler(this.advancedButton_3_Click);
+            this.m_button17.Click += new System.EventHandler(this.btAdvancedPathConfigurations_Click);
+            this.chk3DTiles.CheckedChanged += new System.EventHandler(this.use3DTilesCheckBox_CheckedChanged);
+            this.chkUseBumpedBorders.CheckedChanged += new System.EventHandler(this.bumpedBordersCheckBox_CheckedChanged);
+            this.chkFitViewpointToMaxView.CheckedChanged += new System.EventHandler(this.fitViewpointsCheckBox_CheckedChanged);
+            this.chkAddCheckedViewpointsToNavigationPanel.CheckedChanged += new System.EventHandler(this.openViewpointsCheckBox_CheckedChanged);
+            this.m_button1.Click += new System.EventHandler(this.btnOK_Click);
+            this.m_button3.Click += new System.EventHandler(this.OnLoadSettingsClick);
+            this.m_button4.Click += new System.EventHandler(this.OnExportSettings_Click);
+            this.m_button5.Click += new System.EventHandler(this.OnResetSettingsClick);
+            this.m_button6.Click += new System.EventHandler(this.OnCompareSettingsClick);
+            this.showStartupScreenBox.CheckedChanged += new System.EventHandler(this.OnShowStartupScreenChanged);
+            this.logoPicutreBox.Click += new System.EventHandler(this.OnLoadLogoClick);
+            this.cmbUpdatesAutoApply.SelectedIndexChanged += new System.EventHandler(this.cbTimeVariant_CheckedChanged);
+            this.cmbUpdatesCheckMode.SelectedIndexChanged += new System.EventHandler(this.OnOnlyCheckupdatesChanged);
+            this.measurementSystemBox.SelectedIndexChanged += new System.EventHandler(this.OnMeasurementSystemChanged);
+            this.m_button11.Click += new System.EventHandler(this.OnMovePresenterClick);
+            this.m_button12.Click += new System.EventHandler(this.OnMovePresenterClick);
+            this.chkFullScreen.CheckedChanged += new System.EventHandler(this.OnFullScreenChkCheckChanged);
+            this.bgCheckbox.CheckedChanged += new System.EventHandler(this.OnBgCheckboxCheckedChanged);
+            this.mvCheckbox.CheckedChanged += new System.EventHandler(this.OnMvCheckboxCheckedChanged);
+            this.rbShowMenuBar.CheckedChanged += new System.EventHandler(this.rbMenu_CheckedChanged);
+            this.chkChangesBetweenUpdates.CheckedChanged += new System.EventHandler(this.OnAutoSaveCheckedChanged);
+            this.m_databaseList.CellValueChanged += new DataGridViewCellEventHandler(this.OnCellValueChanged);
+            this.m_button13.Click += new System.EventHandler(this.m_changeProjectFolderButton_Click);
+            this.m_checkBox26.CheckedChanged += new System.EventHandler(this.m_useDefaultProjectsFolderCheckBox_CheckedChanged);
+            this.m_button14.Click += new System.EventHandler(this.selectAllViewpointsButton_Click);
+            this.m_button15.Click += new System.EventHandler(this.selectNoneViewpointsButton_Click);
+            this.m_button16.Click += new System.EventHandler(this.m_windowSillSettingsButton_Click);
+            this.cbWindowSill.CheckedChanged += new System.EventHandler(this.m_windowSillEnabled_CheckedChanged);
+            this.m_tabPages.SelectedIndexChanged += new System.EventHandler(this.m_tabControl_SelectedIndexChanged);
+            this.cbSideBrowserProfiles.SelectedIndexChanged += new System.EventHandler(this.OnCbSideBrowserProfilesSelectedChanged);
+            this.FormClosed += new FormClosedEventHandler(this.preferencesForm_FormClosed);
+            this.ClientSize = new System.Drawing.Size(900, 640);
+            this.Controls.Add(this.m_tabPages);
+            this.Controls.Add(this.m_panel1);
+            this.Name = "PreferencesForm";
+            this.ResumeLayout(false);
+        }
+
+        #endregion
+    }
+}
+#endif
