@@ -59,6 +59,14 @@ namespace ApertureCommands
 			SetApertureDistance(distance);
 		}
 
+		/// <summary>
+		/// Reshapes the half (and its opposite) from the edited outline, with undo.
+		/// </summary>
+		public static void ApplyLightConstruction(HalfAperture half, Priteza.Framework.UI.Tools.Transform.LightConstruction construction)
+		{
+			new ApplyLightConstructionCommand(CommandsStrings.SET_APERTURE_WIDTH, half, construction).Invoke(true);
+		}
+
 		public static void SetApertureMountingHeight(double mountingHeight)
 		{
 			new ApertureMountingHeightCommand(CommandsStrings.SET_APERTURE_MOUNTINGHEIGHT, mountingHeight).Invoke(true);
@@ -387,6 +395,15 @@ namespace ApertureCommands
 		public static void CreateRoofDormer(RoofDormerTypes type, Point2D location)
 		{
 			new PlaceDormerCommand(CommandsStrings.CREATE_ROOFDORMER, type, location).Invoke(true);
+		}
+
+		/// <summary>
+		/// Puts the dormer at the point of the bevel (bevel coordinates) without a command, as the
+		/// face tool's preview needs.
+		/// </summary>
+		public static void PlaceRoofDormerOnBevel(RoofDormer roofDormer, RoofBevel roofBevel, Point2D point)
+		{
+			PlaceDormerCommand.PlaceOnBevel(roofDormer, roofBevel, point);
 		}
 
 		public static void SetRoofDormerWidth(double width)

@@ -552,6 +552,26 @@ namespace ApertureCommands
             new LightRadiusCommand(distance, false).Invoke(true);
         }
 
+        public static void SetLightsRadius(ICollection<Light> lights, double radius)
+        {
+            var cmd = new CumulativeCommand(CommandsStrings.SET_LIGTH_RADIUS);
+            foreach (var light in lights)
+            {
+                cmd.Insert(new LightRadiusCommand(light, radius, false));
+            }
+            cmd.Invoke(true);
+        }
+
+        public static void SetLightsMountingHeight(ICollection<Light> lights, double mountingHeight)
+        {
+            var cmd = new CumulativeCommand(CommandsStrings.SET_LIGTH_MOUNTINGHEIGHT);
+            foreach (var light in lights)
+            {
+                cmd.Insert(new LightMountingHeightCommand(light, mountingHeight, false));
+            }
+            cmd.Invoke(true);
+        }
+
         #endregion
 
         #region Locate
@@ -946,6 +966,11 @@ namespace ApertureCommands
         public static void MoveLightTo(Light light, Point2D position)
         {
             new TransformLightCommand(light, position, false).Invoke(true);
+        }
+
+        public static void MoveLightTo(Light light, Point2D position, double angle)
+        {
+            new TransformLightCommand(light, position, false, angle).Invoke(true);
         }
 
         public static void TransformLightsCommand(string commandName, ICollection<Light> lights, Vector3D pos)

@@ -17,7 +17,7 @@ namespace ApertureCommands
         {
         }
 
-        internal RemoveMuralCommand(Mural muralToRemove) : this()
+        public RemoveMuralCommand(Mural muralToRemove) : this()
         {
             this.muralToRemove = muralToRemove;
         }

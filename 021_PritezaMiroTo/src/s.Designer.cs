@@ -1245,6 +1245,25 @@ namespace Priteza.MiroTo {
 
         public static string SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA = "The SketchUp (.skp) format is currently not supported. Please use the COLLADA (.dae) format instead.";
 
+        // The preferences' unit, quality, material and hardware choices (PreferencesForm.2)
+        public static string Centimeter = "Centimeter";
+        public static string Millimeter = "Millimeter";
+        public static string Inch = "Inch";
+        public static string Point = "Point";
+        public static string cbResolutionRatioBad = "Fast";
+        public static string cbResolutionRatioGood = "Good";
+        public static string cbAntAliasLow = "Low";
+        public static string cbAntAliasMedium = "Medium";
+        public static string cbAntAliasHigh = "High";
+        public static string cbAntAliasUltraHigh = "Ultra high";
+        public static string sMaterial = "Standard material";
+        public static string pvsMaterial = "PVS material";
+        public static string MFCMaterial = "MFC material";
+        public static string wbMaterial = "WB material";
+        public static string CPUOnly = "CPU only";
+        public static string GPUOnly = "GPU only";
+        public static string BalancedCPUGPU = "Balanced CPU and GPU";
+
         #endregion Instance
     }
 }

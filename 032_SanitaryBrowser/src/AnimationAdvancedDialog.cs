@@ -684,4 +684,36 @@ namespace SanitaryBrowser
         }
         #endregion
     }
+
+    /// <summary>
+    /// The position and direction dialog of a geometry variation: the 2D editor of
+    /// AnimationAdvancedDialog on the variation's assembly. OK leaves the edited position (in
+    /// metres, as the variation keeps it) and direction in the variation given to gja.
+    /// </summary>
+    public class TransformationDialog : AnimationAdvancedDialog
+    {
+        private GeoVariation m_target;
+
+        public void gja(Priteza.Datamodel.Drametro.Geo.Baugruppe assembly, Priteza.Datamodel.Drametro.DrametroObject drametroObject, GeoVariation variation)
+        {
+            m_target = variation;
+            // The 2D editor works in millimetres, as in GeoVariationForm.
+            Object3D model = PreviewBuilder.BuildAssembly(assembly, drametroObject, null);
+            model.Scale(1000, 1000, 1000);
+            LoadVariation(variation, model);
+        }
+
+        protected override void OnVisibleChanged(EventArgs e)
+        {
+            base.OnVisibleChanged(e);
+            // OK writes the position back in millimetres before hiding the dialog.
+            if (!Visible && DialogResult == DialogResult.OK && m_target != null)
+            {
+                m_target.PosX /= 1000;
+                m_target.PosY /= 1000;
+                m_target.PosZ /= 1000;
+                m_target = null;
+            }
+        }
+    }
 }

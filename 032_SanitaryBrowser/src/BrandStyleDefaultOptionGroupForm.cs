@@ -7,17 +7,16 @@ using System.Windows.Forms;
 using Priteza.ElneNo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
-using Priteza.Datamodel.Priteza.Datamodel.Architect.Styles;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
-using Priteza.Datamodel.Priteza.Datamodel.Layer;
 using Priteza.Framework;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Helpers;
-using Priteza.Framework.Sanitary.Interfaces;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
+using Priteza.Framework.UI;
+using Priteza.Framework.DB.IDM;
 
 namespace SanitaryBrowser
 {
@@ -443,6 +442,57 @@ namespace SanitaryBrowser
             IdmObjectsEditor.Instance.UpdateStyleDefaultOptionGroupReference(Style, Database);
 
             // Rebuilds the view from Style so the deleted group disappears.
+            RefreshItems();
+        }
+
+        /// <summary>
+        /// Asks for a name and adds a new, empty default option group with the next free number
+        /// to the database and the style.
+        /// </summary>
+        private void AddDefaultOptionGroup()
+        {
+            if (SanitaryHelpers2.CheckDatabaseWritable((ISanitaryDatabase)new IDMSanitaryDatabase(Database)))
+            {
+                return;
+            }
+
+            string name;
+            if (TextBoxDialog.Show(Text, "Name", string.Empty, out name) != DialogResult.OK || string.IsNullOrEmpty(name))
+            {
+                return;
+            }
+
+            Dictionary<uint, IDMDefaultOptionGroup> groups = IDMDbManager.Instance.GetManufacturerDBManager(Database).MapDefaultOptionGroups;
+            IDMDefaultOptionGroup group = new IDMDefaultOptionGroup { OPTION_GROUP_NO = groups == null || groups.Count == 0 ? 1 : groups.Keys.Max() + 1, Name = name, OptionRefs = new List<IDMOptionRef>() };
+            IdmObjectsEditor.Instance.AddDefaultOptionGroup2(group, Database);
+            if (Style.DefaultOptionGroups == null)
+            {
+                Style.DefaultOptionGroups = new List<IDMDefaultOptionGroup>();
+            }
+            Style.DefaultOptionGroups.Add(group);
+            IdmObjectsEditor.Instance.UpdateStyleDefaultOptionGroupReference(Style, Database);
+            RefreshItems();
+        }
+
+        /// <summary>
+        /// Renames the selected default option group and writes it back to the database.
+        /// </summary>
+        private void EditDefaultOptionGroup()
+        {
+            IDMDefaultOptionGroup group = m_imageListViewDefaultOptionGroup.SelectedItems.FirstOrDefault()?.Tag as IDMDefaultOptionGroup;
+            if (group == null || SanitaryHelpers2.CheckDatabaseWritable((ISanitaryDatabase)new IDMSanitaryDatabase(Database)))
+            {
+                return;
+            }
+
+            string name;
+            if (TextBoxDialog.Show(Text, "Name", group.Name, out name) != DialogResult.OK || string.IsNullOrEmpty(name))
+            {
+                return;
+            }
+
+            group.Name = name;
+            IdmObjectsEditor.Instance.UpdateDefaultOptionGroup2(group, Database);
             RefreshItems();
         }
 

@@ -1367,7 +1367,7 @@ namespace SanitaryBrowser
                 // BrandID records the owning database. Paste later looks up the source database
                 // through it.
                 NewMaterialItem.BrandID = drametro_db.ShortName;
-                drametroAddVariationItemDialog.Init(NewMaterialItem, drametro_db);
+                drametroAddVariationItemDialog.ShowVariationItem(NewMaterialItem, drametro_db);
                 newPropItem = NewMaterialItem;
             }
             else if (varProp is OptionalBaugruppeVariation)
@@ -1376,7 +1376,7 @@ namespace SanitaryBrowser
                 NewOptionalBaugruppeItem.InternalDescription = "New Baugruppe Variation";
                 NewOptionalBaugruppeItem.Description = NewOptionalBaugruppeItem.InternalDescription;
                 NewOptionalBaugruppeItem.BrandID = drametro_db.ShortName;
-                drametroAddVariationItemDialog.Init(NewOptionalBaugruppeItem, drametro_db);
+                drametroAddVariationItemDialog.ShowVariationItem(NewOptionalBaugruppeItem, drametro_db);
                 newPropItem = NewOptionalBaugruppeItem;
             }
             else if (varProp is LeftRightVariation)
@@ -1385,7 +1385,7 @@ namespace SanitaryBrowser
                 NewLeftRightItem.InternalDescription = "New Left\\Right Variation";
                 NewLeftRightItem.Description = NewLeftRightItem.InternalDescription;
                 NewLeftRightItem.BrandID = drametro_db.ShortName;
-                drametroAddVariationItemDialog.Init(NewLeftRightItem, drametro_db);
+                drametroAddVariationItemDialog.ShowVariationItem(NewLeftRightItem, drametro_db);
                 newPropItem = NewLeftRightItem;
             }
             else if (varProp is GeometryTransformationVariation)
@@ -1394,13 +1394,13 @@ namespace SanitaryBrowser
                 NewGeometryTransformationItem.InternalDescription = "New Dimension Variation";
                 NewGeometryTransformationItem.Description = NewGeometryTransformationItem.InternalDescription;
                 NewGeometryTransformationItem.BrandID = drametro_db.ShortName;
-                drametroAddVariationItemDialog.Init(NewGeometryTransformationItem, drametro_db);
+                drametroAddVariationItemDialog.ShowVariationItem(NewGeometryTransformationItem, drametro_db);
                 newPropItem = NewGeometryTransformationItem;
             }
 
             if (drametroAddVariationItemDialog.ShowDialog(this) == DialogResult.OK)
             {
-                drametroAddVariationItemDialog.ApplyData(newPropItem);
+                drametroAddVariationItemDialog.ApplyControlsToItem(newPropItem);
 
                 if (bAddToDatabase == true)
                 {
@@ -1594,14 +1594,14 @@ namespace SanitaryBrowser
             string asOldCode = selItem.Code;
 
             VariationItemDialog addVariationItemData = new VariationItemDialog();
-            addVariationItemData.Init(selItem, drametro_db);
+            addVariationItemData.ShowVariationItem(selItem, drametro_db);
             if (addVariationItemData.ShowDialog(this) == DialogResult.OK)
             {
                 // The edit-block check runs after the dialog, so on a blocked database the edits
                 // are not applied.
                 if (SanitaryHelpers.IsDrametroEditBlocked(drametro_db) == true) return;
 
-                addVariationItemData.ApplyData(selItem);
+                addVariationItemData.ApplyControlsToItem(selItem);
 
                 DrametroDbService.Instance.UpdateVariationItem2(drametro_db, asOldCode, selItem);
 
@@ -1693,12 +1693,12 @@ namespace SanitaryBrowser
             }
             SeriesVariationPicker drametroVariationAddDialog = new SeriesVariationPicker();
             // The picker lists the browsed database's groups through a new DrametroDatabase wrapper.
-            drametroVariationAddDialog.Init(new DrametroDatabase(CurrDatabase.DrametroDb));
+            drametroVariationAddDialog.SetSanitaryDatabase(new DrametroDatabase(CurrDatabase.DrametroDb));
             if (drametroVariationAddDialog.ShowDialog(this) == DialogResult.OK)
             {
                 if (SanitaryHelpers.IsDrametroEditBlocked(CurrDatabase.DrametroDb) == true) return;
 
-                List<VariationProperty> VarPropList = drametroVariationAddDialog.GetVariationGroups();
+                List<VariationProperty> VarPropList = drametroVariationAddDialog.GetVariations();
 
                 foreach (VariationProperty varProp in VarPropList)
                 {
@@ -1737,12 +1737,12 @@ namespace SanitaryBrowser
             }
 
             SeriesVariationPicker drametroVariationAddDialog = new SeriesVariationPicker();
-            drametroVariationAddDialog.Init(new DrametroDatabase(CurrDrametroObject.DB));
+            drametroVariationAddDialog.SetSanitaryDatabase(new DrametroDatabase(CurrDrametroObject.DB));
             if (drametroVariationAddDialog.ShowDialog(this) == DialogResult.OK)
             {
                 if (SanitaryHelpers.IsDrametroEditBlocked(CurrDrametroObject.DB) == true) return;
 
-                List<VariationProperty> VarPropList = drametroVariationAddDialog.GetVariationGroups();
+                List<VariationProperty> VarPropList = drametroVariationAddDialog.GetVariations();
 
                 foreach (VariationProperty varProp in VarPropList)
                 {
@@ -1971,6 +1971,48 @@ namespace SanitaryBrowser
             {
                 CreateSearch2();
                 m_searchObjectTextBoxControlSearchVariationItems.Focus();
+            }
+        }
+
+        /// <summary>
+        /// Lists the items of the group whose code or description holds the quick search text (any
+        /// case), and selects the given items among them. A null group empties the list.
+        /// </summary>
+        private void CreateListOfVariationItems(VariationProperty variationGroup, List<VariationPropertyItem> selectItems = null)
+        {
+            string search = this.m_searchObjectTextBoxControlSearchVariationItems.Text;
+            List<ImageListViewItem> selected = new List<ImageListViewItem>();
+            m_imageListViewVariationItems.BeginUpdate();
+            try
+            {
+                m_imageListViewVariationItems.Items.Clear();
+                if (variationGroup != null)
+                {
+                    foreach (VariationPropertyItem item in variationGroup.Values.Values)
+                    {
+                        if (!string.IsNullOrEmpty(search) && (item.CodeName ?? "").IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0
+                            && (item.InternalDescription ?? "").IndexOf(search, StringComparison.OrdinalIgnoreCase) < 0)
+                        {
+                            continue;
+                        }
+                        ImageListViewItem tile = new ImageListViewItem();
+                        ListAddItem(tile, item);
+                        m_imageListViewVariationItems.Items.Add(tile);
+                        if (selectItems != null && selectItems.Contains(item))
+                        {
+                            selected.Add(tile);
+                        }
+                    }
+                }
+            }
+            finally
+            {
+                m_imageListViewVariationItems.EndUpdate();
+            }
+            if (selected.Count > 0)
+            {
+                m_imageListViewVariationItems.SetSelectedItems(selected);
+                m_imageListViewVariationItems.EnsureVisible(selected[0]);
             }
         }
 

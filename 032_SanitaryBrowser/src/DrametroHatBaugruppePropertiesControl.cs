@@ -391,7 +391,7 @@ namespace SanitaryBrowser
 				@object.CompileTransform();
 				// The geometry is grouped by material only to fill the preview dialog. Nothing is
 				// written to the assembly here.
-				Dictionary<Material, List<MaterialObejct3D>> dictionary = SanitaryDrametroExporter.GroupMaterialObjects(@object);
+				Dictionary<Priteza.Datamodel.Materials.Material, List<MaterialObejct3D>> dictionary = SanitaryDrametroExporter.GroupMaterialObjects(@object);
 				ImportObjectPreviewForm previewForm = new ImportObjectPreviewForm();
 				previewForm.PreviewMaterials(dictionary);
 				previewForm.ShowDialog(this);

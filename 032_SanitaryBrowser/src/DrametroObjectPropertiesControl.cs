@@ -496,7 +496,7 @@ namespace SanitaryBrowser
                     drametroObject.SceneObject.OriginTyp = goeDrametroObjectOriginType.ToVarObjectType();
                     // Objects of type Projekt keep their ObjektTyp, and only their OriginTyp
                     // follows the selection.
-                    if (drametroObject.SceneObject.ObjektTyp != Priteza.Datamodel.Drametro.Var.VarObjectType.Projekt)
+                    if (drametroObject.SceneObject.ObjektTyp != Priteza.Datamodel.Drametro.Var.VarObjectType.ObjectFlag)
                         drametroObject.SceneObject.ObjektTyp = goeDrametroObjectOriginType.ToVarObjectType();
                 }
 
@@ -579,14 +579,14 @@ namespace SanitaryBrowser
                 // applied.
                 using (new WaitCursor())
                 {
-                    SchemaPickerDialog drametroNumberSchemaDlg = new SchemaPickerDialog();
+                    OrderNumberSchemaListForm drametroNumberSchemaDlg = new OrderNumberSchemaListForm();
 
 
-                    drametroNumberSchemaDlg.fog(DrametroObject.DB, m_TextBox_SchemaID.Text);
+                    drametroNumberSchemaDlg.SetDatabase(DrametroObject.DB, m_TextBox_SchemaID.Text);
 
                     if (drametroNumberSchemaDlg.ShowDialog() == DialogResult.OK)
                     {
-                        Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema selectedNummernSchemaID = drametroNumberSchemaDlg.fof();
+                        Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema selectedNummernSchemaID = drametroNumberSchemaDlg.GetNumberSchema();
                         DrametroObject.SceneObject.NummernSchema = selectedNummernSchemaID;
                         // Setting this text raises OnSchemaIDChanged. That handler looks the
                         // schema up again by this ID and applies the properties once more.
@@ -2005,15 +2005,15 @@ namespace SanitaryBrowser
                     switch (VarObjectTypeID)
                     {
                         case "MF":
-                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ProjektObjektMF;//Typ=17
+                            return Priteza.Datamodel.Drametro.Var.VarObjectType.MF;//Typ=17
                         case "EN":
-                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ProjektObjektEN;//Typ=18
+                            return Priteza.Datamodel.Drametro.Var.VarObjectType.EN;//Typ=18
                         case "MFB":
-                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ProjektObjektBaseMF;//Typ=19
+                            return Priteza.Datamodel.Drametro.Var.VarObjectType.MFB;//Typ=19
                         case "ENB":
-                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ProjektObjektBaseEN;//Typ=20
+                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ENB;//Typ=20
                         case "AS":
-                            return Priteza.Datamodel.Drametro.Var.VarObjectType.ProjektKit;//Typ=24
+                            return Priteza.Datamodel.Drametro.Var.VarObjectType.AS;//Typ=24
                         default:
                             // Only the five codes added in FillVarObjectTypes are mapped. Any
                             // other code throws.

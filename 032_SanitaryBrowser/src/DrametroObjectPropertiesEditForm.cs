@@ -271,7 +271,7 @@ namespace SanitaryBrowser
 		private void Bt21ParaToCtrl(Baugruppe bg)
 		{
 			// Placeholder DrametroObject that serves only as build context for BuildThisBaugruppe.
-			DrametroObject obj = new DrametroObject(new SceneObject(VarObjectType.Sanitaer, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
+			DrametroObject obj = new DrametroObject(new SceneObject(VarObjectType.AS, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
 
 			var scene = bg.BuildThisBaugruppe(new BuildData(obj), bg.Auspraegung_Key);
 			((IObject3DViewer)m_object3DViewer).ShowObject(scene);
@@ -408,7 +408,7 @@ namespace SanitaryBrowser
 				// The Baugruppe needs an owning DrametroObject to build from. This placeholder uses a
 				// fixed key and a unit-scale GeoObject at the origin. It matches the one built in
 				// Bt21ParaToCtrl(Baugruppe).
-				var obj = new DrametroObject(new SceneObject(VarObjectType.Sanitaer, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
+				var obj = new DrametroObject(new SceneObject(VarObjectType.AS, new VarDatabaseObjektTableForignKey("MB", "1"), "dummy", NummernSchema.Empty(), BaugruppeDatabase, 0, 0, 0) { GeoObject = new GeoObject(0, (uint)5000, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0, null) });
 				root = CurrBaugruppe.BuildThisBaugruppe(new BuildData(obj), CurrBaugruppe.Auspraegung_Key);
 			}
 

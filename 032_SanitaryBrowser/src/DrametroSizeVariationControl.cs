@@ -31,14 +31,14 @@ namespace SanitaryBrowser
             this.Controls.Clear();
             foreach (GeometryTransformationVariation variationData in variations)
             {
-                VariationItemControl itemControl = new VariationItemControl();
+                SizeVariationItemTrackBarControl itemControl = new SizeVariationItemTrackBarControl();
                 // With Dock Top, each added control docks above earlier ones, so editors appear in
                 // reverse list order.
                 itemControl.Dock = DockStyle.Top;
-                itemControl.enx(drametroObject, variationData);
+                itemControl.LoadVariation(drametroObject, variationData);
                 this.Controls.Add((Control) itemControl);
                 // The numeric value is dropped here; subscribers only learn which item changed.
-                itemControl.ValueChanged += new VariationItemControl.VariationItemChangedHandler(Changed);
+                itemControl.ValueChanged += new SizeVariationItemTrackBarControl.ValueChangedHandler(Changed);
             }
         }
 

@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework;
-using Priteza.Framework.Configuration;
-using Priteza.Framework.Controller;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.Framework.UI;
@@ -416,6 +414,45 @@ namespace SanitaryBrowser
       m_buttonDeepLink.Checked = false;
       m_buttonWebSearch.Checked = false;
       a(SanitaryObject);
+    }
+
+    /// <summary>
+    /// Shows the object's information page, built from the catalogue data.
+    /// </summary>
+    private void a(ISanitary obj)
+    {
+      if (obj == null)
+        return;
+      m_panelDeepLinkIsNotExist.Visible = false;
+      m_chromiumWebBrowser.LoadHtml(SanitaryInfoHtmlBuilder.Instance.BuildHtml(obj));
+    }
+
+    /// <summary>
+    /// Opens the manufacturer's page of the object through the brand's deep link; without one the
+    /// settings hint is shown.
+    /// </summary>
+    private void A(object sender, EventArgs e)
+    {
+      m_buttonDeepLink.Checked = true;
+      m_buttonExtendedInfo.Checked = false;
+      m_buttonWebSearch.Checked = false;
+      if (SanitaryObject == null)
+        return;
+      SanitaryDatabaseExtendedInfo properties;
+      if (SanitaryInfoHtmlBuilder.Instance.ExtendedInfos.TryGetValue(SanitaryObject.BrandID ?? "", out properties) && !String.IsNullOrEmpty(properties.DeepLink))
+        ShowDeepLink(properties, SanitaryObject);
+      else
+        ShowDeepLinkMissingPanel();
+    }
+
+    /// <summary>
+    /// Opens the deep link settings of the object's database.
+    /// </summary>
+    private void bgf(object sender, EventArgs e)
+    {
+      DeepLinkSettingsDialog dialog = ServiceHub.Instance.Ventilation;
+      dialog.Database = SanitaryDatabase;
+      dialog.ShowDialog(this);
     }
 
     private void OnWebSearchClick(object sender, EventArgs e)

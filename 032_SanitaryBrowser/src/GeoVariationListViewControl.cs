@@ -4,7 +4,6 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.Datamodel.Drametro.Controlling;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.drametro.Geo;
 using Priteza.Framework;
@@ -14,7 +13,6 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro;
 using Priteza.MiroTo.BasketBrowser;
-using CM = Priteza.Framework.UI.CreateMenu;
 using BrightIdeasSoftware;
 using System.Globalization;
 
@@ -140,7 +138,7 @@ namespace SanitaryBrowser
 
 			OLVColumn c2 = new OLVColumn("ID", "Variation_ID")
 			{
-				AspectGetter = _ => (_ as VariationNode)?.Variation_ID,
+				AspectGetter = _ => (_ as VariationNode)?.VariationId,
 				Width = DpiCompensateHelper.CompensateDpi(86)
 			};
 			c1.ImageGetter = delegate (object x)
@@ -165,26 +163,26 @@ namespace SanitaryBrowser
 			// Spalte Type hinzufügen.
 			OLVColumn c3 = new OLVColumn("VarType", "VarType")
 			{// Gibt die Aspekte zurück (hier, Rückgabe des Typs der Variante).
-				AspectGetter = _ => (_ as VariationNode)?.VarType,
+				AspectGetter = _ => (_ as VariationNode)?.Type,
 				Width = DpiCompensateHelper.CompensateDpi(100)
 			};
 
 			OLVColumn c4 = new OLVColumn("TransformationType", "Transformation")
 			{
 				Width = DpiCompensateHelper.CompensateDpi(260),
-				AspectGetter = _ => (_ as VariationNode)?.TransformationTyp
+				AspectGetter = _ => (_ as VariationNode)?.TransformationType
 			};
 
 			OLVColumn c5 = new OLVColumn("VarVersion", "VarVersion")
 			{// Gibt die Aspekte zurück (hier, Rückgabe der Version).
 				Width = DpiCompensateHelper.CompensateDpi(100),
-				AspectGetter = _ => (_ as VariationNode)?.VarVersion
+				AspectGetter = _ => (_ as VariationNode)?.Version
 			};
 
 			OLVColumn c6 = new OLVColumn("VarAuswahl", "VarAuswahl")
 			{// Gibt die Aspekte zurück (hier, Auswahl des Objektes).
 				Width = DpiCompensateHelper.CompensateDpi(100),
-				AspectGetter = _ => (_ as VariationNode)?.VarAuswahl
+				AspectGetter = _ => (_ as VariationNode)?.VarSelection
 			};
 
 			// Spalte aus ColumnHeader Array löschen.
@@ -294,11 +292,11 @@ namespace SanitaryBrowser
 			switch (combo.SelectedIndex)
 			{
 				case 0:
-					olv.View = View.Details;
+					olv.View = System.Windows.Forms.View.Details;
 					break;
 
 				case 1:
-					olv.View = View.LargeIcon;
+					olv.View = System.Windows.Forms.View.LargeIcon;
 					break;
 			}
 		}
@@ -668,7 +666,7 @@ namespace SanitaryBrowser
 			this.m_treeListView.TabIndex = 6;
 			this.m_treeListView.UseCompatibleStateImageBehavior = false;
 			this.m_treeListView.UseHotItem = true;
-			this.m_treeListView.View = View.Details;
+			this.m_treeListView.View = System.Windows.Forms.View.Details;
 			this.m_treeListView.VirtualMode = true;
 			// 
 			// m_splitterRight

@@ -107,6 +107,59 @@ namespace SanitaryBrowser
             m_numericUpDownMoveOnZ.Value = 0;
         }
 
+        /// <summary>
+        /// Empties the undo history; SetEditableObject saves the loaded object as its first state.
+        /// </summary>
+        void ResetEditor()
+        {
+            M_saniObjectHistory.Clear();
+            CurrentHistoryIndex = -1;
+        }
+
+        /// <summary>
+        /// Keeps a copy of the object as the newest state of the history; states undone before are
+        /// dropped, so redo reaches only what followed the state shown.
+        /// </summary>
+        void SaveState()
+        {
+            M_saniObjectHistory.RemoveRange(CurrentHistoryIndex + 1, M_saniObjectHistory.Count - CurrentHistoryIndex - 1);
+            M_saniObjectHistory.Add(EditableSaniObject.Clone());
+            CurrentHistoryIndex = M_saniObjectHistory.Count - 1;
+            m_buttonUndo.Enabled = CurrentHistoryIndex > 0;
+            m_buttonRedo.Enabled = false;
+        }
+
+        void OnUndoClick(object sender, EventArgs e)
+        {
+            if (CurrentHistoryIndex > 0)
+                RestoreState(CurrentHistoryIndex - 1);
+        }
+
+        void OnRedoClick(object sender, EventArgs e)
+        {
+            if (CurrentHistoryIndex < M_saniObjectHistory.Count - 1)
+                RestoreState(CurrentHistoryIndex + 1);
+        }
+
+        /// <summary>
+        /// Shows a copy of the saved state, so later edits leave the history as it was.
+        /// </summary>
+        void RestoreState(int index)
+        {
+            CurrentHistoryIndex = index;
+            EditableSaniObject = M_saniObjectHistory[index].Clone();
+            DoEventHandler = false;
+            m_numericWidth.Value = (decimal)EditableSaniObject.Width;
+            m_numericHeight.Value = (decimal)EditableSaniObject.Height;
+            m_numericThickness.Value = (decimal)EditableSaniObject.Thickness;
+            DoEventHandler = true;
+            ShowGeometryOnView(EditableSaniObject.BuildGeometry());
+            m_buttonUndo.Enabled = index > 0;
+            m_buttonRedo.Enabled = index < M_saniObjectHistory.Count - 1;
+            if (GeometryChanged != null)
+                GeometryChanged(EditableSaniObject);
+        }
+
         public void SetEditableObject(EditableSaniObject editableSaniObject)
         {
             ResetEditor();

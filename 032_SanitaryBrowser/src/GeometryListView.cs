@@ -8,7 +8,6 @@ using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Datamodel.Architect.SanitaryObjects;
-using RealTime3DExporter;
 using BrightIdeasSoftware;
 using System.Globalization;
 using Priteza.Datamodel.Drametro;
@@ -198,7 +197,7 @@ namespace SanitaryBrowser
 
             var id = new OLVColumn("GeometryID", "Id")
             {
-                AspectGetter = delegate (object x) { return (x as GeometryNode)?.GeometryID; },
+                AspectGetter = delegate (object x) { return (x as GeometryNode)?.GeometryId; },
                 Width = DpiCompensateHelper.CompensateDpi(86)
             };
 
@@ -210,7 +209,7 @@ namespace SanitaryBrowser
                 // geometry rows use image 1 and all other nodes use image 0.
                 switch (m_treeListView.View)
                 {
-                    case View.Details:
+                    case System.Windows.Forms.View.Details:
 
                         if (o?.Geometrie != null)
                             return GetThumbnailIndex(o.Geometrie);
@@ -225,19 +224,19 @@ namespace SanitaryBrowser
             };
             var geometryType = new OLVColumn("GeometryType", "GeometryType")
             {
-                AspectGetter = delegate (object x) { return (x as GeometryNode)?.GeometryType; },
+                AspectGetter = delegate (object x) { return (x as GeometryNode)?.GeometryTypeName; },
                 Width = DpiCompensateHelper.CompensateDpi(100)
             };
 
             var FileName = new OLVColumn("WrmFileName", "WrmFileName")
             {
                 Width = DpiCompensateHelper.CompensateDpi(160),
-                AspectGetter = delegate (object x) { return (x as GeometryNode)?.WrmFileName; }
+                AspectGetter = delegate (object x) { return (x as GeometryNode)?.FileName; }
             };
             var Variation = new OLVColumn("Variation_ID", "Variation_ID")
             {
                 Width = DpiCompensateHelper.CompensateDpi(100),
-                AspectGetter = delegate (object x) { return (x as GeometryNode)?.Variation_ID; }
+                AspectGetter = delegate (object x) { return (x as GeometryNode)?.VariationId; }
             };
             this.m_treeListView.Columns.Clear();
             this.m_treeListView.Columns.Add(name);
@@ -342,11 +341,11 @@ namespace SanitaryBrowser
             switch (comboView.SelectedIndex)
             {
                 case 0:
-                    lv.View = View.Details;
+                    lv.View = System.Windows.Forms.View.Details;
                     break;
 
                 case 1:
-                    lv.View = View.LargeIcon;
+                    lv.View = System.Windows.Forms.View.LargeIcon;
                     break;
             
             }

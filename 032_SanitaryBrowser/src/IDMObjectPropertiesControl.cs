@@ -7,21 +7,16 @@ using System.Xml.Serialization;
 
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
-using Priteza.Datamodel.ExternalManagment.ExternalManagers.Interfaces;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 
 using Priteza.Framework;
 using static Priteza.Framework.Get;
-using Priteza.Framework.CAD.UnitConverter;
-using Priteza.Framework.DB.IDM.ConvenienceEnums;
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Sanitary.IDM;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Util;
 
-using PritezaUtils;
 using MiroTo;
-using DralaVan.Interfaces;
 
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
@@ -169,7 +164,7 @@ namespace SanitaryBrowser
                     {
                         bool hasOffset = true;
                         ShapeParameterEditor param = new ShapeParameterEditor();
-                        param.SetupSizeParamUnitControl(prop.Key, prop.Value, hasOffset, hasRelatedToTop);
+                        param.UpdateParameter(prop.Key, prop.Value, hasOffset, hasRelatedToTop);
                         param.ApplySkin();
                         param.Tag = prop.Key;
                         // The editor's width is set before docking to this control's current
@@ -219,7 +214,7 @@ namespace SanitaryBrowser
             m_sizePanel.Controls.AddRange(sizeControls.ToArray());
 
             // Left right handling type
-            if (selectedObject.LeftRightHandingType == IDMLeftRightHandingTypes.rightHanging)
+            if (selectedObject.LeftRightHandingType == IDMLeftRightHandingTypes.Right)
             {
                 m_buttonLeft.Checked = false;
                 m_buttonRight.Checked = true;
@@ -351,7 +346,7 @@ namespace SanitaryBrowser
             m_buttonRight.Checked = false;
 
             // Trigger event
-            LeftRightHandleTypeChanged?.Invoke(this, IDMLeftRightHandingTypes.leftHanging);
+            LeftRightHandleTypeChanged?.Invoke(this, IDMLeftRightHandingTypes.Left);
         }
 
         // Right hand type button
@@ -362,7 +357,7 @@ namespace SanitaryBrowser
             m_buttonRight.Checked = true;
 
             // Trigger event
-            LeftRightHandleTypeChanged?.Invoke(this, IDMLeftRightHandingTypes.rightHanging);
+            LeftRightHandleTypeChanged?.Invoke(this, IDMLeftRightHandingTypes.Right);
         }
 
         private void OnButtonsPanelSizeChanged(object sender, EventArgs e)

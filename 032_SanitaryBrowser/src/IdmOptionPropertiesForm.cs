@@ -132,7 +132,7 @@ namespace SanitaryBrowser
     private void SelectMaterial()
     {
       MaterialBrowserForm materialSelectForm = new MaterialBrowserForm();
-      materialSelectForm.Init(this.Database, this.Option.Material);
+      materialSelectForm.LoadMaterials(this.Database, this.Option.Material);
       if (materialSelectForm.ShowDialog() != DialogResult.OK)
         return;
       // A confirmed empty selection still clears the option's material, but the old preview and
@@ -160,10 +160,10 @@ namespace SanitaryBrowser
 
     private void m_buttonSelectStyle_Click(object sender, EventArgs e)
     {
-      StylePickerForm styleSelectForm = new StylePickerForm();
+      IdmSelectionStylesForm styleSelectForm = new IdmSelectionStylesForm();
       // The style picker is always opened without a material filter, whatever material the option
       // has.
-      styleSelectForm.Init(this.Database, (IDMMaterial) null);
+      styleSelectForm.LoadStyles(this.Database, (IDMMaterial) null);
       if (styleSelectForm.ShowDialog() != DialogResult.OK)
         return;
       // The style is written to the option before the null check, so confirming with no selection

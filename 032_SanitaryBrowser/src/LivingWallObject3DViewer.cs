@@ -126,6 +126,32 @@ namespace SanitaryBrowser
             m_trackBarZoom_ValueChanged();
         }
 
+        /// <summary>
+        /// Sends the current object with the view settings (1:1, zoom, animation) to the living
+        /// wall; nothing is sent while the view is locked or when the wall lacks the operation.
+        /// </summary>
+        private void m_trackBarZoom_ValueChanged()
+        {
+            const string showObjectOperation = @"void LivingWall::ShowObject(Object3D,bool,float,bool)";
+            if (IsViewLocked || !Get.OperationManager.Exist(showObjectOperation))
+            {
+                return;
+            }
+            Get.OperationManager.Execute(showObjectOperation, Object3D, m_buttonOneToOne.Checked, ZoomValue, IsAnimationPaused);
+        }
+
+        private void m_buttonOneToOne_Click(object sender, EventArgs e)
+        {
+            // AutoCheck has already toggled the button.
+            m_trackBarZoom_ValueChanged();
+        }
+
+        private void Show(Object3D object3D)
+        {
+            Object3D = object3D;
+            m_trackBarZoom_ValueChanged();
+        }
+
         #endregion m_trackBarZoom_ValueChanged
 
         #region UpdateVisibility

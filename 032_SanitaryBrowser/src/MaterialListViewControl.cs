@@ -630,7 +630,7 @@ namespace SanitaryBrowser
             dialog.LoadMaterial(CurrDatabase, material, false);
             if (dialog.ShowDialog() == DialogResult.OK)
             {
-                dialog.SaveMaterial(material);
+                dialog.SetMaterial(material);
                 // The definition is given its ID and stored before the material, because the
                 // material refers to its definition.
                 uint num = DrametroDbService.Instance.NextMaterialDefinitionId(CurrDatabase.DrametroDb);
@@ -662,7 +662,7 @@ namespace SanitaryBrowser
                     return;
                 }
 
-                dialog.SaveMaterial(material);
+                dialog.SetMaterial(material);
                 DrametroDbService.Instance.UpdateMaterialDefinition2(CurrDatabase.DrametroDb, material.Definition);
                 DrametroDbService.Instance.UpdateMaterial2(CurrDatabase.DrametroDb, material);
 

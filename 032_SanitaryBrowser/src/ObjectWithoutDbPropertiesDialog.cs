@@ -11,11 +11,8 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
-using Priteza.Framework.Entities;
-using Priteza.Framework.Math;
 using Priteza.Framework;
 using static Priteza.Framework.Get;
-using Priteza.Framework.Serialization;
 using Priteza.Framework.Sanitary;
 using static Priteza.Framework.Unit;
 using Priteza.Datamodel;
@@ -1662,7 +1659,7 @@ namespace SanitaryBrowser
             m_object3DViewer = new Object3DViewerControl(true);
             m_panel3D.Controls.Add(m_object3DViewer);
             // The viewer margin is set to 250.
-            m_object3DViewer.Margin = 250;
+            m_object3DViewer.Margin = new Padding(250);
             m_object3DViewer.Location = new Point(0, 0);
             m_object3DViewer.Size = new Size(421, 416);
             m_object3DViewer.Dock = DockStyle.Fill;

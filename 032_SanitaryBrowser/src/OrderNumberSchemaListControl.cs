@@ -617,9 +617,9 @@ public class OrderNumberSchemaListControl :System.Windows.Forms.UserControl
             // Without a selection there is no target, so nothing happens.
             object obj = this.m_listViewSchemaItems.SelectedItems.FirstOrDefault()?.Tag;
             
-            Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema NummernSchemaDestination = (Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema)obj;
+            Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema NummernSchemaDestination = obj == null ? default(Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema) : (Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema)obj;
 
-            if (NummernSchemaDestination == null)
+            if (obj == null)
             {
                 return;
             }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 
 using Priteza.Framework.Diagnostics;
@@ -106,7 +107,7 @@ namespace SanitaryBrowser
             m_imageList.Images.Add(Get.SkinManager.GetImageById("\\TileDBBrowser\\golden.png"));
 
             m_listViewBrands.SmallImageList = m_imageList;
-            m_listViewBrands.View = View.Details;
+            m_listViewBrands.View = System.Windows.Forms.View.Details;
             m_listViewBrands.FullRowSelect = true;
             m_listViewBrands.BackColor = ColorSchema.ControlBackColor;
             m_listViewBrands.ForeColor = ColorSchema.FontColor;
@@ -160,7 +161,7 @@ namespace SanitaryBrowser
             m_listViewBrands.Columns.Add(DrametroResourceStrings.MANUFACTURER_ID, -2, HorizontalAlignment.Left);
             m_listViewBrands.CheckBoxes = true;
 
-            string[] manufacturesHiden = SanitaryDatabaseManager.GetIDsHidenManufactures();
+            string[] manufacturesHiden = SanitaryDatabaseManager.GetIDsHidenManufactures().ToArray();
 
             List<ISanitaryDatabase> databases = SanitaryDataAccess.Instance.GetDatabases(false);
 
@@ -315,8 +316,8 @@ namespace SanitaryBrowser
                             // The progress form is reset to zero and shown again for each brand,
                             // so its message counts brands as "i + 1 from total" and its percent
                             // covers only the current brand.
-                            _m_waitingFormDlgWaitingExport.SetCurrentPercentValue(0);
-                            _m_waitingFormDlgWaitingExport.SetWaitingMessage(String.Format("Export brand: {0} ({1} from {2})", brandId, i + 1, checkedItems.Count));
+                            _m_waitingFormDlgWaitingExport.SetProgress(0);
+                            _m_waitingFormDlgWaitingExport.SetInformative(String.Format("Export brand: {0} ({1} from {2})", brandId, i + 1, checkedItems.Count));
                             _m_waitingFormDlgWaitingExport.Show(this);
 
                             // The handler is attached only around WriteCsv and removed right
@@ -353,7 +354,7 @@ namespace SanitaryBrowser
         /// </summary>
         private void OnPrecentDone(int percent)
         {
-            _m_waitingFormDlgWaitingExport.SetCurrentPercentValue(percent);
+            _m_waitingFormDlgWaitingExport.SetProgress(percent);
         }
 
         /// <summary>

@@ -103,5 +103,26 @@ namespace SanitaryBrowser
 
             return false;
         }
+
+        // The Drametro type (or the Sani type it is overridden with) must fall in one of the included subcategories.
+        private bool ShouldIncludeDrametroObject(Priteza.Datamodel.Drametro.DrametroObject drametroObject)
+        {
+            var manager = Priteza.Framework.Sanitary.SanitaryObjectTypeManager.Instance;
+            uint? typeID = drametroObject.GetOverridedSaniObjectTypeID();
+            if (typeID == null || typeID == 0)
+            {
+                typeID = manager.ConvertDrametroTypeIDToSanitary(drametroObject.GetObjectTypeID() ?? 0);
+            }
+            SanitaryObjectType objectType = manager.GetObjectType(typeID.Value);
+            accepted = objectType?.SubCategory != null && IsSubCategoryIncluded(objectType);
+            return accepted;
+        }
+
+        private bool ShouldIncludeInternalObject(ISanitary sanitary)
+        {
+            SanitaryObjectType objectType = sanitary.GetObjectType();
+            accepted = objectType?.SubCategory != null && IsSubCategoryIncluded(objectType);
+            return accepted;
+        }
 	}
 }

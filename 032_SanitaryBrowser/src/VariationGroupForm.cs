@@ -241,11 +241,11 @@ namespace SanitaryBrowser
 
 		private void m_buttonChangeSchema_Click(object sender, EventArgs e)
 		{
-			SchemaPickerDialog d = new SchemaPickerDialog();
-			d.LoadSchemas(CurrDatabase, m_textBox_Schema_ID.Text);
+			OrderNumberSchemaListForm d = new OrderNumberSchemaListForm();
+			d.SetDatabase(CurrDatabase, m_textBox_Schema_ID.Text);
 			if (d.ShowDialog() == DialogResult.OK)
 			{
-				NummernSchema schema = d.GetSelectedSchema();
+				NummernSchema schema = d.GetNumberSchema();
 				m_textBox_Schema_ID.Text = schema.SchemaID;
 				m_textBox_Schema.Text = schema.Schema;
 			}

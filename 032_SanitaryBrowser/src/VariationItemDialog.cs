@@ -165,10 +165,10 @@ namespace SanitaryBrowser
 		{
 			using(new WaitCursor())
 			{
-				MaterialSelectionDialog materialGui = new MaterialSelectionDialog();
+				MaterialBrowserForm2 materialGui = new MaterialBrowserForm2();
 				// The current material is passed as the preselection, or null when the item is not
 				// a material item.
-				materialGui.LoadData(new DrametroDatabase(Database), (VariationPropertyItem as MaterialVariationItem)?.Material);
+				materialGui.LoadMaterials(new DrametroDatabase(Database), (VariationPropertyItem as MaterialVariationItem)?.Material);
 				if(materialGui.ShowDialog() == DialogResult.OK)
 				{
 					Material newMaterial = materialGui.GetSelectedMaterial();
@@ -191,7 +191,7 @@ namespace SanitaryBrowser
 			// the code.
 			if(this.DialogResult == DialogResult.OK && this.VariationPropertyItem.Code != newCode)
 			{
-				foreach(var item in this.VariationPropertyItem.VariationProperty.Values.Values)
+				foreach(VariationPropertyItem item in this.VariationPropertyItem.VariationProperty.Values.Values)
 				{
 					// The edited item is skipped so that it does not count as its own duplicate.
 					if(item.Code == newCode && item != this.VariationPropertyItem)

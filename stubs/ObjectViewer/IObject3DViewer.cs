@@ -19,6 +19,16 @@ namespace ObjectViewer
             DepthCuevingMatte
         }
 
+        /// <summary>The mouse operations a viewer lets the user do on its object.</summary>
+        [System.Flags]
+        public enum Operations
+        {
+            None = 0,
+            Rotate = 1,
+            Zoom = 2,
+            Pan = 4
+        }
+
         public enum DrawingColor
         {
             White,

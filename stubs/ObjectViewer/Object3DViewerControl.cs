@@ -1,5 +1,5 @@
 // Stand-in for ObjectViewer.Object3DViewerControl, the product's 3D preview control (it renders
-// through the 3D engine, which is not part of this tree): only the members 031_Priteza and 032 call. It
+// through the 3D engine, which is not part of this tree): only the members 031_Priteza, 032 and 021 call. It
 // keeps the shown object and the camera settings but draws nothing.
 using System.Windows.Forms;
 using Priteza.Geom3D.Objects3d;
@@ -104,6 +104,14 @@ namespace ObjectViewer
         public void SetCameraPosition(float horizontalAngle, float verticalAngle, float distance)
         {
             Reset(horizontalAngle, verticalAngle, distance);
+        }
+
+        public Operations AllowedOperations { get; set; }
+
+        /// <summary>Shows the object (null clears the view).</summary>
+        public void SetData(Object3D object3D)
+        {
+            ShowObject(object3D);
         }
 
         public void SetNavigationMode(NavigationModes mode)

@@ -35,6 +35,16 @@ namespace WPFControls.Explorers
         protected static Room Room { get { return Get.CurRoom; } }
         public ContextMenu ExplorerContextMenu { get; set; }
 
+        /// <summary>
+        /// Raised when the user selects elements in the explorer: one element or the list of them.
+        /// </summary>
+        public event Action<object> SelectionChangedExplorer;
+
+        protected void RaiseSelectionChangedExplorer(object selected)
+        {
+            SelectionChangedExplorer?.Invoke(selected);
+        }
+
         #endregion
 
         #region Events

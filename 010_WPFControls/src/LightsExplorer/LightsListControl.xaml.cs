@@ -14,7 +14,6 @@ using Priteza.Datamodel.Common;
 using Priteza.Framework;
 using WPFControls.Explorers;
 using WPFControls.Explorers.LightsExplorer;
-using Priteza.Framework.Translator;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.ModuleCommunications;
@@ -23,7 +22,6 @@ using Priteza.Utils.WPF;
 using System.Windows.Media;
 using WPFControls.LightsExplorer;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Architect.Lights.Utils;
 using Priteza.Datamodel.Details.Common;
 using Priteza.Framework.Document;
 using Priteza.Utils;
@@ -504,7 +502,7 @@ namespace WPFControls.LightsExplorer
 		    m_selectedLights.Clear();
 		    CancelEditModeIfNeeded(true);
 			UpdateSelectionFromTreeRecursive(selItems);					
-			Updator.CurLight.Selected(m_selectedLights);
+			new ApertureCommands.SelectLightsCommand(m_selectedLights).Invoke(true);
 		}
 
 		private void UpdateSelectionFromTreeRecursive(List<LightItem> items)
@@ -615,13 +613,13 @@ namespace WPFControls.LightsExplorer
 							}
 						}
 					}
-					Updator.CurLight.Selected(m_selectedLights);
+					new ApertureCommands.SelectLightsCommand(m_selectedLights).Invoke(true);
 				}
 				else if (selectedItem.SourceType != null)
 				{
 					m_selectedLights.Clear();
 					m_selectedLights.Add((Priteza.Datamodel.Architect.Lights.Light)selectedItem.SourceType);
-					Updator.CurLight.Selected((Priteza.Datamodel.Architect.Lights.Light)selectedItem.SourceType);
+					new ApertureCommands.SelectLightsCommand(m_selectedLights).Invoke(true);
 				}				
 				UpdateSelection();
 				if (m_currentViewPanel != ViewPanels.InsideLight)

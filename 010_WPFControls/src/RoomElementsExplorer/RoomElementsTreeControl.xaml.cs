@@ -9,16 +9,12 @@ using System.Windows.Controls.Primitives;
 using System.Windows.Input;
 using System.Windows.Media;
 using Priteza.Datamodel.Architect;
-using Priteza.Datamodel.Architect.ArchObjects;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Impacts;
-using Priteza.Datamodel.Architect.Levels;
 using Priteza.Datamodel.Architect.Murals;
-using Priteza.Datamodel.Architect.Rooms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Document;
-using Priteza.Datamodel.Prices;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
@@ -29,7 +25,7 @@ using Priteza.Framework.Document;
 using Priteza.Framework.Edition;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.ObjectShells;
-using Priteza.Framework.Operation;
+using DralaVan;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.UI;
@@ -997,8 +993,7 @@ namespace WPFControls.RoomElementsExplorer
                 Viewpoint current = new Viewpoint(string.Empty);
                 current.Assign(Get.Camera);
                 current.SaveInvisibleObjects(Get.CurLevel);
-                SideViewOfRoomElementViewpoint viewpoint = new SideViewOfRoomElementViewpoint(sel.SourceType);
-                Animator.GetAnimator().MoveToViewpoint(current, viewpoint, Get.CurRoom, false);
+                new ApertureCommands.ShowSideViewCommand().Invoke(null, null);
             }
         }
 
@@ -1259,7 +1254,7 @@ namespace WPFControls.RoomElementsExplorer
         /// </summary>
         private void OnMenuItem_Click(object sender, RoutedEventArgs e)
         {
-            ActionsExtender actionsBase = (e.OriginalSource as MenuItem).Tag as ActionsExtender;
+            CommandAction actionsBase = (e.OriginalSource as MenuItem).Tag as CommandAction;
             if (actionsBase == null)
                 return;
 
@@ -1282,7 +1277,7 @@ namespace WPFControls.RoomElementsExplorer
                 m_rebuildAfterChangeVisibility = true;
             }
             m_react = true;
-            actionsBase.OnExecute(null, EventArgs.Empty);
+            actionsBase.PerformClick();
         }
 
         /// <summary>
@@ -1499,7 +1494,7 @@ namespace WPFControls.RoomElementsExplorer
                 {
                     if (child.SourceType.Hidden != visible)
                     {
-                        new DisplayExtendedCommand(child.SourceType, child.SourceType.Hidden).Invoke(true);
+                        new ApertureCommands.HiddenVisibilityCommand(child.SourceType, child.SourceType.Hidden).Invoke(true);
                         child.InitializeMembers();
                     }
                 }
@@ -1512,7 +1507,7 @@ namespace WPFControls.RoomElementsExplorer
             // refresh their displayed state.
             if (item.SourceType != null)
             {
-                new DisplayExtendedCommand(item.SourceType, item.SourceType.Hidden).Invoke(true);
+                new ApertureCommands.HiddenVisibilityCommand(item.SourceType, item.SourceType.Hidden).Invoke(true);
                 item.InitializeMembers();
 
                 foreach (RoomElementItem child in item.ChildrenElements)

@@ -367,6 +367,14 @@ namespace Priteza.Framework.UI
             }
         }
 
+        /// <summary>
+        /// The transform tool that holds the object edited in local editing mode; null outside it.
+        /// </summary>
+        protected Tools.Transform.TransformObjectTool GetLocalEditingSelection()
+        {
+            return IsLocalEditTabPage ? WorkView.ToolManager.ActiveTool as Tools.Transform.TransformObjectTool : null;
+        }
+
         protected virtual void InitializeControl()
         {
         }

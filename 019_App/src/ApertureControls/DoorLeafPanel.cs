@@ -199,7 +199,7 @@ namespace ApertureControls
             this.m_contentPanel.Controls.Add(this.m_labelMaterial);
             this.m_contentPanel.Controls.Add(this.m_labelWidth);
             this.m_contentPanel.Size = new System.Drawing.Size( 341, 140 );
-            this.FooterPanel.Size = new System.Drawing.Size(182, 38);
+            this.ControlButton.Size = new System.Drawing.Size(182, 38);
             // 
             // m_labelWidth
             // 

@@ -59,9 +59,9 @@ namespace ApertureControls
 		{
 			InitializeComponent();
 
-			RemoveWindowButton.Visible = true;
-			RemoveWindowButton.Text = LevelStrings.REMOVE_DOOR_WINDOW;
-			RemoveWindowButton.Click += new System.EventHandler(RemoveDoorWindowButton_OnClick);
+			ControlButton.Visible = true;
+			ControlButton.Text = LevelStrings.REMOVE_DOOR_WINDOW;
+			ControlButton.Click += new System.EventHandler(RemoveDoorWindowButton_OnClick);
 
 			// Runs after InitializeComponent, so it replaces the Hand cursor set by the designer.
 			m_pictureBoxWindowShape.Cursor = SkinManager.GetCursorById("goInside.cur");
@@ -443,7 +443,7 @@ namespace ApertureControls
 			// 
 			// RemoveDoorWindowButton
 			// 
-			this.RemoveWindowButton.Size = new System.Drawing.Size(313, 38);
+			this.ControlButton.Size = new System.Drawing.Size(313, 38);
 			// 
 			// m_pictureBoxWindowMaterial
 			// 

@@ -54,9 +54,9 @@ namespace ApertureControls
 			//
 			InitializeComponent();
 			// The footer acts as the add-window button; the handler is attached once here.
-			GetFooterPanel().Visible = true;
-			GetFooterPanel().Text = LevelStrings.ADD_DOOR_WINDOW;
-			GetFooterPanel().Click += new System.EventHandler(OnAddDoorWindow);
+			ControlButton.Visible = true;
+			ControlButton.Text = LevelStrings.ADD_DOOR_WINDOW;
+			ControlButton.Click += new System.EventHandler(OnAddDoorWindow);
 		}
 
 		/// <summary>
@@ -168,7 +168,7 @@ namespace ApertureControls
 			// Cast
 			Doorleaf doorleaf = Element as Doorleaf;
 			// A null result leaves the leaf unchanged and raises nothing.
-			Material m = MaterialLibraryBrowser.GetResultRegionMaterial();
+			Priteza.Datamodel.Materials.Material m = MaterialLibraryBrowser.GetResultRegionMaterial();
 			if( m == null ) {
 				return;
 			}
@@ -196,7 +196,7 @@ namespace ApertureControls
 			}
 			// Collapse
 			foreach( AperturePartControl panel in toCollapse ) {
-				Collapse( panel );
+				panel.State = Priteza.Framework.Skin.Controls.CollapsiblePanel.CollapsiblePanelState.Collapsed;
 			}
 		}
 
@@ -218,7 +218,7 @@ namespace ApertureControls
 				return;
 			}
 			// Get door leaf material
-			Material mat = Aperture.GetMainMaterial();
+			Priteza.Datamodel.Materials.Material mat = Aperture.GetMainMaterial();
 			// A copy of the main material becomes the window profile material; with no main
 			// material the previous setting is kept.
 			if( mat != null ) {
@@ -278,7 +278,7 @@ namespace ApertureControls
 			this.m_contentPanel.Controls.Add( this.m_labelMaterial );
 			this.m_contentPanel.Controls.Add( this.m_labelTransparency );
 			this.m_contentPanel.Size = new System.Drawing.Size( 306, 144 );
-			this.FooterPanel.Size = new System.Drawing.Size(182, 38);
+			this.ControlButton.Size = new System.Drawing.Size(182, 38);
 			// 
             // m_pictureBoxMaterial
             // 

@@ -42,7 +42,7 @@ namespace ApertureTools
         /// Drawing counts only while no anchor is under the cursor, so hovering an anchor does not
         /// start a dimension.
         /// </summary>
-        protected override bool IsDrawing => this.Dimension != null && this.selPoint.IsNaN();
+        protected override bool IsDrawing => this.FutureDimension != null && this.selPoint.IsNaN();
 
         /// <summary>
         /// Keeps the snap radius at about 10 screen units whatever the zoom; at scale 2 it is 5
@@ -75,8 +75,8 @@ namespace ApertureTools
             this.points = this.GetAnchorPoints();
             // The dimension starts with zero length at the first anchor; GetAnchorPoints must
             // therefore return at least one point.
-            this.Dimension = new Priteza.Datamodel.DraftElements.Dimensions.SimpleDimension(new Priteza.Datamodel.DraftElements.AssociatedMode(), this.points[0], this.points[0], 0);
-            this.InitializeSnaping();
+            this.FutureDimension = new Priteza.Datamodel.DraftElements.Dimensions.SimpleDimension(new Priteza.Datamodel.DraftElements.AssociatedMode(), this.points[0], this.points[0], 0);
+            this.ActivateSnapping();
 
         }
 
@@ -165,13 +165,13 @@ namespace ApertureTools
                 {
                     this.basePoint = this.selPoint;
                     this.UserLocationIsSet = true;
-                    this.Dimension.StartPoint = this.basePoint;
-                    this.Dimension.EndPoint = this.basePoint;
+                    this.FutureDimension.StartPoint = this.basePoint;
+                    this.FutureDimension.EndPoint = this.basePoint;
                 }
                 else
                 {
                     this.basePoint = this.points[0];
-                    this.Dimension.StartPoint = this.basePoint;
+                    this.FutureDimension.StartPoint = this.basePoint;
                 }
             }
 
@@ -179,12 +179,12 @@ namespace ApertureTools
             // recalculated from the cursor.
             if (!this.UserLocationIsSet)
             {
-                this.Dimension.StartPoint = this.basePoint;
-                this.Dimension.EndPoint = this.CalculateDimensionEndPoint();
+                this.FutureDimension.StartPoint = this.basePoint;
+                this.FutureDimension.EndPoint = this.CalculateDimensionEndPoint();
             }
             else
             {
-                this.Dimension.StartPoint = this.basePoint;
+                this.FutureDimension.StartPoint = this.basePoint;
             }
         }
 
@@ -196,13 +196,13 @@ namespace ApertureTools
             this.selPoint = Point2D.NaN;
             if (this.basePoint.IsNaN())
             {
-                int index = this.points.GetNearestPointTo(this.Creator.CursorPosition, this.SnapTolerance);
+                int index = this.points.GetNearestPointTo(this.ToolEventArgs.CursorPosition, this.SnapTolerance);
                 if (index >= 0)
                     this.selPoint = this.points[index];
             }
-            if (this.Dimension != null)
+            if (this.FutureDimension != null)
             {
-                (this.Dimension as SimpleDimension).Text = " ";
+                (this.FutureDimension as SimpleDimension).Text = " ";
             }
             return true;
         }
@@ -212,8 +212,8 @@ namespace ApertureTools
             base.OnEndOperation();
             if (this.basePoint.IsNaN()) return;
             // A zero-length dimension from a picked anchor adds nothing.
-            if (this.UserLocationIsSet && this.Dimension.StartPoint == this.Dimension.EndPoint) return;
-            this.AddElement();
+            if (this.UserLocationIsSet && this.FutureDimension.StartPoint == this.FutureDimension.EndPoint) return;
+            this.CreateSetDistanceControl();
         }
 
         protected override void OnDeactivate()
@@ -253,12 +253,12 @@ namespace ApertureTools
             {
                 foreach (Vector2D v in this.GetAdditionalSnapDirections())
                 {
-                    Point2D np = new StreightLine2D(this.Dimension.StartPoint, v).Project(Creator.OriginalCursorPosition);
+                    Point2D np = new StreightLine2D(this.FutureDimension.StartPoint, v).Project(ToolEventArgs.OriginalCursorPosition);
                     if (np.IsNaN()) continue;
-                    double d = np.Distance(this.Creator.OriginalCursorPosition);
+                    double d = np.Distance(this.ToolEventArgs.OriginalCursorPosition);
                     // Within 1 unit of the axis the snapped cursor is kept, so other snaps still
                     // win near the line.
-                    if (d < 1) return Creator.CursorPosition;
+                    if (d < 1) return ToolEventArgs.CursorPosition;
                     if (d < this.SnapTolerance) return np;
                 }
                 return base.CalculateDimensionEndPoint();
@@ -266,28 +266,28 @@ namespace ApertureTools
             ConstructionFace face = this.aperture.BackAperturableFace ?? this.aperture.FrontAperturableFace;
             // Vertical apertures measure only along the wall face direction, so the end point is
             // the cursor projected onto that line.
-            return new Line2D(this.Dimension.StartPoint, face.GlobalDirection).GetProjection(Creator.CursorPosition);
+            return new Line2D(this.FutureDimension.StartPoint, face.GlobalDirection).GetProjection(ToolEventArgs.CursorPosition);
         }
 
         protected override void OnSetDistance()
         {
-            if (this.Dimension == null) return;
-            if (double.IsNaN(this.Value)) return;
+            if (this.FutureDimension == null) return;
+            if (double.IsNaN(this.MainValue)) return;
             this.SetDistanceForElement();
         }
 
         private void SetDistanceForElement()
         {
-            double targetValue = this.Value;
+            double targetValue = this.MainValue;
             // Points from the end back to the start; if the ends coincide, the aperture X axis is
             // used instead so Normalize has a nonzero vector.
-            Vector2D directionVector = new Vector2D(this.Dimension.EndPoint, this.Dimension.StartPoint);
+            Vector2D directionVector = new Vector2D(this.FutureDimension.EndPoint, this.FutureDimension.StartPoint);
             if (directionVector.IsZero() || directionVector.IsNaN())
             {
                 directionVector = new Vector2D(this.aperture.BasePlane.OrtX.X, this.aperture.BasePlane.OrtX.Y);
             }
             directionVector.Normalize();
-            double cv = this.Dimension.CalculatedValue;
+            double cv = this.FutureDimension.CalculatedValue;
             // The aperture is moved by the difference: measured 300 with 500 typed gives delta
             // 200.
             double delta = targetValue - cv;
@@ -301,10 +301,10 @@ namespace ApertureTools
                 // A coordinate that barely changes (under 0.01) keeps the centre value, which
                 // cancels rounding drift on that local axis. For example, a purely horizontal move
                 // leaves local Y at the centre.
-                double x = Math.Abs(endPoint.X - this.Dimension.StartPoint.X) < 0.01 ? localCenter.X : localEndPoint.X;
-                double y = Math.Abs(endPoint.Y - this.Dimension.StartPoint.Y) < 0.01 ? localCenter.Y : localEndPoint.Y;
+                double x = Math.Abs(endPoint.X - this.FutureDimension.StartPoint.X) < 0.01 ? localCenter.X : localEndPoint.X;
+                double y = Math.Abs(endPoint.Y - this.FutureDimension.StartPoint.Y) < 0.01 ? localCenter.Y : localEndPoint.Y;
                 Vector2D vector = new Vector2D(localCenter, new Point2D(x, y));
-                TransformApplier.ExecuteCommand(FrameworkStrings.SET_DISTANCE, this.aperture, vector.X, vector.Y);
+                TransformApplier.MoveAperture(this.aperture, vector.X, vector.Y);
             }
             else
             {
@@ -335,8 +335,8 @@ namespace ApertureTools
                         // All anchors are shown only until a base point is chosen.
                         foreach (Point2D p in this.points) DrawPoint(vg, brush, p, d);
                     }
-                    this.DrawOtherPoints(vg, false);
-                    DrawPoint(vg, brush, this.Dimension.StartPoint, 1.5 * d);
+                    this.DrawDirectionLineOrts(vg, false);
+                    DrawPoint(vg, brush, this.FutureDimension.StartPoint, 1.5 * d);
                 }
             }
             base.Draw(vg);

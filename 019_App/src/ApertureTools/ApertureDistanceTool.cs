@@ -59,7 +59,7 @@ namespace ApertureTools
             return null;
         }
 
-        protected override Point2DCollection GetSnapPoints()
+        protected override Point2DCollection GetAnchorPoints()
         {
             Point2DCollection points = new Point2DCollection();
             Aperture lAperture = myApertureOnFace.Aperture;
@@ -93,24 +93,24 @@ namespace ApertureTools
 
         protected override void OnSetDistance()
         {
-            if (GetCurrentDimension() == null)
+            if (FutureDimension == null)
                 return;
             // A NaN distance, meaning nothing usable was entered, leaves the aperture in place.
-            if (double.IsNaN(GetEnteredDistance()))
+            if (double.IsNaN(MainValue))
                 return;
             ApplyDistance();
         }
 
         private void ApplyDistance()
         {
-            double lDistance = GetEnteredDistance();
+            double lDistance = MainValue;
             // The direction runs from the end point to the start point. A zero or NaN direction,
             // which happens when the ends coincide, falls back to the X axis.
-            Vector2D lDirection = new Vector2D(GetCurrentDimension().EndPoint, GetCurrentDimension().StartPoint);
+            Vector2D lDirection = new Vector2D(FutureDimension.EndPoint, FutureDimension.StartPoint);
             if (lDirection.IsZero() || lDirection.IsNaN())
                 lDirection = Vector2D.OrtX;
             lDirection.Normalize();
-            double lCurrentValue = GetCurrentDimension().CalculatedValue;
+            double lCurrentValue = FutureDimension.CalculatedValue;
             // Only the difference is applied. Example: a current value of 120 and an entry of 150
             // move the aperture 30 along the direction.
             Vector2D lShift = (lDistance - lCurrentValue) * lDirection;

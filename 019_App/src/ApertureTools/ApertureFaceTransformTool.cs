@@ -51,7 +51,7 @@ namespace ApertureTools
             if (Get.CurAperture != null)
             {
                 //  Проверить изменилась ли ширина проёма в меньшую сторону, если да, то минимальный допустимый размер
-                if (this.Rectangle.Width < Get.CurAperture.MinSize)
+                if (this.EditableShape.Width < Get.CurAperture.MinSize)
                 {
                     return false;
                 }
@@ -61,16 +61,16 @@ namespace ApertureTools
                 double mh = double.NaN;
 
                 if (f1)
-                    mh = ApertureConstructor.MinimumDoorHeight;
+                    mh = (double)ApertureConstructor.MinimumDoorHeight;
                 else if (f2)
-                    mh = ApertureConstructor.MinimumWindowHeight;
+                    mh = (double)ApertureConstructor.MinimumWindowHeight;
                 else
                     mh = 50;
 
                 // Always true with the branches above, so the height check always runs.
                 if (!double.IsNaN(mh))
                 {
-                    if (this.Rectangle.Thickness < mh)
+                    if (this.EditableShape.Thickness < mh)
                     {
                         return false;
                     }
@@ -98,7 +98,7 @@ namespace ApertureTools
         {
             get
             {
-                Priteza.Framework.UI.Auxiliary.ApertureOnFace apertureOnFace = this.GetApertureInfo();
+                Priteza.Framework.UI.Auxiliary.ApertureOnFace apertureOnFace = this.FaceView?.CurrentApertureOnFace;
                 if (apertureOnFace == null)
                 {
                     return false;
@@ -125,7 +125,7 @@ namespace ApertureTools
         /// </summary>
         private void SetCorrectHotPoints(HotPointTypes types)
         {
-            foreach (HotPoint point in this.ObjectLogic.HotPoints)
+            foreach (HotPoint point in this.HotPoints.HotPoints)
             {
                 // Masked comparison: a point typed with extra flags still matches.
                 if ((point.Type & types) == types)

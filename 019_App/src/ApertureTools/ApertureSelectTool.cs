@@ -40,14 +40,14 @@ namespace ApertureTools
 			}
 			else if (base.EditingDimension != null)
 			{
-                base.BeginEditDimension(base.EditingDimension);
+                base.CreateEditControl(base.EditingDimension);
 			}
 			else
 			{
 				object backgroundObject = this.GetBackgroundObject(base.ToolEventArgs.OriginalCursorPosition);
 				if (backgroundObject is ApertureOnFace)
 				{
-                    new ApertureSelectCommand("!", ((ApertureOnFace)backgroundObject).Aperture, base.ToolEventArgs.Control).Invoke(true);
+                    new global::ApertureCommands.ApertureSelectCommand("!", ((ApertureOnFace)backgroundObject).Aperture, base.ToolEventArgs.Control).Invoke(true);
 				}
 			}
 			base.OnEndOperation();
@@ -129,7 +129,7 @@ namespace ApertureTools
 				{
                     Priteza.Framework.DraftElements.AssociatedModeShells.DimensionsBuilder.UpdateDistanceDimensionsOnFace(currentApertureOnFace, this.CurrentFaceView.Face, this.CurrentFaceView.RoomObjectsOnFace, this.CurrentFaceView.MuralsOnFace, this.CurrentFaceView.AperturesOnFace);
 				}
-				SimpleDimension simpleDimension = base.FindDimensionAt(currentApertureOnFace.Aperture.Dimensions, p);
+				SimpleDimension simpleDimension = base.GetDimensionWithMouse(currentApertureOnFace.Aperture.Dimensions, p);
 				if (simpleDimension != null)
 				{
 					return simpleDimension;

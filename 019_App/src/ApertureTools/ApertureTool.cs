@@ -136,6 +136,15 @@ namespace ApertureTools
 
         private Shape PreviewShape { get; set; }
 
+        /// <summary>
+        /// Another current aperture drops the preview drawn for the previous one; the next mouse
+        /// move draws it again.
+        /// </summary>
+        private void OnCurrentApertureChanged()
+        {
+            PreviewShape = null;
+        }
+
         private double DefaultWidth { get; set; }
         private double DefaultDepth { get; set; }
         private double DefaultHeight { get; set; }

@@ -27,7 +27,7 @@ namespace ApertureTools
         /// Lays the chain flat along X from P1, using the original length. For example, P1 (0,0)
         /// and P2 (3,4) give P2 (5,0).
         /// </summary>
-        protected override void ApplyContainerData(LightContainerData containerData)
+        protected override void SetChainLineFromData(LightContainerData containerData)
         {
             ChainLine = containerData.ChainLine;
             ChainLine.P2 = new Point2D(ChainLine.P1.Distance(ChainLine.P2), ChainLine.P1.Y);
@@ -41,9 +41,9 @@ namespace ApertureTools
 
         /// <summary>
         /// The cursor is projected onto the horizontal line through P1, which keeps the chain along
-        /// X as ApplyContainerData set it.
+        /// X as SetChainLineFromData set it.
         /// </summary>
-        protected override Point2D ProjectCursorToChain()
+        protected override Point2D GetSnappedCursorPosition()
         {
             var originalVector = new Segment2D(ChainLine.P1, Vector2D.OrtX);
             return originalVector.Project(ToolEventArgs.CursorPosition);

@@ -86,7 +86,7 @@ namespace ApertureTools
 		{
 			// Holding Shift disables free drawing, and the raw cursor position is used instead of
 			// a snapped one.
-			get { return !ControllerProvider.Shift; }
+			get { return !ToolEventArgs.Shift; }
 		}
 
 		private bool ShiftPressed { get; set; }
@@ -137,17 +137,17 @@ namespace ApertureTools
 
 			// Null until a chain has been started; the rectangle spans the chain start and the
 			// live cursor.
-			return new Rectangle2D(ChainLine.P1, ControllerProvider.CursorPosition);
+			return new Rectangle2D(ChainLine.P1, ToolEventArgs.CursorPosition);
 		}
 		
 		protected virtual Point2D GetSnappedCursorPosition()
 		{
 			if (!IsFreeDrawing)
 			{
-				return ControllerProvider.CursorPosition;
+				return ToolEventArgs.CursorPosition;
 			}
 			// Free drawing reads ChainLine.P1, so a chain line must exist before this is called.
-			return GetFreePoint(ChainLine.P1, ControllerProvider.CursorPosition);
+			return ConstructOrthogonale(ChainLine.P1, ToolEventArgs.CursorPosition);
 		}
 
 		protected override void OnDeactivate()
@@ -217,11 +217,11 @@ namespace ApertureTools
 			Shape shape = CurrentRoomObject.GetMatrix2D().CreateTransformedShape(CurrentRoomObject.Segments);
 			if (g.Quality == GraphicQuality.Ugly)
 			{
-				g.DrawShapeSmooth(shape, DrawingStyle.Value, null);
+				g.DrawShapeSmooth(shape, fPen.Value, null);
 			}
 			else
 			{
-				g.DrawShape(shape, DrawingStyle.Value, null);
+				g.DrawShape(shape, fPen.Value, null);
 }
 		}
 

@@ -50,7 +50,7 @@ namespace ApertureTools
         protected override void OnActivate()
         {
             base.OnActivate();
-            RoofCornerMural mural = new MuralTemplate(MuralType).GetTemplateMural() as RoofCornerMural;
+            RoofCornerMural mural = new global::ApertureCommands.MuralContext(MuralType).CreateMural() as RoofCornerMural;
 
             if (mural != null)
             {
@@ -65,7 +65,7 @@ namespace ApertureTools
             if (level == null) return null;
             // Matches against the unsnapped cursor, so a wall is found only when the raw pointer
             // lies inside its ground shape.
-            return level.Walls.FirstOrDefault(wall => wall.GetShapeOnGround().Contains(ControllerProvider.OriginalCursorPosition));
+            return level.Walls.FirstOrDefault(wall => wall.GetShapeOnGround().Contains(ToolEventArgs.OriginalCursorPosition));
         }
 
         public override Rectangle2D GetDrawingBounds()
@@ -86,8 +86,8 @@ namespace ApertureTools
             // Cleared first so that a position with no corner leaves the mural unplaced and
             // OnEndOperation does nothing.
             TempMural.Connector = null;
-            Point2D p = ControllerProvider.OriginalCursorPosition;
-            AbstractConnector connector = RoomObjectShell.GetConnectorWithRoomGeometry(Get.CurRoom, p, true);
+            Point2D p = ToolEventArgs.OriginalCursorPosition;
+            AbstractConnector connector = global::ApertureCommands.PlacementCommand.FindCornerConnector(Get.CurRoom, p, true);
 			if (connector != null)
             {
                 // The connector is assumed to be a CornerConnector on a WallFace.
@@ -133,7 +133,7 @@ namespace ApertureTools
             // Nothing is created unless a valid corner was found during the last mouse move.
             if (TempMural.Connector == null)
                 return;
-            Command command = new CreateMuralCommand(new MuralTemplate(MuralType), TempMural.Connector);
+            Command command = new global::ApertureCommands.CreateMuralFromConnectorCommand(new global::ApertureCommands.MuralContext(MuralType).CreateMural(), TempMural.Connector);
             command.Invoke(true);
             base.OnEndOperation();
         }
@@ -160,7 +160,7 @@ namespace ApertureTools
             // The placeholder DefaultConnector set on activation is never drawn.
             if (TempMural.Connector is DefaultConnector) return;
             Shape shape = TempMural.GetMatrix2D().CreateTransformedShape(TempMural.Shape);
-            g.DrawShape(shape, DrawingStyle.Value, FillBrush.Value);
+            g.DrawShape(shape, fPen.Value, fBrush.Value);
             if (g is PritezaGraphic2D graphic)
                 graphic.DrawDistances(TempMural, true);
         }

@@ -53,7 +53,7 @@ namespace ApertureTools
         {
             // The dormer is created from the type held in the shared static field and the raw
             // cursor position, so the last type set on any instance decides what is placed.
-            TransformApplier.CreateRoofDormerOnFace(DormerTypes, Manager.ToolEventArgs.OriginalCursorPosition);
+            TransformApplier.CreateRoofDormer(DormerTypes, Manager.ToolEventArgs.OriginalCursorPosition);
             base.OnEndOperation();
         }
 
@@ -234,7 +234,7 @@ namespace ApertureTools
                 // A temporary connector is needed for UpdateBevelConnection and is cleared again
                 // at the end of this block.
                 TempRoofDormer.Connector = new RoofBevelConnector(roofbevel);
-                TempRoofDormer.UpdateBevelConnection(roofbevel, p);
+                global::ApertureCommands.ApertureUtilities.PlaceRoofDormerOnBevel(TempRoofDormer, roofbevel, p);
                 // Stretches the height along the slope: with a 1.0 height and a 60 degree bevel
                 // angle, 1.0 / cos(60°) gives 2.0.
                 TempRoofDormer.Height = TempRoofDormer.Height / Math.Cos(roofbevel.Angle);

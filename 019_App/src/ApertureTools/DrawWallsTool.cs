@@ -12,6 +12,8 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 using System;
 using System.Collections.Generic;
+using System.Drawing;
+using Priteza.Framework.UI.Graphics;
 using System.Linq;
 using System.Windows.Forms;
 
@@ -183,8 +185,8 @@ namespace ApertureTools
 				// Removal and joining run as one command so they form a single step, and
 				// Considerable is false.
 				CumulativeCommand cumulativeCommand = new CumulativeCommand("!");
-				cumulativeCommand.Add(new RemoveWallCommand(string.Empty));
-				cumulativeCommand.Add(new WallJoinCommand(string.Empty, true));
+				cumulativeCommand.Add(new global::ApertureCommands.DeselectCommand(string.Empty));
+				cumulativeCommand.Add(new global::ApertureCommands.JoinWallsCommand(string.Empty));
 				cumulativeCommand.Considerable = false;
 				cumulativeCommand.Invoke(true);
                 Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(Priteza.Framework.Get.CurWall, ChangeAspect.FrameView);
@@ -483,6 +485,77 @@ namespace ApertureTools
 		private static void OnCloseRoomClick(object sender, EventArgs args)
 		{
 			DrawWallsTool.CloseRoom();
+		}
+		private Point2D WallPoint
+		{
+			get
+			{
+				return this.IsMouseSnapAllowed ? base.ToolEventArgs.CursorPosition : base.ToolEventArgs.OriginalCursorPosition;
+			}
+		}
+
+		protected override bool OnMouseMove()
+		{
+			this.UpdatePreview();
+			return true;
+		}
+
+		/// <summary>
+		/// The preview runs from the last wall end to the cursor.
+		/// </summary>
+		private void UpdatePreview()
+		{
+			this.UpdateCursorPosition();
+			if (this.wallStarted)
+			{
+				this.lastSegment = new Line2D(this.lastSegment.GetP1(), this.WallPoint);
+			}
+			base.View.HardInvalidate();
+		}
+
+		protected override void OnEndOperation()
+		{
+			this.AddWallTo(this.WallPoint);
+			base.OnEndOperation();
+		}
+
+		private void AddWallTo(Point2D point)
+		{
+			if (this.wallStarted && this.IsEditAllowed && this.IsPointValid(point) && !point.Equals(this.lastSegment.GetP1(), 1e-6))
+			{
+				this.AddCommand(new global::ApertureCommands.WallCreateCommand(this.Description, this.lastSegment.GetP1(), point));
+				this.wallsFinished = false;
+			}
+			this.wallStarted = true;
+			this.lastSegment = new Line2D(point, point);
+		}
+
+		/// <summary>
+		/// Draws a wall of the given length from the last wall end towards the cursor.
+		/// </summary>
+		private void ApplyInputValue(double value)
+		{
+			if (!this.wallStarted || value <= 0.0)
+			{
+				return;
+			}
+			Vector2D direction = this.WallPoint - this.lastSegment.GetP1();
+			if (!direction.Normalize())
+			{
+				return;
+			}
+			this.OnStartOperation();
+			this.AddWallTo(this.lastSegment.GetP1() + direction * value);
+			base.OnEndOperation();
+		}
+
+		public override void Draw(Graphic2D g)
+		{
+			base.Draw(g);
+			if (this.wallStarted && this.lastSegment != null)
+			{
+				g.DrawShape(this.lastSegment, new Pen(Priteza.Framework.Skin.ColorSchema.CreateObjectPenColor));
+			}
 		}
 	}
 }

@@ -26,6 +26,12 @@ namespace ApertureTools
             TopGroupable = false;
         }
 
+        /// <summary>
+        /// Whether a click picks the group a light belongs to instead of the light; on the face
+        /// lights are picked one by one.
+        /// </summary>
+        private bool TopGroupable { get; set; }
+
         public WallFaceView FaceView
         {
             get { return View as WallFaceView; }

@@ -18,6 +18,9 @@ namespace ApertureTools
 		/// part of the class.
 		/// </summary>
 		private readonly WallMultiSelectTool wallMultiSelectTool;
+		private readonly ApertureSelectTool apertureSelectTool;
+		private readonly ApertureCommands.RoofDormerSelectTool roofDormerSelectTool;
+		private readonly ApertureCommands.RoofElementSelectTool auxiliarySelectTool;
 		internal EditLevelTool wallEditTool;
 		internal DrawWallsTool selectionTool;
 		private readonly RoofBevelTool roofBevelTool;
@@ -53,10 +56,10 @@ namespace ApertureTools
 			roofBevelTool = new RoofBevelTool(this);
 			createRoofCornerTool = new CreateRoofCornerTool(this);
 			createRoofDormerTool = new CreateRoofDormerTool(this);
-			roofDormerSelectTool = new RoofDormerSelectTool(this);
+			roofDormerSelectTool = new ApertureCommands.RoofDormerSelectTool(this);
 			transformRoofDormerTool = new TransformRoofDormerTool(this);
 			apertureTool = new ApertureTool(this);
-			auxiliarySelectTool = new AuxiliarySelectTool(this);
+			auxiliarySelectTool = new ApertureCommands.RoofElementSelectTool(this);
 			transformApertureTool = new TransformApertureTool(this);
 			lightMultiSelectTool = new LightMultiSelectTool(this);
 			transformLightTool = new TransformLightTool(this);
@@ -153,7 +156,7 @@ namespace ApertureTools
 		protected override void OnToolChange()
 		{
 			base.OnToolChange();
-			toolChangeTickCount = Environment.TickCount;
+			toolChangeTickCount = System.Environment.TickCount;
 		}
 		/// <summary>
 		/// If ortho mode changes within 500 ms of switching away from the draw-walls tool, and this
@@ -163,7 +166,7 @@ namespace ApertureTools
 		{
 			// Subtracting TickCount values still gives the right elapsed time after the counter
 			// wraps, because the int arithmetic wraps the same way.
-			if (base.View.IsCurrent && base.PrevTool == selectionTool && Environment.TickCount - toolChangeTickCount <= 500)
+			if (base.View.IsCurrent && base.PrevTool == selectionTool && System.Environment.TickCount - toolChangeTickCount <= 500)
 			{
 				Get.UIManager.SetCurrentToolType(ToolTypes.DrawWalls);
 			}

@@ -33,13 +33,13 @@ namespace ApertureTools
 
 		protected override void OnEndOperation()
 		{
-			ApertureEditor2.CreateRoofBevel(InitialCursorPosition);
+			ApertureEditor2.CreateRoofBevel(ToolEventArgs.OriginalCursorPosition);
 			base.OnEndOperation();
 		}
 
 		/// <summary>
 		/// Returns the first wall on the current level whose ground shape contains the cursor; the
-		/// point argument is not used, InitialCursorPosition is tested instead.
+		/// point argument is not used, ToolEventArgs.OriginalCursorPosition is tested instead.
 		/// </summary>
 		protected override object GetBackgroundObject(Point2D p)
 		{
@@ -51,7 +51,7 @@ namespace ApertureTools
 
 		private bool BackgroundObject(Wall wall)
 		{
-			return (wall as RoomElement).GetShapeOnGround().Contains(InitialCursorPosition);
+			return (wall as RoomElement).GetShapeOnGround().Contains(ToolEventArgs.OriginalCursorPosition);
 		}
 
 		public override bool CanActivate =>
@@ -88,7 +88,7 @@ namespace ApertureTools
 			if (PritezaToolManager.DrawObjectBeforePlacing)
 			{
 				PreviewShape = null;
-				var wall = GetBackgroundObject(InitialCursorPosition);
+				var wall = GetBackgroundObject(ToolEventArgs.OriginalCursorPosition);
 				if (wall == null)
 					return true;
 				var val = wall as Wall;
@@ -107,9 +107,9 @@ namespace ApertureTools
 				// switched off again before returning or the preview would leave a real bevel on
 				// the wall.
 				val.RoofBevel.IsAvailable = true;
-				val.RoofBevel.Angle = Constants.HalfPI / 2;
+				val.RoofBevel.Angle = System.Math.PI / 4;
 				val.RoofBevel.MountingHeight = val.Height * 0.6;
-				val.RoofBevel.UpdateCapSurfaces();
+				val.RoofBevel.UpdateCapSurfaces(true);
 
 				PreviewShape = val.Connector.Plane.Project2(val.RoofBevel.BottomFace.Surface);
 

@@ -666,7 +666,7 @@ namespace ApertureTools
         {
             // A negative index means no chain light is active, so the base light is returned.
             if (lightIndex < 0)
-                return base.anb();
+                return base.GetActiveLightOnFace();
 
             return lights[lightIndex].LightOnFace;
         }
@@ -770,7 +770,7 @@ namespace ApertureTools
 
                 // Width and thickness are divided by the view scale so the hit test around each
                 // light matches its size on screen.
-                double scale = this.I();
+                double scale = this.GetViewScaleFactor();
                 return TransformChainLightTool.HitsChainLight(OriginalCursorPosition, this.EditableShape.Width / scale, this.EditableShape.Thickness / scale, points);
             }
         }
@@ -840,13 +840,13 @@ namespace ApertureTools
             if (lights.Count > 2)
             {
                 //Сохраняем состояние
-                RegisterOriginalObject();
+                StoreState(DralaVan.CommandsStrings.REMOVE_LIGTH);
 
                 //Удаляем выбранный светильник
                 lights.RemoveAt(lightIndex);
 
                 //Инициализируем новый прототип трансформации
-                this.N(0);
+                this.ChangeActiveLight(0);
 
                 if (makeSameSpace)
                 {
@@ -902,7 +902,7 @@ namespace ApertureTools
         protected override List<SimpleDimension> GetAdditionalDimensions()
         {
             var result = new List<SimpleDimension>();
-            result.AddRange(Helpers());
+            result.AddRange(GetChainDimensions());
 
             // The dimensions measure from the first chain light, or from the prototype when there
             // is one light, to the X and Y axes.
@@ -1068,7 +1068,7 @@ namespace ApertureTools
 
         Area GetMovingZone(Point2D shift)
         {
-            double scale = this.I();
+            double scale = this.GetViewScaleFactor();
             double width = ModifiedObjectWidth / scale;
             double thickness = ModifiedObjectThickness / scale;
 
@@ -1091,7 +1091,7 @@ namespace ApertureTools
             base.OnBeforeShowContextMenu(point);
             if (!IsSingleLight)
             {
-                GetCustomContextMenu(point);
+                customMenuItems = GetCustomContextMenu();
             }
         }
 
@@ -1106,7 +1106,7 @@ namespace ApertureTools
             m_menuItemMakeSameSpace = new Priteza.Framework.UI.AdvancedToolStripMenuItem(DralaVan.CommandsStrings.MAKE_SAME_SPACE, null, OnRadiatorMakeSameSpaceCommandClick);
             m_menuItemMakeSameSpace.Name = "m_menuItemMakeSameSpace";
             m_menuItemMakeSameSpace.AccessibleDescription = "TransformChainLightOnFaceTool";
-            m_menuItemMakeSameSpace.Image = QIlwsZ(@"\Menu\checkMenu.ico");
+            m_menuItemMakeSameSpace.Image = GetImage(@"\Menu\checkMenu.ico");
             // This item is a check box; its checked state sets makeSameSpace through the
             // CheckedChanged handler.
             m_menuItemMakeSameSpace.CheckOnClick = true;
@@ -1117,14 +1117,14 @@ namespace ApertureTools
             m_menuItemAddLight = new Priteza.Framework.UI.AdvancedToolStripMenuItem(DralaVan.CommandsStrings.ADD_LIGTH, null, OnRadiatorAddLightCommandClick);
             m_menuItemAddLight.Name = "m_menuItemAddLight";
             m_menuItemAddLight.AccessibleDescription = "TransformChainLightOnFaceTool";
-            m_menuItemAddLight.Image = QIlwsZ(@"\Main\plus.ico", 16);
+            m_menuItemAddLight.Image = GetImage(@"\Main\plus.ico", 16);
             itemsCollection.Add(m_menuItemAddLight);
 
             // Удалить светильник
             m_menuItemDeleteLight = new Priteza.Framework.UI.AdvancedToolStripMenuItem(DralaVan.CommandsStrings.REMOVE_LIGTH, null, OnRadiatorRemoveLightCommandClick);
             m_menuItemDeleteLight.Name = "m_menuItemDeleteLight";
             m_menuItemDeleteLight.AccessibleDescription = "TransformChainLightOnFaceTool";
-            m_menuItemDeleteLight.Image = QIlwsZ(@"\Main\minus.ico", 16);
+            m_menuItemDeleteLight.Image = GetImage(@"\Main\minus.ico", 16);
             itemsCollection.Add(m_menuItemDeleteLight);
 
             return itemsCollection.ToArray();
@@ -1162,13 +1162,13 @@ namespace ApertureTools
         private void OnRadiatorRemoveLightCommandClick(object sender, EventArgs e)
         {
             //Сохраняем состояние
-            RegisterOriginalObject();
+            StoreState(DralaVan.CommandsStrings.REMOVE_LIGTH);
 
             //Удаляем выбранный светильник
             lights.RemoveAt(lightIndex);
 
             //Инициализируем новый прототип трансформации
-            this.N(0);
+            this.ChangeActiveLight(0);
 
             if (makeSameSpace)
             {
@@ -1187,6 +1187,116 @@ namespace ApertureTools
             // Only the flag is updated; existing spacing is changed only when the command is
             // clicked.
             makeSameSpace = m_menuItemMakeSameSpace.Checked;
+        }
+
+        /// <summary>
+        /// A light of a container becomes a chain of the container's lights shown on this face;
+        /// any other light is edited alone.
+        /// </summary>
+        protected override void OnActivate()
+        {
+            initialLight = base.GetActiveLightOnFace();
+            Priteza.Datamodel.Architect.Lights.Light light = initialLight?.Light;
+            IsSingleLight = light == null || !light.HasContainer || EditorView == null;
+            if (!IsSingleLight)
+            {
+                lightContainer = light.Container;
+                lightType = light is Priteza.Datamodel.Architect.Lights.RoomObjectLight ? Priteza.Datamodel.Architect.Lights.LightTypes.RoomObject : Priteza.Datamodel.Architect.Lights.LightTypes.Undefined;
+                var containerLights = lightContainer.GetLights();
+                lights = EditorView.LightsOnFace.Where(l => containerLights.Contains(l.Light)).Select(l => new ChainLight(l)).ToList();
+                lightIndex = lights.FindIndex(l => l.LightOnFace == initialLight);
+                IsSingleLight = lights.Count < 2 || lightIndex < 0;
+            }
+            base.OnActivate();
+        }
+
+        /// <summary>
+        /// Every light of the chain is moved to its edited place.
+        /// </summary>
+        protected override void OnAccept()
+        {
+            if (IsSingleLight)
+            {
+                base.OnAccept();
+                return;
+            }
+            for (int i = 0; i < lights.Count; i++)
+            {
+                ApplyLightShift(i);
+                Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(lights[i].LightOnFace.Light, Priteza.Framework.ModuleCommunications.ChangeAspect.All);
+            }
+        }
+
+        /// <summary>
+        /// The light at the index becomes the one edited by the tool.
+        /// </summary>
+        private void ChangeActiveLight(int index)
+        {
+            lightIndex = index;
+            base.OnActivate();
+            ActiveZone = null;
+        }
+
+        /// <summary>
+        /// First and last lights stay; the inner ones are spread evenly between them.
+        /// </summary>
+        private void MakeCorrected()
+        {
+            Point2D first = lights[0].Location;
+            Vector2D step = (lights[lights.Count - 1].Location - first) * (1.0 / (lights.Count - 1));
+            for (int i = 1; i < lights.Count - 1; i++)
+            {
+                Vector2D diff = new Vector2D(lights[i].Location, first + step * i);
+                lights[i].Location += diff;
+                if (i == lightIndex)
+                {
+                    EditableShape.Location += diff;
+                }
+            }
+            PerformUpdate();
+        }
+
+        private List<SimpleDimension> GetChainDimensions()
+        {
+            var dimensions = new List<SimpleDimension>();
+            for (int i = 0; !IsSingleLight && i < lights.Count - 1; i++)
+            {
+                dimensions.Add(new SimpleDimension(new AssociatedMode(), lights[i].Location, lights[i + 1].Location));
+            }
+            return dimensions;
+        }
+
+        protected override ToolStripItem[] GetMenuItems()
+        {
+            var items = base.GetMenuItems();
+            if (IsSingleLight || customMenuItems == null)
+            {
+                return items;
+            }
+            return (items ?? new ToolStripItem[0]).Concat(customMenuItems).ToArray();
+        }
+
+        /// <summary>
+        /// A copy of the last light is put one gap beyond it (600 when the chain has no gap).
+        /// </summary>
+        private void OnRadiatorAddLightCommandClick(object sender, EventArgs e)
+        {
+            StoreState(DralaVan.CommandsStrings.ADD_LIGTH);
+            ChainLight last = lights[lights.Count - 1];
+            Vector2D gap = last.Location - lights[lights.Count - 2].Location;
+            if (gap.Length() < 1)
+            {
+                gap = new Vector2D(600, 0);
+            }
+            var newLight = last.LightOnFace.Light.Copy();
+            lightContainer.AddLight(newLight);
+            var lightOnFace = new Priteza.Framework.UI.Auxiliary.LightOnFace(newLight, EditorView.Face);
+            lights.Add(new ChainLight(lightOnFace) { Location = last.Location + gap });
+            if (makeSameSpace)
+            {
+                MakeCorrected();
+            }
+            PerformUpdate();
         }
 
         /// <summary>

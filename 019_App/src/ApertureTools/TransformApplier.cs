@@ -75,6 +75,32 @@ namespace ApertureTools
 		}
 
 		/// <summary>
+		/// Free transformation: the edited outline replaces the half's sides.
+		/// </summary>
+		public static void ReplaceByObject(HalfAperture half, LightConstruction shape)
+		{
+			ApertureUtilities.ApplyLightConstruction(half, shape);
+		}
+
+		/// <summary>
+		/// Standard transformation: width, distance (X) and mounting height (Y) of the current
+		/// aperture are taken from the edited shape.
+		/// </summary>
+		public static void UpdateFromTransformLocation(LightConstruction shape)
+		{
+			Aperture aperture = Priteza.Framework.Get.CurAperture;
+			if (aperture == null)
+			{
+				return;
+			}
+			if (shape.Width != aperture.Width)
+			{
+				ApertureUtilities.SetWidth(shape.Width);
+			}
+			MoveAperture(aperture, shape.Location.X - aperture.Distance, shape.Location.Y - aperture.MountingHeight);
+		}
+
+		/// <summary>
 		/// Sets the distance of the current aperture from the start of its face.
 		/// </summary>
 		public static void ApplyDistance(double distance)

@@ -323,6 +323,14 @@ namespace ApertureTools
 
             ActiveZone = null;
         }
+        /// <summary>
+        /// The hot point being dragged belonged to the light left behind, so none is held.
+        /// </summary>
+        private void ResetMoveSelection()
+        {
+            HotPoints.SetCurrent(null);
+        }
+
         private void StoreCurrentLigth()
         {
             // Saves the construction's position and angle into the active entry before editing

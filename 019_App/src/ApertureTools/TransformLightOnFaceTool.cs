@@ -63,6 +63,38 @@ namespace ApertureTools
         }
         #endregion
 
+        /// <summary>
+        /// The light selected on the face of the view.
+        /// </summary>
+        protected virtual LightOnFace GetActiveLightOnFace()
+        {
+            return EditorView?.SelectedLight;
+        }
+
+        /// <summary>
+        /// View scale ratio clamped to 1..8, as in TransformChainLightTool.
+        /// </summary>
+        protected double GetViewScaleFactor()
+        {
+            return System.Math.Min(System.Math.Max(View.GetScale() / View.UnitScale, 1), 8);
+        }
+
+        protected override void OnActivate()
+        {
+            LightOnFaceObject = GetActiveLightOnFace();
+            EditableShape = LightConstruction.From(LightOnFaceObject);
+            base.OnActivate();
+        }
+
+        protected override void OnAccept()
+        {
+            base.OnAccept();
+            if (LightOnFaceObject != null)
+            {
+                global::ApertureCommands.LightCommands.ApplyLightOnFace(LightOnFaceObject, EditableShape);
+            }
+        }
+
         Area m_shape;
         /// <summary>
         /// Returns null instead of a rectangle, so this tool gives no drawing bounds of its own.

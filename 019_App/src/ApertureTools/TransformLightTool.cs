@@ -127,12 +127,12 @@ namespace ApertureTools
 			// A spot light receives both position and angle. A room object light moves its room
 			// object by the plan delta with zero height change. Any other light receives only its
 			// new position.
-			if (currentLight is SpotLight) { ToolNavigation.EditSpotLight(currentLight, modifiedObjectPosition, EditableShape.Angle); }
+			if (currentLight is SpotLight) { global::ApertureCommands.LightCommands.MoveLightTo(currentLight, modifiedObjectPosition, EditableShape.Angle); }
 			else if (currentLight is RoomObjectLight)
 			{
 				var translate = modifiedObjectPosition - EditedLight.Location2D;
 				RoomObject roomObject = ((RoomObjectLight)currentLight).RoomObject;
-				CommandRunner.MoveRoomObjects(CommandsStrings.TRANSFORM_LIGTH, new List<RoomElement>() { roomObject }, new Vector3D(translate, 0), false);
+				global::ApertureCommands.LightCommands.TransformLightsCommand(CommandsStrings.TRANSFORM_LIGTH, new List<Light>() { currentLight }, new Vector3D(translate, 0));
 			}
             else { global::ApertureCommands.LightCommands.MoveLightTo(currentLight, modifiedObjectPosition); }
 		}
@@ -146,5 +146,13 @@ namespace ApertureTools
 		}
 
 		protected override bool EnableDrawDistances { get { return false; } }
+
+		/// <summary>
+		/// The light's centre in the construction's own frame, where the centre snap point lies.
+		/// </summary>
+		private Point2D GetAnchorPoint()
+		{
+			return EditableShape.Shape.GetBounds().Center;
+		}
 	}
 }

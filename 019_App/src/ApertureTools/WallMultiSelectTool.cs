@@ -39,7 +39,7 @@ namespace ApertureTools
 			base.OnStartOperation();
 			if (!ToolEventArgs.Control && !ToolEventArgs.Alt)
 			{
-				new RemoveWallCommand("!").Invoke(true);
+				new global::ApertureCommands.DeselectCommand("!").Invoke(true);
 			}
 		}
 		/// <summary>
@@ -54,11 +54,11 @@ namespace ApertureTools
 			}
 			if (!ToolEventArgs.Alt)
 			{
-				new AddWallCommand("!", base.View.Selection.Area).Invoke(true);
+				new global::ApertureCommands.SelectionCommand("!", base.View.Selection.Area).Invoke(true);
 			}
 			else
 			{
-				new RemoveWallCommand("!", base.View.Selection.Area).Invoke(true);
+				new global::ApertureCommands.DeselectCommand("!", base.View.Selection.Area).Invoke(true);
 			}
 			base.OnEndOperation();
 			base.View.HardInvalidate();
@@ -99,7 +99,7 @@ namespace ApertureTools
 				// A Graphics object from the view is needed to measure the text shapes, and it is
 				// disposed as soon as the shapes are built.
 				list = levelGraphic2D.GetWallLenghtTextShapes(wall, graphics);
-				LevelGraphic2D.WallPropertyShape wallArcShape = levelGraphic2D.GetWallArcShape(wallKnot, showHideShape: true);
+				LevelGraphic2D.WallPropertyShape wallArcShape = levelGraphic2D.GetWallArcShape(wallKnot, true);
 				if (wallArcShape != null)
 				{
 					list.Add(wallArcShape);
@@ -113,7 +113,7 @@ namespace ApertureTools
 			{
 				if (wall != Get.CurWall)
 				{
-					new AddWallCommand("!", (object)wall).Invoke(true);
+					new global::ApertureCommands.SelectionCommand("!", (object)wall).Invoke(true);
 				}
 				ShowWallLengthEditor(wall);
 				((Control)base.View).Invalidate();
@@ -127,11 +127,11 @@ namespace ApertureTools
 			{
 				wall.DirectResizing = false;
 			}
-			else if (list.Count > 3 && list[3].ShapeType == LevelGraphic2D.WallPropertyShapeType.KnotAngle && list[3].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
+			else if (list.Count > 3 && list[3].ShapeType == LevelGraphic2D.WallPropertyShapeType.AngleShape && list[3].Shape.Contains(ToolEventArgs.OriginalCursorPosition))
 			{
 				if (wallKnot != Get.CurLevel.CurrentKnot)
 				{
-					new AddWallCommand("!", (object)wallKnot).Invoke(true);
+					new global::ApertureCommands.SelectionCommand("!", (object)wallKnot).Invoke(true);
 				}
 				ShowKnotAngleEditor(wallKnot, list[3].Shape.GetBounds().Center);
 				((Control)base.View).Invalidate();
@@ -384,16 +384,16 @@ namespace ApertureTools
 				{
 					if (double.IsNaN(wall.Radius))
 					{
-						new SetWallLengthCommand(CommandsStrings.SET_WALL_LENGHT, wall, value, RoomCommand.GetLengthMode()).Invoke(true);
+						new global::ApertureCommands.ExtendWall(CommandsStrings.SET_WALL_LENGHT, wall, value, false).Invoke(true);
 					}
 					else
 					{
-						new SetWallRadiusCommand(CommandsStrings.SET_WALL_RADIUS, value, wall).Invoke(true);
+						new global::ApertureCommands.WallRadiusCommand(CommandsStrings.SET_WALL_RADIUS, value, wall).Invoke(true);
 					}
 				}
 				else if (((Control)valueEditor).Tag is WallKnot kc)
 				{
-					TransformApplier.Apply(value, kc);
+					global::__n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c(value, kc);
 				}
 				RemoveValueEditor();
 				base.PerformUpdate();

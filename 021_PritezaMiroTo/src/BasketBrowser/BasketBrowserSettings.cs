@@ -55,6 +55,15 @@ namespace Priteza.MiroTo.BasketBrowser
         /// </summary>
         public Size ListItemSize { get; set; }
 
+        /// <summary>
+        /// Gets the default list item size of a database type: 100 x 100 at the current DPI, as
+        /// the list uses for a type with no stored size
+        /// </summary>
+        public static Size GetListViewItemSize(DatabaseTypes databaseType)
+        {
+            return DpiCompensateHelper.CompensateDpi(new Size(100, 100));
+        }
+
 
 
         /// <summary>

@@ -531,6 +531,15 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
+        /// True while the item is not in the favorites yet: the menu then offers "Add to
+        /// Favorites" instead of "Add to Basket".
+        /// </summary>
+        internal static bool IsAddBasketStripMiVisible(IDatabaseObject dbObject)
+        {
+            return !IsInFavorites(dbObject);
+        }
+
+        /// <summary>
         /// Returns false for null inner objects and unsupported types. The sanitary and set checks
         /// unbox the operation's result, so it must be a bool.
         /// </summary>
@@ -693,7 +702,7 @@ namespace Priteza.MiroTo.BasketBrowser
         /// <summary>
         /// The thumbnail is regenerated only when both the asset and the properties changed.
         /// </summary>
-        private static void ShowPropertiesForm(ISanitary sanitaryObject)
+        internal static void ShowPropertiesForm(ISanitary sanitaryObject)
         {
             bool assetChanged = false;
             bool propsChanged = CommonForms.Instance.SanitaryPropertiesViewer.ShowProperties(sanitaryObject, out assetChanged, true);

@@ -386,9 +386,10 @@ namespace Priteza.MiroTo.BasketBrowser
                     return;
                 }
 
+                var resetScroll = false;
+#if OTHER_VERSION // another version's downloader queue and list view text bounds
                 CurrentTileMapsListViewDownloader.CompletedTilesQueue.Enqueue(tile);
 
-                var resetScroll = false;
                 foreach (ImageListViewItemDatabase imv in imageListView.SelectedItems)
                 {
                     if (imv.Tag == null ||
@@ -406,6 +407,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 Debug.WriteLine($"画面拖动{tile.ToJSONString()}");
+#endif
                 // Redraws the current page without resetting the pager, so the user stays on the
                 // same page.
                 RefreshListViewItems(false, pageControl.CurrentPage,resetScroll);
@@ -875,5 +877,100 @@ namespace Priteza.MiroTo.BasketBrowser
             return DpiCompensateHelper.CompensateDpi(new Size(100, 100));
         }
         #endregion
+
+        // Members that the other pieces and the designer call and the first commit lacks.
+
+        /// <summary>
+        /// Sizes the image list for the items of the given database type (the size stored for
+        /// it, else the default), before any item of the type is created.
+        /// </summary>
+        private void SetImageListDatabaseType(DatabaseTypes databaseType)
+        {
+            Size size;
+            if (!MapDatabaseTypeToListViewSize.TryGetValue(databaseType, out size) || size.IsEmpty)
+            {
+                size = BasketBrowserSettings.GetListViewItemSize(databaseType);
+            }
+            SetListItemSize(size);
+        }
+
+        /// <summary>
+        /// The per-type list settings, as a brand fill applies them: no item tool tips for 2D
+        /// lift systems.
+        /// </summary>
+        private void ApplyDatabaseTypeSettings(DatabaseTypes databaseType)
+        {
+            imageListView.ShowItemToolTip = databaseType != DatabaseTypes.LiftSystems2D;
+        }
+
+        /// <summary>
+        /// Drops the selection and the page cache of the previous content before a refill.
+        /// </summary>
+        private void ResetListViewState()
+        {
+            imageListView.ClearSelection();
+            m_CurrentPageObjects = null;
+        }
+
+        /// <summary>
+        /// Prepares the image list for new objects: the view mode of the current type and a
+        /// clean list state.
+        /// </summary>
+        private void FillImageList()
+        {
+            UpdateViewMode();
+            ResetListViewState();
+        }
+
+        /// <summary>
+        /// "Remove from favorites" shows only for an item that is in the favorites.
+        /// </summary>
+        private void UpdateRefVisibility()
+        {
+            IDatabaseObject databaseObject = SelectedItem;
+            menuItemRemoveFromFavorites.Visible = databaseObject != null && DatabaseItemActionHelper.IsInFavorites(databaseObject);
+        }
+
+        /// <summary>
+        /// The captions button shows or hides the item names under the thumbnails.
+        /// </summary>
+        private void m_buttonShowOrderNumbers_Click(object sender, EventArgs e)
+        {
+            imageListView.ShowItemText = !imageListView.ShowItemText;
+            RefreshListViewItems(false, pageControl.CurrentPage, false);
+        }
+
+        /// <summary>
+        /// Sanitary objects open the sanitary properties viewer; other items their own dialog or
+        /// browser (light templates their properties).
+        /// </summary>
+        private void OnPropertiesClick(object sender, EventArgs e)
+        {
+            IDatabaseObject databaseObject = SelectedItem;
+            if (databaseObject is ISanitaryDatabaseObject sanitaryDbObject && sanitaryDbObject.SanitaryObject != null)
+            {
+                DatabaseItemActionHelper.ShowPropertiesForm(sanitaryDbObject.SanitaryObject);
+            }
+            else if (databaseObject != null)
+            {
+                DatabaseItemActionHelper.ShowItemInBrowser(databaseObject);
+            }
+        }
+
+        /// <summary>
+        /// Materials of the custom database are made in the material library, from an image or
+        /// from scratch; the list shows the new ones afterwards.
+        /// </summary>
+        private void addMaterialFromImageToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser?.ShowDialog(ParentForm);
+            RefreshCurrentBrand();
+        }
+
+        private void addMaterialToolStripMenuItem_Click(object sender, EventArgs e)
+        {
+            Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser?.ShowDialog(ParentForm);
+            RefreshCurrentBrand();
+        }
     }
 }

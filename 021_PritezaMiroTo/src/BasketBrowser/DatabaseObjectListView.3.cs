@@ -258,7 +258,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (groutDatabase != null)
                 {
                     Priteza.Framework.Get.JointSelector.SelectedGrout = groutDatabase.Grout;
+#if OTHER_VERSION // another version's tiling schema selector; the joint selector above holds the grout
                     TilingSchemaSelector.Instance.SetSelectedGrout(groutDatabase.Grout, false);
+#endif
                 }
             }
             else if (tag.DatabaseType == DatabaseTypes.Viewpoint && Visible)

@@ -34,6 +34,7 @@ namespace Priteza.MiroTo.BasketBrowser
     using Priteza.Framework.Util;
     using Priteza.Framework.XmlSerializers;
     using Priteza.Framework.XmlSerializers.SanitaryLayout;
+    using Priteza.MiroTo.Configurator;
     using Priteza.MiroTo.SelectionBasket;
 
     using Datamodel = Priteza.Datamodel;
@@ -176,7 +177,11 @@ namespace Priteza.MiroTo.BasketBrowser
                 GroutDatabaseObject groutObject = ((System.Windows.Forms.ListViewItem)imageListView.SelectedItem).Tag as GroutDatabaseObject;
                 if (groutObject != null)
                 {
+#if OTHER_VERSION // another version's document call; here the grout becomes the wall joint colour
                     Framework.Get.Document.PlaceGround(groutObject.Grout, false);
+#else
+                    Framework.Get.JointSelector.CurrentWallJointColor = groutObject.Grout;
+#endif
                 }
             }
             else if (dbObject.DatabaseType == DatabaseTypes.Murals)
@@ -337,7 +342,10 @@ namespace Priteza.MiroTo.BasketBrowser
             else if (dbObject.DatabaseType == DatabaseTypes.LightTemplates)
             {
                 var lightTemplateDbObject = dbObject as LightTemplateDatabaseObject;
-                lightTemplateDbObject?.Properties.PlaceCommand();
+                if (lightTemplateDbObject != null)
+                {
+                    ConfiguratorCurrentSelectionManager.ApplyLightTemplate(lightTemplateDbObject.Properties);
+                }
             }
             else if (dbObject.DatabaseType == DatabaseTypes.SanitarySets)
             {
@@ -366,7 +374,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 var armatureSet = armatureSetsDbObject?.ArmatureSet;
                 if (armatureSet != null)
                 {
-                    Priteza.Framework.Document.SanitarySetsManager.ApplySanitarySet(armatureSet);
+                    ConfiguratorCurrentSelectionManager.ApplyArmatureSet(armatureSet);
                 }
             }
             else if (dbObject.DatabaseType == DatabaseTypes.AccessorySets)
@@ -381,7 +389,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 var accessorySet = accessorySetsDbObject?.AccessorySet;
                 if (accessorySet != null)
                 {
-                    SanitarySetsManager.ApplySanitarySet(accessorySet);
+                    ConfiguratorCurrentSelectionManager.ApplyAccessorySet(accessorySet);
                 }
             }
             else if (dbObject.DatabaseType == DatabaseTypes.ClassicTilePatterns)
@@ -437,10 +445,12 @@ namespace Priteza.MiroTo.BasketBrowser
 
                     // A true result means the user declined to lose the existing shower drain
                     // data, so neither the group nor the tool changes.
+#if OTHER_VERSION // another version's prompt; this version's drag and drop handler has none
                     if (DragDropHandler.ShowPromptOLostShowerDrainData(groupProps))
                     {
                         return;
                     }
+#endif
 
                     // The group is stored before the tool is activated, so the shower drain tool
                     // picks up this group when it starts.
@@ -485,7 +495,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     {
                         KitchenTemplateXMLData kitchenTemplateData = IDMKitchenLayoutXmlSerializer.Instance.ReadLayout(kitchenMultiLayoutTemplatesDatabaseObject.TemplatePath);
 
-                        var cmd = new Framework.IDM.UndoableCommands.AddKitchenTemplateCommand(kitchenTemplateData);
+                        var cmd = new ApertureCommands.KitchenTemplateApplyCommand(kitchenTemplateData);
                         // Running the template as a command object keeps the template insertion
                         // undoable as one step.
                         cmd.Invoke(true);
@@ -501,7 +511,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     {
                         SanitaryTemplateXMLData data = SanitaryLayoutXmlSerializer.Instance.ReadLayout(saniLayoutTemplatesDatabaseObject.TemplatePath);
 
-                        IDMUtils.ApplySanitaryLayout(data);
+                        new ApertureCommands.ApplySanitaryTemplateCommand(data).Invoke();
                     }
                 }
             }
@@ -781,7 +791,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void OnContextMenuClosed(object sender, ToolStripDropDownClosedEventArgs args)
         {
-            var ccItemsList = ivp();
+            var ccItemsList = ItemsMenu();
 
             // With no current structure items there is nothing to strip from the menu.
             if (ccItemsList == null || ccItemsList.Count == 0)

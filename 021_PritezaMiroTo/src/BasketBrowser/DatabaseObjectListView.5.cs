@@ -92,13 +92,17 @@ namespace Priteza.MiroTo.BasketBrowser
 			{
 				// No object is selected, so the item-level actions are hidden and only the
 				// inserted kind-specific items stay visible.
+#if OTHER_VERSION // another version's save, hide-container, rename and add-on items; this menu has none of them
 				m_saveToBasketMenuItem.Visible = false;
 				m_addHideContainerMenuItem.Visible = false;
 				toolStripMenu_renameRdb.Visible = false;
+#endif
 				menuItemAddToBasket.Visible = false;
 				menuItemAddToFavorites.Visible = false;
 				menuItemDelete.Visible = false;
+#if OTHER_VERSION
 				addAddOnPropertiesToolStripMenuItem.Visible = false;
+#endif
 
 				return;
 			}
@@ -112,8 +116,10 @@ namespace Priteza.MiroTo.BasketBrowser
 			bool isProjectDatabaseSelected = databaseObject.DatabaseType == DatabaseTypes.Project;
 			bool isEnvironment = databaseObject.DatabaseType == DatabaseTypes.Environment;
 			bool isWordMailDatabaseSelected = databaseObject.DatabaseType == DatabaseTypes.WordMail;
+#if OTHER_VERSION
 			// Hide Save to Basket only for Sanitary Mirror models
 			m_saveToBasketMenuItem.Visible = !DatabaseItemActionHelper.IsSanitaryMirrorModel(databaseObject);
+#endif
 			bool isFavoriteCategory = databaseObject.DatabaseType == DatabaseTypes.FavoriteCategories || databaseObject.DatabaseType == DatabaseTypes.MaterialGroup || databaseObject.DatabaseType == DatabaseTypes.FavoriteSeries;
 			if (databaseObject.DatabaseType == DatabaseTypes.Tiles || databaseObject is ISanitaryDatabaseObject || isFavoriteCategory)
 			{
@@ -129,12 +135,16 @@ namespace Priteza.MiroTo.BasketBrowser
 				menuItemAddToFavorites.Visible = false;
 			}
 
+#if OTHER_VERSION
 			m_addHideContainerMenuItem.Visible = !isWordMailDatabaseSelected && !isFavoriteCategory && !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
+#endif
 			menuItemDelete.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isWordExportTemplate && !isPdfExportTemplate;
 			// Favourite categories show Delete but keep it disabled.
 			menuItemDelete.Enabled = !isFavoriteCategory && !isProjectMediaDatabaseSelected;
+#if OTHER_VERSION
 			toolStripMenu_renameRdb.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
 			addAddOnPropertiesToolStripMenuItem.Visible = !isProjectMediaDatabaseSelected && !isViewpointDatabaseSelected && !isVideoDatabaseSelected && !isProjectDatabaseSelected && !isEnvironment && !isPresentationDatabaseSelected && !isWordExportTemplate && !isPdfExportTemplate;
+#endif
 			UpdateRefVisibility();
 		}
 
@@ -226,6 +236,7 @@ namespace Priteza.MiroTo.BasketBrowser
 			imageListView.Refresh();
 		}
 
+#if OTHER_VERSION // another version's delete, rename and add-on items; this menu has none of them
 		private void m_delete_Click(object sender, EventArgs e)
 		{
 			// The loop stops at the first selected item that is not a database object. Items
@@ -277,6 +288,7 @@ namespace Priteza.MiroTo.BasketBrowser
 				DatabaseItemActionHelper.AddAddonProperties(curObject);
 			}
 		}
+#endif
 
 		private void ButtonAddToFavoritesClick(object sender, EventArgs e)
 		{
@@ -400,10 +412,12 @@ namespace Priteza.MiroTo.BasketBrowser
 			{
 				_sideBrowserHelperPanelsController.SetIDMObjectFilter(SelectedItem as ISanitaryDatabaseObject);
 			}
+#if OTHER_VERSION // another version's filter selector field
 			else
 			{
 				m_filtersSelector.AddTileFiltersFromCustomTile(SelectedItem);
 			}
+#endif
 			FilterChanged();
 		}
 

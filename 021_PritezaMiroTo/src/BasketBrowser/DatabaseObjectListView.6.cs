@@ -275,17 +275,21 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 m_environmentMenuItems = new List<ToolStripItem>();
 
+#if OTHER_VERSION // another version's environment import dialog (DralaVanLibrary), not in the commit
                 var m_menuItemEnvironmentImport = new AdvancedToolStripMenuItem(FrameworkStrings.IMPORT_NEW_HDR_OR_PICTURE, null, OnMenuItemEnvironmentImport_Click);
                 m_menuItemEnvironmentImport.Name = "menuItemEnvironmentImport";
                 m_menuItemEnvironmentImport.AccessibleDescription = nameof(DatabaseObjectListView);
                 m_menuItemEnvironmentImport.Image = Get.SkinManager.GetIconById(@"LevelEditor\ImportEnvironment.ico", 16).ToBitmap();
+#endif
 
                 m_menuItemEnvironmentDelete = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null, OnMenuItemEnvironmentDelete_Click);
                 m_menuItemEnvironmentDelete.Name = "m_menuItemEnvironmentDelete";
                 m_menuItemEnvironmentDelete.AccessibleDescription = nameof(DatabaseObjectListView);
                 m_menuItemEnvironmentDelete.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
 
+#if OTHER_VERSION
                 m_environmentMenuItems.Add(m_menuItemEnvironmentImport);
+#endif
                 m_environmentMenuItems.Add(m_menuItemEnvironmentDelete);
             }
 
@@ -361,6 +365,7 @@ namespace Priteza.MiroTo.BasketBrowser
             RefreshCurrentBrand();
         }
 
+#if OTHER_VERSION // needs another version's environment import dialog (DralaVanLibrary), not in the commit
         private void OnMenuItemEnvironmentImport_Click(object sender, EventArgs e)
         {
             var dlg = new DralaVanLibrary.Commands.MenuToolsCommand.ImportEnvironmentDlg();
@@ -400,6 +405,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 this.RefreshCurrentBrand();
             }
         }
+#endif
 
         public List<ToolStripItem> GetProjectMenuItems()
         {
@@ -524,7 +530,7 @@ namespace Priteza.MiroTo.BasketBrowser
             m_projectMenuItems.Add(m_projectDeleteMenuItem);
 
             m_projectRenameMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.RENAME, null,
-                                                        OnProjectRenameMenuItemClick);
+                                                        onRenameProject);
             m_projectRenameMenuItem.Name = "m_projectRenameMenuItem";
             m_projectRenameMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
             m_projectRenameMenuItem.Image = Get.SkinManager.GetIconById(@"\Menu\rename.ico", 32)?.ToBitmap();
@@ -535,7 +541,7 @@ namespace Priteza.MiroTo.BasketBrowser
             m_projectMenuItems.Add(new ToolStripSeparator());
 
             m_projectCreateSanitaryLayoutsMenuItem = new AdvancedToolStripMenuItem(FrameworkStrings.CREATE_SANITARY_LAYOUTS + "...", null,
-                                                        OnProjectCreateSanitaryLayoutsMenuItemClick);
+                                                        onCreateSanitaryLayoutTemplate);
             m_projectCreateSanitaryLayoutsMenuItem.Name = "m_projectCreateSanitaryLayoutsMenuItem";
             m_projectCreateSanitaryLayoutsMenuItem.AccessibleDescription = nameof(DatabaseObjectListView);
             m_projectMenuItems.Add(m_projectCreateSanitaryLayoutsMenuItem);
@@ -731,7 +737,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     // Repaints the control so the closed save dialog does not leave a blank area
                     // while the export runs.
                     this.Update();
-                    MainPritezaOperations.ExportProject(dlg.FileName, path, sendByMail);
+                    MainPritezaOperations.ExportToVpr(dlg.FileName, path, sendByMail);
                 }
             }
         }
@@ -836,7 +842,7 @@ namespace Priteza.MiroTo.BasketBrowser
                     // list and the caches; the project folder on disk is kept.
                     if (!isRecentProjectsBrand)
                         Recycler.Delete(projRec.ProjectFolder);
-                    ProjectOperations.cri.Clear();
+                    ProjectOperations._SelectedProjects.Clear();
                     ProjectCacheManager.RemoveProjectFromCache(projRec.ProjectFileName);
                 }
 

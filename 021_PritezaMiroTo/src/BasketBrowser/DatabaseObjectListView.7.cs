@@ -28,7 +28,6 @@ using Priteza.MiroTo.BasketBrowser.FilterControls;
 using Priteza.MiroTo.MaterialBrowser;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.MiroTo.ProjectBrowser;
-using MoveCommand = Priteza.DralaVan.Basket.MoveCommand;
 using Point = System.Drawing.Point;
 using Size = System.Drawing.Size;
 
@@ -79,7 +78,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
 
                 // The list is refreshed even when the dialog is cancelled.
-                RefreshProjectList();
+                RefreshCurrentBrand();
             }
         }
 
@@ -97,7 +96,7 @@ namespace Priteza.MiroTo.BasketBrowser
             StringBuilder failedProjects = new StringBuilder();
             using (new WaitCursor())
             {
-                Logger logger = null;
+                Priteza.Datamodel.Document.Logger logger = null;
                 // The dialog opens under the wait cursor; on cancel nothing is created and no
                 // message is shown.
                 if (SystemDialogController.Instance.CreateSanitaryLayoutTemplateDialog.ShowDialog() != DialogResult.OK)
@@ -124,7 +123,7 @@ namespace Priteza.MiroTo.BasketBrowser
                         string projectFolder = Path.GetDirectoryName(projectFilePath);
                         var projectRecord = new ProjectRecord(projectName);
                         projectRecord.ProjectFolder = projectFolder;
-                        ProjectFoldersTree.CreateSanitaryLayoutTemplate(projectRecord, createInProjectFolder,
+                        ProjectFoldersTree.SaveSanitaryLayout(projectRecord, createInProjectFolder,
                             selectedFolderPath, failedProjects, logger);
                     }
                 }
@@ -232,7 +231,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             var sourceFileNames = SelectedItems.Select(x => x.ThumbnailFileName).ToList();
-            ProjectMediaOperations.SaveMediaAs(ProjectMediaType.PICTURES, sourceFileNames);
+            ProjectMediaOperations.SaveMediaAs(s.PICTURES, sourceFileNames);
         }
 
         private void onPrintMedia(object sender, EventArgs e)
@@ -278,7 +277,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             var mediaFileNames = SelectedItems.Select(x => x.ThumbnailFileName).ToList();
-            MainPritezaOperations.SendMedia(mediaFileNames, "Priteza picture", "Priteza picture");
+            MainPritezaOperations.SendByMail(mediaFileNames, "Priteza picture", "Priteza picture");
         }
 
         private void onAddWatermark(object sender, EventArgs e)

@@ -414,6 +414,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 try
                 {
+#if OTHER_VERSION // another version's layout calculator API; this version's layout manager generates the variants and applies the first itself
                     LayoutCalculator calculator = Get.SaniSelector.LayoutManager.GetLayoutCalculator(databases);
 
                     // A null calculator means there is nothing to calculate for these databases.
@@ -449,6 +450,9 @@ namespace Priteza.MiroTo.BasketBrowser
                     // GenerateLayoutsMaxCountNonBlocking returns without waiting. Completion is
                     // detected by the timer above, not by this call.
                     calculator.GenerateLayoutsMaxCountNonBlocking(currentRoom, false, ct.Token);
+#else
+                    Get.SaniSelector.LayoutManager.ForcedUpdate(currentRoom, ct);
+#endif
                 }
                 catch (OperationCanceledException)
                 {

@@ -4,7 +4,6 @@ using Priteza.Framework;
 using static Priteza.Framework.Get;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Settings;
-using Priteza.WPFControls.Objects;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using WPFControls.Explorers;
@@ -333,6 +332,37 @@ namespace Priteza.MiroTo.Explorers
             // The button is marked active after the menu call, so MouseLeave will not reset its
             // highlight colour.
             m_buttonActive = m_buttonExplorer;
+        }
+
+        /// <summary>
+        /// Drops the list of explorers down under the explorer button; the chosen one is shown
+        /// (with its work mode when the auto-change setting is on) and the button stays marked.
+        /// </summary>
+        private void ShowExplorerMenu()
+        {
+            var menu = new ContextMenuStrip();
+            AddExplorerMenuItem(menu, FrameworkStrings.OBJECTS, ExplorerType.Objects);
+            AddExplorerMenuItem(menu, FrameworkStrings.KITCHEN, ExplorerType.CompositionElement);
+            AddExplorerMenuItem(menu, FrameworkStrings.LIGHTS, ExplorerType.Lights);
+            AddExplorerMenuItem(menu, FrameworkStrings.TILES, ExplorerType.Tiles);
+            AddExplorerMenuItem(menu, FrameworkStrings.WALLS, ExplorerType.Walls);
+            AddExplorerMenuItem(menu, FrameworkStrings.APERTURES, ExplorerType.Apertures);
+            AddExplorerMenuItem(menu, FrameworkStrings.ROOFS, ExplorerType.Roofs);
+            AddExplorerMenuItem(menu, FrameworkStrings.VIEW_POINTS, ExplorerType.Viewpoints);
+            AddExplorerMenuItem(menu, FrameworkStrings.OUTPUT_PAGES, ExplorerType.OutputPages);
+            AddExplorerMenuItem(menu, FrameworkStrings.PROJECT_VARIATIONS, ExplorerType.ProjectVariation);
+            AddExplorerMenuItem(menu, FrameworkStrings.EDGES, ExplorerType.Edges);
+            AddExplorerMenuItem(menu, FrameworkStrings.MATERIALS, ExplorerType.Materials);
+            menu.Show(m_buttonExplorer, new System.Drawing.Point(0, m_buttonExplorer.Height));
+        }
+
+        private void AddExplorerMenuItem(ContextMenuStrip menu, string text, ExplorerType explorerType)
+        {
+            menu.Items.Add(new Priteza.Framework.UI.AdvancedToolStripMenuItem(text, null, (sender, e) =>
+            {
+                UIUpdateExplorer(explorerType);
+                OnExplorerChangedFromAny();
+            }));
         }
 
         private void OnExplorerChangedFromAny()

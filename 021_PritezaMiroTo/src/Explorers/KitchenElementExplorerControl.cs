@@ -52,7 +52,26 @@ namespace Priteza.MiroTo.Explorers
     /// </summary>
     internal void UpdateExplorerControl()
     {
-      sortExplorerControl1.UpdateExplorerControl();
+      sortExplorerControl1.InitializeLanguage();
+    }
+
+    private void sortExplorerControl1_SearchTextChanged(string searchText)
+    {
+      m_tWPFControl?.Search(searchText);
+    }
+
+    /// <summary>
+    /// The kitchen list has its own saved grouping setting, stored before the list regroups.
+    /// </summary>
+    private void sortExplorerControl1_GroupModeChanged(bool group)
+    {
+      Get.PritezaSettings.CurrentUserSettings.GroupObjectsInSideExplorerKitchen = group;
+      m_tWPFControl?.Group(group);
+    }
+
+    private void sortExplorerControl1_CollapseChanged(bool collapse)
+    {
+      m_tWPFControl?.Collapse(collapse);
     }
     #endregion Methods
 

@@ -64,6 +64,29 @@ namespace Priteza.MiroTo.Explorers
             this.sortExplorerControl1.InitializeLanguage();
         }
 
+        /// <summary>
+        /// The list sorts by the saved order, so the chosen order is stored first.
+        /// </summary>
+        private void SortModeChanged(object sorting)
+        {
+            PritezaSettings.CurrentUserSettings.DefaultEdgeSortingType = (EdgeSortingTypes)((TranslatedStringObject)sorting).Tag;
+            m_tWPFControl?.Sort();
+        }
+
+        private void SearchTextChanged(string searchText)
+        {
+            m_tWPFControl?.Search(searchText);
+        }
+
+        /// <summary>
+        /// The list groups by the saved setting, so the choice is stored first.
+        /// </summary>
+        private void GroupModeChanged(bool group)
+        {
+            PritezaSettings.CurrentUserSettings.GroupLightInSideExplorer = group;
+            m_tWPFControl?.Group(group);
+        }
+
         #region IExplorer Members
 
         public ExplorerType Type

@@ -57,7 +57,7 @@ namespace Priteza.MiroTo.Explorers
           break;
       }
 
-      sortExplorerControl1.SetSortOptions( materialSortOptions, selIndex );
+      sortExplorerControl1.AttachSortingModel( materialSortOptions, selIndex );
 
       //ova forma nije zakacena za portal hosta, nego je samo klasica wpf forma i ovaj redosled je bitan i napomene su smestene ovde da se ne bi u buducnosti pomerao
       this.sortExplorerControl1.SendToBack();
@@ -69,7 +69,22 @@ namespace Priteza.MiroTo.Explorers
     /// </summary>
     internal void UpdateExplorerControl()
     {
-      sortExplorerControl1.UpdateExplorerControl();
+      sortExplorerControl1.InitializeLanguage();
+    }
+
+    /// <summary>
+    /// The chosen order is stored as the default before the list is rebuilt.
+    /// </summary>
+    private void SortExplorerControl_SortModeChanged(object sorting)
+    {
+      var sortingType = (MaterialSortingTypes)((TranslatedStringObject)sorting).Tag;
+      Get.PritezaSettings.CurrentUserSettings.DefaultMaterialSortingType = sortingType;
+      m_tWPFControl?.Sort(sortingType);
+    }
+
+    private void sortExplorerControl1_SearchTextChanged(string searchText)
+    {
+      m_tWPFControl?.Search(searchText);
     }
 
     #region IExplorer Members

@@ -11,7 +11,7 @@ using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.MiroTo.ProjectVariations;
 using WPFControls.Explorers;
-using WPFControls.Explorers.KitchenExplorer;
+using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 
 namespace Priteza.MiroTo.Explorers
 {
@@ -106,7 +106,7 @@ namespace Priteza.MiroTo.Explorers
 			// be added together in the same order.
 			int index = 0;
 
-			SnapshotInfo tmpSnapInfo = VariationsDialog.GetTmpVariationInfo();
+			SnapshotInfo tmpSnapInfo = VariationsDialog.GetCurrentSnapshotInfoToDisplay();
 
 			// The image size is fixed from the first snapshot only; every later thumbnail is
 			// scaled to it.
@@ -135,7 +135,7 @@ namespace Priteza.MiroTo.Explorers
 				};
 
 				Image image = rSnap.ThumbnailImage;
-				Image imageOfCurr = currItem ? VariationsDialog.GetBoldImage(image) : image;
+				Image imageOfCurr = currItem ? VariationsDialog.DrawSelectedEntry(image) : image;
 				thumbList.Images.Add(imageOfCurr);
 				m_listViewVariations.Items.Add(item);
 
@@ -151,7 +151,7 @@ namespace Priteza.MiroTo.Explorers
 				// points past the list.
 				if (tmpSnapInfo.Thumbnail != null)
 				{
-					thumbList.Images.Add(VariationsDialog.GetBoldImage(tmpSnapInfo.Thumbnail));
+					thumbList.Images.Add(VariationsDialog.DrawSelectedEntry(tmpSnapInfo.Thumbnail));
 				}
 				m_listViewVariations.Items.Add(listItem);
 				index++;
@@ -262,7 +262,7 @@ namespace Priteza.MiroTo.Explorers
 					return;
 				}
 
-				if (VariationsDialog.ActivateSnapshot(snaps[0]))
+				if (VariationsDialog.ApplySnapshot(snaps[0]))
 				{
 					_UpdateButtonsState();
 				}
@@ -312,7 +312,7 @@ namespace Priteza.MiroTo.Explorers
 		{
 			using (new WaitCursor())
 			{
-				if (VariationsDialog.AddNewSnapshot())
+				if (VariationsDialog._ExecAddNewSnapshot())
 				{
 					_UpdateListView();
 					_UpdateButtonsState();
@@ -353,7 +353,7 @@ namespace Priteza.MiroTo.Explorers
 					return;
 				}
 
-				if (VariationsDialog.ActivateSnapshot(snaps[0]))
+				if (VariationsDialog.ApplySnapshot(snaps[0]))
 				{
 					_UpdateButtonsState();
 				}
@@ -443,7 +443,7 @@ namespace Priteza.MiroTo.Explorers
 			// name.
 			object selsnap = (selected == 0) ? Get.Document.VariationsManager.GetSnapshotByName(Get.Document.CurrentProjectVariationInfo.Name) : m_listViewVariations.SelectedItems[0].Tag;
 
-			if (VariationsDialog.SelectPreview(selsnap as RoomSnapshot))
+			if (VariationsDialog.UpdateSnapshotThumbnail(selsnap as RoomSnapshot))
 			{
 				_UpdateListView();
 			}
@@ -451,7 +451,7 @@ namespace Priteza.MiroTo.Explorers
 
 		private void _renameSnapshot()
 		{
-			string newSnaphotName = VariationsDialog.RenameSnapshots(_getSelectedSnapshots());
+			string newSnaphotName = VariationsDialog.ShowNameSelectorDialog(_getSelectedSnapshots());
 			if (!string.IsNullOrEmpty(newSnaphotName))
 			{
 				_UpdateListView();

@@ -90,6 +90,30 @@ namespace Priteza.MiroTo.Explorers
             this.sortExplorerControl1.InitializeLanguage();
         }
 
+        /// <summary>
+        /// The chosen order is stored as the default, which the list's search also uses.
+        /// </summary>
+        private void SortModeChanged(object sorting)
+        {
+            var sortingType = (RoomElementSortingTypes)((TranslatedStringObject)sorting).Tag;
+            PritezaSettings.CurrentUserSettings.DefaultRoomElementSortingType = sortingType;
+            m_tWPFControl?.Sort(sortingType);
+        }
+
+        private void SearchTextChanged(string searchText)
+        {
+            m_tWPFControl?.Search(searchText);
+        }
+
+        /// <summary>
+        /// The list groups by the saved setting, so the choice is stored first.
+        /// </summary>
+        private void GroupModeChanged(bool group)
+        {
+            PritezaSettings.CurrentUserSettings.GroupObjectsInSideExplorer = group;
+            m_tWPFControl?.Group(group);
+        }
+
         #endregion
 
         /// <summary>

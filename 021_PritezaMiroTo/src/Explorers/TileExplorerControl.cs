@@ -97,7 +97,7 @@ namespace Priteza.MiroTo.Explorers
             }
             // Must run after the list and index are built; the index is only meaningful against
             // this exact list.
-            sortExplorerControl1.InitSortModes(value, selectedIndex);
+            sortExplorerControl1.AttachSortingModel(value, selectedIndex);
             // Sends the sort bar to the back of the z-order, which changes how docking lays it out
             // against the other children.
             sortExplorerControl1.SendToBack();
@@ -105,7 +105,22 @@ namespace Priteza.MiroTo.Explorers
 
         internal void UpdateDataOnShow()
         {
-            sortExplorerControl1.UpdateDataOnShow();
+            sortExplorerControl1.InitializeLanguage();
+        }
+
+        /// <summary>
+        /// The chosen order is stored as the default, which the list's search also uses.
+        /// </summary>
+        private void OnSortModeChanged(object sorting)
+        {
+            var sortingType = (TileSortingTypes)((TranslatedStringObject)sorting).Tag;
+            Get.PritezaSettings.CurrentUserSettings.DefaultTileSortingType = sortingType;
+            m_tWPFControl?.Sort(sortingType);
+        }
+
+        private void sortExplorerControl1_FilterPaneVisibilityChanged(string searchText)
+        {
+            m_tWPFControl?.Search(searchText);
         }
 
         /// <summary>

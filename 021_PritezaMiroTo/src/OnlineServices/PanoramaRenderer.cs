@@ -19,6 +19,7 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
 using Priteza.MiroTo.OnlineServices;
 using Priteza.Datamodel.Document;
+using KrpanoCubeImages = Priteza.Framework.Panorama.KrpanoXMLHelpers.KrpanoCubeImages;
 
 namespace Priteza.MiroTo.OnlineServices
 {
@@ -136,7 +137,7 @@ namespace Priteza.MiroTo.OnlineServices
             string tempDirectory = Path.Combine(Get.PritezaSettings.TempPath, Path.GetRandomFileName());
             panoramaFile.RenderQuality = quality;
             panoramaFile.PritezaVersion = ProductVersionInfo.ProductVersion;
-            panoramaFile.RenderType = RenderEngineTypes.FpxController;
+            panoramaFile.RenderType = RenderEngineTypes.ThreeD;
             panoramaFile.CreatedTime = DateTime.Now;
             panoramaFile.VrReady = vrReady;
             foreach (Viewpoint vp in viewpoints)
@@ -150,7 +151,7 @@ namespace Priteza.MiroTo.OnlineServices
                     Directory.CreateDirectory(viewpointTempDirectory);
 
                 // Activate viewpoint
-                ProjectViewpointManager.Instance.ActivateViewpoint(vp, Get.CurRoom);
+                Get.DocumentManager.ViewpointManager.ActivateViewpoint(vp, Get.CurRoom);
                 List<string> panoramaFiles = GetMultithreadPanoramaFiles(quality, viewpointTempDirectory,
                                                                          LightingModeTypes.Day, progressHandler: progressHandler, getPreviewImage: true,
                                                                          tilt: (float)vp.Tilt, pan: (float)vp.Pan, fov: (float)vp.AngleOfView);
@@ -385,7 +386,7 @@ namespace Priteza.MiroTo.OnlineServices
             Vector3D up = default(Vector3D), forward = default(Vector3D);
             // The forward vector is derived from the viewpoint's tilt and pan, and the up vector
             // is computed but not written.
-            Camera.CalculateUpForward(viewpoint.Tilt, viewpoint.Pan, ref up, ref forward);
+            Camera.CalculateUpForward(viewpoint.Tilt, viewpoint.Pan, out up, out forward);
             var camForward = new KrpanoData("forward_vector");
             camForward.SetCustomAttribute("x", forward.X.ToString(System.Globalization.CultureInfo.InvariantCulture));
             camForward.SetCustomAttribute("y", forward.Y.ToString(System.Globalization.CultureInfo.InvariantCulture));
@@ -417,7 +418,7 @@ namespace Priteza.MiroTo.OnlineServices
             string tempDirectory = Path.Combine(Get.PritezaSettings.TempPath, Path.GetRandomFileName());
             panoramaFile.RenderQuality = quality;
             panoramaFile.PritezaVersion = ProductVersionInfo.ProductVersion;
-            panoramaFile.RenderType = RenderEngineTypes.FpxController;
+            panoramaFile.RenderType = RenderEngineTypes.ThreeD;
             panoramaFile.CreatedTime = DateTime.Now;
             panoramaFile.VrReady = vrReady;
             var tileInfos = ProjectInfoManager.Instance.GetAllTileInfos();
@@ -597,18 +598,20 @@ namespace Priteza.MiroTo.OnlineServices
                 // Switching variation is skipped when it is already current, which avoids a
                 // needless reload.
                 if (rs.Name != Get.Document.CurrentProjectVariationInfo.Name)
-                    ProjectVariationsManager.Instance.ActivateVariation(rs);
+                    ApertureCommands.RoomSnapshotApplier.ApplySnapshot(rs);
             }
             
+#if OTHER_VERSION // another version's main window service
             // Don't Show Unnecessary Windows during generation
             Get.MainWindow.SetMainWindowCursorToWait();
             // The UI chrome is hidden while rendering and restored in the finally block, even if
             // rendering throws.
             Get.MainWindow.ShowUnnecessaryControls(false);
+#endif
             // Activate Light
             if (lightMode != null)
             {
-                ProjectLightsManager.Activate(lightMode);
+                Get.Document.CurrentLightingMode = lightMode;
             }
             object images = null;
             System.Drawing.Bitmap[] bitmaps = null;
@@ -648,8 +651,10 @@ namespace Priteza.MiroTo.OnlineServices
 
                 }
             }finally {
+#if OTHER_VERSION
                 Get.MainWindow.SetMainWindowCursorToDefault();
                 Get.MainWindow.ShowUnnecessaryControls(true);
+#endif
                 // Release memory
                 if (bitmaps != null)
                 {

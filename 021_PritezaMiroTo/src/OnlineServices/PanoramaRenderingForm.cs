@@ -23,7 +23,6 @@ using Priteza.Framework.Rendering;
 using System.Drawing;
 using Priteza.Framework.Util.ViewPoint;
 using Priteza.Datamodel.Details.Common;
-using Priteza.WPFControls.PanoramaViewer;
 using System.Windows.Media.Imaging;
 using System.Windows.Interop;
 using System.Xml.Linq;
@@ -879,7 +878,7 @@ namespace Priteza.MiroTo.OnlineServices
         private bool CheckForWindows()
         {
             // True when at least one portal light has an aperture with transparent shapes.
-            return m_currentDocument.Room.PortalLights.Any(a => a.Aperture.GetTransparentShapes().Count > 0);
+            return ApertureCommands.LightCommands.GetPortalLights(m_currentDocument).Any(a => a.Aperture.GetTransparentShapes().Count > 0);
         }
 
         private RenderQuality GetSelectedPhotoTuningRenderQuality()
@@ -934,7 +933,7 @@ namespace Priteza.MiroTo.OnlineServices
             if (m_tabControlPanoramaMode.SelectedTab == m_tabPageViewpoints)
             {
                 var selectVp = m_checkedListBoxViewpoints.SelectedItem as Viewpoint;
-                Framework.Get.OperationManager.Execute(FrameworkConstants.ACTIVATE_VIEWPOINT_COMMAND, selectVp, Framework.Get.CurRoom);
+                Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(selectVp, Framework.Get.CurRoom);
                 ActivatePanoPreview();
             }
             else if (m_tabControlPanoramaMode.SelectedTab == m_tabPage2)
@@ -945,18 +944,18 @@ namespace Priteza.MiroTo.OnlineServices
 
                 using (new WaitCursor())
                 {
-                    Framework.Get.Document.VariationsManager.ActivateSnapshot(selectVariation.RoomSnapshot);
-                    Framework.Get.Document.EditionAppearance.AppearanceSelector.SetCurrentAppearanceManager(selectVariation.LightMode);
+                    ApertureCommands.RoomSnapshotApplier.ApplySnapshot(selectVariation.RoomSnapshot);
+                    Framework.Get.Document.CurrentLightingMode = selectVariation.LightMode;
                     // Lets the scene apply the new snapshot and lighting before the cube faces are
                     // captured.
                     Application.DoEvents();
 
                     ActivatePanoPreview();
 
-                    Framework.Get.Document.EditionAppearance.AppearanceSelector.SetCurrentAppearanceManager(m_defaultVariation.LightMode);
+                    Framework.Get.Document.CurrentLightingMode = m_defaultVariation.LightMode;
                     m_currentVariation = selectVariation;
                     Application.DoEvents();
-                    Framework.Get.Document.VariationsManager.ActivateSnapshot(m_defaultVariation.RoomSnapshot);
+                    ApertureCommands.RoomSnapshotApplier.ApplySnapshot(m_defaultVariation.RoomSnapshot);
                 }
             }
             m_labelClick.Visible = false;
@@ -990,7 +989,7 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 if (PritezaMessageBox.Show(this, s.CAMERAOUTSIDETHEROOM + "\n", PritezaMessageBoxTypes.YESNO) == DialogResult.Yes)
                 {
-                    Framework.Get.OperationManager.Execute(FrameworkConstants.ACTIVATE_VIEWPOINT_COMMAND, new CenterViewpoint(), Framework.Get.CurRoom);
+                    Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(new CenterViewpoint(), Framework.Get.CurRoom);
 
                 }
             }
@@ -1234,9 +1233,13 @@ namespace Priteza.MiroTo.OnlineServices
         /// </summary>
         private void LockRenderTechnologyOptionsByPlatform()
         {
+#if OTHER_VERSION // another version's OS detector; .NET 4.8 does not run on Windows XP
             string operationSystem = OperationSystemDetector.GetOperationSystemInfoString();
             // Both Windows XP and 32-bit processes are limited to 3D panoramas.
             if (operationSystem.Contains("Windows XP") || Is32Bit())
+#else
+            if (Is32Bit())
+#endif
             {
                 m_radioButtonPhotoTuning.Enabled = false;
                 m_radioButtonTurboTuning.Enabled = false;
@@ -1255,7 +1258,7 @@ namespace Priteza.MiroTo.OnlineServices
             // restores its stored flags.
             if (m_defaultVariation.RoomSnapshot.Name != Framework.Get.Document.CurrentProjectVariationInfo.Name)
             {
-                Framework.Get.Document.VariationsManager.ActivateSnapshot(m_defaultVariation.RoomSnapshot);
+                ApertureCommands.RoomSnapshotApplier.ApplySnapshot(m_defaultVariation.RoomSnapshot);
                 Framework.Get.Document.CurrentProjectVariationInfo.IsDefault = m_defaultSnapshotInfo.IsDefault;
                 Framework.Get.Document.CurrentProjectVariationInfo.ThumbnailViewpoint = m_defaultSnapshotInfo.ThumbnailViewpoint;
             }
@@ -1717,7 +1720,7 @@ namespace Priteza.MiroTo.OnlineServices
                 // snapshot and lighting, suggests the next file name, removes the temporary folder
                 // and hides the dialog.
                 UpdateDefaultSnapshot();
-                Framework.Get.Document.EditionAppearance.AppearanceSelector.SetCurrentAppearanceManager(m_defaultVariation.LightMode);
+                Framework.Get.Document.CurrentLightingMode = m_defaultVariation.LightMode;
                 EnablePanel();
                 m_textBoxOutputPanoramaFilename.Text = GetRelativePath(FileNameGenerator.GenerateNextFileName(m_defaultOutputDirectory + "\\" + GetImageFileName() + "-##" + PanoramaFile.EXTENSION, '#'));
 
@@ -1758,7 +1761,7 @@ namespace Priteza.MiroTo.OnlineServices
             finally
             {
                 UpdateDefaultSnapshot();
-                Framework.Get.Document.EditionAppearance.AppearanceSelector.SetCurrentAppearanceManager(m_defaultVariation.LightMode);
+                Framework.Get.Document.CurrentLightingMode = m_defaultVariation.LightMode;
                 EnablePanel();
                 m_textBoxOutputPanoramaFilename.Text = GetRelativePath(FileNameGenerator.GenerateNextFileName(m_defaultOutputDirectory + "\\" + GetImageFileName() + "-##" + PanoramaFile.EXTENSION, '#'));
 

@@ -907,7 +907,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// Asks for a new name of the one selected variation (null stands for the current project
         /// state) and renames it; returns the new name, or null when nothing was renamed.
         /// </summary>
-        private string ShowNameSelectorDialog(List<RoomSnapshot> selectedSnapshots)
+        internal string ShowNameSelectorDialog(List<RoomSnapshot> selectedSnapshots)
         {
             if (selectedSnapshots.Count != 1)
             {
@@ -943,7 +943,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// Lets the user pick the preview of the variation (null: of the current project state);
         /// returns whether a preview was chosen.
         /// </summary>
-        private bool UpdateSnapshotThumbnail(RoomSnapshot snapshot)
+        internal bool UpdateSnapshotThumbnail(RoomSnapshot snapshot)
         {
             NewSnapshotDialog dialog = SystemDialogController.Instance.NewSnapshotDialog;
             if (dialog.ShowDialogInPreviewMode() != DialogResult.OK || dialog.GetResultThumbnail() == null)

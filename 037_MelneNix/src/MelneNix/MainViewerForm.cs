@@ -36,7 +36,7 @@ using System.Windows.Forms.Integration;
 
 namespace MelneNix
 {
-	public class MainViewerForm : Form
+	public class MainViewerForm : Form, PritezaApp.IMainWindow
 	{
 		#region Properties
 
@@ -91,6 +91,7 @@ namespace MelneNix
 			// Required for Windows Form Designer support
 			InitializeComponent();
 
+			PritezaApp.mainWindow = this;
 			ViewPoints = new ViewPointsControl();
 			ViewPoints.Dock = DockStyle.Fill;
 			ViewPoints.BringToFront();
@@ -115,7 +116,7 @@ namespace MelneNix
 
 			// Only program-file updates count here. Other update kinds never make the button
 			// appear.
-			List<UpdateItem> newProgramVersions =
+			List<Priteza.Web.Services.Model.UpdateItemInfo> newProgramVersions =
 				UpdateItemManager.GetNewUpdates(Priteza.CommonInternet.TransferData.VersionType.ProgramFile);
 
 			if (newProgramVersions?.Count > 0)
@@ -926,6 +927,12 @@ namespace MelneNix
 			UpdateRightPanel();
 		}
 
+		public void CloseAnimationSpeedPanel()
+		{
+			m_buttonAnimation.Checked = false;
+			UpdateRightPanel();
+		}
+
 		private void UpdateRightPanel()
 		{
 			// The panel stays visible while either toggle is on. Each toggle controls its own
@@ -989,7 +996,7 @@ namespace MelneNix
 				}
 			}
 
-			QuickRoomBuilder.PrepareRoom(roomWidth, roomDepth, level);
+			ApertureCommands.RoomBuilder.PlaceRectangularRoomOnLevel(roomWidth, roomDepth, level);
 			new BuildQuickRoomCommand(DralaVan.CommandsStrings.BUILD_QUICK_ROOM, level).Execute();
 			// Auto-hide is turned off so the walls of this generated room stay visible.
 			Get.PritezaSettings.CurrentUserSettings.AutoHideWallsAndCeil = false;
@@ -1001,7 +1008,7 @@ namespace MelneNix
 			// The object is centred in the room, e.g. a 3000 room with an object 1500 wide and 600
 			// thick gives (750, 1200, 0).
 			connector.Location = new Priteza.Geom3D.Point3D(roomWidth / 2d - groupObject.Width / 2d, roomDepth / 2d - groupObject.Thickness / 2d, 0d);
-			GroupObjectPlacer.Place(groupObject, connector);
+			new ApertureCommands.CreateGroupCommand2(groupObject, connector).Invoke(true);
 
 			SetViewpoint(new Priteza.Datamodel.Priteza.Datamodel.Viewpoints.SideViewOfRoomObjectViewpoint(groupObject.RoomObjects, Get.Camera));
 
@@ -1019,7 +1026,7 @@ namespace MelneNix
 				HiddenWallsManager.Instance.AddHiddenWall(wall);
 				ApertureCommands.HideShowWallCommand.SetWallHidden(wall, true, null);
 			}
-			LevelVisibilityHelper.UpdateLevel(Get.DocumentManager.MainDocument.CurrentLevel, false, true, false);
+			ApertureCommands.HideShowCeilCommand.SetLevelVisibility(Get.DocumentManager.MainDocument.CurrentLevel, false, true, false);
 			View3DManager.GetMainView().UpdateAll();
 		}
 

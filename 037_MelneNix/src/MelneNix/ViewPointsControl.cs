@@ -170,7 +170,7 @@ namespace MelneNix
 			Viewpoint curViewpoint = Animator.CurrentViewpoint;
 			// The move starts from the animator's current viewpoint, not the one previously
 			// selected in the list.
-			PritezaApp.PriteZaViewController.ActivateViewpoint(curViewpoint, selectedViewpoint, CurRoom, false);
+			ApertureCommands.ViewpointManager.Instance.ActivateViewpoint(curViewpoint, selectedViewpoint, CurRoom, false);
 		}
 
         private void buttonFlyAroundRoom_Click(object sender, EventArgs args)
@@ -193,7 +193,7 @@ namespace MelneNix
                 // queued.
                 if (item is TopViewpoint && isChecked)
                 {
-                    PritezaApp.PriteZaViewController.Level_ChangeWithoutViewpoint(CurLevel, false, true, false);
+                    ApertureCommands.HideShowCeilCommand.SetLevelVisibility(CurLevel, false, true, false);
                     Updator.FireUpdate();
                 }
 
@@ -308,6 +308,14 @@ namespace MelneNix
         {
             Show3dView().Select();
             PritezaApp.mainWindow.CloseAnimationSpeedPanel();
+        }
+
+        /// <summary>Shows the viewer's 3D view and gives it back.</summary>
+        private static Control Show3dView()
+        {
+            Control view = View3DCore.View3DManager.GetMainView();
+            view.Visible = true;
+            return view;
         }
 
         protected override void Dispose(bool disposing)

@@ -1,8 +1,8 @@
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
 using Priteza.Framework.Document;
-using Priteza.Framework.Localization;
-using Priteza.Framework.Undo.UndoCommands;
+using DralaVan;
+using Priteza.Framework.UI;
 
 namespace WPFControls.Explorers.AperturesExplorer
 {
@@ -21,7 +21,7 @@ namespace WPFControls.Explorers.AperturesExplorer
 
             // In 3D view the focus entry focuses the current aperture; in other views it is
             // replaced by the open action.
-            bool view3D = Get.UIManager.ViewMode == AppViewMode.View3d;
+            bool view3D = Get.UIManager.ViewMode == ViewModes.View3D;
 
             if (view3D)
             {

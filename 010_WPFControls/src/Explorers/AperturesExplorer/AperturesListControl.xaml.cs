@@ -9,7 +9,7 @@ using System.Windows.Input;
 using System.Windows.Interop;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
-using DralaVan.DralaVan.ApertureCommands;
+using ApertureCommands;
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Constructive;
@@ -18,8 +18,6 @@ using Priteza.Datamodel.Document;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures;
 using Priteza.Framework;
 using Priteza.Framework.Document;
-using Priteza.Framework.DrawingModule.Objects;
-using Priteza.Framework.DrawingModule.Objects.RoomObjects;
 using Priteza.Framework.Edition;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.ObjectShells;
@@ -253,13 +251,13 @@ namespace WPFControls.Explorers.AperturesExplorer
                     m_selectedApertures.Remove(selectedAperture.SourceType);
                 }
 
-                Updator.SelectedApertures.Update(m_selectedApertures);
+                new ApertureSelectCommand2(m_selectedApertures).Invoke(true);
             }
             else
             {
                 m_selectedApertures.Clear();
                 m_selectedApertures.Add(selectedAperture.SourceType);
-                Updator.SelectedApertures.Update(selectedAperture.SourceType);
+                new ApertureSelectCommand2(selectedAperture.SourceType).Invoke(true);
             }
         }
 
@@ -467,7 +465,7 @@ namespace WPFControls.Explorers.AperturesExplorer
             {
                 icon = Get.SkinManager.GetIconById("Apertures\\doorSingle.ico", 32);
             }
-            else if (curAperture is StandardDoor || curAperture is DinDoors.DinDoor)
+            else if (curAperture is StandardDoor || curAperture is Priteza.Datamodel.Architect.Apertures.DinDoors.DinDoor)
             {
                 icon = Get.SkinManager.GetIconById("Apertures\\doorSingle.ico", 32);
             }
@@ -567,7 +565,8 @@ namespace WPFControls.Explorers.AperturesExplorer
         {
             var command =
                 (e.OriginalSource as MenuItem)
-                .Tag as CommandBase;
+                .Tag as DralaVan.CommandAction;
+#if OTHER_VERSION
             var sceneCommand = command as ApertureCommand;
             if (sceneCommand != null)
             {
@@ -575,7 +574,8 @@ namespace WPFControls.Explorers.AperturesExplorer
                 sceneCommand.SetParameter(name);
             }
 
-            command.Execute(null, EventArgs.Empty);
+#endif
+            command.Execute();
         }
     }
 }

@@ -4,9 +4,7 @@ namespace WPFControls.Explorers.EdgesExplorer
     using System.Linq;
     using Priteza.Datamodel.Architect.Edges;
     using Priteza.Framework;
-    using Priteza.Priteza.UI.Application;
-    using Priteza.VisUI.Commands.HelperCommands.EdgeCommands;
-    using Priteza.VisUI.Commands.HelperCommands.ObjectCommand;
+    using DralaVan;
 
     /// <summary>
     /// Represents a <see cref="Edge"/>'s action wrapper.
@@ -45,14 +43,16 @@ namespace WPFControls.Explorers.EdgesExplorer
                 planarCommand = new PlanarProfileCommand(new List<Edge>() { EdgeManager.CurrentEdge });
             }
 
-            AbstractCommand edgeCommand;
+            CommandAction edgeCommand;
             // In Prefab view mode the assign action applies a prefab to this wrapper's edge;
             // otherwise the general profile assignment command is used.
+#if OTHER_VERSION
             if (Get.UIManager.ViewMode == ViewModeItem.Prefab)
             {
                 edgeCommand = new AssignEdgePrefabCommand(m_edge);
             }
             else
+#endif
             {
                 edgeCommand = new AssignEdgeProfileCommand();
             }

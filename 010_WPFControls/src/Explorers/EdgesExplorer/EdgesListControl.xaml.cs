@@ -17,6 +17,8 @@ using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Edition;
 using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI;
+using DralaVan;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Utils.WPF;
 using Icon = System.Drawing.Icon;
@@ -410,7 +412,7 @@ namespace WPFControls.Explorers.EdgesExplorer
 
             // A double-click on an edge item in 3D view moves the camera to the edge. vp1 records
             // the current camera and hidden objects as the starting point.
-            if (e.ClickCount == 2 && selItem.Children == null && Get.UIManager.ViewMode == AppViewMode.View3d)
+            if (e.ClickCount == 2 && selItem.Children == null && Get.UIManager.ViewMode == ViewModes.View3D)
             {
                 var vp1 = new Viewpoint(string.Empty);
                 vp1.Assign(Get.Camera);
@@ -419,11 +421,11 @@ namespace WPFControls.Explorers.EdgesExplorer
                
                 if(Get.PritezaSettings.CurrentUserSettings.AnimateCameraDuringViewpointsChange)
                 {
-                    ControlsCreator.GetViewpointsChanger().MoveToViewpoint(vp1, vp2, Get.CurRoom);
+                    ApertureCommands.ViewpointManager.Instance.MoveToViewpoint(vp1, vp2, Get.CurRoom);
                 }
                 else
                 {
-                    ControlsCreator.GetViewpointsChanger().ActivateViewpoint(vp1, vp2, Get.CurRoom);
+                    ApertureCommands.ViewpointManager.Instance.ActivateViewpoint(vp1, vp2, Get.CurRoom);
                 }
                 
             }
@@ -572,7 +574,7 @@ namespace WPFControls.Explorers.EdgesExplorer
             if(selItem.Children == null)
             {
                 DocumentActions.EdgeSelectionChangedAction.Execute(selItem.SourceType, false);
-                if (Get.UIManager.ViewMode != AppViewMode.View3d)
+                if (Get.UIManager.ViewMode != ViewModes.View3D)
                 {
                     DocumentActions.CameraActivateEdgeAction.Execute(selItem.SourceType);
                 }
@@ -584,7 +586,7 @@ namespace WPFControls.Explorers.EdgesExplorer
                 // Outside 3D view, the camera goes to the edge, or to the first edge of a selected
                 // construction. A construction exists only when it has at least one edge, so
                 // children[0] is present.
-                if (Get.UIManager.ViewMode != AppViewMode.View3d)
+                if (Get.UIManager.ViewMode != ViewModes.View3D)
                 {
                     DocumentActions.CameraActivateEdgeAction.Execute(children[0]);
                 }

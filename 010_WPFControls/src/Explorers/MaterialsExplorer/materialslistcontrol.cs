@@ -32,6 +32,8 @@ using Priteza.Geom3D.Objects3d;
 using WPFControls.Explorers.AperturesExplorer;
 using Priteza.Utils.WPF;
 using Priteza.Datamodel.Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.Murals;
+using WPFControls.Actions;
 using ImageSource = System.Windows.Media.ImageSource;
 
 
@@ -910,7 +912,7 @@ namespace WPFControls.Explorers.MaterialsExplorer
 
             m_updatingFromTree = true;
             Get.MaterialSelector.CurSelection = new MaterialSelection(m_lastSelectedMaterial.SourceType, region, 
-                MaterialSelectionType.RegionMaterial, true, selectedMaterial.MaterialOwner, objectParent);
+                MaterialSelectionType.PickedPart, true, selectedMaterial.MaterialOwner, objectParent);
         }
 
         /// <summary>
@@ -1278,7 +1280,7 @@ namespace WPFControls.Explorers.MaterialsExplorer
                 return;
             }
 
-            MaterialTemplateManager.CopyMaterial(MaterialsHelper.GetSameMaterials(new Tuple<Material, MaterialOwner>(headerItem.SourceType, headerItem.MaterialOwner)), m_lastSelectedMaterial.SourceType);
+            ApertureCommands.MaterialCommands.ExchangeMaterials(MaterialsHelper.GetSameMaterials(new Tuple<Material, MaterialOwner>(headerItem.SourceType, headerItem.MaterialOwner)), m_lastSelectedMaterial.SourceType);
 
         }
 

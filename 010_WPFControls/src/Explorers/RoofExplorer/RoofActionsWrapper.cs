@@ -11,8 +11,8 @@ namespace WPFControls.Explorers.RoofExplorer
         /// </summary>
         public override void CreateItems()
         {
-            var changeLevelType = new Commands.RoofBevelActions.RoofBevelChangeLevelType();
-            var changeConnectionAngle = new Commands.RoofBevelActions.RoofBevelChangeConnectionAngle();
+            var changeLevelType = new Design.Commands.RoofBevelActions.RoofBevelChangeLevelType();
+            var changeConnectionAngle = new Design.Commands.RoofBevelActions.RoofBevelChangeConnectionAngle();
 
             AddItem(CreateItem(changeLevelType));
             AddItem(CreateItem(changeConnectionAngle));

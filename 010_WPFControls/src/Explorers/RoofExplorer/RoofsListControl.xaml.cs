@@ -409,7 +409,7 @@ namespace WPFControls.Explorers.RoofExplorer
         private void OnMenuItem_Click(object sender, RoutedEventArgs e)
         {
             // Get the tag (aka the command) from the originating menu item and execute it
-            ((e.OriginalSource as MenuItem).Tag as Commands.Action).Execute();
+            ((e.OriginalSource as MenuItem).Tag as DralaVan.CommandAction).Execute();
         }
 
         private void OnItemRightMouseClick(object sender, MouseButtonEventArgs e)

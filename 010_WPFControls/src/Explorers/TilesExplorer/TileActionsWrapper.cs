@@ -6,6 +6,7 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Document;
+using DralaVan;
 
 namespace WPFControls.Explorers.TilesExplorer
 {
@@ -13,7 +14,7 @@ namespace WPFControls.Explorers.TilesExplorer
     /// Builds the tile context menu; single-tile actions appear only when exactly one tile is
     /// selected, basket actions always.
     /// </summary>
-    class TileActionsWrapper : Utils.ActionsWrapper
+    class TileActionsWrapper : ActionsWrapper
     {
         private readonly List<(Tile, RegionAllocationTypes)> m_allTiles;
         private readonly List<(Tile, RegionAllocationTypes)> m_selectedTiles;

@@ -10,6 +10,7 @@ using Priteza.Datamodel;
 using Priteza.Datamodel.Output.PartList;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Edition;

@@ -11,7 +11,7 @@ using WPFControls.Utils;
 using Priteza.Datamodel.Document;
 using Priteza.Framework;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.Localization;
+using DralaVan;
 using Priteza.Utils.WPF;
 using NineRays.Obfuscator;
 

@@ -2,7 +2,6 @@ using System.Linq;
 using System.Windows.Controls;
 using DralaVan;
 using DralaVan.Containers;
-using DralaVan.Managers;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.UI;
@@ -44,12 +43,12 @@ namespace WPFControls.RoomElementsExplorer.ActionsWrappers
 
             // The wall command depends on the work mode: wall selection in 2D visualization, wall
             // editing in 3D, and neither in any other mode.
-            if (UIManager.WorkMode == WorkModes.Visulization2DMode)
+            if (Priteza.Framework.Get.UIManager.WorkMode == WorkModes.Visulization2DMode)
             {
                 var selectWalls = new CommandVis2DPropertiesSelectWalls();
                 AddItem(CreateItem(selectWalls));
             }
-            else if (UIManager.WorkMode == WorkModes.Visulization3DMode)
+            else if (Priteza.Framework.Get.UIManager.WorkMode == WorkModes.Visulization3DMode)
             {
                 var editWalls = new CommandVis3DPropertiesEditWalls();
                 AddItem(CreateItem(editWalls));
@@ -69,7 +68,7 @@ namespace WPFControls.RoomElementsExplorer.ActionsWrappers
                 var exportToPdf = new MenuItem
                                       {
                                           Header = CommandsStrings.EXPORT_MURAL, 
-                                          IsEnabled = UIManager.ViewMode != ViewModes.ParameterDefinition
+                                          IsEnabled = Priteza.Framework.Get.UIManager.ViewMode != ViewModes.ParameterDefinition
                                       };
 
                 var mural2D = new MenuItem {Header = CommandsStrings.GEOMETRY_2D};

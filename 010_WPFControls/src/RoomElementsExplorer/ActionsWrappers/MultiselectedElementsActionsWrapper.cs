@@ -2,7 +2,6 @@ using System.Collections.Generic;
 using System.Linq;
 using DralaVan;
 using DralaVan.Containers;
-using DralaVan.Managers;
 using Priteza.Datamodel.Architect;
 using static Priteza.Framework.Get;
 

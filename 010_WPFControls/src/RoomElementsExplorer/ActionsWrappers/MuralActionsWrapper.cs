@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using DralaVan;
 using DralaVan.Containers;
-using DralaVan.Managers;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework;
 using Priteza.Framework.UI;
@@ -42,7 +41,7 @@ namespace WPFControls.RoomElementsExplorer.ActionsWrappers
             var exportToPdf = new MenuItem
                                   {
                                       Header = CommandsStrings.EXPORT_MURAL,
-                                      IsEnabled = UIManager.ViewMode != ViewModes.ParameterDefinition
+                                      IsEnabled = Priteza.Framework.Get.UIManager.ViewMode != ViewModes.ParameterDefinition
                                   };
 
             var mural2D = new MenuItem {Header = CommandsStrings.GEOMETRY_2D};

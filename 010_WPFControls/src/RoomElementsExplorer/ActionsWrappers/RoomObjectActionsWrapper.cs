@@ -1,7 +1,6 @@
 using System.Windows.Controls;
 using DralaVan;
 using DralaVan.Containers;
-using DralaVan.Managers;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;

@@ -25,6 +25,8 @@ namespace Priteza.Framework.Skin.Controls
         Thumbnails = LargeIcon,
         ThumbnailsView = LargeIcon,
         ThumbView = LargeIcon,
+        ThumbnailsMode = LargeIcon,
+        DetailsMode = Details,
         CustomListView = LargeIcon,
         LargeAndDetails = Both,
         SmallIcon = Both,

@@ -16,6 +16,8 @@ namespace Priteza.Framework.Skin.Controls
         Solid = Single,
         // The separator line MiroTo's activation form names.
         Separator = Line,
+        // The header border InsideLightTabPage's designer names.
+        Tag = Single,
         // The viewer's settings dialog.
         HorizontalLineRaised = Line,
         // The level editor's wall page: a bottom line across the whole width.

@@ -72,7 +72,7 @@ namespace App.Apertures {
         {
             InitializeComponent();
             
-            Updator.CurAperture.Change += new SelChangeHandler(base.GetUpdater().InvokeUpdate);
+            Updator.CurAperture.Change += new SelChangeHandler(base.Updator.InvokeUpdate);
             Updator.CurAperture.Change += new SelChangeHandler(OnCurrentApertureChanged);
             Get.UIManager.CurrentToolChangedEvent += new Priteza.Framework.UI.CurrentToolChangedHandler(UIManager_CurrentToolChangedEvent);
             Get.PritezaSettings.CurrentUserSettings.OnModulePropertiesLoaded += new UserSettings.ModulePropertiesLoadedHandler(OnModulePropertiesLoaded);
@@ -1479,7 +1479,7 @@ namespace App.Apertures {
                 bool editApertureShapeButtonEnabled = false;
                 if (curAperture != null)
                 {
-                	editApertureShapeButtonEnabled = VisibilityChecker.CanEditAperture(curAperture) && !curApertureHasMultipleSelection; 
+                	editApertureShapeButtonEnabled = global::ApertureCommands.SwitchApertureModeCommand.CanEditAperture(curAperture) && !curApertureHasMultipleSelection; 
                 }
                 
                 Get.UIManager.StandardToolBar.UseEditButton = editApertureShapeButtonEnabled;
@@ -2146,9 +2146,9 @@ namespace App.Apertures {
                     curAperture.UpdateTransformableParts();
                 }
 
-                ViewInstances.ToolOptionsInstance.SetOrientation(toolType);
-                ViewInstances.ToolOptionsInstance.ConfigureDialog(curAperture, toolType, apertureType, false);
-                ViewInstances.ToolOptionsInstance.SetPreviewAperture(curAperture);
+                ViewInstances.ToolOptionsInstance.SetMode(toolType);
+                ViewInstances.ToolOptionsInstance.SetAperture(curAperture, toolType, apertureType, false);
+                ViewInstances.ToolOptionsInstance.SelectAperture(curAperture);
                 ViewInstances.ToolOptionsInstance.ShowDialog(new EventHandler(OnDWTypeOkClick));
             }
         }
@@ -2157,7 +2157,7 @@ namespace App.Apertures {
         {
             // The result from the type dialog is added to the recent list and then placed as a new
             // aperture.
-            Aperture result = ViewInstances.ToolOptionsInstance.SetNewApertureSize();
+            Aperture result = ViewInstances.ToolOptionsInstance.GetResultAperture();
             Get.DocumentManager.RecentApertures.AddToRecent(result);
             ApertureCatalog.PlaceAperture(result);
             UpdateDeleteAllButtonState();
@@ -2168,7 +2168,7 @@ namespace App.Apertures {
         	
         	using (new WaitCursor())
             {
-                Aperture newAperture = ViewInstances.ToolOptionsInstance.SetNewApertureSize();
+                Aperture newAperture = ViewInstances.ToolOptionsInstance.GetResultAperture();
                 // The construction dialog replaces the current aperture instead of placing a new
                 // one.
                 ApertureEditor2.ApplyAperture(newAperture);
@@ -2200,9 +2200,9 @@ namespace App.Apertures {
                 newAperture.EnabledLeftCorner = Get.CurAperture.EnabledLeftCorner;
                 newAperture.EnabledRightCorner = Get.CurAperture.EnabledRightCorner;
 
-                ViewInstances.ToolOptionsInstance.SetOrientation(Orientation2.None);
-                ViewInstances.ToolOptionsInstance.ConfigureDialog(newAperture, Orientation2.None, newAperture.Type, false);
-                ViewInstances.ToolOptionsInstance.SetPreviewAperture(newAperture);
+                ViewInstances.ToolOptionsInstance.SetMode(Orientation2.None);
+                ViewInstances.ToolOptionsInstance.SetAperture(newAperture, Orientation2.None, newAperture.Type, false);
+                ViewInstances.ToolOptionsInstance.SelectAperture(newAperture);
                 ViewInstances.ToolOptionsInstance.ShowDialog(new EventHandler(OnClickOkCancelWindowAndDoorType));
             }
         }
@@ -2215,13 +2215,13 @@ namespace App.Apertures {
             // is not added.
             if (oldSill!=null)
             {
-                new ModifyWindowSillCommand(oldSill, newSill).Invoke(true);
+                new global::ApertureCommands.EditWindowSillCommand(oldSill, newSill).Invoke(true);
                 return;
             }
             
             // A new sill needs a connector sized from its cut-into width and height.
             SideFaceConnector conn = ConnectorsHelper.GetConnectorForWindowSill(Get.CurAperture, newSill.CutIntoWidth, newSill.Height);
-            new AddWindowSillCommand(newSill, conn).Invoke(true);
+            new global::ApertureCommands.CreateMuralFromConnectorCommand(newSill, conn).Invoke(true);
         }
 
         private static StandardAperture CopyCurrentDoorWindowType(ApertureTypes newType)
@@ -2235,17 +2235,17 @@ namespace App.Apertures {
         {
             // Clearing the pending aperture makes the tool place a default one instead of one
             // chosen in a dialog.
-            AperturePlacement.ApertureToPlace = null;
+            ApertureTools.ApertureTool.CurrentAperture = null;
         }
 
         private void OnButtonDoorClick(object sender, System.EventArgs e)
         {
-            AperturePlacement.ApertureToPlace = null;
+            ApertureTools.ApertureTool.CurrentAperture = null;
         }
 
         private void OnButtonWindowClick(object sender, System.EventArgs e)
         {
-            AperturePlacement.ApertureToPlace = null;
+            ApertureTools.ApertureTool.CurrentAperture = null;
         }
 
         private void OnButtonFurnitureApplyStyleToAllClick(object sender, EventArgs e)
@@ -2259,12 +2259,26 @@ namespace App.Apertures {
 
         private void m_buttonCornerWindow_Click(object sender, EventArgs e)
         {
-            AperturePlacement.ApertureToPlace = null;
+            ApertureTools.ApertureTool.CurrentAperture = null;
         }
 
         private void OnButtonWindowSillAssistantClick(object sender, EventArgs e)
         {
 	        ViewInstances.SessionStateInstance.ShowDialog(new EventHandler(OnWindowSillConstructiveOkClick));
+        }
+
+        /// <summary>
+        /// The face and aperture views edit the aperture locally: the fields go to the view's
+        /// transform tool, which applies them when the edit is accepted.
+        /// </summary>
+        private bool ViewLocalOrAperture()
+        {
+            return IsLocalEditTabPage && GetOrientedParams() != null;
+        }
+
+        private Priteza.Framework.UI.Tools.Transform.TransformObjectTool GetOrientedParams()
+        {
+            return GetLocalEditingSelection();
         }
 
     }

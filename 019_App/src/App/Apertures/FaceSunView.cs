@@ -48,12 +48,10 @@ namespace App.Apertures
             get { return WorkModeCategory.BuildingProject; }
         }
 
-#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
-            return RegionProvider.GetFaceRegions();
+            return RegionInViewShell.GetRegionsInCurrentWall();
         }
-#endif
 
         /// <summary>
         /// Прямоугольная область, описанная вокруг проекции траектории солнца на фасад

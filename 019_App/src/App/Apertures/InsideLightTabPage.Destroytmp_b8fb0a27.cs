@@ -30,6 +30,11 @@ namespace App.Apertures
         #region Construction and initialization
 
         /// <summary>
+        /// Set while several lights are selected; the page's values then go to all of them.
+        /// </summary>
+        private MultiselectedLightsPropertyWrapperHelper MultiselectedLightsWrapper { get; set; }
+
+        /// <summary>
         /// Constructor of the class
         /// </summary>
         public InsideLightTabPage()
@@ -37,7 +42,7 @@ namespace App.Apertures
             InitializeComponent();
             
             // event handler setting
-            Document.Updator.CurLight.Change += new Document.SelChangeHandler(PanelUpdater.InvokeUpdate);
+            Priteza.Datamodel.Document.Updator.CurLight.Change += new Priteza.Datamodel.Document.SelChangeHandler(base.Updator.InvokeUpdate);
             MultiselectedLightsWrapper = null;
             Get.UIManager.CurrentToolChangedEvent += new CurrentToolChangedHandler(HandleCurrentToolChangedEvent);
             ChangeManager.ModifyingDocumentEvent += new ModifyingDocumentHandler(HandleModifyingDocumentEvent);
@@ -180,16 +185,16 @@ namespace App.Apertures
                 return;
             }
 
-            m_textPrevNextName.Text = Get.CurLight.Name;
+            m_textPrevNextName.Text = global::ApertureCommands.LightCommands.GetCurrentLightName();
             m_numericBrightness.SetValue(Get.CurLight.IntensityLumen);
-            m_numericRadius.SetValue(Get.CurLight.Diffusion);
+            m_numericRadius.SetValue(Get.CurLight.Radius);
             m_numericMountingHeight.SetValue(Get.CurLight.MountingHeight);
-            m_numericDistanceX.SetValue(Get.CurLight.DistanceXConst);
-            m_numericDistanceY.SetValue(Get.CurLight.DistanceYConst);
+            m_numericDistanceX.SetValue(Get.CurLight.DistanceX);
+            m_numericDistanceY.SetValue(Get.CurLight.DistanceY);
             m_checkBoxEnabled.Checked = Get.CurLight.IsEnabled;
             m_color.Color = Get.CurLight.Color;
-            m_numericAngle.SetValue(Get.CurLight.Angle);
-            m_buttonDelete.Enabled = Get.CurLight.CanBeDeleted(Get.CurLight);
+            m_numericAngle.SetValue(global::ApertureCommands.LightCommands.GetSpotLightAngle());
+            m_buttonDelete.Enabled = global::ApertureCommands.LightCommands.CanRemoveLight(Get.CurLight, false);
 
             switch (Get.UIManager.CurrentToolType)
             {
@@ -353,8 +358,8 @@ namespace App.Apertures
             }
             else
             {
-                m_numericDistanceX.SetValue( ModelUpdater.GetDistance(ActiveView) );
-                m_numericDistanceY.SetValue( ModelUpdater.GetDistance(ActiveView) );
+                m_numericDistanceX.SetValue( ModelUpdater.LocalDWFront(GetLocalEditingSelection()) );
+                m_numericDistanceY.SetValue( new DoubleEx(ModelUpdater.LocalDWFrontWidthY(GetLocalEditingSelection())) );
 
                 if (Get.UIManager.ViewMode == ViewModes.Plane)
                 {
@@ -393,7 +398,7 @@ namespace App.Apertures
         private void HandleButtonPreviousClick(object sender, EventArgs e)
         {
             // Previous Light
-            Get.Document.Lights.Prev();
+            global::ApertureCommands.LightCommands.ApplyLightSecondaryDefaults();
         }
         /// <summary>
         /// Handles the ButtonPreviousClick and the ButtonNextClick events 
@@ -404,7 +409,7 @@ namespace App.Apertures
         private void HandleButtonNextClick(object sender, EventArgs e)
         {
             // Next Light
-            Get.Document.Lights.Next();
+            global::ApertureCommands.LightCommands.ApplyLightDefaults();
         }
 
         /// <summary>
@@ -420,7 +425,7 @@ namespace App.Apertures
             double value = m_numericBrightness.GetValue();
             if (ActivatedEditModeIn3D)
             {
-                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.Intensity, value);
+                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.Brightness, value);
                 return;
             }
 
@@ -480,7 +485,7 @@ namespace App.Apertures
             }
             else
             {
-                Get.CurLight.MountingHeight = value;
+                global::ApertureCommands.LightCommands.SetLightMountingHeight(value);
             }
         }
 
@@ -496,13 +501,13 @@ namespace App.Apertures
             double value = m_numericDistanceX.GetValue();
             if (ActivatedEditModeIn3D)
             {
-                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.X, value);
+                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.DistanceX, value);
                 return;
             }
             
-            if (IsInPlaneView())
+            if (IsLocalEditTabPage)
             {
-                ModelUpdater.SetDistanceX(ActiveView, value);
+                ModelUpdater.SetLocalDWFrontWidthWidth(GetLocalEditingSelection(), value);
             }
             else if (MultiselectedLightsWrapper != null)
             {
@@ -510,7 +515,7 @@ namespace App.Apertures
             }
             else
             {
-                Get.CurLight.DistanceXConst = value;
+                global::ApertureCommands.LightCommands.SetLightXDistance(value);
             }
         }
 
@@ -526,13 +531,13 @@ namespace App.Apertures
             double value = m_numericDistanceY.GetValue();
             if (ActivatedEditModeIn3D)
             {
-                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.Y, value);
+                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.DistanceY, value);
                 return;
             }
             
-            if (IsInPlaneView())
+            if (IsLocalEditTabPage)
             {
-                ModelUpdater.SetDistanceY(ActiveView, value);
+                ModelUpdater.SetLocalDWFrontY(GetLocalEditingSelection(), value);
             }
             else if (MultiselectedLightsWrapper != null)
             {
@@ -540,7 +545,7 @@ namespace App.Apertures
             }
             else
             {
-                Get.CurLight.DistanceYConst = value;
+                global::ApertureCommands.LightCommands.SetLightYDistance(value);
             }
         }
 
@@ -562,7 +567,7 @@ namespace App.Apertures
             }
             else
             {
-                Get.CurLight.IsEnabled = m_checkBoxEnabled.Checked;
+                global::ApertureCommands.LightCommands.SetLightVisible(Get.CurLight, m_checkBoxEnabled.Checked);
             }
         }
 
@@ -577,11 +582,11 @@ namespace App.Apertures
 
             if (ActivatedEditModeIn3D)
             {
-                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.Diffusion, m_numericRadius.GetValue());
+                Get.UIManager.PerformLightObject3DModifiedEvent(LightObject3DProperties.Radius, m_numericRadius.GetValue());
                 return;
             }
             
-            if (ActiveView != null && ((View)ActiveView).ToolManager.ActiveTool is TransformObjectTool)
+            if (WorkView != null && WorkView.ToolManager.ActiveTool is TransformObjectTool)
             {
                 Get.UIManager.SetDefaultToolType();
             }
@@ -592,7 +597,7 @@ namespace App.Apertures
             }
             else
             {
-                Get.CurLight.Diffusion = m_numericRadius.GetValue();
+                global::ApertureCommands.LightCommands.SetLightPower(m_numericRadius.GetValue());
             }
         }
 
@@ -617,7 +622,7 @@ namespace App.Apertures
             }
             else
             {
-                LightHelper.SetColor(Get.CurLight, m_color.Color);
+                global::ApertureCommands.LightCommands.SetLightColor(Get.CurLight, m_color.Color);
             }
         }
 
@@ -640,12 +645,12 @@ namespace App.Apertures
         {
             if (EditProtection) return;
 
-            if (ActiveView != null && ((View)ActiveView).ToolManager.ActiveTool is TransformObjectTool)
+            if (WorkView != null && WorkView.ToolManager.ActiveTool is TransformObjectTool)
             {
                 Get.UIManager.SetDefaultToolType();
             }
 
-            Get.CurLight.Angle = m_numericAngle.GetValue();
+            global::ApertureCommands.LightCommands.MoveLightTo(Get.CurLight, Get.CurLight.Location2D, m_numericAngle.GetValue());
         }
 
         /// <summary>
@@ -660,7 +665,7 @@ namespace App.Apertures
                 Get.UIManager.SetDefaultToolType();
             }
 
-            Get.CurLight.Reset();
+            global::ApertureCommands.LightCommands.ResetLights();
         }
 
         /// <summary>
@@ -672,7 +677,7 @@ namespace App.Apertures
         {
             using (new WaitCursor())
             {
-                Get.CurLight.Delete();
+                global::ApertureCommands.LightCommands.RemoveSelectedLights();
             }
         }
 
@@ -685,7 +690,7 @@ namespace App.Apertures
         {
             if (EditProtection) return;
 
-            Editing.SetGlobalHighlight(m_numericGlobalHighlight.GetValue() * 1.0);
+            global::ApertureCommands.LightCommands.SetLightLevel(m_numericGlobalHighlight.GetValue() * 1.0);
         }
 
         /// <summary>

@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using ApertureCommands;
 using DralaVan;
 using Priteza.Datamodel.Architect;
@@ -25,21 +26,24 @@ namespace App.Apertures
 
         /// <summary>
         /// Builds the walls of the room in the current level as one undo step: the level's walls
-        /// go, the room's walls are drawn one after the other and the open ends joined. An empty
-        /// room leaves the level as it is.
+        /// go and the room's walls are drawn one after the other; of a closed room the last wall
+        /// is left to the knot join, as the room builder closes its rooms. An empty room leaves
+        /// the level as it is.
         /// </summary>
         private static void BuildQuickRoom(Level room)
         {
             if (room == null || room.Walls.Count == 0 || Get.CurLevel == null)
                 return;
 
+            bool closed = room.Knots.Cast<WallKnot>().All(knot => knot.Walls.Count > 1);
             CumulativeCommand command = new CumulativeCommand(CommandsStrings.BUILD_QUICK_ROOM);
             command.Add(new RemoveWallsCommand(string.Empty));
-            foreach (Wall wall in room.Walls)
+            for (int i = 0; i < (closed ? room.Walls.Count - 1 : room.Walls.Count); i++)
             {
-                command.Add(new WallCreateCommand(string.Empty, wall.StartPoint, wall.EndPoint));
+                command.Add(new WallCreateCommand(string.Empty, room.Walls[i].StartPoint, room.Walls[i].EndPoint));
             }
-            command.Add(new JoinKnotsCommand(string.Empty));
+            if (closed)
+                command.Add(new JoinKnotsCommand(string.Empty));
             command.Invoke(true);
         }
 

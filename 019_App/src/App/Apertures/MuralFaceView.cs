@@ -89,12 +89,10 @@ namespace App.Apertures
             return face.Construction is Mural;
         }
 
-#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
-            return RegionProvider.GetRegionsForMurals();
+            return RegionInViewShell.GetRegionsInCurrentMural();
         }
-#endif
 
         protected override void DrawBackLayer()
         {

@@ -55,8 +55,8 @@ namespace App.Apertures
             this.InitializeComponent();
             // All three subscriptions are made here, but Dispose only releases components, so
             // these handlers stay attached to the shared sources.
-            Updator.CurWall.Change += new SelChangeHandler(base.GetUpdateInvoker().InvokeUpdate);
-            Updator.CurRoofDormer.Change += new SelChangeHandler(base.GetUpdateInvoker().InvokeUpdate);
+            Updator.CurWall.Change += new SelChangeHandler(base.Updator.InvokeUpdate);
+            Updator.CurRoofDormer.Change += new SelChangeHandler(base.Updator.InvokeUpdate);
             Get.UIManager.CurrentToolChangedEvent += new CurrentToolChangedHandler(this.OnCurrentToolChanged);
         }
 
@@ -1052,6 +1052,24 @@ namespace App.Apertures
             }
         }
 
+        /// <summary>
+        /// While the advanced properties button is pressed the current dormer's toolbar is shown;
+        /// a toolbar shown before for another dormer is hidden.
+        /// </summary>
+        private void UpdateAdvancedToolBar()
+        {
+            AdvancedToolBar toolBar = Get.CurRoofDormer == null ? null : DoubleLevelToolBarFactory.GetToolBarFor(Get.CurRoofDormer.Constructor);
+            if (!this.m_buttonAdvancedDormerProperty.Checked)
+                toolBar = null;
+            if (this.CurrentToolBar != null && this.CurrentToolBar != toolBar)
+                this.CurrentToolBar.Hide();
+            this.CurrentToolBar = toolBar;
+            if (toolBar == null)
+                return;
+            toolBar.Show(this.FindForm());
+            toolBar.UpdateControls();
+        }
+
         private void EnableAdvancedProperties(bool e)
         {
             ((Control)this.m_buttonAdvancedDormerProperty).Enabled = e;
@@ -1166,7 +1184,7 @@ namespace App.Apertures
             double additionalDistance = this.m_numericRoofDormerWidth.GetValue();
             // In local editing mode, width and distance X are written to the local selection. The
             // other fields always go through ApertureEditor2.
-            if (base.IsInLocalEditingMode())
+            if (base.IsLocalEditTabPage)
                 ModelUpdater.SetRoofDormerWidth(base.GetLocalEditingSelection(), additionalDistance);
             else
                 ApertureEditor2.SetRoofDormerWidth(additionalDistance);
@@ -1198,7 +1216,7 @@ namespace App.Apertures
             if (base.EditProtection)
                 return;
             double additionalDistanceX = this.m_numericRoofDormerDistanceX.GetValue();
-            if (base.IsInLocalEditingMode())
+            if (base.IsLocalEditTabPage)
                 ModelUpdater.SetRoofDormerDistanceX(base.GetLocalEditingSelection(), additionalDistanceX);
             else
                 ApertureEditor2.SetRoofDormerDistanceX(additionalDistanceX);

@@ -16,7 +16,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using static Priteza.Framework.Unit;
 using Priteza.LevelEditor;
-using Model = Priteza.Datamodel.Document.Model;
 using Priteza.Framework.ModuleCommunications;
 
 namespace App.Apertures
@@ -1295,51 +1294,51 @@ namespace App.Apertures
             // Corners are removed through the command layer. A delimiter is removed only when it
             // is also the current dormer. Any other selection is treated as a bevel and popped.
             if (Get.CurRoofUIElement is RoofCornerMural)
-                Commander.InvokeRemoveElement((RoofCornerMural)Get.CurRoofUIElement);
+                new global::ApertureCommands.RemoveMuralCommand((RoofCornerMural)Get.CurRoofUIElement).Invoke(true);
             else if (Get.CurRoofUIElement is RoofDormer)
             {
                 RoofDormer roofDormer = (RoofDormer)Get.CurRoofUIElement;
                 if (roofDormer.Constructor is RoofDelimiterConstructor)
                 {
                     if (roofDormer == Get.CurRoofDormer)
-                        Get.CurRoofBevel.PushDormer();
+                        global::ApertureCommands.ApertureUtilities.acd();
                 }
             }
             else
-                Get.CurRoofBevel.Pop();
+                global::ApertureCommands.ApertureUtilities.abm();
         }
 
         void OnRoofPrevButtonClick(object sender, EventArgs e)
         {
             // Stepping moves through the bevels of the current roof bevel's sequence; the
             // selection then follows the model's change events.
-            Get.CurRoofBevel.Prev();
+            global::ApertureCommands.PlanNavigation.PreviousRoof();
         }
 
         void OnRoofNextButtonClick(object sender, EventArgs e)
         {
-            Get.CurRoofBevel.Next();
+            global::ApertureCommands.PlanNavigation.NextRoof();
         }
 
         void buttonClearRoof_Click(object sender, EventArgs e)
         {
             // Removes every dormer on the level regardless of the current selection.
-            Get.Level.ClearAllDormers();
+            global::ApertureCommands.ApertureUtilities.abn();
         }
 
         void OnNumericRoofDormerWidthValueChanged(object sender, EventArgs e)
         {
-            new SetCornerWidthCommand(CommandsStrings.SET_ELEMENT_WIDTH, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericWidth.GetValue()).Invoke(true);
+            new global::ApertureCommands.SetWidthCommand(CommandsStrings.SET_ELEMENT_WIDTH, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericWidth.GetValue()).Invoke(true);
         }
 
         void OnNumericRoofDormerThicknessValueChanged(object sender, EventArgs e)
         {
-            new SetCornerThicknessCommand(CommandsStrings.SET_ELEMENT_THICKNESS, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericThickness.GetValue()).Invoke(true);
+            new global::ApertureCommands.SetThicknessCommand(CommandsStrings.SET_ELEMENT_THICKNESS, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericThickness.GetValue()).Invoke(true);
         }
 
         void OnNumericRoofDormerHeightValueChanged(object sender, EventArgs e)
         {
-            new SetCornerHeightCommand(CommandsStrings.SET_ELEMENT_HEIGHT, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericHeight.GetValue()).Invoke(true);
+            new global::ApertureCommands.SetHeightCommand(CommandsStrings.SET_ELEMENT_HEIGHT, (Priteza.Datamodel.Architect.RoomElement)(Get.CurRoofUIElement as RoofCornerMural), numericHeight.GetValue()).Invoke(true);
         }
 
 
@@ -1358,12 +1357,8 @@ namespace App.Apertures
                 return;
 
             double verticalOffset = numericRoofDormerDistanceX.GetValue();
-            // When a current floor architect is available the offset goes through it; otherwise
-            // the dormer property is set directly.
-            if (Model.IsAvailableCurFloorArchitect)
-                Model.CurFloorArchitect.UpdateRoofDormerVerticalOffset(Get.CurRoofDormer, verticalOffset);
-            else
-                Get.CurRoofDormer.VerticalOffset = verticalOffset;
+            // The offset goes through the dormer command, with undo.
+            ApertureEditor2.SetRoofDormerDistanceX(verticalOffset);
         }
 
         void OnNumericRoofDormerWidth(object sender, EventArgs e)
@@ -1372,12 +1367,8 @@ namespace App.Apertures
                 return;
 
             double width = numericRoofDormerWidth.GetValue();
-            // Same routing as the offset: through the floor architect when one is available, else
-            // straight onto the dormer.
-            if (Model.IsAvailableCurFloorArchitect)
-                Model.CurFloorArchitect.UpdateRoofDormerWidth(Get.CurRoofDormer, width);
-            else
-                Get.CurRoofDormer.Width = width;
+            // Same routing as the offset.
+            ApertureEditor2.SetRoofDormerWidth(width);
         }
 
         void OnNumericRoofDormerAngle(object sender, EventArgs e)
@@ -1464,7 +1455,7 @@ namespace App.Apertures
                 Get.CurRoofUIElement = null;
             // The update is requested only after the wall actually changed; the early return above
             // skips it otherwise.
-            InvokeUpdate();
+            Updator.InvokeUpdate();
         }
 
         private void OnRoofDormerChanged()

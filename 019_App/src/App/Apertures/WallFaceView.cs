@@ -74,12 +74,10 @@ namespace App.Apertures
             this.LightsOnFace.Clear();
         }
 
-#if OTHER_VERSION
         protected override List<RegionInView> GetRegionsInView()
         {
-            return RegionProvider.GetRegionsForWalls();
+            return RegionInViewShell.GetRegionsInCurrentWall();
         }
-#endif
 
         protected override FaceViewData FaceViewData
         {
