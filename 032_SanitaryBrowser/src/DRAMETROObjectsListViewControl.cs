@@ -496,7 +496,7 @@ namespace SanitaryBrowser {
 			// hex digits of a fresh GUID make an article number unique in practice, but not
 			// guaranteed.
 			var artikelNummer = "MFB-New-" + guid.ToString("X").Substring(3, 7).ToUpperInvariant();
-			var key = new Priteza.Datamodel.Drametro.Var.VarDatabaseObjektTableForignKey(Priteza.Datamodel.Drametro.Var.VarObjectType.DrametroObject.ToString(), artikelNummer);
+			var key = new Priteza.Datamodel.Drametro.Var.VarDatabaseObjektTableForignKey(Priteza.Datamodel.Drametro.Var.VarObjectType.AS.ToString(), artikelNummer);
 
 			const double CountryCoordinate = 100;
 			const double StateCoordinate = 100;
@@ -504,7 +504,7 @@ namespace SanitaryBrowser {
 			// 100 + 100 = 200.
 			const double BuildingCoordinate = CountryCoordinate + StateCoordinate;
 
-			var sceneObject = new Priteza.Datamodel.Drametro.Var.SceneObject(Priteza.Datamodel.Drametro.Var.VarObjectType.DrametroObject, key, Name, Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema.Empty(), database.DrametroDb, CountryCoordinate, StateCoordinate, BuildingCoordinate);
+			var sceneObject = new Priteza.Datamodel.Drametro.Var.SceneObject(Priteza.Datamodel.Drametro.Var.VarObjectType.AS, key, Name, Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema.Empty(), database.DrametroDb, CountryCoordinate, StateCoordinate, BuildingCoordinate);
 
 			var objectId = DrametroDbService.Instance.NextGeoObjectId(database.DrametroDb);
 			var type = Priteza.Framework.Sanitary.SanitaryObjectTypeManager.Instance.ConvertSanitaryTypeIDToDrametro(501001u);
@@ -681,6 +681,200 @@ namespace SanitaryBrowser {
 
 				m_sanitaryObjectListView.ShowObjects(newList);
 			}
+		}
+
+		public List<Priteza.Datamodel.Architect.SanitaryObjects.ISanitary> GetSelectedSanitaryObjects()
+		{
+			return m_sanitaryObjectListView.GetSelectedObjects();
+		}
+
+		private List<DrametroObject> GetSelectedDrametroObjects()
+		{
+			return GetSelectedSanitaryObjects().Select(x => x.GetDrametroObjectData()?.DrametroObject).Where(x => x != null).ToList();
+		}
+
+		private void CopyObjects()
+		{
+			s_cutObjects.Clear();
+			s_copiedObjects.Clear();
+			s_copiedObjects.AddRange(GetSelectedSanitaryObjects());
+		}
+
+		private void OnMenuItemCutClicked(object k, EventArgs l)
+		{
+			s_copiedObjects.Clear();
+			s_cutObjects.Clear();
+			s_cutObjects.AddRange(GetSelectedSanitaryObjects());
+		}
+
+		private void OnContextMenuOpening(object k, System.ComponentModel.CancelEventArgs l)
+		{
+			bool hasSelection = GetSelectedSanitaryObjects().Count > 0;
+			m_menuItemCopy.Enabled = m_menuItemCutObjects.Enabled = m_menuItemDelete.Enabled = m_menuItemProperties.Enabled = hasSelection;
+			m_menuItemSetMountingData.Enabled = m_menuItemSetObjecttType.Enabled = hasSelection;
+			m_menuItemPaste.Enabled = s_copiedObjects.Count > 0 || s_cutObjects.Count > 0;
+			m_menuItemDeleteObjectFromProductType.Visible = hasSelection && CurrentProductType is DrametroProductType;
+		}
+
+		/// <summary>
+		/// The scene object is put back into the database's root list, from which the lists read
+		/// their objects (DrametroDbService.RemoveDrametroObject takes it out there).
+		/// </summary>
+		private void AddToSeries(DrametroObject drametroObject)
+		{
+			var sceneObjects = drametroObject.DB.Root.SceneObjects;
+			if (sceneObjects != null && !sceneObjects.Contains(drametroObject.SceneObject))
+			{
+				sceneObjects.Add(drametroObject.SceneObject);
+			}
+		}
+
+		private void OnMenuItemPropertiesClicked(object k, EventArgs l)
+		{
+			OnMenuItemPropertiesClicked();
+		}
+
+		private void OnMenuItemPropertiesClicked()
+		{
+			var drametroObject = GetSelectedDrametroObjects().FirstOrDefault();
+			if (drametroObject == null)
+			{
+				return;
+			}
+
+			var form = new DrametroObjectPropertiesEditForm();
+			form.ShowDrametroObject(drametroObject);
+			if (form.ShowDialog() != DialogResult.OK || SanitaryHelpers.IsSanitaryEditBlocked(CurrentDatabase))
+			{
+				return;
+			}
+
+			var db = drametroObject.DB;
+			var modifiedProperties = form.objectTreeViewer.DrametroObjectModifiedProperties;
+			DrametroDbService.Instance.UpdateGeoObject2(db, drametroObject.SceneObject.GeoObject);
+			foreach (var modifiedBaugruppe in modifiedProperties.ModifiedBaugruppes.Where(x => x != null))
+			{
+				DrametroDbService.Instance.UpdateBaugruppe2(db, modifiedBaugruppe);
+			}
+			foreach (var modifiedGeometry in modifiedProperties.ModifiedGeometries)
+			{
+				DrametroDbService.Instance.UpdateGeometrie2(db, modifiedGeometry);
+			}
+			foreach (var modifiedMaterial in modifiedProperties.ModifiedMaterial)
+			{
+				DrametroDbService.Instance.UpdateMaterial2(db, modifiedMaterial);
+				DrametroDbService.Instance.UpdateMaterialDefinition2(db, modifiedMaterial.Definition);
+			}
+			foreach (var modifiedGeoVariations in modifiedProperties.ModifiedGeoVariations)
+			{
+				DrametroDbService.Instance.UpdateGeoVariation2(db, modifiedGeoVariations);
+			}
+			DrametroDbService.Instance.SaveAll(db);
+			LoadObjects(true);
+		}
+
+		private void m_menuItemDelete_OnClick()
+		{
+			var selected = GetSelectedSanitaryObjects().Where(x => x.GetDrametroObjectData() != null).ToList();
+			if (selected.Count == 0 || SanitaryHelpers.IsSanitaryEditBlocked(CurrentDatabase))
+			{
+				return;
+			}
+			if (PritezaMessageBox.Show("Delete the selected objects?", PritezaMessageBoxTypes.YesNo) != DialogResult.Yes)
+			{
+				return;
+			}
+
+			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;
+			DrametroDbService.Instance.RemoveSanitaryObjects(selected);
+			if (database != null)
+			{
+				DrametroDbService.Instance.SaveAll(database.DrametroDb);
+			}
+			LoadObjects(true);
+		}
+
+		/// <summary>
+		/// Sets the mounting height (GeoObject.Einbauhoehe, in metres; entered in millimetres) of the
+		/// selected objects.
+		/// </summary>
+		private void ModifySelectedObjectsMountingHeight()
+		{
+			var objects = GetSelectedDrametroObjects();
+			if (objects.Count == 0 || SanitaryHelpers.IsSanitaryEditBlocked(CurrentDatabase))
+			{
+				return;
+			}
+
+			using (var dialog = new PritezaDialog { Text = m_menuItemSetMountingData.Text, Height = 120 })
+			{
+				var value = new NumericUpDown { Dock = DockStyle.Top, Minimum = -100000, Maximum = 100000,
+					Value = SanitaryHelpers.MetersToMillimeters(objects[0].SceneObject.GeoObject.Einbauhoehe) };
+				var ok = new Button { Text = "OK", DialogResult = DialogResult.OK, Dock = DockStyle.Bottom };
+				dialog.Controls.Add(value);
+				dialog.Controls.Add(ok);
+				dialog.AcceptButton = ok;
+				if (dialog.ShowDialog(this) != DialogResult.OK)
+				{
+					return;
+				}
+				foreach (var drametroObject in objects)
+				{
+					drametroObject.SceneObject.GeoObject.Einbauhoehe = (double)value.Value / 1000.0;
+					DrametroDbService.Instance.UpdateGeoObject2(drametroObject.DB, drametroObject.SceneObject.GeoObject);
+					DrametroDbService.Instance.SaveAll(drametroObject.DB);
+				}
+			}
+			LoadObjects(true);
+		}
+
+		private void OnMenuItemSetObjectTypeClicked(object k, EventArgs l)
+		{
+			var objects = GetSelectedDrametroObjects();
+			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;
+			if (objects.Count == 0 || database == null || SanitaryHelpers.IsSanitaryEditBlocked(CurrentDatabase))
+			{
+				return;
+			}
+
+			var form = new BaugruppeTypeSelectionForm();
+			var types = new HashSet<uint>(Priteza.Framework.Sanitary.SanitaryDatabaseManager.Instance.GetObjects(database.DrametroDb, false)
+				.Select(x => x.GetDrametroObjectData()?.DrametroObject?.SceneObject?.GeoObject?.Type)
+				.Where(x => x.HasValue).Select(x => x.Value));
+			form.LoadBaugruppeTypes(types);
+			if (form.ShowDialog() != DialogResult.OK)
+			{
+				return;
+			}
+			foreach (var drametroObject in objects)
+			{
+				drametroObject.SceneObject.GeoObject.Type = form.GetBaugruppeType();
+				DrametroDbService.Instance.UpdateGeoObject2(drametroObject.DB, drametroObject.SceneObject.GeoObject);
+			}
+			DrametroDbService.Instance.SaveAll(database.DrametroDb);
+			LoadObjects(true);
+		}
+
+		/// <summary>
+		/// Takes the selected objects out of the current product type only; the objects stay in the
+		/// database.
+		/// </summary>
+		private void OnMenuItemRemoveObjectFromProductTypeClicked(object k, EventArgs l)
+		{
+			var productType = CurrentProductType as DrametroProductType;
+			var database = CurrentDatabase as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase ?? productType?.Database as Priteza.Datamodel.Architect.SanitaryObjects.DrametroDatabase;
+			if (productType == null || database == null || SanitaryHelpers.IsSanitaryEditBlocked(database))
+			{
+				return;
+			}
+			foreach (var drametroObject in GetSelectedDrametroObjects())
+			{
+				productType.VarObject.SceneObjects.Remove(drametroObject.SceneObject);
+				drametroObject.SceneObject.PGs.Remove(productType.VarObject);
+			}
+			DrametroDbService.Instance.UpdateVarObject2(database.DrametroDb, productType.VarObject);
+			DrametroDbService.Instance.SaveAll(database.DrametroDb);
+			LoadObjects(true);
 		}
 
 		protected override void Dispose(bool disposing)

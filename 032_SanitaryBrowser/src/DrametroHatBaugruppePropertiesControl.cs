@@ -383,7 +383,7 @@ namespace SanitaryBrowser
 			if (m_sanitaryObjectPicker?.ShowDialog(this) == DialogResult.OK)
 			{
 				// Only the first picked object is built, and any further selections are ignored.
-				Object3D @object = m_sanitaryObjectPicker.fho().FirstOrDefault<ISanitary>().Build();
+				Object3D @object = m_sanitaryObjectPicker.GetSanitaryObjects().FirstOrDefault<ISanitary>().Build();
 				BoundingBox boundingBox = @object.CalculateBoundingBox();
 				// This shifts the object so its bounding-box minimum corner sits at the origin.
 				// For example, a minimum of (-0.2, 0.1, 0) gives a translation of (0.2, -0.1, 0).
@@ -396,6 +396,16 @@ namespace SanitaryBrowser
 				previewForm.PreviewMaterials(dictionary);
 				previewForm.ShowDialog(this);
 			}
+		}
+
+		/// <summary>
+		/// Exports the built assembly through the program's 3D file export.
+		/// </summary>
+		private void OnExportGeometryClick(object sender, EventArgs args)
+		{
+			Object3D @object = PreviewBuilder.BuildAssemblyGroup(HatBaugruppe, DrametroObjectModifiedProperties.DrametroObject, DrametroObjectModifiedProperties.Database);
+			@object.Tag = HatBaugruppe.Baugruppe.InfoText;
+			Priteza.Framework.Get.OperationManager.Execute("void Irrlicht3DView::ExportObject3DToFile()", @object);
 		}
 
 		private void OnGeometryModifierClick(object sender, EventArgs args)

@@ -428,11 +428,11 @@ namespace SanitaryBrowser
 			// the part whose tag matches e.Tag.
 			if (m_checkBoxHightliteSelectedGeometry.Checked || m_checkBoxWireframeSelectedGeometry.Checked)
 			{
-				materialApplier.ApplyMaterial(root, e.Tag as string, mat);
+				materialApplier.ApplyMaterialByTag(root, e.Tag as string, mat);
 			}
 			else
 			{
-				materialApplier.ApplyMaterial(root, e.Tag as string, null);
+				materialApplier.ApplyMaterialByTag(root, e.Tag as string, null);
 			}
 
 			((IObject3DViewer)m_object3DViewer).ShowObject(root);
@@ -554,7 +554,7 @@ namespace SanitaryBrowser
 			// OnClosing only asks when the change tracker reports modifications and the dialog is
 			// not closing with OK. The close is cancelled only when the message box returns Yes,
 			// so the OK/Cancel answer decides whether the user stays in the dialog.
-			if (objectTreeViewer.DrametroObjectModifiedProperties.HasModifications() && DialogResult != DialogResult.OK)
+			if (objectTreeViewer.DrametroObjectModifiedProperties.HasChanges() && DialogResult != DialogResult.OK)
 			{
 				if (PritezaMessageBox.Show("DrametroObject was changed! You should save the changes.\nOtherwise, it will not work properly. Press OK button in Edit Dialog.", PritezaMessageBoxTypes.OKCancel, false, null) == DialogResult.Yes)
 				{
@@ -595,9 +595,9 @@ namespace SanitaryBrowser
 			{
 				db = BaugruppeDatabase;
 			}
-			MaterialSelectionDialog dlg = new MaterialSelectionDialog();
+			MaterialBrowserForm2 dlg = new MaterialBrowserForm2();
 
-			dlg.InitWithMaterial(new DrametroDatabase(db), hgeo.Material);
+			dlg.LoadMaterials(new DrametroDatabase(db), hgeo.Material);
 
 			if (dlg.ShowDialog() == DialogResult.OK)
 			{
@@ -610,7 +610,7 @@ namespace SanitaryBrowser
 
 				if (bg != null)
 				{
-					objectTreeViewer.DrametroObjectModifiedProperties?.AddModifiedBaugruppe(bg);
+					objectTreeViewer.DrametroObjectModifiedProperties?.MarkBaugruppeModified(bg);
 				}
 				Bt21ParaToCtrl(CurrDrametroObject);
 			}

@@ -79,6 +79,8 @@ namespace SanitaryBrowser
         OnlyToolDatabases = DrametroOnly,
         OnlyPartnerDatabases = WithoutIdm,
         OnlyKitchens = IdmOnly,
+        // The object picker's tree (SanitaryObjectPicker), which lists the Drametro databases.
+        SanitaryObjects = DrametroOnly,
     }
 
     /// <summary>

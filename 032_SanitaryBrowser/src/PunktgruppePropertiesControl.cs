@@ -114,6 +114,18 @@ namespace SanitaryBrowser
             Punktgruppe.Punkts.FirstOrDefault().Location = new Priteza.Geom3D.Point3D(system3d.Location.X / 1000, system3d.Location.Y / 1000, system3d.Location.Z /1000);
             DrametroObjectModifiedProperties.MarkPunktgruppeModified(Punktgruppe);
         }
+
+        /// <summary>
+        /// Shows the connection of the group's first point: pin or socket, its point type and link.
+        /// </summary>
+        private void m_buttonShowPunktConnection_Click(object sender, System.EventArgs e)
+        {
+            Punkt punkt = Punktgruppe?.Punkts.FirstOrDefault();
+            if (punkt == null)
+                return;
+            Priteza.Framework.UI.PritezaMessageBox.Show(string.Format("{0} {1} {2}\r\n{3}", punkt.GetType().Name, m_textBox_Pin_Soket.Text,
+                m_textBox_PunktTyp_INFOTEXT.Text, m_textBox_Verknuepfung.Text));
+        }
         #endregion
     }
 }

@@ -259,6 +259,11 @@ namespace SanitaryBrowser
             }
         }
 
+        public List<ISanitary> GetSelectedObjects()
+        {
+            return this.objectView.SelectedItems.Cast<ImageListViewItem>().Select(item => item.Tag as ISanitary).Where(s => s != null).ToList();
+        }
+
         private void OnObjectSelectionChanged(object sender, EventArgs e)
         {
             ISanitary selected = null;

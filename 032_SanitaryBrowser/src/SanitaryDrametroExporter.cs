@@ -96,7 +96,7 @@ namespace SanitaryBrowser
 
             string artikelnummer = saniObject.OrderNumber;
 
-            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.SceneObject.ToString(), artikelnummer);
+            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.AS.ToString(), artikelnummer);
 
             // The order number is looked up first as given and then upper-cased. A hit in either
             // case means the number is already taken in this brand.
@@ -114,10 +114,10 @@ namespace SanitaryBrowser
                 // seven hex digits of the first group. For example, "{0x1a2b3c4d,..." becomes
                 // "-Copy (1A2B3C4)".
                 artikelnummer = saniObject.OrderNumber + "-Copy (" + gd.ToString("X").Substring(3, 7).ToUpperInvariant() + ")";
-                objektid = new VarDatabaseObjektTableForignKey(VarObjectType.SceneObject.ToString(), artikelnummer);
+                objektid = new VarDatabaseObjektTableForignKey(VarObjectType.AS.ToString(), artikelnummer);
             }
 
-            var sceneObj = new SceneObject(VarObjectType.SceneObject, objektid, objectName, NummernSchema.Empty(), targetDatabase.DrametroDb, 0, 0, 0);
+            var sceneObj = new SceneObject(VarObjectType.AS, objektid, objectName, NummernSchema.Empty(), targetDatabase.DrametroDb, 0, 0, 0);
 
             // The scene object must be stored before the series is updated with it.
             DrametroDbService.Instance.AddSceneObject2(targetDatabase.DrametroDb, sceneObj);
@@ -796,9 +796,9 @@ namespace SanitaryBrowser
             var dbase = targetDatabase;
             Guid gd = Guid.NewGuid();
             string artikelnummer = "MFB-" + gd.ToString("X").Substring(3, 7).ToUpperInvariant();
-            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.SceneObject.ToString(), artikelnummer);
+            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.AS.ToString(), artikelnummer);
             // Unlike sanitary objects, this scene object is created with the values 100, 100, 200.
-            SceneObject drametroVarObject = new SceneObject(VarObjectType.SceneObject, objektid, objectName, NummernSchema.Empty(), dbase.DrametroDb, 100, 100, 200);
+            SceneObject drametroVarObject = new SceneObject(VarObjectType.AS, objektid, objectName, NummernSchema.Empty(), dbase.DrametroDb, 100, 100, 200);
 
             DrametroDbService.Instance.AddSceneObject2(dbase.DrametroDb, drametroVarObject);
 
@@ -931,8 +931,8 @@ namespace SanitaryBrowser
             Guid gd = Guid.NewGuid();
             // This uses "MFB_" with an underscore, while CreateMaterialSceneObject uses "MFB-".
             string artikelnummer = "MFB_" + gd.ToString("X").Substring(3, 7).ToUpperInvariant();
-            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.SceneObject.ToString(), artikelnummer);
-            SceneObject drametroVarObject = new SceneObject(VarObjectType.SceneObject, objektid, "New Test Scene Object", NummernSchema.Empty(), dbase.DrametroDb, 100, 100, 200);
+            VarDatabaseObjektTableForignKey objektid = new VarDatabaseObjektTableForignKey(VarObjectType.AS.ToString(), artikelnummer);
+            SceneObject drametroVarObject = new SceneObject(VarObjectType.AS, objektid, "New Test Scene Object", NummernSchema.Empty(), dbase.DrametroDb, 100, 100, 200);
 
             DrametroDbService.Instance.AddSceneObject2(dbase.DrametroDb, drametroVarObject);
 

@@ -45,6 +45,12 @@ namespace SanitaryBrowser
 
         #endregion
 
+        private void OnDatabaseNavigationAfterSelect(object sender, System.Windows.Forms.TreeViewEventArgs e)
+        {
+            m_drametroObjectsListViewControl.SetCurrentContext(m_databaseNavigationTreeView.CurrentDatabase, m_databaseNavigationTreeView.CurrentSeries,
+                m_databaseNavigationTreeView.CurrentProductLine, m_databaseNavigationTreeView.CurrentProductType);
+        }
+
         private void OnCancelClick(object sender, System.EventArgs e)
         {
             Close();

@@ -66,5 +66,18 @@ namespace ObjectViewer
         {
             CurrentViewMode = mode;
         }
+
+        /// <summary>The plane a mouse drag rotates the camera in.</summary>
+        public enum RotationActionDivider
+        {
+            XYPlane
+        }
+
+        public RotationActionDivider CameraRotationActionDivider { get; private set; }
+
+        public void SetCameraRotationActionDivider(RotationActionDivider divider)
+        {
+            CameraRotationActionDivider = divider;
+        }
     }
 }

@@ -1,4 +1,3 @@
-#if PREFERENCES_FORM_JOINS // compiles with PreferencesForm.cs and .2-.6 once SystemDialogController joins the build
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.MiroTo.ConstructionProperties;
@@ -1136,4 +1135,3 @@ namespace Priteza.MiroTo.Preferences
         #endregion
     }
 }
-#endif

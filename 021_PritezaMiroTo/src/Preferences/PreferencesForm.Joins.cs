@@ -1,4 +1,3 @@
-#if PREFERENCES_FORM_JOINS // compiles with PreferencesForm.cs and .2-.6 once SystemDialogController joins the build
 using System.Collections.Generic;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 
@@ -40,4 +39,3 @@ namespace Priteza.MiroTo.Preferences
         }
     }
 }
-#endif

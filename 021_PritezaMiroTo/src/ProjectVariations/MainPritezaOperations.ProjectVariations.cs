@@ -1,4 +1,3 @@
-#if MAIN_PRITEZA_OPERATIONS_JOINS // compiles once MainPritezaOperations.cs and MainPritezaOperations.Joins.cs join the build
 // The operation that the variations dialog calls on MainPritezaOperations and the first commit lacks.
 using Priteza.Framework;
 
@@ -23,4 +22,3 @@ namespace Priteza.MiroTo
         }
     }
 }
-#endif

@@ -13,6 +13,7 @@ namespace Priteza.Framework.Skin.Controls
         Standard = Unicolor,
         AutoFixed = Unicolor,
         Office2003 = Unicolor,
+        Style2003 = Unicolor,
         WindowsXP = Unicolor,
         Style1 = Unicolor,
         // The style drawn from the skin's images.

@@ -1,6 +1,7 @@
 namespace App.Geometry
 {
   using Priteza.Datamodel.Architect.Lights;
+  using Priteza.WP.Shared.DataModel.Bindings;
 
   using Toolbars;
   using Priteza.Framework.Rendering;

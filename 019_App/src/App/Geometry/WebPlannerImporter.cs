@@ -177,7 +177,7 @@ namespace App.Geometry
                 else if (attachment is TextAttachment)
                 {
                     TextAttachment text = attachment as TextAttachment;
-                    var comment = text.CommentData.Replace("\n", Environment.NewLine);
+                    var comment = text.CommentData.Replace("\n", System.Environment.NewLine);
                     // Each text attachment overwrites the project comment, so only the last one in
                     // the list remains. Newlines are normalized to the platform line break.
                     Priteza.Framework.Get.Document.ProjectInfo.Comment = comment;
@@ -360,7 +360,7 @@ namespace App.Geometry
                 // ParseWallKnot, where a knot with isEndKnot set is stored as SourceLocation.
                 Point2D startPoint = ToPoint2D(wallData.TargetLocation.Coordinates);
                 Point2D endPoint = ToPoint2D(wallData.SourceLocation.Coordinates);
-                Command cmd = Events.CreateAddWallCommand(startPoint, endPoint);
+                Command cmd = ApertureCommands.ImportCommands.CreateWallImportCommand(startPoint, endPoint);
                 // The wall is not created yet, so Target is null. The caller has to run the
                 // command to get the Wall object.
                 yield return new ImportResult<Connection, Wall>(wallData, cmd, null);
@@ -409,7 +409,7 @@ namespace App.Geometry
                     // CutOutFillingInMurals is set after the command is created but before the
                     // caller can invoke it.
                     Priteza.Framework.Get.CurRoom.CurrentRoomObject = cachedObjects[wfo];
-                    Command cmd = Events.CreateInsertMuralByTypeInsertCommand(sanitaryMuralData.Footprint, sanitaryMuralData.Depth, sanitaryMuralData.Height, sanitaryMuralData.IsFixed, sanitaryMuralData.Width);
+                    Command cmd = ApertureCommands.ImportCommands.CreateRoomImportCommand(sanitaryMuralData.Footprint, sanitaryMuralData.Depth, sanitaryMuralData.Height, sanitaryMuralData.IsFixed, sanitaryMuralData.Width);
                     Priteza.Framework.Get.CurRoom.CurrentRoomObject.CutOutFillingInMurals = true;
                     yield return new ImportResult<PlacedObject, Mural>(muralData, cmd, null);
                     continue;
@@ -442,7 +442,7 @@ namespace App.Geometry
                     //устанавливаем стандартный материал мурала
                     MaterialsHelper.SetMuralDefaultSurfaceMaterial(cornerMural);
 
-                    Command cmd = Events.CreateInsertMuralCommand(cornerMural, cornerMural.Connector, false);
+                    Command cmd = ApertureCommands.ImportCommands.CreateMuralImportCommand(cornerMural, cornerMural.Connector, false);
 
                     yield return new ImportResult<PlacedObject, Mural>(muralData, cmd, cornerMural);
                 }
@@ -466,7 +466,7 @@ namespace App.Geometry
                     // The mural is attached to the connector nearest its rotated corner. The 3D
                     // flag depends on the current view mode at the time of import.
                     var nearestConnector = ConnectorUtil.GetNearestConnector(Priteza.Framework.Get.CurRoom, null, new Point2D(rotatedLocation.X, rotatedLocation.Y), null, Priteza.Framework.Get.UIManager.ViewMode == ViewModes.SceneView3D, wall.Height, true);
-                    Command cmd = Events.CreateInsertMuralCommand(wall, nearestConnector, false);
+                    Command cmd = ApertureCommands.ImportCommands.CreateMuralImportCommand(wall, nearestConnector, false);
                     yield return new ImportResult<PlacedObject, Mural>(muralData, cmd, wall);
                 }
             }
@@ -566,7 +566,7 @@ namespace App.Geometry
                     // instead of throwing.
                     Priteza.Datamodel.Architect.Edges.EdgeObject edgeObject = Priteza.Framework.Get.Framework.EdgeDBManager.GetEdgeObjectByID((UInt32)edgeData.Columns);
 
-                    cmd = Events.CreateAddEdgeWithWallReplacementCommand(wall, edgeLine, edgeObject);
+                    cmd = ApertureCommands.ImportCommands.CreateSurfaceLineCommand(wall, edgeLine, edgeObject);
                 }
                 catch (Exception)
                 {
@@ -612,7 +612,7 @@ namespace App.Geometry
                 // A DIN door is identified by its name alone, whatever its opening type.
                 if (name == "DIN_DOOR")
                 {
-                    var aperture = new DinDoor(new DoorDinTable(DoorDinNorm.SO_4103), apertureData.OpeningDirection);
+                    var aperture = new DinDoor(new DoorDinTable(DoorDinNorm.Din860), apertureData.OpeningDirection);
                     aperture.Width = apertureData.Scale.X;
                     aperture.Height = apertureData.Scale.Z;
                     Single h = apertureData.Height;
@@ -627,7 +627,7 @@ namespace App.Geometry
                     if (host is Mural || host is RoofBevel)
                         rotatedLocation = GetApertureCenter(apertureData, rotatedLocation);
 
-                    yield return new ImportResult<Aperture2, Aperture>(apertureData, Events.CreatePlaceApertureCommand(aperture, host, rotatedLocation), aperture);
+                    yield return new ImportResult<Aperture2, Aperture>(apertureData, ApertureCommands.ImportCommands.CreateApertureCommand(aperture, host, rotatedLocation), aperture);
                     continue;
                 }
                 #endregion
@@ -664,7 +664,7 @@ namespace App.Geometry
                 // place command is still yielded, with a null aperture.
                 if (cap == null)
                     hasSkippedObjects = true;
-                yield return new ImportResult<Aperture2, Aperture>(apertureData, Events.CreatePlaceApertureCommand(cap, host, rotatedLocation), cap);
+                yield return new ImportResult<Aperture2, Aperture>(apertureData, ApertureCommands.ImportCommands.CreateApertureCommand(cap, host, rotatedLocation), cap);
             }
         }
 
@@ -712,7 +712,7 @@ namespace App.Geometry
                     roomObject.Angle = RadiansToDegrees(furnitureData.Position.Rotation);
 
                     var defaultConnector = new DefaultConnector();
-                    yield return new ImportResult<RoomObject2, RoomObject>(furnitureData, Events.CreateAddObjectCommand(roomObject, defaultConnector), roomObject);
+                    yield return new ImportResult<RoomObject2, RoomObject>(furnitureData, ApertureCommands.ImportCommands.CreateRoomObjectConnectCommand(roomObject, defaultConnector), roomObject);
                     found = true;
                     break;
                 }

@@ -1,6 +1,7 @@
 using App.Contracts;
 using App.Geometry;
 using App.Json;
+using Priteza.WP.Shared.DataModel.Bindings;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using System;

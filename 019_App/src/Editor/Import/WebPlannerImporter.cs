@@ -74,7 +74,9 @@ namespace Editor.Import
 				// A new document is created only after download, decompression and format checks
 				// pass, so failures leave the open document as it was.
 				Framework.Get.DocumentManager.NewMainDocument();
+#if OTHER_VERSION
 				Events.SwitchIgnoreFacesOnAdd().Invoke(true);
+#endif
 
 				ImportWallKnots((JArray)jObject["walls"]);
 
@@ -100,14 +102,16 @@ namespace Editor.Import
 				Point2D start = ParseWebPlannerPoint(jWall["from"]);
 				Point2D end = ParseWebPlannerPoint(jWall["to"]);
 
-				Events.AddNewWallKnot(start, end).Invoke(true);
+				ApertureCommands.ImportCommands.CreateWallImportCommand(start, end).Invoke(true);
 			}
 
+#if OTHER_VERSION
 			Events.SwitchIgnoreFacesOnAdd(true).Invoke(true);
+#endif
 			Framework.Get.CurLevel.Knots.DeselectAll();
 			// The last added knot is selected before the connect command runs.
 			Framework.Get.CurLevel.Knots.Select(Framework.Get.CurLevel.Knots[Framework.Get.CurLevel.Knots.Count - 1]);
-			new ConnectWallKnotsCommand("Connect wallKnot").Invoke(true);
+			new ApertureCommands.JoinKnotsCommand("Connect wallKnot").Invoke(true);
 		}
 		
 		private static void ImportApertures(JArray jApertures)
@@ -127,11 +131,11 @@ namespace Editor.Import
 				{
 					if (type == ApertureType.Door)
 					{
-						Events.AddAperture(new DinDoor(new DoorDinTable(DoorDinNorm.WSchmal9), OpeningDirections.DirectGroundIn) { Width = width, Height = height, MountingHeight = mountingHeight }, aperturable, position).Invoke(true);
+						ApertureCommands.ImportCommands.CreateApertureCommand(new DinDoor(new DoorDinTable(DoorDinNorm.Din860), OpeningDirections.DirectGroundIn) { Width = width, Height = height, MountingHeight = mountingHeight }, aperturable, position).Invoke(true);
 					}
 					else if (type == ApertureType.Window)
 					{
-						Events.AddAperture(new StandardWindow(width, height) { MountingHeight = mountingHeight }, aperturable, position).Invoke(true);
+						ApertureCommands.ImportCommands.CreateApertureCommand(new StandardWindow(width, height) { MountingHeight = mountingHeight }, aperturable, position).Invoke(true);
 					}
 					else
 					{

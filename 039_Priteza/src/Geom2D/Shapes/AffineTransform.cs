@@ -52,6 +52,14 @@ namespace Priteza.Geom2D.Shapes
         }
 
         /// <summary>
+        /// From the elements m00, m10, m01, m11, m02, m12 in that order.
+        /// </summary>
+        public AffineTransform(double[] flatMatrix)
+        {
+            SetTransform(flatMatrix[0], flatMatrix[1], flatMatrix[2], flatMatrix[3], flatMatrix[4], flatMatrix[5]);
+        }
+
+        /// <summary>
         /// From a GDI+ matrix, whose elements are m00, m10, m01, m11, m02, m12 in that order.
         /// </summary>
         public AffineTransform(Matrix matrix)
