@@ -1,9 +1,12 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using Priteza.Framework;
+using Priteza.Framework.Archive;
+using Priteza.Framework.Edition;
 using Priteza.Framework.Module;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin;
@@ -22,6 +25,7 @@ namespace Program.Tests.LorleRelApplication
 		/// The start after the WPF splash (which Mono cannot show): the framework from ViewerSettings.xml with the
 		/// viewer's flags, refused at the signature check as the licence rules want; then the module assemblies
 		/// of the program folder created through their ModuleType attribute, each registering its signatures.
+		/// Then, as Main goes on, the viewer edition read and its main form's module (MelneNix) initialised: as far as Mono gets.
 		/// </summary>
 		[Fact]
 		public void FrameworkStartsFromTheSettingsFileIsRefusedAtTheSignatureAndModulesRegisterTheirSignatures()
@@ -78,6 +82,24 @@ namespace Program.Tests.LorleRelApplication
 				created.ResourceInitCompleted();
 				Assert.True(Get.OperationManager.Exist(module[1]), module[1]);
 			}
+
+			// As Main goes on: the viewer's edition, read from the program folder (its languages are in place), fails at
+			// its first module, melnenix.dll, which the module manager seeks in its modules folder (the tests keep the
+			// module assemblies in the program folder itself).
+			string current = Directory.GetCurrentDirectory();
+			Directory.SetCurrentDirectory(programFolder);
+			Get.PritezaSettings.CurrentUserSettings.OverrideEditionDescriptor("[ViewerEdition.xml][0.0][00000000-0000-0000-0000-000000000000]");
+			try { Assert.IsType<ModuleLoadException>(Assert.Throws<EditionLoadException>(() => Framework.Instance.LoadEdition()).InnerException); }
+			finally { Directory.SetCurrentDirectory(current); }
+			Assert.Equal(new[] { "English", "German" }, EditionManager.LanguagesNode.SubNodes.Cast<ArchiveNode>().Select(n => n.Attributes["id"]));
+			Assert.False(Get.EditionManager.EditionLoaded);
+
+			// The edition's first module from its assembly, initialised as the edition asks: its Init makes the main
+			// form (form no="0"), MainViewerForm, whose type cannot load on Mono (an ElementHost field, WPF).
+			string melneNix = "[" + Path.Combine(programFolder, "MelneNix.dll") + "][1.0][{f578f6d5-2f64-4982-b6d7-a4ac00569ee7}]";
+			ModuleInitException failed = Assert.Throws<ModuleInitException>(() => Get.ModuleManager.GetModule(melneNix, true));
+			Assert.Contains("MelneNix.MainViewerForm", Assert.IsType<TypeLoadException>(failed.InnerException).Message);
+			Assert.IsType<global::MelneNix.ModuleImpl>(Get.ModuleManager.GetModule(melneNix, false));
 		}
 
 		/// <summary>

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Runtime.Serialization;
 
 using Priteza.Datamodel.Details.Common;
 
@@ -10,6 +11,7 @@ namespace Priteza.Datamodel.Document;
 /// <summary>
 /// Single owner of the open documents, reached through Instance.
 /// </summary>
+[Serializable]
 public class DocumentsOwner : AbstractChild
 {
 	public static DocumentsOwner Instance
@@ -18,6 +20,14 @@ public class DocumentsOwner : AbstractChild
 	}
 
 	private DocumentsOwner()
+	{
+		m_documents = new DocumentCollection(this);
+	}
+
+	/// <summary>
+	/// A document is written with its parent, this owner; the owner read back holds no documents.
+	/// </summary>
+	private DocumentsOwner(SerializationInfo info, StreamingContext context) : base(info, context)
 	{
 		m_documents = new DocumentCollection(this);
 	}

@@ -1,0 +1,103 @@
+using System;
+using System.IO;
+using System.Reflection;
+using Priteza.Datamodel.Architect;
+using Priteza.Framework;
+using Priteza.Framework.Document;
+using Priteza.Framework.Module;
+using Priteza.Framework.Module.Operations;
+using Program.Tests.PritezaWrapper3D;
+using Xunit;
+
+namespace Program.Tests.MiroTo
+{
+    /// <summary>
+    /// The MiroTo (designer) module as the program starts it, and a small project saved and opened again
+    /// through the module's own project save. Its main form is not made: MainPritezaForm holds an ElementHost
+    /// (MainPritezaForm.2.cs), and a class with a WPF-typed field cannot load on Mono.
+    /// </summary>
+    [Collection(FrameworkCollection.Name)]
+    public class MiroToModuleTests : IDisposable
+    {
+        private static readonly string[] Signatures =
+        {
+            "DialogResult MiroTo::NewProject(void)", "void MiroTo::ExtractProject(string archivePath, string path)",
+            "DialogResult MiroTo::SaveProjectAs(Form form)", "void MiroTo::OpenProjectFromQuickRoomTemplate(string)",
+            "bool SaveCurrentVariationWithProject()", "void MiroTo::AskForSaveProjectIfModified(void)", "Form GetMainFormInstance()",
+            "void MiroTo::SetLightingMode(LightingMode)", "void MiroTo::ApplyProjectVariation(RoomSnapshot)", "void MiroTo::StartUnrealViewer",
+        };
+
+        private static readonly Type Operations = typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.GetType("Priteza.MiroTo.MainPritezaOperations");
+
+        private readonly string m_folder = Path.Combine(Path.GetTempPath(), "miroto-module-" + Guid.NewGuid().ToString("N"));
+
+        public MiroToModuleTests()
+        {
+            Directory.CreateDirectory(m_folder);
+            SmallLevel.Start(m_folder);
+        }
+
+        public void Dispose()
+        {
+            SmallLevel.Stop();
+            try { Directory.Delete(m_folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// The module as the edition names it, created by the module manager. ResourceInitCompleted is left out: after
+        /// registering the operations it makes the main form, which cannot load on Mono; its own RegisterOperations is run instead.
+        /// </summary>
+        private static IModule LoadModule()
+        {
+            string descriptor = "[" + typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.Location + "][1.0][{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}]";
+            IModule module = Get.ModuleManager.GetModule(descriptor, false);
+            typeof(global::Priteza.MiroTo.ModuleImpl).GetMethod("RegisterOperations", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(module, null);
+            return module;
+        }
+
+        [Fact]
+        public void ModuleManagerCreatesTheModule_AndItsSignaturesAreRegistered()
+        {
+            Assert.IsType<global::Priteza.MiroTo.ModuleImpl>(LoadModule());
+            Assert.All(Signatures, s => Assert.True(OperationManager.Instance.Exist(s), s));
+        }
+
+        /// <summary>
+        /// The small level saved as a project by the module's save (as the save without a dialog does) into a temporary
+        /// folder, and opened again from there as the module's import opens a project: the walls and rooms come back.
+        /// </summary>
+        [Fact]
+        public void ProjectSavedAndOpenedAgain_HasItsWallsAndRooms()
+        {
+            LoadModule();
+            // The 3D view hands the framework its thumbnail maker; no view runs here (and none in the tree registers
+            // one): a blank picture stands in for its rendering.
+            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new BlankThumbnails());
+            Level level = SmallLevel.Build(out _, out _);
+            int walls = level.Walls.Count, rooms = level.Rooms.Count;
+            Get.Document.FileName = "small";
+            var saved = new ProjectRecord("small") { ProjectFolder = Path.Combine(m_folder, "saved", "small") };
+            Operations.GetMethod("SaveProject", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(ProjectRecord), typeof(bool) }, null).Invoke(null, new object[] { saved, false });
+            Assert.True(File.Exists(saved.ProjectFileName));
+
+            Get.DocumentManager.NewMainDocument();
+            Get.DocumentManager.LoadFromFile(new ProjectRecord("small") { ProjectFolder = saved.ProjectFolder }, false, true);
+
+            Assert.Equal(walls, Get.CurLevel.Walls.Count);
+            Assert.Equal(rooms, Get.CurLevel.Rooms.Count);
+        }
+
+        private class BlankThumbnails : global::Priteza.Framework.Document.Thumbnails.IThumbnailMaker3D
+        {
+            public System.Drawing.Image GetThumbnail(System.Drawing.Size size, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false) => new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
+            public System.Drawing.Image GetThumbnail3DView(System.Drawing.Size previewSize, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle = false) => new System.Drawing.Bitmap(previewSize.Width, previewSize.Height);
+            public System.Drawing.Image GetCurrent3DViewImage() => new System.Drawing.Bitmap(16, 16);
+            public System.Drawing.Image GetCurrent3DViewImage(System.Drawing.Size size) => new System.Drawing.Bitmap(size.Width, size.Height);
+            public System.Drawing.Image GetCurrent3DViewImage(System.Drawing.Size size, int aax, int aay, global::Priteza.Framework.Document.Thumbnails.ProgressHandler progressHandler) => new System.Drawing.Bitmap(size.Width, size.Height);
+            public bool IsCreatingThumbnail => false;
+            public void BeginMultipleThumbnailsRendering(int viewWidth, int viewHeight) { }
+            public void EndMultipleThumbnailsRendering() { }
+            public System.Drawing.Size GetViewProportionalSize(System.Drawing.Size size) => size;
+        }
+    }
+}
