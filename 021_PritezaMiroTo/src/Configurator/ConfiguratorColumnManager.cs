@@ -84,8 +84,7 @@ namespace Priteza.MiroTo.Configurator
         /// </summary>
         public static ConfiguratorPanel GetConfiguratorControl(ConfiguratorColumns column)
         {
-            m_mapPanels.TryGetValue(column, out Control panel);
-            return panel as ConfiguratorPanel;
+            return GetPanelByType(column);
         }
 
         public static void SetControlLoadingTime(ConfiguratorColumns column, TimeSpan loadingTime)

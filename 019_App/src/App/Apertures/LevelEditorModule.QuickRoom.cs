@@ -1,10 +1,8 @@
 using System;
-using System.Linq;
-using ApertureCommands;
+using CommandsCore;
 using DralaVan;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
-using Priteza.Framework.Command;
 using Priteza.Framework.UI.Tools;
 using QuickRoom;
 
@@ -32,19 +30,10 @@ namespace App.Apertures
         /// </summary>
         private static void BuildQuickRoom(Level room)
         {
-            if (room == null || room.Walls.Count == 0 || Get.CurLevel == null)
+            if (room == null || room.Walls.Count == 0)
                 return;
 
-            bool closed = room.Knots.Cast<WallKnot>().All(knot => knot.Walls.Count > 1);
-            CumulativeCommand command = new CumulativeCommand(CommandsStrings.BUILD_QUICK_ROOM);
-            command.Add(new RemoveWallsCommand(string.Empty));
-            for (int i = 0; i < (closed ? room.Walls.Count - 1 : room.Walls.Count); i++)
-            {
-                command.Add(new WallCreateCommand(string.Empty, room.Walls[i].StartPoint, room.Walls[i].EndPoint));
-            }
-            if (closed)
-                command.Add(new JoinKnotsCommand(string.Empty));
-            command.Invoke(true);
+            new BuildQuickRoomCommand(CommandsStrings.BUILD_QUICK_ROOM, room).Execute();
         }
 
         /// <summary>

@@ -11,24 +11,22 @@ namespace App.Apertures
     {
         public static DoubleEx GetRoofDormerWidth(TransformObjectTool tool)
         {
-            return tool == null ? DoubleEx.NaN : new DoubleEx(tool.ModifiedObjectWidth);
+            return LocalDWFrontWidthWidth(tool);
         }
 
         public static DoubleEx GetRoofDormerDistanceX(TransformObjectTool tool)
         {
-            return tool == null ? DoubleEx.NaN : new DoubleEx(tool.ModifiedObjectLocationX);
+            return LocalDWFront(tool);
         }
 
         public static void SetRoofDormerWidth(TransformObjectTool tool, double width)
         {
-            if (tool != null)
-                tool.ModifiedObjectWidth = width;
+            SetLocalDWFrontWidth(tool, width);
         }
 
         public static void SetRoofDormerDistanceX(TransformObjectTool tool, double distanceX)
         {
-            if (tool != null)
-                tool.ModifiedObjectLocationX = distanceX;
+            SetLocalDWFrontWidthWidth(tool, distanceX);
         }
 
         // The aperture fields: in the face the edited outline's width and thickness are the
