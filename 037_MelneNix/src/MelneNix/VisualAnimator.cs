@@ -103,10 +103,12 @@ namespace MelneNix
 			}
 
 			if (Get.CurRoom != null)
+			{
 				ApertureCommands.ViewpointManager.Instance.ActivateViewpoint(end, Get.CurRoom);
+				View3DManager.GetMainView()?.SyncViewpoint();
+			}
 			else
 				Show(end);
-			View3DManager.GetMainView()?.SyncViewpoint();
 			return m_running;
 		}
 
