@@ -1,6 +1,8 @@
 using System;
 using System.IO;
+using Priteza.Datamodel.ExternalManagment;
 using Priteza.Framework;
+using Priteza.Framework.Materials;
 using Xunit;
 
 namespace Program.Tests
@@ -37,6 +39,14 @@ namespace Program.Tests
 			// (ModuleCommunications.MyClass): its count is set past it, its state left as at the start.
 			typeof(Framework).Assembly.GetType("Priteza.Framework.ModuleCommunications.MyClass")
 				.GetField("updateCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 36);
+			// The skin is set before any skinned control is made (the installation's skin folder, its logo, is not on
+			// this machine: the built-in default skin is set before the logo is looked for), and materials take their
+			// parameter descriptors, tiles their default material, from the materials manager.
+			try { Get.SkinManager.InitSkin(null, null); }
+			catch (IOException) { }
+			TextureImageLoader loader = new TextureImageLoader();
+			Get.MaterialsManager.TextureImageLoader = loader;
+			ExternalManagers.Initialize(Get.MaterialsManager, loader);
 		}
 
 		public void Dispose()

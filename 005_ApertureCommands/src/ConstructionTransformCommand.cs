@@ -156,7 +156,7 @@ namespace ApertureCommands
                     cmd.Insert(CreateMoveConnectedElementsCommand(cf, mural));
                 }
             }
-            cmd.Insert(MuralSizing.CreateLinkHeightCommand(mural));
+            cmd.Insert(CreateMoveConnectedElementsCommand(null, mural));
             // Restores the old construction, connector and face list.
             cmd.Insert(new LightConstructionSetCommand(this, allFaces, oldConstruction, oldConnector));
             return cmd;

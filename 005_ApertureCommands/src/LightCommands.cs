@@ -562,6 +562,14 @@ namespace ApertureCommands
             cmd.Invoke(true);
         }
 
+        public static void SetLightsColor(IEnumerable<Light> lights, Color color)
+        {
+            foreach (Light light in lights)
+            {
+                SetLightColor(light, color);
+            }
+        }
+
         public static void SetLightsMountingHeight(ICollection<Light> lights, double mountingHeight)
         {
             var cmd = new CumulativeCommand(CommandsStrings.SET_LIGTH_MOUNTINGHEIGHT);

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using DralaVan;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Framework.Command;
@@ -53,12 +54,12 @@ namespace ApertureCommands
 			InvokeOnAll(murals, CommandsStrings.OPTIMIZE_MURAL_TO_TILING, mural => mural.Room == null ? null : new OptimizeMuralToTilingCommand(mural, true, true, true));
 		}
 
-		private static void InvokeOnAll(MuralCollection murals, string description, Func<Mural, Command> create)
+		internal static void InvokeOnAll<T>(IEnumerable<T> elements, string description, Func<T, Command> create)
 		{
 			CumulativeCommand all = new CumulativeCommand(description);
-			foreach (Mural mural in murals)
+			foreach (T element in elements)
 			{
-				all.Add(create(mural));
+				all.Add(create(element));
 			}
 			all.Invoke();
 		}

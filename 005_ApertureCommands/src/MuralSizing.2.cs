@@ -1,12 +1,9 @@
-using System.Collections.Generic;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Connectors;
 using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
-using Priteza.Framework.Command;
 using Priteza.Framework.ModuleCommunications;
-using Priteza.Framework.UI.Auxiliary;
 
 namespace ApertureCommands
 {
@@ -37,43 +34,6 @@ namespace ApertureCommands
 		public static void fqu(RoofCornerMural roofCornerMural)
 		{
 			new RemoveMuralCommand(roofCornerMural).Invoke(true);
-		}
-
-		/// <summary>
-		/// Moves the elements standing on the mural onto the nearest connectors after the mural
-		/// changed; returns the undo of the moves.
-		/// </summary>
-		public static Command ReconnectMural(Mural mural)
-		{
-			return ReconnectElements(mural);
-		}
-
-		/// <summary>
-		/// Moves the elements standing on the room object onto the nearest connectors after the
-		/// object changed; returns the undo of the moves.
-		/// </summary>
-		public static Command ReconnectRoomObject(RoomObject roomObject)
-		{
-			return ReconnectElements(roomObject);
-		}
-
-		private static Command ReconnectElements(RoomElement element)
-		{
-			if (element.Room == null)
-			{
-				return Command.DoNothing;
-			}
-			CumulativeCommand result = new CumulativeCommand(string.Empty);
-			List<RoomElement> connectedElements = ConnectorUtil.GetConnectedElements(element);
-			for (int c = connectedElements.Count - 1; c >= 0; c--)
-			{
-				RoomElement roomElement = connectedElements[c];
-				List<RoomElement> roomElements = new List<RoomElement>() { roomElement };
-				roomElements.AddRange(RoomShell.GetAllChildren(roomElement));
-				AbstractConnector connector = ConnectorUtil.GetNearestConnector(ConnectorUtil.GetAllConnectors(roomElement.Room, roomElements, true), roomElement.GlobalConnector.Location.ToPointXY());
-				result.Insert(new ConnectorLocationCommand(roomElement, roomElement.GlobalConnector.Location, connector, RoomElement.UserLocationTypes.None).Perform());
-			}
-			return result;
 		}
 
 		/// <summary>
@@ -142,15 +102,6 @@ namespace ApertureCommands
 		public static void aeb()
 		{
 			Get.UIManager.SetDefaultToolType();
-		}
-
-		/// <summary>
-		/// After the mural changed its shape or height, the elements standing on it follow it to
-		/// the nearest connectors; returns the undo of their moves.
-		/// </summary>
-		public static Command CreateLinkHeightCommand(Mural mural)
-		{
-			return ReconnectMural(mural);
 		}
 
 		/// <summary>

@@ -775,7 +775,7 @@ namespace ApertureCommands
         /// </summary>
         /// <param name="face"> Грань. </param>
         /// <param name="mural"> Удаляемый объект огустения. </param>
-        protected Command CreateMoveConnectedElementsCommand(ConstructionFace face, Mural mural)
+        protected Command CreateMoveConnectedElementsCommand(ConstructionFace face, RoomElement mural)
         {
             UndoCumulativeCommand endCommand = new UndoCumulativeCommand(this);
             List<RoomElement> connectedElements = ConnectorUtil.GetConnectedElements(mural);

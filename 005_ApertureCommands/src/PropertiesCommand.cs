@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using DralaVan;
 using Priteza.Datamodel.Architect;
-using Priteza.Framework.Command;
 
 namespace ApertureCommands
 {
@@ -17,12 +16,7 @@ namespace ApertureCommands
 
 		public static void ProcessWalls(List<Wall> walls, Wall newValue)
 		{
-			CumulativeCommand all = new CumulativeCommand(CommandsStrings.CHANGE_WALL_PROPERTIES);
-			foreach (Wall wall in walls)
-			{
-				all.Add(new WallPropertiesChange(wall, newValue));
-			}
-			all.Invoke();
+			MuralCollectionCommands.InvokeOnAll(walls, CommandsStrings.CHANGE_WALL_PROPERTIES, wall => new WallPropertiesChange(wall, newValue));
 		}
 	}
 }

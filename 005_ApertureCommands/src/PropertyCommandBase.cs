@@ -92,11 +92,11 @@ namespace ApertureCommands
       {
         if (roomElement is Mural mural)
         {
-          result.Insert(MuralSizing.ReconnectMural(mural));
+          result.Insert(CreateMoveConnectedElementsCommand(null, mural));
         }
         else if (roomElement is RoomObject roomObjectConcreate)
         {
-          result.Insert(MuralSizing.ReconnectRoomObject(roomObjectConcreate));
+          result.Insert(CreateMoveConnectedElementsCommand(null, roomObjectConcreate));
         }
       }
       // Backsplash regions are rebuilt on every application, independently of the undo chain.

@@ -1412,15 +1412,22 @@ public class ShowTilePropertiesDialogAction : RegionCommandBase2
         RegionHelpers.LocateTileRegion(RegionHelpers.GetRegionsInView(Get.UIManager.ViewMode, Get.UIManager.DistanceBetweenPlanes), CursorPosition, out selectedTR, out selectedRegionInView);
 
         if (selectedTR == null) return;
+        ShowProperties(selectedTR.Tile);
+    }
 
+    /// <summary>
+    /// Shows the tile's properties dialog; what is changed there replaces the tile where it lies.
+    /// </summary>
+    public static void ShowProperties(Tile tile)
+    {
         try
         {
             // The properties dialog edits a clone; the tile is replaced only on OK, so cancelling
             // leaves the model unchanged.
-            Tile oldTile = selectedTR.Tile.Clone();
+            Tile oldTile = tile.Clone();
             if ((DialogResult)Get.OperationManager.Execute("void TilingFunctionality::ShowTilesProperties(Tile)", new object[] { oldTile }) == DialogResult.OK)
             {
-                AutoEdgeCommand.Replace(selectedTR.Tile, oldTile);
+                AutoEdgeCommand.Replace(tile, oldTile);
             }
         }
         catch (Exception e)

@@ -88,7 +88,7 @@ namespace ApertureCommands
             {
                 // Update then link-height refresh run only in the forward direction.
                 mural.Update();
-                cmd.Insert(MuralSizing.CreateLinkHeightCommand(mural));
+                cmd.Insert(CreateMoveConnectedElementsCommand(null, mural));
             }
 
             // Inserted last, so the restoration is part of the same cumulative undo.

@@ -47,7 +47,7 @@ namespace ApertureCommands
       // size.
       if (roomElement.GlobalMountingHeight < 0.0 && roomElement is RoomObject)
       {
-        cumulativeCommand.Insert(MuralSizing.ReconnectRoomObject((RoomObject)roomElement));
+        cumulativeCommand.Insert(CreateMoveConnectedElementsCommand(null, roomElement));
       }
       // With a fixed element, the undo flips the rebuild flag relative to this command.
       cumulativeCommand.Add((RoomElement == null) ? new SetThicknessCommand(Description, roomElement, oldValue) : new SetThicknessCommand(Description, oldValue, RoomElement, !valueIsThickness));

@@ -65,7 +65,7 @@ namespace ApertureCommands
       }
       if (roomElement.GlobalMountingHeight < 0.0 && roomElement is RoomObject)
       {
-        cumulativeCommand.Insert(MuralSizing.ReconnectRoomObject((RoomObject)roomElement));
+        cumulativeCommand.Insert(CreateMoveConnectedElementsCommand(null, roomElement));
       }
       // With a fixed element the undo flips valueIsWidth. The public element-bound constructor
       // sets it true.

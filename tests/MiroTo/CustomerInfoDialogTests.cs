@@ -18,16 +18,6 @@ namespace Program.Tests.MiroTo
     [Collection(FrameworkCollection.Name)]
     public class CustomerInfoDialogTests
     {
-        /// <summary>As at the program's start, the skin is set before any skinned control is made.</summary>
-        public CustomerInfoDialogTests()
-        {
-            if (Get.SkinManager.Skin == null)
-            {
-                try { Get.SkinManager.InitSkin(null, null); }
-                catch (System.IO.IOException) { }
-            }
-        }
-
         [Fact]
         public void ShowsEditsAndStoresTheCustomer()
         {

@@ -1,10 +1,7 @@
 using System.Linq;
 using System.Windows.Forms;
-using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
-using Priteza.Framework;
-using Priteza.Framework.Materials;
 using Priteza.MiroTo.MaterialBrowser;
 using Xunit;
 
@@ -17,22 +14,6 @@ namespace Program.Tests.MiroTo
     [Collection(FrameworkCollection.Name)]
     public class MaterialEditorControlTests
     {
-        /// <summary>As the framework's start: the skin is built, and materials take their parameter descriptors from the materials manager.</summary>
-        public MaterialEditorControlTests()
-        {
-            if (Get.SkinManager.Skin == null)
-            {
-                try { Get.SkinManager.InitSkin(null, null); }
-                catch (System.IO.IOException) { }
-            }
-            if (ExternalManagers.TextureImageLoader == null)
-            {
-                TextureImageLoader loader = new TextureImageLoader();
-                Get.MaterialsManager.TextureImageLoader = loader;
-                ExternalManagers.Initialize(Get.MaterialsManager, loader);
-            }
-        }
-
         [Fact]
         public void ChoiceInTheSimpleEditorIsAppliedToTheEditedMaterialObject()
         {

@@ -1,4 +1,3 @@
-using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Framework;
@@ -15,15 +14,6 @@ namespace Program.Tests.MiroTo
     [Collection(FrameworkCollection.Name)]
     public class PreferencesOutputControlTests
     {
-        public PreferencesOutputControlTests()
-        {
-            if (Get.SkinManager.Skin == null)
-            {
-                try { Get.SkinManager.InitSkin(null, null); }
-                catch (IOException) { }
-            }
-        }
-
         [Fact]
         public void ChangedOutputPreferencesAreSavedAndShownAgain()
         {

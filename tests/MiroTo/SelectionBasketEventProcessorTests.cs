@@ -1,7 +1,5 @@
-using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework;
-using Priteza.Framework.Materials;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.MiroTo.SelectionBasket;
@@ -16,16 +14,6 @@ namespace Program.Tests.MiroTo
     [Collection(FrameworkCollection.Name)]
     public class SelectionBasketEventProcessorTests
     {
-        public SelectionBasketEventProcessorTests()
-        {
-            if (ExternalManagers.TextureImageLoader == null)
-            {
-                TextureImageLoader loader = new TextureImageLoader();
-                Get.MaterialsManager.TextureImageLoader = loader;
-                ExternalManagers.Initialize(Get.MaterialsManager, loader);
-            }
-        }
-
         [Fact]
         public void ChosenMaterialStartsTheRegionToolWithIt()
         {

@@ -2,9 +2,7 @@ using System.Drawing;
 using System.Drawing.Imaging;
 using System.IO;
 using System.Linq;
-using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Materials.Textures;
-using Priteza.Framework;
 using Priteza.Framework.Materials;
 using Xunit;
 using Material = Priteza.Datamodel.Materials.Material;
@@ -19,17 +17,6 @@ namespace Program.Tests.PritezaFramework
 	[Collection(FrameworkCollection.Name)]
 	public class MaterialsHelperTests
 	{
-		/// <summary>As the framework's start: materials take their parameter descriptors from the materials manager.</summary>
-		public MaterialsHelperTests()
-		{
-			if (ExternalManagers.TextureImageLoader == null)
-			{
-				TextureImageLoader loader = new TextureImageLoader();
-				Get.MaterialsManager.TextureImageLoader = loader;
-				ExternalManagers.Initialize(Get.MaterialsManager, loader);
-			}
-		}
-
 		[Fact]
 		public void FileAndMemoryTexturesAreToldApartAndTheImageGivesTheTextureSize()
 		{

@@ -19,7 +19,7 @@ namespace Program.Tests.PritezaFramework
 		private static T Field<T>(object form, string name) =>
 			(T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 
-		/// <summary>As at the program's start: the settings are read and the skin set before any skinned control is made.</summary>
+		/// <summary>As at the program's start: the settings are read before any skinned control is made (the skin is set by the fixture).</summary>
 		public SkinDialogFormTests()
 		{
 			if (Get.PritezaSettings.CurrentUserSettings.CurrentSkin == null)
@@ -27,13 +27,6 @@ namespace Program.Tests.PritezaFramework
 				string folder = Path.Combine(Path.GetTempPath(), "SkinDialogFormTests-" + Guid.NewGuid().ToString("N"));
 				Directory.CreateDirectory(folder);
 				Get.PritezaSettings.Initialize(Path.Combine(folder, "ViewerSettings.xml"), folder);
-			}
-			if (Get.SkinManager.Skin == null)
-			{
-				// The installation's skin folder (its logo) is not on this machine: the built-in default skin
-				// and an empty skin archive are set before the logo is looked for.
-				try { Get.SkinManager.InitSkin(null, null); }
-				catch (IOException) { }
 			}
 		}
 

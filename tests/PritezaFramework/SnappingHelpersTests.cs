@@ -1,12 +1,9 @@
 using System.Collections.Generic;
 using System.Linq;
-using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
-using Priteza.Framework;
 using Priteza.Framework.BorderSnapping;
-using Priteza.Framework.Materials;
 using Priteza.Framework.TileSnapping;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
@@ -23,13 +20,6 @@ namespace Program.Tests.PritezaFramework
 	{
 		private static TiledRegion Region30x60()
 		{
-			// As the framework's start: tiles get their default material from the materials manager.
-			if (ExternalManagers.TextureImageLoader == null)
-			{
-				TextureImageLoader loader = new TextureImageLoader();
-				Get.MaterialsManager.TextureImageLoader = loader;
-				ExternalManagers.Initialize(Get.MaterialsManager, loader);
-			}
 			Tile tile = new Tile(1) { Width = 30, Height = 60, JointSize = 0, ImageFileName = "tile.jpg", Series = new Series(2) { FolderName = "series", Brand = new Brand(3) { FolderName = "brand" } } };
 			return new TiledRegion(new SimpleSchema(tile), new JointSettings()) { FullArea = new Area(0, 0, 300, 300) };
 		}

@@ -1,10 +1,7 @@
 using System;
 using System.Drawing;
 using System.IO;
-using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Tiles;
-using Priteza.Framework;
-using Priteza.Framework.Materials;
 using Priteza.Framework.Util;
 using Material = Priteza.Datamodel.Materials.Material;
 using Xunit;
@@ -18,17 +15,6 @@ namespace Program.Tests.PritezaFramework
 	[Collection(FrameworkCollection.Name)]
 	public class TileFileTests
 	{
-		/// <summary>As the framework's start: materials take their parameter descriptors from the materials manager.</summary>
-		public TileFileTests()
-		{
-			if (ExternalManagers.TextureImageLoader == null)
-			{
-				TextureImageLoader loader = new TextureImageLoader();
-				Get.MaterialsManager.TextureImageLoader = loader;
-				ExternalManagers.Initialize(Get.MaterialsManager, loader);
-			}
-		}
-
 		[Fact]
 		public void SavedTilesComeBackWithTheirSizesAndMaterials()
 		{

@@ -1,11 +1,9 @@
-using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Collections.Generic;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
-using Priteza.Framework;
 using SanitaryBrowser;
 using Xunit;
 
@@ -27,11 +25,6 @@ namespace Program.Tests.SanitaryBrowser
 		[Fact]
 		public void TheFiltersChooseTheBrandsShown()
 		{
-			if (Get.SkinManager.Skin == null)
-			{
-				try { Get.SkinManager.InitSkin(null, null); }
-				catch (IOException) { }
-			}
 			using (var tree = new DatabaseTreeView())
 			{
 				var brands = new List<ISanitaryDatabase>

@@ -24,11 +24,6 @@ namespace Program.Tests.SanitaryBrowser
 
 		public FrontDivisionTemplatesTests()
 		{
-			if (Get.SkinManager.Skin == null)
-			{
-				try { Get.SkinManager.InitSkin(null, null); }
-				catch (IOException) { }
-			}
 			Directory.CreateDirectory(folder);
 			template = Path.Combine(folder, "Two doors " + Guid.NewGuid().ToString("N") + ".fdtmp");
 			var divisions = new IDMFrontDivisions();

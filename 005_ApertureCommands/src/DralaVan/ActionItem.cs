@@ -8,7 +8,7 @@ namespace DralaVan
 	/// </summary>
 	public class ActionItem : CommandAction
 	{
-		private readonly MenuCommand m_command;
+		protected readonly MenuCommand m_command;
 
 		public ActionItem(string description, MenuCommand command) : base(description, command?.Icon?.ToBitmap())
 		{

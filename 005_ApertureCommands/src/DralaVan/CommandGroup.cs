@@ -27,7 +27,7 @@ namespace DralaVan
 		public override void Execute()
 		{
 			if (m_items.Count == 0)
-				new ApertureCommands.GroupSelectionCommand().Invoke(true);
+				Executor.GroupElements();
 		}
 
 		public override void Dispose()

@@ -58,40 +58,30 @@ namespace DralaVan
 	/// An entry of the lights explorer's menu, running one of the program's menu commands; with
 	/// no command it is shown disabled.
 	/// </summary>
-	public abstract class CommandMenuFunction
+	public abstract class CommandMenuFunction : ActionItem
 	{
-		private readonly string m_text;
-		private readonly MenuCommand m_command;
-
-		protected CommandMenuFunction(string text, MenuCommand command)
-		{
-			m_text = text;
-			m_command = command;
-		}
+		protected CommandMenuFunction(string text, MenuCommand command) : base(text, command) { }
 
 		public Keys InputChord => m_command?.ShortcutKeys ?? Keys.None;
 
-		public string ItemText() { return m_text; }
+		public string ItemText() { return Description; }
 
-		public virtual bool IsEnabled() { return m_command != null && m_command.IsAvailable && m_command.IsEnabledItem; }
+		public bool IsEnabled() { return Enabled; }
 
 		public bool ItemIsChecked() { return m_command != null && m_command.IsChecked; }
 
-		public Image ItemImage() { return m_command?.Icon?.ToBitmap(); }
+		public Image ItemImage() { return Image; }
 
-		public virtual void RunScript()
-		{
-			m_command?.Invoke(this, null);
-		}
+		public void RunScript() { Execute(); }
 	}
 
 	public class ResetSun : CommandMenuFunction
 	{
 		public ResetSun() : base("Reset sun", null) { }
 
-		public override bool IsEnabled() { return true; }
+		public override bool Enabled => true;
 
-		public override void RunScript()
+		public override void Execute()
 		{
 			new ResetSunAndSkyCommand().Invoke(true);
 		}

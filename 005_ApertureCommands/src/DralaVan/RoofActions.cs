@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using ApertureCommands;
 using DralaVan;
 using Priteza.Datamodel.Architect;
@@ -42,7 +41,7 @@ namespace Design.Commands.RoofCornerMuralActions
 	{
 		public void AddSelectedConstruction(RoofCornerMural roof)
 		{
-			new SelectRoomElementsCommand(new List<RoomElement> { roof }).Invoke(true);
+			Executor.ExecuteSelectElementCommand(roof);
 		}
 	}
 }

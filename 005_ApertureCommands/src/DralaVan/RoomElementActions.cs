@@ -69,7 +69,7 @@ namespace DralaVan
 
 		public override void Execute()
 		{
-			new RemoveRoomObjectCommand(Get.CurRoomObject).Invoke(true);
+			Executor.ExecuteDeleteObjectCommand();
 		}
 	}
 

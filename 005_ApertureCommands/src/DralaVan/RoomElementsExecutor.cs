@@ -20,7 +20,7 @@ namespace DralaVan
 
 		public static void ExecuteSelectElementCommand(RoomElement element)
 		{
-			new SelectRoomElementsCommand(new List<RoomElement> { element }).Invoke(true);
+			ExecuteSelectElementCommand(new List<RoomElement> { element });
 		}
 
 		/// <summary>

@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
@@ -8,7 +7,6 @@ using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Framework.DB.Tile;
-using Priteza.Framework.Diagnostics;
 
 namespace DralaVan
 {
@@ -57,16 +55,7 @@ namespace DralaVan
 
 		public override void Execute()
 		{
-			try
-			{
-				Tile oldTile = m_tile.Clone();
-				if ((DialogResult)Get.OperationManager.Execute("void TilingFunctionality::ShowTilesProperties(Tile)", new object[] { oldTile }) == DialogResult.OK)
-					AutoEdgeCommand.Replace(m_tile, oldTile);
-			}
-			catch (Exception e)
-			{
-				ErrorManager.Report("TileProperties::Execute()", "Error showing  properties", e, string.Empty, true);
-			}
+			ShowTilePropertiesDialogAction.ShowProperties(m_tile);
 		}
 	}
 

@@ -8,16 +8,20 @@ namespace QuickRoom
     {
         /// <summary>
         /// Opens the tab that holds the room and selects its entry in the gallery; the selection
-        /// builds the room in the preview. A name that is in neither gallery changes nothing.
+        /// builds the room in the preview, once (an entry already selected is built again here). A
+        /// name that is in neither gallery changes nothing.
         /// </summary>
         public void SelectRoom(string room_name)
         {
             SelectTabByRoomName(room_name);
             ListViewItem item = CurListView.Items[room_name];
-            if (item != null)
+            if (item != null && item.Selected)
+            {
+                ShowRoom(room_name);
+            }
+            else if (item != null)
             {
                 item.Selected = true;
-                ShowRoom(room_name);
             }
         }
 

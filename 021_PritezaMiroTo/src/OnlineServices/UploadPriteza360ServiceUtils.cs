@@ -487,18 +487,15 @@ namespace Priteza.MiroTo.OnlineServices
                 FileInfo fileInfo = new FileInfo(filePath);
                 info.FileSize = (Int32)fileInfo.Length;
                 SetMaxProgressBarEvent?.Invoke((Int32)(fileInfo.Length / ModuleProperties.Instance.UploadBufferSize));
-                start(info);
-                Boolean done;
-                using (FileStream fileStream = fileInfo.OpenRead())
-                    done = SendChunks(fileStream, fileChunk);
+                Boolean done = false;
+                UploadItemAndMedia(filePath, info, start, fileChunk, () => done = true);
                 if (done && previewChunk != null && item.PreviewImage != null)
                 {
-                    using (MemoryStream ms = new MemoryStream())
-                    {
-                        item.PreviewImage.Save(ms, ImageFormat.Png);
-                        ms.Seek(0, SeekOrigin.Begin);
-                        done = SendChunks(ms, previewChunk);
-                    }
+                    done = false;
+                    String preview = Path.GetTempFileName();
+                    item.PreviewImage.Save(preview, ImageFormat.Png);
+                    UploadItemAndMedia(preview, info, i => { }, previewChunk, () => done = true);
+                    File.Delete(preview);
                 }
                 String dataFile = done && item.IncludeProjectItemsInfo ? GetPritezaProjectFilePath(item) : null;
                 if (dataFile != null)
@@ -521,20 +518,6 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 UploadingErrorEvent?.Invoke(ex);
             }
-        }
-
-        private Boolean SendChunks(Stream stream, Action<byte[]> send)
-        {
-            Byte[] buffer = new Byte[ModuleProperties.Instance.UploadBufferSize];
-            Int32 count;
-            while ((count = stream.Read(buffer, 0, buffer.Length)) != 0)
-            {
-                send(buffer.Take(count).ToArray());
-                UpdateProgressBarEvent?.Invoke(0);
-                if (CancelUpload)
-                    return false;
-            }
-            return true;
         }
 
         /// <summary>

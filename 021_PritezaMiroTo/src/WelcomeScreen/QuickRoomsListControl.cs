@@ -42,7 +42,7 @@ public class QuickRoomsListControl : ListBox
         RoomSelected?.Invoke(this, EventArgs.Empty);
         if (room.IsTemplateProject)
         {
-            Get.OperationManager.Execute("void MiroTo::OpenProjectFromQuickRoomTemplate(string)", room.ID);
+            Priteza.MiroTo.MainPritezaOperations.OpenProjectFromQuickRoomTemplate(room.ID);
         }
         else
         {

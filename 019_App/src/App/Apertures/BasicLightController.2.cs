@@ -87,10 +87,7 @@ namespace App.Apertures
 
         public void SetTint(Color color)
         {
-            foreach (Light light in EditedLights.OfType<Light>())
-            {
-                LightCommands.SetLightColor(light, color);
-            }
+            LightCommands.SetLightsColor(EditedLights.OfType<Light>(), color);
             OnEditedLightChanged();
         }
 

@@ -71,13 +71,7 @@ namespace App.Apertures
 
 		public Color Color
 		{
-			set
-			{
-				foreach (Light light in (List<Light>)lights)
-				{
-					LightCommands.SetLightColor(light, value);
-				}
-			}
+			set { LightCommands.SetLightsColor((List<Light>)lights, value); }
 		}
 
 		public DoubleEx MultiselectedLightsRadius(LightCollection selected)

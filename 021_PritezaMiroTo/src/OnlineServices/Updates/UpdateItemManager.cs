@@ -481,7 +481,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 List<VersionInfo> versions = new List<VersionInfo>();
                 VersionInfo version = VersionManager.GetHelpVersion();
                 // Help is listed as installed only when its version is above zero.
-                if( version.Version.ToLong() > 0)
+                if( version.Version > new CommonInternet.TransferData.Version())
                 {
                     versions.Add(version);
                 }

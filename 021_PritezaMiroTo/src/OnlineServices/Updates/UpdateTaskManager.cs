@@ -2077,7 +2077,7 @@ public partial class UpdateTaskManager
                 if (File.Exists(item.DownloadedFilePath) == true)
                 {
                     CommonInternet.TransferData.VersionInfo pritezaVersionInfo = VersionManager.GetPritezaVersionInfo();
-                    if (item.UpdateItemInfo.Version.ToLong() > pritezaVersionInfo.Version.ToLong())
+                    if (item.UpdateItemInfo.Version > pritezaVersionInfo.Version)
                     {
                         DialogResult dialogResult = PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_INSTALL + " "+ item.UpdateItemInfo.Name + " " + 
                                                                           item.UpdateItemInfo.Version + " " + Priteza.MiroTo.s.NOW + "?", PritezaMessageBoxTypes.YesNo);
