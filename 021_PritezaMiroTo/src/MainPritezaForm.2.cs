@@ -450,10 +450,7 @@ namespace Priteza.MiroTo
 		
 		private void OnSecondaryActionClick(object sender, EventArgs e)
 		{
-#if OTHER_VERSION
-			// The B3 document dialog is left out with its web-service client (see SystemDialogController).
 			SystemDialogController.Instance.CysaRoDocumentForm.ShowDialog(this);
-#endif
 		}
 		
 		/// <summary>

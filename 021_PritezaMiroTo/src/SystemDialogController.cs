@@ -218,13 +218,9 @@ namespace Priteza.MiroTo
 
         internal RegisterPortalUserWebBrowserChromiumForm RegisterPortalUserWebBrowserForm { get { return m_registerPortalUserWebBrowserForm; } }
 
-#if OTHER_VERSION
-        // The B3 (CalleRen3) dialogs need the B3 web-service client and its print-overlay
-        // library, nowhere in the commit; nothing opens them.
         internal CreateNewDalvazaB3CustomerForm CreateNewDalvazaB3CustomerForm { get { return m_createNewDalvazaB3CustomerForm; } }
         internal BelriVelToB3Form BelriVelToB3Form { get { return m_belriVelToB3Form; } }
         internal CysaRoDocumentForm CysaRoDocumentForm { get { return m_cysaRoDocumentForm; } }
-#endif
         internal EnterProjectPinDialog EnterProjectPinDialog { get { return m_enterProjectPinDialog; } }
         public SimpleChromiumBrowserForm SimpleChromiumBrowserForm { get { return m_simpleChromiumBrowserForm; } }
         public InputCustomerEmailDialog InputCustomerEmailDialog { get { return m_inputCustomerEmailDialog; } }
@@ -347,11 +343,9 @@ namespace Priteza.MiroTo
         private readonly AddMaterialSeriesForm m_addMaterialSeriesForm = new AddMaterialSeriesForm();
 
         private readonly MiroTo.OnlineServices.ServerProtection.RegisterPortalUserWebBrowserChromiumForm m_registerPortalUserWebBrowserForm = new MiroTo.OnlineServices.ServerProtection.RegisterPortalUserWebBrowserChromiumForm();
-#if OTHER_VERSION
         private readonly Priteza.MiroTo.CalleRen3ComunicationForms.CreateNewDalvazaB3CustomerForm m_createNewDalvazaB3CustomerForm = new Priteza.MiroTo.CalleRen3ComunicationForms.CreateNewDalvazaB3CustomerForm();
         private readonly Priteza.MiroTo.CalleRen3ComunicationForms.BelriVelToB3Form m_belriVelToB3Form = new Priteza.MiroTo.CalleRen3ComunicationForms.BelriVelToB3Form();
         private readonly Priteza.MiroTo.CalleRen3ComunicationForms.CysaRoDocumentForm m_cysaRoDocumentForm = new Priteza.MiroTo.CalleRen3ComunicationForms.CysaRoDocumentForm();
-#endif
         private readonly Priteza.MiroTo.WelcomeScreen.Viewer.EnterProjectPinDialog m_enterProjectPinDialog = new Priteza.MiroTo.WelcomeScreen.Viewer.EnterProjectPinDialog();
         private readonly SimpleChromiumBrowserForm m_simpleChromiumBrowserForm = new SimpleChromiumBrowserForm();
         private readonly Priteza.MiroTo.OnlineServices.InputCustomerEmailDialog m_inputCustomerEmailDialog = new Priteza.MiroTo.OnlineServices.InputCustomerEmailDialog();

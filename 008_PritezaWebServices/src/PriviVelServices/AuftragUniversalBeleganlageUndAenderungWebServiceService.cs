@@ -18,7 +18,7 @@ namespace Priteza.Web.Services.PriviVelServices
         "/")]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(Priteza.Web.Services.PriviVelServices.VoidResponseForDocument.voidResponseVO))]
     [System.Xml.Serialization.XmlIncludeAttribute(typeof(observableValueObject))]
-    public class AuftragUniversalBeleganlageUndAenderungWebServiceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
+    public partial class AuftragUniversalBeleganlageUndAenderungWebServiceService : System.Web.Services.Protocols.SoapHttpClientProtocol {
         
         private System.Threading.SendOrPostCallback erzeugeOderAendereBelegOperationCompleted;
 

@@ -631,6 +631,7 @@ namespace Priteza.Framework.Settings
         public string PritezaCompanyProjectsUrl { get { return GetValue("PritezaCompanyProjectsUrl", "http://" + DEFAULT_SERVICES_HOST + "/"); } set { SetValue("PritezaCompanyProjectsUrl", value); } }
         public string AppExitNotificationServiceUrl { get { return GetValue("AppExitNotificationServiceUrl", "http://" + DEFAULT_SERVICES_HOST + "/"); } set { SetValue("AppExitNotificationServiceUrl", value); } }
         public string AppHeartbeatNotificationServiceUrl { get { return GetValue("AppHeartbeatNotificationServiceUrl", "http://" + DEFAULT_SERVICES_HOST + "/"); } set { SetValue("AppHeartbeatNotificationServiceUrl", value); } }
+        public string B3ServiceUrl { get { return GetValue("B3ServiceUrl", "http://" + DEFAULT_SERVICES_HOST + "/"); } set { SetValue("B3ServiceUrl", value); } }
         public int AppHeartbeatNotificationServiceFrequency { get { return GetInt("AppHeartbeatNotificationServiceFrequency", 300); } set { SetValue("AppHeartbeatNotificationServiceFrequency", value.ToString(CultureInfo.InvariantCulture)); } }
         public bool EnableTransportModeForWCFServices { get { return GetBool("EnableTransportModeForWCFServices", false); } set { SetValue("EnableTransportModeForWCFServices", value.ToString()); } }
         public bool NotifyAboutIncomingPritezaMessages { get { return GetBool("NotifyAboutIncomingPritezaMessages", true); } set { SetValue("NotifyAboutIncomingPritezaMessages", value.ToString()); } }

@@ -393,14 +393,14 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
 		private void m_newCustomerButton_Click(object sender, EventArgs e)
 		{
 			// Open dialog for new customer creation
-			var ncm = new MiroTo.CalleRen3ComunicationForms.CreateCustomerForm();
+			var ncm = SystemDialogController.Instance.CreateNewDalvazaB3CustomerForm;
 			// The create dialog is modal. Its result decides whether this dialog closes with the
 			// new customer or stays open.
 			ncm.ShowDialog();
-			if (ncm.DialogResult == DialogResult.OK)
+			if (ncm.SaccessfulCreation)
 			{
 				// close dialog and return new customer in m_customer
-				m_customer = ncm.ResultCustomer;
+				m_customer = ncm.NewCustomer;
 				// m_customer now holds the newly created customer, so SelestedCustomer returns it
 				// to the caller.
 				Close();

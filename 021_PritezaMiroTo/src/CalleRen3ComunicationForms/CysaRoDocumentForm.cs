@@ -260,7 +260,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       {
         using (new WaitCursor())
         {
-          if (MainPritezaOperations.SaveCurrentProjectAsByUser(this) == DialogResult.Cancel)
+          if (MainPritezaOperations.SaveProjectAs(this) == DialogResult.Cancel)
           {
             // Cancelling the save-as prompt returns true, so callers show no failure message, and
             // nothing is sent to the service.
@@ -300,7 +300,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
               b3Info.PostenObjectsInfo = DalvazaB3DocumentManager.Instance.CreateObjectsInfo();
               // This second save writes the new document number, status, date and object info into
               // the project file. The first save only produced the file the request refers to.
-              MainPritezaOperations.SaveCurrentProjectAsByUser(this);
+              MainPritezaOperations.SaveProjectAs(this);
             }
 
             // A finalized order is locked twice: read-only on disk and read-only in memory. From
@@ -344,12 +344,12 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
     private void m_showLogDialogButton_Click(object sender, EventArgs e)
     {
       // Only one log dialog is opened at a time.
-      if (ErrorLogDialog.IsVisible)
+      if (SystemDialogController.Instance.ErrorLogForm.Visible)
       {
         return;
       }
 
-      ErrorLogDialog dialog = new ErrorLogDialog();
+      var dialog = SystemDialogController.Instance.ErrorLogForm;
       dialog.TopMost = true;
       dialog.Show();
     }
