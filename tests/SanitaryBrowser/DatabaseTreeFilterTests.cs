@@ -12,7 +12,7 @@ namespace Program.Tests.SanitaryBrowser
 	/// <summary>
 	/// The database tree of the sanitary browser on brands the test gives it: the navigation's filters
 	/// (DatabaseTreeView.FillByNodeFilter) show all brands, only the tool (DRAMETRO) ones, or all but the
-	/// kitchen catalogues, and say whether the tree changed.
+	/// kitchen catalogues, or only these, and say whether the tree changed.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class DatabaseTreeFilterTests
@@ -41,10 +41,13 @@ namespace Program.Tests.SanitaryBrowser
 				Assert.True(tree.FillByNodeFilter(Phase.OnlyToolDatabases));
 				Assert.Empty(Shown(tree));
 
-				// The navigation's "without IDM" phase is the tree's partner filter: these brands stay.
-				Assert.True(tree.FillByNodeFilter(Phase.WithoutIdm));
-				Assert.Equal(new[] { "Kitchen One", "Kitchen Two" }, Shown(tree));
+				// The navigation's "without IDM" phase is the tree's partner filter: the kitchen (IDM) brands go.
+				Assert.False(tree.FillByNodeFilter(Phase.WithoutIdm));
+				Assert.Empty(Shown(tree));
 				Assert.False(tree.FillByNodeFilter(Phase.OnlyPartnerDatabases));
+
+				Assert.True(tree.FillByNodeFilter(Phase.OnlyKitchens));
+				Assert.Equal(new[] { "Kitchen One", "Kitchen Two" }, Shown(tree));
 			}
 		}
 	}
