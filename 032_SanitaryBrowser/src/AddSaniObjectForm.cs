@@ -11,6 +11,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
+using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using ObjectViewer;
 
@@ -241,6 +242,43 @@ namespace SanitaryBrowser
         }
 
         #endregion m_buttonImportObject_Click
+
+        #region m_buttonOk_Click
+
+        /// <summary>
+        /// The order number and price entered go into the new catalogue entry.
+        /// </summary>
+        private void m_buttonOk_Click(object sender, EventArgs e)
+        {
+            if (SaniObject != null)
+            {
+                SaniObject.OrderNumber = m_saniObjectPropertiesControl.GetOrderNumber();
+                SaniObject.SetPrice(m_saniObjectPropertiesControl.GetPrice());
+            }
+        }
+
+        #endregion m_buttonOk_Click
+
+        #region m_saniObjectPropertiesControl_ObjectSizeChanged
+
+        /// <summary>
+        /// A size edit scales the imported model and the entry's sizes, and shows the result.
+        /// </summary>
+        private void m_saniObjectPropertiesControl_ObjectSizeChanged(object sender, Vector3D scale)
+        {
+            if (Object3D == null)
+            {
+                return;
+            }
+            Object3D.Transform = (ITransform3D)Matrix4D.BuildScale(scale.X, scale.Y, scale.Z);
+            Object3D.CompileTransform();
+            SaniObject.Width *= scale.X;
+            SaniObject.Thickness *= scale.Y;
+            SaniObject.Height *= scale.Z;
+            ((IObject3DViewer)m_object3DViewer).ShowObject(Object3D.Clone());
+        }
+
+        #endregion m_saniObjectPropertiesControl_ObjectSizeChanged
 
         #region Dispose
 

@@ -3,11 +3,15 @@ namespace SanitaryBrowser
 	using Priteza.Datamodel.Drametro.Geo;
 	using System;
 	using System.IO;
+#if OTHER_VERSION // namespaces nowhere in the commit
 	using Priteza.Datamodel.Architect.PlanningArea;
+#endif
 	using Priteza.Framework;
 	using Priteza.Framework.Skin;
 	using Priteza.Datamodel.Drametro;
+#if OTHER_VERSION
 	using Priteza.Datamodel.Architect.ComponentModifier;
+#endif
 	using System.ComponentModel;
 	using Priteza.Datamodel;
 	using Priteza.Framework.Skin.Controls;
@@ -18,6 +22,7 @@ namespace SanitaryBrowser
 	using Priteza.Geom3D.Objects3d;
 	using System.Windows.Forms;
 	using Priteza.Datamodel.Materials;
+	using Material = Priteza.Datamodel.Materials.Material;
 	using VeltaZa.Exporter;
 	using ObjectViewer;
 
@@ -184,12 +189,12 @@ namespace SanitaryBrowser
 				Material associativeMaterial = ExternalManagers.MaterialManager.GetAssociativeMaterial(MaterialAssociation.WallAssociativeMaterial);
 				associativeMaterial.Diffuse = Color.Red;
 				if (m_checkBoxWireframeSelectedGeometry.Checked)
-					associativeMaterial.SetParameter("Wireframe", (object)true);
+					associativeMaterial.SetParameter("Wireframe", true);
 				MaterialApplier materialApplier = new MaterialApplier();
 				if (m_checkBoxHightliteSelectedGeometry.Checked || m_checkBoxWireframeSelectedGeometry.Checked)
-					materialApplier.ApplyMaterial(baugruppe3D, b.Tag as string, associativeMaterial);
+					materialApplier.ApplyMaterialByTag(baugruppe3D, b.Tag as string, associativeMaterial);
 				else
-					materialApplier.ApplyMaterial(baugruppe3D, b.Tag as string, (Material)null);
+					materialApplier.ApplyMaterialByTag(baugruppe3D, b.Tag as string, (Material)null);
 				((IObject3DViewer)m_object3DViewer).ShowObject(baugruppe3D);
 			}
 		}

@@ -7,7 +7,9 @@ using System.Drawing;
 using System.ComponentModel;
 
 using Priteza.Datamodel.Priteza.Datamodel.IDM;
+#if OTHER_VERSION // a namespace nowhere in the commit
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Common;
+#endif
 using static Priteza.Framework.Get;
 
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
@@ -621,9 +623,9 @@ namespace SanitaryBrowser
                     // we create the controls for size parameter
                     ShapeParameterEditor2 c = new ShapeParameterEditor2();
 
-                    c.InitControl(item.Key, item.Value, isEditable, hasResolvedHo);
+                    c.LoadParameter(item.Key, item.Value, isEditable, hasResolvedHo);
 
-                    c.CalculateShapeParameters();
+                    c.ApplySkin();
 
                     c.Tag = item.Key;
                     c.Width = this.Width;

@@ -243,7 +243,7 @@ namespace SanitaryBrowser
                 saniObject.MountingHeight = roomObject.GetDefaultMountingHeight();
                 saniObject.DefaultWallDistance = roomObject.GetDefaultWallDistance();
                 // This price is immediately replaced by the catalogue price below.
-                saniObject.SetPrice(roomObject.Price);
+                saniObject.SetPrice((double)roomObject.Price);
                 BoundingBox boundingBox = object3D.CalculateBoundingBox();
                 saniObject.Width = boundingBox.SizeX;
                 saniObject.Height = boundingBox.SizeZ;
@@ -279,7 +279,7 @@ namespace SanitaryBrowser
         /// </summary>
         private static bool ImportEntry(SaniManufacturerDBManager dbManager, GroupObject groupObject, CatalogRow entry, SaniSeries series, string fileName)
         {
-            Object3D object3D = RoomElementGeometry.ToObject3D(groupObject);
+            Object3D object3D = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build(groupObject);
             if (object3D == null)
             {
                 return false;

@@ -139,6 +139,8 @@ namespace SanitaryBrowser {
 
     private Punkt PunktObject { get; set; }
 
+    private Object3DViewerControl objectViewer;
+
     #endregion
 
     #region Constructors & Destructors
@@ -199,7 +201,7 @@ namespace SanitaryBrowser {
 
     private void initializeViewer() {
       ( (Control)this.objectViewer ).BackColor = Priteza.Framework.Skin.ColorSchema.Object3DViewerBackgroundColor;
-      ( (IObject3DViewer)this.objectViewer ).vyEZW( 0.3926991f , -0.3926991f , 600f );
+      ( (IObject3DViewer)this.objectViewer ).Reset( 0.3926991f , -0.3926991f , 600f );
     }
 
     public void ShowModeless() {
@@ -222,6 +224,7 @@ namespace SanitaryBrowser {
       }
     }
 
+#if OTHER_VERSION // the six plumbing connection types are not in this version's ConnectionPointTypes; nothing calls it
     /// <summary>
     /// Types not listed in the switch leave the current zone radio button unchanged.
     /// </summary>
@@ -249,6 +252,7 @@ namespace SanitaryBrowser {
       }
     }
 
+#endif
     /// <summary>
     /// Connection points are rebuilt before the views are fitted so that FitToAll measures the
     /// current content.
@@ -424,6 +428,37 @@ namespace SanitaryBrowser {
             break;
         }
       }
+    }
+
+    /// <summary>
+    /// Shows the mounted object in the 3D view.
+    /// </summary>
+    private void refreshObjectView() {
+      ( (IObject3DViewer)this.objectViewer ).ShowObject( MountingObject );
+    }
+
+    /// <summary>
+    /// Hands the edited point to whoever saves it.
+    /// </summary>
+    private void verifyDialog() {
+      if ( PunktObject != null && SavePunktObject != null ) {
+        SavePunktObject( this , PunktObject );
+      }
+    }
+
+    /// <summary>
+    /// Both views rebuild their connection arrows and redraw.
+    /// </summary>
+    private void UpdateConectionPoints() {
+      this.PlanView.ResetConnectionPath();
+      this.SecondaryView.ResetConnectionPath();
+      this.PlanView.Invalidate();
+      this.SecondaryView.Invalidate();
+    }
+
+    private void RotateButton_Click( object sender , EventArgs e ) {
+      UpdateConectionPoints();
+      refreshObjectView();
     }
     #endregion
   }

@@ -1,4 +1,6 @@
+#if OTHER_VERSION // a namespace nowhere in the commit
 using Priteza.Framework.Skin.Core;
+#endif
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using System;
@@ -11,7 +13,9 @@ using Priteza.Geom3D.Objects3d;
 using Priteza.Datamodel.Drametro.Geo;
 using Priteza.Framework;
 using Priteza.Datamodel.Drametro;
+#if OTHER_VERSION // a namespace nowhere in the commit
 using Priteza.Datamodel.Wand.WandData3D;
+#endif
 
 namespace SanitaryBrowser;
 

@@ -72,6 +72,8 @@ namespace SanitaryBrowser
 		private AdvancedButton m_attachTemplateButton;
 		private AdvancedPanel advancedPanel3;
 		private AdvancedButton m_showInViewerButton;
+		private Object3DViewerControl eky;
+		private Object3DViewerControl ekz;
 		private AdvancedButton m_saveVRMLButton;	    
 		public DrametroObjectPartForm()
 		{
@@ -82,11 +84,11 @@ namespace SanitaryBrowser
 		{
 			this.eky = new Object3DViewerControl(true);
 			this.m_objectPanel.Controls.Add((Control)this.eky);
-			this.eky.kMl3b(250f);
+			this.eky.SetSelectedNodeSize(250f);
 			this.eky.Location = new Point(0, 0);
 			this.eky.Size = new Size(342, 480);
 			this.eky.Dock = DockStyle.Fill;
-			this.eky.i9eEC(IObject3DViewer.EnableModelTransforms.None);
+			this.eky.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
 			this.eky.Name = "m_object3DViewer";
 			this.eky.BackColor = ColorSchema.Object3DViewerBackgroundColor;
 			this.eky.PickObject += new Object3DViewerControl.PickObjectEvent(this.OnObjectPicked);
@@ -124,8 +126,8 @@ namespace SanitaryBrowser
 			this.ShowFirstObjectPart();
 			this.InitializeTreeView();
 			this.FillMaterialTemplateComboBoxes();
-			DrametroMaterialTemplates.eow();
-			DrametroMaterialTemplates.eoq();
+			MaterialTemplateManager.ReloadTemplates();
+			MaterialTemplateManager.ClearPendingChanges();
 		}
         
 		private void FillMaterialTemplateComboBoxes()
@@ -134,7 +136,7 @@ namespace SanitaryBrowser
 			// an empty selection and only remove the existing link.
 			m_objectAutoApplyListComboBox.Items.Add("-");
 			m_templateMaterialsComboBox.Items.Add("-");
-			List<string> predefinedDrametroMaterialNames = DrametroMaterialTemplates.eos();
+			List<string> predefinedDrametroMaterialNames = MaterialTemplateManager.GetManufacturers();
 			foreach (string str in predefinedDrametroMaterialNames)
 			{
 				m_templateMaterialsComboBox.Items.Add(str);
@@ -179,7 +181,7 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			this.ekz.ifzLt(object3D);
+			this.ekz.ShowObject(object3D);
 			this.ekz.Refresh();
 			DrametroObjectPartData drametroObjectPartData = this.m_treeView.GetSelectedPartData();
 			// Everything is cleared first, so a node without part data leaves the fields empty and
@@ -298,7 +300,7 @@ namespace SanitaryBrowser
 			// A clone is shown so that CompileTransform does not change the object that was built.
 			object3DClone = object3DClone.Clone();
 			object3DClone.CompileTransform();
-			this.ekz.ifzLt(object3DClone);
+			this.ekz.ShowObject(object3DClone);
 			this.ekz.Refresh();
 		}
 
@@ -306,11 +308,11 @@ namespace SanitaryBrowser
 		{
 			this.ekz = new Object3DViewerControl(true);
 			this.m_panelForObjectPart3d.Controls.Add((Control)this.ekz);
-			this.ekz.kMl3b(250f);
+			this.ekz.SetSelectedNodeSize(250f);
 			this.ekz.Location = new Point(0, 0);
 			this.ekz.Size = new Size(342, 480);
 			this.ekz.Dock = DockStyle.Fill;
-			this.ekz.i9eEC(IObject3DViewer.EnableModelTransforms.None);
+			this.ekz.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
 			this.ekz.Name = "m_objectPart3DViewer";
 			this.ekz.BackColor = ColorSchema.Object3DViewerBackgroundColor;
 		}
@@ -320,7 +322,7 @@ namespace SanitaryBrowser
 			Object3D object3DClone = this.m_drametroObjectData.DrametroObject.Build();
 			object3DClone = object3DClone.Clone();
 			object3DClone.CompileTransform();
-			this.eky.ifzLt(object3DClone);
+			this.eky.ShowObject(object3DClone);
 			this.eky.Refresh();
 		}
 
@@ -461,7 +463,7 @@ namespace SanitaryBrowser
 				if (PritezaMessageBox.Show("Convert DB Info to latest version?", PritezaMessageBoxTypes.YesNo) ==
 				    DialogResult.Yes)
 				{
-					DrametroMaterialTemplates.eop(m_drametroObjectData.DrametroObject.DB);
+					MaterialTemplateManager.ApplyAutoApplyListsToDb(m_drametroObjectData.DrametroObject.DB);
 				}
 				else
 				{
@@ -483,30 +485,30 @@ namespace SanitaryBrowser
 			// The material is first taken off the auto-apply list it is currently on, then added
 			// to the chosen template's list, creating the template and its maker entry when they
 			// are missing.
-			string elementName = DrametroMaterialTemplates.eoz(str, name1);
+			string elementName = MaterialTemplateManager.FindManufacturerOf(str, name1);
 			if (!string.IsNullOrEmpty(elementName))
 			{
-				DrametroMaterialTemplates.eot(elementName, str, name1, false);
+				MaterialTemplateManager.RemoveTemplate(elementName, str, name1, false);
 			}
 
 			if (!string.IsNullOrEmpty(name2) && name2 != "-")
 			{
-				if (!DrametroMaterialTemplates.e(name2))
+				if (!MaterialTemplateManager.HasManufacturer(name2))
 				{
-					DrametroMaterialTemplates.o(name2);
+					MaterialTemplateManager.AddManufacturer(name2);
 				}
 
-				if (!DrametroMaterialTemplates.hmn(name2, str))
+				if (!MaterialTemplateManager.HasTemplateList(name2, str))
 				{
-					DrametroMaterialTemplates.eox(name2, str);
+					MaterialTemplateManager.AddTemplateList(name2, str);
 				}
 
-				DrametroMaterialTemplates.eop(name2, str, name1, false);
+				MaterialTemplateManager.AddTemplate(name2, str, name1, false);
 			}
 
 			// After the lists change, the auto-apply list, the database templates and both viewers
 			// are reloaded so the new material shows on the rebuilt object.
-			DrametroMaterialTemplates.E(false);
+			MaterialTemplateManager.SaveChanges(false);
 			MaterialManager.RefreshAutoApplyList();
 			m_drametroObjectData.DrametroObject.DB.ReadMaterialTemplates();
 			ShowObject();
@@ -532,7 +534,7 @@ namespace SanitaryBrowser
 				if (PritezaMessageBox.Show("Convert DB Info to latest version?", PritezaMessageBoxTypes.YesNo) ==
 				    DialogResult.Yes)
 				{
-					DrametroMaterialTemplates.eop(m_drametroObjectData.DrametroObject.DB);
+					MaterialTemplateManager.ApplyAutoApplyListsToDb(m_drametroObjectData.DrametroObject.DB);
 				}
 				else
 				{

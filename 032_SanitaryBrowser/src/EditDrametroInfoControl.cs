@@ -734,7 +734,9 @@ namespace SanitaryBrowser
             m_editConnectionPointButton.UseOverline = false;
             m_editConnectionPointButton.UseRightLine = false;
             m_editConnectionPointButton.UseVisualStyleBackColor = true;
+#if OTHER_VERSION // the connection point editor that loads an object is not in the commit
             m_editConnectionPointButton.Click += OnClickEditConnectionPoint;
+#endif
             // 
             // advancedButtonOrderNumberEdit
             // 

@@ -198,6 +198,24 @@ namespace SanitaryBrowser
 			return database;
         }
 
+		/// <summary>
+		/// "Change": the item takes the first object selected in the basket, as a drop does.
+		/// </summary>
+		private void OnActionButtonClick(object sender, IDMEquipmentListViewItem item)
+		{
+			m_currentItem = item;
+			if (m_currentItem != null && SystemDialogController.Instance.BasketBrowserControl.GetSelectedItems().FirstOrDefault() is Priteza.Datamodel.Priteza.Datamodel.Database.SanitaryDatabaseObject obj)
+				OnDropItem(m_currentItem, obj.SanitaryObject);
+		}
+
+		/// <summary>
+		/// Opens the object set browser; the set list is read again when it closes.
+		/// </summary>
+		private void m_buttonOpenSanitaryBrowser_Click(object sender, EventArgs e)
+		{
+			OperationManager.Execute("void ElneNo::ShowObjectsetBrowser(EventHandler)", new EventHandler((o, args) => LoadElectricalSets()));
+		}
+
 		private void m_groupBoxKitchenSet_SizeChanged(object sender, EventArgs e)
 		{
 			// Keeps the button right-aligned with a 10 pixel gap, but never lets its left edge go

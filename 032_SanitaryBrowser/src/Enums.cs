@@ -81,6 +81,9 @@ namespace SanitaryBrowser
         OnlyKitchens = IdmOnly,
         // The object picker's tree (SanitaryObjectPicker), which lists the Drametro databases.
         SanitaryObjects = DrametroOnly,
+        // The side browser's choice (LightObjectBrowserControl): the kitchen databases, or the catalogue ones without them.
+        Kitchen = OnlyKitchens,
+        Catalog = OnlyPartnerDatabases,
     }
 
     /// <summary>

@@ -324,10 +324,12 @@ namespace SanitaryBrowser
 		{
 			using (new WaitCursor())
 			{
+#if OTHER_VERSION // the preview builder of another version (geometry references, rendered previews) is not in the commit
 				foreach (var item in CurrDatabase.DrametroDb.MapGeometry)
 				{
 					PreviewBuilder.UpdateGeometrieReference(item.Value, CurrDatabase.DrametroDb);
 				}
+#endif
 			}
 		}
 

@@ -4,12 +4,8 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using DralaVan.App;
-using DralaVan.App.AppHelpers3D;
 using Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Datamodel.Sani;
-using Priteza.Datamodel.Priteza.Geom3D.Functionality.GeomShaders;
-using Priteza.Datamodel.Priteza.Geom3D.Functionality.ObjectEffects;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d.Effects;
 using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
@@ -39,6 +35,7 @@ namespace SanitaryBrowser
         #endregion Controls
 
         #region Fields
+        private ObjectViewer.IObject3DViewer aks;
         #endregion Fields
 
         #region Delegates
@@ -112,14 +109,14 @@ namespace SanitaryBrowser
         private void SetupViewport()
         {
             ((Control)aks).BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((ObjectViewer.IObject3DViewer)aks).vyEZW((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
+            ((ObjectViewer.IObject3DViewer)aks).Reset((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
         }
         private void ShowObject(Object3D object3D)
         {
             // The hint label is shown only while nothing is in the preview.
             m_labelInfo.Visible = (object3D == null);
             m_labelInfo.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((ObjectViewer.IObject3DViewer)aks).ifzLt(object3D);
+            ((ObjectViewer.IObject3DViewer)aks).ShowObject(object3D);
         }
         public void ResetEditor()
         {
@@ -202,7 +199,7 @@ namespace SanitaryBrowser
                 {
                     // Export is offered only for a single part carrying a hair effect, since the
                     // template serializer takes GeomHairEffect parameters.
-                    m_exportButton.Enabled = Equals(SaniEffectTypes.Hair, SelectedObjectParts[0]?.SaniEffect?.EffectType);
+                    m_exportButton.Enabled = Equals(SaniEffectTypes.GeomHair, SelectedObjectParts[0]?.SaniEffect?.EffectType);
                 }
             }
 

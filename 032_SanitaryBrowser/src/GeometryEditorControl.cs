@@ -117,6 +117,15 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
+        /// Lets go of the edited object and its history when the dialog closes.
+        /// </summary>
+        public void Clear()
+        {
+            ResetEditor();
+            EditableSaniObject = null;
+        }
+
+        /// <summary>
         /// Keeps a copy of the object as the newest state of the history; states undone before are
         /// dropped, so redo reaches only what followed the state shown.
         /// </summary>

@@ -30,7 +30,9 @@ namespace SanitaryBrowser
         private bool isMouseInNormalArrow = false;
 
         protected abstract Point2D ProjectPoint(Point3D p);
+#if OTHER_VERSION // the tools' halves that implement it are not in the commit; nothing calls it
         protected abstract void MoveConnectionPoint(Point2D mousePointOnPlane);
+#endif
 
         protected bool IsSelectionActive
         {
@@ -201,7 +203,7 @@ namespace SanitaryBrowser
     /// </summary>
     public abstract class ConnectionView : ViewEx
     {
-        private ToggleState m_avatarsKeeper = null;
+        private ToggleState m_avatarsKeeper;
         private bool m_selectionModeInvert;
         protected Rectangle2D area;
         private GeneralPath m_previewPath;
@@ -232,11 +234,11 @@ namespace SanitaryBrowser
         {
             get
             {
-                return __nf0242f39f56050f714e89d42() as SanitaryGraphicRenderer;
+                return m_graphic2D as SanitaryGraphicRenderer;
             }
             set
             {
-                __n3ceb1a39f09446ffc94742c2(value);
+                m_graphic2D = value;
             }
         }
         public event ConnectionView.ConnectionPointHandler OnChangeConnectionPoint;
@@ -251,7 +253,7 @@ namespace SanitaryBrowser
         {
             // A pick tolerance of 6 device pixels, DPI-adjusted and converted to model units, so
             // hit testing feels the same at every zoom.
-            get { return DpiCompensateHelper.CompensateDpi(6) / __nf711da2e57101c8617ddc582(); }
+            get { return DpiCompensateHelper.CompensateDpi(6) / GetScale(); }
         }
 
         public override Rectangle2D MercenaryArea

@@ -4,29 +4,41 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
+#if OTHER_VERSION
 using Priteza.Datamodel.Architect.Collections;
 using Priteza.Datamodel.Architect.Editing;
 using Priteza.Datamodel.Architect.Kitchen;
+#endif
 using Priteza.Datamodel.Architect.SanitaryObjects;
+#if OTHER_VERSION
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Collections;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.Kitchen;
+#endif
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Variation;
+#if OTHER_VERSION
 using Priteza.Datamodel.Priteza.Datamodel.Math;
+#endif
 using Priteza.Framework;
+#if OTHER_VERSION
 using Priteza.Framework.Architect.Editing;
 using Priteza.Framework.Common;
+#endif
 using Priteza.Framework.DB.IDM;
 using Priteza.Framework.Edition;
+#if OTHER_VERSION
 using Priteza.Framework.Extensions;
 using Priteza.Framework.Kitchen;
 using Priteza.Framework.Kitchen.Config;
 using Priteza.Framework.KnownRooms;
 using Priteza.Framework.KnownRooms.IDM;
+#endif
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM;
+#if OTHER_VERSION
 using Priteza.Framework.Sanitary.IDM.AR;
+#endif
 using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.Skin.Controls;
@@ -60,7 +72,7 @@ namespace SanitaryBrowser
         private Label m_labelMountingWallCabinet;
         private Panel m_panelSettings;
         private TabPage m_tabPageDebug;
-        private IdmDebugVariationControl m_idmDebugVariationControl;
+        private IdmVariationControl m_idmDebugVariationControl;
         private Label m_labelWorktopConnectionTypes;
         private AdvancedComboBox m_comboBoxWorktopConnectionTypes;
         private CheckBox m_checkBoxGenerateCeilingFiller;
@@ -610,7 +622,7 @@ namespace SanitaryBrowser
         private void OnDebugClick(object sender, EventArgs e)
         {
             m_tabControlKitchenOption.SelectedTab = m_tabPageDebug;
-            m_idmDebugVariationControl.LoadDebugInfo();
+            m_idmDebugVariationControl.SelectBrand(CurrentSelectedBrand);
         }
 
         protected override void Dispose(bool disposing)
@@ -645,7 +657,7 @@ namespace SanitaryBrowser
             m_labelMountingWallCabinet = new Label();
             m_labelPlinthHeight = new Label();
             m_tabPageDebug = new TabPage();
-            m_idmDebugVariationControl = new IdmDebugVariationControl();
+            m_idmDebugVariationControl = new IdmVariationControl();
             m_panelTop = new Panel();
             m_buttonDebug = new AdvancedButton();
             m_buttonSettings = new AdvancedButton();

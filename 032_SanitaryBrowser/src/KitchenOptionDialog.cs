@@ -5,6 +5,7 @@ using System.Threading.Tasks;
 using System.Windows.Forms;
 using Priteza.ElneNo;
 using DralaVan;
+using ApertureCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -433,7 +434,7 @@ namespace SanitaryBrowser
       {
         // Only sanitary objects whose series belongs to the selected brand are included.
         if (currRoomObject.SanitaryObject == null ||
-            currRoomObject.SanitaryObject.DatabaseType != SanitaryDatabaseTypes.Sanitary ||
+            currRoomObject.SanitaryObject.DatabaseType != SanitaryDatabaseTypes.IDM ||
             currRoomObject.SanitaryObject.Series.Database.BrandID != selectedDatabase.BrandID)
         {
           continue;
@@ -553,7 +554,7 @@ namespace SanitaryBrowser
     private void FillBrandDatabases(IDMSanitaryDatabase currSelectedDatabase)
     {
       // Only sanitary-type databases are offered.
-      IEnumerable<ISanitaryDatabase> databaseList = SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(true)?.Where(a => a.DatabaseType == SanitaryDatabaseTypes.Sanitary);
+      IEnumerable<ISanitaryDatabase> databaseList = SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(true)?.Where(a => a.DatabaseType == SanitaryDatabaseTypes.IDM);
 
       m_comboBoxDatabases.Items.Clear();
       m_comboBoxDatabases.BeginUpdate();
@@ -916,6 +917,20 @@ namespace SanitaryBrowser
     }
 
     /// <summary>
+    /// Stores a copy of the current brand's layers as a favourite style under the next free name.
+    /// </summary>
+    private void OnAddToFavoritesClick(object sender, EventArgs e)
+    {
+      if (CurrentSelectedBrand == null || !MapBrandsVariationPropertiesLayers.ContainsKey(CurrentSelectedBrand.BrandID))
+      {
+        return;
+      }
+
+      var favorite = GetCurrentBrandLayers().Clone();
+      IDMFavoritesStylesManager.Instance.AddToFavorite(favorite, IDMFavoritesStylesManager.Instance.GetNextStyleName(favorite), null);
+    }
+
+    /// <summary>
     /// Applies the selected kitchen options to the kitchen objects of the current room.
     /// </summary>
     private void ApplyKitchenOptions(Dictionary<RoomObject, IDMVariationProperties> curRoomVariations)
@@ -1015,7 +1030,7 @@ namespace SanitaryBrowser
                   }
 
                   currIDMObject.SetVariarionProperties(((IDMObject)idmEquipment).GetVariarionPropertiesCopy());
-                  var changeIdmCommand = new MoveRoomObjectCommand(currRoomObject, currIDMObject, false);
+                  var changeIdmCommand = new SetProxyOriginalCommand(currRoomObject, currIDMObject, false);
                   changeIdmCommand.Invoke(true);
                 }
               }
@@ -1101,18 +1116,18 @@ namespace SanitaryBrowser
 
               if (currRoomObjectIdmObject.BaseType == IDMTypeKeys.BaseCabinet ||
                   (currRoomObjectIdmObject.BaseType == IDMTypeKeys.DrawerBaseCabinet &&
-                  currRoomObjectIdmObject.HasEquipmentsAny(EquipmentLists.FrontElementEquipmentBottom)))
+                  currRoomObjectIdmObject.HasEquipmentsAny(CabinetPlacementBase.FrontElementEquipmentBottom)))
               {
                 // Grouped objects are rebuilt as a whole group, so neighbouring parts stay
                 // consistent.
                 if (currRoomObject.Group != null)
                 {
-                  var cmd = new RebuildGroupCommand(currRoomObject.Group);
+                  var cmd = new RebuildIdmGeneratedPartsCommand(currRoomObject.Group);
                   cmd.Invoke(true);
                 }
                 else
                 {
-                  var cmd = new RebuildGroupCommand(new List<RoomObject>() { currRoomObject });
+                  var cmd = new RebuildIdmGeneratedPartsCommand(new List<RoomObject>() { currRoomObject });
                   cmd.Invoke(true);
                 }
               }
@@ -1155,7 +1170,7 @@ namespace SanitaryBrowser
               {
                 currentOriginalObject.SetVariarionProperties(((IDMObject)idmEquipment).GetVariarionPropertiesCopy());
 
-                var changeIdmCommand = new MoveRoomObjectCommand(currRoomObject, currentOriginalObject, false);
+                var changeIdmCommand = new SetProxyOriginalCommand(currRoomObject, currentOriginalObject, false);
                 changeIdmCommand.Invoke(true);
               }
             }
@@ -1188,7 +1203,7 @@ namespace SanitaryBrowser
                   idmObject.BaseType == IDMTypeKeys.TopCabinet ||
                   idmObject.BaseType == IDMTypeKeys.PantryCabinet)
               {
-                listCmds.Add(new RecreateFillerCommand(currRoomObject, null, null));
+                listCmds.Add(new RecreateCeilingFillersCommand(currRoomObject, null, null));
               }
             }
 
@@ -1289,7 +1304,7 @@ namespace SanitaryBrowser
 
                     // The swap happens after all measurements, because idmEquipment still
                     // describes the old worktop until this command runs.
-                    var changeIdmCommand = new MoveRoomObjectCommand(currRoomObject, currentOriginalObject, false);
+                    var changeIdmCommand = new SetProxyOriginalCommand(currRoomObject, currentOriginalObject, false);
                     changeIdmCommand.Invoke(true);
 
                     // Compensate the thickness change only for left-type corner connections. A
@@ -1306,12 +1321,12 @@ namespace SanitaryBrowser
                       Point3D orLocation = idmEquipment.Location;
                       if (isRightedge && idmWorktop.WorktopType == IDMWorktopObject.WorktopTypes.Right)
                       {
-                        var cmd = new SetElementDistanceCommand(CommandsStrings.SET_ELEMENT_YDISTANCE, currRoomObject, orLocation + (diff * Vector3D.OrtY), false, false);
+                        var cmd = new IdmLocationCommand(CommandsStrings.SET_ELEMENT_YDISTANCE, currRoomObject, orLocation + (diff * Vector3D.OrtY));
                         cmd.InvokeWithUndo(true);
                       }
                       else if (!isRightedge && idmWorktop.WorktopType == IDMWorktopObject.WorktopTypes.Standard)
                       {
-                        var cmd = new SetElementDistanceCommand(CommandsStrings.SET_ELEMENT_XDISTANCE, currRoomObject, orLocation + (diff * Vector3D.OrtX), false, false);
+                        var cmd = new IdmLocationCommand(CommandsStrings.SET_ELEMENT_XDISTANCE, currRoomObject, orLocation + (diff * Vector3D.OrtX));
                         cmd.InvokeWithUndo(true);
                       }
                     }
@@ -1324,13 +1339,13 @@ namespace SanitaryBrowser
             // swapped, so each command sees the final geometry.
             if (connectionWorktops.Count > 0)
             {
-              var cmd = new AttachWorktopConnectionsCommand(CommandsStrings.CREATE_ROOM_OBJECT, connectionWorktops);
+              var cmd = new WorktopConnectionCommand(CommandsStrings.CREATE_ROOM_OBJECT, connectionWorktops);
               cmd.Invoke(true);
             }
 
             if (mountingDistanceWorktops.Count > 0)
             {
-              var cmd = new AttachWorktopTypesCommand(CommandsStrings.CREATE_ROOM_OBJECT, mountingDistanceWorktops);
+              var cmd = new WorktopHoleCommand(CommandsStrings.CREATE_ROOM_OBJECT, mountingDistanceWorktops);
               cmd.Invoke(true);
             }
 

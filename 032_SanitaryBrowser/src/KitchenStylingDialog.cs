@@ -13,7 +13,9 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
+#if OTHER_VERSION
 using Priteza.Framework.DralaVan;
+#endif
 using Priteza.Datamodel;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -21,18 +23,25 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment;
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Sanitary.IDM.Helpers;
+#if OTHER_VERSION
 using Priteza.Framework.DralaVan.FrameDralaVan;
 using Priteza.Framework.DralaVan.FrameDralaVan.Architect.Object;
+#endif
 using Priteza.Geom3D;
 using DralaVan;
+using ApertureCommands;
 using Priteza.Framework.Command;
+#if OTHER_VERSION
 using Priteza.Framework.DB.Architect;
 using Priteza.Framework.DralaVan.Architect;
+#endif
 using Priteza.MiroTo.BasketBrowser;
+#if OTHER_VERSION
 using Priteza.MiroTo.WPF.SanitaryCatalogControls;
 using Priteza.MiroTo.WPF.SanitaryCatalogControls.Events;
 using Priteza.MiroTo.WPF.SanitaryCatalogControls.FrontDepth;
 using Priteza.MiroTo.WPF.SanitaryCatalogControls.Properties;
+#endif
 using System;
 using System.Linq;
 using System.Collections.Generic;
@@ -387,7 +396,7 @@ namespace SanitaryBrowser
                 {
                     continue;
                 }
-                if (item.SanitaryObject.DatabaseType != SanitaryDatabaseTypes.SanitaryIDM)
+                if (item.SanitaryObject.DatabaseType != SanitaryDatabaseTypes.IDM)
                 {
                     continue;
                 }
@@ -567,7 +576,7 @@ namespace SanitaryBrowser
         private void InitializeComboBoxBrand(IDMSanitaryDatabase database)
         {
             IEnumerable<ISanitaryDatabase> idmDBs = from c in SanitaryDatabaseManager.Instance.GetAllUniqueDatabases(true)
-                                                         where c.DatabaseType == SanitaryDatabaseTypes.SanitaryIDM
+                                                         where c.DatabaseType == SanitaryDatabaseTypes.IDM
                                                          select c;
 
             this.m_comboBoxDatabases.Items.Clear();
@@ -876,7 +885,7 @@ namespace SanitaryBrowser
                                     if (IDMEquipmentProxyElement.BaseType == IDMTypeKeys.Plinth)
                                     {
                                         obj.SetVariarionProperties(IDMEquipmentProxyElement.GetVariarionPropertiesCopy());
-                                        new MoveRoomObjectCommand(roomObject, obj, false).Invoke(true);
+                                        new SetProxyOriginalCommand(roomObject, obj, false).Invoke(true);
                                     }
                                 }
                             }
@@ -970,17 +979,17 @@ namespace SanitaryBrowser
                             RoomObject rO = pair.Key;
                             IDMObject idm = rO.SanitaryObject?.GetIDMObjectData()?.IDMObject;
 
-                            if (idm.BaseType == IDMTypeKeys.Cabinet || (idm.BaseType == IDMTypeKeys.CabinetSink && idm.HasEquipmentsAny(EquipmentLists.FrontElementEquipmentBottom)))
+                            if (idm.BaseType == IDMTypeKeys.Cabinet || (idm.BaseType == IDMTypeKeys.CabinetSink && idm.HasEquipmentsAny(CabinetPlacementBase.FrontElementEquipmentBottom)))
                             {
                                 if (rO.Group != null)
                                 {
                                     // Grouped cabinets rebuild their whole group. An ungrouped
                                     // cabinet is rebuilt as a one-element list.
-                                    new RebuildGroupCommand(rO.Group).Invoke(true);
+                                    new RebuildIdmGeneratedPartsCommand(rO.Group).Invoke(true);
                                 }
                                 else
                                 {
-                                    new RebuildGroupCommand(new List<RoomObject>() { rO }).Invoke(true);
+                                    new RebuildIdmGeneratedPartsCommand(new List<RoomObject>() { rO }).Invoke(true);
                                 }
                             }
                         }
@@ -1019,7 +1028,7 @@ namespace SanitaryBrowser
                                     {
                                         idmNewFiller.SetVariarionProperties(IDMEquipmentProxyElement.GetVariarionPropertiesCopy());
 
-                                        new MoveRoomObjectCommand(roomObject, idmNewFiller, false).Invoke(true);
+                                        new SetProxyOriginalCommand(roomObject, idmNewFiller, false).Invoke(true);
                                     }
                                 }
                             }
@@ -1063,7 +1072,7 @@ namespace SanitaryBrowser
                                 // Only wall, tall and hood cabinets carry ceiling fillers. All of
                                 // them are collected into one cumulative command and invoked
                                 // together.
-                                command.Add(new RecreateFillerCommand(roomObject, null, null));
+                                command.Add(new RecreateCeilingFillersCommand(roomObject, null, null));
                             }
                         }
 
@@ -1162,7 +1171,7 @@ namespace SanitaryBrowser
                                             }
                                         }
 
-                                        new MoveRoomObjectCommand(roomObject, equipment, false).Invoke(true);
+                                        new SetProxyOriginalCommand(roomObject, equipment, false).Invoke(true);
 
                                         // Vertical worktop connections are shifted by the offset.
                                         // For "R" construction only the side piece moves, along Y.
@@ -1175,11 +1184,11 @@ namespace SanitaryBrowser
 
                                             if (isRight && worktop.WorktopType == IDMWorktopObject.WorktopTypes.Side)
                                             {
-                                                new SetElementDistanceCommand(CommandsStrings.SET_ELEMENT_YDISTANCE, roomObject, loc + workTopHeightOffsetDiff * Vector3D.OrtY, false, false).InvokeWithUndo(true);
+                                                new IdmLocationCommand(CommandsStrings.SET_ELEMENT_YDISTANCE, roomObject, loc + workTopHeightOffsetDiff * Vector3D.OrtY).InvokeWithUndo(true);
                                             }
                                             else if (!isRight && worktop.WorktopType == IDMWorktopObject.WorktopTypes.Main)
                                             {
-                                                new SetElementDistanceCommand(CommandsStrings.SET_ELEMENT_XDISTANCE, roomObject, loc + workTopHeightOffsetDiff * Vector3D.OrtX, false, false).InvokeWithUndo(true);
+                                                new IdmLocationCommand(CommandsStrings.SET_ELEMENT_XDISTANCE, roomObject, loc + workTopHeightOffsetDiff * Vector3D.OrtX).InvokeWithUndo(true);
                                             }
                                         }
                                     }
@@ -1191,12 +1200,12 @@ namespace SanitaryBrowser
                         // swapped, so each connection sees the final worktops.
                         if (objectsToChangeConnectionConstruction.Count > 0)
                         {
-                            new AttachWorktopConnectionsCommand(CommandsStrings.CREATE_ROOM_OBJECT, objectsToChangeConnectionConstruction).Invoke(true);
+                            new WorktopConnectionCommand(CommandsStrings.CREATE_ROOM_OBJECT, objectsToChangeConnectionConstruction).Invoke(true);
                         }
 
                         if (objectsToChangeConnectionType.Count > 0)
                         {
-                            new AttachWorktopTypesCommand(CommandsStrings.CREATE_ROOM_OBJECT, objectsToChangeConnectionType).Invoke(true);
+                            new WorktopHoleCommand(CommandsStrings.CREATE_ROOM_OBJECT, objectsToChangeConnectionType).Invoke(true);
                         }
 
                         if (cabinetsChanged)
@@ -1219,7 +1228,7 @@ namespace SanitaryBrowser
                 // those are the steps that move objects vertically.
                 if (mbhChanged || cabinetsChanged)
                 {
-                    new CreateRegionCommand("Create Region").Invoke(true);
+                    new BacksplashCommand("Create Region").Invoke(true);
                 }
 
                 // The collected variation properties are applied last, after all structural
@@ -1331,6 +1340,25 @@ namespace SanitaryBrowser
 
             m_buttonShowFavorites.Checked = false;
             m_kitchenVariationsControl.ShowVariationItemsTab();
+        }
+
+        /// <summary>
+        /// Stores a copy of the selected brand's layers as a favourite style under the next free
+        /// name, and refreshes the favourites when they are shown.
+        /// </summary>
+        private void m_buttonAddToFavorites_Click(object a, EventArgs c)
+        {
+            if (this.CurrentSelectedBrand == null || !this.MapBrandsVariationPropertiesLayers.ContainsKey(this.CurrentSelectedBrand.BrandID))
+            {
+                return;
+            }
+
+            IDMBrandVariationPropertiesLayers favorite = this.MapBrandsVariationPropertiesLayers[this.CurrentSelectedBrand.BrandID].Clone();
+            IDMFavoritesStylesManager.Instance.AddToFavorite(favorite, IDMFavoritesStylesManager.Instance.GetNextStyleName(favorite), null);
+            if (m_buttonShowFavorites.Checked)
+            {
+                m_kitchenVariationsControl.ShowFavoritesAndRefresh();
+            }
         }
 
         private void m_buttonFavoritesCollection_Click(object a, EventArgs c)

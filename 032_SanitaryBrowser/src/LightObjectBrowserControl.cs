@@ -3,19 +3,14 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
-using Priteza.Framework.Configuration;
 using Priteza.MiroTo.BasketBrowser;
-using Priteza.MiroTo.BasketBrowser.Events;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Sanitary.Sets;
 using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Datamodel.Sani;
-using Priteza.Rendering.View3D;
-using Priteza.Framework.Priteza.Framework.Sanitary.Configurator;
 using Priteza.Framework;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls.AdvancedMenu;
-using Priteza.Framework.UI.Common.Projects.Configurator.Groups;
 using Priteza.Datamodel.Priteza.Datamodel;
 
 namespace SanitaryBrowser

@@ -152,6 +152,14 @@ namespace SanitaryBrowser
             m_trackBarZoom_ValueChanged();
         }
 
+        /// <summary>
+        /// Shows the object as the object dialog has changed it.
+        /// </summary>
+        public void UpdateObject(Object3D object3D)
+        {
+            Show(object3D);
+        }
+
         #endregion m_trackBarZoom_ValueChanged
 
         #region UpdateVisibility

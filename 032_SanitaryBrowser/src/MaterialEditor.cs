@@ -17,6 +17,7 @@ using Priteza.Geom3D.Objects3d;
 using ObjectViewer;
 using Material = Priteza.Datamodel.Materials.Material;
 using VF = Priteza.Framework.FrameworkStrings;
+using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 
 namespace SanitaryBrowser
 {
@@ -84,7 +85,7 @@ namespace SanitaryBrowser
 			{
 				// The designer sizes assume 96 DPI. Tab item sizes are scaled only when the
 				// control runs at another DPI.
-				if (DeviceDpi != 96)
+				if (DpiCompensateHelper.GetDpiFactor() != 1)
 				{
 					m_tabControlMaterialEditor.ItemSize = DpiCompensateHelper.CompensateDpi(m_tabControlMaterialEditor.ItemSize);
 				}
@@ -169,9 +170,10 @@ namespace SanitaryBrowser
 		{
 			if (ObjectPart == null)
 			{
-				PritezaMessageBox.Show(this, FrameworkStrings.MISSED_OR_BROKEN_OBJECT_PART + " Object part is null !!!", PritezaMessageBoxTypes.Warning, multiLine: false, strikeTypeMessage: false, null);
+				PritezaMessageBox.Show(this, FrameworkStrings.MISSED_OR_BROKEN_OBJECT_PART + " Object part is null !!!", PritezaMessageBoxTypes.Warning, false, false, null);
 				return;
 			}
+#if OTHER_VERSION
 			MaterialObejct3D materialObejct = new MaterialObejct3D(CurrentMaterial, ObjectPart.SaniGeometry.Geometry);
 			ModelLoader.Dialogs.GetMappingDialog().SetObject(materialObejct, true);
 			if (ModelLoader.Dialogs.GetMappingDialog().ShowDialog() == DialogResult.OK)
@@ -184,6 +186,7 @@ namespace SanitaryBrowser
 					this.MaterialChanged(CurrentMaterial, mappingHappened: true);
 				}
 			}
+#endif
 		}
 
 		private void InitObjectViewer()

@@ -11,6 +11,8 @@ using Priteza.Datamodel.Priteza.Datamodel.IDM;
 using Priteza.Datamodel.Priteza.Datamodel.IDM.Enums;
 using Priteza.Framework;
 using Priteza.Framework.UI;
+using Priteza.Datamodel.Priteza.Datamodel.Database;
+using Priteza.MiroTo;
 using WPFControls.IDM;
 
 namespace SanitaryBrowser
@@ -55,6 +57,19 @@ namespace SanitaryBrowser
             // update the row.
             listViewControl.RefreshItem(item);
         }
+        /// <summary>
+        /// "Change": the slot takes the first object selected in the basket, as a drop does.
+        /// </summary>
+        private void OnActionButtonClick(object sender, IDMEquipmentListViewItem item)
+        {
+            selectedItem = item;
+            SanitaryDatabaseObject sanitaryObject = SystemDialogController.Instance.BasketBrowserControl.GetSelectedItems().FirstOrDefault() as SanitaryDatabaseObject;
+            if (selectedItem != null && sanitaryObject != null)
+            {
+                ApplySelection(selectedItem, sanitaryObject.SanitaryObject);
+            }
+        }
+
         private bool IsAppropriateObject(ISanitary sanitary, IDMEquipmentListViewItem item)
         {
             // A warning is shown here, so callers must not show their own message on a false

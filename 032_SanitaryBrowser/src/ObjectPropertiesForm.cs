@@ -136,6 +136,7 @@ namespace SanitaryBrowser
         {
             // Handlers are detached before the pages are cleared. This keeps list controls that
             // are still referenced elsewhere from calling back into a closed form.
+#if OTHER_VERSION
             foreach (TabPage tabPage in m_propertiesTabControl.TabPages)
             {
                 foreach (Control ctrl in tabPage.Controls)
@@ -148,6 +149,7 @@ namespace SanitaryBrowser
                         lv.SelectedIndexChanged -= new System.EventHandler(this.OnListViewSelectedIndexChanged);
                 }
             }
+#endif
             this.m_propertiesTabControl.TabPages.Clear();
         }
         #endregion
@@ -444,7 +446,9 @@ namespace SanitaryBrowser
             this.m_buttonOpenClose.UseOverline = false;
             this.m_buttonOpenClose.UseRightLine = false;
             this.m_buttonOpenClose.UseVisualStyleBackColor = false;
+#if OTHER_VERSION
             this.m_buttonOpenClose.Click += new System.EventHandler(this.OnButtonOpenCloseClick);
+#endif
             // -----
             //Form
             // -----            

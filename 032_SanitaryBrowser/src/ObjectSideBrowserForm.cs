@@ -12,6 +12,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Database;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 using Priteza.ElneNo;
+using ModuleProperties = Priteza.ElneNo.ModuleProperties;
 
 namespace SanitaryBrowser
 {

@@ -22,6 +22,7 @@ using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using VeltaZa.Exporter;
 using ObjectViewer;
+using ViewProperties = VeltaZa.Exporter.ViewProperties;
 
 
 namespace SanitaryBrowser
@@ -63,6 +64,13 @@ namespace SanitaryBrowser
 			{
 				m_stopGenerating = value;
 			}
+		}
+
+		public PictureGeneratorForm()
+		{
+			InitializeComponent();
+			UpdateSkin();
+			Get.SkinManager.SkinThemeChanged += OnSkinChanged;
 		}
 
 		private void OnSkinChanged(object sender , EventArgs e)
@@ -681,7 +689,7 @@ namespace SanitaryBrowser
 
 		public System.Drawing.Image RenderGroupImage( GroupObject groupObject )
 		{
-			Object3D object3D = RoomElementGeometry.ConvertBaseObject3DToObject3D( (RoomElement)groupObject );
+			Object3D object3D = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build( (RoomElement)groupObject );
 
 			// Groups are turned 180 degrees about Z before rendering. This transform replaces any
 			// transform already on the converted object.
@@ -765,7 +773,7 @@ namespace SanitaryBrowser
 		/// <param name="progressChangedEvent">gestiona el progreso de la generación de la vista 360</param>
 		public void SaveGroupThumbnails( GroupObject groupObject , string outputFolder , ProgressChangedEventHandler progressChangedEvent )
 		{
-			Object3D object3D = RoomElementGeometry.ConvertBaseObject3DToObject3D( (RoomElement)groupObject );
+			Object3D object3D = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build( (RoomElement)groupObject );
 
 			Matrix4D matrix = new Matrix4D();
 			matrix.RotateZ( Math.PI );
@@ -903,6 +911,44 @@ namespace SanitaryBrowser
 
 
 		private delegate void Render360ThumbnailDelegate( Object3D object3D , string outputFolder , ProgressChangedEventHandler progressChangedEvent );
+
+		/// <summary>
+		/// Close and Start stay disabled while the checked databases are generated; Stop enables them again.
+		/// </summary>
+		private void OnButtonGenerateClick(object a, EventArgs e)
+		{
+			m_buttonClose.Enabled = false;
+			m_buttonGenerate.Enabled = false;
+			Cursor = Cursors.WaitCursor;
+			Generate();
+			Cursor = Cursors.Default;
+			m_buttonClose.Enabled = true;
+			m_buttonGenerate.Enabled = true;
+		}
+
+		/// <summary>
+		/// Writes the object's picture into its thumbnail file; an existing one is kept unless overwrite is checked.
+		/// </summary>
+		private void GeneratePicture( ISanitary san )
+		{
+			string fileName = san.ThumbnailFileName;
+			if ( string.IsNullOrEmpty( fileName ) || ( File.Exists( fileName ) && !m_checkBoxOverwrite.Checked ) )
+			{
+				return;
+			}
+			using ( System.Drawing.Image image = RenderSanitaryImage( san ) )
+			{
+				image?.Save( fileName , ImageFormat.Jpeg );
+			}
+		}
+
+		/// <summary>
+		/// The picture at the size chosen in the dialog.
+		/// </summary>
+		private System.Drawing.Image GeneratePicture( Object3D object3D )
+		{
+			return RenderImage( object3D , new Size( (int)m_numericWidth.Value , (int)m_numericHeight.Value ) );
+		}
 
 		private void OnStopClick(object a, EventArgs e)
 		{

@@ -10,6 +10,7 @@ using static Priteza.Framework.Get;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 using Priteza.Framework.UI;
+using View = System.Windows.Forms.View;
 
 namespace SanitaryBrowser
 {

@@ -16,6 +16,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Sani;
 using Priteza.Datamodel.Priteza.Geom3D.CSG;
 using Priteza.Framework;
 using Priteza.Framework.DB.Sani;
+using Priteza.Framework.Events;
 using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Sanitary.ObjectBuilder;
 using Priteza.Framework.Skin;
@@ -442,6 +443,22 @@ namespace SanitaryBrowser
                 }
             }
             return false;
+        }
+
+        /// <summary>
+        /// Renders the object's picture again into the file the lists read it from.
+        /// </summary>
+        private void UpdatePreviewImages()
+        {
+            string fileName = EditableSaniObject.ThumbnailFileName;
+            if (string.IsNullOrEmpty(fileName))
+            {
+                return;
+            }
+            using (Image image = ServiceHub.Instance.Geometry.RenderSanitaryImage(new SaniObjectData(EditableSaniObject)))
+            {
+                image?.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+            }
         }
 
         private void SaveDefaultVariations()

@@ -106,6 +106,29 @@ namespace SanitaryBrowser
 		}
 
 		/// <summary>
+		/// "Change": the item takes the first object selected in the basket, as a drop does.
+		/// </summary>
+		private void OnProjectItemActionButtonClick(object sender, IDMEquipmentListViewItem item)
+		{
+			m_projectItem = item;
+			SanitaryDatabaseObject sanitaryObject = SystemDialogController.Instance.BasketBrowserControl.GetSelectedItems().FirstOrDefault() as SanitaryDatabaseObject;
+			if (m_projectItem != null && sanitaryObject != null)
+			{
+				this.AssignProjectItemSanitary(m_projectItem, sanitaryObject.SanitaryObject);
+			}
+		}
+
+		private void OnDefaultItemActionButtonClick(object sender, IDMEquipmentListViewItem item)
+		{
+			m_defaultItem = item;
+			SanitaryDatabaseObject sanitaryObject = SystemDialogController.Instance.BasketBrowserControl.GetSelectedItems().FirstOrDefault() as SanitaryDatabaseObject;
+			if (m_defaultItem != null && sanitaryObject != null)
+			{
+				this.AssignDefaultItemSanitary(m_defaultItem, sanitaryObject.SanitaryObject);
+			}
+		}
+
+		/// <summary>
 		/// Validation runs first, so a rejected drop leaves the item, registry and thumbnail
 		/// unchanged. Room items are registered with no carcase shape number (null).
 		/// </summary>

@@ -78,6 +78,19 @@ namespace SanitaryBrowser
 		}
 
 		/// <summary>
+		/// "Change": the item takes the first object selected in the basket, as a drop does.
+		/// </summary>
+		private void OnItemActionButtonClick(object sender, IDMEquipmentListViewItem item)
+		{
+			m_selectedItem = item;
+			SanitaryDatabaseObject sanitaryObject = SystemDialogController.Instance.BasketBrowserControl.GetSelectedItems().FirstOrDefault() as SanitaryDatabaseObject;
+			if (m_selectedItem != null && sanitaryObject != null)
+			{
+				this.AssignSanitary(m_selectedItem, sanitaryObject.SanitaryObject);
+			}
+		}
+
+		/// <summary>
 		/// Unlike the sink panel, the item's carcase shape number goes to both matching and
 		/// registration, so worktops and plinths are checked against their carcase shape.
 		/// </summary>

@@ -329,7 +329,7 @@ namespace SanitaryBrowser {
 			this.databaseNavigator.Size = new System.Drawing.Size(296, 259);
 			this.databaseNavigator.TabIndex = 0;
 			this.databaseNavigator.AfterSelect += this.OnDatabaseNavigatorAfterSelect;
-			this.databaseNavigator.ButtonAddSeriesAndObjectClick += this.OnAddSeriesAndObjectClick;
+			this.databaseNavigator.ButtonAddSeriesAndObjectClick += this.OnAddSeriesClick;
 			// 
 			//m_tabPageFavorites
 			// 
@@ -600,7 +600,9 @@ namespace SanitaryBrowser {
 			this.buttonCopySaniWithoutVariations.UseOverline = false;
 			this.buttonCopySaniWithoutVariations.UseRightLine = false;
 			this.buttonCopySaniWithoutVariations.UseVisualStyleBackColor = false;
+#if OTHER_VERSION
 			this.buttonCopySaniWithoutVariations.Click += this.OnCopyWithoutVariationsClick;
+#endif
 			// 
 			// m_buttonSetConnection
 			// 
@@ -640,7 +642,9 @@ namespace SanitaryBrowser {
 			this.buttonSetConnection.UseOverline = false;
 			this.buttonSetConnection.UseRightLine = false;
 			this.buttonSetConnection.UseVisualStyleBackColor = false;
+#if OTHER_VERSION
 			this.buttonSetConnection.Click += this.OnSetConnectionClick;
+#endif
 			// 
 			// m_buttonAddToFlipNormals
 			// 
@@ -1357,7 +1361,9 @@ namespace SanitaryBrowser {
 			this.menuItemSnapping.Name = "m_menuItemSnapping";
 			this.menuItemSnapping.Size = new Size(195, 22);
 			this.menuItemSnapping.Text = "Add snapping point";
+#if OTHER_VERSION
 			this.menuItemSnapping.Click += this.OnAddSnappingPointClick;
+#endif
 			// 
 			// m_menuItemExportToFile
 			// 
@@ -1371,7 +1377,9 @@ namespace SanitaryBrowser {
 			this.menuItemPublishToPriteZa360.Name = "m_menuItemPublishToPriteZa360";
 			this.menuItemPublishToPriteZa360.Size = new Size(195, 22);
 			this.menuItemPublishToPriteZa360.Text = "Publish to PriteZa 360";
+#if OTHER_VERSION
 			this.menuItemPublishToPriteZa360.Click += this.OnPublishToPriteZa360Click;
+#endif
 			// 
 			// m_menuItemExportToFileSeparator
 			// 
@@ -1383,7 +1391,7 @@ namespace SanitaryBrowser {
 			this.menuItemPrintQrCode.Name = "m_menuItemPrintQrCode";
 			this.menuItemPrintQrCode.Size = new Size(195, 22);
 			this.menuItemPrintQrCode.Text = "Print QR code...";
-			this.menuItemPrintQrCode.Click += this.OnPrintQrCodeClick;
+			this.menuItemPrintQrCode.Click += this.OnPrintQrCodeDbClick;
 			// 
 			// m_menuItemCreateSet
 			// 
@@ -1468,7 +1476,9 @@ namespace SanitaryBrowser {
 			this.menuItemDatabaseGetLastPrices.Name = "m_menuItemDatabaseGetLastPrices";
 			this.menuItemDatabaseGetLastPrices.Size = new Size(200, 22);
 			this.menuItemDatabaseGetLastPrices.Text = "Get last prices";
+#if OTHER_VERSION
 			this.menuItemDatabaseGetLastPrices.Click += this.OnGetLastPricesClick;
+#endif
 			// 
 			// m_menuItemExportDatabaseToFile
 			// 
@@ -1539,7 +1549,9 @@ namespace SanitaryBrowser {
 			this.menuItemPictureGenerator.Name = "m_menuItemPictureGenerator";
 			this.menuItemPictureGenerator.Size = new Size(200, 22);
 			this.menuItemPictureGenerator.Text = "Generate Pictures ...";
+#if OTHER_VERSION
 			this.menuItemPictureGenerator.Click += this.OnGeneratePicturesClick;
+#endif
 			// 
 			// m_menuItemPrintQrCodeDb
 			// 
@@ -1558,21 +1570,27 @@ namespace SanitaryBrowser {
 			this.menuItemUninstallDatabase.Name = "m_menuItemUninstallDatabase";
 			this.menuItemUninstallDatabase.Size = new Size(200, 22);
 			this.menuItemUninstallDatabase.Text = "Uninstall database";
+#if OTHER_VERSION
 			this.menuItemUninstallDatabase.Click += this.OnUninstallDatabaseClick;
+#endif
 			// 
 			// m_menuItemGetLatestVersion
 			// 
 			this.menuItemGetLatestVersion.Name = "m_menuItemGetLatestVersion";
 			this.menuItemGetLatestVersion.Size = new Size(200, 22);
 			this.menuItemGetLatestVersion.Text = "Get Latest Version ...";
+#if OTHER_VERSION
 			this.menuItemGetLatestVersion.Click += this.OnGetLatestVersionClick;
+#endif
 			// 
 			// m_menuItemSynchronizeNetworkDatabase
 			// 
 			this.menuItemSynchronizeNetworkDatabase.Name = "m_menuItemSynchronizeNetworkDatabase";
 			this.menuItemSynchronizeNetworkDatabase.Size = new Size(200, 22);
 			this.menuItemSynchronizeNetworkDatabase.Text = "Synchronize database ...";
+#if OTHER_VERSION
 			this.menuItemSynchronizeNetworkDatabase.Click += this.OnSynchronizeDatabaseClick;
+#endif
 			// 
 			// m_menuItemDatabaseProperties
 			// 

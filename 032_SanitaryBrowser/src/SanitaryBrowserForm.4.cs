@@ -9,6 +9,16 @@ namespace SanitaryBrowser {
     using Priteza.Datamodel.Architect.SanitaryObjects;
     using Priteza.Framework.Util;
     using Priteza.MiroTo;
+    using System.IO;
+    using System.Linq;
+    using Priteza.Datamodel.Document.Basket;
+    using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
+    using Priteza.Datamodel.Sani;
+    using Priteza.Framework;
+    using Priteza.Framework.DB.Sani;
+    using Priteza.Framework.Sanitary;
+    using Priteza.Framework.UI;
+    using ModuleProperties = Priteza.ElneNo.ModuleProperties;
 
     public partial class SanitaryBrowserForm {
 		#region "Events"
@@ -97,7 +107,7 @@ namespace SanitaryBrowser {
 		}
 
 		private void OnSetDoubleClicked(object sender, EventArgs e) {
-			base.OnButtonOkClick(sender, e);
+			base.OnOkClick(sender, e);
 		}
 
 		private void OnNavigatorTabChanged(Object m, EventArgs n) {
@@ -340,6 +350,7 @@ namespace SanitaryBrowser {
 			ItemIsPlaced = true;
 		}
 
+#if OTHER_VERSION
 		private void OnGetLastPricesClick(Object m, EventArgs n) {
 			using (new WaitCursor()) {
 				this.GetLastPrices();
@@ -349,6 +360,7 @@ namespace SanitaryBrowser {
 		private void OnGeneratePicturesClick(Object m, EventArgs n) {
 			this.GeneratePictures();
 		}
+#endif
 
 		private void OnReloadDatabasesClick(Object m, EventArgs n) {
 			using (new WaitCursor()) {
@@ -370,6 +382,395 @@ namespace SanitaryBrowser {
 
 		private void OnFlipNormalsClick(Object m, EventArgs n) {
 			ExecuteObjectImprovementAction("NormalsFlipObjects.nf");
+		}
+		#endregion
+
+		#region "Actions"
+		/// <summary>
+		/// Shows what the navigator has selected, most specific first. On the object-sets tab the
+		/// sets of the selected brand are shown instead. A pending selection is applied afterwards.
+		/// </summary>
+		private void LoadCurrentDatabaseObjects(Boolean m) {
+			var nav = this.databaseNavigator;
+			if (this.mainTabs.SelectedTab == this.objectSetsTab) {
+				this.ObjectSetsControl.DBShortName = nav.CurrentDatabase?.BrandID;
+				this.ObjectSetsControl.Fill(m);
+				return;
+			}
+
+			if (nav.CurrentProductType != null) {
+				this.objectListView.ShowObjects(nav.CurrentProductType);
+			}
+			else if (nav.CurrentProductLine != null) {
+				this.objectListView.ShowObjects(nav.CurrentProductLine);
+			}
+			else if (nav.CurrentSeries != null || nav.CurrentIdmFilter != null) {
+				this.objectListView.ShowObjects(nav.CurrentSeries, nav.CurrentSubCategory, nav.CurrentIdmFilter, m);
+			}
+			else if (nav.CurrentSeriesGroup != null) {
+				this.objectListView.ShowObjects(SanitaryDataAccess.Instance.GetSanitaryObjects(nav.CurrentSeriesGroup));
+			}
+			else {
+				this.objectListView.ShowObjects(nav.CurrentDatabase, nav.CurrentSubCategory, m);
+			}
+
+			if (this.SanitaryObjectToSelect != null) {
+				this.ApplyObjectSelection(this.SanitaryObjectToSelect);
+			}
+		}
+
+		private void OnDatabaseNavigatorAfterSelect(Object m, TreeViewEventArgs? n) {
+			this.CurrentSelectedObject = n?.Node?.Tag;
+			using (new WaitCursor()) {
+				this.LoadCurrentDatabaseObjects(false);
+			}
+			this.UpdateButtonStates();
+		}
+
+		/// <summary>
+		/// The first run after construction initializes the form (skin, texts, favorites, layout);
+		/// every show then applies the reloads and filters requested while it was hidden.
+		/// </summary>
+		private void HandleVisibilityChanged() {
+			if (!this.Visible) {
+				return;
+			}
+
+			if (!this.IsInitializeForm) {
+				Get.SkinManager.SkinThemeChanged += this.OnSkinChanged;
+				this.sanitarySearch.OnSearchResults += this.ShowCustomObjects;
+				this.UpdateIcons();
+				this.UpdateTexts();
+				this.InitFavorites();
+				this.splitterMain.SplitPosition = ModuleProperties.Instance.BrowserMainSplitterPosition;
+				this.splitterPreview.SplitPosition = ModuleProperties.Instance.BrowserPreviewSplitterPosition;
+				this.SetPreviewVisible(ModuleProperties.Instance.IsPreviewVisible);
+				this.ApplyBackgroundColor(System.Drawing.Color.FromArgb(ModuleProperties.Instance.ResolveObjectListViewBackColor()));
+				this.IsInitializeForm = true;
+				this.RefreshDatabaseNavigator();
+			}
+			else if (this.NeedReloadDatabases || this.ReloadCustomDatabaseOnVisibilityChanged) {
+				this.RefreshDatabaseNavigator();
+			}
+
+			this.NeedReloadDatabases = false;
+			this.ReloadCustomDatabaseOnVisibilityChanged = false;
+			this.lastReloadTime = DateTime.Now;
+			this.Opacity = 1;
+
+			if (this.FilterOnVisibilityChange && this.filterDatabase != null) {
+				this.FilterOnVisibilityChange = false;
+				this.ShowDatabaseSeries(this.filterDatabase);
+				if (this.filterSubCategory.HasValue) {
+					this.ShowSubCategory(this.filterSubCategory.Value);
+				}
+			}
+
+			if (this.NeedRefreshFavoritesList && this.navigatorTabs.SelectedTab == this.favoritesTab) {
+				this.UpdateFavorites();
+			}
+
+			if (this.SanitaryObjectToSelect != null) {
+				this.ApplyObjectSelection(this.SanitaryObjectToSelect);
+			}
+		}
+
+		/// <summary>
+		/// Hides the browser; the next show picks up where it was.
+		/// </summary>
+		private void CloseBrowser() {
+			this.objectListView.StopLoading2();
+			this.sanitarySearch.RequestCancel();
+			this.Hide();
+		}
+
+		private void OnObjectSelectionChanged(Object m, ISanitary n) {
+			this.CurrentSelectedObject = n;
+			this.sanitaryObjectViewer.ShowSanitaryObject(n, true);
+			this.ShowObjectInfo(n);
+		}
+
+		private void OnObjectVariationChanged(Object m, EventArgs n) {
+			this.objectListView.RefreshSelectedItems();
+			this.sanitaryObjectViewer.ShowSanitaryObject(this.SelectedObjects.FirstOrDefault(), true);
+		}
+
+		private void OnPriceDoubleClick(Object m, EventArgs n) {
+			this.objectListView.EditSelectedItem();
+		}
+
+		/// <summary>
+		/// Shows or hides the info panel; shown, it opens the home page of the selected object's
+		/// catalogue.
+		/// </summary>
+		private void OnExtendedInfoClick(Object m, Boolean n) {
+			this.panelExtendedInfo.Visible = n;
+			this.splitterExtendedInfo.Visible = n;
+			var selected = this.SelectedObjects.FirstOrDefault();
+			if (n && selected != null) {
+				this.extendedInfoBrowser.ShowDatabaseHomePage2(SanitaryDatabaseManager.Instance.GetDatabase(selected.BrandID));
+			}
+		}
+
+		private void OnObjectListDragOver(Object m, DragEventArgs n) {
+			SanitarySelectionHandler.UpdateDragEffect(m, n);
+		}
+
+		private void StartItemDrag() {
+			var selected = this.SelectedObjects.FirstOrDefault();
+			if (selected != null) {
+				this.objectListView.StartDrag(selected, DragDropEffects.Link);
+			}
+		}
+
+		/// <summary>
+		/// The menu item's tag is the basket: the project's basket or one of the named ones.
+		/// </summary>
+		private void OnAddToBasketClick(Object m, EventArgs n) {
+			SanitarySelectionHandler.AddToSelectionBasket(this.SelectedObjects, (m as ToolStripItem)?.Tag as SelectionBasketItems);
+		}
+
+		private void OnAddToFavoritesClick(Object m, EventArgs n) {
+			Get.SaniSelector.Favorites.AddToFavorites(this.SelectedObjects);
+			this.NeedRefreshFavoritesList = true;
+		}
+
+		private void OnAddSeriesToFavoritesClick(Object m, EventArgs n) {
+			if (this.databaseNavigator.CurrentSeries != null) {
+				Get.SaniSelector.Favorites.AddToFavorites(SanitaryDataAccess.Instance.GetSanitaryObjects(this.databaseNavigator.CurrentSeries));
+				this.NeedRefreshFavoritesList = true;
+			}
+		}
+
+		private void OnExportToFileClick(Object m, EventArgs n) {
+			SanitaryFileExchange.ExportObjects(this.SelectedObjects, false);
+		}
+
+		private void OnCreateSetClick(Object m, EventArgs n) {
+			this.ObjectSetsControl.CreateSetsAutomatically(this.SelectedObjects.ToList());
+			this.SelectNavigatorTab(true);
+		}
+
+		private void OnCreateSetsClick(Object m, EventArgs n) {
+			var nav = this.databaseNavigator;
+			var objects = nav.CurrentSeries != null
+				? SanitaryDataAccess.Instance.GetSanitaryObjects(nav.CurrentSeries)
+				: SanitaryDataAccess.Instance.GetSanitaryObjects(nav.CurrentDatabase);
+			this.ObjectSetsControl.CreateSetsAutomatically(objects, nav.CurrentSeries?.ToString());
+			this.SelectNavigatorTab(true);
+		}
+
+		private void OnShowObjectProperties(ISanitary m) {
+			if (SanitarySelectionHandler.ShowSanitaryPropertiesDialog(this, m)) {
+				this.objectListView.RefreshSelectedItems();
+			}
+		}
+
+		private void OnPropertiesClick(Object m, EventArgs n) {
+			var selected = this.SelectedObjects.FirstOrDefault();
+			if (selected != null) {
+				this.OnShowObjectProperties(selected);
+			}
+		}
+
+		private void OnDatabasePropertiesClick(Object m, EventArgs n) {
+			SanitarySelectionHandler.ShowPropertiesForItem(this, this.databaseNavigator.GetSelectedNode()?.Tag, this.databaseNavigator.CurrentDatabase, out _);
+		}
+
+		private void OnEditDrametroInfoClick(Object m, EventArgs n) {
+			using (var form = new SanitaryPropertiesForm()) {
+				form.SetSanitaryObjects(this.SelectedObjects.ToList());
+				form.ShowDialog(this);
+			}
+		}
+
+		/// <summary>
+		/// Opens the hub's front division editor on the first selected kitchen object.
+		/// </summary>
+		private void OnEditIdmFrontDivisionClick(Object m, EventArgs n) {
+			if (this.SelectedObjects.FirstOrDefault() is IDMObjectData idm) {
+				ServiceHub.Instance.Imports.LoadObject(idm.IDMObject);
+				if (ServiceHub.Instance.Imports.ShowDialog(this) == DialogResult.OK) {
+					this.objectListView.RefreshSelectedItems();
+					this.sanitaryObjectViewer.ShowSanitaryObject(idm, true);
+				}
+			}
+		}
+
+		private void OnCopyFrontDivisionClick(Object m, EventArgs n) {
+			this.copiedFrontDivision = (this.SelectedObjects.FirstOrDefault() as IDMObjectData)?.IDMObject.FrontDivisions?.Clone();
+		}
+
+		/// <summary>
+		/// Gives every selected kitchen object its own copy of the copied front divisions and
+		/// stores it in its catalogue.
+		/// </summary>
+		private void OnPasteFrontDivisionClick(Object m, EventArgs n) {
+			if (this.copiedFrontDivision == null) {
+				return;
+			}
+
+			foreach (var idm in this.SelectedObjects.OfType<IDMObjectData>()) {
+				idm.IDMObject.FrontDivisions = this.copiedFrontDivision.Clone();
+				IdmObjectsEditor.Instance.UpdateObjectFrontDivision2(idm.IDMObject, idm.IDMObject.DatabaseInfo);
+			}
+
+			this.objectListView.RefreshSelectedItems();
+		}
+
+		private void OnExportDatabaseClick(Object m, EventArgs n) {
+			SanitaryFileExchange.ExportDatabase(this.databaseNavigator.CurrentDatabase, this.databaseNavigator.CurrentSeries);
+		}
+
+		private void OnImportDatabaseClick(Object m, EventArgs n) {
+			var db = this.databaseNavigator.CurrentDatabase;
+			SanitaryFileExchange.ImportDatabase(db, this.databaseNavigator.CurrentSeries);
+			this.databaseNavigator.ReloadDatabase(db);
+			this.LoadCurrentDatabaseObjects(true);
+		}
+
+		private void OnCreateDatabaseSetupClick(Object m, EventArgs n) {
+			var db = this.databaseNavigator.CurrentDatabase;
+			using (var dialog = new SaveFileDialog { Filter = "Zip (*.zip)|*.zip", FileName = db?.BrandID }) {
+				if (db != null && dialog.ShowDialog(this) == DialogResult.OK) {
+					SanitaryFileExchange.ExportSetupArchive(db, dialog.FileName);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Enables the object items by the list selection and rebuilds the basket submenu. The
+		/// menu opens only over a selection.
+		/// </summary>
+		private Boolean UpdateMainContextMenuItems() {
+			var selected = this.SelectedObjects;
+			var hasSelection = selected.Count > 0;
+			var kitchen = selected.Any(s => s is IDMObjectData);
+			this.menuItemAddToBasket.Enabled = hasSelection;
+			this.menuItemAddToFavorites.Enabled = hasSelection;
+			this.menuItemCopy.Enabled = hasSelection;
+			this.menuItemDelete.Enabled = hasSelection;
+			this.menuItemProperties.Enabled = hasSelection;
+			this.menuItemExportToFile.Enabled = hasSelection;
+			this.menuItemPaste.Enabled = this.CopyObjects != null;
+			this.menuItemCopyIdmFrontDivision.Enabled = kitchen;
+			this.menuItemPasteIdmFrontDivision.Enabled = kitchen && this.copiedFrontDivision != null;
+			this.UpdateFavoritesBasketProject();
+			return hasSelection || this.CopyObjects != null;
+		}
+
+		private void UpdateDatabaseContextMenuItems() {
+			this.menuItemDatabasePaste.Enabled = this.CopyObjects != null;
+			this.menuItemDatabaseDeleteSeries.Enabled = this.databaseNavigator.CurrentSeries != null;
+			if (this.menuItemConditions != null) {
+				foreach (var condition in this.menuItemConditions) {
+					condition.Key.Enabled = condition.Value();
+				}
+			}
+		}
+
+		private void CopySelectedObjects() {
+			if (this.SelectedObjects.Count > 0) {
+				this.OnCopySaniObjects(this.SelectedObjects.ToList());
+			}
+		}
+
+		/// <summary>
+		/// Pastes the copied objects into the selected series, or into the catalogue's default
+		/// series when none is selected.
+		/// </summary>
+		private void PasteObjects() {
+			var db = this.databaseNavigator.CurrentDatabase;
+			if (this.CopyObjects == null || db == null) {
+				return;
+			}
+
+			SanitaryObjectOperations.PasteSanitaryObjects2(db, this.databaseNavigator.CurrentSeries, this.CopyObjects, out _);
+			this.databaseNavigator.ReloadDatabase(db);
+			this.LoadCurrentDatabaseObjects(true);
+		}
+
+		private void DeleteSelectedObjects() {
+			var selected = this.SelectedObjects;
+			if (selected.Count == 0 || PritezaMessageBox.Show(FrameworkStrings.DELETE + "?", PritezaMessageBoxTypes.Question) != DialogResult.Yes) {
+				return;
+			}
+
+			if (SanitaryObjectOperations.DeleteSanitaryObjects(selected)) {
+				this.LoadCurrentDatabaseObjects(true);
+			}
+		}
+
+		private void ExportPrices(List<ISanitary> m) {
+			SanitaryPriceHelper.ExportPrices(this, this.databaseNavigator.CurrentDatabase?.BrandID, m, Phase.Comma);
+		}
+
+		private void ShowSettings() {
+			using (var dialog = new ViewSettingsDialog()) {
+				if (dialog.ShowDialog(this) == DialogResult.OK) {
+					this.ApplyBackgroundColor(dialog.GetBackColor());
+					this.RefreshDatabaseNavigator();
+					this.LoadCurrentDatabaseObjects(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Adds a series to the selected user catalogue through the series dialog.
+		/// </summary>
+		private void AddSeries() {
+			var db = this.databaseNavigator.CurrentDatabase as SaniDatabase;
+			if (db == null) {
+				return;
+			}
+
+			using (var dialog = new AddSeriesDialog()) {
+				dialog.LoadSeries(new SaniSeries(0, DrametroResourceStrings.NEW_SERIES, db.Database));
+				if (dialog.ShowDialog(this) == DialogResult.OK) {
+					SaniDBManager.Instance.GetManufacturerDBManager(db.Database).InsertSeries(dialog.Series);
+					this.databaseNavigator.ReloadDatabase(db);
+				}
+			}
+		}
+
+		private void DeleteSeries() {
+			var series = this.databaseNavigator.CurrentSeries;
+			if (series == null || PritezaMessageBox.Show(DrametroResourceStrings.DELETE_SERIES, PritezaMessageBoxTypes.Question) != DialogResult.Yes) {
+				return;
+			}
+
+			if (SanitaryObjectOperations.DeleteSanitarySeries(series)) {
+				this.databaseNavigator.ReloadDatabase(series.Database);
+				this.objectListView.ClearList();
+			}
+		}
+
+		/// <summary>
+		/// Adds a new object to the selected series (or the default series) of a user catalogue.
+		/// </summary>
+		private void AddObject() {
+			var db = this.databaseNavigator.CurrentDatabase;
+			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
+			if (!(series is SaniSanitarySeries saniSeries)) {
+				return;
+			}
+
+			using (var form = new AddSaniObjectForm()) {
+				form.SetSaniSeries(saniSeries.Series);
+				if (form.ShowDialog(this) == DialogResult.OK) {
+					this.LoadCurrentDatabaseObjects(true);
+				}
+			}
+		}
+
+		/// <summary>
+		/// Debug buttons: adds the selected objects (brand and order number, one a line) to the
+		/// list file of an improvement run in the user data folder.
+		/// </summary>
+		private void ExecuteObjectImprovementAction(String m) {
+			var lines = this.SelectedObjects.Select(s => s.BrandID + ";" + s.OrderNumber).ToList();
+			File.AppendAllLines(Path.Combine(Get.PritezaSettings.UserDataPath, m), lines);
+			this.labelImprovementActionFeedback.Text = lines.Count + " -> " + m;
 		}
 		#endregion
 	}

@@ -22,6 +22,7 @@ namespace SanitaryBrowser {
 	using Priteza.Framework.Skin.Controls.AdvancedMenu;
 	using Priteza.Framework.UI;
 	using Priteza.Framework.Util;
+	using ObjectSet = Priteza.Datamodel.Sanitary.Sets.ObjectSet;
 
 	public partial class SanitaryBrowserForm : PritezaDialog, IGlobalDragDrop {
 		#region "Create Form"
@@ -41,8 +42,8 @@ namespace SanitaryBrowser {
 				navigatorTabs.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(300, 32));
 			}
 
-			this.buttonOpen.Click += this.OnButtonOkClick;
-			this.buttonCancel.Click += this.OnButtonCancelClick;
+			this.buttonOpen.Click += this.OnOkClick;
+			this.buttonCancel.Click += this.OnCancelClick;
 			SelectNavigatorTab(false);
 			InitTypesListViewControl();
 
@@ -385,7 +386,7 @@ namespace SanitaryBrowser {
 			this.favoritesTreeView.SetCategoryFilterActive(true);
 			this.favoritesTreeView.SetCategoryFilter(m);
 
-			this.RefreshObjectSets(true);
+			this.ObjectSetsControl.Fill(true);
 		}
 
 		/// <summary>
@@ -631,12 +632,12 @@ namespace SanitaryBrowser {
 			}
 
 			this.ObjectSetsControl.DBShortName = database.BrandID;
-			this.RefreshObjectSets(true);
+			this.ObjectSetsControl.Fill(true);
 			this.SanitaryObjectToSelect = null;
 		}
 
 		private void NavigateObject(EventArgs m) {
-			base.OnButtonOkClick(this, m);
+			base.OnOkClick(this, m);
 		}
 
 		/// <summary>
@@ -690,16 +691,20 @@ namespace SanitaryBrowser {
 				if (DragDropHandler.IsSketchUpWarehouse(m.Data)) {
 					var fileName = DragDropHandler.LoadSketchUpWarehouseFile(m.Data.GetData(DataFormats.Html) as String, true);
 					if (File.Exists(fileName)) {
+#if OTHER_VERSION
 						using (new WaitCursor()) {
 							this.ImportFile(fileName);
 						}
+#endif
 					}
 				}
 				else {
 					List<GroupObject> groupObjects = DragDropHandler.LoadGroupObjects(m.Data.GetData(DataFormats.Html) as String, true);
+#if OTHER_VERSION
 					if (groupObjects.Count > 0) {
 						this.ReplaceByGroupObject(groupObjects[0]);
 					}
+#endif
 				}
 			}
 
@@ -714,7 +719,9 @@ namespace SanitaryBrowser {
 
 					if (DragDropHandler.IsSupportedGeometryFileFormat(fileName) ||
 					    DragDropHandler.IsVeltaZaFile(fileName)) {
+#if OTHER_VERSION
 						this.ImportFile(fileName);
+#endif
 					}
 				}
 			}

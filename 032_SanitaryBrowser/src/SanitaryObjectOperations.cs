@@ -149,7 +149,7 @@ namespace SanitaryBrowser
             // is expected to hold one kind. IDM families are deleted as a batch by the IDM editor,
             // while other kinds are deleted one at a time. An empty list returns true.
             ISanitary first = objects.FirstOrDefault();
-            if (first != null && first.DatabaseType == SanitaryDatabaseTypes.IDM_Family)
+            if (first != null && first.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 return IdmObjectsEditor.Instance.DeleteSanitaryObjects(objects);
             }
@@ -173,7 +173,7 @@ namespace SanitaryBrowser
             }
 
             // DRAMETRO tool objects and objects in read-only databases are never deleted.
-            if (sanitary.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (sanitary.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 return false;
             }
@@ -281,7 +281,7 @@ namespace SanitaryBrowser
         /// </summary>
         public static ISanitarySeries GetOrCreateDefaultSeries(ISanitaryDatabase db)
         {
-            if (db.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (db.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 return null;
             }
@@ -314,7 +314,7 @@ namespace SanitaryBrowser
         public static ISanitarySeries GetOrCreateSketchUpSeries(ISanitaryDatabase db, out bool isCreateNewGroup)
         {
             isCreateNewGroup = false;
-            if (db.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (db.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 return null;
             }
@@ -347,7 +347,7 @@ namespace SanitaryBrowser
         public static ISanitarySeries GetOrCreateToolSeries(ISanitaryDatabase db, out bool isCreateNewGroup)
         {
             isCreateNewGroup = false;
-            if (db.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (db.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 return null;
             }
@@ -396,7 +396,7 @@ namespace SanitaryBrowser
                 return saniObjects;
             }
 
-            if (series.Database.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool || series.Database.IsReadOnly)
+            if (series.Database.DatabaseType == SanitaryDatabaseTypes.Drametro || series.Database.IsReadOnly)
             {
                 return saniObjects;
             }
@@ -411,7 +411,7 @@ namespace SanitaryBrowser
 
                 foreach (ISanitary san in sanitaryObjects)
                 {
-                    if (san.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+                    if (san.DatabaseType == SanitaryDatabaseTypes.Drametro)
                     {
                         // DRAMETRO tool objects are rebuilt as new SaniLib objects with cloned
                         // variation groups. SaniLib objects are copied straight into the series,
@@ -423,7 +423,7 @@ namespace SanitaryBrowser
                             saniObjects.Add(newSaniObject);
                         }
                     }
-                    else if (san.DatabaseType == SanitaryDatabaseTypes.SaniLib)
+                    else if (san.DatabaseType == SanitaryDatabaseTypes.Sani)
                     {
                         SaniObject newSaniObject = SaniObjectCopier.CopyObjectIntoSeries(series, san, true);
                         if (newSaniObject != null)
@@ -471,20 +471,20 @@ namespace SanitaryBrowser
         {
             Priteza.Geom3D.Objects3d.Object3D sanobj = null;
 
-            if (san.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (san.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 DrametroObjectData drametroTool = san as DrametroObjectData;
                 sanobj = drametroTool.DrametroObject.Build().Clone();
                 drametroTool.DrametroObject.ClearCachedGeometry();
 
             }
-            else if (san.DatabaseType == SanitaryDatabaseTypes.SaniLib)
+            else if (san.DatabaseType == SanitaryDatabaseTypes.Sani)
             {
                 SaniObjectData sanilib = san as SaniObjectData;
                 sanobj = sanilib.SaniObject.BuildGeometry(true);
                 sanilib.SaniObject.ClearGeometryCache();
             }
-            else if (san.DatabaseType == SanitaryDatabaseTypes.IDM_Family)
+            else if (san.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 IDMObjectData idmObject = san as IDMObjectData;
                 sanobj = idmObject.IDMObject.BuildGeometry(true);
@@ -505,20 +505,20 @@ namespace SanitaryBrowser
             int shiftMulti = 1;
 
 
-            if (san.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+            if (san.DatabaseType == SanitaryDatabaseTypes.Drametro)
             {
                 DrametroObjectData drametroTool = san as DrametroObjectData;
                 sanobj = drametroTool.DrametroObject.Build(!isBoundingBox).Clone();
                 TransformableParts = drametroTool.DrametroObject.CachedTransformableParts;
 
             }
-            else if (san.DatabaseType == SanitaryDatabaseTypes.SaniLib)
+            else if (san.DatabaseType == SanitaryDatabaseTypes.Sani)
             {
                 SaniObjectData sanilib = san as SaniObjectData;
                 sanobj = sanilib.SaniObject.BuildGeometry(isBoundingBox);
                 TransformableParts = sanilib.SaniObject.CachedTransformableParts;
             }
-            else if (san.DatabaseType == SanitaryDatabaseTypes.IDM_Family)
+            else if (san.DatabaseType == SanitaryDatabaseTypes.IDM)
             {
                 IDMObjectData idmObject = san as IDMObjectData;
                 sanobj = idmObject.IDMObject.BuildGeometry(isBoundingBox);
@@ -540,7 +540,7 @@ namespace SanitaryBrowser
                     t = 100 / transltonsCount;
                 }
 
-                if (san.DatabaseType == SanitaryDatabaseTypes.IDM_Family || san.DatabaseType == SanitaryDatabaseTypes.DRAMETRO_Tool)
+                if (san.DatabaseType == SanitaryDatabaseTypes.IDM || san.DatabaseType == SanitaryDatabaseTypes.Drametro)
                 {
                     // For IDM and DRAMETRO tool objects the multiplier starts at the translation count
                     // and drops by one per part, so the first part moves furthest. SaniLib objects
@@ -559,7 +559,7 @@ namespace SanitaryBrowser
                         // 100 = 29 before the multiplier.
                         var shift = item.MaxShift * t / 100;
                         item.Shift = (shift) * shiftMulti;
-                        if (san.DatabaseType == SanitaryDatabaseTypes.SaniLib)
+                        if (san.DatabaseType == SanitaryDatabaseTypes.Sani)
                         {
                             shiftMulti++;
                         }

@@ -692,10 +692,10 @@ namespace SanitaryBrowser
             // With a current room object the command is built without arguments. Otherwise it is
             // given the selector's object explicitly, which may be null.
             if (Get.CurRoomObject != null) {
-                new RoomObjectCommand().Invoke( true );
+                new ApertureCommands.SanitaryObjectPropertiesCommand().Invoke( true );
                 return;
             }
-            new RoomObjectCommand(Get.SaniSelector.CurrentRoomObject ).Invoke( true );
+            new ApertureCommands.SanitaryObjectPropertiesCommand(Get.SaniSelector.CurrentRoomObject ).Invoke( true );
         }
 
         /// <summary>
@@ -809,6 +809,69 @@ namespace SanitaryBrowser
         /// </summary>
         private void StopTimer() {
             m_timer.Stop();
+        }
+
+        /// <summary>
+        /// Shows brand, series and order number of the object the active tool works with, and
+        /// caches its size and variation for IsCached.
+        /// </summary>
+        private void Hr() {
+            RoomObject ro = this.GetRoomObjectToShow();
+            this.m_textBoxBrand.Text = ro?.Brand ?? string.Empty;
+            this.m_textBoxSeries.Text = ro?.Series ?? string.Empty;
+            this.m_textBoxCode.Text = ro?.SanitaryObject?.OrderNumber ?? string.Empty;
+            if (ro != null && !this.IsCached(ro)) {
+                this.m_cachedWidth = ro.Width;
+                this.m_cachedHeight = ro.Height;
+                this.m_cachedThickness = ro.Thickness;
+                this.m_cachedVariationProperties = ro.SanitaryObject?.CloneSelectedVariationProperties();
+            }
+        }
+
+        /// <summary>
+        /// The favourites button adds the object to the favourites or removes it.
+        /// </summary>
+        private void my(object sender, EventArgs e) {
+            RoomObject ro = Get.CurRoomObject ?? Get.SaniSelector.CurrentRoomObject;
+            if (ro?.SanitaryObject == null) {
+                return;
+            }
+            if (Get.SaniSelector.Favorites.IsFavorite(ro.SanitaryObject)) {
+                Get.SaniSelector.Favorites.Remove(ro.SanitaryObject);
+            } else {
+                Get.SaniSelector.Favorites.AddToFavorites(ro.SanitaryObject);
+            }
+            this.UpdateFavoriteButton();
+        }
+
+        /// <summary>
+        /// Opens the sanitary browser; with true it selects the object shown here.
+        /// </summary>
+        private void mv(bool selectShownObject) {
+            if (this.IsShowingBrowser) {
+                return;
+            }
+            this.IsShowingBrowser = true;
+            SanitaryBrowserForm browser = ServiceHub.Instance.Layouts;
+            RoomObject ro = this.GetRoomObjectToShow();
+            if (selectShownObject && ro?.SanitaryObject != null) {
+                browser.SelectSanitaryObject(ro.SanitaryObject);
+            }
+            browser.Opacity = 1;
+            browser.Show();
+            this.IsShowingBrowser = false;
+        }
+
+        /// <summary>
+        /// Shows the stack of recently used objects beside the panel.
+        /// </summary>
+        private void Hs() {
+            if (this.IsShowingSaniStack) {
+                return;
+            }
+            this.IsShowingSaniStack = true;
+            new RecentSanitaryForm().ShowForm(this);
+            this.IsShowingSaniStack = false;
         }
     }
 }

@@ -4,13 +4,21 @@ using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Windows.Media;
+#if OTHER_VERSION
 using Priteza.Datamodel.Architect.Enum;
+#endif
 using Priteza.Datamodel.Architect.SanitaryObjects;
+#if OTHER_VERSION
 using Priteza.Datamodel.GlobalModel;
+#endif
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
+#if OTHER_VERSION
 using Priteza.Framework.Localization;
+#endif
+#if OTHER_VERSION
 using Priteza.Framework.Log;
+#endif
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
@@ -72,7 +80,7 @@ namespace SanitaryBrowser
 				// Layout is suspended so the resize, width cap and centering are laid out in one
 				// pass.
 				SuspendLayout();
-				Priteza.Framework.Get.UIManager.ResizeFormToScreen(this, 60, Screen.FromControl(this));
+				Priteza.Framework.UI.UIManager.ResizeFormToScreen(this, 60, Screen.FromControl(this));
 				// Caps the width at 1.3 times the height after the screen fit, so on a wide screen
 				// the dialog does not stretch past that shape. For example, a height of 600 allows
 				// a width of at most 780; a narrower form is left as it is.

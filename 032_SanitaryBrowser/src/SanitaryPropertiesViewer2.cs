@@ -1,6 +1,9 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Framework.Forms;
+using System.Collections.Generic;
+using System.Windows.Forms;
+using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
 
 namespace SanitaryBrowser
 {
@@ -40,6 +43,47 @@ namespace SanitaryBrowser
                 return ShowProperties(obj.SanitaryObject, out rebuildObjectPreview, true, false);
             }
             return false;
+        }
+
+        /// <summary>
+        /// Opens the hub's property dialog for the object's kind: kitchen (IDM) objects, SaniLib
+        /// objects, and the catalogue form for the others. True when the dialog was confirmed.
+        /// </summary>
+        public bool ShowProperties(ISanitary sanitaryObject, out bool needRebuildObjectPreview, bool readOnlyMode = false, bool runFromBrowser = false)
+        {
+            needRebuildObjectPreview = false;
+            if (sanitaryObject is IDMObjectData idm)
+            {
+                ObjectPropertiesForm2 form = ServiceHub.Instance.Ledger;
+                form.SetObject(idm);
+                if (form.ShowDialog() != DialogResult.OK)
+                {
+                    return false;
+                }
+                needRebuildObjectPreview = form.ParameterChanged || form.EquipmentChanged || form.VariationChanged || form.GeneratedPartChanged;
+                return true;
+            }
+            if (sanitaryObject is SaniObjectData sani)
+            {
+                SaniObjectPropertiesForm form = ServiceHub.Instance.Registry;
+                form.IsRunFromBrowser = runFromBrowser;
+                form.ShowObject(sani.SaniObject, readOnlyMode);
+                if (form.ShowDialog() != DialogResult.OK)
+                {
+                    return false;
+                }
+                needRebuildObjectPreview = form.GeometryChanged || form.MaterialChanged || form.VariationChanged;
+                return true;
+            }
+            ServiceHub.Instance.Catalog.SetSanitaryObjects(new List<ISanitary> { sanitaryObject });
+            return ServiceHub.Instance.Catalog.ShowDialog() == DialogResult.OK;
+        }
+
+        public bool ShowObjectWithoutDbProperties(RoomObject obj)
+        {
+            ObjectWithoutDbPropertiesDialog dialog = ServiceHub.Instance.Rendering;
+            dialog.LoadRoomObject(obj);
+            return dialog.ShowDialog() == DialogResult.OK && dialog.SaveChanges(obj);
         }
     }
 }

@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Media;
 using Priteza.ElneNo;
 using DralaVan;
+using ApertureCommands;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM;
@@ -628,7 +629,7 @@ namespace SanitaryBrowser
                                 if (sanitary != null)
                                 {
                                     IDMObjectData sanitaryData = sanitary as IDMObjectData;
-                                    cumulativeCommand.Add(new AddRoomObjectCommand(new RoomObject(sanitaryData, true), roomObject));
+                                    cumulativeCommand.Add(new AddRoomObjectCommand(new RoomObject(sanitaryData, true), roomObject.Connector.Copy()));
                                     result = true;
                                 }
                             }
@@ -653,12 +654,12 @@ namespace SanitaryBrowser
                                                 // the sink variation changes. If the group holds no
                                                 // fitting, FirstOrDefault passes null to the
                                                 // command.
-                                                new MoveRoomObjectCommand(parentObject.Group.RoomObjects.Where((RoomObject candidate) => candidate.SanitaryObject.GetIDMObjectData()?.IDMObject.BaseType == IDMTypeKeys.EquipmentSanitaryFitting).FirstOrDefault<RoomObject>(), fitting.GetIDMObjectData()?.IDMObject, false).Invoke(true);
+                                                new SetProxyOriginalCommand(parentObject.Group.RoomObjects.Where((RoomObject candidate) => candidate.SanitaryObject.GetIDMObjectData()?.IDMObject.BaseType == IDMTypeKeys.EquipmentSanitaryFitting).FirstOrDefault<RoomObject>(), fitting.GetIDMObjectData()?.IDMObject, false).Invoke(true);
                                             }
                                             // Sink and fitting changes run immediately, one by
                                             // one, so they are not part of the single undoable
                                             // step built in cumulativeCommand.
-                                            new ChangeVariationsCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, parentObject, sanitary2, (IDMSinkObject)null).Invoke(true);
+                                            new PlaceSanitaryObjectCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, parentObject, sanitary2, (IDMSinkObject)null).Invoke(true);
                                         }
                                     }
                                     else if (proxy.BaseType == IDMTypeKeys.EquipmentSanitaryFitting)
@@ -666,7 +667,7 @@ namespace SanitaryBrowser
                                         RoomObject mainRoomObjectOfGroup = IDMUtils.GetMainRoomObjectOfGroup(roomObject.Group);
                                         if (mainRoomObjectOfGroup != null)
                                         {
-                                            new ChangeGroupVariationsCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, mainRoomObjectOfGroup, sanitary2).Invoke(true);
+                                            new CreateArmatureCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, mainRoomObjectOfGroup, sanitary2).Invoke(true);
                                         }
                                     }
                                     roomObject.RefreshOrederNumber();
@@ -724,7 +725,7 @@ namespace SanitaryBrowser
                                     }
                                     // Every matching worktop or plinth is swapped, whether or not
                                     // its height changed.
-                                    cumulativeCommand.Add(new MoveRoomObjectCommand(roomObject, sanitaryData4.IDMObject, false));
+                                    cumulativeCommand.Add(new SetProxyOriginalCommand(roomObject, sanitaryData4.IDMObject, false));
                                     result = true;
                                 }
                             }
@@ -736,11 +737,11 @@ namespace SanitaryBrowser
             // same cumulative command, so the MoveRoomObjectCommands run first.
             if (connectionObjects.Count > 0)
             {
-                cumulativeCommand.Add(new AttachWorktopConnectionsCommand(CommandsStrings.CREATE_ROOM_OBJECT, connectionObjects));
+                cumulativeCommand.Add(new WorktopConnectionCommand(CommandsStrings.CREATE_ROOM_OBJECT, connectionObjects));
             }
             if (hobWorktopObjects.Count > 0)
             {
-                cumulativeCommand.Add(new AttachWorktopTypesCommand(CommandsStrings.CREATE_ROOM_OBJECT, hobWorktopObjects));
+                cumulativeCommand.Add(new WorktopHoleCommand(CommandsStrings.CREATE_ROOM_OBJECT, hobWorktopObjects));
             }
             // Heights must be reset after the swaps have run, since they depend on the new
             // objects' heights.
@@ -750,7 +751,7 @@ namespace SanitaryBrowser
                 List<RoomObject> idmObjects = new List<RoomObject>();
                 foreach (RoomObject roomObject3 in Get.CurRoom.RoomObjects)
                 {
-                    if (roomObject3.SanitaryObject != null && roomObject3.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.DT_IDM)
+                    if (roomObject3.SanitaryObject != null && roomObject3.SanitaryObject.DatabaseType == SanitaryDatabaseTypes.IDM)
                     {
                         // When a clicked object is given, only IDM objects from its brand database
                         // are passed on for height reset.

@@ -55,10 +55,12 @@ namespace SanitaryBrowser
         }
 
 
+#if OTHER_VERSION // IU: an obfuscated type of another version, nowhere in the commit; nothing reads it
         public IU Exporters
         {
             get { return exporters; }
         }
+#endif
 
         public PriceBrandSelectForm Importers
         {
@@ -66,10 +68,12 @@ namespace SanitaryBrowser
         }
 
 
+#if OTHER_VERSION // jO: an obfuscated type of another version, nowhere in the commit; nothing reads it
         public jO Rooms
         {
             get { return rooms; }
         }
+#endif
 
 
         public AddSaniObjectForm Walls
@@ -136,10 +140,12 @@ namespace SanitaryBrowser
             }
         }
 
+#if OTHER_VERSION // JB: an obfuscated type of another version, nowhere in the commit; nothing reads it
         public JB Plumbing
         {
             get { return plumbing; }
         }
+#endif
 
 
         public RecentSanitaryForm Electrical
@@ -197,15 +203,19 @@ namespace SanitaryBrowser
         }
 
 
+#if OTHER_VERSION // jZ: an obfuscated type of another version, nowhere in the commit; nothing reads it
         public jZ Exports
         {
             get { return exports; }
         }
+#endif
 
+#if OTHER_VERSION // k0: an obfuscated type of another version, nowhere in the commit; nothing reads it
         public k0 Settings
         {
             get { return settings; }
         }
+#endif
 
         public FrontDivisionEditorForm Imports
         {
@@ -251,12 +261,16 @@ namespace SanitaryBrowser
         internal BrandPropertiesForm drawings = new BrandPropertiesForm();
 
 
+#if OTHER_VERSION // IU: an obfuscated type of another version, nowhere in the commit; nothing reads it
         internal IU exporters = new IU();
+#endif
 
         internal PriceBrandSelectForm importers = new PriceBrandSelectForm();
 
 
+#if OTHER_VERSION // jO: an obfuscated type of another version, nowhere in the commit; nothing reads it
         private jO rooms = new jO();
+#endif
 
 
         private AddSaniObjectForm walls = new AddSaniObjectForm();
@@ -280,7 +294,9 @@ namespace SanitaryBrowser
         private SanitaryBrowserForm layouts;
 
 
+#if OTHER_VERSION // JB: an obfuscated type of another version, nowhere in the commit; nothing reads it
         private JB plumbing = new JB();
+#endif
 
 
         private RecentSanitaryForm electrical = new RecentSanitaryForm();
@@ -305,9 +321,13 @@ namespace SanitaryBrowser
         internal KitchenStylingDialog reports = new KitchenStylingDialog();
 
 
+#if OTHER_VERSION // jZ: an obfuscated type of another version, nowhere in the commit; nothing reads it
         internal jZ exports = new jZ();
+#endif
 
+#if OTHER_VERSION // k0: an obfuscated type of another version, nowhere in the commit; nothing reads it
         private readonly k0 settings = new k0();
+#endif
 
         private FrontDivisionEditorForm imports = new FrontDivisionEditorForm();
 

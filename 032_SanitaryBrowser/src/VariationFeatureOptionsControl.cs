@@ -19,6 +19,7 @@ using Priteza.Framework.Sanitary.IDM.Variation;
 using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
+using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Priteza.MiroTo.BasketBrowser;
  
 namespace SanitaryBrowser
@@ -716,13 +717,13 @@ namespace SanitaryBrowser
 					newFeature.FeatureID = systemFeature.FeatureID;
 					newFeature.Name = systemFeature.Name;
 				}
-				fVSE.InitInterface(newFeature, CurrentDB.Database, false);
+				fVSE.LoadFeature(newFeature, CurrentDB.Database, false);
 
 				if (fVSE.ShowDialog() == DialogResult.OK)
 				{
 					// The dialog's fields are written into newFeature here, before the feature is
 					// added, so the stored feature contains the edits.
-					fVSE.CreateIDMVSfromWindow();
+					fVSE.SaveToFeature();
 					IdmObjectsEditor.Instance.AddFeature2(newFeature, CurrentDB.Database);
 					RefreshFeatures();
 				}
@@ -739,14 +740,14 @@ namespace SanitaryBrowser
 			// dialog, so a read-only database still lets the user view the properties.
 			FeatureEditorDialog fVSE = new FeatureEditorDialog();
 			var varSK = (m_listViewFeatures.SelectedItems.FirstOrDefault() as ImageListViewItem)?.Tag as IDMFeature;
-			fVSE.InitInterface(varSK, CurrentDB.Database, true);
+			fVSE.LoadFeature(varSK, CurrentDB.Database, true);
 			if (fVSE.ShowDialog() == DialogResult.OK)
 			{
 				if (SanitaryHelpers2.CheckDatabaseWritable((ISanitaryDatabase)CurrentDB))
 				{
 					return;
 				}
-				fVSE.CreateIDMVSfromWindow();
+				fVSE.SaveToFeature();
 				IdmObjectsEditor.Instance.UpdateFeature2(varSK, CurrentDB.Database);
 
 				RefreshFeatures();
@@ -1032,7 +1033,7 @@ namespace SanitaryBrowser
 			}
             using (new WaitCursor())
             {
-				IdmObjectsEditor.Instance.DeleteMaterials(toBeDeleted, CurrentDB.Database);
+				IdmObjectsEditor.Instance.DeleteOptions(toBeDeleted, CurrentDB.Database);
                 LoadVariationOptions((IDMOption)null);
             }
         }
@@ -1088,7 +1089,7 @@ namespace SanitaryBrowser
             if(m_materialBrowserForm != null && m_materialBrowserForm.Visible)
             {
                 m_materialBrowserForm.BringToFront();
-                m_materialBrowserForm.SetInterfaceMaterial(selectedOption?.Material);
+                m_materialBrowserForm.SetSelectedMaterial(selectedOption?.Material);
             }
             else
             {
@@ -1113,7 +1114,7 @@ namespace SanitaryBrowser
             }
             m_materialBrowserForm = new MaterialBrowserForm();
 
-            m_materialBrowserForm.SetDatabase(CurrentDB,null);
+            m_materialBrowserForm.LoadMaterials(CurrentDB,null);
             m_materialBrowserForm.Show(this);
         }
         #endregion

@@ -9,16 +9,21 @@ using Priteza.Datamodel.Priteza.Datamodel.Sanitary;
 using Priteza.Datamodel.Additional.SaniBrowser;
 using static Priteza.Datamodel.ExternalManagment.ExternalManagers;
 using System.IO;
+#if OTHER_VERSION
 using Priteza.Datamodel.Tile.Configuration;
+#endif
 using Priteza.Framework;
 using Priteza.Framework.DB.Tile.Tools;
 using static Priteza.Framework.Get;
+#if OTHER_VERSION
 using Priteza.Framework.Integration;
+#endif
 using Priteza.Framework.Sanitary;
 using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.Framework.Util;
+using View = System.Windows.Forms.View;
 
 namespace SanitaryBrowser
 {
@@ -598,6 +603,31 @@ namespace SanitaryBrowser
 					UpdateTreeChecks(node.Nodes);
 				}
 			}
+		}
+
+		/// <summary>
+		/// Lists every catalogue in the brands list: name, country, update date and, in column 3,
+		/// the ID the filter reads. Catalogues updated since the "updated from" date get the "new" icon.
+		/// </summary>
+		private void e2()
+		{
+			this.m_listViewBrands.CheckBoxes = true;
+			this.m_listViewBrands.Items.Clear();
+			if (this.m_listViewBrands.Columns.Count == 0)
+			{
+				this.m_listViewBrands.Columns.Add(FrameworkStrings.BRAND, 250);
+				this.m_listViewBrands.Columns.Add(string.Empty, 150);
+				this.m_listViewBrands.Columns.Add(string.Empty, 100);
+				this.m_listViewBrands.Columns.Add("ID", 100);
+			}
+			foreach (var db in SanitaryDataAccess.Instance.GetDatabases(false))
+			{
+				var item = new ListViewItem(new[] { db.BrandName, db.CountryName, db.Updated.ToShortDateString(), db.BrandID });
+				item.Tag = db;
+				item.ImageIndex = this.IsUpdatedFromChecked && db.Updated >= this.UpdatedFrom ? 1 : 0;
+				this.m_listViewBrands.Items.Add(item);
+			}
+			RefreshBrandChecks();
 		}
 
 		private void RefreshBrandChecks()

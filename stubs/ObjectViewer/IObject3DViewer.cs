@@ -79,5 +79,61 @@ namespace ObjectViewer
         {
             CameraRotationActionDivider = divider;
         }
+
+        public enum PickingTypes
+        {
+            Object
+        }
+
+        public PickingTypes PickingType { get; private set; }
+
+        public void SetPickingType(PickingTypes type)
+        {
+            PickingType = type;
+        }
+
+        public enum NodeSelectionModeType
+        {
+            SelectedAndHitPoints
+        }
+
+        public NodeSelectionModeType NodeSelectionMode { get; private set; }
+
+        public void SetNodeSelectionMode(NodeSelectionModeType mode)
+        {
+            NodeSelectionMode = mode;
+        }
+
+        public float SelectedNodeSize { get; private set; }
+
+        public void SetSelectedNodeSize(float size)
+        {
+            SelectedNodeSize = size;
+        }
+
+        /// <summary>The mouse moves, turns and scalings of the model a viewer lets the user do.</summary>
+        public enum EnableModelTransforms
+        {
+            None
+        }
+
+        public enum ProjectionMode
+        {
+            Perspective,
+            Isometric
+        }
+
+        /// <summary>Brings the whole object into view; nothing is drawn, so nothing to do.</summary>
+        public void FitObject()
+        {
+        }
+
+
+        public EnableModelTransforms ModelTransforms { get; private set; }
+
+        public void SetEnableModelTransforms(EnableModelTransforms transforms)
+        {
+            ModelTransforms = transforms;
+        }
     }
 }

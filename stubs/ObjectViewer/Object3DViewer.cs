@@ -14,8 +14,6 @@ namespace Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer
         {
         }
 
-        public Camera Camera { get; } = new Camera();
-
         public BackgroundColors BackgroundColor { get; set; }
 
         public void SetObject(Object3D object3D)

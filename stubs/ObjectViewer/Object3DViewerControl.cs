@@ -1,7 +1,11 @@
 // Stand-in for ObjectViewer.Object3DViewerControl, the product's 3D preview control (it renders
 // through the 3D engine, which is not part of this tree): only the members 031_Priteza, 032 and 021 call. It
 // keeps the shown object and the camera settings but draws nothing.
+using System;
+using System.Collections.Generic;
+using System.Drawing;
 using System.Windows.Forms;
+using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Priteza.Wrapper3D;
 
@@ -114,9 +118,61 @@ namespace ObjectViewer
             ShowObject(object3D);
         }
 
+        public delegate void PickObjectEvent(object picked);
+
+        /// <summary>Raised for the object a click picks; nothing is drawn here, so nothing is picked.</summary>
+        public event PickObjectEvent PickObject;
+
+        /// <summary>Picture of the view, width x height pixels: the background colour, nothing drawn.</summary>
+        public Bitmap TakeScreenShot(int width, int height, int horizontalScale, int verticalScale)
+        {
+            var bitmap = new Bitmap(width, height);
+            using (var graphics = Graphics.FromImage(bitmap))
+                graphics.Clear(BackColor);
+            return bitmap;
+        }
+
         public void SetNavigationMode(NavigationModes mode)
         {
             NavigationMode = mode;
+        }
+
+        public Camera Camera { get; } = new Camera();
+
+        /// <summary>The view's opening (field of view) setting.</summary>
+        public float f3DView { get; set; }
+
+        public ProjectionMode ProjectionType { get; set; }
+
+        public float ClipVolumeDepth { get; set; }
+
+        public ViewMode Mode
+        {
+            get { return CurrentViewMode; }
+            set { SetViewMode(value); }
+        }
+
+        /// <summary>Shows the object (null clears the view).</summary>
+        public void SetRoot(Object3D object3D)
+        {
+            ShowObject(object3D);
+        }
+
+        /// <summary>The object drawn at the point; nothing is drawn, so there is none.</summary>
+        public object GetObjectAt(int x, int y, List<Type> ignoredTypes)
+        {
+            return null;
+        }
+
+        private Viewer3DAdapter m_viewer3D;
+
+        /// <summary>The view's render adapter: its settings and pictures of the (empty) view.</summary>
+        public Viewer3DAdapter Viewer3D => m_viewer3D ?? (m_viewer3D = new Viewer3DAdapter(this));
+
+        /// <summary>The engine's scene is never missing here (nothing is rendered).</summary>
+        public bool IsSceneGraphNull()
+        {
+            return false;
         }
     }
 }

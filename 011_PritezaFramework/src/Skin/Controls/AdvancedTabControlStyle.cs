@@ -16,7 +16,12 @@ namespace Priteza.Framework.Skin.Controls
         Style2003 = Unicolor,
         WindowsXP = Unicolor,
         Style1 = Unicolor,
+        VS2005 = Unicolor,
+        Flat = Unicolor,
+        Custom = Unicolor,
         // The style drawn from the skin's images.
-        ByTemplate = Bitmap
+        ByTemplate = Bitmap,
+        // The sanitary browser's Drametro tools: the skin's tab images.
+        StatusUnderTab = Bitmap
     }
 }

@@ -47,5 +47,7 @@ namespace Priteza.Framework.Skin.Controls
         LargeThumbnails = LargeIcon,
         SmallThumbnails = Details,
         ReportDetail = Details,
+        // The IDM feature and option lists (032): the details with their images.
+        SECTIONS = Both,
     }
 }

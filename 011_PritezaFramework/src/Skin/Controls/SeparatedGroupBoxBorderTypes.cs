@@ -27,6 +27,12 @@ namespace Priteza.Framework.Skin.Controls
         Gradient = 5,
         Image = 6,
         TextStitched = 7,
-        Outside = 8
+        Outside = 8,
+        // The sanitary browser's view settings dialog: no border, a thin line, a thick one.
+        NONE = None,
+        ONE_POINT = Single,
+        THREE_POINT = Double,
+        // The second border style 032's Drametro object part form names.
+        Type2 = Single
     }
 }

@@ -49,5 +49,12 @@ namespace Priteza.Datamodel.Additional.SaniBrowser
     GROUP = IDMGroupType,
     ByProductLineAscending = IDMGroupType,
     IDMVariationPrice = 80,
+    // Names the sanitary browser's view settings dialog (032) stores.
+    OrderNumberAsc = OrderNumber,
+    SeriesAsc = Series,
+    SeriesAdded = TimeStamp,
+    ByDescriptionAsc = Description,
+    ByTypeAsc = Type,
+    PriceAsc = Price,
   }
 }

@@ -90,5 +90,13 @@ namespace Priteza.Datamodel.Drametro.Geo
 				return m_dictionary.Values;
 			}
 		}
+
+		/// <summary>
+		/// Die Paare aus Zschluessel und PunktTyp, fuer foreach
+		/// </summary>
+		public IEnumerator<KeyValuePair<uint, PunktTyp>> GetEnumerator()
+		{
+			return m_dictionary.GetEnumerator();
+		}
 	}
 }

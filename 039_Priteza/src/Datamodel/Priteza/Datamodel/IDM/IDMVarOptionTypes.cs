@@ -28,6 +28,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
         /// <summary>
         /// Defines the S
         /// </summary>
-        S
+        S,
+
+        /// <summary>
+        /// The name the IDM tools (032) give F, the colour/material options.
+        /// </summary>
+        MATERIAL = F
     }
 }
