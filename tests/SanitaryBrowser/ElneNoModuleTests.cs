@@ -40,9 +40,10 @@ namespace Program.Tests.SanitaryBrowser
 				"void ElneNo::SaveFavoritesSetsToFile(string)", "void ElneNo::LoadFavoritesSetsFromFile(string)",
 				"void ElneNo::AddObjectToFavorites(ISanitary)", "void ElneNo::IsObjectFavorite(ISanitary)", "void ElneNo::SaveFavorites()",
 				"void ElneNo::AddToRecentSanitary(ISanitary)", "List<RecentlySelectedSanitaryObject> ElneNo::GetRecentObjects()",
-				"Size ElneNo::GetThumbnailsSize(void)",
+				"Size ElneNo::GetThumbnailsSize(void)", "void ElneNo::ShowObjectsetBrowser(EventHandler)",
 			})
 				Assert.True(Get.OperationManager.Exist(signature), signature);
+			Assert.IsType<global::SanitaryBrowser.SanitaryPropertiesViewer2>(global::Priteza.Framework.Forms.CommonForms.Instance.SanitaryPropertiesViewer);
 		}
 
 		[Fact]

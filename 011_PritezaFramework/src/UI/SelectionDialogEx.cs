@@ -52,7 +52,7 @@ namespace Priteza.Framework.UI
 			InitializeComponent();
 
 			// The 96 DPI layout sizes are scaled for other screen densities.
-			if (DeviceDpi != 96)
+			if (DpiCompensateHelper.GetDpiFactor() != 1)
 			{
 				m_buttonDelete.Size = DpiCompensateHelper.CompensateDpi(new Size(74, 74));
 				m_foldersTreeControl.ImageSize = DpiCompensateHelper.CompensateDpi(new Size(24, 24));

@@ -40,7 +40,7 @@ namespace Priteza.Framework.Skin.Controls
 			InitializeComponent();
             // The designer size is 16x16 at 96 DPI, so it is only rescaled when the device DPI
             // differs.
-            if (DeviceDpi != 96) m_buttonClose.Size = Util.DpiCompensateHelper.CompensateDpi(new Size(16, 16));
+            if (Util.DpiCompensateHelper.GetDpiFactor() != 1) m_buttonClose.Size = Util.DpiCompensateHelper.CompensateDpi(new Size(16, 16));
 
             UpdateResources();
 	        SetStyle(ControlStyles.ResizeRedraw, true);

@@ -18,7 +18,7 @@ namespace Priteza.Framework.Skin.Controls
             InitializeComponent();
 
             // dpi is disabled in system
-            if (DeviceDpi != 96.0f)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
             {
                 m_counterTabControl.Size = new System.Drawing.Size(m_counterTabControl.Width, DpiCompensateHelper.CompensateDpi(24));
                 m_counterTabControl.ItemSize = new System.Drawing.Size(DpiCompensateHelper.CompensateDpi(70), DpiCompensateHelper.CompensateDpi(25));

@@ -29,6 +29,8 @@ namespace Priteza.ElneNo
         protected override void Initialize(IFramework framework)
         {
             RegisterAvailableOperations();
+            // The property dialogs that the commands and basket open for a sanitary object.
+            Priteza.Framework.Forms.CommonForms.Instance.SanitaryPropertiesViewer = new global::SanitaryBrowser.SanitaryPropertiesViewer2();
             PropertiesResources.Add(ModuleProperties.Instance, false, this, 1, "ElneNo properties", "");
         }
 
@@ -88,6 +90,17 @@ namespace Priteza.ElneNo
                     p => SanitaryRecentObjectManager.RecentlySelectedSanitaryObjects, "recently used sanitary objects");
                 Register("List<RecentlySelectedSanitaryObject> ElneNo::GetRecentKitchenObjects()",
                     p => SanitaryRecentObjectManager.RecentlySelectedKitchenObjects, "recently used kitchen objects");
+
+                // The browser on a database and its set (both optional); the handler runs once it closes.
+                Register("void ElneNo::ShowObjectsetBrowser(EventHandler)", p =>
+                {
+                    global::SanitaryBrowser.SanitaryBrowserForm browser = global::SanitaryBrowser.ServiceHub.Instance.Layouts;
+                    if (p.Length > 1 && p[1] is ISanitaryDatabase database) browser.ShowDatabaseSeries(database);
+                    if (p.Length > 2) browser.SwitchSetMode(p[2] as ObjectSet);
+                    browser.ShowDialog();
+                    ((EventHandler)p[0])(browser, EventArgs.Empty);
+                    return null;
+                }, "shows the sanitary browser on a database and object set");
 
                 Register("Size ElneNo::GetThumbnailsSize(void)",
                     p => ModuleProperties.Instance.CurrentThumbSize, "size of the browser's thumbnails");
