@@ -591,6 +591,7 @@ namespace SanitaryBrowser {
 			if (this.SelectedObjects.FirstOrDefault() is IDMObjectData idm) {
 				ServiceHub.Instance.Imports.LoadObject(idm.IDMObject);
 				if (ServiceHub.Instance.Imports.ShowDialog(this) == DialogResult.OK) {
+					IdmObjectsEditor.Instance.UpdateObjectFrontDivision2(idm.IDMObject, idm.IDMObject.DatabaseInfo);
 					this.objectListView.RefreshSelectedItems();
 					this.sanitaryObjectViewer.ShowSanitaryObject(idm, true);
 				}
@@ -758,6 +759,7 @@ namespace SanitaryBrowser {
 			using (var form = new AddSaniObjectForm()) {
 				form.SetSaniSeries(saniSeries.Series);
 				if (form.ShowDialog(this) == DialogResult.OK) {
+					SanitaryObjectPersister.SaveSaniObject(form.SaniObject, form.Object3D, form.ObjectPreviewImage, true);
 					this.LoadCurrentDatabaseObjects(true);
 				}
 			}

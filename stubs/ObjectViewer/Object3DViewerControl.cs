@@ -126,10 +126,7 @@ namespace ObjectViewer
         /// <summary>Picture of the view, width x height pixels: the background colour, nothing drawn.</summary>
         public Bitmap TakeScreenShot(int width, int height, int horizontalScale, int verticalScale)
         {
-            var bitmap = new Bitmap(width, height);
-            using (var graphics = Graphics.FromImage(bitmap))
-                graphics.Clear(BackColor);
-            return bitmap;
+            return Viewer3D.Snapshot(width, height);
         }
 
         public void SetNavigationMode(NavigationModes mode)
