@@ -144,7 +144,7 @@ namespace SanitaryBrowser
             var vals = Enum.GetValues(typeof(IDMVariationTypes));
 
             List<IDMFeature> features = new List<IDMFeature>();
-            foreach (IDMVariationTypes variationTypes in (IDMVariationTypes[])vals)
+            foreach (IDMVariationTypes variationTypes in ((IDMVariationTypes[])vals).Distinct())
             {
                 IDMFeature feature = new IDMFeature
                 {

@@ -32,7 +32,7 @@ namespace SanitaryBrowser
         public static List<TypeKeyEntry> GetTypeKeyEntries()
         {
             List<TypeKeyEntry> entries = new List<TypeKeyEntry>();
-            foreach (IDMTypeKeys typeKey in Enum.GetValues(typeof(IDMTypeKeys)))
+            foreach (IDMTypeKeys typeKey in Enum.GetValues(typeof(IDMTypeKeys)).Cast<IDMTypeKeys>().Distinct())
             {
                 entries.Add(new TypeKeyEntry { BaseType = typeKey, Name = IDMStringHelper.GetTypeKeyName(typeKey) });
             }
@@ -94,7 +94,7 @@ namespace SanitaryBrowser
         public static List<IDMFeature> GetVariationFeatures()
         {
             List<IDMFeature> features = new List<IDMFeature>();
-            foreach (IDMVariationTypes variationType in Enum.GetValues(typeof(IDMVariationTypes)))
+            foreach (IDMVariationTypes variationType in Enum.GetValues(typeof(IDMVariationTypes)).Cast<IDMVariationTypes>().Distinct())
             {
                 // The enum value is stored as the feature ID, so the IDs match the
                 // IDMVariationTypes numbering.
@@ -106,7 +106,7 @@ namespace SanitaryBrowser
         public static List<EquipmentTypeEntry> GetEquipmentTypeEntries()
         {
             List<EquipmentTypeEntry> entries = new List<EquipmentTypeEntry>();
-            foreach (IDMEquipmentTypes equipmentType in Enum.GetValues(typeof(IDMEquipmentTypes)))
+            foreach (IDMEquipmentTypes equipmentType in Enum.GetValues(typeof(IDMEquipmentTypes)).Cast<IDMEquipmentTypes>().Distinct())
             {
                 entries.Add(new EquipmentTypeEntry { EquipmentType = equipmentType, Name = IDMStringHelper.GetEquipmentKeyName(equipmentType) });
             }

@@ -596,8 +596,7 @@ namespace SanitaryBrowser
                 {
                     return;
                 }
-                System.IO.Directory.CreateDirectory(System.IO.Path.GetDirectoryName(fileName));
-                image.Save(fileName, fileName.EndsWith(".png", StringComparison.OrdinalIgnoreCase) ? System.Drawing.Imaging.ImageFormat.Png : System.Drawing.Imaging.ImageFormat.Jpeg);
+                PictureGeneratorForm.SaveThumbnail(image, fileName);
             }
         }
 

@@ -938,8 +938,17 @@ namespace SanitaryBrowser
 			}
 			using ( System.Drawing.Image image = RenderSanitaryImage( san ) )
 			{
-				image?.Save( fileName , ImageFormat.Jpeg );
+				if ( image != null ) SaveThumbnail( image , fileName );
 			}
+		}
+
+		/// <summary>
+		/// Writes a picture into a thumbnail file, as PNG or JPEG by the file's name.
+		/// </summary>
+		internal static void SaveThumbnail( System.Drawing.Image image , string fileName )
+		{
+			Directory.CreateDirectory( Path.GetDirectoryName( fileName ) );
+			image.Save( fileName , fileName.EndsWith( ".png" , StringComparison.OrdinalIgnoreCase ) ? ImageFormat.Png : ImageFormat.Jpeg );
 		}
 
 		/// <summary>

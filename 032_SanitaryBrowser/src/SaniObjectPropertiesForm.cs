@@ -457,7 +457,7 @@ namespace SanitaryBrowser
             }
             using (Image image = ServiceHub.Instance.Geometry.RenderSanitaryImage(new SaniObjectData(EditableSaniObject)))
             {
-                image?.Save(fileName, System.Drawing.Imaging.ImageFormat.Jpeg);
+                if (image != null) PictureGeneratorForm.SaveThumbnail(image, fileName);
             }
         }
 
