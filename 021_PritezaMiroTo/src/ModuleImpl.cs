@@ -214,7 +214,7 @@ namespace Priteza.MiroTo
             // Registered as an add-on operation for the parquet add-on id, so it depends on that
             // add-on; the true flag is passed through as given.
             Get.OperationManager.Register(new AddOnOperation(ParquetAddOnId, true, "void EnableParquetTabPage()", EnableParquetTabPage, "Enables Parquet tab page"));
-            Get.OperationManager.Register(new Operation("bool SaveCurrentVariationWithProject()", p => MainPritezaOperations.PrepareToCleanRoomApply(false), string.Empty));
+            Get.OperationManager.Register(new Operation("bool SaveCurrentVariationWithProject()", SaveCurrentVariationWithProject, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::OnReceivePritezaMessages(int)", OnReceiveMessage, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::AskForSaveProjectIfModified(void)", AskForSaveProjectIfModified, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::AskUserToNameUntitledProjectIfNeeded(Form)", AskUserToNameUntitledProjectIfNeeded, string.Empty));
