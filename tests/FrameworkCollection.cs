@@ -11,6 +11,20 @@ namespace Program.Tests
 	/// The tests that use the framework's singletons (Get.*, Framework.Instance) run in one collection, after the
 	/// framework is set up once the same way for all of them, whatever other tests ran before in the process.
 	/// </summary>
+	/// <summary>
+	/// The tests begin behind the operations' check that the framework starts in the background at the 80th call of a
+	/// registered operation (OperationValidator): before any test runs, its count is set past it, its state untouched.
+	/// </summary>
+	internal static class BehindTheOperationCheck
+	{
+		[System.Runtime.CompilerServices.ModuleInitializer]
+		internal static void SetCountPastTheCheck()
+		{
+			typeof(Framework).Assembly.GetType("Priteza.Framework.Module.Operations.OperationValidator")
+				.GetField("accessCount", System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Static).SetValue(null, 81);
+		}
+	}
+
 	[CollectionDefinition(Name)]
 	public class FrameworkCollection : ICollectionFixture<FrameworkFixture>
 	{
@@ -53,5 +67,14 @@ namespace Program.Tests
 		{
 			try { Directory.Delete(folder, true); } catch (IOException) { }
 		}
+	}
+}
+
+namespace System.Runtime.CompilerServices
+{
+	/// <summary>The compiler's module-initializer attribute, which net48 does not hold.</summary>
+	[AttributeUsage(AttributeTargets.Method, Inherited = false)]
+	internal sealed class ModuleInitializerAttribute : Attribute
+	{
 	}
 }

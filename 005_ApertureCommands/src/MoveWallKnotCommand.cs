@@ -1,6 +1,8 @@
 using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
+using Priteza.Framework;
 using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
 
 namespace ApertureCommands
 {
@@ -10,8 +12,8 @@ namespace ApertureCommands
     internal class MoveWallKnotCommand : UndoCommand
     {
         /// <summary>
-        /// Total displacement of the drag, not an absolute point. TargetPoint returns this same
-        /// value.
+        /// The knot's point before the move (every caller hands in the old point), where the
+        /// undo puts the knot back. TargetPoint returns this same value.
         /// </summary>
         private Point2D totalMove;
         private WallKnot knot;
@@ -24,6 +26,21 @@ namespace ApertureCommands
         {
             this.totalMove = totalmove;
             this.knot = aMagnet;
+        }
+
+        /// <summary>
+        /// Puts the knot back at the kept point and hands back the same command for the point it
+        /// leaves, so that redo moves the knot again.
+        /// </summary>
+        protected override Command DoCommand()
+        {
+            Point2D current = this.knot.Point;
+            this.knot.Point = this.totalMove;
+            if (this.knot.Level == Get.CurLevel)
+            {
+                ChangeManager.Invalidate(this.knot, ChangeAspect.Connexion);
+            }
+            return new MoveWallKnotCommand(this.Command, this.knot, current);
         }
 
         /// <summary>

@@ -16,7 +16,7 @@ namespace ApertureCommands
     /// <summary>
     /// Команда изменения расположения элементов помещения (RoomElement) в помещении.
     /// </summary>
-    internal class TranslateElementsCommand : ElementCommandBase
+    public class TranslateElementsCommand : ElementCommandBase
     {
         private readonly List<RoomElement> _moveElements;
 

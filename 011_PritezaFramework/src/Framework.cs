@@ -259,6 +259,11 @@ namespace Priteza.Framework
                 PritezaMessageBox.Show(FrameworkStrings.D_P, PritezaMessageBoxTypes.Error, true, (List<string>)null);
                 return false;
             }
+            // Run as the PriteZa Server, the program keeps the pool of its clients' software dongles.
+            if (productName == ProductVersionInfo.PRITEZA_SERVER_NAME)
+            {
+                Priteza.Framework.Coding.SoftwareDongleCoding.SoftwareDongle.Instance.RegisterOperations();
+            }
             TimeProfiler.Start("InitializeParquetDatabaseAdapter");
             if (InitConfiguration.DB_ParquetAdapter_Init)
             {

@@ -17,7 +17,7 @@ namespace Viewer3D
     /// Base for viewers showing one Object3D. The default view distance is 900 and the default
     /// quality is High.
     /// </summary>
-    public abstract class AbstractViewer3D : UserControl
+    public abstract partial class AbstractViewer3D : ObjectViewer.IObject3DViewer
     {
         private float m_ViewDistance = 900f;
         private RenderQuality m_Quality = RenderQuality.High;
@@ -33,8 +33,6 @@ namespace Viewer3D
         public abstract void SetViewAngles(float vertAngle, float horzAngle, float distance);
 
         public abstract void SetObject3D(Object3D object3D);
-
-        public Object3D Object3D { get; protected set; }
 
         public float ViewDistance
         {
@@ -113,7 +111,7 @@ namespace Viewer3D
             };
             this.Camera.CameraViewChanged += new EventHandler(this.CameraView_CameraViewChanged);
             // This subscribes to a global event, so the skin manager holds a reference to the
-            // control until it unsubscribes.
+            // control until Dispose unsubscribes it.
             Get.SkinManager.SkinThemeChanged += new EventHandler(this.SkinManager_SkinThemeChanged);
         }
 
@@ -194,6 +192,7 @@ namespace Viewer3D
         {
             if (disposing)
             {
+                Get.SkinManager.SkinThemeChanged -= new EventHandler(this.SkinManager_SkinThemeChanged);
                 if (this.viewControl.IsInitialized)
                     this.viewControl.Dispose();
                 if (this.components != null)
@@ -262,6 +261,10 @@ namespace Viewer3D
         /// </summary>
         public override void SetViewAngles(float vertAngle, float horzAngle, float distance)
         {
+            // The device is created first: its initialization resets the view, which would
+            // otherwise undo these angles when the camera change below creates it.
+            if (!this.isInitialized)
+                this.InitializeViewer();
             this.ViewDistance = distance;
             this.viewVertAngle = Math.Max(-89f, Math.Min(89f, vertAngle));
             this.viewHorzAngle = horzAngle;
@@ -278,8 +281,10 @@ namespace Viewer3D
         /// </summary>
         public override void SetObject3D(Object3D object3D)
         {
+            // The adapter is taken first: creating the device empties the view (SetObject3D(null)).
+            LightingViewAdapter adapter = this.Adapter;
             this.Object3D = object3D;
-            this.Adapter.ShowObject3D(object3D);
+            adapter.ShowObject3D(object3D);
             this.SetViewAngles(this.viewVertAngle, this.viewHorzAngle, this.ViewDistance);
         }
 

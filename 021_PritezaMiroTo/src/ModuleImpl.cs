@@ -216,12 +216,16 @@ namespace Priteza.MiroTo
             Get.OperationManager.Register(new AddOnOperation(ParquetAddOnId, true, "void EnableParquetTabPage()", EnableParquetTabPage, "Enables Parquet tab page"));
             Get.OperationManager.Register(new Operation("bool SaveCurrentVariationWithProject()", SaveCurrentVariationWithProject, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::OnReceivePritezaMessages(int)", OnReceiveMessage, string.Empty));
+            Get.OperationManager.Register(new Operation("void InternetMessage::RecievePritezaMessages()", WelcomeScreenNew.InternetMessageManager.RecievePritezaMessages, string.Empty));
+            Get.OperationManager.Register(new Operation("void InternetMessage::GetAllMessages(void)", WelcomeScreenNew.InternetMessageManager.GetAllMessages, string.Empty));
+            Get.OperationManager.Register(new Operation("string InternetMessage::GetMessageByID(uint)", WelcomeScreenNew.InternetMessageManager.GetMessageByID, string.Empty));
+            Get.OperationManager.Register(new Operation("string InternetMessage::GetMessageBodyByID(uint)", WelcomeScreenNew.InternetMessageManager.GetMessageBodyByID, string.Empty));
+            Get.OperationManager.Register(new Operation("string InternetMessage::RemoveMessage(PritezaMessage)", WelcomeScreenNew.InternetMessageManager.RemoveMessage, string.Empty));
+            Get.OperationManager.Register(new Operation("void InternetMessage::ShowPritezaInternetMessage(Form, messageID)", WelcomeScreenNew.InternetMessageManager.ShowPritezaInternetMessage, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::AskForSaveProjectIfModified(void)", AskForSaveProjectIfModified, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::AskUserToNameUntitledProjectIfNeeded(Form)", AskUserToNameUntitledProjectIfNeeded, string.Empty));
             Get.OperationManager.Register(new Operation("Form GetMainFormInstance()", GetMainFormInstance, string.Empty));
-#if OTHER_VERSION
             Get.OperationManager.Register(new Operation("DialogResult ShowPanoramaRenderForm()", ShowPanoramaRenderForm, string.Empty));
-#endif
             Get.OperationManager.Register(new Operation("void ShowOnlineFileUploadingDialog(Form, List<object>)", ShowOnlineFileUploadingDialog, string.Empty));
             Get.OperationManager.Register(new Operation("void ShowOnlineActivationDialog(Form)", ShowOnlineActivationDialog, string.Empty));
             Get.OperationManager.Register(new Operation("void CanRunTrialApplication(string)", CanRunTrialApplication, string.Empty));
@@ -234,6 +238,10 @@ namespace Priteza.MiroTo
             Get.OperationManager.Register(new Operation("void GetLatestAvailableUpdateItems()", GetLatestAvailableUpdateTypes, string.Empty));
             Get.OperationManager.Register(new Operation("void GetNewAvailableTileUpdateItems()", GetNewAvailableTileUpdateItems, string.Empty));
             Get.OperationManager.Register(new Operation("void GetNewAvailableSaniUpdateItems()", GetNewAvailableSaniUpdateItems, string.Empty));
+            Get.OperationManager.Register(new Operation("void GetNewAvailableMaterialUpdateItems()", GetNewAvailableMaterialUpdateItems, string.Empty));
+            Get.OperationManager.Register(new Operation("void EditWallboardInAssistant(void)", EditWallboardInAssistant, string.Empty));
+            Get.OperationManager.Register(new Operation("void Evolution::Hide()", HideEvolution, string.Empty));
+            Get.OperationManager.Register(new Operation("void ImportOldPriteza::Import()", ImportOldPriteza, string.Empty));
             Get.OperationManager.Register(new Operation("void DownloadTileMaps(Tiles)", DownloadTileMaps, string.Empty));
             Get.OperationManager.Register(new Operation("void ShowBaksetBrowser(object)", ShowBasketBrowser, string.Empty));
             Get.OperationManager.Register(new Operation("void ShowBasketBrowserWithTileFilters(TileDatabaseFilters)", ShowBasketBrowserWithTileFilters, string.Empty));
@@ -252,6 +260,7 @@ namespace Priteza.MiroTo
             Get.OperationManager.Register(new Operation("void MiroTo::SwitchDatabaseBrowserToProjectMedia()", SwitchDatabaseBrowserToProjectMedia, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::RefreshCurrentDatabaseInBasket", RefreshCurrentDatabaseInBasket, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::StartLivingWall", StartLivingWall3D, string.Empty));
+            LivingWall.LivingWallForm.RegisterOperations();
             Get.OperationManager.Register(new Operation("void MiroTo::ApplyProjectVariation(RoomSnapshot)", ApplyProjectVariation, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::UploadProjectARDataToPriteza360(Form)", UploadProjectARDataToPriteza360, string.Empty));
             Get.OperationManager.Register(new Operation("void MiroTo::ClearWebBrowserCache()", ClearWebBrowserCache, string.Empty));
@@ -756,9 +765,14 @@ namespace Priteza.MiroTo
             return MainPritezaOperations.NewProject(mainForm);
         }
 
+        /// <summary>
+        /// As the main form's Open: the user is asked to save the changes first, and the project
+        /// chosen in the browser is opened.
+        /// </summary>
         private static object ShowProjectBrowser(params object[] parameters)
         {
-            return SystemDialogController.Instance.ProjectBrowserForm.ShowDialog();
+            MainPritezaOperations.ShowProjectBrowser(mainForm);
+            return null;
         }
 
         /// <summary>
@@ -796,12 +810,10 @@ namespace Priteza.MiroTo
             return dialog.ShowDialog(mainForm);
         }
 
-#if OTHER_VERSION
         private static object ShowPanoramaRenderForm(params object[] parameters)
         {
             return SystemDialogController.Instance.PanoramaRenderingForm.ShowDialog(mainForm);
         }
-#endif
 
         /// <summary>
         /// Parameter: the owner form; without one the dialog is shown over the main form.
@@ -1255,6 +1267,52 @@ namespace Priteza.MiroTo
                 return list;
             }
             return UpdateItemManager.GetNewSanitaryUpdateNames();
+        }
+
+        /// <summary>
+        /// The names of the material brands with a new update, as the tile and sanitary ones above
+        /// (local update list only).
+        /// </summary>
+        private object GetNewAvailableMaterialUpdateItems(params object[] parameters)
+        {
+            return UpdateItemManager.GetNewUpdates(VersionType.DT_Material).Select(a => a.Name).ToList();
+        }
+
+        /// <summary>
+        /// The tile selector's wall board (set by the region editor before the call) is opened in
+        /// the bathroom assistant (the configurator).
+        /// </summary>
+        private object EditWallboardInAssistant(params object[] parameters)
+        {
+            Priteza.Datamodel.Tiling.Boards.WallTileBoard board = Get.TileSelector.CurrentWallTileBoard;
+            if (board == null)
+            {
+                return null;
+            }
+            ConfiguratorCurrentSelectionManager.UseWallTileComposition = false;
+            ConfiguratorCurrentSelectionManager.CurrentWallTileBoard = board;
+            Get.OperationManager.Execute("void MiroTo::ShowConfiguratorForm(form, string)", mainForm);
+            return null;
+        }
+
+        /// <summary>
+        /// Stand-in: the Evolution add-on (its window) is not in the commit, so there is nothing
+        /// to hide before the main form closes.
+        /// </summary>
+        private static object HideEvolution(params object[] parameters)
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// Stand-in: the importer of the first PriteZa's projects (the older installation that
+        /// OldPritezaSettings finds) is not in the commit, so their format is reported as not
+        /// supported.
+        /// </summary>
+        private static object ImportOldPriteza(params object[] parameters)
+        {
+            PritezaMessageBox.Show(FrameworkStrings.FORMAT_IS_NOT_SUPPORTED, PritezaMessageBoxTypes.Error);
+            return null;
         }
 
         /// <summary>

@@ -114,11 +114,7 @@ namespace Priteza.MiroTo
         internal OnlineAgreementDialog OnlineAgreementDialog { get { return m_onlineAgreementDialog; } }
         internal OnlineActivationDialog OnlineActivationDialog { get { return m_onlineActivationDialog; } }
         internal SelectPreviewDialog SelectPreviewDialog { get { return m_selectPreviewDialog; } }
-#if OTHER_VERSION
-        // The panorama rendering dialog and its renderer are written against another framework
-        // version (project variation, light and viewpoint managers, main window); see the README.
         internal PanoramaRenderingForm PanoramaRenderingForm { get { return m_panoramaRenderingForm; } }
-#endif
         internal ProjectVariationsDialog ProjectVariationsDialog { get { return m_projectVariationsDialog; } }
         internal RenameSnapshotDialog RenameSnapshotDialog { get { return m_renameSnapshotDialog; } }
         public PortalWebBrowserForm PortalWebBrowserForm { get { return m_portalWebBrowserForm; } }
@@ -292,9 +288,7 @@ namespace Priteza.MiroTo
         private readonly OnlineAgreementDialog m_onlineAgreementDialog = new OnlineAgreementDialog();
         private readonly OnlineActivationDialog m_onlineActivationDialog = new OnlineActivationDialog();
         private readonly SelectPreviewDialog m_selectPreviewDialog = new SelectPreviewDialog();
-#if OTHER_VERSION
         private readonly PanoramaRenderingForm m_panoramaRenderingForm = new PanoramaRenderingForm();
-#endif
         private readonly ProjectVariationsDialog m_projectVariationsDialog = new ProjectVariationsDialog();
         private readonly RenameSnapshotDialog m_renameSnapshotDialog = new RenameSnapshotDialog();
         private PortalWebBrowserForm m_portalWebBrowserForm = new PortalWebBrowserForm();

@@ -63,7 +63,8 @@ namespace Priteza.Wrapper3D
 					Add( wo );
 				}
 			}
-			else
+			// A missing part (null) gives no wrapper, as a part without geometry above.
+			else if (obj != null)
 				throw new NotSupportedException( "object of type " + obj.GetType().Name + " not supported" );
 		}
 

@@ -91,7 +91,7 @@ namespace SanitaryBrowser
 			this.eky.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
 			this.eky.Name = "m_object3DViewer";
 			this.eky.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-			this.eky.PickObject += new Object3DViewerControl.PickObjectEvent(this.OnObjectPicked);
+			this.eky.PickObject += new Object3DViewerControl.PickEventHandler(this.OnObjectPicked);
 		}
 
 		private void OnObjectPicked(object a)

@@ -732,7 +732,7 @@ namespace SanitaryBrowser
 				m_object3DViewerDrametro.BackColor = Color.FromArgb( 0 , m_object3DViewerDrametro.BackColor );
 				// Rendering happens at the requested size, independent of the on-screen viewer
 				// size.
-				m_object3DViewerDrametro.Viewer3D.GetBitmap( size.Width , size.Height , 2 , 2 , null as ProgressHandler , ref bitmap , 0 );
+				m_object3DViewerDrametro.Viewer3D.GetBitmap( size.Width , size.Height , 2 , 2 , null as ProgressHandler , out bitmap , 0 );
 
 			}
 			catch( Exception ex )

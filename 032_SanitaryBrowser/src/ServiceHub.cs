@@ -6,7 +6,9 @@ namespace SanitaryBrowser
     /// <summary>
     /// One shared set of dialogs for the module, reached through Instance; most are built eagerly
     /// when this hub is first constructed, so each keeps its state between uses instead of being
-    /// recreated per call.
+    /// recreated per call. Those that host WPF controls (the property and kitchen dialogs) and the
+    /// object builder are made on first use, so the hub and its other dialogs also stand where WPF
+    /// does not (Mono).
     /// </summary>
     public class ServiceHub
     {
@@ -28,7 +30,14 @@ namespace SanitaryBrowser
 
         public SanitaryPropertiesForm Catalog
         {
-            get { return catalog; }
+            get
+            {
+                if (catalog == null)
+                {
+                    catalog = new SanitaryPropertiesForm();
+                }
+                return catalog;
+            }
         }
 
         public PictureGeneratorForm Geometry
@@ -106,7 +115,14 @@ namespace SanitaryBrowser
 
         public ObjectWithoutDbPropertiesDialog Rendering
         {
-            get { return rendering; }
+            get
+            {
+                if (rendering == null)
+                {
+                    rendering = new ObjectWithoutDbPropertiesDialog();
+                }
+                return rendering;
+            }
         }
 
 
@@ -187,19 +203,40 @@ namespace SanitaryBrowser
 
         public KitchenOptionDialog Annotations
         {
-            get { return annotations; }
+            get
+            {
+                if (annotations == null)
+                {
+                    annotations = new KitchenOptionDialog();
+                }
+                return annotations;
+            }
         }
 
 
         public KitchenAttachmentDialog Schedules
         {
-            get { return schedules; }
+            get
+            {
+                if (schedules == null)
+                {
+                    schedules = new KitchenAttachmentDialog();
+                }
+                return schedules;
+            }
         }
 
 
         public KitchenStylingDialog Reports
         {
-            get { return reports; }
+            get
+            {
+                if (reports == null)
+                {
+                    reports = new KitchenStylingDialog();
+                }
+                return reports;
+            }
         }
 
 
@@ -239,7 +276,14 @@ namespace SanitaryBrowser
 
         public ObjectBuilderForm Clipboard
         {
-            get { return clipboard; }
+            get
+            {
+                if (clipboard == null)
+                {
+                    clipboard = new ObjectBuilderForm();
+                }
+                return clipboard;
+            }
         }
 
 
@@ -247,7 +291,7 @@ namespace SanitaryBrowser
         /// Eagerly created fields are constructed in declaration order when the static instance is
         /// first built, so a form constructor that fails here makes the whole hub unavailable.
         /// </summary>
-        internal SanitaryPropertiesForm catalog = new SanitaryPropertiesForm();
+        internal SanitaryPropertiesForm catalog;
 
         internal PictureGeneratorForm geometry = new PictureGeneratorForm();
 
@@ -286,7 +330,7 @@ namespace SanitaryBrowser
         private ObjectPropertiesForm2 ledger;
 
 
-        private ObjectWithoutDbPropertiesDialog rendering = new ObjectWithoutDbPropertiesDialog();
+        private ObjectWithoutDbPropertiesDialog rendering;
 
 
         private MaterialEditorDialog pricing;
@@ -312,13 +356,13 @@ namespace SanitaryBrowser
         internal ObjectSideBrowserForm tags = new ObjectSideBrowserForm();
 
 
-        internal KitchenOptionDialog annotations = new KitchenOptionDialog();
+        internal KitchenOptionDialog annotations;
 
 
-        internal KitchenAttachmentDialog schedules = new KitchenAttachmentDialog();
+        internal KitchenAttachmentDialog schedules;
 
 
-        internal KitchenStylingDialog reports = new KitchenStylingDialog();
+        internal KitchenStylingDialog reports;
 
 
 #if OTHER_VERSION // jZ: an obfuscated type of another version, nowhere in the commit; nothing reads it
@@ -337,7 +381,7 @@ namespace SanitaryBrowser
 
         private BlockVerrechnungForm units = new BlockVerrechnungForm();
 
-        private ObjectBuilderForm clipboard = new ObjectBuilderForm();
+        private ObjectBuilderForm clipboard;
 
         /// <summary>
         /// Declared last but static, so it is initialized before any instance field is read through

@@ -5,6 +5,7 @@ using System.Net;
 using System.Threading;
 using System.Globalization;
 
+using Priteza.CommonInternet;
 using Priteza.CommonInternet.TransferData;
 using Priteza.Framework;
 using Priteza.Framework.Coding;
@@ -25,6 +26,15 @@ namespace LorleRelApplication
 		private bool m_isAuthenticatied = false;
 		private CustomerInfo m_customerInfo = null;
 		private VersionInfo m_pritezaVersionInfo = null;
+		private string m_proxyHost = null;
+		private int m_proxyPort = 0;
+		private ICredentials m_proxyCredentials = null;
+		/// <summary>
+		/// One client per session: the cookie of SimpleAuthentication authenticates the reports sent
+		/// after it. A new address in the settings starts a new session.
+		/// </summary>
+		private ReportErrorProtocol m_protocol = null;
+		private readonly object m_protocolLocker = new object();
 
 		private static InternetReporter s_instance = new InternetReporter();
 		private InternetReporter()
@@ -56,6 +66,53 @@ namespace LorleRelApplication
 					string userName = FastSettingsLoader.GetSettingsStringById("ProxyUserName", settingsFullFileName);
 					string passWord = FastSettingsLoader.GetSettingsStringById("ProxyPassword", settingsFullFileName);
 					NetworkCredential cretentails = new NetworkCredential(userName, passWord);
+					m_proxyHost = proxyHost;
+					m_proxyPort = port;
+					m_proxyCredentials = cretentails;
+				}
+			}
+
+			// Errors that the error manager is told to send online reach the service from here.
+			ErrorManager.Instance.ReceiveErrorEvent += OnReceiveError;
+		}
+
+		private void OnReceiveError(string location, string message, ErrorMessageItem errorMessageItem, string description)
+		{
+			if (!m_enable)
+			{
+				return;
+			}
+
+			Error error = new Error(location, message, errorMessageItem == null ? null : errorMessageItem.Exception);
+			Thread thread = new Thread(AuthenticationAndReport)
+			{
+				Priority = ThreadPriority.BelowNormal,
+				IsBackground = true
+			};
+
+			thread.Start(error);
+		}
+
+		/// <summary>
+		/// The error-report service at the address in the settings, through the proxy read from
+		/// the settings file when it names one.
+		/// </summary>
+		private ReportErrorProtocol Protocol
+		{
+			get
+			{
+				lock (m_protocolLocker)
+				{
+					string url = Get.PritezaSettings.WebServiceURL;
+					if (m_protocol == null || m_protocol.Url != url)
+					{
+						m_protocol = m_proxyHost == null
+							? new ReportErrorProtocol(url)
+							: new ReportErrorProtocol(url, m_proxyHost, m_proxyPort, m_proxyCredentials);
+						IsAuthenticatied = false;
+					}
+
+					return m_protocol;
 				}
 			}
 		}
@@ -73,8 +130,21 @@ namespace LorleRelApplication
 
 		private void Report(Object param)
 		{
+			Error error = param as Error;
+			if (error == null || !IsAuthenticatied)
+			{
+				return;
+			}
 
-
+			try
+			{
+				Protocol.ReportError(CustomerInfo, VersionInfo, error);
+			}
+			catch (Exception ex)
+			{
+				// Not sent online again, or a failing service would report its own failure.
+				ErrorManager.Report("InternetReporter::Report", string.Empty, ex, string.Empty, false);
+			}
 		}
 
 		/// <summary>
@@ -99,6 +169,22 @@ namespace LorleRelApplication
 
 		private void AuthenticationInternal(bool forced)
 		{
+			ReportErrorProtocol protocol = Protocol;
+			if (IsAuthenticatied && !forced)
+			{
+				return;
+			}
+
+			try
+			{
+				// The service answers null when it accepts the customer and version.
+				IsAuthenticatied = protocol.SimpleAuthentication(CustomerInfo, VersionInfo) == null;
+			}
+			catch (Exception ex)
+			{
+				IsAuthenticatied = false;
+				ErrorManager.Report("InternetReporter::Authentication", string.Empty, ex, string.Empty, false);
+			}
 		}
 
 		private void AuthenticationAndReport(Object param)
@@ -209,6 +295,25 @@ namespace LorleRelApplication
 
 		private void ReportProgramCloseInternal()
 		{
+			if (!m_enable)
+			{
+				return;
+			}
+
+			AuthenticationInternal();
+			if (!IsAuthenticatied)
+			{
+				return;
+			}
+
+			try
+			{
+				Protocol.ReportProgramClose(CustomerInfo, VersionInfo);
+			}
+			catch (Exception ex)
+			{
+				ErrorManager.Report("InternetReporter::ReportProgramClose", string.Empty, ex, string.Empty, false);
+			}
 		}
 	}
 }

@@ -257,8 +257,9 @@ namespace LorleRelApplication
 		}
 
 		/// <summary>
-		/// Matching ignores case because the argument is lowered first. A file counts only with one
-		/// of the listed extensions; a link counts whether or not such a file exists.
+		/// Matching ignores case because the argument is lowered first; the file is sought under the
+		/// path as given (file names keep their case off Windows). A file counts only with one of the
+		/// listed extensions; a link counts whether or not such a file exists.
 		/// </summary>
 		private static bool IsProjectAssigned(string[] args)
 		{
@@ -270,7 +271,7 @@ namespace LorleRelApplication
 			string cmdArg = args[0];
 			cmdArg = cmdArg?.ToLower();
 
-			if (File.Exists(cmdArg))
+			if (File.Exists(args[0]))
 			{
 				if (cmdArg.EndsWith(".vpr"))
 					return true;

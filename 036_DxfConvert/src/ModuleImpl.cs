@@ -127,7 +127,11 @@ namespace DxfConvert
                 Priteza.Framework.Get.OperationManager.Register(new Operation("void ExportDxf::Export3D()",
                                                                       new OperationHandler(DxfExport.Export3D),
                                                                       "export whole 3D scene to dxf(dwg) format"));
-                // The three export handlers always use WW.Cad; the developer-mode switch covers
+                // Named as the callers name it: a group (or murals, or with none the level) in 3D.
+                Priteza.Framework.Get.OperationManager.Register(new Operation("void ExportToDXF3D(string filename, GroupObject group)",
+                                                                      new OperationHandler(DxfExport.ExportToDXF3D),
+                                                                      "export a group, murals or the level to 3D dxf(dwg) meshes"));
+                // The export handlers always use WW.Cad; the developer-mode switch covers
                 // imports only.
                 Priteza.Framework.Get.OperationManager.Register(new Operation("void ExportDxf::Export2D()",
                                                                       new OperationHandler(DxfExport.Export2D),

@@ -117,9 +117,10 @@ namespace Program.Tests.DxfConvert
             var layers = (List<UnderlayDxfLayer>)OperationManager.Instance.Execute("List<UnderlayDxfLayer> DxfConvert::GetUnderlayShape()", file);
 
             Assert.Equal(new[] { "Walls", "Doors" }, layers.Select(l => l.Name));
-            // A drawing under 2000 units is enlarged to 2000 (500 -> 2000: factor 4), then moved to (0, 0).
+            // A drawing under 2000 units is enlarged to 2000 (500 -> 2000: factor 4), then moved to (0, 0). Drawing Y points
+            // up, plan Y down: the walls line, drawn at the doors line's lower end, lies 1000 below the drawing's top.
             Rectangle2D walls = layers[0].GeneralPath.GetBounds();
-            Assert.Equal(new[] { 0.0, 0.0, 2000.0 }, new[] { walls.MinX, walls.MinY, walls.Width });
+            Assert.Equal(new[] { 0.0, 1000.0, 2000.0 }, new[] { walls.MinX, walls.MinY, walls.Width });
             Assert.Equal(1000.0, layers[1].GeneralPath.GetBounds().Height);
         }
 

@@ -12,9 +12,8 @@ using Xunit;
 namespace Program.Tests.LevelEditor
 {
     /// <summary>
-    /// The LevelEditor module as the program starts it, and the web planner importer's reading of a package face. (The
-    /// whole import runs through the package migrator, which lists the module's types; on Mono those holding WPF fail to
-    /// load, so it is not run here.)
+    /// The LevelEditor module as the program starts it, and the web planner importer's reading of a package face (the
+    /// whole import: WebPlannerImportTests).
     /// </summary>
     [Collection(FrameworkCollection.Name)]
     public class LevelEditorModuleTests : IDisposable

@@ -27,7 +27,8 @@ namespace Program.Tests.LevelEditor
             // The dialog is opened from a project: a document is open.
             Get.DocumentManager.NewMainDocument();
             dialog = new QuickRoomDialog();
-            dialog.Show();
+            // Shown modeless, as LevelEditorModule.OpenQuickRoom shows it (Show() is the modal loop).
+            dialog.ShowDialog(null, null);
             Application.DoEvents();
         }
 

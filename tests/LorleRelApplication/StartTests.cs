@@ -104,13 +104,14 @@ namespace Program.Tests.LorleRelApplication
 
 		/// <summary>
 		/// A project path, and lorlerel:// links with OPEN-PROJECT, OPEN-VIPLAN-PROJECT and OPEN-OBJECT3D, set the
-		/// path the document manager opens; a link to a file that is nowhere leaves it unset.
+		/// path the document manager opens (a name with capitals, sought as given); a link to a file that is nowhere
+		/// leaves it unset.
 		/// </summary>
 		[Fact]
 		public void CommandLineSetsTheProjectPathForEachLinkFormAndAPlainPath()
 		{
 			Directory.CreateDirectory(folder);
-			string project = Path.Combine(folder, "kitchen.vpr");
+			string project = Path.Combine(folder, "Kitchen.vpr");
 			File.WriteAllText(project, "");
 
 			Assert.Equal(project, Open(project));

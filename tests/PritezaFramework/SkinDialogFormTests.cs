@@ -11,7 +11,7 @@ namespace Program.Tests.PritezaFramework
 {
 	/// <summary>
 	/// The drawing scale dialog, a skinned StandardDialog (AdvancedButton OK/Cancel, AdvancedComboBox,
-	/// NumericUpDownEx), opened modeless under xvfb (the modal loop waits on user32) and driven as a user does.
+	/// NumericUpDownEx), opened modeless under xvfb and driven as a user does.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class SkinDialogFormTests

@@ -41,6 +41,16 @@ namespace Program.Tests.SanitaryBrowser
 				"void ElneNo::AddObjectToFavorites(ISanitary)", "void ElneNo::IsObjectFavorite(ISanitary)", "void ElneNo::SaveFavorites()",
 				"void ElneNo::AddToRecentSanitary(ISanitary)", "List<RecentlySelectedSanitaryObject> ElneNo::GetRecentObjects()",
 				"Size ElneNo::GetThumbnailsSize(void)", "void ElneNo::ShowObjectsetBrowser(EventHandler)",
+				"void ElneNo::ExportPrices(void)", "void ElneNo::ImportPrices(void)", "void ElneNo::ShowSanitaryBrowser(void)", "void ElneNo::ShowIDMSanitaryBrowser()",
+				"void ElneNo::SetSelectedSanitaryObject(ISanitary)", "Image ElneNo::GenerateThumbnail(Object3D)", "RoomObject ElneNo::ExchangeSanitaryObject(RoomObject, ISanitary)",
+				"void ElneNo::ExchangeObjectWithObjectFromBrowser(RoomObject)", "bool ElneNo::AddObjectToDatabase(List<RoomElement> roomElements)",
+				"bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", "void ElneNo::AddRoomObjectToDatabase(RoomObject)",
+				"ISanitary ElneNo::FillSaniBrowserDatabases()", "string ElneNo::GetSizeInfoImagePath(ISanitary)", "List<ISanitary> ElneNo::GetSelectedSanitaryObjects(void)",
+				"List<ISanitary> ElneNo::GetCopyObjects(void)", "ISanitarySeries ElneNo::GetCurrentSeriesObject(void)", "ISanitaryDatabase ElneNo::GetCurrentDatabaseObject(void)",
+				"object ElneNo::GetSelectedSet(void)", "bool ElneNo::IsObjectSideBrowserFormVisible()", "bool ElneNo::GetObjectSideBrowserFormSelectedItems()",
+				"bool ElneNo::ShowSaniBrowserConfiguratorMode(SanitaryCategoryTypes)",
+				"List<string> CALMEFENLink::GetBrandIDs()", "List<string> CALMEFENLink::GetSeriesIDs()", "List<string> CALMEFENLink::GetObjectIDs()",
+				"void CALMEFENLink::GetCALMEFENInfo(BrandID, ObjectID)",
 			})
 				Assert.True(Get.OperationManager.Exist(signature), signature);
 			Assert.IsType<global::SanitaryBrowser.SanitaryPropertiesViewer2>(global::Priteza.Framework.Forms.CommonForms.Instance.SanitaryPropertiesViewer);

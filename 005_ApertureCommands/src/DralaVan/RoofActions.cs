@@ -17,17 +17,19 @@ namespace Design.Commands.RoofBevelActions
 	}
 
 	// The roof explorer's menu entries. Roof sections of this version have no level type and no
-	// connection angle to change, so the entries do nothing.
+	// connection angle to change, so the entries do nothing and are shown disabled.
 
 	public class RoofBevelChangeLevelType : CommandAction
 	{
 		public RoofBevelChangeLevelType() : base("Change level type") { }
+		public override bool Enabled => false;
 		public override void Execute() { }
 	}
 
 	public class RoofBevelChangeConnectionAngle : CommandAction
 	{
 		public RoofBevelChangeConnectionAngle() : base("Change connection angle") { }
+		public override bool Enabled => false;
 		public override void Execute() { }
 	}
 }

@@ -61,11 +61,21 @@ namespace DralaVan
 			new MoveMuralFromGroupToTopCommand(mural).Invoke(true);
 		}
 
-		// This version has no command that takes a room object or a group out of its group into
-		// the room (the move commands need a destination group): these two do nothing.
-		public static void RemoveRoomObjectFromGroup(RoomObject roomObject) { }
+		/// <summary>
+		/// Takes the room object out of its group into the room (the group goes when left empty).
+		/// </summary>
+		public static void RemoveRoomObjectFromGroup(RoomObject roomObject)
+		{
+			new MoveRoomObjectOutOfGroupCommand(roomObject).Invoke(true);
+		}
 
-		public static void RemoveGroupFromGroup(GroupObject group) { }
+		/// <summary>
+		/// Takes the group out of its parent group into the room.
+		/// </summary>
+		public static void RemoveGroupFromGroup(GroupObject group)
+		{
+			new MoveGroupObjectToTopCommand(group).Invoke(true);
+		}
 
 		public static void MoveToNewGroup(Mural mural, GroupObject group)
 		{

@@ -338,10 +338,11 @@ namespace Priteza.Framework.UI {
 
 				// Runs a local modal loop: WaitMessage blocks until a message arrives, then
 				// DoEvents pumps it, so the app stays responsive without a native modal loop. The
-				// loop ends once OK or Cancel sets DialogResult, or the form is hidden.
+				// loop ends once OK or Cancel sets DialogResult, or the form is hidden. user32
+				// exists only on Windows: elsewhere a short sleep stands for the wait.
 				while (DialogResult == DialogResult.None && Visible) {
 					try {
-						WaitMessage();
+						if (Environment.OSVersion.Platform == PlatformID.Win32NT) WaitMessage(); else System.Threading.Thread.Sleep(10);
 						Application.DoEvents();
 					}
 					catch (Exception ex) {

@@ -171,6 +171,15 @@ namespace VeltaZa.Rendering
         {
             base.BeginScene(backBuffer, depthStencil);
 
+            // The G-buffer takes the size of the back buffer it copies, known only now: it is made
+            // for the first scene and made again when the back buffer's size changes.
+            var size = backBuffer.Description;
+            if (this.GBuffer == null || this.GBuffer.ColorDesc.Width != size.Width || this.GBuffer.ColorDesc.Height != size.Height)
+            {
+                this.GBuffer?.Dispose();
+                this.GBuffer = new GBuffer(this);
+            }
+
             this.ShadowMapManager.RenderShadowMaps();
             this.m_environmentMapManager.ProcessScene();
 
@@ -245,7 +254,6 @@ namespace VeltaZa.Rendering
 
         public override void OnLoadContent()
         {
-            this.GBuffer = new GBuffer(this);
             this.ShadowMapManager.OnLoadContent();
         }
 

@@ -620,9 +620,10 @@ namespace ApertureDialogs
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                DisposePreviews();
             if (disposing && (components != null))
             {
-                DisposePreviews();
                 components.Dispose();
             }
 
@@ -1405,6 +1406,7 @@ namespace ApertureDialogs
 
             m_panelPreview.Controls.Remove(m_aperturePreview);
             m_aperturePreview.Dispose();
+            m_aperturePreview = null;
         }
 
         /// <summary>

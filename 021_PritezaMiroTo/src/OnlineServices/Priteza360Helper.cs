@@ -900,8 +900,8 @@ namespace Priteza.MiroTo.OnlineServices
 
             string pcInfo = "Desktop";
             // Any machine with a battery, including a desktop with a UPS reported as a battery, is
-            // labeled Laptop.
-            if (SystemInformation.PowerStatus.BatteryChargeStatus != BatteryChargeStatus.NoSystemBattery)
+            // labeled Laptop. The power status is read on Windows only (Mono does not implement it).
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT && SystemInformation.PowerStatus.BatteryChargeStatus != BatteryChargeStatus.NoSystemBattery)
             {
                 pcInfo = "Laptop";
             }

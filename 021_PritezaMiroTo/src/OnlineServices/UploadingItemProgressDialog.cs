@@ -199,15 +199,12 @@ namespace Priteza.MiroTo.OnlineServices
                             Get.DocumentManager.ViewpointManager.ActivateViewpoint(m_viewpoint, Get.CurRoom);
                             m_uploadingItem.PreviewImage = ProjectThumbnailMaker.GetThumbnail3DViewSize(new Size(600, 600), m_viewpoint, true);
 
-#if OTHER_VERSION
-                            // The panorama renderer is another framework version's (see the README).
                             PanoramaRenderer pr = new PanoramaRenderer();
                             List<Viewpoint> vpList = new List<Viewpoint>();
                             vpList.Add(m_viewpoint);
                             // The item's FilePath is given as the render target, and progress is
                             // drawn on this dialog's bar.
                             var panoPath = pr.Render3DPanoramaFromViewpoints(vpList, m_uploadingItem.FilePath, RenderQuality.Preview, new ProgressHandler(m_progressBar, null, 1), true, panoramaGuid);
-#endif
 
                             Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
                         }));

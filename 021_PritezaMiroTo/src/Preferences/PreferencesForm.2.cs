@@ -54,8 +54,10 @@ namespace Priteza.MiroTo.Preferences
                 Priteza.Framework.Get.SkinManager.SetTheme(themeKey, false);
             }
             // The active control brush is rebuilt from dcn after the theme switch, because
-            // applying a theme may reset the shared brushes.
-            ColorSchemaBrushes.ActiveControlLightBrush = ColorSchema.ToBrush(m_colorBox1.Color);
+            // applying a theme may reset the shared brushes. The brush is WPF's: where WPF is
+            // absent (Mono) the lambda holding it cannot compile, and only the brush is skipped.
+            Action setActiveControlLightBrush = () => ColorSchemaBrushes.ActiveControlLightBrush = ColorSchema.ToBrush(m_colorBox1.Color);
+            try { setActiveControlLightBrush(); } catch (TypeLoadException) { } catch (System.IO.FileNotFoundException) { }
         }
 
         private void advancedButton_3_Click(object sender, EventArgs e)
@@ -108,7 +110,7 @@ namespace Priteza.MiroTo.Preferences
             // Layout values below are authored for 96 DPI; at any other DPI they are scaled so
             // grid columns, row heights, tab item sizes and the small swatch controls keep their
             // proportions. At 96 DPI the designer values are used unchanged.
-            if (DeviceDpi != 96)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
             {
                 columnVisibleInConsultationMode.Width = DpiCompensateHelper.CompensateDpi(150);
                 columnVisibleInConsultationMode.MinimumWidth = DpiCompensateHelper.CompensateDpi(120);

@@ -35,7 +35,7 @@ namespace Priteza.MiroTo.ProjectBrowser
         {
             InitializeComponent();
             // Designer sets ItemSize to 70x25 at 96 DPI; other DPIs need it scaled.
-            if (DeviceDpi != 96)
+            if (DpiCompensateHelper.GetDpiFactor() != 1)
             {
                 m_tabControl.ItemSize = Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(new System.Drawing.Size(70, 25));
             }

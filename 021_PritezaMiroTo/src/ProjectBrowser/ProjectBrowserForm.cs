@@ -49,8 +49,10 @@ namespace Priteza.MiroTo.ProjectBrowser
 		private List<FileInfo> _filesToBeDeleted;
 		private List<ProjectRecord> _xprojectsToBeDeleted;
 		private string _selectedFolder;
+#if OTHER_VERSION
 		private ElementHost elementHost1;
 		private ElementHost elementHost2;
+#endif
 		private IContainer components;
 		private Panel panelLeft;
 		private Panel panelRight;
@@ -156,8 +158,8 @@ namespace Priteza.MiroTo.ProjectBrowser
 		private SearchObjectTextBoxControl projectSearchObjectTextBoxControl;
 #if OTHER_VERSION
 		private WPFControls.Controls.LoadingSpinner loadingSpinner;
-#endif
 		private ElementHost elementHostLoadingSpinner;
+#endif
 		private Label labelLoading;
 		private AdvancedPanel panelOnlineMedia;
 		private AdvancedButton buttonShowPreviousOnlineMedia;
@@ -449,7 +451,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			// Only non-96-DPI displays get rescaled tab and panel sizes; at 96 DPI the designer
 			// values are already correct. When two panelLeft assignments appear in sequence, the
 			// second one determines the result.
-			if (DeviceDpi != 96)
+			if (DpiCompensateHelper.GetDpiFactor() != 1)
 			{
 				tabControlLeftPanel.ItemSize = DpiCompensateHelper.CompensateDpi(new Size(144, 40));
 				panelCustomerInfo.MinimumSize = DpiCompensateHelper.CompensateDpi(new Size(244, 244));
@@ -733,7 +735,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 	// The designer part of this version of the form is not in the commit (ProjectBrowserForm.Designer.cs
 	// builds another version's controls); this is its plainest working form, written from what the
 	// code above uses: every control made, the lists and trees laid out, the menus filled, and the
-	// folder tree, sort and view menus and the two buttons wired.
+	// folder tree, sort and view menus, the project buttons and the project menu wired. The project
+	// actions do what the other versions of the form and the project menu of the basket browser
+	// (DatabaseObjectListView) do with a chosen project.
 	public partial class ProjectBrowserForm
 	{
 		private void InitializeComponent()
@@ -741,8 +745,6 @@ namespace Priteza.MiroTo.ProjectBrowser
 			components = new Container();
 			imageListViewProjectPictures = new ImageListViewProjectMedia();
 			imageListViewProjectVideo = new ImageListViewProjectMedia();
-			elementHost1 = new ElementHost();
-			elementHost2 = new ElementHost();
 			panelLeft = new Panel();
 			panelRight = new Panel();
 			tabControl1 = new AdvancedTabControl();
@@ -866,6 +868,8 @@ namespace Priteza.MiroTo.ProjectBrowser
 
 			imageListViewProjects.Dock = DockStyle.Fill;
 			imageListViewProjects.ContextMenuStrip = contextMenuStripProjects;
+			imageListViewProjects.SelectedIndexChanged += OnProjectsSelectedIndexChanged;
+			imageListViewProjects.DoubleClick += OnOpenProjectClick;
 			panelProjects.Dock = DockStyle.Fill;
 			panelProjects.Controls.Add(imageListViewProjects);
 			imageListViewObjects.Dock = DockStyle.Fill;
@@ -908,10 +912,310 @@ namespace Priteza.MiroTo.ProjectBrowser
 				toolStripPrintPicture, sendByEmailToolStripMenuItem, addWatermarkToolStripMenuItem, shareOnlineToolStripMenuItem, toolStripPublishToBrivaliaPriteza,
 				toolStripPublishToYoutube, toolStripSeparator6, toolStripShowFileLocation, toolStripSeparator7, toolStripDeletePictureMedia });
 
-			buttonOpenProject.DialogResult = DialogResult.OK;
+			contextMenuStripProjects.Opening += OnContextMenuStripProjectsOpening;
+			projektinformationenToolStripMenuItem.Click += OnProjectInformationClick;
+			importiereProjektAusArchivToolStripMenuItem.Click += OnImportProjectFromArchiveClick;
+			exportiereProjektAlsArchivToolStripMenuItem.Click += (sender, e) => ExportProject(false);
+			exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem.Click += (sender, e) => ExportProject(true);
+			publishProjectsToBrivaliaVisoToolStripMenuItem.Click += OnPublishProjectsClick;
+			downloadToolStripMenuItem.Click += OnDownloadProjectsClick;
+			markAsReadonlyToolStripMenuItem.Click += OnMarkAsReadonlyClick;
+			renameToolStripMenuItem.Click += OnRenameProjectClick;
+			deleteToolStripMenuItem.Click += OnDeleteProjectsClick;
+			createArchitectLayoutToolStripMenuItem.Click += OnCreateSanitaryLayoutsClick;
+
+			buttonOpenProject.Click += OnOpenProjectClick;
+			buttonProjectInformation.Click += OnProjectInformationClick;
+			buttonDeleteProject.Click += OnDeleteProjectsClick;
+			buttonPublishToBrivaliaPriteza360.Click += OnPublishProjectsClick;
 			buttonCancel.DialogResult = DialogResult.Cancel;
 			ClientSize = new Size(1000, 700);
 			Text = "Projects";
+		}
+
+		/// <summary>
+		/// Each showing starts at the current folder of projects, as the save dialog does: the tree is
+		/// read again and the folder chosen in it, which lists its projects.
+		/// </summary>
+		protected override void OnVisibleChanged(EventArgs e)
+		{
+			base.OnVisibleChanged(e);
+			if (Visible)
+			{
+				_projectOpened = false;
+				_projectFolderTree1.FillTreeViewProjectFolders(true);
+				_projectFolderTree1.SelectFolderByName(CurrentProjectsFolderName, Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects, false);
+			}
+		}
+
+		/// <summary>
+		/// Open: the dialog closes with OK and the chosen project is opened (FormResult); the form that
+		/// showed the browser is the view it opens in.
+		/// </summary>
+		private void OnOpenProjectClick(object sender, EventArgs e)
+		{
+			CallerForm = Owner;
+			OnOkClick(sender, e);
+		}
+
+		/// <summary>
+		/// The one project selected is opened as the main document, as the welcome screen opens one,
+		/// and listed among the recent projects; a project of the network folders is fetched from the
+		/// server first and marked as opened there. With none or several selected nothing is opened.
+		/// </summary>
+		protected override void FormResult()
+		{
+			base.FormResult();
+			ProjectRecord project = SelectedProject;
+			if (project == null)
+				return;
+			bool networkProject = _projectFolderTree1.IsNetworkProject();
+			if (networkProject && !NetworkProjectOperation.TryLoadProject(project))
+				return;
+			CurrentProjectFile = project.ProjectFileName;
+			Priteza.Framework.Get.DocumentManager.NewMainDocument();
+			Updator.FireUpdate();
+			Priteza.Framework.Get.DocumentManager.LoadFromFile(project, true, true, CallerForm);
+			Updator.FireUpdate();
+			if (networkProject)
+				NetworkProjectOperation.SetOpenedProject(project);
+			_projectOpened = true;
+		}
+
+		/// <summary>The project selected in the list when exactly one is, else null.</summary>
+		private ProjectRecord SelectedProject
+		{
+			get { return imageListViewProjects.SelectedItems.Count == 1 ? imageListViewProjects.SelectedItems[0].Tag as ProjectRecord : null; }
+		}
+
+		private List<ProjectRecord> SelectedProjects
+		{
+			get
+			{
+				List<ProjectRecord> projects = new List<ProjectRecord>();
+				foreach (ImageListViewItem item in imageListViewProjects.SelectedItems)
+				{
+					if (item.Tag is ProjectRecord project)
+						projects.Add(project);
+				}
+				return projects;
+			}
+		}
+
+		/// <summary>The projects of the folder chosen in the tree are read and listed again.</summary>
+		private void RefreshProjects()
+		{
+			if (!string.IsNullOrEmpty(_selectedFolder))
+			{
+				ShowProjects(ProjectFolderProcessor.GetFolderProjectList(_selectedFolder), false, true);
+			}
+		}
+
+		/// <summary>
+		/// The information button needs one project, delete and publish at least one (one only for the
+		/// Brivalia and Pelvabex customers, as in the other version).
+		/// </summary>
+		private void OnProjectsSelectedIndexChanged(object sender, EventArgs e)
+		{
+			int count = imageListViewProjects.SelectedItems.Count;
+			buttonProjectInformation.Enabled = count == 1;
+			buttonDeleteProject.Enabled = count > 0;
+			buttonPublishToBrivaliaPriteza360.Enabled = PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() || PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex()
+				? count == 1 : count > 0;
+		}
+
+		private void OnContextMenuStripProjectsOpening(object sender, CancelEventArgs e)
+		{
+			int count = imageListViewProjects.SelectedItems.Count;
+			projektinformationenToolStripMenuItem.Enabled = count == 1;
+			exportiereProjektAlsArchivToolStripMenuItem.Enabled = count == 1;
+			exportiereProjektAlsArchivUndSendeAlsMailToolStripMenuItem.Enabled = count == 1;
+			renameToolStripMenuItem.Enabled = count == 1;
+			markAsReadonlyToolStripMenuItem.Enabled = count == 1;
+			publishProjectsToBrivaliaVisoToolStripMenuItem.Enabled = count > 0;
+			deleteToolStripMenuItem.Enabled = count > 0;
+			createArchitectLayoutToolStripMenuItem.Enabled = count > 0;
+			downloadToolStripMenuItem.Visible = _projectFolderTree1.SelectedNode != null && _projectFolderTree1.IsNetworkProject();
+			if (count == 1)
+			{
+				markAsReadonlyToolStripMenuItem.Checked = DocumentReadOnlyManager.CheckProjectIsReadOnly(SelectedProject?.ProjectFileName, false);
+			}
+		}
+
+		/// <summary>The customer of the chosen project, shown read only.</summary>
+		private void OnProjectInformationClick(object sender, EventArgs e)
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null)
+				return;
+			try
+			{
+				_customerInfo = Serializer.LoadCustomerInfo(project.ProjectFileName);
+			}
+			catch (FileNotFoundException)
+			{
+				throw new FileNotFoundException(Priteza.MiroTo.s.UNABLE_TO_OPEN_PROJECT_FILE, project.ProjectFileName);
+			}
+			CustomerInfoDialog dialog = SystemDialogController.Instance.CustomerInfoDialog;
+			dialog.Initialize(false, _customerInfo, project.ProjectFileName);
+			dialog.ShowDialog(this);
+			UpdateLabelCustomerInfo();
+		}
+
+		/// <summary>A project archive is unpacked into the folder chosen in the tree.</summary>
+		private void OnImportProjectFromArchiveClick(object sender, EventArgs e)
+		{
+			OpenFileDialog dialog = new OpenFileDialog { Filter = MainPritezaOperations.ZipFileFilter };
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+			{
+				MainPritezaOperations.ExtractProject(dialog.FileName, string.IsNullOrEmpty(_selectedFolder) ? PritezaSettings.ProjectsPath : _selectedFolder);
+				RefreshProjects();
+			}
+		}
+
+		/// <summary>The chosen project's folder is written to an archive, and sent by mail when asked.</summary>
+		private void ExportProject(bool sendByMail)
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null)
+				return;
+			SaveFileDialog dialog = new SaveFileDialog { Filter = MainPritezaOperations.ZipFileFilter, DefaultExt = MainPritezaOperations.ZipExtension, FileName = project.Name };
+			if (dialog.ShowDialog(this) == DialogResult.OK)
+			{
+				Update();
+				MainPritezaOperations.ExportToVpr(dialog.FileName, project.ProjectFolder, false);
+				if (sendByMail)
+				{
+					MainPritezaOperations.SendByMail(new List<string> { dialog.FileName }, project.Name, string.Empty);
+				}
+			}
+		}
+
+		private void OnPublishProjectsClick(object sender, EventArgs e)
+		{
+			if (imageListViewProjects.SelectedItems.Count == 0)
+				return;
+			using (new WaitCursor())
+			{
+				Priteza360Helper.PublishOnTheWeb(this, SelectedProjects);
+			}
+		}
+
+		/// <summary>Network projects are fetched from the server.</summary>
+		private void OnDownloadProjectsClick(object sender, EventArgs e)
+		{
+			using (new WaitCursor())
+			{
+				foreach (ProjectRecord project in SelectedProjects)
+				{
+					NetworkProjectOperation.DownloadProject(project);
+				}
+			}
+			RefreshProjects();
+		}
+
+		/// <summary>The read-only mark of the chosen project is switched, unless its folder is read only.</summary>
+		private void OnMarkAsReadonlyClick(object sender, EventArgs e)
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null)
+				return;
+			if (DocumentReadOnlyManager.CheckDirectoryIsReadOnly(project.ProjectFolder))
+			{
+				PritezaMessageBox.Show(Priteza.MiroTo.s.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Warning);
+				return;
+			}
+			DocumentReadOnlyManager.ChangeProjectIsReadOnly(project.ProjectFileName);
+			RefreshProjects();
+		}
+
+		private void OnRenameProjectClick(object sender, EventArgs e)
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null)
+				return;
+			if (ProjectOperations.IsFileReadOnly(project.ProjectFileName))
+			{
+				PritezaMessageBox.Show(this, FrameworkStrings.BT_ERROR_FILE_READ_ONLY, PritezaMessageBoxTypes.Error);
+				return;
+			}
+			Priteza.Framework.Forms.RenameForm renameForm = Priteza.Framework.Forms.CommonForms.RenameForm;
+			renameForm.Header = FrameworkStrings.RENAME_PROJECT;
+			renameForm.LabelCaption = FrameworkStrings.PLEASE_ENTER_THE_NAME;
+			renameForm.TextBoxString = project.Name;
+			if (renameForm.ShowDialog(this) == DialogResult.OK)
+			{
+				ProjectOperations.RenameProject(this, project, renameForm.TextBoxString);
+			}
+			RefreshProjects();
+		}
+
+		/// <summary>
+		/// The chosen projects go to the recycler after the user agrees; a read-only project and the
+		/// project open in the program are kept.
+		/// </summary>
+		private void OnDeleteProjectsClick(object sender, EventArgs e)
+		{
+			List<ProjectRecord> projects = SelectedProjects;
+			if (projects.Count == 0)
+				return;
+			string openFolder = Priteza.Framework.Get.Document?.FolderPath;
+			foreach (ProjectRecord project in projects)
+			{
+				if (DocumentReadOnlyManager.CheckProjectIsReadOnly(project.ProjectFileName, false))
+				{
+					PritezaMessageBox.Show(string.Format(Priteza.MiroTo.s.THE_PROJECT_IS_READ_ONLY_YOU_CANNOT_DELETE_IT, project.Name), PritezaMessageBoxTypes.Warning);
+					return;
+				}
+				if (!string.IsNullOrEmpty(openFolder) && Path.GetFullPath(project.ProjectFolder) == Path.GetFullPath(openFolder))
+				{
+					PritezaMessageBox.Show(Priteza.MiroTo.s.OPENED_PROJECT_CANNOT_BE_DELETED, PritezaMessageBoxTypes.Warning);
+					return;
+				}
+			}
+			if (PritezaMessageBox.Show(this, Priteza.MiroTo.s.SELECTED_PROJECT_WILL_BE_DELETED, PritezaMessageBoxTypes.YesNoCancel) != DialogResult.Yes)
+				return;
+			foreach (ProjectRecord project in projects)
+			{
+				Priteza.Framework.Get.DocumentManager.RecentProjects.RemoveFromRecent(project);
+				if (_projectFolderTree1.IsNetworkProject())
+				{
+					NetworkProjectOperation.DeleteProject(project);
+				}
+				else
+				{
+					Recycler.Delete(project.ProjectFolder);
+				}
+				ProjectCacheManager.RemoveProjectFromCache(project.ProjectFileName);
+			}
+			ProjectOperations._SelectedProjects.Clear();
+			RefreshProjects();
+		}
+
+		/// <summary>Sanitary layout templates are made of the chosen projects; the ones that fail are named.</summary>
+		private void OnCreateSanitaryLayoutsClick(object sender, EventArgs e)
+		{
+			List<ProjectRecord> projects = SelectedProjects;
+			if (projects.Count == 0)
+				return;
+			CreateSanitaryLayoutTemplateDialog dialog = SystemDialogController.Instance.CreateSanitaryLayoutTemplateDialog;
+			if (dialog.ShowDialog() != DialogResult.OK)
+				return;
+			string folderPath = dialog.CreateInSelectedFolder ? dialog.SelectedFolderPath : string.Empty;
+			System.Text.StringBuilder failed = new System.Text.StringBuilder();
+			using (new WaitCursor())
+			{
+				foreach (ProjectRecord project in projects)
+				{
+					ProjectFoldersTree.SaveSanitaryLayout(project, dialog.CreateInProjectFolder, folderPath, failed, null);
+				}
+			}
+			string message = FrameworkStrings.DONE;
+			if (failed.Length > 0)
+			{
+				message = message + ". " + FrameworkStrings.ECXEPT + ":\n" + failed;
+			}
+			PritezaMessageBox.Show(message);
 		}
 
 		/// <summary>
@@ -961,6 +1265,8 @@ namespace Priteza.MiroTo.ProjectBrowser
 				}
 			}
 			imageListViewProjects.EndUpdate();
+			// The list view shows its items once they are laid out again from the list.
+			imageListViewProjects.Refresh();
 		}
 
 		/// <summary>The current-user tab lists the projects of the folder the tree shows.</summary>

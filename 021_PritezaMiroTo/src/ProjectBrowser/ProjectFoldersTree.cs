@@ -542,7 +542,7 @@ namespace Priteza.MiroTo.ProjectBrowser
         /// </summary>
         void onTreeViewItemsAlignment()
         {
-            if (ShowButtonSetRootFolder && DeviceDpi == 96 && m_isSelectedRootNodeTrre())
+            if (ShowButtonSetRootFolder && Priteza.Framework.Util.DpiCompensateHelper.GetDpiFactor() == 1 && m_isSelectedRootNodeTrre())
             {
                 m_buttonSetRootFolder.Visible = true;
                 _m_buttonNewFolder.Width = _m_panelTopButtons.Width / 3;

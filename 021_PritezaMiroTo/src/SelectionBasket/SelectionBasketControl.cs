@@ -84,6 +84,34 @@ namespace Priteza.MiroTo.SelectionBasket
         private ToolStripMenuItem m_menuItemCopyTo;
         private bool shouldAttach = true;
         private SelectionBasketEventProcessor m_selectionBasketEventProcessor;
+
+        /// <summary>
+        /// The control as MainPritezaForm makes it: its controls, the image lists of the four pages,
+        /// the auto-hide timer (when it runs out the panel hides, as when the pointer leaves it) and
+        /// the processor that the lists hand a chosen item to. The zoom limits are those of the
+        /// framework's ImageListView.
+        /// </summary>
+        public SelectionBasketControl()
+        {
+            ZoomStep = DpiCompensateHelper.CompensateDpi(16);
+            MaxImageSize = DpiCompensateHelper.CompensateDpi(new Size(256, 256));
+            MinImageSize = DpiCompensateHelper.CompensateDpi(new Size(58, 58));
+            components = new System.ComponentModel.Container();
+            m_autoHideTimer = new Timer(components) { Interval = 1000 };
+            m_autoHideTimer.Tick += (sender, e) =>
+            {
+                m_autoHideTimer.Enabled = false;
+                OnDeactivateBasket?.Invoke(null, EventArgs.Empty);
+            };
+            m_tileImageList = new ImageList(components);
+            m_sanitaryImageList = new ImageList(components);
+            m_materialImageList = new ImageList(components);
+            m_groupsImageList = new ImageList(components);
+            InitializeComponent();
+            m_selectionBasketEventProcessor = new SelectionBasketEventProcessor();
+            UpdatePanelView();
+        }
+
         /// <summary>
         /// Clean up any resources being used.
         /// </summary>
@@ -2850,7 +2878,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 // The loading picture is drawn with the current colours and DPI, so it has to be
                 // rebuilt after a theme change.
                 m_imageLoadingImage = ImageUtil.GetTextPicture(imageSize, BackColor, ForeColor,
-                    FrameworkStrings.LOADING_STRING, DeviceDpi / 96f);
+                    FrameworkStrings.LOADING_STRING, (float)DpiCompensateHelper.GetDpiFactor());
                 m_imageObject = Get.SkinManager.GetImageById("na_big.jpg");
             }
             catch (System.IO.FileNotFoundException)

@@ -215,12 +215,13 @@ namespace BimLibrary
             }
 
             // Any failure in wall mode switches to space-shape mode. When globalScale is not 1,
-            // space-shape mode also runs after success and replaces the wall lines.
+            // space-shape mode also runs after success and replaces the wall lines, if there is
+            // a space to take them from.
             try
             {
                 ImportUsingWallInformation(ifcSpace, isImportObjects, isImportMurals);
 
-                if(globalScale != 1)
+                if(globalScale != 1 && ifcSpace != null)
                     ImportUsingSpaceShape(ifcSpace);
 
             }
@@ -242,6 +243,10 @@ namespace BimLibrary
             // not mix with them.
             m_wallFor3dImport.AddRange(m_wallsInfo.Select(w => w.Wall));
             m_wallsInfo.Clear();
+            // Without a space (a model without spaces) there is no shape to take the room from,
+            // as in Import and the space-mode roof step: the walls stay for the 3D import only.
+            if (ifcSpace == null)
+                return;
             WallLinesUsingSpaceData = ImportUsingSpaceCoordinates(ifcSpace, false);
             var points = GetProductShapePoints(GetProductShapes(ifcSpace, true), double.NaN)
                 .Distinct().ToList().Select(s => new Point2D(s.X, s.Y)).Distinct().ToList();

@@ -139,13 +139,13 @@ namespace DxfConvert.Collectors
             if (TotalCoorNum >= MaximumCoorNum)
                 return;
 
-            // Lines are not projected: X and Y are used as they are, and Z is dropped. A new
-            // subpath starts only when the start point differs from the current point, so
-            // connected lines continue one subpath.
-            if (layer.GeneralPath.GetCurrentPoint() != new Point2D(start.X, start.Y))
-                layer.GeneralPath.MoveTo(new Point2D(start.X, start.Y));
+            // Lines are projected as polylines are. A new subpath starts only when the start
+            // point differs from the current point, so connected lines continue one subpath.
+            Point2D startPoint = ProjectionPlane.Project(new Point3D(start.X, start.Y, start.Z));
+            if (layer.GeneralPath.GetCurrentPoint() != startPoint)
+                layer.GeneralPath.MoveTo(startPoint);
 
-            layer.GeneralPath.LineTo(new Point2D(end.X, end.Y));
+            layer.GeneralPath.LineTo(ProjectionPlane.Project(new Point3D(end.X, end.Y, end.Z)));
         }
 
         public List<UnderlayDxfLayer> Layers

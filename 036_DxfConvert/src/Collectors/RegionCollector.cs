@@ -81,8 +81,7 @@ namespace DxfConvert.Collectors
       }
 
       /// <summary>
-      /// Unlike the polyline overload, this one drops Z and takes X and Y directly without using
-      /// ProjectionPlane.
+      /// Projects the line onto ProjectionPlane, as the polyline overload does.
       /// </summary>
       public void CollectPoints(Vector4D start, Vector4D end, GeneralPath path)
       {
@@ -91,11 +90,12 @@ namespace DxfConvert.Collectors
 
             // Skips the MoveTo when the line continues from the current point, so chained lines
             // form one connected subpath.
-            if (path.GetCurrentPoint() != new Point2D(start.X, start.Y))
+            Point2D startPoint = ProjectionPlane.Project(new Priteza.Geom3D.Point3D(start.X, start.Y, start.Z));
+            if (path.GetCurrentPoint() != startPoint)
             {
-            path.MoveTo(new Point2D(start.X, start.Y));
+            path.MoveTo(startPoint);
             }
-            path.LineTo(new Point2D(end.X, end.Y));
+            path.LineTo(ProjectionPlane.Project(new Priteza.Geom3D.Point3D(end.X, end.Y, end.Z)));
       }
 
       public override void CreatePath(DxfEntity entity, Wireframe drawContext, ArgbColor color, bool forText, IList<Polyline4D> polylines, bool fill, bool correctForBackgroundColor)

@@ -112,6 +112,32 @@ namespace DxfConvert.Export
 
 
         /// <summary>
+        /// Экспорт 3D группы: the caller's group, its murals (a MuralCollection) or, with none, the current
+        /// level, built as the 3D view builds them and written as meshes by Export3D.
+        /// </summary>
+        /// <param name="parametrs">The file name and the group, the murals or null.</param>
+        public static object ExportToDXF3D(params object[] parametrs)
+        {
+            var collector = new DxfFaceCollector();
+            var wrapper = new Priteza.Wrapper3D.LevelWrapper { Acceptor = collector };
+            switch (parametrs.Length > 1 ? parametrs[1] : null)
+            {
+                case Priteza.Datamodel.Architect.GroupObjects.GroupObject group:
+                    wrapper.ProcessGroupObject(group);
+                    break;
+                case MuralCollection murals:
+                    foreach (Mural mural in murals)
+                        wrapper.ProcessMural(mural);
+                    break;
+                case null:
+                    wrapper.ProcessLevel(Get.CurLevel);
+                    break;
+            }
+
+            return Export3D(parametrs[0], collector.Objects);
+        }
+
+        /// <summary>
         /// Экспорт 2D с областями
         /// </summary>
         /// <param name="fileName"></param>

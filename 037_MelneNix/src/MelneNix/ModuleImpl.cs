@@ -75,6 +75,8 @@ namespace MelneNix
 
         private void InitializeServices()
         {
+            // The operations of the main 3D view, which the other parts call by signature.
+            View3DCore.View3DOperations.Register();
         }
 
         private void InitializeControlResources()

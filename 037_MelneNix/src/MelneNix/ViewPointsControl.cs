@@ -242,6 +242,12 @@ namespace MelneNix
             m_checkedListBoxViewpoints.Enabled = true;
         }
 
+        /// <summary>The fly-around through the checked viewpoints, as the Fly Around button runs it.</summary>
+        internal void FlyAroundRoom()
+        {
+            buttonFlyAroundRoom_Click(this, EventArgs.Empty);
+        }
+
         void animator_AnimationEnded(object sender, EventArgs e)
         {
             ResetPlayButton();
@@ -407,7 +413,7 @@ namespace MelneNix
             this.m_buttonFlyAroundRoom.TextAntiAlias = false;
             this.m_buttonFlyAroundRoom.TextOffset = 0;
             this.m_buttonFlyAroundRoom.UseVisualStyleBackColor = false;
-            this.m_buttonFlyAroundRoom.Click += new System.EventHandler(this.m_buttonCloseAnimationSpeed_Click);
+            this.m_buttonFlyAroundRoom.Click += new System.EventHandler(this.buttonFlyAroundRoom_Click);
             // 
             // m_labelSlowSpeed
             // 

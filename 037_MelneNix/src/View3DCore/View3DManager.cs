@@ -1,17 +1,29 @@
-// Stand-in for the viewer's 3D view (View3DCore.View3D), which renders the scene through the 3D
-// engine; neither is in the tree. It keeps the level it shows and takes the viewer's calls, but
-// draws nothing. Its context menu holds the view's own entries that the viewer takes out again
-// (highlighting the selection, properties).
+using System;
+using System.Collections;
+using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
+using Priteza.Wrapper3D;
+using VeltaZa.Exporter;
 
 namespace View3DCore
 {
+	/// <summary>
+	/// The viewer's 3D view: the level it shows is handed to the 3D engine through a level view of
+	/// the engine (LevelViewAdapter), which draws it in this control from the current camera
+	/// (Get.Camera) and takes pictures of it. Its context menu holds the view's own entries that
+	/// the viewer takes out again (highlighting the selection, properties).
+	/// </summary>
 	public class View3D : Control
 	{
+		private readonly LevelViewAdapter m_viewAdapter = new LevelViewAdapter(true);
+
+		private readonly LevelWrapper m_levelWrapper;
+
 		public View3D()
 		{
+			m_levelWrapper = new LevelWrapper { Acceptor = m_viewAdapter };
 			ContextMenu = new ContextMenu(new[]
 			{
 				new MenuItem(FrameworkStrings.HIGHLIGHT_SELECTED_ITEM), new MenuItem("-"), new MenuItem(FrameworkStrings.PROPERTIES),
@@ -21,21 +33,88 @@ namespace View3DCore
 		/// <summary>The level shown.</summary>
 		public Level Level { get; private set; }
 
+		/// <summary>The engine's view of the level.</summary>
+		public LevelViewAdapter ViewAdapter
+		{
+			get
+			{
+				// The engine draws into this control, so it starts with the view's first use.
+				if (!m_viewAdapter.IsInitialized)
+					m_viewAdapter.Initialize(this);
+				return m_viewAdapter;
+			}
+		}
+
+		/// <summary>Hands the level, with its lights, sun and sky, to the engine in place of the one shown.</summary>
 		public void SetLevel(Level level)
 		{
 			Level = level;
-			Invalidate();
+			// The engine starts with the view's first level.
+			LevelViewAdapter engineView = ViewAdapter;
+			m_levelWrapper.RemoveAll();
+			if (level != null)
+				m_levelWrapper.ProcessLevel(level);
+			SyncViewpoint();
 		}
 
 		/// <summary>Takes the current camera (Get.Camera) into the view.</summary>
 		public void SyncViewpoint()
 		{
+			// A copy: the engine's picture taking changes the camera it holds for a while.
+			m_levelWrapper.SetCamera(Get.Camera.Clone());
 			Invalidate();
 		}
 
+		/// <summary>Hands the whole level to the engine again.</summary>
 		public void UpdateAll()
 		{
+			SetLevel(Level);
+		}
+
+		/// <summary>
+		/// Shows or hides in the engine what the level shows or hides now (walls, ceilings, room
+		/// elements), leaving the engine's objects as they are.
+		/// </summary>
+		public void UpdateVisibility()
+		{
+			if (Level == null)
+				return;
+			var children = new ArrayList { Level.Ceil };
+			foreach (Wall wall in Level.Walls)
+				children.Add(wall);
+			foreach (object aperture in Level.Apertures)
+				children.Add(aperture);
+			foreach (Room room in Level.Rooms)
+			{
+				children.Add(room.Ceil);
+				foreach (object roomObject in room.RoomObjects)
+					children.Add(roomObject);
+				foreach (object mural in room.Murals)
+					children.Add(mural);
+			}
+			ViewAdapter.CheckVisibility(children);
 			Invalidate();
+		}
+
+		/// <summary>Moves the element and its movable parts in the engine to where they stand now.</summary>
+		public void Transform(RoomElement element)
+		{
+			m_levelWrapper.Transform(element);
+		}
+
+		/// <summary>A picture of the view from the current camera, of the given size; null when the engine gives none.</summary>
+		public Bitmap GetPicture(int width, int height)
+		{
+			SyncViewpoint();
+			Bitmap picture;
+			return ViewAdapter.GetBitmap(width, height, out picture) ? picture : null;
+		}
+
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && m_viewAdapter.IsInitialized)
+				m_viewAdapter.Dispose();
+			base.Dispose(disposing);
 		}
 	}
 

@@ -126,7 +126,36 @@ namespace Priteza.Framework.DB.Tile
 
 			Tile tile = new Tile(Convert.ToUInt32(reader[Field("Tile", "TileID")]));
 
-			object temp = reader[Field("Tile", "OrderNumber")];
+			// Series (with its brand), image file, type, thickness and joint as GetTilesSimplisticByIDs reads them.
+			object temp = reader[Field("Tile", "SeriesID")];
+			if (temp != System.DBNull.Value)
+			{
+				tile.Series = Series.GetByID(Convert.ToUInt32(temp));
+				tile.Brand = tile.Series?.Brand;
+			}
+
+			temp = reader[Field("Tile", "FileName")];
+			if (temp != System.DBNull.Value)
+			{
+				tile.ImageFileName = Convert.ToString(temp);
+			}
+
+			temp = reader[Field("Tile", "TileTypeID")];
+			if (temp != System.DBNull.Value)
+			{
+				tile.TileType = TileTypes.GetByID(Convert.ToUInt32(temp));
+			}
+
+			temp = reader[Field("Tile", "Thickness")];
+			if (temp != System.DBNull.Value)
+			{
+				tile.Thickness = Convert.ToSingle(temp);
+			}
+
+			temp = reader[Field("Tile", "JointSize")];
+			tile.JointSize = temp == System.DBNull.Value ? -1 : Convert.ToSingle(temp);
+
+			temp = reader[Field("Tile", "OrderNumber")];
 			if (temp != System.DBNull.Value)
 			{
 				tile.OrderNumber = Convert.ToString(temp);
@@ -138,7 +167,7 @@ namespace Priteza.Framework.DB.Tile
                 tile.Width = Convert.ToSingle(temp);
 			}
 
-			temp = reader[Field("Tile", "Width")];
+			temp = reader[Field("Tile", "Height")];
 			if (temp != System.DBNull.Value)
 			{
                 tile.Height = Convert.ToSingle(temp);

@@ -21,6 +21,20 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         /// <param name="obj">Tile</param>
         /// <returns>Sql query string</returns>
+        /// <summary>
+        /// A parameter of the command's own provider (an OleDb command keeps its OleDb type), so the
+        /// update also runs on another adapter's connection, such as TileSQLDBAdapter's.
+        /// </summary>
+        private static System.Data.Common.DbParameter NewParameter(System.Data.Common.DbCommand command, string name, OleDbType oleDbType, System.Data.DbType dbType)
+        {
+            if (command is OleDbCommand)
+                return new OleDbParameter(name, oleDbType);
+            System.Data.Common.DbParameter parameter = command.CreateParameter();
+            parameter.ParameterName = name;
+            parameter.DbType = dbType;
+            return parameter;
+        }
+
         string UpdateString(Priteza.Datamodel.Tiles.Tile obj, System.Data.Common.DbCommand pCommand)
         {
             // A null tile yields an empty string rather than a statement; callers must treat "" as
@@ -42,22 +56,22 @@ namespace Priteza.Framework.DB.Tile
                 // The date parameters are added to pCommand here, but their names are spliced into
                 // the text below; OleDb binds by position, so the order Updated, NewDate,
                 // DeletedDate must match the order in which they appear in the SQL.
-                System.Data.OleDb.OleDbParameter updatedDateParameter = new System.Data.OleDb.OleDbParameter("@Updated", System.Data.OleDb.OleDbType.Date);
+                System.Data.Common.DbParameter updatedDateParameter = NewParameter(pCommand, "@Updated", System.Data.OleDb.OleDbType.Date, System.Data.DbType.DateTime);
                 updatedDateParameter.Value = obj.Updated;
                 pCommand.Parameters.Add(updatedDateParameter);
 
-                System.Data.OleDb.OleDbParameter newDateParameter = new System.Data.OleDb.OleDbParameter("@Newdate", System.Data.OleDb.OleDbType.Date);
+                System.Data.Common.DbParameter newDateParameter = NewParameter(pCommand, "@Newdate", System.Data.OleDb.OleDbType.Date, System.Data.DbType.DateTime);
                 newDateParameter.Value = obj.NewDate;
                 pCommand.Parameters.Add(newDateParameter);
 
-                System.Data.OleDb.OleDbParameter deletedDateParameter = new System.Data.OleDb.OleDbParameter("@DeletedDate", System.Data.OleDb.OleDbType.Date);
+                System.Data.Common.DbParameter deletedDateParameter = NewParameter(pCommand, "@DeletedDate", System.Data.OleDb.OleDbType.Date, System.Data.DbType.DateTime);
                 deletedDateParameter.Value = obj.DeletedDate;
                 pCommand.Parameters.Add(deletedDateParameter);
 
                 // DeepLink is added to the command even when the structure version is below 3.4
                 // and the column is not written; the parameter is then present without a matching
                 // placeholder.
-                System.Data.OleDb.OleDbParameter deepLinkParameter = new System.Data.OleDb.OleDbParameter("@DeepLink", System.Data.OleDb.OleDbType.VarChar);
+                System.Data.Common.DbParameter deepLinkParameter = NewParameter(pCommand, "@DeepLink", System.Data.OleDb.OleDbType.VarChar, System.Data.DbType.String);
                 deepLinkParameter.Value = obj.DeepLink;
                 // A null deep link is stored as a database NULL rather than an empty string.
                 if (obj.DeepLink == null) {
@@ -67,8 +81,7 @@ namespace Priteza.Framework.DB.Tile
 
                 // Numbers are formatted with the current culture and a decimal comma is swapped
                 // for a point, so 12,5 is written as 12.5. Text values have single quotes doubled,
-                // so O'Neil becomes O''Neil. Concatenating a parameter object yields its ToString,
-                // which is the parameter name.
+                // so O'Neil becomes O''Neil. The parameters are named in the text by their names.
                 theResult = "UPDATE " + Table("Tile") + " SET " +
 
                     Field("Tile", "OrderNumber") + "='" + obj.OrderNumber.Replace("'", "''") + "', " +
@@ -87,9 +100,9 @@ namespace Priteza.Framework.DB.Tile
                     Field("Tile", "Unusable") + "=" + obj.Unusable.ToString() + ", " +
                     Field("Tile", "Modified") + "=" + isTrue + ", " +
                     Field("Tile", "SpecialRequest") + "=" + obj.SpecialRequest.ToString() + ", " +
-                    Field("Tile", "Updated") + "= " + updatedDateParameter + " , " +
-                    Field("Tile", "NewDate") + "= " + newDateParameter + " , " +
-                    Field("Tile", "DeletedDate") + "= " + deletedDateParameter + " ";
+                    Field("Tile", "Updated") + "= " + updatedDateParameter.ParameterName + " , " +
+                    Field("Tile", "NewDate") + "= " + newDateParameter.ParameterName + " , " +
+                    Field("Tile", "DeletedDate") + "= " + deletedDateParameter.ParameterName + " ";
 
                 // Lookup references that are null are left out, so the stored foreign key keeps
                 // its previous value.
@@ -190,7 +203,7 @@ namespace Priteza.Framework.DB.Tile
                 if (this.VersionStructure >= new Version(3, 4)) {
                     // The DeepLink placeholder comes after the three date placeholders, matching
                     // the order in which the parameters were added.
-                    theResult = theResult + ", " + Field("Tile", "DeepLink") + "= " + deepLinkParameter;
+                    theResult = theResult + ", " + Field("Tile", "DeepLink") + "= " + deepLinkParameter.ParameterName;
                 }
 
                 if (this.VersionStructure >= new Version(3, 5)) {

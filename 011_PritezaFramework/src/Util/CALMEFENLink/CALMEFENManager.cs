@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using Priteza.Datamodel.Additional.CALMEFEN;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using static Priteza.Framework.Get;
@@ -43,6 +44,31 @@ namespace Priteza.Framework.Util.CALMEFENLink
 		public uint GetNextOfferNumber()
 		{
 			return 0;
+		}
+
+		// The link's own side, which the sanitary browser module registers under "CALMEFENLink::".
+		// Stand-in: the CALMEFEN system itself (the outside product and order service that the
+		// link reads) is not in the commit, so the link lists no brand, series or object and finds
+		// no order record.
+
+		public List<string> GetBrandIDs()
+		{
+			return new List<string>();
+		}
+
+		public List<string> GetSeriesIDs(string brandID)
+		{
+			return new List<string>();
+		}
+
+		public List<string> GetObjectIDs(string seriesID)
+		{
+			return new List<string>();
+		}
+
+		public CALMEFENInfo FindCALMEFENInfo(string brandID, string objectID)
+		{
+			return null;
 		}
 	}
 }

@@ -25,6 +25,9 @@ namespace VeltaZa.Core.Win32
         /// <summary>The client area of the window, at (0, 0).</summary>
         public static Rectangle GetClientRectangle(IntPtr handle)
         {
+            // user32 exists only on Windows; elsewhere the control of the handle tells it.
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+                return System.Windows.Forms.Control.FromHandle(handle)?.ClientRectangle ?? Rectangle.Empty;
             NativeRectangle rect;
             GetClientRect(handle, out rect);
             return Rectangle.FromLTRB(rect.left, rect.top, rect.right, rect.bottom);
@@ -33,6 +36,11 @@ namespace VeltaZa.Core.Win32
         /// <summary>The window's bounds in screen coordinates.</summary>
         public static Rectangle GetWindowRectangle(IntPtr handle)
         {
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
+            {
+                System.Windows.Forms.Control control = System.Windows.Forms.Control.FromHandle(handle);
+                return control == null ? Rectangle.Empty : control.Parent == null ? control.Bounds : control.Parent.RectangleToScreen(control.Bounds);
+            }
             NativeRectangle rect;
             GetWindowRect(handle, out rect);
             return Rectangle.FromLTRB(rect.left, rect.top, rect.right, rect.bottom);

@@ -84,16 +84,14 @@ namespace VeltaZa.Viewer.Images
 
                 fs.Read(buffer2, 0, (Int32)fs.Length);
 
-                fs.Seek(0, SeekOrigin.Begin);
-
-                var compressionStream = new GZipStream(fs, CompressionMode.Compress);
-                compressionStream.Write(buffer2, 0, buffer2.Length);
+                // The gzip output goes to its own stream and is complete once the gzip stream is closed.
+                var compressed = new MemoryStream();
+                using (var compressionStream = new GZipStream(compressed, CompressionMode.Compress))
+                    compressionStream.Write(buffer2, 0, buffer2.Length);
 
                 GC.Collect();
 
-                this.m_compressedData = new Byte[fs.Length];
-                fs.Seek(0, SeekOrigin.Begin);
-                fs.Read(m_compressedData, 0, (Int32)fs.Length);
+                this.m_compressedData = compressed.ToArray();
             }
             finally
             {

@@ -6,6 +6,7 @@ namespace App.Contracts
     using System.Collections.Generic;
     using System.IO;
     using System.Linq;
+    using System.Reflection;
     using static ICSharpCode.SharpZipLib.Core.StreamUtils;
     using static ICSharpCode.SharpZipLib.Zip.Compression.Streams.DeflaterOutputStream;
     using static ICSharpCode.SharpZipLib.GZip.GZipInputStream;
@@ -51,7 +52,11 @@ namespace App.Contracts
             };
 
             //validate if there are some migrators that are not registered
-            IEnumerable<Type> all = typeof(MigrationStep).Assembly.GetTypes()
+            // (types that cannot load here, such as those with WPF fields on Mono, are no steps)
+            Type[] types;
+            try { types = typeof(MigrationStep).Assembly.GetTypes(); }
+            catch (ReflectionTypeLoadException e) { types = e.Types.Where(T => T != null).ToArray(); }
+            IEnumerable<Type> all = types
                 .Where(T => T.IsSubclassOf(typeof(MigrationStep)) && !T.IsAbstract);
 
             var registered = registeredMigrations.Select(migration => migration.GetType());

@@ -106,6 +106,9 @@ namespace Priteza.CylaRex
 
             Get.OperationManager.Register(new Operation("void Irrlicht3DView::ImportEditableSaniObject(string)",
                 ImportEditableSaniObject, "Import EditableSaniObject from fbx"));
+
+            Get.OperationManager.Register(new Operation("Object3D ImportVRMLObject(string fileName)",
+                p => VrmlSupport.WrapperConvertation.ObjectFromFile((string)p[0]), "Import a VRML object (door and window handles)"));
         }
 
         private object ImportMural(params object[] param)

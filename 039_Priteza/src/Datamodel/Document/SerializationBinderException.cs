@@ -74,6 +74,9 @@ namespace Priteza.Datamodel.Document
                 "DataModel",
                 "Priteza",
                 "CommonClasses",
+                // The framework's own serializable types (the recent projects' ProjectRecord) are
+                // built into PritezaFramework.
+                "PritezaFramework",
                 "mscorlib",
                 "System",
                 "System.Core",

@@ -172,6 +172,11 @@ namespace Priteza.Framework.DB.Tile.Tools
 					{
 						uint key = uint.Parse(array[0]);
 						string text2 = array[1];
+						// The export writes the order number as the formula ="..." (WriteNumeric); its text is the number.
+						if (text2.StartsWith("=\"") && text2.EndsWith("\"") && text2.Length > 2)
+						{
+							text2 = text2.Substring(2, text2.Length - 3);
+						}
 						string text3 = array[2];
 						string text4 = array[3];
 						string text5 = "";

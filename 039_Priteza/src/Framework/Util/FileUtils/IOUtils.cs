@@ -219,11 +219,14 @@ namespace Priteza.Framework.Util.FileUtils
         }
 
         /// <summary>
-        /// Accepts \\?\, UNC and "X:\" or "X:/" forms. "C:foo", "\foo" and a bare "C:" return
-        /// false.
+        /// Accepts \\?\, UNC and "X:\" or "X:/" forms, and "/foo" where '/' is the directory
+        /// separator (a rooted path on a machine other than Windows). "C:foo", "\foo" and a bare
+        /// "C:" return false.
         /// </summary>
         public static bool IsPathRooted(string path)
         {
+            if (Path.DirectorySeparatorChar == '/' && path.StartsWith("/"))
+                return true;
             if (path.StartsWith(@"\\?\"))
                 return true;
             if (path.StartsWith(@"\\"))

@@ -1,16 +1,14 @@
-// Stand-in for Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer.Object3DViewer, the older 3D
-// preview control of the same library (it renders through the 3D engine, which is not part of this
-// tree): only the members 021's material viewer calls. It keeps the shown object, its camera and
-// the background choice, and draws nothing.
+// Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer.Object3DViewer, the older 3D preview control of
+// the same library by the name 021's material viewer uses: the preview control (015's PickableViewer
+// on the 3D engine) with the members that viewer calls.
 using ObjectViewer;
-using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 
 namespace Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer
 {
     public class Object3DViewer : Object3DViewerControl
     {
-        public Object3DViewer(bool useGrid = false) : base(useGrid)
+        public Object3DViewer(bool advanced = false) : base(advanced)
         {
         }
 
@@ -22,10 +20,10 @@ namespace Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer
             ShowObject(object3D);
         }
 
-        /// <summary>Sideways shift, horizontal angle in radians and distance of the camera.</summary>
+        /// <summary>Sideways shift (not used: the view turns around the object's middle), horizontal angle in radians and distance of the camera, level with the object.</summary>
         public void SetCameraLocation(float offsetX, float horizontalAngle, float distance)
         {
-            Reset(horizontalAngle, VerticalAngle, distance);
+            Reset(0f, horizontalAngle, distance);
         }
 
         public virtual void DisableValues() { }

@@ -1,9 +1,8 @@
-// Stand-in for the product's 3D preview control of the level editor's dialogs (Preview3DControl
-// and its interface IViewer3D, namespace _3DObjectViewer), which renders through the 3D engine that
-// is not in this tree. Plain: it keeps the shown object and the camera, rotation and mouse settings
-// and draws nothing; a snapshot is an empty picture in the background colour.
+// The level editor's 3D preview control (Preview3DControl and its interface IViewer3D, namespace
+// _3DObjectViewer) by the names 019's aperture and window-sill dialogs use: the preview control (015's
+// PickableViewer on the 3D engine) with the members those dialogs call.
 using System.Drawing;
-using System.Windows.Forms;
+using ObjectViewer;
 using Priteza.Geom3D.Objects3d;
 
 namespace _3DObjectViewer
@@ -38,21 +37,16 @@ namespace _3DObjectViewer
         void Start();
     }
 
-    public class Preview3DControl : UserControl, IViewer3D
+    public class Preview3DControl : Object3DViewerControl, IViewer3D
     {
-        public Preview3DControl(bool useGrid)
+        public Preview3DControl(bool advanced) : base(advanced)
         {
-            UseGrid = useGrid;
         }
 
-        public bool UseGrid { get; }
-
         /// <summary>The object shown; null clears the view.</summary>
-        public Object3D DisplayObject { get; private set; }
+        public Object3D DisplayObject => Object3D;
 
-        public float CameraDistance { get; private set; }
-
-        public IViewer3D.CameraMode Camera { get; private set; }
+        public IViewer3D.CameraMode CameraMode { get; private set; }
 
         public IViewer3D.RotationMode RotationMode { get; set; }
 
@@ -61,22 +55,14 @@ namespace _3DObjectViewer
 
         public MouseModes MouseMode { get; private set; }
 
-        public bool IsStarted { get; private set; }
-
         public void SetDisplayObject(Object3D object3D)
         {
-            DisplayObject = object3D;
-            Invalidate();
+            ShowObject(object3D);
         }
 
         public void SetObject(Object3D object3D)
         {
-            SetDisplayObject(object3D);
-        }
-
-        public void SetCameraDistance(float distance)
-        {
-            CameraDistance = distance;
+            ShowObject(object3D);
         }
 
         public void LoadCameraSettings(float distance)
@@ -86,7 +72,7 @@ namespace _3DObjectViewer
 
         public void SetCameraMode(IViewer3D.CameraMode mode)
         {
-            Camera = mode;
+            CameraMode = mode;
         }
 
         public void SetMouseMode(MouseModes mode)
@@ -94,9 +80,11 @@ namespace _3DObjectViewer
             MouseMode = mode;
         }
 
+        /// <summary>Starts the view: the engine's device is created for this control.</summary>
         public void Start()
         {
-            IsStarted = true;
+            if (!isInitialized)
+                Initialize();
         }
 
         public void InitUI()
@@ -104,15 +92,10 @@ namespace _3DObjectViewer
             Start();
         }
 
-        /// <summary>A picture of the given size in the background colour; the margins are not used.</summary>
-        public Bitmap GetContentAsBitmap(int width, int height, int marginX, int marginY)
+        /// <summary>Picture of the view, width x height pixels, each of samplesX x samplesY samples.</summary>
+        public Bitmap GetContentAsBitmap(int width, int height, int samplesX, int samplesY)
         {
-            Bitmap bitmap = new Bitmap(width, height);
-            using (Graphics graphics = Graphics.FromImage(bitmap))
-            {
-                graphics.Clear(BackColor);
-            }
-            return bitmap;
+            return TakeScreenShot(width, height, samplesX, samplesY);
         }
     }
 }

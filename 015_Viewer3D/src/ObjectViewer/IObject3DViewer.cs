@@ -1,8 +1,7 @@
-// Stand-in for ObjectViewer.IObject3DViewer, the base of the product's 3D preview controls (the
-// real one renders through the 3D engine, which is not part of this tree). Despite its name it is
-// an abstract control class: 032's NullViewer derives from it and overrides the four abstract
-// members, and its callers add it to panels as a Control. Only the members the callers use; it
-// keeps the shown object and the camera settings but draws nothing.
+// ObjectViewer.IObject3DViewer, the base of the program's 3D preview controls by the name their callers
+// (031, 032) use: 015's AbstractViewer3D derives from it and shows the object through the 3D engine.
+// Despite its name it is an abstract control class: 032's NullViewer derives from it and overrides
+// the four abstract members, and its callers add it to panels as a Control.
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Geom3D.Objects3d;
@@ -40,21 +39,24 @@ namespace ObjectViewer
 
         public ViewMode CurrentViewMode { get; private set; }
 
-        public float CameraDistance { get; protected set; }
-
         public abstract void Reset();
 
-        /// <summary>Angles in radians around the vertical and horizontal axes.</summary>
-        public abstract void Reset(float horizontalAngle, float verticalAngle);
+        /// <summary>Angles in radians: above the horizon, and around the vertical axis.</summary>
+        public abstract void Reset(float verticalAngle, float horizontalAngle);
 
-        /// <summary>Angles in radians around the vertical and horizontal axes, and the distance.</summary>
-        public abstract void Reset(float horizontalAngle, float verticalAngle, float distance);
+        /// <summary>Angles in radians (above the horizon, around the vertical axis), and the distance.</summary>
+        public abstract void Reset(float verticalAngle, float horizontalAngle, float distance);
 
         public abstract void ShowObject(Object3D object3D);
 
-        public void SetCameraDistance(float distance)
+        /// <summary>The camera's distance from the object; a viewer without a camera ignores it.</summary>
+        public virtual void SetCameraDistance(float distance)
         {
-            CameraDistance = distance;
+        }
+
+        /// <summary>Brings the whole object into view; a viewer without a camera ignores it.</summary>
+        public virtual void FitObject()
+        {
         }
 
         public void SetBackGrdColor(DrawingColor color)
@@ -122,12 +124,6 @@ namespace ObjectViewer
             Perspective,
             Isometric
         }
-
-        /// <summary>Brings the whole object into view; nothing is drawn, so nothing to do.</summary>
-        public void FitObject()
-        {
-        }
-
 
         public EnableModelTransforms ModelTransforms { get; private set; }
 

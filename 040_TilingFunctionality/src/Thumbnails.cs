@@ -1,0 +1,155 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using Priteza.Datamodel.Materials;
+using Priteza.Datamodel.Regions;
+using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Tiling;
+using Priteza.Datamodel.Tiling.Boards;
+using Priteza.Framework;
+using Priteza.Framework.Diagnostics;
+using Priteza.Framework.Skin;
+using Priteza.Framework.Util;
+using Priteza.Geom2D;
+using Priteza.Geom2D.Shapes;
+using Priteza.Geom2D.Shapes.Tools;
+
+namespace TilingFunctionality
+{
+    /// <summary>
+    /// The pictures of tiles, boards and laying patterns that the browsers show: a schema laid on a square
+    /// and drawn tile by tile, collages of tile pictures (through ThumbnailGenerator's own collage).
+    /// </summary>
+    public static class Thumbnails
+    {
+        /// <summary>
+        /// The schema laid on a square region and drawn: each tile in its colour, the joints between them.
+        /// The scale is in pixels per millimetre; 0 fits about four tiles across.
+        /// </summary>
+        public static Image CreateSchemaThumbnail(TilingSchema schema, Size size, double scale, JointSettings joints)
+        {
+            Tile main = schema?.MainTile;
+            if (main == null || size.Width <= 0 || size.Height <= 0)
+                return null;
+            if (scale <= 0)
+                scale = size.Width / (4.0 * Math.Max(1, Math.Max(main.Width, main.Height)));
+            var region = new TiledRegion(schema.Clone(), joints ?? new JointSettings())
+            {
+                FullArea = new Area(new Rectangle2D(0, 0, size.Width / scale, size.Height / scale))
+            };
+            return DrawTiles(region, new Rectangle2D(0, 0, size.Width / scale, size.Height / scale), scale, Color.Gray);
+        }
+
+        /// <summary>
+        /// The tiles of the tiled region within the bounds (millimetres) drawn at the scale (pixels per
+        /// millimetre): each tile in its material's colour, the joints in the joint colour.
+        /// </summary>
+        public static Bitmap DrawTiles(TiledRegion region, Rectangle2D bounds, double scale, Color jointColour)
+        {
+            var size = new Size(Math.Max(1, (int)Math.Ceiling(bounds.Width * scale)), Math.Max(1, (int)Math.Ceiling(bounds.Height * scale)));
+            var bitmap = new Bitmap(size.Width, size.Height);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(jointColour);
+                try
+                {
+                    foreach (TileRegion tile in region.TileRegions)
+                    {
+                        PointF[] outline = (tile.Area ?? tile.GetFullArea()).CreateLinesFromShape(null, 0.5).Cast<Line2D>()
+                            .Select(l => new PointF((float)((l.GetP1().X - bounds.MinX) * scale), (float)(size.Height - (l.GetP1().Y - bounds.MinY) * scale))).ToArray();
+                        if (outline.Length < 3)
+                            continue;
+                        Color colour = tile.Tile?.AdvancedMaterial?.Diffuse ?? Color.WhiteSmoke;
+                        using (var brush = new SolidBrush(colour))
+                            g.FillPolygon(brush, outline);
+                        // The joint is drawn at least a pixel wide.
+                        using (var pen = new Pen(jointColour))
+                            g.DrawPolygon(pen, outline);
+                    }
+                }
+                catch (Exception e)
+                {
+                    ErrorManager.Report("TilingFunctionality::DrawTiles", e);
+                }
+            }
+            return bitmap;
+        }
+
+        /// <summary>A board's picture: the pictures of the tiles it uses.</summary>
+        public static Image CreateBoardThumbnail(TilingBoard board)
+        {
+            if (board == null)
+                return null;
+            return CreateCollage(new Size(200, 200), board.GetUsedTiles().Cast<Tile>(), 2, 5, false);
+        }
+
+        /// <summary>The brands' pictures: the picture of each brand's first tile.</summary>
+        public static Image CreateBrandCollage(Size size, IEnumerable<Brand> brands, int columns, int margin)
+        {
+            var tiles = new List<Tile>();
+            foreach (Brand brand in brands ?? Enumerable.Empty<Brand>())
+            {
+                Tile first = Get.TileDBManager.GetTiles(brand)?.Cast<Tile>().FirstOrDefault();
+                if (first != null)
+                    tiles.Add(first);
+            }
+            return CreateCollage(size, tiles, columns, margin, false);
+        }
+
+        /// <summary>The tiles' pictures in rows of the given number of columns.</summary>
+        public static Image CreateCollage(Size size, IEnumerable<Tile> tiles, int columns, int margin, bool fillBack)
+        {
+            List<Image> pictures = (tiles ?? Enumerable.Empty<Tile>()).Select(LoadPicture).Where(p => p != null).ToList();
+            try
+            {
+                Image collage = pictures.Count == 0 ? null : ThumbnailGenerator.GenerateThumbnail(size, pictures, Math.Max(1, columns), margin);
+                if (collage == null || !fillBack)
+                    return collage;
+                var back = new Bitmap(size.Width, size.Height);
+                using (Graphics g = Graphics.FromImage(back))
+                {
+                    g.Clear(ColorSchema.ListViewBackColor);
+                    g.DrawImage(collage, 0, 0, size.Width, size.Height);
+                }
+                collage.Dispose();
+                return back;
+            }
+            finally
+            {
+                foreach (Image picture in pictures)
+                    picture.Dispose();
+            }
+        }
+
+        /// <summary>The tile's picture, as the selection basket reads it: its material's diffuse map.</summary>
+        public static Image LoadPicture(Tile tile)
+        {
+            try
+            {
+                Priteza.Datamodel.Materials.Material material = tile.AdvancedMaterial ?? Get.MaterialsManager.CreateDefaultMaterialForTile(tile);
+                using (Stream stream = material?.DiffuseMap?.GetStream())
+                {
+                    if (stream == null)
+                        return null;
+                    Stream unpacked = ImageUtil.DecodeStream(stream);
+                    try
+                    {
+                        using (Image image = ImageUtil.ReadImageFromStream(unpacked ?? stream, true))
+                            return image == null ? null : new Bitmap(image);
+                    }
+                    finally
+                    {
+                        unpacked?.Dispose();
+                    }
+                }
+            }
+            catch (Exception e)
+            {
+                ErrorManager.Report("TilingFunctionality::LoadPicture", e);
+                return null;
+            }
+        }
+    }
+}

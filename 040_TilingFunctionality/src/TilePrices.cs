@@ -1,0 +1,35 @@
+using System.Windows.Forms;
+using Priteza.Framework;
+using Priteza.Framework.DB.Tile.Tools;
+
+namespace TilingFunctionality
+{
+    /// <summary>
+    /// The tile price list, written and read by the framework's PriceListExporter: a tab-separated file that
+    /// a spreadsheet opens (tile id, order number, price unit, price, barcode, ...). Export lists every usable
+    /// tile of the tile database; import writes the file's prices, units and barcodes back into it.
+    /// </summary>
+    public static class TilePrices
+    {
+        public const string Filter = "Price list (*.txt;*.csv)|*.txt;*.csv|All files (*.*)|*.*";
+
+        public static void Export(Form owner)
+        {
+            string file = FileForm.Choose("Export tile prices", true, Filter, owner);
+            if (file == null)
+                return;
+            using (new Priteza.Framework.Util.WaitCursor())
+                PriceListExporter.Export(Get.TileDBManager.GetTiles(false, true), file);
+        }
+
+        public static void Import(Form owner)
+        {
+            string file = FileForm.Choose("Import tile prices", false, Filter, owner);
+            if (file == null)
+                return;
+            using (new Priteza.Framework.Util.WaitCursor())
+                PriceListExporter.Import(file);
+            TileBrowser.Refresh();
+        }
+    }
+}
