@@ -146,7 +146,23 @@ namespace Program.Tests.PritezaFramework
 			module.Properties.Zoom = 1;
 
 			Get.PritezaSettings.Initialize(Get.PritezaSettings.PathToSettingsFile, programFolder);
-			Get.EditionManager.FireEditionLoadedEvent();
+			// Forms and modules that earlier tests of the process made listen to the same events: while the test's
+			// edition is loaded, the settings alone hear it, as at a start with the test's module only.
+			var flags = System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.Instance;
+			var editionLoaded = typeof(global::Priteza.Framework.Edition.EditionManager).GetField("EditionLoadedEvent", flags);
+			var propertiesLoaded = Get.PritezaSettings.CurrentUserSettings.GetType().GetField("OnModulePropertiesLoaded", flags);
+			object listeners = editionLoaded.GetValue(Get.EditionManager), propertiesListeners = propertiesLoaded.GetValue(Get.PritezaSettings.CurrentUserSettings);
+			editionLoaded.SetValue(Get.EditionManager, (global::Priteza.Framework.Edition.EditionLoadedDelegate)Get.PritezaSettings.CurrentUserSettings.LoadModuleProperties);
+			propertiesLoaded.SetValue(Get.PritezaSettings.CurrentUserSettings, null);
+			try
+			{
+				Get.EditionManager.FireEditionLoadedEvent();
+			}
+			finally
+			{
+				editionLoaded.SetValue(Get.EditionManager, listeners);
+				propertiesLoaded.SetValue(Get.PritezaSettings.CurrentUserSettings, propertiesListeners);
+			}
 
 			Assert.Equal(7, module.Properties.Zoom);
 		}
