@@ -260,7 +260,7 @@ namespace Priteza.Framework
                 return false;
             }
             // Run as the PriteZa Server, the program keeps the pool of its clients' software dongles.
-            if (productName == ProductVersionInfo.PRITEZA_SERVER_NAME)
+            if (ProductVersionInfo.IsPriteZaServerApplication())
             {
                 Priteza.Framework.Coding.SoftwareDongleCoding.SoftwareDongle.Instance.RegisterOperations();
             }

@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.IO;
 using System.Linq;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
@@ -123,27 +122,13 @@ namespace TilingFunctionality
             }
         }
 
-        /// <summary>The tile's picture, as the selection basket reads it: its material's diffuse map.</summary>
+        /// <summary>The tile's picture as the program reads it (TileImageManager); null for the skin's "nothing found" picture.</summary>
         public static Image LoadPicture(Tile tile)
         {
             try
             {
-                Priteza.Datamodel.Materials.Material material = tile.AdvancedMaterial ?? Get.MaterialsManager.CreateDefaultMaterialForTile(tile);
-                using (Stream stream = material?.DiffuseMap?.GetStream())
-                {
-                    if (stream == null)
-                        return null;
-                    Stream unpacked = ImageUtil.DecodeStream(stream);
-                    try
-                    {
-                        using (Image image = ImageUtil.ReadImageFromStream(unpacked ?? stream, true))
-                            return image == null ? null : new Bitmap(image);
-                    }
-                    finally
-                    {
-                        unpacked?.Dispose();
-                    }
-                }
+                Image image = Priteza.Framework.Document.TileImageManager.GetTileImage(tile);
+                return image == null || Equals(image.Tag, "NothingFound.png") ? null : image;
             }
             catch (Exception e)
             {

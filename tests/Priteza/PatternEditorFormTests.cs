@@ -27,7 +27,7 @@ namespace Program.Tests.Priteza
             Timer timer = new Timer { Interval = 200 };
             timer.Tick += (s, e) =>
             {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => !(f is PatternEditorForm));
+                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !(f is PatternEditorForm));
                 if (dialog == null)
                     return;
                 timer.Stop();

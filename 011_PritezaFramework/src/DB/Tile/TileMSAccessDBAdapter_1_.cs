@@ -17,11 +17,6 @@ namespace Priteza.Framework.DB.Tile
 		#region Update
 
         /// <summary>
-        /// "Update" sql query for the the tile
-        /// </summary>
-        /// <param name="obj">Tile</param>
-        /// <returns>Sql query string</returns>
-        /// <summary>
         /// A parameter of the command's own provider (an OleDb command keeps its OleDb type), so the
         /// update also runs on another adapter's connection, such as TileSQLDBAdapter's.
         /// </summary>
@@ -35,6 +30,11 @@ namespace Priteza.Framework.DB.Tile
             return parameter;
         }
 
+        /// <summary>
+        /// "Update" sql query for the the tile
+        /// </summary>
+        /// <param name="obj">Tile</param>
+        /// <returns>Sql query string</returns>
         string UpdateString(Priteza.Datamodel.Tiles.Tile obj, System.Data.Common.DbCommand pCommand)
         {
             // A null tile yields an empty string rather than a statement; callers must treat "" as
