@@ -150,6 +150,9 @@ namespace Priteza.Framework.Document
                 {
                     MaxDegreeOfParallelism = Math.Min(4, Environment.ProcessorCount)
                 };
+                // The workers read UseCacheForProjectFolderTree at once; its settings node is made at the first read,
+                // so it is read here first, on this thread.
+                _ = Get.PritezaSettings.CurrentUserSettings.UseCacheForProjectFolderTree;
                 Parallel.ForEach(subfolders, options, subfolder => 
                 {
                     ProjectFolderInfo projectFolderInfo = GetProjectFolderInfo(subfolder, false);
@@ -245,6 +248,9 @@ namespace Priteza.Framework.Document
                     MaxDegreeOfParallelism = Math.Min(4, Environment.ProcessorCount)
                 };
 
+                // The workers read UseCacheForProjectFolderTree at once; its settings node is made at the first read,
+                // so it is read here first, on this thread.
+                _ = Get.PritezaSettings.CurrentUserSettings.UseCacheForProjectFolderTree;
                 Parallel.ForEach(subfolders, options, subfolder =>
                 {
                     ProjectFolderInfo subfolderInfo = GetProjectFolderInfo(subfolder, false);
@@ -454,6 +460,9 @@ namespace Priteza.Framework.Document
 
                 // Only direct child folders holding their own project file are listed. Nested
                 // projects are not searched here.
+                // The workers read UseCacheForProjectFolderTree at once; its settings node is made at the first read,
+                // so it is read here first, on this thread.
+                _ = Get.PritezaSettings.CurrentUserSettings.UseCacheForProjectFolderTree;
                 Parallel.ForEach(projectDirectories, options, info =>
                 {
                     FileInfo projectFile = GetProjectFile(info);
