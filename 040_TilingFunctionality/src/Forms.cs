@@ -8,7 +8,7 @@ namespace TilingFunctionality
 {
     /// <summary>
     /// The plain forms of the module's browsers and dialogs, which are not in the commit: a list to choose
-    /// from, a property page, a file to read or write. Each closes with OK or Cancel.
+    /// from, a property page. Each closes with OK or Cancel.
     /// </summary>
     public class PlainForm : Form
     {
@@ -114,44 +114,6 @@ namespace TilingFunctionality
             using (var form = new PropertiesForm(title, subject))
             {
                 return form.ShowDialog(OwnerOf(owner));
-            }
-        }
-    }
-
-    /// <summary>The file to write or read; the button beside the name opens the system's file dialog.</summary>
-    public class FileForm : PlainForm
-    {
-        public readonly TextBox FileName = new TextBox { Dock = DockStyle.Fill };
-        private readonly Button browse = new Button { Text = "...", Dock = DockStyle.Right, Width = 30 };
-
-        public FileForm(string title, bool save, string filter)
-            : base(title)
-        {
-            Size = new Size(480, 100);
-            var line = new Panel { Dock = DockStyle.Top, Height = 26 };
-            line.Controls.Add(FileName);
-            line.Controls.Add(browse);
-            Controls.Add(line);
-            browse.Click += (s, e) =>
-            {
-                using (FileDialog dialog = save ? (FileDialog)new SaveFileDialog() : new OpenFileDialog())
-                {
-                    dialog.Filter = filter;
-                    dialog.FileName = FileName.Text;
-                    if (dialog.ShowDialog(this) == DialogResult.OK)
-                        FileName.Text = dialog.FileName;
-                }
-            };
-        }
-
-        /// <summary>The chosen file, null when cancelled or left empty.</summary>
-        public static string Choose(string title, bool save, string filter, Control owner = null)
-        {
-            using (var form = new FileForm(title, save, filter))
-            {
-                if (form.ShowDialog(OwnerOf(owner)) != DialogResult.OK || string.IsNullOrWhiteSpace(form.FileName.Text))
-                    return null;
-                return form.FileName.Text.Trim();
             }
         }
     }

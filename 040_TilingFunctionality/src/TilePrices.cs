@@ -15,20 +15,24 @@ namespace TilingFunctionality
 
         public static void Export(Form owner)
         {
-            string file = FileForm.Choose("Export tile prices", true, Filter, owner);
-            if (file == null)
-                return;
-            using (new Priteza.Framework.Util.WaitCursor())
-                PriceListExporter.Export(Get.TileDBManager.GetTiles(false, true), file);
+            using (var dialog = new SaveFileDialog { Title = "Export tile prices", Filter = Filter })
+            {
+                if (dialog.ShowDialog(owner) != DialogResult.OK)
+                    return;
+                using (new Priteza.Framework.Util.WaitCursor())
+                    PriceListExporter.Export(Get.TileDBManager.GetTiles(false, true), dialog.FileName);
+            }
         }
 
         public static void Import(Form owner)
         {
-            string file = FileForm.Choose("Import tile prices", false, Filter, owner);
-            if (file == null)
-                return;
-            using (new Priteza.Framework.Util.WaitCursor())
-                PriceListExporter.Import(file);
+            using (var dialog = new OpenFileDialog { Title = "Import tile prices", Filter = Filter })
+            {
+                if (dialog.ShowDialog(owner) != DialogResult.OK)
+                    return;
+                using (new Priteza.Framework.Util.WaitCursor())
+                    PriceListExporter.Import(dialog.FileName);
+            }
             TileBrowser.Refresh();
         }
     }

@@ -41,7 +41,7 @@ namespace RegionEditor
                 Register(new Operation("void RegionEditor::ShowTileRegionToolBar(TileRegion, bool, RegionInView)", p => { RegionToolBar.Show(Arg(p, 0) as TileRegion); return null; }, null));
                 Register(new Operation("void RegionEditor::RefresEdgeTabPage(EdgeObject)", p => { RegionToolBar.ShowEdge(Arg(p, 0) as EdgeObject); return null; }, null));
                 // The tile browser shows its selected tile again.
-                Register(new Operation("void RegionEditor::NeedShowSelectedTile(void)", p => Get.OperationManager.Exist(UpdateTileBrowser) ? Get.OperationManager.Execute(UpdateTileBrowser) : null, null));
+                Register(new Operation("void RegionEditor::NeedShowSelectedTile(void)", p => { TileBrowser.Refresh(); return null; }, null));
                 Register(new Operation("void RegionEditor::ApplyTilingComposition(TileSet)", p => { ApplyTilingComposition(Arg(p, 0) as TileSet); return null; }, null));
                 Register(new Operation("void RegionEditor::SelectCompositionTile(Tile)", p => { SelectCompositionTile(Arg(p, 0) as Tile); return null; }, null));
                 // The region editor's views draw on faces: the DXF export collects their lines.
@@ -52,8 +52,6 @@ namespace RegionEditor
                 Priteza.Framework.Diagnostics.ErrorManager.Report("RegionEditor.ModuleImpl::Initialize", e);
             }
         }
-
-        private const string UpdateTileBrowser = "object TilingFunctionality::UpdateTileBrowser()";
 
         private static void Register(Operation operation)
         {

@@ -63,7 +63,7 @@ namespace Program.Tests.SanitaryBrowser
 		/// Types the file name into the file dialog that the operation opens and presses its button; with a first step,
 		/// that runs on the price export's brand dialog before.
 		/// </summary>
-		private static void ThroughFileDialog(string file, Action operation, Action<Form> first = null)
+		internal static void ThroughFileDialog(string file, Action operation, Action<Form> first = null)
 		{
 			using (Timer timer = new Timer { Interval = 200 })
 			{

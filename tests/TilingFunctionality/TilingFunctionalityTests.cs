@@ -163,37 +163,19 @@ namespace Program.Tests.TilingFunctionality
 			string file = Path.Combine(folder, "prices.txt");
 			using (var db = new TileDatabase())
 			{
-				AnswerFileDialog(file, () => Get.OperationManager.Execute("void TilingFunctionality::ExporTilePrices(Form)", (Form)null));
+				SanitaryBrowser.ElneNoPricesAndPicturesTests.ThroughFileDialog(file, () => Get.OperationManager.Execute("void TilingFunctionality::ExporTilePrices(Form)", (Form)null));
 				string[] lines = File.ReadAllLines(file);
 				Assert.Equal(4, lines.Length);
 				string line702 = lines.Single(l => l.StartsWith("702\t"));
 				Assert.StartsWith("702\t=\"ST-20\"\tm2\t0\t", line702);
 
 				File.WriteAllLines(file, lines.Select(l => l == line702 ? "702\t=\"ST-20\"\tpcs\t12,75\t4006\t" : l), System.Text.Encoding.Unicode);
-				AnswerFileDialog(file, () => Get.OperationManager.Execute("void TilingFunctionality::ImportTilePrices(void)"));
+				SanitaryBrowser.ElneNoPricesAndPicturesTests.ThroughFileDialog(file, () => Get.OperationManager.Execute("void TilingFunctionality::ImportTilePrices(void)"));
 
 				Tile tile = db[702];
 				Assert.Equal(new object[] { 12.75f, "pcs", "ST-20" }, new object[] { tile.Price, tile.PriceUnit.Name, tile.OrderNumber });
 				Assert.Equal("4006", Get.TileDBManager.GetTileBarcodes()[702u]);
 				Assert.Equal(25.5f, db[701].Price);
-			}
-		}
-
-		private static void AnswerFileDialog(string file, Action open)
-		{
-			using (var timer = new Timer { Interval = 100 })
-			{
-				timer.Tick += (s, e) =>
-				{
-					FileForm form = Application.OpenForms.OfType<FileForm>().FirstOrDefault();
-					if (form == null)
-						return;
-					timer.Stop();
-					form.FileName.Text = file;
-					form.OkButton.PerformClick();
-				};
-				timer.Start();
-				open();
 			}
 		}
 

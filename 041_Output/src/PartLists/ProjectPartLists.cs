@@ -217,28 +217,36 @@ namespace Output.PartLists
 		/// </summary>
 		public static List<ProjectSaniOutputInfo> GetSanitaryRows(Document document)
 		{
-			double scale = Scale(document.SanitaryPartListData.PriceScale);
 			var objects = GetRoomObjects(document).ToList();
 			document.SanitaryPartListData.SanitaryPacketsData.Clear();
 			foreach (RoomObject o in objects)
 				document.SanitaryPartListData.SanitaryPacketsData.Add(new SanitaryPacketData(o.SanitaryObject?.ObjectID ?? string.Empty, o.SanitaryObject?.BrandID ?? o.Brand, o.OrderNumber, o.Width, o.Thickness, o.Height) { Comment = o.Name });
+			return GroupEqualObjects(document, objects).Select(g => new ProjectSaniOutputInfo
+			{
+				BrandName = g.First.Brand ?? string.Empty,
+				Description = g.First.Name ?? string.Empty,
+				OrderNumber = g.First.OrderNumber ?? string.Empty,
+				Size = g.Size,
+				Quantity = g.Count,
+				PriceUnit = g.First.SanitaryObject?.PriceUnit?.Name ?? PriceUnits.Piece.ToString(),
+				UnitPrice = g.UnitPrice,
+				SumPrice = g.UnitPrice * g.Count,
+				EANCode = g.First.SanitaryObject?.EANCode ?? string.Empty
+			}).ToList();
+		}
+
+		/// <summary>
+		/// Equal objects (brand, order number, size) in one group: the first of them, its size as the
+		/// part lists write it, how many there are and their unit price at the sanitary price scale.
+		/// </summary>
+		private static IEnumerable<(RoomObject First, string Size, int Count, float UnitPrice)> GroupEqualObjects(Document document, IEnumerable<RoomObject> objects)
+		{
+			double scale = Scale(document.SanitaryPartListData.PriceScale);
 			return objects.GroupBy(o => (o.Brand, o.OrderNumber, o.Size)).Select(g =>
 			{
 				RoomObject first = g.First();
-				float unitPrice = (float)((double)first.Price * scale);
-				return new ProjectSaniOutputInfo
-				{
-					BrandName = first.Brand ?? string.Empty,
-					Description = first.Name ?? string.Empty,
-					OrderNumber = first.OrderNumber ?? string.Empty,
-					Size = Format(first.Width) + "x" + Format(first.Thickness) + "x" + Format(first.Height),
-					Quantity = g.Count(),
-					PriceUnit = first.SanitaryObject?.PriceUnit?.Name ?? PriceUnits.Piece.ToString(),
-					UnitPrice = unitPrice,
-					SumPrice = unitPrice * g.Count(),
-					EANCode = first.SanitaryObject?.EANCode ?? string.Empty
-				};
-			}).ToList();
+				return (first, Format(first.Width) + "x" + Format(first.Thickness) + "x" + Format(first.Height), g.Count(), (float)((double)first.Price * scale));
+			});
 		}
 
 		public static List<ProjectMaterialOutputInfo> GetMaterialRows(Document document)
@@ -265,14 +273,8 @@ namespace Output.PartLists
 
 		public static List<SaniInfo> GetSaniInfos(Document document)
 		{
-			double scale = Scale(document.SanitaryPartListData.PriceScale);
-			return GetRoomObjects(document).GroupBy(o => (o.Brand, o.OrderNumber, o.Size)).Select(g =>
-			{
-				RoomObject o = g.First();
-				float unitPrice = (float)((double)o.Price * scale);
-				return new SaniInfo(o.SanitaryObject?.ObjectID, o.SanitaryObject?.BrandID, o.SanitaryObject?.GlobalUniqueObjectID, o.Brand, o.Series,
-					o.Name, o.OrderNumber, Format(o.Width) + "x" + Format(o.Thickness) + "x" + Format(o.Height), g.Count(), unitPrice, unitPrice * g.Count());
-			}).ToList();
+			return GroupEqualObjects(document, GetRoomObjects(document)).Select(g => new SaniInfo(g.First.SanitaryObject?.ObjectID, g.First.SanitaryObject?.BrandID,
+				g.First.SanitaryObject?.GlobalUniqueObjectID, g.First.Brand, g.First.Series, g.First.Name, g.First.OrderNumber, g.Size, g.Count, g.UnitPrice, g.UnitPrice * g.Count)).ToList();
 		}
 
 		public static string Format(double value)
