@@ -42,7 +42,7 @@ namespace SanitaryBrowser
         public static List<TypeKeyClassEntry> GetTypeKeyClassEntries()
         {
             List<TypeKeyClassEntry> entries = new List<TypeKeyClassEntry>();
-            foreach (IDMTypeKeyClass typeKeyClass in Enum.GetValues(typeof(IDMTypeKeyClass)))
+            foreach (IDMTypeKeyClass typeKeyClass in Enum.GetValues(typeof(IDMTypeKeyClass)).Cast<IDMTypeKeyClass>().Distinct())
             {
                 entries.Add(new TypeKeyClassEntry { TypeKeyClass = typeKeyClass, Name = IDMStringHelper.GetTypeKeyClass(typeKeyClass) });
             }
@@ -52,7 +52,7 @@ namespace SanitaryBrowser
         public static List<FrontAppearanceEntry> GetFrontAppearanceEntries()
         {
             List<FrontAppearanceEntry> entries = new List<FrontAppearanceEntry>();
-            foreach (IDMFrontAppearanceTypes appearanceType in Enum.GetValues(typeof(IDMFrontAppearanceTypes)))
+            foreach (IDMFrontAppearanceTypes appearanceType in Enum.GetValues(typeof(IDMFrontAppearanceTypes)).Cast<IDMFrontAppearanceTypes>().Distinct())
             {
                 entries.Add(new FrontAppearanceEntry { AppearanceType = appearanceType, Name = IDMStringHelper.GetFrontAppearanceName(appearanceType) });
             }

@@ -179,6 +179,28 @@ namespace Program.Tests.RoomEditor
 			Assert.Equal(new[] { "1", "2" }, Products());
 		}
 
+		/// <summary>
+		/// The set panel's quick layout on the current set: the washbasin and the WC of the set are placed in the room
+		/// (the layout looks them up under the names that the set's objects carry).
+		/// </summary>
+		[Fact]
+		public void ApplySaniFastLayout_PlacesTheCurrentSetsWashbasinAndWC()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			Room room = level.Rooms[0];
+			level.Rooms.Current = room;
+			var set = new SanitarySet("Series B", "TST", "Series B", new Version(1, 0));
+			Assert.True(set.AddObjectIfTypeFits(Product("11", 507010, 600)));
+			Assert.True(set.AddObjectIfTypeFits(Product("12", 508004, 380)));
+			Get.OperationManager.Execute("void RoomEditor::ApplySanitarySet(SanitarySet)", set);
+
+			Get.OperationManager.Execute("void RoomEditor::ApplySaniFastLayout()");
+			SmallLevel.Update();
+			var placed = room.RoomObjects.Cast<RoomObject>().Select(o => o.SanitaryObject?.ObjectID).ToArray();
+			Assert.Contains("11", placed);
+			Assert.Contains("12", placed);
+		}
+
 		/// <summary>As a catalogue object dropped on one of its kind: the new object takes the old one's place on the wall; undo brings the old one back.</summary>
 		[Fact]
 		public void ChangeRoomObject_PutsTheNewObjectInTheOldOnesPlace_UndoBringsTheOldOneBack()

@@ -27,7 +27,7 @@ namespace Priteza.Framework.Rendering
         Vray = VRay,
         Mental = MentalRay,
         MENTALRAY = MentalRay,
-        // The renderer on the graphics card.
-        GPU
+        // MiroTo's name for V-Ray: its branches for it call the VraySceneRenderer operations.
+        GPU = VRay
     }
 }

@@ -12,8 +12,9 @@ namespace Priteza.Framework.UI
         // Names MiroTo uses for the members above.
         LibraryInterface=BasketBrowser,
         SelectionBasket=Basket,
-        // Side panel modes MiroTo names that have no value above.
-        Tiling=30,
-        ProjectEform=40
+        // The explorer under the name MiroTo's side panel saves when it shows the object explorer.
+        ProjectEform=Explorer,
+        // A side panel mode MiroTo names that has no value above.
+        Tiling=30
     }
 }

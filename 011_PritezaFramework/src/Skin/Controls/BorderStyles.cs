@@ -24,6 +24,8 @@ namespace Priteza.Framework.Skin.Controls
         Plain = Border,
         Simple = Border,
         BasicLine = Border,
+        // The plain separator some designer files name; both separator kinds draw alike.
+        Separator = SeparatorDark,
         // Further styles named by other parts' designer files; only the separators draw a line.
         Bottom = 100,
         Bright = 101,
@@ -37,7 +39,6 @@ namespace Priteza.Framework.Skin.Controls
         Right = 109,
         SOLID_BORDER_LAST = 110,
         Scene = 111,
-        Separator = 112,
         Style = 113,
         Sunken = 114,
         Tab = 115,

@@ -83,9 +83,11 @@ namespace Priteza.Framework.UI.Auxiliary
                     if (string.IsNullOrEmpty(filename))
                         continue;
 
-                    // The file name must equal the enum name, ignoring case, so renaming an enum
-                    // member orphans its picture.
-                    if (string.Compare(subcategory.ToString(), filename, true) == 0)
+                    // The file name must name the subcategory, ignoring case: any of the names its
+                    // value carries, since ToString gives only one of them.
+                    SanitarySubCategoryTypes fileSubcategory;
+                    if (string.Compare(subcategory.ToString(), filename, true) == 0 ||
+                        (Enum.TryParse(filename, true, out fileSubcategory) && fileSubcategory == subcategory))
                     {
                         var image = new Metafile(file);
 

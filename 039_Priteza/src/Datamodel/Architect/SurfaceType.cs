@@ -82,7 +82,7 @@ namespace Priteza.Datamodel.Architect
     Planogram = 67,
     PLINTH_OPENING = 68,
     Reveal = 69,
-    Roof = 70,
+    Roof = RoofBevel,
     RoofDormerSurface = 71,
     RoofIn = 72,
     RoofMuro = 73,

@@ -8,7 +8,7 @@ namespace Priteza.Datamodel.Architect
     Center = 0,
     Inner = 1,
     Outer = 2,
-    DefaultWallType = 3,
+    DefaultWallType = Inner,
     Normal = 4,
     SimpleWallStroke = 5,
   }

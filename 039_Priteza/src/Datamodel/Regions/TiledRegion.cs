@@ -481,7 +481,7 @@ namespace Priteza.Datamodel.Regions
 			FromTopLeft = 64,
 			HiddenUnderTiles = 128,
 			LeftTiles = 256,
-			LOWER_LEFT = 512,
+			LOWER_LEFT = BottomLeft,
 			NEXT_TO_UPPER_LEFT = 1024,
 			NEXT_TO_UPPER_RIGHT = 2048,
 			RightTile = 4096,

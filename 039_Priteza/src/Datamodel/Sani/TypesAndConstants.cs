@@ -63,10 +63,10 @@ namespace Priteza.Datamodel.Sani
 		None = 1,
 		Rotation,
 		Translation,
-		// Movements of IDM fronts (IDMCarcaseBasicShape.7) and of the sanitary exporters (032).
-		ContinuousMove,
-		Swing,
-		Slide,
+		// Movements of IDM fronts (IDMCarcaseBasicShape.7: a drawer moves, a door swings about its pivot) and of the sanitary exporters (032).
+		ContinuousMove = Translation,
+		Swing = Rotation,
+		Slide = 6,
 		BranchSlide,
 		OpenClose,
 		OpenCloseTwoSided

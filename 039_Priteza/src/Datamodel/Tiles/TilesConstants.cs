@@ -17,7 +17,7 @@ namespace Priteza.Datamodel.Tiles
         BIL = 8,
         EDG = 9,
         MOS = 11,
-        DecorativeTile = 12,
+        DecorativeTile = DEK,
         Glass = 13,
 	}
 

@@ -8,8 +8,8 @@ namespace Priteza.Datamodel.Tiling
 		Regular = 0,
 		Random = 1,
 		Quard = 2,
-		Quad = 3,
-		Standard = 4,
+		Quad = Quard,
+		Standard = Regular,
 		TilesAlongWidth = 5,
 	}
 }

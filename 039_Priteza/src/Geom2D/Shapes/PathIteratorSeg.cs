@@ -33,13 +33,13 @@ namespace Priteza.Geom2D.Shapes
         /// 4
         /// </summary>
         Close = 4,
-        SEG_CLOSE = 5,
-        SEG_CUBICTO = 6,
-        SEG_LINETO = 7,
-        SEG_MOVETO = 8,
-        SEG_QUADTO = 9,
-        SegClose = 10,
-        SegLineto = 11,
-        SegMoveto = 12,
+        SEG_CLOSE = Close,
+        SEG_CUBICTO = CubicTo,
+        SEG_LINETO = LineTo,
+        SEG_MOVETO = MoveTo,
+        SEG_QUADTO = QuadTo,
+        SegClose = Close,
+        SegLineto = LineTo,
+        SegMoveto = MoveTo,
     }
 }

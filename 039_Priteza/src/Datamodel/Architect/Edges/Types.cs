@@ -60,8 +60,8 @@ namespace Priteza.Datamodel.Architect.Edges
     PlaneAndInnerCorner = Plane + InnerCorner,
     PlaneAndCorners = Plane | OuterInnerCorners,
     FLOOR = 28,
-    High = 29,
-    Low = 30,
+    High = OuterCorner,
+    Low = InnerCorner,
     NONE = 31,
     WALL = 32,
   }
@@ -77,8 +77,8 @@ namespace Priteza.Datamodel.Architect.Edges
     Profile = 0, 
     Overlap = 1, 
     TileCut45 = 2,
-    Miter = 3,
-    MITER = 4,
+    Miter = TileCut45,
+    MITER = TileCut45,
     Z1 = 5,
     Z2 = 6,
   }

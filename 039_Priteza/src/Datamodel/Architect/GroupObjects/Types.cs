@@ -18,7 +18,7 @@ namespace Priteza.Datamodel.Architect.GroupObjects
     BackSide = 2,
     Corner = 4,
     Bottom = 8,
-    Backmural = 9,
+    Backmural = BackSide,
     BasinAndShelf = 10,
     Bathtub = 11,
     Default = 12,

@@ -132,9 +132,9 @@ namespace Priteza.Datamodel.Architect.Lights
             None = 0,
             Focus = 1,
             LED = 2,
-            Niche = 3,
-            TypeA = 4,
-            TypeB = 5,
+            Niche = Focus,
+            TypeA = Focus,
+            TypeB = LED,
         }
 
         public ApertureLightTypes ApertureLightType { get; set; }
@@ -153,10 +153,10 @@ namespace Priteza.Datamodel.Architect.Lights
             /// Placed on the front
             /// </summary>
             Front = 2,
-            AtCorner = 3,
+            AtCorner = Front,
             Bottom = 4,
-            BottomCorner = 5,
-            HalfCorner = 6,
+            BottomCorner = Back,
+            HalfCorner = Center,
             Top = 7,
             TopAndBottom = 8,
         }

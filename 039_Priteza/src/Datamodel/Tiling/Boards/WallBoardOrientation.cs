@@ -12,10 +12,10 @@ namespace Priteza.Datamodel.Tiling.Boards
         SymmetricEdges = 2,
         Bottom = 3,
         Flooring = 4,
-        HorizontalTile = 5,
+        HorizontalTile = Horizontal,
         Left = 6,
         Right = 7,
         Tiling = 8,
-        Wall = 9,
+        Wall = Horizontal,
     }
 }

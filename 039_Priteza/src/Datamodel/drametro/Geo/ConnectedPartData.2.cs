@@ -33,7 +33,7 @@ namespace Priteza.Datamodel.drametro.Geo
         StretchInDirectionOfNegative_X_axis,
         StretchInDirectionOfNegative_Y_axis,
         StretchInDirectionOfNegative_Z_axis,
-        Sliding,
+        Sliding = Translation,
         Vector,
         Center
     }

@@ -182,7 +182,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
         HydronicSteelPanelRadiator = 1050,
         HydronicUnderfloorHeating = 1060,
         IDM = 1070,
-        IDMKitchenDB = 1080,
+        IDMKitchenDB = Kitchen,
         IDMPANEL = 1090,
         IDMToiletDB = 1100,
         IMdxPanorama = 1110,

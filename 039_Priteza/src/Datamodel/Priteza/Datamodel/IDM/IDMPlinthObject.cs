@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics.Contracts;
+using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Runtime.Serialization;
 
@@ -29,19 +30,19 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             Left,
             BACK = 5,
             BackOfTheCarcass = 6,
-            Default = 7,
+            Default = Front,
             DefaultPlinth = 8,
-            FrontSide = 9,
+            FrontSide = Front,
             LeftA = 10,
-            LeftEndSide = 11,
+            LeftEndSide = Left,
             LeftSide = 12,
-            leftSide = 13,
+            leftSide = Left,
             PlinthObblique = 14,
             PlinthObblique2 = 15,
             RightA = 16,
-            RightEndSide = 17,
+            RightEndSide = Right,
             RightSide = 18,
-            rightSide = 19,
+            rightSide = Right,
             TYPE_NAKLADKA_LEWA = 20,
             TYPE_NAKLADKA_PRAWA = 21,
 		}
@@ -57,9 +58,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             BasicProfile = parentIDMObject.BasicProfile;
 			PlinthSideType = plinthSideType;
 
-            ID = "PriteZaPlinth_" + PlinthSideType;
+            ID = "PriteZaPlinth_" + SideName(PlinthSideType);
 
-			string itemText = "PriteZa Plinth - " + PlinthSideType;
+			string itemText = "PriteZa Plinth - " + SideName(PlinthSideType);
 			OrderNumber = "PriteZa Plinth";
 			ItemText = new IDMItemText(itemText, itemText);
 
@@ -133,7 +134,19 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 		        
         public override string ToString()
         {
-            return Name + " - " + PlinthSideType;
+            return Name + " - " + SideName(PlinthSideType);
+        }
+
+        /// <summary>
+        /// The side's first declared name (Front, FrontLeft, FrontRight, Right, Left): the names after
+        /// them share their values, and ToString may give any name of a value.
+        /// </summary>
+        private static string SideName(PlinthSideTypes side)
+        {
+            foreach (var field in typeof(PlinthSideTypes).GetFields(BindingFlags.Public | BindingFlags.Static))
+                if ((PlinthSideTypes)field.GetValue(null) == side)
+                    return field.Name;
+            return side.ToString();
         }
 
         #region Serialization

@@ -8,7 +8,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d
         Rotate = 1,
         Flip = 2,
         ByUOrtY = 3,
-        FlipX = 4,
+        FlipX = Flip,
         Mirror = 5,
         Rotate90 = 6,
     }

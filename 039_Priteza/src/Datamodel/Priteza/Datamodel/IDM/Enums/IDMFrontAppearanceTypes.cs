@@ -162,9 +162,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         IndustrialLook,
         Raumabschluss,
         OVEN_COVER_BOTTOM,
-        DOOR,
-        DRAWER,
-        OPEN,
+        DOOR = Door,
+        DRAWER = Drawer,
+        OPEN = 78,
         Standard,
 
     }

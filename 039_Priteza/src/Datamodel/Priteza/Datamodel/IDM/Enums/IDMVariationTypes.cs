@@ -258,7 +258,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Enums
         BoxHeight = 1007,
         CeilingFiller_507 = Colour_ceiling_filler,
         CeilingFillerType = Type_ceiling_filler,
-        Ceilling_FillerType = 1010,
+        Ceilling_FillerType = Type_ceiling_filler,
         COLOR_ID = 1011,
         COLOR_MISC_ID = 1012,
         CorniceType_550 = 1013,

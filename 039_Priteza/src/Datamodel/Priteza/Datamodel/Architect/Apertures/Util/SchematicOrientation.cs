@@ -23,6 +23,6 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Util
         /// <summary>
         /// A cut through the aperture
         /// </summary>
-        Section
+        Section = Floor
     }
 }
