@@ -144,10 +144,8 @@ namespace RoomEditor
             switch (category)
             {
                 case SanitaryCategoryTypes.Armature:
-                case SanitaryCategoryTypes.Armat:
                     return (ObjectSet)selector.CurrentArmatureSet ?? selector.DefaultArmatureSet;
                 case SanitaryCategoryTypes.Accessory:
-                case SanitaryCategoryTypes.Accessories:
                     return (ObjectSet)selector.CurrentAccessorySet ?? selector.DefaultAccessorySet;
                 default:
                     return selector.CurrentSanitarySet ?? selector.DefaultSanitarySet;

@@ -459,8 +459,9 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
 
 		/// <summary>
-		/// Stores the category switch, which GetСurrentViewCategory reads later, before building
-		/// the dimensions. The data argument is not used here.
+		/// Stores the category switch, which the builders hand to GetActualCategories or
+		/// GetAvailableCategories, before building the dimensions. The data argument is not used
+		/// here.
 		/// </summary>
 		public virtual DimensionCollection BuildAutoDimensions(bool enabledDimensionCategories, DataRepresentation data = null)
 		{
@@ -494,6 +495,71 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 			else
 			{
 				dimensionCategory.Add(DimensionCategories.UserDefinedSurfaceDimension);
+			}
+			return dimensionCategory;
+		}
+
+		/// <summary>
+		/// The room object categories of the floor views, in the order their dimension rows stack:
+		/// the floor plan's and then the technical floor plan's. Without categories every object
+		/// goes to Room.
+		/// </summary>
+		protected static List<DimensionCategories> GetActualCategories(bool EnabledCategories)
+		{
+			var dimensionCategory = new List<DimensionCategories>();
+			if (EnabledCategories)
+			{
+				dimensionCategory.Add(DimensionCategories.SeparatorHoodSelvesListLamp);
+				dimensionCategory.Add(DimensionCategories.Mixer);
+				dimensionCategory.Add(DimensionCategories.InstallationObject);
+				dimensionCategory.Add(DimensionCategories.Furniture);
+				dimensionCategory.Add(DimensionCategories.Worktop);
+				dimensionCategory.Add(DimensionCategories.Bathtub);
+				dimensionCategory.Add(DimensionCategories.TapBowl);
+				dimensionCategory.Add(DimensionCategories.OtherObject);
+				dimensionCategory.Add(DimensionCategories.BaseNavDimension);
+				dimensionCategory.Add(DimensionCategories.BaseToColumnNavDimension);
+				dimensionCategory.Add(DimensionCategories.ColumnNavDimension);
+				dimensionCategory.Add(DimensionCategories.WorkTopNavDimension_WithDeformationAndRibbon);
+				dimensionCategory.Add(DimensionCategories.WorkTopNavDimension_WithRibbon);
+				dimensionCategory.Add(DimensionCategories.PanNavDimension);
+				dimensionCategory.Add(DimensionCategories.TopNavDimension);
+				dimensionCategory.Add(DimensionCategories.RoomObjectNavDimension);
+				dimensionCategory.Add(DimensionCategories.BaseAndColumnDimension);
+				dimensionCategory.Add(DimensionCategories.InstallationObjectDistance);
+			}
+			else
+			{
+				dimensionCategory.Add(DimensionCategories.Room);
+			}
+			return dimensionCategory;
+		}
+
+		/// <summary>
+		/// The room object categories of the wall views, in the order their dimension rows stack.
+		/// Without categories every object goes to SYMBOLS.
+		/// </summary>
+		protected static List<DimensionCategories> GetAvailableCategories(bool allowed)
+		{
+			var dimensionCategory = new List<DimensionCategories>();
+			if (allowed)
+			{
+				dimensionCategory.Add(DimensionCategories.OTHER_SYMBOLS);
+				dimensionCategory.Add(DimensionCategories.SINKS);
+				dimensionCategory.Add(DimensionCategories.PIPING);
+				dimensionCategory.Add(DimensionCategories.BASE_CABINETS);
+				dimensionCategory.Add(DimensionCategories.WORKTOP);
+				dimensionCategory.Add(DimensionCategories.TALL_CABINET);
+				dimensionCategory.Add(DimensionCategories.WALL_CABINET_GAP);
+				dimensionCategory.Add(DimensionCategories.WALL_CABINET);
+				dimensionCategory.Add(DimensionCategories.ADAPTERS);
+				dimensionCategory.Add(DimensionCategories.RADIATOR);
+				dimensionCategory.Add(DimensionCategories.SANITARY_OBJECTS);
+				dimensionCategory.Add(DimensionCategories.AGAGGREGATE);
+			}
+			else
+			{
+				dimensionCategory.Add(DimensionCategories.SYMBOLS);
 			}
 			return dimensionCategory;
 		}

@@ -381,9 +381,9 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 _wallFaces = GetRoomFaces(Room);
 
             this.CalculateGlobalFaceStartShifts();
-            List<DimensionCategories> actualCategories = AssociatedModeShell.GetСurrentViewCategory(EnabledCategories);
-            // IndexOf returns -1 if the separator category is absent, and then the two categories
-            // are inserted at position 0.
+            List<DimensionCategories> actualCategories = AssociatedModeShell.GetActualCategories(EnabledCategories);
+            // Without categories the separator category is absent (IndexOf returns -1), and the
+            // two categories are inserted at position 0.
             int separatorCategoryIndex = actualCategories.IndexOf(DimensionCategories.SeparatorHoodSelvesListLamp);
 
             actualCategories.InsertRange(separatorCategoryIndex + 1, new List<DimensionCategories>()

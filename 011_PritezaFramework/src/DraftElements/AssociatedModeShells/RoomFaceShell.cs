@@ -506,7 +506,7 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
         internal static Dictionary<DimensionCategories, List<RoomObjectOnFace>> SortRoomObjectsIntoCategories(List<RoomObjectOnFace> list, List<SimpleOutputSymbol> электро, AssociatedMode aView, bool allowed, Vector2D direction)
         {
             var result = new Dictionary<DimensionCategories, List<RoomObjectOnFace>>();
-            foreach (DimensionCategories category in AssociatedModeShell.GetСurrentViewCategory(allowed))
+            foreach (DimensionCategories category in AssociatedModeShell.GetAvailableCategories(allowed))
             {
                 result.Add(category, new List<RoomObjectOnFace>());
             }
