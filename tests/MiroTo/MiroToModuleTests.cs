@@ -87,6 +87,38 @@ namespace Program.Tests.MiroTo
             Assert.Equal(rooms, Get.CurLevel.Rooms.Count);
         }
 
+        /// <summary>
+        /// A saved project exported as an archive (as the project menu's export does) and imported again into another
+        /// projects folder (as the import from an archive does): the archive holds the project's folder, without the
+        /// lock file of the open project, and the project comes back with its walls.
+        /// </summary>
+        [Fact]
+        public void ProjectExportedAsArchive_IsImportedAgain()
+        {
+            LoadModule();
+            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new BlankThumbnails());
+            int walls = SmallLevel.Build(out _, out _).Walls.Count;
+            Get.Document.FileName = "small";
+            var saved = new ProjectRecord("small") { ProjectFolder = Path.Combine(m_folder, "saved", "small") };
+            Operations.GetMethod("SaveProject", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(ProjectRecord), typeof(bool) }, null).Invoke(null, new object[] { saved, false });
+            File.WriteAllText(saved.ProjectFileName + ".temp", "open");
+            string archive = Path.Combine(m_folder, "small.zip"), imported = Path.Combine(m_folder, "imported");
+            Directory.CreateDirectory(imported);
+
+            Operations.GetMethod("ExportToVpr", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(string), typeof(string), typeof(bool) }, null).Invoke(null, new object[] { archive, saved.ProjectFolder, false });
+            using (var zip = new ICSharpCode.SharpZipLib.Zip.ZipFile(archive))
+            {
+                Assert.NotNull(zip.GetEntry("small/small.vpr"));
+                Assert.Null(zip.GetEntry("small/small.vpr.temp"));
+            }
+            ProjectRecord project = global::Priteza.MiroTo.MainPritezaOperations.ExtractProject(archive, imported);
+
+            Assert.Equal(Path.Combine(imported, "small"), project.ProjectFolder);
+            Get.DocumentManager.NewMainDocument();
+            Get.DocumentManager.LoadFromFile(project, false, true);
+            Assert.Equal(walls, Get.CurLevel.Walls.Count);
+        }
+
         private class BlankThumbnails : global::Priteza.Framework.Document.Thumbnails.IThumbnailMaker3D
         {
             public System.Drawing.Image GetThumbnail(System.Drawing.Size size, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false) => new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));

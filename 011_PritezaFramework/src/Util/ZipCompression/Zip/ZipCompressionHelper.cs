@@ -1,3 +1,4 @@
+using System.IO;
 using System.Text.RegularExpressions;
 using ICSharpCode.SharpZipLib.Zip;
 
@@ -21,18 +22,37 @@ namespace Priteza.Framework.Util.ZipCompression.Zip
         public event System.EventHandler<ZipProgressEventArgs> Progress;
 
         /// <summary>
-        /// Zips the files of sourceDirectory (and of its subfolders with recurse) into zipFileName,
-        /// replacing that file. With createEmptyDirectories, folders without files get an entry too.
+        /// Zips the files of sourceDirectory (and of its subfolders with recurse) that match fileFilter into
+        /// zipFileName, replacing that file, leaving out those with an extension of excludedExtensions (";"-separated,
+        /// as ".temp"). With includeRootFolder the entries stand in a folder named as sourceDirectory, as a project
+        /// archive holds its project folder. Folders without files get an entry when CreateEmptyDirectories is set.
         /// </summary>
-        public void CreateZip(string zipFileName, string sourceDirectory, bool recurse, string fileFilter, string directoryFilter, bool createEmptyDirectories)
+        public void CreateZip(string zipFileName, string sourceDirectory, bool recurse, string excludedExtensions, string fileFilter, bool includeRootFolder)
         {
             FastZipEvents events = new FastZipEvents();
             // Each file's progress is passed on as it is packed (SharpZipLib's FastZip events).
             events.Progress = (sender, e) => Progress?.Invoke(this, new ZipProgressEventArgs(e.Name, e.PercentComplete));
             events.ProgressInterval = System.TimeSpan.FromMilliseconds(200);
             FastZip fastZip = new FastZip(events);
-            fastZip.CreateEmptyDirectories = createEmptyDirectories;
-            fastZip.CreateZip(zipFileName, sourceDirectory, recurse, ToRegexFilter(fileFilter), ToRegexFilter(directoryFilter));
+            fastZip.CreateEmptyDirectories = CreateEmptyDirectories;
+            string filter = ToRegexFilter(fileFilter), directoryFilter = null;
+            if (includeRootFolder)
+            {
+                // The folder's parent is zipped, its files and folders only those within the folder.
+                string folder = Path.GetFullPath(sourceDirectory).TrimEnd(Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar);
+                string within = "^" + Regex.Escape(folder + Path.DirectorySeparatorChar);
+                filter = filter == null ? within : within + filter.Replace(";^", ";" + within).Substring(1);
+                directoryFilter = "^" + Regex.Escape(folder) + "($|" + Regex.Escape(Path.DirectorySeparatorChar.ToString()) + ")";
+                sourceDirectory = Path.GetDirectoryName(folder);
+            }
+            if (!string.IsNullOrEmpty(excludedExtensions))
+            {
+                foreach (string extension in excludedExtensions.Split(';'))
+                {
+                    filter = (filter == null ? "" : filter + ";") + "-" + Regex.Escape(extension.Trim()) + "$";
+                }
+            }
+            fastZip.CreateZip(zipFileName, sourceDirectory, recurse, filter, directoryFilter);
         }
 
         /// <summary>
