@@ -31,7 +31,8 @@ namespace Priteza.Framework
         }
 
         /// <summary>
-        /// Writes the map as "&lt;folder&gt;\&lt;name&gt;.ies" in LM-63-2002 form, with no tilt data.
+        /// Writes the map as "&lt;folder&gt;\&lt;unique id&gt;.ies" in LM-63-2002 form, with no tilt data,
+        /// so that ReadIesFile gives it back under the same id.
         /// </summary>
         public static void SaveToFile(IesLightMap map, string folder)
         {
@@ -69,7 +70,7 @@ namespace Priteza.Framework
                 }
                 text.AppendLine(Join(candelas));
             }
-            File.WriteAllText(Path.Combine(folder, map.Name + ".ies"), text.ToString());
+            File.WriteAllText(Path.Combine(folder, map.UniqueId + ".ies"), text.ToString());
         }
 
         private static IesLightMap Parse(string[] lines, string uniqueId)

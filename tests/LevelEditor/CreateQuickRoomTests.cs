@@ -48,6 +48,15 @@ namespace Program.Tests.LevelEditor
         }
 
         [Fact]
+        public void TheRoundWallOfARoomIsBuiltRound()
+        {
+            CreateQuickRoom(FrameworkStrings.WITH_ROUND_WALL_ROOM);
+
+            Assert.Equal(5, Get.CurLevel.Walls.Count);
+            Assert.Single(Get.CurLevel.Walls.Cast<Wall>(), wall => !double.IsNaN(wall.Radius));
+        }
+
+        [Fact]
         public void AnUnknownRoomLeavesTheLevelAsItIs()
         {
             CreateQuickRoom(FrameworkStrings.RECTANGULAR_ROOM);

@@ -39,14 +39,14 @@ namespace Program.Tests.Priteza
         }
 
         [Fact]
-        public void ElevationData_DirectionIsNormalOfProjectionLine()
+        public void ElevationData_DirectionRunsAlongProjectionLine()
         {
             var elevation = new OutputElevationData();
             Assert.Equal(0, elevation.GetDirection().X);
             elevation.SetSegments(new List<Segment2D> { new Segment2D(0, 0, 50, 0), new Segment2D(50, 0, 100, 0) });
             Vector2D direction = elevation.GetDirection();
-            Assert.Equal(0, direction.X, 9);
-            Assert.Equal(-1, direction.Y, 9);
+            Assert.Equal(1, direction.X, 9);
+            Assert.Equal(0, direction.Y, 9);
 
             var copy = (OutputElevationData)elevation.DeepClone();
             Assert.NotSame(elevation.Segments[0], copy.Segments[0]);

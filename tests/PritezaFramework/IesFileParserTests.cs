@@ -44,9 +44,14 @@ namespace Program.Tests.PritezaFramework
 				Assert.Equal(180f, map.AngleCandelas[1, 1].horizontalAngle);
 				Assert.Equal(70f, map.AngleCandelas[1, 1].candela);
 
-				map.Name = "copy";
+				// As IesLibraryManager.AddCustomMap saves a custom map; loaded again, the map keeps
+				// the id that lights refer to it by.
+				map.Name = "Custom IES 1";
+				map.SetUniqueId("custom_" + map.Name);
+				File.Delete(file);
 				IesFileParser.SaveToFile(map, dir);
-				IesLightMap read = IesFileParser.ReadIesFile(Path.Combine(dir, "copy.ies"));
+				IesLightMap read = IesFileParser.ReadIesFile(Directory.GetFiles(dir, "*.ies")[0]);
+				Assert.Equal("custom_Custom IES 1", read.UniqueId);
 				Assert.Equal(map.AngleCandelas, read.AngleCandelas);
 				Assert.Equal(map.SizeZ, read.SizeZ);
 			}

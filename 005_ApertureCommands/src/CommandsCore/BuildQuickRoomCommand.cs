@@ -8,8 +8,9 @@ namespace CommandsCore
 {
 	/// <summary>
 	/// Builds the walls of a room laid out on a level of its own into the current level, as one
-	/// undo step: the level's walls go and the room's walls are drawn one after the other; of a
-	/// closed room the last wall is left to the knot join, as the room builder closes its rooms.
+	/// undo step: the level's walls go and the room's walls are drawn one after the other, round
+	/// ones bent to their radius; of a closed room the last wall is left to the knot join, as the
+	/// room builder closes its rooms.
 	/// </summary>
 	public class BuildQuickRoomCommand : CumulativeCommand
 	{
@@ -21,6 +22,9 @@ namespace CommandsCore
 			for (int i = 0; i < (closed ? room.Walls.Count - 1 : room.Walls.Count); i++)
 			{
 				Add(new WallCreateCommand(string.Empty, room.Walls[i].StartPoint, room.Walls[i].EndPoint));
+				// The new wall is the current one: a round wall of the room gets its radius.
+				if (!double.IsNaN(room.Walls[i].Radius))
+					Add(new WallRadiusCommand(string.Empty, room.Walls[i].Radius, true));
 			}
 			if (closed)
 				Add(new JoinKnotsCommand(string.Empty));

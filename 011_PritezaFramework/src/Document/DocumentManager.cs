@@ -127,13 +127,14 @@ namespace Priteza.Framework.Document
 
         /// <summary>
         /// Replaces the main document by an empty one: a building with one level, named
-        /// "Untitled".
+        /// "Untitled", in the folder "Untitled" of the projects folder.
         /// </summary>
         public void NewMainDocument()
         {
             CloseMainDocument();
             Datamodel.Document.Document document = new Datamodel.Document.Document();
             document.FileName = ProjectRecord.UNTITLED_PROJECT_NAME;
+            document.FolderPath = Path.Combine(Get.PritezaSettings.ProjectsPath, document.FileName);
             Building building = new Building(Get.PritezaSettings.CurrentUserSettings.WallHeight);
             document.LandArea.Buildings.Add(building);
             document.LandArea.Buildings.Current = building;
@@ -213,11 +214,17 @@ namespace Priteza.Framework.Document
         }
 
         /// <summary>
-        /// Loads a document written for recovery as the main document; it counts as not saved.
+        /// Loads a document written for recovery as the main document, with its variations and the
+        /// folder of its project; it counts as not saved.
         /// </summary>
         public void LoadRecoveryFile(string fileName, Control view)
         {
-            Datamodel.Document.Document document = LoadDocument(fileName);
+            Datamodel.Document.Document document = new Serializer().LoadFrom(fileName, out var logger);
+            document.FileName = Path.GetFileNameWithoutExtension(fileName);
+            if (document.FolderPath == null)
+            {
+                document.FolderPath = Path.GetDirectoryName(Path.GetFullPath(fileName));
+            }
             SetCurrentDocument(document);
             IsModified = true;
             ActivateDefaultViewpointForMainDocument();
@@ -233,24 +240,26 @@ namespace Priteza.Framework.Document
         }
 
         /// <summary>
-        /// Writes the main document into the project's file, and the variations that changed.
+        /// Writes the main document into the project's file, and with saveVariations its variations
+        /// into the project's variations folder; the project's folder becomes the document's.
         /// </summary>
-        public void SaveToFile(ProjectRecord record, bool saveThumbnailOnly)
+        public void SaveToFile(ProjectRecord record, bool saveVariations)
         {
             OnSaveMainDocument?.Invoke();
             Serializer.SaveDocument(mainDocument, record.ProjectFileName);
-            if (!saveThumbnailOnly)
+            if (saveVariations)
             {
                 VariationsSerializer.SaveSnapshotsIfNecessary(record);
             }
+            mainDocument.FolderPath = record.ProjectFolder;
             CurrentProjectFolder = record.ProjectFolder;
             needToBeRecovered = false;
             recentProjects.AddToRecent(record);
         }
 
         /// <summary>
-        /// Writes the main document to a single file, e.g. for recovery; the project itself is
-        /// left as it is.
+        /// Writes the main document for recovery into a single file, with the folder of its project
+        /// and its variations; the project itself is left as it is.
         /// </summary>
         public void SaveToFile(string path, bool raiseSaveEvent)
         {
@@ -259,7 +268,7 @@ namespace Priteza.Framework.Document
                 OnSaveMainDocument?.Invoke();
             }
             Directory.CreateDirectory(Path.GetDirectoryName(Path.GetFullPath(path)));
-            Serializer.SaveDocument(mainDocument, path);
+            new Serializer().SaveTo(mainDocument, path);
             needToBeRecovered = false;
         }
 

@@ -145,6 +145,29 @@ namespace Priteza.CommonInternet.TransferData
 		}
 
 		/// <summary>
+		/// Equal numbers, as the update manager matches an installed version with the server's.
+		/// </summary>
+		public static bool operator ==(Version left, Version right)
+		{
+			return Compare(left, right) == 0;
+		}
+
+		public static bool operator !=(Version left, Version right)
+		{
+			return Compare(left, right) != 0;
+		}
+
+		public override bool Equals(object obj)
+		{
+			return obj is Version && CompareTo((Version)obj) == 0;
+		}
+
+		public override int GetHashCode()
+		{
+			return ((m_major * 397 ^ m_minor) * 397 ^ m_build) * 397 ^ m_revision;
+		}
+
+		/// <summary>
 		/// Null is lower than any version.
 		/// </summary>
 		private static int Compare(Version left, Version right)

@@ -48,14 +48,14 @@ namespace Priteza.Datamodel.Output
 		}
 
 		/// <summary>
-		/// The direction the elevation looks in: the unit normal (turned -90 degrees) of the line from
-		/// the first to the last point; zero without segments.
+		/// Unit vector along the line from the first to the last point, as the marks' end knots take
+		/// it (they look towards its normal); zero without segments.
 		/// </summary>
 		public Vector2D GetDirection()
 		{
 			if (m_segments.Count == 0)
 				return new Vector2D(0, 0);
-			Vector2D direction = new Vector2D(m_segments[0].P1, m_segments[m_segments.Count - 1].P2).Normal();
+			Vector2D direction = new Vector2D(m_segments[0].P1, m_segments[m_segments.Count - 1].P2);
 			direction.Normalize();
 			return direction;
 		}
