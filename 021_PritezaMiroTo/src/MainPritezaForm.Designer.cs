@@ -270,7 +270,7 @@ namespace Priteza.MiroTo
             this.m_menuItemNew.Shortcut = System.Windows.Forms.Shortcut.CtrlN;
             this.m_menuItemNew.Text = "New";
             this.m_menuItemNew.Name = "m_menuItemNew";
-            this.m_menuItemNew.Click += this.OnCreateProject;
+            this.m_menuItemNew.Click += this.OnCloseClick;
             // 
             // m_menuItemOpen
             // 
@@ -727,7 +727,7 @@ namespace Priteza.MiroTo
             this.m_menuItemGAEBExport.Index = 15;
             this.m_menuItemGAEBExport.Name = "m_menuItemGAEBExport";
             this.m_menuItemGAEBExport.Text = "Export to GAEB XML";
-            this.m_menuItemGAEBExport.Click += this.OnExportGAEBMenuItem;
+            this.m_menuItemGAEBExport.Click += this.OnExportPartList;
             // 
             // m_menuItemHydrolexExport
             // 
@@ -2609,7 +2609,7 @@ namespace Priteza.MiroTo
             this.m_buttonNew.TextAntiAlias = false;
             this.m_buttonNew.TextOffset = 0;
             this.m_buttonNew.UseVisualStyleBackColor = false;
-            this.m_buttonNew.Click += this.OnCreateProject;
+            this.m_buttonNew.Click += this.OnCloseClick;
             // 
             // m_pictureBoxPritezaLogoRight
             // 

@@ -1248,8 +1248,6 @@ namespace Priteza.MiroTo {
         // The preferences' unit, quality, material and hardware choices (PreferencesForm.2)
         public static string Centimeter = "Centimeter";
         public static string Millimeter = "Millimeter";
-        public static string Inch = "Inch";
-        public static string Point = "Point";
         public static string cbResolutionRatioBad = "Fast";
         public static string cbResolutionRatioGood = "Good";
         public static string cbAntAliasLow = "Low";

@@ -9,11 +9,16 @@ namespace SanitaryBrowser
     /// <summary>
     /// Writes program geometry and materials in the form a Drametro database stores them: geometry as
     /// a VRML IndexedFaceSet (read back by the VRML Parser), materials as a definition and a material.
+    /// Program geometry is in millimetres with Z up; a Drametro file is in metres with Y up, and its
+    /// reader (SceneObject.Build) turns it, scales it by 1000 and mirrors X, so points are written as
+    /// (X, Z, Y) / 1000, as the exporter writes animation positions.
     /// </summary>
     internal static class ExportHelpers
     {
         /// <summary>
-        /// ccw FALSE, so the reader keeps the triangle order; V is negated because the reader negates it.
+        /// ccw FALSE, so the reader keeps the triangle order; the triangles are written with their
+        /// last two corners swapped, because the reader's mirror swaps them back. V is negated
+        /// because the reader negates it.
         /// </summary>
         public static string ToIndexedFaceSet(Geometry3D geometry)
         {
@@ -23,14 +28,14 @@ namespace SanitaryBrowser
             sb.AppendLine("ccw FALSE");
             sb.Append("coord Coordinate { point [");
             foreach (var p in geometry.Coords)
-                sb.Append(string.Format(ci, " {0} {1} {2},", p.X, p.Y, p.Z));
+                sb.Append(string.Format(ci, " {0} {1} {2},", p.X / 1000.0, p.Z / 1000.0, p.Y / 1000.0));
             sb.AppendLine(" ] }");
             bool hasNormals = geometry.Normals != null && geometry.Normals.Count == geometry.Coords.Count;
             if (hasNormals)
             {
                 sb.Append("normal Normal { vector [");
                 foreach (var n in geometry.Normals)
-                    sb.Append(string.Format(ci, " {0} {1} {2},", n.X, n.Y, n.Z));
+                    sb.Append(string.Format(ci, " {0} {1} {2},", n.X, n.Z, n.Y));
                 sb.AppendLine(" ] }");
             }
             bool hasTexCoords = geometry.TexCoords != null && geometry.TexCoords.Count == geometry.Coords.Count;
@@ -56,7 +61,7 @@ namespace SanitaryBrowser
             var sb = new StringBuilder();
             var indexes = geometry.Indexes;
             for (int i = 0; i + 2 < indexes.Count; i += 3)
-                sb.Append(" " + indexes[i] + ", " + indexes[i + 1] + ", " + indexes[i + 2] + ", -1,");
+                sb.Append(" " + indexes[i] + ", " + indexes[i + 2] + ", " + indexes[i + 1] + ", -1,");
             return sb.ToString();
         }
 

@@ -45,12 +45,14 @@ namespace Program.Tests.Priteza
         public void IsVisibleRoomObjectType_FollowsCategoryLayer()
         {
             var layers = DrawingLayers.Empty;
-            Assert.False(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Furniture)));
+            Assert.False(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Decoration)));
             Assert.True(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Sanitary)));
+            // No layer of the menu hides furniture (cabinets, vanity units): it is always drawn.
+            Assert.True(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Furniture)));
             Assert.True(layers.IsVisibleRoomObjectType(null));
 
-            layers.SetActive(DrawingLayersTypes.Furniture, true);
-            Assert.True(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Furniture), DrawingLayersTypes.SaniObjects));
+            layers.SetActive(DrawingLayersTypes.Decorations, true);
+            Assert.True(layers.IsVisibleRoomObjectType(TypeOf(SanitaryCategoryTypes.Decoration), DrawingLayersTypes.SaniObjects));
         }
 
         [Fact]

@@ -217,10 +217,12 @@ namespace Priteza.MiroTo.Preferences
 
         private void InitializeEditionsComboBox()
         {
-            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Millimeter));
-            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Centimeter));
-            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Inch));
-            measurementSystemBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.Point));
+            // The unit entries carry the texts that UpdateFormProperties selects and
+            // SetCurrentMeasurementSystem reads back.
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_MM + ")"));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")"));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.INCHES));
+            measurementSystemBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.FEET_INCHES));
             // Editions are listed by the "id" attribute of each language node, in document order.
             currencyBox.Items.AddRange(Currency.GetCurrencies().Cast<object>().ToArray());
         

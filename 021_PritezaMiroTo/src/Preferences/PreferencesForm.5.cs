@@ -123,6 +123,8 @@ namespace Priteza.MiroTo.Preferences
             }
 
             Get.PritezaSettings.CurrentUserSettings.CurrentUnit = currentUnit;
+            // The system shown in the dialog, which OK keeps.
+            m_measurementSystem = currentMeasurementSystem;
             // Compared by reference, so this is true only when a different Unit instance was
             // stored than the one held when the dialog opened.
             CurrentUnitChanged = !ReferenceEquals(m_unit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
@@ -132,9 +134,8 @@ namespace Priteza.MiroTo.Preferences
 
         private void btnOK_Click(object sender, EventArgs e)
         {
-            // ms is compared again on OK because the system may have changed after
-            // SetCurrentMeasurementSystem last ran; CurrentUnitChanged is recomputed for the same
-            // reason.
+            // The system shown in the dialog (m_measurementSystem) is stored on OK; CurrentUnitChanged
+            // is recomputed against the unit the dialog opened with.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != m_measurementSystem) {
                 measurementUnitChanged = true;
                 Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem = m_measurementSystem;

@@ -1219,13 +1219,15 @@ namespace Priteza.MiroTo.ProjectBrowser
 		}
 
 		/// <summary>
-		/// Lists the projects of the folder chosen in the tree.
+		/// Lists the projects of the folder chosen in the tree; the current folder of projects follows
+		/// it, as in the save dialog (the basket browser's caller reads it after the browser closes).
 		/// </summary>
 		private void OnProjectFolderTreeAfterSelect(object sender, EventArgs e)
 		{
 			_selectedFolder = _projectFolderTree1.CurrentProjectsFolder;
 			if (!string.IsNullOrEmpty(_selectedFolder))
 			{
+				Priteza.Framework.Document.DocumentManager.CurrentFolderOfProjects = _selectedFolder;
 				ShowProjects(ProjectFolderProcessor.GetFolderProjectList(_selectedFolder));
 			}
 		}

@@ -32,19 +32,19 @@ namespace Priteza.Datamodel
 
             public override Region CreateRegion(Area regionFullArea, Area area, out Area remainingArea)
             {
-                // Vertical boards base the thickness on half the given area's width; other
-                // orientations use half the full region's width.
-                double width = Board.Orientation == ConceptBoardOrientation.FromCenter ? area.GetBounds().Width / 2 : regionFullArea.GetBounds().Width/2;
+                // Boards from the edges (the older Vertical) base the thickness on half the given
+                // area's width; boards from the center use half the full region's width.
+                double width = Board.Orientation == ConceptBoardOrientation.FromEdges ? area.GetBounds().Width / 2 : regionFullArea.GetBounds().Width/2;
                 double horizontalThickness = GetThickness(true, Schema, JointSettings, width);
                 double verticalThickness = GetThickness(false, Schema, JointSettings, width);
 
                 Rectangle2D remainingAreaBounds = area.GetBounds().Clone();
                 Area resultArea;
 
-                if (Board.Orientation == ConceptBoardOrientation.FromCenter)
+                if (Board.Orientation == ConceptBoardOrientation.FromEdges)
                 {
-                    // Vertical: a frame inset from the area by the thicknesses on every side; the
-                    // inner rectangle is what remains.
+                    // From the edges: a frame inset from the area by the thicknesses on every side;
+                    // the inner rectangle is what remains.
                     remainingAreaBounds.X += horizontalThickness;
                     remainingAreaBounds.Y += verticalThickness;
                     remainingAreaBounds.Width -= (2 * horizontalThickness);

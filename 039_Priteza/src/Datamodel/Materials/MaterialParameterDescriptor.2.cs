@@ -61,12 +61,12 @@ namespace Priteza.Datamodel.Materials
         public bool IsSpecial { get; }
 
         /// <summary>
-        /// Parameters whose default is a texture always count as invalid. RemoveInvalid drops them
-        /// from parameter lists.
+        /// True only for placeholders made for unknown names; RemoveInvalid drops their parameters
+        /// from parameter lists. Texture parameters (DiffuseMap, BumpMap...) are valid.
         /// </summary>
         internal bool IsInvalid
         {
-            get { return this.IsMarkedInvalid || this.DefaultValue is MaterialTexture; }
+            get { return this.IsMarkedInvalid; }
         }
 
         /// <summary>

@@ -100,10 +100,11 @@ namespace Priteza.Datamodel.Output
 		}
 
 		/// <summary>
-		/// Whether room objects of this type are drawn: furniture, accessories and decorations
-		/// have their own layers (Furniture, Accessories, Decorations), every other category and
-		/// an object without type is always drawn. The view mode (or the layer of the caller's
-		/// drawing pass) does not change the answer, the set already belongs to one view.
+		/// Whether room objects of this type are drawn: accessories and decorations have their own
+		/// layers (RoomAccessories, RoomDecorations, as the layer menu offers them), every other
+		/// category (furniture too) and an object without type is always drawn. The view mode (or
+		/// the layer of the caller's drawing pass) does not change the answer, the set already
+		/// belongs to one view.
 		/// </summary>
 		public bool IsVisibleRoomObjectType(SanitaryObjectType objectType, int viewMode = 0)
 		{
@@ -114,8 +115,6 @@ namespace Priteza.Datamodel.Output
 			}
 			switch (category.Type)
 			{
-				case SanitaryCategoryTypes.Furniture:
-					return IsEnabled(DrawingLayersTypes.Furniture);
 				case SanitaryCategoryTypes.Accessory:
 					return IsEnabled(DrawingLayersTypes.Accessories);
 				case SanitaryCategoryTypes.Decoration:

@@ -64,7 +64,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
 			OrderNumber = "PriteZa Plinth";
 			ItemText = new IDMItemText(itemText, itemText);
 
-			TypeKey = new IDMTypeKey() { TK_TYPE = (uint)IDMTypeKeys.PlinthBoard };
+			TypeKey = new IDMTypeKey() { TK_TYPE = (uint)IDMTypeKeys.Plinth };
 		}
 
 		public override double Width
