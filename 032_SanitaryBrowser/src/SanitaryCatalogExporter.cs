@@ -266,8 +266,12 @@ namespace SanitaryBrowser
             if (!s_cache.TryGetValue(key, out image))
             {
                 image = "Objects/" + key + ".png";
-                using (System.Drawing.Image thumbnail = Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(obj.ThumbnailFileName, true))
-                    thumbnail?.Save(Path.Combine(folder, key + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                // An object without a picture keeps its cell; only its image is missing.
+                if (File.Exists(obj.ThumbnailFileName))
+                {
+                    using (System.Drawing.Image thumbnail = Priteza.Framework.Util.ImageUtil.DecodeVsJpeg(obj.ThumbnailFileName, true))
+                        thumbnail?.Save(Path.Combine(folder, key + ".png"), System.Drawing.Imaging.ImageFormat.Png);
+                }
                 s_cache[key] = image;
             }
             return "<img src=\"" + image + "\" width=\"140\"><br><b>" + obj.OrderNumber + "</b><br>" + obj.Description;

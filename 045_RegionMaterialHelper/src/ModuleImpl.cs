@@ -65,8 +65,9 @@ namespace RegionMaterialHelper
 
         /// <summary>
         /// The current tiled region's tiles drawn into a picture (at the parameters' resolution, joints in
-        /// their joint colour) become a material, which is then the material to paint with. The maps of 3D
-        /// tiles (normal, height, specular), a renderer's work, are not made.
+        /// the colour of the region's grout, as its joint material has it) become a material, which is then
+        /// the material to paint with. The maps of 3D tiles (normal, height, specular, whose joint colours the
+        /// parameters hold), a renderer's work, are not made.
         /// </summary>
         public static RegionMaterial BakeTiles(object parameters)
         {
@@ -74,7 +75,7 @@ namespace RegionMaterialHelper
             if (region == null)
                 return null;
             float dpi = Read(parameters, "MaxBitmapDPI", 50f);
-            Color joint = Read(parameters, "NormalMapJointColor", Color.Gray);
+            Color joint = (region.JointSettings?.Grout ?? Grout.DefaultGrout).RGB;
             var bounds = region.Area.GetBounds();
             // Millimetres to pixels at the resolution, at most 4096 pixels along the longer side.
             double scale = Math.Min(dpi / 25.4, 4096 / Math.Max(1, Math.Max(bounds.Width, bounds.Height)));

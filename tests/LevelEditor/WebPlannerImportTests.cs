@@ -62,8 +62,9 @@ namespace Program.Tests.LevelEditor
 			Assert.Equal(2500, level.Height, 0);
 			for (int i = 0; i < 4; i++)
 				Assert.Contains(level.Walls.Cast<Wall>(), w => w.StartPoint.Equals(first[i], 1e-6) && w.EndPoint.Equals(first[(i + 1) % 4], 1e-6) && Math.Abs(w.Thickness - 150) < 1e-6);
-			// The room is closed: no knot is left with a single wall.
+			// The room is closed by joining its last knot to its first: no knot is left with a single wall, no wall is added.
 			Assert.All(level.Knots.Cast<WallKnot>(), k => Assert.Equal(2, k.Walls.Count));
+			Assert.Equal(4, level.Walls.Count);
 		}
 
 		/// <summary>A room as the web planner writes it: its walls by id, each knot between the previous wall and the next.</summary>

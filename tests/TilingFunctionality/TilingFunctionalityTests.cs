@@ -229,5 +229,53 @@ namespace Program.Tests.TilingFunctionality
 				SmallLevel.Stop();
 			}
 		}
+
+		/// <summary>
+		/// The tiles baker's OK, with the dialog's parameters: the current tiled region becomes the material to paint
+		/// with, its joints in the colour of the region's grout (not in the normal map's joint colour).
+		/// </summary>
+		[Fact]
+		public void ATiledRegionBaked_ItsJointsHaveTheGroutsColour()
+		{
+			SmallLevel.Start(folder);
+			Command.Processor.ClearStacks();
+			bool edges = Get.PritezaSettings.CurrentUserSettings.AutocreateEdges;
+			Get.PritezaSettings.CurrentUserSettings.AutocreateEdges = false;
+			try
+			{
+				using (var db = new TileDatabase())
+				{
+					Level level = SmallLevel.Build(out _, out _);
+					Room room = level.Rooms[0];
+					level.Rooms.Current = room;
+					var floor = (ContainerRegion)room.Floor.Surface.MainRegion;
+					Region region = floor.RegionsInHiererhy.OfType<TexturedRegion>().First();
+					Type tileRegionCommand = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.TileRegionCommand", true);
+					((Command)Activator.CreateInstance(tileRegionCommand, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+						new object[] { "Tile", region, new SimpleSchema(db[701]) }, null)).Invoke(true);
+					SmallLevel.Update();
+					TiledRegion tiled = floor.RegionsInHiererhy.OfType<TiledRegion>().Single();
+					Color grout = Color.FromArgb(200, 30, 30);
+					tiled.JointSettings.Grout = new Grout(1) { RGB = grout };
+					Get.CurRegion = tiled;
+
+					var parameters = new WPFControls.Tiling.RegionMaterialParameters(false, 20f, 0);
+					Get.OperationManager.Execute("RegionMaterialHelper::PerformBakingOfTiles()", parameters);
+
+					using (var picture = new Bitmap(Get.CurrentTexture.DiffuseMap.GetStream()))
+					{
+						var colours = Enumerable.Range(0, picture.Width).SelectMany(x => Enumerable.Range(0, picture.Height).Select(y => picture.GetPixel(x, y).ToArgb())).ToList();
+						Assert.Contains(grout.ToArgb(), colours);
+						Assert.DoesNotContain(parameters.NormalMapJointColor.ToArgb(), colours);
+					}
+				}
+			}
+			finally
+			{
+				Get.PritezaSettings.CurrentUserSettings.AutocreateEdges = edges;
+				Command.Processor.ClearStacks();
+				SmallLevel.Stop();
+			}
+		}
 	}
 }

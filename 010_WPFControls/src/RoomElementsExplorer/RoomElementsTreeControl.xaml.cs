@@ -993,7 +993,8 @@ namespace WPFControls.RoomElementsExplorer
                 Viewpoint current = new Viewpoint(string.Empty);
                 current.Assign(Get.Camera);
                 current.SaveInvisibleObjects(Get.CurLevel);
-                new ApertureCommands.ShowSideViewCommand().Invoke(null, null);
+                Viewpoint viewpoint = new Priteza.Datamodel.Priteza.Datamodel.Viewpoints.CameraViewOfRoomElementViewpoint(sel.SourceType, Get.Camera);
+                ApertureCommands.ViewpointManager.Instance.MoveToViewpoint(current, viewpoint, Get.CurRoom, false);
             }
         }
 

@@ -26,7 +26,7 @@ namespace Priteza.Framework.DraftElements
 	/// Entry point for the draft elements (dimensions, labels, lines, symbols, elevation marks) of
 	/// the document: which associated mode is current, which elements are visible and selected in
 	/// it, hit tests, bounds and the auto-built dimensions of the work views. Changes of the
-	/// document go through the Commander, which the commands module registers at start.
+	/// document go through the Commander, which the level editor module hands in when it is created.
 	/// </summary>
 	public static class DraftElementManager
 	{

@@ -56,12 +56,12 @@ namespace Priteza.MiroTo.BasketBrowser
         public Size ListItemSize { get; set; }
 
         /// <summary>
-        /// Gets the default list item size of a database type: 100 x 100 at the current DPI, as
-        /// the list uses for a type with no stored size
+        /// Gets the default list item size of a database type, as the list uses for a type with
+        /// no stored size and for the size reset
         /// </summary>
         public static Size GetListViewItemSize(DatabaseTypes databaseType)
         {
-            return DpiCompensateHelper.CompensateDpi(new Size(100, 100));
+            return GetDefaultSizeByDatabaseType(databaseType);
         }
 
 

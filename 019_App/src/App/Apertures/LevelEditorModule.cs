@@ -53,6 +53,9 @@ namespace App.Apertures
             // happens before the framework initializes the module still reaches ApertureEditor2.
             // The handler is never detached in the code shown.
             Get.PritezaSettings.CurrentUserSettings.OnModulePropertiesLoaded += OnModulePropertiesLoaded;
+            // The framework's draft element and edge editing goes through the commands library's commanders.
+            Priteza.Framework.DraftElements.DraftElementManager.Commander = new ApertureCommands.DraftElementCommander();
+            Priteza.Framework.ModuleCommunications.DataModelUpdator.Instance.EdgeCommander = ApertureCommands.EdgeCommander2.Instance;
         }
 
         #region AbstractModule Members

@@ -33,7 +33,7 @@ namespace App.Geometry
             if (!Single.IsNaN(room.DefaultHeight) && room.DefaultHeight > 0)
                 level.Height = room.DefaultHeight;
 
-            // Walls are drawn knot to knot, then the last knot is joined to close the room.
+            // Walls are drawn knot to knot, then the last knot is merged with the first one at its point to close the room.
             var walls = new Dictionary<Connection, Wall>();
             foreach (var result in ImportWalls(room))
             {
@@ -47,7 +47,7 @@ namespace App.Geometry
             {
                 level.Knots.DeselectAll();
                 level.Knots.Select(level.Knots[level.Knots.Count - 1]);
-                ApertureCommands.ImportCommands.CreateCloseRoomCommand().Invoke(true);
+                new ApertureCommands.ConnectKnotsCommand("Connect wallKnot").Invoke(true);
             }
 
             foreach (var pair in walls)

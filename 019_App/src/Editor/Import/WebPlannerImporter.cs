@@ -111,7 +111,7 @@ namespace Editor.Import
 			Framework.Get.CurLevel.Knots.DeselectAll();
 			// The last added knot is selected before the connect command runs.
 			Framework.Get.CurLevel.Knots.Select(Framework.Get.CurLevel.Knots[Framework.Get.CurLevel.Knots.Count - 1]);
-			new ApertureCommands.JoinKnotsCommand("Connect wallKnot").Invoke(true);
+			new ApertureCommands.ConnectKnotsCommand("Connect wallKnot").Invoke(true);
 		}
 		
 		private static void ImportApertures(JArray jApertures)

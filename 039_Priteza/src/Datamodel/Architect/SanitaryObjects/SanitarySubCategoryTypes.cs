@@ -275,7 +275,7 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
         Standard_Bathtub_101000 = 1103118,
         Standard_Shower_Cabin_305000 = 1103119,
         StandingWC = 1103120,
-        SubCategory_Default = 1103121,
+        SubCategory_Default = Unknown,
         Table = Cupboard,
         TallCupboards = 1103123,
         Tap = 1103124,

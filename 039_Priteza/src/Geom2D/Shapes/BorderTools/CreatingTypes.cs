@@ -13,8 +13,10 @@ namespace Priteza.Geom2D.Shapes.BorderTools
         Concave = 5,
         Convex = 6,
         CreateOnCenter = Center,
-        CreateOnInner = 8,
-        CreateOnOuter = 9,
+        // Inner and interior are the side Right builds on (inside a closed outline, the RelativeCCW +1
+        // side of a line); outer and exterior the side of Left.
+        CreateOnInner = Right,
+        CreateOnOuter = Left,
         DownRight = 10,
         Line = 11,
         MiddleAxis = Center,
@@ -23,7 +25,7 @@ namespace Priteza.Geom2D.Shapes.BorderTools
         Round = 15,
         SUBTRACT = 16,
         TopLeft = 17,
-        ToTheExterior = 18,
-        ToTheInterior = 19,
+        ToTheExterior = Left,
+        ToTheInterior = Right,
     }
 }

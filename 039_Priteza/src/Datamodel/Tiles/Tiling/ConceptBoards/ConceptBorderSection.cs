@@ -33,8 +33,8 @@ namespace Priteza.Datamodel.Tiles.Tiling.ConceptBoards
             // Working from the edges places the border inside the area, while any other
             // orientation places it outside.
             var borderType = this.Board.Orientation == ConceptBoardOrientation.FromEdges
-                               ? Geom2D.Shapes.BorderTools.CreatingTypes.Left
-                               : Geom2D.Shapes.BorderTools.CreatingTypes.Right;
+                               ? Geom2D.Shapes.BorderTools.CreatingTypes.ToTheInterior
+                               : Geom2D.Shapes.BorderTools.CreatingTypes.ToTheExterior;
 
             var region = new FreeBorderRegion(
                             new BorderCreationParams(gp,
