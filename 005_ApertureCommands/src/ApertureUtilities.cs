@@ -389,12 +389,16 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// Places a new dormer of the type at the point of the visible roof bevel; it becomes the
-		/// current dormer.
+		/// Places a new dormer of the type; it becomes the current dormer. In the wall view the
+		/// point lies on the visible face (the face tool), elsewhere it is a plan point (the plan
+		/// tool, the room importer) on the bevel below it.
 		/// </summary>
 		public static void CreateRoofDormer(RoofDormerTypes type, Point2D location)
 		{
-			new PlaceDormerCommand(CommandsStrings.CREATE_ROOFDORMER, type, location).Invoke(true);
+			if (Get.UIManager != null && Get.UIManager.ViewMode == ViewModes.Wall)
+				new PlaceDormerCommand(CommandsStrings.CREATE_ROOFDORMER, type, location).Invoke(true);
+			else
+				new MoveDormerCommand(CommandsStrings.CREATE_ROOFDORMER, type, location).Invoke(true);
 		}
 
 		/// <summary>

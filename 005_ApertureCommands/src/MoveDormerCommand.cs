@@ -53,11 +53,12 @@ public class MoveDormerCommand : LevelCommand
 		if (roofDormer == null)
 		{
 			roofDormer = new RoofDormer(RoofDormerConstructorClassFactory.CreateConstructor(dormerType));
-			Enumerator.RegisterNewInstance(roofDormer);
 		}
 		RoofDormer previous = CurrentLevel.CurrentRoofDormer;
 		roofBevel.RoofDormers.Add(roofDormer);
 		roofDormer.Connector = new Priteza.Datamodel.Architect.Connectors.RoofBevelConnector(roofBevel);
+		// The number is the level's next one, read through the connector just set.
+		Enumerator.RegisterNewInstance(roofDormer);
 		PositionDormer(roofDormer, position);
 		CurrentLevel.CurrentRoofDormer = roofDormer;
 		Priteza.Framework.ModuleCommunications.ChangeManager.Invalidate(roofDormer, Priteza.Framework.ModuleCommunications.ChangeAspect.Render3DData);

@@ -40,11 +40,12 @@ internal class PlaceDormerCommand : LevelCommand
 		if (roofDormer == null)
 		{
 			roofDormer = new RoofDormer(RoofDormerConstructorClassFactory.CreateConstructor(dormerType));
-			Enumerator.RegisterNewInstance(roofDormer);
 		}
 		RoofDormer previous = CurrentLevel.CurrentRoofDormer;
 		wall.RoofBevel.RoofDormers.Add(roofDormer);
 		roofDormer.Connector = new Priteza.Datamodel.Architect.Connectors.RoofBevelConnector(wall.RoofBevel);
+		// The number is the level's next one, read through the connector just set.
+		Enumerator.RegisterNewInstance(roofDormer);
 		Point2D point = position;
 		point.Y -= wall.Height;
 		PlaceOnOwnBevel(roofDormer, point);

@@ -183,7 +183,9 @@ namespace Program.Tests.Output
 			var tiles = lots[0].Descendants(ns + "Item").Single();
 			Assert.Equal((TileCount * 0.09).ToString("0.000", CultureInfo.InvariantCulture), tiles.Element(ns + "Qty").Value);
 			Assert.Equal((TileCount * 0.09 * 25 + 519.5).ToString("0.00", CultureInfo.InvariantCulture), gaeb.Descendants(ns + "BoQInfo").Single().Element(ns + "Totals").Element(ns + "Total").Value);
-			Assert.Equal(writer.ToString().Replace("utf-16", "utf-8"), File.ReadAllText(Path.Combine(folder, "Untitled.X84")));
+			// The two exports are the same but for the time each was written at.
+			Func<string, string> untimed = text => System.Text.RegularExpressions.Regex.Replace(text, "<Time>[^<]*</Time>", "");
+			Assert.Equal(untimed(writer.ToString().Replace("utf-16", "utf-8")), untimed(File.ReadAllText(Path.Combine(folder, "Untitled.X84"))));
 		}
 
 		/// <summary>

@@ -2195,12 +2195,13 @@ namespace Priteza.MiroTo.BasketBrowser
         }
 
         /// <summary>
-        /// Selects the current database again, so its brands and series are read anew.
+        /// Selects the current database again, so its brands and series are read anew (the list is
+        /// cleared first: a fill of the brand or series already shown only resumes its images).
         /// </summary>
         public void RefreshBasketStructure()
         {
             if (SelectedDatabaseInfo != null)
-                SetSelectedDatabaseItem(SelectedDatabaseInfo);
+                UpdateSelectedDatabaseSeriesFromCurruntDatabaseSeries();
         }
 
         public void OpenInBrowser()

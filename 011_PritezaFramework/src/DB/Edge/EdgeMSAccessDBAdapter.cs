@@ -378,7 +378,7 @@ namespace Priteza.Framework.DB.Edge
         #region Select
 
         /// <summary>
-        /// Finds one Corner or Lead object for a series, shape, material variation and height.
+        /// Finds one edge profile object (EdgeOuter or EdgeInner) for a series, shape, material variation and height.
         /// Every optional field is matched with IS NULL when it has no value, because "= NULL"
         /// never matches in SQL. Returns null when nothing matches or the connection fails.
         /// </summary>
@@ -408,8 +408,8 @@ namespace Priteza.Framework.DB.Edge
                 command.CommandText =
                     @" SELECT  *  FROM EdgeObject WHERE SeriesID = " + serieIDStr + " AND ShapeID = " + shapeIDStr +
                     " AND EMaterialID = " + materialIDStr +
-                    " AND (ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
-                       OR ObjectType =  " + (int)EdgeObjectType.CornerInner + @") AND EHeight = " + FloatToString(height);
+                    " AND (ObjectType = " + (int)EdgeObjectType.EdgeOuter + @"
+                       OR ObjectType =  " + (int)EdgeObjectType.EdgeInner + @") AND EHeight = " + FloatToString(height);
 
                 if (materialVariation.MaterialID2 == null)
                 {
@@ -737,8 +737,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                 command.CommandText =
                     @" SELECT  eo.SeriesID, eo.ShapeID, eo.ShapeID2, em.EBaseMaterialID  FROM EdgeObject eo, EMaterial em 
                         WHERE eo.SeriesID = " + serieIDStr + @" AND eo.EMaterialID = em.EMaterialID   
-                        AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
-                        OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @") 
+                        AND ( eo.ObjectType = " + (int)EdgeObjectType.EdgeOuter + @"
+                        OR eo.ObjectType =  " + (int)EdgeObjectType.EdgeInner + @") 
                         GROUP BY eo.SeriesID, eo.ShapeID, eo.ShapeID2, em.EBaseMaterialID";
 
                 using (DbDataReader reader = command.ExecuteReader())
@@ -857,8 +857,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                                         AND eo.ShapeID = " + edgeConfig.ShapeID + @"  
                                         AND em.EBaseMaterialID = " + edgeConfig.BaseMaterialID + @" 
                                         AND eo.EHeight = " + FloatToString(height) + @"
-                                        AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
-                                        OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @")";
+                                        AND ( eo.ObjectType = " + (int)EdgeObjectType.EdgeOuter + @"
+                                        OR eo.ObjectType =  " + (int)EdgeObjectType.EdgeInner + @")";
 
                 if (edgeConfig.ShapeID2 == null)
                 {
@@ -1003,7 +1003,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
 
         /// <summary>
         /// Returns each distinct length, as a boxed double, that has a price row for the given
-        /// configuration, material variation and height. Only Corner and Lead objects count.
+        /// configuration, material variation and height. Only edge profile objects (EdgeOuter, EdgeInner) count.
         /// </summary>
         public ArrayList GetLengthesEdge(
                                                         EdgeConfiguration configuration,
@@ -1023,8 +1023,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
                                       configuration.SerieID + @" AND eo.EMaterialID = " +
                                       materialVariation.Material.EMaterialID + @" 
                                 AND eo.ShapeID = " + configuration.ShapeID + @" AND eo.EHeight = " + FloatToString(height) + @"   
-                                AND eo.EdgeObjectID  = p.EdgeObjectID  AND ( eo.ObjectType = " + (int)EdgeObjectType.CornerOuter + @"
-                               OR eo.ObjectType =  " + (int)EdgeObjectType.CornerInner + @")";
+                                AND eo.EdgeObjectID  = p.EdgeObjectID  AND ( eo.ObjectType = " + (int)EdgeObjectType.EdgeOuter + @"
+                               OR eo.ObjectType =  " + (int)EdgeObjectType.EdgeInner + @")";
 
 
                 if (configuration.ShapeID2 != null)
@@ -1119,8 +1119,8 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
         }
 
         /// <summary>
-        /// Reads the price of the corner piece that belongs to an object. Lead uses the
-        /// LeadCornerList rows and Corner uses the CornerList rows. Any other edge type leaves
+        /// Reads the price of the corner piece that belongs to an object. Inner uses the
+        /// CornerInner rows and Outer uses the CornerOuter rows. Any other edge type leaves
         /// objectType at 0.
         /// </summary>
         public EdgePrice GetCornerPrice(EdgeObject edgeObject, EdgeType edgeType)
@@ -1262,7 +1262,7 @@ Shape eh  WHERE EdgeObjectID = " + id + @" AND eo.SeriesID = es.SeriesID  AND es
         }
 
         /// <summary>
-        /// Returns the distinct ObjectType values, CornerList or LeadCornerList, present for a
+        /// Returns the distinct ObjectType values, CornerOuter or CornerInner, present for a
         /// series, shape, material and height. The list is empty when there are none.
         /// </summary>
         public ArrayList GetCornerTypeForEdgeObject(EdgeConfiguration config, EMaterial material, double height)

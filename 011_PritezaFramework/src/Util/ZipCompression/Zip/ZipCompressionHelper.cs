@@ -12,7 +12,7 @@ namespace Priteza.Framework.Util.ZipCompression.Zip
     public class ZipCompressionHelper
     {
         /// <summary>
-        /// Whether ExtractZip also creates the folders that hold no file.
+        /// Whether CreateZip and ExtractZip also take the folders that hold no file.
         /// </summary>
         public bool CreateEmptyDirectories { get; set; }
 
