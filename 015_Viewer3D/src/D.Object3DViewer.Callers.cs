@@ -5,7 +5,8 @@ namespace Viewer3D
 {
     /// <summary>
     /// The preview controls' members (ObjectViewer.IObject3DViewer) on this viewer: their angles are in
-    /// radians, this viewer's in degrees.
+    /// radians, yaw first and a pitch that looks down when negative; this viewer's are degrees, the
+    /// height above the horizon first.
     /// </summary>
     public abstract partial class AbstractViewer3D
     {
@@ -16,14 +17,14 @@ namespace Viewer3D
             this.ResetView();
         }
 
-        public override void Reset(float verticalAngle, float horizontalAngle)
+        public override void Reset(float horizontalAngle, float verticalAngle)
         {
-            this.SetViewAngles(verticalAngle * DegreesPerRadian, horizontalAngle * DegreesPerRadian);
+            this.SetViewAngles(-verticalAngle * DegreesPerRadian, horizontalAngle * DegreesPerRadian);
         }
 
-        public override void Reset(float verticalAngle, float horizontalAngle, float distance)
+        public override void Reset(float horizontalAngle, float verticalAngle, float distance)
         {
-            this.SetViewAngles(verticalAngle * DegreesPerRadian, horizontalAngle * DegreesPerRadian, distance);
+            this.SetViewAngles(-verticalAngle * DegreesPerRadian, horizontalAngle * DegreesPerRadian, distance);
         }
 
         public override void ShowObject(Object3D object3D)

@@ -94,13 +94,14 @@ namespace SanitaryBrowser
             this.CurrentSeriesGroup = null;
             this.CurrentProductType = productType;
             this.CurrentProductLine = productLine;
+            this.CurrentSanitarySubCategory = subCategory;
             this.CurrentFilterSanitarySubCategory = subCategory;
             this.CurrentIDMObjectFilter = filter;
         }
 
         /// <summary>
         /// Takes the objects as the list's whole content (objects of hidden series left out), sorts
-        /// them by the user's sort mode and shows the first page.
+        /// them by the user's sort mode and shows the first page, or the landing page where it applies.
         /// </summary>
         private void LoadObjects(List<ISanitary> objects)
         {
@@ -114,9 +115,19 @@ namespace SanitaryBrowser
             this.ClearSearchText();
             this.SortObjectsForMode();
             this.FillListView(true, 0, true);
+            // Where nothing narrower than a brand is chosen, the landing page stands in for the list.
+            bool showLandingPage = this.ShouldShowLandingPage();
+            if (showLandingPage || this.landingShown)
+            {
+                this.ApplyLandingState(showLandingPage);
+                if (showLandingPage)
+                {
+                    this.RefreshLandingControl();
+                }
+            }
         }
 
-        /// <summary>Empties the list and forgets its objects.</summary>
+        /// <summary>Empties the list and forgets its objects and what they were shown for, so the next ShowObjects loads them anew.</summary>
         public void ClearList()
         {
             this.objectView.StopThread();
@@ -125,6 +136,7 @@ namespace SanitaryBrowser
             this.baseSanitaryObjects = new List<ISanitary>();
             this.SanitaryObjectsToShow = new List<ISanitary>();
             this.FilteredSanitaryObjects = null;
+            this.ResetCurrentSelection();
             this.ClearTabPages();
             this.objectView.ClearItems();
             this.objectView.Items.Clear();

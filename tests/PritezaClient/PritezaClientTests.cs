@@ -96,6 +96,17 @@ namespace Program.Tests.PritezaClient
 		}
 
 		[Fact]
+		public void AProjectSavedInANetworkSubfolderIsUploadedIntoThatSubfolder()
+		{
+			ProjectRecord project = NetworkProject("Hall");
+			Directory.CreateDirectory(project.ProjectFolder);
+			File.WriteAllText(project.ProjectFileName, "hall");
+
+			Assert.True(NetworkProjectOperation.UploadProject(project));
+			Assert.Equal("hall", File.ReadAllText(m_server.Local("Projects", "Team\\Hall\\Hall.vpr")));
+		}
+
+		[Fact]
 		public void AnOutdatedCopyIsDownloadedAgainAndAProjectThatAnotherUserHoldsStaysClosed()
 		{
 			ProjectRecord project = NetworkProject("Kitchen");

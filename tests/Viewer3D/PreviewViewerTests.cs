@@ -47,10 +47,26 @@ namespace Program.Tests.Viewer3D
         }
 
         [Fact]
+        public void TheFirstAngleTurnsAroundTheObject_AsThe360PictureSetDrivesIt()
+        {
+            // 032's PictureGeneratorForm: yaw 1, -20, -40 ... -340 degrees, pitch -22.5 degrees (looking down).
+            viewer.ShowObject(box);
+            float pitch = (float)(-Math.PI * 22.5 / 180);
+            viewer.Reset((float)(Math.PI * -20 / 180), pitch, 800f);
+            Point3D first = viewer.Camera.Location;
+            viewer.Reset((float)(Math.PI * -200 / 180), pitch, 800f);
+            Point3D second = viewer.Camera.Location;
+
+            Assert.Equal(800 * Math.Sin(Math.PI / 8), first.Z - 400, 3);
+            Assert.Equal(first.Z, second.Z, 3);
+            Assert.Equal(2 * 800 * Math.Cos(Math.PI / 8), (first - second).Length(), 3);
+        }
+
+        [Fact]
         public void FitObject_MovesTheCameraToWhereTheLargestSizeFillsTheAngleOfView()
         {
             viewer.ShowObject(box);
-            viewer.Reset((float)(Math.PI / 8), 0f, 5000f);
+            viewer.Reset(0f, -(float)(Math.PI / 8), 5000f);
 
             viewer.FitObject();
 

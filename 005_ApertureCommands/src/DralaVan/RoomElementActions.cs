@@ -1,6 +1,7 @@
 using System.Drawing;
 using ApertureCommands;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Architect.Murals;
 using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
 using Priteza.Geom2D;
@@ -23,9 +24,13 @@ namespace DralaVan
 	// acts, sketch vertices, wall and 3D parameter editors, mural scaling and picture export) have
 	// no command here and are named entries whose click does nothing.
 
+	/// <summary>
+	/// The element's properties: a mural's in the mural properties dialog, as the mural's menu shows
+	/// them, otherwise the current room object's.
+	/// </summary>
 	public class RoomElementProperties : ActionItem
 	{
-		public RoomElementProperties(RoomElement element = null) : base(CommandsStrings.PROPERTIES, new RoomObjectPropertiesAction()) { }
+		public RoomElementProperties(RoomElement element = null) : base(CommandsStrings.PROPERTIES, element is Mural mural ? new ShowMuralPropertiesCommand(mural) : (MenuCommand)new RoomObjectPropertiesAction()) { }
 	}
 
 	public class ActionCopy : ActionItem

@@ -41,11 +41,12 @@ namespace ObjectViewer
 
         public abstract void Reset();
 
-        /// <summary>Angles in radians: above the horizon, and around the vertical axis.</summary>
-        public abstract void Reset(float verticalAngle, float horizontalAngle);
+        /// <summary>Angles in radians: the turn around the vertical axis (yaw), then the pitch of the view
+        /// (negative looks down onto the object, as 032's 360-degree picture set turns the first).</summary>
+        public abstract void Reset(float horizontalAngle, float verticalAngle);
 
-        /// <summary>Angles in radians (above the horizon, around the vertical axis), and the distance.</summary>
-        public abstract void Reset(float verticalAngle, float horizontalAngle, float distance);
+        /// <summary>Angles in radians (yaw, then pitch: negative looks down), and the distance.</summary>
+        public abstract void Reset(float horizontalAngle, float verticalAngle, float distance);
 
         public abstract void ShowObject(Object3D object3D);
 

@@ -23,7 +23,7 @@ namespace Priteza.Priteza_Modul.Windows.Forms._3DObjectViewer
         /// <summary>Sideways shift (not used: the view turns around the object's middle), horizontal angle in radians and distance of the camera, level with the object.</summary>
         public void SetCameraLocation(float offsetX, float horizontalAngle, float distance)
         {
-            Reset(0f, horizontalAngle, distance);
+            Reset(horizontalAngle, 0f, distance);
         }
 
         public virtual void DisableValues() { }

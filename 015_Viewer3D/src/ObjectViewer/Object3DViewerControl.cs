@@ -71,9 +71,9 @@ namespace ObjectViewer
         /// <summary>The engine's view, its settings and pictures.</summary>
         public ViewAdapter Viewer3D => Adapter;
 
-        public void SetCameraPosition(float verticalAngle, float horizontalAngle, float distance)
+        public void SetCameraPosition(float horizontalAngle, float verticalAngle, float distance)
         {
-            Reset(verticalAngle, horizontalAngle, distance);
+            Reset(horizontalAngle, verticalAngle, distance);
         }
 
         public Operations AllowedOperations { get; set; }

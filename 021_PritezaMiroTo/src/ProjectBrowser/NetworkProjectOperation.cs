@@ -136,13 +136,13 @@ namespace Priteza.MiroTo.ProjectBrowser
         public static bool UploadProject(ProjectRecord pRecord)
         {
             string sourceProj = System.IO.Path.GetFullPath(pRecord.ProjectFolder);
-            // Drops the last path component, leaving the parent folder with a trailing backslash.
+            // Drops the last path component, leaving the parent folder with a trailing separator.
             // For example "N:\Net\A\Proj" becomes "N:\Net\A\".
-            string[] folders = sourceProj.Split('\\');
+            string[] folders = sourceProj.Split('\\', '/');
             sourceProj = string.Empty;
             for (int i = 0; i < folders.Length - 1; i++)
             {
-                sourceProj += folders[i] + "\\";
+                sourceProj += folders[i] + System.IO.Path.DirectorySeparatorChar;
             }
 
             // Stripping the network root leaves the subfolder relative to it. A project outside

@@ -450,10 +450,11 @@ namespace WPFControls.Explorers.TilesExplorer
         private void OnMenuItem_Click(object sender, RoutedEventArgs e)
         {
             var menuItem = e.OriginalSource as MenuItem;
-            // Each generated menu item carries its action in Tag. Items without an EventHandler
-            // there do nothing on click.
+            // Each generated menu item carries its action in Tag: the wrapper's action, or an
+            // EventHandler. Items with neither do nothing on click.
             var handler = menuItem.Tag as EventHandler;
             if (handler != null) handler(null, EventArgs.Empty);
+            (menuItem.Tag as DralaVan.CommandAction)?.PerformClick();
         }
 
         /// <summary>

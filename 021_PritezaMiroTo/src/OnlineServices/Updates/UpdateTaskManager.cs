@@ -1895,7 +1895,7 @@ public partial class UpdateTaskManager
     {
         if (updateItem.Type == CommonInternet.TransferData.VersionType.SaniDB)
         {
-            if (!SaniDBManager.Instance.LoadDatabase(updateItem.BrandID))
+            if (!SaniDBManager.Instance.LoadDatabase(updateItem.BrandID) && !DrametroDBManager.Instance.LoadDatabase(updateItem.BrandID))
                 IDMDbManager.Instance.LoadDatabase(updateItem.BrandID);
             UpdateItemManager.ClearSanyCashedVersionInfo();
         }
