@@ -16,7 +16,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom2D.Shapes.Tools;
 namespace ApertureCommands
 {
-    internal class TileSurfacesCommand : RoomBoardCommand
+    public class TileSurfacesCommand : RoomBoardCommand
     {
         private readonly bool hasExplicitSurfaces;
 

@@ -13,7 +13,7 @@ namespace ApertureCommands;
 /// Builds the floor board tiling for one room. It tiles the floor, then the other surfaces, then
 /// optionally optimizes.
 /// </summary>
-internal class FloorTileRoomCommand : RoomBoardCommand
+public class FloorTileRoomCommand : RoomBoardCommand
 {
     private readonly FloorTileBoard floorTileBoard;
 

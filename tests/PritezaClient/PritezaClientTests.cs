@@ -123,8 +123,10 @@ namespace Program.Tests.PritezaClient
 			Assert.False(NetworkProjectOperation.OpenProject(project));
 		}
 
-		[Fact]
-		public void TheCountAndTheListsOfNewUpdatesCompareTheServersUpdatesWithWhatIsInstalled()
+		/// <summary>
+		/// Sanitary databases TST and OLD (Drametro, version 2024.3) installed; no tile catalogue and no material library.
+		/// </summary>
+		private void InstallSanitaryDatabases()
 		{
 			string root = Path.Combine(m_folder, "Sanitary");
 			foreach (string brand in new[] { "TST", "OLD" })
@@ -143,6 +145,12 @@ namespace Program.Tests.PritezaClient
 			{
 				global::Priteza.Framework.DB.MaterialLibrary.MaterialLibraryDBManager.InitialiseEmpty("English");
 			}
+		}
+
+		[Fact]
+		public void TheCountAndTheListsOfNewUpdatesCompareTheServersUpdatesWithWhatIsInstalled()
+		{
+			InstallSanitaryDatabases();
 			m_server.Updates.AddRange(new[]
 			{
 				new UpdateItem { BrandID = "TST", Name = "Brand TST 2025", Type = VersionType.Sani, Version = new Version(2025, 1) },
@@ -153,6 +161,21 @@ namespace Program.Tests.PritezaClient
 
 			Assert.Equal(new[] { "Brand TST 2025" }, (List<string>)Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()", null));
 			Assert.Equal(2, (int)Get.OperationManager.Execute("void PritezaClient::GetCountAvaiblableNewUpdates()", null));
+		}
+
+		/// <summary>
+		/// A sanitary database's setup uploaded as the sanitary browser uploads it is a new update of that database.
+		/// </summary>
+		[Fact]
+		public void AnUploadedSanitarySetupIsANewUpdateOfItsDatabase()
+		{
+			InstallSanitaryDatabases();
+			string setup = Path.Combine(m_folder, "TST_Sani_Setup_2025_1_1.visdb");
+			File.WriteAllText(setup, "setup");
+
+			Assert.True((bool)Get.OperationManager.Execute("void PritezaClient::UploadDatabaseSetup(string, string)", setup, "TST", VersionType.SanitaryObjectSetup,
+				"Brand TST", new Version(2025, 1), null, null));
+			Assert.Equal(new[] { "Brand TST" }, (List<string>)Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()", null));
 		}
 
 		/// <summary>

@@ -2184,6 +2184,25 @@ namespace Priteza.MiroTo.BasketBrowser
             SetTooltips();
             UpdateTooltips();
             Get.SkinManager.SkinThemeChanged += ThemeManager_ThemeChanged;
+
+            // The selector and the pickers are shared by every browser: a chosen database type is
+            // skipped by a light browser (DatabaseTypesChanged), a picked brand or series is taken
+            // by the browser that ReloadSeriesIfDBChanged lets through.
+            CommonDatabaseManager.Instance.SelectionChanged += OnWorkModeChanged;
+            SystemDialogController.Instance.BasketBrowserBrandSeriesForm.SelectionChanged += ReloadSeriesIfDBChanged;
+            SystemDialogController.Instance.BasketBrowserBrandSeriesForm.VisibleChanged += OnBrandSeriesFormVisibleChanged;
+            SystemDialogController.Instance.SideBrowserBrandSeriesForm.SelectionChanged += ReloadSeriesIfDBChanged;
+            SystemDialogController.Instance.SideBrowserBrandSeriesForm.VisibleChanged += OnSideBrowserBrandSeriesFormVisibleChanged;
+            SystemDialogController.Instance.SideBrowserBrandSeriesForm.ForwardButtonClick += OnButtonDatabaseBrand_Click;
+            SystemDialogController.Instance.SideBrowserBrandSeriesForm.BackButtonClick += SetBrandButtonActive;
+            SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.SeriesSelectionChanged += ReloadSeriesIfDBChanged;
+            // The object-filter and variation forms are opened from the full browser only.
+            if (!lightBrowserMode)
+            {
+                SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.SelectionChanged += SetIDMObjectFilter;
+                SystemDialogController.Instance.BasketBrowserIDMObjectFilterForm.TabChanged += SetIDMAppearanceText;
+                SystemDialogController.Instance.IDMObjectVariationForm.SelectionChanged += SetBrowserSanitaryData;
+            }
         }
 
         /// <summary>

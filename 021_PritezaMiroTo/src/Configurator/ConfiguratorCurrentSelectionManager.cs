@@ -630,8 +630,8 @@ namespace Priteza.MiroTo.Configurator {
 
         #region Applying
 
-        // The configurator's changes to the room, through the program's own commands. Boards go to
-        // the region tool, as when they are dropped from the browser.
+        // The configurator's changes to the room, through the program's own commands. The chosen
+        // boards tile the current room at once.
 
         public static void ApplySanitarySet(SanitarySet set, ArmatureSet armatureSet, AccessorySet accessorySet) {
             new ApertureCommands.ReplaceSanitaryObjectsCommand(FrameworkStrings.CHANGE_OBJECT_VARIATIONS, set).Invoke();
@@ -658,14 +658,12 @@ namespace Priteza.MiroTo.Configurator {
         public static void TileWall(WallTileBoard wallBoard, FloorTileBoard floorBoard) {
             Get.TileSelector.CurrentWallTileBoard = wallBoard;
             Get.TileSelector.CurrentFloorTileBoard = floorBoard;
-            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.TilingRegion);
-            Get.UIManager.TilePlaceMode = TilePlaceModes.WallTileBoard;
+            new ApertureCommands.TileSurfacesCommand(wallBoard, floorBoard, false).Invoke();
         }
 
         public static void TileFloor(FloorTileBoard board) {
             Get.TileSelector.CurrentFloorTileBoard = board;
-            Get.UIManager.SetCurrentToolType(Priteza.Framework.UI.Tools.ToolTypes.TilingRegion);
-            Get.UIManager.TilePlaceMode = TilePlaceModes.FloorTileBoard;
+            new ApertureCommands.FloorTileRoomCommand(board).Invoke();
         }
 
         #endregion

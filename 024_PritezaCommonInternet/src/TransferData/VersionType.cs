@@ -69,6 +69,8 @@ namespace Priteza.CommonInternet.TransferData
 		ProgramFile=Application,
 		MaterialLibraryDatabase=Material,
 		MapTiles=Tile,
+		// The setup of a sanitary database that SanitarySetupBuilder uploads (brand ID, version of its update).
+		SanitaryObjectSetup=Sani,
 
 		// Components the update manager names that have no value above.
 		AddonDB=100,
@@ -85,7 +87,6 @@ namespace Priteza.CommonInternet.TransferData
 		PritezaSchema=114,
 		ProgramDemoVersion=115,
 		SanSku=118,
-		SanitaryObjectSetup=119,
 		UConfig=120,
 		VeryfiAlgoDll=121,
 		vndb=122,

@@ -56,6 +56,8 @@ namespace App.Apertures
             // The framework's draft element and edge editing goes through the commands library's commanders.
             Priteza.Framework.DraftElements.DraftElementManager.Commander = new ApertureCommands.DraftElementCommander();
             Priteza.Framework.ModuleCommunications.DataModelUpdator.Instance.EdgeCommander = ApertureCommands.EdgeCommander2.Instance;
+            // Room object pictures (plan and wall views) are rendered through the 3D viewer, not the default placeholder.
+            Priteza.Geom3D.Objects3d.Object3D.CurImageGenerator = new global::Viewer3D.ViewerImageGenerator();
         }
 
         #region AbstractModule Members
