@@ -48,9 +48,10 @@ namespace Program.Tests.DxfConvert
 			// Each box: 6 sides of 2 triangles.
 			Assert.Equal(2, meshes.Count);
 			Assert.All(meshes, mesh => Assert.Equal(36, mesh.Geometry.Indexes.Count));
-			// 600 wide, 400 deep, 800 high, standing 1200 apart along the wall (the file's axes are the drawing's).
+			// 600 wide, 400 deep, 800 high, standing on the floor 1200 apart along the wall: read back with Z up, as they stand.
 			var boxes = meshes.Select(mesh => mesh.CalculateBoundingBox()).ToList();
 			Assert.All(boxes, b => Assert.Equal(new[] { 400.0, 600.0, 800.0 }, new[] { b.SizeX, b.SizeY, b.SizeZ }.Select(x => Math.Round(x)).OrderBy(x => x)));
+			Assert.All(boxes, b => Assert.Equal((0.0, 800.0), (Math.Round(b.MinZ), Math.Round(b.SizeZ))));
 			Assert.Equal(1200, boxes[0].CenterPoint.Distance(boxes[1].CenterPoint), 1);
 
 			// Without a group (the scene export's call) the whole level is written: its walls, floors and door besides the boxes.

@@ -164,21 +164,6 @@ namespace Program.Tests.PritezaClient
 		}
 
 		/// <summary>
-		/// A sanitary database's setup uploaded as the sanitary browser uploads it is a new update of that database.
-		/// </summary>
-		[Fact]
-		public void AnUploadedSanitarySetupIsANewUpdateOfItsDatabase()
-		{
-			InstallSanitaryDatabases();
-			string setup = Path.Combine(m_folder, "TST_Sani_Setup_2025_1_1.visdb");
-			File.WriteAllText(setup, "setup");
-
-			Assert.True((bool)Get.OperationManager.Execute("void PritezaClient::UploadDatabaseSetup(string, string)", setup, "TST", VersionType.SanitaryObjectSetup,
-				"Brand TST", new Version(2025, 1), null, null));
-			Assert.Equal(new[] { "Brand TST" }, (List<string>)Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()", null));
-		}
-
-		/// <summary>
 		/// The customer as the callers pass it (this build makes none: its hardware id is a licence code).
 		/// </summary>
 		[Fact]
@@ -208,11 +193,13 @@ namespace Program.Tests.PritezaClient
 
 
 		/// <summary>
-		/// A setup larger than one chunk arrives whole and is distributed; a cancelled upload leaves nothing.
+		/// A setup larger than one chunk arrives whole and is distributed as a new update of its database; a cancelled
+		/// upload leaves nothing.
 		/// </summary>
 		[Fact]
 		public void ADatabaseSetupIsUploadedInChunksAndDistributed()
 		{
+			InstallSanitaryDatabases();
 			string setup = Path.Combine(m_folder, "TST_Sani_Setup_2025_1_1.visdb");
 			byte[] content = new byte[2500000];
 			new Random(3).NextBytes(content);
@@ -227,6 +214,7 @@ namespace Program.Tests.PritezaClient
 			Assert.Equal("TST", distributed.BrandID);
 			Assert.Equal(VersionType.SanitaryObjectSetup, distributed.Type);
 			Assert.Equal(content.Length, distributed.Size);
+			Assert.Equal(new[] { "Brand TST" }, (List<string>)Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()", null));
 
 			string later = Path.Combine(m_folder, "TST_Sani_Setup_2025_2_1.visdb");
 			File.WriteAllBytes(later, content);

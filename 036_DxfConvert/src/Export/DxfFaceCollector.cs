@@ -32,7 +32,10 @@ namespace DxfConvert.Export
                 {
                     foreach (var part in element.Value)
                     {
-                        Point3DF[] points = part.Key.Points.Select(p => new Point3DF(part.Value.Transform(p.ToGeom3DPoint3DRightBackwardUp()))).ToArray();
+                        // Export3D takes the wrapper's right-up-forward points (it writes X, Z, Y), as
+                        // the DXF import reads them back (X, -Y, Z): placed in Geom3D, then turned back.
+                        Point3DF[] points = part.Key.Points.Select(p => part.Value.Transform(p.ToGeom3DPoint3DRightBackwardUp()))
+                            .Select(p => new Point3DF(p.X, p.Z, -p.Y)).ToArray();
                         result.Add(new Dxf3DObjects(element.Key.ToString(), points, part.Key.Indexes.ToArray()));
                     }
                 }
