@@ -21,7 +21,6 @@ namespace TilingFunctionality
     public static class TileBrowser
     {
         private static Tile selectedTile;
-        private static TileBrowserClosedHandler closedInConfigurator;
 
         public static Tile SelectedTile
         {
@@ -57,14 +56,10 @@ namespace TilingFunctionality
         public static event TileBrowserClosedHandler Closed;
 
         /// <summary>The configurator's handler, handed over when the browser opens in configurator mode.</summary>
-        public static event TileBrowserClosedHandler ClosedInConfigurator
-        {
-            add { closedInConfigurator += value; }
-            remove { closedInConfigurator -= value; }
-        }
+        public static event TileBrowserClosedHandler ClosedInConfigurator;
 
         /// <summary>True while the browser is open and someone waits for the choice made in it.</summary>
-        public static bool IsWaitingForChoice => Form != null && Form.Visible && (Closed != null || closedInConfigurator != null);
+        public static bool IsWaitingForChoice => Form != null && Form.Visible && (Closed != null || ClosedInConfigurator != null);
 
         public static void SelectBrand(Brand brand)
         {
@@ -91,7 +86,7 @@ namespace TilingFunctionality
         {
             ViewMode = viewMode == TBViewModes.Tilesets ? TBViewModes.Tilesets : TBViewModes.Tiles;
             if (configuratorHandler != null)
-                closedInConfigurator += configuratorHandler;
+                ClosedInConfigurator += configuratorHandler;
             if (Form == null || Form.IsDisposed)
                 Form = new TileBrowserForm();
             Form.Fill();
@@ -124,7 +119,7 @@ namespace TilingFunctionality
                     ApplyToTileSelector(tile);
                 }
             }
-            closedInConfigurator?.Invoke(result);
+            ClosedInConfigurator?.Invoke(result);
             Closed?.Invoke(result);
         }
 

@@ -10,19 +10,27 @@ using Xunit;
 namespace Program.Tests.Priteza
 {
 	/// <summary>
-	/// A tiled section of a concept board: laid from the edges it is a frame inside the area, laid
-	/// from the center a ring around it.
+	/// The sections of a concept board: a tiled section laid from the edges is a frame inside the area, laid
+	/// from the center a ring around it; a border section lies where the rest of the board goes on.
 	/// </summary>
+	[Collection(FrameworkCollection.Name)]
 	public class ConceptBoardTests
 	{
 		private static Region SectionOf(ConceptBoardOrientation orientation, out Area remaining)
 		{
-			ConceptBoard board = new ConceptBoard(orientation);
 			Tile tile = new Tile(1) { Width = 100, Height = 100, JointSize = 2 };
-			ConceptTilingSection section = new ConceptTilingSection(board, new SimpleSchema(tile), new JointSettings(),
+			ConceptTilingSection section = new ConceptTilingSection(new ConceptBoard(orientation), new SimpleSchema(tile), new JointSettings(),
 				WBSectionHeightType.Absolute, 100, WBSectionHeightType.Absolute, 100);
 			Area area = new Area(0, 0, 1000, 1000);
 			return section.CreateRegion(area, area, out remaining);
+		}
+
+		private static Region BorderOf(ConceptBoardOrientation orientation, out Area remaining)
+		{
+			Tile tile = new Tile(1) { Width = 100, Height = 100, JointSize = 2 };
+			Area area = new Area(0, 0, 1000, 1000);
+			return new ConceptBorderSection(new ConceptBoard(orientation), new SimpleSchema(tile),
+				new SimpleSchema(tile), new JointSettings(), WBSectionHeightType.Absolute, 100).CreateRegion(area, area, out remaining);
 		}
 
 		[Fact]
@@ -36,6 +44,18 @@ namespace Program.Tests.Priteza
 
 			Region ring = SectionOf(ConceptBoardOrientation.FromCenter, out remaining);
 			Assert.Equal(1100 * 1100 - 1000 * 1000, ring.FullArea.CalculateArea(), 3);
+		}
+
+		[Fact]
+		public void TheBorderLiesOnTheSideTheRemainingAreaLeavesFree()
+		{
+			Area remaining;
+			Region frame = BorderOf(ConceptBoardOrientation.FromEdges, out remaining);
+			Assert.True(remaining.CalculateArea() < 1000 * 1000);
+			Assert.Equal(1000, frame.FullArea.GetBounds().MaxX, 3);
+
+			Region ring = BorderOf(ConceptBoardOrientation.FromCenter, out remaining);
+			Assert.True(ring.FullArea.GetBounds().MaxX > 1000);
 		}
 	}
 }

@@ -21,28 +21,6 @@ namespace Program.Tests.Priteza
         private static void Click(Control control) =>
             typeof(Control).GetMethod("OnClick", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { EventArgs.Empty });
 
-        /// <summary>Clicks the menu item while a timer types the file name into the dialog that it opens.</summary>
-        private static void ClickThroughFileDialog(MenuItem item, string file)
-        {
-            Timer timer = new Timer { Interval = 200 };
-            timer.Tick += (s, e) =>
-            {
-                Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !(f is PatternEditorForm));
-                if (dialog == null)
-                    return;
-                timer.Stop();
-                Control[] all = Descendants(dialog).ToArray();
-                all.OfType<ComboBox>().First(c => c.Visible && c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-                all.OfType<Button>().First(b => b.Visible && (b.Text.Replace("&", "") == "Save" || b.Text.Replace("&", "") == "Open")).PerformClick();
-            };
-            timer.Start();
-            item.PerformClick();
-            timer.Dispose();
-        }
-
-        private static System.Collections.Generic.IEnumerable<Control> Descendants(Control control) =>
-            control.Controls.Cast<Control>().SelectMany(c => new[] { c }.Concat(Descendants(c)));
-
         [Fact]
         public void TemplateShapeAndFileActions()
         {
@@ -77,14 +55,14 @@ namespace Program.Tests.Priteza
 
                 try
                 {
-                    ClickThroughFileDialog(Field<MenuItem>(form, "m_menuItemSave"), file);
+                    SanitaryBrowser.ElneNoPricesAndPicturesTests.ThroughFileDialog(file, () => Field<MenuItem>(form, "m_menuItemSave").PerformClick());
                     Assert.True(File.Exists(file));
 
                     Click(Field<Label>(form, "m_labelNewFigure"));
                     Assert.Empty(Field<PatternManager>(form, "m_manager").Shapes);
                     Assert.Equal(3, templates.Items.Count);
 
-                    ClickThroughFileDialog(Field<MenuItem>(form, "m_menuItemLoad"), file);
+                    SanitaryBrowser.ElneNoPricesAndPicturesTests.ThroughFileDialog(file, () => Field<MenuItem>(form, "m_menuItemLoad").PerformClick());
                     // The file keeps only the template that the pattern uses.
                     Assert.Equal(30f, Assert.Single(templates.Items.Cast<ElementTemplate>()).Width);
                     PatternManager loaded = Field<PatternManager>(form, "m_manager");

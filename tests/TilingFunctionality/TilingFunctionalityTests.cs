@@ -179,6 +179,21 @@ namespace Program.Tests.TilingFunctionality
 			}
 		}
 
+		/// <summary>The small level's left room made current, its floor tiled with the tile as the region tools tile it.</summary>
+		private static ContainerRegion FloorTiledWith(Tile tile)
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			Room room = level.Rooms[0];
+			level.Rooms.Current = room;
+			var floor = (ContainerRegion)room.Floor.Surface.MainRegion;
+			Region region = floor.RegionsInHiererhy.OfType<TexturedRegion>().First();
+			Type tileRegionCommand = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.TileRegionCommand", true);
+			((Command)Activator.CreateInstance(tileRegionCommand, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
+				new object[] { "Tile", region, new SimpleSchema(tile) }, null)).Invoke(true);
+			SmallLevel.Update();
+			return floor;
+		}
+
 		/// <summary>
 		/// As the region editor's "replace tile" runs: the browser opens on the floor's tile, another tile is
 		/// selected in it and taken with OK; the floor region is tiled with the new tile, and undo gives the old back.
@@ -195,15 +210,7 @@ namespace Program.Tests.TilingFunctionality
 			{
 				using (var db = new TileDatabase())
 				{
-					Level level = SmallLevel.Build(out _, out _);
-					Room room = level.Rooms[0];
-					level.Rooms.Current = room;
-					var floor = (ContainerRegion)room.Floor.Surface.MainRegion;
-					Region region = floor.RegionsInHiererhy.OfType<TexturedRegion>().First();
-					Type tileRegionCommand = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.TileRegionCommand", true);
-					((Command)Activator.CreateInstance(tileRegionCommand, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-						new object[] { "Tile", region, new SimpleSchema(db[701]) }, null)).Invoke(true);
-					SmallLevel.Update();
+					ContainerRegion floor = FloorTiledWith(db[701]);
 					Func<TiledRegion> tiled = () => floor.RegionsInHiererhy.OfType<TiledRegion>().Single();
 					Assert.Equal(701u, tiled().TilingSchema.MainTile.TileID);
 
@@ -245,15 +252,7 @@ namespace Program.Tests.TilingFunctionality
 			{
 				using (var db = new TileDatabase())
 				{
-					Level level = SmallLevel.Build(out _, out _);
-					Room room = level.Rooms[0];
-					level.Rooms.Current = room;
-					var floor = (ContainerRegion)room.Floor.Surface.MainRegion;
-					Region region = floor.RegionsInHiererhy.OfType<TexturedRegion>().First();
-					Type tileRegionCommand = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.TileRegionCommand", true);
-					((Command)Activator.CreateInstance(tileRegionCommand, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null,
-						new object[] { "Tile", region, new SimpleSchema(db[701]) }, null)).Invoke(true);
-					SmallLevel.Update();
+					ContainerRegion floor = FloorTiledWith(db[701]);
 					TiledRegion tiled = floor.RegionsInHiererhy.OfType<TiledRegion>().Single();
 					Color grout = Color.FromArgb(200, 30, 30);
 					tiled.JointSettings.Grout = new Grout(1) { RGB = grout };

@@ -150,9 +150,6 @@ namespace Priteza.Framework.Document
                 {
                     MaxDegreeOfParallelism = Math.Min(4, Environment.ProcessorCount)
                 };
-                // The workers read UseCacheForProjectFolderTree at once; its settings node is made at the first read,
-                // so it is read here first, on this thread.
-                _ = Get.PritezaSettings.CurrentUserSettings.UseCacheForProjectFolderTree;
                 Parallel.ForEach(subfolders, options, subfolder => 
                 {
                     ProjectFolderInfo projectFolderInfo = GetProjectFolderInfo(subfolder, false);
@@ -248,9 +245,6 @@ namespace Priteza.Framework.Document
                     MaxDegreeOfParallelism = Math.Min(4, Environment.ProcessorCount)
                 };
 
-                // The workers read UseCacheForProjectFolderTree at once; its settings node is made at the first read,
-                // so it is read here first, on this thread.
-                _ = Get.PritezaSettings.CurrentUserSettings.UseCacheForProjectFolderTree;
                 Parallel.ForEach(subfolders, options, subfolder =>
                 {
                     ProjectFolderInfo subfolderInfo = GetProjectFolderInfo(subfolder, false);

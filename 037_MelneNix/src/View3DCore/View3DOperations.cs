@@ -110,16 +110,8 @@ namespace View3DCore
 		{
 			string folder = Path.Combine(Get.Document.FolderPath ?? Get.PritezaSettings.ProjectsPath, ProjectRecord.PICTURES_FOLDER_NAME);
 			Directory.CreateDirectory(folder);
-			int number = 1;
-			while (File.Exists(PictureFile(folder, number)))
-				number++;
-			SavePicture(PictureFile(folder, number));
+			SavePicture(FileNameGenerator.GenerateNextFileName(Path.Combine(folder, ProjectRecord.PICTURES_FOLDER_NAME + " #.jpg"), '#'));
 			return null;
-		}
-
-		private static string PictureFile(string folder, int number)
-		{
-			return Path.Combine(folder, ProjectRecord.PICTURES_FOLDER_NAME + " " + number + ".jpg");
 		}
 
 		private static object SavePictureWithDialog(params object[] p)

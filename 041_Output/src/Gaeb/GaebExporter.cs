@@ -24,12 +24,12 @@ namespace Output.Gaeb
 		public const string Namespace = "http://www.gaeb.de/GAEB_DA_XML/DA84/3.2";
 		public const string Extension = "X84";
 
-		/// <summary>Writes the bill of quantities; a project without positions is refused.</summary>
-		public static void Write(TextWriter textWriter, Document document)
+		/// <summary>Writes the bill of quantities (of the rows given, else the document's); a project without positions is refused.</summary>
+		public static void Write(TextWriter textWriter, Document document, List<PartListRow> rows = null)
 		{
 			if (document == null)
 				throw new InvalidOperationException(ModuleImpl.OutputStrings.NO_PROJECT);
-			List<PartListRow> rows = PartListExporter.GetRows(document);
+			rows = rows ?? PartListExporter.GetRows(document);
 			if (rows.Count == 0)
 				throw new InvalidOperationException(ModuleImpl.OutputStrings.PART_LIST_EMPTY);
 
@@ -154,23 +154,24 @@ namespace Output.Gaeb
 			return value.ToString(format, CultureInfo.InvariantCulture);
 		}
 
-		public static void WriteFile(string fileName, Document document)
+		public static void WriteFile(string fileName, Document document, List<PartListRow> rows)
 		{
 			using (var writer = new StreamWriter(fileName, false, new UTF8Encoding(false)))
-				Write(writer, document);
+				Write(writer, document, rows);
 		}
 
 		/// <summary>"void Output::GAEBExport(void)": to a file that the user names.</summary>
 		public static object Export(params object[] parameters)
 		{
-			if (PartListExporter.GetRowsOrTell() == null)
+			List<PartListRow> rows = PartListExporter.GetRowsOrTell();
+			if (rows == null)
 				return null;
 			string fileName = PartListExporter.AskFileName("GAEB DA XML (*." + Extension + ")|*." + Extension, Extension, null);
 			if (fileName == null)
 				return null;
 			try
 			{
-				WriteFile(fileName, Get.Document);
+				WriteFile(fileName, Get.Document, rows);
 			}
 			catch (Exception ex)
 			{
@@ -189,11 +190,12 @@ namespace Output.Gaeb
 		{
 			string folder = parameters?.FirstOrDefault() as string ?? Get.Document?.FolderPath;
 			Document document = Get.Document;
-			if (folder == null || document == null || PartListExporter.GetRows(document).Count == 0)
+			List<PartListRow> rows = folder == null || document == null ? null : PartListExporter.GetRows(document);
+			if (rows == null || rows.Count == 0)
 				return null;
 			try
 			{
-				WriteFile(Path.Combine(folder, Path.GetFileNameWithoutExtension(document.FileName ?? "Project") + "." + Extension), document);
+				WriteFile(Path.Combine(folder, Path.GetFileNameWithoutExtension(document.FileName ?? "Project") + "." + Extension), document, rows);
 			}
 			catch (Exception ex)
 			{

@@ -182,7 +182,7 @@ namespace Output.Pages
 			Get.UIManager.SendMessage(new ChangeUIModeMessage(null, WorkModes.OutputPlan));
 		}
 
-		private static PlanPageNodeSettings GetSettings(AssociatedMode mode)
+		internal static PlanPageNodeSettings GetSettings(AssociatedMode mode)
 		{
 			Document document = Get.Document;
 			return mode != null && document != null && document.PlanPageNodeSettings.TryGetValue(mode, out PlanPageNodeSettings settings) ? settings : null;

@@ -88,10 +88,7 @@ namespace Output.Pages
 		{
 			Image old = m_preview.Image;
 			AssociatedMode mode = OutputPages.CurrentMode;
-			PlanPageNodeSettings settings = null;
-			if (mode != null && Get.Document != null && Get.Document.PlanPageNodeSettings.TryGetValue(mode, out PlanPageNodeSettings found))
-				settings = found;
-			m_preview.Image = mode == null ? null : OutputPages.RenderPage(mode, settings, 40);
+			m_preview.Image = mode == null ? null : OutputPages.RenderPage(mode, OutputPages.GetSettings(mode), 40);
 			old?.Dispose();
 		}
 
