@@ -153,6 +153,11 @@ namespace LorleRelApplication
 		/// </summary>
 		public void Authentication()
 		{
+			if (!m_enable)
+			{
+				return;
+			}
+
 			Thread thread = new Thread(AuthenticationInternal)
 			{
 				Priority = ThreadPriority.BelowNormal,

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.Linq;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Regions;
@@ -24,7 +25,7 @@ namespace TilingFunctionality
     public static class Thumbnails
     {
         /// <summary>
-        /// The schema laid on a square region and drawn: each tile in its colour, the joints between them.
+        /// The schema laid on a square region and drawn: each tile's picture, the joints between them.
         /// The scale is in pixels per millimetre; 0 fits about four tiles across.
         /// </summary>
         public static Image CreateSchemaThumbnail(TilingSchema schema, Size size, double scale, JointSettings joints)
@@ -43,12 +44,15 @@ namespace TilingFunctionality
 
         /// <summary>
         /// The tiles of the tiled region within the bounds (millimetres) drawn at the scale (pixels per
-        /// millimetre): each tile in its material's colour, the joints in the joint colour.
+        /// millimetre): each tile's picture laid on the whole tile and cut to its part (a tile without a
+        /// picture in its material's colour), the joints in the joint colour.
         /// </summary>
         public static Bitmap DrawTiles(TiledRegion region, Rectangle2D bounds, double scale, Color jointColour)
         {
             var size = new Size(Math.Max(1, (int)Math.Ceiling(bounds.Width * scale)), Math.Max(1, (int)Math.Ceiling(bounds.Height * scale)));
+            Func<Point2D, PointF> pixel = p => new PointF((float)((p.X - bounds.MinX) * scale), (float)(size.Height - (p.Y - bounds.MinY) * scale));
             var bitmap = new Bitmap(size.Width, size.Height);
+            var pictures = new Dictionary<Tile, Image>();
             using (Graphics g = Graphics.FromImage(bitmap))
             {
                 g.Clear(jointColour);
@@ -57,12 +61,33 @@ namespace TilingFunctionality
                     foreach (TileRegion tile in region.TileRegions)
                     {
                         PointF[] outline = (tile.Area ?? tile.GetFullArea()).CreateLinesFromShape(null, 0.5).Cast<Line2D>()
-                            .Select(l => new PointF((float)((l.GetP1().X - bounds.MinX) * scale), (float)(size.Height - (l.GetP1().Y - bounds.MinY) * scale))).ToArray();
+                            .Select(l => pixel(l.GetP1())).ToArray();
                         if (outline.Length < 3)
                             continue;
-                        Color colour = tile.Tile?.AdvancedMaterial?.Diffuse ?? Color.WhiteSmoke;
-                        using (var brush = new SolidBrush(colour))
-                            g.FillPolygon(brush, outline);
+                        Image picture = null;
+                        if (tile.Tile != null && !pictures.TryGetValue(tile.Tile, out picture))
+                            pictures[tile.Tile] = picture = LoadPicture(tile.Tile);
+                        if (picture != null)
+                        {
+                            // The picture's top left, top right and bottom left corners on the whole tile, turned as GetFullArea turns it.
+                            Point2D c = tile.TileCenter;
+                            double w = tile.Tile.Width / 2, h = tile.Tile.Height / 2;
+                            var turn = new AffineTransform();
+                            turn.Translate(c.X, c.Y);
+                            turn.Rotate(region.TilingSchema.TileAngle + tile.Angle);
+                            turn.Translate(-c.X, -c.Y);
+                            PointF[] corners = { pixel(turn.Transform(new Point2D(c.X - w, c.Y + h))), pixel(turn.Transform(new Point2D(c.X + w, c.Y + h))), pixel(turn.Transform(new Point2D(c.X - w, c.Y - h))) };
+                            using (var part = new GraphicsPath())
+                            {
+                                part.AddPolygon(outline);
+                                g.SetClip(part);
+                                g.DrawImage(picture, corners);
+                                g.ResetClip();
+                            }
+                        }
+                        else
+                            using (var brush = new SolidBrush(tile.Tile?.AdvancedMaterial?.Diffuse ?? Color.WhiteSmoke))
+                                g.FillPolygon(brush, outline);
                         // The joint is drawn at least a pixel wide.
                         using (var pen = new Pen(jointColour))
                             g.DrawPolygon(pen, outline);
@@ -71,6 +96,11 @@ namespace TilingFunctionality
                 catch (Exception e)
                 {
                     ErrorManager.Report("TilingFunctionality::DrawTiles", e);
+                }
+                finally
+                {
+                    foreach (Image picture in pictures.Values)
+                        picture?.Dispose();
                 }
             }
             return bitmap;

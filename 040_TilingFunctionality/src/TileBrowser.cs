@@ -61,11 +61,12 @@ namespace TilingFunctionality
         /// <summary>True while the browser is open and someone waits for the choice made in it.</summary>
         public static bool IsWaitingForChoice => Form != null && Form.Visible && (Closed != null || ClosedInConfigurator != null);
 
+        /// <summary>The brand's first series is shown, with its tiles.</summary>
         public static void SelectBrand(Brand brand)
         {
             if (brand != SelectedBrand)
             {
-                SelectedSeries = null;
+                SelectedSeries = AllSeries().FirstOrDefault(s => brand != null && s.Brand?.BrandID == brand.BrandID);
                 selectedTile = null;
             }
             SelectedBrand = brand;
@@ -155,7 +156,6 @@ namespace TilingFunctionality
             if (series == null)
                 return Enumerable.Empty<Series>();
             return series.Cast<DictionaryEntry>().Select(e => e.Value as Series).Where(s => s != null)
-                .Where(s => SelectedBrand == null || s.Brand == null || s.Brand.BrandID == SelectedBrand.BrandID)
                 .OrderBy(s => s.Brand?.Name).ThenBy(s => s.Name);
         }
     }

@@ -41,17 +41,41 @@ namespace Priteza.PritezaClient
 
 		public static object GetCountAvaiblableNewUpdates(params object[] parameters)
 		{
-			return GetNewUpdates(VersionManager.GetVersions()).Count;
+			try
+			{
+				return GetNewUpdates(VersionManager.GetVersions()).Count;
+			}
+			catch (Exception ex)
+			{
+				ErrorManager.Report("PritezaClient::GetCountAvaiblableNewUpdates", ex);
+				return null;
+			}
 		}
 
 		public static object GetListAvaiblableTileUpdates(params object[] parameters)
 		{
-			return GetNewUpdates(VersionManager.GetVersionInfoOfTileBrands(false)).Select(i => i.Name).ToList();
+			try
+			{
+				return GetNewUpdates(VersionManager.GetVersionInfoOfTileBrands(false)).Select(i => i.Name).ToList();
+			}
+			catch (Exception ex)
+			{
+				ErrorManager.Report("PritezaClient::GetListAvaiblableTileUpdates", ex);
+				return null;
+			}
 		}
 
 		public static object GetListAvaiblableSaniUpdates(params object[] parameters)
 		{
-			return GetNewUpdates(VersionManager.GetVersionInfoOfSanitaryDatabases()).Select(i => i.Name).ToList();
+			try
+			{
+				return GetNewUpdates(VersionManager.GetVersionInfoOfSanitaryDatabases()).Select(i => i.Name).ToList();
+			}
+			catch (Exception ex)
+			{
+				ErrorManager.Report("PritezaClient::GetListAvaiblableSaniUpdates", ex);
+				return null;
+			}
 		}
 
 		/// <summary>

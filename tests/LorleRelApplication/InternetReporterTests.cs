@@ -19,9 +19,15 @@ namespace Program.Tests.LorleRelApplication
 	public class InternetReporterTests
 	{
 		/// <summary>
-		/// Each step runs when the calls before it have reached the service.
+		/// Each step runs when the calls before it have reached the service (with the reporter off, when a second has
+		/// gone by without a call).
 		/// </summary>
 		private static List<string> Run(Func<string, XElement, XElement> answer, params Action[] steps)
+		{
+			return Run(true, answer, steps);
+		}
+
+		private static List<string> Run(bool enable, Func<string, XElement, XElement> answer, params Action[] steps)
 		{
 			List<string> actions = new List<string>();
 			string saved = Get.PritezaSettings.WebServiceURL;
@@ -35,7 +41,7 @@ namespace Program.Tests.LorleRelApplication
 			}))
 			{
 				Get.PritezaSettings.WebServiceURL = service.Url;
-				InternetReporter.Instance.Enable = true;
+				InternetReporter.Instance.Enable = enable;
 				try
 				{
 					foreach (Action step in steps)
@@ -45,7 +51,7 @@ namespace Program.Tests.LorleRelApplication
 						// Until the step's first call has come and a second has gone by without another.
 						Stopwatch waited = Stopwatch.StartNew();
 						Stopwatch quiet = Stopwatch.StartNew();
-						while (waited.Elapsed < TimeSpan.FromSeconds(20) && (count == before || quiet.Elapsed < TimeSpan.FromSeconds(1)))
+						while (waited.Elapsed < TimeSpan.FromSeconds(20) && (count == before && enable || quiet.Elapsed < TimeSpan.FromSeconds(1)))
 						{
 							if (actions.Count != count)
 							{
@@ -98,6 +104,21 @@ namespace Program.Tests.LorleRelApplication
 			}, () => InternetReporter.Instance.ReportProgramClose());
 
 			Assert.Equal(new[] { "SimpleAuthentication" }, actions);
+		}
+
+		/// <summary>
+		/// With the reporter off, neither the start's authentication (the customer's data) nor an error nor the close
+		/// reaches the service.
+		/// </summary>
+		[Fact]
+		public void NothingIsSentWhileTheReporterIsOff()
+		{
+			List<string> actions = Run(false, (action, request) => null,
+				() => InternetReporter.Instance.Authentication(),
+				() => ErrorManager.Report("Viewer::Open", "cannot open", new InvalidOperationException("broken file")),
+				() => InternetReporter.Instance.ReportProgramClose());
+
+			Assert.Empty(actions);
 		}
 	}
 }

@@ -164,6 +164,23 @@ namespace Program.Tests.PritezaClient
 		}
 
 		/// <summary>
+		/// With the server down the lists and the count of new updates answer null, as the module's project calls do.
+		/// </summary>
+		[Fact]
+		public void WithTheServerDownTheUpdatesAnswerNull()
+		{
+			InstallSanitaryDatabases();
+			var closed = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+			closed.Start();
+			Get.PritezaSettings.NetworkServerPort = ((System.Net.IPEndPoint)closed.LocalEndpoint).Port;
+			closed.Stop();
+
+			Assert.Null(Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableTileUpdates()", null));
+			Assert.Null(Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()", null));
+			Assert.Null(Get.OperationManager.Execute("void PritezaClient::GetCountAvaiblableNewUpdates()", null));
+		}
+
+		/// <summary>
 		/// The customer as the callers pass it (this build makes none: its hardware id is a licence code).
 		/// </summary>
 		[Fact]

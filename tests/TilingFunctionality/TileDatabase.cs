@@ -11,7 +11,7 @@ namespace Program.Tests.TilingFunctionality
 {
 	/// <summary>
 	/// A tile catalogue the test makes: a SQLite file with the tables that the tile adapter reads (one brand, one
-	/// series, three tiles with their pictures), read and written by the program's own TileMSAccessDBAdapter (its
+	/// series, three tiles with their pictures, all brown), read and written by the program's own TileMSAccessDBAdapter (its
 	/// queries and readers) on a SQLite connection, as TileSQLDBAdapter opens MS SQL. It becomes the framework's
 	/// tile database (Get.TileDBManager) until disposed.
 	/// </summary>
@@ -30,6 +30,9 @@ namespace Program.Tests.TilingFunctionality
 				connection.Close();
 			}
 		}
+
+		/// <summary>The colour of the tiles' pictures.</summary>
+		public static readonly Color PictureColour = Color.FromArgb(140, 90, 40);
 
 		public readonly string Folder = Path.Combine(Path.GetTempPath(), "TileDatabase-" + Guid.NewGuid().ToString("N"));
 		private readonly string oldPicturesRoot, oldPatternsPath;
@@ -81,7 +84,11 @@ namespace Program.Tests.TilingFunctionality
 			Directory.CreateDirectory(pictures);
 			foreach (string name in new[] { "st30.png", "st20.png", "st10.png" })
 				using (var bitmap = new Bitmap(8, 8))
+				{
+					using (Graphics g = Graphics.FromImage(bitmap))
+						g.Clear(PictureColour);
 					bitmap.Save(Path.Combine(pictures, name), ImageFormat.Png);
+				}
 
 			var adapter = new SQLiteTileAdapter();
 			adapter.CreateConnection(file);

@@ -238,11 +238,46 @@ namespace Program.Tests.TilingFunctionality
 		}
 
 		/// <summary>
-		/// The tiles baker's OK, with the dialog's parameters: the current tiled region becomes the material to paint
-		/// with, its joints in the colour of the region's grout (not in the normal map's joint colour).
+		/// The browser opened on the program's default tile (of no brand in the catalogue) lists the catalogue's series;
+		/// a tile chosen in them is taken with OK. A brand chosen by its callers (the basket's "show in browser") lists
+		/// its series' tiles.
 		/// </summary>
 		[Fact]
-		public void ATiledRegionBaked_ItsJointsHaveTheGroutsColour()
+		public void TheBrowserOpenedOnTheDefaultTileListsTheCataloguesSeries_ATileIsChosenFromThem()
+		{
+			Tile current = Get.TileSelector.CurrentTile;
+			try
+			{
+				using (var db = new TileDatabase())
+				{
+					Get.TileSelector.CurrentTile = Get.TileSelector.DefaultTile;
+					new ShowTileBrowserAction().Invoke(null, null);
+					TileBrowserForm form = TileBrowser.Form;
+					Assert.Equal(new[] { "Ceramica / Stone" }, form.SeriesList.Items.Cast<object>().Select(i => i.ToString()));
+					form.SeriesList.SelectedIndex = 0;
+					Assert.Equal(3, form.ItemList.Items.Count);
+					form.ItemList.SelectedItem = form.ItemList.Items.Cast<ListEntry>().Single(e => ((Tile)e.Value).TileID == 703);
+					form.OkButton.PerformClick();
+					Assert.Equal(703u, ((Tile)Get.OperationManager.Execute("Tile TilingFunctionality::GetSelectedTile(void)")).TileID);
+
+					Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTile(Tile)", Get.TileSelector.DefaultTile);
+					Get.OperationManager.Execute("void TilingFunctionality::SetSelectedTileBrand(Brand)", db[701].Series.Brand);
+					Assert.Equal(new uint[] { 701, 702, 703 }, form.ItemList.Items.Cast<ListEntry>().Select(e => ((Tile)e.Value).TileID).OrderBy(id => id));
+				}
+			}
+			finally
+			{
+				Get.TileSelector.CurrentTile = current;
+			}
+		}
+
+		/// <summary>
+		/// The tiles baker's OK, with the dialog's parameters: the current tiled region becomes the material to paint
+		/// with, its tiles in their pictures' colour, its joints in the colour of the region's grout (not in the normal
+		/// map's joint colour).
+		/// </summary>
+		[Fact]
+		public void ATiledRegionBaked_ItsTilesShowTheirPicturesAndItsJointsTheGroutsColour()
 		{
 			SmallLevel.Start(folder);
 			Command.Processor.ClearStacks();
@@ -265,6 +300,7 @@ namespace Program.Tests.TilingFunctionality
 					{
 						var colours = Enumerable.Range(0, picture.Width).SelectMany(x => Enumerable.Range(0, picture.Height).Select(y => picture.GetPixel(x, y).ToArgb())).ToList();
 						Assert.Contains(grout.ToArgb(), colours);
+						Assert.Contains(TileDatabase.PictureColour.ToArgb(), colours);
 						Assert.DoesNotContain(parameters.NormalMapJointColor.ToArgb(), colours);
 					}
 				}
