@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Windows.Forms;
 using ApertureCommands;
 using Priteza.Datamodel.Architect.Lights;
+using Priteza.Framework;
+using Priteza.Framework.Forms;
 
 namespace DralaVan
 {
@@ -97,14 +99,25 @@ namespace DralaVan
 		public EditLightRGBCMF() : base(CommandsStrings.ADVANCED_PROPERTIES, new AdvancedLightPropertiesCommand()) { }
 	}
 
-	// No command of this version edits the sun's yaw offset or day time, shows the lighting of a
-	// light, turns a light's direction or rotation, or pastes a light array: these entries are
-	// shown disabled.
-
+	/// <summary>
+	/// Turns the sun about the vertical by the angle given in the program's angle dialog.
+	/// </summary>
 	public class EditOffsetSunYawCMF : CommandMenuFunction
 	{
 		public EditOffsetSunYawCMF() : base("Edit sun offset", null) { }
+
+		public override bool Enabled => Get.Document?.Sun != null;
+
+		public override void Execute()
+		{
+			if (CommonForms.SetAngleForm.ShowDialog() == DialogResult.OK)
+				new SunAzimuthCommand(Get.Document.Sun.Azimuth + (double)CommonForms.SetAngleForm.Angle, false).Invoke(true);
+		}
 	}
+
+	// The sun's day time (its caller shows it disabled), the lighting of a light, a light's
+	// direction and rotation and the light array are handed no value by their callers and have
+	// no command that asks for one: these entries are shown disabled.
 
 	public class EditSunDayTimeCMF : CommandMenuFunction
 	{

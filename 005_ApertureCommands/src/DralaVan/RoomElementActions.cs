@@ -20,7 +20,7 @@ namespace DralaVan.Containers
 namespace DralaVan
 {
 	// The room elements explorer's entries. Those with a command of the same job in this version
-	// run it; the others (billboard, cut, update/compose/expand from the database, collections,
+	// run it; the others (billboard, update/compose/expand from the database, collections,
 	// acts, sketch vertices, wall and 3D parameter editors, mural scaling and picture export) have
 	// no command here and are named entries whose click does nothing.
 
@@ -150,10 +150,43 @@ namespace DralaVan
 		public void SaveParameters() { }
 	}
 
-	public class ActionCut : NamedAction { public ActionCut() : base("Cut") { } }
+	/// <summary>
+	/// Cuts the room's selected elements: they are copied as Copy copies them and, once on the
+	/// clipboard, removed, the removal one undo step.
+	/// </summary>
+	public class ActionCut : ActionItem
+	{
+		public ActionCut() : base("Cut", new CopyElementCommand()) { }
+
+		public override void Execute()
+		{
+			object copied = Priteza.Framework.Clipboard.Clipboard.GetDataReference();
+			base.Execute();
+			// The copy waits for the select tool; while another tool is busy nothing is copied.
+			if (Priteza.Framework.Clipboard.Clipboard.GetDataReference() != copied)
+				new RemoveSelectedCommand().Invoke(true);
+		}
+	}
+
 	public class ActionCutGroup : ActionCut { }
+
 	public class ActionCutToClipboard : ActionCut { }
-	public class ActionDeleteRemoveGroup : NamedAction { public ActionDeleteRemoveGroup() : base("Remove from group") { } }
+
+	/// <summary>
+	/// Takes the current room object out of its group into the room.
+	/// </summary>
+	public class ActionDeleteRemoveGroup : CommandAction
+	{
+		public ActionDeleteRemoveGroup() : base("Remove from group") { }
+
+		public override bool Enabled => Get.CurRoomObject?.Group != null;
+
+		public override void Execute()
+		{
+			Executor.RemoveRoomObjectFromGroup(Get.CurRoomObject);
+		}
+	}
+
 	public class ActionBillboard : NamedAction { public ActionBillboard() : base("Billboard") { } }
 	public class CommandUpdate : NamedAction { public CommandUpdate(RoomElement element = null) : base("Update") { } }
 	public class CommandCompose : NamedAction { public CommandCompose(RoomElement element = null) : base("Compose") { } }

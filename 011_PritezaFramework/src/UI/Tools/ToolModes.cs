@@ -12,6 +12,9 @@ namespace Priteza.Framework.UI.Tools
     public enum ToolModes
     {
         Select = 0x1,
+        // Select under the name another version gives it: copying a room element (CopyElementCommand)
+        // waits for it, as no tool is busy then.
+        CopyAttributes = Select,
         Continual = 0x2, 
         Single = 0x4, 
         Cyclic = 0x8,
@@ -29,7 +32,6 @@ namespace Priteza.Framework.UI.Tools
         Create = Draw, DrawWalls = Draw, AddObject = Draw,
         // Modes of their own that other versions use, one more bit each.
         AddWindow = 0x100,
-        CopyAttributes = 0x200,
         EditBorderRegionLinkViaCtrl = 0x400,
         MagnetizeXY = 0x800,
         Miture = 0x1000,
