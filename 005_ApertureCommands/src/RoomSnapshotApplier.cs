@@ -18,8 +18,8 @@ namespace ApertureCommands
 
             Command.Processor.ClearStacks();
 
-            // Forces a full collection after the old room objects are released, and waits at most
-            // 1000 ms for it to finish.
+            // Forces a full collection after the old room objects are released, and (on Windows)
+            // waits at most 1000 ms for it to finish.
             CollectGarbage();
             snapshot.ClearCache();
 
@@ -32,7 +32,7 @@ namespace ApertureCommands
             TimeProfiler.Start("Calling GC.Collect()");
             GC.GetTotalMemory(false);
             GC.Collect(GC.MaxGeneration, GCCollectionMode.Forced);
-            GC.WaitForFullGCComplete(1000);
+            if (Environment.OSVersion.Platform == PlatformID.Win32NT) GC.WaitForFullGCComplete(1000); // not implemented by Mono
             GC.GetTotalMemory(true);
             TimeProfiler.End();
         }

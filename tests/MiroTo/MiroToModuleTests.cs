@@ -119,7 +119,7 @@ namespace Program.Tests.MiroTo
             Assert.Equal(walls, Get.CurLevel.Walls.Count);
         }
 
-        private class BlankThumbnails : global::Priteza.Framework.Document.Thumbnails.IThumbnailMaker3D
+        internal class BlankThumbnails : global::Priteza.Framework.Document.Thumbnails.IThumbnailMaker3D
         {
             public System.Drawing.Image GetThumbnail(System.Drawing.Size size, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false) => new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
             public System.Drawing.Image GetThumbnail3DView(System.Drawing.Size previewSize, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle = false) => new System.Drawing.Bitmap(previewSize.Width, previewSize.Height);

@@ -34,7 +34,7 @@ namespace Program.Tests.Output
 	/// floor laid with 30 x 30 cm tiles (25 a square metre) and a washbasin and a WC standing in it.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
-	public class OutputModuleTests : IDisposable
+	public partial class OutputModuleTests : IDisposable
 	{
 		private readonly string folder = Path.Combine(Path.GetTempPath(), "OutputModuleTests_" + Guid.NewGuid().ToString("N"));
 		private readonly WorkModes workMode = Get.UIManager.WorkMode;

@@ -24,6 +24,10 @@ namespace Priteza.MiroTo.ProjectBrowser
         /// <returns></returns>
         public static bool IsNetworkProject(string projectFolder)
         {
+            // Without a network projects folder in the settings no project is a network one (the
+            // full path of an empty setting cannot be taken).
+            if (string.IsNullOrEmpty(Get.PritezaSettings.NetworkProjectsPath))
+                return false;
             // The trailing backslash lets a path that equals the network projects root still match
             // when that setting ends with a separator. The match is a plain substring test, so the
             // root may appear anywhere in the path.

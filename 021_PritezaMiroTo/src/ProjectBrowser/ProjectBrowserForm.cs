@@ -735,9 +735,10 @@ namespace Priteza.MiroTo.ProjectBrowser
 	// The designer part of this version of the form is not in the commit (ProjectBrowserForm.Designer.cs
 	// builds another version's controls); this is its plainest working form, written from what the
 	// code above uses: every control made, the lists and trees laid out, the menus filled, and the
-	// folder tree, sort and view menus, the project buttons and the project menu wired. The project
-	// actions do what the other versions of the form and the project menu of the basket browser
-	// (DatabaseObjectListView) do with a chosen project.
+	// folder tree, sort and view menus, the project buttons and the project menu, the media menu and
+	// buttons and the search wired. The project and media actions do what the other versions of the
+	// form, the project and media menus of the basket browser (DatabaseObjectListView) and the media
+	// viewer do with a chosen project or medium.
 	public partial class ProjectBrowserForm
 	{
 		private void InitializeComponent()
@@ -924,10 +925,26 @@ namespace Priteza.MiroTo.ProjectBrowser
 			deleteToolStripMenuItem.Click += OnDeleteProjectsClick;
 			createArchitectLayoutToolStripMenuItem.Click += OnCreateSanitaryLayoutsClick;
 
+			contextMenuStripMedia.Opening += OnContextMenuStripMediaOpening;
+			toolStripCopyMedia.Click += OnCopyMediaClick;
+			toolStripPasteMedia.Click += OnPasteMediaClick;
+			toolStripSaveAs.Click += (sender, e) => ProjectMediaOperations.SaveMediaAs("Media", SelectedMedia);
+			toolStripPrintPicture.Click += (sender, e) => ProjectMediaOperations.PrintMedia(SelectedMedia);
+			sendByEmailToolStripMenuItem.Click += OnSendMediaByMailClick;
+			addWatermarkToolStripMenuItem.Click += OnAddWatermarkClick;
+			shareOnlineToolStripMenuItem.Click += OnPublishMediaClick;
+			toolStripPublishToBrivaliaPriteza.Click += OnPublishMediaClick;
+			toolStripPublishToYoutube.Click += OnPublishToYouTubeClick;
+			toolStripShowFileLocation.Click += OnShowFileLocationClick;
+			toolStripDeletePictureMedia.Click += OnDeleteMediaClick;
+
 			buttonOpenProject.Click += OnOpenProjectClick;
 			buttonProjectInformation.Click += OnProjectInformationClick;
 			buttonDeleteProject.Click += OnDeleteProjectsClick;
 			buttonPublishToBrivaliaPriteza360.Click += OnPublishProjectsClick;
+			buttonSendByEmail.Click += OnSendMediaByMailClick;
+			buttonPublishToYouTube.Click += OnPublishToYouTubeClick;
+			buttonSearch.Click += OnSearchClick;
 			buttonCancel.DialogResult = DialogResult.Cancel;
 			ClientSize = new Size(1000, 700);
 			Text = "Projects";
@@ -1022,6 +1039,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			buttonDeleteProject.Enabled = count > 0;
 			buttonPublishToBrivaliaPriteza360.Enabled = PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() || PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex()
 				? count == 1 : count > 0;
+			ShowProjectMedia();
 		}
 
 		private void OnContextMenuStripProjectsOpening(object sender, CancelEventArgs e)
@@ -1293,6 +1311,213 @@ namespace Priteza.MiroTo.ProjectBrowser
 		{
 			ModuleProperties.Instance.MediaSortMode = sortMode;
 			ChangeSelection(contextMenuStripSortMedia, sortMode == ProjectListSortModes.ByDate ? datumMediaToolStripMenuItem : namenMediaToolStripMenuItem);
+			ShowProjectMedia();
+		}
+
+		/// <summary>The media chosen in the media list (their files).</summary>
+		private List<string> SelectedMedia
+		{
+			get { return imageListViewObjects.GetPathsFromSelectedItemTag(); }
+		}
+
+		/// <summary>
+		/// The media list shows the pictures, videos (without their preview pictures) and panoramas of
+		/// the one project chosen, as the other versions fill their media lists, in the media sort
+		/// order; with none or several projects chosen it is empty.
+		/// </summary>
+		private void ShowProjectMedia()
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null || string.IsNullOrEmpty(project.ProjectFolder))
+			{
+				imageListViewObjects.ClearItems();
+				imageListViewObjects.Refresh();
+				return;
+			}
+			List<FileInfo> media = MediaDataProcessor.GetMediaFiles(project.PicturesFolder, string.Empty);
+			media.AddRange(MediaDataProcessor.GetMediaFiles(project.VideoFolder, ".jpg"));
+			media.AddRange(MediaDataProcessor.GetMediaFiles(project.PanoramasFolder, string.Empty));
+			if (ModuleProperties.Instance.MediaSortMode == ProjectListSortModes.ByDate)
+			{
+				media.Sort(new MediaByDateComparer());
+			}
+			else
+			{
+				media.Sort(new MediaByNameComparer());
+			}
+			imageListViewObjects.FillControl(media);
+		}
+
+		/// <summary>
+		/// The media entries need media chosen (paste a project to paste into); the first chosen
+		/// decides: print and watermark take a picture, the video service a video (not for the
+		/// Braverex and Welrirel customers), publishing a picture, panorama or MP4 video. The Brivalia
+		/// and Pelvabex customers publish one medium at a time and have no video service, watermark,
+		/// save as or e-mail here, as their media buttons are hidden.
+		/// </summary>
+		private void OnContextMenuStripMediaOpening(object sender, CancelEventArgs e)
+		{
+			List<string> media = SelectedMedia;
+			foreach (ToolStripItem item in contextMenuStripMedia.Items)
+			{
+				item.Enabled = media.Count > 0;
+			}
+			toolStripPasteMedia.Enabled = SelectedProject != null && Clipboard.ContainsFileDropList();
+			if (media.Count == 0)
+				return;
+			string first = media[0];
+			bool isPicture = MediaDataProcessor.IsPicture(first);
+			toolStripPrintPicture.Enabled = isPicture;
+			addWatermarkToolStripMenuItem.Enabled = isPicture;
+			toolStripPublishToYoutube.Visible = !PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel() && MediaDataProcessor.IsVideo(first);
+			bool publishable = isPicture || MediaDataProcessor.IsPanorama(first) || MediaDataProcessor.IsSupportedVideoToBublishPriteza360(first);
+			toolStripPublishToBrivaliaPriteza.Enabled = publishable;
+			shareOnlineToolStripMenuItem.Enabled = publishable;
+			if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() || PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
+			{
+				toolStripPublishToYoutube.Visible = false;
+				addWatermarkToolStripMenuItem.Visible = false;
+				toolStripSaveAs.Visible = false;
+				sendByEmailToolStripMenuItem.Visible = false;
+				toolStripPublishToBrivaliaPriteza.Enabled = publishable && media.Count == 1;
+				shareOnlineToolStripMenuItem.Enabled = toolStripPublishToBrivaliaPriteza.Enabled;
+			}
+		}
+
+		/// <summary>The chosen media go to the clipboard as files, to be pasted into a project or a folder.</summary>
+		private void OnCopyMediaClick(object sender, EventArgs e)
+		{
+			List<string> media = SelectedMedia;
+			if (media.Count == 0)
+				return;
+			System.Collections.Specialized.StringCollection files = new System.Collections.Specialized.StringCollection();
+			files.AddRange(media.ToArray());
+			Clipboard.SetFileDropList(files);
+		}
+
+		/// <summary>
+		/// The media files on the clipboard are copied into the chosen project's folder of their kind,
+		/// a video with its preview picture; a file of the same name already there is kept.
+		/// </summary>
+		private void OnPasteMediaClick(object sender, EventArgs e)
+		{
+			ProjectRecord project = SelectedProject;
+			if (project == null || !Clipboard.ContainsFileDropList())
+				return;
+			foreach (string file in Clipboard.GetFileDropList())
+			{
+				string folder = MediaDataProcessor.IsPicture(file) ? project.PicturesFolder
+					: MediaDataProcessor.IsVideo(file) ? project.VideoFolder
+					: MediaDataProcessor.IsPanorama(file) ? project.PanoramasFolder : null;
+				if (folder == null || !File.Exists(file))
+					continue;
+				Directory.CreateDirectory(folder);
+				List<string> copied = new List<string> { file };
+				if (MediaDataProcessor.IsVideo(file) && File.Exists(Path.ChangeExtension(file, ".jpg")))
+				{
+					copied.Add(Path.ChangeExtension(file, ".jpg"));
+				}
+				foreach (string source in copied)
+				{
+					string target = Path.Combine(folder, Path.GetFileName(source));
+					if (!File.Exists(target))
+					{
+						File.Copy(source, target);
+					}
+				}
+			}
+			ShowProjectMedia();
+		}
+
+		private void OnSendMediaByMailClick(object sender, EventArgs e)
+		{
+			List<string> media = SelectedMedia;
+			if (media.Count > 0)
+			{
+				MainPritezaOperations.SendByMail(media, "Priteza media", "Priteza media");
+			}
+		}
+
+		/// <summary>
+		/// The chosen pictures watermarked (each into a new file beside it); the list shows them and
+		/// the first new one is chosen.
+		/// </summary>
+		private void OnAddWatermarkClick(object sender, EventArgs e)
+		{
+			List<string> processed = ProjectMediaOperations.ProcessItemsToAddWatermark(SelectedMedia);
+			if (processed == null || processed.Count == 0)
+				return;
+			ShowProjectMedia();
+			imageListViewObjects.SelectListItemByTag(processed[0]);
+		}
+
+		/// <summary>Sharing and publishing upload the chosen media to PriteZa 360, as the media viewer shares them.</summary>
+		private void OnPublishMediaClick(object sender, EventArgs e)
+		{
+			using (new WaitCursor())
+			{
+				Priteza360Helper.PublishOnTheWeb(this, SelectedMedia);
+			}
+		}
+
+		/// <summary>The chosen video to the video service, as the media viewer publishes it.</summary>
+		private void OnPublishToYouTubeClick(object sender, EventArgs e)
+		{
+			string video = SelectedMedia.Find(MediaDataProcessor.IsVideo);
+			if (video != null)
+			{
+				Priteza.Framework.Get.OperationManager.Execute("void MiroTo::UploadToYoutube(string)", video);
+			}
+		}
+
+		/// <summary>The folder of the first chosen medium opened in the file manager.</summary>
+		private void OnShowFileLocationClick(object sender, EventArgs e)
+		{
+			List<string> media = SelectedMedia;
+			string folder = media.Count > 0 ? Path.GetDirectoryName(media[0]) : null;
+			if (!string.IsNullOrEmpty(folder))
+			{
+				System.Diagnostics.Process.Start(folder);
+			}
+		}
+
+		/// <summary>
+		/// The chosen media (a video with its preview picture) are deleted after the user agrees; the
+		/// list lets go of their pictures first and is filled again after.
+		/// </summary>
+		private void OnDeleteMediaClick(object sender, EventArgs e)
+		{
+			List<string> media = SelectedMedia;
+			if (media.Count == 0)
+				return;
+			try
+			{
+				if (PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_DELETE_SELECTED_FILES, PritezaMessageBoxTypes.YesAndNo) == DialogResult.Yes)
+				{
+					imageListViewObjects.ClearItems();
+					ProjectMediaOperations.DeleteMedia(media);
+					ShowProjectMedia();
+				}
+			}
+			catch (Exception exc)
+			{
+				Priteza.Framework.Diagnostics.ErrorManager.Report("ProjectBrowserForm:OnDeleteMedia", "ProjectBrowserForm", exc, "", true);
+			}
+		}
+
+		/// <summary>
+		/// The projects whose name or tags hold the text typed, from all projects the cache knows, as
+		/// the basket browser searches projects; without a text the chosen folder's projects again.
+		/// </summary>
+		private void OnSearchClick(object sender, EventArgs e)
+		{
+			string text = projectSearchObjectTextBoxControl.Text;
+			if (string.IsNullOrEmpty(text?.Trim()))
+			{
+				RefreshProjects();
+				return;
+			}
+			ShowProjects(ProjectSearchProcessor.SearchProjects(text, ProjectCacheManager.GetProjectsInfo()));
 		}
 
 		/// <summary>The one checked item of a menu of choices.</summary>

@@ -834,7 +834,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 }
 
                 ProjectRecord projectRecord = new ProjectRecord(projectName);
-                projectRecord.ProjectFolder = CurrentPath + @"\" + projectName;
+                projectRecord.ProjectFolder = Path.Combine(CurrentPath, projectName);
 
                 if (!Directory.Exists(projectRecord.ProjectFolder))
                     Directory.CreateDirectory(projectRecord.ProjectFolder);
