@@ -13,8 +13,8 @@ namespace ApertureCommands
         private double thickness;
 
         /// <summary>
-        /// The parent is always null and DoCommand returns Command.NoUndo, so this step records no
-        /// reverse step.
+        /// The wall and the thickness it gets back; DoCommand hands back the same command for the
+        /// thickness it leaves, so that redo sets it again.
         /// </summary>
         public ChangeWallThicknessCommand(Wall wall, double value)
           : base(null)
@@ -25,10 +25,11 @@ namespace ApertureCommands
 
         protected override Command DoCommand()
         {
+            double current = this.wall.Thickness;
             this.wall.Thickness = this.thickness;
             ChangeManager.Invalidate(this.wall.StartKnot, ChangeAspect.LightConstruction);
             ChangeManager.Invalidate(this.wall.EndKnot, ChangeAspect.LightConstruction);
-            return Command.NoUndo;
+            return new ChangeWallThicknessCommand(this.wall, current);
         }
     }
 }

@@ -333,6 +333,8 @@ namespace ApertureCommands
             // the loop runs.
             ArrayList walls = new ArrayList(oldKnot.Walls);
             WallKnot nk = newKnot;
+            // The walls the new knot already holds stay on it when this step is reversed.
+            ArrayList kept = new ArrayList(nk.Walls);
             foreach (Wall w in walls)
             {
                 // Only one end is moved per wall; if both ends use the old knot, only the start is
@@ -345,10 +347,14 @@ namespace ApertureCommands
             }
             
             // The new knot is added to the level and selected after the walls are moved, so it is
-            // selected once it holds those walls.
-            level.Knots.Add(nk);
+            // selected once it holds those walls; an old knot left without walls leaves the level.
+            if (!level.Knots.Contains(nk))
+                level.Knots.Add(nk);
             level.Knots.Select(nk);
-            return base.DoCommand();
+            if (oldKnot.IsEmpty())
+                level.Knots.Remove(oldKnot);
+            // The reverse step moves the walls back onto the old knot (redo of a knot merge).
+            return new ReplaceWallKnotCommand(null, level, nk, oldKnot, kept, walls);
         }
         #endregion
     }

@@ -25,8 +25,7 @@ namespace ApertureCommands
 
         protected override Command DoCommand()
         {
-            LevelEditCommand.DeleteWall(this.level, this.wall);
-            return base.DoCommand();
+            return LevelEditCommand.DeleteWall(this.level, this.wall);
         }
     }
 }

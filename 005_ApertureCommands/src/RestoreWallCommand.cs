@@ -69,7 +69,7 @@ namespace ApertureCommands
                     ChangeManager.PerformUpdate();
                 }
             }
-            return base.DoCommand();
+            return new RemoveWallCommand(null, this.level, this.wall);
         }
     }
 }

@@ -43,7 +43,7 @@ namespace Program.Tests.CylaRex
         private static void Step(string name, params object[] args) =>
             RoomImporter.GetMethod(name, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, args);
 
-        /// <summary>A 4000 x 3000 room drawn as SmallLevel draws its walls, a door in its right wall and a window in its front wall.</summary>
+        /// <summary>A 4000 x 3000 room drawn as SmallLevel draws its walls, a door in its right wall and a window (sill at 900) in its front wall.</summary>
         private static Level BuildRoom()
         {
             Get.DocumentManager.NewMainDocument();
@@ -97,7 +97,7 @@ namespace Program.Tests.CylaRex
                     level.Walls.Cast<Wall>().Select(w => new Point2D(Math.Round(w.StartPoint.X + box.Center.X), Math.Round(w.StartPoint.Y + box.Center.Y))).OrderBy(q => q.X).ThenBy(q => q.Y));
                 Assert.All(level.Walls.Cast<Wall>(), w => Assert.Equal(2, w.StartKnot.Walls.Count));
                 var window = level.Walls[0].GetChildren().OfType<WindowAperture>().Single();
-                Assert.Equal(new[] { 1200.0, 1000.0 }, new[] { Math.Round(window.Width), Math.Round(window.Height) });
+                Assert.Equal(new[] { 1200.0, 1000.0, 900.0 }, new[] { Math.Round(window.Width), Math.Round(window.Height), Math.Round(window.MountingHeight) });
                 var door = level.Walls[1].GetChildren().OfType<DoorAperture>().Single();
                 Assert.Equal(new[] { 900.0, 2000.0 }, new[] { Math.Round(door.Width), Math.Round(door.Height) });
             }

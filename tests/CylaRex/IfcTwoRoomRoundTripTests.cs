@@ -57,5 +57,48 @@ namespace Program.Tests.CylaRex
 				Assert.Equal(new[] { -150.0, -150.0, 6150.0, 3150.0 }, new[] { box.MinX, box.MinY, box.MaxX, box.MaxY }.Select(v => Math.Round(v)));
 			}
 		}
+
+		/// <summary>
+		/// The same file through the room selector's OK button (the importer as the module's file check leaves it, the
+		/// designer module's new project, the main form): the file has neither a space nor walls closing one room, and
+		/// the user is told that no room shape can be imported from it.
+		/// </summary>
+		[Fact]
+		public void TwoRoomLevelThroughTheSelectorsOk_TellsTheUserThatTheFileHoldsNoRoom()
+		{
+			Level original = SmallLevel.Build(out _, out _);
+			string path = Path.Combine(m_folder, "level.ifc");
+			Assembly cylaRex = typeof(global::Priteza.CylaRex.ImportExportStrings).Assembly;
+			cylaRex.GetType("BuildingExport.IfcSceneExporter", true).GetMethod("Export", BindingFlags.Public | BindingFlags.Static)
+				.Invoke(null, new object[] { path, original.Walls, new MuralCollection(), new System.Collections.Generic.List<SanitaryObjectType>(), true, false, "IFC4" });
+			typeof(MiroTo.MiroToModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+			global::Priteza.Framework.Get.DocumentManager.IsModified = false;
+			FieldInfo importer = cylaRex.GetType("IfcRoomImport.IfcRoomImporter", true).GetField("importer", BindingFlags.NonPublic | BindingFlags.Static);
+			string shown = null;
+
+			using (var ifc = new IfcImporter(path, null))
+			using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+			{
+				importer.SetValue(null, ifc);
+				var box = global::Priteza.Framework.UI.PritezaMessageBox.MessageBox;
+				timer.Tick += (s, e) =>
+				{
+					if (!box.Visible)
+						return;
+					timer.Stop();
+					shown = ((System.Windows.Forms.Label)box.GetType().GetField("m_labelText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).Text;
+					box.Close();
+				};
+				timer.Start();
+				var selector = global::Priteza.CylaRex.DialogController.Instance.IfcRoomSelectorForm;
+				SanitaryBrowser.ElneNoPricesAndPicturesTests.WithMainForm(() =>
+					typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+						.Invoke(selector.GetType().GetField("_buttonImport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(selector), new object[] { EventArgs.Empty }));
+				importer.SetValue(null, null);
+			}
+
+			Assert.Equal(global::Priteza.CylaRex.ImportExportStrings.BIM_FILE_CANNOT_BE_UPLOAD_NO_ROOM, shown);
+			Assert.Empty(global::Priteza.Framework.Get.CurLevel.Walls);
+		}
 	}
 }

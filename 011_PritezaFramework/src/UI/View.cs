@@ -991,11 +991,21 @@ namespace Priteza.Framework.UI
 					Math.Round(localCursorPosition.Y));
 
 				// The rendering hook is attached only on the first time the control becomes
-				// visible, so it is added once per instance.
-				System.Windows.Media.CompositionTarget.Rendering += OnCompositionTargetRendering;
+				// visible, so it is added once per instance. Where WPF does not exist (Mono) a
+				// 16 ms WinForms timer stands in for the render loop, as in AdvancedScrollBar.
+				try { SubscribeToRenderLoop(); }
+				catch (Exception ex) when (ex is TypeLoadException || ex is System.IO.FileNotFoundException)
+				{
+					new Timer { Interval = 16, Enabled = true }.Tick += OnCompositionTargetRendering;
+				}
 
 				CorrectScrollers();
 			}
+		}
+
+		private void SubscribeToRenderLoop()
+		{
+			System.Windows.Media.CompositionTarget.Rendering += OnCompositionTargetRendering;
 		}
 
 		/// <summary>

@@ -181,6 +181,15 @@ namespace IfcRoomImport
 					return;
 				}
 
+				// Neither a space's wall lines nor walls closing one room (a file without spaces whose
+				// walls make several rooms): the file holds no room shape to build.
+				if ((importer.WallLinesUsingSpaceData == null || importer.WallLinesUsingSpaceData.Count == 0) && !importer.Walls.Any())
+				{
+					CommonForms.Instance.ProcessStatusDialog.Hide();
+					PritezaMessageBox.Show(ImportExportStrings.BIM_FILE_CANNOT_BE_UPLOAD_NO_ROOM, PritezaMessageBoxTypes.Error);
+					return;
+				}
+
 				Level level = Get.CurLevel;
 				// The lowest Z of the selected space becomes the floor, and sanitary objects are
 				// lowered by this value.
@@ -712,7 +721,6 @@ namespace IfcRoomImport
 				{
 					string parentWallGlobalId = ifcImporter.GetWallAssociatedWithOpening(window.GlobalId);
 
-					Point2D windowCenterPoint = new Point2D(0, 0);
 					Wall parentWall = new Wall();
 
 					double distanceFromProjectOriginToOpeningStartNode = double.NaN;
@@ -787,6 +795,9 @@ namespace IfcRoomImport
 						toAdd = new DoubleWindow(windowDimensions.Width, windowDimensions.Height) { MountingHeight = window.MountingHeight, OpeningDirection = openingDirection };
 					}
 
+					// The window is placed by its middle: at its sill height that keeps the mounting
+					// height read from the file; the distance along the wall is set next.
+					Point2D windowCenterPoint = new Point2D(0, toAdd.MountingHeight + toAdd.Height / 2);
 					RoomOperations.ExecuteAddAperture(toAdd, parentWall, windowCenterPoint, true);
 					RoomOperations.ExecuteSetAperture(distanceFromProjectOriginToOpeningStartNode);
 
