@@ -161,7 +161,7 @@ namespace SanitaryBrowser
         /// Both branches run the same operation and differ only in the file name argument, which is
         /// null when no file is given.
         /// </summary>
-        private void ImportObject(System.Windows.Forms.Form form, string fileName = null)
+        internal void ImportObject(System.Windows.Forms.Form form, string fileName = null)
         {
             if (fileName == null)
             {

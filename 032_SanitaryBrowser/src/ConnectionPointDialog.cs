@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Drametro.Geo;
@@ -144,6 +145,188 @@ namespace SanitaryBrowser {
     #endregion
 
     #region Constructors & Destructors
+
+    public ConnectionPointDialog() {
+      InitializeComponent();
+      initializeViewer();
+    }
+
+    /// <summary>
+    /// The views: the front view on the left, the plan view with the object's 3D view below it on the right,
+    /// the tools on the far right and the Yes/No bar at the bottom; the tool buttons and zones show in tool
+    /// mode only.
+    /// </summary>
+    private void InitializeComponent() {
+      this.panelForViews = new Panel();
+      this.PlanView = new FrontView();
+      this.splitterBetweenViews = new Splitter();
+      this.panelForView3D = new Panel();
+      this.SecondaryView = new PlanView();
+      this.splitterBetweenViews2 = new Splitter();
+      this.panelForView2D = new Panel();
+      this.objectViewer = new Object3DViewerControl( true );
+      this.ToolsPanel = new Panel();
+      this.thirdPanel = new AdvancedPanel();
+      this.buttonYes = new AdvancedButton();
+      this.buttonNo = new AdvancedButton();
+      this.buttonOK = new AdvancedButton();
+      this.buttonCancel = new AdvancedButton();
+      this.buttonSaveConPoint = new AdvancedButton();
+      this.buttonSearch = new AdvancedButton();
+      this.buttonAction = new AdvancedButton();
+      this.buttonLocZ1Up = new AdvancedButton();
+      this.buttonZoomIn2 = new AdvancedButton();
+      this.buttonZoomOut2 = new AdvancedButton();
+      this.buttonZoomSetCP = new AdvancedButton();
+      this.buttonZoomIn3 = new AdvancedButton();
+      this.buttonZoomOut3 = new AdvancedButton();
+      this.buttonZoomSet3D = new AdvancedButton();
+      this.groupBoxZone = new GroupBox();
+      this.radioButtonZone1 = new AdvancedRadioButton();
+      this.radioButtonZone2 = new AdvancedRadioButton();
+      this.radioButtonZone3 = new AdvancedRadioButton();
+      this.radioButtonZone4 = new AdvancedRadioButton();
+      this.radioButtonZone5 = new AdvancedRadioButton();
+      this.radioButtonZone6 = new AdvancedRadioButton();
+      this.labelR = new System.Windows.Forms.Label();
+      this.numericUpDownRotate = new NumericUpDownEx();
+      this.OptionCheckBox = new AdvancedCheckBox();
+      this.labelX = new System.Windows.Forms.Label();
+      this.labelY = new System.Windows.Forms.Label();
+      this.labelZ1 = new System.Windows.Forms.Label();
+      this.panel1 = new Panel();
+      this.panel2 = new Panel();
+      this.panel3 = new Panel();
+      this.SuspendLayout();
+
+      // the zoom buttons stand in the upper left corner of their view
+      AdvancedButton[] zoomButtons = { this.buttonZoomIn2, this.buttonZoomOut2, this.buttonZoomSetCP, this.buttonZoomIn3, this.buttonZoomOut3, this.buttonZoomSet3D };
+      for ( int i = 0 ; i < zoomButtons.Length ; i++ ) {
+        zoomButtons[ i ].Size = new Size( 32, 32 );
+        zoomButtons[ i ].Location = new Point( 4 + ( i % 3 ) * 36, 4 );
+      }
+      this.buttonZoomIn2.Click += this.buttonZoomIn_Click;
+      this.buttonZoomOut2.Click += this.buttonZoomOut_Click;
+      this.buttonZoomSetCP.Click += this.buttonZoomSet_Click;
+      this.buttonZoomIn3.Click += this.buttonZoomIn3D_Click;
+      this.buttonZoomOut3.Click += this.buttonZoomOut3D_Click;
+      this.buttonZoomSet3D.Click += this.buttonZoomSet3D_Click;
+
+      // front view
+      this.PlanView.Dock = DockStyle.Left;
+      this.PlanView.Width = 400;
+      this.PlanView.Name = "PlanView";
+      this.PlanView.Controls.AddRange( new Control[] { this.buttonZoomIn2, this.buttonZoomOut2, this.buttonZoomSetCP } );
+      this.PlanView.SizeChanged += this.planView_SizeChanged;
+      this.PlanView.MouseUp += this.updatePosition;
+      this.PlanView.KeyDown += this.numericUpDownLocationZ_KeyDown;
+      this.splitterBetweenViews.Dock = DockStyle.Left;
+      // plan view over the 3D view
+      this.SecondaryView.Dock = DockStyle.Fill;
+      this.SecondaryView.Name = "SecondaryView";
+      this.SecondaryView.MouseUp += this.updatePosition;
+      this.SecondaryView.KeyDown += this.numericUpDownLocationZ_KeyDown;
+      this.objectViewer.Dock = DockStyle.Fill;
+      this.objectViewer.Name = "objectViewer";
+      this.panelForView2D.Dock = DockStyle.Bottom;
+      this.panelForView2D.Height = 250;
+      this.panelForView2D.Controls.Add( this.objectViewer );
+      this.splitterBetweenViews2.Dock = DockStyle.Bottom;
+      this.panelForView3D.Dock = DockStyle.Fill;
+      this.panelForView3D.Controls.AddRange( new Control[] { this.SecondaryView, this.splitterBetweenViews2, this.panelForView2D } );
+      this.buttonZoomIn3.Parent = this.SecondaryView;
+      this.buttonZoomOut3.Parent = this.SecondaryView;
+      this.buttonZoomSet3D.Parent = this.SecondaryView;
+      this.panelForViews.Dock = DockStyle.Fill;
+      this.panelForViews.Controls.AddRange( new Control[] { this.panelForView3D, this.splitterBetweenViews, this.PlanView } );
+
+      // tools: the buttons, the zones, the rotation and the axes' colours
+      this.ToolsPanel.Dock = DockStyle.Right;
+      this.ToolsPanel.Width = 200;
+      AdvancedButton[] toolButtons = { this.buttonOK, this.buttonCancel, this.buttonSaveConPoint, this.buttonSearch, this.buttonAction, this.buttonLocZ1Up };
+      string[] toolTexts = { "OK", "Cancel", "Save", "Search", "Rotate", "Up" };
+      for ( int i = 0 ; i < toolButtons.Length ; i++ ) {
+        toolButtons[ i ].Text = toolTexts[ i ];
+        toolButtons[ i ].Style = ButtonStyles.IconAndText;
+        toolButtons[ i ].Size = new Size( 92, 40 );
+        toolButtons[ i ].Location = new Point( 4 + ( i % 2 ) * 96, 4 + ( i / 2 ) * 44 );
+        toolButtons[ i ].Visible = false;
+      }
+      this.buttonOK.Click += this.buttonOK_Click;
+      this.buttonCancel.Click += this.buttonNo_Click;
+      this.buttonSaveConPoint.Click += this.buttonLegend_Click;
+      this.buttonAction.Click += this.RotateButton_Click;
+      this.groupBoxZone.Text = "Zone";
+      this.groupBoxZone.Location = new Point( 4, 140 );
+      this.groupBoxZone.Size = new Size( 188, 140 );
+      this.groupBoxZone.Visible = false;
+      AdvancedRadioButton[] zones = { this.radioButtonZone1, this.radioButtonZone2, this.radioButtonZone3, this.radioButtonZone4, this.radioButtonZone5, this.radioButtonZone6 };
+      for ( int i = 0 ; i < zones.Length ; i++ ) {
+        zones[ i ].Text = ( i + 1 ).ToString();
+        zones[ i ].Location = new Point( 8 + ( i % 2 ) * 90, 20 + ( i / 2 ) * 36 );
+        zones[ i ].Size = new Size( 80, 30 );
+        this.groupBoxZone.Controls.Add( zones[ i ] );
+      }
+      this.labelR.Text = "R";
+      this.labelR.Location = new Point( 4, 292 );
+      this.labelR.AutoSize = true;
+      this.numericUpDownRotate.Location = new Point( 28, 288 );
+      this.numericUpDownRotate.Size = new Size( 92, 20 );
+      this.numericUpDownRotate.Minimum = -360;
+      this.numericUpDownRotate.Maximum = 360;
+      this.numericUpDownRotate.ValueChanged += this.numericUpDownRotateValueChanged;
+      this.numericUpDownRotate.KeyDown += this.numericUpDownLocationZ_KeyDown;
+      this.OptionCheckBox.Location = new Point( 4, 320 );
+      this.OptionCheckBox.Size = new Size( 188, 24 );
+      this.OptionCheckBox.CheckedChanged += this.optionCheckBox_CheckedChanged;
+      System.Windows.Forms.Label[] axes = { this.labelX, this.labelY, this.labelZ1 };
+      Panel[] colours = { this.panel1, this.panel2, this.panel3 };
+      for ( int i = 0 ; i < axes.Length ; i++ ) {
+        axes[ i ].Text = "XYZ".Substring( i, 1 );
+        axes[ i ].AutoSize = true;
+        axes[ i ].Location = new Point( 4 + i * 60, 356 );
+        colours[ i ].Size = new Size( 24, 12 );
+        colours[ i ].Location = new Point( 20 + i * 60, 358 );
+      }
+      this.ToolsPanel.Controls.AddRange( toolButtons );
+      this.ToolsPanel.Controls.AddRange( new Control[] { this.groupBoxZone, this.labelR, this.numericUpDownRotate, this.OptionCheckBox,
+        this.labelX, this.labelY, this.labelZ1, this.panel1, this.panel2, this.panel3 } );
+
+      // Yes/No
+      this.thirdPanel.Dock = DockStyle.Bottom;
+      this.thirdPanel.Height = 48;
+      this.buttonYes.Name = "buttonYes";
+      this.buttonYes.Text = "Yes";
+      this.buttonYes.Size = new Size( 92, 40 );
+      this.buttonYes.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.buttonYes.DialogResult = DialogResult.OK;
+      this.buttonYes.Click += this.buttonOK_Click;
+      this.buttonNo.Name = "buttonNo";
+      this.buttonNo.Text = "No";
+      this.buttonNo.Size = new Size( 92, 40 );
+      this.buttonNo.Anchor = AnchorStyles.Top | AnchorStyles.Right;
+      this.buttonNo.Click += this.buttonNo_Click;
+      this.thirdPanel.Controls.AddRange( new Control[] { this.buttonYes, this.buttonNo } );
+
+      this.ClientSize = new Size( 1000, 700 );
+      this.Controls.AddRange( new Control[] { this.panelForViews, this.ToolsPanel, this.thirdPanel } );
+      this.buttonYes.Location = new Point( this.ClientSize.Width - 200, 4 );
+      this.buttonNo.Location = new Point( this.ClientSize.Width - 100, 4 );
+      this.Name = "ConnectionPointDialog";
+      this.Text = "Connection point";
+      this.Load += this.ConnectionPointDialog_Load;
+      this.ResumeLayout( false );
+    }
+
+    /// <summary>
+    /// The object whose connection point the dialog shows: its model in the views, and its first connection
+    /// point (a plumbing or snapping point, else its pin) as the point handed on when saved.
+    /// </summary>
+    public void LoadObject( ISanitary sanitary ) {
+      Object = sanitary;
+      MountingObject = SanitaryGeometryBuilder.GetObject3DCopy( sanitary );
+      PunktObject = (Punkt)sanitary.SanitaryConnectionPoints?.FirstOrDefault() ?? sanitary.Pin;
+    }
 
     /// <summary>
     /// Only the designer container is disposed here; controls created outside it are released by

@@ -11,6 +11,7 @@ using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Priteza.Datamodel.drametro;
 using Priteza.Datamodel.Priteza.Datamodel.drametro.Info;
 using Priteza.Framework.Sanitary;
+using Priteza.Datamodel.Drametro.Geo;
 
 namespace SanitaryBrowser
 {
@@ -61,6 +62,32 @@ namespace SanitaryBrowser
             objectPartForm.ShowDrametroObject(drametroObject);
 
             objectPartForm.ShowDialog();
+        }
+        /// <summary>
+        /// Opens the module's connection point dialog on the first selected object; the point it hands back when
+        /// saved goes to the object's catalogue.
+        /// </summary>
+        private void OnClickEditConnectionPoint(object sender, EventArgs e)
+        {
+            if (m_drametroObjects == null || m_drametroObjects.Count == 0)
+                return;
+
+            DrametroObjectData drametroObject = m_drametroObjects[0] as DrametroObjectData;
+            if (drametroObject == null)
+                return;
+
+            ConnectionPointDialog dialog = ServiceHub.Instance.Fixtures;
+            EventHandler<Punkt> save = (s, punkt) => drametroObject.DrametroObject.DB.UpdateConnectionPoint(punkt, drametroObject.DrametroObject.ID);
+            dialog.LoadObject(drametroObject);
+            dialog.SavePunktObject += save;
+            try
+            {
+                dialog.ShowModal();
+            }
+            finally
+            {
+                dialog.SavePunktObject -= save;
+            }
         }
         internal void LoadObjects(List<ISanitary> drametroObjects)
         {
@@ -734,9 +761,7 @@ namespace SanitaryBrowser
             m_editConnectionPointButton.UseOverline = false;
             m_editConnectionPointButton.UseRightLine = false;
             m_editConnectionPointButton.UseVisualStyleBackColor = true;
-#if OTHER_VERSION // the connection point editor that loads an object is not in the commit
             m_editConnectionPointButton.Click += OnClickEditConnectionPoint;
-#endif
             // 
             // advancedButtonOrderNumberEdit
             // 

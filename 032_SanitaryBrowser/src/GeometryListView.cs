@@ -378,11 +378,10 @@ namespace SanitaryBrowser
             {
                 // Previews are generated for every geometry in the database, whatever the search
                 // filter shows. Images already cached in imageListThumbnails are not replaced by
-                // this loop.
-#if OTHER_VERSION // the preview renderer of another version is not in the commit
+                // this loop; the others are read when the list is drawn again.
                 foreach (var geom in CurrDatabase.DrametroDb.MapGeometry )
                     PreviewBuilder.GenerateImage(geom.Value, CurrDatabase.DrametroDb);
-#endif
+                m_treeListView.Invalidate();
             }
 
 

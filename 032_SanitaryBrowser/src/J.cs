@@ -209,6 +209,17 @@ namespace SanitaryBrowser
         private GeneralPath m_previewPath;
         protected GeneralPath connectionPath;
         private System.Collections.IList m_bestViewSizes;
+
+        /// <summary>
+        /// As the geometry view: the renderer is set before anything draws, and the zoom presets before the
+        /// first resize reads them.
+        /// </summary>
+        protected ConnectionView()
+        {
+            TargetGraphic = new SanitaryGraphicRenderer();
+            InitBestViewSizes();
+        }
+
         public abstract Alignment GetViewKind();
 
         public Object3D SourceObject

@@ -173,20 +173,21 @@ namespace SanitaryBrowser
 				PritezaMessageBox.Show(this, FrameworkStrings.MISSED_OR_BROKEN_OBJECT_PART + " Object part is null !!!", PritezaMessageBoxTypes.Warning, false, false, null);
 				return;
 			}
-#if OTHER_VERSION
 			MaterialObejct3D materialObejct = new MaterialObejct3D(CurrentMaterial, ObjectPart.SaniGeometry.Geometry);
-			ModelLoader.Dialogs.GetMappingDialog().SetObject(materialObejct, true);
-			if (ModelLoader.Dialogs.GetMappingDialog().ShowDialog() == DialogResult.OK)
+			using (TextureMappingForm mappingDialog = new TextureMappingForm())
 			{
-				// If the dialog's geometry is not an IndexedFaceSet, the cast stores null in the
-				// part.
-				ObjectPart.SaniGeometry.Geometry = materialObejct.Geometry as IndexedFaceSet;
-				if (this.MaterialChanged != null)
+				mappingDialog.SetObject(materialObejct);
+				if (mappingDialog.ShowDialog() == DialogResult.OK)
 				{
-					this.MaterialChanged(CurrentMaterial, mappingHappened: true);
+					// If the dialog's geometry is not an IndexedFaceSet, the cast stores null in the
+					// part.
+					ObjectPart.SaniGeometry.Geometry = materialObejct.Geometry as IndexedFaceSet;
+					if (this.MaterialChanged != null)
+					{
+						this.MaterialChanged(CurrentMaterial, mappingHappened: true);
+					}
 				}
 			}
-#endif
 		}
 
 		private void InitObjectViewer()

@@ -952,11 +952,12 @@ namespace SanitaryBrowser
 		}
 
 		/// <summary>
-		/// The picture at the size chosen in the dialog.
+		/// The picture at the size chosen in the dialog; while the dialog is not shown (its controls are filled
+		/// only when it loads), at the saved size.
 		/// </summary>
 		private System.Drawing.Image GeneratePicture( Object3D object3D )
 		{
-			return RenderImage( object3D , new Size( (int)m_numericWidth.Value , (int)m_numericHeight.Value ) );
+			return RenderImage( object3D , Visible ? new Size( (int)m_numericWidth.Value , (int)m_numericHeight.Value ) : ModuleProperties.Instance.CurrentPictureGenerationSize );
 		}
 
 		private void OnStopClick(object a, EventArgs e)

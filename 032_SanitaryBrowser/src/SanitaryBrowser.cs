@@ -154,11 +154,7 @@ namespace SanitaryBrowser
             Image previewImage = null;
             try
             {
-                // Same layout as assembly previews, using Geometrie_Previews and the geo_ prefix.
-                string previewImagePath = PritezaSettings.DrametroDatabasePath + "\\" +
-                    database.ShortName +
-                    "\\Geometrie_Previews\\geo_" +
-                    geometrie.GeometryID + ".png";
+                string previewImagePath = GetGeometryPreviewPath(geometrie, database);
                 if (File.Exists(previewImagePath))
                 {
                     previewImage =
@@ -170,7 +166,26 @@ namespace SanitaryBrowser
             return previewImage;
         }
 
+        /// <summary>
+        /// Same layout as assembly previews, using Geometrie_Previews and the geo_ prefix.
+        /// </summary>
+        private static string GetGeometryPreviewPath(Geometrie geometrie, IDrametroDB database)
+        {
+            return Path.Combine(PritezaSettings.DrametroDatabasePath, database.ShortName, "Geometrie_Previews", "geo_" + geometrie.GeometryID + ".png");
+        }
 
+        /// <summary>
+        /// Renders the geometry on the placeholder article, at the picture generator's size, into the file that
+        /// LoadGeometryPreview reads.
+        /// </summary>
+        public static void GenerateImage(Geometrie geometrie, IDrametroDB database)
+        {
+            using (Image image = ServiceHub.Instance.Geometry.RenderImage(BuildDummyGeometry(geometrie, database), Priteza.ElneNo.ModuleProperties.Instance.CurrentPictureGenerationSize))
+            {
+                if (image != null)
+                    PictureGeneratorForm.SaveThumbnail(image, GetGeometryPreviewPath(geometrie, database));
+            }
+        }
 
     }
     /// <summary>

@@ -330,6 +330,7 @@ namespace SanitaryBrowser {
 			this.databaseNavigator.TabIndex = 0;
 			this.databaseNavigator.AfterSelect += this.OnDatabaseNavigatorAfterSelect;
 			this.databaseNavigator.ButtonAddSeriesAndObjectClick += this.OnAddSeriesClick;
+			this.databaseNavigator.ContextMenuStrip = this.databaseContextMenu;
 			// 
 			//m_tabPageFavorites
 			// 
@@ -1073,6 +1074,7 @@ namespace SanitaryBrowser {
 			this.objectListView.ItemDrag += this.OnItemDrag;
 			this.objectListView.DragOver += this.OnObjectListDragOver;
 			this.objectListView.DragDrop += this.OnObjectListDragDrop;
+			this.objectListView.ContextMenuStrip = this.mainContextMenu;
 			// 
 			//m_splitterExtendedInfo
 			// 
@@ -1361,9 +1363,7 @@ namespace SanitaryBrowser {
 			this.menuItemSnapping.Name = "m_menuItemSnapping";
 			this.menuItemSnapping.Size = new Size(195, 22);
 			this.menuItemSnapping.Text = "Add snapping point";
-#if OTHER_VERSION
 			this.menuItemSnapping.Click += this.OnAddSnappingPointClick;
-#endif
 			// 
 			// m_menuItemExportToFile
 			// 
@@ -1377,9 +1377,7 @@ namespace SanitaryBrowser {
 			this.menuItemPublishToPriteZa360.Name = "m_menuItemPublishToPriteZa360";
 			this.menuItemPublishToPriteZa360.Size = new Size(195, 22);
 			this.menuItemPublishToPriteZa360.Text = "Publish to PriteZa 360";
-#if OTHER_VERSION
 			this.menuItemPublishToPriteZa360.Click += this.OnPublishToPriteZa360Click;
-#endif
 			// 
 			// m_menuItemExportToFileSeparator
 			// 
@@ -1476,9 +1474,7 @@ namespace SanitaryBrowser {
 			this.menuItemDatabaseGetLastPrices.Name = "m_menuItemDatabaseGetLastPrices";
 			this.menuItemDatabaseGetLastPrices.Size = new Size(200, 22);
 			this.menuItemDatabaseGetLastPrices.Text = "Get last prices";
-#if OTHER_VERSION
 			this.menuItemDatabaseGetLastPrices.Click += this.OnGetLastPricesClick;
-#endif
 			// 
 			// m_menuItemExportDatabaseToFile
 			// 
@@ -1549,9 +1545,7 @@ namespace SanitaryBrowser {
 			this.menuItemPictureGenerator.Name = "m_menuItemPictureGenerator";
 			this.menuItemPictureGenerator.Size = new Size(200, 22);
 			this.menuItemPictureGenerator.Text = "Generate Pictures ...";
-#if OTHER_VERSION
 			this.menuItemPictureGenerator.Click += this.OnGeneratePicturesClick;
-#endif
 			// 
 			// m_menuItemPrintQrCodeDb
 			// 
@@ -1570,27 +1564,21 @@ namespace SanitaryBrowser {
 			this.menuItemUninstallDatabase.Name = "m_menuItemUninstallDatabase";
 			this.menuItemUninstallDatabase.Size = new Size(200, 22);
 			this.menuItemUninstallDatabase.Text = "Uninstall database";
-#if OTHER_VERSION
 			this.menuItemUninstallDatabase.Click += this.OnUninstallDatabaseClick;
-#endif
 			// 
 			// m_menuItemGetLatestVersion
 			// 
 			this.menuItemGetLatestVersion.Name = "m_menuItemGetLatestVersion";
 			this.menuItemGetLatestVersion.Size = new Size(200, 22);
 			this.menuItemGetLatestVersion.Text = "Get Latest Version ...";
-#if OTHER_VERSION
 			this.menuItemGetLatestVersion.Click += this.OnGetLatestVersionClick;
-#endif
 			// 
 			// m_menuItemSynchronizeNetworkDatabase
 			// 
 			this.menuItemSynchronizeNetworkDatabase.Name = "m_menuItemSynchronizeNetworkDatabase";
 			this.menuItemSynchronizeNetworkDatabase.Size = new Size(200, 22);
 			this.menuItemSynchronizeNetworkDatabase.Text = "Synchronize database ...";
-#if OTHER_VERSION
 			this.menuItemSynchronizeNetworkDatabase.Click += this.OnSynchronizeDatabaseClick;
-#endif
 			// 
 			// m_menuItemDatabaseProperties
 			// 

@@ -18,6 +18,13 @@ namespace SanitaryBrowser {
     using Priteza.Framework.DB.Sani;
     using Priteza.Framework.Sanitary;
     using Priteza.Framework.UI;
+    using Priteza.Datamodel.Architect;
+    using Priteza.Datamodel.Architect.GroupObjects;
+    using Priteza.Datamodel.Drametro.Geo;
+    using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
+    using Priteza.Framework.DB.Price;
+    using Priteza.Geom3D;
+    using Priteza.MiroTo.OnlineServices.Updates;
     using ModuleProperties = Priteza.ElneNo.ModuleProperties;
 
     public partial class SanitaryBrowserForm {
@@ -350,7 +357,6 @@ namespace SanitaryBrowser {
 			ItemIsPlaced = true;
 		}
 
-#if OTHER_VERSION
 		private void OnGetLastPricesClick(Object m, EventArgs n) {
 			using (new WaitCursor()) {
 				this.GetLastPrices();
@@ -360,7 +366,6 @@ namespace SanitaryBrowser {
 		private void OnGeneratePicturesClick(Object m, EventArgs n) {
 			this.GeneratePictures();
 		}
-#endif
 
 		private void OnReloadDatabasesClick(Object m, EventArgs n) {
 			using (new WaitCursor()) {
@@ -747,9 +752,10 @@ namespace SanitaryBrowser {
 		}
 
 		/// <summary>
-		/// Adds a new object to the selected series (or the default series) of a user catalogue.
+		/// Adds a new object to the selected series (or the default series) of a user catalogue; with a file, the
+		/// dialog opens with the file's model imported.
 		/// </summary>
-		private void AddObject() {
+		private void AddObject(String? m = null) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
 			if (!(series is SaniSanitarySeries saniSeries)) {
@@ -758,11 +764,111 @@ namespace SanitaryBrowser {
 
 			using (var form = new AddSaniObjectForm()) {
 				form.SetSaniSeries(saniSeries.Series);
+				if (m != null) {
+					form.ImportObject(form, m);
+				}
 				if (form.ShowDialog(this) == DialogResult.OK) {
 					SanitaryObjectPersister.SaveSaniObject(form.SaniObject, form.Object3D, form.ObjectPreviewImage, true);
 					this.LoadCurrentDatabaseObjects(true);
 				}
 			}
+		}
+
+		/// <summary>
+		/// A model file dropped on the list becomes a new object of the user catalogue, through the add-object dialog.
+		/// </summary>
+		private void ImportFile(String m) {
+			this.AddObject(m);
+		}
+
+		/// <summary>
+		/// A group object dropped on the list (from a web page) is stored as an object of the selected series (or
+		/// the default series) of the user catalogue, as the module adds room elements to a series.
+		/// </summary>
+		private void ReplaceByGroupObject(GroupObject m) {
+			var db = this.databaseNavigator.CurrentDatabase;
+			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
+			if (series is SaniSanitarySeries
+			    && (Boolean) Get.OperationManager.Execute("bool ElneNo::AddRoomElementToSeries(List<RoomElement> roomElements, ISanitarySeries series)", new List<RoomElement> { m }, series)) {
+				this.LoadCurrentDatabaseObjects(true);
+			}
+		}
+
+		/// <summary>
+		/// Adds a snapping point to each selected catalogue (Drametro) object that has none: in the middle of the
+		/// object's back, on the floor, where the wall snapping takes the object.
+		/// </summary>
+		private void OnAddSnappingPointClick(Object m, EventArgs n) {
+			foreach (var data in this.SelectedObjects.OfType<DrametroObjectData>()) {
+				var db = data.DrametroObject.DB;
+				var points = db.ReadConnectionPoints(data.DrametroObject.ID) ?? new PunktCollection();
+				if (points.OfType<SanitaryConnectionPoint>().Any(p => p.ConnectionType == ConnectionPointTypes.SnappingPoint)) {
+					continue;
+				}
+
+				var box = SanitaryGeometryBuilder.GetObject3DCopy(data).CalculateBoundingBox();
+				points.Add(new SanitaryConnectionPoint(ConnectionPointTypes.SnappingPoint, new Point3D((box.MinX + box.MaxX) / 2, box.MinY, box.MinZ), new Vector3D(1, 0, 0), new Vector3D(0, 0, 1)));
+				db.SaveConnectionPoints(points, data.DrametroObject.ID);
+			}
+			this.objectListView.RefreshSelectedItems();
+		}
+
+		private void OnPublishToPriteZa360Click(Object m, EventArgs n) {
+			Get.OperationManager.Execute("void ShowOnlineFileUploadingDialog(Form, List<object>)", this, this.SelectedObjects.ToList());
+		}
+
+		/// <summary>
+		/// Fetches the latest prices of the selected brand from its price route and shows the objects with them.
+		/// </summary>
+		private void GetLastPrices() {
+			var db = this.databaseNavigator.CurrentDatabase;
+			if (db != null && DatabasePriceManager.Instance.GetLatestSaniPrices(db.BrandID) > 0) {
+				this.LoadCurrentDatabaseObjects(true);
+			}
+		}
+
+		/// <summary>
+		/// The picture generator of the module's dialogs, for the checked catalogues.
+		/// </summary>
+		private void GeneratePictures() {
+			ServiceHub.Instance.Geometry.ShowDialog(this);
+			this.objectListView.RefreshSelectedItems();
+		}
+
+		/// <summary>
+		/// Unloads the selected catalogue as the updates manager uninstalls it, after the user agrees.
+		/// </summary>
+		private void OnUninstallDatabaseClick(Object m, EventArgs n) {
+			UpdateItemManager.GetLatestAvailableUpdateItemsInfoIfNeed();
+			var info = UpdateCommonFunctionality.GetUpdateItemInfo(this.databaseNavigator.CurrentDatabase);
+			if (info != null && PritezaMessageBox.Show(DrametroResourceStrings.DO_YOU_REALY_WANT_TO_UNINSTALL_DB, PritezaMessageBoxTypes.Question) == DialogResult.Yes) {
+				UpdateCommonFunctionality.UninstallDatabase(info);
+				this.RefreshDatabaseNavigator();
+			}
+		}
+
+		private void OnGetLatestVersionClick(Object m, EventArgs n) {
+			Get.OperationManager.Execute("void GetLatestVersion(Database)", this, this.databaseNavigator.CurrentDatabase);
+		}
+
+		/// <summary>
+		/// With the company's PriteZa Server: a newer version of the selected catalogue there is taken through the
+		/// client's window; otherwise the catalogue's setup is made and published to the server.
+		/// </summary>
+		private void OnSynchronizeDatabaseClick(Object m, EventArgs n) {
+			var db = this.databaseNavigator.CurrentDatabase;
+			if (db == null) {
+				return;
+			}
+
+			var newer = Get.OperationManager.Execute("void PritezaClient::GetListAvaiblableSaniUpdates()") as List<String>;
+			if (newer != null && newer.Any(name => name.StartsWith(db.BrandName, StringComparison.OrdinalIgnoreCase))) {
+				Get.OperationManager.Execute("void PritezaClient::RunPritezaClient()", this);
+				return;
+			}
+
+			ServiceHub.Instance.Measurements.LoadDatabase(db);
+			ServiceHub.Instance.Measurements.ShowDialog(this);
 		}
 
 		/// <summary>

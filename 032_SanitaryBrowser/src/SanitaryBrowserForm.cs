@@ -691,20 +691,16 @@ namespace SanitaryBrowser {
 				if (DragDropHandler.IsSketchUpWarehouse(m.Data)) {
 					var fileName = DragDropHandler.LoadSketchUpWarehouseFile(m.Data.GetData(DataFormats.Html) as String, true);
 					if (File.Exists(fileName)) {
-#if OTHER_VERSION
 						using (new WaitCursor()) {
 							this.ImportFile(fileName);
 						}
-#endif
 					}
 				}
 				else {
 					List<GroupObject> groupObjects = DragDropHandler.LoadGroupObjects(m.Data.GetData(DataFormats.Html) as String, true);
-#if OTHER_VERSION
 					if (groupObjects.Count > 0) {
 						this.ReplaceByGroupObject(groupObjects[0]);
 					}
-#endif
 				}
 			}
 
@@ -719,9 +715,7 @@ namespace SanitaryBrowser {
 
 					if (DragDropHandler.IsSupportedGeometryFileFormat(fileName) ||
 					    DragDropHandler.IsVeltaZaFile(fileName)) {
-#if OTHER_VERSION
 						this.ImportFile(fileName);
-#endif
 					}
 				}
 			}

@@ -383,6 +383,69 @@ namespace SanitaryBrowser
 		}
 
 		/// <summary>
+		/// The object part shown instead of a kitchen material (SetObject), and the copy of its geometry that the
+		/// dialog maps while the size changes; OK gives the part the mapped copy.
+		/// </summary>
+		private MaterialObejct3D MappedObject { get; set; }
+
+		private IndexedFaceSet MappedGeometry { get; set; }
+
+		/// <summary>
+		/// Shows an object part instead of a kitchen material: its texture, the size one picture of the texture
+		/// covers on the part (at first its material's texture size) and the part box-mapped at that size. Only
+		/// the size is edited; the kitchen-material controls are left out.
+		/// </summary>
+		public void SetObject(MaterialObejct3D materialObject)
+		{
+			EnsureLoaded();
+			_blockEvents = true;
+			MappedObject = materialObject;
+			MappedGeometry = (IndexedFaceSet)materialObject.Geometry.Clone();
+			m_panelDependedFeatures.Visible = false;
+			m_buttonDefault.Enabled = false;
+			m_textBoxMappingKoef.Enabled = false;
+			m_radioButtonMappingDPI.Enabled = false;
+			m_radioButtonMappingCurrent.Enabled = false;
+			m_radioButtonUseDirect.Enabled = false;
+
+			string texture = materialObject.Material.TextureFileName;
+			m_pictureBoxSource.Image = File.Exists(texture) ? System.Drawing.Image.FromFile(texture) : null;
+			m_labelTextureName.Text = Path.GetFileName(texture);
+			realWidth = (uint)Math.Max(1, Math.Round(materialObject.Material.TextureSize.Width));
+			realHeight = (uint)Math.Max(1, Math.Round(materialObject.Material.TextureSize.Height));
+			m_trackBarX.Minimum = 1;
+			m_trackBarX.Maximum = (int)realWidth * 3;
+			m_trackBarX.Value = (int)realWidth;
+			m_trackBarY.Minimum = 1;
+			m_trackBarY.Maximum = (int)realHeight * 3;
+			m_trackBarY.Value = (int)realHeight;
+			m_textBoxX.Text = realWidth + "";
+			m_textBoxY.Text = realHeight + "";
+			_blockEvents = false;
+
+			MapObject(realWidth, realHeight);
+		}
+
+		/// <summary>
+		/// One picture of the texture covers width x height on each side of the part (width along X and Y, height
+		/// along Z).
+		/// </summary>
+		private void MapObject(uint width, uint height)
+		{
+			Priteza.Datamodel.Priteza.Geom3D.TextureCoordinateBuilder.ApplyBoxMapping(MappedGeometry, width, width, height, 0, 0, 0, 0, 0, 0);
+			m_object3DViewerDrametro.ShowObject(new MaterialObejct3D(MappedObject.Material, MappedGeometry));
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			base.OnFormClosed(e);
+			if (MappedObject != null && DialogResult == DialogResult.OK)
+			{
+				MappedObject.Geometry = MappedGeometry;
+			}
+		}
+
+		/// <summary>
 		/// Reads pixel size and DPI from the file header only, with image data validation turned
 		/// off, so large files are not fully decoded.
 		/// </summary>
@@ -631,13 +694,15 @@ namespace SanitaryBrowser
 
 		private void tbar3d_Scroll(object sender, EventArgs e)
 		{
-			CurrMaterial.REAL_MEASUREMENT_X = (uint)m_trackBarX.Value;
+			if (CurrMaterial != null)
+				CurrMaterial.REAL_MEASUREMENT_X = (uint)m_trackBarX.Value;
 			m_textBoxX.Text = m_trackBarX.Value + "";
 		}
 
 		private void m_trackBarY_Scroll(object sender, EventArgs e)
 		{
-			CurrMaterial.REAL_MEASUREMENT_Y = (uint)m_trackBarY.Value;
+			if (CurrMaterial != null)
+				CurrMaterial.REAL_MEASUREMENT_Y = (uint)m_trackBarY.Value;
 			m_textBoxY.Text = m_trackBarY.Value + "";
 		}
 
@@ -740,8 +805,15 @@ namespace SanitaryBrowser
 				return;
 			try
 			{
-				CurrMaterial.REAL_MEASUREMENT_X = uint.Parse(m_textBoxX.Text);
-				CurrMaterial.REAL_MEASUREMENT_Y = uint.Parse(m_textBoxY.Text);
+				uint x = uint.Parse(m_textBoxX.Text);
+				uint y = uint.Parse(m_textBoxY.Text);
+				if (MappedObject != null)
+				{
+					MapObject(x, y);
+					return;
+				}
+				CurrMaterial.REAL_MEASUREMENT_X = x;
+				CurrMaterial.REAL_MEASUREMENT_Y = y;
 				var PxDim = IDMMaterialBuilder.CalculateMappingScale(CurrMaterial);
 				m_labelMappingAlg.Text = "Mapping Size: " + PxDim.Item1 + " x " + PxDim.Item2;
 				OnPropertiesChanged();

@@ -123,11 +123,11 @@ namespace Program.Tests.SanitaryBrowser
 			Assert.Equal(80.0, catalogue.GetPriceByOrdernumber("WC400"));
 		}
 
-		/// <summary>A thumbnail of an object at the size that the explorer asks for, rendered by the browser's picture generator.</summary>
-		[Fact]
-		public void Thumbnail_OfAnObject_AtTheSizeAskedFor()
+		/// <summary>
+		/// As at the program's start: the edition has its main form (the generator renders on its thread).
+		/// </summary>
+		internal static void WithMainForm(Action test)
 		{
-			// As at the program's start: the edition has its main form (the generator renders on its thread).
 			FieldInfo current = typeof(EditionManager).GetField("currentEdtion", BindingFlags.Instance | BindingFlags.NonPublic);
 			object saved = current.GetValue(Get.EditionManager);
 			if (saved == null)
@@ -138,16 +138,44 @@ namespace Program.Tests.SanitaryBrowser
 			}
 			try
 			{
-				var box = new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White), GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 400, 800), true));
-
-				var image = (Image)Get.OperationManager.Execute("Image ElneNo::GenerateThumbnail(Object3D)", box, new Size(32, 32));
-
-				Assert.Equal(new Size(32, 32), image.Size);
+				test();
 			}
 			finally
 			{
 				current.SetValue(Get.EditionManager, saved);
 			}
+		}
+
+		/// <summary>A thumbnail of an object at the size that the explorer asks for, rendered by the browser's picture generator.</summary>
+		[Fact]
+		public void Thumbnail_OfAnObject_AtTheSizeAskedFor()
+		{
+			WithMainForm(() =>
+			{
+				var box = new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White), GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 400, 800), true));
+
+				var image = (Image)Get.OperationManager.Execute("Image ElneNo::GenerateThumbnail(Object3D)", box, new Size(32, 32));
+
+				Assert.Equal(new Size(32, 32), image.Size);
+			});
+		}
+
+		/// <summary>
+		/// A catalogue object's thumbnail, as the basket browser asks for it after the object's properties changed (no
+		/// size given): at the picture generator's size, although its dialog was never shown.
+		/// </summary>
+		[Fact]
+		public void Thumbnail_OfACatalogueObject_AtTheGeneratorsSize()
+		{
+			WithMainForm(() =>
+			{
+				ISanitaryDatabase catalogue = global::SanitaryBrowser.SanitaryDataAccess.Instance.GetDatabases(false).Single(d => d.BrandID == "TST");
+				ISanitary article = global::SanitaryBrowser.SanitaryDataAccess.Instance.GetSanitaryObjects(catalogue).First(o => o.ObjectID == "WB600");
+
+				var image = (Image)Get.OperationManager.Execute("Image ElneNo::GenerateThumbnail(Object3D)", article);
+
+				Assert.Equal(global::Priteza.ElneNo.ModuleProperties.Instance.CurrentPictureGenerationSize, image.Size);
+			});
 		}
 	}
 }

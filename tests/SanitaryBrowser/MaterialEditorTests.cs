@@ -3,8 +3,10 @@ using System.Windows.Forms;
 using Priteza.Datamodel.ExternalManagment;
 using Priteza.Datamodel.Materials;
 using Priteza.Datamodel.Priteza.Datamodel.Materials.MaterilaLibrary;
+using Priteza.Datamodel.Sani;
 using Priteza.Framework;
 using Priteza.Framework.Materials;
+using Priteza.Geom3D;
 using Priteza.Geom3D.Objects3d;
 using Xunit;
 
@@ -12,7 +14,8 @@ namespace Program.Tests.SanitaryBrowser
 {
 	/// <summary>
 	/// The material editor of the sanitary object dialog: an edit made in its simple editor goes to
-	/// the part shown and is passed on without the environment map, as an edit without mapping.
+	/// the part shown and is passed on without the environment map, as an edit without mapping; its
+	/// mapping button maps the part anew through the mapping dialog.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class MaterialEditorTests
@@ -57,6 +60,51 @@ namespace Program.Tests.SanitaryBrowser
 				Assert.False(mapping);
 				Assert.Same(material, part.Material);
 				Assert.Equal(string.Empty, material.GetParameterString("EnvironmentMap"));
+			}
+		}
+
+		/// <summary>
+		/// The simple editor's mapping button opens the mapping dialog on the part; with 100 typed as the size that one
+		/// picture of the texture covers, OK gives the part its geometry mapped at that size, as an edit with mapping.
+		/// </summary>
+		[Fact]
+		public void TheMappingDialogMapsThePartAtTheSizeTyped()
+		{
+			IndexedFaceSet geometry = GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 400, 800), true, false);
+			global::Priteza.Datamodel.Priteza.Geom3D.TextureCoordinateBuilder.ApplyBoxMapping(geometry, 1000);
+			var objectPart = new ObjectPart(1, "Body", 1, new SaniGeometry(1, geometry), null);
+			MaterialObejct3D part = new MaterialObejct3D(new Material(), geometry) { Tag = objectPart };
+
+			using (Form form = new Form())
+			using (Timer timer = new Timer { Interval = 200 })
+			{
+				global::SanitaryBrowser.MaterialEditor editor = new global::SanitaryBrowser.MaterialEditor();
+				form.Controls.Add(editor);
+				form.Show();
+				editor.RefreshEditors();
+				editor.ShowObject(part);
+				bool? mapping = null;
+				editor.MaterialChanged += (m, mappingHappened) => mapping = mappingHappened;
+				timer.Tick += (s, e) =>
+				{
+					Form dialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Name == "IDMEditTextureMappingForm");
+					if (dialog == null)
+						return;
+					timer.Stop();
+					dialog.Controls.Find("m_textBoxX", true).Single().Text = "100";
+					dialog.Controls.Find("m_textBoxY", true).Single().Text = "100";
+					((Button)dialog.Controls.Find("m_buttonOk", true).Single()).PerformClick();
+				};
+				timer.Start();
+
+				((Button)editor.Controls.Find("m_buttonMapping", true).Single()).PerformClick();
+
+				Assert.True(mapping);
+				Assert.NotSame(geometry, objectPart.SaniGeometry.Geometry);
+				var expected = (IndexedFaceSet)geometry.Clone();
+				global::Priteza.Datamodel.Priteza.Geom3D.TextureCoordinateBuilder.ApplyBoxMapping(expected, 100);
+				Assert.Equal(expected.TexCoords.Cast<object>(), objectPart.SaniGeometry.Geometry.TexCoords.Cast<object>());
+				form.Hide();
 			}
 		}
 	}
