@@ -1,4 +1,5 @@
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Edges;
@@ -6,6 +7,8 @@ using Priteza.Framework;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Settings;
+using Priteza.MiroTo;
+using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.Preferences;
 using Xunit;
 
@@ -13,14 +16,15 @@ namespace Program.Tests.MiroTo
 {
     /// <summary>
     /// The preferences dialog as the program makes and shows it (its skinned pages, the wall and mural material
-    /// pages among them, read their icons from the shipped skin): a preference changed in it and confirmed with
-    /// OK is kept after the settings are saved and read again.
+    /// pages among them, read their icons from the shipped skin). It is shown as "ShowPreferences" shows it, modal
+    /// (SystemDialogController, which holds it, holds WPF forms and cannot load on Mono): preferences changed in it and
+    /// confirmed with OK are saved with the settings, and a fresh read of the settings holds them.
     /// </summary>
     [Collection(FrameworkCollection.Name)]
     public class PreferencesFormTests
     {
         [Fact]
-        public void PreferenceChangedInTheDialogIsKeptAfterTheSettingsAreSavedAndRead()
+        public void PreferencesChangedInTheDialogAreKeptAfterOkAndAFreshReadOfTheSettings()
         {
             // The program opens the preferences once its edition is loaded: the dialog lists the edition's languages.
             if (EditionManager.LanguagesNode == null)
@@ -29,43 +33,147 @@ namespace Program.Tests.MiroTo
                 edition.Load();
                 EditionManager.LanguagesNode = edition.RootNode.SubNodes["languages"];
             }
+            PritezaSettings settings = Get.PritezaSettings;
+            UserSettings user = settings.CurrentUserSettings;
             // The tiling page shows the default edge's profile from the edge catalogue, an MS Access database that is
             // not on this machine: the user's default edge is one without a profile.
-            UserSettings user = Get.PritezaSettings.CurrentUserSettings;
             EdgeTypes edge = user.DefaultEdgeType;
             user.DefaultEdgeType = EdgeTypes.Overlap;
-            bool bumped = Get.PritezaSettings.UseBumpedBorders;
+            Unit.MeasurementSystem system = user.CurrentMeasurementSystem;
+            Unit unit = user.CurrentUnit;
+            user.CurrentMeasurementSystem = Unit.MeasurementSystem.Metric;
+            user.CurrentUnit = Unit.cm;
+            bool bumped = settings.UseBumpedBorders;
+            int speed = user.AnimationSpeed;
+            int quality = user.ImageQuality;
+            string outputPath = user.OutputConfigurationsPath;
+            string catalogues = SideBrowserSettings.Instance.SideBrowserItemsSettings;
+            string profile = ModuleProperties.Instance.SelectedSideBrowserSettingsID;
+            object[] network = { settings.UseCustomProxy, settings.ProxyHost, settings.EnableUseNetworkUpdateServer, settings.NetworkServerAddress, settings.PhotoTuningAntialiasing };
+            settings.UseCustomProxy = settings.EnableUseNetworkUpdateServer = false;
+            settings.PhotoTuningAntialiasing = FrameworkEnum.AntialiasingType.Subsampling;
+            // The viewer's settings dialog sets image qualities up to 3; the dialog shows them.
+            user.ImageQuality = 2;
             try
             {
+                using (PreferencesForm form = new PreferencesForm())
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    string shownUnit = null;
+                    object[] shown = null, followed = null;
+                    System.Exception failure = null;
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            shownUnit = Field<ComboBox>(form, "measurementSystemBox").SelectedItem?.ToString();
+                            shown = new object[] { Field<CheckBox>(form, "chkUseBumpedBorders").Checked, Field<ComboBox>(form, "cbImageQuality").SelectedIndex,
+                                Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex, Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem != null,
+                                Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtNetworkServerAddress").Enabled };
+                            // The proxy's and the network server's fields follow their check boxes.
+                            Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
+                            Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
+                            followed = new object[] { Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtProxyPassword").Enabled,
+                                Field<Control>(form, "txtNetworkServerAddress").Enabled, Field<Control>(form, "gbLocalSourceDBPath").Enabled };
+
+                            Field<Control>(form, "txtProxyAddress").Text = "proxy.test";
+                            Field<Control>(form, "txtNetworkServerAddress").Text = "server.test";
+                            Field<CheckBox>(form, "chkUseBumpedBorders").Checked = !bumped;
+                            ComboBox units = Field<ComboBox>(form, "measurementSystemBox");
+                            units.SelectedIndex = units.Items.IndexOf(FrameworkStrings.INCHES);
+                            Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex = 0;
+                            Field<TrackBar>(form, "Navigation_trackBar").Value = 7;
+                            ComboBox profiles = Field<ComboBox>(form, "cbSideBrowserProfiles");
+                            profiles.SelectedItem = profiles.Items.Cast<SideBrowserProfileItem>().Single(p => p.ID == "Kitchen");
+                            Field<TextBox>(Field<PreferencesOutputControl>(form, "m_outputControl"), "m_textBoxPathToConfigurations").Text = "D:\\Out\\Cfg";
+                        }
+                        catch (System.Exception ex)
+                        {
+                            failure = ex;
+                        }
+                        Field<Button>(form, "m_button1").PerformClick();
+                    };
+                    timer.Start();
+                    // ShowPreferences saves the settings when the dialog answers OK.
+                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
+                    Assert.Null(failure);
+                    Assert.False(form.Visible);
+                    Assert.Equal(FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")", shownUnit);
+                    Assert.Equal(new object[] { bumped, 2, 1, true, false, false }, shown);
+                    Assert.Equal(new object[] { true, true, true, false }, followed);
+                    Assert.True(form.CurrentUnitChanged);
+                    settings.SaveSettings(true);
+                }
+
+                PritezaSettings reread = new PritezaSettings();
+                reread.Initialize(settings.PathToSettingsFile, null);
+                Assert.Equal(Unit.MeasurementSystem.Imperial, reread.CurrentUserSettings.CurrentMeasurementSystem);
+                Assert.Same(Unit.inch, reread.CurrentUserSettings.CurrentUnit);
+                Assert.Equal(!bumped, reread.UseBumpedBorders);
+                Assert.True(reread.UseCustomProxy);
+                Assert.Equal("proxy.test", reread.ProxyHost);
+                Assert.True(reread.EnableUseNetworkUpdateServer);
+                Assert.Equal("server.test", reread.NetworkServerAddress);
+                Assert.Equal(FrameworkEnum.AntialiasingType.None, reread.PhotoTuningAntialiasing);
+                Assert.Equal(7, reread.CurrentUserSettings.AnimationSpeed);
+                // The folder is read back with a closing separator.
+                Assert.Equal("D:\\Out\\Cfg\\", reread.CurrentUserSettings.OutputConfigurationsPath);
+
+                // The side browser took the chosen profile's catalogues, kept as the text of the module's settings:
+                // read from that text, the dialog opens on that profile.
+                Assert.Equal("Kitchen", ModuleProperties.Instance.SelectedSideBrowserSettingsID);
+                string saved = SideBrowserSettings.Instance.SideBrowserItemsSettings;
+                SideBrowserSettings.Instance.SideBrowserItemsSettings = catalogues;
+                SideBrowserSettings.Instance.SideBrowserItemsSettings = saved;
+                ModuleProperties.Instance.SelectedSideBrowserSettingsID = null;
                 using (PreferencesForm form = new PreferencesForm())
                 {
                     form.ShowDialog(null, null);
                     Application.DoEvents();
-                    CheckBox borders = Field<CheckBox>(form, "chkUseBumpedBorders");
-                    Assert.Equal(bumped, borders.Checked);
-
-                    borders.Checked = !bumped;
-                    Field<Button>(form, "m_button1").PerformClick();
-                    Application.DoEvents();
-                    Assert.False(form.Visible);
+                    Assert.Equal("Kitchen", ((SideBrowserProfileItem)Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem).ID);
+                    form.PerformCancelButtonClick();
                 }
-                Get.PritezaSettings.SaveSettings(false);
-
-                PritezaSettings reread = new PritezaSettings();
-                reread.Initialize(Get.PritezaSettings.PathToSettingsFile, null);
-                Assert.Equal(!bumped, reread.UseBumpedBorders);
             }
             finally
             {
-                Get.PritezaSettings.UseBumpedBorders = bumped;
+                user.CurrentMeasurementSystem = system;
+                user.CurrentUnit = unit;
                 user.DefaultEdgeType = edge;
-                Get.PritezaSettings.SaveSettings(false);
+                user.AnimationSpeed = speed;
+                user.ImageQuality = quality;
+                user.OutputConfigurationsPath = outputPath;
+                settings.UseBumpedBorders = bumped;
+                settings.UseCustomProxy = (bool)network[0];
+                settings.ProxyHost = (string)network[1];
+                settings.EnableUseNetworkUpdateServer = (bool)network[2];
+                settings.NetworkServerAddress = (string)network[3];
+                settings.PhotoTuningAntialiasing = (FrameworkEnum.AntialiasingType)network[4];
+                SideBrowserSettings.Instance.SideBrowserItemsSettings = catalogues;
+                ModuleProperties.Instance.SelectedSideBrowserSettingsID = profile;
+                settings.SaveSettings(false);
+            }
+        }
+
+        [Fact]
+        public void EveryTabLabelCheckBoxAndButtonOfTheDialogHasACaption()
+        {
+            using (PreferencesForm form = new PreferencesForm())
+            {
+                var uncaptioned = typeof(PreferencesForm).GetFields(BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance)
+                    .Where(f => typeof(TabPage).IsAssignableFrom(f.FieldType) || typeof(Label).IsAssignableFrom(f.FieldType)
+                        || typeof(ButtonBase).IsAssignableFrom(f.FieldType) || typeof(GroupBox).IsAssignableFrom(f.FieldType))
+                    .Where(f => string.IsNullOrEmpty(((Control)f.GetValue(form)).Text))
+                    .Select(f => f.Name);
+                Assert.Empty(uncaptioned);
+                Assert.Equal("OK", Field<Button>(form, "m_button1").Text);
+                Assert.Equal("Use custom proxy", Field<CheckBox>(form, "cbUseCustomProxy").Text);
             }
         }
 
         private static T Field<T>(object target, string name)
         {
-            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(target);
+            return (T)target.GetType().GetField(name, BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.Instance).GetValue(target);
         }
     }
 }

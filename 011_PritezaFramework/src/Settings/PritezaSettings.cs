@@ -662,6 +662,7 @@ namespace Priteza.Framework.Settings
         public bool ShowMessageWriteAccessToPublicUsersData { get { return GetBool("ShowMessageWriteAccessToPublicUsersData", true); } set { SetValue("ShowMessageWriteAccessToPublicUsersData", value.ToString()); } }
         public DebugFlags DebugFlags { get { return (DebugFlags)GetInt("DebugFlags", 0); } set { SetValue("DebugFlags", ((int)value).ToString(CultureInfo.InvariantCulture)); } }
         public PhotoTuningRendererTypes ActivePhotoTuningRenderer { get { return GetEnum("ActivePhotoTuningRenderer", PhotoTuningRendererTypes.VRay); } set { SetValue("ActivePhotoTuningRenderer", value.ToString()); } }
+        public FrameworkEnum.AntialiasingType PhotoTuningAntialiasing { get { return GetEnum("PhotoTuningAntialiasing", FrameworkEnum.AntialiasingType.Subsampling); } set { SetValue("PhotoTuningAntialiasing", value.ToString()); } }
         public bool UseSystemFontFor100Dpi { get { return GetBool("UseSystemFontFor100Dpi", true); } set { SetValue("UseSystemFontFor100Dpi", value.ToString()); } }
         public bool UseTransparencyInPanels { get { return GetBool("UseTransparencyInPanels", false); } set { SetValue("UseTransparencyInPanels", value.ToString()); } }
         public bool UseBumpedBorders { get { return GetBool("UseBumpedBorders", true); } set { SetValue("UseBumpedBorders", value.ToString()); } }

@@ -14,6 +14,7 @@ namespace Priteza.Framework.UI {
 		private readonly Container dialogContainer;
 		private EventHandler resultFormHandler;
 		private bool doOkNow;
+		private DialogResult closingResult;
 		private bool centeringDependsOwner = true;
 		private bool forFirstPaint = true;
 		private readonly ContextMenuFunctionality contextMenu = new ContextMenuFunctionality();
@@ -196,6 +197,9 @@ namespace Priteza.Framework.UI {
 				resultFormHandler = null;
 				if (DialogResult == DialogResult.None)
 					DialogResult = DialogResult.Cancel;
+				// Mono sets DialogResult back to None once the close is cancelled; the modal loop
+				// returns the result kept here.
+				closingResult = DialogResult;
 				Hide();
 			}
 			else {
@@ -302,6 +306,7 @@ namespace Priteza.Framework.UI {
 
 		public DialogResult ShowDialog(IWin32Window owner) {
 			Form ownerWin32Form = GetWin32Form(owner);
+			closingResult = DialogResult.None;
 
 			try {
 				if (Visible) {
@@ -349,7 +354,7 @@ namespace Priteza.Framework.UI {
 						ErrorManager.Report("PritezaDialog::ShowDialog", "Very strange exception in Application.DoEvents()", ex, "");
 					}
 				}
-				return DialogResult;
+				return DialogResult == DialogResult.None ? closingResult : DialogResult;
 			}
 			catch (Exception ex) {
 				string message = FrameworkStrings.ERROR_IN_DIALOG + " \"" + Text + "\".";

@@ -262,18 +262,20 @@ namespace Priteza.MiroTo.Preferences
 
         private void InitializeRoutingTypeComboBoxes()
         {
-            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioBad));
-            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioGood));
+            // The antialiasing box has two states (none, antialiasing); the image quality box holds
+            // the levels 0 to 3 of ImageQuality, as the viewer's settings dialog lists them.
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioBad));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioGood));
 
-            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasLow));
-            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasMedium));
-            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasHigh));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasLow));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasMedium));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasHigh));
 
-            // The extra anti-aliasing level is offered only when the best video controller reports
-            // more than 2048 of RAM, so dfj holds three or four items depending on the machine.
+            // The extra quality level is offered only when the best video controller reports more
+            // than 2048 of RAM, so the box holds three or four items depending on the machine.
             if (HardwareInfo.GetBestVideoController().Ram > 2048)
             {
-                comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
+                cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
             }
 
             m_tilingControl.LoadUserSavedPreferences();

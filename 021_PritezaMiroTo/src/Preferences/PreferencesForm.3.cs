@@ -205,10 +205,8 @@ public partial class PreferencesForm : PritezaDialog
         this.txtProxyPassword.Text = PritezaSettings.ProxyPassword;
         // Enables or disables the proxy fields to match the checkbox; this is called explicitly
         // because the checkbox value was assigned above.
-#if OTHER_VERSION
         ProxySettingsEnableChanged(PritezaSettings.UseCustomProxy);
         ChangeProfile();
-#endif
 
         this.downloadTileMapsOnDemandCheckBox.Checked = ModuleProperties.Instance.DownloadTileMapsOnDemand;
 
@@ -239,15 +237,11 @@ public partial class PreferencesForm : PritezaDialog
             this.downloadTileMapsOnDemandCheckBox.Enabled = false;
             this.cbUseNetworkServer.Enabled = false;
             this.cbUseNetworkServer.Checked = false;
-#if OTHER_VERSION
             ChangeServerEnable(false);
-#endif
         }
         else
         {
-#if OTHER_VERSION
             ChangeServerEnable(this.cbUseNetworkServer.Checked);
-#endif
         }
 
         // The local database path applies only when the network update server is not in use.
@@ -285,8 +279,7 @@ public partial class PreferencesForm : PritezaDialog
         textBoxCustomOutputPictureFolder.Text = PritezaSettings.CustomOutputPictureFolder;
         isPreferencesFormLoading = false;
 
-#if OTHER_VERSION
-        var phototuningAntialiazingType = GetCurrentPhototuningAntialiazing();
+        var phototuningAntialiazingType = PritezaSettings.PhotoTuningAntialiasing;
         // The combo box has two states: None maps to index 0, subsampling and FXAA both map to
         // index 1, and any other type falls back to 0.
         if (phototuningAntialiazingType == FrameworkEnum.AntialiasingType.None)
@@ -302,7 +295,6 @@ public partial class PreferencesForm : PritezaDialog
         {
             this.comboBoxAntialiazing.SelectedIndex = 0;
         }
-#endif
 
 #if OTHER_VERSION
         var renderingMode = PritezaSettings.CurrentUserSettings.RenderingMode;
@@ -362,10 +354,8 @@ public partial class PreferencesForm : PritezaDialog
         InitSideBrowser();
 
         this.Navigation_trackBar.Value = PritezaSettings.CurrentUserSettings.AnimationSpeed;
-        // Called directly so labels tied to the track bar reflect the value just loaded.
-#if OTHER_VERSION
+        // Called directly, as for a move of the track bar, for the value just loaded.
         OnNavigationTrackBarValueChanged(null, null);
-#endif
 
 #if OTHER_VERSION
         UpdateEnvironmentShadowControls();
@@ -486,22 +476,18 @@ public partial class PreferencesForm : PritezaDialog
         this.cbSideBrowserProfiles.Items.Clear();
 
         // Profile resolution falls through three lookups: the stored profile ID, then a profile
-        // whose item settings match the current side-browser settings, then a default profile
-        // built from those settings.
-#if OTHER_VERSION
-        var currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.Find(ModuleProperties.Instance.SelectedSideBrowserSettingsID);
-#endif
+        // whose item settings match the current side-browser settings, then the custom profile
+        // made from those settings.
+        var currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.GetProfileInfo(ModuleProperties.Instance.SelectedSideBrowserSettingsID);
         var sideBrowserItemsSettings = SideBrowserSettings.Instance.GetItemsSettings();
-#if OTHER_VERSION
         if (currentSideBrowserSettingsProfile == null)
         {
-            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.FindBySideBrowserItemsSettings(sideBrowserItemsSettings);
+            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.GetAvailableProfileSettings(sideBrowserItemsSettings);
         }
         if (currentSideBrowserSettingsProfile == null)
         {
-            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.GetDefaultSideBrowserProfile(sideBrowserItemsSettings);
+            currentSideBrowserSettingsProfile = SideBrowserSettingsManager.Instance.CreateNewProfileWithCurrentSetings(sideBrowserItemsSettings);
         }
-#endif
         foreach (var sideBrowserProfileItem in SideBrowserSettingsManager.Instance.SideBrowserSettingsItems)
         {
             this.cbSideBrowserProfiles.Items.Add(sideBrowserProfileItem);
@@ -509,9 +495,7 @@ public partial class PreferencesForm : PritezaDialog
         // The resolved profile must already be among the added items for the combo box to show it
         // as selected; otherwise SelectedItem stays unset and GetUserSideBrowserItemsSettings
         // falls back to the live settings.
-#if OTHER_VERSION
         this.cbSideBrowserProfiles.SelectedItem = currentSideBrowserSettingsProfile;
-#endif
 
         isSideBrowserSettingsProfileInitializing = true;
 
@@ -576,11 +560,12 @@ public partial class PreferencesForm : PritezaDialog
             }
             else
             {
-                // Every non-basket type must have an entry in DBManagers, or the indexer fails
-                // here.
+                // A catalogue with no database manager here (the object library, the roofs and
+                // dormers) gets the side browser's own name for it.
+                Priteza.Framework.DB.Managers.BaseDBManager manager;
                 this.m_databaseList.Rows[index].Cells[0].Value =
-                    CommonDatabaseManager.Instance.DBManagers[userSideBrowserProfileItem[index].DatabaseType].
-                        DatabaseInfo.Name;
+                    CommonDatabaseManager.Instance.DBManagers.TryGetValue(userSideBrowserProfileItem[index].DatabaseType, out manager)
+                        ? manager.DatabaseInfo.Name : SideBrowserSettings.Instance.GetItemName(userSideBrowserProfileItem[index].DatabaseType);
             }
 
             var dataGridViewComboBoxCell = (DataGridViewComboBoxCell)this.m_databaseList.Rows[index].Cells[1];
@@ -593,11 +578,12 @@ public partial class PreferencesForm : PritezaDialog
             // The value type is set before the value so the stored shortcut text matches the
             // string entries of the data source.
             dataGridViewComboBoxCell.ValueType = typeof(string);
+            // The shortcut is known before its cell is set: setting the cell raises OnCellValueChanged,
+            // which compares it with the known one.
+            this.userSideBrowserShortcuts.Add(userSideBrowserProfileItem[index].DatabaseType, userSideBrowserProfileItem[index].ShortCutText);
             dataGridViewComboBoxCell.Value = userSideBrowserProfileItem[index].ShortCutText;
             this.m_databaseList.Rows[index].Cells[2].Value = userSideBrowserProfileItem[index].VisibleInPriteza;
             this.m_databaseList.Rows[index].Cells[3].Value = userSideBrowserProfileItem[index].VisibleInConsultationMode;
-
-            this.userSideBrowserShortcuts.Add(userSideBrowserProfileItem[index].DatabaseType, userSideBrowserProfileItem[index].ShortCutText);
         }
     }
 

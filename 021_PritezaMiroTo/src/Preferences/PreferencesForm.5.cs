@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Materials;
 using Priteza.Framework;
@@ -38,7 +39,6 @@ namespace Priteza.MiroTo.Preferences
             return result;
         }
 
-#if OTHER_VERSION
         private void SaveDatabaseSettings(bool? createNewProfile)
         {
             foreach (DataGridViewRow row in m_databaseList.Rows) {
@@ -53,12 +53,12 @@ namespace Priteza.MiroTo.Preferences
 
             // Both true and null share the loop above; only the branches below differ. True saves
             // the grid as a new profile and selects the custom ID. Null keeps the profile picked
-            // in cbProfiles. False writes the items and changes no selected profile ID.
+            // in cbSideBrowserProfiles. False writes the items and changes no selected profile ID.
             if (createNewProfile == true) {
-                SideBrowserSettingsManager.Instance.AddSideBrowserProfile(SideBrowserSettings.Instance.GetItemsSettings());
+                SideBrowserSettingsManager.Instance.CreateNewProfileWithCurrentSetings(SideBrowserSettings.Instance.GetItemsSettings());
             }
 
-            if (createNewProfile == null && cbProfiles.SelectedItem is SideBrowserProfileItem profileItem) {
+            if (createNewProfile == null && cbSideBrowserProfiles.SelectedItem is SideBrowserProfileItem profileItem) {
                 ModuleProperties.Instance.SelectedSideBrowserSettingsID = profileItem.ID;
             }
 
@@ -68,7 +68,6 @@ namespace Priteza.MiroTo.Preferences
                 ModuleProperties.Instance.SelectedSideBrowserSettingsID = SideBrowserSettingsManager.CustomItemID;
             }
         }
-#endif
 
         private void OnLoadLogoClick(object sender, EventArgs e)
         {
@@ -141,6 +140,10 @@ namespace Priteza.MiroTo.Preferences
                 Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem = m_measurementSystem;
             }
             CurrentUnitChanged = !ReferenceEquals(m_unit, Get.PritezaSettings.CurrentUserSettings.CurrentUnit);
+            UpdateOutputDevices(false);
+            // The side browser takes the catalogues of the grid: under the picked profile while the
+            // grid shows that profile, else as the custom profile.
+            SaveDatabaseSettings(GetSideBrowserItemsSettings().SequenceEqual(GetUserSideBrowserItemsSettings()) ? (bool?)null : true);
             Close();
         }
 
