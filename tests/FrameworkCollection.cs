@@ -49,6 +49,8 @@ namespace Program.Tests
 			// The module manager reads its modules folder once, when it is made: the program folder's, not that of
 			// a test that later reads settings of its own.
 			Assert.NotNull(Get.ModuleManager);
+			// The projects folder is there as the installation leaves it (a missing one is asked about at a new project).
+			Directory.CreateDirectory(Get.PritezaSettings.ProjectsPath);
 			// The tests begin behind the installation check that the 36th completed view update runs once
 			// (ModuleCommunications.MyClass): its count is set past it, its state left as at the start.
 			typeof(Framework).Assembly.GetType("Priteza.Framework.ModuleCommunications.MyClass")

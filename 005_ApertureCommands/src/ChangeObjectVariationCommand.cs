@@ -109,7 +109,28 @@ namespace ApertureCommands
 
             // The group path can return null, for example when an equipment proxy has no matching
             // variation. A null result is reported as DoNothing.
-            return undoCommand ?? Command.DoNothing;
+            return undoCommand == null ? Command.DoNothing : new UndoChangeCommand(this, undoCommand);
+        }
+
+        /// <summary>
+        /// Undoes the change step by step and hands back the change itself as the redo (the old
+        /// object's re-attach step hands it back too), so that a redo makes the change once.
+        /// </summary>
+        private class UndoChangeCommand : UndoCommand
+        {
+            private readonly Command steps;
+
+            public UndoChangeCommand(ChangeObjectVariationCommand change, Command steps)
+                : base(change)
+            {
+                this.steps = steps;
+            }
+
+            protected override Command DoCommand()
+            {
+                this.steps.RunInternal();
+                return base.DoCommand();
+            }
         }
 
         /// <summary>

@@ -512,8 +512,8 @@ namespace Priteza.Wrapper3D
             if (this.Contains(roomElement))
             {
                 // An element is drawn only when it is Visible and not Hidden. The same flag goes
-                // to every face of a construction, because faces are separate groups keyed by the
-                // face.
+                // to every face of a construction that is visible itself (as its group was added),
+                // because faces are separate groups keyed by the face.
                 var visible = roomElement.Visible && !roomElement.Hidden;
                 bool result = this.UpdateObjectGroupVisibilityByKey(roomElement, visible);
 
@@ -528,7 +528,7 @@ namespace Priteza.Wrapper3D
                 {
                     if (Contains(face))
                     {
-                        UpdateObjectGroupVisibilityByKey(face, visible);
+                        UpdateObjectGroupVisibilityByKey(face, visible && face.Visible);
                     }
                 }
 

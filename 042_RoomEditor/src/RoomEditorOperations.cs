@@ -199,7 +199,10 @@ namespace RoomEditor
             return nearest;
         }
 
-        /// <summary>The current aperture is set at equal distances from both ends of its wall face.</summary>
+        /// <summary>
+        /// The current aperture is set at equal distances from both ends of its wall (its distance
+        /// runs along the wall's axis, whose faces may be longer), else of its face.
+        /// </summary>
         public static object CenterAperture(params object[] p)
         {
             Aperture aperture = Get.CurAperture;
@@ -208,7 +211,8 @@ namespace RoomEditor
             var face = aperture.BackAperturableFace ?? aperture.FrontAperturableFace;
             if (face == null)
                 return null;
-            double distance = (face.Length - aperture.Width) / 2.0;
+            double length = aperture.Owner is Wall wall ? wall.Length : face.Length;
+            double distance = (length - aperture.Width) / 2.0;
             if (Math.Abs(distance - aperture.Distance) < 0.01)
                 return null;
             ApertureUtilities.SetApertureDistance(distance);

@@ -108,6 +108,22 @@ namespace Program.Tests.MelneNix
                 Assert.Equal(new Size(160, 120), picture.Size);
         }
 
+        /// <summary>The 3D view's Hide wall takes the current wall (its faces) out of the engine's picture; Show hidden walls brings it back.</summary>
+        [Fact]
+        public void HideWall_TakesTheWallOutOfThePicture_ShowHiddenWallsBringsItBack()
+        {
+            int Visible() => Engine.SceneGraph.DrawingObjects.Count(o => o.Visible);
+            int shown = Visible();
+            view.Level.CurrentWall = view.Level.Walls[0];
+
+            Get.OperationManager.Execute("View3D::void HideWall()");
+            Assert.True(view.Level.Walls[0].Hidden);
+            Assert.True(Visible() < shown);
+
+            Get.OperationManager.Execute("View3D::void ShowHiddenWalls()");
+            Assert.Equal(shown, Visible());
+        }
+
         [Fact]
         public void MoveCameraToViewpoint_TakesTheCameraThroughTheWayBetween_AndLeavesItAtTheEnd()
         {

@@ -44,6 +44,7 @@ namespace Program.Tests.PritezaFramework
 		{
 			OutputPagesDimensionSettings.RoomFloorDimensionTypes = floorDimensionTypes;
 			DraftElementManager.ResetViewDimensions(WorkModeCategory.Room);
+			DraftElementManager.ResetViewDimensions(WorkModeCategory.Level);
 			Command.Processor.ClearStacks();
 			SmallLevel.Stop();
 			Directory.Delete(folder, true);
@@ -85,6 +86,18 @@ namespace Program.Tests.PritezaFramework
 			Assert.Contains(drawn.OfType<Dimension>(), d => d.Category == DimensionCategories.Wall);
 			// The wall view of the face it stands against is drawn with its automatic dimensions too.
 			Assert.NotNull(DraftElementManager.GetWorkViewDraftElements(new AssociatedMode(room.WallFaces[0], (int)WorkModeCategory.Room, (int)ViewModes.Wall), null));
+		}
+
+		/// <summary>The level's floor plan is drawn with the automatic dimensions of the object in its room.</summary>
+		[Fact]
+		public void FloorPlan_OfALevelWhoseRoomHoldsAnObject_BuildsItsAutomaticDimensions()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			new global::ApertureCommands.AddRoomObjectCommand(new RoomObject(Cabinet(), true), new SideFaceConnector(level.Rooms[0].WallFaces[0]) { Location = new Point3D(1000, 0, 0) }).Invoke(false);
+			SmallLevel.Update();
+			DraftElementManager.ResetViewDimensions(WorkModeCategory.Level);
+
+			Assert.NotNull(DraftElementManager.GetWorkViewDraftElements(new AssociatedMode(level, (int)WorkModeCategory.Level, (int)ViewModes.Floor), null));
 		}
 	}
 }

@@ -73,26 +73,27 @@ namespace View3DCore
 
 		/// <summary>
 		/// Shows or hides in the engine what the level shows or hides now (walls, ceilings, room
-		/// elements), leaving the engine's objects as they are.
+		/// elements), leaving the engine's objects as they are. Room elements go through the level
+		/// wrapper: shown when visible and not hidden, a construction with its faces.
 		/// </summary>
 		public void UpdateVisibility()
 		{
 			if (Level == null)
 				return;
 			var children = new ArrayList { Level.Ceil };
-			foreach (Wall wall in Level.Walls)
-				children.Add(wall);
 			foreach (object aperture in Level.Apertures)
 				children.Add(aperture);
+			ViewAdapter.CheckVisibility(children);
+			foreach (Wall wall in Level.Walls)
+				m_levelWrapper.UpdateObjectVisibility(wall);
 			foreach (Room room in Level.Rooms)
 			{
-				children.Add(room.Ceil);
-				foreach (object roomObject in room.RoomObjects)
-					children.Add(roomObject);
-				foreach (object mural in room.Murals)
-					children.Add(mural);
+				m_levelWrapper.UpdateObjectVisibility(room.Ceil);
+				foreach (RoomElement roomObject in room.RoomObjects)
+					m_levelWrapper.UpdateObjectVisibility(roomObject);
+				foreach (RoomElement mural in room.Murals)
+					m_levelWrapper.UpdateObjectVisibility(mural);
 			}
-			ViewAdapter.CheckVisibility(children);
 			Invalidate();
 		}
 

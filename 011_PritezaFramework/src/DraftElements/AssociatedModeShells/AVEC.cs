@@ -212,9 +212,9 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
 		public List<SimpleOutputSymbol> ElectricLayerSymbols
 		{
-			// The field is never set to a created list, so each read without a reset builds new
-			// symbols. After a reset it returns the empty list.
-			get { return _electricLayerSymbols ?? CreateElectricSymbols(); }
+			// The first read without a reset keeps the symbols it creates. After a reset it returns
+			// the list the shell fills.
+			get { return _electricLayerSymbols ?? (_electricLayerSymbols = CreateElectricSymbols()); }
 		}
 
 		protected void ResetElectricLayerSymbols()

@@ -401,6 +401,8 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                 objectsData.Add(category, new List<RoomObject>());
             }
 
+            // The objects' electrical symbols are gathered afresh into the electric layer.
+            ResetElectricLayerSymbols();
             List<RoomObject> visibleObjects = this.GetFilteredRoomObjects();
             foreach(RoomObject roomObject in visibleObjects)
             {

@@ -228,7 +228,7 @@ namespace App.Apertures
         private static object ShowQuickRoomDialog(params object[] args)
         {
             // The operation may be invoked with any argument list, and the result is always null.
-            if (args.Length != 1 && !(args[0] is string))
+            if (args.Length != 1 || !(args[0] is string))
                 return null;
             OpenQuickRoom((string)args[0]);
             return null;
@@ -236,7 +236,7 @@ namespace App.Apertures
 
         private static object ShowQuickRoomDialogNew(params object[] args)
         {
-            if (args.Length != 1 && !(args[0] is string))
+            if (args.Length != 1 || !(args[0] is string))
                 return null;
             OpenQuickRoomNew((string)args[0]);
             return null;
@@ -396,7 +396,7 @@ namespace App.Apertures
         /// </summary>
         private static object GetCapApertures(params object[] args)
         {
-            if (args.Length != 1 && !(args[0] is string))
+            if (args.Length != 1 || !(args[0] is string))
                 return null;
             string path = args[0] as string;
 
@@ -412,7 +412,7 @@ namespace App.Apertures
         /// </summary>
         private static object LoadApertureAndEnableTool(params object[] args)
         {
-            if (args.Length != 1 && !(args[0] is ApertureDatabaseObject))
+            if (args.Length != 1 || !(args[0] is ApertureDatabaseObject))
                 return null;
             ApertureDatabaseObject databaseObject = args[0] as ApertureDatabaseObject;
 
@@ -426,7 +426,7 @@ namespace App.Apertures
 
         private static object ShowApertureConstructor(params object[] args)
         {
-            if (args.Length != 1 && !(args[0] is ApertureTypes))
+            if (args.Length != 1 || !(args[0] is ApertureTypes))
                 return null;
             ApertureTypes apertureType = (ApertureTypes)args[0];
 
@@ -451,7 +451,7 @@ namespace App.Apertures
 
         private static object ActivateRoofDormerTool(params object[] args)
         {
-            if (args.Length != 1 && !(args[0] is RoofDormerTypes))
+            if (args.Length != 1 || !(args[0] is RoofDormerTypes))
                 return null;
             RoofDormerTypes dormerType = (RoofDormerTypes)args[0];
 

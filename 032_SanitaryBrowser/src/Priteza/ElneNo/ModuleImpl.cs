@@ -222,7 +222,9 @@ namespace Priteza.ElneNo
             RoomObject exchanged = new RoomObject(sanitary, true);
             Get.SaniSelector.CurrentRoomObject = exchanged;
             Get.OperationManager.Execute("void RoomEditor::ChangeRoomObject(RoomObject, RoomObject)", roomObject, exchanged);
-            return exchanged;
+            // The change makes the object it put in the room the current one: for an object with
+            // kitchen (IDM) data that is a copy of the one made here.
+            return Get.CurRoomObject;
         }
 
         /// <summary>

@@ -13,10 +13,11 @@ namespace Priteza.Datamodel.Tiling.Patterns
         #region Constructors...
         public SavedItem(PatternGroup mainGroup, TemplateManager templateManager)
         {
-            // The group is cloned, so renumbering below changes only this saved copy and never the
-            // caller's elements.
+            // The group and the templates are cloned, so renumbering below changes only this saved
+            // copy and never the caller's elements or templates.
             m_mainGroup   = (PatternGroup)mainGroup.Clone();
             m_templateList = new ArrayList();
+            ArrayList templates = templateManager.Clone().Templates;
 
             // Turn into local templates     
             foreach (PatternElement el in m_mainGroup)
@@ -24,9 +25,9 @@ namespace Priteza.Datamodel.Tiling.Patterns
                 // Templates is indexed by each element's Template number, so that number has to be
                 // a valid position in the manager's list. Each template is kept once, however many
                 // elements use it.
-                if (!m_templateList.Contains(templateManager.Templates[el.Template]))
+                if (!m_templateList.Contains(templates[el.Template]))
                 {
-                    m_templateList.Add(templateManager.Templates[el.Template]);
+                    m_templateList.Add(templates[el.Template]);
                 }
             }
           
