@@ -304,6 +304,7 @@ namespace Priteza.Framework
 		// Output
 		public static string SHOWER_DRAIN_SYSTEMS = "Shower Drain Systems";
 		public static string SHOWER_DRAIN_SYSTEM_PROPERTIES = "Shower drain system properties";
+		public static string SHOWER_DRAIN_DATA_WILL_BE_LOST = "The data of the current shower drain system will be lost. Continue?";
 
 		public static string IMPORT_FROM_FILE = "Import from file ...";
 		public static string EXPORT_TO_FILE = "Export to file...";

@@ -1818,6 +1818,21 @@ namespace Priteza.Framework.UI {
 			BeginCollectDragDropAnalyticsData( "PlaceOutputSymbol", filename );
 		}
 
+		/// <summary>
+		/// Asks before the current shower drain group (the tool's group) is replaced by one with other data; true when the
+		/// user declines, so that the current group stays.
+		/// </summary>
+		public static bool ShowPromptOLostShowerDrainData( ShowerDrainGroupProperties properties ) {
+			ShowerDrainGroupProperties current = Get.GroupObjectSelector.ShowerGroup?.GetProperties();
+			if ( current == null || properties == null ||
+				( current.DrainID == properties.DrainID && current.Width.Equals( properties.Width ) && current.Thickness.Equals( properties.Thickness ) &&
+				current.DistanceX.Equals( properties.DistanceX ) && current.DistanceY.Equals( properties.DistanceY ) &&
+				current.SlopeHeightPercentage.Equals( properties.SlopeHeightPercentage ) && current.SlopesCount == properties.SlopesCount ) ) {
+				return false;
+			}
+			return PritezaMessageBox.Show( FrameworkStrings.SHOWER_DRAIN_DATA_WILL_BE_LOST, PritezaMessageBoxTypes.YesNo, false ) != DialogResult.Yes;
+		}
+
 		public static void PlaceSunSky( object sender, string skyName ) {
 			Sky userSky = Get.Framework.SkyManager.GetEnvironmentFromName( skyName, Get.Document, true );
 

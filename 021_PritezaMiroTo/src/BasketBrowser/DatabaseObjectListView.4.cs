@@ -445,12 +445,10 @@ namespace Priteza.MiroTo.BasketBrowser
 
                     // A true result means the user declined to lose the existing shower drain
                     // data, so neither the group nor the tool changes.
-#if OTHER_VERSION // another version's prompt; this version's drag and drop handler has none
                     if (DragDropHandler.ShowPromptOLostShowerDrainData(groupProps))
                     {
                         return;
                     }
-#endif
 
                     // The group is stored before the tool is activated, so the shower drain tool
                     // picks up this group when it starts.

@@ -412,12 +412,10 @@ namespace Priteza.MiroTo.BasketBrowser
 			{
 				_sideBrowserHelperPanelsController.SetIDMObjectFilter(SelectedItem as ISanitaryDatabaseObject);
 			}
-#if OTHER_VERSION // another version's filter selector field
 			else
 			{
-				m_filtersSelector.AddTileFiltersFromCustomTile(SelectedItem);
+				_sideBrowserHelperPanelsController.SetSaniFilter(SelectedItem);
 			}
-#endif
 			FilterChanged();
 		}
 

@@ -275,21 +275,17 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 m_environmentMenuItems = new List<ToolStripItem>();
 
-#if OTHER_VERSION // another version's environment import dialog (DralaVanLibrary), not in the commit
                 var m_menuItemEnvironmentImport = new AdvancedToolStripMenuItem(FrameworkStrings.IMPORT_NEW_HDR_OR_PICTURE, null, OnMenuItemEnvironmentImport_Click);
                 m_menuItemEnvironmentImport.Name = "menuItemEnvironmentImport";
                 m_menuItemEnvironmentImport.AccessibleDescription = nameof(DatabaseObjectListView);
                 m_menuItemEnvironmentImport.Image = Get.SkinManager.GetIconById(@"LevelEditor\ImportEnvironment.ico", 16).ToBitmap();
-#endif
 
                 m_menuItemEnvironmentDelete = new AdvancedToolStripMenuItem(FrameworkStrings.DELETE, null, OnMenuItemEnvironmentDelete_Click);
                 m_menuItemEnvironmentDelete.Name = "m_menuItemEnvironmentDelete";
                 m_menuItemEnvironmentDelete.AccessibleDescription = nameof(DatabaseObjectListView);
                 m_menuItemEnvironmentDelete.Image = Get.SkinManager.GetIconById(@"\Menu\delete_small.ico", 32).ToBitmap();
 
-#if OTHER_VERSION
                 m_environmentMenuItems.Add(m_menuItemEnvironmentImport);
-#endif
                 m_environmentMenuItems.Add(m_menuItemEnvironmentDelete);
             }
 
@@ -365,7 +361,6 @@ namespace Priteza.MiroTo.BasketBrowser
             RefreshCurrentBrand();
         }
 
-#if OTHER_VERSION // needs another version's environment import dialog (DralaVanLibrary), not in the commit
         private void OnMenuItemEnvironmentImport_Click(object sender, EventArgs e)
         {
             var dlg = new DralaVanLibrary.Commands.MenuToolsCommand.ImportEnvironmentDlg();
@@ -384,16 +379,16 @@ namespace Priteza.MiroTo.BasketBrowser
                     Priteza.Framework.Util.SkyManager skyManager = Get.Framework.SkyManager;
 
                     skyManager.ImportEnvironment(skyFile, skyName, type);
-                    var sky = Get.Framework.SkyManager.GetEnvironmentFromName(skyName, Get.Document, true);
-                    ImportEnvironmetDlg.ImportEnvironmetDlg.SetSkyToEdit(sky);
+                    // The new environment becomes the document's sky, edited in the sun and sky mode.
+                    DragDropHandler.PlaceSunSky(this, skyName);
 
                     // Window alignment runs only for partial environments with a chosen base
-                    // aperture; the resulting distance is then handed to the edit dialog.
+                    // aperture; the resulting angle then turns the environment.
                     if (baseAperture != null && type == "Partial")
                     {
                         int distance;
                         skyManager.AlignCurrentPartialEnvironmentToWindow(baseAperture, out distance);
-                        ImportEnvironmetDlg.ImportEnvironmetDlg.SetSkyToEdit(distance);
+                        ApertureCommands.LightCommands.SetSkyOffset(distance);
                     }
                 }
                 catch (Exception ex)
@@ -405,7 +400,6 @@ namespace Priteza.MiroTo.BasketBrowser
                 this.RefreshCurrentBrand();
             }
         }
-#endif
 
         public List<ToolStripItem> GetProjectMenuItems()
         {

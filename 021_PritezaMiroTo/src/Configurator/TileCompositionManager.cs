@@ -108,9 +108,9 @@ namespace Priteza.MiroTo.Configurator
             {
                 var room = Get.CurRoom;
                 var tempRoom =  Copier.CreateRoomCopy(Get.CurRoom);
-#if OTHER_VERSION // the renderer that shows a level of its own (rm) is not in the commit
-                rm.L.G().ShowOnLevel(tempRoom.Level);
-#endif
+                // The thumbnails below (asked with useSetLevel) show the copy's level, which the
+                // compositions tile, not the design's.
+                ProjectThumbnailMaker.ShowOnLevel(tempRoom.Level);
                 bool FitViewPointSetting = Get.PritezaSettings.FitViewpointToMaxView;
                 // Fit to max view is turned off while rendering and restored afterwards; if an
                 // exception is thrown it is not restored.
@@ -132,10 +132,7 @@ namespace Priteza.MiroTo.Configurator
                 }
                 Get.PritezaSettings.FitViewpointToMaxView = FitViewPointSetting;
                 tempRoom = null;
-#if OTHER_VERSION
-                rm.L.G().ShowOnLevel(null);
-                rm.L.G().DesignHelper.ShowDesignCompleted();
-#endif
+                ProjectThumbnailMaker.ShowOnLevel(null);
             }
             catch (Exception e)
             {

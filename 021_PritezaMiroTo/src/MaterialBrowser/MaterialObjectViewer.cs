@@ -229,7 +229,6 @@ namespace Priteza.MiroTo.MaterialBrowser
             }
         }
 
-#if OTHER_VERSION
         /// <summary>
         /// Plane preview: a 1-unit-thick mural sized to the diffuse texture in pixels, so a
         /// 1024x512 texture gives a 1024x512 plane; with no readable texture it falls back to
@@ -261,14 +260,16 @@ namespace Priteza.MiroTo.MaterialBrowser
             // TextureSize equal to the mural size makes the texture cover the plane exactly once
             // without tiling.
             curMaterial.TextureSize = new SizeF(width, height);
-            MaterialUtilite.AssignMaterialToGeometry(standardMural, curMaterial);
+            foreach (ConstructionFace face in standardMural.AllFaces)
+            {
+                Priteza.Framework.Materials.MaterialsHelper.SetSurfaceMaterial(face, curMaterial);
+            }
 
-            Object3D curObj3D = Priteza.Geom3D.Converter.Architect_Geometry3D_Converter_washed.TranslateToObject3D(geometryGroup);
+            Object3D curObj3D = Priteza.Wrapper3D.Object3DBuilder2.Instance.Build(geometryGroup);
 
             return curObj3D;
         }
 
-#endif
 
         /// <summary>
         /// 
@@ -415,10 +416,8 @@ namespace Priteza.MiroTo.MaterialBrowser
                 case MaterialObject.PreviewGeometryTypes.Cylinder:
                     if (CylinderGeometry == null) InitializeCylinderGeometry();
                     return CylinderGeometry;
-#if OTHER_VERSION
                 case MaterialObject.PreviewGeometryTypes.Plane:
                     return CreateMaterialObject3D(materialObject);
-#endif
                 case MaterialObject.PreviewGeometryTypes.PriteZaBox: 
                     if (PriteZaBoxGeometry == null) InitializePriteZaBoxGeometry();
                     return PriteZaBoxGeometry;

@@ -88,20 +88,16 @@ namespace Priteza.MiroTo.NavigationViews
         protected override void OnMouseDown(MouseEventArgs e)
         {
             // fast rendering
-#if OTHER_VERSION_VR // another version's VR viewpoint storage, which is in no part of the tree
             if (Get.UIManager.ViewMode == ViewModes.Scene3d && Get.PritezaSettings.CurrentUserSettings.Is3DCameraNavigationFastRenderingModeEnabled)
-                Priteza.MiroTo.VR.Viewpoint.VRViewpointStorage.Get().StartFastMode();
-#endif
+                Get.OperationManager.Execute("View3D::void StartFastMode()");
             base.OnMouseDown(e);
         }
 
         protected override void OnMouseUp(MouseEventArgs e)
         {
             // fast rendering
-#if OTHER_VERSION_VR // another version's VR viewpoint storage, which is in no part of the tree
             if (Get.UIManager.ViewMode == ViewModes.Scene3d && Get.PritezaSettings.CurrentUserSettings.Is3DCameraNavigationFastRenderingModeEnabled)
-                Priteza.MiroTo.VR.Viewpoint.VRViewpointStorage.Get().StopFastMode();
-#endif
+                Get.OperationManager.Execute("View3D::void StopFastMode()");
             base.OnMouseUp(e);
         }
 

@@ -601,13 +601,14 @@ namespace Priteza.MiroTo.OnlineServices
                     ApertureCommands.RoomSnapshotApplier.ApplySnapshot(rs);
             }
             
-#if OTHER_VERSION // another version's main window service
             // Don't Show Unnecessary Windows during generation
-            Get.MainWindow.SetMainWindowCursorToWait();
-            // The UI chrome is hidden while rendering and restored in the finally block, even if
-            // rendering throws.
-            Get.MainWindow.ShowUnnecessaryControls(false);
-#endif
+            System.Windows.Forms.Form mainWindow = Get.EditionManager?.CurrentEdtion?.MainForm;
+            WaitCursor waitCursor = new WaitCursor(mainWindow);
+            // The main window's controls are disabled while rendering and enabled again in the
+            // finally block, even if rendering throws.
+            List<System.Windows.Forms.Control> disabledControls = mainWindow == null ? new List<System.Windows.Forms.Control>()
+                : mainWindow.Controls.Cast<System.Windows.Forms.Control>().Where(control => control.Enabled).ToList();
+            disabledControls.ForEach(control => control.Enabled = false);
             // Activate Light
             if (lightMode != null)
             {
@@ -651,10 +652,8 @@ namespace Priteza.MiroTo.OnlineServices
 
                 }
             }finally {
-#if OTHER_VERSION
-                Get.MainWindow.SetMainWindowCursorToDefault();
-                Get.MainWindow.ShowUnnecessaryControls(true);
-#endif
+                waitCursor.Dispose();
+                disabledControls.ForEach(control => control.Enabled = true);
                 // Release memory
                 if (bitmaps != null)
                 {

@@ -1336,9 +1336,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
                 // All resolved objects in the list are used, not only the selected ones. Rows that
                 // do not resolve are skipped.
-#if OTHER_VERSION
                 new AutoCreateRoomFromBasketCommand(rooms).Invoke(true);
-#endif
             }
         }
 
@@ -1350,9 +1348,15 @@ namespace Priteza.MiroTo.SelectionBasket
                 elements.Add(SelectionBasketManager.GetSanitary(SelectionBasketItems, item.Tag as SanitaryBasketItem));
             }
 
-#if OTHER_VERSION
-            CreateHelper.OpenReplaceObjectsTool(elements);
-#endif
+            // Each basket object replaces the first object of its kind in the current room; one
+            // with none of its kind there is left out.
+            foreach (RoomObject element in elements)
+            {
+                if (ApertureCommands.ReplaceSanitaryObjectCommand.CanReplaceInRoom(Get.CurRoom, element))
+                {
+                    new ApertureCommands.ReplaceSanitaryObjectCommand(element).Invoke(true);
+                }
+            }
         }
 
         private void m_menuItemCreateSets_Click(object sender, EventArgs e)

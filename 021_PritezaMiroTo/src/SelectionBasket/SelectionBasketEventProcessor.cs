@@ -137,7 +137,8 @@ namespace Priteza.MiroTo.SelectionBasket
 				Get.UIManager.SetCurrentToolType(ToolTypes.UniversalTool);
 				Get.SaniSelector.CurrentRoomObject = obj;
 
-#if OTHER_VERSION
+#if OTHER_VERSION // another version's brand databases: no sanitary object of this version is of either type (the
+				// commit's objects are Drametro, Sani or IDM ones), so nothing reaches these lines
 				// Only these two database types in sanitaries mode go on to replacement or direct
 				// placement; every other case ends with the rotation tool.
 				if (obj.SanitaryObject != null 

@@ -65,6 +65,8 @@ namespace View3DCore
 			operations.Register(new Operation("View3D::void SetCurLevelCeilVisibility(bool visible)", SetCurLevelCeilVisibility, "shows or hides the current level's ceiling"));
 			operations.Register(new Operation("DialogResult View3D::ShowPictureWatermarkForm(Image)", p => PictureWatermarkForm.ShowFor((Image)p[0]), "chooses the pictures' watermark"));
 			operations.Register(new Operation("View3D.Controls::void SetEnvironment()", SetEnvironment, "sets the document's sky"));
+			operations.Register(new Operation("View3D::void StartFastMode()", p => { View?.ViewAdapter.EnterFastOperationMode(); return null; }, "draws the view without its effects while the camera moves"));
+			operations.Register(new Operation("View3D::void StopFastMode()", p => { View?.ViewAdapter.ExitFastOperationMode(); return null; }, "draws the view with its effects again"));
 			// Stand-in: the video writer (FFMPEGWrapper's writer over the native FFmpeg, of which the commit holds only the codec
 			// list) is not in the commit, so saving a video reports the format as not supported.
 			operations.Register(new Operation("View3D.Controls::void SaveVideo()", p => { Priteza.Framework.UI.PritezaMessageBox.Show(FrameworkStrings.FORMAT_IS_NOT_SUPPORTED, Priteza.Framework.UI.PritezaMessageBoxTypes.Error); return null; }, "saves a video of the 3D view"));

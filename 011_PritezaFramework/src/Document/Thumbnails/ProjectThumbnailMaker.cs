@@ -1,4 +1,5 @@
 using System.Drawing;
+using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Viewpoints;
 
 namespace Priteza.Framework.Document.Thumbnails
@@ -26,6 +27,17 @@ namespace Priteza.Framework.Document.Thumbnails
         public static Image GetThumbnail(Size size)
         {
             return _builderThMaker == null ? null : _builderThMaker.GetThumbnail(size, new TopViewpoint(), false);
+        }
+
+        /// <summary>
+        /// The level that the renders asked with useSetLevel show in place of the design's current level (a level of
+        /// the renderer's own, such as a room's copy); null shows the design again.
+        /// </summary>
+        public static Level SetLevel { get; private set; }
+
+        public static void ShowOnLevel(Level level)
+        {
+            SetLevel = level;
         }
 
         public static Image GetThumbnail(Size size, Viewpoint viewpoint, bool resetRenderingStyle = false,
