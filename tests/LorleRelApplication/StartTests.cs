@@ -59,7 +59,7 @@ namespace Program.Tests.LorleRelApplication
 				EventHandler close = (s, e) =>
 				{
 					System.Windows.Forms.Timer timer = new System.Windows.Forms.Timer { Interval = 200 };
-					timer.Tick += (ts, te) => { timer.Stop(); foreach (Form f in Application.OpenForms) if (f.Modal) { shown = FindText(f); f.Close(); break; } };
+					timer.Tick += (ts, te) => { foreach (Form f in Application.OpenForms) if (f.Modal && f.Visible) { timer.Stop(); shown = FindText(f); f.Close(); break; } };
 					timer.Start();
 				};
 				Get.UIManager.DialogShown += close;

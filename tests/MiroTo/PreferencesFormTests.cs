@@ -94,7 +94,8 @@ namespace Program.Tests.MiroTo
                         }
                         Field<Button>(form, "m_button1").PerformClick();
                     };
-                    timer.Start();
+                    // The dialog is changed once it is shown (its boxes are filled while it loads).
+                    form.Shown += (s, e) => timer.Start();
                     // ShowPreferences saves the settings when the dialog answers OK.
                     Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
                     Assert.Null(failure);

@@ -25,7 +25,7 @@ namespace Program.Tests.PritezaFramework
 			using (OkDialog dialog = new OkDialog())
 			using (Timer timer = new Timer { Interval = 100 })
 			{
-				timer.Tick += (s, e) => { timer.Stop(); dialog.Ok.PerformClick(); };
+				timer.Tick += (s, e) => { if (!dialog.Visible) return; timer.Stop(); dialog.Ok.PerformClick(); };
 				timer.Start();
 				Assert.Equal(DialogResult.OK, dialog.ShowDialog((IWin32Window)null));
 				Assert.False(dialog.Visible);
