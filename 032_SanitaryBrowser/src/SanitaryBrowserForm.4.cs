@@ -755,7 +755,7 @@ namespace SanitaryBrowser {
 		/// Adds a new object to the selected series (or the default series) of a user catalogue; with a file, the
 		/// dialog opens with the file's model imported.
 		/// </summary>
-		private void AddObject(String? m = null) {
+		private void AddObject(String m = null) {
 			var db = this.databaseNavigator.CurrentDatabase;
 			var series = this.databaseNavigator.CurrentSeries ?? (db == null ? null : SanitaryObjectOperations.GetOrCreateDefaultSeries(db));
 			if (!(series is SaniSanitarySeries saniSeries)) {
