@@ -141,6 +141,10 @@ namespace ApertureCommands
         private Command DoSingleCommand()
         {
             CumulativeCommand undoCommand = new CumulativeCommand(this.Description);
+            // The connector is synchronised with the current location and angle, so the new object
+            // is added at the exact placement of the old object.
+            ObjectToChange.Connector.Location = ObjectToChange.Location;
+            ObjectToChange.Connector.RotationZ = ObjectToChange.Angle;
             AbstractConnector connector = ObjectToChange.Connector;
             double userDistanceX = ObjectToChange.UserDistanceX;
             RoomElement.UserLocationTypes userLocationType = ObjectToChange.UserLocationType;
@@ -195,6 +199,11 @@ namespace ApertureCommands
 
             NewObject.SetUserLocationType(userLocationType);
             undoCommand.Insert(new AddRoomObjectCommand(roomObjectIndicesBeforeUndo, indexBeforeUndo, NewObject, connector, true, connectedElements).Perform());
+            // The new object stands at that placement, so the steps below measure from it and not
+            // from the origin: the undo of the user distance writes into this connector, which the
+            // old object takes back.
+            NewObject.SetGlobalProperties(connector);
+            NewObject.Angle = connector.RotationZ;
 
             // Keep origin type and location type of the connection of the replaced object
             if (!(NewObject.Connector is SocketConnector) && NewObject.Group == null)
@@ -578,6 +587,9 @@ namespace ApertureCommands
             this.AdjustAfterCabinetPositions(undoCommand, cabinetPadPairsWA, connector);
 
             undoCommand.Insert(new AddRoomObjectCommand(roomObjectIndicesBeforeUndo, indexBeforeUndo, NewObject, connector, false, connectedElements).Perform());
+            // The new object stands at the old placement before it is measured and grouped.
+            NewObject.SetGlobalProperties(connector);
+            NewObject.Angle = connector.RotationZ;
             NewObject.SetUserLocationType(userLocationType);
 
             if (!(NewObject.Connector is SocketConnector))

@@ -117,7 +117,7 @@ public class JoinWallsCommand : LevelEditCommand
             wall.EndKnot = null;
         }
         cur.Walls.Remove(wall);
-        ChangeManager.Invalidate(wall, ChangeAspect.PointFilter);
+        ChangeManager.Invalidate(wall, ChangeAspect.Remove);
         cur.Knots.Remove(knot);
         // A room left with no wall faces is deleted too; the back room is checked only when it
         // differs from the front room.
@@ -133,7 +133,7 @@ public class JoinWallsCommand : LevelEditCommand
         {
             // All remaining walls are refreshed because removing one can change corner slopes
             // around the level.
-            ChangeManager.Invalidate(wall, ChangeAspect.Bevel);
+            ChangeManager.Invalidate(wall, ChangeAspect.Visibility);
             foreach (Wall wall3 in (List<Wall>)cur.Walls)
             {
                 ChangeManager.Invalidate(wall3, ChangeAspect.Bevel);

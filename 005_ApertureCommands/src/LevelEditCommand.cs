@@ -559,9 +559,7 @@ namespace ApertureCommands
 
 			level.Walls.Remove(wall);
 
-			ChangeManager.Invalidate(wall,
-			                         ChangeAspect.Visibility |
-			                         ChangeAspect.Geometry);
+			ChangeManager.Invalidate(wall, ChangeAspect.Remove);
 			
 			WallKnot knot = wall.StartKnot;
 			wall.StartKnot = null;

@@ -1496,7 +1496,7 @@ namespace Priteza.MiroTo
 
         /// <summary>
         /// Opens the shared YouTube upload dialog for the video file named by the one parameter
-        /// (the media view's publish command). The upload service itself is outside this program.
+        /// (the media view's publish command).
         /// </summary>
         private object UploadToYoutube(object[] parameters)
         {
@@ -1505,6 +1505,7 @@ namespace Priteza.MiroTo
                 ErrorManager.Report("MiroTo::UploadToYoutube", "Wrong parameters specified", true, true, "");
                 return null;
             }
+            SystemDialogController.Instance.YoutubeUploadForm.SetVideo((string)parameters[0]);
             return SystemDialogController.Instance.YoutubeUploadForm.ShowDialog(WindowManager);
         }
 

@@ -200,19 +200,22 @@ namespace RoomEditor
         }
 
         /// <summary>
-        /// The current aperture is set at equal distances from both ends of its wall (its distance
-        /// runs along the wall's axis, whose faces may be longer), else of its face.
+        /// The current aperture is set at equal distances from both ends of the current room's face
+        /// (else of its own face), as the centring tool sets it: the face's ends are projected into
+        /// the aperture's base plane, in which its distance runs from the start of its own face.
         /// </summary>
         public static object CenterAperture(params object[] p)
         {
             Aperture aperture = Get.CurAperture;
             if (aperture == null || aperture.IsHorizontal())
                 return null;
-            var face = aperture.BackAperturableFace ?? aperture.FrontAperturableFace;
+            var face = new[] { aperture.BackAperturableFace, aperture.FrontAperturableFace }.FirstOrDefault(f => f?.Room != null && f.Room == Get.CurRoom)
+                ?? aperture.BackAperturableFace ?? aperture.FrontAperturableFace;
             if (face == null)
                 return null;
-            double length = aperture.Owner is Wall wall ? wall.Length : face.Length;
-            double distance = (length - aperture.Width) / 2.0;
+            Point2D start = aperture.BasePlane.Project(new Point3D(face.GlobalStartPoint, 0));
+            Point2D end = aperture.BasePlane.Project(new Point3D(face.GlobalEndPoint, 0));
+            double distance = Point2D.GetMiddlePoint(start, end).X - aperture.Width / 2.0;
             if (Math.Abs(distance - aperture.Distance) < 0.01)
                 return null;
             ApertureUtilities.SetApertureDistance(distance);

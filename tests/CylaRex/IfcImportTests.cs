@@ -102,5 +102,54 @@ namespace Program.Tests.CylaRex
                 Assert.Equal(new[] { 900.0, 2000.0 }, new[] { Math.Round(door.Width), Math.Round(door.Height) });
             }
         }
+
+        /// <summary>
+        /// The module's import as the menu runs it, with the file given: a good file read, its room brought in by the
+        /// selector's OK; then a missing file is refused with the unreadable-file message, nothing else opened.
+        /// </summary>
+        [Fact]
+        public void AfterAGoodImport_AMissingFileIsRefusedAsUnreadable()
+        {
+            string path = Path.Combine(m_folder, "room.ifc"), missing = Path.Combine(m_folder, "missing.ifc");
+            RoomImporter.Assembly.GetType("BuildingExport.IfcSceneExporter", true).GetMethod("Export", BindingFlags.Public | BindingFlags.Static)
+                .Invoke(null, new object[] { path, BuildRoom().Walls, new MuralCollection(), new System.Collections.Generic.List<SanitaryObjectType>(), true, false, "IFC4" });
+            typeof(CylaRexModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            typeof(MiroTo.MiroToModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
+            Get.DocumentManager.IsModified = false;
+            var selector = global::Priteza.CylaRex.DialogController.Instance.IfcRoomSelectorForm;
+            var box = global::Priteza.Framework.UI.PritezaMessageBox.MessageBox;
+            var shown = new System.Collections.Generic.List<string>();
+            int selectorShown = 0;
+            using (var timer = new System.Windows.Forms.Timer { Interval = 100 })
+            {
+                // Acts once a dialog is shown: the selector's OK, or the message read and closed.
+                timer.Tick += (s, e) =>
+                {
+                    if (box.Visible)
+                    {
+                        shown.Add(((System.Windows.Forms.Label)box.GetType().GetField("m_labelText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(box)).Text);
+                        box.Close();
+                    }
+                    else if (selector.Visible)
+                    {
+                        selectorShown++;
+                        typeof(System.Windows.Forms.Control).GetMethod("OnClick", BindingFlags.NonPublic | BindingFlags.Instance)
+                            .Invoke(selector.GetType().GetField("_buttonImport", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(selector), new object[] { EventArgs.Empty });
+                    }
+                };
+                timer.Start();
+                SanitaryBrowser.ElneNoPricesAndPicturesTests.WithMainForm(() =>
+                {
+                    Get.OperationManager.Execute("void Irrlicht3DView::ImportBimRoom(void)", path);
+                    Assert.Equal(4, Get.CurLevel.Walls.Count);
+                    Assert.Empty(shown);
+
+                    Get.OperationManager.Execute("void Irrlicht3DView::ImportBimRoom(void)", missing);
+                });
+            }
+
+            Assert.Equal(new[] { global::Priteza.Framework.FrameworkStrings.FILE_NOT_SUPPORTED_OR_CORRUPTED + ". " + missing }, shown);
+            Assert.Equal(1, selectorShown);
+        }
     }
 }

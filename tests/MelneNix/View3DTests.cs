@@ -30,6 +30,7 @@ namespace Program.Tests.MelneNix
     {
         private readonly string folder = Path.Combine(Path.GetTempPath(), "View3DTests-" + Guid.NewGuid().ToString("N"));
         private readonly View3D view;
+        private readonly View3D mainView;
         private ViewPointsControl control;
 
         public View3DTests()
@@ -39,6 +40,7 @@ namespace Program.Tests.MelneNix
             Level level = SmallLevel.Build(out _, out _);
             Get.Document.FolderPath = folder;
             View3DOperations.Register();
+            mainView = View3DManager.GetMainView();
             View3DManager.CreateMainView(true);
             view = View3DManager.GetMainView();
             view.Size = new Size(64, 48);
@@ -54,9 +56,20 @@ namespace Program.Tests.MelneNix
             // The animator and the framework outlive the test: they are left without its view.
             VisualAnimatorInitializer.Current.VisualAnimator.PriteZaViewpointReached -= OnViewpointReached;
             view.Dispose();
-            typeof(View3DManager).GetField("mainView", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, null);
+            // The main view that registering the signatures made, the program's thumbnail maker, is the main view again.
+            typeof(View3DManager).GetField("mainView", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, mainView);
             SmallLevel.Stop();
             try { Directory.Delete(folder, true); } catch (IOException) { }
+        }
+
+        /// <summary>
+        /// The viewer's module initialised as an edition that names it: it registers the 3D view's signatures and its
+        /// main view as the program's thumbnail maker, then makes its main form, which cannot load on Mono (WPF).
+        /// </summary>
+        internal static void LoadModule()
+        {
+            var module = global::Priteza.Framework.Module.ModuleManager.LoadModuleFromAssemble(typeof(global::MelneNix.ModuleImpl).Assembly);
+            Assert.Contains("MelneNix.MainViewerForm", Assert.Throws<TypeLoadException>(() => module.Init(Framework.Instance)).Message);
         }
 
         private JalreVio Engine => (JalreVio)view.ViewAdapter.Exporter;

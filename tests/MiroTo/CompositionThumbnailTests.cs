@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles.Tiling;
@@ -14,20 +13,19 @@ using Priteza.Framework.XmlSerializers;
 using Priteza.MiroTo.Configurator;
 using Program.Tests.PritezaWrapper3D;
 using Program.Tests.TilingFunctionality;
+using View3DCore;
 using Xunit;
 
 namespace Program.Tests.MiroTo
 {
 	/// <summary>
-	/// The configurator's composition thumbnails: each is taken of the current room's copy tiled with the composition,
-	/// so a composition that tiles the floor gives another picture than the current room, whose floor is bare.
+	/// The configurator's composition thumbnails, taken by the program's thumbnail maker (the viewer module's main 3D
+	/// view): each is taken of the current room's copy tiled with the composition, the current room's floor stays bare.
 	/// </summary>
 	[Collection(FrameworkCollection.Name)]
 	public class CompositionThumbnailTests : IDisposable
 	{
 		private readonly string folder = Path.Combine(Path.GetTempPath(), "CompositionThumbnailTests_" + Guid.NewGuid().ToString("N"));
-
-		private static readonly FieldInfo s_maker = typeof(ProjectThumbnailMaker).GetField("_builderThMaker", BindingFlags.NonPublic | BindingFlags.Static);
 
 		public CompositionThumbnailTests()
 		{
@@ -39,31 +37,23 @@ namespace Program.Tests.MiroTo
 			try { Directory.Delete(folder, true); } catch (IOException) { }
 		}
 
-		/// <summary>
-		/// A renderer of the level asked for, as the 3D view renders: the design's current level, or with useSetLevel
-		/// the level set to it. Its picture holds one pixel, as bright as the level has tiled surfaces.
-		/// </summary>
-		private class LevelThumbnails : MiroToModuleTests.BlankThumbnails, IThumbnailMaker3D
-		{
-			public new Image GetThumbnail(Size size, Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false)
-			{
-				Level level = useSetLevel && ProjectThumbnailMaker.SetLevel != null ? ProjectThumbnailMaker.SetLevel : Get.CurLevel;
-				int tiled = level.Rooms.Cast<Room>().SelectMany(room => room.AllSurfaces.Cast<Surface>())
-					.Count(surface => !(((FilledRegion)surface.MainRegion).FillRegion is TexturedRegion));
-				var picture = new Bitmap(1, 1);
-				picture.SetPixel(0, 0, Color.FromArgb(Math.Min(255, tiled * 40), 0, 0));
-				return picture;
-			}
-		}
+		/// <summary>The level's tiled surfaces.</summary>
+		private static int Tiled(Level level) => level.Rooms.Cast<Room>().SelectMany(room => room.AllSurfaces.Cast<Surface>())
+			.Count(surface => !(((FilledRegion)surface.MainRegion).FillRegion is TexturedRegion));
 
+		/// <summary>
+		/// The thumbnail asked with useSetLevel: of the tiled copy while the composition manager sets it, of the design
+		/// after. The 3D view shows the level of its last thumbnail.
+		/// </summary>
 		[Fact]
-		public void CompositionThumbnail_ShowsTheTiledCopy_NotTheCurrentRoom()
+		public void CompositionThumbnail_IsOfTheTiledCopyWhileItIsSet_AndOfTheDesignAfter()
 		{
 			SmallLevel.Start(folder);
 			// The tiling module lays the compositions' tiles, as in the program.
 			Assert.IsType<global::TilingFunctionality.ModuleImpl>(Get.ModuleManager.GetModule("[" + typeof(global::TilingFunctionality.ModuleImpl).Assembly.Location + "][1.0][{6c1f3b0e-52a4-4d2e-9a57-0e8f1c7d4b21}]"));
-			object maker = s_maker.GetValue(null);
-			s_maker.SetValue(null, new LevelThumbnails());
+			// The viewer's module: its main 3D view makes the thumbnails.
+			MelneNix.View3DTests.LoadModule();
+			View3D view = View3DManager.GetMainView();
 			bool edges = Get.PritezaSettings.CurrentUserSettings.AutocreateEdges;
 			Get.PritezaSettings.CurrentUserSettings.AutocreateEdges = false;
 			string file = Path.Combine(TilingCompositionXmlSerializer.DefaultFolderPath, "Tiled floor.xml");
@@ -80,10 +70,14 @@ namespace Program.Tests.MiroTo
 
 					TileCompositionManager.GenerateImages();
 
-					var room = (Bitmap)ProjectThumbnailMaker.GetThumbnail(new Size(200, 200), new TopViewpoint(), false, true, false);
-					var composition = (Bitmap)TileCompositionManager.GetImage("Tiled floor");
-					Assert.NotEqual(room.GetPixel(0, 0), composition.GetPixel(0, 0));
+					Assert.Equal(new Size(200, 200), TileCompositionManager.GetImage("Tiled floor").Size);
+					Assert.NotSame(level, view.Level);
+					Assert.NotEqual(0, Tiled(view.Level));
+					Assert.Equal(0, Tiled(level));
 					Assert.Null(ProjectThumbnailMaker.SetLevel);
+
+					ProjectThumbnailMaker.GetThumbnail(new Size(200, 200), new TopViewpoint(), false, true, true);
+					Assert.Same(level, view.Level);
 				}
 			}
 			finally
@@ -91,7 +85,6 @@ namespace Program.Tests.MiroTo
 				File.Delete(file);
 				TileCompositionManager.ClearCompositions();
 				Get.PritezaSettings.CurrentUserSettings.AutocreateEdges = edges;
-				s_maker.SetValue(null, maker);
 				Command.Processor.ClearStacks();
 				SmallLevel.Stop();
 			}

@@ -70,9 +70,8 @@ namespace Program.Tests.MiroTo
         public void ProjectSavedAndOpenedAgain_HasItsWallsAndRooms()
         {
             LoadModule();
-            // The 3D view hands the framework its thumbnail maker; no view runs here (and none in the tree registers
-            // one): a blank picture stands in for its rendering.
-            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new BlankThumbnails());
+            // The viewer's module: its main 3D view makes the project's thumbnail.
+            MelneNix.View3DTests.LoadModule();
             Level level = SmallLevel.Build(out _, out _);
             int walls = level.Walls.Count, rooms = level.Rooms.Count;
             Get.Document.FileName = "small";
@@ -96,7 +95,7 @@ namespace Program.Tests.MiroTo
         public void ProjectExportedAsArchive_IsImportedAgain()
         {
             LoadModule();
-            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new BlankThumbnails());
+            MelneNix.View3DTests.LoadModule();
             int walls = SmallLevel.Build(out _, out _).Walls.Count;
             Get.Document.FileName = "small";
             var saved = new ProjectRecord("small") { ProjectFolder = Path.Combine(m_folder, "saved", "small") };
@@ -117,19 +116,6 @@ namespace Program.Tests.MiroTo
             Get.DocumentManager.NewMainDocument();
             Get.DocumentManager.LoadFromFile(project, false, true);
             Assert.Equal(walls, Get.CurLevel.Walls.Count);
-        }
-
-        internal class BlankThumbnails : global::Priteza.Framework.Document.Thumbnails.IThumbnailMaker3D
-        {
-            public System.Drawing.Image GetThumbnail(System.Drawing.Size size, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false) => new System.Drawing.Bitmap(Math.Max(1, size.Width), Math.Max(1, size.Height));
-            public System.Drawing.Image GetThumbnail3DView(System.Drawing.Size previewSize, global::Priteza.Datamodel.Viewpoints.Viewpoint viewpoint, bool resetRenderingStyle = false) => new System.Drawing.Bitmap(previewSize.Width, previewSize.Height);
-            public System.Drawing.Image GetCurrent3DViewImage() => new System.Drawing.Bitmap(16, 16);
-            public System.Drawing.Image GetCurrent3DViewImage(System.Drawing.Size size) => new System.Drawing.Bitmap(size.Width, size.Height);
-            public System.Drawing.Image GetCurrent3DViewImage(System.Drawing.Size size, int aax, int aay, global::Priteza.Framework.Document.Thumbnails.ProgressHandler progressHandler) => new System.Drawing.Bitmap(size.Width, size.Height);
-            public bool IsCreatingThumbnail => false;
-            public void BeginMultipleThumbnailsRendering(int viewWidth, int viewHeight) { }
-            public void EndMultipleThumbnailsRendering() { }
-            public System.Drawing.Size GetViewProportionalSize(System.Drawing.Size size) => size;
         }
     }
 }

@@ -7,6 +7,7 @@ using Priteza.Framework;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Settings;
+using Priteza.Framework.Skin.Controls;
 using Priteza.MiroTo;
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.Preferences;
@@ -26,13 +27,7 @@ namespace Program.Tests.MiroTo
         [Fact]
         public void PreferencesChangedInTheDialogAreKeptAfterOkAndAFreshReadOfTheSettings()
         {
-            // The program opens the preferences once its edition is loaded: the dialog lists the edition's languages.
-            if (EditionManager.LanguagesNode == null)
-            {
-                XMLArchive edition = new XMLArchive { FilePath = Path.Combine(Get.PritezaSettings.PritezaPath, "ViewerEdition.xml") };
-                edition.Load();
-                EditionManager.LanguagesNode = edition.RootNode.SubNodes["languages"];
-            }
+            LoadEditionLanguages();
             PritezaSettings settings = Get.PritezaSettings;
             UserSettings user = settings.CurrentUserSettings;
             // The tiling page shows the default edge's profile from the edge catalogue, an MS Access database that is
@@ -169,6 +164,45 @@ namespace Program.Tests.MiroTo
                 Assert.Empty(uncaptioned);
                 Assert.Equal("OK", Field<Button>(form, "m_button1").Text);
                 Assert.Equal("Use custom proxy", Field<CheckBox>(form, "cbUseCustomProxy").Text);
+            }
+        }
+
+        [Fact]
+        public void EveryFilledBoxOfTheDialogIsAsWideAsItsLongestEntry()
+        {
+            LoadEditionLanguages();
+            UserSettings user = Get.PritezaSettings.CurrentUserSettings;
+            EdgeTypes edge = user.DefaultEdgeType;
+            user.DefaultEdgeType = EdgeTypes.Overlap;
+            try
+            {
+                using (PreferencesForm form = new PreferencesForm())
+                {
+                    form.ShowDialog(null, null);
+                    Application.DoEvents();
+                    // The box shows an entry in full beside its drop-down button ("English", "Inches" were cut).
+                    var cut = typeof(PreferencesForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                        .Select(f => f.GetValue(form) as AdvancedComboBox).Where(box => box != null)
+                        .SelectMany(box => box.Items.Cast<object>().Where(item => TextRenderer.MeasureText(item.ToString(), box.Font).Width + box.ButtonWidth + 6 > box.Width))
+                        .Select(item => item.ToString()).ToList();
+                    form.PerformCancelButtonClick();
+                    Assert.Empty(cut);
+                }
+            }
+            finally
+            {
+                user.DefaultEdgeType = edge;
+            }
+        }
+
+        /// <summary>The program opens the preferences once its edition is loaded: the dialog lists the edition's languages.</summary>
+        private static void LoadEditionLanguages()
+        {
+            if (EditionManager.LanguagesNode == null)
+            {
+                XMLArchive edition = new XMLArchive { FilePath = Path.Combine(Get.PritezaSettings.PritezaPath, "ViewerEdition.xml") };
+                edition.Load();
+                EditionManager.LanguagesNode = edition.RootNode.SubNodes["languages"];
             }
         }
 

@@ -33,9 +33,8 @@ namespace Program.Tests.MiroTo
             Directory.CreateDirectory(m_folder);
             SmallLevel.Start(m_folder);
             Get.ModuleManager.GetModule("[" + typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.Location + "][1.0][{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}]", false);
-            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new MiroToModuleTests.BlankThumbnails());
-            // The viewer's module registers the watermark dialog.
-            global::View3DCore.View3DOperations.Register();
+            // The viewer's module registers the watermark dialog, and its main 3D view makes the project's thumbnail.
+            MelneNix.View3DTests.LoadModule();
         }
 
         public void Dispose()

@@ -30,7 +30,8 @@ namespace Program.Tests.MiroTo
             SmallLevel.Start(m_folder);
             string descriptor = "[" + typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.Location + "][1.0][{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}]";
             Get.ModuleManager.GetModule(descriptor, false);
-            global::Priteza.Framework.Document.Thumbnails.ProjectThumbnailMaker.SetThMakerInstance(new MiroToModuleTests.BlankThumbnails());
+            // The viewer's module: its main 3D view makes the project's thumbnail.
+            MelneNix.View3DTests.LoadModule();
         }
 
         public void Dispose()

@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Program.Tests.RoomEditor
 {
-	/// <summary>The room editor's align-to-centre button on the small level's door, in its middle wall (0..3000, 150 thick).</summary>
+	/// <summary>The room editor's align-to-centre button on doors of the small level's left room (walls 150 thick, their axes on the rooms' faces).</summary>
 	[Collection(FrameworkCollection.Name)]
 	public class CenterApertureTests : IDisposable
 	{
@@ -31,21 +31,47 @@ namespace Program.Tests.RoomEditor
 			Directory.Delete(folder, true);
 		}
 
-		[Fact]
-		public void CenterAperture_PutsTheDoorInTheMiddleOfItsWall()
+		private static void CenterAperture(Level level, Aperture aperture)
 		{
-			Level level = SmallLevel.Build(out _, out DoorAperture door);
-			level.CurrentAperture = door;
-			// The door moved towards the wall's start.
+			level.Rooms.Current = level.Rooms[0];
+			level.CurrentAperture = aperture;
+			Get.OperationManager.Execute("void RoomEditor::CenterAperture(void)", null);
+			SmallLevel.Update();
+		}
+
+		/// <summary>The door of the middle wall, between the rooms, moved towards its start: its gaps to the ends of the left room's face of the wall are equal.</summary>
+		[Fact]
+		public void CenterAperture_PutsTheDoorOfAWallBetweenRoomsInTheMiddleOfTheRoomsFace()
+		{
+			Level level = SmallLevel.Build(out Wall middle, out DoorAperture door);
 			door.Distance = 300;
 			door.Update();
 			Assert.Equal(300, door.ShapeOnGround.GetBounds().MinY, 1);
 
-			Get.OperationManager.Execute("void RoomEditor::CenterAperture(void)", null);
-			SmallLevel.Update();
+			CenterAperture(level, door);
+
+			var bounds = door.ShapeOnGround.GetBounds();
+			var face = middle.BackFace;
+			Assert.Equal(bounds.MinY - face.GlobalStartPoint.Y, face.GlobalEndPoint.Y - bounds.MaxY, 1);
+		}
+
+		/// <summary>
+		/// An 800 door put on the outer face of the left room's wall on x = 0 (as the create-aperture command puts it on the
+		/// face clicked: its back half there), whose distance runs from 150 before the corner: in the middle of the room's face.
+		/// </summary>
+		[Fact]
+		public void CenterAperture_PutsADoorOnTheOuterFaceOfACornerWallInTheMiddleOfTheRoomsFace()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			Wall wall = level.Walls[3];
+			var door = new StandardDoor(800, 2000, OpeningDirections.Inside);
+			door.SetOwner(wall, wall.BackFace.Index, wall.FrontFace.Index);
+			door.MountingHeight = 0;
+			door.Update();
+
+			CenterAperture(level, door);
 
 			Assert.Equal(1500, door.ShapeOnGround.GetBounds().Center.Y, 1);
-			Assert.Equal(1050, door.Distance, 1);
 		}
 	}
 }

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using Priteza.Datamodel.Architect;
@@ -33,34 +34,101 @@ namespace Program.Tests.SanitaryBrowser
 		private ISanitary Product(string id, uint objectType, double width) =>
 			(ISanitary)typeof(RoomEditor.RoomEditorModuleTests).GetMethod("Product", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(roomEditor, new object[] { id, objectType, width });
 
+		private static object Exchange(RoomObject roomObject, ISanitary sanitary) =>
+			Get.OperationManager.Execute("RoomObject ElneNo::ExchangeSanitaryObject(RoomObject, ISanitary)", roomObject, sanitary);
+
+		/// <summary>A catalogue object put where its connector places it, as the placement puts it.</summary>
+		private RoomObject Place(AbstractConnector connector, string id)
+		{
+			var placed = new RoomObject(Product(id, 507010, 600), true);
+			new global::ApertureCommands.AddRoomObjectCommand(placed, connector).Invoke(false);
+			placed.SetGlobalProperties(connector);
+			placed.Angle = connector.RotationZ;
+			return placed;
+		}
+
+		/// <summary>Where the object is drawn, to the millimetre: its place recomputed from its connector and the direction of its X axis (per mille).</summary>
+		private static string Drawn(RoomObject roomObject)
+		{
+			Point3D at = roomObject.LocalConnectorMatrix.Transform(roomObject.Connector.Location);
+			Vector3D ortX = roomObject.GlobalMatrix.Transform(Vector3D.OrtX);
+			return string.Join(" ", new[] { at.X, at.Y, at.Z, 1000 * ortX.X, 1000 * ortX.Y }.Select(v => (int)Math.Round(v)));
+		}
+
 		[Fact]
-		public void TheNewObjectStandsInTheOldOnesPlace_UndoAndRedoLeaveOneObjectInTheRoom()
+		public void OnThreeWallsAndTheFloor_ExchangedUndoneAndRedoneTwice_EachIsDrawnWhereTheOldOneStood()
 		{
 			Level level = SmallLevel.Build(out _, out _);
 			Room room = level.Rooms[0];
 			level.Rooms.Current = room;
-			var old = new RoomObject(Product("1", 507010, 600), true);
-			new global::ApertureCommands.AddRoomObjectCommand(old, new SideFaceConnector(room.WallFaces[2]) { Location = new Point3D(900, 0, 0) }).Invoke(false);
-			// Its place in the room taken from the wall face it stands against.
-			old.SetGlobalProperties(old.Connector);
+			// Three objects on three walls, one on the floor away from the walls and turned, each placed where its connector puts it.
+			var connectors = new AbstractConnector[]
+			{
+				new SideFaceConnector(room.WallFaces[5]) { Location = new Point3D(900, 0, 0) },
+				new SideFaceConnector(room.WallFaces[0]) { Location = new Point3D(1800, 0, 0) },
+				new SideFaceConnector(room.WallFaces[3]) { Location = new Point3D(700, 0, 0) },
+				new FloorConnector(room.Floor) { Location = new Point3D(1500, 1500, 0), RotationZ = 30 },
+			};
+			RoomObject[] olds = connectors.Select((connector, i) => Place(connector, (i + 1).ToString())).ToArray();
 			SmallLevel.Update();
 			Command.Processor.ClearStacks();
-			Point3D place = old.GlobalConnector.Location;
+			string[] places = olds.Select(Drawn).ToArray();
+			void AssertInPlace(RoomObject[] expected)
+			{
+				SmallLevel.Update();
+				Assert.True(new HashSet<RoomObject>(room.RoomObjects.Cast<RoomObject>()).SetEquals(expected));
+				Assert.Equal(places, expected.Select(Drawn));
+			}
 
-			var exchanged = (RoomObject)Get.OperationManager.Execute("RoomObject ElneNo::ExchangeSanitaryObject(RoomObject, ISanitary)", old, Product("2", 507010, 600));
+			RoomObject[] news = olds.Select(old => (RoomObject)Exchange(old, Product("1" + old.SanitaryObject.ObjectID, 507010, 600))).ToArray();
+			AssertInPlace(news);
+			for (int round = 0; round < 2; round++)
+			{
+				foreach (var _ in olds)
+					Command.Processor.Undo(true);
+				AssertInPlace(olds);
+				foreach (var _ in olds)
+					Command.Processor.Redo(true);
+				AssertInPlace(news);
+			}
+		}
+
+		/// <summary>One of two objects on a wall, grouped as the explorer groups them, exchanged, undone and redone: drawn where it stood.</summary>
+		[Fact]
+		public void InAGroup_ExchangedUndoneAndRedone_IsDrawnWhereTheOldOneStood()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			Room room = level.Rooms[0];
+			level.Rooms.Current = room;
+			RoomObject[] grouped = new[] { 300.0, 1500.0 }.Select(distance => Place(new SideFaceConnector(room.WallFaces[5]) { Location = new Point3D(distance, 0, 0) }, "1")).ToArray();
+			DralaVan.Executor.CreateGroup(grouped.Cast<RoomElement>().ToList());
 			SmallLevel.Update();
-			Assert.Equal(new[] { exchanged }, room.RoomObjects.Cast<RoomObject>());
-			Assert.True(place.Equals(exchanged.GlobalConnector.Location, 1e-6), exchanged.GlobalConnector.Location.ToString());
+			Command.Processor.ClearStacks();
+			string place = Drawn(grouped[0]);
 
+			var exchanged = (RoomObject)Exchange(grouped[0], Product("2", 507010, 600));
+			SmallLevel.Update();
+			Assert.Equal(place, Drawn(exchanged));
 			Command.Processor.Undo(true);
 			SmallLevel.Update();
-			Assert.Equal(new[] { old }, room.RoomObjects.Cast<RoomObject>());
-			Assert.True(place.Equals(old.GlobalConnector.Location, 1e-6), old.GlobalConnector.Location.ToString());
-
+			Assert.Equal(place, Drawn(grouped[0]));
 			Command.Processor.Redo(true);
 			SmallLevel.Update();
-			Assert.Equal(new[] { exchanged }, room.RoomObjects.Cast<RoomObject>());
-			Assert.True(place.Equals(exchanged.GlobalConnector.Location, 1e-6), exchanged.GlobalConnector.Location.ToString());
+			Assert.Equal(place, Drawn(exchanged));
+		}
+
+		/// <summary>An object no longer in the room, or none, is not exchanged: the answer is null, not the room's current object.</summary>
+		[Fact]
+		public void ARefusedExchangeAnswersNull()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			level.Rooms.Current = level.Rooms[0];
+			RoomObject current = Place(new SideFaceConnector(level.Rooms[0].WallFaces[0]), "1");
+			Assert.Same(current, Get.CurRoomObject);
+
+			Assert.Null(Exchange(new RoomObject(Product("2", 507010, 600), true), Product("3", 507010, 600)));
+			Assert.Null(Exchange(null, Product("3", 507010, 600)));
+			Assert.Equal(new[] { current }, level.Rooms[0].RoomObjects.Cast<RoomObject>());
 		}
 	}
 }

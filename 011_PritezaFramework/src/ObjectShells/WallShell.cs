@@ -46,7 +46,9 @@ namespace Priteza.Framework.ObjectShells
 
         public override void Update(ChangeAspect aspect)
         {
-            if (aspect == ChangeAspect.Remove)
+            // A wall no longer on its level is removed, whatever change was queued for it before its
+            // removal (its apertures' removal queues it as Stacking).
+            if (aspect == ChangeAspect.Remove || this.Wall.Level == null)
             {
                 // Copy of the wall's rooms, taken before removal.
                 ArrayList rooms = new ArrayList(this.Wall.Rooms);

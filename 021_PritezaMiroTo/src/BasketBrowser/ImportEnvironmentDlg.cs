@@ -102,7 +102,7 @@ namespace DralaVanLibrary.Commands.MenuToolsCommand
 		{
 			using (OpenFileDialog dialog = new OpenFileDialog())
 			{
-				dialog.Filter = "HDR, EXR, JPEG, PNG|*.hdr;*.exr;*.jpg;*.jpeg;*.png";
+				dialog.Filter = "HDR, EXR, JPEG|*.hdr;*.exr;*.jpg;*.jpeg";
 				if (dialog.ShowDialog(this) == DialogResult.OK)
 				{
 					SkyFile = dialog.FileName;

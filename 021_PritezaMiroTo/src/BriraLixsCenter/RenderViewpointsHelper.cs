@@ -162,7 +162,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
             var projectFolder = Priteza.Framework.Get.DocumentManager.CurrentProjectFolder;
             var project = new ProjectRecord(projectName);
             project.ProjectFolder = projectFolder;
-            return project.PicturesFolder + "\\" + viepoint.InnerName + "_" + viepoint.UniqueId + ".jpg";
+            return Path.Combine(project.PicturesFolder, viepoint.InnerName + "_" + viepoint.UniqueId + ".jpg");
         }
         public static string GetViewpointPanoramaFileName(Viewpoint viepoint)
         {

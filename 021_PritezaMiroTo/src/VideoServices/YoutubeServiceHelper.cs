@@ -59,6 +59,26 @@ namespace Priteza.MiroTo.VideoServices
 			return newYT;
 		}
 
+		/// <summary>
+		/// Uploads the video file with its title and description through the videos insert of the
+		/// service. The outcome is the upload's: a refused upload ends Failed with the service's
+		/// exception.
+		/// </summary>
+		public static Google.Apis.Upload.IUploadProgress UploadVideo(string videoFile, string title, string description)
+		{
+			Google.Apis.YouTube.v3.YouTubeService youtubeService;
+			lock(PRITEZA_API_KEY)
+			{
+				youtubeService = GetYouTubeService();
+			}
+			var video = new Google.Apis.YouTube.v3.Data.Video();
+			video.Snippet = new Google.Apis.YouTube.v3.Data.VideoSnippet() { Title = title, Description = description };
+			using (SIO.FileStream stream = SIO.File.OpenRead(videoFile))
+			{
+				return youtubeService.Videos.Insert(video, "snippet", stream, "video/*").Upload();
+			}
+		}
+
 		private static List<VideoInfoItem> GetPlaylistItemsInternal(string youtubePlaylistId)
 		{
 			List<VideoInfoItem> itemArray = new List<VideoInfoItem>();

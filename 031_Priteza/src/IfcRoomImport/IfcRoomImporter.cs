@@ -59,7 +59,9 @@ namespace IfcRoomImport
 			worker.RunWorkerCompleted += DialogController.Instance.IfcProgressForm.Worker_RunWorkerCompleted;
 
 			// The importer is built on the worker thread while the modal progress dialog is shown.
-			// The static field is read only after the dialog closes.
+			// The static field is read only after the dialog closes; the last file's importer is
+			// cleared first, so a failed read leaves it null.
+			importer = null;
 			worker.DoWork += (sender, args) => { importer = new IfcImporter(pathToFile, worker); };
 			worker.RunWorkerAsync();
 			DialogController.Instance.IfcProgressForm.ShowDialog();

@@ -523,7 +523,8 @@ namespace MelneNix
 			_viewerControlHost.IsCurrent = true;
 			_viewerControlHost.Dock = DockStyle.Fill;
 
-			View3DManager.CreateMainView(true);
+			// The main view that the module made when it registered its operations: the thumbnail maker.
+			View3DManager.CreateMainView(false);
 			var view3D = View3DManager.GetMainView();
 			view3D.Text = "Main View3D";
 			view3D.BackColor = Color.DarkGray;

@@ -3,7 +3,10 @@ using System.Collections;
 using System.Drawing;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
+using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
+using Priteza.Framework.Document.Thumbnails;
+using Priteza.Geom3D;
 using Priteza.Wrapper3D;
 using VeltaZa.Exporter;
 
@@ -13,9 +16,10 @@ namespace View3DCore
 	/// The viewer's 3D view: the level it shows is handed to the 3D engine through a level view of
 	/// the engine (LevelViewAdapter), which draws it in this control from the current camera
 	/// (Get.Camera) and takes pictures of it. Its context menu holds the view's own entries that
-	/// the viewer takes out again (highlighting the selection, properties).
+	/// the viewer takes out again (highlighting the selection, properties). The main view is the
+	/// program's thumbnail maker (ProjectThumbnailMaker).
 	/// </summary>
-	public class View3D : Control
+	public class View3D : Control, IThumbnailMaker3D
 	{
 		private readonly LevelViewAdapter m_viewAdapter = new LevelViewAdapter(true);
 
@@ -104,12 +108,85 @@ namespace View3DCore
 		}
 
 		/// <summary>A picture of the view from the current camera, of the given size; null when the engine gives none.</summary>
-		public Bitmap GetPicture(int width, int height)
+		public Bitmap GetPicture(int width, int height, int aax = 1, int aay = 1, ProgressHandler progressHandler = null)
 		{
 			SyncViewpoint();
 			Bitmap picture;
-			return ViewAdapter.GetBitmap(width, height, out picture) ? picture : null;
+			return ViewAdapter.GetBitmap(width, height, aax, aay, progressHandler, out picture) ? picture : null;
 		}
+
+		#region IThumbnailMaker3D
+
+		public bool IsCreatingThumbnail { get; private set; }
+
+		/// <summary>
+		/// A picture of the design's current level (asked with useSetLevel, of ProjectThumbnailMaker.SetLevel while it
+		/// is set), which the view shows from then on, from the viewpoint (an automatic one fitted to the level's
+		/// current room, as ViewpointManager fits it); the camera is put back afterwards. An empty size takes the view's own.
+		/// </summary>
+		public Image GetThumbnail(Size size, Viewpoint viewpoint, bool resetRenderingStyle, bool useFastestEffectsQuality = true, bool useSetLevel = false)
+		{
+			SetLevel(useSetLevel && ProjectThumbnailMaker.SetLevel != null ? ProjectThumbnailMaker.SetLevel : Get.CurLevel);
+			if (size.IsEmpty)
+				size = Size;
+			var autoViewpoint = viewpoint as AutoViewpoint;
+			if (autoViewpoint != null && Level?.CurrentRoom != null)
+			{
+				autoViewpoint.FitToMax = Get.PritezaSettings.FitViewpointToMaxView;
+				autoViewpoint.Recreate(Level.CurrentRoom, size);
+			}
+			Camera camera = Get.Camera.Clone();
+			IsCreatingThumbnail = true;
+			try
+			{
+				viewpoint.Apply(Get.Camera);
+				return GetPicture(size.Width, size.Height);
+			}
+			finally
+			{
+				Get.Camera.Assign(camera);
+				SyncViewpoint();
+				IsCreatingThumbnail = false;
+			}
+		}
+
+		public Image GetThumbnail3DView(Size previewSize, Viewpoint viewpoint, bool resetRenderingStyle = false)
+		{
+			return GetThumbnail(previewSize, viewpoint, resetRenderingStyle);
+		}
+
+		public Image GetCurrent3DViewImage()
+		{
+			return GetPicture(Width, Height);
+		}
+
+		public Image GetCurrent3DViewImage(Size size)
+		{
+			return GetPicture(size.Width, size.Height);
+		}
+
+		public Image GetCurrent3DViewImage(Size size, int aax, int aay, ProgressHandler progressHandler)
+		{
+			return GetPicture(size.Width, size.Height, aax, aay, progressHandler);
+		}
+
+		public void BeginMultipleThumbnailsRendering(int viewWidth, int viewHeight)
+		{
+			ViewAdapter.StartImageGeneration(viewWidth, viewHeight);
+		}
+
+		public void EndMultipleThumbnailsRendering()
+		{
+			ViewAdapter.FinishImageGeneration();
+		}
+
+		/// <summary>The size grown to the view's proportions; the size itself while the view has none.</summary>
+		public Size GetViewProportionalSize(Size size)
+		{
+			return Width > 0 && Height > 0 ? Size.Round(Priteza.Framework.Util.Util.ScaleBySize(Size, size)) : size;
+		}
+
+		#endregion
 
 		protected override void Dispose(bool disposing)
 		{
@@ -119,7 +196,7 @@ namespace View3DCore
 		}
 	}
 
-	/// <summary>The viewer's one main 3D view.</summary>
+	/// <summary>The viewer's one main 3D view, the program's thumbnail maker.</summary>
 	public static class View3DManager
 	{
 		private static View3D mainView;

@@ -50,6 +50,9 @@ namespace View3DCore
 
 		public static void Register()
 		{
+			// The main view, made here if the program has not made it yet, is the program's thumbnail maker.
+			View3DManager.CreateMainView(false);
+			ProjectThumbnailMaker.SetThMakerInstance(View);
 			OperationManager operations = Get.OperationManager;
 			operations.Register(new Operation("View3D::bool IsDirectX11Available()", p => RealTime3DExportersFactory.Instance.Capabilities.IsDirectX11Available, "whether the 3D engine can run on Direct3D 11"));
 			operations.Register(new Operation("View3D::Bitmap GenerateBitmapFromActual3DView(int width, int height)", p => View.GetPicture((int)p[0], (int)p[1]), "picture of the 3D view"));

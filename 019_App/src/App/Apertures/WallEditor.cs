@@ -181,11 +181,11 @@ namespace __n5feceb66ffc86f38d952786c
 		}
 
 		/// <summary>
-		/// Removes the current walls.
+		/// Removes the selected walls, else the current one.
 		/// </summary>
 		public static void __n1863d6bc4d4328a477730ed5()
 		{
-			new RemoveWallsCommand(CommandsStrings.REMOVE_WALL).Invoke(true);
+			new DeleteSelectedWalls(CommandsStrings.REMOVE_WALL).Invoke(true);
 		}
 
 		/// <summary>

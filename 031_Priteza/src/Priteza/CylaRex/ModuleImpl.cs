@@ -388,10 +388,12 @@ namespace Priteza.CylaRex
             }
 
             var (containRoom, onlyOneRoom, buildingCount) = IfcRoomImporter.GetBasicModelInformation(fileName);
-            // If any of the three facts could not be read from the file, the import stops without
-            // a message.
+            // If any of the three facts could not be read from the file, the import stops with the
+            // unreadable-file message.
             if(!containRoom.HasValue || !onlyOneRoom.HasValue || !buildingCount.HasValue)
             {
+                PritezaMessageBox.Show(FrameworkStrings.FILE_NOT_SUPPORTED_OR_CORRUPTED + ". " + fileName,
+                    PritezaMessageBoxTypes.Error, true);
                 return null;
             }
 

@@ -219,6 +219,10 @@ namespace Priteza.ElneNo
         /// </summary>
         private static RoomObject ExchangeObject(RoomObject roomObject, ISanitary sanitary)
         {
+            // As the change refuses an object that is not in the current room (or none), nothing
+            // is exchanged and no object is answered.
+            if (Get.CurRoom == null || !Get.CurRoom.RoomObjects.Contains(roomObject))
+                return null;
             RoomObject exchanged = new RoomObject(sanitary, true);
             Get.SaniSelector.CurrentRoomObject = exchanged;
             Get.OperationManager.Execute("void RoomEditor::ChangeRoomObject(RoomObject, RoomObject)", roomObject, exchanged);

@@ -522,7 +522,12 @@ namespace Priteza.Geom3D.Objects3d
 				AddShape(shape, plane, reversed, null);
 		}
 
-		public void AddShape(Priteza.Geom2D.Shapes.Shape shape, Plane plane, bool reversed, AffineTransform uvTransform = null)
+		public void AddShape(Priteza.Geom2D.Shapes.Shape shape, Plane plane, bool reversed)
+		{
+			AddShape(shape, plane, reversed, 1d);
+		}
+
+		public void AddShape(Priteza.Geom2D.Shapes.Shape shape, Plane plane, bool reversed, AffineTransform uvTransform)
 		{
 			// A texture transform is required whenever this mesh stores texture coordinates.
 			if (uvTransform == null && TexCoords != null)
