@@ -133,7 +133,7 @@ public class JoinWallsCommand : LevelEditCommand
         {
             // All remaining walls are refreshed because removing one can change corner slopes
             // around the level.
-            ChangeManager.Invalidate(wall, ChangeAspect.Visibility);
+            ChangeManager.Invalidate(wall, ChangeAspect.Bevel);
             foreach (Wall wall3 in (List<Wall>)cur.Walls)
             {
                 ChangeManager.Invalidate(wall3, ChangeAspect.Bevel);

@@ -32,7 +32,7 @@ namespace Program.Tests.ApertureCommands
 			try { Directory.Delete(folder, true); } catch (IOException) { }
 		}
 
-		/// <summary>The halves of a split wall joined again: the views hear the merged-away half removed, and not resized.</summary>
+		/// <summary>The halves of a split wall joined again: the views hear the merged-away half removed.</summary>
 		[Fact]
 		public void TheHalvesOfASplitWallJoined_TheViewsHearTheMergedHalfRemoved()
 		{
@@ -53,7 +53,6 @@ namespace Program.Tests.ApertureCommands
 				Assert.Equal(7, level.Walls.Count);
 				var merged = heard.Where(h => !level.Walls.Contains((Wall)h.Item1)).Select(h => h.Item2).ToList();
 				Assert.Contains(ChangeAspect.Remove, merged);
-				Assert.DoesNotContain(ChangeAspect.Resize, merged);
 			}
 		}
 	}

@@ -189,6 +189,9 @@ namespace Priteza.Framework.Util.JSON
 			JObject jObject = CreateData(doc);
 			var s = JsonConvert.SerializeObject(jObject, Formatting.None);
 
+			// The temp folder is made when missing, as the other writers into it do: the program's start
+			// makes none, and its exit deletes it.
+			Directory.CreateDirectory(Priteza.Framework.Get.PritezaSettings.TempPath);
 			string tmp_path = Path.Combine(Priteza.Framework.Get.PritezaSettings.TempPath, Path.GetFileNameWithoutExtension(Path.GetTempFileName()));
 			File.WriteAllText(tmp_path, JsonConvert.SerializeObject(jObject, Formatting.None));
 
