@@ -160,12 +160,7 @@ namespace Priteza.MiroTo
         /// </summary>
         internal void SwitchViewMode(ViewModes viewMode)
         {
-            CurrentViewMode = viewMode;
-            AssociatedMode mode = DraftElementManager.GetAssociatedMode();
-            if (mode != null)
-            {
-                MainPritezaOperations.SwitchViewMode(DraftElementManager.GetAssociatedModeShell(mode).GetViewName(), mode);
-            }
+            MainPritezaOperations.SwitchViewMode(viewMode);
             SetToolBar();
         }
 

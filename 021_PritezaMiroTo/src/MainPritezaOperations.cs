@@ -1004,6 +1004,23 @@ namespace Priteza.MiroTo
             Get.UIManager.SetDefaultToolType();
         }
 
+        /// <summary>
+        /// The main view's switch to the view mode (the "void ChangeViewMode(ViewMode)" operation): the work area shows
+        /// the panel of the current work mode's view, "MAINVIEW/3DVIEW" for the 3D view. A mode made current for another
+        /// view (the configurator's 3D) is not this view's.
+        /// </summary>
+        internal static void SwitchViewMode(ViewModes viewMode)
+        {
+            Get.UIManager.ViewMode = viewMode;
+            Priteza.Framework.DraftElements.DraftElementManager.SetCurrentAssociatedMode(null);
+            AssociatedMode mode = Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedMode();
+            if (mode != null)
+            {
+                string viewName = viewMode == ViewModes.View3D ? "3DVIEW" : Priteza.Framework.DraftElements.AssociatedModeShells.AssociatedModeShell.GetViewName((WorkModeCategory)mode.WorkModeCategory, viewMode);
+                SwitchViewMode("MAINVIEW/" + (viewName.Length > 0 ? viewName : Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedModeShell(mode).GetViewName()), mode);
+            }
+        }
+
         internal static void CheckForUpdates()
         {
             if (Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer && Priteza.Framework.Get.PritezaSettings.NetworkCheckUpdates)

@@ -90,6 +90,8 @@ namespace Priteza.MiroTo
             // Add-on information is loaded only once the user's module properties have arrived,
             // because the add-on managers may read those settings.
             Get.PritezaSettings.CurrentUserSettings.OnModulePropertiesLoaded += LoadAddOnsInformation;
+            // Each update step changes the project: it counts as changed until saved (a viewpoint's activation puts the flag back).
+            Priteza.Framework.ModuleCommunications.ChangeManager.ModifyingDocumentEvent += () => Get.DocumentManager.IsModified = true;
         }
 
         /// <summary>

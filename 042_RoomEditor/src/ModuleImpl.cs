@@ -1,7 +1,9 @@
 using System;
 using Priteza.Framework;
+using Priteza.Framework.DraftElements.AssociatedModeShells;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Operations;
+using Priteza.Framework.UI;
 
 [assembly: Priteza.Framework.Module.ModuleType(typeof(global::RoomEditor.ModuleImpl))]
 
@@ -10,7 +12,8 @@ namespace RoomEditor
     /// <summary>
     /// The room editor module: the operations that the other parts call under "RoomEditor::" (sets, layouts and
     /// templates applied to the current room, objects centred and exchanged, the 2D/3D switch, the variations panel,
-    /// group properties), and the few unprefixed ones of the room's editing (3D tiles, kitchen positions).
+    /// group properties), the few unprefixed ones of the room's editing (3D tiles, kitchen positions), and the
+    /// main views of the current room.
     /// </summary>
     public class ModuleImpl : AbstractModule
     {
@@ -28,6 +31,29 @@ namespace RoomEditor
             // The layout options saved by SaveLayoutSettings are the layout manager's again.
             LayoutSettings.Load();
             VariationsPanel.Initialize();
+        }
+
+        /// <summary>
+        /// The room's main views are registered as the level editor registers its own, once the resources are in
+        /// place: a view panel holding the view of the current room under the name its shell gives (the floor
+        /// plan, the current wall and mural face, the ceiling).
+        /// </summary>
+        public override void ResourceInitCompleted()
+        {
+            base.ResourceInitCompleted();
+            RegisterMainView("MAINVIEW/" + RoomFloorShell.ViewName, new BaseRoomView());
+            RegisterMainView("MAINVIEW/" + RoomFaceShell.ViewName, new BaseFaceView());
+            RegisterMainView("MAINVIEW/" + RoomFaceShell.MuralViewName, new BaseFaceView());
+            // RoomCeilingShell's name (it gives it per instance only).
+            RegisterMainView("MAINVIEW/ROOM_CEIL", new BaseCeilView());
+        }
+
+        private static void RegisterMainView(string name, PritezaView view)
+        {
+            var panel = new AdvancedScrollViewPanel();
+            view.Dock = System.Windows.Forms.DockStyle.Fill;
+            panel.Controls.Add(view);
+            Get.ViewPanelManager.RegisterViewPanel(name, panel);
         }
 
         private void RegisterAvailableOperations()

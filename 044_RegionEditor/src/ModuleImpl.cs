@@ -5,9 +5,11 @@ using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling;
 using Priteza.Framework;
 using Priteza.Framework.Document.Selectors;
+using Priteza.Framework.DraftElements.AssociatedModeShells;
 using Priteza.Framework.Module;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.ModuleCommunications;
+using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using Priteza.Framework.Util.DXF;
 using Priteza.Geom2D;
@@ -20,7 +22,7 @@ namespace RegionEditor
     /// <summary>
     /// The region editor's module: the tool bars of a textured and of a tiled region, the tile composition
     /// (its tile set laid in the current room, a tile put into it), the region graphic of the 2D DXF export,
-    /// and the tile browser and edge page that the region tools show.
+    /// the tile browser and edge page that the region tools show, and the main views of the tile work mode.
     /// </summary>
     public class ModuleImpl : AbstractModule
     {
@@ -51,6 +53,30 @@ namespace RegionEditor
             {
                 Priteza.Framework.Diagnostics.ErrorManager.Report("RegionEditor.ModuleImpl::Initialize", e);
             }
+        }
+
+        /// <summary>
+        /// The tile work mode's main views are registered as the level editor registers its own, once the resources
+        /// are in place: a view panel holding the view of the current room under the name the tile shell gives to
+        /// each view mode (the floor plan, the current wall, mural, mural cap and aperture side faces, the ceiling).
+        /// </summary>
+        public override void ResourceInitCompleted()
+        {
+            base.ResourceInitCompleted();
+            RegisterMainView(ViewModes.Floor, new BaseRoomView());
+            RegisterMainView(ViewModes.Wall, new BaseFaceView());
+            RegisterMainView(ViewModes.Mural, new BaseFaceView());
+            RegisterMainView(ViewModes.MuralCaps, new BaseFaceView());
+            RegisterMainView(ViewModes.ApertureSide, new BaseFaceView());
+            RegisterMainView(ViewModes.Ceiling, new BaseCeilView());
+        }
+
+        private static void RegisterMainView(ViewModes viewMode, PritezaView view)
+        {
+            var panel = new AdvancedScrollViewPanel();
+            view.Dock = System.Windows.Forms.DockStyle.Fill;
+            panel.Controls.Add(view);
+            Get.ViewPanelManager.RegisterViewPanel("MAINVIEW/" + TileModeShell.GetViewName(viewMode), panel);
         }
 
         private static void Register(Operation operation)

@@ -115,7 +115,7 @@ namespace Program.Tests.CylaRex
                 .Invoke(null, new object[] { path, BuildRoom().Walls, new MuralCollection(), new System.Collections.Generic.List<SanitaryObjectType>(), true, false, "IFC4" });
             typeof(CylaRexModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             typeof(MiroTo.MiroToModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-            Get.DocumentManager.IsModified = false;
+            Get.DocumentManager.NewMainDocument();                  // nothing to save: the import's New asks nothing
             var selector = global::Priteza.CylaRex.DialogController.Instance.IfcRoomSelectorForm;
             var box = global::Priteza.Framework.UI.PritezaMessageBox.MessageBox;
             var shown = new System.Collections.Generic.List<string>();

@@ -72,7 +72,7 @@ namespace Program.Tests.CylaRex
 			cylaRex.GetType("BuildingExport.IfcSceneExporter", true).GetMethod("Export", BindingFlags.Public | BindingFlags.Static)
 				.Invoke(null, new object[] { path, original.Walls, new MuralCollection(), new System.Collections.Generic.List<SanitaryObjectType>(), true, false, "IFC4" });
 			typeof(MiroTo.MiroToModuleTests).GetMethod("LoadModule", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
-			global::Priteza.Framework.Get.DocumentManager.IsModified = false;
+			global::Priteza.Framework.Get.DocumentManager.NewMainDocument();	// nothing to save: the import's New asks nothing
 			FieldInfo importer = cylaRex.GetType("IfcRoomImport.IfcRoomImporter", true).GetField("importer", BindingFlags.NonPublic | BindingFlags.Static);
 			string shown = null;
 

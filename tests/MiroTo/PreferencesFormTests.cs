@@ -1,6 +1,9 @@
+using System.Collections.Generic;
+using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Edges;
 using Priteza.Framework;
@@ -192,6 +195,106 @@ namespace Program.Tests.MiroTo
             finally
             {
                 user.DefaultEdgeType = edge;
+            }
+        }
+
+        [Fact]
+        public void EveryTabShowsItsControlsWholeApartAndNamedAndTheBottomButtonsRunTheirHandlers()
+        {
+            LoadEditionLanguages();
+            UserSettings user = Get.PritezaSettings.CurrentUserSettings;
+            EdgeTypes edge = user.DefaultEdgeType;
+            user.DefaultEdgeType = EdgeTypes.Overlap;
+            try
+            {
+                using (PreferencesForm form = new PreferencesForm())
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    List<string> faults = new List<string>();
+                    Dictionary<string, string> labels = new Dictionary<string, string>(), reached = new Dictionary<string, string>();
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            FindLayoutFaults(form, form.Text, faults);
+                            // Each box of the user's data is named by the label beside it.
+                            foreach (FieldInfo field in typeof(PreferencesForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
+                                .Where(f => typeof(TextBoxBase).IsAssignableFrom(f.FieldType) || typeof(ComboBox).IsAssignableFrom(f.FieldType)))
+                            {
+                                Control box = (Control)field.GetValue(form);
+                                if (box.Parent == Field<TabPage>(form, "m_tabPage1"))
+                                {
+                                    labels[field.Name] = box.Parent.Controls.OfType<Label>().Where(l => l.Right <= box.Left && l.Top < box.Bottom && l.Bottom > box.Top)
+                                        .OrderBy(l => box.Left - l.Right).FirstOrDefault()?.Text;
+                                }
+                            }
+                            // The bottom buttons run their handlers: export and compare open the dialogs of the program's dialog
+                            // hub, reset also names the main form, and Mono can load neither (they hold WPF forms).
+                            foreach (Button button in new[] { "m_button4", "m_button5", "m_button6" }.Select(name => Field<Button>(form, name)))
+                            {
+                                try
+                                {
+                                    button.PerformClick();
+                                }
+                                catch (System.SystemException ex) when (ex is System.TypeLoadException || ex is System.BadImageFormatException)
+                                {
+                                    reached[button.Text] = Regex.Match(ex.Message, "SystemDialogController|MainPritezaForm").Value;
+                                }
+                            }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            faults.Add(ex.ToString());
+                        }
+                        form.PerformCancelButtonClick();
+                    };
+                    form.Shown += (s, e) => timer.Start();
+                    form.ShowDialog((IWin32Window)null);
+
+                    Assert.Empty(faults);
+                    Assert.Equal(new Dictionary<string, string> { { "nameBox", "Name" }, { "companyBox", "Company" }, { "adressBox", "Address" },
+                        { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" } }, labels);
+                    Assert.Equal(new Dictionary<string, string> { { "Export settings", "SystemDialogController" }, { "Reset settings", "MainPritezaForm" },
+                        { "Compare settings", "SystemDialogController" } }, reached);
+                }
+            }
+            finally
+            {
+                user.DefaultEdgeType = edge;
+            }
+        }
+
+        /// <summary>
+        /// The shown controls of a page, group box or panel lie apart from each other and inside its client area (on a page
+        /// that scrolls, inside what it scrolls), and so do those of the group boxes and panels among them and those of each
+        /// page of a tab control among them, each page shown in turn.
+        /// </summary>
+        private static void FindLayoutFaults(Control parent, string tab, List<string> faults)
+        {
+            List<Control> shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            Rectangle area = parent is ScrollableControl && ((ScrollableControl)parent).AutoScroll ? parent.DisplayRectangle : parent.ClientRectangle;
+            for (int i = 0; i < shown.Count; i++)
+            {
+                if (!area.Contains(shown[i].Bounds))
+                {
+                    faults.Add(tab + ": " + shown[i].GetType().Name + " '" + shown[i].Text + "' " + shown[i].Bounds + " outside '" + parent.Text + "' " + area);
+                }
+                faults.AddRange(shown.Skip(i + 1).Where(c => c.Bounds.IntersectsWith(shown[i].Bounds))
+                    .Select(c => tab + ": " + shown[i].GetType().Name + " '" + shown[i].Text + "' " + shown[i].Bounds + " overlaps " + c.GetType().Name + " '" + c.Text + "' " + c.Bounds));
+                if (shown[i] is TabControl)
+                {
+                    foreach (TabPage page in ((TabControl)shown[i]).TabPages)
+                    {
+                        ((TabControl)shown[i]).SelectedTab = page;
+                        Application.DoEvents();
+                        FindLayoutFaults(page, page.Text, faults);
+                    }
+                }
+                else if (shown[i] is GroupBox || shown[i] is Panel)
+                {
+                    FindLayoutFaults(shown[i], tab, faults);
+                }
             }
         }
 

@@ -2,12 +2,14 @@ using System;
 using System.Collections.Generic;
 using System.Drawing;
 using System.IO;
+using System.Linq;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Datamodel.Viewpoints;
 using Priteza.Framework;
 using Priteza.Framework.Document;
 using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.UI;
 using Priteza.Framework.Util.JSON;
 using Priteza.Framework.XmlSerializers.SanitaryLayout;
 using Priteza.Geom3D;
@@ -41,19 +43,43 @@ namespace Program.Tests.MiroTo
 
         public void Dispose()
         {
+            // The designer's work area, registered by a test, goes with the test; the main view leaves it.
+            ((System.Collections.IDictionary)Get.ViewPanelManager.Containers).Remove("MAINVIEW");
+            View3DCore.View3DManager.GetMainView().Parent = null;
             SmallLevel.Stop();
             try { Directory.Delete(m_folder, true); } catch (IOException) { }
         }
 
         /// <summary>
-        /// The designer's Save of a named project (File > Save): the project file, its preview picture (of the 3D view's
-        /// size: the designer sets no preview size), and in Data/ its sanitary layout and room data.
+        /// The designer's work area (registered as its main form registers it when made) holds, once the edition is loaded, the
+        /// main 3D view as its 3D view. The designer's Save of a named project (File > Save): the project file, its preview
+        /// picture (of the 3D panel's size: the designer sets no preview size), and in Data/ its sanitary layout and room data.
         /// </summary>
         [Fact]
         public void DesignersSave_WritesTheProjectItsPreviewAndItsSanitaryLayoutAndRoomData()
         {
-            // As the main form lays the view out.
-            View3DCore.View3DManager.GetMainView().Size = new Size(64, 48);
+            // The edition loaded, as the start reports it; of its listeners, the main 3D view's (those that earlier tests of the
+            // process left, forms and modules made again, are not run).
+            void EditionLoaded()
+            {
+                var loaded = (Delegate)typeof(global::Priteza.Framework.Edition.EditionManager).GetField("EditionLoadedEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get.EditionManager);
+                foreach (Delegate listener in loaded.GetInvocationList().Where(d => d.Method.DeclaringType == typeof(View3DCore.View3DOperations)))
+                    listener.DynamicInvoke();
+            }
+            // Where no work area stands (as in the viewer), the view is left to the viewer's form.
+            Control parent = View3DCore.View3DManager.GetMainView().Parent;
+            EditionLoaded();
+            Assert.Null(Get.ViewPanelManager.GetViewPanel("MAINVIEW/3DVIEW"));
+            Assert.Same(parent, View3DCore.View3DManager.GetMainView().Parent);
+
+            var workArea = new ViewPanelContainer();
+            Get.ViewPanelManager.RegisterViewPanelContainer("MAINVIEW", workArea);
+            EditionLoaded();
+            var panel = Assert.IsType<ViewPanel3DWithCurtains>(Get.ViewPanelManager.GetViewPanel("MAINVIEW/3DVIEW"));
+            Assert.Same(View3DCore.View3DManager.GetMainView(), panel.GetInnerView());
+            // As the main form lays its work area out.
+            workArea.Size = new Size(64, 48);
+            workArea.PerformLayout();
             Operations.GetMethod("SaveProject", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(Form) }, null).Invoke(null, new object[] { null });
 
             var saved = new ProjectRecord("small") { ProjectFolder = Path.Combine(m_folder, "small") };

@@ -1,3 +1,5 @@
+using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.MiroTo.ConstructionProperties;
@@ -70,6 +72,11 @@ namespace Priteza.MiroTo.Preferences
         private AdvancedPanel panelSideBrowserProfilesSettings;
         private AdvancedPanel pnFullScreen;
         private AdvancedLabel lblWallTileViewProjectionLineHeight;
+        private AdvancedLabel lblName;
+        private AdvancedLabel lblCompany;
+        private AdvancedLabel lblAddress;
+        private AdvancedLabel lblEmailAddress;
+        private AdvancedLabel lblCustomerID;
         private PictureBox logoPicutreBox;
         private CustomTrackBar Navigation_trackBar;
         private NumericUpDownEx nudBathtubFootSpaceDepth;
@@ -480,6 +487,11 @@ namespace Priteza.MiroTo.Preferences
             this.panelSideBrowserProfilesSettings = new AdvancedPanel();
             this.pnFullScreen = new AdvancedPanel();
             this.lblWallTileViewProjectionLineHeight = new AdvancedLabel();
+            this.lblName = new AdvancedLabel();
+            this.lblCompany = new AdvancedLabel();
+            this.lblAddress = new AdvancedLabel();
+            this.lblEmailAddress = new AdvancedLabel();
+            this.lblCustomerID = new AdvancedLabel();
             this.logoPicutreBox = new PictureBox();
             this.Navigation_trackBar = new CustomTrackBar();
             this.nudBathtubFootSpaceDepth = new NumericUpDownEx();
@@ -544,115 +556,35 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage1
             // 
-            this.m_tabPage1.Controls.AddRange(new Control[] { this.adressBox, this.companyBox, this.customerIDBox, this.emailAdressBox, this.nameBox, this.logoPicutreBox });
-            this.adressBox.Location = new System.Drawing.Point(8, 8);
-            this.companyBox.Location = new System.Drawing.Point(8, 36);
-            this.customerIDBox.Location = new System.Drawing.Point(8, 64);
-            this.emailAdressBox.Location = new System.Drawing.Point(8, 92);
-            this.nameBox.Location = new System.Drawing.Point(8, 120);
-            this.logoPicutreBox.Location = new System.Drawing.Point(8, 148);
+            this.m_tabPage1.Controls.AddRange(new Control[] { this.lblName, this.nameBox, this.lblCompany, this.companyBox, this.lblAddress, this.adressBox, this.lblEmailAddress, this.emailAdressBox, this.lblCustomerID, this.customerIDBox, this.logoPicutreBox });
             // 
             // m_tabPage2
             // 
-            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.periodBox, this.proportionsBox, this.recoverTimeMinutesBox });
-            this.checkboxRecoverInfo.Location = new System.Drawing.Point(8, 8);
-            this.checkboxSaveObjectGeometry.Location = new System.Drawing.Point(8, 36);
-            this.checkboxSaveTilePictures.Location = new System.Drawing.Point(8, 64);
-            this.fullRecoveryRadioButton.Location = new System.Drawing.Point(8, 92);
-            this.recoveryPeriodRadioButton.Location = new System.Drawing.Point(8, 120);
-            this.periodBox.Location = new System.Drawing.Point(8, 148);
-            this.proportionsBox.Location = new System.Drawing.Point(8, 176);
-            this.recoverTimeMinutesBox.Location = new System.Drawing.Point(8, 204);
+            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.recoverTimeMinutesBox, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.periodBox, this.proportionsBox });
             // 
             // m_tabPage3
             // 
-            this.m_tabPage3.Controls.AddRange(new Control[] { this.textBoxCustomOutputPictureFolder, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.checkBoxCustomOutputPictureFolder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.doorOpeningDirectionList, this.visualizationModeBox, this.buttonBrouseCustomOutputPictureFolder, this.lblWallTileViewProjectionLineHeight, this.Navigation_trackBar, this.nudDefaultCameraViewAngle, this.nudDefaultCenterViewpointHeight, this.nudIndoorOpeningDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningWidth, this.nudWallTileViewProjectionLineHeight });
-            this.textBoxCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 8);
-            this.cbAnimateCameraDuringViewpointsChange.Location = new System.Drawing.Point(8, 36);
-            this.cbEnableSplineAnimation.Location = new System.Drawing.Point(8, 64);
-            this.cbShowBasePlane.Location = new System.Drawing.Point(8, 92);
-            this.cbShowTooltips.Location = new System.Drawing.Point(8, 120);
-            this.cbUseRandomViewpointOrder.Location = new System.Drawing.Point(8, 148);
-            this.checkBoxCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 176);
-            this.RoofBevelDepth2MProjectionLineEnabledCheckBox.Location = new System.Drawing.Point(8, 204);
-            this.showStartupScreenBox.Location = new System.Drawing.Point(8, 232);
-            this.WallTileViewProjectionLineEnabledCheckBox.Location = new System.Drawing.Point(8, 260);
-            this.doorOpeningDirectionList.Location = new System.Drawing.Point(8, 288);
-            this.visualizationModeBox.Location = new System.Drawing.Point(8, 316);
+            this.m_tabPage3.Controls.AddRange(new Control[] { this.doorOpeningDirectionList, this.visualizationModeBox, this.Navigation_trackBar, this.nudDefaultCameraViewAngle, this.nudDefaultCenterViewpointHeight, this.nudIndoorOpeningDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningWidth, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.lblWallTileViewProjectionLineHeight, this.nudWallTileViewProjectionLineHeight, this.checkBoxCustomOutputPictureFolder, this.textBoxCustomOutputPictureFolder, this.buttonBrouseCustomOutputPictureFolder });
             this.visualizationModeBox.Size = new System.Drawing.Size(101, 21);
-            this.buttonBrouseCustomOutputPictureFolder.Location = new System.Drawing.Point(8, 344);
-            this.lblWallTileViewProjectionLineHeight.Location = new System.Drawing.Point(8, 372);
-            this.Navigation_trackBar.Location = new System.Drawing.Point(8, 400);
-            this.nudDefaultCameraViewAngle.Location = new System.Drawing.Point(8, 428);
-            this.nudDefaultCenterViewpointHeight.Location = new System.Drawing.Point(8, 456);
-            this.nudIndoorOpeningDepth.Location = new System.Drawing.Point(8, 484);
-            this.nudIndoorOpeningHeight.Location = new System.Drawing.Point(8, 512);
-            this.nudIndoorOpeningMountingHeight.Location = new System.Drawing.Point(8, 540);
-            this.nudIndoorOpeningWidth.Location = new System.Drawing.Point(8, 568);
-            this.nudWallTileViewProjectionLineHeight.Location = new System.Drawing.Point(8, 596);
             // 
             // m_tabPage4
             // 
-            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.measurementSystemBox, this.m_label2, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_checkBox2, this.m_checkBox3, this.m_radioButton1, this.m_radioButton2, this.m_label4, this.m_label5, this.m_textBox1, this.m_label6, this.m_textBox2, this.m_textBox3, this.m_label7, this.m_colorBox1, this.m_button7, this.m_pictureBox1, this.m_groupBox1, this.m_groupBox2, this.m_panel2, this.m_panel3, this.m_panel4, this.m_panel5, this.pnFullScreen });
-            this.m_label1.Location = new System.Drawing.Point(8, 8);
-            this.languageBox.Location = new System.Drawing.Point(8, 36);
+            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.m_label2, this.measurementSystemBox, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_checkBox2, this.m_checkBox3, this.m_radioButton1, this.m_radioButton2, this.m_label4, this.m_textBox1, this.m_label5, this.m_textBox2, this.m_label6, this.m_textBox3, this.m_label7, this.m_colorBox1, this.m_button7, this.m_pictureBox1, this.m_groupBox1, this.m_groupBox2, this.m_panel2, this.m_panel3, this.m_panel4, this.m_panel5, this.pnFullScreen });
             this.languageBox.Size = new System.Drawing.Size(80, 21);
-            this.measurementSystemBox.Location = new System.Drawing.Point(8, 64);
             this.measurementSystemBox.Size = new System.Drawing.Size(122, 21);
-            this.m_label2.Location = new System.Drawing.Point(8, 92);
-            this.m_label3.Location = new System.Drawing.Point(8, 120);
-            this.currencyBox.Location = new System.Drawing.Point(8, 148);
             this.currencyBox.Size = new System.Drawing.Size(209, 21);
-            this.m_checkBox1.Location = new System.Drawing.Point(8, 176);
-            this.m_checkBox2.Location = new System.Drawing.Point(8, 204);
-            this.m_checkBox3.Location = new System.Drawing.Point(8, 232);
-            this.m_radioButton1.Location = new System.Drawing.Point(8, 260);
-            this.m_radioButton2.Location = new System.Drawing.Point(8, 288);
-            this.m_label4.Location = new System.Drawing.Point(8, 316);
-            this.m_label5.Location = new System.Drawing.Point(8, 344);
-            this.m_textBox1.Location = new System.Drawing.Point(8, 372);
-            this.m_label6.Location = new System.Drawing.Point(8, 400);
-            this.m_textBox2.Location = new System.Drawing.Point(8, 428);
-            this.m_textBox3.Location = new System.Drawing.Point(8, 456);
-            this.m_label7.Location = new System.Drawing.Point(8, 484);
-            this.m_colorBox1.Location = new System.Drawing.Point(8, 512);
-            this.m_button7.Location = new System.Drawing.Point(8, 540);
-            this.m_pictureBox1.Location = new System.Drawing.Point(8, 568);
-            this.m_groupBox1.Location = new System.Drawing.Point(8, 596);
-            this.m_groupBox2.Location = new System.Drawing.Point(8, 624);
-            this.m_panel2.Location = new System.Drawing.Point(8, 652);
-            this.m_panel3.Location = new System.Drawing.Point(8, 680);
-            this.m_panel4.Location = new System.Drawing.Point(8, 708);
-            this.m_panel5.Location = new System.Drawing.Point(8, 736);
-            this.pnFullScreen.Location = new System.Drawing.Point(8, 764);
             // 
             // m_panel1
             // 
             this.m_panel1.Controls.AddRange(new Control[] { this.m_button1, this.m_button2, this.m_button3, this.m_button4, this.m_button5, this.m_button6 });
-            this.m_button1.Location = new System.Drawing.Point(8, 8);
-            this.m_button2.Location = new System.Drawing.Point(8, 36);
-            this.m_button3.Location = new System.Drawing.Point(8, 64);
-            this.m_button4.Location = new System.Drawing.Point(8, 92);
-            this.m_button5.Location = new System.Drawing.Point(8, 120);
-            this.m_button6.Location = new System.Drawing.Point(8, 148);
             // 
             // m_groupBox1
             // 
-            this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.m_label9, this.m_label10, this.m_label11, this.m_numeric1, this.m_numeric2, this.m_numeric3, this.m_numeric4 });
-            this.m_label8.Location = new System.Drawing.Point(8, 8);
-            this.m_label9.Location = new System.Drawing.Point(8, 36);
-            this.m_label10.Location = new System.Drawing.Point(8, 64);
-            this.m_label11.Location = new System.Drawing.Point(8, 92);
-            this.m_numeric1.Location = new System.Drawing.Point(8, 120);
-            this.m_numeric2.Location = new System.Drawing.Point(8, 148);
-            this.m_numeric3.Location = new System.Drawing.Point(8, 176);
-            this.m_numeric4.Location = new System.Drawing.Point(8, 204);
+            this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.m_numeric1, this.m_label9, this.m_numeric2, this.m_label10, this.m_numeric3, this.m_label11, this.m_numeric4 });
             // 
             // m_tabPage5
             // 
-            this.m_tabPage5.Controls.AddRange(new Control[] { this.m_panel6, this.m_tabControl2 });
-            this.m_panel6.Location = new System.Drawing.Point(8, 8);
-            this.m_tabControl2.Location = new System.Drawing.Point(8, 36);
+            this.m_tabPage5.Controls.AddRange(new Control[] { this.m_tabControl2 });
             // 
             // m_tabControl2
             // 
@@ -662,442 +594,147 @@ namespace Priteza.MiroTo.Preferences
             // m_tabPage7
             // 
             this.m_tabPage7.Controls.AddRange(new Control[] { this.m_checkBox4, this.m_panel7, this.m_panel8, this.m_groupBox3, this.m_groupBox4, this.m_groupBox5 });
-            this.m_checkBox4.Location = new System.Drawing.Point(8, 8);
-            this.m_panel7.Location = new System.Drawing.Point(8, 36);
-            this.m_panel8.Location = new System.Drawing.Point(8, 64);
-            this.m_groupBox3.Location = new System.Drawing.Point(8, 92);
-            this.m_groupBox4.Location = new System.Drawing.Point(8, 120);
-            this.m_groupBox5.Location = new System.Drawing.Point(8, 148);
             // 
             // m_groupBox4
             // 
-            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.m_label13, this.m_numeric5, this.m_label14, this.m_label15, this.m_comboBox4, this.m_label16, this.m_numeric6, this.m_numeric7, this.m_numeric8 });
-            this.m_label12.Location = new System.Drawing.Point(8, 8);
-            this.m_label13.Location = new System.Drawing.Point(8, 36);
-            this.m_numeric5.Location = new System.Drawing.Point(8, 64);
-            this.m_label14.Location = new System.Drawing.Point(8, 92);
-            this.m_label15.Location = new System.Drawing.Point(8, 120);
-            this.m_comboBox4.Location = new System.Drawing.Point(8, 148);
+            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.m_numeric5, this.m_label13, this.m_numeric6, this.m_label14, this.m_numeric7, this.m_label16, this.m_numeric8, this.m_label15, this.m_comboBox4 });
             this.m_comboBox4.Size = new System.Drawing.Size(98, 21);
-            this.m_label16.Location = new System.Drawing.Point(8, 176);
-            this.m_numeric6.Location = new System.Drawing.Point(8, 204);
-            this.m_numeric7.Location = new System.Drawing.Point(8, 232);
-            this.m_numeric8.Location = new System.Drawing.Point(8, 260);
             // 
             // m_groupBox5
             // 
-            this.m_groupBox5.Controls.AddRange(new Control[] { this.m_numeric9, this.m_numeric10, this.m_label17, this.m_label18, this.m_label19, this.m_label20, this.m_numeric11, this.m_numeric12, this.m_label21, this.m_advancedPictureBox1, this.m_advancedPictureBox2, this.m_textBox4, this.m_label22 });
-            this.m_numeric9.Location = new System.Drawing.Point(8, 8);
-            this.m_numeric10.Location = new System.Drawing.Point(8, 36);
-            this.m_label17.Location = new System.Drawing.Point(8, 64);
-            this.m_label18.Location = new System.Drawing.Point(8, 92);
-            this.m_label19.Location = new System.Drawing.Point(8, 120);
-            this.m_label20.Location = new System.Drawing.Point(8, 148);
-            this.m_numeric11.Location = new System.Drawing.Point(8, 176);
-            this.m_numeric12.Location = new System.Drawing.Point(8, 204);
-            this.m_label21.Location = new System.Drawing.Point(8, 232);
-            this.m_advancedPictureBox1.Location = new System.Drawing.Point(8, 260);
-            this.m_advancedPictureBox2.Location = new System.Drawing.Point(8, 288);
-            this.m_textBox4.Location = new System.Drawing.Point(8, 316);
-            this.m_label22.Location = new System.Drawing.Point(8, 344);
+            this.m_groupBox5.Controls.AddRange(new Control[] { this.m_label17, this.m_numeric9, this.m_label18, this.m_numeric10, this.m_label19, this.m_numeric11, this.m_label20, this.m_numeric12, this.m_label22, this.m_textBox4, this.m_advancedPictureBox2, this.m_label21, this.m_advancedPictureBox1 });
             // 
             // m_tabPage8
             // 
             this.m_tabPage8.Controls.AddRange(new Control[] { this.m_groupBox6, this.m_panel9, this.m_groupBox7 });
-            this.m_groupBox6.Location = new System.Drawing.Point(8, 8);
-            this.m_panel9.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox7.Location = new System.Drawing.Point(8, 64);
             // 
             // m_groupBox6
             // 
             this.m_groupBox6.Controls.AddRange(new Control[] { this.m_label23, this.m_numeric13, this.m_checkBox5, this.m_checkBox6 });
-            this.m_label23.Location = new System.Drawing.Point(8, 8);
-            this.m_numeric13.Location = new System.Drawing.Point(8, 36);
-            this.m_checkBox5.Location = new System.Drawing.Point(8, 64);
-            this.m_checkBox6.Location = new System.Drawing.Point(8, 92);
             // 
             // m_panel9
             // 
             this.m_panel9.Controls.AddRange(new Control[] { this.m_checkBox7, this.m_checkBox8 });
-            this.m_checkBox7.Location = new System.Drawing.Point(8, 8);
-            this.m_checkBox8.Location = new System.Drawing.Point(8, 36);
             // 
             // m_updatesTabPage
             // 
-            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.txtNetworkServerAddress, this.txtNetworkServerSSPIWindowsUserLogin, this.txtNetworkServerSSPIWindowsUserPassword, this.txtProxyAddress, this.txtProxyPassword, this.txtProxyUserName, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.cbNetworkCheckUpdates, this.cbNetworkServerEnableSSPI, this.cbUseCustomProxy, this.cbUseNetworkServer, this.chkChangesBetweenUpdates, this.downloadTileMapsOnDemandCheckBox, this.cbNetworkServerProtocol, this.cmbUpdatesAutoApply, this.cmbUpdatesCheckHour, this.cmbUpdatesCheckMode, this.gbLocalSourceDBPath, this.nudNetworkServerPort, this.nudProxyPort });
-            this.m_panel10.Location = new System.Drawing.Point(8, 8);
-            this.m_groupBox8.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox9.Location = new System.Drawing.Point(8, 64);
-            this.txtNetworkServerAddress.Location = new System.Drawing.Point(8, 92);
-            this.txtNetworkServerSSPIWindowsUserLogin.Location = new System.Drawing.Point(8, 120);
-            this.txtNetworkServerSSPIWindowsUserPassword.Location = new System.Drawing.Point(8, 148);
-            this.txtProxyAddress.Location = new System.Drawing.Point(8, 176);
-            this.txtProxyPassword.Location = new System.Drawing.Point(8, 204);
-            this.txtProxyUserName.Location = new System.Drawing.Point(8, 232);
-            this.cb3DCatalogSynchronizationSaniPrices.Location = new System.Drawing.Point(8, 260);
-            this.cb3DCatalogSynchronizationTilePrices.Location = new System.Drawing.Point(8, 288);
-            this.cbMailNotification.Location = new System.Drawing.Point(8, 316);
-            this.cbNetworkCheckUpdates.Location = new System.Drawing.Point(8, 344);
-            this.cbNetworkServerEnableSSPI.Location = new System.Drawing.Point(8, 372);
-            this.cbUseCustomProxy.Location = new System.Drawing.Point(8, 400);
-            this.cbUseNetworkServer.Location = new System.Drawing.Point(8, 428);
-            this.chkChangesBetweenUpdates.Location = new System.Drawing.Point(8, 456);
-            this.downloadTileMapsOnDemandCheckBox.Location = new System.Drawing.Point(8, 484);
-            this.cbNetworkServerProtocol.Location = new System.Drawing.Point(8, 512);
-            this.cmbUpdatesAutoApply.Location = new System.Drawing.Point(8, 540);
+            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.cbUseCustomProxy, this.txtProxyAddress, this.nudProxyPort, this.txtProxyUserName, this.txtProxyPassword, this.cbUseNetworkServer, this.txtNetworkServerAddress, this.nudNetworkServerPort, this.cbNetworkServerProtocol, this.cbNetworkServerEnableSSPI, this.txtNetworkServerSSPIWindowsUserLogin, this.txtNetworkServerSSPIWindowsUserPassword, this.cbNetworkCheckUpdates, this.cmbUpdatesCheckMode, this.cmbUpdatesCheckHour, this.cmbUpdatesAutoApply, this.chkChangesBetweenUpdates, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.downloadTileMapsOnDemandCheckBox, this.gbLocalSourceDBPath });
             this.cmbUpdatesAutoApply.Size = new System.Drawing.Size(277, 21);
-            this.cmbUpdatesCheckHour.Location = new System.Drawing.Point(8, 568);
             this.cmbUpdatesCheckHour.Size = new System.Drawing.Size(87, 21);
-            this.cmbUpdatesCheckMode.Location = new System.Drawing.Point(8, 596);
             this.cmbUpdatesCheckMode.Size = new System.Drawing.Size(148, 21);
-            this.gbLocalSourceDBPath.Location = new System.Drawing.Point(8, 624);
-            this.nudNetworkServerPort.Location = new System.Drawing.Point(8, 652);
-            this.nudProxyPort.Location = new System.Drawing.Point(8, 680);
             // 
             // m_groupBox8
             // 
-            this.m_groupBox8.Controls.AddRange(new Control[] { this.m_numeric14, this.m_textBox5, this.m_checkBox9, this.m_label24, this.m_label25, this.m_label26 });
-            this.m_numeric14.Location = new System.Drawing.Point(8, 8);
-            this.m_textBox5.Location = new System.Drawing.Point(8, 36);
-            this.m_checkBox9.Location = new System.Drawing.Point(8, 64);
-            this.m_label24.Location = new System.Drawing.Point(8, 92);
-            this.m_label25.Location = new System.Drawing.Point(8, 120);
-            this.m_label26.Location = new System.Drawing.Point(8, 148);
+            this.m_groupBox8.Controls.AddRange(new Control[] { this.m_checkBox9, this.m_label24, this.m_textBox5, this.m_label25, this.m_numeric14, this.m_label26 });
             // 
             // m_groupBox9
             // 
-            this.m_groupBox9.Controls.AddRange(new Control[] { this.m_textBox6, this.m_numeric15, this.m_textBox7, this.m_textBox8, this.m_textBox9, this.m_textBox10, this.m_checkBox10, this.m_label27, this.m_label28, this.m_label29, this.m_label30, this.m_label31, this.m_label32, this.m_label33, this.m_comboBox5, this.m_button8, this.m_textBox11, this.m_label34, this.m_label35, this.m_numeric16, this.m_numeric17, this.m_comboBox6, this.m_comboBox7, this.m_label36 });
-            this.m_textBox6.Location = new System.Drawing.Point(8, 8);
-            this.m_numeric15.Location = new System.Drawing.Point(8, 36);
-            this.m_textBox7.Location = new System.Drawing.Point(8, 64);
-            this.m_textBox8.Location = new System.Drawing.Point(8, 92);
-            this.m_textBox9.Location = new System.Drawing.Point(8, 120);
-            this.m_textBox10.Location = new System.Drawing.Point(8, 148);
-            this.m_checkBox10.Location = new System.Drawing.Point(8, 176);
-            this.m_label27.Location = new System.Drawing.Point(8, 204);
-            this.m_label28.Location = new System.Drawing.Point(8, 232);
-            this.m_label29.Location = new System.Drawing.Point(8, 260);
-            this.m_label30.Location = new System.Drawing.Point(8, 288);
-            this.m_label31.Location = new System.Drawing.Point(8, 316);
-            this.m_label32.Location = new System.Drawing.Point(8, 344);
-            this.m_label33.Location = new System.Drawing.Point(8, 372);
-            this.m_comboBox5.Location = new System.Drawing.Point(8, 400);
-            this.m_button8.Location = new System.Drawing.Point(8, 428);
-            this.m_textBox11.Location = new System.Drawing.Point(8, 456);
-            this.m_label34.Location = new System.Drawing.Point(8, 484);
-            this.m_label35.Location = new System.Drawing.Point(8, 512);
-            this.m_numeric16.Location = new System.Drawing.Point(8, 540);
-            this.m_numeric17.Location = new System.Drawing.Point(8, 568);
-            this.m_comboBox6.Location = new System.Drawing.Point(8, 596);
+            this.m_groupBox9.Controls.AddRange(new Control[] { this.m_checkBox10, this.m_label28, this.m_textBox6, this.m_label29, this.m_numeric15, this.m_label30, this.m_comboBox5, this.m_label31, this.m_textBox7, this.m_label32, this.m_textBox8, this.m_label27, this.m_textBox9, this.m_label33, this.m_textBox11, this.m_button8, this.m_label34, this.m_textBox10, this.m_label35, this.m_comboBox6, this.m_label36, this.m_comboBox7, this.m_numeric16, this.m_numeric17 });
             this.m_comboBox6.Size = new System.Drawing.Size(135, 21);
-            this.m_comboBox7.Location = new System.Drawing.Point(8, 624);
             this.m_comboBox7.Size = new System.Drawing.Size(164, 21);
-            this.m_label36.Location = new System.Drawing.Point(8, 652);
             // 
             // m_tabPage9
             // 
             this.m_tabPage9.Controls.AddRange(new Control[] { this.m_panel11, this.m_groupBox10, this.m_groupBox11 });
-            this.m_panel11.Location = new System.Drawing.Point(8, 8);
-            this.m_groupBox10.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox11.Location = new System.Drawing.Point(8, 64);
             // 
             // m_groupBox10
             // 
             this.m_groupBox10.Controls.AddRange(new Control[] { this.comboBoxAntialiazing, this.m_label37, this.cbImageQuality });
-            this.comboBoxAntialiazing.Location = new System.Drawing.Point(8, 8);
-            this.m_label37.Location = new System.Drawing.Point(8, 36);
-            this.cbImageQuality.Location = new System.Drawing.Point(8, 64);
             this.cbImageQuality.Size = new System.Drawing.Size(89, 21);
             // 
             // m_groupBox11
             // 
-            this.m_groupBox11.Controls.AddRange(new Control[] { this.m_checkBox11, this.m_checkBox12, this.m_checkBox13, this.m_checkBox14, this.m_checkBox15, this.m_label38, this.comboBoxSkies, this.themeBox, this.m_checkBox16 });
-            this.m_checkBox11.Location = new System.Drawing.Point(8, 8);
-            this.m_checkBox12.Location = new System.Drawing.Point(8, 36);
-            this.m_checkBox13.Location = new System.Drawing.Point(8, 64);
-            this.m_checkBox14.Location = new System.Drawing.Point(8, 92);
-            this.m_checkBox15.Location = new System.Drawing.Point(8, 120);
-            this.m_label38.Location = new System.Drawing.Point(8, 148);
-            this.comboBoxSkies.Location = new System.Drawing.Point(8, 176);
+            this.m_groupBox11.Controls.AddRange(new Control[] { this.themeBox, this.m_label38, this.comboBoxSkies, this.m_checkBox11, this.m_checkBox12, this.m_checkBox13, this.m_checkBox14, this.m_checkBox15, this.m_checkBox16 });
             this.comboBoxSkies.Size = new System.Drawing.Size(149, 21);
-            this.themeBox.Location = new System.Drawing.Point(8, 204);
-            this.m_checkBox16.Location = new System.Drawing.Point(8, 232);
             // 
             // m_tabPage10
             // 
             this.m_tabPage10.Controls.AddRange(new Control[] { this.m_groupBox12 });
-            this.m_groupBox12.Location = new System.Drawing.Point(8, 8);
             // 
             // m_groupBox12
             // 
-            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17, this.m_numeric18, this.m_numeric19, this.m_label39, this.m_label40, this.m_textBox12, this.m_label41 });
-            this.m_radioButton3.Location = new System.Drawing.Point(8, 8);
-            this.m_radioButton4.Location = new System.Drawing.Point(8, 36);
-            this.m_checkBox17.Location = new System.Drawing.Point(8, 64);
-            this.m_numeric18.Location = new System.Drawing.Point(8, 92);
-            this.m_numeric19.Location = new System.Drawing.Point(8, 120);
-            this.m_label39.Location = new System.Drawing.Point(8, 148);
-            this.m_label40.Location = new System.Drawing.Point(8, 176);
-            this.m_textBox12.Location = new System.Drawing.Point(8, 204);
-            this.m_label41.Location = new System.Drawing.Point(8, 232);
+            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17, this.m_label39, this.m_numeric18, this.m_label40, this.m_numeric19, this.m_label41, this.m_textBox12 });
             // 
             // m_tabPage11
             // 
             this.m_tabPage11.Controls.AddRange(new Control[] { this.m_panel12, this.m_groupBox13, this.m_groupBox14 });
-            this.m_panel12.Location = new System.Drawing.Point(8, 8);
-            this.m_groupBox13.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox14.Location = new System.Drawing.Point(8, 64);
-            this.m_groupBox14.Size = new System.Drawing.Size(291, 100);
             // 
             // m_groupBox13
             // 
-            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label42, this.m_label43, this.m_trackBar1, this.m_label44, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
-            this.m_label42.Location = new System.Drawing.Point(8, 8);
-            this.m_label43.Location = new System.Drawing.Point(8, 36);
-            this.m_trackBar1.Location = new System.Drawing.Point(8, 64);
-            this.m_label44.Location = new System.Drawing.Point(8, 92);
-            this.m_checkBox18.Location = new System.Drawing.Point(8, 120);
-            this.m_checkBox19.Location = new System.Drawing.Point(8, 148);
-            this.m_checkBox20.Location = new System.Drawing.Point(8, 176);
-            this.m_checkBox21.Location = new System.Drawing.Point(8, 204);
+            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label44, this.m_label42, this.m_trackBar1, this.m_label43, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
             // 
             // m_groupBox14
             // 
-            this.m_groupBox14.Controls.AddRange(new Control[] { this.m_label45, this.m_label46, this.m_numeric20, this.m_label47, this.m_numeric21, this.m_label48, this.cbDefaultViewType, this.m_label49, this.lbxMenuButtons, this.lbxFavoriteViewpoints, this.m_button9, this.m_button10, this.m_button11, this.m_button12 });
-            this.m_label45.Location = new System.Drawing.Point(8, 8);
-            this.m_label46.Location = new System.Drawing.Point(8, 36);
-            this.m_numeric20.Location = new System.Drawing.Point(8, 64);
-            this.m_label47.Location = new System.Drawing.Point(8, 92);
-            this.m_numeric21.Location = new System.Drawing.Point(8, 120);
-            this.m_label48.Location = new System.Drawing.Point(8, 148);
-            this.cbDefaultViewType.Location = new System.Drawing.Point(8, 176);
+            this.m_groupBox14.Controls.AddRange(new Control[] { this.m_label46, this.m_numeric20, this.m_label47, this.m_numeric21, this.m_label48, this.cbDefaultViewType, this.m_label45, this.lbxFavoriteViewpoints, this.m_button12, this.m_button11, this.m_label49, this.lbxMenuButtons, this.m_button9, this.m_button10 });
             this.cbDefaultViewType.Size = new System.Drawing.Size(275, 21);
-            this.m_label49.Location = new System.Drawing.Point(8, 204);
-            this.lbxMenuButtons.Location = new System.Drawing.Point(8, 232);
-            this.lbxFavoriteViewpoints.Location = new System.Drawing.Point(8, 260);
-            this.m_button9.Location = new System.Drawing.Point(8, 288);
-            this.m_button10.Location = new System.Drawing.Point(8, 316);
-            this.m_button11.Location = new System.Drawing.Point(8, 344);
-            this.m_button12.Location = new System.Drawing.Point(8, 372);
             // 
             // m_tabPage12
             // 
-            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.cbDoorSill, this.cbDoorTop, this.cbHideWallsDuringAnimation, this.cbMirrorSanitaryGeometryWhileRoomFlip, this.checkBoxBathIsImmured, this.CreateFootSpaceForBathCheckBox, this.CreateLedLightForBathCheckBox, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.nudBathtubFootSpaceDepth, this.nudBathtubFootSpaceHeight, this.nudChannelSideThickness, this.nudChannelThickness, this.nudChannelWidth, this.nudColumnHeight, this.nudColumnThickness, this.nudColumnWidth, this.nudConstructionBlockHeight, this.nudConstructionBlockThickness, this.nudConstructionBlockWidth, this.nudCornerHeight, this.nudCornerThickness, this.nudCornerWidth, this.nudCounterTopHeight, this.nudCounterTopThickness, this.nudCounterTopWidth, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudFreeMuralHeight, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudIndoorWindowHeight, this.nudIndoorWindowMountingHeight, this.nudIndoorWindowWidth, this.nudSeparateWallHeight, this.nudSeparateWallThickness, this.nudSeparateWallWidth, this.nudWallHeight, this.nudWallThickness, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.numericBathtubImmureEnlargeSize, this.numericBathtubImmureSegmentLength });
-            this.m_panel13.Location = new System.Drawing.Point(8, 8);
-            this.m_groupBox15.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox16.Location = new System.Drawing.Point(8, 64);
-            this.m_groupBox17.Location = new System.Drawing.Point(8, 92);
-            this.m_groupBox18.Location = new System.Drawing.Point(8, 120);
-            this.m_groupBox19.Location = new System.Drawing.Point(8, 148);
-            this.m_groupBox20.Location = new System.Drawing.Point(8, 176);
-            this.cbDoorSill.Location = new System.Drawing.Point(8, 204);
-            this.cbDoorTop.Location = new System.Drawing.Point(8, 232);
-            this.cbHideWallsDuringAnimation.Location = new System.Drawing.Point(8, 260);
-            this.cbMirrorSanitaryGeometryWhileRoomFlip.Location = new System.Drawing.Point(8, 288);
-            this.checkBoxBathIsImmured.Location = new System.Drawing.Point(8, 316);
-            this.CreateFootSpaceForBathCheckBox.Location = new System.Drawing.Point(8, 344);
-            this.CreateLedLightForBathCheckBox.Location = new System.Drawing.Point(8, 372);
-            this.radioButtonShapeTypeAngular.Location = new System.Drawing.Point(8, 400);
-            this.radioButtonShapeTypeRound.Location = new System.Drawing.Point(8, 428);
-            this.nudBathtubFootSpaceDepth.Location = new System.Drawing.Point(8, 456);
-            this.nudBathtubFootSpaceHeight.Location = new System.Drawing.Point(8, 484);
-            this.nudChannelSideThickness.Location = new System.Drawing.Point(8, 512);
-            this.nudChannelThickness.Location = new System.Drawing.Point(8, 540);
-            this.nudChannelWidth.Location = new System.Drawing.Point(8, 568);
-            this.nudColumnHeight.Location = new System.Drawing.Point(8, 596);
-            this.nudColumnThickness.Location = new System.Drawing.Point(8, 624);
-            this.nudColumnWidth.Location = new System.Drawing.Point(8, 652);
-            this.nudConstructionBlockHeight.Location = new System.Drawing.Point(8, 680);
-            this.nudConstructionBlockThickness.Location = new System.Drawing.Point(8, 708);
-            this.nudConstructionBlockWidth.Location = new System.Drawing.Point(8, 736);
-            this.nudCornerHeight.Location = new System.Drawing.Point(8, 764);
-            this.nudCornerThickness.Location = new System.Drawing.Point(8, 792);
-            this.nudCornerWidth.Location = new System.Drawing.Point(8, 820);
-            this.nudCounterTopHeight.Location = new System.Drawing.Point(8, 848);
-            this.nudCounterTopThickness.Location = new System.Drawing.Point(8, 876);
-            this.nudCounterTopWidth.Location = new System.Drawing.Point(8, 904);
-            this.nudDoorHeight.Location = new System.Drawing.Point(8, 932);
-            this.nudDoorMountingHeight.Location = new System.Drawing.Point(8, 960);
-            this.nudDoorWidth.Location = new System.Drawing.Point(8, 988);
-            this.nudFreeMuralHeight.Location = new System.Drawing.Point(8, 1016);
-            this.nudHollowHeight.Location = new System.Drawing.Point(8, 1044);
-            this.nudHollowWidth.Location = new System.Drawing.Point(8, 1072);
-            this.nudIndoorDoorHeight.Location = new System.Drawing.Point(8, 1100);
-            this.nudIndoorDoorMountingHeight.Location = new System.Drawing.Point(8, 1128);
-            this.nudIndoorDoorWidth.Location = new System.Drawing.Point(8, 1156);
-            this.nudIndoorWindowHeight.Location = new System.Drawing.Point(8, 1184);
-            this.nudIndoorWindowMountingHeight.Location = new System.Drawing.Point(8, 1212);
-            this.nudIndoorWindowWidth.Location = new System.Drawing.Point(8, 1240);
-            this.nudSeparateWallHeight.Location = new System.Drawing.Point(8, 1268);
-            this.nudSeparateWallThickness.Location = new System.Drawing.Point(8, 1296);
-            this.nudSeparateWallWidth.Location = new System.Drawing.Point(8, 1324);
-            this.nudWallHeight.Location = new System.Drawing.Point(8, 1352);
-            this.nudWallThickness.Location = new System.Drawing.Point(8, 1380);
-            this.nudWashbasinMountingHeightCorrection.Location = new System.Drawing.Point(8, 1408);
-            this.nudWindowHeight.Location = new System.Drawing.Point(8, 1436);
-            this.nudWindowMountingHeight.Location = new System.Drawing.Point(8, 1464);
-            this.nudWindowSill.Location = new System.Drawing.Point(8, 1492);
-            this.nudWindowWidth.Location = new System.Drawing.Point(8, 1520);
-            this.numericBathtubImmureEnlargeSize.Location = new System.Drawing.Point(8, 1548);
-            this.numericBathtubImmureSegmentLength.Location = new System.Drawing.Point(8, 1576);
+            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.nudChannelSideThickness, this.nudChannelThickness, this.nudChannelWidth, this.nudColumnHeight, this.nudColumnThickness, this.nudColumnWidth, this.nudConstructionBlockHeight, this.nudConstructionBlockThickness, this.nudConstructionBlockWidth, this.nudCornerHeight, this.nudCornerThickness, this.nudCornerWidth, this.nudCounterTopHeight, this.nudCounterTopThickness, this.nudCounterTopWidth, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudFreeMuralHeight, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudIndoorWindowHeight, this.nudIndoorWindowMountingHeight, this.nudIndoorWindowWidth, this.nudSeparateWallHeight, this.nudSeparateWallThickness, this.nudSeparateWallWidth, this.nudWallHeight, this.nudWallThickness, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.cbDoorSill, this.cbDoorTop, this.cbHideWallsDuringAnimation, this.cbMirrorSanitaryGeometryWhileRoomFlip, this.checkBoxBathIsImmured, this.numericBathtubImmureEnlargeSize, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.numericBathtubImmureSegmentLength, this.CreateFootSpaceForBathCheckBox, this.nudBathtubFootSpaceHeight, this.nudBathtubFootSpaceDepth, this.CreateLedLightForBathCheckBox });
             // 
             // m_panel13
             // 
             this.m_panel13.Controls.AddRange(new Control[] { this.wallMaterialsControl, this.muralMaterialsControl });
-            this.wallMaterialsControl.Location = new System.Drawing.Point(8, 8);
-            this.muralMaterialsControl.Location = new System.Drawing.Point(8, 36);
             // 
             // m_groupBox15
             // 
-            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label50, this.m_numeric23, this.m_numeric24, this.m_numeric25, this.m_label51, this.m_numeric26, this.m_numeric27, this.m_numeric28, this.m_label52, this.m_numeric29, this.m_numeric30, this.m_numeric31, this.m_label53, this.m_label54, this.m_label55, this.m_numeric32, this.m_numeric33, this.m_label56, this.m_numeric34, this.m_label57 });
-            this.m_numeric22.Location = new System.Drawing.Point(8, 8);
-            this.m_label50.Location = new System.Drawing.Point(8, 36);
-            this.m_numeric23.Location = new System.Drawing.Point(8, 64);
-            this.m_numeric24.Location = new System.Drawing.Point(8, 92);
-            this.m_numeric25.Location = new System.Drawing.Point(8, 120);
-            this.m_label51.Location = new System.Drawing.Point(8, 148);
-            this.m_numeric26.Location = new System.Drawing.Point(8, 176);
-            this.m_numeric27.Location = new System.Drawing.Point(8, 204);
-            this.m_numeric28.Location = new System.Drawing.Point(8, 232);
-            this.m_label52.Location = new System.Drawing.Point(8, 260);
-            this.m_numeric29.Location = new System.Drawing.Point(8, 288);
-            this.m_numeric30.Location = new System.Drawing.Point(8, 316);
-            this.m_numeric31.Location = new System.Drawing.Point(8, 344);
-            this.m_label53.Location = new System.Drawing.Point(8, 372);
-            this.m_label54.Location = new System.Drawing.Point(8, 400);
-            this.m_label55.Location = new System.Drawing.Point(8, 428);
-            this.m_numeric32.Location = new System.Drawing.Point(8, 456);
-            this.m_numeric33.Location = new System.Drawing.Point(8, 484);
-            this.m_label56.Location = new System.Drawing.Point(8, 512);
-            this.m_numeric34.Location = new System.Drawing.Point(8, 540);
-            this.m_label57.Location = new System.Drawing.Point(8, 568);
+            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.m_numeric23, this.m_numeric24, this.m_numeric25, this.m_label51, this.m_numeric26, this.m_numeric27, this.m_numeric28, this.m_label52, this.m_numeric29, this.m_numeric30, this.m_numeric31, this.m_label56, this.m_numeric32, this.m_numeric33, this.m_label57, this.m_numeric34 });
             // 
             // m_groupBox18
             // 
             this.m_groupBox18.Controls.AddRange(new Control[] { this.m_checkBox22 });
-            this.m_checkBox22.Location = new System.Drawing.Point(8, 8);
             // 
             // m_groupBox19
             // 
             this.m_groupBox19.Controls.AddRange(new Control[] { this.m_checkBox23, this.m_checkBox24 });
-            this.m_checkBox23.Location = new System.Drawing.Point(8, 8);
-            this.m_checkBox24.Location = new System.Drawing.Point(8, 36);
             // 
             // m_groupBox20
             // 
             this.m_groupBox20.Controls.AddRange(new Control[] { this.m_label58, this.m_label59, this.m_comboBox13, this.m_comboBox14, this.m_comboBox15, this.m_label60, this.m_label61, this.m_label62 });
-            this.m_label58.Location = new System.Drawing.Point(8, 8);
-            this.m_label59.Location = new System.Drawing.Point(8, 36);
-            this.m_comboBox13.Location = new System.Drawing.Point(8, 64);
-            this.m_comboBox14.Location = new System.Drawing.Point(8, 92);
-            this.m_comboBox15.Location = new System.Drawing.Point(8, 120);
-            this.m_label60.Location = new System.Drawing.Point(8, 148);
-            this.m_label61.Location = new System.Drawing.Point(8, 176);
-            this.m_label62.Location = new System.Drawing.Point(8, 204);
             // 
             // m_tabPage13
             // 
             this.m_tabPage13.Controls.AddRange(new Control[] { this.m_phototuningControl, this.m_checkBox25, this.m_groupBox21 });
-            this.m_phototuningControl.Location = new System.Drawing.Point(8, 8);
-            this.m_checkBox25.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox21.Location = new System.Drawing.Point(8, 64);
             // 
             // m_groupBox21
             // 
-            this.m_groupBox21.Controls.AddRange(new Control[] { this.m_numericOpenVRInitialRotation, this.m_labelOpenVRInitialRotation });
-            this.m_numericOpenVRInitialRotation.Location = new System.Drawing.Point(8, 8);
-            this.m_labelOpenVRInitialRotation.Location = new System.Drawing.Point(8, 36);
+            this.m_groupBox21.Controls.AddRange(new Control[] { this.m_labelOpenVRInitialRotation, this.m_numericOpenVRInitialRotation });
             // 
             // m_tabPage14
             // 
-            this.m_tabPage14.Controls.AddRange(new Control[] { this.panelSideBrowserProfilesSettings, this.numericCountObjectToShowPerPage });
-            this.panelSideBrowserProfilesSettings.Location = new System.Drawing.Point(8, 8);
-            this.numericCountObjectToShowPerPage.Location = new System.Drawing.Point(8, 36);
+            this.m_tabPage14.Controls.AddRange(new Control[] { this.numericCountObjectToShowPerPage });
             // 
             // m_tabPage16
             // 
             this.m_tabPage16.Controls.AddRange(new Control[] { this.m_panel14, this.m_panel15, this.m_groupBox22, this.m_groupBox23, this.m_panel16 });
-            this.m_panel14.Location = new System.Drawing.Point(8, 8);
-            this.m_panel15.Location = new System.Drawing.Point(8, 36);
-            this.m_groupBox22.Location = new System.Drawing.Point(8, 64);
-            this.m_groupBox23.Location = new System.Drawing.Point(8, 92);
-            this.m_panel16.Location = new System.Drawing.Point(8, 120);
             // 
             // m_panel15
             // 
             this.m_panel15.Controls.AddRange(new Control[] { this.m_comboBox16, this.m_label63, this.m_numeric35, this.m_databaseList });
-            this.m_comboBox16.Location = new System.Drawing.Point(8, 8);
-            this.m_label63.Location = new System.Drawing.Point(8, 36);
-            this.m_numeric35.Location = new System.Drawing.Point(8, 64);
-            this.m_databaseList.Location = new System.Drawing.Point(8, 92);
             // 
             // m_groupBox22
             // 
-            this.m_groupBox22.Controls.AddRange(new Control[] { this.m_label64, this.m_numeric36, this.m_checkBox26, this.m_button13, this.textBoxProjectsPath, this.m_label65, this.m_label66, this.m_button14, this.m_button15, this.chkUseBumpedBorders, this.chkFitViewpointToMaxView, this.chkAddCheckedViewpointsToNavigationPanel, this.chk3DTiles, this.m_label67, this.nudWindowDepth, this.m_button16, this.cbWindowSill, this.m_tilingControl });
-            this.m_label64.Location = new System.Drawing.Point(8, 8);
-            this.m_numeric36.Location = new System.Drawing.Point(8, 36);
-            this.m_checkBox26.Location = new System.Drawing.Point(8, 64);
-            this.m_button13.Location = new System.Drawing.Point(8, 92);
-            this.textBoxProjectsPath.Location = new System.Drawing.Point(8, 120);
-            this.m_label65.Location = new System.Drawing.Point(8, 148);
-            this.m_label66.Location = new System.Drawing.Point(8, 176);
-            this.m_button14.Location = new System.Drawing.Point(8, 204);
-            this.m_button15.Location = new System.Drawing.Point(8, 232);
-            this.chkUseBumpedBorders.Location = new System.Drawing.Point(8, 260);
-            this.chkFitViewpointToMaxView.Location = new System.Drawing.Point(8, 288);
-            this.chkAddCheckedViewpointsToNavigationPanel.Location = new System.Drawing.Point(8, 316);
-            this.chk3DTiles.Location = new System.Drawing.Point(8, 344);
-            this.m_label67.Location = new System.Drawing.Point(8, 372);
-            this.nudWindowDepth.Location = new System.Drawing.Point(8, 400);
-            this.m_button16.Location = new System.Drawing.Point(8, 428);
-            this.cbWindowSill.Location = new System.Drawing.Point(8, 456);
-            this.m_tilingControl.Location = new System.Drawing.Point(8, 484);
+            this.m_groupBox22.Controls.AddRange(new Control[] { this.m_label64, this.m_numeric36, this.m_checkBox26, this.m_label65, this.textBoxProjectsPath, this.m_button13, this.m_label66, this.chkUseBumpedBorders, this.chkFitViewpointToMaxView, this.chkAddCheckedViewpointsToNavigationPanel, this.m_button14, this.m_button15, this.chk3DTiles, this.m_label67, this.nudWindowDepth, this.cbWindowSill, this.m_button16, this.m_tilingControl });
             // 
             // m_groupBox23
             // 
-            this.m_groupBox23.Controls.AddRange(new Control[] { this.m_button17, this.m_numeric38, this.m_numeric39, this.m_numeric40, this.m_numeric41, this.m_numeric42, this.m_numeric43, this.m_label68, this.m_label69, this.m_label70 });
-            this.m_button17.Location = new System.Drawing.Point(8, 8);
-            this.m_numeric38.Location = new System.Drawing.Point(8, 36);
-            this.m_numeric39.Location = new System.Drawing.Point(8, 64);
-            this.m_numeric40.Location = new System.Drawing.Point(8, 92);
-            this.m_numeric41.Location = new System.Drawing.Point(8, 120);
-            this.m_numeric42.Location = new System.Drawing.Point(8, 148);
-            this.m_numeric43.Location = new System.Drawing.Point(8, 176);
-            this.m_label68.Location = new System.Drawing.Point(8, 204);
-            this.m_label69.Location = new System.Drawing.Point(8, 232);
-            this.m_label70.Location = new System.Drawing.Point(8, 260);
+            this.m_groupBox23.Controls.AddRange(new Control[] { this.m_button17, this.m_label68, this.m_numeric38, this.m_numeric39, this.m_label69, this.m_numeric40, this.m_numeric41, this.m_label70, this.m_numeric42, this.m_numeric43 });
             // 
             // m_panel16
             // 
-            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric44, this.m_checkBox32, this.m_label71, this.m_numeric45, this.m_label72, this.m_checkBox33, this.m_checkBox34, this.m_numeric46, this.m_label73, this.m_outputControl, this.m_advancedControl });
-            this.m_numeric44.Location = new System.Drawing.Point(8, 8);
-            this.m_checkBox32.Location = new System.Drawing.Point(8, 36);
-            this.m_label71.Location = new System.Drawing.Point(8, 64);
-            this.m_numeric45.Location = new System.Drawing.Point(8, 92);
-            this.m_label72.Location = new System.Drawing.Point(8, 120);
-            this.m_checkBox33.Location = new System.Drawing.Point(8, 148);
-            this.m_checkBox34.Location = new System.Drawing.Point(8, 176);
-            this.m_numeric46.Location = new System.Drawing.Point(8, 204);
-            this.m_label73.Location = new System.Drawing.Point(8, 232);
-            this.m_outputControl.Location = new System.Drawing.Point(8, 260);
-            this.m_advancedControl.Location = new System.Drawing.Point(8, 288);
+            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric46, this.m_checkBox32, this.m_label71, this.m_numeric44, this.m_label72, this.m_numeric45, this.m_checkBox33, this.m_checkBox34, this.m_label73, this.m_outputControl, this.m_advancedControl });
             // 
             // panelSideBrowserProfilesSettings
             // 
             this.panelSideBrowserProfilesSettings.Controls.AddRange(new Control[] { this.cbSideBrowserProfiles });
+            // Along the bottom of the dialog, above its buttons (the form places it when its settings are read).
+            this.panelSideBrowserProfilesSettings.Dock = DockStyle.Bottom;
             this.cbSideBrowserProfiles.Location = new System.Drawing.Point(8, 8);
             this.cbSideBrowserProfiles.Size = new System.Drawing.Size(90, 21);
             // 
             // pnFullScreen
             // 
-            this.pnFullScreen.Controls.AddRange(new Control[] { this.bgCheckbox, this.chkFullScreen, this.chkFullScreenOnlyTiles, this.mvCheckbox, this.rbShowMenuBar, this.bgColor, this.mvkColor });
-            this.bgCheckbox.Location = new System.Drawing.Point(8, 8);
-            this.chkFullScreen.Location = new System.Drawing.Point(8, 36);
-            this.chkFullScreenOnlyTiles.Location = new System.Drawing.Point(8, 64);
-            this.mvCheckbox.Location = new System.Drawing.Point(8, 92);
-            this.rbShowMenuBar.Location = new System.Drawing.Point(8, 120);
-            this.bgColor.Location = new System.Drawing.Point(8, 148);
-            this.mvkColor.Location = new System.Drawing.Point(8, 176);
+            this.pnFullScreen.Controls.AddRange(new Control[] { this.chkFullScreen, this.chkFullScreenOnlyTiles, this.rbShowMenuBar, this.bgCheckbox, this.bgColor, this.mvCheckbox, this.mvkColor });
             this.m_databaseList.Columns.AddRange(new DataGridViewColumn[] { this.columnName, this.columnShortcut, this.columnVisibleInPriteza, this.columnVisibleInConsultationMode });
             this.m_databaseList.AllowUserToAddRows = false;
             this.m_panel1.Dock = DockStyle.Bottom;
@@ -1397,13 +1034,121 @@ namespace Priteza.MiroTo.Preferences
             this.gbLocalSourceDBPath.Text = "Local source DB path";
             this.lblWallTileViewProjectionLineHeight.Text = "Wall tile view projection line height";
             this.lblWallTileViewProjectionLineHeight.AutoSize = true;
-            this.ClientSize = new System.Drawing.Size(900, 640);
+            this.lblName.Text = "Name";
+            this.lblCompany.Text = "Company";
+            this.lblAddress.Text = "Address";
+            this.lblEmailAddress.Text = "E-mail";
+            this.lblCustomerID.Text = "Customer ID";
+            // 
+            // layout
+            // 
+            foreach (TabPage page in this.m_tabPages.TabPages)
+            {
+                LayOutInRows(page);
+            }
+            this.m_panel1.Height = LayOutInRows(this.m_panel1).Height;
+            this.ClientSize = new System.Drawing.Size(1120, 700);
             this.Controls.Add(this.m_tabPages);
+            this.Controls.Add(this.panelSideBrowserProfilesSettings);
             this.Controls.Add(this.m_panel1);
             this.Name = "PreferencesForm";
             this.ResumeLayout(false);
         }
 
         #endregion
+
+        /// <summary>
+        /// Places the controls of a page, group box or panel in rows, in the order they were added: a label, check box or
+        /// radio button starts a row and the boxes and buttons after it stand beside it (a label names the box beside it,
+        /// the boxes after labels in one column); every other control has a row of its own. A group box or panel is laid
+        /// out first and made as large as what it holds; a page scrolls what it cannot show. Answers the size it takes.
+        /// </summary>
+        private static System.Drawing.Size LayOutInRows(Control parent)
+        {
+            const int margin = 8, gap = 6, wrapWidth = 760;
+            Func<Control, bool> isBox = c => c is TextBoxBase || c is ComboBox || c is NumericUpDownEx || c is TrackBar || c is ColorBox || c is Button;
+            Func<Control, bool> startsRow = c => c is Label || c is CheckBox || c is RadioButton;
+            List<Control> children = new List<Control>();
+            foreach (Control child in parent.Controls)
+            {
+                if (child is TabControl)
+                {
+                    foreach (TabPage page in ((TabControl)child).TabPages)
+                    {
+                        LayOutInRows(page);
+                    }
+                }
+                // A docked control keeps its place, and so does a group box's own check box (it has no caption: the group
+                // box shows it on its caption).
+                if (child.Dock != DockStyle.None || child is CheckBox && child.Text.Length == 0)
+                {
+                    continue;
+                }
+                if (child is GroupBox || child is Panel)
+                {
+                    child.Size = LayOutInRows(child);
+                }
+                else if (child is ButtonBase && !child.AutoSize)
+                {
+                    child.Width = Math.Max(child.Width, TextRenderer.MeasureText(child.Text, child.Font).Width + 24);
+                }
+                children.Add(child);
+            }
+            int column = 0;
+            for (int i = 0; i + 1 < children.Count; i++)
+            {
+                if (startsRow(children[i]) && isBox(children[i + 1]))
+                {
+                    column = Math.Max(column, children[i].Width);
+                }
+            }
+            System.Drawing.Rectangle area = parent.DisplayRectangle;
+            int y = area.Top + margin + (parent is GroupBox ? parent.Font.Height : 0), right = 0, bottom = y;
+            for (int i = 0; i < children.Count; )
+            {
+                // A row: its first control, the boxes after it (a row of boxes goes on below when it grows too wide)
+                // and a label after a track bar (the end of its scale).
+                List<Control> row = new List<Control> { children[i++] };
+                int x = margin + (startsRow(row[0]) ? column : row[0].Width) + gap;
+                while ((startsRow(row[0]) || isBox(row[0])) && i < children.Count && (isBox(children[i]) || children[i] is Label && row[row.Count - 1] is TrackBar)
+                    && (row.Count == 1 || x + children[i].Width <= wrapWidth))
+                {
+                    x += children[i].Width + gap;
+                    row.Add(children[i++]);
+                }
+                int height = 0;
+                foreach (Control c in row)
+                {
+                    height = Math.Max(height, c.Height);
+                }
+                x = margin;
+                for (int k = 0; k < row.Count; k++)
+                {
+                    row[k].Location = new System.Drawing.Point(x, y + (height - row[k].Height) / 2);
+                    x += (k == 0 && startsRow(row[0]) && row.Count > 1 ? Math.Max(column, row[0].Width) : row[k].Width) + gap;
+                    right = Math.Max(right, row[k].Right);
+                }
+                y += height + gap;
+                bottom = y - gap;
+            }
+            if (parent is TabPage)
+            {
+                ((TabPage)parent).AutoScroll = true;
+            }
+            int width = right + margin;
+            if (parent is GroupBox)
+            {
+                // Its caption is drawn in bold, 16 px in from either side.
+                using (System.Drawing.Font bold = new System.Drawing.Font(parent.Font, System.Drawing.FontStyle.Bold))
+                {
+                    width = Math.Max(width, TextRenderer.MeasureText(parent.Text, bold).Width + 4 * margin + gap);
+                }
+            }
+            if (parent.Controls.Count == 0 && !(parent is GroupBox))
+            {
+                return System.Drawing.Size.Empty;
+            }
+            return new System.Drawing.Size(width + parent.Width - area.Right, bottom + margin + parent.Height - area.Bottom);
+        }
     }
 }

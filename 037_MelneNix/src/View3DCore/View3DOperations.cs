@@ -20,6 +20,7 @@ using Priteza.Framework.Document.Thumbnails;
 using Priteza.Framework.Module.Operations;
 using Priteza.Framework.ModuleCommunications;
 using Priteza.Framework.Panorama.Rendering;
+using Priteza.Framework.UI;
 using Priteza.Framework.Util;
 using Priteza.Framework.Util.ViewPoint;
 using Priteza.Geom3D;
@@ -53,6 +54,8 @@ namespace View3DCore
 			// The main view, made here if the program has not made it yet, is the program's thumbnail maker.
 			View3DManager.CreateMainView(false);
 			ProjectThumbnailMaker.SetThMakerInstance(View);
+			// Once the edition is loaded, the designer's work area shows it as its 3D view.
+			Get.EditionManager.EditionLoadedEvent += RegisterMainViewPanel;
 			OperationManager operations = Get.OperationManager;
 			operations.Register(new Operation("View3D::bool IsDirectX11Available()", p => RealTime3DExportersFactory.Instance.Capabilities.IsDirectX11Available, "whether the 3D engine can run on Direct3D 11"));
 			operations.Register(new Operation("View3D::Bitmap GenerateBitmapFromActual3DView(int width, int height)", p => View.GetPicture((int)p[0], (int)p[1]), "picture of the 3D view"));
@@ -84,6 +87,23 @@ namespace View3DCore
 			operations.Register(new Operation("void StopAnimator(void)", StopAnimator, "stops the camera's tours and moves and the elements' animation"));
 			// The new engine asks the view to take its changed state.
 			operations.Register(new Operation("OperationUpdateState3DView", p => { View?.ViewAdapter.InvalidateState(); return null; }, "the 3D view takes the engine's changed state"));
+		}
+
+		/// <summary>
+		/// Puts the main view into a 3D panel registered as MAINVIEW/3DVIEW where a MAINVIEW root stands (the designer's work area,
+		/// which its main form registers when it is made) and holds none yet (the event comes again when the language changes).
+		/// The viewer has no such root (the level editor's panels wait in a placeholder) and its form docks the view itself.
+		/// </summary>
+		private static void RegisterMainViewPanel()
+		{
+			ViewPanelContainer workArea = Get.ViewPanelManager.Containers["MAINVIEW"];
+			if (workArea == null || workArea is ViewPanelGroup || workArea.Panels["3DVIEW"] != null)
+				return;
+			// The curtains, which nothing fills, are closed: the view takes the whole panel.
+			var panel = new ViewPanel3DWithCurtains { TopCurtainHeight = 0, BottomCurtainHeight = 0, LeftCurtainWidth = 0, RightCurtainWidth = 0 };
+			View.Dock = DockStyle.Fill;
+			View.Parent = panel.GetInner3DPanel();
+			Get.ViewPanelManager.RegisterViewPanel("MAINVIEW/3DVIEW", panel);
 		}
 
 		#region Pictures and panoramas
