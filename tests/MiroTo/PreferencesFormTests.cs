@@ -223,7 +223,8 @@ namespace Program.Tests.MiroTo
                                 .Where(f => typeof(TextBoxBase).IsAssignableFrom(f.FieldType) || typeof(ComboBox).IsAssignableFrom(f.FieldType)))
                             {
                                 Control box = (Control)field.GetValue(form);
-                                if (box.Parent == Field<TabPage>(form, "m_tabPage1"))
+                                // And on Updates the proxy's address box.
+                                if (box.Parent == Field<TabPage>(form, "m_tabPage1") || field.Name == "txtProxyAddress")
                                 {
                                     labels[field.Name] = box.Parent.Controls.OfType<Label>().Where(l => l.Right <= box.Left && l.Top < box.Bottom && l.Bottom > box.Top)
                                         .OrderBy(l => box.Left - l.Right).FirstOrDefault()?.Text;
@@ -254,7 +255,7 @@ namespace Program.Tests.MiroTo
 
                     Assert.Empty(faults);
                     Assert.Equal(new Dictionary<string, string> { { "nameBox", "Name" }, { "companyBox", "Company" }, { "adressBox", "Address" },
-                        { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" } }, labels);
+                        { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" }, { "txtProxyAddress", "IP address" } }, labels);
                     Assert.Equal(new Dictionary<string, string> { { "Export settings", "SystemDialogController" }, { "Reset settings", "MainPritezaForm" },
                         { "Compare settings", "SystemDialogController" } }, reached);
                 }

@@ -560,11 +560,11 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage2
             // 
-            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.recoverTimeMinutesBox, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.periodBox, this.proportionsBox });
+            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.m_label39, this.recoverTimeMinutesBox, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.m_label41, this.periodBox, this.m_label40, this.proportionsBox });
             // 
             // m_tabPage3
             // 
-            this.m_tabPage3.Controls.AddRange(new Control[] { this.doorOpeningDirectionList, this.visualizationModeBox, this.Navigation_trackBar, this.nudDefaultCameraViewAngle, this.nudDefaultCenterViewpointHeight, this.nudIndoorOpeningDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningWidth, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.lblWallTileViewProjectionLineHeight, this.nudWallTileViewProjectionLineHeight, this.checkBoxCustomOutputPictureFolder, this.textBoxCustomOutputPictureFolder, this.buttonBrouseCustomOutputPictureFolder });
+            this.m_tabPage3.Controls.AddRange(new Control[] { this.doorOpeningDirectionList, this.visualizationModeBox, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.lblWallTileViewProjectionLineHeight, this.nudWallTileViewProjectionLineHeight, this.checkBoxCustomOutputPictureFolder, this.textBoxCustomOutputPictureFolder, this.buttonBrouseCustomOutputPictureFolder });
             this.visualizationModeBox.Size = new System.Drawing.Size(101, 21);
             // 
             // m_tabPage4
@@ -580,7 +580,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox1
             // 
-            this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.m_numeric1, this.m_label9, this.m_numeric2, this.m_label10, this.m_numeric3, this.m_label11, this.m_numeric4 });
+            this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.nudIndoorOpeningHeight, this.m_label9, this.nudIndoorOpeningWidth, this.m_label10, this.nudIndoorOpeningMountingHeight, this.m_label11, this.nudIndoorOpeningDepth });
             // 
             // m_tabPage5
             // 
@@ -597,7 +597,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox4
             // 
-            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.m_numeric5, this.m_label13, this.m_numeric6, this.m_label14, this.m_numeric7, this.m_label16, this.m_numeric8, this.m_label15, this.m_comboBox4 });
+            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.nudIndoorWindowWidth, this.m_label13, this.nudIndoorWindowHeight, this.m_label14, this.nudIndoorWindowMountingHeight, this.m_label16, this.m_numeric8, this.m_label15, this.m_comboBox4 });
             this.m_comboBox4.Size = new System.Drawing.Size(98, 21);
             // 
             // m_groupBox5
@@ -618,18 +618,18 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_updatesTabPage
             // 
-            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.cbUseCustomProxy, this.txtProxyAddress, this.nudProxyPort, this.txtProxyUserName, this.txtProxyPassword, this.cbUseNetworkServer, this.txtNetworkServerAddress, this.nudNetworkServerPort, this.cbNetworkServerProtocol, this.cbNetworkServerEnableSSPI, this.txtNetworkServerSSPIWindowsUserLogin, this.txtNetworkServerSSPIWindowsUserPassword, this.cbNetworkCheckUpdates, this.cmbUpdatesCheckMode, this.cmbUpdatesCheckHour, this.cmbUpdatesAutoApply, this.chkChangesBetweenUpdates, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.downloadTileMapsOnDemandCheckBox, this.gbLocalSourceDBPath });
+            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.cbNetworkServerEnableSSPI, this.cbNetworkCheckUpdates, this.cmbUpdatesCheckMode, this.cmbUpdatesCheckHour, this.cmbUpdatesAutoApply, this.chkChangesBetweenUpdates, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.downloadTileMapsOnDemandCheckBox, this.gbLocalSourceDBPath });
             this.cmbUpdatesAutoApply.Size = new System.Drawing.Size(277, 21);
             this.cmbUpdatesCheckHour.Size = new System.Drawing.Size(87, 21);
             this.cmbUpdatesCheckMode.Size = new System.Drawing.Size(148, 21);
             // 
             // m_groupBox8
             // 
-            this.m_groupBox8.Controls.AddRange(new Control[] { this.m_checkBox9, this.m_label24, this.m_textBox5, this.m_label25, this.m_numeric14, this.m_label26 });
+            this.m_groupBox8.Controls.AddRange(new Control[] { this.cbUseCustomProxy, this.m_label24, this.txtProxyAddress, this.m_label25, this.nudProxyPort, this.m_label26, this.txtProxyUserName, this.m_label27, this.txtProxyPassword });
             // 
             // m_groupBox9
             // 
-            this.m_groupBox9.Controls.AddRange(new Control[] { this.m_checkBox10, this.m_label28, this.m_textBox6, this.m_label29, this.m_numeric15, this.m_label30, this.m_comboBox5, this.m_label31, this.m_textBox7, this.m_label32, this.m_textBox8, this.m_label27, this.m_textBox9, this.m_label33, this.m_textBox11, this.m_button8, this.m_label34, this.m_textBox10, this.m_label35, this.m_comboBox6, this.m_label36, this.m_comboBox7, this.m_numeric16, this.m_numeric17 });
+            this.m_groupBox9.Controls.AddRange(new Control[] { this.cbUseNetworkServer, this.m_label28, this.txtNetworkServerAddress, this.m_label29, this.nudNetworkServerPort, this.m_label30, this.cbNetworkServerProtocol, this.m_label31, this.txtNetworkServerSSPIWindowsUserLogin, this.m_label32, this.txtNetworkServerSSPIWindowsUserPassword, this.m_label33, this.m_textBox11, this.m_button8, this.m_label34, this.m_textBox10, this.m_label35, this.m_comboBox6, this.m_label36, this.m_comboBox7, this.m_numeric16, this.m_numeric17 });
             this.m_comboBox6.Size = new System.Drawing.Size(135, 21);
             this.m_comboBox7.Size = new System.Drawing.Size(164, 21);
             // 
@@ -653,7 +653,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox12
             // 
-            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17, this.m_label39, this.m_numeric18, this.m_label40, this.m_numeric19, this.m_label41, this.m_textBox12 });
+            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17 });
             // 
             // m_tabPage11
             // 
@@ -661,16 +661,16 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox13
             // 
-            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label44, this.m_label42, this.m_trackBar1, this.m_label43, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
+            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label44, this.m_label42, this.Navigation_trackBar, this.m_label43, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
             // 
             // m_groupBox14
             // 
-            this.m_groupBox14.Controls.AddRange(new Control[] { this.m_label46, this.m_numeric20, this.m_label47, this.m_numeric21, this.m_label48, this.cbDefaultViewType, this.m_label45, this.lbxFavoriteViewpoints, this.m_button12, this.m_button11, this.m_label49, this.lbxMenuButtons, this.m_button9, this.m_button10 });
+            this.m_groupBox14.Controls.AddRange(new Control[] { this.m_label46, this.nudDefaultCenterViewpointHeight, this.m_label47, this.nudDefaultCameraViewAngle, this.m_label48, this.cbDefaultViewType, this.m_label45, this.lbxFavoriteViewpoints, this.m_button12, this.m_button11, this.m_label49, this.lbxMenuButtons, this.m_button9, this.m_button10 });
             this.cbDefaultViewType.Size = new System.Drawing.Size(275, 21);
             // 
             // m_tabPage12
             // 
-            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.nudChannelSideThickness, this.nudChannelThickness, this.nudChannelWidth, this.nudColumnHeight, this.nudColumnThickness, this.nudColumnWidth, this.nudConstructionBlockHeight, this.nudConstructionBlockThickness, this.nudConstructionBlockWidth, this.nudCornerHeight, this.nudCornerThickness, this.nudCornerWidth, this.nudCounterTopHeight, this.nudCounterTopThickness, this.nudCounterTopWidth, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudFreeMuralHeight, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudIndoorWindowHeight, this.nudIndoorWindowMountingHeight, this.nudIndoorWindowWidth, this.nudSeparateWallHeight, this.nudSeparateWallThickness, this.nudSeparateWallWidth, this.nudWallHeight, this.nudWallThickness, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.cbDoorSill, this.cbDoorTop, this.cbHideWallsDuringAnimation, this.cbMirrorSanitaryGeometryWhileRoomFlip, this.checkBoxBathIsImmured, this.numericBathtubImmureEnlargeSize, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.numericBathtubImmureSegmentLength, this.CreateFootSpaceForBathCheckBox, this.nudBathtubFootSpaceHeight, this.nudBathtubFootSpaceDepth, this.CreateLedLightForBathCheckBox });
+            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.cbHideWallsDuringAnimation, this.checkBoxBathIsImmured, this.numericBathtubImmureEnlargeSize, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.numericBathtubImmureSegmentLength, this.CreateFootSpaceForBathCheckBox, this.m_label71, this.nudBathtubFootSpaceHeight, this.m_label72, this.nudBathtubFootSpaceDepth, this.CreateLedLightForBathCheckBox });
             // 
             // m_panel13
             // 
@@ -678,15 +678,15 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox15
             // 
-            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.m_numeric23, this.m_numeric24, this.m_numeric25, this.m_label51, this.m_numeric26, this.m_numeric27, this.m_numeric28, this.m_label52, this.m_numeric29, this.m_numeric30, this.m_numeric31, this.m_label56, this.m_numeric32, this.m_numeric33, this.m_label57, this.m_numeric34 });
+            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.m_label51, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.m_label52, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.m_label56, this.nudWallThickness, this.nudWallHeight, this.m_label57, this.nudFreeMuralHeight, this.m_label68, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.m_label69, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.m_label70, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight });
             // 
             // m_groupBox18
             // 
-            this.m_groupBox18.Controls.AddRange(new Control[] { this.m_checkBox22 });
+            this.m_groupBox18.Controls.AddRange(new Control[] { this.cbMirrorSanitaryGeometryWhileRoomFlip });
             // 
             // m_groupBox19
             // 
-            this.m_groupBox19.Controls.AddRange(new Control[] { this.m_checkBox23, this.m_checkBox24 });
+            this.m_groupBox19.Controls.AddRange(new Control[] { this.cbDoorTop, this.cbDoorSill });
             // 
             // m_groupBox20
             // 
@@ -702,7 +702,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage14
             // 
-            this.m_tabPage14.Controls.AddRange(new Control[] { this.numericCountObjectToShowPerPage });
+            this.m_tabPage14.Controls.AddRange(new Control[] { this.m_label63, this.numericCountObjectToShowPerPage });
             // 
             // m_tabPage16
             // 
@@ -710,7 +710,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_panel15
             // 
-            this.m_panel15.Controls.AddRange(new Control[] { this.m_comboBox16, this.m_label63, this.m_numeric35, this.m_databaseList });
+            this.m_panel15.Controls.AddRange(new Control[] { this.m_comboBox16, this.m_databaseList });
             // 
             // m_groupBox22
             // 
@@ -718,11 +718,11 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox23
             // 
-            this.m_groupBox23.Controls.AddRange(new Control[] { this.m_button17, this.m_label68, this.m_numeric38, this.m_numeric39, this.m_label69, this.m_numeric40, this.m_numeric41, this.m_label70, this.m_numeric42, this.m_numeric43 });
+            this.m_groupBox23.Controls.AddRange(new Control[] { this.m_button17 });
             // 
             // m_panel16
             // 
-            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric46, this.m_checkBox32, this.m_label71, this.m_numeric44, this.m_label72, this.m_numeric45, this.m_checkBox33, this.m_checkBox34, this.m_label73, this.m_outputControl, this.m_advancedControl });
+            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric46, this.m_checkBox32, this.m_checkBox33, this.m_checkBox34, this.m_label73, this.m_outputControl, this.m_advancedControl });
             // 
             // panelSideBrowserProfilesSettings
             // 
