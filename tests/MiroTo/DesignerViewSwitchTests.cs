@@ -35,11 +35,9 @@ namespace Program.Tests.MiroTo
             Get.ModuleManager.GetModule("[" + typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.Location + "][1.0][{C7ACBFC0-A40A-4528-8439-B1C698FCD3EC}]", false);
             MelneNix.View3DTests.LoadModule();
             // As the designer's form registers its work area (MainPritezaForm.InitializeFunctionPanels); then the edition is
-            // loaded: of its listeners, the main 3D view's (those that earlier tests of the process left are not run).
+            // loaded.
             Get.ViewPanelManager.RegisterViewPanelContainer("MAINVIEW", m_workArea);
-            var loaded = (Delegate)typeof(global::Priteza.Framework.Edition.EditionManager).GetField("EditionLoadedEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get.EditionManager);
-            foreach (Delegate listener in loaded.GetInvocationList().Where(d => d.Method.DeclaringType == typeof(View3DCore.View3DOperations)))
-                listener.DynamicInvoke();
+            ThumbnailMakerTests.EditionLoaded();
             m_level = SmallLevel.Build(out _, out _);
             Get.UIManager.WorkMode = WorkModes.Walls;
         }

@@ -51,6 +51,17 @@ namespace Program.Tests.MiroTo
         }
 
         /// <summary>
+        /// The edition loaded, as the start reports it; of its listeners, the main 3D view's (those that earlier tests of the
+        /// process left, forms and modules made again, are not run).
+        /// </summary>
+        internal static void EditionLoaded()
+        {
+            var loaded = (Delegate)typeof(global::Priteza.Framework.Edition.EditionManager).GetField("EditionLoadedEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get.EditionManager);
+            foreach (Delegate listener in loaded.GetInvocationList().Where(d => d.Method.DeclaringType == typeof(View3DCore.View3DOperations)))
+                listener.DynamicInvoke();
+        }
+
+        /// <summary>
         /// The designer's work area (registered as its main form registers it when made) holds, once the edition is loaded, the
         /// main 3D view as its 3D view. The designer's Save of a named project (File > Save): the project file, its preview
         /// picture (of the 3D panel's size: the designer sets no preview size), and in Data/ its sanitary layout and room data.
@@ -58,14 +69,6 @@ namespace Program.Tests.MiroTo
         [Fact]
         public void DesignersSave_WritesTheProjectItsPreviewAndItsSanitaryLayoutAndRoomData()
         {
-            // The edition loaded, as the start reports it; of its listeners, the main 3D view's (those that earlier tests of the
-            // process left, forms and modules made again, are not run).
-            void EditionLoaded()
-            {
-                var loaded = (Delegate)typeof(global::Priteza.Framework.Edition.EditionManager).GetField("EditionLoadedEvent", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(Get.EditionManager);
-                foreach (Delegate listener in loaded.GetInvocationList().Where(d => d.Method.DeclaringType == typeof(View3DCore.View3DOperations)))
-                    listener.DynamicInvoke();
-            }
             // Where no work area stands (as in the viewer), the view is left to the viewer's form.
             Control parent = View3DCore.View3DManager.GetMainView().Parent;
             EditionLoaded();
