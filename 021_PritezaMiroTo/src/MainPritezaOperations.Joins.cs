@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Details;
 using Priteza.Framework;
+using Priteza.Framework.Document.Thumbnails;
 using Priteza.Framework.UI;
 using Priteza.Framework.UI.Tools;
 using Priteza.Framework.Util.DXF;
@@ -148,7 +149,7 @@ namespace Priteza.MiroTo
 
         internal static void Copy3dSceneToClipboard()
         {
-            CopyControlToClipboard(Get.ViewPanelManager.GetViewPanel("MAINVIEW/3DVIEW")?.GetInnerView());
+            Clipboard.SetImage(ProjectThumbnailMaker.GetCurrent3DViewImage());
         }
 
         private static void CopyControlToClipboard(Control control)
@@ -157,11 +158,9 @@ namespace Priteza.MiroTo
             {
                 return;
             }
-            using (var bitmap = new Bitmap(control.Width, control.Height))
-            {
-                control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
-                Clipboard.SetImage(bitmap);
-            }
+            var bitmap = new Bitmap(control.Width, control.Height);
+            control.DrawToBitmap(bitmap, new Rectangle(0, 0, control.Width, control.Height));
+            Clipboard.SetImage(bitmap);
         }
     }
 }

@@ -238,6 +238,7 @@ namespace Priteza.MiroTo
         {
             Get.Document.ModifiedDate = DateTime.Now;
             Get.DocumentManager.IsModified = false;
+            Get.Document.VariationsManager.ProjectIsSavedAfterApplyingVariation = true;
 
             Priteza.Framework.Util.ApplicationSession.RegisterNewProject(projectRecord);
 

@@ -39,7 +39,14 @@ namespace Program.Tests.MiroTo
             user.DefaultEdgeType = EdgeTypes.Overlap;
             Unit.MeasurementSystem system = user.CurrentMeasurementSystem;
             Unit unit = user.CurrentUnit;
+            // The dialog switches to imperial, which shows its own default sizes, and OK stores them under imperial.
+            user.CurrentMeasurementSystem = Unit.MeasurementSystem.Imperial;
+            double wall = user.WallHeight, door = user.DoorWidth;
             user.CurrentMeasurementSystem = Unit.MeasurementSystem.Metric;
+            object[] stored = { user.WallHeight, user.DoorWidth, user.HollowDepth, user.CountertopHeight };
+            object[] userData = { user.CurrentName, user.CurrentCompany, user.CurrentUserEmail, user.ShowTooltips, user.RecoverInfo, user.CurrentLanguage, user.CountDaysRecoverProjects };
+            user.CurrentLanguage = "English";
+            user.CountDaysRecoverProjects = 14;
             user.CurrentUnit = Unit.cm;
             bool bumped = settings.UseBumpedBorders;
             int speed = user.AnimationSpeed;
@@ -58,7 +65,7 @@ namespace Program.Tests.MiroTo
                 using (Timer timer = new Timer { Interval = 100 })
                 {
                     string shownUnit = null;
-                    object[] shown = null, followed = null;
+                    object[] shown = null, followed = null, sizes = null;
                     System.Exception failure = null;
                     timer.Tick += (s, e) =>
                     {
@@ -69,6 +76,8 @@ namespace Program.Tests.MiroTo
                             shown = new object[] { Field<CheckBox>(form, "chkUseBumpedBorders").Checked, Field<ComboBox>(form, "cbImageQuality").SelectedIndex,
                                 Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex, Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem != null,
                                 Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtNetworkServerAddress").Enabled };
+                            sizes = new[] { "nudWallHeight", "nudIndoorDoorWidth", "nudIndoorOpeningDepth", "nudCounterTopHeight" }
+                                .Select(name => (object)(double)Field<NumericUpDownEx>(form, name).Value).ToArray();
                             // The proxy's and the network server's fields follow their check boxes.
                             Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
                             Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
@@ -85,6 +94,16 @@ namespace Program.Tests.MiroTo
                             ComboBox profiles = Field<ComboBox>(form, "cbSideBrowserProfiles");
                             profiles.SelectedItem = profiles.Items.Cast<SideBrowserProfileItem>().Single(p => p.ID == "Kitchen");
                             Field<TextBox>(Field<PreferencesOutputControl>(form, "m_outputControl"), "m_textBoxPathToConfigurations").Text = "D:\\Out\\Cfg";
+                            Field<Control>(form, "nameBox").Text = "Anna Berg";
+                            Field<Control>(form, "companyBox").Text = "Berg Bad GmbH";
+                            Field<Control>(form, "emailAdressBox").Text = "anna@berg-bad.de";
+                            Field<CheckBox>(form, "cbShowTooltips").Checked = !(bool)userData[3];
+                            Field<CheckBox>(form, "checkboxRecoverInfo").Checked = !(bool)userData[4];
+                            // Typed as a user types it, and confirmed.
+                            NumericUpDownEx wallHeight = Field<NumericUpDownEx>(form, "nudWallHeight");
+                            wallHeight.WriteValue("2600");
+                            typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wallHeight, new object[] { null, null });
+                            Field<ComboBox>(form, "languageBox").SelectedItem = "German";
                         }
                         catch (System.Exception ex)
                         {
@@ -102,6 +121,9 @@ namespace Program.Tests.MiroTo
                     Assert.Equal(new object[] { bumped, 2, 1, true, false, false }, shown);
                     Assert.Equal(new object[] { true, true, true, false }, followed);
                     Assert.True(form.CurrentUnitChanged);
+                    Assert.Equal(stored, sizes);
+                    Assert.Equal("German", user.CurrentLanguage);
+                    Assert.True(form.DoReset);
                     settings.SaveSettings(true);
                 }
 
@@ -118,6 +140,13 @@ namespace Program.Tests.MiroTo
                 Assert.Equal(7, reread.CurrentUserSettings.AnimationSpeed);
                 // The folder is read back with a closing separator.
                 Assert.Equal("D:\\Out\\Cfg\\", reread.CurrentUserSettings.OutputConfigurationsPath);
+                foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
+                {
+                    Assert.Equal(new object[] { "Anna Berg", "Berg Bad GmbH", "anna@berg-bad.de", !(bool)userData[3], !(bool)userData[4], "German", 2600.0, 14 },
+                        new object[] { kept.CurrentName, kept.CurrentCompany, kept.CurrentUserEmail, kept.ShowTooltips, kept.RecoverInfo, kept.CurrentLanguage, kept.WallHeight,
+                            kept.CountDaysRecoverProjects });
+                }
+                Assert.Equal(door, reread.CurrentUserSettings.DoorWidth);
 
                 // The side browser took the chosen profile's catalogues, kept as the text of the module's settings:
                 // read from that text, the dialog opens on that profile.
@@ -131,11 +160,22 @@ namespace Program.Tests.MiroTo
                     form.ShowDialog(null, null);
                     Application.DoEvents();
                     Assert.Equal("Kitchen", ((SideBrowserProfileItem)Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem).ID);
+                    Assert.Equal(new object[] { "Anna Berg", 2600m }, new object[] { Field<Control>(form, "nameBox").Text, Field<NumericUpDownEx>(form, "nudWallHeight").Value });
                     form.PerformCancelButtonClick();
                 }
             }
             finally
             {
+                user.CurrentMeasurementSystem = Unit.MeasurementSystem.Imperial;
+                user.WallHeight = wall;
+                user.DoorWidth = door;
+                user.CurrentName = (string)userData[0];
+                user.CurrentCompany = (string)userData[1];
+                user.CurrentUserEmail = (string)userData[2];
+                user.ShowTooltips = (bool)userData[3];
+                user.RecoverInfo = (bool)userData[4];
+                user.CurrentLanguage = (string)userData[5];
+                user.CountDaysRecoverProjects = (int)userData[6];
                 user.CurrentMeasurementSystem = system;
                 user.CurrentUnit = unit;
                 user.DefaultEdgeType = edge;
@@ -151,6 +191,54 @@ namespace Program.Tests.MiroTo
                 SideBrowserSettings.Instance.SideBrowserItemsSettings = catalogues;
                 ModuleProperties.Instance.SelectedSideBrowserSettingsID = profile;
                 settings.SaveSettings(false);
+            }
+        }
+
+        [Fact]
+        public void AnEMailAddressOfTheWrongFormIsToldOnOkAndNotStored()
+        {
+            LoadEditionLanguages();
+            UserSettings user = Get.PritezaSettings.CurrentUserSettings;
+            EdgeTypes edge = user.DefaultEdgeType;
+            user.DefaultEdgeType = EdgeTypes.Overlap;
+            string email = user.CurrentUserEmail;
+            try
+            {
+                using (PreferencesForm form = new PreferencesForm())
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    global::Priteza.Framework.UI.PritezaMessageBox box = global::Priteza.Framework.UI.PritezaMessageBox.MessageBox;
+                    string told = null;
+                    bool open = false;
+                    int ticks = 0;
+                    timer.Tick += (o, e) =>
+                    {
+                        // The box tells the refusal; without one the dialog is closed after 30 s, so no run hangs.
+                        if (box.Visible || ++ticks > 300)
+                        {
+                            timer.Stop();
+                            told = box.Visible ? Field<Label>(box, "m_labelText").Text : null;
+                            box.Close();
+                            form.BeginInvoke((System.Action)(() => { open = form.Visible; form.PerformCancelButtonClick(); }));
+                        }
+                        else if (ticks == 1)
+                        {
+                            Field<Control>(form, "emailAdressBox").Text = "not-an-address";
+                            // Pressed after this tick, so the timer goes on while the box is shown.
+                            form.BeginInvoke((System.Action)(() => Field<Button>(form, "m_button1").PerformClick()));
+                        }
+                    };
+                    form.Shown += (o, e) => timer.Start();
+                    form.ShowDialog((IWin32Window)null);
+                    Assert.Equal(typeof(PreferencesForm).Assembly.GetType("Priteza.MiroTo.s").GetField("EMAIL_HAS_INVALID_FORMAT").GetValue(null), told);
+                    Assert.True(open);
+                    Assert.Equal(email, user.CurrentUserEmail);
+                }
+            }
+            finally
+            {
+                user.DefaultEdgeType = edge;
+                user.CurrentUserEmail = email;
             }
         }
 
@@ -211,24 +299,42 @@ namespace Program.Tests.MiroTo
                 using (Timer timer = new Timer { Interval = 100 })
                 {
                     List<string> faults = new List<string>();
-                    Dictionary<string, string> labels = new Dictionary<string, string>(), reached = new Dictionary<string, string>();
+                    Dictionary<string, string> labels = new Dictionary<string, string>(), reached = new Dictionary<string, string>(), pages = new Dictionary<string, string>();
                     timer.Tick += (s, e) =>
                     {
                         timer.Stop();
                         try
                         {
-                            FindLayoutFaults(form, form.Text, faults);
+                            FindLayoutFaults(form, form.Text, faults, true);
                             // Each box of the user's data is named by the label beside it.
                             foreach (FieldInfo field in typeof(PreferencesForm).GetFields(BindingFlags.NonPublic | BindingFlags.Instance)
                                 .Where(f => typeof(TextBoxBase).IsAssignableFrom(f.FieldType) || typeof(ComboBox).IsAssignableFrom(f.FieldType)))
                             {
                                 Control box = (Control)field.GetValue(form);
-                                // And on Updates the proxy's address box.
-                                if (box.Parent == Field<TabPage>(form, "m_tabPage1") || field.Name == "txtProxyAddress")
+                                // And on Updates the proxy's address box and the check mode, and the door opening direction, the
+                                // visualization mode, the antialiasing and the theme.
+                                if (box.Parent == Field<TabPage>(form, "m_tabPage1") || new[] { "txtProxyAddress", "cmbUpdatesCheckMode", "doorOpeningDirectionList",
+                                    "visualizationModeBox", "comboBoxAntialiazing", "themeBox" }.Contains(field.Name))
                                 {
                                     labels[field.Name] = box.Parent.Controls.OfType<Label>().Where(l => l.Right <= box.Left && l.Top < box.Bottom && l.Bottom > box.Top)
                                         .OrderBy(l => box.Left - l.Right).FirstOrDefault()?.Text;
                                 }
+                            }
+                            // The Tiling and Side browser pages hold the tiling control and the catalogue grid, the Doors page the door sizes.
+                            foreach (string name in new[] { "m_tilingControl", "m_databaseList", "nudIndoorDoorWidth" })
+                            {
+                                Control page = Field<Control>(form, name);
+                                while (page != null && !(page is TabPage))
+                                {
+                                    page = page.Parent;
+                                }
+                                pages[name] = page?.Text;
+                            }
+                            // On Construction the default sizes stand under the captions of their settings, one row over the columns.
+                            foreach (string name in new[] { "nudSeparateWallWidth", "nudWallThickness", "nudWallHeight", "nudFreeMuralHeight" })
+                            {
+                                Control box = Field<Control>(form, name);
+                                labels[name] = box.Parent.Controls.OfType<Label>().Where(l => l.Left == box.Left && l.Top == Field<Control>(form, "m_label53").Top).FirstOrDefault()?.Text;
                             }
                             // The bottom buttons run their handlers: export and compare open the dialogs of the program's dialog
                             // hub, reset also names the main form, and Mono can load neither (they hold WPF forms).
@@ -255,7 +361,11 @@ namespace Program.Tests.MiroTo
 
                     Assert.Empty(faults);
                     Assert.Equal(new Dictionary<string, string> { { "nameBox", "Name" }, { "companyBox", "Company" }, { "adressBox", "Address" },
-                        { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" }, { "txtProxyAddress", "IP address" } }, labels);
+                        { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" }, { "txtProxyAddress", "IP address" }, { "cmbUpdatesCheckMode", "Updates check mode" },
+                        { "doorOpeningDirectionList", "Door opening direction" }, { "visualizationModeBox", "Visualization mode" }, { "comboBoxAntialiazing", "Antialiasing" },
+                        { "themeBox", "Theme" }, { "nudSeparateWallWidth", "Width" }, { "nudWallThickness", "Thickness" }, { "nudWallHeight", "Height" },
+                        { "nudFreeMuralHeight", "Height" } }, labels);
+                    Assert.Equal(new Dictionary<string, string> { { "m_tilingControl", "Tiling" }, { "m_databaseList", "Side browser" }, { "nudIndoorDoorWidth", "Doors" } }, pages);
                     Assert.Equal(new Dictionary<string, string> { { "Export settings", "SystemDialogController" }, { "Reset settings", "MainPritezaForm" },
                         { "Compare settings", "SystemDialogController" } }, reached);
                 }
@@ -269,11 +379,18 @@ namespace Program.Tests.MiroTo
         /// <summary>
         /// The shown controls of a page, group box or panel lie apart from each other and inside its client area (on a page
         /// that scrolls, inside what it scrolls), and so do those of the group boxes and panels among them and those of each
-        /// page of a tab control among them, each page shown in turn.
+        /// page of a tab control among them, each page shown in turn. No page or group box shows nothing, and on the pages (and
+        /// the dialog's own panels) each shown box is named by the label beside it: the nearest control left of it in its row
+        /// is a label, or a box so named.
         /// </summary>
-        private static void FindLayoutFaults(Control parent, string tab, List<string> faults)
+        private static void FindLayoutFaults(Control parent, string tab, List<string> faults, bool onPage = false)
         {
             List<Control> shown = parent.Controls.Cast<Control>().Where(c => c.Visible).ToList();
+            if ((parent is TabPage || parent is GroupBox) && shown.Count == 0)
+            {
+                faults.Add(tab + ": '" + parent.Text + "' shows nothing");
+            }
+            System.Func<Control, bool> isBox = c => c is TextBoxBase || c is ComboBox || c is NumericUpDownEx;
             Rectangle area = parent is ScrollableControl && ((ScrollableControl)parent).AutoScroll ? parent.DisplayRectangle : parent.ClientRectangle;
             for (int i = 0; i < shown.Count; i++)
             {
@@ -283,18 +400,28 @@ namespace Program.Tests.MiroTo
                 }
                 faults.AddRange(shown.Skip(i + 1).Where(c => c.Bounds.IntersectsWith(shown[i].Bounds))
                     .Select(c => tab + ": " + shown[i].GetType().Name + " '" + shown[i].Text + "' " + shown[i].Bounds + " overlaps " + c.GetType().Name + " '" + c.Text + "' " + c.Bounds));
+                Control left = shown[i];
+                while (onPage && isBox(left))
+                {
+                    Control box = left;
+                    left = shown.Where(c => c.Right <= box.Left && c.Top < box.Bottom && c.Bottom > box.Top).OrderBy(c => box.Left - c.Right).FirstOrDefault();
+                }
+                if (left != shown[i] && !(left is Label))
+                {
+                    faults.Add(tab + ": " + shown[i].GetType().Name + " '" + shown[i].Text + "' " + shown[i].Bounds + " in '" + parent.Text + "' has no label beside it");
+                }
                 if (shown[i] is TabControl)
                 {
                     foreach (TabPage page in ((TabControl)shown[i]).TabPages)
                     {
                         ((TabControl)shown[i]).SelectedTab = page;
                         Application.DoEvents();
-                        FindLayoutFaults(page, page.Text, faults);
+                        FindLayoutFaults(page, page.Text, faults, true);
                     }
                 }
                 else if (shown[i] is GroupBox || shown[i] is Panel)
                 {
-                    FindLayoutFaults(shown[i], tab, faults);
+                    FindLayoutFaults(shown[i], tab, faults, onPage);
                 }
             }
         }

@@ -114,9 +114,15 @@ namespace Priteza.Framework.Settings
                 CustomerDefaultSettingsValue.SetDefaultValues(this);
             }
 
-            // The modules' stored properties are handed to them once the host reports the
-            // edition loaded, when the modules exist.
-            Framework.Instance.EditionManager.EditionLoadedEvent += currentUserSettings.LoadModuleProperties;
+            // The modules' stored properties are handed to them once, when the host first reports the
+            // edition loaded and the modules exist; a language reset reports it again and hands them nothing.
+            Framework.Instance.EditionManager.EditionLoadedEvent += LoadModulePropertiesOnce;
+        }
+
+        private void LoadModulePropertiesOnce()
+        {
+            Framework.Instance.EditionManager.EditionLoadedEvent -= LoadModulePropertiesOnce;
+            currentUserSettings.LoadModuleProperties();
         }
 
         private ArchiveNode FindUserNode(string userId)

@@ -124,17 +124,17 @@ public partial class PreferencesForm : PritezaDialog
                 }
             case 14:
                 {
-                    this.periodBox.SelectedIndex = 0;
+                    this.periodBox.SelectedIndex = 1;
                     break;
                 }
             case 21:
                 {
-                    this.periodBox.SelectedIndex = 0;
+                    this.periodBox.SelectedIndex = 2;
                     break;
                 }
             case 28:
                 {
-                    this.periodBox.SelectedIndex = 0;
+                    this.periodBox.SelectedIndex = 3;
                     break;
                 }
             default:
@@ -407,10 +407,82 @@ public partial class PreferencesForm : PritezaDialog
 #if OTHER_VERSION
         UpdateTreePositioningMode();
 #endif
+        UpdateUserSettingsControlValues();
 
         if (updateFormPropertiesDialog)
         {
             UpdateInitialData();
+        }
+    }
+
+    /// <summary>
+    /// On OK, stores what the boxes that UpdateFormProperties fills from a setting show, each to that setting. Left
+    /// out: the boxes whose handlers store them as they change, the customer ID (activation sets it) and a box
+    /// left without a selection.
+    /// </summary>
+    private void StoreFormProperties()
+    {
+        var user = PritezaSettings.CurrentUserSettings;
+        if (this.currencyBox.SelectedItem != null)
+        {
+            user.CurrentCurrency = (Priteza.Datamodel.Details.Currency)this.currencyBox.SelectedItem;
+        }
+        user.RecoverInfo = this.checkboxRecoverInfo.Checked;
+        user.SaveTilePicturesWithProject = this.checkboxSaveTilePictures.Checked;
+        user.SaveGeometryWithProject = this.checkboxSaveObjectGeometry.Checked;
+        user.RecoverTime = (int)this.recoverTimeMinutesBox.Value;
+        user.CountLastRecoverProjects = (int)this.proportionsBox.Value;
+        user.UseTimePeriodForAutoRecovery = this.recoveryPeriodRadioButton.Checked;
+        user.CountDaysRecoverProjects = (this.periodBox.SelectedIndex + 1) * 7;
+        user.ShowTooltips = this.cbShowTooltips.Checked;
+        user.DoorOpeningDirection = this.doorOpeningDirectionList.SelectedIndex == 1;
+        user.DoorTopWindow = this.cbDoorTop.Checked;
+        user.DoorSill = this.cbDoorSill.Checked;
+        user.CurrentName = this.nameBox.Text;
+        user.CurrentAddress = this.adressBox.Text;
+        user.CurrentCompany = this.companyBox.Text;
+        user.CurrentUserEmail = this.emailAdressBox.Text;
+        user.WallTileViewProjectionLineHeight = this.nudWallTileViewProjectionLineHeight.GetValue();
+        user.DefaultCenterViewpointHeight = (int)nudDefaultCenterViewpointHeight.GetValue();
+        user.DefaultCameraViewAngle = (int)nudDefaultCameraViewAngle.GetValue();
+        user.RoofBevelDepth2MProjectionLineEnabled = this.RoofBevelDepth2MProjectionLineEnabledCheckBox.Checked;
+        user.WallTileViewProjectionLineEnable = this.WallTileViewProjectionLineEnabledCheckBox.Checked;
+        user.HideWallsDuringAnimation = this.cbHideWallsDuringAnimation.Checked;
+        user.ShowView3DLandGrid = this.cbShowBasePlane.Checked;
+        user.OpenVRRoomRotationAngle = (int)m_numericOpenVRInitialRotation.GetValue();
+        user.UseRandomViewpointOrder = this.cbUseRandomViewpointOrder.Checked;
+        user.AnimateCameraDuringViewpointsChange = this.cbAnimateCameraDuringViewpointsChange.Checked;
+        ModuleProperties.Instance.EnableSplineAnimation = this.cbEnableSplineAnimation.Checked;
+        ModuleProperties.Instance.DownloadTileMapsOnDemand = this.downloadTileMapsOnDemandCheckBox.Checked;
+        PritezaSettings.NetworkSynchronizationTilePrices = this.cb3DCatalogSynchronizationTilePrices.Checked;
+        PritezaSettings.NetworkSynchronizationSaniPrices = this.cb3DCatalogSynchronizationSaniPrices.Checked;
+        if (this.cbNetworkServerProtocol.SelectedItem != null)
+        {
+            PritezaSettings.NetworkServerProtocol = this.cbNetworkServerProtocol.SelectedItem.ToString();
+        }
+        PritezaSettings.NetworkCheckUpdates = this.cbNetworkCheckUpdates.Checked;
+        PritezaSettings.NetworkServerEnableSSPI = this.cbNetworkServerEnableSSPI.Checked;
+        PritezaSettings.NetworkServerSSPIWindowsUserLogin = this.txtNetworkServerSSPIWindowsUserLogin.Text;
+        PritezaSettings.NetworkServerSSPIWindowsUserPassword = this.txtNetworkServerSSPIWindowsUserPassword.Text;
+        PritezaSettings.NotifyAboutIncomingPritezaMessages = this.cbMailNotification.Checked;
+        PritezaSettings.ProjectsPath = this.textBoxProjectsPath.Text;
+        PritezaSettings.UseCustomOutputPictureFolder = this.checkBoxCustomOutputPictureFolder.Checked;
+        PritezaSettings.CustomOutputPictureFolder = this.textBoxCustomOutputPictureFolder.Text;
+        user.ImageQuality = this.cbImageQuality.SelectedIndex;
+        PritezaSettings.ImmureBathtubs = this.checkBoxBathIsImmured.Checked;
+        PritezaSettings.ImmureBathtubsAngularShape = this.radioButtonShapeTypeAngular.Checked;
+        PritezaSettings.ImmureBathtubsEnlargeSize = (double)this.numericBathtubImmureEnlargeSize.Value;
+        PritezaSettings.ImmureBathtubsSegmentLength = (double)this.numericBathtubImmureSegmentLength.Value;
+        user.BathtubFootSpaceHeight = (double)this.nudBathtubFootSpaceHeight.Value;
+        user.BathtubFootSpaceDepth = (double)this.nudBathtubFootSpaceDepth.Value;
+        user.CreateFootSpaceForBath = this.CreateFootSpaceForBathCheckBox.Checked;
+        user.CreateLedLightForBath = this.CreateLedLightForBathCheckBox.Checked;
+        PritezaSettings.WashbasinMountingHeightCorrectionValue = (double)this.nudWashbasinMountingHeightCorrection.Value;
+        user.MirrorSanitaryGeometryWhileRoomFlip = this.cbMirrorSanitaryGeometryWhileRoomFlip.Checked;
+        ModuleProperties.Instance.CountObjectToShowPerPageInSideBrowser = (int)this.numericCountObjectToShowPerPage.Value;
+        if (this.cbDefaultViewType.SelectedItem != null)
+        {
+            PritezaSettings.DefaultViewpointClassName = this.cbDefaultViewType.SelectedItem.GetType().ToString();
         }
     }
 

@@ -354,6 +354,46 @@ namespace Priteza.MiroTo.Preferences
             nudFreeMuralHeight.Value = (decimal)Get.PritezaSettings.CurrentUserSettings.FreeMuralHeight;
         }
 
+        /// <summary>
+        /// On OK, stores the default sizes that UpdateUserSettingsControlValues shows, each to the setting it shows.
+        /// </summary>
+        private void StoreUserSettingsControlValues()
+        {
+            UserSettings user = Get.PritezaSettings.CurrentUserSettings;
+            user.WallHeight = (double)nudWallHeight.Value;
+            user.WallThickness = (double)nudWallThickness.Value;
+            user.DoorHeight = (double)nudIndoorDoorHeight.Value;
+            user.DoorWidth = (double)nudIndoorDoorWidth.Value;
+            user.DoorMountingHeight = (double)nudIndoorDoorMountingHeight.Value;
+            user.WindowHeight = (double)nudIndoorWindowHeight.Value;
+            user.WindowWidth = (double)nudIndoorWindowWidth.Value;
+            user.WindowMountingHeight = (double)nudIndoorWindowMountingHeight.Value;
+            user.WindowDepth = (double)nudWindowDepth.Value;
+            user.HollowHeight = (double)nudIndoorOpeningHeight.Value;
+            user.HollowWidth = (double)nudIndoorOpeningWidth.Value;
+            user.HollowMountingHeight = (double)nudIndoorOpeningMountingHeight.Value;
+            user.HollowDepth = (double)nudIndoorOpeningDepth.Value;
+            user.DividerWidth = (double)nudSeparateWallWidth.Value;
+            user.DividerThickness = (double)nudSeparateWallThickness.Value;
+            user.DividerHeight = (double)nudSeparateWallHeight.Value;
+            user.BlockWidth = (double)nudConstructionBlockWidth.Value;
+            user.BlockThickness = (double)nudConstructionBlockThickness.Value;
+            user.BlockHeight = (double)nudConstructionBlockHeight.Value;
+            user.CornerWidth = (double)nudCornerWidth.Value;
+            user.CornerThickness = (double)nudCornerThickness.Value;
+            user.CornerHeight = (double)nudCornerHeight.Value;
+            user.ColumnWidth = (double)nudColumnWidth.Value;
+            user.ColumnThickness = (double)nudColumnThickness.Value;
+            user.ColumnHeight = (double)nudColumnHeight.Value;
+            user.PipeShaftWidth = (double)nudChannelWidth.Value;
+            user.PipeShaftThickness = (double)nudChannelThickness.Value;
+            user.PipeShaftSideThickness = (double)nudChannelSideThickness.Value;
+            user.CountertopWidth = (double)nudCounterTopWidth.Value;
+            user.CountertopThickness = (double)nudCounterTopThickness.Value;
+            user.CountertopHeight = (double)nudCounterTopHeight.Value;
+            user.FreeMuralHeight = (double)nudFreeMuralHeight.Value;
+        }
+
 #if OTHER_VERSION
         /// <summary>
         /// Returns true only when the selected entities include an item that is not among those

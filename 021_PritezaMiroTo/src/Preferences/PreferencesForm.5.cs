@@ -133,6 +133,21 @@ namespace Priteza.MiroTo.Preferences
 
         private void btnOK_Click(object sender, EventArgs e)
         {
+            // A changed e-mail address of the wrong form is told, as the program's other forms tell it; the dialog
+            // stays open and nothing is stored.
+            if (emailAdressBox.Text != Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail && !CheckIfEmailIsValid(emailAdressBox.Text)) {
+                PritezaMessageBox.Show(s.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
+                emailAdressBox.SelectAll();
+                DialogResult = DialogResult.None;
+                return;
+            }
+            // A language chosen other than the current one is stored, and ShowPreferences then resets the language.
+            m_bReset = languageBox.SelectedItem != null && languageBox.SelectedItem.ToString() != Get.PritezaSettings.CurrentUserSettings.CurrentLanguage;
+            if (m_bReset) {
+                Get.PritezaSettings.CurrentUserSettings.CurrentLanguage = languageBox.SelectedItem.ToString();
+            }
+            StoreFormProperties();
+            StoreUserSettingsControlValues();
             // The system shown in the dialog (m_measurementSystem) is stored on OK; CurrentUnitChanged
             // is recomputed against the unit the dialog opened with.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != m_measurementSystem) {
@@ -582,6 +597,8 @@ namespace Priteza.MiroTo.Preferences
         private void OnMeasurementSystemChanged(object sender, EventArgs e)
         {
             SetCurrentMeasurementSystem();
+            // Each measurement system keeps its own default sizes.
+            UpdateUserSettingsControlValues();
 #if OTHER_VERSION
             UpdateUnitDependentControls();
 #endif

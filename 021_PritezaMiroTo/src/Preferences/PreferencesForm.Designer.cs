@@ -560,16 +560,15 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage2
             // 
-            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.m_label39, this.recoverTimeMinutesBox, this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.m_label41, this.periodBox, this.m_label40, this.proportionsBox });
+            this.m_tabPage2.Controls.AddRange(new Control[] { this.checkboxSaveObjectGeometry, this.checkboxSaveTilePictures });
             // 
             // m_tabPage3
             // 
-            this.m_tabPage3.Controls.AddRange(new Control[] { this.doorOpeningDirectionList, this.visualizationModeBox, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation, this.cbShowBasePlane, this.cbShowTooltips, this.cbUseRandomViewpointOrder, this.RoofBevelDepth2MProjectionLineEnabledCheckBox, this.showStartupScreenBox, this.WallTileViewProjectionLineEnabledCheckBox, this.lblWallTileViewProjectionLineHeight, this.nudWallTileViewProjectionLineHeight, this.checkBoxCustomOutputPictureFolder, this.textBoxCustomOutputPictureFolder, this.buttonBrouseCustomOutputPictureFolder });
-            this.visualizationModeBox.Size = new System.Drawing.Size(101, 21);
+            this.m_tabPage3.Controls.AddRange(new Control[] { this.cbShowTooltips, this.showStartupScreenBox, this.checkBoxCustomOutputPictureFolder, this.textBoxCustomOutputPictureFolder, this.buttonBrouseCustomOutputPictureFolder });
             // 
             // m_tabPage4
             // 
-            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.m_label2, this.measurementSystemBox, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_checkBox2, this.m_checkBox3, this.m_radioButton1, this.m_radioButton2, this.m_label4, this.m_textBox1, this.m_label5, this.m_textBox2, this.m_label6, this.m_textBox3, this.m_label7, this.m_colorBox1, this.m_button7, this.m_pictureBox1, this.m_groupBox1, this.m_groupBox2, this.m_panel2, this.m_panel3, this.m_panel4, this.m_panel5, this.pnFullScreen });
+            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.m_label2, this.measurementSystemBox, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_radioButton1, this.m_radioButton2, this.m_label66, this.m_colorBox1, this.m_button7, this.m_groupBox1, this.m_groupBox2 });
             this.languageBox.Size = new System.Drawing.Size(80, 21);
             this.measurementSystemBox.Size = new System.Drawing.Size(122, 21);
             this.currencyBox.Size = new System.Drawing.Size(209, 21);
@@ -582,6 +581,10 @@ namespace Priteza.MiroTo.Preferences
             // 
             this.m_groupBox1.Controls.AddRange(new Control[] { this.m_label8, this.nudIndoorOpeningHeight, this.m_label9, this.nudIndoorOpeningWidth, this.m_label10, this.nudIndoorOpeningMountingHeight, this.m_label11, this.nudIndoorOpeningDepth });
             // 
+            // m_groupBox2
+            // 
+            this.m_groupBox2.Controls.AddRange(new Control[] { this.pnFullScreen });
+            // 
             // m_tabPage5
             // 
             this.m_tabPage5.Controls.AddRange(new Control[] { this.m_tabControl2 });
@@ -591,34 +594,39 @@ namespace Priteza.MiroTo.Preferences
             this.m_tabControl2.Controls.AddRange(new Control[] { this.m_tabPage6, this.m_tabPage7 });
             this.m_tabControl2.Dock = DockStyle.Fill;
             // 
+            // m_tabPage6
+            // 
+            this.m_tabPage6.Controls.AddRange(new Control[] { this.m_label4, this.doorOpeningDirectionList, this.m_label17, this.nudIndoorDoorWidth, this.m_label18, this.nudIndoorDoorHeight, this.m_label19, this.nudIndoorDoorMountingHeight, this.m_groupBox19 });
+            // 
             // m_tabPage7
             // 
-            this.m_tabPage7.Controls.AddRange(new Control[] { this.m_checkBox4, this.m_panel7, this.m_panel8, this.m_groupBox3, this.m_groupBox4, this.m_groupBox5 });
+            this.m_tabPage7.Controls.AddRange(new Control[] { this.m_groupBox3, this.m_groupBox4 });
+            // 
+            // m_groupBox3
+            // 
+            this.m_groupBox3.Controls.AddRange(new Control[] { this.cbWindowSill, this.m_button16 });
             // 
             // m_groupBox4
             // 
-            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.nudIndoorWindowWidth, this.m_label13, this.nudIndoorWindowHeight, this.m_label14, this.nudIndoorWindowMountingHeight, this.m_label16, this.m_numeric8, this.m_label15, this.m_comboBox4 });
+            this.m_groupBox4.Controls.AddRange(new Control[] { this.m_label12, this.nudIndoorWindowWidth, this.m_label13, this.nudIndoorWindowHeight, this.m_label14, this.nudIndoorWindowMountingHeight, this.m_label16, this.nudWindowDepth });
             this.m_comboBox4.Size = new System.Drawing.Size(98, 21);
-            // 
-            // m_groupBox5
-            // 
-            this.m_groupBox5.Controls.AddRange(new Control[] { this.m_label17, this.m_numeric9, this.m_label18, this.m_numeric10, this.m_label19, this.m_numeric11, this.m_label20, this.m_numeric12, this.m_label22, this.m_textBox4, this.m_advancedPictureBox2, this.m_label21, this.m_advancedPictureBox1 });
             // 
             // m_tabPage8
             // 
-            this.m_tabPage8.Controls.AddRange(new Control[] { this.m_groupBox6, this.m_panel9, this.m_groupBox7 });
+            this.m_tabPage8.Controls.AddRange(new Control[] { this.m_groupBox6, this.m_groupBox7 });
             // 
             // m_groupBox6
             // 
-            this.m_groupBox6.Controls.AddRange(new Control[] { this.m_label23, this.m_numeric13, this.m_checkBox5, this.m_checkBox6 });
+            this.m_groupBox6.Controls.AddRange(new Control[] { this.lblWallTileViewProjectionLineHeight, this.nudWallTileViewProjectionLineHeight, this.WallTileViewProjectionLineEnabledCheckBox, this.RoofBevelDepth2MProjectionLineEnabledCheckBox });
             // 
-            // m_panel9
+            // m_groupBox7
             // 
-            this.m_panel9.Controls.AddRange(new Control[] { this.m_checkBox7, this.m_checkBox8 });
+            this.m_groupBox7.Controls.AddRange(new Control[] { this.m_label5, this.visualizationModeBox });
+            this.visualizationModeBox.Size = new System.Drawing.Size(101, 21);
             // 
             // m_updatesTabPage
             // 
-            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_panel10, this.m_groupBox8, this.m_groupBox9, this.cbNetworkServerEnableSSPI, this.cbNetworkCheckUpdates, this.cmbUpdatesCheckMode, this.cmbUpdatesCheckHour, this.cmbUpdatesAutoApply, this.chkChangesBetweenUpdates, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.downloadTileMapsOnDemandCheckBox, this.gbLocalSourceDBPath });
+            this.m_updatesTabPage.Controls.AddRange(new Control[] { this.m_groupBox8, this.m_groupBox9, this.cbNetworkServerEnableSSPI, this.cbNetworkCheckUpdates, this.m_label34, this.cmbUpdatesCheckMode, this.m_label58, this.cmbUpdatesCheckHour, this.m_label59, this.cmbUpdatesAutoApply, this.chkChangesBetweenUpdates, this.cb3DCatalogSynchronizationSaniPrices, this.cb3DCatalogSynchronizationTilePrices, this.cbMailNotification, this.downloadTileMapsOnDemandCheckBox, this.gbLocalSourceDBPath });
             this.cmbUpdatesAutoApply.Size = new System.Drawing.Size(277, 21);
             this.cmbUpdatesCheckHour.Size = new System.Drawing.Size(87, 21);
             this.cmbUpdatesCheckMode.Size = new System.Drawing.Size(148, 21);
@@ -629,22 +637,26 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox9
             // 
-            this.m_groupBox9.Controls.AddRange(new Control[] { this.cbUseNetworkServer, this.m_label28, this.txtNetworkServerAddress, this.m_label29, this.nudNetworkServerPort, this.m_label30, this.cbNetworkServerProtocol, this.m_label31, this.txtNetworkServerSSPIWindowsUserLogin, this.m_label32, this.txtNetworkServerSSPIWindowsUserPassword, this.m_label33, this.m_textBox11, this.m_button8, this.m_label34, this.m_textBox10, this.m_label35, this.m_comboBox6, this.m_label36, this.m_comboBox7, this.m_numeric16, this.m_numeric17 });
+            this.m_groupBox9.Controls.AddRange(new Control[] { this.cbUseNetworkServer, this.m_label28, this.txtNetworkServerAddress, this.m_label29, this.nudNetworkServerPort, this.m_label30, this.cbNetworkServerProtocol, this.m_label31, this.txtNetworkServerSSPIWindowsUserLogin, this.m_label32, this.txtNetworkServerSSPIWindowsUserPassword });
             this.m_comboBox6.Size = new System.Drawing.Size(135, 21);
             this.m_comboBox7.Size = new System.Drawing.Size(164, 21);
             // 
+            // gbLocalSourceDBPath
+            // 
+            this.gbLocalSourceDBPath.Controls.AddRange(new Control[] { this.m_label33, this.m_textBox11, this.m_button8 });
+            // 
             // m_tabPage9
             // 
-            this.m_tabPage9.Controls.AddRange(new Control[] { this.m_panel11, this.m_groupBox10, this.m_groupBox11 });
+            this.m_tabPage9.Controls.AddRange(new Control[] { this.m_groupBox10, this.m_groupBox11 });
             // 
             // m_groupBox10
             // 
-            this.m_groupBox10.Controls.AddRange(new Control[] { this.comboBoxAntialiazing, this.m_label37, this.cbImageQuality });
+            this.m_groupBox10.Controls.AddRange(new Control[] { this.m_label6, this.comboBoxAntialiazing, this.m_label37, this.cbImageQuality });
             this.cbImageQuality.Size = new System.Drawing.Size(89, 21);
             // 
             // m_groupBox11
             // 
-            this.m_groupBox11.Controls.AddRange(new Control[] { this.themeBox, this.m_label38, this.comboBoxSkies, this.m_checkBox11, this.m_checkBox12, this.m_checkBox13, this.m_checkBox14, this.m_checkBox15, this.m_checkBox16 });
+            this.m_groupBox11.Controls.AddRange(new Control[] { this.m_label7, this.themeBox, this.m_label38, this.comboBoxSkies, this.cbShowBasePlane });
             this.comboBoxSkies.Size = new System.Drawing.Size(149, 21);
             // 
             // m_tabPage10
@@ -653,15 +665,15 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox12
             // 
-            this.m_groupBox12.Controls.AddRange(new Control[] { this.m_radioButton3, this.m_radioButton4, this.m_checkBox17 });
+            this.m_groupBox12.Controls.AddRange(new Control[] { this.checkboxRecoverInfo, this.m_label39, this.recoverTimeMinutesBox, this.fullRecoveryRadioButton, this.recoveryPeriodRadioButton, this.m_label41, this.periodBox, this.m_label40, this.proportionsBox });
             // 
             // m_tabPage11
             // 
-            this.m_tabPage11.Controls.AddRange(new Control[] { this.m_panel12, this.m_groupBox13, this.m_groupBox14 });
+            this.m_tabPage11.Controls.AddRange(new Control[] { this.m_groupBox13, this.m_groupBox14 });
             // 
             // m_groupBox13
             // 
-            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label44, this.m_label42, this.Navigation_trackBar, this.m_label43, this.m_checkBox18, this.m_checkBox19, this.m_checkBox20, this.m_checkBox21 });
+            this.m_groupBox13.Controls.AddRange(new Control[] { this.m_label44, this.m_label42, this.Navigation_trackBar, this.m_label43, this.cbHideWallsDuringAnimation, this.cbUseRandomViewpointOrder, this.cbAnimateCameraDuringViewpointsChange, this.cbEnableSplineAnimation });
             // 
             // m_groupBox14
             // 
@@ -670,31 +682,25 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage12
             // 
-            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_panel13, this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18, this.m_groupBox19, this.m_groupBox20, this.nudDoorHeight, this.nudDoorMountingHeight, this.nudDoorWidth, this.nudHollowHeight, this.nudHollowWidth, this.nudIndoorDoorHeight, this.nudIndoorDoorMountingHeight, this.nudIndoorDoorWidth, this.nudWashbasinMountingHeightCorrection, this.nudWindowHeight, this.nudWindowMountingHeight, this.nudWindowSill, this.nudWindowWidth, this.cbHideWallsDuringAnimation, this.checkBoxBathIsImmured, this.numericBathtubImmureEnlargeSize, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.numericBathtubImmureSegmentLength, this.CreateFootSpaceForBathCheckBox, this.m_label71, this.nudBathtubFootSpaceHeight, this.m_label72, this.nudBathtubFootSpaceDepth, this.CreateLedLightForBathCheckBox });
-            // 
-            // m_panel13
-            // 
-            this.m_panel13.Controls.AddRange(new Control[] { this.wallMaterialsControl, this.muralMaterialsControl });
+            this.m_tabPage12.Controls.AddRange(new Control[] { this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18 });
+            this.m_groupBox16.Controls.AddRange(new Control[] { this.wallMaterialsControl });
+            this.m_groupBox17.Controls.AddRange(new Control[] { this.muralMaterialsControl });
             // 
             // m_groupBox15
             // 
-            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_numeric22, this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.m_label51, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.m_label52, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.m_label56, this.nudWallThickness, this.nudWallHeight, this.m_label57, this.nudFreeMuralHeight, this.m_label68, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.m_label69, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.m_label70, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight });
+            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.m_label51, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.m_label52, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.m_label56, this.nudWallThickness, this.nudWallHeight, this.m_label57, this.nudFreeMuralHeight, this.m_label68, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.m_label69, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.m_label70, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight });
             // 
             // m_groupBox18
             // 
-            this.m_groupBox18.Controls.AddRange(new Control[] { this.cbMirrorSanitaryGeometryWhileRoomFlip });
+            this.m_groupBox18.Controls.AddRange(new Control[] { this.cbMirrorSanitaryGeometryWhileRoomFlip, this.m_label20, this.nudWashbasinMountingHeightCorrection, this.checkBoxBathIsImmured, this.m_label21, this.numericBathtubImmureEnlargeSize, this.radioButtonShapeTypeAngular, this.radioButtonShapeTypeRound, this.m_label22, this.numericBathtubImmureSegmentLength, this.CreateFootSpaceForBathCheckBox, this.m_label71, this.nudBathtubFootSpaceHeight, this.m_label72, this.nudBathtubFootSpaceDepth, this.CreateLedLightForBathCheckBox });
             // 
             // m_groupBox19
             // 
             this.m_groupBox19.Controls.AddRange(new Control[] { this.cbDoorTop, this.cbDoorSill });
             // 
-            // m_groupBox20
-            // 
-            this.m_groupBox20.Controls.AddRange(new Control[] { this.m_label58, this.m_label59, this.m_comboBox13, this.m_comboBox14, this.m_comboBox15, this.m_label60, this.m_label61, this.m_label62 });
-            // 
             // m_tabPage13
             // 
-            this.m_tabPage13.Controls.AddRange(new Control[] { this.m_phototuningControl, this.m_checkBox25, this.m_groupBox21 });
+            this.m_tabPage13.Controls.AddRange(new Control[] { this.m_phototuningControl, this.m_groupBox21 });
             // 
             // m_groupBox21
             // 
@@ -702,19 +708,20 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage14
             // 
-            this.m_tabPage14.Controls.AddRange(new Control[] { this.m_label63, this.numericCountObjectToShowPerPage });
+            this.m_tabPage14.Controls.AddRange(new Control[] { this.m_label63, this.numericCountObjectToShowPerPage, this.m_databaseList });
+            this.m_databaseList.Size = new System.Drawing.Size(740, 400);
+            // 
+            // m_tabPage15
+            // 
+            this.m_tabPage15.Controls.AddRange(new Control[] { this.m_tilingControl });
             // 
             // m_tabPage16
             // 
-            this.m_tabPage16.Controls.AddRange(new Control[] { this.m_panel14, this.m_panel15, this.m_groupBox22, this.m_groupBox23, this.m_panel16 });
-            // 
-            // m_panel15
-            // 
-            this.m_panel15.Controls.AddRange(new Control[] { this.m_comboBox16, this.m_databaseList });
+            this.m_tabPage16.Controls.AddRange(new Control[] { this.m_groupBox22, this.m_groupBox23, this.m_panel16 });
             // 
             // m_groupBox22
             // 
-            this.m_groupBox22.Controls.AddRange(new Control[] { this.m_label64, this.m_numeric36, this.m_checkBox26, this.m_label65, this.textBoxProjectsPath, this.m_button13, this.m_label66, this.chkUseBumpedBorders, this.chkFitViewpointToMaxView, this.chkAddCheckedViewpointsToNavigationPanel, this.m_button14, this.m_button15, this.chk3DTiles, this.m_label67, this.nudWindowDepth, this.cbWindowSill, this.m_button16, this.m_tilingControl });
+            this.m_groupBox22.Controls.AddRange(new Control[] { this.m_checkBox26, this.m_label65, this.textBoxProjectsPath, this.m_button13, this.chkUseBumpedBorders, this.chkFitViewpointToMaxView, this.chkAddCheckedViewpointsToNavigationPanel, this.m_button14, this.m_button15, this.chk3DTiles });
             // 
             // m_groupBox23
             // 
@@ -722,14 +729,13 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_panel16
             // 
-            this.m_panel16.Controls.AddRange(new Control[] { this.m_numeric46, this.m_checkBox32, this.m_checkBox33, this.m_checkBox34, this.m_label73, this.m_outputControl, this.m_advancedControl });
+            this.m_panel16.Controls.AddRange(new Control[] { this.m_label73, this.m_outputControl, this.m_advancedControl });
             // 
             // panelSideBrowserProfilesSettings
             // 
-            this.panelSideBrowserProfilesSettings.Controls.AddRange(new Control[] { this.cbSideBrowserProfiles });
+            this.panelSideBrowserProfilesSettings.Controls.AddRange(new Control[] { this.m_label60, this.cbSideBrowserProfiles });
             // Along the bottom of the dialog, above its buttons (the form places it when its settings are read).
             this.panelSideBrowserProfilesSettings.Dock = DockStyle.Bottom;
-            this.cbSideBrowserProfiles.Location = new System.Drawing.Point(8, 8);
             this.cbSideBrowserProfiles.Size = new System.Drawing.Size(90, 21);
             // 
             // pnFullScreen
@@ -784,6 +790,12 @@ namespace Priteza.MiroTo.Preferences
             this.nudProxyPort.Maximum = 65535;
             this.nudNetworkServerPort.Minimum = 0;
             this.nudNetworkServerPort.Maximum = 65535;
+            // The default sizes are in mm, up to the program's own wall height cap (IfcRoomImporter.MaxWallHeight).
+            foreach (NumericUpDownEx box in new[] { this.nudWallHeight, this.nudWallThickness, this.nudIndoorDoorHeight, this.nudIndoorDoorWidth, this.nudIndoorDoorMountingHeight, this.nudIndoorWindowHeight, this.nudIndoorWindowWidth, this.nudIndoorWindowMountingHeight, this.nudWindowDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningWidth, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningDepth, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight, this.nudFreeMuralHeight })
+            {
+                box.Minimum = 0;
+                box.Maximum = 10000;
+            }
             this.cbUseCustomProxy.CheckedChanged += new System.EventHandler(this.OnNetworkSettingChanged);
             this.txtProxyAddress.TextChanged += new System.EventHandler(this.OnNetworkSettingChanged);
             this.nudProxyPort.ValueChanged += new System.EventHandler(this.OnNetworkSettingChanged);
@@ -817,11 +829,12 @@ namespace Priteza.MiroTo.Preferences
             this.m_checkBox3.Text = "Save object geometry";
             this.m_radioButton1.Text = "First color";
             this.m_radioButton2.Text = "Material";
-            this.m_label4.Text = "Name";
-            this.m_label5.Text = "Address";
-            this.m_label6.Text = "Company";
-            this.m_label7.Text = "Active control color";
-            this.m_label7.AutoSize = true;
+            this.m_label4.Text = "Door opening direction";
+            this.m_label4.AutoSize = true;
+            this.m_label5.Text = "Visualization mode";
+            this.m_label5.AutoSize = true;
+            this.m_label6.Text = "Antialiasing";
+            this.m_label7.Text = "Theme";
             this.m_button7.Text = "Apply";
             this.m_groupBox1.Text = "Hollow";
             this.m_label8.Text = "Height";
@@ -841,14 +854,15 @@ namespace Priteza.MiroTo.Preferences
             this.m_label15.Text = "Unit";
             this.m_label16.Text = "Depth";
             this.m_groupBox5.Text = "Window sill settings";
-            this.m_label17.Text = "Ledge from wall";
-            this.m_label18.Text = "Length cut into wall";
-            this.m_label18.AutoSize = true;
-            this.m_label19.Text = "Thickness";
-            this.m_label20.Text = "Bevel profile height";
+            this.m_label17.Text = "Width";
+            this.m_label18.Text = "Height";
+            this.m_label19.Text = "Mounting height";
+            this.m_label20.Text = "Washbasin mounting height correction";
             this.m_label20.AutoSize = true;
-            this.m_label21.Text = "Material";
-            this.m_label22.Text = "Bevel profile";
+            this.m_label21.Text = "Bathtub immure enlarge size";
+            this.m_label21.AutoSize = true;
+            this.m_label22.Text = "Bathtub immure segment length";
+            this.m_label22.AutoSize = true;
             this.m_tabPage8.Text = "Display";
             this.m_groupBox6.Text = "Projection lines";
             this.m_label23.Text = "Wall tile view projection line height";
@@ -877,7 +891,8 @@ namespace Priteza.MiroTo.Preferences
             this.m_label33.Text = "Local source DB path";
             this.m_label33.AutoSize = true;
             this.m_button8.Text = "Browse";
-            this.m_label34.Text = "Projects path";
+            this.m_label34.Text = "Updates check mode";
+            this.m_label34.AutoSize = true;
             this.m_label35.Text = "First color";
             this.m_label36.Text = "Hardware";
             this.m_tabPage9.Text = "3D settings";
@@ -946,10 +961,12 @@ namespace Priteza.MiroTo.Preferences
             this.m_checkBox23.Text = "Door top";
             this.m_checkBox24.Text = "Door sill";
             this.m_groupBox20.Text = "Regional settings";
-            this.m_label58.Text = "Language";
-            this.m_label59.Text = "Measurement system";
+            this.m_label58.Text = "Updates check hour";
+            this.m_label58.AutoSize = true;
+            this.m_label59.Text = "Updates auto apply";
             this.m_label59.AutoSize = true;
-            this.m_label60.Text = "Currency";
+            this.m_label60.Text = "Side browser profile";
+            this.m_label60.AutoSize = true;
             this.m_label61.Text = "Unit";
             this.m_label62.Text = "Changes will take effect after you restart PriteZa";
             this.m_label62.AutoSize = true;
@@ -1047,6 +1064,26 @@ namespace Priteza.MiroTo.Preferences
                 LayOutInRows(page);
             }
             this.m_panel1.Height = LayOutInRows(this.m_panel1).Height;
+            LayOutInRows(this.panelSideBrowserProfilesSettings);
+            // Default sizes: the captions Width, Thickness and Height stand in one row over their columns, the wall's boxes and
+            // the free mural height under the captions they hold; what stands below rises by the two rows this frees.
+            int rise = this.m_label55.Top - this.m_label53.Top;
+            foreach (Control c in this.m_groupBox15.Controls)
+            {
+                c.Top -= rise;
+            }
+            Control[] captions = { this.m_label53, this.m_label54, this.m_label55 }, columns = { this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight };
+            for (int k = 0; k < 3; k++)
+            {
+                captions[k].Location = new System.Drawing.Point(columns[k].Left, this.m_label55.Top);
+            }
+            this.nudWallThickness.Left = this.nudSeparateWallThickness.Left;
+            this.nudWallHeight.Left = this.nudFreeMuralHeight.Left = this.nudSeparateWallHeight.Left;
+            this.m_groupBox15.Height -= rise;
+            foreach (Control c in this.m_tabPage12.Controls)
+            {
+                c.Top -= c.Top > this.m_groupBox15.Top ? rise : 0;
+            }
             this.ClientSize = new System.Drawing.Size(1120, 700);
             this.Controls.Add(this.m_tabPages);
             this.Controls.Add(this.panelSideBrowserProfilesSettings);

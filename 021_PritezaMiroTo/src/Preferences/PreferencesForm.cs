@@ -458,8 +458,8 @@ namespace Priteza.MiroTo.Preferences
 		{
 			get
 			{
-				// Read-only to callers. The value is set inside this form, and the caller checks
-				// it after the dialog closes to decide whether to reset preferences.
+				// Read-only to callers. OK sets it when another language was chosen, and the caller
+				// checks it after the dialog closes to decide whether to reset the language.
 				return m_bReset;
 			}
 		}

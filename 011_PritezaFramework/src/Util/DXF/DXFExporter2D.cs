@@ -191,7 +191,8 @@ namespace Priteza.Framework.Util.DXF
 
         private static PritezaView GetBundled3DView(AssociatedMode mode)
         {
-            // The panel path is "MAINVIEW/" followed by the view name of the mode's shell.
+            // The panel path is the one the view switch shows: "MAINVIEW/" followed by the view name of the
+            // mode's category and view mode, else of the mode's shell.
             ViewPanel viewPanel = Get.ViewPanelManager.GetViewPanel(GetAssociatedModePath(mode));
             if (viewPanel.Controls.Count > 0)
             {
@@ -208,7 +209,8 @@ namespace Priteza.Framework.Util.DXF
 
         private static string GetAssociatedModePath(AssociatedMode mode)
         {
-            return "MAINVIEW/" + DraftElementManager.GetAssociatedModeShell(mode).GetViewName();
+            string viewName = DraftElements.AssociatedModeShells.AssociatedModeShell.GetViewName((WorkModeCategory)mode.WorkModeCategory, (ViewModes)mode.ViewMode);
+            return "MAINVIEW/" + (viewName.Length > 0 ? viewName : DraftElementManager.GetAssociatedModeShell(mode).GetViewName());
         }
 
     }
