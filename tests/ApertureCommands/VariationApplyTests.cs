@@ -21,7 +21,7 @@ namespace Program.Tests.ApertureCommands
 	[Collection(FrameworkCollection.Name)]
 	public class VariationApplyTests : IDisposable
 	{
-		private readonly string m_folder = Path.Combine(Path.GetTempPath(), "variation-apply-" + Guid.NewGuid().ToString("N"));
+		internal readonly string m_folder = Path.Combine(Path.GetTempPath(), "variation-apply-" + Guid.NewGuid().ToString("N"));
 
 		private readonly IVariationsManager m_variations;
 
@@ -46,22 +46,37 @@ namespace Program.Tests.ApertureCommands
 		}
 
 		/// <summary>
+		/// The small level with its left room current, saved empty as the variation "empty" of the project of the given folder
+		/// and name (a new document's by default), then a washbasin placed in the room.
+		/// </summary>
+		internal static RoomSnapshot SaveEmptyThenPlaceWashbasin(string projectFolder, string fileName = "Untitled")
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			level.Rooms.Current = level.Rooms[0];
+			Get.Document.FileName = fileName;
+			Get.DocumentManager.CurrentProjectFolder = projectFolder;
+			RoomSnapshot saved = Get.Document.VariationsManager.RoomSnapshots[Get.Document.VariationsManager.InsertSnapshot(-1, Get.Document, "empty", new Bitmap(8, 8), false)];
+			PlaceWashbasin();
+			return saved;
+		}
+
+		internal static void PlaceWashbasin()
+		{
+			var washbasin = new RoomObject(new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White),
+				GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 450, 800), true))) { Name = "Washbasin" };
+			new global::ApertureCommands.AddRoomObjectCommand(washbasin, new SideFaceConnector(Get.CurRoom.WallFaces[0]) { Location = new Point3D(0, 0, 0) }).Invoke(false);
+			SmallLevel.Update();
+		}
+
+		/// <summary>
 		/// The empty left room saved as a variation, a washbasin then placed in it, and the variation applied: the room is
 		/// empty again, the project counts as unmodified and the variation is the current one.
 		/// </summary>
 		[Fact]
 		public void SavedVariation_Applied_PutsTheRoomBackAsSaved()
 		{
-			Level level = SmallLevel.Build(out _, out _);
-			Room room = level.Rooms[0];
-			level.Rooms.Current = room;
-			Get.DocumentManager.CurrentProjectFolder = Path.Combine(m_folder, "small");
-			RoomSnapshot saved = Get.Document.VariationsManager.RoomSnapshots[Get.Document.VariationsManager.InsertSnapshot(-1, Get.Document, "empty", new Bitmap(8, 8), false)];
-			var washbasin = new RoomObject(new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White),
-				GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 450, 800), true))) { Name = "Washbasin" };
-			new global::ApertureCommands.AddRoomObjectCommand(washbasin, new SideFaceConnector(room.WallFaces[0]) { Location = new Point3D(0, 0, 0) }).Invoke(false);
-			SmallLevel.Update();
-			Assert.Single(room.RoomObjects);
+			RoomSnapshot saved = SaveEmptyThenPlaceWashbasin(Path.Combine(m_folder, "small"));
+			Assert.Single(Get.CurRoom.RoomObjects);
 
 			global::ApertureCommands.RoomSnapshotApplier.ApplySnapshot(saved);
 

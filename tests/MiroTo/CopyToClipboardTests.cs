@@ -32,7 +32,7 @@ namespace Program.Tests.MiroTo
         /// </summary>
         private static Bitmap CopyShown(ViewModes viewMode, string copy)
         {
-            Operations.GetMethod("SwitchViewMode", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(ViewModes) }, null).Invoke(null, new object[] { viewMode });
+            DesignerViewSwitchTests.Switch(viewMode);
             Operations.GetMethod(copy, BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, null);
             if (Clipboard.GetImage() is Bitmap picture)
                 return picture;

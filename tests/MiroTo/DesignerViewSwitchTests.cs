@@ -57,7 +57,7 @@ namespace Program.Tests.MiroTo
         }
 
         /// <summary>The switch's steps, as MainPritezaForm.SwitchViewMode runs them before it sets its tool bar.</summary>
-        private static void Switch(ViewModes viewMode)
+        internal static void Switch(ViewModes viewMode)
         {
             Operations.GetMethod("SwitchViewMode", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(ViewModes) }, null).Invoke(null, new object[] { viewMode });
         }

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using Priteza.Framework;
 using Priteza.Framework.Module;
 using Priteza.Framework.UI;
@@ -30,8 +29,7 @@ namespace Program.Tests.MiroTo
         /// <summary>The export with the view shown: x and y ranges of its LINE entities.</summary>
         private (double, double, double, double) ExportLines(ViewModes viewMode)
         {
-            typeof(global::Priteza.MiroTo.ModuleImpl).Assembly.GetType("Priteza.MiroTo.MainPritezaOperations")
-                .GetMethod("SwitchViewMode", BindingFlags.NonPublic | BindingFlags.Static, null, new[] { typeof(ViewModes) }, null).Invoke(null, new object[] { viewMode });
+            DesignerViewSwitchTests.Switch(viewMode);
             DXFExporter2D.Instance.Export(m_file, Get.Document);
             var lines = DxfModuleTests.Entities(m_file).Where(e => e.Key == "LINE").Select(e => e.Value.ToDictionary(g => g.Key, g => double.Parse(g.Value, System.Globalization.CultureInfo.InvariantCulture))).ToList();
             Assert.NotEmpty(lines);

@@ -11,6 +11,7 @@ using Priteza.Framework.Archive;
 using Priteza.Framework.Edition;
 using Priteza.Framework.Settings;
 using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.UI.Graphics;
 using Priteza.MiroTo;
 using Priteza.MiroTo.BasketBrowser;
 using Priteza.MiroTo.Preferences;
@@ -44,7 +45,9 @@ namespace Program.Tests.MiroTo
             double wall = user.WallHeight, door = user.DoorWidth;
             user.CurrentMeasurementSystem = Unit.MeasurementSystem.Metric;
             object[] stored = { user.WallHeight, user.DoorWidth, user.HollowDepth, user.CountertopHeight };
-            object[] userData = { user.CurrentName, user.CurrentCompany, user.CurrentUserEmail, user.ShowTooltips, user.RecoverInfo, user.CurrentLanguage, user.CountDaysRecoverProjects };
+            object[] userData = { user.CurrentName, user.CurrentCompany, user.CurrentUserEmail, user.ShowTooltips, user.RecoverInfo, user.CurrentLanguage, user.CountDaysRecoverProjects,
+                user.VisualizationQuality, settings.DefaultSkyName };
+            string sky = null;
             user.CurrentLanguage = "English";
             user.CountDaysRecoverProjects = 14;
             user.CurrentUnit = Unit.cm;
@@ -104,6 +107,10 @@ namespace Program.Tests.MiroTo
                             wallHeight.WriteValue("2600");
                             typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wallHeight, new object[] { null, null });
                             Field<ComboBox>(form, "languageBox").SelectedItem = "German";
+                            Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
+                            ComboBox skies = Field<ComboBox>(form, "comboBoxSkies");
+                            skies.SelectedIndex = skies.Items.Count - 1;
+                            sky = Field<List<string>>(form, "diy")[skies.SelectedIndex];
                         }
                         catch (System.Exception ex)
                         {
@@ -147,6 +154,9 @@ namespace Program.Tests.MiroTo
                             kept.CountDaysRecoverProjects });
                 }
                 Assert.Equal(door, reread.CurrentUserSettings.DoorWidth);
+                Assert.Equal(GraphicQuality.HighQuality, reread.CurrentUserSettings.VisualizationQuality);
+                Assert.NotNull(sky);
+                Assert.Equal(sky, reread.DefaultSkyName);
 
                 // The side browser took the chosen profile's catalogues, kept as the text of the module's settings:
                 // read from that text, the dialog opens on that profile.
@@ -176,6 +186,8 @@ namespace Program.Tests.MiroTo
                 user.RecoverInfo = (bool)userData[4];
                 user.CurrentLanguage = (string)userData[5];
                 user.CountDaysRecoverProjects = (int)userData[6];
+                user.VisualizationQuality = (GraphicQuality)userData[7];
+                settings.DefaultSkyName = (string)userData[8];
                 user.CurrentMeasurementSystem = system;
                 user.CurrentUnit = unit;
                 user.DefaultEdgeType = edge;

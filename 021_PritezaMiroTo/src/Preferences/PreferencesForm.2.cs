@@ -237,6 +237,11 @@ namespace Priteza.MiroTo.Preferences
             themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DEFAULT_THEME_NAME));
             themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DARK_THEME_NAME));
             themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GRAY_THEME_NAME));
+            // In the order of GraphicQuality, as OK stores the choice.
+            visualizationModeBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.GRAPHIC_QUALITY_DEFAULT));
+            visualizationModeBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.GRAPHIC_QUALITY_HIGH_SPEED));
+            visualizationModeBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.GRAPHIC_QUALITY_HIGH_QUALITY));
+            InitSkyComboBox();
             InitViewpointsComboBox();
             InitializeHardwareComboBox();
             InitializeRoutingTypeComboBoxes();

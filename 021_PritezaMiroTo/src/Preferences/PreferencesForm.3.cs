@@ -480,6 +480,14 @@ public partial class PreferencesForm : PritezaDialog
         PritezaSettings.WashbasinMountingHeightCorrectionValue = (double)this.nudWashbasinMountingHeightCorrection.Value;
         user.MirrorSanitaryGeometryWhileRoomFlip = this.cbMirrorSanitaryGeometryWhileRoomFlip.Checked;
         ModuleProperties.Instance.CountObjectToShowPerPageInSideBrowser = (int)this.numericCountObjectToShowPerPage.Value;
+        if (this.visualizationModeBox.SelectedIndex >= 0)
+        {
+            user.VisualizationQuality = (GraphicQuality)this.visualizationModeBox.SelectedIndex;
+        }
+        if (this.comboBoxSkies.SelectedIndex >= 0)
+        {
+            PritezaSettings.DefaultSkyName = diy[this.comboBoxSkies.SelectedIndex];
+        }
         if (this.cbDefaultViewType.SelectedItem != null)
         {
             PritezaSettings.DefaultViewpointClassName = this.cbDefaultViewType.SelectedItem.GetType().ToString();

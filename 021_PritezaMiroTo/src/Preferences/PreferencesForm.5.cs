@@ -137,7 +137,6 @@ namespace Priteza.MiroTo.Preferences
             // stays open and nothing is stored.
             if (emailAdressBox.Text != Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail && !CheckIfEmailIsValid(emailAdressBox.Text)) {
                 PritezaMessageBox.Show(s.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
-                emailAdressBox.SelectAll();
                 DialogResult = DialogResult.None;
                 return;
             }

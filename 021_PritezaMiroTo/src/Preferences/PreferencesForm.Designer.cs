@@ -568,7 +568,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_tabPage4
             // 
-            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.m_label2, this.measurementSystemBox, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_radioButton1, this.m_radioButton2, this.m_label66, this.m_colorBox1, this.m_button7, this.m_groupBox1, this.m_groupBox2 });
+            this.m_tabPage4.Controls.AddRange(new Control[] { this.m_label1, this.languageBox, this.m_label2, this.measurementSystemBox, this.m_label3, this.currencyBox, this.m_checkBox1, this.m_label66, this.m_colorBox1, this.m_button7, this.m_groupBox1, this.m_groupBox2 });
             this.languageBox.Size = new System.Drawing.Size(80, 21);
             this.measurementSystemBox.Size = new System.Drawing.Size(122, 21);
             this.currencyBox.Size = new System.Drawing.Size(209, 21);
@@ -683,7 +683,13 @@ namespace Priteza.MiroTo.Preferences
             // m_tabPage12
             // 
             this.m_tabPage12.Controls.AddRange(new Control[] { this.m_groupBox15, this.m_groupBox16, this.m_groupBox17, this.m_groupBox18 });
+            // 
+            // m_groupBox16
+            // 
             this.m_groupBox16.Controls.AddRange(new Control[] { this.wallMaterialsControl });
+            // 
+            // m_groupBox17
+            // 
             this.m_groupBox17.Controls.AddRange(new Control[] { this.muralMaterialsControl });
             // 
             // m_groupBox15
