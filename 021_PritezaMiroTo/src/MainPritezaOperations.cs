@@ -1017,8 +1017,7 @@ namespace Priteza.MiroTo
             AssociatedMode mode = Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedMode();
             if (mode != null)
             {
-                string viewName = viewMode == ViewModes.View3D ? "3DVIEW" : Priteza.Framework.DraftElements.AssociatedModeShells.AssociatedModeShell.GetViewName((WorkModeCategory)mode.WorkModeCategory, viewMode);
-                SwitchViewMode("MAINVIEW/" + (viewName.Length > 0 ? viewName : Priteza.Framework.DraftElements.DraftElementManager.GetAssociatedModeShell(mode).GetViewName()), mode);
+                SwitchViewMode(viewMode == ViewModes.View3D ? "MAINVIEW/3DVIEW" : Priteza.Framework.DraftElements.AssociatedModeShells.AssociatedModeShell.GetMainViewPath(mode), mode);
             }
         }
 

@@ -657,6 +657,16 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 			return String.Empty;
 		}
 
+		/// <summary>
+		/// The path of the main view's panel that shows the mode: "MAINVIEW/" and the view name of its category and view
+		/// mode, else of its shell.
+		/// </summary>
+		public static string GetMainViewPath(AssociatedMode mode)
+		{
+			string viewName = GetViewName((WorkModeCategory)mode.WorkModeCategory, (ViewModes)mode.ViewMode);
+			return "MAINVIEW/" + (viewName.Length > 0 ? viewName : DraftElementManager.GetAssociatedModeShell(mode).GetViewName());
+		}
+
 		#endregion
 
 	}

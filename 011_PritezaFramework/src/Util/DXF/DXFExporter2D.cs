@@ -191,9 +191,8 @@ namespace Priteza.Framework.Util.DXF
 
         private static PritezaView GetBundled3DView(AssociatedMode mode)
         {
-            // The panel path is the one the view switch shows: "MAINVIEW/" followed by the view name of the
-            // mode's category and view mode, else of the mode's shell.
-            ViewPanel viewPanel = Get.ViewPanelManager.GetViewPanel(GetAssociatedModePath(mode));
+            // The panel that the view switch shows for the mode.
+            ViewPanel viewPanel = Get.ViewPanelManager.GetViewPanel(DraftElements.AssociatedModeShells.AssociatedModeShell.GetMainViewPath(mode));
             if (viewPanel.Controls.Count > 0)
             {
                 PritezaView view = viewPanel.GetInnerView() as PritezaView;
@@ -205,12 +204,6 @@ namespace Priteza.Framework.Util.DXF
                 return view;
             }
             return null;
-        }
-
-        private static string GetAssociatedModePath(AssociatedMode mode)
-        {
-            string viewName = DraftElements.AssociatedModeShells.AssociatedModeShell.GetViewName((WorkModeCategory)mode.WorkModeCategory, (ViewModes)mode.ViewMode);
-            return "MAINVIEW/" + (viewName.Length > 0 ? viewName : DraftElementManager.GetAssociatedModeShell(mode).GetViewName());
         }
 
     }
