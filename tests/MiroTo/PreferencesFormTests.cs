@@ -6,6 +6,7 @@ using System.Reflection;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect.Edges;
+using Priteza.Datamodel.Tiling;
 using Priteza.Framework;
 using Priteza.Framework.Archive;
 using Priteza.Framework.Edition;
@@ -67,7 +68,7 @@ namespace Program.Tests.MiroTo
                 using (PreferencesForm form = new PreferencesForm())
                 using (Timer timer = new Timer { Interval = 100 })
                 {
-                    string shownUnit = null;
+                    string shownUnit = null, shownWall = null;
                     object[] shown = null, followed = null, sizes = null;
                     System.Exception failure = null;
                     timer.Tick += (s, e) =>
@@ -81,6 +82,8 @@ namespace Program.Tests.MiroTo
                                 Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtNetworkServerAddress").Enabled };
                             sizes = new[] { "nudWallHeight", "nudIndoorDoorWidth", "nudIndoorOpeningDepth", "nudCounterTopHeight" }
                                 .Select(name => (object)(double)Field<NumericUpDownEx>(form, name).Value).ToArray();
+                            // The sizes are stored in mm and shown in the unit of the settings.
+                            shownWall = Field<TextBox>(Field<NumericUpDownEx>(form, "nudWallHeight"), "_textBoxNumeric").Text;
                             // The proxy's and the network server's fields follow their check boxes.
                             Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
                             Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
@@ -102,9 +105,9 @@ namespace Program.Tests.MiroTo
                             Field<Control>(form, "emailAdressBox").Text = "anna@berg-bad.de";
                             Field<CheckBox>(form, "cbShowTooltips").Checked = !(bool)userData[3];
                             Field<CheckBox>(form, "checkboxRecoverInfo").Checked = !(bool)userData[4];
-                            // Typed as a user types it, and confirmed.
+                            // Typed as a user types it, in the unit shown (inches), and confirmed.
                             NumericUpDownEx wallHeight = Field<NumericUpDownEx>(form, "nudWallHeight");
-                            wallHeight.WriteValue("2600");
+                            wallHeight.WriteValue("100");
                             typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wallHeight, new object[] { null, null });
                             Field<ComboBox>(form, "languageBox").SelectedItem = "German";
                             Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
@@ -129,6 +132,7 @@ namespace Program.Tests.MiroTo
                     Assert.Equal(new object[] { true, true, true, false }, followed);
                     Assert.True(form.CurrentUnitChanged);
                     Assert.Equal(stored, sizes);
+                    Assert.Equal((double)stored[0] / 10 + " " + Unit.cm, shownWall);
                     Assert.Equal("German", user.CurrentLanguage);
                     Assert.True(form.DoReset);
                     settings.SaveSettings(true);
@@ -149,7 +153,7 @@ namespace Program.Tests.MiroTo
                 Assert.Equal("D:\\Out\\Cfg\\", reread.CurrentUserSettings.OutputConfigurationsPath);
                 foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
                 {
-                    Assert.Equal(new object[] { "Anna Berg", "Berg Bad GmbH", "anna@berg-bad.de", !(bool)userData[3], !(bool)userData[4], "German", 2600.0, 14 },
+                    Assert.Equal(new object[] { "Anna Berg", "Berg Bad GmbH", "anna@berg-bad.de", !(bool)userData[3], !(bool)userData[4], "German", 2540.0, 14 },
                         new object[] { kept.CurrentName, kept.CurrentCompany, kept.CurrentUserEmail, kept.ShowTooltips, kept.RecoverInfo, kept.CurrentLanguage, kept.WallHeight,
                             kept.CountDaysRecoverProjects });
                 }
@@ -170,7 +174,8 @@ namespace Program.Tests.MiroTo
                     form.ShowDialog(null, null);
                     Application.DoEvents();
                     Assert.Equal("Kitchen", ((SideBrowserProfileItem)Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem).ID);
-                    Assert.Equal(new object[] { "Anna Berg", 2600m }, new object[] { Field<Control>(form, "nameBox").Text, Field<NumericUpDownEx>(form, "nudWallHeight").Value });
+                    Assert.Equal(new object[] { "Anna Berg", "100\"" },
+                        new object[] { Field<Control>(form, "nameBox").Text, Field<TextBox>(Field<NumericUpDownEx>(form, "nudWallHeight"), "_textBoxNumeric").Text });
                     form.PerformCancelButtonClick();
                 }
             }
@@ -343,7 +348,7 @@ namespace Program.Tests.MiroTo
                                 pages[name] = page?.Text;
                             }
                             // On Construction the default sizes stand under the captions of their settings, one row over the columns.
-                            foreach (string name in new[] { "nudSeparateWallWidth", "nudWallThickness", "nudWallHeight", "nudFreeMuralHeight" })
+                            foreach (string name in new[] { "nudSeparateWallWidth", "nudWallThickness", "nudWallHeight", "nudFreeMuralHeight", "nudChannelSideThickness" })
                             {
                                 Control box = Field<Control>(form, name);
                                 labels[name] = box.Parent.Controls.OfType<Label>().Where(l => l.Left == box.Left && l.Top == Field<Control>(form, "m_label53").Top).FirstOrDefault()?.Text;
@@ -376,7 +381,7 @@ namespace Program.Tests.MiroTo
                         { "emailAdressBox", "E-mail" }, { "customerIDBox", "Customer ID" }, { "txtProxyAddress", "IP address" }, { "cmbUpdatesCheckMode", "Updates check mode" },
                         { "doorOpeningDirectionList", "Door opening direction" }, { "visualizationModeBox", "Visualization mode" }, { "comboBoxAntialiazing", "Antialiasing" },
                         { "themeBox", "Theme" }, { "nudSeparateWallWidth", "Width" }, { "nudWallThickness", "Thickness" }, { "nudWallHeight", "Height" },
-                        { "nudFreeMuralHeight", "Height" } }, labels);
+                        { "nudFreeMuralHeight", "Height" }, { "nudChannelSideThickness", "Side thickness" } }, labels);
                     Assert.Equal(new Dictionary<string, string> { { "m_tilingControl", "Tiling" }, { "m_databaseList", "Side browser" }, { "nudIndoorDoorWidth", "Doors" } }, pages);
                     Assert.Equal(new Dictionary<string, string> { { "Export settings", "SystemDialogController" }, { "Reset settings", "MainPritezaForm" },
                         { "Compare settings", "SystemDialogController" } }, reached);
@@ -385,6 +390,164 @@ namespace Program.Tests.MiroTo
             finally
             {
                 user.DefaultEdgeType = edge;
+            }
+        }
+
+        /// <summary>
+        /// The preferences dialog's Tiling page, the dialog shown modal as "ShowPreferences" shows it: its combo boxes list
+        /// their entries with the stored choice selected, and what is changed on it is kept on OK, in the settings file too.
+        /// </summary>
+        [Fact]
+        public void TheTilingPageShowsItsChoicesAndKeepsWhatIsChangedOnOk()
+        {
+            LoadEditionLanguages();
+            PritezaSettings settings = Get.PritezaSettings;
+            UserSettings user = settings.CurrentUserSettings;
+            object[] before = { user.TileHollowAfterCreation, user.UseRandomOrientationForMultitiles, user.GlueConsumptionFixed, user.DefaultEdgeType,
+                user.DefaultTilesOrientation, user.TileStartingPointsSortingCriteria };
+            bool hollow = user.TileHollowAfterCreation, random = user.UseRandomOrientationForMultitiles;
+            double glue = user.GlueConsumptionFixed + 1;
+            // An edge without a profile: a profile is read from the edge catalogue, an MS Access database not on this machine.
+            user.DefaultEdgeType = EdgeTypes.Overlap;
+            user.DefaultTilesOrientation = TilesOrientationPattern.Random;
+            user.TileStartingPointsSortingCriteria = TileStartingPointsSortingCriterion.CutTilesArea;
+            System.Func<PreferencesForm, object[]> page = form =>
+            {
+                PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
+                return new[] { "m_comboBoxDefaultTilesOrientation", "m_comboBoxStartingPointsSortingCriterion", "m_comboBoxEdgeType" }
+                    .Select(name => Field<ComboBox>(tiling, name)).Select(box => (object)(box.SelectedItem + " of " + box.Items.Count))
+                    .Concat(new object[] { Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked, Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked,
+                        Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value }).ToArray();
+            };
+            try
+            {
+                using (PreferencesForm form = new PreferencesForm())
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    object[] shown = null;
+                    System.Exception failure = null;
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            shown = page(form);
+                            PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
+                            Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked = !hollow;
+                            Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked = !random;
+                            Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value = (decimal)glue;
+                            Field<ComboBox>(tiling, "m_comboBoxEdgeType").SelectedItem = FrameworkStrings.EDGE_TILE_CUT45;
+                        }
+                        catch (System.Exception ex)
+                        {
+                            failure = ex;
+                        }
+                        Field<Button>(form, "m_button1").PerformClick();
+                    };
+                    form.Shown += (s, e) => timer.Start();
+                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
+                    Assert.Null(failure);
+                    Assert.Equal(new object[] { "Random of 3", "Low amount of cut tiles of 5", "Overlap of 3", hollow, random, (decimal)glue - 1 }, shown);
+                }
+                settings.SaveSettings(true);
+                PritezaSettings reread = new PritezaSettings();
+                reread.Initialize(settings.PathToSettingsFile, null);
+                foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
+                {
+                    Assert.Equal(new object[] { !hollow, !random, glue, EdgeTypes.TileCut45 },
+                        new object[] { kept.TileHollowAfterCreation, kept.UseRandomOrientationForMultitiles, kept.GlueConsumptionFixed, kept.DefaultEdgeType });
+                }
+                using (PreferencesForm form = new PreferencesForm())
+                {
+                    form.ShowDialog(null, null);
+                    Application.DoEvents();
+                    object[] reopened = page(form);
+                    form.PerformCancelButtonClick();
+                    Assert.Equal(new object[] { "Random of 3", "Low amount of cut tiles of 5", "Tile cut 45° of 3", !hollow, !random, (decimal)glue }, reopened);
+                }
+            }
+            finally
+            {
+                user.TileHollowAfterCreation = (bool)before[0];
+                user.UseRandomOrientationForMultitiles = (bool)before[1];
+                user.GlueConsumptionFixed = (double)before[2];
+                user.DefaultEdgeType = (EdgeTypes)before[3];
+                user.DefaultTilesOrientation = (TilesOrientationPattern)before[4];
+                user.TileStartingPointsSortingCriteria = (TileStartingPointsSortingCriterion)before[5];
+                settings.SaveSettings(false);
+            }
+        }
+
+        /// <summary>
+        /// The Phototuning page of the preferences dialog, shown as "ShowPreferences" shows it: it opens on the stored
+        /// settings, and what is changed on it and confirmed with OK is kept, in memory and in the settings file.
+        /// </summary>
+        [Fact]
+        public void ThePageShowsTheStoredPhototuningSettingsAndOkKeepsItsChanges()
+        {
+            LoadEditionLanguages();
+            PritezaSettings settings = Get.PritezaSettings;
+            UserSettings user = settings.CurrentUserSettings;
+            // The tiling page reads the default edge's profile from a catalogue not on this machine: an edge without one.
+            EdgeTypes edge = user.DefaultEdgeType;
+            user.DefaultEdgeType = EdgeTypes.Overlap;
+            bool glare = user.IsGlareEffectEnabled, whiteBalance = user.IsAutoWhiteBalanceEnabled;
+            Size size = user.PhototuningFastSize;
+            // Stored values other than those the page's designer shows (glare off, white balance on, 1024 x 768).
+            user.IsGlareEffectEnabled = true;
+            user.IsAutoWhiteBalanceEnabled = false;
+            user.PhototuningFastSize = new Size(800, 600);
+            try
+            {
+                using (PreferencesForm form = new PreferencesForm())
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    object[] shown = null;
+                    System.Exception failure = null;
+                    timer.Tick += (s, e) =>
+                    {
+                        timer.Stop();
+                        try
+                        {
+                            PreferencesPhototuningControl page = Field<PreferencesPhototuningControl>(form, "m_phototuningControl");
+                            NumericUpDownEx[] sizes = { Field<NumericUpDownEx>(page, "m_numericImageSizeX"), Field<NumericUpDownEx>(page, "m_numericImageSizeY") };
+                            shown = new object[] { Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked, Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked,
+                                sizes[0].Value, sizes[1].Value, Field<Control>(sizes[0], "_textBoxNumeric").Text };
+                            Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked = false;
+                            Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked = true;
+                            // Typed as a user types them, and confirmed.
+                            foreach (var typed in sizes.Zip(new[] { "1280", "720" }, (box, text) => new { box, text }))
+                            {
+                                typed.box.WriteValue(typed.text);
+                                typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(typed.box, new object[] { null, null });
+                            }
+                        }
+                        catch (System.Exception ex)
+                        {
+                            failure = ex;
+                        }
+                        Field<Button>(form, "m_button1").PerformClick();
+                    };
+                    form.Shown += (s, e) => timer.Start();
+                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
+                    Assert.Null(failure);
+                    Assert.Equal(new object[] { true, false, 800m, 600m, "800" }, shown);
+                    settings.SaveSettings(true);
+                }
+                PritezaSettings reread = new PritezaSettings();
+                reread.Initialize(settings.PathToSettingsFile, null);
+                foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
+                {
+                    Assert.Equal(new object[] { false, true, new Size(1280, 720) }, new object[] { kept.IsGlareEffectEnabled, kept.IsAutoWhiteBalanceEnabled, kept.PhototuningFastSize });
+                }
+            }
+            finally
+            {
+                user.DefaultEdgeType = edge;
+                user.IsGlareEffectEnabled = glare;
+                user.IsAutoWhiteBalanceEnabled = whiteBalance;
+                user.PhototuningFastSize = size;
+                settings.SaveSettings(false);
             }
         }
 

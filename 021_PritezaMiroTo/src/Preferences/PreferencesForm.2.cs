@@ -283,7 +283,7 @@ namespace Priteza.MiroTo.Preferences
                 cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
             }
 
-            m_tilingControl.LoadUserSavedPreferences();
+            m_tilingControl.LoadPritezaIncludedTranslation();
             m_phototuningControl.FillControl();
 
             m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.sMaterial));         

@@ -408,6 +408,8 @@ public partial class PreferencesForm : PritezaDialog
         UpdateTreePositioningMode();
 #endif
         UpdateUserSettingsControlValues();
+        m_tilingControl.LoadUserSavedPreferences();
+        m_phototuningControl.InitControl();
 
         if (updateFormPropertiesDialog)
         {

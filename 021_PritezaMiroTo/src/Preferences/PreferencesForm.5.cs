@@ -147,6 +147,8 @@ namespace Priteza.MiroTo.Preferences
             }
             StoreFormProperties();
             StoreUserSettingsControlValues();
+            m_tilingControl.SaveUserPreferences();
+            m_phototuningControl.Apply();
             // The system shown in the dialog (m_measurementSystem) is stored on OK; CurrentUnitChanged
             // is recomputed against the unit the dialog opened with.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentMeasurementSystem != m_measurementSystem) {
@@ -265,6 +267,7 @@ namespace Priteza.MiroTo.Preferences
                     }
 
                     Get.PritezaSettings.ResetSettings(settingTypes);
+                    m_phototuningControl.ResetDefaultSettings();
                     MainPritezaForm mainPritezaForm = Get.EditionManager?.CurrentEdtion?.MainForm as MainPritezaForm;
                     mainPritezaForm?.UpdateMenuButtons();
 

@@ -77,6 +77,7 @@ namespace Priteza.MiroTo.Preferences
         private AdvancedLabel lblAddress;
         private AdvancedLabel lblEmailAddress;
         private AdvancedLabel lblCustomerID;
+        private AdvancedLabel lblSideThickness;
         private PictureBox logoPicutreBox;
         private CustomTrackBar Navigation_trackBar;
         private NumericUpDownEx nudBathtubFootSpaceDepth;
@@ -492,6 +493,7 @@ namespace Priteza.MiroTo.Preferences
             this.lblAddress = new AdvancedLabel();
             this.lblEmailAddress = new AdvancedLabel();
             this.lblCustomerID = new AdvancedLabel();
+            this.lblSideThickness = new AdvancedLabel();
             this.logoPicutreBox = new PictureBox();
             this.Navigation_trackBar = new CustomTrackBar();
             this.nudBathtubFootSpaceDepth = new NumericUpDownEx();
@@ -694,7 +696,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             // m_groupBox15
             // 
-            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_label53, this.m_label54, this.m_label55, this.m_label50, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.m_label51, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.m_label52, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.m_label56, this.nudWallThickness, this.nudWallHeight, this.m_label57, this.nudFreeMuralHeight, this.m_label68, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.m_label69, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.m_label70, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight });
+            this.m_groupBox15.Controls.AddRange(new Control[] { this.m_label53, this.m_label54, this.m_label55, this.lblSideThickness, this.m_label50, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.m_label51, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.m_label52, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.m_label56, this.nudWallThickness, this.nudWallHeight, this.m_label57, this.nudFreeMuralHeight, this.m_label68, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.m_label69, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.m_label70, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight });
             // 
             // m_groupBox18
             // 
@@ -796,11 +798,13 @@ namespace Priteza.MiroTo.Preferences
             this.nudProxyPort.Maximum = 65535;
             this.nudNetworkServerPort.Minimum = 0;
             this.nudNetworkServerPort.Maximum = 65535;
-            // The default sizes are in mm, up to the program's own wall height cap (IfcRoomImporter.MaxWallHeight).
+            // The default sizes are stored in mm, up to the program's own wall height cap (IfcRoomImporter.MaxWallHeight),
+            // and shown and typed in the unit of the settings, as the tiling page's wall board boxes are.
             foreach (NumericUpDownEx box in new[] { this.nudWallHeight, this.nudWallThickness, this.nudIndoorDoorHeight, this.nudIndoorDoorWidth, this.nudIndoorDoorMountingHeight, this.nudIndoorWindowHeight, this.nudIndoorWindowWidth, this.nudIndoorWindowMountingHeight, this.nudWindowDepth, this.nudIndoorOpeningHeight, this.nudIndoorOpeningWidth, this.nudIndoorOpeningMountingHeight, this.nudIndoorOpeningDepth, this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.nudConstructionBlockWidth, this.nudConstructionBlockThickness, this.nudConstructionBlockHeight, this.nudCornerWidth, this.nudCornerThickness, this.nudCornerHeight, this.nudColumnWidth, this.nudColumnThickness, this.nudColumnHeight, this.nudChannelWidth, this.nudChannelThickness, this.nudChannelSideThickness, this.nudCounterTopWidth, this.nudCounterTopThickness, this.nudCounterTopHeight, this.nudFreeMuralHeight })
             {
                 box.Minimum = 0;
                 box.Maximum = 10000;
+                box.UseUnitsFromSettings = true;
             }
             this.cbUseCustomProxy.CheckedChanged += new System.EventHandler(this.OnNetworkSettingChanged);
             this.txtProxyAddress.TextChanged += new System.EventHandler(this.OnNetworkSettingChanged);
@@ -1062,6 +1066,7 @@ namespace Priteza.MiroTo.Preferences
             this.lblAddress.Text = "Address";
             this.lblEmailAddress.Text = "E-mail";
             this.lblCustomerID.Text = "Customer ID";
+            this.lblSideThickness.Text = "Side thickness";
             // 
             // layout
             // 
@@ -1071,21 +1076,24 @@ namespace Priteza.MiroTo.Preferences
             }
             this.m_panel1.Height = LayOutInRows(this.m_panel1).Height;
             LayOutInRows(this.panelSideBrowserProfilesSettings);
-            // Default sizes: the captions Width, Thickness and Height stand in one row over their columns, the wall's boxes and
-            // the free mural height under the captions they hold; what stands below rises by the two rows this frees.
-            int rise = this.m_label55.Top - this.m_label53.Top;
+            // Default sizes: the captions Width, Thickness, Height and Side thickness stand in one row over their columns, the
+            // wall's boxes, the free mural height and the pipe shaft's side thickness under the captions they hold; what stands
+            // below rises by the three rows this frees.
+            int rise = this.lblSideThickness.Top - this.m_label53.Top, pitch = this.nudSeparateWallHeight.Left - this.nudSeparateWallThickness.Left;
             foreach (Control c in this.m_groupBox15.Controls)
             {
                 c.Top -= rise;
             }
-            Control[] captions = { this.m_label53, this.m_label54, this.m_label55 }, columns = { this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight };
-            for (int k = 0; k < 3; k++)
+            this.nudChannelSideThickness.Left = this.nudSeparateWallHeight.Left + pitch;
+            Control[] captions = { this.m_label53, this.m_label54, this.m_label55, this.lblSideThickness }, columns = { this.nudSeparateWallWidth, this.nudSeparateWallThickness, this.nudSeparateWallHeight, this.nudChannelSideThickness };
+            for (int k = 0; k < 4; k++)
             {
-                captions[k].Location = new System.Drawing.Point(columns[k].Left, this.m_label55.Top);
+                captions[k].Location = new System.Drawing.Point(columns[k].Left, this.lblSideThickness.Top);
             }
             this.nudWallThickness.Left = this.nudSeparateWallThickness.Left;
             this.nudWallHeight.Left = this.nudFreeMuralHeight.Left = this.nudSeparateWallHeight.Left;
             this.m_groupBox15.Height -= rise;
+            this.m_groupBox15.Width += pitch;
             foreach (Control c in this.m_tabPage12.Controls)
             {
                 c.Top -= c.Top > this.m_groupBox15.Top ? rise : 0;

@@ -300,7 +300,7 @@ namespace Priteza.MiroTo.Preferences
             0,
             0,
             131072});
-            this.m_numericAutoExposureCompensation.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Imperial;
+            this.m_numericAutoExposureCompensation.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericAutoExposureCompensation.Minimum = new decimal(new int[] {
             100,
             0,
@@ -316,7 +316,7 @@ namespace Priteza.MiroTo.Preferences
             this.m_numericAutoExposureCompensation.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
             this.m_toolTip.SetToolTip(this.m_numericAutoExposureCompensation, "Additional compensation for the auto-exposure value, in f-stops.\nA value of 1.0" +
         " makes the result twice as bright, and -1.0 makes it twice as dark");
-            this.m_numericAutoExposureCompensation.UnitID = Priteza.Framework.Unit.UnitID.Inch;
+            this.m_numericAutoExposureCompensation.UnitID = Priteza.Framework.Unit.UnitID.None;
             this.m_numericAutoExposureCompensation.UseUnitsFromSettings = false;
             this.m_numericAutoExposureCompensation.Value = new decimal(new int[] {
             0,
@@ -416,7 +416,7 @@ namespace Priteza.MiroTo.Preferences
             0,
             0,
             0});
-            this.m_numericGiSaturation.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Imperial;
+            this.m_numericGiSaturation.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericGiSaturation.Minimum = new decimal(new int[] {
             1000,
             0,
@@ -430,7 +430,7 @@ namespace Priteza.MiroTo.Preferences
             this.m_numericGiSaturation.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericGiSaturation.TabIndex = 4;
             this.m_numericGiSaturation.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericGiSaturation.UnitID = Priteza.Framework.Unit.UnitID.Inch;
+            this.m_numericGiSaturation.UnitID = Priteza.Framework.Unit.UnitID.None;
             this.m_numericGiSaturation.UseUnitsFromSettings = false;
             this.m_numericGiSaturation.Value = new decimal(new int[] {
             1,
@@ -548,7 +548,7 @@ namespace Priteza.MiroTo.Preferences
             0,
             0,
             0});
-            this.m_numericChamferEffectSize.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Imperial;
+            this.m_numericChamferEffectSize.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericChamferEffectSize.Minimum = new decimal(new int[] {
             1,
             0,
@@ -562,7 +562,7 @@ namespace Priteza.MiroTo.Preferences
             this.m_numericChamferEffectSize.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericChamferEffectSize.TabIndex = 4;
             this.m_numericChamferEffectSize.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericChamferEffectSize.UnitID = Priteza.Framework.Unit.UnitID.Inch;
+            this.m_numericChamferEffectSize.UnitID = Priteza.Framework.Unit.UnitID.None;
             this.m_numericChamferEffectSize.UseUnitsFromSettings = false;
             this.m_numericChamferEffectSize.Value = new decimal(new int[] {
             5,
@@ -659,7 +659,7 @@ namespace Priteza.MiroTo.Preferences
             0,
             0,
             0});
-            this.m_numericImageSizeY.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Imperial;
+            this.m_numericImageSizeY.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericImageSizeY.Minimum = new decimal(new int[] {
             1,
             0,
@@ -673,7 +673,7 @@ namespace Priteza.MiroTo.Preferences
             this.m_numericImageSizeY.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericImageSizeY.TabIndex = 3;
             this.m_numericImageSizeY.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericImageSizeY.UnitID = Priteza.Framework.Unit.UnitID.Inch;
+            this.m_numericImageSizeY.UnitID = Priteza.Framework.Unit.UnitID.None;
             this.m_numericImageSizeY.UseUnitsFromSettings = false;
             this.m_numericImageSizeY.Value = new decimal(new int[] {
             768,
@@ -753,7 +753,7 @@ namespace Priteza.MiroTo.Preferences
             0,
             0,
             0});
-            this.m_numericImageSizeX.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Imperial;
+            this.m_numericImageSizeX.MeasurementSystem = Priteza.Framework.Unit.MeasurementSystem.Metric;
             this.m_numericImageSizeX.Minimum = new decimal(new int[] {
             1,
             0,
@@ -767,7 +767,7 @@ namespace Priteza.MiroTo.Preferences
             this.m_numericImageSizeX.SizeButtons = new System.Drawing.Size(20, 20);
             this.m_numericImageSizeX.TabIndex = 1;
             this.m_numericImageSizeX.TextAlign = System.Windows.Forms.HorizontalAlignment.Left;
-            this.m_numericImageSizeX.UnitID = Priteza.Framework.Unit.UnitID.Inch;
+            this.m_numericImageSizeX.UnitID = Priteza.Framework.Unit.UnitID.None;
             this.m_numericImageSizeX.UseUnitsFromSettings = false;
             this.m_numericImageSizeX.Value = new decimal(new int[] {
             1024,

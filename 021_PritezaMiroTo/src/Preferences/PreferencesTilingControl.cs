@@ -162,6 +162,8 @@ namespace Priteza.MiroTo.Preferences
 			{
 				m_labelProfileInfo.Visible = false;
 				m_pictureBoxProfileThumbnail.Visible = false;
+				// Only a profile edge has a profile to look up, as for the tiling's edges.
+				return;
 			}
 
 			// Before the edge database adapter is initialised, only the visibility is updated and
@@ -169,8 +171,7 @@ namespace Priteza.MiroTo.Preferences
 			if ( !Get.Framework.InitConfiguration.DB_EdgesAdapter_Init )
 				return;
 
-			// Reloads the stored profile every time the selection changes, even when Profile is
-			// not selected. The preview is hidden in that case anyway.
+			// Reloads the stored profile every time Profile is selected.
 			EdgeObject profileEdge = Get.EdgeDBManager.GetEdgeObjectByID( Get.PritezaSettings.CurrentUserSettings.EdgeProfileId );
 			ShowProfileEdge( profileEdge );
 		}
