@@ -83,7 +83,7 @@ namespace Program.Tests.MiroTo
                             sizes = new[] { "nudWallHeight", "nudIndoorDoorWidth", "nudIndoorOpeningDepth", "nudCounterTopHeight" }
                                 .Select(name => (object)(double)Field<NumericUpDownEx>(form, name).Value).ToArray();
                             // The sizes are stored in mm and shown in the unit of the settings.
-                            shownWall = Field<TextBox>(Field<NumericUpDownEx>(form, "nudWallHeight"), "_textBoxNumeric").Text;
+                            shownWall = Shown(Field<NumericUpDownEx>(form, "nudWallHeight"));
                             // The proxy's and the network server's fields follow their check boxes.
                             Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
                             Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
@@ -106,9 +106,7 @@ namespace Program.Tests.MiroTo
                             Field<CheckBox>(form, "cbShowTooltips").Checked = !(bool)userData[3];
                             Field<CheckBox>(form, "checkboxRecoverInfo").Checked = !(bool)userData[4];
                             // Typed as a user types it, in the unit shown (inches), and confirmed.
-                            NumericUpDownEx wallHeight = Field<NumericUpDownEx>(form, "nudWallHeight");
-                            wallHeight.WriteValue("100");
-                            typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(wallHeight, new object[] { null, null });
+                            Type(Field<NumericUpDownEx>(form, "nudWallHeight"), "100");
                             Field<ComboBox>(form, "languageBox").SelectedItem = "German";
                             Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
                             ComboBox skies = Field<ComboBox>(form, "comboBoxSkies");
@@ -135,11 +133,9 @@ namespace Program.Tests.MiroTo
                     Assert.Equal((double)stored[0] / 10 + " " + Unit.cm, shownWall);
                     Assert.Equal("German", user.CurrentLanguage);
                     Assert.True(form.DoReset);
-                    settings.SaveSettings(true);
                 }
 
-                PritezaSettings reread = new PritezaSettings();
-                reread.Initialize(settings.PathToSettingsFile, null);
+                PritezaSettings reread = SavedAndReread();
                 Assert.Equal(Unit.MeasurementSystem.Imperial, reread.CurrentUserSettings.CurrentMeasurementSystem);
                 Assert.Same(Unit.inch, reread.CurrentUserSettings.CurrentUnit);
                 Assert.Equal(!bumped, reread.UseBumpedBorders);
@@ -175,7 +171,7 @@ namespace Program.Tests.MiroTo
                     Application.DoEvents();
                     Assert.Equal("Kitchen", ((SideBrowserProfileItem)Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem).ID);
                     Assert.Equal(new object[] { "Anna Berg", "100\"" },
-                        new object[] { Field<Control>(form, "nameBox").Text, Field<TextBox>(Field<NumericUpDownEx>(form, "nudWallHeight"), "_textBoxNumeric").Text });
+                        new object[] { Field<Control>(form, "nameBox").Text, Shown(Field<NumericUpDownEx>(form, "nudWallHeight")) });
                     form.PerformCancelButtonClick();
                 }
             }
@@ -421,38 +417,18 @@ namespace Program.Tests.MiroTo
             };
             try
             {
-                using (PreferencesForm form = new PreferencesForm())
-                using (Timer timer = new Timer { Interval = 100 })
+                object[] shown = null;
+                ChangeAndConfirm(form =>
                 {
-                    object[] shown = null;
-                    System.Exception failure = null;
-                    timer.Tick += (s, e) =>
-                    {
-                        timer.Stop();
-                        try
-                        {
-                            shown = page(form);
-                            PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
-                            Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked = !hollow;
-                            Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked = !random;
-                            Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value = (decimal)glue;
-                            Field<ComboBox>(tiling, "m_comboBoxEdgeType").SelectedItem = FrameworkStrings.EDGE_TILE_CUT45;
-                        }
-                        catch (System.Exception ex)
-                        {
-                            failure = ex;
-                        }
-                        Field<Button>(form, "m_button1").PerformClick();
-                    };
-                    form.Shown += (s, e) => timer.Start();
-                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
-                    Assert.Null(failure);
-                    Assert.Equal(new object[] { "Random of 3", "Low amount of cut tiles of 5", "Overlap of 3", hollow, random, (decimal)glue - 1 }, shown);
-                }
-                settings.SaveSettings(true);
-                PritezaSettings reread = new PritezaSettings();
-                reread.Initialize(settings.PathToSettingsFile, null);
-                foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
+                    shown = page(form);
+                    PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
+                    Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked = !hollow;
+                    Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked = !random;
+                    Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value = (decimal)glue;
+                    Field<ComboBox>(tiling, "m_comboBoxEdgeType").SelectedItem = FrameworkStrings.EDGE_TILE_CUT45;
+                });
+                Assert.Equal(new object[] { "Random of 3", "Low amount of cut tiles of 5", "Overlap of 3", hollow, random, (decimal)glue - 1 }, shown);
+                foreach (UserSettings kept in new[] { user, SavedAndReread().CurrentUserSettings })
                 {
                     Assert.Equal(new object[] { !hollow, !random, glue, EdgeTypes.TileCut45 },
                         new object[] { kept.TileHollowAfterCreation, kept.UseRandomOrientationForMultitiles, kept.GlueConsumptionFixed, kept.DefaultEdgeType });
@@ -499,44 +475,20 @@ namespace Program.Tests.MiroTo
             user.PhototuningFastSize = new Size(800, 600);
             try
             {
-                using (PreferencesForm form = new PreferencesForm())
-                using (Timer timer = new Timer { Interval = 100 })
+                object[] shown = null;
+                ChangeAndConfirm(form =>
                 {
-                    object[] shown = null;
-                    System.Exception failure = null;
-                    timer.Tick += (s, e) =>
-                    {
-                        timer.Stop();
-                        try
-                        {
-                            PreferencesPhototuningControl page = Field<PreferencesPhototuningControl>(form, "m_phototuningControl");
-                            NumericUpDownEx[] sizes = { Field<NumericUpDownEx>(page, "m_numericImageSizeX"), Field<NumericUpDownEx>(page, "m_numericImageSizeY") };
-                            shown = new object[] { Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked, Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked,
-                                sizes[0].Value, sizes[1].Value, Field<Control>(sizes[0], "_textBoxNumeric").Text };
-                            Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked = false;
-                            Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked = true;
-                            // Typed as a user types them, and confirmed.
-                            foreach (var typed in sizes.Zip(new[] { "1280", "720" }, (box, text) => new { box, text }))
-                            {
-                                typed.box.WriteValue(typed.text);
-                                typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(typed.box, new object[] { null, null });
-                            }
-                        }
-                        catch (System.Exception ex)
-                        {
-                            failure = ex;
-                        }
-                        Field<Button>(form, "m_button1").PerformClick();
-                    };
-                    form.Shown += (s, e) => timer.Start();
-                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
-                    Assert.Null(failure);
-                    Assert.Equal(new object[] { true, false, 800m, 600m, "800" }, shown);
-                    settings.SaveSettings(true);
-                }
-                PritezaSettings reread = new PritezaSettings();
-                reread.Initialize(settings.PathToSettingsFile, null);
-                foreach (UserSettings kept in new[] { user, reread.CurrentUserSettings })
+                    PreferencesPhototuningControl page = Field<PreferencesPhototuningControl>(form, "m_phototuningControl");
+                    NumericUpDownEx[] sizes = { Field<NumericUpDownEx>(page, "m_numericImageSizeX"), Field<NumericUpDownEx>(page, "m_numericImageSizeY") };
+                    shown = new object[] { Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked, Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked,
+                        sizes[0].Value, sizes[1].Value, Shown(sizes[0]) };
+                    Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked = false;
+                    Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked = true;
+                    Type(sizes[0], "1280");
+                    Type(sizes[1], "720");
+                });
+                Assert.Equal(new object[] { true, false, 800m, 600m, "800" }, shown);
+                foreach (UserSettings kept in new[] { user, SavedAndReread().CurrentUserSettings })
                 {
                     Assert.Equal(new object[] { false, true, new Size(1280, 720) }, new object[] { kept.IsGlareEffectEnabled, kept.IsAutoWhiteBalanceEnabled, kept.PhototuningFastSize });
                 }
@@ -610,6 +562,50 @@ namespace Program.Tests.MiroTo
                 edition.Load();
                 EditionManager.LanguagesNode = edition.RootNode.SubNodes["languages"];
             }
+        }
+
+        /// <summary>Shows the dialog as ShowPreferences does, makes the changes once it is shown and answers OK.</summary>
+        private static void ChangeAndConfirm(System.Action<PreferencesForm> change)
+        {
+            using (PreferencesForm form = new PreferencesForm())
+            using (Timer timer = new Timer { Interval = 100 })
+            {
+                System.Exception failure = null;
+                timer.Tick += (s, e) =>
+                {
+                    timer.Stop();
+                    try
+                    {
+                        change(form);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        failure = ex;
+                    }
+                    Field<Button>(form, "m_button1").PerformClick();
+                };
+                form.Shown += (s, e) => timer.Start();
+                Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
+                Assert.Null(failure);
+            }
+        }
+
+        /// <summary>Types the text into the box as a user types it, and confirms it.</summary>
+        private static void Type(NumericUpDownEx box, string text)
+        {
+            box.WriteValue(text);
+            typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(box, new object[] { null, null });
+        }
+
+        private static string Shown(NumericUpDownEx box) => Field<TextBox>(box, "_textBoxNumeric").Text;
+
+        /// <summary>Saves the settings as ShowPreferences does after OK, and reads the settings file afresh.</summary>
+        private static PritezaSettings SavedAndReread()
+        {
+            Get.PritezaSettings.SaveSettings(true);
+            PritezaSettings reread = new PritezaSettings();
+            reread.Initialize(Get.PritezaSettings.PathToSettingsFile, null);
+            return reread;
         }
 
         private static T Field<T>(object target, string name)

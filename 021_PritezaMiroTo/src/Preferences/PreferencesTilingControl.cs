@@ -162,7 +162,7 @@ namespace Priteza.MiroTo.Preferences
 			{
 				m_labelProfileInfo.Visible = false;
 				m_pictureBoxProfileThumbnail.Visible = false;
-				// Only a profile edge has a profile to look up, as for the tiling's edges.
+				// Only a profile edge has a profile to look up, as TileRegionCommand looks one up.
 				return;
 			}
 
