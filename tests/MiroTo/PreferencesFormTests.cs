@@ -66,64 +66,50 @@ namespace Program.Tests.MiroTo
             try
             {
                 using (PreferencesForm form = new PreferencesForm())
-                using (Timer timer = new Timer { Interval = 100 })
                 {
                     string shownUnit = null, shownWall = null;
                     object[] shown = null, followed = null, sizes = null;
-                    System.Exception failure = null;
-                    timer.Tick += (s, e) =>
+                    // The dialog is changed once it is shown (its boxes are filled while it loads); ShowPreferences saves the
+                    // settings when the dialog answers OK.
+                    ChangeAndConfirm(form, () =>
                     {
-                        timer.Stop();
-                        try
-                        {
-                            shownUnit = Field<ComboBox>(form, "measurementSystemBox").SelectedItem?.ToString();
-                            shown = new object[] { Field<CheckBox>(form, "chkUseBumpedBorders").Checked, Field<ComboBox>(form, "cbImageQuality").SelectedIndex,
-                                Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex, Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem != null,
-                                Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtNetworkServerAddress").Enabled };
-                            sizes = new[] { "nudWallHeight", "nudIndoorDoorWidth", "nudIndoorOpeningDepth", "nudCounterTopHeight" }
-                                .Select(name => (object)(double)Field<NumericUpDownEx>(form, name).Value).ToArray();
-                            // The sizes are stored in mm and shown in the unit of the settings.
-                            shownWall = Shown(Field<NumericUpDownEx>(form, "nudWallHeight"));
-                            // The proxy's and the network server's fields follow their check boxes.
-                            Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
-                            Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
-                            followed = new object[] { Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtProxyPassword").Enabled,
-                                Field<Control>(form, "txtNetworkServerAddress").Enabled, Field<Control>(form, "gbLocalSourceDBPath").Enabled };
+                        shownUnit = Field<ComboBox>(form, "measurementSystemBox").SelectedItem?.ToString();
+                        shown = new object[] { Field<CheckBox>(form, "chkUseBumpedBorders").Checked, Field<ComboBox>(form, "cbImageQuality").SelectedIndex,
+                            Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex, Field<ComboBox>(form, "cbSideBrowserProfiles").SelectedItem != null,
+                            Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtNetworkServerAddress").Enabled };
+                        sizes = new[] { "nudWallHeight", "nudIndoorDoorWidth", "nudIndoorOpeningDepth", "nudCounterTopHeight" }
+                            .Select(name => (object)(double)Field<NumericUpDownEx>(form, name).Value).ToArray();
+                        // The sizes are stored in mm and shown in the unit of the settings.
+                        shownWall = Shown(Field<NumericUpDownEx>(form, "nudWallHeight"));
+                        // The proxy's and the network server's fields follow their check boxes.
+                        Field<CheckBox>(form, "cbUseCustomProxy").Checked = true;
+                        Field<CheckBox>(form, "cbUseNetworkServer").Checked = true;
+                        followed = new object[] { Field<Control>(form, "txtProxyAddress").Enabled, Field<Control>(form, "txtProxyPassword").Enabled,
+                            Field<Control>(form, "txtNetworkServerAddress").Enabled, Field<Control>(form, "gbLocalSourceDBPath").Enabled };
 
-                            Field<Control>(form, "txtProxyAddress").Text = "proxy.test";
-                            Field<Control>(form, "txtNetworkServerAddress").Text = "server.test";
-                            Field<CheckBox>(form, "chkUseBumpedBorders").Checked = !bumped;
-                            ComboBox units = Field<ComboBox>(form, "measurementSystemBox");
-                            units.SelectedIndex = units.Items.IndexOf(FrameworkStrings.INCHES);
-                            Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex = 0;
-                            Field<TrackBar>(form, "Navigation_trackBar").Value = 7;
-                            ComboBox profiles = Field<ComboBox>(form, "cbSideBrowserProfiles");
-                            profiles.SelectedItem = profiles.Items.Cast<SideBrowserProfileItem>().Single(p => p.ID == "Kitchen");
-                            Field<TextBox>(Field<PreferencesOutputControl>(form, "m_outputControl"), "m_textBoxPathToConfigurations").Text = "D:\\Out\\Cfg";
-                            Field<Control>(form, "nameBox").Text = "Anna Berg";
-                            Field<Control>(form, "companyBox").Text = "Berg Bad GmbH";
-                            Field<Control>(form, "emailAdressBox").Text = "anna@berg-bad.de";
-                            Field<CheckBox>(form, "cbShowTooltips").Checked = !(bool)userData[3];
-                            Field<CheckBox>(form, "checkboxRecoverInfo").Checked = !(bool)userData[4];
-                            // Typed as a user types it, in the unit shown (inches), and confirmed.
-                            Type(Field<NumericUpDownEx>(form, "nudWallHeight"), "100");
-                            Field<ComboBox>(form, "languageBox").SelectedItem = "German";
-                            Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
-                            ComboBox skies = Field<ComboBox>(form, "comboBoxSkies");
-                            skies.SelectedIndex = skies.Items.Count - 1;
-                            sky = Field<List<string>>(form, "diy")[skies.SelectedIndex];
-                        }
-                        catch (System.Exception ex)
-                        {
-                            failure = ex;
-                        }
-                        Field<Button>(form, "m_button1").PerformClick();
-                    };
-                    // The dialog is changed once it is shown (its boxes are filled while it loads).
-                    form.Shown += (s, e) => timer.Start();
-                    // ShowPreferences saves the settings when the dialog answers OK.
-                    Assert.Equal(DialogResult.OK, form.ShowDialog((IWin32Window)null));
-                    Assert.Null(failure);
+                        Field<Control>(form, "txtProxyAddress").Text = "proxy.test";
+                        Field<Control>(form, "txtNetworkServerAddress").Text = "server.test";
+                        Field<CheckBox>(form, "chkUseBumpedBorders").Checked = !bumped;
+                        ComboBox units = Field<ComboBox>(form, "measurementSystemBox");
+                        units.SelectedIndex = units.Items.IndexOf(FrameworkStrings.INCHES);
+                        Field<ComboBox>(form, "comboBoxAntialiazing").SelectedIndex = 0;
+                        Field<TrackBar>(form, "Navigation_trackBar").Value = 7;
+                        ComboBox profiles = Field<ComboBox>(form, "cbSideBrowserProfiles");
+                        profiles.SelectedItem = profiles.Items.Cast<SideBrowserProfileItem>().Single(p => p.ID == "Kitchen");
+                        Field<TextBox>(Field<PreferencesOutputControl>(form, "m_outputControl"), "m_textBoxPathToConfigurations").Text = "D:\\Out\\Cfg";
+                        Field<Control>(form, "nameBox").Text = "Anna Berg";
+                        Field<Control>(form, "companyBox").Text = "Berg Bad GmbH";
+                        Field<Control>(form, "emailAdressBox").Text = "anna@berg-bad.de";
+                        Field<CheckBox>(form, "cbShowTooltips").Checked = !(bool)userData[3];
+                        Field<CheckBox>(form, "checkboxRecoverInfo").Checked = !(bool)userData[4];
+                        // Typed as a user types it, in the unit shown (inches), and confirmed.
+                        Type(Field<NumericUpDownEx>(form, "nudWallHeight"), "100");
+                        Field<ComboBox>(form, "languageBox").SelectedItem = "German";
+                        Field<ComboBox>(form, "visualizationModeBox").SelectedIndex = 2;
+                        ComboBox skies = Field<ComboBox>(form, "comboBoxSkies");
+                        skies.SelectedIndex = skies.Items.Count - 1;
+                        sky = Field<List<string>>(form, "diy")[skies.SelectedIndex];
+                    });
                     Assert.False(form.Visible);
                     Assert.Equal(FrameworkStrings.METRIC + " (" + FrameworkStrings.UNIT_CM + ")", shownUnit);
                     Assert.Equal(new object[] { bumped, 2, 1, true, false, false }, shown);
@@ -418,15 +404,18 @@ namespace Program.Tests.MiroTo
             try
             {
                 object[] shown = null;
-                ChangeAndConfirm(form =>
+                using (PreferencesForm form = new PreferencesForm())
                 {
-                    shown = page(form);
-                    PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
-                    Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked = !hollow;
-                    Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked = !random;
-                    Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value = (decimal)glue;
-                    Field<ComboBox>(tiling, "m_comboBoxEdgeType").SelectedItem = FrameworkStrings.EDGE_TILE_CUT45;
-                });
+                    ChangeAndConfirm(form, () =>
+                    {
+                        shown = page(form);
+                        PreferencesTilingControl tiling = Field<PreferencesTilingControl>(form, "m_tilingControl");
+                        Field<CheckBox>(tiling, "m_checkBoxUseTileHollowAfterCreation").Checked = !hollow;
+                        Field<CheckBox>(tiling, "m_checkBoxUseRandomForMultitile").Checked = !random;
+                        Field<NumericUpDownEx>(tiling, "m_glueConsunptionNumeric").Value = (decimal)glue;
+                        Field<ComboBox>(tiling, "m_comboBoxEdgeType").SelectedItem = FrameworkStrings.EDGE_TILE_CUT45;
+                    });
+                }
                 Assert.Equal(new object[] { "Random of 3", "Low amount of cut tiles of 5", "Overlap of 3", hollow, random, (decimal)glue - 1 }, shown);
                 foreach (UserSettings kept in new[] { user, SavedAndReread().CurrentUserSettings })
                 {
@@ -476,17 +465,20 @@ namespace Program.Tests.MiroTo
             try
             {
                 object[] shown = null;
-                ChangeAndConfirm(form =>
+                using (PreferencesForm form = new PreferencesForm())
                 {
-                    PreferencesPhototuningControl page = Field<PreferencesPhototuningControl>(form, "m_phototuningControl");
-                    NumericUpDownEx[] sizes = { Field<NumericUpDownEx>(page, "m_numericImageSizeX"), Field<NumericUpDownEx>(page, "m_numericImageSizeY") };
-                    shown = new object[] { Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked, Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked,
-                        sizes[0].Value, sizes[1].Value, Shown(sizes[0]) };
-                    Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked = false;
-                    Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked = true;
-                    Type(sizes[0], "1280");
-                    Type(sizes[1], "720");
-                });
+                    ChangeAndConfirm(form, () =>
+                    {
+                        PreferencesPhototuningControl page = Field<PreferencesPhototuningControl>(form, "m_phototuningControl");
+                        NumericUpDownEx[] sizes = { Field<NumericUpDownEx>(page, "m_numericImageSizeX"), Field<NumericUpDownEx>(page, "m_numericImageSizeY") };
+                        shown = new object[] { Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked, Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked,
+                            sizes[0].Value, sizes[1].Value, Shown(sizes[0]) };
+                        Field<CheckBox>(page, "m_checkBoxIsGlareEffectEnabled").Checked = false;
+                        Field<CheckBox>(page, "m_checkBoxIsAutoWhiteBalanceEnabled").Checked = true;
+                        Type(sizes[0], "1280");
+                        Type(sizes[1], "720");
+                    });
+                }
                 Assert.Equal(new object[] { true, false, 800m, 600m, "800" }, shown);
                 foreach (UserSettings kept in new[] { user, SavedAndReread().CurrentUserSettings })
                 {
@@ -565,9 +557,8 @@ namespace Program.Tests.MiroTo
         }
 
         /// <summary>Shows the dialog as ShowPreferences does, makes the changes once it is shown and answers OK.</summary>
-        private static void ChangeAndConfirm(System.Action<PreferencesForm> change)
+        private static void ChangeAndConfirm(PreferencesForm form, System.Action change)
         {
-            using (PreferencesForm form = new PreferencesForm())
             using (Timer timer = new Timer { Interval = 100 })
             {
                 System.Exception failure = null;
@@ -576,7 +567,7 @@ namespace Program.Tests.MiroTo
                     timer.Stop();
                     try
                     {
-                        change(form);
+                        change();
                     }
                     catch (System.Exception ex)
                     {
