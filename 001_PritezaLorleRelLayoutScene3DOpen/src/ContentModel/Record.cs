@@ -29,22 +29,23 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument.ContentModel
 
         // Validation
 
-        const string patternBool = @"[True|False]";
-        const string patternByte = @"\d{1,3}";
-        const string patternShort = @"\d{1,5}";
-        const string patternInt = @"\d{1,10}";
-        const string patternUint = @"[0-1]{1,10}";
+        const string patternBool = @"^(?i:True|False)$";
+        const string patternByte = @"^\d{1,3}$";
+        const string patternShort = @"^-?\d{1,5}$";
+        const string patternInt = @"^-?\d{1,10}$";
+        const string patternUint = @"^\d{1,10}$";
         /// <summary>
-        /// Every part of this pattern is optional.
+        /// A signed number with an optional point and exponent, or NaN or Infinity. It is not
+        /// anchored, so it can be combined into the patterns below.
         /// </summary>
-        const string patternFloat = @"-?[0-9]*\.?[0-9]*";
+        const string patternFloat = @"(-?(\d+\.?\d*|\.\d+)([eE][-+]?\d+)?|NaN|-?Infinity)";
         /// <summary>
         /// Parts are separated by one whitespace character, as in "1.5 -2".
         /// </summary>
-        const string patternFloat2 = patternFloat + @"\s" + patternFloat;
-        const string patternFloat3 = patternFloat + @"\s" + patternFloat + @"\s" + patternFloat;
-        const string patternFloat4 = patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat;
-        const string patternFloat4x4 = patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat;
+        const string patternFloat2 = "^" + patternFloat + @"\s" + patternFloat + "$";
+        const string patternFloat3 = "^" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + "$";
+        const string patternFloat4 = "^" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + "$";
+        const string patternFloat4x4 = "^" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + @"\s" + patternFloat + "$";
 
         // Constructors
 
@@ -135,7 +136,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument.ContentModel
                     isMatch = Regex.IsMatch(Value, patternUint);
                     break;
                 case RecordType.Float:
-                    isMatch = Regex.IsMatch(Value, patternFloat);
+                    isMatch = Regex.IsMatch(Value, "^" + patternFloat + "$");
                     break;
                 case RecordType.Float2:
                     isMatch = Regex.IsMatch(Value, patternFloat2);
