@@ -43,15 +43,12 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
 
         public static Document Open(string fileName)
         {
-            // The zip is read eagerly enough that closing the file here leaves the document
-            // usable.
-            using (var fStream = File.OpenRead(fileName))
-            {
-                var document = Open(fStream);
-                fStream.Close();
+            // The zip keeps its file name and reads entries from the file on demand, so the
+            // document stays usable and Save writes back to that file.
+            var zip = ZipFile.Read(fileName);
+            var content = ReadContent(zip);
 
-                return document;
-            }
+            return new Document(zip, content);
         }
 
         public static Document Open(Stream stream)
