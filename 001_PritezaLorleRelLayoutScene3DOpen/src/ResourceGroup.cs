@@ -115,9 +115,10 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
 
         public void RemoveResource(string name)
         {
-            // Only the in-memory list changes; the zip entry is left in place.
+            // Removes the item from the in-memory list and its entry from the zip.
             var resource = FindResource(name);
             m_items.Remove(resource);
+            m_zip.RemoveEntry(Name + "/" + resource.Name);
         }
 
         private ResourceInfo FindResource(string resourceName)
@@ -138,7 +139,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                 {
                     // File-origin resources reopen the source file on each call; the caller owns
                     // and must dispose the returned stream.
-                    return new FileStream(resource.OriginFileName, FileMode.Open, FileAccess.ReadWrite);
+                    return new FileStream(resource.OriginFileName, FileMode.Open, FileAccess.Read);
                 }
                 case ResourceOrigin.Stream:
                 {
@@ -147,6 +148,7 @@ namespace Priteza.LorleRel.Layout.Scene3DOpenDocument
                     // position at the end.
                     resource.OriginStream.Seek(0, SeekOrigin.Begin);
                     resource.OriginStream.WriteTo(output);
+                    output.Seek(0, SeekOrigin.Begin);
                     return output;
                 }
                 case ResourceOrigin.Zip:
