@@ -20,6 +20,7 @@ namespace Evdanor.OpenVirtualReality
         public OpenVRRenderViewInfo(int width, int height, uint flags, ResourceQuality quality)
           : base(width, height, flags, quality, MultiViewportMode.StereoscopicSideBySide, ViewportsPassMode.Parallel)
         {
+            Quality = quality;
             // Viewports are computed once here, so a size change needs a new info object.
             _viewports = CalculateViewports(width, height, MultiViewportMode.StereoscopicSideBySide);
         }
