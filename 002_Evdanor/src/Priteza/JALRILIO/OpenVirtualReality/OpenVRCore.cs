@@ -100,6 +100,7 @@ namespace Priteza.JALRILIO.OpenVirtualReality
                 Core.Evdanor.Instance.RenderViewManager.UnregisterRenderView(_openVRRenderView);
             }
 
+            _openVrCamera = null;
             _isInitialized = false;
         }
 
