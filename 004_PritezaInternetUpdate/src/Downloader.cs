@@ -299,7 +299,8 @@ namespace Priteza.InternetUpdate
             }
             catch (System.Exception ex)
             {
-                OnWebClient_DownloadFileCompleted(this, new System.ComponentModel.AsyncCompletedEventArgs(ex, false, null));
+                DisposeWebClient();
+                PerformProcessItemCompleted(new System.ComponentModel.AsyncCompletedEventArgs(ex, false, null));
             }
         }
         #endregion
