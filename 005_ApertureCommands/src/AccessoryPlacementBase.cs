@@ -515,7 +515,12 @@ namespace ApertureCommands
 
 		private void SubtractSection(List<Segment2D> aSegments, Point2D anObstP0, Vector2D aV, double aPos1, double aPos2)
 		{
-			// Quick reject against the outer ends of the whole list; the list must not be empty.
+			// Quick reject against the outer ends of the whole list; an empty list has nothing to cut.
+			if (aSegments.Count == 0)
+			{
+				return;
+			}
+
 			var dist1 = anObstP0.Distance(aSegments[0].P1);
 			var dist2 = anObstP0.Distance(aSegments[aSegments.Count - 1].P2);
 
