@@ -39,9 +39,8 @@ namespace ApertureCommands
                 //У уровня, Несколько стен с одним узлом (одиночный узел) Пересечения стен с одним узлом(Могут быть недоступны через точку пересчения)
                 foreach (WallKnot knot in Level.Knots)
                 {
-                    // Walls[0] is read even when the count is 0, so a knot with no walls throws
-                    // here.
-                    if (knot.Walls.Count <= 1 && knot == (knot.Walls[0].EndKnot))
+                    // Only a knot with exactly one wall is taken, so Walls[0] is always there.
+                    if (knot.Walls.Count == 1 && knot == (knot.Walls[0].EndKnot))
                     {
                         wk = knot;
                         wall = knot.Walls[0];                        
