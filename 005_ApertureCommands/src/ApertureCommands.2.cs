@@ -517,7 +517,8 @@ namespace ApertureCommands
                     {
                         WallTileBoardSection candidate = allSections[previousIndex];
                         WBSectionType candidateType = ((!(candidate is Priteza.Datamodel.Tiles.Tiling.TilingSection)) ? WBSectionType.NORMAL : ((Priteza.Datamodel.Tiles.Tiling.TilingSection)candidate).Type);
-                        if (candidateType == WBSectionType.NORMAL || candidateType == WBSectionType.CORNER)
+                        if ((candidateType == WBSectionType.NORMAL || candidateType == WBSectionType.CORNER)
+                            && candidate.SectionRegions.Count > 0)
                         {
                             previousSection = candidate;
                             break;
@@ -528,7 +529,8 @@ namespace ApertureCommands
                     {
                         WallTileBoardSection candidate = allSections[nextIndex];
                         WBSectionType candidateType = ((!(candidate is Priteza.Datamodel.Tiles.Tiling.TilingSection)) ? WBSectionType.NORMAL : ((Priteza.Datamodel.Tiles.Tiling.TilingSection)candidate).Type);
-                        if (candidateType == WBSectionType.NORMAL || candidateType == WBSectionType.CORNER)
+                        if ((candidateType == WBSectionType.NORMAL || candidateType == WBSectionType.CORNER)
+                            && candidate.SectionRegions.Count > 0)
                         {
                             nextSection = candidate;
                             break;
