@@ -545,6 +545,7 @@ namespace ApertureCommands
 						if (advancedCounterTopMural != null)
 						{
 							Point2D point2D3 = inverse.Transform(Point2D.Zero);
+							num = GetTileGridAngle(reuseData.TexturedRegion, inverse, tileAngle);
 							RotateMaterial(advancedCounterTopMural, num, tile);
 							advancedCounterTopMural.MapTranslationX = point2D3.X;
 							advancedCounterTopMural.MapTranslationY = point2D3.Y;
