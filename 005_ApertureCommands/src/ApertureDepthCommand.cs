@@ -33,9 +33,9 @@ namespace ApertureCommands
                 if (wallSill != null)
                 {
                     wallSill.Thickness += d;
-                    // Runs before aperture.Depth is assigned, so the sill faces receive the old
-                    // depth.
-                    wallSill.EditFacesForDepth(aperture.Depth);
+                    // Runs before aperture.Depth is assigned, so the sill faces receive the new
+                    // depth directly.
+                    wallSill.EditFacesForDepth(NewValue);
                     ChangeManager.Invalidate(wallSill, ChangeAspect.Geometry | ChangeAspect.ConstructionGeometry);
                 }
             }
