@@ -105,9 +105,9 @@ namespace ApertureCommands
                 ChangeManager.Invalidate(wallSill, ChangeAspect.Geometry | ChangeAspect.ConstructionGeometry);
             }
 
-            // The undo value is the raw stored distance, including any roomBegin offset. Applying
-            // it to a floor or ceiling aperture would add roomBegin again.
-            return new ApertureDistanceCommand(Description, oldDistance, null);
+            // The undo value is the stored distance without the roomBegin offset, which is added
+            // back when it is applied; it holds the aperture, so it applies to this aperture.
+            return new ApertureDistanceCommand(Description, oldDistance - roomBegin, aperture);
         }
     }
 }
