@@ -124,12 +124,12 @@ namespace ApertureCommands
 
         public override bool IsReadyForStartEdit(Point2D p)
         {
-            return Get.CurAperture.ShapeOnGround.Contains(p);
+            return Get.CurAperture.ShapeOnGround?.Contains(p) == true;
         }
 
         public override bool IsSelectedObjectInPoint(Point2D p)
         {
-            return Get.CurAperture != null && Get.CurAperture.ShapeOnGround.Contains(p);
+            return Get.CurAperture != null && Get.CurAperture.ShapeOnGround?.Contains(p) == true;
         }
 
         private static Aperture GetAperture(Point2D p)
@@ -142,13 +142,13 @@ namespace ApertureCommands
 
                 if (aperture != null)
                 {
-                    if (aperture.ShapeOnGround.Contains(p))
+                    if (aperture.ShapeOnGround?.Contains(p) == true)
                     {
                         // The search starts after the current aperture in list order and falls
                         // back to the first hit, which makes the choice wrap around.
                         for (int i = aptrs.IndexOf(aperture) + 1; i < aptrs.Count; i ++ )
                         {
-                            if (aptrs[i].ShapeOnGround.Contains(p))
+                            if (aptrs[i].ShapeOnGround?.Contains(p) == true)
                             {
                                 return aptrs[i];
                             }
@@ -156,7 +156,7 @@ namespace ApertureCommands
                     }
                 }
 
-                return level.Apertures.FirstOrDefault(a => a.ShapeOnGround.Contains(p));
+                return level.Apertures.FirstOrDefault(a => a.ShapeOnGround?.Contains(p) == true);
             }
             return null;
         }
@@ -184,7 +184,7 @@ namespace ApertureCommands
             // bounds, so that origin is subtracted.
             Vector2D zeroPoint = Vector2D.Zero;
             var obj = aperture.BackAperturableFace ?? aperture.FrontAperturableFace;
-            if (obj.Surface.Type == SurfaceType.Main || obj.Surface.Type == SurfaceType.Opposite)
+            if (obj != null && (obj.Surface.Type == SurfaceType.Main || obj.Surface.Type == SurfaceType.Opposite))
             {
                 Rectangle2D rect = (
                     (obj.Surface.MainRegion.FullArea ?? obj.Surface.MainRegion.Area).GetBounds());
