@@ -274,8 +274,8 @@ namespace ApertureCommands
                             rectangleApertureWall2D.Height = rectangleFaceBounds.MaxY - rectangleApertureWall2D.MinY;
                         }
 
-                        // This passes newHeight rather than the clamped height set just above it.
-                        commandCumulative.Add(new ApertureHeightCommand("SetHeight", newHeight));
+                        // This passes the clamped height set just above it.
+                        commandCumulative.Add(new ApertureHeightCommand("SetHeight", rectangleApertureWall2D.Height));
                     }
                 }
 
