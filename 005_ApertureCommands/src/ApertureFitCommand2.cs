@@ -55,8 +55,8 @@ namespace ApertureCommands
             ConstructionFace fixedFace = Get.CurrentVisibleFace;
 
             // With no current half, an aperture on a roof bevel is fitted from its back half
-            // against the bevel's bottom face. Otherwise fixedHalf stays null and the next line
-            // throws.
+            // against the bevel's bottom face. Otherwise there is nothing to fit and no undo is
+            // returned.
             if (fixedHalf == null)
             {
                 Aperture aperture = Get.CurAperture;
@@ -69,6 +69,10 @@ namespace ApertureCommands
 
                     fixedHalf = aperture.BackHalf;
                 }
+            }
+            if (fixedHalf == null)
+            {
+                return null;
             }
             Aperture fixedAperture = fixedHalf.Aperture;
 
