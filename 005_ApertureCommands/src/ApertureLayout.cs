@@ -175,9 +175,13 @@ namespace ApertureCommands
 			}
 			if (aperture is Hollow)
 			{
-				// Hollows keep 50 units clear below the top edge; this applies only to the final
-				// top check, not to the height cut above it.
+				// Hollows keep 50 units clear below the top edge; a hollow too tall for that is
+				// cut down so it still fits below the margin.
 				num = 50;
+				if (aperture.Height > maxHeight - (double)num)
+				{
+					aperture.Height = maxHeight - (double)num;
+				}
 			}
 			if (aperture.MountingHeight + aperture.Height > maxHeight - (double)num)
 			{
