@@ -56,11 +56,11 @@ namespace ApertureCommands
                 }
             }
 
-            // The undo stores the raw old value, so undoing on a floor or ceiling adds the offset
-            // again.
+            // The undo stores the old value minus the offset, so undoing on a floor or ceiling
+            // restores the original height.
             aperture.MountingHeight = NewValue + offset;
 
-            return new ApertureMountingHeightCommand(Description, oldValue);
+            return new ApertureMountingHeightCommand(Description, oldValue - offset);
         }
     }
 }
