@@ -131,9 +131,8 @@ namespace ApertureCommands
                 }
                 else if (_owner is Mural)
                 {
-                    // Uses the saved mural's room. This assumes the mural that was current before
-                    // belongs to the same room.
-                    var room = _mural.Room;
+                    // Uses the owner mural's room, the same room whose state was saved.
+                    var room = ((Mural)_owner).Room;
                     room.CurrentMural = _mural;
                     room.CurrentFace = _backFace;
                 }
