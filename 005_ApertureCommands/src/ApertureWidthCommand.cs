@@ -49,14 +49,13 @@ namespace ApertureCommands
                 {
                     var cm = new UndoCumulativeCommand(this);
                     cm.Add(new RemoveRoomObjectCommand(apertureHost).InvokeWithUndo(true));
-                    // The undo holds no aperture reference, so it applies to whichever aperture is
-                    // current when it runs.
-                    cm.Add(new ApertureWidthCommand(Description, oldValue));
+                    // The undo holds the aperture reference, so it applies to this aperture.
+                    cm.Add(new ApertureWidthCommand(Description, oldValue, aperture));
                     return cm;
                 }
             }
 
-            return new ApertureWidthCommand(Description, oldValue);
+            return new ApertureWidthCommand(Description, oldValue, aperture);
         }
     }
 }
