@@ -36,9 +36,9 @@ namespace ApertureCommands
             var prevCornerTile = border.CornerTS != null ? border.CornerTS.MainTile : null;
             var straightBorder = border as StraightBorder;
             Point2D prevStartingPoint = straightBorder != null ? straightBorder.GetStartingPoint() : Point2D.NaN;
-            // The undo receives this command's thickness, which is NaN in auto mode, so the undo
-            // also recalculates the thickness.
-            double undoThickness = m_thickness;
+            // In auto mode the undo receives NaN, so the undo also recalculates the thickness;
+            // otherwise it receives the previous thickness.
+            double undoThickness = double.IsNaN(m_thickness) ? m_thickness : border.Thickness;
             double prevThickness = border.Thickness;
 
             // NaN means keep the row count: e.g. a thickness of 30 with tiles 10 high is 3 rows,
