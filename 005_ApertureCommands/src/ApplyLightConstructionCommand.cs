@@ -65,8 +65,8 @@ namespace ApertureCommands
 			if (halfAperture.IsFrontHalf)
 			{
 				// The front half is measured from the other side of the face, so its distance is
-				// the face width minus the opening width.
-				affineTransform = AffineTransform.GetTranslateInstance(halfAperture.Face.Construction.Width - this.construction.Width, this.construction.Location.Y);
+				// the face width minus the opening's location and width.
+				affineTransform = AffineTransform.GetTranslateInstance(halfAperture.Face.Construction.Width - this.construction.Location.X - this.construction.Width, this.construction.Location.Y);
 			}
 			else
 			{
