@@ -57,7 +57,11 @@ namespace ApertureCommands
       }
       else
       {
-        return PlaceLamp(Mirror);
+        Command lampCommand = PlaceLamp(Mirror);
+        if (lampCommand != null && lampCommand != DoNothing)
+        {
+          undoCommands.Insert(lampCommand);
+        }
       }
 
       // Returns DoNothing rather than an empty cumulative command, so nothing is added to undo.
