@@ -39,8 +39,7 @@ namespace ApertureCommands
 
             if (EffectiveRoom == null || EffectiveRoom.WallFaces.Count == 0)
             {
-                InsertRectangularWalls();
-                return Command.DoNothing;
+                return InsertRectangularWalls();
             }
 
             if (mTemplate.FaceData == null)
@@ -263,6 +262,9 @@ namespace ApertureCommands
                     }
                 }
 
+                if (currentFace == null)
+                    continue;
+
                 wfSpecific = currentFace;
                 foreach (var sani in loopedWF)
                 {
@@ -272,7 +274,7 @@ namespace ApertureCommands
                     CreateSpacifications(complexCommand, invertHinges, wfSpecific,
                     sani, templateMurals, wallsCreated, maxDist);
                     // Later walls of the same line go to the following room faces in order. A line
-                    // that has no matching face gives a null face here.
+                    // that has no matching face is skipped above.
                     wfSpecific = wfSpecific.NextInRoom;
                 }
             }
@@ -827,7 +829,7 @@ namespace ApertureCommands
 
             var placement = MapToRoom(template, templateBounds, roomBounds, angle, templateOrigin, roomOrigin);
             mural.GlobalConnector.Location = new Point3D(placement.Location, template.Location.Z);
-            mural.GlobalConnector.RotationZ = template.Angle + angle * 180 / Math.PI;
+            mural.GlobalConnector.RotationZ = template.Angle - angle * 180 / Math.PI;
             AlignConnector(placement.Connector, mural.GlobalConnector);
 
             Command command = new CreateMuralCommand(mural, placement.Connector, true).InvokeWithUndo();
@@ -959,7 +961,7 @@ namespace ApertureCommands
                 else if (toAperture < fromLineStart && available - (toAperture + props.Width) >= 0)
                     offset = invertHinges ? roomFace.Length - available + toAperture : available - toAperture - props.Width;
                 else if (available - fromLineStart - props.Width < 0)
-                    offset = invertHinges ? available - props.Width : 0;
+                    offset = invertHinges ? roomFace.Length - props.Width : 0;
 
                 return new Point2D(offset, props.Location.Y);
             }
@@ -1369,7 +1371,11 @@ namespace ApertureCommands
                 }
 
                 foreach (var mural in pair.Value.Murals)
-                    CreateMuralOnFace(face, false, mural, createdFaces);
+                {
+                    Command muralCommand = CreateMuralOnFace(face, false, mural, createdFaces);
+                    if (muralCommand != null)
+                        complexCommand.Insert(muralCommand);
+                }
             }
 
             complexCommand.Insert(roomObjects.InvokeWithUndo());
@@ -1386,11 +1392,18 @@ namespace ApertureCommands
 
             foreach (var sp in mTemplate.Sanitary)
             {
+                if (sp.RoomObjectToPlace == null)
+                    FillRoomObject(sp);
+
+                RoomObject ro = sp.RoomObjectToPlace;
+                if (ro == null)
+                    continue;
+
                 AbstractConnector connector = ConnectorUtil.GetNearestConnectorWithoutTops(EffectiveRoom, sp.Segment.Center, false, true);
-                sp.RoomObject.GlobalConnector.Location = sp.Location;
-                sp.RoomObject.GlobalConnector.RotationZ = sp.Angle;
-                AlignConnector(connector, sp.RoomObject.GlobalConnector);
-                complexCommand.Insert(new AddRoomObjectCommand(sp.RoomObject, connector).InvokeWithUndo());
+                ro.GlobalConnector.Location = sp.Location;
+                ro.GlobalConnector.RotationZ = sp.Angle;
+                AlignConnector(connector, ro.GlobalConnector);
+                complexCommand.Insert(new AddRoomObjectCommand(ro, connector).InvokeWithUndo());
 
                 if (templateMurals.ContainsKey(sp.RoomID))
                 {
@@ -1876,7 +1889,7 @@ namespace ApertureCommands
             SanitarySubCategoryTypes subCategory = objectType.SubCategory.Type;
 
             double gapBelow = subCategory == SanitarySubCategoryTypes.WashBasin || subCategory == SanitarySubCategoryTypes.Toilet
-                ? props.Height - props.Location.Z
+                ? props.Location.Z
                 : double.NaN;
             double heightTolerance = subCategory == SanitarySubCategoryTypes.MirrorCabinet ? 200 : double.NaN;
 
