@@ -30,7 +30,7 @@ namespace ApertureCommands
 		private double WindowSillLedgeFromWall { get; }
 		protected override Command DoCommand()
 		{
-			if (Get.CurLevel == null)
+			if (Get.CurLevel == null || Get.CurRoom == null)
 			{
 				return DoNothing;
 			}
