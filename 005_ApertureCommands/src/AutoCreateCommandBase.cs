@@ -85,7 +85,7 @@ namespace ApertureCommands
 
         public override Command Execute(Document document)
         {
-            PlanPageElement planPageElement = AssociatedMode.Object as PlanPageElement;
+            PlanPageElement planPageElement = AssociatedMode?.Object as PlanPageElement;
 
             // On a plan page, the page's own mode is validated rather than the page-element mode.
             if (!IsAssociatedModeValid(planPageElement?.AssociatedMode ?? AssociatedMode))
