@@ -74,21 +74,21 @@ namespace ApertureCommands
             // Placing is built before it is added, and the removal command is added after it, so
             // the cumulative order differs from the build order.
             CumulativeCommand placing = BuildLayoutCommand(room, Get.SaniSelector.LayoutManager.CurrentParameters);
+            cumulative.Add(placing);
+            cumulative.Add(removeOldSanWare);
 
-            // For a room other than the effective one the placing and removal commands are built
-            // but not returned.
+            // For a room other than the effective one the placing and removal commands are
+            // returned without the refresh.
             if (activeRoom)
             {
                 // Runs last so the floor selection reflects the new objects.
                 RefreshRoomCommand lastCommand = new RefreshRoomCommand("!");
-                cumulative.Add(placing);
-                cumulative.Add(removeOldSanWare);
                 cumulative.Add(lastCommand);
                 ChangeManager.PerformUpdate();
                 ChangeManager.Invalidate(room.Floor, ChangeAspect.Select | ChangeAspect.Selectable);
                 return cumulative;
             }
-            return DoNothing;
+            return cumulative;
         }
 
         public static CumulativeCommand BuildLayoutCommand(Room room, LayoutParameters parameters)
