@@ -167,7 +167,7 @@ namespace ApertureCommands
             var delRegionCommand = new UndoCumulativeCommand(this);
 
             // Delete after define regions
-            var regions = GetKitchenRegions(cfs);
+            var regions = GetKitchenRegions(cfs ?? faceRegionDict.Keys.ToList());
             var delCommand = CreateDeleteCommand(regions);
             if (delCommand != null && delCommand.Commands.Count > 0)
                 delRegionCommand.Add(delCommand.InvokeWithUndo(true));
@@ -530,6 +530,8 @@ namespace ApertureCommands
                 return null;
 
             IDMObject curIDMObject = curIDMObjectData.IDMObject;
+            if (curIDMObject == null)
+                return null;
             bool isSink = IsSink(curIDMObject);
             bool isBackWall = IsBackWallObject(curIDMObject);
             if (!isSink && !isBackWall &&
