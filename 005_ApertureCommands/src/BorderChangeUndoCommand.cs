@@ -57,7 +57,8 @@ namespace ApertureCommands
                 if (c.Region.ParentRegion == null)
                     continue;
 
-                c.Region.FullArea = c.PreviousArea;
+                if (c.PreviousArea != null)
+                    c.Region.FullArea = c.PreviousArea;
                 var tr = c.Region as TiledRegion;
                 if (tr != null)
                     tr.StartingPoint = c.StartingPoint;
