@@ -224,9 +224,8 @@ namespace ApertureCommands
                 {
                     // The old starting point is stored so the tile shift can be reversed.
                     tileMoves.Add(new Tuple<TiledRegion, Point2D>(tiledRegion, tiledRegion.StartingPoint));
-                    // The tile start moves by the translation value, which for non-line borders is
-                    // not the same as the area's shift.
-                    tiledRegion.StartingPoint += translation;
+                    // The tile start moves by the same shift as the area.
+                    tiledRegion.StartingPoint += fillTranslation;
                 }
             }
             region.InvalidateArea();
@@ -249,15 +248,15 @@ namespace ApertureCommands
                     start.LocationOnSurface = move.Transform(start.LocationOnSurface);
                     ChangeManager.Invalidate(start, ChangeAspect.Layout);
                     ChangeManager.Invalidate(prof.Edge, ChangeAspect.Layout);
-                    // The end is checked only after the start was moved, so an end corner whose
-                    // start was owned elsewhere stays where it is.
-                    if (prof.Edge.End.Edges[0] == prof.Edge)
-                    {
-                        var end = (PlaneCornerEdge)prof.Edge.End;
-                        end.LocationOnSurface = move.Transform(end.LocationOnSurface);
-                        ChangeManager.Invalidate(end, ChangeAspect.Layout);
-                        ChangeManager.Invalidate(prof.Edge, ChangeAspect.Layout);
-                    }
+                }
+                // The end is checked on its own, so an end corner moves even when its start is
+                // owned by another edge.
+                if (prof.Edge.End.Edges[0] == prof.Edge)
+                {
+                    var end = (PlaneCornerEdge)prof.Edge.End;
+                    end.LocationOnSurface = move.Transform(end.LocationOnSurface);
+                    ChangeManager.Invalidate(end, ChangeAspect.Layout);
+                    ChangeManager.Invalidate(prof.Edge, ChangeAspect.Layout);
                 }
             }
         }
