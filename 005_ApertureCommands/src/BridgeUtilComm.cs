@@ -314,6 +314,7 @@ namespace ApertureCommands
 			if (idmworktopObject == null && oldEqipComb.Item2 != null)
 			{
 				idmobject = oldEqipComb.Item1;
+				idmworktopObject = oldEqipComb.Item2;
 			}
 		    // The default-equipment worktop is fetched only when no worktop object was selected; a
 		    // selected worktop without an original leaves idmobject null.
@@ -343,8 +344,11 @@ namespace ApertureCommands
 
 	internal class GenerateRecessElementsCommand : IDMObjectEquipmentCreationCommand
 	{
+		private readonly List<IDMEquipmentProxy> recessEquipments;
+
 		public GenerateRecessElementsCommand(RoomObject roomObject, List<IDMEquipmentProxy> equipments) : base(roomObject, equipments)
 		{
+			this.recessEquipments = equipments;
 		}
 
 		protected override Command DoCommand()
@@ -371,7 +375,7 @@ namespace ApertureCommands
 					// Only sides where the worktop touches a surface get a recess element.
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(this.OwnerRoomObject.Connector, idmobjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementType)))
 					{
-						var newRecessElement = SanitaryPlacement.PlaceRecessElement((parent?.Connector ?? this.OwnerRoomObject.Connector), idmobjectData.IDMObject.Parent, recessElementType, this.OwnerRoomObject, 0, null);
+						var newRecessElement = SanitaryPlacement.PlaceRecessElement((parent?.Connector ?? this.OwnerRoomObject.Connector), idmobjectData.IDMObject.Parent, recessElementType, this.OwnerRoomObject, 0, this.recessEquipments);
 						this.AddRoomObjectToCommand(cumulativeCommand, newRecessElement.Item1, newRecessElement.Item2, idmobjectData.IDMObject.Parent, plinths);
 					}
 				}
