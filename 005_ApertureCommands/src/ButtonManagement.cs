@@ -48,8 +48,12 @@ namespace ApertureCommands {
 			if (null == groupConnector)
 			{
 				// Path used with the point constructor: the connector is looked up at
-				// connectorPoint with zero tolerance. A miss gives null and fails on Copy.
+				// connectorPoint with zero tolerance. A miss gives null and the command does nothing.
 				groupConnector = PlacementCommand.FindConnectorAt(this.connectorPoint, 0d);
+				if (null == groupConnector)
+				{
+					return Priteza.Framework.Command.Command.DoNothing;
+				}
 				// The group gets its own copy so that later edits do not change the found
 				// connector.
 				group.Connector = groupConnector.Copy();
