@@ -224,33 +224,33 @@ namespace ApertureCommands
                     {
                         if (thisLocationType == RoomElement.UserLocationTypes.Center)
                         {
-                            locationOffset += NewObject.Width / 2.0;
+                            locationOffset = NewObject.Width / 2.0;
                         }
                         else if (thisLocationType == RoomElement.UserLocationTypes.Right)
                         {
-                            locationOffset += NewObject.Width;
+                            locationOffset = NewObject.Width;
                         }
                     }
                     else if (objectLocationType == RoomElement.UserLocationTypes.Center)
                     {
                         if (thisLocationType == RoomElement.UserLocationTypes.Left)
                         {
-                            locationOffset -= NewObject.Width / 2.0;
+                            locationOffset = -NewObject.Width / 2.0;
                         }
                         else if (thisLocationType == RoomElement.UserLocationTypes.Right)
                         {
-                            locationOffset += NewObject.Width / 2.0;
+                            locationOffset = NewObject.Width / 2.0;
                         }
                     }
                     else if (objectLocationType == RoomElement.UserLocationTypes.Right)
                     {
                         if (thisLocationType == RoomElement.UserLocationTypes.Left)
                         {
-                            locationOffset -= NewObject.Width;
+                            locationOffset = -NewObject.Width;
                         }
                         else if (thisLocationType == RoomElement.UserLocationTypes.Center)
                         {
-                            locationOffset -= NewObject.Width / 2.0;
+                            locationOffset = -NewObject.Width / 2.0;
                         }
                     }
 
