@@ -74,6 +74,10 @@ namespace ApertureCommands
                     if (faceIndex >= 0)
                     {
                         room.Faces.RemoveAt(faceIndex);
+                        if (faceIndex < oldFaceIndex)
+                        {
+                            oldFaceIndex--;
+                        }
                     }
                     room.Faces.RemoveAt(oldFaceIndex);
                     room.Faces.Insert(oldFaceIndex, this.wall.FrontFace);
@@ -102,6 +106,10 @@ namespace ApertureCommands
                     if (faceIndex >= 0)
                     {
                         room.Faces.RemoveAt(faceIndex);
+                        if (faceIndex < oldFaceIndex)
+                        {
+                            oldFaceIndex--;
+                        }
                     }
                     room.Faces.RemoveAt(oldFaceIndex);
                     room.Faces.Insert(oldFaceIndex, this.wall.BackFace);
