@@ -28,7 +28,7 @@ namespace ApertureCommands
             // Walks backwards because removing an edge can shrink the list.
             for (int index = room.EdgeManager.Edges.Count - 1; index >= 0; index--)
             {
-                Edge currentEdge = CurRoom.EdgeManager.Edges[index];
+                Edge currentEdge = room.EdgeManager.Edges[index];
                 PlaneEdgeProfile planeEdgeProfile = currentEdge.Profile as PlaneEdgeProfile;
                 // Only edges whose plane profile border was auto-created are removed. Manually
                 // placed edges are kept.
@@ -36,14 +36,14 @@ namespace ApertureCommands
                 {
                     continue;
                 }
-                int countBefore = CurRoom.EdgeManager.Edges.Count;
+                int countBefore = room.EdgeManager.Edges.Count;
                 RemoveEdgeCommand removeEdgeCommand = new RemoveEdgeCommand(currentEdge);
                 Command command = removeEdgeCommand.Run();
                 if (command != null && command != Command.DoNothing)
                 {
                     undoCommand.Insert(command);
                 }
-                int countAfter = CurRoom.EdgeManager.Edges.Count;
+                int countAfter = room.EdgeManager.Edges.Count;
                 if (countBefore > countAfter)
                 {
                     // A removal may take more than one edge with it. The index is pulled back by
