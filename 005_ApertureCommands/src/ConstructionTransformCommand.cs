@@ -98,7 +98,10 @@ namespace ApertureCommands
                 {
                     cumulative = new ConvertMuralToFreeCommand(CommandsStrings.CONVERT_INTO_FREE_MURAL, mural).InvokeWithUndo();
                     mural = Get.CurMural;
-                    mural.Connector = connector;
+                    if (connector != null)
+                    {
+                        mural.Connector = connector;
+                    }
                 }
             }
             else if (connector != null)
