@@ -158,12 +158,14 @@ namespace ApertureCommands
                 }
             }
 
-            // The result joins the original's group: the new group when elements were created,
-            // else the current wall.
+            // The result joins the original's group: the new group when several elements were
+            // created, the single element when one was, else the current wall.
             if (group != null)
             {
-                if (created.Count > 0)
+                if (created.Count > 1)
                     group.Add(Get.CurRoom.CurrentGroupObject);
+                else if (created.Count == 1)
+                    group.Add(created[0]);
                 else
                     group.Add(Get.CurRoom.CurrentMural);
             }
