@@ -141,10 +141,11 @@ namespace ApertureCommands {
             // outline rather than one wall at a time.
             ImportCommands.CreateNormalizeImportCommand(true).Invoke(true);
             Priteza.Framework.Get.CurLevel.Knots.DeselectAll();
-            // Selects only the last knot before connecting; with no walls imported and an empty
-            // knot list, the index becomes -1.
-            Priteza.Framework.Get.CurLevel.Knots.Select(
-                Priteza.Framework.Get.CurLevel.Knots[Priteza.Framework.Get.CurLevel.Knots.Count - 1]);                    
+            // Selects only the last knot before connecting; with an empty knot list nothing is
+            // selected.
+            if (Priteza.Framework.Get.CurLevel.Knots.Count > 0)
+                Priteza.Framework.Get.CurLevel.Knots.Select(
+                    Priteza.Framework.Get.CurLevel.Knots[Priteza.Framework.Get.CurLevel.Knots.Count - 1]);                    
             new ConnectKnotsCommand("Connect wallKnot").Invoke(true);   
         }
         
@@ -276,11 +277,11 @@ namespace ApertureCommands {
                     new ApertureConstructor(type, (fname is null) ? string.Empty : fname.ToString()).Construct(null);
                     
                 var s = data.Location;                
-                // A missing direction key casts to a null string, and calling ToString on it
-                // throws, so both keys are effectively required.
-                if (!System.Enum.TryParse(((string)aperture.GetValue("opening_direction")).ToString(), out 
+                // A missing direction key casts to a null string, which fails to parse and falls
+                // back to the default direction.
+                if (!System.Enum.TryParse((string)aperture.GetValue("opening_direction"), out 
                 OpeningDirections opening_direction)) opening_direction = OpeningDirections.Left;
-                if (!System.Enum.TryParse(((string)aperture.GetValue("hinges_direction")).ToString(), out 
+                if (!System.Enum.TryParse((string)aperture.GetValue("hinges_direction"), out 
                 HingesDirections hinges_direction)) hinges_direction = HingesDirections.Up;
                 
                 if (data.Width > 0) t.Width = data.Width;
@@ -361,9 +362,10 @@ namespace ApertureCommands {
                 
                 if (!(c is null)) {
                     if (!(is_horizontal is null) && (bool)is_horizontal) {
+                        // A horizontal niche with fewer than two valid faces is skipped.
+                        if (parts is null)
+                            continue;
                         var lightFaces = new LightFaceCollection();
-                        // The horizontal branch iterates parts without a null check, so a
-                        // horizontal niche with fewer than two valid faces throws here.
                         foreach (var p in parts)
                             lightFaces.Add(new LightFace(p));
                         ApertureUtilities.AddHorizontalHollow(lightFaces, c.Construction);                    
