@@ -890,7 +890,7 @@ namespace ApertureCommands
             // on. Ceilings are skipped above.
             if (!(a is ConstructiveAperture && ((ConstructiveAperture)a).DepthCalculation != DepthCalculation.Default) && AutoAdjustPosition)
             {
-                if (!double.IsNaN(subtract) && face.Construction != null)
+                if (!double.IsNaN(subtract) && face?.Construction != null)
                 {
                     double th = face.Construction.Thickness;
                     // The result is kept within 0..thickness. For example, thickness 300, subtract
