@@ -196,11 +196,13 @@ namespace ApertureCommands
 			                var edge = other;
 
 			                // Walks forward from the end neighbour collecting every profile in the
-			                // chain, so all of them move to the merged border. This loop does not
-			                // stop on a ring of edges.
+			                // chain, so all of them move to the merged border. This loop stops on
+			                // reaching an edge already visited.
+			                var visited = new HashSet<Edge> { _edge, other };
 			                while (edge.End.Edges.Count == 2)
 			                {
 			                    edge = edge == edge.End.Edges[0] ? edge.End.Edges[1] : edge.End.Edges[0];
+			                    if (!visited.Add(edge)) break;
 			                    profiles.Add(edge.Profile as PlaneEdgeProfile);
 			                }
 
