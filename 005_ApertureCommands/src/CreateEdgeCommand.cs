@@ -177,8 +177,7 @@ internal partial class CreateEdgeCommand : RoomCommand
     if (sharesFirst == 0)
     {
       PlaneSurface other = second.Surface1 != first.Surface2 && second.Surface1 != first.Surface3 ? second.Surface1 : (second.Surface2 != first.Surface2 && second.Surface2 != first.Surface3 ? second.Surface2 : second.Surface3);
-      // The ownership check always uses the first corner's Surface1 construction, whichever
-      // surface is unshared.
+      // The ownership check uses the construction of the first corner's unshared surface.
       if (ReferenceEquals(first.Surface1.Construction, other.Construction))
         return false;
       return first.Surface1.GlobalPlane.Distance(other.GlobalPlane.BasePoint) < 1.0;
@@ -186,7 +185,7 @@ internal partial class CreateEdgeCommand : RoomCommand
     if (sharesSecond == 0)
     {
       PlaneSurface other = second.Surface1 != first.Surface1 && second.Surface1 != first.Surface3 ? second.Surface1 : (second.Surface2 != first.Surface1 && second.Surface2 != first.Surface3 ? second.Surface2 : second.Surface3);
-      if (ReferenceEquals(first.Surface1.Construction, other.Construction))
+      if (ReferenceEquals(first.Surface2.Construction, other.Construction))
         return false;
       if (first.Surface2.GlobalPlane.Distance(other.GlobalPlane.BasePoint) < 1.0)
         return true;
@@ -194,7 +193,7 @@ internal partial class CreateEdgeCommand : RoomCommand
     if (sharesThird == 0)
     {
       PlaneSurface other = second.Surface1 != first.Surface1 && second.Surface1 != first.Surface2 ? second.Surface1 : (second.Surface2 != first.Surface1 && second.Surface2 != first.Surface2 ? second.Surface2 : second.Surface3);
-      if (ReferenceEquals(first.Surface1.Construction, other.Construction))
+      if (ReferenceEquals(first.Surface3.Construction, other.Construction))
         return false;
       if (first.Surface3.GlobalPlane.Distance(other.GlobalPlane.BasePoint) < 1.0)
         return true;
