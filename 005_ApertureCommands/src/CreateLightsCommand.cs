@@ -79,7 +79,8 @@ namespace ApertureCommands
 			{
 				Light lt = light.Copy();
 				lt.Location2D = loc[i];
-				lt.MountingHeight = mountingHeight;
+				if (!double.IsNaN(mountingHeight))
+					lt.MountingHeight = mountingHeight;
 				resourceLights.Add(lt);
 			}
 		}
