@@ -81,12 +81,11 @@ namespace ApertureCommands
                     undoCommand.Insert(new CreatePlinthCommand(leftRoomObject).InvokeWithUndo(true));
                 }
             }
-            // Neighbour rebuilds above are already executed and held in undoCommand, but returning
-            // DoNothing here discards that cumulative, so they are not part of this command's
-            // undo.
+            // Neighbour rebuilds above are already executed and held in undoCommand, so that
+            // cumulative is returned to keep them part of this command's undo.
             if (!this.RequiresPlinth(idmObject))
             {
-                return Priteza.Framework.Command.Command.DoNothing;
+                return undoCommand.Commands.Count > 0 ? undoCommand : Priteza.Framework.Command.Command.DoNothing;
             }
             groupRoomObjects = new System.Collections.Generic.List<Priteza.Datamodel.Architect.RoomObject>();
             proxies = new System.Collections.Generic.List<Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment.IDMEquipmentProxy>();
