@@ -81,7 +81,7 @@ namespace ApertureCommands
             if (!CabinetPlacementBase.IsStandardCarcaseShape(iobject))
             {
               AffineTransform matrix2D = this.roomObject.GetMatrix2D();
-              Point2D P1 = matrix2D.Transform(Point2D.Zero);
+              Point2D P1 = matrix2D.Transform(new Point2D(isRightSide ? this.roomObject.Width : 0.0, 0.0));
               Point2D P2 = matrix2D.Transform(new Point2D(isRightSide ? this.roomObject.Width : 0.0, this.roomObject.Thickness));
               // For a non-standard carcase, a wall face found along the side segment within the
               // given clearance blocks the plinth, since it would run into the wall.
@@ -266,7 +266,9 @@ namespace ApertureCommands
         }
         if (plinthRO2 == null)
         {
-          CreatePlinthCommand2.AddPlinth(command, neighbour.cabinetRo, neighbour.idmCabinet, plinthSideType);
+          RoomObject plinthRo = CreatePlinthCommand2.AddPlinth(command, neighbour.cabinetRo, neighbour.idmCabinet, plinthSideType);
+          if (plinthRo != null && Math.Abs(plinthRo.Width - (neighbourThickness - cabinetThickness)) > 1.0)
+            CreatePlinthCommand2.ResizeAndMovePlinth(command, neighbour.cabinetRo, plinthRo, (IDMPlinthObject) plinthRo.SanitaryObject.GetIDMObjectData().IDMObject, neighbourThickness - cabinetThickness);
         }
         else
         {
