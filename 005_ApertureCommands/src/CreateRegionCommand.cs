@@ -62,7 +62,8 @@ namespace ApertureCommands
             texturedRegion.RegionType = isLightConstruction ? RegionTypes.TextureRegion : this._regionType;
             texturedRegion.FullArea = this._area.Clone();
             texturedRegion.AllocationType = this._regionAllocationType;
-            texturedRegion.ConstructionShape = null;
+            // The region keeps the shapes of its construction.
+            texturedRegion.ConstructionShape = light.GetConstruction();
 
             // The origin and X axis are put into construction space through the view matrix, but
             // only when a view is known.
