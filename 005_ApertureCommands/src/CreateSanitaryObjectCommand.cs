@@ -710,7 +710,10 @@ namespace ApertureCommands
                     {
                         break;
                     }
-                    list3.Insert(j, list[j]);
+                    if (!list3.Contains(list[j]))
+                    {
+                        list3.Insert(j, list[j]);
+                    }
                 }
             }
             return (list, list2, list3, list4);
