@@ -129,8 +129,7 @@ namespace ApertureCommands
                             // execute operation to get the grout
                             var obj = Get.OperationManager.Execute("View3D::object GetPickedObject(Point3D, Vector3D)", origin, direction);
                             // A hit on a tiled region gives its grout. A hit on a single tile
-                            // gives its parent tiled region's grout. Any other hit moves on to the
-                            // following segments.
+                            // gives its parent tiled region's grout. Any other hit gives no grout.
                             TiledRegion tiledRegion = obj as TiledRegion;
                             if (tiledRegion != null)
                             {
@@ -142,6 +141,8 @@ namespace ApertureCommands
                             {
                                 return tileRegion.TiledRegion?.JointSettings?.Grout;
                             }
+
+                            return null;
                         }
                         // otherwise continue
                     }
