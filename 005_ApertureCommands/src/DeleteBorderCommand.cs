@@ -42,7 +42,7 @@ namespace ApertureCommands
             CumulativeCommand command = new CumulativeCommand(Description);
             // A simple-border parent is deleted first and its undo is added to the cumulative
             // command.
-            if (RegionCommands.CurrentRegion.ParentRegion is SimpleBorderRegion)
+            if (m_border == null && RegionCommands.CurrentRegion.ParentRegion is SimpleBorderRegion)
                 command.Insert(new DeleteRegionCommand2(RegionCommands.CurrentRegion.ParentRegion, false, false).Execute());
             
             if (m_border != null)
