@@ -256,7 +256,7 @@ namespace ApertureCommands
 			Vector2D globalDirection = WashbasinFace.GlobalDirection;
 			Vector2D v = -globalDirection.Normal();
 			double val = Washbasin.Width;
-			if (Washbasins.Count > 1)
+			if (Washbasins.Count == 1)
 			{
 				val /= 2.0;
 			}
@@ -413,6 +413,7 @@ namespace ApertureCommands
 			double val2 = yFull - 50.0;
 			List<Segment2D> list = GetFreeSegments(segment, WashbasinFace, num, val2, val, area);
 			Vector2D vector2D = new Vector2D(segment.P1, segment.P2);
+			vector2D.Normalize();
 			
 			List<Segment2D> source;
 			List<Segment2D> list2;
