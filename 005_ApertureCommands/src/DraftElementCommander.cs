@@ -186,9 +186,13 @@ namespace ApertureCommands
             }
             else
             {
-                // The colour argument is used only on the draft path. On a page the symbol is
-                // built without it.
+                // On a page the symbol is built first and the colour is set after construction.
                 OutputSymbol outputSymbol = OutputSymbolConstructor.Construct(associatedMode, filepath, location, size);
+                SimpleOutputSymbol simpleOutputSymbol = outputSymbol as SimpleOutputSymbol;
+                if (simpleOutputSymbol != null)
+                {
+                    simpleOutputSymbol.Color = color;
+                }
                 
                 OutputPageCommands.InsertNamedPageElement(CommandsStrings.CREATE_OUTPUT_SYMBOL,
                     Get.CurrentCustomPage,
