@@ -28,6 +28,8 @@ namespace ApertureCommands
 
         private FreeOutlinedMural mural;
 
+        private Vector2D offset;
+
         public DrawOutlinedMuralCommand(OutlineConstruction construction, AbstractConnector connector)
             : base(CommandsStrings.DRAW_OUTLINED_FREE_MURAL)
         {
@@ -54,7 +56,7 @@ namespace ApertureCommands
             var mural = this.mural;
             var outlinedConstruction = construction.CreateOutlineConstruction();
             outlinedConstruction.Invalidate();
-            var dx = new Vector2D();
+            var dx = mural == null ? new Vector2D() : offset;
 
             if (mural == null)
             {
@@ -85,10 +87,11 @@ namespace ApertureCommands
                 outlinedConstruction.JoinCornersWithArea = false;
                 construction.JoinCornersWithArea = false;
                 this.mural = mural;
+                offset = dx;
             }
 
             // The offset is subtracted from the connector location so the moved outline still
-            // appears where it was drawn; on redo dx is zero.
+            // appears where it was drawn; on redo the offset of the first run is reused.
             var outerLocation = connector.Location - new Vector3D(dx, 0);
 
             mural.Connector = connector;
