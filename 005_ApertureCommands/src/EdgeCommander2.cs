@@ -446,12 +446,12 @@ namespace ApertureCommands
                 Surface leftSurface = edge.Left;
                 Surface rightSurface = edge.Right;
                 List<Surface> surfaces = new List<Surface>();
-                // Looks for the one fully connected face of the left construction. With none or
-                // several, the longest face is used.
+                // Looks for the one fully connected face of the left construction. With several,
+                // the longest of them is used; with none, the longest face.
                 foreach (ConstructionFace constructionFace in leftSurface.Construction.Faces)
                     if (constructionFace.Surface.MainRegion.IsFullConnected())
                         surfaces.Add(constructionFace.Surface);
-                // This collection is filled but never read in this method.
+                // This collection holds the candidate faces for the longest-face search.
                 FaceCollection faceCollection = new FaceCollection();
                 if (surfaces.Count == 1)
                     surfaceToSelect = surfaces[0];
@@ -464,7 +464,7 @@ namespace ApertureCommands
                             faceCollection.Add(surface.Face);
 
                     double maxSurfaceLength = 0;
-                    foreach (ConstructionFace constructionFace in leftSurface.Construction.Faces)
+                    foreach (ConstructionFace constructionFace in faceCollection)
                     {
                         if (constructionFace.Length > maxSurfaceLength)
                         {
