@@ -512,7 +512,7 @@ namespace ApertureCommands
 
 						if (isMural && surface.Construction == surface2.Construction)
 						{
-							if (surface.Face.IsTopSideBeveled || surface.Face.IsBottomSideBeveled)
+							if (surface2.Face.IsTopSideBeveled || surface2.Face.IsBottomSideBeveled)
 								continue;
 						}
 						else if (!CanContainEdge(surface2))
