@@ -53,7 +53,10 @@ namespace ApertureCommands
 				selected.Add(edge);
 				// With nothing selected, the first click also keeps the edge that was already
 				// current, so two edges end up selected.
-				selected.Add(CurrentEdgeManager.CurrentEdge);
+				if (CurrentEdgeManager.CurrentEdge != null && CurrentEdgeManager.CurrentEdge != edge)
+				{
+					selected.Add(CurrentEdgeManager.CurrentEdge);
+				}
 			}
 			else if (selected.Contains(edge))
 			{
