@@ -26,6 +26,8 @@ namespace ApertureCommands
         protected override void OnInitialize()
         {
             // Selects the stored light first when it differs from the current one.
+            if (_light == null)
+                _light = Get.CurLight;
             if ((object)Get.CurLight != _light)
                 new LightSelectCommand(_light).Invoke(true);
 
