@@ -184,6 +184,7 @@ namespace ApertureCommands
                 // Floor edits are committed as one command with the whole edited copy.
                 new SetElevationSegmentsCommand(OriginalData, SegmentsCopy).Invoke(true); //реальное редактирование
             }
+            EditingSegmentIndex = -1;
             SegmentsCopy = null;
         }
 
