@@ -303,7 +303,7 @@ namespace ApertureCommands
                 {
                     minX = low - edgeOffset;
                 }
-                var delta = bounds.MinX + minX;
+                var delta = minX - bounds.MinX;
                 // A change is applied only within MaxFitDistance; otherwise this edge keeps its
                 // current position.
                 if (Math.Abs(delta) <= MaxFitDistance)
@@ -367,7 +367,7 @@ namespace ApertureCommands
                 {
                     minY = low - edgeOffset;
                 }
-                var delta = bounds.MinY + minY;
+                var delta = minY - bounds.MinY;
                 if (Math.Abs(delta) <= MaxFitDistance)
                 {
                     bounds.Y = minY;
