@@ -63,7 +63,7 @@ namespace ApertureCommands
             {
                 vector2D = standardMural.GetMatrix2D().Transform(Vector2D.OrtX) * tuple.Item1;
             }
-            if (list[1].Item1 != null && !double.IsNaN(tuple.Item2))
+            if (list[2].Item1 != null && !double.IsNaN(tuple.Item2))
             {
                 vector2D += standardMural.GetMatrix2D().Transform(Vector2D.OrtY) * tuple.Item2;
             }
