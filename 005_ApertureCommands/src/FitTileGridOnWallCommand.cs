@@ -282,7 +282,7 @@ namespace ApertureCommands
 			}
 			else
 			{
-				var delta = normal * wallFace.GlobalDirection > 0 ? bounds.MinY - original.MinY : original.MaxY - bounds.MaxY;
+				var delta = normal * wallFace.GlobalDirection > 0 ? bounds.MinX - original.MinX : original.MaxX - bounds.MaxX;
 				if (Math.Abs(delta) > 0)
 					command.Add(new TranslateElementsCommand("setLocation", elements, new Vector3D(normal * delta, 0), WorkModes.XWall, false));
 
