@@ -192,6 +192,15 @@ namespace ApertureCommands
                             // to match the reversed order.
                             q.SetCurve(p2, center, p1);
                         }
+                        else if (curve is CubicCurve2D)
+                        {
+                            CubicCurve2D c = (CubicCurve2D)curve;
+                            Point2D c1 = ReverseConstructionCommand(mirror, c.GetCtrlP1());
+                            Point2D c2 = ReverseConstructionCommand(mirror, c.GetCtrlP2());
+                            // Both control points are mirrored and their order reversed along
+                            // with the swapped endpoints.
+                            c.SetCurve(p2, c2, c1, p1);
+                        }
                         else
                         {
                             curve.SetP1(p2);
