@@ -217,9 +217,9 @@ internal class TileDecorationCommand : Command
 			}
 			foreach (DecorationTile existing in tileRegion.TiledRegion.DecorationMap)
 			{
-				// If this tile already has a decoration and the tile equals the decoration tile,
+				// If this tile already has a decoration and that decoration equals the decoration tile,
 				// nothing changes and no undo entry is made.
-				if (existing.TileRegion == tileRegion && tileRegion.Tile == decoTile)
+				if (existing.TileRegion == tileRegion && existing.DecoTile.TileID == decoTile.TileID)
 				{
 					return Command.DoNothing;
 				}
