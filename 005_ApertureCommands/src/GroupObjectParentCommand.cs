@@ -36,8 +36,8 @@ namespace ApertureCommands
 		{
 			var room = Get.CurRoom;
 			group.SetParent(oldScene);
-			// A null old group is not guarded and would be checked and added to the room as is.
-			if (!room.GroupObjects.Contains(oldScene))
+			// A null old group is not added to the room.
+			if (oldScene != null && !room.GroupObjects.Contains(oldScene))
 			{
 				room.GroupObjects.Add(oldScene);
 			}
