@@ -24,7 +24,7 @@ namespace ApertureCommands
 			{
 				// Hidden when more than one group is selected, so the command always works on a
 				// single current group.
-				if (Get.CurRoom.GroupObjects.Selected.Count > 1)
+				if (Get.CurRoom == null || Get.CurRoom.GroupObjects.Selected.Count > 1)
 				{
 					return false;
 				}
@@ -59,6 +59,7 @@ namespace ApertureCommands
 			// differs from it.
 			if (Get.GetCurrentGroupObject() != curMcObj)
 			{
+				curMcObj = Get.GetCurrentGroupObject();
 				SanitaryCategoryResolver.EditFirstObjectInEditedGroup(curMcObj);
 			}
 
