@@ -173,7 +173,7 @@ namespace ApertureCommands
             }
 
             // When border-removal steps were collected, the region undo joins them. Otherwise the
-            // plain reference command is returned alone.
+            // plain reference command is returned alone unless objects are relocated below.
             undo = new RegionReferenceCommand(command, region, parent, isFill, index);
             if (undoCommand.Commands.Count > 0)
                 undoCommand.Insert(undo);
@@ -197,6 +197,8 @@ namespace ApertureCommands
                       TileRegionCommand.RelocateObjectsOnSurface(parent.Surface, area, 0f, thickness);
                     if (moved != null)
                     {
+                        if (undoCommand.Commands.Count == 0)
+                            undoCommand.Insert(undo);
                         foreach (Tuple<RoomObject, Priteza.Geom3D.Point3D> item in moved)
                             undoCommand.Add(new SetElementLocationCommand("!", (RoomElement)item.Item1, item.Item2));
                     }
