@@ -254,7 +254,7 @@ public SetCurrentFaceCommand(PlacementCommand parent, ConstructionFace face) : b
             // be found afterwards.
             List<ConstructionFace> cfs = freeMural.Faces.GetAsCollection();
 
-            base.DoCommand();
+            Command result = base.DoCommand();
             freeMural.SetOutlineConstruction(outlinedConstruction);
 
             // Only faces that no longer belong to the mural are invalidated; faces that were kept
@@ -263,7 +263,7 @@ public SetCurrentFaceCommand(PlacementCommand parent, ConstructionFace face) : b
             if (!freeMural.Faces.Contains(cff))
                 ChangeManager.Invalidate(cff, ChangeAspect.FMURAL_C_F_Changed);
 
-            return base.DoCommand();
+            return result;
         }
     }
 }
