@@ -474,7 +474,7 @@ namespace ApertureCommands
 
         private Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties FindBaseCabinetById(int id)
         {
-            foreach (List<Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties> baseCabinet in template.BaseCabinets)
+            foreach (List<Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties> baseCabinet in template.BaseCabinets ?? new List<List<Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties>>())
             {
                 foreach (Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties item in baseCabinet)
                 {
@@ -596,7 +596,7 @@ namespace ApertureCommands
                     }
                 }
             }
-            return result ?? ((Priteza.Datamodel.Architect.WallFace)EffectiveRoom.WallFaces[startIndex]).PrevInRoom;
+            return result ?? (startIndex < 0 ? null : ((Priteza.Datamodel.Architect.WallFace)EffectiveRoom.WallFaces[startIndex]).PrevInRoom);
         }
 
         private Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties FirstWithLine(List<Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties> run)
@@ -877,7 +877,7 @@ namespace ApertureCommands
             if (leadingRun == null && mainRun.Count > 1 && mainRun[0].Line == null && mainRun[mainRun.Count - 1].Line != null && !((Priteza.Geom2D.StreightLine2D)mainRun[mainRun.Count - 1].Segment).P2.Equals(((Priteza.Geom2D.StreightLine2D)mainRun[mainRun.Count - 1].Line).P2, 1.0))
             {
                 leadingRun = new List<Priteza.Framework.XmlSerializers.KitchenTemplateObjectProperties>();
-                for (int j = 0; j < mainRun.Count && mainRun[0].Line == null; j++)
+                while (mainRun.Count > 0 && mainRun[0].Line == null)
                 {
                     leadingRun.Add(mainRun[0]);
                     mainRun.RemoveAt(0);
