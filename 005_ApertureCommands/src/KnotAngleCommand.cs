@@ -41,7 +41,7 @@ namespace ApertureCommands
                             break;
                         }
                     }
-                    if (prevWall == null)
+                    if (prevWall == null || !double.IsNaN(prevWall.Radius))
                         return new RotateWall(Description, angle).BuildCommand(level);
 
                     if (ConnectedWall)
