@@ -352,8 +352,8 @@ namespace ApertureCommands
 			int indexWall = level.Walls.IndexOf(wallToKeep);
 			if (KeepIsStart && (indexWall == 0))
 			{
-				level.Walls.InsertRange(level.Walls.Count - 1, wallsFromMove);
-				if (room != null) room.WallFaces.InsertRange(room.WallFaces.Count - 1, faces);
+				level.Walls.InsertRange(level.Walls.Count, wallsFromMove);
+				if (room != null) room.WallFaces.InsertRange(room.WallFaces.Count, faces);
 			}
 			else
 			{
@@ -689,8 +689,9 @@ namespace ApertureCommands
 					{
 						if (!sourceKnot.Walls.Contains(w))
 						{
-							if (!changedWalls.Contains(w))
-                                changedWalls.Add(w);
+							if (changedWalls.Contains(w))
+								continue;
+							changedWalls.Add(w);
 
 							CollectMovedElements(Get.CurRoom, w, moveDelta, historyChilds);
 							
