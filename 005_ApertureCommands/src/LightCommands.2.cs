@@ -468,9 +468,8 @@ namespace ApertureCommands
 		{
 			var oldV = light.IntensityLumen;
 			light.IntensityLumen = v;
-			// The undo command carries no light, so it falls back to the current light when it
-			// runs.
-			return new BrightnessCommand(oldV, PreviousAutoSettings);
+			// The undo command carries the changed light, so it restores that same light.
+			return new BrightnessCommand(light, oldV, PreviousAutoSettings);
 		}
 	}
 	#endregion
@@ -812,6 +811,7 @@ namespace ApertureCommands
 			Description = CommandsStrings.TRANSFORM_LIGTH;
             LightContainer = lightContainer ?? throw new ArgumentNullException("lightContainer");
             LightData = lightData;
+            MountingHeight = double.NaN;
 		}
 		#endregion
 
@@ -836,8 +836,8 @@ namespace ApertureCommands
 				return Command.DoNothing;
 			}
 
-            // MountingHeight is 0 when never set in this class, so a NaN height only reaches this
-            // fallback when a subclass passes NaN.
+            // MountingHeight is NaN unless a subclass sets it, so this fallback uses the height of
+            // the first old light.
             if(double.IsNaN(MountingHeight))
             {
                 MountingHeight = oldLights[0].MountingHeight;
