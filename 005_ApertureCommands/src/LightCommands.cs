@@ -87,7 +87,7 @@ namespace ApertureCommands
 
             // Side effect: the current light is appended to the caller's collection, so the
             // caller's list grows by one when the current light was not already in it.
-            if (!lights.Contains(Get.CurLight))
+            if (Get.CurLight != null && !lights.Contains(Get.CurLight))
             {
                 lights.Add(Get.CurLight);
             }
