@@ -390,8 +390,8 @@ namespace ApertureCommands
 				}
 				else
 				{
-					// This also changes the light's height directly before the command records it.
-					double height = l.MountingHeight += delta;
+					// The command itself changes the light's height, so it can record the old one.
+					double height = l.MountingHeight + delta;
 					comm.Insert(new LightMountingHeightCommand(l, height, false));
 				}
 			}
