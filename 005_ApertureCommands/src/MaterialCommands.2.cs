@@ -358,9 +358,8 @@ namespace ApertureCommands
         {
             double oldValue = material.UVTransform.Width;
             material.UVTransform.Width = value;
-            // Unlike the other texture setters, this invalidates with ButtonHierarchy rather than
-            // Redraw.
-            ChangeManager.Invalidate(material.Surface, ChangeAspect.ButtonHierarchy);
+            // Like the other texture setters, this invalidates with Redraw.
+            ChangeManager.Invalidate(material.Surface, ChangeAspect.Redraw);
             return oldValue;
         }
 
