@@ -84,8 +84,8 @@ namespace ApertureCommands
 
         protected override double GetNorthAngle(Level receiver)
         {
-            // The north angle is measured from the sun azimuth turned by 180 degrees.
-            return receiver.Document.Sun.Azimuth - 180;
+            // The north angle is the sun azimuth reflected, that is 180 degrees minus it.
+            return 180 - receiver.Document.Sun.Azimuth;
         }
     }
 
@@ -143,10 +143,18 @@ namespace ApertureCommands
     public class RotateLevelCommand2 : LevelEditCommand
     {
         private readonly double angle;
+        private readonly bool hasRotationCenter;
+        private readonly Point2D rotationCenter;
 
         public RotateLevelCommand2(string s, double ang) : base(s)
         {
             angle = ang;
+        }
+
+        private RotateLevelCommand2(string s, double ang, Point2D c) : this(s, ang)
+        {
+            rotationCenter = c;
+            hasRotationCenter = true;
         }
 
         protected double Angle
@@ -157,11 +165,10 @@ namespace ApertureCommands
         public override Command BuildCommand(Level receiver)
         {
             if (receiver.Walls.Count == 0) return DoNothing;
-            Point2D center = receiver.BoundingRectangle.Center;
+            Point2D center = hasRotationCenter ? rotationCenter : receiver.BoundingRectangle.Center;
             RotateLevelAround(receiver, center);
-            // The undo is the same rotation with the angle negated, about the bounding centre at
-            // that time.
-            return new RotateLevelCommand2(base.Description, -angle);
+            // The undo is the same rotation with the angle negated, about the same centre.
+            return new RotateLevelCommand2(base.Description, -angle, center);
         }
 
         protected void RotateLevelAround(Level receiver, Point2D center)
