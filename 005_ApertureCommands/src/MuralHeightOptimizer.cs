@@ -80,6 +80,10 @@ namespace ApertureCommands
 			double originalMuralHeight = m.Height;
 			foreach (ConstructionFace face in m.Faces)
 			{
+				if (m.Height != originalMuralHeight)
+				{
+					break;
+				}
 				// Walks the master region's hierarchy so slave surfaces are read through the
 				// region that owns the tiling.
 				foreach (Region semiRegion in (face.Surface.MainRegion.IsMaster ? face.Surface.MainRegion : face.Surface.MainRegion.MasterRegion).RegionsInHiererhy)
@@ -219,11 +223,10 @@ namespace ApertureCommands
 				if (e is RoomObject && (e as RoomObject).SanitaryObject != null)
 				{
 					SanitaryObjectType soType = (e as RoomObject).SanitaryObject.GetObjectType();
-					// This compares the object top relative to the mural base but stores it as an
-					// absolute height.
+					// This compares and stores the object top relative to the mural base.
 					if (soType != null && (int)soType.SubCategory.Type == 503000 && calcLimit < e.GlobalMountingHeight + e.Height - m.GlobalMountingHeight)
 					{
-						calcLimit = e.GlobalMountingHeight + e.Height;
+						calcLimit = e.GlobalMountingHeight + e.Height - m.GlobalMountingHeight;
 					}
 				}
 			}
