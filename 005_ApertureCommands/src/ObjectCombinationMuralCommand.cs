@@ -43,9 +43,9 @@ namespace ApertureCommands
                 }
             }
 
-            // Returns DoNothing rather than the cumulative, so a shower drain tiling already added
-            // above is dropped when there are no murals.
-            if (!Combination.Murals.Any()) { return DoNothing; }
+            // Returns the cumulative, so a shower drain tiling already added above is kept when
+            // there are no murals.
+            if (!Combination.Murals.Any()) { return cumulative; }
 
             Wall wall = Combination.Connector.Parent as Wall;
             Surface surface;
@@ -54,13 +54,13 @@ namespace ApertureCommands
             if (wall == null)
             {
                 if (!(Combination.Connector is Priteza.Datamodel.Architect.Connectors.SideFaceConnector sideConnector))
-                { return DoNothing; }
+                { return cumulative; }
                 surface = sideConnector.Face.Surface;
             }
             else { surface = wall.BackFace.Surface; }
 
             Region region = surface.MainRegion.FillRegion;
-            if (region == null) { return DoNothing; }
+            if (region == null) { return cumulative; }
 
             var floorTileBoard = GetFloorTileBoard();
             var floorSchema = GetFloorSchema();
