@@ -182,8 +182,7 @@ namespace ApertureCommands
             var distance = wcCenter.DistanceSqr(proj3d);
             if (distance < 1)
             {
-              surface = s;
-              break;
+              return s;
             }
 
             // Otherwise the surface with the smallest squared distance found so far is kept. The
