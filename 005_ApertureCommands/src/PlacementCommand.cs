@@ -907,11 +907,11 @@ namespace ApertureCommands
                         element.GlobalMountingHeight = mh;
                     }
 
-                    // Wall distance is enforced only away from openings and curved faces; the
-                    // larger of the default and the current value is used.
+                    // Wall distance is enforced only away from openings and curved faces; it is
+                    // reset to the default value.
                     if (!openingEx && !(((SideFaceConnector)connector).Face.Shape is Arc2D))
                     {
-                        element.DistanceY = Math.Max(element.GetDefaultWallDistance(), element.DistanceY);
+                        element.DistanceY = element.GetDefaultWallDistance();
                     }
 
                     if (!(connector is CeilingConnector))
