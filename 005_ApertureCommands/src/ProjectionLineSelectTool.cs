@@ -308,7 +308,7 @@ namespace ApertureCommands
 						{
 							list.Add(new Segment2D(currentOutputElevationData.Segments[l]));
 						}
-						Segment2D segment2D = currentOutputElevationData.Segments[i - 1];
+						Segment2D segment2D = new Segment2D(currentOutputElevationData.Segments[i - 1]);
 						((StreightLine2D)segment2D).P2 = new StreightLine2D(((StreightLine2D)segment2D).P1, ((StreightLine2D)segment2D).P2).Project(((StreightLine2D)currentOutputElevationData.Segments[i + 1]).P1);
 						list.Add(segment2D);
 						for (int m = i + 1; m < currentOutputElevationData.Segments.Count; m++)
@@ -332,8 +332,9 @@ namespace ApertureCommands
 				this.EndEdditingProjectionLine();
 				return;
 			}
-			// The ceiling data is passed in directly, so the box can open from any elevation view.
-			Rectangle2D ceillingDoubleClickArea = GetCeillingDoubleClickArea(DraftElementManager.GetCeilingElevationData());
+			// The box opens only while the ceiling elevation is current.
+			OutputElevationData currentOutputElevationData = GetCurrentOutputElevationData();
+			Rectangle2D ceillingDoubleClickArea = currentOutputElevationData == null ? null : GetCeillingDoubleClickArea(currentOutputElevationData);
 			if (ceillingDoubleClickArea != null)
 			{
 				if (ceillingDoubleClickArea.Contains(ToolEventArgs.OriginalCursorPosition))
@@ -401,6 +402,7 @@ namespace ApertureCommands
 				double value = this.m_numericUpDownEx.GetValue();
 				if (GetCurrentOutputElevationData() == DraftElementManager.GetCeilingElevationData())
 				{
+					// Despite its name, SetPageRotation sets the document's ceiling projection height.
 					OutputPageCommands.SetPageRotation(value);
 					// Sibling controls of the view are repainted too, so they reflect the new
 					// value.
