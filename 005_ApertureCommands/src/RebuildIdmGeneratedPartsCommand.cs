@@ -87,17 +87,16 @@ namespace ApertureCommands
             {
                 IDMObjectData idmObjectData = mRoomObject.SanitaryObject.GetIDMObjectData();
 
-                // A single object without data, or one missing from the database, aborts the whole
-                // command and returns DoNothing, discarding any commands already collected for
-                // earlier objects in the list.
+                // An object without data, or one missing from the database, is skipped, keeping
+                // any commands already collected for earlier objects in the list.
                 if (idmObjectData == null)
                 {
-                    return Command.DoNothing;
+                    continue;
                 }
 
                 if (!idmObjectData.ExistInDatabase())
                 {
-                    return Command.DoNothing;
+                    continue;
                 }
 
                 // Only front element children are removed here; the null-conditional yields null
