@@ -178,10 +178,10 @@ namespace ApertureCommands
                             RoomObject connectedWrapper = GetWrapper(connectedObject);
                             if (connectedWrapper != null)
                             {
-                                // The neighbour's right side box is also used on this path, and it
+                                // The neighbour's left side box is used on this path, and it
                                 // is tested against this object's right side box held in
                                 // boundingBoxLeft.
-                                BoundingBox connectedObjectBoundingBoxRight = connectedObject.GetBoundingBoxOfRightSide(connectedWrapper.GlobalMatrix);
+                                BoundingBox connectedObjectBoundingBoxRight = connectedObject.GetBoundingBoxOfLeftSide(connectedWrapper.GlobalMatrix);
 
                                 double mountingHeight = Math.Abs(mRoomObject.GlobalMountingHeight - connectedWrapper.GlobalMountingHeight);
                                 if (mRoomObject.Room != null && boundingBoxLeft.Intersects(connectedObjectBoundingBoxRight) && mountingHeight < CabinetPlacementBase.ClearanceMargin)
