@@ -225,15 +225,15 @@ namespace ApertureCommands
                                 else
                                 {
                                     // On this side the adjustment is the carcase left thickness
-                                    // minus the shape correction only. The filler thickness is not
-                                    // subtracted here, unlike the left pass.
+                                    // minus filler thickness minus the shape correction, as in the
+                                    // left pass.
                                     double d = AdjustForShapeSide(achild, cf_lefta.LocationType == CeilingFillerSideTypes.Left
                                         , room_filtera.Thickness);
                                     CreateCeilingFillerCommand.AddWidthAdjustment(undoCommand
                                     , roomObject_other
                                     , room_filtera
                                     , cf_lefta
-                                    , (achild.GetCarcaseThicknessLeft() - d));
+                                    , (achild.GetCarcaseThicknessLeft() - room_filtera.Thickness - d));
                                 }
                             }
                         }
