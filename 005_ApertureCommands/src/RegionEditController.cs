@@ -1132,8 +1132,8 @@ public class ShowSurfaceViewAction : RegionCommandBase2
 
     protected override void OnInitialize()
     {
-        // The region field is only ever set to null in this class, so execution depends on it
-        // being assigned before this point; otherwise this line throws.
+        // The region field is only ever reset to null, so the current region is taken each time.
+        region = Get.CurRegion;
         Construction construction = region.Surface.Construction;
         ViewModes newViewPoint = ViewModes.SelectMode;
         PritezaView vv = null;
