@@ -937,8 +937,10 @@ namespace ApertureCommands
                     // outline becomes a triangle.
                     if (firstPoint.X > lastPoint.X)
                     {
-                        double Y1 = width / (1 / Math.Sin((double)angleRotation) + 1 / Math.Sin((double)angle));
-                        double X1 = Y1 / Math.Sin((double)angleRotation);
+                        double firstSlope = (360.0 - angleRotation) / 2 * Math.PI / 180;
+                        double lastSlope = (360.0 - angle) / 2 * Math.PI / 180;
+                        double Y1 = width / (1 / Math.Tan(firstSlope) + 1 / Math.Tan(lastSlope));
+                        double X1 = Y1 / Math.Tan(firstSlope);
                         firstPoint = new Point2D(X1, Y1);
                         lastPoint = firstPoint;
                     }
