@@ -15,7 +15,7 @@ namespace ApertureCommands
           string theActionName,
           List<SelectionBasketItems> theBaskets)
         {
-            // With several baskets each one gets its own entry; otherwise no entry is added.
+            // With several baskets each one gets its own entry; otherwise a single entry is added.
             if (theBaskets.Count > 1)
             {
                 foreach (SelectionBasketItems basket in theBaskets)
@@ -23,7 +23,7 @@ namespace ApertureCommands
             }
             else
             {
-                new RegionMaterialBasketCommand(null);
+                Add(new RegionMaterialBasketCommand(null));
             }
         }
 
