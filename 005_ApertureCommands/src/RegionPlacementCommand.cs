@@ -46,7 +46,7 @@ namespace ApertureCommands
 
         protected override Command DoCommand()
         {
-            RegionInView regionInView = FindRegionInView();
+            RegionInView regionInView = this.surface == null ? FindRegionInView() : null;
             Surface surface;
             
             // When no surface is given, the surface comes from the region under the clicks; with
