@@ -111,7 +111,7 @@ namespace ApertureCommands
     {
       if (needInvokeWidth)
       {
-        var fullArea = recreationRegion.FullArea.GetBounds();
+        var fullArea = (recreationRegion.FullArea ?? recreationRegion.Area).GetBounds();
         var calcArea = recreationRegion.Surface.MainRegion.Area.GetBounds();
         double areaWidth = construction.ShapeOnPlane.CreateTransformedArea(matrix.Inverse).GetBounds().Width;
         // For example, MaxX 900, main MaxX 1000, current width 200 and target 350: 900 + 150
@@ -136,7 +136,7 @@ namespace ApertureCommands
 
       if (needInvokeHeight)
       {
-        var fullArea = recreationRegion.FullArea.GetBounds();
+        var fullArea = (recreationRegion.FullArea ?? recreationRegion.Area).GetBounds();
         var calcArea = recreationRegion.Surface.MainRegion.Area.GetBounds();
         double areaHeigh = construction.ShapeOnPlane.CreateTransformedArea(matrix.Inverse).GetBounds().Height;
         bool invokeHeight = fullArea.MaxY + (RegionProperty - areaHeigh) >= calcArea.MaxY;
