@@ -49,8 +49,13 @@ namespace ApertureCommands
                 }
             }
 
-            // An empty filter result reaches the delegate, which then falls back to the current
-            // element if there is one.
+            // An empty filter result must not reach the delegate, which would otherwise fall back
+            // to the current element if there is one.
+            if (draftElementsToRemove.Count == 0)
+            {
+                return DoNothing;
+            }
+
             RemoveAllDraftElementsCommand removeAllDraftElementsCommand = new RemoveAllDraftElementsCommand(Description, draftElementsToRemove);
 
             return removeAllDraftElementsCommand.Execute(document);
