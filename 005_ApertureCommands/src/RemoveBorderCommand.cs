@@ -27,25 +27,26 @@ internal class RemoveBorderCommand : RoomCommand
     // An empty edge list makes the whole command a no-op.
     if (room.EdgeManager.Edges.Count == 0 || this.borderToRemove == null)
       return Command.DoNothing;
-    List<Tuple<Edge, int>> tupleList = new List<Tuple<Edge, int>>();
+    List<Tuple<Edge, int, Room>> tupleList = new List<Tuple<Edge, int, Room>>();
     foreach (PlaneEdgeProfile profile in this.borderToRemove.GetProfiles())
     {
       Edge edge = profile.Edge;
       int num = room.EdgeManager.Edges.IndexOf(edge);
+      Room edgeRoom = room;
       // An edge outside the current room is looked up in its own room, which then becomes the room
-      // edges are removed from; edges with no room are skipped.
+      // that edge is removed from; edges with no room are skipped.
       if (num == -1)
       {
         if (edge.Room == null)
           continue;
         num = edge.Room.EdgeManager.Edges.IndexOf(edge);
         if (num >= 0)
-          room = edge.Room;
+          edgeRoom = edge.Room;
       }
-      tupleList.Add(new Tuple<Edge, int>(edge, num));
+      tupleList.Add(new Tuple<Edge, int, Room>(edge, num, edgeRoom));
     }
     UndoCumulativeCommand undoCommand = new UndoCumulativeCommand((Command) this);
-    foreach(Tuple<Edge,int> entry in tupleList)
+    foreach(Tuple<Edge,int,Room> entry in tupleList)
     {
       Edge edge = entry.Item1;
       // The reinsert step uses the saved index so undo puts the edge back in its old place.
@@ -58,7 +59,7 @@ internal class RemoveBorderCommand : RoomCommand
         if (lightContainer != null)
           undoCommand.Add(new RemoveLightCommand((Light) lightContainer).InvokeWithUndo(true));
       }
-      room.EdgeManager.Edges.Remove(edge);
+      entry.Item3.EdgeManager.Edges.Remove(edge);
     }
     // Borders in a wall tile board region, or with no parent region, keep their region.
     if (this.borderToRemove.ParentRegion != null && !(this.borderToRemove.ParentRegion is WallTileBoardRegion))
