@@ -107,8 +107,8 @@ internal partial class RemoveEdgeCommand : RoomCommand
       }
     }
     GeneralPath generalPath = new GeneralPath();
-    // If no segment matches, num stays -1 and the first loop starts at index -1.
-    for (int index = num; index < constructionShape.Count; ++index)
+    // If no segment matches, num stays -1 and the first loop starts at index 0.
+    for (int index = Math.Max(num, 0); index < constructionShape.Count; ++index)
       generalPath.Append(constructionShape[index], true);
     // Leaves out the segment just before num, so the path goes around the edge.
     for (int index = 0; index < num - 1; ++index)
@@ -141,7 +141,7 @@ internal partial class RemoveEdgeCommand : RoomCommand
     }
     generalPath1.ClosePath();
     GeneralPath generalPath2 = new GeneralPath();
-    for (int index = num; index < constructionShape.Count; ++index)
+    for (int index = num < 0 ? constructionShape.Count : num; index < constructionShape.Count; ++index)
       generalPath2.Append(constructionShape[index], true);
     generalPath2.ClosePath();
     return new Tuple<GeneralPath, GeneralPath>(generalPath1, generalPath2);
