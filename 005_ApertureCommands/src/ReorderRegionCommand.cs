@@ -103,8 +103,8 @@ namespace ApertureCommands
             parent.CosmeticRegions.RemoveAt(i);
             parent.CosmeticRegions.Insert(lastIndex, regionToRaise);
             RegionCommands.CurrentRegion = regionToRaise;
-            // The undo records only the parent and the original index.
-            RestoreRegionOrderCommand command = new RestoreRegionOrderCommand(this, parent, i);
+            // The undo records the parent, the original index and the raised region.
+            RestoreRegionOrderCommand command = new RestoreRegionOrderCommand(this, parent, i, regionToRaise);
 
             ChangeManager.Invalidate(parent.Surface, ChangeAspect.RegionLayout);
             return command;
@@ -127,6 +127,11 @@ namespace ApertureCommands
         private int initialIndex;
 
         /// <summary>
+        /// The raised up region.
+        /// </summary>
+        private Region raisedRegion;
+
+        /// <summary>
         /// Constructor.
         /// </summary>
         /// <param name="description">
@@ -138,14 +143,19 @@ namespace ApertureCommands
         /// <param name="initialIndex">
         /// Initial index of the raized up region.
         /// </param>
+        /// <param name="raisedRegion">
+        /// The raised up region.
+        /// </param>
         public RestoreRegionOrderCommand(
             Command description,
             FilledRegion region, 
-            int initialIndex)
+            int initialIndex,
+            Region raisedRegion)
             : base(description)
         {
             this.initialIndex = initialIndex;
             this.parent = region;
+            this.raisedRegion = raisedRegion;
         }
 
         /// <summary>
@@ -156,10 +166,9 @@ namespace ApertureCommands
         /// </returns>
         protected override Command DoCommand()
         {
-            // The undo takes the last item back, which matches the move only when the region was
-            // placed at the end; with a border's reduced target slot, a different item would be
-            // taken.
-            Region regionToMove = this.parent.CosmeticRegions[this.parent.CosmeticRegions.Count - 1];
+            // The undo takes the raised region back, not the last item: a border's target slot
+            // may be below the end.
+            Region regionToMove = this.raisedRegion;
             this.parent.CosmeticRegions.Remove(regionToMove);
             this.parent.CosmeticRegions.Insert(this.initialIndex, regionToMove);
             RegionCommands.CurrentRegion = regionToMove;
