@@ -51,7 +51,7 @@ namespace ApertureCommands
       }
       // After face selection, a room still attached to the first wall's back face means the walls
       // already run the preferred way, so nothing is reversed and no undo is recorded.
-      if (((Wall) level.Walls[0]).BackFace.Room != null)
+      if (!this.isUndo && ((Wall) level.Walls[0]).BackFace.Room != null)
         return Command.DoNothing;
       WallKnotCollection wallKnotCollection = new WallKnotCollection();
       List<Tuple<Point2D, double>> arcs = new List<Tuple<Point2D, double>>();
