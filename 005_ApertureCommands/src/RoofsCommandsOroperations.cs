@@ -207,6 +207,8 @@ namespace ApertureCommands
             DWall wall = receiver.CurrentWall;
             if (wall == null) return DoNothing;
             if (roofBevel == null) roofBevel = wall.RoofBevel;
+            // A section that is not there is not removed, so no undo re-adds a phantom section.
+            if (!roofBevel.IsAvailable) return DoNothing;
             // Surfaces are disconnected before the undo steps are built from the section.
             roofBevel.DisconectSurfaces();
             UndoCumulativeCommand undoCommand = new UndoCumulativeCommand(this);
