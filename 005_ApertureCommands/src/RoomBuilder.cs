@@ -407,7 +407,7 @@ namespace ApertureCommands
 
 			if (snapMainWithWall2)
 			{
-				result.Add(new AddRoofBevelCommand(string.Empty, new Point2D(leftTop.X / 2, rightTop.Y) + Vector2D.OrtY));
+				result.Add(new AddRoofBevelCommand(string.Empty, new Point2D(rightTop.X / 2, rightTop.Y) + Vector2D.OrtY));
 			}
 
 			return result;
@@ -463,17 +463,18 @@ namespace ApertureCommands
 
 		/// <summary>
 		/// Neighbouring edges share an endpoint, so they are excluded from the check. The loops
-		/// stop at Count-1, so the last segment is never tested, and the first and last segments,
-		/// which also meet, are not treated as neighbours. The index i == j-1 means j = i+1, and
+		/// cover every segment, and the first and last segments, which also meet, are treated as
+		/// neighbours. The index j == (i+1)%n means j follows i, and
 		/// the symmetric pair is covered as the loops swap roles.
 		/// </summary>
 		private static bool HasNoSelfCrossing(Segment2DCollection segments)
 		{
-			for (int i = 0; i < segments.Count - 1; i++)
+			int n = segments.Count;
+			for (int i = 0; i < n; i++)
 			{
-				for (int j = 0; j < segments.Count - 1; j++)
+				for (int j = 0; j < n; j++)
 				{
-					if (i != j && i != j - 1 && i != j + 1 && segments[i].CrossedWith(segments[j], true))
+					if (i != j && (i + 1) % n != j && (j + 1) % n != i && segments[i].CrossedWith(segments[j], true))
 					{
 						return false;
 					}
