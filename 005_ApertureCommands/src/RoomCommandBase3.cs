@@ -86,8 +86,9 @@ namespace ApertureCommands
 		protected void PlaceObjectsAtConnector(RoomObject shower, AbstractConnector connector, List<RoomObject> objects)
 		{
 			bool supportLocation = connector.SupportLocation;
+			bool supportRotation = connector.SupportRotation;
 			// Location and rotation support are switched off during the move and restored
-			// afterwards, both from the saved location flag.
+			// afterwards from their saved flags.
 			connector.SupportLocation = false;
 			connector.SupportRotation = false;
 			connector.CalculateTransformXY().Transform(connector.Location.ToPointXY());
@@ -108,7 +109,7 @@ namespace ApertureCommands
 				ChangeManager.Invalidate(item, ChangeAspect.Connector);
 			}
 			connector.SupportLocation = supportLocation;
-			connector.SupportRotation = supportLocation;
+			connector.SupportRotation = supportRotation;
 		}
 	}
 
