@@ -41,9 +41,11 @@ namespace ApertureCommands
             ConstructionFace face = backgroundObject as ConstructionFace;
             if (face != null && face.Construction is Mural)
             {
-                // A mural face is selected first, and the wall face selection still runs
+                // A mural face is selected on its own, and the wall face selection does not run
                 // afterwards at the same point.
                 new SelectFaceCommand2((ConstructionFace)backgroundObject).Invoke(true);
+                base.View.HardInvalidate();
+                return;
             }
 
             new SelectWallFaceCommand("!", base.ToolEventArgs.OriginalCursorPosition).Invoke(true);
