@@ -32,6 +32,8 @@ namespace ApertureCommands
     /// </summary>
     public class RotateLevelCommand : RotateLevelCommand2
     {
+        private Rectangle2D levelBoundsBeforeRotation;
+
         public RotateLevelCommand(string description, double angle) : base(description, angle)
         {
         }
@@ -46,6 +48,8 @@ namespace ApertureCommands
             // A level without walls returns before this point, so the bounding rectangle here
             // always comes from at least one wall.
             Point2D invertPoint = level.BoundingRectangle.Center;
+
+            levelBoundsBeforeRotation = level.Document.CurrentLevel.BoundingRectangle;
 
             RotateLevelAround(level, invertPoint);
 
@@ -391,7 +395,7 @@ namespace ApertureCommands
 
         private void ModifyMeasuresAndOutputs(Document doc, AffineTransform at)
         {
-            Rectangle2D bounds = doc.CurrentLevel.BoundingRectangle;
+            Rectangle2D bounds = levelBoundsBeforeRotation;
 
             foreach (DraftElement de in doc.DraftElements)
             {
