@@ -473,7 +473,7 @@ namespace ApertureCommands
 
                 // If the single item fits, it alone is placed. The listed items are used only when
                 // it is missing or too wide.
-                if (commercialSoftener != null && commercialSoftener.Width < tuple.Item1.Length + dist)
+                if (commercialSoftener != null && commercialSoftener.Width + dist <= tuple.Item1.Length)
                 {
                     added = new RoomObject(commercialSoftener, true);
                     Point2D mid = p1 - (dist + commercialSoftener.Width) * vectX + 50 * nVectX;
@@ -492,7 +492,7 @@ namespace ApertureCommands
                 {
                     foreach (ISanitary san in list)
                     {
-                        if (p2.Distance(p1) < san.Width)
+                        if (p2.Distance(p1) < san.Width + dist)
                         {
                             continue;
                         }
@@ -512,7 +512,8 @@ namespace ApertureCommands
                         res.Insert(new AddRoomObjectCommand(added, con2).InvokeWithUndo(true));
 
                         // Each listed item moves the cursor back by its width plus 50. An item
-                        // wider than the remaining distance is skipped without moving it.
+                        // whose width plus 50 exceeds the remaining distance is skipped without
+                        // moving it, so no item reaches past the start of the segment.
                         p1 -= (san.Width + dist) * vectX;
                     }
                 }
@@ -1375,7 +1376,7 @@ namespace ApertureCommands
                         // the normal. The second is centred at three quarters and 10 out.
                         Point3D lp = p + (aperture.Distance + aperture.Width / 4 -
                                           added.Width / 2) *
-                            trans1 + (aperture.MountingHeight + p.Z) *
+                            trans1 + (aperture.MountingHeight) *
                             Vector3D.OrtZ + 50 * trans2;
 
                         SideFaceConnector conn = new SideFaceConnector(face);
@@ -1396,7 +1397,7 @@ namespace ApertureCommands
                         Point3D p = aperture.BasePlane.BasePoint;
                         Point3D lp = p + (aperture.Distance + (aperture.Width * 3 / 4.0) -
                                           added.Width / 2) *
-                            trans1 + (aperture.MountingHeight + p.Z) *
+                            trans1 + (aperture.MountingHeight) *
                             Vector3D.OrtZ + 10 * trans2;
 
                         SideFaceConnector conn = new SideFaceConnector(face);
