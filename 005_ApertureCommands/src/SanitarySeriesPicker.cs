@@ -17,6 +17,7 @@ public class SanitarySeriesPicker : EntryGroup
 		base.OnMouseDown(view, location, tag);
 		// Series are read again on every mouse down, so entries added since the last opening
 		// appear.
+		Clear();
 		LoadSeries();
     }
 
