@@ -1643,7 +1643,7 @@ namespace ApertureCommands
                     itmHeight += offsetNegativeValidation;
                     applied = true;
                 }
-                else if (supportedHeight > 0 && offsetPositiviValidation < maxDeviationToOptimize)
+                else if (supportedHeight > 0 && offsetPositiviValidation < supportedHeight)
                 {
                     itmHeight -= offsetPositiviValidation;
                     applied = true;
