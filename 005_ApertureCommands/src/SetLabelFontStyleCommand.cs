@@ -34,6 +34,7 @@ namespace ApertureCommands
         {
             // A true value ORs the flag in and a false value masks it out. Undo flips value, so
             // undoing Bold on clears Bold again.
+            FontStyle oldStyle = label.FontData.Style;
             if (value)
             {
                 label.FontData.Style |= fontStyle;
@@ -43,8 +44,8 @@ namespace ApertureCommands
                 label.FontData.Style &= ~fontStyle;
             }
 
-            // Undo clears the flag even if the label already had it before this command ran.
-            return new SetLabelFontStyleCommand(label, fontStyle, !value);
+            // Undo touches only the flags this command actually changed.
+            return new SetLabelFontStyleCommand(label, oldStyle ^ label.FontData.Style, !value);
         }
     }
 }
