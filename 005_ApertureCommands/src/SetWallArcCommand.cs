@@ -74,8 +74,8 @@ namespace ApertureCommands
                     wall.StartKnot.Update();
                     wall.EndKnot.Update();
                 }
-                // The undo command has no wall set, so it acts on the level's current wall.
-                return new SetWallArcCommand(Description, oldCenter, sign, Reverse);
+                // The undo command is bound to the wall that was changed here.
+                return new SetWallArcCommand(Description, wall, oldCenter, sign, Reverse);
             }
             else return Command.DoNothing;
         }
