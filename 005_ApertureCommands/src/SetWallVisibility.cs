@@ -11,6 +11,7 @@ namespace ApertureCommands
 	public class SetWallVisibility : LevelEditCommand
 	{
 		private bool showObjectsOn;
+		private Wall targetWall;
 
 		public SetWallVisibility(string name, bool showObjectsOn) : base(name)
 		{
@@ -36,7 +37,11 @@ namespace ApertureCommands
 
 			UndoCumulativeCommand rv = new UndoCumulativeCommand(this);
 			// Only the selected-walls branch invalidates contextual items.
-			if (level.Walls.Selected.Count == 0)
+			if (targetWall != null)
+			{
+				rv.Insert(SetVisible(level, targetWall));
+			}
+			else if (level.Walls.Selected.Count == 0)
 			{
 				//If no wall is selected, uses the current wall
 				rv.Insert(SetVisible(level, GetOrCreateCurrentWall(level)));
@@ -68,7 +73,7 @@ namespace ApertureCommands
 			// it.
 			bool toogleState = wall.Visible;
 			wall.Visible = Visible;
-			return new SetWallVisibility("", toogleState);
+			return new SetWallVisibility("", toogleState) { targetWall = wall };
 		}
 	}
 }
