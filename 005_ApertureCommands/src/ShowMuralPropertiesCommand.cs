@@ -65,8 +65,8 @@ namespace ApertureCommands
         protected override void Execute()
         {
 
-            // The selection takes precedence, so all selected murals share one dialog; the current
-            // mural is used only when nothing is selected.
+            // The selection takes precedence, so all selected murals share one dialog; the given
+            // mural, or else the current mural, is used only when nothing is selected.
             List<Mural> __murals = new List<Mural>();
 
             if (Get.CurRoom.Murals.Selected.Count > 0)
@@ -75,7 +75,7 @@ namespace ApertureCommands
             }
             else
             {
-                __murals.Add(Get.CurMural);
+                __murals.Add(_mural ?? Get.CurMural);
             }
 
             // The call goes through the operation manager by signature string, so the string must
