@@ -65,7 +65,7 @@ namespace ApertureCommands
 
             // Create joint settings
             JointSettings jointSettings = 
-                (BaseTiledRegion?.JointSettings) ?? CreateJointSettingsToOneMuralSurface();
+                CreateJointSettingsToOneMuralSurface();
             // The base region stores its grid angle in radians while the per-surface math runs in
             // degrees; with no base region the grid starts turned 180 degrees.
             Double acRot = (BaseTiledRegion == null) ? 180 : BaseTiledRegion.TileGridAngle * 180 / Math.PI;
