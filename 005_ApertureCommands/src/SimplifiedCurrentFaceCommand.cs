@@ -185,7 +185,7 @@ namespace ApertureCommands
 			// Don't select children
 			Mural mural = Element as Mural;
 			RoomObject bench = Element as RoomObject;
-			GroupObject group = null;
+			GroupObject group = Element as GroupObject;
 			// Unless the explorer is active, a grouped mural or bench is never toggled itself; its
 			// outermost group is, and the child reference is cleared so only the group is
 			// invalidated below.
@@ -244,6 +244,7 @@ namespace ApertureCommands
 				{
 					SelectElementAndReset(group);
 					ProcessFirstChildGroup(group); // look for any benches or murals in the children, even if plain Explorer is used.
+					childMuralProcessed = false;
 					ProcessFirstChildMural(group);
 				}
 			}
