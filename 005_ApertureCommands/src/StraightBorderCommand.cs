@@ -736,6 +736,7 @@ namespace ApertureCommands
                         // depends on the region's side of the line.
                         if (fRegion.CreatingType == BorderTools.CreatingTypes.CreateOnCenter)
                         {
+                            intersectedTiles.Add(new Tuple<TiledRegion, Point2D>(asTiled, asTiled.StartingPoint));
                             var side = basePline.RelativeCCW(asTiled.Area.GetBounds().Center);
                             if (side == 1)
                             {
