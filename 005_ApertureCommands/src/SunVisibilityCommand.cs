@@ -50,8 +50,8 @@ namespace ApertureCommands
 
                 sun.ActiveLightingModes.Remove(lm.Type);
             }
-            // The undo drops LightingMode, so undo and redo act on whatever mode is current then.
-            return new SunVisibilityCommand(!Visible, PrevAutoSettings);
+            // The undo keeps the mode that was changed, so undo and redo act on that same mode.
+            return new SunVisibilityCommand(!Visible, lm, PrevAutoSettings);
         }
     }
 }
