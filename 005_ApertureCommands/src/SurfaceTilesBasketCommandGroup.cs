@@ -23,7 +23,7 @@ namespace ApertureCommands
             }
             else
             {
-                new AddSurfaceTilesToBasketCommand(null);
+                Add(new AddSurfaceTilesToBasketCommand(null));
             }
         }
 
