@@ -35,11 +35,12 @@ namespace ApertureCommands
       // Differences under 0.1 count as no change, which avoids invalidating the surface for
       // rounding noise.
       if (Math.Abs(_texturedRegion.Thickness - _patternWidth) < 0.1) return DoNothing;
+      var oldWidth = _texturedRegion.Thickness;
       _texturedRegion.Thickness = _patternWidth;      
       // The surface construction is invalidated so that the static view is rebuilt with the new
       // thickness.
       ChangeManager.Invalidate(_texturedRegion.Surface.Construction, ChangeAspect.Static);
-      return new TexturedRegionThicknessCommand(Description, _texturedRegion, _patternWidth);
+      return new TexturedRegionThicknessCommand(Description, _texturedRegion, oldWidth);
     }
   }
 }
