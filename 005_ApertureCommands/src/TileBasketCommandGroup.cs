@@ -15,7 +15,7 @@ namespace ApertureCommands
           string theActionName,
           List<SelectionBasketItems> theBaskets)
         {
-            // One entry per basket when there are several; with one basket nothing is added.
+            // One entry per basket when there are several; with one basket a single entry is added.
             if (theBaskets.Count > 1)
             {
                 foreach (SelectionBasketItems basket in theBaskets)
@@ -23,7 +23,7 @@ namespace ApertureCommands
             }
             else
             {
-                new TileBasketCommand(null);
+                Add(new TileBasketCommand(null));
             }
         }
 
