@@ -427,7 +427,7 @@ namespace ApertureCommands {
 
                                     Point3D oldLocation = freeObject.Location;
                                     result.Add(new Tuple<RoomObject, Point3D>(freeObject, oldLocation));
-                                    Point3D aimLocation3D = realPt3D + (min.Z + aimHeight) * surface2.GlobalPlane.Normal;
+                                    Point3D aimLocation3D = realPt3D + aimHeight * surface2.GlobalPlane.Normal;
                                     // The target is computed in global space and then converted
                                     // back into the object's local space through the inverse
                                     // connector matrix.
@@ -538,7 +538,7 @@ namespace ApertureCommands {
                                         Vector3D heightCenter3D = (freeObject.Height / 2) * Vector3D.OrtZ;
 
                                         Point2D center2D = surface.Project(freeObject.GlobalConnector.Location + center3D + heightCenter3D);
-                                        if (!area.Contains(center2D)) {
+                                        if (area != null && !area.Contains(center2D)) {
                                             center2D = surface.Project(freeObject.GlobalConnector.Location + center3D + Math.Min(30, freeObject.Height / 2) * Vector3D.OrtZ);
                                             if (!area.Contains(center2D))
                                                 continue;
