@@ -120,6 +120,11 @@ namespace ApertureCommands
                 }
             }
 
+            if (nSection == null)
+            {
+                return DoNothing;
+            }
+
             // Regions must be rebuilt before selecting, since the new section has no regions until
             // then; First() throws if it still has none.
             board.CreateRegionsForced();
