@@ -88,15 +88,14 @@ namespace ApertureCommands
             if (modifiedRates.Count > 0)
             {
                 // Shifted points go to the front of the list, and the following loop then raises
-                // the rate of every entry, shifted and standard alike, by the number of shifted
-                // points.
+                // the rate of every shifted entry by the number of shifted points.
                 arrayOfRates.InsertRange(0, modifiedRates);
                 
                 // modified rates are added temporarily and therefore should have lower priority than standard ones
-                foreach (var arrayOfRate in arrayOfRates)
+                foreach (var arrayOfRate in modifiedRates)
                 {
-                    // Every entry receives the same offset, so the rate order between them does
-                    // not change; only the absolute values grow.
+                    // Only shifted entries receive the offset, so standard entries keep their
+                    // rates and are preferred.
                     arrayOfRate.Rate += modifiedRates.Count;
                 }
             }
@@ -207,6 +206,14 @@ namespace ApertureCommands
                         // Removing index i shifts the list, so the inner loop stops once i has run
                         // past the end.
                         if (i >= ratesList.Count) break;
+                        // When entry i was removed, the next entry takes its place and is compared
+                        // from the start.
+                        if (rate1 > rate2)
+                        {
+                            point1 = ratesList[i].StartingPoint;
+                            j = i;
+                            continue;
+                        }
                         // Step j back so the element that moved into the removed slot is compared
                         // on the next pass.
                         if (j > 0) j--;
