@@ -281,7 +281,8 @@ namespace ApertureCommands
                     {
                         // Keeps only angles whose degree value is within 0.1 of a multiple of 90;
                         // negative remainders above -0.1 also pass.
-                        if (Math.Abs((tr.TileGridAngle + tr.TilingSchema.TileAngle) * (180.0 / Math.PI) % 90.0) > 0.1)
+                        var deg = Math.Abs((tr.TileGridAngle + tr.TilingSchema.TileAngle) * (180.0 / Math.PI) % 90.0);
+                        if (Math.Min(deg, 90.0 - deg) > 0.1)
                         {
                             continue;
                         }
