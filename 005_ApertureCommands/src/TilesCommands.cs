@@ -576,7 +576,7 @@ namespace ApertureCommands
 			Material materialTiles = new Material();
 			// The copied properties come from the first used material. The drawn bitmap then
 			// replaces its diffuse map.
-			Material m = schema.GetUsedMaterials().First();
+			Material m = schema.GetUsedMaterials().FirstOrDefault();
 			if ( m != null )
 				materialTiles.Assign( m ); //patch patch grey texture
 			materialTiles.DiffuseMap = new MemoryTextureSource( ImageUtil.GetMemoryStreamFromImage( b, ImageFormat.Bmp ) );
@@ -599,7 +599,7 @@ namespace ApertureCommands
 		private Material generateLuxElementsPreviewMaterial( Color jointColor, Material baseMaterial )
 		{
 			//check if material exists
-			Image sourceImage = this.GetSourceImage( baseMaterial.DiffuseMap );
+			Image sourceImage = baseMaterial.DiffuseMap != null ? this.GetSourceImage( baseMaterial.DiffuseMap ) : null;
 			// Without a readable diffuse image, a plain copy of the base material is used and the
 			// grout colour is not applied.
 			if ( sourceImage == null )
