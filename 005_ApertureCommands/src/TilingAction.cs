@@ -90,7 +90,8 @@ public class TilingAction : ActionBase
     internal static bool IsEligibleForTiling(RoomObject roomObject)
     {
         // Works on a clone so bounding box updates leave the room object unchanged.
-        var rootObj = (Object3DGroup)roomObject.Object3D.Clone();
+        if (!(roomObject.Object3D.Clone() is Object3DGroup rootObj))
+            return false;
         rootObj.CalculateBoundingBox();
         foreach (var obj in GroupObjectsCommand.GetLeafChildren(rootObj)) {
             if (obj.CalculateBoundingBox().IsEmpty)
