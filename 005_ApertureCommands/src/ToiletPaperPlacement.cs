@@ -339,9 +339,13 @@ namespace ApertureCommands
 			Segment2D seg4 = new Segment2D(p3, zw);
 			zw1 = double.MaxValue;
 			zw2 = double.MaxValue;
-			// The toilet itself is in this list too; its own outline is crossed as well.
+			// The toilet itself is in this list too and is skipped.
 			foreach (RoomObject toilet in GetRoomObjectsOfSubCategory(SanitarySubCategoryTypes.TOILET))
 			{
+				if (toilet == Toilet)
+				{
+					continue;
+				}
 				Vector2D bny = AccessoryPlacementBase.GetRotationDirection(toilet);
 				Vector2D value2 = -bny.Normal();
 				Point2D p4 = toilet.GlobalConnector.Location.ToPointXY();
