@@ -68,10 +68,10 @@ namespace ApertureCommands
             if (r.ParentRegion != null)
                 r.ParentRegion.InvalidateArea();
             ChangeManager.Invalidate(r.Surface, ChangeAspect.Redraw);
-            // The undo command carries the inverse matrix and no region, so it acts on the current
-            // region at the moment undo runs. Its center is recomputed from the transformed
+            // The undo command carries the inverse matrix and the transformed region, so it acts on
+            // that same region when undo runs. Its center is recomputed from the transformed
             // bounds, which for flips and rotations about the center gives back the same point.
-            return new TransformRegionCommand2(Description, TransformMatrix.CreateInverse());
+            return new TransformRegionCommand2(Description, r, TransformMatrix.CreateInverse());
         }
 
         /// <summary>
