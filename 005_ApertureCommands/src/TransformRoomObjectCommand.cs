@@ -244,7 +244,7 @@ namespace ApertureCommands
 
                 // The undo commands pass saveUndo false, so undo does not make a second mural
                 // adjustment.
-                undoCommand = new TransformRoomObjectCommand(this.RoomObject, abstractConnector, list3, false);
+                undoCommand = new TransformRoomObjectCommand(this.RoomObject, abstractConnector, list3, false, this.angle.HasValue ? oldAngle : (double?)null);
             }
             else if (this.angle.HasValue)
             {
