@@ -167,9 +167,9 @@ namespace ApertureCommands
 
         public override bool IsReadyForStartEdit(Point2D p)
         {
-            // Editing starts only over the current dormer. This assumes CurRoofDormer is set
-            // whenever the tool asks.
-            return Priteza.Framework.Get.CurRoofDormer.GetShapeOnGround().Contains(p);
+            // Editing starts only over the current dormer. With no current dormer set, editing
+            // does not start.
+            return Priteza.Framework.Get.CurRoofDormer?.GetShapeOnGround().Contains(p) == true;
         }
     }
 }
