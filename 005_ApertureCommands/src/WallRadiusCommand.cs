@@ -136,7 +136,8 @@ namespace ApertureCommands
             }
             // A chord can't lie on a circle smaller than half its length. For a wall from (0,0) to
             // (10,0), the limit is 5, and a radius of 3 becomes 5, or a line when the warning is
-            // hidden.
+            // hidden. A straight wall is left to Wall.Radius, which clamps it to half the chord
+            // and keeps the sign.
             if (!double.IsNaN(oldRadius) && !double.IsNaN(Radius) && (Math.Abs(this.Radius) < minimumRadius))
             {
                 this.Radius = (this.m_hideWarningUserNotification) ? double.NaN : minimumRadius;
@@ -202,8 +203,12 @@ namespace ApertureCommands
                         if (iwall >= 0)
                         {
                             // This removal comes before the one at iface, so when iwall < iface
-                            // the old face's index shifts and the wrong entry can be removed.
+                            // the old face's index shifts down by one.
                             room.Faces.RemoveAt(iwall);
+                            if (iwall < iface)
+                            {
+                                iface--;
+                            }
                         }
                         room.Faces.RemoveAt(iface);
                         room.Faces.Insert(iface, wall.FrontFace);
@@ -229,6 +234,10 @@ namespace ApertureCommands
                         if (iwall >= 0)
                         {
                             room.Faces.RemoveAt(iwall);
+                            if (iwall < iface)
+                            {
+                                iface--;
+                            }
                         }
                         room.Faces.RemoveAt(iface);
                         room.Faces.Insert(iface, wall.BackFace);
