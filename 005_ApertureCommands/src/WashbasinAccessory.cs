@@ -76,6 +76,7 @@ namespace ApertureCommands
 			if (mountingHeight < Washbasin.GlobalMountingHeight)
 			{
 				mountingHeight = Washbasin.GlobalMountingHeight + Washbasin.Height - sanitary.Height;
+				minHeight = Math.Min(mountingHeight, constructionTop - sanitary.Height);
 			}
 			FindAdjacentFaces(Washbasin, WashbasinFace, minHeight, minHeight + sanitary.Height, out var leftFace, out var leftDistance, out var rightFace, out var rightDistance);
 			Segment2D faceSegment = new Segment2D(WashbasinFace.GlobalStartPoint, WashbasinFace.GlobalEndPoint);
@@ -252,7 +253,7 @@ namespace ApertureCommands
 				TopFaceConnector topFaceConnector = CreateTopFaceConnector(mural, location);
 				return new AddRoomObjectCommand(new RoomObject(sanitary, true), topFaceConnector).PerformInRoom(EffectiveRoom);
 			}
-			probe = origin + inward * Washbasin.Thickness / 2.0 + direction * gap;
+			probe = origin + inward * Washbasin.Thickness / 2.0 + direction * (Washbasin.Width + gap);
 			if (area.Contains(probe))
 			{
 				TopFaceConnector topFaceConnector2 = CreateTopFaceConnector(mural, probe);
