@@ -75,9 +75,8 @@ namespace ApertureCommands
                     roomObject.GlobalMountingHeight = this.template.MountingHeight;
                     roomObject.Location = new Point3D(this.template.Location, roomObject.MountingHeight);
                 }
-                // Resizing runs when the brand allows it or when there is no sanitary object to
-                // ask.
-                if (roomObject.SanitaryObject?.BrandAllowsResizing() != false)
+                // Resizing runs when there is an IDM object to resize and the brand allows it.
+                if (idmObject != null && roomObject.SanitaryObject?.BrandAllowsResizing() != false)
                 {
                     double widthDiff = 0;
                     double depthDiff = 0;
