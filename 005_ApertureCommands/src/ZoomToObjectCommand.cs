@@ -38,8 +38,11 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            // Selection changes only when the stored object differs from the current one.
-            if (Priteza.Framework.Get.CurRoomObject != meet) new PointerSelectCommand(meet).Invoke(true);
+            // With no stored object the current one is the target, so the selection is not
+            // switched to null; the stored object is left as it is.
+            var target = meet ?? Priteza.Framework.Get.CurRoomObject as RoomObject;
+            // Selection changes only when the target differs from the current one.
+            if (Priteza.Framework.Get.CurRoomObject != target) new PointerSelectCommand(target).Invoke(true);
             if (Priteza.Framework.Get.UIManager.WorkMode != WorkModes.edit2D)
             {
                 Priteza.Framework.Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.edit2D);
