@@ -910,9 +910,12 @@ namespace ApertureCommands
 					item
 				}, width, color, enabledStartArrowhead, enabledArrowhead));
 			}
-			// Only the first line is invalidated after the loop; the empty list has already
+			// Every changed line is invalidated after the loop; the empty list has already
 			// returned above.
-			ChangeManager.Invalidate(targetLines[0], ChangeAspect.ListedProperties);
+			foreach (OutputLine line in targetLines)
+			{
+				ChangeManager.Invalidate(line, ChangeAspect.ListedProperties);
+			}
 			return undoCumulativeCommand;
 		}
 	}
