@@ -349,7 +349,8 @@ namespace ApertureCommands
             // applying 60 stores 30 again.
             double prevValue = spot.Cutoff * 2.0;
             spot.Cutoff = newValue / 2.0;
-            return new SpotLightRadiusCommand(prevValue, this.PreviousAutoSettings);
+            // The reverse command is pinned to the same light, so undo applies to the edited light.
+            return new SpotLightRadiusCommand(prevValue, this.PreviousAutoSettings) { Light = spot };
         }
     }
     /// <summary>
@@ -427,14 +428,13 @@ namespace ApertureCommands
         }
 
         /// <summary>
-        /// The reverse command has no light, so undo applies to whichever light is current at that
-        /// time.
+        /// The reverse command is pinned to the same light, so undo applies to the edited light.
         /// </summary>
         protected override Command ApplyValue(Priteza.Datamodel.Architect.Lights.Light light, double newValue)
         {
             double prevValue = light.DistanceX;
             light.DistanceX = newValue;
-            return new LightXDistanceCommand(prevValue, this.PreviousAutoSettings);
+            return new LightXDistanceCommand(light, prevValue, this.PreviousAutoSettings);
         }
     }
     internal class LightYDistanceCommand : LightValueCommand
@@ -455,7 +455,7 @@ namespace ApertureCommands
         {
             double prevValue = light.DistanceY;
             light.DistanceY = newValue;
-            return new LightYDistanceCommand(prevValue, this.PreviousAutoSettings);
+            return new LightYDistanceCommand(light, prevValue, this.PreviousAutoSettings);
         }
     }
 
