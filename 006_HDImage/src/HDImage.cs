@@ -56,8 +56,10 @@ namespace HDImage {
 
         private static string copyToTmp(string path) {
             // Only the random base name from GetTempFileName is reused. That call also creates an
-            // empty file in the system temp folder, which is never removed here.
-            string tmpFile = Path.ChangeExtension(Path.Combine(PritezaSettings.TempPath, Path.GetFileNameWithoutExtension(Path.GetTempFileName())), Path.GetExtension(path));
+            // empty file in the system temp folder, which is removed right away.
+            string sysTmpFile = Path.GetTempFileName();
+            File.Delete(sysTmpFile);
+            string tmpFile = Path.ChangeExtension(Path.Combine(PritezaSettings.TempPath, Path.GetFileNameWithoutExtension(sysTmpFile)), Path.GetExtension(path));
 
             File.Copy(path, tmpFile, true);
 
