@@ -95,8 +95,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 Float4x4 prevFrameViewProjMatrix = CameraPrevFrameViewProjMatrices[i];
                 Float4x4 viewProjMatrix = cameraRenderSet[i].ViewProjMatrices[0];
 
-                Float3 consecutiveFrameViewPos = Util.GetViewPositionFromViewMatrix(prevFrameViewProjMatrix);
-                Float3 viewPos = Util.GetViewPositionFromViewMatrix(viewProjMatrix);
+                Float3 consecutiveFrameViewPos = Util.GetViewPositionFromViewMatrix(prevFrameViewMatrix);
+                Float3 viewPos = Util.GetViewPositionFromViewMatrix(viewMatrix);
 
                 float distAmongConsFrames = Float3.DistanceSquared(consecutiveFrameViewPos, viewPos);
                 // A skipped frame, a large move or a sharp turn clears the stored matrices and
