@@ -878,7 +878,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 {
                     throw new FileNotFoundException(name);
                 }
-                return this.AllocateBumpMapInternal(name, stream, bumpFactor, true);
+                return this.AllocateBumpMapInternal(name, stream, bumpFactor, isNormalMapCalculated);
             }
             finally
             {
