@@ -522,6 +522,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
             GeometryShadersCache.Dispose();
             PixelShadersCache.Dispose();
             ComputeShadersCache.Dispose();
+
+            RenderTexture2DCache.Dispose();
+            RenderDepthBufferCache.Dispose();
+            RenderChainCache.Dispose();
             
             // The compiler helper is released last, after the shader caches.
             ShaderCompilerHelper?.Dispose();
