@@ -524,7 +524,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 					// Recess elements are added only on sides that touch a surface.
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(ownerConnector, iDMObjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementTypes)))
 					{
-						var (insObj2, insCmd2) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, (List<IDMEquipmentProxy>)null);
+						var (insObj2, insCmd2) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, _equipmentProxies);
 						AddRoomObjectToCommand(cumulativeCommand, insObj2, insCmd2, iDMObjectData.IDMObject, list);
 					}
 				}
@@ -676,7 +676,7 @@ internal class IDMObjectEquipmentCreationCommand : CabinetPlacementBase
 				{
 					if (IDMGeometryBuilder.Instance.ConnctedToSurface(ownerConnector, iDMObjectData.IDMObject, IDMSideTypesMapper.GetSideType(recessElementTypes)))
 					{
-						var (insObj, insCmd) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, (List<IDMEquipmentProxy>)null);
+						var (insObj, insCmd) = SanitaryPlacement.PlaceRecessElement(ownerConnector, iDMObjectData.IDMObject, recessElementTypes, roomObject, 0.0, _equipmentProxies);
 						AddRoomObjectToCommand(cumulativeCommand, insObj, insCmd, iDMObjectData.IDMObject, list);
 					}
 				}
