@@ -28,14 +28,20 @@ namespace ApertureCommands
 {
     /// <summary>
     /// Rotates a whole level by Angle degrees about the centre of its bounding rectangle; the undo
-    /// is the same rotation with the angle negated.
+    /// is the same rotation with the angle negated, about the same centre.
     /// </summary>
     public class RotateLevelCommand : RotateLevelCommand2
     {
         private Rectangle2D levelBoundsBeforeRotation;
+        private readonly Point2D? undoCenter;
 
         public RotateLevelCommand(string description, double angle) : base(description, angle)
         {
+        }
+
+        private RotateLevelCommand(string description, double angle, Point2D center) : this(description, angle)
+        {
+            undoCenter = center;
         }
 
         public override Command BuildCommand(Level level)
@@ -47,7 +53,7 @@ namespace ApertureCommands
 
             // A level without walls returns before this point, so the bounding rectangle here
             // always comes from at least one wall.
-            Point2D invertPoint = level.BoundingRectangle.Center;
+            Point2D invertPoint = undoCenter ?? level.BoundingRectangle.Center;
 
             levelBoundsBeforeRotation = level.Document.CurrentLevel.BoundingRectangle;
 
@@ -74,7 +80,8 @@ namespace ApertureCommands
             ModifyMeasuresAndOutputs(doc, at);
             ModifyViewpoints(doc, at);
 
-            return new RotateLevelCommand(Description, -Angle);
+            // The undo turns back about the same centre: the bounding centre moves with the walls.
+            return new RotateLevelCommand(Description, -Angle, invertPoint);
         }
 
         private void ModifyRoomElements(Level level, Point2D invertPoint)
