@@ -192,7 +192,8 @@ namespace Priteza.Framework.Util.JSON
 			// The temp folder is made when missing, as the other writers into it do: the program's start
 			// makes none, and its exit deletes it.
 			Directory.CreateDirectory(Priteza.Framework.Get.PritezaSettings.TempPath);
-			string tmp_path = Path.Combine(Priteza.Framework.Get.PritezaSettings.TempPath, Path.GetFileNameWithoutExtension(Path.GetTempFileName()));
+			// A random name only: GetTempFileName would leave an empty file in the system temp folder.
+			string tmp_path = Path.Combine(Priteza.Framework.Get.PritezaSettings.TempPath, Path.GetFileNameWithoutExtension(Path.GetRandomFileName()));
 			File.WriteAllText(tmp_path, JsonConvert.SerializeObject(jObject, Formatting.None));
 
 			// An existing file at the target path is removed before the new one is written.

@@ -68,7 +68,8 @@ namespace VeltaZa.Viewer.Images
         private void Compress()
         {
             m_isComperssing = true;
-            String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetFileName(System.IO.Path.GetTempFileName()));
+            // A random name only: GetTempFileName would leave an empty file in the system temp folder.
+            String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetRandomFileName());
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             FileStream fs = null;
             try
@@ -113,7 +114,8 @@ namespace VeltaZa.Viewer.Images
 
         private void Decompress()
         {
-            String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetFileName(System.IO.Path.GetTempFileName()));
+            // A random name only: GetTempFileName would leave an empty file in the system temp folder.
+            String path = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "PriteZa", System.IO.Path.GetRandomFileName());
             Directory.CreateDirectory(System.IO.Path.GetDirectoryName(path));
             FileStream fs = null;
             try
