@@ -109,8 +109,10 @@ namespace Editor.Import
 			Events.SwitchIgnoreFacesOnAdd(true).Invoke(true);
 #endif
 			Framework.Get.CurLevel.Knots.DeselectAll();
-			// The last added knot is selected before the connect command runs.
-			Framework.Get.CurLevel.Knots.Select(Framework.Get.CurLevel.Knots[Framework.Get.CurLevel.Knots.Count - 1]);
+			// The last added knot is selected before the connect command runs; with no walls
+			// imported the knot list is empty and nothing is selected.
+			if (Framework.Get.CurLevel.Knots.Count > 0)
+				Framework.Get.CurLevel.Knots.Select(Framework.Get.CurLevel.Knots[Framework.Get.CurLevel.Knots.Count - 1]);
 			new ApertureCommands.ConnectKnotsCommand("Connect wallKnot").Invoke(true);
 		}
 		
