@@ -81,6 +81,48 @@ namespace Program.Tests.ApertureCommands
         }
 
         /// <summary>
+        /// The current window widened to 1200, then the door made current: undo gives the window its 1000
+        /// back and leaves the door at 900.
+        /// </summary>
+        [Fact]
+        public void ApertureWidth_UndoAfterAnotherApertureIsCurrent_RestoresTheChangedOne()
+        {
+            Level level = SmallLevel.Build(out _, out DoorAperture door);
+            Wall wall = level.Walls[0];
+            ConstructionFace face = null;
+            foreach (ConstructionFace f in wall.AllFaces)
+                if (f.Type == ConstructionFaceType.FrontSide) face = f;
+            var window = new StandardWindow(1000, 1200);
+            Step(() => ((Command)Make("CreateApertureCommand", window, face, new Point2D(1500, 1500))).Invoke(true));
+            level.CurrentAperture = window;
+
+            Step(() => ((Command)Make("ApertureWidthCommand", "Set width", 1200.0, null)).Invoke(true));
+            Assert.Equal(1200, window.Width, 3);
+
+            level.CurrentAperture = door;
+            Step(() => Command.Processor.Undo(true));
+            Assert.Equal(1000, window.Width, 3);
+            Assert.Equal(900, door.Width, 3);
+        }
+
+        /// <summary>
+        /// A hollow 2480 high laid out on a 2500 wall keeps 50 clear below the top: it is cut to 2450 and
+        /// stands on the floor, not 30 below it.
+        /// </summary>
+        [Fact]
+        public void ApertureLayout_TallHollow_IsCutBelowTheTopMargin_NotSunkBelowTheFloor()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Wall wall = level.Walls[0];
+            var hollow = new Hollow(800, 2480, 100);
+
+            Step(() => new ApertureLayout(hollow, wall, new Point2D(1500, 0)).Invoke(true));
+            Assert.Same(wall, hollow.Owner);
+            Assert.Equal(0, hollow.MountingHeight, 3);
+            Assert.Equal(2450, hollow.Height, 3);
+        }
+
+        /// <summary>
         /// The selected texture laid on the current room's floor: the floor's fill region becomes a region of that
         /// texture; undo gives the floor its old fill region back, redo the texture again.
         /// </summary>
@@ -130,6 +172,22 @@ namespace Program.Tests.ApertureCommands
         }
 
         /// <summary>
+        /// A light 2100 high copied to two points with no height given: both copies keep the light's 2100.
+        /// </summary>
+        [Fact]
+        public void SetLightPoints_WithoutHeight_CopiesKeepTheLightsMountingHeight()
+        {
+            SmallLevel.Build(out _, out _);
+            var light = new Light { MountingHeight = 2100 };
+            int count = Get.Document.Lights.Count;
+
+            Step(() => LightCommands.SetLightPoints(light, new List<Point2D> { new Point2D(1000, 1000), new Point2D(2000, 1000) }));
+            Assert.Equal(count + 2, Get.Document.Lights.Count);
+            Assert.Equal(2100, Get.Document.Lights[count].MountingHeight, 3);
+            Assert.Equal(2100, Get.Document.Lights[count + 1].MountingHeight, 3);
+        }
+
+        /// <summary>
         /// The menu command on a chain of two lights, the current one among them, dissolves the chain: both
         /// lights stand alone and the document loses the container; undo brings the chain back, redo dissolves
         /// it again.
@@ -160,6 +218,28 @@ namespace Program.Tests.ApertureCommands
             Step(() => Command.Processor.Redo(true));
             Assert.Null(first.Container);
             Assert.DoesNotContain(chain, Get.Document.LightContainers);
+        }
+
+        /// <summary>
+        /// Two lights at X 100 and 300 moved together by the light group to X 150: both move by 50, and undo
+        /// puts each of them back, whichever light is current.
+        /// </summary>
+        [Fact]
+        public void LightGroupDistanceX_MovesBothLights_UndoPutsEachBack()
+        {
+            SmallLevel.Build(out _, out _);
+            var first = new Light { DistanceX = 100 };
+            var second = new Light { DistanceX = 300 };
+            Get.Document.Lights.Add(first);
+            Get.Document.Lights.Add(second);
+
+            Step(() => new LightGroup(new List<Light> { first, second }).DistanceX = 150);
+            Assert.Equal(150, first.DistanceX);
+            Assert.Equal(350, second.DistanceX);
+
+            Step(() => Command.Processor.Undo(true));
+            Assert.Equal(100, first.DistanceX);
+            Assert.Equal(300, second.DistanceX);
         }
     }
 }

@@ -77,6 +77,51 @@ namespace Program.Tests.ApertureCommands
         }
 
         /// <summary>
+        /// As the sanitary tiling puts a region on a given wall face (surface view, no click points): the region lands
+        /// first on that face's surface; undo takes it off.
+        /// </summary>
+        [Fact]
+        public void CreateRegionOnAGivenWallFace_PutsTheRegionOnIt_UndoTakesItOff()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Room room = level.Rooms[0];
+            level.Rooms.Current = room;
+            Surface surface = room.WallFaces[0].Surface;
+            List<Region> before = CosmeticRegions(surface);
+            Type type = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.CreateRegionCommand");
+            var command = (Command)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Area(new Rectangle2D(100, 100, 500, 400)), surface, global::Priteza.Framework.UI.ViewModes.SURFACE }, null);
+
+            command.Invoke(true);
+            SmallLevel.Update();
+            Assert.Equal(before.Count + 1, CosmeticRegions(surface).Count);
+            Assert.IsType<TexturedRegion>(CosmeticRegions(surface)[0]);
+
+            Command.Processor.Undo(true);
+            SmallLevel.Update();
+            Assert.Equal(before, CosmeticRegions(surface));
+        }
+
+        /// <summary>
+        /// A region put from an area on a given wall face keeps the construction built from that area.
+        /// </summary>
+        [Fact]
+        public void CreateRegionOnAGivenWallFace_KeepsItsConstructionShape()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Room room = level.Rooms[0];
+            level.Rooms.Current = room;
+            Surface surface = room.WallFaces[0].Surface;
+            Type type = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.CreateRegionCommand");
+            var command = (Command)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Area(new Rectangle2D(100, 100, 500, 400)), surface, global::Priteza.Framework.UI.ViewModes.SURFACE }, null);
+
+            command.Invoke(true);
+            SmallLevel.Update();
+            var region = Assert.IsType<TexturedRegion>(CosmeticRegions(surface)[0]);
+            Assert.NotNull(region.ConstructionShape);
+            Assert.NotEmpty(region.ConstructionShape);
+        }
+
+        /// <summary>
         /// As the materials list applies a texture to the floor: every material of the current room's floor equal to
         /// the chosen one takes the texture's parameters in one undo step; undo gives back the old colour and no map,
         /// redo the map again.

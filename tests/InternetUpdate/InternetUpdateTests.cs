@@ -163,5 +163,21 @@ namespace Program.Tests.InternetUpdate
                 Assert.Equal(7, ItemManager.LoadLocalItems().Single().ID);
             }
         }
+
+        [Fact]
+        public void UpdateItemWithoutUrlIsReportedAndTheDownloadEnds()
+        {
+            Directory.CreateDirectory(LocalUpdateItem.StoragePath);
+            Downloader downloader = new Downloader();
+            ManualResetEvent finished = new ManualResetEvent(false);
+            List<string> log = new List<string>();
+            downloader.ProcessItemCompleted += (sender, item, e) => log.Add(item.ID + (e.Error == null ? " done" : " " + e.Error.Message));
+            downloader.ProcessTotalCompleted += (sender, e) => finished.Set();
+
+            downloader.Start(new List<LocalUpdateItem> { new LocalUpdateItem(Item(8, "tiles", VersionType.Tile, "")) });
+
+            Assert.True(finished.WaitOne(5000));
+            Assert.Equal(new[] { "8 URL of the item is empty" }, log);
+        }
     }
 }

@@ -43,5 +43,46 @@ namespace Program.Tests.LevelEditor
 
 			Assert.Same(label, Get.Document.CurrentDraftElement);
 		}
+
+		/// <summary>
+		/// Removing the automatic dimensions when none is shown (only an automatic label beside the user's current
+		/// label) removes nothing: the user's label stays.
+		/// </summary>
+		[Fact]
+		public void RemovingAllButTheUsersElements_WithNoAutomaticDimension_KeepsTheUsersCurrentLabel()
+		{
+			Get.ModuleManager.GetModule("[" + typeof(global::App.Apertures.LevelEditorModule).Assembly.Location + "][1.0][{5e8f0a52-7d3c-4b8e-9a51-3c2f4d6e7a10}]", false);
+			Get.DocumentManager.NewMainDocument();
+			AssociatedMode mode = new AssociatedMode(Get.Document, 1, 2);
+			SimpleLabel automatic = new SimpleLabel(mode, new Rectangle2D(200, 0, 100, 50)) { AutoCreated = true };
+			SimpleLabel label = new SimpleLabel(mode, new Rectangle2D(0, 0, 100, 50));
+			Get.Document.DraftElements.Add(automatic);
+			Get.Document.DraftElements.Add(label);
+			DraftElementManager.Select(label);
+			var command = (global::Priteza.Framework.Command.Command)Activator.CreateInstance(typeof(global::ApertureCommands.DraftElementCommander).Assembly.GetType("ApertureCommands.RemoveAllExceptCreatedByUserCommand", true), true);
+
+			DraftElementManager.SetCurrentAssociatedMode(mode);
+			try { command.Invoke(true); }
+			finally { DraftElementManager.SetCurrentAssociatedMode(null); }
+
+			Assert.Contains(label, Get.Document.DraftElements);
+		}
+
+		/// <summary>Bold set on a label already bold, then undone: the label stays bold.</summary>
+		[Fact]
+		public void BoldSetOnABoldLabel_Undone_LeavesItBold()
+		{
+			Get.ModuleManager.GetModule("[" + typeof(global::App.Apertures.LevelEditorModule).Assembly.Location + "][1.0][{5e8f0a52-7d3c-4b8e-9a51-3c2f4d6e7a10}]", false);
+			Get.DocumentManager.NewMainDocument();
+			SimpleLabel label = new SimpleLabel(new AssociatedMode(Get.Document, 1, 2), new Rectangle2D(0, 0, 100, 50));
+			label.FontData.Style = System.Drawing.FontStyle.Bold;
+			Get.Document.DraftElements.Add(label);
+			DraftElementManager.Select(label);
+
+			global::ApertureCommands.DraftElementCommander.SetFontStyle(System.Drawing.FontStyle.Bold, true);
+			global::Priteza.Framework.Command.Command.Processor.Undo(true);
+
+			Assert.Equal(System.Drawing.FontStyle.Bold, label.FontData.Style);
+		}
 	}
 }

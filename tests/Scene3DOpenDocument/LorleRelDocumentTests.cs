@@ -64,5 +64,36 @@ namespace Program.Tests.Scene3DOpenDocument
                 Assert.All(resources, r => Assert.True(zip.ContainsEntry(r), r));
             }
         }
+
+        /// <summary>
+        /// A document opened by its file name reads the bytes of a geometry resource from the file.
+        /// </summary>
+        [Fact]
+        public void SmallLevel_DocumentOpenedByFileName_ReadsGeometryResource()
+        {
+            SmallLevel.Build(out Wall middle, out DoorAperture door);
+            string path = Path.Combine(folder, "level.l3d");
+            new Exporter(4).Export(path);
+
+            using (var document = Document.Open(path))
+            {
+                var resource = document.GeometryReources.First();
+                byte[] expected;
+                using (var zip = ZipFile.Read(path))
+                using (var entry = new MemoryStream())
+                {
+                    zip[document.GeometryReources.Name + "/" + resource.Name].Extract(entry);
+                    expected = entry.ToArray();
+                }
+
+                using (var stream = document.GeometryReources.GetResourceStream(resource.Name))
+                using (var read = new MemoryStream())
+                {
+                    stream.CopyTo(read);
+                    Assert.NotEmpty(expected);
+                    Assert.Equal(expected, read.ToArray());
+                }
+            }
+        }
     }
 }
