@@ -86,7 +86,6 @@ namespace ApertureCommands
                 cumulative.Add(lastCommand);
                 ChangeManager.PerformUpdate();
                 ChangeManager.Invalidate(room.Floor, ChangeAspect.Select | ChangeAspect.Selectable);
-                return cumulative;
             }
             return cumulative;
         }

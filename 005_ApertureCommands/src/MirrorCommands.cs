@@ -143,18 +143,16 @@ namespace ApertureCommands
     public class RotateLevelCommand2 : LevelEditCommand
     {
         private readonly double angle;
-        private readonly bool hasRotationCenter;
-        private readonly Point2D rotationCenter;
+        private readonly Point2D? rotationCenter;
 
         public RotateLevelCommand2(string s, double ang) : base(s)
         {
             angle = ang;
         }
 
-        private RotateLevelCommand2(string s, double ang, Point2D c) : this(s, ang)
+        protected RotateLevelCommand2(string s, double ang, Point2D c) : this(s, ang)
         {
             rotationCenter = c;
-            hasRotationCenter = true;
         }
 
         protected double Angle
@@ -162,10 +160,18 @@ namespace ApertureCommands
             get { return angle; }
         }
 
+        /// <summary>
+        /// The centre given to an undo, else the centre of the level's bounding rectangle.
+        /// </summary>
+        protected Point2D GetRotationCenter(Level receiver)
+        {
+            return rotationCenter ?? receiver.BoundingRectangle.Center;
+        }
+
         public override Command BuildCommand(Level receiver)
         {
             if (receiver.Walls.Count == 0) return DoNothing;
-            Point2D center = hasRotationCenter ? rotationCenter : receiver.BoundingRectangle.Center;
+            Point2D center = GetRotationCenter(receiver);
             RotateLevelAround(receiver, center);
             // The undo is the same rotation with the angle negated, about the same centre.
             return new RotateLevelCommand2(base.Description, -angle, center);

@@ -33,15 +33,13 @@ namespace ApertureCommands
     public class RotateLevelCommand : RotateLevelCommand2
     {
         private Rectangle2D levelBoundsBeforeRotation;
-        private readonly Point2D? undoCenter;
 
         public RotateLevelCommand(string description, double angle) : base(description, angle)
         {
         }
 
-        private RotateLevelCommand(string description, double angle, Point2D center) : this(description, angle)
+        private RotateLevelCommand(string description, double angle, Point2D center) : base(description, angle, center)
         {
-            undoCenter = center;
         }
 
         public override Command BuildCommand(Level level)
@@ -53,7 +51,7 @@ namespace ApertureCommands
 
             // A level without walls returns before this point, so the bounding rectangle here
             // always comes from at least one wall.
-            Point2D invertPoint = undoCenter ?? level.BoundingRectangle.Center;
+            Point2D invertPoint = GetRotationCenter(level);
 
             levelBoundsBeforeRotation = level.Document.CurrentLevel.BoundingRectangle;
 
