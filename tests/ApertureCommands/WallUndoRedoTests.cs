@@ -6,6 +6,8 @@ using App.Apertures;
 using Priteza.Datamodel.Architect;
 using Priteza.Framework;
 using Priteza.Framework.Command;
+using Priteza.Framework.ModuleCommunications;
+using Priteza.Geom2D;
 using Program.Tests.PritezaWrapper3D;
 using Xunit;
 
@@ -53,6 +55,25 @@ namespace Program.Tests.ApertureCommands
 
 			Command.Processor.Undo(true);
 			Assert.Equal(4, level.Walls.Count);
+		}
+
+		[Fact]
+		public void AnUnevenLevelTurnedByThirtyDegreesUndone_StandsWhereItStood()
+		{
+			Level level = SmallLevel.Build(out _, out _);
+			// One corner drawn out makes the outline uneven, so its bounding centre moves as it turns.
+			WallKnot corner = level.Knots.Cast<WallKnot>().First(knot => knot.Point.X == 6000 && knot.Point.Y == 0);
+			corner.Point = new Point2D(7000, 0);
+			ChangeManager.Invalidate(corner, ChangeAspect.Geometry);
+			SmallLevel.Update();
+			var before = level.Knots.Cast<WallKnot>().Select(knot => knot.Point).ToList();
+
+			global::__n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c("Rotate", 30d);
+			Assert.NotEqual(before[0], level.Knots.Cast<WallKnot>().First().Point);
+
+			Command.Processor.Undo(true);
+			var after = level.Knots.Cast<WallKnot>().Select(knot => knot.Point).ToList();
+			Assert.All(before.Zip(after, (b, a) => b.Distance(a)), distance => Assert.True(distance < 1e-6, "moved " + distance));
 		}
 
 		[Fact]
