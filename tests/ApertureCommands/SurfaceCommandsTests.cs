@@ -78,10 +78,10 @@ namespace Program.Tests.ApertureCommands
 
         /// <summary>
         /// As the sanitary tiling puts a region on a given wall face (surface view, no click points): the region lands
-        /// first on that face's surface; undo takes it off.
+        /// first on that face's surface with the construction built from its area; undo takes it off.
         /// </summary>
         [Fact]
-        public void CreateRegionOnAGivenWallFace_PutsTheRegionOnIt_UndoTakesItOff()
+        public void CreateRegionOnAGivenWallFace_PutsTheRegionWithItsConstructionOnIt_UndoTakesItOff()
         {
             Level level = SmallLevel.Build(out _, out _);
             Room room = level.Rooms[0];
@@ -94,31 +94,13 @@ namespace Program.Tests.ApertureCommands
             command.Invoke(true);
             SmallLevel.Update();
             Assert.Equal(before.Count + 1, CosmeticRegions(surface).Count);
-            Assert.IsType<TexturedRegion>(CosmeticRegions(surface)[0]);
+            var region = Assert.IsType<TexturedRegion>(CosmeticRegions(surface)[0]);
+            Assert.NotNull(region.ConstructionShape);
+            Assert.NotEmpty(region.ConstructionShape);
 
             Command.Processor.Undo(true);
             SmallLevel.Update();
             Assert.Equal(before, CosmeticRegions(surface));
-        }
-
-        /// <summary>
-        /// A region put from an area on a given wall face keeps the construction built from that area.
-        /// </summary>
-        [Fact]
-        public void CreateRegionOnAGivenWallFace_KeepsItsConstructionShape()
-        {
-            Level level = SmallLevel.Build(out _, out _);
-            Room room = level.Rooms[0];
-            level.Rooms.Current = room;
-            Surface surface = room.WallFaces[0].Surface;
-            Type type = typeof(MaterialCommands).Assembly.GetType("ApertureCommands.CreateRegionCommand");
-            var command = (Command)Activator.CreateInstance(type, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, new object[] { new Area(new Rectangle2D(100, 100, 500, 400)), surface, global::Priteza.Framework.UI.ViewModes.SURFACE }, null);
-
-            command.Invoke(true);
-            SmallLevel.Update();
-            var region = Assert.IsType<TexturedRegion>(CosmeticRegions(surface)[0]);
-            Assert.NotNull(region.ConstructionShape);
-            Assert.NotEmpty(region.ConstructionShape);
         }
 
         /// <summary>

@@ -31,11 +31,17 @@ namespace Program.Tests.LevelEditor
 			try { Directory.Delete(m_folder, true); } catch (IOException) { }
 		}
 
-		[Fact]
-		public void WithTheModuleCreated_SelectingALabelMakesItTheDocumentsCurrentElement()
+		/// <summary>The level editor module created (it hands in the commander), then a new document.</summary>
+		private static void NewDocumentWithTheModule()
 		{
 			Get.ModuleManager.GetModule("[" + typeof(global::App.Apertures.LevelEditorModule).Assembly.Location + "][1.0][{5e8f0a52-7d3c-4b8e-9a51-3c2f4d6e7a10}]", false);
 			Get.DocumentManager.NewMainDocument();
+		}
+
+		[Fact]
+		public void WithTheModuleCreated_SelectingALabelMakesItTheDocumentsCurrentElement()
+		{
+			NewDocumentWithTheModule();
 			SimpleLabel label = new SimpleLabel(new AssociatedMode(Get.Document, 1, 2), new Rectangle2D(0, 0, 100, 50));
 			Get.Document.DraftElements.Add(label);
 
@@ -51,8 +57,7 @@ namespace Program.Tests.LevelEditor
 		[Fact]
 		public void RemovingAllButTheUsersElements_WithNoAutomaticDimension_KeepsTheUsersCurrentLabel()
 		{
-			Get.ModuleManager.GetModule("[" + typeof(global::App.Apertures.LevelEditorModule).Assembly.Location + "][1.0][{5e8f0a52-7d3c-4b8e-9a51-3c2f4d6e7a10}]", false);
-			Get.DocumentManager.NewMainDocument();
+			NewDocumentWithTheModule();
 			AssociatedMode mode = new AssociatedMode(Get.Document, 1, 2);
 			SimpleLabel automatic = new SimpleLabel(mode, new Rectangle2D(200, 0, 100, 50)) { AutoCreated = true };
 			SimpleLabel label = new SimpleLabel(mode, new Rectangle2D(0, 0, 100, 50));
@@ -72,8 +77,7 @@ namespace Program.Tests.LevelEditor
 		[Fact]
 		public void BoldSetOnABoldLabel_Undone_LeavesItBold()
 		{
-			Get.ModuleManager.GetModule("[" + typeof(global::App.Apertures.LevelEditorModule).Assembly.Location + "][1.0][{5e8f0a52-7d3c-4b8e-9a51-3c2f4d6e7a10}]", false);
-			Get.DocumentManager.NewMainDocument();
+			NewDocumentWithTheModule();
 			SimpleLabel label = new SimpleLabel(new AssociatedMode(Get.Document, 1, 2), new Rectangle2D(0, 0, 100, 50));
 			label.FontData.Style = System.Drawing.FontStyle.Bold;
 			Get.Document.DraftElements.Add(label);
