@@ -132,7 +132,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.ExternalResources
 
 			if (shadowMapData == null) throw new ArgumentNullException(nameof(shadowMapData));
 
-			LastLightSourceInfo = lightSourceInfo;
+			LastLightSourceInfo = lightSourceInfo ?? new LightSourceInfo[0];
 			LastShadowMapData = shadowMapData;
 			SceneEditID = sceneEditID;
 		}
