@@ -59,7 +59,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 
         /// <summary>
         /// Reads the back buffer through a CPU-readable staging copy and writes it into bmp, which
-        /// must be at least as large as every viewport and use 24 bpp RGB or 32 bpp ARGB.
+        /// must cover every viewport at its position and use 24 bpp RGB or 32 bpp ARGB.
         /// </summary>
         public void CopyToBitmap(Bitmap bmp)
         {
@@ -71,7 +71,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
             var context = m_graphicsDeviceManager.ResourceManager.Context;
             for (var viewportIndex = 0; viewportIndex < Viewports.Length; ++viewportIndex)
             {
-                if (bmp.Width < Viewports[viewportIndex].Width || bmp.Height < Viewports[viewportIndex].Height)
+                if (bmp.Width < Viewports[viewportIndex].X + Viewports[viewportIndex].Width || bmp.Height < Viewports[viewportIndex].Y + Viewports[viewportIndex].Height)
                 {
                     throw new ArgumentException("The dimensions between bitmap and view should match.", nameof(bmp));
                 }
@@ -79,17 +79,17 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 // Staging texture with the same size and format as the back buffer, readable by
                 // the CPU and bindable nowhere, since a default-usage texture cannot be mapped for
                 // reading.
-                var textureDesc = GetBackBufferTexture(0).Description;
+                var textureDesc = GetBackBufferTexture(viewportIndex).Description;
                 textureDesc.CpuAccessFlags = CpuAccessFlags.Read;
                 textureDesc.Usage = ResourceUsage.Staging;
                 textureDesc.BindFlags = BindFlags.None;
 
                 using (var texture = new Texture2D(m_graphicsDeviceManager.ResourceManager.Device, textureDesc))
                 {
-                    context.CopyResource(GetBackBufferTexture(0), texture);
+                    context.CopyResource(GetBackBufferTexture(viewportIndex), texture);
                     // Mapping for read waits until the copy has finished on the GPU.
                     var dataBox = context.MapSubresource(texture, 0, 0, MapMode.Read, SharpDX.Direct3D11.MapFlags.None, out var dataStream);
-                    var rectBitmap = bmp.LockBits(new System.Drawing.Rectangle(0, 0, Viewports[viewportIndex].Width, Viewports[viewportIndex].Height),
+                    var rectBitmap = bmp.LockBits(new System.Drawing.Rectangle(Viewports[viewportIndex].X, Viewports[viewportIndex].Y, Viewports[viewportIndex].Width, Viewports[viewportIndex].Height),
                         ImageLockMode.WriteOnly, bmp.PixelFormat);
 
                     // Source rows are read as 4 bytes per pixel, matching the only accepted
@@ -98,11 +98,11 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     var nbBytes = GetNumberBytes(bmp.PixelFormat);
                     var outputRowBytes = new byte[Viewports[viewportIndex].Width * nbBytes];
 
-                    for (var y = Viewports[viewportIndex].Y; y < Viewports[viewportIndex].Height; ++y)
+                    for (var y = 0; y < Viewports[viewportIndex].Height; ++y)
                     {
                         // RowPitch may exceed width * 4 due to driver padding, so rows are
                         // addressed by pitch, not by packed width.
-                        Marshal.Copy(dataBox.DataPointer + dataBox.RowPitch * y, rowByte, 0, rowByte.Length);
+                        Marshal.Copy(dataBox.DataPointer + dataBox.RowPitch * (Viewports[viewportIndex].Y + y) + Viewports[viewportIndex].X * 4, rowByte, 0, rowByte.Length);
 
                         switch (textureDesc.Format)
                         {
@@ -111,7 +111,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                                 switch (bmp.PixelFormat)
                                 {
                                     case PixelFormat.Format24bppRgb:
-                                        for (var x = Viewports[viewportIndex].X; x < Viewports[viewportIndex].Width; ++x)
+                                        for (var x = 0; x < Viewports[viewportIndex].Width; ++x)
                                         {
                                             // GDI+ stores pixels as B, G, R(, A) in memory, so red
                                             // and blue are swapped from the texture's R, G, B, A
@@ -122,7 +122,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                                         }
                                         break;
                                     case PixelFormat.Format32bppArgb:
-                                        for (var x = Viewports[viewportIndex].X; x < Viewports[viewportIndex].Width; ++x)
+                                        for (var x = 0; x < Viewports[viewportIndex].Width; ++x)
                                         {
                                             outputRowBytes[x * 4] = rowByte[x * 4 + 2];
                                             outputRowBytes[x * 4 + 1] = rowByte[x * 4 + 1];
