@@ -54,7 +54,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI
                 int guiPropertiesPrev = (int)guiDrawingEffectPrev.Pool << 24;
                 guiPropertiesPrev |= (int)(guiDrawingEffectPrev.ZOrder * 100) & 0x00FFFFFF;
 
-                if (guiPropertiesPrev < guiPropertiesNow)
+                if (guiPropertiesPrev <= guiPropertiesNow)
                 {
                     insertIndex = i + 1;
                     break;
