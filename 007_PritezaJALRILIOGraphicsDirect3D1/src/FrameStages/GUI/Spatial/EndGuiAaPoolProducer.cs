@@ -35,9 +35,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.GUI.Spatial
 			// at this point at least one AA effect is enabled
 			foreach (var entity in entities)
 			{
-				// Unlike the begin producer, this does not check IsEnabled on the FXAA entity, so
-				// a disabled one still adds the end pass.
-				if (!entity.Parameters.TryGetParameter("SE_TYPE", out string effectType) || effectType != "SE_GUI_FXAA")
+				// Like the begin producer, this checks IsEnabled on the FXAA entity, so
+				// a disabled one does not add the end pass.
+				if (!entity.IsEnabled || !entity.Parameters.TryGetParameter("SE_TYPE", out string effectType) || effectType != "SE_GUI_FXAA")
 					continue;
 
 				frame.MasterRenderItems.Add(new EndGuiAaPool(resources, commonData, frame.ProfilingSession, frame.CancellationToken, viewportIndex));
