@@ -110,10 +110,11 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Environment
                         depthView = m_commonData.DepthBufferExternalResources.GetBuffer(m_viewportIndex).GetDSV();
                     }
                     // With more than one portal, the camera view switches to the instanced shader
-                    // variants to match the instanced draw calls below. Note that useInstancing
-                    // stays false here, so the instance buffers are not refreshed.
+                    // variants to match the instanced draw calls below, and the instance buffers
+                    // are refreshed and bound.
                     if (m_renderSet.Portals.Length > 1)
                     {
+                        useInstancing = true;
                         shaderFeatures |= ShaderFeatures.Instancing | ShaderFeatures.SpecRT;
                     }
                     break;
