@@ -433,14 +433,14 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
                                 // Wireframe takes priority over double-sided, and the clockwise
                                 // state is restored only when neither applies.
-                                if (entity.WireFrame && dc.Rasterizer.State != m_stageResources.WireFrameRasterizerState)
+                                if (entity.WireFrame)
                                 {
-                                    dc.Rasterizer.State = m_stageResources.WireFrameRasterizerState;
+                                    if (dc.Rasterizer.State != m_stageResources.WireFrameRasterizerState) dc.Rasterizer.State = m_stageResources.WireFrameRasterizerState;
 
                                 }
-                                else if (entity.MaterialDoublesided && dc.Rasterizer.State != m_stageResources.CullNoneRasterizerState)
+                                else if (entity.MaterialDoublesided)
                                 {
-                                    dc.Rasterizer.State = m_stageResources.CullNoneRasterizerState;
+                                    if (dc.Rasterizer.State != m_stageResources.CullNoneRasterizerState) dc.Rasterizer.State = m_stageResources.CullNoneRasterizerState;
                                 }
                                 else if (dc.Rasterizer.State != m_stageResources.CwRasterizerState)
                                 {
@@ -469,9 +469,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                 {
                                     if (m_cancellationToken.IsCancellationRequested) break;
 
-                                    // Unlike the camera path, this index is not bounds-checked
-                                    // against VisibilityFlags.
-                                    if (m_renderSet.VisibilityFlags[entity.Index] == true)
+                                    // As in the camera path, entities whose Index is beyond
+                                    // VisibilityFlags are drawn.
+                                    if (m_renderSet.VisibilityFlags.Length <= entity.Index || m_renderSet.VisibilityFlags[entity.Index] == true)
                                     {
                                         dc.OutputMerger.DepthStencilReference = (int)m_renderSet.ExtraReferences[renderPortalIndex];
 
