@@ -195,13 +195,15 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                             // back to clockwise culling; each branch only changes state when it
                             // differs, so consecutive entities with the same mode avoid redundant
                             // sets.
-                            if (entity.WireFrame && d3dContext.Rasterizer.State != m_stageResources.WireFrameRasterizerState)
+                            if (entity.WireFrame)
                             {
-                                d3dContext.Rasterizer.State = m_stageResources.WireFrameRasterizerState;
+                                if (d3dContext.Rasterizer.State != m_stageResources.WireFrameRasterizerState)
+                                    d3dContext.Rasterizer.State = m_stageResources.WireFrameRasterizerState;
                             }
-                            else if (entity.MaterialDoublesided && d3dContext.Rasterizer.State != m_stageResources.CullNoneRasterizerState)
+                            else if (entity.MaterialDoublesided)
                             {
-                                d3dContext.Rasterizer.State = m_stageResources.CullNoneRasterizerState;
+                                if (d3dContext.Rasterizer.State != m_stageResources.CullNoneRasterizerState)
+                                    d3dContext.Rasterizer.State = m_stageResources.CullNoneRasterizerState;
                             }
                             else if (d3dContext.Rasterizer.State != m_stageResources.CwRasterizerState)
                             {
@@ -235,8 +237,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
 
                                 // Visibility flags are laid out per portal, one row of
                                 // VisibilityFlagsPitch entries per portal. With a pitch of 100,
-                                // entity 7 in portal 2 is at flag 207.
-                                if (m_renderSet.VisibilityFlags[m_renderSet.VisibilityFlagsPitch * portalIndex + entity.Index]) // if visible
+                                // entity 7 in portal 2 is at flag 207. As in the camera path, an
+                                // entity whose Index is beyond the pitch is drawn.
+                                if (m_renderSet.VisibilityFlagsPitch <= entity.Index || m_renderSet.VisibilityFlags[m_renderSet.VisibilityFlagsPitch * portalIndex + entity.Index]) // if visible
                                 {
                                     d3dContext.OutputMerger.DepthStencilReference = (int)renderSet.ExtraReferences[portalIndex];
 
