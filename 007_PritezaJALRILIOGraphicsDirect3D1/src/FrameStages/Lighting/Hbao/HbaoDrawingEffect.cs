@@ -252,10 +252,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Hbao
 			}
 			else
 			{
-				// In half-resolution mode the downsample shader reads the linear depth buffer
-				// while that same buffer is the bound render target.
+				// In half-resolution mode the downsample shader reads the non-linear depth and
+				// writes into the bound linear depth buffer.
 				pDeviceContext.PixelShader.Set(resources.DownsampleDepthPS);
-				pDeviceContext.PixelShader.SetShaderResource(0, renderTargets.LinDepthBuffer.GetSRV());
+				pDeviceContext.PixelShader.SetShaderResource(0, pNonLinearDepthSRV);
 				pDeviceContext.PixelShader.SetSamplers(0, resources.SamplerState_PointClamp);
 
 				Viewport currentViewport = fullViewport;
