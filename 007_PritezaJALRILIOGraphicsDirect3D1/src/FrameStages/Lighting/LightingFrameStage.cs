@@ -487,8 +487,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
                                 var restLightNodes = lightPortalTree.Where(s => s.Kind != PortalTreeNodeKind.OmnidirectionalLightSource).ToList();
                                 // After the Reverse below, the larger radius comes first, so the
                                 // lights that reach furthest get shadow maps first.
-                                pointLightNodes.Sort((left, right) => (int) (shadowSources[(int) left.Reference].Radius - shadowSources[(int) right.Reference].Radius));
-                                restLightNodes.Sort((left, right) => (int) (shadowSources[(int) left.Reference].Radius - shadowSources[(int) right.Reference].Radius));
+                                pointLightNodes.Sort((left, right) => shadowSources[(int) left.Reference].Radius.CompareTo(shadowSources[(int) right.Reference].Radius));
+                                restLightNodes.Sort((left, right) => shadowSources[(int) left.Reference].Radius.CompareTo(shadowSources[(int) right.Reference].Radius));
 
                                 pointLightNodes.Reverse();
                                 restLightNodes.Reverse();
@@ -1223,13 +1223,17 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting
             //Calculate reflectivity of plane marked as mirror
             string matTmp = string.Empty;
             sceneEntity.Parameters.TryGetParameter("Template", out matTmp);
+            if (matTmp == null)
+            {
+                matTmp = string.Empty;
+            }
             // A reflectivity of 1 or more with a reflection map is replaced, for the threshold
             // tests only, by the value looked up for the upper-cased template and variation.
             if (calculationReflectivity >= 1.0f && drawingEntity.ReflectionMap != null)
             {
                 string variationTmp = String.Empty;
                 sceneEntity.Parameters.TryGetParameter("Variation", out variationTmp);
-                float? avgTmp = MaterialUtil.GetReflectionCorrespondingToMaterialTemplate(matTmp.ToUpper(), variationTmp.ToUpper());
+                float? avgTmp = MaterialUtil.GetReflectionCorrespondingToMaterialTemplate(matTmp.ToUpper(), (variationTmp ?? string.Empty).ToUpper());
                 if(avgTmp != null)
                 {
                     calculationReflectivity = avgTmp.Value;
