@@ -84,16 +84,17 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.Lighting.Tonemapper
                 .SetupTonemapperConstants(TonemapperConstants);
 
 
-            if (TonemapperConstants.gAutoexposureIsEnabled)
+            var samplers = new[]
+            {
+                m_stageResources.LinearClampSampler,
+                m_stageResources.PointClampSampler,
+            };
+            deviceContext.ComputeShader.SetSamplers(0, 2, samplers);
+            deviceContext.PixelShader.SetSamplers(0, 2, samplers);
+
+            if (TonemapperConstants.gAutoexposureIsEnabled || TonemapperConstants.gBloomIsEnabled)
             {
                 // HDR luminance + bright pass
-                var samplers = new[]
-                {
-                    m_stageResources.LinearClampSampler,
-                    m_stageResources.PointClampSampler,
-                };
-                deviceContext.ComputeShader.SetSamplers(0, 2, samplers);
-                deviceContext.PixelShader.SetSamplers(0, 2, samplers);
 
                 // Bright pass runs at half resolution; for a 1920x1080 viewport this is 960x540.
                 var w = viewPort.Width / 2;
