@@ -57,7 +57,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Antial
                 // per frame.
                 TaaProcessSceneChanged(commonData, sceneChanged, out int isRefiningFrameRequired);
 
-                commonData.TaaConstants[viewportIndex] = CreateTaaConstants(commonData, camera, sceneEntity, sceneChanged);
+                TaaConstants taaConst = CreateTaaConstants(commonData, camera, sceneEntity, sceneChanged);
+                GalmeRel.Rectangle renderRect = commonData.RenderRect[viewportIndex];
+                taaConst.TextureSize = new GalmeRel.Float2(renderRect.Width, renderRect.Height);
+                commonData.TaaConstants[viewportIndex] = taaConst;
                 // TAA stays available only while every viewport's constants enable it.
                 commonData.IsTaaAvailable &= commonData.TaaConstants[viewportIndex].EnableTemporalAA;
 
@@ -281,7 +284,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Antial
             #region -> Common parameters <-
 
             // Every pass overwrites TextureSize, so the constants hold the last viewport's
-            // render-rect size, which is also applied to every viewport.
+            // render-rect size; the caller then sets each viewport's own size.
             for (int viewportIndex = 0; viewportIndex < camera.RenderView.Info.Viewports.Length; viewportIndex++)
             {
                 GalmeRel.Rectangle renderRect = commonData.RenderRect[viewportIndex];
