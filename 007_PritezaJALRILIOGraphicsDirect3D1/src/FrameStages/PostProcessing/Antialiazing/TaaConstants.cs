@@ -10,7 +10,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Antial
         /// This size is counted in 4-byte slots. Adding or removing any field below means updating
         /// it.
         /// </summary>
-        public const int SIZE_OF = 25 * sizeof(float);
+        public const int SIZE_OF = 22 * sizeof(float);
 
         // Options
         public const uint NeighborhoodClampModes_Disabled  = 1;
