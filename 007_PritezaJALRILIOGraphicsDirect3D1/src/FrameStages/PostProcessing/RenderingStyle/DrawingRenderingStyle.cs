@@ -52,10 +52,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             DeviceContext deviceContext = m_stageResources.DeviceContext;
 
             // The internal passes run in a viewport anchored at 0,0 whose size is the screen
-            // viewport's extent minus its offset. For example, X=100 and Width=900 give a width of
-            // 800. Only the final distortion pass uses the real screen viewport.
-            int backBufferWidth = viewportViewport.Width - viewportViewport.X;
-            int backBufferHeight = viewportViewport.Height - viewportViewport.Y;
+            // viewport's Width and Height. Only the final distortion pass uses the real screen viewport.
+            int backBufferWidth = viewportViewport.Width;
+            int backBufferHeight = viewportViewport.Height;
 
             Viewport commonViewport = new Viewport(0, 0, backBufferWidth, backBufferHeight);
 
@@ -74,8 +73,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
                 //整体扭曲
                 stylesConstants.gDistort = OverallDistor;
 
-                // The ratio uses the full screen viewport's Width/Height, not the offset-reduced
-                // size used by the internal passes.
+                // The ratio uses the full screen viewport's Width/Height, the same size used by
+                // the internal passes.
                 stylesConstants.gViewportAspectRatio = (viewportViewport.Width / (float)viewportViewport.Height);
                 // The constants are uploaded once here, and all five passes read the same buffer
                 // from slot 0.
