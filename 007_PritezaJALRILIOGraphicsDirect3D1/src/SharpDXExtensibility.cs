@@ -30,9 +30,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 
 		public static SharpDX.ColorBGRA ToSharpDXColorBGRA(this Vec4 float4)
 		{
-			// Takes the same 0 to 1 input as ToSharpDXColor but passes the scaled floats to the
-			// ColorBGRA constructor.
-			return new SharpDX.ColorBGRA(float4.R * 255, float4.G * 255, float4.B * 255, float4.A * 255);
+			// Takes the same 0 to 1 input as ToSharpDXColor and passes it unscaled to the
+			// ColorBGRA constructor, which scales it.
+			return new SharpDX.ColorBGRA(float4.R, float4.G, float4.B, float4.A);
 		}
 
 		public static SharpDX.Vector2 ToSharpDXVector2(this Vec2 float2)
