@@ -79,9 +79,10 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 			{
 				throw new ArgumentOutOfRangeException("value");
 			}
-			// WriteDiscard throws away the previous contents, so elements beyond the array are
+			// WriteDiscard throws away the previous contents of a dynamic buffer, so elements beyond the array are
 			// left undefined.
-			IntPtr ptr = deviceContext.MapSubresource(Buffer, 0, MapMode.WriteDiscard, MapFlags.None).DataPointer;
+			IntPtr start = BeginWrite(deviceContext, value.Length);
+			IntPtr ptr = start;
 			int step = Marshal.SizeOf(typeof(T));
 			for(int i=0;i<value.Length;++i)
 			{
@@ -96,7 +97,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 				// Elements are packed back to back with no padding between them.
 				ptr = IntPtr.Add(ptr, step);
 			}
-			deviceContext.UnmapSubresource(Buffer, 0);
+			EndWrite(deviceContext, start, value.Length);
 		}
 
 		public void Write(DeviceContext deviceContext, T[,] value)
@@ -109,7 +110,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 			{
 				throw new ArgumentOutOfRangeException("value");
 			}
-			IntPtr ptr = deviceContext.MapSubresource(Buffer, 0, MapMode.WriteDiscard, MapFlags.None).DataPointer;
+			IntPtr start = BeginWrite(deviceContext, value.Length);
+			IntPtr ptr = start;
 			// Rows are copied in row-major order, with the last index varying fastest.
 			for(int j=0;j<=value.GetUpperBound(0);++j)
 			{
@@ -127,7 +129,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 					ptr = IntPtr.Add(ptr, step);
 				}
 			}
-			deviceContext.UnmapSubresource(Buffer, 0);
+			EndWrite(deviceContext, start, value.Length);
 		}
 
 		public void Write(DeviceContext deviceContext, T[,,] value)
@@ -140,7 +142,8 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 			{
 				throw new ArgumentOutOfRangeException("value");
 			}
-			IntPtr ptr = deviceContext.MapSubresource(Buffer, 0, MapMode.WriteDiscard, MapFlags.None).DataPointer;
+			IntPtr start = BeginWrite(deviceContext, value.Length);
+			IntPtr ptr = start;
 			int step = Marshal.SizeOf(typeof(T));
 			for(int k = 0; k <= value.GetUpperBound(0); ++k)
 			{
@@ -160,7 +163,34 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 					}
 				}
 			}
-			deviceContext.UnmapSubresource(Buffer, 0);
+			EndWrite(deviceContext, start, value.Length);
+		}
+
+		private IntPtr BeginWrite(DeviceContext deviceContext, int count)
+		{
+			if(Buffer.Description.Usage == ResourceUsage.Dynamic)
+			{
+				return deviceContext.MapSubresource(Buffer, 0, MapMode.WriteDiscard, MapFlags.None).DataPointer;
+			}
+			return Marshal.AllocHGlobal(count * Marshal.SizeOf(typeof(T)));
+		}
+
+		private void EndWrite(DeviceContext deviceContext, IntPtr data, int count)
+		{
+			if(Buffer.Description.Usage == ResourceUsage.Dynamic)
+			{
+				deviceContext.UnmapSubresource(Buffer, 0);
+				return;
+			}
+			try
+			{
+				int bytes = count * Marshal.SizeOf(typeof(T));
+				deviceContext.UpdateSubresource(new DataBox(data), Buffer, 0, new ResourceRegion(0, 0, 0, bytes, 1, 1));
+			}
+			finally
+			{
+				Marshal.FreeHGlobal(data);
+			}
 		}
 
 		/// <summary>
