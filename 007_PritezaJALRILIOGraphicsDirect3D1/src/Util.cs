@@ -572,6 +572,13 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
 
                 // Gram-Schmidt orthogonalize
                 tangent[a] = (t - n * Float3.Dot(n, t)).Normalize();
+
+                if (float.IsNaN(tangent[a].X) || float.IsInfinity(tangent[a].X) ||
+                    float.IsNaN(tangent[a].Y) || float.IsInfinity(tangent[a].Y) ||
+                    float.IsNaN(tangent[a].Z) || float.IsInfinity(tangent[a].Z))
+                {
+                    tangent[a] = Float3.UnitX;
+                }
             }
         }
 
@@ -766,6 +773,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                         var data = new byte[l];
                         var length = data.Length;
                         Marshal.Copy(map.DataPointer, data, 0, l);
+                        deviceContext.UnmapSubresource(subResource, 0);
 
                         var width = description.Width;
                         var height = description.Height;
@@ -1235,7 +1243,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     result = new MemoryStream();
                     // Unreadable image data (ArgumentException) and I/O errors give null. Any
                     // other exception propagates. The result is a BMP stream rewound to the start.
-                    ScaleImage(Image.FromStream(stream), maxSize).Save(result, ImageFormat.Bmp);
+                    using (var source = Image.FromStream(stream))
+                    using (var scaled = ScaleImage(source, maxSize))
+                        scaled.Save(result, ImageFormat.Bmp);
                     result.Flush();
                     result.Seek(0, SeekOrigin.Begin);
                 }
@@ -1258,6 +1268,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     return null;
                 if (!System.IO.File.Exists(name))
                     return null;
+                FileStream fileResource = null;
                 try
                 {
                     // The first 16 bytes of a file are compared with this GUID to choose the
@@ -1292,7 +1303,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                     const byte HEADER_FORMAT = 2;
                     var t = 0;
 
-                    FileStream fileResource = new FileStream(name, FileMode.Open, FileAccess.Read);
+                    fileResource = new FileStream(name, FileMode.Open, FileAccess.Read);
                     var bytes = new byte[fileResource.Length];
                     // The buffer is sized for the whole file, but only the first four bytes are
                     // read here. The rest is read into the same buffer only when the header
@@ -1322,6 +1333,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                         // The remainder is read starting at index 4, so the four header bytes stay
                         // at the front and are then overwritten.
                         fileResource.Read(bytes, 4, (int)fileResource.Length - 4);
+                        fileResource.Dispose();
 
                         const byte CIPHER_HEADER_0 = 0xD8;
                         const byte CIPHER_HEADER_1 = 0xFF;
@@ -1394,6 +1406,7 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11
                 }
                 catch (Exception exc)
                 {
+                    fileResource?.Dispose();
                     // A missing file or folder is rethrown as FileNotFoundException naming the
                     // file. Any other failure is wrapped in ImageDecoderException. These specific
                     // catches must stay before the general one.
