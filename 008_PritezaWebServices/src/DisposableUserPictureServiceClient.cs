@@ -10,7 +10,7 @@ namespace Priteza.Web.Services
 {
     /// <summary>
     /// Same wrapper pattern for pictures. Dispose closes a channel that is not faulted and aborts
-    /// it when closing fails.
+    /// it when it is faulted or closing fails.
     /// </summary>
     public class DisposableUserPictureServiceClient : IDisposable, IUserPictureService
     {
@@ -29,6 +29,10 @@ namespace Priteza.Web.Services
                 if (m_client.State != CommunicationState.Faulted)
                 {
                     m_client.Close();
+                }
+                else
+                {
+                    m_client.Abort();
                 }
             }
             catch (CommunicationException)
