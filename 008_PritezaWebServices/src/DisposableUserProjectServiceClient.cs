@@ -10,7 +10,7 @@ namespace Priteza.Web.Services
 {
     /// <summary>
     /// Wrapper for the project service. Dispose closes the channel unless it is faulted, and aborts
-    /// it if closing fails.
+    /// it if it is faulted or closing fails.
     /// </summary>
     public class DisposableUserProjectServiceClient : IDisposable, IUserProjectService
     {
@@ -29,6 +29,10 @@ namespace Priteza.Web.Services
                 if (m_client.State != CommunicationState.Faulted)
                 {
                     m_client.Close();
+                }
+                else
+                {
+                    m_client.Abort();
                 }
             }
             catch (CommunicationException)
