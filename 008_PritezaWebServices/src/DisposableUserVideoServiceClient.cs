@@ -32,6 +32,10 @@ namespace Priteza.Web.Services
                 {
                     m_client.Close();
                 }
+                else
+                {
+                    m_client.Abort();
+                }
             }
             catch (CommunicationException)
             {
