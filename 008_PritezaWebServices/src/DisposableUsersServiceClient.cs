@@ -41,10 +41,14 @@ namespace Priteza.Web.Services
         {
             try
             {
-                // Close throws on a faulted channel, so it is skipped then.
+                // Close throws on a faulted channel, so the channel is aborted instead.
                 if (m_client.State != CommunicationState.Faulted)
                 {
                     m_client.Close();
+                }
+                else
+                {
+                    m_client.Abort();
                 }
             }
             catch (CommunicationException)
