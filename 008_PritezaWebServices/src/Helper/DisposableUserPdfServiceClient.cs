@@ -43,8 +43,8 @@ namespace Priteza.Web.Services.Helper
         #region IDisposable Members
 
         /// <summary>
-        /// Close is skipped on a faulted channel because it would throw; the connection is still
-        /// left unaborted in that case.
+        /// Close is skipped on a faulted channel because it would throw; the connection is
+        /// aborted in that case.
         /// </summary>
         public void Dispose()
         {
@@ -53,6 +53,10 @@ namespace Priteza.Web.Services.Helper
                 if (m_client.State != CommunicationState.Faulted)
                 {
                     m_client.Close();
+                }
+                else
+                {
+                    m_client.Abort();
                 }
             }
             catch (CommunicationException)
