@@ -53,6 +53,10 @@ namespace Priteza.Web.Services.Helper
                 {
                     m_client.Close();
                 }
+                else
+                {
+                    m_client.Abort();
+                }
             }
             catch (CommunicationException)
             {
