@@ -6,7 +6,7 @@ namespace Priteza.Web.Services
     /// Operations are set up through WCF attributes; the interface carries no host fallback of its
     /// own.
     /// </summary>
-    [ServiceContract]
+    [ServiceContract(SessionMode = SessionMode.Required)]
     public interface IBaseService
     {
         [OperationContract]
