@@ -337,14 +337,19 @@ namespace VeltaZa.Viewer
                 // viewpoint would record the same hidden set.
                 onActivateViewpoint(viewpoint);
 
-                // Indexes are positions in sceneGraph.DrawingObjects and count every object,
-                // including those ExportDrawingObjects skipped for empty geometry. Example: if
-                // object 0 was skipped and object 3 is hidden, 3 is stored, while that object sits
-                // at position 2 in sceneImage.DrawingObjects.
+                // Indexes are positions in sceneImage.DrawingObjects, so objects that
+                // ExportDrawingObjects skipped for empty geometry are not counted. Example: if
+                // object 0 was skipped and object 3 is hidden, 2 is stored, the position that
+                // object has in sceneImage.DrawingObjects.
+                int exportedIndex = 0;
                 for (int index = 0; index < sceneGraph.DrawingObjects.Count; index++)
                 {
-                    if (!sceneGraph.DrawingObjects[index].Visible)
-                        viewpointImage.InvisibleDrawingObjectIndexes.Add(index);
+                    DrawingObject drawingObject = sceneGraph.DrawingObjects[index];
+                    if (drawingObject.Points == null || drawingObject.Points.Length <= 0 || drawingObject.Indices == null || drawingObject.Indices.Length <= 0)
+                        continue;
+                    if (!drawingObject.Visible)
+                        viewpointImage.InvisibleDrawingObjectIndexes.Add(exportedIndex);
+                    exportedIndex++;
                 }
 
                 sceneImage.Viewpoints.Add(viewpointImage);
