@@ -31,8 +31,8 @@ namespace WPFControls.Basket
       m_databaseSelectorListClontrol.KitchenButtonClick += OnButtonKitchen_Click;
       m_databaseSelectorListClontrol.BrowserChanged += OnDatabaseSelectorListClontrol_BrowserChanged;
       m_explorerSelectorControl.SelectionChanged += OnExplorerSelectorControl_SelectionChanged;
-      // Labels are filled only when the language changes; this constructor never calls
-      // InitStringResources itself.
+      // Labels are filled here and again whenever the language changes.
+      InitStringResources();
       Priteza.Framework.Get.UIManager.ChangeLanguageEvent += InitStringResources;
       m_basketSelectorControl.BasketChanged += OnBasketSelectorControl_SelectionChanged;
 
