@@ -114,6 +114,7 @@ namespace WPFControls.Basket
          // A button is never taller than the default, so on a tall screen the list stops growing
          // and leaves space at the bottom.
          if (preferedHeight > m_defaultButtonHeight) preferedHeight = m_defaultButtonHeight;
+         if (preferedHeight < 0) preferedHeight = 0;
          double totalHeight = preferedHeight * buttonsCount + 10;
 
          // Update buttons sizes
