@@ -225,7 +225,7 @@ namespace WPFControls.Basket
             double realHeight = height;
             realHeight = realHeight / DpiCompensateHelper.CompensateDpi(1d);
 
-            int buttonheight = (int)((realHeight - m_headerHeight - 10) / visiblecount);
+            int buttonheight = Math.Max(0, (int)((realHeight - m_headerHeight - 10) / visiblecount));
             // Only a smaller height is remembered, so later Init calls never make the buttons
             // taller again.
             if (m_minButtonHeight == null || m_minButtonHeight.Value > buttonheight)
