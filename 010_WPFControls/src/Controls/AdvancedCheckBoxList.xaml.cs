@@ -196,9 +196,8 @@ namespace WPFControls.Controls
                     return;
                 }
 
-                // The start index is taken from the list's selection rather than from the item
-                // found under the pointer.
-                m_startIndex = m_listViewMessages.SelectedIndex;
+                // The start index is taken from the item found under the pointer.
+                m_startIndex = m_items.IndexOf(item);
                 DataObject dragData = new DataObject("WorkItem", item);
                 DragDrop.DoDragDrop(listViewItem, dragData, DragDropEffects.Move | DragDropEffects.Copy);
 
