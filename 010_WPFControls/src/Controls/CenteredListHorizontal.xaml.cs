@@ -44,6 +44,8 @@ namespace WPFControls.Controls
             if (value > m_listBox.Items.Count - 1) return;
             if (!(m_listBox.ItemContainerGenerator.ContainerFromItem(m_listBox.Items[value]) is ListBoxItem selectedItem))
             {
+                m_selectedIndex = value;
+                m_listBox.SelectedIndex = SelectedIndex;
                 return;
             }
             var position = GetElementPosition(selectedItem);
