@@ -61,6 +61,10 @@ namespace WPFControls.Edges.EdgeVariations
 						// The height list is untyped, so it is copied out as a double array into a
 						// typed list.
 						edgeHeights.AddRange((double[])heights.ToArray(typeof(double)));
+						if (edgeHeights.Count == 0)
+						{
+							edgeHeights.Add(height);
+						}
 						var edgeMaterials = materialVariations.Select(eMaterial => new EdgeMaterial(eMaterial, null)).ToList();
 						var edgeItem = new EdgeItem(image, currentEdge, edgeHeights, edgeMaterials) { SeriesName = series.Name, BaseMaterialName = DataManager.Instance.GetBaseMaterialName(currentEdge.BaseMaterialID) };
                         m_centeredList.Items.Add(edgeItem);
