@@ -134,9 +134,8 @@ namespace WPFControls.Edges.EdgeVariations
 		#region 'Fill' method
 
 		/// <summary>
-		/// Unlike EdgeSelector, items are added even when no material variation exists;
-		/// materialVariation is then null and EdgeItem rejects the empty material list with an
-		/// exception.
+		/// Edge configurations without a material variation are skipped, since EdgeItem
+		/// rejects an empty material list with an exception.
 		/// </summary>
 		internal void Fill()
 		{
@@ -163,11 +162,19 @@ namespace WPFControls.Edges.EdgeVariations
 						var allSurfaceTypes = EdgeDBManager.Instance.GetAllSurfaceTypes();
 						var allBaseMaterials = EdgeDBManager.Instance.GetAllBaseMaterials();
 						var materialVariations = EdgeDBManager.Instance.GetEdgeMaterialVariations(currentEdge, allSurfaceTypes, allBaseMaterials, height);
+						if (materialVariations.Count == 0)
+						{
+							continue;
+						}
 						var materialVariation = materialVariations.Count > 0 ? materialVariations[0] : null;
 						var edgeObject = EdgeDBManager.Instance.GetEdgeObject(series, primaryShape, secondaryShape, materialVariation, height);
 						var image = DataManager.Instance.GetEdgeObjectImage(edgeObject);
 						List<double> edgeHeights = new List<double>();
 						edgeHeights.AddRange((double[])heights.ToArray(typeof(double)));
+						if (edgeHeights.Count == 0)
+						{
+							edgeHeights.Add(height);
+						}
 						var edgeMaterials = materialVariations.Select(eMaterial => new EdgeMaterial(eMaterial, null)).ToList();
 						var edgeItem = new EdgeItem(image, currentEdge, edgeHeights, edgeMaterials) { SeriesName = series.Name, BaseMaterialName = DataManager.Instance.GetBaseMaterialName(currentEdge.BaseMaterialID) };
 						m_centeredList.Items.Add(edgeItem);
