@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.CodeDom.Compiler;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -327,8 +328,8 @@ namespace WPFControls.Explorers.EdgesExplorer
 
         private ImageSource GetImage(Edge edge)
         {
-            // An edge with neither a profile nor an EdgeOverlap leaves icon null, and
-            // IconToImageSource then calls ToBitmap on null.
+            // An edge with neither a profile nor an EdgeOverlap leaves icon null, and then no
+            // image is returned.
             Icon icon = null;
 
             if (edge.Profile != null)
@@ -345,16 +346,34 @@ namespace WPFControls.Explorers.EdgesExplorer
                                : Get.SkinManager.GetIconById("Main\\EdgeOvrRight.ico", 32);
                 }
             }
+            if (icon == null)
+            {
+                return null;
+            }
             return IconToImageSource(icon);
         }
 
         private ImageSource IconToImageSource(Icon icon)
         {
-            // GetHbitmap creates a GDI bitmap handle on every call, and nothing here releases it.
-            return Imaging.CreateBitmapSourceFromHBitmap(icon.ToBitmap().GetHbitmap(),
-                                                         IntPtr.Zero, Int32Rect.Empty,
-                                                         BitmapSizeOptions.FromEmptyOptions());
+            // GetHbitmap creates a GDI bitmap handle on every call; it is released after copying.
+            using (System.Drawing.Bitmap bitmap = icon.ToBitmap())
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
+                                                                 IntPtr.Zero, Int32Rect.Empty,
+                                                                 BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         private void OnEditionManager_EditionLoadedEvent()
         {
