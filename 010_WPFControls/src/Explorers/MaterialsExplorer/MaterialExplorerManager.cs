@@ -141,8 +141,8 @@ namespace WPFControls.Explorers.MaterialsExplorer
                     var x = child.SourceType;
                     if (x != null)
                     {
-                        if (x.Name.ToLower().Contains(search.ToLower()) ||
-                            x.TemplateName.ToLower().Contains(search.ToLower()))
+                        if ((x.Name != null && x.Name.ToLower().Contains(search.ToLower())) ||
+                            (x.TemplateName != null && x.TemplateName.ToLower().Contains(search.ToLower())))
                         {
                             ret = true;
                         }
