@@ -205,6 +205,7 @@ namespace WPFControls.Explorers.MaterialsExplorer
                 m_countertopMaterials.Clear();
             }
             
+            TokenSource?.Cancel();
             m_imageHolder.Clear();
             m_selectedMaterials.Clear();
             m_lastSelectedMaterial = null;
@@ -1003,7 +1004,7 @@ namespace WPFControls.Explorers.MaterialsExplorer
                 m_explorerMeasurementSystem = Get.CurrentMeasurementSystem;
             }
 
-            if (Get.MaterialSelector.CurSelection != null)
+            if (Get.MaterialSelector.CurSelection != null && m_materials.Any())
             {
                 MaterialItem selectedItem = GetSelectedItem();
                 SelectSingleItem(selectedItem);
@@ -1275,7 +1276,7 @@ namespace WPFControls.Explorers.MaterialsExplorer
                 return;
             }
             MaterialItem headerItem = (MaterialItem)treeViewItem.Header;
-            if (m_lastSelectedMaterial == headerItem)
+            if (m_lastSelectedMaterial == null || m_lastSelectedMaterial == headerItem)
             {
                 return;
             }
