@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
+using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -95,13 +96,13 @@ namespace WPFControls.Explorers.RoofExplorer
         public override void RefreshExplorer()
         {
             base.RefreshExplorer();
-            FillSelectedWallsCollection();
 
             if (IsVisible)
             {
                 BuildView();
             }
 
+            FillSelectedWallsCollection();
             ChangeViewSelection();
         }
 
@@ -281,12 +282,26 @@ namespace WPFControls.Explorers.RoofExplorer
         private ImageSource GetImage(string iconId)
         {
             // Icons are fetched at 32 pixels to match the 32 by 32 image in the item template.
-            return Imaging.CreateBitmapSourceFromHBitmap(
-                Get.SkinManager.GetIconById(iconId, 32).ToBitmap().GetHbitmap(),
-                IntPtr.Zero,
-                Int32Rect.Empty,
-                BitmapSizeOptions.FromEmptyOptions());
+            using (var bitmap = Get.SkinManager.GetIconById(iconId, 32).ToBitmap())
+            {
+                var hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return Imaging.CreateBitmapSourceFromHBitmap(
+                        hBitmap,
+                        IntPtr.Zero,
+                        Int32Rect.Empty,
+                        BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
         }
+
+        [DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         private void OnViewMain_OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {
@@ -368,10 +383,10 @@ namespace WPFControls.Explorers.RoofExplorer
                 return;
             }
 
-            // The selection is computed before BuildView, so it uses the roof count from the
-            // previous build.
-            FillSelectedWallsCollection();
+            // The selection is computed after BuildView, so it uses the roof count from this
+            // build.
             BuildView();
+            FillSelectedWallsCollection();
             ChangeViewSelection();
         }
 
