@@ -107,8 +107,8 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                 {
                     // The cached thumbnail is reused per element, so each element's 3D model
                     // renders at most once.
-                    if (m_imageHolder.ContainsKey (item.SourceType))
-                        item.Thumbnail = m_imageHolder[item.SourceType];
+                    if (TryGetCachedImage (item.SourceType, out ImageSource cached))
+                        item.Thumbnail = cached;
                     else
                     {
                         RoomObject roomObject = item.SourceType as RoomObject;
@@ -126,13 +126,19 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                                 DpiCompensateHelper.CompensateDpi (iconSize));
                             ImageSource converted = WpfImageUtils.ToImageSource (curImage);
                             converted.Freeze ();
-                            m_imageHolder.Add (item.SourceType, converted);
+                            lock (m_imageHolder) m_imageHolder[item.SourceType] = converted;
                             item.Thumbnail = converted;
                         }
                     }
                 }
             };
             generate3DObjectPreview.RunWorkerAsync ();
+        }
+
+        private static bool TryGetCachedImage (RoomElement element, out ImageSource image)
+        {
+            lock (m_imageHolder)
+                return m_imageHolder.TryGetValue (element, out image);
         }
 
         private static List<RoomElementItem> GetRoomElementToGeneratePreview (ObservableCollection<RoomElementItem> roomElements)
@@ -265,7 +271,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                 if (roomGroup != null && !ContainsIDMObject (roomGroup)) continue;
 
                 ImageSource image;
-                if (!m_imageHolder.TryGetValue (element, out image))
+                if (!TryGetCachedImage (element, out image))
                 {
                     image = GetImage (element);
                 }
@@ -378,7 +384,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                 }
 
                 ImageSource image;
-                if (!m_imageHolder.TryGetValue (roomElement, out image))
+                if (!TryGetCachedImage (roomElement, out image))
                 {
                     image = GetImage (roomElement);
                 }
@@ -588,7 +594,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                         (objectType == null && category.Type == SanitaryCategoryTypes.Undefined))
                     {
                         ImageSource image;
-                        if (!m_imageHolder.TryGetValue (element, out image))
+                        if (!TryGetCachedImage (element, out image))
                         {
                             image = GetImage (element);
                         }
@@ -654,7 +660,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
                     if (typeKey == elementKeyType)
                     {
                         ImageSource image;
-                        if (!m_imageHolder.TryGetValue (element, out image))
+                        if (!TryGetCachedImage (element, out image))
                         {
                             image = GetImage (element);
                         }
@@ -680,7 +686,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
             m_elementsNesting.Clear ();
             m_elementsNestingKitchen.Clear ();
             m_elementsNestingKitchenOrderNumbers.Clear ();
-            m_imageHolder.Clear ();
+            lock (m_imageHolder) m_imageHolder.Clear ();
         }
         #region Sorting
 
@@ -1223,9 +1229,9 @@ namespace WPFControls.Explorers.RoomElementsExplorer
             order.Remove (saniCategory.Type);
             var index = order.IndexOf (upperIndex.Value);
             // If the neighbouring category is missing from the saved order, the moved category is
-            // inserted at position 1. That is second place, or the end of the list when only one
-            // entry remains.
-            if (index == -1) index = 1;
+            // inserted at position 1. That is second place, or the end of the list when fewer than
+            // two entries remain.
+            if (index == -1) index = Math.Min (1, order.Count);
             order.Insert (index, saniCategory.Type);
             UpdateSettings (order);
         }
@@ -1299,7 +1305,7 @@ namespace WPFControls.Explorers.RoomElementsExplorer
             // This inserts just after the neighbour below. Example: order [A,B,C] with A moved
             // down becomes [B,C] after the removal, B has index 0, and A goes in at 1, giving
             // [B,A,C].
-            order.Insert (index + 1, saniCategory.Type);
+            order.Insert (Math.Min (index + 1, order.Count), saniCategory.Type);
             UpdateSettings (order);
         }
         #endregion
