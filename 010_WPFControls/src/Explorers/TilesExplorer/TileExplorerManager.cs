@@ -333,7 +333,7 @@ namespace WPFControls.Explorers.TilesExplorer
             if (x.SourceType.Description == y.SourceType.Description)
                 return x.OrderNumber.CompareTo(y.OrderNumber);
 
-            return x.SourceType.Description.CompareTo(y.SourceType.Description);
+            return string.Compare(x.SourceType.Description, y.SourceType.Description);
         }
 		#endregion
 
