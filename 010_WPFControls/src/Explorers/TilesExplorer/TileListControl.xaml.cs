@@ -386,6 +386,8 @@ namespace WPFControls.Explorers.TilesExplorer
             var fin = m_tileItems.IndexOf(sel);
             var result = new List<TileItem>();
 
+            if (start < 0)
+                start = fin;
             var minV = Math.Min(start, fin);
             var maxV = Math.Max(start, fin);
             for (int i = minV; i <= maxV; i++)
@@ -398,6 +400,8 @@ namespace WPFControls.Explorers.TilesExplorer
         {
             // Clear old selection
             m_selectedTiles.Clear();
+            foreach (var item in m_tileItems)
+                item.IsSelectedItem = false;
 
             foreach (var item in selItems)
             {
@@ -414,10 +418,12 @@ namespace WPFControls.Explorers.TilesExplorer
         private void CleanExplorer()
         {
             // Each item is disposed before the collection is cleared, so that item resources are
-            // released. Only the visible list is walked.
-            foreach (var tile in m_tileItems)
+            // released. The full list is walked when it exists.
+            foreach (var tile in m_allTileItems ?? m_tileItems)
                 tile.Dispose();
             m_tileItems.Clear();
+            if (m_allTileItems != null)
+                m_allTileItems.Clear();
             m_selectedTiles.Clear();
             ClearContextMenuItems();
         }
