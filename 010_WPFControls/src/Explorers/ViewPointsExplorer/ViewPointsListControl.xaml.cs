@@ -167,7 +167,7 @@ namespace WPFControls.Explorers.ViewPointsExplorer
 		/// </summary>
 		private void OnVariationChanged()
 		{
-			if (m_currentSnapshot.Name != Priteza.Framework.Get.Document.CurrentProjectVariationInfo.Name)
+			if (m_currentSnapshot == null || m_currentSnapshot.Name != Priteza.Framework.Get.Document.CurrentProjectVariationInfo.Name)
 			{
 				m_currentSnapshot = Priteza.Framework.Get.Document.CurrentProjectVariationInfo;
 				m_needRefreshList = true;
