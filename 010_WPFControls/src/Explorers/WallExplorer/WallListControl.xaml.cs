@@ -380,13 +380,27 @@ namespace WPFControls.Explorers.WallExplorer
         /// </summary>
         private ImageSource GetImage(Wall curWall)
         {
-            return  System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                Get.SkinManager.GetIconById("LevelEditor\\SingleWall.ico", 32).ToBitmap().GetHbitmap(),
-                IntPtr.Zero,
-                Int32Rect.Empty,
-                System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
-            );
+            using (var bitmap = Get.SkinManager.GetIconById("LevelEditor\\SingleWall.ico", 32).ToBitmap())
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return  System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                        hBitmap,
+                        IntPtr.Zero,
+                        Int32Rect.Empty,
+                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
+                    );
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
 
