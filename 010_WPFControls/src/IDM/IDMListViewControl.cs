@@ -187,9 +187,9 @@ namespace WPFControls.IDM
             {
                 item.Brand = item.IDMObject?.BrandName;
                 item.OrderNumber = item.IDMObject?.OrderNumber;
-                // The null-conditional covers a missing IDMObject only. A null Description would
-                // still throw on Replace.
-                item.Description = item.IDMObject?.Description.Replace("\n", " ")
+                // The null-conditionals cover a missing IDMObject and a missing Description; either
+                // leaves Description null.
+                item.Description = item.IDMObject?.Description?.Replace("\n", " ")
                     .Replace("\r", " ");
                 if (item.IDMObject is Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM.IDMObjectData data)
                 {
