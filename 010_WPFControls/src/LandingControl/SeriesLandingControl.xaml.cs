@@ -77,6 +77,7 @@ namespace WPFControls.LandingControl
 			Resources.Add("m_textItemWidth", m_textItemWidth);
 
 			m_listViewMain.Loaded += OnListViewMain_Loaded;
+			m_listViewMain.Unloaded += (s, e) => Priteza.Framework.Get.SkinManager.SkinThemeChanged -= OnSkinManager_SkinThemeChanged;
 
 			m_textBoxStyle = FindResource("ListViewStyleText") as Style;
 			m_imageStyle = FindResource("ListViewOneColumn") as Style;
@@ -149,8 +150,9 @@ namespace WPFControls.LandingControl
 
 			InitSkinResources();
 
-			// The handler is subscribed every time the list's Loaded event fires, so each reload
-			// adds another subscription.
+			// The handler is subscribed every time the list's Loaded event fires. Any earlier
+			// subscription is removed first, so there is never more than one.
+			Priteza.Framework.Get.SkinManager.SkinThemeChanged -= OnSkinManager_SkinThemeChanged;
 			Priteza.Framework.Get.SkinManager.SkinThemeChanged += OnSkinManager_SkinThemeChanged;
 		}
 
@@ -493,8 +495,6 @@ namespace WPFControls.LandingControl
 					DrawingImage img = null;
 					try
 					{
-						itm.IsImageGenerated = true;
-
 						if (!PreviewMode)
 							img = itm.LoadImage();
 						if (img == null && itm.Tag != null)
