@@ -35,6 +35,7 @@ namespace WPFControls.LanlaNo.TypesView
                 // The stream is left open because BitmapFrame.Create may read from it after this
                 // call.
                 bitmap.Save(memoryStream, System.Drawing.Imaging.ImageFormat.Png);
+                memoryStream.Position = 0;
                 Image = BitmapFrame.Create(memoryStream);
             }
 
