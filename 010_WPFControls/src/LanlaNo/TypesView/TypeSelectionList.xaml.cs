@@ -6,6 +6,7 @@ using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
 using NineRays.Obfuscator;
 using System.Collections.ObjectModel;
+using System.Linq;
 
 namespace WPFControls.LanlaNo.TypesView
 {
@@ -46,7 +47,7 @@ namespace WPFControls.LanlaNo.TypesView
                 // Expected layout: a root element whose children are main types and whose
                 // grandchildren are sub types, each with a Description attribute and, on sub
                 // types, an ID.
-                foreach (XmlElement child in doc)
+                foreach (XmlElement child in doc.OfType<XmlElement>())
                 {
                     var types = child.GetEnumerator();
                     while (types.MoveNext())
