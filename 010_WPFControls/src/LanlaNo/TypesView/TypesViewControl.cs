@@ -56,7 +56,15 @@ namespace WPFControls.LanlaNo.TypesView
 			m_progressIndicator.Value = 0.0;
 			m_progressBarGrid.Visibility = Visibility.Visible;
 
-			m_worker.RunWorkerAsync(listBoxes);
+			// A run that is still finishing is left to complete; this fill starts from its
+			// completion handler.
+			if (m_worker.IsBusy)
+			{
+				m_pendingListBoxes = listBoxes;
+				return;
+			}
+
+			m_worker.RunWorkerAsync(Tuple.Create(listBoxes, SanitaryObjectTypes, m_sortedSubcategoriesList));
 		}
 
 		#endregion
@@ -70,13 +78,16 @@ namespace WPFControls.LanlaNo.TypesView
 		/// <param name="e">The <see cref="DoWorkEventArgs"/> instance containing the event data.</param>
 		private void OnWorker_DoFilling(object sender, DoWorkEventArgs e)
 		{
-			var listBoxes = (List<TypesListBox>) e.Argument;
+			var arguments = (Tuple<List<TypesListBox>, Dictionary<SanitarySubCategoryTypes, SanitaryCollection>,
+				List<SanitarySubCategoryTypes>>) e.Argument;
+			var listBoxes = arguments.Item1;
+			var sanitaryObjectTypes = arguments.Item2;
 
-			var totalObjectsCount = SanitaryObjectTypes.Values.Sum(sceneObjects => sceneObjects.Count);
+			var totalObjectsCount = sanitaryObjectTypes.Values.Sum(sceneObjects => sceneObjects.Count);
 			var columnIndex = 0;
 			var loadedObject = 0;
 
-			foreach (var subCatagory in m_sortedSubcategoriesList)
+			foreach (var subCatagory in arguments.Item3)
 			{
 				// Cancellation is checked per column and per item, so a new Fill stops an earlier
 				// run quickly.
@@ -90,7 +101,7 @@ namespace WPFControls.LanlaNo.TypesView
 				// Column i shows the i-th sorted subcategory. Both lists come from the same
 				// dictionary, so they have the same length.
 				var listBox = listBoxes[columnIndex];
-				var sanitaryObjects = SanitaryObjectTypes[subCatagory];
+				var sanitaryObjects = sanitaryObjectTypes[subCatagory];
 				foreach (var sanitaryObject in sanitaryObjects)
 				{
 					if (m_worker.CancellationPending)
@@ -150,6 +161,14 @@ namespace WPFControls.LanlaNo.TypesView
 		/// </summary>
 		private void OnWorker_FillingCompleted(object sender, RunWorkerCompletedEventArgs e)
 		{
+			if (m_pendingListBoxes != null)
+			{
+				var pendingListBoxes = m_pendingListBoxes;
+				m_pendingListBoxes = null;
+				FillListBoxes(pendingListBoxes);
+				return;
+			}
+
 			m_progressIndicator.Value = 100;
 			m_progressBarGrid.Visibility = Visibility.Hidden;
 
@@ -171,6 +190,7 @@ namespace WPFControls.LanlaNo.TypesView
 		/// </summary>
 		private const int m_maxObjectsPerColumn = 200;
 		private readonly BackgroundWorker m_worker;
+		private List<TypesListBox> m_pendingListBoxes;
 		private Dictionary<SanitarySubCategoryTypes, SanitaryCollection> SanitaryObjectTypes { get; set; }
 		private ISanitary m_selectedSanitaryObject;
 		private static TypesViewControl m_instance;
@@ -217,6 +237,10 @@ namespace WPFControls.LanlaNo.TypesView
 				if (selectedSanitaryObject.EqualsObjectID(m_selectedSanitaryObject))
 				{
 					m_selectedSanitaryObject = GetSanitaryObjectFromCurrentSceneObject();
+				}
+				else
+				{
+					m_selectedSanitaryObject = selectedSanitaryObject;
 				}
 
 				return m_selectedSanitaryObject;
