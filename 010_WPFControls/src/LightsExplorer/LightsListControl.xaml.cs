@@ -1076,7 +1076,7 @@ namespace WPFControls.LightsExplorer
 					}
 					else // one light
 					{
-						UpdateMultiLightItemsBrightnes(m_currentlySelectedLight, sldr.Value);
+						UpdateMultiLightItemsBrightnes(sel, sldr.Value);
 					}
 				}
 				else
@@ -1194,7 +1194,7 @@ namespace WPFControls.LightsExplorer
 			// Every other selected light moves by the same amount as the dragged one. Example:
 			// dragged light 300 to 500 gives delta 200, so a light at 100 becomes 300; one at 9900
 			// is held at 10000.
-			var delta = intensity - m_currentlySelectedLight.Brightness;
+			var delta = intensity - majorItem.Brightness;
 			majorItem.Brightness = intensity;
 			int minIntensityValue = 1;
 			foreach (var item in minorItems)
