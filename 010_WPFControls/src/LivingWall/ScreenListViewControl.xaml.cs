@@ -179,13 +179,13 @@ namespace WPFControls.LivingWall
 			{
 				return;
 			}
-			// A toggled main screen hands main over to the first other screen, if there is one.
+			// A toggled main screen hands main over to the first other enabled screen, if there is one.
 			if (modelItem.IsMain)
 			{
 				ScreenListViewItem changeItem = null;
 				foreach (ScreenListViewItem item in m_items)
 				{
-					if (item != modelItem)
+					if (item != modelItem && item.IsEnabled)
 					{
 						changeItem = item;
 						break;
@@ -195,6 +195,7 @@ namespace WPFControls.LivingWall
 				{
 					modelItem.IsMain = false;
 					changeItem.IsMain = true;
+					UpdateContextMenuVisibility();
 					UpdateCheckBoxMain();
 					UpdateNames();
 				}
