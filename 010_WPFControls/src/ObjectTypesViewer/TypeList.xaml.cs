@@ -157,13 +157,21 @@ namespace WPFControls.ObjectTypesViewer {
 					}
 				}
 				catch (OutOfMemoryException exp) {
+					System.Diagnostics.Trace.WriteLine(exp);
+					this.NumberObjectsLoaded++;
 					break;
 				}
 				catch (ImageDecoderException exp) {
-					break;
+					System.Diagnostics.Trace.WriteLine(exp);
+					if (++this.NumberObjectsLoaded >= this.ObjectsToLoad) {
+						break;
+					}
 				}
 				catch (Exception exp) {
-					break;
+					System.Diagnostics.Trace.WriteLine(exp);
+					if (++this.NumberObjectsLoaded >= this.ObjectsToLoad) {
+						break;
+					}
 				}
 			}
 		}
