@@ -78,9 +78,10 @@ namespace WPFControls.PanoramaViewer
                 InitializeResources();
                 InitializeComponent();
 
-                // Runs once per rendered frame for the life of the control; the auto-rotate
+                // Runs once per rendered frame while the control is loaded; the auto-rotate
                 // animation is driven from here.
                 CompositionTarget.Rendering += OnCompositionTarget_Rendering;
+                Unloaded += (s, args) => CompositionTarget.Rendering -= OnCompositionTarget_Rendering;
 
                 // Auto-rotation stays off until a finite delay is set.
                 AutoRotateDelay = Duration.Forever;
@@ -532,6 +533,8 @@ namespace WPFControls.PanoramaViewer
 
         private void OnCubicPanoramaViewer_Loaded(object sender, RoutedEventArgs e)
         {
+            CompositionTarget.Rendering -= OnCompositionTarget_Rendering;
+            CompositionTarget.Rendering += OnCompositionTarget_Rendering;
             StartIdleTimer();
         }
         #endregion
@@ -544,6 +547,8 @@ namespace WPFControls.PanoramaViewer
         {
             if (value)
             {
+                AutoRotateDelay = new Duration(new TimeSpan(0, 0, 5));
+                m_autoRotating = true;
                 StopRotateAfterFirstMove = true;
             }
             else
