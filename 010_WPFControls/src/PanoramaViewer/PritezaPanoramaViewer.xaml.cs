@@ -75,7 +75,7 @@ namespace WPFControls.PanoramaViewer
 		public void SetPanorama(Stream data, bool isFromViewer = false)
 		{
 			FilePath = null;
-			SetPanorama(PanoramaFile.FromFile(data, null), false);
+			SetPanorama(PanoramaFile.FromFile(data, null), isFromViewer);
 		}
 
 		public void SetPanorama(string path, bool isFromViewer = false)
