@@ -7,10 +7,15 @@ namespace Priteza.WPF.PanoramaViewer.Elements
 	public class Sphere3D : ModelUIElement3D
 	{
 		public static readonly DependencyProperty MaterialProperty =
-            DependencyProperty.Register("Material", typeof(Material), typeof(Sphere3D), new UIPropertyMetadata(null));
+            DependencyProperty.Register("Material", typeof(Material), typeof(Sphere3D), new UIPropertyMetadata(null, MaterialPropertyChanged));
 
         public static readonly DependencyProperty BackMaterialProperty =
-            DependencyProperty.Register("BackMaterial", typeof(Material), typeof(Sphere3D), new UIPropertyMetadata(null));
+            DependencyProperty.Register("BackMaterial", typeof(Material), typeof(Sphere3D), new UIPropertyMetadata(null, MaterialPropertyChanged));
+
+        private static void MaterialPropertyChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
+        {
+            ((Sphere3D)d).InvalidateModel();
+        }
 
         public static readonly DependencyProperty CenterProperty =
             DependencyProperty.Register("Center", typeof(Point3D), typeof(Sphere3D), new PropertyMetadata(new Point3D(0, 0, 0), CenterPropertyChanged));
