@@ -110,6 +110,9 @@ namespace Priteza.WPF.PanoramaViewer.Helpers
                 // Both children must repeat, or one axis would stop after one cycle while the
                 // other keeps turning.
                 m_rot.Children[0].RepeatBehavior = m_rot.Children[1].RepeatBehavior = RepeatBehavior.Forever;
+                m_rot.Completed -= RotatorHelper_Completed;
+                UpRotation.To = null;
+                LeftRotation.To = null;
                 UpRotation.By = new Media3D.AxisAngleRotation3D(new Media3D.Vector3D(1, 0, 0), phi);
                 LeftRotation.By = new Media3D.AxisAngleRotation3D(new Media3D.Vector3D(0, 1, 0), -theta);
                 m_rot.Begin(m_panoramaViewPort, HandoffBehavior.SnapshotAndReplace, true);
@@ -252,6 +255,10 @@ namespace Priteza.WPF.PanoramaViewer.Helpers
             }
             OnIdleChanged(false);
 
+            m_rot.Completed -= RotatorHelper_Completed;
+            UpRotation.To = null;
+            LeftRotation.To = null;
+            UpRotation.RepeatBehavior = LeftRotation.RepeatBehavior = new RepeatBehavior(1);
             UpRotation.By = new Media3D.AxisAngleRotation3D(new Media3D.Vector3D(1, 0, 0), dy);
             LeftRotation.By = new Media3D.AxisAngleRotation3D(new Media3D.Vector3D(0, 1, 0), dx);
 
