@@ -14,8 +14,8 @@ namespace WPFControls.RoomElementsExplorer
         {
             double inputVal = (double)value;
             double coef = inputVal * 0.07;
-            if (coef > 13) return 13;
-            if (coef < 10) return 10;
+            if (coef > 13) return 13.0;
+            if (coef < 10) return 10.0;
             return inputVal * 0.07;
         }
 
