@@ -322,10 +322,10 @@ namespace WPFControls.RoomElementsExplorer
 
 
             // A rebuild is needed only when the element count differs from the last build; zero
-            // means no build has happened yet, so the first call does not force one by itself. For
-            // example, 12 stored against 13 now in the room triggers a rebuild, while 0 against 13
-            // does not.
-            bool needRebuild = m_numberOfElementsInRoom != 0 && m_numberOfElementsInRoom != Room.SortedElements.Count;
+            // means no build has happened yet, so the first call for a non-empty room rebuilds. For
+            // example, 12 stored against 13 now in the room triggers a rebuild, and so does 0
+            // against 13.
+            bool needRebuild = m_numberOfElementsInRoom != Room.SortedElements.Count;
 
             if (!needRebuild && RoomElementItemsManager.IsRoomObjectNestingLevelChanged(m_isKitchenMode))
                 needRebuild = true;
