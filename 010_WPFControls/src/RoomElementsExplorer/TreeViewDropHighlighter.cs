@@ -55,6 +55,8 @@ namespace WPFControls.RoomElementsExplorer
                                                new DragEventHandler(OnDragLeave), true);
             EventManager.RegisterClassHandler(typeof(TreeViewItem), UIElement.PreviewDragOverEvent,
                                                new DragEventHandler(OnDragEvent), true);
+            EventManager.RegisterClassHandler(typeof(TreeViewItem), UIElement.PreviewDropEvent,
+                                               new DragEventHandler(OnDragLeave), true);
         }
 
         /// <summary>
