@@ -97,7 +97,7 @@ namespace WPFControls.Sanitary.ItemVariations
             // would have to derive from it for this loop to work.
             foreach (VariationGroupItem item in m_centeredList.Items)
             {
-                if (GetItemWithDescription(variationGroupItems, item.Description) == null)
+                if (!(item is SeriesGroupItem) && GetItemWithDescription(variationGroupItems, item.Description) == null)
                 {
                     itemToRemove = item;
                 }
