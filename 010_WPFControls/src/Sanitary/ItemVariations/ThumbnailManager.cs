@@ -104,11 +104,17 @@ namespace WPFControls.Sanitary.ItemVariations
             Object3D o = variationItem.GetObject3D(sanitaryObject);
             if (o == null)
                 return null;
-            // Each render adds another object to the shared viewer, and nothing here removes
-            // earlier ones.
+            // Each render adds its object to the shared viewer and removes it after the snapshot.
             Object3DViewer.Add(o);
-            // Snapshots are 100x100 px, even though the viewer size is 80x88.
-            return Object3DViewer.Snapshot(m_defaultWidth, m_defaultHeight, 1, 1);
+            try
+            {
+                // Snapshots are 100x100 px, even though the viewer size is 80x88.
+                return Object3DViewer.Snapshot(m_defaultWidth, m_defaultHeight, 1, 1);
+            }
+            finally
+            {
+                Object3DViewer.Objects.Remove(o);
+            }
         }
         #endregion
 
