@@ -150,11 +150,11 @@ namespace WPFControls.Sanitary
             if (Get.CurrentMeasurementSystem == Priteza.Framework.Unit.MeasurementSystem.ImperialSystem)
             {
                 var w =
-                    Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Width / 10, 1)).ToString();
+                    Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Width / 10, 1) * 10).ToString();
                 var h =
-                    Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Thickness / 10, 1)).ToString();
+                    Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Thickness / 10, 1) * 10).ToString();
                 var d =
-                    Unit.ConvertMillimetersToFeet(Convert.ToDouble(Math.Round(((RoomElement)ro).Height / 10))).ToString();
+                    Unit.ConvertMillimetersToFeet(Convert.ToDouble(Math.Round(((RoomElement)ro).Height / 10)) * 10).ToString();
 
                 return w + "; " + h + "; " + d;
             }
@@ -174,11 +174,11 @@ namespace WPFControls.Sanitary
             if (Get.CurrentMeasurementSystem == Priteza.Framework.Unit.MeasurementSystem.ImperialSystem)
             {
                 var width =
-                    Unit.ConvertMillimetersToFeet(Math.Round(w / 10, 1)).ToString();
+                    Unit.ConvertMillimetersToFeet(Math.Round(w / 10, 1) * 10).ToString();
                 var thickness =
-                    Unit.ConvertMillimetersToFeet(Math.Round(t / 10, 1)).ToString();
+                    Unit.ConvertMillimetersToFeet(Math.Round(t / 10, 1) * 10).ToString();
                 var height =
-                    Unit.ConvertMillimetersToFeet(Convert.ToDouble(Math.Round(h / 10))).ToString();
+                    Unit.ConvertMillimetersToFeet(Convert.ToDouble(Math.Round(h / 10)) * 10).ToString();
 
                 return width + "; " + thickness + "; " + height;
             }
