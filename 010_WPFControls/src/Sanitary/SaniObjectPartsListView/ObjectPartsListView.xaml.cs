@@ -51,14 +51,14 @@ namespace WPFControls.Sanitary.SaniObjectPartsListView
         private ObservableCollection<ObjectPartListViewItem> m_objectPartsListViewItemCollection;
         private EditableSaniObject m_editableSaniObject;
         /// <summary>
-        /// A new thread is started for each Fill. Earlier threads are never joined; they only stop
-        /// when they see m_cancelRenderPreview.
+        /// A new thread is started for each Fill. Earlier threads are never joined; they stop when
+        /// they see m_cancelRenderPreview or that this field no longer refers to them.
         /// </summary>
         private Thread m_imageRenderingThread;
         /// <summary>
         /// This flag is shared with the rendering thread. Clear sets it to true and Fill resets it
-        /// to false, so a thread from an earlier Fill that hasn't reached its check yet keeps
-        /// running after a new Fill.
+        /// to false, so a thread from an earlier Fill also checks m_imageRenderingThread to stop
+        /// after a new Fill.
         /// </summary>
         private bool m_cancelRenderPreview = false;
         private readonly IObjectPartPreviewBuilder m_objectPartPreviewBuilder;
@@ -630,7 +630,7 @@ namespace WPFControls.Sanitary.SaniObjectPartsListView
                 {
                     foreach (var ObjectPartListViewItem in filteredCollection)
                     {
-                        if (m_cancelRenderPreview)
+                        if (m_cancelRenderPreview || m_imageRenderingThread != Thread.CurrentThread)
                         {
                             return;
                         }
@@ -642,7 +642,10 @@ namespace WPFControls.Sanitary.SaniObjectPartsListView
                         Thread.Sleep(5);
                     }
 
-                    AreImagePreviewsLoaded = true;
+                    if (m_imageRenderingThread == Thread.CurrentThread)
+                    {
+                        AreImagePreviewsLoaded = true;
+                    }
                 }
             }
 
