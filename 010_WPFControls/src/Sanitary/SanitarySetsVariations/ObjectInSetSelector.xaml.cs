@@ -75,7 +75,8 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 				return;
 			}
 
-			this.TypeGroup.SetCurrentIndex( this.m_centeredList.SelectedIndex );
+			int listIndex = this.m_centeredList.SelectedIndex;
+			this.TypeGroup.SetCurrentIndex( ( listIndex >= 0 && listIndex < this.m_groupIndices.Count ) ? this.m_groupIndices[ listIndex ] : listIndex );
 
 			if( this.SelectedIndexChanged != null )
 			{
@@ -101,6 +102,7 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 			private set;
 		}
 		bool m_ignoreUpdateAfterFill = true;
+		private readonly List<int> m_groupIndices = new List<int>();
 
 		/// <summary>
 		/// Throws on a null or empty group, so a selector always has at least one item to load
@@ -146,11 +148,14 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 			{
 				// 1. Clear up
 				this.m_centeredList.Items.Clear();
+				this.m_groupIndices.Clear();
 				bool isImageSmall = true;
+				int groupIndex = -1;
 
 				// 2. Create List<SanitaryObjectWrapper> of all sanitary object items and add it to the ListBox
 				foreach( ISanitary sanitary in this.TypeGroup )
 				{
+					groupIndex++;
 					// Items that still report uninitialized after LoadRequiredData are skipped, so
 					// the list can hold fewer items than the TypeGroup.
 					if( !sanitary.IsInitialized() )
@@ -171,6 +176,7 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 
 						SanitaryObjectWrapper obj = new SanitaryObjectWrapper( sanitary, sanitary.Description, decFrame );
 						this.m_centeredList.Items.Add( obj );
+						this.m_groupIndices.Add( groupIndex );
 					}
 				}
 				m_centerBorder.Background = isImageSmall ? new SolidColorBrush(Color.FromArgb(100, 235, 235, 235)) : new SolidColorBrush(Color.FromArgb(13, 235, 235, 235));
@@ -182,10 +188,11 @@ namespace WPFControls.Sanitary.SanitarySetsVariations
 				this.m_centeredList.Dispatcher.Invoke( DispatcherPriority.Send, EmptyDelegate );
 
 				// 4. Focus on current index
+				int currentListIndex = this.m_groupIndices.IndexOf( this.TypeGroup.CurrentIndex );
 				if ( ( this.m_centeredList.Items.Count > 0 ) && 
-					( this.TypeGroup.CurrentIndex < this.m_centeredList.Items.Count ) )
+					( currentListIndex >= 0 ) )
 				{
-					this.m_centeredList.SelectedIndex = this.TypeGroup.CurrentIndex;
+					this.m_centeredList.SelectedIndex = currentListIndex;
 				}
 
 				// 5. At the end
