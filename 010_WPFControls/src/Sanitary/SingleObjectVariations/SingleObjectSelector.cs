@@ -107,10 +107,16 @@ namespace WPFControls.Sanitary.SingleObjectVariations
                 objects = SanitaryDatabaseManager.Instance.GetSanitaryObjects(SelectedDatabase, SubCategorType);
 
 
-            // An explicit object type narrows by type ID; otherwise results are limited to the
-            // stored subcategory, since a series query may return other subcategories.
+            // An explicit object type narrows by type ID; a room-driven query narrows by the room
+            // object's type ID; otherwise results are limited to the stored subcategory, since a
+            // series query may return other subcategories.
             if (SelectedObjectType != null)
                 objects = objects.Where(sani => sani.GetObjectTypeID() == SelectedObjectType.ObjectTypeID).ToList();
+            else if (FilterObjectByType && SelectedSanitaryObject != null)
+            {
+                var roomObjectTypeID = SelectedSanitaryObject.GetObjectTypeID();
+                objects = objects.Where(sani => sani.GetObjectTypeID() == roomObjectTypeID).ToList();
+            }
             else
                 objects = objects.Where(sani => sani.GetObjectSubcategory() == SubCategorType).ToList();
 
