@@ -228,7 +228,7 @@ namespace WPFControls.SearchBrandSeries
             int selectedIndex = m_listView.Items.IndexOf(m_listView.SelectedItem);
 
             // Wraps from the first row to the last.
-            int prevSelectedIndex = selectedIndex == 0 ? m_listView.Items.Count - 1 : selectedIndex - 1;
+            int prevSelectedIndex = selectedIndex <= 0 ? m_listView.Items.Count - 1 : selectedIndex - 1;
 
             object selectedItem = m_listView.Items[prevSelectedIndex];
 
@@ -252,19 +252,19 @@ namespace WPFControls.SearchBrandSeries
 
             string resultStr = BrandSeriesQuickSearchHelper.Instance.GetItemText(item);
 
-            // Text shaped like "code / parent" is split at the first slash. For "ABC / XYZ" the
-            // slash is at 4, the code is Substring(0, 3) = "ABC" and the parent is Substring(6, 3)
-            // = "XYZ". The character on each side of the slash is dropped.
-            if (resultStr.Contains("/"))
+            // Text shaped like "code / parent" is split at the first " / ". For "ABC / XYZ" the
+            // separator starts at 3, the code is Substring(0, 3) = "ABC" and the parent is
+            // Substring(6) = "XYZ". The space on each side of the slash is dropped.
+            if (resultStr.Contains(" / "))
             {
-                int separatorIndex = resultStr.IndexOf('/');
-                string code = resultStr.Substring(0, separatorIndex - 1);
-                parent = resultStr.Substring(separatorIndex + 2, resultStr.Length - separatorIndex - 2);
+                int separatorIndex = resultStr.IndexOf(" / ", StringComparison.Ordinal);
+                string code = resultStr.Substring(0, separatorIndex);
+                parent = resultStr.Substring(separatorIndex + 3);
                 return code;
             }
             else
             {
-                // Text without a slash is returned whole, and the parent is empty.
+                // Text without a " / " separator is returned whole, and the parent is empty.
                 parent = string.Empty;
                 return resultStr;
             }
