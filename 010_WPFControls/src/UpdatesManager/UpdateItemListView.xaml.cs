@@ -448,6 +448,10 @@ namespace WPFControls.UpdatesManager
             else if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
             {
                 // Selected more items at the same time (begin > enddddddd)
+                foreach (UpdateInfoListItem stale in m_selectedItems.Where(s => !Items.Contains(s)).ToList())
+                {
+                    m_selectedItems.Remove(stale);
+                }
                 if (m_selectedItems.Count > 0)
                 {
                     // The range is taken from the lowest and highest indices currently selected,
@@ -786,7 +790,7 @@ namespace WPFControls.UpdatesManager
             // Only the left Ctrl key triggers select-all here, unlike mouse selection, which
             // accepts either Ctrl. The key states are polled rather than read from e.Key, so every
             // key pressed while Ctrl+A is held repeats this.
-            if (Keyboard.IsKeyDown(Key.A) && Keyboard.IsKeyDown(Key.LeftCtrl))
+            if (Items != null && Keyboard.IsKeyDown(Key.A) && Keyboard.IsKeyDown(Key.LeftCtrl))
             {
                 // The command for select all items
                 m_selectedItems.Clear();
