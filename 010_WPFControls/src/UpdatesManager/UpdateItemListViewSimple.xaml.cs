@@ -182,6 +182,8 @@ namespace WPFControls.UpdatesManager
             }
             else if (Keyboard.IsKeyDown(Key.LeftShift) || Keyboard.IsKeyDown(Key.RightShift))
             {
+                foreach (var stale in m_selectedItems.Where(s => !Items.Contains(s)).ToList())
+                    m_selectedItems.Remove(stale);
                 if (m_selectedItems.Count > 0)
                 {
                     // Both bounds start at the first selected item's index and are then widened to
@@ -338,7 +340,7 @@ namespace WPFControls.UpdatesManager
             base.OnPreviewKeyDown(e);
             // Only the left Ctrl key is checked here, unlike the click handling, which accepts
             // either Ctrl.
-            if (Keyboard.IsKeyDown(Key.A) && Keyboard.IsKeyDown(Key.LeftCtrl))
+            if (Items != null && Keyboard.IsKeyDown(Key.A) && Keyboard.IsKeyDown(Key.LeftCtrl))
             {
                 m_selectedItems.Clear();
                 foreach (var item in Items)
