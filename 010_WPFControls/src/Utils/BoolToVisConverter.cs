@@ -23,9 +23,9 @@ namespace WPFControls.Utils
         /// </returns>
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
-            // The mapping is inverted: true collapses the element and false shows it. A null or
+            // True shows the element and false collapses it. A null or
             // non-boolean value throws on the cast.
-            return (bool)value ? Visibility.Collapsed : Visibility.Visible;
+            return (bool)value ? Visibility.Visible : Visibility.Collapsed;
         }
 
         /// <summary>
