@@ -42,6 +42,7 @@ namespace WPFControls.Utils
 
                 MemoryStream stream = new System.IO.MemoryStream();
                 bmp.Save(stream, ImageFormat.Png); // this way it Returns you as PNG and not as MemoryStream    
+                stream.Position = 0;
                 // The stream stays open and is held by the frame, so it must not be disposed here.
                 BitmapFrame bmpFrame = BitmapFrame.Create(stream);
 
@@ -52,6 +53,7 @@ namespace WPFControls.Utils
                 Bitmap bmp = new Bitmap(Get.SkinManager.GetImageById("\\NA_big.jpg"));
                 MemoryStream stream = new System.IO.MemoryStream();
                 bmp.Save(stream, ImageFormat.Png); // this way it Returns you as PNG and not as MemoryStream    
+                stream.Position = 0;
                 BitmapFrame bmpFrame = BitmapFrame.Create(stream);
 
                 return bmpFrame;
