@@ -30,8 +30,7 @@ namespace WPFControls.Utils
             object data = DependencyProperty.UnsetValue;
             while (data == DependencyProperty.UnsetValue)
             {
-                // If a parent is not a UIElement, element becomes null and this loop never ends,
-                // since data stays unset.
+                // If a parent is not a UIElement, element becomes null and no item is found.
                 if (element != null)
                 {
                     data = listBox.ItemContainerGenerator.ItemFromContainer(element);
@@ -46,6 +45,10 @@ namespace WPFControls.Utils
                     {
                         return null;
                     }
+                }
+                else
+                {
+                    return null;
                 }
             }
 
@@ -85,7 +88,7 @@ namespace WPFControls.Utils
                     element = VisualTreeHelper.GetParent(element) as UIElement;
                 }
 
-                if (element == source)
+                if (element == null || element == source)
                 {
                     return null;
                 }
