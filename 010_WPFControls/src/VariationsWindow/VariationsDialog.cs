@@ -69,9 +69,9 @@ namespace WPFControls.VariationsWindow
             // Before the first call the current Height is used; afterwards the stored unscaled
             // height is used, so the bottom edge stays aligned with the view.
             double height = double.IsNaN(m_initialHeight) ? Height : m_initialHeight;
-            // Docks the panel to the bottom-left of the main view: a view bottom of 600 with a
+            // Docks the panel to the bottom-left of the main view: a view height of 600 with a
             // height of 120 places the top at 480 before conversion to screen coordinates.
-            System.Drawing.Point p = new System.Drawing.Point(view.Left, view.Bottom - (int)height);
+            System.Drawing.Point p = new System.Drawing.Point(0, view.Height - (int)height);
             p = view.PointToScreen(p);
 
             // Screen pixels are multiplied by the DPI scale factors to get window units.
