@@ -139,6 +139,7 @@ namespace WPFControls.View3DStates
         protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
         {
             this.Entry.Clear();
+            e.Cancel = true;
             this.Hide();
         }
 
