@@ -43,13 +43,13 @@ namespace Priteza.Framework.Archive
 		{
 			foreach (ArchiveNode current in node.SubNodes)
 			{
-                // Subnodes with no matching property, or whose current value is null, are skipped.
-                // Their property is never assigned.
+                // Subnodes with no matching property, or whose current value is null, are skipped,
+                // unless the property is a string and the node holds text.
                 PropertyInfo property = o.GetType().GetProperty(current.Name);
                 object property_value = property != null ? GetValue(o, property) : null;
 
 
-                if (property != null && property_value != null)
+                if (property != null && (property_value != null || property.PropertyType == typeof(string) && current.Value != ""))
 
 				if(property.CanRead && property.CanWrite && !ArchiveHelper.IsStatic(property))
 				{
@@ -144,7 +144,7 @@ namespace Priteza.Framework.Archive
 					{
 						foreach (PropertyInfo current in properties)
 						{
-							if(current.CanRead && current.CanWrite && !ArchiveHelper.IsStatic(current))
+							if(current.CanRead && current.CanWrite && !ArchiveHelper.IsStatic(current) && current.GetIndexParameters().Length == 0)
 								retVal.SubNodes.Add(ObjectToArchiveNode(propertyVal, current));
 						}
 					}
