@@ -79,14 +79,14 @@ namespace Priteza.Framework.Archive
 		{
 			if (node == null) throw new ArgumentNullException("node");
 			
-			// The node is added before the parent check, so a node that already has a parent stays
-			// in the list even though an exception is thrown.
-			this.nodes.Add(node);
+			// The parent check comes before the node is added, so a node that already has a parent
+			// is not put in the list when an exception is thrown.
 			if (m_Parent != null)
 			{
 				if( node.Parent!= null) throw new ArgumentException("node already has parent ["+node.Path+"]");
 				node.setParent(m_Parent);
 			}
+			this.nodes.Add(node);
 		}
 	
 		public void Add(string nodeName, string nodeValue)
@@ -145,7 +145,7 @@ namespace Priteza.Framework.Archive
 			set 
 			{
 				if (m_Parent != null) this[index].setParent(null);
-				value.setParent(m_Parent);
+				if (m_Parent != null) value.setParent(m_Parent);
 				nodes[index] = value;
 			}
 		}
