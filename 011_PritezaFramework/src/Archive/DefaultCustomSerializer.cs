@@ -70,7 +70,7 @@ namespace Priteza.Framework.Archive
 			}
 			else if (type == typeof(Font))
 			{
-				InitObject((Font) o, node);
+				o = ToFont(node);
 				retVal = true;
 			}
 
@@ -169,6 +169,15 @@ namespace Priteza.Framework.Archive
 
             // This only changes the local parameter. The caller's Font is not affected.
             font = new Font(family, size, style);
+        }
+
+        private Font ToFont(ArchiveNode node)
+        {
+            string family = node.SubNodes["FontFamily"].Value;
+            float size = float.Parse(node.SubNodes["Size"].Value, NumberFormatInfo.InvariantInfo);
+            FontStyle style = (FontStyle)Enum.Parse(typeof(FontStyle), node.SubNodes["Style"].Value);
+
+            return new Font(family, size, style);
         }
 
         #endregion
