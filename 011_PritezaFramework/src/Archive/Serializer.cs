@@ -109,7 +109,7 @@ namespace Priteza.Framework.Archive
 							// Only public instance properties that can be both read and written
 							// are stored, which matches IsPropertyToCompare and what InitObject
 							// can set back.
-							if (pi.CanRead && pi.CanWrite && !IsStatic(pi))
+							if (pi.CanRead && pi.CanWrite && !IsStatic(pi) && pi.GetIndexParameters().Length == 0)
 							{
 								object[] attrs = pi.GetCustomAttributes(typeof(BrowsableAttribute), false);
 								bool skip = false;
@@ -277,8 +277,9 @@ namespace Priteza.Framework.Archive
 				PropertyInfo pi = o.GetType().GetProperty(child.Name);
 				object value = GetPropertyValue(o, pi);
 				// The current property value is needed both for custom serializers and for filling
-				// nested objects in place. When that value is null, this branch is skipped.
-				if (!InitObjectIntl(ref value, child) && pi != null && value != null && pi.CanRead && pi.CanWrite && !IsStatic(pi))
+				// nested objects in place. When that value is null, this branch is skipped unless
+				// the property is a string and the node holds text.
+				if (!InitObjectIntl(ref value, child) && pi != null && (value != null || pi.PropertyType == typeof(string) && child.Value != "") && pi.CanRead && pi.CanWrite && !IsStatic(pi))
 				{
 					if (child.HasSubNodes())
 						InitObject(value, child);
