@@ -592,7 +592,7 @@ namespace Priteza.Framework
 
                 // The old starting point is kept only when the schema type and main tile format ID
                 // both match; otherwise the alignment is reset.
-                if (oldTilingSchema.GetType() != newTilingSchema.GetType() || oldTilingSchema.MainTile.Format == null || newTilingSchema.MainTile.Format == null || oldTilingSchema.MainTile.Format.FormatID != newTilingSchema.MainTile.Format.FormatID)
+                if (oldTilingSchema.GetType() != newTilingSchema.GetType() || oldTilingSchema.MainTile?.Format == null || newTilingSchema.MainTile?.Format == null || oldTilingSchema.MainTile.Format.FormatID != newTilingSchema.MainTile.Format.FormatID)
                 {
                     newSection.CustomStartingPoint = Point2D.NaN;
                 }
