@@ -86,6 +86,7 @@ namespace Priteza.Framework.BorderSnapping
             {
                 StraightBorderPlace borderPlace = borderPlaces[i];
                 StraightBorderPlace checkPlace = null;
+                int checkIndex = -1;
                 for (int j = i + 1; j < borderPlaces.Count; j++)
                 {
                     StraightBorderPlace anotherPlace = borderPlaces[j];
@@ -93,9 +94,9 @@ namespace Priteza.Framework.BorderSnapping
                     {
                         checkPlace = anotherPlace;
 
-                        // The merged partner is removed at once, so j indexes stay valid only
-                        // because the inner loop breaks.
-                        borderPlaces.RemoveAt(j);
+                        // The partner index is kept and the place is removed only once the
+                        // lines are joined; the inner loop breaks at the first match.
+                        checkIndex = j;
                         break;
                     }
                 }
@@ -115,6 +116,7 @@ namespace Priteza.Framework.BorderSnapping
                         }
 
                         borderPlace.SetLine(joinedLine);
+                        borderPlaces.RemoveAt(checkIndex);
 
                         // Revisits the same place so it can absorb further collinear pieces.
                         i--;
