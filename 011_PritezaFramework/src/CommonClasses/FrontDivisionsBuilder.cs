@@ -2655,7 +2655,7 @@ namespace CommonClasses
                 else
                     return FrontDivisionsForPU(758, 38, 0);
             }
-            if (orderNumber.StartsWith("PMSPA"))
+            if (orderNumber.StartsWith("PMSPA") && !orderNumber.StartsWith("PMSPAB"))
             {
                 return FrontDivisionsForPU2A(new List<int> { 758 }, 38);
             }
