@@ -186,6 +186,7 @@ namespace ContourHelpers
                                     if (cnt > 8)
                                     {
                                         cnt = 0;
+                                        pol.Clear();
                                         break;
                                     }
                                     else
