@@ -179,7 +179,8 @@ namespace Priteza.Framework.DB.Edge
             {
                 if (VersionStructure < new Version(2, 0))
                 {
-                    ConvertDBStructureToVersion_2_0();
+                    if (!ConvertDBStructureToVersion_2_0())
+                        return false;
                 }
 
                 res = true;
@@ -228,6 +229,7 @@ namespace Priteza.Framework.DB.Edge
             catch (DbException e)
             {
                 ErrorManager.Report("EdgeMSAccessDBAdapter::ConvertDBStructureToVersion_2_0() ", "", e, "", true);
+                return false;
             }
             finally
             {
@@ -293,7 +295,8 @@ namespace Priteza.Framework.DB.Edge
 
             try
             {
-                OpenConnection();
+                if (OpenConnection() == null)
+                    return tables;
                 //Retrieve schema
                 DataTable tablesSchema = _connection.GetSchema("tables");
                 //Loop thru each row in the schema.
