@@ -101,7 +101,7 @@ namespace Priteza.Framework.DB.Grout
             Grout defaultGrout = Grout.DefaultGrout;
             Priteza.Datamodel.Materials.Grout returnGrout = null;
 
-            string query = " SELECT Product.*,  ProductSeries.*,  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, " +
+            string query = " SELECT Product.*,  ProductSeries.*,  ProductSeries.[Name] as ProductName,  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url, " +
                                          " Color.ColorID, Color.[Name] as ColorName, Color.[RGB] as ColorRGB, TranslationColor.TranslationText "
 
                                          + " FROM  ((( Product " +
@@ -576,7 +576,7 @@ namespace Priteza.Framework.DB.Grout
 
                 query = "INSERT INTO ProductPacking (ProductID,OrderNumber,Price,PriceUnit,KgPerPacking) VALUES ( "
                     + groutID + ",'"
-                    + EscapeSqlText(item.OrderNnumber) + "'," + item.Price + "," + item.PriceUnit + "," + item.KgPerPacking + ")";
+                    + EscapeSqlText(item.OrderNnumber) + "'," + item.Price.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + item.PriceUnit + "," + item.KgPerPacking.ToString(System.Globalization.CultureInfo.InvariantCulture) + ")";
 
                 ExecuteNonQuery(query);
             }
@@ -631,6 +631,7 @@ namespace Priteza.Framework.DB.Grout
             }
             catch (Exception)
             {
+                recordsAffected = -1;
             }
             finally
             {
@@ -666,7 +667,7 @@ namespace Priteza.Framework.DB.Grout
         {
 
             string query = "INSERT INTO ProductSeries (BrandID, Name, JointWidthMin, JointWidthMax, Indoor, Outdoor) " +
-                            "VALUES ( " + product.Brand.BrandID + ",'" + EscapeSqlText(product.Name) + "'," + product.JointWidthMin + "," + product.JointWidthMax + "," + product.Indoor.ToString() + "," + product.Outdoor.ToString() + ")";
+                            "VALUES ( " + product.Brand.BrandID + ",'" + EscapeSqlText(product.Name) + "'," + product.JointWidthMin.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + product.JointWidthMax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," + product.Indoor.ToString() + "," + product.Outdoor.ToString() + ")";
 
             return ExecuteNonQuery(query);
         }
@@ -726,8 +727,8 @@ namespace Priteza.Framework.DB.Grout
             string query = "" +
                 " UPDATE ProductSeries " +
                 " SET " +
-                " JointWidthMin = " + groutProduct.JointWidthMin + "," +
-                " JointWidthMax = " + groutProduct.JointWidthMax + "," +
+                " JointWidthMin = " + groutProduct.JointWidthMin.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," +
+                " JointWidthMax = " + groutProduct.JointWidthMax.ToString(System.Globalization.CultureInfo.InvariantCulture) + "," +
                 " Indoor = " + groutProduct.Indoor.ToString() + "," +
                 " Outdoor = " + groutProduct.Outdoor.ToString() +
                 " WHERE ProductSeriesID = " + groutProduct.ProductID;
