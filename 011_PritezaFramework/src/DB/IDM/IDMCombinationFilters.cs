@@ -889,8 +889,9 @@ namespace Priteza.Framework.DB.IDM
         /// </summary>
         public static int GetIndex(IDMCombinationObjectFilter idmCombinationX)
         {
-            // Unlike the other accessors, this does not build the master set lazily. It throws if
-            // it is called before any other method has built the set or right after ClearFilters.
+            // Builds the master set on first use, like the other accessors.
+            if (allCombinationFilters == null)
+                ClearFilter();
             foreach (KeyValuePair<IDMTypeKeys, List<IDMCombinationObjectFilter>> keyValue in allCombinationFilters)
             {
                 if (keyValue.Value.Contains(idmCombinationX))
@@ -1030,6 +1031,8 @@ namespace Priteza.Framework.DB.IDM
                 if (iDMObjectFilter.Other)
                 {
                     //Other
+                    if (allCombinationFilters == null)
+                        ClearFilter();
                     bool added = false;
                     // The "Other" filter carries its own TypeKey so it can find its sibling
                     // filters here. An object lands in "Other" only when no sibling filter except
