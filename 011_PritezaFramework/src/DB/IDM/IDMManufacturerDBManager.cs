@@ -107,6 +107,8 @@ namespace Priteza.Framework.DB.IDM
                 {                    
                     // The .bin file is opened and decoded again because the first stream has
                     // already been consumed and disposed.
+                    try
+                    {
                     if (Path.GetExtension(_FullFileName).ToLower() == ".bin")
                     {
                         using (var fs = File.OpenRead(_FullFileName))
@@ -129,6 +131,12 @@ namespace Priteza.Framework.DB.IDM
                             _IsLoaded = true;
                         }
                     }                        
+                    }
+                    catch (Exception ex)
+                    {
+                        ErrorManager.Report("IDMManufacturerDBManager::LoadDocument", ex);
+                        return false;
+                    }
                 }
                 catch (Exception ex)
                 {                    
@@ -2525,8 +2533,9 @@ namespace Priteza.Framework.DB.IDM
         #endregion
         #region other Methods        
         /// <summary>
-        /// Matches against SERIE_NO and TYPE_NO attributes on the ITEM itself. Items created by
-        /// AddIDMObject carry both attributes.
+        /// Matches against the SERIE_NO and TYPE_NO attributes on the ITEM, taking SERIE_NO from
+        /// the enclosing SERIE when the ITEM has none. Items created by AddIDMObject carry both
+        /// attributes.
         /// </summary>
         public XmlNode GetIDMObjectXmlNode(string objectID)
         {
@@ -2544,7 +2553,7 @@ namespace Priteza.Framework.DB.IDM
                     {
                         if (childNode != null)
                         {
-                            string serie_No = childNode.Attributes?["SERIE_NO"]?.InnerText;
+                            string serie_No = childNode.Attributes?["SERIE_NO"]?.InnerText ?? node.ParentNode?.ParentNode?.ParentNode?.Attributes?["SERIE_NO"]?.InnerText;
                             string order_Number = childNode.Attributes?["TYPE_NO"]?.InnerText;
                             string tmp = IDMObject.BuildID(serie_No, order_Number);
                             if (objectID == tmp)
@@ -2997,7 +3006,8 @@ namespace Priteza.Framework.DB.IDM
             // The clone is changed and then imported deeply, so the source node, which may belong
             // to another document, stays untouched.
             XmlNode clonedObject = xmlObjectNode.Clone();
-            clonedObject.Attributes["SERIE_NO"].Value = destinationSeriesID.ToString();
+            if (clonedObject.Attributes["SERIE_NO"] != null)
+                clonedObject.Attributes["SERIE_NO"].Value = destinationSeriesID.ToString();
             XmlNode importedXmlObjectNode = serieNode.OwnerDocument.ImportNode(clonedObject, true);
             serieNode.AppendChild(importedXmlObjectNode);
 
@@ -3419,8 +3429,9 @@ namespace Priteza.Framework.DB.IDM
             XmlNode defaultOptionGroupNode = GetDefaultOptionGgroupXmlNode(defaultOptionGroup);
             XmlNode parent = defaultOptionGroupNode.ParentNode;
             // The delete also removes the group from MapDefaultOptionGroups and saves. The map
-            // entry is not added back here.
+            // entry is added back below.
             DeleteDefaultOptionGroup(defaultOptionGroup);
+            MapDefaultOptionGroups[defaultOptionGroup.OPTION_GROUP_NO] = defaultOptionGroup;
             defaultOptionGroupNode = CreateDefaultOptionGroupNode(defaultOptionGroup);
             parent.AppendChild(defaultOptionGroupNode);            
             SaveDB();
@@ -3472,7 +3483,7 @@ namespace Priteza.Framework.DB.IDM
             styleNode.AppendChild(frontAppearanceRefNode);
 
             XmlAttribute frontAppearanceNO = theXmlDocument.CreateAttribute("FRONT_APPEARANCE_NO");
-            frontAppearanceNO.InnerText = style.FRONT_GROUP_REF.ToString();
+            frontAppearanceNO.InnerText = style.FRONT_APPEARANCE_REF.ToString();
             frontAppearanceRefNode.Attributes.Append(frontAppearanceNO);
 
             XmlElement basicFrontShapeID = theXmlDocument.CreateElement("BASIC_FRONT_SHAPE_ID");
