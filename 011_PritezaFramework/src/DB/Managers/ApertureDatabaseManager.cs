@@ -96,7 +96,7 @@ namespace Priteza.Framework.DB.Managers
 		/// </summary>
 		Tuple<ApertureTypes, string, string> FindTypeInAllPrefedinedTypes(ApertureTypes type)
 		{
-			foreach (var item in _DoorTypes)
+			foreach (var item in _DoorTypes ?? new List<Tuple<ApertureTypes, string, string>>())
 			{
 				if (item.Item1 == type)
 				{
@@ -104,7 +104,7 @@ namespace Priteza.Framework.DB.Managers
 				}
 			}
 
-			foreach (var item in _WindowTypes)
+			foreach (var item in _WindowTypes ?? new List<Tuple<ApertureTypes, string, string>>())
 			{
 				if (item.Item1 == type)
 				{
@@ -229,14 +229,14 @@ namespace Priteza.Framework.DB.Managers
 			// brand ID without case.
 			if (databaseBrand.ID.ToLowerInvariant() == DOORS.ToLowerInvariant())
 			{
-				foreach (var item in _DoorTypes)
+				foreach (var item in _DoorTypes ?? new List<Tuple<ApertureTypes, string, string>>())
 				{
 					files.Add(CreateDBObject(item));
 				}
 			}
 			else if (databaseBrand.ID.ToLowerInvariant() == WINDOWS.ToLowerInvariant())
 			{
-				foreach (var item in _WindowTypes)
+				foreach (var item in _WindowTypes ?? new List<Tuple<ApertureTypes, string, string>>())
 				{
 					files.Add(CreateDBObject(item));
 				}
