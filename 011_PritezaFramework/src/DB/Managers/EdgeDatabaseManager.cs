@@ -274,14 +274,14 @@ namespace Priteza.Framework.DB.Managers
 		}
 
 		/// <summary>
-		/// Clears the cached collections in place; the fields stay non-null, so later reads see
-		/// empty collections rather than reloading.
+		/// Drops the cached shape, surface type and material collections so that later reads load
+		/// them again.
 		/// </summary>
 		public void ClearDataBase()
 		{
-			this.Shapes.Clear();
-			this.SurfaceTypes.Clear();
-			this.Materials.Clear();
+			this._shapes = null;
+			this._surfaces = null;
+			this._materials = null;
 		}
 
 		#endregion methods
