@@ -294,7 +294,7 @@ namespace Priteza.Framework.DB.Managers
                 if (!string.IsNullOrEmpty(kitchenFilters.SearchText))
                 {
                     var exactMatches = new List<ISanitary>();
-                    foreach (var obj in objects)
+                    foreach (var obj in filteredObjects)
                     {
                         if (obj.OrderNumber.ToLower() == kitchenFilters.SearchText.ToLower())
                         {
@@ -309,7 +309,7 @@ namespace Priteza.Framework.DB.Managers
                     }
 
                     var containingMatches = new List<ISanitary>();
-                    foreach (var obj in objects)
+                    foreach (var obj in filteredObjects)
                     {
                         // Contains keeps items that were already ranked as full or prefix matches
                         // out of the second group, so no item appears twice.
