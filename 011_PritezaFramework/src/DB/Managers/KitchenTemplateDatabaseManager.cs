@@ -115,8 +115,8 @@ namespace Priteza.Framework.DB.Managers
         }
 
         /// <summary>
-        /// An empty cache gets the folder created and an empty list, so the new item goes in
-        /// without a disk scan that could duplicate it.
+        /// An empty cache gets the folder created and is loaded from disk first, so existing
+        /// templates stay listed alongside the new item.
         /// </summary>
         public override TemplatesDatabaseObject CreateNewDatabaseObject(string path, Image preview)
         {
@@ -134,7 +134,7 @@ namespace Priteza.Framework.DB.Managers
                     Directory.CreateDirectory(rootPath);
                 }
 
-                allItems = new List<(string, Image)>();
+                allItems = GetItems(allItems, true) ?? new List<(string, Image)>();
             }
 
             KitchenTemplatesDatabaseObject kitchenTemplatesDatabaseObject = new KitchenTemplatesDatabaseObject(path, preview);
