@@ -450,11 +450,11 @@ namespace Priteza.Framework.DB.Managers
                 {
                     uint objTypeID = gn.FavoriteSanitary.ObjectTypeID;
                     var objType = SanitaryObjectTypeManager.Instance.GetObjectType(objTypeID);
-                    // objType.SubCategory is dereferenced without a null check here, while the
-                    // next line tolerates null; an object type without a subcategory throws here.
-                    var objTypeSub = objType.SubCategory.Type;
+                    // An unknown object type, or one without a subcategory, yields a null
+                    // subcategory type and category here.
+                    var objTypeSub = objType?.SubCategory?.Type;
 
-                    SanitaryCategory objCategory = objType.SubCategory?.Category;
+                    SanitaryCategory objCategory = objType?.SubCategory?.Category;
                     if (objCategory != null)
                     {
                         if (filter.Category != null && filter.Category.Type != objCategory.Type)
