@@ -69,9 +69,9 @@ namespace Priteza.Framework.DB.Managers
 				var hasRoom = room is { WallFaces.Count: > 0 };
 				Rectangle2D? bounds = null;
 				if (hasRoom) {
-					// The room's bounding box starts from the first face's GlobalStartPoint and
+					// The room's bounding box starts from the first face's StartPoint and
 					// EndPoint and grows with every later face's start and end points.
-					bounds = new Rectangle2D(room!.WallFaces[0].GlobalStartPoint, 
+					bounds = new Rectangle2D(room!.WallFaces[0].StartPoint, 
 					room.WallFaces[0].EndPoint);
 					for (var i = 1; i < room.WallFaces.Count; i++) {
 						bounds.Add(room.WallFaces[i].StartPoint);
@@ -144,25 +144,17 @@ namespace Priteza.Framework.DB.Managers
 			// Callers may pass the .xml path, and items are stored under the .bin extension.
 			path = path.Replace(".xml", ".bin");
 			var index = RemoveTemplate(_items, path);
-			// This relies on _boundsCache sharing _items' indexing.
-			if (index != -1 && _boundsCache is { Count: > 0 }) _boundsCache.RemoveAt(index);
+			// The matching _boundsCache entry is found by path, since its indices can drift from _items.
+			if (index != -1 && _boundsCache is { Count: > 0 }) _boundsCache.RemoveAll(e => e.path == path);
 		}
 
 		public override TemplatesDatabaseObject CreateNewDatabaseObject(string path, Image preview) {
 			if (string.IsNullOrEmpty(path)) throw new ArgumentException();
 
-			// When nothing is loaded yet, this starts empty lists instead of scanning the folder,
-			// and it creates the root folder when missing.
-			if (_items == null) {
-				var rootPath = GetRootPath();
-				if (!Directory.Exists(rootPath))
-					Directory.CreateDirectory(rootPath);
-				
-				_items = [];
-				_boundsCache = [];
-			}
-
 			var templatesDatabaseObject = new SaniLayoutTemplatesDatabaseObject(path, preview);
+			// When nothing is loaded yet, the lists stay unloaded, so the next listing scans the
+			// folder with the saved templates and the new file.
+			if (_items == null) return templatesDatabaseObject;
 			var num = GetOrInsertItem(_items, path, preview);
 			var bounds = SanitaryLayoutXmlSerializer.Instance.ReadBounds(path);
 			// The insert uses the index AddTemplate returned to keep both lists in the same order.
