@@ -1572,6 +1572,16 @@ namespace Priteza.Framework.DB.MaterialLibrary
                     comm.CommandText += ", DisplacementMap";
                 }
 
+                if (this.DBInfo.StructureVersion >= new Version(1, 2))
+                {
+                    comm.CommandText += ", NormalMap";
+                }
+
+                if (this.DBInfo.StructureVersion >= new Version(1, 3))
+                {
+                    comm.CommandText += ", AmbientOcclusionMap";
+                }
+
                 comm.CommandText +=
                     " FROM MaterialObjects "
                     + " WHERE "
@@ -1617,6 +1627,24 @@ namespace Priteza.Framework.DB.MaterialLibrary
                         if (!fileNames.Contains(disp))
                         {
                             fileNames.Add(disp);
+                        }
+
+                        if (this.DBInfo.StructureVersion >= new Version(1, 2))
+                        {
+                            string nMap = Convert.ToString(reader["NormalMap"]);
+                            if (!fileNames.Contains(nMap))
+                            {
+                                fileNames.Add(nMap);
+                            }
+                        }
+
+                        if (this.DBInfo.StructureVersion >= new Version(1, 3))
+                        {
+                            string aoMap = Convert.ToString(reader["AmbientOcclusionMap"]);
+                            if (!fileNames.Contains(aoMap))
+                            {
+                                fileNames.Add(aoMap);
+                            }
                         }
                     }
 
@@ -1673,6 +1701,16 @@ namespace Priteza.Framework.DB.MaterialLibrary
                 if (this.DBInfo.StructureVersion >= new Version(1, 1))
                 {
                     comm.CommandText += " OR DisplacementMap  = '" + escapedFileName + "' ";
+                }
+
+                if (this.DBInfo.StructureVersion >= new Version(1, 2))
+                {
+                    comm.CommandText += " OR NormalMap  = '" + escapedFileName + "' ";
+                }
+
+                if (this.DBInfo.StructureVersion >= new Version(1, 3))
+                {
+                    comm.CommandText += " OR AmbientOcclusionMap  = '" + escapedFileName + "' ";
                 }
 
                 using (DbDataReader reader = comm.ExecuteReader())
