@@ -187,12 +187,12 @@ namespace Priteza.Framework.DB.Price
         {
             string workString = valueString;
 
-            // When both '.' and ',' occur after the first character, dots are taken as thousands
-            // separators. Example: "1.234,56" becomes "1234,56", then "1234.56", and parses as
-            // 1234.56.
+            // When both '.' and ',' occur after the first character, the one that occurs last is
+            // the decimal point and the other is taken as thousands separator. Example: "1.234,56"
+            // becomes "1234,56", then "1234.56", and parses as 1234.56; "1,234.56" also gives 1234.56.
             if (valueString.IndexOf('.') > 0 && valueString.IndexOf(',') > 0)
             {
-                workString = valueString.Replace(".", "");
+                workString = valueString.LastIndexOf('.') > valueString.LastIndexOf(',') ? valueString.Replace(",", "") : valueString.Replace(".", "");
             }
 
             // A lone comma is read as the decimal point, so "12,5" parses as 12.5. Parsing uses
