@@ -262,7 +262,10 @@ namespace Priteza.Framework.DB.Sani
 				{
 					return;
 				}
-				if( _saniDBManagers.ContainsKey( databaseID ) )
+				bool alreadyLoaded;
+				lock( _saniDBManagers )
+					alreadyLoaded = _saniDBManagers.ContainsKey( databaseID );
+				if( alreadyLoaded )
 				{
 					return;//database with such databaseID are already loaded
 				}
@@ -277,7 +280,7 @@ namespace Priteza.Framework.DB.Sani
 				string cdatabaseID = databaseID;
 				// Each directory is filtered on the worker thread, but every load is serialised
 				// under this lock, so the dictionary and the id list are never written by two
-				// threads at once. The ContainsKey check above runs outside the lock.
+				// threads at once. The ContainsKey check above takes the same lock.
 				lock( _saniDBManagers )
 					LoadDatabaseMDB( ccurrentLanguage , cdatabaseID );
 			} );
