@@ -819,7 +819,10 @@ namespace Priteza.Framework.DB.Sani
                     {
                         var priceID = Convert.ToUInt32(reader["PriceID"]);
                         var objectID = Convert.ToUInt32(reader["ObjectID"]);
-                        var price = Convert.ToDouble(reader["Price"]);
+                        object priceValue = reader["Price"];
+                        // A row without a price has nothing to list, as in GetPrice.
+                        if (priceValue is DBNull) continue;
+                        var price = Convert.ToDouble(priceValue);
                         var orderNumber = Convert.ToString(reader["OrderNumber"]);
                         var currency = Convert.ToString(reader["Currency"]);
                         // The currency code text is converted through Currency.FromCode before
