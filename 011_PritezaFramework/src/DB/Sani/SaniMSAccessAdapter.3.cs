@@ -124,12 +124,15 @@ namespace Priteza.Framework.DB.Sani
             {
                 DbCommand command = m_saniConnection.CreateCommand();
 
-                // Only the four map columns that every version has are read. Null values become
-                // empty strings through Convert.ToString, so an empty name can appear once in the
-                // result.
+                // The four map columns that every version has are read, plus the newer map columns
+                // the catalogue's version provides. Null values become empty strings through
+                // Convert.ToString, so an empty name can appear once in the result.
                 command.CommandText
                     = " SELECT  "
                     + " DiffuseMap, ReflectionMap, GlossinessMap, BumpMap "
+                    + (DBInfo.Version >= new Version(1, 4) ? ", DisplacementMap " : "")
+                    + (DBInfo.Version >= new Version(1, 6) ? ", NormalMap " : "")
+                    + (DBInfo.Version >= new Version(1, 11) ? ", AmbientOcclusionMap " : "")
                     + " FROM ObjectPart,  Material "
                     + " WHERE  "
                     + " ObjectPart.MaterialID = Material.MaterialID "
@@ -162,6 +165,14 @@ namespace Priteza.Framework.DB.Sani
                         if (!textureFileNames.Contains(bumpMap))
                         {
                             textureFileNames.Add(bumpMap);
+                        }
+                        for (int i = 4; i < myReader.FieldCount; i++)
+                        {
+                            string extraMap = Convert.ToString(myReader[i]);
+                            if (!textureFileNames.Contains(extraMap))
+                            {
+                                textureFileNames.Add(extraMap);
+                            }
                         }
                     }
                     myReader.Close();
@@ -202,11 +213,11 @@ namespace Priteza.Framework.DB.Sani
                                     " OR Material.BumpMap  = ? ";
                 // Every column adds one positional placeholder, and OleDb binds "?" markers by
                 // order, not by name. The number of parameters added below must equal the number
-                // of placeholders. At version 1.6 or later that is 4 + 1 + 1 = 6.
+                // of placeholders. At version 1.11 or later that is 4 + 1 + 1 + 1 = 7.
                 int parameterCount = 4;
 
-                // AmbientOcclusionMap, which the select clause reads from version 1.11, is not
-                // part of this check.
+                // AmbientOcclusionMap, which the select clause reads from version 1.11, is also
+                // part of this check from that version.
                 if (DBInfo.Version >= new Version(1, 4))
                 {
                     commandText += " OR Material.DisplacementMap  = ? ";
@@ -216,6 +227,12 @@ namespace Priteza.Framework.DB.Sani
                 if (DBInfo.Version >= new Version(1, 6))
                 {
                     commandText += " OR Material.NormalMap  = ? ";
+                    parameterCount++;
+                }
+
+                if (DBInfo.Version >= new Version(1, 11))
+                {
+                    commandText += " OR Material.AmbientOcclusionMap  = ? ";
                     parameterCount++;
                 }
 
@@ -909,10 +926,13 @@ namespace Priteza.Framework.DB.Sani
                         uint variationGroupID = Convert.ToUInt32(myReader["VariationGroupID"]);
                         uint groupVariationTypeID = Convert.ToUInt32(myReader["GroupVariationTypeID"]);
                         string variationGroupDescription = Convert.ToString(myReader["VariationGroupDescription"]);
-                        // Unlike the material path, DefaultVariationID is not checked for DBNull
-                        // here, so a group row without a default variation makes the conversion
-                        // throw.
-                        uint defaultVariationID = Convert.ToUInt32(myReader["DefaultVariationID"]);
+                        // As in the material path, a group row without a default variation gets 0.
+                        object defaultVariationIDObject = myReader["DefaultVariationID"];
+                        uint defaultVariationID = 0;
+                        if (defaultVariationIDObject != DBNull.Value)
+                        {
+                            defaultVariationID = Convert.ToUInt32(defaultVariationIDObject);
+                        }
 
                         GeometryVariationGroup currentGroup = null;
                         if (!groups.ContainsKey(variationGroupID))
