@@ -520,8 +520,8 @@ namespace Priteza.Framework.DB.Sani
 
                         var objectPartGroupID = Convert.ToUInt32(r["ObjectPartGroupID"]);
 
-                        // A NULL ObjectPartID from the LEFT JOIN becomes 0, so a group without
-                        // parts still ends up with one part whose ID is 0.
+                        // A NULL ObjectPartID from the LEFT JOIN means the group has no parts, and
+                        // no part is added for that row.
                         uint objectPartID = 0;
                         var opIDVal = r["ObjectPartID"];
                         if (opIDVal != DBNull.Value)
@@ -582,7 +582,8 @@ namespace Priteza.Framework.DB.Sani
 
                         // Parts carry only their ID, with the name "empty" and no material or
                         // geometry. Callers needing full parts must load them separately.
-                        objectPartGroup.ObjectParts.Add(new ObjectPart(objectPartID, "empty", objectID, null, null));
+                        if (opIDVal != DBNull.Value)
+                            objectPartGroup.ObjectParts.Add(new ObjectPart(objectPartID, "empty", objectID, null, null));
                     }
 
                     r.Close();
