@@ -586,7 +586,7 @@ namespace Priteza.Framework.DB.Tile
 
             // Dominant colours, then series with their tiles, then the brand row are deleted, and
             // the cached brand is dropped last. This keeps child rows from outliving the brand.
-            DeleteTileDominantColors(brand.BrandID);
+            DeleteTilesDominantColors(brand.BrandID);
             DeleteSeries(brand);
             Adapter.DeleteBrand(brand);
             Brand brand1 = Adapter.Brands.GetByID(brand.BrandID);
