@@ -747,6 +747,7 @@ namespace Priteza.Framework.DB.Tile
             }
             catch (System.Data.OleDb.OleDbException ex)
             {
+                throw new TileDBException(ex);
             }
             finally
             {
