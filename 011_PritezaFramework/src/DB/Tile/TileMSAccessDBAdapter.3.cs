@@ -753,7 +753,7 @@ namespace Priteza.Framework.DB.Tile
 
 		public void DeleteTileToTileRef(Tile tile, Tile tileRef)
 		{
-			ExecuteNonQuery("DELETE " + Field("TileToTileRef", "TileID") + "," + Field("TileToTileRef", "TileRefID") + " FROM " + Table("TileToTileRef") + " (" + Field("TileToTileRef", "TileID") + "," + Field("TileToTileRef", "TileRefID") + ") WHERE ((" + Field("TileToTileRef", "TileID") + "=" + tile.TileID + ") AND (" + Field("TileToTileRef", "TileRefID") + "=" + tileRef.TileID + "))");
+			ExecuteNonQuery("DELETE FROM " + Table("TileToTileRef") + " WHERE ((" + Field("TileToTileRef", "TileID") + "=" + tile.TileID + ") AND (" + Field("TileToTileRef", "TileRefID") + "=" + tileRef.TileID + "))");
 		}
 
 		public virtual int LoadingIsRunning
