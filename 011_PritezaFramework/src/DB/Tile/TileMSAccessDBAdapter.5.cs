@@ -669,7 +669,7 @@ namespace Priteza.Framework.DB.Tile
 
         public Priteza.Datamodel.Tiles.BrandCollection GetBrandsWithImages(bool actualOnly)
         {
-            Priteza.Datamodel.Tiles.BrandCollection brands = GetBrands(false);
+            Priteza.Datamodel.Tiles.BrandCollection brands = GetBrands(actualOnly);
             Priteza.Datamodel.Tiles.BrandCollection obj = new Priteza.Datamodel.Tiles.BrandCollection();
             // The collection is enumerated as dictionary entries, so each entry's Value holds the
             // brand.
