@@ -488,13 +488,15 @@ namespace Priteza.Framework.DB.Tile {
         /// </summary>
         public TSetTileContainerCollection GetTileSetTiles(Brand brand)
         {
-            // Only link rows with TileSetID below 500001 are returned.
-            string query = "SELECT " + Table("TilesetToTileRef") + ".* FROM ((" +
+            // Only tiles linked to tilesets with TileSetID below 500001 are returned.
+            string query = "SELECT " + Table("Tile") + ".*, " + TableDotField("TileSetToTileRef.TilePriority") + " FROM (((" +
                 Table("Brand") + " INNER JOIN " + Table("Series") + " ON " +
                  TableDotField("Brand.BrandID") + " = " + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("TileSet") +
                   " ON " + TableDotField("Series.SeriesID") + " = " + TableDotField("TileSet.SeriesID") + ") INNER JOIN " +
                   Table("TileSetToTileRef") + " ON " + TableDotField("TileSet.TileSetID") + " = " +
-                  TableDotField("TileSetToTileRef.TileSetID") + " WHERE " + TableDotField("Brand.BrandID") + "=" + brand.BrandID +
+                  TableDotField("TileSetToTileRef.TileSetID") + ") INNER JOIN " + Table("Tile") + " ON " +
+                  TableDotField("TileSetToTileRef.TileID") + " = " + TableDotField("Tile.TileID") +
+                  " WHERE " + TableDotField("Brand.BrandID") + "=" + brand.BrandID +
                   " AND " + TableDotField("TileSetToTileRef.TileSetID") + " < 500001";
             return GetTileSetTiles(query);
         }
@@ -783,6 +785,7 @@ namespace Priteza.Framework.DB.Tile {
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (OleDbException e)
@@ -872,6 +875,7 @@ namespace Priteza.Framework.DB.Tile {
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (OleDbException e)
@@ -910,6 +914,7 @@ namespace Priteza.Framework.DB.Tile {
                 }
                 catch (Exception)
                 {
+                    throw;
                 }
             }
             catch (OleDbException e)
@@ -963,6 +968,7 @@ namespace Priteza.Framework.DB.Tile {
                 }
                 catch
                 {
+                    throw;
                 }
             }
             catch (OleDbException e)
