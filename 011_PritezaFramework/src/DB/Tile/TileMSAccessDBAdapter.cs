@@ -413,10 +413,10 @@ namespace Priteza.Framework.DB.Tile
         /// <param name="connectionString"></param>
         public void SetConnectionString(string connectionString)
         {
-            // Only the connection object is replaced; the ConnectionString property keeps its old
-            // value, and a later reconnect after the connection is set to null uses that old
-            // value.
+            // The connection object and the ConnectionString property are both replaced, so a
+            // later reconnect after the connection is set to null uses the new value.
             connection = new OleDbConnection(connectionString);
+            this.ConnectionString = connectionString;
             VersionStructure = this.GetVersionStructure();
         }
 
@@ -676,6 +676,10 @@ namespace Priteza.Framework.DB.Tile
                     }
                 }
                 catch { }
+                finally
+                {
+                    rdr.Close();
+                }
             }
             catch (OleDbException e)
             {
@@ -784,6 +788,10 @@ namespace Priteza.Framework.DB.Tile
                 }
                 catch
                 {
+                }
+                finally
+                {
+                    rdr.Close();
                 }
             }
             catch (OleDbException e)
