@@ -247,13 +247,13 @@ namespace Priteza.Framework.DB.Tile
                 TryOpenConnection(true);
                 System.Data.Common.DbCommand theCommand = connection.CreateCommand();
 
-                string diffuseFileName = tile.DiffuseFileName;
-                string reflectivityFileName = tile.ReflectionFileName;
-                string glossinessFileName = tile.GlossinessFileName;
-                string bumpFileName = tile.BumpFileName;
-                string displacementFileName = tile.DisplacementFileName;
-                string normalMapFileName = tile.NormalMapFileName;
-                string ambientOcclusionMapFileName = tile.AmbientOcclusionMapFileName;
+                string diffuseFileName = tile.DiffuseFileName ?? "";
+                string reflectivityFileName = tile.ReflectionFileName ?? "";
+                string glossinessFileName = tile.GlossinessFileName ?? "";
+                string bumpFileName = tile.BumpFileName ?? "";
+                string displacementFileName = tile.DisplacementFileName ?? "";
+                string normalMapFileName = tile.NormalMapFileName ?? "";
+                string ambientOcclusionMapFileName = tile.AmbientOcclusionMapFileName ?? "";
                 // With no advanced material, the tile's stored file names are written back
                 // unchanged.
                 if (material != null) {
