@@ -51,7 +51,7 @@ namespace Priteza.Framework.DB.Tile.Tools
             // Without stair tiles the layers move back by one: the first wall becomes the front
             // picture, the second wall (if any) the middle layer and the third wall the back
             // layer. With only one or two walls the back layer is dropped.
-            if (stairs.Count == 0)
+            if (stairs != null && stairs.Count == 0)
             {
                 mainImage = wallImage;
                 if (floorImage != null)
