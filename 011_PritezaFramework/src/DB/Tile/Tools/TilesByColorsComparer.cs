@@ -64,10 +64,18 @@ namespace Priteza.Framework.DB.Tile.Tools
                 //can't compare on this properties
                 return 0;
             }
-            // Same palette entry ties before the selected-colour check, so two tiles with the
-            // selected colour stay together.
+            // Same palette entry is ordered by weight before the selected-colour check, so two
+            // tiles with the selected colour stay together.
             if (tile1.DominantColor.PritezaPaletteID == tile2.DominantColor.PritezaPaletteID)
             {
+                if (tile1.DominantColor.ColorWeight > tile2.DominantColor.ColorWeight)
+                {
+                    return -1;
+                }
+                if (tile1.DominantColor.ColorWeight < tile2.DominantColor.ColorWeight)
+                {
+                    return 1;
+                }
                 return 0;
             }
             //color1 = custom color put it on top of the list
