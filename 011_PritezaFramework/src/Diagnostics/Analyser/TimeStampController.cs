@@ -47,8 +47,8 @@ namespace Priteza.Framework.Diagnostics.Analyser
         public static DateTime ReadTimeStamp(string timeStamp)
         {
             var formatInfo = new DateTimeFormatInfo();
-            formatInfo.FullDateTimePattern = "y:M:d h:m:s";
-            return DateTime.Parse(timeStamp, formatInfo);
+            formatInfo.FullDateTimePattern = "yyyy':'M':'d H':'m':'s";
+            return DateTime.ParseExact(timeStamp, formatInfo.FullDateTimePattern, formatInfo);
         }
 
         #endregion
