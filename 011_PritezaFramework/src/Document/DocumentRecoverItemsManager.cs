@@ -78,6 +78,20 @@ namespace Priteza.Framework.Document
 							Directory.CreateDirectory(userRecoverPath);
 							if (Directory.Exists(oldRecoverPath))
 							{
+								// The index is moved first, before construction reads it.
+								try
+								{
+									string oldIndexPath = Path.Combine(oldRecoverPath, "RecoverItems", "RecoverItems.xml");
+									if (File.Exists(oldIndexPath))
+									{
+										Directory.CreateDirectory(Path.Combine(userRecoverPath, "RecoverItems"));
+										File.Move(oldIndexPath, Path.Combine(userRecoverPath, "RecoverItems", "RecoverItems.xml"));
+									}
+								}
+								catch (Exception report)
+								{
+									ErrorManager.Report("DocumentRecoverItemsManager::CopyOldRecoverIfNeed", report);
+								}
 								// Runs in the background so construction is not blocked;
 								// RecoverIsCopying reports whether the move is still in progress.
 								Task.Run(delegate
