@@ -295,14 +295,6 @@ namespace Priteza.Framework.Document
 		{
 			bool result = false;
 			ICollection impacts = ImpactManager.GetImpacts(Get.CurRoom);
-			// A different count forces a change. The old snapshot is cleared so the per-point
-			// lookup below fails for every impact.
-			if (impacts.Count != ImpactsPoints.Count)
-			{
-				result = true;
-				ImpactsPoints.Clear();
-			}
-
 			Hashtable newImpacts = new Hashtable();
 			foreach (Impact impact in impacts)
 			{
@@ -310,17 +302,21 @@ namespace Priteza.Framework.Document
 				using (XYTransformable xyTransformable = new XYTransformable(impact, impact.Shape))
 				{
 					var point = xyTransformable.ShapeOnPlane.GetBounds().Center;
-					// Keyed by the bounds centre of each impact on the plane. Two impacts with the
-					// same centre make Hashtable.Add throw.
-					newImpacts.Add(point, value);
-
-					// Compares the type stored at the same point. A missing key gives null, so a
-					// moved impact counts as changed.
-					if (ImpactsPoints[point] as string != value)
-					{
-						result = true;
-					}
+					// Keyed by the bounds centre of each impact on the plane. Impacts with the
+					// same centre share one entry.
+					newImpacts[point] = value;
 				}
+			}
+
+			// A different count of impact points forces a change.
+			if (newImpacts.Count != ImpactsPoints.Count)
+				result = true;
+			// Compares the type stored at the same point. A missing key gives null, so a
+			// moved impact counts as changed.
+			foreach (DictionaryEntry de in newImpacts)
+			{
+				if (ImpactsPoints[de.Key] as string != de.Value as string)
+					result = true;
 			}
 
 			if (result)
@@ -808,15 +804,14 @@ namespace Priteza.Framework.Document
 
 				GroupObject group = SelectionBasketManager.Instance.GetGroupObject(basket, groupItem);
 				List<RoomObject> validRoomObjectsInBasketGroup = new List<RoomObject>();
-				// Unlike GetLayoutGroupsFromBasket, only one level of child groups is searched
-				// here.
+				// As in GetLayoutGroupsFromBasket, all levels of child groups are searched here.
 				validRoomObjectsInBasketGroup.AddRange(group.RoomObjects);
 
 				foreach (AbstractChild groupChild in group.Children)
 				{
 					if (groupChild is GroupObject childGroup)
 					{
-						validRoomObjectsInBasketGroup.AddRange(childGroup.RoomObjects);
+						validRoomObjectsInBasketGroup.AddRange(GetRecursiveChildren(childGroup));
 					}
 				}
 
