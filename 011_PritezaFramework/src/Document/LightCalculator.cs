@@ -1599,6 +1599,10 @@ namespace Priteza.Framework.Document
                 {
                     k2.Add(pointStart);
                 }
+                else
+                {
+                    k1.Add(pointStart);
+                }
 
                 pointStart = pointEnd;
                 pointEnd = GetNextKnot(pointStart, knots);
