@@ -249,9 +249,8 @@ namespace Priteza.Framework.Document
         /// </summary>
         bool IsLogoDefinedInSettings(Logo logo, string fileName, int number)
         {
-            // fileName is dereferenced before the empty check, so a null name throws here rather
-            // than reaching SaveLogoToSettings.
-            bool IsImageFileName = fileName.EndsWith(LogoImageExtension);
+            // A null name is treated like an empty one and has no image extension.
+            bool IsImageFileName = !string.IsNullOrEmpty(fileName) && fileName.EndsWith(LogoImageExtension);
             if (!logo.IsUserLogo && IsImageFileName || logo.IsUserLogo && !IsImageFileName)
                 return false;
             if (string.IsNullOrEmpty(fileName))
@@ -437,14 +436,14 @@ namespace Priteza.Framework.Document
 
             logo.Image.Dispose();
             Logos.Remove(logo);
-            // Always built from the shared folder, whatever the logo's source.
-            string fullPath = Path.Combine(LogosPath, logo.Name + "." + LogoImageExtension);
+            // Built from the folder the logo was loaded from.
+            string fullPath = Path.Combine(logo.IsUserLogo ? UserLogosPath : LogosPath, logo.Name + "." + LogoImageExtension);
             try
             {
                 File.SetAttributes(fullPath, FileAttributes.Normal);
                 Recycler.Delete(fullPath);
 
-                string jpgPath = Path.Combine(LogosPath, logo.Name + ".jpg");
+                string jpgPath = Path.Combine(logo.IsUserLogo ? UserLogosPath : LogosPath, logo.Name + ".jpg");
                 if (File.Exists(jpgPath))
                 {
                     File.SetAttributes(jpgPath, FileAttributes.Normal);
