@@ -91,11 +91,12 @@ namespace Priteza.Framework.Document
                 Get.Framework.UIManager.SystemClosedEvent += UIManager_SystemClosedEvent;
             }
             cancellationToken = new CancellationTokenSource();
+            CancellationToken token = cancellationToken.Token;
             // The three steps run in order on pool threads: load the saved cache, rescan the
             // folder, then save. Each continuation runs even if the previous step threw, and the
-            // last two capture the static token source, so a later Initialize that replaces it
+            // last two capture this instance's token, so a later Initialize that cancels it
             // cancels these steps too.
-            Task.Factory.StartNew(DeserializeFromFile).ContinueWith(t => ProjectCacheManager.FillAllProjectFilenames(cancellationToken.Token)).ContinueWith(t => ProjectCacheManager.SerializeToFile(cancellationToken.Token));
+            Task.Factory.StartNew(DeserializeFromFile).ContinueWith(t => ProjectCacheManager.FillAllProjectFilenames(token)).ContinueWith(t => ProjectCacheManager.SerializeToFile(token));
         }
 
         private void UIManager_SystemClosedEvent()
@@ -129,6 +130,9 @@ namespace Priteza.Framework.Document
         /// <param name="cancellationToken">Токен отмены операции кэширования проекта</param>
         private static void FillAllProjectFilenames(System.Threading.CancellationToken cancellationToken)
         {
+            // A scan cancelled before it starts does nothing, so it starts no second watcher.
+            if (cancellationToken.IsCancellationRequested)
+                return;
             IsProjectsCachePripering = true;
             try
             {
