@@ -473,6 +473,10 @@ namespace Priteza.Framework.Document
             {
                 ErrorManager.Report("ProjectFolderProcessor::GetProjectFolderlist", exc.Message, true, true);
             }
+            catch (AggregateException exc) when (exc.InnerExceptions.All(e => e is IOException))
+            {
+                ErrorManager.Report("ProjectFolderProcessor::GetProjectFolderlist", exc.InnerExceptions[0].Message, true, true);
+            }
 
             return projects.ToList();
         }
