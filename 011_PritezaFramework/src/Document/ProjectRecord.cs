@@ -113,8 +113,9 @@ namespace Priteza.Framework.Document
 						string imFile = ProjectFolder + @"\preview.jpg";
 								
 						using (Stream strOpen = System.IO.File.OpenRead(imFile))
+						using (Image loaded = Image.FromStream(strOpen))
 						{
-							m_previeImageCash = Image.FromStream(strOpen);
+							m_previeImageCash = new Bitmap(loaded);
 						}
 					}
 					catch (System.IO.IOException)
