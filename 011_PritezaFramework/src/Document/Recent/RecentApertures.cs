@@ -62,10 +62,10 @@ namespace Priteza.Framework.Document.Recent
 
         protected override bool ExistsObject(RecentApertureData record)
         {
-            // File-based types check only for a directory at the stored path. Every other type
+            // File-based types check for a file at the stored path. Every other type
             // always counts as existing.
             if (record.Type == ApertureTypes.Constructive || record.Type == ApertureTypes.Door || record.Type == ApertureTypes.WindowOnWall)
-                return !Directory.Exists(record.FilePath);
+                return File.Exists(record.FilePath);
             else
                 return true;
         }
