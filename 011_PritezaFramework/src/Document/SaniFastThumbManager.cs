@@ -74,6 +74,8 @@ namespace Priteza.Framework.Document
                 return objectSet.Image;
 
             var objectSetImage = BuildObjectSetThumbnail(objectSet, size);
+            if (objectSetImage == null)
+                return nothingFoundImage;
 
             // Stored on the set, which from then on owns the image returned here.
             objectSet.Image = objectSetImage;
@@ -137,10 +139,10 @@ namespace Priteza.Framework.Document
             {
                 g.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.Bilinear;
 
-                // The fallback is returned here even though a bitmap was already allocated for the
-                // grid.
+                // Null is returned here, so the caller shows the fallback without caching it, even
+                // though a bitmap was already allocated for the grid.
                 if (objectsToUse.Count == 0)
-                    return nothingFoundImage;
+                    return null;
 
                 // Fills four cells by cycling through the list. With one object it repeats four
                 // times; with three, the first object returns in the last cell.
