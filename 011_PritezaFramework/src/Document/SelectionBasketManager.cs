@@ -1457,6 +1457,10 @@ namespace Priteza.Framework.Document
 			foreach (var sanitaryBasketItem in sourceBasket.Sanitary)
 			{
 				var item = GetSanitary(sourceBasket, sanitaryBasketItem);
+				if (item == null)
+				{
+					continue;
+				}
 				if (cloneItems)
 				{
 					destSanitaryItems.Add((RoomObject)item.DeepClone());
@@ -1963,7 +1967,7 @@ namespace Priteza.Framework.Document
 			var writer = new UniqueFilesWriter(baseDir, UniqueFilesWriter.SameFilesPolicyType.PreserveFilename);
 			subDir = Path.Combine(subDir, "Tiles", tileBasketItem.FileName);
 
-			var tiling_filename = Path.GetFileName(material.DiffuseMap.GetPreferredExportFilename());
+			var tiling_filename = material.DiffuseMap != null ? Path.GetFileName(material.DiffuseMap.GetPreferredExportFilename()) : string.Empty;
 			var fileTex = material.DiffuseMap as FileTextureSource;
 			if (fileTex != null)
 			{
