@@ -246,15 +246,16 @@ namespace Priteza.Framework.Document.Selectors
             }
 
             // Without a current database the list may not match the set, so the set's own database
-            // is loaded first. That reload also resets CurrentSanitarySet to the first set, and
-            // stepping then starts from there.
+            // is loaded first. That reload also resets CurrentSanitarySet to the first set, so
+            // stepping starts from the set that was current before the reload.
+            var current = this.CurrentSanitarySet;
             if (this.currentSanitaryDatabase == null)
             {
                 this.CurrentSanitaryDatabase = this.CurrentSanitarySet.DBName;
             }
 
             // Wraps around: going back from the first set selects the last one.
-            this.CurrentSanitarySet = Previous(this.CurrentSanitarySet, this.SanitarySets);
+            this.CurrentSanitarySet = Previous(current, this.SanitarySets);
         }
 
         /// <summary>
@@ -267,13 +268,14 @@ namespace Priteza.Framework.Document.Selectors
                 return;
             }
 
+            var current = this.CurrentSanitarySet;
             if (this.currentSanitaryDatabase == null)
             {
                 this.CurrentSanitaryDatabase = this.CurrentSanitarySet.DBName;
             }
 
             // Wraps around: going forward from the last set selects the first one.
-            this.CurrentSanitarySet = Next(this.CurrentSanitarySet, this.SanitarySets);
+            this.CurrentSanitarySet = Next(current, this.SanitarySets);
         }
 
         private int FindSanitarySet(SanitarySet set)
@@ -561,13 +563,14 @@ namespace Priteza.Framework.Document.Selectors
                 return;
             }
             // Loads the set's own database when none is current; that reload resets the current
-            // set to the first one before stepping.
+            // set to the first one, so stepping starts from the set kept before it.
+            var current = this.CurrentArmatureSet;
             if (this.currentArmatureDatabase == null)
             {
                 this.CurrentArmatureDatabase = this.CurrentArmatureSet.DBName;
             }
 
-            this.CurrentArmatureSet = Next(this.CurrentArmatureSet, this.ArmatureSets);
+            this.CurrentArmatureSet = Next(current, this.ArmatureSets);
         }
 
 
@@ -578,12 +581,13 @@ namespace Priteza.Framework.Document.Selectors
                 return;
             }
 
+            var current = this.CurrentArmatureSet;
             if (this.currentArmatureDatabase == null)
             {
                 this.CurrentArmatureDatabase = this.CurrentArmatureSet.DBName;
             }
 
-            this.CurrentArmatureSet = Previous(this.CurrentArmatureSet, this.ArmatureSets);
+            this.CurrentArmatureSet = Previous(current, this.ArmatureSets);
         }
 
         /// <summary>
@@ -779,13 +783,14 @@ namespace Priteza.Framework.Document.Selectors
             }
 
             // Loads the set's own database when none is current; that reload resets the current
-            // set to the first one before stepping.
+            // set to the first one, so stepping starts from the set kept before it.
+            var current = this.CurrentAccessorySet;
             if (this.currentAccessoryDatabase == null)
             {
                 this.CurrentAccessoryDatabase = this.CurrentAccessorySet.DBName;
             }
 
-            this.CurrentAccessorySet = Next(this.CurrentAccessorySet, this.AccessorySets);
+            this.CurrentAccessorySet = Next(current, this.AccessorySets);
         }
 
         /// <summary>
@@ -875,13 +880,14 @@ namespace Priteza.Framework.Document.Selectors
             }
 
             // Loads the set's own database when none is current; that reload resets the current
-            // set to the first one before stepping.
+            // set to the first one, so stepping starts from the set kept before it.
+            var current = this.CurrentAccessorySet;
             if (this.currentAccessoryDatabase == null)
             {
                 this.CurrentAccessoryDatabase = this.CurrentAccessorySet.DBName;
             }
 
-            this.CurrentAccessorySet = Previous(this.CurrentAccessorySet, this.AccessorySets);
+            this.CurrentAccessorySet = Previous(current, this.AccessorySets);
         }
 
         /// <summary>
