@@ -188,6 +188,10 @@ namespace Priteza.Framework.Document.Selectors
             foreach (string setFile in setFiles)
             {
                 ObjectSet set = LoadSetFromFile(setFile);
+                if (set == null)
+                {
+                    continue;
+                }
                 bool empty = true;
                 foreach (TypeGroup group in set.TypeGroups)
                 {
@@ -283,7 +287,7 @@ namespace Priteza.Framework.Document.Selectors
             if (string.IsNullOrEmpty(setName))
             {
                 setPath = GetFileInDirectory(drametroSetPath, extension);
-                if (!string.IsNullOrEmpty(setPath))
+                if (string.IsNullOrEmpty(setPath))
                 {
                     custom = true;
                     setPath = GetFileInDirectory(customSetPath, extension);
@@ -305,7 +309,10 @@ namespace Priteza.Framework.Document.Selectors
             }
 
             ObjectSet set = LoadSetFromFile(setPath);
-            set.IsCustom = custom;
+            if (set != null)
+            {
+                set.IsCustom = custom;
+            }
             return set;
         }
 
@@ -318,7 +325,7 @@ namespace Priteza.Framework.Document.Selectors
             if (string.IsNullOrEmpty(setName))
             {
                 var setPath = GetFileInDirectory(drametroSetPath, extension);
-                if (!string.IsNullOrEmpty(setPath))
+                if (string.IsNullOrEmpty(setPath))
                 {
                     setPath = GetFileInDirectory(customSetPath, extension);
                 }
@@ -364,7 +371,7 @@ namespace Priteza.Framework.Document.Selectors
                 Binder = new DocumentSerializationBinder()
             };
 
-            using (var fs = new FileStream(setFile, FileMode.Open))
+            using (var fs = new FileStream(setFile, FileMode.Open, FileAccess.Read))
             {
                 ObjectSet set = null;
                 try
