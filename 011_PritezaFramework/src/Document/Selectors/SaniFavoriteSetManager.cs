@@ -53,7 +53,7 @@ namespace Priteza.Framework.Document.Selectors
                 }
 
                 XmlSerializer serializer = new XmlSerializer(typeof(List<FavoriteItem>));
-                using (FileStream stream = new FileStream(path, FileMode.Open))
+                using (FileStream stream = new FileStream(path, FileMode.Open, FileAccess.Read))
                 {
                     Favorites = (List<FavoriteItem>)serializer.Deserialize(stream);
                 }
