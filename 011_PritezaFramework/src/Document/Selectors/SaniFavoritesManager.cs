@@ -163,7 +163,7 @@ namespace Priteza.Framework.Document.Selectors
 
         public void Save(string path)
         {
-            if (FavoriteSanitaryCollection.Count == 0)
+            if (FavoriteSanitaryCollection.Count == 0 && !File.Exists(path))
             {
                 return;
             }
@@ -374,7 +374,7 @@ namespace Priteza.Framework.Document.Selectors
                     foreach (var obj in item.Value)
                     {
                         if (series.Brand.BrandID == obj.Brand.BrandID && series.Brand.DatabaseType == obj.DatabaseType
-                            && series.SeriesID == obj.Series.SeriesID)
+                            && obj.Series != null && series.SeriesID == obj.Series.SeriesID)
                         {
                             remove.Add(obj);
                         }
@@ -555,7 +555,7 @@ namespace Priteza.Framework.Document.Selectors
             {
                 foreach (var obj in item.Value)
                 {
-                    if (brandID == obj.Brand.BrandID && databaseType == obj.DatabaseType && seriesID == obj.Series.SeriesID)
+                    if (brandID == obj.Brand.BrandID && databaseType == obj.DatabaseType && obj.Series != null && seriesID == obj.Series.SeriesID)
                     {
                         ISanitary js = FavoriteSanitaryHelper.GetSantaryObject(obj);
                         if (js != null)
