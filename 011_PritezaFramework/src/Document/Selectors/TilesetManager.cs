@@ -226,7 +226,7 @@ namespace Priteza.Framework.Document.Selectors
             var binaryReader = new BinaryFormatter() { Context = context }; ;
             binaryReader.Binder = new DocumentSerializationBinder();
 
-            using (var stream = new FileStream(fileName, FileMode.Open))
+            using (var stream = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 TileSet tileSet = null;
                 try
@@ -490,7 +490,8 @@ namespace Priteza.Framework.Document.Selectors
                         if (mTileSetIDs.ContainsKey(set.TileSetID) == false)
                         {
                             set.IsCustom = false;
-                            SaveTileset(set);
+                            if (!SaveTileset(set))
+                                continue;
                             mTileSetIDs.Add(set.TileSetID, set.ID);
 
                             didUpdateIDList = true;
