@@ -47,8 +47,8 @@ namespace Priteza.Framework.Document
             {
                 currentTexture = value;
                 // Only textures that have details are written back to the user settings. Setting
-                // null throws before any event is raised.
-                if (value.Details != null)
+                // null clears the selection without touching the user settings.
+                if (value != null && value.Details != null)
                 {
                     Get.PritezaSettings.CurrentUserSettings.SelectedMaterialDatabaseID = value.Details.BrandID;
                     Get.PritezaSettings.CurrentUserSettings.SelectedMaterialObjectID = value.Details.MaterialObjectID.ToString();
