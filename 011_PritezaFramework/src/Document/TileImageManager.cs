@@ -490,7 +490,10 @@ namespace Priteza.Framework.Document
                     using (MemoryStream strem = new MemoryStream())
                     {
                         profileImage.Save(strem, ImageFormat.Jpeg);
-                        profileImage = System.Drawing.Image.FromStream(strem);
+                        using (Image jpegImage = System.Drawing.Image.FromStream(strem))
+                        {
+                            profileImage = new Bitmap(jpegImage);
+                        }
                         strem.Close();
                     }
                 }
@@ -627,9 +630,9 @@ namespace Priteza.Framework.Document
             ITextureSource diffuseMap = Get.MaterialsManager.CreateDefaultMaterialForTile(tile).DiffuseMap;
             if (diffuseMap != null)
             {
-                // The diffuse map must be a FileTextureSource here, because the direct cast throws
-                // for any other source type.
-                string assetFileName = ((FileTextureSource)diffuseMap).FullPath;
+                // Only a FileTextureSource gives a path; any other source type gives null and
+                // falls through to the legacy search.
+                string assetFileName = GetFileNameFromITextureSource(diffuseMap);
                 if (File.Exists(assetFileName))
                 {
                     return assetFileName;
