@@ -106,7 +106,10 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
          DimensionCollection aperturesDimensions = GetAperturesLocationDimensions();
          dimensions.AddRange(aperturesDimensions);
-         dimensions.AddRange(GetAbsouluteRoofDimensions());
+         if (EnabledRoofDimensions)
+         {
+            dimensions.AddRange(GetAbsouluteRoofDimensions());
+         }
 
          // Room objects on the face are created for this build only and are disposed once their
          // dimensions are taken.
