@@ -97,6 +97,10 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
             List<(double, List<(double, double)>)> hDimensions = [];
             List<(double, List<(double, double)>)> vDimensions = [];
             Area area = trds.TileRegion.Area;
+            if (offsetTransform != null)
+            {
+                area = new Area(offsetTransform.CreateTransformedShape(area));
+            }
             Priteza.Geom2D.Shapes.Rectangle2D regionBounds = area.GetBounds();
 
             hDimensions.Add((regionBounds.MinY, [(regionBounds.MinX, regionBounds.MaxX)]));
@@ -340,10 +344,10 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
                             startPoint = new Point2D(pointData[4], pointData[5]);
                             break;
                         case PathIteratorSeg.Close:
+                            lastCubicCurve = null;
                             if (startPoint.Distance(currentPoint) > 1)
                             {
                                 lines.Add(startPoint, currentPoint);
-                                lastCubicCurve = null;
 
                                 if (currentCurve.Count>0)
                                 {
@@ -370,14 +374,14 @@ namespace Priteza.Framework.DraftElements.AssociatedModeShells
 
                 // With more than six edges, edges shorter than 10 are removed. Neighbouring
                 // collinear edges are then merged, working backwards, by moving the kept edge's P1
-                // to the start of the earlier edge. The leading loop assumes at least one edge of
-                // length 10 or more, or lines[0] will run past the end.
+                // to the start of the earlier edge. The leading loop stops at the first edge of
+                // length 10 or more, or when only one edge is left.
                 if (lines.Count > 6)
                 {
                     double labelLinesMaxSize = 10;
                     double lineLenght = lines[0].Length;
 
-                    while (lineLenght < labelLinesMaxSize)
+                    while (lineLenght < labelLinesMaxSize && lines.Count > 1)
                     {
                         lines.RemoveAt(0);
                         lineLenght = lines[0].Length;
