@@ -36,8 +36,8 @@ namespace Priteza.Framework.DraftElements
 
 		public override Rectangle2D GetBounds(double scale, double innerScale, double unitScale, bool invertedView)
 		{
-			// A copy, so callers cannot change the label's TextBounds through it.
-			return Label.TextBounds.Clone();
+			// Bounds of the rotated shape, a new rectangle, so callers cannot change the label's TextBounds through it.
+			return GetShape(scale, innerScale, unitScale, invertedView).GetBounds();
 		}
 	}
 }
