@@ -45,18 +45,18 @@ namespace Priteza.Framework.Ergonomy
             ContourFinder contourFinder = new ContourFinder();
 
             List<Tuple<Bitmap, HotspotFace>> bitmapsAndFaces = new List<Tuple<Bitmap, HotspotFace>>();
-            // Each face is decoded into a Bitmap, and none of the six is disposed after tracing.
-            Tuple<Bitmap, HotspotFace> bitmapAndBack = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Back.AsIoStream)), HotspotFace.Back);
+            // Each face is decoded into a Bitmap, and all six are disposed after tracing.
+            Tuple<Bitmap, HotspotFace> bitmapAndBack = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Back.AsIoStream)), HotspotFace.Back);
             bitmapsAndFaces.Add(bitmapAndBack);
-            Tuple<Bitmap, HotspotFace> bitmapAndBottom = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Bottom.AsIoStream)), HotspotFace.Bottom);
+            Tuple<Bitmap, HotspotFace> bitmapAndBottom = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Bottom.AsIoStream)), HotspotFace.Bottom);
             bitmapsAndFaces.Add(bitmapAndBottom);
-            Tuple<Bitmap, HotspotFace> bitmapAndFront = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Front.AsIoStream)), HotspotFace.Front);
+            Tuple<Bitmap, HotspotFace> bitmapAndFront = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Front.AsIoStream)), HotspotFace.Front);
             bitmapsAndFaces.Add(bitmapAndFront);
-            Tuple<Bitmap, HotspotFace> bitmapAndLeft = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Left.AsIoStream)), HotspotFace.Left);
+            Tuple<Bitmap, HotspotFace> bitmapAndLeft = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Left.AsIoStream)), HotspotFace.Left);
             bitmapsAndFaces.Add(bitmapAndLeft);
-            Tuple<Bitmap, HotspotFace> bitmapAndRight = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Right.AsIoStream)), HotspotFace.Right);
+            Tuple<Bitmap, HotspotFace> bitmapAndRight = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Right.AsIoStream)), HotspotFace.Right);
             bitmapsAndFaces.Add(bitmapAndRight);
-            Tuple<Bitmap, HotspotFace> bitmapAndTop = new Tuple<Bitmap, HotspotFace>(new Bitmap(Image.FromStream(panoramaImagesSet.Top.AsIoStream)), HotspotFace.Top);
+            Tuple<Bitmap, HotspotFace> bitmapAndTop = new Tuple<Bitmap, HotspotFace>(CopyAndDispose(Image.FromStream(panoramaImagesSet.Top.AsIoStream)), HotspotFace.Top);
             bitmapsAndFaces.Add(bitmapAndTop);
 
             foreach (Tuple<Bitmap, HotspotFace> bitmapAndFace in bitmapsAndFaces)
@@ -87,7 +87,20 @@ namespace Priteza.Framework.Ergonomy
                 }
             }
 
+            foreach (Tuple<Bitmap, HotspotFace> bitmapAndFace in bitmapsAndFaces)
+            {
+                bitmapAndFace.Item1.Dispose();
+            }
+
             return hotspots;
+        }
+
+        private static Bitmap CopyAndDispose(Image image)
+        {
+            using (image)
+            {
+                return new Bitmap(image);
+            }
         }
 
         /// <summary>
