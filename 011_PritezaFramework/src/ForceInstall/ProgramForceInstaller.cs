@@ -16,6 +16,10 @@ namespace Priteza.Framework.ForceInstall
         public string PathToInstallFile { get; set; }
         public System.Version UpdateVersion { get; set; }
 
+        public ForceInstallItem()
+        {
+        }
+
         protected ForceInstallItem(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
             var tt = new SerializationInfoEx(info);
@@ -58,7 +62,7 @@ namespace Priteza.Framework.ForceInstall
             process.StartInfo = new System.Diagnostics.ProcessStartInfo(installerExePath, installerParams);
             process.Start();
 
-            return false;
+            return true;
         }
         private static ForceInstallItem GetForceInstallItem(string settingsDir)
         {
