@@ -69,6 +69,7 @@ namespace Priteza.Framework.Forms
             // and keeps its column on the right free of colour rows.
             this.m_colorsPanel.Controls.Add(pnlEmptyPanelRight);
             this.currentColorSchema = Skin.ColorSchema.GetSchemaColorsFromFile(path);
+            this.hashColorSchema.Clear();
             foreach (KeyValuePair<string, Color> schemaColor in this.currentColorSchema)
             {
                 this.AddColorSchemaRow(schemaColor.Key, schemaColor.Value);
@@ -208,6 +209,10 @@ namespace Priteza.Framework.Forms
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new EventHandler(OnSkinThemeChanged);
+            }
             if (disposing && (this.components != null))
             {
                 this.components.Dispose();
