@@ -1626,12 +1626,17 @@ namespace Priteza.Framework.Forms
         /// </summary>
         private void CloseMagnifyingGlass()
         {
+            //Nothing to close when no pick is in progress
+            if (m_selectedControl == null)
+                return;
+
             //Set the picked color to the selected control
             if (m_selectedControl != null)
             {
                 // The last color shown in m_panelColorPickerColor is used, so the pick reflects
                 // the most recent DisplayUpdated, not the pixel under the cursor at close time.
                 m_selectedControl.BackColor = m_panelColorPickerColor.BackColor;
+                m_selectedControl = null;
             }
 
             m_magnifyingGlass.Hide();
