@@ -289,6 +289,8 @@ namespace Priteza.Framework.Forms
                 m_textBoxSeries.Text = string.Empty;
                 m_textBoxOrderNumber.Text = string.Empty;
                 m_textBoxDescription.Text = string.Empty;
+                m_checkBoxGroupDimensions.Checked = false;
+                m_checkBoxShowDimensionsInOutput.Checked = false;
                 m_checkBoxSkipInTilingPlans.Checked = false;
             }            
         }
