@@ -182,6 +182,10 @@ namespace Priteza.Framework.Forms
             {
                 components.Dispose();
             }
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
+            }
             base.Dispose(disposing);
         }
 
