@@ -113,6 +113,8 @@ namespace Priteza.Framework.Forms
 
 		private bool m_isLoading;
 
+		private LightTemplateProperties m_pendingProperties;
+
 		private List<ISanitary> m_ceilingLightsCache;
 
 		private List<string> m_ceilingLightsCachedIds;
@@ -1327,9 +1329,15 @@ namespace Priteza.Framework.Forms
 				}
 			}
 
-			// While the combo box is still empty (before InitForm fills it), only the id is stored
-			// so that FillFillLightComboBox selects it later; an id missing from the cached
-			// library is ignored and the previous selection stays.
+			// While the combo box is still empty (before InitForm fills it), the id is stored
+			// so that FillFillLightComboBox selects it later, and InitForm applies the rest
+			// afterwards; an id missing from the cached library is ignored and the previous
+			// selection stays.
+			if (m_comboBoxFillLight.Items.Count == 0)
+			{
+				m_pendingProperties = properties;
+			}
+
 			if (m_comboBoxFillLight.Items.Count == 0 &&
 				m_ceilingLightsCachedIds.Contains(properties.FillLightId))
 			{
@@ -1463,6 +1471,13 @@ namespace Priteza.Framework.Forms
             this.UpdateLedProfile(edgeObject);
 
 			m_isLoading = false;
+
+			if (m_pendingProperties != null)
+			{
+				var pending = m_pendingProperties;
+				m_pendingProperties = null;
+				SetProperties(pending);
+			}
 		}
 
 		private void InitSkinHandler(object sender, EventArgs e)
