@@ -79,7 +79,7 @@ namespace Priteza.Framework.Forms.MaterialAssistant
                 bitmap = new Bitmap(reliefPatternImage.Width, reliefPatternImage.Height);
                 using (var gr = Graphics.FromImage(bitmap))
                 {
-                    gr.DrawImage(reliefPatternImage, 0, 0);
+                    gr.DrawImage(reliefPatternImage, 0, 0, reliefPatternImage.Width, reliefPatternImage.Height);
                 }
                 ImageUtil.CopyPropertyItems(reliefPatternImage, bitmap);
             }
