@@ -168,6 +168,8 @@ namespace Priteza.Framework.Forms.MaterialAssistant
                 // generated texture is written over.
                 var details = CalculateDetails(reliefImage, Material, m_paletteControl.Palette);
 
+                reliefImage.Dispose();
+
                 if (details != null)
                 {
                     // A failure to embed details is only reported, so the preview and the
