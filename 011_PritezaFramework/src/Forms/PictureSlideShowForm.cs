@@ -128,9 +128,9 @@ namespace Priteza.Framework.Forms
 				m_pictureBoxCurrentPicture.Image = null;
 			}
 
-			// An index past the end, including any index on an empty list, shows a blank 10x10
+			// An index outside the list, including any index on an empty list, shows a blank 10x10
 			// bitmap instead of throwing.
-			if(m_index > m_pictureNames.Count-1)
+			if(m_index < 0 || m_index > m_pictureNames.Count-1)
 			{
 				m_labelPictureName.Text = "";
 				m_pictureBoxCurrentPicture.Image = new Bitmap(10,10);
@@ -388,7 +388,7 @@ namespace Priteza.Framework.Forms
 			if(m_index<0)
 			{
 				// Wraps to the last picture; on an empty list this gives -1, which Show treats as
-				// an index past the end.
+				// an index outside the list.
 				m_index = m_pictureNames.Count-1;
 			}
 			Show();
