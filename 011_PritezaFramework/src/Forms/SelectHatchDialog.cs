@@ -111,6 +111,7 @@ namespace Priteza.Framework.Forms
             m_imageListViewHatches.View = View.LargeIcon;
             m_imageListViewHatches.LargeImageList = il;
             var dataSource = DataSource;
+            m_disableEvents = true;
             for (int ind = 0; ind < dataSource.Count; ind++)
             {
                 var hatch = dataSource[ind];
@@ -125,6 +126,8 @@ namespace Priteza.Framework.Forms
                 }
                 m_imageListViewHatches.Items.Add(lvi);
             }
+            m_disableEvents = false;
+            UpdatePreview();
             m_imageListViewHatches.Select();
         }
 
