@@ -52,6 +52,10 @@ namespace Priteza.Framework.Forms
 		/// </summary>
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				Get.SkinManager.SkinThemeChanged -= new EventHandler(this.OnSkinThemeChanged);
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
