@@ -158,13 +158,13 @@ namespace Priteza.Framework.Forms
                 foreach (String file in DragDropHandler.GetTextureFiles(ev.Data))
                 {
                     string newFilePath = file;
-                    // A dropped .png file is renamed on disk to .jpg before the compatibility
-                    // check. The comparison is case-sensitive, and Replace changes every ".png" in
-                    // the path, not only the extension.
+                    // A dropped .png file is copied under a .jpg name to the temp folder before the
+                    // compatibility check; the import re-encodes it as JPEG. The comparison is
+                    // case-sensitive, and the original file is left untouched.
                     if (Path.GetExtension(file) == ".png")
                     {
-                        newFilePath = file.Replace(".png", ".jpg");
-                        File.Move(file, newFilePath);
+                        newFilePath = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(file) + ".jpg");
+                        File.Copy(file, newFilePath, true);
                     }
                     if (DragDropHandler.IsCompatibleTextureFile(newFilePath))
                     {                        
