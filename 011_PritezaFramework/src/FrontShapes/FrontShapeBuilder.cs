@@ -351,7 +351,7 @@ internal abstract class FrontShapeBuilder {
         {
             // The centre panel spans between the stiles, has its front face moved by panelOffset
             // along the normal, and fills the height between the rails.
-            Priteza.Geom3D.Objects3d.Object3D panel = Priteza.Framework.Sanitary.IDM.IDMCarcaseBasicShape.GetGeometryByParallelLines(new Priteza.Geom2D.Segment2D(backStart + leftStile * normalizedVector, backEnd - rightStile * normalizedVector), new Priteza.Geom2D.Segment2D(((Priteza.Geom2D.StreightLine2D)front).P1 + panelOffset * normal, ((Priteza.Geom2D.StreightLine2D)front).P2 + panelOffset * normal), material, height - bottomRail - topRail);
+            Priteza.Geom3D.Objects3d.Object3D panel = Priteza.Framework.Sanitary.IDM.IDMCarcaseBasicShape.GetGeometryByParallelLines(new Priteza.Geom2D.Segment2D(backStart + leftStile * normalizedVector, backEnd - rightStile * normalizedVector), new Priteza.Geom2D.Segment2D(((Priteza.Geom2D.StreightLine2D)front).P1 + leftStile * normalizedVector + panelOffset * normal, ((Priteza.Geom2D.StreightLine2D)front).P2 - rightStile * normalizedVector + panelOffset * normal), material, height - bottomRail - topRail);
             panel.Transform = Priteza.Geom3D.Matrix4D.BuildTranslation(0.0, 0.0, bottomRail);
             panel.CompileTransform();
             object3DGroup.Children.Add(panel);
@@ -438,8 +438,22 @@ internal abstract class FrontShapeBuilder {
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet3, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet3);
         object3DGroup.Children.Add(child);
-        // The top piece reuses the bottom profile, raised to height - topHeight and clipped by the
-        // end planes.
+        generalPath = new Priteza.Geom2D.Shapes.GeneralPath();
+        generalPath.MoveTo(Priteza.Geom2D.Point2D.Zero);
+        generalPath.LineTo(bottomFront);
+        topFront = new Priteza.Geom2D.Point2D(frameDepth, topHeight);
+        if (straightEdges)
+        {
+            generalPath.LineTo(topFront);
+        }
+        else
+        {
+            generalPath.CurveTo(bottomFront + curveOffset * Priteza.Geom2D.Vector2D.OrtX, topFront + curveOffset * Priteza.Geom2D.Vector2D.OrtX, topFront);
+        }
+        generalPath.LineTo(new Priteza.Geom2D.Point2D(0.0, topHeight));
+        generalPath.ClosePath();
+        // The top piece uses the same profile shape with topHeight, raised to height - topHeight
+        // and clipped by the end planes.
         Priteza.Geom3D.Objects3d.IndexedFaceSet indexedFaceSet4 = new Priteza.Geom3D.Objects3d.ExtrudeMaker(new Priteza.Geom3D.Plane(new Priteza.Geom3D.Point3D(((Priteza.Geom2D.StreightLine2D)back).P1, height - topHeight), Priteza.Geom3D.Vector3D.OrtY, Priteza.Geom3D.Vector3D.OrtZ, false), leftEndPlane, rightEndPlane).Extrude(new Priteza.Geom2D.Shapes.Area(generalPath));
         Priteza.Geom3D.GeometryBuilder.ApplyAutoMappingIfNeeded(indexedFaceSet4, 0.0, material.TextureAllignment, material.TextureHeight, material.TextureWidth);
         child = new Priteza.Geom3D.Objects3d.MaterialObejct3D(material.Material, indexedFaceSet4);
