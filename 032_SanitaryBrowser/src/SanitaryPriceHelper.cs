@@ -22,12 +22,12 @@ namespace SanitaryBrowser
         {
             string priceString = value;
 
-            // Both separators present means the dot is a thousands mark. For example, "1.234,50"
+            // Both separators present means the earlier one is a thousands mark. For example, "1.234,50"
             // becomes "1234.50", which is 1234.5. "12,5" gives 12.5. A value that starts with a
-            // separator skips the dot removal.
+            // separator skips the thousands removal.
             if (value.IndexOf('.') > 0 && value.IndexOf(',') > 0)
             {
-                priceString = value.Replace(".", "");
+                priceString = value.LastIndexOf('.') > value.LastIndexOf(',') ? value.Replace(",", "") : value.Replace(".", "");
             }
 
             priceString = priceString.Replace(",", ".");

@@ -46,6 +46,11 @@ namespace Priteza.Web.Services.Helper
 
     public void Dispose()
     {
+      if (m_client.State == CommunicationState.Faulted)
+      {
+        m_client.Abort();
+      }
+
       if (m_client.State != CommunicationState.Opened)
       {
         return;

@@ -151,8 +151,8 @@ namespace Priteza.JALRILIO.Views
         /// <returns>Tile resctangle.</returns>
         private static Rectangle TileRect(Rectangle rectangle, int x, int y, int numTilesX, int numTilesY)
         {
-            int width = rectangle.Width - rectangle.X;
-            int height = rectangle.Height - rectangle.Y;
+            int width = rectangle.Width;
+            int height = rectangle.Height;
             int tileWidth = width / numTilesX;
             int tileHeight = height / numTilesY;
 

@@ -1057,6 +1057,7 @@ namespace VeltaZa.Rendering
                     return null;
                 }
 
+                FileStream fs = null;
                 try
                 {
                     byte d1, cAdd, eclipse;
@@ -1086,7 +1087,7 @@ namespace VeltaZa.Rendering
                     // and 3+2. A match marks a scrambled file whose header is replaced and whose
                     // body is unscrambled. Any other file is returned unchanged as a FileStream.
                     int engineNumber = 0;
-                    var fs = new FileStream(name, FileMode.Open, FileAccess.Read);
+                    fs = new FileStream(name, FileMode.Open, FileAccess.Read);
                     byte[] bytes = new byte[fs.Length];
                     fs.Read(bytes, 0, 4);
                     var v1 = bytes[0].ToString();
@@ -1107,6 +1108,7 @@ namespace VeltaZa.Rendering
                         // The rest of the file is read after the four header bytes already read,
                         // so the body starts at index 4.
                         fs.Read(bytes, 4, (int)fs.Length - 4);
+                        fs.Dispose();
 
 
                         byte initJpg1 = 0xd8;
@@ -1170,6 +1172,7 @@ namespace VeltaZa.Rendering
                 }
                 catch (Exception exc)
                 {
+                    fs?.Dispose();
                     throw new ImageDecoderException("Decoding of image failed", exc);
                 }
             }

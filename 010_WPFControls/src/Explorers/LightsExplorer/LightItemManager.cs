@@ -503,13 +503,28 @@ namespace WPFControls.Explorers.LightsExplorer
                 // Anything that is neither a light nor the sun gets no image.
                 return null;
             }
-            // Converts the GDI icon into a WPF BitmapSource at the icon's 32 pixel size.
-            return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                    Icon.ToBitmap().GetHbitmap(),
-                    IntPtr.Zero,
-                    Int32Rect.Empty,
-                    System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            // Converts the GDI icon into a WPF BitmapSource at the icon's 32 pixel size; the
+            // temporary bitmap and its GDI handle are released after copying.
+            using (var bitmap = Icon.ToBitmap())
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
+                            hBitmap,
+                            IntPtr.Zero,
+                            Int32Rect.Empty,
+                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
         }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// This method returns image source for specified RoomObject.
         /// </summary>

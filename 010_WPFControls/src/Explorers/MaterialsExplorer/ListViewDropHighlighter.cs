@@ -50,6 +50,8 @@ namespace WPFControls.Explorers.MaterialsExplorer
                 new DragEventHandler(OnDragLeave), true);
             EventManager.RegisterClassHandler(typeof(ListViewItem), UIElement.PreviewDragOverEvent,
                 new DragEventHandler(OnDragEvent), true);
+            EventManager.RegisterClassHandler(typeof(ListViewItem), UIElement.PreviewDropEvent,
+                new DragEventHandler(OnDragLeave), true);
         }
 
         private static void OnDragEvent(object sender, DragEventArgs args)

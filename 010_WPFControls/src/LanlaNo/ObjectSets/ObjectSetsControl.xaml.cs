@@ -1117,6 +1117,8 @@ namespace WPFControls.LanlaNo.ObjectSets
           if (element == listBox)
             return null;
         }
+        else
+          return null;
       }
 
       if (obj == DependencyProperty.UnsetValue)

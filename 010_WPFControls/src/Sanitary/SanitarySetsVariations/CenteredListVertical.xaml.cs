@@ -55,13 +55,14 @@ public partial class CenteredListVertical : UserControl
 
     /// <summary>
     /// Moves the list so the item container is vertically centred in the canvas. If that item has
-    /// no generated container yet (virtualised or not laid out), nothing moves and the index stays
-    /// the same.
+    /// no generated container yet (virtualised or not laid out), nothing moves; the index is stored
+    /// and applied on the next resize.
     /// </summary>
     private void SetSelectedIndex(int value)
     {
         if (m_listBox.ItemContainerGenerator.ContainerFromItem(m_listBox.Items[value]) is not ListBoxItem itemContainer)
         {
+            m_selectedIndex = value;
             return;
         }
 

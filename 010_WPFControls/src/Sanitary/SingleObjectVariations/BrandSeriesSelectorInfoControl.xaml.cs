@@ -343,9 +343,9 @@ public partial class BrandSeriesSelectorInfoControl : UserControl
     {
         if (Get.CurrentMeasurementSystem == Unit.MeasurementSystem.English)
         {
-            string width = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Width / 10, 1)).ToString();
-            string depth = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Thickness / 10, 1)).ToString();
-            string height = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Height / 10)).ToString();
+            string width = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Width / 10, 1) * 10).ToString();
+            string depth = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Thickness / 10, 1) * 10).ToString();
+            string height = Unit.ConvertMillimetersToFeet(Math.Round(((RoomElement)ro).Height / 10) * 10).ToString();
             return width + "; " + depth + "; " + height;
         }
         else

@@ -285,9 +285,7 @@ namespace Priteza.Framework.DB.Grout
             // Builds the six uppercase hex digits the Color.RGB column is compared with, for
             // example (255, 128, 0) gives "FF8000"; alpha is ignored.
             string colorrgb = color.R.ToString("X2") + color.G.ToString("X2") + color.B.ToString("X2");
-            // This query selects neither ColorRGB nor ProductName, which the reader below asks
-            // for.
-            string querry =   " SELECT ProductColor.*,  Product.*,  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url,  Color.[Name] as ColorName, TranslationColor.TranslationText " +
+            string querry =   " SELECT ProductColor.*,  Product.*,  Product.[Name] as ProductName,  Brand.BrandID, Brand.[Name] as BrandName, Brand.Url,  Color.[Name] as ColorName, Color.[RGB] as ColorRGB, TranslationColor.TranslationText " +
                     " FROM  ((( ProductColor " +
                     " INNER JOIN Color on Color.ColorID = ProductColor.ColorID ) " +
                     "INNER JOIN Product on Product.ProductID = ProductColor.ProductID ) " +

@@ -37,10 +37,9 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.FrameStages.PostProcessing.Render
             RenderChain renderChain = m_commonData.LdrRenderChainExternalResources.GetRenderChain(m_viewportIndex);
             renderChain.Flip();
             GBufferExternalResources gBufferExternalResources = m_commonData.GBufferExternalResources;
-            // Same offset-reduced internal viewport as the Drawing style. For example, X=100 and
-            // Width=900 give 800.
-            int backBufferWidth = viewportViewport.Width - viewportViewport.X;
-            int backBufferHeight = viewportViewport.Height - viewportViewport.Y;
+            // Same internal viewport as the Drawing style: the screen viewport's Width and Height.
+            int backBufferWidth = viewportViewport.Width;
+            int backBufferHeight = viewportViewport.Height;
             Viewport commonViewport = new Viewport(0, 0, backBufferWidth, backBufferHeight);
 
             deviceContext.InputAssembler.InputLayout = null;

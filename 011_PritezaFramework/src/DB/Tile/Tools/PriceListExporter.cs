@@ -191,7 +191,7 @@ namespace Priteza.Framework.DB.Tile.Tools
 						string text6 = text4;
 						if (text4.IndexOf('.') > 0 && text4.IndexOf(',') > 0)
 						{
-							text6 = text4.Replace(".", "");
+							text6 = text4.LastIndexOf('.') > text4.LastIndexOf(',') ? text4.Replace(",", "") : text4.Replace(".", "");
 						}
 						text6 = text6.Replace(",", ".");
 						float price = float.Parse(text6, NumberFormatInfo.InvariantInfo);
