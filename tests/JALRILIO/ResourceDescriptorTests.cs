@@ -1,3 +1,4 @@
+using GalmeRel;
 using SharpDX.Direct3D;
 using Priteza.JALRILIO.Graphics.Direct3D11;
 using Xunit;
@@ -55,6 +56,15 @@ namespace Program.Tests.JALRILIO
             Assert.Equal(noDefines.GetHashCode(), emptyDefines.GetHashCode());
             Assert.False(xy == yx);
             Assert.False(xy == noDefines);
+        }
+
+        [Fact]
+        public void TangentsOfATriangleWithCollinearTexCoordsFallBackToUnitX()
+        {
+            var n = new Float3(0, 0, 1);
+            Util.CalculateTangent(new[] { Float3.Zero, Float3.UnitX, Float3.UnitY }, new[] { n, n, n },
+                new[] { new Float2(0, 0), new Float2(1, 1), new Float2(2, 2) }, new[] { 0, 1, 2 }, out Float3[] tangents);
+            Assert.All(tangents, t => Assert.Equal(Float3.UnitX, t));
         }
     }
 }

@@ -41,5 +41,14 @@ namespace Program.Tests.PritezaFramework
 			Assert.Equal(new DraftElement[] { label }, DraftElementManager.GetVisibleCustomLabelsAndSymbols(document, floor).Cast<DraftElement>());
 			Assert.False(DraftElementManager.HasVisibleCustomLabelsAndSymbols(document, new AssociatedMode(new Document(), 1, 2)));
 		}
+
+		/// <summary>A label turned by 90° about its top-left corner: the bounds (fitting the view, repainting) hold the turned text.</summary>
+		[Fact]
+		public void BoundsOfATurnedLabelHoldTheTurnedText()
+		{
+			SimpleLabel label = new SimpleLabel(new AssociatedMode(new Document(), 1, 2), new Rectangle2D(0, 0, 10, 5)) { Angle = 90 };
+			Rectangle2D bounds = DraftElementManager.GetDraftElementsBounds(new DraftElement[] { label }, 1, 1, 1, false, false);
+			Assert.Equal(new[] { -5.0, 0, 5, 10 }, new[] { bounds.X, bounds.Y, bounds.Width, bounds.Height }.Select(v => System.Math.Round(v, 6) + 0.0));
+		}
 	}
 }

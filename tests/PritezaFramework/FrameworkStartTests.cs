@@ -167,6 +167,20 @@ namespace Program.Tests.PritezaFramework
 			Assert.Equal(7, module.Properties.Zoom);
 		}
 
+		private class FolderProperties
+		{
+			public string Folder { get; set; }
+		}
+
+		[Fact]
+		public void TextPropertyWithoutADefaultIsRestoredFromTheArchive()
+		{
+			var node = global::Priteza.Framework.Archive.Serializer.GetInstance().ToArchiveNode(new FolderProperties { Folder = "/data/logos" }, "properties");
+			FolderProperties read = new FolderProperties();
+			global::Priteza.Framework.Archive.Serializer.GetInstance().InitObject(read, node);
+			Assert.Equal("/data/logos", read.Folder);
+		}
+
 		[Fact]
 		public void CumulativeCommandIsUndoneInReverseOrderAndRedone()
 		{

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data.SQLite;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using Priteza.Datamodel.Materials;
@@ -78,6 +79,27 @@ namespace Program.Tests.PritezaFramework
 			Assert.Equal("Ultracolor O'Plus", grout.GroutProduct.Name);
 			Assert.Equal(2, manager.GetGroutsWithPackings(series).Count);
 			Assert.Equal(0u, manager.GetGroutByID(999).GroutID);
+		}
+
+		[Fact]
+		public void ProductSavedUnderACommaDecimalCultureComesWithTheGroutFoundByColour()
+		{
+			GroutDBManager manager = Get.GroutDBManager;
+			CultureInfo culture = CultureInfo.CurrentCulture;
+			CultureInfo.CurrentCulture = new CultureInfo("de-DE");
+			try
+			{
+				long seriesID = manager.InsertProduct(new GroutProduct(0) { Brand = manager.GetBrands().Single(), Name = "Keracolor", JointWidthMin = 1.5, JointWidthMax = 6 });
+				manager.InsertGrout((uint)manager.InsertColor("Jasmin", "F0E6C8"), seriesID);
+			}
+			finally
+			{
+				CultureInfo.CurrentCulture = culture;
+			}
+
+			GroutProduct product = manager.GetGroutByColor(Color.FromArgb(0xF0, 0xE6, 0xC8)).GroutProduct;
+			Assert.Equal("Keracolor", product.Name);
+			Assert.Equal(1.5, product.JointWidthMin);
 		}
 	}
 }

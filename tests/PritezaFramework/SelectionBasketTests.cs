@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using Priteza.Datamodel.Architect.SanitaryObjects;
 using Priteza.Datamodel.Document.Basket;
 using Priteza.Framework;
 using Priteza.Framework.Document;
@@ -39,6 +40,23 @@ namespace Program.Tests.PritezaFramework
 			manager.LoadFromFile();
 			Assert.Equal("Hall", manager.GetBasketByFolder(second.FolderName).Name);
 			Assert.Equal("Kitchen/Bath?", manager.GetBasketByFolder(kitchen.FolderName.ToUpperInvariant()).Name);
+		}
+
+		[Fact]
+		public void CopyingABasketSkipsASanitaryItemWhoseFileIsMissing()
+		{
+			string folder = Path.Combine(Path.GetTempPath(), "SelectionBasketTests-" + Guid.NewGuid().ToString("N"));
+			Directory.CreateDirectory(folder);
+			if (Get.PritezaSettings.CurrentUserSettings.CurrentSkin == null)
+				Get.PritezaSettings.Initialize(Path.Combine(folder, "ViewerSettings.xml"), folder);
+			Get.PritezaSettings.OverridedBasketPath = folder;
+			SelectionBasketManager manager = SelectionBasketManager.Instance;
+			SelectionBasketItems source = manager.CreateNewBasket("Source"), copy = manager.CreateNewBasket("Copy");
+			// Its object is still to be downloaded: no file is in the basket folder yet.
+			source.Add(new SanitaryBasketItem("B1", "42", "Basin", "Basin42", "G42", SanitaryDatabaseTypes.Sani, ""));
+
+			manager.CopyBasket(source, copy);
+			Assert.Empty(copy.Sanitary);
 		}
 	}
 }

@@ -63,5 +63,18 @@ namespace Program.Tests.PritezaFramework
 				Assert.False(form.Visible);
 			}
 		}
+
+		/// <summary>The picture viewer opened on a picture its list does not hold shows a blank picture instead of failing.</summary>
+		[Fact]
+		public void SlideShowOpenedOnAPictureMissingFromItsListShowsABlank()
+		{
+			using (PictureSlideShowForm form = new PictureSlideShowForm())
+			{
+				form.Init(new System.Collections.ArrayList { "/nowhere/a.jpg" }, "/nowhere/b.jpg");
+				form.Show();
+				Application.DoEvents();
+				Assert.Equal("", Field<Control>(form, "m_labelPictureName").Text);
+			}
+		}
 	}
 }

@@ -1,7 +1,10 @@
 using System.Linq;
+using Priteza.Datamodel.DraftElements;
+using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiles.Tiling.TileOffcuts;
+using Priteza.Framework.DraftElements.AssociatedModeShells;
 using Priteza.Framework.WorktopTileReuseCalculator;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
@@ -36,6 +39,20 @@ namespace Program.Tests.PritezaFramework
 			Assert.Empty(reuse.PossibleOffcuts);
 			Assert.Equal(76, WorktopTileCalculator.GetAvailableOffcut(main, 76.05).Bounds.Y);
 			Assert.Null(WorktopTileCalculator.GetAvailableOffcut(main, 50));
+		}
+
+		[Fact]
+		public void UprightTileIsDimensionedTurnedWithItsOffcut()
+		{
+			// A 60 x 100 tile is dimensioned turned a quarter: its used part 60 x 70 and the offcut
+			// above it then lie side by side along the 100 side, one chain along each side.
+			TileRegion region = new TileRegion(new Tile(1) { Width = 60, Height = 100 }, new Point2D(30, 50)) { Area = new Area(new Rectangle2D(0, 0, 60, 70)) };
+			TileReuseData data = new TileReuseData(region);
+			data.Offcuts.Add(new RectangleTileOffcut(new Rectangle2D(0, 70, 60, 30), TileOffcutLocationTypes.Top));
+			var dimensions = new TileReuseShell(new AssociatedMode(data, 0, 0)).BuildAutoDimensions().Cast<ChainDimension>().ToList();
+
+			Assert.Equal(2, dimensions.Count);
+			Assert.All(dimensions, d => Assert.All(Enumerable.Range(0, d.SegmentsCount), i => Assert.True(d.GetChainElement(i).EndPoint.X <= 100 && d.GetChainElement(i).EndPoint.Y <= 60)));
 		}
 	}
 }

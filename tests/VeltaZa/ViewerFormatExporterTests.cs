@@ -1,13 +1,16 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Apertures;
+using Priteza.Datamodel.Viewpoints;
 using Priteza.Wrapper3D;
 using Program.Tests.PritezaWrapper3D;
 using VeltaZa.Exporter;
 using VeltaZa.Exporter.PritezaEngine1;
+using VeltaZa.Scene;
 using VeltaZa.Viewer;
 using VeltaZa.Viewer.Images;
 using VeltaZa.Viewer.Serialization;
@@ -64,6 +67,39 @@ namespace Program.Tests.VeltaZa
             finally
             {
                 // The view leaves its paint handlers on the control: the control goes with it, as the view's window would.
+                view.Dispose();
+                control.Dispose();
+            }
+        }
+
+        /// <summary>
+        /// A drawing object without geometry is left out of the file, and the objects a viewpoint hides are
+        /// named by their place among the drawing objects written.
+        /// </summary>
+        [Fact]
+        public void ViewpointHidesTheRightObject_WhenAnEmptyDrawingObjectIsLeftOut()
+        {
+            Level level = SmallLevel.Build(out Wall middle, out DoorAperture door);
+            var view = new LevelViewAdapter();
+            var control = new Control { Width = 64, Height = 48 };
+            view.Initialize(control);
+            try
+            {
+                var sceneGraph = ((JalreVio)view.Exporter).SceneGraph;
+                var empty = sceneGraph.CreateDrawingObject(DrawingObjectType.Common);
+                new LevelWrapper { Acceptor = view }.ProcessLevel(level);
+                var hidden = sceneGraph.DrawingObjects.Last();
+                var stream = new MemoryStream();
+
+                ViewerFormatExporter.ToStream(stream, view, new List<Viewpoint> { new CustomViewpoint("Entrance", 0) }, viewpoint => hidden.Visible = false);
+
+                stream.Seek(0, SeekOrigin.Begin);
+                SerializationManager.Deserialize(stream, out SceneImage read, null);
+                Assert.Equal(sceneGraph.DrawingObjects.Where(o => o != empty && !o.Visible).Select(o => o.ID),
+                    read.Viewpoints[0].InvisibleDrawingObjectIndexes.Select(i => read.DrawingObjects[i].ID));
+            }
+            finally
+            {
                 view.Dispose();
                 control.Dispose();
             }
