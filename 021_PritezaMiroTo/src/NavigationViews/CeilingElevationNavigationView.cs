@@ -108,7 +108,7 @@ namespace Priteza.MiroTo.NavigationViews
 			{
 				// Updates the tool only when the cursor is outside the view's rectangle on screen,
 				// so the snapping line is erased only after a real exit.
-				var p = this.PointToScreen(this.Location);
+				var p = this.PointToScreen(System.Drawing.Point.Empty);
 				var r = new System.Drawing.Rectangle(p.X, p.Y, ClientRectangle.Width, ClientRectangle.Height);
 				if (!r.Contains(System.Windows.Forms.Control.MousePosition))
 				{
