@@ -16,6 +16,28 @@ namespace WPFControls.Utils
     static public class ImageUtils
     {
         /// <summary>
+        ///     WPF image of a GDI icon. GetHbitmap creates a GDI bitmap handle on every call; it is released after copying.
+        /// </summary>
+        static public BitmapSource IconToImageSource(Icon icon)
+        {
+            using (Bitmap bitmap = icon.ToBitmap())
+            {
+                IntPtr hBitmap = bitmap.GetHbitmap();
+                try
+                {
+                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, System.Windows.Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
+                }
+                finally
+                {
+                    DeleteObject(hBitmap);
+                }
+            }
+        }
+
+        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
+        private static extern bool DeleteObject(IntPtr hObject);
+
+        /// <summary>
         ///     Method tries to find image to be shown in UI, if can't find, returns image which is specified by the library. Bitmap frame is alwais fills in readable format.
         /// </summary>
         /// <param name="fileName"> Name of the file witch contents an image </param>

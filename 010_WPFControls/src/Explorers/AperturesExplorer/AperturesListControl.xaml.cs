@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Drawing;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -540,23 +539,8 @@ namespace WPFControls.Explorers.AperturesExplorer
                 return null;
             }
 
-            using (var bitmap = icon.ToBitmap())
-            {
-                var hBitmap = bitmap.GetHbitmap();
-                try
-                {
-                    return Imaging.CreateBitmapSourceFromHBitmap
-                        (hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
+            return ImageUtils.IconToImageSource(icon);
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         /// <summary>
         /// The menu is cleared and refilled on every right click, so its items reflect the current

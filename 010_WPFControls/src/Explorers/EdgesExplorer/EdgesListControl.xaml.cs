@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.CodeDom.Compiler;
 using System.Linq;
-using System.Runtime.InteropServices;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
@@ -23,6 +22,7 @@ using DralaVan;
 using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Utils.WPF;
 using Icon = System.Drawing.Icon;
+using WPFControls.Utils;
 
 namespace WPFControls.Explorers.EdgesExplorer
 {
@@ -323,7 +323,7 @@ namespace WPFControls.Explorers.EdgesExplorer
         private ImageSource GetImageForConstruction()
         {
             Icon icon = Get.SkinManager.GetIconById("Explorer\\ConstructionForEdge.ico", 32);
-            return IconToImageSource(icon);
+            return ImageUtils.IconToImageSource(icon);
         }
 
         private ImageSource GetImage(Edge edge)
@@ -350,30 +350,8 @@ namespace WPFControls.Explorers.EdgesExplorer
             {
                 return null;
             }
-            return IconToImageSource(icon);
+            return ImageUtils.IconToImageSource(icon);
         }
-
-        private ImageSource IconToImageSource(Icon icon)
-        {
-            // GetHbitmap creates a GDI bitmap handle on every call; it is released after copying.
-            using (System.Drawing.Bitmap bitmap = icon.ToBitmap())
-            {
-                IntPtr hBitmap = bitmap.GetHbitmap();
-                try
-                {
-                    return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,
-                                                                 IntPtr.Zero, Int32Rect.Empty,
-                                                                 BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
-        }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         private void OnEditionManager_EditionLoadedEvent()
         {

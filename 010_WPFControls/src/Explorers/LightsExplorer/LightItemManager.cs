@@ -15,6 +15,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Tiles;
 using Priteza.Framework;
 using Priteza.Utils.WPF;
 using WPFControls.LightsExplorer;
+using WPFControls.Utils;
 
 namespace WPFControls.Explorers.LightsExplorer
 {
@@ -505,26 +506,8 @@ namespace WPFControls.Explorers.LightsExplorer
             }
             // Converts the GDI icon into a WPF BitmapSource at the icon's 32 pixel size; the
             // temporary bitmap and its GDI handle are released after copying.
-            using (var bitmap = Icon.ToBitmap())
-            {
-                IntPtr hBitmap = bitmap.GetHbitmap();
-                try
-                {
-                    return System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                            hBitmap,
-                            IntPtr.Zero,
-                            Int32Rect.Empty,
-                            System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
+            return ImageUtils.IconToImageSource(Icon);
         }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
         /// <summary>
         /// This method returns image source for specified RoomObject.
         /// </summary>

@@ -19,6 +19,7 @@ using Priteza.Framework.ModuleCommunications;
 using Design.Commands.RoofBevelActions;
 using Design.Commands.RoofCornerMuralActions;
 using Priteza.Utils.WPF;
+using WPFControls.Utils;
 
 namespace WPFControls.Explorers.RoofExplorer
 {
@@ -282,26 +283,8 @@ namespace WPFControls.Explorers.RoofExplorer
         private ImageSource GetImage(string iconId)
         {
             // Icons are fetched at 32 pixels to match the 32 by 32 image in the item template.
-            using (var bitmap = Get.SkinManager.GetIconById(iconId, 32).ToBitmap())
-            {
-                var hBitmap = bitmap.GetHbitmap();
-                try
-                {
-                    return Imaging.CreateBitmapSourceFromHBitmap(
-                        hBitmap,
-                        IntPtr.Zero,
-                        Int32Rect.Empty,
-                        BitmapSizeOptions.FromEmptyOptions());
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
+            return ImageUtils.IconToImageSource(Get.SkinManager.GetIconById(iconId, 32));
         }
-
-        [DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         private void OnViewMain_OnPreviewMouseDown(object sender, MouseButtonEventArgs e)
         {

@@ -380,27 +380,8 @@ namespace WPFControls.Explorers.WallExplorer
         /// </summary>
         private ImageSource GetImage(Wall curWall)
         {
-            using (var bitmap = Get.SkinManager.GetIconById("LevelEditor\\SingleWall.ico", 32).ToBitmap())
-            {
-                IntPtr hBitmap = bitmap.GetHbitmap();
-                try
-                {
-                    return  System.Windows.Interop.Imaging.CreateBitmapSourceFromHBitmap(
-                        hBitmap,
-                        IntPtr.Zero,
-                        Int32Rect.Empty,
-                        System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions()
-                    );
-                }
-                finally
-                {
-                    DeleteObject(hBitmap);
-                }
-            }
+            return ImageUtils.IconToImageSource(Get.SkinManager.GetIconById("LevelEditor\\SingleWall.ico", 32));
         }
-
-        [System.Runtime.InteropServices.DllImport("gdi32.dll")]
-        private static extern bool DeleteObject(IntPtr hObject);
 
         #endregion
 
