@@ -41,16 +41,18 @@ namespace HatchPatterns
             {
                 bool line1Visible;
                 bool line2Visible;
+                bool firstLineVisible;
+                bool secondLineVisible;
 
                 do
                 {
                     line1Visible = IntersectsBounds(line1, bounds);
                     line2Visible = IntersectsBounds(line2, bounds);
 
-                    var firstLineVisible = firstLine != null && IntersectsBounds(firstLine, bounds);
+                    firstLineVisible = firstLine != null && IntersectsBounds(firstLine, bounds);
                     // On the first pass firstLine is still null, so the backward copies draw
                     // nothing until they have been seeded below.
-                    var secondLineVisible = firstLine != null && IntersectsBounds(secondLine, bounds);
+                    secondLineVisible = firstLine != null && IntersectsBounds(secondLine, bounds);
 
                     if (line1Visible)
                     {
@@ -89,7 +91,7 @@ namespace HatchPatterns
                     line2 = OffsetLine(line2, HatchStep * 2, 1);
                     secondLine = OffsetLine(secondLine, HatchStep * 2, -1);
                 }
-                while (line1Visible || line2Visible);
+                while (line1Visible || line2Visible || firstLineVisible || secondLineVisible);
             }
         }
     }
