@@ -49,12 +49,6 @@ namespace Priteza.Framework
         private string CustomIesFolder => Path.Combine(Get.PritezaSettings.IesFilesPath, "Custom");
 
         /// <summary>
-        /// A new Lazy is built on every access, so each call to Value reads the file again instead
-        /// of sharing one image. A missing file throws here, unlike LoadPreview.
-        /// </summary>
-        private Lazy<Image> CustomIesPreview => new Lazy<Image>(() => Image.FromFile(Path.Combine(CustomIesFolder, CustomIesPreviewFileName)));
-
-        /// <summary>
         /// The AddCustomIes.
         /// </summary>
         public event EventHandler AddCustomIes;
@@ -133,7 +127,7 @@ namespace Priteza.Framework
                 // maps and previews are parallel lists; GetIesPreview depends on every Add or
                 // Insert to one being matched at the same index in the other.
                 maps.Add(map);
-                var preview = CustomIesPreview.Value;
+                var preview = LoadPreview(CustomIesFolder, CustomIesPreviewFileName);
                 previews.Add(preview);
             }
         }
@@ -302,7 +296,7 @@ namespace Priteza.Framework
             map.SetUniqueId("custom_" + map.Name);
             var list = GetIesMaps();
             // The preview is inserted at the same index as the map to keep the two lists aligned.
-            previews.Insert(0, CustomIesPreview.Value);
+            previews.Insert(0, LoadPreview(CustomIesFolder, CustomIesPreviewFileName));
             list.Insert(0, map);
             IesFileParser.SaveToFile(map, CustomIesFolder);
             AddCustomIes?.Invoke(this, null);
@@ -317,7 +311,7 @@ namespace Priteza.Framework
             var customDirectory = new DirectoryInfo(CustomIesFolder);
             // The number is based on the files already on disk, counted before this map is saved.
             // With 2 files present, the name is "Custom IES 3".
-            var fileCount = customDirectory.GetFiles("*" + iesExtension).Length;
+            var fileCount = customDirectory.Exists ? customDirectory.GetFiles("*" + iesExtension).Length : 0;
             return string.Format("{0} {1}", "Custom IES", fileCount + 1);
         }
     }
