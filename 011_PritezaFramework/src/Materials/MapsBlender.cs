@@ -25,7 +25,7 @@ namespace Priteza.Framework.Materials
             // The normal map is read with the chamfer map's width, height and pixel size. This
             // relies on both source images having the same dimensions and pixel format.
             BitmapData sourceData2 = normalMap.LockBits(new Rectangle(0, 0, normalMap.Width, normalMap.Height), ImageLockMode.ReadWrite, normalMap.PixelFormat);
-            BitmapData resultData = result.LockBits(new Rectangle(0, 0, result.Width, result.Height), ImageLockMode.ReadWrite, result.PixelFormat);
+            BitmapData resultData = result.LockBits(new Rectangle(0, 0, result.Width, result.Height), ImageLockMode.ReadWrite, chamferMap.PixelFormat);
 
             // Assumes at least 3 bytes per pixel, because BlendPixels reads offsets up to x + 2.
             int bytesPerPixel = Bitmap.GetPixelFormatSize(chamferMap.PixelFormat) / 8;
@@ -134,7 +134,7 @@ namespace Priteza.Framework.Materials
                     // On the last pixel the right-hand neighbour falls back to the pixel itself,
                     // as the left one does at x = 0. Only the first byte of each pixel, the blue
                     // channel, is sampled.
-                    int offsetMin = x >= widthInBytes - 1 ? widthInBytes - depth : x + depth;
+                    int offsetMin = x >= widthInBytes - depth ? widthInBytes - depth : x + depth;
 
                     if (offsetMin < widthInBytes && offsetPlus < widthInBytes)
                     {
@@ -238,10 +238,6 @@ namespace Priteza.Framework.Materials
         }
         private static Float3 ReorientedNormalMap(Float3 a, Float3 b)
         {
-            // Applying 2a + 1 to values already in the -1..1 range moves them to -1..3 before the
-            // whiteout-style combination.
-            a = a * 2 + new Float3(1);
-            b = b * 2 + new Float3(1);
             Float3 ret = new Float3(a.XY() + b.XY(), a.Z * b.Z);
             ret = ret.Normalize();
             return ret;
