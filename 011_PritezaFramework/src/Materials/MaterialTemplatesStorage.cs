@@ -168,10 +168,17 @@ namespace Priteza.Framework.Materials
             System.Collections.Generic.List<Priteza.Datamodel.Materials.MaterialTemplate> customTemplates = new System.Collections.Generic.List<Priteza.Datamodel.Materials.MaterialTemplate>();
             foreach (string file in files)
             {
-                Priteza.Datamodel.Materials.MaterialTemplate template = ReadTemplate(file, string.Empty, string.Empty);
-                if (!template.IsSystem)
+                try
                 {
-                    customTemplates.Add(template);
+                    Priteza.Datamodel.Materials.MaterialTemplate template = ReadTemplate(file, string.Empty, string.Empty);
+                    if (!template.IsSystem)
+                    {
+                        customTemplates.Add(template);
+                    }
+                }
+                catch (System.Exception ex)
+                {
+                    Priteza.Framework.Diagnostics.ErrorManager.Report("MaterialTemplatesStorage::Load()", "Error in loading material template ", ex, string.Format("Error in loading material template from file {0}.", file), true);
                 }
             }
             string customFolder = System.IO.Path.Combine(GetStorageFolder(), CUSTOM_TEMPLATES_FOLDER_NAME);
@@ -406,11 +413,17 @@ namespace Priteza.Framework.Materials
                     {
                         try
                         {
-                            System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read);
-                            avatar = System.Drawing.Image.FromStream(stream);
-                            stream.Close();
+                            using (System.IO.FileStream stream = new System.IO.FileStream(fileName, System.IO.FileMode.Open, System.IO.FileAccess.Read))
+                            using (System.Drawing.Image image = System.Drawing.Image.FromStream(stream))
+                            {
+                                avatar = new System.Drawing.Bitmap(image);
+                            }
                         }
                         catch (System.IO.IOException ex)
+                        {
+                            Priteza.Framework.Diagnostics.ErrorManager.Report("MaterialTemplatesStorage::GetAvatar()", "", ex, string.Format("Cannot read file {0}.", fileName), true);
+                        }
+                        catch (System.ArgumentException ex)
                         {
                             Priteza.Framework.Diagnostics.ErrorManager.Report("MaterialTemplatesStorage::GetAvatar()", "", ex, string.Format("Cannot read file {0}.", fileName), true);
                         }
