@@ -912,7 +912,7 @@ namespace Priteza.Framework.Materials
                     case ConstructionFaceType.DefaultSide:
                         TexturedRegion region = new TexturedRegion();
                         region.UVTransform = AffineTransform.BuildUVTransform(inheritedMaterial.TextureSize);
-                        region.Material = inheritedMaterial;
+                        region.Material = (RegionMaterial)inheritedMaterial.Clone();
                         face.Surface.MainRegion.FillRegion = region;
                         break;
                 }
