@@ -157,9 +157,9 @@ namespace Priteza.Framework.Materials
                             byte* row = ptrFirstPixel + y * stride;
                             for (int x = 0; x < widthInPixels; x++)
                             {
-                                // A pixel counts as transparent when its alpha byte is below 255.
-                                // A single such pixel decides the result.
-                                if (row[x * bytesPerPixel + alphaOffset] < byte.MaxValue)
+                                // A pixel counts as transparent when its alpha value is below its
+                                // maximum. A single such pixel decides the result.
+                                if (IsAlphaBelowMax(row + x * bytesPerPixel, alphaOffset, bytesPerPixel))
                                 {
                                     // Several threads may set this flag at the same time. They
                                     // only ever write true, so the result stays the same no matter
@@ -178,7 +178,7 @@ namespace Priteza.Framework.Materials
                         byte* ptr = ptrFirstPixel + i * stride;
                         for (int j = 0; j < widthInPixels; j++)
                         {
-                            if (ptr[j * bytesPerPixel + alphaOffset] < byte.MaxValue)
+                            if (IsAlphaBelowMax(ptr + j * bytesPerPixel, alphaOffset, bytesPerPixel))
                             {
                                 return true;
                             }
@@ -213,13 +213,24 @@ namespace Priteza.Framework.Materials
                 case PixelFormat.Format64bppPArgb:
                 case PixelFormat.Format64bppArgb:
                     // For 64bpp formats, offset 6 is where the alpha channel starts. The scan
-                    // reads that one byte of the 16-bit channel and compares it against 255.
+                    // reads the whole 16-bit channel from there and compares it against GDI+'s
+                    // full scale of 8192.
                     return 6;
                 case PixelFormat.Format16bppArgb1555:
                     return -1;
                 default:
                     return -1;
             }
+        }
+
+        private static unsafe bool IsAlphaBelowMax(byte* pixel, int alphaOffset, int bytesPerPixel)
+        {
+            if (bytesPerPixel == 8)
+            {
+                return *(ushort*)(pixel + alphaOffset) < 8192;
+            }
+
+            return pixel[alphaOffset] < byte.MaxValue;
         }
 
         private bool IsIndexedPixelFormat(PixelFormat a)
@@ -1191,6 +1202,7 @@ namespace Priteza.Framework.Materials
                 }
 
                 System.IO.Stream stream3 = new MemoryStream();
+                stream2.Seek(0L, System.IO.SeekOrigin.Begin);
                 stream2.CopyTo(stream3);
                 stream3.Seek(0L, System.IO.SeekOrigin.Begin);
                 stream = stream3;
