@@ -113,12 +113,12 @@ namespace Priteza.Framework.Materials
                         string surfaceTypeName = splitted[1].Trim().ToLower(CultureInfo.InvariantCulture);
                         string templateName = splitted[2].Trim().ToLower(CultureInfo.InvariantCulture);
 
-                        // An empty surface field makes a base-only entry. A repeated key makes Add
-                        // throw, which leaves the load half done.
+                        // An empty surface field makes a base-only entry. A repeated key replaces
+                        // the earlier entry, so the last line for a key wins.
                         if (string.IsNullOrEmpty(surfaceTypeName))
-                            baseMaterialTemplates.Add(new BaseMaterialKey(baseMaterialName), templateName);
+                            baseMaterialTemplates[new BaseMaterialKey(baseMaterialName)] = templateName;
                         else
-                            surfaceMaterialTemplates.Add(new SurfaceMaterialKey(baseMaterialName, surfaceTypeName), templateName);
+                            surfaceMaterialTemplates[new SurfaceMaterialKey(baseMaterialName, surfaceTypeName)] = templateName;
                     }
                 }
             }
