@@ -67,8 +67,7 @@ namespace Priteza.Framework.Module
                     {
                         throw new ModuleLoadException("module not loaded (" + descriptor.ToString() + ")");
                     }
-                    // The module is cached before Init, so a module whose Init throws is still
-                    // returned later from the cache, uninitialised.
+                    // The module is cached before Init; it is removed again if Init throws.
                     this.m_loadedModules[descriptor] = module;
                 }
                 catch (Priteza.Framework.Exceptions.Device3DCreationFail exc) {
@@ -90,10 +89,12 @@ namespace Priteza.Framework.Module
                 }
                 catch (Priteza.Framework.Exceptions.Device3DCreationFail exc)
                 {
+                    this.m_loadedModules.Remove(descriptor);
                     throw exc;
                 }
                 catch (Exception exc)
                 {
+                    this.m_loadedModules.Remove(descriptor);
                     throw new ModuleInitException
                         ("Cannot initialize module: " + module.DisplayName + "\nException: " + exc.ToString() + "\n" + exc.StackTrace, exc);
                 }
