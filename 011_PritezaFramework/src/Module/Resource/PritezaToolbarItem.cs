@@ -88,7 +88,7 @@ namespace Priteza.Framework.Module.Resource
 			}
 			set
 			{
-				pritezaPopupMenu = null ;
+				pritezaPopupMenu = value ;
 			}
 		}
 
