@@ -60,7 +60,7 @@ namespace Priteza.Framework.ModuleCommunications
             RoomObject.ViewModes viewMode = outputMode && enabledTexture ? RoomObject.ViewModes.Bitmap : RoomObject.ViewModes.Segments;
             foreach (RegionInView item in regionsInView) {
             	ConstructionFace face = item.Region.Surface.Face;
-                if(face.Room == null) return;
+                if(face.Room == null) continue;
                 var listObjectsOnFace = FaceShell.GetRoomObjectsOnFace(face, viewMode);
                 foreach (RoomObjectOnFace objofFace in listObjectsOnFace) {
                     // Both the segments and the shape are moved by the region's matrix, so
@@ -86,7 +86,7 @@ namespace Priteza.Framework.ModuleCommunications
 
             foreach (RegionInView item in regionsInView) {
             	ConstructionFace face = item.Region.Surface.Face;
-                if(face.Room == null) return;
+                if(face.Room == null) continue;
                 
                 if (face.Surface.GetOrientationType() == SurfaceOrientationType.Vertical)
                 {
