@@ -329,11 +329,11 @@ namespace Priteza.Framework.ModuleCommunications
                 // room objects from nearest to farthest.
                 if (x.dist == y.dist)
                 {
-                    // If y has no sanitary object or no IDM data, x sorts after y. This check runs
-                    // before the one for x, so when both lack data the result is still 1.
+                    // If y has no sanitary object or no IDM data, x sorts after y. When both lack
+                    // data they compare as equal.
                     if (y.key.SanitaryObject == null || y.key.SanitaryObject.GetIDMObjectData() == null)
                     {
-                        return 1;
+                        return x.key.SanitaryObject == null || x.key.SanitaryObject.GetIDMObjectData() == null ? 0 : 1;
                     }
 
                     if (x.key.SanitaryObject == null || x.key.SanitaryObject.GetIDMObjectData() == null)
@@ -343,11 +343,11 @@ namespace Priteza.Framework.ModuleCommunications
 
                     var xBaseType = x.key.SanitaryObject.GetIDMObjectData().IDMObject.BaseType;
                     var yBaseType = y.key.SanitaryObject.GetIDMObjectData().IDMObject.BaseType;
-                    // An engineering object on x sorts x after y, and this check comes before the
-                    // one for y, so two engineering objects also give 1.
+                    // An engineering object on x sorts x after y, and two engineering objects
+                    // compare as equal.
                     if (xBaseType == IDMTypeKeys.EngineeringObject)
                     {
-                        return 1;
+                        return yBaseType == IDMTypeKeys.EngineeringObject ? 0 : 1;
                     }
 
                     if (yBaseType == IDMTypeKeys.EngineeringObject)
@@ -363,7 +363,7 @@ namespace Priteza.Framework.ModuleCommunications
                         case IDMTypeKeys.Furniture:
                         case IDMTypeKeys.Basin:
                         case IDMTypeKeys.Shower:
-                            return 1;
+                            return yBaseType == IDMTypeKeys.Bath || yBaseType == IDMTypeKeys.Furniture || yBaseType == IDMTypeKeys.Basin || yBaseType == IDMTypeKeys.Shower ? 0 : 1;
                     }
 
                     switch (yBaseType)
@@ -459,9 +459,8 @@ namespace Priteza.Framework.ModuleCommunications
 
             if (!created)
             {
-                // Get.CurRoom is dereferenced here without a null check, so this branch assumes a
-                // current room exists.
-                created = Get.CurRoomObject == roomObject || Get.CurRoom.RoomObjects.IsSelected(roomObject);
+                // The selection of the current room is consulted only when a current room exists.
+                created = Get.CurRoomObject == roomObject || (Get.CurRoom != null && Get.CurRoom.RoomObjects.IsSelected(roomObject));
 
                 if (!created &&
                     Get.CurRoomObject != null &&
