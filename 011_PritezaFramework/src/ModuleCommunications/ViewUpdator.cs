@@ -221,7 +221,7 @@ namespace Priteza.Framework.ModuleCommunications
 
         internal void ApplicationIdle()
         {
-            if (IsUpdateInvoked && IsActive)
+            if ((IsUpdateInvoked || Updates.Count > 0) && IsActive)
                 Update();
         }
 
