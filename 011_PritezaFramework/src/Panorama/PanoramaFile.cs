@@ -849,7 +849,7 @@ namespace Priteza.Framework.Panorama
                 mainPreview = null;
             }
 
-            if (CompanyLogo != null) CompanyLogo.Dispose();
+            if (companyLogo != null) companyLogo.Dispose();
             foreach (PanoramaVariation variation in variations)
             {
                 variation.Dispose();
