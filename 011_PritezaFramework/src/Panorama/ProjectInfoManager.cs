@@ -319,8 +319,8 @@ namespace Priteza.Framework.Panorama
         }
 
         /// <summary>
-        /// Returns an empty string when the tag is absent; deserializing that empty string in the
-        /// callers then throws. A missing element makes Element return null and throws too.
+        /// Returns an empty string when the tag or the requested element is absent; the callers
+        /// then return a default value.
         /// </summary>
         private string ExtractPropertyFromPNG(Image image, string element)
         {
@@ -329,7 +329,11 @@ namespace Priteza.Framework.Panorama
             {
                 var doc = XDocument.Parse(MIMEAsString);
 
-                byte[] bytes = Convert.FromBase64String(doc.Root.Element(element).Value);
+                XElement node = doc.Root.Element(element);
+                if (node == null)
+                    return String.Empty;
+
+                byte[] bytes = Convert.FromBase64String(node.Value);
                 return Encoding.Unicode.GetString(bytes.ToArray());
             }
 
@@ -339,6 +343,8 @@ namespace Priteza.Framework.Panorama
         public List<TileInfo> TryGetTileInfosFromPNG(Image image)
         {
             String MIMEAsString = ExtractPropertyFromPNG(image, "tile");
+            if (String.IsNullOrEmpty(MIMEAsString))
+                return new List<TileInfo>();
 
             using (TextReader tr = new StringReader(MIMEAsString))
             {
@@ -351,6 +357,8 @@ namespace Priteza.Framework.Panorama
         public List<SaniInfo> TryGetSaniInfosFromPNG(Image image)
         {
             String MIMEAsString = ExtractPropertyFromPNG(image, "sani");
+            if (String.IsNullOrEmpty(MIMEAsString))
+                return new List<SaniInfo>();
 
             using (TextReader tr = new StringReader(MIMEAsString))
             {
@@ -363,6 +371,8 @@ namespace Priteza.Framework.Panorama
         public RenderEngineTypes TryGetRenderTypeFromPNG(Image image)
         {
             String MIMEAsString = ExtractPropertyFromPNG(image, "engine");
+            if (String.IsNullOrEmpty(MIMEAsString))
+                return default(RenderEngineTypes);
 
             using (TextReader tr = new StringReader(MIMEAsString))
             {
@@ -375,6 +385,8 @@ namespace Priteza.Framework.Panorama
         public string TryGetPritezaVersionFromPNG(Image image)
         {
             String MIMEAsString = ExtractPropertyFromPNG(image, "version");
+            if (String.IsNullOrEmpty(MIMEAsString))
+                return null;
 
             using (TextReader tr = new StringReader(MIMEAsString))
             {
@@ -387,6 +399,8 @@ namespace Priteza.Framework.Panorama
         public Guid TryGetGuidFromPNG(Image image)
         {
             String MIMEAsString = ExtractPropertyFromPNG(image, "guid");
+            if (String.IsNullOrEmpty(MIMEAsString))
+                return Guid.Empty;
 
             using (TextReader tr = new StringReader(MIMEAsString))
             {
