@@ -23,6 +23,7 @@ namespace Priteza.Framework
         /// Counts elapsed seconds, not milliseconds: it grows by 10 on each 10 s tick.
         /// </summary>
         private int msTimer;
+        private volatile bool isSaving;
         private Timer timer = new Timer();
         private static int RecoverFilesLimit = 20;
 
@@ -321,6 +322,11 @@ namespace Priteza.Framework
 
                 var sec = 60; //Кількість секунд в одній хвилині
 
+                if (this.isSaving)
+                {
+                    return;
+                }
+
                 if (Get.PritezaSettings.CurrentUserSettings.RecoverInfo)
                 {
                     // Example: RecoverTime = 5 gives a limit of 300 s. msTimer passes 300 after 31
@@ -330,10 +336,12 @@ namespace Priteza.Framework
                         // The save runs on a thread-pool thread, so the UI thread is not blocked.
                         // RestartTimer is reached on every path, including a denied lock, so the
                         // countdown always resets.
+                        this.isSaving = true;
                         System.Threading.Tasks.Task.Run(() => {
                             if (!SaveAutoRecoveryLocker.Permission)
                             {
                                 this.RestartTimer();
+                                this.isSaving = false;
                                 return;
                             }
                             try
@@ -350,6 +358,7 @@ namespace Priteza.Framework
                             finally
                             {
                                 this.RestartTimer();
+                                this.isSaving = false;
                             }
                         });
                     }
