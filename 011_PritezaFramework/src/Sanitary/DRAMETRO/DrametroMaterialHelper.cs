@@ -58,10 +58,11 @@ namespace Priteza.Framework.Sanitary.DRAMETRO
 
             if(File.Exists(textureFilePath) && !overrideTexture)
             {
-                // The generated name is built here but never assigned, so with overrideTexture
-                // false the existing file is still overwritten below.
+                // The generated name becomes the target, so with overrideTexture false the existing
+                // file is kept and the copy below goes to a new file.
                 string uniqueSuffix = "_COPY_" + Guid.NewGuid().ToString("X").Substring(3, 7).ToUpperInvariant();
                 string newFileName = Path.GetFileNameWithoutExtension(material.Texture) + uniqueSuffix + Path.GetExtension(material.Texture);
+                textureFilePath = Path.Combine(materialPath, newFileName);
             }
 
             // Zkopíruj soubor do složky materiálu
