@@ -71,7 +71,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         // equals the digit count only when the digits have no leading zeros; for
                         // "450[2]", 450 gives offset 3, pointing at '['.
                         int cellOffset = cutHeight.ToString().Length;
-                        if (tempDivPart[cellOffset] == '[')
+                        if (cellOffset < tempDivPart.Length && tempDivPart[cellOffset] == '[')
                         {
                             // The bracketed number is 1-based and the closing bracket is dropped
                             // by the length arithmetic, so "450[2]" yields cell index 1, which
