@@ -223,8 +223,10 @@ namespace Priteza.Framework.Sanitary.IDM
                         {
                             FRONT_CELL_NO = 2,
                             FRONT_TYPE = frontType,
-                            HANDLE_POSITION_1 = lowWithWorktop ? 1 : 8,
+                            HANDLE_POSITION_1 = lowWithWorktop ? 1 : 6,
                         };
+                        if (!lowWithWorktop)
+                            side.HANDLE_ORIENTATION_1 = 2;
                         firstDivision.FRONT_CELL.Add(side);
 
                         IDMFrontCell flapLeft = new IDMFrontCell()
