@@ -128,8 +128,7 @@ namespace Priteza.Framework.Sanitary.IDM
 					return false;
 				}
 
-				if (idmObject.TypeKeyClass == IDMTypeKeyClass.HorizontalCabinet ||
-					idmObject.TypeKeyClass == IDMTypeKeyClass.WakeShape)
+				if (IsDivided(idmObject))
 				{
 					return false;
 				}
