@@ -485,7 +485,7 @@ namespace Priteza.Framework.Sanitary.IDM
 						// fixed 48 plus one panel thickness is taken off instead.
 						if (carcaseThicknessLeft < length)
 						{
-							length -= carcaseThicknessLeft + t;
+							length -= carcaseThicknessLeft - t;
 						}
 					}
 					else
