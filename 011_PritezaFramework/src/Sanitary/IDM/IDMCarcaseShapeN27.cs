@@ -1215,7 +1215,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 if (rightCon)
                 {
                     segment1 = new Segment2D(new Point2D(sx - sy, sh), new Point2D(sx, sh));
-                    segment2 = new Segment2D(new Point2D(sx - sy, sh + cs), new Point2D(sx, sh1 + cs));
+                    segment2 = new Segment2D(new Point2D(sx - sy, sh + cs), new Point2D(sx, sh + cs));
                     vs = Vector2D.Zero;
                 }
                 else
