@@ -55,9 +55,8 @@ namespace Priteza.Framework.Sanitary.IDM
       compound3DObject.Children.Add(compoundedObject);
 
       ifs = BaseTool3D.ExtrudeWithCaps(new Area(generalPathCarcase[1], 1), lengthH);
-      // The front strip gets a fixed light grey material instead of the carcase material, so it
-      // stays apart from the chosen variation.
-      compoundedObject = new MaterialObejct3D(new Material(System.Drawing.Color.LightGray), ifs);
+      // The front strip gets the front variation material instead of the carcase material.
+      compoundedObject = new MaterialObejct3D(fmat, ifs);
       compound3DObject.Children.Add(compoundedObject);
 
       ifs = BaseTool3D.ExtrudeWithCaps(new Area(generalPathBase, 1), lengthRadius);
