@@ -59,7 +59,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     string text = File.ReadAllText(defaultEquipmentFile);
                     // The file holds a JSON array of DefaultEquipment, which is what
                     // SaveDefaultEquipments writes.
-                    defaultEquipments = JsonConvert.DeserializeObject<List<DefaultEquipment>>(text);
+                    defaultEquipments = JsonConvert.DeserializeObject<List<DefaultEquipment>>(text) ?? new List<DefaultEquipment>();
                 }
             }
             catch (Exception)
