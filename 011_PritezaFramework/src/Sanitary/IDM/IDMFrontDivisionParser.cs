@@ -92,6 +92,10 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             var group = frontDivisions.FRONT_GROUP.FirstOrDefault();
             var frontDivision = group?.FRONT_DIVISION.FirstOrDefault();
+            if (frontDivision == null)
+            {
+                return frontDivisions;
+            }
             List<IdmDivision> divs = ParseDivisionPattern(frontDivision.FRONT_DIVISION_DEF);
             bool found = false;
             foreach (IdmDivision div in divs)
