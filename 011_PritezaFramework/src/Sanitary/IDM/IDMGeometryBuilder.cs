@@ -732,7 +732,7 @@ namespace Priteza.Framework.Sanitary.IDM
                             // Each step finds the left neighbour's index among the IDM pairs.
                             // Neighbours that are not in the input list end the walk, because the
                             // index comes back as -1.
-                            var index = this.GetPreviousPairIndex(parent, validItems);
+                            var index = this.GetPreviousPairIndex(parent, validItems, cabinetTypeKey);
                             if (index >= 0 && !sortedObjects.Contains(validItems[index].Item1))
                             {
                                 var newPair = validItems[index];
@@ -762,7 +762,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
                         do
                         {
-                            var index = this.GetNextPairIndex(parent, validItems);
+                            var index = this.GetNextPairIndex(parent, validItems, cabinetTypeKey);
                             if (index >= 0 && !sortedObjects.Contains(validItems[index].Item1))
                             {
                                 var newPair = validItems[index];
@@ -810,9 +810,9 @@ namespace Priteza.Framework.Sanitary.IDM
         /// Returns the index in pairs of the cabinet connected on the left, or -1 when there is
         /// none or it is not in the list. Objects are matched by reference.
         /// </summary>
-        private int GetPreviousPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs)
+        private int GetPreviousPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs, IDMTypeKeys cabinetTypeKey)
         {
-            var connection = parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, true);
+            var connection = parent.GetConnectedCabinet(cabinetTypeKey, true);
 
             if (connection == null)
             {
@@ -834,9 +834,9 @@ namespace Priteza.Framework.Sanitary.IDM
         /// Returns the index in pairs of the cabinet connected on the right, or -1 when there is
         /// none or it is not in the list. Objects are matched by reference.
         /// </summary>
-        private int GetNextPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs)
+        private int GetNextPairIndex(IDMObject parent, List<(RoomObject, IDMObject)> pairs, IDMTypeKeys cabinetTypeKey)
         {
-            var connection = parent.GetConnectedCabinet(IDMTypeKeys.BaseCabinet, false);
+            var connection = parent.GetConnectedCabinet(cabinetTypeKey, false);
 
             if (connection == null)
             {
