@@ -182,7 +182,7 @@ namespace Priteza.Framework.Sanitary.IDM
       {
         // A clone is returned because callers rotate and translate the object in place. Handing
         // out the cached instance would change every later handle built from the same file.
-        return handleGeometryCache[keyPath].Clone();
+        return handleGeometryCache[keyPath]?.Clone() ?? new Object3DGroup();
       }
 
       try
@@ -198,7 +198,7 @@ namespace Priteza.Framework.Sanitary.IDM
       }
       catch (System.Exception ex)
       {
-        return null;
+        return new Object3DGroup();
       }
     }
 
@@ -480,7 +480,7 @@ namespace Priteza.Framework.Sanitary.IDM
         string tmpOrientationId = idmObject.SelectedVariationIDs[HandleOrientationVariationId.ToString()];
         uint uintTmpOrientationId;
 
-        if (tmpOrientationId != null && uint.TryParse(tmpOrientationId.ToString(), out uintTmpOrientationId))
+        if (tmpOrientationId != null && uint.TryParse(tmpOrientationId.ToString(), out uintTmpOrientationId) && manager.MapHandleOrientations.ContainsKey(uintTmpOrientationId))
         {
           variation = manager.MapHandleOrientations[uintTmpOrientationId];
         }
@@ -510,7 +510,7 @@ namespace Priteza.Framework.Sanitary.IDM
 
       // An appearance id with no mapping yields no handle (null), and the orientation table is not
       // consulted.
-      if (!string.IsNullOrEmpty(frontType))
+      if (!string.IsNullOrEmpty(frontType) && orientation.FRONT_TYPES.ContainsKey(frontType))
       {
         IDMFrontType frontAppearance = orientation.FRONT_TYPES[frontType];
 
@@ -625,6 +625,10 @@ namespace Priteza.Framework.Sanitary.IDM
         else if (idmObject.TypeKey.TK_TYPE == DrawerType)
         {
           tmp.Transform = Matrix4D.BuildTranslation(offsetPosCenter.X, offsetPosCenter.Y, cornerZOffset - widthReferenceOffset);
+        }
+        else if (idmObject.TypeKey.TK_TYPE == DrawingDrawerType)
+        {
+          tmp.Transform = Matrix4D.BuildTranslation(offsetPosCenter.X, offsetPosCenter.Y, zOffsetFromBottom);
         }
         else if (idmObject.TypeKey.TK_TYPE == BlindDrawerType)
         {
