@@ -133,14 +133,17 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             using (var fs = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                var imageSize = System.Drawing.Image.FromStream(fs, false, false).Size;
+                using (var image = System.Drawing.Image.FromStream(fs, false, false))
+                {
+                    var imageSize = image.Size;
 
-                // Each FromStream call decodes the stream again and the images are never disposed.
-                horRes = System.Drawing.Image.FromStream(fs, false, false).HorizontalResolution;
-                verRes = System.Drawing.Image.FromStream(fs, false, false).VerticalResolution;
+                    // The stream is decoded once and the image is disposed after reading.
+                    horRes = image.HorizontalResolution;
+                    verRes = image.VerticalResolution;
 
-                imageWidth = imageSize.Width;
-                imageHeight = imageSize.Height;
+                    imageWidth = imageSize.Width;
+                    imageHeight = imageSize.Height;
+                }
             }
         }
 
