@@ -39,7 +39,8 @@ namespace Priteza.Framework.Sanitary.IDM
 
       // A group with one finish and no option references has a fixed price; the loop below can
       // still replace it when a selected option matches.
-      if (priceFeatureGroup.Finish.Count == 1 && priceFeatureGroup.Finish.FirstOrDefault().OPTION_REF.Count == 0)
+      if (priceFeatureGroup.Finish.Count == 1 && priceFeatureGroup.Finish.FirstOrDefault().OPTION_REF.Count == 0
+          && idmObject.PriceFeatureGroupBasePriceRef.PriceItems.ContainsKey(priceFeatureGroup.Finish.FirstOrDefault().BLOCK_PRICE_FIELD))
       {
         IDMPriceType priceType = null;
         if (manufacturerDBManager.MapPriceTypes.ContainsKey(idmObject.PRICE_TYPE_NO))
@@ -175,7 +176,8 @@ namespace Priteza.Framework.Sanitary.IDM
       if (priceFeatureGroup == null)
         return calculatePriceItem;
 
-      if (priceFeatureGroup.Finish.Count == 1 && priceFeatureGroup.Finish.FirstOrDefault().OPTION_REF.Count == 0)
+      if (priceFeatureGroup.Finish.Count == 1 && priceFeatureGroup.Finish.FirstOrDefault().OPTION_REF.Count == 0
+          && idmObject.PriceFeatureGroupBasePriceRef.PriceItems.ContainsKey(priceFeatureGroup.Finish.FirstOrDefault().PRICE_FIELD))
       {
         IDMPriceType priceType = null;
         if (manufacturerDBManager.MapPriceTypes.ContainsKey(idmObject.PRICE_TYPE_NO))
