@@ -59,12 +59,19 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
                     string brandFilePath = Path.Combine(dir, FAVORITE_LINKED_IDM_STYLE_FILE_NAME);
                     if (File.Exists(brandFilePath))
                     {
-                        using (FileStream file = new FileStream(brandFilePath, FileMode.Open))
+                        try
                         {
-                            DocumentSerializationBinder sb = new DocumentSerializationBinder();
-                            BinaryFormatter df = new BinaryFormatter() { Binder = sb };
-                            var cc = (List<IDMBrandVariationPropertiesLayers>)df.Deserialize(file);
-                            BrandsWithStyles.Add(Path.GetFileName(dir).ToUpperInvariant(), cc);
+                            using (FileStream file = new FileStream(brandFilePath, FileMode.Open))
+                            {
+                                DocumentSerializationBinder sb = new DocumentSerializationBinder();
+                                BinaryFormatter df = new BinaryFormatter() { Binder = sb };
+                                var cc = (List<IDMBrandVariationPropertiesLayers>)df.Deserialize(file);
+                                BrandsWithStyles.Add(Path.GetFileName(dir).ToUpperInvariant(), cc);
+                            }
+                        }
+                        catch (Exception)
+                        {
+                            //File corrupt
                         }
                     }
                 }
