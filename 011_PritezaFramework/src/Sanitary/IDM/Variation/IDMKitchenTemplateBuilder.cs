@@ -634,7 +634,7 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
                         double overLapPixels = 0;
                         if (leftSideHoodObject < endPosition)
                         {
-                            overLapPixels = rightSideHoodObject - startPosition;
+                            overLapPixels = Math.Min(rightSideHoodObject, endPosition) - Math.Max(leftSideHoodObject, startPosition);
                         }
 
                         // If not fully inside, the object is still accepted when more than half
@@ -662,6 +662,10 @@ namespace Priteza.Framework.Sanitary.IDM.Variation
                         // if it is corner, load the second options to place a tbop cabinet
 
                         IDMKitchenRow connectedRow =  kitchenRow.ConnectedRows.Where(x => x != kitchenRow).FirstOrDefault();
+                        if (connectedRow is null)
+                        {
+                            break;
+                        }
                         var IDMObj = rowObject.BottomCabintes.FirstOrDefault();
                         var rowWithBottomCorner = connectedRow.RowItems.Where(a => a.BottomCabintes.Contains(IDMObj)).FirstOrDefault();
                         if (rowWithBottomCorner is null)
