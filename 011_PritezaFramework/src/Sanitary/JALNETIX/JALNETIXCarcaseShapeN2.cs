@@ -351,9 +351,9 @@ namespace Priteza.Framework.Sanitary.IDM
             var worktop = jalnetixObject as JALNETIXWorktopObject;
             worktop.RebuildBasicProfile();
 
-            // jalnetixObject was already dereferenced on the line above, so the fallback to Parent
-            // only applies when jalnetixObject is null.
-            var parent = jalnetixObject ?? (worktop as JALNETIXObject).Parent;
+            // The parent cabinet is read when there is one. Otherwise the worktop object itself
+            // is used.
+            var parent = (worktop as JALNETIXObject).Parent ?? jalnetixObject;
 
             var (passT_min, passB_max, passT1_max, carcaseAdditionalThickness) = GetCarcaseThicknesses(parent);
             // Each value from the parent's thicknesses is used only when it is positive. Otherwise
