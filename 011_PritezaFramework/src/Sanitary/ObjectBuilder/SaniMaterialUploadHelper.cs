@@ -203,7 +203,7 @@ namespace Priteza.Framework.Sanitary.ObjectBuilder
 			// the insert assigned.
 			SaniMaterial saniMaterial = new SaniMaterial(0, CopyTexturesToDatabaseFolder(editableSaniObject.DBInfo.BrandID, newMaterial));
 			manufacturerDBManager.InsertMaterial(saniMaterial);
-			if (string.IsNullOrEmpty(objectPart.SaniMaterial.Material.Name))
+			if (string.IsNullOrEmpty(saniMaterial.Material.Name))
 			{
 				saniMaterial.Material.Name = BuildMaterialName(saniMaterial);
 				manufacturerDBManager.UpdateMaterial(saniMaterial);
