@@ -50,7 +50,7 @@ namespace Priteza.Framework.Sanitary
             {
                 if (nextItem) sb.Append(" \\ ");
                 // Show actual sanitary object type and not MainGroup
-                objectGroup = GetSanitaryType(sanitaryObject);
+                objectGroup = GetSanitaryType(sanitaryObject) ?? string.Empty;
                 sb.Append(objectGroup);
                 nextItem = true;
             }
