@@ -202,9 +202,9 @@ namespace Priteza.Framework.Sanitary
                 List<uint> objectIDs = new List<uint>();
                 // Each child element of the root is one type entry. Only its attributes are read,
                 // never its element name.
-                foreach (XmlElement node in document)
+                foreach (XmlElement node in document.SelectNodes("*"))
                 {
-                    foreach (XmlElement element in node)
+                    foreach (XmlElement element in node.SelectNodes("*"))
                     {
                         uint subTypeID = uint.Parse(element.Attributes[ID].InnerText);
 
