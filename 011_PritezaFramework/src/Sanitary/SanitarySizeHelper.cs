@@ -350,9 +350,9 @@ namespace Priteza.Framework.Sanitary
         {
             List<uint> intervals = GetIntervals(sizeRangeList);
 
-            // Throws on an empty interval list, which happens when there is only one entry. If
+            // An empty interval list happens when there is only one entry. In that case, or if
             // every gap is larger than ROUNDMUCH, the list is returned unchanged.
-            if (intervals.Min() > ROUNDMUCH)
+            if (intervals.Count == 0 || intervals.Min() > ROUNDMUCH)
             {
                 return new List<SanitaryObjectSizeRange>(sizeRangeList);
             }
