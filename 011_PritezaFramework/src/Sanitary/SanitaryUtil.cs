@@ -233,9 +233,9 @@ namespace Priteza.Framework.Sanitary
 
       if (sanitary.DatabaseType == SanitaryDatabaseTypes.Sani)
       {
-        // SANI objects compare by Name instead of ObjectID. Name is not lower-cased here, so the
-        // prefix tests against it are case-sensitive.
-        sanitaryObjectIDLower = sanitary.Name; // "MK"
+        // SANI objects compare by Name instead of ObjectID. Name is lower-cased here, so the
+        // prefix tests against it are case-insensitive.
+        sanitaryObjectIDLower = sanitary.Name == null ? null : sanitary.Name.ToLowerInvariant(); // "MK"
       }
 
       if (!String.IsNullOrEmpty(sanitaryOrderNumberLower))
@@ -362,7 +362,7 @@ namespace Priteza.Framework.Sanitary
 
     /// <summary>
     /// Looser test than the prefix matcher: true if the search text appears anywhere in the order
-    /// number or the object ID/Name. The comparison against Name is case-sensitive.
+    /// number or the object ID/Name. The comparison against Name is case-insensitive.
     /// </summary>
     public static bool ObjectContainsPartOfOrderNumber(ISanitary sanitary, string searchOrderNumber)
     {
@@ -377,7 +377,7 @@ namespace Priteza.Framework.Sanitary
 
       if (sanitary.DatabaseType == SanitaryDatabaseTypes.Sani)
       {
-        sanitaryObjectIDLower = sanitary.Name; // "MK"
+        sanitaryObjectIDLower = sanitary.Name == null ? null : sanitary.Name.ToLowerInvariant(); // "MK"
       }
 
       if (sanitaryOrderNumberLower.Contains(searchOrderNumberLower))
