@@ -239,7 +239,16 @@ namespace Priteza.Framework.Serializing {
 
             // provedeme serializaci
             FileStream stream = File.OpenWrite(path);
-            bf.Serialize(stream, snapshot);
+            try {
+                bf.Serialize(stream, snapshot);
+            } catch {
+                stream.Close();
+                snapshot.RestoreAfterDisconnecting();
+                if (!cachedAlready) {
+                    snapshot.ClearCache();
+                }
+                throw;
+            }
             stream.Close();
             TimeProfiler.End();
 
@@ -427,9 +436,9 @@ namespace Priteza.Framework.Serializing {
                 return;
             }
 
-            String fileName = name;
+            String fileName = GetFileName(name);
+            String infoFileName = fileName;
             fileName += DATA_FILE_EXTENSION;
-            String infoFileName = name;
             infoFileName += INFO_FILE_EXTENSION;
 
             String path = Path.Combine(originalPath, fileName);
