@@ -58,9 +58,8 @@ namespace Priteza.Framework
             var tiles = new List<Tile>();
             TileMSAccessDBAdapter dbAdapter = CreateDBAdapterToNewMdb(_pathToNewDbMdb);
             var brands = dbAdapter?.GetBrands(true);
-            // GetTiles is called for every brand, each call replaces the list, and the connection
-            // is closed inside the loop. The returned list comes only from the last non-null Brand
-            // entry, or is empty when there is none. If CreateDBAdapterToNewMdb returned null,
+            // GetTiles is called for every brand, each call's tiles are added to the list, and the
+            // connection is closed after the loop. If CreateDBAdapterToNewMdb returned null,
             // brands is null and the foreach throws.
             foreach (System.Collections.DictionaryEntry item in brands)
             {
@@ -68,9 +67,9 @@ namespace Priteza.Framework
                 if (brand == null) continue;
                 // Only current-range tiles are read, with a date five years before now and a cap
                 // of 20000 rows.
-                tiles = dbAdapter?.GetTiles(brand, null, null, null, null, null, null, null, null, TileRange.Actual, DateTime.Now.AddYears(-5), null, false, null, default(TileFilterQualityTypes), default(Tile.MaterialTemplateTypes), null, 20000)?.ToList();
-                dbAdapter?.CloseConnection();
+                tiles.AddRange(dbAdapter?.GetTiles(brand, null, null, null, null, null, null, null, null, TileRange.Actual, DateTime.Now.AddYears(-5), null, false, null, default(TileFilterQualityTypes), default(Tile.MaterialTemplateTypes), null, 20000)?.ToList() ?? new List<Tile>());
             }
+            dbAdapter?.CloseConnection();
             return tiles;
         }
 
@@ -124,7 +123,8 @@ namespace Priteza.Framework
                 // check runs only when the .jpg is missing. A missing pair is reported under the
                 // .png URL, with the exception from the .png check.
                 var missingJpg = !CheckTileMap(file, out errException);
-                file = tilePath + @"\" + tile.ImageFileName + ".png";
+                if (missingJpg)
+                    file = tilePath + @"\" + tile.ImageFileName + ".png";
                 if (missingJpg && !CheckTileMap(file, out errException))
                     missingTiles.Add(new MissingTileData(file, errException, _serverUrl));
             }
@@ -173,7 +173,8 @@ namespace Priteza.Framework
                     {
                         var variationNumber = i.ToString();
                         // file holds the last main map path built above: the diffuse path, or the
-                        // .png path when there is no diffuse name. Only names containing "_V1."
+                        // .jpg path when there is no diffuse name, or the .png path when that .jpg
+                        // is missing. Only names containing "_V1."
                         // change. Otherwise every variation checks the same file again.
                         var tileFileNameVariation = file.Replace("_V1.", "_V" + variationNumber + ".");
                         if (!CheckTileMap(tileFileNameVariation, out errException))
@@ -329,10 +330,6 @@ namespace Priteza.Framework
                 response = (HttpWebResponse)request.GetResponse();
                 // Only 200 counts as present. With redirects off, a 3xx answer counts as missing.
                 result = response.StatusCode == HttpStatusCode.OK;
-            }
-            catch
-            {
-                result = false;
             }
             finally
             {
