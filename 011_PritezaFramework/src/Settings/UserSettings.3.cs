@@ -392,6 +392,10 @@ namespace Priteza.Framework.Settings
                                             types = instanceSet.SettingsTypes;
                                         }
                                     }
+                                    if (types == null)
+                                    {
+                                        types = new List<PriteZaSettingsType>();
+                                    }
 
                                     bool resetProperty = true;
                                     foreach (PriteZaSettingsType settingsType in types)
