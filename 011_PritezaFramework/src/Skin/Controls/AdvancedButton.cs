@@ -675,9 +675,12 @@ namespace Priteza.Framework.Skin.Controls
 
             if (isChecked && (useOverline || userRightLine))
             {
-                // The control's font is replaced on every paint, bold when a checked tab line is
-                // shown and regular otherwise. This raises font-change handling during painting.
-                control.Font = new Font(control.Font, FontStyle.Bold);
+                // The control's font is replaced when its style must change, bold when a checked tab
+                // line is shown and regular otherwise. This raises font-change handling during painting.
+                if (control.Font.Style != FontStyle.Bold)
+                {
+                    control.Font = new Font(control.Font, FontStyle.Bold);
+                }
 
                 using (var b = new SolidBrush(ColorSchema.TabButtonSelectedBackColor))
                 {
@@ -699,7 +702,10 @@ namespace Priteza.Framework.Skin.Controls
             }            
             else
             {
-                control.Font = new Font(control.Font, FontStyle.Regular);
+                if (control.Font.Style != FontStyle.Regular)
+                {
+                    control.Font = new Font(control.Font, FontStyle.Regular);
+                }
 
                 if (isChecked && !useOverline && !userRightLine)
                 {
@@ -782,7 +788,14 @@ namespace Priteza.Framework.Skin.Controls
                     }
                     if (img != null)
                     {
-                        g.DrawImage(ChangeImageOpacity(img, 0.3f, true), new Point(left, top));
+                        using (Bitmap faded = ChangeImageOpacity(img, 0.3f, true))
+                        {
+                            g.DrawImage(faded, new Point(left, top));
+                        }
+                        if (icon != null)
+                        {
+                            img.Dispose();
+                        }
                     }                    
                 }
                 else
@@ -1061,7 +1074,14 @@ namespace Priteza.Framework.Skin.Controls
                 }
                 if (img != null)
                 {
-                    g.DrawImage(ChangeImageOpacity(img, 0.3f, true), new Point(iconX, iconY));
+                    using (Bitmap faded = ChangeImageOpacity(img, 0.3f, true))
+                    {
+                        g.DrawImage(faded, new Point(iconX, iconY));
+                    }
+                    if (icon != null)
+                    {
+                        img.Dispose();
+                    }
                 }                    
             }
             else
