@@ -118,7 +118,7 @@ namespace Priteza.Framework.Skin.Controls
 			Rectangle cbRect = GetCheckBoxRectangle(bounds);
 			using (SolidBrush checkBoxBrush = new SolidBrush(Enabled ? ColorSchema.ButtonHoverColor : ColorSchema.InActiveTextColor))
 				e.Graphics.FillRectangle(checkBoxBrush, cbRect);
-			if (CheckedIndices.Contains(e.Index))
+			if (CheckedIndices.Contains(e.Index) && m_imageCheckBox != null)
 			{
 				ColorMatrix colorMatrix = new ColorMatrix { Matrix33 = Enabled ? 1.0f : 0.3f };
 				ImageAttributes imgAttr = new ImageAttributes();
