@@ -92,6 +92,7 @@ namespace Priteza.Framework.Skin.Controls
 		{
 			if (disposing)
 			{
+				Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
 				if (components != null)
 				{
 					components.Dispose();
@@ -112,9 +113,11 @@ namespace Priteza.Framework.Skin.Controls
 				if (DropDownHeight > 1)
 				{
 					BackColor = ColorSchema.ControlBackColor;
-					Graphics g = CreateGraphics();
-					Rectangle rect = new Rectangle(0, 0, Width, Height);
-					ControlPaint.DrawBorder(g, rect, ColorSchema.ControlBackColor, ButtonBorderStyle.Solid);
+					using (Graphics g = CreateGraphics())
+					{
+						Rectangle rect = new Rectangle(0, 0, Width, Height);
+						ControlPaint.DrawBorder(g, rect, ColorSchema.ControlBackColor, ButtonBorderStyle.Solid);
+					}
 				}
 			}
 		}
