@@ -21,6 +21,15 @@ namespace Priteza.Framework.Skin.Controls
 			}
 		}
 
+		protected override void Dispose(bool disposing)
+		{
+			if (disposing && Get.SkinManager != null)
+			{
+				Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
+			}
+			base.Dispose(disposing);
+		}
+
 		private void OnSkinThemeChanged(object sender, EventArgs e)
 		{
 			OnSkinThemeChanged();
