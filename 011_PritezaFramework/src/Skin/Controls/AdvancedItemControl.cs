@@ -27,8 +27,8 @@ namespace Priteza.Framework.Skin.Controls
             this.InitializeComponent();
             this.InitializeStyles();
 
-            // Subscribed to a shared manager and never removed in Dispose, so the manager keeps a
-            // reference to this control.
+            // Subscribed to a shared manager and removed again in Dispose, so the manager does not
+            // keep a reference to a disposed control.
             Get.SkinManager.SkinThemeChanged += new System.EventHandler(this.OnSkinManagerSkinThemeChanged);
 
             // ItemStyle is still the default Checkbox at this point in the constructor, so this
@@ -237,6 +237,10 @@ namespace Priteza.Framework.Skin.Controls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if(disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new System.EventHandler(this.OnSkinManagerSkinThemeChanged);
+            }
             if(disposing && components != null)
             {
                 components.Dispose();
