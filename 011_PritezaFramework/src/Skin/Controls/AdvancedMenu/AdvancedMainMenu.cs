@@ -114,15 +114,20 @@ namespace Priteza.Framework.Skin.Controls.AdvancedMenu
         {
           // Removing inside foreach is only valid because of the break that follows.
           this.MenuItemControl.Remove(mic);
+          this.BoundsItems.Clear();
           this.flag_calculate_width = false;
+          this.Invalidate();
           break;
         }
     }
 
     public void RemoveAllItems()
     {
-      // Leaves the width flag set, so the cached bounds stay stale until another add or remove.
+      // Clears the cached bounds and the width flag, so the next paint rebuilds them.
       this.MenuItemControl.Clear();
+      this.BoundsItems.Clear();
+      this.flag_calculate_width = false;
+      this.Invalidate();
     }
 
     public void AddIconForItem(Icon icon, MenuItem mi)
