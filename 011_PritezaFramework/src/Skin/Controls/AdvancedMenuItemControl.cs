@@ -23,6 +23,7 @@ namespace Priteza.Framework.Skin.Controls
 			InitializeComponent();
 			OnSkinThemeChanged();
 			Get.SkinManager.SkinThemeChanged += OnSkinThemeChanged;
+			Disposed += (s, e) => Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
 		}
 
 		private void OnSkinThemeChanged(object sender, EventArgs e)
@@ -48,11 +49,10 @@ namespace Priteza.Framework.Skin.Controls
 		[Browsable(true), EditorBrowsable(EditorBrowsableState.Always), Bindable(true), DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
 		public override string Text
 		{
-			// Always returns empty; the caption lives only in the label, so reading Text back does
-			// not return what was set.
+			// The caption lives in the label, so reading Text back returns what was set.
 			get
 			{
-				return string.Empty;
+				return m_label.Text;
 			}
 			set
 			{
