@@ -68,8 +68,9 @@ namespace Priteza.Framework.Skin.Controls.AdvancedPicker
                 this.paletteListBox.SelectionChanged += PaletteListBox_SelectionChanged;
                 this.PalettePanel.Children.Add(this.paletteListBox);
             }
-            // A new token source is made on each call without cancelling the previous one; only
+            // The previous token source is cancelled before a new one is made on each call; only
             // the newest can be cancelled by ClosePalette.
+            this.TokenSource?.Cancel();
             this.TokenSource = new CancellationTokenSource();
             CancellationToken token = this.TokenSource.Token;
             // The dominant-color lookup runs off the UI thread, so showing the palette does not
@@ -82,9 +83,9 @@ namespace Priteza.Framework.Skin.Controls.AdvancedPicker
 
         private void PaletteListBox_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // AddedItems can be empty when a selection is cleared, and indexing [0] would then
-            // throw.
-            PaletteColorXaml selItem = e.AddedItems[0] as PaletteColorXaml;
+            // AddedItems can be empty when a selection is cleared, so its count is checked before
+            // indexing [0].
+            PaletteColorXaml selItem = e.AddedItems.Count > 0 ? e.AddedItems[0] as PaletteColorXaml : null;
 
             if (selItem != null)
             {
