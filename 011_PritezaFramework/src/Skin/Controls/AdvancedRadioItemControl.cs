@@ -15,8 +15,9 @@ namespace Priteza.Framework.Skin.Controls
       RestyleControl();
 
       // The handler is attached to a shared skin manager, so that manager keeps this control
-      // reachable as long as it lives.
+      // reachable until the control is disposed.
       Get.SkinManager.SkinThemeChanged += new System.EventHandler(this.DesignChanged);
+      this.Disposed += (s, e) => Get.SkinManager.SkinThemeChanged -= new System.EventHandler(this.DesignChanged);
     }
 
     void DesignChanged(object sender, System.EventArgs e)
@@ -48,9 +49,8 @@ namespace Priteza.Framework.Skin.Controls
     [DesignerSerializationVisibility(DesignerSerializationVisibility.Visible)]
     public override string Text
     {
-      // The getter always returns an empty string, so the caption is write-only and lives only in
-      // the inner label.
-      get { return string.Empty; }
+      // The caption lives only in the inner label.
+      get { return m_label.Text; }
       set { m_label.Text = value; }
     }
 
