@@ -227,6 +227,7 @@ namespace Priteza.Framework.Skin.Controls
         {
             try
             {
+                this.m_visibleNodes = null;
                 // Range must be updated before the position, because the position is scaled
                 // against the new range.
                 this.PutAdvancedScrollBarPosition();
