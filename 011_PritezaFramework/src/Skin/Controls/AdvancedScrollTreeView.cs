@@ -36,8 +36,8 @@ namespace Priteza.Framework.Skin.Controls
     }
 
     /// <summary>
-    /// The exception from base.WndProc and from Scroll subscribers is swallowed, so a failing
-    /// handler ends the message without any error.
+    /// The exception from base.WndProc and from Scroll subscribers is passed on, so a failing
+    /// handler does not end the message silently.
     /// </summary>
     protected override void WndProc(ref Message m)
     {
@@ -56,7 +56,7 @@ namespace Priteza.Framework.Skin.Controls
           OnScroll();
         }
       }
-      catch { }
+      catch { throw; }
     }
   }
 }
