@@ -64,6 +64,8 @@ namespace Priteza.Framework.Skin.Controls
             // does not recurse.
             this.Controls.Remove(e.Control);
             this.m_panel.Controls.Add(e.Control);
+            this.PutAdvancedScrollBarPosition();
+            this.GetScrollInfo();
         }
 
         protected AdvancedScrollBar VerticalScrollBar 
@@ -129,9 +131,20 @@ namespace Priteza.Framework.Skin.Controls
             // The wheel scrolls the inner panel natively; the handler only moves the themed thumbs
             // afterwards.
             this.m_panel.MouseWheel += new MouseEventHandler(this.AdvancedScrollablePanel_MouseWheel);
+            this.m_panel.Scroll += new ScrollEventHandler(this.Panel_Scroll);
             this.ResumeLayout(false);
             this.m_advancedScrollBar.BackColor = ColorSchema.ListViewBackColor;
             this.m_horizontalScrollBar.BackColor = ColorSchema.ListViewBackColor;
+        }
+
+        private void Panel_Scroll(object sender, ScrollEventArgs e)
+        {
+            if (this.m_broadcast)
+            {
+                return;
+            }
+
+            this.GetScrollInfo();
         }
 
         private void AdvancedScrollablePanel_MouseWheel(object sender, MouseEventArgs e)
