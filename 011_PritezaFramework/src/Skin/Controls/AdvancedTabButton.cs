@@ -20,6 +20,7 @@ namespace Priteza.Framework.Skin.Controls
 		private Icon 		m_disabledIcon = null;
 		private System.Windows.Forms.Label m_labelDescription;
 		private bool		m_isAdvancedMode = false;
+		private Font		m_styledFont = null;
         
 		/// <summary>
 		/// The description and tooltip start as the button text; Name is derived from the view
@@ -368,9 +369,17 @@ namespace Priteza.Framework.Skin.Controls
             StringFormat format = new StringFormat();
             format.Alignment = StringAlignment.Center;
             format.LineAlignment = StringAlignment.Center;
-            // Each paint replaces Font with a bold or regular copy based on Checked, so the text
-            // weight follows the checked state.
-            Font = Checked ? new Font(Font, FontStyle.Bold) : new Font(Font, FontStyle.Regular);
+            // When its style differs, Font is replaced with a bold or regular copy based on
+            // Checked, so the text weight follows the checked state.
+            FontStyle style = Checked ? FontStyle.Bold : FontStyle.Regular;
+            if (Font.Style != style)
+            {
+                Font previousFont = m_styledFont;
+                m_styledFont = new Font(Font, style);
+                Font = m_styledFont;
+                if (previousFont != null)
+                    previousFont.Dispose();
+            }
             clientRectangle.X += TextOffset;
             int tmp = clientRectangle.Height;
             // Text height is capped at 24 px and centred; a 40 px area gives a 24 px band starting
