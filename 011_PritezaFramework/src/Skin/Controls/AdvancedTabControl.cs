@@ -699,10 +699,9 @@ namespace Priteza.Framework.Skin.Controls
 
         protected override void OnMouseMove(MouseEventArgs e)
         {
-            // OnMouseEnter is called here, not OnMouseMove, so MouseMove subscribers are not
-            // raised by this override. The Invalidate call redraws the hover highlight on every
-            // move.
-            base.OnMouseEnter(e);
+            // The base OnMouseMove is called so MouseMove subscribers are raised. The Invalidate
+            // call redraws the hover highlight on every move.
+            base.OnMouseMove(e);
             this.Invalidate();
         }
 
