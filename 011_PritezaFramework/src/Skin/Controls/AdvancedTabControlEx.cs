@@ -34,8 +34,8 @@ namespace  Priteza.Framework.Skin.Controls
 			// strip as well.
 			m_panelButtonsPanel.Height=ItemSize.Height;
 			m_tabPages = new AdvancedTabPageExCollection();
-			// Only Add and AddRange of an array raise this event. Pages added by Insert or another
-			// AddRange, or removed, are not shown until the next such add.
+			// Add, AddRange and Insert raise this event. Removed pages are not dropped until the
+			// next add.
 			m_tabPages.OnAddTabPageEvent+=new AdvancedTabPageExCollection.AddPageHandler(OnTabPages_OnAddTabPageEvent);
 			base.VisibleChanged+=new EventHandler(AdvancedTabControlEx_VisibleChanged);
 		}
@@ -399,14 +399,17 @@ namespace  Priteza.Framework.Skin.Controls
 		}
 
         /// <summary>
-        /// This re-syncs the buttons and the visible page when visibility changes. It throws if the
-        /// stored index is past the last page, for example when there are no pages.
+        /// This re-syncs the buttons and the visible page when visibility changes. The page is not
+        /// brought forward if the stored index is past the last page, for example when there are no pages.
         /// </summary>
         private void AdvancedTabControlEx_VisibleChanged(object sender, EventArgs e)
         {
             SetButtons();
 
-            SetSelectedTab(SelectedIndex);
+            if (SelectedIndex < TabPages.Count)
+            {
+                SetSelectedTab(SelectedIndex);
+            }
 		}
 
 		/// <summary>
