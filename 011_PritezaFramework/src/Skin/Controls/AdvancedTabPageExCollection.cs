@@ -53,12 +53,13 @@ namespace Priteza.Framework.Skin.Controls
         }
 		
         /// <summary>
-        /// Unlike the array version, this overload raises no add event, so the owner's buttons are
-        /// not rebuilt.
+        /// Like the array version, this overload raises the add event, so the owner's buttons are
+        /// rebuilt.
         /// </summary>
         public void AddRange(AdvancedTabPageExCollection value)
         {
             InnerList.AddRange(value);
+            if(OnAddTabPageEvent != null) OnAddTabPageEvent();
         }
 			
         public bool Contains(AdvancedTabPageEx value)
@@ -72,12 +73,13 @@ namespace Priteza.Framework.Skin.Controls
         }
 			
         /// <summary>
-        /// Inserting or removing raises no event. Button Tags are then stale page indices until the
+        /// Removing raises no event. Button Tags are then stale page indices until the
         /// next Add.
         /// </summary>
         public void Insert(int index, AdvancedTabPageEx value)
         {
             InnerList.Insert(index, value);
+            if(OnAddTabPageEvent != null) OnAddTabPageEvent();
         }
 			
         public void Remove(AdvancedTabPageEx value)
