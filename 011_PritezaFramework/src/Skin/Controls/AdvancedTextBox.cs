@@ -55,6 +55,7 @@ namespace Priteza.Framework.Skin.Controls
 		{
 			if (disposing)
 			{
+				Get.EditionManager.EditionLoadedEvent -= new Priteza.Framework.Edition.EditionLoadedDelegate(InitializeLanguageSupport);
 				if (components != null)
 				{
 					components.Dispose();
