@@ -71,6 +71,21 @@ namespace Priteza.Framework.Skin.Controls
             }
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            if(disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= Instance_SkinThemeChanged;
+                if(toolTip != null)
+                {
+                    toolTip.Dispose();
+                    toolTip = null;
+                }
+                boldTooltipFont.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
         private void Instance_SkinThemeChanged(object sender, System.EventArgs e)
         {
             SetIcons();
