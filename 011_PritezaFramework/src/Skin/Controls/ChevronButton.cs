@@ -27,7 +27,7 @@ namespace Priteza.Framework.Skin.Controls
             m_menu = new ContextMenuStrip();
             this.InitializeStyles();
 
-            // Subscribed to a shared manager and never removed in Dispose, so the manager keeps a
+            // Subscribed to a shared manager and removed in Dispose, so the manager does not keep a
             // reference to this button.
             Get.SkinManager.SkinThemeChanged += new System.EventHandler(this.OnSkinManagerSkinThemeChanged);
 
@@ -109,6 +109,10 @@ namespace Priteza.Framework.Skin.Controls
         /// <param name="disposing">true if managed resources should be disposed; otherwise, false.</param>
         protected override void Dispose(bool disposing)
         {
+            if(disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new System.EventHandler(this.OnSkinManagerSkinThemeChanged);
+            }
             if(disposing && components != null)
             {
                 components.Dispose();
