@@ -226,6 +226,14 @@ namespace Priteza.Framework.Skin.Controls.CollapsiblePanel
         {
             if (m_childPanels.Contains(child))
                 m_childPanels.Remove(child);
+
+            if (m_contentPanel.Controls.Contains(child))
+                m_contentPanel.Controls.Remove(child);
+
+            UpdateSize();
+
+            if (ParentPanel != null)
+                ParentPanel.OnChildExpandedCollapsed();
         }
 
         /// <summary>
