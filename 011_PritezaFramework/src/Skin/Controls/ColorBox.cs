@@ -24,7 +24,7 @@ namespace Priteza.Framework.Skin.Controls
         /// <summary>
         /// Stores the color this <see cref="ColorBox"/> uses.
         /// </summary>
-        private Color m_color;
+        private Color m_color = System.Drawing.Color.White;
 
         /// <summary>
         /// Always null in the shown code, so Dispose does nothing extra.
