@@ -206,7 +206,7 @@ namespace Priteza.Framework.Skin.Controls
                 // Type 2 of MapVirtualKey maps a virtual key to its unshifted character. Modifier
                 // bits in keyData change the code, so combinations with modifiers do not match a
                 // digit.
-                char ch = Convert.ToChar(MapVirtualKey((uint)keyData, 0x02));
+                char ch = Convert.ToChar(MapVirtualKey((uint)keyData, 0x02) & 0xFFFF);
                 if ("0123456789".IndexOf(ch) != -1)
                 {
                     m_textBoxManual.Focus();
