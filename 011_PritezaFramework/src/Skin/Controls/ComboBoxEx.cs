@@ -64,8 +64,9 @@ namespace Priteza.Framework.Skin.Controls
             // border.
             int clientAreaExtraSize = DpiCompensateHelper.CompensateDpi(1);
             using (Pen borderPen = new Pen(borderColor, clientAreaExtraSize))
+            using (Graphics graphics = m_advancedPanelControls.CreateGraphics())
             {
-                m_advancedPanelControls.CreateGraphics().DrawRectangle(borderPen, m_comboBoxInner.Left - 1, m_comboBoxInner.Top - 1,
+                graphics.DrawRectangle(borderPen, m_comboBoxInner.Left - 1, m_comboBoxInner.Top - 1,
                         m_comboBoxInner.ClientRectangle.Width + clientAreaExtraSize, m_comboBoxInner.ClientRectangle.Height + clientAreaExtraSize);
             }
         }
@@ -86,6 +87,8 @@ namespace Priteza.Framework.Skin.Controls
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
             if (disposing && components != null)
             {
                 components.Dispose();
