@@ -265,7 +265,10 @@ namespace Priteza.Framework.Skin.Controls
 
             m_isUpdatingUI = true;
 
-            if (!m_isMore)
+            allowedTypes = allowedTypes ?? new HashSet<DrawingLayersTypes>();
+            activeTypes = activeTypes ?? new HashSet<DrawingLayersTypes>();
+
+            if (!m_isMore && m_view != null)
             {
                 allowedTypes = new HashSet<DrawingLayersTypes>();
 
@@ -383,7 +386,7 @@ namespace Priteza.Framework.Skin.Controls
             {
                 bool visible = m_view != null && m_view.ActiveDrawingLayers.EnabledElectricalPlan;
                 item.Checked = visible;
-                item.Visible = PritezaView.OutputMode && DraftElementManager.GetAssociatedMode().WorkModeCategory == 16;
+                item.Visible = PritezaView.OutputMode && DraftElementManager.GetAssociatedMode()?.WorkModeCategory == 16;
             }
         }
 
