@@ -55,6 +55,7 @@ namespace Priteza.Framework.Skin.Controls
             m_panelContent.ControlAdded += m_panelContent_ControlsChanged;
             m_panelContent.ControlRemoved += m_panelContent_ControlsChanged;
             Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Disposed += (s, e) => Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
         }
 
         private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
