@@ -119,9 +119,9 @@ namespace Priteza.Framework.Skin.Controls
 
             if (Expanders.Count > 0)
             {
-                // Stacking starts from the first expander's current Y, which already holds the
-                // panel's scroll offset; resetting it to 0 would jump the view back to the top.
-                top = Expanders[0].Location.Y;
+                // Stacking starts from the panel's scroll offset; resetting it to 0 would jump the
+                // view back to the top.
+                top = -m_panelLayout.VerticalScroll.Value;
             }
 
             foreach (Expander expander in Expanders)
