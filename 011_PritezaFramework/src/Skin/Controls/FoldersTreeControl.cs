@@ -374,7 +374,10 @@ namespace Priteza.Framework.Skin.Controls
                 if (value == null)
                 {
                     if (TreeView.Nodes.Count == 0)
+                    {
                         TreeView.SelectedNode = null;
+                        return;
+                    }
                     TreeView.SelectedNode = TreeView.Nodes[0];
                 }
                 else
@@ -1039,7 +1042,7 @@ namespace Priteza.Framework.Skin.Controls
                     // that path starts with the root node's name, which is then removed. For
                     // example, current "Lib\Wood" and name "Oak" give "Lib\Wood\Oak", then
                     // "Wood\Oak", then RootPath\Wood\Oak.
-                    string newSubFolderPath = Path.Combine(isRootFolder ? RootPath : CurrentFolderPath, dlg.TextBoxString);
+                    string newSubFolderPath = Path.Combine(isRootFolder ? (ShowRootNode ? TreeView.Nodes[0].Name : string.Empty) : CurrentFolderPath, dlg.TextBoxString);
 
                     string absoluteSubFolderPath = Path.Combine(RootPath,
                                                                 ShowRootNode ? newSubFolderPath.Remove(0, TreeView.Nodes[0].Name.Length + 1) : newSubFolderPath);
