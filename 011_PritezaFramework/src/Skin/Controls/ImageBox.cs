@@ -43,8 +43,8 @@ namespace Priteza.Framework.Skin.Controls
             if (handler != null)
                 handler(this, EventArgs.Empty);
 
-            // Item texts are reset to the localized strings here because InItContextMenuItems
-            // overwrites them with internal names after construction.
+            // Item texts are reset to the localized strings here so they always show the copy
+            // and paste texts.
             menuItemCopy.Text = FrameworkStrings.COPY;
             menuItemPaste.Text = FrameworkStrings.PASTE;
         }
@@ -94,14 +94,14 @@ namespace Priteza.Framework.Skin.Controls
             }
             else
             {
-                // Passing true then false asks the loader for the display image; the result is
-                // used without a null check, so Width and Height are read before the error image
-                // can be chosen below.
+                // Passing true then false asks the loader for the display image; a null result
+                // means the image could not be decoded, so the error image is chosen below.
                 Image image = Get.MaterialsManager.TextureImageLoader.GetTextureImage(Texture, true, false);
-                m_toolTip.SetToolTip(m_pictureBoxImage, image.Width + " x " + image.Height);
+                if (image != null)
+                    m_toolTip.SetToolTip(m_pictureBoxImage, image.Width + " x " + image.Height);
                 // DecreaseSize returns its input when no shrink is needed, so the error image
-                // shows only when the resize itself yields null.
-                m_pictureBoxImage.Image = DecreaseSize(image) ?? m_errorImage;
+                // shows when the image cannot be decoded or the resize itself yields null.
+                m_pictureBoxImage.Image = image == null ? m_errorImage : (DecreaseSize(image) ?? m_errorImage);
                 if (Texture is FileTextureSource)
                 {
                     // Only file-backed textures show a path and get a label tooltip; RemoveAll at
@@ -203,9 +203,9 @@ namespace Priteza.Framework.Skin.Controls
             // The items are rebuilt on every skin theme change so the icons follow the new theme;
             // the strip filled in InitContextMenu keeps the items it was given.
             menuItemCopy = new AdvancedToolStripMenuItem(FrameworkStrings.COPY,menuItem_copy,OnMenuItemCopy_Click);
-            menuItemCopy.Text = "m_menuItemCopy";
+            menuItemCopy.Name = "m_menuItemCopy";
             menuItemPaste = new AdvancedToolStripMenuItem(FrameworkStrings.PASTE,menuItem_paste, OnMenuItemPaste_Click);
-            menuItemPaste.Text = "m_menuItemPaste";
+            menuItemPaste.Name = "m_menuItemPaste";
             m_panelImageBox.BackColor = ColorSchema.ControlBackColor;
             m_panelImageName.BackColor = ColorSchema.ControlBackColor;
         }
@@ -378,6 +378,10 @@ namespace Priteza.Framework.Skin.Controls
         {
             if (disposing && (components != null)) {
                 components.Dispose();
+            }
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new EventHandler(SkinManager_SkinThemeChanged);
             }
             base.Dispose(disposing);
         }
