@@ -1033,6 +1033,7 @@ namespace Priteza.Framework.Skin.Controls
                             if (Items.Count > 0 && (innerDataGridView.Rows.Count == 0 || !AllowLoadedImagesForBothMode))
                             {
                                 InitializeInnerTableView(true);
+                                lastLoadedIndexes.Clear();
                             }
                             else
                             {
@@ -1830,7 +1831,17 @@ namespace Priteza.Framework.Skin.Controls
                     return;
                 }
 
-                ListViewItem listViewItem = InnerListView.SelectedItems[0];
+                ListViewItem listViewItem = null;
+                foreach (ListViewItem lvItem in InnerListView.Items)
+                {
+                    if (lvItem.Tag == item)
+                    {
+                        listViewItem = lvItem;
+                        break;
+                    }
+                }
+                if (listViewItem == null)
+                    return;
                 listViewItem.SubItems.Clear();
                 listViewItem.Text = item.Text;
                 for (int i = 1; i < item.SubItems.Count; i++)
@@ -2031,12 +2042,15 @@ namespace Priteza.Framework.Skin.Controls
         /// </summary>
         public bool IsStopedLoading()
         {
-            foreach (DictionaryEntry entry in listViewMakedAsync)
+            lock (listViewMakedAsync.SyncRoot)
             {
-                Thread tmpThread = entry.Key as Thread;
-                if (tmpThread != null)
-                    if (tmpThread.IsAlive)
-                        return false;
+                foreach (DictionaryEntry entry in listViewMakedAsync)
+                {
+                    Thread tmpThread = entry.Key as Thread;
+                    if (tmpThread != null)
+                        if (tmpThread.IsAlive)
+                            return false;
+                }
             }
             return true;
         }
@@ -2782,7 +2796,10 @@ namespace Priteza.Framework.Skin.Controls
                 finally
                 {
                     listViewIndexWithTags.Clear();
-                    listViewMakedAsync.Remove(Thread.CurrentThread);
+                    lock (listViewMakedAsync.SyncRoot)
+                    {
+                        listViewMakedAsync.Remove(Thread.CurrentThread);
+                    }
                 }
             }
             // Handlers of this event run on the worker thread and must marshal to the UI
@@ -3036,18 +3053,18 @@ namespace Priteza.Framework.Skin.Controls
                 {
                     // If scaling returns null, the unscaled image is added instead.
                     var exteraImage = Priteza.Framework.Util.ImageUtil.FitImageToScale(img, InnerListView.LargeImageList.ImageSize, BackColor, InterpolationMode.HighQualityBilinear, true);
+                    if (exteraImage == null)
+                        exteraImage = img;
                     if (item is IListViewItemWithImage listViewItemWithImage2 && listViewItemWithImage2.PaintAdditionalImage())
                     {
-                        // The overlay is drawn onto the source image, not onto the scaled copy, so
-                        // it changes the picture the item returned.
-                        using (Graphics g = Graphics.FromImage(img))
+                        // The overlay is drawn onto the scaled copy, so its location is in
+                        // thumbnail coordinates.
+                        using (Graphics g = Graphics.FromImage(exteraImage))
                         {
                             g.DrawImage(listViewItemWithImage2.GetAdditionalImage(), listViewItemWithImage2.GetLocation());
                         }
                     }
 
-                    if (exteraImage == null)
-                        exteraImage = img;
                     InnerListView.LargeImageList.Images.Add(exteraImage);
                     // The image was appended, so its slot is the last one in the ImageList.
                     item.ImageIndex = InnerListView.LargeImageList.Images.Count - 1;
@@ -3126,16 +3143,16 @@ namespace Priteza.Framework.Skin.Controls
             if (img != null)
             {
                 var exteraImage = Priteza.Framework.Util.ImageUtil.FitImageToScale(img, InnerListView.LargeImageList.ImageSize, BackColor, InterpolationMode.HighQualityBilinear, true);
+                if (exteraImage == null)
+                    exteraImage = img;
                 if (item is IListViewItemWithImage listViewItemWithImage2 && listViewItemWithImage2.PaintAdditionalImage())
                 {
-                    using (Graphics g = Graphics.FromImage(img))
+                    using (Graphics g = Graphics.FromImage(exteraImage))
                     {
                         g.DrawImage(listViewItemWithImage2.GetAdditionalImage(), listViewItemWithImage2.GetLocation());
                     }
                 }
 
-                if (exteraImage == null)
-                    exteraImage = img;
                 InnerListView.LargeImageList.Images.Add(exteraImage);
                 item.ImageIndex = InnerListView.LargeImageList.Images.Count - 1;
                 listViewItem.ImageIndex = item.ImageIndex;
@@ -3192,7 +3209,7 @@ namespace Priteza.Framework.Skin.Controls
                 return;
             this.BeginInvoke(new Action(() =>
             {
-                if (ViewMode == ImageListViewMode.Both)
+                if (ViewMode == ImageListViewMode.Both && EditMode)
                 {
                     if (index >= innerDataGridView.RowCount)
                         return;
@@ -3549,7 +3566,7 @@ namespace Priteza.Framework.Skin.Controls
             if (!AllowAccessToConrols && !force)
                 return null;
             object result = null;
-            if (ViewMode == ImageListViewMode.Both)
+            if (ViewMode == ImageListViewMode.Both && EditMode)
             {
                 if (System.Threading.Thread.CurrentThread.GetApartmentState() == System.Threading.ApartmentState.STA)
                 {
@@ -3655,14 +3672,18 @@ namespace Priteza.Framework.Skin.Controls
         }
 
         /// <summary>
-        /// A right click selects every displayed row under the cursor and opens the context menu at
-        /// the click point. A left click just raises Click.
+        /// A right click selects every displayed row under the cursor, keeping the existing
+        /// selection when that row is already part of it, and opens the context menu at the click
+        /// point. A left click just raises Click.
         /// </summary>
         private void InnerDataGritView_MouseClick(object sender, MouseEventArgs e)
         {
             if (e.Button == MouseButtons.Right)
             {
-                innerDataGridView.ClearSelection();
+                var hit = innerDataGridView.HitTest(e.X, e.Y);
+                bool keepSelection = hit.RowIndex >= 0 && isSelectedRow(innerDataGridView.Rows[hit.RowIndex]);
+                if (!keepSelection)
+                    innerDataGridView.ClearSelection();
                 foreach (DataGridViewRow row in innerDataGridView.Rows)
                 {
                     if (row.Displayed)
