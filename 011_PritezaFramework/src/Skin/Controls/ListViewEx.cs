@@ -52,8 +52,8 @@ namespace Priteza.Framework.Skin.Controls
             NAImg = Get.SkinManager.GetImageById(@"\ImageListView\NA_big.jpg");
             ForeColor = ColorSchema.FontColor;
 		    Font = Get.SkinManager.DefaultFont;
-            // Static event subscription keeps this control reachable from ColorSchema for as long
-            // as it is never unsubscribed.
+            // Static event subscription keeps this control reachable from ColorSchema until
+            // Dispose unsubscribes it.
             ColorSchema.ActiveColorChanged += OnActiveColorChanged;
 		}
 
@@ -668,5 +668,14 @@ namespace Priteza.Framework.Skin.Controls
         {
             m_selectedItemBackColor = ColorSchema.ActiveControlColor;
         }   
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing)
+            {
+                ColorSchema.ActiveColorChanged -= OnActiveColorChanged;
+            }
+            base.Dispose(disposing);
+        }
 	} //class
 } //namespace
