@@ -165,7 +165,7 @@ namespace Priteza.Framework.Skin.Controls
                 // Win32 map type 2 turns the virtual key into its unshifted character. A digit key
                 // opens the editor with that digit as its only text and the caret after it, so
                 // typing continues the number.
-                char symbol = Convert.ToChar(MapVirtualKey((uint)keyData, 2));
+                char symbol = Convert.ToChar(MapVirtualKey((uint)keyData, 2) & 0xFFFF);
                 if ("0123456789".IndexOf(symbol) != -1)
                 {
                     StartEditText();
@@ -216,10 +216,11 @@ namespace Priteza.Framework.Skin.Controls
                 string text = m_textBoxValueEditor.Text;
                 // Parsing tries the current culture first. Text with '.' is then retried with the
                 // culture's decimal separator, so "1.5" works where the separator is a comma.
-                if (!float.TryParse(text, out f))
+                if (!float.TryParse(text, System.Globalization.NumberStyles.Float, System.Globalization.CultureInfo.CurrentCulture, out f))
                 {
                     if (text.IndexOf('.') != -1)
-                        f = float.Parse(text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator));
+                        text = text.Replace(".", System.Globalization.CultureInfo.CurrentCulture.NumberFormat.NumberDecimalSeparator);
+                    f = float.Parse(text);
                 }
                 SelectedValue = f;
             }
