@@ -127,6 +127,9 @@ namespace Priteza.Framework.Skin.Controls
 				_buttonStep.MouseDown -= ButtonStepAndUnitMouseDown;
 				_textBoxNumeric.EnterKeyPressed -= TextBoxEnterPressed;
 				_textBoxNumeric.ValueConfirmedEvent -= OnValueConfirmed;
+				Get.EditionManager.EditionLoadedEvent -= LoadStringsFromResourceManager;
+				Get.UIManager.MeasurementSystemUnitChanged -= UIManagerMeasurementSystemUnitChanged;
+				Get.SkinManager.SkinThemeChanged -= SkinManagerSkinThemeChanged;
 			}
 			base.Dispose(disposing);
 		}
@@ -1149,7 +1152,7 @@ namespace Priteza.Framework.Skin.Controls
 					}
 					// The typed number is scaled by the parsed unit's Value into stored units,
 					// then clamped to [Minimum, Maximum].
-					var newValue = (decimal)(result * unit_.Value);
+					var newValue = (decimal)(result * (unit_.ID == CurrentUnit.ID ? GetUnitMultiplier() : unit_.Value));
 					if (newValue > Maximum)
 						newValue = Maximum;
 
@@ -1438,7 +1441,12 @@ namespace Priteza.Framework.Skin.Controls
 			{
 			}
 
-			Get.SkinManager.SkinThemeChanged += (a, b) => LoadButtonIcons();
+			Get.SkinManager.SkinThemeChanged += SkinManagerSkinThemeChanged;
+		}
+
+		private void SkinManagerSkinThemeChanged(object sender, EventArgs e)
+		{
+			LoadButtonIcons();
 		}
 
 		private void LoadButtonIcons()
@@ -1554,8 +1562,9 @@ namespace Priteza.Framework.Skin.Controls
 			int borderWidth = DpiCompensateHelper.CompensateDpi(1);
 			int xy = borderWidth - 1;
 			using (Pen pen = new Pen(newColor, borderWidth))
+			using (Graphics graphics = _textBoxNumericPanel.CreateGraphics())
 			{
-				_textBoxNumericPanel.CreateGraphics().DrawRectangle(pen, xy, xy, _textBoxNumericPanel.ClientRectangle.Width - borderWidth, _textBoxNumericPanel.ClientRectangle.Height - borderWidth);
+				graphics.DrawRectangle(pen, xy, xy, _textBoxNumericPanel.ClientRectangle.Width - borderWidth, _textBoxNumericPanel.ClientRectangle.Height - borderWidth);
 			}
 		}
 
