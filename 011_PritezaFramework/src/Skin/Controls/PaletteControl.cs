@@ -221,7 +221,8 @@ namespace Priteza.Framework.Skin.Controls
 					this._palette = value;
 					// The column count is chosen before the line height is computed, because
 					// GetLinesPerColumn depends on ColumnCount.
-					this.ColumnCount = (value.MaterialLines.Count > 40) ? 6 : 3;
+					if (value != null)
+						this.ColumnCount = (value.MaterialLines.Count > 40) ? 6 : 3;
 					// The height must be updated before InvalidateControl, because
 					// ResolveMaterialLines lays out the rectangles with the current LineHeight.
 					this.UpdateLineHeight();
