@@ -500,6 +500,14 @@ namespace Priteza.Framework.Skin.Controls
 
             var gPath = new System.Drawing.Drawing2D.GraphicsPath();
 
+            // A radius of zero gives straight corners, so a plain rectangle is used.
+            if (diameter <= 0f)
+            {
+                gPath.AddRectangle(new RectangleF(rectangle.X, rectangle.Y,
+                    rectangle.Width - 1 - rectangle.X, rectangle.Height - 1 - rectangle.Y));
+                return gPath;
+            }
+
             // The path goes clockwise from the lower-left edge up the left side, then top, right
             // and bottom, with each straight edge meeting the arc after it.
             gPath.AddLine(rectangle.X, rectangle.Height - m_roundRectValue,
