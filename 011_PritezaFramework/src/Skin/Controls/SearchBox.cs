@@ -222,6 +222,10 @@ namespace Priteza.Framework.Skin.Controls
         /// <param name="disposing">Вярно, когато управляваните ресурси трябва да бъдат освободени; false, за да освободи само неуправляваните ресурси.</param>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= this.SkinManager_SkinThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
