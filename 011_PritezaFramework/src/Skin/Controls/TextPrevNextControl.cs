@@ -139,8 +139,8 @@ namespace Priteza.Framework.Skin.Controls
                 m_buttonNext.Width - DpiCompensateHelper.CompensateDpi(6) -
                 m_textBoxButtonsSpacePanel.Width;
             UpdateImages();
-            // The handler is never removed here, so the skin manager keeps a reference to this
-            // control.
+            // The handler is removed in Dispose, so the skin manager keeps a reference to this
+            // control only until then.
             Get.SkinManager.SkinThemeChanged += UpdateImagesOnSkinChanged;
         }
 
@@ -204,10 +204,11 @@ namespace Priteza.Framework.Skin.Controls
             int correctedWidthBorder = widthBorder - m_depthDelta;
 
             using (Pen pen = new Pen(color, widthBorder))
+            using (Graphics graphics = CreateGraphics())
             {
                 // Draws through a new Graphics, not the one passed to Paint, around the text box
                 // area up to the spacer panel.
-                CreateGraphics().DrawRectangle(
+                graphics.DrawRectangle(
                     pen,
                     correctedWidthBorder,
                     correctedWidthBorder,
@@ -231,6 +232,10 @@ namespace Priteza.Framework.Skin.Controls
         #region IDisposable Implementation
         protected override void Dispose(bool disposing)
         {
+            if (disposing && !m_newOne)
+            {
+                Get.SkinManager.SkinThemeChanged -= UpdateImagesOnSkinChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
