@@ -229,6 +229,7 @@ namespace Priteza.Framework.Skin.Controls
         /// </summary>
         private void m_pictureBoxMaterialPreview_MouseUp(object sender, MouseEventArgs e)
         {
+            m_mousedownperformed = false;
             // A click on the preview reopens whichever picker matches the current mode; in
             // State.None nothing opens.
             switch(this.m_state)
