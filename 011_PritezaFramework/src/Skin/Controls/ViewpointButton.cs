@@ -431,9 +431,9 @@ namespace Priteza.Framework.Skin.Controls
 				}
 				// Save viewpoint in the list. If correct empty viewpoint exists, we'll save the new viewpoint in his place
 				int newIndex = FindNewViewpointIndex();
-				// Throws if the document list is empty, because FindNewViewpointIndex returns 0
-				// then.
-				if (Get.Document.Viewpoints[newIndex] is EmptyViewpoint)
+				// FindNewViewpointIndex returns 0 for an empty document list, so the position is
+				// checked before it is read.
+				if (newIndex < Get.Document.Viewpoints.Count && Get.Document.Viewpoints[newIndex] is EmptyViewpoint)
 				{
 					Get.Document.Viewpoints[newIndex] = Viewpoint;
 				}
