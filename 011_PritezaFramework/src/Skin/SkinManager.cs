@@ -37,6 +37,11 @@ namespace Priteza.Framework.Skin
         /// </summary>
         static readonly PrivateFontCollection privateFonts = new PrivateFontCollection();
 
+        /// <summary>
+        /// Unmanaged font buffers stay allocated for as long as privateFonts may read them.
+        /// </summary>
+        static readonly List<IntPtr> fontBuffers = new List<IntPtr>();
+
         [DllImport("gdi32.dll")]
         static extern IntPtr AddFontMemResourceEx(IntPtr pbFont, uint cbFont, IntPtr pdv, [System.Runtime.InteropServices.In] ref uint pcFonts);
 
@@ -106,7 +111,7 @@ namespace Priteza.Framework.Skin
         {
             // AddFontMemResourceEx makes the font available to GDI text rendering, while
             // AddMemoryFont registers it with GDI+ for PrivateFontCollection; both registrations
-            // are made from the same copied buffer before it is freed.
+            // are made from the same copied buffer, which is kept alive afterwards.
             uint cFonts = 0;
 
             IntPtr fontPtr = Marshal.AllocCoTaskMem(fontdata.Length);
@@ -117,9 +122,8 @@ namespace Priteza.Framework.Skin
                 AddFontMemResourceEx(fontPtr, (uint)fontdata.Length, IntPtr.Zero, ref cFonts);
             privateFonts.AddMemoryFont(fontPtr, fontdata.Length);
 
-            // The unmanaged copy is freed right after both registrations, so nothing else may read
-            // fontPtr after this method returns.
-            Marshal.FreeCoTaskMem(fontPtr);
+            // The unmanaged copy is kept, because the private collection keeps reading it.
+            fontBuffers.Add(fontPtr);
         }
 
         /// <summary>
@@ -225,7 +229,7 @@ namespace Priteza.Framework.Skin
             }
             string zipName = @"Cursors\" + id;
             Cursor result;
-            if (skinStorage.Contains(zipName))
+            if (skinStorage != null && skinStorage.Contains(zipName))
             {
                 result = CreateCursor(skinStorage.GetFile(zipName));
                 // CreateCursor may return null, and that null is cached, so later lookups for this
@@ -412,7 +416,7 @@ namespace Priteza.Framework.Skin
                 htImages.Remove(id);
             }
 
-            if (Framework.Instance.PritezaSettings.SkinPath == null)
+            if (Framework.Instance.PritezaSettings.SkinPath == null || skinStorage == null)
             {
                 return null;
             }
@@ -431,7 +435,7 @@ namespace Priteza.Framework.Skin
                 {
                     // Recursive fallback to a placeholder image; if that cannot be loaded either,
                     // a blank 24×24 bitmap is cached below.
-                    res = Get.SkinManager.GetImageById("NothingFound.png");
+                    res = id == "NothingFound.png" ? null : Get.SkinManager.GetImageById("NothingFound.png");
                 }
 
                 if (res != null)
