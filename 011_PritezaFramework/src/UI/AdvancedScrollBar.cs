@@ -41,8 +41,8 @@ namespace Priteza.Framework.UI {
             this.SetStyle( ControlStyles.OptimizedDoubleBuffer, true );
             this.MouseWheel += AdvancedScrollBar_MouseWheel;
             // Scroll notifications are batched through the WPF render loop, with at most one per
-            // frame; see CompositionTarget_Rendering. The control never unsubscribes from this
-            // static event.
+            // frame; see CompositionTarget_Rendering. The control unsubscribes from this static
+            // event in Dispose.
             // Where WPF does not exist (Mono) a 16 ms WinForms timer stands in for the render loop.
             try { SubscribeToRenderLoop(); }
             catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException)
@@ -53,6 +53,10 @@ namespace Priteza.Framework.UI {
 
         private void SubscribeToRenderLoop() {
             System.Windows.Media.CompositionTarget.Rendering += CompositionTarget_Rendering;
+        }
+
+        private void UnsubscribeFromRenderLoop() {
+            System.Windows.Media.CompositionTarget.Rendering -= CompositionTarget_Rendering;
         }
 
         private void AdvancedScrollBar_MouseWheel( object sender, MouseEventArgs e ) {
@@ -177,7 +181,7 @@ namespace Priteza.Framework.UI {
             // A thumb enlarged to the 30 pixel minimum is drawn shifted back in proportion to the
             // scroll progress, so it still fits inside the bar at the end.
             int computedValue = Value;
-            int diff = GetComputedThumbHeight( true ) - GetComputedThumbHeight();
+            int diff = this.ScrollBarView == ScrollBarViews.Horizontal ? GetComputedThumbWidth( true ) - GetComputedThumbWidth() : GetComputedThumbHeight( true ) - GetComputedThumbHeight();
             if (diff > 0) {
                 computedValue = Value - (int)( diff * ( ( double ) GetValue() / ( double ) Maximum ) );
             }
@@ -266,7 +270,7 @@ namespace Priteza.Framework.UI {
             // The hit test uses the same shifted thumb position that OnPaint draws, so clicks line
             // up with the visible thumb.
             int computedValue = Value;
-            int diff = GetComputedThumbHeight( true ) - GetComputedThumbHeight();
+            int diff = this.ScrollBarView == ScrollBarViews.Horizontal ? GetComputedThumbWidth( true ) - GetComputedThumbWidth() : GetComputedThumbHeight( true ) - GetComputedThumbHeight();
             if (diff > 0) {
                 computedValue = Value - (int)( diff * ( ( double ) GetValue() / ( double ) Maximum ) );
             }
@@ -483,6 +487,10 @@ namespace Priteza.Framework.UI {
         }
 
         protected override void Dispose( bool disposing ) {
+            if (disposing) {
+                try { UnsubscribeFromRenderLoop(); }
+                catch (Exception e) when (e is TypeLoadException || e is System.IO.FileNotFoundException) { }
+            }
             if (disposing && ( components != null )) {
                 components.Dispose();
             }
