@@ -68,12 +68,12 @@ namespace Priteza.Framework.UI.Auxiliary {
                     }
                 }
             } else if (halfAperture.Aperture.Owner is RoofDormer) {
-                // Assumes the face is a wall face; any other face type leaves wallFace null and
-                // the height lookup throws.
+                // Only a wall face supplies the height; any other face type falls through to the
+                // opposite-surface outline below.
                 WallFace wallFace = face as WallFace;
                 RoofDormer dormer = (RoofDormer) halfAperture.Aperture.Owner;
                 foreach (Surface surface in dormer.BottomFace.GetAllConnectionSurfaces()) {
-                    if (halfAperture.ContainsSurface(surface)) {
+                    if (wallFace != null && halfAperture.ContainsSurface(surface)) {
                         Area areaOnPlane = dormer.BottomFace.Surface.Project(surface.MainRegion.FullArea, surface, true);
                         double height = wallFace.Wall.Height;
                         // DistanceY is divided by the cosine of the bevel angle to get the length
@@ -174,9 +174,12 @@ namespace Priteza.Framework.UI.Auxiliary {
                     }
                     foreach (RoofDormer dormer in bevel.RoofDormers) {
                         foreach (Surface surface in dormer.BottomFace.GetAllConnectionSurfaces()) {
-                            // The half aperture is taken from the surface's construction and can
-                            // be null if that construction is not a half aperture.
+                            // The half aperture is taken from the surface's construction; surfaces
+                            // whose construction is not a half aperture are skipped.
                             HalfAperture ha = surface.Face.Construction as HalfAperture;
+                            if (ha == null) {
+                                continue;
+                            }
                             Area areaOnPlane = dormer.BottomFace.Surface.Project(surface.MainRegion.FullArea, surface, true);
                             double height = bevel.Wall.Height;
 
