@@ -115,10 +115,12 @@ namespace Priteza.Framework.UI.Auxiliary {
         }
 
         /// <summary>
-        /// Only the base state is copied; the aperture, origin and axis are not set here.
+        /// The base state is copied, and the aperture, origin and axis are taken from the source.
         /// </summary>
         protected ApertureOnFloor(ApertureOnFloor a, IDictionary<DeepCloneable, DeepCloneable> mapDict) : base(a, mapDict) {
-            
+            this._aperture = a._aperture;
+            this._origin = a._origin;
+            this._ortX = a._ortX;
         }
     }
 }
