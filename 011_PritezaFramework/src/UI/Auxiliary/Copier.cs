@@ -423,8 +423,8 @@ namespace Priteza.Framework.UI.Auxiliary
             var selection = room.GetSelectedElements();
             var roomElementCollection = new RoomElementCollection();
             roomElementCollection.AddRange(roomObject.GetChildren().OfType<RoomElement>());
-            // All children are cleared here, but only the RoomElement children are put back below.
-            roomObject.GetChildren().Clear();
+            // Child room elements are detached before cloning and put back below.
+            roomObject.GetChildren().RemoveAll((Predicate<AbstractChild>)(a => a is RoomElement));
             var cut = roomObject.CutOutFillingInMurals;
             if (cut)
             {
