@@ -78,10 +78,6 @@ namespace Priteza.Framework.UI.Auxiliary
                     return;
                 }
 
-                // Если регион только один
-                if (DxfRegionManager.GetRegions().Count == 1)
-                    return;
-
                 Get.UIManager.SetCurrentToolType(ToolTypes.CreateDxfRegion);
             }
         }
