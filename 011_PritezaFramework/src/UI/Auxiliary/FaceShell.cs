@@ -323,7 +323,7 @@ namespace Priteza.Framework.UI.Auxiliary
             // Itero sulle slaveFaces
             foreach (ConstructionFace slaveFace in GetShowedSlaveFaces(face))
             {
-                AddNearestRoomObjects(face, slaveFace, showedObjects, mural);
+                AddNearestRoomObjects(face, slaveFace, showedObjects, mural, distanceToMainFace);
             }
 
             // Itero sui roomObject per disegnare i roomObject contenuti nei gruppi
