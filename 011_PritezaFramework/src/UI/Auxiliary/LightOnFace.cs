@@ -145,10 +145,9 @@ namespace Priteza.Framework.UI.Auxiliary
             // Retrieve the light angles
             double radCutoffAngle = spotLight.Cutoff * Math.PI / 180.0;
             Vector2D lowerBoundary = scaledDir.Rotate(-radCutoffAngle);
-            // Both boundaries use the same negative rotation, so their angle is zero and the
-            // tangent term below adds nothing; the clipping path instead uses the positive
-            // rotation on its own.
-            Vector2D upperBoundary = scaledDir.Rotate(-radCutoffAngle);
+            // The boundaries use opposite rotations, so the angle between them spans the full
+            // cutoff cone used by the tangent term below.
+            Vector2D upperBoundary = scaledDir.Rotate(radCutoffAngle);
 
             // The lighting shape is obtained intersecting the floor layout and an area
             // composed by a circle clipped by two lines (the light angle boundaries)
@@ -213,14 +212,15 @@ namespace Priteza.Framework.UI.Auxiliary
                 if (spotLight != null)
                 {
                     // Changes below 0.01 degrees are ignored to avoid rotating by noise.
-                    if (Math.Abs(value - base.Angle) < 0.01)
+                    double curAngle = Angle;
+                    if (Math.Abs(value - curAngle) < 0.01)
                     {
                         return;
                     }
 
-                    // The delta is relative to base.Angle, not to the spot getter, and the spot
-                    // direction is rotated about the plane normal.
-                    double angleToSet = (value - base.Angle) * Math.PI / 180;
+                    // The delta is relative to the spot's current angle, and the spot direction
+                    // is rotated about the plane normal.
+                    double angleToSet = (value - curAngle) * Math.PI / 180;
                     Matrix4D rot = Matrix4D.BuildRotation(planeFace.Normal, angleToSet);
                     Vector3D d = rot.Transform(spotLight.Direction);
                     d.Normalize();
