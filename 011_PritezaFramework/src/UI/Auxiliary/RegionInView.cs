@@ -45,7 +45,7 @@ public class RegionInView
                 matrix.Rotate(Angle);
                 if (ReversedX)
                 {
-                    matrix.Scale(-1.0, -1.0);
+                    matrix.Scale(-1.0, 1.0);
                 }
                 if (helperTransform != null && !helperTransform.IsIdentity())
                 {
