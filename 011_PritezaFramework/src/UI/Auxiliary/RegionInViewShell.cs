@@ -441,7 +441,7 @@ namespace Priteza.Framework.UI.Auxiliary
         {
             if (mural == null) return null;
 
-            MainRegion masterRegion = mural.TopFace.Surface.MainRegion.MasterRegion;
+            MainRegion masterRegion = mural.TopFace?.Surface.MainRegion.MasterRegion;
             Mural master = null;
             if (masterRegion != null && masterRegion.Surface.Face.Construction is Mural m)
                 master = m;
