@@ -213,6 +213,10 @@ namespace Priteza.Framework.UI.Auxiliary
 		{
 			m_plane = from.m_plane != null ? from.m_plane.Clone() : null;
 			m_segmentsOnFace = CopyIfNotNull(from.m_segmentsOnFace, mapDict);
+			RoomObject = from.RoomObject;
+			if (RoomObject != null)
+				RoomObject.BitmapChangedEvent += RoomObjectBitmapChangedEvent;
+			ShapeOnFace = CopyIfNotNull(from.ShapeOnFace, mapDict);
 		}
 
 		#endregion
