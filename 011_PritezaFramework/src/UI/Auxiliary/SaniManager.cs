@@ -110,7 +110,7 @@ namespace Priteza.Framework.UI.Auxiliary
             {
                 var image = new Metafile(Get.PritezaSettings.SaniSchematicsPath + "\\Unknown.emf");
 
-                if (!this.SaniSchematicImages.ContainsKey(SanitarySubCategoryTypes.NoSubcategory))
+                if (!this.SaniSchematicImages.ContainsKey(subcategory))
                 {
                     // The unknown picture is cached under the requested subcategory, so later
                     // calls for it skip the folder scan.
