@@ -320,9 +320,8 @@ namespace Priteza.Framework.UI.Auxiliary
                     Vector2D outerVector = -outsideVector;
                     // Cross product of the face direction with the outward vector gives the sign
                     // of the "behind" side. Multiplying it by each corner's cross product gives a
-                    // value that is non-positive when the corner is on that side. Only the first
-                    // corner is multiplied out here. The other three corners use the raw cross
-                    // product, so the four tests agree only when vectorMultiply is positive.
+                    // value that is non-positive when the corner is on that side. All four
+                    // corners are multiplied by it, so the tests agree for either sign.
                     double vectorMultiply = faceVector.X * outerVector.Y - outerVector.X * faceVector.Y;
                     Point2D pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopLeft));
                     Vector2D v = new Vector2D(faceProj.FaceSegment.P1, pt);
@@ -331,15 +330,15 @@ namespace Priteza.Framework.UI.Auxiliary
 
                     pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.TopRight));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
-                    double multiply2 = faceVector.X * v.Y - v.X * faceVector.Y;
+                    double multiply2 = vectorMultiply * (faceVector.X * v.Y - v.X * faceVector.Y);
 
                     pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomRight));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
-                    double multiply3 = faceVector.X * v.Y - v.X * faceVector.Y;
+                    double multiply3 = vectorMultiply * (faceVector.X * v.Y - v.X * faceVector.Y);
 
                     pt = at.Transform(roomObject.GetUserLocationPoint(RoomObject.UserLocationTypes.BottomLeft));
                     v = new Vector2D(faceProj.FaceSegment.P1, pt);
-                    double multiply4 = faceVector.X * v.Y - v.X * faceVector.Y;
+                    double multiply4 = vectorMultiply * (faceVector.X * v.Y - v.X * faceVector.Y);
                     if (result <= 0 && multiply2 <= 0 && multiply3 <= 0 && multiply4 <= 0)
                     {
                         if (outOfCheck)
@@ -489,16 +488,13 @@ namespace Priteza.Framework.UI.Auxiliary
                     ConstructionFace face = faceData.Face;
                     if (face == null) continue;
                     PlaneSurface wallSurface = face.Surface as PlaneSurface;
-                    // A non-planar face ends the whole method here, not just this piece, so any
-                    // faces after it are left unprocessed.
-                    if (wallSurface == null) return;
+                    // A non-planar face skips only this piece, so later faces are still processed.
+                    if (wallSurface == null) continue;
 
-                    // Only X coordinates are compared, so the min and max range equals a distance
-                    // along the view only when the view runs parallel to the X axis.
-                    double viewLineX = pt1.X;
-
-                    double d1 = Math.Abs(viewLineX - faceData.FaceSegment.P1.X);
-                    double d2 = Math.Abs(viewLineX - faceData.FaceSegment.P2.X);
+                    // The face ends are projected onto the view line, so the min and max range is
+                    // a distance along the view whatever its direction.
+                    double d1 = viewLine.Project(faceData.FaceSegment.P1).Distance(pt1);
+                    double d2 = viewLine.Project(faceData.FaceSegment.P2).Distance(pt1);
                     double min = Math.Min(d1, d2);
                     double max = Math.Max(d1, d2);
 
