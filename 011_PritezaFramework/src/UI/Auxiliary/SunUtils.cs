@@ -294,7 +294,7 @@ namespace Priteza.Framework.UI.Auxiliary
                 return null;
 
             Area apertureArea = portalLight.Aperture.Shape.Clone();
-            var surfaceFrom = portalLight.BasePlane;
+            var surfaceFrom = portalLight.BasePlane.Clone();
             Vector2D apertureAreaOffset = Vector2D.Zero;
 
             //For dormer's rear light - move aperture area to roof surface
@@ -311,8 +311,8 @@ namespace Priteza.Framework.UI.Auxiliary
                 //Slightly shift home surface
                 if (roofSurface.Surface is PlaneSurface p)
                 {
-                    // Changes the portal light's own BasePlane base point; the plane is not cloned
-                    // here.
+                    // Changes the base point of the cloned plane; the portal light's own BasePlane
+                    // stays as it is.
                     surfaceFrom.BasePoint = p.Plane.BasePoint + surfaceFrom.Normal * (portalLight.Aperture.Depth + portalLight.Aperture.FrameThickness / 2);
                 }
             }
