@@ -99,7 +99,7 @@ namespace Priteza.Framework.UI.Auxiliary {
          foreach (Underlay underlayImage in document.UnderlayImages) {
             // Matching relies on AssociatedMode.Equals, so two separately created modes for the
             // same level or room must compare equal.
-            if (underlayImage.AssociatedMode.Equals(associatedMode))
+            if (underlayImage.AssociatedMode != null && underlayImage.AssociatedMode.Equals(associatedMode))
                result.Add(underlayImage);
          }
 
