@@ -43,14 +43,6 @@ namespace Priteza.Framework.UI.Auxiliary {
       }
 
       /// <summary>
-      /// The default destructor.
-      /// </summary>
-      ~UnderlayImageMenuBuilder() {
-         // Releases the menu items if DisposeMenu was not called explicitly.
-         if (this.mainMenu != null) this.DisposeMenu();
-      }
-
-      /// <summary>
       /// The associated view.
       /// </summary>
       private PritezaView View { get; set; }
@@ -125,7 +117,7 @@ namespace Priteza.Framework.UI.Auxiliary {
       /// Disposes the menu.
       /// </summary>
       public void DisposeMenu() {
-         // Guards against a second call, e.g. from a handler and then from the finalizer.
+         // Guards against a second call, e.g. from a handler and then from the view.
          if (this.mainMenu == null) return;
 
          this.mainMenu.DropDownOpening -= this.OnBaseMenuOpen;
