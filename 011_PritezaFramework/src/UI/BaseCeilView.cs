@@ -173,12 +173,15 @@ namespace Priteza.Framework.UI
 
         /// <summary>
         /// Unhooks the same static handlers attached in the constructor. The selection Change
-        /// handlers stay attached.
+        /// handlers are detached too.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
             this.DragEnter -= new System.Windows.Forms.DragEventHandler(DragDropHandler.DragEnter);
 		    this.DragDrop -= new System.Windows.Forms.DragEventHandler(DragDropHandler.DragDrop);
+            Datamodel.Document.Updator.CurMural.Change -= new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
+            Datamodel.Document.Updator.CurRoomObject.Change -= new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
+            Datamodel.Document.Updator.CurFace.Change -= new Datamodel.Document.SelChangeHandler(InvalidateOnCurrentObjectChanged);
             base.Dispose(disposing);
         }
     }    
