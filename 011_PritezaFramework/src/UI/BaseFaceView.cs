@@ -726,6 +726,9 @@ namespace Priteza.Framework.UI
             DragLeave -= DragDropHandler.DragLeave;
             DragDrop -= DragDropHandler.DragDrop;
 
+            Updator.CurFace.Change -= OnChangeCurrentFace;
+            Get.DocumentManager.OnCloseMainDocument -= DocumentOnCosed;
+
             base.Dispose( disposing );
         }
 
