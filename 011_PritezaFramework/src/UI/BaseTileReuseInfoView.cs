@@ -524,7 +524,7 @@ namespace Priteza.Framework.UI
                 {
                     // In print mode the row count is replaced by how many items fit the page
                     // height, so the page is filled whatever the tile count.
-                    CurrentPrintRowsCount = clientRectangle.Height / (tileItemWidth + TilesMargin);
+                    CurrentPrintRowsCount = clientRectangle.Height / (tileItemHeight + TilesMargin);
                 }
                 double val = Math.Max(TileSize, LeftRightMargin + PrintColumnsCount * (tileItemWidth + TilesMargin));
                 double val2 = Math.Max(TileSize, TopBottomMargin + CurrentPrintRowsCount * (tileItemHeight + TilesMargin));
@@ -723,14 +723,14 @@ namespace Priteza.Framework.UI
             // grow far beyond the window.
             int val = TopLevelControl.Width / 2 - 100;
             int num = ((defaultTileSize - val > -50) ? (TopLevelControl.Width - 150) : val);
-            m_tileSize = Math.Min(TileSize + TileSizeStep, num);
+            m_tileSize = Math.Min(TileSizeGuaranteed() + TileSizeStep, num);
             RefreshZoom();
         }
 
         private void m_buttonZoomOut_Click(object sender, EventArgs e)
         {
             // Zoom out never goes below 150, even when the default size is 300.
-            m_tileSize = Math.Max(TileSize - TileSizeStep, 150);
+            m_tileSize = Math.Max(TileSizeGuaranteed() - TileSizeStep, 150);
             RefreshZoom();
         }
 
