@@ -92,22 +92,22 @@ namespace Priteza.Framework.UI.ControlEditor
     {
       if ((this.Anchor & AnchorStyles.Left) == AnchorStyles.Left)
       {
-        rect.X += changeX;
-        // Clamping after X has moved lets the left edge pass the limit; only the width is held at
-        // the minimum.
-        if (rect.Width - changeX < this.MinSize)
+        // A left handle stops at the minimum width so the right edge stays put; the center handle
+        // (also anchored right) moves X by the full delta.
+        if (rect.Width - changeX < this.MinSize && (this.Anchor & AnchorStyles.Right) != AnchorStyles.Right)
         {
           changeX = rect.Width - this.MinSize;
         }
+        rect.X += changeX;
         rect.Width -= changeX;
       }
       if ((this.Anchor & AnchorStyles.Top) == AnchorStyles.Top)
       {
-        rect.Y += changeY;
-        if (rect.Height - changeY < this.MinSize)
+        if (rect.Height - changeY < this.MinSize && (this.Anchor & AnchorStyles.Bottom) != AnchorStyles.Bottom)
         {
           changeY = rect.Height - this.MinSize;
         }
+        rect.Y += changeY;
         rect.Height -= changeY;
       }
       if ((this.Anchor & AnchorStyles.Right) == AnchorStyles.Right)
