@@ -86,8 +86,8 @@ namespace Priteza.Framework.UI.Graphics
 
         public ConstructionBuildingMaterial GetDefaultMuralBuildingMaterial()
         {
-            // The stored ID must exist in the list, or GetBuildingMaterialById fails on a null
-            // result.
+            // A stored ID that is not in the list makes GetBuildingMaterialById return the
+            // no-material entry.
             uint materialId = Get.PritezaSettings.CurrentUserSettings.MuralBuildingMaterialId;
             ConstructionBuildingMaterial material = GetBuildingMaterialById(materialId);
 
@@ -137,8 +137,9 @@ namespace Priteza.Framework.UI.Graphics
 
         private ConstructionBuildingMaterial GetBuildingMaterialById(uint materialId)
         {
-            // Find returns null for an unknown ID, and Copy then throws.
-            ConstructionBuildingMaterial material = BuildingMaterials.Find(m => m.Id == materialId);
+            // Find returns null for an unknown ID, so the no-material entry is used instead.
+            ConstructionBuildingMaterial material = BuildingMaterials.Find(m => m.Id == materialId)
+                ?? BuildingMaterials.Find(m => m.Id == MATERIAL_NONE_ID);
 
             // A copy is returned because callers change colours and line types on the result.
             return material.Copy();
