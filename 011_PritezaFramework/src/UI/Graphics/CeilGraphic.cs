@@ -77,7 +77,7 @@ namespace Priteza.Framework.UI.Graphics
 
         private void DrawVisibleMurals(Room room)
         {
-            var showDimensions = OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.Names);
+            var showDimensions = OutputMode && ActiveDrawingLayers.IsEnabled(DrawingLayersTypes.dimensionLayer);
 
             // Only murals that the output shell reports as visible on the ceiling are drawn.
             var murals = OutputShell.GetVisibleMuralsOnCeiling(room);
