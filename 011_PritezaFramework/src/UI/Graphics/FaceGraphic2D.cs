@@ -2445,6 +2445,7 @@ namespace Priteza.Framework.UI.Graphics
                             else
                             {
                                 Brush bruch = null;
+                                Color basePenColor = pen.Color;
                                 foreach (Priteza.Datamodel.Regions.TileRegion sr in tiledRegion.TileRegions)
                                 {
                                     Area trArea = plane.Project2(sr.Area, surface);
@@ -2458,9 +2459,8 @@ namespace Priteza.Framework.UI.Graphics
 
                                         if (!borderColor.IsEmpty)
                                         {
-                                            // The shared pen's colour is changed per tile and not
-                                            // reset, so a tile with no cut-part colour is drawn
-                                            // with the colour left by the previous one.
+                                            // The shared pen's colour is changed for this tile
+                                            // only and is put back after the tile is drawn.
                                             pen.Color = borderColor;
                                         }
                                         if (!fillColor.IsEmpty)
@@ -2482,6 +2482,7 @@ namespace Priteza.Framework.UI.Graphics
                                     DrawShape(trArea, pen, bruch);
                                     bruch?.Dispose();
                                     bruch = null;
+                                    pen.Color = basePenColor;
                                 }
                             }
 
