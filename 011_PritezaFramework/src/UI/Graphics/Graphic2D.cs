@@ -498,14 +498,12 @@ namespace Priteza.Framework.UI.Graphics
 
         public Point TransformPoint(Point2D p)
         {
-            Point[] pts = new Point[1];
-            // Point.TransformPoints works in integers, so coordinates are scaled up by 1000 first
-            // to keep sub-unit precision before the device result is divided back down. The
-            // integer division truncates toward zero, and values above about 2.1 million overflow
-            // int.
-            pts[0] = new Point((int) Math.Round(p.X * 1000), (int) Math.Round(p.Y * 1000));
+            PointF[] pts = new PointF[1];
+            // The point is transformed in floating point to keep sub-unit precision, and the
+            // device result is then truncated toward zero.
+            pts[0] = new PointF((float) p.X, (float) p.Y);
             Matrix.TransformPoints(pts);
-            return new Point(pts[0].X  / 1000, pts[0].Y  / 1000);
+            return new Point((int) pts[0].X, (int) pts[0].Y);
         }
 
         public Point2D Transform (Point2D p)
@@ -1038,7 +1036,7 @@ namespace Priteza.Framework.UI.Graphics
             if (foot.IntegerValue != 0)
                 text = foot.IntegerValue + "'";
             if (foot.InchValue.IntegerValue != 0)
-                text += "-" + foot.InchValue.IntegerValue.ToString();
+                text += (text.Length > 0 ? "-" : "") + foot.InchValue.IntegerValue.ToString();
             DrawString(text, font, brush, p, angle);
             SizeF size = Graphics.MeasureString(text, font);
 
