@@ -86,6 +86,7 @@ namespace Priteza.Framework.UI.Graphics.HatchStructure
 
             // The hatch lines are built much longer than the shape, so clipping to the path trims
             // them to the outline. The clip intersects with any clip already set.
+            Region previousClip = graphic.Graphics.Clip;
             graphic.Graphics.SetClip(new Region(hatchPath), CombineMode.Intersect);
 
             // The global start point puts lines on a grid anchored at the origin, so that
@@ -101,7 +102,14 @@ namespace Priteza.Framework.UI.Graphics.HatchStructure
             var perpendicular = (line2D.GetP2() - line2D.GetP1()).Normal();
             perpendicular.Normalize();
 
-            DrawLines(line2D, line1, rectangle2D, point2D, perpendicular);
+            try
+            {
+                DrawLines(line2D, line1, rectangle2D, point2D, perpendicular);
+            }
+            finally
+            {
+                graphic.Graphics.Clip = previousClip;
+            }
         }
 
         protected virtual Line2D GetLine2(Line2D line1, Rectangle2D bounds, Point2D point)
