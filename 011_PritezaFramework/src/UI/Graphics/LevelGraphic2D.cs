@@ -293,13 +293,13 @@ namespace Priteza.Framework.UI.Graphics
             WallKnot currentKnot = knot.Level.CurrentKnot;
             if (knot == currentKnot) return true;
             Wall currentWall = knot.Level.CurrentWall;
-            // Assumes the level has a current wall and a current knot; the only null check is on
+            // Assumes the level has a current wall; the only null check is on
             // the current wall, in DrawLevelProperties.
             if (currentWall.StartKnot == knot || currentWall.EndKnot == knot) return true;
             if (knot.Level.Knots.Selected.Contains(knot)) return true;
             // A knot also shows its angle when it is the far end of one of the two walls meeting
             // at the current knot.
-            if (currentKnot.Walls.Count == 2)
+            if (currentKnot != null && currentKnot.Walls.Count == 2)
             {
                 var wall = currentKnot.Walls[0];
                 if (wall.StartKnot == knot || wall.EndKnot == knot) return true;
@@ -403,7 +403,7 @@ namespace Priteza.Framework.UI.Graphics
             // ClipRectangle.Intersects checks.
             SetClipRectangle(new Rectangle2D(-double.MaxValue / 2, -double.MaxValue / 2, double.MaxValue, double.MaxValue));
             Graphics = System.Drawing.Graphics.FromImage(bitmap);
-            Graphics.FillRectangle(Brushes.White, (RectangleF)bounds);
+            Graphics.Clear(Color.White);
             Matrix matrix = new();
             var pointArray = new PointF[1];
             pointArray[0] = new PointF((float)bounds.X, (float)bounds.Y);
