@@ -234,9 +234,8 @@ namespace Priteza.Framework.UI.Graphics
             {
                 return true;
             }
-            // Only the global X component is compared with the length, not the projection onto the
-            // axis.
-            return Math.Abs(vector.X) > elementLength;
+            // The projection onto the axis is compared with the length.
+            return Math.Abs(vector * orientation) > elementLength;
         }
 
         /// <summary>
