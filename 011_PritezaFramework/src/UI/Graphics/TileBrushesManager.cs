@@ -183,7 +183,7 @@ namespace Priteza.Framework.UI.Graphics
 		{
 			foreach (var tileDrawingInfo in brushes)
 			{
-				tileDrawingInfo.Value.TextureBrush.Dispose();
+				if (tileDrawingInfo.Value.TextureBrush != null) tileDrawingInfo.Value.TextureBrush.Dispose();
 			}
 			brushes.Clear();
             ClearTemporaryCache();
@@ -200,7 +200,7 @@ namespace Priteza.Framework.UI.Graphics
 			}
 			foreach (var tileDrawingInfo in temporaryBrushes)
 			{
-				tileDrawingInfo.Value.TextureBrush.Dispose();
+				if (tileDrawingInfo.Value.TextureBrush != null) tileDrawingInfo.Value.TextureBrush.Dispose();
 			}
 			temporaryBrushes.Clear();
 		}
