@@ -127,9 +127,8 @@ namespace Priteza.Framework.UI
                 }
                 else
                 {
-                    // Only restores when a state was saved; a window saved exactly at (0, 0) is
-                    // not restored, but the flag is still cleared.
-                    if (m_savedLocation != Point.Empty && m_savedSize != Size.Empty)
+                    // Only restores when a state was saved; otherwise the flag is still cleared.
+                    if (m_savedSize != Size.Empty)
                     {
                         // Size is set before Location, so the move lands on the restored geometry.
                         Size = m_savedSize;
