@@ -33,6 +33,8 @@ namespace Priteza.Framework.UI
 
         private bool m_isFirstPaint = true;
 
+        private System.Drawing.Size m_formModeSize;
+
         public PritezaPanelForm()
         {
             InitializeComponent();
@@ -356,6 +358,7 @@ namespace Priteza.Framework.UI
         /// </summary>
         private void OnCloseButton_Click(object sender, System.EventArgs e)
         {
+            m_formModeSize = Size;
             formMode = PanelFormMode.ButtonMode;
 
             SwitchToButtonView();
@@ -372,6 +375,8 @@ namespace Priteza.Framework.UI
                 return;
 
             formMode = PanelFormMode.FormMode;
+            Region = null;
+            Size = m_formModeSize;
             SwitchToFormView();
         }
 
