@@ -90,7 +90,7 @@ namespace Priteza.Framework.UI
         {
             get
             {
-                return GetScrollableHeight() - AutoScrollPosition.Y > ClientSize.Height;
+                return GetScrollLimitHeight() - AutoScrollPosition.Y > ClientSize.Height;
             }
         }
 
@@ -98,7 +98,7 @@ namespace Priteza.Framework.UI
         {
             // When content fits, the wheel is ignored. A focused numeric or combo box under the
             // cursor keeps the wheel so its value changes instead of the page scrolling.
-            if (GetScrollableHeight() - AutoScrollPosition.Y < ClientSize.Height) { return; }
+            if (GetScrollLimitHeight() - AutoScrollPosition.Y < ClientSize.Height) { return; }
             NumericUpDownEx numUpDown = FindNumericAtPoint(this, e.Location) as NumericUpDownEx;
             if (numUpDown != null && numUpDown.ContainsFocus) { return; }
             AdvancedComboBox comboBox = FindComboboxAtPoint(this, e.Location) as AdvancedComboBox;
@@ -489,7 +489,7 @@ namespace Priteza.Framework.UI
             this.VerticalScroll.Visible = false;
             this.ResumeLayout(true);
 
-            int requiredHeight = GetScrollableHeight();
+            int requiredHeight = GetScrollLimitHeight();
             // Scroll offset that would put the content bottom at the tab's bottom edge. If the
             // current offset is beyond it, the content has shrunk, so the view is pulled back,
             // clamped at 0.
@@ -520,8 +520,8 @@ namespace Priteza.Framework.UI
         {
             m_scrollY = -AutoScrollPosition.Y + SCROLL_DELTA;
 
-            int requiredHeight = GetScrollableHeight();
-            // Clamps so the view never scrolls past the content bottom. GetScrollableHeight is in
+            int requiredHeight = GetScrollLimitHeight();
+            // Clamps so the view never scrolls past the content bottom. GetScrollLimitHeight is in
             // client coordinates, so the current offset is added back to get the content height.
             if (m_scrollY + Height > requiredHeight - AutoScrollPosition.Y)
             {
@@ -556,10 +556,20 @@ namespace Priteza.Framework.UI
             return maxBottom;
         }
 
+        private int GetScrollLimitHeight()
+        {
+            int height = GetScrollableHeight();
+            if (m_dummyPanel != null && m_dummyPanel.Visible && m_dummyPanel.Bottom > height)
+            {
+                height = m_dummyPanel.Bottom;
+            }
+            return height;
+        }
+
         public void SetScrollPosition(int position)
         {
             m_scrollY = position;
-            int requiredHeight = GetScrollableHeight();
+            int requiredHeight = GetScrollLimitHeight();
             VerticalScroll.Maximum = requiredHeight - AutoScrollPosition.Y;
             if (m_scrollY > VerticalScroll.Maximum - Height)
             {
@@ -609,7 +619,7 @@ namespace Priteza.Framework.UI
             // not recurse into UpdateSize.
             if (!m_refreshOnSizeChanged) { return; }
             UpdateSize();
-            int requiredHeight = GetScrollableHeight();
+            int requiredHeight = GetScrollLimitHeight();
             int newY = -AutoScrollPosition.Y + requiredHeight - Height;
 
             if (-AutoScrollPosition.Y > newY)
