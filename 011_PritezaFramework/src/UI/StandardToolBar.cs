@@ -1343,7 +1343,7 @@ namespace Priteza.Framework.UI
 
         private void OnButtonFitToAllClick(object sender, EventArgs e)
         {
-            WorkView.FitToAll();
+            WorkView?.FitToAll();
         }
 
         //Begin ToolBar functionality
@@ -2238,17 +2238,17 @@ namespace Priteza.Framework.UI
 
         private void OnButtonZoomInClick(object sender, EventArgs e)
         {
-            WorkView.ZoomIn();
+            WorkView?.ZoomIn();
         }
 
         private void OnButtonZoomOutClick(object sender, EventArgs e)
         {
-            WorkView.ZoomOut();
+            WorkView?.ZoomOut();
         }
 
         private void OnButtonZoomToSelectedObjectClick(object sender, EventArgs e)
         {
-            WorkView.ZoomToSelectedObject();
+            WorkView?.ZoomToSelectedObject();
         }
 
         protected virtual void InitToolBar()
