@@ -2458,9 +2458,13 @@ namespace Priteza.Framework.UI
             {
                 case WorkModes.Walls:
                     var wall = Get.CurWall;
+                    if (wall == null)
+                    {
+                        break;
+                    }
+
                     // Uses the main region of the back face when that face belongs to a room.
-                    // Otherwise it uses the front face. CurWall is dereferenced without a null
-                    // check.
+                    // Otherwise it uses the front face. Without a current wall, nothing happens.
                     var region = ((ConstructionFace)wall.BackFace).Room != null ? ((ConstructionFace)wall.BackFace).Surface.MainRegion : ((ConstructionFace)wall.FrontFace).Surface.MainRegion;
                     if (region != null)
                     {
