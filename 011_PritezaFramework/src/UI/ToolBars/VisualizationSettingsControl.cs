@@ -90,6 +90,9 @@ namespace Priteza.Framework.UI.ToolBars {
             m_pictureBoxReflection.BackColor = color;
             m_pictureBoxGI.BackColor = color;
 
+            m_trackBarShadowsDensity.MouseWheel -= TrackBarShadowDensity_MouseWheel;
+            m_trackBarGIIntensity.MouseWheel -= TrackBarGIIntensity_MouseWheel;
+            m_trackBarExposureCorrection.MouseWheel -= TrackBarExposureCorrection_MouseWheel;
             m_trackBarShadowsDensity.MouseWheel += TrackBarShadowDensity_MouseWheel;
             m_trackBarGIIntensity.MouseWheel += TrackBarGIIntensity_MouseWheel;
             m_trackBarExposureCorrection.MouseWheel += TrackBarExposureCorrection_MouseWheel;
@@ -119,7 +122,7 @@ namespace Priteza.Framework.UI.ToolBars {
             // The settings button's visibility is read again on every show, so changes to the
             // preferences setting are picked up. This also overrides any earlier
             // HideSettingsButton call.
-            m_buttonSettings.Visible = CustomerEnvironmentHelper.ShowPreferences();
+            m_buttonSettings.Visible = CustomerEnvironmentHelper.ShowPreferences() && !ProductVersionInfo.IsLorleRelProduct();
             BringToFront();
             Show();
         }
@@ -168,9 +171,12 @@ namespace Priteza.Framework.UI.ToolBars {
             
             //bright control is not available if static rendering is selected.
             if (Get.PritezaSettings.CurrentUserSettings.RenderingMode == 0) {
-                // The brightness trackbar is disabled in static rendering mode, and nothing in
-                // this method enables it again.
+                // The brightness trackbar is disabled in static rendering mode, and enabled again
+                // in any other mode.
                 m_trackBarExposureCorrection.Enabled = false;
+            }
+            else {
+                m_trackBarExposureCorrection.Enabled = true;
             }
         }
 
