@@ -71,8 +71,9 @@ namespace Priteza.Framework.UI.Tools.Create
 			Label l = data.Object as Label;
 			if (l != null)
 			{
-				// The clipboard label is resized in place, not copied, so every activation divides
-				// the same object's bounds by the scale again.
+				// The clipboard label is copied before its bounds are scaled, so the clipboard's own
+				// label keeps its size.
+				l = (Label)l.Copy(null);
 				l.TextBounds.Width /= this.View.InnerGraphicsScale;
 				l.TextBounds.Height /= this.View.InnerGraphicsScale;
 			}
