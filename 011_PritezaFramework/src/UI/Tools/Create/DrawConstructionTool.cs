@@ -1414,7 +1414,7 @@ namespace Priteza.Framework.UI.Tools.Create
 				{
 					continue;
 				}
-				double dist = new Line2D(item.P1, item.P2).PtSegDistSq(onRect);
+				double dist = res.DistanceSqr(onRect);
 				if (dist < nearestDist)
 				{
 					nearestDist = dist;
