@@ -174,6 +174,7 @@ namespace Priteza.Framework.UI.Tools.Create {
 
         protected override void OnAbort() {
             base.OnAbort();
+            FutureDimension = null;
             View.HardInvalidate();
         }
 
