@@ -75,6 +75,7 @@ namespace Priteza.Framework.UI.Tools.Create
 		{
 			if(this.Visible)
 				this.UpdateDirectionButtons();
+			base.OnVisibleChanged(e);
 		}
 		#endregion Protected methods
 
