@@ -116,6 +116,6 @@ public class MultiSelectTool : SelectTool
     protected override bool OnKeyUp(KeyEventArgs e)
     {
         SetCursor();
-        return base.OnKeyDown(e);
+        return base.OnKeyUp(e);
     }
 }
