@@ -502,8 +502,8 @@ namespace Priteza.Framework.UI.Tools.Snaping
                 throw new ArgumentNullException("matrix");
             }
 
-            // Changes nodes and lines in place. The cached area and the helper lines are not
-            // recalculated here.
+            // Changes nodes, lines and the cached area in place, then recalculates the helper
+            // lines.
             for (int i = 0; i < pointsObject.Count; i++)
             {
                 pointsObject[i] = matrix.Transform(pointsObject[i]);
@@ -513,6 +513,13 @@ namespace Priteza.Framework.UI.Tools.Snaping
             {
                 Lines[i] = Lines[i].Transform(matrix);
             }
+
+            if (contourArea != null)
+            {
+                contourArea.Transform(matrix);
+            }
+
+            CalculateCustomLines();
         }
 
         private static IEnumerable<Point2D> ToPointsEnum(Shape shape)
