@@ -189,9 +189,8 @@ namespace Priteza.Framework.UI.Tools.Snaping
                 }
             }
 
-            // Returns zero, not NaN, when nothing snapped, so the caller in Snapping stops at this
-            // object.
-            return !snapVector.IsNaN() ? new Vector3D(snapVector, 0.0) : Vector3D.Zero;
+            // Returns NaN when nothing snapped, like the first-snap path.
+            return !snapVector.IsNaN() ? new Vector3D(snapVector, 0.0) : Vector3D.NaN;
         }
 
         private Vector3D SnapPoints(IEnumerable<Point2D> ppis, double snapDistance, out SnapEntity snapEntity)
@@ -201,9 +200,9 @@ namespace Priteza.Framework.UI.Tools.Snaping
             var len = double.MaxValue;
             var p = Point2D.NaN;
             var pp = Point2D.NaN;
-            // The snap distance is larger than half a cell, which is the range where Transform can
-            // snap to cell centres.
-            var center = snapDistance > (GridDensity / 2);
+            // In centre mode Transform can snap to cell centres at any snap distance; above half a
+            // cell the points are ranked by distance alone.
+            var center = SnapToCenter || snapDistance > (GridDensity / 2);
             foreach (var x in ppis)
             {
                 SnapEntity snapEntityTmp;
@@ -212,8 +211,8 @@ namespace Priteza.Framework.UI.Tools.Snaping
                 {
                     var l = pt.DistanceSqr(x);
                     var vect = pt - x;
-                    // Outside centre range, a point moved on both axes has landed on a node; its
-                    // score is set to 0 so node hits win over one-axis moves.
+                    // Otherwise, a point moved on both axes has landed on a node; its score is
+                    // set to 0 so node hits win over one-axis moves.
                     if (!center
                         && Math.Abs(vect.X) > 0 && Math.Abs(vect.Y) > 0)
                     {
@@ -408,6 +407,27 @@ namespace Priteza.Framework.UI.Tools.Snaping
                         else
                         {
                             point.Y = (point.Y + distY) - halfStepSize;
+                        }
+                    }
+                    else if ((distX < snapDistance || distX > density - snapDistance)
+                             && (distY < snapDistance || distY > density - snapDistance))
+                    {
+                        //region one: snap to node
+                        if (distX < snapDistance)
+                        {
+                            point.X = point.X >= origin.X ? point.X - distX : point.X + distX;
+                        }
+                        else
+                        {
+                            point.X = point.X >= origin.X ? (point.X - distX) + density : (point.X + distX) - density;
+                        }
+                        if (distY < snapDistance)
+                        {
+                            point.Y = point.Y >= origin.Y ? point.Y - distY : point.Y + distY;
+                        }
+                        else
+                        {
+                            point.Y = point.Y >= origin.Y ? (point.Y - distY) + density : (point.Y + distY) - density;
                         }
                     }
                 }

@@ -219,8 +219,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
                     // This uses the view's snap distance, not GetSnapDistance, so a pixel setting
                     // has no effect here.
                     Vector3D vec = snappingObject.SnapLines(lines, View.SnapDistance, wasSnapAlreadyPerformed, out snapEntity);
-                    // The first result that is not NaN wins, so list order sets priority. Grid
-                    // returns zero instead of NaN, which stops the search at the Grid.
+                    // The first result that is not NaN wins, so list order sets priority.
                     if (!Vector3D.IsNaN(vec))
                     {
                         return vec;
