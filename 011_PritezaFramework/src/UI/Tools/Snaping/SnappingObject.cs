@@ -124,7 +124,7 @@ namespace Priteza.Framework.UI.Tools.Snaping
                 Point2D tmp = line.GetPerpendicularLineAtPoint(line.GetP1()).CalculateCrossPoint(mouseLine);
                 if (!tmp.IsNaN())
                 {
-                    Vector2D snapVec = tmp - line.GetP1();
+                    Vector2D snapVec = line.GetP1() - tmp;
                     // Shifts in two non-parallel directions are added together, moving the
                     // selection onto both edges.
                     res += new Vector3D(snapVec, 0);
