@@ -464,8 +464,16 @@ namespace Priteza.Framework.UI.Tools.Snaping
             TiledRegionSnapObjects tiledRegionPoints
                = TileTools.GetTiledRegionSnapObjects(region, transform, IsSnapToTileCenterAllowed, true, false, false);
 
-            // Dictionary.Add throws if the same tiled region appears twice, for example in two
-            // views of the same region.
+            // The same tiled region may appear twice, for example in two views of the same
+            // region; its points and lines are then added to the existing entry.
+            if (Points.ContainsKey(region))
+            {
+                foreach (Point2D point in tiledRegionPoints.Points)
+                    Points[region].Add(point);
+                Lines[region].AddRange(tiledRegionPoints.Lines);
+                return;
+            }
+
             Points.Add(region, tiledRegionPoints.Points);
             Lines.Add(region, tiledRegionPoints.Lines);
         }
