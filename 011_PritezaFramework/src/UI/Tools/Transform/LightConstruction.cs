@@ -1085,8 +1085,8 @@ namespace Priteza.Framework.UI.Tools.Transform
 				var f = construction.Faces[i];
 				var shape = f.Shape;
 				Shape newShape = null;
-				// Only line and quad faces are mirrored. For any other type newShape stays null
-				// and the face becomes a LightFace around null. Points are not swapped, so face
+				// Line, quad, cubic and arc faces are mirrored. For any other type newShape stays
+				// null and the face becomes a LightFace around null. Points are not swapped, so face
 				// direction reverses.
 				if (shape is Line2D)
 				{
@@ -1107,6 +1107,28 @@ namespace Priteza.Framework.UI.Tools.Transform
 					p2.X = width - p2.X;
 					ctrl.X = width - ctrl.X;
 					newShape = new QuadCurve2D(p1.X, p1.Y, ctrl.X, ctrl.Y, p2.X, p2.Y);
+				}
+				else if (shape is CubicCurve2D)
+				{
+					var cc = (CubicCurve2D)((ICloneableShape)shape).Copy();
+					var p1 = cc.GetP1();
+					var c1 = cc.GetCtrlP1();
+					var c2 = cc.GetCtrlP2();
+					var p2 = cc.GetP2();
+					p1.X = width - p1.X;
+					c1.X = width - c1.X;
+					c2.X = width - c2.X;
+					p2.X = width - p2.X;
+					cc.SetCurve(p1, c1, c2, p2);
+					newShape = cc;
+				}
+				else if (shape is Arc2D)
+				{
+					var arc = (Arc2D)shape;
+					var c = arc.Center;
+					var cx = width - c.X;
+					newShape = new Arc2D(cx - arc.Width / 2, c.Y - arc.Height / 2, arc.Width, arc.Height,
+						180 - arc.Start, -arc.Extent, arc.GetArcType());
 				}
 				result.Faces[i] = new LightFace(newShape);
 			}
