@@ -113,7 +113,7 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 
 		public override bool CanActivate
 		{
-			get { return UnderlayImageManager.GetVisibleUnderlayImage() != null; }
+			get { return UnderlayImageManager.GetVisibleUnderlayImage() is UnderlayDxf; }
 		}
 
 		protected override bool EnableDrawDistances
