@@ -92,7 +92,7 @@ namespace Priteza.Framework.UI.Tools.UnderlayImageFunctionality
 
 		public override bool CanActivate
 		{
-			get { return UnderlayImageManager.GetVisibleUnderlayImage() != null; }
+			get { return UnderlayImageManager.GetVisibleUnderlayImage() is UnderlayImage; }
 		}
 
 		protected override bool EnableDrawDistances
