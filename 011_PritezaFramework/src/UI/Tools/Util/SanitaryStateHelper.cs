@@ -723,8 +723,11 @@ namespace Priteza.Framework.UI.Tools.Util
 										// face found later can still replace it.
 										if (isDecoration && Math.Abs((int)faceAngle % 90) < 1)
 										{
-											result = constructionFace;
-											nearestDistance = distance;
+											if (distance < nearestDistance)
+											{
+												result = constructionFace;
+												nearestDistance = distance;
+											}
 										}
 										else
 										{
