@@ -884,6 +884,8 @@ namespace Priteza.Framework
                     double fr1 = long.Parse(fr[0]);
                     double fr2 = long.Parse(fr[1]);
                     fraction = fr1 / fr2;
+                    if (ss[0].StartsWith("-", StringComparison.Ordinal))
+                        fraction = -fraction;
                 }
             }
             else if (ss.Length == 1)
