@@ -42,10 +42,10 @@ namespace Priteza.Framework.Util.DXF
         {
             // Clears data left from a previous export before drawing into the shared collections.
             ClearAllStoredData();
-            graphic.Inverted = view.IsInvertedCoordSystem;
             // The graphic passed in is replaced by one chosen from the current work and view mode,
-            // so only its Inverted flag is used.
+            // which takes the view's Inverted flag.
             graphic = GetGraphic();
+            graphic.Inverted = view.IsInvertedCoordSystem;
             view.Draw(graphic, obj);
             Get.OperationManager.Execute("void ExportDxf::Export2D()", fileName, Lines);
             // Lines are cleared after the write so the singleton holds no geometry between
@@ -108,6 +108,10 @@ namespace Priteza.Framework.Util.DXF
             }
             // This may be null when the view panel has no controls.
             PritezaView view = GetBundled3DView(mode);
+            if (view == null)
+            {
+                return;
+            }
             Graphic2D dxfGraphic = GetGraphic();
             dxfGraphic.ActiveDrawingLayers = view.ActiveDrawingLayers;
             view.Draw(dxfGraphic);
