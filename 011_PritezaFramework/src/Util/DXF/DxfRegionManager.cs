@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using Priteza.Framework.UI;
@@ -93,6 +94,9 @@ namespace Priteza.Framework.Util.DXF
                     }
                     Regions.Clear();
                     Regions.AddRange(upscaledGeneralPath);
+                    upscaledGeneralPath.Clear();
+                    outerRect = new Rectangle2D(outerRect.Width * scale, outerRect.Height * scale);
+                    scale = 1d;
                 }
                 // The face size takes the larger of X or Z as width and the larger of Y or Z as
                 // height.
@@ -114,8 +118,7 @@ namespace Priteza.Framework.Util.DXF
                 {
                     boundingBox = new Rectangle2D(sizeX, sizeZ);
                 }
-                // When both sides overflow, the later check overwrites the scale, so only one
-                // dimension decides it.
+                // When both sides overflow, the smaller ratio is kept, so both dimensions fit.
                 if (boundingBox.Width > boundingBox.Height)
                 {
                     if (outerRect.Height > boundingBox.Height)
@@ -128,7 +131,7 @@ namespace Priteza.Framework.Util.DXF
 
                     if (outerRect.Width > boundingBox.Width)
                     {
-                        scale = boundingBox.Width / outerRect.Width;
+                        scale = Math.Min(scale, boundingBox.Width / outerRect.Width);
                         if (scale == 0)
                             scale = 1;
                     }
@@ -143,13 +146,13 @@ namespace Priteza.Framework.Util.DXF
                     }
                     if (outerRect.Height > boundingBox.Height)
                     {
-                        scale = boundingBox.Height / outerRect.Height;
+                        scale = Math.Min(scale, boundingBox.Height / outerRect.Height);
                         if (scale == 0)
                             scale = 1;
                     }
                 }
-                // upscaledGeneralPath still holds the scaled-up paths, so after an upscale the
-                // list gains both sets.
+                // upscaledGeneralPath is emptied after any upscale, so it receives only the
+                // fitted paths.
                 foreach (GeneralPath region in Regions)
                 {
                     upscaledGeneralPath.Add(region.CreateTransformedPath(AffineTransform.GetScaleInstance(scale, scale)));
