@@ -40,7 +40,7 @@ namespace Priteza.Framework.Util
                     }
 
                     //archive folder name
-                    string archiveTempDirectory = Path.GetDirectoryName(fileName) + "\\" + Path.GetFileNameWithoutExtension(fileName);
+                    string archiveTempDirectory = Path.Combine(Get.PritezaSettings.TempPath, Guid.NewGuid().ToString());
 
                     //create temp archive folder
                     if (!(Directory.Exists(archiveTempDirectory)))
