@@ -70,6 +70,9 @@ namespace Priteza.Framework.Util
             var intensityPixelNumber = new int[intensityParameters.Count()];
             intensityParameters.CopyTo(intensityPixelNumber, 0);
             PrepareHistogramData(outputBitmap.Height, intensityPixelNumber);
+            // The edge gauges read pixel counts; the gauges cover column 0 and bin 255 is never drawn as a bar.
+            intensityPixelNumber[0] = intensityParameters[0];
+            intensityPixelNumber[255] = intensityParameters[255];
             DrawHistogramData(pointsCount, outputBitmap, intensityPixelNumber);
         }
         static void DrawHistogramData(int pointsCount, Bitmap outputBitmap, int[] intensityParameters)
