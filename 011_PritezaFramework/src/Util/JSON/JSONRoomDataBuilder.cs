@@ -790,16 +790,18 @@ namespace Priteza.Framework.Util.JSON
 
 		/// <summary>
 		/// With moveToZero the shape parts are moved so the bounds start at the origin, for example
-		/// bounds at (120, 40) move every part by (-120, -40). The move changes the face shapes
-		/// themselves, not copies made here.
+		/// bounds at (120, 40) move every part by (-120, -40). The face shapes are moved back after
+		/// they are written.
 		/// </summary>
 		private static JArray CreateFaces(Shape shape, Priteza.Datamodel.Architect.FaceCollection faces, bool moveToZero)
 		{
 			Vector2D move = Vector2D.Zero;
+			Vector2D moveBack = Vector2D.Zero;
 			if (moveToZero)
 			{
 				var r = shape.GetBounds();
 				move = new Vector2D(-r.X, -r.Y);
+				moveBack = new Vector2D(r.X, r.Y);
 			}
 			JArray js_faces = new JArray();
 			foreach (var constructionFace in faces)
@@ -858,6 +860,10 @@ namespace Priteza.Framework.Util.JSON
 						jo_line.Add(START, new JObject(new JProperty("x", RoundLength(startFace.X)), new JProperty("y", RoundLength(startFace.Y))));
 						jo_line.Add(END, new JObject(new JProperty("x", RoundLength(endFace.X)), new JProperty("y", RoundLength(endFace.Y))));
 						js_faces.Add(jo_line);
+					}
+					if (moveToZero)
+					{
+						facesShape.MoveToVector(moveBack);
 					}
 				}
 			}
@@ -956,7 +962,7 @@ namespace Priteza.Framework.Util.JSON
 						{
 							// Tile regions with an area below 1e-5 are ignored, so slivers do not
 							// add a tile entry with zero area.
-							if (tiledRegion.Area == null || tileRegion.Area.CalculateArea() < 1e-5) continue;
+							if (tileRegion.Area == null || tileRegion.Area.CalculateArea() < 1e-5) continue;
 							uint tileID = tileRegion.Tile.TileID;
 							// Floor takes precedence: a surface that matches the floor conditions
 							// is never also added to the wall areas.
@@ -972,13 +978,13 @@ namespace Priteza.Framework.Util.JSON
 								}
 								if (!floor_areas.ContainsKey(tileID))
 								{
-									floor_areas.Add(tileID, tiledRegion.Area.CalculateArea());
+									floor_areas.Add(tileID, tileRegion.Area.CalculateArea());
 								}
 								else
 								{
 									// Areas for the same tile ID are summed across all surfaces of
 									// the room, giving one entry per tile.
-									floor_areas[tileID] += tiledRegion.Area.CalculateArea();
+									floor_areas[tileID] += tileRegion.Area.CalculateArea();
 								}
 							}
 							else if (surface.Type == SurfaceType.VerticalSurface || isHighTopSurface)
@@ -990,11 +996,11 @@ namespace Priteza.Framework.Util.JSON
 								}
 								if (!wall_areas.ContainsKey(tileID))
 								{
-									wall_areas.Add(tileID, tiledRegion.Area.CalculateArea());
+									wall_areas.Add(tileID, tileRegion.Area.CalculateArea());
 								}
 								else
 								{
-									wall_areas[tileID] += tiledRegion.Area.CalculateArea();
+									wall_areas[tileID] += tileRegion.Area.CalculateArea();
 								}
 							}
 						}
