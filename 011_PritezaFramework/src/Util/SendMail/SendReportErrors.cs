@@ -116,14 +116,16 @@ namespace Priteza.Framework.Util.SendMail{
             mailArguments.SetSubject(subject);
             mailArguments.SetBody(body);
             mailArguments.ShowMailClient = false;
+            bool helperStarted = false;
             try{
                 MailSender.SendEmail(mailArguments);
+                helperStarted = true;
             } catch (Exception ex){
                 ErrorManager.Report("Send E-mail failed!", ex);
             }
-            // The screenshot is deleted as soon as the helper has been started, since the launch
-            // does not wait for it to finish.
-            if (isScreenshotNedded && File.Exists(imagePath)){
+            // The screenshot is deleted only if the helper could not be started, since the launch
+            // does not wait for it to finish and the helper still reads the file.
+            if (isScreenshotNedded && !helperStarted && File.Exists(imagePath)){
                 try{
                     File.Delete(imagePath);
                 } catch (Exception ex){
