@@ -61,7 +61,13 @@ namespace Priteza.Framework.Util
             }
             else
             {
-                m.WaitOne();
+                try
+                {
+                    m.WaitOne();
+                }
+                catch (AbandonedMutexException)
+                {
+                }
             }
         }
 
@@ -82,9 +88,16 @@ namespace Priteza.Framework.Util
             }
 
             // true is returned after ownership has been acquired, also when the previous owner
-            // exited without releasing, because AbandonedMutexException is raised. false is
-            // returned on timeout or when no other instance exists.
-            return m.WaitOne(timeout, true);
+            // exited without releasing, in which case AbandonedMutexException is raised and caught.
+            // false is returned on timeout or when no other instance exists.
+            try
+            {
+                return m.WaitOne(timeout, true);
+            }
+            catch (AbandonedMutexException)
+            {
+                return true;
+            }
         }
         #endregion Static methods
 
