@@ -262,11 +262,10 @@ namespace Priteza.Framework.Util
             var pathToEnvironmentInWorldFolder = GetPathToEnvironmentInWorldFolder(environmentName);
             string extension;
             // The short-circuit order sets the search priority: the built-in World folder first,
-            // then user data, project, and variation. The user-data check does not set extension,
-            // so it keeps the value from the first call. A sky found only in user data therefore
-            // never gets IsBrightnessSupported.
+            // then user data, project, and variation. Each check sets extension to the matched
+            // file's extension.
             if ( WorldSphere.CanBeCreated(pathToEnvironmentInWorldFolder, out extension) ||
-                WorldSphere.CanBeCreated(GetPathToEnvironmentInUserDataEnvironmentsFolder(environmentName)) ||
+                WorldSphere.CanBeCreated(GetPathToEnvironmentInUserDataEnvironmentsFolder(environmentName), out extension) ||
                 WorldSphere.CanBeCreated(GetPathToEnvironmentInProjectFolder(environmentName), out extension) ||
                 WorldSphere.CanBeCreated(GetPathToEnvironmentInProjectVariationFolder(variationName, environmentName), out extension))
             {
@@ -749,8 +748,12 @@ namespace Priteza.Framework.Util
                     }
                 }
 
-                // This assumes Get.CurRoom is non-null here, unlike the camera alignment method,
-                // which checks it.
+                // Like the camera alignment method, this leaves the angle at 0 when there is no
+                // current room.
+                if (room == null)
+                {
+                    return;
+                }
                 Rectangle2D bounds = room.Floor.Surface.MainRegion.Area.GetBounds();
                 Point2D roomCenter = new Point2D(bounds.CenterX, bounds.CenterY);
                 Vector2D roomWindow = new Vector2D(roomCenter, apertureCenter);
