@@ -37,9 +37,9 @@ namespace Priteza.Framework.Util
                 {
                     argument += "/64bit ";
                 }
-                // The file name is appended without quotes, so it reaches dxdiag as one argument
-                // only if it has no spaces.
-                argument += "/t " + filename;
+                // The file name is appended in quotes, so it reaches dxdiag as one argument
+                // even if it has spaces.
+                argument += "/t \"" + filename + "\"";
                 startinfo.Arguments = argument;
                 // dxdiag writes the report after this returns, so callers wait on the kept
                 // process. Each call replaces the previous reference.
@@ -90,7 +90,7 @@ namespace Priteza.Framework.Util
             {
                 // Process resolves to the type's static Start here, which opens the URL with the
                 // default handler. Any failure is ignored.
-                Process.Start(url);
+                Process.Start(new ProcessStartInfo(url) { UseShellExecute = true });
             }
             catch
             { }
