@@ -84,7 +84,7 @@ namespace Priteza.Framework.Util
             {
                 // With four objects, the cells are sized from the height so that two rows fit.
                 // order then centres the two-column grid horizontally.
-                int rows = (int)((double)size.Height / (double)(imageSize + margin));
+                int rows = Math.Max(1, (int)((double)size.Height / (double)(imageSize + margin)));
 
                 imageSize = size.Height / rows - margin;
                 columns = 2;
@@ -92,7 +92,7 @@ namespace Priteza.Framework.Util
             }
             else if (saniObjects.Count < 7)
             {
-                int rows = (int)((double)size.Height / (double)(imageSize + margin));
+                int rows = Math.Max(1, (int)((double)size.Height / (double)(imageSize + margin)));
                 imageSize = size.Height / rows - margin;
                 columns = 3;
                 order = (size.Width - ((imageSize + margin) * columns) - margin) / 2;
@@ -134,9 +134,6 @@ namespace Priteza.Framework.Util
                             Image thumbnail = null;
                             try
                             {
-                                // The file is decoded twice. The first result is overwritten, and
-                                // it is not disposed.
-                                thumbnail = ImageUtil.DecodeVsJpeg(saniObject.ThumbnailFileName, true);
                                 using (Image img = ImageUtil.DecodeVsJpeg(saniObject.ThumbnailFileName, true))
                                     thumbnail = ImageUtil.ResizeImage(img, new Size(imageSize, imageSize), true);
                             }
@@ -361,7 +358,6 @@ namespace Priteza.Framework.Util
                             Image thumbnail = null;
                             try
                             {
-                                thumbnail = ImageUtil.DecodeVsJpeg(path, true);
                                 using (Image img = ImageUtil.DecodeVsJpeg(path, true))
                                     thumbnail = ImageUtil.ResizeImage(img, new Size(imageSize, imageSize), true);
                             }
