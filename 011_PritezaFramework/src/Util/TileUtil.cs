@@ -56,6 +56,9 @@ namespace Priteza.Framework.Util
           tile.VariationMaterials = RandomTileMaterialsSet.ConstructsOldVariationMaterials(tile.AdvancedMaterial, tile, true);
 
         PrepareMaterialForSerialization(tile.AdvancedMaterial);
+        if (tile.VariationMaterials != null)
+          foreach (Material variationMat in tile.VariationMaterials)
+            PrepareMaterialForSerialization(variationMat);
         PortableTile pt = new PortableTile(tile);
 
         FileStream s = File.Create(fileName);
