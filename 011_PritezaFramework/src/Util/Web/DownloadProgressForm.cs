@@ -91,10 +91,15 @@ namespace Priteza.Framework.Util.Web
 
                 DownloadFileCompleted = false;
                 Cancel = false;
+                DownloadError = null;
 
                 WebClient.DownloadFileAsync(uri, filePath);
                 m_progressBar.Style = ProgressBarStyle.Marquee;
                 ShowDialog();
+                if (DownloadError != null)
+                {
+                    filePath = string.Empty;
+                }
             }
             catch (Exception ex)
             {
@@ -122,8 +127,11 @@ namespace Priteza.Framework.Util.Web
 
         private Boolean DownloadFileCompleted { get; set; }
 
+        private Exception DownloadError { get; set; }
+
         public void OnWebClient_DownloadFileCompleted(object sender, AsyncCompletedEventArgs e)
         {
+            DownloadError = e.Error;
             DownloadCompleted();        
         }
 
