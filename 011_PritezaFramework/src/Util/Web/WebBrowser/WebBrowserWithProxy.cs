@@ -35,9 +35,9 @@ namespace Priteza.Framework.Util.Web.WebBrowser
             if (obj is InternetProxy)
             {
                 var proxy = obj as InternetProxy;
-                return Address.Equals(proxy.Address, StringComparison.OrdinalIgnoreCase)
-                && UserName.Equals(proxy.UserName, StringComparison.OrdinalIgnoreCase)
-                && Password.Equals(proxy.Password, StringComparison.Ordinal); //(case sensetive)
+                return string.Equals(Address, proxy.Address, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(UserName, proxy.UserName, StringComparison.OrdinalIgnoreCase)
+                && string.Equals(Password, proxy.Password, StringComparison.Ordinal); //(case sensetive)
             }
             return false;
         }
