@@ -100,7 +100,8 @@ namespace Priteza.Framework.Util.Web
                 var url = match.Groups[0].Value;
                 Uri fileLink = new Uri(url);
 
-                var path = Path.GetDirectoryName(fileLink.LocalPath.Substring(0, fileLink.LocalPath.IndexOf("\r"))).Replace("\\", "/");
+                var crIndex = fileLink.LocalPath.IndexOf("\r");
+                var path = Path.GetDirectoryName(crIndex >= 0 ? fileLink.LocalPath.Substring(0, crIndex) : fileLink.LocalPath).Replace("\\", "/");
 
                 if (!String.IsNullOrEmpty(path))
                 {
@@ -116,7 +117,8 @@ namespace Priteza.Framework.Util.Web
                 var url = match.Groups[0].Value.Replace("SourceURL:", "").Replace("file://localhost/", "");
                 Uri fileLink = new Uri(url);
 
-                var path = Path.GetDirectoryName(fileLink.LocalPath.Substring(0, fileLink.LocalPath.IndexOf("\r"))).Replace("\\", "/");
+                var crIndex = fileLink.LocalPath.IndexOf("\r");
+                var path = Path.GetDirectoryName(crIndex >= 0 ? fileLink.LocalPath.Substring(0, crIndex) : fileLink.LocalPath).Replace("\\", "/");
 
                 if (!String.IsNullOrEmpty(path))
                 {
@@ -294,6 +296,7 @@ namespace Priteza.Framework.Util.Web
           {
               return false;
           }
+          using (response)
           if (response.StatusCode == HttpStatusCode.OK || 
               response.StatusCode == HttpStatusCode.MovedPermanently || 
               response.StatusCode == HttpStatusCode.Found)
@@ -301,7 +304,7 @@ namespace Priteza.Framework.Util.Web
               if (response.ContentType.StartsWith("image", StringComparison.OrdinalIgnoreCase))
               {
                   using (Stream inputStream = response.GetResponseStream())
-                  using (Stream outputStream = File.OpenWrite(fileName))
+                  using (Stream outputStream = File.Create(fileName))
                   {
                       byte[] buffer = new byte[4096];
                       int bytesRead;
