@@ -931,7 +931,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 									bool flag10 = surface2.MainRegion.IsMaster && surface2 is PlaneSurface;
 									if (flag10)
 									{
-										bool both = Math.Abs(baseNormal * basePlane.GlobalPlane.Normal + 1.0) < 0.001;
+										bool both = Math.Abs(baseNormal * ((PlaneSurface)surface2).GlobalPlane.Normal + 1.0) < 0.001;
 										if (!both)
 										{
 											faces.Add(surface2.Face);
