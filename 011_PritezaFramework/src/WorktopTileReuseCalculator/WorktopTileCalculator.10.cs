@@ -105,7 +105,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 				if ( addedBackSplashRight ) {
 					prepend += backsplashRight.Bounds.Height + MARGIN;
 				}
-				var addedPerpLeft = perpLeft != null && tileHeight - prepend - MARGIN - perpLeft.Bounds.Height > 0;
+				var addedPerpLeft = addedBackSplashLeft && perpLeft != null && tileHeight - prepend - MARGIN - perpLeft.Bounds.Height > 0;
 				if ( addedPerpLeft ) {
 					var perpVisibleHeight = perpLeft.Bounds.Height + MARGIN;
 					prepend += perpVisibleHeight;
@@ -226,11 +226,11 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 					regionInitialVerticalPosition = 0;
 				}
 			}
-			var addPerpRight = perpRight != null && freeHeight - MARGIN - perpRight.Bounds.Height > 0;
+			var addPerpRight = addBacksplashRight && perpRight != null && freeHeight - MARGIN - perpRight.Bounds.Height > 0;
 			if ( addPerpRight ) {
 				freeHeight -= perpRight.Bounds.Height + MARGIN;
 			}
-			var addPerpLeft = perpLeft != null && regionInitialVerticalPosition + freeHeight - MARGIN - perpLeft.Bounds.Height > 0;
+			var addPerpLeft = addBacksplashLeft && perpLeft != null && regionInitialVerticalPosition + freeHeight - MARGIN - perpLeft.Bounds.Height > 0;
 			if ( addPerpLeft ) {
 				var height1 = perpLeft.Bounds.Height + MARGIN;
 				regionInitialVerticalPosition -= height1;
@@ -361,6 +361,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
 				// offcut.
 				at.PreConcatenate(tr);
 				shiftedOffcut.Transform = at;
+				shiftedOffcut.OriginTransform = freeTileOffcutB.OriginTransform;
 				freeTileOffcutB.AcceptorRegion.SetArea(freeTileOffcutBShape);
 				shiftedOffcut.SetAcceptorRegion(freeTileOffcutB.AcceptorRegion, freeTileOffcutBShape, shiftedArea, freeTileOffcutB.ApproximateArea);
 				reuseData.Offcuts.RemoveAt(i);
