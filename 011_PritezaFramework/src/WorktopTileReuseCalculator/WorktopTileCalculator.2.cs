@@ -38,9 +38,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         if (index != reuseDataList.Count - 1)
                         {
                             List<TileReuseDataHorizontal> followingData = new List<TileReuseDataHorizontal>();
-                            // The candidate list starts at the current index, so it includes the
-                            // current entry as well as every later entry in this region.
-                            for (int followingIndex = index; followingIndex < reuseDataList.Count; followingIndex++)
+                            // The candidate list starts after the current index, so it holds
+                            // every later entry in this region.
+                            for (int followingIndex = index + 1; followingIndex < reuseDataList.Count; followingIndex++)
                             {
                                 followingData.Add(reuseDataList[followingIndex]);
                             }
