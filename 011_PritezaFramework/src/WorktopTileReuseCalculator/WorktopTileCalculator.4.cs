@@ -101,6 +101,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                                     break;
                                 }
                             }
+                            else
+                            {
+                                lastOffcut = null;
+                            }
 
                             if (lastOffcut == null || data.PossibleOffcuts.Count == 0)
                             {
@@ -139,13 +143,13 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 
                         bool widthNeedsReduction = offcutBonds.Width - unitbounds.Width < -tolerance;
                         // The turned fit only compares the offcut width with the unit height. The
-                        // height check below still uses the unrotated unit height.
+                        // height check below also accepts the turned unit width.
                         bool fitsWithRotation = canBeRotated && !(offcutBonds.Width - unitbounds.Height < -tolerance);
 
                         bool canFit = !widthNeedsReduction || fitsWithRotation;
                         if (!canFit) continue;
 
-                        if (offcutBonds.Height - unitbounds.Height < -tolerance)
+                        if (offcutBonds.Height - unitbounds.Height < -tolerance && !(fitsWithRotation && offcutBonds.Height - unitbounds.Width >= -tolerance))
                         {
                             continue;
                         }
