@@ -135,7 +135,7 @@ namespace Priteza.MiroTo
                     PritezaMessageBox.Show(FrameworkStrings.REGION_3D_ERROR, PritezaMessageBoxTypes.Error);
                     return;
                 }
-                if (DxfRegionManager.GetRegions().Count > 1)
+                if (DxfRegionManager.GetRegions().Count > 0)
                 {
                     Get.UIManager.SetCurrentToolType(ToolTypes.CreateDxfRegion);
                 }

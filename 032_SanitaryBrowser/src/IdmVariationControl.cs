@@ -357,11 +357,14 @@ namespace SanitaryBrowser
         {
             using (FileStream fileStream = new FileStream(FileName, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                Size imageSize = Image.FromStream(fileStream, false, false).Size;
-                HR = Image.FromStream(fileStream, false, false).HorizontalResolution;
-                VR = Image.FromStream(fileStream, false, false).VerticalResolution;
-                W = imageSize.Width;
-                H = imageSize.Height;
+                using (Image image = Image.FromStream(fileStream, false, false))
+                {
+                    Size imageSize = image.Size;
+                    HR = image.HorizontalResolution;
+                    VR = image.VerticalResolution;
+                    W = imageSize.Width;
+                    H = imageSize.Height;
+                }
             }
         }
 

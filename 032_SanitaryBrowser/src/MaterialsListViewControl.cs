@@ -995,11 +995,14 @@ namespace SanitaryBrowser
             // elsewhere can still be measured.
             using (FileStream fs = new FileStream(textureFilePath, FileMode.Open, FileAccess.Read, FileShare.Read))
             {
-                Size si = System.Drawing.Image.FromStream(fs, false, false).Size;
-                imageDPIWidth = System.Drawing.Image.FromStream(fs, false, false).HorizontalResolution;
-                imageDPIHeight = System.Drawing.Image.FromStream(fs, false, false).VerticalResolution;
-                imageWidthPX = si.Width;
-                imageHeightPX = si.Height;
+                using (var image = System.Drawing.Image.FromStream(fs, false, false))
+                {
+                    Size si = image.Size;
+                    imageDPIWidth = image.HorizontalResolution;
+                    imageDPIHeight = image.VerticalResolution;
+                    imageWidthPX = si.Width;
+                    imageHeightPX = si.Height;
+                }
             }
         }
 

@@ -49,8 +49,8 @@ namespace Priteza.Framework.UI
             // set before any paint or colour property is used.
             LevelGraphic = new LevelGraphic2D();
             
-            // These three handlers are the only subscriptions this class makes to Updator. Dispose
-            // removes only the drag handlers, so these stay attached after disposal.
+            // These three handlers are the only subscriptions this class makes to Updator; Dispose
+            // removes them with the drag handlers.
             Updator.CurWall.Change += InvalidateOnCurrentObjectChanged;
             Updator.CurAperture.Change += InvalidateOnCurrentObjectChanged;
             Updator.CurFace.Change += InvalidateOnCurrentObjectChanged;
@@ -374,6 +374,10 @@ namespace Priteza.Framework.UI
             DragLeave -= DragDropHandler.DragLeave;
             DragDrop -= DragDropHandler.DragDrop;
 
+            Updator.CurWall.Change -= InvalidateOnCurrentObjectChanged;
+            Updator.CurAperture.Change -= InvalidateOnCurrentObjectChanged;
+            Updator.CurFace.Change -= InvalidateOnCurrentObjectChanged;
+
             base.Dispose(disposing);
         }
         
@@ -682,6 +686,10 @@ namespace Priteza.Framework.UI
             DragEnter -= DragDropHandler.DragEnter;
             DragLeave -= DragDropHandler.DragLeave;
             DragDrop -= DragDropHandler.DragDrop;
+
+            Updator.CurMural.Change -= InvalidateOnCurrentObjectChanged;
+            Updator.CurRoomObject.Change -= InvalidateOnCurrentObjectChanged;
+            Updator.CurFace.Change -= InvalidateOnCurrentObjectChanged;
 
             base.Dispose(disposing);
         }

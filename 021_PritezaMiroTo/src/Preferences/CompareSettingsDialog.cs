@@ -114,7 +114,7 @@ namespace Priteza.MiroTo.Preferences
                         string types = "";
                         // Each scope name is followed by a space, so a setting with two scopes
                         // shows text like "User Global ".
-                        foreach (PriteZaSettingsType type in item.SettingsTypes)
+                        foreach (PriteZaSettingsType type in item.SettingsTypes ?? new List<PriteZaSettingsType>())
                         {
                             types += type.ToString() + " ";
                         }

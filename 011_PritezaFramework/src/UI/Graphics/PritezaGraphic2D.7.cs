@@ -607,17 +607,20 @@ namespace Priteza.Framework.UI.Graphics
 				var r = hatchPath.GetBounds();
 
 				var rectangle = new Rectangle2D(r.X, r.Y, r.Width, r.Height);
-				// The clip intersects with the current one and is not restored here.
+				// The clip intersects with the current one and is restored after the fill.
+				var previousClip = graphic.Graphics.Clip;
 				graphic.Graphics.SetClip(new System.Drawing.Region(hatchPath), System.Drawing.Drawing2D.CombineMode.Intersect);
 
 				var b = GetTextureBrush();
 				// A missing image leaves the shape unfilled.
 				if (b == null)
 				{
+					graphic.Graphics.Clip = previousClip;
 					return;
 				}
 
 				graphic.Graphics.FillPath(b, hatchPath);
+				graphic.Graphics.Clip = previousClip;
 			}
 
 			protected System.Drawing.TextureBrush GetTextureBrush()
