@@ -7,7 +7,7 @@ namespace Program.Tests.PritezaFramework
 {
 	public class IesFileParserTests
 	{
-		private const string Sample =
+		internal const string Sample =
 			"IESNA:LM-63-2002\n" +
 			"[TEST] 1234\n" +
 			"[MANUFAC] Lamps Ltd\n" +
@@ -75,6 +75,40 @@ namespace Program.Tests.PritezaFramework
 			finally
 			{
 				File.Delete(file);
+			}
+		}
+	}
+
+	[Collection(FrameworkCollection.Name)]
+	public class IesLibraryManagerTests
+	{
+		/// <summary>
+		/// As at a first start: the user's first custom map is added while no custom folder, and so no
+		/// custom preview, exists yet.
+		/// </summary>
+		[Fact]
+		public void FirstCustomMapIsAddedWithoutACustomFolder()
+		{
+			string custom = Path.Combine(Get.PritezaSettings.IesFilesPath, "Custom");
+			string file = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName() + ".ies");
+			if (Directory.Exists(custom))
+				Directory.Delete(custom, true);
+			File.WriteAllText(file, IesFileParserTests.Sample);
+			try
+			{
+				IesLightMap map = IesFileParser.ReadIesFile(file);
+				IesLibraryManager.Instance.AddCustomMap(map);
+
+				Assert.Equal("Custom IES 1", map.Name);
+				Assert.Same(map, IesLibraryManager.Instance.GetIesMaps()[0]);
+				Assert.Null(IesLibraryManager.Instance.GetIesPreview(map));
+				Assert.True(File.Exists(Path.Combine(custom, "custom_Custom IES 1.ies")));
+			}
+			finally
+			{
+				File.Delete(file);
+				if (Directory.Exists(custom))
+					Directory.Delete(custom, true);
 			}
 		}
 	}

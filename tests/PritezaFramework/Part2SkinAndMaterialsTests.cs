@@ -1,4 +1,8 @@
+using System.Globalization;
 using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
 using Priteza.Framework.Materials;
 using Priteza.Framework.Skin.Controls;
 using Xunit;
@@ -21,6 +25,27 @@ namespace Program.Tests.PritezaFramework
 				Assert.Equal(5f, expanding.Maximum);
 				Assert.Equal(0f, truncating.SelectedValue);
 				Assert.Equal(1f, truncating.Maximum);
+			}
+		}
+
+		[Fact]
+		public void NumberSliderTakesATypedDotAsTheDecimalMarkWhereTheCultureUsesAComma()
+		{
+			CultureInfo culture = Thread.CurrentThread.CurrentCulture;
+			try
+			{
+				Thread.CurrentThread.CurrentCulture = new CultureInfo("de-DE");
+				using (NumberSlider slider = new NumberSlider { Minimum = 0f, Maximum = 100f })
+				{
+					((TextBox)typeof(NumberSlider).GetField("m_textBoxValueEditor", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(slider)).Text = "1.5";
+					typeof(NumberSlider).GetMethod("ParseText", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(slider, null);
+
+					Assert.Equal(1.5f, slider.SelectedValue);
+				}
+			}
+			finally
+			{
+				Thread.CurrentThread.CurrentCulture = culture;
 			}
 		}
 

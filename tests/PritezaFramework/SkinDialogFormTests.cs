@@ -1,10 +1,12 @@
 using System;
+using System.Drawing;
 using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Forms;
 using Priteza.Framework.Skin.Controls;
+using Priteza.Framework.Skin.Controls.AdvancedMenu;
 using Xunit;
 
 namespace Program.Tests.PritezaFramework
@@ -64,6 +66,19 @@ namespace Program.Tests.PritezaFramework
 			}
 		}
 
+		/// <summary>A spinner in metres, shown in centimetres, keeps its value when the box is left unedited.</summary>
+		[Fact]
+		public void MetreSpinnerKeepsItsValueWhenLeftUnedited()
+		{
+			using (NumericUpDownEx spinner = new NumericUpDownEx { UseUnitsFromSettings = false, UnitID = Unit.UnitID.m, MeasurementSystem = Unit.MeasurementSystem.Metric, Maximum = 100000 })
+			{
+				spinner.Value = 1500;
+				typeof(NumericUpDownEx).GetMethod("textBox_Numeric_Validated", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(spinner, new object[] { null, null });
+
+				Assert.Equal(1500m, spinner.Value);
+			}
+		}
+
 		/// <summary>The picture viewer opened on a picture its list does not hold shows a blank picture instead of failing.</summary>
 		[Fact]
 		public void SlideShowOpenedOnAPictureMissingFromItsListShowsABlank()
@@ -76,5 +91,46 @@ namespace Program.Tests.PritezaFramework
 				Assert.Equal("", Field<Control>(form, "m_labelPictureName").Text);
 			}
 		}
+
+		/// <summary>The main menu bar emptied after a paint takes the pointer over its old items without failing.</summary>
+		[Fact]
+		public void MainMenuEmptiedAfterAPaintTakesThePointerOverItsOldItems()
+		{
+			using (AdvancedMainMenu menu = new AdvancedMainMenu())
+			using (Bitmap picture = new Bitmap(200, 24))
+			using (Graphics g = Graphics.FromImage(picture))
+			{
+				menu.AddMenuItem("File", new ContextMenu());
+				menu.AddMenuItem("Edit", new ContextMenu());
+				Invoke(menu, "OnPaint", new PaintEventArgs(g, new Rectangle(0, 0, 200, 24)));
+				Rectangle edit = (Rectangle)menu.BoundsItems[1];
+
+				menu.RemoveMenuItem("Edit");
+				Invoke(menu, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, edit.X + 2, 5, 0));
+				menu.RemoveAllItems();
+				Invoke(menu, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 2, 5, 0));
+
+				Assert.Equal(-1, menu.IndexItem);
+			}
+		}
+
+		/// <summary>Moving the pointer over the skinned tab control raises MouseMove, not MouseEnter.</summary>
+		[Fact]
+		public void TabControlReportsAPointerMoveAsAMove()
+		{
+			using (AdvancedTabControl tabs = new AdvancedTabControl())
+			{
+				int moves = 0, enters = 0;
+				tabs.MouseMove += (s, e) => moves++;
+				tabs.MouseEnter += (s, e) => enters++;
+				Invoke(tabs, "OnMouseMove", new MouseEventArgs(MouseButtons.None, 0, 5, 5, 0));
+
+				Assert.Equal(1, moves);
+				Assert.Equal(0, enters);
+			}
+		}
+
+		private static void Invoke(Control control, string method, EventArgs e) =>
+			typeof(Control).GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(control, new object[] { e });
 	}
 }

@@ -3,11 +3,17 @@ using System.Linq;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
 using Priteza.Datamodel.Tiling;
+using Priteza.Framework;
 using Priteza.Framework.BorderSnapping;
 using Priteza.Framework.TileSnapping;
+using Priteza.Framework.UI.Tools;
+using Priteza.Framework.UI.Tools.Snaping;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
+using Priteza.Geom3D;
 using Xunit;
+using Tile = Priteza.Datamodel.Tiles.Tile;
+using Grid = Priteza.Framework.UI.Tools.Snaping.Grid;
 
 namespace Program.Tests.PritezaFramework
 {
@@ -64,6 +70,35 @@ namespace Program.Tests.PritezaFramework
 
 			Rectangle2D preview = helper.ConstructBorderPreviewShape(line, below, 8).GetBounds();
 			Assert.Equal(new[] { 0.0, -8, 100, 0 }, new[] { preview.MinX, preview.MinY, preview.MaxX, preview.MaxY });
+		}
+
+		[Fact]
+		public void ObjectLineNearAContourEdgeIsShiftedOntoIt()
+		{
+			Contour contour = new Contour(new Area(0, 0, 100, 100), new Line2DCollection { new Line2D(0, 0, 100, 0) });
+
+			SnapEntity entity;
+			Vector3D shift = contour.SnapLines(new Line2DCollection { new Line2D(10, 3, 50, 3) }, 5, false, out entity);
+
+			Assert.True(shift.Equals(new Vector3D(0, -3, 0), 1e-9), shift.ToString());
+		}
+
+		[Fact]
+		public void InCentreModeAPointNextToAGridNodeSnapsToTheNode()
+		{
+			ToolSnapModes snapMode = Get.UIManager.SnapMode;
+			try
+			{
+				Get.UIManager.SnapMode = ToolSnapModes.ToGrid | ToolSnapModes.ToGridCenter;
+				SnapEntity entity;
+				Point2D snapped = new Grid(10, Point2D.Zero).Transform(new Point2D(10.5, 19.6), 2, out entity);
+
+				Assert.Equal(new Point2D(10, 20), snapped);
+			}
+			finally
+			{
+				Get.UIManager.SnapMode = snapMode;
+			}
 		}
 	}
 }

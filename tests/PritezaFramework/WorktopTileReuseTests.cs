@@ -1,4 +1,6 @@
+using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.DraftElements.Dimensions;
 using Priteza.Datamodel.Regions;
@@ -39,6 +41,24 @@ namespace Program.Tests.PritezaFramework
 			Assert.Empty(reuse.PossibleOffcuts);
 			Assert.Equal(76, WorktopTileCalculator.GetAvailableOffcut(main, 76.05).Bounds.Y);
 			Assert.Null(WorktopTileCalculator.GetAvailableOffcut(main, 50));
+		}
+
+		[Fact]
+		public void AnOffcutIsFilledWithALaterPieceAndNotWithItsOwnOne()
+		{
+			// The first piece, 200 x 250, leaves a 397 x 300 strip left of its 600 x 300 slab; the
+			// second, 150 x 200, goes into that strip.
+			Tile tile = new Tile(1) { Width = 600, Height = 300 };
+			TileReuseDataHorizontal first = new TileReuseDataHorizontal(new TileRegion(tile, new Point2D(0, 0)) { Area = new Area(new Rectangle2D(0, 0, 200, 250)) }, new Rectangle2D(400, 0, 200, 300));
+			TileReuseDataHorizontal second = new TileReuseDataHorizontal(new TileRegion(tile, new Point2D(0, 0)) { Area = new Area(new Rectangle2D(0, 0, 150, 200)) }, new Rectangle2D(0, 0, 150, 200));
+			List<TileReuseDataHorizontal> region = new List<TileReuseDataHorizontal> { first, second };
+			WorktopTileCalculator calculator = new WorktopTileCalculator { TileReuseDataToSort = new Dictionary<uint, List<TileReuseDataHorizontal>>() };
+			typeof(WorktopTileCalculator).GetProperty("KitchenRegions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(calculator, new Dictionary<uint, List<TileReuseDataHorizontal>>());
+
+			typeof(WorktopTileCalculator).GetMethod("ReuseOffcutsInRegion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(calculator, new object[] { 1u, region });
+
+			Assert.Equal(new[] { first }, region);
+			Assert.Equal(new[] { 0d, 0d, 150d, 200d }, new[] { first.Offcuts.Single().Bounds.X, first.Offcuts.Single().Bounds.Y, first.Offcuts.Single().Bounds.Width, first.Offcuts.Single().Bounds.Height });
 		}
 
 		[Fact]
