@@ -419,11 +419,7 @@ namespace Priteza.Framework.Materials
                                 avatar = new System.Drawing.Bitmap(image);
                             }
                         }
-                        catch (System.IO.IOException ex)
-                        {
-                            Priteza.Framework.Diagnostics.ErrorManager.Report("MaterialTemplatesStorage::GetAvatar()", "", ex, string.Format("Cannot read file {0}.", fileName), true);
-                        }
-                        catch (System.ArgumentException ex)
+                        catch (System.Exception ex) when (ex is System.IO.IOException || ex is System.ArgumentException)
                         {
                             Priteza.Framework.Diagnostics.ErrorManager.Report("MaterialTemplatesStorage::GetAvatar()", "", ex, string.Format("Cannot read file {0}.", fileName), true);
                         }
