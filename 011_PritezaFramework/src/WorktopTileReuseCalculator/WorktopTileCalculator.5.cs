@@ -238,11 +238,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                             if (firstBounds.MaxX - secondBounds.X > -(margin + precision))
                             {
                                 var first = mainData.PossibleOffcuts[i].Bounds;
-                                // The merged width runs from the left piece's X to the right
-                                // piece's MaxX. With 10..50 and 52..80 the result is X 10, width
+                                // The merged width runs from the left piece's X to the larger
+                                // MaxX of the two. With 10..50 and 52..80 the result is X 10, width
                                 // 70, and the cut gap is absorbed into it.
-                                var rect = new Rectangle2D(Math.Min(firstBounds.X, secondBounds.X), firstBounds.Y, secondBounds.MaxX - firstBounds.X, Math.Max(firstBounds.Height, secondBounds.Height));
+                                var rect = new Rectangle2D(Math.Min(firstBounds.X, secondBounds.X), firstBounds.Y, Math.Max(firstBounds.MaxX, secondBounds.MaxX) - firstBounds.X, Math.Max(firstBounds.Height, secondBounds.Height));
                                 mainData.PossibleOffcuts[i] = new RectangleTileOffcut(rect, TileOffcutLocationTypes.TopLeft);
+                                firstBounds = mainData.PossibleOffcuts[i].Bounds;
                                 // The merged rectangle replaces entry i and entry j is removed.
                                 // count and j both step back, so the piece that slid into slot j
                                 // is still checked against the widened entry i.
@@ -254,8 +255,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                         else if (secondBounds.X < firstBounds.X && secondBounds.MaxX - firstBounds.X > -(margin + precision))
                         {
                             var first = mainData.PossibleOffcuts[i].Bounds;
-                            var rect = new Rectangle2D(Math.Min(firstBounds.X, secondBounds.X), firstBounds.Y, firstBounds.MaxX - secondBounds.X, Math.Max(firstBounds.Height, secondBounds.Height));
+                            var rect = new Rectangle2D(Math.Min(firstBounds.X, secondBounds.X), firstBounds.Y, Math.Max(firstBounds.MaxX, secondBounds.MaxX) - secondBounds.X, Math.Max(firstBounds.Height, secondBounds.Height));
                             mainData.PossibleOffcuts[i] = new RectangleTileOffcut(rect, TileOffcutLocationTypes.TopLeft);
+                            firstBounds = mainData.PossibleOffcuts[i].Bounds;
                             mainData.PossibleOffcuts.RemoveAt(j);
                             count--;
                             j--;
@@ -310,7 +312,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     SortUnitBoundsDescending(myList);
                     for (int k = 0; k < myList.Count; k++)
                     {
-                        if (myList[k].UnitBounds.Height <= key.Height)
+                        if (myList[k].UnitBounds.Height <= key.Height && myList[k].UnitBounds.Width <= key.Width)
                         {
                             return myList[k];
                         }
