@@ -338,6 +338,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 var v = tp.CreateTransformedArea(area);
                 result = new TileReuseDataHorizontal(reusableRegion, v.GetBounds(), false, true);
                 reusableRegion.SetArea(v);
+                reusableRegion.TiledRegion = worktopRegion.TiledRegion;
+                result.Transform = worktopRegion.Transform;
+                result.OriginTransform = worktopRegion.OriginTransform;
 
                 result.Offcuts.Clear();
                 result.PossibleOffcuts.Clear();
@@ -495,11 +498,12 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 if (initialWorktopRegion.TexturedRegion != null)
                     offcutMain.TexturedRegion = initialWorktopRegion.TexturedRegion;
 
+                reusableRegion.TiledRegion = initialWorktopRegion.TiledRegion;
                 offcutMain.SetAcceptorRegion(reusableRegion, v, tiledRegions[j].TileRegion.Area, tiledRegions[j].TileRegion.Area.CalculateArea());
                 tiledRegions[j].Offcuts.Add(offcutMain);
 
-                // The bounds are added to the first piece's UnitBounds, not to tiledRegions[j].
-                reuseData.UnitBounds.Add(v.GetBounds());
+                // The bounds are added to the UnitBounds of the piece that receives the offcut.
+                tiledRegions[j].UnitBounds.Add(v.GetBounds());
                 initialTilebounds = localSegment;
                 horizontalDistance -= minDist;
                 endMain = offcutMain;
