@@ -129,6 +129,10 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                 }
             }
 
+            if (mainTile == null)
+            {
+                return;
+            }
             // tHeight is always the short side of the slab and tWidth the long side. For example,
             // a 1400x3000 tile gives tHeight 1400 and tWidth 3000.
             double tHeight = Math.Min(mainTile.Height, mainTile.Width);
