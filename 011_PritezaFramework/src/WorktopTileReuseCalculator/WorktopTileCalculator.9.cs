@@ -310,7 +310,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                         if ( region is TiledRegion tiledRegion && tiledRegion.Area != null ) {
                             // With a tile given, only regions whose main tile has the same TileID
                             // match; a null tile accepts any tiled region.
-                            if( tile == null || tile.TileID == tiledRegion.TilingSchema.MainTile.TileID ) {
+                            if( tile == null || tile.TileID == tiledRegion.TilingSchema?.MainTile?.TileID ) {
                                 if( tiledRegion.Area.Contains( softStart ) || tiledRegion.Area.Contains(softEnd) || tiledRegion.Area.Contains( projectedMidlPoint ) ) {
                                     var bounds = region.Area.GetBounds();
                                     // Worktop ends are projected onto the bottom edge of the
