@@ -60,9 +60,9 @@ namespace Priteza.Framework.XmlSerializers
                     throw new ArgumentNullException();
                 }
 
-                // A bare file name gives an empty directory name, and CreateDirectory then throws.
-                // That exception is swallowed by the catch below.
-                if ( !Directory.Exists(Path.GetDirectoryName(filePath)) )
+                // A bare file name gives an empty directory name, so the file goes to the current
+                // directory and no directory is created.
+                if ( !String.IsNullOrEmpty(Path.GetDirectoryName(filePath)) && !Directory.Exists(Path.GetDirectoryName(filePath)) )
                     Directory.CreateDirectory(Path.GetDirectoryName(filePath));
 
                 // FileMode.Create truncates an existing template. If Serialize throws, the stream
