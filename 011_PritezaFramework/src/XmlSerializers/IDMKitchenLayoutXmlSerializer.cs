@@ -556,7 +556,7 @@ namespace Priteza.Framework.XmlSerializers
                         }
                         // Segment comes from the Location property; the width is matched to the
                         // stored segment length.
-                        double lenght = prop.Segment.Length;
+                        double lenght = prop.Segment?.Length ?? prop.RoomObject.Width;
                         // Width differences below 1 unit are ignored, e.g. width 600 against a
                         // segment of 600.4 keeps the catalogue width.
                         if (System.Math.Abs(prop.RoomObject.Width - lenght) >= 1) //Tolerance of 0.1 cm
