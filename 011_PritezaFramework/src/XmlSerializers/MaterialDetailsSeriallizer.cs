@@ -47,8 +47,7 @@ namespace Priteza.Framework.XmlSerializers
         /// </summary>
         private const int PropertyImageDescription = 37510;
         /// <summary>
-        /// Type code given to the written property item; the reader also accepts any item of this
-        /// type, whatever its id.
+        /// Type code given to the written property item.
         /// </summary>
         private const short PropertyTypeComment = 7;
         /// <summary>
@@ -484,9 +483,8 @@ namespace Priteza.Framework.XmlSerializers
             }
             String result = String.Empty;
             foreach (PropertyItem item in image.PropertyItems) {
-                // The first item that has the description id OR the comment type is taken, so an
-                // unrelated comment item ahead of it can hide the stored details.
-                if (item.Id == PropertyImageDescription || item.Type == PropertyTypeComment) {
+                // The first item that has the description id is taken.
+                if (item.Id == PropertyImageDescription) {
                     // Values shorter than the prefix are skipped; a value of exactly 8 bytes
                     // decodes to an empty string.
                     if (item.Value != null && item.Value.Length >= 8) {
