@@ -100,6 +100,9 @@ namespace Priteza.Framework.XmlSerializers
                 var files = Directory.GetFiles(Path.GetDirectoryName(filepath), filename + "_*.brd");
                 foreach (var file in files)
                 {
+                    // Only "<name>_<int region type>.brd" belongs to this composition.
+                    var suffix = Path.GetFileNameWithoutExtension(file).Substring(filename.Length + 1);
+                    if (!int.TryParse(suffix, out _)) continue;
                     File.Delete(file);
                 }
             }
