@@ -45,9 +45,9 @@ namespace ae
             {
                 foreach (var animationObjectPartGroup in animationObjectPartGroups)
                 {
-                    // This line reads AnimationProperties without a null check, unlike the
-                    // surrounding code.
-                    if (animationObjectPartGroup.AnimationProperties.AnimationPropertiesID == mapParentTransformableObject3DPart.Key)
+                    // Groups without AnimationProperties are skipped, as in the surrounding code.
+                    if (animationObjectPartGroup.AnimationProperties != null &&
+                        animationObjectPartGroup.AnimationProperties.AnimationPropertiesID == mapParentTransformableObject3DPart.Key)
                     {
                         alreadyAddedObjectPartGroups.Add(animationObjectPartGroup);
                     }
