@@ -41,14 +41,15 @@ namespace ae
                 if (selectedSaniMaterial != null && assingStringIDOfVariationGroup && objectPartGroup.VariationGroupID != 0)
                 {
                     string variationGroupStringId = dbManager.GetStringIDOfVariationGroup(objectPartGroup.VariationGroupID);
-                    // Returns from the whole method, not just this group. Later groups, modified
-                    // materials and dependent materials are all skipped.
-                    if (variationGroupStringId == null) { return; }
-                    SaniMaterial clonedSaniMaterial = selectedSaniMaterial.Clone();
-                    clonedSaniMaterial.Material.Name = variationGroupStringId;
-                    foreach (ObjectPart objectPart in objectPartGroup.ObjectParts)
+                    // A group without a string ID keeps the selected material without renaming.
+                    if (variationGroupStringId != null)
                     {
-                        objectPart.SaniMaterial = clonedSaniMaterial;
+                        SaniMaterial clonedSaniMaterial = selectedSaniMaterial.Clone();
+                        clonedSaniMaterial.Material.Name = variationGroupStringId;
+                        foreach (ObjectPart objectPart in objectPartGroup.ObjectParts)
+                        {
+                            objectPart.SaniMaterial = clonedSaniMaterial;
+                        }
                     }
                 }
                 // Caller-supplied overrides per part win over the selected material but not over
