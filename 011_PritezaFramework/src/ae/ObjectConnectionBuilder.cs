@@ -270,8 +270,9 @@ namespace ae
             var childObjectPartGroup = FindObjectPartGroup(allObjectPartGroups, internalObjectConnection.ObjectPartGroupID);
             if (childObjectPartGroup == null) { return false; }
 
-            // This lookup has no null guard, unlike the one above.
+            // Like the one above, this lookup may find nothing.
             var ObjectConnectionToObjectPartGroup = FindObjectPartGroup(variationObjectPartGroups, selectedGeometryObjectPartGroupVariationItem.ObjectPartGroupID);
+            if (ObjectConnectionToObjectPartGroup == null) { return false; }
             var selectedGeometryVariationItemObjectParts = ObjectConnectionToObjectPartGroup.ObjectParts;
             string uniqueName = "@ObjectPartGroupConnection-" + internalObjectConnection.ID;
             foreach (ObjectPart selectedGeometryVariationItemObjectPart in selectedGeometryVariationItemObjectParts)
