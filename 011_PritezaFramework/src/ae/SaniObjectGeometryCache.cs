@@ -11,7 +11,8 @@ namespace ae
 {
     /// <summary>
     /// Process-wide cache of built geometry keyed by brand, product and variant selection. Each
-    /// caller gets deep copies so it cannot change the cached data. The dictionaries have no locks.
+    /// caller gets deep copies so it cannot change the cached data. Access to the dictionaries is
+    /// guarded by a lock.
     /// </summary>
     class SaniObjectGeometryCache
     {
@@ -19,6 +20,7 @@ namespace ae
 
         Dictionary<string, CachedData> mapCachedData = new Dictionary<string, CachedData>();
         Dictionary<string, string> mapCachedDataRunnigThreads = new Dictionary<string, string>();
+        private readonly object cacheLock = new object();
         private SaniObjectGeometryCache() { }
         public static SaniObjectGeometryCache Instance
         {
@@ -41,45 +43,60 @@ namespace ae
 
             // If another thread is building the same key, this one polls every 20 ms for up to 60
             // seconds, then continues and may build the same key itself.
-            if (mapCachedDataRunnigThreads.ContainsKey(cachedData.hash))
+            bool isRunning;
+            lock (cacheLock) { isRunning = mapCachedDataRunnigThreads.ContainsKey(cachedData.hash); }
+            if (isRunning)
             {
                 //try for 1 minute
                 DateTime now = DateTime.Now;
+                string runningThreadId;
                 do
                 {
                     Task.Delay(20).Wait();
-                    if (!mapCachedDataRunnigThreads.ContainsKey(cachedData.hash)) { break; }
+                    lock (cacheLock)
+                    {
+                        if (!mapCachedDataRunnigThreads.TryGetValue(cachedData.hash, out runningThreadId)) { break; }
+                    }
                     if ((DateTime.Now - now).TotalSeconds > 60 * 1) { break; }
                 }
-                while (mapCachedDataRunnigThreads[cachedData.hash] != Thread.CurrentThread.ManagedThreadId.ToString()
+                while (runningThreadId != Thread.CurrentThread.ManagedThreadId.ToString()
                 );
             }
 
 
-            if (!mapCachedData.ContainsKey(cachedData.hash))
+            CachedData existing;
+            bool found;
+            lock (cacheLock)
             {
-                if (!mapCachedDataRunnigThreads.ContainsKey(cachedData.hash))
+                found = mapCachedData.TryGetValue(cachedData.hash, out existing);
+                if (!found && !mapCachedDataRunnigThreads.ContainsKey(cachedData.hash))
                 {
                     mapCachedDataRunnigThreads.Add(cachedData.hash, Thread.CurrentThread.ManagedThreadId.ToString());
                 }
+            }
+            if (!found)
+            {
 
                 try
                 {
                     // Evicts the entry with the oldest LastUsed. LastUsed is set when an entry is
                     // created and again on each hit.
-                    if (mapCachedData.Count > maxNumber)
+                    lock (cacheLock)
                     {
-                        string hashToRemove = mapCachedData.Keys.FirstOrDefault();
-                        CachedData last = mapCachedData[hashToRemove];
-                        foreach (var pair in mapCachedData)
+                        if (mapCachedData.Count > maxNumber)
                         {
-                            if (pair.Value.LastUsed < last.LastUsed)
+                            string hashToRemove = mapCachedData.Keys.FirstOrDefault();
+                            CachedData last = mapCachedData[hashToRemove];
+                            foreach (var pair in mapCachedData)
                             {
-                                last = pair.Value;
-                                hashToRemove = last.hash;
+                                if (pair.Value.LastUsed < last.LastUsed)
+                                {
+                                    last = pair.Value;
+                                    hashToRemove = last.hash;
+                                }
                             }
+                            mapCachedData.Remove(hashToRemove);
                         }
-                        mapCachedData.Remove(hashToRemove);
                     }
 
                     // The build runs on a pool thread but is waited on, so the call still blocks.
@@ -105,21 +122,24 @@ namespace ae
                     cachedData.Connections = objectConnections;
                     cachedData.OrderNumber = saniObject.OrderNumber;
                     // Guards against another thread having added the key after the check above.
-                    if (!mapCachedData.ContainsKey(cachedData.hash))
+                    lock (cacheLock)
                     {
-                        mapCachedData.Add(cachedData.hash, cachedData);
+                        if (!mapCachedData.ContainsKey(cachedData.hash))
+                        {
+                            mapCachedData.Add(cachedData.hash, cachedData);
+                        }
                     }
                 }
                 finally
                 {
                     // Releases the key even when the build throws, so waiting threads stop
                     // polling.
-                    mapCachedDataRunnigThreads.Remove(cachedData.hash);
+                    lock (cacheLock) mapCachedDataRunnigThreads.Remove(cachedData.hash);
                 }
             }
             else
             {
-                cachedData = mapCachedData[cachedData.hash];
+                cachedData = existing;
 
                 //send copies
                 List<TransformableObject3DPart> transformableObject3DParts = new List<TransformableObject3DPart>();
