@@ -79,12 +79,12 @@ namespace ah
             // least one is kept.
             if (columns == 0) columns = 1;
             if (rows == 0) rows = 1;
-            // Derived size subtracts the gap total from each cell, not the per-cell share, so with
-            // several columns cells come out smaller than an even fill.
-            if (cellWidth == 0.0) cellWidth = (innerLength - 2.0 * thickness) / columns - columnSpace * (columns - 1);
+            // Derived size subtracts each cell's share of the gap total, so the cells fill the
+            // inner area evenly.
+            if (cellWidth == 0.0) cellWidth = (innerLength - 2.0 * thickness - columnSpace * (columns - 1)) / columns;
             if (cellHeight == 0.0)
             {
-                cellHeight = (innerHeight - 2.0 * thickness) / rows - rowSpace * (rows - 1);
+                cellHeight = (innerHeight - 2.0 * thickness - rowSpace * (rows - 1)) / rows;
                 // A single row shorter than 20 is dropped and only the plate is returned.
                 if (cellHeight < 20.0 && rows == 1) return result;
             }
