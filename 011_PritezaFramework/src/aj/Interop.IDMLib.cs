@@ -332,8 +332,8 @@ namespace CommonClasses
         /// <summary>
         /// Builds a layout from an explicit list of cells, one Intermediate entry per cell, in list
         /// order. Exact names are compared with ==, so only those exact strings match. The "214"
-        /// branch instead matches any name ending in "214", and because it runs before the
-        /// "LSG60229-101" and "LSG60236-01" checks, it is tested ahead of them.
+        /// branch takes "LSG60214-01" and also any name ending in "214"; it runs before the
+        /// "LSG60229-101" and "LSG60236-01" checks, which no such name matches.
         /// </summary>
         private static IDMFrontDivisions FrontDivisionsForLSG(string modelname)
         {
@@ -349,7 +349,7 @@ namespace CommonClasses
             }
 
             //LSG60214-01
-            if (modelname.EndsWith("214"))
+            if (modelname == "LSG60214-01" || modelname.EndsWith("214"))
             {
                 return FrontDivisionsForSegments(new List<Intermediate>()
                     {
