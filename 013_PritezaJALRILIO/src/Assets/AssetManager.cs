@@ -80,7 +80,7 @@ namespace Priteza.JALRILIO.Assets
 
 		public IDisposable AllocateBumpMap(string name, float bumpFactor, out string key, bool isNormalMapCalculated = false)
 		{
-			key = name;
+			key = name + "_" + bumpFactor.ToString(CultureInfo.InvariantCulture);
 
 			AssetRecord assetRecord;
 			if(!m_recordsTable.TryGetValue(key, out assetRecord))
