@@ -244,9 +244,8 @@ namespace Priteza.JALRILIO.Core
             try
             {
                 // Cancels first so that Wait doesn't block on a long-running callback. A task that
-                // is still Created is not cancelled, and Wait would block until something starts
-                // it.
-                if (Status == RenderTaskStatus.Executing)
+                // is still Created is cancelled too, so it moves to Canceled and Wait returns.
+                if (Status == RenderTaskStatus.Executing || Status == RenderTaskStatus.Created)
                     m_syncToken.Cancel();
 
                 // Cancellation or a callback fault shows up here as AggregateException and is
