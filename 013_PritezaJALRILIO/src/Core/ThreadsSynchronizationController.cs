@@ -257,10 +257,10 @@ namespace Priteza.JALRILIO.Core
 						// while suspended is dropped by the continue.
 						frameBuildItem = GetFrameBuildItem(ref buildInProgressRenderView);
 
-						if(IsRenderingSuspended)
-							continue;
 						if(m_isShutdownRequested)
 							break;
+						if(IsRenderingSuspended)
+							continue;
 
 						if(frameBuildItem != null) {
 							// For a VR camera, the previous frame must finish rendering before
@@ -277,9 +277,8 @@ namespace Priteza.JALRILIO.Core
 						if(frameBuildItem == null) {
 							//Check if the render items queue is still not empty
 							//to avoid waking up the thread excessively.
-							if(m_buildItemsQueue.Count > 0) //Racing side effect allowed
-								GetFrameBuildItem(ref buildInProgressRenderView); //NOTE: Yet another dirty hack
-							ResetEvent(m_buildThread_IterationAllowed_ResetEvent, "m_buildThread_IterationAllowed_ResetEvent", operationBatch);
+							if(m_buildItemsQueue.Count == 0) //Racing side effect allowed
+								ResetEvent(m_buildThread_IterationAllowed_ResetEvent, "m_buildThread_IterationAllowed_ResetEvent", operationBatch);
 							continue;
 						}
 
@@ -420,14 +419,14 @@ namespace Priteza.JALRILIO.Core
 
 						frame = m_frame;
 
-						if(IsRenderingSuspended)
-							continue;
 						// Clearing frame keeps the finally from ending a frame that was never
 						// rendered.
 						if(m_isShutdownRequested) {
 							frame = null;
 							break;
 						}
+						if(IsRenderingSuspended)
+							continue;
 
 						EnsureRenderViewIsNotDisposed(frame.RenderView);
 
