@@ -58,8 +58,8 @@ namespace Priteza.JALRILIO.Glyph
 
             for (int i = 0; i < count; i++)
             {
-                // A newline resets the pen position, then still emits a quad and advances by its
-                // own lookup below.
+                // A newline resets the pen position, then still emits a quad but does not advance
+                // the pen.
                 if (text[i] == '\n')
                 {
                     lineOffsetX = 0;
@@ -110,7 +110,8 @@ namespace Priteza.JALRILIO.Glyph
                 texCoords[index] = uwv;
                 texIndexes[index] = cIndex.Page;
                 // Advance uses XAdvance only; the Kernings list is not applied here.
-                lineOffsetX += cIndex.XAdvance;
+                if (text[i] != '\n')
+                    lineOffsetX += cIndex.XAdvance;
             }
         }
     }
