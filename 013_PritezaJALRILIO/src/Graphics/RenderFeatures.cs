@@ -43,7 +43,7 @@ namespace Priteza.JALRILIO.Graphics
         Gui = (1 << 2),
 
         /// <summary>Indicates if console is enables.</summary>
-        Console = Gui | (1 << 4),
+        Console = Gui | (1 << 3),
 
         /// <summary>Default rendering features.</summary>
         Default = Lighting | PostProcess | Gui | PlaneReflection | ReflectionProbes | ScreenSpaceReflection | ShadowMaps | AmbientOcclusion | ReflectinDOF | HDR
