@@ -598,7 +598,9 @@ namespace Priteza.JALRILIO.Parameters
             if (ReferenceEquals(this, other))
                 return true;
 
-            return m_parameters.Equals(other.m_parameters);
+            return Name == other.Name
+                && m_parameters.Count == other.m_parameters.Count
+                && m_parameters.All(p => other.m_parameters.TryGetValue(p.Key, out Parameter o) && Equals(p.Value, o));
         }
 
         public override bool Equals(object obj)
@@ -617,7 +619,7 @@ namespace Priteza.JALRILIO.Parameters
         {
             var hashCode = 17;
             hashCode = hashCode * 23 + Name.GetHashCode();
-            hashCode = hashCode * 23 + m_parameters.GetHashCode();
+            hashCode = hashCode * 23 + m_parameters.Count;
             
             return hashCode;
         }
