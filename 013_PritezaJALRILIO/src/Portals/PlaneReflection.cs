@@ -34,11 +34,11 @@ namespace Priteza.JALRILIO.Portals
 
             if (indices == null)
             {
-                indices = new ushort[points.Length];
-                // The ushort counter limits the implied index list to 65535 points.
-                for (ushort i = 0; i < points.Length; ++i)
+                indices = new ushort[Math.Min(points.Length, ushort.MaxValue)];
+                // The implied index list holds at most 65535 points, as its indices are ushort.
+                for (int i = 0; i < indices.Length; ++i)
                 {
-                    indices[i] = i;
+                    indices[i] = (ushort)i;
                 }
             }
 
@@ -151,10 +151,10 @@ namespace Priteza.JALRILIO.Portals
 
             if (indices == null)
             {
-                indices = new ushort[points.Length];
-                for (ushort i = 0; i < points.Length; ++i)
+                indices = new ushort[Math.Min(points.Length, ushort.MaxValue)];
+                for (int i = 0; i < indices.Length; ++i)
                 {
-                    indices[i] = i;
+                    indices[i] = (ushort)i;
                 }
             }
 
