@@ -185,7 +185,7 @@ namespace Priteza.JALRILIO.Portals
             for (int i = 0; i < planeMirrors.Count; ++i)
             {
                 // 2.1. Skip normal level 2, if from mirror view
-                if ((parent.Kind == PortalTreeNodeKind.PlaneReflectionLevel1) && (Plane.Intersects(planeMirrors[i].ReflectionPlane, mirrorBSpheres[(int)parent.Reference]) != PlaneIntersectionType.Intersecting))
+                if ((parent.Kind == PortalTreeNodeKind.PlaneReflectionLevel1) && (Plane.Intersects(planeMirrors[(int)parent.Reference].ReflectionPlane, mirrorBSpheres[i]) == PlaneIntersectionType.Intersecting))
                     continue;
 
                 // 2.2. Skip if mirror not visible
