@@ -247,19 +247,30 @@ namespace Priteza.JALRILIO.Profiling
 		}
 
 		/// <summary>
-		/// Only the calling thread's stack is checked, yet all three stacks are popped when results
-		/// are built.
+		/// The calling thread's blocks must all be ended; the application thread may still hold
+		/// its dispatch block here. An empty stack on any thread means no results are built.
 		/// </summary>
 		private void EndFrame(FrameProfilingSession profilingSession)
 		{
+			if(!(this.IsEnabled && IsValid))
+			{
+				foreach(var stack in profilingSession.Stacks)
+				{
+					foreach(var activity in stack)
+						activity.Dispose();
+					stack.Clear();
+				}
+				LastResults = null;
+				return;
+			}
+
 			if(profilingSession.Stacks[IsolationThreadsHelper.GetIsolationThreadIndex()].Count > 1)
 			{
 				throw new InvalidOperationException("Not all activities are ended.");
 			}
 
-			// An empty stack is expected when profiling was off at BeginFrame, so results are
-			// cleared instead of throwing.
-			if(profilingSession.Stacks[IsolationThreadsHelper.GetIsolationThreadIndex()].Count < 1)
+			// With profiling on, an empty stack means the frame was not begun on that thread.
+			if(profilingSession.Stacks.Any(stack => stack.Count < 1))
 			{
 				if(this.IsEnabled && IsValid)
 					throw new InvalidOperationException("The fame is not begun.");
