@@ -111,8 +111,9 @@ namespace Priteza.JALRILIO.Scene
 
         public bool ProcessKeyPressed(Int32 keyCode, Char keyChar, Boolean control, Boolean alt, Boolean shift)
         {
-            // Any key press, including the history keys, resets the history cursor to -1 first.
-            m_moveHistoryIndex = -1;
+            // Any key press other than the history keys resets the history cursor to -1 first.
+            if (!KeyCodeUtil.IsUp(keyCode) && !KeyCodeUtil.IsDown(keyCode))
+                m_moveHistoryIndex = -1;
             var autoCompleting = false;
             try
             {
@@ -370,8 +371,8 @@ namespace Priteza.JALRILIO.Scene
         //Lists the commands (from top to bottom) that one has inserted when shift+down arrow key is preesed.
         private void MoveHistoryDown()
         {
-            // Because the cursor is reset to -1 on every key press, it is -1 here, so the first
-            // Down always shows the newest entry.
+            // After any non-history key press the cursor is -1, so the first Down shows the
+            // newest entry.
             if (m_inputHistory.Count > 0)
             {
                 m_moveHistoryIndex++;
@@ -419,7 +420,7 @@ namespace Priteza.JALRILIO.Scene
         /// <summary>
         /// -1 means not browsing history.
         /// </summary>
-        private int m_moveHistoryIndex;
+        private int m_moveHistoryIndex = -1;
         private readonly SortedDictionary<String, ConsoleCommand> m_commands;
 
         #endregion
