@@ -26,7 +26,7 @@ namespace Priteza.JALRILIO.Scene
         private BoundingSphere m_boundingSphere;
 
         /// <summary>
-        /// Kept in object space; CalculateBoundingBox transforms its two corners separately.
+        /// Kept in object space; CalculateBoundingBox transforms its eight corners.
         /// </summary>
         private BoundingBoxN<Float3> m_boundingBox;
 
@@ -145,13 +145,9 @@ namespace Priteza.JALRILIO.Scene
 
         public BoundingBoxN<Float3> CalculateBoundingBox(Float4x4 transform)
         {
-            // transform bb of mesh with instances world transform. to support scale we have to transform the min and max separately.
-            // we can not just use the instances scale for this, because the scale of this function is defined outside of the mesh.
-            var min = Float3.TransformCoordinate(m_boundingBox.Minimum, transform);
-            var max = Float3.TransformCoordinate(m_boundingBox.Maximum, transform);
-            // Only the two corners are transformed, so under rotation the result may not enclose
-            // the geometry and min may exceed max on some axis.
-            return new BoundingBoxN<Float3>(min, max);
+            // transform bb of mesh with instances world transform. all eight corners are transformed, so the
+            // result encloses the geometry under rotation and scale as well.
+            return m_boundingBox.Transform(transform);
         }
 
 
@@ -239,12 +235,12 @@ namespace Priteza.JALRILIO.Scene
 
             // hit point
             intersectionPoint = start + Float3.Multiply(dir, (float)t0);
-            // Combined with the segment offset along AB; this is the point the normal and the
+            // Projection of the hit point onto the line through A and B; this is the point the normal and the
             // range test below are based on.
-            var dist = (AB + Float3.Multiply(AB, (float)(Float3.Dot(AB, intersectionPoint - A) / ab2)));
+            var dist = (A + Float3.Multiply(AB, (float)(Float3.Dot(AB, intersectionPoint - A) / ab2)));
 
             // point of hit on cylinder inner
-            if ((dist - A).Length() + (B - dist).Length() > AB.Length())
+            if (Float3.Dot(AB, dist - A) >= 0 && Float3.Dot(AB, B - dist) >= 0)
             {
                 // Because normal is a by-value parameter, this assignment does not reach the
                 // caller.
