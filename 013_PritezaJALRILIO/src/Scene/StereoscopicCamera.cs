@@ -45,9 +45,9 @@ namespace Priteza.JALRILIO.Scene
                     break;
 
                 case 1:
-                    // Eye 1 sits at -2 * DepthAmount, so the eyes are 3 * DepthAmount apart and
-                    // not centered on Position.
-                    positionChased = Position - DepthAmount * relativeRight * 2f;
+                    // Eye 1 sits at -DepthAmount, so the eyes are 2 * DepthAmount apart and
+                    // centered on Position.
+                    positionChased = Position - DepthAmount * relativeRight;
                     break;
 
                 default:
