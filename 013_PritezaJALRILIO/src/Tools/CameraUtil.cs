@@ -167,13 +167,13 @@ namespace Priteza.JALRILIO.Tools
                 // This reduces the angle by the difference in polar angle between the reached
                 // height and minY, measured on the orbit radius. The second pass then lands at
                 // minY.
-                float myAngle = (float)(Math.Acos(newPosition.Y / radciu) - Math.Acos(minY / radciu));
-                angle -= myAngle;
+                float myAngle = (float)(Math.Acos((newPosition.Y - around.Y) / radciu) - Math.Acos((minY - around.Y) / radciu));
+                angle -= ca < 0 ? myAngle : -myAngle;
             }
 
             if (limited)
             {
-                newPosition = RotateAroundPoint(camera, around, 0, angle, out radciu);
+                newPosition = RotateAroundPoint(camera, around, 0, ca < 0 ? angle : -angle, out radciu);
             }
 
             camera.Position = newPosition;
