@@ -336,7 +336,7 @@ namespace Priteza.JALRILIO.Views
 
                 try
                 {
-                    this.Time.ElapsedEngineTime = 0.0f;
+                    this.Time.ElapsedEngineTime = (float) elapsedTimeFrame.TotalSeconds;
                     this.m_lastFrameElapsedEngineTime = elapsedTimeFrame;
                     // The scene sees total engine time as it was at the start of this frame; the
                     // delta is added afterwards.
