@@ -122,8 +122,11 @@ namespace Priteza.LorleRel.Remoting
                 {
                     // The host is told before this side unsubscribes and drops its channel, so the
                     // call still has a channel to travel over.
-                    m_sharedDocument.NotifyClientDisconnected();
-                    Unhandle(m_sharedDocument);
+                    if (m_sharedDocument != null)
+                    {
+                        m_sharedDocument.NotifyClientDisconnected();
+                        Unhandle(m_sharedDocument);
+                    }
                     ChannelServices.UnregisterChannel(m_channel);
                 }
             }
