@@ -109,10 +109,10 @@ namespace Priteza.LorleRel.Remoting
             string portName = channelNode.GetAttribute("portName", string.Empty);
             m_channelType = channelNode.GetAttribute("ref", string.Empty);
             
-            // The fallback reads "id" from the wellknown node, not from the channel node.
+            // The fallback reads "id" from the channel node.
             if (m_channelType == string.Empty)
             {
-                m_channelType = wellknownServerNode.GetAttribute("id", string.Empty);
+                m_channelType = channelNode.GetAttribute("id", string.Empty);
             }
             
             string remotingServerAdr = String.Format("{0}://{1}/{2}", m_channelType, portName, objectURI);
@@ -136,8 +136,11 @@ namespace Priteza.LorleRel.Remoting
                 // its channel.
                 if (m_channel != null && CheckChannelRegistered())
                 {
-                    m_sharedDocument.NotifyHostClosing();
-                    Unhandle(m_sharedDocument);
+                    if (m_sharedDocument != null)
+                    {
+                        m_sharedDocument.NotifyHostClosing();
+                        Unhandle(m_sharedDocument);
+                    }
                     ChannelServices.UnregisterChannel(m_channel);
                 }
             }
