@@ -156,7 +156,8 @@ namespace Priteza.LorleRel.Remoting
         {
             try
             {
-                // Close only frees the Process handle; it does not end the viewer process.
+                // Close only frees the Process handle, so the viewer process is ended first.
+                try { _viewerProcess.Kill(); } catch { }
                 _viewerProcess.Close();
             }
             catch
