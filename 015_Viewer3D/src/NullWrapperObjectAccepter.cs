@@ -110,12 +110,15 @@ namespace Viewer3D
                     {
                         Float3 coordinate = wrapperObject.Points[i];
                         Priteza.Geom3D.Point3DF coord = new Priteza.Geom3D.Point3DF(coordinate.X, coordinate.Y, coordinate.Z);
-                        // Normals are read by the same index as points, so this array needs at
-                        // least Points.Length entries.
-                        Float3 normal = wrapperObject.Normals[i];
-                        Priteza.Geom3D.Vector3DF normalVector = new Priteza.Geom3D.Vector3DF(normal.X, normal.Y, normal.Z);
                         geometryObject.Coords.Add(coord);
-                        geometryObject.Normals.Add(normalVector);
+                        // When present, normals are read by the same index as points, so this
+                        // array needs at least Points.Length entries.
+                        if (wrapperObject.HasNormals)
+                        {
+                            Float3 normal = wrapperObject.Normals[i];
+                            Priteza.Geom3D.Vector3DF normalVector = new Priteza.Geom3D.Vector3DF(normal.X, normal.Y, normal.Z);
+                            geometryObject.Normals.Add(normalVector);
+                        }
                         // When present, texture coordinates also need one entry per point.
                         if (wrapperObject.TexCoords != null)
                         {
