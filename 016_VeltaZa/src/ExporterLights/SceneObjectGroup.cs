@@ -429,8 +429,7 @@ namespace ExporterLights
                                         }
 
                                         // The as cast yields null when the parameter is missing or
-                                        // not a float, and then ToString below throws; the
-                                        // exception is reported by the catch for this descriptor.
+                                        // not a float, and then no bounds are passed.
                                         MaterialFloat boundsParameter =
                                             material.Parameters["intr_tile_chamfer_value"] as MaterialFloat;
 
@@ -440,7 +439,7 @@ namespace ExporterLights
                                             rsBumpFactor,
                                             out resourceKey,
                                             true,
-                                            new string[] { boundsParameter.ToString() });
+                                            boundsParameter != null ? new string[] { boundsParameter.ToString() } : Array.Empty<string>());
 
                                         parameters.SetParameter("BumpFactor", rsBumpFactor);
 
@@ -532,7 +531,7 @@ namespace ExporterLights
                 }
 
                 // make scene entity
-                string seName = "object_" + associatedObject?.InternalID;
+                string seName = associatedObject?.InternalID.ToString(CultureInfo.InvariantCulture) ?? string.Empty;
                 SceneEntity drawingObject = new SceneEntity(parameters, quad, quad, galmeRelMatrix, seName);
 
                 // add InternalID
@@ -560,8 +559,8 @@ namespace ExporterLights
                 drawingObject.IsEnabled = this.isVisible;
                 drawingObject.Parameters.SetParameter(IsT3DLOEntityParameterKey, wrapperObjects.Type == WrapperObjectType.Light); // used as marker to recognize tool 3D light object
 
-                // The name starts with "object_", so this parse fails and id stays 0; that id is
-                // used for the light map and the returned container.
+                // The name is the internal ID, so this parse yields it (0 when there is none); that
+                // id is used for the light map and the returned container.
                 int.TryParse(drawingObject.Name, out var id);
                 foreach (var item in wrapperObjects)
                 {
