@@ -221,7 +221,7 @@ namespace RenderingStyleSupport
     
     public void UpdateUI()
     {
-      this.Text= RenderingStringLookup.LookUpUiText( "RENDERING_STYLE", styleMode.Style.Name, parameterName );
+      textBoxName.Text= RenderingStringLookup.LookUpUiText( "RENDERING_STYLE", styleMode.Style.Name, parameterName );
     }
 	}
 }
