@@ -356,13 +356,13 @@ namespace VeltaZa.Exporter.EvdaNor
       #region Implementation of IRealTime3DExporter
 
       /// <summary>
-      /// The view is updated before the new color is stored, so the BackgroundAlpha flag reflects
-      /// the previous color until the next update.
+      /// The new color is stored before the view is updated, so the BackgroundAlpha flag reflects
+      /// the new color.
       /// </summary>
       public void UpdateBackgroundColor(Float4 backgroundColor)
       {
-         this.UpdateRenderViewOnDemand();
          this._backgroundColor = backgroundColor;
+         this.UpdateRenderViewOnDemand();
       }
 
       /// <summary>
@@ -3130,12 +3130,14 @@ namespace VeltaZa.Exporter.EvdaNor
       /// </summary>
       public void RemoveAllReflectionsProbes()
       {
-         // Iterates a copy of the values. The dictionary itself is not cleared, so
-         // AddReflectionProbe skips those probes afterwards.
+         // Iterates a copy of the values, then clears the dictionary, so AddReflectionProbe can
+         // add those probes again afterwards.
          foreach (SceneEntity probeEntity in new List<SceneEntity>(this._probesEntities.Values))
          {
             this._scene.Entities.Remove(probeEntity);
          }
+
+         this._probesEntities.Clear();
       }
 
       /// <summary>
