@@ -504,6 +504,18 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
             ApplyChange(settings);
         }
 
+        private void OnUseColorWeightingChanged(object sender, EventArgs e)
+        {
+            if (m_isInitialized)
+                return;
+
+            var settings = m_exporter.Settings.Antialiasing;
+
+            settings.TemporalAAUseTemporalColorWeighting = m_checkBoxUseColorWeighting.Checked;
+
+            ApplyChange(settings);
+        }
+
         /// <summary>
         /// With adaptive clamping on, the manual clamp mode is greyed out. The stored mode is left
         /// unchanged, so it comes back when adaptive clamping is turned off.
@@ -1011,6 +1023,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
             m_checkBoxUseColorWeighting.TabIndex = 3;
             m_checkBoxUseColorWeighting.Text = "Use Color Weighting";
             m_checkBoxUseColorWeighting.UseVisualStyleBackColor = true;
+            m_checkBoxUseColorWeighting.CheckedChanged += OnUseColorWeightingChanged;
             // 
             // m_numericBlendFactor
             // 
