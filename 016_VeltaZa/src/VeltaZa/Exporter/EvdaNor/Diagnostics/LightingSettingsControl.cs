@@ -140,6 +140,8 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 		private void updateLightingUI()
 		{
 			m_numericEnvironmentMultiplier.Value = (decimal)exporter.Settings.Lighting.EnvironmentMultiplier;
+			m_numericDistanceFadeMAD_X.Value = (decimal)exporter.Settings.Lighting.SunDistanceFadeMAD.X;
+			m_numericDistanceFadeMAD_Y.Value = (decimal)exporter.Settings.Lighting.SunDistanceFadeMAD.Y;
 		}
 
 		private void updateLightListUI()
