@@ -34,6 +34,12 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 
         protected override void OnClosing(CancelEventArgs e)
         {
+            FormClosingEventArgs closingArgs = e as FormClosingEventArgs;
+            if (closingArgs != null && closingArgs.CloseReason != CloseReason.UserClosing && closingArgs.CloseReason != CloseReason.None)
+            {
+                base.OnClosing(e);
+                return;
+            }
             // Closing only hides the form, so one instance can be shown again and keeps its text.
             e.Cancel = true;
             Hide();
