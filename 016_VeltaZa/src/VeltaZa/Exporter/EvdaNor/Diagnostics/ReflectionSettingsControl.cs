@@ -155,7 +155,7 @@ namespace VeltaZa.Exporter.EvdaNor.Diagnostics
 			m_numericCubeMapMaxQuantity.Value = m_exporter.Settings.Reflection.CubeMapMaxQuantity;
 			m_numericUpDownCubeMapReflectionMinRefl.Value = (decimal)m_exporter.Settings.Reflection.CubeMapReflectionMinRefl;
 			m_checkBoxCubeMapReflectionIsenabled.Checked = m_exporter.Settings.Reflection.CubeMapReflectionIsEnabled;
-			m_checkBoxCubeMapSuspendUpdating.Checked = m_exporter.SuspendShadowmapRefresh;
+			m_checkBoxCubeMapSuspendUpdating.Checked = m_exporter.SuspendCubemapRefresh;
 
             // Other
             m_numericUpDownEnvironmentInReflectionHighlightMutliplier.Value = (decimal)m_exporter.Settings.Reflection.EnvironmentInReflectionHighlightMutliplier;
