@@ -38,9 +38,9 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 			var color = this.circlePrimitive.Color.RemoveAlpha(Color.White).ToGalmeRelFloat4();
 			// A positive ArcLenght draws an arc; zero or a negative value draws a full circle.
 			if (this.circlePrimitive.ArcLenght > 0f)
-				points = LinesBuilder.CreateArc(this.circlePrimitive.Center.ToGalmeRelFloat3RightUpForward(),
+				points = LinesBuilder.CreateArc(up,
 					this.circlePrimitive.Normal.ToGalmeRelFloat3RightUpForward(), this.circlePrimitive.Radius, this.circlePrimitive.NumberSegments,
-					this.circlePrimitive.ArcCenter.ToGalmeRelFloat3RightUpForward(),this.circlePrimitive.ArcLenght);
+					up + (this.circlePrimitive.ArcCenter - this.circlePrimitive.Center).ToGalmeRelFloat3RightUpForward(),this.circlePrimitive.ArcLenght);
 			else
 				points = LinesBuilder.CreateCircle(up, this.circlePrimitive.Normal.ToGalmeRelFloat3RightUpForward(), this.circlePrimitive.Radius, this.circlePrimitive.NumberSegments);
 			colors = new Float4[points.Length];
