@@ -68,8 +68,8 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 				points[i*2 + 1] = new Float3(x2, 0f, y2);
 				colors[i*2 + 1] = color;
 			}
-			// This uses integer division, for example segmentCount 10 gives 2π/2 per step.
-			float alphaDelta = 2f * (float) Math.PI/ (segmentCount/4);
+			// The index i + 2 is even, so with this step the apex lines spread evenly round the ring.
+			float alphaDelta = 2f * (float) Math.PI/ (segmentCount*2);
 			for(int i = segmentCount*2;i < segmentCount*4 - 1;i+= 2)
 			{
 				float alpha1 = (i+2)*alphaDelta;
