@@ -186,9 +186,8 @@ namespace VeltaZa.Exporter.EvdaNor.Gui
 					}
 				}
 
-			// The count written is index + 1, so it is one more than the number of slots filled,
-			// for example 3 when two were filled.
-			MeshEntity.Parameters.SetParameter("UOCCMHS number", index + 1);
+			// The count written is the number of slots filled.
+			MeshEntity.Parameters.SetParameter("UOCCMHS number", index);
 
 			// Apply transform.
 			MeshEntity.Transform = this.geometryPrimitive.Transform != null ? this.geometryPrimitive.Transform.BuildMatrix().ToGalmeRelFloat4x4RightUpForward() : Float4x4.Identity;
