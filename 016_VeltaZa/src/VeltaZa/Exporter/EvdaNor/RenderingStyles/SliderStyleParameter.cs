@@ -98,7 +98,7 @@ namespace VeltaZa.Exporter.EvdaNor.RenderingStyles
     private static float RoundToStep( float value, float step )
     {
       int digits= 0;
-      for( float b= 1.0f / step; b > 1.0f; b/= 10 )
+      for( float s= step; digits < 7 && Math.Abs( s - (float)Math.Round( s ) ) > 1e-3f * s; s*= 10 )
         digits+= 1;
       return GalmeRel.MathF.Round( value, digits );
     }
