@@ -153,10 +153,13 @@ namespace VeltaZa.Core.Components
             // The new item is brought to the collection's state before it enters the list.
             if (m_lastMethod == ResourceMethod.Initialize || m_lastMethod == ResourceMethod.UnloadContent)
             {
+                Items[index].Dispose();
                 item.Initialize(m_manager);
             }
             else if (m_lastMethod == ResourceMethod.LoadContent)
             {
+                Items[index].OnUnloadContent();
+                Items[index].Dispose();
                 item.Initialize(m_manager);
                 item.OnLoadContent();
             }
