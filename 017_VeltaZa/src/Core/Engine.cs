@@ -434,7 +434,7 @@ namespace VeltaZa.Core
                         {
                             // OnUpdate sees TotalEngineTime from before this frame. The frame's
                             // time is added afterwards and reaches OnRender through DrawFrame.
-                            this.m_engineTime.ElapsedEngineTime = 0f;
+                            this.m_engineTime.ElapsedEngineTime = (float)elapsedAdjustedTime.TotalSeconds;
                             this.m_lastFrameElapsedEngineTime = elapsedAdjustedTime;
                             this.m_engineTime.TotalEngineTime = (float)this.m_totalEngineTime.TotalSeconds;
                             this.m_engineTime.IsRunningSlowly = false;
