@@ -262,7 +262,7 @@ namespace VeltaZa.Core.Rendering
                     m_supportedRtCubeTextureFormats = new List<Format>();
                     foreach (Format rtCubeTextureFormat in Enum.GetValues(typeof(Format)))
                     {
-                        if (Device.Direct3D.CheckDeviceFormat(m_manager.CurrentSettings.AdapterOrdinal, m_manager.CurrentSettings.DeviceType, m_manager.CurrentSettings.BackBufferFormat, Usage.None, ResourceType.CubeTexture, rtCubeTextureFormat))
+                        if (Device.Direct3D.CheckDeviceFormat(m_manager.CurrentSettings.AdapterOrdinal, m_manager.CurrentSettings.DeviceType, m_manager.CurrentSettings.BackBufferFormat, Usage.RenderTarget, ResourceType.CubeTexture, rtCubeTextureFormat))
                         {
                             m_supportedRtCubeTextureFormats.Add(rtCubeTextureFormat);
                         }
@@ -1315,11 +1315,12 @@ namespace VeltaZa.Core.Rendering
             Configuration.ThrowOnError = false;
 
             Surface targetSurface = null;
+            Surface backBuffer = null;
 
             try
             {
                 // Only swap chain 0 is read.
-                Surface backBuffer = this.Device.GetBackBuffer(0, backBufferIndex);
+                backBuffer = this.Device.GetBackBuffer(0, backBufferIndex);
                 // With exceptions off, a failed call can return without throwing, so Result.Last
                 // is checked after each call.
                 if (backBuffer == null || Result.Last.IsFailure)
@@ -1349,10 +1350,15 @@ namespace VeltaZa.Core.Rendering
             }
             finally
             {
-                // Only the target surface level is released here.
+                // The back buffer and target surface level references are released here.
                 if (targetSurface != null)
                 {
                     targetSurface.Dispose();
+                }
+
+                if (backBuffer != null)
+                {
+                    backBuffer.Dispose();
                 }
 
                 Configuration.ThrowOnError = originalConfigurationFlag;
@@ -1459,7 +1465,10 @@ namespace VeltaZa.Core.Rendering
             var surface = this.Device.GetRenderTarget(rtIndex);
             var surfaceDesc = surface.Description;
             var screenshot = new Texture(this.Device, surfaceDesc.Width, surfaceDesc.Height, 1, Usage.RenderTarget, surfaceDesc.Format, Pool.Default);
-            this.Device.StretchRectangle(surface, screenshot.GetSurfaceLevel(0), TextureFilter.None);
+            var screenshotLevel = screenshot.GetSurfaceLevel(0);
+            this.Device.StretchRectangle(surface, screenshotLevel, TextureFilter.None);
+            screenshotLevel.Dispose();
+            surface.Dispose();
             return screenshot;
         }
         
@@ -1469,14 +1478,17 @@ namespace VeltaZa.Core.Rendering
             // A default-pool destination is filled with a GPU stretch copy. Any other pool goes
             // through GetRenderTargetData, which needs a system-memory surface with the same size
             // and format as a non-multisampled source.
+            var screenshotLevel = screenshot.GetSurfaceLevel(0);
             if (screenshot.IsDefaultPool)
             {
-                this.Device.StretchRectangle(surface, screenshot.GetSurfaceLevel(0), TextureFilter.None);
+                this.Device.StretchRectangle(surface, screenshotLevel, TextureFilter.None);
             }
             else
             {
-                this.Device.GetRenderTargetData(surface, screenshot.GetSurfaceLevel(0));
+                this.Device.GetRenderTargetData(surface, screenshotLevel);
             }
+            screenshotLevel.Dispose();
+            surface.Dispose();
         }
 
         public Texture GrabScreenshot(int renderTargetIndex, int width, int height, out Format format)
@@ -1500,10 +1512,12 @@ namespace VeltaZa.Core.Rendering
             var screenshot = new Texture(this.Device, width, height, 1, Usage.Dynamic, desc.Format, Pool.SystemMemory);
             var screenshotSurface = screenshot.GetSurfaceLevel(0);
             this.Device.GetRenderTargetData(outputSurface, screenshotSurface);
+            screenshotSurface.Dispose();
             if (isMultisample)
             {
                 outputSurface.Dispose();
             }
+            surface.Dispose();
             // The source format is reported so the caller can interpret the returned pixels.
             format = desc.Format;
             return screenshot;
