@@ -238,9 +238,10 @@ namespace VeltaZa.Mediate
 
                             PerformRendering();
 
-                            device.StretchRectangle(device.GetRenderTarget(0), new Rectangle(0, 0, currentSideSize.Width,
-                                                                                             currentSideSize.Height), backBuffer,
-                                                    currentSideSize, TextureFilter.None);
+                            using (var sideTarget = device.GetRenderTarget(0))
+                                device.StretchRectangle(sideTarget, new Rectangle(0, 0, currentSideSize.Width,
+                                                                                  currentSideSize.Height), backBuffer,
+                                                        currentSideSize, TextureFilter.None);
                         }
                         catch (Direct3D9Exception ex)
                         {
@@ -268,9 +269,10 @@ namespace VeltaZa.Mediate
 
                             PerformRendering();
 
-                            device.StretchRectangle(device.GetRenderTarget(0), new Rectangle(0, 0, currentSideSize.Width,
-                                                                                             currentSideSize.Height), backBuffer,
-                                                    currentSideSize, TextureFilter.None);
+                            using (var sideTarget = device.GetRenderTarget(0))
+                                device.StretchRectangle(sideTarget, new Rectangle(0, 0, currentSideSize.Width,
+                                                                                  currentSideSize.Height), backBuffer,
+                                                        currentSideSize, TextureFilter.None);
                         }
                         catch (Direct3D9Exception ex)
                         {
@@ -351,7 +353,7 @@ namespace VeltaZa.Mediate
         /// <summary>
         /// Splits the frame into two eyes. E.g. side by side at 801x600: left is 400x600, right
         /// starts at x=400 and is 401x600, taking the odd pixel. Per-side aspect uses each eye's
-        /// rectangle; per-frame aspect uses right width over full height, 401/600.
+        /// rectangle; per-frame aspect uses full width over full height, 801/600.
         /// </summary>
         private static void GetStereoscopicSideSizeAndAspectRatio(int sideIndex, StereoMode mode, Float2 fullSize, out Rectangle sideRect,
                                                                   out float aspectRatio)
@@ -404,7 +406,7 @@ namespace VeltaZa.Mediate
                     break;
                 case StereoMode.SideBySideAspectRatioPerFrame:
                 case StereoMode.TopAndBottomAspectRatioPerFrame:
-                    aspectRatio = ((int)fullSize.X - halfWidth) / fullSize.Y;
+                    aspectRatio = fullSize.X / fullSize.Y;
                     break;
                 default:
                     throw new NotImplementedException();
