@@ -56,15 +56,15 @@ namespace VeltaZa.Mediate
         public ImageQuality ImageQuality
         {
             get { return m_imageQuality; }
-            // Changing quality resets the device with the new antialiasing level; this requires
-            // Initialize to have run, because SafeReset reads the multisample list.
+            // Changing quality resets the device with the new antialiasing level once Initialize
+            // has run, because SafeReset reads the multisample list; Initialize applies it otherwise.
             set
             {
                 if (m_imageQuality != value)
                 {
                     m_imageQuality = value;
 
-                    if (s_instance != null)
+                    if (s_instance != null && s_instance.IsInitialized)
                         s_instance.SafeReset();
                 }
             }
