@@ -85,7 +85,7 @@ namespace VeltaZa.Rendering
 		private AdvancedParameter m_gMaterial_ClampColorKoefParameter;
 
 		private readonly Dictionary<AdvancedEffectAttributes, Effect> m_effects = new Dictionary<AdvancedEffectAttributes, Effect>();
-		private readonly Dictionary<int, PassDescription> m_passDescriptionMap = new Dictionary<int, PassDescription>();
+		private readonly Dictionary<long, PassDescription> m_passDescriptionMap = new Dictionary<long, PassDescription>();
 		private readonly ResourceCollection<AdvancedParameter> m_parametersCollection = new ResourceCollection<AdvancedParameter>();
 
 		private readonly AdvancedParameter[] m_gLights_TypeParameters = new AdvancedParameter[MAX_LIGHTS];
@@ -968,17 +968,16 @@ namespace VeltaZa.Rendering
 		}
 
 		/// <summary>
-		/// Pass descriptions are cached per attribute set and pass index. Example: attributes 1
-		/// with pass 0 give key 397; with pass 1 the key is 397 XOR 397 = 0. Different pairs can
-		/// produce the same key, in which case a cached description for another pair is returned.
+		/// Pass descriptions are cached per attribute set and pass index. The attribute set fills
+		/// the upper 32 bits of the key and the pass index the lower 32 bits, so each pair has
+		/// its own key.
 		/// </summary>
 		public PassDescription GetPassDescription(int passIndex)
 		{
 			PassDescription result;
 
-			int attributes = (int)CurrentAttributes;
-			attributes *= 397;
-			attributes ^= passIndex * 397;
+			long attributes = (long)(int)CurrentAttributes << 32;
+			attributes |= (uint)passIndex;
 
 			if (!m_passDescriptionMap.TryGetValue(attributes, out result))
 			{
