@@ -217,6 +217,7 @@ namespace VeltaZa.Rendering.DrawingEffects
                     // emptied m_lastSize, so creation is tried again on the next frame.
                     if (Direct3D9Manager.IsOutOfVideoMemory(ex))
                     {
+                        mainRt.Dispose();
                         return;
                     }
                     throw;
@@ -293,7 +294,8 @@ namespace VeltaZa.Rendering.DrawingEffects
 			{
 				// This resolves the multisampled reflection into the texture that the blur and the
 				// mirror shader sample.
-				device.StretchRectangle(m_reflRt, m_reflTexture.GetSurfaceLevel(0), TextureFilter.None);
+				using (var reflSurface = m_reflTexture.GetSurfaceLevel(0))
+					device.StretchRectangle(m_reflRt, reflSurface, TextureFilter.None);
 			}
 
             // m_maxMatAmount stays 0 unless glossiness is enabled, so a plain reflection is never
@@ -330,7 +332,8 @@ namespace VeltaZa.Rendering.DrawingEffects
                 // Obtain multisampled data again
                 if (multisample)
                 {
-                    device.StretchRectangle(m_reflRt, m_reflTexture.GetSurfaceLevel(0), TextureFilter.None);
+                    using (var reflSurface = m_reflTexture.GetSurfaceLevel(0))
+                        device.StretchRectangle(m_reflRt, reflSurface, TextureFilter.None);
                 }
             }
 
@@ -339,6 +342,7 @@ namespace VeltaZa.Rendering.DrawingEffects
 
 			device.DepthStencilSurface = direct3d9Manager.ZBuffer;
 			device.SetRenderTarget(0, mainRt);
+			mainRt.Dispose();
 
             // Render mirror
             m_generation.AdvancedWrapper.SetStencilReflectionMap(m_reflTexture);
@@ -480,10 +484,12 @@ namespace VeltaZa.Rendering.DrawingEffects
                         if (mirror != null)
                         {
                             // A geometry change needs the plane input data rebuilt before the
-                            // plane is recalculated. Unlike a transform change, the mirror stays
-                            // registered here.
+                            // plane is recalculated. As with a transform change, the mirror is
+                            // taken out of the manager while its plane changes.
                             mirror.CalculateMirrorPlaneCalculationData(dr2.Points, dr2.Indices, dr2.Normals);
+                            m_mirrorManager.RemoveMirror(mirror.DrawingObject.ID);
                             mirror.RecalculateMirrorPlane();
+                            m_mirrorManager.AddMirror(mirror);
                         }
 					}
 					break;
