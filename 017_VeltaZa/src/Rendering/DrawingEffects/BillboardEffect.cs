@@ -49,14 +49,14 @@ namespace VeltaZa.Rendering.DrawingEffects
         }
 
         /// <summary>
-        /// The radius is half the diagonal of the unscaled quad, so the sphere holds the quad at
-        /// any rotation about QuadPosition. For a 100 x 100 quad the halves are 50 and 50, giving a
-        /// radius of about 70.7.
+        /// The radius is half the diagonal of the scaled quad, so the sphere holds the quad at
+        /// any rotation about QuadPosition. For a 100 x 100 quad at scale 1 the halves are 50 and 50,
+        /// giving a radius of about 70.7.
         /// </summary>
         public BoundingSphere GetBoundingSphereInWorldSpace(Camera camera)
         {
-            float halfWidth = QuadWidth / 2.0f;
-            float halfHeight = QuadHeight / 2.0f;
+            float halfWidth = QuadWidth * QuadScale / 2.0f;
+            float halfHeight = QuadHeight * QuadScale / 2.0f;
 
             var radius = (float)MathF.Sqrt(halfWidth * halfWidth + halfHeight * halfHeight);
 
@@ -332,14 +332,14 @@ namespace VeltaZa.Rendering.DrawingEffects
             // Two triangles from the four-vertex strip written in RecreateQuadGeometry.
             device.DrawPrimitives(PrimitiveType.TriangleStrip, 0, 2);
 
+            device.SetRenderState(RenderState.ZEnable, isZBufferEnabled);
+            device.SetRenderState(RenderState.Lighting, isLightingEnabled);
+            device.SetRenderState(RenderState.AlphaBlendEnable, isAlphaBlendEnabled);
+
             if (stagedTexture != null)
             {
                 // restore old texture states
                 device.SetTexture(0, null);
-
-                device.SetRenderState(RenderState.ZEnable, isZBufferEnabled);
-                device.SetRenderState(RenderState.Lighting, isLightingEnabled);
-                device.SetRenderState(RenderState.AlphaBlendEnable, isAlphaBlendEnabled);
 
                 device.SetTextureStageState(0, TextureStage.ColorOperation, ff_0_colorOp);
                 device.SetTextureStageState(0, TextureStage.ColorArgument0, ff_0_colorArg0);
@@ -394,8 +394,8 @@ namespace VeltaZa.Rendering.DrawingEffects
                     RotationAxis, KeepTextRightOrder, IsQuadAutoRotationEnabled);
             }
 
-            var hTarget = QuadWidth/2.0f;
-            var vTarget = QuadHeight/2.0f;
+            var hTarget = QuadWidth*QuadScale/2.0f;
+            var vTarget = QuadHeight*QuadScale/2.0f;
             var left = -hTarget;
             var right = hTarget;
             var top = vTarget;
@@ -525,6 +525,12 @@ namespace VeltaZa.Rendering.DrawingEffects
                 // Restore old render targets
                 manager.Device.SetRenderTarget(0, toClose0);
                 manager.Device.DepthStencilSurface = toClose1;
+                toClose0.Dispose();
+                if (toClose1 != null)
+                {
+                    toClose1.Dispose();
+                }
+                surface.Dispose();
 
                 // Generate mips for the texture
                 m_textTexture.GenerateMipSublevels();
