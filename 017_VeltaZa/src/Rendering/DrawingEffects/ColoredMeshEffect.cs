@@ -44,14 +44,22 @@ namespace VeltaZa.Rendering.DrawingEffects
         #region Private methods
 
         /// <summary>
-        /// The center goes through the full transformation, but the radius is taken from model
-        /// space as it is.
+        /// The center goes through the full transformation, and the radius is multiplied by the
+        /// largest axis scale of that transformation.
         /// </summary>
         private BoundingSphere GetBoundingSphereInWorldSpaceInternal()
         {
-            var center = Float3.TransformCoordinate(m_modelSpaceBoundingSphere.Center,
-                CalculateTransformation());
-            return new BoundingSphere(center, m_modelSpaceBoundingSphere.Radius);
+            var m = CalculateTransformation();
+            var center = Float3.TransformCoordinate(m_modelSpaceBoundingSphere.Center, m);
+            var scale = Math.Max(AxisLength(new Float3(1, 0, 0), m),
+                Math.Max(AxisLength(new Float3(0, 1, 0), m), AxisLength(new Float3(0, 0, 1), m)));
+            return new BoundingSphere(center, m_modelSpaceBoundingSphere.Radius * scale);
+        }
+
+        private static float AxisLength(Float3 axis, Float4x4 m)
+        {
+            var v = Float3.TransformNormal(axis, m);
+            return (float)Math.Sqrt(v.X * v.X + v.Y * v.Y + v.Z * v.Z);
         }
 
         #endregion
@@ -431,8 +439,10 @@ namespace VeltaZa.Rendering.DrawingEffects
             try
             {
                 // The face count is indices divided by three, for example 36 indices give 12
-                // faces.
-                m_mesh = new Mesh(device, m_indices.Length / 3, m_points.Length,
+                // faces. Without indices it is points divided by three.
+                m_mesh = new Mesh(device,
+                                m_indices.Length > 0 ? m_indices.Length / 3 : m_points.Length / 3,
+                                m_points.Length,
                                 flags, elements);
                 {
                     PositionColoredVertex[] vertices = new PositionColoredVertex[m_points.Length];
@@ -449,19 +459,23 @@ namespace VeltaZa.Rendering.DrawingEffects
                         m_mesh.UnlockVertexBuffer();
                     }
                 }
-                if (m_indices.Length > 0)
+                // Without indices the triangles take consecutive points, as DrawPrimitives draws
+                // them, so that picking finds them.
+                uint[] meshIndices = m_indices.Length > 0 ? m_indices
+                    : Enumerable.Range(0, m_points.Length / 3 * 3).Select(i => (uint)i).ToArray();
+                if (meshIndices.Length > 0)
                 {
                     using (var stream = m_mesh.LockIndexBuffer(LockFlags.NoSystemLock))
                     {
                         if (useManaged)
                         {
-                            stream.WriteRange(m_indices);
+                            stream.WriteRange(meshIndices);
                         }
                         else
                         {
                             // In the 16-bit path each index is narrowed to ushort. Any value above
                             // 65535 would wrap.
-                            var indices = Array.ConvertAll(m_indices,
+                            var indices = Array.ConvertAll(meshIndices,
                                 input =>
                                 {
                                     return (ushort)input;
