@@ -42,7 +42,7 @@ namespace VeltaZa.Rendering.DrawingEffects
         /// This is the circumradius of the triangle formed by the apex and a base diameter. With
         /// slant length L = sqrt(r² + h²), temp equals r·h and the radius equals L²/(2h). For
         /// example, r = 3 and h = 4 give L = 5, temp = 12 and radius = 25·6/48 = 3.125. The sphere
-        /// is centered on BasePoint.
+        /// is centered on the axis, at that radius from ApexPoint towards BasePoint.
         /// </summary>
         private BoundingSphere GetBoundingSphereInWorldSpaceInternal()
         {
@@ -51,7 +51,8 @@ namespace VeltaZa.Rendering.DrawingEffects
             var diameter = BaseRadius * 2;
             var temp = diameter / 2 * MathF.Sqrt(originalRadius * originalRadius - diameter * diameter / 4);
             var radius = originalRadius * diameter * originalRadius / (4 * temp);
-            return new BoundingSphere(BasePoint, radius);
+            var center = ApexPoint + Float3.Multiply((BasePoint - ApexPoint).Normalize(), radius);
+            return new BoundingSphere(center, radius);
         }
 
         private AxisAlignedBoundingBox CalculateAabb()
