@@ -449,9 +449,9 @@ namespace VeltaZa.Rendering.DrawingEffects {
             // Converting hitDistance to float for the multiplication may lose precision on long
             // rays.
             Float3 ip = start + Float3.Multiply(dir, (float)hitDistance);
-            Float3 H = (AB + Float3.Multiply(AB, (float)((Float3.Dot(AB, ip - A)) / ab2)));
+            Float3 H = (A + Float3.Multiply(AB, (float)((Float3.Dot(AB, ip - A)) / ab2)));
             var h = H - A;
-            if ((h.Length() + (B - H).Length()) > AB.Length()) {
+            if (Float3.Dot(h, AB) >= 0 && Float3.Dot(B - H, AB) >= 0) {
                 normal = ip - H;
                 normal = normal.Normalize();
                 t = hitDistance;
