@@ -83,9 +83,9 @@ namespace VeltaZa.Rendering.DrawingEffects {
                 Float4x4.Multiply(ref wv, ref proj, out wvp);
 
                 float halfFov = m_generation.SceneGraph.Camera.AngleOfView / 2;
-                // The sphere is already in world space, yet it is moved through world*view, so the
-                // world transform is applied to it a second time.
-                Float3 centerInViewSpace = Float3.TransformCoordinate(box.Center, wv);
+                // The sphere is already in world space, so only the view transform moves it into
+                // view space.
+                Float3 centerInViewSpace = Float3.TransformCoordinate(box.Center, view);
                 float distanceToCenter = centerInViewSpace.Length();
                 // Distance to the sphere's nearest side, times tan(fov/2), gives roughly the
                 // half-height of the view at that depth.
@@ -107,7 +107,9 @@ namespace VeltaZa.Rendering.DrawingEffects {
                 }
                 // The render-target size, not the viewport size, sets the quad size, so the passes
                 // cover the whole target.
-                var sd = m_graphicsDeviceManager.Direct3D9.Device.GetRenderTarget(0).Description;
+                SlimDX.Direct3D9.SurfaceDescription sd;
+                using (var renderTarget = m_graphicsDeviceManager.Direct3D9.Device.GetRenderTarget(0))
+                    sd = renderTarget.Description;
 
                 foreach (SasParameter p in m_effect.Parameters) {
                     switch (p.Name) {
