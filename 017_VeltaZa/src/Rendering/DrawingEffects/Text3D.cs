@@ -39,7 +39,10 @@ namespace VeltaZa.Rendering.DrawingEffects
             {                
                 base.ForeColor = value;
                 // The colour is copied into the mesh material so the next draw picks it up.
-                this.m_meshMaterial.Color = Float4.FromArgb(value.ToArgb());
+                if (this.m_meshMaterial != null)
+                {
+                    this.m_meshMaterial.Color = Float4.FromArgb(value.ToArgb());
+                }
             }
         }
 
