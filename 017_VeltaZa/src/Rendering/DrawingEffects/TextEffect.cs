@@ -19,6 +19,7 @@ namespace VeltaZa.Rendering.DrawingEffects
         protected GraphicsDeviceManager m_graphicsDeviceManager;
         private readonly int m_shiftX;
         private readonly int m_shiftY;
+        private readonly bool m_useTextRectangle;
         private string m_text;
 
         #endregion
@@ -123,8 +124,11 @@ namespace VeltaZa.Rendering.DrawingEffects
             m_text = text;
             LocalFont = localFont;
 
-            // This rectangle is only kept until the first draw, because PerformDraw still lays
-            // text out from TextPosition, which defaults to TopLeft here.
+            m_shiftX = shiftX;
+            m_shiftY = shiftY;
+            m_useTextRectangle = true;
+
+            // This rectangle is kept for drawing; PerformDraw does not lay it out from TextPosition.
             TextRectangle = new Rectangle(rect.X + shiftX, rect.Y + shiftY, rect.Width, rect.Height);
         }
 
@@ -204,9 +208,10 @@ namespace VeltaZa.Rendering.DrawingEffects
 
         protected virtual void PerformDraw()
         {
-            // Runs on every draw so the layout follows viewport size changes; it replaces any
-            // rectangle given to the constructor and any TextFormat set from outside.
-            UpdateTextRectangleAndFormatByPosition();
+            // For effects created from a position, runs on every draw so the layout follows
+            // viewport size changes; it replaces any TextFormat set from outside.
+            if (!m_useTextRectangle)
+                UpdateTextRectangleAndFormatByPosition();
         }
 
         private void UpdateTextRectangleAndFormatByPosition()
