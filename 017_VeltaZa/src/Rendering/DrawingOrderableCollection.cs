@@ -102,8 +102,8 @@ namespace VeltaZa.Rendering
                 {
                     int res = values[Items[j]];
                     int random = values[val];
-                    // A strict comparison, so items with equal keys keep their insertion order.
-                    if (res < random)
+                    // Equal keys also stop the shift, so items with equal keys keep their insertion order.
+                    if (res <= random)
                     {
                         break;
                     }
