@@ -85,6 +85,7 @@ namespace VeltaZa.Rendering.Sas
             base.Begin( sceneGraph, drawingObject );
 
             Effect.Begin( FX.None );
+            Effect.End();
         }
 
         #region Overrides
