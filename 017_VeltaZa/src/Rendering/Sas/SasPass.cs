@@ -67,13 +67,9 @@ namespace VeltaZa.Rendering.Sas
 
                 using ( SlimDX.Direct3D9.EffectHandle annotationHandle = m_effect.Effect.GetAnnotation( handle, "Script" ) )
                 {
-                    // A pass with no Script annotation leaves Script null, and the call after this
-                    // block then throws NullReferenceException.
-                    if ( annotationHandle != null )
-                    {
-                        string scriptString = m_effect.Effect.GetString( annotationHandle );
-                        Script = SasParser.GetCommandOwnerScript( m_effect, this, scriptString );
-                    }
+                    // A pass with no Script annotation gets an empty script.
+                    string scriptString = (annotationHandle == null) ? String.Empty : m_effect.Effect.GetString( annotationHandle );
+                    Script = SasParser.GetCommandOwnerScript( m_effect, this, scriptString );
                 }
             }
 
