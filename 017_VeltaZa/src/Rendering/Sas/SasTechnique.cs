@@ -107,9 +107,8 @@ namespace VeltaZa.Rendering.Sas
 
             using ( SlimDX.Direct3D9.EffectHandle annotationHandle = m_effect.Effect.GetAnnotation( Handle, "Script" ) )
             {
-                // No null check here: a technique without a Script annotation fails inside
-                // GetString.
-                string scriptString = m_effect.Effect.GetString( annotationHandle );
+                // A technique without a Script annotation gets an empty script.
+                string scriptString = (annotationHandle == null) ? String.Empty : m_effect.Effect.GetString( annotationHandle );
                 Script = SasParser.GetCommandOwnerScript( m_effect, this, scriptString );
             }
 
