@@ -140,12 +140,22 @@ namespace VeltaZa.Rendering.ScreenSpace
          Device device = m_generation.GraphicsDeviceManager.Direct3D9.Device;
 
          // Color is always copied from the back buffer, with or without MSAA.
-         device.StretchRectangle(m_generation.BackBuffer, Color.GetSurfaceLevel(0), TextureFilter.None);
+         using (Surface colorLevel = Color.GetSurfaceLevel(0))
+         {
+            device.StretchRectangle(m_generation.BackBuffer, colorLevel, TextureFilter.None);
+         }
 
          if (m_isMsaaUsed)
          {
-            device.StretchRectangle(PositionRt, Position.GetSurfaceLevel(0), TextureFilter.None);
-            device.StretchRectangle(NormalRt, Normal.GetSurfaceLevel(0), TextureFilter.None);
+            using (Surface positionLevel = Position.GetSurfaceLevel(0))
+            {
+               device.StretchRectangle(PositionRt, positionLevel, TextureFilter.None);
+            }
+
+            using (Surface normalLevel = Normal.GetSurfaceLevel(0))
+            {
+               device.StretchRectangle(NormalRt, normalLevel, TextureFilter.None);
+            }
          }
       }
 
@@ -163,13 +173,10 @@ namespace VeltaZa.Rendering.ScreenSpace
       /// </summary>
       public void Dispose()
       {
-         // Only the MSAA targets are disposed here; in the non-MSAA case they are surface levels
-         // of the textures.
-         if (m_isMsaaUsed)
-         {
-            PositionRt.Dispose();
-            NormalRt.Dispose();
-         }
+         // The targets are disposed in both cases; in the non-MSAA case they are surface level
+         // references of the textures.
+         PositionRt.Dispose();
+         NormalRt.Dispose();
 
          Color.Dispose();
          Position.Dispose();
