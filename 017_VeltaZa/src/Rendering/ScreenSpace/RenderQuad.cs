@@ -283,21 +283,21 @@ namespace VeltaZa.Rendering.ScreenSpace
 
         private void InternalFlipVertical()
         {
-            // Swapping corners 0 and 3, and then 1 and 2, exchanges opposite corners. That is a
-            // 180-degree turn of the texture coordinates, not a pure vertical mirror.
+            // Swapping corners 0 and 1, and then 3 and 2, exchanges bottom and top corners on each
+            // side. That is a pure vertical mirror of the texture coordinates.
             var tmpTu = m_vertices[0].Tu;
             var tmpTv = m_vertices[0].Tv;
 
-            m_vertices[0].Tu = m_vertices[3].Tu;
-            m_vertices[0].Tv = m_vertices[3].Tv;
-            m_vertices[3].Tu = tmpTu;
-            m_vertices[3].Tv = tmpTv;
+            m_vertices[0].Tu = m_vertices[1].Tu;
+            m_vertices[0].Tv = m_vertices[1].Tv;
+            m_vertices[1].Tu = tmpTu;
+            m_vertices[1].Tv = tmpTv;
 
-            tmpTu = m_vertices[1].Tu;
-            tmpTv = m_vertices[1].Tv;
+            tmpTu = m_vertices[3].Tu;
+            tmpTv = m_vertices[3].Tv;
 
-            m_vertices[1].Tu = m_vertices[2].Tu;
-            m_vertices[1].Tv = m_vertices[2].Tv;
+            m_vertices[3].Tu = m_vertices[2].Tu;
+            m_vertices[3].Tv = m_vertices[2].Tv;
             m_vertices[2].Tu = tmpTu;
             m_vertices[2].Tv = tmpTv;
         }
