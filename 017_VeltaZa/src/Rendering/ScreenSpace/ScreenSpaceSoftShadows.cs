@@ -317,6 +317,9 @@ namespace VeltaZa.Rendering.ScreenSpace
          int pointLightsCount = 0;
          int spotLightsCount = 0;
 
+         m_pointLights.Clear();
+         m_spotLights.Clear();
+
          foreach (ShadowMap shadowMap in m_advancedGeneration.ShadowMapManager.ShadowMaps)
          {
             // Directional lights share the spot path and its counter. Lights of any other type are
