@@ -193,7 +193,8 @@ namespace VeltaZa.Rendering.ShadowMap
 						// written are kept.
 						if (renderTargetTexture != mapTexture)
 						{
-							device.SetRenderTarget(0, mapTexture.GetSurfaceLevel(0));
+							using (var mapSurface = mapTexture.GetSurfaceLevel(0))
+								device.SetRenderTarget(0, mapSurface);
 							renderTargetTexture = mapTexture;
 							device.Clear(SlimDX.Direct3D9.ClearFlags.Target | SlimDX.Direct3D9.ClearFlags.ZBuffer, 0, 1.0f, 0);
 						}
@@ -225,6 +226,9 @@ namespace VeltaZa.Rendering.ShadowMap
 				this.m_wrapper.ObsessiveAttributes = AdvancedEffectAttributes.Unknown;
 				device.SetRenderTarget(0, prevRenderTarget);
 				device.DepthStencilSurface = prevDepthStencilSurface;
+				prevRenderTarget.Dispose();
+				if (prevDepthStencilSurface != null)
+					prevDepthStencilSurface.Dispose();
 				m_graphicsDeviceManager.Direct3D9.ColorWriteEnable = SlimDX.Direct3D9.ColorWriteEnable.All;
 
 				if (box != null)
