@@ -564,9 +564,8 @@ namespace VeltaZa.Rendering
                 
                 texture.IsStatic = true;
                 m_textures.Add(texture);
-                // This holder starts with a count of 0, unlike the other getters, which return a
-                // count of 1.
-                m_texturesUsageCounter.Add(texture, 0);
+                // This holder starts with a count of 1, like the other getters.
+                m_texturesUsageCounter.Add(texture, 1);
                 return texture;
             }
         }
@@ -725,14 +724,22 @@ namespace VeltaZa.Rendering
                             int length = (int) texdesc.Data.Length;
                             byte[] array = new byte[length];
                             texdesc.Data.ReadRange(array, 0, length);
+                            // The height surface has 3 bytes per pixel in R8G8B8, or 4 where the
+                            // loader gave another format; rows are Pitch bytes apart.
+                            SlimDX.Direct3D9.SurfaceDescription desc = offsetTex.GetLevelDescription(0);
+                            int pixelSize = desc.Format == Format.R8G8B8 ? 3 : 4;
                             if (isInvert)
                             {
-                                for (int i = 0; i < length; i += 4)
+                                for (int y = 0; y < desc.Height; y++)
                                 {
-                                    // Only the first byte of each 4-byte group is inverted. For
-                                    // example, 200 becomes 55, so a height is mirrored as 255
-                                    // minus the height.
-                                    array[i] = (byte) (255 - array[i]);
+                                    for (int x = 0; x < desc.Width; x++)
+                                    {
+                                        // Only the first byte of each pixel is inverted. For
+                                        // example, 200 becomes 55, so a height is mirrored as 255
+                                        // minus the height.
+                                        int i = y*texdesc.Pitch + x*pixelSize;
+                                        array[i] = (byte) (255 - array[i]);
+                                    }
                                 }
                                 texdesc.Data.Seek(0, SeekOrigin.Begin);
                                 texdesc.Data.Write(array, 0, 4);
@@ -743,7 +750,6 @@ namespace VeltaZa.Rendering
                             // unlocks offsetTex only if an exception struck while it was still
                             // locked.
                             passed = true;
-                            SlimDX.Direct3D9.SurfaceDescription desc = offsetTex.GetLevelDescription(0);
 
                             normalTex = new Texture(device, desc.Width, desc.Height, 0,
                                                                 SlimDX.Direct3D9.Usage.AutoGenerateMipMap,
@@ -755,20 +761,25 @@ namespace VeltaZa.Rendering
                             Texture.ComputeNormalMap(normalTex, offsetTex, 0, SlimDX.Direct3D9.Channel.Red, factor);
                             SlimDX.DataRectangle rowRead = normalTex.LockRectangle(0, SlimDX.Direct3D9.LockFlags.None);
 
-                            // The same byte length as the height surface is read. This relies on
-                            // both surfaces using the same number of bytes for the same size.
-                            byte[] dataRead = new byte[length];
-                            rowRead.Data.ReadRange(dataRead, 0, length);
-                            byte[] dataWrite = new byte[length];
-                            for (int i = 0; i < length; i+= 4)
+                            // The normal map is read with its own length and addressed per row,
+                            // 4 bytes per pixel, and the height surface with its own pixel size.
+                            int normalLength = (int) rowRead.Data.Length;
+                            byte[] dataRead = new byte[normalLength];
+                            rowRead.Data.ReadRange(dataRead, 0, normalLength);
+                            byte[] dataWrite = new byte[normalLength];
+                            for (int y = 0; y < desc.Height; y++)
                             {
-                                dataWrite[i] = dataRead[i];
-                                dataWrite[i + 1] = dataRead[i + 1];
-                                dataWrite[i + 2] = dataRead[i + 2];
-                                // The normal map keeps its first three bytes per group. The fourth
-                                // byte carries the height byte from the source, after any
-                                // inversion.
-                                dataWrite[i + 3] = array[i];
+                                for (int x = 0; x < desc.Width; x++)
+                                {
+                                    int i = y*rowRead.Pitch + x*4;
+                                    dataWrite[i] = dataRead[i];
+                                    dataWrite[i + 1] = dataRead[i + 1];
+                                    dataWrite[i + 2] = dataRead[i + 2];
+                                    // The normal map keeps its first three bytes per group. The fourth
+                                    // byte carries the height byte from the source, after any
+                                    // inversion.
+                                    dataWrite[i + 3] = array[y*texdesc.Pitch + x*pixelSize];
+                                }
                             }
                             rowRead.Data.Seek(0, SeekOrigin.Begin);
                             rowRead.Data.WriteRange(dataWrite);
@@ -916,14 +927,17 @@ namespace VeltaZa.Rendering
         public void ExitDeferredResourcesDisposingMode()
         {
             // The flag is cleared before the sweep, so later RemoveTexture calls dispose
-            // immediately again. This method takes no lock itself.
+            // immediately again. The sweep runs under the counter lock.
             m_isDeferredResourcesDisposingMode = false;
 
-            // The loop runs backwards because RemoveHolderIfNotUsed can remove the current element
-            // from m_textures. Going forwards would skip the item that shifts into slot i.
-            for (int i = m_textures.Count - 1; i >= 0; i--)
+            lock (m_texturesUsageCounter)
             {
-                RemoveHolderIfNotUsed(m_textures[i]);
+                // The loop runs backwards because RemoveHolderIfNotUsed can remove the current element
+                // from m_textures. Going forwards would skip the item that shifts into slot i.
+                for (int i = m_textures.Count - 1; i >= 0; i--)
+                {
+                    RemoveHolderIfNotUsed(m_textures[i]);
+                }
             }
         }
 
