@@ -42,7 +42,8 @@ namespace VeltaZa.Scene {
         /// </summary>
         public Camera() {
             // Leaves m_needUpdateProjection false, so ProjectionMatrix returns identity until a
-            // projection setter (AngleOfView, Near, Far, AspectRatio, Offset) marks it dirty.
+            // projection setter (AngleOfView, Near, Far, AspectRatio, Offset, Width, Height,
+            // Projection, Reversed) marks it dirty.
             ResetView();
             m_projectionMatrix = Float4x4.Identity;
         }
@@ -239,9 +240,8 @@ namespace VeltaZa.Scene {
         /// </summary>
         /// <value>The width.</value>
         public float Width {
-            // Does not mark the projection dirty; a new width takes effect only after some other
-            // projection setter runs.
-            set { m_width = value; }
+            // Marks the projection dirty so the new width applies on the next read.
+            set { m_width = value; m_needUpdateProjection = true; }
             get { return m_width; }
         }
 
@@ -250,7 +250,7 @@ namespace VeltaZa.Scene {
         /// </summary>
         /// <value>The height.</value>
         public float Height {
-            set { m_height = value; }
+            set { m_height = value; m_needUpdateProjection = true; }
             get { return m_height; }
         }
 
@@ -259,9 +259,8 @@ namespace VeltaZa.Scene {
         /// </summary>
         /// <value>The projection.</value>
         public ProjectionType Projection {
-            // Does not mark the projection dirty either; switching type alone leaves the old
-            // matrix cached.
-            set { m_projection = value; }
+            // Marks the projection dirty so switching type rebuilds the matrix on the next read.
+            set { m_projection = value; m_needUpdateProjection = true; }
             get { return m_projection; }
         }
 
@@ -270,7 +269,7 @@ namespace VeltaZa.Scene {
         /// </summary>
         /// <value>The reversed.</value>
         public bool Reversed {
-            set { m_reversed = value; }
+            set { m_reversed = value; m_needUpdateProjection = true; }
             get { return m_reversed; }
         }
 
@@ -554,12 +553,12 @@ namespace VeltaZa.Scene {
                 alter = true;
                 // Reduces the angle by the polar-angle difference between the computed height and
                 // minY, so the recomputed position lands at minY.
-                double angle1 = Math.Acos(pos1.Y / r) - Math.Acos(minY / r);
-                angle -= (float)(angle1);
+                double angle1 = Math.Acos((pos1.Y - around.Y) / r) - Math.Acos((minY - around.Y) / r);
+                angle -= (dot < 0) ? (float)(angle1) : -(float)(angle1);
             }
             if (alter) {
-                // Recomputed with +angle regardless of which sign was used in the first pass.
-                pos1 = RotateAroundPoint(m_position, around, 0, angle, out r);
+                // Recomputed with the same sign that was used in the first pass.
+                pos1 = RotateAroundPoint(m_position, around, 0, (dot < 0) ? angle : -angle, out r);
             }
             m_position = pos1;
 
