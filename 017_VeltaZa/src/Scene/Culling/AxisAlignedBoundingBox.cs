@@ -135,12 +135,12 @@ namespace VeltaZa.Scene.Culling
 			get { return new AxisAlignedBoundingBox(); }
 		}
 		/// <summary>
-		/// Every bound is float.MaxValue, so min equals max on each axis and the box is a single
-		/// point at the far corner of float range.
+		/// Min bounds are float.MinValue and max bounds are float.MaxValue, so the box spans the
+		/// whole float range on each axis.
 		/// </summary>
 		public static AxisAlignedBoundingBox Absolute
 		{
-			get { return new AxisAlignedBoundingBox(float.MaxValue,float.MaxValue,float.MaxValue,float.MaxValue,float.MaxValue,float.MaxValue); }
+			get { return new AxisAlignedBoundingBox(float.MinValue,float.MinValue,float.MinValue,float.MaxValue,float.MaxValue,float.MaxValue); }
 		}
 
 		#endregion
