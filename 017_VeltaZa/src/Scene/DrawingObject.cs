@@ -111,9 +111,10 @@ namespace VeltaZa.Scene {
             }
             set {
                 m_points = value;
-                // The model-space sphere follows the points; the cached world-space box is not
-                // cleared here.
+                // The model-space sphere follows the points; the cached world-space box is
+                // cleared so it is rebuilt from them.
                 m_modelSpaceBoundingSphere = BoundingSphere.FromPoints(Points);
+                m_worldSpaceBoundingBox = null;
             }
         }
 
