@@ -30,7 +30,7 @@ namespace VeltaZa.Scene
                 {
                     object oldValue = m_position;
                     m_position = value;
-                    NotifyChanges(ChangeKind.Light_Position, m_position, oldValue);
+                    NotifyChanges(ChangeKind.Light_Position, oldValue, m_position);
                 }
             }
         }
