@@ -140,11 +140,20 @@ namespace VeltaZa.Scene
 
                 FillVertices(points, normals, texCoords, result.m_mesh, vertexType);
 
-                // This tests for null, not hasIndexes, so an empty array still locks the index
-                // buffer and writes nothing.
-                if (indexes != null)
+                // Without indexes the index buffer gets sequential entries, so each triangle uses
+                // three consecutive vertices.
+                if (hasIndexes)
                 {
                     FillIndexes(indexes, result.m_mesh);
+                }
+                else
+                {
+                    ushort[] sequential = new ushort[polygonsCount * 3];
+                    for (int i = 0; i < sequential.Length; ++i)
+                    {
+                        sequential[i] = (ushort)i;
+                    }
+                    FillIndexes(sequential, result.m_mesh);
                 }
                 result.IsValid = true;
             }
@@ -195,9 +204,18 @@ namespace VeltaZa.Scene
 
                 FillVertices(points, normals, texCoords, result.m_mesh, vertexType);
 
-                if (indexes != null)
+                if (hasIndexes)
                 {
                     FillIndexes(indexes, result.m_mesh);
+                }
+                else
+                {
+                    uint[] sequential = new uint[polygonsCount * 3];
+                    for (int i = 0; i < sequential.Length; ++i)
+                    {
+                        sequential[i] = (uint)i;
+                    }
+                    FillIndexes(sequential, result.m_mesh);
                 }
                 result.IsValid = true;
             }
@@ -527,7 +545,7 @@ namespace VeltaZa.Scene
                     int offset1 = activeElements.Count > 1 ? activeElements[1].Offset - activeElements[0].Offset : 0;
                     int offset2 = activeElements.Count > 2 ? activeElements[2].Offset - activeElements[1].Offset : 0;
 
-                    int tailOffset = m_mesh.BytesPerVertex - offset - offset1 - offset2 - 12;
+                    int tailOffset = m_mesh.BytesPerVertex - offset - offset1 - offset2 - (activeElements[activeElements.Count - 1].Usage == DeclarationUsage.TextureCoordinate ? 8 : 12);
 
                     try
                     {
@@ -551,7 +569,7 @@ namespace VeltaZa.Scene
 
                             if (activeElements.Count > 1)
                             {
-                                stream.Seek((long)offset1, SeekOrigin.Current);
+                                stream.Seek((long)(offset1 - (activeElements[0].Usage == DeclarationUsage.TextureCoordinate ? 8 : 12)), SeekOrigin.Current);
 
                                 switch (activeElements[1].Usage)
                                 {
@@ -568,7 +586,7 @@ namespace VeltaZa.Scene
 
                                 if (activeElements.Count > 2)
                                 {
-                                    stream.Seek((long)offset1, SeekOrigin.Current);
+                                    stream.Seek((long)(offset2 - (activeElements[1].Usage == DeclarationUsage.TextureCoordinate ? 8 : 12)), SeekOrigin.Current);
 
                                     switch (activeElements[2].Usage)
                                     {
