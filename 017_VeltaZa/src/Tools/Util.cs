@@ -576,9 +576,9 @@ namespace VeltaZa.Tools
         /// <returns>The result of calculation.</returns>
         public static Float4 ChangeIntensity(Float4 c1, Float4 c2)
         {
-            // The Float4 constructor's argument order is not shown here, so this passes A, R, G, B
-            // in that order. ChangeIntensity with a scalar passes them the same way.
-            return new Float4(c1.A * c2.A, c1.R * c2.R, c1.G * c2.G, c1.B * c2.B);
+            // This passes R, G, B, A, the order the Float4 constructor takes. ChangeIntensity
+            // with a scalar passes them the same way.
+            return new Float4(c1.R * c2.R, c1.G * c2.G, c1.B * c2.B, c1.A * c2.A);
         }
 
         /// <summary>
@@ -589,7 +589,7 @@ namespace VeltaZa.Tools
         /// <returns>Result of calculation</returns>
         internal static Float4 ChangeIntensity(Float4 color4, float intencity)
         {
-            return new Float4(color4.A * intencity, color4.R * intencity, color4.G * intencity, color4.B * intencity);
+            return new Float4(color4.R * intencity, color4.G * intencity, color4.B * intencity, color4.A * intencity);
         }
 
         public static int CalculateEdgeLenght(AxisAlignedBoundingBox aabb, int maxLength)
@@ -712,9 +712,9 @@ namespace VeltaZa.Tools
                 case Format.A8R8G8B8:
                     return PixelFormat.Format32bppArgb;
                 case Format.R5G6B5:
-                    // R5G6B5 is mapped to the 555 GDI format, so the green channel is read with 5
-                    // bits instead of 6.
-                    return PixelFormat.Format16bppRgb555;
+                    // R5G6B5 is mapped to the 565 GDI format, so the green channel keeps its 6
+                    // bits.
+                    return PixelFormat.Format16bppRgb565;
                 default:
                     // Any other format throws, so callers must pass only these three.
                     throw new NotImplementedException();
@@ -973,8 +973,8 @@ namespace VeltaZa.Tools
                 // orthonormal.
                 lookAt = -Float3.Cross(axisTwo, axisOne);
 
-                // The camera's up vector is used as the up row, not rotationAxis.
-                result = Util.CreateBillboardMatrix(axisTwo, camera.UpVector, lookAt, position);
+                // rotationAxis is used as the up row.
+                result = Util.CreateBillboardMatrix(axisTwo, axisOne, lookAt, position);
             }
 
             return result;
