@@ -164,13 +164,11 @@ namespace GalmeRel
         [Pure]
         private static float Overlap(float minA, float maxA, float minB, float maxB)
         {
-            // Touching intervals overlap by zero. Nested intervals give more than the smaller
-            // length; for example [0,10] against [2,3] gives 8.
+            // Touching intervals overlap by zero. Nested intervals give the smaller length; for
+            // example [0,10] against [2,3] gives 1.
             if (Intersect1(minA, maxA, minB, maxB, 0f))
             {
-                if (minA < minB)
-                    return maxA - minB;
-                return maxB - minA;
+                return Math.Min(maxA, maxB) - Math.Max(minA, minB);
             }
             return 0f;
         }
@@ -246,7 +244,7 @@ namespace GalmeRel
                 float aMax = Maximum[i];
                 float bMin = other.Minimum[i];
                 float bMax = other.Maximum[i];
-                var inter = Intersect2(aMin, aMax, bMin, bMax);
+                var inter = new Range<float>(Math.Max(aMin, bMin), Math.Min(aMax, bMax));
                 // A reversed range means the boxes are disjoint on this axis, and then result is
                 // left at its default.
                 if (inter.Min > inter.Max)
