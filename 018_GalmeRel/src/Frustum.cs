@@ -182,12 +182,10 @@ namespace GalmeRel
             var corners = bb.GetCorners();
             var distances = new List<float[]>(corners.Length);
 
-            // The loop runs MAX_PLANES times, so it reads corners zero to five of what GetCorners
-            // returns.
-            for (int i = 0; i < MAX_PLANES; i++)
+            // The loop reads every corner that GetCorners returns.
+            for (int i = 0; i < corners.Length; i++)
             {
-                // IsPointInside stops at the first failing plane, so later entries in tempResult
-                // stay zero.
+                // IsPointInside fills every entry of tempResult with that plane's distance.
                 if (IsPointInside(corners[i], out float[] tempResult))
                 {
                     inCount++;
@@ -197,25 +195,29 @@ namespace GalmeRel
 
             switch (inCount)
             {
-                // With no corner fully inside, Disjoint is returned when some corner has every
-                // recorded distance negative.
+                // With no corner fully inside, Disjoint is returned when every corner lies
+                // behind the same plane.
                 case 0:
                 {
-                    foreach (float[] distance in distances)
+                    for (int p = 0; p < MAX_PLANES; p++)
                     {
-                        // The negated comparisons also make NaN distances count as negative.
-                        if (!(distance[0] >= 0) &&
-                            !(distance[1] >= 0) &&
-                            !(distance[2] >= 0) &&
-                            !(distance[3] >= 0) &&
-                            !(distance[4] >= 0) &&
-                            !(distance[5] >= 0))
+                        bool allBehind = true;
+                        foreach (float[] distance in distances)
+                        {
+                            // The comparison also makes NaN distances count as negative.
+                            if (distance[p] >= 0)
+                            {
+                                allBehind = false;
+                                break;
+                            }
+                        }
+                        if (allBehind)
                             return ContainmentType.Disjoint;
                     }
                     return ContainmentType.Intersects;
                 }
-                // Contains is returned only when all six tested corners lie inside.
-                case MAX_PLANES:
+                // Contains is returned only when all corners lie inside.
+                case int n when n == corners.Length:
                     return ContainmentType.Contains;
                 default:
                     return ContainmentType.Intersects;
@@ -336,17 +338,18 @@ namespace GalmeRel
         /// </summary>
         public bool IsPointInside(Float3 point, out float[] distances)
         {
-            // Stops at the first failing plane, so entries after it stay zero.
+            // Fills the distance to every plane, even after a failing one.
             distances = new float[6];
+            bool inside = true;
             for (var i = 0; i < MAX_PLANES; i++)
             {
                 distances[i] = m_planes[i].Distance(point);
                 if (distances[i] <= 0)
                 {
-                    return false;
+                    inside = false;
                 }
             }
-            return true;
+            return inside;
         }
 
         /// <summary>
