@@ -158,7 +158,7 @@ namespace GalmeRel
             var plane = new Plane(vertex1, vertex2, vertex3);
             if (Intersects(ray, plane, out distance))
             {
-                var intersection = ray.Origin + (ray.Direction * distance);
+                var intersection = ray.Origin + (ray.Direction.Normalize() * distance);
 
                 var v0 = vertex3 - vertex1;
                 var v1 = vertex2 - vertex1;
