@@ -88,8 +88,14 @@ namespace GalmeRel
                 (float)(P3.Z + mub * P43.Z));
 
             // When the lines cross, Pb-Pa is close to zero, which the LineN constructor rejects by
-            // throwing.
-            return new LineN<Float3>(Pa, Pb - Pa);
+            // throwing, so the common perpendicular of both lines is used as the direction then.
+            var dir = Pb - Pa;
+            if (dir.LengthSquared() < epsilon)
+                dir = new Float3(
+                    P21.Y * P43.Z - P21.Z * P43.Y,
+                    P21.Z * P43.X - P21.X * P43.Z,
+                    P21.X * P43.Y - P21.Y * P43.X);
+            return new LineN<Float3>(Pa, dir);
         }
 
         /// <summary>
