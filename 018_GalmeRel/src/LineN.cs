@@ -104,12 +104,15 @@ namespace GalmeRel
             Direction.EpsilonEquals(other.Direction, epsilon) || Direction.EpsilonEquals(other.Direction.Scale(-1), epsilon);
 
         /// <summary>
-        /// Compares both lines after moving their starts to where the first coordinate is zero.
+        /// Compares both lines after moving their starts to where the first coordinate is zero, or,
+        /// when the direction has no first component, by projecting the other start onto this line.
         /// </summary>
         [Pure]
         public bool IsSameAs(LineN<T> other, float epsilon) =>
             IsParallelTo(other, epsilon) && 
-            Normalize(epsilon).Start.EpsilonEquals(other.Normalize(epsilon).Start, epsilon);
+            (MathF.EpsilonEquals(Direction[0], 0, epsilon)
+                ? GetNearestPoint(other.Start).EpsilonEquals(other.Start, epsilon)
+                : Normalize(epsilon).Start.EpsilonEquals(other.Normalize(epsilon).Start, epsilon));
 
         /// <summary>
         /// Slides the start along the line to where the first coordinate is zero; for a start of
