@@ -114,8 +114,13 @@ namespace GalmeRel
         /// Computes the binomial coefficient "n choose k".
         /// </summary>
         [MethodImpl(MethodImplOptions.AggressiveInlining)]
-        public static long BinomialCoefficient(int n, int k) =>
-            Factorial(n) / checked(Factorial(k) * Factorial(n - k));
+        public static long BinomialCoefficient(int n, int k)
+        {
+            long result = 1;
+            for (int i = 1; i <= k; i++)
+                result = checked(result * (n - k + i)) / i;
+            return result;
+        }
 
         /// <summary>
         /// Clamps the value between zero and one.
@@ -187,7 +192,7 @@ namespace GalmeRel
 
             // This is the slope of the mapping: the smallest input lands on from and the largest
             // on to. Example: {2, 4, 6} mapped to 0..1 gives m = 0.25 and yields 0, 0.5, 1.
-            var m = (to - from) / (max - min);
+            var m = max == min ? 0f : (to - from) / (max - min);
             // Select is lazy, so the mapped values are computed again, from the array above, each
             // time the result is enumerated.
             return nums.Select(a => ((a - min) * m + from));
