@@ -141,7 +141,7 @@ namespace GalmeRel
         new Float3(center.X, y1, z1),
         new Float3(center.X, y1, z2),
         };
-            var normal = -Float3.UnitZ;
+            var normal = -Float3.UnitX;
             var normals = new[] { normal, normal, normal, normal };
             // U runs from 1 at z1 to 0 at z2, mirrored against BuildQuadXV.
             var texCoords = new[] {
@@ -227,12 +227,12 @@ namespace GalmeRel
                 texCoords[b] = new Float2(u, 0);
             }
 
-            // The first ring sits one step of 180/(horizontals-1) degrees below the pole, while V
-            // uses 1/horizontals steps, so V is not proportional to the angle.
+            // The first ring sits one step of 180/horizontals degrees below the pole, and V
+            // uses the same 1/horizontals steps.
             float v = 1.0f / horizontals;
             for (int b = 0; b < verticals; b++)
             {
-                var vert = addSpherePoint(radius, 180.0f / (horizontals - 1), (b) * 360.0f / verticals);
+                var vert = addSpherePoint(radius, 180.0f / horizontals, (b) * 360.0f / verticals);
                 vertexes[verticals + b] = vert;
                 normals[verticals + b] = vert.Normalize();
                 float u = (float)b / verticals;
@@ -252,7 +252,7 @@ namespace GalmeRel
                 v = (float)(a + 1) / horizontals;
                 for (int b = 0; b < verticals; b++)
                 {
-                    var vert = addSpherePoint(radius, (a + 1) * 180.0f / (horizontals - 1), (b) * 360.0f / verticals);
+                    var vert = addSpherePoint(radius, (a + 1) * 180.0f / horizontals, (b) * 360.0f / verticals);
                     vertexes[verticals + (verticals + 1) * a + b] = vert;
                     normals[verticals + (verticals + 1) * a + b] = vert.Normalize();
                     float u = (float)b / verticals;
