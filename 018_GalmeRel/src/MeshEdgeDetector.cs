@@ -124,7 +124,7 @@ namespace GalmeRel
             {
                 for (var i = 0; i < edgeSet.Count; i++)
                 {
-                    var side = edgeSet[i].Kind & (TriangularMeshEdgeKind.Side1 | TriangularMeshEdgeKind.Side2 | TriangularMeshEdgeKind.Side3);
+                    var side = result[edgeSet[i].PrimitiveIndex] & (TriangularMeshEdgeKind.Side1 | TriangularMeshEdgeKind.Side2 | TriangularMeshEdgeKind.Side3);
                     var primitive = edgeSet[i].PrimitiveIndex;
                     int[] sideIndexes;
                     Float3[] sidePoints;
