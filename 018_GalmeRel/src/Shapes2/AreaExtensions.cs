@@ -261,8 +261,8 @@ next:;
 		public IBezier<Float2> GetBezier()
 		{
 			// EndT is remapped into the parameter range left after the first subdivision. For
-			// example, StartT 0.5 and EndT 0.75 give endt 0.625.
-			var endt = MathF.Lerp(StartT, 1, EndT);
+			// example, StartT 0.5 and EndT 0.75 give endt 0.5.
+			var endt = (EndT - StartT) / (1 - StartT);
 			return this.OwnerBezier.Subdivide(StartT, 0f).Item2.Subdivide(endt, 0f).Item1;
 		}
 
@@ -455,9 +455,9 @@ next:;
 		foreach (var pathProcessVertex in verticesToRemove)
 		{
 			pathProcessVertex.Remove();
-			AssertValidPath(vertices.First());
-			AssertValidPath(otherVertices.First());
 		}
+		AssertValidPath(vertices.First());
+		AssertValidPath(otherVertices.First());
 
 		// The returned start vertex must still be in the ring, so removed vertices are excluded.
 		return vertices.First(zero => !verticesToRemove.Contains(zero));
