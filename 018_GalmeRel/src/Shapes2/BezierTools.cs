@@ -32,10 +32,10 @@ namespace GalmeRel.Shapes2
 
 				return true;
 			}
-			// Walks both curves with the same parameter step of 1/epsilon and requires each
+			// Walks both curves with the same parameter step of epsilon and requires each
 			// sampled pair of points to stay within epsilon; the loop stops once either parameter
 			// passes 1.
-			var step = 1f / epsilon;
+			var step = epsilon;
 
 			var t1 = 0f;
 			var t1Old = 0f;
@@ -57,7 +57,7 @@ namespace GalmeRel.Shapes2
 				}
 				else if (bezier1.CalculatePoint(t1).EpsilonEquals(bezier2.CalculatePoint(t2Old), epsilon))
 					t2 = t2Old;
-				else if (bezier1.CalculatePoint(t2Old).EpsilonEquals(bezier2.CalculatePoint(t2), epsilon))
+				else if (bezier1.CalculatePoint(t1Old).EpsilonEquals(bezier2.CalculatePoint(t2), epsilon))
 					t1 = t1Old;
 				else
 					return false;
