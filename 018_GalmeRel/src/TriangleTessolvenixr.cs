@@ -354,7 +354,7 @@ namespace GalmeRel
                     }
                     if (edges != null)
                     {
-                        newEdges = template1_addEdge(edges.Value, iB + 1 >= v13dev.Length && !(iA + 1 < v32dev.Length));
+                        newEdges = template1_addEdge(edges.Value, iB >= v13dev.Length && !(iA + 1 < v32dev.Length));
                     }
                     addTriangle(v13dev[iB - 1], v32dev[iA], v32dev[iA - 1], newEdges, ref data);
                 }
@@ -371,7 +371,7 @@ namespace GalmeRel
                     }
                     if (edges != null)
                     {
-                        newEdges = template1_addEdge(edges.Value, iA >= iB, iB + 1 >= v13dev.Length && !(iA + 1 < v32dev.Length));
+                        newEdges = template1_addEdge(edges.Value, iA >= iB, iB + 1 >= v13dev.Length && !(iA < v32dev.Length));
                     }
                     addTriangle(v13dev[iB], v32dev[iA - 1], v13dev[iB - 1], newEdges, ref data);
                 }
