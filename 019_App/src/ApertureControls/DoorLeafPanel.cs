@@ -118,7 +118,7 @@ namespace ApertureControls
 			// Cast
 			DoorFrame doorFrame = Element as DoorFrame;
 			// Set values
-			if( doorFrame.CanSetWidth( (double) m_numericFrameWidth.Value ) ) {
+			if( doorFrame != null && doorFrame.CanSetWidth( (double) m_numericFrameWidth.Value ) ) {
 				// The control allows 10 to 300 with one decimal place; a width that CanSetWidth
 				// rejects is not applied, yet the change is still raised.
 				doorFrame.Width = ( double ) m_numericFrameWidth.Value;
