@@ -114,10 +114,14 @@ namespace ApertureControls
 				return;
             
 			Rectangle2D windowBounds = doorWindow.GetWindowShape().GetBounds();
-            // Setting Value raises ValueChanged, which runs windowSizechanged. That handler does
-            // nothing while UpdatingControls is set.
+            // Setting Value raises ValueChanged, which runs windowSizechanged. That handler is
+            // detached while the values are set here.
+            m_numericWindowHeight.ValueChanged -= new System.EventHandler(this.windowSizechanged);
+            m_numericWindowWidth.ValueChanged -= new System.EventHandler(this.windowSizechanged);
             m_numericWindowHeight.Value = Convert.ToDecimal(windowBounds.Height);
             m_numericWindowWidth.Value = Convert.ToDecimal(windowBounds.Width);
+            m_numericWindowHeight.ValueChanged += new System.EventHandler(this.windowSizechanged);
+            m_numericWindowWidth.ValueChanged += new System.EventHandler(this.windowSizechanged);
 
 			// Width and height come from the window shape's bounds, so they are shown but cannot
 			// be typed in.
@@ -213,11 +217,14 @@ namespace ApertureControls
 				return;
 
 			DoorWindow doorWindow = Element as DoorWindow;
+			if (doorWindow == null)
+				return;
 
 			doorWindow.WindowThickness = (double)m_numericWindowThickness.Value;
 			// The box holds whole percent from 0 to 100, and the material stores a 0 to 1
 			// fraction, so 35 becomes 0.35.
-			doorWindow.WindowMaterial.Transparency = (float)decimal.ToInt16(m_numericWindowTransparency.Value) / 100f;
+			if (doorWindow.WindowMaterial != null)
+				doorWindow.WindowMaterial.Transparency = (float)decimal.ToInt16(m_numericWindowTransparency.Value) / 100f;
 				RaisePropertiesChanged();
         }
 
@@ -246,8 +253,11 @@ namespace ApertureControls
 					return;
 
 				// Assign copies the picked material into the window's existing material object
-				// rather than replacing the reference.
-				doorWindow.WindowMaterial.Assign(resultMaterial);
+				// rather than replacing the reference; a window without one takes the pick.
+				if (doorWindow.WindowMaterial == null)
+					doorWindow.WindowMaterial = resultMaterial;
+				else
+					doorWindow.WindowMaterial.Assign(resultMaterial);
 			}
             LoadValues();
 			RaisePropertiesChanged();
@@ -367,6 +377,7 @@ namespace ApertureControls
 		{
 			if (disposing)
 			{
+				AperturePartControl.OnPanelUpdated -= new AperturePartControl.PanelUpdatedHandler(DoorWindowController_UpdatePanelInfo);
 				if(components != null)
 					components.Dispose();
 			}
