@@ -93,7 +93,9 @@ namespace ApertureControls
 			}
 
 			// Update transparency and material image
-			m_numericTransparency.Value = ( int ) ( doorleaf.Material.Transparency * 100 );
+			if( doorleaf.Material != null ) {
+				m_numericTransparency.Value = ( int ) ( doorleaf.Material.Transparency * 100 );
+			}
             // Without a material the placeholder image is shown.
             m_imageMaterial = doorleaf.Material != null ? TextureImageManager.GetTextureImage(doorleaf.Material) : TextureImageManager.NAImage;
 			// Update image
@@ -144,7 +146,9 @@ namespace ApertureControls
 			Doorleaf doorleaf = Element as Doorleaf;
 			// The control holds whole percent from 0 to 100; the material stores a fraction, so 35
 			// becomes 0.35.
-			doorleaf.Material.Transparency = ( float ) m_numericTransparency.Value / 100;
+			if( doorleaf != null && doorleaf.Material != null ) {
+				doorleaf.Material.Transparency = ( float ) m_numericTransparency.Value / 100;
+			}
 			// Update
 			RaisePropertiesChanged();
 		}
@@ -172,7 +176,12 @@ namespace ApertureControls
 			if( m == null ) {
 				return;
 			}
-			doorleaf.Material.Assign( m );
+			if( doorleaf.Material == null ) {
+				doorleaf.Material = m;
+			}
+			else {
+				doorleaf.Material.Assign( m );
+			}
 			// Set after Assign so Ambient is 0.5 whatever the chosen material held.
 			doorleaf.Material.SetParameter("Ambient", 0.5f );
 			// Update
