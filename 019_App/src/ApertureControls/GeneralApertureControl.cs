@@ -135,7 +135,7 @@ namespace ApertureControls
             var screenPoint = childPanel.PointToScreen(new Point(0, 0));
 
             var panelPos = parent.PointToClient(screenPoint);
-            parent.AutoScrollPosition = panelPos;
+            parent.AutoScrollPosition = new Point(panelPos.X - parent.AutoScrollPosition.X, panelPos.Y - parent.AutoScrollPosition.Y);
         }
 
         /// <summary>        
@@ -307,6 +307,7 @@ namespace ApertureControls
             OuterFrameSlot.Mode = Visibility.Outer;
             OuterFrameSlot.SetAperture(wAperture, null, importedAperture);
             OuterFrameSlot.SetChecked(wAperture.OuterFrameEnable);
+            OuterFrameSlot.OnPropertiesChanged -= PropertiesChanged;
             OuterFrameSlot.OnPropertiesChanged += PropertiesChanged;
 
             // A disabled element keeps its panel but is shown in the collapsed Settings state. The
@@ -320,6 +321,7 @@ namespace ApertureControls
 
             FillingSlot.SetAperture(wAperture, null, importedAperture);
             FillingSlot.SetChecked(wAperture.FillingEnable);
+            FillingSlot.OnPropertiesChanged -= PropertiesChanged;
             FillingSlot.OnPropertiesChanged += PropertiesChanged;
 
             if (!wAperture.FillingEnable)
@@ -332,6 +334,7 @@ namespace ApertureControls
             InnerFrameSlot.Mode = Visibility.Inner;
             InnerFrameSlot.SetAperture(wAperture, null, importedAperture);
             InnerFrameSlot.SetChecked(wAperture.InnerFrameEnable);
+            InnerFrameSlot.OnPropertiesChanged -= PropertiesChanged;
             InnerFrameSlot.OnPropertiesChanged += PropertiesChanged;
 
             if (!wAperture.InnerFrameEnable)
@@ -346,6 +349,7 @@ namespace ApertureControls
             {
                 CrossBeamsSlot.SetAperture(wAperture, null, importedAperture);
                 CrossBeamsSlot.SetChecked(wAperture.CrossBeamsEnable);
+                CrossBeamsSlot.OnPropertiesChanged -= PropertiesChanged;
                 CrossBeamsSlot.OnPropertiesChanged += PropertiesChanged;
 
                 if (!wAperture.CrossBeamsEnable)
@@ -391,6 +395,7 @@ namespace ApertureControls
                 // Top-rounded windows always need their arc parameters, so this panel is checked
                 // regardless of any enable flag.
                 TopRoundedSlot.SetChecked(true); // always enabled!
+                TopRoundedSlot.OnPropertiesChanged -= PropertiesChanged;
                 TopRoundedSlot.OnPropertiesChanged += PropertiesChanged;
 
                 AddSubPanel(TopRoundedSlot);
