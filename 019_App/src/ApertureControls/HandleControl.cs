@@ -189,7 +189,7 @@ namespace ApertureControls
             else
             {
                 DoorHandle el = Element as DoorHandle;
-                if (el != null)
+                if (el != null && el.Material != null)
                 {
                     textureFileName = el.Material.TextureFileName;
                 }
@@ -219,12 +219,20 @@ namespace ApertureControls
             else
             {
                 // A material change on a door is applied to every handle under the same parent,
-                // copying the chosen material into each one's own material.
+                // copying the chosen material into each one's own material; a handle without a
+                // material gets its own copy.
                 var el = Element.ParentElement.GetChildElementsOfType<DoorHandle>();
                 Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
                 foreach (DoorHandle oh in el)
                 {
-                    oh.Material.Assign(material);
+                    if (oh.Material == null)
+                    {
+                        oh.Material = material.Copy();
+                    }
+                    else
+                    {
+                        oh.Material.Assign(material);
+                    }
                 }
             }
 
