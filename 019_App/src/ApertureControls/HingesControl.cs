@@ -83,7 +83,7 @@ namespace ApertureControls
         {
             // Writing the numeric values while loading fires ValueChanged; this guard keeps that
             // from being taken as a user edit that rewrites every hinge.
-            if (UpdatingControls)
+            if (UpdatingControls || !(Element is Hinges))
             {
                 return;
             }
@@ -124,8 +124,15 @@ namespace ApertureControls
 
                 // Copies the chosen material into each hinge's existing Material object instead of
                 // replacing the reference, so every hinge keeps its own instance with the same
-                // settings.
-                hinge.Material.Assign(m);
+                // settings; a hinge without a material takes the dialog result directly.
+                if (hinge.Material == null)
+                {
+                    hinge.Material = m;
+                }
+                else
+                {
+                    hinge.Material.Assign(m);
+                }
             }
 
             this.LoadValues();
