@@ -151,7 +151,7 @@ namespace ApertureControls
       SightWindow sightWindow = Element as SightWindow;
 
       Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
-      if (material == null)
+      if (material == null || sightWindow == null || sightWindow.FrameMaterial == null)
         return;
 
       // The selection is copied into the existing frame material object, not swapped in, so that
@@ -166,7 +166,7 @@ namespace ApertureControls
       SightWindow sightWindow = Element as SightWindow;
 
       Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
-      if (material == null)
+      if (material == null || sightWindow == null || sightWindow.WindowMaterial == null)
         return;
 
       // Copies the selection into the existing window material object, as with the frame material.
