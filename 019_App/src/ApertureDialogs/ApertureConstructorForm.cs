@@ -246,9 +246,9 @@ namespace ApertureDialogs
 
             m_currentAperture = aperture;
 
-            // Mode is only updated once it has left None; while it is None the incoming mode is
-            // ignored here.
-            if (Mode != Orientation2.None)
+            // Mode is only updated when the incoming mode is not None; a None argument leaves the
+            // stored mode as it is.
+            if (mode != Orientation2.None)
                 Mode = mode;
 
             // With skipSelection only the stored aperture and mode change; the folder tree, list
@@ -259,9 +259,8 @@ namespace ApertureDialogs
             if (aperture == null)
                 SelectApertureType(apertureType);
 
-            // SelectFolder dereferences the aperture, so this branch expects a non-null aperture
-            // when mode is None.
-            if (mode == Orientation2.None)
+            // SelectFolder dereferences the aperture, so it runs only when there is one.
+            if (aperture != null && mode == Orientation2.None)
                 SelectFolder(aperture);
 
             // With no aperture the previews show the requested type instead; the method then stops
@@ -621,7 +620,10 @@ namespace ApertureDialogs
         protected override void Dispose(bool disposing)
         {
             if (disposing)
+            {
                 DisposePreviews();
+                DoorWindowSelectTool.DoorWindowSelected -= SetAperture;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
