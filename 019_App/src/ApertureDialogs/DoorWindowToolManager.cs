@@ -190,7 +190,7 @@ namespace ApertureDialogs
 
             var doorAperture = Door;
 
-            foreach (var item in doorAperture.GetElementsOfType<Doorleaf>())
+            foreach (var item in doorAperture?.GetElementsOfType<Doorleaf>() ?? new System.Collections.Generic.List<Doorleaf>())
             {
                 var shape = item.GetSchematicPresentationOnWall()[0].Shape;
 
