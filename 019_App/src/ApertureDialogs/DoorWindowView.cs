@@ -33,9 +33,9 @@ namespace ApertureDialogs
 
             WasScrollInvalidate = false;
 
-            // The selection event is static, so this view stays subscribed for the life of the
-            // process and is never unsubscribed.
+            // The selection event is static, so this view unsubscribes when it is disposed.
             DoorWindowSelectTool.DoorWindowSelected += DoorWindowSelected;
+            Disposed += (s, a) => DoorWindowSelectTool.DoorWindowSelected -= DoorWindowSelected;
         }
 
         void DoorWindowSelected(Priteza.Datamodel.Architect.Apertures.Elements.DoorWindow doowWindow)
