@@ -73,9 +73,9 @@ namespace ApertureDialogs
 
             string openningType = Aperture is DoorAperture ? LevelStrings.DOOR : LevelStrings.WINDOW;
             string name = openningType + count;
-            // Only the bare name is probed, with no extension, so the loop stops at the first
-            // candidate for which no extensionless file exists.
-            while ( File.Exists( path + "\\" + name ) )
+            // The name is probed with the .aperture extension, so the loop stops at the first
+            // candidate for which no aperture file exists.
+            while ( File.Exists( path + "\\" + name + ".aperture" ) )
             {
                 count++;
                 name = openningType + count;
