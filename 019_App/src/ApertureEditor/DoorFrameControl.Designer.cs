@@ -653,7 +653,7 @@ namespace ApertureEditor {
             this.schematicPanel.TabIndex = 25;
             this.schematicPanel.Visible = false;
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Inherit;
-            this.Controls.Add(this.schematicPictureBox);
+            this.Controls.Add(this.schematicPanel);
             this.Controls.Add(this.sillGroupBox);
             this.Controls.Add(this.platbandGroupBox);
             this.Controls.Add(this.framePanel);
