@@ -28,11 +28,15 @@ namespace ApertureEditor {
             ApplySkin();
             base.Load += new EventHandler(DoorFrameControl_Load);
             // ApplySkin reruns on every theme change so the cursors and schematic follow the new
-            // skin. The handler is anonymous, so it can never be unsubscribed.
-            Priteza.Framework.Get.SkinManager.SkinThemeChanged += delegate(object sender, EventArgs e)
+            // skin. The handler is removed when the control is disposed.
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
+            Disposed += delegate(object sender, EventArgs e)
             {
-                ApplySkin();
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
             };
+        }
+        private void SkinManager_SkinThemeChanged(object sender, EventArgs e) {
+            ApplySkin();
         }
         private void ApplySkin() {
             frameMaterialPictureBox.Cursor = Priteza.Framework.Get.SkinManager.GetCursorById("goInside.cur");
