@@ -105,7 +105,10 @@ namespace ApertureEditor
                 
                 // The model holds transparency as 0..1, and the control shows a percentage. The
                 // cast truncates, so 0.357 shows as 35.
-                m_numericTransparency.Value = (int)(doorleaf.Material.Transparency * 100.0f);
+                if (doorleaf.Material != null)
+                {
+                    m_numericTransparency.Value = (int)(doorleaf.Material.Transparency * 100.0f);
+                }
                 UpdateDoorleafMaterialDisplay(doorleaf);
 
                 // This assumes at least one hinges element exists. The constructor only checks for
@@ -167,9 +170,12 @@ namespace ApertureEditor
 
             foreach (Doorleaf doorleaf in DoorLeaf)
             {
-                // This is the reverse of the refresh scaling: 35 becomes 0.35. Every leaf gets the
-                // same value, not only the first one.
-                doorleaf.Material.Transparency = (float)m_numericTransparency.Value / 100.0f;
+                // This is the reverse of the refresh scaling: 35 becomes 0.35. Every leaf with a
+                // material gets the same value, not only the first one.
+                if (doorleaf.Material != null)
+                {
+                    doorleaf.Material.Transparency = (float)m_numericTransparency.Value / 100.0f;
+                }
             }
 
             NotifyPropertiesChanged();
