@@ -178,11 +178,11 @@ namespace ApertureEditor
                 m_panelDoorLeafWidth.Visible = false;
             }
 
-            // The door leaf label and field are always disabled on load whatever the properties
-            // say, while the other three are always enabled. The enclosing panel's Enabled, set
-            // through IsDoorLeafWidthShown, is separate from these child flags.
-            m_labelDoorLeafWidth.Enabled = false;
-            m_numericDoorLeafWidth.Enabled = false;
+            // All four labels and fields are enabled on load whatever the properties say. The
+            // door leaf row is then governed by its enclosing panel's Enabled, set through
+            // IsDoorLeafWidthShown.
+            m_labelDoorLeafWidth.Enabled = true;
+            m_numericDoorLeafWidth.Enabled = true;
             m_labelFrameWidth.Enabled = true;
             m_numericFrameWidth.Enabled = true;
             m_labelPlatbandThickness.Enabled = true;
