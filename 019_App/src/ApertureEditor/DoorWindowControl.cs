@@ -124,7 +124,10 @@ namespace ApertureEditor
                     m_numericThickness.Value = Convert.ToDecimal( l_window.WindowThickness );
                     // The material stores transparency as a fraction and the numeric shows percent
                     // in the range 0 to 100. For example, 0.35 is shown as 35.
-                    m_numericTransparency.Value = ( decimal ) ( l_window.WindowMaterial.Transparency * 100.0f );
+                    if ( l_window.WindowMaterial != null )
+                    {
+                        m_numericTransparency.Value = ( decimal ) ( l_window.WindowMaterial.Transparency * 100.0f );
+                    }
                     m_numericWidth.Value = Convert.ToDecimal( l_window.WindowWidth );
                     m_numericHeight.Value = Convert.ToDecimal( l_window.WindowHeight );
                     m_numericLeftDistance.Value = Convert.ToDecimal( l_window.WindowLeft );
@@ -402,7 +405,7 @@ namespace ApertureEditor
 
         private void NumericTransparency_ValueChanged( object sender, EventArgs e )
         {
-            if ( UpdatingControls || CurrentDoorWindow == null )
+            if ( UpdatingControls || CurrentDoorWindow == null || CurrentDoorWindow.WindowMaterial == null )
                 return;
             // The box shows percent, the material a fraction: 35 becomes 0.35.
             CurrentDoorWindow.WindowMaterial.Transparency = ( float )m_numericTransparency.Value / 100f;
@@ -452,14 +455,18 @@ namespace ApertureEditor
         }
 
         /// <summary>
-        /// The picked material is copied into the pane's own material object; a cancelled pick changes nothing.
+        /// The picked material is copied into the pane's own material object, or taken as it is by a
+        /// pane without one; a cancelled pick changes nothing.
         /// </summary>
         private void OnWindowMaterialSelected( object sender, EventArgs e )
         {
             Material resultMaterial = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
             if ( resultMaterial == null || CurrentDoorWindow == null )
                 return;
-            CurrentDoorWindow.WindowMaterial.Assign( resultMaterial );
+            if ( CurrentDoorWindow.WindowMaterial == null )
+                CurrentDoorWindow.WindowMaterial = resultMaterial;
+            else
+                CurrentDoorWindow.WindowMaterial.Assign( resultMaterial );
             Reset();
             NotifyPropertiesChanged();
         }
