@@ -238,9 +238,10 @@ namespace ApertureEditor
 						}
 
 						// This preview from the picked file is replaced straight away by the image
-						// loaded for the first handle.
+						// loaded for the first handle, when the door has one.
 						this.m_pictureBoxType.Image = ImageUtil.FitImageToScale(new Bitmap(filename), this.m_pictureBoxType.Size);
-						this.UpdateHandleTypeImage(list[0]);
+						if (list.Count > 0)
+							this.UpdateHandleTypeImage(list[0]);
 					}
 
 					this.NotifyPropertiesChanged();
@@ -270,7 +271,7 @@ namespace ApertureEditor
 		{
 			// For doors this reads the material of the first handle as the starting texture for
 			// the browser.
-			string changeTextureFile = (this.Aperture is WindowAperture) ? (this.Aperture as WindowAperture).HandlesTexture : this.DoorHandles[0].Material.TextureFileName;
+			string changeTextureFile = (this.Aperture is WindowAperture) ? (this.Aperture as WindowAperture).HandlesTexture : (this.DoorHandles?.Count > 0 ? this.DoorHandles[0].Material?.TextureFileName : null);
 			// The browser is limited to the metal material category.
 			MaterialLibraryBrowser.ShowDialog(new EventHandler(this.OnMaterialSelected), changeTextureFile,
 				MaterialTypeManager.Instance.GetMetalCategory());
@@ -304,7 +305,8 @@ namespace ApertureEditor
 					{
 						doorHandle.Material = resultRegionMaterial;
 					}
-					this.UpdateHandleMaterialImage(list[0]);
+					if (list.Count > 0)
+						this.UpdateHandleMaterialImage(list[0]);
 				}
 			}
 
@@ -339,6 +341,8 @@ namespace ApertureEditor
 			{
 				this.components.Dispose();
 			}
+			if (disposing)
+				Priteza.Framework.Get.SkinManager.SkinThemeChanged -= new EventHandler(this.OnSkinThemeChanged);
 			base.Dispose(disposing);
 		}
 
