@@ -101,7 +101,7 @@ namespace ApertureEditor
                     var templateName = string.IsNullOrWhiteSpace(material.TemplateVariationName)
                         ? material.TemplateName
                         : material.TemplateVariationName;
-                    var textToDisplay = MaterialTranslator.GetTranslatedMaterialName(material.TemplateName);
+                    var textToDisplay = MaterialTranslator.GetTranslatedMaterialName(templateName);
 
                     // Customized materials get a freshly generated avatar. Others use the stored
                     // template avatar, or the texture scaled to the thumbnail size when there is
