@@ -42,6 +42,10 @@ namespace ApertureEditor
         {
             // Only the first variation group is offered. With no group, or no sanitary object
             // element, the click does nothing.
+            if (VariationsManager == null)
+            {
+                return;
+            }
             var variationGroup = VariationsManager.VariationGroups.FirstOrDefault();
             if (variationGroup == null)
             {
