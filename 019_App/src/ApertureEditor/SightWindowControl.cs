@@ -87,7 +87,7 @@ namespace ApertureEditor
             m_numericHeight.Maximum = 1000.0m;
 
             // These handlers keep the add button and the custom fields in step with the editor;
-            // Detach removes the tool and door window handlers.
+            // Apply removes all three handlers.
             Get.UIManager.CurrentToolChangedEvent += CurrentToolChangedEventHandler;
 			DoorWindowSelectTool.DoorWindowSelected += DoorWindowSelected;
 			Get.SkinManager.SkinThemeChanged += SkinThemeChanged;
@@ -109,8 +109,8 @@ namespace ApertureEditor
 		}
 
         /// <summary>
-        /// Unsubscribes from the static tool events so a detached panel stops reacting to door
-        /// window selection and tool changes.
+        /// Unsubscribes from the static tool and skin events so a detached panel stops reacting to
+        /// door window selection, tool changes and theme changes.
         /// </summary>
         public override void Apply()
         {
@@ -118,6 +118,7 @@ namespace ApertureEditor
 
 		    Get.UIManager.CurrentToolChangedEvent -= CurrentToolChangedEventHandler;
 			DoorWindowSelectTool.DoorWindowSelected -= DoorWindowSelected;
+			Get.SkinManager.SkinThemeChanged -= SkinThemeChanged;
         }
 
 		public override Alignment? CurrentViewMode
@@ -179,7 +180,8 @@ namespace ApertureEditor
 				m_customThickness.Value = Convert.ToDecimal( doorWindow.WindowThickness );
 				// Material transparency runs from 0 to 1 and the field shows percent, so 0.35
 				// appears as 35.
-				m_customTransparency.Value = ( decimal )(doorWindow.WindowMaterial.Transparency*100.0f);
+				if ( doorWindow.WindowMaterial != null )
+					m_customTransparency.Value = ( decimal )(doorWindow.WindowMaterial.Transparency*100.0f);
 				m_customWidth.Value = Convert.ToDecimal( doorWindow.WindowWidth );
 				m_customHeight.Value = Convert.ToDecimal( doorWindow.WindowHeight );
 				m_customLeftDistance.Value = Convert.ToDecimal( doorWindow.WindowLeft );
@@ -273,11 +275,12 @@ namespace ApertureEditor
             Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.ShowDialog( OnSightWindowWindowMaterialSelected, SightWindowObject?.WindowMaterial, Priteza.Framework.Materials.MaterialTypeManager.Instance.GetWoodCategory() );
         }
 
-        // The picked material is copied into the existing material object; a cancelled pick changes nothing.
+        // The picked material is copied into the existing material object (a sight window without one
+        // is left as it is); a cancelled pick changes nothing.
         void OnSightWindowFrameMaterialSelected( object sender, EventArgs e )
         {
             Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
-            if ( material == null || SightWindowObject == null )
+            if ( material == null || SightWindowObject?.FrameMaterial == null )
                 return;
             SightWindowObject.FrameMaterial.Assign( material );
             Reset();
@@ -287,7 +290,7 @@ namespace ApertureEditor
         void OnSightWindowWindowMaterialSelected( object sender, EventArgs e )
         {
             Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
-            if ( material == null || SightWindowObject == null )
+            if ( material == null || SightWindowObject?.WindowMaterial == null )
                 return;
             SightWindowObject.WindowMaterial.Assign( material );
             Reset();
@@ -319,14 +322,17 @@ namespace ApertureEditor
             Priteza.Datamodel.Materials.Material material = Priteza.Framework.Forms.CommonForms.MaterialLibraryBrowser.GetResultRegionMaterial();
             if ( material == null || DoorWindowObject == null )
                 return;
-            DoorWindowObject.WindowMaterial.Assign( material );
+            if ( DoorWindowObject.WindowMaterial == null )
+                DoorWindowObject.WindowMaterial = material;
+            else
+                DoorWindowObject.WindowMaterial.Assign( material );
             UpdateEnableState();
             NotifyPropertiesChanged();
         }
 
         void CustomTransparency_ValueChanged( object sender, EventArgs e )
         {
-            if ( UpdatingControls || DoorWindowObject == null )
+            if ( UpdatingControls || DoorWindowObject?.WindowMaterial == null )
                 return;
             // Percent in the field, a fraction in the material: 35 becomes 0.35.
             DoorWindowObject.WindowMaterial.Transparency = ( float )m_customTransparency.Value / 100f;
