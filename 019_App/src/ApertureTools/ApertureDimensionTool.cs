@@ -218,6 +218,7 @@ namespace ApertureTools
 
         protected override void OnDeactivate()
         {
+            Get.CurLevel.Apertures.IgnoreOnCurrentChange(this.OnCurrentApertureChanged);
             base.OnDeactivate();
             this.aperture = null;
             this.points.Clear();
