@@ -30,7 +30,7 @@ namespace ApertureTools
         protected override void SetChainLineFromData(LightContainerData containerData)
         {
             ChainLine = containerData.ChainLine;
-            ChainLine.P2 = new Point2D(ChainLine.P1.Distance(ChainLine.P2), ChainLine.P1.Y);
+            ChainLine.P2 = new Point2D(ChainLine.P1.X + ChainLine.P1.Distance(ChainLine.P2), ChainLine.P1.Y);
 
         }
 
