@@ -45,7 +45,7 @@ namespace ApertureTools
         /// </summary>
         protected override void OnEndOperation()
         {
-            // Placement uses the shared DormerTypes value and the raw cursor, not the preview
+            // Placement uses this tool's DormerTypes value and the raw cursor, not the preview
             // position.
             TransformApplier.CreateRoofDormer(DormerTypes, Manager.ToolEventArgs.OriginalCursorPosition);
             base.OnEndOperation();
@@ -125,10 +125,10 @@ namespace ApertureTools
         #endregion
 
         /// <summary>
-        /// Static, so DormerTypes is shared by all instances of this tool, apart from
+        /// Per instance, so each tool keeps its own DormerTypes, apart from
         /// SharedDormerTypes.
         /// </summary>
-        private static RoofDormerTypes m_type;
+        private RoofDormerTypes m_type;
 
         /// <summary>
         /// Gets/sets the type of the roofdormers that will be created by this tool.
