@@ -135,7 +135,7 @@ namespace ApertureTools
         {
             get
             {
-                if (FloorAperture.Aperture.BackAperturableFace.Construction is RoofBevel) return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick;
+                if (FloorAperture.Aperture.BackAperturableFace?.Construction is RoofBevel) return Priteza.Datamodel.Priteza.Datamodel.BuildingMaterials.LineThickness.Thick;
                 return LineDrawingHelper.Instance.GetDefaultApertureLineType();
             }
         }
