@@ -110,6 +110,8 @@ namespace App.Apertures
 
 	    private void OnChangeColor(object sender, EventArgs e)
 	    {
+	        if (m_isInternal) return;
+
 	        Controller.SetLightColor(m_colorTransparencyColor.Color);
 	    }
 
@@ -361,6 +363,8 @@ namespace App.Apertures
         //частичная прозрачность
         private void OnIntensityChanged(object sender, EventArgs e)
         {
+            if (m_isInternal) return;
+
             // This squares the slider position to get the intensity. The track bar maximum of 30
             // gives at most 900.
             var value = (int)(m_trackBarTransparencyIntensity.Value*TransparencyIntensityScale);
