@@ -1571,11 +1571,11 @@ namespace App.Apertures {
             DoubleEx height = ModelUpdater.LocalDWFrontWidthHeight(GetOrientedParams());
             // Height and mounting height become read-only when the base plane's Y axis is not
             // world Z, that is, for apertures that are not upright.
-            height.ReadOnly |= aperture.BasePlane.OrtY != Vector3D.OrtZ;
+            height.ReadOnly |= aperture != null && aperture.BasePlane.OrtY != Vector3D.OrtZ;
             m_numericApertureHeight.SetValue(height);
 
             DoubleEx mountingHeight = new DoubleEx(ModelUpdater.LocalDWFrontWidthY(GetOrientedParams()));
-            mountingHeight.ReadOnly |= aperture.BasePlane.OrtY != Vector3D.OrtZ;
+            mountingHeight.ReadOnly |= aperture != null && aperture.BasePlane.OrtY != Vector3D.OrtZ;
             m_numericApertureMountingHeight.SetValue(mountingHeight);
             m_numericApertureDistance.SetValue(ModelUpdater.LocalDWFront(GetOrientedParams()));
             // Depth is always shown read-only in local editing mode.
@@ -1594,8 +1594,8 @@ namespace App.Apertures {
             {
                 m_numericApertureWidth.SetValue(ModelUpdater.LocalDWFrontWidthWidth(GetOrientedParams()));
             }
-            m_numericApertureHeight.SetValue(ModelUpdater.LocalDWFrontWidthY(GetOrientedParams()));
-            m_numericApertureMountingHeight.SetValue(ModelUpdater.LocalDWFront(GetOrientedParams()));
+            m_numericApertureHeight.SetValue(ModelUpdater.LocalDWFrontWidthHeight(GetOrientedParams()));
+            m_numericApertureMountingHeight.SetValue(ModelUpdater.LocalDWFrontWidthY(GetOrientedParams()));
             m_numericApertureDistance.SetValue(ModelUpdater.LocalDWFront(GetOrientedParams()));
             m_numericApertureDepth.SetValue(ApertureEditor2.GetDepth().Value, true);
         }
