@@ -531,6 +531,7 @@ namespace App.Apertures
             roofTabPage.ResumeLayout(false);
             roofDormerTabPage.ResumeLayout(false);
             lightTabPage.ResumeLayout(false);
+            insideLightTabPage.ResumeLayout(false);
             this.ResumeLayout(false);
         }
         #endregion
