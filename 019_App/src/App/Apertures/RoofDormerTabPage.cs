@@ -1027,9 +1027,8 @@ namespace App.Apertures
         {
             if (Get.CurRoofBevel != null)
                 return true;
-            // Get.CurLevel is dereferenced without the null check that HasRoofBevelWalls performs,
-            // so this path expects a current level whenever no bevel is selected.
-            return ((IEnumerable<Wall>)Get.CurLevel.Walls).Any<Wall>(wall => wall.RoofBevel.IsAvailable);
+            // HasRoofBevelWalls returns false when there is no current level.
+            return RoofDormerTabPage.HasRoofBevelWalls;
         }
 
         /// <summary>
