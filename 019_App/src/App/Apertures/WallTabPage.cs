@@ -1001,7 +1001,7 @@ namespace App.Apertures
 
         private void OnNumericAngle_ValueChanged(object sender, EventArgs e)
         {
-            if (base.EditProtection)
+            if (base.EditProtection || Get.CurLevel == null)
             {
                 return;
             }
