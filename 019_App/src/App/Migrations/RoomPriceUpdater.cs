@@ -237,9 +237,9 @@ namespace App.Migrations
         {
             var wallSize = metadata["Format"].ToObject<string>();
             // "30X60" becomes [30, 60]. Parts beyond the second are ignored. With fewer than two
-            // parts the lookups below throw. float.Parse reads the numbers with the current
+            // parts the lookups below throw. float.Parse reads the numbers with the invariant
             // culture.
-            var dimensions = wallSize.ToLower().Split('x').Select(x => float.Parse(x)).ToArray();
+            var dimensions = wallSize.ToLower().Split('x').Select(x => float.Parse(x, System.Globalization.CultureInfo.InvariantCulture)).ToArray();
 
             // Add throws if any of these keys already exists.
             metadata.Add("FormatFull", wallSize);
