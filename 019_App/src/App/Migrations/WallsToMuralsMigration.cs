@@ -66,8 +66,11 @@ namespace App.Migrations
                 Добавить_Регионы_к_оболочкам((JObject)wallSide, "BackFace");
             }
 
-            // Any existing floor object is replaced by a new one.
-            roomData["room"]["floor"] = new JObject();
+            // A new floor object is created only when none exists.
+            if (!(roomData["room"]["floor"] is JObject))
+            {
+                roomData["room"]["floor"] = new JObject();
+            }
             Добавить_Регионы_к_оболочкам((JObject)roomData["room"]["floor"], "Face");
 
             {
