@@ -131,6 +131,7 @@ namespace HandleSelection
 			// still finds its entry.
 			if (thumbnail_descriptors == null)
 				thumbnail_descriptors = GetInitialData(Path.Combine(PritezaSettings.PritezaDataPath, "Apertures", "Handles"));
+			handleListBox.ItemsSource = thumbnail_descriptors;
 			HandleEntry td = thumbnail_descriptors.Find(desired.MatchesDatabaseId);
 			// An id that is not in the gallery leaves the current selection unchanged.
 			if (td != null)
