@@ -374,15 +374,18 @@ namespace Priteza.LevelEditor.ApertureConstructor.XMLDescriptor
 			if(material != null)
 				Materials.Add("glass", material.Copy());
 
-			// Unlike the other templates, a missing GLASS template is not checked for null here,
-			// so Copy would fail during static initialization.
-			material = GetTemplatesMaterial("GLASS").Copy();
-			material = material.Copy();
-			
-			material.SetParameter("Diffuse", Color.FromArgb(255, 0, 128, 255));
-			// 80f/100 gives a transparency of 0.8.
-			material.SetParameter("Transparency", 80f/100);
-			Materials.Add("glass_blue", new CustomizedMaterial(material));
+			// Like the other templates, a missing GLASS template is skipped, so the catalogue
+			// then lacks glass_blue.
+			material = GetTemplatesMaterial("GLASS");
+			if(material != null)
+			{
+				material = material.Copy();
+				
+				material.SetParameter("Diffuse", Color.FromArgb(255, 0, 128, 255));
+				// 80f/100 gives a transparency of 0.8.
+				material.SetParameter("Transparency", 80f/100);
+				Materials.Add("glass_blue", new CustomizedMaterial(material));
+			}
 
 			material = GetTemplatesMaterial("Beech");
 			if(material != null)
