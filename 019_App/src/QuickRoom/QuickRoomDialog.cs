@@ -68,6 +68,10 @@ namespace QuickRoom
                 // This undoes the subscription made in the constructor. It runs only on the
                 // disposing path, before the base class tears the controls down.
                 this.m_quickRoomView.PreviewKeyDown -= new PreviewKeyDownEventHandler(OnQuickRoomView_PreviewKeyDown);
+
+                // The subscriptions made in InitForm are removed here as well.
+                Get.EditionManager.EditionLoadedEvent -= new Priteza.Framework.Edition.EditionLoadedDelegate(OnEditionLoadedEvent);
+                Get.SkinManager.SkinThemeChanged -= OnSkinManager_SkinThemeChanged;
             }
             base.Dispose(disposing);
         }
