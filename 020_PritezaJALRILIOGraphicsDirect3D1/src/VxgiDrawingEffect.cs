@@ -303,8 +303,12 @@ namespace Priteza.JALRILIO.Graphics.Direct3D11.VXGI
         /// </summary>
         unsafe void DeallocateManagedMembers()
         {
-            global::Module1.@delete(m_pDiffuseTracingParameters, 216ul);
-            global::Module1.@delete(m_pSpecularTracingParameters, 96ul);
+            if (m_pDiffuseTracingParameters != null)
+                global::Module1.@delete(m_pDiffuseTracingParameters, 216ul);
+            m_pDiffuseTracingParameters = null;
+            if (m_pSpecularTracingParameters != null)
+                global::Module1.@delete(m_pSpecularTracingParameters, 96ul);
+            m_pSpecularTracingParameters = null;
         }
 
         internal Float3 CamPos { get { return m_f3CamPos; } set { m_f3CamPos = value; } }
