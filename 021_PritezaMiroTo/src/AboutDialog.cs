@@ -340,7 +340,12 @@ namespace Priteza.MiroTo {
             DateTime supportDate = OnlineServices.ActivationHelper.GetSupportExpirationDate(false);
             // BeginInvoke moves the label update onto the UI thread. The date is appended to the
             // text set just before the thread was started.
-            this.BeginInvoke(new Action(() => _labelProductVersion.Text += "\n" + Strings.SUPPORT_DATE_TILL + ": " + supportDate.ToLongDateString()));
+            // If the dialog has already been closed, the date is not shown.
+            try {
+                this.BeginInvoke(new Action(() => _labelProductVersion.Text += "\n" + Strings.SUPPORT_DATE_TILL + ": " + supportDate.ToLongDateString()));
+            } catch (ObjectDisposedException) {
+            } catch (InvalidOperationException) {
+            }
         }
 
         private void SystemInfoClick(object sender, EventArgs e) {
