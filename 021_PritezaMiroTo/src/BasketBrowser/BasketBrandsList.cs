@@ -307,7 +307,7 @@ namespace Priteza.MiroTo.BasketBrowser
       m_panelBrandsList.Controls.Clear();
       if (clearListItems)
       {
-        ListItems?.Clear();
+        ListItems = new List<IDBCommonProperties>();
       }
       SelectedItem = null;
     }
