@@ -430,6 +430,7 @@ namespace Priteza.MiroTo.BasketBrowser
             //When there are too many calls browser stop working because its being updated all the time
             //So we have to set delay to destroy most of those call and wait untill change stops
             CancellationTokenSource tokenSource;
+            CancellationToken token;
             object taskLock = m_lockTask;
             // Watcher events arrive on thread-pool threads, so swapping the shared token source
             // must happen under the lock. Otherwise two callers could both keep a live token and
@@ -446,12 +447,13 @@ namespace Priteza.MiroTo.BasketBrowser
                 // Capture the local copy inside the lock. The field can be replaced by a later
                 // call before the delay below starts.
                 tokenSource = m_pictureChangedTaskCancellationTokenSource;
+                token = tokenSource.Token;
             }
 
             try
             {
                 // Wait so the changes could settle
-                await Task.Delay(1500, tokenSource.Token);
+                await Task.Delay(1500, token);
 
                 // This can run on a non-UI thread after the await, so FillControlAfterSaveAsTask
                 // marshals itself onto the UI thread.
@@ -2074,6 +2076,9 @@ namespace Priteza.MiroTo.BasketBrowser
                 }
             }
 
+            if (SelectedDatabaseInfo == null)
+                return;
+
             // Both visibility calls must run; the results are stored first so the || does not skip
             // the second call.
             bool databaseBrandControlVisible = SetDatabaseBrandControlVisible(SelectedDatabaseInfo.HasBrands);
@@ -2163,6 +2168,9 @@ namespace Priteza.MiroTo.BasketBrowser
                     }
                 }
             }
+
+            if (SelectedDatabaseInfo == null)
+                return;
 
             // In a light browser these visibility calls return false, so the repaint here is not
             // triggered.
@@ -2602,6 +2610,7 @@ namespace Priteza.MiroTo.BasketBrowser
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
             this.Controls.Add(this.m_panelMain);
+            this.Controls.Add(this.m_panelTop);
             this.Name = "BasketBrowserControl";
             this.Size = new System.Drawing.Size(460, 824);
             this.m_panelTop.ResumeLayout(false);
