@@ -22,7 +22,7 @@ namespace Priteza.MiroTo.BasketBrowser
       // "favorites" when both are present.
       if (p1.Name == FrameworkStrings.RECENT)
       {
-        return -1;
+        return p2.Name == FrameworkStrings.RECENT ? 0 : -1;
       }
       else if (p2.Name == FrameworkStrings.RECENT)
       {
@@ -30,7 +30,7 @@ namespace Priteza.MiroTo.BasketBrowser
       }
       else if (p1.Name == FrameworkStrings.FAVORITES)
       {
-        return -1;
+        return p2.Name == FrameworkStrings.FAVORITES ? 0 : -1;
       }
       else if (p2.Name == FrameworkStrings.FAVORITES)
       {
@@ -51,7 +51,7 @@ namespace Priteza.MiroTo.BasketBrowser
     {
       if (p1.Name == FrameworkStrings.RECENT)
       {
-        return -1;
+        return p2.Name == FrameworkStrings.RECENT ? 0 : -1;
       }
       else if (p2.Name == FrameworkStrings.RECENT)
       {
@@ -59,7 +59,7 @@ namespace Priteza.MiroTo.BasketBrowser
       }
       else if (p1.Name == FrameworkStrings.FAVORITES)
       {
-        return -1;
+        return p2.Name == FrameworkStrings.FAVORITES ? 0 : -1;
       }
       else if (p2.Name == FrameworkStrings.FAVORITES)
       {
