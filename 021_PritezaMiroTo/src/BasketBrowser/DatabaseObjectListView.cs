@@ -897,11 +897,33 @@ namespace Priteza.MiroTo.BasketBrowser
             }
             try
             {
-                // This runs on the filters thread, and the shared filter state is replaced from
-                // here.
-                CurrentDatabaseFilters = m_FiltersControl?.GetSelectedFilters(CurrentDatabaseBrand, CurrentDatabaseSeries, CurrentDatabaseFilters, false);
+                // This runs on the filters thread. The shared filter state is read and replaced on
+                // the UI thread, and only by the most recently started filters thread.
+                var thread = Thread.CurrentThread;
+                bool isCurrent = false;
+                IDatabaseBrand brand = null;
+                IDatabaseSeries series = null;
+                IDatabaseFilters filters = null;
+                List<IDatabaseObject> objects = null;
+                this.Invoke(new Action(() =>
+                {
+                    if (LayoutFiltersThread != thread)
+                    {
+                        return;
+                    }
+                    isCurrent = true;
+                    CurrentDatabaseFilters = m_FiltersControl?.GetSelectedFilters(CurrentDatabaseBrand, CurrentDatabaseSeries, CurrentDatabaseFilters, false);
+                    brand = CurrentDatabaseBrand;
+                    series = CurrentDatabaseSeries;
+                    filters = CurrentDatabaseFilters;
+                    objects = ObjectsToShow;
+                }));
+                if (isCurrent == false)
+                {
+                    return;
+                }
 
-                m_FiltersControl?.FillFilters(ObjectsToShow, CurrentDatabaseBrand, CurrentDatabaseSeries, CurrentDatabaseFilters);
+                m_FiltersControl?.FillFilters(objects, brand, series, filters);
             }
             catch (Exception exc)
             {
