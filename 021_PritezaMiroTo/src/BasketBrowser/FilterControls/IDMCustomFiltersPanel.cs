@@ -70,6 +70,8 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
                 database = kitchenBrand.Database;
 
             ISanitarySeries series = null;
+            if (dbSeries is SanitaryDatabaseSeries sanitarySeries)
+                series = sanitarySeries.Series;
             if (dbSeries is KitchenDatabaseSeries kitchenSeries)
                 series = kitchenSeries.Series;
 
