@@ -191,9 +191,9 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
         }
 
         /// <summary>
-        /// Off the UI thread the call is marshalled and repeated on it with applyIDMObjectFilter
-        /// forced to false, so the stored IDM filter is never applied on that path. The brand and
-        /// series casts are independent ifs; when more than one matches, the last match wins.
+        /// Off the UI thread the call is marshalled and repeated on it with the same arguments,
+        /// applyIDMObjectFilter included. The brand and series casts are independent ifs; when
+        /// more than one matches, the last match wins.
         /// </summary>
         public override IDatabaseFilters GetSelectedFilters(IDatabaseBrand dbBrand, IDatabaseSeries dbSeries, IDatabaseFilters databaseFilters, bool applyIDMObjectFilter = false)
         {
@@ -201,7 +201,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             {
                 return (IDatabaseFilters)Invoke(new Func<IDatabaseFilters>(() =>
                 {
-                    return GetSelectedFilters(dbBrand, dbSeries, databaseFilters, false);
+                    return GetSelectedFilters(dbBrand, dbSeries, databaseFilters, applyIDMObjectFilter);
                 }));
             }
 
