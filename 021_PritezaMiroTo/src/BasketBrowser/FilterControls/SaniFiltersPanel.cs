@@ -671,6 +671,9 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             // after the flags above have been worked out, or every change would go unnoticed.
             this.m_databaseBrands[this.m_databaseType] = dbBrand;
 
+            // Remember the database type for the next comparison
+            this.m_dbType = this.m_databaseType;
+
             if (!this.m_databaseSeries.ContainsKey(m_databaseType) && dbSeries != null)
                 this.m_databaseSeries.Add(this.m_databaseType, dbSeries);
 
