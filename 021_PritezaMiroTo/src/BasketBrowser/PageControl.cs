@@ -153,6 +153,7 @@ namespace Priteza.MiroTo.BasketBrowser
             int page = (int)(sender as ToolStripItem).Tag;            
             CurrentPage = page;
             PageChanged();
+            UpdateControls();
         }
         #endregion                
 
