@@ -233,7 +233,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
                     RoomObject roomObject  = DownloadSanitary(processingSanitary, webCancellationTokenSource.Token, fileName, out string errorString);
 
-                    AddResultItemAfterSanitaryProcessing(roomObject, processingSanitary, errorString);
+                    AddResultItemAfterSanitaryProcessing(roomObject, processingSanitary, fileName);
 
                     processingSanitary = _sanitaryIdsForDowloadQueue.Count == 0 ? null : _sanitaryIdsForDowloadQueue.Dequeue();
                 }
