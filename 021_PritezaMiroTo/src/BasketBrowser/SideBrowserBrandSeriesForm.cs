@@ -138,7 +138,7 @@ namespace Priteza.MiroTo.BasketBrowser
             if (m_buttonLanding.Checked)
             {
                 // Picture rows need their images generated once preview mode is switched on.
-                ms_nonLandingControl.GenerateImages();
+                ms_landingControl.GenerateImages();
             }
         }
 
@@ -926,7 +926,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
         void OnButtonBackLostFocus(object sender, EventArgs e)
         {
-            if (m_textHost.Focused || m_textBoxSearch.Focused || m_buttonLanding.Focused || m_buttonLanding.Focused)
+            if (m_textHost.Focused || m_textBoxSearch.Focused || m_buttonLanding.Focused || m_imageHost.Focused)
             {
                 return;
             }
