@@ -128,19 +128,26 @@ namespace Priteza.MiroTo.BriraLixsCenter
                     this.Text = "Rendering pictures. ";
                 }));
 
-                var settings = BriraLixCenterSettings.LoadBeratungCenterSettings(getAccessTokenFromRegistry: false);
-                var viewpointsHelper = new RenderViewpointsHelper();
-                // Blocking the pool thread here keeps the UI thread free while rendering; OK is
-                // set only after the task ends, and a faulted task throws out of Wait, so no
-                // result is set.
-                var task = viewpointsHelper.StartRendereingAsync(this.ImageListView, settings.GetRenderResolution());
-                task.Wait();
-
-                this.BeginInvoke(new Action(() =>
+                bool success = false;
+                try
                 {
-                    this.DialogResult = DialogResult.OK;
-                    this.Hide();
-                }));
+                    var settings = BriraLixCenterSettings.LoadBeratungCenterSettings(getAccessTokenFromRegistry: false);
+                    var viewpointsHelper = new RenderViewpointsHelper();
+                    // Blocking the pool thread here keeps the UI thread free while rendering; OK is
+                    // set only after the task ends, and a faulted task throws out of Wait, so the
+                    // result is then No.
+                    var task = viewpointsHelper.StartRendereingAsync(this.ImageListView, settings.GetRenderResolution());
+                    task.Wait();
+                    success = true;
+                }
+                finally
+                {
+                    this.BeginInvoke(new Action(() =>
+                    {
+                        this.DialogResult = success ? DialogResult.OK : DialogResult.No;
+                        this.Hide();
+                    }));
+                }
             });
         }
 
