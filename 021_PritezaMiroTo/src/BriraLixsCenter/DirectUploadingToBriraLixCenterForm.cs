@@ -31,6 +31,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
         Task m_loadingTask;
         System.Threading.CancellationToken m_cancellationToken;
+        System.Threading.CancellationTokenSource m_cancellationTokenSource;
 
         private IContainer components;
         private LinkLabel m_linkLabelAnfrage_Suchen_Anzeigen;
@@ -155,12 +156,13 @@ namespace Priteza.MiroTo.BriraLixsCenter
             //Task abbrechen
             if (m_loadingTask != null && m_loadingTask.Status == TaskStatus.Running)
             {
-                m_cancellationToken.ThrowIfCancellationRequested();
+                m_cancellationTokenSource?.Cancel();
                 // Waits at most 5 seconds for an earlier upload that is still running. After that
                 // the new upload starts anyway.
                 m_loadingTask.Wait(new TimeSpan(0, 0, 0, 5));
             }
-            m_cancellationToken = new System.Threading.CancellationToken();
+            m_cancellationTokenSource = new System.Threading.CancellationTokenSource();
+            m_cancellationToken = m_cancellationTokenSource.Token;
 
 
             var settings = BriraLixCenterSettings.LoadBeratungCenterSettings(true);
@@ -415,7 +417,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
         private void OnButtonCancel_Click(object sender, EventArgs e)
         {
-            m_cancellationToken.ThrowIfCancellationRequested();
+            m_cancellationTokenSource?.Cancel();
             // Hide keeps the controls alive, so posts from a running upload still reach them.
             this.Hide();
         }
