@@ -145,14 +145,12 @@ namespace GalmeRel
         }
 
         /// <summary>
-        /// Only the two corners are transformed; the constructor re-sorts the components per axis,
-        /// but under a rotation the result need not enclose the transformed mesh.
+        /// All eight corners are transformed, so under a rotation the result still encloses the
+        /// transformed mesh.
         /// </summary>
         public BoundingBoxN<Float3> CalculateBoundingBox(Float4x4 transform)
         {
-            Float3 min = Float3.TransformCoordinate(boundingBox.Minimum, transform);
-            Float3 max = Float3.TransformCoordinate(boundingBox.Maximum, transform);
-            return new BoundingBoxN<Float3>(min, max);
+            return boundingBox.Transform(transform);
         }
 
         public bool TestRayIntersection(Float4x4 transform, Ray<Float3> ray, out IntersectInformation[] hits)

@@ -620,7 +620,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 				foreach (Region region in ((ContainerRegion)face.Surface.MainRegion).RegionsInHiererhy)
 				{
 					TiledRegion tiledRegion2 = region as TiledRegion;
-					bool flag6 = tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema.MainTile.TileID == tile.TileID;
+					bool flag6 = tiledRegion2 != null && !usedRegions.Contains(tiledRegion2) && tiledRegion2.TilingSchema?.MainTile?.TileID == tile.TileID;
 					if (flag6)
 					{
 						List<StreightLine3D> lines = ConvertLinesTo3D(ShapeTools.CreateLinesFromShape(AreaTools.RemoveSmallSegments(tiledRegion2.Area, 2), new AffineTransform(), 3.0), face.Surface);
@@ -1003,7 +1003,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
 					else
 					{
 						simpleTiled = region as TiledRegion;
-						bool flag13 = simpleTiled == null || usedRegions.Contains(simpleTiled) || simpleTiled.TilingSchema.MainTile.TileID != tile.TileID;
+						bool flag13 = simpleTiled == null || usedRegions.Contains(simpleTiled) || simpleTiled.TilingSchema?.MainTile?.TileID != tile.TileID;
 						if (flag13)
 						{
 							continue;

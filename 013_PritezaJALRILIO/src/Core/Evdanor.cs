@@ -115,8 +115,7 @@ namespace Priteza.JALRILIO.Core
             }
             catch
             {
-                // The threads leave their loops only while rendering runs, and Dispose requires
-                // Shutdown first.
+                // Dispose requires Shutdown first.
                 if (ThreadsSynchronizer.IsRenderingSuspended)
                     ThreadsSynchronizer.ResumeRendering();
                 ThreadsSynchronizer.Shutdown();

@@ -55,12 +55,9 @@ namespace Priteza.JALRILIO.Scene
 
         public BoundingBoxN<Float3> CalculateBoundingBox(Float4x4 transform)
         {
-            // Only two corners are transformed. Under rotation the min and max may not stay
-            // ordered or enclose the sphere.
-            var bbox = m_boundingSphere.ToBoundingBox();
-            var min = Float3.TransformCoordinate(bbox.Minimum, transform);
-            var max = Float3.TransformCoordinate(bbox.Maximum, transform);
-            return new BoundingBoxN<Float3>(min, max);
+            // All eight corners are transformed, so under rotation the box still encloses the
+            // sphere.
+            return m_boundingSphere.ToBoundingBox().Transform(transform);
         }
     }
 }

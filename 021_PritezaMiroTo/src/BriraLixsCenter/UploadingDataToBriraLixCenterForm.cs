@@ -34,6 +34,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
 		private Task m_task;
 		private CancellationToken m_cancellationToken;
+		private CancellationTokenSource m_cancellationTokenSource;
 		private bool m_cancelRequested;
 
 		private IContainer components;
@@ -473,7 +474,8 @@ namespace Priteza.MiroTo.BriraLixsCenter
 			this.m_buttonUploadData.Enabled = false;
 			this.m_progressBar.Visible = true;
 			this.m_labelSynchronisations_Details_anzeigen.Visible = true;
-			m_cancellationToken = new CancellationToken();
+			m_cancellationTokenSource = new CancellationTokenSource();
+			m_cancellationToken = m_cancellationTokenSource.Token;
 			m_task = Task.Run(async () =>
 			{
 				using (var service = new UploadDalvazaService(settings))
@@ -490,7 +492,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 		{
 			if (m_task != null && m_task.Status == TaskStatus.Running)
 			{
-				m_cancellationToken.ThrowIfCancellationRequested();
+				m_cancellationTokenSource?.Cancel();
 			}
 			else
 			{

@@ -455,14 +455,14 @@ namespace Priteza.Geom3D
 			if (pt.Z < minZ)
 			{
 				doBackwards = true;
-				double a1 = Math.Acos(pt.Z/r);
-				double a2 = Math.Acos(minZ/r);
+				double a1 = Math.Acos((pt.Z - around.Z)/r);
+				double a2 = Math.Acos((minZ - around.Z)/r);
 				double deltaA = a1 - a2;
-				angle -= deltaA;
+				angle -= prod < 0 ? deltaA : -deltaA;
 			}
 			if (doBackwards)
 			{
-				pt = RotateAroundPoint(Location, around, 0, angle, out r);
+				pt = RotateAroundPoint(Location, around, 0, prod < 0 ? angle : -angle, out r);
 			}
 			Location = pt;
 

@@ -428,7 +428,9 @@ namespace VeltaZa.Rendering.DrawingEffects
                             if (mirror != null)
                             {
                                 mirror.CalculateMirrorPlaneCalculationData(drawingObject.Points, drawingObject.Indices, drawingObject.Normals);
+                                m_mirrorManager.RemoveMirror(mirror.DrawingObject.ID);
                                 mirror.RecalculateMirrorPlane();
+                                m_mirrorManager.AddMirror(mirror);
                             }
                         }
                         break;

@@ -42,8 +42,9 @@ namespace VeltaZa.Rendering.DrawingEffects
             if (!Visible)
                 return;
 
-            // The base call must come first because it recomputes TextRectangle and TextFormat
-            // from the viewport; drawing before it would use last frame's layout.
+            // The base call must come first because, for text placed by position, it recomputes
+            // TextRectangle and TextFormat from the viewport; drawing before it would use last
+            // frame's layout.
             base.PerformDraw();
 
             DrawTextFormat format = DrawTextFormat.NoClip | DrawTextFormat.ExpandTabs | DrawTextFormat.WordBreak;

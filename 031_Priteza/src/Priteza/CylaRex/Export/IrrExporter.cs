@@ -144,12 +144,15 @@ namespace Priteza.CylaRex.Export
                     {
                         Float3 v = wrObj.Points[i];
                         Point3DF p = new Geom3D.Point3DF(v.X, v.Y, v.Z);
-                        // Normals are read per point even when HasNormals is false, so Normals
-                        // must then still be at least as long as the points used.
-                        Float3 n = wrObj.Normals[i];
-                        Vector3DF normal = new Vector3DF(n.X, n.Y, n.Z);
                         objGeometry3D.Coords.Add(p);
-                        objGeometry3D.Normals.Add(normal);
+                        // When present, normals are read per point, so Normals must be at least
+                        // as long as the points used.
+                        if (wrObj.HasNormals)
+                        {
+                            Float3 n = wrObj.Normals[i];
+                            Vector3DF normal = new Vector3DF(n.X, n.Y, n.Z);
+                            objGeometry3D.Normals.Add(normal);
+                        }
                         if (wrObj.TexCoords != null)
                         {
 

@@ -89,12 +89,15 @@ namespace Priteza.CylaRex.Export
                 {
                     Float3 p = wrapperObject.Points[i];
                     var coord = new Point3DF(p.X, p.Y, p.Z);
-                    // Normals are indexed without a HasNormals check, so points require a matching
-                    // normals array.
-                    Float3 n = wrapperObject.Normals[i];
-                    var normal = new Vector3DF(n.X, n.Y, n.Z);
                     faceSet.Coords.Add(coord);
-                    faceSet.Normals.Add(normal);
+                    // When present, normals are indexed like the points, so they need a matching
+                    // normals array.
+                    if (wrapperObject.HasNormals)
+                    {
+                        Float3 n = wrapperObject.Normals[i];
+                        var normal = new Vector3DF(n.X, n.Y, n.Z);
+                        faceSet.Normals.Add(normal);
+                    }
                     if (wrapperObject.TexCoords != null)
                     {
                         Float2 t = wrapperObject.TexCoords[i];
