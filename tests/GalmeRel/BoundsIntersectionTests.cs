@@ -92,6 +92,23 @@ namespace Program.Tests.GalmeRel
         }
 
         [Fact]
+        public void RaysPickTrianglesOfAScaledMesh()
+        {
+            // Scaled by 2, the cube spans x 8..12 and z -2..2; in its own space the ray's
+            // direction is no longer of unit length.
+            var cube = MeshBuilder.BuildCuboid(2, 2, 2);
+            var world = Float4x4.Scaling(2, 2, 2) * Float4x4.Translation(10, 0, 0);
+            var ray = new Ray<Float3>(new Float3(10, 0, -10), new Float3(0.5f, 0, 4).Normalize());
+
+            Assert.True(cube.TestRayIntersection(world, ray, out IntersectInformation[] hits));
+
+            var points = hits.Select(h => h.Point).OrderBy(p => p.Z).ToArray();
+            Assert.Equal(2, points.Length);
+            Assert.True(points[0].EpsilonEquals(new Float3(11, 0, -2), 1e-3f));
+            Assert.True(points[1].EpsilonEquals(new Float3(11.5f, 0, 2), 1e-3f));
+        }
+
+        [Fact]
         public void FrustumClassifiesAndNarrowsToABox()
         {
             var view = Float4x4.LookAtLH(Float3.Zero, Float3.UnitZ, Float3.UnitY);

@@ -30,6 +30,38 @@ namespace Program.Tests.GalmeRel
         }
 
         [Fact]
+        public void UVSphereBandsReachDownToTheSouthCap()
+        {
+            // The last ring lies above the south pole, so no triangle of the sphere is flat.
+            var uv = MeshBuilder.BuildUVSphere(2, 4, 8);
+            for (int i = 0; i < uv.Indices.Length; i += 3)
+            {
+                var a = uv.Points[uv.Indices[i]];
+                var b = uv.Points[uv.Indices[i + 1]];
+                var c = uv.Points[uv.Indices[i + 2]];
+                Assert.True(Float3.Cross(b - a, c - a).Length() > 1e-3f);
+            }
+        }
+
+        [Fact]
+        public void EdgeFlagsMarkOnlyTheMeshBoundary()
+        {
+            // A 2 by 2 grid of quads: the middle point 4 lies on no outer edge, so no triangle
+            // flags it as a boundary corner.
+            var grid = new Float3[9];
+            for (int i = 0; i < 9; i++)
+                grid[i] = new Float3(i % 3, i / 3, 0);
+            var indexes = new[] { 0, 1, 4, 0, 4, 3, 1, 2, 5, 1, 5, 4, 3, 4, 7, 3, 7, 6, 4, 5, 8, 4, 8, 7 };
+
+            var kinds = MeshEdgeDetector.DetectForIndexedTriangularMesh(indexes, grid);
+
+            for (int t = 0; t < kinds.Length; t++)
+                for (int z = 0; z < 3; z++)
+                    if (indexes[t * 3 + z] == 4)
+                        Assert.Equal(TriangularMeshEdgeKind.None, kinds[t] & (TriangularMeshEdgeKind)(1 << z));
+        }
+
+        [Fact]
         public void BoxesAndWallsAreBuiltFromSharedCorners()
         {
             var cuboid = MeshBuilder.BuildCuboid(2, 4, 6);
@@ -109,6 +141,30 @@ namespace Program.Tests.GalmeRel
             var commonBounds = common[0].GetBounds();
             Assert.True(commonBounds.Minimum.EpsilonEquals(new Float2(2, 2), 1e-2f));
             Assert.True(commonBounds.Maximum.EpsilonEquals(new Float2(4, 4), 1e-2f));
+        }
+
+        [Fact]
+        public void TessellationKeepsOuterSideFlagsOnThatSide()
+        {
+            // Two slim triangles whose short first side, on y = 0, is an outer edge; their long
+            // sides are split, and only pieces lying on y = 0 may carry a side flag.
+            var points = new[]
+            {
+                new Float3(0, 0, 0), new Float3(0.5f, 0, 0), new Float3(0.25f, 3, 0),
+                new Float3(2, 0, 0), new Float3(2.5f, 0, 0), new Float3(2, 2, 0),
+            };
+            TriangleTessolvenixr.Tessellate(1f, new[] { 0, 1, 2, 3, 4, 5 }, points, null, null,
+                new[] { TriangularMeshEdgeKind.Side1, TriangularMeshEdgeKind.Side1 },
+                out int[] indexes, out Float3[] vertexes, out _, out _, out TriangularMeshEdgeKind[] edges);
+
+            Assert.Equal(indexes.Length / 3, edges.Length);
+            for (int t = 0; t < edges.Length; t++)
+                for (int side = 0; side < 3; side++)
+                    if ((edges[t] & (TriangularMeshEdgeKind)((int)TriangularMeshEdgeKind.Side1 << side)) != 0)
+                    {
+                        Assert.Equal(0f, vertexes[indexes[t * 3 + side]].Y, 5);
+                        Assert.Equal(0f, vertexes[indexes[t * 3 + (side + 1) % 3]].Y, 5);
+                    }
         }
     }
 }

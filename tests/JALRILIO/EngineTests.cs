@@ -125,6 +125,20 @@ namespace Program.Tests.JALRILIO
         }
 
         [Fact]
+        public void ShutdownWhileASceneIsEditedStopsTheRenderThreads()
+        {
+            Engine.Initialize(InitInfoOf(typeof(RecordingRenderSystem).AssemblyQualifiedName));
+            var engine = Engine.Instance;
+            new Scene().BeginEdit();
+
+            engine.Shutdown();
+            var disposing = System.Threading.Tasks.Task.Run(() => engine.Dispose());
+
+            Assert.True(disposing.Wait(TimeSpan.FromSeconds(20)));
+            Assert.False(Engine.IsInitialized);
+        }
+
+        [Fact]
         public void ProfilingSessionBuildsOneBlockTreePerThreadAndChecksPairing()
         {
             Engine.Initialize(InitInfoOf(typeof(RecordingRenderSystem).AssemblyQualifiedName));

@@ -66,5 +66,33 @@ namespace Program.Tests.LevelEditor
             Assert.NotEmpty(Field<TabControl>("m_tabControl").TabPages);
             Assert.False(form.CheckAperture(null));
         }
+
+        [Fact]
+        public void TheDoorModeIsTakenAfterTheFormWasSetToNone()
+        {
+            form.SetMode(Orientation2.None);
+            form.SetAperture(door, Orientation2.Door, door.Type, true);
+
+            Assert.Equal(Orientation2.Door, form.Mode);
+        }
+
+        [Fact]
+        public void TheLeafPageLoadsALeafWithoutMaterial()
+        {
+            ((Form)form).Show();
+            form.SetAperture(door, Orientation2.Door, door.Type, false);
+            Application.DoEvents();
+            foreach (var leaf in door.GetElementsOfType<global::Priteza.Datamodel.Architect.Apertures.Elements.Doorleaf>())
+                leaf.Material = null;
+
+            var tabs = Field<TabControl>("m_tabControl");
+            TabPage leafPage = tabs.TabPages.Cast<TabPage>().Single(page => page.Controls[0] is global::ApertureEditor.DoorLeafEditor);
+            tabs.SelectedTab = leafPage;
+            Application.DoEvents();
+
+            var hinges = door.GetElementsOfType<global::Priteza.Datamodel.Architect.Apertures.Elements.Hinges>()[0];
+            var height = (global::Priteza.Framework.Skin.Controls.NumericUpDownEx)typeof(global::ApertureEditor.DoorLeafEditor).GetField("m_numericHingesHeight", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(leafPage.Controls[0]);
+            Assert.Equal((decimal)hinges.Height, height.Value);
+        }
     }
 }

@@ -101,6 +101,29 @@ namespace Program.Tests.LorleRelRemoting
         }
 
         [Fact]
+        public void ViewerThatGotNoProxyForTheDesignerStillDisconnects()
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "RemotingTests-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            string configFileName = Path.Combine(folder, "ipcc.xml");
+            // The designer's address names a scheme that no registered channel serves.
+            File.WriteAllText(configFileName, ViewerConfig.Replace("ipc://PritezaLorleRelRemoting", "none://PritezaLorleRelRemoting"));
+            AppDomain viewerDomain = AppDomain.CreateDomain("viewer", null, new AppDomainSetup { ApplicationBase = Path.GetDirectoryName(typeof(Viewer).Assembly.Location) });
+            try
+            {
+                Viewer viewer = (Viewer)viewerDomain.CreateInstanceAndUnwrap(typeof(Viewer).Assembly.FullName, typeof(Viewer).FullName);
+
+                Assert.False(viewer.Connect(configFileName));
+                viewer.Disconnect();
+            }
+            finally
+            {
+                AppDomain.Unload(viewerDomain);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void RegisterWithoutConfigurationFailsWithAMessage()
         {
             RemotingServer server = new RemotingServer();

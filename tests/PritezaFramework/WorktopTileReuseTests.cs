@@ -44,6 +44,25 @@ namespace Program.Tests.PritezaFramework
 		}
 
 		[Fact]
+		public void PiecesOfOneRowJoinAcrossTheMarginIntoOneOffcut()
+		{
+			// Three 50-high pieces in a row, 2 apart, outlive the cut of a fourth piece: the second
+			// joins the first, and the third then joins the widened first.
+			TileRegion tile = new TileRegion(new Tile(1) { Width = 200, Height = 200 }, new Point2D(100, 100));
+			TileReuseData main = new TileReuseData(tile, new Rectangle2D(0, 0, 200, 200), TileOffcutLocationTypes.Free);
+			TileReuseData reuse = new TileReuseData(tile, new Rectangle2D(0, 0, 200, 200), TileOffcutLocationTypes.Free);
+			RectangleTileOffcut used = new RectangleTileOffcut(new Rectangle2D(0, 100, 60, 100), TileOffcutLocationTypes.TopLeft);
+			main.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(0, 0, 40, 50), TileOffcutLocationTypes.TopLeft));
+			main.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(42, 0, 38, 50), TileOffcutLocationTypes.TopLeft));
+			main.PossibleOffcuts.Add(new RectangleTileOffcut(new Rectangle2D(82, 0, 38, 50), TileOffcutLocationTypes.TopLeft));
+			main.PossibleOffcuts.Add(used);
+
+			WorktopTileCalculator.CutUsedOffcut(used, main, reuse, new Rectangle2D(0, 100, 60, 100), 2);
+
+			Assert.Equal(new[] { new double[] { 0, 0, 120, 50 } }, main.PossibleOffcuts.Select(Box));
+		}
+
+		[Fact]
 		public void AnOffcutIsFilledWithALaterPieceAndNotWithItsOwnOne()
 		{
 			// The first piece, 200 x 250, leaves a 397 x 300 strip left of its 600 x 300 slab; the
@@ -59,6 +78,24 @@ namespace Program.Tests.PritezaFramework
 
 			Assert.Equal(new[] { first }, region);
 			Assert.Equal(new[] { 0d, 0d, 150d, 200d }, new[] { first.Offcuts.Single().Bounds.X, first.Offcuts.Single().Bounds.Y, first.Offcuts.Single().Bounds.Width, first.Offcuts.Single().Bounds.Height });
+		}
+
+		[Fact]
+		public void APieceWiderThanTheOffcutIsNotPutIntoIt()
+		{
+			// The 397 x 300 strip left of the first piece takes the 150 x 200 piece, not the taller
+			// 450 x 250 one, which is too wide for it.
+			Tile tile = new Tile(1) { Width = 600, Height = 300 };
+			TileReuseDataHorizontal first = new TileReuseDataHorizontal(new TileRegion(tile, new Point2D(0, 0)) { Area = new Area(new Rectangle2D(0, 0, 200, 250)) }, new Rectangle2D(400, 0, 200, 300));
+			TileReuseDataHorizontal narrow = new TileReuseDataHorizontal(new TileRegion(tile, new Point2D(0, 0)) { Area = new Area(new Rectangle2D(0, 0, 150, 200)) }, new Rectangle2D(0, 0, 150, 200));
+			TileReuseDataHorizontal wide = new TileReuseDataHorizontal(new TileRegion(tile, new Point2D(0, 0)) { Area = new Area(new Rectangle2D(0, 0, 450, 250)) }, new Rectangle2D(0, 0, 450, 250));
+			List<TileReuseDataHorizontal> region = new List<TileReuseDataHorizontal> { first, wide, narrow };
+			WorktopTileCalculator calculator = new WorktopTileCalculator { TileReuseDataToSort = new Dictionary<uint, List<TileReuseDataHorizontal>>() };
+			typeof(WorktopTileCalculator).GetProperty("KitchenRegions", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(calculator, new Dictionary<uint, List<TileReuseDataHorizontal>>());
+
+			typeof(WorktopTileCalculator).GetMethod("ReuseOffcutsInRegion", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(calculator, new object[] { 1u, region });
+
+			Assert.Equal(new[] { new double[] { 0, 0, 150, 200 } }, first.Offcuts.Select(Box));
 		}
 
 		[Fact]
