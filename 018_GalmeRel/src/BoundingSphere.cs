@@ -49,6 +49,18 @@ namespace GalmeRel
         }
 
         /// <summary>
+        /// The sphere under a transform: the centre moves with it, and the radius grows by the
+        /// transform's largest axis scale, so the sphere still holds what it held.
+        /// </summary>
+        public BoundingSphere Transform(Float4x4 transform)
+        {
+            float scale = Math.Max(new Float3(1, 0, 0).TransformNormal(transform).Length(),
+                Math.Max(new Float3(0, 1, 0).TransformNormal(transform).Length(),
+                    new Float3(0, 0, 1).TransformNormal(transform).Length()));
+            return new BoundingSphere(Center.TransformCoordinate(transform), Radius * scale);
+        }
+
+        /// <summary>
         /// The axis-aligned cube that just holds the sphere.
         /// </summary>
         public BoundingBoxN<Float3> ToBoundingBox()

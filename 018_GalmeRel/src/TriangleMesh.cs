@@ -135,13 +135,9 @@ namespace GalmeRel
             return new TriangleMesh(newPoints, newNormals, TextureCoordinates, Indices);
         }
 
-        /// <summary>
-        /// Only the center is transformed and the radius is kept, so a transform that scales gives
-        /// a sphere with the unscaled radius.
-        /// </summary>
         public BoundingSphere CalculateBoundingSphere(Float4x4 transform)
         {
-            return new BoundingSphere(Float3.TransformCoordinate(boundingSphere.Center, transform), boundingSphere.Radius);
+            return boundingSphere.Transform(transform);
         }
 
         /// <summary>

@@ -230,9 +230,7 @@ namespace VeltaZa.Scene {
         /// Gets the bouding sphere in world space.
         /// </summary>
         public BoundingSphere GetBoundingSphereInWorldSpace(Camera camera) {
-            Float4x4 world = GetWorldSpaceFinalTransform(camera);
-            Float3 position = Float3.TransformCoordinate(m_modelSpaceBoundingSphere.Center, world);
-            return new BoundingSphere(position, m_modelSpaceBoundingSphere.Radius);
+            return m_modelSpaceBoundingSphere.Transform(GetWorldSpaceFinalTransform(camera));
         }
 
         public BoundingSphere GetBoundingSphereInModelSpace(Camera camera) {

@@ -49,17 +49,7 @@ namespace VeltaZa.Rendering.DrawingEffects
         /// </summary>
         private BoundingSphere GetBoundingSphereInWorldSpaceInternal()
         {
-            var m = CalculateTransformation();
-            var center = Float3.TransformCoordinate(m_modelSpaceBoundingSphere.Center, m);
-            var scale = Math.Max(AxisLength(new Float3(1, 0, 0), m),
-                Math.Max(AxisLength(new Float3(0, 1, 0), m), AxisLength(new Float3(0, 0, 1), m)));
-            return new BoundingSphere(center, m_modelSpaceBoundingSphere.Radius * scale);
-        }
-
-        private static float AxisLength(Float3 axis, Float4x4 m)
-        {
-            var v = Float3.TransformNormal(axis, m);
-            return (float)Math.Sqrt(v.X * v.X + v.Y * v.Y + v.Z * v.Z);
+            return m_modelSpaceBoundingSphere.Transform(CalculateTransformation());
         }
 
         #endregion
