@@ -91,10 +91,7 @@ namespace GalmeRel
             // throwing, so the common perpendicular of both lines is used as the direction then.
             var dir = Pb - Pa;
             if (dir.LengthSquared() < epsilon)
-                dir = new Float3(
-                    P21.Y * P43.Z - P21.Z * P43.Y,
-                    P21.Z * P43.X - P21.X * P43.Z,
-                    P21.X * P43.Y - P21.Y * P43.X);
+                dir = Float3.Cross(P21, P43);
             return new LineN<Float3>(Pa, dir);
         }
 
