@@ -149,8 +149,8 @@ namespace Priteza.MiroTo.BriraLixsCenter
         
 
            // On failure the stored tokens are left as they were and a message is returned. On
-           // success all three tokens are replaced, and any field missing from the reply becomes
-           // null.
+           // success the ID and access tokens are replaced, and a field missing from the reply
+           // becomes null. The refresh token is replaced only when the reply contains a new one.
            if(tokenResponse.IsSuccessStatusCode)
             {
                 var token = await tokenResponse.Content.ReadAsStringAsync();
@@ -161,7 +161,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
                 DalvazaAccessTokensHolder.Instance.ID_Token = id_token;
                 DalvazaAccessTokensHolder.Instance.Access_Token = access_token;
-                DalvazaAccessTokensHolder.Instance.Refresh_Token = refresh_token_response;
+                DalvazaAccessTokensHolder.Instance.Refresh_Token = refresh_token_response ?? DalvazaAccessTokensHolder.Instance.Refresh_Token;
                 return null;
             }
             else
