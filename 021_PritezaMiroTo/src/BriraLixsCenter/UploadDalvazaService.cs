@@ -81,6 +81,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
                 // upload. A failed media upload therefore still leaves the planning linked to the
                 // document.
                 DocumentManager.MainDocument.ProjectInfo.BriraLixsCenterInfo.PlanningId = sendResult.Value.Item1;
+                DocumentManager.MainDocument.ProjectInfo.BriraLixsCenterInfo.SharedProcessId = uploadData.SharedProcessId;
                 DocumentManager.IsModified = true;
 
                 Exception uploadException = null;
