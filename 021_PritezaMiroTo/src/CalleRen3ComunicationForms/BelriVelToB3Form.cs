@@ -424,6 +424,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
             if (!CustomerHalper.ValidateOldCustomerForAuftrag(SelestedCustomer))
             {
                 PritezaMessageBox.Show(s.CHANGE_OF_EXISTING_CUSTOMER_NOT_ALLOWED, PritezaMessageBoxTypes.Error, true);
+                DialogResult = DialogResult.None;
                 return;
             }
             Close();
