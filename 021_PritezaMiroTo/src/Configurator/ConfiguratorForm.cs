@@ -771,7 +771,7 @@ namespace Priteza.MiroTo.Configurator
             }
             if (!string.IsNullOrEmpty(ConfiguratorCurrentSelectionManager.SelectedFurnitureID))
             {
-                var db = SanitaryDatabaseManager.Instance.GetDatabase(ConfiguratorCurrentSelectionManager.SelectedFurnitureID);
+                var db = SanitaryDatabaseManager.Instance.GetDatabase(ConfiguratorCurrentSelectionManager.SelectedFurnitureBrandID);
                 if (db is SaniDatabase sanidb)
                 {
                     var manager = SaniDBManager.Instance.GetManufacturerDBManager(sanidb.Database);
@@ -1009,8 +1009,8 @@ namespace Priteza.MiroTo.Configurator
         /// Rebuilds all columns for the current mode. Property panels get a fixed width of 195
         /// DPI-scaled pixels. When auto width is on, the other columns share the rest equally. For
         /// example, a form width of 1424 minus a view of 219, a splitter of 2 and one property
-        /// panel of 195 leaves 1008, so 4 list columns get 252 each. With no list columns, count is
-        /// 0 and the integer division throws.
+        /// panel of 195 leaves 1008, so 4 list columns get 252 each. With no list columns, no
+        /// column is resized.
         /// </summary>
         public void InitConfigurationPanels()
         {
@@ -1050,7 +1050,7 @@ namespace Priteza.MiroTo.Configurator
 
                 int count = listControls.Count;
                 int wholeWidth = Width - (_viewPanel.Width + _splitterLeftRight.Width + nPanelsWidth);
-                int configuratorWidth = wholeWidth / count;
+                int configuratorWidth = count > 0 ? wholeWidth / count : 0;
 
                 foreach (var item in listControls)
                 {
