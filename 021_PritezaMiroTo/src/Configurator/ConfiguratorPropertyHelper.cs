@@ -301,6 +301,7 @@ System.Collections.Generic.Dictionary<ConfiguratorColumns, Size> sizes)
                         // An unparsable width is kept as 0, unlike sizes, where bad entries are
                         // dropped.
                         int.TryParse(parts[1], out width);
+                        width = (int)System.Math.Round(width * DpiCompensateHelper.CompensateDpi(1.0));
                         var column = (ConfiguratorColumns)columnId;
                         // If a column appears twice, the first entry wins.
                         if (!widths.ContainsKey(column))
