@@ -41,7 +41,7 @@ namespace Priteza.MiroTo.Configurator
         if (!Directory.Exists(stylesPath))
           Directory.CreateDirectory(stylesPath);
         // The name becomes the file name directly, so characters invalid in paths make the save
-        // fail, and the failure is swallowed below.
+        // fail, and the failure is reported below.
         string path = Path.Combine(stylesPath, name + ".xml");
         XmlSerializer xmlSerializer = new XmlSerializer(typeof (ConfiguratorSettingsItem));
         using (TextWriter textWriter = (TextWriter) new StreamWriter(path))
@@ -53,8 +53,9 @@ namespace Priteza.MiroTo.Configurator
         // the format from the extension.
         image.Save(Path.Combine(stylesPath, name + ".jpg"));
       }
-      catch (Exception)
+      catch (Exception ex)
       {
+        ErrorManager.Report("ConfiguratorSettingsManager::Save", ex);
       }
     }
 
