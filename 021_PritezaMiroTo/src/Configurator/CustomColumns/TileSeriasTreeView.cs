@@ -390,7 +390,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
 
         internal void LoadItemSize()
         {
-            Size itemSize = ConfiguratorPropertyHelper.GetListItemSize(ConfiguratorColumnType);
+            Size itemSize = DpiCompensateHelper.CompensateDpi(ConfiguratorPropertyHelper.GetListItemSize(ConfiguratorColumnType));
 
             if (itemSize.IsEmpty)
             {
