@@ -223,7 +223,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             }
 
             // When the covering layer group is hidden, its controls keep their designer defaults,
-            // and GetBuildingMaterial still copies those defaults into the result.
+            // and GetBuildingMaterial keeps the copied material's covering layer values instead.
             if (this.VisibleCoveringLayer)
             {
                 this.m_numericCoveringLayerThickness.Value = (decimal)buildingMaterial.CoveringLayerProperties.Thickness;
@@ -298,8 +298,9 @@ namespace Priteza.MiroTo.ConstructionProperties
                 return;
             }
 
-            // With no contour line, or no solid colour, the preview is cleared instead of drawn.
-            if (this.buildingMaterial.ContourLineType == LineThickness.NoLine || this.solidColor.IsEmpty)
+            // With no contour line, no selected line item, or no solid colour, the preview is
+            // cleared instead of drawn.
+            if (this.buildingMaterial.ContourLineType == LineThickness.NoLine || this.solidColor.IsEmpty || this.m_comboboxLines.SelectedItem == null)
             {
                 this.m_pictureBoxSolidColorPreview.Image = null;
                 return;
@@ -313,9 +314,7 @@ namespace Priteza.MiroTo.ConstructionProperties
             {
                 g.FillRectangle(new SolidBrush(this.solidColor), rec);
 
-                // This relies on the lines combobox having a selected item whenever
-                // ContourLineType is not NoLine. InitCombobox sets that selection from the same
-                // value.
+                // The check above ensures the lines combobox has a selected item here.
                 var item = (LineTypeComboboxItem)this.m_comboboxLines.SelectedItem;
                 // The LineThickness value is cast directly to a pen width in pixels.
                 using (var pen = new Pen(Color.Black, (int)item.LineType))
@@ -429,9 +428,12 @@ namespace Priteza.MiroTo.ConstructionProperties
             // When no line item is selected, the contour is NoLine.
             buildingMaterial.ContourLineType = lineTypeComboboxItem != null ? lineTypeComboboxItem.LineType : LineThickness.NoLine;
 
-            buildingMaterial.CoveringLayerProperties.Thickness = (double)this.m_numericCoveringLayerThickness.Value;
-            buildingMaterial.CoveringLayerProperties.LineColor = this.m_colorCoveringLayerLine.Color;
-            buildingMaterial.CoveringLayerProperties.Enabled = this.m_groupBoxCoveringLayer.Checked;
+            if (this.VisibleCoveringLayer)
+            {
+                buildingMaterial.CoveringLayerProperties.Thickness = (double)this.m_numericCoveringLayerThickness.Value;
+                buildingMaterial.CoveringLayerProperties.LineColor = this.m_colorCoveringLayerLine.Color;
+                buildingMaterial.CoveringLayerProperties.Enabled = this.m_groupBoxCoveringLayer.Checked;
+            }
 
             // If nothing is selected in the style combobox, the line style from the copied
             // material is kept.
@@ -938,6 +940,12 @@ namespace Priteza.MiroTo.ConstructionProperties
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.EditionManager.EditionLoadedEvent -= this.OnEditionLoaded;
+                Get.SkinManager.SkinThemeChanged -= this.OnSkinThemeChanged;
+            }
+
             if (disposing && (this.m_components != null))
             {
                 this.m_components.Dispose();
