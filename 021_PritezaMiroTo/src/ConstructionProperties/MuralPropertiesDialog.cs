@@ -493,8 +493,8 @@ namespace Priteza.MiroTo.ConstructionProperties
 
 
             
-            // Only the material is copied here, and it goes to every mural in the current room,
-            // not just the selected ones.
+            // The material and the output options are copied here, and they go to every mural in
+            // the current room, not just the selected ones.
             var buildingMaterial = m_buildingMaterialControl.GetBuildingMaterial();
 
             
@@ -503,7 +503,8 @@ namespace Priteza.MiroTo.ConstructionProperties
                 
                 buildingMaterial.CopyParameters(mural.BuildingMaterial, true);
                 
-                
+                mural.ShowDimensionsInOutput = m_checkBoxShowDimensions.Checked;
+                mural.SkipTilingPlans = m_checkBoxSkipInTilingPlans.Checked;
                 ModuleCommunications.ChangeManager.Invalidate(mural, ModuleCommunications.ChangeAspect.UI);
             }
             
