@@ -138,8 +138,7 @@ namespace Priteza.MiroTo.Diagnostics
 				m_labelCurrentStatusTileValue.Text = string.Empty;
 
 				// The delay box and its unit label follow the Activate checkbox. That checkbox
-				// reruns InitControls on every change, which resets the folder paths and reloads
-				// both brand lists as well.
+				// has its own handler that keeps them in step on every change.
 				m_textBoxProjectDelayValue.Enabled = m_checkBoxActivateDelay.Checked;
 				m_labelMiliseconds.Enabled = m_checkBoxActivateDelay.Checked;
 				m_checkBoxIsSavedToResults.Enabled = true;
@@ -487,9 +486,9 @@ namespace Priteza.MiroTo.Diagnostics
 				IsProcessingStopped = true;
 			}
 
-			// The start button is re-enabled at once, even while the current tile is still
-			// processing.
-			ManageControlsStates(true);///разблочим кнопочку
+			// The start button stays disabled until the running loop returns; the start handler
+			// re-enables it in its finally block.
+			ManageControlsStates(false);///блочим до окончания обработки
 			m_progressBarTile.Value = 0;
 			m_labelCurrentStatusTileValue.Text = string.Empty;
 		}
@@ -670,6 +669,23 @@ namespace Priteza.MiroTo.Diagnostics
 
 			m_labelCurrentStatusTileValue.Visible = true;
 			m_LabelNumberOfSelectedTileSeriesSeries.Text = m_checkedListBoxTileSeries.CheckedItems.Count.ToString();
+		}
+
+		private void m_checkedListBoxTileSeries_ItemCheck(object sender, ItemCheckEventArgs e)
+		{
+			// CheckedItems is updated only after this event, so the refresh is posted to run afterwards.
+			BeginInvoke(new MethodInvoker(() => m_checkedListBoxTileSeries_SelectedIndexChanged(sender, EventArgs.Empty)));
+		}
+
+		private void m_checkedListBoxSaniSeries_ItemCheck(object sender, ItemCheckEventArgs e)
+		{
+			BeginInvoke(new MethodInvoker(() => m_checkedListBoxSaniSeries_SelectedIndexChanged(sender, EventArgs.Empty)));
+		}
+
+		private void m_checkBoxActivateDelay_CheckedChanged(object sender, EventArgs e)
+		{
+			m_textBoxProjectDelayValue.Enabled = m_checkBoxActivateDelay.Checked;
+			m_labelMiliseconds.Enabled = m_checkBoxActivateDelay.Checked;
 		}
 
 		private void m_checkedListBoxSaniSeries_SelectedIndexChanged(object sender, EventArgs e)
@@ -1086,9 +1102,8 @@ namespace Priteza.MiroTo.Diagnostics
 			this.m_checkBoxActivateDelay.TabIndex = 50;
 			this.m_checkBoxActivateDelay.Text = "Activate";
 			this.m_checkBoxActivateDelay.UseVisualStyleBackColor = true;
-			// This is wired to the same handler as the build label, so toggling the delay reruns
-			// InitControls to refresh the enabled state of the delay box.
-			this.m_checkBoxActivateDelay.CheckedChanged += new System.EventHandler(this.labelPriteZaVersion_Click);
+			// Toggling the delay refreshes the enabled state of the delay box.
+			this.m_checkBoxActivateDelay.CheckedChanged += new System.EventHandler(this.m_checkBoxActivateDelay_CheckedChanged);
 			// 
 			// m_textBoxProjectDelayValue
 			// 
@@ -1424,9 +1439,9 @@ namespace Priteza.MiroTo.Diagnostics
 			this.m_checkedListBoxTileSeries.Name = "m_checkedListBoxTileSeries";
 			this.m_checkedListBoxTileSeries.Size = new System.Drawing.Size(254, 109);
 			this.m_checkedListBoxTileSeries.TabIndex = 44;
-			// Checking an item also selects it, so this handler refreshes the count and the start
-			// button after the user clicks.
+			// Selection and check changes both refresh the count and the start button.
 			this.m_checkedListBoxTileSeries.SelectedIndexChanged += new System.EventHandler(this.m_checkedListBoxTileSeries_SelectedIndexChanged);
+			this.m_checkedListBoxTileSeries.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.m_checkedListBoxTileSeries_ItemCheck);
 			// 
 			// m_buttonStartProcessingTiles
 			// 
@@ -1614,6 +1629,7 @@ namespace Priteza.MiroTo.Diagnostics
 			this.m_checkedListBoxSaniSeries.Size = new System.Drawing.Size(254, 109);
 			this.m_checkedListBoxSaniSeries.TabIndex = 50;
 			this.m_checkedListBoxSaniSeries.SelectedIndexChanged += new System.EventHandler(this.m_checkedListBoxSaniSeries_SelectedIndexChanged);
+			this.m_checkedListBoxSaniSeries.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.m_checkedListBoxSaniSeries_ItemCheck);
 			// 
 			// m_labelSeriesSani
 			// 
