@@ -332,9 +332,8 @@ namespace Priteza.MiroTo.Diagnostics
         {
             Brand brand = (Brand)this.m_comboBoxDBTiles.SelectedItem;
             string materialName = string.Empty;
-            // With no series checked, the series value is empty and the line becomes
-            // `"DefaultTileSeries": ,`. With several checked, only the first is used. The name is
-            // written without quotes.
+            // With no series checked, the series value is an empty string. With several checked,
+            // only the first is used. The name is written in quotes.
             if (this.m_checkedListBoxTileSeries.CheckedItems.Count > 0)
             {
                 Series series = (Series)this.m_checkedListBoxTileSeries.CheckedItems[0];
@@ -345,7 +344,7 @@ namespace Priteza.MiroTo.Diagnostics
 
             output.Append(string.Format("\"DefaultTileBrand\": {0},", brand.BrandID));
             output.AppendLine();
-            output.Append("\"DefaultTileSeries\": " + materialName + ",");
+            output.Append("\"DefaultTileSeries\": \"" + materialName + "\",");
             output.AppendLine();
             // The allowed-brands list holds only the selected brand.
             output.Append(string.Format("\"AllowedTileBrands\": [{0}],", brand.BrandID));
@@ -549,7 +548,7 @@ namespace Priteza.MiroTo.Diagnostics
             }
 
             // Remove extra comma
-            stringBuilder.Append("],");
+            stringBuilder.Append(prefix.EndsWith("[") ? "]," : string.Empty);
             string str0 = stringBuilder.ToString().Replace("\",],", "\"],");
             this.m_richTextBoxOutput.Text = str0;
         }
