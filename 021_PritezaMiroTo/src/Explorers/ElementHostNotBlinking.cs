@@ -22,6 +22,8 @@ namespace Priteza.MiroTo.Explorers
     public override Size GetPreferredSize(Size proposedSize)
     {
       Form form = this.FindForm();
+      if (form == null)
+        return base.GetPreferredSize(proposedSize);
       Size formClientSize = form.ClientSize;
       return formClientSize;
     }
