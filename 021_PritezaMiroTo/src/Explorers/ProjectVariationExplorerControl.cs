@@ -389,7 +389,7 @@ namespace Priteza.MiroTo.Explorers
 			}
 		}
 
-		private ProjectVariationsDialog VariationsDialog { get; }
+		private ProjectVariationsDialog VariationsDialog => SystemDialogController.Instance.ProjectVariationsDialog;
 
 		/// <summary>
 		/// True if any selected item is the current variation or the temporary item with a null
