@@ -17,6 +17,7 @@ namespace Priteza.MiroTo.Export
     public class ExportProgressDialog : PritezaDialog
     {
         private Task m_uploadProcessTask;
+        private CancellationTokenSource m_cancellation;
         private string m_pathToFile;
         private System.ComponentModel.IContainer components = null;
         internal Framework.UI.AdvancedProgressBar m_progressBar;
@@ -62,9 +63,15 @@ namespace Priteza.MiroTo.Export
             }
 
             Text = " " + Strings.PREPARE_SCENE_FOR_PRITEZA_VIMOTION + " ...";
+            m_cancellation = new CancellationTokenSource();
+            var token = m_cancellation.Token;
             m_uploadProcessTask = Task.Run(() =>
             {
                 Thread.Sleep(100);
+                if (token.IsCancellationRequested)
+                {
+                    return;
+                }
                 SetProgressValue(0);
 
                 try
@@ -73,13 +80,22 @@ namespace Priteza.MiroTo.Export
                 }
                 catch (Exception e)
                 {
-                    ExportError(e.Message);
+                    if (!token.IsCancellationRequested)
+                    {
+                        ExportError(e.Message);
+                    }
                 }
                 finally
                 {
-                    SetProgressValue(100);
-                    Thread.Sleep(100);
-                    OnExportFinished();
+                    if (!token.IsCancellationRequested)
+                    {
+                        SetProgressValue(100);
+                        Thread.Sleep(100);
+                    }
+                    if (!token.IsCancellationRequested)
+                    {
+                        OnExportFinished();
+                    }
                 }
             });
         }
@@ -159,6 +175,7 @@ namespace Priteza.MiroTo.Export
 
                 if (questionResult == DialogResult.Yes)
                 {
+                    m_cancellation?.Cancel();
                     base.OnClosing(e);
                 }
                 else
