@@ -149,7 +149,7 @@ namespace Priteza.MiroTo {
                 if (!item.Enabled)
                     allEnabled = false;
             }
-            miSender.Enabled = allEnabled;
+            miSender.Enabled = true;
         }
 
         private void OnSnapshotsHandler(object sender, EventArgs e) {
