@@ -223,6 +223,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             {
                 image = objectViewer.GeneratePTMaterialAvatar(
                     materialObject, materialObject.PreviewGeometryType);
+                bitmap = image as Bitmap;
             }
             else
             {
@@ -595,13 +596,13 @@ namespace Priteza.MiroTo.MaterialBrowser
             List<string> files = DragDropHandler.GetTextureFiles(e.Data);
             foreach (string file in files)
             {
-                // A dropped ".png" file is renamed on disk to ".jpg" before the compatibility
-                // check. Replace acts on every ".png" in the full path, not only the extension.
+                // A dropped ".png" file is copied to a ".jpg" path in the temp folder before the
+                // compatibility check, so the dropped file itself stays as it is.
                 string newPath = file;
                 if (Path.GetExtension(file) == ".png")
                 {
-                    newPath = file.Replace(".png", ".jpg");
-                    File.Move(file, newPath);
+                    newPath = Path.Combine(Path.GetTempPath(), Path.GetFileNameWithoutExtension(file) + ".jpg");
+                    File.Copy(file, newPath, true);
                 }
 
                 if (DragDropHandler.IsCompatibleTextureFile(newPath))
