@@ -764,6 +764,7 @@ namespace Priteza.MiroTo.MaterialBrowser
                 }
                 if (SelectNodeByNameRecursive(node, name))
                 {
+                    result = true;
                     break;
                 }
             }
@@ -820,6 +821,7 @@ namespace Priteza.MiroTo.MaterialBrowser
                 }
                 if (SelectNodeByTagRecursive(node, tag))
                 {
+                    result = true;
                     break;
                 }
             }
