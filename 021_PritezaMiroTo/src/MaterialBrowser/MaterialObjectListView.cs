@@ -76,6 +76,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 			// Create small image imageList
 			m_listViewObjects.SmallImgList = new ImageList { ImageSize = new Size(20, 20) };
+			m_listViewObjects.ItemDrag -= OnListView_ItemDrag;
 			m_listViewObjects.ItemDrag += OnListView_ItemDrag;
 			m_listViewObjects.DragOver += OnListView_DragOver;
 			m_listViewObjects.DragDrop += OnListView_DragDrop;
