@@ -740,7 +740,8 @@ namespace Priteza.MiroTo.MaterialBrowser
                                           new Object[] { materialObject.Material, filePath, alpha });
 
             if (File.Exists(filePath))
-                m_mentalrayRenderTempPic = (Bitmap)Image.FromFile(filePath);
+                using (Image fileImage = Image.FromFile(filePath))
+                    m_mentalrayRenderTempPic = new Bitmap(fileImage);
             else
                 m_mentalrayRenderTempPic = (Bitmap)Get.SkinManager.GetImageById("NothingFound.png");
 
@@ -752,6 +753,11 @@ namespace Priteza.MiroTo.MaterialBrowser
             if (disposing && (components != null))
             {
                 components.Dispose();
+            }
+            if (disposing && PhotoTuningImageGenerator.Generator != null)
+            {
+                PhotoTuningImageGenerator.Generator.Preview -= new EventHandler<ReportRenderingPrevewEventArgs>(Render_WaitForPreview);
+                PhotoTuningImageGenerator.Generator.Progress -= new EventHandler<RenderTaskProgressChangedEventArgs>(Generator_Progress);
             }
             base.Dispose(disposing);
         }
