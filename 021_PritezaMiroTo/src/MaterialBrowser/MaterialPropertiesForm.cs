@@ -187,6 +187,10 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
+			}
 			if (disposing && components != null)
 			{
 				components.Dispose();
