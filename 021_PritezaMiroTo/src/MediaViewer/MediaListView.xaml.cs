@@ -127,10 +127,11 @@ namespace Priteza.MiroTo.MediaViewer
         /// <param name="mediaFiles"></param>
         private void GenerateThumbnails(ObservableCollection<MediaViewItem> mediaFiles)
         {
+            var items = mediaFiles.ToList();
             var worker = new BackgroundWorker();
             worker.DoWork += delegate
             {
-                foreach (MediaViewItem mediaItem in mediaFiles)
+                foreach (MediaViewItem mediaItem in items)
                 {
                     ImageSource thumbnail = null;
                     if (string.IsNullOrEmpty(mediaItem.Path) || !File.Exists(mediaItem.Path)) continue;
