@@ -678,7 +678,7 @@ namespace Priteza.MiroTo.MediaViewer
         private System.Drawing.Image AddImageToCache(string hlObjFileName)
         {
             // The lock covers the check and the insert together, so one file is not decoded twice.
-            // Only the background worker and this method take it.
+            // The background worker, through this method, and the eviction pass take it.
             lock (visualCache)
             {
                 if (!visualCache.ContainsKey(hlObjFileName))
@@ -715,20 +715,23 @@ namespace Priteza.MiroTo.MediaViewer
 
             //Remove from cache not needed items
             List<string> toRemove = new List<string>();
-            // Eviction runs on the UI thread without taking the cache lock.
-            foreach (var obj in visualCache)
+            // Eviction runs on the UI thread under the cache lock.
+            lock (visualCache)
             {
-                if (!files.Contains(obj.Key))
+                foreach (var obj in visualCache)
                 {
-                    toRemove.Add(obj.Key);
+                    if (!files.Contains(obj.Key))
+                    {
+                        toRemove.Add(obj.Key);
+                    }
                 }
-            }
 
-            foreach (string key in toRemove)
-            {
-                if (visualCache.ContainsKey(key))
+                foreach (string key in toRemove)
                 {
-                    visualCache.Remove(key);
+                    if (visualCache.ContainsKey(key))
+                    {
+                        visualCache.Remove(key);
+                    }
                 }
             }
 
