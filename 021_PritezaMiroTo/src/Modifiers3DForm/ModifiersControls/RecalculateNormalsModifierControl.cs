@@ -84,6 +84,10 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= new EventHandler(this.OnSkinChange);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
