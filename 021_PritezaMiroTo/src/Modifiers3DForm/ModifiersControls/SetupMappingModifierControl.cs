@@ -28,6 +28,11 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
         private decimal MappingWidthStart;
 
         /// <summary>
+        /// True while this control sets the size editors itself, so their handlers return at once.
+        /// </summary>
+        private bool m_settingSizes;
+
+        /// <summary>
         /// A deep copy of the edited object. Preview mappings are written onto this copy, never
         /// onto the object the caller passed in.
         /// </summary>
@@ -233,9 +238,17 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
                 // and SizeZ to height.
                 BoundingBox boundingBox = object3d.CalculateBoundingBox();
 
-                m_numericMapLenght.Value = (decimal)boundingBox.SizeY;
-                m_numericMapWidght.Value = (decimal)boundingBox.SizeX;
-                m_numericMapHeight.Value = (decimal)boundingBox.SizeZ;
+                m_settingSizes = true;
+                try
+                {
+                    m_numericMapLenght.Value = (decimal)boundingBox.SizeY;
+                    m_numericMapWidght.Value = (decimal)boundingBox.SizeX;
+                    m_numericMapHeight.Value = (decimal)boundingBox.SizeZ;
+                }
+                finally
+                {
+                    m_settingSizes = false;
+                }
                 m_numericTranslationX.Value = decimal.Zero;
                 m_numericTranslationY.Value = decimal.Zero;
                 m_numericTranslationZ.Value = decimal.Zero;           
@@ -296,6 +309,11 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         private void OnMapLenghtChanged(object sender, EventArgs e)
         {
+            if (m_settingSizes)
+            {
+                return;
+            }
+
             // Scaling must happen before the start sizes are updated. Otherwise the ratio would
             // compare the new value with itself and always be 1.
             if (m_buttonLock.Checked)
@@ -314,6 +332,11 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         private void OnMapHeightChanged(object sender, EventArgs e)
         {
+            if (m_settingSizes)
+            {
+                return;
+            }
+
             if (m_buttonLock.Checked)
             {
                 SetSizeProportional(MappingHeightStart, m_numericMapHeight.Value);
@@ -326,6 +349,11 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         private void OnMapWidghtChanged(object sender, EventArgs e)
         {
+            if (m_settingSizes)
+            {
+                return;
+            }
+
             if (m_buttonLock.Checked)
             {
                 SetSizeProportional(MappingWidthStart, m_numericMapWidght.Value);
@@ -352,13 +380,21 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         /// <summary>
         /// Each size is its start value times the ratio. Setting an editor raises its own
-        /// ValueChanged handler, which runs the lock logic again for that editor.
+        /// ValueChanged handler, which returns at once while the sizes are being set here.
         /// </summary>
         private void SetSizeProportional(decimal propotion)
         {
-            m_numericMapWidght.Value = MappingWidthStart * propotion;
-            m_numericMapLenght.Value = MappingLenghtStart * propotion;
-            m_numericMapHeight.Value = MappingHeightStart * propotion;
+            m_settingSizes = true;
+            try
+            {
+                m_numericMapWidght.Value = MappingWidthStart * propotion;
+                m_numericMapLenght.Value = MappingLenghtStart * propotion;
+                m_numericMapHeight.Value = MappingHeightStart * propotion;
+            }
+            finally
+            {
+                m_settingSizes = false;
+            }
         }
 
         private void OnButtonApplyClick(object sender, EventArgs e)
