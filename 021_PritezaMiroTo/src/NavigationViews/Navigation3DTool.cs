@@ -241,8 +241,8 @@ namespace Priteza.MiroTo.NavigationViews
 			_keepLocation = p;
 			View.FitToAll ();
 
-			// The floor mounting height is added to the current Z on every call.
-			Priteza.Framework.Get.Camera.Location = new Geom3D.Point3D(p.X, p.Y, Priteza.Framework.Get.Camera.Location.Z + Priteza.Framework.Get.CurLevel.Floor.MountingHeight);
+			// The current Z is kept, so only X and Y follow the mouse.
+			Priteza.Framework.Get.Camera.Location = new Geom3D.Point3D(p.X, p.Y, Priteza.Framework.Get.Camera.Location.Z);
 			// Recorded so Change can tell this move from outside changes, and so the clamp above
 			// has a position to go back to.
 			oldLocation = Priteza.Framework.Get.Camera.Location;
