@@ -406,7 +406,10 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 if (m_PictureBox.Image != null)
                     m_PictureBox.Image.Dispose();
-                m_PictureBox.Image = Image.FromStream(streamFromPanorama);
+                using (Image imageFromStream = Image.FromStream(streamFromPanorama))
+                {
+                    m_PictureBox.Image = new Bitmap(imageFromStream);
+                }
             }
         }
 
@@ -501,8 +504,9 @@ namespace Priteza.MiroTo.OnlineServices
 		{
 			base.OnClosing(e);
 
-			// Closing is always cancelled here, so Close() never disposes the dialog and the same
-			// instance can be shown again; the flag also tells the background upload to stop.
+			// Closing is cancelled here and OnFormClosing lets only exit and shutdown reasons
+			// through, so Close() never disposes the dialog and the same instance can be shown
+			// again; the flag also tells the background upload to stop.
 			e.Cancel = true;
 			UploadPriteza360ServiceUtils.CancelUpload = true;
 		}
@@ -522,6 +526,10 @@ namespace Priteza.MiroTo.OnlineServices
 			}
 			else
 			{
+				if (e.CloseReason != CloseReason.None)
+				{
+					e.Cancel = false;
+				}
 				base.OnFormClosing(e);
 			}
 		}
@@ -793,7 +801,7 @@ namespace Priteza.MiroTo.OnlineServices
 			if (m_ProgressBar.InvokeRequired)
 			{
 				var del = new UploadPriteza360ServiceUtils.SetMaxProgressBarDelegate(M_UploadPriteza360ServiceUtils_SetMaxProgressBarEvent);
-				m_ProgressBar.Invoke(del, max);
+				m_ProgressBar.BeginInvoke(del, max);
 			}
 			else
 			{
@@ -810,7 +818,7 @@ namespace Priteza.MiroTo.OnlineServices
 			if (m_ProgressBar.InvokeRequired)
 			{
 				var del = new UploadPriteza360ServiceUtils.UpdateProgressBarDelegate(M_UploadPriteza360ServiceUtils_UpdateProgressBarEvent);
-				m_ProgressBar.Invoke(del, value);
+				m_ProgressBar.BeginInvoke(del, value);
 			}
 			else
 			{
@@ -1213,7 +1221,10 @@ namespace Priteza.MiroTo.OnlineServices
                     {
                         if (m_PictureBox.Image != null)
                             m_PictureBox.Image.Dispose();
-                        m_PictureBox.Image = Image.FromStream(streamFromPanorama);
+                        using (Image imageFromStream = Image.FromStream(streamFromPanorama))
+                        {
+                            m_PictureBox.Image = new Bitmap(imageFromStream);
+                        }
                     }
                     m_labelUploadedTo.Text = Strings.PANORAMA_WILL_BE_UPLOADED_TO;
                     m_whoCanWatchLabel.Text = Strings.WHO_CAN_WATCH_THIS_PANORAMA;
