@@ -80,6 +80,10 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else
             {
+                if (e.CloseReason != CloseReason.None)
+                {
+                    e.Cancel = false;
+                }
                 base.OnFormClosing(e);
             }
         }
