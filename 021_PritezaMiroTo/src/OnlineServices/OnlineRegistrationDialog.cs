@@ -193,7 +193,6 @@ namespace Priteza.MiroTo.OnlineServices
         protected override void OnClosing(CancelEventArgs e)
         {
             base.OnClosing(e);
-            e.Cancel = true;
         }
 
         protected override void OnFormClosing(FormClosingEventArgs e)
@@ -500,7 +499,7 @@ namespace Priteza.MiroTo.OnlineServices
             // titled from the first culture found.
             return
                 CultureInfo.GetCultures(CultureTypes.SpecificCultures)
-                           .Select(ri => new RegionInfo(ri.LCID))
+                           .Select(ri => new RegionInfo(ri.Name))
                            .GroupBy(ri => ri.TwoLetterISORegionName)
                            .Select(ri => new Country
                            {
