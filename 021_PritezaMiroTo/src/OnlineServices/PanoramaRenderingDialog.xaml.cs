@@ -186,8 +186,8 @@ namespace Priteza.MiroTo.OnlineServices
 
         public bool InvokeRequired
         {
-            // Compares against the calling thread's own dispatcher, not this window's Dispatcher.
-            get { return (Thread.CurrentThread != Dispatcher.CurrentDispatcher.Thread); }
+            // Compares the calling thread against this window's Dispatcher.
+            get { return !Dispatcher.CheckAccess(); }
         }
 
         public ITranslator GetTranslator()
