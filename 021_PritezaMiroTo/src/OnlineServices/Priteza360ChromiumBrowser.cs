@@ -1090,13 +1090,13 @@ namespace  Priteza.MiroTo.OnlineServices {
                 string hiddenPassword = StringCoderHelper.EncryptToString(StringCoderHelper.HideString(password));
 
                 var hardware = GetHardwareId();
-                url = $"https://{ this.PritezaPublishingHost}/Account/LoginEmbeddedBrowser?username={login}&password={hiddenPassword}&language={PritezaSettings.CurrentUserSettings.CurrentLanguage}&redirectTo={redirectTo}&customerId={PritezaSettings.CurrentUserSettings.CurrentCustomerID}&hardwareId={ hardware }&appVersion={ProductVersionInfo.ProductVersion}&productName={ProductVersionInfo.ProductName}&DocumentVersion={ProductVersionInfo.DocumentVersion}&buildName={ProductVersionInfo.GetBuildName()}&platform={ApplicationPlatform.GetPlatform()}";
+                url = $"https://{ this.PritezaPublishingHost}/Account/LoginEmbeddedBrowser?username={Uri.EscapeDataString(login ?? string.Empty)}&password={Uri.EscapeDataString(hiddenPassword ?? string.Empty)}&language={PritezaSettings.CurrentUserSettings.CurrentLanguage}&redirectTo={redirectTo}&customerId={PritezaSettings.CurrentUserSettings.CurrentCustomerID}&hardwareId={ hardware }&appVersion={ProductVersionInfo.ProductVersion}&productName={ProductVersionInfo.ProductName}&DocumentVersion={ProductVersionInfo.DocumentVersion}&buildName={ProductVersionInfo.GetBuildName()}&platform={ApplicationPlatform.GetPlatform()}";
                 
                 this.IsLogged = true;
             }
             else {
                 var hardware = GetHardwareId();
-                url = $"http://{ this.PritezaPublishingHost}/Account/LoginAnonymousEmbeddedBrowser?language={PritezaSettings.CurrentUserSettings.CurrentLanguage}&redirectTo={redirectTo}&customerId={PritezaSettings.CurrentUserSettings.CurrentCustomerID}&hardwareId={hardware}&appVersion={ProductVersionInfo.ProductVersion}&productName={ProductVersionInfo.ProductName}&DocumentVersion={ProductVersionInfo.DocumentVersion}&buildName={ProductVersionInfo.GetBuildName()}&platform={ApplicationPlatform.GetPlatform()}";
+                url = $"https://{ this.PritezaPublishingHost}/Account/LoginAnonymousEmbeddedBrowser?language={PritezaSettings.CurrentUserSettings.CurrentLanguage}&redirectTo={redirectTo}&customerId={PritezaSettings.CurrentUserSettings.CurrentCustomerID}&hardwareId={hardware}&appVersion={ProductVersionInfo.ProductVersion}&productName={ProductVersionInfo.ProductName}&DocumentVersion={ProductVersionInfo.DocumentVersion}&buildName={ProductVersionInfo.GetBuildName()}&platform={ApplicationPlatform.GetPlatform()}";
             }
 
             this.GotoUrl(url);
@@ -1116,7 +1116,7 @@ namespace  Priteza.MiroTo.OnlineServices {
             {
                 string hiddenPassword = StringCoderHelper.EncryptToString(StringCoderHelper.HideString(PritezaSettings.GetPriteza360AccountPassword()));
                 
-                string url = "https://" + this.PritezaPublishingHost + "/Account/LoginEmbeddedCustomerBrowser?username=" + PritezaSettings.GetPriteza360AccountName() + "&password=" + hiddenPassword +
+                string url = "https://" + this.PritezaPublishingHost + "/Account/LoginEmbeddedCustomerBrowser?username=" + Uri.EscapeDataString(PritezaSettings.GetPriteza360AccountName() ?? string.Empty) + "&password=" + Uri.EscapeDataString(hiddenPassword ?? string.Empty) +
                     "&language=" + PritezaSettings.CurrentUserSettings.CurrentLanguage + "&customerId=" + PritezaSettings.CurrentUserSettings.CurrentCustomerID + "&hardwareId=" + GetHardwareId() + 
                     "&appVersion=" + ProductVersionInfo.ProductVersion + "&productName=" + ProductVersionInfo.ProductName + "&DocumentVersion=" + ProductVersionInfo.DocumentVersion + 
                     "&buildName=" + ProductVersionInfo.GetBuildName() + "&theme=" + PritezaSettings.CurrentUserSettings.CurrentSkin.URL;
