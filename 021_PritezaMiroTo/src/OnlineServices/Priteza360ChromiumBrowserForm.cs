@@ -107,8 +107,9 @@ namespace Priteza.MiroTo.OnlineServices
 
             this.WebBrowser?.TryRefreshBrowserIfNeed();
 
-            // The handler is added on every InitForm call and is never removed in Dispose, so the
-            // edition manager keeps a reference to this form.
+            // The handler is removed before it is added, so repeated InitForm calls register it once;
+            // Dispose removes it so the edition manager does not keep a reference to this form.
+            Get.EditionManager.EditionLoadedEvent -= EditionManager_EditionLoadedEvent;
             Get.EditionManager.EditionLoadedEvent += EditionManager_EditionLoadedEvent;
         }
 
@@ -124,6 +125,8 @@ namespace Priteza.MiroTo.OnlineServices
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+                Get.EditionManager.EditionLoadedEvent -= EditionManager_EditionLoadedEvent;
             // components is never assigned in the shown code, so only base.Dispose does work here.
             if (disposing && (components != null))
             {
