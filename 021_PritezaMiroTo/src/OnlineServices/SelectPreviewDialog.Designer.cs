@@ -582,8 +582,9 @@ namespace Priteza.MiroTo.OnlineServices
     m_imageListPreview.Images.Clear();
     m_generatedPreviewImageCache.Clear();
     using (var stream = PanoramaFile.MainPreview.Clone().AsIoStream)
+    using (var loadedImage = Image.FromStream(stream))
     {
-     var image = Image.FromStream(stream);
+     var image = new Bitmap(loadedImage);
      m_generatedPreviewImageCache.Add(image);
      m_imageListPreview.Images.Add(image);
     }
