@@ -153,6 +153,10 @@ namespace CefSharp
         public long TotalBytes { get; set; }
 
         public bool IsComplete { get; set; }
+
+        public bool IsCancelled { get; set; }
+
+        public bool IsInProgress { get; set; }
     }
 
     /// <summary>The outcome of running a script in a page.</summary>

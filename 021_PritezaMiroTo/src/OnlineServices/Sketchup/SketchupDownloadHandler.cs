@@ -107,6 +107,15 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
                     DownloadCompleted?.Invoke(this, downloadItem);
                 }));
             }
+            else if (downloadItem.IsCancelled || !downloadItem.IsInProgress)
+            {
+                // A cancelled or failed download also closes the progress form; DownloadCompleted
+                // closes it without the web client that a plain Close would cancel.
+                _webBrowser.Invoke(new Action(() =>
+                {
+                    downloadProgressForm.DownloadCompleted();
+                }));
+            }
         }
 
         public bool CanDownload(IWebBrowser chromiumWebBrowser, IBrowser browser, string url, string requestMethod)
