@@ -76,7 +76,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
 
                         if(isOkClicked == false) return;
 
-                        isOkClicked = false;
+                        if(document.querySelectorAll('.download-select .download-option').length == 0) return;
 
                         let options = document.querySelectorAll('.download-select .download-option');
 
@@ -86,6 +86,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
 
                         if(btn == null || btn == undefined) return;
 
+                        isOkClicked = false;
                         btn.click();
                     } 
 
