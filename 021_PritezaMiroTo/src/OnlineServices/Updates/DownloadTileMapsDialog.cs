@@ -242,7 +242,14 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         public void RunUpdateProccess()
         {      
             this.OccurException = null;
-            this.DoDownload(this.Tiles);
+            try
+            {
+                this.DoDownload(this.Tiles);
+            }
+            catch (Exception ex)
+            {
+                this.OccurException = ex;
+            }
         }
 
         #region Private Methods
