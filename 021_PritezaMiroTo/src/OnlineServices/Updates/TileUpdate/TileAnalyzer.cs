@@ -82,6 +82,8 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
                  }
                  catch (Exception)
                  {
+                     adapter?.CloseConnection();
+                     adapter = null;
                  }
              }
              return adapter;
@@ -98,8 +100,13 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
             try
             {
                 dbAdapter = GetUpdateAdapterFromDownloadTask(updateItem);
+                if (dbAdapter == null)
+                {
+                    tilesCount = 0;
+                    return result;
+                }
 
-                // With a null adapter this line throws, and the finally block only closes a
+                // A missing adapter gives an empty list, and the finally block only closes a
                 // connection that was opened. The brand ID string must parse as a uint.
                 brand = dbAdapter.Brands.GetByID(uint.Parse(tileBrandID));
                 // The query covers tiles updated in the last five years and is capped at 20000
