@@ -572,6 +572,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
             }
 
             Exception errException = null;
+            bool diffuseDownloaded = false;
             foreach (string filename in filenames)
             {
                 if (token.IsCancellationRequested)
@@ -583,13 +584,14 @@ namespace Priteza.MiroTo.OnlineServices.Updates.TileUpdate
                     // Clears the failures from the other candidate extension, so one successful
                     // download counts as no error.
                     countErrors = 0;
+                    diffuseDownloaded = true;
 
                     if (needRenameTileBasedOnName)
                     {
                         strDiffuseMapFileNameExist = downloadPath + @"\" + tile.ImageFileName + Path.GetExtension(filename);
                     }
                 }
-                else
+                else if (!diffuseDownloaded)
                     countErrors++;
 
                 if (CheckForInternetConnectionLost(errException))
