@@ -137,12 +137,12 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 
         public static List<string> GetNewTileUpdateNames()
         {
-            return GetNewUpdates(VersionManager.GetVersionInfoOfTileBrands(false)).Select(a => a.Name).ToList();
+            return (GetNewUpdates(VersionManager.GetVersionInfoOfTileBrands(false)) ?? new List<UpdateItemInfo>()).Select(a => a.Name).ToList();
         }
 
         public static List<string> GetNewSanitaryUpdateNames()
         {
-            return GetNewUpdates(VersionManager.GetVersionInfoOfSanitaryDatabases()).Select(a => a.Name).ToList();
+            return (GetNewUpdates(VersionManager.GetVersionInfoOfSanitaryDatabases()) ?? new List<UpdateItemInfo>()).Select(a => a.Name).ToList();
         }
 
         public static List<UpdateItemInfo> GetNewUpdates(VersionType dataType)
@@ -219,6 +219,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             // version is higher.
             List<VersionInfo> InstalledUpdates = GetInstalledVersionInfoByType(updateItemInfo.Type);
             List<UpdateItemInfo> NewUpdates = GetNewUpdates(InstalledUpdates);
+            if (NewUpdates == null)
+            {
+                return false;
+            }
             foreach (UpdateItemInfo item in NewUpdates)
             {
                 if (item.ID == updateItemInfo.ID)
@@ -425,6 +429,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         public static UpdateItemInfo GetNotInstalledSaniItem(string id)
         {
             var items = GetNotInstalledUpdates(VersionType.DT_Sanitary);
+            if (items == null)
+            {
+                return null;
+            }
             foreach (var item in items)
             {
                 if (string.Equals(id, item.BrandID, StringComparison.OrdinalIgnoreCase))
