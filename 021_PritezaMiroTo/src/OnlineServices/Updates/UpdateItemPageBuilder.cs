@@ -255,10 +255,13 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             {
                 releaseDate = FormatDate(updateItem.UpdateDate.Value);
             }
-            if (string.IsNullOrEmpty(releaseDate) && updateItem.Version.Build != 0)
+            if (string.IsNullOrEmpty(releaseDate) && updateItem.Version != null && updateItem.Version.Build > 0
+                && updateItem.Version.Major >= 1 && updateItem.Version.Major <= 9999
+                && updateItem.Version.Minor >= 1 && updateItem.Version.Minor <= 12
+                && updateItem.Version.Build <= DateTime.DaysInMonth(updateItem.Version.Major, updateItem.Version.Minor))
             {
-                // A Build value of 0 skips this step. Major, Minor and Build must still make a
-                // valid year, month and day, or the DateTime constructor throws.
+                // A Build value of 0 skips this step. A missing version, or one whose Major, Minor
+                // and Build do not make a valid year, month and day, also skips it.
                 releaseDate = FormatDate(new DateTime(updateItem.Version.Major, updateItem.Version.Minor, updateItem.Version.Build));
             }
             if (string.IsNullOrEmpty(releaseDate))
