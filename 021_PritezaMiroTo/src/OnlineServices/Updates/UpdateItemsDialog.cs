@@ -178,6 +178,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             // The type filter is applied only after the counts above have been written. From here
             // on, only the list rows depend on TypeFilter.
             updateItemInfos = GetUpdateItemInfosWithTypeFilter(updateItemInfos);
+            updateItemInfos = GetUpdateItemInfosWithSearchFilter(updateItemInfos, TileDBManager.GetBrands(false));
 
             // Each section header is written only when at least one item of that type survived the
             // filter, so an empty category leaves no heading behind.
@@ -248,7 +249,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 
 		foreach (UpdateItemInfo updateItemInfo in updateItemInfos)
 		{
-			bool? isUpToDate = IsBrandInstalledAnCurrentVersion(updateItemInfo.Name,updateItemInfo.Version);
+			bool? isUpToDate = IsBrandInstalledAnCurrentVersion(updateItemInfo.Name,updateItemInfo.Version, updateItemInfo.Type);
 				if (StatusFilter == "All Statuses")
 				{
 					if (!string.IsNullOrEmpty(SeachItemFilter) && !updateItemInfo.Name.ToLower().Contains(SeachItemFilter.ToLower())) continue;
@@ -326,7 +327,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 					// pre-checked checkbox with "Available New Version", true gives a disabled
 					// checkbox with "Up to date", and null gives an unchecked checkbox with "Not
 					// installed".
-					bool? isUpToDate = true;
+					bool? isUpToDate = IsBrandInstalledAnCurrentVersion(updateItemInfo.Name, updateItemInfo.Version);
 
 						// A null brand is allowed here. GetTileImageFullPath then returns an empty
 						// path, File.Exists is false for it, and the server logo is used instead.
@@ -467,7 +468,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 					// The sanitary builder uses the same three row states as the tile builder:
 					// false is pre-checked, true is disabled, and null is unchecked with "Not
 					// installed".
-					bool? isUpToDate = true;
+					bool? isUpToDate = IsBrandInstalledAnCurrentVersion(updateItemInfo.Name, updateItemInfo.Version, updateItemInfo.Type);
 
 						Brand brand = null;
 						
@@ -657,18 +658,22 @@ namespace Priteza.MiroTo.OnlineServices.Updates
 		/// <param name="itemName">Name of the item.</param>
 		/// <param name="itemVersion">The item version.</param>
 		/// <returns></returns>
-		private static bool? IsBrandInstalledAnCurrentVersion(string itemName, Priteza.CommonInternet.TransferData.Version itemVersion)
+		private static bool? IsBrandInstalledAnCurrentVersion(string itemName, Priteza.CommonInternet.TransferData.Version itemVersion, VersionType itemType = VersionType.Tile)
         {
-            // The installed-version list is loaded once and cached statically for the process.
+            // The installed-version lists are loaded once and cached statically for the process.
             // Brands installed after this first load are not seen until the list is cleared.
             if (TileVersionInfos == null)
             {
                 TileVersionInfos = Priteza.InternetUpdate.VersionManager.GetVersionInfoOfTileBrands(true);
             }
+            if (SaniVersionInfos == null && itemType == VersionType.Sanitary)
+            {
+                SaniVersionInfos = Priteza.InternetUpdate.VersionManager.GetVersionInfoOfSanitaryDatabases();
+            }
 
             bool isInstalled = false;
             bool upToDate = false;
-            foreach (VersionInfo versionInfo in TileVersionInfos)
+            foreach (VersionInfo versionInfo in itemType == VersionType.Sanitary ? SaniVersionInfos : TileVersionInfos)
             {
                 if (versionInfo.Name.ToLowerInvariant() == itemName.ToLowerInvariant())
                 {
@@ -690,6 +695,8 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         /// </summary>
         /// <value>The tile version infos.</value>
         private static List<VersionInfo> TileVersionInfos { get; set; }
+
+        private static List<VersionInfo> SaniVersionInfos { get; set; }
 
 
 		/// <summary>
