@@ -1634,9 +1634,9 @@ public partial class UpdateTaskManager
     {
         ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingTileMaps);
 
-        int percent = Convert.ToInt32((double)tilesToUpdate.Count / (double)countNewTiles * 100);
+        int percent = countNewTiles > 0 ? Convert.ToInt32((double)tilesToUpdate.Count / (double)countNewTiles * 100) : 0;
 
-        if (percent < ModuleProperties.Instance.PercentageNewTilesToSwitchInstallFullUpdate)
+        if (tilesToUpdate.Count == 0 || percent < ModuleProperties.Instance.PercentageNewTilesToSwitchInstallFullUpdate)
             return DownloadAllTileMaps(updateItem, tilesToUpdate);
 
         Brand brandTile = tilesToUpdate[0].Brand;
