@@ -711,7 +711,9 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             m_menuItemRemoveTaskItem.Available = m_updatesManagerFilterPanel.SelectedTabPageType == TabPageTypes.ProcessingItems;
 
             // Auto update
+            m_menuItemAutoUpdate.CheckedChanged -= m_menuItemAutoUpdate_CheckedChanged;
             m_menuItemAutoUpdate.Checked = (vInfo != null && AutoUpdateItemManager.IsAutoUpdateItem(vInfo));
+            m_menuItemAutoUpdate.CheckedChanged += m_menuItemAutoUpdate_CheckedChanged;
             // Stop download item
             UpdateInfoListItem uii = GetSelectedUpdateItemInfo();
             m_menuItemStopDownload.Enabled = uii != null && uii.StatusType == UpdateInfoListItem.UpdateStatusTypes.Downloading;
