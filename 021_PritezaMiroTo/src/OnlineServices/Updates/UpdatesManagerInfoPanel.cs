@@ -264,7 +264,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 if (allProgramsUpdates != null)
                 {
                     List<UpdateItemInfo> alpprograms = UpdateItemManager.GetNewUpdates(VersionType.ProgramDemoVersion);
-                    allProgramsUpdates.AddRange(alpprograms);
+                    if (alpprograms != null)
+                    {
+                        allProgramsUpdates.AddRange(alpprograms);
+                    }
                 }
 
                 int allTilesUpdatesCount = allTilesUpdates != null ? allTilesUpdates.Count : 0;
