@@ -175,6 +175,8 @@ namespace Priteza.MiroTo.OnlineServices
                 m_uploadingTask = Task.Run(() =>
                 {
                     System.Threading.Thread.Sleep(200);
+                    try
+                    {
                     if (m_viewpoint != null)
                     {
                         // The Guid of an existing panorama file at the item's path is passed to
@@ -208,6 +210,12 @@ namespace Priteza.MiroTo.OnlineServices
 
                             Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
                         }));
+                    }
+                    }
+                    catch (Exception ex)
+                    {
+                        Service_UploadingErrorEvent(ex);
+                        return;
                     }
 
                     // True exactly when a viewpoint was given and the render above ran.
