@@ -49,6 +49,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             public void RemoveFile(string filePath)
             {
+                filePath = filePath.TrimStart('\\').Replace("\\", "/");
                 if (!m_Data.ContainsKey(filePath))
                 {
                     throw new InvalidOperationException("File does not exist in VVD!");
@@ -65,7 +66,7 @@ namespace Priteza.MiroTo.OnlineServices
 
                 var tempFile = Path.GetTempFileName();
 
-                m_BaseStream = File.Open(tempFile, FileMode.OpenOrCreate, FileAccess.ReadWrite);
+                m_BaseStream = new FileStream(tempFile, FileMode.OpenOrCreate, FileAccess.ReadWrite, FileShare.None, 4096, FileOptions.DeleteOnClose);
 
                 // step 1.: write dummy index
                 //  1.1: count length of index first
@@ -117,7 +118,7 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 m_BaseStream.Position = 0;
 
-                FileStream myFile = System.IO.File.OpenWrite(file);
+                FileStream myFile = System.IO.File.Create(file);
                 CopyStream(m_BaseStream, myFile);
                 myFile.Flush();
                 myFile.Close();
