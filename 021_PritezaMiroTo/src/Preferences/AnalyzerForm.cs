@@ -344,7 +344,8 @@ namespace Priteza.MiroTo.Preferences
         #region Dispose
         protected override void Dispose( bool disposing )
         {
-            // Only designer components are released here.
+            // The theme-change handler and the designer components are released here.
+            Priteza.Framework.Get.SkinManager.SkinThemeChanged -= M_skinManager_SkinThemeChanged;
             if( disposing && m_components != null )
             {
                 m_components.Dispose();
