@@ -88,8 +88,21 @@ namespace Priteza.MiroTo.Preferences
 			var oldPath = m_textBoxPathToConfigurations.Text;
 			// Makes sure the starting folder exists, so the dialog can open on it. This step can
 			// create the default folder on disk even when the user then cancels. Any exception it
-			// raises leaves this handler.
-			Directory.CreateDirectory(oldPath);
+			// raises is reported, and the handler then returns without opening the dialog.
+			try
+			{
+				Directory.CreateDirectory(oldPath);
+			}
+			catch (IOException)
+			{
+				PritezaMessageBox.Show(s.INVALID_PATH);
+				return;
+			}
+			catch (UnauthorizedAccessException)
+			{
+				PritezaMessageBox.Show(s.INVALID_PATH);
+				return;
+			}
 			var folderBrowserDialog = new FolderBrowserDialog();
 			// The dialog opens on the current or default folder instead of its own starting
 			// location.
@@ -304,10 +317,10 @@ namespace Priteza.MiroTo.Preferences
             this.m_outputGroupBox.Controls.Add(this.m_labelConfigurationsPath);
             this.m_outputGroupBox.Controls.Add(this.m_outputEditButton);
             this.m_outputGroupBox.DrawLeftLine = false;
-            // Starts at y 140, directly below the print group, and is 170 high, so it ends at 310.
+            // Starts at y 140, directly below the print group, and is 190 high, so it ends at 330.
             this.m_outputGroupBox.Location = new System.Drawing.Point(0, 140);
             this.m_outputGroupBox.Name = "m_outputGroupBox";
-            this.m_outputGroupBox.Size = new System.Drawing.Size(565, 170);
+            this.m_outputGroupBox.Size = new System.Drawing.Size(565, 190);
             this.m_outputGroupBox.TabIndex = 3;
             this.m_outputGroupBox.TabStop = false;
             this.m_outputGroupBox.Text = "Output Settings";
@@ -379,7 +392,7 @@ namespace Priteza.MiroTo.Preferences
             // 
             this.m_checkBoxSaveOutputSettingsWithProject.BackColor = System.Drawing.Color.Transparent;
             // This checkbox starts at y 154 and is 36 high, so it reaches 190. The group box
-            // containing it is only 170 high.
+            // containing it is 190 high.
             this.m_checkBoxSaveOutputSettingsWithProject.Location = new System.Drawing.Point(42, 154);
             this.m_checkBoxSaveOutputSettingsWithProject.Name = "m_checkBoxSaveOutputSettingsWithProject";
             this.m_checkBoxSaveOutputSettingsWithProject.Size = new System.Drawing.Size(336, 36);
