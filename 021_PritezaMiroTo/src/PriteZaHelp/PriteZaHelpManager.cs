@@ -65,7 +65,7 @@ namespace Priteza.MiroTo.PriteZaHelp
                 XmlReaderSettings readerSettings = new XmlReaderSettings { DtdProcessing = DtdProcessing.Prohibit, XmlResolver = null };
                 // OpenOrCreate creates an empty file when none exists; deserializing it throws and
                 // the empty list is used.
-                using (FileStream st = new FileStream(path, FileMode.OpenOrCreate))
+                using (FileStream st = new FileStream(path, FileMode.OpenOrCreate, FileAccess.Read))
                 using (XmlReader reader = XmlReader.Create(st, readerSettings))
                 {
                     m_allHelpLinks = deserializer.Deserialize(reader) as List<HelpViewObject>;
