@@ -61,11 +61,15 @@ namespace Priteza.ElneNo.Sani
         #region Dispose
 
         /// <summary>
-        /// Disposes only what the components container holds, then lets the base dialog release the
-        /// rest.
+        /// Stops listening for skin theme changes and disposes what the components container holds,
+        /// then lets the base dialog release the rest.
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new EventHandler(SkinManager_SkinThemeChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
