@@ -202,11 +202,11 @@ namespace Priteza.MiroTo.ProjectBrowser
             // Runs before m_projectInfo may be cleared, so it still sees the document's project
             // info in both modes.
             SetInitRoomInShow();
-            if (!openMode)
+            if (!openMode || Get.Document == null)
             {
                 m_projectInfo = null;
             }
-            // A null m_projectInfo means not-open mode. In that mode the name and file path are
+            // A null m_projectInfo means not-open mode or no document. Then the name and file path are
             // taken from projectPath rather than from Get.Document.
             m_textBoxProjectName.Text = m_projectInfo != null ? Get.Document.FileName : Path.GetFileNameWithoutExtension(projectPath);
             var file = m_projectInfo != null ? Path.Combine(Get.Document.FolderPath ?? string.Empty, Get.Document.FileName + ".vpr") : projectPath;
@@ -539,6 +539,10 @@ namespace Priteza.MiroTo.ProjectBrowser
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= HandleSkinThemeChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
