@@ -221,9 +221,9 @@ namespace Priteza.MiroTo.ProjectBrowser
 
             foreach (ImageListViewItem curItem in m_imageListView.Items)
             {
-                // Matches against the item's displayed file, which for pictures and panoramas is
-                // the media path itself.
-                if (mediaFileName == curItem.ImageFileName)
+                // Matches against the item's tag, which holds the original media file for all
+                // media types.
+                if (mediaFileName == curItem.Tag?.ToString())
                 {
                     m_imageListView.SetSelectedItem(curItem);
                     break;
