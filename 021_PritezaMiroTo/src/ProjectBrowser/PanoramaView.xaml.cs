@@ -33,8 +33,8 @@ namespace Priteza.MiroTo.ProjectBrowser
             // division converts to WPF units.
             WindowState = WindowState.Normal;
             var screen = Framework.UI.UIManager.GetMainFormScreen();
-            Top = screen.WorkingArea.Top / DpiCompensateHelper.CompensateDpi(1);
-            Left = screen.WorkingArea.Left / DpiCompensateHelper.CompensateDpi(1);
+            Top = screen.WorkingArea.Top / DpiCompensateHelper.CompensateDpi(1d);
+            Left = screen.WorkingArea.Left / DpiCompensateHelper.CompensateDpi(1d);
             WindowState = WindowState.Maximized;
         }
 
