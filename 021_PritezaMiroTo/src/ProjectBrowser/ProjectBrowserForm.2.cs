@@ -50,6 +50,7 @@ namespace Priteza.MiroTo.ProjectBrowser {
 					cis.EndUpdate();
 					cis.Refresh();
 					cmf.TabPages.Clear();
+					cig = l;
 					return;
 				}
 				if(n) 
