@@ -49,9 +49,10 @@ namespace Priteza.MiroTo.ProjectBrowser
             // rescan the projects folder, then save. A continuation runs even if the step before
             // it failed, because DeserializeFromFile and FillAllProjectFilenames catch their own
             // exceptions.
+            var cancellationToken = _cancellationTokenSource.Token;
             Task.Factory.StartNew(DeserializeFromFile)
-                .ContinueWith(found => FillAllProjectFilenames(_cancellationTokenSource.Token))
-                .ContinueWith(found => SerializeToFile(_cancellationTokenSource.Token));
+                .ContinueWith(found => FillAllProjectFilenames(cancellationToken))
+                .ContinueWith(found => SerializeToFile(cancellationToken));
         }
 
         public static ProjectCacheManager Instance { get; set; }
@@ -108,6 +109,15 @@ namespace Priteza.MiroTo.ProjectBrowser
                         ProjectsIndexCacheData.MapProjectsInfo.Add(project.FullName, string.Empty);
                     }
                 }
+                else
+                {
+                    // Entries whose project file no longer exists on disk are dropped.
+                    var existingProjects = new HashSet<string>(projects.Select(p => p.FullName));
+                    foreach (var key in ProjectsIndexCacheData.MapProjectsInfo.Keys.Where(k => !existingProjects.Contains(k)).ToList())
+                    {
+                        ProjectsIndexCacheData.MapProjectsInfo.Remove(key);
+                    }
+                }
 
                 // The file list is saved before the slow per-project reads, so a cancelled or
                 // crashed pass still leaves every path on disk.
@@ -127,13 +137,16 @@ namespace Priteza.MiroTo.ProjectBrowser
                     }
                     // The watcher may already have added this key since the first pass, so the
                     // entry is overwritten rather than added twice.
-                    if (ProjectsIndexCacheData.MapProjectsInfo.ContainsKey(project.FullName))
+                    lock (_objLock)
                     {
-                        ProjectsIndexCacheData.MapProjectsInfo[project.FullName] = GetProjectCustomerInfoFileds(project.FullName);
-                    }
-                    else
-                    {
-                        ProjectsIndexCacheData.MapProjectsInfo.Add(project.FullName, GetProjectCustomerInfoFileds(project.FullName));
+                        if (ProjectsIndexCacheData.MapProjectsInfo.ContainsKey(project.FullName))
+                        {
+                            ProjectsIndexCacheData.MapProjectsInfo[project.FullName] = GetProjectCustomerInfoFileds(project.FullName);
+                        }
+                        else
+                        {
+                            ProjectsIndexCacheData.MapProjectsInfo.Add(project.FullName, GetProjectCustomerInfoFileds(project.FullName));
+                        }
                     }
                 }
 
@@ -242,19 +255,28 @@ namespace Priteza.MiroTo.ProjectBrowser
                 || string.IsNullOrEmpty(projectFileInfo.Extension))
                 return;
 
-            AddProjectToCache(e.FullPath);
+            lock (_objLock)
+            {
+                AddProjectToCache(e.FullPath);
+            }
         }
 
         private static void _directoryWatcher_Renamed(object sender, RenamedEventArgs e)
         {
             // Both paths are run through the same slash fixing so they match the keys stored in
             // the map.
-            RenameProjectInCache(IOUtils.FixPathSlashes(e.OldFullPath), IOUtils.FixPathSlashes(e.FullPath));
+            lock (_objLock)
+            {
+                RenameProjectInCache(IOUtils.FixPathSlashes(e.OldFullPath), IOUtils.FixPathSlashes(e.FullPath));
+            }
         }
 
         private static void _directoryWatcher_Deleted(object sender, FileSystemEventArgs e)
         {
-            RemoveProjectFromCache(e.FullPath);
+            lock (_objLock)
+            {
+                RemoveProjectFromCache(e.FullPath);
+            }
         }
 
         public static Dictionary<string, string> GetProjectFiles(string subdirectory)
@@ -385,6 +407,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 // for files 
                 if (File.Exists(newFullPath) && newFullPath.EndsWith(_strProjectExt))
                 {
+                    ProjectsIndexCacheData.MapProjectsInfo.Remove(oldFullPath);
                     if (!ProjectsIndexCacheData.MapProjectsInfo.ContainsKey(newFullPath))
                     {
                         ProjectsIndexCacheData.MapProjectsInfo.Add(newFullPath, string.Empty);
