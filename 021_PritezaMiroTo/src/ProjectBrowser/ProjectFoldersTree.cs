@@ -1332,7 +1332,7 @@ namespace Priteza.MiroTo.ProjectBrowser
         /// </summary>
         private void cmTreeFolders_Opening(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            if (IsBrivaliaProject() || IsSelectedOlineProjects() || IsSelectedCustomerProjects())
+            if (_m_treeViewProjectFolders.SelectedNode == null || IsBrivaliaProject() || IsSelectedOlineProjects() || IsSelectedCustomerProjects())
             {
                 e.Cancel = true;
                 return;
