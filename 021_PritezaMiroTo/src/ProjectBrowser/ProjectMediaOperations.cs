@@ -76,7 +76,10 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 ProjectOperations.ForceUnlockAndDelete(item);
                 //for videos remove the preview item: 
-                ProjectOperations.DeleteVideoPreivew(item, ".jpg");
+                if (!MediaDataProcessor.IsPicture(item))
+                {
+                    ProjectOperations.DeleteVideoPreivew(item, ".jpg");
+                }
             }
         }
 
@@ -147,11 +150,14 @@ namespace Priteza.MiroTo.ProjectBrowser
         private static string AddWatermark(string file)
         {
             // The result is saved under a new name, so the source file is never overwritten.
-            Image image = (Image)Image.FromFile(file).Clone();
-            Watermarker.Instance.DrawImage(image);
-            string fileName = GetAvailableFileName(file);
-            image.Save(fileName);
-            return fileName;
+            using (Image source = Image.FromFile(file))
+            using (Image image = (Image)source.Clone())
+            {
+                Watermarker.Instance.DrawImage(image);
+                string fileName = GetAvailableFileName(file);
+                image.Save(fileName);
+                return fileName;
+            }
         }
 
         private static string GetAvailableFileName(string file)
