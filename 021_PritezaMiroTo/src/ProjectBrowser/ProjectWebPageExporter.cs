@@ -44,9 +44,9 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 ConvertToWebPage(destFolder, sourceFolder);
             } 
-            catch
+            catch (Exception ex)
             {
-                //nothing to do 
+                MessageBox.Show(ex.Message);
             }
             finally
             {
@@ -263,9 +263,10 @@ namespace Priteza.MiroTo.ProjectBrowser
             projFileName =  destPath + "\\" + projFileName + "_project.vprz";
 
             MainPritezaOperations.ExportToVpr(projFileName, sourcePath, false);
-            // Each project folder must contain preview.jpg, and the destination file must not
-            // already exist, or File.Copy throws and aborts the whole export.
-            File.Copy( sourcePath+ "\\preview.jpg" , projFileName.Replace(".vprz", ".jpg"));
+            // A project folder without preview.jpg gets no preview copy, and an existing
+            // destination preview is overwritten.
+            if (File.Exists(sourcePath + "\\preview.jpg"))
+                File.Copy( sourcePath+ "\\preview.jpg" , projFileName.Replace(".vprz", ".jpg"), true);
             projFileName = Path.GetFileName(projFileName);
             string retstr = "<a href=\"Objects/" + projFileName + "\"> ";
 
