@@ -464,10 +464,10 @@ namespace Priteza.MiroTo.ProjectBrowser
             foreach (ListViewItem item in m_listViewProjectList.Items)
             {
                 // Replace removes ".vpr" wherever it appears in the text, not only at the end. The
-                // comparison is ordinal and case-sensitive, so a name that differs only in case
-                // gets no overwrite prompt here.
+                // comparison ignores case, matching the file system, so a name that differs only
+                // in case also gets the overwrite prompt here.
                 string curName = item.Text.Replace(".vpr", "");
-                if (curName == projectName)
+                if (String.Equals(curName, projectName, StringComparison.OrdinalIgnoreCase))
                 {
                     if (PritezaMessageBox.Show(ControlsStrings.PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.YesNo) == DialogResult.Yes)
                         return true;
@@ -918,12 +918,11 @@ namespace Priteza.MiroTo.ProjectBrowser
 
         private void m_textBoxProjectName_TextChanged(object sender, EventArgs e)
         {
-            string path = CurrentPath + "\\" + m_textBoxProjectName.Text;
-            // The room left for the name shrinks as the folder path and the typed text grow. For
-            // example, a 200-character folder with 10 typed characters gives 250 - 211 = 39. If
-            // the sum passes 250, MaxLength turns negative, which TextBox rejects with an
-            // exception.
-            m_textBoxProjectName.MaxLength = 250 - path.Length;
+            string path = CurrentPath + "\\";
+            // The room left for the name is what remains of 250 characters after the folder path.
+            // For example, a 200-character folder gives 250 - 201 = 49. The limit is kept at one
+            // character or more, since TextBox rejects a negative MaxLength with an exception.
+            m_textBoxProjectName.MaxLength = Math.Max(1, 250 - path.Length);
         }
 
         private void m_checkBoxSaveGeometry_CheckedChanged(object sender, EventArgs e)
