@@ -75,7 +75,10 @@ namespace Priteza.MiroTo.ProjectTools
             m_textBoxMaterialArticles.Text = materialRows.Count().ToString();
 
             // ProjectTemplateUrl is required here: if it is absent the exception is swallowed and
-            // all three service properties keep their previous values.
+            // all three service properties stay null.
+            ProjectTemplateUrl = null;
+            ProjectTemplateLogin = null;
+            ProjectTemplatePassword = null;
             try
             {
 
