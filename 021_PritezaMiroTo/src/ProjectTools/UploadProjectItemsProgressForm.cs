@@ -102,6 +102,10 @@ namespace Priteza.MiroTo.ProjectTools
                 // Marking the error lets the form close without the cancel prompt.
                 OccurError = true;
                 ShowErrorMessage(ex.Message);
+                if (!Visible)
+                {
+                    this.Show(form);
+                }
             }
         }
 
@@ -200,7 +204,7 @@ namespace Priteza.MiroTo.ProjectTools
             {
                 Thread.Sleep(500);
             }
-            if (IsHandleCreated)
+            if (IsHandleCreated && !OccurError)
             {
                 BeginInvoke(new Action(() => Close()));
             }
