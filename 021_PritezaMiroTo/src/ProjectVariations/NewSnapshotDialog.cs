@@ -88,8 +88,12 @@ namespace Priteza.MiroTo.ProjectVariations
 
         protected override bool CheckValidInputDataEx()
         {
-            // The name is checked even in preview mode, where the box holds the current
-            // variation's name.
+            // Preview mode only picks an image, so the name is not checked.
+            if (this.m_isPreviewMode)
+            {
+                return true;
+            }
+
             return CheckName(this.m_textBoxName.Text);
         }
 
