@@ -419,6 +419,8 @@ namespace Priteza.MiroTo.QrBasket
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+				Priteza.Framework.Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
 			if (disposing && components != null)
 			{
 				components.Dispose();
