@@ -31,6 +31,7 @@ namespace Priteza.MiroTo.QrBasket
     private bool isWideResized = false;
     private bool isTinyResized = false;
     private long lastTimestamp;
+    private bool m_isTickRunning;
     private IContainer components;
     private ElementHost elementHost;
     private LinkLabel linkLabel;
@@ -295,6 +296,9 @@ namespace Priteza.MiroTo.QrBasket
 
     private async void OnViConnectTimerTick(object sender, EventArgs e)
     {
+      if (this.m_isTickRunning)
+        return;
+      this.m_isTickRunning = true;
       try
       {
         long num = await ViConnectManager.GetSessionTimestamp(ViConnectManager.SessionId);
@@ -316,6 +320,10 @@ namespace Priteza.MiroTo.QrBasket
         // service error shows the offline label and refresh button.
         this.SetVisibilityQrImageBox(ex.ErrorCode == ViConnectErrorCode.BasketNotFound);
         return;
+      }
+      finally
+      {
+        this.m_isTickRunning = false;
       }
       // The panel is hidden and ReceiveBasketTile is raised only after new data was imported; an
       // unchanged timestamp returns earlier.
