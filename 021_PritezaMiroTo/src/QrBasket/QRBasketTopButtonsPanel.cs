@@ -35,8 +35,8 @@ namespace Priteza.MiroTo.QrBasket
         public QRBasketTopButtonsPanel()
         {
             InitializeComponent();
-            // This static event is never unsubscribed in this class, so the event keeps a
-            // reference to this panel for as long as it lives.
+            // This static event is unsubscribed in Dispose; until then the event keeps a
+            // reference to this panel.
             UpdateQrTileDbManager.DownloadListChanged += OnDownloadListChanged;
         }
 
@@ -288,6 +288,12 @@ namespace Priteza.MiroTo.QrBasket
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                UpdateQrTileDbManager.DownloadListChanged -= OnDownloadListChanged;
+                Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
+                Get.EditionManager.EditionLoadedEvent -= EditionManager_EditionLoadedEvent;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
@@ -403,6 +409,7 @@ namespace Priteza.MiroTo.QrBasket
             this.m_topPanel.BackColorGradient = System.Drawing.Color.White;
             this.m_topPanel.BottomBorder = false;
             this.m_topPanel.Controls.Add(this.m_resetConnectionButton);
+            this.m_topPanel.Controls.Add(this.m_updateBasketButton);
             this.m_topPanel.DarkShadeColor = System.Drawing.Color.FromArgb(((int)(((byte)(168)))), ((int)(((byte)(155)))), ((int)(((byte)(140)))));
             this.m_topPanel.Dock = System.Windows.Forms.DockStyle.Top;
             this.m_topPanel.ForeColorGradient = System.Drawing.Color.FromArgb(((int)(((byte)(233)))), ((int)(((byte)(229)))), ((int)(((byte)(224)))));
