@@ -28,7 +28,7 @@ namespace Priteza.MiroTo.QrBasket
         {
             get
             {
-                string prodtype = ":ou";
+                string prodtype = "ou:";
                 if (product.DatabaseType == SanitaryDatabaseTypes.Stock)
                 {
                     prodtype = "os:";
