@@ -201,8 +201,8 @@ namespace Priteza.MiroTo.QrBasket
 
         public static string SessionShortCode { get; set; } = string.Empty;
         /// <summary>
-        /// Callers cannot await this method. It returns at the first await, and an exception thrown
-        /// after that is raised on the synchronization context, not to the caller.
+        /// Callers cannot await this method. It returns at the first await, and a failure after that
+        /// is not reported to the caller.
         /// </summary>
         public static async void SetSessionToShortCode(string shortCode, string sessionId)
         {
@@ -220,9 +220,9 @@ namespace Priteza.MiroTo.QrBasket
                     if (!res.IsSuccessStatusCode) throw new ViConnectException(GetViConnectErrorCode(res));
                 }
             }
-            catch (Exception ex) when (!(ex is ViConnectException))
+            catch (Exception)
             {
-                throw new ViConnectException(ViConnectErrorCode.UnhandledError);
+                // An async void method has no caller to receive the error, so it is not rethrown.
             }
         }
 
