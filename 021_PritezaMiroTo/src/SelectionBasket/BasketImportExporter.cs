@@ -234,7 +234,7 @@ namespace Priteza.MiroTo.SelectionBasket
               // goes to the folder that was parked.
               targetPath = Path.Combine(SelectionBasketManager.Instance.GetCurrentWindowsUserBasketPath(), originalFolderName);
               if (Directory.Exists(targetPath))
-                Directory.Delete(targetPath);
+                Directory.Delete(targetPath, true);
               Directory.Move(backupPath, targetPath);
             }
 
@@ -329,7 +329,7 @@ namespace Priteza.MiroTo.SelectionBasket
             {
               targetPath = Path.Combine(SelectionBasketManager.Instance.GetCurrentWindowsUserBasketPath(), originalFolderName);
               if (Directory.Exists(targetPath))
-                Directory.Delete(targetPath);
+                Directory.Delete(targetPath, true);
               Directory.Move(backupPath, targetPath);
             }
 
