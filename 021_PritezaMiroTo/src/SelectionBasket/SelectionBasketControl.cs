@@ -2401,7 +2401,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 return;
 
             // IDM objects are reloaded so that the dragged object holds current database data.
-            if (channelObject.SanitaryObject.GetIDMObjectData() != null)
+            if (channelObject.SanitaryObject?.GetIDMObjectData() != null)
                 channelObject.ReloadSanitaryObjectFromDatabase();
 
             Get.UIManager.SetDefaultToolType();
@@ -2711,7 +2711,8 @@ namespace Priteza.MiroTo.SelectionBasket
         private void SelectionBasketControl_KeyDown(object sender, KeyEventArgs e)
         {
             // Delete is marked handled so the list does not process it a second time.
-            if (e.KeyCode == Keys.Delete)
+            if (e.KeyCode == Keys.Delete && !SelectionBasketItems.Readonly &&
+                !(SelectionBasketItems.IsQrBasket && !AddOnsManager.IsLiveActivated()))
             {
                 DeleteSelectedItems();
                 e.Handled = true;
