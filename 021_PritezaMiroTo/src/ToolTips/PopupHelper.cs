@@ -51,6 +51,7 @@ namespace Priteza.MiroTo.ToolTips
 			this.popup.Padding = Padding.Empty;
 			this.popup.Margin = Padding.Empty;
 			this.popup.MinimumSize = this.popup.MaximumSize = this.popup.Size = pControl.Size;
+			this.panel.MinimumSize = this.panel.MaximumSize = this.panel.Size = pControl.Size;
 			this.popup.Items.Add(new ToolStripControlHost(this.panel));
 		}
 		#endregion
