@@ -47,6 +47,7 @@ namespace Priteza.MiroTo.Tools
 		{
 			writer.WriteElementString("DatabaseName", DatabaseName);
 			writer.WriteElementString("BrandID", BrandID);
+			writer.WriteElementString("Version", Version == null ? null : Version.ToString());
 			writer.WriteElementString("DatabaseType", DatabaseType.ToString());
 		}
 	}
