@@ -133,6 +133,7 @@ namespace Priteza.MiroTo
                 {
                     try
                     {
+                        KillRunningViewer(viMotionPath);
                         if (Directory.Exists(searchPath))
                         {
                             Directory.Delete(searchPath, true);
@@ -146,7 +147,8 @@ namespace Priteza.MiroTo
                     var zipHelper = new ZipCompressionHelper();
                     zipHelper.CreateEmptyDirectories = true;
                     zipHelper.ExtractZip(zipViMotionFilePath, path, "", "*");
-                    File.SetLastWriteTimeUtc(viMotionPath, versionSevrver);
+                    if (versionSevrver != DateTime.MinValue)
+                        File.SetLastWriteTimeUtc(viMotionPath, versionSevrver);
                     ModuleProperties.Instance.UnrealViewerVersion = versionSevrver.Ticks;
 
 
@@ -237,6 +239,29 @@ namespace Priteza.MiroTo
 
             Task.Run(() =>
                             Priteza360Helper.ReportProgramAction(ActionType.RunPritezaViMotion, string.Empty));
+        }
+
+        private static void KillRunningViewer(string viMotionPath)
+        {
+            string exeBaseName = Path.GetFileNameWithoutExtension(viMotionPath);
+            var procs = new List<Process>(Process.GetProcessesByName(exeBaseName));
+            procs.AddRange(Process.GetProcessesByName(exeBaseName + "-Win64-Shipping"));
+            foreach (var proc in procs)
+            {
+                try
+                {
+                    ForceKill(proc.Id);
+                    proc.WaitForExit(3000);
+                }
+                catch
+                {
+
+                }
+                finally
+                {
+                    proc.Dispose();
+                }
+            }
         }
 
         public static void ForceKill(int pid)
