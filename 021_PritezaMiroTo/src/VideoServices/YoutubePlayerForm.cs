@@ -54,6 +54,7 @@ namespace Priteza.MiroTo.VideoServices
 				m_webBrowser = new WebBrowser();
 				m_webBrowser.Dock = DockStyle.Fill;
 				m_webBrowser.ScriptErrorsSuppressed = true;
+				Controls.Add(m_webBrowser);
 			}
 			m_webBrowser.Navigate(videoUrl);
 			ShowDialog();
@@ -75,6 +76,7 @@ namespace Priteza.MiroTo.VideoServices
 		private void OnYoutubePlayerForm_FormClosed(object sender, FormClosedEventArgs e)
 		{
 			m_webBrowser.Dispose();
+			m_webBrowser = null;
 		}
 
 		protected override void Dispose(bool disposing)
