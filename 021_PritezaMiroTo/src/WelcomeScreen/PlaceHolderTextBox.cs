@@ -9,9 +9,9 @@ namespace Priteza.MiroTo.WelcomeScreen;
 public class PlaceHolderTextBox : TextBox
 {
     /// <summary>
-    /// Starts out true, so the first focus clears the box even before any hint has been set.
+    /// Starts out false; it becomes true only once a hint has actually been written into the box.
     /// </summary>
-    private bool isPlaceHolder = true;
+    private bool isPlaceHolder = false;
 
     private string _placeHolderText;
 
