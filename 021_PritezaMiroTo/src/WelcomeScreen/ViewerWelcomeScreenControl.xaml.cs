@@ -153,6 +153,7 @@ namespace Priteza.MiroTo.WelcomeScreen
         {
             try
             {
+                SampleProjectsTokenSource?.Cancel();
                 SampleProjectsTokenSource = new CancellationTokenSource();
                 CancellationTokenSource token = SampleProjectsTokenSource;
                 Task task = new Task(() => { RefreshSampleProjectsList(token); });
@@ -193,6 +194,10 @@ namespace Priteza.MiroTo.WelcomeScreen
             bool showSampleProjetcs = projects != null && projects.Count > 0;
             this.Dispatcher.BeginInvoke(new Action(() =>
             {
+                if (token != null && token.IsCancellationRequested)
+                {
+                    return;
+                }
                 if (showSampleProjetcs)
                 {
                     m_textBlockInfo.Visibility = Visibility.Collapsed;
@@ -271,6 +276,7 @@ namespace Priteza.MiroTo.WelcomeScreen
                 List<ProjectInfo> projects = null;
                 if (!string.IsNullOrEmpty(m_textBlockSearch.Text))
                 {
+                    SampleProjectsTokenSource?.Cancel();
                     projects = Priteza360Helper.GetProjects(m_textBlockSearch.Text);
                     ShowProjects(null, projects);
                 }
