@@ -389,11 +389,10 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
                     Width = NonDpiScaledWidth / dpiScaleX;
                     Height = NonDpiScaledHeight / dpiScaleY;
-                    // Top and Left are divided again on every show, so the position shrinks
-                    // cumulatively across repeated shows at scale above 1. Top uses the X scale
-                    // and Left the Y scale, which only differ when DPI differs per axis.
-                    Top /= dpiScaleX;
-                    Left /= dpiScaleY;
+                    // The caller sets Top and Left in device pixels before every show; Top uses
+                    // the Y scale and Left the X scale.
+                    Top /= dpiScaleY;
+                    Left /= dpiScaleX;
                 }
                 m_latestUpdatesControl.InitControl();
                 m_gettingStartedControl.UpdateControl();
