@@ -121,7 +121,7 @@ namespace RenderingStyleControls
         }
 
         /// <summary>
-        /// Writes straight to the effect; the indicator colour is not changed and no event is
+        /// Writes straight to the effect and shows the colour in the indicator; no event is
         /// raised.
         /// </summary>
         public void UpdateFromString(string script)
@@ -148,6 +148,9 @@ namespace RenderingStyleControls
                     throw new InvalidOperationException();
             }
 
+            m_colorIndicator.ColorChanged -= m_colorIndicator_ColorChanged;
+            m_colorIndicator.Color = Color.FromArgb(result);
+            m_colorIndicator.ColorChanged += m_colorIndicator_ColorChanged;
         }
 
         public void SetDefault()
