@@ -96,6 +96,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
                     )
                 {
                     _sceneGraph.TextureManager.RemoveTexture(_texture);
+                    _texture = null;
                     _effect.BackgroundTexture = null;
                 }
 
