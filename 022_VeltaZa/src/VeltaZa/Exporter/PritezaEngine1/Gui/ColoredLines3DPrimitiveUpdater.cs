@@ -146,9 +146,8 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
 
         public override bool BelongToPrimitive(IntersectHit hit)
         {
-            // With no own effect, line is null, so this returns true for a hit whose Effect is
-            // null.
-            return line == ((SceneIntersectHit)hit).Effect;
+            // With no own effect, line is null, so no hit belongs to this primitive.
+            return line != null && line == ((SceneIntersectHit)hit).Effect;
         }
     }
 }
