@@ -313,7 +313,8 @@ public class JalreVio : IRealTime3DExporter, IDisposable
         // direction is converted in the same way as the model's original vectors.
         Vector3D directionForRender = new Vector3D (direction.X, -direction.Z, direction.Y);
 
-        var sceneSpotLight = (VeltaZa.Scene.SpotLight)sceneExportedLightElement.SceneLight;
+        if (sceneExportedLightElement.SceneLight is not VeltaZa.Scene.SpotLight sceneSpotLight)
+            return;
         
         sceneSpotLight.Direction = directionForRender.ToGalmeRelFloat3RightUpForward ().Normalize ();
     }
@@ -1057,7 +1058,7 @@ public class JalreVio : IRealTime3DExporter, IDisposable
         var objects = SceneGraph.DrawingObjects.Where(d => ids.Contains(d.ID)).ToList();
         var visibility = new bool[objects.Count];
         // Equivalent to "not currently editing", so an edit is opened only when none is open.
-        bool notEdittedYet = SceneGraph.IsEditing != false;
+        bool notEdittedYet = SceneGraph.IsEditing == false;
         try
         {
             if (notEdittedYet)
