@@ -104,10 +104,8 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
 
                 for (int j = 0; j < o.IndexesCount; ++j) {
                     // Each index is shifted by the number of points already copied so that it
-                    // points into the merged point array. The result is cut to 16 bits before it
-                    // is stored, so more than 65535 merged points would make the indices wrap
-                    // around.
-                    newIndexes[currentIndexesCount + j] = (ushort)(o.Indexes[j] + currentPointsCount);
+                    // points into the merged point array.
+                    newIndexes[currentIndexesCount + j] = (uint)(o.Indexes[j] + currentPointsCount);
                 }
                 currentIndexesCount += o.IndexesCount;
 
