@@ -71,7 +71,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.RenderingStyles
         {
             // Apply and UnApply do nothing unless the generation is an AdvancedGeneration.
             var generation = _controlAdapter.Generation as AdvancedGeneration;
-            if (generation != null)
+            if (generation != null && Mode != null)
             {
                 generation.ApplyRenderingStyle(_effectName, Mode.Name);
             }
