@@ -117,9 +117,9 @@ namespace VeltaZa.Exporter.PritezaEngine1.RenderingStyles
         private float RoundParameter(float parameter)
         {
             var numberOfDecimalPlaces = 0;
-            // Counts decimals from the step: with UIStep 0.05 the value 1/0.05 = 20 goes 20, 2,
-            // 0.2, giving 2 places.
-            for (var roundValue = 1f / _sasParameter.UIStep; roundValue > 1f; roundValue /= 10)
+            // Counts decimals from the step: with UIStep 0.05 the value 0.05 goes 0.05, 0.5, 5,
+            // giving 2 places.
+            for (var roundValue = (decimal)_sasParameter.UIStep; roundValue != decimal.Truncate(roundValue); roundValue *= 10)
             {
                 ++numberOfDecimalPlaces;
             }
