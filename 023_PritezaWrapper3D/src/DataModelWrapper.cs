@@ -35,7 +35,7 @@ namespace Priteza.Wrapper3D
             return Acceptor.Contains(key);
         }
 
-        protected void AddObjectGroup(WrapperObjectCollection geometry, AbstractChild association)
+        protected bool AddObjectGroup(WrapperObjectCollection geometry, AbstractChild association)
         {
             // Only the call that opened the batch closes it. Nested helper calls therefore leave
             // an outer batch open.
@@ -43,10 +43,12 @@ namespace Priteza.Wrapper3D
             try
             {
                 Acceptor.AddObjectGroup(geometry, association);
+                return true;
             }
             catch (Exception exception)
             {
                 Console.WriteLine(exception.Message);
+                return false;
             }
             finally
             {
@@ -57,16 +59,18 @@ namespace Priteza.Wrapper3D
             }
         }
 
-        protected void AddObjectGroup(WrapperObjectCollection geometry, AbstractChild association, ITransform3D initialTransform)
+        protected bool AddObjectGroup(WrapperObjectCollection geometry, AbstractChild association, ITransform3D initialTransform)
         {
             bool beginWasCalled = Acceptor.BeginOperationsBatch();
             try
             {
                 Acceptor.AddObjectGroup(geometry, association, initialTransform);
+                return true;
             }
             catch (Exception exception)
             {
                 Console.WriteLine(exception.Message);
+                return false;
             }
             finally
             {
@@ -321,18 +325,23 @@ namespace Priteza.Wrapper3D
 
                 if (updateTransform)
                 {
-                    // Add throws if the key is still present. Both earlier branches remove it
-                    // before reaching this line, or leave updateTransform false.
-                    TransformableElements.Add(key, geometry);
+                    bool added;
                     if (initialTransform == null)
                     {
                         // The geometry is both the single member of the collection and its
                         // association key, so it can later be found by reference.
-                        AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.Transformable) { geometry }, geometry);
+                        added = AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.Transformable) { geometry }, geometry);
                     }
                     else
                     {
-                        AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.Transformable) { geometry}, geometry, initialTransform);
+                        added = AddObjectGroup(new WrapperObjectCollection(WrapperObjectType.Transformable) { geometry}, geometry, initialTransform);
+                    }
+
+                    // Add throws if the key is still present. Both earlier branches remove it
+                    // before reaching this line, or leave updateTransform false.
+                    if (added)
+                    {
+                        TransformableElements.Add(key, geometry);
                     }
                 }
 
