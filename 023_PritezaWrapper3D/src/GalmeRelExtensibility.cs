@@ -296,11 +296,11 @@ namespace Priteza.Wrapper3D
             // assumed to be min X, Y, Z then max X, Y, Z, with the Y/Z swap applied here.
             return new BoundingBox(
                 boundingBox.Minimum.X,
-                -boundingBox.Minimum.Z,
-                boundingBox.Maximum.Y,
-                boundingBox.Maximum.X,
                 -boundingBox.Maximum.Z,
-                boundingBox.Minimum.Y);
+                boundingBox.Minimum.Y,
+                boundingBox.Maximum.X,
+                -boundingBox.Minimum.Z,
+                boundingBox.Maximum.Y);
         }
 
         /// <summary>
