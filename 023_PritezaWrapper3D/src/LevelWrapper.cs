@@ -115,6 +115,8 @@ namespace Priteza.Wrapper3D
             invertedSurface.Plane.BasePoint += invertedSurface.Plane.Normal * width;
             invertedSurface.Plane.Reversed = !invertedSurface.Plane.Reversed;
 
+            geometry.Add(triangulation, invertedSurface, null);
+
             // Hole surfaces take their side walls from the cut area, while other surfaces take
             // them from the uncut main region, so room outlines get no walls.
             var rings = surface.Type == SurfaceType.Hole? BuildRings(area) : BuildRings(surface.MainRegion.Area);
