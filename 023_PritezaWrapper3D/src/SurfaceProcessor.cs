@@ -470,7 +470,8 @@ namespace Priteza.Wrapper3D
                         ProcessRegion(surface, tileRegion, tileArea, plane, objects);
                     break;
                 case TileGenerationMode.Bumped:
-                    ProcessRegion(surface, tileRegion, tileArea, plane, objects);
+                    if (tileRegion.Tile.Profile3DArea != null)
+                        ProcessRegion(surface, tileRegion, tileArea, plane, objects);
                     break;
             }
         }
