@@ -22,22 +22,22 @@ namespace Priteza.Wrapper3D.Tesselation
         /// <summary>
         /// Odd permutations set reversed so the L accessors can restore the original orientation.
         /// </summary>
-        public static Swap3i SWAP_021 = new Swap3i( 1, 0, 2, true );
-        public static Swap3i SWAP_102 = new Swap3i( 2, 1, 0, true );
+        public static Swap3i SWAP_021 = new Swap3i( 0, 2, 1, true );
+        public static Swap3i SWAP_102 = new Swap3i( 1, 0, 2, true );
         public static Swap3i SWAP_120 = new Swap3i( 1, 2, 0, false );
         public static Swap3i SWAP_201 = new Swap3i( 2, 0, 1, false );
-        public static Swap3i SWAP_210 = new Swap3i( 0, 2, 1, true );
+        public static Swap3i SWAP_210 = new Swap3i( 2, 1, 0, true );
 
         public byte this[int i] { get { if (i == 0) return I0; else if(i == 1) return I1; else return I2; } }
         public byte I0 { get { return this.m_i0; } }
         public byte I1 { get { return this.m_i1; } }
         public byte I2 { get { return this.m_i2; } }
         /// <summary>
-        /// When reversed, the order is rotated (I1, I2, I0) rather than read as it is.
+        /// When reversed, the first two items are swapped (I1, I0, I2) rather than read as they are.
         /// </summary>
         public int L0 { get { return IsReversed ? I1 : I0; } }
-        public int L1 { get { return IsReversed ? I2 : I1; } }
-        public int L2 { get { return IsReversed ? I0 : I2; } }
+        public int L1 { get { return IsReversed ? I0 : I1; } }
+        public int L2 { get { return IsReversed ? I2 : I2; } }
         public bool IsReversed { get { return this.m_reversed != 0; } }
     }
 }
