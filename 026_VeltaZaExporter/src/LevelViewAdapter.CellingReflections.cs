@@ -68,7 +68,7 @@ namespace VeltaZa.Exporter
       var res = new List<ReflectionProbeSource>();
       
       ReflectionProbeSource source_buffer;
-      foreach (Room room in level.Rooms)
+      foreach (Room room in new[] { level.CurrentRoom })
       {
         // The object list is copied before iterating it.
         var room_objects_copy = new List<RoomObject>(room.RoomObjects);
