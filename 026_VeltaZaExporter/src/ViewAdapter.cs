@@ -656,8 +656,8 @@ namespace VeltaZa.Exporter
 
         public override bool RemoveLight(ICommonLightPropertiesProvider light)
         {
-            var exportedLight = LightElements[light];
-            if (exportedLight == null)
+            ExportedLightElement exportedLight;
+            if (!LightElements.TryGetValue(light, out exportedLight) || exportedLight == null)
                 return false;
 
             Exporter.RemoveLight(exportedLight);
@@ -978,8 +978,9 @@ namespace VeltaZa.Exporter
             GalmeRel.Float3 rd = rayDirection.ToGalmeRelFloat3RightUpForward(), ro = rayOrigin.ToGalmeRelFloat3RightUpForward();
             object pickedObject;
             IntersectHit hit;
-            // Unlike the overload with the direction first, this passes the direction in the
-            // rayOrigin slot and the origin in the rayDirection slot of Pick.
+            // As in the overload with the direction first, the direction goes in the rayOrigin slot
+            // and the origin in the rayDirection slot of Pick, which hands them on to the
+            // exporter's Pick (direction first).
             Pick(0, 0, rd, ro, true, expectedTypes, unexpectedTypes, out pickedObject, out hit);
 
             return pickedObject != null ? hit.CreatePickInfo(pickedObject) : null;
@@ -1066,8 +1067,8 @@ namespace VeltaZa.Exporter
         {
             GalmeRel.Float3 result = default(GalmeRel.Float3);
             GalmeRel.Float3 result2 = default(GalmeRel.Float3);
-            // The exporter fills its first ref argument with the origin and its second with the
-            // direction. The locals are named so that result2 is the origin.
+            // The exporter fills its first out argument with the direction and its second with the
+            // origin, so result2 is the direction.
             Exporter.CalculatePickRay(x, y, Control.Width, Control.Height, out result2, out result);
             rayOrigin = result.ToGeom3DPoint3DRightBackwardUp();
             rayDirection = result2.ToGeom3DVector3DRightBackwardUp();
@@ -1487,9 +1488,9 @@ namespace VeltaZa.Exporter
                 ViewCamera.AngleOfView = Math.PI / 2;
                 Exporter.SetCamera(ViewCamera);
 
-                // The result of GetBitmap is not checked, so result can still be null when true is
-                // returned.
-                GetBitmap(width, height, 2, 2, out result);
+                // When GetBitmap fails, false is returned and result stays null.
+                if (!GetBitmap(width, height, 2, 2, out result))
+                    return false;
             }
             catch
             {
@@ -1606,7 +1607,8 @@ namespace VeltaZa.Exporter
                     Exporter.SetCamera(ViewCamera);
 
                     Bitmap curBmp;
-                    GetBitmap(width, height, 2, 2, out curBmp);
+                    if (!GetBitmap(width, height, 2, 2, out curBmp))
+                        throw new InvalidOperationException("Cube face rendering failed.");
 
                     // Index-to-face mapping: 0 is +x, 1 is -x, 2 is +y, 3 is -y, 4 is +z and 5 is
                     // -z. It must match GetTiltAndPanByCubeSideIndex.
@@ -1775,6 +1777,9 @@ namespace VeltaZa.Exporter
             if (IsInitialized)
             {
                 Priteza.Framework.Get.UIManager.SystemClosedEvent -= manager_SystemClosedEvent;
+                Control.Paint -= control_Paint;
+                Control.BackColorChanged -= control_BackColorChanged;
+                Control.SizeChanged -= control_Paint;
                 RealTime3DExportersFactory.Instance.ReleaseExporter(Control);
                 IsInitialized = false;
             }
