@@ -188,13 +188,13 @@ namespace BimImport.Export
         {
             try
             {
-                // Failures are written to the console and not rethrown, so the caller cannot tell
-                // whether the file was written.
+                // Failures are written to the console and then rethrown to the caller.
                 m_ifcModel.SaveAs(path, StorageType.Ifc);
             }
             catch (Exception ex)
             {
                 Console.WriteLine(ex.Message);
+                throw;
             }
         }
 
@@ -492,6 +492,16 @@ namespace BimImport.Export
             }
         }
 
+        private static double GetWallThickness(IIfcWall wall)
+        {
+            // The wall body profile's YDim is the thickness across the wall; without one the
+            // material offset is used.
+            var profile = wall.Representation?.Representations
+                .SelectMany(r => r.Items).OfType<IIfcExtrudedAreaSolid>()
+                .Select(s => s.SweptArea).OfType<IIfcRectangleProfileDef>().FirstOrDefault();
+            return profile != null ? (double)profile.YDim.Value : GetMaterialOffset(wall);
+        }
+
         /// <summary>
         /// Builds the void that cuts the wall, using the same placement and orientation as the door
         /// or window that will fill it, so the two coincide.
@@ -502,10 +512,9 @@ namespace BimImport.Export
             //new off factory
             var f = new Create(model);
 
-            // The caller's depth is replaced here, so the opening is as deep as the wall
-            // material's OffsetFromReferenceLine. Walls from CreateWall carry 150, so their
-            // openings are 150 mm deep. Walls without a layer-set usage get 100.
-            depth = GetMaterialOffset(wall); //millimeter
+            // The opening is at least as deep as the wall is thick, so it cuts through the wall,
+            // and deeper when the caller's depth is larger.
+            depth = Math.Max(depth, GetWallThickness(wall)); //millimeter
 
             using (var txn = model.BeginTransaction("Create Opening"))
             {
@@ -681,8 +690,8 @@ namespace BimImport.Export
                 materialLayerSetUsage.ForLayerSet = materialLayerSet;
                 materialLayerSetUsage.LayerSetDirection = IfcLayerSetDirectionEnum.AXIS2;
                 materialLayerSetUsage.DirectionSense = IfcDirectionSenseEnum.NEGATIVE;
-                // This offset decides how deep openings in this wall are cut; see
-                // CreateOpeningAgnostic.
+                // GetWallThickness falls back to this offset as the opening depth only for a wall
+                // body without a rectangle profile; see CreateOpeningAgnostic.
                 materialLayerSetUsage.OffsetFromReferenceLine = 150.0; //millimeter
 
                 IfcMaterial material = model.Instances.New<IfcMaterial>();
@@ -1043,7 +1052,7 @@ namespace BimImport.Export
             try
             {
                 relAggregates = m_ifcModel.Instances.New<IfcRelAggregates>();
-                relAggregates.GlobalId = globalId;
+                relAggregates.GlobalId = Guid.Parse(globalId);
                 // Every relationship shares this one owner history.
                 relAggregates.OwnerHistory = ownerHistory;
                 relAggregates.Name = relName;
