@@ -172,7 +172,7 @@ namespace BimImport.Export
             // The z of the insertion point is the bottom of the door, because the body is extruded
             // upwards from its placement. For example, mountingHeight 1050 and height 2100 give z
             // = 0, so the door spans 0 to 2100. The depth argument sizes only the door body; the
-            // opening takes its depth from the wall material.
+            // opening takes its depth from the wall thickness.
             IIfcDoor door = CreateDoor(m_ifcModel, wall, width, height, depth,
            new double[] { centerPoint.X, centerPoint.Y, mountingHeight - height / 2 },
            m_wallDirection[wall]);
@@ -226,13 +226,14 @@ namespace BimImport.Export
         {
             try
             {
-                // Writes the model in STEP (.ifc) format. Exceptions are only written to the
-                // console, so the caller cannot tell a failed save from a successful one.
+                // Writes the model in STEP (.ifc) format. Exceptions are written to the
+                // console and then passed on to the caller.
                 m_ifcModel.SaveAs(path, StorageType.Ifc);
             }
             catch (Exception e)
             {
                 Console.WriteLine(e.Message);
+                throw;
             }
         }
         
@@ -514,19 +515,27 @@ namespace BimImport.Export
             }
         }
 
+        private static double GetWallThickness(IIfcWall wall)
+        {
+            // The wall body profile's YDim is the thickness across the wall; without one the
+            // material offset is used.
+            var profile = wall.Representation?.Representations
+                .SelectMany(r => r.Items).OfType<IIfcExtrudedAreaSolid>()
+                .Select(s => s.SweptArea).OfType<IIfcRectangleProfileDef>().FirstOrDefault();
+            return profile != null ? (double)profile.YDim.Value : GetMaterialOffset(wall);
+        }
+
         /// <summary>
         /// Builds an opening whose width and height follow the filling element and whose depth
-        /// comes from the wall material. It shares the filling's insertion point and axes, so
+        /// comes from the wall thickness. It shares the filling's insertion point and axes, so
         /// opening and filling coincide in plan and height.
         /// </summary>
         private static IIfcOpeningElement CreateOpeningAgnostic(IfcStore model, IIfcWall wall,
       double width, double height, double depth, double[] insertPoint, Vector3D wallDirection)
         {
-            // The depth argument is replaced here. The opening is always as deep as the wall's
-            // material OffsetFromReferenceLine, which is 150 for walls built by CreateWall, or 100
-            // when the wall has no layer set usage or the lookup throws. A door asked for with
-            // depth 60 still cuts a 150-deep opening.
-            depth = GetMaterialOffset(wall);
+            // The opening is at least as deep as the wall is thick, so it cuts through the wall,
+            // and deeper when the caller's depth is larger.
+            depth = Math.Max(depth, GetWallThickness(wall));
             using (ITransaction txn = model.BeginTransaction("Create Opening"))
             {
                 //create a definition of opening
@@ -712,9 +721,9 @@ namespace BimImport.Export
                 ifcMaterialLayerSetUsage.ForLayerSet = ifcMaterialLayerSet;
                 ifcMaterialLayerSetUsage.LayerSetDirection = IfcLayerSetDirectionEnum.AXIS2;
                 ifcMaterialLayerSetUsage.DirectionSense = IfcDirectionSenseEnum.NEGATIVE;
-                // GetMaterialOffset reads this value back as the depth of every door or window
-                // opening cut into this wall. Changing it changes all of those openings (150, in
-                // the project length unit of millimetres).
+                // GetMaterialOffset reads this value back as the opening depth only when the
+                // wall body has no rectangle profile (150, in the project length unit of
+                // millimetres).
                 ifcMaterialLayerSetUsage.OffsetFromReferenceLine = 150;
 
                 var AircrateMaterial = model.Instances.New<IfcMaterial>();
@@ -1414,7 +1423,8 @@ namespace BimImport.Export
         {
             // A new random GUID is made on every call, so an element exported twice gets two
             // different GlobalIds.
-            return new IfcGloballyUniqueId(Guid.NewGuid().ToString());
+            // The Guid converts to the 22-character compressed form.
+            return Guid.NewGuid();
         }
     }
 }
