@@ -59,8 +59,8 @@ namespace BimImport.Import
         }
 
         /// <summary>
-        /// This list is only ever appended to. Walls from a file opened earlier stay in it and are
-        /// passed to ImportWalls again together with the walls of the next file.
+        /// This list is cleared and refilled with the walls of each file opened, before they are
+        /// passed to ImportWalls.
         /// </summary>
         private List<IIfcWall> m_ifcWalls = new List<IIfcWall>();       
 
@@ -128,6 +128,7 @@ namespace BimImport.Import
             // A file without a project entity gives null here. That only skips the unit check
             // below.
             IIfcProject ifcProject = m_ifcModel.Instances.FirstOrDefault<IIfcProject>();
+            m_ifcWalls.Clear();
 
             m_ifcSpaces = m_ifcModel.Instances.OfType<IIfcSpace>().ToList();
 
@@ -149,9 +150,9 @@ namespace BimImport.Import
                     // Compared upper-invariant, so "metre", "Metre" and "METRE" all match.
                     if (ifcAssignment.LengthUnitName.ToUpperInvariant() == "FOOT")
                     {
-                        // For foot the scale is power * 1000. With power 1 a coordinate of 3
-                        // becomes 3000.
-                        scale = ifcAssignment.LengthUnitPower * 1000.0;
+                        // For foot the scale is power * 304.8. With power 1 a coordinate of 3
+                        // becomes 914.4.
+                        scale = ifcAssignment.LengthUnitPower * 304.8;
                     }
                     else if(ifcAssignment.LengthUnitName.ToUpperInvariant() == "METRE")
                     {
@@ -160,9 +161,9 @@ namespace BimImport.Import
                     }
                     else if (ifcAssignment.LengthUnitName.ToUpperInvariant() == "MILLIMETRE")
                     {
-                        // For millimetre the factor is 100, not 1000. With power 1 a length of 200
-                        // becomes 20000.
-                        scale = ifcAssignment.LengthUnitPower * 100.0;
+                        // For millimetre the factor is 1. With power 1 a length of 200 stays
+                        // 200.
+                        scale = ifcAssignment.LengthUnitPower * 1.0;
 
                     }
                 }
@@ -188,6 +189,7 @@ namespace BimImport.Import
             // Unlike ImportIfcWallsInfo, there is no null check on the project here. A file
             // without a project throws at the unit lookup below.
             IIfcProject ifcProject = m_ifcModel.Instances.FirstOrDefault<IIfcProject>();
+            m_ifcWalls.Clear();
 
             m_ifcSpaces = m_ifcModel.Instances.OfType<IIfcSpace>().ToList();
 
@@ -199,14 +201,13 @@ namespace BimImport.Import
             //check units
             var proxySet = ifcProject.UnitsInContext.Units as ProxyItemSet<IfcUnit, IIfcUnit>;
             var ifcAssignment = proxySet.OwningEntity as IfcUnitAssignment;
-            // Only foot and metre are recognised here. Millimetre files keep scale 1.0, although
-            // ImportIfcWallsInfo maps them to power * 100.
+            // Only foot and metre are recognised here. Millimetre files keep scale 1.0.
             double scale = 1.0;
             if (ifcAssignment != null)
             {
                 if(ifcAssignment.LengthUnitName.ToUpperInvariant() == "FOOT")
                 {
-                    scale = ifcAssignment.LengthUnitPower * 1000.0;                
+                    scale = ifcAssignment.LengthUnitPower * 304.8;
                 }
                 else if(ifcAssignment.LengthUnitName.ToUpperInvariant() == "METRE")
                 {
@@ -223,8 +224,11 @@ namespace BimImport.Import
             // classification both read them.
             DetectCenterLineOfWall(ifcWallsInfo, true);
 
+            // Records which walls touch by shape. The junction search only examines those pairs.
+            DetectWallsConnectionsByShapes(ifcWallsInfo, true);
+
             // Fills ConnectedWalls and ConnectedPoints and tags each point as an end or a middle.
-            // This needs the centre lines from the previous step.
+            // This needs the centre lines and the shape links from the previous steps.
             DetectWallsConnectionPoints(ifcWallsInfo, true);
             
             // Orders the walls along the chain and tags Start/End points. It also reorders
@@ -1299,10 +1303,15 @@ namespace BimImport.Import
             {
                 var connectedWalls = baseRingInfo.GetConnectedWalls(ConnectedWallPointInfo.PointPossitionTypes.Start);
                 var nextRingInfo = connectedWalls.FirstOrDefault();
+                // A neighbour already placed in a ring is treated as a dead end.
+                if (nextRingInfo != null && nextRingInfo != ringInfo && !ring.Contains(nextRingInfo))
+                {
+                    nextRingInfo = null;
+                }
 
                 // Returning to the ring's first wall closes the ring. A wall not yet used is
                 // appended to the current ring.
-                if (ring.Contains(nextRingInfo) || nextRingInfo == ringInfo)
+                if (nextRingInfo == null || ring.Contains(nextRingInfo) || nextRingInfo == ringInfo)
                 {
                     if (nextRingInfo == ringInfo)
                     {
