@@ -101,12 +101,12 @@ namespace BimLibrary
         public static Line2DCollection GetMergedSameDirectionLines(IEnumerable<Line2D> lines)
         {
             // Keys come from GetHashCode, so two lines with the same hash make ToDictionary throw.
-            var result = new Line2DCollection(SortLines(lines.ToDictionary(x => x.GetHashCode().ToString(), x => x)).Select(x => x.Value));
+            var result = new Line2DCollection((SortLines(lines.ToDictionary(x => x.GetHashCode().ToString(), x => x)) ?? new Dictionary<string, Line2D>()).Select(x => x.Value));
             var ignoreLines = new List<Line2D>();
             while (true)
             {
                 bool somethingMerged = false;
-                result = new Line2DCollection(SortLines(result.ToDictionary(x => x.GetHashCode().ToString(), x => x)).Select(x => x.Value));
+                result = new Line2DCollection((SortLines(result.ToDictionary(x => x.GetHashCode().ToString(), x => x)) ?? new Dictionary<string, Line2D>()).Select(x => x.Value));
                 for (int i = 1; i < result.Count(); i++)
                 {
                     var previousLine = result[i - 1];
@@ -308,6 +308,12 @@ namespace BimLibrary
                     }
 
                     pathIterator.Next();
+                }
+
+                if (linePoints.Count > 0)
+                {
+                    points2DLists.Add(linePoints.Select(x => x).ToList());
+                    linePoints.Clear();
                 }
 
                 var lines2D = points2DLists.Select(x => new Line2D(x.FirstOrDefault(), x.LastOrDefault()));
