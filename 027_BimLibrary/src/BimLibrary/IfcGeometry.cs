@@ -511,8 +511,7 @@ namespace BimLibrary
 
         /// <summary>
         /// Length of the overlap of [objectMinZ, objectMaxZ] with [spaceMinZ, spaceMaxZ]; 0 when
-        /// they are disjoint. Example: space 0..300 and object 250..400 give 50. Despite the names,
-        /// maxZ holds the lower bound and minZ the upper.
+        /// they are disjoint. Example: space 0..300 and object 250..400 give 50.
         /// </summary>
         public static double GetZLengthInContainer(double spaceMaxZ, double spaceMinZ, double objectMaxZ, double objectMinZ)
         {

@@ -188,8 +188,8 @@ namespace BimLibrary
                         if (!extremumPoints.VertexRightBottom.IsNaN() && !extremumPoints.VertexTopLeft.IsNaN())
                         {
                             // This is the vertical overlap between the object and the space.
-                            var intersectionLength = IfcGeometry.GetZLengthInContainer(spaceZLimit.minZ, spaceZLimit.maxZ,
-                                                              GetZLimitsOfObject(obj).minZ, GetZLimitsOfObject(obj).maxZ);
+                            var intersectionLength = IfcGeometry.GetZLengthInContainer(spaceZLimit.maxZ, spaceZLimit.minZ,
+                                                              GetZLimitsOfObject(obj).maxZ, GetZLimitsOfObject(obj).minZ);
 
                             // A corner of the object's bounding box must lie within 0.05 of the
                             // space outline in plan.
@@ -281,7 +281,7 @@ namespace BimLibrary
             var zSpaceLimits = GetZLimitsOfObject(ifcSpace);
 
             if (roofCovering != null)
-                FillWallsWithCoverings(ifcSpace, roofCovering, space, zSpaceLimits.minZ, zSpaceLimits.maxZ);
+                FillWallsWithCoverings(ifcSpace, roofCovering, space, zSpaceLimits.maxZ, zSpaceLimits.minZ);
         }
 
         /// <summary>
@@ -305,7 +305,7 @@ namespace BimLibrary
                     item,
                     objectGlobalPosition = GetGlobalPosition(item),
                 })
-                   .Where(t => IfcGeometry.GetZLengthInContainer(spaceMaxZ, spaceMinZ, GetZLimitsOfObject(t.item).minZ, GetZLimitsOfObject(t.item).maxZ) > 5 &&
+                   .Where(t => IfcGeometry.GetZLengthInContainer(spaceMaxZ, spaceMinZ, GetZLimitsOfObject(t.item).maxZ, GetZLimitsOfObject(t.item).minZ) > 5 &&
                                 (spaceArea.Contains(t.objectGlobalPosition.X, t.objectGlobalPosition.Y) ||
                                 spaceArea.GetDistanceFromPoint(new Point2D(t.objectGlobalPosition.X, t.objectGlobalPosition.Y)) < 100));
 
@@ -328,7 +328,7 @@ namespace BimLibrary
 
                     var sortedMinPoints = roofPoints.OrderBy(u => u.Z).Distinct().ToList();
                     var sortedMaxPoints = roofPoints.OrderByDescending(u => u.Z).Distinct().ToList();
-                    (double minZ, double maxZ) = GetZLimitsOfObject(r);
+                    (double maxZ, double minZ) = GetZLimitsOfObject(r);
 
                     // Coverings that start more than 300 above spaceMaxZ, or are thinner than the
                     // threshold in any axis, are skipped.
