@@ -81,7 +81,7 @@ namespace BimLibrary
                 m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcWindow>().ToArray());
                 m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcDoor>().ToArray());
                 m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcFlowController>().ToArray());
-                m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcFlowController>().ToArray());
+                m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcFurniture>().ToArray());
                 m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcFlowTerminal>().ToArray());
                 m_availableForImportObjects.AddRange(m_ifcModel.Instances.OfType<IIfcBuildingElementProxy>().ToArray());
             }
@@ -117,7 +117,7 @@ namespace BimLibrary
                     m_availableForImportObjects.OfType<IIfcFlowTerminal>(),
                     m_availableForImportObjects.OfType<IIfcFlowController>(),
                     m_availableForImportObjects.OfType<IIfcFurniture>(),
-                    m_availableForImportObjects.OfType<IIfcFurnishingElement>()
+                    m_availableForImportObjects.OfType<IIfcFurnishingElement>().Where(x => !(x is IIfcFurniture))
                 ));
                 // The scale multiplier is 1, so object meshes keep model coordinates.
                 var selectedElements = RetrieveObjectsFromModel(1, m_objectsToImport);
