@@ -50,7 +50,8 @@ namespace BimLibrary
 					?.OfType<IIfcBuildingStorey>()
 					?.FirstOrDefault();
 			// The building centre and storey elevation are set only when the space hangs under a
-			// storey. Otherwise they keep their previous values.
+			// storey, and the elevation only when the storey gives one. Otherwise they keep their
+			// previous values.
 			if (buildingStorey != null)
 			{
 				XbimRect3D buildingBoundingBoxRaw = GetBoundingBoxOfProject();
@@ -58,7 +59,8 @@ namespace BimLibrary
 					(buildingBoundingBoxRaw.Min.X + buildingBoundingBoxRaw.Max.X) / 2 * globalScale,
 					(buildingBoundingBoxRaw.Min.Y + buildingBoundingBoxRaw.Max.Y) / 2 * globalScale,
 					(buildingBoundingBoxRaw.Min.Z + buildingBoundingBoxRaw.Max.Z) / 2 * globalScale);
-				Elevation = (double)buildingStorey.Elevation.Value;
+				if (buildingStorey.Elevation.HasValue)
+					Elevation = (double)buildingStorey.Elevation.Value;
 			}
 
 
