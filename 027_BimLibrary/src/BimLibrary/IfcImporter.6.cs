@@ -120,9 +120,9 @@ namespace BimLibrary
                     new Line2D(mainLocation, endLocation));
                 //Calculating external direction
                 var externalDirection = isInside ? new Vector2D(direction[0], direction[1]) : new Vector2D(-direction[0], -direction[1]);
-                // Only the first external direction per wall is kept, so a direction already
-                // recorded by the fallback import is not replaced.
-                if (!m_wallExternalDirection.ContainsKey(wall)) m_wallExternalDirection.Add(wall, externalDirection);
+                // The external direction found here replaces any direction recorded by the
+                // fallback import.
+                m_wallExternalDirection[wall] = externalDirection;
 
                 // When no crossing with the zone border is found, the offset face on the room side
                 // is used as the inner line instead.
@@ -222,7 +222,7 @@ namespace BimLibrary
                         var radiansSecondLocation = Math.Atan2(secondPoint.Y - firstPoint.Y, secondPoint.X - firstPoint.X);
                         var cosSecondLocation = Math.Round(Math.Cos(radiansSecondLocation), 4);
                         var sinSecondLocation = Math.Round(Math.Sin(radiansSecondLocation), 4);
-                        var directionCondition = Math.Abs(cosDirection - cosFirstLocation) < TOLERANCE || Math.Abs(cosDirection - cosSecondLocation) < TOLERANCE;
+                        var directionCondition = (Math.Abs(cosDirection - cosFirstLocation) < TOLERANCE && Math.Abs(sinDirection - sinFirstLocation) < TOLERANCE) || (Math.Abs(cosDirection - cosSecondLocation) < TOLERANCE && Math.Abs(sinDirection - sinSecondLocation) < TOLERANCE);
                         var directionCondition2 = Math.Abs(sinDirection - sinFirstLocation) < TOLERANCE || Math.Abs(sinDirection - sinSecondLocation) < TOLERANCE;
                         var line = new Line2D(firstPoint.X, firstPoint.Y, secondPoint.X, secondPoint.Y);
                         // The reversed copy of a line already found is rejected, so each edge is
@@ -340,7 +340,8 @@ namespace BimLibrary
             {
                 var currentLine = current.InnerLine;
                 // The first and last connected walls give the two intersection points; a wall with
-                // no connections gets null from FirstOrDefault and throws here.
+                // no connections keeps its line as it is.
+                if (current.ConnectedWalls == null || !current.ConnectedWalls.Any()) continue;
                 var (connectionStart, connectionEnd) = (current.ConnectedWalls.FirstOrDefault().InnerLine, current.ConnectedWalls.LastOrDefault().InnerLine);
                 current.InnerLine = new Line2D(GetIntersectionPoint(currentLine, connectionStart), GetIntersectionPoint(currentLine, connectionEnd));
             }
