@@ -37,9 +37,9 @@ namespace BimLibrary
             // Adding TOLERANCE keeps the search radius above zero, so even a wall with no material
             // offset can still match a mesh point.
             double materialOffset = Math.Abs(this.GetMaterialOffset(wall)) + TOLERANCE;
-            // The trims are added, not subtracted. Trims of 30 and 60 give 90 degrees, so the half
-            // angle used below is 45 degrees.
-            double trimDifference = trim2 + trim1;
+            // The swept angle is the second trim minus the first. Trims of 30 and 120 give 90
+            // degrees, so the half angle used below is 45 degrees.
+            double trimDifference = trim2 - trim1;
 
             List<XbimShapeInstance> productShapeList = this.GetProductShapes(wall, true);
             List<Point3D> productPoints = this.GetProductShapePoints(productShapeList).Distinct().ToList();
@@ -66,9 +66,9 @@ namespace BimLibrary
 
             // Validate the rotated end points.
             Point2D endPoint2D = topLevelPoints.Any(x => x.Distance(transformPointA) <= materialOffset) ? transformPointA : transformPointB;
-            // If no mesh point lies near B, the pair A/B is dropped. The half-angle candidates are
+            // If no mesh point lies near A or B, the pair A/B is dropped. The half-angle candidates are
             // tried next, and the positive one is the fallback when neither matches.
-            bool isValid = topLevelPoints.Any(x => x.Distance(transformPointB) <= materialOffset);
+            bool isValid = topLevelPoints.Any(x => x.Distance(endPoint2D) <= materialOffset);
             if (!isValid)
             {
                 // The negative half-angle point is used only when the mesh confirms it. Otherwise
@@ -76,7 +76,7 @@ namespace BimLibrary
                 return topLevelPoints.Any(x => x.Distance(endPoint2DNegative) <= materialOffset) ? endPoint2DNegative : transformPoint;
             }
 
-            // Reached only when B is confirmed. A is still preferred whenever it is also near a
+            // Reached only when A or B is confirmed. A is preferred whenever it is near a
             // mesh point.
             return endPoint2D;
         }
