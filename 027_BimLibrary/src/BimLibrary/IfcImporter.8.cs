@@ -145,10 +145,10 @@ namespace BimLibrary
         {
             try
             {
-                var offset = ((IIfcMaterialLayerSetUsage) ifcElement.Material).OffsetFromReferenceLine.Value;
+                var offset = (ifcElement.Material as IIfcMaterialLayerSetUsage).OffsetFromReferenceLine.Value;
                 // 100 is the fallback when the layer set gives no offset, when the material is
                 // missing, or when a null is hit along the way. A material that is not a layer set
-                // usage throws an invalid cast instead.
+                // usage also falls back to 100.
                 return offset != null ? Convert.ToDouble(offset) : 100;
             }
             catch (NullReferenceException)
@@ -197,7 +197,7 @@ namespace BimLibrary
                 // stored shape points of the opening are used.
                 var nodes = GetProductShapePoints(GetProductShapes(voids.RelatingOpeningElement, true))
                     ?.Distinct().ToList();
-                if (nodes.Count == 0)
+                if (nodes == null || nodes.Count == 0)
                     return opening.ShapePoints3d;
                 return nodes;
             }
