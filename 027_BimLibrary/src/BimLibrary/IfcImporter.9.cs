@@ -66,8 +66,8 @@ namespace BimLibrary
         private XbimRect3D GetBoundingBoxOfProject()
         {
             IEnumerable<XbimShapeInstance> instances = m_context.ShapeInstances(); 
-            // Starts from a default rect, so the result also includes the origin-sized start box.
-            XbimRect3D boundingRect3D = default(XbimRect3D);
+            // Empty start so the first Union takes the first box as is.
+            XbimRect3D boundingRect3D = XbimRect3D.Empty;
             foreach (XbimShapeInstance instance in instances)
             {
                 XbimRect3D temp = instance.BoundingBox.Transform(instance.Transformation);
@@ -92,7 +92,7 @@ namespace BimLibrary
                 }
             }
             else  
-                boundingRect3D = instances.FirstOrDefault(x => x.IfcProductLabel == ifcObject?.EntityLabel).BoundingBox;
+                boundingRect3D = instances.FirstOrDefault(x => x.IfcProductLabel == ifcObject?.EntityLabel)?.BoundingBox ?? XbimRect3D.Empty;
             return boundingRect3D;
         }
 
@@ -263,8 +263,10 @@ namespace BimLibrary
                 // Each wall keeps only its two end joins; every other joined wall in between is
                 // treated as a mural.
                 wall.ConnectedWalls.Clear();
-                wall.ConnectedWalls.Add(leftestMural.Key);
-                wall.ConnectedWalls.Add(rightestMural.Key);
+                if (leftestMural.Key != null)
+                    wall.ConnectedWalls.Add(leftestMural.Key);
+                if (rightestMural.Key != null)
+                    wall.ConnectedWalls.Add(rightestMural.Key);
                 selectedMurals.Remove(leftestMural);
                 selectedMurals.Remove(rightestMural);
                 murals.AddRange(selectedMurals.Select(x=>x.Key));
