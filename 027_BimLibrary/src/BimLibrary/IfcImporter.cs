@@ -163,10 +163,8 @@ namespace BimLibrary
             get
             {
                 var objectGroups = m_objectToObject3dGroup.ToDictionary(x => x.Key, x => x.Value);
-                // Distinct on the ids can shorten the key sequence. Zip then pairs each later id
-                // with the value at the same position rather than with its own group, and excess
-                // values are dropped.
-                var result = objectGroups.Keys.Select(x => x.GlobalId.ToString()).Distinct().Zip(objectGroups.Values, (k, v) => new { k, v }).ToDictionary(x => x.k, x => x.v);
+                // Elements sharing an id keep the group of the first element with that id.
+                var result = objectGroups.Select(x => new { k = x.Key.GlobalId.ToString(), v = x.Value }).GroupBy(x => x.k).ToDictionary(g => g.Key, g => g.First().v);
                 return result;
             }
         }
@@ -278,8 +276,8 @@ namespace BimLibrary
             // 1000 = 3000 mm. This is set before the empty-hull check, so it changes even when
             // null is returned.
             WallHeight = spaceBox.SizeZ * globalScale;
-            // Heights under 1 m (scaled) fall back to 2.5 m, e.g. 2500 mm for a metre file.
-            if (WallHeight < 1 * globalScale) WallHeight = 2.5 * globalScale; // The seize of the space is calculated incorrectly
+            // Heights under 1 m (scaled) fall back to 2500 mm, the same default the getter uses.
+            if (WallHeight < 1 * globalScale) WallHeight = 2500; // The seize of the space is calculated incorrectly
             // An empty hull yields null. The string overload turns that into an empty list.
             if (spacePath.GetNumCoords() == 0) return null;
             var line2DCollection = ShapeTools.CreateLinesFromShape(spacePath, new AffineTransform(), 1);
