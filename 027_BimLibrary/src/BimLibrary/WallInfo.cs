@@ -75,6 +75,7 @@ namespace BimLibrary
             Wall = wall;
             m_shapePoints = shapePoints;
             Direction = direction;
+            IfcWallType = ifcWallType;
             // The inner line starts empty and is only replaced when a caller assigns one.
             InnerLine = Line2D.Empty;
             MaterialOffset = materialOffset;
