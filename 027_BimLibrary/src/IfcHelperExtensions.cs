@@ -10,7 +10,8 @@ public static class IfcGloballyUniqueIdExtensions
 {
     public static IfcGloballyUniqueId CreateGUID(this IfcGloballyUniqueId ifcGloballyUniqueId)
     {
-        return new IfcGloballyUniqueId(Guid.NewGuid().ToString());
+        // The Guid converts to the 22-character compressed form.
+        return Guid.NewGuid();
     }
 }
 public static class DateTimeExtensions
