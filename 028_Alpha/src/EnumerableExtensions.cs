@@ -209,7 +209,7 @@ namespace Alpha
         for(var i = 0; i < indexes.Length; i++)
           indexes[i] = allowRepetitions ? -1 : indexes.Length - i - 2;
 
-        var ii = 0;
+        var ii = indexes.Length == 0 ? -1 : 0;
         while(ii != -1)
         {
           indexes[ii]++;
