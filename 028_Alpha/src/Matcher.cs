@@ -26,10 +26,9 @@ namespace Alpha
             foreach (object predicate in predicates)
             {            
                 // The first generic argument of Func<TTag, bool> is TTag, so a predicate fires
-                // only when the tag's runtime type is exactly TTag; a tag deriving from TTag is
-                // skipped.
+                // when the tag's runtime type is TTag or derives from TTag.
                 if (predicate.GetType().GetGenericArguments()[0] == tag.GetType() ||
-                    predicate.GetType().IsSubclassOf(tag.GetType()))
+                    predicate.GetType().GetGenericArguments()[0].IsAssignableFrom(tag.GetType()))
                 {
                     // DynamicInvoke goes through reflection, so each test is slow compared with a
                     // direct call.
