@@ -103,9 +103,10 @@ namespace Alpha
         {
             // The handle's strong reference is what keeps the record alive after this method
             // returns.
-            WeakReference<Attached> recordRef = Weak.Reference(new Attached(subscriber, handle, this));
+            Attached record = new Attached(subscriber, handle, this);
+            WeakReference<Attached> recordRef = Weak.Reference(record);
             subscribers.AddTail(recordRef);
-            handle.Attach(recordRef.Target);
+            handle.Attach(record);
             return new Unsubscriber(recordRef, this);
         }
 
@@ -130,7 +131,11 @@ namespace Alpha
                 // Removal compares WeakReference objects by Equals, which here is the same
                 // instance stored in the list.
                 eventBase.subscribers.Remove(recordReference);
-                recordReference.Target.Handle.Detach(recordReference.Target);
+                Attached record = recordReference.Target;
+                if (record != null)
+                {
+                    record.Handle.Detach(record);
+                }
             }
         }
 
