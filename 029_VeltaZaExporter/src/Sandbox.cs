@@ -841,7 +841,6 @@ namespace VeltaZa.Exporter
                 if (material.GetParameterBoolean("CubeMapReflection") && material.Reflectivity >= MIN_REFLECTIVITY_LOW)
                 {
                   fullyOccluded = false;
-                  break;
                 }
             }
 
