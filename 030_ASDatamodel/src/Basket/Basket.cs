@@ -99,7 +99,7 @@ namespace AS.Datamodel.Basket
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            return _items == null ? 0 : _items.GetHashCode();
+            return _items == null ? 0 : _items.Aggregate(17, (hash, item) => unchecked(hash * 31 + (item?.GetHashCode() ?? 0)));
         }
     }
 }
