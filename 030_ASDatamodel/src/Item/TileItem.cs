@@ -22,9 +22,9 @@ namespace AS.Datamodel.Item
         /// <inheritdoc />
         public override bool Equals(AbstractItem<TileItem>? other)
         {
-            // Called through Equals(object), this runs after the vendor, id and name check has
-            // already passed.
-            return true;
+            // Compares series, description and the shared fields, so this method also works when
+            // it is called directly.
+            return other is TileItem && base.Equals(other);
         }
     }
 }
