@@ -110,7 +110,18 @@ namespace AS.Datamodel.Presentation
         public override int GetHashCode()
         {
             // Combines the same fields that Equals compares.
-            return HashCode.Combine(Type, VendorId, _objectIds, BindingType);
+            var hash = new HashCode();
+            hash.Add(Type);
+            hash.Add(VendorId);
+            if (_objectIds != null)
+            {
+                foreach (string id in _objectIds)
+                {
+                    hash.Add(id);
+                }
+            }
+            hash.Add(BindingType);
+            return hash.ToHashCode();
         }
 
         /// <summary>
