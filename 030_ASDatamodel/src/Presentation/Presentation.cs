@@ -105,7 +105,14 @@ namespace AS.Datamodel.Presentation
         /// <inheritdoc />
         public override int GetHashCode()
         {
-            return HashCode.Combine(ProjectId, _presentationObjects);
+            var hash = new HashCode();
+            hash.Add(ProjectId);
+            foreach (var presentationObject in _presentationObjects)
+            {
+                hash.Add(presentationObject);
+            }
+
+            return hash.ToHashCode();
         }
 
         /// <summary>
