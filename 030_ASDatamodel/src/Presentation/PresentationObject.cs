@@ -209,6 +209,22 @@ namespace AS.Datamodel.Presentation
         }
 
         /// <inheritdoc />
-        public override int GetHashCode() => HashCode.Combine(Id, Type, _items, _customProperties);
+        public override int GetHashCode()
+        {
+            HashCode hash = new HashCode();
+            hash.Add(Id);
+            hash.Add(Type);
+            foreach (AbstractItem item in _items)
+            {
+                hash.Add(item);
+            }
+
+            foreach (CustomProperty property in _customProperties)
+            {
+                hash.Add(property);
+            }
+
+            return hash.ToHashCode();
+        }
     }
 }
