@@ -177,6 +177,7 @@ namespace AS.Datamodel.Session
 
         /// <inheritdoc />
         public override int GetHashCode() =>
-            HashCode.Combine(ProductId, Features, Basket, Presentation, Activity, SessionProperties);
+            HashCode.Combine(ProductId, Features, Basket, Presentation, Activity,
+                _sessionProperties.Aggregate(0, (hash, property) => HashCode.Combine(hash, property)));
     }
 }
