@@ -143,6 +143,8 @@ namespace BuildingExport
                         GroupObject groupObject = new GroupObject();
                         groupObject.Add((Mural)(m.DeepClone() as Mural));
                         RoomObject roomObject = GetRoomObjectFromMural(groupObject);
+                        if (roomObject == null)
+                            continue;
 
                         // Transform is replaced, not combined, and then compiled into the
                         // geometry. Each flip must therefore be compiled before the next one, or
