@@ -142,11 +142,17 @@ namespace IfcRoomImport
 			// IsObjectImport is set only while the room object is read and added. During that time
 			// GetBasicModelInformation returns without reading the file.
 			IsObjectImport = true;
-			Object3D object3D = importer.Read3DRoomObject();
-			DialogController.Instance.Import3DObjectForm.AddObjectToRoomAfterClose = true;
-			DialogController.Instance.Import3DObjectForm.Object3D = object3D;
-			DialogController.Instance.Import3DObjectForm.AddObjectToRoom();
-			IsObjectImport = false;
+			try
+			{
+				Object3D object3D = importer.Read3DRoomObject();
+				DialogController.Instance.Import3DObjectForm.AddObjectToRoomAfterClose = true;
+				DialogController.Instance.Import3DObjectForm.Object3D = object3D;
+				DialogController.Instance.Import3DObjectForm.AddObjectToRoom();
+			}
+			finally
+			{
+				IsObjectImport = false;
+			}
 			importer.ClearObjects();
 		}
 
