@@ -145,6 +145,10 @@ namespace IfcRoomImport
             else
             {
                 importedObject = IrrlichtLibrary.Importer.Import3DObject(pathToFile, tempFolder);
+                if (importedObject == null)
+                {
+                    return null;
+                }
                 Matrix4D rotation = new Matrix4D();
                 rotation.RotateX(-Math.PI / 2.0);
                 rotation.RotateY(-Math.PI);
@@ -299,8 +303,8 @@ namespace IfcRoomImport
             {
                 folder += "\\";
             }
-            // Only the file name is kept, so two textures with the same name from different
-            // folders end up at the same target.
+            // Only the file name is kept; when that target already holds a file, the texture
+            // stays at its source location.
             string fileName = Path.GetFileName(textureFileName);
             if (!System.IO.Directory.Exists(folder))
             {
@@ -315,11 +319,18 @@ namespace IfcRoomImport
             }
             // The file is moved, not copied, so the source location no longer holds the texture
             // afterwards.
+            string text = folder + fileName;
             if (File.Exists(textureFileName))
             {
-                File.Move(textureFileName, folder + fileName);
+                if (File.Exists(text))
+                {
+                    text = textureFileName;
+                }
+                else
+                {
+                    File.Move(textureFileName, text);
+                }
             }
-            string text = folder + fileName;
             // Paths inside the TextureImages data folder are stored relative to it. For example
             // ...\Data\TextureImages\chair\wood.jpg becomes chair\wood.jpg; other paths stay
             // absolute.
