@@ -349,12 +349,12 @@ namespace Priteza.CylaRex.Export
 
             foreach (MaterialObejct3D materialObject in materialObjects)
             {
-                // For 3DS, textures are copied into a throw-away copy of the material while the
-                // object keeps the copy taken before, so only the files are written.
+                // For 3DS, textures are copied into a copy of the material, which the object then
+                // uses, so the original material keeps its texture paths.
                 if (Path.GetExtension(pathToFile)?.ToLower() == ".3ds")
                 {
                     Material material = materialObject.Material.Copy();
-                    ExportMaterialTextures(materialObject.Material, DestTextureFolder, FileFormats.Format3DS);
+                    ExportMaterialTextures(material, DestTextureFolder, FileFormats.Format3DS);
                     materialObject.Material = material;
                 }
                 else
