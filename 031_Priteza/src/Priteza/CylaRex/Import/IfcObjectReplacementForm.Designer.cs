@@ -52,7 +52,7 @@ namespace Priteza.CylaRex.Import
 
                     if (m_dataGridViewRow.Cells[2].Value.ToString() == m_dataGridViewRowToCheck.Cells[2].Value.ToString())
                     {
-                        if (m_dataGridViewRow.Cells[3].Value.ToString() != m_dataGridViewRowToCheck.Cells[3].Value.ToString())
+                        if (m_dataGridViewRow.Cells[3].Value?.ToString() != m_dataGridViewRowToCheck.Cells[3].Value?.ToString())
                         {
                             return false;
                         }
@@ -73,6 +73,11 @@ namespace Priteza.CylaRex.Import
 
             foreach (DataGridViewRow Row in this.m_dataGridViewObjectReplacement.Rows)
             {
+                if (Row.Cells[3].Value == null)
+                {
+                    continue;
+                }
+
                 var SanitaryType = this.m_categoryLookup[Row.Cells[3].Value.ToString()];
                 this.m_typeMatcherXML.RemoveIfcType(Row.Cells[2].Value.ToString());
                 this.m_typeMatcherXML.AddIfcType(SanitaryType.ObjectTypeID.ToString(), Row.Cells[2].Value.ToString());
