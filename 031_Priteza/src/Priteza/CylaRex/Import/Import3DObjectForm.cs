@@ -453,8 +453,8 @@ namespace Priteza.CylaRex.Import
         }
 
         /// <summary>
-        /// Does nothing before a model is loaded. After toggling, Object3D is replaced with a fresh
-        /// clone of the imported model and the preview is redrawn without resetting the camera.
+        /// Does nothing before a model is loaded. After toggling, Object3D refers to the imported
+        /// model, keeping its rotations, and the preview is redrawn without resetting the camera.
         /// </summary>
         private void m_checkBoxDoubleSide_CheckedChanged(object sender, EventArgs e)
         {
@@ -480,7 +480,7 @@ namespace Priteza.CylaRex.Import
                     }
                 }
 
-                Object3D = ImportedObject3D.Clone();
+                Object3D = ImportedObject3D;
                 ShowObject3D(Object3D.Clone(), true, false);
             }
         }
@@ -517,6 +517,11 @@ namespace Priteza.CylaRex.Import
         /// </summary>
         private void m_numericUpDownRotateByX_ValueChanged(object sender, EventArgs e)
         {
+            if (Object3D == null)
+            {
+                return;
+            }
+
             using (new WaitCursor())
             {
                 Matrix4D cumulativeRotation = new Matrix4D();
@@ -539,6 +544,11 @@ namespace Priteza.CylaRex.Import
         /// </summary>
         private void m_numericUpDownRotateByY_ValueChanged(object sender, EventArgs e)
         {
+            if (Object3D == null)
+            {
+                return;
+            }
+
             using (new WaitCursor())
             {
                 Matrix4D cumulativeRotation = new Matrix4D();
@@ -562,6 +572,11 @@ namespace Priteza.CylaRex.Import
         /// </summary>
         private void m_numericUpDownRotateByZ_ValueChanged(object sender, EventArgs e)
         {
+            if (Object3D == null)
+            {
+                return;
+            }
+
             using (new WaitCursor())
             {
                 Matrix4D cumulativeRotation = new Matrix4D();
