@@ -101,6 +101,7 @@ namespace SanitaryBrowser
             }
 
             // Keeps the window and button icons in step with the active skin theme.
+            Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
             Get.SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
         }
 
@@ -284,6 +285,11 @@ namespace SanitaryBrowser
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
+            }
+
             if (disposing && components != null)
             {
                 components.Dispose();
