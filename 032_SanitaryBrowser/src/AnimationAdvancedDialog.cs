@@ -332,8 +332,8 @@ namespace SanitaryBrowser
                 // variation against the edited values. Once the setters have run, there is nothing
                 // left to compare.
                 this.IsProprtisChanged = this.HasChanges();
-                // The point is written back in view units, without the division by 1000 that would
-                // undo the scaling applied on load.
+                // The point is written back in view units; the callers (GeoVariationForm,
+                // TransformationDialog) divide it by 1000 on the way back.
                 this.m_variation.SetPosX(this.m_point.Value.X);
                 this.m_variation.SetPosY(this.m_point.Value.Y);
                 this.m_variation.SetPosZ(this.m_point.Value.Z);
@@ -345,18 +345,17 @@ namespace SanitaryBrowser
 
         private bool HasChanges()
         {
-            // The position is compared in view units against the stored position, which is in the
-            // reduced units. For example, a stored PosX of 0.25 loads as 250, which differs from
-            // 0.25 even when the handle never moved.
-            if (this.m_variation.PosX != this.m_point.Value.X)
+            // The position is compared in view units, so the stored position is scaled by 1000 in
+            // the same way as on load.
+            if (this.m_variation.PosX * 1000 != this.m_point.Value.X)
             {
                 return true;
             }
-            if (this.m_variation.PosY != this.m_point.Value.Y)
+            if (this.m_variation.PosY * 1000 != this.m_point.Value.Y)
             {
                 return true;
             }
-            if (this.m_variation.PosZ != this.m_point.Value.Z)
+            if (this.m_variation.PosZ * 1000 != this.m_point.Value.Z)
             {
                 return true;
             }
