@@ -159,6 +159,8 @@ namespace SanitaryBrowser
 			var blockDataManager = IDMDbManager.Instance.GetBlockDataDBManager(database.ID);
 			if (blockDataManager == null)
 			{
+				this.blockObjects = null;
+				this.RefreshBlocks();
 				return;
 			}
 			var objects = blockDataManager.GetAllIDMObjects();
@@ -509,6 +511,9 @@ namespace SanitaryBrowser
 					{
 						PritezaMessageBox.Show(FrameworkStrings.WRONG_VERSION_OF_THE_DATABASE + "\n\rConnected to the wrong database !!!  " + blockDataManager.DatabseInfo.Name + " >> " + manufacturerManager.DatabseInfo.Name, PritezaMessageBoxTypes.Error);
 					}
+
+					this.blockObjects = blockDataManager.GetAllIDMObjects();
+					this.RefreshBlocks();
 				}
 				catch (System.Exception ex)
 				{
