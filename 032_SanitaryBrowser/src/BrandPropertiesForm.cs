@@ -69,8 +69,8 @@ namespace SanitaryBrowser
             base.InitForm();
             SetImages();
             m_linkLabelHomePage.LinkClicked += new LinkLabelLinkClickedEventHandler(OnLabelClicked);
-            // Subscribes to a static event, so the skin manager keeps this form referenced after
-            // it closes.
+            // Subscribes to a static event; the handler is removed again in Dispose so the skin
+            // manager does not keep this form referenced.
             Get.SkinManager.SkinThemeChanged += new EventHandler(Instance_SkinThemeChanged);
         }
         /// <summary>
@@ -239,6 +239,10 @@ namespace SanitaryBrowser
         /// </summary>
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= new EventHandler(Instance_SkinThemeChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
