@@ -216,7 +216,7 @@ namespace SanitaryBrowser
                         CurrIDMObject.BasicProfile = null;
                     }
                     else
-                    if (skipIDMObjectInitialization == true || CurrIDMObject.BasicProfile == null || CurrIDMObject.BasicProfile.CarcaseBasicShapeID != cShape.Number || CurrIDMObjectCloneOrigin.BaseType != selectedComboTypes.BaseType || CurrIDMObjectCloneOrigin.TypeKeyClass != typeClassCombo.TypeKeyClass)
+                    if (skipIDMObjectInitialization == true || CurrIDMObject.BasicProfile == null || CurrIDMObject.BasicProfile.CarcaseBasicShapeID != cShape.Number || CurrIDMObjectCloneOrigin.BaseType != selectedComboTypes.BaseType || (typeClassCombo != null && CurrIDMObjectCloneOrigin.TypeKeyClass != typeClassCombo.TypeKeyClass))
                     {
                         CurrIDMObject.BasicProfile = KitchenTemplateManager.CreateDefaultBasicProfile(selectedComboTypes.BaseType, cShape.Number);
                         var profile = KitchenTemplateManager.FindTemplateProfile(CurrIDMObject);
@@ -234,7 +234,10 @@ namespace SanitaryBrowser
                         // call only rebuilds the profile when base type or class actually change
                         // again.
                         CurrIDMObjectCloneOrigin.TypeKey.TK_TYPE = (uint)selectedComboTypes.BaseType;
-                        CurrIDMObjectCloneOrigin.TypeKey.TK_CLASS = (uint)typeClassCombo.TypeKeyClass;
+                        if (typeClassCombo != null)
+                        {
+                            CurrIDMObjectCloneOrigin.TypeKey.TK_CLASS = (uint)typeClassCombo.TypeKeyClass;
+                        }
                     }
                 }
             }
@@ -479,7 +482,7 @@ namespace SanitaryBrowser
                         CurrIDMObject.BasicProfile = new IDMBasicProfile(combo.Number);
                     }
                 }
-                if (CurrIDMObject.BasicProfile != null)
+                if (CurrIDMObject.BasicProfile != null && combo.Number != CarcaseShapeEntry.SecondPlaceholderNumber)
                 {
                     CurrIDMObject.BasicProfile.SetCarcaseBasicShapeID(combo.Number);
                 }
@@ -708,6 +711,7 @@ namespace SanitaryBrowser
                 }
 
                 setEquipmentText(CurrIDMObject);
+                ObjectParametersChanged?.Invoke(this, CurrIDMObject);
             }
         }
 
