@@ -44,14 +44,14 @@ namespace SanitaryBrowser
             bool r_success = true;
             List<CatalogRow> entrys;
             
-            // Rows are split on tab characters only; LoadCsv returns null for an unreadable or
-            // empty file, which makes the loop throw and is reported through the catch below.
-            entrys = LoadCsv(csvFile, '\t');
-            Dictionary<string, SaniSeries> importSeriesDic = new Dictionary<string, SaniSeries>();
-            Dictionary<string, SaniSeriesGroup> importSeriesGroupDic = new Dictionary<string, SaniSeriesGroup>();
-            Console.ForegroundColor = ConsoleColor.White;
             try
             {
+                // Rows are split on tab characters only; LoadCsv returns null for an unreadable or
+                // empty file, which makes the loop throw and is reported through the catch below.
+                entrys = LoadCsv(csvFile, '\t');
+                Dictionary<string, SaniSeries> importSeriesDic = new Dictionary<string, SaniSeries>();
+                Dictionary<string, SaniSeriesGroup> importSeriesGroupDic = new Dictionary<string, SaniSeriesGroup>();
+                Console.ForegroundColor = ConsoleColor.White;
                 // The manufacturer key is upper-cased, so "abc" and "ABC" open the same database.
                 SaniManufacturerDBManager dbManager = SaniDBManager.Instance.GetManufacturerDBManager(manufacturerKey.ToUpper());
                 dbManager.OpenConnection();
@@ -255,8 +255,8 @@ namespace SanitaryBrowser
             saniObject.Description = entry.Description;
 
             Image image = null;
-            // Failures while decoding the image or saving are swallowed, so the method still
-            // returns true and the price update below runs.
+            // Failures while decoding the image or saving make the method return false before
+            // the price update below runs.
             try
             {
                 if (File.Exists(fileName))
@@ -268,6 +268,7 @@ namespace SanitaryBrowser
             }
             catch
             {
+                return false;
             }
             dbManager.UpdatePrice(saniObject.ObjectID, saniObject.OrderNumber, entry.Price, Currency.Default);
             return true;
@@ -322,6 +323,7 @@ namespace SanitaryBrowser
             }
             catch
             {
+                return false;
             }
             dbManager.UpdatePrice(saniObject.ObjectID, saniObject.OrderNumber, entry.Price, Currency.Default);
             return true;
