@@ -369,7 +369,10 @@ namespace SanitaryBrowser {
 								// The object is linked into the destination series before it is
 								// unlinked from its old group. Both sides of the link are kept in
 								// step: the series' SceneObjects and the scene object's PGs.
-								series.VarObject.SceneObjects.Add(drametroObject.SceneObject);
+								if (!series.VarObject.SceneObjects.Contains(drametroObject.SceneObject))
+								{
+									series.VarObject.SceneObjects.Add(drametroObject.SceneObject);
+								}
 								DrametroDbService.Instance.UpdateVarObject2(database.DrametroDb, series.VarObject);
 
 								if (!drametroObject.SceneObject.PGs.Contains(series.VarObject))
@@ -379,7 +382,7 @@ namespace SanitaryBrowser {
 
 								// Only the currently selected group loses the object. Other groups
 								// listed in PGs keep it.
-								if (drametroObject.SelectedPG != null && drametroObject.SelectedPG.SceneObjects.Contains(drametroObject.SceneObject))
+								if (drametroObject.SelectedPG != null && drametroObject.SelectedPG != series.VarObject && drametroObject.SelectedPG.SceneObjects.Contains(drametroObject.SceneObject))
 								{
 									drametroObject.SelectedPG.SceneObjects.Remove(drametroObject.SceneObject);
 									DrametroDbService.Instance.UpdateVarObject2(database.DrametroDb, drametroObject.SelectedPG);
@@ -672,7 +675,7 @@ namespace SanitaryBrowser {
 						var drametroObject = item.GetDrametroObjectData()?.DrametroObject;
 						// The type is compared against all objects of the database, not only the
 						// ones currently shown.
-						if (drametroObject != null && drametroObject.SceneObject.GeoObject.Type == type)
+						if (drametroObject != null && drametroObject.SceneObject?.GeoObject != null && drametroObject.SceneObject.GeoObject.Type == type)
 						{
 							newList.Add(item);
 						}
