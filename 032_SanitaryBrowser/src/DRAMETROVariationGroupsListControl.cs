@@ -211,6 +211,7 @@ namespace SanitaryBrowser
             if (drametro_db == null)
             {
                 m_treeListViewVariationGroup.Clear();
+                MapVariationGroupsToShow = null;
 
                 return;
             }
@@ -1702,14 +1703,18 @@ namespace SanitaryBrowser
 
                 foreach (VariationProperty varProp in VarPropList)
                 {
+                    bool bAlreadyAttached = false;
                     foreach (HatVariation _hastVariationold in CurrSeries.VarObject.Variations)
                     {
                         if (_hastVariationold.Variation == varProp)
                         {
                             PritezaMessageBox.Show("This variation group ('" + varProp.Description + "') " +
                                               "has already been added to the series! ");
+                            bAlreadyAttached = true;
+                            break;
                         }
                     }
+                    if (bAlreadyAttached) continue;
 
                     // Groups attached to a series get an empty number scheme, unlike groups
                     // attached to objects.
@@ -1748,14 +1753,18 @@ namespace SanitaryBrowser
                 {
                     // Groups attached to an object take its number scheme.
                     HatVariation _hastVariation = new HatVariation(varProp, CurrDrametroObject.SceneObject.NummernSchema, 0, 0);
+                    bool bAlreadyAttached = false;
                     foreach (HatVariation _hastVariationold in CurrDrametroObject.SceneObject.Variations)
                     {
                         if (_hastVariationold.Variation == varProp)
                         {
                             PritezaMessageBox.Show("This variation group ('" + varProp.Description + "') " +
                                               "has already been added to the object! ");
+                            bAlreadyAttached = true;
+                            break;
                         }
                     }
+                    if (bAlreadyAttached) continue;
 
                     CurrDrametroObject.SceneObject.Variations.Add(_hastVariation);
                     DrametroDbService.Instance.UpdateVarObject2(CurrDrametroObject.DB, CurrDrametroObject.SceneObject);
@@ -1873,7 +1882,7 @@ namespace SanitaryBrowser
                 return SelectedVariationGroup;
             }
 
-            return SelectedVariationGroups.FirstOrDefault();
+            return SelectedVariationGroups?.FirstOrDefault();
         }
         /// <summary>
         /// Returns the groups currently selected in the tree. When the tree reports none, it falls
@@ -1906,7 +1915,8 @@ namespace SanitaryBrowser
                 return SelectedVariationGroups;
             }
 
-            SelectedVariationGroups.AddRange(this.SelectedVariationGroups);
+            if (this.SelectedVariationGroups != null)
+                SelectedVariationGroups.AddRange(this.SelectedVariationGroups);
             return SelectedVariationGroups;
         }
 
