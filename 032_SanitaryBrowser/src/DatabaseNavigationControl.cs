@@ -250,7 +250,7 @@ namespace SanitaryBrowser
                     DrametroResourceStrings.BRAND + " / " + DrametroResourceStrings.SERIES + " / " + DrametroResourceStrings.IDM_PRODUCTGROUP
                 });
                 // Only two items are added here, so indexes 2 and above are out of range for this
-                // list; the ProductType branch sets index 2 on a two-item combo.
+                // list; the ProductType branch falls back to index 0.
                 if (ModuleProperties.Instance.IDMProductGroupMode == ProductGroupModes.Series)
                 {
                     this.groupComboBox.SelectedIndex = 0;
@@ -261,7 +261,7 @@ namespace SanitaryBrowser
                 }
                 else if (ModuleProperties.Instance.IDMProductGroupMode == ProductGroupModes.ProductType)
                 {
-                    this.groupComboBox.SelectedIndex = 2;
+                    this.groupComboBox.SelectedIndex = 0;
                 }
                 else
                 {
