@@ -1277,7 +1277,7 @@ namespace Priteza.MiroTo
         /// </summary>
         private object GetNewAvailableMaterialUpdateItems(params object[] parameters)
         {
-            return UpdateItemManager.GetNewUpdates(VersionType.DT_Material).Select(a => a.Name).ToList();
+            return (UpdateItemManager.GetNewUpdates(VersionType.DT_Material) ?? new List<UpdateItemInfo>()).Select(a => a.Name).ToList();
         }
 
         /// <summary>

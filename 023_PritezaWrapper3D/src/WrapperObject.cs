@@ -755,9 +755,8 @@ namespace Priteza.Wrapper3D
             Array.Copy(this.Indexes, 0, indexes, 0, iC);
             for (int i = 0; i < other.Indexes.Length; i++)
             {
-                // Shifts the appended indices by this object's point count. The ushort cast wraps
-                // any result above 65535.
-                indexes[i + iC] = (ushort)(other.Indexes[i] + pC);
+                // Shifts the appended indices by this object's point count.
+                indexes[i + iC] = other.Indexes[i] + pC;
             }
 
             Float3[] normals;

@@ -3,8 +3,8 @@ using System;
 namespace Alpha
 {
     /// <summary>
-    /// Matches only carriers whose runtime type is exactly TCarrier and that pass the predicate; a
-    /// match exposes the carried item.
+    /// Matches only carriers whose runtime type is TCarrier or derives from it and that pass the
+    /// predicate; a match exposes the carried item.
     /// </summary>
     public class ItemCarrierMatcher<TCarrierBase, TCarrier, TItem> : Matcher<TCarrierBase> where  TCarrier : IItemCarrier<TItem>, TCarrierBase
     {

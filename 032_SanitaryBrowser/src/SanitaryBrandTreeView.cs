@@ -446,7 +446,7 @@ namespace SanitaryBrowser
                     found = true;
                     break;
                 }
-                if (SearchRecursive(descendant, searchString)) break;
+                if (SearchRecursive(descendant, searchString)) { found = true; break; }
             }
             return found;
         }

@@ -65,7 +65,7 @@ namespace SanitaryBrowser
 			m_wpfInfoPanel = new WPFControls.Sanitary.SanitaryPropertiesInfoPanel();
 			m_hostInfoPanel.Child = m_wpfInfoPanel;
 
-			// The handler is registered on a static event and is never removed in Dispose.
+			// The handler is registered on a static event and removed again in Dispose.
 			SkinManager.SkinThemeChanged += OnSkinUpdate;
 		}
 		#endregion
@@ -189,6 +189,10 @@ namespace SanitaryBrowser
 
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				SkinManager.SkinThemeChanged -= OnSkinUpdate;
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();

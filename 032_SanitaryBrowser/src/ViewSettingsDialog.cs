@@ -768,6 +768,10 @@ namespace SanitaryBrowser
 		}
 		protected override void Dispose(bool disposing)
 		{
+			if (disposing)
+			{
+				Get.SkinManager.SkinThemeChanged -= OnSkinChanged;
+			}
 			if (disposing && (components != null))
 			{
 				components.Dispose();

@@ -104,7 +104,7 @@ namespace WPFControls.Basket
 
          if (buttonsCount == 0) return;
 
-         double heightDpi = height / Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(1);
+         double heightDpi = height / Priteza.Framework.Util.DpiCompensateHelper.CompensateDpi(1d);
          // Height is measured in DPI-neutral units: the pixel height is divided by the scale for
          // one unit. The 10 units of padding and the header are taken off, and the rest is shared
          // evenly among the visible buttons. Integer truncation can leave some space unused, and

@@ -66,7 +66,7 @@ namespace WPFControls.TileComposition
         /// </summary>
         public void SetItemSize(int size)
         {
-            double size2 = size / DpiCompensateHelper.CompensateDpi(1);
+            double size2 = size / DpiCompensateHelper.CompensateDpi(1d);
             double previewHeight = size2;
             previewHeight -= (20 + SystemParameters.VerticalScrollBarWidth);
             if (previewHeight > 1200)

@@ -710,6 +710,7 @@ namespace Priteza.Framework.Document
                 // newFullPath now points to the project file inside it.
                 if (File.Exists(newFullPath) && newFullPath.EndsWith(PROJECTFEXT))
                 {
+                    ProjectsIndexCacheData.ProjectCacheData.TryRemove(oldFullPath, out _);
                     var projectCacheData = ProjectsIndexCacheData.GetProjectCacheData(newFullPath);
                     if (projectCacheData == null)
                     {

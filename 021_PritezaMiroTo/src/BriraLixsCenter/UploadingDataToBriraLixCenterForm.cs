@@ -490,7 +490,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
 
 		private void m_buttonCancel_Click(object sender, EventArgs e)
 		{
-			if (m_task != null && m_task.Status == TaskStatus.Running)
+			if (m_task != null && !m_task.IsCompleted)
 			{
 				m_cancellationTokenSource?.Cancel();
 			}

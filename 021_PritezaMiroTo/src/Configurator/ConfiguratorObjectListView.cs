@@ -292,7 +292,7 @@ namespace Priteza.MiroTo.Configurator
         {
             // The size stored for this column comes first. An empty size falls back to the browser
             // settings for the same column, and if neither has a size the current one is kept.
-            Size size = ConfiguratorPropertyHelper.GetListItemSize(ColumnType);
+            Size size = DpiCompensateHelper.CompensateDpi(ConfiguratorPropertyHelper.GetListItemSize(ColumnType));
 
             if (size.IsEmpty)
             {

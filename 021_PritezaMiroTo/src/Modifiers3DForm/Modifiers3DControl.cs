@@ -181,8 +181,8 @@ namespace Priteza.MiroTo.Modifiers3DForm
             m_mirrorControl.ButtonApplyClicked += ButtonApplyMirrorClicked;
             m_recalculateNormalsControl.ButtonApplyClicked += ButtonApplyRecalculateNormalsClicked;
             
-            // Static event subscription. The SkinManager holds a reference to this panel from here
-            // on.
+            // Static event subscription. The SkinManager holds a reference to this panel until
+            // Dispose removes it.
             SkinManager.SkinThemeChanged += OnSkinThemeChanged;
         }
 
@@ -300,6 +300,10 @@ namespace Priteza.MiroTo.Modifiers3DForm
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -59,6 +59,7 @@ namespace Priteza.MiroTo.OnlineServices
                 webBrowser1 = new WebBrowser();
                 webBrowser1.Dock = DockStyle.Fill;
                 webBrowser1.ScriptErrorsSuppressed = true;
+                Controls.Add(webBrowser1);
             }
             webBrowser1.Navigate(url);
             ShowDialog();
@@ -70,6 +71,7 @@ namespace Priteza.MiroTo.OnlineServices
         {
             // Dispose recreated WebBrowser objects...
             webBrowser1.Dispose();
+            webBrowser1 = null;
         }
 
 

@@ -204,8 +204,8 @@ namespace Priteza.MiroTo.OnlineServices
 
                 string httpRequest =
                     @"https://" + PritezaPublishingHost +
-                     @"/Account/LoginEmbeddedCustomerBrowser?username=" + PritezaSettings.GetPriteza360AccountName() +
-                     @"&password=" + accessKey +
+                     @"/Account/LoginEmbeddedCustomerBrowser?username=" + Uri.EscapeDataString(PritezaSettings.GetPriteza360AccountName() ?? string.Empty) +
+                     @"&password=" + Uri.EscapeDataString(accessKey ?? string.Empty) +
                      @"&language=" + PritezaSettings.CurrentUserSettings.CurrentLanguage +
                      @"&customerId=" + PritezaSettings.CurrentUserSettings.CurrentCustomerID +
                      @"&hardwareId=" + GetHardwareID() +
@@ -272,8 +272,8 @@ namespace Priteza.MiroTo.OnlineServices
 
                 string httpRequest =
                     @"https://" + PritezaPublishingHost +
-                     @"/Account/LoginEmbeddedBrowser?username=" + sEmail +
-                     @"&password=" + accessKey +
+                     @"/Account/LoginEmbeddedBrowser?username=" + Uri.EscapeDataString(sEmail ?? string.Empty) +
+                     @"&password=" + Uri.EscapeDataString(accessKey ?? string.Empty) +
                      @"&language=" + PritezaSettings.CurrentUserSettings.CurrentLanguage +
                      @"&redirectTo=" + redirectTo +
                      @"&customerId=" + PritezaSettings.CurrentUserSettings.CurrentCustomerID +

@@ -109,8 +109,8 @@ namespace Priteza.MiroTo.WelcomeScreen
                 this.Width = NonDpiScaledWidth / dx;
                 this.Height = NonDpiScaledHeight / dy;
 
-                this.Top /= dx;
-                this.Left /= dy;
+                this.Top /= dy;
+                this.Left /= dx;
             }
             UpdateControls();
 

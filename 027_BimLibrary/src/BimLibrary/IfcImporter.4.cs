@@ -222,7 +222,7 @@ namespace BimLibrary
 				buildingItemsByLevel.AddRange(m_ifcModel.Instances.OfType<IIfcFurniture>());
 				buildingItemsByLevel.AddRange(m_ifcModel.Instances.OfType<IIfcFlowTerminal>());
 				buildingItemsByLevel.AddRange(m_ifcModel.Instances.OfType<IIfcFlowController>());
-				buildingItemsByLevel.AddRange(m_ifcModel.Instances.OfType<IIfcFurnishingElement>());
+				buildingItemsByLevel.AddRange(m_ifcModel.Instances.OfType<IIfcFurnishingElement>().Where(x => !(x is IIfcFurniture)));
 
 				var volSpace = GetBoundingBox(ifcSpace, false).Volume;
 

@@ -20,9 +20,13 @@ namespace AS.Datamodel.Item
         /// <inheritdoc/>
         public override bool Equals(AbstractItem<TileCollectionItem>? other)
         {
-            // Called through Equals(object), this runs after the vendor, id and name check has
-            // already passed.
-            return true;
+            // Repeats the shared field check, so this method also works when it is called
+            // directly.
+            return
+                other != null &&
+                VendorId == other.VendorId &&
+                ItemId == other.ItemId &&
+                Name == other.Name;
         }
     }
 }

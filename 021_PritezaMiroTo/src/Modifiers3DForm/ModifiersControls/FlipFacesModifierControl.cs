@@ -38,8 +38,8 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
         {
             OnSkinThemeChanged();
             
-            // Static subscription, so the SkinManager keeps this control referenced and refreshes
-            // its icon on every theme change.
+            // Static subscription, so the SkinManager refreshes the icon on every theme change;
+            // Dispose removes it.
             SkinManager.SkinThemeChanged += OnSkinThemeChanged;
         }
 
@@ -73,6 +73,10 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();

@@ -52,8 +52,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
         {
             InitializeComponent();
             ChangeIcon();
-            // The skin manager holds this handler, and nothing here unsubscribes, so the manager
-            // keeps the control reachable after Dispose.
+            // The skin manager holds this handler until Dispose removes it.
             Priteza.Framework.Get.SkinManager.SkinThemeChanged += new System.EventHandler(this.OnSkinChanged);
         }
 
@@ -88,6 +87,10 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= new System.EventHandler(this.OnSkinChanged);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

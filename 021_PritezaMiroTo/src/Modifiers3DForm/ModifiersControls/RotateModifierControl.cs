@@ -157,6 +157,10 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= new System.EventHandler(OnSkinThemeChange);
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();

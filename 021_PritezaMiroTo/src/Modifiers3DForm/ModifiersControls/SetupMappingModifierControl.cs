@@ -435,6 +435,7 @@ namespace Priteza.MiroTo.Modifiers3DForm.ModifiersControls
         {
             if (disposing)
             {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
                 if (components != null)
                 {
                     components.Dispose();

@@ -356,12 +356,17 @@ namespace Priteza.CylaRex.Import
             // The object-import flag is raised only around this read and lowered after the preview
             // window is shown.
             IfcRoomImporter.IsObjectImport = true;
-            Object3D object3D = IfcRoomImporter.Read3DObjects(PathToFile);
+            try
+            {
+                Object3D object3D = IfcRoomImporter.Read3DObjects(PathToFile);
 
-            DialogController.Instance.Import3DObjectForm.ShowObject3D(object3D, true, true);
-            DialogController.Instance.Import3DObjectForm.Show();
-
-            IfcRoomImporter.IsObjectImport = false;
+                DialogController.Instance.Import3DObjectForm.ShowObject3D(object3D, true, true);
+                DialogController.Instance.Import3DObjectForm.Show();
+            }
+            finally
+            {
+                IfcRoomImporter.IsObjectImport = false;
+            }
         }
 
         ListViewItem SelectedListViewItem { get; set; }

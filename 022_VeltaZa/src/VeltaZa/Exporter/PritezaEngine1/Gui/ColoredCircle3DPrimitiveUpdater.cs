@@ -145,9 +145,8 @@ namespace VeltaZa.Exporter.PritezaEngine1.Gui
 
         public override bool BelongToPrimitive(IntersectHit hit)
         {
-            // Only the dedicated effect can be hit; shared-line circles never match, and while no
-            // effect exists the result compares the hit effect with null.
-            return ((SceneIntersectHit)hit).Effect == _coloredLinesEffect;
+            // Only the dedicated effect can be hit; shared-line circles never match.
+            return _coloredLinesEffect != null && ((SceneIntersectHit)hit).Effect == _coloredLinesEffect;
         }
 
         #endregion
