@@ -1,7 +1,10 @@
+using System;
+using System.IO;
 using System.Reflection;
 using System.Windows.Forms;
 using Priteza.Framework;
 using Priteza.Framework.Settings;
+using Priteza.Framework.UI;
 using Priteza.MiroTo.Preferences;
 using Xunit;
 
@@ -60,6 +63,40 @@ namespace Program.Tests.MiroTo
             {
                 Assert.False((bool)Invoke(page, "ValidPath", ""));
                 Assert.False((bool)Invoke(page, "ValidPath", "Out\\Cfg"));
+            }
+        }
+
+        /// <summary>
+        /// The browse button on a well-formed folder that cannot be made (beneath a file): the page says the path is
+        /// invalid and keeps it, instead of the click throwing.
+        /// </summary>
+        [Fact]
+        public void BrowsingFromAFolderThatCannotBeMadeTellsTheInvalidPath()
+        {
+            string file = Path.GetTempFileName();
+            try
+            {
+                string folder = file.Replace('/', '\\') + "\\Cfg";
+                string told = null;
+                using (var page = new PreferencesOutputControl())
+                using (var timer = new Timer { Interval = 100 })
+                {
+                    Field<TextBox>(page, "m_textBoxPathToConfigurations").Text = folder;
+                    timer.Tick += (o, e) =>
+                    {
+                        if (!PritezaMessageBox.MessageBox.Visible) return;
+                        told = Field<Label>(PritezaMessageBox.MessageBox, "m_labelText").Text;
+                        PritezaMessageBox.MessageBox.Close();
+                    };
+                    timer.Start();
+                    Invoke(page, "OnClick_ButtonChangeConfigurationsPath", null, EventArgs.Empty);
+                    Assert.Equal(folder, Field<TextBox>(page, "m_textBoxPathToConfigurations").Text);
+                }
+                Assert.Equal(typeof(PreferencesOutputControl).Assembly.GetType("Priteza.MiroTo.s").GetField("INVALID_PATH").GetValue(null), told);
+            }
+            finally
+            {
+                File.Delete(file);
             }
         }
 

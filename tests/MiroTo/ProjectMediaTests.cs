@@ -108,5 +108,23 @@ namespace Program.Tests.MiroTo
 
             Assert.Equal(new[] { picture }, MediaOf(project));
         }
+
+        /// <summary>
+        /// A PNG picture and a video deleted, each beside a JPEG of its name: the video's JPEG (its preview) goes with it,
+        /// the JPEG picture of the PNG's name stays.
+        /// </summary>
+        [Fact]
+        public void PngPictureAndVideoDeleted_OnlyTheVideosPreviewGoesWithThem()
+        {
+            string png = Path.Combine(m_folder, "plan.png"), jpg = Path.Combine(m_folder, "plan.jpg");
+            string video = Path.Combine(m_folder, "walk.mp4"), preview = Path.Combine(m_folder, "walk.jpg");
+            foreach (string file in new[] { png, jpg, video, preview })
+                File.WriteAllBytes(file, new byte[] { 1 });
+
+            ProjectMediaOperations.DeleteMedia(new List<string> { png, video });
+
+            Assert.False(File.Exists(png) || File.Exists(video) || File.Exists(preview));
+            Assert.True(File.Exists(jpg));
+        }
     }
 }

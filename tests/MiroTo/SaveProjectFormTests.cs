@@ -93,5 +93,51 @@ namespace Program.Tests.MiroTo
             Assert.True(File.Exists(saved.ThumbnailFilename));
             Assert.Equal("Kitchen", Get.Document.FileName);
         }
+
+        /// <summary>
+        /// The name of a project of the chosen folder typed in other letter case and Save pressed: the dialog asks before
+        /// overwriting that project (the file system does not tell the two names apart), and answered No it saves nothing.
+        /// </summary>
+        [Fact]
+        public void ExistingProjectsNameInOtherCase_AsksBeforeOverwriting()
+        {
+            SmallLevel.Build(out _, out _);
+            string projects = Path.Combine(m_folder, "Projects");
+            string existing = Path.Combine(projects, "Kitchen", "Kitchen.vpr");
+            Directory.CreateDirectory(Path.GetDirectoryName(existing));
+            File.WriteAllText(existing, "kept");
+            Get.PritezaSettings.ProjectsPath = projects;
+            DocumentManager.CurrentFolderOfProjects = projects;
+
+            string asked = null;
+            using (var form = new SaveProjectForm())
+            using (var timer = new Timer { Interval = 100 })
+            {
+                bool typed = false;
+                timer.Tick += (s, e) =>
+                {
+                    if (PritezaMessageBox.MessageBox.Visible)
+                    {
+                        asked = ((Label)typeof(PritezaMessageBox).GetField("m_labelText", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(PritezaMessageBox.MessageBox)).Text;
+                        PritezaMessageBox.MessageBox.Close();
+                        form.BeginInvoke((Action)form.Close);
+                        return;
+                    }
+                    if (typed || !form.Visible)
+                        return;
+                    typed = true;
+                    form.BeginInvoke((Action)(() =>
+                    {
+                        Field<TextBox>(form, "m_textBoxProjectName").Text = "KITCHEN";
+                        Field<Button>(form, "m_buttonSave").PerformClick();
+                    }));
+                };
+                timer.Start();
+                form.ShowDialog((IWin32Window)null);
+            }
+
+            Assert.Equal(typeof(SaveProjectForm).Assembly.GetType("Priteza.MiroTo.s").GetField("PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS").GetValue(null), asked);
+            Assert.Equal("kept", File.ReadAllText(existing));
+        }
     }
 }

@@ -46,6 +46,30 @@ namespace Program.Tests.PritezaWrapper3D
                 Assert.Equal(face.Surface.MainRegion.FullArea.CalculateArea() - 900.0 * 2000, Area(accepter, face), 0);
         }
 
+        /// <summary>
+        /// The level's ceiling and floor slabs, cut where the rooms are, are closed: beside the face on the level's
+        /// side (the ceiling's at 2500, the floor's at 0) each gets its far face one slab width away, as large.
+        /// </summary>
+        [Fact]
+        public void ProcessLevel_CeilingAndFloorSlabs_GetTheirFarFace()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            var accepter = new CollectingAccepter();
+
+            new LevelWrapper { Acceptor = accepter }.ProcessLevel(level);
+
+            foreach (var (bound, near, far) in new[] { (level.Ceil, 2500.0, 2500.0 + level.Ceil.Width), ((LevelBounds)level.Floor, 0.0, -level.Floor.Width) })
+            {
+                double nearArea = AreaAt(accepter, bound, near);
+                Assert.True(nearArea > 0);
+                Assert.Equal(nearArea, AreaAt(accepter, bound, far), 0);
+            }
+        }
+
+        /// <summary>The triangles of an element's group lying flat at the given height (Y is up in the wrapper's objects).</summary>
+        private static double AreaAt(CollectingAccepter accepter, AbstractChild element, double height) =>
+            accepter.Groups[element].Cast<WrapperObject>().Where(o => o.Points.All(q => Math.Abs(q.Y - height) < 0.5)).Sum(TriangleArea);
+
         private static double Area(CollectingAccepter accepter, AbstractChild element) => accepter.Groups[element].Cast<WrapperObject>().Sum(TriangleArea);
 
         internal static double TriangleArea(WrapperObject o)

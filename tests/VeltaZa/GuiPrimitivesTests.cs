@@ -1,7 +1,10 @@
 using System.Drawing;
+using System.Drawing.Imaging;
+using System.IO;
 using System.Linq;
 using System.Windows.Forms;
 using GalmeRel;
+using Priteza.Datamodel.Materials.Textures;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
 using VeltaZa.Exporter;
@@ -55,6 +58,38 @@ namespace Program.Tests.VeltaZa
                 BoundingSphere sphere = effect.GetBoundingSphereInWorldSpace(view.SceneGraph.Camera);
                 foreach (var point in new[] { effect.ApexPoint, new Float3(3, 0, 0), new Float3(0, 0, -3) })
                     Assert.True(Float3.Distance(sphere.Center, point) <= sphere.Radius + 1e-4f, $"{point} lies outside the sphere");
+            });
+        }
+
+        /// <summary>
+        /// Two labels share one background picture: clearing the first label's background and then
+        /// changing its text leaves the picture loaded for the second.
+        /// </summary>
+        [Fact]
+        public void ClearedBillboardBackground_LeavesTheSharedPictureLoaded()
+        {
+            var stream = new MemoryStream();
+            using (var bitmap = new Bitmap(8, 8))
+                bitmap.Save(stream, ImageFormat.Png);
+            stream.Position = 0;
+            var picture = new MemoryTextureSource(stream, "label.png");
+            var first = new BillboardPrimitive { IsEnabled = true, Text = "A", Width = 40, Height = 20, BackgroundTexture = picture };
+            var second = new BillboardPrimitive { IsEnabled = true, Text = "B", Width = 40, Height = 20, BackgroundTexture = picture };
+            var element = new CustomGuiElement("labels");
+            element.AddPrimitive(first);
+            element.AddPrimitive(second);
+
+            WithView(view =>
+            {
+                view.GuiFactory.AddGuiElement(element);
+                var shared = view.SceneGraph.DrawingEffects.OfType<BillboardEffect>().Single(e => e.Text == "B").BackgroundTexture;
+
+                first.BackgroundTexture = null;
+                view.GuiFactory.UpdateGuiElement(element);
+                first.Text = "C";
+                view.GuiFactory.UpdateGuiElement(element);
+
+                Assert.False(shared.BaseTexture.Disposed);
             });
         }
 
