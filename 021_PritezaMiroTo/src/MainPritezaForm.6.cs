@@ -143,11 +143,8 @@ namespace Priteza.MiroTo {
 #endif
 
         private void MenuItem_Popup(MenuItem miSender) {
-            bool allEnabled = true;
             foreach (MenuItem item in miSender.MenuItems) {
                 item.Enabled = ((MenuCommand)item.Tag).IsEnabled;
-                if (!item.Enabled)
-                    allEnabled = false;
             }
             miSender.Enabled = true;
         }

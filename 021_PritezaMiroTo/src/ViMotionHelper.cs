@@ -197,6 +197,16 @@ namespace Priteza.MiroTo
 
             process.StartInfo = new ProcessStartInfo(viMotionPath, arguments);
 
+            KillRunningViewer(viMotionPath);
+
+            process.Start();
+
+            Task.Run(() =>
+                            Priteza360Helper.ReportProgramAction(ActionType.RunPritezaViMotion, string.Empty));
+        }
+
+        private static void KillRunningViewer(string viMotionPath)
+        {
             string exeBaseName = Path.GetFileNameWithoutExtension(viMotionPath);
             string shippingName = Path.GetFileNameWithoutExtension(exeBaseName + "-Win64-Shipping");
 
@@ -231,34 +241,6 @@ namespace Priteza.MiroTo
 
                     }
 
-                    proc.Dispose();
-                }
-            }
-
-            process.Start();
-
-            Task.Run(() =>
-                            Priteza360Helper.ReportProgramAction(ActionType.RunPritezaViMotion, string.Empty));
-        }
-
-        private static void KillRunningViewer(string viMotionPath)
-        {
-            string exeBaseName = Path.GetFileNameWithoutExtension(viMotionPath);
-            var procs = new List<Process>(Process.GetProcessesByName(exeBaseName));
-            procs.AddRange(Process.GetProcessesByName(exeBaseName + "-Win64-Shipping"));
-            foreach (var proc in procs)
-            {
-                try
-                {
-                    ForceKill(proc.Id);
-                    proc.WaitForExit(3000);
-                }
-                catch
-                {
-
-                }
-                finally
-                {
                     proc.Dispose();
                 }
             }

@@ -37,7 +37,7 @@ namespace Priteza.Wrapper3D.Tesselation
         /// </summary>
         public int L0 { get { return IsReversed ? I1 : I0; } }
         public int L1 { get { return IsReversed ? I0 : I1; } }
-        public int L2 { get { return IsReversed ? I2 : I2; } }
+        public int L2 { get { return I2; } }
         public bool IsReversed { get { return this.m_reversed != 0; } }
     }
 }
