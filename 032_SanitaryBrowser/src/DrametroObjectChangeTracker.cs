@@ -149,6 +149,10 @@ namespace SanitaryBrowser
       {
         return true;
       }
+      if (ModifiedMaterial.Count > 0)
+      {
+        return true;
+      }
       if (ModifiedGeoVariations.Count > 0)
       {
         return true;
