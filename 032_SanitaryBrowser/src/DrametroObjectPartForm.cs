@@ -199,7 +199,7 @@ namespace SanitaryBrowser
 			// saved or opened as it is.
 			string str1 = "#VRML V2.0 utf8\r\n#Cosmo Worlds V2.0\r\nDEF Handle Transform {\r\nchildren\r\n[\r\nShape {\r\ngeometry ";
 			string str2 = "  }\r\n]\r\n  translation   0 0 0\r\n scale 1 1 1\r\n}";
-			this.m_vrmlTextBox.Text = str1 + this.m_drametroObjectData?.DrametroObject?.DB.ReadVRML(drametroObjectPartData.GeometryID) + str2;
+			this.m_vrmlTextBox.Text = str1 + this.m_drametroObjectData?.DrametroObject?.DB?.ReadVRML(drametroObjectPartData.GeometryID) + str2;
 			string materialName = drametroObjectPartData.MaterialName;
 			this.m_materialNameTextBox.Text = materialName;
 			this.m_templateMaterialTextBox.Text = drametroObjectPartData.MaterialTemplateName;
@@ -390,6 +390,7 @@ namespace SanitaryBrowser
 				return;
 			}
 
+			this.m_isMouseDown = false;
 			PictureDragDrop.DoDragDrop(dataObject, DragDropEffects.All);
 		}
 
@@ -406,7 +407,7 @@ namespace SanitaryBrowser
 			// Every drag overwrites the one fixed temporary file, so a later drag replaces the
 			// file an earlier drop may still point to.
 			var path = Priteza.Framework.Get.Framework.PritezaSettings.TempPath + "VDrag_.wrl";
-			var text1 = BuildVrmlFileText(str);
+			var text1 = str;
 			if (!Directory.Exists(Path.GetDirectoryName(path)))
 			{
 				Directory.CreateDirectory(Path.GetDirectoryName(path));
@@ -429,17 +430,6 @@ namespace SanitaryBrowser
 			Clipboard.SetDataObject(dataObject);
 
 			return (IDataObject) dataObject;
-		}
-
-		private static string BuildVrmlFileText(string geometry)
-		{
-			return "#VRML V2.0 utf8\n\n" +
-				"# Produced by 3D Studio MAX VRML97 exporter, Version 10, Revision 0,86\n" +
-				"# Date: Wed Mar 17 16:14:32 2010\n" +
-				"\n\n\n" +
-				"Shape\n{\ngeometry " +
-				geometry +
-				"\n}";
 		}
 
 		private void OnAttachTemplateClick(object a, EventArgs b)
