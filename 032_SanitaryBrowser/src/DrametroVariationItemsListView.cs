@@ -67,7 +67,7 @@ namespace SanitaryBrowser {
                 InitListView();
                 // The combo box is filled after the view mode is set, with its change handler
                 // suppressed, so filling it does not switch the mode again.
-                SetViewMode(true);
+                SetViewMode(false);
                 FillViewModeComboBox();
                 m_isInitialized = true;
             }
