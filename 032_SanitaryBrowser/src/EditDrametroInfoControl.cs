@@ -26,6 +26,7 @@ namespace SanitaryBrowser
         private bool m_prevState_MountingTypeRebuildNormals;
         private bool m_prevState_MountingTypeFlipNormals;
         private bool m_prevState_MountingTypeDoubleSide;
+        private decimal m_prevState_SmoothThreshold;
 
         private IContainer components;
 
@@ -200,12 +201,13 @@ namespace SanitaryBrowser
                 m_rebuildNormalsCheckBox.Checked = rebuildNormals;
             }       
 
-            // Snapshot of the three mesh flags as loaded. ApplyChanges writes a flag only when its
-            // checkbox differs from this, so an untouched checkbox never overwrites the stored
-            // per-object values.
+            // Snapshot of the three mesh flags and the smoothing threshold as loaded. ApplyChanges
+            // writes a flag only when its checkbox differs from this, so an untouched checkbox never
+            // overwrites the stored per-object values.
             m_prevState_MountingTypeRebuildNormals = m_rebuildNormalsCheckBox.Checked;
             m_prevState_MountingTypeFlipNormals = m_flipNormalsCheckBox.Checked;
             m_prevState_MountingTypeDoubleSide = m_allowDoubleSideCheckBox.Checked;
+            m_prevState_SmoothThreshold = m_numericSmoothThreshold.Value;
         }
 
         internal void ApplyChanges()
@@ -260,26 +262,11 @@ namespace SanitaryBrowser
                             }
                         }
 
-                        // This runs only for a single object, so arrIDs holds just that object's
-                        // ID here. The smoothing threshold is saved only together with a change of
-                        // the rebuild flag.
-                        if (m_prevState_MountingTypeRebuildNormals != m_rebuildNormalsCheckBox.Checked)
-                            (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsNormalsRebuildObjects(arrIDs,
-                                m_rebuildNormalsCheckBox.Checked, Convert.ToDouble(m_numericSmoothThreshold.Value));
-                        if (m_prevState_MountingTypeFlipNormals != m_flipNormalsCheckBox.Checked)
-                            (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsNormalsFlipObjects(arrIDs,
-                                m_flipNormalsCheckBox.Checked);
-                        if (m_prevState_MountingTypeDoubleSide != m_allowDoubleSideCheckBox.Checked)
-                            (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsAllowDoubleSideObjects(arrIDs,
-                                m_allowDoubleSideCheckBox.Checked);
                     }
 
-                    // Setting a mounting height also writes the pivot from its box, even when the
-                    // pivot box is empty.
                     if (!m_numericMountingHeight.Empty)
                     {
                         aDrametroInfoObject.MountingHeight = Convert.ToDouble(m_numericMountingHeight.Value);
-                        aDrametroInfoObject.MountingPivot = Convert.ToDouble(m_numericMountingPivotLocation.Value);
                     }
 
                     // Pivot box range is 0 to 1 with two decimals and no unit conversion, unlike
@@ -296,6 +283,22 @@ namespace SanitaryBrowser
                     data.DrametroObject.DB.SetAdditionalDrametroInfo(data.DrametroObject.ID, aDrametroInfoObject);
                 }
             }            
+
+            // arrIDs holds the IDs of all selected objects here. The smoothing threshold is saved
+            // with a change of the rebuild flag, or on its own while rebuild is checked.
+            if (arrIDs.Count > 0)
+            {
+                if (m_prevState_MountingTypeRebuildNormals != m_rebuildNormalsCheckBox.Checked
+                    || (m_prevState_SmoothThreshold != m_numericSmoothThreshold.Value && m_rebuildNormalsCheckBox.Checked))
+                    (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsNormalsRebuildObjects(arrIDs,
+                        m_rebuildNormalsCheckBox.Checked, Convert.ToDouble(m_numericSmoothThreshold.Value));
+                if (m_prevState_MountingTypeFlipNormals != m_flipNormalsCheckBox.Checked)
+                    (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsNormalsFlipObjects(arrIDs,
+                        m_flipNormalsCheckBox.Checked);
+                if (m_prevState_MountingTypeDoubleSide != m_allowDoubleSideCheckBox.Checked)
+                    (m_drametroObjects[0] as DrametroObjectData)?.DrametroObject.DB.SetAsAllowDoubleSideObjects(arrIDs,
+                        m_allowDoubleSideCheckBox.Checked);
+            }
         }
 
         /// <summary>
@@ -339,7 +342,14 @@ namespace SanitaryBrowser
             // stripped so they cannot end the argument early, for example ab"c becomes "? abc".
             string parametersPath = "\"" + "? " + (anOrderNumberChain ?? string.Empty).Replace("\"", string.Empty) + "\"";
             Console.WriteLine("Parameters after replacement = {0}", parametersPath);
-            System.Diagnostics.Process.Start(programPath, parametersPath);
+            try
+            {
+                System.Diagnostics.Process.Start(programPath, parametersPath);
+            }
+            catch (Win32Exception ex)
+            {
+                Console.WriteLine("Browser could not be started: {0} ({1})", programPath, ex.Message);
+            }
         }
 
         internal string GetDefaultBrowserPath()
