@@ -144,28 +144,28 @@ namespace SanitaryBrowser
             DiffuseColor = material.Diffuse;
             if (material.DiffuseMap != null)
             {
-                SceneExporter.ExportTexture(mapsDirectory, material.DiffuseMap);
-                DiffuseMap = GetRelativeTexturePath(mapsDirectory, material.DiffuseMap?.GetPreferredExportFilename());
+                string exportedDiffuse = SceneExporter.ExportTexture(mapsDirectory, material.DiffuseMap);
+                DiffuseMap = GetRelativeTexturePath(mapsDirectory, exportedDiffuse);
             }
             if (material.NormalMap != null)
             {
-                SceneExporter.ExportTexture(mapsDirectory, material.NormalMap);
-                NormalMap = GetRelativeTexturePath(mapsDirectory, material.NormalMap?.GetPreferredExportFilename());
+                string exportedNormal = SceneExporter.ExportTexture(mapsDirectory, material.NormalMap);
+                NormalMap = GetRelativeTexturePath(mapsDirectory, exportedNormal);
             }
             if (material.AmbientOcclusionMap != null)
             {
-                SceneExporter.ExportTexture(mapsDirectory, material.AmbientOcclusionMap);
-                AmbientOcclusionMap = GetRelativeTexturePath(mapsDirectory, material.AmbientOcclusionMap?.GetPreferredExportFilename());
+                string exportedAmbientOcclusion = SceneExporter.ExportTexture(mapsDirectory, material.AmbientOcclusionMap);
+                AmbientOcclusionMap = GetRelativeTexturePath(mapsDirectory, exportedAmbientOcclusion);
             }
             if (material.ReflectionMap != null)
             {
-                SceneExporter.ExportTexture(mapsDirectory, material.ReflectionMap);
-                ReflectionMap = GetRelativeTexturePath(mapsDirectory, material.ReflectionMap?.GetPreferredExportFilename());
+                string exportedReflection = SceneExporter.ExportTexture(mapsDirectory, material.ReflectionMap);
+                ReflectionMap = GetRelativeTexturePath(mapsDirectory, exportedReflection);
             }
             if (material.GlossinessMap != null)
             {
-                SceneExporter.ExportTexture(mapsDirectory, material.GlossinessMap);
-                GlossinessMap = GetRelativeTexturePath(mapsDirectory, material.GlossinessMap?.GetPreferredExportFilename());
+                string exportedGlossiness = SceneExporter.ExportTexture(mapsDirectory, material.GlossinessMap);
+                GlossinessMap = GetRelativeTexturePath(mapsDirectory, exportedGlossiness);
             }
         }
 
