@@ -217,12 +217,16 @@ namespace SanitaryBrowser
 
     private void ShowLoadingPage()
     {
+      if (m_chromiumWebBrowser == null)
+        return;
       string html = "<html> " + "<body> " + "<h3>" + FrameworkStrings.LOADING_STRING + "</h3> " + "<body> " + "</html>";
       m_chromiumWebBrowser.LoadHtml(html);
     }
 
     private void ShowEmptyPage()
     {
+      if (m_chromiumWebBrowser == null)
+        return;
       string html = "<html> " + "<body> " + "<body> " + "</html>";
       m_chromiumWebBrowser.LoadHtml(html);
     }
@@ -310,8 +314,8 @@ namespace SanitaryBrowser
       }
 
       // "&" would end the q parameter early, so it is replaced. If Series is null,
-      // SanitaryDatabase must already have been set by an earlier call.
-      var brand = SanitaryDatabase.BrandName.Replace("&", " ");
+      // SanitaryDatabase comes from an earlier call, and with none the brand is left empty.
+      var brand = SanitaryDatabase != null ? SanitaryDatabase.BrandName.Replace("&", " ") : string.Empty;
       // A brand containing "priteza" is lowercased and has that word removed, e.g. "Priteza Demo"
       // becomes " demo".
       if (brand.ToLower().Contains("priteza"))
