@@ -159,7 +159,10 @@ namespace SanitaryBrowser
 
         private void m_pictureBoxFeaturePreview_Click(object sender, EventArgs e)
         {
-            this.ShowSelectFeatureDialog();
+            if (this.m_buttonSelectFeature.Enabled)
+            {
+                this.ShowSelectFeatureDialog();
+            }
         }
         
         #region Designer
