@@ -348,6 +348,7 @@ namespace SanitaryBrowser
       // selection.
       if (SelectedObject == null)
       {
+        DialogResult = DialogResult.None;
         return;
       }
       Close();
