@@ -35,7 +35,7 @@ namespace SanitaryBrowser
         /// </summary>
         private void ClearDivisionRows()
         {
-            foreach (DivisionRowControl c in m_panelRowCellsControls.Controls)
+            foreach (DivisionRowControl c in m_panelRowCellsControls.Controls.Cast<DivisionRowControl>().ToList())
             {
                 c.ControlClick -= OnControlClick;
                 c.Dispose();
