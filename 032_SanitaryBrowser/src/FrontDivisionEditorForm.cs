@@ -217,6 +217,11 @@ namespace SanitaryBrowser
                 components.Dispose();
             }
 
+            if (disposing)
+            {
+                Get.SkinManager.SkinThemeChanged -= OnSkinThemeChanged;
+            }
+
             base.Dispose(disposing);
         }
 
