@@ -258,22 +258,29 @@ namespace SanitaryBrowser
 
         /// <summary>
         /// Leaves the combo box, placement translation and placement rotation controls untouched.
-        /// It does not set FillingControlsData, so the change handlers run for these assignments.
+        /// It sets FillingControlsData, so the change handlers do not write the cleared values back.
         /// </summary>
         public void ClearFields()
         {
-            m_textBox_Objekt_ID.Text = string.Empty;
-            m_TextBox_Artikelnummer.Text = string.Empty;
-            m_textBox_InfoText.Text = string.Empty;
-            m_textBox_Einbauhoehe.Text = string.Empty;
-            m_textBox_Bezugshoehe.Text = string.Empty;
-            m_textBox_Wandabstand.Text = string.Empty;
-            m_numericGeoRotationX.Value = decimal.Zero;
-            m_numericGeoRotationY.Value = decimal.Zero;
-            m_numericGeoRotationZ.Value = decimal.Zero;
-            m_numericGeoSkalierungX.Value = decimal.Zero;
-            m_numericGeoSkalierungY.Value = decimal.Zero;
-            m_numericGeoSkalierungZ.Value = decimal.Zero;
+            FillingControlsData = true;
+            try {
+                m_textBox_Objekt_ID.Text = string.Empty;
+                m_TextBox_Artikelnummer.Text = string.Empty;
+                m_textBox_InfoText.Text = string.Empty;
+                m_textBox_Einbauhoehe.Text = string.Empty;
+                m_textBox_Bezugshoehe.Text = string.Empty;
+                m_textBox_Wandabstand.Text = string.Empty;
+                m_numericGeoRotationX.Value = decimal.Zero;
+                m_numericGeoRotationY.Value = decimal.Zero;
+                m_numericGeoRotationZ.Value = decimal.Zero;
+                m_numericGeoSkalierungX.Value = decimal.Zero;
+                m_numericGeoSkalierungY.Value = decimal.Zero;
+                m_numericGeoSkalierungZ.Value = decimal.Zero;
+            }
+            finally
+            {
+                FillingControlsData = false;
+            }
         }
     }
 }
