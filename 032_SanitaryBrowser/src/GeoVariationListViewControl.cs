@@ -50,6 +50,8 @@ namespace SanitaryBrowser
 		{
 			InitializeComponent();
 			m_textBoxQuickSearch.TextChanged += OnQuickSearchChanged;
+			m_comboBoxViewMode.SelectedIndexChanged += OnViewIndexChanged;
+			m_ButtonDependedObjects.Click += ItemDependenciesClicked;
 		}
 
 		private DrametroDatabase CurrDatabase { get; set; }
