@@ -284,13 +284,15 @@ namespace SanitaryBrowser
                 Object3D group = SanitaryGeometryBuilder.BuildObjectPartGroup(parts, false);
                 Object3D copy = group.Clone();
                 ShowObject(copy);
-                // Button states are only refreshed for a non-empty selection; an empty one only
-                // clears the preview.
+                // Button states are refreshed for every selection; an empty one also clears the
+                // preview and the grid.
                 UpdateButtonStates();
             }
             else
             {
+                m_propertyGrid.SelectedObject = null;
                 ShowObject(null);
+                UpdateButtonStates();
             }
         }
         private SaniEffect GetFirstEffect(List<ObjectPart> parts)
@@ -398,6 +400,7 @@ namespace SanitaryBrowser
         {
             RemoveEffects();
             m_propertyGrid.SelectedObject = null;
+            UpdateButtonStates();
             RaiseEffectChanged();
         }
         private void RaiseEffectChanged()
