@@ -175,6 +175,7 @@ namespace SanitaryBrowser
 
             ObjectParts = null;
             m_buttonEditObjectParts.Checked = false;
+            EnableWidthHeightThickness(true);
 
             EditableSaniObject = editableSaniObject;
 
@@ -386,6 +387,8 @@ namespace SanitaryBrowser
 
         void OnChangeWidth(object sender, EventArgs e)
         {
+            if (!DoEventHandler)
+                return;
             if (!EditPartsMode)
                 EditableSaniObject.ChangeWidth((double)m_numericWidth.Value, m_buttonLock.Checked);
             else
@@ -398,6 +401,8 @@ namespace SanitaryBrowser
 
         void OnChangeThickness(object sender, EventArgs e)
         {
+            if (!DoEventHandler)
+                return;
             if (!EditPartsMode)
                 EditableSaniObject.ChangeThickness((double)m_numericThickness.Value, m_buttonLock.Checked);
             else
@@ -408,6 +413,8 @@ namespace SanitaryBrowser
 
         void OnChangeHeight(object sender, EventArgs e)
         {
+            if (!DoEventHandler)
+                return;
             if (!EditPartsMode)
                 EditableSaniObject.ChangeHeight((double)m_numericHeight.Value, m_buttonLock.Checked);
             else
@@ -449,6 +456,7 @@ namespace SanitaryBrowser
                 ShowGeometryOnView(EditableSaniObject.BuildGeometry());
                 m_buttonRemoveParts.Enabled = false;
                 EnableCategoryPosition(false);
+                EnableWidthHeightThickness(true);
                 m_numericWidth.Value = (decimal)EditableSaniObject.Width;
                 m_numericHeight.Value = (decimal)EditableSaniObject.Height;
                 m_numericThickness.Value = (decimal)EditableSaniObject.Thickness;
