@@ -222,6 +222,10 @@ namespace SanitaryBrowser
 
 		private void OnRotateXChanged(Object sender, EventArgs e)
 		{
+			if (this.ProccessedMaterialObejct3D == null)
+			{
+				return;
+			}
 			// Each spinner change applies only the difference from the last applied angle,
 			// converted from degrees to radians. For example, going from 30 to 45 gives (30 - 45)
 			// * π/180 = -0.2618 rad.
@@ -240,6 +244,10 @@ namespace SanitaryBrowser
 		private void OnRotateYChanged(Object sender, EventArgs e)
 		{
 			// Works the same way as the X rotation, but about Y.
+			if (this.ProccessedMaterialObejct3D == null)
+			{
+				return;
+			}
 			double dPhi = (double)(this.m_previousRotateY - this.m_numericUpDownRotateByY.Value) * 0.017453292519943295;
 
 			this.ProccessedMaterialObejct3D.Transform = Matrix4D.BuildRotationY(dPhi);
@@ -251,6 +259,10 @@ namespace SanitaryBrowser
 		private void OnRotateZChanged(Object sender, EventArgs e)
 		{
 			// Works the same way as the X rotation, but about Z.
+			if (this.ProccessedMaterialObejct3D == null)
+			{
+				return;
+			}
 			double dPhi = (double)(this.m_previousRotateZ - this.m_numericUpDownRotateByZ.Value) * 0.017453292519943295;
 
 			this.ProccessedMaterialObejct3D.Transform = Matrix4D.BuildRotationZ(dPhi);
@@ -263,7 +275,7 @@ namespace SanitaryBrowser
 		{
 			// UpdateBoundingBox writes all three size spinners, which raises ValueChanged again.
 			// This flag stops that write from resizing the mesh a second time.
-			if ((DoEventHandler) == false)
+			if ((DoEventHandler) == false || this.ProccessedMaterialObejct3D == null)
 			{
 				return;
 			}
@@ -285,7 +297,7 @@ namespace SanitaryBrowser
 
 		private void OnThicknessChanged(Object sender, EventArgs e)
 		{
-			if ((DoEventHandler) == false)
+			if ((DoEventHandler) == false || this.ProccessedMaterialObejct3D == null)
 			{
 				return;
 			}
@@ -305,7 +317,7 @@ namespace SanitaryBrowser
 
 		private void OnHeightChanged(Object sender, EventArgs e)
 		{
-			if ((DoEventHandler) == false)
+			if ((DoEventHandler) == false || this.ProccessedMaterialObejct3D == null)
 			{
 				return;
 			}
