@@ -227,7 +227,10 @@ namespace SanitaryBrowser
                     // first entry per key, so duplicates are harmless.
                     foreach (IDMObject idmObject in objects.Where(o => filter.IsCorrespondingFilters(o)).ToList())
                     {
-                        AddDefaultProfile(idmObject);
+                        if (!(idmObject.BasicProfile is null))
+                        {
+                            AddDefaultProfile(idmObject);
+                        }
                     }
                 }
             }
