@@ -32,10 +32,12 @@ namespace SanitaryBrowser
                     // the stream.
                     IconHeader[6] = (byte)size;
                     IconHeader[7] = (byte)size;
-                    // The PNG length is split into a low byte and a high byte. For example, 1000
-                    // bytes gives 232 and 3.
+                    // The PNG length is split into four bytes, lowest first. For example, 1000
+                    // bytes gives 232, 3, 0 and 0.
                     IconHeader[14] = (byte)(pngData.Length & 255);
-                    IconHeader[15] = (byte)(pngData.Length / 256);
+                    IconHeader[15] = (byte)((pngData.Length >> 8) & 255);
+                    IconHeader[16] = (byte)((pngData.Length >> 16) & 255);
+                    IconHeader[17] = (byte)((pngData.Length >> 24) & 255);
                     // This offset points at the PNG data, which is written right after the header.
                     IconHeader[18] = (byte)IconHeader.Length;
                     memoryStream2.Write(IconHeader, 0, IconHeader.Length);
