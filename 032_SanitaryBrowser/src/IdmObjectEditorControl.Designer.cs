@@ -106,6 +106,14 @@ namespace SanitaryBrowser
 
                 m_textBox_Installation.Text = installation;
             }
+            else
+            {
+                m_textBox_TYPE_KEY.Text = string.Empty;
+                m_comboBox_ShapeType.SelectedIndex = -1;
+                m_comboBox_MaterialTypes.SelectedIndex = -1;
+                m_textBox_Equipment.Text = string.Empty;
+                m_textBox_Installation.Text = string.Empty;
+            }
 
             m_textBox_EAN.Text = idmObject.EAN_NUMBER;
             m_textBox_HINGE.Text = idmObject.Hinge;
@@ -164,12 +172,12 @@ namespace SanitaryBrowser
             DateTime.TryParse(m_textBox_VALID_UNTIL.Text, out vALID_UNTIL);
             idmObject.VALID_UNTIL = vALID_UNTIL;
             idmObject.CATALOG_PAGE = m_textBox_CatalogPage.Text;
-            if (m_comboBox_ShapeType.SelectedItem is ShapeKeyEntry shapeEntry)
+            if (idmObject.TypeKey != null && m_comboBox_ShapeType.SelectedItem is ShapeKeyEntry shapeEntry)
             {
                 idmObject.TypeKey.TK_SHAPE = (uint)shapeEntry.ShapeKey;
             }
 
-            if (m_comboBox_MaterialTypes.SelectedItem is MaterialKeyEntry materialEntry)
+            if (idmObject.TypeKey != null && m_comboBox_MaterialTypes.SelectedItem is MaterialKeyEntry materialEntry)
             {
                 idmObject.TypeKey.TK_MATERIAL = (uint)materialEntry.MaterialKey;
             }
