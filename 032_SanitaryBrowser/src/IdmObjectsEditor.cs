@@ -94,9 +94,11 @@ namespace SanitaryBrowser
                 }
             }
 
-            // The list may be empty after filtering, in which case DeleteObjectItems2 fails on the
-            // missing first object.
-            DeleteObjectItems2(idmObjectsList);
+            // The list may be empty after filtering, in which case there is nothing to delete.
+            if (idmObjectsList.Count > 0)
+            {
+                DeleteObjectItems2(idmObjectsList);
+            }
 
             return true;
         }
@@ -147,6 +149,7 @@ namespace SanitaryBrowser
                         // The XML node is read from the source database before the copy so that
                         // the new object can be built from the source's stored definition.
                         XmlNode xmlNode = sourceIDMDb.GetIDMObjectXmlNode(idmObject.ID);
+                        IDMObject sourceObject = idmObject;
 
                         // An order number already present in the destination would give two
                         // objects with the same order number, so the object is cloned and renamed;
@@ -172,10 +175,10 @@ namespace SanitaryBrowser
 
                         }
 
-                        // Both paths come from the object itself, so after a rename or a move to
-                        // another database the new geometry file can differ in name or folder from
-                        // the existing one.
-                        string pathToExistingThumb = IDMDatabaseBuilder.Instance.GetPathToGeometry(idmObject);
+                        // The existing path comes from the source object and the new path from the
+                        // added object, so after a rename or a move to another database the new
+                        // geometry file can differ in name or folder from the existing one.
+                        string pathToExistingThumb = IDMDatabaseBuilder.Instance.GetPathToGeometry(sourceObject);
                         string pathToNewThumb = IDMDatabaseBuilder.Instance.GetPathToGeometry(newIdmObject);
 
                         // Without an existing geometry file nothing is copied, and the new object
@@ -198,9 +201,11 @@ namespace SanitaryBrowser
                             string pathToNewPreview = pathToNewThumb.ToLower().Replace(".veltaza", ".png");
 
                             // Overwrites any preview already at the target path. A geometry file
-                            // without its preview throws here, and the catch below then discards
-                            // the whole result.
-                            File.Copy(pathToExistingPreview, pathToNewPreview, true);
+                            // without its preview is copied without one.
+                            if (File.Exists(pathToExistingPreview))
+                            {
+                                File.Copy(pathToExistingPreview, pathToNewPreview, true);
+                            }
                         }
                     }
                 }
