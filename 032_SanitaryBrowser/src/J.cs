@@ -514,16 +514,16 @@ namespace SanitaryBrowser
             sSDatabaseSetupBuilderSingle.SetupFileCreated += new EventHandler(OnSetupFileCreated);
 
             // The save path is chosen on the UI thread before the worker starts. An empty or null
-            // path means the user backed out, and nothing is disabled.
-            string path = sSDatabaseSetupBuilderSingle.ChooseSetupFilePath(_database, GetVersionDate());
+            // path means the user backed out, and nothing is disabled. The version is read here too, so
+            // the worker never touches the text box.
+            DateTime versionDate = GetVersionDate();
+            if (versionDate == DateTime.MinValue)
+                return;
+            string path = sSDatabaseSetupBuilderSingle.ChooseSetupFilePath(_database, versionDate);
             if (string.IsNullOrEmpty(path))
                 return;
 
             SetControlsEnabled(false);
-
-            // The version is read on the UI thread before Task.Run so the worker never touches the
-            // text box.
-            DateTime versionDate = GetVersionDate();
 
             CurrentTask = System.Threading.Tasks.Task.Run(new System.Action(() =>
             {
@@ -590,11 +590,12 @@ namespace SanitaryBrowser
             // same relative folder name is passed to the upload.
             string uploadFolderName = System.IO.Path.Combine("_TempSetups", "Uploads", _database.BrandID);
             string directoryPath = System.IO.Path.Combine(PritezaSettings.SaniDatabasePath, uploadFolderName);
-            string path = directoryPath + @"\" + SanitarySetupBuilder.BuildSetupFileName(_database, GetVersionDate());
+            DateTime versionDate = GetVersionDate();
+            if (versionDate == DateTime.MinValue)
+                return;
+            string path = directoryPath + @"\" + SanitarySetupBuilder.BuildSetupFileName(_database, versionDate);
 
             SetControlsEnabled(false);
-
-            DateTime versionDate = GetVersionDate();
 
             CurrentTask = System.Threading.Tasks.Task.Run(new System.Action(() =>
             {
@@ -844,9 +845,9 @@ namespace SanitaryBrowser
             reader.Close();
             fileStream.Close();
 
-            // An ordinal substring search over the whole file. Any occurrence of the ID text, even
-            // inside a longer line, counts as already listed, and nothing is written.
-            if (content.IndexOf(structureIDString, StringComparison.Ordinal) != -1)
+            // An ordinal comparison against each line of the file. Only a line equal to the ID
+            // counts as already listed, and then nothing is written.
+            if (Array.IndexOf(content.Split(new[] { "\r\n", "\n" }, StringSplitOptions.None), structureIDString) != -1)
             {
                 errorMessage = "Object ID already exists in the file";
                 return false;
