@@ -892,22 +892,22 @@ namespace SanitaryBrowser
     /// </summary>
     private void UpdateBrandVariationLayers(IDMBrandVariationPropertiesLayers brandVariationPropertiesLayers)
     {
-      // The document map is created lazily. An existing entry is replaced by the same instance,
-      // not a copy.
+      // The document map is created lazily. An existing entry is replaced by a copy of the
+      // given layers.
       if (Get.Document.MapIDMBrandVariationPropertiesLayers == null)
       {
         Get.Document.MapIDMBrandVariationPropertiesLayers = new Dictionary<string, IDMBrandVariationPropertiesLayers>();
-        Get.Document.MapIDMBrandVariationPropertiesLayers.Add(brandVariationPropertiesLayers.DatabaseID, brandVariationPropertiesLayers);
+        Get.Document.MapIDMBrandVariationPropertiesLayers.Add(brandVariationPropertiesLayers.DatabaseID, brandVariationPropertiesLayers.Clone());
         return;
       }
 
       if (!Get.Document.MapIDMBrandVariationPropertiesLayers.ContainsKey(brandVariationPropertiesLayers.DatabaseID))
       {
-        Get.Document.MapIDMBrandVariationPropertiesLayers.Add(brandVariationPropertiesLayers.DatabaseID, brandVariationPropertiesLayers);
+        Get.Document.MapIDMBrandVariationPropertiesLayers.Add(brandVariationPropertiesLayers.DatabaseID, brandVariationPropertiesLayers.Clone());
         return;
       }
 
-      Get.Document.MapIDMBrandVariationPropertiesLayers[brandVariationPropertiesLayers.DatabaseID] = brandVariationPropertiesLayers;
+      Get.Document.MapIDMBrandVariationPropertiesLayers[brandVariationPropertiesLayers.DatabaseID] = brandVariationPropertiesLayers.Clone();
     }
 
     public IDMBrandVariationPropertiesLayers GetCurrentBrandLayers()
@@ -992,6 +992,7 @@ namespace SanitaryBrowser
               noneLayer.Variations.Set((uint)IDMVariationTypes.PlinthHeight_402, option.OptionKey);
             }
           }
+          this.UpdateBrandVariationLayers(variations);
         }
         else
         {
@@ -1236,7 +1237,7 @@ namespace SanitaryBrowser
             double diff = 0;
             foreach (var currRoomObject in currRoomObjectList)
             {
-              var idmObjectData = currRoomObject.SanitaryObject.GetIDMObjectData();
+              var idmObjectData = currRoomObject.SanitaryObject?.GetIDMObjectData();
               if (idmObjectData != null)
               {
                 if (idmObjectData.IDMObject is IDMEquipmentProxy idmEquipment && idmEquipment.BaseType == IDMTypeKeys.Worktop)
@@ -1457,9 +1458,10 @@ namespace SanitaryBrowser
         return;
       }
 
-      // A new dictionary is created on each call, so a worker started earlier keeps filling its
-      // own instance rather than the current one.
+      // A new dictionary is created on each call. The worker fills its own instance, which
+      // replaces the current one on the UI thread.
       this.m_idmObjeas = new Dictionary<int, IDMObject>();
+      var idmObjeas = new Dictionary<int, IDMObject>();
       RoomObjectCollection copyRoom = new RoomObjectCollection();
       copyRoom.AddRange(Get.CurRoom.RoomObjects);
 
@@ -1472,14 +1474,15 @@ namespace SanitaryBrowser
         {
           var data = o.SanitaryObject?.GetIDMObjectData();
           // Only objects of the selected brand are cloned, and a repeated id is added only once.
-          if (data != null && data.BrandID == this.CurrentSelectedBrand.BrandID && !this.m_idmObjeas.ContainsKey(o.ID))
+          if (data != null && data.BrandID == this.CurrentSelectedBrand.BrandID && !idmObjeas.ContainsKey(o.ID))
           {
-            this.m_idmObjeas.Add(o.ID, data.IDMObject.Clone());
+            idmObjeas.Add(o.ID, data.IDMObject.Clone());
           }
         }
 
         this.m_kitchenVariationsControl.BeginInvoke((MethodInvoker)delegate ()
         {
+          this.m_idmObjeas = idmObjeas;
           this.ApplyCurrentVariationsToEachLayer();
         });
       });
