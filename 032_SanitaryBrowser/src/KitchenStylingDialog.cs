@@ -785,11 +785,12 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
-        /// The document keeps a reference to ibvls itself, not a copy, and it replaces any earlier
+        /// The document keeps a copy of ibvls, not the object itself, and it replaces any earlier
         /// entry for the same database.
         /// </summary>
         private void SaveBrandLayersToDocument(IDMBrandVariationPropertiesLayers ibvls)
         {
+            ibvls = ibvls.Clone();
             if (Get.Document.MapIDMBrandVariationPropertiesLayers == null)
             {
                 Get.Document.MapIDMBrandVariationPropertiesLayers = new Dictionary<string, IDMBrandVariationPropertiesLayers>();
@@ -1107,7 +1108,7 @@ namespace SanitaryBrowser
 
                         foreach (RoomObject roomObject in objectsChanged)
                         {
-                            IDMObjectData IDMObjectDataElement = roomObject.SanitaryObject.GetIDMObjectData();
+                            IDMObjectData IDMObjectDataElement = roomObject.SanitaryObject?.GetIDMObjectData();
 
                             if (IDMObjectDataElement != null)
                             {
