@@ -24,10 +24,10 @@ namespace SanitaryBrowser
     {
         #region Field
         /// <summary>
-        /// Static, so every instance of this panel shares the last grid created; RefreshItems fills
+        /// Per instance, so each panel keeps the last grid it created; RefreshItems fills
         /// whichever grid this field points to.
         /// </summary>
-        static SeriesLandingControl s_landingControl;
+        SeriesLandingControl s_landingControl;
         IDMDatabaseInfo m_databaseInfo;
 
         #endregion Field
@@ -45,7 +45,7 @@ namespace SanitaryBrowser
 
         #region Method
         /// <summary>
-        /// Each call creates a fresh grid and replaces the shared field, and the new grid raises
+        /// Each call creates a fresh grid and replaces this instance's field, and the new grid raises
         /// clicks through this instance's ClickItem.
         /// </summary>
         public SeriesLandingControl CreateLandingControl(int columnCount = 3)
