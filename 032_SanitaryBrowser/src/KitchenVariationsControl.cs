@@ -111,7 +111,7 @@ namespace SanitaryBrowser
 
 				// An empty selection in a catalogue that offers stylings opens the favourites tab
 				// and leaves no feature button selected, so the user starts from a styling.
-				if (selectedVariation.Variations.IsEmpty() && haveStylingfeature)
+				if (Variations.Variations.IsEmpty() && haveStylingfeature)
 				{
 					ShowFeatures(features, false);
 
@@ -293,7 +293,7 @@ namespace SanitaryBrowser
 			var additionalFeatures = IDMVariationManager.Instance.GetAdditionalFeatures(features, Variations.Variations);
 
 			filteredFeatures.AddRange(additionalFeatures);
-			filteredFeatures.AddRange(basicFeatures);
+			filteredFeatures.AddRange(basicFeatures.Where(b => filteredFeatures.All(a => a.FeatureID != b.FeatureID)).ToList());
 
 			this.clearVariationButtons();
 
@@ -1012,11 +1012,12 @@ namespace SanitaryBrowser
 
 			List<IDMDefaultOptionGroup> defaultOptions = new List<IDMDefaultOptionGroup>();
 
-			if (option == null || option.Style == null || option.Style.DefaultOptionGroups.Count == 0)
+			if (option == null || option.Style == null || option.Style.DefaultOptionGroups == null || option.Style.DefaultOptionGroups.Count == 0)
 			{
-				foreach (var fo in ProgrammStyleFeature.Options)
-					if(fo?.Style != null)
-						defaultOptions.AddRange(fo.Style.DefaultOptionGroups);
+				if (ProgrammStyleFeature != null)
+					foreach (var fo in ProgrammStyleFeature.Options)
+						if(fo?.Style?.DefaultOptionGroups != null)
+							defaultOptions.AddRange(fo.Style.DefaultOptionGroups);
 			}
 			else
 			{
@@ -1771,11 +1772,11 @@ namespace SanitaryBrowser
 			}
 		}
 		/// <summary>
-		/// Assumes a feature button is selected; the handler calls this on every text change.
+		/// With no feature button selected the option list is cleared; the handler calls this on every text change.
 		/// </summary>
 		private void searchVariations()
 		{
-			initVariationOptionItems(this.SelectedVariationFeatureButton.Feature);
+			initVariationOptionItems(this.SelectedVariationFeatureButton?.Feature);
 		}
 
 		/// <summary>
