@@ -152,11 +152,12 @@ namespace SanitaryBrowser
         #region Private methods
         private void ClearPartControls()
         {
+            SelectedObjectPart = null;
+
             m_numericUpDownMoveOnX.Value = 0;
             m_numericUpDownMoveOnY.Value = 0;
             m_numericUpDownMoveOnZ.Value = 0;
 
-            SelectedObjectPart = null;
             m_lightPropertiesControl.ClearControls();
             ShowObject3D( null );
         }
@@ -380,8 +381,8 @@ namespace SanitaryBrowser
         /// <param name="firstPart"></param>
         public void SelectObjectPart( ObjectPart firstPart )
         {
+            SelectImageInList( firstPart );
             SelectedObjectPart = firstPart;
-            SelectImageInList( SelectedObjectPart );
             RenderLight();
             UpdateButtonStates();
         }
