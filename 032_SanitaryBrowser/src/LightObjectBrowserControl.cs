@@ -99,9 +99,10 @@ namespace SanitaryBrowser
                 }
                 else
                 {
-                    // Assumes the tree has a selected database whenever no IDM filter is set; a
-                    // null here throws on DatabaseType.
+                    // With no IDM filter and no selected database there is nothing to show.
                     ISanitaryDatabase selectedDatabase = this.databaseTreeView.SelectedDatabase;
+                    if (selectedDatabase == null)
+                        return;
                     bool flag = selectedDatabase.DatabaseType == SanitaryDatabaseTypes.Kitchen;
                     IDBCommonProperties orAddPrefab;
                     if (this.databaseTreeView.SelectedSeries == null)
