@@ -85,9 +85,9 @@ namespace SanitaryBrowser
 
         private void m_buttonAnimate_Click(object sender, EventArgs e)
         {
-            // The animate button has AutoCheck on, so Checked has already toggled when Click
-            // fires; paused is its inverse.
-            IsAnimationPaused = !m_buttonAnimate.Checked;
+            // The animate button has AutoCheck on, but Checked toggles only after Click fires;
+            // paused is the state before the toggle.
+            IsAnimationPaused = m_buttonAnimate.Checked;
             m_trackBarZoom_ValueChanged();
         }
 
@@ -325,7 +325,7 @@ namespace SanitaryBrowser
             m_buttonAnimate.BorderStyleLeft = BorderStyles.None;
             m_buttonAnimate.BorderStyleRight = BorderStyles.None;
             m_buttonAnimate.BottomColorGradient = Color.Empty;
-            m_buttonAnimate.Checked = true;
+            m_buttonAnimate.Checked = false;
             m_buttonAnimate.DarkShadeColor = Color.FromArgb(168, 155, 140);
             m_buttonAnimate.Description = "";
             m_buttonAnimate.DisabledIcon = null;
