@@ -93,12 +93,14 @@ namespace SanitaryBrowser
             {
               var importedMaterial = entry.Value;
               // Rows whose key is missing from MapMaterials are skipped, so an import never
-              // creates materials. The dictionary key is MATERIAL_NO, but the lookup uses ID.
-              if (dbManager.MapMaterials.ContainsKey(importedMaterial.ID))
+              // creates materials. The dictionary key is MATERIAL_NO, and the lookup uses it too.
+              if (dbManager.MapMaterials.ContainsKey(importedMaterial.MATERIAL_NO))
               {
-                var existingMaterial = dbManager.MapMaterials[importedMaterial.ID];
-                existingMaterial.REAL_MEASUREMENT_X = importedMaterial.REAL_MEASUREMENT_X;
-                existingMaterial.REAL_MEASUREMENT_Y = importedMaterial.REAL_MEASUREMENT_Y;
+                var existingMaterial = dbManager.MapMaterials[importedMaterial.MATERIAL_NO];
+                if (importedMaterial.REAL_MEASUREMENT_X > 0)
+                  existingMaterial.REAL_MEASUREMENT_X = importedMaterial.REAL_MEASUREMENT_X;
+                if (importedMaterial.REAL_MEASUREMENT_Y > 0)
+                  existingMaterial.REAL_MEASUREMENT_Y = importedMaterial.REAL_MEASUREMENT_Y;
                 // Scale and name from the file are parsed but not applied; only width and height
                 // are copied.
                 IdmObjectsEditor.Instance.UpdateMaterial3(existingMaterial, databaseInfo, false);
@@ -241,8 +243,8 @@ namespace SanitaryBrowser
                 string heightText = fields[columns["Height"]].Trim();
                 string scaleText = fields[columns["Scale"]].Trim();
                 uint width;
-                // A failed parse, including negative or decimal values, leaves 0, and that 0 is
-                // later written to the material.
+                // A failed parse, including negative or decimal values, leaves 0, and a 0 is
+                // not written to the material.
                 uint.TryParse(widthText, out width);
                 uint height;
                 uint.TryParse(heightText, out height);
@@ -263,6 +265,7 @@ namespace SanitaryBrowser
       }
       catch (Exception)
       {
+        throw;
       }
 
       return materials;
