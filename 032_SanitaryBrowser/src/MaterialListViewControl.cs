@@ -650,6 +650,10 @@ namespace SanitaryBrowser
         {
             // Only the first selected item is edited when several are selected.
             Material material = (m_listViewMaterials.SelectedItems.FirstOrDefault() as ListViewItem)?.Tag as Material;
+            if (material == null)
+            {
+                return;
+            }
 
             MaterialEditDialog dialog = new MaterialEditDialog();
             dialog.LoadMaterial(CurrDatabase, material, true);
