@@ -118,7 +118,7 @@ namespace SanitaryBrowser
         internal void SaveMaterial()
         {
             if (uint.TryParse(m_textBoxMaterialID.Text, out var materialNo))
-                Material.MATERIAL_NO = materialNo.ToString();
+                Material.MATERIAL_NO = m_textBoxMaterialID.Text;
 
             // The texture name is saved as typed, including empty text, without checking that the
             // file exists.
