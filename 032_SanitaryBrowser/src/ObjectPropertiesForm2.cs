@@ -450,7 +450,7 @@ namespace SanitaryBrowser
 
             // Catalogue data is written only for writable entries, matching SetObject, which shows
             // the Edit tab only then.
-            if (!OriginalObject.IDMObject.DatabaseInfo.Readonly)
+            if (OriginalObject.IDMObject.DatabaseInfo?.Readonly == false)
             {
                 m_idmObjectEditPropertiesControl.WriteToObject(OriginalObject.IDMObject);
 
