@@ -1573,10 +1573,10 @@ namespace SanitaryBrowser
                 }
             }
 
-            // The name is compared with roomObject.Name, not with SanitaryObject.Name, which
-            // filled the text box. The room object is renamed in every case; the underlying
+            // The name is compared with SanitaryObject.Name, which filled the text box.
+            // The room object is renamed in every case; the underlying
             // SaniObject is renamed only when it is SaniObjectData.
-            if (m_textBoxName.Text != this.roomObject.Name)
+            if (m_textBoxName.Text != this.roomObject.SanitaryObject.Name)
             {
                 isUpdated = true;
 
