@@ -634,7 +634,7 @@ public class OrderNumberSchemaListControl :System.Windows.Forms.UserControl
 
                 if (schemaSource.SchemaID?.ToUpperInvariant() != NummernSchemaDestination.SchemaID?.ToUpperInvariant())
                 {
-                    if (NummernSchemaDestination.SchemaID?.ToUpperInvariant() == schemaSource.SchemaID?.ToUpperInvariant())
+                    if (NummernSchemaDestination.SchemaID?.ToUpperInvariant() != schemaSource.SchemaID?.ToUpperInvariant())
                     {
                         if (!selectedSchemaIDs.Contains(schemaSource.SchemaID))
                         {
@@ -747,6 +747,11 @@ public class OrderNumberSchemaListControl :System.Windows.Forms.UserControl
     
     private void ApplyQuickSearch ()
         {
+            
+            if (this.Database == null)
+            {
+                return;
+            }
             
             this.FillSchemaList();
             
