@@ -82,10 +82,11 @@ namespace SanitaryBrowser
     #endregion
 
     /// <summary>
-    /// Starts browsing a new root, but m_history is kept from earlier browsing.
+    /// Starts browsing a new root and clears m_history from earlier browsing.
     /// </summary>
     internal void SetRootObject(object rootObject)
     {
+      m_history.Clear();
       m_rootObject = rootObject;
       m_currentObject = rootObject;
       propertyGrid1.SelectedObject = rootObject;
