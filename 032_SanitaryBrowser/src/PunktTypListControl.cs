@@ -205,10 +205,12 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
-        /// Uses CurrDatabase without a null check, so it requires a database set by SetDatabase.
+        /// Does nothing while no database has been set by SetDatabase.
         /// </summary>
         private void RebuildPunktTypList()
         {
+            if (CurrDatabase == null)
+                return;
             var list = new List<PunktTyp>();
             foreach (var pair in CurrDatabase.DrametroDb.MapPunktTyps)
             {
