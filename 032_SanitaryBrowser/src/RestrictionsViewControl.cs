@@ -650,6 +650,7 @@ namespace SanitaryBrowser
                 // thumbnails view and the combo box was set to THUMBNAILS just before.
                 SetRestrictionViewMode(true);
                 SetOptionViewMode(true);
+                m_comboBoxViewMode.SelectedIndexChanged += m_comboBoxViewMode_SelectedIndexChanged;
                 // Set only after every step succeeds. If any step throws, the error is reported,
                 // the flag stays false and the next SetDatabase call runs the whole setup again.
                 m_viewInitialized = true;
