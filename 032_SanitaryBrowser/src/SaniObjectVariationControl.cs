@@ -567,6 +567,7 @@ namespace SanitaryBrowser
             {
                 this.Controls.Remove(button);
                 button.Click -= OnVariationButtonClick;
+                button.Dispose();
             }
         }
 
@@ -920,6 +921,10 @@ namespace SanitaryBrowser
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= SkinThemeChanged;
+            }
             if (disposing && (components != null))
             {
                 components.Dispose();
