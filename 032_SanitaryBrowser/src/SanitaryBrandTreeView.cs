@@ -98,6 +98,7 @@ namespace SanitaryBrowser
         {
             BeginUpdate();
             Nodes.Clear();
+            SelectedNodeInternal = null;
 
             List<FavoriteSanitaryBrand> brands;
             TreeNode allBrandsNode = null;
