@@ -579,7 +579,7 @@ namespace SanitaryBrowser
 
             // The previous text is matched by ToString against the new items, so a size-range
             // selection survives the refill.
-            string g = c.SelectedText;
+            string g = c.Text;
             c.BeginUpdate();
             c.Items.Clear();
             c.Items.AddRange(e.ToArray());
