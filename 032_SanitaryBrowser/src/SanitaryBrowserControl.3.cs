@@ -860,8 +860,8 @@ namespace SanitaryBrowser
 		private void OnTooltipMouseLeave(object sender, EventArgs e)
 		{
 			// ClientRectangle is in client coordinates, while MousePosition is in screen
-			// coordinates, so this compares the two without converting.
-			if (!this.filtersPanel.ClientRectangle.Contains(Control.MousePosition))
+			// coordinates, so the mouse position is converted to client coordinates first.
+			if (!this.filtersPanel.ClientRectangle.Contains(this.filtersPanel.PointToClient(Control.MousePosition)))
 			{
 				this.HideTooltip();
 			}
@@ -869,7 +869,7 @@ namespace SanitaryBrowser
 
 		private void OnTooltipMouseMove(object sender, EventArgs e)
 		{
-			if (!this.filtersPanel.ClientRectangle.Contains(Control.MousePosition))
+			if (!this.filtersPanel.ClientRectangle.Contains(this.filtersPanel.PointToClient(Control.MousePosition)))
 			{
 				this.HideTooltip();
 			}
