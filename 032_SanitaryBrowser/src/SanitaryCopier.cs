@@ -53,7 +53,7 @@ namespace SanitaryBrowser
                     // below.
                     if (drametroObject.DB.ShortName == db.DrametroDb.ShortName)
                     {
-                        if (drametroObject.SelectedPG.ObjektID != series?.VarObject?.ObjektID)
+                        if (series?.VarObject != null && drametroObject.SelectedPG.ObjektID != series.VarObject.ObjektID)
                         {
                             // A reference adds the existing scene object to the target series
                             // rather than creating a new one. The returned list then holds the
@@ -146,10 +146,10 @@ namespace SanitaryBrowser
 
         private static NummernSchema CopyDrametroObjectSchemaToDatabase(IDrametroDB sourceDb, IDrametroDB destdb, string schemaId, string schemaName)
         {
-            // A destination schema counts as a clash only if the same ID exists there with the
-            // same code. A different code under that ID is treated as no match.
+            // A destination schema counts as a clash whenever the same ID already exists there,
+            // whatever its code.
             string query = DrametroDbService.Instance.GetSchemaCode(destdb, schemaId);
-            if (query != schemaName)
+            if (string.IsNullOrEmpty(query))
                 query = null;
 
             if (string.IsNullOrEmpty(schemaName))
@@ -183,6 +183,7 @@ namespace SanitaryBrowser
             else
             {
                 output = DrametroDbService.Instance.AddSchema2(destdb, schemaId, schemaName);
+                _schemaCopies[schemaId] = output;
             }
             // Every path returns a schema. An empty schema name gives the empty schema and no row
             // is added.
@@ -348,6 +349,14 @@ namespace SanitaryBrowser
                     {
                         retVal = CopyMaterialVariation(sourceDb, destdb, variationProperty as MaterialVariation);
                     }
+                    else if (variationProperty is GeometryTransformationVariation)
+                    {
+                        retVal = CopyGeometryTransformationVariation(sourceDb, destdb, variationProperty as GeometryTransformationVariation);
+                    }
+                    else if (variationProperty is LeftRightVariation)
+                    {
+                        retVal = CopyLeftRightVariation(sourceDb, destdb, variationProperty as LeftRightVariation);
+                    }
                     // The secondary item is found by code in the copied property, so the link
                     // points into the destination and not back into the source.
                     var query2 = retVal.Values.GetByKey(copyItem.Secondary.Code);
@@ -403,6 +412,14 @@ namespace SanitaryBrowser
                     else if (variationProperty is MaterialVariation)
                     {
                         retVal = CopyMaterialVariation(sourceDb, destdb, variationProperty as MaterialVariation);
+                    }
+                    else if (variationProperty is GeometryTransformationVariation)
+                    {
+                        retVal = CopyGeometryTransformationVariation(sourceDb, destdb, variationProperty as GeometryTransformationVariation);
+                    }
+                    else if (variationProperty is LeftRightVariation)
+                    {
+                        retVal = CopyLeftRightVariation(sourceDb, destdb, variationProperty as LeftRightVariation);
                     }
                     var query2 = retVal.Values.GetByKey(copyItem.Secondary.Code);
                     if (query2 != null)
@@ -757,9 +774,9 @@ namespace SanitaryBrowser
                 }
 
                 SocketTyp newSocket = null;
-                if (socket.Verknuepfung != null)
+                if (socket.Wechselgruppe != null)
                 {
-                    newSocket = CopyPunktTypToDatabase(socket.Verknuepfung, destdb) as SocketTyp;
+                    newSocket = CopyPunktTypToDatabase(socket.Wechselgruppe, destdb) as SocketTyp;
                 }
 
                 type1.Verknuepfung = newPin;
