@@ -493,7 +493,7 @@ namespace SanitaryBrowser
 
                 // Angles are compared in degrees. For example, max 90 and min -90 differ by 0 in
                 // magnitude, which is at most 2, so the pivot factor is 0.5.
-                if (Math.Abs(maxAngle) - Math.Abs(minAngle) <= 2)
+                if (Math.Abs(Math.Abs(maxAngle) - Math.Abs(minAngle)) <= 2)
                 {
                     rotFactor = 0.5;
                 }
