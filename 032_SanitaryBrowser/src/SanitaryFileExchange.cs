@@ -147,8 +147,8 @@ namespace SanitaryBrowser
         }
 
         /// <summary>
-        /// Without aShowLight, every item is saved to the same aFileName. Each save writes to that
-        /// same path.
+        /// Without aShowLight, a single item is saved to aFileName and several items are each saved
+        /// to their own generated path.
         /// </summary>
         public static void ExportObjectFiles(string aFileName, IList<ISanitary> aList, bool aShowLight = false)
         {
@@ -189,7 +189,7 @@ namespace SanitaryBrowser
                 }
                 else
                 {
-                    SaveObjectToVeltaZa(aFileName, item);
+                    SaveObjectToVeltaZa(aList.Count == 1 ? aFileName : full_name, item);
                 }
             }
 
@@ -392,14 +392,16 @@ namespace SanitaryBrowser
                 }
                 SaniManufacturerDBManager aManager = null;
                 SaniDatabase aSaniDatabase = aDatabase as SaniDatabase;
+                bool aWasReadOnly = false;
                 try
                 {
+                    aWasReadOnly = aSaniDatabase.Database.ReadOnly;
                     aManager =
                         SaniDBManager.Instance.GetManufacturerDBManager(aDatabase.BrandID);
                     aManager.OpenConnection();
                     // The copied database info is stamped read-only so the packed setup ships
-                    // read-only. The finally block always resets the live flag to false, whatever
-                    // its value was before.
+                    // read-only. The finally block restores the live flag to the value it had
+                    // before.
                     if (!aSaniDatabase.Database.ReadOnly)
                     {
                         aSaniDatabase.Database.ReadOnly = true;
@@ -411,7 +413,7 @@ namespace SanitaryBrowser
                 }
                 finally
                 {
-                    aSaniDatabase.Database.ReadOnly = false;
+                    aSaniDatabase.Database.ReadOnly = aWasReadOnly;
                     aManager.UpdateDBInfo(aSaniDatabase.Database);
                     if (aManager != null)
                     {
