@@ -322,11 +322,17 @@ namespace SanitaryBrowser
 
                             // The handler is attached only around WriteCsv and removed right
                             // after, so the static PercentDone event is not left holding this form
-                            // once the export is done. If WriteCsv throws, the removal line is
-                            // skipped and the handler stays attached to the static event.
+                            // once the export is done. The removal runs in a finally block, so it
+                            // also happens when WriteCsv throws.
                             CsvExporter.PercentDone += new CsvExporter.PercentDoneHandler(this.OnPrecentDone);
-                            CsvExporter.WriteCsv(fileName, sanitaryForExport, selectedColumns);
-                            CsvExporter.PercentDone -= new CsvExporter.PercentDoneHandler(this.OnPrecentDone);
+                            try
+                            {
+                                CsvExporter.WriteCsv(fileName, sanitaryForExport, selectedColumns);
+                            }
+                            finally
+                            {
+                                CsvExporter.PercentDone -= new CsvExporter.PercentDoneHandler(this.OnPrecentDone);
+                            }
 
                             // Hiding the form here, and again in finally, means the progress form
                             // is closed both after each brand and when an error stops the loop.
@@ -416,6 +422,7 @@ namespace SanitaryBrowser
 				{
 					components.Dispose();
 				}
+				Get.SkinManager.SkinThemeChanged -= new System.EventHandler(SkinManager_SkinThemeChanged);
 			}
 			base.Dispose( disposing );
 		}		
