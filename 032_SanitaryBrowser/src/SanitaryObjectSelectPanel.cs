@@ -730,7 +730,7 @@ namespace SanitaryBrowser
             }
             this.m_isUpdating = true;
             this.m_isDirty = false;
-            this.m_isDirty = true;
+            this.UpdateAll();
             this.m_isUpdating = false;
         }
 
