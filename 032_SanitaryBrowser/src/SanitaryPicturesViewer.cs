@@ -189,6 +189,7 @@ namespace SanitaryBrowser
 		{
 			// A missing file or an undecodable image shows a blank 10 by 10 bitmap rather than
 			// leaving the last picture in place.
+			System.Drawing.Image oldImage = m_pictureBoxPictures.Image;
 			if (System.IO.File.Exists(imagePath))
 			{
 				System.Drawing.Image pic = ImageUtil.DecodeVsJpeg(imagePath, true);
@@ -207,7 +208,10 @@ namespace SanitaryBrowser
 					{
 						// Resize the image to fit into the picturebox
 						m_pictureBoxPictures.SizeMode = System.Windows.Forms.PictureBoxSizeMode.Normal;
-						m_pictureBoxPictures.Image = ImageUtil.FitImageToScale(pic, m_pictureBoxPictures.ClientSize);
+						System.Drawing.Image fitted = ImageUtil.FitImageToScale(pic, m_pictureBoxPictures.ClientSize);
+						m_pictureBoxPictures.Image = fitted;
+						if (fitted != pic)
+							pic.Dispose();
 					}
 				}
 				else
@@ -221,6 +225,8 @@ namespace SanitaryBrowser
 			{
 				m_pictureBoxPictures.Image = new System.Drawing.Bitmap(10, 10);
 			}
+			if (oldImage != null && oldImage != m_pictureBoxPictures.Image)
+				oldImage.Dispose();
 		}
 
 		/// <summary>
