@@ -458,7 +458,8 @@ namespace SanitaryBrowser
         private void SearchButtonClick()
         {
             // Cancel is cleared here, so a stop from the previous search does not end the new one.
-            Cancel = false;
+            if (m_buttonSearch.Enabled)
+                Cancel = false;
             SearchProducts();
         }
 
@@ -542,11 +543,11 @@ namespace SanitaryBrowser
 				});
 				loadingTask.Start();
 				// The UI thread polls every 20 ms and pumps messages so the progress bar and Stop
-				// button keep working. It leaves as soon as Cancel is set, without waiting for the
-				// loading task, and any partial results are then dropped.
+				// button keep working. It leaves only when the loading task has completed. After
+				// Cancel is set the workers stop between catalogues, and any partial results are then dropped.
 				while (true)
 				{
-					if (loadingTask.IsCompleted || Cancel)
+					if (loadingTask.IsCompleted)
 						break;
 					System.Threading.Thread.Sleep(20);
 					Application.DoEvents();
@@ -635,7 +636,7 @@ namespace SanitaryBrowser
                         }
                         LoadObjects(filter, brand, skipBrands, scheduler, spObjects);
                     }
-                    catch{ }
+                    catch { lock (skipBrands) skipBrands.Add(brand); }
                     finally
                     {
                         if (needUnload)
@@ -667,7 +668,7 @@ namespace SanitaryBrowser
                         }
                         LoadObjects(filter, brand, skipBrands, scheduler, spObjects);
                     }
-                    catch { }
+                    catch { lock (skipBrands) skipBrands.Add(brand); }
                     finally
                     {
                         if (needUnload)
