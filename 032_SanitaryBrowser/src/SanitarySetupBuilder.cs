@@ -269,6 +269,10 @@ namespace SanitaryBrowser
 				InitializeProgressBarStep(3);
 				InitializeProgressBarSetupCount(3);
 				CreateDatabaseSetupZip(database, setupFilename, progressBarProcessCount, progressBarStep, setupFileCreation, cancellationToken.Token);
+				if (cancellationToken.IsCancellationRequested)
+				{
+					return;
+				}
 				// The file-count bar is reused as a 0-100 upload bar after the zip finishes.
 				InitializeProgressBarSetupCount(100);
 				UpdateProcessStatus("Uploading to server:");
@@ -373,8 +377,8 @@ namespace SanitaryBrowser
 					if (m_progressBarProcessCount.Maximum != m_absoluteProcessCount)
 					{
 						m_progressBarProcessCount.Style = ProgressBarStyle.Blocks;
-						m_progressBarProcessCount.Value = m_oldProgressBarProcessValue;
 						m_progressBarProcessCount.Maximum = m_absoluteProcessCount;
+						m_progressBarProcessCount.Value = m_oldProgressBarProcessValue;
 					}
 					// Only a finished file (100 percent) advances the file-count bar.
 					if (percent == 100)
