@@ -83,7 +83,7 @@ namespace SanitaryBrowser
             {
                 Guid i = Guid.NewGuid();
                 string s = schemaName + "_";
-                schemaId = SanitaryHelpers.BuildMaterialCode(s);
+                s = SanitaryHelpers.BuildMaterialCode(s);
                 s += (i.ToString("X").Substring(3, 5).ToUpper());
                 this.m_textBoxSchemaId.Text = s;
             }
