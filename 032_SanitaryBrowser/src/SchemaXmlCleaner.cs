@@ -275,13 +275,20 @@ public class SchemaXmlCleaner
         }
         else
         {
-            // For an element with a named type, this only creates an empty child set, so all of
-            // its element children are removed. It does not add an attribute entry, so its
-            // attributes are kept.
+            // For an element with a named complex type, that type is processed under the
+            // element's name. Any other named type only creates an empty child set and no
+            // attribute entry, so its attributes are kept.
             if (!string.IsNullOrEmpty(element.SchemaTypeName.Name) && 
                 !allowedChildren.ContainsKey(element.Name))
             {
-                allowedChildren[element.Name] = new HashSet<string>();
+                if ((complexType = element.ElementSchemaType as XmlSchemaComplexType) != null)
+                {
+                    ProcessComplexType(complexType, element.Name);
+                }
+                else
+                {
+                    allowedChildren[element.Name] = new HashSet<string>();
+                }
             }
         }
     }
@@ -302,12 +309,12 @@ public class SchemaXmlCleaner
         }
         XmlSchemaComplexContent complexContent;
         foreach (XmlSchemaObject item 
-            in complexType.Attributes)
+            in complexType.AttributeUses.Values)
         {
             XmlSchemaAttribute attribute;
             if ((attribute = item as XmlSchemaAttribute) != null)
             {
-                allowedAttributes[typeName].Add(attribute.Name);
+                allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
             }
         }
         if ((complexContent = complexType.ContentModel as 
@@ -317,9 +324,15 @@ public class SchemaXmlCleaner
             if ((extension = complexContent.Content as 
                 XmlSchemaComplexContentExtension) != null)
             {
-                // Inheritance copies only what is already in the maps. A base type declared later
-                // in the schema contributes nothing to the derived type.
+                // A base type not yet processed is processed first, so its children are
+                // inherited whatever the declaration order.
                 string baseTypeName = extension.BaseTypeName.Name;
+                XmlSchemaComplexType baseType = complexType.BaseXmlSchemaType as XmlSchemaComplexType;
+                if (baseType != null && !string.IsNullOrEmpty(baseType.Name) &&
+                    !allowedChildren.ContainsKey(baseTypeName))
+                {
+                    ProcessComplexType(baseType, baseTypeName);
+                }
                 if (allowedAttributes.ContainsKey(baseTypeName))
                 {
                     foreach (string name
@@ -456,12 +469,20 @@ public class SchemaXmlCleaner
                         ProcessParticleItem(item, typeName);
                     }
                 }
+                else
+                {
+                    XmlSchemaGroupRef groupRef;
+                    if ((groupRef = particle as XmlSchemaGroupRef) != null)
+                    {
+                        ProcessParticle(groupRef.Particle, typeName);
+                    }
+                }
             }
         }
     }
     /// <summary>
     /// Records one particle entry under typeName and recurses into nested groups. Group references
-    /// and wildcards are not handled here.
+    /// are resolved by ProcessParticle, and wildcards are not handled here.
     /// </summary>
     private void ProcessParticleItem(XmlSchemaObject item,
         string typeName)
@@ -504,6 +525,11 @@ public class SchemaXmlCleaner
                 {
                     allowedAttributes[element.Name] = new HashSet<string>(allowedAttributes[innerTypeName]);
                 }
+            }
+            else if (!element.SchemaTypeName.IsEmpty && !allowedChildren.ContainsKey(element.Name) &&
+                (complexType = element.ElementSchemaType as XmlSchemaComplexType) != null)
+            {
+                ProcessComplexType(complexType, element.Name);
             }
         }
         else
