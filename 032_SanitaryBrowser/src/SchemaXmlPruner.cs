@@ -186,12 +186,20 @@ namespace SanitaryBrowser
             }
             else
             {
-                // An element with a named type gets an empty child set, so all of its element
+                // An element with a named simple type gets an empty child set, so all of its element
                 // children will be removed.
                 if (!string.IsNullOrEmpty(element.SchemaTypeName.Name) &&
                     !allowedChildren.ContainsKey(element.Name))
                 {
-                    allowedChildren[element.Name] = new HashSet<string>();
+                    XmlSchemaComplexType namedType = element.ElementSchemaType as XmlSchemaComplexType;
+                    if (namedType != null)
+                    {
+                        ProcessComplexType(namedType, element.Name);
+                    }
+                    else
+                    {
+                        allowedChildren[element.Name] = new HashSet<string>();
+                    }
                 }
             }
         }
@@ -213,7 +221,7 @@ namespace SanitaryBrowser
                 XmlSchemaAttribute attribute;
                 if ((attribute = item as XmlSchemaAttribute) != null)
                 {
-                    allowedAttributes[typeName].Add(attribute.Name);
+                    allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
                 }
             }
             if ((complexContent = complexType.ContentModel as 
@@ -224,9 +232,15 @@ namespace SanitaryBrowser
                     XmlSchemaComplexContentExtension) != 
                     null)
                 {
-                    // Only a base type already processed contributes children or attributes, so
-                    // the declaration order in the schema matters.
+                    // A base type not yet processed is processed first, so its children and
+                    // attributes are inherited whatever the declaration order.
                     string baseTypeName = extension.BaseTypeName.Name;
+                    XmlSchemaComplexType baseType = complexType.BaseXmlSchemaType as XmlSchemaComplexType;
+                    if (baseType != null && !string.IsNullOrEmpty(baseType.Name) &&
+                        !allowedChildren.ContainsKey(baseTypeName))
+                    {
+                        ProcessComplexType(baseType, baseTypeName);
+                    }
                     if (allowedAttributes.ContainsKey(baseTypeName))
                     {
                         foreach (string name 
@@ -242,7 +256,7 @@ namespace SanitaryBrowser
                         if ((attribute = item as XmlSchemaAttribute) != 
                             null)
                         {
-                            allowedAttributes[typeName].Add(attribute.Name);
+                            allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
                         }
                     }
                     ProcessParticle(extension.Particle, typeName);
@@ -271,7 +285,7 @@ namespace SanitaryBrowser
                             if ((attribute = item as XmlSchemaAttribute) != 
                                 null)
                             {
-                                allowedAttributes[typeName].Add(attribute.Name);
+                                allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
                             }
                         }
                     }
@@ -295,7 +309,7 @@ namespace SanitaryBrowser
                             if ((attribute = item as XmlSchemaAttribute) !=
                                 null)
                             {
-                                allowedAttributes[typeName].Add(attribute.Name);
+                                allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
                             }
                         }
                     }
@@ -313,7 +327,7 @@ namespace SanitaryBrowser
                                 if ((attribute = item as XmlSchemaAttribute) 
                                     != null)
                                 {
-                                    allowedAttributes[typeName].Add(attribute.Name);
+                                    allowedAttributes[typeName].Add(attribute.QualifiedName.Name);
                                 }
                             }
                         }
@@ -363,6 +377,14 @@ namespace SanitaryBrowser
                             ProcessParticleItem(item, typeName);
                         }
                     }
+                    else
+                    {
+                        XmlSchemaGroupRef groupRef;
+                        if ((groupRef = particle as XmlSchemaGroupRef) != null)
+                        {
+                            ProcessParticle(groupRef.Particle, typeName);
+                        }
+                    }
                 }
             }
         }
@@ -403,6 +425,12 @@ namespace SanitaryBrowser
                         allowedAttributes[element.Name] = new 
                             HashSet<string>(allowedAttributes[innerTypeName]);
                     }
+                }
+                else if (!string.IsNullOrEmpty(element.SchemaTypeName.Name) &&
+                    !allowedChildren.ContainsKey(element.Name) &&
+                    (complexType = element.ElementSchemaType as XmlSchemaComplexType) != null)
+                {
+                    ProcessComplexType(complexType, element.Name);
                 }
             }
             else
