@@ -60,6 +60,9 @@ namespace SanitaryBrowser
         }
 
         protected override void Dispose(bool disposing) {
+            if (disposing) {
+                Priteza.Framework.Get.SkinManager.SkinThemeChanged -= SkinManager_SkinThemeChanged;
+            }
             if (disposing && (components != null)) {
                 components.Dispose();
             }
