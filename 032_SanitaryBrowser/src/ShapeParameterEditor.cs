@@ -257,14 +257,6 @@ namespace SanitaryBrowser
 			if (m_parameter.DefaultValue != 0.0)
 			{
 				m_parameter.Value = m_parameter.DefaultValue;
-				// This setter does nothing while the field is read-only, so the next line applies
-				// the default unconditionally.
-				ParameterValue = m_parameter.DefaultValue;
-				m_numericValue.SetValue(m_parameter.DefaultValue, m_numericValue.ReadOnly);
-				if (m_customTrackBar.Value != (int)m_numericValue.Value)
-				{
-					m_customTrackBar.Value = (int)m_numericValue.Value;
-				}
 			}
 			double num2 = m_parameter.From.HasValue ? m_parameter.From.Value : m_minimum;
 			double num4 = m_parameter.To.HasValue ? m_parameter.To.Value : m_maximum;
@@ -276,6 +268,17 @@ namespace SanitaryBrowser
 				num5 = m_customTrackBar.Maximum;
 			}
 			m_customTrackBar.TickFrequency = num5;
+			if (m_parameter.DefaultValue != 0.0)
+			{
+				// This setter does nothing while the field is read-only, so the next line applies
+				// the default unconditionally.
+				ParameterValue = m_parameter.DefaultValue;
+				m_numericValue.SetValue(m_parameter.DefaultValue, m_numericValue.ReadOnly);
+				if (m_customTrackBar.Value != (int)m_numericValue.Value)
+				{
+					m_customTrackBar.Value = (int)m_numericValue.Value;
+				}
+			}
 		}
 
 		protected override void Dispose(bool disposing)
