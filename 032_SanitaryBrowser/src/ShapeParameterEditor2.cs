@@ -164,6 +164,10 @@ namespace SanitaryBrowser {
             }
             if (trackBar.Value != (int)numericValue.Value) {
                 trackBar.Value = (int)numericValue.Value;
+            } else {
+                currentValue = (double)numericValue.Value;
+                notifyTimer.Stop();
+                notifyTimer.Start();
             }
         }
         void OnFromValueChanged(object sender, EventArgs e)
