@@ -175,7 +175,7 @@ namespace SanitaryBrowser
 
 		private void OnTrackBarScroll(object sender, System.EventArgs e)
 		{
-			if (!isScrollEnabled)
+			if (!isScrollEnabled || VariationItem == null)
 			{
 				return;
 			}
