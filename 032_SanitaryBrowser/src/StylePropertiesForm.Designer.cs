@@ -159,7 +159,7 @@ namespace SanitaryBrowser
         {
             try
             {
-                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.DrametroDatabasePath, Database.BrandID, "Previews", "Programs");
+                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.SaniDatabasePath, Database.BrandID, "Previews", "Programs");
                 string destinationFileName = Path.Combine(programIDMPreviewDirectory, this.Style.ID + ".png");
 
                 if (!Directory.Exists(programIDMPreviewDirectory))
@@ -180,7 +180,7 @@ namespace SanitaryBrowser
         {
             try
             {
-                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.DrametroDatabasePath, Database.BrandID, "Previews", "Programs");
+                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.SaniDatabasePath, Database.BrandID, "Previews", "Programs");
                 string destinationFileName = Path.Combine(programIDMPreviewDirectory, this.Style.ID + ".png");
 
                 if (!Directory.Exists(programIDMPreviewDirectory))
@@ -247,7 +247,7 @@ namespace SanitaryBrowser
         {
             try
             {
-                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.DrametroDatabasePath, Database.BrandID, "Previews", "Programs");
+                string programIDMPreviewDirectory = Path.Combine(PritezaSettings.SaniDatabasePath, Database.BrandID, "Previews", "Programs");
                 string destinationFileName = Path.Combine(programIDMPreviewDirectory, this.Style.ID + ".png");
 
                 if (File.Exists(destinationFileName))
