@@ -326,9 +326,9 @@ namespace SanitaryBrowser
 
 			var strPath = Path.Combine(PritezaSettings.DrametroDatabasePath, curDB.ID, "images", mat.TextureFileName);
 
-			// The image is loaded before the file existence check below, so a missing file throws
-			// here rather than falling back to the placeholder sizes.
-			var image = System.Drawing.Image.FromFile(strPath);
+			// The image is loaded only when the file exists; a missing file leaves the preview
+			// empty and falls back to the placeholder sizes.
+			var image = File.Exists(strPath) ? System.Drawing.Image.FromFile(strPath) : null;
 
 			// set preview image
 			m_pictureBoxSource.Image = image;
@@ -370,12 +370,12 @@ namespace SanitaryBrowser
 				scale = 3;
 			m_trackBarX.Minimum = 1;
 			m_trackBarX.Maximum = (int) (PxW * scale);
-			// The value must lie between Minimum and Maximum, or the setter throws; the scale
-			// factor above is meant to keep it within range.
-			m_trackBarX.Value = (int) mat.REAL_MEASUREMENT_X;
+			// The value must lie between Minimum and Maximum, or the setter throws, so it is
+			// clamped to the slider range.
+			m_trackBarX.Value = Math.Max(m_trackBarX.Minimum, Math.Min((int) mat.REAL_MEASUREMENT_X, m_trackBarX.Maximum));
 			m_trackBarY.Minimum = 1;
 			m_trackBarY.Maximum = (int) (PxH * scale);
-			m_trackBarY.Value = (int) mat.REAL_MEASUREMENT_Y;
+			m_trackBarY.Value = Math.Max(m_trackBarY.Minimum, Math.Min((int) mat.REAL_MEASUREMENT_Y, m_trackBarY.Maximum));
 
 			PopulateFeatures(mat);
 
@@ -453,16 +453,16 @@ namespace SanitaryBrowser
 		{
 			using (var oFS = new FileStream(path, FileMode.Open, FileAccess.Read, FileShare.Read))
 			{
-				// Each call decodes from the same open stream; the stream is not rewound between
-				// the three reads.
-				var imageSize = System.Drawing.Image.FromStream(oFS, useEmbeddedColorManagement: false,
-					validateImageData: false).Size;
-				dpix = System.Drawing.Image.FromStream(oFS, useEmbeddedColorManagement: false, validateImageData: false)
-					.HorizontalResolution;
-				dpiy = System.Drawing.Image.FromStream(oFS, useEmbeddedColorManagement: false, validateImageData: false)
-					.VerticalResolution;
-				width = imageSize.Width;
-				height = imageSize.Height;
+				// The stream is decoded once and size and resolution are read from that image.
+				using (var img = System.Drawing.Image.FromStream(oFS, useEmbeddedColorManagement: false,
+					validateImageData: false))
+				{
+					var imageSize = img.Size;
+					dpix = img.HorizontalResolution;
+					dpiy = img.VerticalResolution;
+					width = imageSize.Width;
+					height = imageSize.Height;
+				}
 			}
 		}
 
@@ -721,13 +721,13 @@ namespace SanitaryBrowser
 			_blockEvents = true;
 			try
 			{
-				// Throws if the restored value is outside the current slider range.
-				m_trackBarX.Value = (int) CurrMaterial.REAL_MEASUREMENT_X;
-				m_trackBarY.Value = (int) CurrMaterial.REAL_MEASUREMENT_Y;
+				// The restored value is clamped to the slider range, as in LoadMaterial.
+				m_trackBarX.Value = Math.Max(m_trackBarX.Minimum, Math.Min((int) CurrMaterial.REAL_MEASUREMENT_X, m_trackBarX.Maximum));
+				m_trackBarY.Value = Math.Max(m_trackBarY.Minimum, Math.Min((int) CurrMaterial.REAL_MEASUREMENT_Y, m_trackBarY.Maximum));
 
 
-				m_textBoxX.Text = m_trackBarX.Value + "";
-				m_textBoxY.Text = m_trackBarY.Value + "";
+				m_textBoxX.Text = CurrMaterial.REAL_MEASUREMENT_X + "";
+				m_textBoxY.Text = CurrMaterial.REAL_MEASUREMENT_Y + "";
 				m_textBoxMappingKoef.Text = mappingScale + "";
 				// reset algo check button
 				if (PritezaSettings.CurrentUserSettings.DevelopersMode)
