@@ -212,11 +212,14 @@ namespace SanitaryBrowser
 			VariationGroup = variation;
 
 
-			// Only material variations write the geometry group back, although the loader also
-			// fills it for optional Baugruppe variations.
+			// Material and optional Baugruppe variations write the geometry group back.
 			if (variation is MaterialVariation)
 			{
 				((MaterialVariation)variation).Geometriegruppe = m_TextBox_Geometriegruppe.Text;
+			}
+			else if (variation is OptionalBaugruppeVariation)
+			{
+				((OptionalBaugruppeVariation)variation).Geometriegruppe = m_TextBox_Geometriegruppe.Text;
 			}
 		}
 
@@ -289,7 +292,7 @@ namespace SanitaryBrowser
 			// dialog open with the version selected for editing.
 			if (DialogResult == DialogResult.OK && VariationGroup.Version != ver)
 			{
-				if(DrametroDbService.Instance.HasVariationPropertyNode(CurrDatabase, VariationGroup.MerkmalsID, ver))
+				if(DrametroDbService.Instance.HasVariationPropertyNode(CurrDatabase, GetSelectedCharacteristicId(), ver))
 				{
 					PritezaMessageBox.Show("The Variation Group with the same version already exists in the database!");
                     m_textBox_Version.Focus();
