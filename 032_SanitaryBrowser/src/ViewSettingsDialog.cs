@@ -65,6 +65,18 @@ namespace SanitaryBrowser
 			{
 				this.m_comboBoxSortedBy.SelectedItem = DrametroResourceStrings.NEWLY_ADDED;
 			}
+			else if (PritezaSettings.SanitarySortedMode == SortedModes.ByDescriptionAsc)
+			{
+				this.m_comboBoxSortedBy.SelectedItem = FrameworkStrings.DESCRIPTION;
+			}
+			else if (PritezaSettings.SanitarySortedMode == SortedModes.ByTypeAsc)
+			{
+				this.m_comboBoxSortedBy.SelectedItem = FrameworkStrings.TYPE;
+			}
+			else if (PritezaSettings.SanitarySortedMode == SortedModes.PriceAsc)
+			{
+				this.m_comboBoxSortedBy.SelectedItem = FrameworkStrings.PRICE;
+			}
 			else
 			{
 				this.m_comboBoxSortedBy.SelectedItem = FrameworkStrings.ORDER_NUMBER;
@@ -152,8 +164,7 @@ namespace SanitaryBrowser
 			ModuleProperties.Instance.CALMEFEN_Filter = this.m_checkBoxCALMEFEN_Filter.Checked;
 
 			// Any combo text not matched below leaves SanitarySortedMode unchanged. InitForm
-			// selects only series, newly added or order number, so description, type and price are
-			// not reselected when the dialog reopens.
+			// reselects the stored mode when the dialog reopens.
 			if ((string)this.m_comboBoxSortedBy.SelectedItem == FrameworkStrings.ORDER_NUMBER)
 			{
 				PritezaSettings.SanitarySortedMode = SortedModes.OrderNumberAsc;
