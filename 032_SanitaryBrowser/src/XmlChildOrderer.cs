@@ -84,9 +84,9 @@ namespace SanitaryBrowser
         {
             string typeName = GetTypeName(element);
             
-            // Elements with no known sequence keep their own child order, but their descendants
-            // are still sorted.
-            if (string.IsNullOrEmpty(typeName) || !typeSequences.ContainsKey(typeName))
+            // Elements with no known or an empty sequence keep their own child order, but their
+            // descendants are still sorted.
+            if (string.IsNullOrEmpty(typeName) || !typeSequences.ContainsKey(typeName) || typeSequences[typeName].Count == 0)
             {
                 foreach (XmlNode child in element.ChildNodes)
                 {
@@ -99,13 +99,6 @@ namespace SanitaryBrowser
             }
             
             List<string> order = typeSequences[typeName];
-            
-            // An empty sequence (simple content, or no particle) leaves this element and
-            // everything below it unsorted, because the early return also skips the recursion.
-            if (order.Count == 0)
-            {
-                return;
-            }
             
             // Only element nodes are moved. Text, comments and whitespace stay in place, so after
             // sorting they all come before the re-appended elements.
@@ -232,8 +225,12 @@ namespace SanitaryBrowser
                 if (complexContent.Content is XmlSchemaComplexContentExtension extension)
                 {
                     string baseTypeName = extension.BaseTypeName.Name;
-                    // Extension prepends the base type's children only if the base was already
-                    // analysed. A base declared later in the schema contributes nothing.
+                    // Extension prepends the base type's children. A base not yet analysed is
+                    // analysed first.
+                    if (!typeSequences.ContainsKey(baseTypeName) && schemaSet.GlobalTypes[extension.BaseTypeName] is XmlSchemaComplexType baseType)
+                    {
+                        ProcessComplexType(baseType, baseTypeName);
+                    }
                     if (typeSequences.ContainsKey(baseTypeName))
                     {
                         names.AddRange(typeSequences[baseTypeName]);
@@ -285,6 +282,17 @@ namespace SanitaryBrowser
                 foreach (XmlSchemaObject item in all.Items)
                 {
                     ProcessSchemaObject(item, names);
+                }
+            }
+            else if (particle is XmlSchemaGroupRef groupRef)
+            {
+                foreach (XmlSchema schema in schemaSet.Schemas())
+                {
+                    if (schema.Groups[groupRef.RefName] is XmlSchemaGroup group)
+                    {
+                        ProcessParticle(group.Particle, names);
+                        break;
+                    }
                 }
             }
         }
