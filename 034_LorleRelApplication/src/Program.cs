@@ -201,7 +201,7 @@ namespace LorleRelApplication
 			else
 			{
 				// Quotes are removed so a quoted shell argument becomes a plain path.
-				Get.DocumentManager.CommandLineProjectPath = args[0].Replace("\"", "").Replace("'", "");
+				Get.DocumentManager.CommandLineProjectPath = args[0].Replace("\"", "");
 			}
 			#endregion
 		}
