@@ -2,6 +2,7 @@ using System;
 using System.Collections.Concurrent;
 using System.IO;
 using System.Linq;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 
@@ -74,7 +75,22 @@ namespace ValvaLix.Messages
       int l = reader.ReadInt32();
       MemoryStream bodyStream = new MemoryStream( reader.ReadBytes( l ) );
       BinaryFormatter bf = new BinaryFormatter();
+      bf.Binder = new ErrorBinder();
       this.Error = (Exception)bf.Deserialize( bodyStream );
+    }
+
+    private sealed class ErrorBinder : SerializationBinder
+    {
+      public override Type BindToType( string assemblyName, string typeName )
+      {
+        Type t = Type.GetType( typeName + ", " + assemblyName, false );
+        Type e = t;
+        while ( e != null && e.IsArray ) e = e.GetElementType();
+        if ( e == null || !( typeof( Exception ).IsAssignableFrom( e ) || e.IsPrimitive || e == typeof( string )
+             || ( e.Assembly == typeof( object ).Assembly && e.FullName.StartsWith( "System.Collections.ListDictionaryInternal", StringComparison.Ordinal ) ) ) )
+          throw new SerializationException( "Type not allowed: " + typeName );
+        return t;
+      }
     }
 
     public ErrorCommandResponse( Command commandId, Exception error )
