@@ -102,7 +102,7 @@ namespace ValvaLix.Messages.Remoting
             if (type.IsArray && type.GetElementType().IsValueType)
             {
                 var array = (Array)o;
-                int size = Marshal.SizeOf(type.GetElementType()) * array.Length;
+                int size = GetElementSize(type.GetElementType()) * array.Length;
                 var bytes = new byte[size];
                 var pinnedHandle = GCHandle.Alloc(o, GCHandleType.Pinned);
                 try
@@ -179,7 +179,7 @@ namespace ValvaLix.Messages.Remoting
 
 			if (type.IsArray && type.GetElementType().IsValueType)
 			{
-				var array = Array.CreateInstance(type.GetElementType(), bytes.Length / Marshal.SizeOf(type.GetElementType()));
+				var array = Array.CreateInstance(type.GetElementType(), bytes.Length / GetElementSize(type.GetElementType()));
 				var pinnedHandle = GCHandle.Alloc(array, GCHandleType.Pinned);
 				try
 				{
@@ -203,6 +203,19 @@ namespace ValvaLix.Messages.Remoting
 
 			// unknown type
 			throw new ArgumentException();
+		}
+
+		/// <summary>
+		/// Size in bytes of one element of a value type array as laid out in
+		/// managed memory.
+		/// </summary>
+		private static int GetElementSize(Type elementType)
+		{
+			if (elementType == typeof(char))
+				return sizeof(char);
+			if (elementType == typeof(bool))
+				return sizeof(bool);
+			return Marshal.SizeOf(elementType);
 		}
 
 		#region handshake commands
