@@ -208,6 +208,9 @@ namespace ValvaLix.Scene3D
             _idToItem.Clear();
             _itemCounter.Clear();
             _instances.Clear();
+            _cameraInstance = null;
+            if (_options != null)
+                AddReferencedItem(_options);
         }
 
         internal SceneItem GetSceneItem(int id)
