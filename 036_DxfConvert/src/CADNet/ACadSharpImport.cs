@@ -192,8 +192,8 @@ namespace DxfConvert.CADNet
                 circumOk = false;
                 xc = x1;
                 yc = y1;
-                // This placeholder radius is replaced at the end by the squared distance to the
-                // first point, which is zero.
+                // This placeholder radius is kept, since the radius at the end is only computed
+                // for a valid circle.
                 r = 1e12;
             }
             else if (Math.Abs(y2 - y1) < 0.000001)
@@ -237,7 +237,8 @@ namespace DxfConvert.CADNet
 
             c1 = (x2 - xc);
             c2 = (y2 - yc);
-            r = (c1 * c1 + c2 * c2);
+            if (circumOk)
+                r = (c1 * c1 + c2 * c2);
 
             return circumOk;
         }
@@ -254,38 +255,39 @@ namespace DxfConvert.CADNet
             int profileLengh = 0;
             int ignoredPointsCount = 0;
 
-            // Fixed capacity: at most 32767 input points plus 3 super-triangle corners, and 65535
-            // triangles or stacked edges; larger input overflows the arrays.
-            double[] x = new double[32770];
-            double[] y = new double[32770];
-            double[] h = new double[32770];
-            int[] p1 = new int[65535];
-            int[] p2 = new int[65535];
-            int[] p3 = new int[65535];
-            double[] c_x = new double[65535];
-            double[] c_y = new double[65535];
-            double[] c_r = new double[65535];
+            // Capacity follows the input: the points plus 3 super-triangle corners, up to
+            // 2 * npoints + 1 triangles, and three stacked edges per triangle.
+            int triCapacity = Math.Max(65535, 2 * npoints + 1);
+            double[] x = new double[Math.Max(32770, npoints + 3)];
+            double[] y = new double[Math.Max(32770, npoints + 3)];
+            double[] h = new double[Math.Max(32770, npoints + 3)];
+            int[] p1 = new int[triCapacity];
+            int[] p2 = new int[triCapacity];
+            int[] p3 = new int[triCapacity];
+            double[] c_x = new double[triCapacity];
+            double[] c_y = new double[triCapacity];
+            double[] c_r = new double[triCapacity];
             double tolerance = 0.000001;
 
             double xmin, xmax, ymin, ymax, sl_x, sl_y, mid_x, mid_y, dl_x, dl_y, dl_r;
-            int[] stack_p1 = new int[65535];
-            int[] stack_p2 = new int[65535];
+            int[] stack_p1 = new int[Math.Max(65535, 3 * triCapacity)];
+            int[] stack_p2 = new int[Math.Max(65535, 3 * triCapacity)];
 
             int i = 0;
             int j = 0;
 
             for (i = 0; i < npoints; i++)
             {
-                x[i] = points[i].Location.X;
-                y[i] = points[i].Location.Y;
-                h[i] = points[i].Location.Z;
+                x[i] = points[i + ignoredPointsCount].Location.X;
+                y[i] = points[i + ignoredPointsCount].Location.Y;
+                h[i] = points[i + ignoredPointsCount].Location.Z;
                 for (j = 0; j < i; j++)
                 {
                     if (x[i] == x[j] && y[i] == y[j])
                     {
                         // A duplicate is overwritten by the next point because i is stepped back;
-                        // npoints shrinks, but the loop still reads from points[i], so the source
-                        // index and the array index drift apart after the first duplicate.
+                        // npoints shrinks, and the source index i + ignoredPointsCount moves past
+                        // the duplicate.
                         i--;
                         npoints--;
                         ignoredPointsCount++;
@@ -469,8 +471,9 @@ namespace DxfConvert.CADNet
                            Rectangle2D bounds = layer.GeneralPath.GetBounds();
                            // Each layer is scaled on its own so its width becomes 1000, which
                            // drops the relative size and position between layers. A zero-width
-                           // layer divides by zero.
-                           double scale = 1000 / bounds.Width;
+                           // layer is scaled by its height instead.
+                           double scale = bounds.Width > 0 ? 1000 / bounds.Width
+                              : (bounds.Height > 0 ? 1000 / bounds.Height : 1);
                            // Moves the bounds corner to the origin before scaling, so scaling
                            // happens about (0,0).
                            AffineTransform af1 = AffineTransform.GetTranslateInstance(-(float)bounds.MinX, -(float)bounds.MinY);
