@@ -47,17 +47,18 @@ namespace DxfConvert.Collectors
         {
             foreach (Polyline4D polyline in polylines)
             {
+                int start = m_points.Count;
                 foreach (Vector4D point in polyline)
                 {
-                    m_points.Add(new Point3DF((float)point.X, (float)point.Y, (float)point.Z));
+                    m_points.Add(new Point3DF((float)point.X, (float)-point.Y, (float)point.Z));
                 }
 
-                // Fans start from index 0 of the whole list, and the bound uses the running total
-                // of points. Example: after a first polyline of 6 points, i runs from 1 to 2,
-                // giving triangles (0,1,2) and (0,2,3).
-                for (int i = 1; i < m_points.Count - 3; i++)
+                // Fans start from the first point of each polyline and cover only its points.
+                // Example: for a first polyline of 6 points, i runs from 1 to 4,
+                // giving triangles (0,1,2), (0,2,3), (0,3,4) and (0,4,5).
+                for (int i = start + 1; i < m_points.Count - 1; i++)
                 {
-                    m_indexes.Add(0);
+                    m_indexes.Add(start);
                     m_indexes.Add(i);
                     m_indexes.Add(i + 1);
                 }
