@@ -65,17 +65,19 @@ namespace DxfConvert.Collectors
                      {
                      path.ClosePath();
                      m_paths.Add(new GeneralPath());
+                     path = CurPath;
                   }
                   }
             }
-         // Every polyline that is not a plain two-point segment closes the path again and adds
-         // another new path, so one call can append several empty paths.
+         // A polyline that is not a plain two-point segment closes a non-empty current path and
+         // adds one new path.
          foreach (Polyline4D polyline in polylines)
          {
-            if (polyline.Count != 2)
+            if (polyline.Count != 2 && path.GetNumCoords() > 0)
             {
             path.ClosePath();
             m_paths.Add(new GeneralPath());
+            path = CurPath;
             }
          }
       }
