@@ -773,7 +773,7 @@ namespace DxfConvert.Export
         private static void Export(string path, DxfModel dxfModel)
         {
             // Exporting by file extension
-            switch (Path.GetExtension(path))
+            switch (Path.GetExtension(path)?.ToLowerInvariant())
             {
                 case ".dwg":
                     DwgWriter.Write(path, dxfModel);
