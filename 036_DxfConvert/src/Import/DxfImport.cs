@@ -79,8 +79,7 @@ namespace DxfConvert.Import
 
                     foreach (var vertex in dxfMesh.Vertices)
                     {
-                        // Y is negated for polyface meshes only. The 3D face points below keep Y
-                        // as read.
+                        // Y is negated, as for the 3D face points and the solids below.
                         points.Add(new Point3DF((float)vertex.X, (float)-vertex.Y, (float)vertex.Z));
                         dict.Add(vertex, points.Count - 1);
                     }
@@ -95,20 +94,18 @@ namespace DxfConvert.Import
                         }
                         else
                         {
-                            // Faces that are not triangles use only their first three corners,
-                            // added in both windings so the triangle faces both ways. A face with
-                            // fewer than three corners throws when indexed.
+                            // Faces that are not triangles are split into a fan of triangles from
+                            // their first corner. A face with fewer than three corners adds none.
                             var localIndexes = new Int32Collection();
                             foreach (var corner in face.Corners)
                                 localIndexes.Add(dict[corner.Vertex]);
 
-                            triangles.Add(localIndexes[0]);
-                            triangles.Add(localIndexes[1]);
-                            triangles.Add(localIndexes[2]);
-
-                            triangles.Add(localIndexes[2]);
-                            triangles.Add(localIndexes[1]);
-                            triangles.Add(localIndexes[0]);
+                            for (int i = 1; i + 1 < localIndexes.Count; i++)
+                            {
+                                triangles.Add(localIndexes[0]);
+                                triangles.Add(localIndexes[i]);
+                                triangles.Add(localIndexes[i + 1]);
+                            }
                         }
                     }
                     if (points.Count == 0 || triangles.Count == 0)
@@ -121,7 +118,7 @@ namespace DxfConvert.Import
                 if (entity is Dxf3DFace)
                 {
                     foreach (var point in ((Dxf3DFace)entity).Points)
-                        points.Add(new Point3DF((float)point.X, (float)point.Y, (float)point.Z));
+                        points.Add(new Point3DF((float)point.X, (float)-point.Y, (float)point.Z));
 
                     // A 3D face gives four points. Counting back from the end, they form triangles
                     // 0-1-2 and 2-3-0.
