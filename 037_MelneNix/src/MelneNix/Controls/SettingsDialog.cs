@@ -179,8 +179,8 @@ namespace MelneNix.Controls
             }
 
             // The stored index must exist in the list. When Ultra is not listed because of the RAM
-            // check, a saved value of 3 is outside the range.
-            m_comboBoxImageQuality.SelectedIndex = PritezaSettings.CurrentUserSettings.ImageQuality;
+            // check, a saved value of 3 selects the highest listed level instead.
+            m_comboBoxImageQuality.SelectedIndex = Math.Min(PritezaSettings.CurrentUserSettings.ImageQuality, m_comboBoxImageQuality.Items.Count - 1);
 
             string skinUrl = PritezaSettings.CurrentUserSettings.CurrentSkin.URL;
             // A skin URL that matches none of the three keys leaves the theme combo box with no
