@@ -248,12 +248,14 @@ namespace GltfExporter.Importer
 
             //setting the file path
             var filePath = TempTexturesFolder + "\\" + name + "." + textureBuilder.PrimaryImage.Content.FileExtension;
+            if (File.Exists(filePath))
+                filePath = TempTexturesFolder + "\\" + name + "_" + Guid.NewGuid().ToString("N") + "." + textureBuilder.PrimaryImage.Content.FileExtension;
 
             //here we export the file
             try
             {
-                // Two textures with the same name but different content are written to the same
-                // path, so the later file replaces the earlier one.
+                // A texture whose name is already used by an earlier file gets a unique suffix,
+                // so no earlier file is replaced.
                 textureBuilder.PrimaryImage.Content.SaveToFile(filePath);
 
                 //create the texture source from user image
@@ -374,9 +376,9 @@ namespace GltfExporter.Importer
                 float metalnessColor = metalness.GetPixel(x, y).R / 255.0f;
 
                 //get the diffuse albedo
-                int albedoR = (int)(color.R / 255f * metalnessColor * 255f);
-                int albedoG = (int)(color.G / 255f * metalnessColor * 255f);
-                int albedoB = (int)(color.B / 255f * metalnessColor * 255f);
+                int albedoR = (int)(color.R / 255f * (1f - metalnessColor) * 255f);
+                int albedoG = (int)(color.G / 255f * (1f - metalnessColor) * 255f);
+                int albedoB = (int)(color.B / 255f * (1f - metalnessColor) * 255f);
 
                 //update the converted albedo
                 convertedAlbedoArray[x, y] = Color.FromArgb(
@@ -385,9 +387,9 @@ namespace GltfExporter.Importer
                     albedoB);
 
                 //calculate the specular
-                metalnessColor = 1f - (metalness.GetPixel(x, y).R / 255.0f);
+                metalnessColor = metalness.GetPixel(x, y).R / 255.0f;
 
-                // Grey 56 is the specular colour used where the inverted metalness is 0.01 or
+                // Grey 56 is the specular colour used where the metalness is 0.01 or
                 // less.
                 var specR = 56;
                 var specG = 56;
@@ -395,8 +397,8 @@ namespace GltfExporter.Importer
 
                 if (metalnessColor > 0.01)
                 {
-                    // The specular is scaled by the inverted metalness, e.g. red 200 with
-                    // metalness 0.25 gives 150.
+                    // The specular is scaled by the metalness, e.g. red 200 with
+                    // metalness 0.25 gives 50.
                     specR = (int)(color.R / 255f * metalnessColor * 255f);
                     specG = (int)(color.G / 255f * metalnessColor * 255f);
                     specB = (int)(color.B / 255f * metalnessColor * 255f);
