@@ -59,7 +59,8 @@ namespace Priteza.Datamodel.Additional
     {
       var orderedNames = new List<String>();
       foreach (var layer in layers)
-        orderedNames.Add (layer.Name);
+        if (!orderedNames.Contains (layer.Name))
+          orderedNames.Add (layer.Name);
 
       orderedNames.Sort();
 
