@@ -426,13 +426,13 @@ namespace Priteza.Datamodel.Architect.Apertures {
 				case ApertureTypes.ConstructiveDoor: {
 						// Loading from file is tried first; a blank path or a failed load falls
 						// back to a standard door or window.
+						Aperture = null;
 						if ( !string.IsNullOrWhiteSpace( ConstructiveApertureFileName ) ) {
 							Aperture = ApertureManager.LoadAperture( ConstructiveApertureFileName );
 						}
 
-						// Aperture is an instance property and keeps the result of an earlier
-						// Construct call, so a second call with a blank path reuses that object
-						// here rather than building a new default.
+						// Aperture is cleared above, so each call with a blank path or a failed
+						// load builds a new default here.
 						if ( Aperture == null ) {
 							if ( ApertureType == ApertureTypes.ConstructiveDoor ) {
 								Aperture = new StandardDoor( dwidth, dheight, DoorOpeningDirection ) {
