@@ -146,7 +146,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive
                             facePlane.BasePoint -= (facePlane.Normal * Depth);
                         break;
                     case DepthCalculation.Outside:
-                            facePlane.BasePoint -= (facePlane.Normal * Depth);
+                            facePlane.BasePoint += (facePlane.Normal * Depth);
                             break;
                     }
                 }
@@ -291,7 +291,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive
             // state (via CopyParametersTo) to its replacement before the old list is emptied; this
             // pairing relies on both lists listing parts in the same order.
             var updatedTransformableParts = new List<TransformableGeometry>(GetTransformableParts());
-            for (var i = 0; i < updatedTransformableParts.Count; ++i)
+            for (var i = 0; i < updatedTransformableParts.Count && i < TransformableParts.Count; ++i)
             {
                 TransformableParts[i].CopyParametersTo(updatedTransformableParts[i]);
             }
