@@ -98,8 +98,8 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
             ConstructiveElement newParentElement)
         {
             FrameElement res = (FrameElement) base.Copy(newParentAperture, newParentElement);
-            res.Material = Material.Copy();
-            res.Profile = Profile.Copy();
+            res.Material = Material == null ? null : Material.Copy();
+            res.Profile = Profile == null ? null : Profile.Copy();
             return res;
         }
 
@@ -132,8 +132,8 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
         private FrameElement(FrameElement s, IDictionary<DeepCloneable, DeepCloneable> mapDict)
             : base(s, mapDict)
         {
-            Material = s.Material.Copy();
-            Profile = s.Profile.Copy();
+            Material = s.Material == null ? null : s.Material.Copy();
+            Profile = s.Profile == null ? null : s.Profile.Copy();
         }
         #endregion
     }
