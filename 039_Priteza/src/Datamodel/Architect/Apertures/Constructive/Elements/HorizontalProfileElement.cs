@@ -172,13 +172,17 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
         }
 
         /// <summary>
-        /// Only base state is carried over; Material, Profile, Length and transforms keep their
-        /// defaults in the clone.
+        /// Base state is carried over together with copies of Material and Profile, Length and
+        /// transforms.
         /// </summary>
         private HorizontalProfileElement(HorizontalProfileElement s, IDictionary<Details.Common.DeepCloneable, Details.Common.DeepCloneable> mapDict)
             : base(s, mapDict)
         {
-
+            Material = s.Material == null ? null : s.Material.Copy();
+            Profile = s.Profile == null ? null : s.Profile.Copy();
+            Length = s.Length;
+            TransformY = s.TransformY;
+            TransformZ = s.TransformZ;
         }
     }
 }
