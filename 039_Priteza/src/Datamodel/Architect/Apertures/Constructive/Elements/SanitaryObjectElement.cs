@@ -186,6 +186,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Constructive.Elements
     private SanitaryObjectElement (SanitaryObjectElement s, System.Collections.Generic.IDictionary<DeepCloneable, DeepCloneable> mapDict)
       :base (s, mapDict)
     {
+      ObjectID = s.ObjectID;
     }
     #endregion
 
