@@ -76,6 +76,8 @@ namespace Priteza.Datamodel.Architect.Apertures
             List<ApertureElement> elements2 = doorAperture.GetAllElements();
             // Elements are compared index by index over this door's flattened tree, so equality
             // depends on element order as well as content.
+            if (elements1.Count != elements2.Count)
+                return false;
             for (int i = 0; i < elements1.Count; i++)
             {
                 ApertureElement element1 = elements1[i];
