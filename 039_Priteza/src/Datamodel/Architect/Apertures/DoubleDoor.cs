@@ -222,7 +222,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			if (OpeningDirection == OpeningDirections.Outside) direction1 *= -1;
 			if (HingesDirection == HingesDirections.Left) direction1 *= -1;
 			Point2D p3 = p1 + (p2 - p1).Normal() * direction1;
-			Point2D rp1 = (angles.Length != 0 ? angles[0] : double.NaN) <= 90d
+			Point2D rp1 = angles.Length == 0 || angles[0] <= 90d
 				? Point2D.NaN
 				: p1 + new Vector2D(p1, p2).Rotate((angles[0] * Math.PI / 180) * -direction1);
 			tuples.Add(new Tuple<Point2D, Point2D, Point2D, Point2D, double>(p1, p2, p3, rp1, direction1));
@@ -234,7 +234,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			if (OpeningDirection == OpeningDirections.Outside) direction2 *= -1;
 			if (HingesDirection == HingesDirections.Left) direction2 *= -1;
 			Point2D q3 = q1 + (q2 - q1).Normal() * direction2;
-			Point2D rp2 = (angles.Length != 0 ? angles[1] : double.NaN) <= 90d
+			Point2D rp2 = angles.Length == 0 || angles[1] <= 90d
 				? Point2D.NaN
 				: q1 + new Vector2D(q1, q2).Rotate((angles[1] * Math.PI / 180) * -direction2);
 			tuples.Add(new Tuple<Point2D, Point2D, Point2D, Point2D, double>(q1, q2, q3, rp2, direction2));
