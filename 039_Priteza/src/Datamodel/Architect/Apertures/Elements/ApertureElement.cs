@@ -271,7 +271,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
 
 		/// <summary>
 		/// Does nothing when the types differ. DoorWindow children are skipped. Each distinct child
-		/// type triggers one pass over all descendants of both trees, matched by ElementType.
+		/// type pairs the descendants of that type in both trees by index.
 		/// </summary>
 		public virtual void CopyParameters(ApertureElement element)
 		{
@@ -286,15 +286,11 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
 				var elementType = childElement.ElementType;
 				if (elementType == ElementType.DoorWindow) { continue; }
 				if (existingElements.Contains(elementType)) { continue; }
-				var myElements = GetChildElementsOfType<ApertureElement>();
-				var hisElements = element.GetChildElementsOfType<ApertureElement>();
-                foreach (var sourceElement in myElements)
+				var myElements = GetChildElementsOfType(childElement);
+				var hisElements = element.GetChildElementsOfType(childElement);
+                for (int i = 0; i < Math.Min(myElements.Count, hisElements.Count); i++)
 				{
-                    var suitableElements = hisElements.Where(t => t.ElementType == sourceElement.ElementType).ToList();
-                    foreach (var targetElement in suitableElements)
-					{
-						sourceElement.CopyParameters(targetElement);
-					}
+					myElements[i].CopyParameters(hisElements[i]);
 				}
 				existingElements.Add(elementType);
 			}
