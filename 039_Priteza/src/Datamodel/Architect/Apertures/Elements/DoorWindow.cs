@@ -604,7 +604,9 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
 
             if (WindowTop + WindowHeight > bounds.Height)
             {
-                WindowHeight = bounds.Height - WindowTop;
+                double top = WindowTop;
+                WindowHeight = bounds.Height - top;
+                WindowTop = top;
             }
         }
 
