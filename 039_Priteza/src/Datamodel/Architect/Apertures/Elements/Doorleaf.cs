@@ -90,7 +90,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
 		/// <summary>
 		/// The setter grows the shared BoundingBox by the change in width, so it must be in step
 		/// with the box. Example: 800 to 850 adds 50 to BoundingBox.Width. CreateDoorleaf
-		/// overwrites the field with the width of the first layer.
+		/// overwrites the field with the width of the inner layer.
 		/// </summary>
 		public double InnerWidth
 		{
@@ -358,8 +358,8 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
 			var backSurface = BaseTool3D.ExtrudeWithCaps(workingPlane, secondLayer, 0, secondLayerThickness);
 			backSurface.AddTexCoords(workingPlane, texMt);
 
-			// Set from the first layer, which is the enlarged one when the door opens inside.
-			m_innerWidth = firstLayer.GetBounds().Width;
+			// Set from the inner layer, which is never enlarged.
+			m_innerWidth = innerLayer.GetBounds().Width;
 			var result = IndexedFaceSet.JoinGeometries(frontSurface, backSurface);
 			if (TextureMappingInfo != null)
 			{
