@@ -423,7 +423,7 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
             : base( s, mapDict )
         {
             // The deep clone gets its own material copy instead of a shared one.
-            Material = s.Material.Copy();
+            Material = s.Material != null ? s.Material.Copy() : null;
             Height = s.Height;
             Diameter = s.Diameter;
             TopHeight = s.TopHeight;
