@@ -76,9 +76,9 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
             Platband elem = ( Platband )base.Copy();
 
             // Material and ProfileShape are copied so the clone shares neither with this instance.
-            elem.Material = Material.Copy();
+            elem.Material = Material == null ? null : Material.Copy();
             elem.ParentOverlapping = ParentOverlapping;
-            elem.ProfileShape = ProfileShape.Copy();
+            elem.ProfileShape = ProfileShape == null ? null : ProfileShape.Copy();
             elem.Width = Width;
             elem.Thickness = Thickness;
             elem.ProfileFileName = ProfileFileName;
@@ -378,11 +378,11 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
         private Platband( Platband s, IDictionary<DeepCloneable, DeepCloneable> mapDict )
             : base( s, mapDict )
         {
-            Material = s.Material.Copy();
+            Material = s.Material == null ? null : s.Material.Copy();
             ParentOverlapping = s.ParentOverlapping;
             Width = s.Width;
             Thickness = s.Thickness;
-            ProfileShape = s.ProfileShape.Copy();
+            ProfileShape = s.ProfileShape == null ? null : s.ProfileShape.Copy();
             ProfileFileName = s.ProfileFileName;
         }
 
