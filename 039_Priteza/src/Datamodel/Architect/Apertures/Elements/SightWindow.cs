@@ -95,12 +95,12 @@ namespace Priteza.Datamodel.Architect.Apertures.Elements
                 return;
             }
 
-            // Copies from this instance onto the argument. The material copies assume both
-            // children exist, since the getters return null without them.
+            // Copies from this instance onto the argument. A material copy is skipped when its
+            // child is missing, since the getters return null without it.
             lock1.Height = Height;
             lock1.WindowTransparency = WindowTransparency;
-            lock1.WindowMaterial = WindowMaterial.Copy();
-            lock1.FrameMaterial = FrameMaterial.Copy();
+            if ( WindowMaterial != null ) lock1.WindowMaterial = WindowMaterial.Copy();
+            if ( FrameMaterial != null ) lock1.FrameMaterial = FrameMaterial.Copy();
         }
 
         /// <summary>
