@@ -216,6 +216,9 @@ namespace Priteza.Datamodel.Architect.Apertures.Sanitary
         private SaniObjectAnimatedElement(SaniObjectAnimatedElement s, IDictionary<DeepCloneable, DeepCloneable> mapDict)
             : base(s, mapDict)
         {
+            this.ObjectID = s.ObjectID;
+            this.BasePoint = s.BasePoint;
+            this.m_saniObject = s.m_saniObject != null ? (SaniObject)s.m_saniObject.Clone() : s.m_saniObject;
         }
         #endregion
 
