@@ -60,6 +60,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 		public TopRoundedDoubleWindow(double width, double height)
 			: base(GetShape(width, height, 0.4 * height)) 
 		{
+			m_roundedPartHeight = 0.4 * height;
 		}
 
 
@@ -602,14 +603,15 @@ namespace Priteza.Datamodel.Architect.Apertures
 		}
 
 		/// <summary>
-		/// Copies only the arch height. The ratio is left as the target already has it.
+		/// Copies the arch height through the property setter, so the target's ratio and outline
+		/// are rebuilt from it.
 		/// </summary>
 		public override void CopyParameters(Aperture aperture)
 		{
 			base.CopyParameters(aperture);
 			var window = aperture as TopRoundedDoubleWindow;
 			if (window == null) return;
-			window.m_roundedPartHeight = m_roundedPartHeight;
+			window.RoundedPartHeight = m_roundedPartHeight;
 		}
 
 		/// <summary>
