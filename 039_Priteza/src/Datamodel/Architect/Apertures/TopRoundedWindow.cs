@@ -116,8 +116,9 @@ namespace Priteza.Datamodel.Architect.Apertures
             {
                 return;
             }
-            // Only the arc height is copied; the target's ratio field keeps its own value.
-            additionalTopRoundedWindow.m_roundedPartHeight = m_roundedPartHeight;
+            // The arc height is copied through the property, which updates the target's ratio and
+            // rebuilds its shape.
+            additionalTopRoundedWindow.RoundedPartHeight = RoundedPartHeight;
         }
 
         #region Geometry
@@ -208,6 +209,10 @@ namespace Priteza.Datamodel.Architect.Apertures
             // NaN survives the round trip, and the getter then rebuilds the arc height from the
             // ratio.
             m_roundedPartHeight = info.GetDouble("m_roundedPartHeight");
+            if (!Double.IsNaN(m_roundedPartHeight))
+            {
+                RoundedPart = (m_roundedPartHeight * 100 / Height) / 100;
+            }
         }
         public override void GetObjectData(System.Runtime.Serialization.SerializationInfo info, System.Runtime.Serialization.StreamingContext context)
         {
@@ -224,6 +229,7 @@ namespace Priteza.Datamodel.Architect.Apertures
         private TopRoundedWindow(TopRoundedWindow s, IDictionary<DeepCloneable, DeepCloneable> mapDict) : base(s, mapDict)
         {
             m_roundedPartHeight = s.m_roundedPartHeight;
+            m_roundedPartValue = s.m_roundedPartValue;
         }
         #endregion
     }
