@@ -94,7 +94,7 @@ namespace Priteza.Datamodel.Architect.Apertures
         /// Height of the rectangular part below the arc.
         /// </summary>
         private double StreightPart { get { return Height - RoundedPartHeight; } }
-        public TopRoundedWindowEx(double width, double height) : base(GetShape(width, height, TopRoundedWindow.DefaultRoundedPart * height)) { }
+        public TopRoundedWindowEx(double width, double height) : base(GetShape(width, height, TopRoundedWindow.DefaultRoundedPart * height)) { m_roundedPartHeight = TopRoundedWindow.DefaultRoundedPart * height; }
 
         protected override void OnSetWidth()
         {
@@ -392,6 +392,8 @@ namespace Priteza.Datamodel.Architect.Apertures
                 return;
             }
             additionalTopRoundedWindow.m_roundedPartHeight = m_roundedPartHeight;
+            if (!Double.IsNaN(m_roundedPartHeight))
+                additionalTopRoundedWindow.RoundedPart = Double.NaN;
         }
         /// <summary>
         /// Always two thirds up the straight part, whatever the HandlePosition.
@@ -496,6 +498,7 @@ namespace Priteza.Datamodel.Architect.Apertures
         private TopRoundedWindowEx(TopRoundedWindowEx s, IDictionary<DeepCloneable, DeepCloneable> mapDict) : base(s, mapDict)
         {
             m_roundedPartHeight = s.m_roundedPartHeight;
+            m_roundedPartValue = s.m_roundedPartValue;
         }
         #endregion
     }
