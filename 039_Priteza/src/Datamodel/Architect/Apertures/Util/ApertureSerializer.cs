@@ -69,9 +69,15 @@ namespace Priteza.Datamodel.Architect.Apertures.Util
             string imageFileName = fileName + ".png";
             apWrapper.FullPath = apertureFileName;
             PrepareApertureForSerialization(apWrapper.Aperture);
-            SaveCustomAperture(apertureFileName, apWrapper);
-            SaveCustomAperturePreview(previewImage, imageFileName);
-            RestoreApertureAfterSerialization(apWrapper.Aperture);
+            try
+            {
+                SaveCustomAperture(apertureFileName, apWrapper);
+                SaveCustomAperturePreview(previewImage, imageFileName);
+            }
+            finally
+            {
+                RestoreApertureAfterSerialization(apWrapper.Aperture);
+            }
         }
 
         /// <summary>
