@@ -581,6 +581,7 @@ namespace Priteza.Datamodel.Architect.Connectors
 			m_scaleY = s.m_scaleY;
 			m_scaleZ = s.m_scaleZ;
 			m_userOriginType = s.UserOriginType;
+			m_userOrigin = s.m_userOrigin;
 			m_matrix = s.m_matrix?.Clone();
 			m_supportLocation = s.m_supportLocation;
 			m_supportRotation = s.m_supportRotation;
