@@ -351,7 +351,7 @@ namespace Priteza.Datamodel.Architect.Connectors
                 ignoreList.AddRange(GetIgnoreListOfMuralConnectors(room, groupMural));
             }
 
-            var allConnectors = GetAllConnectors(room, ignoreList, true, skipInvisibleMurals);
+            var allConnectors = GetAllConnectors(room, ignoreList, skipInvisibleMurals, true);
             return GetNearestConnector(allConnectors, group.GetShapeOnGround().GetBounds().Center);
         }
 
