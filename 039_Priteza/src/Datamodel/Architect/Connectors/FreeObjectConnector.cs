@@ -123,9 +123,13 @@ namespace Priteza.Datamodel.Architect.Connectors
             m_ortX = s.m_ortX;
             m_ortY = s.m_ortY;
             m_ortZ = s.m_ortZ;
-            // The parent reference is shared, not remapped through mapDict, so a clone still
-            // points to the original parent.
-            m_parentObject = s.m_parentObject;
+            // The parent reference is remapped through mapDict when the parent has been cloned;
+            // otherwise the original parent is kept.
+            DeepCloneable mappedParent;
+            if (s.m_parentObject != null && mapDict.TryGetValue(s.m_parentObject, out mappedParent))
+                m_parentObject = (RoomElement)mappedParent;
+            else
+                m_parentObject = s.m_parentObject;
         }
         #endregion
     }
