@@ -120,7 +120,7 @@ namespace Priteza.Datamodel.Architect.Connectors
 
 		protected override AbstractConnector CopyConnectorClass()
 		{
-			return new RoofBevelConnector(RoofBevel);
+			return new RoofBevelConnector(RoofBevel) { UserMountingHeight = UserMountingHeight };
 		}
 
 		protected RoofBevelConnector(SerializationInfo info, StreamingContext context): base(info, context) {
