@@ -309,7 +309,7 @@ namespace Priteza.Datamodel.Architect
 
     /// <summary>
     /// Inverse of TransformTo3DLocal. The point is projected into BasePlane and its arc position is
-    /// found along the parts. The returned Y is a distance, so it is never negative.
+    /// found along the parts. The returned Y is the signed offset along the BasePlane normal.
     /// </summary>
     public override Point2D ProjectLocal(Point3D p)
     {
@@ -337,17 +337,16 @@ namespace Priteza.Datamodel.Architect
           }
           if (isPartNearAppropriatePart)
           {
-            // Taking the square root of s/|v|² gives the fraction used here. It matches the linear
-            // fraction only at 0 and 1.
-            var d = Math.Sqrt(s / tandemLength);
+            // The linear fraction s/|v|² gives the position along the part.
+            var d = s / tandemLength;
             sum += part.RealLength * d;
             break;
           }
         }
         sum += part.RealLength;
       }
-      Vector3D v3 = BasePlane.TransformTo3D(pp) - p;
-      var v3len = v3.Length();
+      Vector3D v3 = p - BasePlane.TransformTo3D(pp);
+      var v3len = v3 * BasePlane.Normal;
       return new Point2D(sum, v3len);
     }
 
@@ -401,8 +400,8 @@ namespace Priteza.Datamodel.Architect
           if (x <= part.RealLength)
           {
             double alpha = x / part.RealLength;
-            // alpha weights StartNormal, so at alpha = 0 the result is EndNormal.
-            v = part.StartNormal * alpha + part.EndNormal * (1.0 - alpha);
+            // alpha weights EndNormal, so at alpha = 0 the result is StartNormal.
+            v = part.StartNormal * (1.0 - alpha) + part.EndNormal * alpha;
             break;
           }
           x -= part.RealLength;
@@ -556,8 +555,8 @@ namespace Priteza.Datamodel.Architect
 
     /// <summary>
     /// Breaks every joint if this surface can no longer join, or if any slave no longer meets the
-    /// end point with the normal tolerance. It compares each slave with this surface's own curve,
-    /// not with the previous slave.
+    /// end point with the normal tolerance. It compares each slave with the curve before it in the
+    /// chain.
     /// </summary>
     protected override void BreakeJointInternal()
     {
@@ -576,6 +575,7 @@ namespace Priteza.Datamodel.Architect
             brake = true;
             break;
           }
+          part = spart;
         }
       }
       else
