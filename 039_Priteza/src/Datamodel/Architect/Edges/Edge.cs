@@ -582,6 +582,7 @@ namespace Priteza.Datamodel.Architect.Edges
 			m_endSurface = CopyIfNotNull( s.m_endSurface , mapDict );
 			m_left = CopyIfNotNull( s.m_left , mapDict );
 			m_length = s.m_length;
+			HasCustomLength = s.HasCustomLength;
 			m_right = CopyIfNotNull( s.m_right , mapDict );
 			m_start = CopyIfNotNull( s.m_start , mapDict );
 			m_startDistance = s.m_startDistance;
