@@ -110,7 +110,7 @@ namespace Priteza.Datamodel.Architect.Edges {
                     double profileModification = canCutProfile ? profileHeight / 2 : 0;
                     
                     if (cType == CornerType.Inner) {
-                        if (ccProfile == null) return ProfileCornerParams.Empty;
+                        if (Corner.Profile == null) return ProfileCornerParams.Empty;
 
                         if (!canCutProfile) {
                             var ceProfile = Corner.Profile as CornerEdgeProfile;
