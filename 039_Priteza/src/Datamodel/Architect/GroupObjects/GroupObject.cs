@@ -451,9 +451,10 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			}
 			foreach (RoomElement child in Children)
 			{
-				// Members not yet in a room get PerformOnAdd before registration, and then
-				// PerformOnAdd is called again for every member.
-				if (child.Room == null)
+				// Members not yet in a room get PerformOnAdd before registration; the other
+				// members get it after registration.
+				bool addedBeforeRegistration = child.Room == null;
+				if (addedBeforeRegistration)
 				{
 					child.PerformOnAdd();
 				}
@@ -469,7 +470,10 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 				{
 					Room.GroupObjects.AddSilent(item3);
 				}
-				child.PerformOnAdd();
+				if (!addedBeforeRegistration)
+				{
+					child.PerformOnAdd();
+				}
 			}
 		}
 
