@@ -1483,6 +1483,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 
             if (SaniType == SaniObjectType.Shower && ShowerType == ShowerTypes.Drain)
             {
+                if (MainObjects.Count == 0)
+                    return;
+
                 var shProp = ShowerDrainProperties;
                 double maxObjWidth = shProp.Width;
                 double maxObjHeight = shProp.Thickness;
