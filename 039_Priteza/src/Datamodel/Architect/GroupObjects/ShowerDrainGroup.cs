@@ -636,9 +636,9 @@ namespace Priteza.Datamodel.Architect.GroupObjects
 			: base(s, mapDict)
 		{
 			m_shift = s.m_shift;
-			// The properties object is shared with the source, not copied, so changes to one
-			// clone's properties affect the other.
-			m_properties = s.m_properties;
+			// The properties object is copied from the source, so each group keeps its own
+			// settings.
+			m_properties = s.m_properties.Copy();
 		}
 
 		protected override DeepCloneable DeepCloneHelper(IDictionary<DeepCloneable, DeepCloneable> mapDict)
