@@ -430,9 +430,9 @@ namespace Priteza.Datamodel.Architect.Layouts
 
                 List<LayoutData> fixedPlaced = null;
 
-                if (dynamicObjects.Contains(SaniObjectType.Bidet))
+                dynamicObjects.Remove(SaniObjectType.Bidet);
+                if (dynamicObjects.Count > 0)
                 {
-                    dynamicObjects.Remove(SaniObjectType.Bidet);
                     currentListCount = cornerCombinations.Count;
                     // Assumes cornerCombinations is not empty. It is at least baseLayoutData,
                     // which has one entry.
@@ -588,9 +588,9 @@ namespace Priteza.Datamodel.Architect.Layouts
                 LayoutData properties = baseProperties[i];
                 if (combination == null)
                 {
-                    // This recursion passes the whole baseProperties rather than the current
-                    // layout, so results repeat once for each base entry.
-                    List<LayoutData> newResult = PlaceCornerCombination(baseProperties, objectsOrder, order + 1);
+                    // This recursion passes only the current layout, so each base entry is
+                    // carried on once.
+                    List<LayoutData> newResult = PlaceCornerCombination(new List<LayoutData>() { properties }, objectsOrder, order + 1);
                     results.AddRange(newResult);
                     continue;
                 }
