@@ -225,6 +225,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                 var curProp = properties[curIn];
                 var floorSegment = curProp.MainSegment;
                 double assumedStaticMiddleLength = maxObjWidth;
+                bool wallDropped = false;
                 for (int k = 0; k < curProp.FreeSegments.Count; k++)
                 {
                     var currentSegment = curProp.FreeSegments[k];
@@ -285,6 +286,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                             // wall, or to the other list when the best list is exhausted. Null is
                             // returned if both lists are empty.
                             curData.AvailablePoints = null;
+                            wallDropped = true;
                             curIndices.RemoveAt(0);
                             tempDataCount = curIndices.Count;
                             if (tempDataCount == 0)
@@ -364,6 +366,8 @@ namespace Priteza.Datamodel.Architect.Layouts
                     else
                         curData.AvailablePoints = null;
                 }
+                if (wallDropped)
+                    continue;
                 // All free segments of this wall failed, so it is dropped and the loop continues
                 // with the next wall or list as above.
                 SetNextPrefferedPoint(combination, curIndices);
