@@ -194,6 +194,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                     {
                         (Segment2D, List<PointsData>) nextSegment = m_dynamicData[saniType].AvailableSegments[0];
                         m_dynamicData[saniType].AvailablePoints = nextSegment.Item2;
+                        availablePlacePoints = nextSegment.Item2;
                         m_dynamicData[saniType].CurrentSegment = nextSegment.Item1;
                         m_dynamicData[saniType].AvailableSegments.RemoveAt(0);
                     }
