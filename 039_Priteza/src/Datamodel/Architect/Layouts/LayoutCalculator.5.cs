@@ -360,7 +360,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                             if (sortedSegments1.Count > 0)
                             {
                                 currentSegment1 = new Tuple<Segment2D, ObjectCombination, double>(
-                                    sortedSegments1[0].Item1, sortedSegments1[0].Item2, sortedSegments1[0].Item3);
+                                    sortedSegments1[0].Item1, sortedSegments1[0].Item2, sortedSegments1[0].Item2.BackMuralThickness);
                                 sortedSegments1.RemoveAt(0);
 
                             }
