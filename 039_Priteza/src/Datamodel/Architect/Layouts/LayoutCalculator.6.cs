@@ -230,6 +230,8 @@ namespace Priteza.Datamodel.Architect.Layouts
                                         }
                                     }
                             }
+                            if (doorSaniFound)//if the door door sanitari was found, break the loop
+                                break;
                         }
                     }
 
@@ -464,7 +466,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                                 {
                                     var val2add = m_dynamicTypesSizeData[SaniObjectType.WC].WalkWidth;
                                     pointsData.Insert(0, new PointsData(otherSide.Item2[0].Point + val2add * wall, wall, true, true));
-                                    wsWalkF = new Segment2D(otherSide.Item2[0].Point, otherSide.Item2[0].Point + m_dynamicTypesSizeData[SaniObjectType.WC].WalkWidth * dir);
+                                    wsWalkF = new Segment2D(otherSide.Item2[0].Point, otherSide.Item2[0].Point + m_dynamicTypesSizeData[SaniObjectType.WC].WalkWidth * wall);
                                 }
                                 else
                                 {
@@ -792,7 +794,7 @@ namespace Priteza.Datamodel.Architect.Layouts
 
                     // Always reads index 0 because items are removed from the front. size is
                     // decreased along with each removal so the loop runs once per segment.
-                    for (int i = 0; i < size; i++)
+                    while (size > 0)
                     {
                         var seg = prop.Next.FreeSegments[0];
                         Vector2D v2 = new Vector2D(p2, seg.P2);
