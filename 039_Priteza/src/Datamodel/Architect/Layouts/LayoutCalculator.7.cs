@@ -97,7 +97,21 @@ namespace Priteza.Datamodel.Architect.Layouts
                 int current_segment_index = current_propertie.FreeSegments.IndexOf(current_segment);
 
                 if (current_segment.Length < length)
+                {
+                    surfaces.RemoveAt(0);
+                    surfaces_count--;
+                    i--;
+                    if (surfaces.Count == 0)
+                    {
+                        index++;
+                        if (index == 1)
+                        {
+                            surfaces = tuple.Item2;
+                            surfaces_count = surfaces.Count;
+                        }
+                    }
                     continue;
+                }
 
                 // видимая поверхность может оказаться меньше длины плинтуса
                 // в этом случае длина укорачивается обоих стен
