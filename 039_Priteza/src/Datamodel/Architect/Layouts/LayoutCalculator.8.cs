@@ -92,10 +92,10 @@ namespace Priteza.Datamodel.Architect.Layouts
                     if (oppositeDoorIndices.Contains(segment.Item1))
                     {
                         residualSegments.Add(new Tuple<int, Segment2D>(segment.Item1, segment.Item3));
-                        // Removing at i shifts the next tuple into slot i and the loop then
-                        // advances, so a segment directly after a removed one is not examined in
-                        // this pass and stays in mainSegments.
+                        // Removing at i shifts the next tuple into slot i, so i is stepped back
+                        // to examine that tuple as well.
                         mainSegments.RemoveAt(i);
+                        i--;
                     }
                 }
             }
@@ -108,9 +108,10 @@ namespace Priteza.Datamodel.Architect.Layouts
                     if (nearDoorIndices.Contains(segment.Item1))
                     {
                         nearSegments.Add(new Tuple<int, Segment2D>(segment.Item1, segment.Item3));
-                        // Same forward removal as above: the tuple that follows a removed one is
-                        // skipped and stays in the rest list.
+                        // Same removal as above: i is stepped back so the tuple that follows a
+                        // removed one is examined too.
                         mainSegments.RemoveAt(i);
+                        i--;
                     }
                 }
             }
