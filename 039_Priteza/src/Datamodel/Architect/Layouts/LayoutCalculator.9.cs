@@ -455,7 +455,7 @@ namespace Priteza.Datamodel.Architect.Layouts
         SortSegments(items, p1);
         for (int k = items.Count - 1; k >= 0; k--)
         {
-          var (cFace, pp2) = items[0];
+          var (cFace, pp2) = items[k];
           if (p2.Distance(cFace.GlobalStartPoint) > 1)
           {
             ConstructionFace prevFace;
