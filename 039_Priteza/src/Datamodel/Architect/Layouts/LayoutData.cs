@@ -173,10 +173,11 @@ namespace Priteza.Datamodel.Architect.Layouts
                         for (int i = StartSegments.Count - 1; i >= 0; i--)
                         {
                             Segment2D item = StartSegments[i];
-                            // Only wall pieces whose end is at or past the door end are split,
-                            // walking backwards so removal and insertion do not shift unvisited
-                            // indices.
-                            if ((new Vector2D(newSegment2D.P2, item.P2) * mainSegmentVector >= 0))
+                            // Only wall pieces whose start is at or before the door start and whose
+                            // end is at or past the door end are split, walking backwards so removal
+                            // and insertion do not shift unvisited indices.
+                            if ((new Vector2D(newSegment2D.P2, item.P2) * mainSegmentVector >= 0) &&
+                                (new Vector2D(item.P1, newSegment2D.P1) * mainSegmentVector >= 0))
                             {
                                 Segment2D leftPart = new Segment2D(item.P1, newSegment2D.P1);
                                 Segment2D rightPart = new Segment2D(newSegment2D.P2, item.P2);
