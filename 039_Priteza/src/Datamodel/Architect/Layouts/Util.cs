@@ -25,6 +25,9 @@ namespace Priteza.Datamodel.Architect.Layouts
     {
         private static readonly Random m_random = new Random();
 
+        // Largest distance at which a snap point still counts as lying on a segment.
+        private const double SnapDistanceTolerance = 0.01;
+
         private static AutoLayoutParams LayoutParams
         {
             get { return AutoLayoutParams.Instance; }
@@ -980,9 +983,9 @@ namespace Priteza.Datamodel.Architect.Layouts
                 double distSqrRigth = Line2D.PtSegDistSq( segment.P1.X, segment.P1.Y, segment.P2.X, segment.P2.Y, pRigth.X, pRigth.Y );
                 double distSqrLeft = Line2D.PtSegDistSq( segment.P1.X, segment.P1.Y, segment.P2.X, segment.P2.Y, pLeft.X, pLeft.Y );
 
-                // A distance of 0 or less means both object ends lie exactly on the segment. Only
+                // A distance within the tolerance means both object ends lie on the segment. Only
                 // then is the right end point kept.
-                if( distSqrRigth <= 0 && distSqrLeft <= 0 )
+                if( distSqrRigth <= SnapDistanceTolerance * SnapDistanceTolerance && distSqrLeft <= SnapDistanceTolerance * SnapDistanceTolerance )
                 { 
                     resultPoints.Add( pRigth );
                 }
@@ -1043,7 +1046,7 @@ namespace Priteza.Datamodel.Architect.Layouts
                 if( !point2D.IsNaN() )
                 {
                     double dist = Line2D.PtSegDistSq( placeSegment.P1.X, placeSegment.P1.Y, placeSegment.P2.X, placeSegment.P2.Y, point2D.X, point2D.Y );
-                    if( dist <= 0 )
+                    if( dist <= SnapDistanceTolerance * SnapDistanceTolerance )
                     {
                         // Points closer than 10 to an existing one are merged.
                         result.AddUnique( point2D, 10 );
