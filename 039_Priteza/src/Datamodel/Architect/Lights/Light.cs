@@ -431,8 +431,8 @@ namespace Priteza.Datamodel.Architect.Lights
 
 		public static double ConvertLegacyShadowSoftnessToSourceRadius(double shadowSoftness)
 		{
-			// Softness 0 maps to 200 and 10 maps to 0; the default 5 maps to 100.
-			var a = CONNECTABLE_SIZE * (1 - shadowSoftness / 10);
+			// Softness 0 maps to 0 and 10 maps to 200; the default 5 maps to 100.
+			var a = CONNECTABLE_SIZE * (shadowSoftness / 10);
 			return a;
 		}
 
