@@ -122,10 +122,10 @@ namespace Priteza.Datamodel.Architect.Lights
 			{
 				if(Contains(item))
 				{
-					return;
+					continue;
 				}
+				Add(item);
 			}
-			base.AddRange(collection);
 		}
 	}
 }
