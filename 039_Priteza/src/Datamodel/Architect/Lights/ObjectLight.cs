@@ -317,6 +317,7 @@ namespace Priteza.Datamodel.Architect.Lights
             Location = srcObj.Location;
             PrimitiveType = srcObj.PrimitiveType;
             Direction = srcObj.Direction;
+            Roll = srcObj.Roll;
             Cutoff = srcObj.Cutoff;
             Radius = srcObj.Radius;
             Length = srcObj.Length;
