@@ -272,8 +272,7 @@ namespace Priteza.Datamodel.Architect.Lights
 		}
 
 		/// <summary>
-		/// Brings back every default, including Scale and UseTransparentSky, but RedBlueShift is
-		/// never given a default value.
+		/// Brings back every default, including Scale, UseTransparentSky and RedBlueShift.
 		/// </summary>
 		public override void ResetPropertiesToDefault()
 		{
@@ -314,6 +313,7 @@ namespace Priteza.Datamodel.Architect.Lights
 		{
 			UseTransparentSky = false;
 			YawAngle = 0;
+			RedBlueShift = 0;
 			Saturation = 1;
 
 			Brightness = 10;
