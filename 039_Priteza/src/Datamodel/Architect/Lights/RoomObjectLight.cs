@@ -134,8 +134,8 @@ namespace Priteza.Datamodel.Architect.Lights
             }
             // Scales every material light by the ratio to the main light so their relative
             // brightness is kept. Example: main 1000 and other 500, set to 2000, gives a ratio of
-            // 2, so the lights become 2000 and 1000. With no main light, or a ratio of zero or NaN
-            // (0/0), every light is set to the value directly.
+            // 2, so the lights become 2000 and 1000. With no main light, or a ratio of zero, NaN
+            // (0/0) or infinity, every light is set to the value directly.
             set
             {
                 double check = 0;
@@ -144,7 +144,7 @@ namespace Priteza.Datamodel.Architect.Lights
                     check = value / mainLight.ObjectLight.IntensityLumen;
                 foreach (var lo in RoomObject.Object3D.GetLightMaterialObject3Ds())
                 {
-                    if (check != 0 && !double.IsNaN(check))
+                    if (check != 0 && !double.IsNaN(check) && !double.IsInfinity(check))
                         lo.ObjectLight.IntensityLumen *= check;
                     else
                         lo.ObjectLight.IntensityLumen = value;
