@@ -100,11 +100,12 @@ namespace Priteza.Datamodel.Architect.Lights
 			set
 			{
 				// Changes under 0.01 degrees are ignored. Otherwise the ground direction is
-				// rotated and the original Z is kept before normalizing.
+				// rotated, keeping its length and the original Z.
 				if (Math.Abs(value - Angle) < 0.01)
 					return;
 				Vector2D v = Direction2D.Rotate((value - Angle) * Math.PI / 180.0);
-				Vector3D v3 = new Vector3D(v.X, v.Y, Direction.Z);
+				double horizontal = Math.Sqrt(Direction.X * Direction.X + Direction.Y * Direction.Y);
+				Vector3D v3 = new Vector3D(v.X * horizontal, v.Y * horizontal, Direction.Z);
 				v3.Normalize();
 				Direction = v3;
 			}
