@@ -36,8 +36,8 @@ namespace Priteza.Datamodel.Architect.Murals
 
             GeneralPath path2 = path.Clone();
 
-            double rw = roundedRadius;
-            double rh = roundedRadius;
+            double rw = Math.Min(roundedRadius, width);
+            double rh = Math.Min(roundedRadius, height);
             // Clamped at zero so a radius larger than the height or width never pushes the curve
             // start below or left of the origin. Example: height 400 with radius 500 gives y = 0.
             double y = height - rh;
@@ -158,10 +158,10 @@ namespace Priteza.Datamodel.Architect.Murals
                 if (roundedTop && !roundedBottom)
                 {
                     m_indexFrontRoundedBottomFace = -1;
-                    // When the radius equals the height, the rounded top corner takes up the whole
-                    // right edge, so no flat front face is left. The exact == comparison means a
-                    // near-equal radius keeps the face.
-                    if (height == roundedRadius)
+                    // When the radius reaches the height, the rounded top corner takes up the whole
+                    // right edge, so no flat front face is left. There is no tolerance, so a
+                    // radius just under the height keeps the face.
+                    if (height <= roundedRadius)
                     {
                         m_indexFrontFace = -1;
                     }
@@ -170,7 +170,7 @@ namespace Priteza.Datamodel.Architect.Murals
                 {
                     m_indexFrontRoundedBottomFace = 3;
                     m_indexFrontFace = 2;
-                    if (height == roundedRadius)
+                    if (height <= roundedRadius)
                     {
                         m_indexFrontFace = -1;
                         m_indexFrontRoundedBottomFace = 2;
