@@ -165,6 +165,10 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 						}
 					}
 				}
+				if (num4 < 0)
+				{
+					return new ValueTuple<List<ShapePart>, double>(list, item);
+				}
 				// Ordered so the walks below run from the lower index back and from the higher
 				// index forward.
 				if (num4 < num)
