@@ -306,6 +306,10 @@ namespace Priteza.Datamodel.Architect.Murals.OutlinedConstruction
 		{
 			XYTransformable xytransformable = new XYTransformable(originObject, null);
 			this.OriginObjectMatrix = xytransformable.Matrix.CreateInverse();
+			if (this.SnapArea != null)
+			{
+				this.InvalidateShape();
+			}
 			return new Area(this.FacesShape);
 		}
 
