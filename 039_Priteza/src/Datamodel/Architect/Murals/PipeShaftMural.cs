@@ -466,8 +466,8 @@ namespace Priteza.Datamodel.Architect.Murals
 			base(srcObj, mapDict)
 		{
             m_sideThickness = srcObj.m_sideThickness;
-            // The copy takes srcObj.m_hole directly.
-            m_hole          = srcObj.m_hole;
+            // The copy takes the clone of srcObj.m_hole that the base made with the apertures.
+            m_hole          = (PipeShaftHole)srcObj.m_hole.DeepClone(mapDict);
 
 			srcObj.RestoreMuralConnections();
         }
