@@ -474,9 +474,8 @@ namespace Priteza.Datamodel.Architect.Murals
                     h3 = a5 * h / Height;
 
                     p0 = new Point2D(p * (a5 - h3) / a5, h3);
-                    // A negative offset is doubled when computing the cut edge.
-                    var p1o = (p < 0) ? 2 * p : p;
-                    p8 = new Point2D((Thickness - p1o) * h3 / a5 + p, h3);
+                    // The cut edge point lies on the line from the bottom corner to the top right corner.
+                    p8 = new Point2D((Thickness - p) * h3 / a5 + p, h3);
                 }
 
                 SetFaceFullArea(RightSide, p0, new Point2D(0, a5), new Point2D(Thickness, a5), p8);
