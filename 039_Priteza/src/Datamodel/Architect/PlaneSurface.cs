@@ -225,7 +225,11 @@ namespace Priteza.Datamodel.Architect {
 					JoinRegionsInternal( r1, r2 );
 				}
 			} else if ( s1Square < s2Square ) {
-				JoinRegionsInternal( r2, r1 );
+				if ( ( s1.Type == SurfaceType.Wall ) && ( s2.Construction is RoofDormers.RoofDormer ) ) {
+					JoinRegionsInternal( r1, r2 );
+				} else {
+					JoinRegionsInternal( r2, r1 );
+				}
 			} else {
 				Point3D c1 = r1.Surface.Construction.GlobalConnector.Location;
 				Point3D c2 = r2.Surface.Construction.GlobalConnector.Location;
@@ -258,6 +262,11 @@ namespace Priteza.Datamodel.Architect {
 				RegionAndBounds current = (RegionAndBounds) toProcess[0];
 				toProcess.RemoveAt( 0 );
 				int startRemove = toProcess.Count;
+				foreach ( RegionAndBounds candidate in toCheck ) {
+					if ( ShapeComparator.IsAjusted( current.Bounds, candidate.Bounds ) ) {
+						toProcess.Add( candidate );
+					}
+				}
 				for ( int i = toProcess.Count - 1; i >= startRemove; i-- ) {
 					toCheck.Remove( toProcess[i] );
 				}
