@@ -137,7 +137,7 @@ namespace Priteza.Datamodel.Architect
 
                 // Keeps the index inside the list; with min at or past Count the group goes before
                 // the last element instead of being appended.
-                if (min >= m_sortedElements.Count)
+                if (min >= m_sortedElements.Count && m_sortedElements.Count > 0)
                 {
                     index = m_sortedElements.Count - 1;
                 }
@@ -933,6 +933,8 @@ namespace Priteza.Datamodel.Architect
                 // through its collection.
                 m_sortedElements.Add((RoomElement)element.DeepClone(mapDict));
             }
+
+            SubscribeToElementsCollectionsEvents();
         }
 
         #endregion
