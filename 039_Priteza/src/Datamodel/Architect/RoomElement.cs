@@ -1070,12 +1070,12 @@ namespace Priteza.Datamodel.Architect
 
 
 	    /// <summary>
-	    /// Only the global box is cleared. The transformed cache is refreshed only when the
-	    /// requested matrix changes.
+	    /// Both the global box and the transformed box are cleared.
 	    /// </summary>
 	    protected virtual void InvalidateBoundingBox()
         {
             m_cachedBoundingBox = null;
+            m_cachedTransformedBoundingBox = null;
         }
 
         protected abstract BoundingBox GetBoundingBoxInternal(Matrix4D matrix);
@@ -1172,6 +1172,8 @@ namespace Priteza.Datamodel.Architect
             
             m_invalid = srcObj.m_invalid;
             m_userLocationType = srcObj.m_userLocationType;
+            m_customDefaultMountingHeight = srcObj.m_customDefaultMountingHeight;
+            DisabledAutohide = srcObj.DisabledAutohide;
             m_name = srcObj.m_name;
             // The clone keeps the same GuidID. Call CreateNewGuidID if the copy needs its own
             // identity.
