@@ -230,7 +230,7 @@ namespace Priteza.Datamodel.Architect {
 		public static bool IsNullOrEmpty(RoomObject roomObject) {
 			return roomObject == null ||
 				   roomObject.SanitaryObject == null ||
-				   roomObject.SanitaryObject.IsInitialized();
+				   !roomObject.SanitaryObject.IsInitialized();
 		}
 
 		public static bool IsNullOrNonInitialized(RoomObject roomObject) {
@@ -1289,7 +1289,8 @@ namespace Priteza.Datamodel.Architect {
 				return false;
 			if (!skipAngle && !Angle.Equals(obj.Angle))
 				return false;
-			if (RotateFlipSteps != obj.RotateFlipSteps)
+			if (RotateFlipSteps != obj.RotateFlipSteps &&
+				(RotateFlipSteps == null || obj.RotateFlipSteps == null || !RotateFlipSteps.SequenceEqual(obj.RotateFlipSteps)))
 				return false;
 
 			// IDM objects are compared by handing, hinges, variations and non-virtual profile
