@@ -179,8 +179,11 @@ namespace Priteza.Datamodel.Architect.SanitaryObjects
 		public int GetCountObjects()
 		{
 			var manager = SaniBuilder.GetSaniDatabaseManager(Database);
-			// Unlike the other methods, this does not check for a null manager and throws when
-			// none is available.
+			// Like the other methods, this yields zero when no manager is available.
+			if (manager == null)
+			{
+				return 0;
+			}
 			return manager.GetCountObjects();
 		}
 
