@@ -764,7 +764,7 @@ namespace Priteza.Datamodel.Architect
 							cRegion.FullArea.Subtract(area);
 							cRegion.Area.Subtract(area);
 							cRegion.InvalidateArea();
-							surface1.MainRegion.InvalidateArea();
+							surface2.MainRegion.InvalidateArea();
 						}
 						result = true;
 					}
