@@ -1114,7 +1114,7 @@ namespace Priteza.Datamodel.Architect
 					if (!OuterLine.AbsoluteCross(face.Wall.OuterLine , out p))
 						p = BaseOuterStartPoint;
 				}
-				else if (face.Type == ConstructionFaceType.RightFrontSide)
+				else if (face.Type == ConstructionFaceType.LeftFrontSide)
 					if (!OuterLine.AbsoluteCross(face.Wall.InnerLine , out p))
 						p = BaseOuterStartPoint;
 			}
