@@ -131,6 +131,7 @@ namespace SanitaryBrowser
                 // already run.
                 if (dbManager.MapMaterials == null)
                 {
+                    m_listViewVariationItems.EndUpdate();
                     return;
                 }
                 // Every material is shown whether or not its texture file exists on disk. A
@@ -176,12 +177,12 @@ namespace SanitaryBrowser
         private void DeleteUnUsedFiles(List<string> tmpListTexturs)
         {
             // Only files directly in the brand's images folder are checked, not subfolders. The
-            // lookup is an exact, case-sensitive match on the file name. So "Tile.JPG" is deleted
-            // when the material names "tile.jpg".
+            // lookup matches the file name ignoring case, as the file system does. So "Tile.JPG" is
+            // kept when the material names "tile.jpg".
             foreach (string file in Directory.GetFiles(Path.Combine(PritezaSettings.DrametroDatabasePath, CurrentSelectedBrand.Database.ID, "images")))
             {
                 string fileName1 = Path.GetFileName(file);
-                if (!tmpListTexturs.Contains(fileName1))
+                if (!tmpListTexturs.Exists(t => string.Equals(t, fileName1, StringComparison.OrdinalIgnoreCase)))
                 {
                     // Deletion is permanent and has no confirmation. Files removed before an
                     // exception stay removed.
@@ -336,6 +337,9 @@ namespace SanitaryBrowser
             {
             }
             item.SubItems.Add(tmpFSize);
+            item.SubItems.Add("");
+            item.SubItems.Add("");
+            item.SubItems.Add("");
 
             item.SubItems.Add((mat.TEXTURE_TILE).ToString());
             item.SubItems.Add(mat.ID);
@@ -377,7 +381,12 @@ namespace SanitaryBrowser
         {
             // Collects the texture names of all the brand's materials, not just those that match
             // the search, so filtered-out textures are kept.
-            Dictionary<string, IDMMaterial>.ValueCollection listMaterial = IDMDbManager.Instance.GetManufacturerDBManager(CurrentSelectedBrand.Database).MapMaterials.Values;
+            IDMManufacturerDBManager dbManager = IDMDbManager.Instance.GetManufacturerDBManager(CurrentSelectedBrand.Database);
+            if (dbManager.MapMaterials == null)
+            {
+                return;
+            }
+            Dictionary<string, IDMMaterial>.ValueCollection listMaterial = dbManager.MapMaterials.Values;
             List<string> tmpListTexturs = new List<string>();
             foreach (IDMMaterial material in listMaterial)
             {

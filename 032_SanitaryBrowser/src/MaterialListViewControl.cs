@@ -768,6 +768,8 @@ namespace SanitaryBrowser
 
         private void ApplyQuickSearch()
         {
+            if (CurrDatabase == null)
+                return;
             LoadMaterials((Material)null);
         }
 

@@ -1778,6 +1778,10 @@ namespace SanitaryBrowser
                         {
                             //hole DPI size aus dem Hardcore item value 
                             string[] values = item.SubItems[10].Text.Split('x');
+                            if (values.Length < 2)
+                            {
+                                continue;
+                            }
                             // The parsed millimetres are cast to uint, so 101.6 becomes 101.
                             uint w = (uint)IDMManufacturerDBManager.ParseDouble(values[0].Trim());
                             selectedMaterial.REAL_MEASUREMENT_X = w;

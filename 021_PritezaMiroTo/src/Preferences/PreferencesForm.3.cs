@@ -317,7 +317,7 @@ public partial class PreferencesForm : PritezaDialog
         }
 #endif
 
-        this.cbImageQuality.SelectedIndex = PritezaSettings.CurrentUserSettings.ImageQuality;
+        this.cbImageQuality.SelectedIndex = Math.Min(PritezaSettings.CurrentUserSettings.ImageQuality, this.cbImageQuality.Items.Count - 1);
 
         this.comboBoxSkies.SelectedItem = SkyManager.GetUIName(PritezaSettings.DefaultSkyName);
 
