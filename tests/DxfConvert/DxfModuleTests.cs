@@ -151,5 +151,35 @@ namespace Program.Tests.DxfConvert
             string flat = DxfImportTests.WriteDxf(Path.Combine(folder, "flat.dxf"), 0, "LINE", 8, "0", 10, 0, 20, 0, 30, 0, 11, 10, 21, 10, 31, 0);
             Assert.Throws<InvalidDataException>(() => DxfImport.Read3DObject(flat));
         }
+
+        /// <summary>
+        /// One slanted quad drawn as a polyface mesh face, as a 3D face and as a 3D face in an inserted block: each
+        /// reads back as triangles over all four corners, at the same places (drawing Y negated for all three).
+        /// </summary>
+        [Fact]
+        public void DxfReadBackAs3DObject_AQuadAsMeshFaceFaceOrBlockGivesTheSameCorners()
+        {
+            int[][] corners = { new[] { 0, 0, 0 }, new[] { 100, 0, 0 }, new[] { 100, 100, 100 }, new[] { 0, 100, 100 } };
+            var face = new List<object> { 0, "3DFACE", 8, "Face" };
+            for (int i = 0; i < 4; i++)
+                face.AddRange(new object[] { 10 + i, corners[i][0], 20 + i, corners[i][1], 30 + i, corners[i][2] });
+            var groups = new List<object> { 0, "POLYLINE", 8, "Body", 66, 1, 70, 64, 71, 4, 72, 1 };
+            foreach (var v in corners)
+                groups.AddRange(new object[] { 0, "VERTEX", 8, "Body", 10, v[0], 20, v[1], 30, v[2], 70, 192 });
+            groups.AddRange(new object[] { 0, "VERTEX", 8, "Body", 10, 0, 20, 0, 30, 0, 70, 128, 71, 1, 72, 2, 73, 3, 74, 4, 0, "SEQEND", 8, "Body" });
+            groups.AddRange(face);
+            groups.AddRange(new object[] { 0, "INSERT", 8, "Face", 2, "Quad", 10, 0, 20, 0, 30, 0 });
+            string file = DxfImportTests.WriteDxf(Path.Combine(folder, "quads.dxf"), groups.ToArray());
+            // The block that the insert places holds the same 3D face.
+            File.WriteAllText(file, "0\r\nSECTION\r\n2\r\nBLOCKS\r\n0\r\nBLOCK\r\n2\r\nQuad\r\n10\r\n0\r\n20\r\n0\r\n30\r\n0\r\n"
+                + string.Concat(face.Select(g => g + "\r\n")) + "0\r\nENDBLK\r\n0\r\nENDSEC\r\n" + File.ReadAllText(file));
+
+            ExternalManagers.AddManager(global::Priteza.Framework.Framework.Instance.MaterialsManager);
+            var meshes = ((Object3DGroup)DxfImport.Read3DObject(file)).Children.Cast<MaterialObejct3D>().Select(m => (IndexedFaceSet)m.Geometry).ToList();
+
+            Assert.Equal(3, meshes.Count);
+            var expected = new[] { new Point3DF(0, 0, 0), new Point3DF(0, -100, 100), new Point3DF(100, 0, 0), new Point3DF(100, -100, 100) };
+            Assert.All(meshes, mesh => Assert.Equal(expected, mesh.Indexes.Cast<int>().Select(i => (Point3DF)mesh.Coords[i]).Distinct().OrderBy(p => p.X).ThenBy(p => p.Z)));
+        }
     }
 }

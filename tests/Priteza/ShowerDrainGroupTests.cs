@@ -54,5 +54,28 @@ namespace Program.Tests.Priteza
             Assert.Equal(new[] { 1000.0, 1200.0 }, new[] { Math.Round(group.UserWidth), Math.Round(group.UserThickness) });
             Assert.Same(drain, group.DrainObject.SanitaryObject);
         }
+
+        [Fact]
+        public void ACopiedGroupKeepsItsOwnMetalProfileSetting()
+        {
+            string root = Path.Combine(folder, "Drametro");
+            Directory.CreateDirectory(Path.Combine(root, "TST"));
+            File.WriteAllText(Path.Combine(root, "TST", "TST_Var.xml"), "<VAR><Hersteller><Hersteller_ID>TST</Hersteller_ID><Name>Brand TST</Name></Hersteller></VAR>");
+            File.WriteAllText(Path.Combine(root, "TST", "TST_Geo.xml"), "<GEO/>");
+            DrametroDBManager.Initialise(root);
+            global::Priteza.Datamodel.ExternalManagment.ExternalManagers.AddManager(global::Priteza.Framework.Sanitary.SanitaryObjectTypeManager.Instance);
+            var product = new SceneObject(VarObjectType.MF, new VarDatabaseObjektTableForignKey("MF", "D1"), "Drain",
+                default(global::Priteza.Datamodel.Priteza.Datamodel.drametro.Var.NummernSchema), DrametroDBManager.Instance["TST"], 800, 70, 60);
+            product.GeoObject = new GeoObject(1, 0, new XYZ(0, 0, 0), new XYZ(1, 1, 1), 0, 0, 0);
+            product.OverridedSaniObjectTypeID = 504012;
+            ShowerDrainGroup group = new ShowerDrainGroup(new ShowerDrainGroupProperties(new DrametroObjectData(new DrametroObject(product)), 1000, 1200, 100, 100, 2));
+
+            // Copy and paste clones the group; the copy then gets the metal profile.
+            var copy = (ShowerDrainGroup)group.DeepClone();
+            copy.UseMetalProfile = true;
+
+            Assert.False(group.UseMetalProfile);
+            Assert.True(copy.UseMetalProfile);
+        }
     }
 }
