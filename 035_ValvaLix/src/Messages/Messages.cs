@@ -79,7 +79,7 @@ namespace ValvaLix.Messages
       this.Error = (Exception)bf.Deserialize( bodyStream );
     }
 
-    private sealed class ErrorBinder : SerializationBinder
+    internal sealed class ErrorBinder : SerializationBinder
     {
       public override Type BindToType( string assemblyName, string typeName )
       {

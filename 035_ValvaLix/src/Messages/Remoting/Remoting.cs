@@ -3,7 +3,6 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.IO;
 using System.Linq;
-using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 
 namespace ValvaLix.Messages.Remoting
@@ -140,18 +139,6 @@ namespace ValvaLix.Messages.Remoting
     public Exception Error { get; private set; }
     public bool HasFaulted { get { return Error != null; } }
 
-    private sealed class ErrorBinder : SerializationBinder
-    {
-      public override Type BindToType( string assemblyName, string typeName )
-      {
-        Type type = Type.GetType( typeName + ", " + assemblyName, false );
-        if ( type != null && ( typeof( Exception ).IsAssignableFrom( type )
-          || ( type.Assembly == typeof( object ).Assembly && type.FullName.StartsWith( "System.Collections.ListDictionaryInternal", StringComparison.Ordinal ) ) ) )
-          return type;
-        throw new SerializationException( "Type not allowed: " + typeName );
-      }
-    }
-
 
     public InvokeMethodCommandResponse( InvokeMethodCommand command, byte[] response, Exception error )
       : base( command )
@@ -170,7 +157,7 @@ namespace ValvaLix.Messages.Remoting
       {
         int l = d.ReadInt32();
         BinaryFormatter bf = new BinaryFormatter();
-        bf.Binder = new ErrorBinder();
+        bf.Binder = new ErrorCommandResponse.ErrorBinder();
         MemoryStream stream = new MemoryStream( d.ReadBytes( l ) );
         object error = bf.Deserialize( stream );
         Error = (Exception)error;
