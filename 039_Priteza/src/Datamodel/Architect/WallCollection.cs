@@ -58,7 +58,7 @@ namespace Priteza.Datamodel.Architect
 			{
 				Level level = (Level)InnerParent;
 				Room room = level.CurrentRoom;
-				if(room == null)
+				if(room == null || Current == null)
 					return;
 				// Whichever side of the current wall faces the current room becomes that room's
 				// current face. If both sides face it, the back face wins because it is assigned
