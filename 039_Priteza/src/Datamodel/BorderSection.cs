@@ -72,8 +72,8 @@ namespace Priteza.Datamodel
             public override WallTileBoardSection Clone()
             {
                 // The type is always set to Border here, whatever type the source was built with.
-                return new BorderSection(JointSettings.Clone(), TilingSchema.Clone(), CornerSchema.Clone(),
-                        WBSectionType.Border, Orientation, Shape.Clone())
+                return new BorderSection(JointSettings.Clone(), TilingSchema.Clone(), CornerSchema?.Clone(),
+                        WBSectionType.Border, Orientation, Shape?.Clone())
                 {
                     CornerSchema = CornerSchema?.Clone(),
                     CornerType = CornerType,
