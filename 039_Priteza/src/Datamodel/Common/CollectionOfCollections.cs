@@ -52,8 +52,8 @@ namespace Priteza.Datamodel.Common
 					{
 						return false;
 					}
-					// The first step moves to list 0, item 0 even when that inner list is empty,
-					// so Current then throws.
+					// The first step moves to list 0, item 0; empty inner lists are
+					// skipped below.
 					nIndex2 = ++nIndex1;
 				}
 				else
@@ -64,8 +64,8 @@ namespace Priteza.Datamodel.Common
 					}
 					else
 					{
-						// An empty inner list after the first is not skipped either; the
-						// enumerator lands on its index 0.
+						// The enumerator moves to index 0 of the next list; empty inner
+						// lists are skipped below.
 						if (nIndex1 < collection.Arrays.Count - 1)
 						{
 							++nIndex1; nIndex2 = 0;
@@ -74,6 +74,17 @@ namespace Priteza.Datamodel.Common
 						{
 							return false;
 						}
+					}
+				}
+				while (nIndex2 >= collection.subItems(nIndex1).Count)
+				{
+					if (nIndex1 < collection.Arrays.Count - 1)
+					{
+						++nIndex1; nIndex2 = 0;
+					}
+					else
+					{
+						return false;
 					}
 				}
 				return true;
