@@ -350,8 +350,10 @@ namespace Priteza.Datamodel.Common
         foreach (TValueType t in new Collection<TValueType>(this))
           t.SetParent(null);
       }
-      // Cleared without notification; OnClearComplete then raises the events through ResetCurrent.
-      m_current = default(TValueType);
+      // An unowned collection clears it without notification; for an owned one OnClearComplete
+      // raises the events through ResetCurrent.
+      if (InnerParent == null)
+        m_current = default(TValueType);
       
     }
 
