@@ -135,10 +135,10 @@ namespace Priteza.Datamodel.Details.Common
         {
             foreach (T elem in list)
             {
-                // Add already raises Added and CollectionChanged for each element. With this extra
-                // call, Added fires twice per element and CollectionChanged fires once per element
-                // plus once at the end.
-                Add(elem);
+                // Added fires once per element and CollectionChanged fires once at the end.
+                OnInsert(elem);
+                base.Add(elem);
+                OnInsertComplete(elem);
                 RaiseAdded(elem);
             }
             RaiseCollectionChanged();
@@ -222,10 +222,11 @@ namespace Priteza.Datamodel.Details.Common
             // The element is looked up and then removed by value, so a duplicate that appears
             // earlier in the list is the one removed.
             T value = this[index];
-            Remove(value);
+            OnRemove(value);
+            base.Remove(value);
+            OnRemoveComplete(value);
 
-            // Remove has already raised Removed and CollectionChanged, so a RemoveAt call raises
-            // each of them twice.
+            // Removed and CollectionChanged are raised once for a RemoveAt call.
             RaiseRemoved(value);
             RaiseCollectionChanged();
         }
