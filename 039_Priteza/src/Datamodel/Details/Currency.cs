@@ -232,9 +232,9 @@ namespace Priteza.Datamodel.Details
             string currencySymbol = string.Empty;
             foreach (CultureInfo culture in CultureInfo.GetCultures(CultureTypes.SpecificCultures))
             {
-                // The LCID constructor gives the region of each specific culture; the first one
+                // The name constructor gives the region of each specific culture; the first one
                 // whose ISO currency matches decides the symbol.
-                RegionInfo region = new RegionInfo(culture.LCID);
+                RegionInfo region = new RegionInfo(culture.Name);
 
                 if (region.ISOCurrencySymbol == ISOCurrencySymbol)
                 {
