@@ -99,9 +99,8 @@ namespace Priteza.Datamodel.Details
         public override int GetHashCode()
         {
             unchecked{
-                // Only the name hashes an empty string directly; the other strings treat null and
-                // empty alike, which matches StringValuesEqual.
-                int result = (m_name != null ? m_name.GetHashCode() : 0);
+                // All strings treat null and empty alike, which matches StringValuesEqual.
+                int result = (!String.IsNullOrEmpty(m_name) ? m_name.GetHashCode() : 0);
                 result = result * 397 ^ (!String.IsNullOrEmpty(m_description) ? m_description.GetHashCode() : 0);
                 result = result * 397 ^ (!String.IsNullOrEmpty(m_manufacturer) ? m_manufacturer.GetHashCode() : 0);
                 result = result * 397 ^ (!String.IsNullOrEmpty(m_series) ? m_series.GetHashCode() : 0);
