@@ -795,6 +795,8 @@ namespace Priteza.Datamodel.Document
             if (infoEx.ContainsEntry("m_isEnvironmentSyncronized"))
                 m_isEnvironmentSynchronized = infoEx.GetValue<bool>("m_isEnvironmentSyncronized");
 
+            m_isReadOnly = infoEx.GetValue("m_isReadOnly", false);
+
             if (infoEx.ContainsEntry("m_globalHighlight"))
                 m_globalHighlight = infoEx.GetValue<double>("m_globalHighlight");
             else
