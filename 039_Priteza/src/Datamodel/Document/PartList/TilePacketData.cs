@@ -168,9 +168,9 @@ namespace Priteza.Datamodel.Document.PartList
       AmountToOrder = s.AmountToOrder;
       ReusedTilesCount = s.ReusedTilesCount;
       AddOn = s.AddOn;
-      // PriceUnit must be non-null here, or cloning throws; the image direction and kern width are
+      // PriceUnit may be null and is then kept null; the image direction and kern width are
       // not copied and keep their defaults.
-      PriceUnit = (PriceUnit)s.PriceUnit.DeepClone(mapDict);
+      PriceUnit = (PriceUnit)s.PriceUnit?.DeepClone(mapDict);
     }
     #endregion
   }
