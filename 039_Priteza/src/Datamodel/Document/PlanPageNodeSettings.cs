@@ -92,6 +92,7 @@ namespace Priteza.Datamodel.Document
             info.AddValue("m_text", m_text);
             info.AddValue("m_checked", m_checked);
             info.AddValue("m_drawGrid", m_drawGrid);
+            info.AddValue("m_gridDensity", m_gridDensity);
             info.AddValue("m_paperPrintSettings", m_paperPrintSettings);
             info.AddValue("m_hasCustomPaperSettings", m_hasCustomPaperSettings);
             info.AddValue("m_autoClippingDistance", m_autoClippingDistance);
@@ -105,6 +106,7 @@ namespace Priteza.Datamodel.Document
             m_checked       = info.GetBoolean("m_checked");
             SerializationInfoEx infoEx = new SerializationInfoEx(info);
             m_drawGrid      = infoEx.GetValue<bool>("m_drawGrid", false);
+            m_gridDensity   = infoEx.GetValue<double>("m_gridDensity", 0.0);
             m_paperPrintSettings = infoEx.GetValue("m_paperPrintSettings", (PaperPrintSettings)null);
             m_hasCustomPaperSettings = infoEx.GetValue("m_hasCustomPaperSettings", false);
             m_autoClippingDistance = infoEx.GetValue("m_autoClippingDistance", true);
