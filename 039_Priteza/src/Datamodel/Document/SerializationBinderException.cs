@@ -189,8 +189,52 @@ namespace Priteza.Datamodel.Document
                                   typeName, assemblyName));
             }
 
+            ValidateGenericArguments(typeName);
+
             //Deserialize as normal if all validation passes
             return null;
+        }
+
+        private void ValidateGenericArguments(string typeName)
+        {
+            var genericArgIndex = typeName.IndexOf('[');
+            if (genericArgIndex <= 0)
+            {
+                return;
+            }
+
+            var depth = 0;
+            var argStart = -1;
+            var argComma = -1;
+            for (var i = genericArgIndex; i < typeName.Length; i++)
+            {
+                var c = typeName[i];
+                if (c == '[')
+                {
+                    depth++;
+                    if (depth == 2)
+                    {
+                        argStart = i + 1;
+                        argComma = -1;
+                    }
+                }
+                else if (c == ']')
+                {
+                    if (depth == 2 && argStart >= 0)
+                    {
+                        var argEnd = argComma < 0 ? i : argComma;
+                        var argTypeName = typeName.Substring(argStart, argEnd - argStart).Trim();
+                        var argAssemblyName = argComma < 0 ? string.Empty : typeName.Substring(argComma + 1, i - argComma - 1);
+                        BindToType(argAssemblyName, argTypeName);
+                        argStart = -1;
+                    }
+                    depth--;
+                }
+                else if (c == ',' && depth == 2 && argComma < 0)
+                {
+                    argComma = i;
+                }
+            }
         }
 
         private static string GetSimpleAssemblyName(string fullyQualifiedName)
