@@ -129,9 +129,8 @@ namespace Priteza.Datamodel.Document
 			}
 
 			CurMural.FireChange();
-			// CurGroupObject is only invalidated here and not fired later in this pass, so its
-			// change is raised on the next FireUpdate.
-			CurGroupObject.Invalidate();
+			// CurGroupObject fires here, after the wall change that may have invalidated it.
+			CurGroupObject.FireChange();
 
 			SelRoomWall.FireChange();
 			if (CurWallFace.FireChange())
