@@ -35,6 +35,8 @@ namespace Priteza.Datamodel.Document.Variations
             foreach (RoomSnapshot roomSnapshot in this)
             {
                 Room snapshotRoom = roomSnapshot.GetRoom();
+                if (snapshotRoom == null)
+                    continue;
                 int snapshotRoomElementsCount = snapshotRoom.GetAllChildElements().Count;
                 List<RoomElement> foundElements;
                 // The cheap count comparison comes first, so the element and surface checks run
