@@ -39,9 +39,8 @@ namespace Priteza.Datamodel.Document.Variations
                 {
                     if (mural.Room == null)
                     {
-                        // This leaves the whole mural loop, not just the current mural, so murals
-                        // after one with no room are not matched.
-                        break;
+                        // A mural with no room is skipped; the murals after it are still matched.
+                        continue;
                     }
 
                     var equalMural = RoomElementsChecker.FindEqualElement(room, mural);
