@@ -365,8 +365,7 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
 		protected ChainDimension(SerializationInfo info, StreamingContext context)
 			: base(info, context)
 		{
-            // Elements keep their own serialized knots. SecondLineText is not saved, so it comes
-            // back empty after loading.
+            // Elements keep their own serialized knots and texts.
             m_elements = (List<ChainDimensionElement>)info.GetValue("m_elements", typeof(List<ChainDimensionElement>));
 		    m_hasModifiedKnots = info.GetBoolean("m_hasModifiedKnots");
 			Order = info.GetInt32("Order");
@@ -468,10 +467,10 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
 
 		public void GetObjectData(SerializationInfo info, StreamingContext context)
 		{
-			// SecondLineText is not written out.
 			info.AddValue("m_dimension", m_dimension);
 			info.AddValue("m_endKnot", m_endKnot);
 			info.AddValue("m_text", m_text);
+			info.AddValue("m_secondLineText", m_secondLineText);
 		}
 
 		protected ChainDimensionElement(SerializationInfo info, StreamingContext context)
@@ -480,6 +479,13 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
 			m_endKnot = (DimensionKnot)info.GetValue("m_endKnot", typeof(DimensionKnot));
 			
 			m_text = info.GetString("m_text");
+
+			// Older saved data may lack this entry; the default stays empty then.
+			foreach (SerializationEntry entry in info)
+			{
+				if (entry.Name == "m_secondLineText")
+					m_secondLineText = (string)entry.Value;
+			}
 		}
 
 		#endregion
