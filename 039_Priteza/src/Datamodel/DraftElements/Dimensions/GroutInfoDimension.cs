@@ -12,7 +12,7 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
     public class GroutInfoDimension : InfoDimension
     {
         /// <summary>
-        /// Not saved by Copy, so a copied grout info has no Grout.
+        /// Carried over by Copy, so a copied grout info keeps the same Grout.
         /// </summary>
         private Grout m_grout;
 
@@ -23,9 +23,12 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
         /// </summary>
         public override DraftElement Copy()
         {
-            // Copies only the mode and the points. Text, font, shift and Grout are left at their
-            // defaults.
-            return new GroutInfoDimension(AssociatedMode, StartPoint, EndPoint);
+            // Copies the mode, the points, the font and the Grout; the shift of an info dimension
+            // stays 0.
+            GroutInfoDimension copy = new GroutInfoDimension(AssociatedMode, StartPoint, EndPoint);
+            copy.FontData = FontData.Clone();
+            copy.m_grout = m_grout;
+            return copy;
         }
 
         public Grout Grout
