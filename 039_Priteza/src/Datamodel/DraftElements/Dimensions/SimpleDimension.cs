@@ -62,6 +62,8 @@ namespace Priteza.Datamodel.DraftElements.Dimensions
             StartKnot = new SimpleKnot(dimension.StartPoint);
             EndKnot = new SimpleKnot(dimension.EndPoint);
             m_text = dimension.Text;
+            SecondLineText = dimension.SecondLineText;
+            MeasurementType = dimension.MeasurementType;
         }
 
         public override bool ReadOnly
