@@ -5,6 +5,7 @@ using System.Collections.Generic;
 
 namespace Priteza.Datamodel.Materials
 {
+  [System.Serializable]
   public class Glue : BuildingMaterialLayer, ISerializable
   {
     private uint m_glueID;
@@ -89,11 +90,23 @@ namespace Priteza.Datamodel.Materials
     }
 
     /// <summary>
-    /// Copies only the thickness through the base; ID, order number, product, colour and rates come
-    /// from the field initialisers, so a clone gets the default rates and gray colour.
+    /// Copies the thickness through the base, then ID, order number, product, colour and rates
+    /// from the source object.
     /// </summary>
     protected Glue(Glue srcObj, IDictionary<DeepCloneable, DeepCloneable> mapDict) : base(srcObj, mapDict)
     {
+      m_glueID = srcObj.m_glueID;
+      m_orderNnumber = srcObj.m_orderNnumber;
+      m_glueProduct = srcObj.m_glueProduct;
+      m_rgb = srcObj.m_rgb;
+      ConsumptionUnder5X5 = srcObj.ConsumptionUnder5X5;
+      ConsumptionUnder10X10 = srcObj.ConsumptionUnder10X10;
+      ConsumptionUnder20X20 = srcObj.ConsumptionUnder20X20;
+      ConsumptionUnder30X30 = srcObj.ConsumptionUnder30X30;
+      ConsumptionUnder40X40 = srcObj.ConsumptionUnder40X40;
+      ConsumptionUnder50X50 = srcObj.ConsumptionUnder50X50;
+      ConsumptionOver50X50 = srcObj.ConsumptionOver50X50;
+      ConsumptionFixed = srcObj.ConsumptionFixed;
     }
 
     protected Glue(SerializationInfo info, StreamingContext context) : base(info, context)
