@@ -84,9 +84,8 @@ namespace Priteza.Datamodel.Materials
       this.m_orderNnumber = info.GetString("m_orderNnumber");
       // Each of these keys must match the names written in GetObjectData.
       this.m_price = (float)info.GetValue("m_price", typeof(float));
-      // The price unit is read from the m_price entry, not m_priceUnit, so the stored price unit
-      // is not restored from this stream.
-      this.m_priceUnit = (uint)info.GetValue("m_price", typeof(uint));
+      // The price unit is read from the m_priceUnit entry.
+      this.m_priceUnit = (uint)info.GetValue("m_priceUnit", typeof(uint));
       this.m_kgPerPacking = (float)info.GetValue("m_kgPerPacking", typeof(float));
     }
 
