@@ -437,10 +437,10 @@ namespace Priteza.Datamodel.Materials
                 SetParameter(PARAMETER_REFLECTIVITY, specBrightness / 3);
             }
             
-            // A fully bright specular colour (brightness 1) is not written, so Specular keeps its
-            // default in that case.
+            // A fully bright specular colour (brightness 1) is not written, so SpecularMultiplier
+            // keeps its default in that case.
             if (specBrightness < 1){
-                SetParameter("Specular", specular.GetBrightness() * 1);
+                SetParameter(PARAMETER_SPECULAR_MULTIPLIER, specular.GetBrightness() * 1);
             }
 
             // The sharpness is scaled so that 128 maps to a glossiness of 1. For example, 64 gives
@@ -997,7 +997,7 @@ namespace Priteza.Datamodel.Materials
 
                 default:
                     if (is1.GetValue<bool>("m_enviropmentMapping", false)) goto case 2;
-                    if (is1.GetValue<bool>("m_flatMirror", false) && this.Reflectivity > 0.85f) goto case 1;
+                    if (is1.GetValue<bool>("m_flatMirror", false) && reflectivity > 0.85f) goto case 1;
 
                     typeDesc = string.Empty;
                     break;
