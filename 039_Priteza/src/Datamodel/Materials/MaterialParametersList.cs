@@ -271,10 +271,10 @@ namespace Priteza.Datamodel.Materials
         public override int GetHashCode()
         {
             // Only non-default values are hashed, so lists that are equal by the rule above hash
-            // the same. The order of dictionary enumeration affects the result.
+            // the same. The order of dictionary enumeration does not affect the result.
             return m_parameters.Values
                 .Where(p => p.Value != null && !p.IsDefault)
-                .Aggregate(0, (current, p) => (current * 397) ^ p.Value.GetHashCode());
+                .Aggregate(0, (current, p) => unchecked(current + p.Value.GetHashCode()));
         }
 
         #region CONTROLING METHODS
