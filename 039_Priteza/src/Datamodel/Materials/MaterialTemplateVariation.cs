@@ -160,9 +160,9 @@ namespace Priteza.Datamodel.Materials
 
         public override int GetHashCode()
         {
-            // Uses the list's reference hash, so two variations that are Equal can still hash
-            // differently.
-            return ((Name != null ? Name.GetHashCode() : 0) * 397) ^ (m_parameters != null ? m_parameters.GetHashCode() : 0);
+            // Uses only the name and parameter count, so variations that are Equal hash alike
+            // regardless of parameter order.
+            return ((Name != null ? Name.GetHashCode() : 0) * 397) ^ (m_parameters != null ? m_parameters.Count : 0);
         }
 
         #region Nested type: TemplateVariationParameter
