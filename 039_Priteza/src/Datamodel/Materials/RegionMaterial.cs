@@ -68,7 +68,7 @@ namespace Priteza.Datamodel.Materials
             {
                 Parameters.PropertyChanged += Parameters_PropertyChanged;
             }
-            m_details = material.Details.Clone();
+            SetDetailsWithoutReflectionSync(material.Details.Clone());
             if (string.IsNullOrWhiteSpace(Description))
             {
                 Description = DEFAULT_DESCRIPTION;
