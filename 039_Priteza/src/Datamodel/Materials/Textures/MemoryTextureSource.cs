@@ -183,7 +183,7 @@ namespace Priteza.Datamodel.Materials.Textures
             {
                 return false;
             }
-            if (m_stream.GetHashCode() != other.m_stream.GetHashCode())
+            if (m_hashcode != other.m_hashcode)
             {
                 return false;
             }
