@@ -183,7 +183,7 @@ namespace Priteza.Datamodel.Output.CustomPageElements
     {
       get
       {
-        return this.m_originalBounds.Width * this.ScaleX;
+        return this.OriginalBounds.Width * this.ScaleX;
       }
     }
 
@@ -191,7 +191,7 @@ namespace Priteza.Datamodel.Output.CustomPageElements
     {
       get
       {
-        return this.m_originalBounds.Height * this.ScaleY;
+        return this.OriginalBounds.Height * this.ScaleY;
       }
     }
 
