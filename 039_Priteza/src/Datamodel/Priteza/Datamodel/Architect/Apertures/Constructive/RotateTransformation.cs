@@ -62,10 +62,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.Apertures.Constructive
             double shiftY = LocationPointRel.Z * bBox.Height / 100.0;
 
             Point3D location = plane.TransformTo3D(bBox.Min + new Vector2D(shiftX, shiftY));
-            // The absolute offset is brought into aperture-local space through the inverse
-            // aperture matrix before it is added.
-            Point3D hingesTranslated = matrix.Inverse.Transform(LocationPointAbs);
-            location += new Vector3D(hingesTranslated);
+            // The absolute offset is brought from aperture-local space into world space through
+            // the aperture matrix, as a direction, before it is added.
+            Vector3D hingesTranslated = matrix.Transform(new Vector3D(LocationPointAbs));
+            location += hingesTranslated;
             // The relative Y is a percentage of the aperture thickness, applied along the plane
             // normal.
             location += plane.Normal * (LocationPointRel.Y * parentAperture.Thickness / 100.0);
