@@ -402,9 +402,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects.IDM
 
 			foreach (var keyPair in idm_variationProperties.SelectedVariationIDs)
 			{
-				// The dictionary indexer throws KeyNotFoundException if the other set has a key
-				// this object lacks, even when the counts are equal.
-				if (IDMObject.SelectedVariationIDs[keyPair.Key] != keyPair.Value)
+				// A key this object lacks means the sets differ, even when the counts are equal.
+				if (IDMObject.SelectedVariationIDs.ContainsKey(keyPair.Key) == false ||
+					IDMObject.SelectedVariationIDs[keyPair.Key] != keyPair.Value)
 				{
 					return false;
 				}
