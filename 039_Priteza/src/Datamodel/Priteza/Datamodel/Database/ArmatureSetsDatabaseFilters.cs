@@ -30,9 +30,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
                 else
                     Database = null;
             }
-            // Always returns a new wrapper, even around a null Database.
+            // Returns a new wrapper, or null when no Database is set.
             get
             {
+                if (Database == null)
+                    return null;
+
                 return new ArmatureSetDatabaseBrand(Database);
             }
         }
