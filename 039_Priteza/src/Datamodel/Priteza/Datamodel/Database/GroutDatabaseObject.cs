@@ -17,8 +17,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
         {
             Grout = grout;
 
-            // Series stays null for grout without a product. BrandName and SeriesName still
-            // dereference GroutProduct, so they throw for such grout.
+            // Series stays null for grout without a product. BrandName and SeriesName return
+            // an empty string for such grout.
             if (grout.GroutProduct != null)
             {
                 Series = new GroutDatabaseSeries(grout.GroutProduct);
@@ -32,8 +32,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
         #region IDatabaseObject
         public string ID => Grout.GroutID.ToString();
         public string OrderNumber => Grout.OrderNnumber;
-        public string BrandName => Grout.GroutProduct.Brand.Name;
-        public string SeriesName => Grout.GroutProduct.Name;
+        public string BrandName => Grout.GroutProduct?.Brand.Name ?? string.Empty;
+        public string SeriesName => Grout.GroutProduct?.Name ?? string.Empty;
         /// <summary>
         /// Falls back to the order number when the grout has no name, so the list never shows a
         /// blank entry.
