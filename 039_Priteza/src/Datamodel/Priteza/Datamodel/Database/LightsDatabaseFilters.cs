@@ -36,9 +36,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
 
         public IDatabaseBrand DatabaseBrand
         {
-            // Always returns a new wrapper, even when Database is null. Reading Name or ID on that
-            // wrapper then throws.
-            get => new LightsDatabaseBrand(Database);
+            // Returns a new wrapper, or null when no database is selected.
+            get => Database == null ? null : new LightsDatabaseBrand(Database);
             set
             {
                 // Only a LightsDatabaseBrand carries a database. Any other brand, or null, clears
