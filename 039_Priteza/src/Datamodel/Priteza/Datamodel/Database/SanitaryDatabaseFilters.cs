@@ -80,9 +80,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
             }
             set
             {
-                // Both branches test SanitaryDatabaseSeries, so the second is never reached. A
-                // kitchen series instance of another type falls to the else and clears Series.
-                if (value is SanitaryDatabaseSeries kitchenSeries)
+                // Both sanitary and kitchen series hand over their series. Any other value
+                // clears the filter.
+                if (value is KitchenDatabaseSeries kitchenSeries)
                 {
                     Series = kitchenSeries.Series;
                 }
