@@ -22,8 +22,13 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
         {
             get
             {
-                // Returns a new wrapper on each read, even when Database is null, so callers
+                // Returns a new wrapper on each read, or null when Database is null, so callers
                 // should not compare the result by reference.
+                if (this.Database == null)
+                {
+                    return null;
+                }
+
                 return new SanitarySetDatabaseBrand(this.Database);
             }
             set
