@@ -53,9 +53,9 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
 
 		public string GetToolTipText()
 		{
-			// The tooltip is "brand/series". It reads SeriesName, so it needs the tile to have a
-			// series.
-			if (m_showToolTip)
+			// The tooltip is "brand/series". It reads SeriesName, so it is only built when the
+			// tile has a series.
+			if (m_showToolTip && Tile.Series != null)
 			{
 				return this.BrandName + "/" + this.SeriesName;
 			}
