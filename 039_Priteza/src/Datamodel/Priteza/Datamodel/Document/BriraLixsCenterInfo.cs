@@ -9,7 +9,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
     /// Class, describing some complex informations about one DALVAZA RenderSet
     /// </summary>
     [Serializable]
-    public class BriraLixsCenterInfo
+    public class BriraLixsCenterInfo : ISerializable
     {
         /// <summary>
         /// Default constructor
