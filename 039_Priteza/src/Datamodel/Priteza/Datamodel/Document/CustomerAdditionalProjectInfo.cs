@@ -6,7 +6,7 @@ using Priteza.Datamodel.Util;
 namespace Priteza.Datamodel.Priteza.Datamodel.Document
 {
     [System.Serializable]
-    public class CustomerAdditionalProjectInfo
+    public class CustomerAdditionalProjectInfo : ISerializable
     {
         public CustomerAdditionalProjectInfo()
         {
