@@ -9,7 +9,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
     /// Информация о проекте.
     /// </summary>
     [Serializable]
-    public class ProjectInfo
+    public class ProjectInfo : ISerializable
     {
         #region Enums
         /// <summary>
