@@ -97,8 +97,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document.Variations
         /// <param name="context">Serialization context</param>
         private SnapshotInfo(SerializationInfo info, StreamingContext context)
         {
-            // IsDefault is neither written nor read, so it is always false after deserialization
-            // or a serialization clone.
+            // IsDefault falls back to false for streams written before this key existed.
             this.Name = info.GetString("Name");
             // Name and Thumbnail are read with no defaults, so a missing key throws; only
             // ThumbnailViewpoint tolerates older data.
@@ -107,6 +106,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document.Variations
             // The typed null picks the generic GetValue overload and makes null the fallback for
             // streams written before this key existed.
             this.ThumbnailViewpoint = sInfo.GetValue("ThumbnailViewpoint", (Viewpoint)null);
+            this.IsDefault = sInfo.GetValue("IsDefault", false);
         }
 
         #region ISerializable implementation
@@ -120,6 +120,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document.Variations
             info.AddValue("Name", this.Name);
             info.AddValue("Thumbnail", this.Thumbnail);
             info.AddValue("ThumbnailViewpoint", this.ThumbnailViewpoint);
+            info.AddValue("IsDefault", this.IsDefault);
         }
         #endregion
     }
