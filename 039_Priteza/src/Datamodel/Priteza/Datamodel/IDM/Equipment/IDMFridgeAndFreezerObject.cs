@@ -30,8 +30,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			var b = m_object3D.CalculateBoundingBox();
 			BoundingBox = b;
 			m_width = b.SizeX;
-			m_height = b.SizeY;
-			m_thikness = b.SizeZ;
+			m_height = b.SizeZ;
+			m_thikness = b.SizeY;
 
 			// Centred across the parent and pushed to its back; with the parent 600 deep and a 560
 			// deep shape y is 40, and a deeper shape is clamped to 0.
