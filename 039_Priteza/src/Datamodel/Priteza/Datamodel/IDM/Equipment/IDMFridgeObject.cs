@@ -40,8 +40,8 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			var b = m_object3D.CalculateBoundingBox();
 			BoundingBox = b;
 			m_width = b.SizeX;
-			m_height = b.SizeY;
-			m_thikness = b.SizeZ;
+			m_height = b.SizeZ;
+			m_thikness = b.SizeY;
 
 			var xPos = Parent.Width/2 - b.SizeX/2;
 			// Places the shape at the back of the parent, never in front of its origin.
