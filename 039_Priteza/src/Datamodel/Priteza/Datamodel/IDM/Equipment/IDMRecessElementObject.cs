@@ -117,6 +117,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 			SerializationInfoEx ex = new SerializationInfoEx(info);
 			// Files saved without this entry load as a front element.
 			LocationType = ex.GetValue<RecessElementTypes>("LocationType", RecessElementTypes.Front);
+			m_length = ex.GetValue<double>("Length", -1);
 		}
 
 		/// <summary>
@@ -140,6 +141,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Equipment
 		{
 			base.GetObjectData(info, context);
 			info.AddValue("LocationType", LocationType);
+			info.AddValue("Length", m_length);
 		}
 
 		#endregion
