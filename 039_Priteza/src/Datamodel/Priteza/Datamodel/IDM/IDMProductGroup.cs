@@ -64,6 +64,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             Name = aSerInfo.GetValue("Name", Name);
             Series = aSerInfo.GetValue("Series", Series);
             FeatureClassID = aSerInfo.GetValue("FeatureClassID", FeatureClassID);
+            SubID = aSerInfo.GetValue("SubID", SubID);
             Restrictions = aSerInfo.GetValue("Restrictions", Restrictions);
         }
 
@@ -74,6 +75,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM
             info.AddValue("Name", Name);
             info.AddValue("Series", Series);
             info.AddValue("FeatureClassID", FeatureClassID);
+            info.AddValue("SubID", SubID);
             info.AddValue("Restrictions", Restrictions);
         }
 #endregion
