@@ -80,6 +80,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Template
             if (ConnectedToEndRowItem != null && ConnectedToEndRowItem != newItem)
             {
                 Swap(ConnectedToEndRowItem, newItem);
+                CurrentRowItem = ConnectedToEndRowItem;
             }
 
 
@@ -208,6 +209,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Template
             rowItem.Previous = null;
             rowItem.Next = null;
             RowItems.Remove(rowItem);
+            if (CurrentRowItem == rowItem)
+            {
+                CurrentRowItem = prev;
+            }
             if (ConnectedToEndRowItem == rowItem)
             {
                 ConnectedToEndRowItem = null;
