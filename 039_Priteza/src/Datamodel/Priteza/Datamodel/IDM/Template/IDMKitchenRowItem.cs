@@ -170,6 +170,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.IDM.Template
         /// </summary>
         public void ReplaceWallCabinet(IDMObject iDMObject)
         {
+            this.VirtualCornerCabinetsFromConnectedRow.RemoveAll(c => this.TopCabintes.Contains(c));
             this.TopCabintes.Clear();
             this.AddTopCabinet(iDMObject);
         }
