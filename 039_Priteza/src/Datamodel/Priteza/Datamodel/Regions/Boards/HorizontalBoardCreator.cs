@@ -109,12 +109,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Regions.Boards
                 this.m_heightAdded = true;
             }
             height = this.CorrectSectionSizeForRoofs(section, position, height);
+            double initialBoardHeight;
+            var bounds = this.GetSurfaceBounds(out initialBoardHeight);
             // Top sections are not trimmed, so a fill section takes whatever remains above the
             // bottom sections.
             if (!isTopSection && section.HeightType == WBSectionHeightType.Fill)
-                height -= position;
-            double initialBoardHeight;
-            var bounds = this.GetSurfaceBounds(out initialBoardHeight);
+                height -= position - (this.Wallboard.Orientation == WallBoardOrientation.Vertical ? bounds.CenterX : bounds.MinY);
             if (this.Wallboard.Orientation == WallBoardOrientation.Vertical)
             {
                 // The 100000 margins make each strip extend past the wall so it clips against the
