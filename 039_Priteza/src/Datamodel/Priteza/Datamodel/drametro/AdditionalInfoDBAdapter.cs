@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Concurrent;
 using System.Collections.Generic;
 using System.Data.OleDb;
 using System.IO;
@@ -19,7 +20,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 
 
 
-        private static IAdditionalInfoDB m_mdbAdapter;
+        private static readonly ConcurrentDictionary<string, IAdditionalInfoDB> m_mdbAdapters = new ConcurrentDictionary<string, IAdditionalInfoDB>();
 
         public static IAdditionalInfoDB GetMDBAdapter(IDrametroDB infoDB)
         {
@@ -28,17 +29,21 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
             if (infoDB.DrametroAdditionalInfoType == DrametroAdditionalInfoTypes.Mdb)
                 return null;
 
-            // One adapter is cached for the whole process. The first database that has an existing
-            // info file decides it, and later calls with another infoDB get that same instance.
-            if (m_mdbAdapter == null)
+            // One adapter is cached per info file, so each database gets the adapter of its own
+            // info file.
+            string fileName = infoDB.DbManager.RootDir + DrametroDBName.GetInfoName(infoDB.ShortName);
+            IAdditionalInfoDB adapter;
+            if (!m_mdbAdapters.TryGetValue(fileName, out adapter))
             {
-                string fileName = infoDB.DbManager.RootDir + DrametroDBName.GetInfoName(infoDB.ShortName);
                 // When the info file is absent nothing is cached, so every call checks the file
                 // again and returns null until the file appears.
                 if (File.Exists(fileName))
-                    m_mdbAdapter = new AdditionalInfoDBAdapter(new BaseDB(fileName, false));
+                {
+                    adapter = new AdditionalInfoDBAdapter(new BaseDB(fileName, false));
+                    m_mdbAdapters[fileName] = adapter;
+                }
             }
-            return m_mdbAdapter;
+            return adapter;
         }
 
         #endregion
