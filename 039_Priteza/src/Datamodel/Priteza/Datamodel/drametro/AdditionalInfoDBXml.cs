@@ -789,11 +789,11 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 
 
         /// <summary>
-        /// The material cache is not cleared here, so a cached lookup can still return the removed
-        /// template.
+        /// The material cache is cleared first, so the next read reloads it from the file.
         /// </summary>
         public void RemoveMaterialTemplate(string material)
         {
+            m_materialNameMapTemplates = null;
             try
             {
                 Database.LoadDocument();
@@ -835,6 +835,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         /// </summary>
         public void RemoveObjectMaterialTemplate(string objectID, string material)
         {
+            m_objectMaterialNameMapTemplates = null;
             try
             {
                 Database.LoadDocument();
