@@ -112,6 +112,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         public void SetAsAllowDoubleSideObject(string saniObjectId, bool isAllow)
         {
             var path = Path.Combine(m_rootDir, m_shortName, DoubleSideFileName);
+            if (m_isLoadedListOfDoubleSideObjectIDs == false)
+            {
+                LoadListOfDoubleSideObjectIDs();
+            }
 
             if (isAllow)
             {
@@ -233,6 +237,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         /// </summary>
         public void SetAsNormalsRebuildObject(string objectId, double? smoothingParameter, bool isNormalRebuild)
         {
+            if (m_isLoadedListOfObjectIDsThatNeedRebuildNormals == false)
+            {
+                LoadListOfObjectIDsThatNeedRebuildNormals();
+            }
             var path = Path.Combine(m_rootDir, m_shortName, NormalsRebuildFileName);
             if (!File.Exists(path))
             {
@@ -270,8 +278,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
                     m_objectIDsThatNeedRebuildNormals[objectId] = smoothingParameter;
                 }
 
-                // The rebuild list is not lazily loaded here. If nothing was queried first, the
-                // dictionary holds only this session's entries and the rewrite drops earlier ones.
+                // The rebuild list is loaded above, so the rewrite keeps earlier entries.
                 File.WriteAllLines(path, m_objectIDsThatNeedRebuildNormals.Keys);
 
                 var linesToWrite = new List<string>();
@@ -361,6 +368,10 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         /// </summary>
         public void SetAsNormalsFlipObject(string saniObjectId, bool isNormalFlip)
         {
+            if (m_isLoadedListOfObjectIDsThatNeedToFlipNormalsAndFaces == false)
+            {
+                LoadListofObjectIDsThatNeedToFlipNormalsAndFaces();
+            }
             var path = Path.Combine(m_rootDir, m_shortName, NormalsFlipFileName);
             if (!File.Exists(path))
             {
