@@ -353,6 +353,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro.Geo
         /// </summary>
         private static Point3D ApplyStretch(global::Priteza.Datamodel.Drametro.BuildData data, global::Priteza.Datamodel.drametro.Geo.GeoVariation currGeoVariation, Point3D targetPoint3D, GeometryTransformationVariationItem variationItem)
         {
+            if (variationItem == null) return targetPoint3D;
             uint? selectedValue = data.DrametroObject.GetGeometryTransformationCustomWert(variationItem.VariationProperty?.GetGeometryTransformationVariation());
 
             if (selectedValue == null) return targetPoint3D;
