@@ -253,10 +253,16 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 			try
 			{
 				// This will block until items are available or the collection is marked for completion
-				foreach (string message in _logQueue.GetConsumingEnumerable(_cancellationTokenSource.Token))
+				BlockingCollection<string> queue;
+				do
 				{
-					WriteToFile(message);
+					queue = Volatile.Read(ref _logQueue);
+					foreach (string message in queue.GetConsumingEnumerable(_cancellationTokenSource.Token))
+					{
+						WriteToFile(message);
+					}
 				}
+				while (queue != Volatile.Read(ref _logQueue));
 			}
 			catch (OperationCanceledException)
 			{
@@ -312,7 +318,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 					retryCount++;
 					Thread.Sleep(delay);
 				}
-				catch (Exception ex) when (retryCount >= maxRetries - 1)
+				catch (Exception ex)
 				{
 					// If we couldn't write after all retries, write to console as a last resort
 					if (_consoleOutput)
