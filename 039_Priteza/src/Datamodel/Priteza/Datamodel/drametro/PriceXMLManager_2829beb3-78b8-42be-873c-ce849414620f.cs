@@ -121,7 +121,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
 
         /// <summary>
         /// An unknown order number is ignored silently. If the order number appears more than once,
-        /// SingleOrDefault throws.
+        /// the first one is updated, matching the one that ReadPrices returns.
         /// </summary>
         public void UpdatePriceByOrderNumber(string orderNumber, double price, bool saveFile)
         {
@@ -131,7 +131,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
             }
 
             var xElement = m_xmlDocument.Descendants(Object)
-                .SingleOrDefault(x => x.Element(OrderNumber)?.Value == orderNumber)
+                .FirstOrDefault(x => x.Element(OrderNumber)?.Value == orderNumber)
                 ?.Element(Price);
 
             if (xElement == null)
@@ -148,17 +148,21 @@ namespace Priteza.Datamodel.Priteza.Datamodel.drametro
         }
 
         /// <summary>
-        /// The order number is not checked for duplicates, so inserting an existing number makes
-        /// later updates throw.
+        /// The order number is not checked for duplicates; for an existing number, later updates
+        /// and reads use the first one.
         /// </summary>
         public void InsertPrice(string orderNumber, double price, bool saveFile)
         {
             if (!FileExist())
             {
-                // A new document is created only when no file exists. If the file exists but
-                // LoadDocument was never called, m_xmlDocument is null and the Add below throws.
+                // A new document is created only when no file exists. If the file exists, it is
+                // loaded first; if it cannot be loaded, nothing is inserted.
                 CreateXmlFile();
                 m_isLoaded = true;
+            }
+            else if (!LoadDocument())
+            {
+                return;
             }
 
             var xElement = new XElement(Object);
