@@ -281,7 +281,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.CSG
             {
                 MaterialObejct3D materialObejct3D = (polygon.shared as MaterialObejct3D);
                 // Matches the tag string that cube() puts on its polygons.
-                if ((polygon.shared != null) && (polygon.shared.ToString() == "cub"))
+                if ((polygon.shared == null) || (polygon.shared.ToString() == "cub"))
                 {
                     materialObejct3D = m_cub;
                 }
