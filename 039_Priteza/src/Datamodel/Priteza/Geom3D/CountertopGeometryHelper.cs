@@ -1665,8 +1665,8 @@ namespace Priteza.Datamodel.Priteza.Geom3D
                 face.TopFaceBevel = aperFBevel;
             }
 
-            GeneralPath profileShape = PositionProfilePathForBevel(aperFBevel.ProfileShape, bevelOrientation,
-                bevelPosition);
+            // CreateBeveledCornersGeometry positions the profile itself, so it is passed unpositioned.
+            GeneralPath profileShape = aperFBevel.ProfileShape.Clone();
 
             IndexedFaceSet tmpRes = CreateBeveledCornersGeometry(faceCollection, profileShape, workingPlane, corners, bevelOrientation, bevelPosition);
                 
