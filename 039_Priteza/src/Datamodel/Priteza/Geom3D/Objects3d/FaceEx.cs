@@ -23,7 +23,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d {
       hasCoordinateIndexes = coordinateIndexes != null;
       if (!hasCoordinates || !hasCoordinateIndexes) return;
 
-      if (hasNormals) {
+      if (hasNormals && normalPerVertex) {
         AssignCoordinates(
           coordinates, 
           coordinateIndexes,
@@ -32,6 +32,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d {
           ccw);
       } else {
         AssignCoordinates(coordinates, coordinateIndexes, ccw);
+        if (hasNormals && hasCoordinates) AssignNormals(normals, normalIndexes ?? coordinateIndexes, normalPerVertex, ccw);
       }
 
       // Texture coordinates are filled into the faces built above, so they must come after the
