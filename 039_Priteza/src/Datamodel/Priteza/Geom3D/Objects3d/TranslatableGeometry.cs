@@ -41,9 +41,6 @@ namespace Priteza.Datamodel.Priteza.Geom3D.Objects3d {
       var aperture = Parent as Aperture;
       var m = MatrixTools.CalculateApertureMatrix(aperture);
       double p = CurrentShift;
-      // A shift of zero is treated as a full shift of 1, so an unshifted part is still drawn at
-      // its full offset.
-      if (p == 0) p = 1;
       // The shift vector is rotated into the aperture's frame before scaling. For example,
       // CurrentShift 0.5 moves the part half of ShiftVector.
       var shift = m.Transform(ShiftVector)*p;
