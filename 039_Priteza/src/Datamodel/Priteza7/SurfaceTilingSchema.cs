@@ -105,8 +105,7 @@ namespace Priteza.Datamodel.Priteza7
                 Geom2D.Point2D point3 = surface.Project(p3);
 
                 AffineTransform at = GetTransform(point1, point2, point3, uvCoordinates);
-                // A null transform skips the record, and then its points are not scaled back and
-                // stay multiplied by 10.
+                // A null transform skips the record; its points are still scaled back below.
                 if (at != null)
                 {
                     gp = new global::Priteza.Geom2D.Shapes.GeneralPath();
@@ -131,18 +130,17 @@ namespace Priteza.Datamodel.Priteza7
                     }
 
                     region.TileRegions.Add(tReg);
+                }
 
-                    // Restores the stored points to their imported scale; for example 12.5 became
-                    // 125 above and is 12.5 again here.
-                    for (int i = 0; i < oldPoints.Count; i++)
-                    {
-                        P3D p = (P3D)oldPoints[i];
-                        p.X /= 10;
-                        p.Y /= 10;
-                        p.Z /= 10;
-                        oldPoints[i] = p;
-                    }
-
+                // Restores the stored points to their imported scale; for example 12.5 became
+                // 125 above and is 12.5 again here.
+                for (int i = 0; i < oldPoints.Count; i++)
+                {
+                    P3D p = (P3D)oldPoints[i];
+                    p.X /= 10;
+                    p.Y /= 10;
+                    p.Z /= 10;
+                    oldPoints[i] = p;
                 }
             }
         }
@@ -167,9 +165,11 @@ namespace Priteza.Datamodel.Priteza7
             k = p3.Y;
             l = ((pointf)uvCoords[2]).X;
             m = ((pointf)uvCoords[2]).Y;
-            // Twice the signed area of the triangle p1 p2 p3; collinear points give zero and the
-            // coefficients become infinite or NaN.
+            // Twice the signed area of the triangle p1 p2 p3; collinear points give zero and no
+            // transform exists.
             double det = e * b - e * k + a * k - a * f + j * f - j * b;
+            if (det == 0.0)
+                return null;
             double mm01 = (-e * l + e * c + a * l - a * g + j * g - j * c) / det;
             double mm11 = (-e * m + e * d + a * m - a * h + j * h - j * d) / det;
             double mm00 = (b * g - k * g + k * c + f * l - f * c - b * l) / det;
