@@ -38,7 +38,7 @@ namespace Priteza.Datamodel.Regions
                 // A fill section becomes FillRegion, and if several qualify the last one wins. All
                 // other sections are cosmetic.
                 if (section.ThicknessTypeHorizontal == WBSectionHeightType.Fill ||
-                    section.ThicknessTypeHorizontal == WBSectionHeightType.Fill)
+                    section.ThicknessTypeVertical == WBSectionHeightType.Fill)
                     FillRegion = sectionRegion;
                 else
                     CosmeticRegions.Add(sectionRegion);
