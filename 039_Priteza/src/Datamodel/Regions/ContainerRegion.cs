@@ -240,10 +240,11 @@ namespace Priteza.Datamodel.Regions
         public override void Transform(AffineTransform matrix)
         {
             // Children are moved first and this region last. CalculateChildrenArea then clips the
-            // children against the moved container area.
+            // children against the moved container area. A nested container moves its own
+            // children, so only regions whose parent is this one are moved here.
             foreach (Region region in this.RegionsInHiererhy)
             {
-                if(region == this)
+                if(region == this || region.ParentRegion != this)
                     continue;
                 region.Transform(matrix);
             }
