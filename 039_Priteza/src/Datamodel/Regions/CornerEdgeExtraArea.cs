@@ -123,7 +123,7 @@ namespace Priteza.Datamodel.Regions
 
         #region Serialization
         /// <summary>
-        /// The normals are not stored, so after loading or deep cloning they are NaN again and
+        /// The normals are not stored, so after loading they are NaN again and
         /// IsValid returns false.
         /// </summary>
         protected CornerEdgeExtraArea(SerializationInfo info, StreamingContext context)
@@ -159,6 +159,8 @@ namespace Priteza.Datamodel.Regions
             this.m_p = srcObj.m_p;
             this.m_v0 = srcObj.m_v0;
             this.m_v1 = srcObj.m_v1;
+            this.m_n0 = srcObj.m_n0;
+            this.m_n1 = srcObj.m_n1;
         }
         #endregion
     }
