@@ -112,13 +112,17 @@ namespace Priteza.Datamodel.Regions
                 case FloorBoardTypes.AusglDiagonal:
                     // These types build no border band. The border is disabled while the fries are
                     // built and then restored, so its Enabled setting survives. When no border
-                    // section exists, nothing is built here.
+                    // section exists, the fries are built directly.
                     if (this.m_secBorder != null)
                     {
                         bool isEnabled = this.m_secBorder.Enabled;
                         this.m_secBorder.Enabled = false;
                         this.CreateAusgFries();
                         this.m_secBorder.Enabled = isEnabled;
+                    }
+                    else
+                    {
+                        this.CreateAusgFries();
                     }
                     break;
                 case FloorBoardTypes.AusglBorderFries:
@@ -236,7 +240,7 @@ namespace Priteza.Datamodel.Regions
                         return;
                     }
 
-                    IEnumerable<ComplexBorder> bordersInfo = this.CalculateBorderParameters(tmpArea, this.m_secBorder.TilingSchema, this.m_secBorder.CornerTilingSchema, jointBor, this.IsInverted);
+                    IEnumerable<ComplexBorder> bordersInfo = this.CalculateBorderParameters(tmpArea, this.m_secBorder.TilingSchema, this.m_secBorder.CornerTilingSchema ?? this.m_secBorder.TilingSchema, jointBor, this.IsInverted);
                     CornerTypes cornerTypes = this.m_secBorder.IsOrtCorner && this.m_secBorder.IsCornerPresent ? CornerTypes.Ort : CornerTypes.Non;
 
                     var allBordersArea = new Area();
@@ -254,12 +258,12 @@ namespace Priteza.Datamodel.Regions
 
                 var friesRegion = new TiledRegion(this.m_secFries.TilingSchema, jointFr) { TileGridAngle = this.m_secFries.TileGridAngle };
 
-                // The fries field is what remains after removing the last border region built in
+                // The fries field is what remains after removing all border regions built in
                 // the loop.
                 Area fieldArea = this.FullArea.Clone();
                 if (borRegion != null)
                 {
-                    fieldArea.Subtract(borRegion.FullArea);
+                    fieldArea.Subtract(this.m_secBorder.SectionRegion.FullArea);
                 }
 
                 friesRegion.FullArea = fieldArea;
