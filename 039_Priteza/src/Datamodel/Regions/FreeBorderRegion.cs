@@ -616,7 +616,7 @@ namespace Priteza.Datamodel.Regions
                         // Older data stored only the outline. Open borders keep a path under
                         // m_chiefAreaPath, and closed ones keep an area that is turned into a
                         // path.
-                        path = (GeneralPath)info.GetValue("m_chiefAreaPath", typeof(Area));
+                        path = (GeneralPath)info.GetValue("m_chiefAreaPath", typeof(GeneralPath));
                     }
                     else
                     {
