@@ -411,7 +411,7 @@ namespace Priteza.Datamodel.Regions
 			if (regionToProcess == FillRegion)
 				regionArea = Area?.Clone(); // keep areavariable intact!
 			else
-				regionArea = regionToProcess.FullArea.Clone();
+				regionArea = regionToProcess.FullArea?.Clone();
 
 			if (regionArea == null)
 				return;
