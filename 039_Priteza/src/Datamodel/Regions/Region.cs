@@ -382,7 +382,11 @@ namespace Priteza.Datamodel.Regions
 		public virtual void Transform(AffineTransform matrix)
 		{
 			if (FullArea != null)
+			{
+				Area oldArea = FullArea.Clone();
 				FullArea.Transform(matrix);
+				OnSetFullArea(oldArea, FullArea);
+			}
 			else
 				this.Area.Transform(matrix);
 		}
