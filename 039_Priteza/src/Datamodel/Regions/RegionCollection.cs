@@ -83,7 +83,7 @@ namespace Priteza.Datamodel.Regions
 
         /// <summary>
         /// A replacement is linked only when it has no parent yet; then the old item is detached
-        /// first. Otherwise both links stay as they are.
+        /// first if this container is its parent. Otherwise both links stay as they are.
         /// </summary>
         protected override void OnSet(int index, Region oldValue, Region newValue)
         {
@@ -92,7 +92,10 @@ namespace Priteza.Datamodel.Regions
                 Region region = (Region)newValue;
                 if (region.ParentRegion == null)
                 {
-                    oldValue.RemoveParentRegion();
+                    if (oldValue.ParentRegion == m_containerRegion)
+                    {
+                        oldValue.RemoveParentRegion();
+                    }
                     region.SetParentRegion(m_containerRegion);
                 }
             }
