@@ -230,15 +230,17 @@ namespace Priteza.Datamodel.Regions
 				TiledRegion topNewRegion = (TiledRegion)topFilledRegion.FillRegion;
 				TiledRegion bottomNewRegion = (TiledRegion)bottomFilledRegion.FillRegion;
 
-				// Both halves receive the same clone instance of each decoration tile, so the two
-				// maps share tile objects.
+				// Each half receives its own clone of each decoration tile, so the two
+				// maps do not share tile objects.
 				foreach (DecorationTile tile in srcRegion.DecorationMap)
 				{
 					DecorationTile clone = tile.Clone();
 					clone.DecoTile = tile.DecoTile.Clone();
+					DecorationTile bottomClone = tile.Clone();
+					bottomClone.DecoTile = tile.DecoTile.Clone();
 
 					topNewRegion.DecorationMap.Add(clone);
-					bottomNewRegion.DecorationMap.Add(clone);
+					bottomNewRegion.DecorationMap.Add(bottomClone);
 				}
 			}
 
