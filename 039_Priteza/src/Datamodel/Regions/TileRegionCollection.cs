@@ -32,11 +32,12 @@ namespace Priteza.Datamodel.Regions
 
 		public new void AddRange(IEnumerable<TileRegion> tileRegions)
 		{
-			foreach (var tr in tileRegions)
+			var regions = new List<TileRegion>(tileRegions);
+			foreach (var tr in regions)
 			{
 				tr.TiledRegion = this.m_tiledRegion;
 			}
-			base.AddRange(tileRegions);
+			base.AddRange(regions);
 		}
 
 		public new void Clear()
