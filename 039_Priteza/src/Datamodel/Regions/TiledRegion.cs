@@ -512,7 +512,7 @@ namespace Priteza.Datamodel.Regions
 					return baseThickness + tr.Tile.Thickness;
 				}
 			}
-			return baseThickness + this.TilingSchema.MainTile.Thickness;
+			return baseThickness + (this.TilingSchema == null ? 0 : this.TilingSchema.MainTile.Thickness);
 		}
 
 		/// <summary>
@@ -534,7 +534,7 @@ namespace Priteza.Datamodel.Regions
 			}
 			result.m_grid = new TiledRegionGrid(result);
 			result.m_jointSettings = this.JointSettings.Clone();
-			result.m_tilingSchema = this.TilingSchema.Clone();
+			result.m_tilingSchema = this.TilingSchema == null ? null : this.TilingSchema.Clone();
 			return result;
 		}
 
@@ -681,7 +681,7 @@ namespace Priteza.Datamodel.Regions
 			this.m_jointSettings = srcObj.m_jointSettings.Clone();
 			this.m_startingPoint = srcObj.m_startingPoint;
 			this.m_tileGridAngle = srcObj.m_tileGridAngle;
-			this.m_tilingSchema = srcObj.m_tilingSchema.Clone();
+			this.m_tilingSchema = srcObj.m_tilingSchema == null ? null : srcObj.m_tilingSchema.Clone();
 		}
 	}
 }
