@@ -58,8 +58,6 @@ namespace Priteza.Datamodel.Regions
             // rebuilds them and writes their settings back into the board.
             if (ParentRegion != null)
             {
-                CosmeticRegions.Clear();
-                FillRegion = null;
                 CreateRegions();
                 EnsureBoardSynchronized();
             }
