@@ -224,7 +224,8 @@ namespace Priteza.Datamodel.Sani
 
             // The clone receives its own copy of the cached geometry, so later builds on either
             // object do not affect the other.
-            clone.SetGeometry(this.CachedGeometry.Clone());
+            if (this.CachedGeometry != null)
+                clone.SetGeometry(this.CachedGeometry.Clone());
             return clone;
         }
 
