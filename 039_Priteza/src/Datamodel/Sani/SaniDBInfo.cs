@@ -258,6 +258,7 @@ namespace Priteza.Datamodel.Sani
 		protected SaniDBInfo(SaniDBInfo s, IDictionary<DeepCloneable, DeepCloneable> mapDict) {
 			m_brandID = s.m_brandID;
 			m_brandName = s.m_brandName;
+			m_nativeBrandName = s.m_nativeBrandName;
 			m_readOnly = s.m_readOnly;
 			// Version is a reference type, so it is cloned to keep the copy from sharing it with
 			// the source.
