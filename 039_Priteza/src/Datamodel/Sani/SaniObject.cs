@@ -623,7 +623,9 @@ namespace Priteza.Datamodel.Sani
 			this.m_objectID = s.m_objectID;
 			this.m_objectTypeID = s.m_objectTypeID;
 			this.m_orderNumber = s.m_orderNumber;
-			SetEAN(s.m_cachedEAN);
+			this.m_cachedEAN = s.m_cachedEAN;
+			this.m_eanIsInit = s.m_eanIsInit;
+			this.DrametroObjectID = s.DrametroObjectID;
 			this.PriceUnit = s.PriceUnit;
 			this.QuantityAvailable = s.QuantityAvailable;
 			if (s.m_selectedVariationIDs != null)
