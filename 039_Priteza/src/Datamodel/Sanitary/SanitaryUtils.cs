@@ -432,9 +432,9 @@ namespace Priteza.Datamodel.Sanitary
       double area1 = intersection1.CalculateArea();
       double area2 = intersection2.CalculateArea();
       bool done = false;
-      // This loop ends only once a cut's area shrinks by more than 2000 relative to the previous
-      // cut, so it relies on the object narrowing with depth. An area that keeps growing or holds
-      // steady never stops it.
+      // This loop ends once a cut's area shrinks by more than 2000 relative to the previous cut or
+      // the cut comes out empty, so it relies on the object narrowing with depth. A non-zero area
+      // that keeps growing or holds steady never stops it.
       while (!done)
       {
         area2 = area1;
@@ -443,7 +443,7 @@ namespace Priteza.Datamodel.Sanitary
         area1 = intersection1.CalculateArea();
         done = area1 <= area2;
         if (done)
-          done = Math.Abs(area1 - area2) > 2000.0;
+          done = Math.Abs(area1 - area2) > 2000.0 || area1 <= 0.0;
       }
       plane.Shift(sgn * 3);
       intersection1 = SanitaryUtils.GetIntersection(plane, transformedObj3d);
@@ -655,9 +655,9 @@ namespace Priteza.Datamodel.Sanitary
                       }
                     }
                     prevIndex = current;
-                    // The walk always steps forward, even when backwards was chosen, and it stops
-                    // only on reaching the end index. The floor list is treated as a closed ring.
-                    current = current != segments.Count - 1 ? current + 1 : 0;
+                    // The walk steps in the chosen direction and stops only on reaching the end
+                    // index. The floor list is treated as a closed ring.
+                    current = backwards ? (current != 0 ? current - 1 : segments.Count - 1) : (current != segments.Count - 1 ? current + 1 : 0);
                   }
                   if (current == endCross.Item1 && crossedLines.ContainsKey(current))
                   {
