@@ -65,12 +65,12 @@ namespace Priteza.Datamodel.Tiles
 		}
 
         public int IndexOfBrand(Brand value) {
-           for(int i =0; i < Count; i++) {
-                Brand tempBrand = this[(uint)i];
+           foreach(DictionaryEntry o in InnerHashtable) {
+                Brand tempBrand = (Brand)o.Value;
                 if( tempBrand == null) { continue; }
 
                 if( tempBrand.BrandID == value.BrandID) {
-                    return i; 
+                    return (int)(uint)o.Key; 
                 } 
            }
            return -1;
