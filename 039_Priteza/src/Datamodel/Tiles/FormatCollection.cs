@@ -17,8 +17,8 @@ namespace Priteza.Datamodel.Tiles
 		}
 		public Format this[int index]
 		{
-			get { return (Format)this.InnerHashtable[index]; }
-            set { this.InnerHashtable[index] = value; }
+			get { return (Format)this.InnerHashtable[(uint)index]; }
+            set { this.InnerHashtable[(uint)index] = value; }
 		}
 
 		public void Add(Format resource)
