@@ -219,6 +219,7 @@ namespace Priteza.Datamodel.Tiles
         /// </summary>
         public void Add (Point2D point)
         {
+            m_numberCoord = Coords.Count;
             Coords.Add (point);
             CoordIndex.Add (m_numberCoord);
             m_numberCoord++;
@@ -260,9 +261,9 @@ namespace Priteza.Datamodel.Tiles
 
                 for (int i = 0; i < CoordIndex.Count; ++i)
                 {
-                    if (CoordIndex[i] == index)
+                    if (CoordIndex[i] >= index)
                     {
-                        CoordIndex.RemoveAt(i);
+                        if (CoordIndex[i] == index) CoordIndex.RemoveAt(i);
 
                         for (int j = i; j < CoordIndex.Count; ++j)
                         {
