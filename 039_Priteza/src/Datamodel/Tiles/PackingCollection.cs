@@ -19,15 +19,14 @@ namespace Priteza.Datamodel.Tiles
         }
 
         /// <summary>
-        /// The lookup key is boxed as int while the stored keys are uint, so they never match. The
-        /// getter returns null and the setter adds a separate entry.
+        /// The lookup key is converted to uint so that it matches the stored keys.
         /// </summary>
         public Packing this [int index] {
             get {
-                return this.InnerHashtable[index] as Packing;
+                return this.InnerHashtable[(uint)index] as Packing;
             }
             set {
-                this.InnerHashtable[index] = value;
+                this.InnerHashtable[(uint)index] = value;
             }
         }
 
