@@ -1,3 +1,4 @@
+using System;
 using System.Runtime.Serialization;
 
 namespace Priteza.Datamodel.Tiles
@@ -5,6 +6,7 @@ namespace Priteza.Datamodel.Tiles
     /// <summary>
     /// Immutable palette entry pairing a palette ID with an RGB value packed into an int.
     /// </summary>
+    [Serializable]
     public class PaletteColor : ISerializable
     {
         private readonly uint m_paletteColorId;
@@ -14,6 +16,12 @@ namespace Priteza.Datamodel.Tiles
         {
             m_paletteColorId = paletteColorId;
             m_colorRgb = colorRGB;
+        }
+
+        protected PaletteColor(SerializationInfo info, StreamingContext context)
+        {
+            m_paletteColorId = info.GetUInt32("m_paletteColorId");
+            m_colorRgb = info.GetInt32("m_colorRgb");
         }
 
         public uint PaletteColorID
@@ -33,8 +41,7 @@ namespace Priteza.Datamodel.Tiles
         }
 
         /// <summary>
-        /// Writes both fields, but the class has no serialization constructor and no Serializable
-        /// attribute.
+        /// Writes both fields.
         /// </summary>
         public virtual void GetObjectData(SerializationInfo info, StreamingContext context)
         {
