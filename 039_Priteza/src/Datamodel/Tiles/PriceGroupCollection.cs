@@ -17,18 +17,18 @@ namespace Priteza.Datamodel.Tiles
 		}
 
 		/// <summary>
-		/// The int is used as a hashtable key, not a position, and boxed int never matches a boxed
-		/// uint ID, so lookups by PriceGroupID through this indexer find nothing.
+		/// The int is used as a hashtable key, not a position, and is converted to uint so that
+		/// it matches the PriceGroupID keys.
 		/// </summary>
 		public PriceGroup this[int index]
 		{
 			get
 			{
-				return InnerHashtable[index] as PriceGroup;
+				return InnerHashtable[(uint)index] as PriceGroup;
 			}
 			set
 			{
-				InnerHashtable[index] = value;
+				InnerHashtable[(uint)index] = value;
 			}
 		}
 
