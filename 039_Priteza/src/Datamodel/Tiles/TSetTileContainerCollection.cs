@@ -51,7 +51,7 @@ namespace Priteza.Datamodel.Tiles
         {
             // Duplicates are detected by TileID and silently dropped. A container whose Tile is
             // null is never treated as a duplicate, so any number of them can be added.
-            if (Tiles.Any(tile => resource.Tile != null && tile.TileID == resource.Tile.TileID))
+            if (Tiles.Any(tile => resource.Tile != null && tile != null && tile.TileID == resource.Tile.TileID))
             {
                 return;
             }
