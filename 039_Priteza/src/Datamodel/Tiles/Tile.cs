@@ -1328,11 +1328,10 @@ namespace Priteza.Datamodel.Tiles
                 var tmp = enumerator.Current;
                 // Optional entries are found by scanning the enumerator, because
                 // SerializationInfo.GetValue throws SerializationException when a key is absent.
-                if (tmp.Name == "m_ConnectionLayerThickness")
+                if (tmp.Name == "m_outerJoint" || tmp.Name == "m_ConnectionLayerThickness")
                 {
-                    // The stored key is "m_ConnectionLayerThickness" while GetObjectData writes
-                    // "m_outerJoint", so a tile written by this class loads with OuterJoint left
-                    // at its initializer value, -1.
+                    // GetObjectData writes "m_outerJoint"; the older "m_ConnectionLayerThickness"
+                    // key is still accepted for previously stored tiles.
                     m_outerJoint = (float)tmp.Value;
                 }
                 else if (tmp.Name == "m_info" && tmp.Value is Info)
