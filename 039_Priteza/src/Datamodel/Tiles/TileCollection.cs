@@ -566,8 +566,8 @@ namespace Priteza.Datamodel.Tiles
 			TileCollection subset = new TileCollection();
 			foreach (Tile tile in this)
 			{
-				// Unlike the other filters, this does not check for a null UsageArea on the tile.
-				if (tile.UsageArea.UsageAreaID == usageArea.UsageAreaID)
+				// Like the other filters, this skips tiles that have no UsageArea.
+				if (tile.UsageArea != null && tile.UsageArea.UsageAreaID == usageArea.UsageAreaID)
 					subset.Add(tile);
 			}
 
@@ -674,8 +674,8 @@ namespace Priteza.Datamodel.Tiles
 			TileCollection subset = new TileCollection();
 			foreach (Tile tile in this)
 			{
-				// Also reads TileType without a null check, so every tile needs a type here.
-				if (tile.TileType.TyleTypeID == tileType.TyleTypeID)
+				// Tiles that have no TileType are skipped.
+				if (tile.TileType != null && tile.TileType.TyleTypeID == tileType.TyleTypeID)
 					subset.Add(tile);
 			}
 
@@ -715,7 +715,7 @@ namespace Priteza.Datamodel.Tiles
 			TileCollection subset = new TileCollection();
 			foreach (Tile tile in this)
 			{
-                if (tile.Brand.BrandID == brand.BrandID)
+                if (tile.Brand != null && tile.Brand.BrandID == brand.BrandID)
 					subset.Add(tile);
 			}
 
@@ -748,7 +748,7 @@ namespace Priteza.Datamodel.Tiles
 			TileCollection subset = new TileCollection();
 			foreach (Tile tile in this)
 			{
-				if (tile.Series.SeriesGroup != null && tile.Series.SeriesGroup.SeriesGroupID == seriesGroup.SeriesGroupID)
+				if (tile.Series != null && tile.Series.SeriesGroup != null && tile.Series.SeriesGroup.SeriesGroupID == seriesGroup.SeriesGroupID)
 					subset.Add(tile);
 			}
 
@@ -793,7 +793,7 @@ namespace Priteza.Datamodel.Tiles
 		{
 			TileCollection subset = new TileCollection();
 			foreach (Tile tile in this)
-               if (types.ContainsID(tile.TileType.TyleTypeID))
+               if (tile.TileType != null && types.ContainsID(tile.TileType.TyleTypeID))
 				  subset.Add(tile);
 
 			return subset;
