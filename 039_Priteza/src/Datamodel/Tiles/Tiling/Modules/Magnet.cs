@@ -65,9 +65,9 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
 		{
 			Element = (ModuleElement)info.GetValue("m_element", typeof(ModuleElement));
 			Identifier = info.GetInt32("m_identifier");
-            // Deserializing resets the shared counter to this magnet's identifier; the stored
+            // Deserializing raises the shared counter to at least this magnet's identifier; the stored
             // "m_internalIdentifier" value is never read back.
-            m_internalIdentifier = info.GetInt32("m_identifier");
+            m_internalIdentifier = Math.Max(m_internalIdentifier, info.GetInt32("m_identifier"));
 			RatioX = info.GetSingle("m_ratioX");
 			RatioY = info.GetSingle("m_ratioY");
 		}
