@@ -469,6 +469,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
             m_transformedSize = s.m_transformedSize;
             Orientation = s.Orientation;
             InitDBSize = s.InitDBSize;
+            InitDBJointSize = s.InitDBJointSize;
             TileID = s.TileID;
 
             ChildMagnets = new MagnetCollection();
@@ -548,7 +549,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
         /// </summary>
         public void AddRangeSilent(ShapedElement[] elements)
         {
-            this.AddRange(elements);
+            base.AddRange(elements);
         }
         
         new public int Add(ModuleElement value)
@@ -563,8 +564,8 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
         public int AddRectangularElement(Tile tile, SizeF size, double jointSize, int angle)
         {
             ModuleElement element = new RectangularElement(tile, size, jointSize, angle);
-            // Add already raises AddElement, so this raises it a second time for the same element.
-            Add(element);
+            // Added through the base list, so AddElement is raised once, below.
+            base.Add(element);
             int index = IndexOf(element);
             OnAddElement(element);
             return index;
@@ -573,7 +574,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
         public int AddShapedElement(Tile tile, SizeF size, double jointSize, int angle, Point2D position)
         {
             ModuleElement element = new ShapedElement( tile, size, jointSize, angle, position );
-            Add(element);
+            base.Add(element);
             int index = IndexOf(element);
             OnAddElement(element);
             return index;
