@@ -82,8 +82,8 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
         /// <inheritdoc/>
         public override Shape GetOutline()
         {
-            // The outline is cached apart from the shape, and InvalidateShape never clears it, so
-            // it keeps the size from its first call.
+            // The outline is cached apart from the shape, and InvalidateShape clears it together
+            // with the shape.
             if (m_outline != null)
             {
                 return m_outline;
@@ -105,6 +105,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
         public override void InvalidateShape()
         {
             m_cachedShape = null;
+            m_outline = null;
         }
 
         #region Serialization
