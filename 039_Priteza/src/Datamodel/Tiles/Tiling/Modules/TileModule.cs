@@ -848,8 +848,8 @@ namespace Priteza.Datamodel.Tiles.Tiling.Modules
             if (this.AutoVectors != tileModule.AutoVectors) return false;
             if (this.JointSize != tileModule.JointSize) return false;
             if (this.Elements.Count != tileModule.Elements.Count) return false;
-            // Starts at index 1, so the first elements are not compared.
-            for (int i = 1; i < this.Elements.Count; ++i)
+            // Starts at index 0, so every element is compared.
+            for (int i = 0; i < this.Elements.Count; ++i)
             {
                 if (!this.Elements[i].EqualModuleElement(tileModule.Elements[i]))
                     return false;
