@@ -282,7 +282,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Tiles.Tiling.Snapping
         /// </summary>
         private void ExtendLinesToBounds(Area area, IEnumerable<Line2D> snapLines, double minDistance)
         {
-            var boundLines = ShapeTools.CreateLinesFromShape(area, null, double.NaN);
+            var boundLines = ShapeTools.CreateLinesFromShape(area, RegionInViewMatrix, double.NaN);
 
             foreach (var sLine in snapLines)
             {
