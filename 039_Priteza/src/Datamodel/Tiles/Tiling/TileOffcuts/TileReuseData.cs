@@ -99,7 +99,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
                 bool leftBound = usedBounds.X > 0.0;
                 // When the used area is not at x = 0, the strip is placed at 0 as a Right piece.
                 // Otherwise it follows the used width.
-                double right = leftBound ? 0.0 : usedBounds.Width;
+                double right = leftBound ? -m : usedBounds.Width;
 
                 TileOffcutLocationTypes oLoc = loc == TileOffcutLocationTypes.Free ? loc : leftBound ? TileOffcutLocationTypes.Right : TileOffcutLocationTypes.Left;
                 RectangleTileOffcut rightOffcut = new RectangleTileOffcut(new Rectangle2D(right + m, 0, this.TileWidth - usedBounds.Width - m, this.TileHeight), oLoc);
@@ -116,7 +116,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
             if (existsDimY)
             {
                 bool topBound = usedBounds.Y > 0;
-                double top = topBound ? 0 : usedBounds.Height;
+                double top = topBound ? -m : usedBounds.Height;
 
                 TileOffcutLocationTypes oLoc = loc == TileOffcutLocationTypes.Free ? loc : topBound ? TileOffcutLocationTypes.Bottom : TileOffcutLocationTypes.Top;
                 RectangleTileOffcut bottomOffcut = new RectangleTileOffcut(new Rectangle2D(0, top + m, this.TileWidth, this.TileHeight - usedBounds.Height - m), oLoc);
