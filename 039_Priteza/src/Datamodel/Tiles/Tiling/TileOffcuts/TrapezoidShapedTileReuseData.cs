@@ -100,7 +100,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
             }
             else
             {
-                Offcuts.Add(new TrapezoidTileOffcut(new Segment2D(p5, p3), new Segment2D(p6, p4), isTop ? TileOffcutLocationTypes.Top : TileOffcutLocationTypes.Bottom));
+                Offcuts.Add(new TrapezoidTileOffcut(new Segment2D(p5, p3), new Segment2D(p6, p4), isTop ? TileOffcutLocationTypes.Bottom : TileOffcutLocationTypes.Top));
             }
 
             ShapeBounds = new Rectangle2D(0, isTop ? 0 : System.Math.Min(p3.Y, p4.Y), w, System.Math.Max(size1, size2));
@@ -133,7 +133,7 @@ namespace Priteza.Datamodel.Tiles.Tiling.TileOffcuts
             }
             else
             {
-                Offcuts.Add(new TrapezoidTileOffcut(new Segment2D(p5, p3), new Segment2D(p6, p4), isLeft ? TileOffcutLocationTypes.Left : TileOffcutLocationTypes.Right));
+                Offcuts.Add(new TrapezoidTileOffcut(new Segment2D(p5, p3), new Segment2D(p6, p4), isLeft ? TileOffcutLocationTypes.Right : TileOffcutLocationTypes.Left));
             }
 
 
