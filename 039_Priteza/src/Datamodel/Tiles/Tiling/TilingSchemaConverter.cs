@@ -21,7 +21,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
 
 		private static int m_magnetCounter = 1;
 		/// <summary>
-		/// Holds the caller's tile list during a conversion, and Reset clears whatever list is held
+		/// Holds the caller's tile list during a conversion, and Reset drops whatever list is held
 		/// here before it is replaced.
 		/// </summary>
 		private static IList<Tile> m_tiles = new TileCollection();
@@ -59,7 +59,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
 			if (patternSchema.Manager.MainGroup == null)
                 throw new NullReferenceException("MainGroup of FillManager in passed patternSchema can not be null");
 
-			// Reset clears the previous run's list of tiles, which may be the tile list passed in
+			// Reset drops the previous run's list of tiles, which may be the tile list passed in
 			// on the earlier call.
 			Reset();
 
@@ -96,6 +96,10 @@ namespace Priteza.Datamodel.Tiles.Tiling
 			// remove its snap target from the live collection.
 			foreach (PatternElement patternElement in ElementsToProcess.Clone())
 			{
+				if (ConvertedElements.ContainsKey(patternElement))
+				{
+					continue;
+				}
                 ModuleElement element = ConvertPatternElement(patternElement);
                 if (element == null)
                 {
@@ -107,9 +111,8 @@ namespace Priteza.Datamodel.Tiles.Tiling
 				{
 					ElementsToProcess.Remove(patternElement);
 				}
-				// Hashtable.Add throws on a duplicate key, so an element converted both
-				// recursively and in this loop makes the conversion fail with
-				// TilingSchemaConverterException.
+				// Elements already converted recursively are skipped above, so each key is added
+				// once.
 				ConvertedElements.Add(patternElement, element);
 			}
 
@@ -131,14 +134,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
 			// or less.
 			MagnetCounter = 1;
 
-			if( Tiles != null )
-			{
-				Tiles.Clear();
-			}
-			else
-			{
-				Tiles = new TileCollection();
-			}
+			Tiles = new TileCollection();
 		}
 	
 
@@ -164,10 +160,11 @@ namespace Priteza.Datamodel.Tiles.Tiling
 				ModuleElement parent;
 				if(ElementsToProcess.Contains(snapedToElement))
 				{
-					// A parent converted here is not added to ConvertedElements or removed from
-					// the pending list, so the main loop converts it again later as a separate
-					// element.
+					// A parent converted here is removed from the pending list and recorded in
+					// ConvertedElements, so the main loop does not convert it again.
+					ElementsToProcess.Remove(snapedToElement);
 					parent = ConvertPatternElement(snapedToElement);
+					ConvertedElements.Add(snapedToElement, parent);
 				}
 				else
 				{
