@@ -355,8 +355,8 @@ namespace Priteza.Datamodel.Tiles.Tiling
                 // overflow allowed.
                 hashCode = (hashCode * 397) ^ (TilingSchema != null ? TilingSchema.GetHashCode() : 0);
                 hashCode = (hashCode * 397) ^ (JointSettings != null ? JointSettings.GetHashCode() : 0);
-                // This hashes the list reference, not its contents.
-                hashCode = (hashCode * 397) ^ (TileIndices != null ? TileIndices.GetHashCode() : 0);
+                // This hashes the list contents in order.
+                hashCode = (hashCode * 397) ^ (TileIndices != null ? TileIndices.Aggregate(0, (h, i) => (h * 397) ^ i) : 0);
                 hashCode = (hashCode * 397) ^ HorizStartingPoint.GetHashCode();
                 hashCode = (hashCode * 397) ^ VertStartingPoint.GetHashCode();
                 hashCode = (hashCode * 397) ^ TilingAlign.GetHashCode();
@@ -430,8 +430,8 @@ namespace Priteza.Datamodel.Tiles.Tiling
         }
 
         /// <summary>
-        /// The clone shares the same TileIndices list as the original, so clearing or rebuilding it
-        /// in one affects the other.
+        /// The clone gets its own copy of the TileIndices list, so clearing or rebuilding it
+        /// in one does not affect the other.
         /// </summary>
         public override WallTileBoardSection Clone()
         {
@@ -445,7 +445,7 @@ namespace Priteza.Datamodel.Tiles.Tiling
                 AbsoluteHeight = AbsoluteHeight,
                 HeightType = HeightType,
                 HorizStartingPoint = HorizStartingPoint,
-                TileIndices = TileIndices,
+                TileIndices = TileIndices != null ? new List<int>(TileIndices) : null,
                 VertStartingPoint = VertStartingPoint,
                 TilingAlign = TilingAlign
             };
