@@ -129,7 +129,7 @@ namespace Priteza.Datamodel.Tiling.Boards
         /// </summary>
         public FloorBoardTypes GetFloorBoardType()
         {
-            return this.AllSections.Cast<FloorTileBoardSection>()
+            return (this.AllSections ?? new ArrayList()).OfType<FloorTileBoardSection>()
                 .Where(section => section.Type == FBSectionType.Fries)
                 .Select(section => section.FloorBoardType)
                 .FirstOrDefault();
@@ -144,7 +144,7 @@ namespace Priteza.Datamodel.Tiling.Boards
             TileCollection ts = new TileCollection();
             foreach (FloorTileBoardSection section in AllSections)
             {
-                if (section.TilingSchema != null && !section.IsUnavailable)
+                if (section != null && section.TilingSchema != null && !section.IsUnavailable)
                 {
                     TileCollection tsSection = new TileCollection();
                     try
