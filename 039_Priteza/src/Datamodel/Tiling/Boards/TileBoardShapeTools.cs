@@ -156,7 +156,7 @@ namespace Priteza.Datamodel.Tiling.Boards
 					// does not add an extra tile.
 					double rest = (points[points.Count - 1].Distance(p)) % tileSize;
 
-					if (Math.Abs(rest - tileSize) < eps)
+					if (Math.Abs(rest - tileSize) < eps || rest < eps)
 					{
 						rest = 0;
 					}
@@ -238,7 +238,7 @@ namespace Priteza.Datamodel.Tiling.Boards
 
 				// The shift is only applied when both a horizontal and a vertical edge were found;
 				// otherwise a minimum stays at double.MaxValue.
-				if (!double.IsInfinity(minX) && !double.IsInfinity(minY))
+				if (minX < double.MaxValue && minY < double.MaxValue)
 				{
 					Vector2D minXvec = (Vector2D.OrtX * minX) / 2;
 					Vector2D minYvec = (-Vector2D.OrtX.Normal() * minY) / 2;
