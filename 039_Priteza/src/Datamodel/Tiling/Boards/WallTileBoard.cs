@@ -1195,6 +1195,10 @@ namespace Priteza.Datamodel.Tiling.Boards
                     {
                         sections.Insert(i, concreteSection);
                     }
+                    else
+                    {
+                        i--;
+                    }
                 }
             }
         }
