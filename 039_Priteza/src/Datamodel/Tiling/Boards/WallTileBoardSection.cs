@@ -341,7 +341,8 @@ namespace Priteza.Datamodel.Tiling.Boards
                 if (m_tempMaterial == null)
                 {
                     Material textureMaterial = infoEx.GetValue<Material>("m_texture");
-                    m_tempMaterial = new RegionMaterial(textureMaterial);
+                    if (textureMaterial != null)
+                        m_tempMaterial = new RegionMaterial(textureMaterial);
                 }
                 ArrayList indices = infoEx.GetValue<ArrayList>("m_tileIndices");
                 m_tempTileIndices = new List<int>();
