@@ -33,8 +33,8 @@ namespace Priteza.Datamodel.Tiling.Decoration
 
         /// <summary>
         /// Stops at the first region containing the point, but a region that is incompatible or cut
-        /// while cutting is not allowed leaves it unapplied. FindClosestTileRegion then runs in
-        /// every case.
+        /// while cutting is not allowed leaves it unapplied. FindClosestTileRegion then runs only
+        /// when no region was applied.
         /// </summary>
         internal override void Apply(TiledRegion region)
         {
@@ -59,7 +59,8 @@ namespace Priteza.Datamodel.Tiling.Decoration
                 }
             }
 
-            FindClosestTileRegion(region, properTileRegionFound);
+            if (!properTileRegionFound)
+                FindClosestTileRegion(region, properTileRegionFound);
         }
 
         /// <summary>
