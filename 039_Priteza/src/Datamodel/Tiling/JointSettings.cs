@@ -84,6 +84,8 @@ namespace Priteza.Datamodel.Tiling
                 return false;
             if (o.ToWallJoint != ToWallJoint)
                 return false;
+            if (o.ToFloorJoint != ToFloorJoint)
+                return false;
 
             // Grouts count as equal when both are null or when their GroutID values match. No
             // other grout property is compared.
