@@ -66,6 +66,7 @@ namespace Priteza.Datamodel.Tiling
             // include the joint. Example: an element half the template's width (kx1 = 0.5) fits
             // any tile at least half the template tile's width.
             bool res = false;
+            pElement.TileAngle = default(Angles);
             SizeF nSize = Manager.MainGroupOrigin[pElement.Template].UserSize;
             SizeF pSize = Manager.MainGroupOrigin[pElement.ElementIndex].UserSize;
             Tile utile = (Tile)Tiles[pElement.Template];
@@ -105,6 +106,7 @@ namespace Priteza.Datamodel.Tiling
             // Only the orientation is compared (square, portrait or landscape), never the actual
             // size. A portrait element accepts a landscape tile and sets TileAngle to a90 on the
             // element.
+            pElement.TileAngle = default(Angles);
             if (pElement.UserSize.Height == pElement.UserSize.Width && tile.Height == tile.Width)
                 return true;
             else if (pElement.UserSize.Height > pElement.UserSize.Width && tile.Height > tile.Width)
@@ -301,8 +303,8 @@ namespace Priteza.Datamodel.Tiling
             while (ChooseNextPatternElement(tilesIndexes, availableTiles))
             {
                 Tiles.Clear();
-                // Tiles holds only the first element's tile here, because size checks for the
-                // other elements read their template's tile from Tiles.
+                // Tiles starts with the first element's tile and grows as each element is matched,
+                // because size checks for the other elements read their template's tile from Tiles.
                 Tiles.Add(availableTiles[tilesIndexes[0]]);
                 bool allFound = true;
                 for (int i = 1; i < Manager.MainGroup.Count; i++)
@@ -311,14 +313,14 @@ namespace Priteza.Datamodel.Tiling
                     bool currRes = true;
                     foreach(Tile currTile in availableTiles)
                     {
-                        if (PatternElementAndTileSizeCompartible(pElement, currTile, false))
+                        if (pElement.Template == pElement.ElementIndex ? IsTileCompatible(pElement.ElementIndex, currTile) : PatternElementAndTileSizeCompartible(pElement, currTile, false))
                         {
                             tilesIndexes[i] = availableTiles.IndexOf(currTile);
                             currRes = false;
                             break;
                         }
 
-                        if (canCut)
+                        if (canCut && pElement.Template != pElement.ElementIndex)
                             if (PatternElementAndTileSizeCompartible(pElement, currTile, true))
                             {
                                 tilesIndexes[i] = availableTiles.IndexOf(currTile);
@@ -331,6 +333,7 @@ namespace Priteza.Datamodel.Tiling
                         allFound = false;
                         break;
                     }
+                    Tiles.Add(availableTiles[tilesIndexes[i]]);
                 }
                 if (allFound)
                     return true;
@@ -484,7 +487,7 @@ namespace Priteza.Datamodel.Tiling
         private PatternSchema(PatternSchema s, IDictionary<Datamodel.Details.Common.DeepCloneable, Datamodel.Details.Common.DeepCloneable> mapDict) :
             base(s, mapDict)
         {
-            // m_seed is not copied, so a clone's seed starts at 0.
+            this.m_seed = s.m_seed;
             this.m_extraJoint = s.m_extraJoint;
             this.m_fillManager = (FillManager)DeepCloneable.CopyIfNotNull(s.m_fillManager, mapDict);
         }
