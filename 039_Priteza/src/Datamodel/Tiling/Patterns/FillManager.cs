@@ -141,7 +141,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
                   m_mainGroupOrigin = (PatternGroup)savedInfo.MainGroup.Clone();
               }
               m_templateList = savedInfo.TemplateList;
-              if (m_mainGroup != null && m_templateList == null)
+              if (m_mainGroup != null && m_templateList != null)
                   return true;
             }
             catch (Exception)
