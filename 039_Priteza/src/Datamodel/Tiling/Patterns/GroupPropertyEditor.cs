@@ -311,8 +311,11 @@ namespace Priteza.Datamodel.Tiling.Patterns
 		{
 			if(m_currTemplate == -1)
 				return;
-			float currWidth = (float)Convert.ToDouble(m_textBoxWidth.Text);
-			float currHeight = (float)Convert.ToDouble(m_textBoxHeight.Text);
+			double width, height;
+			if(!double.TryParse(m_textBoxWidth.Text, out width) || !double.TryParse(m_textBoxHeight.Text, out height))
+				return;
+			float currWidth = (float)width;
+			float currHeight = (float)height;
 
 			SizeF oldSize = ((ElementTemplate)m_templateManager.Templates[m_currTemplate]).TemplateSize;
 			((ElementTemplate)m_templateManager.Templates[m_currTemplate]).TemplateSize = new SizeF(currWidth, currHeight);
