@@ -585,8 +585,11 @@ namespace Priteza.Datamodel.Tiling.Patterns
 
 		private void OnButtonAddTemplate_Click(object sender, System.EventArgs e)
 		{
-			float width = (float)System.Convert.ToDouble(m_textBoxWidth.Text);
-			float height = (float)System.Convert.ToDouble(m_textBoxHeight.Text);
+			double w, h;
+			if (!double.TryParse(m_textBoxWidth.Text, out w) || !double.TryParse(m_textBoxHeight.Text, out h))
+				return;
+			float width = (float)w;
+			float height = (float)h;
 			m_templateManager.Add(width, height);
 			OnListBoxTemplates_Refresh();
 		}
@@ -775,6 +778,7 @@ namespace Priteza.Datamodel.Tiling.Patterns
 				m_meniItemProperties.Visible = true;
 				popUpCopy.Visible = m_programState == 0;
 				m_meniItemDelete.Visible = m_programState == 0;
+				m_meniItemGrouping.Visible = m_programState == 0;
 				m_meniItemGroupPattern.Enabled = m_manager.SelectedCount > 1;
 				popUpCopy.Enabled = m_manager.SelectedCount == 1;
 				m_meniItemChangeAngle.Visible = m_manager.SelectedCount == 1 && m_programState == 0;
@@ -814,9 +818,10 @@ namespace Priteza.Datamodel.Tiling.Patterns
 
 		private void popUpCopy_Click(object sender, EventArgs e)
 		{
-			foreach (PatternElement item in m_manager.Shapes)
+			foreach (IPattern shape in m_manager.Shapes)
 			{
-				if (!item.Selected)
+				PatternElement item = shape as PatternElement;
+				if (item == null || !item.Selected)
 					continue;
 				IPattern pe = item.Clone();
 				pe.MoveShape(new PointF(-pe.BoundingBoxLocation.X, -pe.BoundingBoxLocation.Y));
