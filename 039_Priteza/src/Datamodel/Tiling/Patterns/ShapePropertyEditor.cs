@@ -252,17 +252,25 @@ namespace Priteza.Datamodel.Tiling.Patterns
 
         #region Public: Events Handlers
         /// <summary>
-        /// The dialog closes with OK through the button's DialogResult. Width, height and index go
-        /// through Convert, so non-numeric text throws a FormatException here.
+        /// The dialog closes with OK through the button's DialogResult. Width, height and index are
+        /// parsed, and non-numeric text keeps the dialog open without changing the properties.
         /// </summary>
         private void OnButtonOk_Click(object sender, System.EventArgs e)
         {
-            m_size = new SizeF((float)Convert.ToDouble(m_textBoxWidth.Text), 
-                (float)Convert.ToDouble(m_textBoxHeight.Text));
+            double width, height;
+            int index;
+            if (!double.TryParse(m_textBoxWidth.Text, out width) ||
+                !double.TryParse(m_textBoxHeight.Text, out height) ||
+                !int.TryParse(m_textBoxElementIndex.Text, out index))
+            {
+                DialogResult = DialogResult.None;
+                return;
+            }
+            m_size = new SizeF((float)width, (float)height);
             // The combo index is cast straight to Angles, so the item order 0, 90, 180, 270 must
             // follow the enum's order.
             m_angle = (Angles)AngleComboBox.SelectedIndex;
-            m_elementIndex = Convert.ToInt32(m_textBoxElementIndex.Text);
+            m_elementIndex = index;
         }
 
         private void OnButtonCancel_Click(object sender, System.EventArgs e)
@@ -273,17 +281,26 @@ namespace Priteza.Datamodel.Tiling.Patterns
         }
 
         /// <summary>
-        /// This runs on every activation, not only the first. Values are copied from the fields
-        /// into the controls, so the caller must set the properties before showing the dialog.
+        /// This fills the controls on the first activation after the dialog is shown. Values are copied
+        /// from the fields into the controls, so the caller must set the properties before showing the dialog.
         /// </summary>
         private void ShapePropertyEditor_Activated(object sender, System.EventArgs e)
         {
+            if (m_controlsLoaded)
+                return;
+            m_controlsLoaded = true;
             m_textBoxHeight.Text = m_size.Height.ToString();
             m_textBoxWidth.Text = m_size.Width.ToString();
             // An Angles value outside 0..3 would give an invalid combo index.
             AngleComboBox.SelectedIndex = Convert.ToInt32(m_angle);
             m_textBoxFromTemplate.Text = m_fromTemplate.ToString();
             m_textBoxElementIndex.Text = ElementIndex.ToString();
+        }
+
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            m_controlsLoaded = false;
+            base.OnFormClosed(e);
         }
         #endregion Public: Events Handlers
 
@@ -316,6 +333,8 @@ namespace Priteza.Datamodel.Tiling.Patterns
         private SizeF m_size;
         
         private Angles m_angle;
+
+        private bool m_controlsLoaded;
 
         #endregion Data members...
     }
