@@ -153,6 +153,7 @@ namespace Priteza.Datamodel.Tiling {
             this.m_maxValue = s.m_maxValue;
             this.m_map = CopyIfNotNull(s.m_map, mapDict);
             this.m_randomSeed = s.m_randomSeed;
+            this.r = s.r;
             this.m_rnd = new Random(m_randomSeed);
         }
     }
