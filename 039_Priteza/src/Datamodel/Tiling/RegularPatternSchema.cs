@@ -21,14 +21,16 @@ namespace Priteza.Datamodel.Tiling
         }
 
         /// <summary>
-        /// Reports only the first tile, even when the pattern draws on more.
+        /// Reports every tile of the schema that the pattern can draw on.
         /// </summary>
         public override TileCollection GetUsedTiles()
         {
             TileCollection tileColl = new TileCollection();
 
-            if (this.Tiles.Count > 0)
-                tileColl.Add(this.Tiles[0]);
+            for (int i = 0; i < this.Tiles.Count; i++)
+                tileColl.Add(this.Tiles[i]);
+            if (InsertedTile != null)
+                tileColl.Add(InsertedTile);
             return tileColl;
         }
 
