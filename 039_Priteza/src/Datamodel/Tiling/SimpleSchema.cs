@@ -128,6 +128,8 @@ namespace Priteza.Datamodel.Tiling
             var tiles = new TileCollection();
             if (Tiles.Count > 0)
                 tiles.Add(Tiles[0]);
+            if (InsertedTile != null)
+                tiles.Add(InsertedTile);
             return tiles;
         }
 
