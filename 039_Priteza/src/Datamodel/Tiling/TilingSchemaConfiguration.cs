@@ -19,6 +19,7 @@ namespace Priteza.Datamodel.Tiling
         /// TilingSchema Category
         /// </summary>
         /// <remarks>Category of Tilings</remarks>
+        [Serializable]
         public struct TSCategory
         {
             /// <summary>
