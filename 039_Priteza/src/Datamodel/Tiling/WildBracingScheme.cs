@@ -286,7 +286,11 @@ namespace Priteza.Datamodel.Tiling
                 var rowArea = splitRowArea.GetBounds();
                 // Pieces are aligned to the row top so partial rows line up with full ones.
                 if (rowArea.Y > curY)
+                {
+                    var shift = rowArea.Y - curY;
                     rowArea.Y = curY;
+                    rowArea.Height += shift;
+                }
                 curRowBounds.Add(rowArea);
                 if (rowArea.Height >= MainTile.Height)
                     widthCheckNeeded = false;
