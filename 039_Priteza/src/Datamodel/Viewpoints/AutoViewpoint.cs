@@ -102,7 +102,9 @@ namespace Priteza.Datamodel.Viewpoints
             //
             // Creating room center point and direction from room center point to viewpoint
             //
-            Rectangle2D roomBounds = room.Floor.Surface.MainRegion.Area.GetBounds();
+            Rectangle2D roomBounds = room.Floor != null
+                ? room.Floor.Surface.MainRegion.Area.GetBounds()
+                : AutoViewpoint.GetFloorInnerBounds(room);
             Point2D centerPoint = new Point2D(roomBounds.CenterX, roomBounds.CenterY);
             Point2D vpPoint = new Point2D(this.Location.X, this.Location.Y);
             Vector2D directionToViewPoint = new Vector2D(vpPoint, centerPoint);
@@ -375,7 +377,7 @@ namespace Priteza.Datamodel.Viewpoints
                 target = loc + directionOfView * (dleft < dleftInverse ? dright : drightInverse);
 
                 /// apply equal angles
-                double viewportProportion2 = (float)viewSize.Width / (float)viewSize.Height;
+                double viewportProportion2 = viewportProportion;
 
                 // This is the cotangent of the half view angle. Distance = width * cot(a/2) / 2;
                 // for a 60 degree view and a 400 wide gap that is 400 * 1.732 / 2, about 346.
@@ -483,7 +485,7 @@ namespace Priteza.Datamodel.Viewpoints
             }
 
             /// apply equal angles
-            double viewportProportion3 = (float)viewSize.Width / (float)viewSize.Height;
+            double viewportProportion3 = viewportProportion;
 
             /// if viewport is vertical convert horizontal axis to vertical by divine to viewportProportion
             
@@ -536,6 +538,11 @@ namespace Priteza.Datamodel.Viewpoints
             {
                 Location = new Point3D((this.Location.ToPointXY() + directionOfView * (preciseW - w)), this.Location.Z);
                 Offset = -wvert * yCoeff / viewSize.Height / MIN_NEAR_DISTANCE / Math.Tan(halfViewAngle);
+            }
+
+            if (viewSize.Width < 1 || viewSize.Height < 1)
+            {
+                Offset = 0;
             }
 
             // Final step: the camera is pushed out of any mural or object it stands inside, along
