@@ -393,9 +393,9 @@ namespace Priteza.Datamodel.Viewpoints
 					var shape = roomObj.GetShapeOnGround();
 					var objCenter = shape.GetBounds().Center;
 					var elementCenter = element.GetShapeOnGround().GetBounds().Center;
-					// Elements that start near or above the target's top while the target contains
-					// its own centre are also ignored.
-					if( sug - roomObjTop > -50 && shape.Contains( objCenter ) )
+					// Elements that start near or above the target's top while their centre lies
+					// over the target are also ignored.
+					if( sug - roomObjTop > -50 && shape.Contains( elementCenter ) )
 					{
 						continue;
 					}
