@@ -154,6 +154,7 @@ namespace Priteza.Datamodel.Viewpoints
             }
             Aperture aperture = GetMainDoor(room);
             if (aperture == null) return;
+            if (aperture is StandardAperture && aperture.BasePlane == null) return;
             var data = GetData(room, aperture);
             var doorBasePoint = data.Item1;
             var doorBottomCenter = data.Item2;
