@@ -75,7 +75,7 @@ namespace Priteza.Datamodel.Viewpoints
             rays.MoveTo(first + normBorder);
             rays.LineTo(firstInverted + normBorder);
             rays.LineTo(firstInverted + normBorder + bathBorder*100);
-            rays.MoveTo(first + normBorder + bathBorder*100);
+            rays.LineTo(first + normBorder + bathBorder*100);
             rays.ClosePath();
             var shape = new Area(rays);
 
@@ -83,7 +83,7 @@ namespace Priteza.Datamodel.Viewpoints
             rays.MoveTo(first - normBorder);
             rays.LineTo(firstInverted - normBorder);
             rays.LineTo(firstInverted - normBorder - bathBorder * 100);
-            rays.MoveTo(first - normBorder - bathBorder * 100);
+            rays.LineTo(first - normBorder - bathBorder * 100);
             rays.ClosePath();
             shape.Add(rays);
             #endregion
