@@ -36,10 +36,9 @@ namespace Priteza.Datamodel.Viewpoints
             //Нужно считать без стен, так как Тилт получится "лишний" от стен
             Rectangle2D roomSize = GetFloorInnerBounds(room, true);
 
-            // The height is computed with the previous AngleOfView, before AngleOfView is reset on
-            // the next line.
-            Location = new Point3D(roomSize.CenterX, roomSize.CenterY, GetCameraHeight(room, roomSize, viewSize, AngleOfView, FitToMax));
+            // AngleOfView is reset first, so the height is computed with the angle that is used.
             AngleOfView = Viewpoint.InitialAngleOfView;
+            Location = new Point3D(roomSize.CenterX, roomSize.CenterY, GetCameraHeight(room, roomSize, viewSize, AngleOfView, FitToMax));
 
 	        Tilt = -Math.PI/2;
             Pan = 0;
