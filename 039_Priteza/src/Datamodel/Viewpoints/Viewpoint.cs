@@ -413,8 +413,11 @@ namespace Priteza.Datamodel.Viewpoints
 			info.AddValue("IsChecked", IsChecked);
 			info.AddValue("Favorite", Favorite);
 
-			info.AddValue("m_hideObjectsWithWall", m_hideObjectsWithWall);
-			info.AddValue("m_hideMuralsWithWall", m_hideMuralsWithWall);
+			if (!UseGlobalHidingObjectsSettings)
+			{
+				info.AddValue("m_hideObjectsWithWall", m_hideObjectsWithWall);
+				info.AddValue("m_hideMuralsWithWall", m_hideMuralsWithWall);
+			}
 			info.AddValue("CustomName", CustomName);
         }
 
