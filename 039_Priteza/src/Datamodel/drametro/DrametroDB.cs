@@ -2196,9 +2196,16 @@ namespace Priteza.Datamodel.Drametro
                             VariationProperty pSecondaryVariation = GetVariation(sSekMerkmalsID, sSekVersion);
                             string sSekCode = GetStrID(r, columnSekCode);
 
-                            VariationPropertyItem pSecondaryVariationItem = pSecondaryVariation.GetItem(sSekCode);
+                            if (pSecondaryVariation != null)
+                            {
+                                VariationPropertyItem pSecondaryVariationItem = pSecondaryVariation.GetItem(sSekCode);
 
-                            pVariationItem.Secondary = pSecondaryVariationItem;
+                                pVariationItem.Secondary = pSecondaryVariationItem;
+                            }
+                            else
+                            {
+                                Log("Not supported secondary variation type (" + sSekMerkmalsID + "  " + sSekVersion + ")");
+                            }
                         }
 
                         switch (sMerkmalsID)
@@ -3667,6 +3674,7 @@ namespace Priteza.Datamodel.Drametro
             {
                 pGeo.Children.Clear();
                 pGeo.Baugruppes.Clear();
+                pGeo.PinBaugruppes.Clear();
             }
             foreach (OptionalBaugruppeVariation pVariation in OptionalBaugruppeVariations.Values)
             {
@@ -3676,7 +3684,6 @@ namespace Priteza.Datamodel.Drametro
                 }
             }
             m_BaugruppeMap = new BaugruppeMap();
-            m_BGByDescriptionMap = new VarObjectMap();
             m_mapPunktgruppeIDToPunkts = new Dictionary<uint, List<Punkt>>();
             m_punktMap = new PunktMap();
             m_punkttypMap = new PunktTypMap();
