@@ -182,8 +182,10 @@ namespace Priteza.Datamodel.Drametro {
                         // not depend on the machine's locale.
                         string curDirName = curDir.Name.ToUpper(CultureInfo.InvariantCulture);
                         // check already loaded
-                        if (m_AllDBHTable.Contains(curDirName))
-                            return;
+                        lock (m_AllDBHTable) {
+                            if (m_AllDBHTable.Contains(curDirName))
+                                return;
+                        }
 
                         try {
                             // Any failure for one folder is logged and skipped, so a single bad
@@ -201,8 +203,10 @@ namespace Priteza.Datamodel.Drametro {
                 {
                     string curDirName = curDir.Name.ToUpper(CultureInfo.InvariantCulture);
                     // check already loaded
-                    if (m_AllDBHTable.Contains(curDirName))
-                        return;
+                    lock (m_AllDBHTable) {
+                        if (m_AllDBHTable.Contains(curDirName))
+                            return;
+                    }
                     try {
                         TryLoadXMLDatabase(curDir, curDirName);
                     }
@@ -227,7 +231,8 @@ namespace Priteza.Datamodel.Drametro {
                 // ListDictionary is not thread-safe, and the parallel loops call this
                 // concurrently.
                 lock (m_AllDBHTable) {
-                    m_AllDBHTable.Add(shortName, newDB);
+                    if (!m_AllDBHTable.Contains(shortName))
+                        m_AllDBHTable.Add(shortName, newDB);
                 }
             }
         }
@@ -244,7 +249,8 @@ namespace Priteza.Datamodel.Drametro {
                     newDB = new DrametroDB(shortName, this);
                 }
                 lock (m_AllDBHTable) {
-                    m_AllDBHTable.Add(shortName, newDB);
+                    if (!m_AllDBHTable.Contains(shortName))
+                        m_AllDBHTable.Add(shortName, newDB);
                 }
             }
         }
