@@ -746,6 +746,11 @@ namespace Priteza.Datamodel.Drametro
                                                         secondaryMerkmalID = GetStrID(secondaryMerkmalID);
                                                         string secondaryVerisonID = GetStringAttribute(auspraegungRef, "SekVersion")?.TrimEnd(new char[] { });
                                                         VariationProperty secondaryVariation = GetVariation(secondaryMerkmalID, secondaryVerisonID);
+                                                        if (secondaryVariation == null)
+                                                        {
+                                                            Log("Not supported variation type (" + secondaryMerkmalID + "  " + secondaryVerisonID + ")");
+                                                            continue;
+                                                        }
                                                         string secondaryCode = GetStringAttribute(auspraegungRef, "SekCode")?.TrimEnd(new char[] { }).ToUpper();
                                                         VariationPropertyItem auspraegungItem = secondaryVariation.GetItem(secondaryCode);
                                                         variationItem.Secondary = auspraegungItem;
