@@ -214,7 +214,7 @@ namespace Priteza.Datamodel.Drametro
             // The document is written once, after all edits.
             Var.Save();
 
-            return false;
+            return true;
         }
 
         /// <summary>
@@ -285,18 +285,17 @@ namespace Priteza.Datamodel.Drametro
             nodeObj.AppendChild(xmlObjekt_REF);
 
 
-            // ToString here uses the current culture, unlike the DoubleToString helper used
-            // elsewhere.
+            // The dimensions are written with the DoubleToString helper used elsewhere.
             var xmlMx = Var.XmlDocument.CreateElement("MassX");
-            xmlMx.InnerText = sceneObject.MassX.ToString();
+            xmlMx.InnerText = DoubleToString(sceneObject.MassX);
             nodeObj.AppendChild(xmlMx);
 
             var xmlMy = Var.XmlDocument.CreateElement("MassY");
-            xmlMy.InnerText = sceneObject.MassY.ToString();
+            xmlMy.InnerText = DoubleToString(sceneObject.MassY);
             nodeObj.AppendChild(xmlMy);
 
             var xmlMz = Var.XmlDocument.CreateElement("MassZ");
-            xmlMz.InnerText = sceneObject.MassZ.ToString();
+            xmlMz.InnerText = DoubleToString(sceneObject.MassZ);
             nodeObj.AppendChild(xmlMz);
 
             if (sceneObject.ObjektTyp == VarObjectType.AS)
