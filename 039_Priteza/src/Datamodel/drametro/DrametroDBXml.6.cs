@@ -363,7 +363,10 @@ namespace Priteza.Datamodel.Drametro
 
 			Set_Bezeichnung_Text(materialNode, material.Bezeichnung);
 
-			SetStringToNode(materialNode["TexturDatei"], Path.GetFileName(material.Texture));
+			if (!SetStringToNode(materialNode["TexturDatei"], Path.GetFileName(material.Texture)) && !string.IsNullOrEmpty(material.Texture))
+			{
+				CreateGeoNode("TexturDatei", Path.GetFileName(material.Texture), materialNode);
+			}
 			XmlElement def = materialNode["Materialdefinition_REF"];
 			if (def != null)
 			{
@@ -789,7 +792,7 @@ namespace Priteza.Datamodel.Drametro
 
 			SetStringToAttributeOfNode(mapNode, "Code", variationPropertyItem.Code);
 
-			Set_Wert_Text(mapNode, variationPropertyItem.InternalDescription);
+			Set_Wert_Text(mapNode, string.IsNullOrEmpty(variationPropertyItem.Description) ? variationPropertyItem.InternalDescription : variationPropertyItem.Description);
 
 			string tans = variationPropertyItem.Auswahl;
 			if (string.IsNullOrEmpty(tans))
