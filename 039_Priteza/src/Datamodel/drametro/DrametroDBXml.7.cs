@@ -190,8 +190,8 @@ namespace Priteza.Datamodel.Drametro
         public void SaveEANCodeAdditionalInfo(string objectID, string ean)
         {
             if (InfoDB == null) return;
-            // DBInfo is not checked for null here, unlike in ReadEANCodes.
-            if (InfoDB.DBInfo.Version < new Version(1, 2)) return;
+            // DBInfo is checked for null here, as in ReadEANCodes.
+            if (InfoDB.DBInfo == null || InfoDB.DBInfo.Version < new Version(1, 2)) return;
             if (EANCodesMap.ContainsKey(objectID))
                 EANCodesMap[objectID] = ean;
             else
@@ -447,10 +447,17 @@ namespace Priteza.Datamodel.Drametro
                 {
                     // On an XML parse error the file is read again as ISO-8859-1, for files whose
                     // encoding declaration does not match their bytes.
-                    using (StreamReader reader = new StreamReader(m_fullFileName, Encoding.GetEncoding("ISO-8859-1")))
+                    try
                     {
-                        m_xmlDocument.Load(reader);
-                        m_isLoaded = true;
+                        using (StreamReader reader = new StreamReader(m_fullFileName, Encoding.GetEncoding("ISO-8859-1")))
+                        {
+                            m_xmlDocument.Load(reader);
+                            m_isLoaded = true;
+                        }
+                    }
+                    catch (System.Exception)
+                    {
+                        return false;
                     }
                 }
                 catch (System.Exception)
