@@ -692,7 +692,7 @@ namespace Priteza.Datamodel.Drametro
             }
 
             // Fügt empty schema hinzu
-            SchemaMap.Add(@"", NummernSchema.Empty());
+            SchemaMap[@""] = NummernSchema.Empty();
         }
 
         private void ReadProductGroups()
