@@ -376,7 +376,7 @@ namespace Priteza.Datamodel.Drametro
 			info.AddValue("m_autoLoadSceneObject", m_autoLoadSceneObject);
 			// Refreshes the stored mounting height and pivot so an unloaded restore can compute
 			// them without the DB.
-			if (m_cachedStaticGeometry != null && IsSceneObjectLoaded)
+			if (IsSceneObjectLoaded && SceneObject.GeoObject != null)
 			{
 				CalculateMountingHeightData();
 			}
@@ -894,15 +894,14 @@ namespace Priteza.Datamodel.Drametro
 						{
 							int code = 0;
 							int pow = 1;
-							// The loop reads one char ahead after each digit. Because the outer
-							// for also increments i, the char after the fourth digit is skipped. A
-							// hex escape followed by more text therefore loses one char, and a hex
-							// escape at the very end reads past the string.
+							// The loop reads one char ahead after each of the first three digits,
+							// so i ends on the fourth digit and the outer for moves past it.
 							for(int j=0; j<4; j++)
 							{
 								code += (next - ZERO_CHAR) * pow;
 								pow *= 16;
-								next = str[++i];
+								if(j < 3)
+									next = str[++i];
 							}
 							result.Append((char)code);
 						}
@@ -948,8 +947,8 @@ namespace Priteza.Datamodel.Drametro
 			if(!double.IsNaN(m_defaultMountingHeight))
 				return m_defaultMountingHeight;
 
-			double referenceHeight = SceneObject.GeoObject.Einbauhoehe;//~Einbauhoehe		
-			double percentage = SceneObject.GeoObject.Bezugshoehe;//~Bezugshoehe
+			double referenceHeight = SceneObject.GeoObject != null ? SceneObject.GeoObject.Einbauhoehe : 0;//~Einbauhoehe		
+			double percentage = SceneObject.GeoObject != null ? SceneObject.GeoObject.Bezugshoehe : 0;//~Bezugshoehe
 
 			double result = referenceHeight*1000.0 - (percentage*objectHeight);
 
@@ -1020,7 +1019,7 @@ namespace Priteza.Datamodel.Drametro
 					if (referenceHeight == 0 || mountHeigght < referenceHeight)
 					{
 						referenceHeight = mountHeigght;
-						percentage = ho.GeoObject.Bezugshoehe;
+						percentage = 0;
 					}
 				}
 			}
@@ -1037,11 +1036,11 @@ namespace Priteza.Datamodel.Drametro
 		//~units are mm
 		private double? GetOverridedMountingHeight(double objectHeight)
 		{
-			// A cached override uses pivot 1 when no pivot was cached, but the first info-DB read
-			// uses 0. Both the height and the pivot are cached once and never refreshed.
+			// A cached override uses pivot 0 when no pivot was cached, as the first info-DB read
+			// does. Both the height and the pivot are cached once and never refreshed.
 			if (CachedOverridedMountingHeight != null)
 			{
-				double mountingPivot = 1;
+				double mountingPivot = 0;
 				if (CachedOverridedMountingPivot != null)
 					mountingPivot = (double)CachedOverridedMountingPivot;
 				return CalculateOverridedMountingHeight(objectHeight, (double)CachedOverridedMountingHeight, mountingPivot);
@@ -1347,9 +1346,8 @@ namespace Priteza.Datamodel.Drametro
 							lock (this.SceneObject.GeoObject.OptionalPinBaugruppes)
 								foreach (Baugruppe bg in bgList)
 								{
-									// This adds the whole list once for every element, so each pin
-									// assembly appears bgList.Count times.
-									this.SceneObject.GeoObject.OptionalPinBaugruppes.AddRange(bgList);
+									// Each pin assembly is added once.
+									this.SceneObject.GeoObject.OptionalPinBaugruppes.Add(bg);
 								}
 						}
 					}
