@@ -394,8 +394,8 @@ namespace Priteza.Datamodel.Drametro.Geo
             //weitere Baugruppen (Inhalt von Baugruppen) in der Gruppe speichern
             foreach (HatBaugruppe hatBaugruppe in this.Baugruppes)
             {
-                // Unlike the other overload, GeoObject is not checked for null here.
-                if (data.GeoObject.AllPinBaugruppes != null && data.GeoObject.AllPinBaugruppes.Contains(hatBaugruppe.Baugruppe))
+                // Pin assemblies are skipped here because they are built at their sockets.
+                if (data.GeoObject != null && data.GeoObject.AllPinBaugruppes != null && data.GeoObject.AllPinBaugruppes.Contains(hatBaugruppe.Baugruppe))
                     continue;
                 object3D.Children.Add(hatBaugruppe.Build(data, parent, transform, sign, geoVariations));
             }
@@ -499,7 +499,7 @@ namespace Priteza.Datamodel.Drametro.Geo
                             baugruppes.Add(hatBaugruppe.Baugruppe);
 
                         if (baugruppe.Baugruppes.Count > 0)
-                            baugruppes.AddRange(hatBaugruppe.Baugruppe.GetPinBaugruppes());
+                            baugruppes.AddRange(baugruppe.GetPinBaugruppes());
                     }
                 }
             }
@@ -597,6 +597,7 @@ namespace Priteza.Datamodel.Drametro.Geo
                         Dictionary<Baugruppe, Pin> baugruppes = null;
                         if (data.GeoObject.GetPinBaugruppe(socket.PunktTyp.Verknuepfung, data, out baugruppes))
                         {
+                            int countBefore = socketBaugruppes.Count;
                             foreach (KeyValuePair<Baugruppe, Pin> kv in baugruppes)
                             {
                                 // A keyed pin assembly is attached only if a primary optional item
@@ -619,9 +620,9 @@ namespace Priteza.Datamodel.Drametro.Geo
                                 else
                                     socketBaugruppes.Add(new PunktBaugruppe(kv.Key, kv.Value, socket));
 
-                                // Once any assembly is found, the inner loop stops, so each
-                                // further socket adds at most one more.
-                                if (socketBaugruppes.Count > 0)
+                                // Once an assembly is found for this socket, the inner loop stops,
+                                // so each socket adds at most one.
+                                if (socketBaugruppes.Count > countBefore)
                                     break;
                             }
                         }
