@@ -205,6 +205,7 @@ namespace Priteza.Datamodel.Drametro.Geo
                     // second mirrored level turns it back to 1.
                     result.Children.Add(child.Build(data, parent, transform * this.BuildMatrix() , sign * Math.Sign(m_skalierung.X * m_skalierung.Y * m_skalierung.Z)));
                 }
+                result.Transform = this.BuildMatrix();
             }
 
             else if (this.Baugruppes.Count > 0)
@@ -226,8 +227,8 @@ namespace Priteza.Datamodel.Drametro.Geo
                     }
                     result.Children.Add(BGObject);
                 }
-                // This overload sets the local transform only on the Baugruppe branch; in the
-                // children branch the result keeps its default transform.
+                // This overload sets the local transform on both the Baugruppe branch and the
+                // children branch.
                 result.Transform = this.BuildMatrix();
             }
 
