@@ -178,10 +178,10 @@ namespace Priteza.Datamodel.drametro.Geo
 			RotVector = transform.Transform(RotVector);
 			ShiftVector = transform.Transform(ShiftVector);
 			Matrix4D matrix4D = transform.BuildMatrix();
-			// Sign flips each time a transform with one or three negative diagonal entries is
-			// applied, e.g. a mirror in X gives -1*1*1 = -1. A zero on the diagonal makes Sign 0
+			// Sign flips each time a transform whose 3x3 part has a negative determinant is
+			// applied, e.g. a mirror in X gives -1. A singular transform makes Sign 0
 			// for good.
-			Sign *= System.Math.Sign(matrix4D[0, 0] * matrix4D[1, 1] * matrix4D[2, 2]);
+			Sign *= System.Math.Sign(matrix4D.Determinant);
 		}
 
 		/// <summary>
