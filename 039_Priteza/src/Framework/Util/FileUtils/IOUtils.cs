@@ -113,7 +113,7 @@ namespace Priteza.Framework.Util.FileUtils
             {
                 ret.Append($"{absDirs[index]}{Path.DirectorySeparatorChar}");
             }
-            ret.Append(absDirs[absDirs.Length - 1]);
+            if (lastCommonRoot < absDirs.Length - 1) ret.Append(absDirs[absDirs.Length - 1]);
 
             return ret.ToString();
         }
