@@ -410,7 +410,7 @@ namespace Priteza.Geom2D
 						LocationX = userP.X - GetUserLocationXShift(Width/2);
 						break;
 					case UserLocationTypes.TopRight:
-						LocationX = userP.X + (userOrtX*GetUserLocationXShift(Width)).X;
+						LocationX = userP.X - GetUserLocationXShift(Width);
 						break;
 					case UserLocationTypes.Center:
 						// Center has no closed form here, so it shifts by the difference between
