@@ -151,7 +151,7 @@ namespace Priteza.Geom2D
 			if( x3x < 0 )
 				return x3x * x3x <= f && f <= x2x * x2x;
 			else if( x2x < 0 )
-				return f <= x3x * x3x;
+				return f <= x3x * x3x || f <= x2x * x2x;
 			else
 				return x2x * x2x <= f && f <= x3x * x3x;
 		}
