@@ -156,7 +156,7 @@ namespace Priteza.Geom2D
 			if (max < 0)
 				return max * max <= disc && disc <= min * min;
 			if (min < 0)
-				return disc <= max * max;
+				return disc <= max * max || disc <= min * min;
 			return min * min <= disc && disc <= max * max;
 		}
 		public override string ToString()
