@@ -725,7 +725,7 @@ namespace Priteza.Geom2D.Shapes
 			angle += ToRadians(-GetAngleExtent());
 			double x2 = Math.Cos(angle);
 			double y2 = Math.Sin(angle);
-			bool inside = (Line2D.RelativeCCW(x1, y1, x2, y2, x, y) *
+			bool inside = (Line2D.RelativeCCW(x1, y1, x2, y2, 2 * normx, 2 * normy) *
 				Line2D.RelativeCCW(x1, y1, x2, y2, 0, 0) >= 0);
 			if (inarc) {
 				return !inside;
@@ -743,6 +743,11 @@ namespace Priteza.Geom2D.Shapes
 				this.Contains(x+w,y+h) )
 				return true;
 
+			// A rectangle enclosing the arc contains its start point.
+			Point2D sp = GetStartPoint();
+			if (sp.X >= x && sp.X <= x+w && sp.Y >= y && sp.Y <= y+h)
+				return true;
+
 			// Moves to a center-based frame with Y pointing up.
 			x -= X + Width/2.0;	// relocate to same center point
 			y = (y-(Y+Height/2.0))*-1;
@@ -755,8 +760,8 @@ namespace Priteza.Geom2D.Shapes
 				{
 					if ( (Height/2 >= y-h && Height/2 <= y) || (-1*(Height/2) >= y-h && -1*(Height/2) <= y))
 					{
-						if (this.ContainsAngle(Math.PI/2)) return true;
-						if (this.ContainsAngle(Math.PI)) return true;
+						if (this.ContainsAngle(90)) return true;
+						if (this.ContainsAngle(270)) return true;
 					}
 				}
 				dy = Math.Abs(Math.Sqrt((1-(x*x)/(Width /2d * (Width /2d)))*(Height/2d*(Height/2d))));
@@ -785,8 +790,8 @@ namespace Priteza.Geom2D.Shapes
 				{
 					if ((Height/2 >= y-h && Height/2 <= y) || (-1*(Height/2) >= y-h && -1*(Height/2) <= y))
 					{
-						if (this.ContainsAngle(Math.PI/2)) return true;
-						if (this.ContainsAngle(Math.PI)) return true;
+						if (this.ContainsAngle(90)) return true;
+						if (this.ContainsAngle(270)) return true;
 					}
 				}
 				dy = Math.Abs(Math.Sqrt((1-((x+w)*(x+w))/(Width/2d*(Width/2d)))*(Height/2d*(Height/2d))));
@@ -816,8 +821,8 @@ namespace Priteza.Geom2D.Shapes
 				{
 					if ((Width/2 >= x && Width/2 <= x+w)|| (-1*(Width/2) >= x && -1*(Width/2) <= x+w) )
 					{
-						if (this.ContainsAngle(Math.PI)) return true;
-						if (this.ContainsAngle(2*Math.PI)) return true;
+						if (this.ContainsAngle(180)) return true;
+						if (this.ContainsAngle(0)) return true;
 					}
 				}
 				r = Math.Abs(Math.Sqrt((1-((y)*(y))/(Height/2d*(Height/2d)))*(Width/2d*(Width/2d))));
@@ -846,8 +851,8 @@ namespace Priteza.Geom2D.Shapes
 				{
 					if ((Width/2 >= x && Width/2 <= x+w) || (-1*(Width/2) >= x && -1*(Width/2) <= x+w))
 					{
-						if (this.ContainsAngle(Math.PI)) return true;
-						if (this.ContainsAngle(2*Math.PI)) return true;
+						if (this.ContainsAngle(180)) return true;
+						if (this.ContainsAngle(0)) return true;
 					}
 				}
 				r = Math.Abs(Math.Sqrt((1-((y-h)*(y-h))/(Height/2d*(Height/2d)))*(Width/2d*(Width/2d))));
@@ -899,7 +904,7 @@ namespace Priteza.Geom2D.Shapes
 				return false;
 			}
 			if (GetArcType() != Arc2DType.Pie
-				|| GetAngleExtent() <= 180) 
+				|| Math.Abs(GetAngleExtent()) <= 180) 
 			{
 				return true;
 			}
