@@ -309,10 +309,10 @@ namespace Priteza.Geom2D.Shapes.BorderTools
             Line2D prevLine = LineSpline.GetOutline(new Line2D(pt1, pt2), scaleCoeff);
             Line2D curLine = LineSpline.GetOutline(new Line2D(pt2, pt3), scaleCoeff);
             Point2D crossPoint = CalculateCrossPoint(prevLine, curLine);
-            // Parallel offset lines give no intersection; the end of the next offset line is used
+            // Parallel offset lines give no intersection; the start of the next offset line is used
             // instead.
             if (crossPoint.IsNaN())
-                crossPoint = curLine.GetP2();
+                crossPoint = curLine.GetP1();
 
             if (CutCorners)
             {
@@ -321,10 +321,10 @@ namespace Priteza.Geom2D.Shapes.BorderTools
                 // Caps mitre length at 1.5 times the offset so sharp angles do not produce long
                 // spikes. Example: offset 10, mitre 40 from the vertex becomes 15 along the same
                 // direction.
-                if (v.Length() > scaleCoeff*1.5)
+                if (v.Length() > Math.Abs(scaleCoeff)*1.5)
                 {
                     v.Normalize();
-                    crossPoint = pt2 + v*scaleCoeff*1.5;
+                    crossPoint = pt2 + v*Math.Abs(scaleCoeff)*1.5;
                 }
             }
 
@@ -332,14 +332,14 @@ namespace Priteza.Geom2D.Shapes.BorderTools
             Point2D projection2 = Point2D.NaN;
             Segment2D prevSegment = null;
             Segment2D curSegment = null;
-            // The sign of the turn decides which side is inner. With direction 0 (collinear
-            // points) neither branch runs and prevSegment stays null.
+            // The sign of the turn decides which side is inner. Direction 0 (collinear
+            // points) is handled like an outer turn.
             int direction = Line2D.RelativeCCW(pt1.X, pt1.Y, pt2.X, pt2.Y, pt3.X, pt3.Y);
 
             if (scaleCoeff < 0)
                 direction *= -1;
 
-            if (direction == -1)
+            if (direction <= 0)
             {
                 prevSegment = new Segment2D(prevLine.GetP1(), prevLine.GetP2());
                 curSegment = new Segment2D(curLine.GetP1(), curLine.GetP2());
@@ -372,7 +372,7 @@ namespace Priteza.Geom2D.Shapes.BorderTools
 
             // A square corner needs both adjacent segments at least as long as the offset; shorter
             // edges keep a plain mitre.
-            if (pt1.Distance(pt2) < scaleCoeff || pt2.Distance(pt3) < scaleCoeff)
+            if (pt1.Distance(pt2) < Math.Abs(scaleCoeff) || pt2.Distance(pt3) < Math.Abs(scaleCoeff))
                 isStreight = false;
 
             SingleCorner corner = new SingleCorner(crossPoint, projection1, projection2, pt2, isStreight, isInner);
