@@ -394,6 +394,7 @@ namespace Priteza.Geom2D.Shapes.BorderTools
                         }
 
                         // Skips the curve check for this index after a removal.
+                        i--;
                         continue;
                     }
                 }
@@ -491,7 +492,7 @@ namespace Priteza.Geom2D.Shapes.BorderTools
                 }
             }
             var r = (shape).GetBounds();
-            double xfd = OutlineValue * 1.5;
+            double xfd = Math.Abs(OutlineValue) * 1.5;
             if (r.Width > xfd || r.Height > xfd)
                 return null;
 
@@ -550,7 +551,7 @@ namespace Priteza.Geom2D.Shapes.BorderTools
             }
 
             var r = shape.GetBounds();
-            double xfd = OutlineValue * 1.5;
+            double xfd = Math.Abs(OutlineValue) * 1.5;
             if (r.Width > xfd || r.Height > xfd)
                 return null;
             if (shape.CalculateArea() > 30000)
