@@ -633,7 +633,8 @@ namespace Priteza.Geom2D.Shapes
                 }
             }
             // px,py becomes relative vector from bestx,besty to test point
-            return px * px + py * py - projlenSqr;
+            double distSqr = px * px + py * py - projlenSqr;
+            return (distSqr < 0.0) ? 0.0 : distSqr;
         }
 
         /// <summary>
@@ -653,7 +654,7 @@ namespace Priteza.Geom2D.Shapes
             double y2, double px, double py)
         {
             // Rounding in the subtraction can leave a slightly negative squared value for a point
-            // lying on the segment, and Math.Sqrt returns NaN for a negative argument.
+            // lying on the segment, so PtSegDistSq raises such a value to zero before Math.Sqrt.
             return Math.Sqrt(PtSegDistSq(x1, y1, x2, y2, px, py));
         }
 
@@ -735,6 +736,8 @@ namespace Priteza.Geom2D.Shapes
             double projlenSqr = dotprod * dotprod
                 / (x2 * x2 + y2 * y2);
             double lenSqr = px * px + py * py - projlenSqr;
+            if (lenSqr < 0.0)
+                lenSqr = 0.0;
             return lenSqr;
         }
 
