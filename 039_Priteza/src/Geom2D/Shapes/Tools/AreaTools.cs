@@ -506,6 +506,7 @@ namespace Priteza.Geom2D.Shapes.Tools
 
                 if (curve.GetOrder() == 0)
                 {
+                    lastAddedCurve = null;
                     newCurves.Add(curve);
                     continue;
                 }
