@@ -919,7 +919,7 @@ namespace Priteza.Geom2D.Shapes.Tools
 
         public static double GetSurfaceOuterJoint(PlaneSurface surface)
         {
-            if (surface.MainRegion.FillRegion is TiledRegion mr)
+            if (surface.MainRegion.FillRegion is TiledRegion mr && mr.JointSettings != null && mr.TilingSchema != null)
                 return mr.JointSettings.CalculateOuterJoint(mr.TilingSchema.MainTile);
 
             foreach (var region in surface.MainRegion.RegionsInHiererhy)
