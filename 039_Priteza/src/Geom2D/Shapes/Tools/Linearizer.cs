@@ -25,7 +25,7 @@ namespace Priteza.Geom2D.Shapes.Tools
 				// The comparison uses squared distance and stays on this segment until it is
 				// shorter than partLength. The cut is where the circle around the last cut meets
 				// this segment.
-				while (p1.DistanceSqr(p0) >= dd) {
+				while (dd > 0 && p1.DistanceSqr(p0) >= dd) {
 					var p0_1=pts[i1-1];
 					p0 = Segment2D.GetIntersectionWithCircle (p0, dd, p0_1, p1);
 					res.Add (p0);
