@@ -690,9 +690,9 @@ public static class RingTools
                 for (var i = 0; i < resultRings.Count; i++)
                 {
                     var newRings = SeparateSelfCrossingRing(resultRings[i]);
-                    // SeparateSelfCrossingRing always returns at least the ring itself, so this
-                    // branch rebuilds the collection on every pass.
-                    if (newRings.Count <= 0)
+                    // SeparateSelfCrossingRing always returns at least the ring itself, so only
+                    // a split into two or more rings replaces it.
+                    if (newRings.Count <= 1)
                     {
                         continue;
                     }
@@ -725,6 +725,10 @@ public static class RingTools
                         }
 
                         var oneRingWithCrossingLines = new RingCollection { resultRings[i], resultRings[j] };
+                        if (FindCrossingPoints(oneRingWithCrossingLines).Count == 0)
+                        {
+                            continue;
+                        }
                         var newArrangedRings = ArrangeCrossingRings(oneRingWithCrossingLines);
                         // The larger index is removed first, so the smaller index still points at
                         // the intended ring.
