@@ -1391,9 +1391,12 @@ namespace Priteza.Geom2D.Shapes.Tools
                     Point2D thirdPoint = cubic.GetP1() - tangent;
                     Arc2D arc = Arc2D.ConstructArcBy2Points(cubic.GetP1(), cubic.GetP2(), thirdPoint, false);
                     Shape arcShape = arc;
-                    // A cubic that fails the arc test adds nothing to the result, so it is dropped
-                    // from the output.
                     result.Add(arcShape ?? shape);
+                }
+                else
+                {
+                    // A cubic that fails the arc test is kept in the output as it is.
+                    result.Add(shape);
                 }
             }
             return CombineArcs(result);
