@@ -32,12 +32,10 @@ namespace Priteza.Geom2D.Shapes
             // Bottom runs the same way as top.
             if (top.Vector * vBot < 0)
                 bottom = new Segment2D(bottom.P2, bottom.P1);
-            // The side whose start is lower in Y becomes top, with X breaking ties when they are
-            // level.
+            // Top and bottom are exchanged when needed so that bottom lies on the same side of
+            // top's line as +Y lies of +X, which keeps the winding fixed.
             Vector2D vLeft = new Vector2D(top.P1, bottom.P1);
-            cross = vLeft * Vector2D.OrtY;
-            if (Math.Abs(cross) < eps * eps)
-                cross = vLeft * Vector2D.OrtX;
+            cross = (top.Vector.Normal() * vLeft) * (Vector2D.OrtX.Normal() * Vector2D.OrtY);
             if (cross < 0)
             {
                 Segment2D sw = top;
