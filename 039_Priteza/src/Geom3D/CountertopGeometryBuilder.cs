@@ -111,7 +111,7 @@ namespace Priteza.Geom3D
 						result.ApplyTransform(Matrix4D.BuildRotationZ(-countertopMural.GlobalConnector.RotationZ * System.Math.PI / 180.0));
 						// Mapping here runs in the sill's local frame, so the texture stays
 						// aligned with the piece whatever its quarter-turn rotation.
-						TextureCoordinateBuilder.ApplyBoxMapping(result, countertopMural.MapWidth, countertopMural.Height,
+						TextureCoordinateBuilder.ApplyBoxMapping(result, countertopMural.MapHeight, countertopMural.MapWidth,
 							countertopMural.MapHeight, 0, System.Math.PI / 2.0, 0, countertopMural.MapTranslationX,
 							countertopMural.MapTranslationY, 0);
 						// Reverses the two earlier transforms in opposite order; swapping them
