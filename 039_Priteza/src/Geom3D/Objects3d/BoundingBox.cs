@@ -371,6 +371,8 @@ namespace Priteza.Geom3D.Objects3d
 
         public void Translate(Vector3D dV)
         {
+            if (IsEmpty)
+                return;
             // The sizes are read before the min values change, because MaxX/Y/Z are rebuilt from
             // the new min plus the old size.
             var sx = SizeX;
