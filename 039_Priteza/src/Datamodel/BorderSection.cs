@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Runtime.Serialization;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles.Tiling;
@@ -81,7 +82,7 @@ namespace Priteza.Datamodel
                     AbsoluteHeight = AbsoluteHeight,
                     HeightType = HeightType,
                     HorizStartingPoint = HorizStartingPoint,
-                    TileIndices = TileIndices,
+                    TileIndices = TileIndices != null ? new List<int>(TileIndices) : null,
                     VertStartingPoint = VertStartingPoint,
                     TilingAlign = TilingAlign
                 };

@@ -698,9 +698,9 @@ namespace Priteza.Geom3D
 				return false;
 			if (Projection != camera.Projection)
 				return false;
-			if (Far != camera.Far)
+			if (!Far.Equals(camera.Far))
 				return false;
-			if (Near != camera.Near)
+			if (!Near.Equals(camera.Near))
 				return false;
 			if (Width != camera.Width)
 				return false;

@@ -27,6 +27,8 @@ namespace Priteza.Datamodel.Tiling {
 				ret.Add(Tiles[0]);
 			if (Tiles.Count > 1)
 				ret.Add(Tiles[1]);
+			if (InsertedTile != null)
+				ret.Add(InsertedTile);
 			return ret;
 		}
 

@@ -90,7 +90,12 @@ namespace Priteza.Datamodel.Tiling
 
         public override TileCollection GetUsedTiles()
         {
-            return Tiles;
+            if (InsertedTile == null)
+                return Tiles;
+            TileCollection tiles = new TileCollection();
+            tiles.AddRange(Tiles);
+            tiles.Add(InsertedTile);
+            return tiles;
         }
 
         /// <summary>

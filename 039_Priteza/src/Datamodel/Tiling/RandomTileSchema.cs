@@ -21,7 +21,12 @@ namespace Priteza.Datamodel.Tiling
 
         public override TileCollection GetUsedTiles()
         {
-            return this.Tiles;
+            if (InsertedTile == null)
+                return this.Tiles;
+            TileCollection tiles = new TileCollection();
+            tiles.AddRange(this.Tiles);
+            tiles.Add(InsertedTile);
+            return tiles;
         }
 
         /// <summary>

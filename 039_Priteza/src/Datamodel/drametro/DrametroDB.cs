@@ -1549,8 +1549,7 @@ namespace Priteza.Datamodel.Drametro
         }
 
         /// <summary>
-        /// Uses Add, so a duplicate SchemaID, or a second call without clearing SchemaMap, throws
-        /// and aborts the main tree read.
+        /// Sets the entries by key, so a second call (a retried main tree read) replaces them.
         /// </summary>
         private void ReadIndividuellesNummernschema()
         {
@@ -1571,11 +1570,11 @@ namespace Priteza.Datamodel.Drametro
                         string sSchema = GetStringNotNull(r, columnSchema);
                         var pSchema = new NummernSchema(sSchemaID, sSchemaID, sSchema);
 
-                        SchemaMap.Add(sSchemaID, pSchema);
+                        SchemaMap[sSchemaID] = pSchema;
                     }
                     // Empty key for rows whose SchemaID is NULL or blank, which BuildID turns into
                     // "".
-                    SchemaMap.Add("", NummernSchema.Empty());
+                    SchemaMap[""] = NummernSchema.Empty();
                 }
                 finally
                 {

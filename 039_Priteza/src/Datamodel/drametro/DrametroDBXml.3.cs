@@ -363,6 +363,7 @@ namespace Priteza.Datamodel.Drametro
             {
                 go.Children.Clear();
                 go.Baugruppes.Clear();
+                go.PinBaugruppes.Clear();
             }
             foreach (OptionalBaugruppeVariation optvar in OptionalBaugruppeVariations.Values)
             {
@@ -372,7 +373,6 @@ namespace Priteza.Datamodel.Drametro
                 }
             }
             m_BaugruppeMap = new BaugruppeMap();
-            m_BGByDescriptionMap = new VarObjectMap();
             m_mapPunktgruppeIDToPunkts = new Dictionary<uint, List<Geo.Punkt>>();
             MapPunktgruppesInternal = new Dictionary<uint, Geo.Punktgruppe>();
             MapPunktTypInternal = new Dictionary<uint, Geo.PunktTyp>();

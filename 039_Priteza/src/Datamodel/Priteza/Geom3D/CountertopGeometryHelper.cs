@@ -1051,11 +1051,11 @@ namespace Priteza.Datamodel.Priteza.Geom3D
             Point2D pt;
 
             pt = CalculateCrossPoint(line1, line2);
-            // For parallel offset lines there is no crossing, so the end of the second offset line
-            // is used.
+            // For parallel offset lines there is no crossing, so the start of the second offset
+            // line is used.
             if (pt.IsNaN())
             {
-                pt = line2.GetP2();
+                pt = line2.GetP1();
             }
 
             Point2D rez1 = Point2D.NaN;
@@ -1104,7 +1104,7 @@ namespace Priteza.Datamodel.Priteza.Geom3D
                 }
 
                 // Edges shorter than the offset cannot hold a full bevel.
-                if (pt1.Distance(pt2) < scaleCoeff || pt2.Distance(pt3) < scaleCoeff)
+                if (pt1.Distance(pt2) < Math.Abs(scaleCoeff) || pt2.Distance(pt3) < Math.Abs(scaleCoeff))
                 {
                     isFullBevel = false;
                 }

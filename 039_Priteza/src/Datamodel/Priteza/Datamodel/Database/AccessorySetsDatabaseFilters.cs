@@ -30,10 +30,12 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Database
                 else
                     Database = null;
             }
-            // A new wrapper is returned on every call, even when Database is null, so this getter
-            // never returns null.
+            // A new wrapper is returned on every call, or null when no Database is set.
             get
             {
+                if (Database == null)
+                    return null;
+
                 return new AccessorySetDatabaseBrand(Database);
             }
         }

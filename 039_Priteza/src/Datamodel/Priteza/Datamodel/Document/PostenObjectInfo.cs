@@ -8,7 +8,7 @@ namespace Priteza.Datamodel.Priteza.Datamodel.Document
     /// Class, represents informations, related to some of Posten object (tile, sanitary etc.)
     /// </summary>
     [Serializable]
-    public class PostenObjectInfo
+    public class PostenObjectInfo : ISerializable
     {
         /// <summary>
         /// Default constructor
