@@ -2,7 +2,10 @@ using System;
 using System.IO;
 using Priteza.Datamodel.Architect.Apertures;
 using Priteza.Datamodel.Architect.Apertures.Elements;
+using Priteza.Datamodel.Priteza.Geom3D.Objects3d;
 using Priteza.Framework;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Program.Tests.PritezaWrapper3D;
 using Xunit;
 
@@ -69,6 +72,25 @@ namespace Program.Tests.Priteza
 			Aperture second = constructor.Construct(null);
 
 			Assert.NotSame(first, second);
+		}
+
+		/// <summary>
+		/// A part of the small level's door (in the middle wall, which runs along Y) that slides by 900 along the wall, its
+		/// shift in the level's axes as a TranslateTransformation hands it: unshifted it stays where it is built, half shifted
+		/// it has slid 450 along the wall.
+		/// </summary>
+		[Fact]
+		public void ASlidingPartOfADoorStaysUnshiftedAndSlidesHalfWayAlongItsWall()
+		{
+			SmallLevel.Build(out _, out DoorAperture door);
+			var part = new TranslatableGeometry(null, door, new Object3DGroup(), new Vector3D(0, 900, 0), 900);
+
+			Point3D atRest = part.GetMatrix().Transform(new Point3D(3000, 1500, 0));
+			part.CurrentShift = 0.5;
+			Point3D halfWay = part.GetMatrix().Transform(new Point3D(3000, 1500, 0));
+
+			Assert.Equal(new[] { 3000.0, 1500, 0 }, new[] { Math.Round(atRest.X, 6), Math.Round(atRest.Y, 6), Math.Round(atRest.Z, 6) });
+			Assert.Equal(new[] { 3000.0, 1950, 0 }, new[] { Math.Round(halfWay.X, 6), Math.Round(halfWay.Y, 6), Math.Round(halfWay.Z, 6) });
 		}
 	}
 }

@@ -57,5 +57,23 @@ namespace Program.Tests.Priteza
 			Region ring = BorderOf(ConceptBoardOrientation.FromCenter, out remaining);
 			Assert.True(ring.FullArea.GetBounds().MaxX > 1000);
 		}
+
+		/// <summary>A board of a tiled frame and a section that fills the rest only vertically: that section is the board's fill, the frame its one cosmetic region.</summary>
+		[Fact]
+		public void ASectionFillingVerticallyIsTheFillOfTheBoard()
+		{
+			Tile tile = new Tile(1) { Width = 100, Height = 100, JointSize = 2 };
+			var board = new ConceptBoard(ConceptBoardOrientation.FromEdges);
+			board.Sections.Add(new ConceptTilingSection(board, new SimpleSchema(tile), new JointSettings(),
+				WBSectionHeightType.Absolute, 100, WBSectionHeightType.Absolute, 100));
+			board.Sections.Add(new ConceptTilingSection(board, new SimpleSchema(tile), new JointSettings(),
+				WBSectionHeightType.Absolute, 100, WBSectionHeightType.Fill, 0));
+			var region = new ConceptBoardRegion(board, new JointSettings()) { FullArea = new Area(0, 0, 1000, 1000) };
+
+			region.CreateRegionsForced();
+
+			Assert.NotNull(region.FillRegion);
+			Assert.Single(region.CosmeticRegions);
+		}
 	}
 }

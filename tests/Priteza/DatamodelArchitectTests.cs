@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;
 using Priteza.Datamodel.Architect.Murals;
@@ -94,6 +95,43 @@ namespace Program.Tests.Priteza
 
             Assert.Equal(second.InnerStartPoint.X, first.OuterStartPoint.X, 6);
             Assert.Equal(second.InnerStartPoint.Y, first.OuterStartPoint.Y, 6);
+        }
+
+        /// <summary>
+        /// The level's current wall cleared while a room is current: the room keeps its current face.
+        /// </summary>
+        [Fact]
+        public void CurrentWallCleared_RoomKeepsItsFace()
+        {
+            Level level = SmallLevel.Build(out _, out _);
+            Assert.NotNull(level.CurrentRoom);
+            WallFace face = level.CurrentRoom.CurrentWallFace;
+
+            level.CurrentWall = null;
+
+            Assert.Null(level.CurrentWall);
+            Assert.Same(face, level.CurrentRoom.CurrentWallFace);
+        }
+
+        /// <summary>
+        /// Two shafts added to a room at once are each drawn once; the room's murals cleared, whoever waits on the
+        /// current mural hears that it is gone.
+        /// </summary>
+        [Fact]
+        public void MuralsAddedAtOnce_DrawnOnce_ClearedReportsCurrentGone()
+        {
+            SmallLevel.Build(out _, out _);
+            Room room = Get.CurLevel.Rooms[0];
+            var shafts = new[] { new PipeShaftMural(1000, 600, 100), new PipeShaftMural(800, 600, 100) };
+
+            room.Murals.AddRange(shafts);
+
+            Assert.Equal(2, room.SortedElements.Count(e => e is PipeShaftMural));
+            object gone = null;
+            room.Murals.SubscribeOnCurrentChange((oldCurrent, newCurrent) => gone = oldCurrent);
+            room.Murals.Clear();
+            Assert.Same(shafts[0], gone);
+            Assert.Null(room.Murals.Current);
         }
     }
 }

@@ -2,13 +2,17 @@ using System;
 using System.IO;
 using Priteza.Datamodel.Drametro;
 using Priteza.Datamodel.Drametro.Geo;
+using Priteza.Datamodel.drametro.Geo;
+using Priteza.Geom3D;
+using Priteza.Geom3D.Objects3d;
 using Xunit;
 
 namespace Program.Tests.Priteza
 {
     /// <summary>
     /// XML catalogue: the geometry part (assemblies, geometries, variations, point types and
-    /// groups) is read from the layout the database writes.
+    /// groups) is read from the layout the database writes, also again after an unload; option
+    /// values are read, and the variations built from it keep their handedness.
     /// </summary>
     public class DatamodelDrametroXmlTests
     {
@@ -94,6 +98,91 @@ namespace Program.Tests.Priteza
                 File.Delete(varFile);
                 File.Delete(geoFile);
             }
+        }
+
+        /// <summary>
+        /// A catalogue with an optional assembly variation (KG) and an assembly chosen by its value.
+        /// </summary>
+        private const string OptionsVarXml = @"<VAR><Hersteller><Hersteller_ID>TST</Hersteller_ID><Name>Test</Name></Hersteller>
+  <Objekte><Objekt Objekt_ID='TAP' ObjektTyp='BG'><Bezeichnung><Text Sprache='de'>TAP</Text></Bezeichnung></Objekt></Objekte>
+  <Merkmale_Auspraegungen><Merkmal Merkmal_ID='KG'><Version Version='1'>
+    <Auspraegung Code='A'><Auswahl>TAP</Auswahl></Auspraegung>
+  </Version></Merkmal></Merkmale_Auspraegungen>
+</VAR>";
+
+        private static void WithCatalogue(string varXml, string geoXml, Action<DrametroDBXml> check)
+        {
+            DrametroDBManager.Initialise(Path.Combine(Path.GetTempPath(), "dmxml" + Guid.NewGuid().ToString("N")));
+            string rootDir = DrametroDBManager.Instance.RootDir;
+            string varFile = rootDir + DrametroCommon.DrametroDBName.GetXmlVarName("TST");
+            string geoFile = rootDir + DrametroCommon.DrametroDBName.GetXmlGeoName("TST");
+            Directory.CreateDirectory(Path.GetDirectoryName(geoFile));
+            File.WriteAllText(varFile, varXml);
+            File.WriteAllText(geoFile, geoXml);
+            try
+            {
+                check(new DrametroDBXml("TST", DrametroDBManager.Instance));
+            }
+            finally
+            {
+                File.Delete(varFile);
+                File.Delete(geoFile);
+            }
+        }
+
+        /// <summary>
+        /// The value refers to a secondary value of a kind that is not read (BR).
+        /// </summary>
+        [Fact]
+        public void ReadMainTree_ValueReferringToAnUnreadSecondaryKind_KeepsTheValueWithoutSecondary()
+        {
+            string varXml = OptionsVarXml.Replace("</Auswahl>", "</Auswahl><Auspraegung_REF SekMerkmal_ID='BR' SekVersion='1' SekCode='X'/>");
+            WithCatalogue(varXml, GeoXml, db =>
+            {
+                db.ReadMainTree();
+
+                Assert.Null(db.OptionalBaugruppeVariations["1"].Values["A"].Secondary);
+            });
+        }
+
+        /// <summary>
+        /// The geometry is unloaded and read again: an object's pin assembly is listed once, and the
+        /// assembly chosen by the value still finds its article assembly by description.
+        /// </summary>
+        [Fact]
+        public void UnloadIfPossible_ThenReadGeometryData_GivesTheSameAssemblyLinks()
+        {
+            string geoXml = GeoXml.Replace("</Baugruppen>",
+                "<Baugruppe Baugruppe_ID='3'><VarianteBaugruppe><VarVersion>1</VarVersion><VarAuswahl>TAP</VarAuswahl></VarianteBaugruppe></Baugruppe></Baugruppen>"
+                + "<Objekte><Objekt Objekt_ID='20'><Objekt_REFS><Baugruppe_REF Baugruppe_ID='2'/></Objekt_REFS></Objekt></Objekte>");
+            WithCatalogue(OptionsVarXml, geoXml, db =>
+            {
+                db.ReadMainTree();
+                db.ReadGeometryData();
+                db.UnloadIfPossible();
+                db.ReadGeometryData();
+
+                Assert.Same(db.Baugruppes[2], Assert.Single(db.GeoObjects[20].PinBaugruppes));
+                Assert.NotNull(db.Baugruppes[3].BG);
+            });
+        }
+
+        /// <summary>
+        /// A size variation compiled with a rotation (a third of a turn about a diagonal axis, whose
+        /// diagonal holds a negative entry) keeps its handedness.
+        /// </summary>
+        [Fact]
+        public void CompileTransform_Rotation_KeepsTheVariationSign()
+        {
+            var group = new Object3DGroup
+            {
+                GeoVariation = new GeoVariation(3, "Breite", "BR", "", "7", 1.5, 0, 0, 0, 0, 1, 0, 1),
+                Transform = Matrix4D.BuildRotation(new Vector3D(1, 1, 0), 2 * Math.PI / 3)
+            };
+
+            group.CompileTransform();
+
+            Assert.Equal(1, group.GeoVariation.Sign);
         }
     }
 }

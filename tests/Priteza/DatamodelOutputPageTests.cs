@@ -1,4 +1,8 @@
 using System.Collections.Generic;
+using System.Drawing.Printing;
+using System.IO;
+using System.Runtime.Serialization.Formatters.Binary;
+using Priteza.Datamodel.Document;
 using Priteza.Datamodel.DraftElements;
 using Priteza.Datamodel.Output;
 using Priteza.Datamodel.Output.CustomPageElements;
@@ -51,6 +55,29 @@ namespace Program.Tests.Priteza
             var copy = (OutputElevationData)elevation.DeepClone();
             Assert.NotSame(elevation.Segments[0], copy.Segments[0]);
             Assert.Equal(100, copy.Segments[1].P2.X);
+        }
+
+        /// <summary>
+        /// A plan page drawn with a grid on A4 paper, its settings saved with the project and read back through the
+        /// document binder: the grid keeps its density and the page its paper.
+        /// </summary>
+        [Fact]
+        public void PlanPageSettings_SavedAndRead_KeepGridDensityAndPaper()
+        {
+            var paper = new PaperPrintSettings(new PaperSize("A4", 827, 1169), true, new Margins(39, 39, 39, 39));
+            var settings = new PlanPageNodeSettings("Plan", true, true, 250) { PaperPrintSettings = paper };
+
+            PlanPageNodeSettings read;
+            using (var stream = new MemoryStream())
+            {
+                new BinaryFormatter().Serialize(stream, settings);
+                stream.Position = 0;
+                read = (PlanPageNodeSettings)new BinaryFormatter { Binder = new DocumentSerializationBinder() }.Deserialize(stream);
+            }
+
+            Assert.True(read.DrawGrid);
+            Assert.Equal(250, read.GridDensity);
+            Assert.Equal(827, read.PaperPrintSettings.PaperSize.Width);
         }
     }
 }

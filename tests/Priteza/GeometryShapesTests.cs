@@ -1,6 +1,9 @@
 using System;
+using System.Collections.Generic;
+using Priteza.Datamodel.Architect;
 using Priteza.Geom2D;
 using Priteza.Geom2D.Shapes;
+using Priteza.Geom2D.Shapes.Tools;
 using Priteza.Geom3D;
 using Xunit;
 
@@ -161,6 +164,42 @@ namespace Program.Tests.Priteza
             Assert.True(l.Contains(0.5, 2.5));
             Assert.False(l.Contains(2, 2));
             Assert.Equal(6, new Area(l).CalculateArea(), 6);
+        }
+
+        [Fact]
+        public void APointOnASlantedSegmentIsAtDistanceZero()
+        {
+            // Rounding leaves the squared distance of the midpoint slightly below zero.
+            Assert.Equal(0, new Line2D(0, 0, 0.1, 0.3).PtSegDist(new Point2D(0.05, 0.15)));
+            Assert.Equal(0, Line2D.PtLineDist(0, 0, 0.1, 0.3, 0.05, 0.15));
+        }
+
+        [Fact]
+        public void AnOpenArcHoldsOnlyThePartBeyondItsChordAndMeetsARectangleAroundIt()
+        {
+            // The quarter from (10,5) to (5,0) of the circle in (0,0)-(10,10).
+            Arc2D arc = new Arc2D(0, 0, 10, 10, 0, 90, Arc2DType.Open);
+            Assert.True(arc.Contains(8, 2));
+            Assert.False(arc.Contains(6.5, 3.5));
+            Assert.True(arc.Intersects(-1, -1, 12, 12));
+        }
+
+        [Fact]
+        public void AnSShapedCubicStaysInTheOutlineWhenCubicsBecomeArcs()
+        {
+            var cubic = new CubicCurve2D(0, 0, 10, 10, 20, -10, 30, 0);
+            var result = ShapeTools.ApproximateCubicCurvesWithArcs(new List<Shape> { new Line2D(-10, 0, 0, 0), cubic });
+            Assert.Equal(2, result.Count);
+            Assert.Same(cubic, result[1]);
+        }
+
+        [Fact]
+        public void AUserXSetForTheTopRightCornerIsReadBack()
+        {
+            var obj = new Transformed2DObject(new Area(new Rectangle2D(0, 0, 100, 50)));
+            obj.UserLocationType = RoomElement.UserLocationTypes.TopRight;
+            obj.UserLocationX = 500;
+            Assert.Equal(500, obj.UserLocationX, 6);
         }
     }
 }

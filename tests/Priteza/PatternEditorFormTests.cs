@@ -75,5 +75,40 @@ namespace Program.Tests.Priteza
                 }
             }
         }
+
+        [Fact]
+        public void EmptySizeIsRefused_SelectedShapesGroup_AndAShapeBesideAGroupIsCopied()
+        {
+            using (PatternEditorForm form = new PatternEditorForm())
+            {
+                form.Show();
+                Application.DoEvents();
+                ListBox templates = Field<ListBox>(form, "m_listBoxTemplates");
+                Field<TextBox>(form, "m_textBoxWidth").Text = "";
+                Field<Button>(form, "m_buttonAddTemplate").PerformClick();
+                Assert.Equal(3, templates.Items.Count);
+
+                templates.SelectedIndex = 0;
+                PatternManager manager = Field<PatternManager>(form, "m_manager");
+                PatternElement AddShapeAt(float x)
+                {
+                    Field<Button>(form, "m_buttonAddShape").PerformClick();
+                    PatternElement shape = (PatternElement)manager.Shapes[manager.Shapes.Count - 1];
+                    shape.MoveShapeNoCheck(new System.Drawing.PointF(x, 200));
+                    return shape;
+                }
+                AddShapeAt(200).Selected = AddShapeAt(300).Selected = true;
+                typeof(ContextMenu).GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic)
+                    .Invoke(Field<ContextMenu>(form, "m_contextMenu"), new object[] { EventArgs.Empty });
+                Assert.True(Field<MenuItem>(form, "m_meniItemGrouping").Visible);
+                Field<MenuItem>(form, "m_meniItemGroupPattern").PerformClick();
+                Assert.True(Assert.Single(manager.Shapes).IsGroup);
+
+                manager.ClearSelection();
+                AddShapeAt(400).Selected = true;
+                Field<MenuItem>(form, "popUpCopy").PerformClick();
+                Assert.Equal(3, manager.Shapes.Count);
+            }
+        }
     }
 }

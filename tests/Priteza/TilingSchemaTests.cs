@@ -3,6 +3,8 @@ using System.Drawing;
 using System.Linq;
 using Priteza.Datamodel.Regions;
 using Priteza.Datamodel.Tiles;
+using Priteza.Datamodel.Tiles.Tiling;
+using Priteza.Datamodel.Tiles.Tiling.Modules;
 using Priteza.Datamodel.Tiling;
 using Priteza.Datamodel.Tiling.Patterns;
 using Priteza.Geom2D.Shapes;
@@ -74,6 +76,23 @@ namespace Program.Tests.Priteza
 
             Assert.False(schema.IsCorrect());
             Assert.Empty(region.TileRegions);
+        }
+
+        [Fact]
+        public void ModuleSchemas_DifferingInTheFirstElementAreNotEqual_ButACloneIs()
+        {
+            Tile a = Square(1, 100, 4), b = Square(2, 100, 4);
+            ModuleSchema Module(int firstAngle)
+            {
+                var module = new TileModule();
+                module.Elements.AddRectangularElement(a, new SizeF(100, 50), 4, firstAngle);
+                module.Elements.AddRectangularElement(b, new SizeF(100, 50), 4, 0);
+                return new ModuleSchema(module, new TileCollection { a, b }, true);
+            }
+
+            ModuleSchema schema = Module(0);
+            Assert.False(schema.EqualSchema(Module(180)));
+            Assert.True(schema.EqualSchema((ModuleSchema)schema.DeepClone()));
         }
     }
 }

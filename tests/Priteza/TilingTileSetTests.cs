@@ -122,5 +122,16 @@ namespace Program.Tests.Priteza
             set.Tiles.SortByPriority(null);
             Assert.Equal(new uint[] { 2, 1 }, set.Tiles.Tiles.Select(t => t.TileID));
         }
+
+        [Fact]
+        public void FavouriteFilters_SkipTilesWithoutTypeOrUsageArea()
+        {
+            Tile typed = new Tile(1) { TileType = new TileType(4), UsageArea = new UsageArea(2) };
+            var tiles = new TileCollection { new Tile(2), typed };
+
+            Assert.Equal(new[] { typed }, tiles.GetSubset(new TileType(4)));
+            Assert.Equal(new[] { typed }, tiles.GetSubset(new UsageArea(2)));
+            Assert.Equal(new[] { typed }, tiles.GetSubset(new TileTypeCollection { new TileType(4) }));
+        }
     }
 }

@@ -50,6 +50,22 @@ namespace Program.Tests.PritezaFramework
 			}
 		}
 
+		/// <summary>
+		/// A trusted collection that names a type of an untrusted assembly only as its type argument (an empty
+		/// dictionary of them) is refused as well.
+		/// </summary>
+		[Fact]
+		public void TypeArgumentsOfAnAssemblyNotTrustedAreRefused()
+		{
+			using (MemoryStream stream = new MemoryStream())
+			{
+				new BinaryFormatter().Serialize(stream, new Dictionary<string, Untrusted>());
+				stream.Position = 0;
+				BinaryFormatter reader = new BinaryFormatter { Binder = new DocumentSerializationBinder() };
+				Assert.Throws<SerializationBinderException>(() => reader.Deserialize(stream));
+			}
+		}
+
 		[Serializable]
 		public class Untrusted
 		{

@@ -31,5 +31,14 @@ namespace Program.Tests.PritezaFramework
 			Assert.Equal(Color.Magenta.ToArgb(), first.AdvancedMaterial.Diffuse.ToArgb());
 			Assert.Throws<FileNotFoundException>(() => TileUtil.LoadTileCollectionFromFile(file + ".missing"));
 		}
+
+		[Fact]
+		public void SavedTileKeepsItsOuterJoint()
+		{
+			string file = Path.Combine(Path.GetTempPath(), "TileFileTests-" + Guid.NewGuid().ToString("N"), "tiles.ptc");
+			TileUtil.SaveTileCollectionToFile(file, new TileCollection { new Tile(42) { Width = 30, Height = 60, OuterJoint = 5, AdvancedMaterial = new Material(Color.White) } });
+
+			Assert.Equal(5f, TileUtil.LoadTileCollectionFromFile(file)[0].OuterJoint);
+		}
 	}
 }
