@@ -49,17 +49,8 @@ namespace Program.Tests.Priteza
         [Fact]
         public void ReadGeometryData_BuildsAssembliesWithGeometryVariationsAndPoints()
         {
-            string root = Path.Combine(Path.GetTempPath(), "dmxml" + Guid.NewGuid().ToString("N"));
-            DrametroDBManager.Initialise(root);
-            string rootDir = DrametroDBManager.Instance.RootDir;
-            string varFile = rootDir + DrametroCommon.DrametroDBName.GetXmlVarName("TST");
-            string geoFile = rootDir + DrametroCommon.DrametroDBName.GetXmlGeoName("TST");
-            Directory.CreateDirectory(Path.GetDirectoryName(geoFile));
-            File.WriteAllText(varFile, VarXml);
-            File.WriteAllText(geoFile, GeoXml);
-            try
+            WithCatalogue(VarXml, GeoXml, db =>
             {
-                var db = new DrametroDBXml("TST", DrametroDBManager.Instance);
                 db.ReadMainTree();
                 db.ReadGeometryData();
 
@@ -92,12 +83,7 @@ namespace Program.Tests.Priteza
                 Assert.Equal(1, pins.Sockets.Count);
                 Assert.Equal("AKR", pins.Punktgruppes[0].INFOTEXT);
                 Assert.True(pins.HasPins);
-            }
-            finally
-            {
-                File.Delete(varFile);
-                File.Delete(geoFile);
-            }
+            });
         }
 
         /// <summary>
