@@ -144,6 +144,9 @@ namespace Priteza.Geom3D.Objects3d
 
 			// When start and end coincide the direction cannot be normalized, and the loop below
 			// depends on that direction to reach its end.
+			if ( StartPoint == EndPoint )
+				return result;
+
 			Vector3D vector = EndPoint - StartPoint;
 			vector.Normalize();
 			Point3D actual = StartPoint;
