@@ -180,6 +180,7 @@ namespace Priteza.Geom3D.Objects3d
 
                                     // The first line within range whose span covers the point
                                     // decides the slant, and the remaining lines are not checked.
+                                    invalidLines.Clear();
                                     break;
                                 }
                             }
@@ -290,6 +291,7 @@ namespace Priteza.Geom3D.Objects3d
 
                                     StreightLine3D.Intersect(StartCutPlane, new StreightLine3D(intersection2, newRayVector), out intersection1);
 
+                                    invalidLines.Clear();
                                     break;
                                 }
                             }
