@@ -798,6 +798,12 @@ namespace Priteza.Geom3D.Objects3d
         }
       }
       len = next2;
+      if (len == 0)
+      {
+        levels = new double[0];
+        boxes = new BoundingBox2D[0];
+        return;
+      }
       
       // actual cutting part
       int index = 0;
