@@ -209,7 +209,7 @@ namespace Priteza.Geom3D.Objects3d.HalfEdges
 			{
 				if (currentHalfEdge != firstHalfEdge)
 				{
-					bool found = false;
+					bool found = true;
 					HalfEdge firstEdge = firstHalfEdge.Next;
 					HalfEdge currentEdge = ((HalfEdge)currentHalfEdge).Next;
 					while (firstEdge != firstHalfEdge)
@@ -229,7 +229,7 @@ namespace Priteza.Geom3D.Objects3d.HalfEdges
 					{
 						return true;
 					}
-					found = false;
+					found = true;
 					firstEdge = firstHalfEdge.Prev;
 					currentEdge = ((HalfEdge)currentHalfEdge).Next;
 					while (firstEdge != firstHalfEdge)
@@ -267,10 +267,53 @@ namespace Priteza.Geom3D.Objects3d.HalfEdges
 				Vertex currentVertex = currentHalfEdge.Vertex;
 				if (currentVertex.HalfEdge == currentHalfEdge)
 				{
-					m_mapVertexes.Remove(currentVertex.Coord);
+					HalfEdge otherHalfEdge = FindHalfEdgeOfVertex(currentVertex, face);
+					if (otherHalfEdge == null)
+					{
+						m_mapVertexes.Remove(currentVertex.Coord);
+					}
+					else
+					{
+						currentVertex.m_halfEdge = otherHalfEdge;
+					}
 				}
 			}
 			m_faces.Remove(face);
+		}
+
+		private HalfEdge FindHalfEdgeOfVertex(Vertex vertex, Face excludedFace)
+		{
+			// The face's own edges come first: a repeated face shares them all, so only a vertex
+			// that meets no neighbour along an edge costs a search of the whole mesh.
+			foreach (HalfEdge faceHalfEdge in excludedFace)
+			{
+				HalfEdge found = FindHalfEdgeOfVertex(vertex, excludedFace, faceHalfEdge.Edge);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			foreach (Edge edge in m_mapEdges.Values)
+			{
+				HalfEdge found = FindHalfEdgeOfVertex(vertex, excludedFace, edge);
+				if (found != null)
+				{
+					return found;
+				}
+			}
+			return null;
+		}
+
+		private static HalfEdge FindHalfEdgeOfVertex(Vertex vertex, Face excludedFace, Edge edge)
+		{
+			foreach (HalfEdge halfEdge in edge.HalfEdges)
+			{
+				if (halfEdge.Vertex == vertex && halfEdge.Face != excludedFace)
+				{
+					return halfEdge;
+				}
+			}
+			return null;
 		}
 
 		private void AddEdge(Vertex v1, Vertex v2, HalfEdge halfEdgeToAdd)
@@ -388,19 +431,26 @@ namespace Priteza.Geom3D.Objects3d.HalfEdges
 		static private void FixFaceOrientation(Face rightFace)
 		{
 			rightFace.Processed = true;
+			Stack facesToVisit = new Stack();
+			facesToVisit.Push(rightFace);
 
-			foreach (HalfEdge hpe in rightFace)
+			while (facesToVisit.Count > 0)
 			{
-				if (hpe.Opposed != null)
+				Face currentFace = (Face)facesToVisit.Pop();
+				foreach (HalfEdge hpe in currentFace)
 				{
-					Face faceToFix = hpe.Opposed.Face;
-					if (!faceToFix.Processed)
+					if (hpe.Opposed != null)
 					{
-						if (hpe.Vertex == hpe.Opposed.Vertex)
+						Face faceToFix = hpe.Opposed.Face;
+						if (!faceToFix.Processed)
 						{
-							FlipFace(faceToFix);
+							if (hpe.Vertex == hpe.Opposed.Vertex)
+							{
+								FlipFace(faceToFix);
+							}
+							faceToFix.Processed = true;
+							facesToVisit.Push(faceToFix);
 						}
-						FixFaceOrientation(faceToFix);
 					}
 				}
 			}
@@ -409,19 +459,22 @@ namespace Priteza.Geom3D.Objects3d.HalfEdges
 		static private void FlipFace(Face face)
 		{
 			HalfEdge current = face.HalfEdge;
+			Vertex currentVertex = current.Vertex;
 
 			HalfEdge curentNext = current.Next;
 			while (curentNext != face.HalfEdge)
 			{
 				HalfEdge next = curentNext.Next;
+				Vertex nextVertex = curentNext.Vertex;
 				curentNext.m_next = current;
-				curentNext.m_vertex = current.Vertex;
+				curentNext.m_vertex = currentVertex;
 				current = curentNext;
+				currentVertex = nextVertex;
 				curentNext = next;
 			}
 
 			curentNext.m_next = current;
-			curentNext.m_vertex = current.Vertex;
+			curentNext.m_vertex = currentVertex;
 		}
 
 		public void Fix()
