@@ -61,6 +61,10 @@ namespace Priteza.Geom3D.Objects3d
 			{
 				size.Height = maxSize;
 				size.Width = (int)(size.Width / kY);
+				if (size.Width == 0)
+				{
+					size.Width = 1;
+				}
 			}
 		}
 		#endregion Генератор изображений для превью
