@@ -360,22 +360,22 @@ namespace Priteza.Geom3D.Objects3d
 				TexCoords.Add(new Point2DF(uvTransform.Transform(plane.Project(p3))));
 				TexCoords.Add(new Point2DF(uvTransform.Transform(plane.Project(p4))));
 			}
-			// Each vertex index is truncated to 16 bits, so once the mesh passes 65535 vertices
-			// the stored indexes wrap around.
-			var i1 = (ushort)(Coords.Add(new Point3DF(p1)));
-			var i2 = (ushort)(Coords.Add(new Point3DF(p2)));
-			var i3 = (ushort)(Coords.Add(new Point3DF(p3)));
-			var i4 = (ushort)(Coords.Add(new Point3DF(p4)));
+			// Each vertex index is kept at full 32-bit width, so it stays valid past 65535
+			// vertices.
+			int i1 = Coords.Add(new Point3DF(p1));
+			int i2 = Coords.Add(new Point3DF(p2));
+			int i3 = Coords.Add(new Point3DF(p3));
+			int i4 = Coords.Add(new Point3DF(p4));
 
 			// Two triangles (p1,p2,p3) and (p1,p3,p4) share the diagonal p1-p3 and keep the same
 			// winding.
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i2);
-			Indexes.Add((ushort)i3);
+			Indexes.Add(i1);
+			Indexes.Add(i2);
+			Indexes.Add(i3);
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i3);
-			Indexes.Add((ushort)i4);
+			Indexes.Add(i1);
+			Indexes.Add(i3);
+			Indexes.Add(i4);
 		}
 
 		public void AddRectangle(Point3D p1, Point3D p2, Point3D p3, Point3D p4, bool rotateTexture, double uvScale, bool addTextureCoords)
@@ -405,18 +405,18 @@ namespace Priteza.Geom3D.Objects3d
 				TexCoords.Add(new Point2DF(((Vector2D)plane.Project(p3) / uvScale).GetPoint()));
 				TexCoords.Add(new Point2DF(((Vector2D)plane.Project(p4) / uvScale).GetPoint()));
 			}
-			var i1 = (ushort)(Coords.Add(new Point3DF(p1)));
-			var i2 = (ushort)(Coords.Add(new Point3DF(p2)));
-			var i3 = (ushort)(Coords.Add(new Point3DF(p3)));
-			var i4 = (ushort)(Coords.Add(new Point3DF(p4)));
+			int i1 = Coords.Add(new Point3DF(p1));
+			int i2 = Coords.Add(new Point3DF(p2));
+			int i3 = Coords.Add(new Point3DF(p3));
+			int i4 = Coords.Add(new Point3DF(p4));
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i2);
-			Indexes.Add((ushort)i3);
+			Indexes.Add(i1);
+			Indexes.Add(i2);
+			Indexes.Add(i3);
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i3);
-			Indexes.Add((ushort)i4);
+			Indexes.Add(i1);
+			Indexes.Add(i3);
+			Indexes.Add(i4);
 		}
 
 		public void AddRectangle(Point3D p1, Point3D p2, Point3D p3, Point3D p4, double uvScale)
@@ -453,18 +453,18 @@ namespace Priteza.Geom3D.Objects3d
 				TexCoords.Add(new Point2DF(1, 1));
 				TexCoords.Add(new Point2DF(1, 0));
 			}
-			var i1 = (ushort)(Coords.Add(new Point3DF(p1)));
-			var i2 = (ushort)(Coords.Add(new Point3DF(p2)));
-			var i3 = (ushort)(Coords.Add(new Point3DF(p3)));
-			var i4 = (ushort)(Coords.Add(new Point3DF(p4)));
+			int i1 = Coords.Add(new Point3DF(p1));
+			int i2 = Coords.Add(new Point3DF(p2));
+			int i3 = Coords.Add(new Point3DF(p3));
+			int i4 = Coords.Add(new Point3DF(p4));
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i2);
-			Indexes.Add((ushort)i3);
+			Indexes.Add(i1);
+			Indexes.Add(i2);
+			Indexes.Add(i3);
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i3);
-			Indexes.Add((ushort)i4);
+			Indexes.Add(i1);
+			Indexes.Add(i3);
+			Indexes.Add(i4);
 		}
 
 		public void AddTriangle(Point3D p1, Point3D p2, Point3D p3, bool extruded)
@@ -489,28 +489,35 @@ namespace Priteza.Geom3D.Objects3d
 				p3 -= v * 1;
 			}
 
-			var i1 = (ushort)(Coords.Add(new Point3DF(p1)));
-			var i2 = (ushort)(Coords.Add(new Point3DF(p2)));
-			var i3 = (ushort)(Coords.Add(new Point3DF(p3)));
+			int i1 = Coords.Add(new Point3DF(p1));
+			int i2 = Coords.Add(new Point3DF(p2));
+			int i3 = Coords.Add(new Point3DF(p3));
 
-			Indexes.Add((ushort)i1);
-			Indexes.Add((ushort)i2);
-			Indexes.Add((ushort)i3);
+			Indexes.Add(i1);
+			Indexes.Add(i2);
+			Indexes.Add(i3);
 
-			// The second face reuses the same winding and adds no normals, so the normal list has
-			// three fewer entries than the coords after this.
+			// The second face reuses the same winding and adds the same normals, so the normal
+			// list stays in step with the coords.
 			if (extruded)
 			{
+				if (Normals != null)
+				{
+					Vector3DF bn = new Vector3DF(v);
+					Normals.Add(bn);
+					Normals.Add(bn);
+					Normals.Add(bn);
+				}
 				Point3D b1 = p1 + v * 2;
 				Point3D b2 = p2 + v * 2;
 				Point3D b3 = p3 + v * 2;
-				ushort bi1 = (ushort)(Coords.Add(new Point3DF(b1)));
-				ushort bi2 = (ushort)(Coords.Add(new Point3DF(b2)));
-				ushort bi3 = (ushort)(Coords.Add(new Point3DF(b3)));
+				int bi1 = Coords.Add(new Point3DF(b1));
+				int bi2 = Coords.Add(new Point3DF(b2));
+				int bi3 = Coords.Add(new Point3DF(b3));
 
-				Indexes.Add((ushort)bi1);
-				Indexes.Add((ushort)bi2);
-				Indexes.Add((ushort)bi3);
+				Indexes.Add(bi1);
+				Indexes.Add(bi2);
+				Indexes.Add(bi3);
 			}
 		}
 
@@ -545,22 +552,22 @@ namespace Priteza.Geom3D.Objects3d
 
 			// The start index is read before the triangulated points are appended, so the triangle
 			// indexes point at the new vertices.
-			ushort indxStart = (ushort)Coords.Count;
+			int indxStart = Coords.Count;
 			// The plane's own reversal and the caller's flag cancel each other when both are set;
 			// either one alone swaps P2 and P3 to flip the winding.
 			bool reverse = plane.Reversed ^ reversed;
 			foreach (IndexedTriangle itri in igeom)
 			{
-				Indexes.Add((ushort)(itri.P1 + indxStart));
+				Indexes.Add(itri.P1 + indxStart);
 				if (reverse)
 				{
-					Indexes.Add((ushort)(itri.P3 + indxStart));
-					Indexes.Add((ushort)(itri.P2 + indxStart));
+					Indexes.Add(itri.P3 + indxStart);
+					Indexes.Add(itri.P2 + indxStart);
 				}
 				else
 				{
-					Indexes.Add((ushort)(itri.P2 + indxStart));
-					Indexes.Add((ushort)(itri.P3 + indxStart));
+					Indexes.Add(itri.P2 + indxStart);
+					Indexes.Add(itri.P3 + indxStart);
 				}
 			}
 			// The stored normal follows only the caller's reversed flag, not the plane's reversal.
@@ -684,8 +691,8 @@ namespace Priteza.Geom3D.Objects3d
 		public void FixTrianglesOrientation()
 		{
 			if (Indexes.Count < 3) return;
-			// Only the first triangle is compared against the first normal; when they disagree
-			// every triangle is flipped together.
+			// Only the first triangle is compared against the normal of its first vertex; when they
+			// disagree every triangle is flipped together.
 			Point3DF c1 = Coords[Indexes[0]];
 			Point3DF c2 = Coords[Indexes[1]];
 			Point3DF c3 = Coords[Indexes[2]];
@@ -693,8 +700,8 @@ namespace Priteza.Geom3D.Objects3d
 			Vector3DF v2 = new Vector3DF(c2, c3);
 			Vector3DF v3 = v1.VectorProduct(v2);
 			v3.Normalize();
-			// This reads the first normal without checking for null or empty.
-			Vector3DF n = new Vector3DF(Normals[0]);
+			// This reads the normal without checking for null or empty.
+			Vector3DF n = new Vector3DF(Normals[Indexes[0]]);
 			n.Normalize();
 			if (v3 * n < 0)
 			{
@@ -756,6 +763,15 @@ namespace Priteza.Geom3D.Objects3d
 				c.X *= -1;
 				Coords[i] = c;
 			}
+			if (Normals != null)
+			{
+				for (int i = 0; i < Normals.Count; i++)
+				{
+					Vector3DF nv = Normals[i];
+					nv.X *= -1;
+					Normals[i] = nv;
+				}
+			}
 			// Mirroring X reverses the apparent winding, so triangles are swapped to keep their
 			// faces pointing outward.
 			FlipTriangles();
@@ -792,8 +808,8 @@ namespace Priteza.Geom3D.Objects3d
 		}
 
 		/// <summary>
-		/// Each flip mirrors the mesh, and the winding swap below runs even when no axis is flipped
-		/// or when two axes are flipped.
+		/// Each flip mirrors the mesh, and the winding swap below runs only when an odd number of
+		/// axes is flipped.
 		/// </summary>
 		public void Flip(bool flipX, bool flipY, bool flipZ)
 		{
@@ -822,11 +838,14 @@ namespace Priteza.Geom3D.Objects3d
 					Normals[i] = v;
 				}
 			}
-			for (int i = 0, n = Indexes.Count; i < n; i += 3)
+			if (flipX ^ flipY ^ flipZ)
 			{
-				int i2 = Indexes[i + 1];
-				Indexes[i + 1] = Indexes[i + 2];
-				Indexes[i + 2] = i2;
+				for (int i = 0, n = Indexes.Count; i < n; i += 3)
+				{
+					int i2 = Indexes[i + 1];
+					Indexes[i + 1] = Indexes[i + 2];
+					Indexes[i + 2] = i2;
+				}
 			}
 		}
 
