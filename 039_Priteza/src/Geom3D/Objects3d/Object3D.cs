@@ -178,8 +178,8 @@ namespace Priteza.Geom3D.Objects3d
         /// </summary>
         public void Scale(double sx, double sy, double sz)
         {
-            // Any pending transform is discarded, not combined.
-            this.Transform = Matrix4D.BuildScale(sx, sy, sz);
+            // Any pending transform is combined with the scale, which is applied after it.
+            this.Transform = Matrix4D.BuildScale(sx, sy, sz) * this.Transform.BuildMatrix();
             this.CompileTransform();
             this.Normalize();
         }
