@@ -293,6 +293,8 @@ namespace Priteza.Geom3D.Objects3d
             Object3DGroup retGroup = new Object3DGroup();
             foreach (Object3D object3d in Children)
                 retGroup.Children.Add(object3d.Clone());
+            if (GeoVariation != null)
+                retGroup.GeoVariation = GeoVariation.Clone();
 
             // Each child's CloneBase sets the child's parent to the source group, not to this new
             // group.
