@@ -168,7 +168,7 @@ namespace Priteza.Geom3D.Objects3d.VRML
 		{
 			SkipToken("[");
 			ArrayList indexFaces = new ArrayList(1024);
-			while (Token != "]")
+			while (Token != "]" && Token != null)
 			{
 				NextToken();
 			}
