@@ -79,7 +79,8 @@ public class SingleIndexedfaceSet
     if (hasNormals)
     {
       this.m_normals = new Vector3DF[uniqueNormals.Count];
-      uniqueNormals.CopyTo((Array) this.m_normals);
+      for (int index = 0; index < uniqueNormals.Count; ++index)
+        this.m_normals[index] = new Vector3DF((Vector3D) uniqueNormals[index]);
     }
     else
       this.m_normals = (Vector3DF[]) null;
