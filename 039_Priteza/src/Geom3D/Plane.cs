@@ -140,9 +140,9 @@ namespace Priteza.Geom3D {
 		}
 
 		public Priteza.Geom2D.Vector2D Project( Vector3D p ) {
-			// This subtracts BasePoint from a direction vector, so it does not behave like the
+			// A direction vector is not offset by BasePoint, so this is the inverse of the
 			// pure rotation that TransformTo3D(Vector2D) performs.
-			Vector3D v = p - BasePoint;
+			Vector3D v = p;
 			return new Priteza.Geom2D.Vector2D( v * OrtX, v * OrtY );
 		}
 
@@ -433,10 +433,8 @@ namespace Priteza.Geom3D {
 		/// <param name="point">Точка</param>
 		/// <returns>Скалярное произведение данной плоскости и данного векоторя</returns>
 		public static Double DotPoint( Plane plane, Point3D point ) {
-			// The offset is normalized, so this returns the cosine of the angle to the normal
-			// rather than a distance.
+			// Returns the signed offset of the point from the base point along the normal.
 			Vector3D p = point - plane.BasePoint;
-			p.Normalize();
 			return DotNormal( plane, p );
 		}
 		#endregion
