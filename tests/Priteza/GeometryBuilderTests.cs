@@ -8,6 +8,7 @@ using Priteza.Geom2D.Shapes;
 using Priteza.Geom3D;
 using Priteza.Geom3D.Gui;
 using Priteza.Geom3D.Objects3d;
+using Priteza.Geom3D.Objects3d.HalfEdges;
 using Priteza.Geom3D.Objects3d.VRML;
 using Xunit;
 
@@ -146,6 +147,54 @@ namespace Program.Tests.Priteza
                 area += cross.Z / 2;
             }
             Assert.Equal(10 * 2 + 3 * 2 * 5, area, 6);
+        }
+
+        [Fact]
+        public void FaceSetEditsKeepIndexesNormalsAndWinding()
+        {
+            // A mirror in two axes is a half turn: the faces still point outwards.
+            IndexedFaceSet box = GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 2, 3, 4), true, false);
+            box.Flip(true, true, false);
+            Assert.Equal(24, SignedVolume(box), 6);
+
+            // An extruded triangle gives each of its six corners a normal.
+            IndexedFaceSet plate = new IndexedFaceSet();
+            plate.AddTriangle(new Point3D(0, 0, 0), new Point3D(10, 0, 0), new Point3D(0, 10, 0), true);
+            Assert.Equal(plate.Coords.Count, plate.Normals.Count);
+
+            // Past 65535 corners a rectangle still points at its own corners.
+            IndexedFaceSet large = new IndexedFaceSet(false, false);
+            for (int i = 0; i < 65536; i++)
+                large.Coords.Add(new Point3DF(i, 0, 0));
+            large.AddRectangle(new Point3D(0, 0, 1), new Point3D(1, 0, 1), new Point3D(1, 1, 1), new Point3D(0, 1, 1), new SizeF(1, 1));
+            Assert.Equal(new[] { 65536, 65537, 65538, 65536, 65538, 65539 }, large.Indexes.Cast<int>());
+        }
+
+        [Fact]
+        public void MeshBuildingDropsRepeatedAndFlatTrianglesButKeepsTheirCorners()
+        {
+            // A square of two triangles, the first given twice, then two flat ones along the diagonal:
+            // one on an edge of the square, one that meets it at a corner only.
+            Point3DF[] corners = { new Point3DF(0, 0, 0), new Point3DF(10, 0, 0), new Point3DF(10, 10, 0), new Point3DF(0, 10, 0), new Point3DF(5, 5, 0), new Point3DF(20, 20, 0), new Point3DF(30, 30, 0) };
+            var mesh = MeshBuilder.BuildMesh(new[] { 0, 1, 2, 0, 2, 3, 0, 1, 2, 0, 2, 4, 2, 5, 6 }, corners, null);
+            Assert.Equal(2, mesh.Faces.Length);
+            Assert.Equal(4, mesh.Vertexes.Length);
+        }
+
+        [Fact]
+        public void ObjectsScaleWithTheirPendingMove()
+        {
+            var block = new MaterialObejct3D(null, GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 2, 3, 4), true, false));
+            block.Transform = Matrix4D.BuildTranslation(10, 0, 0);
+            block.Scale(2, 2, 2);
+            BoundingBox bounds = block.CalculateBoundingBox();
+            Assert.Equal(new[] { 20.0, 24 }, new[] { bounds.MinX, bounds.MaxX }.Select(v => Math.Round(v, 3)));
+        }
+
+        [Fact]
+        public void DirectionsProjectOntoAPlaneWithoutItsBasePoint()
+        {
+            Assert.Equal(new Vector2D(3, 5), WallPlane(false).Project(new Vector3D(3, 4, 5)));
         }
     }
 }
