@@ -14,7 +14,7 @@ namespace GeometryHelpers
         /// Base folder for the textures of imported objects, ending with a separator, or null when
         /// it cannot be created.
         /// </summary>
-        public static string d()
+        public static string GetImportedTexturesFolder()
         {
             try
             {

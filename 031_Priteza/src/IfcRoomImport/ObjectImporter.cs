@@ -353,7 +353,7 @@ namespace IfcRoomImport
         /// </summary>
         public static string CreateTextureFolder(string fileName)
         {
-            string text = GeometryHelpers.TextureFolderProvider.d();
+            string text = GeometryHelpers.TextureFolderProvider.GetImportedTexturesFolder();
             if (text == null)
             {
                 return null;
