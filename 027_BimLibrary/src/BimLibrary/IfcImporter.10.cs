@@ -1,8 +1,0 @@
-using System;
-
-namespace BimLibrary
-{
-    public partial class IfcImporter : IDisposable
-    {
-    }
-}
