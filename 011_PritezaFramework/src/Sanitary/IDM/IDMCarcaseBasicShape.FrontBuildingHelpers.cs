@@ -24,7 +24,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// cell. Returns an empty list and 0 when there is no division or no definition. Example:
         /// "Z200Z450[2]" with height 700 gives offsets 0 and 250 for the two parts.
         /// </summary>
-        protected (List<(double, double, IDMFrontCellTypes, int)>, int) gof(IDMFrontDivisions frontDivisions, double height)
+        protected (List<(double, double, IDMFrontCellTypes, int)>, int) GetFrontCellHeightOffsets(IDMFrontDivisions frontDivisions, double height)
         {
             List<(double, double, IDMFrontCellTypes, int)> heightOffsets = new List<(double, double, IDMFrontCellTypes, int)>();
 

@@ -900,7 +900,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 }
             }
 
-            var frontCellHeights = gof(frontDivisions, h);
+            var frontCellHeights = GetFrontCellHeightOffsets(frontDivisions, h);
             var fDheight = frontCellHeights.Item1;
             if (right)
             {

@@ -203,7 +203,7 @@ namespace Priteza.Framework.Sanitary.IDM
             // opposite side is always a full-height board.
             if (rightShape)
             {
-                var (front, yStratch) = gof(frontDivisions, height);
+                var (front, yStratch) = GetFrontCellHeightOffsets(frontDivisions, height);
                 Object3D oneClink = BuildFront(new Point3D(0,0,0), carcaseThickness, s1, height, material, front, yStratch);
                 if(oneClink != null)
                 {
@@ -220,7 +220,7 @@ namespace Priteza.Framework.Sanitary.IDM
             Segment2D twoSegmentOut = new Segment2D(new Point2D(lowerRight.X - carcaseThickness, lowerRight.Y), new Point2D(upperRight.X - carcaseThickness, upperRight.Y));
             if (!rightShape)
             {
-                var (front, yStratch) = gof(frontDivisions, height);
+                var (front, yStratch) = GetFrontCellHeightOffsets(frontDivisions, height);
                 Object3D twoClink = BuildFront(new Point3D(width - carcaseThickness, 0, 0), carcaseThickness, s1, height, material, front, yStratch);
                 if (twoClink != null)
                 {
@@ -305,7 +305,7 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             Object3DGroup result = new Object3DGroup();
             Vector2D thicknessVector = carcaseThickness * Vector2D.OrtY;
-            var (front, yStratch) = gof(frontDivisions, height);
+            var (front, yStratch) = GetFrontCellHeightOffsets(frontDivisions, height);
             // The last entry decides whether the front and side boards are shortened. They are
             // when its Item1 + Item2 comes within 5 of the carcase height. For example, height 800
             // and Item2 150 cut once Item1 exceeds 645. Count is checked first, so an empty list
