@@ -327,11 +327,11 @@ namespace Priteza.Framework.Sanitary
 		/// Remaps exactly one ID and passes every other value through unchanged. For example, 6001
 		/// becomes 304013, while 2001 stays 2001.
 		/// </summary>
-		private static uint GetUniversalSaniTypeID(uint a)
+		private static uint GetUniversalSaniTypeID(uint typeID)
 		{
-			if(a == 6001)
-				a = 304013;
-			return a;
+			if(typeID == 6001)
+				typeID = 304013;
+			return typeID;
 		}
 
 		/// <summary>

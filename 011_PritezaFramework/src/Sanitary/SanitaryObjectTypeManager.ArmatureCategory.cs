@@ -13,7 +13,7 @@ namespace Priteza.Framework.Sanitary
 		/// water connections, unknown), each holding its object types. Each call returns a new,
 		/// separate graph of objects.
 		/// </summary>
-		private static SanitaryCategory gfs()
+		private static SanitaryCategory CreateArmatureCategory()
 		{
 			List<SanitarySubCategory> list = new List<SanitarySubCategory>();
 			// The category receives a read-only view of list before any subcategory exists.

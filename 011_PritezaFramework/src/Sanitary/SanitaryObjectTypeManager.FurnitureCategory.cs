@@ -10,7 +10,7 @@ namespace Priteza.Framework.Sanitary
 
         #region Categories
 
-        private SanitaryCategory getFurniture()
+        private SanitaryCategory CreateFurnitureCategory()
         {
             //sanitary furniture
             List<SanitarySubCategory> furnitureSubCategories = new List<SanitarySubCategory>();

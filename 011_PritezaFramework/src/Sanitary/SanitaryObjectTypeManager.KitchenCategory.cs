@@ -12,7 +12,7 @@ using Priteza.Datamodel.Priteza.Datamodel.Architect.SanitaryObjects;
 namespace Priteza.Framework.Sanitary {
 	 public partial class SanitaryObjectTypeManager : ISanitaryObjectTypeManager, IExternalManager {
 	
-		private static SanitaryCategory gfp() {
+		private static SanitaryCategory CreateKitchenCategory() {
 			List<SanitarySubCategory> subCategories = new List<SanitarySubCategory>();
 			// The category takes a read-only view of the still-empty list. AsReadOnly wraps the
 			// list rather than copying it, so every sub-category added below still shows up in the

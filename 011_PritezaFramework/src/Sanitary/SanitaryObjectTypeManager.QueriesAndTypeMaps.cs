@@ -234,7 +234,7 @@ namespace Priteza.Framework.Sanitary
                     }
                 case SanitaryCategoryTypes.Furniture:
                     {
-                        sanitaryCategory = this.getFurniture();
+                        sanitaryCategory = this.CreateFurnitureCategory();
                         break;
                     }
                 case SanitaryCategoryTypes.Heating:
@@ -244,7 +244,7 @@ namespace Priteza.Framework.Sanitary
                     }
                 case SanitaryCategoryTypes.Lights:
                     {
-                        sanitaryCategory = this.Lights();
+                        sanitaryCategory = this.CreateLightsCategory();
                         break;
                     }
 
@@ -256,7 +256,7 @@ namespace Priteza.Framework.Sanitary
 
                 case SanitaryCategoryTypes.Kitchen:
                     {
-                        sanitaryCategory = gfp();
+                        sanitaryCategory = CreateKitchenCategory();
                         break;
                     }
                 
@@ -268,7 +268,7 @@ namespace Priteza.Framework.Sanitary
 
                 case SanitaryCategoryTypes.Armature:
                     {
-                        sanitaryCategory = gfs();
+                        sanitaryCategory = CreateArmatureCategory();
                         break;
                     }
 

@@ -94,16 +94,16 @@ namespace Priteza.Framework.Sanitary
             List<SanitaryCategory> categoryList = new List<SanitaryCategory>();
 
             categoryList.Add(CreateSanitaryObjectList());
-            categoryList.Add(gfs());
+            categoryList.Add(CreateArmatureCategory());
             categoryList.Add(CreateDecorationCategory());
             categoryList.Add(CreateHeatingCategory());
-            categoryList.Add(gfp());
+            categoryList.Add(CreateKitchenCategory());
             categoryList.Add(CreateAccessoryCategory());
-            categoryList.Add(Storage());
-            categoryList.Add(getFurniture());
-            categoryList.Add(Lights());
+            categoryList.Add(CreateStorageCategory());
+            categoryList.Add(CreateFurnitureCategory());
+            categoryList.Add(CreateLightsCategory());
             categoryList.Add(CreateElectricityCategory());
-            categoryList.Add(Undefined());
+            categoryList.Add(CreateUndefinedCategory());
 
             // Every lookup is cleared before it is refilled, so a rebuild after a language change
             // does not hit duplicate keys. Within one build, a repeated category, subcategory or
@@ -535,7 +535,7 @@ namespace Priteza.Framework.Sanitary
         /// The lists are handed to the constructors while still empty and filled afterwards. The
         /// category and subcategory see the added items because they hold the same list objects.
         /// </summary>
-        private SanitaryCategory Undefined()
+        private SanitaryCategory CreateUndefinedCategory()
         {
             List<SanitarySubCategory> undefinedSubtype = new List<SanitarySubCategory>();
             SanitaryCategory undefinedCategory = new SanitaryCategory(SanitaryCategoryTypes.Undefined, "Undefined", undefinedSubtype);
@@ -553,7 +553,7 @@ namespace Priteza.Framework.Sanitary
 
         #region Lights
 
-        private SanitaryCategory Lights()
+        private SanitaryCategory CreateLightsCategory()
         {
             List<SanitarySubCategory> LightsList = new List<SanitarySubCategory>();
             // AsReadOnly returns a live view of the list, so subcategories added below still show
@@ -585,7 +585,7 @@ namespace Priteza.Framework.Sanitary
 
         #region Storage
 
-        private SanitaryCategory Storage()
+        private SanitaryCategory CreateStorageCategory()
         {
             List<SanitarySubCategory> storageList = new List<SanitarySubCategory>();
             SanitaryCategory storage = new SanitaryCategory(SanitaryCategoryTypes.Storage, FrameworkStrings.STORAGE, storageList.AsReadOnly());
