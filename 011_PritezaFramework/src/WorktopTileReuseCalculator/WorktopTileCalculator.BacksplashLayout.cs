@@ -96,7 +96,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// Returns the first possible offcut at the tile origin (within 0.1 on both axes) whose
         /// sides are both at least MARGIN. Returns null when none qualifies.
         /// </summary>
-        private RectangleTileOffcut ajf(TileReuseDataHorizontal wrk)
+        private RectangleTileOffcut FindOffcutAtTileOrigin(TileReuseDataHorizontal wrk)
         {
             foreach (RectangleTileOffcut ro in wrk.PossibleOffcuts)
             {
@@ -112,7 +112,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// <summary>
         /// Runs SortByWidth once for each tile image group.
         /// </summary>
-        private void ajg()
+        private void SortTileImageGroupsByWidth()
         {
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp in TileReuseDataTileImage)
             {
@@ -124,7 +124,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// Builds a Worktop for each usable region of a master surface and registers it against its
         /// longest backsplash. Non-master surfaces are ignored.
         /// </summary>
-        private void ajh(PlaneSurface ciSurface)
+        private void RegisterSurfaceWorktops(PlaneSurface ciSurface)
         {
             if (!ciSurface.MainRegion.IsMaster)
                 return;
@@ -293,7 +293,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// Lays out the tiles of one backsplash together with the worktops that lie along it, then
         /// records the spare strips left on each tile.
         /// </summary>
-        private void aji(WorktopRegion ciBackSplash, List<ValueTuple<BacksplashRegion, Segment2D>> ciBackSplashLines)
+        private void LayOutBacksplashTiles(WorktopRegion ciBackSplash, List<ValueTuple<BacksplashRegion, Segment2D>> ciBackSplashLines)
         {
             // Nothing lies along this backsplash.
             if (ciBackSplashLines.Count == 0)

@@ -27,7 +27,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     TileReuseDataHorizontal reuseData = reuseDataList[index];
                     // Unit bounds are set up first, before the entry's offcut is taken.
                     reuseData.GetUnitBounds();
-                    RectangleTileOffcut offcut = ajf(reuseData);
+                    RectangleTileOffcut offcut = FindOffcutAtTileOrigin(reuseData);
                     // The loop keeps filling what is left of one offcut until a branch sets it to
                     // null. Every branch either shrinks the offcut or clears it, so the loop ends.
                     while (offcut != null)

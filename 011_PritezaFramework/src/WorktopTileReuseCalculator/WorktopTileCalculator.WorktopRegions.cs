@@ -363,7 +363,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
         }
 
         /// <summary>
-        /// Adds surfaces to the list, or passes them to ajh. Only murals mounted at a height of
+        /// Adds surfaces to the list, or passes them to RegisterSurfaceWorktops. Only murals mounted at a height of
         /// 1100 or less, whose smaller thickness or width is 290 or more, are used. Only the first
         /// upward-facing plane surface of each mural is handled; the break stops the search.
         /// </summary>
@@ -382,8 +382,8 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                     break;
                                 }
                                 // Murals other than AdvancedCounterTopMural need a tiled fill with
-                                // a main tile before ajh is called; an AdvancedCounterTopMural
-                                // goes to ajh without that check.
+                                // a main tile before RegisterSurfaceWorktops is called; an AdvancedCounterTopMural
+                                // goes to RegisterSurfaceWorktops without that check.
                                 if( !( mural is AdvancedCounterTopMural ) ) {
                                     if( !( surface.MainRegion.FillRegion is TiledRegion tiled_region ) ) {
                                         continue;
@@ -393,7 +393,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator {
                                         continue;
                                     }
                                 }
-                                ajh( surface );
+                                RegisterSurfaceWorktops( surface );
                                 break;
                             }
                         }

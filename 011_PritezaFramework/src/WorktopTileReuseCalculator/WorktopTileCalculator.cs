@@ -152,7 +152,7 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
             {
                 foreach (KeyValuePair<WorktopRegion, List<(BacksplashRegion, Segment2D)>> kvp2 in kvp.Value)
                 {
-                    this.aji(kvp2.Key, kvp2.Value);
+                    this.LayOutBacksplashTiles(kvp2.Key, kvp2.Value);
                 }
             }
             foreach (BacksplashRegion y in this.Worktops)
@@ -185,9 +185,9 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
                     }
                 }
             }
-            // Offcut candidates are added before ajg and the SortByWidth passes run, so those steps see
+            // Offcut candidates are added before SortTileImageGroupsByWidth and the SortByWidth passes run, so those steps see
             // the new PossibleOffcuts.
-            this.ajg();
+            this.SortTileImageGroupsByWidth();
             foreach (KeyValuePair<uint, List<TileReuseDataHorizontal>> kvp4 in this.TileReuseDataToSort)
             {
                 this.SortByWidth(kvp4.Value);
