@@ -598,7 +598,7 @@ namespace Priteza.Framework.Document
         /// Copies the texture of a material into the folder that the writer fills, unless it is
         /// already there.
         /// </summary>
-        public static void isy(UniqueFilesWriter writer, string folder, Material material)
+        public static void AddMaterialTextureFile(UniqueFilesWriter writer, string folder, Material material)
         {
             string textureFile = material.TextureFileName;
             if (string.IsNullOrEmpty(textureFile))

@@ -344,20 +344,20 @@ namespace Priteza.Framework.Serializing {
 
         private static void SaveApertureTextures(UniqueFilesWriter writer, String folder, RoomSnapshot snapshot) {
             foreach (Material material in GetApertureMaterials(snapshot)) {
-                DocumentManager.isy(writer, folder, material);
+                DocumentManager.AddMaterialTextureFile(writer, folder, material);
             }
         }
 
         private static void SaveRegionTextures(UniqueFilesWriter writer, String folder, RoomSnapshot snapshot) {
             foreach (Material material in GetRegionMaterials(snapshot)) {
-                DocumentManager.isy(writer, folder, material);
+                DocumentManager.AddMaterialTextureFile(writer, folder, material);
             }
         }
 
         public static void SaveVariationObjectTextures(UniqueFilesWriter writer, String folder, RoomSnapshot snapshot) {
             try {
                 foreach (Material material in GetRoomObjectMaterials(snapshot)) {
-                    DocumentManager.isy(writer, folder, material);
+                    DocumentManager.AddMaterialTextureFile(writer, folder, material);
                 }
             } catch (Exception ex) {
                 ErrorManager.Report("DocumentManager::SaveVariationsTextures", ex);
