@@ -14,7 +14,7 @@ namespace Program.Tests.MiroTo
     /// <summary>
     /// The MiroTo (designer) module as the program starts it, and a small project saved and opened again
     /// through the module's own project save. Its main form is not made: MainPritezaForm holds an ElementHost
-    /// (MainPritezaForm.2.cs), and a class with a WPF-typed field cannot load on Mono.
+    /// (MainPritezaForm.WindowAndNavigation.cs), and a class with a WPF-typed field cannot load on Mono.
     /// </summary>
     [Collection(FrameworkCollection.Name)]
     public class MiroToModuleTests : IDisposable
