@@ -1245,7 +1245,7 @@ namespace Priteza.MiroTo {
 
         public static string SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA = "The SketchUp (.skp) format is currently not supported. Please use the COLLADA (.dae) format instead.";
 
-        // The preferences' unit, quality, material and hardware choices (PreferencesForm.2)
+        // The preferences' unit, quality, material and hardware choices (PreferencesForm.Initialization)
         public static string Centimeter = "Centimeter";
         public static string Millimeter = "Millimeter";
         public static string cbResolutionRatioBad = "Fast";
