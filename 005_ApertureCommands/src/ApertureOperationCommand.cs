@@ -11,7 +11,7 @@ namespace ApertureCommands
   {
     protected override void OnInitialize()
     {
-      ApertureUtilities.abk();
+      ApertureUtilities.ShowApertureView();
     }
 
     public override bool IsAvailable

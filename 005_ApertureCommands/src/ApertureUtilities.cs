@@ -113,7 +113,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Makes the aperture the current one, added to the selection when <paramref name="append"/>.
 		/// </summary>
-		public static void aav(Aperture aperture, bool append)
+		public static void SelectAperture(Aperture aperture, bool append)
 		{
 			new ApertureSelectCommand2(aperture, append).Invoke(true);
 		}
@@ -121,7 +121,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Makes the dormer the current one.
 		/// </summary>
-		public static void aav(RoofDormer roofDormer)
+		public static void SelectRoofDormer(RoofDormer roofDormer)
 		{
 			new SelectDormerCommand(string.Empty, roofDormer).Invoke(true);
 		}
@@ -129,7 +129,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Makes the wall the current one.
 		/// </summary>
-		public static void aaz(Wall wall)
+		public static void SelectWall(Wall wall)
 		{
 			new SelectWall(string.Empty, wall).Invoke(true);
 		}
@@ -137,7 +137,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Deletes the aperture with undo.
 		/// </summary>
-		public static void aba(Aperture aperture)
+		public static void DeleteAperture(Aperture aperture)
 		{
 			new RemoveApertureCommand(aperture).Invoke(true);
 		}
@@ -145,7 +145,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Deletes the current aperture, with the selected ones, with undo.
 		/// </summary>
-		public static void abg()
+		public static void DeleteCurrentAperture()
 		{
 			new RemoveApertureCommand(CommandsStrings.REMOVE_APERTURE).Invoke(true);
 		}
@@ -153,7 +153,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// The roof element being worked on (a roof corner mural or a dormer), or null.
 		/// </summary>
-		public static Construction aba()
+		public static Construction GetCurrentRoofElement()
 		{
 			return Get.CurRoofUIElement;
 		}
@@ -161,7 +161,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Deletes the current dormer with undo.
 		/// </summary>
-		public static void acd()
+		public static void DeleteCurrentRoofDormer()
 		{
 			new DeleteDormerCommand(CommandsStrings.REMOVE_ROOFDORMER).Invoke(true);
 		}
@@ -169,7 +169,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Removes the roof bevel of the current wall with undo.
 		/// </summary>
-		public static void abm()
+		public static void RemoveRoofBevel()
 		{
 			new RemoveRoofBevelCommand(CommandsStrings.REMOVE_ROOFBEVEL).Invoke(true);
 		}
@@ -177,7 +177,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Removes every roof bevel of the level with undo.
 		/// </summary>
-		public static void abn()
+		public static void ClearRoofBevels()
 		{
 			new ClearRoofBevelsCommand(CommandsStrings.CLEAR_ROOF).Invoke(true);
 		}
@@ -185,7 +185,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Shows the current dormer in its own view.
 		/// </summary>
-		public static void abl()
+		public static void ShowRoofDormerView()
 		{
 			Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", ViewModes.RoofDormerView);
 		}
@@ -193,7 +193,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Closes the open wall chain of the current level by joining its free knots, with undo.
 		/// </summary>
-		public static void K()
+		public static void CloseRoom()
 		{
 			new JoinKnotsCommand(CommandsStrings.CLOSE_ROOM).Invoke(true);
 		}
@@ -201,7 +201,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Starts the tool that defines a corridor along the walls.
 		/// </summary>
-		public static void abq()
+		public static void StartDefiningCorridor()
 		{
 			Get.UIManager.SetCurrentToolType(ToolTypes.DefiningCorridor);
 		}
@@ -209,7 +209,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Renames the current aperture with undo.
 		/// </summary>
-		public static void J(string name)
+		public static void RenameAperture(string name)
 		{
 			Aperture aperture = Get.CurAperture;
 			if (aperture != null)
@@ -221,7 +221,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Shows the current aperture in its own view.
 		/// </summary>
-		public static void abk()
+		public static void ShowApertureView()
 		{
 			Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", ViewModes.ApertureView);
 		}
@@ -250,7 +250,7 @@ namespace ApertureCommands
 		/// thickness of the wall less the frame, 0 when the frame alone is thicker; in a floor or
 		/// ceiling the extent of the face across the width.
 		/// </summary>
-		public static double aba(ConstructionFace frontSide, ConstructionFace backSide, double width, double frameThickness)
+		public static double GetMaxApertureDepth(ConstructionFace frontSide, ConstructionFace backSide, double width, double frameThickness)
 		{
 			ConstructionFace face = frontSide ?? backSide;
 			if (face == null)
@@ -272,7 +272,7 @@ namespace ApertureCommands
 		/// The greatest width an opening of the depth can have: the length of the shorter of the
 		/// faces it passes through, or in a floor or ceiling the extent of the face.
 		/// </summary>
-		public static double aav(ConstructionFace frontSide, ConstructionFace backSide, double depth, double frameThickness)
+		public static double GetMaxApertureWidth(ConstructionFace frontSide, ConstructionFace backSide, double depth, double frameThickness)
 		{
 			double maxWidth = double.MaxValue;
 			foreach (ConstructionFace face in new[] { frontSide, backSide })
@@ -302,16 +302,16 @@ namespace ApertureCommands
 		/// Fits a round opening between the faces: width and depth shrink together, keeping their
 		/// ratio, until both fit.
 		/// </summary>
-		public static void aav(ConstructionFace frontSide, ConstructionFace backSide, double width, double depth, out double newWidth, out double newDepth)
+		public static void FitRoundAperture(ConstructionFace frontSide, ConstructionFace backSide, double width, double depth, out double newWidth, out double newDepth)
 		{
 			double scale = 1.0;
 			if (width > 0)
 			{
-				scale = System.Math.Min(scale, aav(frontSide, backSide, depth, 0.0) / width);
+				scale = System.Math.Min(scale, GetMaxApertureWidth(frontSide, backSide, depth, 0.0) / width);
 			}
 			if (depth > 0)
 			{
-				scale = System.Math.Min(scale, aba(frontSide, backSide, width, 0.0) / depth);
+				scale = System.Math.Min(scale, GetMaxApertureDepth(frontSide, backSide, width, 0.0) / depth);
 			}
 			newWidth = width * scale;
 			newDepth = depth * scale;
@@ -321,7 +321,7 @@ namespace ApertureCommands
 		/// A new window sill for an opening of the width and depth, shaped by the user settings: it
 		/// reaches into the wall on both sides and stands out of it by the ledge.
 		/// </summary>
-		public static WindowSillMural aav(double width, double depth)
+		public static WindowSillMural CreateWindowSill(double width, double depth)
 		{
 			Priteza.Framework.Settings.UserSettings settings = Get.PritezaSettings.CurrentUserSettings;
 			double cutIntoWidth = settings.WindowSillLengthCutIntoWall;

@@ -382,7 +382,7 @@ namespace ApertureCommands
                 
                 SideFaceConnector sc = ConnectorsHelper.GetConnectorForWindowSill(aperture, lengthCutIntoWall, thickness);
 
-                cc.Insert(new CreateMuralFromConnectorCommand(ApertureUtilities.aav(aperture.Width, aperture.Depth), sc).Perform());
+                cc.Insert(new CreateMuralFromConnectorCommand(ApertureUtilities.CreateWindowSill(aperture.Width, aperture.Depth), sc).Perform());
             }
 
             // Lights default off for ceilings when the IAperturable constructor is used.
@@ -914,20 +914,20 @@ namespace ApertureCommands
             if (a.OpeningType == OpeningType.Round)
             {
                 double newWidth, newHeight;
-                ApertureUtilities.aav(frontSide, backSide, a.Width, a.Depth, out newWidth, out newHeight);
+                ApertureUtilities.FitRoundAperture(frontSide, backSide, a.Width, a.Depth, out newWidth, out newHeight);
                 a.Width = newWidth;
                 a.Depth = newHeight;
                 return;
             }
 
             // pokud je sirsi, nez je moznost v zedi, tak jej zmenim na mozny
-            double maxDepth = ApertureUtilities.aba(frontSide, backSide, a.Width, a.FrameThickness);
+            double maxDepth = ApertureUtilities.GetMaxApertureDepth(frontSide, backSide, a.Width, a.FrameThickness);
             if (a.Depth > maxDepth)
             {
                 a.Depth = maxDepth;
             }
 
-            double maxWidth = ApertureUtilities.aav(frontSide, backSide, a.Depth, a.FrameThickness);
+            double maxWidth = ApertureUtilities.GetMaxApertureWidth(frontSide, backSide, a.Depth, a.FrameThickness);
             if (a.Width > maxWidth)
             {
                 a.Width = maxWidth;

@@ -17,9 +17,9 @@ namespace ApertureCommands
     protected override void OnInitialize()
     {
       if (this.apertureToDelete != null)
-        ApertureUtilities.aba(this.apertureToDelete);
+        ApertureUtilities.DeleteAperture(this.apertureToDelete);
       else
-        ApertureUtilities.abg();
+        ApertureUtilities.DeleteCurrentAperture();
     }
 
     /// <summary>

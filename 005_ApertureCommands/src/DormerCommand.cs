@@ -14,7 +14,7 @@ namespace ApertureCommands
         /// <inheritdoc />
         protected override void OnInitialize()
         {
-            ApertureUtilities.acd();
+            ApertureUtilities.DeleteCurrentRoofDormer();
         }
     }
 }

@@ -13,7 +13,7 @@ namespace ApertureCommands
         /// <inheritdoc />
         protected override void OnInitialize()
         {
-            ApertureUtilities.abl();
+            ApertureUtilities.ShowRoofDormerView();
         }
     }
 }

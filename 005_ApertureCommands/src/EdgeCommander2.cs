@@ -524,7 +524,7 @@ namespace ApertureCommands
             {
                 if (Get.CurAperture != halfAperture.Aperture)
                 {
-                    ApertureUtilities.aav(halfAperture.Aperture, false);
+                    ApertureUtilities.SelectAperture(halfAperture.Aperture, false);
                 }
                 Get.OperationManager.Execute("void ChangeViewMode(ViewMode)",
                     ViewModes.ApertureHalfView);
@@ -536,7 +536,7 @@ namespace ApertureCommands
             {
                 if (Get.CurRoofDormer != roofDormer)
                 {
-                    ApertureUtilities.aav(roofDormer);
+                    ApertureUtilities.SelectRoofDormer(roofDormer);
                 }
                 Get.OperationManager.Execute("void ChangeViewMode(ViewMode)",
                     ViewModes.RoofDormerView);
@@ -547,7 +547,7 @@ namespace ApertureCommands
             {
                 if (Get.CurWall != wall)
                 {
-                    ApertureUtilities.aaz(wall);
+                    ApertureUtilities.SelectWall(wall);
                 }
                 Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", ViewModes.WallView);
                 return;

@@ -444,7 +444,7 @@ namespace ApertureCommands
 		{
 			Priteza.Framework.Get.UIManager.SetDefaultToolType();
 			Priteza.Framework.ModuleCommunications.ChangeManager.PerformUpdate();
-			ApertureUtilities.K();
+			ApertureUtilities.CloseRoom();
 		}
 
 		public static bool AllKnotsJoined()
@@ -692,7 +692,7 @@ namespace ApertureCommands
 				return;
 			}
 
-			ApertureUtilities.abq();			
+			ApertureUtilities.StartDefiningCorridor();			
 		}
 	}
 

@@ -49,7 +49,7 @@ namespace ApertureCommands
             InvokeCommand(new WallCreateCommand(wallCommandName, rightFront, rightBack));
             InvokeCommand(new WallCreateCommand(wallCommandName, rightBack, leftBack));
             // Called only after all three walls exist, so it acts on the finished wall run.
-            ApertureUtilities.K();
+            ApertureUtilities.CloseRoom();
             double wallHeight = 2800.0;
             ApertureUtilities.B(wallHeight);
             ScenarioHelpers.ChangeUIMode(WorkModes.APERTURE_MODE);
@@ -91,7 +91,7 @@ namespace ApertureCommands
             RegionMaterial stuccoMaterial = CreateStuccoMaterial(Color.FromArgb(150, 209, 240));
             // The first wall is chosen before switching to the front view so the arch outline is
             // drawn in that wall's coordinates.
-            ApertureUtilities.aaz(Get.CurLevel.Walls[0]);
+            ApertureUtilities.SelectWall(Get.CurLevel.Walls[0]);
             ScenarioHelpers.ChangeViewMode2(ViewModes.DF_WALL_FRONT);
             ScenarioHelpers.ChangeUIMode(WorkModes.MURAL_MODE);
             LightFaceCollection archFaces = new LightFaceCollection(new Line2DCollection());
@@ -313,7 +313,7 @@ namespace ApertureCommands
             ScenarioHelpers.ChangeViewMode2(ViewModes.DF_WALL_FRONT);
             ScenarioHelpers.ChangeUIMode(WorkModes.SANITARY_MODE);
             // The second wall is chosen so the connector point is read on that wall.
-            ApertureUtilities.aaz(Get.CurLevel.Walls[1]);
+            ApertureUtilities.SelectWall(Get.CurLevel.Walls[1]);
             InvokeCommand(new AttachConnectorCommand(sanitaryCommandName, ScenarioHelpers.LoadDrametroRoomObject("MN", "MHLS-OB"), new Point2D(2433.0, 1916.0), true));
             MuralSizing.aee(1051.0, false);
             MuralSizing.y(6.0);

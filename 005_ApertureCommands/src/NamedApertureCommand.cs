@@ -15,7 +15,7 @@ namespace ApertureCommands
     {
       // The current aperture is read but its value is discarded.
       _ = Get.CurLevel.CurrentAperture;
-      ApertureUtilities.J(this.apertureName);
+      ApertureUtilities.RenameAperture(this.apertureName);
     }
 
     public void SetApertureName(string name)

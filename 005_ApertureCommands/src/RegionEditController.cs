@@ -1205,7 +1205,7 @@ public class ShowSurfaceViewAction : RegionCommandBase2
                     {
                         // Cutting is continued only when the aperture differs from the current
                         // one.
-                        ApertureUtilities.aav(aperture, false);
+                        ApertureUtilities.SelectAperture(aperture, false);
                     }
                     break;
                 }

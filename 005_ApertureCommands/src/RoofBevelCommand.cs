@@ -21,7 +21,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            ApertureUtilities.abn();
+            ApertureUtilities.ClearRoofBevels();
         }
     }
 }

@@ -17,7 +17,7 @@ namespace ApertureCommands
             get
             {
                 if (Priteza.Framework.Get.CurRoofBevel != null) return true;
-                if (ApertureUtilities.aba() != null) return true;
+                if (ApertureUtilities.GetCurrentRoofElement() != null) return true;
                 return false;
             }
         }
@@ -38,14 +38,14 @@ namespace ApertureCommands
                 {
                     if (dormer == Priteza.Framework.Get.CurRoofDormer)
                     {
-                        ApertureUtilities.acd();
+                        ApertureUtilities.DeleteCurrentRoofDormer();
                         return;
                     }
                 }
             }
             else
             {
-                ApertureUtilities.abm();
+                ApertureUtilities.RemoveRoofBevel();
             }
         }
     }

@@ -53,7 +53,7 @@ namespace ApertureCommands
 		/// </summary>
 		public static void CleanIntersectionForAWall(Wall wall)
 		{
-			ApertureUtilities.aaz(wall);
+			ApertureUtilities.SelectWall(wall);
 		}
 
 		/// <summary>
@@ -83,7 +83,7 @@ namespace ApertureCommands
 
 		public static void ExecuteDeleteAperture(Aperture aperture)
 		{
-			ApertureUtilities.aba(aperture);
+			ApertureUtilities.DeleteAperture(aperture);
 		}
 	}
 }

@@ -19,7 +19,7 @@ namespace ApertureCommands
     {
       // Selects the stored aperture only when it is not already current.
       if (Get.CurAperture != this.aperture)
-        ApertureUtilities.aav(this.aperture, false);
+        ApertureUtilities.SelectAperture(this.aperture, false);
       if (Get.UIManager.WorkMode != WorkModes.MoveRotateMirror)
         Get.UIManager.SwitchWorkMode(WorkModes.MoveRotateMirror);
       Get.OperationManager.Execute("void ChangeViewMode(ViewMode)", (object) ViewApertureCommand.ApertureViewMode);

@@ -40,7 +40,7 @@ public static class ApertureEditor2
 
 	public static void SelectAperture(Aperture aperture, bool append)
 	{
-		ApertureUtilities.aav(aperture, append);
+		ApertureUtilities.SelectAperture(aperture, append);
 	}
 
 	#region Current aperture
@@ -140,7 +140,7 @@ public static class ApertureEditor2
 	/// </summary>
 	public static double ReduceValueForDWFFMax(ConstructionFace frontSide, ConstructionFace backSide, double depth, double frameThickness)
 	{
-		return ApertureUtilities.aav(frontSide, backSide, depth, frameThickness);
+		return ApertureUtilities.GetMaxApertureWidth(frontSide, backSide, depth, frameThickness);
 	}
 
 	/// <summary>
@@ -148,12 +148,12 @@ public static class ApertureEditor2
 	/// </summary>
 	public static void ReduceValueForDWFFMax(ConstructionFace frontSide, ConstructionFace backSide, double width, double depth, out double newWidth, out double newDepth)
 	{
-		ApertureUtilities.aav(frontSide, backSide, width, depth, out newWidth, out newDepth);
+		ApertureUtilities.FitRoundAperture(frontSide, backSide, width, depth, out newWidth, out newDepth);
 	}
 
 	public static void CalcDepthAndWidth(ConstructionFace frontSide, ConstructionFace backSide, double width, double depth, out double newWidth, out double newDepth)
 	{
-		ApertureUtilities.aav(frontSide, backSide, width, depth, out newWidth, out newDepth);
+		ApertureUtilities.FitRoundAperture(frontSide, backSide, width, depth, out newWidth, out newDepth);
 	}
 
 	/// <summary>
@@ -161,7 +161,7 @@ public static class ApertureEditor2
 	/// </summary>
 	public static double ReduceDepthForDWFFMax(ConstructionFace frontSide, ConstructionFace backSide, double width, double frameThickness)
 	{
-		return ApertureUtilities.aba(frontSide, backSide, width, frameThickness);
+		return ApertureUtilities.GetMaxApertureDepth(frontSide, backSide, width, frameThickness);
 	}
 
 	/// <summary>
@@ -197,12 +197,12 @@ public static class ApertureEditor2
 		int count = level.Apertures.Count;
 		int index = level.Apertures.IndexOf(Get.CurAperture);
 		index = index < 0 ? 0 : ((index + step) % count + count) % count;
-		ApertureUtilities.aav(level.Apertures[index], false);
+		ApertureUtilities.SelectAperture(level.Apertures[index], false);
 	}
 
 	public static void DeleteCurrentDWComponent()
 	{
-		ApertureUtilities.abg();
+		ApertureUtilities.DeleteCurrentAperture();
 	}
 
 	public static void DeleteAllDWComponentsInCurrentFace()
@@ -394,7 +394,7 @@ public static class ApertureEditor2
 
 	public static void DeleteRoofDormer()
 	{
-		ApertureUtilities.acd();
+		ApertureUtilities.DeleteCurrentRoofDormer();
 	}
 
 	#endregion

@@ -62,7 +62,7 @@ namespace ApertureTools
 		{
 			if (aperture != Priteza.Framework.Get.CurAperture)
 			{
-				ApertureUtilities.aav(aperture, false);
+				ApertureUtilities.SelectAperture(aperture, false);
 			}
 			if (x != 0)
 			{

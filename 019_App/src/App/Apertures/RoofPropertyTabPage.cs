@@ -1301,11 +1301,11 @@ namespace App.Apertures
                 if (roofDormer.Constructor is RoofDelimiterConstructor)
                 {
                     if (roofDormer == Get.CurRoofDormer)
-                        global::ApertureCommands.ApertureUtilities.acd();
+                        global::ApertureCommands.ApertureUtilities.DeleteCurrentRoofDormer();
                 }
             }
             else
-                global::ApertureCommands.ApertureUtilities.abm();
+                global::ApertureCommands.ApertureUtilities.RemoveRoofBevel();
         }
 
         void OnRoofPrevButtonClick(object sender, EventArgs e)
@@ -1323,7 +1323,7 @@ namespace App.Apertures
         void buttonClearRoof_Click(object sender, EventArgs e)
         {
             // Removes every dormer on the level regardless of the current selection.
-            global::ApertureCommands.ApertureUtilities.abn();
+            global::ApertureCommands.ApertureUtilities.ClearRoofBevels();
         }
 
         void OnNumericRoofDormerWidthValueChanged(object sender, EventArgs e)

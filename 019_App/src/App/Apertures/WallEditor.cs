@@ -193,7 +193,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// </summary>
 		public static void K()
 		{
-			ApertureUtilities.K();
+			ApertureUtilities.CloseRoom();
 		}
 
 		/// <summary>

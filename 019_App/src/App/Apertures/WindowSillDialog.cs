@@ -611,7 +611,7 @@ namespace App.Apertures
         /// </summary>
         private void InitDefaultWindowSill()
         {
-            m_resultWindowSill = ApertureCommands.ApertureUtilities.aav(Aperture.Width, Aperture.Depth);
+            m_resultWindowSill = ApertureCommands.ApertureUtilities.CreateWindowSill(Aperture.Width, Aperture.Depth);
         }
 
         /// <summary>
