@@ -167,7 +167,7 @@ namespace Priteza.Framework.Settings
         [ExportProperty]
         private const string KEY_CFG_HIDE_WALLS_DURING_ANIMATION = "hide-walls-during-animation";
         private const string KEY_CFG_HIDE_WALLS_DURING_ANIMATION_DEFAULT = "false";
-        //show xiLand platform in 3D View ---> JIRA-SW-822
+        //show xiLand platform in 3D View
         private const string KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D = "show-land-area-platform-old";
         private const string KEY_CFG_SHOW_CURRENT_LAND_AREA_PLATFORM_IN_VIEW_3D_DEFAULT = "true";
         //recover time
@@ -194,12 +194,12 @@ namespace Priteza.Framework.Settings
         private const string KEY_CFG_SHOW_TOOLTIPS_DEFAULT = "5"; //seconds
         //zoom to object in current viewpoint
         private const string KEY_CFG_ZOOM_TO_SELECTED_OBJECT_WITHOUT_CHANGE_ANGLE = "zoom-to-selected-object-without-change-angle";
-        private const Boolean KEY_CFG_ZOOM_TO_SELECTED_OBJECT_WITHOUT_CHANGE_ANGLE_DEFAULT = false;//JIRA-SW-1542
+        private const Boolean KEY_CFG_ZOOM_TO_SELECTED_OBJECT_WITHOUT_CHANGE_ANGLE_DEFAULT = false;
         //object will be zoomed from region allows zooming if the object partly seen on the screen
         //must be true after release
         private const string KEY_CFG_ZOOM_PART_OF_REGION = "zoom-part-of-region";
-        private const Boolean KEY_CFG_ZOOM_PART_OF_REGION_ON_DEFAULT = true;//JIRA-1538 must be true after release
-        private const Boolean KEY_CFG_ZOOM_PART_OF_REGION_OFF_DEFAULT = false; //JIRA-1538 must be false for debug test
+        private const Boolean KEY_CFG_ZOOM_PART_OF_REGION_ON_DEFAULT = true;// must be true after release
+        private const Boolean KEY_CFG_ZOOM_PART_OF_REGION_OFF_DEFAULT = false; // must be false for debug test
         /// <summary>
         /// This holds the same value as the ON constant two lines up; the OFF constant sits beside
         /// them with the opposite value.
@@ -501,11 +501,11 @@ namespace Priteza.Framework.Settings
         private const String KEY_CFG_USE_LOGO_2 = "useLogo2";
         private const String KEY_CFG_USE_LOGO_3 = "useLogo3";
 
-        private const String KEY_CFG_LOGO1_FILENAME_VALUE = ""; //JIRA-SW-1542
+        private const String KEY_CFG_LOGO1_FILENAME_VALUE = "";
 
-        private const String KEY_CFG_USE_LOGO_1_VALUE = "true"; //JIRA-SW-1542
-        private const String KEY_CFG_USE_LOGO_2_VALUE = "false"; //JIRA-SW-1542
-        private const String KEY_CFG_USE_LOGO_3_VALUE = "false"; //JIRA-SW-1542
+        private const String KEY_CFG_USE_LOGO_1_VALUE = "true";
+        private const String KEY_CFG_USE_LOGO_2_VALUE = "false";
+        private const String KEY_CFG_USE_LOGO_3_VALUE = "false";
 
         private const String KEY_CFG_LOGO1_FILENAME = "logo1filename";
         private const String KEY_CFG_LOGO2_FILENAME = "logo2filename";
@@ -653,7 +653,7 @@ namespace Priteza.Framework.Settings
         private const String KEY_CFG_PLAN_ALIGNING_TYPE = "PlanAligningType";
         //end export to out plan
 
-        //default sanitary set configs ----> JIRA-SW-891
+        //default sanitary set configs
         private const string DEFAULT_SANIBRAND = "PriteZa_Bathroom";
 
         private const string KEY_CFG_DEFAULT_SANITARY_SET_BRAND_NAME = "default-sanitary-set-brand-name";
@@ -662,7 +662,7 @@ namespace Priteza.Framework.Settings
 
         private const string KEY_CFG_DEFAULT_SANITARY_SET_NAME = "default-sanitary-set-name";
 
-        //default armature set configs ----> JIRA-SW-891
+        //default armature set configs
         private const string DEFAULT_ARMA_BRAND = "PriteZa_Bathroom";
 
         private const string KEY_CFG_DEFAULT_ARMATURE_SET_BRAND_NAME = "default-armature-set-brand-name";
@@ -670,7 +670,7 @@ namespace Priteza.Framework.Settings
         private const string DEFAULT_ARMA_SET = "Armature Set 1";
 
         private const string KEY_CFG_DEFAULT_ARMATURE_SET_NAME = "default-armature-set-name";
-        //default accessory set configs ----> JIRA-SW-891
+        //default accessory set configs
         private const string DEFAULT_ACCESSORY_BRAND = "PriteZa_Bathroom";
         private const string KEY_CFG_DEFAULT_ACCESSORY_SET_BRAND_NAME = "default-accessory-set-brand-name";
         private const string DEFAULT_ACCESSORY_SET = "Accessory Set 1";
@@ -898,7 +898,7 @@ namespace Priteza.Framework.Settings
 
         private const Boolean KEY_CFG_IS_RENDERCLUSTER_ENABLED_FALSE_DEFAULT = false;
 
-        private const Boolean KEY_CFG_IS_DEFAULT_WATERMARK_ENABLED_FALSE_DEFAULT = false; //JIRA-SW-1542
+        private const Boolean KEY_CFG_IS_DEFAULT_WATERMARK_ENABLED_FALSE_DEFAULT = false;
 
         [ExportProperty]
         private const String KEY_CFG_WATERMARK_FILENAME = "PhotoTuningWatermarkFilename";
@@ -968,7 +968,7 @@ namespace Priteza.Framework.Settings
         private const string KEY_CFG_KEY_GI_INTENSITY = "GI-intensity";
         private const Double KEY_CFG_KEY_GI_INTENSITY_DEFAULT = 0.3;
         private const string KEY_CFG_KEY_EXPOSURE_CORRECTION = "exposure-correction";
-        private const float KEY_CFG_KEY_EXPOSURE_CORRECTION_DEFAULT = 0.00f; //JIRA-SW-1542
+        private const float KEY_CFG_KEY_EXPOSURE_CORRECTION_DEFAULT = 0.00f;
         private const string KEY_CFG_KEY_3D_STEREO_DEPTH = "stereo-depth-amount";
 
         //highlighting
@@ -1120,7 +1120,7 @@ namespace Priteza.Framework.Settings
         private const string KEY_CFG_SNAP_SANITARY_OBJECTS_TO_TILE_GRID = "snap-sanitary-objects-to-tile-grid";
         private const Boolean KEY_CFG_SNAP_SANITARY_OBJECTS_TO_TILE_GRID_DEFAULT = true;
 
-        // JIRA-SW-1058 preferences for sanitary objects
+        // preferences for sanitary objects
         private const string KEY_CFG_DISTANCE_BETWEEN_WC_BIDET = "distance-between-wc-bidet";
         /// <summary>
         /// The four WC and bidet defaults are all -1, a value no length or distance can take, so
@@ -1172,7 +1172,7 @@ namespace Priteza.Framework.Settings
 
         [ExportProperty]
         private const string KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID = "ShowView3DLandGrid";  //ShowView3DLandGrid
-        private const string KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID_DEFAULT = "0";  //JIRA-2529
+        private const string KEY_CFG_KEY_SHOW_VIEW3D_LANDGRID_DEFAULT = "0";
 
         [ExportProperty]
         private const string KEY_CFG_OPENVR_ROOM_ROTATION_ANGLE = "OpenVRRoomRotationAngle";
@@ -1590,7 +1590,7 @@ namespace Priteza.Framework.Settings
         /// </summary>
         private const string KEY_CFG_STANDART_OUTPUT_PLANS_SCALES_DEFAULT_VALUE = "2;4;5;10;20;25;30;35;40;50;100";
 
-        //plan output settings will be saved with project -? SW-582
+        //plan output settings will be saved with project
         private const string KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT = "SaveOutputSettingsWithProject";
         private const string KEY_CFG_MUST_SAVE_OUTPUT_SETTINGS_WITH_PROJECT_DEFAULT_VALUE = "false";
 
@@ -1603,7 +1603,7 @@ namespace Priteza.Framework.Settings
         // SORTING THE LIST WILL BE DONE FROM THE PROPERTY GRID AT RUNTIME
         private const string SORTED_IDM_COMBINATION_OBJECT_FILTERS = "SortedIDMCombinationObjectFilters";
 
-        //LMW-2850 key to build cache for project folder, now cache is building during the filetree is calulated firstly
+        //key to build cache for project folder, now cache is building during the filetree is calulated firstly
         private const string KEY_CFG_USE_CACHE_FOR_PROJECT_FOLDER_TREE = "UseCacheForProjectFolderTree";
 
         //key for adjust joiint color
