@@ -1343,7 +1343,7 @@ namespace Priteza.Framework.UI
 
 			return (double)(BestViewSizes[foundIndex]);
 		}
-		#region SGU-873 Printpreview with moved picture
+		#region Printpreview with moved picture
 		/// <summary>
 		/// This function is just for invalidate form after moving of view
 		/// </summary>
