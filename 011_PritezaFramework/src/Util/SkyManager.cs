@@ -726,7 +726,7 @@ namespace Priteza.Framework.Util
                 Vector3D direction = default(Vector3D);
                 Camera.CalculateUpForward(camera.Tilt, camera.Pan, out up, out direction);
 
-                // VSC-10668: umesto stvarnog pravca posmatranja, pravac se gleda od centra room-a ka prozoru, i u saglasnosti sa normalom na prozor se bira
+                // umesto stvarnog pravca posmatranja, pravac se gleda od centra room-a ka prozoru, i u saglasnosti sa normalom na prozor se bira
                 //    rotacija.
                 if (!Vector3D.IsNaN(direction) && !direction.Equals(Vector3D.Zero, 1e-3))
                 {
@@ -826,10 +826,10 @@ namespace Priteza.Framework.Util
                 }
             }
 
-            // VSC-10733 Refresh database da se *ne vidi* na listi nakon brisanja.
+            // Refresh database da se *ne vidi* na listi nakon brisanja.
             Get.OperationManager.Execute("void MiroTo::RefreshCurrentDatabaseInBasket");
 
-            // VSC-10735 - Ako je obrisana default-na environment, podesi default na *None*.
+            // Ako je obrisana default-na environment, podesi default na *None*.
             FixDefaultEnvironmentNameIfChanged();
         }
 
