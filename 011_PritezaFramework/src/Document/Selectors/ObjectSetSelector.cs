@@ -189,7 +189,7 @@ namespace Priteza.Framework.Document.Selectors
                     {
                         this.defaultSanitarySet = ObjectsetsManager.GetSet(brandName, setName, SanitaryCategoryTypes.Sanitary) as SanitarySet;
 
-                        // #20555: se lo scambiatore non è sulle doccia, lo metto alla fine della lista
+                        // se lo scambiatore non è sulle doccia, lo metto alla fine della lista
                         if (this.defaultSanitarySet != null && this.defaultSanitarySet.GetObjectOfType(SanitarySubCategoryTypes.Shower) == null)
                         {
                             foreach (var group in this.defaultSanitarySet.TypeGroups)
