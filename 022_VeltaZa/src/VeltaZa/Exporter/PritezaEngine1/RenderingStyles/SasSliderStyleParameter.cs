@@ -89,16 +89,16 @@ namespace VeltaZa.Exporter.PritezaEngine1.RenderingStyles
 
             // UIMax is excluded here and added once below, so float drift in the sum cannot add a
             // near-duplicate last stop.
-            var bicp = new System.Collections.Generic.List<object>();
+            var addedValues = new System.Collections.Generic.List<object>();
             for (float parameter = _sasParameter.UIMin; parameter < _sasParameter.UIMax; parameter += _sasParameter.UIStep)
             {
                 float roundedParameter = RoundParameter(parameter);
                 AddItem(roundedParameter.ToString(),
                         roundedParameter);
-                bicp.Add(roundedParameter);
+                addedValues.Add(roundedParameter);
             }
 
-            if( ! bicp.Contains( _sasParameter.UIMax ) )
+            if( ! addedValues.Contains( _sasParameter.UIMax ) )
             {
                 AddItem(_sasParameter.UIMax.ToString(),
                         _sasParameter.UIMax);    
