@@ -312,7 +312,7 @@ namespace Priteza.Wrapper3D
         {
             // The check is true if any tile in the region is chamfered. It then selects the fixed
             // tile border instead of the joint depth in the thickness formula below.
-            bool hpl = region.TileRegions.Any(r => r.Tile.ChamferAmount > 0);
+            bool hasChamferedTile = region.TileRegions.Any(r => r.Tile.ChamferAmount > 0);
 
             TileGenerationMode tileGenerationMode = GetTileGenerationMode(surface);
 
@@ -348,7 +348,7 @@ namespace Priteza.Wrapper3D
                     // For example, a connection layer of 3, a thinnest tile of 8 and a joint depth
                     // of 2 give a joint extrusion of 3 + 8 - 2 = 9. Negative results are clamped
                     // to 0 below.
-                    extrusionThickness = region.JointSettings.ConnectionLayerThickness + minThickness - (hpl ? tileBorder : thick);
+                    extrusionThickness = region.JointSettings.ConnectionLayerThickness + minThickness - (hasChamferedTile ? tileBorder : thick);
                 }
 
                 if (extrusionThickness < 0)
