@@ -214,17 +214,17 @@ namespace LorleRelApplication
 		private static void InitSettings(string[] args)
 		{
 			string param = GetParamValue("IsReflectionEnabled", args);
-			bool regFlag;
-			if ((!string.IsNullOrEmpty(param)) && bool.TryParse(param, out regFlag))
+			bool reflectionEnabled;
+			if ((!string.IsNullOrEmpty(param)) && bool.TryParse(param, out reflectionEnabled))
 			{
-				Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = regFlag;
+				Get.PritezaSettings.CurrentUserSettings.IsReflectionEnabled = reflectionEnabled;
 			}
 
 			param = GetParamValue("IsShadowEnabled", args);
-			bool sflag;
-			if ((!string.IsNullOrEmpty(param)) && bool.TryParse(param, out sflag))
+			bool shadowEnabled;
+			if ((!string.IsNullOrEmpty(param)) && bool.TryParse(param, out shadowEnabled))
 			{
-				Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = sflag;
+				Get.PritezaSettings.CurrentUserSettings.IsShadowEnabled = shadowEnabled;
 			}
 
 			param = GetParamValue("AnimationSpeed", args);
