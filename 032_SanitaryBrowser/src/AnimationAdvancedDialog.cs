@@ -687,13 +687,14 @@ namespace SanitaryBrowser
     /// <summary>
     /// The position and direction dialog of a geometry variation: the 2D editor of
     /// AnimationAdvancedDialog on the variation's assembly. OK leaves the edited position (in
-    /// metres, as the variation keeps it) and direction in the variation given to gja.
+    /// metres, as the variation keeps it) and direction in the variation given to
+    /// LoadAssemblyVariation.
     /// </summary>
     public class TransformationDialog : AnimationAdvancedDialog
     {
         private GeoVariation m_target;
 
-        public void gja(Priteza.Datamodel.Drametro.Geo.Baugruppe assembly, Priteza.Datamodel.Drametro.DrametroObject drametroObject, GeoVariation variation)
+        public void LoadAssemblyVariation(Priteza.Datamodel.Drametro.Geo.Baugruppe assembly, Priteza.Datamodel.Drametro.DrametroObject drametroObject, GeoVariation variation)
         {
             m_target = variation;
             // The 2D editor works in millimetres, as in GeoVariationForm.

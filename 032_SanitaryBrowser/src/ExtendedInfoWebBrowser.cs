@@ -417,13 +417,13 @@ namespace SanitaryBrowser
       m_buttonExtendedInfo.Checked = true;
       m_buttonDeepLink.Checked = false;
       m_buttonWebSearch.Checked = false;
-      a(SanitaryObject);
+      ShowExtendedInfo(SanitaryObject);
     }
 
     /// <summary>
     /// Shows the object's information page, built from the catalogue data.
     /// </summary>
-    private void a(ISanitary obj)
+    private void ShowExtendedInfo(ISanitary obj)
     {
       if (obj == null)
         return;
@@ -435,7 +435,7 @@ namespace SanitaryBrowser
     /// Opens the manufacturer's page of the object through the brand's deep link; without one the
     /// settings hint is shown.
     /// </summary>
-    private void A(object sender, EventArgs e)
+    private void OnDeepLinkClick(object sender, EventArgs e)
     {
       m_buttonDeepLink.Checked = true;
       m_buttonExtendedInfo.Checked = false;
@@ -452,7 +452,7 @@ namespace SanitaryBrowser
     /// <summary>
     /// Opens the deep link settings of the object's database.
     /// </summary>
-    private void bgf(object sender, EventArgs e)
+    private void OnDeepLinkSettingsClick(object sender, EventArgs e)
     {
       DeepLinkSettingsDialog dialog = ServiceHub.Instance.Ventilation;
       dialog.Database = SanitaryDatabase;
@@ -567,7 +567,7 @@ namespace SanitaryBrowser
       m_buttonDeepLink.Text = "Deep Link";
       m_buttonDeepLink.TextOffset = 0;
       m_buttonDeepLink.UseVisualStyleBackColor = false;
-      m_buttonDeepLink.Click += new System.EventHandler(A);
+      m_buttonDeepLink.Click += new System.EventHandler(OnDeepLinkClick);
 
       //
       // m_buttonExtendedInfo
@@ -794,7 +794,7 @@ namespace SanitaryBrowser
       m_buttonDeepLinkSettings.UseOverline = false;
       m_buttonDeepLinkSettings.UseRightLine = false;
       m_buttonDeepLinkSettings.UseVisualStyleBackColor = false;
-      m_buttonDeepLinkSettings.Click += new System.EventHandler(bgf);
+      m_buttonDeepLinkSettings.Click += new System.EventHandler(OnDeepLinkSettingsClick);
 
       // 
       // m_labelDeepLinkIsNotExist

@@ -346,7 +346,7 @@ namespace SanitaryBrowser
         {
             TransformationDialog dialog = new TransformationDialog();
             GeoVariation copy = GeoVariation.Clone();
-            dialog.gja(ParentBaugruppe, DrametroObjectModifiedProperties.DrametroObject, copy);
+            dialog.LoadAssemblyVariation(ParentBaugruppe, DrametroObjectModifiedProperties.DrametroObject, copy);
             if (dialog.ShowDialog() == DialogResult.OK)
             {
                 // Only position and rotation vector are taken from the dialog's copy; other fields
