@@ -216,7 +216,7 @@ namespace SanitaryBrowser
         /// </summary>
         public void Clear()
         {
-            m_saniObjectPropertiesControl.Go();
+            m_saniObjectPropertiesControl.Clear();
             if (m_object3DViewer != null)
             {
                 ((IObject3DViewer)m_object3DViewer).ShowObject(null);

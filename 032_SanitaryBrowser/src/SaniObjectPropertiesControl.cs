@@ -91,7 +91,7 @@ namespace SanitaryBrowser
 		/// <summary>
 		/// Empties the page (the add dialog, before the next import).
 		/// </summary>
-		public void Go()
+		public void Clear()
 		{
 			m_loading = true;
 			SaniObject = null;

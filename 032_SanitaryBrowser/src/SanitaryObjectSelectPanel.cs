@@ -307,7 +307,7 @@ namespace SanitaryBrowser
                     }
                     break;
             }
-            this.Hr();
+            this.UpdateObjectInfo();
             // This is evaluated after the title, and it may hit the database, through the cache,
             // for the current object.
             this.m_buttonProperties.Enabled = this.AreControlsEnabled();
@@ -561,7 +561,7 @@ namespace SanitaryBrowser
             this.m_buttonFavorites.Text = "";
             this.m_buttonFavorites.TextOffset = 0;
             this.m_buttonFavorites.UseVisualStyleBackColor = false;
-            this.m_buttonFavorites.Click += new System.EventHandler(this.my);
+            this.m_buttonFavorites.Click += new System.EventHandler(this.OnFavoritesButtonClick);
             // 
             // m_buttonHistory
             // 
@@ -640,10 +640,10 @@ namespace SanitaryBrowser
 
         private void OnPanelMouseDown(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
-                this.mv( true );
+                this.ShowBrowser( true );
             }
             else if (e.Button == MouseButtons.Right) {
-                this.Hs();
+                this.ShowRecentObjects();
             }
         }
 
@@ -674,13 +674,13 @@ namespace SanitaryBrowser
         /// </summary>
         private void OnPreviewPictureMouseDown(object sender, MouseEventArgs e) {
             if (e.Button == MouseButtons.Left) {
-                this.mv( true );
+                this.ShowBrowser( true );
             }
             else if (e.Button == MouseButtons.Right) {
                 // A right click on the preview runs under a wait cursor, unlike the history
                 // button, which makes the same call without one.
                 using (WaitCursor cursor = new WaitCursor()) {
-                    this.Hs();
+                    this.ShowRecentObjects();
                 }
             }
         }
@@ -702,7 +702,7 @@ namespace SanitaryBrowser
         /// Called when the user clicks the history button.
         /// </summary>
         private void OnHistoryButtonClick(object sender, EventArgs e) {
-            this.Hs();
+            this.ShowRecentObjects();
         }
 
         /// <summary>
@@ -801,7 +801,7 @@ namespace SanitaryBrowser
         /// Called when the users clicks the open browser button.
         /// </summary>
         private void OnOpenBrowserButtonClick( object sender, EventArgs e ) {
-            this.mv( false );
+            this.ShowBrowser( false );
         }
 
         /// <summary>
@@ -815,7 +815,7 @@ namespace SanitaryBrowser
         /// Shows brand, series and order number of the object the active tool works with, and
         /// caches its size and variation for IsCached.
         /// </summary>
-        private void Hr() {
+        private void UpdateObjectInfo() {
             RoomObject ro = this.GetRoomObjectToShow();
             this.m_textBoxBrand.Text = ro?.Brand ?? string.Empty;
             this.m_textBoxSeries.Text = ro?.Series ?? string.Empty;
@@ -831,7 +831,7 @@ namespace SanitaryBrowser
         /// <summary>
         /// The favourites button adds the object to the favourites or removes it.
         /// </summary>
-        private void my(object sender, EventArgs e) {
+        private void OnFavoritesButtonClick(object sender, EventArgs e) {
             RoomObject ro = Get.CurRoomObject ?? Get.SaniSelector.CurrentRoomObject;
             if (ro?.SanitaryObject == null) {
                 return;
@@ -847,7 +847,7 @@ namespace SanitaryBrowser
         /// <summary>
         /// Opens the sanitary browser; with true it selects the object shown here.
         /// </summary>
-        private void mv(bool selectShownObject) {
+        private void ShowBrowser(bool selectShownObject) {
             if (this.IsShowingBrowser) {
                 return;
             }
@@ -865,7 +865,7 @@ namespace SanitaryBrowser
         /// <summary>
         /// Shows the stack of recently used objects beside the panel.
         /// </summary>
-        private void Hs() {
+        private void ShowRecentObjects() {
             if (this.IsShowingSaniStack) {
                 return;
             }

@@ -416,7 +416,7 @@ namespace SanitaryBrowser
 
 			this.m_checkBoxCALMEFEN_Filter.Checked = ModuleProperties.Instance.CALMEFEN_Filter;
 
-			e2();
+			FillBrandsList();
 
 			FillDescriptionItems();
 		}
@@ -620,7 +620,7 @@ namespace SanitaryBrowser
 		/// Lists every catalogue in the brands list: name, country, update date and, in column 3,
 		/// the ID the filter reads. Catalogues updated since the "updated from" date get the "new" icon.
 		/// </summary>
-		private void e2()
+		private void FillBrandsList()
 		{
 			this.m_listViewBrands.CheckBoxes = true;
 			this.m_listViewBrands.Items.Clear();
