@@ -11,7 +11,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public int AppendTile(Datamodel.Tiles.Tile tile)
         {
-            int num = 1;
+            int result = 1;
             try
             {
                 if (!TryOpenConnection(needIncreaseCounter: true))
@@ -21,34 +21,34 @@ namespace Priteza.Framework.DB.Tile
                 // True only for schema 2.0 or later when the tile carries an AdvancedMaterial. It
                 // decides whether MaterialData is written, whether the map file names are taken
                 // from the material, and whether VariationMaterials is written.
-                bool flag = VersionStructure >= new Version(2, 0) && tile.AdvancedMaterial != null;
+                bool hasAdvancedMaterial = VersionStructure >= new Version(2, 0) && tile.AdvancedMaterial != null;
                 try
                 {
                     System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
-                    System.Data.OleDb.OleDbParameter oleDbParameter = null;
+                    System.Data.OleDb.OleDbParameter materialDataParameter = null;
                     // Dates are bound as parameters rather than written into the SQL text. OleDb
                     // binds parameters by position, so Updated, NewDate, DeletedDate, MaterialData
                     // and VariationMaterials must be added in the same order their placeholders
                     // appear in the VALUES list.
-                    System.Data.OleDb.OleDbParameter oleDbParameter2 = new System.Data.OleDb.OleDbParameter("@Updated", System.Data.OleDb.OleDbType.Date);
-                    oleDbParameter2.Value = tile.Updated;
-                    dbCommand.Parameters.Add(oleDbParameter2);
-                    System.Data.OleDb.OleDbParameter oleDbParameter3 = new System.Data.OleDb.OleDbParameter("@Newdate", System.Data.OleDb.OleDbType.Date);
-                    oleDbParameter3.Value = tile.NewDate;
-                    dbCommand.Parameters.Add(oleDbParameter3);
-                    System.Data.OleDb.OleDbParameter oleDbParameter4 = new System.Data.OleDb.OleDbParameter("@DeletedDate", System.Data.OleDb.OleDbType.Date);
-                    oleDbParameter4.Value = tile.DeletedDate;
-                    dbCommand.Parameters.Add(oleDbParameter4);
-                    if (flag)
+                    System.Data.OleDb.OleDbParameter updatedParameter = new System.Data.OleDb.OleDbParameter("@Updated", System.Data.OleDb.OleDbType.Date);
+                    updatedParameter.Value = tile.Updated;
+                    dbCommand.Parameters.Add(updatedParameter);
+                    System.Data.OleDb.OleDbParameter newDateParameter = new System.Data.OleDb.OleDbParameter("@Newdate", System.Data.OleDb.OleDbType.Date);
+                    newDateParameter.Value = tile.NewDate;
+                    dbCommand.Parameters.Add(newDateParameter);
+                    System.Data.OleDb.OleDbParameter deletedDateParameter = new System.Data.OleDb.OleDbParameter("@DeletedDate", System.Data.OleDb.OleDbType.Date);
+                    deletedDateParameter.Value = tile.DeletedDate;
+                    dbCommand.Parameters.Add(deletedDateParameter);
+                    if (hasAdvancedMaterial)
                     {
                         // The material is serialized without variations. Variations go into their
                         // own VariationMaterials column further down.
-                        byte[] array = DropMaps(tile, tile.AdvancedMaterial).ToShortBinaryForm(false);
+                        byte[] materialData = DropMaps(tile, tile.AdvancedMaterial).ToShortBinaryForm(false);
                         // The parameter size is set to the exact byte count, so the whole binary
                         // form is sent as VarBinary.
-                        oleDbParameter = new System.Data.OleDb.OleDbParameter("@MaterialData", System.Data.OleDb.OleDbType.VarBinary, array.Length);
-                        oleDbParameter.Value = array;
-                        dbCommand.Parameters.Add(oleDbParameter);
+                        materialDataParameter = new System.Data.OleDb.OleDbParameter("@MaterialData", System.Data.OleDb.OleDbType.VarBinary, materialData.Length);
+                        materialDataParameter.Value = materialData;
+                        dbCommand.Parameters.Add(materialDataParameter);
                     }
                     // This column list and the VALUES list built below must grow in the same order
                     // under the same version checks. A column added to one list and not the other
@@ -66,7 +66,7 @@ namespace Priteza.Framework.DB.Tile
                     // at the same point in the VALUES list, just before the map names.
                     if (VersionStructure >= new Version(2, 0))
                     {
-                        if (flag)
+                        if (hasAdvancedMaterial)
                         {
                             commandText = commandText + ", " + Field("Tile", "MaterialData");
                         }
@@ -99,7 +99,7 @@ namespace Priteza.Framework.DB.Tile
                     // This condition must match the later check that appends the
                     // VariationMaterials value exactly. If they differ, the column count and the
                     // value count no longer agree.
-                    if (flag && VersionStructure >= new Version(2, 1) && tile.VariationMaterials != null)
+                    if (hasAdvancedMaterial && VersionStructure >= new Version(2, 1) && tile.VariationMaterials != null)
                     {
                         commandText = commandText + ", " + Field("Tile", "VariationMaterials");
                     }
@@ -173,7 +173,7 @@ namespace Priteza.Framework.DB.Tile
                     }
                     // Appending the parameter object writes its name into the SQL text, here
                     // @Updated, which marks where that parameter goes.
-                    commandText = commandText + " " + oleDbParameter2 + " ,";
+                    commandText = commandText + " " + updatedParameter + " ,";
                     if (tile.PriceUnit == null)
                     {
                         commandText += "0,";
@@ -190,7 +190,7 @@ namespace Priteza.Framework.DB.Tile
                     {
                         commandText = commandText + tile.PriceGroup.PriceGroupID + ",";
                     }
-                    commandText = commandText + "'" + tile.Price + "', " + oleDbParameter3 + " , " + oleDbParameter4 + " ," + tile.SpecialRequest + "," + tile.Actual + "," + tile.HandMade + ",";
+                    commandText = commandText + "'" + tile.Price + "', " + newDateParameter + " , " + deletedDateParameter + " ," + tile.SpecialRequest + "," + tile.Actual + "," + tile.HandMade + ",";
                     if (tile.Profile3D == null)
                     {
                         commandText += "0,";
@@ -227,76 +227,76 @@ namespace Priteza.Framework.DB.Tile
                     {
                         commandText = commandText + ", " + (int)tile.MaterialTemplateType;
                     }
-                    string text = tile.DiffuseFileName;
-                    string text2 = tile.ReflectionFileName;
-                    string text3 = tile.GlossinessFileName;
-                    string text4 = tile.BumpFileName;
-                    string text5 = tile.DisplacementFileName;
-                    string text6 = tile.NormalMapFileName;
-                    string text7 = tile.AmbientOcclusionMapFileName;
+                    string diffuseFileName = tile.DiffuseFileName;
+                    string reflectionFileName = tile.ReflectionFileName;
+                    string glossinessFileName = tile.GlossinessFileName;
+                    string bumpFileName = tile.BumpFileName;
+                    string displacementFileName = tile.DisplacementFileName;
+                    string normalMapFileName = tile.NormalMapFileName;
+                    string ambientOcclusionFileName = tile.AmbientOcclusionMapFileName;
                     // With an advanced material, the reflection, glossiness, bump and displacement
                     // names start empty and are filled only from file-based maps. Diffuse, normal
                     // and ambient occlusion keep the tile's own name when the material has no file
                     // map for them.
-                    if (flag)
+                    if (hasAdvancedMaterial)
                     {
-                        text2 = string.Empty;
-                        text3 = string.Empty;
-                        text4 = string.Empty;
-                        text5 = string.Empty;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource = tile.AdvancedMaterial.DiffuseMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource2 = tile.AdvancedMaterial.ReflectionMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource3 = tile.AdvancedMaterial.GlossinessMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource4 = tile.AdvancedMaterial.BumpMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource5 = tile.AdvancedMaterial.DisplacementMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource6 = tile.AdvancedMaterial.NormalMap as Datamodel.Materials.Textures.FileTextureSource;
-                        Datamodel.Materials.Textures.FileTextureSource fileTextureSource7 = tile.AdvancedMaterial.AmbientOcclusionMap as Datamodel.Materials.Textures.FileTextureSource;
-                        if (fileTextureSource != null)
+                        reflectionFileName = string.Empty;
+                        glossinessFileName = string.Empty;
+                        bumpFileName = string.Empty;
+                        displacementFileName = string.Empty;
+                        Datamodel.Materials.Textures.FileTextureSource diffuseSource = tile.AdvancedMaterial.DiffuseMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource reflectionSource = tile.AdvancedMaterial.ReflectionMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource glossinessSource = tile.AdvancedMaterial.GlossinessMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource bumpSource = tile.AdvancedMaterial.BumpMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource displacementSource = tile.AdvancedMaterial.DisplacementMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource normalMapSource = tile.AdvancedMaterial.NormalMap as Datamodel.Materials.Textures.FileTextureSource;
+                        Datamodel.Materials.Textures.FileTextureSource ambientOcclusionSource = tile.AdvancedMaterial.AmbientOcclusionMap as Datamodel.Materials.Textures.FileTextureSource;
+                        if (diffuseSource != null)
                         {
                             // Only the file name part of the relative path is stored. For example,
                             // "tex/a/diffuse.jpg" becomes "diffuse.jpg".
-                            text = System.IO.Path.GetFileName(fileTextureSource.RelativeFilename);
+                            diffuseFileName = System.IO.Path.GetFileName(diffuseSource.RelativeFilename);
                         }
-                        if (fileTextureSource2 != null)
+                        if (reflectionSource != null)
                         {
-                            text2 = System.IO.Path.GetFileName(fileTextureSource2.RelativeFilename);
+                            reflectionFileName = System.IO.Path.GetFileName(reflectionSource.RelativeFilename);
                         }
-                        if (fileTextureSource3 != null)
+                        if (glossinessSource != null)
                         {
-                            text3 = System.IO.Path.GetFileName(fileTextureSource3.RelativeFilename);
+                            glossinessFileName = System.IO.Path.GetFileName(glossinessSource.RelativeFilename);
                         }
-                        if (fileTextureSource4 != null)
+                        if (bumpSource != null)
                         {
-                            text4 = System.IO.Path.GetFileName(fileTextureSource4.RelativeFilename);
+                            bumpFileName = System.IO.Path.GetFileName(bumpSource.RelativeFilename);
                         }
-                        if (fileTextureSource5 != null)
+                        if (displacementSource != null)
                         {
-                            text5 = System.IO.Path.GetFileName(fileTextureSource5.RelativeFilename);
+                            displacementFileName = System.IO.Path.GetFileName(displacementSource.RelativeFilename);
                         }
-                        if (fileTextureSource6 != null)
+                        if (normalMapSource != null)
                         {
-                            text6 = System.IO.Path.GetFileName(fileTextureSource6.RelativeFilename);
+                            normalMapFileName = System.IO.Path.GetFileName(normalMapSource.RelativeFilename);
                         }
-                        if (fileTextureSource7 != null)
+                        if (ambientOcclusionSource != null)
                         {
-                            text7 = System.IO.Path.GetFileName(fileTextureSource7.RelativeFilename);
+                            ambientOcclusionFileName = System.IO.Path.GetFileName(ambientOcclusionSource.RelativeFilename);
                         }
                         // The MaterialData placeholder goes here to match its column position,
                         // right before DiffuseMap.
-                        commandText = commandText + ", " + oleDbParameter;
+                        commandText = commandText + ", " + materialDataParameter;
                     }
                     if (VersionStructure >= new Version(2, 0))
                     {
                         // A null file name gives an empty quoted string, because the ?. operator
                         // yields null and string concatenation treats null as empty.
-                        commandText = commandText + ", '" + text?.Replace("'", "''") + "' ";
-                        commandText = commandText + ", '" + text2?.Replace("'", "''") + "' ";
-                        commandText = commandText + ", '" + text3?.Replace("'", "''") + "' ";
-                        commandText = commandText + ", '" + text4?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + diffuseFileName?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + reflectionFileName?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + glossinessFileName?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + bumpFileName?.Replace("'", "''") + "' ";
                     }
                     if (VersionStructure >= new Version(2, 4))
                     {
-                        commandText = commandText + ", '" + text5?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + displacementFileName?.Replace("'", "''") + "' ";
                         commandText = commandText + ", " + tile.NumberOfVariations + " ";
                     }
                     if (VersionStructure >= new Version(2, 5))
@@ -307,7 +307,7 @@ namespace Priteza.Framework.DB.Tile
                     }
                     if (VersionStructure >= new Version(2, 6))
                     {
-                        commandText = commandText + ", '" + text6?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + normalMapFileName?.Replace("'", "''") + "' ";
                     }
                     if (VersionStructure >= new Version(2, 8))
                     {
@@ -321,14 +321,14 @@ namespace Priteza.Framework.DB.Tile
                     // This is the same condition as on the column side, so the column and its
                     // value are always added together. The parameter is added last, matching its
                     // place in the text.
-                    if (flag && VersionStructure >= new Version(2, 1) && tile.VariationMaterials != null)
+                    if (hasAdvancedMaterial && VersionStructure >= new Version(2, 1) && tile.VariationMaterials != null)
                     {
-                        System.Data.OleDb.OleDbParameter oleDbParameter5 = null;
-                        byte[] array2 = GetVariationMaterialDataForTile(tile.VariationMaterials, tile);
-                        oleDbParameter5 = new System.Data.OleDb.OleDbParameter("@VariationMaterials", System.Data.OleDb.OleDbType.VarBinary, array2.Length);
-                        oleDbParameter5.Value = array2;
-                        dbCommand.Parameters.Add(oleDbParameter5);
-                        commandText = commandText + ", " + oleDbParameter5;
+                        System.Data.OleDb.OleDbParameter variationMaterialsParameter = null;
+                        byte[] variationMaterialData = GetVariationMaterialDataForTile(tile.VariationMaterials, tile);
+                        variationMaterialsParameter = new System.Data.OleDb.OleDbParameter("@VariationMaterials", System.Data.OleDb.OleDbType.VarBinary, variationMaterialData.Length);
+                        variationMaterialsParameter.Value = variationMaterialData;
+                        dbCommand.Parameters.Add(variationMaterialsParameter);
+                        commandText = commandText + ", " + variationMaterialsParameter;
                     }
                     if (VersionStructure >= new Version(3, 3))
                     {
@@ -352,28 +352,28 @@ namespace Priteza.Framework.DB.Tile
                     }
                     if (VersionStructure >= new Version(3, 9))
                     {
-                        commandText = commandText + ", '" + text7?.Replace("'", "''") + "' ";
+                        commandText = commandText + ", '" + ambientOcclusionFileName?.Replace("'", "''") + "' ";
                     }
                     commandText += ") ";
                     dbCommand.CommandText = commandText;
-                    num = dbCommand.ExecuteNonQuery();
+                    result = dbCommand.ExecuteNonQuery();
                 }
                 catch (Exception)
                 {
                     // Any failure while building or running the insert returns 0 instead of
                     // throwing. This includes null references and SQL errors.
-                    num = 0;
+                    result = 0;
                 }
-                return num;
+                return result;
             }
             catch (System.Data.OleDb.OleDbException innerException)
             {
-                num = 0;
+                result = 0;
                 throw new TileDBException(innerException);
             }
             finally
             {
-                // jjb runs on every path, including the early return when opening fails.
+                // DecreaseLoadingCounter runs on every path, including the early return when opening fails.
                 DecreaseLoadingCounter();
             }
 
@@ -385,7 +385,7 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public int AppendTileDominantColors(Datamodel.Tiles.TileDominantColor color)
         {
-            int num = 0;
+            int rowsAffected = 0;
             try
             {
                 if (!TryOpenConnection(needIncreaseCounter: true))
@@ -396,13 +396,13 @@ namespace Priteza.Framework.DB.Tile
                 try
                 {
                     dbCommand.CommandText = "INSERT INTO " + Table("TileDominantColors") + "(" + Field("TileDominantColors", "TileID") + ", " + Field("TileDominantColors", "ColorRgb") + ", " + Field("TileDominantColors", "ColorWeight") + ", " + Field("TileDominantColors", "PritezaPaletteID") + ") VALUES ( " + color.TileId + ", " + color.ColorRgb + ", " + color.ColorWeight + ", " + color.PritezaPaletteID + ")";
-                    num = dbCommand.ExecuteNonQuery();
+                    rowsAffected = dbCommand.ExecuteNonQuery();
                 }
                 catch
                 {
-                    num = -1;
+                    rowsAffected = -1;
                 }
-                return num;
+                return rowsAffected;
             }
             catch (System.Data.OleDb.OleDbException innerException)
             {
@@ -465,11 +465,11 @@ namespace Priteza.Framework.DB.Tile
                 System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 try
                 {
-                    string text = "UPDATE " + Table("TileSet") + " SET " + Field("TileSet", "Name") + "='" + tileset.Name.Replace("'", "''") + "', " + Field("TileSet", "BaseSize") + "=" + tileset.Size + ", " + Field("TileSet", "StyleID") + "=" + tileset.Style + ", " + Field("TileSet", "Description") + "='" + tileset.Description.Replace("'", "''") + "', " + Field("TileSet", "SeriesID") + "=" + tileset.MainSeries.SeriesID;
+                    string commandText = "UPDATE " + Table("TileSet") + " SET " + Field("TileSet", "Name") + "='" + tileset.Name.Replace("'", "''") + "', " + Field("TileSet", "BaseSize") + "=" + tileset.Size + ", " + Field("TileSet", "StyleID") + "=" + tileset.Style + ", " + Field("TileSet", "Description") + "='" + tileset.Description.Replace("'", "''") + "', " + Field("TileSet", "SeriesID") + "=" + tileset.MainSeries.SeriesID;
                     // A missing destination is stored as 0 rather than NULL.
-                    text = ((tileset.Destination != null) ? (text + ", " + Field("TileSet", "DestinationID") + "=" + tileset.Destination.DestinationID) : (text + ", " + Field("TileSet", "DestinationID") + "= 0"));
-                    text = text + " WHERE " + Field("TileSet", "TilesetID") + "=" + tileset.TileSetID;
-                    dbCommand.CommandText = text;
+                    commandText = ((tileset.Destination != null) ? (commandText + ", " + Field("TileSet", "DestinationID") + "=" + tileset.Destination.DestinationID) : (commandText + ", " + Field("TileSet", "DestinationID") + "= 0"));
+                    commandText = commandText + " WHERE " + Field("TileSet", "TilesetID") + "=" + tileset.TileSetID;
+                    dbCommand.CommandText = commandText;
                     dbCommand.ExecuteNonQuery();
                 }
                 catch
@@ -744,7 +744,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 return 0;
             }
-            int num = 0;
+            int rowsAffected = 0;
             // Unlike GetPackingID, the weights here are quoted strings in the current culture and
             // are left for the database to convert.
             string commandText = "INSERT INTO " + Table("Packing") + " (" + Field("Packing", "PackingID") + "," + Field("Packing", "BoxPerPalette") + "," + Field("Packing", "PiecesPerBox") + "," + Field("Packing", "KgPerBox") + "," + Field("Packing", "M2PerBox") + ") VALUES (" + packing.PackingID + "," + packing.BoxPerPalette + "," + packing.PiecesPerBox + ",'" + packing.KgPerBox + "','" + packing.M2PerBox + "')";
@@ -756,7 +756,7 @@ namespace Priteza.Framework.DB.Tile
                 }
                 System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
                 dbCommand.CommandText = commandText;
-                num = dbCommand.ExecuteNonQuery();
+                rowsAffected = dbCommand.ExecuteNonQuery();
             }
             catch (System.Data.OleDb.OleDbException innerException)
             {
@@ -766,11 +766,11 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            if (num > 0)
+            if (rowsAffected > 0)
             {
                 Packings.Add(packing);
             }
-            return num;
+            return rowsAffected;
         }
 
         /// <summary>
@@ -786,10 +786,10 @@ namespace Priteza.Framework.DB.Tile
                     return;
                 }
                 System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
-                string text = (exceptBrand ? " NOT IN " : " IN ");
+                string inOperator = (exceptBrand ? " NOT IN " : " IN ");
                 // The subquery is nested Access-style joins: Brand to Series to Tile to Packing.
                 // DISTINCT keeps only the packing IDs.
-                string commandText = "DELETE  FROM " + Table("Packing") + " WHERE " + TableDotField("Packing.PackingID") + text + "(SELECT DISTINCT " + TableDotField("Packing.PackingID") + " FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("Packing") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("Packing.PackingID") + " = " + TableDotField("Tile.PackingID") + ") ON " + TableDotField("Series.SeriesID") + " = " + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + " = " + TableDotField("Series.BrandID") + " WHERE " + TableDotField("Brand.BrandID") + " = " + brandId + ")";
+                string commandText = "DELETE  FROM " + Table("Packing") + " WHERE " + TableDotField("Packing.PackingID") + inOperator + "(SELECT DISTINCT " + TableDotField("Packing.PackingID") + " FROM " + Table("Brand") + " INNER JOIN (" + Table("Series") + " INNER JOIN (" + Table("Packing") + " INNER JOIN " + Table("Tile") + " ON " + TableDotField("Packing.PackingID") + " = " + TableDotField("Tile.PackingID") + ") ON " + TableDotField("Series.SeriesID") + " = " + TableDotField("Tile.SeriesID") + ") ON " + TableDotField("Brand.BrandID") + " = " + TableDotField("Series.BrandID") + " WHERE " + TableDotField("Brand.BrandID") + " = " + brandId + ")";
                 dbCommand.CommandText = commandText;
                 dbCommand.ExecuteNonQuery();
             }
@@ -817,7 +817,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 return 0;
             }
-            int num = 0;
+            int rowsAffected = 0;
             try
             {
                 if (!TryOpenConnection(needIncreaseCounter: true))
@@ -829,7 +829,7 @@ namespace Priteza.Framework.DB.Tile
                 {
                     string commandText = "UPDATE " + Table("Packing") + " SET " + Field("Packing", "PiecesPerBox") + "=" + packing.PiecesPerBox + ", " + Field("Packing", "BoxPerPalette") + "=" + packing.BoxPerPalette + ", " + Field("Packing", "KgPerBox") + "='" + packing.KgPerBox + "', " + Field("Packing", "M2PerBox") + "='" + packing.M2PerBox + "' WHERE " + Field("Packing", "PackingID") + "=" + packing.PackingID;
                     dbCommand.CommandText = commandText;
-                    num = dbCommand.ExecuteNonQuery();
+                    rowsAffected = dbCommand.ExecuteNonQuery();
                 }
                 catch
                 {
@@ -843,7 +843,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            return num;
+            return rowsAffected;
         }
 
         /// <summary>
@@ -909,7 +909,7 @@ namespace Priteza.Framework.DB.Tile
 
         /// <summary>
         /// Returns an open reader, or null when the query is blank, the database cannot be opened,
-        /// or the command fails. jjb is not called here, because that would close the connection
+        /// or the command fails. DecreaseLoadingCounter is not called here, because that would close the connection
         /// the reader depends on.
         /// </summary>
         public System.Data.Common.DbDataReader ExecuteReader(string query)
