@@ -12,12 +12,12 @@ namespace CommonClasses {
 	    /// The first cell keeps its given type with handle position 1; every later cell is a door
 	    /// numbered from 2 whose type comes from its height in CreateFrontCell.
 	    /// </summary>
-	    private static IDMFrontDivisions iKLcbZ(int firstHeight, List<int> heights, int firstType = 0) {
+	    private static IDMFrontDivisions FrontDivisionsForFirstCellAndDrawers(int firstHeight, List<int> heights, int firstType = 0) {
                     IDMFrontDivisions divisions = new IDMFrontDivisions();
                     IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
                     IDMFrontDivision division = new IDMFrontDivision();
                     string definition = string.Format("Z{0}[1]", firstHeight);
-                    IDMFrontCell firstCell = gjm(1, new Intermediate(firstHeight, firstType, 1));
+                    IDMFrontCell firstCell = CreateFrontCell(1, new Intermediate(firstHeight, firstType, 1));
                     division.FRONT_CELL.Add(firstCell);
                     for (int i = 0; i < heights.Count; i++) {
                         definition += string.Format("Z{0}[{1}]", heights[i], i + 2);
@@ -31,7 +31,7 @@ namespace CommonClasses {
                 }
 
         /// <summary>
-        /// The orientation is copied only when positive, and gjm writes it only when above 1, so -1
+        /// The orientation is copied only when positive, and CreateFrontCell writes it only when above 1, so -1
         /// and 1 both leave it unset.
         /// </summary>
         private static IDMFrontDivisions FrontDivisionsForRSGA(int topHeight, int bottomHeight, IDMFrontCellTypes bottomType = (IDMFrontCellTypes)1, int handlePos = 1, int handleOrientation = -1) {
@@ -50,7 +50,7 @@ namespace CommonClasses {
             // The top cell passes 7 or 2 as the handle position, depending on whether its height
             // exceeds 1364, and front type 0, so CreateFrontCell picks the type from the height.
             division.FRONT_CELL.Add(CreateFrontCell(1, topHeight, topHeight > 1364 ? 7 : 2, 0, 1));
-            division.FRONT_CELL.Add(gjm(2, bottomCell));
+            division.FRONT_CELL.Add(CreateFrontCell(2, bottomCell));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -60,12 +60,12 @@ namespace CommonClasses {
         /// Cell 1 is open, cells 2 to heights.Count + 1 are doors, and the given cells follow from
         /// heights.Count + 2, in the same order as the definition.
         /// </summary>
-        private static IDMFrontDivisions gjl(int openHeight, List<int> heights, List<Intermediate> cells) {
+        private static IDMFrontDivisions FrontDivisionsForBlindDrawersAndCells(int openHeight, List<int> heights, List<Intermediate> cells) {
             IDMFrontDivisions divisions = new IDMFrontDivisions();
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", openHeight);
-            division.FRONT_CELL.Add(f6eRRZ(1));
+            division.FRONT_CELL.Add(NewFixedBlindCell(1));
             for (int i = 0; i < heights.Count; i++) {
                 division.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", heights[i], i + 2);
                 division.FRONT_CELL.Add(CreateFrontCell((uint)(i + 2), heights[i]));
@@ -74,7 +74,7 @@ namespace CommonClasses {
             int offset = heights.Count + 2;
             for (int i = 0; i < cells.Count; i++) {
                 division.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", cells[i].Height, offset + i);
-                division.FRONT_CELL.Add(gjm((uint)(offset + i), cells[i]));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)(offset + i), cells[i]));
             }
             
             group.FRONT_DIVISION.Add(division);
@@ -86,7 +86,7 @@ namespace CommonClasses {
         /// Zero handle position, orientation of 1 or less, and zero shelves leave those properties
         /// unset rather than written as 0 or 1.
         /// </summary>
-        private static IDMFrontCell gjm(uint cellNo, Intermediate cellInfo) {
+        private static IDMFrontCell CreateFrontCell(uint cellNo, Intermediate cellInfo) {
             IDMFrontCell cell = new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = cellInfo.Type};
             if(cellInfo.HandlePos > 0) {
                 cell.HANDLE_POSITION_1 = cellInfo.HandlePos;
@@ -122,11 +122,11 @@ namespace CommonClasses {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 451};
         }
 
-        private static IDMFrontCell f6eRRZ(uint cellNo) {
+        private static IDMFrontCell NewFixedBlindCell(uint cellNo) {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 601};
         }
 
-        private static IDMFrontCell gjp(uint cellNo) {
+        private static IDMFrontCell NewMiscellaneous2Cell(uint cellNo) {
             return new IDMFrontCell {FRONT_CELL_NO = cellNo, FRONT_TYPE = 802};
         }
 
@@ -144,7 +144,7 @@ namespace CommonClasses {
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", doorHeight, openHeight);
             division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
-            division.FRONT_CELL.Add(f6eRRZ(2));
+            division.FRONT_CELL.Add(NewFixedBlindCell(2));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -176,10 +176,10 @@ namespace CommonClasses {
                     string bottomSplit = ("S" + width + "[3]S" + width + "[4]");
                     string definition = top + topSplit + bottom + ("(" + bottomSplit + ")");
                     division.FRONT_DIVISION_DEF = definition;
-                    division.FRONT_CELL.Add(gjm(1, new Intermediate(topHeight, frontType, firstHandlePos)));
-                    division.FRONT_CELL.Add(gjm(2, new Intermediate(topHeight, frontType, secondHandlePos)));
-                    division.FRONT_CELL.Add(firstOpen ? f6eRRZ(3) : CreateFrontCell(3, bottomHeight));
-                    division.FRONT_CELL.Add(secondOpen ? f6eRRZ(4) : CreateFrontCell(4, bottomHeight));
+                    division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(topHeight, frontType, firstHandlePos)));
+                    division.FRONT_CELL.Add(CreateFrontCell(2, new Intermediate(topHeight, frontType, secondHandlePos)));
+                    division.FRONT_CELL.Add(firstOpen ? NewFixedBlindCell(3) : CreateFrontCell(3, bottomHeight));
+                    division.FRONT_CELL.Add(secondOpen ? NewFixedBlindCell(4) : CreateFrontCell(4, bottomHeight));
                     group.FRONT_DIVISION.Add(division);
                     divisions.FRONT_GROUP.Add(group);
                     return divisions;
@@ -314,8 +314,8 @@ namespace CommonClasses {
             string split = ("(S" + width + "[1]S" + width + "[2])");
             string definition = row + split;
             division.FRONT_DIVISION_DEF = definition;
-            division.FRONT_CELL.Add(gjm(1, new Intermediate(height, frontType, firstHandlePos)));
-            division.FRONT_CELL.Add(gjm(2, new Intermediate(height, frontType, secondHandlePos)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(height, frontType, firstHandlePos)));
+            division.FRONT_CELL.Add(CreateFrontCell(2, new Intermediate(height, frontType, secondHandlePos)));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -353,8 +353,8 @@ namespace CommonClasses {
                 int cellType = i == handleRow ? frontType : 0;
                 int firstPos = i == handleRow ? firstHandlePos : 0;
                 int secondPos = i == handleRow ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -382,8 +382,8 @@ namespace CommonClasses {
             string row = ("Z" + height);
             string definition = row + ("(S" + leftWidth + "[1]S" + rightWidth + "[2])");
             division.FRONT_DIVISION_DEF = definition;
-            division.FRONT_CELL.Add(gjm(1, new Intermediate(height, frontType, firstHandlePos)));
-            division.FRONT_CELL.Add(gjm(2, new Intermediate(height, frontType, secondHandlePos)));
+            division.FRONT_CELL.Add(CreateFrontCell(1, new Intermediate(height, frontType, firstHandlePos)));
+            division.FRONT_CELL.Add(CreateFrontCell(2, new Intermediate(height, frontType, secondHandlePos)));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -427,8 +427,8 @@ namespace CommonClasses {
                 // anyway, so no row gets a handle.
                 int firstPos = i == (handleRow - 1) ? firstHandlePos : 0;
                 int secondPos = i == (handleRow - 1) ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -465,16 +465,16 @@ namespace CommonClasses {
                 int cellType = i == handleRow ? frontType : 0;
                 int firstPos = i == handleRow ? firstHandlePos : 0;
                 int secondPos = i == handleRow ? secondHandlePos : 0;
-                division.FRONT_CELL.Add(gjm((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
-                division.FRONT_CELL.Add(gjm((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)((2 * i) + 1), new Intermediate(heights[i], cellType, firstPos)));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)(2 * (i + 1)), new Intermediate(heights[i], cellType, secondPos)));
             }
             string bottomRow = "Z" + bottomHeight;
             // The bottom row continues the numbering: with two rows above, its cells are 5 and 6.
             string bottomSplit = ("(S" + width + "[" + ((2 * heights.Count) + 1) + "]S" + width + "[" + ((2 * heights.Count) + 2) + "])");
             division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + bottomRow + bottomSplit;
             // An open flag puts an open cell in place of a door, and that cell carries no handle.
-            division.FRONT_CELL.Add(firstOpen ? f6eRRZ((uint)((2 * heights.Count) + 1)) : CreateFrontCell((uint)((2 * heights.Count) + 1), bottomHeight));
-            division.FRONT_CELL.Add(secondOpen ? f6eRRZ((uint)((2 * heights.Count) + 2)) : CreateFrontCell((uint)((2 * heights.Count) + 2), bottomHeight));
+            division.FRONT_CELL.Add(firstOpen ? NewFixedBlindCell((uint)((2 * heights.Count) + 1)) : CreateFrontCell((uint)((2 * heights.Count) + 1), bottomHeight));
+            division.FRONT_CELL.Add(secondOpen ? NewFixedBlindCell((uint)((2 * heights.Count) + 2)) : CreateFrontCell((uint)((2 * heights.Count) + 2), bottomHeight));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -544,7 +544,7 @@ namespace CommonClasses {
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", doorHeight, middleHeight, openHeight);
             division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
             division.FRONT_CELL.Add(NewFrontCell(2));
-            division.FRONT_CELL.Add(f6eRRZ(3));
+            division.FRONT_CELL.Add(NewFixedBlindCell(3));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
@@ -558,7 +558,7 @@ namespace CommonClasses {
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", new object[] { doorHeight, middleHeight, openHeight, 0x26 });
             division.FRONT_CELL.Add(CreateFrontCell(1, doorHeight));
             division.FRONT_CELL.Add(NewFrontCell(2));
-            division.FRONT_CELL.Add(f6eRRZ(3));
+            division.FRONT_CELL.Add(NewFixedBlindCell(3));
             division.FRONT_CELL.Add(GetLightFrontCell(4));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
@@ -570,25 +570,25 @@ namespace CommonClasses {
             IDMFrontGroup group = new IDMFrontGroup {FRONT_GROUP_NO = 0u};
             IDMFrontDivision division = new IDMFrontDivision();
             division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", topHeight, middleHeight, bottomHeight);
-            division.FRONT_CELL.Add(f6eRRZ(1));
+            division.FRONT_CELL.Add(NewFixedBlindCell(1));
             division.FRONT_CELL.Add(NewFrontCell(2));
-            division.FRONT_CELL.Add(f6eRRZ(3));
+            division.FRONT_CELL.Add(NewFixedBlindCell(3));
             group.FRONT_DIVISION.Add(division);
             divisions.FRONT_GROUP.Add(group);
             return divisions;
         }
 
-        private static IDMFrontDivisions LEcFeZ(int topHeight, int bottomHeight) {
+        private static IDMFrontDivisions FrontDivisionsForTopAndDoor(int topHeight, int bottomHeight) {
             Intermediate bottomCell = new Intermediate(bottomHeight, 0, 2);
             return FrontDivisionsForRSGA(topHeight, bottomCell);
         }
 
         /// <summary>
-        /// Appends to the one group and division that LEcFeZ builds, so this depends on it keeping
+        /// Appends to the one group and division that FrontDivisionsForTopAndDoor builds, so this depends on it keeping
         /// exactly that structure.
         /// </summary>
         private static IDMFrontDivisions FrontDivisionsForGGA(int topHeight, int middleHeight, int bottomHeight) {
-            IDMFrontDivisions divisions = LEcFeZ(topHeight, middleHeight);
+            IDMFrontDivisions divisions = FrontDivisionsForTopAndDoor(topHeight, middleHeight);
             IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
             division.FRONT_DIVISION_DEF += string.Format("Z{0}[3]", bottomHeight);
             division.FRONT_CELL.Add(GetFrontCell(3));

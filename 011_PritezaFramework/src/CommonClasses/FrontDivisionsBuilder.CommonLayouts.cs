@@ -89,7 +89,7 @@ namespace CommonClasses
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWithExtraCells(List<int> xList, List<FrontDivisionsBuilder.Intermediate> cells)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsForDoors(xList);
-            gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cells);
+            AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], cells);
             return divisions;
         }
 
@@ -143,7 +143,7 @@ namespace CommonClasses
                 if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
                 FrontDivisionsBuilder.Intermediate cz = new FrontDivisionsBuilder.Intermediate(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
                 cz.HandleOrientation = orientation;
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cz);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell((uint)i, cz);
                 m2.FRONT_CELL.Add(m3);
             }
             m2.FRONT_DIVISION_DEF = fzdef;
@@ -165,9 +165,9 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
             fzdef += string.Format("Z{0}[1]Z{1}[2]", web, flange);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
             m2.FRONT_CELL.Add(m3);
-            m3 = gjm(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
+            m3 = CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
             m2.FRONT_CELL.Add(m3);
             m2.FRONT_DIVISION_DEF = fzdef;
             m1.FRONT_DIVISION.Add(m2);
@@ -193,7 +193,7 @@ namespace CommonClasses
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
             var m4 = new FrontDivisionsBuilder.Intermediate(web, ft, kind, jhe);
             if (offsetheigh > 0) { m4.HandleOrientation = offsetheigh; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm(1, m4);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell(1, m4);
             m2.FRONT_CELL.Add(m3);
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
@@ -258,8 +258,8 @@ namespace CommonClasses
             string str = str1 + str2;
 
             m2.FRONT_DIVISION_DEF = str;
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
-            m2.FRONT_CELL.Add(gjm(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
+            m2.FRONT_CELL.Add(CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -280,7 +280,7 @@ namespace CommonClasses
             for (int i = 1; i <= denlist.Count; i++) {
                 FrontDivisionsBuilder.Intermediate cell = denlist[i - 1];
                 fzdef += string.Format("Z{0}[{1}]", cell.Height, i);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = gjm((uint)i, cell);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell((uint)i, cell);
                 m2.FRONT_CELL.Add(m3);
             }
             m2.FRONT_DIVISION_DEF = fzdef;
@@ -298,8 +298,8 @@ namespace CommonClasses
             var webCell = new FrontDivisionsBuilder.Intermediate(web, jhe, 0);
             // The definition lists flange1 as cell 2 and flange2 as cell 3.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
-            m2.FRONT_CELL.Add(gjm(1, webCell));
-            m2.FRONT_CELL.Add(gjp(2));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, webCell));
+            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
             m2.FRONT_CELL.Add(CreateFrontCell(3, flange2, 0, 0, 1));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
@@ -312,9 +312,9 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
-            m2.FRONT_CELL.Add(gjp(2));
-            m2.FRONT_CELL.Add(f6eRRZ(3));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
+            m2.FRONT_CELL.Add(NewFixedBlindCell(3));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -326,7 +326,7 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(lip, jhe, 0)));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(lip, jhe, 0)));
             m2.FRONT_CELL.Add(GetLightFrontCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
@@ -340,9 +340,9 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             // The definition holds fl1, web and fl2 in that order.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
-            m2.FRONT_CELL.Add(gjp(2));
-            m2.FRONT_CELL.Add(gjm(3, new FrontDivisionsBuilder.Intermediate(fl1, fl22, 0)));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
+            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
+            m2.FRONT_CELL.Add(CreateFrontCell(3, new FrontDivisionsBuilder.Intermediate(fl1, fl22, 0)));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -368,7 +368,7 @@ namespace CommonClasses
                 if (i == denlist.Count - 1 && denlist.Count > 2) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
-                    m2.FRONT_CELL.Add(gjp(fccount));
+                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
 
                 fccount += 1;
@@ -379,7 +379,7 @@ namespace CommonClasses
                 if (i == 0) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
-                    m2.FRONT_CELL.Add(gjp(fccount));
+                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
             }
 
@@ -411,13 +411,13 @@ namespace CommonClasses
                 if (i == 0) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", siden, fccount.ToString());
-                    m2.FRONT_CELL.Add(gjp(fccount));
+                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
             }
             if (xlist.Count > 1) {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", sesto, fccount.ToString());
-                m2.FRONT_CELL.Add(gjp(fccount));
+                m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
             }
 
             fccount += 1;
@@ -463,7 +463,7 @@ namespace CommonClasses
                 else if (i == 1) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", 40, fccount);
-                    m2.FRONT_CELL.Add(gjp((uint)fccount));
+                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell((uint)fccount));
                 }
             }
 
@@ -479,7 +479,7 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
             m2.FRONT_CELL.Add(NewFrontCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
@@ -521,10 +521,10 @@ namespace CommonClasses
             // The fourth Z takes its size from jhe1.Height, and jhe1 itself becomes cell 4.
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, jhe1.Height);
 
-            m2.FRONT_CELL.Add(gjm(1, new FrontDivisionsBuilder.Intermediate(web, jhe2, 1)));
+            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, jhe2, 1)));
             m2.FRONT_CELL.Add(NewFrontCell(2));
-            m2.FRONT_CELL.Add(f6eRRZ(3));
-            m2.FRONT_CELL.Add(gjm(4, jhe1));
+            m2.FRONT_CELL.Add(NewFixedBlindCell(3));
+            m2.FRONT_CELL.Add(CreateFrontCell(4, jhe1));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -537,9 +537,9 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
             m2.FRONT_CELL.Add(fc);
-            m2.FRONT_CELL.Add(f6eRRZ(2));
+            m2.FRONT_CELL.Add(NewFixedBlindCell(2));
             m1.FRONT_DIVISION.Add(m2);
             oFrontDivisions.FRONT_GROUP.Add(m1);
             return oFrontDivisions;
@@ -551,7 +551,7 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = gjm(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
             m2.FRONT_CELL.Add(fc);
             m2.FRONT_CELL.Add(CreateFrontCell(2, fl, 2, 0, 1));
             m1.FRONT_DIVISION.Add(m2);

@@ -24,31 +24,31 @@ namespace CommonClasses
                     287,
                     142
                 });
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 396 - dT54SdT54S, 112);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 396 - dT54SdT54S, 112);
                 return divisions;
             }
             if (modelCode.EndsWith("143-01"))
             {
                 var divisions = FrontDivisionsForOneDoor(720, 1, 2);
                 var division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                gme(division, 397 - MarginLeft, 68);
-                lsodVZ(division, 142);
+                AppendRecessBlindCells(division, 397 - MarginLeft, 68);
+                AppendBlindCell(division, 142);
                 return divisions;
             }
             if (modelCode.EndsWith("143-02"))
             {
-                var divisions = iKLcbZ(576, new List<int>
+                var divisions = FrontDivisionsForFirstCellAndDrawers(576, new List<int>
                 {
                     142,
                     142
                 }, 1);
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 399 - MarginLeft, 66);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 399 - MarginLeft, 66);
                 return divisions;
             }
             if (modelCode.EndsWith("143-06"))
             {
                 var divisions = FrontDivisionsForMUH(720, 142, 2, 1);
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 408 - MarginLeft, 57);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 408 - MarginLeft, 57);
                 return divisions;
             }
             if (modelCode.EndsWith("200-01"))
@@ -56,7 +56,7 @@ namespace CommonClasses
                 var divisions = FrontDivisionsForMUH(720, 142, 2, 1);
                 // 200-01 and 200-02 build different groups but set the first division the same
                 // way. Change both together so the pair stays matching.
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 576, MarginBottom, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 576, MarginBottom, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("200-02"))
@@ -69,15 +69,15 @@ namespace CommonClasses
                     142,
                     142
                 });
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 576, MarginBottom, 1);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 576, MarginBottom, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("200-03"))
             {
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
-                // 200-03 and 200-04 share this gmc call and differ only in the builder, CreateWebTopBottomLip with
+                // 200-03 and 200-04 share this AppendShelvesRecessBlindAndCell call and differ only in the builder, CreateWebTopBottomLip with
                 // 576 or CreateStandardWithLip with 287 and 287. Keep the two calls alike.
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
                 return divisions;
             }
             if (modelCode.EndsWith("200-04"))
@@ -87,7 +87,7 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 385, 41, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), MarginBottom);
                 return divisions;
             }
             if (modelCode.EndsWith("214-01"))
@@ -95,7 +95,7 @@ namespace CommonClasses
                 var divisions = FrontDivisionsForMUH(720, 142, 2, 1);
                 // Unlike the 200 branches, this call passes 720, u8N3ZZu8N3ZZ and 2 instead of
                 // 576, MarginBottom and 1.
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 720, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (modelCode.EndsWith("214-02"))
@@ -107,7 +107,7 @@ namespace CommonClasses
                     142,
                     142
                 });
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 67, 720, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (modelCode.EndsWith("214-03"))
@@ -115,7 +115,7 @@ namespace CommonClasses
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
                 // This uses 386 and 117 with a 354 cell, where the 200 pair uses 385 and 41 with a
                 // 287 cell.
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("214-04"))
@@ -125,7 +125,7 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 117, new Intermediate(354, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             // Each test returns at once, so the first matching suffix wins. A new code that is a
@@ -135,7 +135,7 @@ namespace CommonClasses
             {
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
                 // This overload takes a width and a count instead of a prebuilt Intermediate cell.
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 41, 576, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 41, 576, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("229-104"))
@@ -145,17 +145,17 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 41, 576, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 41, 576, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("236-01"))
             {
                 var divisions = FrontDivisionsForMUH(720, 142, 2, 1);
                 var division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                // The 236-01 and 236-02 branches share these two steps. gme sets the heights
-                // first, then gmj gives the cells in order: 576 of type 1, then 354 of type 1.
-                gme(division, 396 - u8N3ZZu8N3ZZ, 67);
-                gmj(division, new List<Intermediate>
+                // The 236-01 and 236-02 branches share these two steps. AppendRecessBlindCells sets the heights
+                // first, then AppendCells gives the cells in order: 576 of type 1, then 354 of type 1.
+                AppendRecessBlindCells(division, 396 - u8N3ZZu8N3ZZ, 67);
+                AppendCells(division, new List<Intermediate>
                 {
                     new Intermediate(576, 1, -1),
                     new Intermediate(354, (IDMFrontCellTypes)1, -1, 0)
@@ -172,8 +172,8 @@ namespace CommonClasses
                     142
                 });
                 var division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                gme(division, 396 - u8N3ZZu8N3ZZ, 67);
-                gmj(division, new List<Intermediate>
+                AppendRecessBlindCells(division, 396 - u8N3ZZu8N3ZZ, 67);
+                AppendCells(division, new List<Intermediate>
                 {
                     new Intermediate(576, 1, -1),
                     new Intermediate(354, (IDMFrontCellTypes)1, -1, 0)
@@ -183,7 +183,7 @@ namespace CommonClasses
             if (modelCode.EndsWith("236-103"))
             {
                 var divisions = CreateWebTopBottomLip(576, 594, 1);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 111, 576, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 111, 576, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("236-104"))
@@ -193,21 +193,21 @@ namespace CommonClasses
                     287,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 111, 576, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 111, 576, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("179-03"))
             {
                 var divisions = CreateWebTopBottomLip(648, 594, 1);
-                // This is the only branch that calls gmb, and it subtracts u8N3ZZu8N3ZZ from 44
+                // This is the only branch that calls AppendShelvesRecessBlindCells, and it subtracts u8N3ZZu8N3ZZ from 44
                 // inside the call.
-                gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 44 - u8N3ZZu8N3ZZ, 0);
+                AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 44 - u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (modelCode.EndsWith("207-03"))
             {
                 var divisions = CreateWebTopBottomLip(648, 594, 1);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("207-04"))
@@ -219,14 +219,14 @@ namespace CommonClasses
                     359,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, new Intermediate(287, (IDMFrontCellTypes)301, -1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (modelCode.EndsWith("221-13"))
             {
                 var divisions = CreateWebTopBottomLip(648, 594, 1);
                 // 221-13 and 221-14 pass 431 where the 229 and 236 pairs pass 576.
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, 431, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, 431, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (modelCode.EndsWith("221-14"))
@@ -236,7 +236,7 @@ namespace CommonClasses
                     359,
                     287
                 }, 594);
-                gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, 431, u8N3ZZu8N3ZZ, 1);
+                AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 386, 40, 431, u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             // No known suffix matched, so there is no layout for this code.

@@ -31,7 +31,7 @@ namespace CommonClasses
 				});
 				// The height passed here is a literal minus a shared constant. Changing that
 				// constant shifts every branch that subtracts it, not just this one.
-				FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.dT54SdT54S, 42);
+				FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.dT54SdT54S, 42);
 				return divisions;
 			}
             // This branch and the "200-01", "214-01", "229-101", "229-105", "179-01", "207-01" and
@@ -40,17 +40,17 @@ namespace CommonClasses
             if (code.EndsWith("143-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - FrontDivisionsBuilder.MarginLeft, FrontDivisionsBuilder.DefaultClearance);
+                FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 467 - FrontDivisionsBuilder.MarginLeft, FrontDivisionsBuilder.DefaultClearance);
                 return divisions;
             }
             if (code.EndsWith("143-51"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.iKLcbZ(576, new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForFirstCellAndDrawers(576, new System.Collections.Generic.List<int>
 				{
 					FrontDivisionsBuilder.DefaultClearance,
 					FrontDivisionsBuilder.DefaultClearance
 				}, 1);
-                FrontDivisionsBuilder.SetStileDepth(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                FrontDivisionsBuilder.AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("143-53"))
@@ -59,7 +59,7 @@ namespace CommonClasses
                 // third argument (2 instead of 1). The "200-17" and "214-17" branches repeat this
                 // exact call.
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.SetStileDepth(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
+                FrontDivisionsBuilder.AppendRecessCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 450);
                 return divisions;
             }
             if (code.EndsWith("172-06"))
@@ -70,7 +70,7 @@ namespace CommonClasses
                 // 214-19/20, 229-06/07, 236-06/07, 236-19/20, 179-06/07, 207-06/07 and 221-19/20.
                 // Keep each pair's second-step arguments in step when editing one of them.
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 466, 1);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-07"))
@@ -80,13 +80,13 @@ namespace CommonClasses
 					287,
 					287
 				}, 466);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 105, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("172-13"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForOneDoor(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 1, 3);
-                FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - FrontDivisionsBuilder.MarginTop, 82);
+                FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 475 - FrontDivisionsBuilder.MarginTop, 82);
                 return divisions;
             }
             if (code.EndsWith("172-25"))
@@ -99,7 +99,7 @@ namespace CommonClasses
                 // Intermediate is built here with a size, a cell type and two trailing ints (-1, 0).
                 // Elsewhere it is built with three ints, such as (576, 1, -1). Both constructor
                 // forms are in use, so check which overload a new call binds to.
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.MarginTop, new FrontDivisionsBuilder.Intermediate(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 466 - FrontDivisionsBuilder.MarginTop, new FrontDivisionsBuilder.Intermediate(576, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimL, -1, 0));
                 return divisions;
             }
             if (code.EndsWith("172-51"))
@@ -109,13 +109,13 @@ namespace CommonClasses
 					287,
 					FrontDivisionsBuilder.DefaultClearance
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, FrontDivisionsBuilder.MarginTop);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 463, 115, FrontDivisionsBuilder.MarginTop);
                 return divisions;
             }
             if (code.EndsWith("200-06"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-07"))
@@ -125,7 +125,7 @@ namespace CommonClasses
 					287,
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("200-11"))
@@ -142,15 +142,15 @@ namespace CommonClasses
             if (code.EndsWith("200-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                // Arguments follow the order used at every tQQaq call: division, a height, a size,
+                // Arguments follow the order used at every AppendRecessBlindAndCell call: division, a height, a size,
                 // a width, a shared constant, then a trailing small int (0, 1 or 2).
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, 576, FrontDivisionsBuilder.MarginBottom, 1);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, 576, FrontDivisionsBuilder.MarginBottom, 1);
                 return divisions;
             }
             if (code.EndsWith("200-17"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.MarginBottom, 576, 1);
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.MarginBottom, 576, 1);
                 return divisions;
             }
             if (code.EndsWith("200-51"))
@@ -160,7 +160,7 @@ namespace CommonClasses
 					287,
 					FrontDivisionsBuilder.DefaultClearance
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.MarginBottom);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 48, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.MarginBottom);
                 return divisions;
             }
             if (code.EndsWith("214-11"))
@@ -172,7 +172,7 @@ namespace CommonClasses
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.X8Wa6ZX8Wa6Z, 464 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 3);
                 // Two identical TrimR entries of 258 are passed as a list, so the division
                 // receives both in the order given.
-                FrontDivisionsBuilder.gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<FrontDivisionsBuilder.Intermediate>
+                FrontDivisionsBuilder.AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new System.Collections.Generic.List<FrontDivisionsBuilder.Intermediate>
 				{
 					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), 
 					new FrontDivisionsBuilder.Intermediate(258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0)
@@ -182,25 +182,25 @@ namespace CommonClasses
             if (code.EndsWith("214-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 461, FrontDivisionsBuilder.DefaultClearance, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("214-17"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("214-08"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 42, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-19"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-20"))
@@ -210,7 +210,7 @@ namespace CommonClasses
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("214-52"))
@@ -220,7 +220,7 @@ namespace CommonClasses
 					287,
 					287
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 461, 47, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-06"))
@@ -228,7 +228,7 @@ namespace CommonClasses
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
                 // This branch passes 106 as the third argument, while the sibling "229-07" branch
                 // passes 105. The two branches of this pair are not identical.
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new FrontDivisionsBuilder.Intermediate(576, 1, -1),
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 106, new FrontDivisionsBuilder.Intermediate(576, 1, -1),
                     FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
@@ -239,7 +239,7 @@ namespace CommonClasses
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(576, 1, -1), 
                     FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
@@ -254,17 +254,17 @@ namespace CommonClasses
             if (code.EndsWith("229-101"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 71, 936, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("229-117"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 2, 1);
-                // The first division is kept in a local because two steps edit it in turn. gmd
+                // The first division is kept in a local because two steps edit it in turn. AppendRecessAndCell
                 // runs before InsertFrontCell, and the second call works on the division as the first one left
                 // it.
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.gmd(division, 605 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 576, 1); 
+                FrontDivisionsBuilder.AppendRecessAndCell(division, 605 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 576, 1); 
                 FrontDivisionsBuilder.InsertFrontCell(division, 287,
                     Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, 12, 0);
                 return divisions;
@@ -277,24 +277,24 @@ namespace CommonClasses
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(576, FrontDivisionsBuilder.DefaultClearance, 1, 1);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.SetStileDepth(division, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmc(division, 16, 456, 49, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendRecessCell(division, FrontDivisionsBuilder.Es8tYEs8tY);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 456, 49, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("229-112"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.Es8tYEs8tY, 2);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new FrontDivisionsBuilder.Intermediate(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 116, new FrontDivisionsBuilder.Intermediate(287, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-06"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 464, 1);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                // This gmc overload takes a size and a cell type directly instead of a Intermediate. It
+                // This AppendShelvesRecessBlindAndCell overload takes a size and a cell type directly instead of a Intermediate. It
                 // is followed by a InsertFrontCell call with the same 354 FrontModule pair, so the two calls
                 // must change together.
-                FrontDivisionsBuilder.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
@@ -306,7 +306,7 @@ namespace CommonClasses
 					287
 				}, 464);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                FrontDivisionsBuilder.gmc(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(division, 16, 455, 38, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 FrontDivisionsBuilder.InsertFrontCell(division, 354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.FrontModule, -1, 0);
                 return divisions;
             }
@@ -325,7 +325,7 @@ namespace CommonClasses
             if (code.EndsWith("236-19"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, 462, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-20"))
@@ -335,25 +335,25 @@ namespace CommonClasses
 					287, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 32, new FrontDivisionsBuilder.Intermediate(FrontDivisionsBuilder.DefaultDoorWidth, 2, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("236-101"))
             {
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.iKLcbZ(576, new System.Collections.Generic.List<int>
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForFirstCellAndDrawers(576, new System.Collections.Generic.List<int>
 				{
 					FrontDivisionsBuilder.DefaultClearance,
 					FrontDivisionsBuilder.DefaultClearance
 				}, 1);
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 936, 2);
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 936, 2);
                 return divisions;
             }
             if (code.EndsWith("236-105"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(576, FrontDivisionsBuilder.Es8tYEs8tY, 1);
-                // This gmc overload ends with a width, a shared constant and a small int rather
+                // This AppendShelvesRecessBlindAndCell overload ends with a width, a shared constant and a small int rather
                 // than a Intermediate.
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 1);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 41, 576, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 1);
                 return divisions;
             }
             if (code.EndsWith("236-152"))
@@ -362,7 +362,7 @@ namespace CommonClasses
 				{
 					354
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 119, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             // Two endings share one layout. Both must stay in the same condition so that neither
@@ -377,7 +377,7 @@ namespace CommonClasses
             if (code.EndsWith("179-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-02"))
@@ -388,13 +388,13 @@ namespace CommonClasses
 					287,
 					FrontDivisionsBuilder.DefaultClearance
 				});
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 70, 359, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
                 return divisions;
             }
             if (code.EndsWith("179-06"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 461, 1);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-07"))
@@ -404,7 +404,7 @@ namespace CommonClasses
 					359,
 					287
 				}, 461);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 458, 105, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("179-13"))
@@ -419,7 +419,7 @@ namespace CommonClasses
                 // definition text and the FRONT_CELL list describing the same segment. Adding one
                 // without the other would leave them out of step. The 3u matches the [3] written
                 // into the definition.
-                division.FRONT_CELL.Add(f6eRRZ(3u));
+                division.FRONT_CELL.Add(NewFixedBlindCell(3u));
                 return divisions;
             }
             if (code.EndsWith("179-51"))
@@ -429,7 +429,7 @@ namespace CommonClasses
 					359,
 					FrontDivisionsBuilder.DefaultClearance
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 465, 110, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-15") || code.EndsWith("207-04"))
@@ -443,7 +443,7 @@ namespace CommonClasses
             if (code.EndsWith("207-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 460 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, FrontDivisionsBuilder.DefaultDoorWidth, 2);
                 return divisions;
             }
             if (code.EndsWith("207-02"))
@@ -465,17 +465,17 @@ namespace CommonClasses
             if (code.EndsWith("207-05"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
-                // This gma call subtracts the shared constant from 456 in place. The "207-09"
+                // This AppendShelvesRecessAndCell call subtracts the shared constant from 456 in place. The "207-09"
                 // branch uses the same expression, so the two stay equal only while both are
                 // written the same way.
-                FrontDivisionsBuilder.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, 
+                FrontDivisionsBuilder.AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, 
                     Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("207-06"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-07"))
@@ -485,7 +485,7 @@ namespace CommonClasses
 					359, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 452, 38, new FrontDivisionsBuilder.Intermediate(354, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, -1, 0), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("207-09"))
@@ -495,7 +495,7 @@ namespace CommonClasses
 					359,
 					287
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gma(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
+                FrontDivisionsBuilder.AppendShelvesRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 258, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR);
                 return divisions;
             }
             if (code.EndsWith("221-14") || code.EndsWith("221-04"))
@@ -505,7 +505,7 @@ namespace CommonClasses
             if (code.EndsWith("221-01"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForMUH(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.DefaultClearance, 1, 1);
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-02"))
@@ -516,7 +516,7 @@ namespace CommonClasses
 					287,
 					FrontDivisionsBuilder.DefaultClearance
 				});
-                FrontDivisionsBuilder.tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
+                FrontDivisionsBuilder.AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 138, FrontDivisionsBuilder.DefaultDoorWidth, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("221-13"))
@@ -531,9 +531,9 @@ namespace CommonClasses
             if (code.EndsWith("221-08"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, FrontDivisionsBuilder.Es8tYEs8tY, 1);
-                // This gmc overload takes the size and cell type directly. The "221-52" branch
+                // This AppendShelvesRecessBlindAndCell overload takes the size and cell type directly. The "221-52" branch
                 // repeats these exact arguments.
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-52"))
@@ -543,13 +543,13 @@ namespace CommonClasses
 					359, 
 					287
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 456, 42, 359, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes.TrimR, FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-19"))
             {
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(FrontDivisionsBuilder.DefaultWidthM, 462, 1);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("221-20"))
@@ -559,7 +559,7 @@ namespace CommonClasses
 					359, 
 					287
 				}, 462);
-                FrontDivisionsBuilder.gmc(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
+                FrontDivisionsBuilder.AppendShelvesRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 453, 105, new FrontDivisionsBuilder.Intermediate(431, 1, -1), FrontDivisionsBuilder.u8N3ZZu8N3ZZ);
                 return divisions;
             }
             // Unknown endings return null, so callers must handle a missing layout.
@@ -579,7 +579,7 @@ namespace CommonClasses
 				{
 					287
 				}, FrontDivisionsBuilder.Es8tYEs8tY);
-				FrontDivisionsBuilder.gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, FrontDivisionsBuilder.MarginLeft);
+				FrontDivisionsBuilder.AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 39, FrontDivisionsBuilder.MarginLeft);
 				return divisions;
 			}
 			if (code.EndsWith("143-03"))
@@ -606,7 +606,7 @@ namespace CommonClasses
 				});
                 // The height is a literal minus the shared constant, and the size 287 matches the
                 // first two widths passed to FrontDivisionsForDoors.
-                FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 287, 0);
+                FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 611 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 287, 0);
                 return divisions;
             }
             // A null return means neither this lookup nor its callers' other paths produced a

@@ -100,7 +100,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-08"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(576, Es8tYEs8tY, 1);
-					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
+					AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-07"))
@@ -110,7 +110,7 @@ namespace CommonClasses
 						287,
 						287
 					}, Es8tYEs8tY);
-					gmb(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
+					AppendShelvesRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 16, 393, 40, MarginTop);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
@@ -171,8 +171,8 @@ namespace CommonClasses
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
 					// FrontDivisionsForMUH only lays out the widths, so the height is applied afterwards through
-					// gmd together with the cell.
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					// AppendRecessAndCell together with the cell.
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
@@ -209,7 +209,7 @@ namespace CommonClasses
 						287,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -240,7 +240,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -262,20 +262,20 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-02"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
 				{
 					// FrontDivisionsForDoors takes no height, so unlike the CreateStandardWithLip branches the height is supplied later
-					// through gmd.
+					// through AppendRecessAndCell.
 					IDMFrontDivisions divisions = FrontDivisionsForDoors(new List<int>
 					{
 						287,
 						287,
 						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-09"))
@@ -287,7 +287,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-21"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultDoorWidth, DefaultClearance, 2, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
@@ -297,9 +297,9 @@ namespace CommonClasses
 						287,
 						287
 					}, height);
-					// gmj fills cells in list order; the list holds a typed green-stripe cell
+					// AppendCells fills cells in list order; the list holds a typed green-stripe cell
 					// followed by one built from a numeric argument.
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
@@ -315,7 +315,7 @@ namespace CommonClasses
 						DefaultClearance,
 						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-26"))
@@ -325,7 +325,7 @@ namespace CommonClasses
 						287,
 						287
 					}, 603 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -340,7 +340,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -354,7 +354,7 @@ namespace CommonClasses
 						287,
 						DefaultSmallWidth
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 602 - u8N3ZZu8N3ZZ, tvcuhtvcuh, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 602 - u8N3ZZu8N3ZZ, tvcuhtvcuh, 2);
 					return divisions;
 				}
 			}
@@ -369,7 +369,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-09"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605, 0);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -388,9 +388,9 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-102"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
-					// tQQaq receives the nominal 607 and u8N3ZZu8N3ZZ as separate arguments rather
+					// AppendRecessBlindAndCell receives the nominal 607 and u8N3ZZu8N3ZZ as separate arguments rather
 					// than their difference.
-					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+					AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-103"))
@@ -401,7 +401,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					});
-					tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+					AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-109"))
@@ -428,7 +428,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 606 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
@@ -442,7 +442,7 @@ namespace CommonClasses
 						287,
 						287
 					}, 605 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(576, 1, -1)
@@ -452,7 +452,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-21"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 605 - u8N3ZZu8N3ZZ, 2);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -467,7 +467,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 605 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -483,7 +483,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-09"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608, 0);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, 1, -1),
 						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
@@ -499,7 +499,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-102"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 936, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 936, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-103"))
@@ -536,7 +536,7 @@ namespace CommonClasses
 						287,
 						287
 					}, 608 - u8N3ZZu8N3ZZ);
-					// The cell list is built step by step here but goes to the same gmj call as
+					// The cell list is built step by step here but goes to the same AppendCells call as
 					// the list initialisers in other branches; three cells are added in this
 					// order.
 					IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
@@ -544,13 +544,13 @@ namespace CommonClasses
 					cells.Add(new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0));
 					cells.Add(new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
 					cells.Add(new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0));
-					gmj(division, cells);
+					AppendCells(division, cells);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-21"))
 				{
 					IDMFrontDivisions divisions = CreateWebTopBottomLip(DefaultDoorWidth, 608 - u8N3ZZu8N3ZZ, 2);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
@@ -565,7 +565,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					}, 608 - u8N3ZZu8N3ZZ);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(354, IDMFrontCellTypes.be_ft_vlozka_plna_zaoblena_specialni_malovana, -1, 0)
@@ -606,7 +606,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-02"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
@@ -618,7 +618,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 287, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
@@ -628,7 +628,7 @@ namespace CommonClasses
 						359,
 						287
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 0);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-25"))
@@ -639,7 +639,7 @@ namespace CommonClasses
 						DefaultClearance
 					});
 					// Unlike the sibling green-stripe calls, the last argument is 1 rather than 0.
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 1);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-11"))
@@ -667,7 +667,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-02"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
@@ -678,7 +678,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, 576, 1);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
@@ -688,7 +688,7 @@ namespace CommonClasses
 						359,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -702,7 +702,7 @@ namespace CommonClasses
 						359,
 						DefaultClearance
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(287, IDMFrontCellTypes.be_ft_zaoblena_dvirka_dilenska_mala, -1, 0)
@@ -735,7 +735,7 @@ namespace CommonClasses
 				if (articleNumber.EndsWith("-02"))
 				{
 					IDMFrontDivisions divisions = FrontDivisionsForMUH(DefaultWidthM, DefaultClearance, 1, 1);
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-03"))
@@ -746,7 +746,7 @@ namespace CommonClasses
 						287,
 						DefaultClearance
 					});
-					gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
+					AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], height, DefaultDoorWidth, 2);
 					return divisions;
 				}
 				if (articleNumber.EndsWith("-22"))
@@ -756,7 +756,7 @@ namespace CommonClasses
 						359,
 						287
 					}, height);
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(431, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 0),
 						new FrontDivisionsBuilder.Intermediate(431, 1, -1)
@@ -772,7 +772,7 @@ namespace CommonClasses
 					}, height);
 					// The green-stripe cell here takes 1 as its last argument, where the other
 					// green-stripe cells pass 0.
-					gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
+					AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<FrontDivisionsBuilder.Intermediate>
 					{
 						new FrontDivisionsBuilder.Intermediate(576, IDMFrontCellTypes.be_ft_zrcadlova_vypln, -1, 1),
 						new FrontDivisionsBuilder.Intermediate(431, 1, -1)

@@ -21,7 +21,7 @@ namespace CommonClasses
             string prefix = articleCode.StartsWith("GGX") ? "GGX" : "GG";
             if (articleCode == prefix + "104")
             {
-                return LEcFeZ(214, DefaultDoorWidth);
+                return FrontDivisionsForTopAndDoor(214, DefaultDoorWidth);
             }
             else if (articleCode == prefix + "143")
             {
@@ -137,14 +137,14 @@ namespace CommonClasses
                 if (articleCode.EndsWith("-1"))
                 {
                     AppendFrontCell(division, 97);
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(576, (IDMFrontCellTypes)304),
                         new Intermediate(354, (IDMFrontCellTypes)1)
                     });
                 }
                 else
                 {
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(454, (IDMFrontCellTypes)304),
                         new Intermediate(576, 1, -1)
                     });
@@ -160,14 +160,14 @@ namespace CommonClasses
                 if (articleCode.EndsWith("-1"))
                 {
                     AppendFrontCell(division, 165);
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(431, (IDMFrontCellTypes)304),
                         new Intermediate(576, 1, -1)
                     });
                 }
                 else
                 {
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(455, (IDMFrontCellTypes)304),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
@@ -182,14 +182,14 @@ namespace CommonClasses
                 if (articleCode.EndsWith("-1"))
                 {
                     AppendFrontCell(division, 92);
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(431, (IDMFrontCellTypes)304),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
                 }
                 else
                 {
-                    gmj(division, new List<Intermediate>(){
+                    AppendCells(division, new List<Intermediate>(){
                         new Intermediate(526, (IDMFrontCellTypes)304),
                         new Intermediate(DefaultDoorWidth, 2, -1)
                     });
@@ -235,7 +235,7 @@ namespace CommonClasses
                     FRONT_TYPE = 552
                 };
                 division.FRONT_CELL.Add(cell);
-                SetStileDepth(division, 885);
+                AppendRecessCell(division, 885);
                 InsertFrontCell(division, variants[suffix].Item1, variants[suffix].Item2);
                 return divisions;
             }
@@ -274,8 +274,8 @@ namespace CommonClasses
                 // The bottom row takes its height and count from the table and splits into two
                 // halves; cells 8 and 9 differ only in their last argument, 13 or 11.
                 division.FRONT_DIVISION_DEF += string.Format("Z{0}(S{1}[8]S{1}[9])", variants[suffix].Item1, half);
-                division.FRONT_CELL.Add(gjm(8, new Intermediate(variants[suffix].Item1, variants[suffix].Item2, 13)));
-                division.FRONT_CELL.Add(gjm(9, new Intermediate(variants[suffix].Item1, variants[suffix].Item2, 11)));
+                division.FRONT_CELL.Add(CreateFrontCell(8, new Intermediate(variants[suffix].Item1, variants[suffix].Item2, 13)));
+                division.FRONT_CELL.Add(CreateFrontCell(9, new Intermediate(variants[suffix].Item1, variants[suffix].Item2, 11)));
                 group.FRONT_DIVISION.Add(division);
                 divisions.FRONT_GROUP.Add(group);
                 return divisions;
@@ -329,7 +329,7 @@ namespace CommonClasses
             {
                 cells.Add(variants[suffix].Item2);
             }
-            return gjl(55, widths, cells);
+            return FrontDivisionsForBlindDrawersAndCells(55, widths, cells);
         }
         /// <summary>
         /// The last two digits pick the column set: 75 and 85 give two equal columns, 76 and 86
@@ -341,14 +341,14 @@ namespace CommonClasses
             if (articleCode.EndsWith("75"))
             {
                 IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 2);
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
                 return divisions;
             }
             if (articleCode.EndsWith("76"))
             {
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int>() { 359, 287, DefaultClearance }, 40
                     );
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
                 return divisions;
             }
             if (articleCode.EndsWith("77"))
@@ -356,7 +356,7 @@ namespace CommonClasses
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(
                     new List<int>() { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40
                     );
-                gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
+                AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 397, 64);
                 return divisions;
             }
 
@@ -364,7 +364,7 @@ namespace CommonClasses
             {
                 IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 2);
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                gme(division, Es8v5Es8v5, 55);
+                AppendRecessBlindCells(division, Es8v5Es8v5, 55);
                 AddFrontCell(division, 38, (IDMFrontCellTypes)801);
                 return divisions;
             }
@@ -373,7 +373,7 @@ namespace CommonClasses
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int>() { 359, 287, DefaultSmallWidth }, 40
                     );
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                gme(division, Es8v5Es8v5, 55);
+                AppendRecessBlindCells(division, Es8v5Es8v5, 55);
                 AddFrontCell(division, 38, (IDMFrontCellTypes)801);
                 return divisions;
             }
@@ -383,7 +383,7 @@ namespace CommonClasses
                     new List<int>() { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40
                     );
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                gme(division, Es8v5Es8v5, 55);
+                AppendRecessBlindCells(division, Es8v5Es8v5, 55);
                 AddFrontCell(division, 38, (IDMFrontCellTypes)801);
                 return divisions;
             }
@@ -401,65 +401,65 @@ namespace CommonClasses
             // same -75/-76/-77 ending gives different sizes under each number.
             if (articleCode.EndsWith("200-75"))
             {
-                tQQaq(division, 392, 123, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
+                AppendRecessBlindAndCell(division, 392, 123, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
             }
             else if (articleCode.EndsWith("200-76"))
             {
-                tQQaq(division, 462, 53, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
+                AppendRecessBlindAndCell(division, 462, 53, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), MarginBottom);
             }
             else if (articleCode.EndsWith("214-75"))
             {
-                tQQaq(division, 392, 50, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 392, 50, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("214-79"))
             {
                 // The first size is reduced by the shared constant here, as in the 184-76 branch,
                 // so the total height stays the same when that constant changes.
-                gmd(division, 463 - u8N3ZZu8N3ZZ, new Intermediate(556, 1, 0));
+                AppendRecessAndCell(division, 463 - u8N3ZZu8N3ZZ, new Intermediate(556, 1, 0));
             }
             else if (articleCode.EndsWith("214-76"))
             {
-                tQQaq(division, 462, 197, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 462, 197, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("214-77"))
             {
-                tQQaq(division, 602, 57, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 602, 57, new Intermediate(359, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("184-75"))
             {
-                tQQaq(division, Es8v2Es8v2, 26, new Intermediate(287, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, Es8v2Es8v2, 26, new Intermediate(287, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("184-76"))
             {
-                gme(division, 465 - u8N3ZZu8N3ZZ, 245);
+                AppendRecessBlindCells(division, 465 - u8N3ZZu8N3ZZ, 245);
             }
             else if (articleCode.EndsWith("184-77"))
             {
-                gme(division, 600, 110);
+                AppendRecessBlindCells(division, 600, 110);
             }
             else if (articleCode.EndsWith("207-75"))
             {
-                tQQaq(division, 392, 123, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 392, 123, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("207-76"))
             {
-                tQQaq(division, 462, 53, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 462, 53, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("207-77"))
             {
-                tQQaq(division, 597, 62, new Intermediate(287, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 597, 62, new Intermediate(287, (IDMFrontCellTypes)301, 0, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("221-75"))
             {
-                tQQaq(division, 392, 122, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 392, 122, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("221-76"))
             {
-                tQQaq(division, 462, 52, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 462, 52, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
             }
             else if (articleCode.EndsWith("221-77"))
             {
-                tQQaq(division, 597, 62, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(division, 597, 62, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
             }
             else
             {

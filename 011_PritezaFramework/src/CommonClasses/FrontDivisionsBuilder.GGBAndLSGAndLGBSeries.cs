@@ -36,12 +36,12 @@ namespace CommonClasses
             //[LSG45172-01|955172]
             if (modelname.EndsWith("38172"))
             {
-                jO2yvZ(division, 50, 400 - u8N3ZZu8N3ZZ, 157);
+                AppendBlindRecessBlindCells(division, 50, 400 - u8N3ZZu8N3ZZ, 157);
                 return frontDivisions;
             }
             if (modelname.EndsWith("45172"))
             {
-                jO2yvZ(division, 50, 470 - u8N3ZZu8N3ZZ, 87);
+                AppendBlindRecessBlindCells(division, 50, 470 - u8N3ZZu8N3ZZ, 87);
                 return frontDivisions;
             }
 
@@ -50,7 +50,7 @@ namespace CommonClasses
             //[LSG59200-01|1318200]
             if (modelname.EndsWith("38200"))
             {
-                gmc(division,
+                AppendShelvesRecessBlindAndCell(division,
                     16,
                     385, 55, 431,
                     u8N3ZZu8N3ZZ, 1);
@@ -58,7 +58,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45200"))
             {
-                gmh(division,
+                AppendBlindRecessAndCell(division,
                     69,
                     465 - u8N3ZZu8N3ZZ, 354,
                     IDMFrontCellTypes.FRONT_CELL_EMPTY,
@@ -67,7 +67,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59200"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     597 - u8N3ZZu8N3ZZ,
                     275,
@@ -79,7 +79,7 @@ namespace CommonClasses
             // below.
             if (modelname.EndsWith("59200-1"))
             {
-                jO2yvZ(division, DefaultClearance,
+                AppendBlindRecessBlindCells(division, DefaultClearance,
                     598 - u8N3ZZu8N3ZZ, 149);
                 return frontDivisions;
             }
@@ -90,7 +90,7 @@ namespace CommonClasses
             //[LSG59214-0x|1318214]
             if (modelname.EndsWith("38214"))
             {
-                gmc(division,
+                AppendShelvesRecessBlindAndCell(division,
                     16,
                     385, 54, 576,
                     u8N3ZZu8N3ZZ, 1);
@@ -98,7 +98,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45214"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     457 - u8N3ZZu8N3ZZ,
                         559,
@@ -107,7 +107,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45214-1"))
             {
-                gmh(division,
+                AppendBlindRecessAndCell(division,
                     DefaultClearance - 6,
                         465 - u8N3ZZu8N3ZZ, 431,
                         IDMFrontCellTypes.FRONT_CELL_DUCT,
@@ -116,7 +116,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59214"))
             {
-                gmh(division,
+                AppendBlindRecessAndCell(division,
                     71 + 7,
                     600 - u8N3ZZu8N3ZZ, 354,
                         IDMFrontCellTypes.FRONT_CELL_EMPTY,
@@ -130,7 +130,7 @@ namespace CommonClasses
             //[LSG59229-01|1318229]
             if (modelname.EndsWith("38229"))
             {
-                gmc(division,
+                AppendShelvesRecessBlindAndCell(division,
                     16,
                     386, 55, DefaultDoorWidth,
                     u8N3ZZu8N3ZZ,
@@ -139,7 +139,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45229"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     458 - u8N3ZZu8N3ZZ,
                         704,
@@ -148,8 +148,8 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45229-1"))
             {
-                jO2yvZ(division, 50, 464 - u8N3ZZu8N3ZZ, 87);
-                // These variants need two calls. jO2yvZ sets the base cells and InsertFrontCell then applies a
+                AppendBlindRecessBlindCells(division, 50, 464 - u8N3ZZu8N3ZZ, 87);
+                // These variants need two calls. AppendBlindRecessBlindCells sets the base cells and InsertFrontCell then applies a
                 // second setting to the same division, so the order of the two calls is kept as it
                 // stands.
                 InsertFrontCell(division, 576,
@@ -158,7 +158,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59229"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     598 - u8N3ZZu8N3ZZ,
                         564,
@@ -167,7 +167,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59229-1"))
             {
-                jO2yvZ(division, 50, 599 - u8N3ZZu8N3ZZ, 97);
+                AppendBlindRecessBlindCells(division, 50, 599 - u8N3ZZu8N3ZZ, 97);
                 InsertFrontCell(division, 431,
                         1);
                 return frontDivisions;
@@ -179,7 +179,7 @@ namespace CommonClasses
             //[LSG59236-01|1318236]
             if (modelname.EndsWith("38236"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     387 - u8N3ZZu8N3ZZ,
                         845,
@@ -188,14 +188,14 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("38236-1"))
             {
-                jO2yvZ(division, 50, 393 - u8N3ZZu8N3ZZ, 84);
+                AppendBlindRecessBlindCells(division, 50, 393 - u8N3ZZu8N3ZZ, 84);
                 InsertFrontCell(division, DefaultDoorWidth,
                         2);
                 return frontDivisions;
             }
             if (modelname.EndsWith("45236"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     457 - u8N3ZZu8N3ZZ,
                         775,
@@ -204,7 +204,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("45236-1"))
             {
-                gmh(division,
+                AppendBlindRecessAndCell(division,
                     62 + 1,
                     465 - u8N3ZZu8N3ZZ, DefaultDoorWidth,
                         IDMFrontCellTypes.FRONT_CELL_DUCT,
@@ -213,7 +213,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59236"))
             {
-                gma(division,
+                AppendShelvesRecessAndCell(division,
                     16,
                     597 - u8N3ZZu8N3ZZ,
                         635,
@@ -222,7 +222,7 @@ namespace CommonClasses
             }
             if (modelname.EndsWith("59236-1"))
             {
-                gmh(division,
+                AppendBlindRecessAndCell(division,
                     71 + 1,
                     600 - u8N3ZZu8N3ZZ, 576,
                         IDMFrontCellTypes.FRONT_CELL_DUCT,
@@ -238,7 +238,7 @@ namespace CommonClasses
                 // This family needs the 359 layout, so it builds a new one here instead of editing
                 // the 287 layout made above.
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                jO2yvZ(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
+                AppendBlindRecessBlindCells(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
 
                      400 - u8N3ZZu8N3ZZ, 154);
                 return f;
@@ -246,7 +246,7 @@ namespace CommonClasses
             if (modelname.EndsWith("45179"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                jO2yvZ(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
+                AppendBlindRecessBlindCells(f.FRONT_GROUP[0].FRONT_DIVISION[0], 50,
                      470 - u8N3ZZu8N3ZZ, 84);
                 return f;
             }
@@ -258,7 +258,7 @@ namespace CommonClasses
             if (modelname.EndsWith("38207"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmc(
+                AppendShelvesRecessBlindAndCell(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
                     385, 55, 431,
@@ -269,7 +269,7 @@ namespace CommonClasses
             if (modelname.EndsWith("45207"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmh(
+                AppendBlindRecessAndCell(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     69,
                     465 - u8N3ZZu8N3ZZ, 354,
@@ -280,7 +280,7 @@ namespace CommonClasses
             if (modelname.EndsWith("59207"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmh(
+                AppendBlindRecessAndCell(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     50,
                     600 - u8N3ZZu8N3ZZ, 238,
@@ -295,7 +295,7 @@ namespace CommonClasses
             if (modelname.EndsWith("38221"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmc(f.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendShelvesRecessBlindAndCell(f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
                     385, 54, 576,
                     u8N3ZZu8N3ZZ, 1);
@@ -305,7 +305,7 @@ namespace CommonClasses
             if (modelname.EndsWith("45221"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmh(f.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendBlindRecessAndCell(f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     136,
                     465 - u8N3ZZu8N3ZZ, 431,
                     IDMFrontCellTypes.FRONT_CELL_DUCT,
@@ -315,7 +315,7 @@ namespace CommonClasses
             if (modelname.EndsWith("59221"))
             {
                 IDMFrontDivisions f = FrontDivisionsForGGA(359, DefaultDoorWidth, 3);
-                gmh(
+                AppendBlindRecessAndCell(
                     f.FRONT_GROUP[0].FRONT_DIVISION[0],
                     78,
                     600 - u8N3ZZu8N3ZZ, 354,
@@ -510,9 +510,9 @@ namespace CommonClasses
             if (modelname.EndsWith("229-103"))
             {
                 // Unlike the neighbouring branches, this one builds with FrontDivisionsForDoors and sets the division
-                // through tQQaq instead of CreateStandardWithLip followed by InsertFrontCell.
+                // through AppendRecessBlindAndCell instead of CreateStandardWithLip followed by InsertFrontCell.
                 IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
-                tQQaq(
+                AppendRecessBlindAndCell(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     607, DefaultClearance, DefaultDoorWidth, u8N3ZZu8N3ZZ,
                     2);
@@ -550,11 +550,11 @@ namespace CommonClasses
             //LSG60172-51
             if (modelname.EndsWith("172-51"))
             {
-                // The MarginTop subtracted here is passed again as the last argument of gmb below, so
+                // The MarginTop subtracted here is passed again as the last argument of AppendShelvesRecessBlindCells below, so
                 // the two uses must stay in step.
                 IDMFrontDivisions t = CreateStandardWithLip(new List<int>() { 359 }, 460 - MarginTop);
 
-                gmb(t.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendShelvesRecessBlindCells(t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     16,
                     598,
                     187,
@@ -566,7 +566,7 @@ namespace CommonClasses
             if (modelname.EndsWith("200-01"))
             {
                 IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
-                tQQaq(
+                AppendRecessBlindAndCell(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     466, DefaultClearance, new Intermediate(576, 1, -1), MarginBottom
                     );
@@ -578,7 +578,7 @@ namespace CommonClasses
             if (modelname.EndsWith("214-01"))
             {
                 IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
-                tQQaq(
+                AppendRecessBlindAndCell(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     466, DefaultClearance, new Intermediate(DefaultDoorWidth, 2, -1),
                     u8N3ZZu8N3ZZ
@@ -590,7 +590,7 @@ namespace CommonClasses
             if (modelname.EndsWith("229-102"))
             {
                 IDMFrontDivisions t = FrontDivisionsForDoors(new List<int>() { 359, 359 });
-                tQQaq(
+                AppendRecessBlindAndCell(
                     t.FRONT_GROUP[0].FRONT_DIVISION[0],
                     467, 71, new Intermediate(936, 2, -1),
                     u8N3ZZu8N3ZZ

@@ -22,22 +22,22 @@ namespace CommonClasses {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 405 - FrontDivisionsBuilder.MarginTop, 0);
 					// This step edits the first division of the first group that CreateWebTopBottomLip just built.
 					// It therefore has to run after CreateWebTopBottomLip and before the return.
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 152);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 152);
 					return divisions;
 				}
 				if (el.EndsWith("172-07")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 475 - FrontDivisionsBuilder.MarginTop, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 82);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 82);
 					return divisions;
 				}
 				if (el.EndsWith("172-04")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(964, 613 - FrontDivisionsBuilder.MarginTop, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 42);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 42);
 					return divisions;
 				}
 				if (el.EndsWith("172-15")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(936, 605 - FrontDivisionsBuilder.MarginTop, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 78);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 78);
 					return divisions;
 				}
 				if (el.EndsWith("200-13")) {
@@ -51,9 +51,9 @@ namespace CommonClasses {
 				}
 				if (el.EndsWith("200-01")) {
 					// This branch starts from FrontDivisionsForOneDoor instead of CreateWebWithLips, then adds the height and the
-					// drawer cell to the first division with gmd.
+					// drawer cell to the first division with AppendRecessAndCell.
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForOneDoor(936, 1, 0);
-					FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 610 - FrontDivisionsBuilder.MarginBottom, new Intermediate(354, IDMFrontCellTypes.Drawers, -1, 0));
+					FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 610 - FrontDivisionsBuilder.MarginBottom, new Intermediate(354, IDMFrontCellTypes.Drawers, -1, 0));
 					return divisions;
 				}
 				if (el.EndsWith("200-15")) {
@@ -61,7 +61,7 @@ namespace CommonClasses {
 				}
 				if (el.EndsWith("200-06")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForOneDoor(1062, 1, 0);
-					FrontDivisionsBuilder.gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 597 - FrontDivisionsBuilder.MarginBottom, 242);
+					FrontDivisionsBuilder.AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 597 - FrontDivisionsBuilder.MarginBottom, 242);
 					return divisions;
 				}
 				if (el.EndsWith("214-05")) {
@@ -77,10 +77,10 @@ namespace CommonClasses {
 					return FrontDivisionsBuilder.CreateWebWithLips(964, 466 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 37, new Intermediate(576, IDMFrontCellTypes.Part, -1), 0);
 				}
 				if (el.EndsWith("214-02")) {
-					// The base layout comes from FrontDivisionsForRSGA, using an Empty cell of width 936. gmd then
+					// The base layout comes from FrontDivisionsForRSGA, using an Empty cell of width 936. AppendRecessAndCell then
 					// fills its first division with the height and the drawer cell.
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForRSGA(287, new Intermediate(936, IDMFrontCellTypes.Empty, 6));
-					FrontDivisionsBuilder.gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, new Intermediate(354, IDMFrontCellTypes.Drawers, -1, 0));
+					FrontDivisionsBuilder.AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, new Intermediate(354, IDMFrontCellTypes.Drawers, -1, 0));
 					return divisions;
 				}
 				if (el.EndsWith("214-15")) {
@@ -107,11 +107,11 @@ namespace CommonClasses {
 					return FrontDivisionsBuilder.CreateWebWithLips(1062, 597 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 99, new Intermediate(431, IDMFrontCellTypes.Part, -1), 0);
 				}
 				if (el.EndsWith("236-05")) {
-					// The first division is kept in a variable so that tQQaq and InsertFrontCell both act on
-					// the same object. tQQaq runs before InsertFrontCell.
+					// The first division is kept in a variable so that AppendRecessBlindAndCell and InsertFrontCell both act on
+					// the same object. AppendRecessBlindAndCell runs before InsertFrontCell.
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.FrontDivisionsForRSGA(142, new Intermediate(964, IDMFrontCellTypes.Empty, 6));
 					IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-					FrontDivisionsBuilder.tQQaq(division, 399 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 42, 354, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
+					FrontDivisionsBuilder.AppendRecessBlindAndCell(division, 399 - FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 42, 354, FrontDivisionsBuilder.u8N3ZZu8N3ZZ, 0);
 					FrontDivisionsBuilder.InsertFrontCell(division, 354, IDMFrontCellTypes.Part, -1, 0);
 					return divisions;
 				}
@@ -135,12 +135,12 @@ namespace CommonClasses {
 				}
 				if (el.EndsWith("179-07")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 470 - FrontDivisionsBuilder.MarginRight, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 156);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 156);
 					return divisions;
 				}
 				if (el.EndsWith("179-04")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(964, 604 - FrontDivisionsBuilder.MarginRight, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 120);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 120);
 					return divisions;
 				}
 				if (el.EndsWith("207-07")) {
@@ -168,7 +168,7 @@ namespace CommonClasses {
 					// = 405 for 172-08 and 558 - 82 - 1 = 475 for 172-07. These are the same base
 					// heights the GIB88 branch uses for the same suffixes.
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 558 - lowerHeight - 1 - FrontDivisionsBuilder.MarginTop, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], lowerHeight);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], lowerHeight);
 					return divisions;
 				}
 				if (el.EndsWith("200-15")) {
@@ -176,7 +176,7 @@ namespace CommonClasses {
 				}
 				if (el.EndsWith("200-13") || el.EndsWith("172-07")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 597 - FrontDivisionsBuilder.MarginBottom, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 242);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 242);
 					return divisions;
 				}
 				if (el.EndsWith("214-15")) {
@@ -212,7 +212,7 @@ namespace CommonClasses {
 				}
 				if (el.EndsWith("179-07")) {
 					IDMFrontDivisions divisions = FrontDivisionsBuilder.CreateWebTopBottomLip(1062, 470 - FrontDivisionsBuilder.MarginRight, 0);
-					FrontDivisionsBuilder.lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 156);
+					FrontDivisionsBuilder.AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 156);
 					return divisions;
 				}
 				if (el.EndsWith("207-07")) {

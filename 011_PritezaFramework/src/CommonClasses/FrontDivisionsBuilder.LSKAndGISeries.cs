@@ -88,7 +88,7 @@ namespace CommonClasses
                 // This indexes group 0 and division 0 directly. It relies on FrontDivisionsForDoors having produced
                 // at least one group holding at least one division; otherwise an index exception
                 // is thrown here.
-                gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                 {
                     new Intermediate(964, 0, 11),
                     new Intermediate(354, IDMFrontCellTypes.Motor, -1, 0)
@@ -177,7 +177,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("200-02"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForDoors(new List<int>() { 287, DefaultClearance });
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(1178, 0, 6),
                         new Intermediate(287, IDMFrontCellTypes.Motor, -1, 0),
@@ -195,7 +195,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("214-02"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForDoors(new List<int>() { 287, 287 });
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(1178, 0, 6),
                         new Intermediate(287, IDMFrontCellTypes.Motor, -1, 0),
@@ -214,7 +214,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("229-102"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForDoors(new List<int>() { 287, DefaultClearance });
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(1178, 0, 6),
                         new Intermediate(576, 1, -1),
@@ -250,7 +250,7 @@ namespace CommonClasses
                     cells.Add(new Intermediate(1178, 0, 6));
                     cells.Add(new Intermediate(287, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0));
                     cells.Add(new Intermediate(354, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0));
-                    gmj(division, cells);
+                    AppendCells(division, cells);
                     return frontDivisions;
                 }
                 if (pdmSoftLayoutCode.EndsWith("179-02"))
@@ -456,7 +456,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("236-53"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForRSGA(287, 1323, IDMFrontCellTypes.Roller_shutter_fronts, 6, -1);
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(287, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0),
                         new Intermediate(354, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0)
@@ -552,7 +552,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("229-111"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForU(new List<int>() { 576, 964 }, 2, 11, 1, 0, 0);
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(354, IDMFrontCellTypes.Motor, -1, 0),
                         new Intermediate(287, IDMFrontCellTypes.Motor, -1, 0)
@@ -562,7 +562,7 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("236-11"))
                 {
                     IDMFrontDivisions frontDivisions = FrontDivisionsForU(new List<int>() { 576, 964 }, 2, 11, 1, 0, 0);
-                    gmj(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
+                    AppendCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>()
                     {
                         new Intermediate(354, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0),
                         new Intermediate(354, IDMFrontCellTypes.Roller_shutter_fronts, -1, 0)
@@ -584,10 +584,10 @@ namespace CommonClasses
                 if (pdmSoftLayoutCode.EndsWith("207-05"))
                 {
                     // This layout nests two builders. The result of CreateFrontCell is passed into NewOneDivisionInstance, and
-                    // NigQT then fills the first division with the 287 and 1323 sizes. The order
-                    // matters, because NigQT needs the division created by NewOneDivisionInstance.
+                    // AppendFridgeDoorCells then fills the first division with the 287 and 1323 sizes. The order
+                    // matters, because AppendFridgeDoorCells needs the division created by NewOneDivisionInstance.
                     IDMFrontDivisions frontDivisions = NewOneDivisionInstance(359, CreateFrontCell(1u, 359, 2, 0, 1));
-                    NigQT(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<int>() { 287, 1323 }, 2, 11, 1, 0, 0);
+                    AppendFridgeDoorCells(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<int>() { 287, 1323 }, 2, 11, 1, 0, 0);
                     return frontDivisions;
                 }
                 if (pdmSoftLayoutCode.EndsWith("207-01"))

@@ -23,7 +23,7 @@ namespace CommonClasses
                 // Every branch changes only FRONT_GROUP[0].FRONT_DIVISION[0], so the builder used
                 // must create at least one group holding at least one division.
                 IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 122, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 122, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-75") || code.EndsWith("-78"))
@@ -33,7 +33,7 @@ namespace CommonClasses
                 // added to the condition, this test must compare the full suffix.
                 int num = (code.EndsWith("5") ? 2 : 0);
                 IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-76"))
@@ -42,13 +42,13 @@ namespace CommonClasses
                 // sections of 359, and "-77" splits the second 359 into two sections of 178. The
                 // placement call that follows is the same in both.
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-77"))
             {
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
             if (code.EndsWith("-85") || code.EndsWith("-88"))
@@ -59,19 +59,19 @@ namespace CommonClasses
                 IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, num2);
                 // The "-85", "-86" and "-87" layouts share this placement. Only the section sizes
                 // and the builder differ between them.
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("-86"))
             {
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             if (code.EndsWith("-87"))
             {
                 IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
-                gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                 return divisions;
             }
             // Unrecognised suffix. Callers must handle the null result.
@@ -101,19 +101,19 @@ namespace CommonClasses
                     // gives 2 and "-78" gives 0.
                     int num = (code.EndsWith("-75") ? 2 : 0);
                     IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
@@ -122,8 +122,8 @@ namespace CommonClasses
                     // calls on the same division, applied in this order.
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    SetStileDepth(division, 464);
-                    gmb(division, 16, 455, 42, u8N3ZZu8N3ZZ);
+                    AppendRecessCell(division, 464);
+                    AppendShelvesRecessBlindCells(division, 16, 455, 42, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
             }
@@ -134,14 +134,14 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287 }, 40);
                     // The offset is taken from 469 here, from 467 for the "-85" to "-87" variants,
                     // and from 468 for the "-95" to "-97" variants.
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 469 - MarginLeft, 174);
+                    AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 469 - MarginLeft, 174);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 469 - MarginLeft, DefaultClearance);
+                    AppendRecessBlindCells(division, 469 - MarginLeft, DefaultClearance);
                     // The "-76" variant is the "-75" layout with a different third argument to the
                     // placement call and an added cell of size 32.
                     AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
@@ -151,7 +151,7 @@ namespace CommonClasses
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 2);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - MarginLeft, 55);
+                    AppendRecessBlindCells(division, 467 - MarginLeft, 55);
                     AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
@@ -162,7 +162,7 @@ namespace CommonClasses
                     // 72 there.
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - MarginLeft, 55);
+                    AppendRecessBlindCells(division, 467 - MarginLeft, 55);
                     AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
@@ -170,26 +170,26 @@ namespace CommonClasses
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    gme(division, 467 - MarginLeft, 55);
+                    AppendRecessBlindCells(division, 467 - MarginLeft, 55);
                     AddFrontCell(division, 32, IDMFrontCellTypes.Cascade_Opened);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 72, 2);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
+                    AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 72, 40, 40, 0, 0);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
+                    AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
                 if (code.EndsWith("-97"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 72, 40, 40, 0, 0);
-                    gme(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
+                    AppendRecessBlindCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 468 - MarginLeft, 64);
                     return divisions;
                 }
             }
@@ -204,7 +204,7 @@ namespace CommonClasses
                     AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
                     // "-91" passes the size and offset as separate values, while "-95" passes a
                     // prepared Pivot_Open cell of the same size 359.
-                    gmc(division, 16, 386, 137, 359, MarginBottom, 0);
+                    AppendShelvesRecessBlindAndCell(division, 16, 386, 137, 359, MarginBottom, 0);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
@@ -212,13 +212,13 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                     AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
-                    gmc(division, 16, 386, 137, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
+                    AppendShelvesRecessBlindAndCell(division, 16, 386, 137, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-71"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-75"))
@@ -227,37 +227,37 @@ namespace CommonClasses
                     // The "-75" to "-77" variants share this placement with offset 456 - MarginBottom. Only
                     // the section lists differ: one section of DefaultClearance, then 359 and 287 before
                     // it, then three of them.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - MarginBottom, 576, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-85"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, MarginBottom, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-65"))
@@ -265,19 +265,19 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
                     // The "-65" to "-67" variants repeat the "-85" to "-87" section setups but
                     // pass a Pivot_Spin cell of 576 instead of the plain size 576.
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-66"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-67"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, new Intermediate(576, IDMFrontCellTypes.Pivot_Spin, 0, 0), MarginBottom);
                     return divisions;
                 }
                 if (code.EndsWith("-92") || code.EndsWith("-96"))
@@ -290,7 +290,7 @@ namespace CommonClasses
                     AddFrontCell(division, 460, IDMFrontCellTypes.Etalon_R);
                     // The third cell argument depends on the cell type: 0 for Pivot_Open and -1
                     // for Pivot_Open_Haler.
-                    gmc(division, 16, 456, 67, new Intermediate(359, cellType, cellType == IDMFrontCellTypes.Flap_Doors ? 0 : -1, 0), MarginBottom);
+                    AppendShelvesRecessBlindAndCell(division, 16, 456, 67, new Intermediate(359, cellType, cellType == IDMFrontCellTypes.Flap_Doors ? 0 : -1, 0), MarginBottom);
                     return divisions;
                 }
             }
@@ -299,7 +299,7 @@ namespace CommonClasses
                 if (code.EndsWith("-71"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 197, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 197, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-73"))
@@ -307,43 +307,43 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
                     // The "214" group uses u8N3ZZu8N3ZZ where the "200" group uses MarginBottom. Its "-73"
                     // suffix appears in no other prefix block.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 463 - u8N3ZZu8N3ZZ, new Intermediate(556, 1, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 463 - u8N3ZZu8N3ZZ, new Intermediate(556, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-75"))
                 {
                     IDMFrontDivisions divisions = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, DefaultDoorWidth, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-85"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(686, 40, 50, 1);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 287 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, DefaultClearance, DefaultClearance }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-95"))
@@ -353,7 +353,7 @@ namespace CommonClasses
                     // The Etalon_R cell here is 459, one less than the 460 used in the "200"
                     // group.
                     AddFrontCell(division, 459, IDMFrontCellTypes.Etalon_R);
-                    gmc(division, 16, 382, 69, 576, u8N3ZZu8N3ZZ, 1);
+                    AppendShelvesRecessBlindAndCell(division, 16, 382, 69, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
@@ -361,7 +361,7 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                     AddFrontCell(division, 459, IDMFrontCellTypes.Etalon_R);
-                    gma(division, 16, 452 - u8N3ZZu8N3ZZ, 576, 1);
+                    AppendShelvesRecessAndCell(division, 16, 452 - u8N3ZZu8N3ZZ, 576, 1);
                     return divisions;
                 }
             }
@@ -370,7 +370,7 @@ namespace CommonClasses
                 if (code.EndsWith("-71"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 53, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
@@ -379,19 +379,19 @@ namespace CommonClasses
                     // used for num3, num4 and num5 below.
                     int num2 = (code.EndsWith("-75") ? 2 : 0);
                     IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num2);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
@@ -400,37 +400,37 @@ namespace CommonClasses
                     // Unlike the "-86" and "-87" branches, this one builds with CreateThreeFlanges. Here "-85"
                     // gives 2 and "-88" gives 0.
                     IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num3);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
                 if (code.EndsWith("-92"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    // "-92" and "-96" differ only in the cell type passed to gmc. The SetStileDepth call
+                    // "-92" and "-96" differ only in the cell type passed to AppendShelvesRecessBlindAndCell. The AppendRecessCell call
                     // runs first in both.
-                    SetStileDepth(division, 462);
-                    gmc(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
+                    AppendRecessCell(division, 462);
+                    AppendShelvesRecessBlindAndCell(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    SetStileDepth(division, 462);
-                    gmc(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
+                    AppendRecessCell(division, 462);
+                    AppendShelvesRecessBlindAndCell(division, 16, 454, 103, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
             }
@@ -439,7 +439,7 @@ namespace CommonClasses
                 if (code.EndsWith("-71"))
                 {
                     IDMFrontDivisions divisions = CreateThreeFlanges(936, 40, 50, 2);
-                    tQQaq(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 52, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                    AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 462, 52, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
@@ -448,47 +448,47 @@ namespace CommonClasses
                     IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num4);
                     // The "221" group matches the "207" group except that it passes a DefaultDoorWidth
                     // cell with second argument 2 instead of 576 with 1.
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-76"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-77"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                    gmd(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
+                    AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
                     return divisions;
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
                 {
                     int num5 = (code.EndsWith("-85") ? 2 : 0);
                     IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num5);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-86"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 359 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-87"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsPlusFixAWithoutDoors(new List<int> { 359, 178, 178 }, 50, 40, 40, 0, 0);
-                    gmg(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
+                    AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
                 if (code.EndsWith("-96"))
                 {
                     IDMFrontDivisions divisions = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178 }, 40);
                     IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-                    SetStileDepth(division, 462);
+                    AppendRecessCell(division, 462);
                     // The offset is 30 here, whereas the similar "207" layouts use 103.
-                    gmc(division, 16, 454, 30, new Intermediate(576, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
+                    AppendShelvesRecessBlindAndCell(division, 16, 454, 30, new Intermediate(576, IDMFrontCellTypes.Pivot_Open_Haler, 0, 0), u8N3ZZu8N3ZZ);
                     return divisions;
                 }
             }

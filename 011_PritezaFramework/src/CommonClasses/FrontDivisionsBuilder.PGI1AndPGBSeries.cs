@@ -191,7 +191,7 @@ namespace CommonClasses
                 // 964 part and a 354 safe compartment, so the second door keeps the default
                 // content from createf.
                 IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
@@ -211,7 +211,7 @@ namespace CommonClasses
             else if (model.EndsWith("214-01"))
             {
                 IDMFrontDivisions doors = FrontDivisionsForMUH(576, DefaultClearance, 1, 1);
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
@@ -231,7 +231,7 @@ namespace CommonClasses
             else if (model.EndsWith("214-02"))
             {
                 IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 287, 287, DefaultClearance });
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
                     new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
@@ -242,7 +242,7 @@ namespace CommonClasses
             else if (model.EndsWith("214-03"))
             {
                 IDMFrontDivisions doors = FrontDivisionsForDoors(new List<int> { 576, DefaultClearance });
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
@@ -255,7 +255,7 @@ namespace CommonClasses
                 // After this call the first division holds a 431 tray above a 354 safe
                 // compartment, in place of the compartment given to createfg.
                 IDMFrontDivisions doors = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT);
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(431, IDMFrontCellTypes.FRONT_DIV_TRAY),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors)
@@ -279,7 +279,7 @@ namespace CommonClasses
             else if (model.EndsWith("229-102"))
             {
                 var doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.Flap_Doors),
@@ -311,7 +311,7 @@ namespace CommonClasses
             else if (model.EndsWith("236-02"))
             {
                 var doors = FrontDivisionsForDoors(new List<int> { 287, 287 });
-                gmj(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendCells(doors.FRONT_GROUP[0].FRONT_DIVISION[0],
 				new List<Intermediate> {
 					new Intermediate(964, 0, 11),
 					new Intermediate(354, IDMFrontCellTypes.FRONT_DIV_COMPARTMENT),
@@ -434,14 +434,14 @@ namespace CommonClasses
             if (model.EndsWith("-76"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
                     CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
                     CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
@@ -452,7 +452,7 @@ namespace CommonClasses
                 // unambiguous: "-75" gives 2 and "-78" gives 0.
                 int door = model.EndsWith("75") ? 2 : 0;
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
 					CROWN_SIZE, 39, tray, u8N3ZZu8N3ZZ);
                 return iDMf;
             }
@@ -470,26 +470,26 @@ namespace CommonClasses
                 // This matches the "-71" branch in FrontDivisionsForPGB38207, except that the 359 leaf
                 // here is a safe compartment.
                 IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
 					392, 123, new Intermediate(359, IDMFrontCellTypes.Flap_Doors, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-75"))
             {
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-85"))
@@ -497,19 +497,19 @@ namespace CommonClasses
                 // The "-8x" endings pass an extra 40 and use DefaultSmallWidth for the last width. The
                 // "-7x" endings use DefaultClearance.
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 576, MarginBottom, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-65"))
@@ -517,21 +517,21 @@ namespace CommonClasses
                 // The "-6x" endings use the same doors as the matching "-8x" endings. The
                 // difference is that the 576 part is a tray leaf instead of a width with a count.
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-66"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
             else if (model.EndsWith("-67"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 
 					new Intermediate(576, IDMFrontCellTypes.FRONT_DIV_TRAY, 0), MarginBottom);
                 return iDMf;
             }
@@ -548,7 +548,7 @@ namespace CommonClasses
             if (model.EndsWith("-71"))
             {
                 IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0],
 					392, 123, new Intermediate(431, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
@@ -558,19 +558,19 @@ namespace CommonClasses
                 // form used in FrontDivisionsForPGB38184.
                 int door = model.EndsWith("-75") ? 2 : 0;
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultClearance, door);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(576, 1, 0), u8N3ZZu8N3ZZ);
                 return iDMf;
             }
             else if (model.EndsWith("-85") || model.EndsWith("-88"))
@@ -579,19 +579,19 @@ namespace CommonClasses
                 // Unlike the NO_CLR variant, the "-8x" layouts here use 385 and doors of width
                 // 758. Those layouts use 384 and 686.
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, door);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 359, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 178, 178, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 385, 55, 40, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             return null;
@@ -606,43 +606,43 @@ namespace CommonClasses
             if (model.EndsWith("-71"))
             {
                 IDMFrontDivisions iDMf = CreateThreeFlanges(936, 40, 50, 2);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, u8N3ZZu8N3ZZ, 1);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 392, 50, 576, u8N3ZZu8N3ZZ, 1);
                 return iDMf;
             }
             else if (model.EndsWith("-75"))
             {
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultClearance, 1);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-76"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-77"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultClearance }, 40);
-                tQQaq(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-85"))
             {
                 IDMFrontDivisions iDMf = CreateWebTwoFlanges(686, 40, DefaultSmallWidth, 1);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-86"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, 287, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             else if (model.EndsWith("-87"))
             {
                 IDMFrontDivisions iDMf = FrontDivisionsFor2DoorsOneHalf(new List<int> { 359, DefaultClearance, DefaultClearance, DefaultSmallWidth }, 40);
-                gmg(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
+                AppendRecessBlindMiscellaneousAndCell(iDMf.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, 720, u8N3ZZu8N3ZZ, 2);
                 return iDMf;
             }
             // Suffixes such as "-78" or "-88" are not handled here and return null.

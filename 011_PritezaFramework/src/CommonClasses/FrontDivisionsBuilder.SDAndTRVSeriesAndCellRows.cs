@@ -8,17 +8,17 @@ namespace CommonClasses {
         private static IDMFrontDivisions FrontDivisionsForPMUP(string id) {
             if (id == "PMUP10" || id == "PMUP20" || id == "PMUPT10" || id == "PMUPT20" || id == "PMUPE65" ||
                 id == "PMUPET65" || id == "PMUPEV" || id == "PMUPEVT") {
-                IDMFrontDivisions divisions = NewOneDivisionInstance(758, f6eRRZ(1U));
+                IDMFrontDivisions divisions = NewOneDivisionInstance(758, NewFixedBlindCell(1U));
                 AddFrontCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                 return divisions;
             }
 
             if (id == "PMUP10-2" || id == "PMUP20-2" || id == "PMUPT10-2" || id == "PMUPT20-2" || id == "PMUPE65-2" ||
                 id == "PMUPET65-2" || id == "PMUPEV-2" || id == "PMUPEVT-2") {
-                IDMFrontDivisions divisions = NewOneDivisionInstance(359, f6eRRZ(1U));
+                IDMFrontDivisions divisions = NewOneDivisionInstance(359, NewFixedBlindCell(1U));
                 IDMFrontDivision division = divisions.FRONT_GROUP[0].FRONT_DIVISION[0];
                 AddFrontCell(division, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
-                lsodVZ(division, 359);
+                AppendBlindCell(division, 359);
                 AddFrontCell(division, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                 return divisions;
             }
@@ -151,8 +151,8 @@ namespace CommonClasses {
 
                 if (height > 0) {
                     // The last two characters are the height suffix, so they are removed before
-                    // glz looks up the width split by the remaining ending.
-                    List<int> widths = glz(id.Substring(0, id.Length - 2));
+                    // GetCellWidthsForSize looks up the width split by the remaining ending.
+                    List<int> widths = GetCellWidthsForSize(id.Substring(0, id.Length - 2));
                     if (widths != null) {
                         IDMFrontDivisions idmfrontDivisions = new IDMFrontDivisions();
                         IDMFrontGroup idmfrontGroup = new IDMFrontGroup() { FRONT_GROUP_NO = 0U };
@@ -166,7 +166,7 @@ namespace CommonClasses {
                         string cellsDef = "(";
                         for (int i = 1; i <= widths.Count; i++) {
                             cellsDef = cellsDef + "S" + widths[i - 1] + "[" + i + "]";
-                            idmfrontDivision.FRONT_CELL.Add(f6eRRZ((uint) i));
+                            idmfrontDivision.FRONT_CELL.Add(NewFixedBlindCell((uint) i));
                         }
 
                         cellsDef += ")";
@@ -179,7 +179,7 @@ namespace CommonClasses {
 
                     // With a matching height but no known width split, the division is a single
                     // full-width cell.
-                    return NewOneDivisionInstance(height, f6eRRZ(1U));
+                    return NewOneDivisionInstance(height, NewFixedBlindCell(1U));
                 }
             }
 
@@ -193,7 +193,7 @@ namespace CommonClasses {
                     height = DefaultWidthM;
 
                 if (height > 0) {
-                    List<int> widths = glz(id.Substring(0, id.Length - 2));
+                    List<int> widths = GetCellWidthsForSize(id.Substring(0, id.Length - 2));
                     IDMFrontDivisions idmfrontDivisions = new IDMFrontDivisions();
                     IDMFrontGroup idmfrontGroup = new IDMFrontGroup() { FRONT_GROUP_NO = 0U };
                     IDMFrontDivision idmfrontDivision = new IDMFrontDivision();
@@ -208,13 +208,13 @@ namespace CommonClasses {
                         int cellCount = widths.Count;
                         for (int i = 1; i <= widths.Count; i++) {
                             upperCellsDef = upperCellsDef + "S" + widths[i - 1] + "[" + i + "]";
-                            idmfrontDivision.FRONT_CELL.Add(f6eRRZ((uint) i));
+                            idmfrontDivision.FRONT_CELL.Add(NewFixedBlindCell((uint) i));
                             // Lower-row cells continue the numbering after the upper row. With two
                             // widths the upper cells are 1–2 and the lower 3–4, and they are added
                             // to FRONT_CELL only after the upper ones, so the list order follows
                             // the numbers.
                             lowerCellsDef = lowerCellsDef + "S" + widths[i - 1] + "[" + (cellCount + i) + "]";
-                            lowerCells.Add(f6eRRZ((uint) (cellCount + i)));
+                            lowerCells.Add(NewFixedBlindCell((uint) (cellCount + i)));
                         }
 
                         upperCellsDef += ")";
@@ -226,8 +226,8 @@ namespace CommonClasses {
                     } else {
                         // Without a width split, both rows are single cells numbered 1 and 2.
                         idmfrontDivision.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", height, DefaultClearance);
-                        idmfrontDivision.FRONT_CELL.Add(f6eRRZ(1U));
-                        idmfrontDivision.FRONT_CELL.Add(f6eRRZ(2U));
+                        idmfrontDivision.FRONT_CELL.Add(NewFixedBlindCell(1U));
+                        idmfrontDivision.FRONT_CELL.Add(NewFixedBlindCell(2U));
                     }
 
                     return idmfrontDivisions;
@@ -247,11 +247,11 @@ namespace CommonClasses {
                         (id.StartsWith("PMTRV") && !id.EndsWith("-2")) ||
                         (id.StartsWith("PTRVE") ||
                          (id.StartsWith("PTRV") && !id.EndsWith("-2")))) {
-                        // glz matches on the code's ending, so "-2" is removed first. "PMTRV…-2"
+                        // GetCellWidthsForSize matches on the code's ending, so "-2" is removed first. "PMTRV…-2"
                         // codes without the E only get widths through the "-2" branch when they
                         // are an E variant. Otherwise widths stays null and the single-cell path
                         // below is taken.
-                        widths = glz(id.Replace("-2", string.Empty));
+                        widths = GetCellWidthsForSize(id.Replace("-2", string.Empty));
                     }
 
                     var isPmdf = id.StartsWith("PMTRV");
@@ -274,7 +274,7 @@ namespace CommonClasses {
                             string compositeFrontDef = "(";
                             for (int i = 1; i <= widths.Count; i++) {
                                 compositeFrontDef = compositeFrontDef + "S" + widths[i - 1] + "[" + i + "]";
-                                fd.FRONT_CELL.Add(f6eRRZ((uint) i));
+                                fd.FRONT_CELL.Add(NewFixedBlindCell((uint) i));
                             }
 
                             compositeFrontDef += ")";
@@ -292,7 +292,7 @@ namespace CommonClasses {
                             for (int i2 = 1; i2 <= widths.Count; i2++) {
                                 compositeFrontDef = compositeFrontDef + "S" + widths[i2 - 1] + "[" + (counter + i2) +
                                                     "]";
-                                fd.FRONT_CELL.Add(f6eRRZ((uint) (counter + i2)));
+                                fd.FRONT_CELL.Add(NewFixedBlindCell((uint) (counter + i2)));
                             }
 
                             compositeFrontDef += ")";
@@ -300,10 +300,10 @@ namespace CommonClasses {
                             fd.FRONT_DIVISION_DEF += def;
                             AddFrontCell(fd, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                         } else {
-                            IDMFrontDivisions divisions2 = NewOneDivisionInstance(359, f6eRRZ(1U));
+                            IDMFrontDivisions divisions2 = NewOneDivisionInstance(359, NewFixedBlindCell(1U));
                             IDMFrontDivision fd2 = divisions2.FRONT_GROUP[0].FRONT_DIVISION[0];
                             AddFrontCell(fd2, 40, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
-                            lsodVZ(fd2, rearDivHeightNameId);
+                            AppendBlindCell(fd2, rearDivHeightNameId);
                             AddFrontCell(fd2, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
                             return divisions2;
                         }
@@ -313,7 +313,7 @@ namespace CommonClasses {
                             string compositeFrontDef = "(";
                             for (int i = 1; i <= widths.Count; i++) {
                                 compositeFrontDef = compositeFrontDef + "S" + widths[i - 1] + "[" + i + "]";
-                                fd.FRONT_CELL.Add(f6eRRZ((uint) i));
+                                fd.FRONT_CELL.Add(NewFixedBlindCell((uint) i));
                             }
 
                             compositeFrontDef += ")";
@@ -321,7 +321,7 @@ namespace CommonClasses {
                             fd.FRONT_DIVISION_DEF = def;
                         } else {
                             fd.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", frontDivHeightNameId);
-                            fd.FRONT_CELL.Add(f6eRRZ(1U));
+                            fd.FRONT_CELL.Add(NewFixedBlindCell(1U));
                         }
 
                         AddFrontCell(fd, 38, IDMFrontCellTypes.be_ft_nahodna_stojka_s_vyrezem);
@@ -339,7 +339,7 @@ namespace CommonClasses {
         /// listed. Each list sums to the size times ten, for example "115" gives 400 + 300 + 450 =
         /// 1150.
         /// </summary>
-        private static List<int> glz(string id) {
+        private static List<int> GetCellWidthsForSize(string id) {
             List<int> list = null;
             if (id.EndsWith("80"))
                 list = new List<int>() { 400, 400 };
@@ -365,9 +365,9 @@ namespace CommonClasses {
 
         /// <summary>
         /// This appends three stacked rows with consecutive cell numbers. The middle cell comes
-        /// from NewFrontCell and the outer two from f6eRRZ.
+        /// from NewFrontCell and the outer two from NewFixedBlindCell.
         /// </summary>
-        private static void jO2yvZ(IDMFrontDivision fd, int height, int rearWidth, int frontWidth) {
+        private static void AppendBlindRecessBlindCells(IDMFrontDivision fd, int height, int rearWidth, int frontWidth) {
             checked {
                 // New cells are numbered from FRONT_CELL.Count + 1, so every helper assumes
                 // FRONT_CELL holds exactly cells 1..Count in order. A cell added elsewhere without
@@ -375,23 +375,23 @@ namespace CommonClasses {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
                     cellNo + 1U, frontWidth, cellNo + 2U);
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo));
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 2U));
             }
         }
 
-        private static void gma(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth) {
-            gma(fd, height, rearWidth, new Intermediate(frontWidth,
+        private static void AppendShelvesRecessAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth) {
+            AppendShelvesRecessAndCell(fd, height, rearWidth, new Intermediate(frontWidth,
                 IDMFrontCellTypes.FridgeDoorAddOn, -1, drawerWidth));
         }
 
-        private static void gma(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
+        private static void AppendShelvesRecessAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             IDMFrontCellTypes type) {
-            gma(fd, height, rearWidth, new Intermediate(frontWidth, type, -1, 0));
+            AppendShelvesRecessAndCell(fd, height, rearWidth, new Intermediate(frontWidth, type, -1, 0));
         }
 
-        private static void gma(IDMFrontDivision fd, int height, int rearWidth, Intermediate frontCell) {
+        private static void AppendShelvesRecessAndCell(IDMFrontDivision fd, int height, int rearWidth, Intermediate frontCell) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
@@ -399,17 +399,17 @@ namespace CommonClasses {
 
                 fd.FRONT_CELL.Add(GetFrontCell(cellNo));
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
-                fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 2U, frontCell));
             }
         }
 
-        private static void tQQaq(IDMFrontDivision fd, int height, int rearCellWidth,
+        private static void AppendRecessBlindAndCell(IDMFrontDivision fd, int height, int rearCellWidth,
             int frontWidth, int offset, int drawerWidth = 0) {
-            tQQaq(fd, height, rearCellWidth, new Intermediate(frontWidth, IDMFrontCellTypes.FridgeDoorAddOn, -1,
+            AppendRecessBlindAndCell(fd, height, rearCellWidth, new Intermediate(frontWidth, IDMFrontCellTypes.FridgeDoorAddOn, -1,
                 drawerWidth), offset);
         }
 
-        private static void tQQaq(IDMFrontDivision fd, int height, int rearCellWidth, Intermediate frontCell,
+        private static void AppendRecessBlindAndCell(IDMFrontDivision fd, int height, int rearCellWidth, Intermediate frontCell,
             int offset) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
@@ -420,12 +420,12 @@ namespace CommonClasses {
                     cellNo + 2U);
 
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
-                fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 1U));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 2U, frontCell));
             }
         }
 
-        private static void gmb(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int offset) {
+        private static void AppendShelvesRecessBlindCells(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int offset) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 // Here the offset is taken off the second row instead of the top row.
@@ -434,68 +434,68 @@ namespace CommonClasses {
 
                 fd.FRONT_CELL.Add(GetFrontCell(cellNo));
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 2U));
             }
         }
 
-        private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
+        private static void AppendShelvesRecessBlindAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             int offset, int halfHandleOrientation = 0) {
-            gmc(fd, height, rearWidth, frontWidth,
+            AppendShelvesRecessBlindAndCell(fd, height, rearWidth, frontWidth,
                 new Intermediate(drawerWidth, halfHandleOrientation, -1), offset);
         }
 
-        private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
+        private static void AppendShelvesRecessBlindAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             IDMFrontCellTypes type, int offset) {
-            gmc(fd, height, rearWidth, frontWidth, new Intermediate(drawerWidth, type, -1, 0), offset);
+            AppendShelvesRecessBlindAndCell(fd, height, rearWidth, frontWidth, new Intermediate(drawerWidth, type, -1, 0), offset);
         }
 
-        private static void gmc(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
+        private static void AppendShelvesRecessBlindAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             Intermediate frontCell, int offset) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 // This appends four rows. The offset reduces only the second row, and the last
-                // cell is built from frontCell by gjm.
+                // cell is built from frontCell by CreateFrontCell.
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]Z{6}[{7}]", height, cellNo,
                     unchecked(rearWidth - offset).ToString(), cellNo + 1U, frontWidth, cellNo + 2U,
                     frontCell.Height, cellNo + 3U);
 
                 fd.FRONT_CELL.Add(GetFrontCell(cellNo));
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 2U));
-                fd.FRONT_CELL.Add(gjm(cellNo + 3U, frontCell));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 2U));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 3U, frontCell));
             }
         }
 
-        private static void gmd(IDMFrontDivision fd, int height, int frontWidth, int halfHandleOrientation = 0) {
-            gmd(fd, height, new Intermediate(frontWidth, halfHandleOrientation, -1));
+        private static void AppendRecessAndCell(IDMFrontDivision fd, int height, int frontWidth, int halfHandleOrientation = 0) {
+            AppendRecessAndCell(fd, height, new Intermediate(frontWidth, halfHandleOrientation, -1));
         }
 
-        private static void gmd(IDMFrontDivision fd, int height, int frontWidth, IDMFrontCellTypes type,
+        private static void AppendRecessAndCell(IDMFrontDivision fd, int height, int frontWidth, IDMFrontCellTypes type,
             int halfHandleOrientation = 0) {
-            gmd(fd, height, new Intermediate(frontWidth, type, -1, halfHandleOrientation));
+            AppendRecessAndCell(fd, height, new Intermediate(frontWidth, type, -1, halfHandleOrientation));
         }
 
-        private static void gmd(IDMFrontDivision fd, int height, Intermediate frontCell) {
+        private static void AppendRecessAndCell(IDMFrontDivision fd, int height, Intermediate frontCell) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF +=
                     string.Format("Z{0}[{1}]Z{2}[{3}]", height, cellNo, frontCell.Height, cellNo + 1U);
 
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo));
-                fd.FRONT_CELL.Add(gjm(cellNo + 1U, frontCell));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 1U, frontCell));
             }
         }
 
-        private static void gme(IDMFrontDivision fd, int height, int frontWidth) {
+        private static void AppendRecessBlindCells(IDMFrontDivision fd, int height, int frontWidth) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]", height, cellNo, frontWidth, cellNo + 1U);
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 1U));
             }
         }
 
-        private static void SetStileDepth(IDMFrontDivision fd, int height) {
+        private static void AppendRecessCell(IDMFrontDivision fd, int height) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
@@ -518,11 +518,11 @@ namespace CommonClasses {
             }
         }
 
-        private static void lsodVZ(IDMFrontDivision fd, int height) {
+        private static void AppendBlindCell(IDMFrontDivision fd, int height) {
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]", height, cellNo);
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo));
             }
         }
 
@@ -547,33 +547,33 @@ namespace CommonClasses {
             }
         }
 
-        private static void gmg(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
+        private static void AppendRecessBlindMiscellaneousAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth, int drawerWidth,
             int offset, int halfHandleOrientation) {
-            gmg(fd, height, rearWidth, frontWidth,
+            AppendRecessBlindMiscellaneousAndCell(fd, height, rearWidth, frontWidth,
                 new Intermediate(drawerWidth, IDMFrontCellTypes.FridgeDoorAddOn, 0, halfHandleOrientation),
                 offset);
         }
 
-        private static void gmg(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
+        private static void AppendRecessBlindMiscellaneousAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             Intermediate frontCell, int offset) {
             frontCell.HandlePos = 0;
             checked {
                 uint cellNo = unchecked((uint) (fd.FRONT_CELL.Count + 1));
                 // The second and third rows are written front width first, then rear width, the
-                // reverse of the gma/gmc order. HandlePos is set to 0 above, before the parameters
+                // reverse of the AppendShelvesRecessAndCell/AppendShelvesRecessBlindAndCell order. HandlePos is set to 0 above, before the parameters
                 // are used.
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]Z{6}[{7}]",
                     unchecked(height - offset).ToString(), cellNo, frontWidth, cellNo + 1U, rearWidth, cellNo + 2U,
                     frontCell.Height, cellNo + 3U);
 
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo));
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo + 1U));
-                fd.FRONT_CELL.Add(gjp(cellNo + 2U));
-                fd.FRONT_CELL.Add(gjm(cellNo + 3U, frontCell));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo + 1U));
+                fd.FRONT_CELL.Add(NewMiscellaneous2Cell(cellNo + 2U));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 3U, frontCell));
             }
         }
 
-        private static void gmh(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
+        private static void AppendBlindRecessAndCell(IDMFrontDivision fd, int height, int rearWidth, int frontWidth,
             IDMFrontCellTypes type = IDMFrontCellTypes.FridgeDoorAddOn, int halfHandleOrientation = 0) {
             Intermediate frontCell = new Intermediate(frontWidth, type, -1, halfHandleOrientation);
             checked {
@@ -581,9 +581,9 @@ namespace CommonClasses {
                 fd.FRONT_DIVISION_DEF += string.Format("Z{0}[{1}]Z{2}[{3}]Z{4}[{5}]", height, cellNo, rearWidth,
                     cellNo + 1U, frontCell.Height, cellNo + 2U);
 
-                fd.FRONT_CELL.Add(f6eRRZ(cellNo));
+                fd.FRONT_CELL.Add(NewFixedBlindCell(cellNo));
                 fd.FRONT_CELL.Add(NewFrontCell(cellNo + 1U));
-                fd.FRONT_CELL.Add(gjm(cellNo + 2U, frontCell));
+                fd.FRONT_CELL.Add(CreateFrontCell(cellNo + 2U, frontCell));
             }
         }
 
@@ -594,12 +594,12 @@ namespace CommonClasses {
         private static void InsertFrontCell(IDMFrontDivision fd, int height, IDMFrontCellTypes type = IDMFrontCellTypes.FridgeDoorAddOn,
             int halfHandleOrientation = -1, int frontWidth = 0) {
             Intermediate value = new Intermediate(height, type, halfHandleOrientation, frontWidth);
-            gmj(fd, new List<Intermediate>() {
+            AppendCells(fd, new List<Intermediate>() {
                 value
             });
         }
 
-        private static void gmj(IDMFrontDivision fd, List<Intermediate> frontCells) {
+        private static void AppendCells(IDMFrontDivision fd, List<Intermediate> frontCells) {
             checked {
                 // Each entry in frontCells becomes one row, numbered from the current count upward
                 // in list order. PARAMETER_1 is set only when the shelf count is positive.
@@ -628,7 +628,7 @@ namespace CommonClasses {
         /// and an index of 0 or above widths.Count gives no handle. Shelves go to handleAxisIndex
         /// when it is non-zero, otherwise to index.
         /// </summary>
-        private static void NigQT(IDMFrontDivision fd, List<int> widths, int index, int handleType = 11,
+        private static void AppendFridgeDoorCells(IDMFrontDivision fd, List<int> widths, int index, int handleType = 11,
             int handleOrientation = 1, int shelvesCount = 0, int handleAxisIndex = 0) {
             // With no widths, nothing is appended, not even to the definition.
             if (widths.Count == 0)
@@ -643,7 +643,7 @@ namespace CommonClasses {
                 int shelves = shelvesCount > 0 && shelvesIndex == i ? shelvesCount : 0;
                 Intermediate frontCell = new Intermediate(widths[i - 1],
                     IDMFrontCellTypes.FridgeDoorAddOn, handlePos, shelves) { HandleOrientation = orientation };
-                IDMFrontCell cell = gjm((uint) (cellCount + i), frontCell);
+                IDMFrontCell cell = CreateFrontCell((uint) (cellCount + i), frontCell);
                 fd.FRONT_CELL.Add(cell);
             }
         }
@@ -651,7 +651,7 @@ namespace CommonClasses {
         /// <summary>
         /// This returns 9 codes: "SD30143", then an "SG" and an "S4I" code for each digit 3 to 6.
         /// </summary>
-        private static List<string> gmk() {
+        private static List<string> GetSD30SGAndS4ICodes() {
             List<string> list = new List<string>();
             list.Add("SD30143");
             for (int i = 3; i <= 6; i++) {

@@ -1026,7 +1026,7 @@ namespace CommonClasses
             if (orderNumber == "UH60")
             {
                 IDMFrontDivisions frontDivisions = NewOneDivisionInstance(DefaultSmallWidth, NewFrontCell(1));
-                SetStileDepth(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 600);
+                AppendRecessCell(frontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0], 600);
                 return frontDivisions;
             }
 

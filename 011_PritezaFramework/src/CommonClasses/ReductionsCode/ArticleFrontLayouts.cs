@@ -44,7 +44,7 @@ namespace CommonClasses {
             new Intermediate(964, IDMFrontCellTypes.Doors, -1, 0)});
           // This is the same two-cell layout as the 200-01 branch, with its first division then
           // split by SmallFrontHeight.
-          lsodVZ(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], SmallFrontHeight);
+          AppendBlindCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], SmallFrontHeight);
           return divisions;
         }
         else if (articleCode.EndsWith("229-101")) {
@@ -108,11 +108,11 @@ namespace CommonClasses {
             new Intermediate(576, 1, -1)});
         }
         else if (articleCode.EndsWith("200-52")) {
-          // Same split start as 172-02. gmj appends the list in order: door, then
+          // Same split start as 172-02. AppendCells appends the list in order: door, then
           // drawer.
           divisions = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.Doors, 6, -1);
           // List order is kept: the 354 door, then the 287 drawer.
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0)});
           return divisions;
@@ -128,7 +128,7 @@ namespace CommonClasses {
           // The split height here is SmallFrontHeight, not the 287 used by the neighbouring split
           // branches.
           divisions = FrontDivisionsForRSGA(SmallFrontHeight, 964, IDMFrontCellTypes.Doors, 6, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(576, 1, -1)});
           return divisions;
@@ -150,7 +150,7 @@ namespace CommonClasses {
         else if (articleCode.EndsWith("229-152")) {
           // Same cells as 214-52, except that the split starts at 287 instead of SmallFrontHeight.
           divisions = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.Doors, 6, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(576, 1, -1)});
           return divisions;
@@ -165,7 +165,7 @@ namespace CommonClasses {
         else if (articleCode.EndsWith("236-52")) {
           // After the split, three doors are appended: 354, 287 and 354.
           divisions = FrontDivisionsForRSGA(287, 964, IDMFrontCellTypes.Doors, 6, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(287, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0)});
@@ -256,7 +256,7 @@ namespace CommonClasses {
           // This is the only split here that passes 1 instead of 6. The first appended cell uses
           // the two-number form with 6.
           divisions = FrontDivisionsForRSGA(SmallFrontHeight, 576, IDMFrontCellTypes.Doors, 1, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(964, 0, 6),
             new Intermediate(354, IDMFrontCellTypes.Drawers, -1, 0)});
           return divisions;
@@ -264,7 +264,7 @@ namespace CommonClasses {
         else if (articleCode.EndsWith("214-08")) {
           // Both split heights come from constants.
           divisions = FrontDivisionsForRSGA(SmallFrontHeight, MediumFrontHeight, IDMFrontCellTypes.Doors, 6, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(576, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(258, IDMFrontCellTypes.Drawers, -1, 0)});
           return divisions;
@@ -312,7 +312,7 @@ namespace CommonClasses {
           b.Add(new Intermediate(576, IDMFrontCellTypes.Doors, -1, 0));
           b.Add(new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0));
           // Cells are appended in list order: 576 first, then 354.
-          gmj(division, b);
+          AppendCells(division, b);
           return divisions;
         }
         else if (articleCode.EndsWith("236-03")) {
@@ -342,7 +342,7 @@ namespace CommonClasses {
         else if (articleCode.EndsWith("236-09")) {
           // Identical to the 236-01 / 236-02 branch.
           divisions = FrontDivisionsForRSGA(SmallFrontHeight, 1178, IDMFrontCellTypes.Doors, 6, -1);
-          gmj(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
+          AppendCells(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate>() {
             new Intermediate(576, IDMFrontCellTypes.Doors, -1, 0),
             new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0)});
           return divisions;

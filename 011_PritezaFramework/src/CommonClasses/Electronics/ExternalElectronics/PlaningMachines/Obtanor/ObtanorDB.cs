@@ -33,10 +33,10 @@ namespace CommonClasses
             {
                 IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                lsodVZ(FD, 34);                
+                AppendBlindCell(FD, 34);                
                 // This is the second cut on the same division, after the cut of 34. Both calls act
                 // on FD, so their order sets the order of the cuts.
-                lsodVZ(FD, DefaultClearance);
+                AppendBlindCell(FD, DefaultClearance);
                 return idmFD;
             }
 
@@ -52,7 +52,7 @@ namespace CommonClasses
             {
                 IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                lsodVZ(FD, 33);
+                AppendBlindCell(FD, 33);
                 // The "P" codes get an offset of 0 and all the others get 12. For example,
                 // "PHMFG5072" gives 0 and "HMFG5072" gives 12.
                 int p = type.StartsWith("P") ? 0 : 12;
@@ -71,8 +71,8 @@ namespace CommonClasses
             {
                 IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                lsodVZ(FD, 38);
-                lsodVZ(FD, DefaultClearance);
+                AppendBlindCell(FD, 38);
+                AppendBlindCell(FD, DefaultClearance);
                 // This sub-division comes after both cuts on FD. It is a full cut, where the 5058
                 // codes use only the two cuts.
                 InsertFrontCell(FD, 354, IDMFrontCellTypes.Doors, -1, 0);
@@ -95,7 +95,7 @@ namespace CommonClasses
             {
                 IDMFrontDivisions idmFD = NewOneDivisionInstance(400, NewFrontCell(1));
                 IDMFrontDivision FD = idmFD.FRONT_GROUP[0].FRONT_DIVISION[0];
-                lsodVZ(FD, 105);
+                AppendBlindCell(FD, 105);
                 AppendFrontCell(FD, 431, 1);
                 return idmFD;
             }
@@ -721,14 +721,14 @@ namespace CommonClasses
             if (type.EndsWith("229-100"))
             {
                 IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 287, 287 });
-                gmj(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
+                AppendCells(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
                         new Intermediate(287, IDMFrontCellTypes.Drawers, -1, 0) });
                 return idmFD;
             }
             if (type.EndsWith("236"))
             {
                 IDMFrontDivisions idmFD = FrontDivisionsForDoors(new List<int> { 287, 287 });
-                gmj(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
+                AppendCells(idmFD.FRONT_GROUP[0].FRONT_DIVISION[0], new List<Intermediate> { new Intermediate(1323, 3, 11),
                         new Intermediate(354, IDMFrontCellTypes.Doors, -1, 0) });
                 return idmFD;
             }
