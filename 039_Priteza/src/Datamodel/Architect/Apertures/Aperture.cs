@@ -939,7 +939,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 				return;
 			}
 
-			//DM-3525 Приведение координат окна, находящегося над крышей, к УСК
+			// Приведение координат окна, находящегося над крышей, к УСК
 			RoofDormer dormer = Owner as RoofDormer;
 			Construction construction = dormer ?? Owner as Construction;
 			// Dormers and constructions supply their own 2D matrix. Other owners get one from
@@ -979,7 +979,7 @@ namespace Priteza.Datamodel.Architect.Apertures
 			tr1.Rotate(-angle);
 			Rectangle2D bounds = tr1.CreateTransformedArea(shape).GetBounds();
 
-			// Issue 3969 - we dont use slanted bounds for arc shapes
+			// We don't use slanted bounds for arc shapes
 			var isArc2D = backFace.Shape is Arc2D;
 			// On arcs the true curved outline is kept, because rectangular bounds would cut off
 			// the curved sill.
