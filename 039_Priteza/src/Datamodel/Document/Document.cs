@@ -68,7 +68,7 @@ namespace Priteza.Datamodel.Document
         public const int CURRENT_LIGHTING_SETUP_VERSION = 2;
         private int m_lightingSetupVersion = CURRENT_LIGHTING_SETUP_VERSION;
 
-        // The SelectionBasketData is being discarded after loading them to projectSelectionBasketItems. BUG #4367
+        // The SelectionBasketData is being discarded after loading them to projectSelectionBasketItems.
         private SelectionBasketData m_selectionBasketData;
         private readonly SelectionBasketItems m_projectSelectionBasketItems = new SelectionBasketItems(SelectionBasket.ProjectBasketName, string.Empty, true);
 
@@ -101,7 +101,7 @@ namespace Priteza.Datamodel.Document
         private readonly Dictionary<AssociatedMode, PlanPageNodeSettings> m_planPageNodeSettings = new Dictionary<AssociatedMode, PlanPageNodeSettings>();
         public ProjectInfo ProjectInfo { get; set; } = new ProjectInfo();
 
-        //Set to false to fix the kitchen backsplash not being visible when rendered BUG 6745
+        //Set to false to fix the kitchen backsplash not being visible when rendered
         //Set to true to fix the rendering problem for kitchen bachsplash tiles
         public bool CreateKitchenBacksplashRegion = true;
 
@@ -1155,7 +1155,7 @@ namespace Priteza.Datamodel.Document
         #region Rendering Settings
         /// <summary>
         /// V-Ray中設定用のストリーム
-        /// BUG2500 各デバイスごとの設定を利用するため
+        /// 各デバイスごとの設定を利用するため
         /// </summary>
         private System.IO.MemoryStream m_vRayRenderingSettings;
         public System.IO.MemoryStream VRayRenderingSettings
