@@ -2359,7 +2359,7 @@ namespace Priteza.Datamodel.Drametro
                             case "EN":
                             case "MFB":
                             case "ENB":
-                                //Because of a bug 2019-02-05 #481057
+                                //Because of a bug
                                 pVarObject = ARMap[sObjektID];
                                 break;
                         }
@@ -2465,7 +2465,7 @@ namespace Priteza.Datamodel.Drametro
 
                         // Linken geometrische  Objekte with Zwischenobjekten
 
-                        // Geo object should know VarObject to perform SetAllowDoubleSide() correctly ( Bug 2019-12-15 #549975 ).
+                        // Geo object should know VarObject to perform SetAllowDoubleSide() correctly.
                         string strObjektID = BuildID(GetString(r, columnArtikelnummer));
                         // If several geometric objects name the same article, the first one read
                         // stays attached.
