@@ -19,11 +19,11 @@ namespace Priteza.Framework.Sanitary.IDM
 		/// <summary>
 		/// Builds shelf geometry for cells of type Shelf. In a row with several cells, a shelf is
 		/// built only for a cell that is not first in the row and whose left neighbour is not a
-		/// cell space. The flag is computed here but never read.
+		/// cell space. industrialOrShelfFront is computed here but never read.
 		/// </summary>
 		protected void BuildShelvesGeometry(List<IDMFrontDivisionPart> frontDivisions, IDMObject idmObject, IDMMaterialData materialData, Shape shape)
 		{
-			bool flag = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.IndustrialLook;
+			bool industrialOrShelfFront = idmObject.FrontAppearanceType == IDMFrontAppearanceTypes.IndustrialLook;
 			using (List<IDMFrontDivisionPart>.Enumerator enumerator = frontDivisions.GetEnumerator())
 			{
 				while (enumerator.MoveNext())
@@ -35,7 +35,7 @@ namespace Priteza.Framework.Sanitary.IDM
 						IDMFrontDivisionGeometryPart geometryPart = frontCellItems[i];
 						if (geometryPart.FrontCell.FrontCellType == IDMFrontCellTypes.Shelf)
 						{
-							flag = (flag || this.IsShelfFrontType(geometryPart.FrontCell.FRONT_TYPE));
+							industrialOrShelfFront = (industrialOrShelfFront || this.IsShelfFrontType(geometryPart.FrontCell.FRONT_TYPE));
 							if (frontCellItems.Count > 1)
 							{
 								if (i > 0 && frontCellItems[i - 1].FrontCell.FrontCellCategoryType != IDMFrontCellTypes.CellSpace)
@@ -46,25 +46,25 @@ namespace Priteza.Framework.Sanitary.IDM
 									// subtraction and the addition must stay paired, or the
 									// rotation leaks into later cells through the shared
 									// materialData.
-									double num3 = (divisionLength > geometryPart.DivisionLength) ? 1.5707963267948966 : 0.0;
-									materialData.TextureAllignment -= num3;
+									double textureTurn = (divisionLength > geometryPart.DivisionLength) ? 1.5707963267948966 : 0.0;
+									materialData.TextureAllignment -= textureTurn;
 									// The geometry starts 16 below the top of the cell. For
 									// example, a cell at position 1000 with height 300 gives a
 									// start of 1000 − 284 = 716.
-									double num4 = geometryPart.CurrentCellPosition - (geometryPart.Height - 16.0);
+									double shelfStart = geometryPart.CurrentCellPosition - (geometryPart.Height - 16.0);
 									Rectangle2D rectangle2D = shape.GetBounds();
 									// The bounds are narrowed to this cell's column, keeping the
 									// full height of the shape.
 									Rectangle2D shape2 = new Rectangle2D(geometryPart.CellLocation.X, rectangle2D.Y, geometryPart.DivisionLength, rectangle2D.Height);
-									geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape2, materialData, num4, divisionLength);
-									materialData.TextureAllignment += num3;
+									geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape2, materialData, shelfStart, divisionLength);
+									materialData.TextureAllignment += textureTurn;
 								}
 							}
 							else
 							{
 								double divisionLength = geometryPart.Height;
-								double num5 = geometryPart.CurrentCellPosition - (geometryPart.Height - 16.0);
-								geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape, materialData, num5, divisionLength);
+								double shelfStart = geometryPart.CurrentCellPosition - (geometryPart.Height - 16.0);
+								geometryPart.ShelveGeometry = this.BuildShelfGroup(geometryPart.FrontCell.PARAMETER_1, geometryPart.Height, shape, materialData, shelfStart, divisionLength);
 							}
 						}
 					}
@@ -129,16 +129,16 @@ namespace Priteza.Framework.Sanitary.IDM
                                 // when IsHorizontalRibbedHandleCellType holds for the type above. A separator built here
                                 // replaces any partition geometry assigned earlier to the same
                                 // cell.
-                                int num = 8;
+                                int separatorOffset = 8;
                                 if (frontCellTypes == IDMFrontCellTypes.FixedHorizontalPartition)
                                 {
-                                    num = 1;
+                                    separatorOffset = 1;
                                 }
                                 else if (IsHorizontalRibbedHandleCellType(previous.FrontCell.FrontCellType, false))
                                 {
-                                    num = -12;
+                                    separatorOffset = -12;
                                 }
-                                geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 16.0, shape2, materialData, geometryPart.CurrentCellPosition - num, 16.0);
+                                geometryPart.ShelftGeometry2 = this.BuildShelfGroup(0, 16.0, shape2, materialData, geometryPart.CurrentCellPosition - separatorOffset, 16.0);
                             }
                         }
                     }
@@ -370,10 +370,10 @@ namespace Priteza.Framework.Sanitary.IDM
                         // The left quartz variants swing about +X and all others about −X. The
                         // pivot is at the top edge of the cell, and the swing is 2.356 rad, which
                         // is 135°.
-                        int num = frontCellType == IDMFrontCellTypes.DoorQuartsLeft || frontCellType == IDMFrontCellTypes.DoorQuartzLeftSintered ? 1 : -1;
-                        Vector3D vector3D2 = (double)num * Vector3D.OrtX;
+                        int swingSign = frontCellType == IDMFrontCellTypes.DoorQuartsLeft || frontCellType == IDMFrontCellTypes.DoorQuartzLeftSintered ? 1 : -1;
+                        Vector3D swingAxis = (double)swingSign * Vector3D.OrtX;
                         Point3D point = point3d1 + cellHeight * Vector3D.OrtZ;
-                        animationProperties = new AnimationProperties(frontCell.FRONT_CELL_NO, point.X, point.Y, point.Z, vector3D2.X, vector3D2.Y, vector3D2.Z, AnimationTypes.Swing, 2.356194490192345, 0.0);
+                        animationProperties = new AnimationProperties(frontCell.FRONT_CELL_NO, point.X, point.Y, point.Z, swingAxis.X, swingAxis.Y, swingAxis.Z, AnimationTypes.Swing, 2.356194490192345, 0.0);
                         break;
                 }
             }
@@ -396,11 +396,11 @@ namespace Priteza.Framework.Sanitary.IDM
         {
             string hinge = idmObject.Hinge;
             bool isHingesLeft = true;
-            bool flag = false;
+            bool shiftedHingesLeft = false;
             // "J" and "L" set the side used for shifted cells, and "R" sets the side used for
             // unshifted ones. Any other letter leaves both flags at their defaults.
             if (hinge == "J" || hinge == "L")
-                flag = true;
+                shiftedHingesLeft = true;
             else if (hinge == "R")
                 isHingesLeft = false;
             IDMHingesPositionTypes hingesPositionTypes1 = IDMHingesPositionTypes.None;
@@ -415,7 +415,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     frontDivisionGeometryPart.HingesPositionType = hingesPositionType;
                     frontDivisionGeometryPart.HandlePositionID = new int?(handlePositionParam);
                     // With hinge "N" and several cells in a row, a cell with HorizontalShift above
-                    // 1 takes its hinge side from the flag and the others from isHingesLeft. When
+                    // 1 takes its hinge side from shiftedHingesLeft and the others from isHingesLeft. When
                     // the object is handed and the cell already has a left or right hinge, the
                     // values derived from the handle position are kept unchanged.
                     if (hinge == "N" && frontCellItems.Count > 1)
@@ -429,7 +429,7 @@ namespace Priteza.Framework.Sanitary.IDM
                         else
                         {
                             if (frontDivisionGeometryPart.HorizontalShift > 1.0)
-                                frontDivisionGeometryPart.HingesPositionType = flag ? IDMHingesPositionTypes.Left : IDMHingesPositionTypes.Right;
+                                frontDivisionGeometryPart.HingesPositionType = shiftedHingesLeft ? IDMHingesPositionTypes.Left : IDMHingesPositionTypes.Right;
                             else
                                 frontDivisionGeometryPart.HingesPositionType = isHingesLeft ? IDMHingesPositionTypes.Left : IDMHingesPositionTypes.Right;
                         }
@@ -518,9 +518,9 @@ namespace Priteza.Framework.Sanitary.IDM
                 IList<IDMFrontDivisionGeometryPart> frontCellItems = divGeometryPart.GetFrontCellItems();
                 foreach (IDMFrontDivisionGeometryPart divisionGeometryPart in frontCellItems)
                 {
-                    int? nullable = divisionGeometryPart.HandlePositionID;
-                    int num = 0;
-                    if (!(nullable.GetValueOrDefault() == num & nullable.HasValue))
+                    int? handlePositionID = divisionGeometryPart.HandlePositionID;
+                    int noHandlePosition = 0;
+                    if (!(handlePositionID.GetValueOrDefault() == noHandlePosition & handlePositionID.HasValue))
                     {
                         List<(Line2D, int)> openingLines = this.GetOpeningLinesForHandle(divisionGeometryPart, idmObject, carcasePlateThickness, frontCellItems.Count);
                         Object3DGroup handleGeometry = new Object3DGroup();
@@ -638,14 +638,14 @@ namespace Priteza.Framework.Sanitary.IDM
             foreach (IDMFrontDivisionPart divGeometryPart in frontDivGeometryParts)
             {
                 IList<IDMFrontDivisionGeometryPart> frontCellItems = divGeometryPart.GetFrontCellItems();
-                int num = -1;
+                int cellIndex = -1;
                 if (index < frontCellItems.Count)
-                    num = index;
+                    cellIndex = index;
                 else if (frontCellItems.Count > 1)
-                    num = 0;
-                if (num >= 0)
+                    cellIndex = 0;
+                if (cellIndex >= 0)
                 {
-                    IDMFrontDivisionGeometryPart divisionGeometryPart = frontCellItems[num];
+                    IDMFrontDivisionGeometryPart divisionGeometryPart = frontCellItems[cellIndex];
                     divisionGeometryPartList.Add(divisionGeometryPart);
                 }
             }
