@@ -35,12 +35,12 @@ namespace Priteza.Framework.DB.Tile
             // Tiles go first: this join and the two after it reach the brand through Series, so
             // they must run while the Series rows still exist. If Series were deleted first, these
             // joins would match nothing and the rows would stay behind.
-            string str = "DELETE " + this.Table("Tile") + ".* FROM (" + this.Table("Brand") + " INNER JOIN " +
+            string sql = "DELETE " + this.Table("Tile") + ".* FROM (" + this.Table("Brand") + " INNER JOIN " +
                          this.Table("Series") + " ON " + this.TableDotField("Brand.BrandID") + " = " +
                          this.TableDotField("Series.BrandID") + " )INNER JOIN " + this.Table("Tile") + " ON " +
                          this.TableDotField("Series.SeriesID") + " = " + this.TableDotField("Tile.SeriesID") +
                          " WHERE (((" + this.TableDotField("Brand.BrandID") + ")=" + brand.BrandID + "))";
-            int num = this.ExecuteNonQuery(str);
+            int tileResult = this.ExecuteNonQuery(sql);
             // The references go before TileSet because this join goes through TileSet. Only set
             // IDs below 500001 are touched, so sets with IDs of 500001 and above, and their
             // references, are kept even when the brand's series are removed.
@@ -53,26 +53,26 @@ namespace Priteza.Framework.DB.Tile
                            " WHERE " + this.TableDotField("Brand.BrandID") + "=" + brand.BrandID + " AND " +
                            this.TableDotField("TileSetToTileRef.TileSetID") + " < 500001";
             this.ExecuteNonQuery(query);
-            str = "DELETE " + this.Table("TileSet") + ".* FROM (" + this.Table("Brand") + " INNER JOIN " +
+            sql = "DELETE " + this.Table("TileSet") + ".* FROM (" + this.Table("Brand") + " INNER JOIN " +
                   this.Table("Series") + " ON " + this.TableDotField("Brand.BrandID") + " = " +
                   this.TableDotField("Series.BrandID") + " )INNER JOIN " + this.Table("TileSet") + " ON " +
                   this.TableDotField("Series.SeriesID") + " = " + this.TableDotField("TileSet.SeriesID") + " WHERE " +
                   this.TableDotField("Brand.BrandID") + " = " + brand.BrandID + " AND " +
                   this.TableDotField("TileSet.TileSetID") + " < 500001";
-            this.ExecuteNonQuery(str);
-            str = "DELETE * FROM " + this.Table("Series") + " WHERE " + this.TableDotField("Series.BrandID") + " = " +
+            this.ExecuteNonQuery(sql);
+            sql = "DELETE * FROM " + this.Table("Series") + " WHERE " + this.TableDotField("Series.BrandID") + " = " +
                   brand.BrandID;
-            int num2 = this.ExecuteNonQuery(str);
-            str = "DELETE * FROM " + this.Table("SeriesGroup") + " WHERE " + this.TableDotField("SeriesGroup.BrandID") +
+            int seriesResult = this.ExecuteNonQuery(sql);
+            sql = "DELETE * FROM " + this.Table("SeriesGroup") + " WHERE " + this.TableDotField("SeriesGroup.BrandID") +
                   " = " + brand.BrandID;
-            this.ExecuteNonQuery(str);
+            this.ExecuteNonQuery(sql);
             // Stays 0 when the Brand row is kept, so the final check still passes.
-            int num3 = 0;
+            int brandResult = 0;
             if (deleteBrandInfo)
             {
-                str = "DELETE * FROM " + this.Table("Brand") + " WHERE " + this.TableDotField("Brand.BrandID") + " = " +
+                sql = "DELETE * FROM " + this.Table("Brand") + " WHERE " + this.TableDotField("Brand.BrandID") + " = " +
                       brand.BrandID;
-                num3 = this.ExecuteNonQuery(str);
+                brandResult = this.ExecuteNonQuery(sql);
             }
             // The in-memory collections are updated only after the database rows are gone,
             // whatever the individual deletes returned.
@@ -93,16 +93,16 @@ namespace Priteza.Framework.DB.Tile
             }
             if (deleteBrandInfo)
             {
-                Brand brand2 = this.Brands.GetByID(brand.BrandID);
-                if (brand2 != null)
+                Brand storedBrand = this.Brands.GetByID(brand.BrandID);
+                if (storedBrand != null)
                 {
-                    this.Brands.Remove(brand2);
+                    this.Brands.Remove(storedBrand);
                 }
             }
             // Only the Tile, Series and (optional) Brand deletes count toward the result. -1 from
             // ExecuteNonQuery means the command threw. A failure in the TileSetToTileRef, TileSet
             // or SeriesGroup delete does not make this return false.
-            return ((((num != -1) && (num2 != -1)) && (num3 != -1)));
+            return ((((tileResult != -1) && (seriesResult != -1)) && (brandResult != -1)));
         }
 
         public int UpdateTileTableFromImportTileTable()
@@ -180,16 +180,16 @@ namespace Priteza.Framework.DB.Tile
                 // exceptBrand flips the filter. False deletes the colours of this brand's tiles;
                 // true deletes those of every other brand. With true it does the same as
                 // DeleteTilesDominantColorsExceptBrand.
-                string str = !exceptBrand ? "=" : "<>";
-                string str2 = "DELETE " + this.Table("TileDominantColors") + ".* FROM ((" + this.Table("Brand") +
+                string comparison = !exceptBrand ? "=" : "<>";
+                string sql = "DELETE " + this.Table("TileDominantColors") + ".* FROM ((" + this.Table("Brand") +
                               " INNER JOIN " + this.Table("Series") + " ON " + this.TableDotField("Brand.BrandID") +
                               " = " + this.TableDotField("Series.BrandID") + ")  INNER JOIN " + this.Table("Tile") +
                               " ON " + this.TableDotField("Series.SeriesID") + " = " +
                               this.TableDotField("Tile.SeriesID") + ")  INNER JOIN " + this.Table("TileDominantColors") +
                               " ON " + this.TableDotField("Tile.TileID") + " = " +
                               this.TableDotField("TileDominantColors.TileID") + " WHERE " +
-                              this.TableDotField("Brand.BrandID") + str + brandID;
-                command.CommandText = str2;
+                              this.TableDotField("Brand.BrandID") + comparison + brandID;
+                command.CommandText = sql;
                 command.ExecuteNonQuery();
             }
             catch (OleDbException exception)
@@ -247,14 +247,14 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         public int ExecuteNonQuery(string query)
         {
-            int num = 0;
+            int result = 0;
             if (query == null)
             {
-                return num;
+                return result;
             }
             if (query.Trim().Length == 0)
             {
-                return num;
+                return result;
             }
             try
             {
@@ -266,12 +266,12 @@ namespace Priteza.Framework.DB.Tile
                 try
                 {
                     command.CommandText = query;
-                    num = command.ExecuteNonQuery();
+                    result = command.ExecuteNonQuery();
                 }
                 catch (Exception exception)
                 {
                     Console.WriteLine(exception.ToString());
-                    num = -1;
+                    result = -1;
                 }
             }
             catch (OleDbException exception2)
@@ -284,7 +284,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 this.DecreaseLoadingCounter();
             }
-            return num;
+            return result;
         }
 
         /// <summary>
@@ -903,12 +903,12 @@ namespace Priteza.Framework.DB.Tile
                 {
                     while (reader.Read())
                     {
-                        object obj2 = reader[this.Field("DBInfo", "SystemData")];
-                        if (obj2 == DBNull.Value)
+                        object systemData = reader[this.Field("DBInfo", "SystemData")];
+                        if (systemData == DBNull.Value)
                         {
                             break;
                         }
-                        dst = (byte[]) obj2;
+                        dst = (byte[]) systemData;
                         break;
                     }
                 }
@@ -995,12 +995,12 @@ namespace Priteza.Framework.DB.Tile
         /// </summary>
         private string FormatDate(DateTime date)
         {
-            string str = Convert.ToString(date, CultureInfo.InvariantCulture);
+            string formatted = Convert.ToString(date, CultureInfo.InvariantCulture);
             if (CultureInfo.CurrentCulture.Name == "th-TH")
             {
-                str = date.ToShortDateString();
+                formatted = date.ToShortDateString();
             }
-            return str;
+            return formatted;
         }
 
         /// <summary>
