@@ -3,7 +3,7 @@ using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo {
     /// <summary>
     /// About dialog showing edition, version, licence owner, trial state and support end date, with

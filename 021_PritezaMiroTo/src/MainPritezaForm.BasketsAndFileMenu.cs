@@ -30,15 +30,15 @@ namespace Priteza.MiroTo
 		{
 			if (m_splitterSidePanel.BrowserIsActive)
 			{
-				m_labelBasketTitle.Text = s.DATABASE_BROWSER + " ▾ ";
+				m_labelBasketTitle.Text = ControlsStrings.DATABASE_BROWSER + " ▾ ";
 			}
 			else if (m_splitterSidePanel.ExplorerIsActive)
 			{
-				m_labelBasketTitle.Text = s.OBJECT_EXPLORER + " ▾ ";
+				m_labelBasketTitle.Text = ControlsStrings.OBJECT_EXPLORER + " ▾ ";
 			}
 			else
 			{
-				m_labelBasketTitle.Text = s.BASKET + ": " + basketName + " ▾ ";
+				m_labelBasketTitle.Text = ControlsStrings.BASKET + ": " + basketName + " ▾ ";
 			}
 		}
 

@@ -177,7 +177,7 @@ namespace Priteza.MiroTo {
         private void InvokeCommand(MenuCommand command) {
             if (command == null) throw new ArgumentNullException();
             MenuCommand icommand = command;
-            icommand.d(null, EventArgs.Empty);
+            icommand.OnClick(null, EventArgs.Empty);
         }
         #endregion
 
@@ -310,10 +310,10 @@ namespace Priteza.MiroTo {
         public void ResetLanguage() {
             m_mainMenu.RemoveAllItems();
 
-            m_mainMenu.AddMenuItem(s.FILE, m_contextMenuFile);
-            m_mainMenu.AddMenuItem(s.EDIT, m_contextMenuEdit);
-            m_mainMenu.AddMenuItem(s.VIEW, m_contextMenuView);
-            m_mainMenu.AddMenuItem(s.HELP, m_contextMenuHelp);
+            m_mainMenu.AddMenuItem(ControlsStrings.FILE, m_contextMenuFile);
+            m_mainMenu.AddMenuItem(ControlsStrings.EDIT, m_contextMenuEdit);
+            m_mainMenu.AddMenuItem(ControlsStrings.VIEW, m_contextMenuView);
+            m_mainMenu.AddMenuItem(ControlsStrings.HELP, m_contextMenuHelp);
 
             UpdateProjectNameLabel();
             SetToolBar();
@@ -364,7 +364,7 @@ namespace Priteza.MiroTo {
             string s = "0|0|1816|905|Normal|1";
             ya.Visible = false;
             abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-            abq.Description = MiroTo.s.MAXIMIZE;
+            abq.Description = MiroTo.ControlsStrings.MAXIMIZE;
 
             FormBorderStyle = FormBorderStyle.Sizable;
 

@@ -141,7 +141,7 @@ namespace Priteza.MiroTo
             m_buttonDockUnDockBasketBrowser.Icon = Context.SkinManager.GetIconById("Main\\undockWindow.ico", 16);
 
             m_buttonShowCorrespondingBigBrowser.Icon = Context.SkinManager.GetIconById("Main\\ShowInWindow.ico", 16);
-            m_buttonShowCorrespondingBigBrowser.Description = MiroTo.s.OPEN_IN_BROWSER;
+            m_buttonShowCorrespondingBigBrowser.Description = MiroTo.ControlsStrings.OPEN_IN_BROWSER;
 
             m_buttonClose.Icon = Context.SkinManager.GetIconById("Main\\closeProgram.ico", 16);
             m_buttonMinimize.Icon = Context.SkinManager.GetIconById("Main\\minimizeProgram.ico", 16);
@@ -357,7 +357,7 @@ namespace Priteza.MiroTo
             ViewPanelContainer innerlightPanel = (ViewPanelContainer)Context.ViewPanelManager.GetViewPanel("FUNCPANEL/VIEW/LIGHT/INNER");
             innerlightPanel.Panels.CurrentName = "INSIDELIGHT";
 
-            buttonMinimizePanel.Description = MiroTo.s.RESTORE_DOWN;
+            buttonMinimizePanel.Description = MiroTo.ControlsStrings.RESTORE_DOWN;
 
             // Tell Engine the current panel is in Wall Editing Mode.
             Context.UIManager.SwitchWorkMode(WorkModes.Walls);
@@ -578,7 +578,7 @@ namespace Priteza.MiroTo
             {
                 // Choosing Cancel stops the close at once. The Evolution hide, the closing event
                 // and the save prompt are then never reached.
-                e.Cancel = PritezaMessageBox.Show(MiroTo.s.WARNING_RENDERING_IN_PROGRESS, PritezaMessageBoxTypes.MessageEx, true, null) == DialogResult.Cancel;
+                e.Cancel = PritezaMessageBox.Show(MiroTo.ControlsStrings.WARNING_RENDERING_IN_PROGRESS, PritezaMessageBoxTypes.MessageEx, true, null) == DialogResult.Cancel;
                 if (e.Cancel)
                 {
                     return;

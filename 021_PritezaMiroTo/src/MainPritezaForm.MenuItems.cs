@@ -442,7 +442,7 @@ namespace Priteza.MiroTo
 
             m_eventBasketList.MenuItems.Add(mainBasketMenuItem);
 
-            MenuItem qrBasketMenuItem = new AdvancedMenuItem(s.QR_BASKET);
+            MenuItem qrBasketMenuItem = new AdvancedMenuItem(ControlsStrings.QR_BASKET);
             qrBasketMenuItem.Click += OnBasketMenuItemClick;
 
             qrBasketMenuItem.Tag = SelectionBasketManager.Instance.QrBasket;
@@ -522,7 +522,7 @@ namespace Priteza.MiroTo
             if (OnlineServices.Priteza360Helper.PriteZa360AccountIsLoggedIn())
             {
                 m_menuItemSingOutPortalUser.Visible = true;
-                m_menuItemSingOutPortalUser.Text = s.SIGN_OUT + " (" + Get.PritezaSettings.GetLicensePriteza360AccountName() + ")";
+                m_menuItemSingOutPortalUser.Text = ControlsStrings.SIGN_OUT + " (" + Get.PritezaSettings.GetLicensePriteza360AccountName() + ")";
             }
             else
             {
@@ -613,7 +613,7 @@ namespace Priteza.MiroTo
             // The label can still read untitled while the main document already has a real file
             // name. In that case the project name is recomputed, and that recomputation calls back
             // here.
-            if (m_labelProjectName.Text == s.UNTITLED &&
+            if (m_labelProjectName.Text == ControlsStrings.UNTITLED &&
                 Get.DocumentManager.MainDocument.FileName != "Untitled")
             {
                 UpdateProjectNameLabel();
@@ -705,7 +705,7 @@ namespace Priteza.MiroTo
 
             if (text == "Untitled")
             {
-                m_labelProjectName.Text = s.UNTITLED;
+                m_labelProjectName.Text = ControlsStrings.UNTITLED;
                 UpdateProjectLabel();
                 return;
             }
@@ -974,7 +974,7 @@ namespace Priteza.MiroTo
             using (OpenFileDialog openFileDialog = new OpenFileDialog())
             {
                 openFileDialog.DefaultExt = ".vwp";
-                openFileDialog.Filter = s.WEB_PLANNER_PROJECT + "|*.vwp";
+                openFileDialog.Filter = ControlsStrings.WEB_PLANNER_PROJECT + "|*.vwp";
 
                 if (openFileDialog.ShowDialog(this) == DialogResult.OK)
                 {
@@ -1069,11 +1069,11 @@ namespace Priteza.MiroTo
                 m_nrOfMessagesControl.Visible = true;
                 if (aNrOfUnreadMsgs == 1)
                 {
-                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGE;
+                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + ControlsStrings.UNREAD_MESSAGE;
                 }
                 else
                 {
-                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + s.UNREAD_MESSAGES;
+                    m_buttonMessage.Description = aNrOfUnreadMsgs + " " + ControlsStrings.UNREAD_MESSAGES;
                 }
 
                 // A new arrival always restarts the blinking from zero. With no new arrivals,

@@ -279,7 +279,7 @@ namespace Priteza.MiroTo
             }
             else
             {
-                PritezaMessageBox.Show(s.CANNOT_EXECUTE_UNDO_COMMAND);
+                PritezaMessageBox.Show(ControlsStrings.CANNOT_EXECUTE_UNDO_COMMAND);
             }
         }
 
@@ -304,7 +304,7 @@ namespace Priteza.MiroTo
             }
             else
             {
-                PritezaMessageBox.Show(s.CANNOT_EXECUTE_REDO_COMMAND);
+                PritezaMessageBox.Show(ControlsStrings.CANNOT_EXECUTE_REDO_COMMAND);
             }
         }
 
@@ -566,7 +566,7 @@ namespace Priteza.MiroTo
 				ya.Visible = false;
 
 				abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-				abq.Description = s.MAXIMIZE;
+				abq.Description = ControlsStrings.MAXIMIZE;
 
 				//Do not remove this line of code. Issue SXD-2843.
 				this.MinimumSize = new Size(1024, 768);
@@ -595,7 +595,7 @@ namespace Priteza.MiroTo
 				ya.Visible = true;
 
                 abq.Icon = Get.SkinManager.GetIconById("Main\\minimizeWindow.ico", 16);
-				abq.Description = s.RESTORE_DOWN;
+				abq.Description = ControlsStrings.RESTORE_DOWN;
 				EnterFullScreen();
 			}
 		}
@@ -605,7 +605,7 @@ namespace Priteza.MiroTo
 			ya.Visible = false;
 
 			abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
-			abq.Description = s.MAXIMIZE;
+			abq.Description = ControlsStrings.MAXIMIZE;
 
 			FormBorderStyle = FormBorderStyle.Sizable;
 

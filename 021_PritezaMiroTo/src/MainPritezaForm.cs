@@ -404,7 +404,7 @@ namespace Priteza.MiroTo
 			// NsWelcomeScreen_OnContentRenderedEvent, once the welcome screen has drawn, so the
 			// user never sees a half-built main window.
 			Opacity = 0.0;
-			Priteza.Framework.Get.UIManager.SetSplashScrText(s.MODULE_LOADING_STRING);
+			Priteza.Framework.Get.UIManager.SetSplashScrText(ControlsStrings.MODULE_LOADING_STRING);
 			InitializeFunctionPanels();
 			CreateWelcomeScreen();
             yg = new RecoverForm(this);

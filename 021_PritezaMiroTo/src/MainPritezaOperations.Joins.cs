@@ -66,7 +66,7 @@ namespace Priteza.MiroTo
                 return true;
             }
 
-            DialogResult result = PritezaMessageBox.Show(s.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx);
+            DialogResult result = PritezaMessageBox.Show(ControlsStrings.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx);
             if (result == DialogResult.Cancel)
             {
                 return false;

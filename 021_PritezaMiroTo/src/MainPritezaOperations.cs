@@ -100,7 +100,7 @@ namespace Priteza.MiroTo
                 return DialogResult.None;
             #endregion
 
-            DialogResult result = PritezaMessageBox.Show(a, s.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx, false, true);
+            DialogResult result = PritezaMessageBox.Show(a, ControlsStrings.DO_YOU_WANT_TO_SAVE_YOUR_CHANGES, PritezaMessageBoxTypes.QuestionEx, false, true);
 
             if (result == DialogResult.Yes || result == DialogResult.OK)
             {
@@ -115,7 +115,7 @@ namespace Priteza.MiroTo
         {
             if (Get.Document.FileName.Equals("Untitled", StringComparison.OrdinalIgnoreCase))
             {
-                DialogResult dialogResult = PritezaMessageBox.Show(s.YOU_NEED_TO_SAVE_YOUR_PROJECT_FIRST_SAVE_IT_NOW, PritezaMessageBoxTypes.YesNo, true);
+                DialogResult dialogResult = PritezaMessageBox.Show(ControlsStrings.YOU_NEED_TO_SAVE_YOUR_PROJECT_FIRST_SAVE_IT_NOW, PritezaMessageBoxTypes.YesNo, true);
 
                 if (dialogResult == DialogResult.Yes)
                 {
@@ -432,7 +432,7 @@ namespace Priteza.MiroTo
                 }
                 catch (ICSharpCode.SharpZipLib.Zip.ZipException)
                 {
-                    PritezaMessageBox.Show(s.ZIP_EXPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
+                    PritezaMessageBox.Show(ControlsStrings.ZIP_EXPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
                 }
             }
         }
@@ -559,19 +559,19 @@ namespace Priteza.MiroTo
 
             if (showProjectTemplateInfo)
             {
-                verbose += s.IMPORTING_PROJECT_TEMPLATE;
+                verbose += ControlsStrings.IMPORTING_PROJECT_TEMPLATE;
             }
-            verbose = verbose + s.UID + ": " + projectGuid + "\n";
-            verbose = verbose + s.PROJECTID + ": " + projectId + "\n";
-            verbose = verbose + s.CUSTOMER + ": " + customer + "\n";
-            verbose = verbose + s.ROOMTYPE+ ": " + roomType + "\n";
-            verbose = verbose + s.ROOMTYPE_REF + ": " + roomTypeRef + "\n";
-            verbose = verbose + s.ROOM_ID + ": " + roomID + "\n";
-            verbose = verbose + s.AUTHOR + ": " + author + "\n";
-            verbose = verbose + s.STYLE + ": " + projectStyle + "\n";
-            verbose = verbose + s.TILE_ARTICLES + ": " + tilesSelectedItems.Count() + "\n";
-            verbose = verbose + s.SANI_ARTICLES + ": " + sanitarySelectedItems.Count() + "\n";
-            verbose = verbose + s.MATERIAL_ARTICLES + ": " + materialSelectedItems.Count() + "\n";
+            verbose = verbose + ControlsStrings.UID + ": " + projectGuid + "\n";
+            verbose = verbose + ControlsStrings.PROJECTID + ": " + projectId + "\n";
+            verbose = verbose + ControlsStrings.CUSTOMER + ": " + customer + "\n";
+            verbose = verbose + ControlsStrings.ROOMTYPE+ ": " + roomType + "\n";
+            verbose = verbose + ControlsStrings.ROOMTYPE_REF + ": " + roomTypeRef + "\n";
+            verbose = verbose + ControlsStrings.ROOM_ID + ": " + roomID + "\n";
+            verbose = verbose + ControlsStrings.AUTHOR + ": " + author + "\n";
+            verbose = verbose + ControlsStrings.STYLE + ": " + projectStyle + "\n";
+            verbose = verbose + ControlsStrings.TILE_ARTICLES + ": " + tilesSelectedItems.Count() + "\n";
+            verbose = verbose + ControlsStrings.SANI_ARTICLES + ": " + sanitarySelectedItems.Count() + "\n";
+            verbose = verbose + ControlsStrings.MATERIAL_ARTICLES + ": " + materialSelectedItems.Count() + "\n";
 
             return verbose;
         }
@@ -673,7 +673,7 @@ namespace Priteza.MiroTo
                     var unpackedPathDir = Directory.GetDirectories(dest);
                     if (unpackedPathDir.Length != 1)
                     {
-                        PritezaMessageBox.Show(s.ARCHIVE_CONTAINS_INCORRECT_DATA, PritezaMessageBoxTypes.Error);
+                        PritezaMessageBox.Show(ControlsStrings.ARCHIVE_CONTAINS_INCORRECT_DATA, PritezaMessageBoxTypes.Error);
                         return null;
                     }
                     var projectPath = unpackedPathDir[0];
@@ -681,14 +681,14 @@ namespace Priteza.MiroTo
                     var projectFile = Directory.GetFiles(projectPath, "*.vpr");
                     if (projectFile.Length != 1 || projectName.ToLowerInvariant() != Path.GetFileNameWithoutExtension(projectFile[0]).ToLowerInvariant())
                     {
-                        PritezaMessageBox.Show(s.ARCHIVE_CONTAINS_INCORRECT_DATA, PritezaMessageBoxTypes.Error);
+                        PritezaMessageBox.Show(ControlsStrings.ARCHIVE_CONTAINS_INCORRECT_DATA, PritezaMessageBoxTypes.Error);
                         return null;
                     }
                     //check if project folder exist
                     var resultPath = Path.Combine(path, projectName);
                     if (Directory.Exists(resultPath))
                     {
-                        string msg = projectFile.Length != 0 ? s.PROJECT_ALREADY_EXISTS : s.FOLDER_ALREADY_EXISTS;
+                        string msg = projectFile.Length != 0 ? ControlsStrings.PROJECT_ALREADY_EXISTS : ControlsStrings.FOLDER_ALREADY_EXISTS;
                         if (PritezaMessageBox.Show(string.Format(msg, "\"" + projectName + "\""), PritezaMessageBoxTypes.YesNo) ==
                             DialogResult.Yes)
                         {
@@ -711,12 +711,12 @@ namespace Priteza.MiroTo
                 }
                 catch (ICSharpCode.SharpZipLib.Zip.ZipException)
                 {
-                    PritezaMessageBox.Show(s.ZIP_IMPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
+                    PritezaMessageBox.Show(ControlsStrings.ZIP_IMPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
                     return null;
                 }
                 catch (Exception exc)
                 {
-                    PritezaMessageBox.Show(s.IMPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
+                    PritezaMessageBox.Show(ControlsStrings.IMPORT_FAILED_MESSAGE, PritezaMessageBoxTypes.Error);
                     ErrorManager.Report("MainPriteZaOperations::ExtractProject()", "Some error occured while import projects", exc, "", true);
                     return null;
                 }
@@ -1278,7 +1278,7 @@ namespace Priteza.MiroTo
             string currentSnapshotName = Get.Document.CurrentProjectVariationInfo.Name;
             if (string.IsNullOrEmpty(currentSnapshotName) && sourceDoc.CurrentProjectVariationInfo.IsDefault)
             {
-                currentSnapshotName = $"{s.VARIATION} 1";
+                currentSnapshotName = $"{ControlsStrings.VARIATION} 1";
             }
 
             #region Check
@@ -1713,14 +1713,14 @@ namespace Priteza.MiroTo
 
             if (uploadSuccesfull == false)
             {
-                string message = s.CANNOT_UPLOAD_PROJECT_ITEMS_TO_SERVER;
+                string message = ControlsStrings.CANNOT_UPLOAD_PROJECT_ITEMS_TO_SERVER;
                 message += "\n" + errorMessage;
                 PritezaMessageBox.Show(form, message, PritezaMessageBoxTypes.Error);
                 return;
             }
             else
             {
-                PritezaMessageBox.Show(form, s.UPLOAD_PROJECT_ITEMS_SUCCESSFUL, PritezaMessageBoxTypes.Confirmation);
+                PritezaMessageBox.Show(form, ControlsStrings.UPLOAD_PROJECT_ITEMS_SUCCESSFUL, PritezaMessageBoxTypes.Confirmation);
             }
         }
 
@@ -1830,7 +1830,7 @@ namespace Priteza.MiroTo
 
             if (Get.Document == null || Get.CurRoom == null)
             {
-                PritezaMessageBox.Show(s.YOUR_PROJECT_IS_EMPTY, PritezaMessageBoxTypes.Warning, true);
+                PritezaMessageBox.Show(ControlsStrings.YOUR_PROJECT_IS_EMPTY, PritezaMessageBoxTypes.Warning, true);
                 return false;
             }
 
@@ -1841,7 +1841,7 @@ namespace Priteza.MiroTo
                 return true;
             }
 
-            if (PritezaMessageBox.Show(s.YOU_NEED_TO_SAVE_YOUR_PROJECT_FIRST_SAVE_IT_NOW, PritezaMessageBoxTypes.YesNo, true) == DialogResult.Yes)
+            if (PritezaMessageBox.Show(ControlsStrings.YOU_NEED_TO_SAVE_YOUR_PROJECT_FIRST_SAVE_IT_NOW, PritezaMessageBoxTypes.YesNo, true) == DialogResult.Yes)
             {
                 object result = Get.OperationManager.Execute("DialogResult MiroTo::SaveProjectAs(Form form)", form);
                 if (result is DialogResult && (DialogResult)result == DialogResult.OK)

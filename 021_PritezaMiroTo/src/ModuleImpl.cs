@@ -1,4 +1,3 @@
-using ControlsStrings = Priteza.MiroTo.s;
 
 [assembly: Priteza.Framework.Module.ModuleType(typeof(global::Priteza.MiroTo.ModuleImpl))]
 namespace Priteza.MiroTo

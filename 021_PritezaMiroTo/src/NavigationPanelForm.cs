@@ -805,9 +805,9 @@ namespace Priteza.MiroTo
 
         private void UpdateStrings()
         {
-            Text = s.NAVIGATION_PANEL;
-            dockToRightToolStripMenuItem.Text = s.DOCK_TO_RIGHT;
-            dockToLeftToolStripMenuItem.Text = s.DOCK_TO_LEFT;
+            Text = ControlsStrings.NAVIGATION_PANEL;
+            dockToRightToolStripMenuItem.Text = ControlsStrings.DOCK_TO_RIGHT;
+            dockToLeftToolStripMenuItem.Text = ControlsStrings.DOCK_TO_LEFT;
         }
 
         /// <summary>

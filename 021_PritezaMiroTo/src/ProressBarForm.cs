@@ -6,7 +6,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;
 
-using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo
 {
     /// <summary>

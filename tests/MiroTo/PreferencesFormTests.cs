@@ -229,7 +229,7 @@ namespace Program.Tests.MiroTo
                     };
                     form.Shown += (o, e) => timer.Start();
                     form.ShowDialog((IWin32Window)null);
-                    Assert.Equal(typeof(PreferencesForm).Assembly.GetType("Priteza.MiroTo.s").GetField("EMAIL_HAS_INVALID_FORMAT").GetValue(null), told);
+                    Assert.Equal(typeof(PreferencesForm).Assembly.GetType("Priteza.MiroTo.ControlsStrings").GetField("EMAIL_HAS_INVALID_FORMAT").GetValue(null), told);
                     Assert.True(open);
                     Assert.Equal(email, user.CurrentUserEmail);
                 }

@@ -92,7 +92,7 @@ namespace Program.Tests.MiroTo
                     Invoke(page, "OnClick_ButtonChangeConfigurationsPath", null, EventArgs.Empty);
                     Assert.Equal(folder, Field<TextBox>(page, "m_textBoxPathToConfigurations").Text);
                 }
-                Assert.Equal(typeof(PreferencesOutputControl).Assembly.GetType("Priteza.MiroTo.s").GetField("INVALID_PATH").GetValue(null), told);
+                Assert.Equal(typeof(PreferencesOutputControl).Assembly.GetType("Priteza.MiroTo.ControlsStrings").GetField("INVALID_PATH").GetValue(null), told);
             }
             finally
             {

@@ -136,7 +136,7 @@ namespace Program.Tests.MiroTo
                 form.ShowDialog((IWin32Window)null);
             }
 
-            Assert.Equal(typeof(SaveProjectForm).Assembly.GetType("Priteza.MiroTo.s").GetField("PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS").GetValue(null), asked);
+            Assert.Equal(typeof(SaveProjectForm).Assembly.GetType("Priteza.MiroTo.ControlsStrings").GetField("PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS").GetValue(null), asked);
             Assert.Equal("kept", File.ReadAllText(existing));
         }
     }

@@ -248,10 +248,10 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void SetTooltips()
         {
-            m_buttonAutoMode.Text = Priteza.MiroTo.s.AUTO;
-            m_buttonAutoMode.Description = Priteza.MiroTo.s.AUTOMATICALLY_CHANGE_BROWSER_MODE;
-            m_buttonShowBrowser.Description = Priteza.MiroTo.s.OPEN_IN_BROWSER;
-            m_buttonUndockBrowserForm.Description = Priteza.MiroTo.s.SHOW_IN_NEW_WINDOW;
+            m_buttonAutoMode.Text = Priteza.MiroTo.ControlsStrings.AUTO;
+            m_buttonAutoMode.Description = Priteza.MiroTo.ControlsStrings.AUTOMATICALLY_CHANGE_BROWSER_MODE;
+            m_buttonShowBrowser.Description = Priteza.MiroTo.ControlsStrings.OPEN_IN_BROWSER;
+            m_buttonUndockBrowserForm.Description = Priteza.MiroTo.ControlsStrings.SHOW_IN_NEW_WINDOW;
             
             IDMCombinationFilters.ClearFilters();
         }

@@ -93,7 +93,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
     private void ChangeLanguage()
     {
-      this.Text = s.DATABASE_BROWSER;
+      this.Text = ControlsStrings.DATABASE_BROWSER;
     }
 
     private void OnHide(object sender, CancelEventArgs e)

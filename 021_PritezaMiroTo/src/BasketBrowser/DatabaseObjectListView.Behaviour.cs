@@ -739,7 +739,7 @@ namespace Priteza.MiroTo.BasketBrowser
             menuItemAddToBasket.DropDownItems.Clear();
             // The project basket always comes first, followed by one entry per saved basket in
             // manager order.
-            var projectMenuItem = new Framework.UI.AdvancedToolStripMenuItem(s.PROJECT, menuItemAddToBasket.Image);
+            var projectMenuItem = new Framework.UI.AdvancedToolStripMenuItem(ControlsStrings.PROJECT, menuItemAddToBasket.Image);
             projectMenuItem.Name = "projectMenuItem";
             projectMenuItem.AccessibleDescription = typeof(DatabaseObjectListView).Name;
             // The tag holds the target basket items, which the click handler reads back.

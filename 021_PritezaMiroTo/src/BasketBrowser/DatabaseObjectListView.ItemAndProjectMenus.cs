@@ -664,7 +664,7 @@ namespace Priteza.MiroTo.BasketBrowser
             {
                 // Rethrown with the project-open message while keeping the file name, so callers
                 // see which project failed.
-                throw new FileNotFoundException(s.UNABLE_TO_OPEN_PROJECT_FILE, fileName);
+                throw new FileNotFoundException(ControlsStrings.UNABLE_TO_OPEN_PROJECT_FILE, fileName);
             }
         }
 
@@ -771,7 +771,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (DocumentReadOnlyManager.CheckDirectoryIsReadOnly(Path.GetDirectoryName(pathToProject)))
                 {
                     // cannot do anything, project is residing in a readonly directory
-                    PritezaMessageBox.Show(s.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Warning, false, null);
+                    PritezaMessageBox.Show(ControlsStrings.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Warning, false, null);
                     return;
                 }
 
@@ -813,7 +813,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 if (DocumentReadOnlyManager.CheckProjectIsReadOnly(projRec.ProjectFileName, false))
                 {
                     // project is read only, cannot delete it
-                    PritezaMessageBox.Show(String.Format(s.THE_PROJECT_IS_READ_ONLY_YOU_CANNOT_DELETE_IT, projRec.Name), PritezaMessageBoxTypes.Warning, false, null);
+                    PritezaMessageBox.Show(String.Format(ControlsStrings.THE_PROJECT_IS_READ_ONLY_YOU_CANNOT_DELETE_IT, projRec.Name), PritezaMessageBoxTypes.Warning, false, null);
                     return;
                 }
                 // Both sides go through Path.GetFullPath so that relative or differently written
@@ -821,11 +821,11 @@ namespace Priteza.MiroTo.BasketBrowser
                 // this check.
                 if (!string.IsNullOrEmpty(currentDocumentFolder) && Path.GetFullPath(projRec.ProjectFolder) == Path.GetFullPath(currentDocumentFolder))
                 {
-                    PritezaMessageBox.Show(s.OPENED_PROJECT_CANNOT_BE_DELETED, PritezaMessageBoxTypes.Warning, false, null);
+                    PritezaMessageBox.Show(ControlsStrings.OPENED_PROJECT_CANNOT_BE_DELETED, PritezaMessageBoxTypes.Warning, false, null);
                     return;
                 }
 
-                if (PritezaMessageBox.Show(s.SELECTED_PROJECT_WILL_BE_DELETED, PritezaMessageBoxTypes.YesNoCancel, false, null) == DialogResult.Yes)
+                if (PritezaMessageBox.Show(ControlsStrings.SELECTED_PROJECT_WILL_BE_DELETED, PritezaMessageBoxTypes.YesNoCancel, false, null) == DialogResult.Yes)
                 {
                     // Removal from the recent list and the cache happens only after the user
                     // answers Yes; any other answer leaves everything untouched, but the brand is

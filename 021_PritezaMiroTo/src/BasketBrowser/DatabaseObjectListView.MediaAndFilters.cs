@@ -207,7 +207,7 @@ namespace Priteza.MiroTo.BasketBrowser
                 { Name = "openFolderMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
             icon = Get.SkinManager.GetIconById(@"Menu\delete_small.ico", 32);
-            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(s.DELETE_MEDIA, icon?.ToBitmap(), onDeleteMedia)
+            m_projectMediaMenuItems.Add(new AdvancedToolStripMenuItem(ControlsStrings.DELETE_MEDIA, icon?.ToBitmap(), onDeleteMedia)
                 { Name = "deleteMediaMenuItem", AccessibleDescription = nameof(DatabaseObjectListView) });
 
             foreach (ToolStripItem menuItem in m_projectMediaMenuItems)
@@ -231,7 +231,7 @@ namespace Priteza.MiroTo.BasketBrowser
             }
 
             var sourceFileNames = SelectedItems.Select(x => x.ThumbnailFileName).ToList();
-            ProjectMediaOperations.SaveMediaAs(s.PICTURES, sourceFileNames);
+            ProjectMediaOperations.SaveMediaAs(ControlsStrings.PICTURES, sourceFileNames);
         }
 
         private void onPrintMedia(object sender, EventArgs e)
@@ -726,7 +726,7 @@ namespace Priteza.MiroTo.BasketBrowser
             // now available: hiding a visible panel offers "show filters".
             bool isFilterPanelSet = panelFilters.Visible;
 
-            buttonFilters.Description = isFilterPanelSet ? s.SHOW_FILTERS : s.HIDE_FILTERS;
+            buttonFilters.Description = isFilterPanelSet ? ControlsStrings.SHOW_FILTERS : ControlsStrings.HIDE_FILTERS;
             buttonFilters.Checked = !isFilterPanelSet;
 
             panelFilters.Visible = !isFilterPanelSet;

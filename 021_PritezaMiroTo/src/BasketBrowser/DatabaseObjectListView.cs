@@ -479,7 +479,7 @@ namespace Priteza.MiroTo.BasketBrowser
 
         private void InitializeLocalization()
         {
-            buttonFilters.Description = ModuleProperties.Instance.ShowSideBrowserFiltersPanel ? s.HIDE_FILTERS : s.SHOW_FILTERS;
+            buttonFilters.Description = ModuleProperties.Instance.ShowSideBrowserFiltersPanel ? ControlsStrings.HIDE_FILTERS : ControlsStrings.SHOW_FILTERS;
             menuItemProportionalThumbs.Text = Priteza.Framework.FrameworkStrings.PROPORTIONAL_THUMBS;
             menuItemShowInfoSymbols.Text = Priteza.Framework.FrameworkStrings.SHOW_INFO_SYMBOLS;
             menuItemAddToBasket.Text = Priteza.Framework.FrameworkStrings.ADD_TO_BASKET;

@@ -6,7 +6,7 @@ using Priteza.Framework;
 using Priteza.Framework.Diagnostics;
 using static Priteza.Framework.Get;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.BasketBrowser
 {
     /// <summary>

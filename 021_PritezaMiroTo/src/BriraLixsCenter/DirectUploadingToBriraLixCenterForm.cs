@@ -132,7 +132,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
         {
             if (CurRoom == null)
             {
-                PritezaMessageBox.Show(s.YOUR_PROJECT_IS_EMPTY, PritezaMessageBoxTypes.Info);
+                PritezaMessageBox.Show(ControlsStrings.YOUR_PROJECT_IS_EMPTY, PritezaMessageBoxTypes.Info);
                 return;
             }
             if (Get.Document.FileName.Equals("Untitled", StringComparison.OrdinalIgnoreCase))

@@ -423,7 +423,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
             // failing customer keeps the dialog open after the error message.
             if (!CustomerHalper.ValidateOldCustomerForAuftrag(SelestedCustomer))
             {
-                PritezaMessageBox.Show(s.CHANGE_OF_EXISTING_CUSTOMER_NOT_ALLOWED, PritezaMessageBoxTypes.Error, true);
+                PritezaMessageBox.Show(ControlsStrings.CHANGE_OF_EXISTING_CUSTOMER_NOT_ALLOWED, PritezaMessageBoxTypes.Error, true);
                 DialogResult = DialogResult.None;
                 return;
             }

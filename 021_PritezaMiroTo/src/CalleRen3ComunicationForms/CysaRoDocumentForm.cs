@@ -131,7 +131,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       var documentStatus = Get.Document?.ProjectInfo?.CustomerAdditionalInfo?.DocumentStatus;
       if (documentStatus == "F")
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.DOCUMENT_IS_FINALIZED, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DOCUMENT_IS_FINALIZED, PritezaMessageBoxTypes.MessageBoxWarning, true);
         return;
       }
 
@@ -150,12 +150,12 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       var docId = Get.Document?.ProjectInfo?.CustomerAdditionalInfo?.DocumentId;
       if (docId == null)
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.CAN_NOT_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.CAN_NOT_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
         return;
       }
 
       var result =
-        PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxQuestion,
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DO_YOU_WANT_TO_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxQuestion,
           true);
       if (result != DialogResult.Yes)
       {
@@ -168,7 +168,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
 
       if (!SaveB3("F"))
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.CAN_NOT_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.CAN_NOT_FINALIZE_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
       }
 
       Close();
@@ -190,7 +190,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       // saved.
       if (!DalvazaB3DocumentManager.Instance.IsNewCustomer())
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.PLEASE_SELECT_A_NEW_CUSTOMER_FIRST, PritezaMessageBoxTypes.MessageBoxWarning,
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.PLEASE_SELECT_A_NEW_CUSTOMER_FIRST, PritezaMessageBoxTypes.MessageBoxWarning,
           true);
 
         return;
@@ -198,7 +198,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
 
       if (showMessageIfFail)
       {
-        var result = PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_FINALIZE_DOCUMENT,
+        var result = PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DO_YOU_WANT_TO_FINALIZE_DOCUMENT,
           PritezaMessageBoxTypes.MessageBoxQuestion, true);
         if (result != DialogResult.Yes)
         {
@@ -210,7 +210,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       DalvazaB3DocumentManager.Instance.AddDocumentToProcessUnit(status, null);
       if (!SaveB3(status))
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.CAN_NOT_CREATE_NEW_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.CAN_NOT_CREATE_NEW_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
       }
     }
 
@@ -219,7 +219,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       var documentStatus = Get.Document?.ProjectInfo?.CustomerAdditionalInfo?.DocumentStatus;
       if (documentStatus == "F")
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.DOCUMENT_IS_FINALIZED, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DOCUMENT_IS_FINALIZED, PritezaMessageBoxTypes.MessageBoxWarning, true);
         return;
       }
 
@@ -250,7 +250,7 @@ namespace Priteza.MiroTo.CalleRen3ComunicationForms
       DalvazaB3DocumentManager.Instance.AddDocumentToProcessUnit("A", docId);
       if (!SaveB3("A"))
       {
-        PritezaMessageBox.Show(Priteza.MiroTo.s.CAN_NOT_EDIT_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
+        PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.CAN_NOT_EDIT_DOCUMENT, PritezaMessageBoxTypes.MessageBoxWarning, true);
       }
     }
 

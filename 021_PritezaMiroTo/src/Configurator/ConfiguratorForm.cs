@@ -479,15 +479,15 @@ namespace Priteza.MiroTo.Configurator
         {
             // Mode 0 is AllInOne. The menu text names the mode to switch to, not the current one.
             if ((int)ModuleProperties.Instance.SelectedConfiguratorWorckMode == 0)
-                m_menuItemChangeMode.Text = s.STEP_BY_STEP;
+                m_menuItemChangeMode.Text = ControlsStrings.STEP_BY_STEP;
             else
-                m_menuItemChangeMode.Text = s.ALL_IN_ONE;
+                m_menuItemChangeMode.Text = ControlsStrings.ALL_IN_ONE;
 
-            m_menuItemSaveStyle.Text = s.SAVE_STYLE;
-            m_menuItemSettings.Text = s.SETTINGS;
-            m_menuItemImport.Text = s.IMPORT_FROM_FILE;
-            m_menuItemExport.Text = s.EXPORT_TO_FILE;
-            m_autoApply.Text = s.APPLY_CHANGES_AUTOMATICALLY;
+            m_menuItemSaveStyle.Text = ControlsStrings.SAVE_STYLE;
+            m_menuItemSettings.Text = ControlsStrings.SETTINGS;
+            m_menuItemImport.Text = ControlsStrings.IMPORT_FROM_FILE;
+            m_menuItemExport.Text = ControlsStrings.EXPORT_TO_FILE;
+            m_autoApply.Text = ControlsStrings.APPLY_CHANGES_AUTOMATICALLY;
             _topViewCtrl.InitStringResources();
 
             ConfiguratorColumnManager.InitStringResources();
@@ -1334,7 +1334,7 @@ namespace Priteza.MiroTo.Configurator
             if (!m_needUpdate)
                 return;
 
-            m_loadingControl.UpdateMessage(s.LOADING);
+            m_loadingControl.UpdateMessage(ControlsStrings.LOADING);
             if (!m_loadingControl.IsVisible)
                 m_loadingControl.Show(this, DpiCompensateHelper.CompensateDpi(50), DpiCompensateHelper.CompensateDpi(30));
 

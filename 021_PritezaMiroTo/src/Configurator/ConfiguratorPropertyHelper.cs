@@ -3,7 +3,7 @@ using System.Linq;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.Configurator
 {
     /// <summary>

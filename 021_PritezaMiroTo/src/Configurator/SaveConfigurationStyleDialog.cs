@@ -3,7 +3,7 @@ using Priteza.Framework;
 using Priteza.Framework.UI;
 using System.Windows.Forms;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.Configurator
 {
     /// <summary>

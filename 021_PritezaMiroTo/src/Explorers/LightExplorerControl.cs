@@ -39,7 +39,7 @@ namespace Priteza.MiroTo.Explorers
             typeObject.Tag = EdgeSortingTypes.type;
             items.Add(typeObject);
 
-            var newObject = new TranslatedStringObject(() => { return s.NEWLY_ADDED; });
+            var newObject = new TranslatedStringObject(() => { return ControlsStrings.NEWLY_ADDED; });
             newObject.Tag = EdgeSortingTypes.timeAdd;
             items.Add(newObject);
 

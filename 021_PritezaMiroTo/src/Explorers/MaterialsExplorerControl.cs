@@ -41,7 +41,7 @@ namespace Priteza.MiroTo.Explorers
       // The list order must match the selIndex mapping below: name is index 0, newly added is
       // index 1.
       materialSortOptions.Add( new TranslatedStringObject( () => FrameworkStrings.NAME ) { Tag = MaterialSortingTypes.BY_MATERIAL_NAME } );
-      materialSortOptions.Add( new TranslatedStringObject( () => s.NEWLY_ADDED ) { Tag = MaterialSortingTypes.NEWLY_ADDED } );
+      materialSortOptions.Add( new TranslatedStringObject( () => ControlsStrings.NEWLY_ADDED ) { Tag = MaterialSortingTypes.NEWLY_ADDED } );
 
       // Any other default sorting type leaves selIndex at -1, and SetSortOptions gets no
       // preselected option.

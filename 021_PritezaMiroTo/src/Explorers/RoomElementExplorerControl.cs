@@ -45,7 +45,7 @@ namespace Priteza.MiroTo.Explorers
             items.Add(new TranslatedStringObject(() => { return FrameworkStrings.TYPE; }) { Tag = RoomElementSortingTypes.type });
             items.Add(new TranslatedStringObject(() => { return FrameworkStrings.NAME; }) { Tag = RoomElementSortingTypes.name });
             items.Add(new TranslatedStringObject(() => { return FrameworkStrings.SIZE; }) { Tag = RoomElementSortingTypes.size });
-            items.Add(new TranslatedStringObject(() => { return s.NEWLY_ADDED; }) { Tag = RoomElementSortingTypes.timeAdd });
+            items.Add(new TranslatedStringObject(() => { return ControlsStrings.NEWLY_ADDED; }) { Tag = RoomElementSortingTypes.timeAdd });
             items.Add(new TranslatedStringObject(() => { return FrameworkStrings.POLYGONS; }) { Tag = RoomElementSortingTypes.polygons });
 
             // The index is the position of the matching entry in the list built above, so adding,

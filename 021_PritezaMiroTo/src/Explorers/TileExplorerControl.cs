@@ -40,16 +40,16 @@ namespace Priteza.MiroTo.Explorers
             // reordering an entry means updating every selectedIndex that follows it.
             List<object> value = new List<object>();
             value.Add(new TranslatedStringObject(() => FrameworkStrings.ORDER_NUMBER) { Tag = TileSortingTypes.OrderNumber });
-            value.Add(new TranslatedStringObject(() => s.TILE_FILTER_DESTINATION) { Tag = TileSortingTypes.Destination });
+            value.Add(new TranslatedStringObject(() => ControlsStrings.TILE_FILTER_DESTINATION) { Tag = TileSortingTypes.Destination });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.TYPE) { Tag = TileSortingTypes.Type });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.WIDTH) { Tag = TileSortingTypes.Width });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.HEIGHT) { Tag = TileSortingTypes.Height });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.THICKNESS) { Tag = TileSortingTypes.Thickness });
-            value.Add(new TranslatedStringObject(() => s.TILE_FILTER_FORMAT) { Tag = TileSortingTypes.Shape });
+            value.Add(new TranslatedStringObject(() => ControlsStrings.TILE_FILTER_FORMAT) { Tag = TileSortingTypes.Shape });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.COLOR) { Tag = TileSortingTypes.Color });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.MATERIAL) { Tag = TileSortingTypes.Material });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.PRICE) { Tag = TileSortingTypes.Price });
-            value.Add(new TranslatedStringObject(() => s.TILE_FILTER_USAGE_AREA) { Tag = TileSortingTypes.UsageArea });
+            value.Add(new TranslatedStringObject(() => ControlsStrings.TILE_FILTER_USAGE_AREA) { Tag = TileSortingTypes.UsageArea });
             value.Add(new TranslatedStringObject(() => FrameworkStrings.DESCRIPTION) { Tag = TileSortingTypes.Description });
             // Stays -1 when the saved default matches no case, so InitSortModes receives no valid
             // preselection.

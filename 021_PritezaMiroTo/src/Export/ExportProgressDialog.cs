@@ -8,7 +8,7 @@ using Priteza.Framework.Document;
 using static Priteza.Framework.Get;
 using Priteza.Framework.UI;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.Export
 {
     /// <summary>

@@ -184,7 +184,7 @@ namespace Priteza.MiroTo.MaterialBrowser
             // Replaces the fixed English captions set in InternalInit with localized strings.
             m_labelName.Text = FrameworkStrings.NAME;
             m_labelDescription.Text = FrameworkStrings.DESCRIPTION;
-            this.Text = s.ADD_SERIES;
+            this.Text = ControlsStrings.ADD_SERIES;
         }
         #region Event handlers
 

@@ -531,7 +531,7 @@ namespace Priteza.MiroTo.MaterialBrowser
         /// </summary>
         public static bool CreateNewMaterialObject(bool oneFile, MaterialSeries series, string textureFileName, string bumpFileName = "", string reflFileName = "")
         {
-            string name = string.IsNullOrEmpty(textureFileName) ? s.NEW_MATERIAL : Path.GetFileNameWithoutExtension(textureFileName);
+            string name = string.IsNullOrEmpty(textureFileName) ? ControlsStrings.NEW_MATERIAL : Path.GetFileNameWithoutExtension(textureFileName);
             Material material = new Material();
             material.Name = name;
             if (File.Exists(textureFileName)) { material.DiffuseMap = new UserImageTextureSource(textureFileName); }

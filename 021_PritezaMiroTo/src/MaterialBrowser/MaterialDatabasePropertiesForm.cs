@@ -86,8 +86,8 @@ namespace Priteza.MiroTo.MaterialBrowser
             m_labelCountryName.Text = database.Country;
             // ToShortDateString follows the current culture, so the same date reads differently
             // per locale, and the time of day is dropped.
-            m_labelUpdated.Text = s.UPDATED + ": " + database.Updated.ToShortDateString();
-            m_labelDBVersion.Text = s.VERSION + ": " + database.StructureVersion;
+            m_labelUpdated.Text = ControlsStrings.UPDATED + ": " + database.Updated.ToShortDateString();
+            m_labelDBVersion.Text = ControlsStrings.VERSION + ": " + database.StructureVersion;
 
             try
             {

@@ -22,7 +22,6 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Util.FileUtils;
 using Priteza.MiroTo.BasketBrowser;
 
-using ControlsStrings = Priteza.MiroTo.s;
 using AdvancedMenu = Priteza.Framework.Skin.Controls.AdvancedMenu;
 namespace Priteza.MiroTo.MaterialBrowser
 {

@@ -87,7 +87,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 			// The item order must match the indices used below and in
 			// OnSortByComboBox_SelectedIndexChanged: 0 is NewlyAdded and 1 is Name.
-			m_sourtByComboBox.Items.Add(s.NEWLY_ADDED);
+			m_sourtByComboBox.Items.Add(ControlsStrings.NEWLY_ADDED);
 			m_sourtByComboBox.Items.Add(FrameworkStrings.NAME);
 			if (ModuleProperties.Instance.MaterialBrowserSortMode == MaterialBrowserSortModes.NewlyAdded)
 			{
@@ -106,7 +106,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 		public void SetViewMode(string viewMode)
 		{
-			if (viewMode == s.DETAILS)
+			if (viewMode == ControlsStrings.DETAILS)
 			{
 				m_listViewObjects.ViewMode = ImageListViewMode.Details;
 
@@ -124,7 +124,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 				CreateMaterialDetailsGridColumns();
 			}
 
-			if (viewMode == s.BOTH)
+			if (viewMode == ControlsStrings.BOTH)
 			{
 				m_listViewObjects.ViewMode = ImageListViewMode.Both;
 
@@ -139,7 +139,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 				CreateMaterialDetailsGridColumns();
 			}
-			else if (viewMode == s.THUMBNAILS)
+			else if (viewMode == ControlsStrings.THUMBNAILS)
 			{
 				// Thumbnails mode clears all items and images before switching.
 				m_listViewObjects.LargeImgList.Images.Clear();
@@ -211,7 +211,7 @@ namespace Priteza.MiroTo.MaterialBrowser
 
 				var assignModeColumn = new DataGridViewColumn
 				{
-					HeaderText = s.ASSIGN_MODE,
+					HeaderText = ControlsStrings.ASSIGN_MODE,
 					Name = "Assign mode",
 					Tag = "Assign mode"
 				};
@@ -539,15 +539,15 @@ namespace Priteza.MiroTo.MaterialBrowser
 				string AssignModeStr = databaseObject.AssignMode.ToString();
 				if (databaseObject.AssignMode == MaterialObject.AssignModes.ResetAllParameters)
 				{
-					AssignModeStr = s.RESET_ALL_PARAMETERS;
+					AssignModeStr = ControlsStrings.RESET_ALL_PARAMETERS;
 				}
 				else if (databaseObject.AssignMode == MaterialObject.AssignModes.ResetAllExceptMaps)
 				{
-					AssignModeStr = s.RESET_ALL_EXCEPT_MAPS;
+					AssignModeStr = ControlsStrings.RESET_ALL_EXCEPT_MAPS;
 				}
 				else if (databaseObject.AssignMode == MaterialObject.AssignModes.NoReset)
 				{
-					AssignModeStr = s.NO_RESET;
+					AssignModeStr = ControlsStrings.NO_RESET;
 				}
 				item.SubItems.Add(AssignModeStr);
 				item.SubItems.Add(databaseObject.Material.Transparency.ToString());

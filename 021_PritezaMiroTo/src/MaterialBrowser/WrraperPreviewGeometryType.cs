@@ -30,17 +30,17 @@ namespace Priteza.MiroTo.MaterialBrowser
         {
             if (AssignMode == AssignModes.ResetAllParameters)
             {
-                return s.RESET_ALL_PARAMETERS;
+                return ControlsStrings.RESET_ALL_PARAMETERS;
             }
 
             if (AssignMode == AssignModes.ResetAllExceptMaps)
             {
-                return s.RESET_ALL_EXCEPT_MAPS;
+                return ControlsStrings.RESET_ALL_EXCEPT_MAPS;
             }
 
             if (AssignMode == AssignModes.NoReset)
             {
-                return s.NO_RESET;
+                return ControlsStrings.NO_RESET;
             }
 
             return AssignMode.ToString();

@@ -110,8 +110,8 @@ namespace Priteza.MiroTo.MediaViewer
         //Adds texts or tooltips to the buttons
         private void SetTooltips()
         {
-            fullScreenLbl.Content = FullScreenMode ? s.EXIT_FULLSCREEN : s.FULLSCREEN;
-            openFolderLbl.Content = s.OPEN_FOLDER;
+            fullScreenLbl.Content = FullScreenMode ? ControlsStrings.EXIT_FULLSCREEN : ControlsStrings.FULLSCREEN;
+            openFolderLbl.Content = ControlsStrings.OPEN_FOLDER;
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
                 shareLabel.Content = FrameworkStrings.PUBLISH_TO_BRIVALIA_PRITEZA360;
@@ -122,16 +122,16 @@ namespace Priteza.MiroTo.MediaViewer
             }
             else
             {
-                shareLabel.Content = s.SHARE;
+                shareLabel.Content = ControlsStrings.SHARE;
             }
 
             zoomLbl.Content = FrameworkStrings.ZOOM;
             moreLbl.Content = FrameworkStrings.MORE;
-            saveAsMenuItem.Header = s.SAVE_AS;
-            publishToYouTubeMenuItem.Header = s.PUBLISH_TO_YOUTUBE;
-            sendByEmailMenuItem.Header = s.SEND_BY_EMAIL;
-            addWatermarkMenuItem.Header = s.ADD_WATERMARK;
-            printMenuItem.Header = s.PRINT_PICTURE;
+            saveAsMenuItem.Header = ControlsStrings.SAVE_AS;
+            publishToYouTubeMenuItem.Header = ControlsStrings.PUBLISH_TO_YOUTUBE;
+            sendByEmailMenuItem.Header = ControlsStrings.SEND_BY_EMAIL;
+            addWatermarkMenuItem.Header = ControlsStrings.ADD_WATERMARK;
+            printMenuItem.Header = ControlsStrings.PRINT_PICTURE;
 
             startAnimationMenuItem.Header = FrameworkStrings.PLAY_ANIMATION;
             stopAnimationMenuItem.Header = FrameworkStrings.STOP_ANIMATION;
@@ -1047,7 +1047,7 @@ namespace Priteza.MiroTo.MediaViewer
                 ManageAnimationOut(false, true);
 
                 fullScreenImg.Source = Get.SkinManager.GetIconById("MediaViewer\\FullScreenExit.ico", 24).ToImageSource();
-                fullScreenLbl.Content = s.EXIT_FULLSCREEN;
+                fullScreenLbl.Content = ControlsStrings.EXIT_FULLSCREEN;
             }
             else
             {
@@ -1080,7 +1080,7 @@ namespace Priteza.MiroTo.MediaViewer
 
                 ManageAnimationIn(true);
                 fullScreenImg.Source = Get.SkinManager.GetIconById("MediaViewer\\FullScreen2.ico", 24).ToImageSource();
-                fullScreenLbl.Content = s.FULLSCREEN;
+                fullScreenLbl.Content = ControlsStrings.FULLSCREEN;
             }
 
             // With a strip, the video is limited to the centre cell so the side arrows and the
@@ -1448,7 +1448,7 @@ namespace Priteza.MiroTo.MediaViewer
             FormatViewWindow();
             //get the fullscreen image to be the opposite of the window state
             fullScreenImg.Source = FullScreenMode ? Get.SkinManager.GetIconById("MediaViewer\\FullScreenExit.ico", 24).ToImageSource() : Get.SkinManager.GetIconById("MediaViewer\\FullScreen2.ico", 24).ToImageSource();
-            fullScreenLbl.Content = FullScreenMode ? s.EXIT_FULLSCREEN : s.FULLSCREEN;
+            fullScreenLbl.Content = FullScreenMode ? ControlsStrings.EXIT_FULLSCREEN : ControlsStrings.FULLSCREEN;
 
             UpdateMedia(current?.Value);
         }

@@ -64,7 +64,7 @@ namespace Priteza.MiroTo.NavigationViews
 
 			if (curViewMode == ViewModes.Outside_Span)
 			{
-				m_label.Text = s.PREVNEXT_DOORWIN;
+				m_label.Text = ControlsStrings.PREVNEXT_DOORWIN;
 			}
 			else if (curViewMode == ViewModes.Outside
 				|| curViewMode == ViewModes.Outside_Rotate)
@@ -78,21 +78,21 @@ namespace Priteza.MiroTo.NavigationViews
 					|| curWorkMode == WorkModes.ObjectInWin
 					|| curWorkMode == WorkModes.ObjectAdjust)
 				{
-					m_label.Text = s.PREVNEXT_MURAL_FACES;
+					m_label.Text = ControlsStrings.PREVNEXT_MURAL_FACES;
 				}
 				else
 				{
-					m_label.Text = s.PREVNEXT_MURAL;
+					m_label.Text = ControlsStrings.PREVNEXT_MURAL;
 				}
 			}
 			else if (curViewMode == ViewModes.Wallspaces ||
 				curViewMode == ViewModes.Wallspace_Rotate)
 			{
-				m_label.Text = s.PREVNEXT_WALL;
+				m_label.Text = ControlsStrings.PREVNEXT_WALL;
 			}
 			else if (curViewMode == ViewModes.RoofDormer)
 			{
-				m_label.Text = s.PREVNEXT_ROOFDORMER;
+				m_label.Text = ControlsStrings.PREVNEXT_ROOFDORMER;
 			}
 			else if (curViewMode == ViewModes.Top
 					|| curViewMode == ViewModes.Ceiling
@@ -105,24 +105,24 @@ namespace Priteza.MiroTo.NavigationViews
 					case WorkModes.Wall:
 					case WorkModes.WallSection:
 					case WorkModes.WallSectionDraftTools:
-						m_label.Text = s.PREVNEXT_WALL;
+						m_label.Text = ControlsStrings.PREVNEXT_WALL;
 						break;
 					case WorkModes.Mural:
-						m_label.Text = s.PREVNEXT_MURAL;
+						m_label.Text = ControlsStrings.PREVNEXT_MURAL;
 						break;
 					case WorkModes.Doorwin:
-						m_label.Text = s.PREVNEXT_DOORWIN;
+						m_label.Text = ControlsStrings.PREVNEXT_DOORWIN;
 						break;
 					case WorkModes.Roof:
-						m_label.Text = s.PREVNEXT_ROOF;
+						m_label.Text = ControlsStrings.PREVNEXT_ROOF;
 						break;
 					case WorkModes.RoofDormer:
-						m_label.Text = s.PREVNEXT_ROOFDORMER;
+						m_label.Text = ControlsStrings.PREVNEXT_ROOFDORMER;
 						break;
 					case WorkModes.Object:
 					case WorkModes.ObjectInWin:
 					case WorkModes.ObjectAdjust:
-						m_label.Text = s.PREVNEXT_OBJECT;
+						m_label.Text = ControlsStrings.PREVNEXT_OBJECT;
 						break;
 					case WorkModes.RoomSelection:
 
@@ -130,24 +130,24 @@ namespace Priteza.MiroTo.NavigationViews
 						{
 
 							case ViewModes.Top:
-								m_label.Text = s.PREVNEXT_FLOOR;
+								m_label.Text = ControlsStrings.PREVNEXT_FLOOR;
 								break;
 							case ViewModes.Wallspaces:
-								m_label.Text = s.PREVNEXT_WALL;
+								m_label.Text = ControlsStrings.PREVNEXT_WALL;
 								break;
 
 							case ViewModes.Outside_Rotate:
 							case ViewModes.Outside:
-								m_label.Text = s.PREVNEXT_MURAL;
+								m_label.Text = ControlsStrings.PREVNEXT_MURAL;
 								break;
 							case ViewModes.Outside_Span:
-								m_label.Text = s.PREVNEXT_DOORWIN;
+								m_label.Text = ControlsStrings.PREVNEXT_DOORWIN;
 								break;
 							case ViewModes.Ceiling:
-								m_label.Text = s.PREVNEXT_CEILING;
+								m_label.Text = ControlsStrings.PREVNEXT_CEILING;
 								break;
 							case ViewModes.RoofDormer:
-								m_label.Text = s.PREVNEXT_ROOFDORMER;
+								m_label.Text = ControlsStrings.PREVNEXT_ROOFDORMER;
 								break;
 						}
 						break;

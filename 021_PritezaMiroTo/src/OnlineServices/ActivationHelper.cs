@@ -35,7 +35,7 @@ namespace Priteza.MiroTo.OnlineServices
 				var delta = (DateTime.Now - start).Minutes;
 				if (delta >= TASK_TIMEOUT_IN_MINUTES)
 				{
-					result = "ERROR" + "*" + s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+					result = "ERROR" + "*" + ControlsStrings.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
 					break;
 				}
 			}
@@ -307,43 +307,43 @@ namespace Priteza.MiroTo.OnlineServices
 		{
 			if(error == ActivationErrorTypes.Customer_does_not_exist_in_dababase)
 			{
-				return s.CUSTOMER_ID_IS_NOT_REGISTERED_IN_OUR_DATABASE;
+				return ControlsStrings.CUSTOMER_ID_IS_NOT_REGISTERED_IN_OUR_DATABASE;
 			}
 			else if(error == ActivationErrorTypes.Customer_without_licenses)
 			{
-				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
+				return ControlsStrings.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
 			else if(error == ActivationErrorTypes.No_available_licenses)
 			{
-				return s.YOU_DONT_HAVE_AVAILABLE_LICENCES;
+				return ControlsStrings.YOU_DONT_HAVE_AVAILABLE_LICENCES;
 			}
 			else if(error == ActivationErrorTypes.Network_dongle_cannot_use_for_photo_tuning)
 			{
-				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_PHOTO_TUNING_ACTIVATION;
+				return ControlsStrings.NETWORK_DONGLE_CANNOT_BE_USED_FOR_PHOTO_TUNING_ACTIVATION;
 			}
 			else if (error == ActivationErrorTypes.Network_dongle_cannot_use_for_trial_version)
 			{
-				return s.NETWORK_DONGLE_CANNOT_BE_USED_FOR_TRIAL_VERSION;
+				return ControlsStrings.NETWORK_DONGLE_CANNOT_BE_USED_FOR_TRIAL_VERSION;
 			}
 			else if (error == ActivationErrorTypes.Amount_of_installations_is_zero)
 			{
-				return s.INSTALLATION_LIMIT_EXCEEDED;
+				return ControlsStrings.INSTALLATION_LIMIT_EXCEEDED;
 			}
 			else if (error == ActivationErrorTypes.Limit_max_installations)
 			{
-				return s.INSTALLATION_LIMIT_EXCEEDED;
+				return ControlsStrings.INSTALLATION_LIMIT_EXCEEDED;
 			}
 			else if(error == ActivationErrorTypes.Cannot_get_appropriate_license_Perhaps_email_is_wrong)
 			{
-				return s.CANNOT_GET_LICENSE_CHECK_EMAIL_IN_REGISTRATION_INFO;
+				return ControlsStrings.CANNOT_GET_LICENSE_CHECK_EMAIL_IN_REGISTRATION_INFO;
 			}
 			else if (error == ActivationErrorTypes.Support_date_expired)
 			{
-				return s.SUPPORT_TIME_HAS_EXPIRED;
+				return ControlsStrings.SUPPORT_TIME_HAS_EXPIRED;
 			}
 			else if (error == ActivationErrorTypes.Trial_expired)
 			{
-				return s.TRIAL_TIME_HAS_EXPIRED;
+				return ControlsStrings.TRIAL_TIME_HAS_EXPIRED;
 			}
 
 			return FrameworkStrings.UNKNOWN_ERROR;

@@ -70,7 +70,7 @@ namespace Priteza.MiroTo.OnlineServices
             // runs only for an empty name. A name of only spaces passes.
             if (!FieldsIsNullOrEmpty())
             {
-                PritezaMessageBox.Show(s.NAME_SHOULD_NOT_BE_EMPTY, PritezaMessageBoxTypes.Error);
+                PritezaMessageBox.Show(ControlsStrings.NAME_SHOULD_NOT_BE_EMPTY, PritezaMessageBoxTypes.Error);
                 return;
             }
 
@@ -93,7 +93,7 @@ namespace Priteza.MiroTo.OnlineServices
             }
             catch (Exception ex)
             {
-                string message = s.CANNOT_CREATE_USER_ALBUM + "\n\r";
+                string message = ControlsStrings.CANNOT_CREATE_USER_ALBUM + "\n\r";
                 message += Priteza360Helper.GetErrorMessage(ex);
 
                 PritezaMessageBox.Show(message, PritezaMessageBoxTypes.Error);

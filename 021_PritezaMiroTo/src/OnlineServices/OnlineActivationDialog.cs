@@ -14,7 +14,7 @@ using Priteza.Web.Services.Helper;
 using Priteza.Web.Services.Model.Activation;
 using EventArgs = System.EventArgs;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.OnlineServices
 {
     public class OnlineActivationDialog : Form

@@ -25,7 +25,7 @@ using Priteza.Datamodel.Details;
 using Priteza.Framework.Skin.Controls;
 using static Priteza.Framework.Get;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.OnlineServices
 {
 	public partial class OnlineFileUploadingDialog: Form

@@ -16,7 +16,7 @@ using System.Drawing;
 using System.Threading.Tasks;
 using System.Windows.Forms;
 
-using S = Priteza.MiroTo.s;
+using S = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.OnlineServices
 {
     public partial class OnlineFilesUploadingDialog : Form

@@ -123,11 +123,11 @@ namespace Priteza.MiroTo.OnlineServices
             }
             catch (ArgumentException)
             {
-                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
             catch (Exception ex)
             {
-                string exceptionMessage = s.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
+                string exceptionMessage = ControlsStrings.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
                 var results = PritezaMessageBox.Show(exceptionMessage, PritezaMessageBoxTypes.Error, false);
                 // Dropping the client makes the next attempt connect again.
                 this.m_Client = null;
@@ -143,7 +143,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             if (!ValidateFields())
             {
-                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
                 return;
             }
 
@@ -183,7 +183,7 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else
             {
-                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
         }
 
@@ -217,19 +217,19 @@ namespace Priteza.MiroTo.OnlineServices
             string userName = m_loginTextBox.Text;
             if (string.IsNullOrWhiteSpace(userName))
             {
-                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_IS_REQUIRED);
+                m_errorProvider.SetError(m_loginTextBox, ControlsStrings.USER_NAME_IS_REQUIRED);
             }
             else if (userName.Length < 5)
             {
-                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MUST_BE_AT_LEAST_5_CHARACTERS_LONG);
+                m_errorProvider.SetError(m_loginTextBox, ControlsStrings.USER_NAME_MUST_BE_AT_LEAST_5_CHARACTERS_LONG);
             }
             else if (userName.Length > 40)
             {
-                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MUST_BE_AT_MAXIMUM_40_CHARACTERS_LONG);
+                m_errorProvider.SetError(m_loginTextBox, ControlsStrings.USER_NAME_MUST_BE_AT_MAXIMUM_40_CHARACTERS_LONG);
             }
             else if (rex.IsMatch(userName))
             {
-                m_errorProvider.SetError(m_loginTextBox, s.USER_NAME_MAY_ONLY_CONTAIN_LATIN_LETTERS);
+                m_errorProvider.SetError(m_loginTextBox, ControlsStrings.USER_NAME_MAY_ONLY_CONTAIN_LATIN_LETTERS);
             }
             else
             {
@@ -256,7 +256,7 @@ namespace Priteza.MiroTo.OnlineServices
             string password = m_passwordTextBox.Text;
             if (string.IsNullOrEmpty(password))
             {
-                m_errorProvider.SetError(m_passwordTextBox, s.PASSWORD_IS_REQUIRED);
+                m_errorProvider.SetError(m_passwordTextBox, ControlsStrings.PASSWORD_IS_REQUIRED);
             }
             else
             {

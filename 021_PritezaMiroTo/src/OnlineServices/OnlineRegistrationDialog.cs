@@ -73,7 +73,7 @@ namespace Priteza.MiroTo.OnlineServices
         {
             // The leading space separates the link text from the checkbox caption, which OnLoad
             // places 4 pixels to the left of the checkbox's right edge.
-            m_linkLabelAgreement.Text = " " + s.PRITEZA360_TERMS_OF_SERVISE;
+            m_linkLabelAgreement.Text = " " + ControlsStrings.PRITEZA360_TERMS_OF_SERVISE;
         }
 
         private void SkinManager_SkinThemeChanged(object sender, EventArgs e)
@@ -97,16 +97,16 @@ namespace Priteza.MiroTo.OnlineServices
             m_textBoxUsernameTextChanged = false;
             m_textBoxEmailTextChanged = false;
 
-            m_textBoxUsername.Text = s.FIRST_LAST_NAME;
+            m_textBoxUsername.Text = ControlsStrings.FIRST_LAST_NAME;
             m_textBoxUsername.ForeColor = ColorSchema.FontSecondaryColor;
             m_textBoxUsername.BackColor = ColorSchema.PanelBackgroundColor;
-            m_textBoxEmail.Text = s.EMAIL;
+            m_textBoxEmail.Text = ControlsStrings.EMAIL;
             m_textBoxEmail.ForeColor = ColorSchema.FontSecondaryColor;
             m_textBoxEmail.BackColor = ColorSchema.PanelBackgroundColor;
             m_textBoxPassword.UseSystemPasswordChar = false;
             m_textBoxPassword.ForeColor = ColorSchema.FontSecondaryColor;
             m_textBoxPassword.BackColor = ColorSchema.PanelBackgroundColor;
-            m_textBoxPassword.Text = s.PASSWORD;
+            m_textBoxPassword.Text = ControlsStrings.PASSWORD;
             // The remembered placeholders are cleared here and filled again on the first Enter of
             // each box.
             this.m_textBoxUsernameDefaultText = "";
@@ -221,7 +221,7 @@ namespace Priteza.MiroTo.OnlineServices
 
                     if (IsUserNameEntered() == false)
                     {
-                        PritezaMessageBox.Show(s.USER_NAME_IS_REQUIRED, PritezaMessageBoxTypes.Warning);
+                        PritezaMessageBox.Show(ControlsStrings.USER_NAME_IS_REQUIRED, PritezaMessageBoxTypes.Warning);
                         m_textBoxUsername.SelectAll();
                         return;
                     }
@@ -230,14 +230,14 @@ namespace Priteza.MiroTo.OnlineServices
                     // text is expected to fail the format check.
                     if (!Priteza360Helper.IsValideEmailArgument(m_textBoxEmail.Text))
                     {
-                        PritezaMessageBox.Show(s.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
+                        PritezaMessageBox.Show(ControlsStrings.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
                         m_textBoxEmail.SelectAll();
                         return;
                     }
 
                     if (!IsPasswordEntered())
                     {
-                        PritezaMessageBox.Show(s.PASSWORD_IS_REQUIRED, PritezaMessageBoxTypes.Warning);
+                        PritezaMessageBox.Show(ControlsStrings.PASSWORD_IS_REQUIRED, PritezaMessageBoxTypes.Warning);
                         m_textBoxPassword.SelectAll();
                         return;
                     }
@@ -246,7 +246,7 @@ namespace Priteza.MiroTo.OnlineServices
                 catch (Exception ex)
                 {
                     ErrorManager.Report("OnlineRegistrationDialog::RegisterUser", ex);
-                    var messageBoxText = s.CANNOT_REGISTER_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
+                    var messageBoxText = ControlsStrings.CANNOT_REGISTER_USER + "\n\r" + Priteza360Helper.GetErrorMessage(ex, false, false);
                     PritezaMessageBox.Show(messageBoxText, PritezaMessageBoxTypes.Warning);
                 }
             }
@@ -261,12 +261,12 @@ namespace Priteza.MiroTo.OnlineServices
                 !String.IsNullOrEmpty(m_errorProvider.GetError(m_textBoxEmail)) ||
                 !String.IsNullOrEmpty(m_errorProvider.GetError(m_textBoxPassword)))
             {
-                PritezaMessageBox.Show(this, s.PLEASE_ENTER_VALIDE_DATA_TO_REGISTER, PritezaMessageBoxTypes.Confirmation);
+                PritezaMessageBox.Show(this, ControlsStrings.PLEASE_ENTER_VALIDE_DATA_TO_REGISTER, PritezaMessageBoxTypes.Confirmation);
                 return;
             }
             if (!m_checkBoxAcceptAgreement.Checked)
             {
-                PritezaMessageBox.Show(this, s.PLEASE_AGREE, PritezaMessageBoxTypes.Confirmation);
+                PritezaMessageBox.Show(this, ControlsStrings.PLEASE_AGREE, PritezaMessageBoxTypes.Confirmation);
                 return;
             }
 
@@ -282,7 +282,7 @@ namespace Priteza.MiroTo.OnlineServices
             // and reported by m_buttonRegister_Click.
             if (this.m_usersService.EmailOccupied(m_textBoxEmail.Text))
             {
-                PritezaMessageBox.Show(this, s.EMAIL_IS_ALREADY_IN_USE, PritezaMessageBoxTypes.Warning);
+                PritezaMessageBox.Show(this, ControlsStrings.EMAIL_IS_ALREADY_IN_USE, PritezaMessageBoxTypes.Warning);
                 return;
             }
 
@@ -321,7 +321,7 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 Priteza360Helper.UploadUserAvatar(UserProfilePhoto, m_textBoxEmail.Text, this.m_usersService);
             }
-            PritezaMessageBox.Show(s.YOUR_ACCOUNT_HAS_BEEN_REGISTERED_SUCCESSFULLY);
+            PritezaMessageBox.Show(ControlsStrings.YOUR_ACCOUNT_HAS_BEEN_REGISTERED_SUCCESSFULLY);
             // The publishing credentials are stored only after registration, and the upload if
             // any, completed without throwing. A failure earlier leaves the previous settings
             // untouched.
@@ -365,7 +365,7 @@ namespace Priteza.MiroTo.OnlineServices
             string txt = m_textBoxPassword.Text;
             // The password counts as missing when it is empty, whitespace or still the
             // placeholder. IsNullOrWhiteSpace also covers the null and empty cases.
-            if (String.IsNullOrEmpty(txt) || String.IsNullOrWhiteSpace(txt) || txt == s.PASSWORD)
+            if (String.IsNullOrEmpty(txt) || String.IsNullOrWhiteSpace(txt) || txt == ControlsStrings.PASSWORD)
                 return false;
             return true;
         }
@@ -374,7 +374,7 @@ namespace Priteza.MiroTo.OnlineServices
         {
             string txt = m_textBoxUsername.Text;
             // The name follows the same rule, using its own placeholder text.
-            if (String.IsNullOrEmpty(txt) || String.IsNullOrWhiteSpace(txt) || txt == s.FIRST_LAST_NAME)
+            if (String.IsNullOrEmpty(txt) || String.IsNullOrWhiteSpace(txt) || txt == ControlsStrings.FIRST_LAST_NAME)
                 return false;
             return true;
         }

@@ -110,9 +110,9 @@ namespace Priteza.MiroTo.OnlineServices
             m_orientedBasedPhotoTuningResolutions = new Dictionary<String, Size[]>()
             {
                  { FrameworkStrings.PHOTOTUNING_FAST, new Size[2] { new Size( 4608, 768 ) , new Size( 9216, 768 ) }  },
-                 { s.PHOTOTUNING_GOOD, new Size[2] { new Size( 6144, 1024 ), new Size( 12288, 1024 ) }  },
-                 { s.PHOTOTUNING_PERFECT, new Size[2] { new Size( 9216, 1536 ), new Size( 18432, 1536 ) }  },
-                 { s.PHOTOTUNING_PHOTOREALISTIC, new Size[2] { new Size( 12288, 2048 ), new Size( 24576, 2048 ) }  }
+                 { ControlsStrings.PHOTOTUNING_GOOD, new Size[2] { new Size( 6144, 1024 ), new Size( 12288, 1024 ) }  },
+                 { ControlsStrings.PHOTOTUNING_PERFECT, new Size[2] { new Size( 9216, 1536 ), new Size( 18432, 1536 ) }  },
+                 { ControlsStrings.PHOTOTUNING_PHOTOREALISTIC, new Size[2] { new Size( 12288, 2048 ), new Size( 24576, 2048 ) }  }
 
             };
 
@@ -121,8 +121,8 @@ namespace Priteza.MiroTo.OnlineServices
             // above.
             m_angularBasedPhotoTuningResolutions = new Dictionary<String, Size[]>()
             {
-                 { s.PHOTOTUNING_PHOTOREALISTIC + "+", new Size[2] { new Size( 18432, 3072 ) , new Size( 36864, 3072 ) }  },
-                 { s.PHOTOTUNING_PHOTOREALISTIC + "++", new Size[2] { new Size( 24576, 4096 ) , new Size( 49152, 4096 ) }  }
+                 { ControlsStrings.PHOTOTUNING_PHOTOREALISTIC + "+", new Size[2] { new Size( 18432, 3072 ) , new Size( 36864, 3072 ) }  },
+                 { ControlsStrings.PHOTOTUNING_PHOTOREALISTIC + "++", new Size[2] { new Size( 24576, 4096 ) , new Size( 49152, 4096 ) }  }
             };
         }
         /// <summary>
@@ -234,14 +234,14 @@ namespace Priteza.MiroTo.OnlineServices
             }
             InitPhotoTuningResolutionsDictionaries();
             // fill combobox with quality constants
-            m_comboBoxQuality.Items.Add(s.LOW);
-            m_comboBoxQuality.Items.Add(s.MEDIUM);
-            m_comboBoxQuality.Items.Add(s.HIGH);
+            m_comboBoxQuality.Items.Add(ControlsStrings.LOW);
+            m_comboBoxQuality.Items.Add(ControlsStrings.MEDIUM);
+            m_comboBoxQuality.Items.Add(ControlsStrings.HIGH);
 
-            m_labelClick.Text = s.CLICKONLABEL;
+            m_labelClick.Text = ControlsStrings.CLICKONLABEL;
 
-            m_menuItemCheckAll.Text = s.SELECTALL;
-            m_menuItemUncheckAll.Text = s.SELECTNONE;
+            m_menuItemCheckAll.Text = ControlsStrings.SELECTALL;
+            m_menuItemUncheckAll.Text = ControlsStrings.SELECTNONE;
 
             UpdateColors();
 
@@ -286,7 +286,7 @@ namespace Priteza.MiroTo.OnlineServices
             String currentTitle = Framework.Get.Document.CurrentProjectVariationInfo.Name;
             if (String.IsNullOrEmpty(currentTitle))
             {
-                currentTitle = s.VARIATION;
+                currentTitle = ControlsStrings.VARIATION;
             }
 
             int cnt = 0;
@@ -784,7 +784,7 @@ namespace Priteza.MiroTo.OnlineServices
             // Photo tuning with checked variations lists the photo tuning names; all other cases
             // list the four general qualities. Both lists have four entries, so the stored index
             // stays valid.
-            m_comboBoxQuality.Items.AddRange((m_radioButtonPhotoTuning.Checked && m_checkedListBoxVariations.CheckedItems.Count != 0) ? m_orientedBasedPhotoTuningResolutions.Keys.ToArray() : new string[] { s.LOW, s.MEDIUM, s.HIGH, s.IMAGE_QUALITY_ULTRA });
+            m_comboBoxQuality.Items.AddRange((m_radioButtonPhotoTuning.Checked && m_checkedListBoxVariations.CheckedItems.Count != 0) ? m_orientedBasedPhotoTuningResolutions.Keys.ToArray() : new string[] { ControlsStrings.LOW, ControlsStrings.MEDIUM, ControlsStrings.HIGH, ControlsStrings.IMAGE_QUALITY_ULTRA });
 
             m_comboBoxQuality.SelectedIndex = temp;
 
@@ -859,7 +859,7 @@ namespace Priteza.MiroTo.OnlineServices
                 // but the night variations are still added.
                 if (!CheckForWindows())
                 {
-                    PritezaMessageBox.Show(this, s.ROOMWITHOUTWINDOWS + "\n", PritezaMessageBoxTypes.Attention);
+                    PritezaMessageBox.Show(this, ControlsStrings.ROOMWITHOUTWINDOWS + "\n", PritezaMessageBoxTypes.Attention);
                 }
                 ShowNightVariationsInInterface();
             }
@@ -987,7 +987,7 @@ namespace Priteza.MiroTo.OnlineServices
             // above the ceiling.
             if (!GetInRoom()) //check if the camera is inside the room
             {
-                if (PritezaMessageBox.Show(this, s.CAMERAOUTSIDETHEROOM + "\n", PritezaMessageBoxTypes.YESNO) == DialogResult.Yes)
+                if (PritezaMessageBox.Show(this, ControlsStrings.CAMERAOUTSIDETHEROOM + "\n", PritezaMessageBoxTypes.YESNO) == DialogResult.Yes)
                 {
                     Framework.Get.DocumentManager.ViewpointManager.ActivateViewpoint(new CenterViewpoint(), Framework.Get.CurRoom);
 
@@ -1047,7 +1047,7 @@ namespace Priteza.MiroTo.OnlineServices
 
             if (String.IsNullOrEmpty(projVariationName))
             {
-                projVariationName = s.VARIATION;
+                projVariationName = ControlsStrings.VARIATION;
             }
 
             // Snapshot of the current document under the current variation name.
@@ -1413,7 +1413,7 @@ namespace Priteza.MiroTo.OnlineServices
             // this handler again with VR off.
             if (!IsVrAllowed() && m_checkBoxEnableVR.Checked)
             {
-                PritezaMessageBox.Show(s.PRITEZA_LIVE_IS_REQUIRED);
+                PritezaMessageBox.Show(ControlsStrings.PRITEZA_LIVE_IS_REQUIRED);
                 m_checkBoxEnableVR.Checked = false;
             }
 

@@ -57,11 +57,11 @@ namespace Priteza.MiroTo.OnlineServices
             // text.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
             {
-                Text = s.BRABERIA_PriteZa360_BROWSER;
+                Text = ControlsStrings.BRABERIA_PriteZa360_BROWSER;
             }
             else if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
             {
-                Text = s.PELVABEX_PriteZa360_BROWSER;
+                Text = ControlsStrings.PELVABEX_PriteZa360_BROWSER;
             }
         }
 

@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 
 using Priteza.Framework;
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace  Priteza.MiroTo.OnlineServices {
     using CefSharp;
     using CefSharp.Event;

@@ -101,9 +101,9 @@ namespace Priteza.MiroTo.OnlineServices
             // Title is set only for the two checked customer ids; every other customer keeps the
             // default text from InitializeComponent.
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
-                Text = s.BRABERIA_PriteZa360_BROWSER;
+                Text = ControlsStrings.BRABERIA_PriteZa360_BROWSER;
             else if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
-                Text = s.PELVABEX_PriteZa360_BROWSER;
+                Text = ControlsStrings.PELVABEX_PriteZa360_BROWSER;
 
             this.WebBrowser?.TryRefreshBrowserIfNeed();
 

@@ -1030,22 +1030,22 @@ namespace Priteza.MiroTo.OnlineServices
                     if (fe.Code.Name == "BadUserNameOrPassword")
                     {
                         SingOutPriteZa360Account();
-                        return s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                        return ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                     }
                     else
                     {
-                        return s.SECURITY_ERROR + "\n" + s.POSSIBLE_WINDOWS_TIME_IS_WRONG;
+                        return ControlsStrings.SECURITY_ERROR + "\n" + ControlsStrings.POSSIBLE_WINDOWS_TIME_IS_WRONG;
                     }
                 }
                 // Detected only by the text "DNS" in the message, which depends on the message
                 // language.
                 if (ex.Message.Contains("DNS"))
                 {
-                    errorMsg = s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+                    errorMsg = ControlsStrings.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
                 }
                 else
                 {
-                    errorMsg = s.SECURITY_ERROR + ". " + s.POSSIBLE_WINDOWS_TIME_IS_WRONG;
+                    errorMsg = ControlsStrings.SECURITY_ERROR + ". " + ControlsStrings.POSSIBLE_WINDOWS_TIME_IS_WRONG;
                 }
 
                 if (exceptionMessage || PritezaSettings.CurrentUserSettings.DevelopersMode)
@@ -1057,18 +1057,18 @@ namespace Priteza.MiroTo.OnlineServices
             {
                 if (ex.InnerException is SecurityTokenValidationException)
                 {
-                    errorMsg = s.SECURITY_ERROR + ". " + s.COMMUNICANION_ERROR_PROMLEM_WITH_SERTIFICATE;
+                    errorMsg = ControlsStrings.SECURITY_ERROR + ". " + ControlsStrings.COMMUNICANION_ERROR_PROMLEM_WITH_SERTIFICATE;
                     errorMsg += "\n" + ex.InnerException.Message;
                     return errorMsg;
                 }
                 if (ex.InnerException is Win32Exception)
                 {
-                    errorMsg = s.SECURITY_ERROR + ". " + s.COMMUNICANION_ERROR;
+                    errorMsg = ControlsStrings.SECURITY_ERROR + ". " + ControlsStrings.COMMUNICANION_ERROR;
                     errorMsg += "\n" + ex.InnerException.Message;
                     return errorMsg;
                 }
                 // The exception type is always added here, even outside developer mode.
-                errorMsg = s.SECURITY_ERROR + " ." + s.POSSIBLE_WINDOWS_TIME_IS_WRONG + "\n" + ex.GetType();
+                errorMsg = ControlsStrings.SECURITY_ERROR + " ." + ControlsStrings.POSSIBLE_WINDOWS_TIME_IS_WRONG + "\n" + ex.GetType();
 
                 if (exceptionMessage || PritezaSettings.CurrentUserSettings.DevelopersMode)
                     errorMsg += "\n" + ex.Message;
@@ -1080,16 +1080,16 @@ namespace Priteza.MiroTo.OnlineServices
                 // to the license service.
                 if (activationService)
                 {
-                    errorMsg = s.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
+                    errorMsg = ControlsStrings.NO_CONNECT_TO_PRITEZA_LICENSE_SERVICE;
                 }
                 else
                 {
-                    errorMsg = s.NO_CONNECTION + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                    errorMsg = ControlsStrings.NO_CONNECTION + " \n" + ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                 }
             }
             else if (ex is CommunicationException)
             {
-                errorMsg = s.COMMUNICANION_ERROR;
+                errorMsg = ControlsStrings.COMMUNICANION_ERROR;
                 errorMsg += "\n" + ex.Message;
             }
 
@@ -1102,7 +1102,7 @@ namespace Priteza.MiroTo.OnlineServices
                 if (fe.Code.Name == "BadUserNameOrPassword")
                 {
                     SingOutPriteZa360Account();
-                    return s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                    return ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                 }
             }
             else if (ex is WebException)
@@ -1111,11 +1111,11 @@ namespace Priteza.MiroTo.OnlineServices
                 {
                     if (ex.InnerException is SocketException)
                     {
-                        errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                        errorMsg = ControlsStrings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                     }
                     else if ((ex.InnerException is System.IO.IOException) && (ex.InnerException.InnerException is SocketException))
                     {
-                        errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                        errorMsg = ControlsStrings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
                     }
                 }
                 else
@@ -1127,12 +1127,12 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else if (ex is SocketException)
             {
-                errorMsg = s.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+                errorMsg = ControlsStrings.CANNOT_CONNECT_TO_ONLINE_SERVICE + " \n" + ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
             }
             // Anything not recognized above ends up as the generic unexpected error.
             if (string.IsNullOrEmpty(errorMsg))
             {
-                errorMsg = s.UNEXPECTED_ERROR;
+                errorMsg = ControlsStrings.UNEXPECTED_ERROR;
             }
 
             // Adds the raw exception text for developers. It is not reached for the early returns

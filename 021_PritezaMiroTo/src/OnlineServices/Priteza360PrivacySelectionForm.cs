@@ -31,10 +31,10 @@ namespace Priteza.MiroTo.OnlineServices
       if (m_isInitialized)
         return;
       m_comboBoxWhoCanWatchComboBox.Items.Clear();
-      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => s.EVERYONE));
-      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => s.PEOPLE_WITH_AVAILABLE_LINK));
-      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => s.PEOPLE_WITH_PASSWORD));
-      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => s.ONLY_ME));
+      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => ControlsStrings.EVERYONE));
+      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => ControlsStrings.PEOPLE_WITH_AVAILABLE_LINK));
+      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => ControlsStrings.PEOPLE_WITH_PASSWORD));
+      m_comboBoxWhoCanWatchComboBox.Items.Add(new TranslatedStringObject(() => ControlsStrings.ONLY_ME));
 
       // Set before the album lookup, so a failed lookup is never retried and the items are not
       // added a second time.
@@ -55,7 +55,7 @@ namespace Priteza.MiroTo.OnlineServices
           m_comboBoxWhoCanWatchComboBox.SelectedIndex = ModuleProperties.Instance.Priteza360CurrentPrivacyType;
         }
       else
-        m_comboBoxWhoCanWatchComboBox.SelectedIndex = m_comboBoxWhoCanWatchComboBox.Items.IndexOf(s.ONLY_ME);
+        m_comboBoxWhoCanWatchComboBox.SelectedIndex = m_comboBoxWhoCanWatchComboBox.Items.IndexOf(ControlsStrings.ONLY_ME);
       }
       catch (Exception)
       {
@@ -99,11 +99,11 @@ namespace Priteza.MiroTo.OnlineServices
       // Matches on the item's display text, not its position, so reordering the items keeps the
       // mapping.
       string value = m_comboBoxWhoCanWatchComboBox.Items[m_comboBoxWhoCanWatchComboBox.SelectedIndex]?.ToString();
-      if (value == s.EVERYONE)
+      if (value == ControlsStrings.EVERYONE)
         return Web.Services.Model.SharedElementPrivacyTypes.PublicToEveryone;
-      if (value == s.PEOPLE_WITH_AVAILABLE_LINK)
+      if (value == ControlsStrings.PEOPLE_WITH_AVAILABLE_LINK)
         return Web.Services.Model.SharedElementPrivacyTypes.PublicWithLink;
-      if (value == s.PEOPLE_WITH_PASSWORD)
+      if (value == ControlsStrings.PEOPLE_WITH_PASSWORD)
         return Web.Services.Model.SharedElementPrivacyTypes.ProtectedWithPassword;
 
       return Web.Services.Model.SharedElementPrivacyTypes.OnlyMe;
@@ -118,7 +118,7 @@ namespace Priteza.MiroTo.OnlineServices
         // These are the two choices the public album makes meaningless.
         bool isSelectedPrivacyTypeEnabled = privacyType == Web.Services.Model.SharedElementPrivacyTypes.ProtectedWithPassword || privacyType == Web.Services.Model.SharedElementPrivacyTypes.OnlyMe;
         if (albumInfo != null && albumInfo.IsPublic && isSelectedPrivacyTypeEnabled)
-        Priteza.Framework.UI.PritezaMessageBox.Show(s.THE_SELECTED_ALBUM_IS_SET_TO_PUBLIC_AND_ALL_ITEMS_WILL_BE_VISIBLE + "\n" + s.THE_PRIVACY_SETTING_YOU_SELECTED_WILL_HAVE_NO_EFFECT, PritezaMessageBoxTypes.Warning);
+        Priteza.Framework.UI.PritezaMessageBox.Show(ControlsStrings.THE_SELECTED_ALBUM_IS_SET_TO_PUBLIC_AND_ALL_ITEMS_WILL_BE_VISIBLE + "\n" + ControlsStrings.THE_PRIVACY_SETTING_YOU_SELECTED_WILL_HAVE_NO_EFFECT, PritezaMessageBoxTypes.Warning);
       }
 
       if (privacyType == Web.Services.Model.SharedElementPrivacyTypes.ProtectedWithPassword)

@@ -24,11 +24,11 @@ namespace Priteza.MiroTo.OnlineServices
             // Any type other than Night is labelled as sunlight.
             if (LightMode.Type != LightingModeTypes.Night)
             {
-                return RoomSnapshot.Name + " " + s.SUNLIGHT;
+                return RoomSnapshot.Name + " " + ControlsStrings.SUNLIGHT;
             }
             else
             {
-                return RoomSnapshot.Name + " " + s.INSIDELIGHT;
+                return RoomSnapshot.Name + " " + ControlsStrings.INSIDELIGHT;
             }
         }
     }

@@ -14,18 +14,18 @@ namespace Priteza.MiroTo.OnlineServices
             switch (RoomType)
             {
                 case Datamodel.Architect.RoomTypes.Bathroom:
-                    return s.BATHROOM;
+                    return ControlsStrings.BATHROOM;
                 case Datamodel.Architect.RoomTypes.LivingRoom:
-                    return s.LIVINGROOM;
+                    return ControlsStrings.LIVINGROOM;
                 case Datamodel.Architect.RoomTypes.Kitchen:
-                    return s.KITCHEN;
+                    return ControlsStrings.KITCHEN;
                 case Datamodel.Architect.RoomTypes.Pool:
-                    return s.POOL;
+                    return ControlsStrings.POOL;
                 case Datamodel.Architect.RoomTypes.PublicArea:
-                    return s.PUBLIC_AREA;
+                    return ControlsStrings.PUBLIC_AREA;
                 case Datamodel.Architect.RoomTypes.Exterior:
                     // OutDoor is shown under the EXTERIOR string.
-                    return s.EXTERIOR;
+                    return ControlsStrings.EXTERIOR;
 
             }
             // Any value not matched above, including types added to the enum later, shows its enum

@@ -530,35 +530,35 @@ namespace Priteza.MiroTo.OnlineServices
             // and an unknown code is shown with its number.
             if (code == 40)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.YOUR_DISK_SPACE_IS_FULL_ON_PRITEZA360);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.YOUR_DISK_SPACE_IS_FULL_ON_PRITEZA360);
             }
             else if (code == (int)UploadErrorCodes.SupportTimeHasExpired)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.SUPPORT_TIME_HAS_EXPIRED);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.SUPPORT_TIME_HAS_EXPIRED);
             }
             else if (code == (int)UploadErrorCodes.ReachedMaxElementUploads)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.LIMIT_MAX_SHARED_ELEMENTS); 
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.LIMIT_MAX_SHARED_ELEMENTS); 
             }
             else if (code == (int)UploadErrorCodes.UploadVersionRestrictedItem)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.CURRENT_VERSION_DOESNT_SUPPORT_UPLOADING_ITEMS_OF_THIS_TYPE + "\r\n" + s.PLEASE_UPDATE_PRITEZA_TO_THE_LATEST_VERSION_TO_USE_THIS_FEATURE);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.CURRENT_VERSION_DOESNT_SUPPORT_UPLOADING_ITEMS_OF_THIS_TYPE + "\r\n" + ControlsStrings.PLEASE_UPDATE_PRITEZA_TO_THE_LATEST_VERSION_TO_USE_THIS_FEATURE);
             }
             else if (code == (int)UploadErrorCodes.UploadVersionRestricted)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.ACCESS_TO_PRITEZA_CLOUD_SERVICES_IS_RESTRICTED);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.ACCESS_TO_PRITEZA_CLOUD_SERVICES_IS_RESTRICTED);
             }
             else if (code == (int)UploadErrorCodes.RestrictedVersion)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.ACCESS_TO_PRITEZA_CLOUD_SERVICES_IS_RESTRICTED + "\r\n" + s.PLEASE_UPDATE_PRITEZA_TO_THE_LATEST_VERSION_TO_USE_THIS_FEATURE);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.ACCESS_TO_PRITEZA_CLOUD_SERVICES_IS_RESTRICTED + "\r\n" + ControlsStrings.PLEASE_UPDATE_PRITEZA_TO_THE_LATEST_VERSION_TO_USE_THIS_FEATURE);
             }
             else if (code == (int)UploadErrorCodes.UploadPermissionDeniedByAdmin)
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.PRITEZA_CLOUD_SERVICES_ARE_CURRENTLY_BLOCKED);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.PRITEZA_CLOUD_SERVICES_ARE_CURRENTLY_BLOCKED);
             }
             else
             {
-                ShowWarningMessageBoxEvent?.Invoke(s.UNEXPECTED_ERROR + " Code: " + code);
+                ShowWarningMessageBoxEvent?.Invoke(ControlsStrings.UNEXPECTED_ERROR + " Code: " + code);
             }
         }
 

@@ -150,15 +150,15 @@ namespace Priteza.MiroTo.OnlineServices
 
             if (m_uploadingItem.UploadingMode == UploadingModes.ProjectModel3D)
             {
-                Text = s.UPLOADING_PROJECT_AR_DATA_TO_PRITEZA360;
+                Text = ControlsStrings.UPLOADING_PROJECT_AR_DATA_TO_PRITEZA360;
 
                 if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia() == true)
                 {
-                    Text = s.UPLOADING_PROJECT_AR_DATA_TO_BRIVALIA360;
+                    Text = ControlsStrings.UPLOADING_PROJECT_AR_DATA_TO_BRIVALIA360;
                 }
                 else if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex() == true)
                 {
-                    Text = s.UPLOADING_PROJECT_AR_DATA_TO_PELVABEX360;
+                    Text = ControlsStrings.UPLOADING_PROJECT_AR_DATA_TO_PELVABEX360;
                 }
 
                 m_uploadingTask = Task.Run(() =>
@@ -169,7 +169,7 @@ namespace Priteza.MiroTo.OnlineServices
             }
             else if (m_uploadingItem.UploadingMode == UploadingModes.Panorama)
             {
-                Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
+                Text = ControlsStrings.UPLOADING_PANORAMA_TO_PRITEZA360;
                 Service_UpdateProgressBarEvent(0);
 
                 m_uploadingTask = Task.Run(() =>
@@ -196,7 +196,7 @@ namespace Priteza.MiroTo.OnlineServices
                         // below always starts after the render.
                         Invoke(new Action(() =>
                         {
-                            Text = s.GENERATE_PANORAMA;
+                            Text = ControlsStrings.GENERATE_PANORAMA;
 
                             Get.DocumentManager.ViewpointManager.ActivateViewpoint(m_viewpoint, Get.CurRoom);
                             m_uploadingItem.PreviewImage = ProjectThumbnailMaker.GetThumbnail3DViewSize(new Size(600, 600), m_viewpoint, true);
@@ -208,7 +208,7 @@ namespace Priteza.MiroTo.OnlineServices
                             // drawn on this dialog's bar.
                             var panoPath = pr.Render3DPanoramaFromViewpoints(vpList, m_uploadingItem.FilePath, RenderQuality.Preview, new ProgressHandler(m_progressBar, null, 1), true, panoramaGuid);
 
-                            Text = s.UPLOADING_PANORAMA_TO_PRITEZA360;
+                            Text = ControlsStrings.UPLOADING_PANORAMA_TO_PRITEZA360;
                         }));
                     }
                     }
@@ -348,7 +348,7 @@ namespace Priteza.MiroTo.OnlineServices
         #region Service Upload Error Handler
         private void UploadPriteza360Error_Handler(Exception ex)
         {
-            string message = s.CANNOT_UPLOAD_MEDIA_ITEM + "\n\r";
+            string message = ControlsStrings.CANNOT_UPLOAD_MEDIA_ITEM + "\n\r";
             message += Priteza360Helper.GetErrorMessage(ex);
 
             PritezaMessageBox.Show(message, PritezaMessageBoxTypes.Error);

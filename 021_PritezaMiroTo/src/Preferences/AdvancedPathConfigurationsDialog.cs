@@ -374,7 +374,7 @@ namespace Priteza.MiroTo.Preferences
 				//the projects folder cannot point to a root folder
 				if(Path.GetDirectoryName(dialog.SelectedPath) == null)
 				{
-					PritezaMessageBox.Show(s.INVALID_PATH + " " + s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
+					PritezaMessageBox.Show(ControlsStrings.INVALID_PATH + " " + ControlsStrings.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
 					m_projectsLocationTextBox.Text = initialDir;
 				}
 				else

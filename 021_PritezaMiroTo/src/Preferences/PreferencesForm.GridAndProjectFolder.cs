@@ -135,7 +135,7 @@ namespace Priteza.MiroTo.Preferences
             if (!m_checkBox1.Checked)
             {
                 PritezaMessageBox.Show(
-                Priteza.MiroTo.s.THE_PROJECT_WILL_BE_OPENED_INCORRECTLY_IF_THE_REQUIRED_DATABASES_ARE_NOT_INSTALLED,
+                Priteza.MiroTo.ControlsStrings.THE_PROJECT_WILL_BE_OPENED_INCORRECTLY_IF_THE_REQUIRED_DATABASES_ARE_NOT_INSTALLED,
                 PritezaMessageBoxTypes.Warning);
             }
         }
@@ -154,7 +154,7 @@ namespace Priteza.MiroTo.Preferences
             {
                 if (System.IO.Path.GetDirectoryName(dialog.SelectedPath) == null)
                 {
-                    PritezaMessageBox.Show(Priteza.MiroTo.s.INVALID_PATH + " " + Priteza.MiroTo.s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
+                    PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.INVALID_PATH + " " + Priteza.MiroTo.ControlsStrings.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
                     textBoxProjectsPath.Text = pathFromTextBox;
 
                     return false;

@@ -136,7 +136,7 @@ namespace Priteza.MiroTo.Preferences
             // A changed e-mail address of the wrong form is told, as the program's other forms tell it; the dialog
             // stays open and nothing is stored.
             if (emailAdressBox.Text != Get.PritezaSettings.CurrentUserSettings.CurrentUserEmail && !CheckIfEmailIsValid(emailAdressBox.Text)) {
-                PritezaMessageBox.Show(s.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
+                PritezaMessageBox.Show(ControlsStrings.EMAIL_HAS_INVALID_FORMAT, PritezaMessageBoxTypes.Warning);
                 DialogResult = DialogResult.None;
                 return;
             }
@@ -169,7 +169,7 @@ namespace Priteza.MiroTo.Preferences
             openFileDialog.Filter = "xml files (*.xml)|*.xml";
             if (openFileDialog.ShowDialog() == DialogResult.OK) {
                 try {
-                    SystemDialogController.Instance.ResetSettingsDialog.Text = s.IMPORT_SETTINGS;
+                    SystemDialogController.Instance.ResetSettingsDialog.Text = ControlsStrings.IMPORT_SETTINGS;
                     // Setting events stay off for the whole import; the finally block turns them
                     // back on even if the import or the refresh throws.
                     settingsEventsEnabled = false;
@@ -234,7 +234,7 @@ namespace Priteza.MiroTo.Preferences
         {
             // Cancel stops before anything is reset. Yes exports first, with the export's own
             // dialogs, and then continues to the reset.
-            DialogResult result = PritezaMessageBox.Show(s.DO_YOU_WANT_TO_EXPORT_BEFOR_DELETIND, PritezaMessageBoxTypes.ShowYesNoCancel);
+            DialogResult result = PritezaMessageBox.Show(ControlsStrings.DO_YOU_WANT_TO_EXPORT_BEFOR_DELETIND, PritezaMessageBoxTypes.ShowYesNoCancel);
 
             if (result == DialogResult.Cancel) {
                 return;
@@ -246,7 +246,7 @@ namespace Priteza.MiroTo.Preferences
 
             // The reset reuses the import and export dialog, so its caption is set on every use.
             // Its tick boxes may still hold the values left by the last use.
-            SystemDialogController.Instance.ResetSettingsDialog.Text = s.RESET_SETTINGS;
+            SystemDialogController.Instance.ResetSettingsDialog.Text = ControlsStrings.RESET_SETTINGS;
             if (SystemDialogController.Instance.ResetSettingsDialog.ShowDialog(FindForm()) == DialogResult.OK) {
                 using (new WaitCursor()) {
                     List<PriteZaSettingsType> settingTypes = new List<PriteZaSettingsType>();
@@ -293,7 +293,7 @@ namespace Priteza.MiroTo.Preferences
         {
             // Export always starts with only the main settings category ticked, whatever the
             // shared dialog held before.
-            SystemDialogController.Instance.ResetSettingsDialog.Text = s.EXPORT_SETTINGS;
+            SystemDialogController.Instance.ResetSettingsDialog.Text = ControlsStrings.EXPORT_SETTINGS;
             SystemDialogController.Instance.ResetSettingsDialog.ResetSettings = true;
             SystemDialogController.Instance.ResetSettingsDialog.ResetCurrentSelection = false;
             SystemDialogController.Instance.ResetSettingsDialog.ResetUI = false;
@@ -524,7 +524,7 @@ namespace Priteza.MiroTo.Preferences
         {
             // The check-updates mode is editable only with automatic download and install. Fast
             // update also needs a mode other than every program start.
-            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
+            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == ControlsStrings.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
 
             cmbUpdatesCheckMode.Enabled = fastUpdateEnabled;
             CheckUpdatesModeComboBoxItem newModeItem = cmbUpdatesCheckMode.SelectedItem as CheckUpdatesModeComboBoxItem;
@@ -534,7 +534,7 @@ namespace Priteza.MiroTo.Preferences
         private void OnOnlyCheckupdatesChanged(object sender, EventArgs e)
         {
             CheckUpdatesModeComboBoxItem newModeItem = cmbUpdatesCheckMode.SelectedItem as CheckUpdatesModeComboBoxItem;
-            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
+            bool fastUpdateEnabled = (string)cmbUpdatesAutoApply.SelectedItem == ControlsStrings.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
 
             cmbUpdatesCheckHour.Enabled = fastUpdateEnabled;
 
@@ -556,7 +556,7 @@ namespace Priteza.MiroTo.Preferences
                     // as a projects folder. The old path is put back.
                     var parentDirectory = Path.GetDirectoryName(browse.SelectedPath);
                     if (parentDirectory == null) {
-                        PritezaMessageBox.Show(s.INVALID_PATH + " " + s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
+                        PritezaMessageBox.Show(ControlsStrings.INVALID_PATH + " " + ControlsStrings.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
                         textBoxProjectsPath.Text = initPath;
                         return;
                     }
@@ -704,7 +704,7 @@ namespace Priteza.MiroTo.Preferences
             if (chkChangesBetweenUpdates.Checked) {
                 // Answering No unticks the box again. That fires this handler once more, but with
                 // the box unticked it asks nothing.
-                DialogResult ask = PritezaMessageBox.Show(s.BY_SELECTING_FAST_UPDATE_MODE_YOU_AGREE_THAT_DOWNLOADED_UPDATED_TILES_DATA_WILL_BE_USABLE_ONLY_WITH_STABLE_INTERNET_CONNECTION, PritezaMessageBoxTypes.ShowIconYesNo);
+                DialogResult ask = PritezaMessageBox.Show(ControlsStrings.BY_SELECTING_FAST_UPDATE_MODE_YOU_AGREE_THAT_DOWNLOADED_UPDATED_TILES_DATA_WILL_BE_USABLE_ONLY_WITH_STABLE_INTERNET_CONNECTION, PritezaMessageBoxTypes.ShowIconYesNo);
                 if (ask == DialogResult.No) {
                     chkChangesBetweenUpdates.Checked = false;
                 }

@@ -37,15 +37,15 @@ namespace Priteza.MiroTo.Preferences
             string themeKey = DEFAULT_THEME_KEY;
             // Comparison is against the translated theme names, so it follows the current UI
             // language of both the items and the string table.
-            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.DEFAULT_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.ControlsStrings.DEFAULT_THEME_NAME)
             {
                 themeKey = DEFAULT_THEME_KEY;
             }
-            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.DARK_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.ControlsStrings.DARK_THEME_NAME)
             {
                 themeKey = DARK_THEME_KEY;
             }
-            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.s.GRAY_THEME_NAME)
+            if (themeBox.Items[themeBox.SelectedIndex].ToString() == Priteza.MiroTo.ControlsStrings.GRAY_THEME_NAME)
             {
                 themeKey = GRAY_THEME_KEY;
             }
@@ -135,8 +135,8 @@ namespace Priteza.MiroTo.Preferences
             // items exist.
             InitializeGridDatabasesContextMenu();
             m_comboBox4.Items.AddRange(new object[] {
-                new TranslatedStringObject (() => Priteza.MiroTo.s.Centimeter),
-                new TranslatedStringObject (() => Priteza.MiroTo.s.Millimeter)
+                new TranslatedStringObject (() => Priteza.MiroTo.ControlsStrings.Centimeter),
+                new TranslatedStringObject (() => Priteza.MiroTo.ControlsStrings.Millimeter)
             });
             InitializeEditionsComboBox();
             UpdateFormProperties();
@@ -234,9 +234,9 @@ namespace Priteza.MiroTo.Preferences
             {
                 languageBox.Items.Add("-TEST-");
             }
-            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DEFAULT_THEME_NAME));
-            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.DARK_THEME_NAME));
-            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GRAY_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.DEFAULT_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.DARK_THEME_NAME));
+            themeBox.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.GRAY_THEME_NAME));
             // In the order of GraphicQuality, as OK stores the choice.
             visualizationModeBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.GRAPHIC_QUALITY_DEFAULT));
             visualizationModeBox.Items.Add(new TranslatedStringObject(() => FrameworkStrings.GRAPHIC_QUALITY_HIGH_SPEED));
@@ -269,34 +269,34 @@ namespace Priteza.MiroTo.Preferences
         {
             // The antialiasing box has two states (none, antialiasing); the image quality box holds
             // the levels 0 to 3 of ImageQuality, as the viewer's settings dialog lists them.
-            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioBad));
-            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbResolutionRatioGood));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbResolutionRatioBad));
+            comboBoxAntialiazing.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbResolutionRatioGood));
 
-            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasLow));
-            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasMedium));
-            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasHigh));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbAntAliasLow));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbAntAliasMedium));
+            cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbAntAliasHigh));
 
             // The extra quality level is offered only when the best video controller reports more
             // than 2048 of RAM, so the box holds three or four items depending on the machine.
             if (HardwareInfo.GetBestVideoController().Ram > 2048)
             {
-                cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.cbAntAliasUltraHigh));
+                cbImageQuality.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.cbAntAliasUltraHigh));
             }
 
             m_tilingControl.LoadPritezaIncludedTranslation();
             m_phototuningControl.FillControl();
 
-            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.sMaterial));         
-            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.pvsMaterial));
-            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.MFCMaterial));
-            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.wbMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.sMaterial));         
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.pvsMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.MFCMaterial));
+            m_comboBox6.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.wbMaterial));
         }
 
         private void InitializeHardwareComboBox()
         {
-            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.CPUOnly));
-            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.GPUOnly));
-            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.s.BalancedCPUGPU));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.CPUOnly));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.GPUOnly));
+            m_comboBox7.Items.Add(new TranslatedStringObject(() => Priteza.MiroTo.ControlsStrings.BalancedCPUGPU));
         }
 
         private void InitSkyComboBox()

@@ -91,15 +91,15 @@ public partial class PreferencesForm : PritezaDialog
         // unchanged. IndexOf returns -1 when the name is absent, which clears the selection.
         if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DEFAULT_THEME_KEY)
         {
-            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.DEFAULT_THEME_NAME);
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(ControlsStrings.DEFAULT_THEME_NAME);
         }
         else if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == DARK_THEME_KEY)
         {
-            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.DARK_THEME_NAME);
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(ControlsStrings.DARK_THEME_NAME);
         }
         else if (PritezaSettings.CurrentUserSettings.CurrentSkin.URL == GRAY_THEME_KEY)
         {
-            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(s.GRAY_THEME_NAME);
+            this.themeBox.SelectedIndex = this.themeBox.Items.IndexOf(ControlsStrings.GRAY_THEME_NAME);
         }
 
         ModuleProperties.Instance.WatermarkFilename = PritezaSettings.CurrentUserSettings.PhotoTuningWatermarkFilename;
@@ -591,9 +591,9 @@ public partial class PreferencesForm : PritezaDialog
 
         this.columnName.HeaderText = FrameworkStrings.NAME;
         this.columnShortcut.HeaderText = FrameworkStrings.SHORTCUT;
-        this.columnVisibleInPriteza.HeaderText = s.VISIBLE_IN_SIDE_BROWSER;
+        this.columnVisibleInPriteza.HeaderText = ControlsStrings.VISIBLE_IN_SIDE_BROWSER;
         // The header names Ctrl+F11 as the key combination for consultation mode.
-        this.columnVisibleInConsultationMode.HeaderText = s.VISIBLE_IN_CONSULTATION_MODE + " (Ctrl+F11)";
+        this.columnVisibleInConsultationMode.HeaderText = ControlsStrings.VISIBLE_IN_CONSULTATION_MODE + " (Ctrl+F11)";
 
         FillSideBrowserGrid(GetUserSideBrowserItemsSettings());
     }

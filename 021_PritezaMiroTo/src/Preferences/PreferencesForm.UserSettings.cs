@@ -25,28 +25,28 @@ namespace Priteza.MiroTo.Preferences
             // The items are cleared first so that calling this again does not add the options a
             // second time.
             cmbUpdatesAutoApply.Items.Clear();
-            cmbUpdatesAutoApply.Items.Add(s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY);
-            cmbUpdatesAutoApply.Items.Add(s.INSTALL_UPDATES_MANUALLY);
+            cmbUpdatesAutoApply.Items.Add(ControlsStrings.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY);
+            cmbUpdatesAutoApply.Items.Add(ControlsStrings.INSTALL_UPDATES_MANUALLY);
 
             if (Get.PritezaSettings.EnableAutoUpdate)
             {
-                cmbUpdatesAutoApply.SelectedItem = s.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
+                cmbUpdatesAutoApply.SelectedItem = ControlsStrings.DOWNLOAD_AND_INSTALL_UPDATES_AUTOMATICALLY;
             }
             else
             {
-                cmbUpdatesAutoApply.SelectedItem = s.INSTALL_UPDATES_MANUALLY;
+                cmbUpdatesAutoApply.SelectedItem = ControlsStrings.INSTALL_UPDATES_MANUALLY;
             }
 
             cmbUpdatesCheckMode.Items.Clear();
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryProgramStart, s.EVERY_PROGRAM_START));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryDay, s.EVERY_DAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EverySunday, s.EVERY + " " + s.SUNDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryMonday, s.EVERY + " " + s.MONDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryTuesday, s.EVERY + " " + s.TUESDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryWednesday, s.EVERY + " " + s.WEDNESDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryThursday, s.EVERY + " " + s.THURSDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryFriday, s.EVERY + " " + s.FRIDAY));
-            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EverySaturday, s.EVERY + " " + s.SATURDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryProgramStart, ControlsStrings.EVERY_PROGRAM_START));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryDay, ControlsStrings.EVERY_DAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EverySunday, ControlsStrings.EVERY + " " + ControlsStrings.SUNDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryMonday, ControlsStrings.EVERY + " " + ControlsStrings.MONDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryTuesday, ControlsStrings.EVERY + " " + ControlsStrings.TUESDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryWednesday, ControlsStrings.EVERY + " " + ControlsStrings.WEDNESDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryThursday, ControlsStrings.EVERY + " " + ControlsStrings.THURSDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EveryFriday, ControlsStrings.EVERY + " " + ControlsStrings.FRIDAY));
+            cmbUpdatesCheckMode.Items.Add(new CheckUpdatesModeComboBoxItem(CheckInternetUpdatesModes.EverySaturday, ControlsStrings.EVERY + " " + ControlsStrings.SATURDAY));
 
             foreach (var item in cmbUpdatesCheckMode.Items)
             {
@@ -228,38 +228,38 @@ namespace Priteza.MiroTo.Preferences
                     switch (item.ButtonСontrol.Id)
                     {
                         case "New":
-                            item.DisplayName = s.NEW_PROJECT;
+                            item.DisplayName = ControlsStrings.NEW_PROJECT;
                             break;
                         case "Open":
-                            item.DisplayName = s.OPEN_PROJECT;
+                            item.DisplayName = ControlsStrings.OPEN_PROJECT;
                             break;
                         case "Save":
-                            item.DisplayName = s.SAVE_PROJECT;
+                            item.DisplayName = ControlsStrings.SAVE_PROJECT;
                             break;
                         case "Undo":
-                            item.DisplayName = s.UNDO;
+                            item.DisplayName = ControlsStrings.UNDO;
                             break;
                         case "Redo":
-                            item.DisplayName = s.REDO;
+                            item.DisplayName = ControlsStrings.REDO;
                             break;
                         case "Message":
-                            item.DisplayName = s.MESSAGE_CENTER;
+                            item.DisplayName = ControlsStrings.MESSAGE_CENTER;
                             break;
                         case "PriteZa360":
                             // The customer checks run in this order, and the first that matches
                             // picks the text; any other customer gets the generic name.
                             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
-                                item.DisplayName = s.BRABERIA_PriteZa360;
+                                item.DisplayName = ControlsStrings.BRABERIA_PriteZa360;
                             else if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
-                                item.DisplayName = s.PELVABEX_PriteZa360;
+                                item.DisplayName = ControlsStrings.PELVABEX_PriteZa360;
                             else
-                                item.DisplayName = s.PriteZa360;
+                                item.DisplayName = ControlsStrings.PriteZa360;
                             break;
                         case "Update":
-                            item.DisplayName = s.UPDATES_MANAGER;
+                            item.DisplayName = ControlsStrings.UPDATES_MANAGER;
                             break;
                         case "Variations":
-                            item.DisplayName = s.PROJECT_VARIATIONS;
+                            item.DisplayName = ControlsStrings.PROJECT_VARIATIONS;
                             break;
                         case "PhotoTuningFast":
                             item.DisplayName = FrameworkStrings.PHOTOTUNING_FAST;
@@ -274,7 +274,7 @@ namespace Priteza.MiroTo.Preferences
                             item.DisplayName = FrameworkStrings.SAVE_PICTURE;
                             break;
                         case "ViMotion":
-                            item.DisplayName = s.RUN_VIMOTION;
+                            item.DisplayName = ControlsStrings.RUN_VIMOTION;
                             break;
                     }
                 }

@@ -95,12 +95,12 @@ namespace Priteza.MiroTo.Preferences
 			}
 			catch (IOException)
 			{
-				PritezaMessageBox.Show(s.INVALID_PATH);
+				PritezaMessageBox.Show(ControlsStrings.INVALID_PATH);
 				return;
 			}
 			catch (UnauthorizedAccessException)
 			{
-				PritezaMessageBox.Show(s.INVALID_PATH);
+				PritezaMessageBox.Show(ControlsStrings.INVALID_PATH);
 				return;
 			}
 			var folderBrowserDialog = new FolderBrowserDialog();
@@ -113,7 +113,7 @@ namespace Priteza.MiroTo.Preferences
 	            // root is therefore refused, and the earlier path is kept.
 	            if (Path.GetDirectoryName(folderBrowserDialog.SelectedPath) == null)
 	            {
-		            PritezaMessageBox.Show(s.INVALID_PATH);
+		            PritezaMessageBox.Show(ControlsStrings.INVALID_PATH);
 		            // Puts back the path held before the dialog opened. This may be the default
 		            // that replaced invalid text above.
 		            m_textBoxPathToConfigurations.Text = oldPath;

@@ -2,7 +2,6 @@ using System;
 using System.Drawing;
 using System.Windows.Forms;
 
-using ControlsStrings = Priteza.MiroTo.s;
 
 namespace Priteza.MiroTo.ProjectBrowser
 {

@@ -14,7 +14,6 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 
-using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectBrowser
 {
     /// <summary>

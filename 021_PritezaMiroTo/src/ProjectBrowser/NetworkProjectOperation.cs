@@ -522,7 +522,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 else
                 {
                     // prompt a user intention 
-                    DialogResult resType = PritezaMessageBox.Show(s.PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.YES_NO);
+                    DialogResult resType = PritezaMessageBox.Show(ControlsStrings.PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.YES_NO);
                     if (resType != DialogResult.Yes)
                     {
                         return;

@@ -247,7 +247,7 @@ this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F); this.AutoScaleMode
             {
                 m_textBoxFolderName.Focus();
                 m_textBoxFolderName.SelectAll();
-                PritezaMessageBox.Show(this, s.INCORRECT_PROJECT_NAME, PritezaMessageBoxTypes.WARNING, false);
+                PritezaMessageBox.Show(this, ControlsStrings.INCORRECT_PROJECT_NAME, PritezaMessageBoxTypes.WARNING, false);
                 return false;
             }
 
@@ -268,7 +268,7 @@ this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F); this.AutoScaleMode
 
             if (System.IO.Directory.Exists(_newFolderPath))
             {
-                PritezaMessageBox.Show(this, s.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.WARNING, false);
+                PritezaMessageBox.Show(this, ControlsStrings.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.WARNING, false);
                 return false;
             }
 

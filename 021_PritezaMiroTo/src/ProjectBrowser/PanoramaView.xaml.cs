@@ -6,7 +6,7 @@ using System.Windows.Media.Animation;
 using Priteza.Framework;
 using Priteza.Framework.Util;
 using Priteza.Utils.WPF;
-using LocalStrings = Priteza.MiroTo.s;
+using LocalStrings = Priteza.MiroTo.ControlsStrings;
 
 namespace Priteza.MiroTo.ProjectBrowser
 {

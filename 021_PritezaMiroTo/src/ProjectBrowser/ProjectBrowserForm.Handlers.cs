@@ -44,7 +44,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 ((Control) btnDeleteSelectedProject).Visible = false;
                 ((Control) btnOk).Visible = true;
                 ((Control)btnNavigateToProject).Visible = false;
-                ((Control)btnSavetoDisk).Text = s.DELETE_MEDIA;
+                ((Control)btnSavetoDisk).Text = ControlsStrings.DELETE_MEDIA;
                 ((Control) btnExpandItem).Visible = true;
                 ((Control) btnExpandItem).BringToFront();
                 ((Control) btnSortProjects).Visible = true;
@@ -100,7 +100,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 ((Control) btnDeleteSelectedProject).Visible = true;
                 ((Control) btnOk).Visible = false;
                 ((Control)btnNavigateToProject).Visible = true;
-                ((Control)btnSavetoDisk).Text = s.DELETE_PROJECT;
+                ((Control)btnSavetoDisk).Text = ControlsStrings.DELETE_PROJECT;
 
                 // The null-conditional only covers a null collection; when SelectedItems is null
                 // the comparison is false and the buttons are disabled.
@@ -650,7 +650,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             // error instead.
             if (DocumentReadOnlyManager.CheckDirectoryIsReadOnly(selectedProject.ProjectFolder))
             {
-                PritezaMessageBox.Show(s.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Error, false, null);
+                PritezaMessageBox.Show(ControlsStrings.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Error, false, null);
                 return;
             }
 
@@ -933,14 +933,14 @@ namespace Priteza.MiroTo.ProjectBrowser
 
                 // Full screen menu item
                 var zoomMenuItem = new System.Windows.Controls.MenuItem();
-                zoomMenuItem.Header = s.FULLSCREEN;
+                zoomMenuItem.Header = ControlsStrings.FULLSCREEN;
                 zoomMenuItem.Icon = new System.Windows.Controls.Image {Source = WpfImageUtils.IconToBitmapFrame(SkinManager.GetIconById("Menu\\FullScreen.ico", 32))};
                 zoomMenuItem.Click += OnContextMenuPan3DViewerClick;
                 contextMenu.Items.Add(zoomMenuItem);
 
                 // Autorotate menu item
                 var autoRotateMenuItem = new System.Windows.Controls.MenuItem();
-                autoRotateMenuItem.Header = s.AUTOROTATE;
+                autoRotateMenuItem.Header = ControlsStrings.AUTOROTATE;
                 autoRotateMenuItem.IsCheckable = true;
                 autoRotateMenuItem.Click += OnAutoRotateMenuItemClick;
                 contextMenu.Items.Add(autoRotateMenuItem);

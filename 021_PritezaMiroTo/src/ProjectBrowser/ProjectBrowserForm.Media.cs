@@ -601,7 +601,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 // Will show a dialog box asking the user for verification or whether he wants 
                 // to continue with the delete operation or cancel it.
-                DialogResult result = PritezaMessageBox.Show(s.DO_YOU_WANT_TO_DELETE_SELECTED_FILES, PritezaMessageBoxTypes.YesAndNo);
+                DialogResult result = PritezaMessageBox.Show(ControlsStrings.DO_YOU_WANT_TO_DELETE_SELECTED_FILES, PritezaMessageBoxTypes.YesAndNo);
                 if (result == DialogResult.Yes)
                 {
                     // Removes all items from the project media list. 

@@ -369,7 +369,7 @@ namespace Priteza.MiroTo.ProjectBrowser {
 				}
 				catch(System.IO.FileNotFoundException) 
 				{
-					throw new System.IO.FileNotFoundException(s.UNABLE_TO_OPEN_PROJECT_FILE,l.ProjectFileName);
+					throw new System.IO.FileNotFoundException(ControlsStrings.UNABLE_TO_OPEN_PROJECT_FILE,l.ProjectFileName);
 				}
 			}
 			else 
@@ -451,14 +451,14 @@ namespace Priteza.MiroTo.ProjectBrowser {
                 ModuleProperties.Instance.ProjectsSortMode = ProjectListSortModes.ByDate;
                 cjt.Checked = true;
                 cjs.Checked = false;
-                cjq.Text = s.SORT+":\n"+s.DATE;
+                cjq.Text = ControlsStrings.SORT+":\n"+ControlsStrings.DATE;
             }
             else if(l==ProjectListSortModes.ByName) 
             {
                 ModuleProperties.Instance.ProjectsSortMode = ProjectListSortModes.ByName;
                 cjt.Checked = false;
                 cjs.Checked = true;
-                cjq.Text = s.SORT+":\n"+s.NAME;
+                cjq.Text = ControlsStrings.SORT+":\n"+ControlsStrings.NAME;
             }
 			SetProjectList(cig,true,IsSearchActive());
 		}
@@ -482,14 +482,14 @@ namespace Priteza.MiroTo.ProjectBrowser {
 				ModuleProperties.Instance.MediaSortMode = ProjectListSortModes.ByDate;
 				D.Checked = true;
 				clf.Checked = false;
-				cld.Text = s.SORT+":\n"+s.DATE;
+				cld.Text = ControlsStrings.SORT+":\n"+ControlsStrings.DATE;
 			}
 			else if(l==ProjectListSortModes.ByName) 
 			{
 				ModuleProperties.Instance.MediaSortMode = ProjectListSortModes.ByName;
 				D.Checked = false;
 				clf.Checked = true;
-				cld.Text = s.SORT+":\n"+s.NAME;
+				cld.Text = ControlsStrings.SORT+":\n"+ControlsStrings.NAME;
 			}
 			// cie is reset before p9 runs again for the new media sort mode.
 			cie = false;
@@ -650,7 +650,7 @@ namespace Priteza.MiroTo.ProjectBrowser {
                 {
                     if (l.Count > 50)
                     {
-                        PritezaMessageBox.Show(string.Format(s.UPLOADING_COUNT_LIMIT, 50), PritezaMessageBoxTypes.Error, false, null);
+                        PritezaMessageBox.Show(string.Format(ControlsStrings.UPLOADING_COUNT_LIMIT, 50), PritezaMessageBoxTypes.Error, false, null);
                         return;
                     }
                     UploadMultipleProjectsToWeb(l);

@@ -465,7 +465,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			// Subscribes to skin changes so icons reload when the theme changes; the handler
 			// reloads icons only, not texts.
 			SkinManager.SkinThemeChanged += SkinManager_SkinThemeChanged;
-			projectSearchObjectTextBoxControl.SetHint(Priteza.MiroTo.s.SEARCH_PROJECTS);
+			projectSearchObjectTextBoxControl.SetHint(Priteza.MiroTo.ControlsStrings.SEARCH_PROJECTS);
 
 			onlineProjectBrowser1.DefaultHomePage = "OnlineProjects";
 			// For the Brivalia and Pelvabex customers, the media actions are hidden. This
@@ -490,13 +490,13 @@ namespace Priteza.MiroTo.ProjectBrowser
 			string typeString;
 
 			if (imageListViewProjects.ViewMode == ImageListViewMode.Thumbnails)
-				typeString = Priteza.MiroTo.s.THUMBNAILS;
+				typeString = Priteza.MiroTo.ControlsStrings.THUMBNAILS;
 			else if (imageListViewProjects.ViewMode == ImageListViewMode.Both)
-				typeString = Priteza.MiroTo.s.BOTH;
+				typeString = Priteza.MiroTo.ControlsStrings.BOTH;
 			else
-				typeString = Priteza.MiroTo.s.DETAILS;
+				typeString = Priteza.MiroTo.ControlsStrings.DETAILS;
 
-			buttonViewMode.Text = Priteza.MiroTo.s.VIEW + ":\n" + typeString;
+			buttonViewMode.Text = Priteza.MiroTo.ControlsStrings.VIEW + ":\n" + typeString;
 		}
 		/// <summary>
 		/// Sets all localized texts. The publish labels carry the customer's brand: Brivalia,
@@ -504,20 +504,20 @@ namespace Priteza.MiroTo.ProjectBrowser
 		/// </summary>
 		private void UpdatePriteZaDalvazaButtonsContent()
 		{
-			buttonDeleteProject.Text = Priteza.MiroTo.s.DELETE_PROJECT;
+			buttonDeleteProject.Text = Priteza.MiroTo.ControlsStrings.DELETE_PROJECT;
 			buttonPublishToYouTube.Text = FrameworkStrings.PUBLISH_TO_YOUTUBE;
 
-			sichtbarkeitAlsMiniaturbildToolStripMenuItem.Text = Priteza.MiroTo.s.THUMBNAILS;
-			sichtbarkeitAlsNamensangabeToolStripMenuItem.Text = Priteza.MiroTo.s.DETAILS;
-			sichtbarkeitBeidesToolStripMenuItem.Text = Priteza.MiroTo.s.BOTH;
+			sichtbarkeitAlsMiniaturbildToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.THUMBNAILS;
+			sichtbarkeitAlsNamensangabeToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.DETAILS;
+			sichtbarkeitBeidesToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.BOTH;
 
-			namenToolStripMenuItem.Text = Priteza.MiroTo.s.NAME;
-			datumToolStripMenuItem.Text = Priteza.MiroTo.s.DATE;
+			namenToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.NAME;
+			datumToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.DATE;
 
-			namenMediaToolStripMenuItem.Text = Priteza.MiroTo.s.NAME;
-			datumMediaToolStripMenuItem.Text = Priteza.MiroTo.s.DATE;
+			namenMediaToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.NAME;
+			datumMediaToolStripMenuItem.Text = Priteza.MiroTo.ControlsStrings.DATE;
 
-			toolStripDeletePictureMedia.Text = Priteza.MiroTo.s.DELETE_MEDIA;
+			toolStripDeletePictureMedia.Text = Priteza.MiroTo.ControlsStrings.DELETE_MEDIA;
 
 			toolStripSaveAs.Text = FrameworkStrings.SAVE_AS;
 
@@ -718,12 +718,12 @@ namespace Priteza.MiroTo.ProjectBrowser
 
 			List<DataGridViewColumn> columns = new List<DataGridViewColumn>
 			{
-				CreateColumn(Priteza.MiroTo.s.PROJECT_NAME, "ProjectName", projectNameWidth),
-				CreateColumn(Priteza.MiroTo.s.CUSTOMER_NAME, "CustomerName", DpiCompensateHelper.CompensateDpi(120)),
-				CreateColumn(Priteza.MiroTo.s.ADDRESS, "Address", DpiCompensateHelper.CompensateDpi(160)),
-				CreateColumn(Priteza.MiroTo.s.PHONE, "Phone", DpiCompensateHelper.CompensateDpi(100)),
-				CreateColumn(Priteza.MiroTo.s.COMMENT, "Comment", DpiCompensateHelper.CompensateDpi(120)),
-				CreateColumn(Priteza.MiroTo.s.DATE, "Date", DpiCompensateHelper.CompensateDpi(120))
+				CreateColumn(Priteza.MiroTo.ControlsStrings.PROJECT_NAME, "ProjectName", projectNameWidth),
+				CreateColumn(Priteza.MiroTo.ControlsStrings.CUSTOMER_NAME, "CustomerName", DpiCompensateHelper.CompensateDpi(120)),
+				CreateColumn(Priteza.MiroTo.ControlsStrings.ADDRESS, "Address", DpiCompensateHelper.CompensateDpi(160)),
+				CreateColumn(Priteza.MiroTo.ControlsStrings.PHONE, "Phone", DpiCompensateHelper.CompensateDpi(100)),
+				CreateColumn(Priteza.MiroTo.ControlsStrings.COMMENT, "Comment", DpiCompensateHelper.CompensateDpi(120)),
+				CreateColumn(Priteza.MiroTo.ControlsStrings.DATE, "Date", DpiCompensateHelper.CompensateDpi(120))
 			};
 
 			imageListViewProjects.SetDataGridViewColumns(columns, false);
@@ -1072,7 +1072,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			}
 			catch (FileNotFoundException)
 			{
-				throw new FileNotFoundException(Priteza.MiroTo.s.UNABLE_TO_OPEN_PROJECT_FILE, project.ProjectFileName);
+				throw new FileNotFoundException(Priteza.MiroTo.ControlsStrings.UNABLE_TO_OPEN_PROJECT_FILE, project.ProjectFileName);
 			}
 			CustomerInfoDialog dialog = SystemDialogController.Instance.CustomerInfoDialog;
 			dialog.Initialize(false, _customerInfo, project.ProjectFileName);
@@ -1140,7 +1140,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 				return;
 			if (DocumentReadOnlyManager.CheckDirectoryIsReadOnly(project.ProjectFolder))
 			{
-				PritezaMessageBox.Show(Priteza.MiroTo.s.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Warning);
+				PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.THE_PROJECT_IS_IN_READONLY_DIRECTORY_YOU_CANNOT_MODIFY_IT, PritezaMessageBoxTypes.Warning);
 				return;
 			}
 			DocumentReadOnlyManager.ChangeProjectIsReadOnly(project.ProjectFileName);
@@ -1182,16 +1182,16 @@ namespace Priteza.MiroTo.ProjectBrowser
 			{
 				if (DocumentReadOnlyManager.CheckProjectIsReadOnly(project.ProjectFileName, false))
 				{
-					PritezaMessageBox.Show(string.Format(Priteza.MiroTo.s.THE_PROJECT_IS_READ_ONLY_YOU_CANNOT_DELETE_IT, project.Name), PritezaMessageBoxTypes.Warning);
+					PritezaMessageBox.Show(string.Format(Priteza.MiroTo.ControlsStrings.THE_PROJECT_IS_READ_ONLY_YOU_CANNOT_DELETE_IT, project.Name), PritezaMessageBoxTypes.Warning);
 					return;
 				}
 				if (!string.IsNullOrEmpty(openFolder) && Path.GetFullPath(project.ProjectFolder) == Path.GetFullPath(openFolder))
 				{
-					PritezaMessageBox.Show(Priteza.MiroTo.s.OPENED_PROJECT_CANNOT_BE_DELETED, PritezaMessageBoxTypes.Warning);
+					PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.OPENED_PROJECT_CANNOT_BE_DELETED, PritezaMessageBoxTypes.Warning);
 					return;
 				}
 			}
-			if (PritezaMessageBox.Show(this, Priteza.MiroTo.s.SELECTED_PROJECT_WILL_BE_DELETED, PritezaMessageBoxTypes.YesNoCancel) != DialogResult.Yes)
+			if (PritezaMessageBox.Show(this, Priteza.MiroTo.ControlsStrings.SELECTED_PROJECT_WILL_BE_DELETED, PritezaMessageBoxTypes.YesNoCancel) != DialogResult.Yes)
 				return;
 			foreach (ProjectRecord project in projects)
 			{
@@ -1492,7 +1492,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 				return;
 			try
 			{
-				if (PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_DELETE_SELECTED_FILES, PritezaMessageBoxTypes.YesAndNo) == DialogResult.Yes)
+				if (PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DO_YOU_WANT_TO_DELETE_SELECTED_FILES, PritezaMessageBoxTypes.YesAndNo) == DialogResult.Yes)
 				{
 					imageListViewObjects.ClearItems();
 					ProjectMediaOperations.DeleteMedia(media);

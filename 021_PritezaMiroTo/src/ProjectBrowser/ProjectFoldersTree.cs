@@ -123,7 +123,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 
         private bool _invokeAfterSelect = true;
 
-        private string _newFolderName = s.NEWFOLDER;
+        private string _newFolderName = ControlsStrings.NEWFOLDER;
 
         string _сurrentProjectsFolder;
 
@@ -350,7 +350,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             _m_toolStripMenuItemNewFolder.Text = Framework.FrameworkStrings.NEW_FOLDER;
             menuItemMarkAsReadonly.Text = Framework.FrameworkStrings.MARK_AS_READONLY;
             _m_toolStripMenuItemRename.Text = Framework.FrameworkStrings.RENAME;
-            menuItemSetRootFolder.Text = s.SET_ROOT_FOLDER;
+            menuItemSetRootFolder.Text = ControlsStrings.SET_ROOT_FOLDER;
             menuItemCreateSanitaryLayouts.Text = Framework.FrameworkStrings.CREATE_SANITARY_LAYOUTS;
         }
         #endregion
@@ -825,7 +825,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 }
 
                 string folderName = "'" + Path.GetFileName(CurrentProjectsFolder) + "'";
-                if (Priteza.Framework.UI.PritezaMessageBox.Show(string.Format(s.ALL_DATA_OF_THE_FOLDER_WILL_BE_DELETED, folderName), 
+                if (Priteza.Framework.UI.PritezaMessageBox.Show(string.Format(ControlsStrings.ALL_DATA_OF_THE_FOLDER_WILL_BE_DELETED, folderName), 
                     Priteza.Framework.UI.PritezaMessageBoxTypes.Question, 10) == DialogResult.Yes)
                 {
                     try
@@ -841,7 +841,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                     }
                     catch (Exception)
                     {
-                        Priteza.Framework.UI.PritezaMessageBox.Show(s.FOLDER_CAN_NOT_BE_DELETED,
+                        Priteza.Framework.UI.PritezaMessageBox.Show(ControlsStrings.FOLDER_CAN_NOT_BE_DELETED,
                         Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
                     }
 
@@ -935,7 +935,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 {
                     if (!TextValidator.IsValidFolderName(renameForm.TextBoxString, false))
                     {
-                        Framework.UI.PritezaMessageBox.Show(this, s.INCORRECT_PROJECT_NAME, Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
+                        Framework.UI.PritezaMessageBox.Show(this, ControlsStrings.INCORRECT_PROJECT_NAME, Priteza.Framework.UI.PritezaMessageBoxTypes.Warning);
                         return;
                     }
                     string newPath = Path.Combine(parentFolder, renameForm.TextBoxString);                   
@@ -1315,7 +1315,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 if (Path.GetDirectoryName(folderBrowserDialog.SelectedPath) == null)
                 {
-                    Priteza.Framework.UI.PritezaMessageBox.Show(s.INVALID_PATH + " " + s.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
+                    Priteza.Framework.UI.PritezaMessageBox.Show(ControlsStrings.INVALID_PATH + " " + ControlsStrings.PROJECTS_FOLDER_CANNOT_POINT_TO_ROOT);
                     return;
                 }
 

@@ -124,14 +124,14 @@ namespace Priteza.MiroTo.ProjectBrowser
             if (aDest.Length > 240)
             {
                 PritezaMessageBox.Show(aOwner,
-                                       s.THE_SPECIFIED_PATH_IS_TOO_LONG,
+                                       ControlsStrings.THE_SPECIFIED_PATH_IS_TOO_LONG,
                                        PritezaMessageBoxTypes.Information);
                 return false;
             }
             if (TextValidator.IsFolderNameReserved(aName))
             {
                 PritezaMessageBox.Show(aOwner,
-                                       s.CANT_CREATE_FOLDER_WITH_THIS_NAME,
+                                       ControlsStrings.CANT_CREATE_FOLDER_WITH_THIS_NAME,
                                        PritezaMessageBoxTypes.Information);
                 return false;
             }
@@ -139,7 +139,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             if (Directory.Exists(aDest))
             {
                 PritezaMessageBox.Show(aOwner,
-                                       s.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS,
+                                       ControlsStrings.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS,
                                        PritezaMessageBoxTypes.Information);
                 return false;
             }
@@ -241,7 +241,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 
             if (TextValidator.IsFolderNameReserved(projectName))
             {
-                PritezaMessageBox.Show(s.CANT_CREATE_FOLDER_WITH_THIS_NAME,
+                PritezaMessageBox.Show(ControlsStrings.CANT_CREATE_FOLDER_WITH_THIS_NAME,
                                        PritezaMessageBoxTypes.Information);
                 return false;
             }
@@ -253,7 +253,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             // above.
             if (Directory.Exists(dest) && !File.Exists(projectFileName))
             {
-                PritezaMessageBox.Show(s.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS,
+                PritezaMessageBox.Show(ControlsStrings.FOLDER_WITH_THE_SAME_NAME_ALREADY_EXISTS,
                                        PritezaMessageBoxTypes.Information);
                 return false;
             }
@@ -277,7 +277,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             {
                 if (project.Name == newName)
                 {
-                    var dialog = PritezaMessageBox.Show(s.PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.YesNo);
+                    var dialog = PritezaMessageBox.Show(ControlsStrings.PROJECT_WITH_THE_SAME_NAME_ALREADY_EXISTS, PritezaMessageBoxTypes.YesNo);
                     if (dialog == DialogResult.Yes)
                     {
                         return true;

@@ -13,7 +13,6 @@ using Priteza.Framework.Util;
 using Priteza.Framework.Skin;
 using Newtonsoft.Json;
 
-using ControlsStrings = Priteza.MiroTo.s;
 namespace Priteza.MiroTo.ProjectBrowser
 {
     public class SaveProjectForm : Priteza.Framework.UI.PritezaDialog

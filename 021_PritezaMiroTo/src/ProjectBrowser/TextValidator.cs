@@ -50,7 +50,7 @@ namespace Priteza.MiroTo.ProjectBrowser
             if(name == null || name == "")
             {
                 if (throwException)
-                    new ValidatorException(s.INCORRECT_PROJECT_NAME);
+                    new ValidatorException(ControlsStrings.INCORRECT_PROJECT_NAME);
 
                 return false;
             }
@@ -58,7 +58,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			if(isSpaceAtTheEnd(name))
 			{
 				if(throwException)
-					new ValidatorException(s.INCORRECT_PROJECT_NAME);
+					new ValidatorException(ControlsStrings.INCORRECT_PROJECT_NAME);
 				return false;
 			}
 			
@@ -67,7 +67,7 @@ namespace Priteza.MiroTo.ProjectBrowser
 			if(!isPeriodAtTheEnd(name))
 			{
 				if (throwException)
-					new ValidatorException(s.INCORRECT_PROJECT_NAME);
+					new ValidatorException(ControlsStrings.INCORRECT_PROJECT_NAME);
 				
 				return false;
 			}
@@ -81,7 +81,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 name == ".")
             {
                 if (throwException)
-                    new ValidatorException(s.INCORRECT_PROJECT_NAME);
+                    new ValidatorException(ControlsStrings.INCORRECT_PROJECT_NAME);
 
                 return false;
             }

@@ -7,7 +7,7 @@ using Priteza.Framework;
 using Priteza.Framework.UI;
 using Color = System.Drawing.Color;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.ProjectTools
 {
     /// <summary>

@@ -53,7 +53,7 @@ namespace Priteza.MiroTo.ProjectVariations
 
         public DialogResult ShowDialogInPreviewMode()
         {
-            this.Text = s.SELECT_PREVIEW;
+            this.Text = ControlsStrings.SELECT_PREVIEW;
 
             // The name box is disabled in preview mode, so the current variation's name is shown
             // but cannot be changed.
@@ -80,7 +80,7 @@ namespace Priteza.MiroTo.ProjectVariations
             RoomSnapshot snapshot = Get.Document.VariationsManager.GetSnapshotByName(name);
             if (snapshot != null)
             {
-                return s.VARIATION_WITH_THE_SAME_NAME_ALREADY_EXISTS_WARNING;
+                return ControlsStrings.VARIATION_WITH_THE_SAME_NAME_ALREADY_EXISTS_WARNING;
             }
 
             return string.Empty;
@@ -102,7 +102,7 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         private void SetOptionsToSave()
         {
-            this.Text = s.NEW_VARIATION;
+            this.Text = ControlsStrings.NEW_VARIATION;
 
             // параметры для сохранения
             this.m_textBoxName.Enabled = true;
@@ -165,7 +165,7 @@ namespace Priteza.MiroTo.ProjectVariations
 
                 Image thumbnail = GetThumbnail(curViewpoint);
                 imageList.Images.Add(thumbnail);
-                this.m_listViewThumbnails.Items.Add(new ListViewItem(s.CURRENTVIEW, itemNumber) { Tag = curViewpoint });
+                this.m_listViewThumbnails.Items.Add(new ListViewItem(ControlsStrings.CURRENTVIEW, itemNumber) { Tag = curViewpoint });
                 itemNumber++;
             }
 
@@ -178,7 +178,7 @@ namespace Priteza.MiroTo.ProjectVariations
             {
                 // Without an initialized camera this item is the first one, so it takes the
                 // current-view caption.
-                string description = Get.Camera.Initialized ? s.TOPVIEW : s.CURRENTVIEW;
+                string description = Get.Camera.Initialized ? ControlsStrings.TOPVIEW : ControlsStrings.CURRENTVIEW;
                 Image thumbnail = GetThumbnail(topViewpoint2);
                 imageList.Images.Add(thumbnail);
                 this.m_listViewThumbnails.Items.Add(new ListViewItem(description, itemNumber) { Tag = topViewpoint2 });
@@ -266,7 +266,7 @@ namespace Priteza.MiroTo.ProjectVariations
             {
                 number++;
                 string numberOfVariation = number.ToString(CultureInfo.InvariantCulture);
-                name = s.VARIATION + " " + numberOfVariation;
+                name = ControlsStrings.VARIATION + " " + numberOfVariation;
             }
             while (Get.Document.VariationsManager.RoomSnapshots.GetByName(name) != null);
 

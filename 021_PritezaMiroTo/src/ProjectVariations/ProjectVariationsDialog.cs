@@ -98,9 +98,9 @@ namespace Priteza.MiroTo.ProjectVariations
         /// </summary>
         private void UpdateStrings()
         {
-            m_menuItemDelete.Text = s.DELETE;
-            m_menuItemRename.Text = s.RENAME;
-            m_menuItemSelectPreview.Text = s.SELECT_PREVIEW + "...";
+            m_menuItemDelete.Text = ControlsStrings.DELETE;
+            m_menuItemRename.Text = ControlsStrings.RENAME;
+            m_menuItemSelectPreview.Text = ControlsStrings.SELECT_PREVIEW + "...";
         }
         #endregion
 
@@ -539,14 +539,14 @@ namespace Priteza.MiroTo.ProjectVariations
             // others, the others are deleted after a warning.
             if (selectedItemsInclCurrentVariation && m_listViewVariations.SelectedItems.Count == 1)
             {
-                PritezaMessageBox.Show(s.IMPOSSIBLE_DELETE_CURRENT_VARIATION + ". " + s.APPLY_OTHER_VARIATION_FIRST + ".");
+                PritezaMessageBox.Show(ControlsStrings.IMPOSSIBLE_DELETE_CURRENT_VARIATION + ". " + ControlsStrings.APPLY_OTHER_VARIATION_FIRST + ".");
                 return false;
             }
 
             string confirmationMessage = FrameworkStrings.CONFIRM_DELETION_OF_VARIATION;
             if (selectedItemsInclCurrentVariation)
             {
-                confirmationMessage = s.ALL_VARIATIONS_ECXEPT_CURRENT_WILL_BE_DELETED + ". " + confirmationMessage;
+                confirmationMessage = ControlsStrings.ALL_VARIATIONS_ECXEPT_CURRENT_WILL_BE_DELETED + ". " + confirmationMessage;
             }
             if (PritezaMessageBox.Show(confirmationMessage, PritezaMessageBoxTypes.YesNo) == DialogResult.Yes)
             {
@@ -758,7 +758,7 @@ namespace Priteza.MiroTo.ProjectVariations
             // An unnamed current state gets the default variation name followed by " 1".
             if (String.IsNullOrEmpty(curDoc.CurrentProjectVariationInfo.Name))
             {
-                ChangeCurrentVariationInfoName(s.VARIATION + " 1");
+                ChangeCurrentVariationInfoName(ControlsStrings.VARIATION + " 1");
             }
 
             var curInfo = curDoc.CurrentProjectVariationInfo;

@@ -75,10 +75,10 @@ namespace Priteza.MiroTo.QrBasket
 
     private void LocalizeControls()
     {
-      this.m_connectionLabel.Text = s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+      this.m_connectionLabel.Text = ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
       // In the resource string, "[" marks the line break and the start of the linked words; "]" is
       // only a marker and is removed.
-      string str = s.SCAN_THIS_QR_CODE_TO_IMPORT_DATA.Replace("[", "\n");
+      string str = ControlsStrings.SCAN_THIS_QR_CODE_TO_IMPORT_DATA.Replace("[", "\n");
       string multiLingualString = str.Replace("]", string.Empty);
       this.linkLabel.Text = multiLingualString;
       string[] strArray = multiLingualString.Split('\n');

@@ -7,7 +7,7 @@ using Priteza.Framework.Skin;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 
-using S = Priteza.MiroTo.s;
+using S = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.QrBasket
 {
     /// <summary>

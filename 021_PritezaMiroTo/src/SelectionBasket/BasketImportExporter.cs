@@ -44,7 +44,7 @@ namespace Priteza.MiroTo.SelectionBasket
     {
       var openFileDialog = new OpenFileDialog()
       {
-        Filter = (string.Format("{0} (*.csv)|*.csv", s.CSV_FILES))
+        Filter = (string.Format("{0} (*.csv)|*.csv", ControlsStrings.CSV_FILES))
       };
       if (openFileDialog.ShowDialog() != DialogResult.OK)
         return;
@@ -56,7 +56,7 @@ namespace Priteza.MiroTo.SelectionBasket
     {
       var openFileDialog = new OpenFileDialog()
       {
-        Filter = (string.Format("{0} (*.basket)|*.basket", s.BASKET_FILES))
+        Filter = (string.Format("{0} (*.basket)|*.basket", ControlsStrings.BASKET_FILES))
       };
       if (openFileDialog.ShowDialog() != DialogResult.OK)
         return;
@@ -68,7 +68,7 @@ namespace Priteza.MiroTo.SelectionBasket
     {
       var saveFileDialog = new SaveFileDialog()
       {
-        Filter = (string.Format("{0} (*.csv)|*.csv", s.CSV_FILES)),
+        Filter = (string.Format("{0} (*.csv)|*.csv", ControlsStrings.CSV_FILES)),
         FileName = (basket.Name)
       };
       if (saveFileDialog.ShowDialog() != DialogResult.OK)
@@ -84,7 +84,7 @@ namespace Priteza.MiroTo.SelectionBasket
         return;
       var saveFileDialog = new SaveFileDialog()
       {
-        Filter = (string.Format("{0} (*.basket)|*.basket", s.BASKET_FILES)),
+        Filter = (string.Format("{0} (*.basket)|*.basket", ControlsStrings.BASKET_FILES)),
         FileName = (basket.Name)
       };
       if (saveFileDialog.ShowDialog() != DialogResult.OK)

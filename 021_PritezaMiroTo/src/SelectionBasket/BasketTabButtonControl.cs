@@ -173,21 +173,21 @@ namespace Priteza.MiroTo.SelectionBasket
         }
         private void OnEditionLoaded()
         {
-            this.m_menuItemDelete.Text = s.DELETE;
-            this.m_menuItemRename.Text = s.RENAME;
-            this.m_menuItemCreateNew.Text = s.CREATE_NEW_BASKET;
-            this.m_menuItemOpenBasket.Text = s.OPEN_BASKET;
-            this.m_menuItemSaveBasket.Text = s.SAVE_BASKET;
-            this.m_menuItemExportToFile.Text = s.EXPORT_BASKET_TO_FILE;
-            this.m_menuItemImportFromFile.Text = s.IMPORT_BASKET_FROM_FILE;
+            this.m_menuItemDelete.Text = ControlsStrings.DELETE;
+            this.m_menuItemRename.Text = ControlsStrings.RENAME;
+            this.m_menuItemCreateNew.Text = ControlsStrings.CREATE_NEW_BASKET;
+            this.m_menuItemOpenBasket.Text = ControlsStrings.OPEN_BASKET;
+            this.m_menuItemSaveBasket.Text = ControlsStrings.SAVE_BASKET;
+            this.m_menuItemExportToFile.Text = ControlsStrings.EXPORT_BASKET_TO_FILE;
+            this.m_menuItemImportFromFile.Text = ControlsStrings.IMPORT_BASKET_FROM_FILE;
             // Any trailing dots are removed from the localized text before a single ellipsis is
             // appended. "Import..." becomes "Import…".
-            this.m_menuItemImportIDMObjects.Text = s.IMPORT_IDM_OBJECTS_TO_BASKET.TrimEnd('.') + "…";
+            this.m_menuItemImportIDMObjects.Text = ControlsStrings.IMPORT_IDM_OBJECTS_TO_BASKET.TrimEnd('.') + "…";
 
-            this.m_buttonExplorer.Text=s.EXPLORER_SHORTNAME;
-            this.m_buttonExplorer.Description = s.OBJECT_EXPLORER;
-            this.m_buttonBrowser.Text = s.DATABASE_BROWSER_SHORTNAME;
-            this.m_buttonBrowser.Description = s.DATABASE_BROWSER;
+            this.m_buttonExplorer.Text=ControlsStrings.EXPLORER_SHORTNAME;
+            this.m_buttonExplorer.Description = ControlsStrings.OBJECT_EXPLORER;
+            this.m_buttonBrowser.Text = ControlsStrings.DATABASE_BROWSER_SHORTNAME;
+            this.m_buttonBrowser.Description = ControlsStrings.DATABASE_BROWSER;
 
         }
 
@@ -601,12 +601,12 @@ namespace Priteza.MiroTo.SelectionBasket
                         // EnableInUltimate, so the label always names the action that will happen.
                         if (item.EnableInUltimate) 
                         {
-                            this.m_menuItemAddToFavorites.Text = s.DISABLE_IN_ULTIMATE;
+                            this.m_menuItemAddToFavorites.Text = ControlsStrings.DISABLE_IN_ULTIMATE;
                             this.m_menuItemAddToFavorites.Image = Get.SkinManager.GetIconById(@"Menu\delete_small.ico", 32).ToBitmap();
                         }
                         else 
                         {
-                            this.m_menuItemAddToFavorites.Text = s.ENABLE_IN_ULTIMATE;
+                            this.m_menuItemAddToFavorites.Text = ControlsStrings.ENABLE_IN_ULTIMATE;
                             this.m_menuItemAddToFavorites.Image = Get.SkinManager.GetIconById(@"Menu\AddToFavorites.ico", 32).ToBitmap();
                         }
 
@@ -826,7 +826,7 @@ namespace Priteza.MiroTo.SelectionBasket
             this.m_panelExplorer.BackColor = ColorSchema.SplitterBackColor;
 
             this.m_buttonExplorer.Size = new Size(this.m_explorerButtonWidth, this.m_explorerButtonHeight);
-            this.m_buttonExplorer.Text = s.EXPLORER_SHORTNAME;
+            this.m_buttonExplorer.Text = ControlsStrings.EXPLORER_SHORTNAME;
             this.m_buttonExplorer.TabStop = false;
             this.m_buttonExplorer.CanFocus = false;
             this.m_buttonExplorer.Orientation = Orientation.Vertical;
@@ -856,7 +856,7 @@ namespace Priteza.MiroTo.SelectionBasket
             this.m_buttonBrowser.Size = new Size(this.m_browserButtonWidth, this.m_browserButtonHeight);
             this.m_buttonBrowser.TabStop = false;
             this.m_buttonBrowser.CanFocus = false;
-            this.m_buttonBrowser.Text = s.DATABASE_BROWSER_SHORTNAME;
+            this.m_buttonBrowser.Text = ControlsStrings.DATABASE_BROWSER_SHORTNAME;
             this.m_buttonBrowser.Orientation = Orientation.Vertical;
             this.m_buttonBrowser.AllowDrop = false;
             this.m_buttonBrowser.Style = ButtonStyles.Bottom | ButtonStyles.Top;
@@ -1271,16 +1271,16 @@ namespace Priteza.MiroTo.SelectionBasket
             {
                 // Same dialog guard as in rename, released in finally.
                 this.m_isDialogShown = true;
-                string name = s.SELECTION_BASKET_DEFAULT_TAB_NAME;
+                string name = ControlsStrings.SELECTION_BASKET_DEFAULT_TAB_NAME;
                 // A free default name is searched by appending 2 through 98. If the plain name is
                 // taken, the first unused suffix wins, for example the default name plus "3" when
                 // the suffix 2 is already used. If all of them are taken, the name keeps the last
                 // suffix tried.
-                if (SelectionBasketManager.Instance.HasBasketWithName(s.SELECTION_BASKET_DEFAULT_TAB_NAME))
+                if (SelectionBasketManager.Instance.HasBasketWithName(ControlsStrings.SELECTION_BASKET_DEFAULT_TAB_NAME))
                 {
                     for (int i = 2; i < 99; i++)
                     {
-                        name = s.SELECTION_BASKET_DEFAULT_TAB_NAME + i;
+                        name = ControlsStrings.SELECTION_BASKET_DEFAULT_TAB_NAME + i;
                         if (!SelectionBasketManager.Instance.HasBasketWithName(name))
                             break;
                     }

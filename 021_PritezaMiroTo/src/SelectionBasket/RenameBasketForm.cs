@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI;
 using Priteza.MiroTo.ProjectBrowser;
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.SelectionBasket;
 
 public class RenameBasketForm : StandardDialog

@@ -1555,7 +1555,7 @@ namespace Priteza.MiroTo.SelectionBasket
                     OpenFileDialog openFileDialog = new OpenFileDialog();
                     openFileDialog.InitialDirectory = ".";
                     openFileDialog.Multiselect = false;
-                    openFileDialog.Filter = s.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
+                    openFileDialog.Filter = ControlsStrings.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
 
                     // A cancelled dialog changes nothing and the page is not refreshed here.
                     if (openFileDialog.ShowDialog() != DialogResult.OK)
@@ -1577,7 +1577,7 @@ namespace Priteza.MiroTo.SelectionBasket
                     OpenFileDialog openFileDialog = new OpenFileDialog();
                     openFileDialog.InitialDirectory = ".";
                     openFileDialog.Multiselect = false;
-                    openFileDialog.Filter = s.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
+                    openFileDialog.Filter = ControlsStrings.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
 
                     if (openFileDialog.ShowDialog() != DialogResult.OK)
                         return;
@@ -1596,7 +1596,7 @@ namespace Priteza.MiroTo.SelectionBasket
                     OpenFileDialog openFileDialog = new OpenFileDialog();
                     openFileDialog.InitialDirectory = ".";
                     openFileDialog.Multiselect = false;
-                    openFileDialog.Filter = s.TILES_FILES + " (*.tiles)|*.tiles";
+                    openFileDialog.Filter = ControlsStrings.TILES_FILES + " (*.tiles)|*.tiles";
 
                     if (openFileDialog.ShowDialog() != DialogResult.OK)
                         return;
@@ -1658,8 +1658,8 @@ namespace Priteza.MiroTo.SelectionBasket
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.InitialDirectory = ".";
-            saveFileDialog.Filter = s.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
-            saveFileDialog.FileName = s.BASKET_OBJECTS + ".VeltaZa";
+            saveFileDialog.Filter = ControlsStrings.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
+            saveFileDialog.FileName = ControlsStrings.BASKET_OBJECTS + ".VeltaZa";
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
                 return;
 
@@ -1679,8 +1679,8 @@ namespace Priteza.MiroTo.SelectionBasket
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.InitialDirectory = ".";
-            saveFileDialog.Filter = s.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
-            saveFileDialog.FileName = s.BASKET_GROUPS + ".VeltaZa";
+            saveFileDialog.Filter = ControlsStrings.VELTAZA_FILES + " (*.VeltaZa)|*.VeltaZa";
+            saveFileDialog.FileName = ControlsStrings.BASKET_GROUPS + ".VeltaZa";
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
                 return;
 
@@ -1703,8 +1703,8 @@ namespace Priteza.MiroTo.SelectionBasket
         {
             SaveFileDialog saveFileDialog = new SaveFileDialog();
             saveFileDialog.InitialDirectory = ".";
-            saveFileDialog.Filter = s.TILES_FILES + " (*.tiles)|*.tiles";
-            saveFileDialog.FileName = s.BASKET_TILES + ".tiles";
+            saveFileDialog.Filter = ControlsStrings.TILES_FILES + " (*.tiles)|*.tiles";
+            saveFileDialog.FileName = ControlsStrings.BASKET_TILES + ".tiles";
             if (saveFileDialog.ShowDialog() != DialogResult.OK)
                 return;
 
@@ -1935,7 +1935,7 @@ namespace Priteza.MiroTo.SelectionBasket
             m_menuItemMoveTo.DropDownItems.Clear();
             m_menuItemCopyTo.DropDownItems.Clear();
 
-            ToolStripMenuItem projectItemMove = new AdvancedToolStripMenuItem(s.PROJECT);
+            ToolStripMenuItem projectItemMove = new AdvancedToolStripMenuItem(ControlsStrings.PROJECT);
             projectItemMove.Name = "projectMenuItem";
             projectItemMove.Tag = Get.Document.ProjectSelectionBasketItems;
             // The project entry is disabled when the project basket is the active one, so items
@@ -1946,7 +1946,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
             m_menuItemMoveTo.DropDownItems.Add(projectItemMove);
 
-            ToolStripMenuItem projectItemCopy = new AdvancedToolStripMenuItem(s.PROJECT);
+            ToolStripMenuItem projectItemCopy = new AdvancedToolStripMenuItem(ControlsStrings.PROJECT);
             projectItemCopy.Name = "projectMenuItem";
             projectItemCopy.Tag = Get.Document.ProjectSelectionBasketItems;
             projectItemCopy.Enabled = SelectionBasketItems != Get.Document.ProjectSelectionBasketItems;
@@ -2080,7 +2080,7 @@ namespace Priteza.MiroTo.SelectionBasket
             catch (System.Exception exception)
             {
                 ErrorManager.Report("SelectionBAsketControl::OnMenuItemMoveSubitem_Click", exception);
-                PritezaMessageBox.Show(s.MOVE_TO_BASKET + ". \n" + exception.Message, PritezaMessageBoxTypes.Error);
+                PritezaMessageBox.Show(ControlsStrings.MOVE_TO_BASKET + ". \n" + exception.Message, PritezaMessageBoxTypes.Error);
             }
         }
 
@@ -2520,16 +2520,16 @@ namespace Priteza.MiroTo.SelectionBasket
             m_menuItemReplaceObjects.Text = CommandsStrings.REPLACE_OBJECTS_IN_ROOM;
             m_menuItemDeleteAll.Text = FrameworkStrings.DELETE + " " + FrameworkStrings.ALL;
 
-            m_menuItemMoveTo.Text = Priteza.MiroTo.s.MOVE_TO_BASKET;
-            m_menuItemCopyTo.Text = Priteza.MiroTo.s.COPY_TO_BASKET;
+            m_menuItemMoveTo.Text = Priteza.MiroTo.ControlsStrings.MOVE_TO_BASKET;
+            m_menuItemCopyTo.Text = Priteza.MiroTo.ControlsStrings.COPY_TO_BASKET;
 
-            m_menuItemImportFromFile.Text = Priteza.MiroTo.s.IMPORT_FROM_FILE;
-            m_menuItemExportToFile.Text = Priteza.MiroTo.s.EXPORT_TO_FILE;
+            m_menuItemImportFromFile.Text = Priteza.MiroTo.ControlsStrings.IMPORT_FROM_FILE;
+            m_menuItemExportToFile.Text = Priteza.MiroTo.ControlsStrings.EXPORT_TO_FILE;
 
-            m_menuItemSaveToDatabase.Text = Priteza.MiroTo.s.SAVE_TO_DATABASE;
+            m_menuItemSaveToDatabase.Text = Priteza.MiroTo.ControlsStrings.SAVE_TO_DATABASE;
 
-            m_menuItemOpenBasket.Text = Priteza.MiroTo.s.OPEN_BASKET;
-            m_menuItemSaveBasket.Text = Priteza.MiroTo.s.SAVE_BASKET;
+            m_menuItemOpenBasket.Text = Priteza.MiroTo.ControlsStrings.OPEN_BASKET;
+            m_menuItemSaveBasket.Text = Priteza.MiroTo.ControlsStrings.SAVE_BASKET;
 
             m_menuItemProperties.Text = FrameworkStrings.PROPERTIES;
         }
@@ -2905,7 +2905,7 @@ namespace Priteza.MiroTo.SelectionBasket
             {
                 // The header shows the project label for the project basket and the basket's name
                 // otherwise.
-                m_buttonDatabase.Text = SelectionBasketItems == Get.Document.ProjectSelectionBasketItems ? s.PROJECT : SelectionBasketItems.Name;
+                m_buttonDatabase.Text = SelectionBasketItems == Get.Document.ProjectSelectionBasketItems ? ControlsStrings.PROJECT : SelectionBasketItems.Name;
 
                 CancelAsyncImageLoading();
 

@@ -48,7 +48,7 @@ namespace Priteza.MiroTo.VideoServices
 			}
 			if (progress.Status == UploadStatus.Failed)
 			{
-				PritezaMessageBox.Show(this, s.CANNOT_UPLOAD_MEDIA_ITEM + "\n\r" + progress.Exception.Message, PritezaMessageBoxTypes.Error);
+				PritezaMessageBox.Show(this, ControlsStrings.CANNOT_UPLOAD_MEDIA_ITEM + "\n\r" + progress.Exception.Message, PritezaMessageBoxTypes.Error);
 				return;
 			}
 			DialogResult = DialogResult.OK;
@@ -60,7 +60,7 @@ namespace Priteza.MiroTo.VideoServices
 			m_textBoxTitle = new TextBox { Location = new System.Drawing.Point(12, 30), Size = new System.Drawing.Size(456, 20), Name = "m_textBoxTitle" };
 			m_labelDescription = new Label { Location = new System.Drawing.Point(12, 62), Size = new System.Drawing.Size(456, 13), Text = FrameworkStrings.DESCRIPTION };
 			m_textBoxDescription = new TextBox { Location = new System.Drawing.Point(12, 80), Size = new System.Drawing.Size(456, 150), Multiline = true, ScrollBars = ScrollBars.Vertical, Name = "m_textBoxDescription" };
-			m_buttonPublish = new Button { Location = new System.Drawing.Point(312, 244), Size = new System.Drawing.Size(75, 23), Text = s.UPLOAD, Name = "m_buttonPublish" };
+			m_buttonPublish = new Button { Location = new System.Drawing.Point(312, 244), Size = new System.Drawing.Size(75, 23), Text = ControlsStrings.UPLOAD, Name = "m_buttonPublish" };
 			m_buttonPublish.Click += OnPublishClick;
 			m_buttonCancel = new Button { Location = new System.Drawing.Point(393, 244), Size = new System.Drawing.Size(75, 23), Text = FrameworkStrings.CANCEL, DialogResult = DialogResult.Cancel, Name = "m_buttonCancel" };
 			ClientSize = new System.Drawing.Size(480, 279);
@@ -70,7 +70,7 @@ namespace Priteza.MiroTo.VideoServices
 			MaximizeBox = false;
 			MinimizeBox = false;
 			Name = "YoutubeUploadForm";
-			Text = s.PUBLISH_TO_YOUTUBE;
+			Text = ControlsStrings.PUBLISH_TO_YOUTUBE;
 			StartPosition = FormStartPosition.CenterParent;
 			ShowInTaskbar = false;
 		}

@@ -22,27 +22,27 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         public ProxySettingsWindow()
         {
-            Title = s.PROXY_SETTINGS;
+            Title = ControlsStrings.PROXY_SETTINGS;
             SizeToContent = SizeToContent.WidthAndHeight;
             ResizeMode = ResizeMode.NoResize;
             WindowStartupLocation = WindowStartupLocation.CenterScreen;
 
-            m_checkBoxUseProxy.Content = s.USE_PROXY_SERVER_FOR_INTERNET_CONNECTION;
+            m_checkBoxUseProxy.Content = ControlsStrings.USE_PROXY_SERVER_FOR_INTERNET_CONNECTION;
             m_checkBoxUseProxy.IsChecked = PritezaSettings.UseCustomProxy;
             m_textBoxAddress.Text = PritezaSettings.ProxyHost;
             m_textBoxPort.Text = PritezaSettings.ProxyPort.ToString(CultureInfo.InvariantCulture);
             m_textBoxUserName.Text = PritezaSettings.ProxyUserName;
             m_passwordBox.Password = PritezaSettings.ProxyPassword;
 
-            Button saveButton = new Button() { Content = s.SAVE_PROXY_SETTINGS, IsDefault = true, MinWidth = 80, Margin = new Thickness(0, 8, 0, 0), HorizontalAlignment = HorizontalAlignment.Right };
+            Button saveButton = new Button() { Content = ControlsStrings.SAVE_PROXY_SETTINGS, IsDefault = true, MinWidth = 80, Margin = new Thickness(0, 8, 0, 0), HorizontalAlignment = HorizontalAlignment.Right };
             saveButton.Click += OnSaveClick;
 
             StackPanel panel = new StackPanel() { Margin = new Thickness(12), MinWidth = 280 };
             panel.Children.Add(m_checkBoxUseProxy);
-            AddField(panel, s.PROXY_IPADDRESS, m_textBoxAddress);
-            AddField(panel, s.PROXY_PORT, m_textBoxPort);
-            AddField(panel, s.PROXY_USERNAME, m_textBoxUserName);
-            AddField(panel, s.PROXY_PASSWORD, m_passwordBox);
+            AddField(panel, ControlsStrings.PROXY_IPADDRESS, m_textBoxAddress);
+            AddField(panel, ControlsStrings.PROXY_PORT, m_textBoxPort);
+            AddField(panel, ControlsStrings.PROXY_USERNAME, m_textBoxUserName);
+            AddField(panel, ControlsStrings.PROXY_PASSWORD, m_passwordBox);
             panel.Children.Add(saveButton);
             Content = panel;
         }
@@ -70,7 +70,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             {
                 if (useProxy)
                 {
-                    MessageBox.Show(this, s.PROXY_PORT, Title);
+                    MessageBox.Show(this, ControlsStrings.PROXY_PORT, Title);
                     return;
                 }
                 port = PritezaSettings.ProxyPort;

@@ -198,11 +198,11 @@ public partial class RegisterTrialControl : Window
 
         if (!ValidateData())
         {
-            string errorMessage = Priteza.MiroTo.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+            string errorMessage = Priteza.MiroTo.ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
             // These customers get an extra line asking them to contact support.
             if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel())
             {
-                errorMessage += "\n" + Priteza.MiroTo.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
+                errorMessage += "\n" + Priteza.MiroTo.ControlsStrings.PLEASE_CONTACT_TECHNICAL_SUPPORT;
             }
             ShowErrorMessage(errorMessage);
             return;

@@ -200,9 +200,9 @@ public partial class RegisterTrialControlNew : Window
 
         if (!ValidateData())
         {
-                string errorMessage = Priteza.MiroTo.s.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
+                string errorMessage = Priteza.MiroTo.ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID;
                 if (PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBraverexOrWelrirel()) {
-                errorMessage += "\n" + Priteza.MiroTo.s.PLEASE_CONTACT_TECHNICAL_SUPPORT;
+                errorMessage += "\n" + Priteza.MiroTo.ControlsStrings.PLEASE_CONTACT_TECHNICAL_SUPPORT;
                 }
                 // All three input borders turn red, including the visible-password box, so
                 // whichever one is showing is marked.

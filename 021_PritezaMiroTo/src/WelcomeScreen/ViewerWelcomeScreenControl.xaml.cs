@@ -8,7 +8,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using Priteza.Web.Services.Model;
 using Priteza.MiroTo.WelcomeScreen.Viewer;
-using s = Priteza.Framework.FrameworkStrings;
 using Priteza.Datamodel.Architect.GroupObjects;
 using Priteza.Framework;
 using Priteza.Framework.Util;
@@ -137,7 +136,7 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         public void UpdateControls()
         {
-            m_welcomeLabel.Content = s.WELCOME_TO_LORLEREL;
+            m_welcomeLabel.Content = ControlsStrings.WELCOME_TO_LORLEREL;
             m_checkBoxShowAtSartup.IsChecked = Get.PritezaSettings.CurrentUserSettings.ShowStartupScreen;
         }
 
@@ -237,11 +236,11 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         private void InitStringResources()
         {
-            m_textBlockShowAtStartup.Text = s.SHOW_AT_STARTUP;
+            m_textBlockShowAtStartup.Text = ControlsStrings.SHOW_AT_STARTUP;
             m_buttonClose.ToolTip = FrameworkStrings.CLOSE;
-            m_textBlockSampleProjects.Text = s.SAMPLE_PROJECTS;
+            m_textBlockSampleProjects.Text = ControlsStrings.SAMPLE_PROJECTS;
             m_textBlockInfo.Text = FrameworkStrings.LOADING_STRING;
-            m_searchTextBlock.Text = s.ENTER_PIN_OR_SEARCH_TEXT_WATERMARK;
+            m_searchTextBlock.Text = ControlsStrings.ENTER_PIN_OR_SEARCH_TEXT_WATERMARK;
         }
 
         private void OnCheckBoxShowAtSartup_CheckedChanged(object sender, RoutedEventArgs e)

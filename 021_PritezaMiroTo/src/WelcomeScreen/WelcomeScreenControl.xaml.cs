@@ -103,7 +103,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             {
                 if (!Priteza.Framework.Get.PritezaSettings.EnableUseNetworkUpdateServer)
                 {
-                    ShowErorrMessage(Priteza.MiroTo.s.CONNECTING_TO_UPDATE_SERVER + " ...", false);
+                    ShowErorrMessage(Priteza.MiroTo.ControlsStrings.CONNECTING_TO_UPDATE_SERVER + " ...", false);
                 }
                 return;
             }
@@ -193,7 +193,7 @@ namespace Priteza.MiroTo.WelcomeScreen
 
             if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
             {
-                m_labelOpenMessageCenter.Text = Priteza.MiroTo.s.DALVAZA_NEWS;
+                m_labelOpenMessageCenter.Text = Priteza.MiroTo.ControlsStrings.DALVAZA_NEWS;
 
                 if(m_sampleProjectsControl.Visibility == Visibility.Visible)
                 {
@@ -315,7 +315,7 @@ namespace Priteza.MiroTo.WelcomeScreen
             }
             else
             {
-                m_welcomeLabel.Content = Priteza.MiroTo.s.WELCOME_TO_PRITEZA_PREMIUM;
+                m_welcomeLabel.Content = Priteza.MiroTo.ControlsStrings.WELCOME_TO_PRITEZA_PREMIUM;
             }
 
             m_checkBoxShowAtSartup.IsChecked = Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.ShowStartupScreen;
@@ -677,30 +677,30 @@ namespace Priteza.MiroTo.WelcomeScreen
 
         private void InitStringResources()
         {
-            m_textBlockNewRoom.Text = Priteza.MiroTo.s.NEW_ROOM;
-            m_textBlockRecentProjects.Text = Priteza.MiroTo.s.RECENT_PROJECTS;
-            m_textBlockGetStarted.Text = Priteza.MiroTo.s.GET_STARTED;
-            m_textBlockLatestDataUpdates.Text = Priteza.MiroTo.s.LATEST_UPDATES;
-            m_textBlockRecentVideos.Text = Priteza.MiroTo.s.RECENT_VIDEOS;
-            m_textBlockNews.Text = Priteza.MiroTo.s.NEWS;
+            m_textBlockNewRoom.Text = Priteza.MiroTo.ControlsStrings.NEW_ROOM;
+            m_textBlockRecentProjects.Text = Priteza.MiroTo.ControlsStrings.RECENT_PROJECTS;
+            m_textBlockGetStarted.Text = Priteza.MiroTo.ControlsStrings.GET_STARTED;
+            m_textBlockLatestDataUpdates.Text = Priteza.MiroTo.ControlsStrings.LATEST_UPDATES;
+            m_textBlockRecentVideos.Text = Priteza.MiroTo.ControlsStrings.RECENT_VIDEOS;
+            m_textBlockNews.Text = Priteza.MiroTo.ControlsStrings.NEWS;
 
-            m_textBlockShowAtStartup.Text = Priteza.MiroTo.s.SHOW_AT_STARTUP;
-            m_labelTrainingCenter.Text = Priteza.MiroTo.s.OPEN_TRAINING_CENTER;
-            m_labelOpenUpdatesManager.Text = Priteza.MiroTo.s.OPEN_UPDATES_MANAGER;
-            m_labelOpenProjectBrowser.Text = Priteza.MiroTo.s.MORE_PROJECTS;
-            m_labelMoreVideos.Text = Priteza.MiroTo.s.MORE_VIDEOS;
+            m_textBlockShowAtStartup.Text = Priteza.MiroTo.ControlsStrings.SHOW_AT_STARTUP;
+            m_labelTrainingCenter.Text = Priteza.MiroTo.ControlsStrings.OPEN_TRAINING_CENTER;
+            m_labelOpenUpdatesManager.Text = Priteza.MiroTo.ControlsStrings.OPEN_UPDATES_MANAGER;
+            m_labelOpenProjectBrowser.Text = Priteza.MiroTo.ControlsStrings.MORE_PROJECTS;
+            m_labelMoreVideos.Text = Priteza.MiroTo.ControlsStrings.MORE_VIDEOS;
 
             if (Priteza.Framework.Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
             {
-                m_labelOpenMessageCenter.Text = Priteza.MiroTo.s.DALVAZA_NEWS;
+                m_labelOpenMessageCenter.Text = Priteza.MiroTo.ControlsStrings.DALVAZA_NEWS;
             }
             else
             {
-                m_labelOpenMessageCenter.Text = Priteza.MiroTo.s.OPEN_MESSAGE_CENTER;
+                m_labelOpenMessageCenter.Text = Priteza.MiroTo.ControlsStrings.OPEN_MESSAGE_CENTER;
             }
             
             m_buttonClose.ToolTip = Priteza.Framework.FrameworkStrings.CLOSE;
-            m_textBlockSampleProjects.Text = Priteza.MiroTo.s.SAMPLE_PROJECTS;
+            m_textBlockSampleProjects.Text = Priteza.MiroTo.ControlsStrings.SAMPLE_PROJECTS;
         }
 
         #endregion

@@ -121,9 +121,9 @@ namespace Priteza.MiroTo.WelcomeScreen
 		/// </summary>
 		public void SetTextBlock()
 		{
-			var signOut = s.SIGN_OUT;
+			var signOut = ControlsStrings.SIGN_OUT;
 			m_buttonTry.Content = new TextBlock() { Text = signOut, TextWrapping = TextWrapping.Wrap };
-			m_textBlockTrialInfo.Text = IsAppBlocked ? s.YOUR_ACCOUNT_HAS_BEEN_BLOCKED : s.TRIAL_PERIOD_EXPIRED;
+			m_textBlockTrialInfo.Text = IsAppBlocked ? ControlsStrings.YOUR_ACCOUNT_HAS_BEEN_BLOCKED : ControlsStrings.TRIAL_PERIOD_EXPIRED;
 			m_textBlockTrialInfo.Foreground = new SolidColorBrush(Colors.Red);
 		}
 
@@ -133,23 +133,23 @@ namespace Priteza.MiroTo.WelcomeScreen
 			m_buttonClose.ToolTip = FrameworkStrings.CLOSE;
 
 			int remainDays = StringCoderHelper.RemainDays(Framework.Get.PritezaSettings.ActivationCode);
-			m_welcomeLabel.Content = new TextBlock() { Text = s.WELCOME_TO_PRITEZA_PREMIUM_PROGRAM, TextWrapping = TextWrapping.Wrap };
-			m_buttonBuy.Content = s.BUY;
-			m_textBlock.Text = s.PURCHASE_A_LICENSE_OF_PRITEZA_PREMIUM_OR_CONTACT_US_AT + "\n" + @"info@company.example" + "\n+49 0000 / 00000-00";
+			m_welcomeLabel.Content = new TextBlock() { Text = ControlsStrings.WELCOME_TO_PRITEZA_PREMIUM_PROGRAM, TextWrapping = TextWrapping.Wrap };
+			m_buttonBuy.Content = ControlsStrings.BUY;
+			m_textBlock.Text = ControlsStrings.PURCHASE_A_LICENSE_OF_PRITEZA_PREMIUM_OR_CONTACT_US_AT + "\n" + @"info@company.example" + "\n+49 0000 / 00000-00";
 			// Zero or negative days, or a blocked account, turns the second button into sign-out.
 			// OnButtonTry_Click applies the same test and must stay in step with it.
 			if (remainDays <= 0 || IsAppBlocked)
 			{
-				var signOut = s.SIGN_OUT;
+				var signOut = ControlsStrings.SIGN_OUT;
 				m_buttonTry.Content = new TextBlock() { Text = signOut, TextWrapping = TextWrapping.Wrap };
-				m_textBlockTrialInfo.Text = IsAppBlocked ? s.YOUR_ACCOUNT_HAS_BEEN_BLOCKED : s.TRIAL_PERIOD_EXPIRED;
+				m_textBlockTrialInfo.Text = IsAppBlocked ? ControlsStrings.YOUR_ACCOUNT_HAS_BEEN_BLOCKED : ControlsStrings.TRIAL_PERIOD_EXPIRED;
 				m_textBlockTrialInfo.Foreground = new SolidColorBrush(Colors.Red);
 			}
 			else
 			{
-				var txt = s.TRY + @" (" + remainDays + @" " + s.DAYS_LEFT + @")";
+				var txt = ControlsStrings.TRY + @" (" + remainDays + @" " + ControlsStrings.DAYS_LEFT + @")";
 				m_buttonTry.Content = new TextBlock() { Text = txt, TextWrapping = TextWrapping.Wrap };
-				m_textBlockTrialInfo.Text = s.CONTINUE_EVALUATION_OF_PRITEZA_PREMIUM + "\n" + s.YOUR_FREE_TRIAL_PERIOD_WILL_BE_OVER_IN + @" " + remainDays + @" " + s.DAYS;
+				m_textBlockTrialInfo.Text = ControlsStrings.CONTINUE_EVALUATION_OF_PRITEZA_PREMIUM + "\n" + ControlsStrings.YOUR_FREE_TRIAL_PERIOD_WILL_BE_OVER_IN + @" " + remainDays + @" " + ControlsStrings.DAYS;
 			}
 		}
 		private void WelcomeScreenControl_OnKeyDown(object sender, KeyEventArgs e)

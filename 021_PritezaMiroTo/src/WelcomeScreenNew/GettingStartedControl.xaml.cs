@@ -103,18 +103,18 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             }
             else
             {
-                m_welcomeLabel.Content = s.WELCOME_TO_PRITEZA_PREMIUM;
+                m_welcomeLabel.Content = ControlsStrings.WELCOME_TO_PRITEZA_PREMIUM;
             }
-            m_searchTextBlock.Text = s.SEARCH_PROJECT;
-            m_projectsControl.SetHeaderText(s.RECENT_PROJECTS);
+            m_searchTextBlock.Text = ControlsStrings.SEARCH_PROJECT;
+            m_projectsControl.SetHeaderText(ControlsStrings.RECENT_PROJECTS);
             m_projectsControl.InitStringResources();
-            m_sampleProjectsControl.SetHeaderText(s.SAMPLE_PROJECTS);
+            m_sampleProjectsControl.SetHeaderText(ControlsStrings.SAMPLE_PROJECTS);
             m_sampleProjectsControl.InitStringResources();
-            m_newDocumentLabel.Content = s.NEW_PROJECT;
-            m_projectBrowserLabel.Content = s.PROJECT_BROWSER;
+            m_newDocumentLabel.Content = ControlsStrings.NEW_PROJECT;
+            m_projectBrowserLabel.Content = ControlsStrings.PROJECT_BROWSER;
 
             m_programUpdateControl.InitStringResources();
-            m_labelLoading.Content = s.LOADING;
+            m_labelLoading.Content = ControlsStrings.LOADING;
         }
 
         internal void RefreshProjectsList()

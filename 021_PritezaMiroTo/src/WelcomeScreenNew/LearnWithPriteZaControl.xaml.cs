@@ -27,10 +27,10 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
         internal void InitStringResources()
         {
-            m_openTrainingCenterLabel.Content = s.OPEN_TRAINING_CENTER;
-            m_recentVideoView.SetHeaderText(s.RECENT_VIDEOS);
+            m_openTrainingCenterLabel.Content = ControlsStrings.OPEN_TRAINING_CENTER;
+            m_recentVideoView.SetHeaderText(ControlsStrings.RECENT_VIDEOS);
             m_recentVideoView.InitStringResources();
-            m_gettingStartedVideoView.SetHeaderText(s.GET_STARTED);
+            m_gettingStartedVideoView.SetHeaderText(ControlsStrings.GET_STARTED);
             m_gettingStartedVideoView.InitStringResources();
         }
 

@@ -165,7 +165,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
         internal void InitStringResources()
         {
-            m_refreshLabel.Content = s.REFRESH;
+            m_refreshLabel.Content = ControlsStrings.REFRESH;
             m_listViewMessages.InitStringResources();
         }
 

@@ -247,19 +247,19 @@ namespace Priteza.MiroTo.WelcomeScreenNew
           switch( mitem.Name )
           {
             case "m_menuItemMarkAsUnread" :
-               mitem.Header = s.MARK_AS_UNREAD;
+               mitem.Header = ControlsStrings.MARK_AS_UNREAD;
               break;
 
             case "m_menuItemmarkAsRead" :
-               mitem.Header = s.MARK_AS_READ;
+               mitem.Header = ControlsStrings.MARK_AS_READ;
               break;
 
             case "m_menuItemDelete" :
-               mitem.Header = s.DELETE;
+               mitem.Header = ControlsStrings.DELETE;
                break;
 
             case "m_menuItemShowDeletedItems":
-              mitem.Header = s.SHOW_DELETED_ITEMS;
+              mitem.Header = ControlsStrings.SHOW_DELETED_ITEMS;
               break;
           }
         }

@@ -73,7 +73,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
         internal void InitStringResources()
         {
-            m_noInternetLabel.Content = s.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
+            m_noInternetLabel.Content = ControlsStrings.PLEASE_CHECK_YOUR_INTERNET_CONNECTION;
         }
 
         #endregion Internal methods

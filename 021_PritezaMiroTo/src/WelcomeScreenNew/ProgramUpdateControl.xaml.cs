@@ -194,10 +194,10 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
     public void InitStringResources()
     {
-      m_newUpdateLabel.Content = s.NEW_UPDATE_AVAILABLE;
+      m_newUpdateLabel.Content = ControlsStrings.NEW_UPDATE_AVAILABLE;
       m_appUpdateTextBlock.Text = FrameworkStrings.UPDATE;
 
-      m_extendedInfo.Text = s.MORE_INFO;
+      m_extendedInfo.Text = ControlsStrings.MORE_INFO;
     }
 
     public void InitApplicatioUpdate( UpdateInfoListItem applicationUpdateItem )

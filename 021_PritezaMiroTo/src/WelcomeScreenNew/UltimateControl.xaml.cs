@@ -37,13 +37,13 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
 		public void InitStringResources()
 		{
-			m_projectsControl.SetHeaderText(s.SELECTED_ROOM);
+			m_projectsControl.SetHeaderText(ControlsStrings.SELECTED_ROOM);
 			m_projectsControl.InitStringResources();
 
-			m_sampleProjectsControl.SetHeaderText(s.SAMPLE_PROJECTS);
+			m_sampleProjectsControl.SetHeaderText(ControlsStrings.SAMPLE_PROJECTS);
 			m_sampleProjectsControl.InitStringResources();
 
-			m_startUltimateTextBlock.Text = s.START_ULTIMATE;
+			m_startUltimateTextBlock.Text = ControlsStrings.START_ULTIMATE;
 		}
 
         internal void UpdateControl()
@@ -101,7 +101,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 			List<ProjectListItem> items = new List<ProjectListItem>();
 			// The "current project" entry comes first, with no file path, and only when a document
 			// and a room are open.
-			if (Get.Document != null && Get.CurRoom != null) items.Add(new ProjectListItem(s.CURRENT_PROJECT, null, string.Empty, true));
+			if (Get.Document != null && Get.CurRoom != null) items.Add(new ProjectListItem(ControlsStrings.CURRENT_PROJECT, null, string.Empty, true));
 
 			// Image ids and folder names differ for some entries, for example image "Large3" with
 			// folder "Large 3", and image "Medium 1" with folder "Middle 1". Keep each pair as it
@@ -110,42 +110,42 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 			string item = "Large 1";
 			// For example "Small 1" gives DataPath + "ProjectTemplates\Small 1\Small 1.vpr".
 			string projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.LARGE_1, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.LARGE_1, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Large 2" + ".png")) ;
 			item = "Large 2";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.LARGE_2, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.LARGE_2, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Large3" + ".png")) ;
 			item = "Large 3";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.LARGE_3, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.LARGE_3, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Medium 1" + ".png")) ;
 			item = "Middle 1";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.MEDIUM_1, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.MEDIUM_1, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Medium 2" + ".png")) ;
 			item = "Middle 2";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.MEDIUM_2, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.MEDIUM_2, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Medium 3" + ".png")) ;
 			item = "Middle 3";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.MEDIUM_3, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.MEDIUM_3, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Small 1" + ".png")) ;
 			item = "Small 1";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.SMALL_1, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.SMALL_1, image, projectFilePath));
 
 			image = WpfImageUtils.ToImageSource(Get.SkinManager.GetImageById("QuickRoom\\" + "Small 2" + ".png")) ;
 			item = "Small 2";
 			projectFilePath = Get.PritezaSettings.PritezaDataPath + @"ProjectTemplates\" + item + @"\" + item + @".vpr";
-			items.Add(new ProjectListItem(s.SMALL_2, image, projectFilePath));
+			items.Add(new ProjectListItem(ControlsStrings.SMALL_2, image, projectFilePath));
 
 			m_projectsControl.SetProjectItems(items);
 			m_projectsControl.ShowList(1);

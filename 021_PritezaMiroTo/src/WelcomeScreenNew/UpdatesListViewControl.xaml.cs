@@ -44,11 +44,11 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         {
             if (m_showMore)
             {
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
             }
             else
             {
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             }
         }
         private void ProjectsListControlNew_SizeChanged(object sender, SizeChangedEventArgs e)
@@ -68,7 +68,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         public void SetItems(ObservableCollection<UpdateInfoListItem> items)
         {
             m_showMore = false;
-            m_showMoreLabel.Content = s.SHOW_MORE;
+            m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             foreach (var item in items)
             {
                 // Images are not fetched at bind time. Only UpdateRenderThumbnailVisibility loads
@@ -470,12 +470,12 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             m_showMore = !m_showMore;
             if (m_showMore)
             {
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
                 ShowAllList();
             }
             else
             {
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
                 ShowList(1);
             }
 

@@ -119,8 +119,8 @@ namespace Priteza.MiroTo.WelcomeScreenNew
                 m_avatarImage.ImageSource = WpfImageUtils.ToImageSource(Framework.Get.SkinManager.GetImageById("WellcomeScreen\\Avatar-Default.png"));
             }
 
-            m_textBoxLogout.Text		 = s.SIGN_OUT;
-            m_settingsTextBlock.Text	 = s.PRITEZA360_ACCOUNT_SETTINGS;
+            m_textBoxLogout.Text		 = ControlsStrings.SIGN_OUT;
+            m_settingsTextBlock.Text	 = ControlsStrings.PRITEZA360_ACCOUNT_SETTINGS;
         }
 
         #endregion
@@ -177,7 +177,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             // through the dispatcher.
             Dispatcher.BeginInvoke((Action)(() =>
             {
-                m_supportTextBlock.Text = s.SUPPORT_DATE_TILL + "\n\n" + supportDate.ToLongDateString();
+                m_supportTextBlock.Text = ControlsStrings.SUPPORT_DATE_TILL + "\n\n" + supportDate.ToLongDateString();
 
                 // An expiry date later than now shows the check icon; today's time or earlier
                 // shows the close icon.

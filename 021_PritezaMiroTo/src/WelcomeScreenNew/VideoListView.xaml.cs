@@ -43,9 +43,9 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         internal void InitStringResources()
         {
             if (m_showMore)
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
             else
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
         }
 
         #endregion Internal methods
@@ -65,7 +65,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
         public void Fill(List<VideoInfoItem> videoItems)
         {
             m_showMore = false;
-            m_showMoreLabel.Content = s.SHOW_MORE;
+            m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             m_allVideoItems = new ObservableCollection<VideoInfoItem>();
 
             // Null or empty input leaves an empty collection and shows the placeholder label.
@@ -201,12 +201,12 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             m_showMore = !m_showMore;
             if (m_showMore)
             {
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
                 ShowAllList();
             }
             else
             {
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
                 // Collapsing always goes back to a single row, whatever row count was used before.
                 ShowList(1);
             }

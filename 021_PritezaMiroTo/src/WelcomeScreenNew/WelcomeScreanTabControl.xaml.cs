@@ -113,14 +113,14 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
     public void InitStringResources()
     {
-      m_textGettingStarted.Text = s.GET_STARTED;
-      m_textLatestUpdates.Text = s.LATEST_UPDATES;
-      m_textLearnWithPriteZa.Text = s.LEARN_WITH_PRITEZA;
-      m_textMessages.Text = s.MESSAGES;
-      m_textPriteza360.Text = s.PriteZa_360;
-      m_textSolutions.Text = s.SOLUTIONS;
-      m_textSupport.Text = s.SUPPORT;
-      m_textUltimate.Text = s.ULTIMATE;
+      m_textGettingStarted.Text = ControlsStrings.GET_STARTED;
+      m_textLatestUpdates.Text = ControlsStrings.LATEST_UPDATES;
+      m_textLearnWithPriteZa.Text = ControlsStrings.LEARN_WITH_PRITEZA;
+      m_textMessages.Text = ControlsStrings.MESSAGES;
+      m_textPriteza360.Text = ControlsStrings.PriteZa_360;
+      m_textSolutions.Text = ControlsStrings.SOLUTIONS;
+      m_textSupport.Text = ControlsStrings.SUPPORT;
+      m_textUltimate.Text = ControlsStrings.ULTIMATE;
     }
   }
 }

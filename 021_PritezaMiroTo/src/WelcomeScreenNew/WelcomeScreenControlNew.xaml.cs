@@ -432,21 +432,21 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             }
             else
             {
-                m_gettingStartedControl.SetHeaderText(s.WELCOME_TO_PRITEZA_PREMIUM);
+                m_gettingStartedControl.SetHeaderText(ControlsStrings.WELCOME_TO_PRITEZA_PREMIUM);
             }
 
 
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsDalvaza())
-                m_welcomeScreanTabControl.SetNewsText(s.DALVAZA_NEWS);
+                m_welcomeScreanTabControl.SetNewsText(ControlsStrings.DALVAZA_NEWS);
             else
-                m_welcomeScreanTabControl.SetNewsText(s.NEWS);
+                m_welcomeScreanTabControl.SetNewsText(ControlsStrings.NEWS);
 
             if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsBrivalia())
-                m_welcomeScreanTabControl.SetPriteza360Text(s.BRABERIA_360);
+                m_welcomeScreanTabControl.SetPriteza360Text(ControlsStrings.BRABERIA_360);
             else if (Get.PritezaSettings.CurrentUserSettings.CurrentCustomerIdIsPelvabex())
-                m_welcomeScreanTabControl.SetPriteza360Text(s.PELVABEX_360);
+                m_welcomeScreanTabControl.SetPriteza360Text(ControlsStrings.PELVABEX_360);
             else
-                m_welcomeScreanTabControl.SetPriteza360Text(s.PriteZa_360);
+                m_welcomeScreanTabControl.SetPriteza360Text(ControlsStrings.PriteZa_360);
 
             m_welcomeScreanTabControl.UpdateUserInfo();
         }

@@ -97,7 +97,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             // of the last connection error.
             if (NetworkHelper.IsConnectingToServer())
             {
-                ShowErorrMessage(s.CONNECTING_TO_UPDATE_SERVER + " ...");
+                ShowErorrMessage(ControlsStrings.CONNECTING_TO_UPDATE_SERVER + " ...");
                 return;
             }
 
@@ -312,12 +312,12 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             m_borderUpdateItemsCount.Width = countOfActiveUpdates < 100 ? 18 : 27;
             m_borderUpdateItemsCount.Visibility = System.Windows.Visibility.Visible;
 
-            m_updateAllDatabaseLabel.Content = s.UPDATE_ALL;
+            m_updateAllDatabaseLabel.Content = ControlsStrings.UPDATE_ALL;
             // When nothing is left to start, every listed item is already queued or running, so
             // the link reads "updating" and the badge is hidden.
             if (countOfActiveUpdates == 0)
             {
-                m_updateAllDatabaseLabel.Content = s.UPDATING;
+                m_updateAllDatabaseLabel.Content = ControlsStrings.UPDATING;
                 m_borderUpdateItemsCount.Visibility = System.Windows.Visibility.Collapsed;
             }
 
@@ -361,11 +361,11 @@ namespace Priteza.MiroTo.WelcomeScreenNew
 
         internal void InitStringResources()
         {
-            this.m_updatesManagerLabel.Content = s.UPDATES_MANAGER;
-            this.m_updateAllDatabaseLabel.Content = s.UPDATE_ALL;
-            this.m_updatesListView.SetHeaderText(s.UPDATES);
+            this.m_updatesManagerLabel.Content = ControlsStrings.UPDATES_MANAGER;
+            this.m_updateAllDatabaseLabel.Content = ControlsStrings.UPDATE_ALL;
+            this.m_updatesListView.SetHeaderText(ControlsStrings.UPDATES);
             this.m_updatesListView.InitStringResources();
-            this.m_notInstalledListView.SetHeaderText(s.NEW_DATABASES);
+            this.m_notInstalledListView.SetHeaderText(ControlsStrings.NEW_DATABASES);
             this.m_notInstalledListView.InitStringResources();
             m_noItemsTextBlock.Text = FrameworkStrings.NO_AVAILABLE_ITEMS;
         }
@@ -596,7 +596,7 @@ namespace Priteza.MiroTo.WelcomeScreenNew
             }
             // The label changes without a refresh; the next refresh puts back the real count from
             // the task statuses.
-            m_updateAllDatabaseLabel.Content = s.UPDATING;
+            m_updateAllDatabaseLabel.Content = ControlsStrings.UPDATING;
             m_borderUpdateItemsCount.Visibility = System.Windows.Visibility.Collapsed;
         }
 

@@ -17,7 +17,7 @@ using Priteza.Framework.Sanitary.IDM.Helpers;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.Util;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.BasketBrowser.FilterControls
 {
     public class IDMFiltersPanel : FiltersControl

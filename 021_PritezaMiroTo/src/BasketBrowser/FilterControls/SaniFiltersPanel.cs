@@ -167,11 +167,11 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
         private void m_updateTexts()
         {
             // Set the labels
-            m_comboBoxCategory.Caption = s.SANI_FILTER_CATEGORY;
+            m_comboBoxCategory.Caption = ControlsStrings.SANI_FILTER_CATEGORY;
             // The category and subcategory captions come from this program's own strings, while
             // the others come from the shared framework strings. Both sets follow the interface
             // language, so this method is also the language-change handler.
-            m_comboBoxSubCategory.Caption = s.SANI_FILTER_SUBCATEGORY;
+            m_comboBoxSubCategory.Caption = ControlsStrings.SANI_FILTER_SUBCATEGORY;
             m_comboBoxType.Caption = Framework.FrameworkStrings.TYPE;
             m_comboBoxWidth.Caption = Framework.FrameworkStrings.WIDTH;
             m_comboBoxHeight.Caption = Framework.FrameworkStrings.HEIGHT;
@@ -921,7 +921,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableSubCategories.Cast<object>());
 
             // Insert the information that all types is allowed
-            objects.Add(s.ALL_TYPES);
+            objects.Add(ControlsStrings.ALL_TYPES);
 
             // Fill comboBox
             if (m_FillComboBox(this.m_comboBoxSubCategory, objects))
@@ -950,7 +950,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableCategories.Cast<object>());
 
             // Inser the information that all types is allowed
-            objects.Add(s.ALL_TYPES);
+            objects.Add(ControlsStrings.ALL_TYPES);
 
             // Fill combobox
             if (m_FillComboBox(this.m_comboBoxCategory, objects))
@@ -977,7 +977,7 @@ namespace Priteza.MiroTo.BasketBrowser.FilterControls
             List<object> objects = new List<object>(this.m_cachedAvailableObjectTypes.Cast<object>());
 
             // Inser the information that all types is allowed
-            objects.Add(s.ALL_TYPES);
+            objects.Add(ControlsStrings.ALL_TYPES);
 
             // Fill combobox
             if (m_FillComboBox(this.m_comboBoxType, objects))

@@ -11,7 +11,7 @@ using Priteza.Framework.Diagnostics;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.DB.Tile;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.BasketBrowser.FilterControls
 {
     public partial class TileFiltersPanel : FiltersControl

@@ -486,7 +486,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
             {
                 m_imageListView.Visible = false;
 
-                TopButton.SetButtonText(s.SHOW_TILES + " (" + tileList.Count + ")");
+                TopButton.SetButtonText(ControlsStrings.SHOW_TILES + " (" + tileList.Count + ")");
                 FilterTreeControl.UpdateTree();
 
                 m_fakeScrollbarPanel.Visible = false;
@@ -525,7 +525,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
 
             // Going back to the list rebinds it with the tiles of the last filter result.
             DataBind(tileList);
-            TopButton.SetButtonText(s.SHOW_FILTERS);
+            TopButton.SetButtonText(ControlsStrings.SHOW_FILTERS);
 
             if (IsVerticalScrollBarVisible(m_imageListView.InnerListViewHandle))
                 m_fakeScrollbarPanel.Visible = true;
@@ -541,7 +541,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
         {
             tileList = retTiles;
 
-            TopButton.SetButtonText(s.SHOW_TILES + " (" + tileList.Count + ")");
+            TopButton.SetButtonText(ControlsStrings.SHOW_TILES + " (" + tileList.Count + ")");
 
             if (FilterChanged != null)
                 FilterChanged(ConfiguratorColumnType);
@@ -550,7 +550,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
         public void BuildTree(uint tileID)
         {
             FilterTreeControl.BuildTreeView(ConfiguratorColumnType, tileID);
-            TopButton.SetButtonText(s.SHOW_FILTERS);
+            TopButton.SetButtonText(ControlsStrings.SHOW_FILTERS);
         }
 
         public List<string> GetCheckedBrands()
@@ -622,7 +622,7 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
             m_imageListView.Visible = true;
 
             DataBind(tileList);
-            TopButton.SetButtonText(s.SHOW_FILTERS);
+            TopButton.SetButtonText(ControlsStrings.SHOW_FILTERS);
         }
 
         public void SetHeaderText(string headerText)

@@ -53,9 +53,9 @@ namespace Priteza.MiroTo.Configurator.CustomColumns
 
     public void InitStringResources()
     {
-      m_BrandTreeViewItem.Name = s.BRANDS;
-      m_SeriesTreeViewItem.Name = s.SERIES;
-      m_FormatTreeViewItem.Name = s.FORMATS;
+      m_BrandTreeViewItem.Name = ControlsStrings.BRANDS;
+      m_SeriesTreeViewItem.Name = ControlsStrings.SERIES;
+      m_FormatTreeViewItem.Name = ControlsStrings.FORMATS;
       m_ColorTreeViewItem.Name = FrameworkStrings.COLORS;
     }
 

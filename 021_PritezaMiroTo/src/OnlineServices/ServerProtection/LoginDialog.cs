@@ -131,7 +131,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             }
             catch (Exception err)
             {
-                string message = s.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(err);
+                string message = ControlsStrings.CANNOT_LOGIN_USER + "\n\r" + Priteza360Helper.GetErrorMessage(err);
                 PritezaMessageBox.Show(message, PritezaMessageBoxTypes.Warning);
             }
         }
@@ -145,7 +145,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
 
             if (!Validate())
             {
-                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
                 return;
             }
 
@@ -182,15 +182,15 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
 
             if (loginInfo.ErrorCode == LoginInfo.ERROR_InvalidLoginOrPassword)
             {
-                PritezaMessageBox.Show(s.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
+                PritezaMessageBox.Show(ControlsStrings.USER_NAME_OR_PASSWORD_IS_NOT_VALID);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserIsNotConfirmed)
             {
-                PritezaMessageBox.Show(s.PORTAL_USER_IS_NOT_CONFIRMED + " " + s.PLEASE_CHECK_EMAIL, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.PORTAL_USER_IS_NOT_CONFIRMED + " " + ControlsStrings.PLEASE_CHECK_EMAIL, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserHasNotEnoughInfo)
             {
-                PritezaMessageBox.Show(s.PORTAL_USER_HAS_NOT_ALL_REQUIRED_INFORMATION + " " + s.PLEASE_FILL_FOLLOWING_FIELDS + " " + s.DEMO_VERSION_REQUIRED_FIELDS, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.PORTAL_USER_HAS_NOT_ALL_REQUIRED_INFORMATION + " " + ControlsStrings.PLEASE_FILL_FOLLOWING_FIELDS + " " + ControlsStrings.DEMO_VERSION_REQUIRED_FIELDS, PritezaMessageBoxTypes.Information);
 
                 Get.PritezaSettings.PriteZa360AccounIsLoggedIn = true;
                 Get.PritezaSettings.LicenseAccountName = email;
@@ -200,31 +200,31 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_LimitMaxUseForInstallations)
             {
-                PritezaMessageBox.Show(s.MAXIMUM_USE_LIMIT_PORTAL_USER_FOR_INSTALLATIONS + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.MAXIMUM_USE_LIMIT_PORTAL_USER_FOR_INSTALLATIONS + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_LimitMaxInstallationForContract)
             {
-                PritezaMessageBox.Show(s.LIMIT_MAX_INSTALLATION_FOR_CONTRACT + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.LIMIT_MAX_INSTALLATION_FOR_CONTRACT + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_PortalUserWasLoggedFromAnotherInstallation)
             {
-                PritezaMessageBox.Show(s.PORTAL_USER_WAS_LOGGED_FROM_ANOTHER_INSTALLATION + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.PORTAL_USER_WAS_LOGGED_FROM_ANOTHER_INSTALLATION + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_NotAvailableDemoContracts)
             {
-                PritezaMessageBox.Show(s.YOU_DONT_HAVE_AVAILABLE_LICENCES + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.YOU_DONT_HAVE_AVAILABLE_LICENCES + " \n" + loginInfo.Description, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_CustomerDoesNotExistInDatabase)
             {
-                PritezaMessageBox.Show(s.CUSTOMER_DOESNT_EXIST_IN_DATABASE, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.CUSTOMER_DOESNT_EXIST_IN_DATABASE, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_TrialPeriodExpired)
             {
-                PritezaMessageBox.Show(s.TRIAL_PERIOD_EXPIRED, PritezaMessageBoxTypes.Information);
+                PritezaMessageBox.Show(ControlsStrings.TRIAL_PERIOD_EXPIRED, PritezaMessageBoxTypes.Information);
             }
             else if (loginInfo.ErrorCode == LoginInfo.ERROR_NoSupportedVersion)
             {
-                DialogResult result = PritezaMessageBox.Show(s.THIS_VERSION_OF_PROGRAM_IS_NOT_SUPPORTED + "\n" + s.DO_YOU_WANT_TO_DOWNLOAD_THE_NEW_UPDATE, PritezaMessageBoxTypes.Question);
+                DialogResult result = PritezaMessageBox.Show(ControlsStrings.THIS_VERSION_OF_PROGRAM_IS_NOT_SUPPORTED + "\n" + ControlsStrings.DO_YOU_WANT_TO_DOWNLOAD_THE_NEW_UPDATE, PritezaMessageBoxTypes.Question);
                 if (result == DialogResult.Yes)
                 {
                     DialogResult = DialogResult.Cancel;
@@ -238,7 +238,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             }
             else
             {
-                string message = s.UNEXPECTED_ERROR;
+                string message = ControlsStrings.UNEXPECTED_ERROR;
                 message += "\n" + loginInfo.Description;
                 message += "\n" + loginInfo.ErrorCode;
                 PritezaMessageBox.Show(message);
@@ -311,7 +311,7 @@ namespace Priteza.MiroTo.OnlineServices.ServerProtection
             string password = m_passwordTextBox.Text;
             if (string.IsNullOrEmpty(password))
             {
-                m_errorProvider.SetError(m_passwordTextBox, s.PASSWORD_IS_REQUIRED);
+                m_errorProvider.SetError(m_passwordTextBox, ControlsStrings.PASSWORD_IS_REQUIRED);
             }
             else
             {

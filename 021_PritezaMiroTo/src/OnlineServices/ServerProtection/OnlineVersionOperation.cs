@@ -11,7 +11,7 @@ using Priteza.MiroTo.WelcomeScreen;
 using WPFControls.UpdatesManager;
 using LoginInfo = Priteza.Web.Services.Model.LoginInfo;
 
-using Strings = Priteza.MiroTo.s;
+using Strings = Priteza.MiroTo.ControlsStrings;
 namespace Priteza.MiroTo.OnlineServices.ServerProtection
 {
     public partial class OnlineVersionOperation

@@ -144,7 +144,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
                     }
                     else if (downloadItem != null && downloadItem.MimeType == "application/vnd.sketchup.skp")
                     {
-                        var formatNotSupported = s.SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA;
+                        var formatNotSupported = ControlsStrings.SKETCHUP_FORMAT_NOT_SUPPORTED_USE_INSTED_COLLADA;
                         PritezaMessageBox.Show(formatNotSupported, PritezaMessageBoxTypes.Warning);
                         return null;
                     }
@@ -183,7 +183,7 @@ namespace Priteza.MiroTo.OnlineServices.Sketchup
             }
 
             // The result is always reported to the user, success or not.
-            PritezaMessageBox.Show(sanitary != null ? s.ITEM_WAS_SUCCESSFULLY_ADDED : s.ITEM_WAS_NOT_SUCCESSFULLY_ADDED,
+            PritezaMessageBox.Show(sanitary != null ? ControlsStrings.ITEM_WAS_SUCCESSFULLY_ADDED : ControlsStrings.ITEM_WAS_NOT_SUCCESSFULLY_ADDED,
                 sanitary != null ? PritezaMessageBoxTypes.Information : PritezaMessageBoxTypes.Error);
 
             return sanitary;

@@ -139,50 +139,50 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 var exception = ex as System.ServiceModel.FaultException<Priteza.Web.Services.Model.UpdateItemFault>;
                 if (exception.Detail.ErrorCode == 20)
                 {
-                    errorMessage = s.AUTHENTICATION_FOR_INTERNET_UPDATE_FAILED;
-                    errorMessage += "\n" + s.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
-                    errorMessage += "\n" + s.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.AUTHENTICATION_FOR_INTERNET_UPDATE_FAILED;
+                    errorMessage += "\n" + ControlsStrings.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
+                    errorMessage += "\n" + ControlsStrings.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 30)
                 {
-                    errorMessage = s.SUPPORT_DATE_IS_EXPIRED;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.SUPPORT_DATE_IS_EXPIRED;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 10)
                 {
-                    errorMessage = s.AUTHENTICATION_FAILED;
-                    errorMessage += "\n" + s.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
-                    errorMessage += "\n" + s.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.AUTHENTICATION_FAILED;
+                    errorMessage += "\n" + ControlsStrings.PLEASE_CHECK_YOUR_REGISTRATION_INFORMATION_OF_PRITEZA_PREMIUM;
+                    errorMessage += "\n" + ControlsStrings.YOUR_CUSTOMER_ID_AND_A_VALID_SUPPORT_CONTRACT_ARE_REQUIRED_TO_USE_THIS_SERVICE;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 120)
                 {
-                    errorMessage = s.PRITEZA_360_ACCOUNT_DOESNT_EXIST;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.PRITEZA_360_ACCOUNT_DOESNT_EXIST;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 130)
                 {
-                    errorMessage = s.PRITEZA_360_ACCOUNT_DOESNT_HAVE_PERMISSION;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.PRITEZA_360_ACCOUNT_DOESNT_HAVE_PERMISSION;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 100)
                 {
-                    errorMessage = s.OWN_TILE_BRAND_HAS_ALREADY_REGISTERED_FOR_THIS_CUSTOMER;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.OWN_TILE_BRAND_HAS_ALREADY_REGISTERED_FOR_THIS_CUSTOMER;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 140)
                 {
-                    errorMessage = s.EXCEEDED_LIMITS_OF_CREATING_OWN_DATABASES;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.EXCEEDED_LIMITS_OF_CREATING_OWN_DATABASES;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (exception.Detail.ErrorCode == 160)
                 {
-                    errorMessage = s.TILE_BRAND_WITH_THE_SAME_NAME_EXISTS;
+                    errorMessage = ControlsStrings.TILE_BRAND_WITH_THE_SAME_NAME_EXISTS;
                 }
                 else if (exception.Detail.ErrorCode == 150)
                 {
-                    errorMessage = s.TILE_BRAND_WITH_THE_SAME_FOLDER_NAME_EXISTS;
+                    errorMessage = ControlsStrings.TILE_BRAND_WITH_THE_SAME_FOLDER_NAME_EXISTS;
                 }
                 else
                 {

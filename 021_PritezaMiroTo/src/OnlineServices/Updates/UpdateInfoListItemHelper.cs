@@ -689,13 +689,13 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             {
                 if (updateDate.Month == currentDate.Month && updateDate.Day == currentDate.Day)
                 {
-                    return Priteza.MiroTo.s.TODAY;
+                    return Priteza.MiroTo.ControlsStrings.TODAY;
                 }
 
                 var yesterday = currentDate.AddDays(-1);
                 if (updateDate.Month == yesterday.Month && updateDate.Day == yesterday.Day)
                 {
-                    return Priteza.MiroTo.s.YESTERDAY;
+                    return Priteza.MiroTo.ControlsStrings.YESTERDAY;
                 }
 
                 var lastWeek = currentDate.AddDays(-7);
@@ -704,7 +704,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 // including last December viewed in January, always count as older.
                 if (updateDate >= lastWeek)
                 {
-                    return Priteza.MiroTo.s.LAST_WEEK;
+                    return Priteza.MiroTo.ControlsStrings.LAST_WEEK;
                 }
 
                 var last30Days = currentDate.AddDays(-30);
@@ -714,15 +714,15 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                     // otherwise "last month".
                     if (currentDate.Month == updateDate.Month)
                     {
-                        return Priteza.MiroTo.s.EARLIER_THIS_MONTH;
+                        return Priteza.MiroTo.ControlsStrings.EARLIER_THIS_MONTH;
                     }
 
-                    return Priteza.MiroTo.s.LAST_MONTH;
+                    return Priteza.MiroTo.ControlsStrings.LAST_MONTH;
                 }
 
-                return Priteza.MiroTo.s.OLDER;
+                return Priteza.MiroTo.ControlsStrings.OLDER;
             }
-            return Priteza.MiroTo.s.OLDER;
+            return Priteza.MiroTo.ControlsStrings.OLDER;
         }
         private static string UpdateLogoGetter(UpdateItemInfo updateItemInfo)
         {
@@ -770,7 +770,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 case VersionType.Application:
                     return FrameworkStrings.APPLICATION;
                 case VersionType.Help:
-                    return Priteza.MiroTo.s.HELP;
+                    return Priteza.MiroTo.ControlsStrings.HELP;
                 // Types without a display name return an empty string, so the type label stays
                 // blank.
                 default:

@@ -615,16 +615,16 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 // The caller gets null back together with the message.
                 if (fullUpdateItemInfo == null)
                 {
-                    errorMessage = s.ACCORDING_TO_YOUR_REGISTRATION_INFO_THIS_DATABASE_IS_NOT_ACCESSIBLE;
-                    errorMessage += "\n" + s.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
+                    errorMessage = ControlsStrings.ACCORDING_TO_YOUR_REGISTRATION_INFO_THIS_DATABASE_IS_NOT_ACCESSIBLE;
+                    errorMessage += "\n" + ControlsStrings.FOR_FURTHER_INFORMATION_PLEASE_CONTACT_PRITEZA_HOTLINE;
                 }
                 else if (fullUpdateItemInfo.Version == updateItemInfo.Version)
                 {
-                    errorMessage = s.DATABASE_IS_UP_TO_DATE;
+                    errorMessage = ControlsStrings.DATABASE_IS_UP_TO_DATE;
                 }
                 else if (fullUpdateItemInfo.Version <= updateItemInfo.Version)
                 {
-                    errorMessage = s.YOUR_VERSION_OF_DATABASE_IS_NEWER_THAN_ON_SERVER;
+                    errorMessage = ControlsStrings.YOUR_VERSION_OF_DATABASE_IS_NEWER_THAN_ON_SERVER;
                 }
             }
             catch (Exception ex)

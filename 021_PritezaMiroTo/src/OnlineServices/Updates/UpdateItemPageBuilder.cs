@@ -245,7 +245,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             html += "<div class=\"info-container\">\n";
 
             #region Header
-            string websiteTitle = updateItem.Name + " " + s.WEBSITE;
+            string websiteTitle = updateItem.Name + " " + ControlsStrings.WEBSITE;
             html += "<a class=\"txt-md\" target=\"_blank\" href=\"" + urlPath + "\">" + WebUtility.HtmlEncode(websiteTitle) + "</a>\n";
             html += "<div class=\"txt-block\">\n";
             string releaseDate = string.Empty;
@@ -461,14 +461,14 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             html += "       <p class=\"txt-md txt-weight--500- " + graystyle + " \">" + dateString + "</p>";
             html += "   </div>";
             html += "</div>";
-            html += "<p class=\"txt-md\"> " + s.THE_SOFTWARE_UPDATE_INCLUDES_NEW_FEATURES_AS_WELL_AS_SECURITY_STABILITY_AND_RELIABILITY_FIXES + " </p>";
+            html += "<p class=\"txt-md\"> " + ControlsStrings.THE_SOFTWARE_UPDATE_INCLUDES_NEW_FEATURES_AS_WELL_AS_SECURITY_STABILITY_AND_RELIABILITY_FIXES + " </p>";
             // Release notes are shown only when there are neither new features nor fixes;
             // otherwise only those two lists appear.
             if (string.IsNullOrEmpty(updateItem.NewFeatures) && string.IsNullOrEmpty(updateItem.Fixes) && !string.IsNullOrEmpty(updateItem.ReleaseNotes))
             {
                 html += "<div>";
                 html += "   <div class=\"heading phrase-section\">";
-                html += "       <p class=\"txt -md txt-weight--500 " + graystyle + " txt-uppercase\">  " + s.REALESE_NOTES + " </p>";
+                html += "       <p class=\"txt -md txt-weight--500 " + graystyle + " txt-uppercase\">  " + ControlsStrings.REALESE_NOTES + " </p>";
                 html += "</div>";
                 html += "</div>";
                 // The text is encoded before splitting, and each line becomes one list item. An
@@ -492,7 +492,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 {
                     html += "<div>";
                     html += "   <div class=\"heading phrase-section\">";
-                    html += "       <p class=\"txt -md txt-weight--500- " + graystyle + " txt-uppercase\">  " + s.NEW_FEATURES + " </p>";
+                    html += "       <p class=\"txt -md txt-weight--500- " + graystyle + " txt-uppercase\">  " + ControlsStrings.NEW_FEATURES + " </p>";
                     html += "</div>";
                     html += "</div>";
                     var fixesSplit = WebUtility.HtmlEncode(updateItem.NewFeatures).Split('\n');
@@ -513,7 +513,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 {
                     html += "<div>";
                     html += "   <div class=\"heading phrase-section\">";
-                    html += "       <p class=\"txt -md txt-weight--500- " + graystyle + " txt-uppercase\">  " + s.FIXES + " </p>";
+                    html += "       <p class=\"txt -md txt-weight--500- " + graystyle + " txt-uppercase\">  " + ControlsStrings.FIXES + " </p>";
                     html += "</div>";
                     html += "</div>";
                     var fixesSplit = WebUtility.HtmlEncode(updateItem.Fixes).Split('\n');
@@ -536,10 +536,10 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             if (!string.IsNullOrEmpty(updateItem.HomePage))
             {
                 html += "<div class=\"more-info\">\n";
-                string websiteTitle = updateItem.Name + " " + s.WEBSITE;
+                string websiteTitle = updateItem.Name + " " + ControlsStrings.WEBSITE;
                 // EncodeLink may give an empty href, which leaves the "show more" link without a
                 // target.
-                html += "<a class=\"txt-md\" target=\"_blank\" href=\"" + EncodeLink(updateItem.HomePage) + "\">" + s.SHOW_MORE + "</a>\n";
+                html += "<a class=\"txt-md\" target=\"_blank\" href=\"" + EncodeLink(updateItem.HomePage) + "\">" + ControlsStrings.SHOW_MORE + "</a>\n";
                 html += "</div>\n";
             }
             html += "</div>\n";
@@ -569,32 +569,32 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             switch (dateTime.Month)
             {
                 case 1:
-                    return s.JANUARY_APPLICATION_UPDATE;
+                    return ControlsStrings.JANUARY_APPLICATION_UPDATE;
                 case 2:
-                    return s.FEBRUARY_APPLICATION_UPDATE;
+                    return ControlsStrings.FEBRUARY_APPLICATION_UPDATE;
                 case 3:
-                    return s.MARCH_APPLICATION_UPDATE;
+                    return ControlsStrings.MARCH_APPLICATION_UPDATE;
                 case 4:
-                    return s.APRIL_APPLICATION_UPDATE;
+                    return ControlsStrings.APRIL_APPLICATION_UPDATE;
                 case 5:
-                    return s.MAY_APPLICATION_UPDATE;
+                    return ControlsStrings.MAY_APPLICATION_UPDATE;
                 case 6:
-                    return s.JUNE_APPLICATION_UPDATE;
+                    return ControlsStrings.JUNE_APPLICATION_UPDATE;
                 case 7:
-                    return s.JULY_APPLICATION_UPDATE;
+                    return ControlsStrings.JULY_APPLICATION_UPDATE;
                 case 8:
-                    return s.AUGUST_APPLICATION_UPDATE;
+                    return ControlsStrings.AUGUST_APPLICATION_UPDATE;
                 case 9:
-                    return s.SEPTEMBER_APPLICATION_UPDATE;
+                    return ControlsStrings.SEPTEMBER_APPLICATION_UPDATE;
                 case 10:
-                    return s.OCTOBER_APPLICATION_UPDATE;
+                    return ControlsStrings.OCTOBER_APPLICATION_UPDATE;
                 case 11:
-                    return s.NOVEMBER_APPLICATION_UPDATE;
+                    return ControlsStrings.NOVEMBER_APPLICATION_UPDATE;
                 case 12:
-                    return s.DECEMBER_APPLICATION_UPDATE;
+                    return ControlsStrings.DECEMBER_APPLICATION_UPDATE;
             }
             // Reached only if the month falls outside 1 to 12, which a DateTime never has.
-            return s.NOVEMBER_APPLICATION_UPDATE;
+            return ControlsStrings.NOVEMBER_APPLICATION_UPDATE;
         }
     }
 }

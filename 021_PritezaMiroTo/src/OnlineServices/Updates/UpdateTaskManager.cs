@@ -599,7 +599,7 @@ public partial class UpdateTaskManager
 
         if (!CheckDiskSpaceForDownload(updateItem))
         {
-            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.s.NOT_ENOUGH_DISK_SPACE);
+            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.ControlsStrings.NOT_ENOUGH_DISK_SPACE);
             return;
         }
 
@@ -795,7 +795,7 @@ public partial class UpdateTaskManager
         
         if (fileInfo.Length == 0)
         {
-            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.s.FILE_IS_CORRUPTED);
+            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.ControlsStrings.FILE_IS_CORRUPTED);
             ClearDownloadedFile(downloadFilePath, true);
             CurrentDownloadItem = null;
             return;
@@ -806,7 +806,7 @@ public partial class UpdateTaskManager
             FileInfo fileInfoX = new FileInfo(additionalFilePath);
             if (fileInfoX.Length == 0)
             {
-                ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.s.FILE_IS_CORRUPTED);
+                ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.ControlsStrings.FILE_IS_CORRUPTED);
                 ClearDownloadedFile(downloadFilePath, true);
                 CurrentDownloadItem = null;
                 return;
@@ -1003,7 +1003,7 @@ public partial class UpdateTaskManager
         {
             if (UpdateCommonFunctionality.GetFreeSpaceOfPathInBytes(Get.PritezaSettings.InternetUpdatesPath) < updateItem.Size)
             {
-                ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.s.NOT_ENOUGH_DISK_SPACE);
+                ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError, Priteza.MiroTo.ControlsStrings.NOT_ENOUGH_DISK_SPACE);
                 return false;
             }
         }
@@ -1237,8 +1237,8 @@ public partial class UpdateTaskManager
         {
             if(!RunInstallationWithoutQuestion)
             {
-                DialogResult dialogResult = PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_INSTALL + " " + taskItem.UpdateItemInfo.Name + " " +
-                                                                  taskItem.UpdateItemInfo.Version + " " + Priteza.MiroTo.s.NOW + "?", PritezaMessageBoxTypes.YesNo);
+                DialogResult dialogResult = PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DO_YOU_WANT_TO_INSTALL + " " + taskItem.UpdateItemInfo.Name + " " +
+                                                                  taskItem.UpdateItemInfo.Version + " " + Priteza.MiroTo.ControlsStrings.NOW + "?", PritezaMessageBoxTypes.YesNo);
                 if (dialogResult != DialogResult.Yes)
                     return;
             }
@@ -1366,7 +1366,7 @@ public partial class UpdateTaskManager
                         {
                             isHaveDiskSpaceForTileImages = false;
                             ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusDownloadingError,
-                                Priteza.MiroTo.s.NOT_ENOUGH_DISK_SPACE);
+                                Priteza.MiroTo.ControlsStrings.NOT_ENOUGH_DISK_SPACE);
                         }
                     }
                     catch (Exception ex)
@@ -1506,7 +1506,7 @@ public partial class UpdateTaskManager
                         }
                         else
                         {
-                            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusNotInstalled, Priteza.MiroTo.s.DATABASE_IS_NOT_UPDATED);
+                            ChangeTaskStatus(updateItem, UpdateInfoListItem.UpdateStatusTypes.StatusNotInstalled, Priteza.MiroTo.ControlsStrings.DATABASE_IS_NOT_UPDATED);
                         }
                     }
                     else
@@ -2079,8 +2079,8 @@ public partial class UpdateTaskManager
                     CommonInternet.TransferData.VersionInfo pritezaVersionInfo = VersionManager.GetPritezaVersionInfo();
                     if (item.UpdateItemInfo.Version > pritezaVersionInfo.Version)
                     {
-                        DialogResult dialogResult = PritezaMessageBox.Show(Priteza.MiroTo.s.DO_YOU_WANT_TO_INSTALL + " "+ item.UpdateItemInfo.Name + " " + 
-                                                                          item.UpdateItemInfo.Version + " " + Priteza.MiroTo.s.NOW + "?", PritezaMessageBoxTypes.YesNo);
+                        DialogResult dialogResult = PritezaMessageBox.Show(Priteza.MiroTo.ControlsStrings.DO_YOU_WANT_TO_INSTALL + " "+ item.UpdateItemInfo.Name + " " + 
+                                                                          item.UpdateItemInfo.Version + " " + Priteza.MiroTo.ControlsStrings.NOW + "?", PritezaMessageBoxTypes.YesNo);
                         if (dialogResult == DialogResult.Yes)
                         {
                             InstallUpdateItem(item.UpdateItemInfo, item.DownloadedFilePath, item.DownloadedAdditionalFilePath, true);

@@ -248,27 +248,27 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         /// </summary>
         private void SetContextMenuItemsText()
         {
-            m_menuItemAutoUpdate.Text = s.AUTO_UPDATE;
-            m_menuItemStartDownloadImmediatly.Text = s.START_DOWNLOAD_IMMEDIATLY;
-            m_menuItemStopDownload.Text = s.STOP_DOWNLOAD;
-            m_menuItemRemoveTaskItem.Text = s.REMOVE_TASK;
-            m_menuItemShowHomepage.Text = s.VISIT_WEBSITE;
+            m_menuItemAutoUpdate.Text = ControlsStrings.AUTO_UPDATE;
+            m_menuItemStartDownloadImmediatly.Text = ControlsStrings.START_DOWNLOAD_IMMEDIATLY;
+            m_menuItemStopDownload.Text = ControlsStrings.STOP_DOWNLOAD;
+            m_menuItemRemoveTaskItem.Text = ControlsStrings.REMOVE_TASK;
+            m_menuItemShowHomepage.Text = ControlsStrings.VISIT_WEBSITE;
             m_menuItemProperties.Text = Priteza.Framework.FrameworkStrings.PROPERTIES;
-            m_menuItemUninstall.Text = s.UNINSTALL_DATABASE;
-            m_menuItemRefresh.Text = s.REFRESH;
-            m_menuItemSelectAll.Text = s.SELECTALL;
-            m_menuItemClearTaskList.Text = s.CLEAR_TASKS_LIST;
-            m_menuItemShowBrowser.Text = s.SHOW_IN_BROWSER;
-            m_menuItemRefreshManager.Text = s.REFRESH;
-            m_menuItemFilterItems.Text = s.FILTER_BY_TYPE;
+            m_menuItemUninstall.Text = ControlsStrings.UNINSTALL_DATABASE;
+            m_menuItemRefresh.Text = ControlsStrings.REFRESH;
+            m_menuItemSelectAll.Text = ControlsStrings.SELECTALL;
+            m_menuItemClearTaskList.Text = ControlsStrings.CLEAR_TASKS_LIST;
+            m_menuItemShowBrowser.Text = ControlsStrings.SHOW_IN_BROWSER;
+            m_menuItemRefreshManager.Text = ControlsStrings.REFRESH;
+            m_menuItemFilterItems.Text = ControlsStrings.FILTER_BY_TYPE;
             m_menuItemFilterAll.Text = Priteza.Framework.FrameworkStrings.ALL; 
-            m_UpToDateLabel.Text = s.Program_Is_Up_To_Date; 
+            m_UpToDateLabel.Text = ControlsStrings.Program_Is_Up_To_Date; 
             m_UpToDateLabel.Font = Get.SkinManager.GetDefaultFont(16, FontStyle.Regular);
 
             if (m_currentSortMode == UpdateItemSortModes.ByName)
-                m_menuItemSortByName.Text = s.SORT_BY_NAME;
+                m_menuItemSortByName.Text = ControlsStrings.SORT_BY_NAME;
             else
-                m_menuItemSortByName.Text = s.SORT_BY_DATE;
+                m_menuItemSortByName.Text = ControlsStrings.SORT_BY_DATE;
         }
 		#endregion
 
@@ -311,20 +311,20 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             m_panelChromium.Visible = ModuleProperties.Instance.ShowExtendedInfoInUpdatesManger;
             m_splitContainer.Panel2Collapsed = !ModuleProperties.Instance.ShowExtendedInfoInUpdatesManger;
 
-            m_menuItemExtendedInfo = new Priteza.Framework.UI.AdvancedToolStripMenuItem(s.EXTENDED_INFO + "...", null, m_contextMenu_Click);
+            m_menuItemExtendedInfo = new Priteza.Framework.UI.AdvancedToolStripMenuItem(ControlsStrings.EXTENDED_INFO + "...", null, m_contextMenu_Click);
             m_menuItemExtendedInfo.Name = "m_menuItemExtendedInfo";
             m_menuItemExtendedInfo.AccessibleDescription = "UpdatesManagerForm";
             m_menuItemExtendedInfo.Checked = ModuleProperties.Instance.ShowExtendedInfoInUpdatesManger;
 
-            m_menuItemSort = new Priteza.Framework.UI.AdvancedToolStripMenuItem(m_currentSortMode == UpdateItemSortModes.ByName ? s.SORT_BY_NAME : s.SORT_BY_DATE + "...", null, m_menuItemSort_Click);
+            m_menuItemSort = new Priteza.Framework.UI.AdvancedToolStripMenuItem(m_currentSortMode == UpdateItemSortModes.ByName ? ControlsStrings.SORT_BY_NAME : ControlsStrings.SORT_BY_DATE + "...", null, m_menuItemSort_Click);
             m_menuItemSort.Name = "m_menuItemSort";
             m_menuItemSort.AccessibleDescription = "UpdatesManagerForm";
 
-            m_menuItemRefreshAction = new Priteza.Framework.UI.AdvancedToolStripMenuItem(s.REFRESH + "...", null, m_menuItemRefreshManager_Click);
+            m_menuItemRefreshAction = new Priteza.Framework.UI.AdvancedToolStripMenuItem(ControlsStrings.REFRESH + "...", null, m_menuItemRefreshManager_Click);
             m_menuItemRefreshAction.Name = "m_menuItemRefreshAction";
             m_menuItemRefreshAction.AccessibleDescription = "UpdatesManagerForm";
 
-            m_menuItemSettings = new Priteza.Framework.UI.AdvancedToolStripMenuItem(s.SETTINGS + "...", null, m_buttonSettings_Click);
+            m_menuItemSettings = new Priteza.Framework.UI.AdvancedToolStripMenuItem(ControlsStrings.SETTINGS + "...", null, m_buttonSettings_Click);
             m_menuItemSettings.Name = "m_menuItemSettings";
             m_menuItemSettings.AccessibleDescription = "UpdatesManagerForm";
 
@@ -1445,7 +1445,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             // of the last connection error.
             if (NetworkHelper.IsConnectingToServer())
             {
-                m_updateItemListView.ShowErorrMessage(s.CONNECTING_TO_UPDATE_SERVER + " ...");
+                m_updateItemListView.ShowErorrMessage(ControlsStrings.CONNECTING_TO_UPDATE_SERVER + " ...");
             }
             else
             {
@@ -1577,7 +1577,7 @@ namespace Priteza.MiroTo.OnlineServices.Updates
         private void m_menuItemUninstall_Click(object sender, EventArgs e)
         {
             // Uninstalling deletes the database's data, so it runs only after an explicit Yes.
-            if (PritezaMessageBox.Show(s.ALL_DATA_OF_SELECTED_DATABASE_WILL_BE_LOST + "!\n" + s.ARE_YOU_SURE, PritezaMessageBoxTypes.Question, false, null) != DialogResult.Yes)
+            if (PritezaMessageBox.Show(ControlsStrings.ALL_DATA_OF_SELECTED_DATABASE_WILL_BE_LOST + "!\n" + ControlsStrings.ARE_YOU_SURE, PritezaMessageBoxTypes.Question, false, null) != DialogResult.Yes)
             {
                 return;
             }
@@ -1772,14 +1772,14 @@ namespace Priteza.MiroTo.OnlineServices.Updates
             if (m_currentSortMode == UpdateItemSortModes.ByName)
             {
                 m_currentSortMode = UpdateItemSortModes.ByDate;
-                m_menuItemSortByName.Text = s.SORT_BY_DATE;
-                m_menuItemSort.Text = s.SORT_BY_DATE;
+                m_menuItemSortByName.Text = ControlsStrings.SORT_BY_DATE;
+                m_menuItemSort.Text = ControlsStrings.SORT_BY_DATE;
             }
             else
             {
                 m_currentSortMode = UpdateItemSortModes.ByName;
-                m_menuItemSortByName.Text = s.SORT_BY_NAME;
-                m_menuItemSort.Text = s.SORT_BY_NAME;
+                m_menuItemSortByName.Text = ControlsStrings.SORT_BY_NAME;
+                m_menuItemSort.Text = ControlsStrings.SORT_BY_NAME;
             }
             TabPageSelectedChanged(null, null);
         }
@@ -1926,26 +1926,26 @@ namespace Priteza.MiroTo.OnlineServices.Updates
                 {
                     if (IUT.IsRunningTasks())
                     {
-                        m_updatesManagerFilterPanel.SetUpdateAllButtonText(s.STOP_ALL_DOWNLOADS);
+                        m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.STOP_ALL_DOWNLOADS);
                     }
                     else
                     {
-                        m_updatesManagerFilterPanel.SetUpdateAllButtonText(s.RUN_ALL_DOWNLOADS);
+                        m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.RUN_ALL_DOWNLOADS);
                     }
                 }
                 else
                 {
                     m_updatesManagerFilterPanel.SetUpdateAllButtonIsEnabled(false);
-                    m_updatesManagerFilterPanel.SetUpdateAllButtonText(s.STOP_ALL_DOWNLOADS);
+                    m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.STOP_ALL_DOWNLOADS);
                 }
             }
             else if (m_updatesManagerFilterPanel.SelectedDatabaseFilterStatusType == DatabaseFilterStatusTypes.NotInstalled)
             {
-                m_updatesManagerFilterPanel.SetUpdateAllButtonText(s.INSTALL_ALL);
+                m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.INSTALL_ALL);
             }
             else
             {
-                m_updatesManagerFilterPanel.SetUpdateAllButtonText(s.UPDATE_ALL);
+                m_updatesManagerFilterPanel.SetUpdateAllButtonText(ControlsStrings.UPDATE_ALL);
             }
         }
         

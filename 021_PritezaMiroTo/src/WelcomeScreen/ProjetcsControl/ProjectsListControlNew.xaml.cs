@@ -73,21 +73,21 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
         public void SetProjectRecords(List<ProjectRecord> projects)
         {
             m_showMore = false;
-            m_showMoreLabel.Content = s.SHOW_MORE;
+            m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             m_projectsRecord = projects;
         }
 
         public void SetProjectInfo(List<ProjectInfo> projects)
         {
             m_showMore = false;
-            m_showMoreLabel.Content = s.SHOW_MORE;
+            m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             m_projectsInfo = projects;
         }
 
         public void SetProjectItems(List<ProjectListItem> projects)
         {
             m_showMore = false;
-            m_showMoreLabel.Content = s.SHOW_MORE;
+            m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             m_projectsItems = projects;
         }
 
@@ -168,11 +168,11 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
         {
             if(m_showMore)
             {
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
             }
             else
             {
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
             }
         }
 
@@ -328,12 +328,12 @@ namespace Priteza.MiroTo.WelcomeScreen.ProjetcsControl
             m_showMore = !m_showMore;
             if(m_showMore)
             {
-                m_showMoreLabel.Content = s.SHOW_LESS;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_LESS;
                 ShowAllList();
             }
             else
             {
-                m_showMoreLabel.Content = s.SHOW_MORE;
+                m_showMoreLabel.Content = ControlsStrings.SHOW_MORE;
                 ShowList(1);
             }
         }

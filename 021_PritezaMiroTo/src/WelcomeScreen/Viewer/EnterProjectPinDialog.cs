@@ -49,7 +49,7 @@ namespace Priteza.MiroTo.WelcomeScreen.Viewer
                 m_wrongPINLabel.Visible = false;
                 // Restored on each show because a service error may have replaced this text on an
                 // earlier attempt.
-                m_wrongPINLabel.Text = "*" + s.WRONG_PASSWORD;
+                m_wrongPINLabel.Text = "*" + ControlsStrings.WRONG_PASSWORD;
 
                 m_pinTextBox.Text = string.Empty;
                 m_pinTextBox.Focus();

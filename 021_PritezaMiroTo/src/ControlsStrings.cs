@@ -1,7 +1,7 @@
 #pragma warning disable 1591
 #pragma warning restore 1591
 namespace Priteza.MiroTo {
-    internal class s : Priteza.Framework.Module.Resource.StringTranslator {
+    internal class ControlsStrings : Priteza.Framework.Module.Resource.StringTranslator {
         
         #region Static resources
 
@@ -1081,7 +1081,7 @@ namespace Priteza.MiroTo {
 
         #region Instance
 
-        private static readonly s m_instance = new s();
+        private static readonly ControlsStrings m_instance = new ControlsStrings();
         /// <summary>The program is up-to-date</summary>
         public static string Program_Is_Up_To_Date = "The program is up-to-date";
         /// <summary>Scan this QR code in [PriteZa Basket App] to import data</summary>
