@@ -105,7 +105,7 @@ namespace ApertureCommands
 		/// Opens the editing of what fills the current region: the parquet or tile browser on its
 		/// main tile, or the texture tool bar for a textured region.
 		/// </summary>
-		public static void afc()
+		public static void EditCurrentRegionFill()
 		{
 			Region region = RegionCommands.CurrentRegion;
 			if (region is TiledRegion tiledRegion && tiledRegion.TilingSchema?.MainTile != null)
@@ -130,7 +130,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Starts the tool that lays the selected tile one at a click, as a dropped tile does.
 		/// </summary>
-		public static void aex(Priteza.Datamodel.Tiles.Tile tile)
+		public static void StartSingleTileTool(Priteza.Datamodel.Tiles.Tile tile)
 		{
 			if (tile == null)
 			{

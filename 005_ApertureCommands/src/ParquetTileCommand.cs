@@ -62,7 +62,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            AutoEdgeCommand.afc();
+            AutoEdgeCommand.EditCurrentRegionFill();
         }
     }
 }

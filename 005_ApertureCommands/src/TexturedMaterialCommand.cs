@@ -46,7 +46,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            AutoEdgeCommand.afc();
+            AutoEdgeCommand.EditCurrentRegionFill();
         }
     }
 }

@@ -58,7 +58,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            AutoEdgeCommand.afc();
+            AutoEdgeCommand.EditCurrentRegionFill();
         }
     }
 }

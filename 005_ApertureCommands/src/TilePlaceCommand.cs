@@ -52,7 +52,7 @@ namespace ApertureCommands
             
             TileSelector.SelectTileInCurrentMorkMode(tile);
 
-            AutoEdgeCommand.aex(tile);
+            AutoEdgeCommand.StartSingleTileTool(tile);
         }
     }
 }
