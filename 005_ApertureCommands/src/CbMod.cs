@@ -559,7 +559,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Click handler of the menu item built for this command: runs the command.
 		/// </summary>
-		public void d(object sender, EventArgs e)
+		public void OnClick(object sender, EventArgs e)
 		{
 			OnInitialize();
 		}
@@ -574,12 +574,12 @@ namespace ApertureCommands
 	}
 	public static partial class MenuBuilder
 	{
-		public static MenuItem[] BuildMenuItems(PritezaView a, Point2D b)
+		public static MenuItem[] BuildMenuItems(PritezaView view, Point2D cursorPosition)
 		{
-			return BuildMenuItemsWithContext(a, b, null);
+			return BuildMenuItemsWithContext(view, cursorPosition, null);
 		}
 
-		public static MenuItem[] BuildMenuItemsWithContext(PritezaView a, Point2D b, object c)
+		public static MenuItem[] BuildMenuItemsWithContext(PritezaView view, Point2D cursorPosition, object context)
 		{
 			List<MenuItem> list = new List<MenuItem>();
 			EntryGroup fC = MenuProviderFactory.CreateMenuProvider().GetPrimaryGroups();
@@ -587,66 +587,66 @@ namespace ApertureCommands
 			{
 				return null;
 			}
-			fC.OnMouseDown(a, b, c);
+			fC.OnMouseDown(view, cursorPosition, context);
 			AddGroupItems(fC, list, false);
 			return list.ToArray();
 		}
 
-		private static MenuItem[] BuildGroupMenuItems(EntryGroup a, PritezaView b, Point2D c, object d)
+		private static MenuItem[] BuildGroupMenuItems(EntryGroup group, PritezaView view, Point2D cursorPosition, object context)
 		{
-			if (a == null || a.Count == 0)
+			if (group == null || group.Count == 0)
 			{
 				return null;
 			}
-			a.OnMouseDown(b, c, d);
+			group.OnMouseDown(view, cursorPosition, context);
 			List<MenuItem> list = new List<MenuItem>();
-			AddGroupItems(a, list, false);
+			AddGroupItems(group, list, false);
 			// The group is emptied after its items are built, so each provider group yields menu
 			// items once.
-			a.Clear();
+			group.Clear();
 			return list.ToArray();
 		}
 
-		public static MenuItem[] BuildBasketMenuItems(PritezaView a, Point2D b)
+		public static MenuItem[] BuildBasketMenuItems(PritezaView view, Point2D cursorPosition)
 		{
-			return BuildGroupMenuItems(MenuProviderFactory.CreateMenuProvider().GetSecondaryGroups(), a, b, null);
+			return BuildGroupMenuItems(MenuProviderFactory.CreateMenuProvider().GetSecondaryGroups(), view, cursorPosition, null);
 		}
 
-		private static void AddGroupItems(EntryGroup a, List<MenuItem> b, bool c)
+		private static void AddGroupItems(EntryGroup group, List<MenuItem> items, bool separatorFirst)
 		{
-			if (a.IsSingle)
+			if (group.IsSingle)
 			{
-				b.Add(dqb(a));
+				items.Add(CreateGroupMenuItem(group));
 				return;
 			}
-			if (c)
+			if (separatorFirst)
 			{
-				b.Add(new AdvancedMenuItem("-")
+				items.Add(new AdvancedMenuItem("-")
 				{
 					Name = "separatorMenuItem"
 				});
 			}
-			b.AddRange(CollectGroupItems(a));
+			items.AddRange(CollectGroupItems(group));
 		}
 
-		private static List<MenuItem> CollectGroupItems(EntryGroup a)
+		private static List<MenuItem> CollectGroupItems(EntryGroup group)
 		{
 			List<MenuItem> list = new List<MenuItem>();
 			bool flag = false;
-			for (int i = 0; i < a.Count; i++)
+			for (int i = 0; i < group.Count; i++)
 			{
-				if (a[i] is MenuCommand)
+				if (group[i] is MenuCommand)
 				{
-					list.Add(dqb((MenuCommand)a[i]));
+					list.Add(CreateCommandMenuItem((MenuCommand)group[i]));
 					if (!flag)
 					{
-						flag = a[i].IsEnabledItem;
+						flag = group[i].IsEnabledItem;
 					}
 					continue;
 				}
-				if (a[i] is EntryGroup)
+				if (group[i] is EntryGroup)
 				{
-					EntryGroup fC = (EntryGroup)a[i];
+					EntryGroup fC = (EntryGroup)group[i];
 					bool hasSeparators = fC.HasSeparators;
 					// A separator goes before a subgroup only if the subgroup asks for one, it is
 					// not first, and an earlier item was enabled or had separators.
@@ -657,58 +657,58 @@ namespace ApertureCommands
 					}
 				}
 			}
-			a.Clear();
+			group.Clear();
 			return list;
 		}
 
-		public static void DisposeMenuItems(Menu.MenuItemCollection a)
+		public static void DisposeMenuItems(Menu.MenuItemCollection items)
 		{
 			// Always takes item 0 because disposing removes it from the collection; Clear
 			// afterwards drops any item that stayed in place.
-			for (int num = a.Count - 1; num >= 0; num--)
+			for (int num = items.Count - 1; num >= 0; num--)
 			{
-				DisposeMenuItems(a[0].MenuItems);
-				if (a[0].Tag == null)
+				DisposeMenuItems(items[0].MenuItems);
+				if (items[0].Tag == null)
 				{
-					a[0].Dispose();
+					items[0].Dispose();
 					continue;
 				}
-				dqb(a[0]);
-				a[0].Dispose();
+				DetachCommand(items[0]);
+				items[0].Dispose();
 			}
-			a.Clear();
+			items.Clear();
 		}
 
 		/// <summary>
 		/// A named group becomes one menu item holding the group's entries as sub-items.
 		/// </summary>
-		private static MenuItem dqb(EntryGroup a)
+		private static MenuItem CreateGroupMenuItem(EntryGroup group)
 		{
-			return new AdvancedMenuItem(a.Caption, CollectGroupItems(a).ToArray());
+			return new AdvancedMenuItem(group.Caption, CollectGroupItems(group).ToArray());
 		}
 
 		/// <summary>
 		/// The item carries the command in its Tag, so disposing the menu can detach and reset it.
 		/// </summary>
-		private static MenuItem dqb(MenuCommand a)
+		private static MenuItem CreateCommandMenuItem(MenuCommand command)
 		{
-			MenuItem menuItem = new AdvancedMenuItem(a.Caption, a.d, a.Shortcut);
-			menuItem.Tag = a;
-			menuItem.Enabled = a.IsEnabledItem;
-			menuItem.Checked = a.IsChecked;
-			menuItem.Visible = a.IsAvailable;
+			MenuItem menuItem = new AdvancedMenuItem(command.Caption, command.OnClick, command.Shortcut);
+			menuItem.Tag = command;
+			menuItem.Enabled = command.IsEnabledItem;
+			menuItem.Checked = command.IsChecked;
+			menuItem.Visible = command.IsAvailable;
 			return menuItem;
 		}
 
-		private static void dqb(MenuItem a)
+		private static void DetachCommand(MenuItem menuItem)
 		{
-			MenuCommand menuCommand = a.Tag as MenuCommand;
-			a.Tag = null;
+			MenuCommand menuCommand = menuItem.Tag as MenuCommand;
+			menuItem.Tag = null;
 			if (menuCommand == null)
 			{
 				return;
 			}
-			a.Click -= menuCommand.d;
+			menuItem.Click -= menuCommand.OnClick;
 			menuCommand.Reset();
 		}
 	}

@@ -171,7 +171,7 @@ namespace ApertureCommands
 			}
 			// Detaching the click handler and resetting the command lets the command be reused for
 			// the next menu without firing for a disposed item.
-			menuItem.Click -= cmd.d;
+			menuItem.Click -= cmd.OnClick;
 			cmd.Reset();
 		}
 
@@ -190,7 +190,7 @@ namespace ApertureCommands
 		static ToolStripItem CreateItem(MenuCommand command)
 		{
 			System.Drawing.Icon icon = command.Icon;
-			ToolStripMenuItem menuItem = new AdvancedToolStripMenuItem(command.Caption, icon == null ? null : icon.ToBitmap(), command.d, command.ShortcutKeys);
+			ToolStripMenuItem menuItem = new AdvancedToolStripMenuItem(command.Caption, icon == null ? null : icon.ToBitmap(), command.OnClick, command.ShortcutKeys);
 			menuItem.Tag = command;
 			menuItem.Enabled = command.IsEnabledItem;
 			menuItem.Checked = command.IsChecked;

@@ -32,7 +32,7 @@ namespace ApertureCommands
                 return;
             // Delegates to ShowHiddenElementCommand so a single element follows the same unhide
             // path.
-            new ShowHiddenElementCommand(lastElement).d(this, EventArgs.Empty);
+            new ShowHiddenElementCommand(lastElement).OnClick(this, EventArgs.Empty);
         }
     }
 }

@@ -174,7 +174,7 @@ namespace View3DCore
 		/// <summary>Runs a command of the 3D view's menus, then shows in the view what it hid or showed.</summary>
 		private static object Run(MenuCommand command)
 		{
-			command.d(null, EventArgs.Empty);
+			command.OnClick(null, EventArgs.Empty);
 			View?.UpdateVisibility();
 			return null;
 		}
