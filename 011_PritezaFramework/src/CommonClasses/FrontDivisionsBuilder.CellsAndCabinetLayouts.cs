@@ -619,8 +619,8 @@ namespace CommonClasses {
                 return FrontDivisionsForUE(list, width, height, 2, true, item.Hinge, 2);
             }
             if(orderNumber == "MUE80DH" || orderNumber == "MUE90DH") {
-                List<int> list3 = new List<int> { 648, 142 };
-                return FrontDivisionsForU(list3, 2, 1, 1, 0, 0);
+                List<int> heights = new List<int> { 648, 142 };
+                return FrontDivisionsForU(heights, 2, 1, 1, 0, 0);
             }
             if(orderNumber == "MUEDT80DH" || orderNumber == "MUEDT90DH") {
                 return FrontDivisionsForOneDoor(792, 1, 0);

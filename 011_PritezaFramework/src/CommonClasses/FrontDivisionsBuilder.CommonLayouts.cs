@@ -39,7 +39,7 @@ namespace CommonClasses
             return passList;
         }
 
-        private static Dictionary<string, ValueTuple<int, int>> gio;
+        private static Dictionary<string, ValueTuple<int, int>> standardWidths;
 
         /// <summary>
         /// Built on first read and reused by every later call.
@@ -48,15 +48,15 @@ namespace CommonClasses
         {
             get
             {
-                if (gio != null) { return gio; }
-                gio = new Dictionary<string, ValueTuple<int, int>>();
+                if (standardWidths != null) { return standardWidths; }
+                standardWidths = new Dictionary<string, ValueTuple<int, int>>();
 
-                gio.Add("29", new ValueTuple<int, int>(287, 0));
-                gio.Add("36", new ValueTuple<int, int>(354, 0));
-                gio.Add("58", new ValueTuple<int, int>(576, 1));
-                gio.Add("72", new ValueTuple<int, int>(DefaultDoorWidth, 2));
-                gio.Add("94", new ValueTuple<int, int>(936, 3));
-                return gio;
+                standardWidths.Add("29", new ValueTuple<int, int>(287, 0));
+                standardWidths.Add("36", new ValueTuple<int, int>(354, 0));
+                standardWidths.Add("58", new ValueTuple<int, int>(576, 1));
+                standardWidths.Add("72", new ValueTuple<int, int>(DefaultDoorWidth, 2));
+                standardWidths.Add("94", new ValueTuple<int, int>(936, 3));
+                return standardWidths;
             }
         }
 
@@ -68,12 +68,12 @@ namespace CommonClasses
         {
             // Minimum for all IDMFrontDivisions
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", height);
-            m2.FRONT_CELL.Add(cell);
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", height);
+            division.FRONT_CELL.Add(cell);
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -101,16 +101,16 @@ namespace CommonClasses
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForDoors(List<int> list)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
             for (var i = 1; i <= list.Count; i++) {
                 fzdef += string.Format("Z{0}[{1}]", list[i - 1], i);
-                m2.FRONT_CELL.Add(CreateFrontCell((uint)i, list[i - 1], 2, 0, 1));
+                division.FRONT_CELL.Add(CreateFrontCell((uint)i, list[i - 1], 2, 0, 1));
             }
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -123,8 +123,8 @@ namespace CommonClasses
         {
             if (list.Count == 0) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
             // A zero overSTD_D falls back to HeightGap. For example, HeightGap 2 with overSTD_E 5
             // puts angle and over both on cell 2.
@@ -141,14 +141,14 @@ namespace CommonClasses
                 // The over value is applied only when overSTD_E is positive; every other cell gets
                 // 0.
                 if (overSTD_E > 0 && OverSTD_D == i) { over = overSTD_E; } else { over = 0; }
-                FrontDivisionsBuilder.Intermediate cz = new FrontDivisionsBuilder.Intermediate(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
-                cz.HandleOrientation = orientation;
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell((uint)i, cz);
-                m2.FRONT_CELL.Add(m3);
+                FrontDivisionsBuilder.Intermediate cellInfo = new FrontDivisionsBuilder.Intermediate(list[i - 1], (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)1, angle, over);
+                cellInfo.HandleOrientation = orientation;
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell((uint)i, cellInfo);
+                division.FRONT_CELL.Add(frontCell);
             }
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -161,17 +161,17 @@ namespace CommonClasses
             Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes flangeType = (Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes)303)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
             fzdef += string.Format("Z{0}[1]Z{1}[2]", web, flange);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
-            m2.FRONT_CELL.Add(m3);
-            m3 = CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
-            m2.FRONT_CELL.Add(m3);
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, webType, lip ? 12 : 0, 0));
+            division.FRONT_CELL.Add(frontCell);
+            frontCell = CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(flange, flangeType, overSTD ? 12 : 0, ttype));
+            division.FRONT_CELL.Add(frontCell);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -181,22 +181,22 @@ namespace CommonClasses
         }
 
         /// <summary>
-        /// HandleOrientation is left unset unless offsetheigh is positive, so the default -1 leaves
+        /// HandleOrientation is left unset unless handleOrientation is positive, so the default -1 leaves
         /// it alone.
         /// </summary>
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForOneDoor(int web, Priteza.Datamodel.Priteza.Datamodel.IDM.Enums.IDMFrontCellTypes ft,
-                                                                               int kind, int jhe = 0, int offsetheigh = -1)
+                                                                               int kind, int shelvesCount = 0, int handleOrientation = -1)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
-            var m4 = new FrontDivisionsBuilder.Intermediate(web, ft, kind, jhe);
-            if (offsetheigh > 0) { m4.HandleOrientation = offsetheigh; }
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell(1, m4);
-            m2.FRONT_CELL.Add(m3);
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]", web);
+            var cellInfo = new FrontDivisionsBuilder.Intermediate(web, ft, kind, shelvesCount);
+            if (handleOrientation > 0) { cellInfo.HandleOrientation = handleOrientation; }
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell(1, cellInfo);
+            division.FRONT_CELL.Add(frontCell);
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -249,19 +249,19 @@ namespace CommonClasses
                                                                                   int lip1Index, bool LtoR = true)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             string str1 = "Z" + web;
             // The definition nests two equal S parts under one Z, for example web 300 and ttype
             // 625 give "Z300(S625[1]S625[2])".
             string str2 = "(S" + ttype + "[1]S" + ttype + "[2])";
             string str = str1 + str2;
 
-            m2.FRONT_DIVISION_DEF = str;
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
-            m2.FRONT_CELL.Add(CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = str;
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 13 : 3, lip1Index)));
+            division.FRONT_CELL.Add(CreateFrontCell(2, new FrontDivisionsBuilder.Intermediate(web, cType, LtoR ? 11 : 1, lip1Index)));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -273,78 +273,78 @@ namespace CommonClasses
         {
             if (denlist.Count == 0) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             string fzdef = string.Empty;
 
             for (int i = 1; i <= denlist.Count; i++) {
                 FrontDivisionsBuilder.Intermediate cell = denlist[i - 1];
                 fzdef += string.Format("Z{0}[{1}]", cell.Height, i);
-                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell m3 = CreateFrontCell((uint)i, cell);
-                m2.FRONT_CELL.Add(m3);
+                Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell frontCell = CreateFrontCell((uint)i, cell);
+                division.FRONT_CELL.Add(frontCell);
             }
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTwoFlanges(int web, int flange1, int flange2, int jhe = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTwoFlanges(int web, int flange1, int flange2, int shelvesCount = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
 
-            var webCell = new FrontDivisionsBuilder.Intermediate(web, jhe, 0);
+            var webCell = new FrontDivisionsBuilder.Intermediate(web, shelvesCount, 0);
             // The definition lists flange1 as cell 2 and flange2 as cell 3.
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, webCell));
-            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
-            m2.FRONT_CELL.Add(CreateFrontCell(3, flange2, 0, 0, 1));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", web, flange1, flange2);
+            division.FRONT_CELL.Add(CreateFrontCell(1, webCell));
+            division.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
+            division.FRONT_CELL.Add(CreateFrontCell(3, flange2, 0, 0, 1));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateThreeFlanges(int fl1, int fl2, int fl3, int jhe = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateThreeFlanges(int fl1, int fl2, int fl3, int shelvesCount = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
-            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
-            m2.FRONT_CELL.Add(NewFixedBlindCell(3));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, fl2, fl3);
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, shelvesCount, 0)));
+            division.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
+            division.FRONT_CELL.Add(NewFixedBlindCell(3));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU(int lip, int web, int jhe = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU(int lip, int web, int shelvesCount = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(lip, jhe, 0)));
-            m2.FRONT_CELL.Add(GetLightFrontCell(2));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", lip, web);
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(lip, shelvesCount, 0)));
+            division.FRONT_CELL.Add(GetLightFrontCell(2));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFlangeWebFlange(int fl1, int web, int fl2, int jhe = 0, int fl22 = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateFlangeWebFlange(int fl1, int web, int fl2, int shelvesCount = 0, int lastShelvesCount = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             // The definition holds fl1, web and fl2 in that order.
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, jhe, 0)));
-            m2.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
-            m2.FRONT_CELL.Add(CreateFrontCell(3, new FrontDivisionsBuilder.Intermediate(fl1, fl22, 0)));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]", fl1, web, fl2);
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(fl1, shelvesCount, 0)));
+            division.FRONT_CELL.Add(NewMiscellaneous2Cell(2));
+            division.FRONT_CELL.Add(CreateFrontCell(3, new FrontDivisionsBuilder.Intermediate(fl1, lastShelvesCount, 0)));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -357,8 +357,8 @@ namespace CommonClasses
         {
             if (denlist.Count < 2 || denlist.Count > 4) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             string fzdef = string.Empty;
             uint fccount = 0;
             for (int i = 0; i < denlist.Count; i++) {
@@ -368,24 +368,24 @@ namespace CommonClasses
                 if (i == denlist.Count - 1 && denlist.Count > 2) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
-                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
+                    division.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
 
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", denlist[i], fccount);
-                m2.FRONT_CELL.Add(CreateFrontCell(fccount, denlist[i], 0, 0, 1));
+                division.FRONT_CELL.Add(CreateFrontCell(fccount, denlist[i], 0, 0, 1));
 
                 // Runs after the entry is added so the separator follows the first entry.
                 if (i == 0) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", trw, fccount.ToString());
-                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
+                    division.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
             }
 
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -398,8 +398,8 @@ namespace CommonClasses
         {
             if (xlist.Count < 1 || xlist.Count > 3) { return null; }
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
 
             string fzdef = string.Empty;
             uint fccount = 0;
@@ -407,17 +407,17 @@ namespace CommonClasses
             for (int i = 0; i < xlist.Count; i++) {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", xlist[i], fccount);
-                m2.FRONT_CELL.Add(CreateFrontCell(fccount, xlist[i], 0, 0, 1));
+                division.FRONT_CELL.Add(CreateFrontCell(fccount, xlist[i], 0, 0, 1));
                 if (i == 0) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", siden, fccount.ToString());
-                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
+                    division.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
                 }
             }
             if (xlist.Count > 1) {
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", sesto, fccount.ToString());
-                m2.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
+                division.FRONT_CELL.Add(NewMiscellaneous2Cell(fccount));
             }
 
             fccount += 1;
@@ -426,11 +426,11 @@ namespace CommonClasses
             // set only for a positive overSTD.
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell { FRONT_CELL_NO = fccount, FRONT_TYPE = hatset };
             if (overSTD > 0) { fc.PARAMETER_1 = overSTD; }
-            m2.FRONT_CELL.Add(fc);
+            division.FRONT_CELL.Add(fc);
 
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -442,8 +442,8 @@ namespace CommonClasses
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForPU2A(List<int> HeightList, int lipHeight = 38)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
             var fzdef = string.Empty;
 
             int fccount = 0;
@@ -453,49 +453,49 @@ namespace CommonClasses
                 fccount += 1;
                 fzdef += string.Format("Z{0}[{1}]", HeightList[i - 1], fccount);
                 Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell((uint)fccount, HeightList[i - 1], 0, 0, 1);
-                m2.FRONT_CELL.Add(fc);
+                division.FRONT_CELL.Add(fc);
 
                 if (i == HeightList.Count) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", lipHeight, fccount);
-                    m2.FRONT_CELL.Add(GetLightFrontCell((uint)fccount));
+                    division.FRONT_CELL.Add(GetLightFrontCell((uint)fccount));
                 }
                 else if (i == 1) {
                     fccount += 1;
                     fzdef += string.Format("Z{0}[{1}]", 40, fccount);
-                    m2.FRONT_CELL.Add(NewMiscellaneous2Cell((uint)fccount));
+                    division.FRONT_CELL.Add(NewMiscellaneous2Cell((uint)fccount));
                 }
             }
 
-            m2.FRONT_DIVISION_DEF = fzdef;
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_DIVISION_DEF = fzdef;
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebTopBottomLip(int web, int lip1Height, int lip1Web = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
-            m2.FRONT_CELL.Add(NewFrontCell(2));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, lip1Height);
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, lip1Web, 1)));
+            division.FRONT_CELL.Add(NewFrontCell(2));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForUHS(int web, int fl2)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl2);
-            m2.FRONT_CELL.Add(CreateFrontCell(1, web, 2, 0, 1));
-            m2.FRONT_CELL.Add(NewFrontCell(2));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl2);
+            division.FRONT_CELL.Add(CreateFrontCell(1, web, 2, 0, 1));
+            division.FRONT_CELL.Add(NewFrontCell(2));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -506,27 +506,27 @@ namespace CommonClasses
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateStandardWithLip(List<int> hList, int lipheight)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = FrontDivisionsForDoors(hList);
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
-            uint fcount = (uint)m2.FRONT_CELL.Count + 1;
-            m2.FRONT_DIVISION_DEF = m2.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", lipheight, fcount);
-            m2.FRONT_CELL.Add(NewFrontCell(fcount));
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = oFrontDivisions.FRONT_GROUP[0].FRONT_DIVISION[0];
+            uint fcount = (uint)division.FRONT_CELL.Count + 1;
+            division.FRONT_DIVISION_DEF = division.FRONT_DIVISION_DEF + string.Format("Z{0}[{1}]", lipheight, fcount);
+            division.FRONT_CELL.Add(NewFrontCell(fcount));
             return oFrontDivisions;
         }
 
-        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, FrontDivisionsBuilder.Intermediate jhe1, int jhe2 = 0)
+        private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions CreateWebWithLips(int web, int lip1Height, int lip2Height, FrontDivisionsBuilder.Intermediate lastCell, int shelvesCount = 0)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            // The fourth Z takes its size from jhe1.Height, and jhe1 itself becomes cell 4.
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, jhe1.Height);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            // The fourth Z takes its size from lastCell.Height, and lastCell itself becomes cell 4.
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]Z{2}[3]Z{3}[4]", web, lip1Height, lip2Height, lastCell.Height);
 
-            m2.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, jhe2, 1)));
-            m2.FRONT_CELL.Add(NewFrontCell(2));
-            m2.FRONT_CELL.Add(NewFixedBlindCell(3));
-            m2.FRONT_CELL.Add(CreateFrontCell(4, jhe1));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_CELL.Add(CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, shelvesCount, 1)));
+            division.FRONT_CELL.Add(NewFrontCell(2));
+            division.FRONT_CELL.Add(NewFixedBlindCell(3));
+            division.FRONT_CELL.Add(CreateFrontCell(4, lastCell));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
@@ -534,28 +534,28 @@ namespace CommonClasses
 
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
-            m2.FRONT_CELL.Add(fc);
-            m2.FRONT_CELL.Add(NewFixedBlindCell(2));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_CELL.Add(fc);
+            division.FRONT_CELL.Add(NewFixedBlindCell(2));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 
         private static Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions FrontDivisionsForMUH(int web, int fl, int ttype = 0, int lipindex = 1)
         {
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions oFrontDivisions = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivisions();
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup m1 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
-            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision m2 = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
-            m2.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup group = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontGroup { FRONT_GROUP_NO = 0 };
+            Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision division = new Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontDivision();
+            division.FRONT_DIVISION_DEF = string.Format("Z{0}[1]Z{1}[2]", web, fl);
             Priteza.Datamodel.Priteza.Datamodel.IDM.IDMFrontCell fc = CreateFrontCell(1, new FrontDivisionsBuilder.Intermediate(web, ttype, lipindex));
-            m2.FRONT_CELL.Add(fc);
-            m2.FRONT_CELL.Add(CreateFrontCell(2, fl, 2, 0, 1));
-            m1.FRONT_DIVISION.Add(m2);
-            oFrontDivisions.FRONT_GROUP.Add(m1);
+            division.FRONT_CELL.Add(fc);
+            division.FRONT_CELL.Add(CreateFrontCell(2, fl, 2, 0, 1));
+            group.FRONT_DIVISION.Add(division);
+            oFrontDivisions.FRONT_GROUP.Add(group);
             return oFrontDivisions;
         }
 

@@ -31,8 +31,8 @@ namespace CommonClasses
                 // This branch is entered only for "-75" or "-78", so checking the last character
                 // is enough. For example, "-75" gives 2 and "-78" gives 0. If more suffixes are
                 // added to the condition, this test must compare the full suffix.
-                int num = (code.EndsWith("5") ? 2 : 0);
-                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
+                int shelvesCount = (code.EndsWith("5") ? 2 : 0);
+                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
                 AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 391, 64, new Intermediate(DefaultDoorWidth, 2, 0), u8N3ZZu8N3ZZ);
                 return divisions;
             }
@@ -55,8 +55,8 @@ namespace CommonClasses
             {
                 // Same rule as the "-75"/"-78" branch: only "-85" or "-88" get here, so a trailing
                 // "5" gives 2 and "-88" gives 0.
-                int num2 = (code.EndsWith("5") ? 2 : 0);
-                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, num2);
+                int shelvesCount = (code.EndsWith("5") ? 2 : 0);
+                IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultSmallWidth, shelvesCount);
                 // The "-85", "-86" and "-87" layouts share this placement. Only the section sizes
                 // and the builder differ between them.
                 AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 384, 55, 40, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
@@ -88,8 +88,8 @@ namespace CommonClasses
         {
             // The prefix is joined directly to the three-digit group with no separator, for
             // example "PGB45" + "184" gives "PGB45184".
-            string text = "PGB45";
-            if (code.StartsWith(text + "184"))
+            string prefix = "PGB45";
+            if (code.StartsWith(prefix + "184"))
             {
                 // This cell is built once and passed to each "184" branch that places it. Each
                 // branch returns after using it, so it is never shared between two returned
@@ -99,8 +99,8 @@ namespace CommonClasses
                 {
                     // Unlike the suffix-only method, this test compares the full suffix: "-75"
                     // gives 2 and "-78" gives 0.
-                    int num = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num);
+                    int shelvesCount = (code.EndsWith("-75") ? 2 : 0);
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
                     AppendRecessBlindAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 465, 41, cell, u8N3ZZu8N3ZZ);
                     return divisions;
                 }
@@ -127,7 +127,7 @@ namespace CommonClasses
                     return divisions;
                 }
             }
-            else if (code.StartsWith(text + "143"))
+            else if (code.StartsWith(prefix + "143"))
             {
                 if (code.EndsWith("-75"))
                 {
@@ -193,7 +193,7 @@ namespace CommonClasses
                     return divisions;
                 }
             }
-            else if (code.StartsWith(text + "200"))
+            else if (code.StartsWith(prefix + "200"))
             {
                 if (code.EndsWith("-91"))
                 {
@@ -294,7 +294,7 @@ namespace CommonClasses
                     return divisions;
                 }
             }
-            else if (code.StartsWith(text + "214"))
+            else if (code.StartsWith(prefix + "214"))
             {
                 if (code.EndsWith("-71"))
                 {
@@ -365,7 +365,7 @@ namespace CommonClasses
                     return divisions;
                 }
             }
-            else if (code.StartsWith(text + "207"))
+            else if (code.StartsWith(prefix + "207"))
             {
                 if (code.EndsWith("-71"))
                 {
@@ -376,9 +376,9 @@ namespace CommonClasses
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
                 {
                     // Full-suffix test again: "-75" gives 2 and "-78" gives 0. The same pattern is
-                    // used for num3, num4 and num5 below.
-                    int num2 = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num2);
+                    // used by the "-85"/"-88" branch and the "221" group below.
+                    int shelvesCount = (code.EndsWith("-75") ? 2 : 0);
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
                     AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(576, 1, 0));
                     return divisions;
                 }
@@ -396,10 +396,10 @@ namespace CommonClasses
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
                 {
-                    int num3 = (code.EndsWith("-85") ? 2 : 0);
+                    int shelvesCount = (code.EndsWith("-85") ? 2 : 0);
                     // Unlike the "-86" and "-87" branches, this one builds with CreateThreeFlanges. Here "-85"
                     // gives 2 and "-88" gives 0.
-                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num3);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, shelvesCount);
                     AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, 576, u8N3ZZu8N3ZZ, 1);
                     return divisions;
                 }
@@ -434,7 +434,7 @@ namespace CommonClasses
                     return divisions;
                 }
             }
-            else if (code.StartsWith(text + "221"))
+            else if (code.StartsWith(prefix + "221"))
             {
                 if (code.EndsWith("-71"))
                 {
@@ -444,8 +444,8 @@ namespace CommonClasses
                 }
                 if (code.EndsWith("-75") || code.EndsWith("-78"))
                 {
-                    int num4 = (code.EndsWith("-75") ? 2 : 0);
-                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, num4);
+                    int shelvesCount = (code.EndsWith("-75") ? 2 : 0);
+                    IDMFrontDivisions divisions = CreateWebTwoFlanges(758, 40, DefaultClearance, shelvesCount);
                     // The "221" group matches the "207" group except that it passes a DefaultDoorWidth
                     // cell with second argument 2 instead of 576 with 1.
                     AppendRecessAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 456 - u8N3ZZu8N3ZZ, new Intermediate(DefaultDoorWidth, 2, 0));
@@ -465,8 +465,8 @@ namespace CommonClasses
                 }
                 if (code.EndsWith("-85") || code.EndsWith("-88"))
                 {
-                    int num5 = (code.EndsWith("-85") ? 2 : 0);
-                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, num5);
+                    int shelvesCount = (code.EndsWith("-85") ? 2 : 0);
+                    IDMFrontDivisions divisions = CreateThreeFlanges(758, 40, 50, shelvesCount);
                     AppendRecessBlindMiscellaneousAndCell(divisions.FRONT_GROUP[0].FRONT_DIVISION[0], 455, 40, 55, DefaultDoorWidth, u8N3ZZu8N3ZZ, 2);
                     return divisions;
                 }
