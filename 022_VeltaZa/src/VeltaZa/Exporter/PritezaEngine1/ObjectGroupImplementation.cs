@@ -134,41 +134,41 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
             }
             
             DrawingObjectType DrawingObjectType = DetermineDrawingObjectType(wrapperObjects);
-            DrawingObject d = sceneGraph.CreateDrawingObject(DrawingObjectType);
+            DrawingObject drawingObject = sceneGraph.CreateDrawingObject(DrawingObjectType);
             // Texture coordinates are dropped whenever there are no normals, so a mesh with
             // coordinates but no normals is drawn without them.
             if (newNormals == null) {
                 newTexCoords = null;
             }
-            d.SetGeometry(newIndexes, newPoints, newNormals, newTexCoords);
+            drawingObject.SetGeometry(newIndexes, newPoints, newNormals, newTexCoords);
 
 
 
-            SetTransformMatrix(d, transform);
+            SetTransformMatrix(drawingObject, transform);
             // Only the first wrapper's material is applied, and it is applied to the whole merged
             // object.
-            SetMaterial(d, defaultObject, sceneGraph, lightsIndexes, wrapperObjects.Type);
+            SetMaterial(drawingObject, defaultObject, sceneGraph, lightsIndexes, wrapperObjects.Type);
 
             foreach (ObjectLight plugObjectLight in relatedPlugObjectLights) {
-                MapObjectLightToDrawingObject.Add(plugObjectLight, d.ID);
+                MapObjectLightToDrawingObject.Add(plugObjectLight, drawingObject.ID);
             }
             if (defaultObject.IsBillboard) {
-                d.IsBillboard = true;
-                d.BillboardRotationAxis = defaultObject.BillboardRotationAxis;
+                drawingObject.IsBillboard = true;
+                drawingObject.BillboardRotationAxis = defaultObject.BillboardRotationAxis;
             }
 
             // A new drawing object takes the group's current visibility, so it stays consistent
             // with any earlier IsVisible setting.
-            d.Visible = isVisible;
+            drawingObject.Visible = isVisible;
                 
 
-            mec = new MapEntryContainer(d.ID, lightsIndexes);
+            mec = new MapEntryContainer(drawingObject.ID, lightsIndexes);
             return true;
         }
 
-        private static void SetMaterial(DrawingObject d, WrapperObject wrapperObject, SceneGraph sceneGraph, ObjectAndIndex[] indexes, WrapperObjectType WrapperObjectType) {
+        private static void SetMaterial(DrawingObject drawingObject, WrapperObject wrapperObject, SceneGraph sceneGraph, ObjectAndIndex[] indexes, WrapperObjectType WrapperObjectType) {
             Priteza.Datamodel.Materials.Material materialSoure = wrapperObject.Material;
-            Material material = d.Material;
+            Material material = drawingObject.Material;
 
             material.BeginEdit();
             material.Emissive = materialSoure.GetParameterFloat("Emissive");
@@ -204,7 +204,7 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                     // The copied stream has to be rewound first, or the texture manager would
                     // start reading at its end.
                     mem.Seek(0, SeekOrigin.Begin);
-                    d.TextureHolder = sceneGraph.TextureManager.GetTexture(textureName,
+                    drawingObject.TextureHolder = sceneGraph.TextureManager.GetTexture(textureName,
                         mem, -2, -2);
                 }
                 catch( Exception e ) {
@@ -272,10 +272,10 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                 try {
                     // Any previous cube texture is released before it is replaced, so a repeated
                     // export does not keep old cube textures loaded.
-                    if (d.CubeTextureHolder != null) {
-                        sceneGraph.TextureManager.RemoveTexture(d.CubeTextureHolder);
+                    if (drawingObject.CubeTextureHolder != null) {
+                        sceneGraph.TextureManager.RemoveTexture(drawingObject.CubeTextureHolder);
                     }
-                    d.CubeTextureHolder = sceneGraph.TextureManager.GetTextureCube(envMapFileName);
+                    drawingObject.CubeTextureHolder = sceneGraph.TextureManager.GetTextureCube(envMapFileName);
                 }
                 catch (Exception e) {
                     ErrorManager.Report("ObjectsGroup::SetMaterial()", "Unable to load environment map from file.", e);
@@ -287,7 +287,7 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                 Stream stream;
                 string id;
                 if (MaterialsManager.GetMapIdAndStream(materialSoure.ReflectionMap, out stream, out id)) {
-                    d.ReflectionMapHolder = sceneGraph.TextureManager.GetReflectionMap(stream, id);
+                    drawingObject.ReflectionMapHolder = sceneGraph.TextureManager.GetReflectionMap(stream, id);
                 }
             }
             catch (Exception e) {
@@ -302,14 +302,14 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                 // Only the bump and displacement maps use BumpFactor, and it becomes part of their
                 // cache key.
                 if (MaterialsManager.GetMapIdAndStream(materialSoure.NormalMap, out stream, out id)) {
-                    d.CalculateBumpMapData();
-                    d.BumpMapHolder = sceneGraph.TextureManager.GetBumpMap(stream, id, 0f, true);
+                    drawingObject.CalculateBumpMapData();
+                    drawingObject.BumpMapHolder = sceneGraph.TextureManager.GetBumpMap(stream, id, 0f, true);
                 }
                 else if (MaterialsManager.GetMapIdAndStream(materialSoure.BumpMap, out stream, out id)
                     || MaterialsManager.GetMapIdAndStream(materialSoure.DisplacementMap, out stream, out id)) {
-                    d.CalculateBumpMapData();
+                    drawingObject.CalculateBumpMapData();
                     float bumpFactor = materialSoure.GetParameterFloat("BumpFactor");
-                    d.BumpMapHolder = sceneGraph.TextureManager.GetBumpMap(stream, string.Format("ID: {0}; BumpFactor: {1};", id, bumpFactor), bumpFactor, false);
+                    drawingObject.BumpMapHolder = sceneGraph.TextureManager.GetBumpMap(stream, string.Format("ID: {0}; BumpFactor: {1};", id, bumpFactor), bumpFactor, false);
                 }
             }
             catch (Exception e) {
@@ -322,19 +322,19 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
                     break;
             }
 
-            d.DrawWireframe = materialSoure.GetParameterBoolean("Wireframe");
-            d.DrawNormals = materialSoure.GetParameterBoolean("Normals");
+            drawingObject.DrawWireframe = materialSoure.GetParameterBoolean("Wireframe");
+            drawingObject.DrawNormals = materialSoure.GetParameterBoolean("Normals");
 
             // Values other than these three leave CastShadow at its default.
             switch (materialSoure.GetParameterString("CastShadowOverride")) {
                 case "NotOverride":
-                    d.CastShadow = wrapperObject.CastShadow;
+                    drawingObject.CastShadow = wrapperObject.CastShadow;
                     break;
                 case "Cast":
-                    d.CastShadow = true;
+                    drawingObject.CastShadow = true;
                     break;
                 case "NotCast":
-                    d.CastShadow = false;
+                    drawingObject.CastShadow = false;
                     break;
             }
 
@@ -367,13 +367,13 @@ namespace VeltaZa.Exporter.PritezaEngine1 {
             return true;
         }
 
-        private static void SetTransformMatrix(DrawingObject d, ITransform3D transform) {
+        private static void SetTransformMatrix(DrawingObject drawingObject, ITransform3D transform) {
             // This is a reference comparison with the shared identity instance, so an equivalent
             // identity transform from some other instance still builds a matrix.
             if (transform == (ITransform3D)IdentityTransform.Instance) {
                 return;
             }
-            d.TransformMatrix = transform.BuildMatrix().ToGalmeRelFloat4x4RightUpForward();
+            drawingObject.TransformMatrix = transform.BuildMatrix().ToGalmeRelFloat4x4RightUpForward();
         }
 
         private static DrawingObjectType DetermineDrawingObjectType(WrapperObjectCollection WrapperObjectCollection) {
