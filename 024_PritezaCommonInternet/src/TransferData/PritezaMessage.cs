@@ -157,31 +157,31 @@ namespace Priteza.CommonInternet.TransferData
 		/// SerializationException and the message cannot be read. A new field added later should be
 		/// read inside a try with a default, as the last two are, so older streams still load.
 		/// </summary>
-		protected PritezaMessage(SerializationInfo b,StreamingContext c)
+		protected PritezaMessage(SerializationInfo info,StreamingContext context)
 		{
 			
-			m_messageID=b.GetUInt32("m_messageID");
-			m_header=b.GetString("m_header");
-			m_body=b.GetString("m_body");
-			m_isRead=b.GetBoolean("m_isRead");
-			m_receiveStatusOfIsRead=b.GetBoolean("m_receiveStatusOfIsRead");
+			m_messageID=info.GetUInt32("m_messageID");
+			m_header=info.GetString("m_header");
+			m_body=info.GetString("m_body");
+			m_isRead=info.GetBoolean("m_isRead");
+			m_receiveStatusOfIsRead=info.GetBoolean("m_receiveStatusOfIsRead");
 			// DateTime and the enums are stored as objects and cast back; changing an enum's
 			// underlying values changes what older streams decode to.
-			m_date=(DateTime)b.GetValue("m_date",typeof(DateTime));
-			m_type=(PritezaMessageType)b.GetValue("m_type",typeof(PritezaMessageType));
-			m_bodyType=(MessageBodyType)b.GetValue("m_bodyType",typeof(MessageBodyType));
-			m_lenguageID=b.GetString("m_lenguageID");
-			m_requireTranslation=b.GetBoolean("m_requireTranslation");
-            m_highPriority = b.GetBoolean("m_highPriority");
-			m_countDaysWaitForTranslation=b.GetInt32("m_countDaysWaitForTranslation");;
+			m_date=(DateTime)info.GetValue("m_date",typeof(DateTime));
+			m_type=(PritezaMessageType)info.GetValue("m_type",typeof(PritezaMessageType));
+			m_bodyType=(MessageBodyType)info.GetValue("m_bodyType",typeof(MessageBodyType));
+			m_lenguageID=info.GetString("m_lenguageID");
+			m_requireTranslation=info.GetBoolean("m_requireTranslation");
+            m_highPriority = info.GetBoolean("m_highPriority");
+			m_countDaysWaitForTranslation=info.GetInt32("m_countDaysWaitForTranslation");;
 			// Null is written when no items are set, so this can be null after reading.
-			m_updateItems=(List<UpdateItem> )b.GetValue("m_updateItems",typeof(List<UpdateItem>));
-			m_visible=b.GetBoolean("m_visible");
+			m_updateItems=(List<UpdateItem> )info.GetValue("m_updateItems",typeof(List<UpdateItem>));
+			m_visible=info.GetBoolean("m_visible");
 			// Streams written before this key existed carry no version; they are marked 1 so
 			// callers can tell them apart from current streams (2).
 			try
 			{
-				m_serializationVersion=b.GetInt32("m_serializationVersion");;
+				m_serializationVersion=info.GetInt32("m_serializationVersion");;
 			}
 			catch(SerializationException )
 			{
@@ -191,7 +191,7 @@ namespace Priteza.CommonInternet.TransferData
 			// Streams that lack this key are treated as not deleted.
 			try
 			{
-				m_isDeleted=b.GetBoolean("m_isDeleted");
+				m_isDeleted=info.GetBoolean("m_isDeleted");
 			}
 			catch(SerializationException)
 			{
