@@ -72,8 +72,8 @@ namespace SanitaryBrowser
 		private AdvancedButton m_attachTemplateButton;
 		private AdvancedPanel advancedPanel3;
 		private AdvancedButton m_showInViewerButton;
-		private Object3DViewerControl eky;
-		private Object3DViewerControl ekz;
+		private Object3DViewerControl m_object3DViewer;
+		private Object3DViewerControl m_objectPart3DViewer;
 		private AdvancedButton m_saveVRMLButton;	    
 		public DrametroObjectPartForm()
 		{
@@ -82,16 +82,16 @@ namespace SanitaryBrowser
         
 		private void CreateObjectViewer()
 		{
-			this.eky = new Object3DViewerControl(true);
-			this.m_objectPanel.Controls.Add((Control)this.eky);
-			this.eky.SetSelectedNodeSize(250f);
-			this.eky.Location = new Point(0, 0);
-			this.eky.Size = new Size(342, 480);
-			this.eky.Dock = DockStyle.Fill;
-			this.eky.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
-			this.eky.Name = "m_object3DViewer";
-			this.eky.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-			this.eky.PickObject += new Object3DViewerControl.PickEventHandler(this.OnObjectPicked);
+			this.m_object3DViewer = new Object3DViewerControl(true);
+			this.m_objectPanel.Controls.Add((Control)this.m_object3DViewer);
+			this.m_object3DViewer.SetSelectedNodeSize(250f);
+			this.m_object3DViewer.Location = new Point(0, 0);
+			this.m_object3DViewer.Size = new Size(342, 480);
+			this.m_object3DViewer.Dock = DockStyle.Fill;
+			this.m_object3DViewer.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
+			this.m_object3DViewer.Name = "m_object3DViewer";
+			this.m_object3DViewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
+			this.m_object3DViewer.PickObject += new Object3DViewerControl.PickEventHandler(this.OnObjectPicked);
 		}
 
 		private void OnObjectPicked(object a)
@@ -181,8 +181,8 @@ namespace SanitaryBrowser
 			{
 				return;
 			}
-			this.ekz.ShowObject(object3D);
-			this.ekz.Refresh();
+			this.m_objectPart3DViewer.ShowObject(object3D);
+			this.m_objectPart3DViewer.Refresh();
 			DrametroObjectPartData drametroObjectPartData = this.m_treeView.GetSelectedPartData();
 			// Everything is cleared first, so a node without part data leaves the fields empty and
 			// the controls disabled. The part viewer still shows the selected geometry.
@@ -300,21 +300,21 @@ namespace SanitaryBrowser
 			// A clone is shown so that CompileTransform does not change the object that was built.
 			object3DClone = object3DClone.Clone();
 			object3DClone.CompileTransform();
-			this.ekz.ShowObject(object3DClone);
-			this.ekz.Refresh();
+			this.m_objectPart3DViewer.ShowObject(object3DClone);
+			this.m_objectPart3DViewer.Refresh();
 		}
 
 		private void CreateObjectPartViewer()
 		{
-			this.ekz = new Object3DViewerControl(true);
-			this.m_panelForObjectPart3d.Controls.Add((Control)this.ekz);
-			this.ekz.SetSelectedNodeSize(250f);
-			this.ekz.Location = new Point(0, 0);
-			this.ekz.Size = new Size(342, 480);
-			this.ekz.Dock = DockStyle.Fill;
-			this.ekz.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
-			this.ekz.Name = "m_objectPart3DViewer";
-			this.ekz.BackColor = ColorSchema.Object3DViewerBackgroundColor;
+			this.m_objectPart3DViewer = new Object3DViewerControl(true);
+			this.m_panelForObjectPart3d.Controls.Add((Control)this.m_objectPart3DViewer);
+			this.m_objectPart3DViewer.SetSelectedNodeSize(250f);
+			this.m_objectPart3DViewer.Location = new Point(0, 0);
+			this.m_objectPart3DViewer.Size = new Size(342, 480);
+			this.m_objectPart3DViewer.Dock = DockStyle.Fill;
+			this.m_objectPart3DViewer.SetEnableModelTransforms(IObject3DViewer.EnableModelTransforms.None);
+			this.m_objectPart3DViewer.Name = "m_objectPart3DViewer";
+			this.m_objectPart3DViewer.BackColor = ColorSchema.Object3DViewerBackgroundColor;
 		}
         
 		private void ShowObject()
@@ -322,8 +322,8 @@ namespace SanitaryBrowser
 			Object3D object3DClone = this.m_drametroObjectData.DrametroObject.Build();
 			object3DClone = object3DClone.Clone();
 			object3DClone.CompileTransform();
-			this.eky.ShowObject(object3DClone);
-			this.eky.Refresh();
+			this.m_object3DViewer.ShowObject(object3DClone);
+			this.m_object3DViewer.Refresh();
 		}
 
 		private void OnExpandAllClick(object a, EventArgs b)

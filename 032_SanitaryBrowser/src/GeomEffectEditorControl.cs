@@ -35,7 +35,7 @@ namespace SanitaryBrowser
         #endregion Controls
 
         #region Fields
-        private ObjectViewer.IObject3DViewer aks;
+        private ObjectViewer.IObject3DViewer m_objectViewer;
         #endregion Fields
 
         #region Delegates
@@ -100,23 +100,23 @@ namespace SanitaryBrowser
         }
         private void CreateViewer()
         {
-            // Must run before SetupViewport and ShowObject, which cast aks to the viewer
+            // Must run before SetupViewport and ShowObject, which cast m_objectViewer to the viewer
             // interface; InitializeViewport has to be called before LoadObject.
-            aks = new ObjectViewer.Object3DViewerControl(true);
-            m_panelTop.Controls.Add((Control)aks);
-            ((Control)aks).Dock = DockStyle.Fill;
+            m_objectViewer = new ObjectViewer.Object3DViewerControl(true);
+            m_panelTop.Controls.Add((Control)m_objectViewer);
+            ((Control)m_objectViewer).Dock = DockStyle.Fill;
         }
         private void SetupViewport()
         {
-            ((Control)aks).BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((ObjectViewer.IObject3DViewer)aks).Reset((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
+            ((Control)m_objectViewer).BackColor = ColorSchema.Object3DViewerBackgroundColor;
+            ((ObjectViewer.IObject3DViewer)m_objectViewer).Reset((float)Math.PI * 0.125f, (float)Math.PI * -0.125f, 650f);
         }
         private void ShowObject(Object3D object3D)
         {
             // The hint label is shown only while nothing is in the preview.
             m_labelInfo.Visible = (object3D == null);
             m_labelInfo.BackColor = ColorSchema.Object3DViewerBackgroundColor;
-            ((ObjectViewer.IObject3DViewer)aks).ShowObject(object3D);
+            ((ObjectViewer.IObject3DViewer)m_objectViewer).ShowObject(object3D);
         }
         public void ResetEditor()
         {
