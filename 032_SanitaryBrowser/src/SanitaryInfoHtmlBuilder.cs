@@ -283,64 +283,64 @@ namespace SanitaryBrowser
         /// Looks in the folder for an image named after the object id, trying .jpg, then .gif, then
         /// .png; it returns the first existing path or null.
         /// </summary>
-        public string FindImagePath(ISanitary sasa, string text)
+        public string FindImagePath(ISanitary sanitaryObject, string folder)
         {
-            string v3 = sasa.ObjectID;
-            if (sasa.DatabaseType == SanitaryDatabaseTypes.itWin)
+            string fileName = sanitaryObject.ObjectID;
+            if (sanitaryObject.DatabaseType == SanitaryDatabaseTypes.itWin)
             {
-                v3 = sasa.ObjectID;
+                fileName = sanitaryObject.ObjectID;
                 // For itWin objects, only the part before the first '+' is used as the file name;
                 // "A+B" looks for A.jpg.
-                if (v3.Contains("+"))
+                if (fileName.Contains("+"))
                 {
-                    v3 = v3.Split('+')[0];
+                    fileName = fileName.Split('+')[0];
                 }
             }
-            string text2 = text + "\\" + v3 + ".jpg";
-            if (File.Exists(text2))
+            string imagePath = folder + "\\" + fileName + ".jpg";
+            if (File.Exists(imagePath))
             {
-                return text2;
+                return imagePath;
             }
-            text2 = text + "\\" + v3 + ".gif";
-            if (File.Exists(text2))
+            imagePath = folder + "\\" + fileName + ".gif";
+            if (File.Exists(imagePath))
             {
-                return text2;
+                return imagePath;
             }
-            text2 = text + "\\" + v3 + ".png";
-            if (File.Exists(text2))
+            imagePath = folder + "\\" + fileName + ".png";
+            if (File.Exists(imagePath))
             {
-                return text2;
+                return imagePath;
             }
             return null;
         }
 
-        public string GetPreviewPath(ISanitary sasa)
+        public string GetPreviewPath(ISanitary sanitaryObject)
         {
-            if(sasa == null)
+            if(sanitaryObject == null)
                 return null;
 
             // Images are stored per brand in an ExtendedInfo folder with one subfolder per kind:
             // preview, mounting and size.
-            string text = Path.Combine(PritezaSettings.DrametroDatabasePath, sasa.BrandID, "ExtendedInfo", "preview");
-            return FindImagePath(sasa, text);
+            string folder = Path.Combine(PritezaSettings.DrametroDatabasePath, sanitaryObject.BrandID, "ExtendedInfo", "preview");
+            return FindImagePath(sanitaryObject, folder);
         }
 
-        public string GetMountingPath(ISanitary sasa)
+        public string GetMountingPath(ISanitary sanitaryObject)
         {
-            if (sasa == null)
+            if (sanitaryObject == null)
                 return null;
 
-            string text = Path.Combine(PritezaSettings.DrametroDatabasePath, sasa.BrandID, "ExtendedInfo", "mounting");
-            return FindImagePath(sasa, text);
+            string folder = Path.Combine(PritezaSettings.DrametroDatabasePath, sanitaryObject.BrandID, "ExtendedInfo", "mounting");
+            return FindImagePath(sanitaryObject, folder);
         }
 
-        public string GetSizePath(ISanitary sasa)
+        public string GetSizePath(ISanitary sanitaryObject)
         {
-            if (sasa == null)
+            if (sanitaryObject == null)
                 return null;
 
-            string text = Path.Combine(PritezaSettings.DrametroDatabasePath, sasa.BrandID, "ExtendedInfo", "size");
-            return FindImagePath(sasa, text);
+            string folder = Path.Combine(PritezaSettings.DrametroDatabasePath, sanitaryObject.BrandID, "ExtendedInfo", "size");
+            return FindImagePath(sanitaryObject, folder);
         }
 
         /// <summary>
