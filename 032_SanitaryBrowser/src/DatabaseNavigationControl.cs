@@ -104,7 +104,7 @@ namespace SanitaryBrowser
             // The selection state is cleared before the nodes are rebuilt, because nodes tagged
             // with the old objects are discarded.
             this.UpdateSelectionState(null);
-            this.databaseTreeView.Fill2(true);
+            this.databaseTreeView.FillDatabases(true);
             this.databaseTreeView.FillByNodeFilter(this.currentPhase);
             this.RefreshAutocompleteList();
         }
@@ -537,7 +537,7 @@ namespace SanitaryBrowser
                 {
                     ModuleProperties.Instance.ProductGroupMode = this.databaseTreeView.ProductGroupMode;
                 }
-                // The database is read before refilling, because Fill2 rebuilds the nodes and the
+                // The database is read before refilling, because FillDatabases rebuilds the nodes and the
                 // old selection is lost.
                 ISanitaryDatabase selectedDatabase = this.databaseTreeView.SelectedDatabase;
                 this.databaseTreeView.Focus();
@@ -551,7 +551,7 @@ namespace SanitaryBrowser
                     {
                         selectedDatabase = null;
                     }
-                    this.databaseTreeView.Fill2(true);
+                    this.databaseTreeView.FillDatabases(true);
                     this.databaseTreeView.FillByNodeFilter(this.currentPhase);
                     this.databaseTreeView.EnsureDatabaseSelected(selectedDatabase);
                 }

@@ -342,7 +342,7 @@ namespace SanitaryBrowser
 
         /// <summary>Добавляет базы данных в дерево.</summary>
         /// <param name="clearFilter"> Чистить ли фильтры. </param>
-        public void Fill2(bool clearFilter = true)
+        public void FillDatabases(bool clearFilter = true)
         {
             // All selection state is reset before the roots are rebuilt, because the old nodes and
             // their tagged objects are discarded by Nodes.Clear.
@@ -356,7 +356,7 @@ namespace SanitaryBrowser
             Nodes.Clear();
             // The same flag controls both whether hidden series are loaded and whether
             // GetDatabases is asked to clear its filter. A later FillSeries reads
-            // includeHiddenSeries, so the value set here holds until the next Fill2.
+            // includeHiddenSeries, so the value set here holds until the next FillDatabases.
             includeHiddenSeries = clearFilter;
             LoadUpdateItems(false);
             nodes = new List<TreeNode>();
@@ -455,7 +455,7 @@ namespace SanitaryBrowser
             switch (type)
             {
                 case Phase.All:
-                    // For All, the cached list itself is used and not a copy, which is why Fill2
+                    // For All, the cached list itself is used and not a copy, which is why FillDatabases
                     // must have run first (nodes == null returns false above).
                     newNodes = nodes;
                     break;
@@ -870,7 +870,7 @@ namespace SanitaryBrowser
                         switch (ProductGroupMode)
                         {
                             // Sani databases load lazily only in SubCategory mode. In other modes
-                            // Fill2 already filled them.
+                            // FillDatabases already filled them.
                             case (ProductGroupModes.SubCategory):
                                 sc = node.Parent?.Tag as SanitarySubCategory;
                                 if (sc != null)

@@ -269,7 +269,7 @@ namespace SanitaryBrowser
                 this.basketBrowserControl.LightBrowserDBType = DatabaseTypes.SaniCataloge;
                 this.basketBrowserControl.UpdateSelectedDatabaseinfo(DatabaseTypes.SaniCataloge);
             }
-            this.databaseTreeView.Fill2(true);
+            this.databaseTreeView.FillDatabases(true);
             this.favoritesTreeView.RebuildTree();
             this.databaseTreeView.FillByNodeFilter(phase);
             if (!string.IsNullOrEmpty(brandName) && (object)this.navigatorTabs.SelectedTab == (object)this.databaseTab)

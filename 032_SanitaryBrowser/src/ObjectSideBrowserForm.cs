@@ -87,7 +87,7 @@ namespace SanitaryBrowser
             base.OnVisibleChanged(e);
             if (!this.Visible)
                 return;
-            this.databaseTreeView.Fill2(true);
+            this.databaseTreeView.FillDatabases(true);
             this.BasketBrowser.DatabaseTypesChanged(this.databaseType, true);
             this.BasketBrowser.ShowSelectedBrand();
             if (string.IsNullOrEmpty(this.pendingBrandName))

@@ -84,7 +84,7 @@ namespace SanitaryBrowser
 			}
 
 			Get.SkinManager.SkinThemeChanged += OnSkinChanged;
-			m_databaseTreeView.Fill2(false);
+			m_databaseTreeView.FillDatabases(false);
 		}
 
 		private void OnSkinChanged(object sender, EventArgs e)

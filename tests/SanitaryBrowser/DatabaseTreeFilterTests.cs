@@ -33,7 +33,7 @@ namespace Program.Tests.SanitaryBrowser
 					new IDMSanitaryDatabase(new IDMDatabaseInfo { ID = "K2", Name = "Kitchen Two" }),
 				};
 				typeof(DatabaseTreeView).GetMethod("SetDatabasesList", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tree, new object[] { brands });
-				tree.Fill2(true);
+				tree.FillDatabases(true);
 
 				Assert.False(tree.FillByNodeFilter(Phase.All));
 				Assert.Equal(new[] { "Kitchen One", "Kitchen Two" }, Shown(tree));
