@@ -110,7 +110,7 @@ namespace Priteza.Framework.DB.Tile
 					try
 					{
 						// A series without a group is stored with group ID 0.
-						uint value = (seria.SeriesGroup != null) ? seria.SeriesGroup.SeriesGroupID : 0u;
+						uint seriesGroupID = (seria.SeriesGroup != null) ? seria.SeriesGroup.SeriesGroupID : 0u;
 						// Dates go in as OLE DB parameters, which are matched by position, not by
 						// name; the order the parameters are added must match the order of their
 						// markers in the text below.
@@ -153,7 +153,7 @@ namespace Priteza.Framework.DB.Tile
 							",",
 							seria.Brand.BrandID,
 							",",
-							value,
+							seriesGroupID,
 							",'",
 							seria.FolderName.Replace("'", "''"),
 							"','",
@@ -200,11 +200,11 @@ namespace Priteza.Framework.DB.Tile
 					// after ExecuteNonQuery returns, so a failed insert leaves the group's ID
 					// unchanged.
 					uint newID = this.GetNewID(seriesGroup);
-					uint num = 0u;
+					uint infoID = 0u;
 					// A group without info is stored with InfoID 0.
 					if (seriesGroup.Info != null)
 					{
-						num = seriesGroup.Info.InfoID;
+						infoID = seriesGroup.Info.InfoID;
 					}
 					dbCommand.CommandText = string.Concat(new object[]
 					{
@@ -237,7 +237,7 @@ namespace Priteza.Framework.DB.Tile
 						",",
 						seriesGroup.Actual.ToString(),
 						",",
-						num,
+						infoID,
 						",'",
 						this.FormatDate(seriesGroup.NewDate),
 						"','",
@@ -270,15 +270,15 @@ namespace Priteza.Framework.DB.Tile
 				try
 				{
 					// Missing texture text is stored as an empty string rather than NULL.
-					string value = "";
-					string value2 = "";
+					string texture = "";
+					string textureDescription = "";
 					if (!string.IsNullOrEmpty(tileColor.Texture))
 					{
-						value = tileColor.Texture.Replace("'", "''");
+						texture = tileColor.Texture.Replace("'", "''");
 					}
 					if (!string.IsNullOrEmpty(tileColor.TextureDescription))
 					{
-						value2 = tileColor.TextureDescription.Replace("'", "''");
+						textureDescription = tileColor.TextureDescription.Replace("'", "''");
 					}
 					dbCommand.CommandText = string.Concat(new object[]
 					{
@@ -301,9 +301,9 @@ namespace Priteza.Framework.DB.Tile
 						",'",
 						tileColor.Name.Replace("'", "''"),
 						"','",
-						value,
+						texture,
 						"','",
-						value2,
+						textureDescription,
 						"')"
 					});
 					result = dbCommand.ExecuteNonQuery();
@@ -579,7 +579,7 @@ namespace Priteza.Framework.DB.Tile
 		}
 		public List<TileShape> GetTileShapes()
 		{
-			List<TileShape> list = new List<TileShape>();
+			List<TileShape> shapes = new List<TileShape>();
 			try
 			{
 				this.TryOpenConnection(true);
@@ -590,7 +590,7 @@ namespace Priteza.Framework.DB.Tile
 				{
 					while (dataReader.Read())
 					{
-						list.Add(new TileShape(Convert.ToUInt32(dataReader[this.Field("TileShape", "TileShapeID")]))
+						shapes.Add(new TileShape(Convert.ToUInt32(dataReader[this.Field("TileShape", "TileShapeID")]))
 						{
 							Data = Convert.ToString(dataReader[this.Field("TileShape", "Data")])
 						});
@@ -611,11 +611,11 @@ namespace Priteza.Framework.DB.Tile
 			{
 				this.CloseConnection();
 			}
-			return list;
+			return shapes;
 		}
 		public List<Profile3D> GetTileProfile3D()
 		{
-			List<Profile3D> list = new List<Profile3D>();
+			List<Profile3D> profiles = new List<Profile3D>();
 			try
 			{
 				this.TryOpenConnection(true);
@@ -626,7 +626,7 @@ namespace Priteza.Framework.DB.Tile
 				{
 					while (dataReader.Read())
 					{
-						list.Add(new Profile3D(Convert.ToUInt32(dataReader[this.Field("Profile3D", "Profile3DID")]))
+						profiles.Add(new Profile3D(Convert.ToUInt32(dataReader[this.Field("Profile3D", "Profile3DID")]))
 						{
 							Name = Convert.ToString(dataReader[this.Field("Profile3D", "Name")]),
 							Data = Convert.ToString(dataReader[this.Field("Profile3D", "Data")]),
@@ -650,7 +650,7 @@ namespace Priteza.Framework.DB.Tile
 			{
 				this.CloseConnection();
 			}
-			return list;
+			return profiles;
 		}
 		public int GetMaxTileShapeID()
 		{
@@ -677,11 +677,11 @@ namespace Priteza.Framework.DB.Tile
 						// An ID of 0 means "not yet assigned": the next ID is the current maximum
 						// plus one, e.g. a maximum of 41 gives 42. Two writers reading the same
 						// maximum would produce the same ID.
-						uint num = tileShape.TileShapeID;
-						if (num == 0u)
+						uint tileShapeID = tileShape.TileShapeID;
+						if (tileShapeID == 0u)
 						{
-							num = (uint)this.GetMaxTileShapeID();
-							num += 1u;
+							tileShapeID = (uint)this.GetMaxTileShapeID();
+							tileShapeID += 1u;
 						}
 						dbCommand.CommandText = string.Concat(new object[]
 						{
@@ -692,7 +692,7 @@ namespace Priteza.Framework.DB.Tile
 							", ",
 							this.Field("TileShape", "Data"),
 							") VALUES (",
-							num,
+							tileShapeID,
 							", '",
 							tileShape.Data.Replace("'", "''"),
 							" ')"
@@ -703,8 +703,8 @@ namespace Priteza.Framework.DB.Tile
 						// same row.
 						if (result > 0)
 						{
-							result = (int)num;
-							tileShape.TileShapeID = num;
+							result = (int)tileShapeID;
+							tileShape.TileShapeID = tileShapeID;
 						}
 					}
 					catch (OleDbException ex2)
@@ -1079,7 +1079,7 @@ namespace Priteza.Framework.DB.Tile
 							Value = seria.DeleteDate
 						};
 						dbCommand.Parameters.Add(oleDbParameter2);
-						uint value = (seria.SeriesGroup != null) ? seria.SeriesGroup.SeriesGroupID : 0u;
+						uint seriesGroupID = (seria.SeriesGroup != null) ? seria.SeriesGroup.SeriesGroupID : 0u;
 						dbCommand.CommandText = string.Concat(new object[]
 						{
 							"UPDATE ",
@@ -1115,7 +1115,7 @@ namespace Priteza.Framework.DB.Tile
 							", ",
 							this.Field("Series", "SeriesGroupID"),
 							"=",
-							value,
+							seriesGroupID,
 							", ",
 							this.Field("Series", "IsNew"),
 							"=",
@@ -1154,7 +1154,7 @@ namespace Priteza.Framework.DB.Tile
 				{
 					DbCommand dbCommand = this.connection.CreateCommand();
 					// A group without info is stored with InfoID 0.
-					uint value = (seriesGroup.Info != null) ? seriesGroup.Info.InfoID : 0u;
+					uint infoID = (seriesGroup.Info != null) ? seriesGroup.Info.InfoID : 0u;
 					dbCommand.CommandText = string.Concat(new object[]
 					{
 						"UPDATE ",
@@ -1178,7 +1178,7 @@ namespace Priteza.Framework.DB.Tile
 						", ",
 						this.Field("SeriesGroup", "InfoID"),
 						"=",
-						value,
+						infoID,
 						", ",
 						this.Field("SeriesGroup", "NewDate"),
 						" = '",
@@ -1350,7 +1350,7 @@ namespace Priteza.Framework.DB.Tile
 		{
 			// Starts at 1 so that a call with an empty command text still reports success; only a
 			// thrown exception sets it to 0.
-			int num = 1;
+			int result = 1;
 			try
 			{
 				if (!this.TryOpenConnection(true))
@@ -1366,12 +1366,12 @@ namespace Priteza.Framework.DB.Tile
 					if (commandText.Length > 0)
 					{
 						dbCommand.CommandText = commandText;
-						num += dbCommand.ExecuteNonQuery();
+						result += dbCommand.ExecuteNonQuery();
 					}
 				}
 				catch (Exception)
 				{
-					num = 0;
+					result = 0;
 				}
 				if (updateAdvancedMaterial)
 				{
@@ -1388,7 +1388,7 @@ namespace Priteza.Framework.DB.Tile
 			{
 				this.CloseConnection();
 			}
-			return num;
+			return result;
 		}
 	}
 }
