@@ -26,7 +26,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
         {
-            MuralSizing.aeh();
+            MuralSizing.SwitchToEdit2D();
 		}
 	}
 }

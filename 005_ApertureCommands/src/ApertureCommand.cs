@@ -326,7 +326,7 @@ namespace ApertureCommands
 
 		protected RoomObject ToRoomObject(Aperture ap)
 		{
-			return MuralSizing.CreateRoomObject(ap);
+			return MuralSizing.GetRoomObject(ap);
 		}
 	}
 }

@@ -379,7 +379,7 @@ namespace ApertureCommands
 				double num = a.Height - LightCommands.CeilingHidingDistance;
 				foreach (RoomObject roomObject in room.RoomObjects)
 				{
-					if (MuralSizing.adk(roomObject))
+					if (MuralSizing.IsOnCeiling(roomObject))
 					{
 						((AbstractChild)roomObject).Visible = b;
 					}

@@ -29,8 +29,8 @@ namespace ApertureCommands
             mural.Connector = new DefaultConnector();
             new SetHeightCommand("Set height", mural, 30d).Invoke(true);
             new SetWidthCommand("Set width", mural, 2000d).Invoke(true);
-            MuralSizing.SetBackHeight(800d);
-            MuralSizing.SetCutOutDepth(780d, false);
+            MuralSizing.SetCurrentMuralThickness(800d);
+            MuralSizing.SetCurrentMuralMountingHeight(780d, false);
             // The sized mural is replaced by a new one; the temporary mural is then removed with
             // its own undo entry, and the replacement is the one the returned undo removes.
             new ReplaceMuralCommand("Create mural", mural).Perform();

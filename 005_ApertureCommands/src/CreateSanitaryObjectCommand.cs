@@ -413,7 +413,7 @@ namespace ApertureCommands
                 ((CumulativeCommand)undoCumulativeCommand).Add(command1.InvokeWithUndo(true));
             if (this.adjustMurals)
             {
-                Command command2 = MuralSizing.fql(currentRoomObject);
+                Command command2 = MuralSizing.AdjustMuralsToNewObject(currentRoomObject);
                 if (command2 != Command.DoNothing)
                     ((CumulativeCommand)undoCumulativeCommand).Insert(command2);
             }

@@ -31,7 +31,7 @@ namespace ApertureCommands
                 return;
             }
 
-            MuralSizing.aeb();
+            MuralSizing.RestoreDefaultTool();
         }
     }
 }

@@ -83,7 +83,7 @@ namespace ApertureCommands
             if (!flag && child is Mural)
               flag2 = wall.Level.Height / 2.0 < LightCommands.CeilingHidingDistance || child.GlobalMountingHeight <= wall.Level.Height - LightCommands.CeilingHidingDistance;
             else if (!flag && child is RoomObject)
-              flag2 = !MuralSizing.adk((RoomObject) child);
+              flag2 = !MuralSizing.IsOnCeiling((RoomObject) child);
             else
               flag2 = flag || !(child is RoofCornerMural);
             // Set when the visibility really flips, so only the children that changed are

@@ -251,7 +251,7 @@ namespace ApertureCommands
             MuralSizing.adx(80.0, false);
             // Fixes the object after its sizing calls; it is then recorded as the current room
             // object.
-            MuralSizing.aeh();
+            MuralSizing.SwitchToEdit2D();
             createdElements.Add(Get.CurRoomObject);
             ScenarioHelpers.ChangeViewMode2(ViewModes.DF_WALLS);
             ScenarioHelpers.ChangeUIMode(WorkModes.MURAL_MODE);

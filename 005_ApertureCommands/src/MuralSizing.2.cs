@@ -15,7 +15,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Rotates or flips the current room object by the step, with undo.
 		/// </summary>
-		public static void adk(RotateFlipStep step)
+		public static void RotateFlipCurrentRoomObject(RotateFlipStep step)
 		{
 			new RotateFlipCommand2(step).Invoke(true);
 		}
@@ -23,7 +23,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Dissolves the group of the current element of the work mode into its parent, with undo.
 		/// </summary>
-		public static void aen()
+		public static void UngroupToParent()
 		{
 			new UngroupToParentCommand(Get.UIManager.WorkMode).Invoke(true);
 		}
@@ -31,7 +31,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Removes the roof corner mural from its room with undo.
 		/// </summary>
-		public static void fqu(RoofCornerMural roofCornerMural)
+		public static void RemoveRoofCornerMural(RoofCornerMural roofCornerMural)
 		{
 			new RemoveMuralCommand(roofCornerMural).Invoke(true);
 		}
@@ -39,7 +39,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Deletes the current room object with undo.
 		/// </summary>
-		public static void aei()
+		public static void DeleteCurrentRoomObject()
 		{
 			new RemoveRoomObjectCommand().Invoke(true);
 		}
@@ -48,7 +48,7 @@ namespace ApertureCommands
 		/// Leaves the 3D editing of the library object: the function panel of the room objects
 		/// opens.
 		/// </summary>
-		public static void adz()
+		public static void SwitchToRoomObjectMode()
 		{
 			Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.RoomObject);
 		}
@@ -65,7 +65,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Gives the current mural the depth it reaches out from the back wall, with undo.
 		/// </summary>
-		public static void SetBackHeight(double depth)
+		public static void SetCurrentMuralThickness(double depth)
 		{
 			new SetThicknessCommand(DralaVan.CommandsStrings.SET_ELEMENT_THICKNESS, Get.CurMural, depth).Invoke(true);
 		}
@@ -74,7 +74,7 @@ namespace ApertureCommands
 		/// Sets the current mural at the mounting height, taken in global coordinates when
 		/// <paramref name="globaly"/>, with undo.
 		/// </summary>
-		public static void SetCutOutDepth(double mountingHeight, bool globaly)
+		public static void SetCurrentMuralMountingHeight(double mountingHeight, bool globaly)
 		{
 			new SetMountingHeightCommand(DralaVan.CommandsStrings.SET_ELEMENT_MOUNTINGHEIGHT, Get.CurMural, mountingHeight, globaly).Invoke(true);
 		}
@@ -91,7 +91,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Opens the 2D editor on the current room object.
 		/// </summary>
-		public static void aeh()
+		public static void SwitchToEdit2D()
 		{
 			Get.UIManager.SwitchWorkMode(Priteza.Framework.UI.WorkModes.edit2D);
 		}
@@ -99,7 +99,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// Leaves the editing of the current mural: the default tool comes back.
 		/// </summary>
-		public static void aeb()
+		public static void RestoreDefaultTool()
 		{
 			Get.UIManager.SetDefaultToolType();
 		}

@@ -20,7 +20,7 @@ namespace ApertureCommands
 		/// The room object the aperture holds: the object of a room object hole, or the water
 		/// that <see cref="WaterFillCommand"/> hung off a free hollow's construction; null if none.
 		/// </summary>
-		public static RoomObject CreateRoomObject(Aperture ap)
+		public static RoomObject GetRoomObject(Aperture ap)
 		{
 			if (ap is RoomObjectHole roomObjectHole)
 			{
@@ -43,7 +43,7 @@ namespace ApertureCommands
 		/// <summary>
 		/// True for a room object hung on the ceiling: it follows the ceiling's visibility.
 		/// </summary>
-		public static bool adk(RoomObject roomObject)
+		public static bool IsOnCeiling(RoomObject roomObject)
 		{
 			return roomObject.Connector is CeilingConnector;
 		}
@@ -59,9 +59,9 @@ namespace ApertureCommands
 		}
 
 		/// <summary>
-		/// <see cref="AdjustMurals"/> under the name the sanitary object creation calls.
+		/// <see cref="AdjustMurals"/> for the room object the sanitary object creation placed.
 		/// </summary>
-		public static Command fql(RoomObject roomObject)
+		public static Command AdjustMuralsToNewObject(RoomObject roomObject)
 		{
 			return AdjustMurals(roomObject);
 		}

@@ -28,7 +28,7 @@ namespace ApertureCommands
             // current dormer.
             if (Priteza.Framework.Get.CurRoofUIElement is RoofCornerMural)
             {
-                MuralSizing.fqu((RoofCornerMural)Priteza.Framework.Get.CurRoofUIElement);
+                MuralSizing.RemoveRoofCornerMural((RoofCornerMural)Priteza.Framework.Get.CurRoofUIElement);
                 return;
             }
             if (Priteza.Framework.Get.CurRoofUIElement is RoofDormer)

@@ -24,7 +24,7 @@ namespace ApertureCommands
         protected override void OnInitialize()
         {
             // Acts on the current state and passes no arguments.
-            MuralSizing.aei();
+            MuralSizing.DeleteCurrentRoomObject();
         }
 
     }

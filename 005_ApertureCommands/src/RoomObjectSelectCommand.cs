@@ -63,7 +63,7 @@ namespace ApertureCommands
             {
                 if (Priteza.Framework.Get.UIManager.WorkMode == Priteza.Framework.UI.WorkModes.libEdit3D)
                 {
-                    MuralSizing.adz();
+                    MuralSizing.SwitchToRoomObjectMode();
                 }
                 else
                 {

@@ -28,7 +28,7 @@ namespace ApertureCommands
 
         protected override void OnInitialize()
 		{
-            MuralSizing.adk(type);
+            MuralSizing.RotateFlipCurrentRoomObject(type);
         }
 
 		/// <summary>

@@ -63,7 +63,7 @@ namespace ApertureCommands
                 Command.Processor.Do(cumulativeCommand, true);
             }
             else
-                MuralSizing.aen();
+                MuralSizing.UngroupToParent();
         }
     }
 }
