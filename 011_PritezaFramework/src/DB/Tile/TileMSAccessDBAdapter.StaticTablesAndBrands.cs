@@ -95,9 +95,9 @@ namespace Priteza.Framework.DB.Tile
 
         public void ReadStaticTables(string setLanguage)
         {
-            // flag is set only when a language list was read and a language was applied. In every
+            // languageApplied is set only when a language list was read and a language was applied. In every
             // other case the call falls back to the parameterless overload.
-            bool flag = false;
+            bool languageApplied = false;
             if (!string.IsNullOrEmpty(setLanguage))
             {
                 Priteza.Datamodel.Tiles.Language language;
@@ -155,10 +155,10 @@ namespace Priteza.Framework.DB.Tile
                         language = Languages.GetByID(1u);
                     }
                     TranslateDB(language);
-                    flag = true;
+                    languageApplied = true;
                 }
             }
-            if (!flag)
+            if (!languageApplied)
             {
                 // The full read runs in both paths, so the languages are read twice when a
                 // language was set.
@@ -634,16 +634,16 @@ namespace Priteza.Framework.DB.Tile
 
         public Priteza.Datamodel.Tiles.BrandCollection GetBrands(bool actualOnly)
         {
-            string text = "SELECT * FROM " + Table("Brand");
+            string query = "SELECT * FROM " + Table("Brand");
             if (actualOnly)
             {
                 // isTrue is concatenated as the value for a true boolean column. The same token is
                 // used for Tile.Modified below.
-                text = text + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
+                query = query + " WHERE " + TableDotField("Brand.IsActual") + "=" + isTrue;
             }
             // The results are ordered by Priority and then ShortName. A null Priority is sorted in
             // the database before it is read here as 3.
-            return QueryBrands(text + " ORDER BY " + Field("Brand", "Priority") + "," + Field("Brand", "ShortName"));
+            return QueryBrands(query + " ORDER BY " + Field("Brand", "Priority") + "," + Field("Brand", "ShortName"));
         }
 
         public Priteza.Datamodel.Tiles.BrandCollection GetBrands(string folderName)
@@ -670,7 +670,7 @@ namespace Priteza.Framework.DB.Tile
         public Priteza.Datamodel.Tiles.BrandCollection GetBrandsWithImages(bool actualOnly)
         {
             Priteza.Datamodel.Tiles.BrandCollection brands = GetBrands(actualOnly);
-            Priteza.Datamodel.Tiles.BrandCollection obj = new Priteza.Datamodel.Tiles.BrandCollection();
+            Priteza.Datamodel.Tiles.BrandCollection brandsWithImages = new Priteza.Datamodel.Tiles.BrandCollection();
             // The collection is enumerated as dictionary entries, so each entry's Value holds the
             // brand.
             foreach (System.Collections.DictionaryEntry item in (System.Collections.IEnumerable)brands)
@@ -678,10 +678,10 @@ namespace Priteza.Framework.DB.Tile
                 Priteza.Datamodel.Tiles.Brand brand = item.Value as Priteza.Datamodel.Tiles.Brand;
                 if (brand != null && brand.HasImages)
                 {
-                    obj.Add(brand);
+                    brandsWithImages.Add(brand);
                 }
             }
-            return obj;
+            return brandsWithImages;
         }
 
         public Priteza.Datamodel.Tiles.BrandCollection GetBrands(bool actual, bool modified)
@@ -690,12 +690,12 @@ namespace Priteza.Framework.DB.Tile
             {
                 // DISTINCT stops a brand from repeating once for each modified tile it has across
                 // its series.
-                string text = "SELECT DISTINCT " + Table("Brand") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Tile.Modified") + "=" + isTrue + ")";
+                string query = "SELECT DISTINCT " + Table("Brand") + ".* FROM (" + Table("Brand") + " INNER JOIN " + Table("Series") + " ON " + TableDotField("Brand.BrandID") + "=" + TableDotField("Series.BrandID") + ") INNER JOIN " + Table("Tile") + " ON " + TableDotField("Series.SeriesID") + "=" + TableDotField("Tile.SeriesID") + " WHERE (" + TableDotField("Tile.Modified") + "=" + isTrue + ")";
                 if (actual)
                 {
-                    text = text + " AND (" + TableDotField("Brand.IsActual") + "=" + isTrue + ")";
+                    query = query + " AND (" + TableDotField("Brand.IsActual") + "=" + isTrue + ")";
                 }
-                return QueryBrands(text);
+                return QueryBrands(query);
             }
             // When modified is false, actual is passed on as the Single filter of ReadBrands, not
             // as an IsActual filter.
@@ -710,25 +710,25 @@ namespace Priteza.Framework.DB.Tile
 
         public System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileSelectedColor> GetSimilarColors(System.Collections.Generic.List<int> colorIds)
         {
-            System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileSelectedColor> list = new System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileSelectedColor>();
-            string text = string.Empty;
-            int num = 0;
+            System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileSelectedColor> similarColors = new System.Collections.Generic.List<Priteza.Datamodel.Tiles.TileSelectedColor>();
+            string colorIdList = string.Empty;
+            int joinedCount = 0;
             // The ids are joined as "3, 7, 12" for the IN list. An empty list produces "IN ()",
             // which Access rejects, and the error is reported and null is returned.
             foreach (int colorId in colorIds)
             {
-                text += colorId;
-                num++;
-                if (num < colorIds.Count)
+                colorIdList += colorId;
+                joinedCount++;
+                if (joinedCount < colorIds.Count)
                 {
-                    text += ", ";
+                    colorIdList += ", ";
                 }
             }
             try
             {
                 TryOpenConnection(true);
                 System.Data.Common.DbCommand dbCommand = connection.CreateCommand();
-                dbCommand.CommandText = "SELECT " + Field("PritezaPalette", "PaletteID") + ", " + Field("PritezaPalette", "ColorRgb") + " FROM " + Table("PritezaPalette") + " WHERE " + Field("PritezaPalette", "PaletteID") + " IN (" + text + ")";
+                dbCommand.CommandText = "SELECT " + Field("PritezaPalette", "PaletteID") + ", " + Field("PritezaPalette", "ColorRgb") + " FROM " + Table("PritezaPalette") + " WHERE " + Field("PritezaPalette", "PaletteID") + " IN (" + colorIdList + ")";
                 System.Data.Common.DbDataReader dbDataReader = dbCommand.ExecuteReader();
                 try
                 {
@@ -739,7 +739,7 @@ namespace Priteza.Framework.DB.Tile
                             PaletteID = System.Convert.ToUInt32(dbDataReader[Field("PritezaPalette", "PaletteID")]),
                             Color = System.Drawing.Color.FromArgb(System.Convert.ToInt32(dbDataReader[Field("PritezaPalette", "ColorRgb")]))
                         };
-                        list.Add(item);
+                        similarColors.Add(item);
                     }
                 }
                 finally
@@ -758,7 +758,7 @@ namespace Priteza.Framework.DB.Tile
             {
                 DecreaseLoadingCounter();
             }
-            return list;
+            return similarColors;
         }
 
         private Priteza.Datamodel.Tiles.BrandCollection QueryBrands(string qry)
