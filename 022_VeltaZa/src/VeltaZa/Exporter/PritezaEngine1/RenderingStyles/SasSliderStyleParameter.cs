@@ -143,7 +143,7 @@ namespace VeltaZa.Exporter.PritezaEngine1.RenderingStyles
             Value = _parameter;
         }
 
-        public void UpdateFromString(string script) // #bug 5925 - make slider parameter update after load rendering style mode
+        public void UpdateFromString(string script) // make slider parameter update after load rendering style mode
         {
             if (string.IsNullOrEmpty(script))
                 throw new ArgumentException("script");
