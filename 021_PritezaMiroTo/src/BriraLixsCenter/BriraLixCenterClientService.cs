@@ -312,10 +312,10 @@ namespace Priteza.MiroTo.BriraLixsCenter
         {
             try
             {
-                cb cLoginCredentials = new cb();
+                LoginCredentials loginCredentials = new LoginCredentials();
 
-                var jsonSerializerSetings = JsonConvert.SerializeObject(cLoginCredentials);
-                var content = new StringContent(jsonSerializerSetings, Encoding.UTF8, "application/json");
+                var credentialsJson = JsonConvert.SerializeObject(loginCredentials);
+                var content = new StringContent(credentialsJson, Encoding.UTF8, "application/json");
 
                 UriBuilder uriBuilder = new UriBuilder(m_serviceSetting.TokenServiceUrl);
 
@@ -376,7 +376,7 @@ namespace Priteza.MiroTo.BriraLixsCenter
         /// <summary>
         /// Login pair of the token service, sent as JSON.
         /// </summary>
-        private class cb
+        private class LoginCredentials
         {
             public string login { get; set; }
             public string password { get; set; }
