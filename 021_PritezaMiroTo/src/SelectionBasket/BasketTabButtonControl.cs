@@ -447,7 +447,7 @@ namespace Priteza.MiroTo.SelectionBasket
             {
                 this.MarkBrowserInactive();
             }
-            azy(null);
+            CheckBasketButton(null);
             ActivateExplorer();
         }
 
@@ -463,7 +463,7 @@ namespace Priteza.MiroTo.SelectionBasket
             {
                 this.MarkExplorerInactive();
             }
-            azy(null);
+            CheckBasketButton(null);
             ShowBrowser();
         }
 
@@ -475,7 +475,7 @@ namespace Priteza.MiroTo.SelectionBasket
         public void MarkExplorerButtonIsActive()
         {
             this.MarkExplorerActive();
-            azy(null);
+            CheckBasketButton(null);
         }
 
         private void ActivateExplorer()
@@ -520,7 +520,7 @@ namespace Priteza.MiroTo.SelectionBasket
         public void MarkBrowserButtonIsActive()
         {
             this.MarkBrowserActive();
-            azy(null);
+            CheckBasketButton(null);
         }
 
         public void ShowBrowser()
@@ -667,7 +667,7 @@ namespace Priteza.MiroTo.SelectionBasket
         }
         private void OnDeleteBasketRequested()
         {
-            this.oN();
+            this.DeleteActiveBasket();
         }
         private void OnRenameBasketRequested()
         {
@@ -763,7 +763,7 @@ namespace Priteza.MiroTo.SelectionBasket
                 // The new basket is named after the chosen file without its extension, trimmed.
                 string name = System.IO.Path.GetFileNameWithoutExtension(openbaskets.FileName);
                 this.CreateBasket(name.Trim());
-                this.fd();
+                this.LayOutBasketButtons();
 
                 if (OnActivateBasket != null)
                 {
@@ -934,7 +934,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
         private void OnMoreBasketsMouseDown(object b, EventArgs e)
         {
-            this.oM();
+            this.FillMoreBasketsMenu();
 
             // The menu opens at the right edge of the "..." button, pulled back by the menu
             // offset, level with the button's top.
@@ -947,7 +947,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
             // The basket tabs are laid out again on every resize, because the space available for
             // them depends on Height.
-            this.fd();
+            this.LayOutBasketButtons();
             this.Invalidate();
         }
         #endregion
@@ -985,7 +985,7 @@ namespace Priteza.MiroTo.SelectionBasket
         {
             //Create browse button and return it to parent control
             AdvancedButton newBasket = this.CreateButton(basket.Name, new Size(20, 100), basket);
-            fd();
+            LayOutBasketButtons();
             SelectBasketButton(newBasket);
         }
 
@@ -1186,7 +1186,7 @@ namespace Priteza.MiroTo.SelectionBasket
 
         private SelectionBasketItems GetActiveButtonBasket()
         {
-            AdvancedButton basketButton = this.aza();
+            AdvancedButton basketButton = this.GetCheckedBasketButton();
             if (basketButton == null)
             {
                 return null;
@@ -1251,13 +1251,13 @@ namespace Priteza.MiroTo.SelectionBasket
             // on as is.
             SelectionBasketManager.Instance.RenameBasket(basket, name);
             // Tabs are refreshed so the new name appears.
-            this.fd();
+            this.LayOutBasketButtons();
         }
 
         // "Delete" context menu item
         private void OnDeleteClick(object b, EventArgs e)
         {
-            this.oN();
+            this.DeleteActiveBasket();
         }
 
         // "Create new" context menu item
@@ -1295,7 +1295,7 @@ namespace Priteza.MiroTo.SelectionBasket
                     // spaces typed in the dialog do not become part of the basket name.
                     this.CreateBasket(newName.Trim());
 
-                    this.fd();
+                    this.LayOutBasketButtons();
 
                     if (OnActivateBasket != null)
                     {
@@ -1382,7 +1382,7 @@ namespace Priteza.MiroTo.SelectionBasket
             // handlers of OnActivateBasket read it.
             SelectionBasketManager.Instance.ActiveBasket = sbi;
 
-            this.azy(sbi);
+            this.CheckBasketButton(sbi);
 
             //open basket tab
             this.BringBasketPanelToFront();
@@ -1415,7 +1415,7 @@ namespace Priteza.MiroTo.SelectionBasket
             this.InitializeTabButtons();
             foreach (SelectionBasketItems basket in SelectionBasketManager.Instance.Baskets)
                 this.AddBasketButton(basket.Name, basket);
-            this.fd();
+            this.LayOutBasketButtons();
             IsInitTabButtons = true;
         }
 
@@ -1438,7 +1438,7 @@ namespace Priteza.MiroTo.SelectionBasket
         }
 
         /// <summary>
-        /// Creates a basket tab; fd lays it out.
+        /// Creates a basket tab; LayOutBasketButtons lays it out.
         /// </summary>
         private AdvancedButton CreateButton(string name, Size size, SelectionBasketItems basket)
         {
@@ -1456,7 +1456,7 @@ namespace Priteza.MiroTo.SelectionBasket
         /// Lays out the basket tabs top down, each as long as its text. Tabs of deleted baskets go;
         /// those that don't fit are left to the "..." menu.
         /// </summary>
-        private void fd()
+        private void LayOutBasketButtons()
         {
             foreach (AdvancedButton button in new List<AdvancedButton>(this.BasketButtons))
             {
@@ -1486,7 +1486,7 @@ namespace Priteza.MiroTo.SelectionBasket
         /// <summary>
         /// Fills the "..." menu with the baskets whose tabs don't fit.
         /// </summary>
-        private void oM()
+        private void FillMoreBasketsMenu()
         {
             this.m_contextMenuMoreBaskets.Items.Clear();
             foreach (AdvancedButton button in this.BasketButtons)
@@ -1498,16 +1498,16 @@ namespace Priteza.MiroTo.SelectionBasket
             }
         }
 
-        private void oN()
+        private void DeleteActiveBasket()
         {
             SelectionBasketItems basket = this.GetActiveButtonBasket();
             if (basket == null)
                 return;
             SelectionBasketManager.Instance.DeleteBasket(basket);
-            this.fd();
+            this.LayOutBasketButtons();
         }
 
-        private AdvancedButton aza()
+        private AdvancedButton GetCheckedBasketButton()
         {
             return this.BasketButtons.Find(button => button.Checked);
         }
@@ -1515,7 +1515,7 @@ namespace Priteza.MiroTo.SelectionBasket
         /// <summary>
         /// Checks the tab of the basket; null unchecks all.
         /// </summary>
-        private void azy(SelectionBasketItems basket)
+        private void CheckBasketButton(SelectionBasketItems basket)
         {
             foreach (AdvancedButton button in this.BasketButtons)
                 button.Checked = basket != null && button.Tag == basket;
@@ -1558,7 +1558,7 @@ namespace Priteza.MiroTo.SelectionBasket
             // A tab is created and the new basket is activated, so an externally added basket
             // becomes the visible one.
             CreateButton(b.Name, new Size(20, 100), b);
-            fd();
+            LayOutBasketButtons();
             this.ActivateBasket(b);
 
             // The event fires twice here: once from ActivateBasket with the basket as sender, then
