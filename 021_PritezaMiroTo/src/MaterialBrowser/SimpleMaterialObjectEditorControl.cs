@@ -236,10 +236,10 @@ namespace Priteza.MiroTo.MaterialBrowser
 		{
 			// The handler list is copied to a local first, so an unsubscribe between the null
 			// check and the call cannot make it null.
-			MaterialChangedDelegate mcd = MaterialChanged;
-			if (mcd != null)
+			MaterialChangedDelegate handler = MaterialChanged;
+			if (handler != null)
 			{
-				mcd(MaterialObject, buildPreview);
+				handler(MaterialObject, buildPreview);
 			}
 		}
 

@@ -752,10 +752,10 @@ namespace Priteza.MiroTo.OnlineServices
                 return;
             }
 
-            EventHandler<string> ph = ProjectDownloaded;
-            if (ph != null)
+            EventHandler<string> handler = ProjectDownloaded;
+            if (handler != null)
             {
-                ph(this, projectRecord.ProjectFileName);
+                handler(this, projectRecord.ProjectFileName);
             }
 
             if (!m_allowOpenSharedElements)
