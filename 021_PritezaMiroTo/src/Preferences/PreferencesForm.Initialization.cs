@@ -131,7 +131,7 @@ namespace Priteza.MiroTo.Preferences
                 m_colorBox1.Enabled = false;
             }
 
-            // The unit items are added after pq(), so whatever pq() does to ddo runs before these
+            // The unit items are added after InitializeGridDatabasesContextMenu(), so whatever it does to the unit box (m_comboBox4) runs before these
             // items exist.
             InitializeGridDatabasesContextMenu();
             m_comboBox4.Items.AddRange(new object[] {
