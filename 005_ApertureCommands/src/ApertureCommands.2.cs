@@ -667,7 +667,7 @@ namespace ApertureCommands
                                     // When the optimizer is unavailable, the floor keeps its
                                     // existing starting point where the new tile fits the old
                                     // grid, so the joints do not shift.
-                                    if (surface.Type == SurfaceType.Floor && !TileOptimizer.Instance.ava())
+                                    if (surface.Type == SurfaceType.Floor && !TileOptimizer.Instance.IsFloorOptimizationEnabled())
                                     {
                                         point2D = this.GetMatchingStartingPoint(surface);
                                     }

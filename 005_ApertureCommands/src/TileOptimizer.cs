@@ -212,7 +212,7 @@ namespace ApertureCommands
         /// <summary>
         /// Whether the floor optimization is switched on in the settings.
         /// </summary>
-        public bool ava()
+        public bool IsFloorOptimizationEnabled()
         {
             IFaceFilter algorithm = this.Algorithms.FindByType(typeof(FloorOptimizationAlgorithm));
             return algorithm != null && algorithm.Enabled;
