@@ -68,7 +68,7 @@ namespace Program.Tests.ApertureCommands
 			SmallLevel.Update();
 			var before = level.Knots.Cast<WallKnot>().Select(knot => knot.Point).ToList();
 
-			global::__n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c("Rotate", 30d);
+			global::App.Apertures.WallEditor.RotateLevel("Rotate", 30d);
 			Assert.NotEqual(before[0], level.Knots.Cast<WallKnot>().First().Point);
 
 			Command.Processor.Undo(true);
@@ -83,7 +83,7 @@ namespace Program.Tests.ApertureCommands
 			level.Walls.DeselectAll();
 			level.CurrentWall = wall;
 
-			global::__n5feceb66ffc86f38d952786c.ApertureEditor2.c(250d);
+			global::App.Apertures.WallEditor.SetThickness(250d);
 			Assert.Equal(250, wall.Thickness, 6);
 
 			Command.Processor.Undo(true);

@@ -393,7 +393,7 @@ namespace ApertureTools
 				}
 				else if (((Control)valueEditor).Tag is WallKnot kc)
 				{
-					global::__n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c(value, kc);
+					global::App.Apertures.WallEditor.SetKnotAngle(value, kc);
 				}
 				RemoveValueEditor();
 				base.PerformUpdate();

@@ -11,7 +11,6 @@ using Priteza.Framework.UI;
 using Priteza.Framework.UI.Auxiliary;
 using ApertureTools;
 using Priteza.Geom2D.Shapes;
-using __n5feceb66ffc86f38d952786c;
 using Priteza.Framework.UI.Graphics;
 using Priteza.Geom2D;
 

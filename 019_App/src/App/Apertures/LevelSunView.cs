@@ -12,7 +12,6 @@ using Priteza.Framework.UI.Graphics;
 using Priteza.Framework.UI.Tools;
 using Priteza.Geom2D.Shapes;
 using ApertureTools;
-using __n5feceb66ffc86f38d952786c;
 
 namespace App.Apertures
 {

@@ -1,6 +1,5 @@
 using System.Collections.Generic;
 using System.Windows.Forms;
-using __n5feceb66ffc86f38d952786c;
 using ApertureTools;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Murals;

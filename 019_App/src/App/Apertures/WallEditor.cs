@@ -7,22 +7,21 @@ using Priteza.Framework.UI;
 using Priteza.Framework.Skin.Controls;
 using Priteza.Framework.UI.Tools.Util;
 
-// The wall steps of the level editor's wall tab page. The page calls them under the obfuscated
-// names of this namespace ("0"); getters and setters of one value carry unrelated names.
-namespace __n5feceb66ffc86f38d952786c
+// The wall steps of the level editor's wall tab page.
+namespace App.Apertures
 {
 	/// <summary>
 	/// The getters read the current wall and level (or the given level copy), the setters run
 	/// the matching command with undo.
 	/// </summary>
-	public static class ApertureEditor2
+	public static class WallEditor
 	{
 		#region Getters
 
 		/// <summary>
 		/// The length of the current wall.
 		/// </summary>
-		public static DoubleEx c()
+		public static DoubleEx GetLength()
 		{
 			return WallLength(Get.CurLevel);
 		}
@@ -30,7 +29,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The thickness of the current wall.
 		/// </summary>
-		public static DoubleEx B()
+		public static DoubleEx GetThickness()
 		{
 			return WallThickness(Get.CurLevel);
 		}
@@ -38,7 +37,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The angle of the wall whose angle is shown, read-only when no such wall is.
 		/// </summary>
-		public static DoubleEx C()
+		public static DoubleEx GetAngle()
 		{
 			return WallAngle(Get.CurLevel);
 		}
@@ -46,7 +45,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The radius of the current wall, NaN for a straight wall.
 		/// </summary>
-		public static DoubleEx d()
+		public static DoubleEx GetRadius()
 		{
 			Wall wall = Get.CurWall;
 			return wall == null ? DoubleEx.NaN : new DoubleEx(wall.Radius);
@@ -55,7 +54,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The name of the current wall.
 		/// </summary>
-		public static string M()
+		public static string GetName()
 		{
 			return Get.CurWall?.Name ?? string.Empty;
 		}
@@ -63,7 +62,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The height of the current level.
 		/// </summary>
-		public static DoubleEx __nd4735e3a265e16eee03f5971()
+		public static DoubleEx GetLevelHeight()
 		{
 			Level level = Get.CurLevel;
 			return level == null ? DoubleEx.NaN : new DoubleEx(level.Height);
@@ -72,7 +71,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The length of the level's current wall.
 		/// </summary>
-		public static DoubleEx __n6b86b273ff34fce19d6b804e(Level level)
+		public static DoubleEx GetLength(Level level)
 		{
 			return WallLength(level);
 		}
@@ -80,7 +79,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The angle of the level's wall whose angle is shown.
 		/// </summary>
-		public static DoubleEx __nd4735e3a265e16eee03f5971(Level level)
+		public static DoubleEx GetAngle(Level level)
 		{
 			return WallAngle(level);
 		}
@@ -88,7 +87,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// The thickness of the level's current wall.
 		/// </summary>
-		public static DoubleEx __n5feceb66ffc86f38d952786c(Level level)
+		public static DoubleEx GetThickness(Level level)
 		{
 			return WallThickness(level);
 		}
@@ -118,7 +117,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Sets the thickness of the current walls.
 		/// </summary>
-		public static void c(double thickness)
+		public static void SetThickness(double thickness)
 		{
 			new SetWallThickness(CommandsStrings.SET_WALL_THICKNESS, thickness).Invoke(true);
 		}
@@ -126,7 +125,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Sets the length of the current wall.
 		/// </summary>
-		public static void C(double length)
+		public static void SetLength(double length)
 		{
 			new ExtendWall(CommandsStrings.SET_WALL_LENGHT, length, false).Invoke(true);
 		}
@@ -134,7 +133,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Sets the angle between the walls at the knot.
 		/// </summary>
-		public static void __n5feceb66ffc86f38d952786c(double angle, WallKnot knot)
+		public static void SetKnotAngle(double angle, WallKnot knot)
 		{
 			new KnotAngleCommand(CommandsStrings.SET_WALL_ANGLE, angle, knot, false).Invoke(true);
 		}
@@ -142,12 +141,12 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Turns the current wall to the angle.
 		/// </summary>
-		public static void d(double angle)
+		public static void SetAngle(double angle)
 		{
 			new RotateWall(CommandsStrings.SET_WALL_ANGLE, angle).Invoke(true);
 		}
 
-		public static void D(double radius)
+		public static void SetRadius(double radius)
 		{
 			new WallRadiusCommand(CommandsStrings.SET_WALL_RADIUS, radius).Invoke(true);
 		}
@@ -155,7 +154,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Sets the height of the current level.
 		/// </summary>
-		public static void B(double height)
+		public static void SetLevelHeight(double height)
 		{
 			new LevelHeightCommand(CommandsStrings.SET_LEVEL_HEIGHT, height).Invoke(true);
 		}
@@ -167,7 +166,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Makes the previous wall the current one.
 		/// </summary>
-		public static void __nf3dbc16bf811f97b79626938()
+		public static void GoToPreviousWall()
 		{
 			new SelectPreviousWall(string.Empty).Invoke(true);
 		}
@@ -175,7 +174,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Makes the next wall the current one.
 		/// </summary>
-		public static void __n4aea5bdce2dadba8aacf1aa5()
+		public static void GoToNextWall()
 		{
 			new NextWallCommand(string.Empty).Invoke(true);
 		}
@@ -183,7 +182,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Removes the selected walls, else the current one.
 		/// </summary>
-		public static void __n1863d6bc4d4328a477730ed5()
+		public static void RemoveSelectedWalls()
 		{
 			new DeleteSelectedWalls(CommandsStrings.REMOVE_WALL).Invoke(true);
 		}
@@ -191,7 +190,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Closes the open wall chain of the level.
 		/// </summary>
-		public static void K()
+		public static void CloseRoom()
 		{
 			ApertureUtilities.CloseRoom();
 		}
@@ -199,7 +198,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Flips the level horizontally: x is reflected about its centre.
 		/// </summary>
-		public static void __nb3763d07241d7157fbfe9f19()
+		public static void FlipHorizontal()
 		{
 			new MirrorAcrossVerticalCommand(CommandsStrings.FLIP_HORIZONTAL).Invoke(true);
 		}
@@ -207,7 +206,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Flips the level vertically: y is reflected about its centre.
 		/// </summary>
-		public static void __n586bf1d6650490112e048e0a()
+		public static void FlipVertical()
 		{
 			new MirrorAcrossHorizontalCommand(CommandsStrings.FLIP_VERTICAL).Invoke(true);
 		}
@@ -215,7 +214,7 @@ namespace __n5feceb66ffc86f38d952786c
 		/// <summary>
 		/// Turns the level by the angle in degrees.
 		/// </summary>
-		public static void __n5feceb66ffc86f38d952786c(string description, double angle)
+		public static void RotateLevel(string description, double angle)
 		{
 			new RotateLevelCommand(description, angle).Invoke(true);
 		}
@@ -226,12 +225,12 @@ namespace __n5feceb66ffc86f38d952786c
 	/// <summary>
 	/// The wall tab page's check before walls may be drawn.
 	/// </summary>
-	public static class FE
+	public static class WallDrawingCheck
 	{
 		/// <summary>
 		/// True while there is no level to draw walls in.
 		/// </summary>
-		public static bool y()
+		public static bool HasNoLevel()
 		{
 			return Get.CurLevel == null;
 		}

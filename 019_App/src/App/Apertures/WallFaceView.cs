@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
-using __n5feceb66ffc86f38d952786c;
 using ApertureTools;
 using Priteza.Datamodel.Architect;
 using Priteza.Datamodel.Architect.Lights;

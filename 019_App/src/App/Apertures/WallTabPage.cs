@@ -847,12 +847,12 @@ namespace App.Apertures
             }
             else
             {
-                WallLengthNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.c());
-                WallThicknessNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.B());
-                WallAngleNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.C());
-                RadiusNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.d());
-                wallNamePrevNext.Text = __n5feceb66ffc86f38d952786c.ApertureEditor2.M();
-                LevelHeightNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.__nd4735e3a265e16eee03f5971());
+                WallLengthNumeric.SetValue(WallEditor.GetLength());
+                WallThicknessNumeric.SetValue(WallEditor.GetThickness());
+                WallAngleNumeric.SetValue(WallEditor.GetAngle());
+                RadiusNumeric.SetValue(WallEditor.GetRadius());
+                wallNamePrevNext.Text = WallEditor.GetName();
+                LevelHeightNumeric.SetValue(WallEditor.GetLevelHeight());
             }
 
             // The wall-dependent buttons stay disabled while there is no level or it has no walls.
@@ -873,9 +873,9 @@ namespace App.Apertures
             flipVerticalButton.Enabled = areThereAnyWall;
             rotateCWButton.Enabled = areThereAnyWall;
             rotateCCWButton.Enabled = areThereAnyWall;
-            // Drawing is possible only in the top-down view and while the check on FE returns
+            // Drawing is possible only in the top-down view and while the check on WallDrawingCheck returns
             // false.
-            drawWallButton.Enabled = !__n5feceb66ffc86f38d952786c.FE.y() && Get.UIManager.ViewMode == ViewModes.TopDown;
+            drawWallButton.Enabled = !WallDrawingCheck.HasNoLevel() && Get.UIManager.ViewMode == ViewModes.TopDown;
             OnModeChanged();
 
             if(Get.UIManager.ViewMode == ViewModes.GL)
@@ -893,7 +893,7 @@ namespace App.Apertures
             // Keep the set and reset paired around the SetValue call; leaving the flag raised
             // would stop every value handler on this page.
             base.EditProtection = true;
-            WallAngleNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.C());
+            WallAngleNumeric.SetValue(WallEditor.GetAngle());
             base.EditProtection = false;
         }
 
@@ -917,16 +917,16 @@ namespace App.Apertures
                 return;
             }
 
-            DoubleEx tmpDoubleEx = __n5feceb66ffc86f38d952786c.ApertureEditor2.__n6b86b273ff34fce19d6b804e(level);
+            DoubleEx tmpDoubleEx = WallEditor.GetLength(level);
 
             WallLengthNumeric.SetValue(tmpDoubleEx);
-            tmpDoubleEx = __n5feceb66ffc86f38d952786c.ApertureEditor2.__nd4735e3a265e16eee03f5971(level);
+            tmpDoubleEx = WallEditor.GetAngle(level);
             // The angle and thickness are shown read-only here; only the length stays editable in
             // this mode.
             tmpDoubleEx.ReadOnly = true;
             WallAngleNumeric.SetValue(tmpDoubleEx);
 
-			tmpDoubleEx = __n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c(level);
+			tmpDoubleEx = WallEditor.GetThickness(level);
 			tmpDoubleEx.ReadOnly = true;
 			WallThicknessNumeric.SetValue(tmpDoubleEx);
 
@@ -959,11 +959,11 @@ namespace App.Apertures
             DoubleEx tempAngle = DoubleEx.NaN;
             WallAngleNumeric.SetValue(tempAngle);
 
-            WallThicknessNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.B());
+            WallThicknessNumeric.SetValue(WallEditor.GetThickness());
 
             wallNamePrevNext.Text = string.Empty;
 
-            LevelHeightNumeric.SetValue(__n5feceb66ffc86f38d952786c.ApertureEditor2.__nd4735e3a265e16eee03f5971());
+            LevelHeightNumeric.SetValue(WallEditor.GetLevelHeight());
         }
 
         private void OnNumericLength_ValueChanged(object sender, EventArgs e)
@@ -986,7 +986,7 @@ namespace App.Apertures
             }
             else
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.C(length);
+                WallEditor.SetLength(length);
             }
         }
 
@@ -996,7 +996,7 @@ namespace App.Apertures
             {
                 return;
             }
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.c((double)((NumericUpDownEx)sender).Value);
+            WallEditor.SetThickness((double)((NumericUpDownEx)sender).Value);
         }
 
         private void OnNumericAngle_ValueChanged(object sender, EventArgs e)
@@ -1016,7 +1016,7 @@ namespace App.Apertures
 
             if (chain)
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c((double)((NumericUpDownEx)sender).Value, Get.CurLevel.Knots.Current);
+                WallEditor.SetKnotAngle((double)((NumericUpDownEx)sender).Value, Get.CurLevel.Knots.Current);
             }
 			else if(Get.CurLevel.Walls.Selected.Count == 2)
 			{
@@ -1030,16 +1030,16 @@ namespace App.Apertures
 				}
 				if (connectedWall != null && Get.CurLevel.Walls.Selected.Contains(connectedWall))
 				{
-					__n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c((double)((NumericUpDownEx)sender).Value, curWall.StartKnot);
+					WallEditor.SetKnotAngle((double)((NumericUpDownEx)sender).Value, curWall.StartKnot);
 				}
 				else
 				{
-					__n5feceb66ffc86f38d952786c.ApertureEditor2.d((double)((NumericUpDownEx)sender).Value);
+					WallEditor.SetAngle((double)((NumericUpDownEx)sender).Value);
 				}
 			}
 			else
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.d((double)((NumericUpDownEx)sender).Value);
+                WallEditor.SetAngle((double)((NumericUpDownEx)sender).Value);
             }
         }
 
@@ -1049,7 +1049,7 @@ namespace App.Apertures
             {
                 return;
             }
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.D((double)((NumericUpDownEx)sender).Value);
+            WallEditor.SetRadius((double)((NumericUpDownEx)sender).Value);
         }
 
         private void OnNumericHeight_ValueChanged(object sender, EventArgs e)
@@ -1058,17 +1058,17 @@ namespace App.Apertures
             {
                 return;
             }
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.B((double)((NumericUpDownEx)sender).Value);
+            WallEditor.SetLevelHeight((double)((NumericUpDownEx)sender).Value);
         }
 
         private void OnButtonPrevWall_Click(object sender, EventArgs e)
         {
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.__nf3dbc16bf811f97b79626938();
+            WallEditor.GoToPreviousWall();
         }
 
         private void OnButtonNextWall_Click(object sender, EventArgs e)
         {
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.__n4aea5bdce2dadba8aacf1aa5();
+            WallEditor.GoToNextWall();
         }
 
         private void OnButtonClear_Click(object sender, EventArgs e)
@@ -1086,7 +1086,7 @@ namespace App.Apertures
             }
             else
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__n1863d6bc4d4328a477730ed5();
+                WallEditor.RemoveSelectedWalls();
             }
         }
 
@@ -1096,7 +1096,7 @@ namespace App.Apertures
             // closed, so the close acts on an up-to-date wall set.
             Get.UIManager.SetDefaultToolType();
             ChangeManager.PerformUpdate();
-            __n5feceb66ffc86f38d952786c.ApertureEditor2.K();
+            WallEditor.CloseRoom();
         }
 
         private void OnButtonAngleMode_Click(object sender, EventArgs e)
@@ -1180,7 +1180,7 @@ namespace App.Apertures
 
             using (new WaitCursor())
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__nb3763d07241d7157fbfe9f19();
+                WallEditor.FlipHorizontal();
                 UpdateSceneContent();
             }
         }
@@ -1194,7 +1194,7 @@ namespace App.Apertures
 
             using (new WaitCursor())
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__n586bf1d6650490112e048e0a();
+                WallEditor.FlipVertical();
                 UpdateSceneContent();
             }
         }
@@ -1212,7 +1212,7 @@ namespace App.Apertures
 
             using (new WaitCursor())
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c(CommandsStrings.ROTATE_90_CW, 90.0);
+                WallEditor.RotateLevel(CommandsStrings.ROTATE_90_CW, 90.0);
                 UpdateSceneContent();
             }
 
@@ -1230,7 +1230,7 @@ namespace App.Apertures
 
             using (new WaitCursor())
             {
-                __n5feceb66ffc86f38d952786c.ApertureEditor2.__n5feceb66ffc86f38d952786c(CommandsStrings.ROTATE_90_CCW, -90.0);
+                WallEditor.RotateLevel(CommandsStrings.ROTATE_90_CCW, -90.0);
                 UpdateSceneContent();
             }
 
