@@ -177,7 +177,7 @@ namespace SanitaryBrowser
         /// </summary>
         private void OnDeepLinkSettings(object sender, EventArgs e)
         {
-            DeepLinkSettingsDialog dialog = ServiceHub.Instance.Ventilation;
+            DeepLinkSettingsDialog dialog = ServiceHub.Instance.DeepLinkSettingsDialog;
             dialog.Database = Database;
             dialog.ShowDialog(this);
         }
@@ -187,7 +187,7 @@ namespace SanitaryBrowser
         /// </summary>
         private void OnExportDetails(object sender, EventArgs e)
         {
-            SanitaryObjectDetailsExporterForm form = ServiceHub.Instance.Labels;
+            SanitaryObjectDetailsExporterForm form = ServiceHub.Instance.SanitaryObjectDetailsExporterForm;
             form.SetDatabase(Database);
             form.ShowDialog(this);
         }

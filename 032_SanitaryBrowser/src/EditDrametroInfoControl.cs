@@ -77,7 +77,7 @@ namespace SanitaryBrowser
             if (drametroObject == null)
                 return;
 
-            ConnectionPointDialog dialog = ServiceHub.Instance.Fixtures;
+            ConnectionPointDialog dialog = ServiceHub.Instance.ConnectionPointDialog;
             EventHandler<Punkt> save = (s, punkt) => drametroObject.DrametroObject.DB.UpdateConnectionPoint(punkt, drametroObject.DrametroObject.ID);
             dialog.LoadObject(drametroObject);
             dialog.SavePunktObject += save;

@@ -454,7 +454,7 @@ namespace SanitaryBrowser
     /// </summary>
     private void OnDeepLinkSettingsClick(object sender, EventArgs e)
     {
-      DeepLinkSettingsDialog dialog = ServiceHub.Instance.Ventilation;
+      DeepLinkSettingsDialog dialog = ServiceHub.Instance.DeepLinkSettingsDialog;
       dialog.Database = SanitaryDatabase;
       dialog.ShowDialog(this);
     }

@@ -534,7 +534,7 @@ namespace SanitaryBrowser
                 PritezaMessageBox.Show("Please select an object.", PritezaMessageBoxTypes.Warning);
                 return;
             }
-            FrontDivisionEditorForm dialog = ServiceHub.Instance.Imports;
+            FrontDivisionEditorForm dialog = ServiceHub.Instance.FrontDivisionEditorForm;
             dialog.LoadObject(idmObject);
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {
@@ -590,7 +590,7 @@ namespace SanitaryBrowser
             {
                 return;
             }
-            using (Image image = ServiceHub.Instance.Geometry.RenderSanitaryImage(data))
+            using (Image image = ServiceHub.Instance.PictureGeneratorForm.RenderSanitaryImage(data))
             {
                 if (image == null)
                 {
@@ -623,7 +623,7 @@ namespace SanitaryBrowser
             {
                 return;
             }
-            ObjectPropertiesForm2 dialog = ServiceHub.Instance.Ledger;
+            ObjectPropertiesForm2 dialog = ServiceHub.Instance.ObjectPropertiesForm2;
             dialog.SetObject(data);
             if (dialog.ShowDialog(this) == DialogResult.OK)
             {

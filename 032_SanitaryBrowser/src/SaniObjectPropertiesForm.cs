@@ -455,7 +455,7 @@ namespace SanitaryBrowser
             {
                 return;
             }
-            using (Image image = ServiceHub.Instance.Geometry.RenderSanitaryImage(new SaniObjectData(EditableSaniObject)))
+            using (Image image = ServiceHub.Instance.PictureGeneratorForm.RenderSanitaryImage(new SaniObjectData(EditableSaniObject)))
             {
                 if (image != null) PictureGeneratorForm.SaveThumbnail(image, fileName);
             }

@@ -180,7 +180,7 @@ namespace SanitaryBrowser
         /// </summary>
         public static void GenerateImage(Geometrie geometrie, IDrametroDB database)
         {
-            using (Image image = ServiceHub.Instance.Geometry.RenderImage(BuildDummyGeometry(geometrie, database), Priteza.ElneNo.ModuleProperties.Instance.CurrentPictureGenerationSize))
+            using (Image image = ServiceHub.Instance.PictureGeneratorForm.RenderImage(BuildDummyGeometry(geometrie, database), Priteza.ElneNo.ModuleProperties.Instance.CurrentPictureGenerationSize))
             {
                 if (image != null)
                     PictureGeneratorForm.SaveThumbnail(image, GetGeometryPreviewPath(geometrie, database));

@@ -594,8 +594,8 @@ namespace SanitaryBrowser {
 		/// </summary>
 		private void OnEditIdmFrontDivisionClick(Object m, EventArgs n) {
 			if (this.SelectedObjects.FirstOrDefault() is IDMObjectData idm) {
-				ServiceHub.Instance.Imports.LoadObject(idm.IDMObject);
-				if (ServiceHub.Instance.Imports.ShowDialog(this) == DialogResult.OK) {
+				ServiceHub.Instance.FrontDivisionEditorForm.LoadObject(idm.IDMObject);
+				if (ServiceHub.Instance.FrontDivisionEditorForm.ShowDialog(this) == DialogResult.OK) {
 					IdmObjectsEditor.Instance.UpdateObjectFrontDivision2(idm.IDMObject, idm.IDMObject.DatabaseInfo);
 					this.objectListView.RefreshSelectedItems();
 					this.sanitaryObjectViewer.ShowSanitaryObject(idm, true);
@@ -831,7 +831,7 @@ namespace SanitaryBrowser {
 		/// The picture generator of the module's dialogs, for the checked catalogues.
 		/// </summary>
 		private void GeneratePictures() {
-			ServiceHub.Instance.Geometry.ShowDialog(this);
+			ServiceHub.Instance.PictureGeneratorForm.ShowDialog(this);
 			this.objectListView.RefreshSelectedItems();
 		}
 
@@ -867,8 +867,8 @@ namespace SanitaryBrowser {
 				return;
 			}
 
-			ServiceHub.Instance.Measurements.LoadDatabase(db);
-			ServiceHub.Instance.Measurements.ShowDialog(this);
+			ServiceHub.Instance.DatabaseSetupForm.LoadDatabase(db);
+			ServiceHub.Instance.DatabaseSetupForm.ShowDialog(this);
 		}
 
 		/// <summary>

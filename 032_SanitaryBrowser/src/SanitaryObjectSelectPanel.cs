@@ -852,7 +852,7 @@ namespace SanitaryBrowser
                 return;
             }
             this.IsShowingBrowser = true;
-            SanitaryBrowserForm browser = ServiceHub.Instance.Layouts;
+            SanitaryBrowserForm browser = ServiceHub.Instance.SanitaryBrowserForm;
             RoomObject ro = this.GetRoomObjectToShow();
             if (selectShownObject && ro?.SanitaryObject != null) {
                 browser.SelectSanitaryObject(ro.SanitaryObject);

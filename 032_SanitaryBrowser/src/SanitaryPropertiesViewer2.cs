@@ -54,7 +54,7 @@ namespace SanitaryBrowser
             needRebuildObjectPreview = false;
             if (sanitaryObject is IDMObjectData idm)
             {
-                ObjectPropertiesForm2 form = ServiceHub.Instance.Ledger;
+                ObjectPropertiesForm2 form = ServiceHub.Instance.ObjectPropertiesForm2;
                 form.SetObject(idm);
                 if (form.ShowDialog() != DialogResult.OK)
                 {
@@ -65,7 +65,7 @@ namespace SanitaryBrowser
             }
             if (sanitaryObject is SaniObjectData sani)
             {
-                SaniObjectPropertiesForm form = ServiceHub.Instance.Registry;
+                SaniObjectPropertiesForm form = ServiceHub.Instance.SaniObjectPropertiesForm;
                 form.IsRunFromBrowser = runFromBrowser;
                 form.ShowObject(sani.SaniObject, readOnlyMode);
                 if (form.ShowDialog() != DialogResult.OK)
@@ -75,13 +75,13 @@ namespace SanitaryBrowser
                 needRebuildObjectPreview = form.GeometryChanged || form.MaterialChanged || form.VariationChanged;
                 return true;
             }
-            ServiceHub.Instance.Catalog.SetSanitaryObjects(new List<ISanitary> { sanitaryObject });
-            return ServiceHub.Instance.Catalog.ShowDialog() == DialogResult.OK;
+            ServiceHub.Instance.SanitaryPropertiesForm.SetSanitaryObjects(new List<ISanitary> { sanitaryObject });
+            return ServiceHub.Instance.SanitaryPropertiesForm.ShowDialog() == DialogResult.OK;
         }
 
         public bool ShowObjectWithoutDbProperties(RoomObject obj)
         {
-            ObjectWithoutDbPropertiesDialog dialog = ServiceHub.Instance.Rendering;
+            ObjectWithoutDbPropertiesDialog dialog = ServiceHub.Instance.ObjectWithoutDbPropertiesDialog;
             dialog.LoadRoomObject(obj);
             return dialog.ShowDialog() == DialogResult.OK && dialog.SaveChanges(obj);
         }

@@ -13,54 +13,54 @@ namespace SanitaryBrowser
     public class ServiceHub
     {
         /// <summary>
-        /// Internal and never assigned here, so Session stays null unless code inside the assembly
-        /// sets this field.
+        /// Internal and never assigned here, so ObjectPropertiesForm stays null unless code inside
+        /// the assembly sets this field.
         /// </summary>
-        internal ObjectPropertiesForm context;
+        internal ObjectPropertiesForm objectPropertiesForm;
 
         public static ServiceHub Instance
         {
             get { return instance; }
         }
 
-        public ObjectPropertiesForm Session
+        public ObjectPropertiesForm ObjectPropertiesForm
         {
-            get { return context; }
+            get { return objectPropertiesForm; }
         }
 
-        public SanitaryPropertiesForm Catalog
+        public SanitaryPropertiesForm SanitaryPropertiesForm
         {
             get
             {
-                if (catalog == null)
+                if (sanitaryPropertiesForm == null)
                 {
-                    catalog = new SanitaryPropertiesForm();
+                    sanitaryPropertiesForm = new SanitaryPropertiesForm();
                 }
-                return catalog;
+                return sanitaryPropertiesForm;
             }
         }
 
-        public PictureGeneratorForm Geometry
+        public PictureGeneratorForm PictureGeneratorForm
         {
-            get { return geometry; }
+            get { return pictureGeneratorForm; }
         }
 
 
-        public FindObjectForm Materials
+        public FindObjectForm FindObjectForm
         {
-            get { return materials; }
+            get { return findObjectForm; }
         }
 
 
-        public ViewSettingsDialog Dimensions
+        public ViewSettingsDialog ViewSettingsDialog
         {
-            get { return dimensions; }
+            get { return viewSettingsDialog; }
         }
 
 
-        public BrandPropertiesForm Drawings
+        public BrandPropertiesForm BrandPropertiesForm
         {
-            get { return drawings; }
+            get { return brandPropertiesForm; }
         }
 
 
@@ -71,9 +71,9 @@ namespace SanitaryBrowser
         }
 #endif
 
-        public PriceBrandSelectForm Importers
+        public PriceBrandSelectForm PriceBrandSelectForm
         {
-            get { return importers; }
+            get { return priceBrandSelectForm; }
         }
 
 
@@ -85,15 +85,15 @@ namespace SanitaryBrowser
 #endif
 
 
-        public AddSaniObjectForm Walls
+        public AddSaniObjectForm AddSaniObjectForm
         {
-            get { return walls; }
+            get { return addSaniObjectForm; }
         }
 
 
-        public SaniObjectPropertiesForm Registry
+        public SaniObjectPropertiesForm SaniObjectPropertiesForm
         {
-            get { return registry; }
+            get { return saniObjectPropertiesForm; }
         }
 
 
@@ -101,58 +101,59 @@ namespace SanitaryBrowser
         /// Created on first access rather than with the hub, so this form costs nothing until it is
         /// needed; the check is not synchronized and assumes access from the UI thread.
         /// </summary>
-        public ObjectPropertiesForm2 Ledger
+        public ObjectPropertiesForm2 ObjectPropertiesForm2
         {
             get
             {
-                if (ledger == null)
+                if (objectPropertiesForm2 == null)
                 {
-                    ledger = new ObjectPropertiesForm2();
+                    objectPropertiesForm2 = new ObjectPropertiesForm2();
                 }
-                return ledger;
+                return objectPropertiesForm2;
             }
         }
 
-        public ObjectWithoutDbPropertiesDialog Rendering
+        public ObjectWithoutDbPropertiesDialog ObjectWithoutDbPropertiesDialog
         {
             get
             {
-                if (rendering == null)
+                if (objectWithoutDbPropertiesDialog == null)
                 {
-                    rendering = new ObjectWithoutDbPropertiesDialog();
+                    objectWithoutDbPropertiesDialog = new ObjectWithoutDbPropertiesDialog();
                 }
-                return rendering;
+                return objectWithoutDbPropertiesDialog;
             }
         }
 
 
         /// <summary>
-        /// Lazily created on first access like Ledger; later calls return the same dialog instance.
+        /// Lazily created on first access like ObjectPropertiesForm2; later calls return the same
+        /// dialog instance.
         /// </summary>
-        public MaterialEditorDialog Pricing
+        public MaterialEditorDialog MaterialEditorDialog
         {
             get
             {
-                if (pricing == null)
+                if (materialEditorDialog == null)
                 {
-                    pricing = new MaterialEditorDialog();
+                    materialEditorDialog = new MaterialEditorDialog();
                 }
-                return pricing;
+                return materialEditorDialog;
             }
         }
 
         /// <summary>
         /// Lazily created on first access; the same browser form is returned on every later call.
         /// </summary>
-        public SanitaryBrowserForm Layouts
+        public SanitaryBrowserForm SanitaryBrowserForm
         {
             get
             {
-                if (layouts == null)
+                if (sanitaryBrowserForm == null)
                 {
-                    layouts = new SanitaryBrowserForm();
+                    sanitaryBrowserForm = new SanitaryBrowserForm();
                 }
-                return layouts;
+                return sanitaryBrowserForm;
             }
         }
 
@@ -164,78 +165,78 @@ namespace SanitaryBrowser
 #endif
 
 
-        public RecentSanitaryForm Electrical
+        public RecentSanitaryForm RecentSanitaryForm
         {
-            get { return electrical; }
+            get { return recentSanitaryForm; }
         }
 
-        public DeepLinkSettingsDialog Ventilation
+        public DeepLinkSettingsDialog DeepLinkSettingsDialog
         {
-            get { return ventilation; }
+            get { return deepLinkSettingsDialog; }
         }
 
         /// <summary>
         /// Lazily created on first access; the same dialog is then reused.
         /// </summary>
-        public ConnectionPointDialog Fixtures
+        public ConnectionPointDialog ConnectionPointDialog
         {
             get
             {
-                if (fixtures == null)
+                if (connectionPointDialog == null)
                 {
-                    fixtures = new ConnectionPointDialog();
+                    connectionPointDialog = new ConnectionPointDialog();
                 }
-                return fixtures;
+                return connectionPointDialog;
             }
         }
 
-        public SanitaryObjectDetailsExporterForm Labels
+        public SanitaryObjectDetailsExporterForm SanitaryObjectDetailsExporterForm
         {
-            get { return labels; }
+            get { return sanitaryObjectDetailsExporterForm; }
         }
 
 
-        public ObjectSideBrowserForm Tags
+        public ObjectSideBrowserForm ObjectSideBrowserForm
         {
-            get { return tags; }
+            get { return objectSideBrowserForm; }
         }
 
 
-        public KitchenOptionDialog Annotations
+        public KitchenOptionDialog KitchenOptionDialog
         {
             get
             {
-                if (annotations == null)
+                if (kitchenOptionDialog == null)
                 {
-                    annotations = new KitchenOptionDialog();
+                    kitchenOptionDialog = new KitchenOptionDialog();
                 }
-                return annotations;
-            }
-        }
-
-
-        public KitchenAttachmentDialog Schedules
-        {
-            get
-            {
-                if (schedules == null)
-                {
-                    schedules = new KitchenAttachmentDialog();
-                }
-                return schedules;
+                return kitchenOptionDialog;
             }
         }
 
 
-        public KitchenStylingDialog Reports
+        public KitchenAttachmentDialog KitchenAttachmentDialog
         {
             get
             {
-                if (reports == null)
+                if (kitchenAttachmentDialog == null)
                 {
-                    reports = new KitchenStylingDialog();
+                    kitchenAttachmentDialog = new KitchenAttachmentDialog();
                 }
-                return reports;
+                return kitchenAttachmentDialog;
+            }
+        }
+
+
+        public KitchenStylingDialog KitchenStylingDialog
+        {
+            get
+            {
+                if (kitchenStylingDialog == null)
+                {
+                    kitchenStylingDialog = new KitchenStylingDialog();
+                }
+                return kitchenStylingDialog;
             }
         }
 
@@ -254,35 +255,35 @@ namespace SanitaryBrowser
         }
 #endif
 
-        public FrontDivisionEditorForm Imports
+        public FrontDivisionEditorForm FrontDivisionEditorForm
         {
-            get { return imports; }
+            get { return frontDivisionEditorForm; }
         }
 
-        public SaveStyleDialog Validation
+        public SaveStyleDialog SaveStyleDialog
         {
-            get { return validation; }
+            get { return saveStyleDialog; }
         }
 
-        public DatabaseSetupForm Measurements
+        public DatabaseSetupForm DatabaseSetupForm
         {
-            get { return measurements; }
+            get { return databaseSetupForm; }
         }
 
-        public BlockVerrechnungForm Units
+        public BlockVerrechnungForm BlockVerrechnungForm
         {
-            get { return units; }
+            get { return blockVerrechnungForm; }
         }
 
-        public ObjectBuilderForm Clipboard
+        public ObjectBuilderForm ObjectBuilderForm
         {
             get
             {
-                if (clipboard == null)
+                if (objectBuilderForm == null)
                 {
-                    clipboard = new ObjectBuilderForm();
+                    objectBuilderForm = new ObjectBuilderForm();
                 }
-                return clipboard;
+                return objectBuilderForm;
             }
         }
 
@@ -291,25 +292,25 @@ namespace SanitaryBrowser
         /// Eagerly created fields are constructed in declaration order when the static instance is
         /// first built, so a form constructor that fails here makes the whole hub unavailable.
         /// </summary>
-        internal SanitaryPropertiesForm catalog;
+        internal SanitaryPropertiesForm sanitaryPropertiesForm;
 
-        internal PictureGeneratorForm geometry = new PictureGeneratorForm();
-
-
-        internal FindObjectForm materials = new FindObjectForm();
+        internal PictureGeneratorForm pictureGeneratorForm = new PictureGeneratorForm();
 
 
-        internal ViewSettingsDialog dimensions = new ViewSettingsDialog();
+        internal FindObjectForm findObjectForm = new FindObjectForm();
 
 
-        internal BrandPropertiesForm drawings = new BrandPropertiesForm();
+        internal ViewSettingsDialog viewSettingsDialog = new ViewSettingsDialog();
+
+
+        internal BrandPropertiesForm brandPropertiesForm = new BrandPropertiesForm();
 
 
 #if OTHER_VERSION // IU: an obfuscated type of another version, nowhere in the commit; nothing reads it
         internal IU exporters = new IU();
 #endif
 
-        internal PriceBrandSelectForm importers = new PriceBrandSelectForm();
+        internal PriceBrandSelectForm priceBrandSelectForm = new PriceBrandSelectForm();
 
 
 #if OTHER_VERSION // jO: an obfuscated type of another version, nowhere in the commit; nothing reads it
@@ -317,25 +318,25 @@ namespace SanitaryBrowser
 #endif
 
 
-        private AddSaniObjectForm walls = new AddSaniObjectForm();
+        private AddSaniObjectForm addSaniObjectForm = new AddSaniObjectForm();
 
 
         /// <summary>
-        /// Never assigned in this class, so Registry returns null unless set elsewhere through
-        /// reflection or a partial part.
+        /// Never assigned in this class, so SaniObjectPropertiesForm returns null unless set
+        /// elsewhere through reflection or a partial part.
         /// </summary>
-        private SaniObjectPropertiesForm registry;
+        private SaniObjectPropertiesForm saniObjectPropertiesForm;
 
 
-        private ObjectPropertiesForm2 ledger;
+        private ObjectPropertiesForm2 objectPropertiesForm2;
 
 
-        private ObjectWithoutDbPropertiesDialog rendering;
+        private ObjectWithoutDbPropertiesDialog objectWithoutDbPropertiesDialog;
 
 
-        private MaterialEditorDialog pricing;
+        private MaterialEditorDialog materialEditorDialog;
 
-        private SanitaryBrowserForm layouts;
+        private SanitaryBrowserForm sanitaryBrowserForm;
 
 
 #if OTHER_VERSION // JB: an obfuscated type of another version, nowhere in the commit; nothing reads it
@@ -343,26 +344,26 @@ namespace SanitaryBrowser
 #endif
 
 
-        private RecentSanitaryForm electrical = new RecentSanitaryForm();
+        private RecentSanitaryForm recentSanitaryForm = new RecentSanitaryForm();
 
-        private DeepLinkSettingsDialog ventilation = new DeepLinkSettingsDialog();
+        private DeepLinkSettingsDialog deepLinkSettingsDialog = new DeepLinkSettingsDialog();
 
-        private ConnectionPointDialog fixtures;
-
-
-        internal SanitaryObjectDetailsExporterForm labels = new SanitaryObjectDetailsExporterForm();
+        private ConnectionPointDialog connectionPointDialog;
 
 
-        internal ObjectSideBrowserForm tags = new ObjectSideBrowserForm();
+        internal SanitaryObjectDetailsExporterForm sanitaryObjectDetailsExporterForm = new SanitaryObjectDetailsExporterForm();
 
 
-        internal KitchenOptionDialog annotations;
+        internal ObjectSideBrowserForm objectSideBrowserForm = new ObjectSideBrowserForm();
 
 
-        internal KitchenAttachmentDialog schedules;
+        internal KitchenOptionDialog kitchenOptionDialog;
 
 
-        internal KitchenStylingDialog reports;
+        internal KitchenAttachmentDialog kitchenAttachmentDialog;
+
+
+        internal KitchenStylingDialog kitchenStylingDialog;
 
 
 #if OTHER_VERSION // jZ: an obfuscated type of another version, nowhere in the commit; nothing reads it
@@ -373,15 +374,15 @@ namespace SanitaryBrowser
         private readonly k0 settings = new k0();
 #endif
 
-        private FrontDivisionEditorForm imports = new FrontDivisionEditorForm();
+        private FrontDivisionEditorForm frontDivisionEditorForm = new FrontDivisionEditorForm();
 
-        private SaveStyleDialog validation = new SaveStyleDialog();
+        private SaveStyleDialog saveStyleDialog = new SaveStyleDialog();
 
-        private DatabaseSetupForm measurements = new DatabaseSetupForm();
+        private DatabaseSetupForm databaseSetupForm = new DatabaseSetupForm();
 
-        private BlockVerrechnungForm units = new BlockVerrechnungForm();
+        private BlockVerrechnungForm blockVerrechnungForm = new BlockVerrechnungForm();
 
-        private ObjectBuilderForm clipboard;
+        private ObjectBuilderForm objectBuilderForm;
 
         /// <summary>
         /// Declared last but static, so it is initialized before any instance field is read through

@@ -116,7 +116,7 @@ namespace Program.Tests.SanitaryBrowser
 
 		/// <summary>
 		/// The properties form's "Edit connection point" hands the object to the module's connection point dialog
-		/// (ServiceHub.Fixtures) and shows it; the form holds WPF and cannot load on Mono, so the test starts at the
+		/// (ServiceHub.ConnectionPointDialog) and shows it; the form holds WPF and cannot load on Mono, so the test starts at the
 		/// dialog: its 3D view shows the object's model, and Yes closes it.
 		/// </summary>
 		[Fact]
@@ -125,7 +125,7 @@ namespace Program.Tests.SanitaryBrowser
 			DrametroDatabase database = ReadCatalogue();
 			var article = new DrametroObjectData(new DrametroObject(Import(database, new MaterialObejct3D(new global::Priteza.Datamodel.Materials.Material(Color.White),
 				GeometryBuilder.BuildBox(new BoundingBox(0, 0, 0, 600, 400, 800), true, false)), "Box")), true);
-			global::SanitaryBrowser.ConnectionPointDialog dialog = global::SanitaryBrowser.ServiceHub.Instance.Fixtures;
+			global::SanitaryBrowser.ConnectionPointDialog dialog = global::SanitaryBrowser.ServiceHub.Instance.ConnectionPointDialog;
 			double shownWidth = 0;
 
 			using (var timer = new Timer { Interval = 200 })

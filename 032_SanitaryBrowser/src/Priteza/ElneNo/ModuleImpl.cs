@@ -100,7 +100,7 @@ namespace Priteza.ElneNo
                 // The browser on a database and its set (both optional); the handler runs once it closes.
                 Get.OperationManager.Register(new Operation("void ElneNo::ShowObjectsetBrowser(EventHandler)", p =>
                 {
-                    global::SanitaryBrowser.SanitaryBrowserForm browser = global::SanitaryBrowser.ServiceHub.Instance.Layouts;
+                    global::SanitaryBrowser.SanitaryBrowserForm browser = global::SanitaryBrowser.ServiceHub.Instance.SanitaryBrowserForm;
                     if (p.Length > 1 && p[1] is ISanitaryDatabase database) browser.ShowDatabaseSeries(database);
                     if (p.Length > 2) browser.SwitchSetMode(p[2] as ObjectSet);
                     browser.ShowDialog();
@@ -115,38 +115,38 @@ namespace Priteza.ElneNo
                 Get.OperationManager.Register(new Operation("void ElneNo::ShowSanitaryBrowser(void)", p => { ShowBrowser(); return null; }, "shows the sanitary browser"));
                 Get.OperationManager.Register(new Operation("void ElneNo::ShowIDMSanitaryBrowser()", p =>
                 {
-                    ServiceHub.Instance.Layouts.SelectSanitaryObject((ISanitary)p[0]);
-                    ServiceHub.Instance.Layouts.ShowObjectInList((ISanitary)p[0]);
+                    ServiceHub.Instance.SanitaryBrowserForm.SelectSanitaryObject((ISanitary)p[0]);
+                    ServiceHub.Instance.SanitaryBrowserForm.ShowObjectInList((ISanitary)p[0]);
                     ShowBrowser();
                     return null;
                 }, "shows the browser on a kitchen object with its sizes"));
                 Get.OperationManager.Register(new Operation("void ElneNo::SetSelectedSanitaryObject(ISanitary)",
-                    p => { ServiceHub.Instance.Layouts.SelectSanitaryObject((ISanitary)p[0]); return null; }, "the object that the browser selects"));
+                    p => { ServiceHub.Instance.SanitaryBrowserForm.SelectSanitaryObject((ISanitary)p[0]); return null; }, "the object that the browser selects"));
                 Get.OperationManager.Register(new Operation("List<ISanitary> ElneNo::GetSelectedSanitaryObjects(void)",
-                    p => ServiceHub.Instance.Layouts.SelectedObjects.ToList(), "objects selected in the browser"));
+                    p => ServiceHub.Instance.SanitaryBrowserForm.SelectedObjects.ToList(), "objects selected in the browser"));
                 Get.OperationManager.Register(new Operation("List<ISanitary> ElneNo::GetCopyObjects(void)",
-                    p => ServiceHub.Instance.Layouts.CopyObjects, "objects copied in the browser"));
+                    p => ServiceHub.Instance.SanitaryBrowserForm.CopyObjects, "objects copied in the browser"));
                 Get.OperationManager.Register(new Operation("ISanitarySeries ElneNo::GetCurrentSeriesObject(void)",
-                    p => ServiceHub.Instance.Layouts.databaseNavigator.CurrentSeries, "series shown in the browser"));
+                    p => ServiceHub.Instance.SanitaryBrowserForm.databaseNavigator.CurrentSeries, "series shown in the browser"));
                 Get.OperationManager.Register(new Operation("ISanitaryDatabase ElneNo::GetCurrentDatabaseObject(void)",
-                    p => ServiceHub.Instance.Layouts.databaseNavigator.CurrentDatabase, "catalogue shown in the browser"));
+                    p => ServiceHub.Instance.SanitaryBrowserForm.databaseNavigator.CurrentDatabase, "catalogue shown in the browser"));
                 Get.OperationManager.Register(new Operation("object ElneNo::GetSelectedSet(void)",
-                    p => ServiceHub.Instance.Layouts.GetSelectedSet(), "object set selected in the browser"));
+                    p => ServiceHub.Instance.SanitaryBrowserForm.GetSelectedSet(), "object set selected in the browser"));
                 Get.OperationManager.Register(new Operation("ISanitary ElneNo::FillSaniBrowserDatabases()",
-                    p => { ServiceHub.Instance.Layouts.ReloadDatabasesIfVisible(); return null; }, "the browser lists the loaded catalogues again"));
+                    p => { ServiceHub.Instance.SanitaryBrowserForm.ReloadDatabasesIfVisible(); return null; }, "the browser lists the loaded catalogues again"));
                 // The browser on the favourite sets of a category (the current set preselected); true when one was chosen.
                 Get.OperationManager.Register(new Operation("bool ElneNo::ShowSaniBrowserConfiguratorMode(SanitaryCategoryTypes)", p =>
                 {
-                    SanitaryBrowserForm browser = ServiceHub.Instance.Layouts;
+                    SanitaryBrowserForm browser = ServiceHub.Instance.SanitaryBrowserForm;
                     browser.ShowFavoriteSetOfCategory((SanitaryCategoryTypes)p[0], p.Length > 1 ? p[1] as ObjectSet : null);
                     bool chosen = browser.ShowDialog() == DialogResult.OK;
                     browser.ResetSetFilter();
                     return chosen;
                 }, "shows the browser to choose a set of a category"));
                 Get.OperationManager.Register(new Operation("bool ElneNo::IsObjectSideBrowserFormVisible()",
-                    p => ServiceHub.Instance.Tags.Visible, "whether the object side browser is shown"));
+                    p => ServiceHub.Instance.ObjectSideBrowserForm.Visible, "whether the object side browser is shown"));
                 Get.OperationManager.Register(new Operation("bool ElneNo::GetObjectSideBrowserFormSelectedItems()",
-                    p => ServiceHub.Instance.Tags.Visible ? ServiceHub.Instance.Tags.GetSelectedSanitaryCollection() : null, "objects selected in the object side browser"));
+                    p => ServiceHub.Instance.ObjectSideBrowserForm.Visible ? ServiceHub.Instance.ObjectSideBrowserForm.GetSelectedSanitaryCollection() : null, "objects selected in the object side browser"));
                 Get.OperationManager.Register(new Operation("string ElneNo::GetSizeInfoImagePath(ISanitary)",
                     p => SanitaryInfoHtmlBuilder.Instance.GetSizePath((ISanitary)p[0]), "the object's size drawing"));
 
@@ -155,7 +155,7 @@ namespace Priteza.ElneNo
                     p => ExchangeObject((RoomObject)p[0], (ISanitary)p[1]), "exchanges a room object for a catalogue object"));
                 Get.OperationManager.Register(new Operation("void ElneNo::ExchangeObjectWithObjectFromBrowser(RoomObject)", p =>
                 {
-                    SanitaryBrowserForm browser = ServiceHub.Instance.Layouts;
+                    SanitaryBrowserForm browser = ServiceHub.Instance.SanitaryBrowserForm;
                     ISanitary chosen = browser.ShowDialog() == DialogResult.OK ? browser.SelectedObjects.FirstOrDefault() : null;
                     if (chosen != null)
                         ExchangeObject((RoomObject)p[0], chosen);
@@ -164,14 +164,14 @@ namespace Priteza.ElneNo
 
                 // Price lists: the brand dialog exports, the file dialog imports (owner form first).
                 Get.OperationManager.Register(new Operation("void ElneNo::ExportPrices(void)",
-                    p => { ServiceHub.Instance.Importers.ShowDialog(p.Length > 0 ? p[0] as IWin32Window : null); return null; }, "exports a brand's prices"));
+                    p => { ServiceHub.Instance.PriceBrandSelectForm.ShowDialog(p.Length > 0 ? p[0] as IWin32Window : null); return null; }, "exports a brand's prices"));
                 Get.OperationManager.Register(new Operation("void ElneNo::ImportPrices(void)",
                     p => { SanitaryPriceHelper.ImportPrices(p.Length > 0 ? p[0] as Form : null); return null; }, "imports prices from a file"));
 
                 // A picture of an object (or catalogue object, or group), at the given size or the generator's.
                 Get.OperationManager.Register(new Operation("Image ElneNo::GenerateThumbnail(Object3D)", p =>
                 {
-                    PictureGeneratorForm generator = ServiceHub.Instance.Geometry;
+                    PictureGeneratorForm generator = ServiceHub.Instance.PictureGeneratorForm;
                     if (p[0] is ISanitary sanitary)
                         return generator.RenderSanitaryImage(sanitary);
                     if (p[0] is GroupObject group)
@@ -209,7 +209,7 @@ namespace Priteza.ElneNo
         /// </summary>
         private static void ShowBrowser()
         {
-            SanitaryBrowserForm browser = ServiceHub.Instance.Layouts;
+            SanitaryBrowserForm browser = ServiceHub.Instance.SanitaryBrowserForm;
             browser.Opacity = 1;
             browser.Show();
         }
@@ -261,7 +261,7 @@ namespace Priteza.ElneNo
                     Thickness = element.Thickness,
                     Height = element.Height,
                 };
-                Image picture = ServiceHub.Instance.Geometry.RenderImage(object3D.Clone(), ModuleProperties.Instance.CurrentPictureGenerationSize);
+                Image picture = ServiceHub.Instance.PictureGeneratorForm.RenderImage(object3D.Clone(), ModuleProperties.Instance.CurrentPictureGenerationSize);
                 SanitaryObjectPersister.SaveSaniObject(saniObject, object3D, picture, true);
                 return new SaniObjectData(saniObject);
             }
