@@ -259,11 +259,11 @@ namespace Priteza.Framework.Sanitary.IDM
         }
         protected (double marginTop, double marginBottom) GetCellTopBottomMargin(double marginTopScale, double marginBottomScale, IDMFrontCellTypes cellType, IDMFrontCellTypes cellTypeTop, IDMFrontCellTypes cellTypeBottom)
         {
-            IDMFrontCellTypes type = IDMFrontCell.GetFrontCellCategoryType((int)cellTypeTop);
-            IDMFrontCellTypes type2 = IDMFrontCell.GetFrontCellCategoryType((int)cellTypeBottom);
+            IDMFrontCellTypes topCategory = IDMFrontCell.GetFrontCellCategoryType((int)cellTypeTop);
+            IDMFrontCellTypes bottomCategory = IDMFrontCell.GetFrontCellCategoryType((int)cellTypeBottom);
             (double marginTop, double marginBottom) tuple = GetCellMarginsTopBottomByType(marginTopScale, marginBottomScale, cellType);
-            double item = tuple.marginTop;
-            double item2 = tuple.marginBottom;
+            double marginTop = tuple.marginTop;
+            double marginBottom = tuple.marginBottom;
             // These rules only apply to categories below 401 and to the continuous soft content
             // cell. Every other cell type keeps the margins returned by
             // GetCellMarginsTopBottomByType.
@@ -274,42 +274,42 @@ namespace Priteza.Framework.Sanitary.IDM
                 // back to 0.
                 if (AcceptedInsideCellWidths((int)cellTypeTop))
                 {
-                    item = 0.0;
+                    marginTop = 0.0;
                     if (AcceptedInsideCellWidths((int)cellTypeBottom))
                     {
-                        item2 = 1.5;
+                        marginBottom = 1.5;
                     }
                 }
                 // This runs after the top check, so a ribbed neighbour below always ends with a
                 // bottom margin of 0.
                 if (AcceptedInsideCellWidths((int)cellTypeBottom))
                 {
-                    item2 = 0.0;
-                    if (type == IDMFrontCellTypes.F_TOP_HANDLE_CELL || type == IDMFrontCellTypes.FD_FAR_BOTTOM_HANDLE_CELL)
+                    marginBottom = 0.0;
+                    if (topCategory == IDMFrontCellTypes.F_TOP_HANDLE_CELL || topCategory == IDMFrontCellTypes.FD_FAR_BOTTOM_HANDLE_CELL)
                     {
-                        item = 1.5;
+                        marginTop = 1.5;
                     }
                 }
-                if (type == IDMFrontCellTypes.FD_FAR_CAP_CELL)
+                if (topCategory == IDMFrontCellTypes.FD_FAR_CAP_CELL)
                 {
-                    item = 0.0;
+                    marginTop = 0.0;
                 }
                 // For these two cell types a neighbouring cap cell, above or below, removes the
                 // margin on that side. This is applied last, so it overrides the values set
                 // earlier.
                 if (cellType == IDMFrontCellTypes.F_UPPER_EMPTY_CELL || cellType == IDMFrontCellTypes.F_CONTINUOUS_SOFT_CONTENT_CELL)
                 {
-                    if (type == IDMFrontCellTypes.FD_CAP_CELL || type == IDMFrontCellTypes.FD_FAR_CAP_CELL)
+                    if (topCategory == IDMFrontCellTypes.FD_CAP_CELL || topCategory == IDMFrontCellTypes.FD_FAR_CAP_CELL)
                     {
-                        item = 0.0;
+                        marginTop = 0.0;
                     }
-                    if (type2 == IDMFrontCellTypes.FD_CAP_CELL || type2 == IDMFrontCellTypes.FD_FAR_CAP_CELL)
+                    if (bottomCategory == IDMFrontCellTypes.FD_CAP_CELL || bottomCategory == IDMFrontCellTypes.FD_FAR_CAP_CELL)
                     {
-                        item2 = 0.0;
+                        marginBottom = 0.0;
                     }
                 }
             }
-            return (marginTop: item, marginBottom: item2);
+            return (marginTop: marginTop, marginBottom: marginBottom);
         }
         protected static bool UseAlternativeBoardThickness(IDMObject o, int drawerIndex = 1)
         {
