@@ -1028,7 +1028,7 @@ namespace Priteza.Framework.Settings
 			{
 				// The old value is read first, through the getter, so the change event can report
 				// it. A node that does not exist yet is created with "3" as a side effect.
-				int value2 = AnimationSpeed;
+				int oldValue = AnimationSpeed;
 				try
 				{
 					userConfigurationRootNode.SubNodes["AnimationSpeed"].Value = value.ToString();
@@ -1040,9 +1040,9 @@ namespace Priteza.Framework.Settings
 				}
 				// The change event fires only when the value actually differs, so assigning the
 				// current speed again stays silent.
-				if (value2 != value)
+				if (oldValue != value)
 				{
-					Get.PritezaSettings.InvokeSettingChanged("AnimationSpeed", value2, value);
+					Get.PritezaSettings.InvokeSettingChanged("AnimationSpeed", oldValue, value);
 				}
 			}
 		}
@@ -1135,11 +1135,11 @@ namespace Priteza.Framework.Settings
 			{
 				// Reading the getter first also ensures the node exists, because the getter
 				// creates it when it is missing. The direct indexer write below relies on that.
-				int value2 = RenderingMode;
+				int oldValue = RenderingMode;
 				userConfigurationRootNode.SubNodes["RenderingMode"].Value = value.ToString(System.Globalization.CultureInfo.InvariantCulture);
-				if (value2 != value)
+				if (oldValue != value)
 				{
-					Get.PritezaSettings.InvokeSettingChanged("RenderingMode", value2, value);
+					Get.PritezaSettings.InvokeSettingChanged("RenderingMode", oldValue, value);
 				}
 			}
 		}
