@@ -467,36 +467,36 @@ namespace Priteza.Framework.WorktopTileReuseCalculator
         /// Sorts the list largest height first by reversing the ascending comparer's order. The
         /// list is changed in place.
         /// </summary>
-        private void SortByHeight(List<TileReuseDataHorizontal> list1)
+        private void SortByHeight(List<TileReuseDataHorizontal> list)
         {
-            list1.Sort(new TileReuseHeightComparer<TileReuseDataHorizontal>());
-            list1.Reverse();
+            list.Sort(new TileReuseHeightComparer<TileReuseDataHorizontal>());
+            list.Reverse();
         }
 
         /// <summary>
         /// Sorts the list largest width first, in place, the same way.
         /// </summary>
-        private void SortByWidth(List<TileReuseDataHorizontal> list1)
+        private void SortByWidth(List<TileReuseDataHorizontal> list)
         {
-            list1.Sort(new TileReuseWidthComparer<TileReuseDataHorizontal>());
-            list1.Reverse();
+            list.Sort(new TileReuseWidthComparer<TileReuseDataHorizontal>());
+            list.Reverse();
         }
 
 
         /// <summary>
         /// Sorts the list by unit bounds width, narrowest first, in place.
         /// </summary>
-        private void SortUnitBoundsAscending(List<TileReuseDataHorizontal> list1)
+        private void SortUnitBoundsAscending(List<TileReuseDataHorizontal> list)
         {
-            list1.Sort((a, b) => a.UnitBounds.Width.CompareTo(b.UnitBounds.Width));
+            list.Sort((a, b) => a.UnitBounds.Width.CompareTo(b.UnitBounds.Width));
         }
 
         /// <summary>
         /// Sorts the list by unit bounds height, tallest first, in place.
         /// </summary>
-        private void SortUnitBoundsDescending(List<TileReuseDataHorizontal> list1)
+        private void SortUnitBoundsDescending(List<TileReuseDataHorizontal> list)
         {
-            list1.Sort((a, b) => b.UnitBounds.Height.CompareTo(a.UnitBounds.Height));
+            list.Sort((a, b) => b.UnitBounds.Height.CompareTo(a.UnitBounds.Height));
         }
 
         /// <summary>
