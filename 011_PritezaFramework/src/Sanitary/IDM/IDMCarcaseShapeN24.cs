@@ -17,7 +17,7 @@ namespace Priteza.Framework.Sanitary.IDM
     /// </summary>
     public class IDMCarcaseShapeN24 : IDMCarcaseBasicShape
     {
-        private class nm
+        private class FrameShape
         {
             public double b { get; set; }
             public double b1 { get; set; }
@@ -36,7 +36,7 @@ namespace Priteza.Framework.Sanitary.IDM
             public Point2D b3t1 { get; set; }
             public Point2D b3b4 { get; set; }
 
-            public nm(double b, double t, double b1, double b2, double b3, double b4, double t1, double t2, double angle)
+            public FrameShape(double b, double t, double b1, double b2, double b3, double b4, double t1, double t2, double angle)
             {
                 this.b = b;
                 this.b1 = b1;
@@ -160,7 +160,7 @@ namespace Priteza.Framework.Sanitary.IDM
             return carcaseObject3D;
         }
 
-        private (Object3DGroup, GeneralPath) GetFramesObject3D(bool isRight, double h, nm frame, double thickness, IDMMaterialData material)
+        private (Object3DGroup, GeneralPath) GetFramesObject3D(bool isRight, double h, FrameShape frame, double thickness, IDMMaterialData material)
         {
             var (sideBar1S, sideBar1F, sideBar2S, sideBar2F, sideBar3F, sideBar4F) = GetFrameSegments(isRight, frame);
             var carcaseObject3D = new Object3DGroup();
@@ -280,7 +280,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Подбирает способ построения формы по заданным параметрам.
         /// </summary>
-        private nm BuildShapeParametrs(bool isRight, double b, double t, double b1, double b2, double b3, double b4, double t1, double t2, double angle)
+        private FrameShape BuildShapeParametrs(bool isRight, double b, double t, double b1, double b2, double b3, double b4, double t1, double t2, double angle)
         {
             // Sides at or below this length count as unset; each rule below needs both of its
             // sides above it, and the first matching rule wins, so the order of the checks sets
@@ -375,7 +375,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Строит точки формы по сторонам b1 и b2, при необходимости со срезанным углом.
         /// </summary>
-        private nm BuildShapeParametrs(bool isRight, double angle, double b1, double b2, double t1, double t2, double chamfer = 0)
+        private FrameShape BuildShapeParametrs(bool isRight, double angle, double b1, double b2, double t1, double t2, double chamfer = 0)
         {
             if (isRight)
             {
@@ -427,7 +427,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 var depth = Math.Max(b1t1.Y, b3t1.Y);
                 var b3 = b3t1.Distance(b3b4);
                 var b4 = b4t2.Distance(b3b4);
-                var result = new nm(width, depth, b1, b2, b3, b4, t1, t2, angle);
+                var result = new FrameShape(width, depth, b1, b2, b3, b4, t1, t2, angle);
                 result.SetPoints(b1b2, b1t1, b2t2, b3b4, b3t1, b4t2);
                 return result;
             }
@@ -489,7 +489,7 @@ namespace Priteza.Framework.Sanitary.IDM
                     }
                 }
 
-                var result = new nm(width, depth, b1, b2, b3, b4, t1, t2, angle);
+                var result = new FrameShape(width, depth, b1, b2, b3, b4, t1, t2, angle);
                 result.SetPoints(b1b2, b1t1, b2t2, b3b4, b3t1, b4t2);
                 return result;
             }
@@ -498,7 +498,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Строит точки формы по сторонам b3 и b4.
         /// </summary>
-        private nm BuildShapeByB3B4(bool isRight, double angle, double b3, double b4, double t1, double t2)
+        private FrameShape BuildShapeByB3B4(bool isRight, double angle, double b3, double b4, double t1, double t2)
         {
             if (isRight)
             {
@@ -519,7 +519,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 {
                     // In the collapsed shape the thicknesses are replaced by the measured
                     // distances to the corner, so t1 and t2 here may differ from the input.
-                    var collapsed = new nm(b3t1.X, corner.Y, 0, 0, b3, b4, cornerToB3t1, cornerToB4t2, angle);
+                    var collapsed = new FrameShape(b3t1.X, corner.Y, 0, 0, b3, b4, cornerToB3t1, cornerToB4t2, angle);
                     collapsed.SetPoints(corner, corner, corner, b3b4, b3t1, b4t2);
                     return collapsed;
                 }
@@ -527,7 +527,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 var frontLine = new Line2D(b2t2, Vector2D.OrtX);
                 var innerLine = new Line2D(b1t1, -dir);
                 var b1b2 = frontLine.CalculateCrossPoint(innerLine);
-                var result = new nm(b3t1.X, b1t1.Y, b1t1.Distance(b1b2), b2t2.Distance(b1b2), b3, b4, t1, t2, angle);
+                var result = new FrameShape(b3t1.X, b1t1.Y, b1t1.Distance(b1b2), b2t2.Distance(b1b2), b3, b4, t1, t2, angle);
                 result.SetPoints(b1b2, b1t1, b2t2, b3b4, b3t1, b4t2);
                 return result;
             }
@@ -574,7 +574,7 @@ namespace Priteza.Framework.Sanitary.IDM
                 b4t2 += shift;
                 b3b4 += shift;
 
-                var result = new nm(width, depth, b1, b2, b3, b4, t1, t2, angle);
+                var result = new FrameShape(width, depth, b1, b2, b3, b4, t1, t2, angle);
                 result.SetPoints(b1b2, b1t1, b2t2, b3b4, b3t1, b4t2);
                 return result;
             }
@@ -583,7 +583,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Вычисляет b1 по стороне b2 и ширине b.
         /// </summary>
-        private nm BuildShapeByB2AndWidth(bool isRight, double angle, double b2, double b, double t1, double t2)
+        private FrameShape BuildShapeByB2AndWidth(bool isRight, double angle, double b2, double b, double t1, double t2)
         {
             var start = new Point2D(b - b2, t2);
             var dir = Vector2D.OrtX.Rotate(angle * Math.PI / 180);
@@ -598,7 +598,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Вычисляет b3 по стороне b4 и ширине b.
         /// </summary>
-        private nm BuildShapeByB4AndWidth(bool isRight, double angle, double b4, double b, double t1, double t2)
+        private FrameShape BuildShapeByB4AndWidth(bool isRight, double angle, double b4, double b, double t1, double t2)
         {
             var start = new Point2D(b - b4, 0);
             var dir = Vector2D.OrtX.Rotate(angle * Math.PI / 180);
@@ -610,7 +610,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Вычисляет b1 по стороне b2 и глубине t.
         /// </summary>
-        private nm BuildShapeByB2AndDepth(bool isRight, double angle, double b2, double t, double t1, double t2)
+        private FrameShape BuildShapeByB2AndDepth(bool isRight, double angle, double b2, double t, double t1, double t2)
         {
             var dir = Vector2D.OrtX.Rotate(angle * Math.PI / 180);
             // The line at depth t - t2 leaves the thickness t2 out of the depth before b1 is
@@ -623,7 +623,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Вычисляет b1 по стороне b4 и глубине t.
         /// </summary>
-        private nm BuildShapeByB4AndDepth(bool isRight, double angle, double b4, double t, double t1, double t2)
+        private FrameShape BuildShapeByB4AndDepth(bool isRight, double angle, double b4, double t, double t1, double t2)
         {
             var dir = Vector2D.OrtX.Rotate(angle * Math.PI / 180);
             var cross = new Line2D(Point2D.Zero, dir).CalculateCrossPoint(new Line2D(new Point2D(0, t), Vector2D.OrtX));
@@ -635,7 +635,7 @@ namespace Priteza.Framework.Sanitary.IDM
             return BuildShapeParametrs(isRight, angle, b1, b4, t1, t2, 0);
         }
 
-        private (Segment2D backSegment, Segment2D rightSegment, Segment2D bottomSegment, Segment2D topSegment, Segment2D frontSegment, Segment2D leftSegment) GetFrameSegments(bool isRight, nm frame)
+        private (Segment2D backSegment, Segment2D rightSegment, Segment2D bottomSegment, Segment2D topSegment, Segment2D frontSegment, Segment2D leftSegment) GetFrameSegments(bool isRight, FrameShape frame)
         {
             var backSegment = isRight
                 ? new Segment2D(frame.b2t2, frame.b4t2)
@@ -653,7 +653,7 @@ namespace Priteza.Framework.Sanitary.IDM
             return (backSegment, rightSegment, bottomSegment, topSegment, frontSegment, leftSegment);
         }
 
-        private GeneralPath GetFramePath(bool isRight, nm frame)
+        private GeneralPath GetFramePath(bool isRight, FrameShape frame)
         {
             var resultPath = new GeneralPath();
             if (isRight)
@@ -698,7 +698,7 @@ namespace Priteza.Framework.Sanitary.IDM
             return resultPath;
         }
 
-        private (List<TransformableObject3DPart> Parts, Object3D FrontObject3D) GetFrontObject3D(IDMObject idmObject, bool isRight, double thickness, nm frame, double h)
+        private (List<TransformableObject3DPart> Parts, Object3D FrontObject3D) GetFrontObject3D(IDMObject idmObject, bool isRight, double thickness, FrameShape frame, double h)
         {
             var transformableParts = new List<TransformableObject3DPart>();
             var frontAppearanceTypeKey = idmObject.TypeKey?.TK_FRONT_APPEARANCE;
@@ -713,7 +713,7 @@ namespace Priteza.Framework.Sanitary.IDM
             return (transformableParts, frontObject3D);
         }
 
-        private GeneralPath BuildFrontFacadePath(bool isRight, nm frame, double h)
+        private GeneralPath BuildFrontFacadePath(bool isRight, FrameShape frame, double h)
         {
             var b1b2 = new Segment2D(isRight ? frame.b1t1 : frame.b2t2, frame.b1b2);
             var b1t22 = new Segment2D(frame.b1b2, isRight ? frame.b2t2 : frame.b1t1);
@@ -743,7 +743,7 @@ namespace Priteza.Framework.Sanitary.IDM
     IDMObject idmObject,
     bool isRight,
     Object3DGroup resultObject,
-    nm frame,
+    FrameShape frame,
     double h,
     Vector2D location)
         {
@@ -759,7 +759,7 @@ namespace Priteza.Framework.Sanitary.IDM
         /// <summary>
         /// Строит параметры формы профиля.
         /// </summary>
-        private nm BuildShapeParametrs(IDMObject idmObject, bool isRight)
+        private FrameShape BuildShapeParametrs(IDMObject idmObject, bool isRight)
         {
             var b = GetShapeParameter(idmObject, "b");
             var t = GetShapeParameter(idmObject, "t");
