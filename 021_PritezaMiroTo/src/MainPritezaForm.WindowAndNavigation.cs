@@ -568,7 +568,7 @@ namespace Priteza.MiroTo
 				abq.Icon = Get.SkinManager.GetIconById("Main\\maximizeWindow.ico", 16);
 				abq.Description = ControlsStrings.MAXIMIZE;
 
-				//Do not remove this line of code. Issue SXD-2843.
+				//Do not remove this line of code.
 				this.MinimumSize = new Size(1024, 768);
 				// Setting MinimumSize before switching to a sizable border ensures the restored
 				// window never becomes smaller than 1024x768.

@@ -312,7 +312,7 @@ namespace Priteza.MiroTo.ProjectBrowser
                 return;
             }
 
-            // VISOFTIMPL-1062: We shouldn't upload temporary project
+            // We shouldn't upload temporary project
             if (Get.DocumentManager.MainDocument.FileName.ToLowerInvariant() == "Untitled".ToLowerInvariant())
             {
                 return;

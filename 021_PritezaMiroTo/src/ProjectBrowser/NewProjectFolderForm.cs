@@ -35,7 +35,6 @@ namespace Priteza.MiroTo.ProjectBrowser
         {
             base.OnLoad(e);
 
-            // VISOFTIMPL-497
             this.Icon = Get.SkinManager.GetIconById("MainApp.ico", 32);
         }
 
